@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// This class holds no members.
+/// </summary>
+public class LocalDataRetrieverScript : MonoBehaviour 
+{
+}

@@ -1,0 +1,317 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public partial class P26_ScriptManager_CakeDeluxe : MonoBehaviour
+{
+	private void SetUpShadowID21MagicCube()
+	{
+		// The block's top-left cell index is chosen at random, and the switch below maps it to the
+		// four cells of a 2×2 block.
+		int num = UnityEngine.Random.Range(0, 3);
+		// This fixed value decides which option-piece set and which answer lists are built below.
+		// Only the branch matching it runs.
+		int num2 = 7;
+		Debug.Log("set up shadow question ID 21, magic cube with gridArragementID: " + num + ", ShapeArrangementID: " + num2);
+		// This is the fallback if no case matches: all four entries point at cell 0.
+		int[] array = new int[]
+		{
+			0,
+			0,
+			0,
+			0
+		};
+		// Each block is listed as top-left, top-right, bottom-left, bottom-right. The offsets are
+		// +1 for the next column and +5 for the next row, so case 0 gives 6, 7, 11, 12. The answer
+		// loop pairs the lists with the cells in this same order.
+		switch (num)
+		{
+		case 0:
+			array = new int[]
+			{
+				6,
+				7,
+				11,
+				12
+			};
+			break;
+		case 1:
+			array = new int[]
+			{
+				7,
+				8,
+				12,
+				13
+			};
+			break;
+		case 2:
+			array = new int[]
+			{
+				11,
+				12,
+				16,
+				17
+			};
+			break;
+		case 3:
+			array = new int[]
+			{
+				12,
+				13,
+				17,
+				18
+			};
+			break;
+		}
+		// The two question outlines are horizontal rectangles anchored at the left cell of each
+		// row, array[0] and array[2]. Each one spans that row of the block.
+		this.questionShapeArray[0].GetComponent<P26_CakeDecoShapeScript>().SetUpQuestionShape(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_HORIZONTAL, this.gridObjectArray[array[0]], 0);
+		this.questionShapeArray[1].GetComponent<P26_CakeDecoShapeScript>().SetUpQuestionShape(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_HORIZONTAL, this.gridObjectArray[array[2]], 0);
+		// These outlines are recorded as active so they can be found again after this round's
+		// setup.
+		this.activeQuestionShapeList.Add(this.questionShapeArray[0]);
+		this.activeQuestionShapeList.Add(this.questionShapeArray[1]);
+		// The icing layer is anchored at the block's top-left cell and sized for 2 columns by 2
+		// rows.
+		this.SetUpIcingLayerSpriteSizeAndPosition(this.magicCubeSprite, this.gridObjectArray[array[0]], 2, 2, 150, 300, 300);
+		// Each slot holds the shape types that count as correct for one block cell, indexed like
+		// array. The four lists start empty, so if no branch below matches, every cell gets an
+		// empty list.
+		List<P26_ScriptManager_CakeDeluxe.ShapeType>[] array2 = new List<P26_ScriptManager_CakeDeluxe.ShapeType>[4];
+		List<P26_ScriptManager_CakeDeluxe.ShapeType> list = new List<P26_ScriptManager_CakeDeluxe.ShapeType>();
+		List<P26_ScriptManager_CakeDeluxe.ShapeType> list2 = new List<P26_ScriptManager_CakeDeluxe.ShapeType>();
+		List<P26_ScriptManager_CakeDeluxe.ShapeType> list3 = new List<P26_ScriptManager_CakeDeluxe.ShapeType>();
+		List<P26_ScriptManager_CakeDeluxe.ShapeType> list4 = new List<P26_ScriptManager_CakeDeluxe.ShapeType>();
+		// In each branch, totalShapeObject must equal the number of option slots filled in that
+		// branch. Option slots past that count are not set here.
+		if (num2 == 0)
+		{
+			// Two horizontal rectangles fill the block, one per row. Every cell accepts that type
+			// because either half of a rectangle may land on it.
+			this.optionShapeArray[0].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_HORIZONTAL, true, true);
+			this.optionShapeArray[1].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_HORIZONTAL, true, true);
+			this.totalShapeObject = 2;
+			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_HORIZONTAL);
+			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_HORIZONTAL);
+			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_HORIZONTAL);
+			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_HORIZONTAL);
+		}
+		if (num2 == 1)
+		{
+			// Two vertical rectangles fill the block, one per column, so all four cells accept the
+			// vertical type.
+			this.optionShapeArray[0].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_VERTICAL, true, true);
+			this.optionShapeArray[1].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_VERTICAL, true, true);
+			this.totalShapeObject = 2;
+			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_VERTICAL);
+			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_VERTICAL);
+			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_VERTICAL);
+			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_VERTICAL);
+		}
+		if (num2 == 2)
+		{
+			// Four squares fill the block one per cell, so every cell accepts a square.
+			this.optionShapeArray[0].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.SQUARE, true, true);
+			this.optionShapeArray[1].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.SQUARE, true, true);
+			this.optionShapeArray[2].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.SQUARE, true, true);
+			this.optionShapeArray[3].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.SQUARE, true, true);
+			this.totalShapeObject = 4;
+			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.SQUARE);
+			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.SQUARE);
+			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.SQUARE);
+			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.SQUARE);
+		}
+		if (num2 == 3)
+		{
+			// One rectangle plus two squares fill the block, and the rectangle may cover either
+			// row. So each cell accepts both types.
+			this.optionShapeArray[0].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_HORIZONTAL, true, true);
+			this.optionShapeArray[1].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.SQUARE, true, true);
+			this.optionShapeArray[2].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.SQUARE, true, true);
+			this.totalShapeObject = 3;
+			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_HORIZONTAL);
+			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.SQUARE);
+			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_HORIZONTAL);
+			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.SQUARE);
+			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_HORIZONTAL);
+			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.SQUARE);
+			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_HORIZONTAL);
+			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.SQUARE);
+		}
+		if (num2 == 4)
+		{
+			// Eight right triangles are given, two of each orientation, to fill four cells. Every
+			// cell accepts all four orientations.
+			this.optionShapeArray[0].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXNY, true, true);
+			this.optionShapeArray[1].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXNY, true, true);
+			this.optionShapeArray[2].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXPY, true, true);
+			this.optionShapeArray[3].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXPY, true, true);
+			this.optionShapeArray[4].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXNY, true, true);
+			this.optionShapeArray[5].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXNY, true, true);
+			this.optionShapeArray[6].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY, true, true);
+			this.optionShapeArray[7].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY, true, true);
+			this.totalShapeObject = 8;
+			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXNY);
+			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXPY);
+			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXNY);
+			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY);
+			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXNY);
+			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXPY);
+			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXNY);
+			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY);
+			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXNY);
+			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXPY);
+			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXNY);
+			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY);
+			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXNY);
+			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXPY);
+			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXNY);
+			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY);
+		}
+		if (num2 == 5)
+		{
+			// There are two isosceles triangles (up and down) and four right triangles. Every cell
+			// accepts all six types.
+			this.optionShapeArray[0].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_UP, true, true);
+			this.optionShapeArray[1].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_DOWN, true, true);
+			this.optionShapeArray[2].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXNY, true, true);
+			this.optionShapeArray[3].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXPY, true, true);
+			this.optionShapeArray[4].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXNY, true, true);
+			this.optionShapeArray[5].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY, true, true);
+			this.totalShapeObject = 6;
+			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_UP);
+			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_DOWN);
+			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXNY);
+			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY);
+			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXNY);
+			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXPY);
+			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_UP);
+			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_DOWN);
+			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXNY);
+			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXPY);
+			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXNY);
+			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY);
+			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_UP);
+			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_DOWN);
+			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXNY);
+			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY);
+			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXNY);
+			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXPY);
+			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_UP);
+			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_DOWN);
+			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXNY);
+			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXPY);
+			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXNY);
+			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY);
+		}
+		if (num2 == 6)
+		{
+			// This is the left/right counterpart of the up/down set above. Every cell again
+			// accepts all six types; only the order in each list differs.
+			this.optionShapeArray[0].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_LEFT, true, true);
+			this.optionShapeArray[1].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_RIGHT, true, true);
+			this.optionShapeArray[2].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXNY, true, true);
+			this.optionShapeArray[3].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXPY, true, true);
+			this.optionShapeArray[4].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXNY, true, true);
+			this.optionShapeArray[5].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY, true, true);
+			this.totalShapeObject = 6;
+			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_LEFT);
+			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_RIGHT);
+			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXNY);
+			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXNY);
+			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY);
+			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXPY);
+			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_LEFT);
+			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_RIGHT);
+			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXNY);
+			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXNY);
+			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY);
+			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXPY);
+			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_LEFT);
+			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_RIGHT);
+			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY);
+			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXPY);
+			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXNY);
+			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXNY);
+			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_LEFT);
+			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_RIGHT);
+			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY);
+			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXPY);
+			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXNY);
+			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXNY);
+		}
+		if (num2 == 7)
+		{
+			// Two trapezoids and four vertical quad-grid triangles. The left cells (list and
+			// list3) accept only the PX triangle variants, and the right cells (list2 and list4)
+			// accept only the NX variants. Both trapezoids are accepted everywhere.
+			this.optionShapeArray[0].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_UP, true, true);
+			this.optionShapeArray[1].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_DOWN, true, true);
+			this.optionShapeArray[2].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_NXNY, true, true);
+			this.optionShapeArray[3].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_NXPY, true, true);
+			this.optionShapeArray[4].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_PXNY, true, true);
+			this.optionShapeArray[5].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_PXPY, true, true);
+			this.totalShapeObject = 6;
+			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_UP);
+			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_DOWN);
+			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_PXNY);
+			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_PXPY);
+			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_UP);
+			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_DOWN);
+			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_NXNY);
+			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_NXPY);
+			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_UP);
+			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_DOWN);
+			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_PXNY);
+			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_PXPY);
+			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_UP);
+			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_DOWN);
+			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_NXNY);
+			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_NXPY);
+		}
+		if (num2 == 8)
+		{
+			// Two trapezoids and four horizontal quad-grid triangles. The top cells (list and
+			// list2) accept only the NY variants, and the bottom cells (list3 and list4) accept
+			// only the PY variants.
+			this.optionShapeArray[0].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_LEFT, true, true);
+			this.optionShapeArray[1].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_RIGHT, true, true);
+			this.optionShapeArray[2].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_NXNY, true, true);
+			this.optionShapeArray[3].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_NXPY, true, true);
+			this.optionShapeArray[4].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_PXNY, true, true);
+			this.optionShapeArray[5].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_PXPY, true, true);
+			this.totalShapeObject = 6;
+			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_LEFT);
+			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_RIGHT);
+			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_PXNY);
+			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_NXNY);
+			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_LEFT);
+			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_RIGHT);
+			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_PXNY);
+			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_NXNY);
+			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_LEFT);
+			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_RIGHT);
+			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_PXPY);
+			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_NXPY);
+			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_LEFT);
+			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_RIGHT);
+			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_PXPY);
+			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_NXPY);
+		}
+		// The order matters: list goes to top-left, list2 to top-right, list3 to bottom-left and
+		// list4 to bottom-right, matching array's order. Swapping these entries would give cells
+		// the wrong orientation rules in the last two sets.
+		array2[0] = list;
+		array2[1] = list2;
+		array2[2] = list3;
+		array2[3] = list4;
+		// Each of the four block cells gets its answer list and is marked active. Only these four
+		// cells take part in this round.
+		for (int i = 0; i < array2.Length; i++)
+		{
+			this.gridObjectArray[array[i]].GetComponent<P26_CakeGridScript>().SetUpAnswerShapeTypeList(array2[i]);
+			this.activeGridList.Add(this.gridObjectArray[array[i]]);
+		}
+	}
+}

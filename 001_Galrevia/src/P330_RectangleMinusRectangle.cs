@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class P330_RectangleMinusRectangle : P330_Shape
+{
+    /// <summary>
+    /// Needs four labels, filled in parameter order.
+    /// </summary>
+    public override void SetData(string h1, string w1, string h2 = "", string w2 = "")
+    {
+        labels[0].text = h1;
+        labels[1].text = w1;
+        labels[2].text = h2;
+        labels[3].text = w2;
+    }
+}

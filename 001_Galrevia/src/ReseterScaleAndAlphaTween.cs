@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Its Awake is empty, so adding it changes nothing.
+/// </summary>
+public class ReseterScaleAndAlphaTween : MonoBehaviour {
+
+    void Awake()
+    {
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using BehaviorDesigner.Runtime;
+using BehaviorDesigner.Runtime.Tasks;
+
+public class VisualNovelScript : MonoBehaviour {
+
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class WebGLModifyTransform : MonoBehaviour
+{
+
+	[SerializeField]
+	private Vector3 transformModifier;
+
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class WebGLModifyTransformScale : MonoBehaviour 
+{
+
+	[SerializeField]
+	private Vector3 transformModifier;
+
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class WebGLOpenExternalURL : MonoBehaviour
+{
+	public void ToDorveTixDotCom()
+	{
+
+	}
+
+}

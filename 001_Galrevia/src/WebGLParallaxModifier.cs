@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class WebGLParallaxModifier : MonoBehaviour
+{
+	[SerializeField]
+	private float minimumXPosOverride;
+	[SerializeField]
+	private float maximumXPosOverride;
+}

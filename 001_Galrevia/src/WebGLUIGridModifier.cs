@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class WebGLUIGridModifier : MonoBehaviour
+{
+	private UIGrid uiGrid;
+	[SerializeField]
+	private float cellWidth;
+}
