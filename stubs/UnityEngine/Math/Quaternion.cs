@@ -84,6 +84,7 @@ namespace UnityEngine
             float a = degrees % 360f;
             if (a < 0f) a += 360f;
             if (a >= 360f) a -= 360f;
+            if (a == 0f) a = 0f;
             return a;
         }
 
