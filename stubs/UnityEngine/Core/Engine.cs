@@ -825,7 +825,7 @@ namespace UnityEngine
                 foreach (object e in src) nl.Add(CopyValue(e, map, depth + 1));
                 return nl;
             }
-            if (depth < 8 && t.IsSerializable && t.Assembly != typeof(object).Assembly && (t.Namespace == null || !t.Namespace.StartsWith("System")))
+            if (depth < 8 && (t.Attributes & TypeAttributes.Serializable) != 0 && t.Assembly != typeof(object).Assembly && (t.Namespace == null || !t.Namespace.StartsWith("System")))
             {
                 object n = RuntimeHelpers.GetUninitializedObject(t);
                 map[v] = n;
