@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class GameManager_DatalienMissionV3 : GameManager_ZalreRaMath {
+public class GameManager_DatalienMissionV3 : GameManager_ZapZapMath {
 
     private JsonResponse_P215 questionData;
 

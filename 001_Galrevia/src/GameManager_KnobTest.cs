@@ -7,7 +7,7 @@ using UnityEngine;
 /// Knob spinning challenge: counts knob steps after a 3-2-1 countdown until the signed total
 /// reaches endCountCondition in either direction, then reports elapsed time and spin rate.
 /// </summary>
-public class GameManager_KnobTest : GameManager_ZalreRaMath {
+public class GameManager_KnobTest : GameManager_ZapZapMath {
 
 
 
@@ -18,15 +18,15 @@ public class GameManager_KnobTest : GameManager_ZalreRaMath {
 
 
     /// <summary>
-    /// Example questions the question builder class will use to extend from GameManager_ZalreRaMath.ResponseQuestion.
+    /// Example questions the question builder class will use to extend from GameManager_ZapZapMath.ResponseQuestion.
     /// </summary>
     public class ResponseQuestion_Example : ResponseQuestion { }
     /// <summary>
-    /// Example questions data the question builder class will use to extend from GameManager_ZalreRaMath.ResponseData.
+    /// Example questions data the question builder class will use to extend from GameManager_ZapZapMath.ResponseData.
     /// </summary>
     public class ResponseData_Example : ResponseData { public List<ResponseQuestion_Example> questions { get; set; } }
     /// <summary>
-    /// Example JSON response data the question builder class will use to extend from GameManager_ZalreRaMath.JsonResponse.
+    /// Example JSON response data the question builder class will use to extend from GameManager_ZapZapMath.JsonResponse.
     /// </summary>
     public class JsonResponse_Example : JsonResponse
     {
@@ -90,7 +90,7 @@ public class GameManager_KnobTest : GameManager_ZalreRaMath {
 
     /// <summary>
     /// Required Function: Disusable function for the question builder child class. The declared data variable of the Example Json Response class will be the 
-    /// assigned value of the questionData, which is also inherited from the GameManager_ZalreRaMath class as Json Response.
+    /// assigned value of the questionData, which is also inherited from the GameManager_ZapZapMath class as Json Response.
     /// </summary>
     /// <param name="jsonString">JSON string used for deserialization.</param>
     protected override void DeserializeObjectFromJson(string jsonString)

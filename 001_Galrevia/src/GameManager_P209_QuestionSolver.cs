@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine.SceneManagement;
 using Newtonsoft.Json;
 
-public class GameManager_P209_QuestionSolver : GameManager_ZalreRaMath
+public class GameManager_P209_QuestionSolver : GameManager_ZapZapMath
 {   
     public int QS_currentQuestionIndex;
     public int QS_correctCounter;

@@ -12,7 +12,7 @@ using Newtonsoft.Json;
 /// (sprite, label, tweens, animator, bubble, hooked flag). Difficulty "1"/"2" uses three fish,
 /// "3"/"4" four and "5" five.
 /// </summary>
-public class GameManager_P279 : GameManager_DorveTix
+public class GameManager_P279 : GameManager_ZapZapMath
 {
     private JsonResponse_P279 questionData;
     private List<ResponseQuestion_P279> dummyQuestionList;

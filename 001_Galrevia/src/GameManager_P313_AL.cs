@@ -5,7 +5,7 @@ using UnityEngine;
 using TMPro;
 using Newtonsoft.Json;
 
-public class GameManager_P313_AL : GameManager_DorveTix
+public class GameManager_P313_AL : GameManager_ZapZapMath
 {
     JsonResponse_P312 questionData;
     List<ResponseQuestion_P312> dummyQuestionList;

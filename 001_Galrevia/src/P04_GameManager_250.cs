@@ -16,7 +16,7 @@ using UnityEngine.U2D;
 /// another across a gem, and a line that matches any accepted answer splits the gem. A short
 /// tutorial uses built-in practice questions before the scored questions from the server.
 /// </summary>
-public class P04_GameManager_250 : GameManager_DorveTix
+public class P04_GameManager_250 : GameManager_ZapZapMath
 {
     JsonResponse_P250 questionData;
     List<ResponseQuestion_P250> dummyQuestionList;

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Newtonsoft.Json;
 
-public class P14_GameManager_142_AL : GameManager_DorveTix
+public class P14_GameManager_142_AL : GameManager_ZapZapMath
 {
     /// <summary>
     /// This holds the question currently shown. SetUpQuestionDetail and the submit path both read

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 
-public class P31_GameManager_207_ver2 : GameManager_ZalreRaMath
+public class P31_GameManager_207_ver2 : GameManager_ZapZapMath
 {
 
     private JsonResponse_P207 questionData;
@@ -1696,7 +1696,7 @@ public class P31_GameManager_207_ver2 : GameManager_ZalreRaMath
     {
         Debug.Log("run animation of submitting answer: " + userAnswerString);
 
-        GameManager_ZalreRaMath.JsonAnswer userAnswer = new JsonAnswer();
+        GameManager_ZapZapMath.JsonAnswer userAnswer = new JsonAnswer();
 
         OnOffButtons(false);
 

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Newtonsoft.Json;
 
-public class P35_GameManager_210_AL : GameManager_DorveTix
+public class P35_GameManager_210_AL : GameManager_ZapZapMath
 {
 
     #region ***** Json classes *****
@@ -51,7 +51,7 @@ public class P35_GameManager_210_AL : GameManager_DorveTix
             {
                 // In online mode the manager is given the whole response and the game time before
                 // the counts are passed.
-                AdaptiveLearningManager.Instance.SetUpForOnline((GameManager_DorveTix)this, (GameManager_DorveTix.ResponseData)questionData.data, totalGameTime);
+                AdaptiveLearningManager.Instance.SetUpForOnline((GameManager_ZapZapMath)this, (GameManager_ZapZapMath.ResponseData)questionData.data, totalGameTime);
             }
             // Maps each difficulty to how many questions it holds, for the adaptive manager.
             // Dictionary.Add throws if a difficulty appears twice, and int.Parse throws if it is
@@ -86,7 +86,7 @@ public class P35_GameManager_210_AL : GameManager_DorveTix
         return null;
     }
 
-    protected override GameManager_DorveTix.ResponseData GetQuestionResponseData()	// Get response data
+    protected override GameManager_ZapZapMath.ResponseData GetQuestionResponseData()	// Get response data
 	{
 		return questionData.data;
 	}

@@ -8,7 +8,7 @@ using Newtonsoft.Json;
 /// "value+type:value+type" strings, lays out the slot columns by difficulty, checks the two slots
 /// the child fills, runs the feedback sequence and records the answer.
 /// </summary>
-public class P44_GameManager_231_AL : GameManager_ZalreRaMath
+public class P44_GameManager_231_AL : GameManager_ZapZapMath
 {
     #region JSON classes
     /// <summary>

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Newtonsoft.Json;
 
-public class P61_GameManager_297_AL : GameManager_DorveTix
+public class P61_GameManager_297_AL : GameManager_ZapZapMath
 {
     // Response Classes.
     public class JsonResponse_P297 : JsonResponse

@@ -4,7 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class P62_GameManager_309_AL : GameManager_DorveTix 
+public class P62_GameManager_309_AL : GameManager_ZapZapMath 
 {
   #region CLASS
   public class JsonResponse_P309 : JsonResponse

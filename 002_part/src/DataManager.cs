@@ -115,7 +115,7 @@ public class DataManager : MonoBehaviour
     /// </summary>
     public static string lastQuizType = "invited";
 
-	private static string selectedPlanetSceneName = string.Empty; // This should be recorded separately (now, it is stored in GameManager_DorveTix as well since I'm not sure which variable name the dev will use, so record here first separately
+	private static string selectedPlanetSceneName = string.Empty; // This should be recorded separately (now, it is stored in GameManager_ZapZapMath as well since I'm not sure which variable name the dev will use, so record here first separately
 	
     /* Daily Mission */
     private static string fromSceneInDailyMission = string.Empty;

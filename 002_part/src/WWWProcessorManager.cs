@@ -353,7 +353,7 @@ public class WWWProcessorManager : MonoBehaviour
         postingErrorTrackingData.device_name = GameUtilZap.GetDeviceName() + " ( " + SystemInfo.deviceModel + " )";
         postingErrorTrackingData.scene = SceneManager.GetActiveScene().name;
         postingErrorTrackingData.error_message = errorMessage;
-        postingErrorTrackingData.planet_id = GameManager_DorveTix.currentPlanetID.ToString();
+        postingErrorTrackingData.planet_id = GameManager_ZapZapMath.currentPlanetID.ToString();
         PostToErrorTrackingApi(postingErrorTrackingData);
     }
 

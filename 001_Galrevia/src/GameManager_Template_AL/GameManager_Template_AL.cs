@@ -12,7 +12,7 @@ namespace GameManager_Template_AL
     /// Game manager for the clock-reading template; it holds the deserialized question data and
     /// drives question setup and answer submission for normal, adaptive learning and DRP modes.
     /// </summary>
-    public class GameManager_Template_AL : GameManager_ZalreRaMath
+    public class GameManager_Template_AL : GameManager_ZapZapMath
     {
         private JsonResponse_Pxx_New questionData;
 

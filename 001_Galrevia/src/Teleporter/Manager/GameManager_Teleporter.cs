@@ -6,7 +6,7 @@ using System.Linq;
 using UnityEngine;
 
 namespace Teleporter.Manager {
-    public class GameManager_Teleporter : GameManager_DorveTix {
+    public class GameManager_Teleporter : GameManager_ZapZapMath {
         private JsonResponse_P73_New questionData;
         private List<ResponseQuestion_P73_New> dummyQuestionList;
 
@@ -463,11 +463,11 @@ namespace Teleporter.Manager {
             }
         }
 
-        public class JsonResponse_P73_New : GameManager_DorveTix.JsonResponse {
+        public class JsonResponse_P73_New : GameManager_ZapZapMath.JsonResponse {
             public ResponseData_P73_New data { get; set; }
         }
 
-        public class ResponseData_P73_New : GameManager_DorveTix.ResponseData {
+        public class ResponseData_P73_New : GameManager_ZapZapMath.ResponseData {
             public List<ResponseQuestion_P73_New> questions { get; set; }
             public List<ResponseData_P73_New_Question> all_questions { get; set; }
         }
@@ -477,7 +477,7 @@ namespace Teleporter.Manager {
             public List<ResponseQuestion_P73_New> questions { get; set; }
         }
 
-        public class ResponseQuestion_P73_New : GameManager_DorveTix.ResponseQuestion {
+        public class ResponseQuestion_P73_New : GameManager_ZapZapMath.ResponseQuestion {
             public string questionparam_1 { get; set; }
             public string questionparam_2 { get; set; }
             public string questionparam_3 { get; set; }

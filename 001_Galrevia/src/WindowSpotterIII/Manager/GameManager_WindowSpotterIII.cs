@@ -13,7 +13,7 @@ namespace WindowSpotterIII.Manager
     /// thieves, collects the console value and plays the police outcome before recording the
     /// answer.
     /// </summary>
-    public class GameManager_WindowSpotterIII : GameManager_DorveTix {
+    public class GameManager_WindowSpotterIII : GameManager_ZapZapMath {
 
         //====================================================================================================
         // Variables
