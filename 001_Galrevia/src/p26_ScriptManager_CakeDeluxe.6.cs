@@ -3,18 +3,6 @@ using UnityEngine;
 
 public partial class P26_ScriptManager_CakeDeluxe : MonoBehaviour
 {
-    public int totalShapeObject;
-
-    public Sprite machine1Sprite;
-    public Sprite houseSprite;
-
-    public GameObject[] optionShapeArray;
-    public GameObject[] questionShapeArray;
-    public GameObject[] gridObjectArray;
-
-    List<GameObject> activeQuestionShapeList;
-    List<GameObject> activeGridList;
-
     /// <summary>
     /// Builds the machine round: eight grid cells in a fixed layout, nine question shapes, and one
     /// of three option sets. Each cell receives the list of shape types it accepts. The method only
