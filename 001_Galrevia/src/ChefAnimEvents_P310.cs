@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class ChefAnimEvents_P310 : MonoBehaviour {
-    public GameManager_P310 gameManager;
+    public GameManager_P310_AL gameManager;
     AudioSource audioSource;
 
 	// Use this for initialization

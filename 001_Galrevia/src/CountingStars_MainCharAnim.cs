@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class CountingStars_MainCharAnim : MonoBehaviour
 {
-    public GameManager_P275 gameManager;
+    public GameManager_P275_Proto gameManager;
 
     // Start is called before the first frame update
     void Start()

@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class CountingStars_StarOnClick : MonoBehaviour
 {
-    public GameManager_P275 gameManager;
+    public GameManager_P275_Proto gameManager;
     bool isAnimating = false;
     // Start is called before the first frame update
     void Start()

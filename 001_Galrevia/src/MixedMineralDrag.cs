@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class MixedMineralDrag : MonoBehaviour
 {
-    public GameManager_P314 manager;
+    public GameManager_P314_AL manager;
 
     public UILabel targetlabel;
 

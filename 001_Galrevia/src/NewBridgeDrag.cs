@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class NewBridgeDrag : MonoBehaviour
 {
-    public GameManager_P203 manager;
+    public GameManager_P203_AL manager;
     public Vector3 defaultpos;
     public UILabel childlabel;
     public UI2DSprite sprite;

@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class Node_P247 : MonoBehaviour
 {
-    public GameManager_P247 gameManager;
+    public GameManager_P247_AL gameManager;
     public List<GameObject> list_LinkedNodes = new List<GameObject>();
 
     // Use this for initialization

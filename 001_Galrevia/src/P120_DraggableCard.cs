@@ -11,7 +11,7 @@ public class P120_DraggableCard : MonoBehaviour {
 	public string answer;
 	public GameObject target;
 	private Vector3 oriPos;
-	private GameManager_P120 gameManager;
+	private GameManager_P120_AL gameManager;
 	private GameObject oriParent;
 	public AudioClip s_Zap;
 	public AudioClip s_onPress;
@@ -23,7 +23,7 @@ public class P120_DraggableCard : MonoBehaviour {
 		// where it sat at startup.
 		oriPos = gameObject.transform.localPosition;
 		oriParent = gameObject.transform.parent.gameObject;
-		gameManager = GameObject.FindGameObjectWithTag ("GameManager").GetComponent<GameManager_P120> ();
+		gameManager = GameObject.FindGameObjectWithTag ("GameManager").GetComponent<GameManager_P120_AL> ();
 	}
 	
 	// Update is called once per frame

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class P17_IndividualBallController : MonoBehaviour
 {
-    public P17_GameManager gameManager;
+    public P17_GameManager_MagicMix gameManager;
     public bool isFakeBall;
     private Vector3 DefaultSize;
 

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class SpaceDoor_CharAnimEvents : MonoBehaviour
 {
-    public GameManager_P226 gameManager;
+    public GameManager_P226_AL gameManager;
 
 
     //// FOR IDLE, HAPPY AND FAILED SCENES ////

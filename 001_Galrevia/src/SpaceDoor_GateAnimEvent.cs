@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class SpaceDoor_GateAnimEvent : MonoBehaviour
 {
-    public GameManager_P226 gameManager;
+    public GameManager_P226_AL gameManager;
     public string newText;
     AudioSource audioSource;
 

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class SpaceDoor_TabletNew : MonoBehaviour
 {
-    public GameManager_P226 gameManager;
+    public GameManager_P226_AL gameManager;
     public void Tablet_Pressed()
     {
         // Passes this tablet's first child label text to the answer animation.

@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public class TapAnimal : MonoBehaviour
 {
-    public GameManager_P299 manager;
+    public GameManager_P299_Proto manager;
     public GameObject highlight;
     public Animator selfanim, selfanim2, shadowanim;
     public AudioSource selfaudiosource, audiosource2;
@@ -27,7 +27,7 @@ public class TapAnimal : MonoBehaviour
     
     void Start()
     {
-        manager = FindObjectOfType<GameManager_P299>();
+        manager = FindObjectOfType<GameManager_P299_Proto>();
         randtimer = Random.Range(2f,4f);
         idle = true;
     }

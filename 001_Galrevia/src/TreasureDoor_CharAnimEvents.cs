@@ -7,7 +7,7 @@ using UnityEngine;
 public class TreasureDoor_CharAnimEvents : MonoBehaviour {
 
 	// Reference
-	public GameManager_P211 gameManager;
+	public GameManager_P211_AL gameManager;
 
 	public void ButtonSubmit_Pressed(){
 

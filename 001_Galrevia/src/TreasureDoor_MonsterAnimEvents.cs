@@ -3,7 +3,7 @@ using UnityEngine;
 public class TreasureDoor_MonsterAnimEvents : MonoBehaviour {
 
 	// Reference
-	public GameManager_P211 gameManager;
+	public GameManager_P211_AL gameManager;
 
 	/// <summary>
 	/// Plays a thump, then the failed animation on the main character's first child.

@@ -3,7 +3,7 @@ using UnityEngine;
 public class TreasureDoor_TabletSwapAnim : MonoBehaviour {
 
 	// Reference
-	public GameManager_P211 gameManager;
+	public GameManager_P211_AL gameManager;
 
 
 	// Use this for initialization

@@ -3,7 +3,7 @@ using UnityEngine;
 public class UnderwaterDoor_CharAnimEvents : MonoBehaviour
 {
 
-    public GameManager_P223 gameManager;
+    public GameManager_P223_AL gameManager;
 
     /// <summary>
     /// Called by an animation event on this character's clip.

@@ -3,7 +3,7 @@ using UnityEngine;
 public class UnderwaterDoor_MonsterAnimEvents : MonoBehaviour
 {
 
-    public GameManager_P223 gameManager;
+    public GameManager_P223_AL gameManager;
 
     public void Monster_Roar()
     {

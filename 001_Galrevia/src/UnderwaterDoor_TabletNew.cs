@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class UnderwaterDoor_TabletNew: MonoBehaviour {
 
-    public GameManager_P223 gameManager;
+    public GameManager_P223_AL gameManager;
 
     public void Tablet_HoverOver()
     {

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class WildernessInput : MonoBehaviour
 {
-    public GameManager_P299 manager;
+    public GameManager_P299_Proto manager;
     public TweenScale twscale;
     
     void Start()

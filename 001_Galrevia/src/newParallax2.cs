@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class newParallax2 : MonoBehaviour {
 
-    public GameManager_P229 manager;
+    public GameManager_P229_AL manager;
     public float minimumXpos;
     public float maximimXpos;
     public float speed;

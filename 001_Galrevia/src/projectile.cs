@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class projectile : MonoBehaviour
 {
-    public GameManager_P263 manager;
+    public GameManager_P263_AL manager;
 
     public LineRenderer slingshotfront, slingshotback;
     public AudioSource splatplayer;

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class recomposerscroll : MonoBehaviour 
 {
-	public GameManager_P201 manager;
+	public GameManager_P201_AL manager;
 	public int currnumber =0;
 	public float prevposy;
 	public float currenty;
