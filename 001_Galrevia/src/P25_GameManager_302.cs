@@ -132,8 +132,8 @@ public class P25_GameManager_302 : GameManager_ZapZapMath
     private Vector3 initialLeftDoorPosition = new Vector3();
     private Vector3 initialRightDoorPosition = new Vector3();
     private Vector3 initialAirshipPosition = new Vector3();
-    private P25_CharacterScript_302[] suspectScriptArray = new P25_CharacterScript_302[5];
-    private P25_CharacterScript_302[] policeScriptArray = new P25_CharacterScript_302[2];
+    private P57_CharacterScript[] suspectScriptArray = new P57_CharacterScript[5];
+    private P57_CharacterScript[] policeScriptArray = new P57_CharacterScript[2];
     private string localizedFromString;
    
     /// <summary>
@@ -211,13 +211,13 @@ public class P25_GameManager_302 : GameManager_ZapZapMath
         for (int i = 0; i < aimingObjectArray.Length; i++)
         {
             aimingObjectArray[i].GetComponent<UI2DSprite>().color = suspectColorArray[i];
-            suspectScriptArray[i] = suspectObjectArray[i].GetComponent<P25_CharacterScript_302>();
+            suspectScriptArray[i] = suspectObjectArray[i].GetComponent<P57_CharacterScript>();
         }
 
         // set up police object
         for (int i = 0; i < policemanObjectArray.Length; i++)
         {
-            policeScriptArray[i] = policemanObjectArray[i].GetComponent<P25_CharacterScript_302>();
+            policeScriptArray[i] = policemanObjectArray[i].GetComponent<P57_CharacterScript>();
         }
 
         // set up UI

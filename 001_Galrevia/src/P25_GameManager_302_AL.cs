@@ -135,8 +135,8 @@ public class P25_GameManager_302_AL : GameManager_ZapZapMath
 	public GameObject[] policemanObjectArray = new GameObject[2];
 
 	// char script
-	P25_CharacterScript_302[] suspectScriptArray = new P25_CharacterScript_302[5];
-	P25_CharacterScript_302[] policeScriptArray = new P25_CharacterScript_302[2];
+	P57_CharacterScript[] suspectScriptArray = new P57_CharacterScript[5];
+	P57_CharacterScript[] policeScriptArray = new P57_CharacterScript[2];
 
 	// result
 	public string userAnswerString;
@@ -317,12 +317,12 @@ public class P25_GameManager_302_AL : GameManager_ZapZapMath
 		for (int i = 0; i < aimingObjectArray.Length; i++)
 		{
 			aimingObjectArray[i].GetComponent<UI2DSprite>().color = suspectColorArray[i];
-			suspectScriptArray[i] = suspectObjectArray[i].GetComponent<P25_CharacterScript_302>();
+			suspectScriptArray[i] = suspectObjectArray[i].GetComponent<P57_CharacterScript>();
 		}
 
 		for (int i = 0; i < policemanObjectArray.Length; i++)
 		{
-			policeScriptArray[i] = policemanObjectArray[i].GetComponent<P25_CharacterScript_302>();
+			policeScriptArray[i] = policemanObjectArray[i].GetComponent<P57_CharacterScript>();
 		}
 
 		ownQuestionIndex = 0;

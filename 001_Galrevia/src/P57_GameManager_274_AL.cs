@@ -162,8 +162,8 @@ public class P57_GameManager_274_AL : GameManager_ZapZapMath
 	private bool[] isAimCorrectArray = new bool[4];
 
 	private UI2DSprite[] resultAimUI2DSpriteClass = new UI2DSprite[4];
-	private P25_CharacterScript_302[] suspectScriptArray = new P25_CharacterScript_302[5];
-	private P25_CharacterScript_302[] policeScriptArray = new P25_CharacterScript_302[2];
+	private P57_CharacterScript[] suspectScriptArray = new P57_CharacterScript[5];
+	private P57_CharacterScript[] policeScriptArray = new P57_CharacterScript[2];
 
 	private string localizedFromString;
 
@@ -279,12 +279,12 @@ public class P57_GameManager_274_AL : GameManager_ZapZapMath
 		{
 			aimColorArray[i] = aimingObjectArray[i].GetComponent<UI2DSprite>().color;
 			resultAimUI2DSpriteClass[i] = resultAimObjectArray[i].GetComponent<UI2DSprite>();
-			suspectScriptArray[i] = suspectObjectArray[i].GetComponent<P25_CharacterScript_302>();
+			suspectScriptArray[i] = suspectObjectArray[i].GetComponent<P57_CharacterScript>();
 		}
 
 		for (int i = 0; i < policemanObjectArray.Length; i++)
 		{
-			policeScriptArray[i] = policemanObjectArray[i].GetComponent<P25_CharacterScript_302>();
+			policeScriptArray[i] = policemanObjectArray[i].GetComponent<P57_CharacterScript>();
 		}
 
 		// ownQuestionIndex counts submitted questions here. Question selection uses the base class
