@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Debug, ILogger, ILogHandler, Logger and LogType (engine not rebuilt): writes to the console.
+// Stand-in for Unity's UnityEngine.Debug, ILogger and LogType (engine not rebuilt): writes to the console.
 using System;
 
 namespace UnityEngine
@@ -12,20 +12,12 @@ namespace UnityEngine
         Exception = 4
     }
 
-    public interface ILogHandler
+    public interface ILogger
     {
-        void LogFormat(LogType logType, Object context, string format, params object[] args);
-        void LogException(Exception exception, Object context);
-    }
-
-    public interface ILogger : ILogHandler
-    {
-        ILogHandler logHandler { get; set; }
         bool logEnabled { get; set; }
         LogType filterLogType { get; set; }
         bool IsLogTypeAllowed(LogType logType);
         void Log(LogType logType, object message);
-        void Log(LogType logType, object message, Object context);
         void Log(object message);
         void Log(string tag, object message);
         void LogWarning(string tag, object message);
@@ -34,18 +26,14 @@ namespace UnityEngine
         void LogFormat(LogType logType, string format, params object[] args);
     }
 
-    public class Logger : ILogger
+    // Unity's default logger, writing to the console.
+    internal sealed class ConsoleLogger : ILogger
     {
-        public Logger(ILogHandler logHandler)
-        {
-            this.logHandler = logHandler;
-            logEnabled = true;
-            filterLogType = LogType.Log;
-        }
+        public bool logEnabled { get; set; } = true;
+        public LogType filterLogType { get; set; } = LogType.Log;
 
-        public ILogHandler logHandler { get; set; }
-        public bool logEnabled { get; set; }
-        public LogType filterLogType { get; set; }
+        // Raised for every message written (condition, stack trace, type), for Application.logMessageReceived.
+        internal event Action<string, string, LogType> MessageLogged;
 
         public bool IsLogTypeAllowed(LogType logType)
         {
@@ -58,87 +46,58 @@ namespace UnityEngine
             return message == null ? "Null" : message.ToString();
         }
 
-        public void Log(LogType logType, object message)
+        void Write(LogType logType, string msg)
         {
-            if (IsLogTypeAllowed(logType)) logHandler.LogFormat(logType, null, "{0}", Text(message));
+            if (!IsLogTypeAllowed(logType)) return;
+            string prefix = logType == LogType.Error || logType == LogType.Assert ? "ERROR: " : logType == LogType.Warning ? "WARNING: " : "";
+            Console.Out.WriteLine(prefix + msg);
+            Action<string, string, LogType> h = MessageLogged;
+            if (h != null) h(msg, "", logType);
         }
 
-        public void Log(LogType logType, object message, Object context)
+        public void Log(LogType logType, object message)
         {
-            if (IsLogTypeAllowed(logType)) logHandler.LogFormat(logType, context, "{0}", Text(message));
+            Write(logType, Text(message));
         }
 
         public void Log(object message)
         {
-            Log(LogType.Log, message);
+            Write(LogType.Log, Text(message));
         }
 
         public void Log(string tag, object message)
         {
-            Log(LogType.Log, tag + ": " + Text(message));
+            Write(LogType.Log, tag + ": " + Text(message));
         }
 
         public void LogWarning(string tag, object message)
         {
-            Log(LogType.Warning, tag + ": " + Text(message));
+            Write(LogType.Warning, tag + ": " + Text(message));
         }
 
         public void LogError(string tag, object message)
         {
-            Log(LogType.Error, tag + ": " + Text(message));
+            Write(LogType.Error, tag + ": " + Text(message));
         }
 
         public void LogException(Exception exception)
         {
-            LogException(exception, null);
-        }
-
-        public void LogException(Exception exception, Object context)
-        {
             Engine.ExceptionCount++;
-            if (logEnabled) logHandler.LogException(exception, context);
+            if (!logEnabled) return;
+            Console.Out.WriteLine("EXCEPTION: " + exception);
+            Action<string, string, LogType> h = MessageLogged;
+            if (h != null) h(exception.GetType().Name + ": " + exception.Message, exception.StackTrace ?? "", LogType.Exception);
         }
 
         public void LogFormat(LogType logType, string format, params object[] args)
         {
-            if (IsLogTypeAllowed(logType)) logHandler.LogFormat(logType, null, format, args);
-        }
-
-        public void LogFormat(LogType logType, Object context, string format, params object[] args)
-        {
-            if (IsLogTypeAllowed(logType)) logHandler.LogFormat(logType, context, format, args);
+            Write(logType, args == null || args.Length == 0 ? format : string.Format(format, args));
         }
     }
 
     public static class Debug
     {
-        sealed class ConsoleLogHandler : ILogHandler
-        {
-            public void LogFormat(LogType logType, Object context, string format, params object[] args)
-            {
-                string msg = args == null || args.Length == 0 ? format : string.Format(format, args);
-                string prefix = logType == LogType.Error || logType == LogType.Assert ? "ERROR: " : logType == LogType.Warning ? "WARNING: " : "";
-                Console.Out.WriteLine(prefix + msg);
-                Raise(msg, "", logType);
-            }
-
-            public void LogException(Exception exception, Object context)
-            {
-                Console.Out.WriteLine("EXCEPTION: " + exception);
-                Raise(exception.GetType().Name + ": " + exception.Message, exception.StackTrace ?? "", LogType.Exception);
-            }
-
-            static void Raise(string condition, string stackTrace, LogType type)
-            {
-                Action<string, string, LogType> h = MessageLogged;
-                if (h != null) h(condition, stackTrace, type);
-            }
-        }
-
-        static readonly Logger s_Logger = new Logger(new ConsoleLogHandler());
-
-        // Raised for every message written (condition, stack trace, type), for Application.logMessageReceived.
-        internal static event Action<string, string, LogType> MessageLogged;
+        internal static readonly ConsoleLogger s_Logger = new ConsoleLogger();
 
         public static ILogger unityLogger
         {
@@ -163,7 +122,7 @@ namespace UnityEngine
 
         public static void Log(object message, Object context)
         {
-            s_Logger.Log(LogType.Log, message, context);
+            s_Logger.Log(LogType.Log, message);
         }
 
         public static void LogFormat(string format, params object[] args)
@@ -173,7 +132,7 @@ namespace UnityEngine
 
         public static void LogFormat(Object context, string format, params object[] args)
         {
-            s_Logger.LogFormat(LogType.Log, context, format, args);
+            s_Logger.LogFormat(LogType.Log, format, args);
         }
 
         public static void LogWarning(object message)
@@ -183,7 +142,7 @@ namespace UnityEngine
 
         public static void LogWarning(object message, Object context)
         {
-            s_Logger.Log(LogType.Warning, message, context);
+            s_Logger.Log(LogType.Warning, message);
         }
 
         public static void LogWarningFormat(string format, params object[] args)
@@ -193,7 +152,7 @@ namespace UnityEngine
 
         public static void LogWarningFormat(Object context, string format, params object[] args)
         {
-            s_Logger.LogFormat(LogType.Warning, context, format, args);
+            s_Logger.LogFormat(LogType.Warning, format, args);
         }
 
         public static void LogError(object message)
@@ -203,7 +162,7 @@ namespace UnityEngine
 
         public static void LogError(object message, Object context)
         {
-            s_Logger.Log(LogType.Error, message, context);
+            s_Logger.Log(LogType.Error, message);
         }
 
         public static void LogErrorFormat(string format, params object[] args)
@@ -213,17 +172,17 @@ namespace UnityEngine
 
         public static void LogErrorFormat(Object context, string format, params object[] args)
         {
-            s_Logger.LogFormat(LogType.Error, context, format, args);
+            s_Logger.LogFormat(LogType.Error, format, args);
         }
 
         public static void LogException(Exception exception)
         {
-            s_Logger.LogException(exception, null);
+            s_Logger.LogException(exception);
         }
 
         public static void LogException(Exception exception, Object context)
         {
-            s_Logger.LogException(exception, context);
+            s_Logger.LogException(exception);
         }
 
         public static void LogAssertion(object message)
@@ -233,7 +192,7 @@ namespace UnityEngine
 
         public static void LogAssertion(object message, Object context)
         {
-            s_Logger.Log(LogType.Assert, message, context);
+            s_Logger.Log(LogType.Assert, message);
         }
 
         public static void Assert(bool condition)
@@ -253,7 +212,7 @@ namespace UnityEngine
 
         public static void Assert(bool condition, object message, Object context)
         {
-            if (!condition) s_Logger.Log(LogType.Assert, message, context);
+            if (!condition) s_Logger.Log(LogType.Assert, message);
         }
 
         public static void DrawLine(Vector3 start, Vector3 end)
@@ -288,8 +247,5 @@ namespace UnityEngine
         {
         }
 
-        public static void Break()
-        {
-        }
     }
 }

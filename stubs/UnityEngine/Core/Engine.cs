@@ -736,7 +736,6 @@ namespace UnityEngine
             g.m_ActiveSelf = src.m_ActiveSelf;
             g.m_Scene = ActiveSceneName;
             g.isStatic = src.isStatic;
-            g.hideFlags = src.hideFlags;
             map[src] = g;
             Register(g);
             foreach (Component c in src.m_Components)
@@ -764,7 +763,6 @@ namespace UnityEngine
                 }
                 Behaviour b = c as Behaviour;
                 if (b != null) ((Behaviour)n).m_Enabled = b.m_Enabled;
-                n.hideFlags = c.hideFlags;
                 Attach(g, n);
                 map[c] = n;
                 pairs.Add(new KeyValuePair<Component, Component>(c, n));

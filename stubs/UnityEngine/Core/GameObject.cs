@@ -70,24 +70,10 @@ namespace UnityEngine
             }
         }
 
-        [Obsolete("use activeSelf / SetActive")]
-        public bool active
-        {
-            get { return activeInHierarchy; }
-            set { SetActive(value); }
-        }
-
         public void SetActive(bool value)
         {
             if (m_ActiveSelf == value) return;
             Engine.SetActive(this, value);
-        }
-
-        [Obsolete("use SetActive")]
-        public void SetActiveRecursively(bool state)
-        {
-            foreach (Transform t in Engine.Subtree(m_Transform))
-                t.m_GameObject.SetActive(state);
         }
 
         public string tag

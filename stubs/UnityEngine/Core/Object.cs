@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Object, ScriptableObject, TextAsset and HideFlags (engine not rebuilt): ids, destroyed-is-null, Destroy, Instantiate, Find.
+// Stand-in for Unity's UnityEngine.Object, ScriptableObject and TextAsset (engine not rebuilt): ids, destroyed-is-null, Destroy, Instantiate, Find.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -7,20 +7,6 @@ using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
-    [Flags]
-    public enum HideFlags
-    {
-        None = 0,
-        HideInHierarchy = 1,
-        HideInInspector = 2,
-        DontSaveInEditor = 4,
-        NotEditable = 8,
-        DontSaveInBuild = 16,
-        DontUnloadUnusedAsset = 32,
-        DontSave = 52,
-        HideAndDontSave = 61
-    }
-
     public class Object
     {
         static int nextId;
@@ -48,8 +34,6 @@ namespace UnityEngine
                 else m_Name = value;
             }
         }
-
-        public HideFlags hideFlags { get; set; }
 
         public int GetInstanceID()
         {

@@ -25,11 +25,6 @@ namespace UnityEngine.SceneManagement
             get { return m_Name; }
         }
 
-        public string path
-        {
-            get { return m_Name == null ? "" : "Assets/Scenes/" + m_Name + ".unity"; }
-        }
-
         public int buildIndex
         {
             get { return m_Name == null ? -1 : SceneManager.IndexOf(m_Name); }
@@ -38,21 +33,6 @@ namespace UnityEngine.SceneManagement
         public bool isLoaded
         {
             get { return m_Name != null && SceneManager.s_Loaded.Contains(m_Name); }
-        }
-
-        public int handle
-        {
-            get { return m_Name == null ? 0 : m_Name.GetHashCode(); }
-        }
-
-        public bool IsValid()
-        {
-            return m_Name != null;
-        }
-
-        public int rootCount
-        {
-            get { return GetRootGameObjects().Length; }
         }
 
         public GameObject[] GetRootGameObjects()
@@ -80,7 +60,7 @@ namespace UnityEngine.SceneManagement
 
         public override int GetHashCode()
         {
-            return handle;
+            return m_Name == null ? 0 : m_Name.GetHashCode();
         }
     }
 
@@ -135,23 +115,9 @@ namespace UnityEngine.SceneManagement
             get { return s_Loaded.Count; }
         }
 
-        public static int sceneCountInBuildSettings
-        {
-            get { return s_BuildNames.Count; }
-        }
-
         public static Scene GetActiveScene()
         {
             return new Scene(Engine.ActiveSceneName);
-        }
-
-        public static bool SetActiveScene(Scene scene)
-        {
-            if (!scene.isLoaded) return false;
-            Scene old = GetActiveScene();
-            Engine.ActiveSceneName = scene.name;
-            if (old != scene && activeSceneChanged != null) Engine.SafeCall(() => activeSceneChanged(old, scene));
-            return true;
         }
 
         public static Scene GetSceneAt(int index)
@@ -162,11 +128,6 @@ namespace UnityEngine.SceneManagement
         public static Scene GetSceneByName(string name)
         {
             return s_Loaded.Contains(name) ? new Scene(name) : default(Scene);
-        }
-
-        public static Scene GetSceneByBuildIndex(int buildIndex)
-        {
-            return new Scene(NameOf(buildIndex));
         }
 
         public static void LoadScene(string sceneName)

@@ -113,12 +113,6 @@ namespace UnityEngine
             return cur;
         }
 
-        [Obsolete("use Find")]
-        public Transform FindChild(string n)
-        {
-            return Find(n);
-        }
-
         public int GetSiblingIndex()
         {
             List<Transform> list = Engine.SiblingList(this);
@@ -233,10 +227,18 @@ namespace UnityEngine
             set { rotation = Quaternion.LookRotation(value); }
         }
 
-        public void SetPositionAndRotation(Vector3 position, Quaternion rotation)
+        public Matrix4x4 localToWorldMatrix
         {
-            this.position = position;
-            this.rotation = rotation;
+            get
+            {
+                Matrix4x4 m = Matrix4x4.TRS(m_LocalPosition, m_LocalRotation, m_LocalScale);
+                return m_Parent != null ? m_Parent.localToWorldMatrix * m : m;
+            }
+        }
+
+        public Matrix4x4 worldToLocalMatrix
+        {
+            get { return localToWorldMatrix.inverse; }
         }
 
         // ---- conversions ----
@@ -272,16 +274,6 @@ namespace UnityEngine
         public Vector3 TransformDirection(float x, float y, float z)
         {
             return TransformDirection(new Vector3(x, y, z));
-        }
-
-        public Vector3 InverseTransformDirection(Vector3 d)
-        {
-            return Quaternion.Inverse(rotation) * d;
-        }
-
-        public Vector3 TransformVector(Vector3 v)
-        {
-            return TransformPoint(v) - TransformPoint(Vector3.zero);
         }
 
         public Vector3 InverseTransformVector(Vector3 v)
