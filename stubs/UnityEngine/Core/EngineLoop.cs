@@ -102,6 +102,8 @@ namespace UnityEngine
             Time.fixedDeltaTime = 0.02f;
             Engine.Phase = 0;
             Engine.ExceptionCount = 0;
+            Debug.s_Logger.logEnabled = true;
+            Debug.s_Logger.filterLogType = LogType.Log;
         }
     }
 
