@@ -32,7 +32,6 @@ namespace UnityEngine
         public bool logEnabled { get; set; } = true;
         public LogType filterLogType { get; set; } = LogType.Log;
 
-        // Raised for every message written (condition, stack trace, type), for Application.logMessageReceived.
         internal event Action<string, string, LogType> MessageLogged;
 
         public bool IsLogTypeAllowed(LogType logType)
@@ -98,6 +97,13 @@ namespace UnityEngine
     public static class Debug
     {
         internal static readonly ConsoleLogger s_Logger = new ConsoleLogger();
+
+        // Raised for every message written (condition, stack trace, type), for Application.logMessageReceived.
+        internal static event Action<string, string, LogType> MessageLogged
+        {
+            add { s_Logger.MessageLogged += value; }
+            remove { s_Logger.MessageLogged -= value; }
+        }
 
         public static ILogger unityLogger
         {
