@@ -92,6 +92,12 @@ namespace UnityEngine
             Engine.ScheduleDestroy(obj, t);
         }
 
+        [Obsolete("use Object.Destroy instead.")]
+        public static void DestroyObject(Object obj)
+        {
+            Destroy(obj, 0f);
+        }
+
         public static void DestroyImmediate(Object obj)
         {
             if (IsNull(obj)) return;
