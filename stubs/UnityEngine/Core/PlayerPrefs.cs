@@ -10,7 +10,8 @@ namespace UnityEngine
     internal static class EngineSettings
     {
         internal static string PersistentDataPath = Path.Combine(Path.GetTempPath(), "GalreviaPlayer");
-        internal static bool IsDebugBuild = true;
+        // A release player (not a development build): Debug.isDebugBuild is false.
+        internal static bool IsDebugBuild;
     }
 
 
