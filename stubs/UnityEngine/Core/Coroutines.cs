@@ -74,6 +74,12 @@ namespace UnityEngine
 
         public float waitTime { get; set; }
 
+        // The wait starts when the coroutine yields it.
+        internal void Begin()
+        {
+            if (m_WaitUntil < 0f) m_WaitUntil = Time.realtimeSinceStartup + waitTime;
+        }
+
         public override bool keepWaiting
         {
             get

@@ -533,6 +533,8 @@ namespace UnityEngine
                 co.m_YieldPhase = Phase;
                 WaitForSeconds w = y as WaitForSeconds;
                 if (w != null) co.m_ResumeAt = Time.s_Time + w.m_Seconds;
+                WaitForSecondsRealtime rt = y as WaitForSecondsRealtime;
+                if (rt != null) rt.Begin();
                 return;
             }
         }
