@@ -1,0 +1,135 @@
+// Stand-in for NGUI's UICamera (global namespace, plug-in not shipped): keeps the event state NGUI shares (current camera and touch, last hit, hovered and selected objects); no input is read, events come from callers.
+using System.Collections.Generic;
+using UnityEngine;
+
+[RequireComponent(typeof(Camera))]
+public class UICamera : MonoBehaviour
+{
+	public enum EventType : int
+	{
+		World_3D,
+		UI_3D,
+		World_2D,
+		UI_2D,
+	}
+
+	public class MouseOrTouch
+	{
+		public Vector2 pos;
+		public Vector2 lastPos;
+		public Vector2 delta;
+		public Vector2 totalDelta;
+		public Camera pressedCam;
+		public GameObject last;
+		public GameObject current;
+		public GameObject pressed;
+		public GameObject dragged;
+		public float pressTime = 0f;
+		public float clickTime = 0f;
+		public bool touchBegan = true;
+		public bool pressStarted = false;
+		public bool dragStarted = false;
+		public int ignoreDelta = 0;
+
+		/// Seconds since the press began.
+		public float deltaTime { get { return Time.unscaledTime - pressTime; } }
+
+		public bool isOverUI { get { return current != null && current != fallThrough; } }
+	}
+
+	public static List<UICamera> list = new List<UICamera>();
+
+	public static UICamera current;
+	public static Camera currentCamera;
+	public static MouseOrTouch currentTouch;
+	public static int currentTouchID = -100;
+	public static RaycastHit lastHit;
+	public static Vector3 lastWorldPosition = Vector3.zero;
+	public static Vector2 lastEventPosition = Vector2.zero;
+	public static GameObject fallThrough;
+	public static GameObject hoveredObject;
+	public static bool isDragging = false;
+
+	static GameObject mSelected;
+
+	public EventType eventType = EventType.UI_3D;
+	public bool eventsGoToColliders = false;
+	public bool useMouse = true;
+	public bool useTouch = true;
+	public bool useKeyboard = true;
+	public bool useController = true;
+
+	Camera mCam;
+
+	public Camera cachedCamera
+	{
+		get
+		{
+			if (mCam == null) mCam = GetComponent<Camera>();
+			return mCam;
+		}
+	}
+
+	/// Camera of the first UICamera, as NGUI reports it.
+	public static Camera mainCamera
+	{
+		get
+		{
+			UICamera first = list.Count > 0 ? list[0] : null;
+			return first != null ? first.cachedCamera : null;
+		}
+	}
+
+	public static UICamera eventHandler { get { return list.Count > 0 ? list[0] : null; } }
+
+	public static int touchCount { get { return currentTouch != null && currentTouch.pressed != null ? 1 : 0; } }
+
+	public static bool isOverUI { get { return hoveredObject != null && hoveredObject != fallThrough; } }
+
+	/// Selecting an object sends OnSelect(false) to the one before and OnSelect(true) to it.
+	public static GameObject selectedObject
+	{
+		get { return mSelected; }
+		set
+		{
+			if (mSelected == value) return;
+			GameObject before = mSelected;
+			mSelected = value;
+			if (before != null) Notify(before, "OnSelect", false);
+			if (value != null) Notify(value, "OnSelect", true);
+		}
+	}
+
+	public static void Notify(GameObject go, string funcName, object obj)
+	{
+		if (go == null || !go.activeInHierarchy) return;
+		go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
+	}
+
+	public static bool IsHighlighted(GameObject go) { return hoveredObject == go; }
+
+	protected virtual void Awake()
+	{
+		mCam = GetComponent<Camera>();
+	}
+
+	protected virtual void OnEnable()
+	{
+		if (!list.Contains(this)) list.Add(this);
+		list.Sort(CompareFunc);
+	}
+
+	protected virtual void OnDisable()
+	{
+		list.Remove(this);
+	}
+
+	static int CompareFunc(UICamera a, UICamera b)
+	{
+		float da = a.cachedCamera != null ? a.cachedCamera.depth : 0f;
+		float db = b.cachedCamera != null ? b.cachedCamera.depth : 0f;
+		if (da < db) return 1;
+		if (da > db) return -1;
+		return 0;
+	}
+}
