@@ -1,0 +1,47 @@
+using System.Linq;
+using Galrevia.Player;
+using Galrevia.Tests.Support;
+using UnityEngine;
+using Xunit;
+
+namespace Galrevia.Tests
+{
+	[Collection("engine")]
+	public class LoginScreenTests
+	{
+		const string OlderVersion = "{\"status\":\"success\",\"data\":{\"ios\":\"4.0.0\",\"android\":\"4.0.0\"}}";
+
+		static void Launch()
+		{
+			EngineLoop.Reset();
+			SceneBuilder.Create<GameSetup>();
+			SceneBuilder.Create<LoginManagerGeneral>();
+			EngineLoop.Run(1f);
+		}
+
+		[Fact]
+		public void FirstLaunchIsTrackedOnceAndLoginScreenKeepsTheFirstGameCode()
+		{
+			using (LocalServer server = new LocalServer(request => OlderVersion))
+			{
+				Scene.Fresh();
+				GameSetting.ChangeDomainName(server.Url);
+				PlayerPrefs.SetString("X-game-code", "first01");
+
+				Launch();
+				Assert.Equal(1, PlayerPrefs.GetInt(GameSetup.IS_FIRST_TIME_TO_LAUNCH_APP));
+				Assert.Equal("true", PlayerPrefs.GetString("isShowAnnouncementBefore"));
+				Assert.Equal("first01", PlayerPrefs.GetString("Old-X-game-code"));
+				Assert.Contains(server.Requests, r => r.Path.Contains("apps/version/com.brinefen.zapzapmath/"));
+				Assert.Single(server.Requests, r => r.Body.Contains("launched_app_for_the_first_time"));
+
+				PlayerPrefs.SetString("X-game-code", "second02");
+				Launch();
+				Assert.Equal("first01", PlayerPrefs.GetString("Old-X-game-code"));
+				Assert.Single(server.Requests, r => r.Body.Contains("launched_app_for_the_first_time"));
+				Assert.Equal(2, server.Requests.Count(r => r.Body.Contains("action=launched_app&")));
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+	}
+}
