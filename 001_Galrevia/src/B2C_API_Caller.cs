@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using Galrevia.SystemActionExtensions;
 using Newtonsoft.Json;
 using UnityEngine;
-using WWWProcessor;
+using static WWWProcessor;
 
 public class B2C_API_Caller
 {

@@ -1,4 +1,4 @@
-using CoinRewardSystem;
+using static CoinRewardSystem;
 using System;
 using UnityEngine;
 using System.Collections.Generic;
