@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Events.UnityEvent family (engine not rebuilt): listeners added from code are kept and really called by Invoke; no persistent (inspector) listeners.
+// Stand-in for Unity's UnityEngine.Events.UnityEvent family, 0 to 4 arguments (engine not rebuilt): listeners added from code are kept and really called by Invoke; no persistent (inspector) listeners.
 using System;
 using System.Collections.Generic;
 
@@ -86,6 +86,19 @@ namespace UnityEngine.Events
         {
             foreach (Delegate call in GetCalls())
                 ((UnityAction<T0, T1, T2>)call)(arg0, arg1, arg2);
+        }
+    }
+
+    [Serializable]
+    public class UnityEvent<T0, T1, T2, T3> : UnityEventBase
+    {
+        public void AddListener(UnityAction<T0, T1, T2, T3> call) { AddCall(call); }
+        public void RemoveListener(UnityAction<T0, T1, T2, T3> call) { RemoveCall(call); }
+
+        public void Invoke(T0 arg0, T1 arg1, T2 arg2, T3 arg3)
+        {
+            foreach (Delegate call in GetCalls())
+                ((UnityAction<T0, T1, T2, T3>)call)(arg0, arg1, arg2, arg3);
         }
     }
 }
