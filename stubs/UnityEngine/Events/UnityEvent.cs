@@ -7,28 +7,36 @@ namespace UnityEngine.Events
     [Serializable]
     public abstract class UnityEventBase
     {
-        readonly List<Delegate> m_Calls = new List<Delegate>();
+        // Listeners added from code are runtime state, not serialized data: Unity's Instantiate does
+        // not copy them. Created on the first AddListener.
+        [NonSerialized]
+        List<Delegate> m_Calls;
 
         protected void AddCall(Delegate call)
         {
-            if (call != null)
-                m_Calls.Add(call);
+            if (call == null)
+                return;
+            if (m_Calls == null)
+                m_Calls = new List<Delegate>();
+            m_Calls.Add(call);
         }
 
         protected void RemoveCall(Delegate call)
         {
-            m_Calls.RemoveAll(c => c.Equals(call));
+            if (m_Calls != null)
+                m_Calls.RemoveAll(c => c.Equals(call));
         }
 
         // A copy, so a listener may add or remove listeners while the event runs.
         protected Delegate[] GetCalls()
         {
-            return m_Calls.ToArray();
+            return m_Calls != null ? m_Calls.ToArray() : new Delegate[0];
         }
 
         public void RemoveAllListeners()
         {
-            m_Calls.Clear();
+            if (m_Calls != null)
+                m_Calls.Clear();
         }
 
         public int GetPersistentEventCount()
