@@ -1,0 +1,425 @@
+// Stand-in for Unity's UnityEngine.Animator, animation clips and controllers (engine not rebuilt): plain; keeps parameters and the state last played, time moves only through Animator.Update.
+using System;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using System.Text;
+
+namespace UnityEngine
+{
+    public enum AnimatorCullingMode
+    {
+        AlwaysAnimate = 0,
+        CullUpdateTransforms = 1,
+        CullCompletely = 2
+    }
+
+    public enum AnimatorUpdateMode
+    {
+        Normal = 0,
+        AnimatePhysics = 1,
+        UnscaledTime = 2
+    }
+
+    public sealed class AnimationEvent
+    {
+        public string stringParameter { get; set; } = "";
+        public float floatParameter { get; set; }
+        public int intParameter { get; set; }
+        public Object objectReferenceParameter { get; set; }
+        public string functionName { get; set; } = "";
+        public float time { get; set; }
+    }
+
+    public sealed class AnimationClip : Object
+    {
+        private readonly List<AnimationEvent> m_Events = new List<AnimationEvent>();
+
+        public AnimationClip() { }
+
+        public float length { get; internal set; }
+        public float frameRate { get; set; } = 60f;
+        public WrapMode wrapMode { get; set; }
+        public bool legacy { get; set; }
+        public bool empty { get { return length <= 0f; } }
+        public bool isLooping { get { return wrapMode == WrapMode.Loop; } }
+
+        public AnimationEvent[] events
+        {
+            get { return m_Events.ToArray(); }
+            set
+            {
+                m_Events.Clear();
+                if (value != null) m_Events.AddRange(value);
+            }
+        }
+
+        public void AddEvent(AnimationEvent evt)
+        {
+            if (evt == null) throw new ArgumentNullException("evt");
+            m_Events.Add(evt);
+        }
+    }
+
+    public class RuntimeAnimatorController : Object
+    {
+        internal AnimationClip[] m_Clips = new AnimationClip[0];
+
+        public virtual AnimationClip[] animationClips { get { return (AnimationClip[])m_Clips.Clone(); } }
+    }
+
+    public class AnimatorOverrideController : RuntimeAnimatorController
+    {
+        private readonly Dictionary<string, AnimationClip> m_Overrides = new Dictionary<string, AnimationClip>();
+
+        public AnimatorOverrideController() { }
+
+        public AnimatorOverrideController(RuntimeAnimatorController controller) { runtimeAnimatorController = controller; }
+
+        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+
+        public AnimationClip this[string name]
+        {
+            get
+            {
+                AnimationClip c;
+                if (name != null && m_Overrides.TryGetValue(name, out c)) return c;
+                return null;
+            }
+            set
+            {
+                if (name == null) return;
+                if (value == null) m_Overrides.Remove(name);
+                else m_Overrides[name] = value;
+            }
+        }
+
+        public AnimationClip this[AnimationClip clip]
+        {
+            get { return clip == null ? null : this[clip.name]; }
+            set { if (clip != null) this[clip.name] = value; }
+        }
+
+        public int overridesCount { get { return runtimeAnimatorController == null ? 0 : runtimeAnimatorController.animationClips.Length; } }
+
+        public override AnimationClip[] animationClips
+        {
+            get
+            {
+                if (runtimeAnimatorController == null) return new AnimationClip[0];
+                AnimationClip[] clips = runtimeAnimatorController.animationClips;
+                for (int i = 0; i < clips.Length; i++)
+                {
+                    AnimationClip o = clips[i] == null ? null : this[clips[i].name];
+                    if (o != null) clips[i] = o;
+                }
+                return clips;
+            }
+        }
+
+        public void GetOverrides(List<KeyValuePair<AnimationClip, AnimationClip>> overrides)
+        {
+            if (overrides == null) throw new ArgumentNullException("overrides");
+            overrides.Clear();
+            if (runtimeAnimatorController == null) return;
+            foreach (AnimationClip c in runtimeAnimatorController.animationClips)
+                overrides.Add(new KeyValuePair<AnimationClip, AnimationClip>(c, this[c]));
+        }
+
+        public void ApplyOverrides(IList<KeyValuePair<AnimationClip, AnimationClip>> overrides)
+        {
+            if (overrides == null) throw new ArgumentNullException("overrides");
+            foreach (KeyValuePair<AnimationClip, AnimationClip> p in overrides) this[p.Key] = p.Value;
+        }
+    }
+
+    public struct AnimatorStateInfo
+    {
+        internal int m_FullPath;
+        internal int m_Name;
+        internal float m_NormalizedTime;
+        internal float m_Length;
+        internal float m_Speed;
+        internal bool m_Loop;
+
+        public bool IsName(string name)
+        {
+            int h = Animator.StringToHash(name);
+            return h == m_FullPath || h == m_Name;
+        }
+
+        public bool IsTag(string tag) { return false; }
+
+        public int fullPathHash { get { return m_FullPath; } }
+        public int nameHash { get { return m_FullPath; } }
+        public int shortNameHash { get { return m_Name; } }
+        public float normalizedTime { get { return m_NormalizedTime; } }
+        public float length { get { return m_Length; } }
+        public float speed { get { return m_Speed; } }
+        public float speedMultiplier { get { return 1f; } }
+        public int tagHash { get { return 0; } }
+        public bool loop { get { return m_Loop; } }
+    }
+
+    public struct AnimatorClipInfo
+    {
+        internal AnimationClip m_Clip;
+        internal float m_Weight;
+
+        public AnimationClip clip { get { return m_Clip; } }
+        public float weight { get { return m_Weight; } }
+    }
+
+    public class Animator : Behaviour
+    {
+        private const string BaseLayerName = "Base Layer";
+
+        private sealed class LayerState
+        {
+            internal string name;
+            internal int shortHash;
+            internal float normalizedTime;
+            internal float weight = 1f;
+        }
+
+        // Runtime state (parameters, playing states) belongs to this instance only: a copy made by
+        // Instantiate starts fresh, like Unity.
+        private sealed class RuntimeState
+        {
+            internal readonly Dictionary<int, float> floats = new Dictionary<int, float>();
+            internal readonly Dictionary<int, int> ints = new Dictionary<int, int>();
+            internal readonly Dictionary<int, bool> bools = new Dictionary<int, bool>();
+            internal readonly Dictionary<int, LayerState> layers = new Dictionary<int, LayerState>();
+        }
+
+        private static readonly ConditionalWeakTable<Animator, RuntimeState> s_States = new ConditionalWeakTable<Animator, RuntimeState>();
+        private static readonly Dictionary<int, string> s_Names = new Dictionary<int, string>();
+
+        private RuntimeState State { get { return s_States.GetValue(this, a => new RuntimeState()); } }
+
+        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+        public float speed { get; set; } = 1f;
+        public bool applyRootMotion { get; set; }
+        public AnimatorUpdateMode updateMode { get; set; }
+        public AnimatorCullingMode cullingMode { get; set; }
+        public bool keepAnimatorControllerStateOnDisable { get; set; }
+        public bool isInitialized { get { return runtimeAnimatorController != null; } }
+        public bool hasBoundPlayables { get { return false; } }
+        public int layerCount { get { return 1; } }
+
+        public static int StringToHash(string name)
+        {
+            if (name == null) name = "";
+            uint crc = 0xFFFFFFFFu;
+            foreach (byte b in Encoding.UTF8.GetBytes(name))
+            {
+                crc ^= b;
+                for (int k = 0; k < 8; k++) crc = (crc & 1u) != 0 ? (crc >> 1) ^ 0xEDB88320u : crc >> 1;
+            }
+            int hash = (int)~crc;
+            lock (s_Names) s_Names[hash] = name;
+            return hash;
+        }
+
+        // ---------------- parameters ----------------
+
+        public void SetFloat(string name, float value) { SetFloat(StringToHash(name), value); }
+        public void SetFloat(int id, float value) { State.floats[id] = value; }
+        public void SetFloat(string name, float value, float dampTime, float deltaTime) { SetFloat(name, value); }
+        public void SetFloat(int id, float value, float dampTime, float deltaTime) { SetFloat(id, value); }
+
+        public float GetFloat(string name) { return GetFloat(StringToHash(name)); }
+
+        public float GetFloat(int id)
+        {
+            float v;
+            return State.floats.TryGetValue(id, out v) ? v : 0f;
+        }
+
+        public void SetInteger(string name, int value) { SetInteger(StringToHash(name), value); }
+        public void SetInteger(int id, int value) { State.ints[id] = value; }
+
+        public int GetInteger(string name) { return GetInteger(StringToHash(name)); }
+
+        public int GetInteger(int id)
+        {
+            int v;
+            return State.ints.TryGetValue(id, out v) ? v : 0;
+        }
+
+        public void SetBool(string name, bool value) { SetBool(StringToHash(name), value); }
+        public void SetBool(int id, bool value) { State.bools[id] = value; }
+
+        public bool GetBool(string name) { return GetBool(StringToHash(name)); }
+
+        public bool GetBool(int id)
+        {
+            bool v;
+            return State.bools.TryGetValue(id, out v) && v;
+        }
+
+        // No transitions run here, so a trigger stays set until ResetTrigger.
+        public void SetTrigger(string name) { SetBool(name, true); }
+        public void SetTrigger(int id) { SetBool(id, true); }
+        public void ResetTrigger(string name) { SetBool(name, false); }
+        public void ResetTrigger(int id) { SetBool(id, false); }
+
+        // ---------------- states ----------------
+
+        private LayerState Layer(int layerIndex)
+        {
+            if (layerIndex < 0) layerIndex = 0;
+            LayerState s;
+            if (!State.layers.TryGetValue(layerIndex, out s))
+            {
+                s = new LayerState();
+                State.layers[layerIndex] = s;
+            }
+            return s;
+        }
+
+        private static string ShortName(string stateName)
+        {
+            if (stateName == null) return "";
+            if (stateName.StartsWith(BaseLayerName + ".", StringComparison.Ordinal)) return stateName.Substring(BaseLayerName.Length + 1);
+            return stateName;
+        }
+
+        private void Enter(int shortHash, string name, int layer, float normalizedTime)
+        {
+            LayerState s = Layer(layer);
+            bool same = s.shortHash == shortHash && s.name != null;
+            s.shortHash = shortHash;
+            s.name = name;
+            if (float.IsNegativeInfinity(normalizedTime))
+            {
+                if (!same) s.normalizedTime = 0f;
+            }
+            else s.normalizedTime = normalizedTime;
+        }
+
+        public void Play(string stateName) { Play(stateName, -1, float.NegativeInfinity); }
+        public void Play(string stateName, int layer) { Play(stateName, layer, float.NegativeInfinity); }
+
+        public void Play(string stateName, int layer, float normalizedTime)
+        {
+            string shortName = ShortName(stateName);
+            Enter(StringToHash(shortName), shortName, layer, normalizedTime);
+        }
+
+        public void Play(int stateNameHash) { Play(stateNameHash, -1, float.NegativeInfinity); }
+        public void Play(int stateNameHash, int layer) { Play(stateNameHash, layer, float.NegativeInfinity); }
+
+        public void Play(int stateNameHash, int layer, float normalizedTime)
+        {
+            string name;
+            lock (s_Names) s_Names.TryGetValue(stateNameHash, out name);
+            if (name != null && name.StartsWith(BaseLayerName + ".", StringComparison.Ordinal))
+            {
+                name = ShortName(name);
+                stateNameHash = StringToHash(name);
+            }
+            Enter(stateNameHash, name ?? "", layer, normalizedTime);
+        }
+
+        public void PlayInFixedTime(string stateName, int layer = -1, float fixedTime = float.NegativeInfinity)
+        {
+            Play(stateName, layer, float.IsNegativeInfinity(fixedTime) ? fixedTime : fixedTime / StateLength(ShortName(stateName)));
+        }
+
+        public void CrossFade(string stateName, float normalizedTransitionDuration, int layer = -1, float normalizedTimeOffset = float.NegativeInfinity)
+        {
+            Play(stateName, layer, normalizedTimeOffset);
+        }
+
+        public void CrossFade(int stateHashName, float normalizedTransitionDuration, int layer = -1, float normalizedTimeOffset = float.NegativeInfinity)
+        {
+            Play(stateHashName, layer, normalizedTimeOffset);
+        }
+
+        public void CrossFadeInFixedTime(string stateName, float fixedTransitionDuration, int layer = -1, float fixedTimeOffset = 0f)
+        {
+            PlayInFixedTime(stateName, layer, fixedTimeOffset);
+        }
+
+        // The controller's states are not known here; a state counts as present once it was played.
+        public bool HasState(int layerIndex, int stateID)
+        {
+            foreach (LayerState s in State.layers.Values)
+                if (s.name != null && s.shortHash == stateID) return true;
+            return false;
+        }
+
+        private AnimationClip ClipFor(string stateName)
+        {
+            if (runtimeAnimatorController == null || string.IsNullOrEmpty(stateName)) return null;
+            foreach (AnimationClip c in runtimeAnimatorController.animationClips)
+                if (c != null && c.name == stateName) return c;
+            return null;
+        }
+
+        // An empty state (no clip) lasts one second, as in Unity.
+        private float StateLength(string stateName)
+        {
+            AnimationClip c = ClipFor(stateName);
+            return c != null && c.length > 0f ? c.length : 1f;
+        }
+
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+        {
+            LayerState s = Layer(layerIndex);
+            AnimatorStateInfo info = new AnimatorStateInfo();
+            string name = s.name ?? "";
+            info.m_Name = s.name == null ? 0 : s.shortHash;
+            info.m_FullPath = s.name == null ? 0 : StringToHash(BaseLayerName + "." + name);
+            info.m_NormalizedTime = s.normalizedTime;
+            info.m_Length = StateLength(name);
+            info.m_Speed = 1f;
+            AnimationClip c = ClipFor(name);
+            info.m_Loop = c != null && c.isLooping;
+            return info;
+        }
+
+        public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
+
+        public bool IsInTransition(int layerIndex) { return false; }
+
+        public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex)
+        {
+            AnimationClip c = ClipFor(Layer(layerIndex).name);
+            if (c == null) return new AnimatorClipInfo[0];
+            return new AnimatorClipInfo[] { new AnimatorClipInfo { m_Clip = c, m_Weight = 1f } };
+        }
+
+        public int GetCurrentAnimatorClipInfoCount(int layerIndex) { return GetCurrentAnimatorClipInfo(layerIndex).Length; }
+
+        public AnimatorClipInfo[] GetNextAnimatorClipInfo(int layerIndex) { return new AnimatorClipInfo[0]; }
+
+        public string GetLayerName(int layerIndex) { return layerIndex == 0 ? BaseLayerName : null; }
+
+        public int GetLayerIndex(string layerName) { return layerName == BaseLayerName ? 0 : -1; }
+
+        public float GetLayerWeight(int layerIndex) { return layerIndex == 0 ? 1f : Layer(layerIndex).weight; }
+
+        public void SetLayerWeight(int layerIndex, float weight) { Layer(layerIndex).weight = weight; }
+
+        // Advances every playing state by deltaTime at the animator's speed.
+        public void Update(float deltaTime)
+        {
+            foreach (LayerState s in State.layers.Values)
+            {
+                if (s.name == null) continue;
+                s.normalizedTime += deltaTime * speed / StateLength(s.name);
+            }
+        }
+
+        // Back to the default state with every parameter cleared.
+        public void Rebind()
+        {
+            RuntimeState st = State;
+            st.floats.Clear();
+            st.ints.Clear();
+            st.bools.Clear();
+            st.layers.Clear();
+        }
+    }
+}
