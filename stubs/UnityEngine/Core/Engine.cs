@@ -736,7 +736,6 @@ namespace UnityEngine
             g.m_ActiveSelf = src.m_ActiveSelf;
             g.m_Scene = ActiveSceneName;
             g.isStatic = src.isStatic;
-            g.hideFlags = src.hideFlags;
             map[src] = g;
             Register(g);
             foreach (Component c in src.m_Components)
@@ -764,7 +763,6 @@ namespace UnityEngine
                 }
                 Behaviour b = c as Behaviour;
                 if (b != null) ((Behaviour)n).m_Enabled = b.m_Enabled;
-                n.hideFlags = c.hideFlags;
                 Attach(g, n);
                 map[c] = n;
                 pairs.Add(new KeyValuePair<Component, Component>(c, n));
@@ -825,7 +823,7 @@ namespace UnityEngine
                 foreach (object e in src) nl.Add(CopyValue(e, map, depth + 1));
                 return nl;
             }
-            if (depth < 8 && t.IsSerializable && t.Assembly != typeof(object).Assembly && (t.Namespace == null || !t.Namespace.StartsWith("System")))
+            if (depth < 8 && (t.Attributes & TypeAttributes.Serializable) != 0 && t.Assembly != typeof(object).Assembly && (t.Namespace == null || !t.Namespace.StartsWith("System")))
             {
                 object n = RuntimeHelpers.GetUninitializedObject(t);
                 map[v] = n;
