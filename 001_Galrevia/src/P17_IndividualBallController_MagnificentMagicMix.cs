@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class P17_IndividualBallController_MagnificentMagicMix : MonoBehaviour {
 
-    public P17_GameManager_MagnificentMagicMix gameManager;
+    public P17_GameManager_MagicMix gameManager;
     public bool isFakeBall;
     Vector3 DefaultSize;
     /// <summary>

@@ -20,7 +20,7 @@ public class P26_SandGridScript : MonoBehaviour
 	public GameObject smokeParticleObject;
 
 	public P26_GameManager_210 adScriptManager;
-	public P26_GameManager_210_NewUI gameManagerScript;
+	public P26_GameManager_210 gameManagerScript;
 	
 	public Sprite[] rockSpriteArray = new Sprite[3];
 

@@ -24,7 +24,7 @@ public class P30_SnakeScript_300_Proto : MonoBehaviour {
 	private List<int> randomizeSnakeGridID = new List<int>();
 	public float secPerMove;
 	public bool isAutoMove,isMoving,isMoveUp,isMoveDown,isMoveLeft,isMoveRight,isAlive,isDead,isFirstMove,isChangedMovement,isAllEggsAte;
-	private P30_GameManager_300_Proto gameManagerCS;
+	private P30_GameManager_300 gameManagerCS;
 	private int spriteSize,totalGridX,totalGridY;
 	private float currentCountdown;
 	public int currentHeadX,currentHeadY,currentHeadGridID;
@@ -39,7 +39,7 @@ public class P30_SnakeScript_300_Proto : MonoBehaviour {
 	public GameObject hintscreen;
 
 	void Start () {
-		gameManagerCS = gameObject.GetComponent<P30_GameManager_300_Proto>();
+		gameManagerCS = gameObject.GetComponent<P30_GameManager_300>();
 		head2DSpriteClass = snakeHeadObject.GetComponent<UI2DSprite>();
 		foreach (GameObject snakeBodyObject in snakeBodyObjectList)
 		{

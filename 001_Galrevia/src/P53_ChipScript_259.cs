@@ -12,7 +12,7 @@ public class P53_ChipScript_259 : MonoBehaviour
 	public bool isCollided;
 	private int optionValue;
 	public Vector3 questionPosition;
-	public P53_GameManager_259_New gameManager259New;
+	public P53_GameManager_259_AL gameManager259New;
 	private BoxCollider2D optionCollider;
 	private TweenColor chipTColorClass;
 

@@ -22,7 +22,7 @@ public class P53_SlotScript_259 : MonoBehaviour {
 	private TweenColor slotZappingTColor;
 	private Color initialSlotColor;
 
-	public P53_GameManager_259_New gameManager259New;
+	public P53_GameManager_259_AL gameManager259New;
 	
 	// Use this for initialization
 	void Start () {
