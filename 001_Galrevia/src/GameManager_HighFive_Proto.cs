@@ -1,0 +1,47 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// High Five board: the player drags the hand from its dock onto a person. The high-fived target is
+/// the answer; after a short cheer the hand is back at the dock for the next one.
+/// </summary>
+public class GameManager_HighFive_Proto : MonoBehaviour
+{
+    // The hand's dock; its TweenAlpha is the light shown while the hand is away from it.
+    public GameObject hand_Dock;
+    public HighFive_Hand_Proto hand;
+    public float cheerDuration = 1f;
+
+    // Target of the last high five, and how many were given.
+    public GameObject highFivedTarget;
+    public int highFiveCount;
+
+    /// <summary>
+    /// Runs on the manager because the hand hides itself right after the slap.
+    /// </summary>
+    public IEnumerator Anim_HighFive(GameObject in_target)
+    {
+        highFivedTarget = in_target;
+        highFiveCount++;
+
+        yield return new WaitForSeconds(cheerDuration);
+
+        hand_Dock.GetComponent<TweenAlpha>().PlayReverse();
+        hand.gameObject.SetActive(true);
+    }
+
+    // Grow tweens of the targets, shrunk back when an answer is taken back.
+    public TweenScale[] targetTweens;
+
+    /// <summary>
+    /// Puts every target back to its normal size.
+    /// </summary>
+    public void ResetTargetTweens()
+    {
+        foreach (TweenScale targetTween in targetTweens)
+        {
+            targetTween.ResetToBeginning();
+            targetTween.enabled = false;
+        }
+    }
+}
