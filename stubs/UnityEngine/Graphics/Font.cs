@@ -1,6 +1,14 @@
-// Stand-in for Unity's UnityEngine.Font (engine not rebuilt): a named placeholder with no glyphs.
+// Stand-in for Unity's UnityEngine.Font and FontStyle (engine not rebuilt): a named placeholder with no glyphs.
 namespace UnityEngine
 {
+    public enum FontStyle
+    {
+        Normal = 0,
+        Bold = 1,
+        Italic = 2,
+        BoldAndItalic = 3
+    }
+
     public sealed class Font : Object
     {
         public Font()
