@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Events.UnityEvent family (engine not rebuilt): listeners added from code are kept and really called by Invoke; no persistent (inspector) listeners.
+// Stand-in for Unity's UnityEngine.Events.UnityEvent family, 0 to 4 arguments (engine not rebuilt): listeners added from code are kept and really called by Invoke; no persistent (inspector) listeners.
 using System;
 using System.Collections.Generic;
 
@@ -7,28 +7,36 @@ namespace UnityEngine.Events
     [Serializable]
     public abstract class UnityEventBase
     {
-        readonly List<Delegate> m_Calls = new List<Delegate>();
+        // Listeners added from code are runtime state, not serialized data: Unity's Instantiate does
+        // not copy them. Created on the first AddListener.
+        [NonSerialized]
+        List<Delegate> m_Calls;
 
         protected void AddCall(Delegate call)
         {
-            if (call != null)
-                m_Calls.Add(call);
+            if (call == null)
+                return;
+            if (m_Calls == null)
+                m_Calls = new List<Delegate>();
+            m_Calls.Add(call);
         }
 
         protected void RemoveCall(Delegate call)
         {
-            m_Calls.RemoveAll(c => c.Equals(call));
+            if (m_Calls != null)
+                m_Calls.RemoveAll(c => c.Equals(call));
         }
 
         // A copy, so a listener may add or remove listeners while the event runs.
         protected Delegate[] GetCalls()
         {
-            return m_Calls.ToArray();
+            return m_Calls != null ? m_Calls.ToArray() : new Delegate[0];
         }
 
         public void RemoveAllListeners()
         {
-            m_Calls.Clear();
+            if (m_Calls != null)
+                m_Calls.Clear();
         }
 
         public int GetPersistentEventCount()
@@ -86,6 +94,19 @@ namespace UnityEngine.Events
         {
             foreach (Delegate call in GetCalls())
                 ((UnityAction<T0, T1, T2>)call)(arg0, arg1, arg2);
+        }
+    }
+
+    [Serializable]
+    public class UnityEvent<T0, T1, T2, T3> : UnityEventBase
+    {
+        public void AddListener(UnityAction<T0, T1, T2, T3> call) { AddCall(call); }
+        public void RemoveListener(UnityAction<T0, T1, T2, T3> call) { RemoveCall(call); }
+
+        public void Invoke(T0 arg0, T1 arg1, T2 arg2, T3 arg3)
+        {
+            foreach (Delegate call in GetCalls())
+                ((UnityAction<T0, T1, T2, T3>)call)(arg0, arg1, arg2, arg3);
         }
     }
 }
