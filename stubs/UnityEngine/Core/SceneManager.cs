@@ -235,7 +235,6 @@ namespace UnityEngine.SceneManagement
             s_Loaded.Add(name);
             Engine.ActiveSceneName = name;
             Time.s_LevelLoadTime = Time.s_Time;
-            Debug.Log("[Engine] Scene loaded: " + name);
             foreach (string u in unloaded)
                 if (sceneUnloaded != null) Engine.SafeCall(() => sceneUnloaded(new Scene(u)));
             Scene scene = new Scene(name);
@@ -246,7 +245,6 @@ namespace UnityEngine.SceneManagement
         static void LoadAdditive(string name)
         {
             if (!s_Loaded.Contains(name)) s_Loaded.Add(name);
-            Debug.Log("[Engine] Scene loaded (additive): " + name);
             Scene scene = new Scene(name);
             if (sceneLoaded != null) Engine.SafeCall(() => sceneLoaded(scene, LoadSceneMode.Additive));
         }
