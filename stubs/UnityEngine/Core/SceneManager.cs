@@ -27,7 +27,7 @@ namespace UnityEngine.SceneManagement
 
         public int buildIndex
         {
-            get { return m_Name == null ? -1 : SceneManager.IndexOf(m_Name); }
+            get { return string.IsNullOrEmpty(m_Name) ? -1 : SceneManager.IndexOf(m_Name); }
         }
 
         public bool isLoaded
@@ -83,6 +83,7 @@ namespace UnityEngine.SceneManagement
         public static event UnityAction<Scene> sceneUnloaded;
         public static event UnityAction<Scene, Scene> activeSceneChanged;
 
+        // No build settings are written: a scene gets the next build index when first named.
         internal static int IndexOf(string name)
         {
             int i = s_BuildNames.IndexOf(name);
@@ -96,8 +97,9 @@ namespace UnityEngine.SceneManagement
 
         static string NameOf(int buildIndex)
         {
-            if (buildIndex >= 0 && buildIndex < s_BuildNames.Count) return s_BuildNames[buildIndex];
-            return "Scene" + buildIndex;
+            if (buildIndex < 0) return "Scene" + buildIndex;
+            while (s_BuildNames.Count <= buildIndex) s_BuildNames.Add("Scene" + s_BuildNames.Count);
+            return s_BuildNames[buildIndex];
         }
 
         internal static string SceneNameOf(GameObject root)
@@ -192,7 +194,7 @@ namespace UnityEngine.SceneManagement
             p.Mode = mode;
             p.Unload = unload;
             p.Op = new AsyncOperation();
-            IndexOf(p.Name);
+            if (p.Name.Length > 0) IndexOf(p.Name);
             s_Pending.Add(p);
             return p.Op;
         }
@@ -261,6 +263,7 @@ namespace UnityEngine.SceneManagement
         internal static void ResetAll()
         {
             s_Pending.Clear();
+            s_BuildNames.Clear();
             s_Loaded.Clear();
             s_Loaded.Add("");
             Engine.ActiveSceneName = "";
