@@ -431,9 +431,9 @@ namespace UnityEngine
                 foreach (Transform t in sub)
                 {
                     GameObject x = t.m_GameObject;
+                    s_Objects.Remove(x);
                     foreach (Component c in x.m_Components) Kill(c);
                     x.m_Destroyed = true;
-                    s_Objects.Remove(x);
                 }
             }
             else if (comp != null)
@@ -589,7 +589,7 @@ namespace UnityEngine
         {
             foreach (Coroutine c in s_Coroutines)
             {
-                if (c.m_Owner != owner && !ReferenceEquals(c.m_Owner, owner)) continue;
+                if (!ReferenceEquals(c.m_Owner, owner)) continue;
                 if (routine != null && c.m_Routine == routine) c.m_Done = true;
                 if (co != null && ReferenceEquals(c, co)) c.m_Done = true;
                 if (methodName != null && c.m_MethodName == methodName) c.m_Done = true;
