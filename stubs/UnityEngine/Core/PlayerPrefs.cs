@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.PlayerPrefs (engine not rebuilt): a key-value store kept in a JSON file under the persistent data path on Save.
+// Stand-in for Unity's UnityEngine.PlayerPrefs (engine not rebuilt): a key-value store kept in a JSON file under the persistent data path on Save; EngineSettings holds the stand-in's own settings (that path, debug build).
 using System;
 using System.Collections.Generic;
 using System.IO;
