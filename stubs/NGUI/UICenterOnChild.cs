@@ -49,7 +49,6 @@ public class UICenterOnChild : MonoBehaviour
 	}
 
 	/// Centres on the active child nearest to the panel's centre.
-	[ContextMenu("Execute")]
 	public void Recenter()
 	{
 		if (!FindScrollView()) return;

@@ -114,7 +114,6 @@ public class UIGrid : UIWidgetContainer
 		enabled = false;
 	}
 
-	[ContextMenu("Execute")]
 	public virtual void Reposition()
 	{
 		if (!mInitDone && gameObject.activeInHierarchy) Init();

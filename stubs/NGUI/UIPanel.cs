@@ -29,6 +29,7 @@ public class UIPanel : UIRect
 	[SerializeField] int mDepth = 0;
 	[SerializeField] int mSortingOrder = 0;
 	[SerializeField] string mSortingLayerName;
+	[SerializeField] bool mUseSortingOrder = false;
 
 	public int startingRenderQueue = 3000;
 
@@ -63,6 +64,12 @@ public class UIPanel : UIRect
 	{
 		get { return mSortingOrder; }
 		set { mSortingOrder = value; }
+	}
+
+	public bool useSortingOrder
+	{
+		get { return mUseSortingOrder; }
+		set { mUseSortingOrder = value; }
 	}
 
 	public string sortingLayerName

@@ -133,7 +133,6 @@ public class UIScrollView : MonoBehaviour
 	public void InvalidateBounds() { mCalculatedBounds = false; }
 
 	/// Moves the content so it starts at its top-left (or pivot) edge.
-	[ContextMenu("Reset Clipping Position")]
 	public void ResetPosition()
 	{
 		if (!gameObject.activeInHierarchy) return;

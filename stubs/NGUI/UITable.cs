@@ -72,7 +72,6 @@ public class UITable : UIWidgetContainer
 	}
 
 	/// Cells are as wide as the widest child of their column and as tall as the tallest of their row.
-	[ContextMenu("Execute")]
 	public virtual void Reposition()
 	{
 		mReposition = false;
