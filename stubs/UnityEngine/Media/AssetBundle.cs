@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.AssetBundle and its requests (engine not rebuilt): no bundle files exist here, so every load answers like a missing bundle.
+// Stand-in for Unity's UnityEngine.AssetBundle, its requests and Caching (engine not rebuilt): no bundle files exist here, so every load answers like a missing bundle.
 using System;
 
 namespace UnityEngine
@@ -71,5 +71,15 @@ namespace UnityEngine
         public string[] GetAllAssetBundles() { return new string[0]; }
         public string[] GetAllDependencies(string assetBundleName) { return new string[0]; }
         public string[] GetDirectDependencies(string assetBundleName) { return new string[0]; }
+    }
+
+    public sealed class Caching
+    {
+        // Nothing is ever downloaded into a cache here.
+        public static bool ready { get { return true; } }
+
+        public static bool IsVersionCached(string url, int version) { return false; }
+
+        public static bool CleanCache() { return true; }
     }
 }

@@ -167,6 +167,9 @@ namespace UnityEngine
             public MinMaxCurve rateOverDistance { get { return m_ParticleSystem.m_RateOverDistance; } set { m_ParticleSystem.m_RateOverDistance = value; } }
         }
 
+        [System.Obsolete("playOnAwake property is deprecated. Use main.playOnAwake instead.")]
+        public bool playOnAwake { get { return m_PlayOnAwake; } set { m_PlayOnAwake = value; } }
+
         public MainModule main { get { return new MainModule { m_ParticleSystem = this }; } }
         public EmissionModule emission { get { return new EmissionModule { m_ParticleSystem = this }; } }
 
