@@ -17,6 +17,7 @@ public static class NGUIText
 	public static UIFont bitmapFont;
 	public static Font dynamicFont;
 	public static int fontSize = 16;
+	public static FontStyle fontStyle = FontStyle.Normal;
 	public static Alignment alignment = Alignment.Left;
 	public static Color tint = Color.white;
 	public static int rectWidth = 1000000;

@@ -39,6 +39,7 @@ public class UILabel : UIWidget
 	[SerializeField] Font mTrueTypeFont;
 	[SerializeField] string mText = "";
 	[SerializeField] int mFontSize = 16;
+	[SerializeField] FontStyle mFontStyle = FontStyle.Normal;
 	[SerializeField] NGUIText.Alignment mAlignment = NGUIText.Alignment.Automatic;
 	[SerializeField] Effect mEffectStyle = Effect.None;
 	[SerializeField] Color mEffectColor = Color.black;
@@ -91,6 +92,12 @@ public class UILabel : UIWidget
 	}
 
 	public int defaultFontSize { get { return mFont != null ? mFont.defaultSize : mFontSize; } }
+
+	public FontStyle fontStyle
+	{
+		get { return mFontStyle; }
+		set { if (mFontStyle != value) { mFontStyle = value; mShouldProcess = true; MarkAsChanged(); } }
+	}
 
 	public NGUIText.Alignment alignment
 	{
@@ -229,6 +236,7 @@ public class UILabel : UIWidget
 	public void UpdateNGUIText()
 	{
 		NGUIText.fontSize = mFontSize;
+		NGUIText.fontStyle = mFontStyle;
 		NGUIText.rectWidth = mWidth;
 		NGUIText.rectHeight = mHeight;
 		NGUIText.spacingX = mSpacingX;
