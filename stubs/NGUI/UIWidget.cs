@@ -46,6 +46,7 @@ public class UIWidget : UIRect
 	public virtual int minWidth { get { return 2; } }
 	public virtual int minHeight { get { return 2; } }
 
+	/// With keepAspectRatio, the side not named by it follows the other (see SetDimensions).
 	public int width
 	{
 		get { return mWidth; }
@@ -53,9 +54,7 @@ public class UIWidget : UIRect
 		{
 			int min = minWidth;
 			if (value < min) value = min;
-			if (mWidth == value && keepAspectRatio != AspectRatioSource.BasedOnHeight) return;
-			if (keepAspectRatio == AspectRatioSource.BasedOnHeight) SetDimensions(value, Mathf.RoundToInt(value / aspectRatio));
-			else SetDimensions(value, mHeight);
+			if (mWidth != value && keepAspectRatio != AspectRatioSource.BasedOnHeight) SetDimensions(value, mHeight);
 		}
 	}
 
@@ -66,9 +65,7 @@ public class UIWidget : UIRect
 		{
 			int min = minHeight;
 			if (value < min) value = min;
-			if (mHeight == value && keepAspectRatio != AspectRatioSource.BasedOnWidth) return;
-			if (keepAspectRatio == AspectRatioSource.BasedOnWidth) SetDimensions(Mathf.RoundToInt(value * aspectRatio), value);
-			else SetDimensions(mWidth, value);
+			if (mHeight != value && keepAspectRatio != AspectRatioSource.BasedOnWidth) SetDimensions(mWidth, value);
 		}
 	}
 
@@ -208,14 +205,15 @@ public class UIWidget : UIRect
 
 	public void SetDimensions(int w, int h)
 	{
-		if (mWidth != w || mHeight != h)
-		{
-			mWidth = w;
-			mHeight = h;
-			mChanged = true;
-			if (autoResizeBoxCollider) ResizeCollider();
-			if (onChange != null) onChange();
-		}
+		if (keepAspectRatio == AspectRatioSource.BasedOnWidth) h = Mathf.RoundToInt(w / aspectRatio);
+		else if (keepAspectRatio == AspectRatioSource.BasedOnHeight) w = Mathf.RoundToInt(h * aspectRatio);
+		if (mWidth == w && mHeight == h) return;
+		mWidth = w;
+		mHeight = h;
+		if (keepAspectRatio == AspectRatioSource.Free && h != 0) aspectRatio = (float)w / h;
+		mChanged = true;
+		if (autoResizeBoxCollider) ResizeCollider();
+		if (onChange != null) onChange();
 	}
 
 	public void SetRect(float x, float y, float width, float height)
