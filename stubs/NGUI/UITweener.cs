@@ -148,27 +148,39 @@ public abstract class UITweener : MonoBehaviour
 
 		UITweener outer = current;
 		current = this;
-		if (onFinished != null)
+		try
 		{
-			// Callbacks may add, set or remove callbacks while they run: the running list is kept
-			// aside, and whatever was added meanwhile joins what stays of it.
-			List<EventDelegate> running = onFinished;
-			mTemp = running;
-			onFinished = new List<EventDelegate>();
-			EventDelegate.Execute(running);
-			List<EventDelegate> added = onFinished;
-			onFinished = new List<EventDelegate>();
-			for (int i = 0; i < added.Count; ++i) EventDelegate.Add(onFinished, added[i], added[i] != null && added[i].oneShot);
-			for (int i = 0; i < running.Count; ++i)
+			if (onFinished != null)
 			{
-				EventDelegate ed = running[i];
-				if (ed != null && !ed.oneShot) EventDelegate.Add(onFinished, ed, false);
+				// Callbacks may add, set or remove callbacks while they run: the running list is kept
+				// aside, and whatever was added meanwhile joins what stays of it.
+				List<EventDelegate> running = onFinished;
+				mTemp = running;
+				onFinished = new List<EventDelegate>();
+				try
+				{
+					EventDelegate.Execute(running);
+				}
+				finally
+				{
+					List<EventDelegate> added = onFinished;
+					onFinished = new List<EventDelegate>();
+					for (int i = 0; i < added.Count; ++i) EventDelegate.Add(onFinished, added[i], added[i] != null && added[i].oneShot);
+					for (int i = 0; i < running.Count; ++i)
+					{
+						EventDelegate ed = running[i];
+						if (ed != null && !ed.oneShot) EventDelegate.Add(onFinished, ed, false);
+					}
+					mTemp = null;
+				}
 			}
-			mTemp = null;
+			if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished))
+				eventReceiver.SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
 		}
-		if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished))
-			eventReceiver.SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
-		current = outer;
+		finally
+		{
+			current = outer;
+		}
 	}
 
 	public void SetOnFinished(EventDelegate.Callback del) { EventDelegate.Set(onFinished, del); }
