@@ -21,27 +21,10 @@ namespace UnityEngine.Events
             m_Calls.Add(call);
         }
 
-        protected void RemoveCall(Delegate call)
-        {
-            if (m_Calls != null)
-                m_Calls.RemoveAll(c => c.Equals(call));
-        }
-
-        // A copy, so a listener may add or remove listeners while the event runs.
+        // A copy, so a listener may add listeners while the event runs.
         protected Delegate[] GetCalls()
         {
             return m_Calls != null ? m_Calls.ToArray() : new Delegate[0];
-        }
-
-        public void RemoveAllListeners()
-        {
-            if (m_Calls != null)
-                m_Calls.Clear();
-        }
-
-        public int GetPersistentEventCount()
-        {
-            return 0;
         }
     }
 
@@ -49,7 +32,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) { AddCall(call); }
-        public void RemoveListener(UnityAction call) { RemoveCall(call); }
 
         public void Invoke()
         {
@@ -62,7 +44,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) { AddCall(call); }
-        public void RemoveListener(UnityAction<T0> call) { RemoveCall(call); }
 
         public void Invoke(T0 arg0)
         {
@@ -75,7 +56,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0, T1> : UnityEventBase
     {
         public void AddListener(UnityAction<T0, T1> call) { AddCall(call); }
-        public void RemoveListener(UnityAction<T0, T1> call) { RemoveCall(call); }
 
         public void Invoke(T0 arg0, T1 arg1)
         {
@@ -88,7 +68,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0, T1, T2> : UnityEventBase
     {
         public void AddListener(UnityAction<T0, T1, T2> call) { AddCall(call); }
-        public void RemoveListener(UnityAction<T0, T1, T2> call) { RemoveCall(call); }
 
         public void Invoke(T0 arg0, T1 arg1, T2 arg2)
         {
@@ -101,7 +80,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0, T1, T2, T3> : UnityEventBase
     {
         public void AddListener(UnityAction<T0, T1, T2, T3> call) { AddCall(call); }
-        public void RemoveListener(UnityAction<T0, T1, T2, T3> call) { RemoveCall(call); }
 
         public void Invoke(T0 arg0, T1 arg1, T2 arg2, T3 arg3)
         {

@@ -1,72 +1,37 @@
 // Stand-in for Unity's UnityEngine.Camera (engine not rebuilt): renders nothing; keeps its settings and computes the screen/viewport/world conversions for real from its transform, projection and the Screen size.
-using System.Collections.Generic;
-
 namespace UnityEngine
 {
-    public enum CameraClearFlags
-    {
-        Skybox = 1,
-        Color = 2,
-        SolidColor = 2,
-        Depth = 3,
-        Nothing = 4
-    }
-
     public class Camera : Behaviour
     {
-        float m_Aspect = -1f;
-
         public bool orthographic { get; set; }
         public float orthographicSize { get; set; } = 5f;
         public float fieldOfView { get; set; } = 60f;
         public float nearClipPlane { get; set; } = 0.3f;
         public float farClipPlane { get; set; } = 1000f;
         public float depth { get; set; }
-        public int cullingMask { get; set; } = -1;
-        public Color backgroundColor { get; set; } = new Color(0.19215687f, 0.3019608f, 0.4745098f, 0f);
-        public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
-        public RenderTexture targetTexture { get; set; }
 
         // Normalized viewport rectangle on the screen.
         public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
 
-        public Rect pixelRect
+        Rect PixelRect
         {
             get
             {
-                float w = TargetWidth;
-                float h = TargetHeight;
+                float w = Screen.width;
+                float h = Screen.height;
                 Rect r = rect;
                 return new Rect(r.x * w, r.y * h, r.width * w, r.height * h);
             }
         }
 
-        public int pixelWidth
-        {
-            get { return (int)pixelRect.width; }
-        }
-
-        public int pixelHeight
-        {
-            get { return (int)pixelRect.height; }
-        }
-
-        // Width over height of the viewport unless set; ResetAspect goes back to that.
+        // Width over height of the viewport.
         public float aspect
         {
             get
             {
-                if (m_Aspect > 0f)
-                    return m_Aspect;
-                Rect p = pixelRect;
+                Rect p = PixelRect;
                 return p.height > 0f ? p.width / p.height : 1f;
             }
-            set { m_Aspect = value; }
-        }
-
-        public void ResetAspect()
-        {
-            m_Aspect = -1f;
         }
 
         // The first enabled camera tagged "MainCamera".
@@ -79,39 +44,6 @@ namespace UnityEngine
                         return camera;
                 return null;
             }
-        }
-
-        // Set only while a camera renders; the stand-in renders nothing.
-        public static Camera current
-        {
-            get { return null; }
-        }
-
-        public static Camera[] allCameras
-        {
-            get
-            {
-                List<Camera> cameras = new List<Camera>();
-                foreach (Camera camera in Object.FindObjectsOfType<Camera>())
-                    if (camera.isActiveAndEnabled)
-                        cameras.Add(camera);
-                return cameras.ToArray();
-            }
-        }
-
-        public static int allCamerasCount
-        {
-            get { return allCameras.Length; }
-        }
-
-        float TargetWidth
-        {
-            get { return targetTexture != null ? targetTexture.width : Screen.width; }
-        }
-
-        float TargetHeight
-        {
-            get { return targetTexture != null ? targetTexture.height : Screen.height; }
         }
 
         // Half the height of the view at the given distance in front of the camera.
@@ -142,13 +74,13 @@ namespace UnityEngine
 
         public Vector3 ViewportToScreenPoint(Vector3 position)
         {
-            Rect p = pixelRect;
+            Rect p = PixelRect;
             return new Vector3(p.x + position.x * p.width, p.y + position.y * p.height, position.z);
         }
 
         public Vector3 ScreenToViewportPoint(Vector3 position)
         {
-            Rect p = pixelRect;
+            Rect p = PixelRect;
             float x = p.width != 0f ? (position.x - p.x) / p.width : 0f;
             float y = p.height != 0f ? (position.y - p.y) / p.height : 0f;
             return new Vector3(x, y, position.z);
@@ -162,6 +94,11 @@ namespace UnityEngine
         public Vector3 ScreenToWorldPoint(Vector3 position)
         {
             return ViewportToWorldPoint(ScreenToViewportPoint(position));
+        }
+
+        public Ray ViewportPointToRay(Vector3 position)
+        {
+            return ScreenPointToRay(ViewportToScreenPoint(position));
         }
 
         // Starts on the near clip plane; straight ahead for an orthographic camera, away from the

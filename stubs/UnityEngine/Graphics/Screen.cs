@@ -16,13 +16,10 @@ namespace UnityEngine
             get { return s_Height; }
         }
 
-        public static bool fullScreen { get; set; } = true;
-
         public static void SetResolution(int width, int height, bool fullscreen)
         {
             s_Width = width;
             s_Height = height;
-            fullScreen = fullscreen;
         }
 
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;

@@ -54,7 +54,7 @@ namespace UnityEngine
             return s_Keys.TryGetValue(key, out state) && state.pressed && IsChangeFrame(state);
         }
 
-        public static bool GetKeyUp(KeyCode key)
+        static bool GetKeyUp(KeyCode key)
         {
             ButtonState state;
             return s_Keys.TryGetValue(key, out state) && !state.pressed && IsChangeFrame(state);

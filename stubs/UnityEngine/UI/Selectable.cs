@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.UI.Selectable, Button, Toggle and InputField (engine not rebuilt): no pointer input reaches them; they keep their state, and their events fire when code changes the value or invokes them.
+// Stand-in for Unity's UnityEngine.UI.Selectable, Button, Toggle and InputField (engine not rebuilt): no pointer input reaches them; they keep their state, and a button's onClick calls its listeners when invoked.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -22,33 +22,12 @@ namespace UnityEngine.UI
         public ButtonClickedEvent onClick
         {
             get { return m_OnClick; }
-            set { m_OnClick = value; }
         }
     }
 
     public class Toggle : Selectable
     {
-        [Serializable]
-        public class ToggleEvent : UnityEvent<bool>
-        {
-        }
-
-        bool m_IsOn;
-
-        public ToggleEvent onValueChanged = new ToggleEvent();
-
-        // A change calls onValueChanged with the new value.
-        public bool isOn
-        {
-            get { return m_IsOn; }
-            set
-            {
-                if (m_IsOn == value)
-                    return;
-                m_IsOn = value;
-                onValueChanged.Invoke(m_IsOn);
-            }
-        }
+        public bool isOn { get; set; }
     }
 
     public class InputField : Selectable
