@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Font and FontStyle (engine not rebuilt): a named placeholder with no glyphs.
+// Stand-in for Unity's UnityEngine.Font and FontStyle (engine not rebuilt): a placeholder with no glyphs.
 namespace UnityEngine
 {
     public enum FontStyle
@@ -13,11 +13,6 @@ namespace UnityEngine
     {
         public Font()
         {
-        }
-
-        public Font(string name)
-        {
-            this.name = name;
         }
     }
 }

@@ -148,15 +148,5 @@ namespace UnityEngine
             delta[i] = size - parentSize * (m_AnchorMax[i] - m_AnchorMin[i]);
             m_SizeDelta = delta;
         }
-
-        // Bottom-left, top-left, top-right, bottom-right, in world space.
-        public void GetWorldCorners(Vector3[] fourCornersArray)
-        {
-            Rect r = rect;
-            fourCornersArray[0] = TransformPoint(new Vector3(r.xMin, r.yMin, 0f));
-            fourCornersArray[1] = TransformPoint(new Vector3(r.xMin, r.yMax, 0f));
-            fourCornersArray[2] = TransformPoint(new Vector3(r.xMax, r.yMax, 0f));
-            fourCornersArray[3] = TransformPoint(new Vector3(r.xMax, r.yMin, 0f));
-        }
     }
 }

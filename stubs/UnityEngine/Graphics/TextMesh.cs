@@ -3,6 +3,6 @@ namespace UnityEngine
 {
     public sealed class TextMesh : Component
     {
-        public string text { get; set; } = "Hello World";
+        public string text { get; set; }
     }
 }

@@ -10,14 +10,12 @@ namespace UnityEngine
 
     public class Texture : Object
     {
-        public virtual int width { get; set; }
-        public virtual int height { get; set; }
+        public int width { get; protected set; }
+        public int height { get; protected set; }
     }
 
     public class Texture2D : Texture
     {
-        int m_Width;
-        int m_Height;
         byte[] m_ImageBytes;
 
         public Texture2D() : this(2, 2)
@@ -34,22 +32,10 @@ namespace UnityEngine
             SetSize(width, height);
         }
 
-        public override int width
-        {
-            get { return m_Width; }
-            set { throw new Exception("not implemented"); }
-        }
-
-        public override int height
-        {
-            get { return m_Height; }
-            set { throw new Exception("not implemented"); }
-        }
-
         void SetSize(int width, int height)
         {
-            m_Width = Math.Max(width, 0);
-            m_Height = Math.Max(height, 0);
+            this.width = Math.Max(width, 0);
+            this.height = Math.Max(height, 0);
         }
 
         public void Apply()
