@@ -75,6 +75,26 @@ namespace UnityEngine
 
         public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z)); }
 
+        public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius) { AddExplosionForce(explosionForce, explosionPosition, explosionRadius, 0f, ForceMode.Force); }
+
+        public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier) { AddExplosionForce(explosionForce, explosionPosition, explosionRadius, upwardsModifier, ForceMode.Force); }
+
+        // The push points away from the (lowered) explosion centre and fades linearly to zero at the radius.
+        public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier, ForceMode mode)
+        {
+            Vector3 centre = explosionPosition - new Vector3(0f, upwardsModifier, 0f);
+            Vector3 d = position - centre;
+            float dist = d.magnitude;
+            float scale = 1f;
+            if (explosionRadius > 0f)
+            {
+                if (dist > explosionRadius) return;
+                scale = 1f - dist / explosionRadius;
+            }
+            Vector3 dir = dist > 0f ? d / dist : Vector3.up;
+            AddForce(dir * (explosionForce * scale), mode);
+        }
+
         public void AddTorque(Vector3 torque) { AddTorque(torque, ForceMode.Force); }
 
         public void AddTorque(Vector3 torque, ForceMode mode)
