@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// A player's recorded run for the multiplayer ghost, saved and loaded as JSON: for each question
-/// in order, the time it was answered at, the answer given and whether it was right.
+/// One player's run of the multiplayer race, saved as JSON and replayed by a ghost: per answered
+/// question, in order, the time it was answered at, the answer and whether it was correct.
 /// </summary>
 public class MultiplayerUserData
 {

@@ -1,17 +1,23 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// A ghost's run as the server sends it: one entry per question, in order, with the time it was
-/// completed at, "1" when it was right, and its difficulty.
+/// An opponent's recorded answers (the server's ghost_data) that a ghost replays in the vertical
+/// multiplayer race, in answering order.
 /// </summary>
 public class MultiplayerUserData2
 {
-    public class GhostAnswer
-    {
-        public string complete_time;
-        public string correct;
-        public int difficulty;
-    }
+    public List<GhostData> ghostData = new List<GhostData>();
 
-    public List<GhostAnswer> ghostData = new List<GhostAnswer>();
+    public class GhostData
+    {
+        /// <summary>
+        /// Seconds from the start of the race at which the answer was given.
+        /// </summary>
+        public string complete_time { get; set; }
+        /// <summary>
+        /// "1" when the answer was correct.
+        /// </summary>
+        public string correct { get; set; }
+        public int difficulty { get; set; }
+    }
 }

@@ -1,6 +1,5 @@
 /// <summary>
-/// Settings of one P999 problem. The game keeps a field of this type for the current question but
-/// reads the question from its JSON data instead, so nothing is held here.
+/// The current question of P999_ScriptManager; the script declares it but reads no field of it.
 /// </summary>
 public class problemSettingClass
 {
