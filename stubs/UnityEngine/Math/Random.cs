@@ -9,6 +9,9 @@ namespace UnityEngine
         private static int currentSeed = DefaultSeed;
         private static System.Random rng = new System.Random(DefaultSeed);
 
+        // For EngineLoop.Reset: every run starts from the same sequence.
+        internal static void ResetState() { InitState(DefaultSeed); }
+
         public static void InitState(int seed)
         {
             currentSeed = seed;

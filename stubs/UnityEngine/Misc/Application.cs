@@ -164,6 +164,18 @@ namespace UnityEngine
         // Stand-in only: how many times Quit was called; the process keeps running.
         public static int QuitCount { get; private set; }
 
+        // For EngineLoop.Reset: back to the settings and records of a fresh start.
+        internal static void ResetState()
+        {
+            s_OpenedURLs.Clear();
+            QuitCount = 0;
+            internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+            systemLanguage = SystemLanguage.English;
+            targetFrameRate = -1;
+            runInBackground = false;
+            backgroundLoadingPriority = ThreadPriority.BelowNormal;
+        }
+
         public static void OpenURL(string url) { s_OpenedURLs.Add(url); }
 
         public static void Quit() { QuitCount++; }
