@@ -52,7 +52,7 @@ namespace UnityEngine
 
         public string ToString(string format, IFormatProvider formatProvider)
         {
-            if (string.IsNullOrEmpty(format)) format = "F2";
+            if (string.IsNullOrEmpty(format)) format = "F1";
             if (formatProvider == null) formatProvider = CultureInfo.InvariantCulture.NumberFormat;
             return string.Format("(normal:{0}, distance:{1})", m_Normal.ToString(format, formatProvider), m_Distance.ToString(format, formatProvider));
         }
