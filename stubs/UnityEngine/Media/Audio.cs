@@ -130,8 +130,24 @@ namespace UnityEngine
             }
         }
 
+        // Like Unity: an enabled source with playOnAwake starts its clip, a disabled one falls silent.
+        private void OnEnable()
+        {
+            if (playOnAwake && m_Clip != null) Play();
+        }
+
+        private void OnDisable() { Stop(); }
+
+        private bool CanPlay()
+        {
+            if (isActiveAndEnabled) return true;
+            Debug.LogWarning("Can not play a disabled audio source");
+            return false;
+        }
+
         public void Play()
         {
+            if (!CanPlay()) return;
             m_Playing = true;
             m_Paused = false;
             m_StartTime = 0f;
@@ -142,6 +158,7 @@ namespace UnityEngine
 
         public void PlayDelayed(float delay)
         {
+            if (!CanPlay()) return;
             Play();
             m_StartedAt = Now + Math.Max(0f, delay);
         }
@@ -150,7 +167,7 @@ namespace UnityEngine
 
         public void PlayOneShot(AudioClip clip, float volumeScale)
         {
-            if (clip == null) return;
+            if (clip == null || !CanPlay()) return;
             double end = Now + (clip.length / Math.Max(0.0001f, Math.Abs(m_Pitch)));
             if (end > m_OneShotEnd) m_OneShotEnd = end;
         }
