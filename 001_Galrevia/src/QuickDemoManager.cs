@@ -54,7 +54,7 @@ public class QuickDemoManager : MonoBehaviour
 	{
 		inAppPurchase.PostPendingData(blockingObject, (status, info, data) =>
 		{
-			DorveTixGameUtility.ShowGameMessageBox(info[0], info[1], false, null);
+			ZapRalbeMexUtility.ShowGameMessageBox(info[0], info[1], false, null);
 		});
 	}
 
@@ -191,7 +191,7 @@ public class QuickDemoManager : MonoBehaviour
 		}
 
 		Debug.Log("Sign In: \n" + json);
-		DorveTixGameUtility.ShowGameMessageBox(title, message, false, null);
+		ZapRalbeMexUtility.ShowGameMessageBox(title, message, false, null);
 		signInForm.Close();
 	}
 
@@ -253,7 +253,7 @@ public class QuickDemoManager : MonoBehaviour
 		}
 
 		// The box shows info as received, not the membership text built above.
-		DorveTixGameUtility.ShowGameMessageBox(info[0], info[1], false, null);
+		ZapRalbeMexUtility.ShowGameMessageBox(info[0], info[1], false, null);
 	}
 
 	private void UpdatePurchaseUI(bool isMember)
@@ -306,7 +306,7 @@ public class QuickDemoManager : MonoBehaviour
 		}
 
 		Debug.Log("Sign Up: \n" + json);
-		DorveTixGameUtility.ShowGameMessageBox(title, message, false, null);
+		ZapRalbeMexUtility.ShowGameMessageBox(title, message, false, null);
 		signUpForm.Close();
 	}
 
@@ -354,7 +354,7 @@ public class QuickDemoManager : MonoBehaviour
 			message = "Get Profile failed";
 		}
 
-		DorveTixGameUtility.ShowGameMessageBox(title, message, false, null);
+		ZapRalbeMexUtility.ShowGameMessageBox(title, message, false, null);
 	}
 	#endregion
 }

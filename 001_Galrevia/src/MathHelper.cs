@@ -1,0 +1,40 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class MathHelper
+{
+    /// <summary>
+    /// A point on the circle of the radius around center (in the x-y plane), at a random angle.
+    /// </summary>
+    public static Vector3 GetPointAtRandomAngleInCircle(Vector3 center, float radius)
+    {
+        float angle = Random.Range(0f, 2f * Mathf.PI);
+        return center + new Vector3(Mathf.Cos(angle) * radius, Mathf.Sin(angle) * radius, 0f);
+    }
+
+    /// <summary>
+    /// The decimal digits of the number, most significant first: 347 gives {3, 4, 7}, 0 gives {0}.
+    /// </summary>
+    public static int[] IntToIntArray(int number)
+    {
+        int[] digits = IntToIntArrayInReverse(number);
+        System.Array.Reverse(digits);
+        return digits;
+    }
+
+    /// <summary>
+    /// The decimal digits of the number, ones first: 347 gives {7, 4, 3}, 0 gives {0}.
+    /// </summary>
+    public static int[] IntToIntArrayInReverse(int number)
+    {
+        List<int> digits = new List<int>();
+        int rest = Mathf.Abs(number);
+        do
+        {
+            digits.Add(rest % 10);
+            rest /= 10;
+        }
+        while (rest > 0);
+        return digits.ToArray();
+    }
+}
