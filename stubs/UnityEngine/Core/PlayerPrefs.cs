@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.PlayerPrefs (engine not rebuilt): a key-value store kept in a JSON file under the persistent data path on Save.
+// Stand-in for Unity's UnityEngine.PlayerPrefs (engine not rebuilt): a key-value store kept in a JSON file under the persistent data path on Save; EngineSettings holds the stand-in's own settings (that path, debug build).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -10,7 +10,8 @@ namespace UnityEngine
     internal static class EngineSettings
     {
         internal static string PersistentDataPath = Path.Combine(Path.GetTempPath(), "GalreviaPlayer");
-        internal static bool IsDebugBuild = true;
+        // A release player (not a development build): Debug.isDebugBuild is false.
+        internal static bool IsDebugBuild;
     }
 
 
