@@ -20,8 +20,6 @@ public class BalancingDrag : MonoBehaviour
 
     void OnPress(bool isPressed)
     {
-        manager.hand.SetActive(false);
-        manager.handtimer = 0;
         if(!isPressed)
         {
             // The drop zone is local y strictly between 201 and 366 and x strictly between -119
@@ -72,9 +70,6 @@ public class BalancingDrag : MonoBehaviour
                 tw.ResetToBeginning();
                 tw.PlayForward();
             }
-            // Resets the hint again after a release, whether the drop was accepted or not.
-            manager.hand.SetActive(false);
-            manager.handtimer = 0;
         }
     }
     
