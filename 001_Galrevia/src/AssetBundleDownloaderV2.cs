@@ -651,7 +651,7 @@ public class AssetBundleDownloaderV2 : Singleton<AssetBundleDownloaderV2> {
 		{
 			string title = GameSetting.GetLocalizedString("Download Failed");
 			string statusMessage = string.Empty;
-			WWWProcessorManager.GetErrorMessage(statusType, ref statusMessage);
+			WWWProcessorManager.GetErrorMessage(statusType, out statusMessage);
 
 			if (UserProfileManager.GetCurrentPlayerLoginMode() == UserProfileManager.PlayerLoginMode.OFFLINE)
 			{

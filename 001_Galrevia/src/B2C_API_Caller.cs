@@ -50,7 +50,7 @@ public class B2C_API_Caller
 				resultCallback.Invoke(response, AccessTokenResponse.message, null);
 			}
 			
-		}, loadingObject, bodyTimeOut: 60f);
+		}, loadingObject, timeOutDuration: 60f);
 	}
 
 	/// <summary>
@@ -258,7 +258,7 @@ public class B2C_API_Caller
 				Debug.LogError("[API - SubscriptionRestoreResponse]: Unable to get API! Data will be NULL value! \n[Message - SubscriptionRestoreResponse]: " + serverResponse.message);
 				resultCallback.Invoke(response, null);
 			}
-		}, loadingObject, bodyTimeOut: 60f);
+		}, loadingObject, timeOutDuration: 60f);
 	}
 
 	/// <summary>
@@ -308,7 +308,7 @@ public class B2C_API_Caller
 				Debug.LogError("[API - PurchaseHistoryResponse]: Unable to get API! Data will be NULL value! \n[Message - PurchaseHistoryResponse]: " + serverResponse.message);
 				resultCallback.Invoke(response, null);
 			}
-		}, loadingObject, bodyTimeOut: 60f);
+		}, loadingObject, timeOutDuration: 60f);
 	}
 
 	/// <summary>

@@ -296,7 +296,7 @@ public class B2C_IAP : IStoreListener
 				else if(response == WWWProcessor.ResponseStatusType.Offline || response == WWWProcessor.ResponseStatusType.Exception || response == WWWProcessor.ResponseStatusType.TechnicalIssue || response == WWWProcessor.ResponseStatusType.TimeOut)
 				{
 					// Other statuses that are not listed here leave the title and message empty.
-					WWWProcessorManager.GetErrorTitleAndMessage(response, ref _title , ref _message);
+					WWWProcessorManager.GetErrorTitleAndMessage(response, out _title , out _message);
 				}
 				Debug.LogFormat("POST: {0},{1},{2}",status,_title,_message);
 				

@@ -156,7 +156,7 @@ public class CoinRewardSystem : MonoBehaviour {
             } else {
                 string errorTitle = string.Empty;
                 string errorMessage = string.Empty;
-                WWWProcessorManager.GetErrorTitleAndMessage (statusType, ref errorTitle, ref errorMessage);
+                WWWProcessorManager.GetErrorTitleAndMessage (statusType, out errorTitle, out errorMessage);
 
                 ZapRalbeMexUtility.ShowGameMessageBox (errorTitle, errorMessage, false, ClickToMainMenu);
 
@@ -368,7 +368,7 @@ public class CoinRewardSystem : MonoBehaviour {
                     // For this status the message box text comes from the server's message mapped
                     // to a friendly string. If parsing fails, the title and message stay empty.
                     if (statusType != WWWProcessor.ResponseStatusType.UnableToActivateCoupon) {
-                        WWWProcessorManager.GetErrorTitleAndMessage (statusType, ref errorTitle, ref errorMessage);
+                        WWWProcessorManager.GetErrorTitleAndMessage (statusType, out errorTitle, out errorMessage);
                     } else {
                         try {
                             result = JsonConvert.DeserializeObject<SpaceshipResponse> (jsonString);

@@ -814,7 +814,7 @@ public class GameManager_P197 : GameManager_ZapZapMath
 			SetUserScore((GetUserCorrectCount() * 1000).ToString());
 			ShowCorrect();
 			yield return new WaitForSeconds(2.5f);
-			UpdateCurrentQuestionInProgressBar(isAnswerCorrect: true, string.Empty, string.Empty);
+			UpdateCurrentQuestionInProgressBar(isCorrect: true, string.Empty, string.Empty);
 			userAnswer.correct = "1";
 			userAnswer.question_id = _currentQuestion.id;
 			userAnswer.answer = string.Empty;
@@ -1159,7 +1159,7 @@ public class GameManager_P197 : GameManager_ZapZapMath
 		GetSoundManager().PlaySoundEffect(losingSoundClip);
 		ShowWrong();
 		yield return new WaitForSeconds(2.5f);
-		UpdateCurrentQuestionInProgressBar(isAnswerCorrect: false, string.Empty, string.Empty);
+		UpdateCurrentQuestionInProgressBar(isCorrect: false, string.Empty, string.Empty);
 		userAnswer.correct = "0";
 		userAnswer.question_id = _currentQuestion.id;
 		userAnswer.answer = string.Empty;

@@ -865,7 +865,7 @@ public class GameManager_P273_2 : GameManager_ZapZapMath
 
 			yield return new WaitForSeconds(2.5f);
 
-			this.UpdateCurrentQuestionInProgressBar();
+			this.UpdateCurrentQuestionInProgressBar(true);
 
 			userAnswer.correct = "1";
 			userAnswer.question_id = _currentQuestion.id;

@@ -504,7 +504,7 @@ public class GameManager_ZapConstructions : GameManager_ZapZapMath
 				yield return new WaitForSeconds(2.0f);
 				// In normal mode the answer is filled in only after this call, so the id and
 				// answer passed here are still unset.
-				UpdateCurrentQuestionInProgressBar(isCorrect: isAnswerCorrect, questionId: userAnswer.question_id, userAnswer: userAnswer.answer);
+				UpdateCurrentQuestionInProgressBar(isCorrect: isAnswerCorrect, questionID: userAnswer.question_id, userAnswer: userAnswer.answer);
 			}
 			else
 			{
@@ -512,7 +512,7 @@ public class GameManager_ZapConstructions : GameManager_ZapZapMath
 				userAnswer.correct = "0";
 				ShowWrong();
 				yield return new WaitForSeconds(2.0f);
-				UpdateCurrentQuestionInProgressBar(isCorrect: isAnswerCorrect, questionId: userAnswer.question_id, userAnswer: userAnswer.answer);
+				UpdateCurrentQuestionInProgressBar(isCorrect: isAnswerCorrect, questionID: userAnswer.question_id, userAnswer: userAnswer.answer);
 			}
 
 			// Store user's answer.
@@ -584,7 +584,7 @@ public class GameManager_ZapConstructions : GameManager_ZapZapMath
 				userAnswer.answer = "Unknown Side : ";
 			}
 			userAnswer.answer += userAnswerInput;
-			UpdateCurrentQuestionInProgressBar(isCorrect: isAnswerCorrect, questionId: userAnswer.question_id, userAnswer: userAnswer.answer);
+			UpdateCurrentQuestionInProgressBar(isCorrect: isAnswerCorrect, questionID: userAnswer.question_id, userAnswer: userAnswer.answer);
 		}
 	}
 

@@ -481,7 +481,7 @@ public class Hub_GetAPI:MonoBehaviour
         {
             string _title = string.Empty;
             string _msg   = string.Empty;
-            WWWProcessorManager.GetErrorTitleAndMessage(statusType, ref _title, ref _msg);
+            WWWProcessorManager.GetErrorTitleAndMessage(statusType, out _title, out _msg);
             box = ZapRalbeMexUtility.ShowGameMessageBox(_title, _msg, false, CloseGameMessageBox);
             // Parented to the hub camera at local zero so the box stays in view whatever the
             // camera position.

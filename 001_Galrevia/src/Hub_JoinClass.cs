@@ -156,7 +156,7 @@ public class Hub_JoinClass : MonoBehaviour
         else
         {
             string errorTitle = string.Empty, errorMessage = string.Empty;
-            WWWProcessorManager.GetErrorTitleAndMessage(statusType, ref errorTitle, ref errorMessage);
+            WWWProcessorManager.GetErrorTitleAndMessage(statusType, out errorTitle, out errorMessage);
 
             GameMessageBox gameMessageBox = ZapRalbeMexUtility.ShowGameMessageBox(errorTitle, errorMessage, false, null);
             // Parented to the hub camera at its origin so the error box shows in view.

@@ -1300,7 +1300,7 @@ public class P01_GameManager_112 : GameManager_ZapZapMath
 			GetSoundManager().PlaySoundEffect(winningSoundClip, 1f);
 			ShowCorrect();
 			yield return new WaitForSeconds(1.5f);
-			UpdateCurrentQuestionInProgressBar(setAsCorrect: true, string.Empty, string.Empty);
+			UpdateCurrentQuestionInProgressBar(isCorrect: true, string.Empty, string.Empty);
 			IncreaseUserCorrectCount();
 			userAnswer.correct = "1";
 		}
@@ -1315,7 +1315,7 @@ public class P01_GameManager_112 : GameManager_ZapZapMath
 			GetSoundManager().PlaySoundEffect(losingSoundClip, 1f);
 			ShowWrong();
 			yield return new WaitForSeconds(1.5f);
-			UpdateCurrentQuestionInProgressBar(setAsCorrect: false, string.Empty, string.Empty);
+			UpdateCurrentQuestionInProgressBar(isCorrect: false, string.Empty, string.Empty);
 			userAnswer.correct = "0";
 		}
 		yield return new WaitForSeconds(0.5f);

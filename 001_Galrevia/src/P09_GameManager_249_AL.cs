@@ -113,7 +113,7 @@ public class P09_GameManager_249_AL : GameManager_ZapZapMath
     /// </summary>
     protected ResponseQuestion_P249 GetCurrentQuestion()
     {
-        if (currentGameStatus != GameStatus.TUTORIAL)
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             if (!useDummyData)
             {

@@ -204,7 +204,7 @@ public class P330_Ui : MonoBehaviour
 
         // The answer must be an integer string, or int.Parse throws.
         int ans = int.Parse(question.answer);
-        int lRange = (int)System.Math.Round(UnityEngine.Random.Range(0, 1), 2) * 100;
+        int lRange = (int)System.Math.Round((double)UnityEngine.Random.Range(0, 1), 2) * 100;
         int rRange = 100 - lRange + ans;
 
         // The lower bound is held at zero, and the amount it fell short is added to the upper

@@ -442,7 +442,7 @@ public class P37_GameManager_216_AL : GameManager_ZapZapMath
     protected override void OnAnswerSubmitted()
     {
         isButtonTScaleCountdowning = false;
-        base.gameObject.GetComponent<RandomTScaleScript>().OnOffTweenScale(isOn: false);
+        base.gameObject.GetComponent<RandomTScaleScript>().OnOffTweenScale(in_isOn: false);
         OnOffButtons(isOn: false);
         isOnKnob = false;
         isOnSlider = false;
@@ -1294,7 +1294,7 @@ public class P37_GameManager_216_AL : GameManager_ZapZapMath
         // buttons are on. They are stopped again in OnAnswerSubmitted.
         yield return new WaitForSeconds(0.5f);
         isButtonTScaleCountdowning = true;
-        base.gameObject.GetComponent<RandomTScaleScript>().OnOffTweenScale(isOn: true);
+        base.gameObject.GetComponent<RandomTScaleScript>().OnOffTweenScale(in_isOn: true);
     }
 
     private IEnumerator RunAnimationOfSubmittingAnswer()

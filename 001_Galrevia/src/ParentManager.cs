@@ -160,7 +160,7 @@ public class ParentManager : MonoBehaviour {
 		Dictionary<string, string> _DictHeaders = WWWProcessorManager.GetApiRequestHeaders(WWWProcessor.RequestMethodType.POST);
 
 		// CALL API AND PROCESS ON CALLBACK
-		WWWProcessorManager.CallAPI(domainNames, _DictParameters, _DictHeaders, OnCompleteCallback_LoginParent, timeOut: 60);
+		WWWProcessorManager.CallAPI(domainNames, _DictParameters, _DictHeaders, OnCompleteCallback_LoginParent, timeOutDuration: 60);
 	}
 
 	/// <summary>
@@ -261,8 +261,8 @@ public class ParentManager : MonoBehaviour {
 			this.panelHTTPLoading.SetActive (false);
 			string _errorTitle = string.Empty;
 			string _errorMessage = string.Empty;
-			WWWProcessorManager.GetErrorTitleAndMessage (statusType, ref _errorTitle, ref _errorMessage);
-			ZapRalbeMexUtility.ShowGameMessageBox (_errorTitle, _errorMessage, isDisplayErrorMessage: false);
+			WWWProcessorManager.GetErrorTitleAndMessage (statusType, out _errorTitle, out _errorMessage);
+			ZapRalbeMexUtility.ShowGameMessageBox (_errorTitle, _errorMessage, needToLocalize: false);
 		}
 	}
 
@@ -392,7 +392,7 @@ public class ParentManager : MonoBehaviour {
 		Dictionary<string, string> _DictHeaders = WWWProcessorManager.GetApiRequestHeaders(WWWProcessor.RequestMethodType.POST);
 
 		// CALL API AND PROCESS ON CALLBACK
-		WWWProcessorManager.CallAPI(domainNames, _DictParameters, _DictHeaders, OnCompleteCallback_ParentSignUp, panelHTTPLoading, timeOut: 60);
+		WWWProcessorManager.CallAPI(domainNames, _DictParameters, _DictHeaders, OnCompleteCallback_ParentSignUp, panelHTTPLoading, timeOutDuration: 60);
 	}
 
 	void OnCompleteCallback_ParentSignUp (WWWProcessor.ResponseStatusType statusType, string jsonString) {
@@ -451,8 +451,8 @@ public class ParentManager : MonoBehaviour {
 		}else {
 			string _errorTitle = string.Empty;
 			string _errorMessage = string.Empty;
-			WWWProcessorManager.GetErrorTitleAndMessage (statusType, ref _errorTitle, ref _errorMessage);
-			ZapRalbeMexUtility.ShowGameMessageBox (_errorTitle, _errorMessage, isDisplayErrorMessage: false);
+			WWWProcessorManager.GetErrorTitleAndMessage (statusType, out _errorTitle, out _errorMessage);
+			ZapRalbeMexUtility.ShowGameMessageBox (_errorTitle, _errorMessage, needToLocalize: false);
 		}
 	}
 

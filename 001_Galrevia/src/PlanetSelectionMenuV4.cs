@@ -337,7 +337,7 @@ public class PlanetSelectionMenuV4: MonoBehaviour
 
         Debug.Log("GetUserMapWithBackUp URL : " + getUserMapURL);
 
-        Dictionary<string, string> headers = WWWProcessorManager.GetApiRequestHeadersWithCurrentLoggedInGameCode();
+        Dictionary<string, string> headers = WWWProcessorManager.GetApiRequestHeadersWithCurrentLoggedInGameCode(WWWProcessor.RequestMethodType.GET);
 		// The request gives up after 60 seconds, which then arrives here as a failed status and
 		// counts toward the backup retry.
 		WWWProcessorManager.CallAPI(getUserMapURL, headers, _GetUserMap, loadingObject, 60f);
@@ -899,7 +899,7 @@ public class PlanetSelectionMenuV4: MonoBehaviour
         // In practice mode the check runs only when online; normal mode always checks.
         if (UserProfileManager.GetCurrentPlayerLoginMode() != UserProfileManager.PlayerLoginMode.PRACTICE || GameSetting.isOnline())
         {
-            AssetBundleDownloaderV2.Instance.CheckForLatestPremiumContent(selectedGrade, isCheckNewEventVersion: true);
+            AssetBundleDownloaderV2.Instance.CheckForLatestPremiumContent(selectedGrade, runInBackground: true);
         }
     }
 

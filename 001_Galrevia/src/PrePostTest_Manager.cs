@@ -1106,7 +1106,7 @@ public class PrePostTest_Manager : MonoBehaviour
             string title = "";
             string message = "";
 
-            WWWProcessorManager.GetErrorTitleAndMessage(statusType, ref title, ref message);
+            WWWProcessorManager.GetErrorTitleAndMessage(statusType, out title, out message);
             ZapRalbeMexUtility.ShowGameMessageBox(title, message, false);
         }
     }

@@ -109,7 +109,7 @@ public class Profile : MonoBehaviour {
 		_DictHeaders.Add("X-user-id", ParentId);
 
 		// CALL API AND PROCESS ON CALLBACK
-		WWWProcessorManager.CallAPI(_url, _DictParameters, _DictHeaders, OnCompleteCallback_ProfileLogin, timeOut: 60);
+		WWWProcessorManager.CallAPI(_url, _DictParameters, _DictHeaders, OnCompleteCallback_ProfileLogin, timeOutDuration: 60);
 	}
 
 	void OnCompleteCallback_ProfileLogin (WWWProcessor.ResponseStatusType statusType, string jsonString) {

@@ -173,7 +173,7 @@ public class QuickDemoManager : MonoBehaviour
 		string message = string.Empty;
 
 		// The error text for the status is filled first, but both branches below overwrite it.
-		WWWProcessorManager.GetErrorMessage(status, ref message);
+		WWWProcessorManager.GetErrorMessage(status, out message);
 		if (status == WWWProcessor.ResponseStatusType.SUCCESS)
 		{
 			message = "Sign In Success";
@@ -299,7 +299,7 @@ public class QuickDemoManager : MonoBehaviour
 	{
 		string title = "Sign Up";
 		string message = string.Empty;
-		WWWProcessorManager.GetErrorMessage(status, ref message);
+		WWWProcessorManager.GetErrorMessage(status, out message);
 		if (status == WWWProcessor.ResponseStatusType.SUCCESS)
 		{
 			message = "Sign Up Success";
@@ -318,7 +318,7 @@ public class QuickDemoManager : MonoBehaviour
 		string expiredDate = string.Empty;
 		string purchaseDate = string.Empty;
 
-		WWWProcessorManager.GetErrorMessage(status, ref message);
+		WWWProcessorManager.GetErrorMessage(status, out message);
 
 		ParentProfileResponse response = new ParentProfileResponse();
 

@@ -563,7 +563,7 @@ public class SappLogin : MonoBehaviour
         {
             string title = string.Empty;
             string message = string.Empty;
-            WWWProcessorManager.GetErrorTitleAndMessage(statusType, ref title, ref message);
+            WWWProcessorManager.GetErrorTitleAndMessage(statusType, out title, out message);
             ZapRalbeMexUtility.ShowGameMessageBox(title, message);
         }
     }
@@ -674,7 +674,7 @@ public class SappLogin : MonoBehaviour
         {
             string title = string.Empty;
             string message = string.Empty;
-            WWWProcessorManager.GetErrorTitleAndMessage(statusType, ref title, ref message);
+            WWWProcessorManager.GetErrorTitleAndMessage(statusType, out title, out message);
             ZapRalbeMexUtility.ShowGameMessageBox(title, message);
         }
     }
@@ -780,7 +780,7 @@ public class SappLogin : MonoBehaviour
         {
             string title = string.Empty;
             string message = string.Empty;
-            WWWProcessorManager.GetErrorTitleAndMessage(statusType, ref title, ref message);
+            WWWProcessorManager.GetErrorTitleAndMessage(statusType, out title, out message);
             ZapRalbeMexUtility.ShowGameMessageBox(title, message);
         }
     }
@@ -864,7 +864,7 @@ public class SappLogin : MonoBehaviour
 
             string title = string.Empty;
             string message = string.Empty;
-            WWWProcessorManager.GetErrorTitleAndMessage(statusType, ref title, ref message);
+            WWWProcessorManager.GetErrorTitleAndMessage(statusType, out title, out message);
             ZapRalbeMexUtility.ShowGameMessageBox(title, message);
         }
     }
@@ -943,7 +943,7 @@ public class SappLogin : MonoBehaviour
         {
             string title = string.Empty;
             string message = string.Empty;
-            WWWProcessorManager.GetErrorTitleAndMessage(statusType, ref title, ref message);
+            WWWProcessorManager.GetErrorTitleAndMessage(statusType, out title, out message);
             ZapRalbeMexUtility.ShowGameMessageBox(title, message);
         }
     }
@@ -1018,7 +1018,7 @@ public class SappLogin : MonoBehaviour
         {
             string title = string.Empty;
             string message = string.Empty;
-            WWWProcessorManager.GetErrorTitleAndMessage(statusType, ref title, ref message);
+            WWWProcessorManager.GetErrorTitleAndMessage(statusType, out title, out message);
             ZapRalbeMexUtility.ShowGameMessageBox(title, message);
         }
     }
@@ -1063,7 +1063,7 @@ public class SappLogin : MonoBehaviour
         {
             string title = string.Empty;
             string message = string.Empty;
-            WWWProcessorManager.GetErrorTitleAndMessage(statusType, ref title, ref message);
+            WWWProcessorManager.GetErrorTitleAndMessage(statusType, out title, out message);
             ZapRalbeMexUtility.ShowGameMessageBox(title, message);
         }
     }
@@ -1137,7 +1137,7 @@ public class SappLogin : MonoBehaviour
 
             string title = string.Empty;
             string message = string.Empty;
-            WWWProcessorManager.GetErrorTitleAndMessage(statusType, ref title, ref message);
+            WWWProcessorManager.GetErrorTitleAndMessage(statusType, out title, out message);
             ZapRalbeMexUtility.ShowGameMessageBox(title, message);
         }
     }
@@ -1209,7 +1209,7 @@ public class SappLogin : MonoBehaviour
         {
             string title = string.Empty;
             string message = string.Empty;
-            WWWProcessorManager.GetErrorTitleAndMessage(statusType, ref title, ref message);
+            WWWProcessorManager.GetErrorTitleAndMessage(statusType, out title, out message);
             ZapRalbeMexUtility.ShowGameMessageBox(title, message);
             ResetEditProfileFlow();
         }

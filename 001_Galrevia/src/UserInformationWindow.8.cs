@@ -162,7 +162,7 @@ public partial class UserInformationWindow : MonoBehaviour
         {
             string title = string.Empty;
             string message = string.Empty;
-            WWWProcessorManager.GetErrorTitleAndMessage(statusType, ref title, ref message);
+            WWWProcessorManager.GetErrorTitleAndMessage(statusType, out title, out message);
             ZapRalbeMexUtility.ShowGameMessageBox(title, message);
             // Enabled again only on failure, so a retry is possible. On success the button is
             // hidden instead.

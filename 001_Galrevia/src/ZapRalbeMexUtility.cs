@@ -12,7 +12,7 @@ public class ZapRalbeMexUtility : MonoBehaviour
 		return UserProfileManager.GetCurrentLoggedInUserMap();
 	}
 
-	public static GameMessageBox ShowGameMessageBox(string title, string message, bool needToLocalize, GameMessageBox.OnClickCallback onClosedCallback = null)
+	public static GameMessageBox ShowGameMessageBox(string title, string message, bool needToLocalize = false, GameMessageBox.OnClickCallback onClosedCallback = null)
 	{
 		// Both overloads keep message boxes at depth 20000 so they draw above the game UI.
 		string title2 = (needToLocalize ? GameSetting.GetLocalizedString(title) : title);

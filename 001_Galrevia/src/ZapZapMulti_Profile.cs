@@ -196,7 +196,7 @@ public class ZapZapMulti_Profile : MonoBehaviour
         // Stays false until both the profile and the price list have arrived.
         isApiReady = false;
 
-        Dictionary<string, string> requestHeaders = WWWProcessorManager.GetApiRequestHeadersWithCurrentLoggedInGameCode();
+        Dictionary<string, string> requestHeaders = WWWProcessorManager.GetApiRequestHeadersWithCurrentLoggedInGameCode(WWWProcessor.RequestMethodType.GET);
 
         WWWProcessorManager.CallAPI(_url, requestHeaders, instance.OnGettingPlayerApiComplete, staticPanelLoading, 60f);
     }
@@ -278,7 +278,7 @@ public class ZapZapMulti_Profile : MonoBehaviour
         Debug.Log("Getting Item Price List");
         string url = baseUrl + "items/price";
 
-        Dictionary<string, string> requestHeaders = WWWProcessorManager.GetApiRequestHeadersWithCurrentLoggedInGameCode();
+        Dictionary<string, string> requestHeaders = WWWProcessorManager.GetApiRequestHeadersWithCurrentLoggedInGameCode(WWWProcessor.RequestMethodType.GET);
 
         WWWProcessorManager.CallAPI(url, requestHeaders, instance.OnGettingPlayerPriceListComplete, null, 60f);
     }

@@ -636,7 +636,7 @@ namespace MusicalCells.Manager {
             }
 
             while (true) {
-                FeedbackController.SetTweenPosition(startPos, endPos);
+                FeedbackController.SetTweenPosition(startPos, endPos, 0.5f);
                 yield return FeedbackController.PlayTap();
                 yield return FeedbackController.PlayRelease(false);
                 yield return FeedbackController.PlayTweenPosWithIdleMotion();
