@@ -142,8 +142,8 @@ namespace UnityEngine
             Vector3 r = Vector3.Cross(upwards, f);
             if (r.sqrMagnitude < 1E-10f)
             {
-                // up is parallel to forward: pick any perpendicular right axis
-                r = Vector3.Cross(Math.Abs(f.y) < 0.9f ? Vector3.up : Vector3.forward, f);
+                // up is parallel to forward: the shortest turn from the z axis to forward
+                return FromToRotation(Vector3.forward, f);
             }
             r.Normalize();
             Vector3 u = Vector3.Cross(f, r);
