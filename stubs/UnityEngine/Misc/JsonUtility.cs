@@ -122,7 +122,7 @@ namespace UnityEngine
         {
             if (obj == null) return "";
             Type t = obj.GetType();
-            if (t.IsPrimitive || t == typeof(string) || t.IsArray || typeof(IList).IsAssignableFrom(t)) return "{}";
+            if (t.IsPrimitive || t == typeof(string) || t.IsEnum || typeof(IEnumerable).IsAssignableFrom(t)) return "{}";
             return JsonConvert.SerializeObject(obj, Settings(prettyPrint));
         }
 
@@ -134,7 +134,7 @@ namespace UnityEngine
             if (type == null) throw new ArgumentNullException("type");
             if (type.IsAbstract || type.IsSubclassOf(typeof(Object)))
                 throw new ArgumentException("Cannot deserialize JSON to new instances of type '" + type.Name + ".'");
-            if (type.IsPrimitive || type == typeof(string) || type.IsArray)
+            if (type.IsPrimitive || type == typeof(string) || type.IsEnum || typeof(IEnumerable).IsAssignableFrom(type))
                 throw new ArgumentException("JSON must represent an object type.");
             try
             {
