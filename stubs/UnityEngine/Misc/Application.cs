@@ -104,7 +104,7 @@ namespace UnityEngine
         public static string identifier { get { return "com.standin.galrevia"; } }
         public static string productName { get { return "Galrevia"; } }
         public static string companyName { get { return "Galrevia"; } }
-        public static string unityVersion { get { return "2018.4.0f1"; } }
+        public static string unityVersion { get { return "5.6.2f1"; } }
         public static bool genuine { get { return true; } }
         public static bool genuineCheckAvailable { get { return true; } }
 
