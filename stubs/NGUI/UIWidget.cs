@@ -258,6 +258,13 @@ public class UIWidget : UIRect
 
 	public Bounds CalculateBounds() { return CalculateBounds(null); }
 
+	/// The panel is looked up again, as the widget may have been moved or copied under another one.
+	protected override void OnEnable()
+	{
+		mPanel = null;
+		base.OnEnable();
+	}
+
 	public override void ParentHasChanged()
 	{
 		base.ParentHasChanged();
