@@ -190,7 +190,7 @@ public class MultiSelector_GameManager : MonoBehaviour {
     void Game_QuestionSetup ()
     {
         Debug.Log("Setting Up Question");
-        selector.GetComponent<MultiSelector_Selector>().list_Selected.Clear();
+        selector.GetComponent<Selector_P234_AL>().list_Selected.Clear();
         // Five questions, indexes 0 to 4, make up a round; the call after the fifth posts the
         // result.
         if (int_QuestionInt > 4)
@@ -393,7 +393,7 @@ public class MultiSelector_GameManager : MonoBehaviour {
 	}
 	
 	public IEnumerator selector_EndIEnum(){
-		if (selector.GetComponent<MultiSelector_Selector>().list_Selected.Count > 0)
+		if (selector.GetComponent<Selector_P234_AL>().list_Selected.Count > 0)
 		{
 			bool_Submitting = true;
 			
@@ -401,7 +401,7 @@ public class MultiSelector_GameManager : MonoBehaviour {
 			// only mark the ores here and move them on submit in Anim_Submit.
 			if (sQuestions.data.status.difficulty != "3" && sQuestions.data.status.difficulty != "4" && sQuestions.data.status.difficulty != "5")
 			{
-				foreach (GameObject selected in selector.GetComponent<MultiSelector_Selector>().list_Selected)
+				foreach (GameObject selected in selector.GetComponent<Selector_P234_AL>().list_Selected)
 				{
 					if (selected.activeSelf)
 					{
@@ -415,16 +415,16 @@ public class MultiSelector_GameManager : MonoBehaviour {
 				// Waits for the first grid ore's tween duration, which assumes every ore shares
 				// the prefab's TweenPosition timing.
 				yield return new WaitForSeconds(ore_Parent.transform.GetChild(0).GetComponent<TweenPosition>().duration);
-				foreach (GameObject selected in selector.GetComponent<MultiSelector_Selector>().list_Selected)
+				foreach (GameObject selected in selector.GetComponent<Selector_P234_AL>().list_Selected)
 				{
 					selected.SetActive(false);
 				}
 				// The cart shows one child per selected ore, so ore_Carriage needs at least as
 				// many children as the largest selection or GetChild throws.
-				for(int i = 0; i < selector.GetComponent<MultiSelector_Selector>().list_Selected.Count; i ++){
+				for(int i = 0; i < selector.GetComponent<Selector_P234_AL>().list_Selected.Count; i ++){
 					ore_Carriage.transform.GetChild(i).gameObject.SetActive(true);
 				}
-				train.transform.GetChild(1).GetChild(0).GetComponent<UILabel>().text = selector.GetComponent<MultiSelector_Selector>().list_Selected.Count.ToString(); 
+				train.transform.GetChild(1).GetChild(0).GetComponent<UILabel>().text = selector.GetComponent<Selector_P234_AL>().list_Selected.Count.ToString(); 
 				yield return new WaitForSeconds(ore_Parent.transform.GetChild(0).GetComponent<TweenPosition>().duration);
 			}
 			// Step 2 begins only while the label still shows exactly the first question text; once
@@ -436,7 +436,7 @@ public class MultiSelector_GameManager : MonoBehaviour {
 				StartCoroutine(Anim_Step2());
 			}
 			else{
-				if (selector.GetComponent<MultiSelector_Selector>().list_Selected.Count > 0)
+				if (selector.GetComponent<Selector_P234_AL>().list_Selected.Count > 0)
 				{
 					// The tutorial jumps from step 1 straight to hiding step 3 when the first
 					// selection goes directly to submit.
@@ -474,7 +474,7 @@ public class MultiSelector_GameManager : MonoBehaviour {
 					gridElement.transform.GetChild(0).gameObject.SetActive(false);
 				}
 			}
-			selector.GetComponent<MultiSelector_Selector>().list_Selected.Clear();
+			selector.GetComponent<Selector_P234_AL>().list_Selected.Clear();
 			train.transform.GetChild(1).GetChild(0).GetComponent<UILabel>().text = "0"; // 清空火车上的数字
 			foreach (Transform oreCarriage in ore_Carriage.transform)
 			{ // 矿石载具
@@ -503,7 +503,7 @@ public class MultiSelector_GameManager : MonoBehaviour {
 		
 		// Compares the selected count as text against the answer string, so an answer with spaces
 		// or leading zeros never matches.
-		if (selector.GetComponent<MultiSelector_Selector>().list_Selected.Count.ToString() != answer)//step2 用户选择数量不等于
+		if (selector.GetComponent<Selector_P234_AL>().list_Selected.Count.ToString() != answer)//step2 用户选择数量不等于
 		{
 			Debug.Log("Step 1 Submission Wrong!");
 			question_Object.transform.GetChild(1).GetComponent<TweenColor>().from = new Color(255.0f / 255.0f, 132.0f / 255.0f, 0.0f / 255.0f);
@@ -521,13 +521,13 @@ public class MultiSelector_GameManager : MonoBehaviour {
 				if (int.Parse(train.transform.GetChild(1).GetChild(0).GetComponent<UILabel>().text) - int.Parse(answer) > 0){
 					Debug.Log("Too Much! - " + (int.Parse(train.transform.GetChild(1).GetChild(0).GetComponent<UILabel>().text) - int.Parse(answer)).ToString());
 					for (int i = 0; i < int.Parse(train.transform.GetChild(1).GetChild(0).GetComponent<UILabel>().text) - int.Parse(answer); i ++){
-						GameObject selectedObject = selector.GetComponent<MultiSelector_Selector>().list_Selected[selector.GetComponent<MultiSelector_Selector>().list_Selected.Count - 1];
+						GameObject selectedObject = selector.GetComponent<Selector_P234_AL>().list_Selected[selector.GetComponent<Selector_P234_AL>().list_Selected.Count - 1];
 						selectedObject.SetActive(true);
 						selectedObject.transform.GetChild(0).gameObject.SetActive(true);
 						selectedObject.GetComponent<TweenPosition>().PlayReverse();
-						selector.GetComponent<MultiSelector_Selector>().list_Selected.Remove(selectedObject);
+						selector.GetComponent<Selector_P234_AL>().list_Selected.Remove(selectedObject);
 					}
-					train.transform.GetChild(1).GetChild(0).GetComponent<UILabel>().text = selector.GetComponent<MultiSelector_Selector>().list_Selected.Count.ToString();
+					train.transform.GetChild(1).GetChild(0).GetComponent<UILabel>().text = selector.GetComponent<Selector_P234_AL>().list_Selected.Count.ToString();
 					foreach (Transform oreCarriage in ore_Carriage.transform)
 					{
 						oreCarriage.gameObject.SetActive(false);
@@ -537,7 +537,7 @@ public class MultiSelector_GameManager : MonoBehaviour {
 					}
 					// Reads list_Selected[0]; after the surplus removal at least the answer's
 					// worth of ores remains, as long as the answer is above zero.
-					yield return new WaitForSeconds(selector.GetComponent<MultiSelector_Selector>().list_Selected[0].GetComponent<TweenPosition>().duration);
+					yield return new WaitForSeconds(selector.GetComponent<Selector_P234_AL>().list_Selected[0].GetComponent<TweenPosition>().duration);
 					foreach (Transform gridElement in ore_Parent.transform)
 					{
 						gridElement.transform.GetChild(0).gameObject.SetActive(false);
@@ -545,14 +545,14 @@ public class MultiSelector_GameManager : MonoBehaviour {
 				}
 				else if (int.Parse(train.transform.GetChild(1).GetChild(0).GetComponent<UILabel>().text) - int.Parse(answer) < 0){
 					Debug.Log("Too Little!");
-					selector.GetComponent<MultiSelector_Selector>().list_Selected.Clear();
+					selector.GetComponent<Selector_P234_AL>().list_Selected.Clear();
 					for (int i = 0; i < grid_Width; i ++){
 						for (int j = 0; j < grid_Height; j ++){
 							// The shortfall uses the cart count that was read before this loop,
 							// while the selection list grows, so the loop stops once exactly the
 							// missing number has been added.
-							if (Mathf.Abs(int.Parse(train.transform.GetChild(1).GetChild(0).GetComponent<UILabel>().text) - int.Parse(answer)) > selector.GetComponent<MultiSelector_Selector>().list_Selected.Count && grid_OreArray[i,j].activeSelf){
-								selector.GetComponent<MultiSelector_Selector>().list_Selected.Add(grid_OreArray[i,j]);
+							if (Mathf.Abs(int.Parse(train.transform.GetChild(1).GetChild(0).GetComponent<UILabel>().text) - int.Parse(answer)) > selector.GetComponent<Selector_P234_AL>().list_Selected.Count && grid_OreArray[i,j].activeSelf){
+								selector.GetComponent<Selector_P234_AL>().list_Selected.Add(grid_OreArray[i,j]);
 								grid_OreArray[i,j].transform.GetChild(0).gameObject.SetActive(true);
 								TweenPosition tweenPos = grid_OreArray[i,j].GetComponent<TweenPosition>();
 								tweenPos.from = grid_OreArray[i,j].transform.localPosition;
@@ -563,7 +563,7 @@ public class MultiSelector_GameManager : MonoBehaviour {
 						}
 					}
 					yield return new WaitForSeconds(ore_Parent.transform.GetChild(0).GetComponent<TweenPosition>().duration);
-					foreach (GameObject selected in selector.GetComponent<MultiSelector_Selector>().list_Selected)
+					foreach (GameObject selected in selector.GetComponent<Selector_P234_AL>().list_Selected)
 					{
 						selected.SetActive(false);
 						train.transform.GetChild(1).GetChild(0).GetComponent<UILabel>().text = (int.Parse(train.transform.GetChild(1).GetChild(0).GetComponent<UILabel>().text) + 1).ToString();
@@ -581,17 +581,17 @@ public class MultiSelector_GameManager : MonoBehaviour {
 			}
 			else if (sQuestions.data.status.difficulty == "3" || sQuestions.data.status.difficulty == "4"){
 				Debug.Log("Diff 3/4");
-				foreach (GameObject selected in selector.GetComponent<MultiSelector_Selector>().list_Selected){
+				foreach (GameObject selected in selector.GetComponent<Selector_P234_AL>().list_Selected){
 					selected.transform.GetChild(0).gameObject.SetActive(false);
 				}
-				selector.GetComponent<MultiSelector_Selector>().list_Selected.Clear();
+				selector.GetComponent<Selector_P234_AL>().list_Selected.Clear();
 			}
 		}
 		else {
 			// A correct difficulty 3/4 first step keeps the chosen ores marked in a highlight
 			// colour and fills the answer into the label so they carry into the second step.
 			if (sQuestions.data.status.difficulty == "3" || sQuestions.data.status.difficulty == "4"){
-				foreach (GameObject selected in selector.GetComponent<MultiSelector_Selector>().list_Selected){
+				foreach (GameObject selected in selector.GetComponent<Selector_P234_AL>().list_Selected){
 					selected.transform.GetChild(0).gameObject.GetComponent<UI2DSprite>().color = new Color(255.0f / 255.0f, 174.0f / 255.0f, 0.0f / 255.0f);
 				}
 				question_Object.transform.GetChild(1).GetComponent<UILabel>().text = question_Object.transform.GetChild(1).GetComponent<UILabel>().text.Replace("?", answer);
@@ -632,7 +632,7 @@ public class MultiSelector_GameManager : MonoBehaviour {
 			GetComponent<AudioSource>().PlayOneShot(audio_Train);
 			yield return new WaitForSeconds(trainTweenPos.duration);
 
-			selector.GetComponent<MultiSelector_Selector>().list_Selected.Clear();
+			selector.GetComponent<Selector_P234_AL>().list_Selected.Clear();
 			if (sQuestions.data.status.difficulty == "1" || sQuestions.data.status.difficulty == "2"){
 				Debug.Log("Diff 1/2 Step 2 Question: " + list_Questions[1]);
 				question_Object.transform.GetChild(1).GetComponent<UILabel>().text = question_Object.transform.GetChild(1).GetComponent<UILabel>().text + ", " + list_Questions[1];
@@ -645,7 +645,7 @@ public class MultiSelector_GameManager : MonoBehaviour {
 				question_Object.transform.GetChild(1).GetComponent<UILabel>().text = question_Object.transform.GetChild(1).GetComponent<UILabel>().text.Replace("=" + list_Answers[0], "x" + list_Questions[1] + "=?");
 				answer = list_Answers[1];
 			}
-			foreach (GameObject selection in selector.GetComponent<MultiSelector_Selector>().list_Selected){
+			foreach (GameObject selection in selector.GetComponent<Selector_P234_AL>().list_Selected){
 				// Renaming to "Rock" keeps these ores out of the "Ore"-name filters in
 				// Game_QuestionReset and the difficulty 5 count, so they count as given.
 				selection.name = "Rock";
@@ -752,14 +752,14 @@ public class MultiSelector_GameManager : MonoBehaviour {
 		button_Reset.GetComponent<TweenRotation>().PlayReverse();
 		button_Submit.GetComponent<TweenRotation>().PlayReverse();
 		yield return new WaitForSeconds(button_Submit.GetComponent<TweenRotation>().duration);
-		selector.GetComponent<MultiSelector_Selector>().list_Selected.Clear();
+		selector.GetComponent<Selector_P234_AL>().list_Selected.Clear();
 		if (sQuestions.data.status.difficulty == "3" || sQuestions.data.status.difficulty == "4" || sQuestions.data.status.difficulty == "5"){
 			foreach (Transform gridElement in ore_Parent.transform){
 				if (gridElement.transform.GetChild(0).gameObject.activeSelf){
-					selector.GetComponent<MultiSelector_Selector>().list_Selected.Add(gridElement.gameObject);
+					selector.GetComponent<Selector_P234_AL>().list_Selected.Add(gridElement.gameObject);
 				}
 			}
-			foreach (GameObject selected in selector.GetComponent<MultiSelector_Selector>().list_Selected){
+			foreach (GameObject selected in selector.GetComponent<Selector_P234_AL>().list_Selected){
 				TweenPosition tweenPos = selected.GetComponent<TweenPosition>();
 				selected.transform.GetChild(0).gameObject.SetActive(false);
 				tweenPos.from = selected.transform.localPosition;
@@ -767,29 +767,29 @@ public class MultiSelector_GameManager : MonoBehaviour {
 				tweenPos.PlayForward();
 			} //岩石摧毁后自动入火车，入火车
 			yield return new WaitForSeconds(ore_Parent.transform.GetChild(0).GetComponent<TweenPosition>().duration);
-			foreach (GameObject selected in selector.GetComponent<MultiSelector_Selector>().list_Selected){
+			foreach (GameObject selected in selector.GetComponent<Selector_P234_AL>().list_Selected){
 				selected.SetActive(false);
 			}
-			for(int i = 0; i < selector.GetComponent<MultiSelector_Selector>().list_Selected.Count; i ++){
+			for(int i = 0; i < selector.GetComponent<Selector_P234_AL>().list_Selected.Count; i ++){
 				ore_Carriage.transform.GetChild(i).gameObject.SetActive(true);
 			}
-			train.transform.GetChild(1).GetChild(0).GetComponent<UILabel>().text = selector.GetComponent<MultiSelector_Selector>().list_Selected.Count.ToString();
+			train.transform.GetChild(1).GetChild(0).GetComponent<UILabel>().text = selector.GetComponent<Selector_P234_AL>().list_Selected.Count.ToString();
 			yield return new WaitForSeconds(ore_Parent.transform.GetChild(0).GetComponent<TweenPosition>().duration);
 		}
 		Debug.Log("Submission: " + int.Parse(train.transform.GetChild(1).GetChild(0).GetComponent<UILabel>().text));
 		Debug.Log("Answer: " + int.Parse(answer));
 		
 		if (sQuestions.data.status.difficulty == "5"){ //Find Missing part
-			selector.GetComponent<MultiSelector_Selector>().list_Selected.Clear();
+			selector.GetComponent<Selector_P234_AL>().list_Selected.Clear();
 			foreach (Transform gridElement in ore_Parent.transform){
 				// The difficulty 5 result counts removed ores that are not pre-marked rocks,
 				// meaning the cells the player actually took away.
 				if (gridElement.name.Contains("Ore") && !gridElement.gameObject.activeSelf){
-					selector.GetComponent<MultiSelector_Selector>().list_Selected.Add(gridElement.gameObject);
+					selector.GetComponent<Selector_P234_AL>().list_Selected.Add(gridElement.gameObject);
 				}
 			}
-			Debug.Log("Diff 5 Submission: " + selector.GetComponent<MultiSelector_Selector>().list_Selected.Count.ToString());
-			if (selector.GetComponent<MultiSelector_Selector>().list_Selected.Count.ToString() != answer){
+			Debug.Log("Diff 5 Submission: " + selector.GetComponent<Selector_P234_AL>().list_Selected.Count.ToString());
+			if (selector.GetComponent<Selector_P234_AL>().list_Selected.Count.ToString() != answer){
 				bool_QuestionCorrect = false;
 			}
 		} //Picture
@@ -797,7 +797,7 @@ public class MultiSelector_GameManager : MonoBehaviour {
 			bool_QuestionCorrect = false;
 		}
 		
-		selector.GetComponent<MultiSelector_Selector>().list_Selected.Clear();
+		selector.GetComponent<Selector_P234_AL>().list_Selected.Clear();
 		foreach (Transform gridElement in ore_Parent.transform){
 			gridElement.GetComponent<TweenAlpha>().PlayReverse();
 		}
