@@ -148,14 +148,14 @@ public class FlashCardGameManager : GameManager_ZapZapMath
         Debug.Log ("initialize question for state" + GetCurrentGameStatus ().ToString ());
 
         ResetObjectsBeforeQuestion ();
-        if(GetCurrentGameStatus () == GameStatus.IN_GAME_TUTORIAL)
+        if(GetCurrentGameStatus () == GameStatus.TUTORIAL)
         {
             // Both states load from the built-in dummy list, and useDummyData is forced to true
             // inside SetUpDummyQuestion.
             SetUpDummyQuestion ();   
             StartCoroutine (RunAnimationOfInitializingTutorialQuestion ());
         }
-        else if(GetCurrentGameStatus () == GameStatus.PLAYING_GAME)
+        else if(GetCurrentGameStatus () == GameStatus.GAME_STARTED)
         {
             SetUpDummyQuestion ();    
             StartCoroutine (RunAnimationOfInitializingQuestion ());
@@ -203,11 +203,11 @@ public class FlashCardGameManager : GameManager_ZapZapMath
 
         Debug.Log ("is correct: " + isCorrect.ToString ());
         Debug.Log ("user answer: " + userAnswerString);
-        if (GetCurrentGameStatus () == GameStatus.PLAYING_GAME)
+        if (GetCurrentGameStatus () == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }
-        else if (GetCurrentGameStatus () == GameStatus.IN_GAME_TUTORIAL)
+        else if (GetCurrentGameStatus () == GameStatus.TUTORIAL)
         {
             RunSubmittingAnswerForTutorial();
         }

@@ -143,7 +143,7 @@ public class GameManager_CorrectCollector_AL : GameManager_ZapZapMath
     /// </summary>
     protected ResponseQuestion_CorrectCollector_New GetCurrentQuestion()
     {
-        if (GetCurrentGameStatus() != GameStatus.InTutorial)
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             if (!useDummyData)
             {
@@ -488,7 +488,7 @@ public class GameManager_CorrectCollector_AL : GameManager_ZapZapMath
     {
         // timerBool is set only for the two quick variants, so the other variants never touch the
         // timer fields, which stay unassigned for them.
-        if (timerBool && GetCurrentGameStatus() == GameStatus.Playing)
+        if (timerBool && GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             if (!bool_Submitting)
             {

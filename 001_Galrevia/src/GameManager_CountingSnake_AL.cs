@@ -111,8 +111,8 @@ public class GameManager_CountingSnake_AL : GameManager_ZapZapMath
 
     protected ResponseQuestion_P300 GetCurrentQuestion()
     {
-        // During the outro the dummy list is used whatever the mode.
-        if (GetCurrentGameStatus() == GameStatus.P2GAMEOUTRO) return (dummyQuestionList[GetCurrentQuestionIndex()]);
+        // During the tutorial the dummy list is used whatever the mode.
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL) return (dummyQuestionList[GetCurrentQuestionIndex()]);
         else if (!useDummyData)
         {
             if (GameSetting.IsNormalGameMode()) return (questionData.data.questions[GetCurrentQuestionIndex()]);

@@ -281,13 +281,13 @@ public class GameManager_DatabarFactoryV2 : GameManager_ZapZapMath
     }
 
     /// <summary>
-    /// Outside END_GAME, the question comes from dummy data, the normal list or the adaptive
-    /// manager's difficulty and index. A mode that is neither normal nor adaptive, or END_GAME,
+    /// Outside TUTORIAL, the question comes from dummy data, the normal list or the adaptive
+    /// manager's difficulty and index. A mode that is neither normal nor adaptive, or TUTORIAL,
     /// falls through to the fixed sample question below.
     /// </summary>
     protected ResponseQuestion_P264 GetCurrentQuestion()
     {
-        if (GetCurrentGameStatus() != GameStatus.END_GAME)
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             if (!useDummyData)
             {
@@ -1299,7 +1299,7 @@ public class GameManager_DatabarFactoryV2 : GameManager_ZapZapMath
     #region REMOVE IF NO TUTORIAL IS NEEDED
     /// <summary>
     /// Shows only the step at tutorialIndex, or none when the index is past the list. The index
-    /// advances only when the game status is END_GAME. Otherwise it resets to 0.
+    /// advances only when the game status is TUTORIAL. Otherwise it resets to 0.
     /// </summary>
     public void GoToNextTutorialStep()
     {
@@ -1313,7 +1313,7 @@ public class GameManager_DatabarFactoryV2 : GameManager_ZapZapMath
             tutorialStepObjectList[tutorialIndex].SetActive(true);
         }
 
-        if (GetCurrentGameStatus() == GameStatus.END_GAME)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             tutorialIndex++;
         }

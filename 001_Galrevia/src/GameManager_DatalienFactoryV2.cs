@@ -206,7 +206,7 @@ public class GameManager_DatalienFactoryV2 : GameManager_ZapZapMath
     /// </summary>
     protected ResponseQuestion_P202 GetCurrentQuestion()
     {
-        if (GetCurrentGameStatus() != GameStatus.GAME_TUTORIAL)
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             if (!useDummyData)
             {
@@ -1177,7 +1177,7 @@ public class GameManager_DatalienFactoryV2 : GameManager_ZapZapMath
             tutorialStepObjectList[tutorialIndex].SetActive(true);
         }
 
-        if (GetCurrentGameStatus() == GameManager_ZapZapMath.GameStatus.GAME_TUTORIAL)
+        if (GetCurrentGameStatus() == GameManager_ZapZapMath.GameStatus.TUTORIAL)
         {
             tutorialIndex++;
         }

@@ -45,7 +45,7 @@ public class GameManager_DatalienMissionV2 : GameManager_ZapZapMath
 	protected ResponseQuestion_Example GetCurrentQuestion()
 	{
 
-		if (GetCurrentGameStatus() == GameStatus.Tutorial)
+		if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
 		{
 			// The tutorial always uses this fixed question with answer 3, whatever the question
 			// index is.
@@ -903,7 +903,7 @@ public class GameManager_DatalienMissionV2 : GameManager_ZapZapMath
 			tutorialStepObjectList[tutorialIndex].SetActive(true);
 		}
 
-		if (GetCurrentGameStatus() == GameStatus.Tutorial) tutorialIndex++;
+		if (GetCurrentGameStatus() == GameStatus.TUTORIAL) tutorialIndex++;
 		else tutorialIndex = 0;
 	}
 

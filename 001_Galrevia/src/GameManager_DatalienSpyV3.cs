@@ -156,7 +156,7 @@ public class GameManager_DatalienSpyV3 : GameManager_ZapZapMath
 
     protected ResponseQuestion_P213 GetCurrentQuestion()
     {
-        if (GetCurrentGameStatus() != GameStatus.TutorialPlay)
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             // Read from JSON object data
             if (!useDummyData)
@@ -1843,7 +1843,7 @@ public class GameManager_DatalienSpyV3 : GameManager_ZapZapMath
             tutorialStepObjectList[tutorialIndex].SetActive(true);
         }
 
-        if (GetCurrentGameStatus() == GameStatus.TutorialPlay)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             tutorialIndex++;
         }

@@ -85,7 +85,7 @@ public class GameManager_FriendlyMuncher : GameManager_ZapZapMath
 
 	protected ResponseQuestion_P311 GetCurrentQuestion()
 	{
-		if (GetCurrentGameStatus() != GameStatus.Training)
+		if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
 		{
 			if (!useDummyData)
 			{
@@ -942,7 +942,7 @@ public class GameManager_FriendlyMuncher : GameManager_ZapZapMath
 		{
 			tutorialStepObjectList[tutorialIndex].SetActive(true);
 		}
-		if (GetCurrentGameStatus() == GameStatus.Training)
+		if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
 		{
 			// The index advances only during training; outside it the next call shows the first
 			// step again.

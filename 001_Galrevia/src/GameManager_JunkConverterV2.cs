@@ -155,7 +155,7 @@ public class GameManager_JunkConverterV2 : GameManager_ZapZapMath
 
 	protected ResponseQuestion_P230 GetCurrentQuestion()
 	{
-		if (GetCurrentGameStatus() != GameStatus.GameTutorial)
+		if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
 		{
 			if (!useDummyData)
 			{
@@ -981,7 +981,7 @@ public class GameManager_JunkConverterV2 : GameManager_ZapZapMath
 		}
 
 		// The index advances only during the tutorial. In any other state it goes back to zero.
-		if (GetCurrentGameStatus() == GameStatus.GameTutorial)
+		if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
 		{
 			tutorialIndex += 1;
 		}

@@ -115,10 +115,10 @@ public class GameManager_KnobTest : GameManager_ZapZapMath {
     /// <returns>Returns the respective question in the referenced class data.</returns>
     protected ResponseQuestion_Example GetCurrentQuestion()
     {
-        // Outside GAME_END with real data, the question is indexed from the parsed list, so
+        // Outside TUTORIAL with real data, the question is indexed from the parsed list, so
         // questionData must already be deserialized and the index in range. Otherwise a fixed
         // placeholder question is returned.
-        if (GetCurrentGameStatus() != GameStatus.GAME_END && !useDummyData) {
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL && !useDummyData) {
             return questionData.data.questions[GetCurrentQuestionIndex()];
         }
         else {

@@ -84,7 +84,7 @@ public class GameManager_NewGameAlt : GameManager_ZapZapMath
 
 	protected ResponseQuestion_Px GetCurrentQuestion()
 	{
-		if (GetCurrentGameStatus() != GameStatus.ShowTutorial)
+		if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
 		{
 			if (useDummyData)
 			{
@@ -466,7 +466,7 @@ public class GameManager_NewGameAlt : GameManager_ZapZapMath
 
 		// The index only advances while the tutorial is showing. Otherwise it resets for the next
 		// tutorial.
-		if (GetCurrentGameStatus() == GameManager_ZapZapMath.GameStatus.ShowTutorial)
+		if (GetCurrentGameStatus() == GameManager_ZapZapMath.GameStatus.TUTORIAL)
 		{
 			tutorialIndex++;
 		}

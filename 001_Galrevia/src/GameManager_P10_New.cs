@@ -150,7 +150,7 @@ public class GameManager_P10_New : GameManager_ZapZapMath
 
 	protected ResponseQuestion_P10_New GetCurrentQuestion()
 	{
-		if (GetCurrentGameStatus() != GameStatus.DoingTutorial)
+		if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
 		{
 			if (useDummyData == false)
 			{
@@ -628,7 +628,7 @@ public class GameManager_P10_New : GameManager_ZapZapMath
 		// before this one ends.
 		resetButton.isEnabled = false;
 		submitButton.isEnabled = false;
-		if (GetCurrentGameStatus() != GameStatus.DoingTutorial)
+		if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
 		{
 			StartCoroutine(RunAnimationOfSubmittingAnswer());
 		}
@@ -859,7 +859,7 @@ public class GameManager_P10_New : GameManager_ZapZapMath
 
 		// StartGame may change the game status, so this check sees the new status and the index
 		// starts again at 0 once the tutorial is over.
-		if (GetCurrentGameStatus() == GameStatus.DoingTutorial)
+		if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
 		{
 			tutorialIndex++;
 		}

@@ -146,7 +146,7 @@ public class GameManager_P10_Proto : GameManager_ZapZapMath
 
     protected ResponseQuestion_P10_New GetCurrentQuestion()
     {
-        if (GetCurrentGameStatus() != GameStatus.TUTORIAL_1)
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             if (!useDummyData)
             {
@@ -1011,7 +1011,7 @@ public class GameManager_P10_Proto : GameManager_ZapZapMath
 
         resetButton.isEnabled = submitButton.isEnabled = false;
 
-        if (GetCurrentGameStatus() != GameStatus.TUTORIAL_1)
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             StartCoroutine(RunAnimationOfSubmittingAnswer());
         }
@@ -1396,7 +1396,7 @@ public class GameManager_P10_Proto : GameManager_ZapZapMath
             StartGame();
         }
 
-        if (GetCurrentGameStatus() == GameStatus.TUTORIAL_1)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             tutorialIndex++;
         }

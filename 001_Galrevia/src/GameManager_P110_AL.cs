@@ -184,7 +184,7 @@ public class GameManager_P110_AL : GameManager_ZapZapMath
     /// </summary>
     protected ResponseQuestion_P110 GetCurrentQuestion()
     {
-        if (GetCurrentGameStatus() != GameStatus.Tutorial)
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             if (!useDummyData)
             {
@@ -1336,7 +1336,7 @@ public class GameManager_P110_AL : GameManager_ZapZapMath
     /// </summary>
     public void GoToNextTutorialStep()
     {
-        if (GetCurrentGameStatus() == GameStatus.Tutorial)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             foreach (var go in tutorialStepObjectList)
             {

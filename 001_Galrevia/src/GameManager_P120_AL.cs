@@ -168,7 +168,7 @@ public class GameManager_P120_AL : GameManager_ZapZapMath
 
     protected ResponseQuestion_P120 GetCurrentQuestion()
     {
-        if (GetCurrentGameStatus() != GameStatus.Tutorial)
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             if (!useDummyData)
             {
@@ -984,7 +984,7 @@ public class GameManager_P120_AL : GameManager_ZapZapMath
 
         // Each call moves the tutorial on by one while still in the tutorial. Once the game has
         // left the tutorial, the index goes back to 0.
-        if (GetCurrentGameStatus() == GameStatus.Tutorial)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             tutorialIndex += 1;
         }

@@ -89,7 +89,7 @@ public class GameManager_P121 : GameManager_ZapZapMath
 	{
 		// The tutorial always gets this fixed question, colours B, R, P on 2, 1, 3, so the guided
 		// steps can point at known orbs. Its question and answer text are not read in this file.
-		if (GetCurrentGameStatus () == GameStatus.Tutorial)
+		if (GetCurrentGameStatus () == GameStatus.TUTORIAL)
 		{
 			return new ResponseQuestion_P121()
 			{
@@ -324,7 +324,7 @@ public class GameManager_P121 : GameManager_ZapZapMath
 		// difficulties use all five slots with two gaps. The same difficulty test is repeated in
 		// RunAnimationOfSubmittingAnswer, and the two must agree or the answer lists are read at
 		// the wrong offset.
-		if (GetPlayerCurrentDifficulty () == "1" || GetPlayerCurrentDifficulty () == "2" || GetPlayerCurrentDifficulty () == "3" || GetCurrentGameStatus () == GameStatus.Tutorial)
+		if (GetPlayerCurrentDifficulty () == "1" || GetPlayerCurrentDifficulty () == "2" || GetPlayerCurrentDifficulty () == "3" || GetCurrentGameStatus () == GameStatus.TUTORIAL)
 		{
 			pedestal1.SetActive (false);
 			pedestal5.SetActive (false);
@@ -1012,7 +1012,7 @@ public class GameManager_P121 : GameManager_ZapZapMath
 		// Outside the tutorial this does nothing. Once the index passes the last step object, the
 		// tutorial ends: the success panel shows, the real game starts and a question is built.
 		// The index still increases afterwards, so each call moves one step on.
-		if (GetCurrentGameStatus () == GameStatus.Tutorial) {
+		if (GetCurrentGameStatus () == GameStatus.TUTORIAL) {
 			foreach (GameObject item in tutorialStepObjectList) {
 				item.SetActive (false);
 			}

@@ -137,7 +137,7 @@ public class GameManager_P121_AL : GameManager_ZapZapMath
 
     protected ResponseQuestion_P121 GetCurrentQuestion()
     {
-        if (GetCurrentGameStatus() != GameStatus.IN_TUTORIAL)
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             if (!useDummyData)
             {
@@ -480,7 +480,7 @@ public class GameManager_P121_AL : GameManager_ZapZapMath
         // Levels 1-3 and the tutorial use a 3-orb sentence in the middle slots 1..3. Slots 0 and 4
         // hold the placeholder "0" so Update sees them as filled and only the blanked middle slot
         // gates the submit button.
-        if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 1 || AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 2 || AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 3 || GetCurrentGameStatus() == GameStatus.IN_TUTORIAL)
+        if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 1 || AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 2 || AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 3 || GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             pedestal1.SetActive(false);
             pedestal5.SetActive(false);
@@ -1722,7 +1722,7 @@ public class GameManager_P121_AL : GameManager_ZapZapMath
 
     public void GoToNextTutorialStep()
     {
-        if (GetCurrentGameStatus() == GameStatus.IN_TUTORIAL)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             foreach (GameObject tutorialStepObject in tutorialStepObjectList)
             {

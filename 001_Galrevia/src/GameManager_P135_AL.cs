@@ -99,7 +99,7 @@ public class GameManager_P135_AL : GameManager_ZapZapMath
 		// The tutorial, and any mode that is neither normal nor adaptive, falls through to the
 		// fixed question below. That question has no number1 or answer options, which the
 		// initialize coroutine needs.
-		if (GetCurrentGameStatus () != GameStatus.GAME_TUTORIAL)
+		if (GetCurrentGameStatus () != GameStatus.TUTORIAL)
 		{
 			if (!useDummyData)
 			{
@@ -687,7 +687,7 @@ public class GameManager_P135_AL : GameManager_ZapZapMath
 	// Tutorial
 	public void GoToNextTutorialStep()
 	{
-		if (GetCurrentGameStatus () == GameStatus.GAME_TUTORIAL)
+		if (GetCurrentGameStatus () == GameStatus.TUTORIAL)
 		{
 			foreach (GameObject tutorialStepObject in tutorialStepObjectList)
 			{

@@ -92,7 +92,7 @@ public class GameManager_P18_New : GameManager_ZapZapMath
         ResponseQuestion_P18_New currentQuestion;
 
         // The tutorial always uses this fixed question instead of server or dummy data.
-        if (GetCurrentGameStatus() == GameStatus.Tutorial)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             Debug.Log("tutorial");
 
@@ -511,7 +511,7 @@ public class GameManager_P18_New : GameManager_ZapZapMath
             StartGame();
         }
 
-        if (GetCurrentGameStatus() == GameStatus.Tutorial)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             tutorialIndex++;
         }

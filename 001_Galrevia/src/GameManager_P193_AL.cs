@@ -140,7 +140,7 @@ public class GameManager_P193_AL : GameManager_ZapZapMath
 
 	protected ResponseQuestion_P193 GetCurrentQuestion()
 	{
-		if (GetCurrentGameStatus() == GameStatus.SHOW_TUTORIAL)
+		if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
 		{
 			return dummyQuestionList[GetCurrentQuestionIndex()];
 		}

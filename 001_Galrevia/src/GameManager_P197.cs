@@ -188,7 +188,7 @@ public class GameManager_P197 : GameManager_ZapZapMath
 	protected ResponseQuestion_P197 GetCurrentQuestion()
 	{
 		// The tutorial always uses a fixed count-by-5 question rather than server or dummy data.
-		if (GetCurrentGameStatus() != GameStatus.IS_IN_TUTORIAL)
+		if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
 		{
 			if (!useDummyData)
 			{
@@ -326,7 +326,7 @@ public class GameManager_P197 : GameManager_ZapZapMath
 		TweenAlpha.Begin(correct3, 0.2f, 0f, 0f);
 		TweenAlpha.Begin(correct4, 0.2f, 0f, 0f);
 		TweenAlpha.Begin(correct5, 0.2f, 0f, 0f);
-		if (GetCurrentGameStatus() == GameStatus.IS_IN_TUTORIAL)
+		if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
 		{
 			istutorial = true;
 			highlightbridge.SetActive(value: true);
@@ -1597,7 +1597,7 @@ public class GameManager_P197 : GameManager_ZapZapMath
 	/// </summary>
 	public void GoToNextTutorialStep()
 	{
-		if (GetCurrentGameStatus() == GameStatus.IS_IN_TUTORIAL)
+		if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
 		{
 			foreach (GameObject tutorialStepObject in tutorialStepObjectList)
 			{

@@ -157,9 +157,9 @@ public class GameManager_P197_AL : GameManager_ZapZapMath
 
     protected ResponseQuestion_P197 GetCurrentQuestion()
     {
-        // Before the game starts, this returns a fixed tutorial sequence, 5, 10, 15, 20, 25. A new
+        // During the tutorial, this returns a fixed tutorial sequence, 5, 10, 15, 20, 25. A new
         // object is built on each call, and it has no id.
-        if (GetCurrentGameStatus() == GameStatus.BEFORE_GAME_START)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             return new ResponseQuestion_P197()
             {
@@ -336,7 +336,7 @@ int col3;
         // Each layout marks its gap slots as empty, dims those steps to alpha 0.4 and fills only
         // the other labels. The tutorial uses the same gaps as levels 1 and 3, which are slots 3
         // and 5.
-        if (GetCurrentGameStatus() == GameStatus.BEFORE_GAME_START)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             istutorial = true;
             highlightbridge.SetActive(true);
@@ -1836,7 +1836,7 @@ jonestweenpos.to = new Vector3(0, -1200, 0);
   /// </summary>
   public void GoToNextTutorialStep()
     {
-        if (GetCurrentGameStatus() == GameStatus.BEFORE_GAME_START)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             foreach (GameObject tutorialStepObject in tutorialStepObjectList)
             {

@@ -189,7 +189,7 @@ public class GameManager_P201_AL
 	protected ResponseQuestion_P201 GetCurrentQuestion()
 	{
 
-		if (GetCurrentGameStatus() != GameStatus.tutorial)
+		if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
 		{
 			if (!useDummyData)
 			{
@@ -635,7 +635,7 @@ public class GameManager_P201_AL
 			onestotallabel.text=machinehead1.text;
 
 			//tutorial
-			if(GetCurrentGameStatus() == GameStatus.tutorial && tutorialIndex == 1)
+			if(GetCurrentGameStatus() == GameStatus.TUTORIAL && tutorialIndex == 1)
 			{
 				GoToNextTutorialStep();
 			}
@@ -771,7 +771,7 @@ public class GameManager_P201_AL
 			yield return new WaitForSeconds(1f);
 			breakrobotcollider.enabled=true;
 		}
-		if(GetCurrentGameStatus() == GameStatus.tutorial && !doneseperate)
+		if(GetCurrentGameStatus() == GameStatus.TUTORIAL && !doneseperate)
 		{
 			highlight3.SetActive(true);
 		}
@@ -1486,7 +1486,7 @@ public class GameManager_P201_AL
 	}
 	
 	public void GoToNextTutorialStep(){
-		if(GetCurrentGameStatus() == GameStatus.tutorial)
+		if(GetCurrentGameStatus() == GameStatus.TUTORIAL)
 		{
 			foreach(GameObject step in tutorialStepObjectList){
 				step.SetActive(false);

@@ -162,7 +162,7 @@ public class GameManager_P203_AL : GameManager_ZapZapMath
 	/// </summary>
 	protected ResponseQuestion_P203 GetCurrentQuestion()
 	{
-		if (GetCurrentGameStatus() != GameStatus.Tutorial)
+		if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
 		{
 			if (!useDummyData)
 			{
@@ -1341,7 +1341,7 @@ public class GameManager_P203_AL : GameManager_ZapZapMath
 
 	public void GoToNextTutorialStep()
 	{
-		if (GetCurrentGameStatus() == GameStatus.Tutorial)
+		if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
 		{
 			foreach (GameObject tutorialStepObject in tutorialStepObjectList)
 			{

@@ -83,7 +83,7 @@ public class GameManager_P205_AL : GameManager_ZapZapMath
 
     protected ResponseQuestion_P205 GetCurrentQuestion()
     {
-        if (GetCurrentGameStatus() != GameStatus.Tutorial)
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             if (!useDummyData)
             {
@@ -336,7 +336,7 @@ public class GameManager_P205_AL : GameManager_ZapZapMath
     {
         if (Input.GetMouseButtonDown(0))
         {
-            if (GetCurrentGameStatus() == GameStatus.Tutorial)
+            if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
             {
                 // A click anywhere only advances the first tutorial step. Later steps are advanced
                 // by answer submission.
@@ -672,7 +672,7 @@ public class GameManager_P205_AL : GameManager_ZapZapMath
     /// </summary>
     public void GoToNextTutorialStep()
     {
-        if (GetCurrentGameStatus() == GameStatus.Tutorial)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             foreach (GameObject tempObject in tutorialStepObjectList)
             {

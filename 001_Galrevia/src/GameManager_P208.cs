@@ -844,7 +844,7 @@ public class GameManager_P208 : GameManager_ZapZapMath {
 
         // The index only advances while the tutorial status is active; otherwise it resets to 0,
         // which also makes the later checks for step 0 true in normal play.
-        if (GetCurrentGameStatus() == GameStatus.PlayingTutorial) {
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL) {
             tutorialIndex++;
         } else {
             tutorialIndex = 0;

@@ -153,7 +153,7 @@ public class GameManager_P208_AL : GameManager_ZapZapMath
 
     protected ResponseQuestion_P208 GetCurrentQuestion()
     {
-        if (GetCurrentGameStatus() == GameStatus.TutorialPlaying)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             return dummyQuestionList[GetCurrentQuestionIndex()];
         }

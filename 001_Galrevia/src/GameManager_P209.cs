@@ -221,7 +221,7 @@ public class GameManager_P209: GameManager_ZapZapMath
 
     protected ResponseQuestion_P209 GetCurrentQuestion()
     {
-        if (GetCurrentGameStatus() != GameStatus.Tutorial)
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             if (!useDummyData)
             {
@@ -466,7 +466,7 @@ public class GameManager_P209: GameManager_ZapZapMath
 
         // Outside the tutorial, every tutorial pointer is hidden. During the tutorial,
         // GoToNextTutorialStep decides which of them are shown.
-        if (GetCurrentGameStatus() != GameStatus.Tutorial)
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             
             tutorialitem1.SetActive(false);
@@ -3149,7 +3149,7 @@ public class GameManager_P209: GameManager_ZapZapMath
     /// </summary>
     public void GoToNextTutorialStep()
     {
-        if (GetCurrentGameStatus() == GameStatus.Tutorial)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             foreach (GameObject stepObject in tutorialStepObjectList)
             {

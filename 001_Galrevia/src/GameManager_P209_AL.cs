@@ -240,7 +240,7 @@ public class GameManager_P209_AL : GameManager_ZapZapMath {
     /// dummy data, questions are taken by the game's question index from the generated list.
     /// </summary>
     protected ResponseQuestion_P209 GetCurrentQuestion() {
-        if(GetCurrentGameStatus() != GameStatus.Tutorial) {
+        if(GetCurrentGameStatus() != GameStatus.TUTORIAL) {
             if(!useDummyData) {
                 if(GameSetting.IsNormalGameMode()) {
                     return questionData.data.questions[GetCurrentQuestionIndex()];
@@ -507,7 +507,7 @@ public class GameManager_P209_AL : GameManager_ZapZapMath {
 
         StartCoroutine(RunAnimationOfInitializingQuestion());
         
-        if(GetCurrentGameStatus() != GameStatus.Tutorial) {
+        if(GetCurrentGameStatus() != GameStatus.TUTORIAL) {
             // Outside the tutorial, the tutorial pointers are hidden so a pointer from the last
             // tutorial step does not stay on screen.
             tutorialitem1.SetActive(false);
@@ -3463,7 +3463,7 @@ public class GameManager_P209_AL : GameManager_ZapZapMath {
     /// question. It does nothing outside the tutorial.
     /// </summary>
     public void GoToNextTutorialStep() {
-        if(GetCurrentGameStatus() == GameStatus.Tutorial) {
+        if(GetCurrentGameStatus() == GameStatus.TUTORIAL) {
             foreach (GameObject tutorialstepobjects in tutorialStepObjectList)
             {
                 tutorialstepobjects.SetActive(false);

@@ -218,7 +218,7 @@ public class GameManager_P209_QuestionSolver : GameManager_ZapZapMath
     /// </summary>
     protected ResponseQuestion_P209_QuestionSolver GetCurrentQuestion()
     {
-        if(GetCurrentGameStatus() == GameStatus.GAME_TUTORIAL)
+        if(GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             return new ResponseQuestion_P209_QuestionSolver{
                 question = "1/2",
@@ -446,7 +446,7 @@ public class GameManager_P209_QuestionSolver : GameManager_ZapZapMath
         }
         StartCoroutine(RunAnimationOfInitializingQuestion());
 
-        if (GetCurrentGameStatus() != GameStatus.GAME_TUTORIAL)
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
 
             tutorialitem1.SetActive(false);
@@ -2985,7 +2985,7 @@ public class GameManager_P209_QuestionSolver : GameManager_ZapZapMath
     /// </summary>
     public void GoToNextTutorialStep()
     {
-        if (GetCurrentGameStatus() == GameStatus.GAME_TUTORIAL)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             // The tutorial items are hidden inside the loop, so with an empty step list they stay
             // as they were.
@@ -3039,7 +3039,7 @@ public class GameManager_P209_QuestionSolver : GameManager_ZapZapMath
     /// </summary>
     private void QS_NextQuestion()
     {
-        if (GetCurrentGameStatus() != GameStatus.GAME_TUTORIAL)
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             if (isReachCorrectCounter())
                 StartCoroutine(playResultPanel());

@@ -130,11 +130,11 @@ public class GameManager_P211_AL : GameManager_ZapZapMath
 
     /// <summary>
     /// Normal mode indexes the flat questions list, adaptive mode the set for the current
-    /// difficulty; watching and dummy modes read dummyQuestionList.
+    /// difficulty; tutorial and dummy modes read dummyQuestionList.
     /// </summary>
     protected GameManager_P211_AL.ResponseQuestion_P211 GetCurrentQuestion()
     {
-        if (GetCurrentGameStatus() != GameStatus.Watching)
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             if (!useDummyData)
             {

@@ -108,7 +108,7 @@ public class GameManager_P218_2 : GameManager_ZapZapMath
     /// </summary>
     protected ResponseQuestion_P201 GetCurrentQuestion()
     {
-        if (GetCurrentGameStatus() != GameStatus.Tutorial) 
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL) 
         {
             if (!useDummyData) 
             {
@@ -700,7 +700,7 @@ public class GameManager_P218_2 : GameManager_ZapZapMath
     /// </summary>
     public void GoToNextTutorialStep()
     {
-        if (GetCurrentGameStatus() == GameStatus.Tutorial)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             foreach (var tutorialStepObject in tutorialStepObjectList)
             {

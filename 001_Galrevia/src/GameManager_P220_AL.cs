@@ -158,7 +158,7 @@ public class GameManager_P220_AL : GameManager_ZapZapMath
     protected ResponseQuestion_P220 GetCurrentQuestion()
     {
         
-        if (GetCurrentGameStatus() == GameStatus.PLAYING_TUTORIAL_GAME || useDummyData)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL || useDummyData)
         {
             return dummyQuestionList[GetCurrentQuestionIndex()];
         }

@@ -60,7 +60,7 @@ public class GameManager_P222 : GameManager_ZapZapMath
     /// </summary>
     protected ResponseQuestion_P222 GetCurrentQuestion()
     {
-        if (GetCurrentGameStatus() != GameStatus.WATCHING_TUTORIAL)
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             if (!useDummyData)
             {
@@ -339,7 +339,7 @@ public class GameManager_P222 : GameManager_ZapZapMath
         }
         // Step 0 moves on with a click anywhere. Later steps move on only through
         // GoToNextTutorialStep calls made elsewhere.
-        if (Input.GetMouseButtonDown(0) && GetCurrentGameStatus() == GameStatus.WATCHING_TUTORIAL && tutorialIndex == 0)
+        if (Input.GetMouseButtonDown(0) && GetCurrentGameStatus() == GameStatus.TUTORIAL && tutorialIndex == 0)
         {
             GoToNextTutorialStep();
         }
@@ -671,7 +671,7 @@ public class GameManager_P222 : GameManager_ZapZapMath
     /// </summary>
     public void GoToNextTutorialStep()
     {
-        if (GetCurrentGameStatus() == GameStatus.WATCHING_TUTORIAL)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             foreach (GameObject objectInstance in tutorialStepObjectList)
             {

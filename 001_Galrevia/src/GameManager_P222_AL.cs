@@ -136,7 +136,7 @@ public class GameManager_P222_AL : GameManager_ZapZapMath
     protected ResponseQuestion_P222 GetCurrentQuestion()
     {
         // Tutorial status skips all real data and builds a fixed question below.
-        if (GetCurrentGameStatus() != GameStatus.PLAYING_TUTORIAL) // playing tutorial/self-introduction
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL) // playing tutorial/self-introduction
         {
             if (!useDummyData)
             {
@@ -417,7 +417,7 @@ public class GameManager_P222_AL : GameManager_ZapZapMath
     {
         if (Input.GetMouseButtonDown(0))
         {
-            if (GetCurrentGameStatus() == GameStatus.PLAYING_TUTORIAL
+            if (GetCurrentGameStatus() == GameStatus.TUTORIAL
                 && tutorialIndex == 0)
             {
                 GoToNextTutorialStep();
@@ -756,7 +756,7 @@ public class GameManager_P222_AL : GameManager_ZapZapMath
     public void GoToNextTutorialStep()
     {
         // Outside the tutorial this does nothing, including leaving tutorialIndex unchanged.
-        if (GetCurrentGameStatus() == GameStatus.PLAYING_TUTORIAL)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             foreach (GameObject obj in tutorialStepObjectList)
             {

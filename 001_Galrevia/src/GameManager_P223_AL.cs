@@ -136,7 +136,7 @@ public partial class GameManager_P223_AL : GameManager_ZapZapMath {
     /// </summary>
     protected ResponseQuestion_P223 GetCurrentQuestion()
     {
-        if (GetCurrentGameStatus() != GameStatus.GameEnd)
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             if (!useDummyData)
             {

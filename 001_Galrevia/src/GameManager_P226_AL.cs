@@ -112,7 +112,7 @@ public class GameManager_P226_AL : GameManager_ZapZapMath
     protected ResponseQuestion_P226 GetCurrentQuestion()
     {
         // The tutorial always reads from the dummy list, whatever the mode or data source.
-        if (GetCurrentGameStatus() == GameStatus.Tutorial) return dummyQuestionList[GetCurrentQuestionIndex()];
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL) return dummyQuestionList[GetCurrentQuestionIndex()];
 
         if (!useDummyData)
         {

@@ -179,7 +179,7 @@ public class GameManager_P229_AL : GameManager_ZapZapMath
     /// </summary>
     protected ResponseQuestion_P229 GetCurrentQuestion()
     {
-        if (GetCurrentGameStatus() != GameStatus.IN_TUTORIAL)
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             if (!useDummyData)
             {
@@ -1049,7 +1049,7 @@ public class GameManager_P229_AL : GameManager_ZapZapMath
     /// </summary>
     public void GoToNextTutorialStep()
     {
-        if (GetCurrentGameStatus() == GameStatus.IN_TUTORIAL)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             for(int i = 0; i < tutorialStepObjectList.Count; i++)
             {

@@ -134,7 +134,7 @@ public class GameManager_P234_AL : GameManager_ZapZapMath
 	}
 	protected ResponseQuestion_P234 GetCurrentQuestion()
 	{
-		if (GetCurrentGameStatus() != GameStatus.End)
+		if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
 		{
 			if (useDummyData == false)
 			{

@@ -132,7 +132,7 @@ public class GameManager_P242_AL : GameManager_ZapZapMath
 	
 	protected ResponseQuestion_P242 GetCurrentQuestion()
 	{
-		if (GetCurrentGameStatus() != GameStatus.GAME_END)
+		if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
 		{
             if (!useDummyData)
             {
@@ -157,7 +157,7 @@ public class GameManager_P242_AL : GameManager_ZapZapMath
             }
 		}
 
-        // Once the game has ended, the question is read from the dummy list instead.
+        // In the tutorial, the question is read from the dummy list instead.
         return dummyQuestionList[GetCurrentQuestionIndex()];
 	}
 	

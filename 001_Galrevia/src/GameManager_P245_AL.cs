@@ -93,7 +93,7 @@ public class GameManager_P245_AL : GameManager_ZapZapMath
 		/// </summary>
 		protected ResponseQuestion_P245 GetCurrentQuestion()
 		{
-			if (GetCurrentGameStatus() != GameStatus.INITIAL)
+			if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
 			{
 				if (!useDummyData)
 				{
@@ -115,7 +115,7 @@ public class GameManager_P245_AL : GameManager_ZapZapMath
                 }
 			}
 
-            // This line is reached during GameStatus.INITIAL, and also when neither mode flag is
+            // This line is reached during GameStatus.TUTORIAL, and also when neither mode flag is
             // set.
             return dummyQuestionList[GetCurrentQuestionIndex()];
 		}

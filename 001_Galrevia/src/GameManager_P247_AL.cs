@@ -140,7 +140,7 @@ public class GameManager_P247_AL : GameManager_ZapZapMath
     // Get the current question, using an index from the gameCore  (index used is updated every wrong answer)
     protected ResponseQuestion_P247 GetCurrentQuestion()
     {
-        if (GetCurrentGameStatus() != GameStatus.GameEnded)
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             if (!useDummyData)
             {
@@ -165,7 +165,7 @@ public class GameManager_P247_AL : GameManager_ZapZapMath
             }
         }
 
-        // After the game has ended this reads dummyQuestionList, which exists only if dummy
+        // During the tutorial this reads dummyQuestionList, which exists only if dummy
         // questions were generated.
         return dummyQuestionList[GetCurrentQuestionIndex()];
     }

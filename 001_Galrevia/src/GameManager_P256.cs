@@ -103,7 +103,7 @@ public class GameManager_P256 : GameManager_ZapZapMath
 
     protected ResponseQuestion_P256 GetCurrentQuestion()
     {
-        if (GetCurrentGameStatus() != GameStatus.INTRO)
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             if (useDummyData)
             {
@@ -220,8 +220,8 @@ public class GameManager_P256 : GameManager_ZapZapMath
         // the empty answer fires at once.
         timer = 0;
         // The tutorial compares the shot against correctans, which is filled only here while in
-        // INTRO; outside the intro it keeps the last tutorial value.
-        if (GetCurrentGameStatus() == GameStatus.INTRO) { correctans = currentQuestion.answers.answer; }
+        // TUTORIAL; outside the tutorial it keeps the last tutorial value.
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL) { correctans = currentQuestion.answers.answer; }
 
 
         // Expressions are split on both '/' and 'x', so "1/3x2" gives ["1", "3", "2"]: piece 0
@@ -889,7 +889,7 @@ public class GameManager_P256 : GameManager_ZapZapMath
         JsonAnswer userAnswer = new JsonAnswer();
         yield return null;
         ResponseQuestion_P256 _currentQuestion = GetCurrentQuestion();
-        // Tutorial answers are checked against correctans, which is set only while in INTRO, not
+        // Tutorial answers are checked against correctans, which is set only while in TUTORIAL, not
         // against the current question's answer field.
         if (chosenanswer == correctans)
         {
@@ -1137,7 +1137,7 @@ public class GameManager_P256 : GameManager_ZapZapMath
             pulse3.SetActive(true);
         }
         // Increment the counter so next time it shows the next tutorial step
-        if (GetCurrentGameStatus() == GameStatus.INTRO)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             tutorialIndex++;
         }

@@ -212,7 +212,7 @@ public class GameManager_P256_AL : GameManager_ZapZapMath
     /// </summary>
     protected ResponseQuestion_P256 GetCurrentQuestion()
     {
-        if (GetCurrentGameStatus() != GameStatus.GAME_TUTORIAL)
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             if (!useDummyData)
             {
@@ -373,7 +373,7 @@ public class GameManager_P256_AL : GameManager_ZapZapMath
        
 
 
-        if (GetCurrentGameStatus() == GameStatus.GAME_TUTORIAL)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
         }
 
@@ -1361,7 +1361,7 @@ public class GameManager_P256_AL : GameManager_ZapZapMath
 
         // The index advances only while the tutorial is running. Outside the tutorial it returns
         // to zero.
-        if (GetCurrentGameStatus() == GameStatus.GAME_TUTORIAL) tutorialIndex++;
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL) tutorialIndex++;
         else tutorialIndex = 0;
     }
 

@@ -101,7 +101,7 @@ public class GameManager_P265_AL : GameManager_ZapZapMath
 
     protected ResponseQuestion_P265 GetCurrentQuestion()
     {
-        if (this.GetCurrentGameStatus() != GameManager_ZapZapMath.GameStatus.Tutorial)
+        if (this.GetCurrentGameStatus() != GameManager_ZapZapMath.GameStatus.TUTORIAL)
         {
             if (!this.useDummyData)
             {
@@ -442,7 +442,7 @@ public class GameManager_P265_AL : GameManager_ZapZapMath
     {
         var question = this.GetCurrentQuestion();
 
-        if (this.GetCurrentGameStatus() == GameManager_ZapZapMath.GameStatus.Tutorial)
+        if (this.GetCurrentGameStatus() == GameManager_ZapZapMath.GameStatus.TUTORIAL)
         {
             correctans = question.answer;
         }
@@ -1441,7 +1441,7 @@ public class GameManager_P265_AL : GameManager_ZapZapMath
             this.InitializeQuestion();
         }
 
-        if (this.GetCurrentGameStatus() == GameManager_ZapZapMath.GameStatus.Tutorial)
+        if (this.GetCurrentGameStatus() == GameManager_ZapZapMath.GameStatus.TUTORIAL)
         {
             this.tutorialIndex++;
         }

@@ -105,7 +105,7 @@ public class GameManager_P268_AL : GameManager_ZapZapMath
 
 	protected ResponseQuestion_P268 GetCurrentQuestion()
 	{
-		if (GetCurrentGameStatus() != GameStatus.ENDGAME)
+		if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
 		{
 			if (useDummyData == false)
 			{

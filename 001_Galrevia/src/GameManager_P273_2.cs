@@ -163,7 +163,7 @@ public class GameManager_P273_2 : GameManager_ZapZapMath
 	/// </summary>
 	protected ResponseQuestion_P273 GetCurrentQuestion()
     {
-		if(this.GetCurrentGameStatus() == GameStatus.TUTORIAL_PLAY_GAME)
+		if(this.GetCurrentGameStatus() == GameStatus.TUTORIAL)
 		{
 			return new ResponseQuestion_P273
 			{
@@ -454,7 +454,7 @@ public class GameManager_P273_2 : GameManager_ZapZapMath
 			timer = 25;
 		}
 
-		if(this.GetCurrentGameStatus() == GameStatus.TUTORIAL_PLAY_GAME)
+		if(this.GetCurrentGameStatus() == GameStatus.TUTORIAL)
 		{
 			highlight1.SetActive(true);
 			highlight2.SetActive(true);
@@ -1258,7 +1258,7 @@ public class GameManager_P273_2 : GameManager_ZapZapMath
 	/// </summary>
 	public void GoToNextTutorialStep()
     {
-        if (this.GetCurrentGameStatus() == GameStatus.TUTORIAL_PLAY_GAME)
+        if (this.GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             foreach (GameObject requiredTutorialGO in tutorialStepObjectList)
             {

@@ -223,7 +223,7 @@ public class GameManager_P279_Proto : GameManager_ZapZapMath {
 	protected ResponseQuestion_P279 GetCurrentQuestion() {
 		// Tutorial mode always gets the fixed question below. It is also the fallback when the
 		// game is in neither normal nor adaptive mode.
-		if (GetCurrentGameStatus() != GameStatus.TutorialMode) {
+		if (GetCurrentGameStatus() != GameStatus.TUTORIAL) {
 			if (!useDummyData) {
 				if(GameSetting.IsNormalGameMode()) {
 					return questionData.data.questions[GetCurrentQuestionIndex()];
@@ -1612,7 +1612,7 @@ public class GameManager_P279_Proto : GameManager_ZapZapMath {
 	/// starts the real game and sets playedtutorial. Outside tutorial mode it does nothing.
 	/// </summary>
 	public void GoToNextTutorialStep() {
-		if (GetCurrentGameStatus() == GameStatus.TutorialMode) {
+		if (GetCurrentGameStatus() == GameStatus.TUTORIAL) {
 			
 			foreach (GameObject el in tutorialStepObjectList) {
 				el.SetActive (false);

@@ -802,7 +802,7 @@ public class GameManager_P286 : GameManager_ZapZapMath
         {
             StartGame();
         }
-        if (GetCurrentGameStatus() == GameStatus.FinishedTutorial)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             tutorialIndex++;
         }

@@ -81,7 +81,7 @@ public class GameManager_P300 : GameManager_ZapZapMath
     protected ResponseQuestion_P300 GetCurrentQuestion() {
         // Outside the tutorial, the question comes from server data or from the dummy list, at the
         // shared question index.
-        if (GetCurrentGameStatus() != GameStatus.TUTORIAL_ANSWERING) {
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL) {
             if (!useDummyData) {
                 return questionData.data.questions[GetCurrentQuestionIndex()];
             }
@@ -186,7 +186,7 @@ public class GameManager_P300 : GameManager_ZapZapMath
 
         // In the tutorial the question box text is left alone, because the tutorial step objects
         // give the instructions.
-        if (GetCurrentGameStatus() != GameStatus.TUTORIAL_ANSWERING) {
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL) {
             questionBoxObject.SetActive(true);
 
             questionLabel.text = GameSetting.GetLocalizedString("Drag all the correct factor pairs to put under each number.");
@@ -355,7 +355,7 @@ public class GameManager_P300 : GameManager_ZapZapMath
         SetCurrentBubbleNumber(1);
         isFindingGreatestCommonFactor = true;
 
-        if (GetCurrentGameStatus() != GameStatus.TUTORIAL_ANSWERING) {
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL) {
             questionBoxObject.SetActive(true);
             questionLabel.text = GameSetting.GetLocalizedString("Find the greatest common factor of the two values.");
         }
@@ -374,7 +374,7 @@ public class GameManager_P300 : GameManager_ZapZapMath
         panelTwoButtonRight.SetActive(true);
 
         // The tutorial's common-factor step appears only once panel two's buttons are active.
-        if (GetCurrentGameStatus() == GameStatus.TUTORIAL_ANSWERING) {
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL) {
             ShowTutorialStep(4);
         }
     }
@@ -605,7 +605,7 @@ public class GameManager_P300 : GameManager_ZapZapMath
                 _choice.DisableDragging();
             }
 
-            if (GetCurrentGameStatus() == GameStatus.TUTORIAL_ANSWERING) {
+            if (GetCurrentGameStatus() == GameStatus.TUTORIAL) {
                 HideCurrentTutorialStep();
             }
 
@@ -616,7 +616,7 @@ public class GameManager_P300 : GameManager_ZapZapMath
         else {
             GetSoundManager().PlaySoundEffect(buttonSubmittingSoundClip);
 
-            if (GetCurrentGameStatus() == GameStatus.TUTORIAL_ANSWERING) {
+            if (GetCurrentGameStatus() == GameStatus.TUTORIAL) {
                 HideCurrentTutorialStep();
             }
 
@@ -633,7 +633,7 @@ public class GameManager_P300 : GameManager_ZapZapMath
             gridOfChoices.repositionNow = true;
 
             // Resetting during the tutorial sends the player back to the dragging step.
-            if (GetCurrentGameStatus() == GameStatus.TUTORIAL_ANSWERING) {
+            if (GetCurrentGameStatus() == GameStatus.TUTORIAL) {
                 ShowTutorialStep(2);
             }
         }

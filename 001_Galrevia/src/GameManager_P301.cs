@@ -1276,7 +1276,7 @@ public class GameManager_P301 : GameManager_ZapZapMath
 
         // The index only advances while the game status is still Tutorial. Otherwise it is reset
         // so a later tutorial starts from the first step.
-        if (GetCurrentGameStatus() == GameStatus.Tutorial)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             tutorialIndex += 1;
         }

@@ -160,7 +160,7 @@ public class GameManager_P301_AL : GameManager_ZapZapMath {
 	}
 
 	protected GameManager_P301_AL.ResponseQuestion_P301 GetCurrentQuestion() {
-		bool isInit = this.GetCurrentGameStatus() == GameStatus.INITIALIZE;
+		bool isInit = this.GetCurrentGameStatus() == GameStatus.TUTORIAL;
 
 		if (!isInit && !this.useDummyData) {
 			if (GameSetting.IsNormalGameMode()) {

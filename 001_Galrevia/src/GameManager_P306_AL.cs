@@ -117,7 +117,7 @@ public class GameManager_P306_AL : GameManager_ZapZapMath
 
     protected ResponseQuestion_P306 GetCurrentQuestion()
     {
-        if (GetCurrentGameStatus() != GameStatus.Result)
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             if (!useDummyData)
             {
@@ -139,7 +139,7 @@ public class GameManager_P306_AL : GameManager_ZapZapMath
             }
         }
 
-        // Reached in the Result state, and also in adaptive or normal mode when neither branch
+        // Reached in the TUTORIAL state, and also in adaptive or normal mode when neither branch
         // above returns.
         return this.dummyQuestionList[GetCurrentQuestionIndex()];
     }

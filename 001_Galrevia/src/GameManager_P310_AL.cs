@@ -100,11 +100,11 @@ public class GameManager_P310_AL : GameManager_ZapZapMath
 		return questionData.data;
 	}
 	/// <summary>
-	/// During the countdown, and in any mode that is neither normal nor adaptive, the dummy list is
+	/// During the tutorial, and in any mode that is neither normal nor adaptive, the dummy list is
 	/// used, which must already exist.
 	/// </summary>
 	protected ResponseQuestion_P310 GetCurrentQuestion(){
-		if (GetCurrentGameStatus () != GameStatus.Anim_CountDown) {
+		if (GetCurrentGameStatus () != GameStatus.TUTORIAL) {
 			if (!useDummyData) {
 				if (GameSetting.IsNormalGameMode ()) {
 					return questionData.data.questions [GetCurrentQuestionIndex ()];

@@ -118,7 +118,7 @@ public class GameManager_P313_AL : GameManager_ZapZapMath
     /// </summary>
     protected ResponseQuestion_P312 GetCurrentQuestion()
     {
-        if (this.GetCurrentGameStatus() != GameStatus.Tutorial)
+        if (this.GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             if (useDummyData == false)
             {
@@ -1201,7 +1201,7 @@ public class GameManager_P313_AL : GameManager_ZapZapMath
     public void GoToNextTutorialStep()
     {
         // Outside the tutorial status this call does nothing, so gameplay code can call it freely.
-        if (this.GetCurrentGameStatus() == GameStatus.Tutorial)
+        if (this.GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             foreach (GameObject temp in tutorialStepObjectList)
             {

@@ -167,7 +167,7 @@ public class GameManager_P314_AL : GameManager_ZapZapMath
     /// </summary>
     protected ResponseQuestion_P312 GetCurrentQuestion()
     {
-        if (GetCurrentGameStatus() != GameStatus.Tutorial)
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             if (!useDummyData)
             {
@@ -360,7 +360,7 @@ public class GameManager_P314_AL : GameManager_ZapZapMath
         }
         indicatorx.text = qdenom2.text;
         indicatory.text = qdenom1.text;
-        if (GetCurrentGameStatus() == GameStatus.Tutorial)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             tutorialsliderx.SetActive(true);
             tutorialslidery.SetActive(true);
@@ -1171,7 +1171,7 @@ public class GameManager_P314_AL : GameManager_ZapZapMath
     /// </summary>
     public void GoToNextTutorialStep()
     {
-        if (GetCurrentGameStatus() == GameStatus.Tutorial)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             foreach (GameObject gameObject in tutorialStepObjectList)
             {

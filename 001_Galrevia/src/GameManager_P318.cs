@@ -881,7 +881,7 @@ public class GameManager_P318 : GameManager_ZapZapMath
 		else { foreach (Transform _q in this.questions_Parent) { _q.GetComponent<UIPanel>().depth = 8; } }
 
 		// The index moves on only while the tutorial runs. Anywhere else it goes back to 0.
-		if (this.GetCurrentGameStatus() == GameStatus.PlayingTutorial)
+		if (this.GetCurrentGameStatus() == GameStatus.TUTORIAL)
 		{
 			this.tutorialIndex++;
 		}

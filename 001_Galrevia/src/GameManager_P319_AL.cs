@@ -202,7 +202,7 @@ public class GameManager_P319_AL : GameManager_ZapZapMath
     /// </summary>
     protected ResponseQuestion_P319 GetCurrentQuestion()
     {
-        if (GetCurrentGameStatus() != GameStatus.Tutorial)
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             if (!useDummyData)
             {

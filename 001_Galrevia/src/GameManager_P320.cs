@@ -1251,7 +1251,7 @@ public class GameManager_P320 : GameManager_ZapZapMath
             StartGame();
         }
 
-        if (GetCurrentGameStatus() == GameStatus.Tutorial)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             tutorialIndex++;
         }

@@ -121,7 +121,7 @@ public class GameManager_P321 : GameManager_ZapZapMath
     {
         GameStatus currentGameStatus = this.GetCurrentGameStatus();
 
-        if (currentGameStatus != GameStatus.GAME_TUTORIAL)
+        if (currentGameStatus != GameStatus.TUTORIAL)
         {
             if (this.useDummyData == false)
             {
@@ -833,7 +833,7 @@ public class GameManager_P321 : GameManager_ZapZapMath
     /// </summary>
     public void GoToNextTutorialStep()
     {
-        if (GetCurrentGameStatus() == GameStatus.GAME_TUTORIAL)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             foreach (GameObject objItem in tutorialStepObjectList)
             {

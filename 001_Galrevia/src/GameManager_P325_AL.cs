@@ -66,7 +66,7 @@ public class GameManager_P325_AL : GameManager_ZapZapMath
 
     protected ResponseQuestion_P325 GetCurrentQuestion()
     {
-        if (GetCurrentGameStatus() != GameStatus.DummyDataGame)
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             if (!useDummyData)
             {

@@ -157,7 +157,7 @@ public class GameManager_P326_AL : GameManager_ZapZapMath
     {
         // The tutorial always uses the dummy list; outside it, dummy mode or an unknown mode falls
         // through to an empty question.
-        if (GetCurrentGameStatus() != GameStatus.Tutorial)
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             if (!useDummyData)
             {

@@ -82,7 +82,7 @@ public class GameManager_P328_AL : GameManager_ZapZapMath
     {
         // The tutorial always reads the dummy list; outside it, dummy mode and any unmatched mode
         // fall through to an empty question.
-        if (GetCurrentGameStatus() != GameStatus.TutorialPlaying)
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             if (!useDummyData)
             {

@@ -189,7 +189,7 @@ public class GameManager_P331_AL : GameManager_ZapZapMath
     /// </summary>
     protected ResponseQuestion_P331 GetCurrentQuestion()
     {
-        if (GetCurrentGameStatus() != GameStatus.Tutorial)
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             if (!useDummyData)
             {

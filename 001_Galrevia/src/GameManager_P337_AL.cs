@@ -138,7 +138,7 @@ public class GameManager_P337_AL : GameManager_ZapZapMath
 	{
 		#region Default
 		//Default
-		if (this.GetCurrentGameStatus () != GameStatus.COMPLETE_ALL_TUTORIAL) 
+		if (this.GetCurrentGameStatus () != GameStatus.TUTORIAL) 
 		{
 			//--> Normal Game
 			if (!useDummyData) 

@@ -83,7 +83,7 @@ public class GameManager_P511 : GameManager_ZapZapMath
     /// </summary>
     protected ResponseQuestion_P312 GetCurrentQuestion ()
     {
-        if (GetCurrentGameStatus() == GameStatus.PLAYING_TUTORIAL)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             return new ResponseQuestion_P312 { question = "1/2", answer = "4/9", difficulty = "1" };
         }
@@ -465,7 +465,7 @@ public class GameManager_P511 : GameManager_ZapZapMath
 
         // Only the first tutorial step advances on any click; later steps are advanced from the
         // answer flow.
-        if (Input.GetMouseButtonDown(0) && GetCurrentGameStatus() == GameStatus.PLAYING_TUTORIAL && tutorialIndex == 0)
+        if (Input.GetMouseButtonDown(0) && GetCurrentGameStatus() == GameStatus.TUTORIAL && tutorialIndex == 0)
         {
             GoToNextTutorialStep();
         }
@@ -616,7 +616,7 @@ public class GameManager_P511 : GameManager_ZapZapMath
     /// </summary>
     public void GoToNextTutorialStep ()
     {
-        if (GetCurrentGameStatus() == GameStatus.PLAYING_TUTORIAL)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             foreach (GameObject obj in tutorialStepObjectList)
             {

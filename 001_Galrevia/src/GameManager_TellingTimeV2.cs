@@ -111,7 +111,7 @@ public class GameManager_TellingTimeV2 : GameManager_ZapZapMath
 
     protected ResponseQuestion_P145 GetCurrentQuestion()
     {
-        if (GetCurrentGameStatus() != GameStatus.Tutorial)
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             if (!useDummyData)
             {
@@ -717,7 +717,7 @@ public class GameManager_TellingTimeV2 : GameManager_ZapZapMath
         if (tutorialIndex < tutorialStepObjectList.Count)
             tutorialStepObjectList[tutorialIndex].SetActive(true);
 
-        if (GetCurrentGameStatus() == GameStatus.Tutorial)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
             tutorialIndex++;
         else
             tutorialIndex = 0;

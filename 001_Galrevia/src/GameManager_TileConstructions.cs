@@ -160,7 +160,7 @@ public class GameManager_TileConstructions : GameManager_ZapZapMath
 
 	protected ResponseQuestion_P254 GetCurrentQuestion()
 	{
-		if (GetCurrentGameStatus() != GameStatus.GameTutorial)
+		if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
 		{
 			if (!useDummyData)
 			{
@@ -364,7 +364,7 @@ public class GameManager_TileConstructions : GameManager_ZapZapMath
 		// Waits one frame so this coroutine never runs in the same frame that started it.
 		yield return null;
 
-		if (GetCurrentGameStatus() == GameStatus.GameTutorial)
+		if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
 			yield return new WaitForSeconds(0.5f);
 
 		ResponseQuestion_P254 _question = GetCurrentQuestion();
@@ -813,7 +813,7 @@ public class GameManager_TileConstructions : GameManager_ZapZapMath
 
 		// The index advances only during the tutorial. Any other status resets it, so the tutorial
 		// starts at the first step next time.
-		if (GetCurrentGameStatus() == GameStatus.GameTutorial)
+		if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
 			tutorialIndex++;
 		else
 			tutorialIndex = 0;

@@ -160,7 +160,7 @@ public class GameManager_TimeOutV2 : GameManager_ZapZapMath
 	{
 		// Tutorial2 always uses the fixed 6:00 a.m. question so the tutorial shows the same round
 		// every time.
-		if (GetCurrentGameStatus () != GameStatus.Tutorial2)
+		if (GetCurrentGameStatus () != GameStatus.TUTORIAL)
 		{
 			if (!useDummyData)
 			{
@@ -968,7 +968,7 @@ public class GameManager_TimeOutV2 : GameManager_ZapZapMath
 			tutorialStepObjectList [tutorialIndex].SetActive (true);
 		}
 
-		if (GetCurrentGameStatus () == GameStatus.Tutorial2)
+		if (GetCurrentGameStatus () == GameStatus.TUTORIAL)
 			tutorialIndex++;
 		else
 			tutorialIndex = 0;

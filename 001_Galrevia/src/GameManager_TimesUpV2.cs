@@ -158,7 +158,7 @@ public class GameManager_TimesUpV2 : GameManager_ZapZapMath
 	/// </summary>
 	protected ResponseQuestion_P235 GetCurrentQuestion()
 	{
-		if (GetCurrentGameStatus () != GameStatus.Tutorial) {
+		if (GetCurrentGameStatus () != GameStatus.TUTORIAL) {
             if(!useDummyData)
             {
                 if (GameSetting.IsNormalGameMode())
@@ -838,7 +838,7 @@ public class GameManager_TimesUpV2 : GameManager_ZapZapMath
 			// End of tutorial
 		}
 
-		if (GetCurrentGameStatus () == GameStatus.Tutorial) {
+		if (GetCurrentGameStatus () == GameStatus.TUTORIAL) {
 			tutorialIndex++;
 		} else {
 			tutorialIndex = 0;

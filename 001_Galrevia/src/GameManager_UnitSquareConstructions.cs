@@ -120,7 +120,7 @@ public class GameManager_UnitSquareConstructions : GameManager_ZapZapMath
     protected ResponseQuestion_P252 GetCurrentQuestion()
     {
         // The tutorial always uses a fixed 2×2 grid with an answer of 4, whatever data was loaded.
-        if (GetCurrentGameStatus() == GameStatus.Tutorial)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
             return new ResponseQuestion_P252() { id = "0", question = "What is the Area?", question_object_1 = "0", question_object_2 = "2,2", answer = "4", difficulty = "1" };
 
         if (useDummyData)
@@ -395,7 +395,7 @@ public class GameManager_UnitSquareConstructions : GameManager_ZapZapMath
         // before the question is read.
         yield return null;
 
-        if (GetCurrentGameStatus() == GameStatus.Tutorial)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
             yield return new WaitForSeconds(0.5f);
 
         ResponseQuestion_P252 _question = GetCurrentQuestion();
@@ -842,7 +842,7 @@ public class GameManager_UnitSquareConstructions : GameManager_ZapZapMath
         }
 
         // The index only advances during the tutorial. In any other status it returns to 0.
-        if (GetCurrentGameStatus() == GameStatus.Tutorial)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
             tutorialIndex += 1;
         else
             tutorialIndex = 0;

@@ -129,7 +129,7 @@ public class GameManager_VolumeCube : GameManager_ZapZapMath
     }
     protected ResponseQuestion_P276 GetCurrentQuestion()
     {
-        if (GetCurrentGameStatus() != GameStatus.IS_TUTORIAL)
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             if (!useDummyData)
             {
@@ -1078,7 +1078,7 @@ public class GameManager_VolumeCube : GameManager_ZapZapMath
         {
 
         }
-        if (GetCurrentGameStatus() == GameStatus.IS_TUTORIAL)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             tutorialIndex++;
         }

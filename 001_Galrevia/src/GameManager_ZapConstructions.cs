@@ -166,7 +166,7 @@ public class GameManager_ZapConstructions : GameManager_ZapZapMath
 	/// </summary>
 	protected ResponseQuestion_P248 GetCurrentQuestion()
 	{
-		if(GetCurrentGameStatus() != GameStatus.Tutorial)
+		if(GetCurrentGameStatus() != GameStatus.TUTORIAL)
 		{
 			if (!useDummyData)
 			{
@@ -1108,7 +1108,7 @@ public class GameManager_ZapConstructions : GameManager_ZapZapMath
 		}
 
 		// The index moves on only during the tutorial; after it, it goes back to 0.
-		if(GetCurrentGameStatus() == GameStatus.Tutorial)
+		if(GetCurrentGameStatus() == GameStatus.TUTORIAL)
 		{
 			tutorialIndex ++;
 		}

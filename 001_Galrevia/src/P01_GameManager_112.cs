@@ -313,12 +313,12 @@ public class P01_GameManager_112 : GameManager_ZapZapMath
 	{
 		Debug.Log("initialize question for state" + GetCurrentGameStatus());
 		ResetObjectsBeforeQuestion();
-		if (GetCurrentGameStatus() == GameStatus.Tutorial)
+		if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
 		{
 			isInteractiveTutorial = true;
 			isTutorialAnswered = false;
 		}
-		else if (GetCurrentGameStatus() == GameStatus.Playing)
+		else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
 		{
 			SetUpRealQuestion();
 			StartCoroutine(RunAnimationOfInitializingQuestion());
@@ -354,11 +354,11 @@ public class P01_GameManager_112 : GameManager_ZapZapMath
 		{
 			isCorrect = true;
 		}
-		if (GetCurrentGameStatus() == GameStatus.Playing)
+		if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
 		{
 			RunSubmittingAnswer();
 		}
-		else if (GetCurrentGameStatus() == GameStatus.Tutorial)
+		else if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
 		{
 			RunSubmittingAnswerForTutorial();
 		}
@@ -1194,7 +1194,7 @@ public class P01_GameManager_112 : GameManager_ZapZapMath
 	{
 		if (in_isOn)
 		{
-			if (GetCurrentGameStatus() != GameStatus.Tutorial)
+			if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
 			{
 				resetButtonObject.SetActive(value: true);
 				resetButtonObject.GetComponent<UI2DSprite>().color = UnityEngine.Color.white;

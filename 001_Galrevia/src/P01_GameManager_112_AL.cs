@@ -263,7 +263,7 @@ public class P01_GameManager_112_AL : GameManager_ZapZapMath
     /// </summary>
     protected ResponseQuestion_P112 GetCurrentQuestion()
     {
-        if (GetCurrentGameStatus() == GameStatus.INTERACTIVE_TUTORIAL)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             return (dummyQuestionList[GetCurrentQuestionIndex()]);
         }
@@ -410,7 +410,7 @@ public class P01_GameManager_112_AL : GameManager_ZapZapMath
         Debug.Log("initialize question for state"+GetCurrentGameStatus().ToString());
         ResetObjectsBeforeQuestion();
         
-        if (GetCurrentGameStatus() == GameStatus.INTERACTIVE_TUTORIAL)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             isInteractiveTutorial = true;
 
@@ -420,7 +420,7 @@ public class P01_GameManager_112_AL : GameManager_ZapZapMath
             
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
         }
-        else if (GetCurrentGameStatus() == GameStatus.PLAYING_GAME)
+        else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             // Sets useDummyData to false before reading the question, so GetCurrentQuestion uses
             // the server data.
@@ -483,11 +483,11 @@ public class P01_GameManager_112_AL : GameManager_ZapZapMath
             isCorrect = true;
         }
         
-        if (GetCurrentGameStatus() == GameStatus.PLAYING_GAME)
+        if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }
-        else if (GetCurrentGameStatus() == GameStatus.INTERACTIVE_TUTORIAL)
+        else if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             RunSubmittingAnswerForTutorial();
         }
@@ -1311,7 +1311,7 @@ public class P01_GameManager_112_AL : GameManager_ZapZapMath
     {
         if (in_isOn)
         {
-            if (GetCurrentGameStatus() != GameStatus.INTERACTIVE_TUTORIAL)
+            if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
             {
                 resetButtonObject.SetActive(true);
                 resetButtonObject.GetComponent<UI2DSprite>().color = Color.white;

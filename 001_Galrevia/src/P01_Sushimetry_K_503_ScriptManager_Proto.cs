@@ -269,14 +269,14 @@ public class P01_Sushimetry_K_503_ScriptManager_Proto : GameManager_ZapZapMath
 
         ResetObjectsBeforeQuestion();
 
-        if (GetCurrentGameStatus() == GameStatus.Tutorial)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             isInteractiveTutorial = true;
             isTutorialAnswered = false;
             SetUpDummyQuestion();
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
         }
-        else if (GetCurrentGameStatus() == GameStatus.Playing)
+        else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             SetUpRealQuestion();
             StartCoroutine(RunAnimationOfInitializingQuestion());
@@ -351,13 +351,13 @@ public class P01_Sushimetry_K_503_ScriptManager_Proto : GameManager_ZapZapMath
         {
             isCorrect = false;
         }
-        if (GetCurrentGameStatus() == GameStatus.Playing)
+        if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
             
             
         }
-        else if (GetCurrentGameStatus() == GameStatus.Tutorial)
+        else if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             RunSubmittingAnswerForTutorial();
         }
@@ -418,7 +418,7 @@ public class P01_Sushimetry_K_503_ScriptManager_Proto : GameManager_ZapZapMath
     {
         // The tutorial always reads from the five dummy questions, by the shared question index.
         // The index must stay below 5 while in tutorial.
-        if (GetCurrentGameStatus() == GameStatus.Tutorial)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             return dummyQuestionList[GetCurrentQuestionIndex()];
         }
@@ -1452,7 +1452,7 @@ public class P01_Sushimetry_K_503_ScriptManager_Proto : GameManager_ZapZapMath
     {
         if (in_isOn)
         {
-            if (GetCurrentGameStatus() != GameStatus.Tutorial)
+            if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
             {
                 TweenScale.Begin(resetButtonObject, .1f, Vector3.one);
             }

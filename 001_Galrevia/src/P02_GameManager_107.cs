@@ -187,14 +187,14 @@ public class P02_GameManager_107 : GameManager_ZapZapMath
         
         ResetObjectsBeforeQuestion();
         
-        if (this.GetCurrentGameStatus() == GameStatus.GAME_TUTORIAL)
+        if (this.GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             // The tutorial always uses the dummy list at the current question index. That index
             // must stay within the five dummy questions.
             SetUpDummyQuestion();
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
         }
-        else if (this.GetCurrentGameStatus() == GameStatus.GAME_PLAYING_IN_PROGRESS)
+        else if (this.GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             SetUpRealQuestion();
             
@@ -246,11 +246,11 @@ public class P02_GameManager_107 : GameManager_ZapZapMath
             this.isCorrect = false;
         }
 
-        if (this.GetCurrentGameStatus() == GameStatus.GAME_PLAYING_IN_PROGRESS)
+        if (this.GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             this.RunSubmittingAnswer();
         }
-        else if (this.GetCurrentGameStatus() == GameStatus.GAME_TUTORIAL)
+        else if (this.GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             this.RunSubmittingAnswerForTutorial();
         }
@@ -651,7 +651,7 @@ public class P02_GameManager_107 : GameManager_ZapZapMath
             TweenScale.Begin(submitButtonObject, 0.1f, Vector3.one);
             
             // The reset button never appears during the tutorial. Only Submit is scaled back in.
-            if (this.GetCurrentGameStatus() != GameStatus.GAME_TUTORIAL)
+            if (this.GetCurrentGameStatus() != GameStatus.TUTORIAL)
             {
                 TweenScale.Begin(resetButtonObject, 0.1f, Vector3.one);
             }

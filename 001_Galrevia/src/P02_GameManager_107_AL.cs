@@ -170,7 +170,7 @@ public class P02_GameManager_107_AL : GameManager_ZapZapMath
     /// </summary>
     protected ResponseQuestion_P107 GetCurrentQuestion()
     {
-        if (GetCurrentGameStatus() != GameStatus.Tutorial)
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             if (useDummyData)
             {
@@ -282,12 +282,12 @@ public class P02_GameManager_107_AL : GameManager_ZapZapMath
         Debug.Log("initialize question for state" + GetCurrentGameStatus());
         ResetObjectsBeforeQuestion();
 
-        if (GetCurrentGameStatus() == GameStatus.Tutorial)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             SetUpDummyQuestion();
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
         }
-        else if (GetCurrentGameStatus() == GameStatus.Game)
+        else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             SetUpRealQuestion();
             StartCoroutine(RunAnimationOfInitializingQuestion());
@@ -348,11 +348,11 @@ public class P02_GameManager_107_AL : GameManager_ZapZapMath
             isCorrect = true;
         }
 
-        if (GetCurrentGameStatus() == GameStatus.Game)
+        if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }
-        else if (GetCurrentGameStatus() == GameStatus.Tutorial)
+        else if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             RunSubmittingAnswerForTutorial();
         }
@@ -742,7 +742,7 @@ public class P02_GameManager_107_AL : GameManager_ZapZapMath
         if (in_isOn)
         {
             TweenScale.Begin(submitButtonObject, 0.1f, Vector3.one);
-            if (GetCurrentGameStatus() != GameStatus.Tutorial)
+            if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
             {
                 TweenScale.Begin(resetButtonObject, 0.1f, Vector3.one);
             }

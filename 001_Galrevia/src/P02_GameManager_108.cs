@@ -193,10 +193,10 @@ public class P02_GameManager_108 : GameManager_ZapZapMath {
 		Debug.Log ("initialize question for state" + GetCurrentGameStatus().ToString());
 		ResetObjectsBeforeQuestion ();
 
-		if (GetCurrentGameStatus() == GameStatus.GAME_TUTORIAL) {
+		if (GetCurrentGameStatus() == GameStatus.TUTORIAL) {
 			SetUpDummyQuestion ();
 			StartCoroutine (RunAnimationOfInitializingTutorialQuestion ());
-		} else if (GetCurrentGameStatus() == GameStatus.GAME_PLAYING) {
+		} else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED) {
 			SetUpRealQuestion ();
 			StartCoroutine (RunAnimationOfInitializingQuestion ());
 		}
@@ -233,9 +233,9 @@ public class P02_GameManager_108 : GameManager_ZapZapMath {
 			isCorrect = true;
 		}
 
-		if (GetCurrentGameStatus() == GameStatus.GAME_PLAYING) {
+		if (GetCurrentGameStatus() == GameStatus.GAME_STARTED) {
 			RunSubmittingAnswer ();
-		} else if (GetCurrentGameStatus() == GameStatus.GAME_TUTORIAL) {
+		} else if (GetCurrentGameStatus() == GameStatus.TUTORIAL) {
 			RunSubmittingAnswerForTutorial ();
 		}
 	}
@@ -634,7 +634,7 @@ public class P02_GameManager_108 : GameManager_ZapZapMath {
 	private void OnOffButtons (bool in_isOn) {
 		if (in_isOn) {
 			TweenScale.Begin (submitButtonObject, 0.1f, Vector3.one);
-			if (GetCurrentGameStatus() != GameStatus.GAME_TUTORIAL) {
+			if (GetCurrentGameStatus() != GameStatus.TUTORIAL) {
 				TweenScale.Begin (resetButtonObject, 0.1f, Vector3.one);
 			}
 		} else {

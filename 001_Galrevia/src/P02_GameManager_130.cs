@@ -180,10 +180,10 @@ public partial class P02_GameManager_130 : GameManager_ZapZapMath
 		// Reset comes first because SetUpQuestionDetail appends to optionValueList, and stale
 		// values would shift the sorted card values.
 		ResetObjectsBeforeQuestion ();
-		if (GetCurrentGameStatus () == GameStatus.GameTutorial) {
+		if (GetCurrentGameStatus () == GameStatus.TUTORIAL) {
 			SetUpDummyQuestion ();
 			StartCoroutine (RunAnimationOfInitializingTutorialQuestion ());
-		} else if (GetCurrentGameStatus () == GameStatus.GamePlaying) {
+		} else if (GetCurrentGameStatus () == GameStatus.GAME_STARTED) {
 			SetUpRealQuestion ();
 			StartCoroutine (RunAnimationOfInitializingQuestion ());
 		}
@@ -223,9 +223,9 @@ public partial class P02_GameManager_130 : GameManager_ZapZapMath
 		}
 		// isCorrect is set before the animation branch because both submit coroutines read it
 		// after their waits.
-		if (GetCurrentGameStatus () == GameStatus.GamePlaying) {
+		if (GetCurrentGameStatus () == GameStatus.GAME_STARTED) {
 			RunSubmittingAnswer ();
-		} else if (GetCurrentGameStatus () == GameStatus.GameTutorial) {
+		} else if (GetCurrentGameStatus () == GameStatus.TUTORIAL) {
 			RunSubmittingAnswerForTutorial ();
 		}
 	}
@@ -677,7 +677,7 @@ public partial class P02_GameManager_130 : GameManager_ZapZapMath
 		if (in_isOn) {
 			TweenScale.Begin (submitButtonObject, 0.1f, Vector3.one);
 			// The tutorial shows only Submit. A wrong tutorial answer clears the selection itself.
-			if (GetCurrentGameStatus () != GameStatus.GameTutorial) {
+			if (GetCurrentGameStatus () != GameStatus.TUTORIAL) {
 				TweenScale.Begin (resetButtonObject, 0.1f, Vector3.one);
 			}
 		} else {

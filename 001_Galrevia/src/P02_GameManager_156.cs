@@ -190,12 +190,12 @@ public class P02_GameManager_156 : GameManager_ZapZapMath
 
         ResetObjectsBeforeQuestion();
 
-        if(GetCurrentGameStatus() == GameStatus.ProceedToGameTutorial)
+        if(GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             SetUpDummyQuestion();
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
         }
-        else if(GetCurrentGameStatus() == GameStatus.GameStarted)
+        else if(GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             SetUpRealQuestion();
             StartCoroutine(RunAnimationOfInitializingQuestion());
@@ -242,11 +242,11 @@ public class P02_GameManager_156 : GameManager_ZapZapMath
             isCorrect = true;
         }
 
-        if(GetCurrentGameStatus() == GameStatus.GameStarted)
+        if(GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }
-        else if(GetCurrentGameStatus() == GameStatus.ProceedToGameTutorial)
+        else if(GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             RunSubmittingAnswerForTutorial();
         }
@@ -738,7 +738,7 @@ public class P02_GameManager_156 : GameManager_ZapZapMath
             TweenScale.Begin(submitButtonObject, 0.1f, Vector3.one);
 
             // During the tutorial only Submit is shown. Reset stays hidden.
-            if(GetCurrentGameStatus() != GameStatus.ProceedToGameTutorial)
+            if(GetCurrentGameStatus() != GameStatus.TUTORIAL)
             {
                 TweenScale.Begin(resetButtonObject, 0.1f, Vector3.one);
             }

@@ -215,14 +215,14 @@ public class P02_GameManager_157 : GameManager_ZapZapMath
 
 		ResetObjectsBeforeQuestion();
 
-		if (GetCurrentGameStatus() == GameStatus.TUTORIAL_MODE)
+		if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
 		{
 			isInteractiveTutorial = true;
 			isTutorialAnswered = false;
 			SetUpDummyQuestion();
 			StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
 		}
-		else if (GetCurrentGameStatus() == GameStatus.PLAYING)
+		else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
 		{
 			SetUpRealQuestion();
 			StartCoroutine(RunAnimationOfInitializingQuestion());
@@ -375,11 +375,11 @@ public class P02_GameManager_157 : GameManager_ZapZapMath
 
 		Debug.Log("check user answer: " + userAnswerString);
 
-		if (GetCurrentGameStatus() == GameStatus.PLAYING)
+		if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
 		{
 			RunSubmittingAnswer();
 		}
-		else if (GetCurrentGameStatus() == GameStatus.TUTORIAL_MODE)
+		else if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
 		{
 			RunSubmittingAnswerForTutorial();
 		}
@@ -1004,7 +1004,7 @@ public class P02_GameManager_157 : GameManager_ZapZapMath
 		if (in_isOn)
 		{
 			// The reset button is never shown during the tutorial. Only Fly appears there.
-			if (GetCurrentGameStatus() != GameStatus.TUTORIAL_MODE)
+			if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
 			{
 				resetButtonObject.SetActive(true);
 				resetButtonObject.GetComponent<UI2DSprite>().color = Color.white;

@@ -224,7 +224,7 @@ public class P02_GameManager_157_AL : GameManager_ZapZapMath
     /// </summary>
     protected ResponseQuestion_P157 GetCurrentQuestion()
     {
-        if (GetCurrentGameStatus() == GameStatus.GameTutorial)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             return dummyQuestionList[GetCurrentQuestionIndex()];
         }
@@ -335,14 +335,14 @@ public class P02_GameManager_157_AL : GameManager_ZapZapMath
     {
         Debug.Log("initialize question for state" + GetCurrentGameStatus());
         ResetObjectsBeforeQuestion();
-        if (GetCurrentGameStatus() == GameStatus.GameTutorial)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             isInteractiveTutorial = true;
             isTutorialAnswered = false;
             SetUpDummyQuestion();
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
         }
-        else if (GetCurrentGameStatus() == GameStatus.PlayingGame)
+        else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             SetUpRealQuestion();
             StartCoroutine(RunAnimationOfInitializingQuestion());
@@ -410,11 +410,11 @@ public class P02_GameManager_157_AL : GameManager_ZapZapMath
 
         Debug.Log("check user answer: " + userAnswerString);
 
-        if (GetCurrentGameStatus() == GameStatus.PlayingGame)
+        if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }
-        else if (GetCurrentGameStatus() == GameStatus.GameTutorial)
+        else if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             RunSubmittingAnswerForTutorial();
         }
@@ -1116,7 +1116,7 @@ public class P02_GameManager_157_AL : GameManager_ZapZapMath
     {
         if (in_isOn)
         {
-            if (GetCurrentGameStatus() != GameStatus.GameTutorial)
+            if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
             {
                 TweenScale.Begin(resetButtonObject, 0.1f, Vector3.one);
             }

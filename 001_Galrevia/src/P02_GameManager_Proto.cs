@@ -187,14 +187,14 @@ public class P02_GameManager_Proto : GameManager_ZapZapMath
 	{
 		Debug.Log("initialize question for state" + GetCurrentGameStatus().ToString());
 		ResetObjectsBeforeQuestion();
-		if (GetCurrentGameStatus() == GameStatus.InteractiveTutorial)
+		if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             isInteractiveTutorial = true;
 			isTutorialAnswered = false;
             SetUpDummyQuestion();
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
 		}
-		else if (GetCurrentGameStatus() == GameStatus.Playing)
+		else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
 		{
             SetUpRealQuestion();
             StartCoroutine(RunAnimationOfInitializingQuestion());
@@ -259,11 +259,11 @@ public class P02_GameManager_Proto : GameManager_ZapZapMath
 		}
         Debug.Log("check user answer: " + userAnswerString);
 
-		if (GetCurrentGameStatus() == GameStatus.Playing)
+		if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
 		{
 			RunSubmittingAnswer();
 		}
-		else if (GetCurrentGameStatus() == GameStatus.InteractiveTutorial)
+		else if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
 		{
 			RunSubmittingAnswerForTutorial();
 		}
@@ -818,7 +818,7 @@ public class P02_GameManager_Proto : GameManager_ZapZapMath
 	{
 		if (in_isOn)
 		{
-			if (GetCurrentGameStatus() != GameStatus.InteractiveTutorial)
+			if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
 			{
 				resetButtonObject.SetActive(true);
 				resetButtonObject.GetComponent<UI2DSprite>().color = Color.white;

@@ -318,7 +318,7 @@ public class P02_SpaceShuttle_K_504_Proto : GameManager_ZapZapMath
 			isTutorialAnswered = false;
 			SetUpDummyQuestion();
 			StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
-		} else if (GetCurrentGameStatus() == GameStatus.PLAYING) {
+		} else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED) {
 			SetUpRealQuestion();
 			StartCoroutine(RunAnimationOfInitializingQuestion());
 		}
@@ -369,7 +369,7 @@ public class P02_SpaceShuttle_K_504_Proto : GameManager_ZapZapMath
 		}
         Debug.Log("check user answer: " + userAnswerString);
 
-		if (GetCurrentGameStatus() == GameStatus.PLAYING) 
+		if (GetCurrentGameStatus() == GameStatus.GAME_STARTED) 
 		{
 			RunSubmittingAnswer();
 		}

@@ -190,12 +190,12 @@ public class P02_SpaceShuttle_K_504_ScriptManager : GameManager_ZapZapMath
 
         // The tutorial path only sets its flags here. No question is set up and no intro animation
         // is started.
-        if (GetCurrentGameStatus() == GameManager_ZapZapMath.GameStatus.IN_TUTORIAL)
+        if (GetCurrentGameStatus() == GameManager_ZapZapMath.GameStatus.TUTORIAL)
         {
             isInteractiveTutorial = true;
             isTutorialAnswered = false;
         }
-        else if (GetCurrentGameStatus() == GameManager_ZapZapMath.GameStatus.IN_GAME)
+        else if (GetCurrentGameStatus() == GameManager_ZapZapMath.GameStatus.GAME_STARTED)
         {
             SetUpRealQuestion();
             StartCoroutine(RunAnimationOfInitializingQuestion());
@@ -251,11 +251,11 @@ public class P02_SpaceShuttle_K_504_ScriptManager : GameManager_ZapZapMath
         }
         
         Debug.Log("check user answer: " + userAnswerString);
-        if (GetCurrentGameStatus() == GameManager_ZapZapMath.GameStatus.IN_GAME)
+        if (GetCurrentGameStatus() == GameManager_ZapZapMath.GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }
-        else if (GetCurrentGameStatus() == GameManager_ZapZapMath.GameStatus.IN_TUTORIAL)
+        else if (GetCurrentGameStatus() == GameManager_ZapZapMath.GameStatus.TUTORIAL)
         {
             RunSubmittingAnswerForTutorial();
         }
@@ -759,7 +759,7 @@ public class P02_SpaceShuttle_K_504_ScriptManager : GameManager_ZapZapMath
         if (in_isOn == true)
         {
             // Reset is never shown during the tutorial. Turning off always hides both buttons.
-            if (GetCurrentGameStatus() != GameManager_ZapZapMath.GameStatus.IN_TUTORIAL)
+            if (GetCurrentGameStatus() != GameManager_ZapZapMath.GameStatus.TUTORIAL)
             {
                 resetButtonObject.SetActive(true);
                 resetButtonObject.GetComponent<UI2DSprite>().color = Color.white;

@@ -172,7 +172,7 @@ public class P02_SpaceShuttle_K_505_Proto : GameManager_ZapZapMath
     /// </summary>
     protected ResponseQuestion_P505 GetCurrentQuestion()
     {
-        if (GetCurrentGameStatus() != GameStatus.Tutorial)
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             if (!useDummyData)
             {
@@ -283,14 +283,14 @@ public class P02_SpaceShuttle_K_505_Proto : GameManager_ZapZapMath
         Debug.Log("initialize question for state" + this.GetCurrentGameStatus());
         ResetObjectsBeforeQuestion();
         
-        if (this.GetCurrentGameStatus() == GameStatus.Tutorial)
+        if (this.GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             isInteractiveTutorial = true;
             isTutorialAnswered = false;
             this.SetUpDummyQuestion();
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
         }
-        else if (this.GetCurrentGameStatus() == GameStatus.Playing)
+        else if (this.GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {           
             this.SetUpRealQuestion();
             StartCoroutine(RunAnimationOfInitializingQuestion());            
@@ -346,11 +346,11 @@ public class P02_SpaceShuttle_K_505_Proto : GameManager_ZapZapMath
 
         Debug.Log("check user answer: " + userAnswerString);        
 
-        if (this.GetCurrentGameStatus() == GameStatus.Playing)
+        if (this.GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             this.RunSubmittingAnswer();
         }
-        else if (this.GetCurrentGameStatus() == GameStatus.Tutorial)
+        else if (this.GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             this.RunSubmittingAnswerForTutorial();
         }
@@ -986,7 +986,7 @@ public class P02_SpaceShuttle_K_505_Proto : GameManager_ZapZapMath
     {
         if (in_isOn == true)
         {
-            if (GetCurrentGameStatus() != GameStatus.Tutorial)
+            if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
             {
                 TweenScale.Begin(resetButtonObject, 0.1f, Vector3.one);
             }

@@ -214,14 +214,14 @@ public class P02_SpaceShuttle_K_505_ScriptManager : GameManager_ZapZapMath
     {
         Debug.Log("initialize question for state" + GetCurrentGameStatus().ToString());
         ResetObjectsBeforeQuestion();
-        if (GetCurrentGameStatus() == GameStatus.TUTORIAL_WAITING_FOR_RESPONSE)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             isInteractiveTutorial = true;
             isTutorialAnswered = false;
             SetUpDummyQuestion();
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
         }
-        else if (GetCurrentGameStatus() == GameStatus.WAITING_FOR_RESPONSE)
+        else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             SetUpRealQuestion();
             StartCoroutine(RunAnimationOfInitializingQuestion());
@@ -278,11 +278,11 @@ public class P02_SpaceShuttle_K_505_ScriptManager : GameManager_ZapZapMath
 
         Debug.Log("check user answer: " + userAnswerString);
 
-        if (GetCurrentGameStatus() == GameStatus.WAITING_FOR_RESPONSE)
+        if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }
-        else if (GetCurrentGameStatus() == GameStatus.TUTORIAL_WAITING_FOR_RESPONSE)
+        else if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             RunSubmittingAnswerForTutorial();
         }
@@ -798,7 +798,7 @@ public class P02_SpaceShuttle_K_505_ScriptManager : GameManager_ZapZapMath
         if (in_isOn)
         {
             // The reset button stays hidden in the practice round; only submit appears there.
-            if (GetCurrentGameStatus() != GameStatus.TUTORIAL_WAITING_FOR_RESPONSE)
+            if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
             {
                 resetButtonObject.SetActive(true);
                 resetButtonObject.GetComponent<UI2DSprite>().color = Color.white;

@@ -294,12 +294,12 @@ public class P04_GameManager_250 : GameManager_ZapZapMath
 
         ResetObjectsBeforeQuestion ();
 
-        if (GetCurrentGameStatus () == GameStatus.InTutorial)
+        if (GetCurrentGameStatus () == GameStatus.TUTORIAL)
         {
             SetUpDummyQuestion ();
             StartCoroutine (RunAnimationOfInitializingTutorialQuestion ());
         }
-        else if (GetCurrentGameStatus () == GameStatus.InGameProper)
+        else if (GetCurrentGameStatus () == GameStatus.GAME_STARTED)
         {
             SetUpRealQuestion ();
             StartCoroutine (RunAnimationOfInitializingQuestion ());
@@ -349,11 +349,11 @@ public class P04_GameManager_250 : GameManager_ZapZapMath
             isCorrect = true;
         }
 
-        if (GetCurrentGameStatus () == GameStatus.InGameProper)
+        if (GetCurrentGameStatus () == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer ();
         }
-        else if (GetCurrentGameStatus () == GameStatus.InTutorial)
+        else if (GetCurrentGameStatus () == GameStatus.TUTORIAL)
         {
             RunSubmittingAnswerForTutorial ();
         }

@@ -178,7 +178,7 @@ public class P04_GameManager_250_AL : GameManager_ZapZapMath
 
     protected ResponseQuestion_P250 GetCurrentQuestion()
     {
-        if (GetCurrentGameStatus() != GameStatus.TUTORIAL_QUESTION)
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             if (useDummyData == false)
             {
@@ -309,12 +309,12 @@ public class P04_GameManager_250_AL : GameManager_ZapZapMath
 
         ResetObjectsBeforeQuestion();
 
-        if (GetCurrentGameStatus() == GameStatus.TUTORIAL_QUESTION)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             SetUpDummyQuestion();
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
         }
-        else if (GetCurrentGameStatus() == GameStatus.PLAYING_GAME_QUESTION)
+        else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             SetUpRealQuestion();
             StartCoroutine(RunAnimationOfInitializingQuestion());
@@ -360,11 +360,11 @@ public class P04_GameManager_250_AL : GameManager_ZapZapMath
             isCorrect = true;
         }
 
-        if (GetCurrentGameStatus() == GameStatus.PLAYING_GAME_QUESTION)
+        if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }
-        else if (GetCurrentGameStatus() == GameStatus.TUTORIAL_QUESTION)
+        else if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             RunSubmittingAnswerForTutorial();
         }

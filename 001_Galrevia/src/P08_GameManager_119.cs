@@ -254,7 +254,7 @@ public class P08_GameManager_119 : GameManager_ZapZapMath
 
         ResetObjectsBeforeQuestion();
 
-        if (GetCurrentGameStatus() == GameStatus.ShowTutorial)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             isInteractiveTutorial = true;
             isTutorialAnswered = false;
@@ -263,7 +263,7 @@ public class P08_GameManager_119 : GameManager_ZapZapMath
 
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
         }
-        else if (GetCurrentGameStatus() == GameStatus.OnGameSession)
+        else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             SetUpRealQuestion();
 
@@ -296,11 +296,11 @@ public class P08_GameManager_119 : GameManager_ZapZapMath
         userAnswerString = currentUserEquationString;
         Debug.Log("check user answer: " + userAnswerString);
 
-        if (GetCurrentGameStatus() == GameStatus.OnGameSession)
+        if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }
-        else if (GetCurrentGameStatus() == GameStatus.ShowTutorial)
+        else if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             RunSubmittingAnswerForTutorial();
         }
@@ -1440,7 +1440,7 @@ public class P08_GameManager_119 : GameManager_ZapZapMath
     {
         if(in_isOn)
         {
-            if (GetCurrentGameStatus() == GameStatus.ShowTutorial)
+            if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
             {
 
             }
@@ -1531,7 +1531,7 @@ public class P08_GameManager_119 : GameManager_ZapZapMath
 
         // The tutorial question is untimed. Only real questions start the countdown and tick
         // sound.
-        if(GetCurrentGameStatus() == GameStatus.ShowTutorial)
+        if(GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             isCountingTimer = false;
         }

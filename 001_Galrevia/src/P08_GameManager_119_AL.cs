@@ -212,7 +212,7 @@ public class P08_GameManager_119_AL : GameManager_ZapZapMath
     /// </summary>
     protected ResponseQuestion_P119 GetCurrentQuestion()
     {
-        if (GetCurrentGameStatus() != GameStatus.IN_TUTORIAL)
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             if (!useDummyData)
             {
@@ -325,14 +325,14 @@ public class P08_GameManager_119_AL : GameManager_ZapZapMath
         Debug.Log("initialize question for state" + GetCurrentGameStatus().ToString());
         ResetObjectsBeforeQuestion();
 
-        if (GetCurrentGameStatus() == GameStatus.IN_TUTORIAL)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             isInteractiveTutorial = true;
             isTutorialAnswered = false;
             SetUpDummyQuestion();
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
         }
-        else if (GetCurrentGameStatus() == GameStatus.IN_GAME)
+        else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             SetUpRealQuestion();
             StartCoroutine(RunAnimationOfInitializingQuestion());
@@ -374,11 +374,11 @@ public class P08_GameManager_119_AL : GameManager_ZapZapMath
         userAnswerString = currentUserEquationString;
 
         Debug.Log("check user answer: " + userAnswerString);
-        if (GetCurrentGameStatus() == GameStatus.IN_GAME)
+        if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }
-        else if (GetCurrentGameStatus() == GameStatus.IN_TUTORIAL)
+        else if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             RunSubmittingAnswerForTutorial();
         }
@@ -1686,7 +1686,7 @@ public class P08_GameManager_119_AL : GameManager_ZapZapMath
 
         isGaming = true;
         isOffGame = false;
-        if (GetCurrentGameStatus() == GameStatus.IN_TUTORIAL)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             isCountingTimer = false;
         }

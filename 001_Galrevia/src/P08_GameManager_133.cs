@@ -262,7 +262,7 @@ public class P08_GameManager_133 : GameManager_ZapZapMath
 			SetUpDummyQuestion();
 			StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
 		}
-		else if (GetCurrentGameStatus() == GameStatus.PLAYING)
+		else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
 		{
 			SetUpRealQuestion();
 			StartCoroutine(RunAnimationOfInitializingQuestion());
@@ -293,7 +293,7 @@ public class P08_GameManager_133 : GameManager_ZapZapMath
 
 		Debug.Log("check user answer: " + userAnswerString);
 
-		if (GetCurrentGameStatus() == GameStatus.PLAYING)
+		if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
 		{
 			RunSubmittingAnswer();
 		}
@@ -1373,7 +1373,7 @@ public class P08_GameManager_133 : GameManager_ZapZapMath
 			if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
 			{
 			}
-			else if (GetCurrentGameStatus() == GameStatus.PLAYING)
+			else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
 			{
 				
 			}		

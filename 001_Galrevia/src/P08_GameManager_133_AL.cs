@@ -330,7 +330,7 @@ public class P08_GameManager_133_AL : GameManager_ZapZapMath
 			SetUpDummyQuestion ();
 			StartCoroutine (RunAnimationOfInitializingTutorialQuestion ());
 		} 
-		else if (GetCurrentGameStatus () == GameStatus.PLAYING) 
+		else if (GetCurrentGameStatus () == GameStatus.GAME_STARTED) 
 		{
 			SetUpRealQuestion ();
 			StartCoroutine (RunAnimationOfInitializingQuestion ());
@@ -370,7 +370,7 @@ public class P08_GameManager_133_AL : GameManager_ZapZapMath
 
 		userAnswerString = currentUserEquationString;
 		Debug.Log ("check user answer: " + userAnswerString);
-		if (GetCurrentGameStatus () == GameStatus.PLAYING) 
+		if (GetCurrentGameStatus () == GameStatus.GAME_STARTED) 
 		{
 			RunSubmittingAnswer ();
 		}

@@ -179,12 +179,12 @@ public class P09_GamaManager_249: GameManager_ZapZapMath
 
         ResetObjectsBeforeQuestion();
 
-        if (GetCurrentGameStatus() == GameStatus.InGameTutorial)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             SetUpDummyQuestion();
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
         }
-        else if (GetCurrentGameStatus() == GameStatus.InGamePlay)
+        else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             SetUpRealQuestion();
             StartCoroutine(RunAnimationOfInitializingQuestion());
@@ -220,11 +220,11 @@ public class P09_GamaManager_249: GameManager_ZapZapMath
             isCorrect = true;
         }
 
-        if (GetCurrentGameStatus() == GameStatus.InGamePlay)
+        if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }
-        else if (GetCurrentGameStatus() == GameStatus.InGameTutorial)
+        else if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             RunSubmittingAnswerForTutorial();
         }

@@ -218,7 +218,7 @@ public class P09_GameManager_249_AL : GameManager_ZapZapMath
             SetUpDummyQuestion();
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
         }
-        else if (GetCurrentGameStatus() == GameStatus.GAME)
+        else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             SetUpRealQuestion();
             StartCoroutine(RunAnimationOfInitializingQuestion());
@@ -259,7 +259,7 @@ public class P09_GameManager_249_AL : GameManager_ZapZapMath
         }
         // play
 
-        if (GetCurrentGameStatus() == GameStatus.GAME)
+        if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }

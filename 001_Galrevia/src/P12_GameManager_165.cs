@@ -354,7 +354,7 @@ public class P12_GameManager_165 : GameManager_ZapZapMath
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
 
         }
-        else if (GetCurrentGameStatus() == GameStatus.PLAYING)
+        else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             SetUpRealQuestion();
             StartCoroutine(RunAnimationOfInitializingQuestion());
@@ -418,7 +418,7 @@ public class P12_GameManager_165 : GameManager_ZapZapMath
 
         // The answer is scored only in PLAYING. The tutorial path just replays the animation and
         // never records an answer.
-        if (GetCurrentGameStatus() == GameStatus.PLAYING)
+        if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }

@@ -281,7 +281,7 @@ public class P12_GameManager_165_AL : GameManager_ZapZapMath
     protected ResponseQuestion_P165 GetCurrentQuestion()
     {
         // The tutorial always uses the dummy list, whatever useDummyData says.
-        if (GetCurrentGameStatus() == GameStatus.OPEN_TUTORIAL)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             return dummyQuestionList[GetCurrentQuestionIndex()];
         }
@@ -432,14 +432,14 @@ public class P12_GameManager_165_AL : GameManager_ZapZapMath
         // setup then shows one board and blackens cells.
         ResetObjectsBeforeQuestion();
 
-        if (GetCurrentGameStatus() == GameStatus.OPEN_TUTORIAL)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             isInteractiveTutorial = true;
             isTutorialAnswered = false;
             SetUpDummyQuestion();
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
         }
-        else if (GetCurrentGameStatus() == GameStatus.PLAY_GAME)
+        else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             SetUpRealQuestion();
             StartCoroutine(RunAnimationOfInitializingQuestion());
@@ -510,11 +510,11 @@ public class P12_GameManager_165_AL : GameManager_ZapZapMath
         Debug.Log("check user answer: " + userAnswerString);
 
         // In any other status the answer is computed and labelled, but nothing is submitted.
-        if (GetCurrentGameStatus() == GameStatus.PLAY_GAME)
+        if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }
-        else if (GetCurrentGameStatus() == GameStatus.OPEN_TUTORIAL)
+        else if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             RunSubmittingAnswerForTutorial();
         }
@@ -1387,7 +1387,7 @@ public class P12_GameManager_165_AL : GameManager_ZapZapMath
         if (in_isOn == true)
         {
             // The reset button is never shown during the tutorial.
-            if (GetCurrentGameStatus() != GameStatus.OPEN_TUTORIAL)
+            if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
             {
                 TweenScale.Begin(resetButtonObject, 0.2f, Vector3.one);
             }

@@ -200,7 +200,7 @@ public class P13_GameManager_128 : GameManager_ZapZapMath
             SetUpDummyQuestion();
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
         }
-        else if (GetCurrentGameStatus() == GameStatus.INGAME)
+        else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             SetUpRealQuestion();
             StartCoroutine(RunAnimationOfInitializingQuestion());
@@ -241,7 +241,7 @@ public class P13_GameManager_128 : GameManager_ZapZapMath
         }
         Debug.Log("user answer: " + userAnswerString);
 
-        if (GetCurrentGameStatus() == GameStatus.INGAME)
+        if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }

@@ -53,7 +53,7 @@ public class P13_GameManager_128_AL : GameManager_ZapZapMath
     /// </summary>
     protected ResponseQuestion_P128 GetCurrentQuestion() {
         // The tutorial always uses the practice set, whatever useDummyData holds.
-        if(GetCurrentGameStatus() == GameStatus.TUTORIAL_2) {
+        if(GetCurrentGameStatus() == GameStatus.TUTORIAL) {
             return dummyQuestionList[GetCurrentQuestionIndex()];
         }
         else {
@@ -269,13 +269,13 @@ public class P13_GameManager_128_AL : GameManager_ZapZapMath
 
         ResetObjectsBeforeQuestion();
 
-        if (GetCurrentGameStatus() == GameStatus.TUTORIAL_2) {
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL) {
             // SetUpDummyQuestion sets useDummyData before reading the question, so
             // GetCurrentQuestion picks the matching source.
             SetUpDummyQuestion();
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
             
-        } else if(GetCurrentGameStatus() == GameStatus.PLAYING_GAME) {
+        } else if(GetCurrentGameStatus() == GameStatus.GAME_STARTED) {
             SetUpRealQuestion();
             StartCoroutine(RunAnimationOfInitializingQuestion());
 
@@ -320,9 +320,9 @@ public class P13_GameManager_128_AL : GameManager_ZapZapMath
 
         // In any other status the answer is checked, but no animation runs and the buttons stay
         // off.
-        if(GetCurrentGameStatus() == GameStatus.PLAYING_GAME) {
+        if(GetCurrentGameStatus() == GameStatus.GAME_STARTED) {
             RunSubmittingAnswer();
-        } else if(GetCurrentGameStatus() == GameStatus.TUTORIAL_2) {
+        } else if(GetCurrentGameStatus() == GameStatus.TUTORIAL) {
             RunSubmittingAnswerForTutorial();
         }
     }

@@ -211,7 +211,7 @@ public class P14_GameManager_142 : GameManager_ZapZapMath
 
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
         }
-        else if (GetCurrentGameStatus() == GameStatus.PLAYING)
+        else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             SetUpRealQuestion();
 
@@ -262,7 +262,7 @@ public class P14_GameManager_142 : GameManager_ZapZapMath
 
         Debug.Log("check user answer: " + userAnswerString);
 
-        if (GetCurrentGameStatus() == GameStatus.PLAYING)
+        if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }

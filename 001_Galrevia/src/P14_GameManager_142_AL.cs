@@ -348,7 +348,7 @@ public class P14_GameManager_142_AL : GameManager_ZapZapMath
 
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
         }
-        else if(GetCurrentGameStatus() == GameStatus.GAMING)
+        else if(GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             SetUpRealQuestion();
 
@@ -402,7 +402,7 @@ public class P14_GameManager_142_AL : GameManager_ZapZapMath
 
         Debug.Log("check user answer: "+userAnswerString);
 
-        if(GetCurrentGameStatus() == GameStatus.GAMING)
+        if(GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }

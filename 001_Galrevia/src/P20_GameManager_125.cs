@@ -252,12 +252,12 @@ public class P20_GameManager_125 : GameManager_ZapZapMath
 
         // Only the tutorial and in-progress states set up a question; any other state still clears
         // the board above but shows nothing new.
-        if(GetCurrentGameStatus() == GameStatus.GameTutorial)
+        if(GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             SetUpDummyQuestion();
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
         }
-        else if(GetCurrentGameStatus() == GameStatus.GameInProgress)
+        else if(GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             SetUpRealQuestion();
             StartCoroutine(RunAnimationOfInitializingQuestion());
@@ -329,11 +329,11 @@ public class P20_GameManager_125 : GameManager_ZapZapMath
 
         Debug.Log("user answer: " + userAnswerString);
         
-        if(GetCurrentGameStatus() == GameStatus.GameInProgress)
+        if(GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }
-        else if(GetCurrentGameStatus() == GameStatus.GameTutorial)
+        else if(GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             RunSubmittingAnswerForTutorial();
         }
@@ -989,7 +989,7 @@ public class P20_GameManager_125 : GameManager_ZapZapMath
         {
             TweenScale.Begin(submitButtonObject, 0.1f, Vector3.one);
             // The reset button is never shown during the tutorial.
-            if(GetCurrentGameStatus() != GameStatus.GameTutorial)
+            if(GetCurrentGameStatus() != GameStatus.TUTORIAL)
             {
                 TweenScale.Begin(resetButtonObject, 0.1f, Vector3.one);
             }

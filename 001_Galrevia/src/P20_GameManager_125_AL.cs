@@ -244,7 +244,7 @@ public class P20_GameManager_125_AL : GameManager_ZapZapMath
     {
         // Tutorial and dummy mode both read the fixed list by the shared question index, which
         // must stay below five.
-        if (GetCurrentGameStatus() == GameStatus.TUTORIAL_INITIALIZED)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             return dummyQuestionList[GetCurrentQuestionIndex()];
         }
@@ -337,12 +337,12 @@ public class P20_GameManager_125_AL : GameManager_ZapZapMath
         ResetObjectsBeforeQuestion();
 
         // Any other state leaves the board reset but no question loaded.
-        if (GetCurrentGameStatus() == GameStatus.TUTORIAL_INITIALIZED)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             SetUpDummyQuestion();
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
         }
-        else if (GetCurrentGameStatus() == GameStatus.QUESTION_INITIALIZED)
+        else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             SetUpRealQuestion();
             StartCoroutine(RunAnimationOfInitializingQuestion());
@@ -413,11 +413,11 @@ public class P20_GameManager_125_AL : GameManager_ZapZapMath
         Debug.Log("user answer: " + userAnswerString);
 
         // Any state other than question or tutorial leaves the answer unsubmitted.
-        if (GetCurrentGameStatus() == GameStatus.QUESTION_INITIALIZED)
+        if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }
-        else if (GetCurrentGameStatus() == GameStatus.TUTORIAL_INITIALIZED)
+        else if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             RunSubmittingAnswerForTutorial();
         }
@@ -1343,7 +1343,7 @@ public class P20_GameManager_125_AL : GameManager_ZapZapMath
             TweenScale.Begin(submitButtonObject, 0.1f, Vector3.one);
 
             // The reset button is never shown during the tutorial.
-            if(GetCurrentGameStatus() != GameStatus.TUTORIAL_INITIALIZED)
+            if(GetCurrentGameStatus() != GameStatus.TUTORIAL)
             {
                 TweenScale.Begin(resetButtonObject, 0.1f, Vector3.one);
             }

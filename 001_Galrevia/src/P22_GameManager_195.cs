@@ -192,7 +192,7 @@ public class P22_GameManager_195 : GameManager_ZapZapMath
             SetUpDummyQuestion();
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
         }
-        else if(GetCurrentGameStatus() == GameStatus.IN_GAME)
+        else if(GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {   
             SetUpRealQuestion();
             StartCoroutine(RunAnimationOfInitializingQuestion());
@@ -228,7 +228,7 @@ public class P22_GameManager_195 : GameManager_ZapZapMath
 
         Debug.Log("user answer: " + userAnswerString);
         
-        if(GetCurrentGameStatus() == GameStatus.IN_GAME)
+        if(GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }

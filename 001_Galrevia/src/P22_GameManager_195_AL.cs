@@ -163,7 +163,7 @@ public class P22_GameManager_195_AL : GameManager_ZapZapMath
 	// Gets the current question the player is facing.
 	protected ResponseQuestion_P195 GetCurrentQuestion()
 	{
-        if (GetCurrentGameStatus() != GameStatus.Tutorial)
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             if (!useDummyData)
             {
@@ -255,12 +255,12 @@ public class P22_GameManager_195_AL : GameManager_ZapZapMath
         ResetObjectsBeforeQuestion();
 
         // Any status other than Tutorial or Playing only resets the board and shows no question.
-        if (GetCurrentGameStatus() == GameStatus.Tutorial)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             SetUpDummyQuestion();
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
         }
-        else if (GetCurrentGameStatus() == GameStatus.Playing)
+        else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             SetUpRealQuestion();
             StartCoroutine(RunAnimationOfInitializingQuestion());
@@ -296,11 +296,11 @@ public class P22_GameManager_195_AL : GameManager_ZapZapMath
 
         Debug.Log("user answer: " + userAnswerString);
 
-        if (GetCurrentGameStatus() == GameStatus.Playing)
+        if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }
-        else if (GetCurrentGameStatus() == GameStatus.Tutorial)
+        else if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             RunSubmittingAnswerForTutorial();
         }
@@ -1188,7 +1188,7 @@ public class P22_GameManager_195_AL : GameManager_ZapZapMath
         if (in_isOn)
         {
             // The reset button stays hidden during the tutorial; only submit is shown there.
-            if (GetCurrentGameStatus() != GameStatus.Tutorial)
+            if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
             {
                 TweenScale.Begin(resetButtonObject, 0.1f, Vector3.one);
             }

@@ -261,7 +261,7 @@ public class P22_GameManager_315 : GameManager_ZapZapMath
             SetUpDummyQuestion();
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
         }
-        else if (GetCurrentGameStatus() == GameStatus.PLAYING_GAME)
+        else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             SetUpRealQuestion();
             StartCoroutine(RunAnimationOfInitializingQuestion());
@@ -291,7 +291,7 @@ public class P22_GameManager_315 : GameManager_ZapZapMath
         this.userAnswerString = this.currentQuestionParent.GetComponent<P22_QuestionScript_315>().ReturnUserAnswerString();
         Debug.Log("user answer: " + this.userAnswerString);
 
-        if (GetCurrentGameStatus() == GameStatus.PLAYING_GAME)
+        if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }

@@ -410,7 +410,7 @@ public class P22_GameManager_315_AL : GameManager_ZapZapMath
 
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
         }
-        else if (GetCurrentGameStatus() == GameStatus.INGAME)
+        else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             SetUpRealQuestion();
 
@@ -456,7 +456,7 @@ public class P22_GameManager_315_AL : GameManager_ZapZapMath
         Debug.Log("user answer: " + userAnswerString);
 
 
-        if (GetCurrentGameStatus() == GameStatus.INGAME)
+        if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }

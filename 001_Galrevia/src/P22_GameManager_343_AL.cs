@@ -250,7 +250,7 @@ public class P22_GameManager_343_AL : GameManager_ZapZapMath
             SetUpDummyQuestion();
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
         }
-        else if (GetCurrentGameStatus() == GameStatus.PLAYING)
+        else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             SetUpRealQuestion();
             StartCoroutine(RunAnimationOfInitializingQuestion());
@@ -302,7 +302,7 @@ public class P22_GameManager_343_AL : GameManager_ZapZapMath
         Debug.Log("is correct: " + isCorrect);
         Debug.Log("user answer: " + userAnswerString);
 
-        if (GetCurrentGameStatus() == GameStatus.PLAYING)
+        if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }

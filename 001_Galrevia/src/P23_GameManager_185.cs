@@ -196,12 +196,12 @@ public class P23_GameManager_185 : GameManager_ZapZapMath
         Debug.Log("initialize question for state" + GetCurrentGameStatus());
         ResetObjectsBeforeQuestion();
 
-        if (GetCurrentGameStatus() == GameStatus.Tutorial_Question)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             SetUpDummyQuestion();
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
         }
-        else if (GetCurrentGameStatus() == GameStatus.Game_Question)
+        else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             SetUpRealQuestion();
             StartCoroutine(RunAnimationOfInitializingQuestion());
@@ -241,11 +241,11 @@ public class P23_GameManager_185 : GameManager_ZapZapMath
 
         Debug.Log("user answer: " + userAnswerString);
 
-        if (GetCurrentGameStatus() == GameStatus.Game_Question)
+        if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }
-        else if (GetCurrentGameStatus() == GameStatus.Tutorial_Question)
+        else if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             RunSubmittingAnswerForTutorial();
         }

@@ -297,7 +297,7 @@ public class P24_GameManager_212 : GameManager_ZapZapMath
         // practice and the scored states.
         ResetObjectsBeforeQuestion();
 
-        if (GetCurrentGameStatus() == GameStatus.INTERACTIVE_TUTORIAL)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             isInteractiveTutorial = true;
 
@@ -307,7 +307,7 @@ public class P24_GameManager_212 : GameManager_ZapZapMath
 
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
         }
-        else if (GetCurrentGameStatus() == GameStatus.NEXT_GAME_QUESTIONS)
+        else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             SetUpRealQuestion();
 
@@ -363,11 +363,11 @@ public class P24_GameManager_212 : GameManager_ZapZapMath
 
         Debug.Log("check user answer: " + userAnswerString);
 
-        if (GetCurrentGameStatus() == GameStatus.NEXT_GAME_QUESTIONS)
+        if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }
-        else if (GetCurrentGameStatus() == GameStatus.INTERACTIVE_TUTORIAL)
+        else if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             RunSubmittingAnswerForTutorial();
         }

@@ -190,7 +190,7 @@ public class P24_GameManager_212_AL : GameManager_ZapZapMath
 	/// <summary> Retrieve the question data based on the question index and also the game type </summary>
 	protected ResponseQuestion_P212 GetCurrentQuestion()
 	{
-		if (GetCurrentGameStatus() != GameStatus.Tutorial)
+		if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
 		{
 			if (useDummyData == false)
 			{
@@ -290,14 +290,14 @@ public class P24_GameManager_212_AL : GameManager_ZapZapMath
 		Debug.Log("initialize question for state" + GetCurrentGameStatus().ToString());
 		ResetObjectsBeforeQuestion();
 
-		if (GetCurrentGameStatus() == GameStatus.Tutorial)
+		if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
 		{
 			isInteractiveTutorial = true;
 			isTutorialAnswered = false;
 			SetUpDummyQuestion();
 			StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
 		}
-		else if (GetCurrentGameStatus() == GameStatus.Playing)
+		else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
 		{
 			SetUpRealQuestion();
 			StartCoroutine(RunAnimationOfInitializingQuestion());
@@ -357,11 +357,11 @@ public class P24_GameManager_212_AL : GameManager_ZapZapMath
 		}
 
 		Debug.Log("check user answer: " + userAnswerString);
-		if (GetCurrentGameStatus() == GameStatus.Playing)
+		if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
 		{
 			RunSubmittingAnswer();
 		}
-		else if (GetCurrentGameStatus() == GameStatus.Tutorial)
+		else if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
 		{
 			RunSubmittingAnswerForTutorial();
 		}

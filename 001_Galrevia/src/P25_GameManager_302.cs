@@ -264,12 +264,12 @@ public class P25_GameManager_302 : GameManager_ZapZapMath
         // that is needed.
         ResetObjectsBeforeQuestion();
 
-        if (GetCurrentGameStatus() == GameStatus.PREPARING_TUTORIAL)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             SetUpDummyQuestion();
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
         }
-        else if (GetCurrentGameStatus() == GameStatus.PLAYING_GAME)
+        else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             SetUpRealQuestion();
             StartCoroutine(RunAnimationOfInitializingQuestion());
@@ -342,11 +342,11 @@ public class P25_GameManager_302 : GameManager_ZapZapMath
 
         // During the tutorial, submitting only replays the animation or asks the player to retry.
         // Only PLAYING_GAME reports an answer.
-        if (GetCurrentGameStatus() == GameStatus.PLAYING_GAME)
+        if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }
-        else if (GetCurrentGameStatus() == GameStatus.PREPARING_TUTORIAL)
+        else if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             RunSubmittingAnswerForTutorial();
         }

@@ -242,7 +242,7 @@ public class P25_GameManager_302_AL : GameManager_ZapZapMath
 	{
 		// The tutorial always draws from the five hard-coded questions, so the question index must
 		// stay within 0..4 while in the tutorial.
-		if (this.GetCurrentGameStatus() == GameStatus.STATUS_FIRST_GAME_TUTORIAL) //use hardcode data
+		if (this.GetCurrentGameStatus() == GameStatus.TUTORIAL) //use hardcode data
 		{
 			return this.dummyQuestionList[this.GetCurrentQuestionIndex()];
 		}
@@ -389,12 +389,12 @@ public class P25_GameManager_302_AL : GameManager_ZapZapMath
 		Debug.Log("initialize question for state" + this.GetCurrentGameStatus().ToString());
 		ResetObjectsBeforeQuestion();
 
-			if (this.GetCurrentGameStatus() == GameStatus.STATUS_FIRST_GAME_TUTORIAL) //use hardcode data
+			if (this.GetCurrentGameStatus() == GameStatus.TUTORIAL) //use hardcode data
 			{
 				this.SetUpDummyQuestion();
 				StartCoroutine(this.RunAnimationOfInitializingTutorialQuestion());
 			}
-			else if (this.GetCurrentGameStatus() == GameStatus.STATUS_NEW_GAME)
+			else if (this.GetCurrentGameStatus() == GameStatus.GAME_STARTED)
 			{
 				this.SetUpRealQuestion();
 				StartCoroutine(this.RunAnimationOfInitializingQuestion());
@@ -453,11 +453,11 @@ public class P25_GameManager_302_AL : GameManager_ZapZapMath
 
 		Debug.Log("userAnswerString: " + userAnswerString);
 
-		if (this.GetCurrentGameStatus() == GameStatus.STATUS_NEW_GAME)
+		if (this.GetCurrentGameStatus() == GameStatus.GAME_STARTED)
 		{
 			RunSubmittingAnswer();
 		}
-		else if (this.GetCurrentGameStatus() == GameStatus.STATUS_FIRST_GAME_TUTORIAL)
+		else if (this.GetCurrentGameStatus() == GameStatus.TUTORIAL)
 		{
 			RunSubmittingAnswerForTutorial();
 		}

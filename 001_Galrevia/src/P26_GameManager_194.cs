@@ -193,7 +193,7 @@ public class P26_GameManager_194 : GameManager_ZapZapMath
             SetUpDummyQuestion();
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
         }
-        else if(GetCurrentGameStatus() == GameStatus.PLAYING)
+        else if(GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             SetUpRealQuestion();
             StartCoroutine(RunAnimationOfInitializingQuestion());
@@ -252,7 +252,7 @@ public class P26_GameManager_194 : GameManager_ZapZapMath
             }
         }
 
-        if(GetCurrentGameStatus() == GameStatus.PLAYING)
+        if(GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }

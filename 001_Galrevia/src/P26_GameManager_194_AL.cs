@@ -130,7 +130,7 @@ public class P26_GameManager_194_AL : GameManager_ZapZapMath
     /// </summary>
     protected ResponseQuestion_P194 GetCurrentQuestion()
     {
-        if(this.GetCurrentGameStatus() != GameManager_ZapZapMath.GameStatus.Tutorial)
+        if(this.GetCurrentGameStatus() != GameManager_ZapZapMath.GameStatus.TUTORIAL)
         {
             if(!this.useDummyData)
             {
@@ -238,12 +238,12 @@ public class P26_GameManager_194_AL : GameManager_ZapZapMath
 
         ResetObjectsBeforeQuestion();
 
-        if (GetCurrentGameStatus() == GameStatus.Tutorial)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             SetUpDummyQuestion();
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
         }
-        else if (GetCurrentGameStatus() == GameStatus.Playing)
+        else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             SetUpRealQuestion();
             StartCoroutine(RunAnimationOfInitializingQuestion());
@@ -303,11 +303,11 @@ public class P26_GameManager_194_AL : GameManager_ZapZapMath
             }
         }
 
-        if (GetCurrentGameStatus() == GameStatus.Playing)
+        if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }
-        else if (GetCurrentGameStatus() == GameStatus.Tutorial)
+        else if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             RunSubmittingAnswerForTutorial();
         }

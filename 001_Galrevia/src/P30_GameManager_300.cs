@@ -310,7 +310,7 @@ public class P30_GameManager_300 : GameManager_ZapZapMath
             SetUpDummyQuestion();
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
         }
-        else if (GetCurrentGameStatus() == GameStatus.PLAYING)
+        else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             // Leaving the linear tutorial marks the session as a prototype run.
             // RunAnimationOfSubmittingAnswer then shows the prototype result page after question
@@ -361,7 +361,7 @@ public class P30_GameManager_300 : GameManager_ZapZapMath
         
         Debug.Log("user answer: " + userAnswerString);
         
-        if (GetCurrentGameStatus() == GameStatus.PLAYING)
+        if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }

@@ -401,7 +401,7 @@ public class P31_GameManager_207_AL : GameManager_ZapZapMath
             SetUpDummyQuestion();
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
         }
-        else if (GetCurrentGameStatus() == GameManager_ZapZapMath.GameStatus.PLAYING)
+        else if (GetCurrentGameStatus() == GameManager_ZapZapMath.GameStatus.GAME_STARTED)
         {
             SetUpRealQuestion();
             StartCoroutine(RunAnimationOfInitializingQuestion());
@@ -483,7 +483,7 @@ public class P31_GameManager_207_AL : GameManager_ZapZapMath
         Debug.Log("isCorrect1: " + isCorrect1 + ", isCorrect2: " + isCorrect2 + ", isCorrect3: " + isCorrect3);
         Debug.Log("check user answer: " + userAnswerString);
 
-        if (this.GetCurrentGameStatus() == GameManager_ZapZapMath.GameStatus.PLAYING)
+        if (this.GetCurrentGameStatus() == GameManager_ZapZapMath.GameStatus.GAME_STARTED)
             RunSubmittingAnswer();
         else if (GetCurrentGameStatus() == GameManager_ZapZapMath.GameStatus.TUTORIAL)
             RunSubmittingAnswerForTutorial();

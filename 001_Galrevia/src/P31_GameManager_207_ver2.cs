@@ -277,7 +277,7 @@ public class P31_GameManager_207_ver2 : GameManager_ZapZapMath
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
 
         }
-        else if (GetCurrentGameStatus() == GameStatus.PLAYING)
+        else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             SetUpRealQuestion();
             StartCoroutine(RunAnimationOfInitializingQuestion());
@@ -372,7 +372,7 @@ public class P31_GameManager_207_ver2 : GameManager_ZapZapMath
 
         // Tutorial answers are never scored or recorded. Only the PLAYING path adds a user answer
         // and changes the score.
-        if (base.GetCurrentGameStatus() == GameStatus.PLAYING)
+        if (base.GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }

@@ -285,14 +285,14 @@ public class P32_GameManager_225 : GameManager_ZapZapMath
 
         ResetObjectsBeforeQuestion();
 
-        if(GetCurrentGameStatus() == GameStatus.GAME_TUTORIAL)
+        if(GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             SetUpDummyQuestion();
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
 
         }
 
-        else if(GetCurrentGameStatus() == GameStatus.PLAYING_GAME)
+        else if(GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             SetUpRealQuestion();
             StartCoroutine(RunAnimationOfInitializingQuestion());
@@ -332,12 +332,12 @@ public class P32_GameManager_225 : GameManager_ZapZapMath
 
         userAnswerString = "(" + nearestPointX.ToString() + ", " + nearestPointY.ToString() + ")";
 
-        if (GetCurrentGameStatus() == GameStatus.PLAYING_GAME)
+        if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }
 
-        else if (GetCurrentGameStatus() == GameStatus.GAME_TUTORIAL)
+        else if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             RunSubmittingAnswerForTutorial();
 
@@ -905,7 +905,7 @@ public class P32_GameManager_225 : GameManager_ZapZapMath
     /// </summary>
     private void OnOffButtons(bool in_isOnSubmit)
     {
-        if(GetCurrentGameStatus() == GameStatus.GAME_TUTORIAL)
+        if(GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             submitButtonObject.transform.localPosition = new Vector3(300, -830, 0);
         }

@@ -170,7 +170,7 @@ public class P32_GameManager_225_AL : GameManager_ZapZapMath
     /// </summary>
     protected ResponseQuestion_P225 GetCurrentQuestion()
     {
-        if (GetCurrentGameStatus() != GameStatus.GAME_TUTORIAL)
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             if (!useDummyData)
             {
@@ -264,12 +264,12 @@ public class P32_GameManager_225_AL : GameManager_ZapZapMath
         Debug.Log ("initialize question for state" + GetCurrentGameStatus());
         ResetObjectsBeforeQuestion();
 
-        if (GetCurrentGameStatus() == GameStatus.GAME_TUTORIAL)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             SetUpDummyQuestion();
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
         }
-        else if (GetCurrentGameStatus() == GameStatus.GAME_IN_PROGRESS)
+        else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             SetUpRealQuestion();
             StartCoroutine(RunAnimationOfInitializingQuestion());
@@ -310,11 +310,11 @@ public class P32_GameManager_225_AL : GameManager_ZapZapMath
         // is offset, this string differs from the question text even for a correct answer.
         userAnswerString = "(" + nearestPointX.ToString() + ", " + nearestPointY.ToString() + ")";
 
-        if (GetCurrentGameStatus() == GameStatus.GAME_IN_PROGRESS)
+        if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }
-        else if (GetCurrentGameStatus() == GameStatus.GAME_TUTORIAL)
+        else if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             RunSubmittingAnswerForTutorial();
         }
@@ -891,7 +891,7 @@ public class P32_GameManager_225_AL : GameManager_ZapZapMath
     /// </summary>
     void OnOffButtons(bool in_isOnSubmit)
     {
-        if (GetCurrentGameStatus() == GameStatus.GAME_TUTORIAL)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             // In the tutorial the submit button sits to the right of the centre position used in
             // the real game.

@@ -192,7 +192,7 @@ public class P33_GameManager_316 : GameManager_ZapZapMath {
 
 			StartCoroutine (RunAnimationOfInitializingTutorialQuestion());
 
-		} else if (GetCurrentGameStatus() == GameStatus.PLAYING) {
+		} else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED) {
 
 			SetUpRealQuestion();
 
@@ -244,7 +244,7 @@ public class P33_GameManager_316 : GameManager_ZapZapMath {
 		userAnswerString = userAnswerDecimal.ToString();
 		Debug.Log ("isCorrect: " + isCorrect.ToString());
 
-		if (GetCurrentGameStatus() == GameStatus.PLAYING) {
+		if (GetCurrentGameStatus() == GameStatus.GAME_STARTED) {
 			RunSubmittingAnswer();
 		} else if (GetCurrentGameStatus() == GameStatus.TUTORIAL) {
 			RunSubmittingAnswerForTutorial ();

@@ -244,7 +244,7 @@ public class P33_GameManager_316_AL : GameManager_ZapZapMath {
 			// set dummy
 			SetUpDummyQuestion();
 			StartCoroutine (RunAnimationOfInitializingTutorialQuestion ());
-		} else if (GetCurrentGameStatus () == GameStatus.PLAYING) {
+		} else if (GetCurrentGameStatus () == GameStatus.GAME_STARTED) {
 			SetUpRealQuestion();
 			StartCoroutine (RunAnimationOfInitializingQuestion ());
 		}
@@ -287,7 +287,7 @@ public class P33_GameManager_316_AL : GameManager_ZapZapMath {
 		userAnswerString				= userAnswerDecimalFloat.ToString();
 		Debug.Log ("isCorrect: " + isCorrect.ToString ());
 
-		if (GetCurrentGameStatus () == GameStatus.PLAYING) {
+		if (GetCurrentGameStatus () == GameStatus.GAME_STARTED) {
 			RunSubmittingAnswer();
 		} else if (GetCurrentGameStatus () == GameStatus.TUTORIAL) {
 			RunSubmittingAnswerForTutorial ();

@@ -210,7 +210,7 @@ public class P34_GameManager_239_AL : GameManager_ZapZapMath
     /// </summary>
     protected ResponseQuestion_P239 GetCurrentQuestion()
     {
-        if (GetCurrentGameStatus() == GameStatus.INTERACTIVE_TUTORIAL)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             return dummyQuestionList[GetCurrentQuestionIndex()];
         }
@@ -335,7 +335,7 @@ public class P34_GameManager_239_AL : GameManager_ZapZapMath
         // object. Only then does the setup below pick and show the new ones.
         ResetObjectsBeforeQuestion();
 
-        if(GetCurrentGameStatus() == GameStatus.INTERACTIVE_TUTORIAL)
+        if(GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             // set up all interactive tutorial initial condition of objects before user play
             isInteractiveTutorial = true;
@@ -345,7 +345,7 @@ public class P34_GameManager_239_AL : GameManager_ZapZapMath
             SetUpDummyQuestion();
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
         }
-        else if (GetCurrentGameStatus() == GameStatus.GAMING)
+        else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             // prepare real question
             SetUpRealQuestion();
@@ -412,12 +412,12 @@ public class P34_GameManager_239_AL : GameManager_ZapZapMath
         userAnswerString = userOptionValue;
         Debug.Log("check user answer: " + userAnswerString);
 
-        if (GetCurrentGameStatus() == GameStatus.GAMING)
+        if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             // submit answer during playing game
             RunSubmittingAnswer();
         }
-        else if (GetCurrentGameStatus() == GameStatus.INTERACTIVE_TUTORIAL)
+        else if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             // submit answer during tutorial game
             RunSubmittingAnswerForTutorial();

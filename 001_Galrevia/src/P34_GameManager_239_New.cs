@@ -187,14 +187,14 @@ public class P34_GameManager_239_New : GameManager_ZapZapMath
         this.ResetObjectsBeforeQuestion();
         // Tutorial questions come from the built-in sample list and real ones from the server
         // data, chosen by game status. Any other status only resets the scene.
-        if (GetCurrentGameStatus() == GameStatus.DUMMY_QUESTION)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             this.isInteractiveTutorial = true;
             this.isTutorialAnswered = false;
             this.SetUpDummyQuestion();
             StartCoroutine(this.RunAnimationOfInitializingTutorialQuestion());
         }
-        else if (GetCurrentGameStatus() == GameStatus.REAL_QUESTION)
+        else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             this.SetUpRealQuestion();
             StartCoroutine(this.RunAnimationOfInitializingQuestion());
@@ -244,11 +244,11 @@ public class P34_GameManager_239_New : GameManager_ZapZapMath
         this.userAnswerString = userOptionValue;
         
         Debug.Log("check user answer: " + userAnswerString);
-        if (GetCurrentGameStatus() == GameStatus.REAL_QUESTION)
+        if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();            
         }
-        else if (GetCurrentGameStatus() == GameStatus.DUMMY_QUESTION)
+        else if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             RunSubmittingAnswerForTutorial();
         }
@@ -663,7 +663,7 @@ public class P34_GameManager_239_New : GameManager_ZapZapMath
     {
         if (in_isOn)
         {
-            if (GetCurrentGameStatus() == GameStatus.DUMMY_QUESTION)
+            if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
             {
                 
             }

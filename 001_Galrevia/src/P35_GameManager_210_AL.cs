@@ -97,7 +97,7 @@ public class P35_GameManager_210_AL : GameManager_ZapZapMath
     /// </summary>
     protected ResponseQuestion_P210 GetCurrentQuestion()
     {
-        if (GetCurrentGameStatus() != GameStatus.PLAYING_TUTORIAL)
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             if (!useDummyData)
             {
@@ -292,12 +292,12 @@ public class P35_GameManager_210_AL : GameManager_ZapZapMath
     {
         Debug.Log("initialize question for state" + GetCurrentGameStatus());
         ResetObjectsBeforeQuestion();
-        if (GetCurrentGameStatus() == GameStatus.PLAYING_TUTORIAL)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             SetUpDummyQuestion();
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
         }
-        else if (GetCurrentGameStatus() == GameStatus.PLAYING_GAME)
+        else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             SetUpRealQuestion();        
             StartCoroutine(RunAnimationOfInitializingQuestion());
@@ -372,11 +372,11 @@ public class P35_GameManager_210_AL : GameManager_ZapZapMath
 
         // The status is read after the answer is graded, so tutorial and game share the same
         // grading.
-        if (GetCurrentGameStatus() == GameStatus.PLAYING_GAME)
+        if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }
-        else if (GetCurrentGameStatus() == GameStatus.PLAYING_TUTORIAL)
+        else if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             RunSubmittingAnswerForTutorial();
         }

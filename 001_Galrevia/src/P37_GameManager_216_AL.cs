@@ -307,7 +307,7 @@ public class P37_GameManager_216_AL : GameManager_ZapZapMath
     {
         // During the tutorial, dummy questions are used no matter what the mode or useDummyData
         // says.
-        if (GetCurrentGameStatus() != GameStatus.GAME_TUTORIAL_FINISHED)
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             if (!useDummyData)
             {
@@ -412,14 +412,14 @@ public class P37_GameManager_216_AL : GameManager_ZapZapMath
         ResetObjectsBeforeQuestion();
         // Only the tutorial and normal play states set up a question. In any other state, only the
         // reset above runs.
-        if (GetCurrentGameStatus() == GameStatus.GAME_TUTORIAL_FINISHED)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             isInteractiveTutorial = true;
             isTutorialAnswered = false;
             SetUpDummyQuestion();
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
         }
-        else if (GetCurrentGameStatus() == GameStatus.GAME_START)
+        else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             SetUpRealQuestion();
             StartCoroutine(RunAnimationOfInitializingQuestion());
@@ -499,11 +499,11 @@ public class P37_GameManager_216_AL : GameManager_ZapZapMath
             }
         }
         Debug.Log("check user answer: " + userAnswerString);
-        if (GetCurrentGameStatus() == GameStatus.GAME_START)
+        if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }
-        else if (GetCurrentGameStatus() == GameStatus.GAME_TUTORIAL_FINISHED)
+        else if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             RunSubmittingAnswerForTutorial();
         }
@@ -1065,7 +1065,7 @@ public class P37_GameManager_216_AL : GameManager_ZapZapMath
             fuelButtonObject.SetActive(value: true);
             // In the tutorial only the fuel button is enabled, matching the first dummy question,
             // which uses the fuel knob.
-            if (GetCurrentGameStatus() == GameStatus.GAME_TUTORIAL_FINISHED)
+            if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
             {
                 OnOffUserInputButton(isEnergyOn: false, isTimeOn: false, isFuelOn: true);
                 submitButtonObject.SetActive(value: true);

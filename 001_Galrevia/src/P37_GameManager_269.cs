@@ -290,7 +290,7 @@ public class P37_GameManager_269 : GameManager_ZapZapMath
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
             //do tutorial question
         }
-        else if (GetCurrentGameStatus() == GameStatus.PLAYING_GAME)
+        else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             SetUpRealQuestion();
             StartCoroutine(RunAnimationOfInitializingQuestion());
@@ -377,7 +377,7 @@ public class P37_GameManager_269 : GameManager_ZapZapMath
         // sets it back to 0.
         userCutNumber = 4;
 
-        if (GetCurrentGameStatus() == GameStatus.PLAYING_GAME)
+        if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }

@@ -223,7 +223,7 @@ public class P37_GameManager_269_AL : GameManager_ZapZapMath
     protected ResponseQuestion_P269 GetCurrentQuestion()
     {
         // Tutorial status always reads the dummy list, whatever useDummyData holds.
-        if (GetCurrentGameStatus() == GameStatus.DUMMY_QUESTIONS_INITIALIZED)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             return dummyQuestionList[GetCurrentQuestionIndex()];
         }
@@ -331,12 +331,12 @@ public class P37_GameManager_269_AL : GameManager_ZapZapMath
         Debug.Log("initialize question for state" + GetCurrentGameStatus());
         ResetObjectsBeforeQuestion();
 
-        if (GetCurrentGameStatus() == GameStatus.DUMMY_QUESTIONS_INITIALIZED)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             SetUpDummyQuestion();
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
         }
-        else if (GetCurrentGameStatus() == GameStatus.PLAYING)
+        else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             SetUpRealQuestion();
             StartCoroutine(RunAnimationOfInitializingQuestion());
@@ -414,11 +414,11 @@ public class P37_GameManager_269_AL : GameManager_ZapZapMath
         // ResetObjectsBeforeQuestion or ResetQuestion puts it back to 0, so no lines can be drawn
         // while the result animation runs.
         userCutNumber = 4;
-        if (GetCurrentGameStatus() == GameStatus.PLAYING)
+        if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }
-        else if (GetCurrentGameStatus() == GameStatus.DUMMY_QUESTIONS_INITIALIZED)
+        else if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             // In the tutorial only the points are hidden. Nothing is recorded and the score is not
             // changed.
@@ -1256,7 +1256,7 @@ public class P37_GameManager_269_AL : GameManager_ZapZapMath
             TweenScale.Begin(submitButtonObject, 0.1f, new Vector3(0.8f, 0.8f, 1));
             // The reset button is never shown during the tutorial questions. Hiding uses scale
             // zero.
-            if (GetCurrentGameStatus() != GameStatus.DUMMY_QUESTIONS_INITIALIZED)
+            if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
             {
                 TweenScale.Begin(resetButtonObject, 0.1f, new Vector3(0.8f, 0.8f, 1));
             }

@@ -220,7 +220,7 @@ public class P44_GameManager_237_New : GameManager_ZapZapMath
 		ResetObjectsBeforeQuestion ();
 		// The tutorial round uses the dummy question set and the real round uses server data. Any
 		// other status sets nothing up.
-		if(GetCurrentGameStatus()== GameStatus.Started_TRY_ANSWERING_INTERACTIVE_TUTORIAL_QUESTIONS)
+		if(GetCurrentGameStatus()== GameStatus.TUTORIAL)
 		{
 			isInteractiveTutorial = true;
 			isTutorialAnswered = false;
@@ -229,7 +229,7 @@ public class P44_GameManager_237_New : GameManager_ZapZapMath
 
 			StartCoroutine (RunAnimationOfInitializingTutorialQuestion ());
 		}
-		else if(GetCurrentGameStatus()== GameStatus.Started_ANSWERING_QUESTIONS)
+		else if(GetCurrentGameStatus()== GameStatus.GAME_STARTED)
 		{
 			SetUpRealQuestion ();
 
@@ -317,10 +317,10 @@ public class P44_GameManager_237_New : GameManager_ZapZapMath
 		}
 
 		Debug.Log ("check user answer: " + checkUserAnswer);
-		if (GetCurrentGameStatus () == GameStatus.Started_ANSWERING_QUESTIONS) {
+		if (GetCurrentGameStatus () == GameStatus.GAME_STARTED) {
 			RunSubmittingAnswer ();
 		} 
-		else if(GetCurrentGameStatus () == GameStatus.Started_TRY_ANSWERING_INTERACTIVE_TUTORIAL_QUESTIONS)
+		else if(GetCurrentGameStatus () == GameStatus.TUTORIAL)
 		{
 			RunSubmittingAnswerForTutorial ();
 		}

@@ -167,12 +167,12 @@ public class P44_GameManager_289 : GameManager_ZapZapMath
     {
         Debug.Log("initialize question for state" + GetCurrentGameStatus().ToString());
         ResetObjectsBeforeQuestion();
-        if (GetCurrentGameStatus() == GameStatus.GAME_TUTORIAL)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             SetUpDummyQuestion();
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
         }
-        else if (GetCurrentGameStatus() == GameStatus.GAME_PLAYING)
+        else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             SetUpRealQuestion();
             StartCoroutine(RunAnimationOfInitializingQuestion());
@@ -208,11 +208,11 @@ public class P44_GameManager_289 : GameManager_ZapZapMath
         {
             isCorrect = true;
         }
-        if (GetCurrentGameStatus() == GameStatus.GAME_PLAYING)
+        if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }
-        else if (GetCurrentGameStatus() == GameStatus.GAME_TUTORIAL)
+        else if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             RunSubmittingAnswerForTutorial();
         }

@@ -104,11 +104,11 @@ public class P48_GameManager_243 : GameManager_ZapZapMath
 
         ResetObjectsBeforeQuestion();
 
-        if (GetCurrentGameStatus() == GameStatus.tutorial)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             SetUpDummyQuestion();
         }
-        else if (GetCurrentGameStatus() == GameStatus.question)
+        else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             SetUpRealQuestion();
         }
@@ -141,11 +141,11 @@ public class P48_GameManager_243 : GameManager_ZapZapMath
             isCorrect = true;
         }
 
-        if (GetCurrentGameStatus() == GameStatus.question)
+        if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }
-        else if (GetCurrentGameStatus() == GameStatus.tutorial)
+        else if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             RunSubmittingAnswerForTutorial();
         }

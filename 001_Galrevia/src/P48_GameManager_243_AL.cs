@@ -84,7 +84,7 @@ public class P48_GameManager_243_AL : GameManager_ZapZapMath
     /// </summary>
     protected ResponseQuestion_P243 GetCurrentQuestion()
     {
-        if(GetCurrentGameStatus() != GameStatus.GameTutorial) {
+        if(GetCurrentGameStatus() != GameStatus.TUTORIAL) {
             if(!useDummyData) {
                 if(GameSetting.IsNormalGameMode()) {
                     return questionData.data.questions[GetCurrentQuestionIndex()];
@@ -316,11 +316,11 @@ public class P48_GameManager_243_AL : GameManager_ZapZapMath
         // labels are set.
         ResetObjectsBeforeQuestion();
 
-        if (GetCurrentGameStatus() == GameStatus.GameTutorial)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             SetUpDummyQuestion();
         }
-        else if (GetCurrentGameStatus() == GameStatus.GamePlaying)
+        else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             SetUpRealQuestion();
         }
@@ -357,11 +357,11 @@ public class P48_GameManager_243_AL : GameManager_ZapZapMath
             isCorrect = true;
         }
 
-        if (GetCurrentGameStatus() == GameStatus.GamePlaying)
+        if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }
-        else if (GetCurrentGameStatus() == GameStatus.GameTutorial)
+        else if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             RunSubmittingAnswerForTutorial();
         }
@@ -761,7 +761,7 @@ public class P48_GameManager_243_AL : GameManager_ZapZapMath
                 TweenScale.Begin(rightButtonObject, 0.1f, Vector3.one);
                 // The reset button is left hidden during the tutorial, but it is still hidden by
                 // the off branch.
-                if(GetCurrentGameStatus() != GameStatus.GameTutorial)
+                if(GetCurrentGameStatus() != GameStatus.TUTORIAL)
                 {
                     TweenScale.Begin(resetButtonObject, 0.1f, Vector3.one);
                 }

@@ -122,7 +122,7 @@ public class P48_GameManager_246 : GameManager_ZapZapMath {
 		if (GetCurrentGameStatus () == GameStatus.TUTORIAL) {
 			Debug.Log ("set up tutorial question");
 			SetUpDummyQuestion ();
-		} else if (GetCurrentGameStatus () == GameStatus.GAME) {
+		} else if (GetCurrentGameStatus () == GameStatus.GAME_STARTED) {
 			Debug.Log ("set up current question: " + currentQuestionId);
 			SetUpRealQuestion ();
 		}
@@ -157,7 +157,7 @@ public class P48_GameManager_246 : GameManager_ZapZapMath {
 			isCorrect = true;
 		}
 
-		if (GetCurrentGameStatus () == GameStatus.GAME) {
+		if (GetCurrentGameStatus () == GameStatus.GAME_STARTED) {
 			RunSubmittingAnswer ();
 		} else if (GetCurrentGameStatus () == GameStatus.TUTORIAL) {
 			RunSubmittingAnswerForTutorial ();

@@ -129,7 +129,7 @@ public class P48_GameManager_246_AL : GameManager_ZapZapMath
     protected ResponseQuestion_P246 GetCurrentQuestion()
     {
         // The tutorial always uses the single built-in dummy question, as does dummy-data mode.
-        if (GetCurrentGameStatus() != GameStatus.Tutorial)
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             if (useDummyData == false)
             {
@@ -224,12 +224,12 @@ public class P48_GameManager_246_AL : GameManager_ZapZapMath
         Debug.Log("initialize question for state" + GetCurrentGameStatus().ToString());
         // Loads from the previous question are destroyed before the new masses are parsed.
         ResetObjectsBeforeQuestion();
-        if (GetCurrentGameStatus() == GameStatus.Tutorial)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             Debug.Log("set up tutorial question");
             SetUpDummyQuestion();
         }
-        else if (GetCurrentGameStatus() == GameStatus.Started)
+        else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             Debug.Log("set up current question: " + currentQuestionId);
             SetUpRealQuestion();
@@ -266,11 +266,11 @@ public class P48_GameManager_246_AL : GameManager_ZapZapMath
         {
             isCorrect = true;
         }
-        if (GetCurrentGameStatus() == GameStatus.Started)
+        if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }
-        else if (GetCurrentGameStatus() == GameStatus.Tutorial)
+        else if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             RunSubmittingAnswerForTutorial();
         }
@@ -639,7 +639,7 @@ public class P48_GameManager_246_AL : GameManager_ZapZapMath
             TweenScale.Begin(rightButtonObject, 0.1f, Vector3.one);
             // The reset button stays hidden throughout the tutorial, while the other three buttons
             // are shown.
-            if (GetCurrentGameStatus() != GameStatus.Tutorial)
+            if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
             {
                 TweenScale.Begin(resetButtonObject, 0.1f, Vector3.one);
             }

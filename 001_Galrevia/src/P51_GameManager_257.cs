@@ -160,13 +160,13 @@ public class P51_GameManager_257 : GameManager_ZapZapMath
 
 		ResetObjectsBeforeQuestion();
 
-		if (GetCurrentGameStatus() == GameStatus.RunningGameTutorial)
+		if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
 			SetUpDummyQuestion();
 
 			StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
 		}
-		else if(GetCurrentGameStatus() == GameStatus.RunningGame)
+		else if(GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
 			SetUpRealQuestion();
 
@@ -222,11 +222,11 @@ public class P51_GameManager_257 : GameManager_ZapZapMath
 
 		}
 
-        if (GetCurrentGameStatus() == GameStatus.RunningGame)
+        if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
 			RunSubmittingAnswer();
 		}
-		else if (GetCurrentGameStatus() == GameStatus.RunningGameTutorial)
+		else if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
 		{
 			RunSubmittingAnswerForTutorial();
         }

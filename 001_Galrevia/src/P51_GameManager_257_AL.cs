@@ -108,7 +108,7 @@ public class P51_GameManager_257_AL : GameManager_ZapZapMath
     /// </summary>
     protected ResponseQuestion_P257 GetCurrentQuestion()
     {
-        if (GetCurrentGameStatus() != GameStatus.Tutorialing)
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             if (!useDummyData)
             {
@@ -357,12 +357,12 @@ public class P51_GameManager_257_AL : GameManager_ZapZapMath
 
         ResetObjectsBeforeQuestion();
 
-        if (GetCurrentGameStatus() == GameStatus.Tutorialing)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             SetUpDummyQuestion();
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
         }
-        else if (GetCurrentGameStatus() == GameStatus.Playing)
+        else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             SetUpRealQuestion();
             StartCoroutine(RunAnimationOfInitializingQuestion());
@@ -416,11 +416,11 @@ public class P51_GameManager_257_AL : GameManager_ZapZapMath
         }
             
 
-        if (GetCurrentGameStatus() == GameStatus.Playing)
+        if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }
-        else if (GetCurrentGameStatus() == GameStatus.Tutorialing)
+        else if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             RunSubmittingAnswerForTutorial();
         }

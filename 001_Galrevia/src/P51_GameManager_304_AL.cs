@@ -514,7 +514,7 @@ public class P51_GameManager_304_AL : GameManager_ZapZapMath {
             SetUpDummyQuestion();
 
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
-        } else if (GetCurrentGameStatus() == GameStatus.PLAYING) {
+        } else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED) {
             SetUpRealQuestion();
 
             StartCoroutine(RunAnimationOfInitializingQuestion());
@@ -569,7 +569,7 @@ public class P51_GameManager_304_AL : GameManager_ZapZapMath {
             isCorrect = true;
         }
 
-        if (GetCurrentGameStatus() == GameStatus.PLAYING) {
+        if (GetCurrentGameStatus() == GameStatus.GAME_STARTED) {
             RunSubmittingAnswer();
         } else if (GetCurrentGameStatus() == GameStatus.TUTORIAL) {
             RunSubmittingAnswerForTutorial();

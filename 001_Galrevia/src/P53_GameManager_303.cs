@@ -201,12 +201,12 @@ public class P53_GameManager_303 : GameManager_ZapZapMath
     {
     	Debug.Log("initialize question for state" + GetCurrentGameStatus().ToString());
     	ResetObjectsBeforeQuestion();
-    	if (GetCurrentGameStatus() == GameStatus.DISPLAYING_QUESTION_TUTORIAL)
+    	if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
     	{
     		SetUpDummyQuestion();
     		StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
     	}
-    	else if (GetCurrentGameStatus() == GameStatus.DISPLAYING_QUESTION)
+    	else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
     	{
     		SetUpRealQuestion();
     		StartCoroutine(RunAnimationOfInitializingQuestion());
@@ -243,11 +243,11 @@ public class P53_GameManager_303 : GameManager_ZapZapMath
     	userAnswerString = isCorrect.ToString();
     	Debug.Log("isCorrect: " + isCorrect.ToString());
     	
-    	if (GetCurrentGameStatus() == GameStatus.DISPLAYING_QUESTION)
+    	if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
     	{
     		RunSubmittingAnswer();
     	}
-    	else if (GetCurrentGameStatus() == GameStatus.DISPLAYING_QUESTION_TUTORIAL)
+    	else if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
     	{
     		RunSubmittingAnswerForTutorial();
     	}

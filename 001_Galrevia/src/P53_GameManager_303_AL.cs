@@ -154,7 +154,7 @@ public class P53_GameManager_303_AL : GameManager_ZapZapMath
     /// </summary>
     protected ResponseQuestion_P303 GetCurrentQuestion()
     {
-        if (GetCurrentGameStatus() != GameStatus.Tutorial)
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             if (!useDummyData)
             {
@@ -241,13 +241,13 @@ public class P53_GameManager_303_AL : GameManager_ZapZapMath
         // lines, counts and lights.
         ResetObjectsBeforeQuestion();
 
-        if (GetCurrentGameStatus() == GameStatus.Tutorial)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             SetUpDummyQuestion();
 
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
         }
-        else if (GetCurrentGameStatus() == GameStatus.Playing)
+        else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             SetUpRealQuestion();
 
@@ -291,11 +291,11 @@ public class P53_GameManager_303_AL : GameManager_ZapZapMath
 
         Debug.Log("isCorrect: " + isCorrect);
 
-        if (GetCurrentGameStatus() == GameStatus.Playing)
+        if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }
-        else if (GetCurrentGameStatus() == GameStatus.Tutorial)
+        else if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             RunSubmittingAnswerForTutorial();
         }

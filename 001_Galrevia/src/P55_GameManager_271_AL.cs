@@ -194,7 +194,7 @@ public class P55_GameManager_271_AL : GameManager_ZapZapMath {
 	/// manager holds within the current difficulty's list.
 	/// </summary>
 	protected ResponseQuestion_P271 GetCurrentQuestion() {
-		if (GetCurrentGameStatus () != GameStatus.TUTORIAL_GAME) {
+		if (GetCurrentGameStatus () != GameStatus.TUTORIAL) {
 			if (!useDummyData) {
 				if (GameSetting.IsNormalGameMode())
 				{
@@ -280,12 +280,12 @@ public class P55_GameManager_271_AL : GameManager_ZapZapMath {
         Debug.Log ("initialize question for state" + GetCurrentGameStatus().ToString());
         ResetObjectsBeforeQuestion ();
 
-		if (GetCurrentGameStatus () == GameStatus.TUTORIAL_GAME) {
+		if (GetCurrentGameStatus () == GameStatus.TUTORIAL) {
 			
 			SetUpDummyQuestion ();
 			StartCoroutine (RunAnimationOfInitializingTutorialQuestion ());
 
-		} else if (GetCurrentGameStatus () == GameStatus.PLAYING_GAME) {
+		} else if (GetCurrentGameStatus () == GameStatus.GAME_STARTED) {
 
 			SetUpRealQuestion ();
 			StartCoroutine (RunAnimationOfInitializingQuestion ());
@@ -380,9 +380,9 @@ public class P55_GameManager_271_AL : GameManager_ZapZapMath {
 			}
 		}
 
-		if (GetCurrentGameStatus () == GameStatus.PLAYING_GAME) {
+		if (GetCurrentGameStatus () == GameStatus.GAME_STARTED) {
 			RunSubmittingAnswer ();
-		} else if (GetCurrentGameStatus () == GameStatus.TUTORIAL_GAME) {
+		} else if (GetCurrentGameStatus () == GameStatus.TUTORIAL) {
 			RunSubmittingAnswerForTutorial ();
 
 		}

@@ -104,10 +104,10 @@ public class P57_GameManager_274 : GameManager_ZapZapMath {
 	protected override void InitializeQuestion () {
 		Debug.Log ("initialize question for state" + GetCurrentGameStatus().ToString());
 		ResetObjectsBeforeQuestion ();
-		if (GetCurrentGameStatus () == GameStatus.PlayingTutorial) {
+		if (GetCurrentGameStatus () == GameStatus.TUTORIAL) {
 			SetUpDummyQuestion ();
 			StartCoroutine (RunAnimationOfInitializingTutorialQuestion ());
-		} else if (GetCurrentGameStatus () == GameStatus.Playing) {
+		} else if (GetCurrentGameStatus () == GameStatus.GAME_STARTED) {
 			SetUpRealQuestion ();
 			StartCoroutine (RunAnimationOfInitializingQuestion ());
 		}
@@ -181,9 +181,9 @@ public class P57_GameManager_274 : GameManager_ZapZapMath {
 			resultAimObjectArray [i].SetActive (true);
 		}
 
-		if (GetCurrentGameStatus () == GameStatus.Playing) {
+		if (GetCurrentGameStatus () == GameStatus.GAME_STARTED) {
 			RunSubmittingAnswer ();
-		} else if (GetCurrentGameStatus () == GameStatus.PlayingTutorial) {
+		} else if (GetCurrentGameStatus () == GameStatus.TUTORIAL) {
 			RunSubmittingAnswerForTutorial ();
 		}
 	}

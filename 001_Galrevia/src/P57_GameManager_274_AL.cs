@@ -213,7 +213,7 @@ public class P57_GameManager_274_AL : GameManager_ZapZapMath
 
 	protected ResponseQuestion_P274 GetCurrentQuestion()
 	{
-		if (GetCurrentGameStatus().Equals(GameStatus.DUMMY_GAME))
+		if (GetCurrentGameStatus().Equals(GameStatus.TUTORIAL))
 			return dummyQuestionList[GetCurrentQuestionIndex()];
 		else
 		{
@@ -341,12 +341,12 @@ public class P57_GameManager_274_AL : GameManager_ZapZapMath
 		Debug.Log("initialize question for state" + GetCurrentGameStatus().ToString());
 		ResetObjectsBeforeQuestion();
 
-		if (GetCurrentGameStatus().Equals(GameStatus.DUMMY_GAME))
+		if (GetCurrentGameStatus().Equals(GameStatus.TUTORIAL))
 		{
 			SetUpDummyQuestion();
 			StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
 		}
-		else if (GetCurrentGameStatus().Equals(GameStatus.GAME))
+		else if (GetCurrentGameStatus().Equals(GameStatus.GAME_STARTED))
 		{
 			SetUpRealQuestion();
 			StartCoroutine(RunAnimationOfInitializingQuestion());
@@ -441,11 +441,11 @@ public class P57_GameManager_274_AL : GameManager_ZapZapMath
 			resultAimObjectArray[i].SetActive(true);
 		}
 
-		if (GetCurrentGameStatus().Equals(GameStatus.GAME))
+		if (GetCurrentGameStatus().Equals(GameStatus.GAME_STARTED))
 		{
 			RunSubmittingAnswer();
 		}
-		else if (GetCurrentGameStatus().Equals(GameStatus.DUMMY_GAME))
+		else if (GetCurrentGameStatus().Equals(GameStatus.TUTORIAL))
 		{
 			RunSubmittingAnswerForTutorial();
 		}

@@ -210,7 +210,7 @@ public class P61_GameManager_297_AL : GameManager_ZapZapMath
     /// </summary>
     protected ResponseQuestion_P297 GetCurrentQuestion()
     {
-        if (GetCurrentGameStatus() != GameStatus.TutorialGame)
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             if (!useDummyData) {
                 if(GameSetting.IsNormalGameMode())
@@ -319,13 +319,13 @@ public class P61_GameManager_297_AL : GameManager_ZapZapMath
         Debug.Log ("initialize question for state" + GetCurrentGameStatus().ToString());
         ResetObjectsBeforeQuestion();
 
-        if (GetCurrentGameStatus() == GameStatus.TutorialGame)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             SetUpDummyQuestion();
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
         }
 
-        else if (GetCurrentGameStatus() == GameStatus.Game)
+        else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             SetUpRealQuestion();
             StartCoroutine(RunAnimationOfInitializingQuestion());
@@ -385,12 +385,12 @@ public class P61_GameManager_297_AL : GameManager_ZapZapMath
             }
         }
 
-        if (GetCurrentGameStatus () == GameStatus.Game)
+        if (GetCurrentGameStatus () == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }
 
-        else if (GetCurrentGameStatus () == GameStatus.TutorialGame)
+        else if (GetCurrentGameStatus () == GameStatus.TUTORIAL)
         {
             RunSubmittingAnswerForTutorial ();
         }

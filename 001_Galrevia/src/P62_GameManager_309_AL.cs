@@ -407,7 +407,7 @@ public class P62_GameManager_309_AL : GameManager_ZapZapMath
       SetUpDummyQuestion();
       StartCoroutine (RunAnimationOfInitializingTutorialQuestion());  
     }
-    else if(GetCurrentGameStatus() == GameStatus.PLAYING)
+    else if(GetCurrentGameStatus() == GameStatus.GAME_STARTED)
     {
       SetUpRealQuestion();
       StartCoroutine (RunAnimationOfInitializingQuestion());
@@ -471,7 +471,7 @@ public class P62_GameManager_309_AL : GameManager_ZapZapMath
 
     Debug.Log("user answer: " + userAnswerString);
 
-    if(GetCurrentGameStatus() == GameStatus.PLAYING)
+    if(GetCurrentGameStatus() == GameStatus.GAME_STARTED)
     {
       RunSubmittingAnswer();
     }

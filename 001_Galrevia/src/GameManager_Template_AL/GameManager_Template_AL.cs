@@ -77,10 +77,10 @@ namespace GameManager_Template_AL
         //Get current Questions
         protected ResponseQuestion_Pxx_New GetCurrentQuestion()
         {
-            //In DRP Game Mode, the current question comes from the dummy question list
-            if (GetCurrentGameStatus() == GameStatus.DRP)
+            //In the tutorial, the current question comes from the dummy question list
+            if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
             {
-                // In DRP status the dummy list is used regardless of game mode, so
+                // In TUTORIAL status the dummy list is used regardless of game mode, so
                 // GenerateDummyQuestions must have run before this point.
                 return dummyQuestionList[GetCurrentQuestionIndex()];
             }
@@ -105,7 +105,7 @@ namespace GameManager_Template_AL
                 }
                 
             }
-            // With dummy data outside DRP, or in neither mode, an empty question is returned so
+            // With dummy data outside TUTORIAL, or in neither mode, an empty question is returned so
             // callers still get a non-null object.
             ResponseQuestion_Pxx_New responseQuestion = new ResponseQuestion_Pxx_New();
             return responseQuestion;

@@ -144,12 +144,12 @@ namespace MusicalCells.Manager {
         }
         
         /// <summary>
-        /// Outside the waiting-for-result state, real data is used unless useDummyData is set. The
-        /// dummy list is served only while waiting to play again. All other cases fall through to
+        /// Outside the tutorial, real data is used unless useDummyData is set. The
+        /// dummy list is served only during the tutorial. All other cases fall through to
         /// an empty question with null fields.
         /// </summary>
         protected ResponseQuestion_P74_New GetCurrentQuestion() {
-            if(GetCurrentGameStatus() != GameStatus.WaitingForResultToPlayAgain) {
+            if(GetCurrentGameStatus() != GameStatus.TUTORIAL) {
                 if (!useDummyData) {
                     if (GameSetting.IsNormalGameMode()) {
                         return questionData.data.questions[GetCurrentQuestionIndex()];

@@ -169,11 +169,11 @@ namespace SnakesAndLadders.Manager
 
         /// <summary>
         /// Falls back to an empty question when neither mode applies or dummy data is enabled
-        /// outside the dummy status.
+        /// outside the tutorial status.
         /// </summary>
         protected ResponseQuestion_P70_New GetCurrentQuestion()
         {
-            if (GetCurrentGameStatus() != GameStatus.DUMMY_DATA)
+            if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
             {
                 if (useDummyData == false)
                 {

@@ -127,7 +127,7 @@ namespace SpaceInvader.Manager
 
         protected ResponseQuestion_P24_New GetCurrentQuestion()
         {
-            if (GetCurrentGameStatus() != GameStatus.Dummy)
+            if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
             {
                 if (!useDummyData)
                 {

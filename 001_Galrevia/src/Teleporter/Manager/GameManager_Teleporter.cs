@@ -89,9 +89,9 @@ namespace Teleporter.Manager {
         }
 
         protected ResponseQuestion_P73_New GetCurrentQuestion() {
-            // Before the game starts the dummy list is used; after that, a dummy-data run falls
+            // In the tutorial the dummy list is used; otherwise, a dummy-data run falls
             // through to an empty question.
-            if (GetCurrentGameStatus() != GameStatus.BEFORE_START) {
+            if (GetCurrentGameStatus() != GameStatus.TUTORIAL) {
                 if (!useDummyData) {
                     if (GameSetting.IsNormalGameMode())
                         return questionData.data.questions[GetCurrentQuestionIndex()];

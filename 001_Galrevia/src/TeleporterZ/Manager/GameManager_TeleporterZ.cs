@@ -105,13 +105,13 @@ namespace TeleporterZ.Manager
         }
 
         /// <summary>
-        /// Returns a dummy question only while the status is playing. Otherwise it returns a real
+        /// Returns a dummy question only while the status is TUTORIAL. Otherwise it returns a real
         /// question, unless useDummyData is set or the mode is neither normal nor adaptive, in
         /// which case it returns an empty record whose fields are all null.
         /// </summary>
         protected ResponseQuestion_P75_New GetCurrentQuestion()
         {
-            if (GetCurrentGameStatus() != GameStatus.playing)
+            if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
             {
                 if (!useDummyData)
                 {

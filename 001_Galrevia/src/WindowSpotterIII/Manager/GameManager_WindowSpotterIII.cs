@@ -148,9 +148,9 @@ namespace WindowSpotterIII.Manager
 
         protected ResponseQuestion_P30_New GetCurrentQuestion()
         {
-            // While dummy questions are being generated, the dummy list is used whatever the game
+            // During the tutorial, the dummy list is used whatever the game
             // mode.
-            if(GetCurrentGameStatus() != GameStatus.GENERATING_DUMMY_QUESTIONS)
+            if(GetCurrentGameStatus() != GameStatus.TUTORIAL)
             {
                 if(useDummyData == false)
                 {
@@ -174,7 +174,7 @@ namespace WindowSpotterIII.Manager
             }
 
             // Fallback when neither normal nor adaptive mode applies, or dummy data is on outside
-            // dummy generation: an empty question, whose null option strings make ResetInitialize
+            // the tutorial: an empty question, whose null option strings make ResetInitialize
             // fail when it splits them.
             return new ResponseQuestion_P30_New();
         }
