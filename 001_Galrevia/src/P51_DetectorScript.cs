@@ -51,22 +51,43 @@ public class P51_DetectorScript : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D in_collider)
     {
-        P51_CriminalScript_257 option = in_collider.GetComponentInParent<P51_CriminalScript_257>();
+        GameObject optionObject = ReturnOptionObject(in_collider);
 
-        if (option != null)
+        if (optionObject != null)
         {
-            collidedObject = option.gameObject;
+            collidedObject = optionObject;
         }
     }
 
     void OnTriggerExit2D(Collider2D in_collider)
     {
-        P51_CriminalScript_257 option = in_collider.GetComponentInParent<P51_CriminalScript_257>();
+        GameObject optionObject = ReturnOptionObject(in_collider);
 
-        if (option != null && option.gameObject == collidedObject)
+        if (optionObject != null && optionObject == collidedObject)
         {
             collidedObject = null;
         }
+    }
+
+    /// <summary>
+    /// The figure a collider belongs to: a P51_CriminalScript_257 figure (the adaptive games) or a
+    /// P51_OptionScript figure (game 257); null for anything else.
+    /// </summary>
+    private GameObject ReturnOptionObject(Collider2D in_collider)
+    {
+        P51_CriminalScript_257 criminal = in_collider.GetComponentInParent<P51_CriminalScript_257>();
+        if (criminal != null)
+        {
+            return criminal.gameObject;
+        }
+
+        P51_OptionScript option = in_collider.GetComponentInParent<P51_OptionScript>();
+        if (option != null)
+        {
+            return option.gameObject;
+        }
+
+        return null;
     }
 
     private string ReturnShapeID(GameObject in_optionObject)
@@ -76,6 +97,12 @@ public class P51_DetectorScript : MonoBehaviour
             return string.Empty;
         }
 
-        return in_optionObject.GetComponent<P51_CriminalScript_257>().optionShapeID;
+        P51_CriminalScript_257 criminal = in_optionObject.GetComponent<P51_CriminalScript_257>();
+        if (criminal != null)
+        {
+            return criminal.optionShapeID;
+        }
+
+        return in_optionObject.GetComponent<P51_OptionScript>().optionShapeID;
     }
 }
