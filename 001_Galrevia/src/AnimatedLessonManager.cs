@@ -166,7 +166,7 @@ public class AnimatedLessonManager : MonoBehaviour
     }
 
     public void OnClickPlayAnimationButton() {
-        TrackZapEvent.TrackEvent(TrackZapEvent.Category.TAP, "ClickPlayAnimatedLesson", DateTimeHelper.GetCurrentStandardDateTimeInString());
+        TrackZapEvent.TrackEvent(TrackZapEvent.Category.ANIM_LESSON, "ClickPlayAnimatedLesson", DateTimeHelper.GetCurrentStandardDateTimeInString());
         SetUpLessonAnimation();
     }
 
@@ -213,7 +213,7 @@ public class AnimatedLessonManager : MonoBehaviour
 
     public void OnClickRatingYesButton()
     {
-        TrackZapEvent.TrackEvent(TrackZapEvent.Category.TAP, "RateYes", DateTimeHelper.GetCurrentStandardDateTimeInString());
+        TrackZapEvent.TrackEvent(TrackZapEvent.Category.ANIM_LESSON, "RateYes", DateTimeHelper.GetCurrentStandardDateTimeInString());
         // Both answers mark the grade as watched, so the rating is asked only once per grade. The
         // answer itself is only sent as a tracking event.
         SetPlayerPrefIsWatch(currentGrade, 1);
@@ -222,7 +222,7 @@ public class AnimatedLessonManager : MonoBehaviour
 
     public void OnClickRatingNoButton()
     {
-        TrackZapEvent.TrackEvent(TrackZapEvent.Category.TAP, "RateNo", DateTimeHelper.GetCurrentStandardDateTimeInString());
+        TrackZapEvent.TrackEvent(TrackZapEvent.Category.ANIM_LESSON, "RateNo", DateTimeHelper.GetCurrentStandardDateTimeInString());
         // Same as Yes: only the tracking event differs.
         SetPlayerPrefIsWatch(currentGrade, 1);
         OnClickBackVideoMenuButton();
@@ -271,7 +271,7 @@ public class AnimatedLessonManager : MonoBehaviour
 
     public void OnClickReplayButton()
     {
-        TrackZapEvent.TrackEvent(TrackZapEvent.Category.TAP, "Replay", DateTimeHelper.GetCurrentStandardDateTimeInString());
+        TrackZapEvent.TrackEvent(TrackZapEvent.Category.ANIM_LESSON, "Replay", DateTimeHelper.GetCurrentStandardDateTimeInString());
         Time.timeScale = 1f;
         // This also stops a pending InitializeObjects, so its delayed panel slide-in can be cut
         // off.
@@ -310,7 +310,7 @@ public class AnimatedLessonManager : MonoBehaviour
 
     public void OnClickFastForward()
     {
-        TrackZapEvent.TrackEvent(TrackZapEvent.Category.TAP, "Fast-Forward", DateTimeHelper.GetCurrentStandardDateTimeInString());
+        TrackZapEvent.TrackEvent(TrackZapEvent.Category.ANIM_LESSON, "Fast-Forward", DateTimeHelper.GetCurrentStandardDateTimeInString());
         isFastForwarding = true;
         animationClipSpeed = 2f;
 

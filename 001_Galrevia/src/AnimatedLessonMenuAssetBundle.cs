@@ -33,7 +33,7 @@ public class AnimatedLessonMenuAssetBundle
         Debug.Log("Start calling API.");
         WWWProcessorManager.CallAPI(ServerURL, (response, json) =>
         {
-            if (response == WWWProcessor.ResponseStatusType.RESPONSE_SUCCEED)
+            if (response == WWWProcessor.ResponseStatusType.SUCCESS)
             {
                 Debug.Log("Get Information from server success.");
                 try

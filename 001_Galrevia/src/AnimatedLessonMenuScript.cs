@@ -153,7 +153,7 @@ public class AnimatedLessonMenuScript : MonoBehaviour {
 
 		Debug.Log ("clicked grade K");
 		string tempActionName = "Click grade K";
-		TrackZapEvent.TrackEvent (TrackZapEvent.Category.ZAP_ANIMATED_LESSON, tempActionName, DateTimeHelper.GetCurrentStandardDateTimeInString ());
+		TrackZapEvent.TrackEvent (TrackZapEvent.Category.ANIM_LESSON, tempActionName, DateTimeHelper.GetCurrentStandardDateTimeInString ());
         StartCoroutine (TurnOnVideoListCoroutine ("Add And Subtract", "left", "K"));
 
         ResetButtonState();
@@ -165,7 +165,7 @@ public class AnimatedLessonMenuScript : MonoBehaviour {
 
 		Debug.Log ("clicked grade 1");
 		string tempActionName = "Click grade 1";
-		TrackZapEvent.TrackEvent (TrackZapEvent.Category.ZAP_ANIMATED_LESSON, tempActionName, DateTimeHelper.GetCurrentStandardDateTimeInString ());
+		TrackZapEvent.TrackEvent (TrackZapEvent.Category.ANIM_LESSON, tempActionName, DateTimeHelper.GetCurrentStandardDateTimeInString ());
         StartCoroutine (TurnOnVideoListCoroutine ("Meaning Of The Equal Sign", "middle", "1"));
 
         ResetButtonState();
@@ -188,7 +188,7 @@ public class AnimatedLessonMenuScript : MonoBehaviour {
         }
 
 		string tempActionName = "Click grade 2";
-		TrackZapEvent.TrackEvent (TrackZapEvent.Category.ZAP_ANIMATED_LESSON, tempActionName, DateTimeHelper.GetCurrentStandardDateTimeInString ());
+		TrackZapEvent.TrackEvent (TrackZapEvent.Category.ANIM_LESSON, tempActionName, DateTimeHelper.GetCurrentStandardDateTimeInString ());
         ResetButtonState();
         grade2VideoMenuButtonScript.ChangeStateObject(true);
     }
@@ -198,7 +198,7 @@ public class AnimatedLessonMenuScript : MonoBehaviour {
 
 		Debug.Log ("clicked grade 3");
 		string tempActionName = "Click grade 3";
-		TrackZapEvent.TrackEvent (TrackZapEvent.Category.ZAP_ANIMATED_LESSON, tempActionName, DateTimeHelper.GetCurrentStandardDateTimeInString ());
+		TrackZapEvent.TrackEvent (TrackZapEvent.Category.ANIM_LESSON, tempActionName, DateTimeHelper.GetCurrentStandardDateTimeInString ());
         StartCoroutine (TurnOnVideoListCoroutine ("Division", "middle", "3"));
 
         ResetButtonState();
@@ -221,7 +221,7 @@ public class AnimatedLessonMenuScript : MonoBehaviour {
         }
 
 		string tempActionName = "Click grade 4";
-		TrackZapEvent.TrackEvent (TrackZapEvent.Category.ZAP_ANIMATED_LESSON, tempActionName, DateTimeHelper.GetCurrentStandardDateTimeInString ());
+		TrackZapEvent.TrackEvent (TrackZapEvent.Category.ANIM_LESSON, tempActionName, DateTimeHelper.GetCurrentStandardDateTimeInString ());
         ResetButtonState();
         grade4VideoMenuButtonScript.ChangeStateObject(true);
     }
@@ -231,7 +231,7 @@ public class AnimatedLessonMenuScript : MonoBehaviour {
 
 		Debug.Log ("clicked grade 5");
 		string tempActionName = "Click grade 5";
-		TrackZapEvent.TrackEvent (TrackZapEvent.Category.ZAP_ANIMATED_LESSON, tempActionName, DateTimeHelper.GetCurrentStandardDateTimeInString ());
+		TrackZapEvent.TrackEvent (TrackZapEvent.Category.ANIM_LESSON, tempActionName, DateTimeHelper.GetCurrentStandardDateTimeInString ());
         StartCoroutine (TurnOnVideoListCoroutine ("Multiplying Decimals By Decimals", "middle", "5"));
 
         ResetButtonState();
@@ -243,7 +243,7 @@ public class AnimatedLessonMenuScript : MonoBehaviour {
 
 		Debug.Log ("clicked grade 6");
 		string tempActionName = "Click grade 6";
-		TrackZapEvent.TrackEvent (TrackZapEvent.Category.ZAP_ANIMATED_LESSON, tempActionName, DateTimeHelper.GetCurrentStandardDateTimeInString ());
+		TrackZapEvent.TrackEvent (TrackZapEvent.Category.ANIM_LESSON, tempActionName, DateTimeHelper.GetCurrentStandardDateTimeInString ());
         StartCoroutine (TurnOnVideoListCoroutine ("Greatest Common Factor", "right", "6"));
 
         ResetButtonState();
@@ -258,7 +258,7 @@ public class AnimatedLessonMenuScript : MonoBehaviour {
 		Debug.Log ("click play video button: " + currentVideoListGrade);
 		// Nothing follows "topic: " here. OnClickPlayVideoWithTopicButton appends the topic.
 		string tempActionName = "Click grade " + currentVideoListGrade + ", topic: ";
-		TrackZapEvent.TrackEvent (TrackZapEvent.Category.ZAP_ANIMATED_LESSON, tempActionName, DateTimeHelper.GetCurrentStandardDateTimeInString ());
+		TrackZapEvent.TrackEvent (TrackZapEvent.Category.ANIM_LESSON, tempActionName, DateTimeHelper.GetCurrentStandardDateTimeInString ());
 
 		// The grade is stored on AnimatedLessonManager before playback is started, so the current
 		// selection is in place when it begins.
@@ -269,7 +269,7 @@ public class AnimatedLessonMenuScript : MonoBehaviour {
 	public void OnClickPlayVideoWithTopicButton (string in_topic) {
 		Debug.Log ("click play video button: " + currentVideoListGrade + ", topic: " + in_topic);
 		string tempActionName = "Click grade " + currentVideoListGrade + ", topic: " + in_topic;
-		TrackZapEvent.TrackEvent (TrackZapEvent.Category.ZAP_ANIMATED_LESSON, tempActionName, DateTimeHelper.GetCurrentStandardDateTimeInString ());
+		TrackZapEvent.TrackEvent (TrackZapEvent.Category.ANIM_LESSON, tempActionName, DateTimeHelper.GetCurrentStandardDateTimeInString ());
 
 		AnimatedLessonManager.SetCurrentGrade (currentVideoListGrade);
 		// The topic is set, like the grade, before OnClickPlayAnimationButton is called.

@@ -246,7 +246,7 @@ public class AnimatedLessonTutorial : MonoBehaviour
 
             WWWProcessorManager.CallAPI(url, headers, (status, json) =>
             {
-                if (status == WWWProcessor.ResponseStatusType.RESPONSE_SUCCEED)
+                if (status == WWWProcessor.ResponseStatusType.SUCCESS)
                 {
                     // On failure the cache stays null, so the next call requests again.
                     Hub_GetAPI.guidedTutorial = Newtonsoft.Json.JsonConvert.DeserializeObject<GuidedTutorial>(json);
@@ -310,7 +310,7 @@ public class AnimatedLessonTutorial : MonoBehaviour
             {
                 _isProcessDone = true;
 
-                if (status == WWWProcessor.ResponseStatusType.RESPONSE_SUCCEED)
+                if (status == WWWProcessor.ResponseStatusType.SUCCESS)
                 {
                     GuidedTutorial response = Newtonsoft.Json.JsonConvert.DeserializeObject<GuidedTutorial>(json);
                     AnimatedLessonGuidedStep responseStep = AnimatedLessonGuidedStep.GetDataFromJson(response.GetAnimatedLesson);

@@ -747,7 +747,7 @@ public class AvatarSelection_Manager : MonoBehaviour
 
 	void _SubmitAvatar(WWWProcessor.ResponseStatusType statusType, string jsonString)
 	{
-		if(statusType == WWWProcessor.ResponseStatusType.Success)
+		if(statusType == WWWProcessor.ResponseStatusType.SUCCESS)
 		{
 			SceneTransition.Instance.LoadScene("PlanetSelectionMenuV3.1");
 		}

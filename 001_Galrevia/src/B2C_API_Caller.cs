@@ -98,7 +98,7 @@ public class B2C_API_Caller
 				// Success stops the loop at once; on the last url any outcome is final, so the
 				// caller always hears back exactly once if the array is non-empty. With an empty
 				// array the loop never runs and resultCallback is never called.
-				if (response == ResponseStatusType.Successful || i == lastItem)
+				if (response == ResponseStatusType.SUCCESS || i == lastItem)
 				{
 					isProcessDone = true;
 				}
@@ -140,7 +140,7 @@ public class B2C_API_Caller
 			{
 				switch (response)
 				{
-					case ResponseStatusType.Successful:
+					case ResponseStatusType.SUCCESS:
 					{
 						{ //action
 							isProcessDone = true;
@@ -160,37 +160,37 @@ public class B2C_API_Caller
 						}
 						switch (response)
 						{
-							case ResponseStatusType.Error:
+							case ResponseStatusType.FAILED_WITH_ERROR:
 							{
 								onFailedWithError.Execute();
 							}
 							break;
-							case ResponseStatusType.Exception:
+							case ResponseStatusType.FAILED_WITH_EXCEPTION:
 							{
 								onFailedWithException.Execute();
 							}
 							break;
-							case ResponseStatusType.Offline:
+							case ResponseStatusType.FAILED_WITH_OFFLINE:
 							{
 								onFailedWithOffline.Execute();
 							}
 							break;
-							case ResponseStatusType.TechnicalIssue:
+							case ResponseStatusType.FAILED_WITH_TECHNICAL_ISSUE:
 							{
 								onFailedWithTechnicalIssue.Execute();
 							}
 							break;
-							case ResponseStatusType.Timeout:
+							case ResponseStatusType.FAILED_WITH_TIME_OUT:
 							{
 								onFailedWithTimeOut.Execute();
 							}
 							break;
-							case ResponseStatusType.Unauthorised:
+							case ResponseStatusType.FAILED_WITH_UNAUTHORISED:
 							{
 								onFailedWithUnauthorised.Execute();
 							}
 							break;
-							case ResponseStatusType.none:
+							case ResponseStatusType.NONE:
 							{
 								none.Execute();
 							}

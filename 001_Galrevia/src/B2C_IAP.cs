@@ -113,7 +113,7 @@ public class B2C_IAP : IStoreListener
 		{
 			// The game-code PlayerPrefs value is read when the event fires, not when the handler
 			// is attached.
-			TrackZapEvent.TrackEvent(TrackZapEvent.Category.Purchasing, PlayerPrefs.GetString("X-game-code"), currentPurchaseItemID);
+			TrackZapEvent.TrackEvent(TrackZapEvent.Category.PURCHASE_SUBSCRIPTION, PlayerPrefs.GetString("X-game-code"), currentPurchaseItemID);
 		};
 		onProcessPurchaseFailed += () =>
 		{
@@ -121,16 +121,16 @@ public class B2C_IAP : IStoreListener
 			// callback runs.
 			string _product = purchaseFailedItem.definition.id;
 			string _reason = purchaseFailedReason.ToString();
-			TrackZapEvent.TrackEvent(TrackZapEvent.Category.Purchasing, "Purchase Fail for " + _product, _reason);
+			TrackZapEvent.TrackEvent(TrackZapEvent.Category.PURCHASE_SUBSCRIPTION, "Purchase Fail for " + _product, _reason);
 		};
 		// The server message captured here is only ever the empty string set above.
 		onPostToServerSuccess += () =>
 		{
-			TrackZapEvent.TrackEvent(TrackZapEvent.Category.Purchase_Server, "Success", _onPostServerMessage);
+			TrackZapEvent.TrackEvent(TrackZapEvent.Category.POST_SUB_TO_SERVER, "Success", _onPostServerMessage);
 		};
 		onPostToServerFailed += () =>
 		{
-			TrackZapEvent.TrackEvent(TrackZapEvent.Category.Purchase_Server, "Failed", _onPostServerMessage);
+			TrackZapEvent.TrackEvent(TrackZapEvent.Category.POST_SUB_TO_SERVER, "Failed", _onPostServerMessage);
 		};
 	}
 
@@ -279,7 +279,7 @@ public class B2C_IAP : IStoreListener
 				Debug.Log("POST SUBSCRIPTION RESPONSE: " + response);
 				Debug.Log("POST RESPONSE MESSAGE: " + responseMessage);
 
-				if (response == WWWProcessor.ResponseStatusType.Ok)
+				if (response == WWWProcessor.ResponseStatusType.SUCCESS)
 				{
 					_message = GameSetting.GetLocalizedString("Congratulations, you have been given premium access!");
 					Debug.Log("Post Receipt data to server successful!");
@@ -288,12 +288,12 @@ public class B2C_IAP : IStoreListener
 					PendingInformation.RemoveItemFromFile(item);
 					status = true;
 				}
-				else if(response == WWWProcessor.ResponseStatusType.Error || response == WWWProcessor.ResponseStatusType.Unproceassable)
+				else if(response == WWWProcessor.ResponseStatusType.FAILED_WITH_ERROR || response == WWWProcessor.ResponseStatusType.FAILED_WITH_ERROR)
 				{
 					//Send the error code
 					B2C_IAP_Message.GetFriendlyTitleAndMessage(responseMessage, out _title, out _message);
 				}
-				else if(response == WWWProcessor.ResponseStatusType.Offline || response == WWWProcessor.ResponseStatusType.Exception || response == WWWProcessor.ResponseStatusType.TechnicalIssue || response == WWWProcessor.ResponseStatusType.TimeOut)
+				else if(response == WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE || response == WWWProcessor.ResponseStatusType.FAILED_WITH_EXCEPTION || response == WWWProcessor.ResponseStatusType.FAILED_WITH_TECHNICAL_ISSUE || response == WWWProcessor.ResponseStatusType.FAILED_WITH_TIME_OUT)
 				{
 					// Other statuses that are not listed here leave the title and message empty.
 					WWWProcessorManager.GetErrorTitleAndMessage(response, ref _title , ref _message);
@@ -670,23 +670,23 @@ public class B2C_IAP : IStoreListener
 				(WWWProcessor.ResponseStatusType _response, SubscriptionRestoreResponse_Data _result) =>
 			{
 				bool isRestoredSuccessfully = false;
-				if (_response == WWWProcessor.ResponseStatusType.Ok)
+				if (_response == WWWProcessor.ResponseStatusType.SUCCESS)
 				{
 					//Change flag to true;
 					isRestoredSuccessfully = true;
 				}
-				else if (_response == WWWProcessor.ResponseStatusType.Error)
+				else if (_response == WWWProcessor.ResponseStatusType.FAILED_WITH_ERROR)
 				{
 					// These two strings are not localised, unlike those in the other branches.
 					_title = "Oops";
 					_message = "technical issue";
 				}
-				else if (_response == WWWProcessor.ResponseStatusType.Offline)
+				else if (_response == WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE)
 				{
 					_title = GameSetting.GetLocalizedString("Oops");
 					_message = GameSetting.GetLocalizedString("You are currently offline.");
 				}
-				else if (_response == WWWProcessor.ResponseStatusType.TechnicalIssue)
+				else if (_response == WWWProcessor.ResponseStatusType.FAILED_WITH_TECHNICAL_ISSUE)
 				{
 					_title = GameSetting.GetLocalizedString("We're sorry, but...");
 					_message = GameSetting.GetLocalizedString("We’re having trouble connecting you to our servers. Please check if your internet connection is stable.");

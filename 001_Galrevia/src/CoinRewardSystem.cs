@@ -112,7 +112,7 @@ public class CoinRewardSystem : MonoBehaviour {
     }
 
     void OnLoadingSpaceshipDataComplete (WWWProcessor.ResponseStatusType statusType, string jsonString) {
-        if (statusType == WWWProcessor.ResponseStatusType.Success) {
+        if (statusType == WWWProcessor.ResponseStatusType.SUCCESS) {
             currentSpaceshipResponse = JsonConvert.DeserializeObject<SpaceshipResponse> (jsonString);
             // The first spaceship in the response becomes the selected one; an empty spaceship
             // array throws here.
@@ -146,7 +146,7 @@ public class CoinRewardSystem : MonoBehaviour {
         } else {
             // Failover happens once and only in production. Validation and version errors are
             // answers from the server, not outages, so asking the backup would not change them.
-            if (GameSetting.IsProductionEnvironment () && isUsingBackupServer == false && statusType != WWWProcessor.ResponseStatusType.ValidationError && statusType != WWWProcessor.ResponseStatusType.VersionInvalid) {
+            if (GameSetting.IsProductionEnvironment () && isUsingBackupServer == false && statusType != WWWProcessor.ResponseStatusType.FAILED_WITH_ERROR && statusType != WWWProcessor.ResponseStatusType.FAILED_WITH_ERROR) {
                 isUsingBackupServer = true;
 
                 string domainName = GameSetting.BACKUP_DOMAIN_NAME + currentApiUrl;
@@ -339,7 +339,7 @@ public class CoinRewardSystem : MonoBehaviour {
         bool isSuccess = false;
         SpaceshipResponse result = null;
 
-        if (statusType == WWWProcessor.ResponseStatusType.Success) {
+        if (statusType == WWWProcessor.ResponseStatusType.SUCCESS) {
             result = JsonConvert.DeserializeObject<SpaceshipResponse> (jsonString);
             currentSpaceshipResponse = result;
             // Unlike the initial load, a non-numeric coin string makes int.Parse throw here.
@@ -347,7 +347,7 @@ public class CoinRewardSystem : MonoBehaviour {
             isSuccess = true;
         } else {
             // Fake to be success if the floor is already unlocked
-            if (statusType == WWWProcessor.ResponseStatusType.ValidationError) {
+            if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_ERROR) {
                 result = JsonConvert.DeserializeObject<SpaceshipResponse> (jsonString);
                 // This exact server message is matched, and an already unlocked floor counts as
                 // success. The callback then receives the last stored response, because
@@ -361,13 +361,13 @@ public class CoinRewardSystem : MonoBehaviour {
                 // An error is shown instead of retried outside production, after the backup has
                 // already been tried, or for errors the server meant. Only other production
                 // failures get one retry on the backup domain.
-                if (!GameSetting.IsProductionEnvironment () || isUsingBackupServer || statusType == WWWProcessor.ResponseStatusType.ValidationError || statusType == WWWProcessor.ResponseStatusType.VersionInvalid) {
+                if (!GameSetting.IsProductionEnvironment () || isUsingBackupServer || statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_ERROR || statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_ERROR) {
                     string errorTitle = string.Empty;
                     string errorMessage = string.Empty;
 
                     // For this status the message box text comes from the server's message mapped
                     // to a friendly string. If parsing fails, the title and message stay empty.
-                    if (statusType != WWWProcessor.ResponseStatusType.UnableToActivateCoupon) {
+                    if (statusType != WWWProcessor.ResponseStatusType.FAILED_WITH_ERROR) {
                         WWWProcessorManager.GetErrorTitleAndMessage (statusType, ref errorTitle, ref errorMessage);
                     } else {
                         try {

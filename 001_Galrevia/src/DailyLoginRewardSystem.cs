@@ -111,7 +111,7 @@ public class DailyLoginRewardSystem : MonoBehaviour
             StartCoroutine(openchestcorr(tapanywherelabel));
         else
         {
-            TrackZapEvent.TrackEvent(TrackZapEvent.Category.DAILY_LOGIN, "Collected Daily login reward", "Collected Daily login reward");
+            TrackZapEvent.TrackEvent(TrackZapEvent.Category.DAILY_BONUS, "Collected Daily login reward", "Collected Daily login reward");
             selftweenscale.PlayForward();
         }
     }
@@ -183,7 +183,7 @@ public class DailyLoginRewardSystem : MonoBehaviour
 
         if (PlayerPrefs.GetInt(str) > 0)
         {
-            TrackZapEvent.TrackEvent(TrackZapEvent.Category.DAILY_LOGIN, "Daily Login panel appear", "Daily Login panel appear");
+            TrackZapEvent.TrackEvent(TrackZapEvent.Category.DAILY_BONUS, "Daily Login panel appear", "Daily Login panel appear");
             _this.gameObject.SetActive(true);
             _this.mainpanel.transform.localScale = new Vector3(1f, 1f, 1f);
             first = true;
@@ -241,7 +241,7 @@ public class DailyLoginRewardSystem : MonoBehaviour
                 item.SetActive(true);
             }
             PlayerPrefs.SetInt(str, 0);
-            TrackZapEvent.TrackEvent(TrackZapEvent.Category.DAILY_LOGIN, "Receveied Daily login reward", "1 Max Energy Booster");
+            TrackZapEvent.TrackEvent(TrackZapEvent.Category.DAILY_BONUS, "Receveied Daily login reward", "1 Max Energy Booster");
             // int.Parse throws if the remote config value is not a whole number.
             PlayerPrefs.SetInt("energyCurrent", PlayerPrefs.GetInt("energyCurrent") + int.Parse(FirebaseRemoteConfig.GetValue("Paywall_Default_Energy_int").StringValue));
             PlayerPrefs.SetInt("energyexcess", 1);
@@ -266,7 +266,7 @@ public class DailyLoginRewardSystem : MonoBehaviour
                 item.SetActive(true);
             }
             PlayerPrefs.SetInt(str, 0);
-            TrackZapEvent.TrackEvent(TrackZapEvent.Category.DAILY_LOGIN, "Receveied Daily login reward", _this.todaycoinlabel.text + "coins");
+            TrackZapEvent.TrackEvent(TrackZapEvent.Category.DAILY_BONUS, "Receveied Daily login reward", _this.todaycoinlabel.text + "coins");
         }
         else
         {

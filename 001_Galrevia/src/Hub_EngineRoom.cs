@@ -309,7 +309,7 @@ public class Hub_EngineRoom : MonoBehaviour {
                 purchaseGradeList_TweenScale.PlayForward();
                 yield return new WaitForSeconds(purchaseGradeList_TweenScale.duration);
             }
-            TrackZapEvent.TrackEvent(TrackZapEvent.Category.Buttons, "Engine Room", "Opened");
+            TrackZapEvent.TrackEvent(TrackZapEvent.Category.HUB, "Engine Room", "Opened");
             Hub_SceneManager.isAnimating = false;
         }
     }
@@ -346,7 +346,7 @@ public class Hub_EngineRoom : MonoBehaviour {
             // Turning the object off and on again runs its components' OnDisable and OnEnable.
             popUp_TweenPos.gameObject.SetActive(false);
             popUp_TweenPos.gameObject.SetActive(true);
-            TrackZapEvent.TrackEvent(TrackZapEvent.Category.Buttons, "Engine Room", "Closed");
+            TrackZapEvent.TrackEvent(TrackZapEvent.Category.HUB, "Engine Room", "Closed");
 
             Hub_SceneManager.isAnimating = false;
         }

@@ -89,7 +89,7 @@ public class Hub_GetAPI:MonoBehaviour
 
     private static void OnGettingUserMapComplete(WWWProcessor.ResponseStatusType statusType, string jsonString)
     {
-        if( statusType == WWWProcessor.ResponseStatusType.Success )
+        if( statusType == WWWProcessor.ResponseStatusType.SUCCESS )
         {
             Debug.Log("USER MAP:\n" + jsonString);
             UserMap.currentUserMapResponse = JsonConvert.DeserializeObject<UserMap.JsonResponsePSM>(jsonString);
@@ -142,7 +142,7 @@ public class Hub_GetAPI:MonoBehaviour
     /// </summary>
     private static void OnGettingPlayerApiComplete(WWWProcessor.ResponseStatusType statusType, string jsonString)
     {
-        if(statusType == WWWProcessor.ResponseStatusType.Success)
+        if(statusType == WWWProcessor.ResponseStatusType.SUCCESS)
         {
             Debug.Log("MULTIPLAYER PROFILE:\n" + jsonString);
             user_Profile = JsonConvert.DeserializeObject<MultiplayerProfile_Json>(jsonString).data.player_status;
@@ -195,7 +195,7 @@ public class Hub_GetAPI:MonoBehaviour
 
     private static void OnGetNoticeboardVersionComplete(WWWProcessor.ResponseStatusType statusType, string jsonString)
     {
-        if (statusType == WWWProcessor.ResponseStatusType.Success)
+        if (statusType == WWWProcessor.ResponseStatusType.SUCCESS)
         {
             Debug.Log("Got " + GameUtilZap.GetSelectedLanguageCode() + " Noticeboard Version: " + jsonString);
             Noticeboard_Json json = Newtonsoft.Json.JsonConvert.DeserializeObject<Noticeboard_Json>(jsonString);
@@ -301,7 +301,7 @@ public class Hub_GetAPI:MonoBehaviour
 
     private static void OnLoadingSpaceshipDataComplete(WWWProcessor.ResponseStatusType statusType, string jsonString)
     {
-        if (statusType == WWWProcessor.ResponseStatusType.Success)
+        if (statusType == WWWProcessor.ResponseStatusType.SUCCESS)
         {
             Debug.Log("SPACESHIP: " + jsonString);
 
@@ -370,7 +370,7 @@ public class Hub_GetAPI:MonoBehaviour
     /// </summary>
     private static void OnPostingApiComplete(WWWProcessor.ResponseStatusType statusType, string jsonString)
     {
-        if(statusType == WWWProcessor.ResponseStatusType.Success)
+        if(statusType == WWWProcessor.ResponseStatusType.SUCCESS)
         {
             currentSpaceshipResponse = JsonConvert.DeserializeObject<SpaceshipResponse>(jsonString);
             // Needs user_Profile to be loaded first, or this throws.
@@ -424,7 +424,7 @@ public class Hub_GetAPI:MonoBehaviour
 
     private static void OnGetUserGuidedTutorial(WWWProcessor.ResponseStatusType statusType, string jsonString)
     {
-        if (statusType == WWWProcessor.ResponseStatusType.Success)
+        if (statusType == WWWProcessor.ResponseStatusType.SUCCESS)
         {
             Debug.Log("GUIDED TUTORIAL: " + jsonString);
 

@@ -163,7 +163,7 @@ public class Hub_Noticeboard : MonoBehaviour
 
 			yield return new WaitForSeconds(scrollView_TweenAlpha.duration);
 
-			TrackZapEvent.TrackEvent(TrackZapEvent.Category.Noticeboard, "Noticeboard", "Opened");
+			TrackZapEvent.TrackEvent(TrackZapEvent.Category.HUB, "Noticeboard", "Opened");
 
 			Hub_SceneManager.isAnimating = false;
 		}
@@ -201,7 +201,7 @@ public class Hub_Noticeboard : MonoBehaviour
 
 			screen_Collider2D.enabled = true;
 
-			TrackZapEvent.TrackEvent(TrackZapEvent.Category.Noticeboard, "Noticeboard", "Closed");
+			TrackZapEvent.TrackEvent(TrackZapEvent.Category.HUB, "Noticeboard", "Closed");
 
 			Hub_SceneManager.isAnimating = false;
 		}

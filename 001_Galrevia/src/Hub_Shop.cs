@@ -254,7 +254,7 @@ public class Hub_Shop : MonoBehaviour
             selection_Skin.centerObj_TweenScale.PlayForward();
             yield return new WaitForSeconds(selection_Skin.centerObj_TweenScale.duration);
 
-            TrackZapEvent.TrackEvent(TrackZapEvent.Category.Hub, "Shop", "Opened");
+            TrackZapEvent.TrackEvent(TrackZapEvent.Category.HUB, "Shop", "Opened");
             Hub_SceneManager.isAnimating = false;
         }
     }
@@ -282,7 +282,7 @@ public class Hub_Shop : MonoBehaviour
             Hub_SceneManager.isAnimating = false;
             Hub_FastTravel._MoveToShop();
 
-            TrackZapEvent.TrackEvent(TrackZapEvent.Category.Hub, "Shop", "Closed");
+            TrackZapEvent.TrackEvent(TrackZapEvent.Category.HUB, "Shop", "Closed");
         }
     }
     #endregion

@@ -40,7 +40,7 @@ public class Hub_TrackingTimers : MonoBehaviour
         // Reports only if an area is being tracked, so calling this twice sends a single event.
         if (isHubReady == true)
         {
-            TrackZapEvent.TrackEvent(TrackZapEvent.Category.Hub, "Time spent in: " + _this.currArea.name, _this.totalTimeSpentInArea.ToString("F2"));
+            TrackZapEvent.TrackEvent(TrackZapEvent.Category.HUB, "Time spent in: " + _this.currArea.name, _this.totalTimeSpentInArea.ToString("F2"));
         }
         isHubReady = false;
     }
@@ -49,13 +49,13 @@ public class Hub_TrackingTimers : MonoBehaviour
     {
         _this.currArea = room;
         isHubReady = true;
-        TrackZapEvent.TrackEvent(TrackZapEvent.Category.Hub, "Going To Area", _this.currArea.name);
+        TrackZapEvent.TrackEvent(TrackZapEvent.Category.HUB, "Going To Area", _this.currArea.name);
     }
 
     public static void StopTrackingToGoToScene(string sceneName)
     {
         // The total is formatted to two decimals; for example, 83.456 seconds is sent as "83.46".
-        TrackZapEvent.TrackEvent(TrackZapEvent.Category.Hub, "Time spent in Hub", _this.totalTimeSpentInScene.ToString("F2"));
-        TrackZapEvent.TrackEvent(TrackZapEvent.Category.Hub, "Going To Scene", sceneName);
+        TrackZapEvent.TrackEvent(TrackZapEvent.Category.HUB, "Time spent in Hub", _this.totalTimeSpentInScene.ToString("F2"));
+        TrackZapEvent.TrackEvent(TrackZapEvent.Category.HUB, "Going To Scene", sceneName);
     }
 }

@@ -201,7 +201,7 @@ public class LoginManagerParent : MonoBehaviour
 
 	public void clickedSignUp ()
 	{
-		TrackZapEvent.TrackEvent (TrackZapEvent.Category.EVENT, "clicked", "Sign up button");
+		TrackZapEvent.TrackEvent (TrackZapEvent.Category.PARENT_SIGN_UP, "clicked", "Sign up button");
 
 		panelSignUpForParent.SetActive(true);
 	}
@@ -231,7 +231,7 @@ public class LoginManagerParent : MonoBehaviour
 		JsonResponse_ParentLogin _jsonResponse = new JsonResponse_ParentLogin();
 		_jsonResponse = JsonConvert.DeserializeObject<JsonResponse_ParentLogin>(jsonString);
 
-		if (statusType == WWWProcessor.ResponseStatusType.OK)
+		if (statusType == WWWProcessor.ResponseStatusType.SUCCESS)
 		{
 			Debug.Log("POST Success");
 			
@@ -244,11 +244,11 @@ public class LoginManagerParent : MonoBehaviour
 
 			// If role = teacher, rejects teacher.
 			if (_jsonResponse.data.user.role == "teacher") {
-				TrackZapEvent.TrackEvent(TrackZapEvent.Category.PARENTS, "Teacher Login", "Detected");
+				TrackZapEvent.TrackEvent(TrackZapEvent.Category.PARENT_SIGN_UP, "Teacher Login", "Detected");
 				panelGeneralMessage.show (GameSetting.GetLocalizedString ("Login failed"), GameSetting.GetLocalizedString ("If you're a teacher, you will need to sign in via the Web."), PanelGeneralMessageScript.Category.WARNING);
 			} else {
 			
-				TrackZapEvent.TrackEvent (TrackZapEvent.Category.PARENTS, "Parent Login", "Success");
+				TrackZapEvent.TrackEvent (TrackZapEvent.Category.PARENT_SIGN_UP, "Parent Login", "Success");
 
 				// if has records in old databse under parent id, then go to migration
 				if (_jsonResponse.data.old_db == "yes") {
@@ -260,28 +260,28 @@ public class LoginManagerParent : MonoBehaviour
 			}
 
 		}
-		else if (statusType == WWWProcessor.ResponseStatusType.ERROR)
+		else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_ERROR)
 		{
 			Debug.Log("POST Failed");
 
 			// If parent hasn't activated their account, show hello code panel
 			if ( _jsonResponse.message == "Account not activated")
 			{
-				TrackZapEvent.TrackEvent(TrackZapEvent.Category.PARENTS, "Parent Login", "Account not activated");
+				TrackZapEvent.TrackEvent(TrackZapEvent.Category.PARENT_SIGN_UP, "Parent Login", "Account not activated");
 				panelLoginActivation.SetActive(true);
 				panelLoginActivation.GetComponent<UITweener> ().PlayForward ();
 			}
 			else
 			{
-				TrackZapEvent.TrackEvent(TrackZapEvent.Category.PARENTS, "Parent Login", "Failed");
+				TrackZapEvent.TrackEvent(TrackZapEvent.Category.PARENT_SIGN_UP, "Parent Login", "Failed");
 				panelGeneralMessage.show (GameSetting.GetLocalizedString ("We're sorry, but..."), GameSetting.GetLocalizedString ("We can't find that email address in our records."), PanelGeneralMessageScript.Category.WARNING);
 			}
 		}
-		else if (statusType == WWWProcessor.ResponseStatusType.OFFLINE)
+		else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE)
 		{
 			panelGeneralMessage.show (GameSetting.GetLocalizedString ("Oops"), GameSetting.GetLocalizedString ("You are currently offline."), PanelGeneralMessageScript.Category.NOCONNECTION);
 		}
-		else if (statusType == WWWProcessor.ResponseStatusType.TIMEOUT)
+		else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_TIME_OUT)
 		{
 			panelGeneralMessage.show (GameSetting.GetLocalizedString ("We're sorry, but..."), GameSetting.GetLocalizedString ("We’re having trouble connecting you to our servers. Please check if your internet connection is stable."), PanelGeneralMessageScript.Category.NOCONNECTION);
 		}
@@ -297,7 +297,7 @@ public class LoginManagerParent : MonoBehaviour
 			return;
 		}
 
-		TrackZapEvent.TrackEvent (TrackZapEvent.Category.PARENTS, "Parent Sign Up", "Selected Country");
+		TrackZapEvent.TrackEvent (TrackZapEvent.Category.PARENT_SIGN_UP, "Parent Sign Up", "Selected Country");
 		nextPage ();
 	}
 
@@ -309,7 +309,7 @@ public class LoginManagerParent : MonoBehaviour
 			return;
 		}
 
-		TrackZapEvent.TrackEvent (TrackZapEvent.Category.PARENTS, "Parent Sign Up", "Submited Name");
+		TrackZapEvent.TrackEvent (TrackZapEvent.Category.PARENT_SIGN_UP, "Parent Sign Up", "Submited Name");
 		nextPage ();
 	}
 
@@ -323,7 +323,7 @@ public class LoginManagerParent : MonoBehaviour
 			return;
 		}
 
-		TrackZapEvent.TrackEvent (TrackZapEvent.Category.PARENTS, "Parent Sign Up", "Submited Email");
+		TrackZapEvent.TrackEvent (TrackZapEvent.Category.PARENT_SIGN_UP, "Parent Sign Up", "Submited Email");
 		nextPage ();
 	}
 
@@ -343,7 +343,7 @@ public class LoginManagerParent : MonoBehaviour
 			return;
 		}
 
-		TrackZapEvent.TrackEvent(TrackZapEvent.Category.PARENTS, "Parent Sign Up", "Submited Passwords");
+		TrackZapEvent.TrackEvent(TrackZapEvent.Category.PARENT_SIGN_UP, "Parent Sign Up", "Submited Passwords");
 		http_ParentSignUp ();
 	}
 
@@ -437,7 +437,7 @@ public class LoginManagerParent : MonoBehaviour
 		JsonResponse_ParentSignUp _jsonResponse = new JsonResponse_ParentSignUp();
 		_jsonResponse = JsonConvert.DeserializeObject<JsonResponse_ParentSignUp>(jsonString);
 
-		if (statusType == WWWProcessor.ResponseStatusType.OK)
+		if (statusType == WWWProcessor.ResponseStatusType.SUCCESS)
 		{
 			Debug.Log("POST Success");
 			panelSignUpForParent.GetComponent<UITweener> ().PlayReverse ();
@@ -445,7 +445,7 @@ public class LoginManagerParent : MonoBehaviour
 			panelLoginActivation.SetActive(false);
 
 			panelGeneralMessage.show (GameSetting.GetLocalizedString ("Your account is ready!"), GameSetting.GetLocalizedString ("Log in to create your first player profile!"), PanelGeneralMessageScript.Category.GOOD);
-			TrackZapEvent.TrackEvent(TrackZapEvent.Category.PARENTS, "Parent Sign Up", "Successfully");
+			TrackZapEvent.TrackEvent(TrackZapEvent.Category.PARENT_SIGN_UP, "Parent Sign Up", "Successfully");
 
 			// Copies the new credentials into the login fields so the user can sign in straight
 			// away.
@@ -453,13 +453,13 @@ public class LoginManagerParent : MonoBehaviour
 			inputPassword_Parent.value = inputParentPassword.value;
 
 		}
-		else if (statusType == WWWProcessor.ResponseStatusType.ERROR)
+		else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_ERROR)
 		{
 			Debug.Log("POST Failed");
 
 			if (_jsonResponse.message == "Email already used")
 			{
-				TrackZapEvent.TrackEvent(TrackZapEvent.Category.PARENTS, "Parent Sign Up", "Email already used");
+				TrackZapEvent.TrackEvent(TrackZapEvent.Category.PARENT_SIGN_UP, "Parent Sign Up", "Email already used");
 				panelGeneralMessage.show (GameSetting.GetLocalizedString ("Oops!"), GameSetting.GetLocalizedString ("That email address has already been used.") + "\n\n" + GameSetting.GetLocalizedString ("Please sign in or recover your password at the parent login page."), PanelGeneralMessageScript.Category.WARNING);
 			}
 			else
@@ -470,11 +470,11 @@ public class LoginManagerParent : MonoBehaviour
 			}
 
 		}
-		else if (statusType == WWWProcessor.ResponseStatusType.OFFLINE)
+		else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE)
 		{
 			panelGeneralMessage.show (GameSetting.GetLocalizedString ("Oops"), GameSetting.GetLocalizedString ("You are currently offline."), PanelGeneralMessageScript.Category.NOCONNECTION);
 		}
-		else if (statusType == WWWProcessor.ResponseStatusType.TIMEOUT)
+		else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_TIME_OUT)
 		{
 			panelGeneralMessage.show (GameSetting.GetLocalizedString ("We're sorry, but..."), GameSetting.GetLocalizedString ("We’re having trouble connecting you to our servers. Please check if your internet connection is stable."), PanelGeneralMessageScript.Category.NOCONNECTION);
 		}
@@ -547,7 +547,7 @@ public class LoginManagerParent : MonoBehaviour
 
 				if (jsonStudent.status == "success")
 				{
-					TrackZapEvent.TrackEvent(TrackZapEvent.Category.PARENTS, "Parent Login", "Forgot Password Sent");
+					TrackZapEvent.TrackEvent(TrackZapEvent.Category.PARENT_SIGN_UP, "Parent Login", "Forgot Password Sent");
 
 					panelForgotPassword_Parent.GetComponent<UITweener>().PlayReverse();
 					panelGeneralMessage.show (GameSetting.GetLocalizedString ("Email sent to") + "\n\n" + inputForgotPassword.value, GameSetting.GetLocalizedString ("Please check your email to reset your password.") + "\n" + GameSetting.GetLocalizedString ("If you didn't get it please check your junk folder."), PanelGeneralMessageScript.Category.GOOD);
@@ -606,7 +606,7 @@ public class LoginManagerParent : MonoBehaviour
 
 	private void OnCompleteCallback_Migration (WWWProcessor.ResponseStatusType statusType, string jsonString)
 	{
-		if (statusType == WWWProcessor.ResponseStatusType.OK)
+		if (statusType == WWWProcessor.ResponseStatusType.SUCCESS)
 		{
 			Debug.Log("POST Success");
 

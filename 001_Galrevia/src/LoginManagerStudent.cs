@@ -132,7 +132,7 @@ public class LoginManagerStudent : MonoBehaviour
 				return;
 			}
             
-			TrackZapEvent.TrackEvent(TrackZapEvent.Category.SIGNUP, "Player Sign Up", "Submited Email");
+			TrackZapEvent.TrackEvent(TrackZapEvent.Category.NEW_LOGIN, "Player Sign Up", "Submited Email");
 		}
 		else
 		{
@@ -144,7 +144,7 @@ public class LoginManagerStudent : MonoBehaviour
 				return;
 			}
             
-			TrackZapEvent.TrackEvent(TrackZapEvent.Category.SIGNUP, "Player Sign Up", "Submited Class Code");
+			TrackZapEvent.TrackEvent(TrackZapEvent.Category.NEW_LOGIN, "Player Sign Up", "Submited Class Code");
 		}
 		
 		nextPage();
@@ -164,7 +164,7 @@ public class LoginManagerStudent : MonoBehaviour
 			return;
 		}
 
-		TrackZapEvent.TrackEvent(TrackZapEvent.Category.SIGNUP, "Player Sign Up", "Submited FirstLastName");
+		TrackZapEvent.TrackEvent(TrackZapEvent.Category.NEW_LOGIN, "Player Sign Up", "Submited FirstLastName");
 
 		nextPage();
 	}
@@ -181,7 +181,7 @@ public class LoginManagerStudent : MonoBehaviour
 			return;
 		}
 
-		TrackZapEvent.TrackEvent(TrackZapEvent.Category.SIGNUP, "Player Sign Up", "Submited AgeGrade");
+		TrackZapEvent.TrackEvent(TrackZapEvent.Category.NEW_LOGIN, "Player Sign Up", "Submited AgeGrade");
 
 		nextPage();
 	}
@@ -197,7 +197,7 @@ public class LoginManagerStudent : MonoBehaviour
 		}
 		else
 		{
-			TrackZapEvent.TrackEvent(TrackZapEvent.Category.SIGNUP, "Player Sign Up", "Selected Country");
+			TrackZapEvent.TrackEvent(TrackZapEvent.Category.NEW_LOGIN, "Player Sign Up", "Selected Country");
 			http_quickSignUp();
 		}
 	}
@@ -268,7 +268,7 @@ public class LoginManagerStudent : MonoBehaviour
 		{
 			Debug.Log("POST Success");
 
-			TrackZapEvent.TrackEvent(TrackZapEvent.Category.STUDENT_PROFILE, "Create Student Profile", "Success");
+			TrackZapEvent.TrackEvent(TrackZapEvent.Category.NEW_LOGIN, "Create Student Profile", "Success");
 
 			// Showing created profile login information
 			foreach (var profile in json.data.game_profiles)
@@ -304,18 +304,18 @@ public class LoginManagerStudent : MonoBehaviour
 
 			print ("tempUserName : " + tempUserName);
 		}
-        else if(statusType == WWWProcessor.ResponseStatusType.ERROR)
+        else if(statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_ERROR)
 		{
 			Debug.Log("POST Failed");
 			panelGeneralMessage.show(GameSetting.GetLocalizedString("Create Profile Error"), GameSetting.GetLocalizedString(json.message), PanelGeneralMessageScript.Category.WARNING);
-			TrackZapEvent.TrackEvent(TrackZapEvent.Category.STUDENT_PROFILE, "Create Student Profile", "Failed");
+			TrackZapEvent.TrackEvent(TrackZapEvent.Category.NEW_LOGIN, "Create Student Profile", "Failed");
 
 		}
-		else if(statusType == WWWProcessor.ResponseStatusType.NO_INTERNET)
+		else if(statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE)
 		{
             panelGeneralMessage.show(GameSetting.GetLocalizedString("Oops"), GameSetting.GetLocalizedString("You are currently offline."), PanelGeneralMessageScript.Category.NOCONNECTION);
 		}
-		else if(statusType == WWWProcessor.ResponseStatusType.TIMEOUT)
+		else if(statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_TIME_OUT)
 		{
             panelGeneralMessage.show(GameSetting.GetLocalizedString("We're sorry, but..."), GameSetting.GetLocalizedString("We’re having trouble connecting you to our servers. Please check if your internet connection is stable."), PanelGeneralMessageScript.Category.NOCONNECTION);
 		}
@@ -336,7 +336,7 @@ public class LoginManagerStudent : MonoBehaviour
 
 		print ("username : " + username);
 
-		TrackZapEvent.TrackEvent(TrackZapEvent.Category.SIGNUP, "Play from new signup", "clicked");
+		TrackZapEvent.TrackEvent(TrackZapEvent.Category.NEW_LOGIN, "Play from new signup", "clicked");
 
 		SceneTransition.Instance.LoadScene("#newlogin");
     }
@@ -523,7 +523,7 @@ public class LoginManagerStudent : MonoBehaviour
 		inputUsername_Student.value = inputUsername_Student_Return.value;
 		inputPassword_Student.value = inputPassword_Student_Return.value;
 
-		TrackZapEvent.TrackEvent(TrackZapEvent.Category.SIGNUP, "Clicked", "Returned_Login");
+		TrackZapEvent.TrackEvent(TrackZapEvent.Category.NEW_LOGIN, "Clicked", "Returned_Login");
 		
 		http_StudentLogin();
 	}
@@ -568,7 +568,7 @@ public class LoginManagerStudent : MonoBehaviour
 		{
 			Debug.Log("POST Success");
 
-			TrackZapEvent.TrackEvent(TrackZapEvent.Category.SIGNUP, "Student Login", "Success with username : " + inputUsername_Student.value);
+			TrackZapEvent.TrackEvent(TrackZapEvent.Category.NEW_LOGIN, "Student Login", "Success with username : " + inputUsername_Student.value);
 
 			PlayerPrefs.SetString("LastLoginUsername", inputUsername_Student.value);
 			PlayerPrefs.SetString("LastLoginPassword", inputPassword_Student.value);
@@ -605,14 +605,14 @@ public class LoginManagerStudent : MonoBehaviour
 				if (json.data.game_profile[1].login_reward.coins != 0)
 				{
 					PlayerPrefs.SetInt(json.data.game_profile[0].username+"loginreward", json.data.game_profile[1].login_reward.coins);
-					TrackZapEvent.TrackEvent(TrackZapEvent.Category.LOGIN_REWARD, "received login reward from api", "energy 0, coins " + json.data.game_profile[1].login_reward.coins);
+					TrackZapEvent.TrackEvent(TrackZapEvent.Category.DAILY_BONUS, "received login reward from api", "energy 0, coins " + json.data.game_profile[1].login_reward.coins);
 					PlayerPrefs.SetString("mission1_id&completed", "0");
 					PlayerPrefs.SetString("mission2_id&completed", "0");
 				}
 				else if (json.data.game_profile[1].login_reward.energy != 0)
 				{
 					PlayerPrefs.SetInt(json.data.game_profile[0].username+"loginreward", json.data.game_profile[1].login_reward.energy);
-					TrackZapEvent.TrackEvent(TrackZapEvent.Category.LOGIN_REWARD, "received login reward from api", "energy 1, coins 0");
+					TrackZapEvent.TrackEvent(TrackZapEvent.Category.DAILY_BONUS, "received login reward from api", "energy 1, coins 0");
 					PlayerPrefs.SetString("mission1_id&completed", "0");
 					PlayerPrefs.SetString("mission2_id&completed", "0");
 				}
@@ -627,19 +627,19 @@ public class LoginManagerStudent : MonoBehaviour
 				Debug.Log(json.data.game_profile[1].login_reward.energy);
 			}
 		}
-		else if(statusType == WWWProcessor.ResponseStatusType.ERROR)
+		else if(statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_ERROR)
 		{
 			Debug.Log("POST Failed");
 
-			TrackZapEvent.TrackEvent(TrackZapEvent.Category.SIGNUP, "Student Login", "Failed with username : " + inputUsername_Student.value);
+			TrackZapEvent.TrackEvent(TrackZapEvent.Category.NEW_LOGIN, "Student Login", "Failed with username : " + inputUsername_Student.value);
 			panelGeneralMessage.show(GameSetting.GetLocalizedString("Something's missing..."), GameSetting.GetLocalizedString("We can't find that username or password in our records. Make sure you've put it in correctly!"), PanelGeneralMessageScript.Category.WARNING);
 			clickedNotYou();
 		}
-		else if(statusType == WWWProcessor.ResponseStatusType.NO_INTERNET)
+		else if(statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE)
 		{
 			panelGeneralMessage.show(GameSetting.GetLocalizedString("Oops"), GameSetting.GetLocalizedString("You are currently offline."), PanelGeneralMessageScript.Category.NOCONNECTION);
 		}
-		else if(statusType == WWWProcessor.ResponseStatusType.TIMEOUT)
+		else if(statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_TIME_OUT)
 		{
 			panelGeneralMessage.show(GameSetting.GetLocalizedString("We're sorry, but..."), GameSetting.GetLocalizedString("We’re having trouble connecting you to our servers. Please check if your internet connection is stable."), PanelGeneralMessageScript.Category.NOCONNECTION);
 		}

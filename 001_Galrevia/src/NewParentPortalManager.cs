@@ -237,7 +237,7 @@ public class NewParentPortalManager : MonoBehaviour
         JsonResponse_CheckAnonymous jsonResult = new JsonResponse_CheckAnonymous();
         switch (statusType)
         {
-            case WWWProcessor.ResponseStatusType.Success:
+            case WWWProcessor.ResponseStatusType.SUCCESS:
 
                 Debug.Log("POST Success");
 
@@ -255,17 +255,17 @@ public class NewParentPortalManager : MonoBehaviour
 
                 break;
 
-            case WWWProcessor.ResponseStatusType.FailedFromAPI:
+            case WWWProcessor.ResponseStatusType.FAILED_WITH_ERROR:
 
                 Debug.Log("GET Failed");
 
                 break;
 
-            case WWWProcessor.ResponseStatusType.NoConnection:
+            case WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE:
 
                 break;
 
-            case WWWProcessor.ResponseStatusType.UnknownError:
+            case WWWProcessor.ResponseStatusType.FAILED_WITH_TECHNICAL_ISSUE:
 
                 break;
         }
@@ -299,7 +299,7 @@ public class NewParentPortalManager : MonoBehaviour
         panelCreateProfilePage1.PlayForward();
         panelCreateProfilePage2.PlayForward();
 
-        TrackZapEvent.TrackEvent(TrackZapEvent.Category.Button_Click, "Create Profile", "Submited FirstLastName");
+        TrackZapEvent.TrackEvent(TrackZapEvent.Category.PARENT_PORTAL, "Create Profile", "Submited FirstLastName");
     }
 
     public void checkIsInputEmpty_Quick()
@@ -323,7 +323,7 @@ public class NewParentPortalManager : MonoBehaviour
         panelCreateProfilePage1_Quick.PlayForward();
         panelCreateProfilePage2_Quick.PlayForward();
 
-        TrackZapEvent.TrackEvent(TrackZapEvent.Category.Button_Click, "Create Profile", "Submited FirstLastName");
+        TrackZapEvent.TrackEvent(TrackZapEvent.Category.PARENT_PORTAL, "Create Profile", "Submited FirstLastName");
     }
 
     public void backToMainMenu()
@@ -385,7 +385,7 @@ public class NewParentPortalManager : MonoBehaviour
 
     public void clickedConvertFromBanner()
     {
-        TrackZapEvent.TrackEvent(TrackZapEvent.Category.Button_Click, "Profile Reclaim", "clickedConvertFromBanner");
+        TrackZapEvent.TrackEvent(TrackZapEvent.Category.PARENT_PORTAL, "Profile Reclaim", "clickedConvertFromBanner");
 
         panelCreatedProfileQuick.GetComponent<UITweener>().PlayForward();
     }
@@ -460,7 +460,7 @@ public class NewParentPortalManager : MonoBehaviour
         PlayerPrefs.SetString("X-game-code", username);
         print("username : " + username);
 
-        TrackZapEvent.TrackEvent(TrackZapEvent.Category.Button_Click,
+        TrackZapEvent.TrackEvent(TrackZapEvent.Category.PARENT_PORTAL,
             "Play from Parent Portal Username :" + username, "clicked");
 
         http_ProfileLogin();
@@ -503,9 +503,9 @@ public class NewParentPortalManager : MonoBehaviour
 
         switch (statusType)
         {
-            case WWWProcessor.ResponseStatusType.Success:
+            case WWWProcessor.ResponseStatusType.SUCCESS:
 
-                TrackZapEvent.TrackEvent(TrackZapEvent.Category.Button_Click,
+                TrackZapEvent.TrackEvent(TrackZapEvent.Category.PARENT_PORTAL,
                     "Edit Username & Password", "Success with id" + tempID);
 
                 createdSingleStudentCard.username = InputNewUsername.value;
@@ -524,27 +524,27 @@ public class NewParentPortalManager : MonoBehaviour
 
                 break;
 
-            case WWWProcessor.ResponseStatusType.Conflict:
+            case WWWProcessor.ResponseStatusType.FAILED_WITH_ERROR:
                 panelGeneralMessage.show(GameSetting.GetLocalizedString("Oops!"),
                     GameSetting.GetLocalizedString(
                         "Sorry, that username has already been taken. Please create another one."),
                     PanelGeneralMessageScript.Category.WARNING);
                 break;
 
-            case WWWProcessor.ResponseStatusType.FailedFromAPI:
+            case WWWProcessor.ResponseStatusType.FAILED_WITH_UNAUTHORISED:
                 panelGeneralMessage.show(GameSetting.GetLocalizedString("Something's missing..."),
                     GameSetting.GetLocalizedString(
                         "We can't find that username or password in our records. Make sure you've put it in correctly!"),
                     PanelGeneralMessageScript.Category.WARNING);
                 break;
 
-            case WWWProcessor.ResponseStatusType.NoConnection:
+            case WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE:
                 panelGeneralMessage.show(GameSetting.GetLocalizedString("Oops"),
                     GameSetting.GetLocalizedString("You are currently offline."),
                     PanelGeneralMessageScript.Category.NOCONNECTION);
                 break;
 
-            case WWWProcessor.ResponseStatusType.UnknownError:
+            case WWWProcessor.ResponseStatusType.FAILED_WITH_TECHNICAL_ISSUE:
                 panelGeneralMessage.show(GameSetting.GetLocalizedString("We're sorry, but..."),
                     GameSetting.GetLocalizedString(
                         "We’re having trouble connecting you to our servers. Please check if your internet connection is stable."),
@@ -578,7 +578,7 @@ public class NewParentPortalManager : MonoBehaviour
 
         switch (statusType)
         {
-            case WWWProcessor.ResponseStatusType.Success:
+            case WWWProcessor.ResponseStatusType.SUCCESS:
 
                 Debug.Log("POST Success");
                 print("jsonStudentProfiles.data.game_profiles.Length : " + jsonStudentProfiles.data.game_profiles.Length);
@@ -665,7 +665,7 @@ public class NewParentPortalManager : MonoBehaviour
 
                 break;
 
-            case WWWProcessor.ResponseStatusType.FailedFromAPI:
+            case WWWProcessor.ResponseStatusType.FAILED_WITH_ERROR:
 
                 Debug.Log("POST Failed");
                 panelGeneralMessage.show(GameSetting.GetLocalizedString("We're sorry, but..."),
@@ -674,14 +674,14 @@ public class NewParentPortalManager : MonoBehaviour
 
                 break;
 
-            case WWWProcessor.ResponseStatusType.NoConnection:
+            case WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE:
                 panelGeneralMessage.show(GameSetting.GetLocalizedString("Oops"),
                     GameSetting.GetLocalizedString("You are currently offline."),
                     PanelGeneralMessageScript.Category.NOCONNECTION);
 
                 break;
 
-            case WWWProcessor.ResponseStatusType.UnknownError:
+            case WWWProcessor.ResponseStatusType.FAILED_WITH_TECHNICAL_ISSUE:
                 panelGeneralMessage.show(GameSetting.GetLocalizedString("We're sorry, but..."),
                     GameSetting.GetLocalizedString(
                         "We’re having trouble connecting you to our servers. Please check if your internet connection is stable."),
@@ -752,13 +752,13 @@ public class NewParentPortalManager : MonoBehaviour
 
         switch (statusType)
         {
-            case WWWProcessor.ResponseStatusType.Success:
+            case WWWProcessor.ResponseStatusType.SUCCESS:
 
                 Debug.Log("POST Success");
                 if (jsonResult.status == "success")
                 {
                     TrackZapEvent.TrackEvent(
-                        TrackZapEvent.Category.Button_Click, "Create Student Profile", "Success");
+                        TrackZapEvent.Category.PARENT_PORTAL, "Create Student Profile", "Success");
                     foreach (var profile in jsonResult.data.game_profiles)
                     {
                         createdSingleStudentCard.username = profile.username;
@@ -821,7 +821,7 @@ public class NewParentPortalManager : MonoBehaviour
                     Attempt = 3;
                     http_createStudentProfile();
                 }
-                else if (statusType == WWWProcessor.ResponseStatusType.FailedFromAPI)
+                else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_ERROR)
                 {
                     Debug.Log("POST Failed");
 
@@ -832,7 +832,7 @@ public class NewParentPortalManager : MonoBehaviour
                                 "Oops! Teacher account detected! Please create profile thru the web."),
                             PanelGeneralMessageScript.Category.WARNING);
 
-                        TrackZapEvent.TrackEvent(TrackZapEvent.Category.Button_Click,
+                        TrackZapEvent.TrackEvent(TrackZapEvent.Category.PARENT_PORTAL,
                             "Create Student Profile", "Failed-Teacher");
                     }
                     else
@@ -841,17 +841,17 @@ public class NewParentPortalManager : MonoBehaviour
                             GameSetting.GetLocalizedString(jsonResult.message),
                             PanelGeneralMessageScript.Category.WARNING);
 
-                        TrackZapEvent.TrackEvent(TrackZapEvent.Category.Button_Click,
+                        TrackZapEvent.TrackEvent(TrackZapEvent.Category.PARENT_PORTAL,
                             "Create Student Profile", "Failed");
                     }
                 }
-                else if (statusType == WWWProcessor.ResponseStatusType.NoConnection)
+                else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE)
                 {
                     panelGeneralMessage.show(GameSetting.GetLocalizedString("Oops"),
                         GameSetting.GetLocalizedString("You are currently offline."),
                         PanelGeneralMessageScript.Category.NOCONNECTION);
                 }
-                else if (statusType == WWWProcessor.ResponseStatusType.UnknownError)
+                else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_TECHNICAL_ISSUE)
                 {
                     panelGeneralMessage.show(GameSetting.GetLocalizedString("We're sorry, but..."),
                         GameSetting.GetLocalizedString(
@@ -911,12 +911,12 @@ public class NewParentPortalManager : MonoBehaviour
 
         switch (statusType)
         {
-            case WWWProcessor.ResponseStatusType.Success:
+            case WWWProcessor.ResponseStatusType.SUCCESS:
 
                 Debug.Log("POST Success");
 
                 TrackZapEvent.TrackEvent(
-                    TrackZapEvent.Category.Button_Click, "Profile Reclaim", "Success");
+                    TrackZapEvent.Category.PARENT_PORTAL, "Profile Reclaim", "Success");
 
                 createdSingleStudentCard.username = jsonResult.data.username;
                 createdSingleStudentCard.password = jsonResult.data.password;
@@ -952,23 +952,23 @@ public class NewParentPortalManager : MonoBehaviour
                 PanelEditprofile.SetActive(true);
                 break;
 
-            case WWWProcessor.ResponseStatusType.FailedFromAPI:
+            case WWWProcessor.ResponseStatusType.FAILED_WITH_ERROR:
 
                 Debug.Log("POST Failed");
                 TrackZapEvent.TrackEvent(
-                    TrackZapEvent.Category.Button_Click, "Profile Reclaim", "Failed");
+                    TrackZapEvent.Category.PARENT_PORTAL, "Profile Reclaim", "Failed");
                 panelGeneralMessage.show(GameSetting.GetLocalizedString("We're sorry, but..."),
                     GameSetting.GetLocalizedString(jsonResult.message), PanelGeneralMessageScript.Category.WARNING);
 
                 break;
 
-            case WWWProcessor.ResponseStatusType.NoConnection:
+            case WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE:
                 panelGeneralMessage.show(GameSetting.GetLocalizedString("Oops"),
                     GameSetting.GetLocalizedString("You are currently offline."),
                     PanelGeneralMessageScript.Category.NOCONNECTION);
                 break;
 
-            case WWWProcessor.ResponseStatusType.UnknownError:
+            case WWWProcessor.ResponseStatusType.FAILED_WITH_TECHNICAL_ISSUE:
                 panelGeneralMessage.show(GameSetting.GetLocalizedString("We're sorry, but..."),
                     GameSetting.GetLocalizedString(
                         "We’re having trouble connecting you to our servers. Please check if your internet connection is stable."),
@@ -1026,14 +1026,14 @@ public class NewParentPortalManager : MonoBehaviour
 
         switch (statusType)
         {
-            case WWWProcessor.ResponseStatusType.Success:
+            case WWWProcessor.ResponseStatusType.SUCCESS:
 
                 jsonStudent = JsonConvert.DeserializeObject<JsonResponse_StudentLogin>(jsonString);
 
                 Debug.Log("POST Success");
 
                 TrackZapEvent.TrackEvent(
-                    TrackZapEvent.Category.Success,
+                    TrackZapEvent.Category.PARENT_PORTAL,
                     "Profile Login", "Success with username : " + selectedProfile.username
                 );
 
@@ -1100,7 +1100,7 @@ public class NewParentPortalManager : MonoBehaviour
                     {
                         PlayerPrefs.SetInt(jsonStudent.data.game_profile[0].username + "loginreward",
                             jsonStudent.data.game_profile[1].login_reward.coins);
-                        TrackZapEvent.TrackEvent(TrackZapEvent.Category.InGameMissionEvent,
+                        TrackZapEvent.TrackEvent(TrackZapEvent.Category.DAILY_BONUS,
                             "received login reward from api", "energy 0, coins " +
                                                              jsonStudent.data.game_profile[1].login_reward.coins);
                         PlayerPrefs.SetString("mission1_id&completed", "0");
@@ -1110,7 +1110,7 @@ public class NewParentPortalManager : MonoBehaviour
                     {
                         PlayerPrefs.SetInt(jsonStudent.data.game_profile[0].username + "loginreward",
                             jsonStudent.data.game_profile[1].login_reward.energy);
-                        TrackZapEvent.TrackEvent(TrackZapEvent.Category.InGameMissionEvent,
+                        TrackZapEvent.TrackEvent(TrackZapEvent.Category.DAILY_BONUS,
                             "received login reward from api", "energy 1, coins 0");
                         PlayerPrefs.SetString("mission1_id&completed", "0");
                         PlayerPrefs.SetString("mission2_id&completed", "0");
@@ -1138,11 +1138,11 @@ public class NewParentPortalManager : MonoBehaviour
 
                 break;
 
-            case WWWProcessor.ResponseStatusType.Unauthorized:
+            case WWWProcessor.ResponseStatusType.FAILED_WITH_UNAUTHORISED:
                 Debug.Log("POST Failed");
 
                 TrackZapEvent.TrackEvent(
-                    TrackZapEvent.Category.Failed,
+                    TrackZapEvent.Category.PARENT_PORTAL,
                     "Student Login", "Failed with username : " + selectedProfile.username
                 );
 
@@ -1153,7 +1153,7 @@ public class NewParentPortalManager : MonoBehaviour
 
                 break;
 
-            case WWWProcessor.ResponseStatusType.NoConnection:
+            case WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE:
                 panelEnterPracticeMode.gameObject.SetActive(true);
                 panelEnterPracticeMode.GetComponent<TweenScale>().PlayForward();
                 panelHTTPLoading.SetActive(false);
@@ -1189,7 +1189,7 @@ public class NewParentPortalManager : MonoBehaviour
     {
         Debug.Log("ClickedRestore");
 
-        TrackZapEvent.TrackEvent(TrackZapEvent.Category.Button_Click,
+        TrackZapEvent.TrackEvent(TrackZapEvent.Category.PARENT_PORTAL,
             "Restore POST", "Clicked Restore Button");
 
         panelHTTPLoading.SetActive(true);
@@ -1270,12 +1270,12 @@ public class NewParentPortalManager : MonoBehaviour
 
         switch (statusType)
         {
-            case WWWProcessor.ResponseStatusType.Success:
+            case WWWProcessor.ResponseStatusType.SUCCESS:
 
                 Debug.Log("POST Success");
 
                 TrackZapEvent.TrackEvent(
-                    TrackZapEvent.Category.Button_Click, "Restore POST", "Return Successfully with values");
+                    TrackZapEvent.Category.PARENT_PORTAL, "Restore POST", "Return Successfully with values");
 
                 foreach (var data in jsonResult.data)
                 {
@@ -1316,19 +1316,19 @@ public class NewParentPortalManager : MonoBehaviour
 
                 break;
 
-            case WWWProcessor.ResponseStatusType.FailedFromAPI:
+            case WWWProcessor.ResponseStatusType.FAILED_WITH_ERROR:
 
                 Debug.Log("POST Failed");
 
                 break;
 
-            case WWWProcessor.ResponseStatusType.NoConnection:
+            case WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE:
                 panelGeneralMessage.show(GameSetting.GetLocalizedString("Oops"),
                     GameSetting.GetLocalizedString("You are currently offline."),
                     PanelGeneralMessageScript.Category.NOCONNECTION);
                 break;
 
-            case WWWProcessor.ResponseStatusType.UnknownError:
+            case WWWProcessor.ResponseStatusType.FAILED_WITH_TECHNICAL_ISSUE:
                 panelGeneralMessage.show(GameSetting.GetLocalizedString("We're sorry, but..."),
                     GameSetting.GetLocalizedString(
                         "We’re having trouble connecting you to our servers. Please check if your internet connection is stable."),

@@ -189,13 +189,13 @@ public class ParentManager : MonoBehaviour {
 			// not opened.
 			if (jsonResponse_ParentLogin.data.user.role == "teacher") {
 				panelHTTPLoading.SetActive (false);
-				TrackZapEvent.TrackEvent(TrackZapEvent.Category.PARENT_SIGN_IN, "Teacher Login", "Detected");
+				TrackZapEvent.TrackEvent(TrackZapEvent.Category.PARENT_SIGN_UP, "Teacher Login", "Detected");
 				panelGeneralMessage.show (GameSetting.GetLocalizedString ("Login failed"), 
 					GameSetting.GetLocalizedString ("If you're a teacher, you will need to sign in via the Web."), 
 					PanelGeneralMessageScript.Category.WARNING);
 			} else {
 				
-				TrackZapEvent.TrackEvent (TrackZapEvent.Category.PARENT_SIGN_IN, "Parent Login", "Success");
+				TrackZapEvent.TrackEvent (TrackZapEvent.Category.PARENT_SIGN_UP, "Parent Login", "Success");
 				// An account with old_db "yes" keeps its id in user_id and opens the migration
 				// panel instead of the portal. On this path the loading panel stays active.
 				if (jsonResponse_ParentLogin.data.old_db == "yes") {
@@ -205,12 +205,12 @@ public class ParentManager : MonoBehaviour {
 					ParentPortalmanager.Starting ();
 				}
 			}
-		} else if (statusType == WWWProcessor.ResponseStatusType.FAILED_SERVER_INVALID_DATA) {
+		} else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_ERROR) {
 			panelHTTPLoading.SetActive (false);
 			Debug.Log ("POST Failed");
 			jsonResponse_ParentLogin = JsonConvert.DeserializeObject<JsonResponse_ParentLogin>(jsonString);
 			if (jsonResponse_ParentLogin.message == "Account not activated") {
-				TrackZapEvent.TrackEvent(TrackZapEvent.Category.PARENT_SIGN_IN, "Parent Login", "Account not activated");
+				TrackZapEvent.TrackEvent(TrackZapEvent.Category.PARENT_SIGN_UP, "Parent Login", "Account not activated");
 			}
 
 			// These empty-field checks run against the current inputs, not the server reply, so
@@ -229,12 +229,12 @@ public class ParentManager : MonoBehaviour {
 					GameSetting.GetLocalizedString ("The email you entered is invalid, please make sure you entered a valid email."),
 					PanelGeneralMessageScript.Category.WARNING);
 			} else if (jsonResponse_ParentLogin.message.Contains ("find that username or password in our records")) {
-				TrackZapEvent.TrackEvent(TrackZapEvent.Category.PARENT_SIGN_IN, "Parent Login", "Failed");
+				TrackZapEvent.TrackEvent(TrackZapEvent.Category.PARENT_SIGN_UP, "Parent Login", "Failed");
 				panelGeneralMessage.show (GameSetting.GetLocalizedString ("We're sorry, but..."), 
 					GameSetting.GetLocalizedString ("We can't find that username or password in our records. Make sure you've put it in correctly!"),
 					PanelGeneralMessageScript.Category.WARNING);
 			}
-		} else if (statusType == WWWProcessor.ResponseStatusType.NO_INTERNET_CONNECTION) {
+		} else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE) {
 			print ("no connection");
 			panelGeneralMessage.show (GameSetting.GetLocalizedString ("Oops"), 
 				GameSetting.GetLocalizedString ("You are currently offline."),
@@ -242,7 +242,7 @@ public class ParentManager : MonoBehaviour {
 
 
 			this.panelHTTPLoading.SetActive (false);
-		} else if (statusType == WWWProcessor.ResponseStatusType.TIMEOUT) {
+		} else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_TIME_OUT) {
 			print ("time out");
 			panelGeneralMessage.show (GameSetting.GetLocalizedString ("We're sorry, but..."), 
 				GameSetting.GetLocalizedString ("We’re having trouble connecting you to our servers. Please check if your internet connection is stable."),
@@ -304,7 +304,7 @@ public class ParentManager : MonoBehaviour {
 			return;
 		}
 
-		TrackZapEvent.TrackEvent (TrackZapEvent.Category.PARENT_SIGN_IN, "Parent Sign Up", "Submited Name");
+		TrackZapEvent.TrackEvent (TrackZapEvent.Category.PARENT_SIGN_UP, "Parent Sign Up", "Submited Name");
 		// An unchanged dropdown still shows the localized "Country" placeholder, and that is how
 		// an unselected country is detected.
 		if (lblDropDownCountry.text == GameSetting.GetLocalizedString ("Country")) {
@@ -358,7 +358,7 @@ public class ParentManager : MonoBehaviour {
 				PanelGeneralMessageScript.Category.WARNING);
 			return;
 		}
-		TrackZapEvent.TrackEvent(TrackZapEvent.Category.PARENT_SIGN_IN, "Parent Sign Up", "Submited Email");
+		TrackZapEvent.TrackEvent(TrackZapEvent.Category.PARENT_SIGN_UP, "Parent Sign Up", "Submited Email");
 		// Resets the shared counter so that sign-up starts on the main domain.
 		Attempt = 1;
 		http_ParentSignUp ();
@@ -403,7 +403,7 @@ public class ParentManager : MonoBehaviour {
 			Debug.Log ("POST Success");
 
 			panelSignUpForParent.GetComponent<UITweener> ().PlayReverse ();
-			TrackZapEvent.TrackEvent(TrackZapEvent.Category.PARENT_SIGN_IN, "Parent Sign Up", "Successfully");
+			TrackZapEvent.TrackEvent(TrackZapEvent.Category.PARENT_SIGN_UP, "Parent Sign Up", "Successfully");
 
 			// Copies the new credentials into the login fields before clearing the sign-up form.
 			// The http_LoginParent call below reads those login fields.
@@ -420,7 +420,7 @@ public class ParentManager : MonoBehaviour {
 			// Logs the new user straight in. Attempt is left at whatever value sign-up reached, so
 			// this login starts on that same server.
 			http_LoginParent ();
-		} else if (statusType == WWWProcessor.ResponseStatusType.FAILED_SERVER_INVALID_DATA) {
+		} else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_ERROR) {
 			jsonResponse_ParentSignUp = JsonConvert.DeserializeObject<JsonResponse_ParentSignUp>(jsonString);
 
 			if (jsonResponse_ParentSignUp.message.Contains ("email address had already been used")) {
@@ -433,11 +433,11 @@ public class ParentManager : MonoBehaviour {
 					GameSetting.GetLocalizedString ("The email you entered is invalid, please make sure you entered a valid email."),
 					PanelGeneralMessageScript.Category.WARNING);
 			}
-		} else if (statusType == WWWProcessor.ResponseStatusType.NO_INTERNET_CONNECTION) {
+		} else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE) {
 			panelGeneralMessage.show (GameSetting.GetLocalizedString ("Oops!"), 
 				GameSetting.GetLocalizedString ("You are currently offline."),
 				PanelGeneralMessageScript.Category.NOCONNECTION);
-		} else if (statusType == WWWProcessor.ResponseStatusType.TIMEOUT) {
+		} else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_TIME_OUT) {
 			panelGeneralMessage.show (GameSetting.GetLocalizedString ("We're sorry, but..."), 
 				GameSetting.GetLocalizedString ("We’re having trouble connecting you to our servers. Please check if your internet connection is stable."),
 				PanelGeneralMessageScript.Category.NOCONNECTION);
@@ -545,7 +545,7 @@ public class ParentManager : MonoBehaviour {
 				print ("jsonStudent.status : " + jsonStudent.status);
 				if (jsonStudent.status == "success") {
 
-					TrackZapEvent.TrackEvent (TrackZapEvent.Category.PARENT_SIGN_IN, "Parent Login", "Forgot Password Sent");
+					TrackZapEvent.TrackEvent (TrackZapEvent.Category.PARENT_SIGN_UP, "Parent Login", "Forgot Password Sent");
 					panelForgotPassword_Parent.GetComponent<UITweener> ().PlayReverse ();
 					panelGeneralMessage.show (GameSetting.GetLocalizedString ("Email sent to") + "\n\n" + inputForgotPassword.value, 
 						GameSetting.GetLocalizedString ("Please check your email to reset your password.") + "\n" + GameSetting.GetLocalizedString ("If you didn't get it please check your junk folder."),

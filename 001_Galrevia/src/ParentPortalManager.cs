@@ -178,7 +178,7 @@ public class ParentPortalManager : MonoBehaviour
     {
         JsonResponse_CheckAnonymous result = new JsonResponse_CheckAnonymous();
 
-        if (statusType == WWWProcessor.ResponseStatusType.Success)
+        if (statusType == WWWProcessor.ResponseStatusType.SUCCESS)
         {
             Debug.Log("POST Success");
 
@@ -196,11 +196,11 @@ public class ParentPortalManager : MonoBehaviour
             }
 
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.Failed)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_ERROR)
         {
             Debug.Log("GET Failed");
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.OfflineMode || statusType == WWWProcessor.ResponseStatusType.Timeout)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE || statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_TIME_OUT)
         {
 
         }
@@ -228,7 +228,7 @@ public class ParentPortalManager : MonoBehaviour
 
         panelCreateProfilePage1.PlayForward();
         panelCreateProfilePage2.PlayForward();
-        TrackZapEvent.TrackEvent(TrackZapEvent.Category.GUI, "Create Profile", "Submited FirstLastName");
+        TrackZapEvent.TrackEvent(TrackZapEvent.Category.PARENT_PORTAL, "Create Profile", "Submited FirstLastName");
     }
 
     public void checkIsInputEmpty_Quick()
@@ -247,7 +247,7 @@ public class ParentPortalManager : MonoBehaviour
 
         panelCreateProfilePage1_Quick.PlayForward();
         panelCreateProfilePage2_Quick.PlayForward();
-        TrackZapEvent.TrackEvent(TrackZapEvent.Category.GUI, "Create Profile", "Submited FirstLastName");
+        TrackZapEvent.TrackEvent(TrackZapEvent.Category.PARENT_PORTAL, "Create Profile", "Submited FirstLastName");
     }
 
     public void backToMainMenu()
@@ -297,7 +297,7 @@ public class ParentPortalManager : MonoBehaviour
 
     public void clickedConvertFromBanner()
     {
-        TrackZapEvent.TrackEvent(TrackZapEvent.Category.GUI, "Profile Reclaim", "clickedConvertFromBanner");
+        TrackZapEvent.TrackEvent(TrackZapEvent.Category.PARENT_PORTAL, "Profile Reclaim", "clickedConvertFromBanner");
         panelCreatedProfileQuick.GetComponent<UITweener>().PlayForward(); 
     }
 
@@ -357,7 +357,7 @@ public class ParentPortalManager : MonoBehaviour
 
         print("username : " + username);
 
-        TrackZapEvent.TrackEvent(TrackZapEvent.Category.GUI, "Play from Parent Portal", "clicked");
+        TrackZapEvent.TrackEvent(TrackZapEvent.Category.PARENT_PORTAL, "Play from Parent Portal", "clicked");
         
         SceneTransition.Instance.LoadScene("#newlogin");
     }
@@ -385,7 +385,7 @@ public class ParentPortalManager : MonoBehaviour
     {
         jsonStudentProfiles = JsonConvert.DeserializeObject<JsonResponse_ParentListOfStudent>(jsonString);
 
-        if (statusType == WWWProcessor.ResponseStatusType.Success)
+        if (statusType == WWWProcessor.ResponseStatusType.SUCCESS)
         {
             Debug.Log("POST Success");
 
@@ -440,16 +440,16 @@ public class ParentPortalManager : MonoBehaviour
             gridListOfStudent.GetComponent<UIGrid>().Reposition();
 
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.Failed)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_ERROR)
         {
             Debug.Log("POST Failed");
             panelGeneralMessage.show(GameSetting.GetLocalizedString("We're sorry, but..."), GameSetting.GetLocalizedString(jsonStudentProfiles.message), PanelGeneralMessageScript.Category.WARNING);
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.OfflineMode)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE)
         {
             panelGeneralMessage.show(GameSetting.GetLocalizedString("Oops"), GameSetting.GetLocalizedString("You are currently offline."), PanelGeneralMessageScript.Category.NOCONNECTION);
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.Timeout)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_TIME_OUT)
         {
             panelGeneralMessage.show(GameSetting.GetLocalizedString("We're sorry, but..."), GameSetting.GetLocalizedString("We’re having trouble connecting you to our servers. Please check if your internet connection is stable."), PanelGeneralMessageScript.Category.NOCONNECTION);
         }
@@ -494,14 +494,14 @@ public class ParentPortalManager : MonoBehaviour
 
         btnCreateProfile.GetComponent<BoxCollider2D>().enabled = true;
 
-        if (statusType == WWWProcessor.ResponseStatusType.Success)
+        if (statusType == WWWProcessor.ResponseStatusType.SUCCESS)
         {
             Debug.Log("POST Success");
 
             if (result.status == "success")
             {
 
-                TrackZapEvent.TrackEvent(TrackZapEvent.Category.GUI, "Create Student Profile", "Success");
+                TrackZapEvent.TrackEvent(TrackZapEvent.Category.PARENT_PORTAL, "Create Student Profile", "Success");
 
                 foreach (JsonResponse_StudentGameProfile profile in result.data.game_profiles)
                 {
@@ -536,27 +536,27 @@ public class ParentPortalManager : MonoBehaviour
 
 
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.Failed)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_ERROR)
         {
             Debug.Log("POST Failed");
             if(result.message == "class_id is required if user role is teacher")
             {
                 panelGeneralMessage.show(GameSetting.GetLocalizedString("Create Profile Error"), GameSetting.GetLocalizedString("Oops! Teacher account detected! Please create profile thru the web."), PanelGeneralMessageScript.Category.WARNING);
 
-                TrackZapEvent.TrackEvent(TrackZapEvent.Category.GUI, "Create Student Profile", "Failed-Teacher");
+                TrackZapEvent.TrackEvent(TrackZapEvent.Category.PARENT_PORTAL, "Create Student Profile", "Failed-Teacher");
             }
             else
             { 
                 panelGeneralMessage.show(GameSetting.GetLocalizedString("Create Profile Error"), GameSetting.GetLocalizedString(result.message), PanelGeneralMessageScript.Category.WARNING);
 
-                TrackZapEvent.TrackEvent(TrackZapEvent.Category.GUI, "Create Student Profile", "Failed");
+                TrackZapEvent.TrackEvent(TrackZapEvent.Category.PARENT_PORTAL, "Create Student Profile", "Failed");
             }
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.OfflineMode)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE)
         {
             panelGeneralMessage.show(GameSetting.GetLocalizedString("Oops"), GameSetting.GetLocalizedString("You are currently offline."), PanelGeneralMessageScript.Category.NOCONNECTION);
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.Timeout)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_TIME_OUT)
         {
             panelGeneralMessage.show(GameSetting.GetLocalizedString("We're sorry, but..."), GameSetting.GetLocalizedString("We’re having trouble connecting you to our servers. Please check if your internet connection is stable."), PanelGeneralMessageScript.Category.NOCONNECTION);
         }
@@ -601,11 +601,11 @@ public class ParentPortalManager : MonoBehaviour
         JsonResponse_ClaimProfile result = new JsonResponse_ClaimProfile();
         result = JsonConvert.DeserializeObject<JsonResponse_ClaimProfile>(jsonString);
 
-        if (statusType == WWWProcessor.ResponseStatusType.Success)
+        if (statusType == WWWProcessor.ResponseStatusType.SUCCESS)
         {
             Debug.Log("POST Success");
 
-            TrackZapEvent.TrackEvent(TrackZapEvent.Category.GUI, "Profile Reclaim", "Success");
+            TrackZapEvent.TrackEvent(TrackZapEvent.Category.PARENT_PORTAL, "Profile Reclaim", "Success");
 
             createdSingleStudentCard.username = result.data.username;
             createdSingleStudentCard.password = result.data.password;
@@ -636,17 +636,17 @@ public class ParentPortalManager : MonoBehaviour
             panelCreateProfilePage2_Quick.PlayReverse();
 
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.Failed)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_ERROR)
         {
             Debug.Log("POST Failed");
-            TrackZapEvent.TrackEvent(TrackZapEvent.Category.GUI, "Profile Reclaim", "Failed");
+            TrackZapEvent.TrackEvent(TrackZapEvent.Category.PARENT_PORTAL, "Profile Reclaim", "Failed");
             panelGeneralMessage.show(GameSetting.GetLocalizedString("We're sorry, but..."), GameSetting.GetLocalizedString(result.message), PanelGeneralMessageScript.Category.WARNING);
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.OfflineMode)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE)
         {
             panelGeneralMessage.show(GameSetting.GetLocalizedString("Oops"), GameSetting.GetLocalizedString("You are currently offline."), PanelGeneralMessageScript.Category.NOCONNECTION);
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.Timeout)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_TIME_OUT)
         {
             panelGeneralMessage.show(GameSetting.GetLocalizedString("We're sorry, but..."), GameSetting.GetLocalizedString("We’re having trouble connecting you to our servers. Please check if your internet connection is stable."), PanelGeneralMessageScript.Category.NOCONNECTION);
         }
@@ -658,7 +658,7 @@ public class ParentPortalManager : MonoBehaviour
     {
         Debug.Log("ClickedRestore");
 
-        TrackZapEvent.TrackEvent(TrackZapEvent.Category.GUI, "Restore POST", "Clicked Restore Button");
+        TrackZapEvent.TrackEvent(TrackZapEvent.Category.PARENT_PORTAL, "Restore POST", "Clicked Restore Button");
 
         panelHTTPLoading.SetActive(true);
 
@@ -734,11 +734,11 @@ public class ParentPortalManager : MonoBehaviour
         JsonResponse_Restore result = new JsonResponse_Restore();
         result = JsonConvert.DeserializeObject<JsonResponse_Restore>(jsonString);
 
-        if (statusType == WWWProcessor.ResponseStatusType.Success)
+        if (statusType == WWWProcessor.ResponseStatusType.SUCCESS)
         {
             Debug.Log("POST Success");
 
-            TrackZapEvent.TrackEvent(TrackZapEvent.Category.GUI, "Restore POST", "Return Successfully with values");
+            TrackZapEvent.TrackEvent(TrackZapEvent.Category.PARENT_PORTAL, "Restore POST", "Return Successfully with values");
 
             foreach (JsonResponse_Restore_Data profile in result.data)
             {
@@ -774,15 +774,15 @@ public class ParentPortalManager : MonoBehaviour
             lblNothingToRestore.SetActive(false);
 
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.Failed)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_ERROR)
         {
             Debug.Log("POST Failed");
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.OfflineMode)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE)
         {
             panelGeneralMessage.show(GameSetting.GetLocalizedString("Oops"), GameSetting.GetLocalizedString("You are currently offline."), PanelGeneralMessageScript.Category.NOCONNECTION);
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.Timeout)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_TIME_OUT)
         {
             panelGeneralMessage.show(GameSetting.GetLocalizedString("We're sorry, but..."), GameSetting.GetLocalizedString("We’re having trouble connecting you to our servers. Please check if your internet connection is stable."), PanelGeneralMessageScript.Category.NOCONNECTION);
         }

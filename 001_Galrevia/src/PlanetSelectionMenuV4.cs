@@ -369,18 +369,18 @@ public class PlanetSelectionMenuV4: MonoBehaviour
             {
                 // A connection failure shows a message only in normal mode; in practice mode it
                 // stays silent.
-                if (statusType == WWWProcessor.ResponseStatusType.ERR_CANNOT_CONNECT)
+                if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE)
                 {
                     if (UserProfileManager.GetCurrentPlayerLoginMode() == UserProfileManager.PlayerLoginMode.NORMAL)
                     {
                         DisplayMessage("Failed To Connect To Server. Make Sure You're Connected To The Internet.", "ERROR");
                     }
                 }
-                else if (statusType == WWWProcessor.ResponseStatusType.ERR_TIMEOUT)
+                else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_TIME_OUT)
                 {
                     DisplayMessage("Failed To Connect To Server. Time out.", "ERROR");
                 }
-                else if (statusType == WWWProcessor.ResponseStatusType.FAIL_GENERAL)
+                else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_ERROR)
                 {
                     // The failure body is expected to be the same map response shape with a
                     // message; if it is not, the deserialisation or the message lookup here can
@@ -388,7 +388,7 @@ public class PlanetSelectionMenuV4: MonoBehaviour
                     UserMap.currentUserMapResponse = JsonConvert.DeserializeObject<UserMap.JsonResponsePSM>(jsonString);
                     DisplayMessage(UserMap.currentUserMapResponse.message, "ERROR");
                 }
-                else if (statusType == WWWProcessor.ResponseStatusType.ERR_TECHNICAL_ISSUE)
+                else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_TECHNICAL_ISSUE)
                 {
                     DisplayMessage("Failed To Connect To Server. Failed with technical issue.", "ERROR");
                 }
@@ -911,29 +911,29 @@ public class PlanetSelectionMenuV4: MonoBehaviour
     {
         // Any intLastGrade outside 0–6, including its starting value of -1, maps to
         // GRADE_CALCULATION.
-        GameSetup.GameGrade selectedGrade = GameSetup.GameGrade.GRADE_CALCULATION;
+        GameSetup.GameGrade selectedGrade = GameSetup.GameGrade.NONE;
         switch (intLastGrade)
         {
             case 0:
-                selectedGrade = GameSetup.GameGrade.GRADE_K;
+                selectedGrade = GameSetup.GameGrade.KINDERGARTEN;
                 break;
             case 1:
-                selectedGrade = GameSetup.GameGrade.GRADE_1;
+                selectedGrade = GameSetup.GameGrade.ONE;
                 break;
             case 2:
-                selectedGrade = GameSetup.GameGrade.GRADE_2;
+                selectedGrade = GameSetup.GameGrade.TWO;
                 break;
             case 3:
-                selectedGrade = GameSetup.GameGrade.GRADE_3;
+                selectedGrade = GameSetup.GameGrade.THREE;
                 break;
             case 4:
-                selectedGrade = GameSetup.GameGrade.GRADE_4;
+                selectedGrade = GameSetup.GameGrade.FOUR;
                 break;
             case 5:
-                selectedGrade = GameSetup.GameGrade.GRADE_5;
+                selectedGrade = GameSetup.GameGrade.FIVE;
                 break;
             case 6:
-                selectedGrade = GameSetup.GameGrade.GRADE_6;
+                selectedGrade = GameSetup.GameGrade.SIX;
                 break;
         }
         return selectedGrade;

@@ -1069,7 +1069,7 @@ public class PrePostTest_Manager : MonoBehaviour
 
     private void OnCompleteGETCallback(WWWProcessor.ResponseStatusType statusType, string jsonString)
     {
-        if (statusType == WWWProcessor.ResponseStatusType.OK)
+        if (statusType == WWWProcessor.ResponseStatusType.SUCCESS)
         {
             // Success is found by matching the exact "status":"success" text, so extra spacing in
             // the server JSON would not match. A "fail" status is only logged, and the loading
@@ -1096,11 +1096,11 @@ public class PrePostTest_Manager : MonoBehaviour
         {
             // Only these three network errors lead to the offline retry panel. Every non-OK status
             // also shows the generic message box.
-            if (statusType == WWWProcessor.ResponseStatusType.CONNECTION_TIMEOUT)
+            if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_TIME_OUT)
                 StopGETAndOnWarning();
-            else if (statusType == WWWProcessor.ResponseStatusType.CANNOT_CONNECT_TO_HOST)
+            else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE)
                 StopGETAndOnWarning();
-            else if (statusType == WWWProcessor.ResponseStatusType.NETWORK_ERROR)
+            else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE)
                 StopGETAndOnWarning();
 
             string title = "";

@@ -345,7 +345,7 @@ public class ProfileLogin : MonoBehaviour
             }
             else
             {
-                TrackZapEvent.TrackEvent(TrackZapEvent.Category.ACCOUNT, "Player Sign Up", "Submited Email");
+                TrackZapEvent.TrackEvent(TrackZapEvent.Category.NEW_LOGIN, "Player Sign Up", "Submited Email");
             }
         }
         else //is class code
@@ -360,7 +360,7 @@ public class ProfileLogin : MonoBehaviour
             }
             else
             {
-                TrackZapEvent.TrackEvent(TrackZapEvent.Category.ACCOUNT, "Player Sign Up", "Submited Class Code");
+                TrackZapEvent.TrackEvent(TrackZapEvent.Category.NEW_LOGIN, "Player Sign Up", "Submited Class Code");
             }
         }
         nextPage();
@@ -387,7 +387,7 @@ public class ProfileLogin : MonoBehaviour
         }
         else
         {
-            TrackZapEvent.TrackEvent(TrackZapEvent.Category.ACCOUNT, "Player Sign Up", "Submited FirstLastName");
+            TrackZapEvent.TrackEvent(TrackZapEvent.Category.NEW_LOGIN, "Player Sign Up", "Submited FirstLastName");
         }
         nextPage();
     }
@@ -413,7 +413,7 @@ public class ProfileLogin : MonoBehaviour
         }
         else
         {
-            TrackZapEvent.TrackEvent(TrackZapEvent.Category.ACCOUNT, "Player Sign Up", "Submited AgeGrade");
+            TrackZapEvent.TrackEvent(TrackZapEvent.Category.NEW_LOGIN, "Player Sign Up", "Submited AgeGrade");
         }
         nextPage();
     }
@@ -430,7 +430,7 @@ public class ProfileLogin : MonoBehaviour
         }
         else
         {
-            TrackZapEvent.TrackEvent(TrackZapEvent.Category.ACCOUNT, "Player Sign Up", "Selected Country");
+            TrackZapEvent.TrackEvent(TrackZapEvent.Category.NEW_LOGIN, "Player Sign Up", "Selected Country");
         }
         Attempt = 1;
         http_quickSignUp();
@@ -521,7 +521,7 @@ public class ProfileLogin : MonoBehaviour
         if (statusType == WWWProcessor.ResponseStatusType.SUCCESS)
         {
             Debug.Log("Change Username & Password SUCCESS");
-            TrackZapEvent.TrackEvent(TrackZapEvent.Category.ACCOUNT, "Change Username & Password", "Success with id : " + jsonStudent.data.game_profiles[0].id);
+            TrackZapEvent.TrackEvent(TrackZapEvent.Category.NEW_LOGIN, "Change Username & Password", "Success with id : " + jsonStudent.data.game_profiles[0].id);
             PlayerPrefs.SetString("LastLoginUsername", InputNewUsername.value);
             PlayerPrefs.SetString("LastLoginPassword", InputNewPassword.value);
             panelChangeUsernameAndPassword.SetActive(false);
@@ -620,23 +620,23 @@ public class ProfileLogin : MonoBehaviour
             }
             Debug.Log(GameSetting.DOMAIN_NAME);
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.SERVER_ERROR)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_ERROR)
         {
             panelGeneralMessage.show(GameSetting.GetLocalizedString("Oops!"),
                                         GameSetting.GetLocalizedString("Sorry, that username has already been taken. Please create another one."),
                                         PanelGeneralMessageScript.Category.WARNING);
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.LOGIN_FAILURE)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_UNAUTHORISED)
         {
             panelGeneralMessage.show(GameSetting.GetLocalizedString("Something's missing..."),
             GameSetting.GetLocalizedString("We can't find that username or password in our records. Make sure you've put it in correctly!")
                                         , PanelGeneralMessageScript.Category.WARNING);
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.INTERNET_UNAVAILABLE)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE)
         {
             panelGeneralMessage.show(GameSetting.GetLocalizedString("Oops"), GameSetting.GetLocalizedString("You are currently offline."), PanelGeneralMessageScript.Category.NOCONNECTION);
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.TIMEOUT)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_TIME_OUT)
         {
             panelGeneralMessage.show(GameSetting.GetLocalizedString("We're sorry, but..."), GameSetting.GetLocalizedString("We’re having trouble connecting you to our servers. Please check if your internet connection is stable."), PanelGeneralMessageScript.Category.NOCONNECTION);
         }
@@ -648,7 +648,7 @@ public class ProfileLogin : MonoBehaviour
         {
             jsonStudent = JsonConvert.DeserializeObject<JsonResponse_ParentListOfStudent>(jsonString);
             Debug.Log("POST Success");
-            TrackZapEvent.TrackEvent(TrackZapEvent.Category.ACCOUNT, "Create Student Profile", "Success");
+            TrackZapEvent.TrackEvent(TrackZapEvent.Category.NEW_LOGIN, "Create Student Profile", "Success");
 
             foreach (JsonResponse_StudentGameProfile jsonStudentList in jsonStudent.data.game_profiles)
             {
@@ -768,17 +768,17 @@ public class ProfileLogin : MonoBehaviour
                 }
             }
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.INTERNET_UNAVAILABLE)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE)
         {
             panelGeneralMessage.show(GameSetting.GetLocalizedString("Oops!"),
                                         GameSetting.GetLocalizedString("You are currently offline."),
                                         PanelGeneralMessageScript.Category.NOCONNECTION);
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.TIMEOUT)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_TIME_OUT)
         {
             panelGeneralMessage.show(GameSetting.GetLocalizedString("We're sorry, but..."), GameSetting.GetLocalizedString("We’re having trouble connecting you to our servers. Please check if your internet connection is stable."), PanelGeneralMessageScript.Category.NOCONNECTION);
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.SERVER_ERROR)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_ERROR)
         {
             if (jsonString.Contains("on a web browser"))
             {
@@ -832,7 +832,7 @@ public class ProfileLogin : MonoBehaviour
         var b = PlayerPrefs.GetString("StudentPasswordFromParentPortal");
 
         print("username : " + a);
-        TrackZapEvent.TrackEvent(TrackZapEvent.Category.ACCOUNT, "Play from new signup", "clicked");
+        TrackZapEvent.TrackEvent(TrackZapEvent.Category.NEW_LOGIN, "Play from new signup", "clicked");
         SceneTransition.Instance.LoadScene("#newlogin");
     }
 
@@ -849,7 +849,7 @@ public class ProfileLogin : MonoBehaviour
         var c = PlayerPrefs.GetString("StudentgradeFromParentPortal");
 
         print("username : " + a);
-        TrackZapEvent.TrackEvent(TrackZapEvent.Category.ACCOUNT, "Play from new signup", "clicked");
+        TrackZapEvent.TrackEvent(TrackZapEvent.Category.NEW_LOGIN, "Play from new signup", "clicked");
 
 
         //closecreatedpanel
@@ -1477,7 +1477,7 @@ public class ProfileLogin : MonoBehaviour
         if (statusType == WWWProcessor.ResponseStatusType.SUCCESS)
         {
             Debug.Log("POST Success");
-            TrackZapEvent.TrackEvent(TrackZapEvent.Category.ACCOUNT, "PlayerPref Login Success", "Success with username : " + inputUsername_Student.value);
+            TrackZapEvent.TrackEvent(TrackZapEvent.Category.NEW_LOGIN, "PlayerPref Login Success", "Success with username : " + inputUsername_Student.value);
             ProfileLoginUsernamelbl.text = PlayerPrefs.GetString("LastLoginUsername");
             ProfileLoginGradelbl.text = "Grade " + jsonStudent.data.game_profile[0].grade;
             ProfileLoginInputPassword.value = PlayerPrefs.GetString("LastLoginPassword");
@@ -1560,7 +1560,7 @@ public class ProfileLogin : MonoBehaviour
             }
             else
             {
-                TrackZapEvent.TrackEvent(TrackZapEvent.Category.ACCOUNT, "Student Login", PlayerPrefs.GetString("LastLoginUsername") + " from playerpref have error");
+                TrackZapEvent.TrackEvent(TrackZapEvent.Category.NEW_LOGIN, "Student Login", PlayerPrefs.GetString("LastLoginUsername") + " from playerpref have error");
             }
         }
     }
@@ -1572,7 +1572,7 @@ public class ProfileLogin : MonoBehaviour
         {
             jsonStudent = JsonConvert.DeserializeObject<JsonResponse_StudentLogin>(jsonString);
             Debug.Log("POST Success");
-            TrackZapEvent.TrackEvent(TrackZapEvent.Category.ACCOUNT, "Profile Found", "Success with username : " + inputUsername_Student.value);
+            TrackZapEvent.TrackEvent(TrackZapEvent.Category.NEW_LOGIN, "Profile Found", "Success with username : " + inputUsername_Student.value);
             ProfileLoginUsernamelbl.text = inputUsername_Student.value;
             ProfileLoginGradelbl.text = "Grade " + jsonStudent.data.game_profile[0].grade;
             ProfileLoginInputPassword.value = inputPassword_Student.value;
@@ -1705,7 +1705,7 @@ public class ProfileLogin : MonoBehaviour
                     if (jsonStudent.data.game_profile[1].login_reward.coins != 0)
                     {
                         PlayerPrefs.SetInt(jsonStudent.data.game_profile[0].username + "loginreward", jsonStudent.data.game_profile[1].login_reward.coins);
-                        TrackZapEvent.TrackEvent(TrackZapEvent.Category.NOTIFICATION, "received login reward from api", "energy 0, coins " + jsonStudent.data.game_profile[1].login_reward.coins);
+                        TrackZapEvent.TrackEvent(TrackZapEvent.Category.DAILY_BONUS, "received login reward from api", "energy 0, coins " + jsonStudent.data.game_profile[1].login_reward.coins);
                         PlayerPrefs.SetString(PlayerPrefs.GetString("X-game-code") + "mission1_id&completed", "0");
                         PlayerPrefs.SetString(PlayerPrefs.GetString("X-game-code") + "mission2_id&completed", "0");
                         PlayerPrefs.SetInt(PlayerPrefs.GetString("X-game-code") + "DailyMissionAllCompletedissionAllCompleted", 0);
@@ -1713,7 +1713,7 @@ public class ProfileLogin : MonoBehaviour
                     else if (jsonStudent.data.game_profile[1].login_reward.energy != 0)
                     {
                         PlayerPrefs.SetInt(jsonStudent.data.game_profile[0].username + "loginreward", jsonStudent.data.game_profile[1].login_reward.energy);
-                        TrackZapEvent.TrackEvent(TrackZapEvent.Category.NOTIFICATION, "received login reward from api", "energy 1, coins 0");
+                        TrackZapEvent.TrackEvent(TrackZapEvent.Category.DAILY_BONUS, "received login reward from api", "energy 1, coins 0");
                         PlayerPrefs.SetString(PlayerPrefs.GetString("X-game-code") + "mission1_id&completed", "0");
                         PlayerPrefs.SetString(PlayerPrefs.GetString("X-game-code") + "mission2_id&completed", "0");
                         PlayerPrefs.SetInt(PlayerPrefs.GetString("X-game-code") + "DailyMissionAllCompletedissionAllCompleted", 0);
@@ -1729,20 +1729,20 @@ public class ProfileLogin : MonoBehaviour
                 }
             }
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.LOGIN_FAILURE)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_ERROR)
         {
             Debug.Log("POST Failed");
-            TrackZapEvent.TrackEvent(TrackZapEvent.Category.ACCOUNT, "Student Login", "Failed with username : " + inputUsername_Student.value);
+            TrackZapEvent.TrackEvent(TrackZapEvent.Category.NEW_LOGIN, "Student Login", "Failed with username : " + inputUsername_Student.value);
             panelGeneralMessage.show(GameSetting.GetLocalizedString("Something's missing..."),
             GameSetting.GetLocalizedString("We can't find that username or password in our records. Make sure you've put it in correctly!"), PanelGeneralMessageScript.Category.WARNING);
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.INTERNET_UNAVAILABLE)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE)
         {
             panelGeneralMessage.show(GameSetting.GetLocalizedString("Oops"),
                                         GameSetting.GetLocalizedString("You are currently offline."),
                                         PanelGeneralMessageScript.Category.NOCONNECTION);
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.TIMEOUT)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_TIME_OUT)
         {
             panelGeneralMessage.show(GameSetting.GetLocalizedString("We're sorry, but..."), GameSetting.GetLocalizedString("We’re having trouble connecting you to our servers. Please check if your internet connection is stable."), PanelGeneralMessageScript.Category.NOCONNECTION);
         }
@@ -1775,7 +1775,7 @@ public class ProfileLogin : MonoBehaviour
         {
             jsonStudent = JsonConvert.DeserializeObject<JsonResponse_StudentLogin>(jsonString);
             Debug.Log("POST Success");
-            TrackZapEvent.TrackEvent(TrackZapEvent.Category.ACCOUNT, "Profile Login", "Success with username : " + inputUsername_Student.value);
+            TrackZapEvent.TrackEvent(TrackZapEvent.Category.NEW_LOGIN, "Profile Login", "Success with username : " + inputUsername_Student.value);
             UserProfileManager.SetCurrentPlayerLoginMode(UserProfileManager.PlayerLoginMode.LOGIN_MODE);
             PlayerPrefs.SetString("LastLoginUsername", ProfileLoginUsernamelbl.text);
             PlayerPrefs.SetString("LastLoginPassword", ProfileLoginInputPassword.value);
@@ -1849,7 +1849,7 @@ public class ProfileLogin : MonoBehaviour
                     if (jsonStudent.data.game_profile[1].login_reward.coins != 0)
                     {
                         PlayerPrefs.SetInt(jsonStudent.data.game_profile[0].username + "loginreward", jsonStudent.data.game_profile[1].login_reward.coins);
-                        TrackZapEvent.TrackEvent(TrackZapEvent.Category.NOTIFICATION, "received login reward from api", "energy 0, coins " + jsonStudent.data.game_profile[1].login_reward.coins);
+                        TrackZapEvent.TrackEvent(TrackZapEvent.Category.DAILY_BONUS, "received login reward from api", "energy 0, coins " + jsonStudent.data.game_profile[1].login_reward.coins);
                         PlayerPrefs.SetString(PlayerPrefs.GetString("X-game-code") + "mission1_id&completed", "0");
                         PlayerPrefs.SetString(PlayerPrefs.GetString("X-game-code") + "mission2_id&completed", "0");
                         PlayerPrefs.SetInt(PlayerPrefs.GetString("X-game-code") + "DailyMissionAllCompletedissionAllCompleted", 0);
@@ -1857,7 +1857,7 @@ public class ProfileLogin : MonoBehaviour
                     else if (jsonStudent.data.game_profile[1].login_reward.energy != 0)
                     {
                         PlayerPrefs.SetInt(jsonStudent.data.game_profile[0].username + "loginreward", jsonStudent.data.game_profile[1].login_reward.energy);
-                        TrackZapEvent.TrackEvent(TrackZapEvent.Category.NOTIFICATION, "received login reward from api", "energy 1, coins 0");
+                        TrackZapEvent.TrackEvent(TrackZapEvent.Category.DAILY_BONUS, "received login reward from api", "energy 1, coins 0");
                         PlayerPrefs.SetString(PlayerPrefs.GetString("X-game-code") + "mission1_id&completed", "0");
                         PlayerPrefs.SetString(PlayerPrefs.GetString("X-game-code") + "mission2_id&completed", "0");
                         PlayerPrefs.SetInt(PlayerPrefs.GetString("X-game-code") + "DailyMissionAllCompletedissionAllCompleted", 0);
@@ -1872,10 +1872,10 @@ public class ProfileLogin : MonoBehaviour
                 Debug.Log(jsonStudent.data.game_profile[1].login_reward.energy);
             }
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.LOGIN_FAILURE)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_ERROR)
         {
             Debug.Log("POST Failed");
-            TrackZapEvent.TrackEvent(TrackZapEvent.Category.ACCOUNT, "Student Login", "Failed with username : " + inputUsername_Student.value);
+            TrackZapEvent.TrackEvent(TrackZapEvent.Category.NEW_LOGIN, "Student Login", "Failed with username : " + inputUsername_Student.value);
             panelGeneralMessage.show(GameSetting.GetLocalizedString("Something's missing..."),
             GameSetting.GetLocalizedString("We can't find that username or password in our records. Make sure you've put it in correctly!"), PanelGeneralMessageScript.Category.WARNING);
             ProfileLoginShowPassword.GetComponent<BoxCollider2D>().enabled = true;
@@ -1884,7 +1884,7 @@ public class ProfileLogin : MonoBehaviour
             ProfileLoginInputPassword.value = string.Empty;
 
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.INTERNET_UNAVAILABLE)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE)
         {
             panelEnterPracticeMode.gameObject.SetActive(true);
             panelEnterPracticeMode.GetComponent<TweenScale>().PlayForward();
@@ -1924,13 +1924,13 @@ public class ProfileLogin : MonoBehaviour
         {
             if (RememberPasswordTick.activeSelf == false)
             {
-                TrackZapEvent.TrackEvent(TrackZapEvent.Category.ACCOUNT, "Remember Password", "Success with username : " + inputUsername_Student.value);
+                TrackZapEvent.TrackEvent(TrackZapEvent.Category.NEW_LOGIN, "Remember Password", "Success with username : " + inputUsername_Student.value);
                 RememberPasswordTick.SetActive(true);
                 ProfileLoginInputPassword.value = RememberPasswordInput.value;
             }
             else
             {
-                TrackZapEvent.TrackEvent(TrackZapEvent.Category.ACCOUNT, "Forget Password", "Success with username : " + inputUsername_Student.value);
+                TrackZapEvent.TrackEvent(TrackZapEvent.Category.NEW_LOGIN, "Forget Password", "Success with username : " + inputUsername_Student.value);
                 RememberPasswordTick.SetActive(false);
                 ProfileLoginInputPassword.value = string.Empty;
 
@@ -1957,18 +1957,18 @@ public class ProfileLogin : MonoBehaviour
             }
             RememberPasswordInput.value = string.Empty;
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.LOGIN_FAILURE || statusType == WWWProcessor.ResponseStatusType.SERVER_ERROR)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_UNAUTHORISED || statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_ERROR)
         {
             Debug.Log("POST Failed");
             panelGeneralMessage.show(GameSetting.GetLocalizedString("Oops"), GameSetting.GetLocalizedString("The password you enter is incorrect."), PanelGeneralMessageScript.Category.WARNING);
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.INTERNET_UNAVAILABLE)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE)
         {
             panelGeneralMessage.show(GameSetting.GetLocalizedString("Oops"),
                                         GameSetting.GetLocalizedString("You are currently offline."),
                                         PanelGeneralMessageScript.Category.NOCONNECTION);
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.TIMEOUT)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_TIME_OUT)
         {
             panelGeneralMessage.show(GameSetting.GetLocalizedString("We're sorry, but..."), GameSetting.GetLocalizedString("We’re having trouble connecting you to our servers. Please check if your internet connection is stable."), PanelGeneralMessageScript.Category.NOCONNECTION);
         }

@@ -138,14 +138,14 @@ public class SappEngineRoom : MonoBehaviour
         // Parsed before checking status; only the success branch reads the token, and it needs
         // data to be present.
         jsonResponse = JsonConvert.DeserializeObject<JsonResponse_ParentLogin>(jsonString);
-        if (statusType == WWWProcessor.ResponseStatusType.Success)
+        if (statusType == WWWProcessor.ResponseStatusType.SUCCESS)
         {
             Debug.Log("Login Success with email " + ParentLoginEmail.value);
             B2C_SeparatedAppsManager.SaveLoginAccessToken(jsonResponse.data.access_token);
 
             PlayerPrefs.SetString("ParentEmail", ParentLoginEmail.value);
         }
-        else if ((statusType == WWWProcessor.ResponseStatusType.ServerFailed_400) || (statusType == WWWProcessor.ResponseStatusType.ServerFailed_401) || (statusType == WWWProcessor.ResponseStatusType.ServerFailed_500))
+        else if ((statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_ERROR) || (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_UNAUTHORISED) || (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_EXCEPTION))
         {
             return;
         }

@@ -534,26 +534,26 @@ public class SappLogin : MonoBehaviour
         JsonResponse_ParentLogin response = new JsonResponse_ParentLogin();
         response = JsonConvert.DeserializeObject<JsonResponse_ParentLogin>(jsonString);
 
-        if (statusType == WWWProcessor.ResponseStatusType.SUCCESSFUL)
+        if (statusType == WWWProcessor.ResponseStatusType.SUCCESS)
         {
             InputForgotPassword.value = string.Empty;
             PanelForgetPassword1.PlayReverse();
             PanelForgetPassword2.PlayForward();
             ForgotPassword2UI.PlayForward();
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.API_BAD_REQUEST)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_ERROR)
         {
             panelGeneralMessage.show(response.status,
                 response.message,
                 PanelGeneralMessageScript.Category.WARNING);
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.OFFLINE)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE)
         {
             panelGeneralMessage.show(GameSetting.GetLocalizedString("Oops"),
             GameSetting.GetLocalizedString("You are currently offline."),
             PanelGeneralMessageScript.Category.NOCONNECTION);
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.FAILED)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_TIME_OUT)
         {
             panelGeneralMessage.show(GameSetting.GetLocalizedString("We're sorry, but..."),
             GameSetting.GetLocalizedString("We’re having trouble connecting you to our servers. Please check if your internet connection is stable."),
@@ -623,7 +623,7 @@ public class SappLogin : MonoBehaviour
         JsonResponse_ParentLogin response = new JsonResponse_ParentLogin();
         response = JsonConvert.DeserializeObject<JsonResponse_ParentLogin>(jsonString);
 
-        if (statusType == WWWProcessor.ResponseStatusType.SUCCESSFUL)
+        if (statusType == WWWProcessor.ResponseStatusType.SUCCESS)
         {
             Debug.Log("Sign Up Success with email " + ParentSignUpEmail.value);
             PanelParentSignUp.PlayReverse();
@@ -652,19 +652,19 @@ public class SappLogin : MonoBehaviour
             http_ParentLogin();
 
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.API_BAD_REQUEST)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_ERROR)
         {
             panelGeneralMessage.show(response.status,
                 response.message,
                 PanelGeneralMessageScript.Category.WARNING);
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.OFFLINE)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE)
         {
             panelGeneralMessage.show(GameSetting.GetLocalizedString("Oops"),
             GameSetting.GetLocalizedString("You are currently offline."),
             PanelGeneralMessageScript.Category.NOCONNECTION);
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.FAILED)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_TIME_OUT)
         {
             panelGeneralMessage.show(GameSetting.GetLocalizedString("We're sorry, but..."),
             GameSetting.GetLocalizedString("We’re having trouble connecting you to our servers. Please check if your internet connection is stable."),
@@ -717,7 +717,7 @@ public class SappLogin : MonoBehaviour
         JsonResponse_ParentLogin response = new JsonResponse_ParentLogin();
         response = JsonConvert.DeserializeObject<JsonResponse_ParentLogin>(jsonString);
 
-        if (statusType == WWWProcessor.ResponseStatusType.SUCCESSFUL)
+        if (statusType == WWWProcessor.ResponseStatusType.SUCCESS)
         {
             Debug.Log("Login Success with email " + ParentLoginEmail.value);
 
@@ -758,7 +758,7 @@ public class SappLogin : MonoBehaviour
             }
 
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.API_BAD_REQUEST)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_ERROR)
         {
             // A bad request here always shows the fixed 'not found' message rather than the
             // server's text.
@@ -766,13 +766,13 @@ public class SappLogin : MonoBehaviour
             GameSetting.GetLocalizedString("We can't find that email or password in our records. Make sure you've put it in correctly!"),
             PanelGeneralMessageScript.Category.WARNING);
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.OFFLINE)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE)
         {
             panelGeneralMessage.show(GameSetting.GetLocalizedString("Oops"),
             GameSetting.GetLocalizedString("You are currently offline."),
             PanelGeneralMessageScript.Category.NOCONNECTION);
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.FAILED)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_UNAUTHORISED)
         {
             panelGeneralMessage.show(response.status, response.message, PanelGeneralMessageScript.Category.WARNING);
         }
@@ -805,7 +805,7 @@ public class SappLogin : MonoBehaviour
         ParentProfileResponse response = new ParentProfileResponse();
         response = JsonConvert.DeserializeObject<ParentProfileResponse>(jsonString);
 
-        if (statusType == WWWProcessor.ResponseStatusType.SUCCESSFUL)
+        if (statusType == WWWProcessor.ResponseStatusType.SUCCESS)
         {
             Debug.Log("get profile done");
 
@@ -837,17 +837,17 @@ public class SappLogin : MonoBehaviour
                 ClickMainMenuPlayButton();
             }
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.API_BAD_REQUEST)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_ERROR)
         {
             panelGeneralMessage.show(response.status,
                 response.message,
                 PanelGeneralMessageScript.Category.WARNING);
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.OFFLINE)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE)
         {
             panelGeneralMessage.show(response.status, response.message, PanelGeneralMessageScript.Category.WARNING);
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.FAILED)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_UNAUTHORISED)
         {
             panelGeneralMessage.show(response.status, response.message, PanelGeneralMessageScript.Category.WARNING);
         }
@@ -882,7 +882,7 @@ public class SappLogin : MonoBehaviour
         JsonResponse_ProfileCheckIn response = new JsonResponse_ProfileCheckIn();
         response = JsonConvert.DeserializeObject<JsonResponse_ProfileCheckIn>(jsonString);
 
-        if (statusType == WWWProcessor.ResponseStatusType.SUCCESSFUL)
+        if (statusType == WWWProcessor.ResponseStatusType.SUCCESS)
         {
             // Day 0 writes nothing, so keys from an earlier check-in are kept. The game still
             // loads either way.
@@ -921,19 +921,19 @@ public class SappLogin : MonoBehaviour
             LoadGame();
 
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.API_BAD_REQUEST)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_ERROR)
         {
             panelGeneralMessage.show(response.status,
                 response.message,
                 PanelGeneralMessageScript.Category.WARNING);
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.OFFLINE)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE)
         {
             panelGeneralMessage.show(GameSetting.GetLocalizedString("Oops"),
             GameSetting.GetLocalizedString("You are currently offline."),
             PanelGeneralMessageScript.Category.NOCONNECTION);
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.FAILED)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_TIME_OUT)
         {
             panelGeneralMessage.show(GameSetting.GetLocalizedString("We're sorry, but..."),
             GameSetting.GetLocalizedString("We’re having trouble connecting you to our servers. Please check if your internet connection is stable."),
@@ -969,7 +969,7 @@ public class SappLogin : MonoBehaviour
         ParentProfileResponse response = new ParentProfileResponse();
         response = JsonConvert.DeserializeObject<ParentProfileResponse>(jsonString);
 
-        if (statusType == WWWProcessor.ResponseStatusType.SUCCESSFUL)
+        if (statusType == WWWProcessor.ResponseStatusType.SUCCESS)
         {
             Debug.Log("create profile done");
 
@@ -996,19 +996,19 @@ public class SappLogin : MonoBehaviour
             }
             PanelKidProfile.PlayReverse();
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.API_BAD_REQUEST)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_ERROR)
         {
             panelGeneralMessage.show(response.status,
                 response.message,
                 PanelGeneralMessageScript.Category.WARNING);
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.OFFLINE)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE)
         {
             panelGeneralMessage.show(GameSetting.GetLocalizedString("Oops"),
             GameSetting.GetLocalizedString("You are currently offline."),
             PanelGeneralMessageScript.Category.NOCONNECTION);
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.FAILED)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_TIME_OUT)
         {
             panelGeneralMessage.show(GameSetting.GetLocalizedString("We're sorry, but..."),
             GameSetting.GetLocalizedString("We’re having trouble connecting you to our servers. Please check if your internet connection is stable."),
@@ -1041,21 +1041,21 @@ public class SappLogin : MonoBehaviour
         ParentProfileResponse response = new ParentProfileResponse();
         response = JsonConvert.DeserializeObject<ParentProfileResponse>(jsonString);
 
-        if (statusType == WWWProcessor.ResponseStatusType.SUCCESSFUL)
+        if (statusType == WWWProcessor.ResponseStatusType.SUCCESS)
         {
             Debug.Log("get specific profile done");
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.API_BAD_REQUEST)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_ERROR)
         {
             panelGeneralMessage.show(response.status,
                 response.message,
                 PanelGeneralMessageScript.Category.WARNING);
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.OFFLINE)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE)
         {
             panelGeneralMessage.show(response.status, response.message, PanelGeneralMessageScript.Category.WARNING);
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.FAILED)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_UNAUTHORISED)
         {
             panelGeneralMessage.show(response.status, response.message, PanelGeneralMessageScript.Category.WARNING);
         }
@@ -1086,7 +1086,7 @@ public class SappLogin : MonoBehaviour
         ParentProfileResponse response = new ParentProfileResponse();
         response = JsonConvert.DeserializeObject<ParentProfileResponse>(jsonString);
 
-        if (statusType == WWWProcessor.ResponseStatusType.SUCCESSFUL)
+        if (statusType == WWWProcessor.ResponseStatusType.SUCCESS)
         {
             Debug.Log("delete profile done");
             // Clearing before refilling means the deleted profile's slot is emptied when the
@@ -1111,19 +1111,19 @@ public class SappLogin : MonoBehaviour
                 profilelist[i].SetProfile(profilelist[i].profiledetails.display_name, profilelist[i].profiledetails.stars.ToString(), profilelist[i].profiledetails.coins.ToString());
             }
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.API_BAD_REQUEST)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_ERROR)
         {
             panelGeneralMessage.show(response.status,
                 response.message,
                 PanelGeneralMessageScript.Category.WARNING);
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.OFFLINE)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE)
         {
             panelGeneralMessage.show(GameSetting.GetLocalizedString("Oops"),
             GameSetting.GetLocalizedString("You are currently offline."),
             PanelGeneralMessageScript.Category.NOCONNECTION);
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.FAILED)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_TIME_OUT)
         {
             panelGeneralMessage.show(GameSetting.GetLocalizedString("We're sorry, but..."),
             GameSetting.GetLocalizedString("We’re having trouble connecting you to our servers. Please check if your internet connection is stable."),
@@ -1163,7 +1163,7 @@ public class SappLogin : MonoBehaviour
         ParentProfileResponse response = new ParentProfileResponse();
         response = JsonConvert.DeserializeObject<ParentProfileResponse>(jsonString);
 
-        if (statusType == WWWProcessor.ResponseStatusType.SUCCESSFUL)
+        if (statusType == WWWProcessor.ResponseStatusType.SUCCESS)
         {
             response = JsonConvert.DeserializeObject<ParentProfileResponse>(jsonString);
 
@@ -1187,19 +1187,19 @@ public class SappLogin : MonoBehaviour
             if (response.data.profiles[1] != null) { profile2.profiledetails = response.data.profiles[1]; profile2.SetProfile(profile2.profiledetails.display_name, profile2.profiledetails.stars.ToString(), profile2.profiledetails.coins.ToString()); }
             if (response.data.profiles[2] != null) { profile3.profiledetails = response.data.profiles[2]; profile3.SetProfile(profile3.profiledetails.display_name, profile3.profiledetails.stars.ToString(), profile3.profiledetails.coins.ToString()); }
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.API_BAD_REQUEST)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_ERROR)
         {
             panelGeneralMessage.show(response.status,
                 response.message,
                 PanelGeneralMessageScript.Category.WARNING);
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.OFFLINE)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE)
         {
             panelGeneralMessage.show(GameSetting.GetLocalizedString("Oops"),
             GameSetting.GetLocalizedString("You are currently offline."),
             PanelGeneralMessageScript.Category.NOCONNECTION);
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.FAILED)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_TIME_OUT)
         {
             panelGeneralMessage.show(GameSetting.GetLocalizedString("We're sorry, but..."),
             GameSetting.GetLocalizedString("We’re having trouble connecting you to our servers. Please check if your internet connection is stable."),

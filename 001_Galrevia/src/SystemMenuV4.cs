@@ -216,7 +216,7 @@ public class SystemMenuV4 : MonoBehaviour
         // displayMap itself already satisfies.
         if (displayMap == false && CheckIfWindowIsOpen() == false)
         {
-            TrackZapEvent.TrackEvent(TrackZapEvent.Category.User, "OpenedFullMap", DateTimeHelper.GetCurrentStandardDateTimeInString());
+            TrackZapEvent.TrackEvent(TrackZapEvent.Category.SYSTEM_MENU, "OpenedFullMap", DateTimeHelper.GetCurrentStandardDateTimeInString());
             displayMap = !displayMap;
         }
         else if (displayMap == true && CheckIfWindowIsOpen() == true)
@@ -238,7 +238,7 @@ public class SystemMenuV4 : MonoBehaviour
         // Later thrusts skip this.
         if (isPlayerInterfaceVisible == false)
         {
-            TrackZapEvent.TrackEvent(TrackZapEvent.Category.User, "TappedScreenToMoveShipFirstTime", DateTimeHelper.GetCurrentStandardDateTimeInString());
+            TrackZapEvent.TrackEvent(TrackZapEvent.Category.SYSTEM_MENU, "TappedScreenToMoveShipFirstTime", DateTimeHelper.GetCurrentStandardDateTimeInString());
             isPlayerInterfaceVisible = true;
             objectPlayerShipHighlight.SetActive(false);
             StartCoroutine("ShowPlayerInterface");
@@ -277,7 +277,7 @@ public class SystemMenuV4 : MonoBehaviour
 
     IEnumerator ShipPushback()
     {
-        TrackZapEvent.TrackEvent(TrackZapEvent.Category.User, "HitFlightBoundary", DateTimeHelper.GetCurrentStandardDateTimeInString());
+        TrackZapEvent.TrackEvent(TrackZapEvent.Category.SYSTEM_MENU, "HitFlightBoundary", DateTimeHelper.GetCurrentStandardDateTimeInString());
         speedThrustCurrent = 0.0f;
         allowPlayerControl = false;
         Vector3 impactDir = objectPlayerShip.transform.up.normalized;
@@ -591,7 +591,7 @@ public class SystemMenuV4 : MonoBehaviour
 
     void GivePlayerControl()
     {
-        TrackZapEvent.TrackEvent(TrackZapEvent.Category.User, "GainShipControl", DateTimeHelper.GetCurrentStandardDateTimeInString());
+        TrackZapEvent.TrackEvent(TrackZapEvent.Category.SYSTEM_MENU, "GainShipControl", DateTimeHelper.GetCurrentStandardDateTimeInString());
         audioMusic.Play();
         objectPlayerShip.SetActive(true);
         mCameraFollow = CameraFollow.PlayerShip;
@@ -621,7 +621,7 @@ public class SystemMenuV4 : MonoBehaviour
 
     IEnumerator PlayIntroCutscene()
     {
-        TrackZapEvent.TrackEvent(TrackZapEvent.Category.User, "IntroCutscenePlayed", DateTimeHelper.GetCurrentStandardDateTimeInString());
+        TrackZapEvent.TrackEvent(TrackZapEvent.Category.SYSTEM_MENU, "IntroCutscenePlayed", DateTimeHelper.GetCurrentStandardDateTimeInString());
 
         objectPanelIntroCutscene.SetActive(true);
         yield return null;
@@ -672,7 +672,7 @@ public class SystemMenuV4 : MonoBehaviour
     {
         if (skipCutscene == false)
         {
-            TrackZapEvent.TrackEvent(TrackZapEvent.Category.Input, "IntroCutsceneSkipped", DateTimeHelper.GetCurrentStandardDateTimeInString());
+            TrackZapEvent.TrackEvent(TrackZapEvent.Category.SYSTEM_MENU, "IntroCutsceneSkipped", DateTimeHelper.GetCurrentStandardDateTimeInString());
             PlaySound(clipButtonAdvance, 1.0f);
         }
         skipCutscene = true;
@@ -789,19 +789,19 @@ public class SystemMenuV4 : MonoBehaviour
     public void PanelRecordsSwitchTab0()
     {
         PanelRecordsSwitchTab(0);
-        TrackZapEvent.TrackEvent(TrackZapEvent.Category.User, "OpenProfileDashboard", DateTimeHelper.GetCurrentStandardDateTimeInString());
+        TrackZapEvent.TrackEvent(TrackZapEvent.Category.SYSTEM_MENU, "OpenProfileDashboard", DateTimeHelper.GetCurrentStandardDateTimeInString());
     }
 
     public void PanelRecordsSwitchTab1()
     {
         PanelRecordsSwitchTab(1);
-        TrackZapEvent.TrackEvent(TrackZapEvent.Category.User, "OpenShipSelection", DateTimeHelper.GetCurrentStandardDateTimeInString());
+        TrackZapEvent.TrackEvent(TrackZapEvent.Category.SYSTEM_MENU, "OpenShipSelection", DateTimeHelper.GetCurrentStandardDateTimeInString());
     }
 
     public void PanelRecordsSwitchTab2()
     {
         PanelRecordsSwitchTab(2);
-        TrackZapEvent.TrackEvent(TrackZapEvent.Category.User, "OpenUnopenableScreen", DateTimeHelper.GetCurrentStandardDateTimeInString());
+        TrackZapEvent.TrackEvent(TrackZapEvent.Category.SYSTEM_MENU, "OpenUnopenableScreen", DateTimeHelper.GetCurrentStandardDateTimeInString());
     }
 
     public void PanelRecordsSwitchTab(int tab)
@@ -1005,7 +1005,7 @@ public class SystemMenuV4 : MonoBehaviour
         {
             return;
         }
-        TrackZapEvent.TrackEvent(TrackZapEvent.Category.User, "OpenJigsawPuzzleCollection", DateTimeHelper.GetCurrentStandardDateTimeInString());
+        TrackZapEvent.TrackEvent(TrackZapEvent.Category.SYSTEM_MENU, "OpenJigsawPuzzleCollection", DateTimeHelper.GetCurrentStandardDateTimeInString());
         panelJigsawPuzzlePieces.gameObject.SetActive(true);
         panelJigsawPuzzlePieces.GetComponent<UITweener>().ResetToBeginning();
         panelJigsawPuzzlePieces.GetComponent<UITweener>().PlayForward();
@@ -1101,7 +1101,7 @@ public class SystemMenuV4 : MonoBehaviour
         {
             return;
         }
-        TrackZapEvent.TrackEvent(TrackZapEvent.Category.User, "OpenSettingsMenu", DateTimeHelper.GetCurrentStandardDateTimeInString());
+        TrackZapEvent.TrackEvent(TrackZapEvent.Category.SYSTEM_MENU, "OpenSettingsMenu", DateTimeHelper.GetCurrentStandardDateTimeInString());
         PlaySound(clipButtonAdvance, 1.0f);
         panelSettings.gameObject.SetActive(true);
         panelSettings.GetComponent<UITweener>().ResetToBeginning();
@@ -1126,7 +1126,7 @@ public class SystemMenuV4 : MonoBehaviour
         {
             return;
         }
-        TrackZapEvent.TrackEvent(TrackZapEvent.Category.User, "ChangedNameInSettingsMenu", inputSettingsNameChange.value + " | " + DateTimeHelper.GetCurrentStandardDateTimeInString());
+        TrackZapEvent.TrackEvent(TrackZapEvent.Category.SYSTEM_MENU, "ChangedNameInSettingsMenu", inputSettingsNameChange.value + " | " + DateTimeHelper.GetCurrentStandardDateTimeInString());
         PlaySound(clipButtonAdvance, 1.0f);
         foreach (UILabel x in labelPlayerName)
         {
@@ -1271,14 +1271,14 @@ public class SystemMenuV4 : MonoBehaviour
         GameSystemDataManagement_Data.data.Reset();
         panelCollisionBlocker.gameObject.SetActive(true);
         SceneTransitionV4.SceneLoad(stringSceneNameTitle, 0);
-        TrackZapEvent.TrackEvent(TrackZapEvent.Category.User, "ResetAllData", DateTimeHelper.GetCurrentStandardDateTimeInString());
+        TrackZapEvent.TrackEvent(TrackZapEvent.Category.SYSTEM_MENU, "ResetAllData", DateTimeHelper.GetCurrentStandardDateTimeInString());
     }
 
     public void PanelDebugToggle()
     {
         if (panelDebugMenu.gameObject.activeSelf == false)
         {
-            TrackZapEvent.TrackEvent(TrackZapEvent.Category.User, "OpenDebugMenu", DateTimeHelper.GetCurrentStandardDateTimeInString());
+            TrackZapEvent.TrackEvent(TrackZapEvent.Category.SYSTEM_MENU, "OpenDebugMenu", DateTimeHelper.GetCurrentStandardDateTimeInString());
         }
         PlaySound(clipButtonAdvance, 1.0f);
         panelDebugMenu.gameObject.SetActive(!panelDebugMenu.gameObject.activeSelf);
@@ -1324,7 +1324,7 @@ public class SystemMenuV4 : MonoBehaviour
         {
             return;
         }
-        TrackZapEvent.TrackEvent(TrackZapEvent.Category.User, "ReturnToTitleScreen", DateTimeHelper.GetCurrentStandardDateTimeInString());
+        TrackZapEvent.TrackEvent(TrackZapEvent.Category.SYSTEM_MENU, "ReturnToTitleScreen", DateTimeHelper.GetCurrentStandardDateTimeInString());
         GameSystemDataManagement_Data.data.playerShipLastPos = objectPlayerShip.transform.localPosition;
         GameSystemDataManagement.Save();
         panelCollisionBlocker.gameObject.SetActive(true);
@@ -1661,7 +1661,7 @@ public class SystemMenuV4 : MonoBehaviour
         {
             return;
         }
-        TrackZapEvent.TrackEvent(TrackZapEvent.Category.User, "PlaySFX", x.name + " | " + DateTimeHelper.GetCurrentStandardDateTimeInString());
+        TrackZapEvent.TrackEvent(TrackZapEvent.Category.SYSTEM_MENU, "PlaySFX", x.name + " | " + DateTimeHelper.GetCurrentStandardDateTimeInString());
         aSrc.PlayOneShot(x, volume);
     }
 
@@ -1711,7 +1711,7 @@ public class SystemMenuV4 : MonoBehaviour
     }
     IEnumerator cEnterSelectedPlanet()
     {
-        TrackZapEvent.TrackEvent(TrackZapEvent.Category.User, "EnterPlanet", planetCurrentSelected.planetInfoHeader + " (" + planetCurrentSelected.planetSceneName + ")");
+        TrackZapEvent.TrackEvent(TrackZapEvent.Category.SYSTEM_MENU, "EnterPlanet", planetCurrentSelected.planetInfoHeader + " (" + planetCurrentSelected.planetSceneName + ")");
 
         enteringPlanet = true;
         panelShipLandParticle.gameObject.SetActive(true);

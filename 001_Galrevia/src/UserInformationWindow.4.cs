@@ -336,7 +336,7 @@ public partial class UserInformationWindow : MonoBehaviour
 
 	private IEnumerator _CheckQuizStatus(WWWProcessor.ResponseStatusType statusType, string jsonString, bool isGuest)
 	{
-		if (statusType == WWWProcessor.ResponseStatusType.RESPONSE_FAIL)
+		if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_ERROR)
 		{
 			yield break;
 		}
@@ -490,24 +490,24 @@ public partial class UserInformationWindow : MonoBehaviour
 
 	private void __CheckQuizStatus(WWWProcessor.ResponseStatusType statusType, string jsonString)
 	{
-		if (statusType == WWWProcessor.ResponseStatusType.RESPONSE_SUCCESS)
+		if (statusType == WWWProcessor.ResponseStatusType.SUCCESS)
 		{
 			UserInformationWindow.sQuizNotification = JsonConvert.DeserializeObject<UserInformationWindow.QuizNotification>(jsonString);
 			return;
 		}
-		if (statusType == WWWProcessor.ResponseStatusType.RESPONSE_FAIL)
+		if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_ERROR)
 		{
 			// Every failure is turned into a "fail" status so the waiting loop in _CheckQuizStatus
 			// can move on to the next quiz.
 			UserInformationWindow.sQuizNotification = JsonConvert.DeserializeObject<UserInformationWindow.QuizNotification>("{\"status\":\"fail\"}");
 			return;
 		}
-		if (statusType == WWWProcessor.ResponseStatusType.RESPONSE_NETWORK_ERROR)
+		if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE)
 		{
 			UserInformationWindow.sQuizNotification = JsonConvert.DeserializeObject<UserInformationWindow.QuizNotification>("{\"status\":\"fail\"}");
 			return;
 		}
-		if (statusType == WWWProcessor.ResponseStatusType.RESPONSE_TIMEOUT)
+		if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_TIME_OUT)
 		{
 			UserInformationWindow.sQuizNotification = JsonConvert.DeserializeObject<UserInformationWindow.QuizNotification>("{\"status\":\"fail\"}");
 		}
@@ -533,7 +533,7 @@ public partial class UserInformationWindow : MonoBehaviour
 
 	private void _CloseQuizNotification(WWWProcessor.ResponseStatusType statusType, string jsonString)
 	{
-		if (statusType == WWWProcessor.ResponseStatusType.RESPONSE_SUCCESS)
+		if (statusType == WWWProcessor.ResponseStatusType.SUCCESS)
 		{
 			// The new total is read back from the label's current text, so the label must hold a
 			// plain integer here, or int.Parse throws. The reward added is the one parsed when the
@@ -542,19 +542,19 @@ public partial class UserInformationWindow : MonoBehaviour
 			base.StartCoroutine(this.CoinIncreaseEffect(int.Parse(this.labelUserInfo4.text), coinEnd));
 			return;
 		}
-		if (statusType == WWWProcessor.ResponseStatusType.RESPONSE_FAIL)
+		if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_ERROR)
 		{
 			ZapRalbeMexUtility.ShowGameMessageBox("ERROR", "Failed To Connect To Server. Make Sure You're Connected To The Internet.", true, null);
 			this.DisplayMessage("Failed To Connect To Server. Make Sure You're Connected To The Internet.", "ERROR");
 			return;
 		}
-		if (statusType == WWWProcessor.ResponseStatusType.RESPONSE_NETWORK_ERROR)
+		if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE)
 		{
 			ZapRalbeMexUtility.ShowGameMessageBox("ERROR", "Failed To Connect To Server. Make Sure You're Connected To The Internet.", true, null);
 			this.DisplayMessage("Failed To Connect To Server. Make Sure You're Connected To The Internet.", "ERROR");
 			return;
 		}
-		if (statusType == WWWProcessor.ResponseStatusType.RESPONSE_TIMEOUT)
+		if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_TIME_OUT)
 		{
 			ZapRalbeMexUtility.ShowGameMessageBox("ERROR", jsonString, true, null);
 			this.DisplayMessage(jsonString, "ERROR");

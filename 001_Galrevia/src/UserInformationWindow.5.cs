@@ -215,7 +215,7 @@ public partial class UserInformationWindow : MonoBehaviour
 		}
 
 		TrackZapEvent.TrackEvent(
-			TrackZapEvent.Category.ToC, 
+			TrackZapEvent.Category.SYSTEM_MENU, 
 			"Click on Table of Content", 
 			"Good Job"
 		);
@@ -782,7 +782,7 @@ public partial class UserInformationWindow : MonoBehaviour
 
 	public void PurchaseGradeKeySubscribe()
 	{
-        TrackZapEvent.TrackEvent(TrackZapEvent.Category.Purchase, "Press Buy", "Grade" + stringSelectedGrade);
+        TrackZapEvent.TrackEvent(TrackZapEvent.Category.PURCHASE_SUBSCRIPTION, "Press Buy", "Grade" + stringSelectedGrade);
 		Debug.Log("PurchaseGradeKeySubscribe");
 
 		if (stringSelectedGrade == "all")

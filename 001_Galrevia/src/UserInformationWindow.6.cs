@@ -123,8 +123,8 @@ public partial class UserInformationWindow : MonoBehaviour
 	void __ClassQuizSubmit(WWWProcessor.ResponseStatusType statusType, string jsonString)
 	{		
 		// AlreadySeen is handled like Success, so a cached reply still shows the join result.
-		if (statusType == WWWProcessor.ResponseStatusType.Success ||
-			statusType == WWWProcessor.ResponseStatusType.AlreadySeen)	
+		if (statusType == WWWProcessor.ResponseStatusType.SUCCESS ||
+			statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_ERROR)	
 		{
 			ClassCodeFeedback result = JsonConvert.DeserializeObject<ClassCodeFeedback>(jsonString);
 
@@ -147,11 +147,11 @@ public partial class UserInformationWindow : MonoBehaviour
 				DisplayMessage (result.message, result.status.ToUpper());
 		}
 		else
-		if (statusType == WWWProcessor.ResponseStatusType.Timeout) 
+		if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_TIME_OUT) 
 			DisplayMessage("Server Timeout",
 			              "ERROR");
 		else
-		if (statusType == WWWProcessor.ResponseStatusType.NoConnection) 
+		if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE) 
 			DisplayMessage("Failed To Connect To Server. Make Sure You're Connected To The Internet.",
 			              "ERROR");
 

@@ -799,7 +799,7 @@ public partial class UserInformationWindow : MonoBehaviour {
 	private void OnReconnectingToInternetInPracticeModeComplete(WWWProcessor.ResponseStatusType statusType, string jsonString) {
 		
 		// retry to connect to the server if first time is fail
-		if (statusType == WWWProcessor.ResponseStatusType.FormatError) {
+		if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE) {
 			
 			if (reconnectingToInternetInPracticeModeAttemptNumber == 0) {
 				
@@ -827,7 +827,7 @@ public partial class UserInformationWindow : MonoBehaviour {
 		
 		// On success the login mode switches to INTERNET and the scene reloads; on failure the
 		// claim button is enabled again, since it was disabled when reconnecting began.
-		if (statusType != WWWProcessor.ResponseStatusType.FormatError) {
+		if (statusType != WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE) {
 			
 			UserProfileManager.SetCurrentPlayerLoginMode(UserProfileManager.PlayerLoginMode.INTERNET);
 		

@@ -758,7 +758,7 @@ public partial class UserInformationWindow : MonoBehaviour
             }
             else
             {
-                if (statusType == WWWProcessor.ResponseStatusType.FAIL_TO_CONNECT)
+                if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE)
                 {
                     // A connection failure is shown only in online mode.
                     if (UserProfileManager.GetCurrentPlayerLoginMode() == UserProfileManager.PlayerLoginMode.Online)
@@ -766,18 +766,18 @@ public partial class UserInformationWindow : MonoBehaviour
                         DisplayMessage("Failed To Connect To Server. Make Sure You're Connected To The Internet.", "ERROR");
                     }
                 }
-                else if (statusType == WWWProcessor.ResponseStatusType.TIMEOUT)
+                else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_TIME_OUT)
                 {
                     DisplayMessage("Failed To Connect To Server. Time out.", "ERROR");
                 }
-                else if (statusType == WWWProcessor.ResponseStatusType.NORMAL_FAIL)
+                else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_ERROR)
                 {
                     // A normal failure still carries a JSON body, and its message is shown to the
                     // player.
                     UserMap.currentUserMapResponse = JsonConvert.DeserializeObject<UserMap.JsonResponsePSM>(jsonString);
                     DisplayMessage(UserMap.currentUserMapResponse.message, "ERROR");
                 }
-                else if (statusType == WWWProcessor.ResponseStatusType.FAIL_TECHNICAL)
+                else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_TECHNICAL_ISSUE)
                 {
                     DisplayMessage("Failed To Connect To Server. Failed with technical issue.", "ERROR");
                 }

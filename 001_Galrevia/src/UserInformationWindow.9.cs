@@ -403,25 +403,25 @@ public partial class UserInformationWindow : MonoBehaviour
             
         switch (intLastGrade) {
             case 0: {
-                selectedGrade = GameSetup.GameGrade.Kinder;
+                selectedGrade = GameSetup.GameGrade.KINDERGARTEN;
                 break;
             } case 1: {
-                selectedGrade = GameSetup.GameGrade.One;
+                selectedGrade = GameSetup.GameGrade.ONE;
                 break;
             } case 2: {
-                selectedGrade = GameSetup.GameGrade.Two;
+                selectedGrade = GameSetup.GameGrade.TWO;
                 break;
             } case 3: {
-                selectedGrade = GameSetup.GameGrade.Three;
+                selectedGrade = GameSetup.GameGrade.THREE;
                 break;
             } case 4: {
-                selectedGrade = GameSetup.GameGrade.Four;
+                selectedGrade = GameSetup.GameGrade.FOUR;
                 break;
             } case 5: {
-                selectedGrade = GameSetup.GameGrade.Five;
+                selectedGrade = GameSetup.GameGrade.FIVE;
                 break;
             } case 6: {
-                selectedGrade = GameSetup.GameGrade.Six;
+                selectedGrade = GameSetup.GameGrade.SIX;
                 break;
             }
         }

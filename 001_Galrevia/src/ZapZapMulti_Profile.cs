@@ -257,15 +257,15 @@ public class ZapZapMulti_Profile : MonoBehaviour
 
             Debug.Log("Multiplayer Profile Ready");
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.ERROR_UNKNOWN)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_TECHNICAL_ISSUE)
         {
             ZapRalbeMexUtility.ShowGameMessageBox("ERROR", "An Unexpected Error Has Occurred. Please Try Again.", true, AfterPressTimeOutPopUp);
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.ERROR_NO_INTERNET)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE)
         {
             ZapRalbeMexUtility.ShowGameMessageBox("ERROR", "Failed To Connect To Server. Make Sure You're Connected To The Internet.", true, AfterPressTimeOutPopUp);
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.ERROR_NON_RESPONSE)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_TIME_OUT)
         {
             ZapRalbeMexUtility.ShowGameMessageBox("ERROR", "Failed To Connect To Server. Make Sure You're Connected To The Internet.", true, AfterPressTimeOutPopUp);
         }

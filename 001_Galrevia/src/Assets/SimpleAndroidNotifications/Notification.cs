@@ -19,11 +19,11 @@ namespace Assets.SimpleAndroidNotifications
             // launch logs nothing.
             if (NotificationManager.GetNotificationCallback() != null && NotificationManager.GetNotificationCallback().Data == "EnergyRecharged")
             {
-                TrackZapEvent.TrackEvent(TrackZapEvent.Category.PushNotification, "ClickOnEnergyRechargedNotification", "ClickOnEnergyRechargedNotification");
+                TrackZapEvent.TrackEvent(TrackZapEvent.Category.APP_LAUNCH, "ClickOnEnergyRechargedNotification", "ClickOnEnergyRechargedNotification");
             }
             else if (NotificationManager.GetNotificationCallback() != null && NotificationManager.GetNotificationCallback().Data == "24HourReminder")
             {
-                TrackZapEvent.TrackEvent(TrackZapEvent.Category.PushNotification, "ClickOn24HourReminderNotification", "ClickOn24HourReminderNotification");
+                TrackZapEvent.TrackEvent(TrackZapEvent.Category.APP_LAUNCH, "ClickOn24HourReminderNotification", "ClickOn24HourReminderNotification");
             }
         }
 
@@ -109,7 +109,7 @@ namespace Assets.SimpleAndroidNotifications
                 };
                 // Hours drops whole days, so a delay over 24 hours is logged with only its
                 // remainder.
-                TrackZapEvent.TrackEvent(TrackZapEvent.Category.PushNotification, TimeDuration.Hours.ToString() + " later notification energy full", TimeDuration.Hours.ToString() + " later notification energy full");
+                TrackZapEvent.TrackEvent(TrackZapEvent.Category.APP_LAUNCH, TimeDuration.Hours.ToString() + " later notification energy full", TimeDuration.Hours.ToString() + " later notification energy full");
                 NotificationManager.SendCustom(notificationParmas);
 
                 // Reuses Id 0 with the same delay and callback data, differing only in its small
@@ -217,7 +217,7 @@ namespace Assets.SimpleAndroidNotifications
                 ExecuteMode = NotificationExecuteMode.Inexact,
                 CallbackData = "EnergyRecharged",
             };
-            TrackZapEvent.TrackEvent(TrackZapEvent.Category.PushNotification, "23 hour later notification come out", "23 hour later notification come out");
+            TrackZapEvent.TrackEvent(TrackZapEvent.Category.APP_LAUNCH, "23 hour later notification come out", "23 hour later notification come out");
             NotificationManager.SendCustom(notificationParmas);
         }
 

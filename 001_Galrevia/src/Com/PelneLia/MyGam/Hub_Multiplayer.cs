@@ -94,15 +94,15 @@ namespace Com.PelneLia.MyGam
         #region APICall
         public void getcharapi(WWWProcessor.ResponseStatusType statusType, string jsonstring)
         {
-            if (statusType == WWWProcessor.ResponseStatusType.ERROR_FROM_SERVER ||
-                    statusType == WWWProcessor.ResponseStatusType.NETWORK_ERROR ||
-                    statusType == WWWProcessor.ResponseStatusType.TIMEOUT)
+            if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_ERROR ||
+                    statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE ||
+                    statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_TIME_OUT)
             {
                 // A server, network or timeout error leaves the lobby locked behind this panel.
                 failgetapipanel.SetActive(true);
 
             }
-            else if (statusType == WWWProcessor.ResponseStatusType.SUCCESSFUL)
+            else if (statusType == WWWProcessor.ResponseStatusType.SUCCESS)
             {
                 Debug.Log("deserial  " + jsonstring);
                 JsonResponse jsonResponse = JsonConvert.DeserializeObject<JsonResponse>(jsonstring);
