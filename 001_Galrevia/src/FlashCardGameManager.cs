@@ -658,7 +658,7 @@ public class FlashCardGameManager : GameManager_ZapZapMath
         yield return new WaitForSeconds (1f);
         // In the Nolimit mode a single wrong round resets the correct count and ends the game.
         // Every other case moves on to the next question.
-        if (!(isCorrect) && (gameTypeID == GameSetting.GameTypeID.Nolimit)) {
+        if (!(isCorrect) && (gameTypeID == GameSetting.GameTypeID.ACCURACY)) {
             ResetUserCorrectCount ();
             EndGame ();
         }

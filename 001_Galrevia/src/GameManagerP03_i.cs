@@ -179,7 +179,7 @@ public class GameManagerP03_i : MonoBehaviour
         lblUserScore.GetComponent<UILabel>().text = userScore;
         TweenScale.Begin(lblUserScore, 0.5f, new Vector3(1, 1, 1));
 
-        if (!isCorrect && gameTypeID == GameSetting.GameTypeID.STORY)
+        if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {
             userCorrectCount = 0;
             StartCoroutine(endAnim());

@@ -778,7 +778,7 @@ public class GameManagerP07 : MonoBehaviour
 
         // In the P07302 game type, the first wrong answer ends the round, with the correct count
         // set to zero before scoring.
-        if (!isCorrect && gameTypeID == GameSetting.GameTypeID.P07302)
+        if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {
             userCorrectCount = 0;
             showEndResult();

@@ -775,7 +775,7 @@ public class GameManagerP10 : MonoBehaviour {
 
         // On a HardPlanet, one wrong answer ends the run and clears the correct count before
         // scoring.
-        if (!isCorrect && gameTypeID == GameSetting.GameTypeID.HardPlanet)
+        if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {
             userCorrectCount = 0;
             StartCoroutine(endAnim());

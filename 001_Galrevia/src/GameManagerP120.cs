@@ -493,7 +493,7 @@ public class GameManagerP120 : MonoBehaviour
 			tp2.method = UITweener.Method.BounceIn;
 
 			// In a daily game the first wrong answer ends the run and sets the correct count to 0.
-			if(isCorrect == false && bool_TutorialBool == false && gameTypeID == GameSetting.GameTypeID.DAILY)
+			if(isCorrect == false && bool_TutorialBool == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 			{
 				userCorrectCount = 0;
 				StartCoroutine(animEnd());

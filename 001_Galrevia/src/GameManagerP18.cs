@@ -511,7 +511,7 @@ public class GameManagerP18 : MonoBehaviour
     yield return new WaitForSeconds (0.4f);
     TweenScale.Begin (lblUserScore, 0.4f, Vector3.one);
     //Wrong in straight line will jump to end animation
-    if (!isCorrect && gameTypeID == GameSetting.GameTypeID.LINE) {
+    if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
       userCorrectCount = 0;
       StartCoroutine (endAnim ());
     } else {

@@ -755,7 +755,7 @@ public class GameManager_AirlineLuggage : GameManager_ZapZapMath {
                             
                 // In timed games the first wrong answer resets the correct count and ends the
                 // game.
-                if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.TIMING) {
+                if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
                     ResetUserCorrectCount();
                     EndGame();
                 }

@@ -1141,7 +1141,7 @@ public class GameManager_AlienFeeder : MonoBehaviour
 
         // General games end on the first wrong answer, with the correct count set to zero before
         // scoring.
-        if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.General)
+        if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {
             userCorrectCount = 0;
             postResult();

@@ -957,7 +957,7 @@ public class GameManager_AlienFeeder_AL : MonoBehaviour {
         // In Puzzle mode one wrong answer ends the game with zero correct answers reported.
         // int_QuestionInt is not advanced, so the count passed to postResult is the index of the
         // failed question; failing the third question gives 2.
-        if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.Puzzle) {
+        if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
             userCorrectCount = 0;
             postResult();
         } else {

@@ -1255,7 +1255,7 @@ public class GameManager_ChooChooDelivery_Old : GameManager_ZapZapMath
 		    	// A wrong answer in a superhero game clears the streak and ends the game. Every
 		    	// other case moves on to the next question.
 		    	if (!isAnswerCorrect)
-                    if (gameTypeID == GameSetting.GameTypeID.SUPERHERO)
+                    if (gameTypeID == GameSetting.GameTypeID.ACCURACY)
 		    	    {
 		    		    ResetUserCorrectCount();
 		    		    EndGame();

@@ -1112,7 +1112,7 @@ public class GameManager_CorrectCollector1 : MonoBehaviour
         // In Medal games the first wrong answer ends the round. The correct count is set to 0
         // before scoring, so an early miss posts a zero-correct result. int_QuestionInt is not
         // advanced, so postResult sees the index of the failed question.
-        if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.Medal)
+        if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {
             userCorrectCount = 0;
             postResult();

@@ -1138,7 +1138,7 @@ public class GameManager_CorrectCollector_AL : GameManager_ZapZapMath
             // game types continue.
             if (!bool_QuestionCorrect)
             {
-                if (gameTypeID == GameSetting.GameTypeID.Single)
+                if (gameTypeID == GameSetting.GameTypeID.ACCURACY)
                 {
                     ResetUserCorrectCount();
                     EndGame();

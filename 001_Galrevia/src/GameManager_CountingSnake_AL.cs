@@ -660,7 +660,7 @@ public class GameManager_CountingSnake_AL : GameManager_ZapZapMath
             yield return new WaitForSeconds(0.2f);
 
             // NOTE: Once wrong, end game (And it will not happen in GOLD RUSH MODE)
-            if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.Classic) { ResetUserCorrectCount(); EndGame(); }
+            if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) { ResetUserCorrectCount(); EndGame(); }
             else NextQuestion();
         }
     }

@@ -1119,7 +1119,7 @@ public class GameManager_DatabarFactoryV2 : GameManager_ZapZapMath
                 #endregion
 
                 // Ends game if game type ID is STAIRS (1)
-                if (isAnswerCorrect == false && gameTypeID == GameSetting.GameTypeID.STAIRS)
+                if (isAnswerCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
                 {
                     ResetUserCorrectCount();
                     EndGame();

@@ -1043,7 +1043,7 @@ public class GameManager_DatalienFactoryV2 : GameManager_ZapZapMath
                 AddUserAnswerIntoList(userAnswer);
                 // In the dynamic game type one wrong answer resets the correct count and ends the
                 // game instead of moving on.
-                if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.DYNAMIC)
+                if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
                 {
                     ResetUserCorrectCount();
                     EndGame();

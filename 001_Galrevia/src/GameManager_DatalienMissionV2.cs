@@ -817,7 +817,7 @@ public class GameManager_DatalienMissionV2 : GameManager_ZapZapMath
 			AddUserAnswerIntoList(userAnswer);
 
 			// Offline play ends on the first wrong answer and clears the correct count.
-			if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.Offline)
+			if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 			{
 				ResetUserCorrectCount();
 				EndGame();

@@ -747,7 +747,7 @@ public class GameManager_DatalienMissionV3 : GameManager_ZapZapMath {
 
                 // In the NORMAL game type a single wrong answer resets the count and ends the
                 // game. Other types move on.
-                if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.NORMAL) {
+                if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
                     ResetUserCorrectCount();
                     EndGame();
                 } else {

@@ -1552,7 +1552,7 @@ public class GameManager_DatalienSpyV3 : GameManager_ZapZapMath
                 AddUserAnswerIntoList(userAnswer);
 
                 // In timed speed-match a single wrong answer resets the count and ends the game.
-                if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.SPEED_MATCH_TIMED)
+                if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
                 {
                     ResetUserCorrectCount();
                     EndGame();

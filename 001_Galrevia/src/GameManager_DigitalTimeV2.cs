@@ -601,7 +601,7 @@ public class GameManager_DigitalTimeV2 : GameManager_ZapZapMath
 
                 // In challenge mode a wrong answer clears the correct count and ends the game.
                 // Otherwise play moves on to the next question.
-                if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.CHALLENGE)
+                if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
                 {
                     ResetUserCorrectCount();
                     EndGame();

@@ -1461,7 +1461,7 @@ public class GameManager_EngineSlotter_Proto: GameManager_ZapZapMath
 
                 // In story mode one wrong answer resets the correct count and ends the game
                 // instead of moving to the next question.
-                if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.STORY) 
+                if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) 
                 {
                     ResetUserCorrectCount();
                     EndGame();

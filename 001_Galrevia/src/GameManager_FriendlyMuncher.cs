@@ -780,7 +780,7 @@ public class GameManager_FriendlyMuncher : GameManager_ZapZapMath
 				AddUserAnswerIntoList(userAnswer);
 				// In the tutoring playground a single wrong answer ends the game and zeroes the
 				// correct count.
-				if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.TutoringPlayground)
+				if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 				{
 					ResetUserCorrectCount();
 					EndGame();

@@ -827,7 +827,7 @@ public class GameManager_JunkComparatorV2 : GameManager_ZapZapMath
 
                 // In set-difficulty games, one wrong answer resets the correct count and ends the
                 // game.
-                if (isAnswerCorrect == false && this.gameTypeID == GameSetting.GameTypeID.SET_DIFFICULTY)
+                if (isAnswerCorrect == false && this.gameTypeID == GameSetting.GameTypeID.ACCURACY)
                 {
                     ResetUserCorrectCount();
                     EndGame();

@@ -1068,7 +1068,7 @@ public class GameManager_JunkDifferenceV2 : GameManager_ZapZapMath
 
 				// In TYPE_1 games, one wrong answer resets the correct count and ends the game.
 				// Otherwise play moves on to the next question.
-				if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.TYPE_1)
+				if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 				{
 					ResetUserCorrectCount();
 					EndGame();

@@ -1019,7 +1019,7 @@ public class GameManager_JunkEstimatorV2 : GameManager_ZapZapMath
                 AddUserAnswerIntoList(userAnswer);
 
                 // In casino games a wrong answer resets the score and ends the game.
-                if(isAnswerCorrect == false && gameTypeID == GameSetting.GameTypeID.CASINO)
+                if(isAnswerCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
                 {
                     ResetUserCorrectCount();
                     EndGame();

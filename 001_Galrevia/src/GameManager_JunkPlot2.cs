@@ -782,7 +782,7 @@ public class GameManager_JunkPlot2 : GameManager_ZapZapMath {
                 AddUserAnswerIntoList(userAnswer);
                 // In the REGULAR game type one wrong answer resets the correct count and ends the
                 // game; other types go on to the next question.
-                if(!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.REGULAR) {
+                if(!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
                     //Reset answer count for progress bar
                     ResetUserCorrectCount();
 

@@ -354,7 +354,7 @@ public class GameManager_NewGameAlt : GameManager_ZapZapMath
 
 				// In the Normal game type a wrong answer resets the correct count and ends the
 				// game. Other types go on to the next question.
-				if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.Normal)
+				if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 				{
 					ResetUserCorrectCount();
 					EndGame();

@@ -718,7 +718,7 @@ public class GameManager_P10_New : GameManager_ZapZapMath
             {
                 // In SquadRace a wrong answer resets the correct count and ends the game; other
                 // game types go on to the next question.
-                if (gameTypeID == GameSetting.GameTypeID.SquadRace)
+                if (gameTypeID == GameSetting.GameTypeID.ACCURACY)
                 {
                     ResetUserCorrectCount();
                     EndGame();

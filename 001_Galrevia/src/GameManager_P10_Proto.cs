@@ -1245,7 +1245,7 @@ public class GameManager_P10_Proto : GameManager_ZapZapMath
 
             // In a quiz game a wrong answer ends the session and clears the correct count.
             // Otherwise play moves to the next question.
-            if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.QUIZ_GAME)
+            if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

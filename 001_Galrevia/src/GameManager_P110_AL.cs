@@ -1103,7 +1103,7 @@ public class GameManager_P110_AL : GameManager_ZapZapMath
         {
             yield return StartCoroutine(UpdateUserScore());
 
-            if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.LuckyOrPropertyDestruction)
+            if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

@@ -919,7 +919,7 @@ public class GameManager_P120_AL : GameManager_ZapZapMath
 
             // In Gold games a wrong answer resets the streak and ends the game instead of moving
             // on.
-            if (!isCorrect && gameTypeID == GameSetting.GameTypeID.Gold)
+            if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

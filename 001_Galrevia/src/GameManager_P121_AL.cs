@@ -1624,7 +1624,7 @@ public class GameManager_P121_AL : GameManager_ZapZapMath
             yield return StartCoroutine(UpdateUserScore());
 
             ////////////////////////if its wrong end game mode
-            if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.NORMAL)
+            if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

@@ -621,7 +621,7 @@ public class GameManager_P135_AL : GameManager_ZapZapMath
 			
 			// In group games a wrong answer resets the correct count and ends the game instead of
 			// moving on.
-			if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.Group)
+			if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 			{
 				ResetUserCorrectCount ();
 				EndGame ();

@@ -1119,7 +1119,7 @@ public class GameManager_P153_AL : GameManager_ZapZapMath
             yield return StartCoroutine(UpdateUserScore());
             // In a time challenge a wrong answer resets the correct count and ends the game;
             // otherwise play moves to the next question.
-            if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.TIME_CHALLENGE)
+            if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

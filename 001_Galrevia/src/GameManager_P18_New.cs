@@ -447,7 +447,7 @@ public class GameManager_P18_New : GameManager_ZapZapMath
         selectedRulerObject.SetActive(false);
 
         // In a post-test, one wrong answer ends the game and resets the correct count.
-        if (!isAnswerCorrect && this.gameTypeID == GameSetting.GameTypeID.PostTest)
+        if (!isAnswerCorrect && this.gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {
             ResetUserCorrectCount();
             EndGame();

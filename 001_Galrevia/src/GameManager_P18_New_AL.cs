@@ -595,7 +595,7 @@ public class GameManager_P18_New_AL : GameManager_ZapZapMath {
 
             // In survival mode the first wrong answer resets the streak and ends the game instead
             // of advancing.
-            if (isAnswerCorrect == false && gameTypeID == GameSetting.GameTypeID.SURVIVAL) {
+            if (isAnswerCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
 				ResetUserCorrectCount();
                 EndGame();
             } else {

@@ -1340,7 +1340,7 @@ jonestweenpos.to = new Vector3(0, -1200, 0);
 
             // In the Focus game type a single wrong bridge ends the game and clears the correct
             // count. Other types continue.
-            if (isAnswerCorrect == false && this.gameTypeID == GameSetting.GameTypeID.Focus)
+            if (isAnswerCorrect == false && this.gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 this.ResetUserCorrectCount();
                 this.EndGame();

@@ -519,7 +519,7 @@ public class GameManager_P198_AL : GameManager_ZapZapMath
             yield return StartCoroutine(UpdateUserScore());
 
             // In assessment, a wrong answer ends the game.
-            if(!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ASSESSMENT)
+            if(!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

@@ -1066,7 +1066,7 @@ public class GameManager_P203_AL : GameManager_ZapZapMath
 
 			// In speed mode a wrong answer ends the game. Otherwise the next question follows.
 			// Adaptive mode advances through its own callbacks set in SetUpGame.
-			if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.SPEED_GAMEMODE)
+			if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 			{
 				ResetUserCorrectCount();
 				EndGame();

@@ -1164,7 +1164,7 @@ public class GameManager_P204_AL : GameManager_ZapZapMath {
 
             // In normal game mode of the NORMAL type, one wrong answer ends the run and resets the
             // correct count. Otherwise the next question follows.
-            if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.NORMAL)
+            if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
 

@@ -586,7 +586,7 @@ public class GameManager_P205_AL : GameManager_ZapZapMath
         {
             yield return StartCoroutine(UpdateUserScore());
             // In Sprint, one wrong answer ends the game and clears the correct count.
-            if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.Sprint)
+            if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

@@ -788,7 +788,7 @@ public class GameManager_P208 : GameManager_ZapZapMath {
         }
 
         // In Survival a wrong answer resets the count and ends the game; otherwise play moves on.
-        if (bool_QuestionCorrect == false && gameTypeID == GameSetting.GameTypeID.Survival) {
+        if (bool_QuestionCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
             ResetUserCorrectCount();
             EndGame();
         } else {

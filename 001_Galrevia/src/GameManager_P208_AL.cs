@@ -1039,7 +1039,7 @@ public class GameManager_P208_AL : GameManager_ZapZapMath
 
             yield return new WaitForSeconds(0.2f);
 
-            if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.Questionnaire)
+            if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

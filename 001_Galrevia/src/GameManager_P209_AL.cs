@@ -3254,7 +3254,7 @@ public class GameManager_P209_AL : GameManager_ZapZapMath {
             yield return StartCoroutine(UpdateUserScore());
             // In the NormalGame type a wrong answer resets the correct count and ends the game.
             // Any other case goes on to the next question.
-            if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.NormalGame)
+            if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

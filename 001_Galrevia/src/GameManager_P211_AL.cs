@@ -957,7 +957,7 @@ public class GameManager_P211_AL : GameManager_ZapZapMath
 
             // In Challenge games a wrong answer resets the correct count and ends the game;
             // otherwise play moves to the next question.
-            if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.Challenge)
+            if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

@@ -1667,7 +1667,7 @@ public class GameManager_P220_AL : GameManager_ZapZapMath
             yield return new WaitForSeconds(0.2f);
 
             // For the mode extra modes, the player will need to reset the APM counter on each mistake.
-            if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.EXTRA)
+            if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
 

@@ -674,7 +674,7 @@ public class GameManager_P222_AL : GameManager_ZapZapMath
         {
             yield return StartCoroutine(UpdateUserScore());
             // In classic mode a single miss ends the game and clears the streak.
-            if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.CLASSIC_MODE)
+            if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

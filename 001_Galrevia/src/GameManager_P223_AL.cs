@@ -222,7 +222,7 @@ public partial class GameManager_P223_AL : GameManager_ZapZapMath {
         aLabelTweenAlpha = a_Label.GetComponent<TweenAlpha>();
 
         // timerBool is only ever set here, so the countdown exists only in TimeAttack games.
-        if (gameTypeID == GameSetting.GameTypeID.TimeAttack)
+        if (gameTypeID == GameSetting.GameTypeID.SPEED)
         {
             timerAudioSource = timer.GetComponent<AudioSource>();
             timerBool = true;
@@ -843,7 +843,7 @@ public partial class GameManager_P223_AL : GameManager_ZapZapMath {
             yield return new WaitForSeconds(0.2f);
 
             // In TimeToCorrect one wrong answer ends the game and clears the correct count.
-            if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.TimeToCorrect)
+            if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

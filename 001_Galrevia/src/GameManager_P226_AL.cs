@@ -629,7 +629,7 @@ public class GameManager_P226_AL : GameManager_ZapZapMath
             yield return new WaitForSeconds(0.2f);
 
             // In Practice, one wrong answer resets the streak and ends the game.
-            if (bool_QuestionCorrect == false && gameTypeID == GameSetting.GameTypeID.Practice)
+            if (bool_QuestionCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

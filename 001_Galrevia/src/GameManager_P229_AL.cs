@@ -789,7 +789,7 @@ public class GameManager_P229_AL : GameManager_ZapZapMath
             yield return StartCoroutine(UpdateUserScore());
 
             // In infinity mode, a wrong answer resets the correct count and ends the game.
-            if ((!isAnswerCorrect && this.gameTypeID == GameSetting.GameTypeID.INFINITY))
+            if ((!isAnswerCorrect && this.gameTypeID == GameSetting.GameTypeID.ACCURACY))
             {
                 ResetUserCorrectCount();
                 EndGame();

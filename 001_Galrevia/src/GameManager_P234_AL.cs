@@ -1133,7 +1133,7 @@ public class GameManager_P234_AL : GameManager_ZapZapMath
 
 			// In league games a wrong answer ends the game and resets the streak; otherwise play
 			// moves on.
-			if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.GameLeague)
+			if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 			{
 				ResetUserCorrectCount();
 				EndGame();

@@ -732,7 +732,7 @@ public class GameManager_P245_AL : GameManager_ZapZapMath
 			yield return new WaitForSeconds(0.2f);
 
 			// In the NORMAL game type one wrong answer resets the streak and ends the game.
-			if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.NORMAL)
+			if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 			{
 				ResetUserCorrectCount();
 				EndGame();

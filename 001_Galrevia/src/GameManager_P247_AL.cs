@@ -2699,7 +2699,7 @@ public class GameManager_P247_AL : GameManager_ZapZapMath
             yield return new WaitForSeconds(0.2f);
 
             // a wrong answer in practice mode ends the game, otherwise go to the next question
-            if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.Practice)
+            if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
 

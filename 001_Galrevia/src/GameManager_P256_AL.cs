@@ -1306,7 +1306,7 @@ public class GameManager_P256_AL : GameManager_ZapZapMath
             yield return StartCoroutine(UpdateUserScore());
             // In normal mode a wrong answer in the NORMAL game type resets the streak and ends the
             // game. Any other result moves on.
-            if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.NORMAL)
+            if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

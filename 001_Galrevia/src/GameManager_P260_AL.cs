@@ -1424,7 +1424,7 @@ public class GameManager_P260_AL : GameManager_ZapZapMath
             yield return StartCoroutine(UpdateUserScore());
 
             // In homework, a wrong answer resets the correct count and ends the game.
-            if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.Homework)
+            if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

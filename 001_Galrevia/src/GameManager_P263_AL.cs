@@ -1271,7 +1271,7 @@ public class GameManager_P263_AL : GameManager_ZapZapMath
 
             // In score games one wrong answer ends the round. The correct count is reset before
             // EndGame runs.
-            if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.Score)
+            if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

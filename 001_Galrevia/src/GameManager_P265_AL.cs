@@ -1198,7 +1198,7 @@ public class GameManager_P265_AL : GameManager_ZapZapMath
             // In GameType1 a single wrong answer resets the correct count and ends the game. Any
             // other result moves to the next question. Adaptive mode does not advance here; its
             // next question arrives through onQuestionInitialized.
-            if (isAnswerCorrect == false && gameTypeID == GameSetting.GameTypeID.GameType1)
+            if (isAnswerCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 base.ResetUserCorrectCount();
 

@@ -759,7 +759,7 @@ public class GameManager_P268_AL : GameManager_ZapZapMath
 			yield return new WaitForSeconds(0.5f);
 			yield return StartCoroutine(UpdateUserScore());
 			yield return new WaitForSeconds(0.2f);
-			if (bool_QuestionCorrect == false && gameTypeID == GameSetting.GameTypeID.MAIN_GAME)
+			if (bool_QuestionCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 			{
 				ResetUserCorrectCount();
 				EndGame();

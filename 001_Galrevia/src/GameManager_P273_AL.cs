@@ -1062,7 +1062,7 @@ public class GameManager_P273_AL : GameManager_ZapZapMath {
 
 			// In a boss game one wrong answer resets the correct count and ends the game.
 			// Otherwise play moves on.
-			if(!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.BOSS) {
+			if(!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
 				ResetUserCorrectCount();
 				EndGame();
 			}

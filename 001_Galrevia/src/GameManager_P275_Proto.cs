@@ -1119,7 +1119,7 @@ public class GameManager_P275_Proto : GameManager_ZapZapMath
         {
             // Survival ends on the first wrong answer. In adaptive learning play, neither call
             // happens here.
-            if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.SURVIVAL)
+            if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

@@ -1506,7 +1506,7 @@ public class GameManager_P279_Proto : GameManager_ZapZapMath {
 			// the basic normal type ends the game and resets the correct count.
 			yield return StartCoroutine( UpdateUserScore() );
 
-			if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.NORMAL_BASIC){
+			if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY){
                 ResetUserCorrectCount();
 				EndGame ();
 			} else {

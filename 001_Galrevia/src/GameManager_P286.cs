@@ -749,7 +749,7 @@ public class GameManager_P286 : GameManager_ZapZapMath
 		}
 
 		// In LifeMode, one wrong answer resets the correct count and ends the game.
-		if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.LifeMode)
+		if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {
             ResetUserCorrectCount();
             EndGame();

@@ -800,7 +800,7 @@ public class GameManager_P296_AL : GameManager_ZapZapMath
             yield return StartCoroutine(UpdateUserScore());
 
             yield return new WaitForSeconds(0.2f);
-            if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.Zap)
+            if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

@@ -1712,7 +1712,7 @@ public class GameManager_P298 : GameManager_ZapZapMath
             yield return StartCoroutine(UpdateUserScore());
 
             // In INF game type, a wrong answer ends the game instead of moving on.
-            if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.INF)
+            if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

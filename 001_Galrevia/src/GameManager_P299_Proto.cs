@@ -1758,7 +1758,7 @@ public class GameManager_P299_Proto : GameManager_ZapZapMath
 
                 // In normal mode, a wrong answer in an online game resets the correct count and
                 // ends the game. Every other case moves on to the next question.
-                if (isAnswerCorrect == false && gameTypeID == GameSetting.GameTypeID.ONLINE)
+                if (isAnswerCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
                 {
                     ResetUserCorrectCount();
                     EndGame();

@@ -743,7 +743,7 @@ public class GameManager_P300 : GameManager_ZapZapMath
 
         // In auto-game-over mode a wrong answer clears the correct count and ends the game.
         // Otherwise play always continues to the next question.
-        if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.AUTO_GAME_OVER) {
+        if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
             ResetUserCorrectCount();
             EndGame();
         }

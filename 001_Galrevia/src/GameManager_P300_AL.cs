@@ -1077,7 +1077,7 @@ public class GameManager_P300_AL : GameManager_ZapZapMath {
 
             // In practice games, the first wrong answer resets the correct count and ends the
             // game.
-            if(!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.PRACTICE)
+            if(!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
 				ResetUserCorrectCount();
                 EndGame();

@@ -1217,7 +1217,7 @@ public class GameManager_P301 : GameManager_ZapZapMath
         }
 
         // In boss rounds one wrong answer ends the game and resets the correct count.
-        if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.Boss)
+        if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {
             ResetUserCorrectCount();
             EndGame();

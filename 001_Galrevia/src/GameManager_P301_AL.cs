@@ -1350,7 +1350,7 @@ public class GameManager_P301_AL : GameManager_ZapZapMath {
 
 			// In the game type AN a wrong answer ends the game and resets the correct count;
 			// otherwise play moves on.
-			if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.AN) {
+			if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
 				this.ResetUserCorrectCount();
 				this.EndGame();
 			} else {

@@ -782,7 +782,7 @@ public class GameManager_P306_AL : GameManager_ZapZapMath
             yield return StartCoroutine(UpdateUserScore());
             yield return new WaitForSeconds(0.2f);
 
-            if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.ZAPZAPMATH)
+            if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

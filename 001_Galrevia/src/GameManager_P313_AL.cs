@@ -1014,7 +1014,7 @@ public class GameManager_P313_AL : GameManager_ZapZapMath
             yield return StartCoroutine(UpdateUserScore());
 
             // In 1-star quest, a single wrong answer resets the correct count and ends the game.
-            if(isAnswerCorrect == false && gameTypeID == GameSetting.GameTypeID._1_STAR_QUEST)
+            if(isAnswerCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
 

@@ -933,7 +933,7 @@ public class GameManager_P314_AL : GameManager_ZapZapMath
         {
             yield return StartCoroutine(UpdateUserScore());
             // In the P3 game type one wrong answer resets the correct count and ends the game.
-            if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.P3)
+            if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

@@ -820,7 +820,7 @@ public class GameManager_P318 : GameManager_ZapZapMath
 		}
 
 		// In Story mode a wrong answer resets the count and ends the game.
-		if (!this.bool_QuestionCorrect && this.gameTypeID == GameSetting.GameTypeID.Story)
+		if (!this.bool_QuestionCorrect && this.gameTypeID == GameSetting.GameTypeID.ACCURACY)
 		{
 			ResetUserCorrectCount();
 			EndGame();

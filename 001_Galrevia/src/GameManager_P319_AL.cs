@@ -1291,7 +1291,7 @@ public class GameManager_P319_AL : GameManager_ZapZapMath
 
                 // In a normal-type game a wrong answer resets the correct count and ends the game.
                 // Any other case moves on to the next question.
-                if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.Normal)
+                if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
                 {
                     ResetUserCorrectCount();
                     EndGame();

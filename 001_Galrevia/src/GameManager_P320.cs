@@ -1174,7 +1174,7 @@ public class GameManager_P320 : GameManager_ZapZapMath
         }
 
         // In weekly mode the first wrong answer resets the correct count and ends the game.
-        if (!isCorrect && gameTypeID == GameSetting.GameTypeID.Weekly)
+        if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {
             ResetUserCorrectCount();
             EndGame();

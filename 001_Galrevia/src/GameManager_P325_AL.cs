@@ -313,7 +313,7 @@ public class GameManager_P325_AL : GameManager_ZapZapMath
 
             // In GameType2 a wrong answer ends the game; in every other case play goes on to the
             // next question.
-            if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.GameType2)
+            if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

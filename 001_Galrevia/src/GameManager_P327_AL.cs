@@ -332,7 +332,7 @@ public class GameManager_P327_AL : GameManager_ZapZapMath
 
 			// In point attack one wrong answer ends the game. Adaptive mode never reaches
 			// NextQuestion here, because the manager's callbacks drive the next question.
-			if (isAnswerCorrect == false && gameTypeID == GameSetting.GameTypeID.POINT_ATTACK)
+			if (isAnswerCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 			{
 				ResetUserCorrectCount();
 				EndGame ();

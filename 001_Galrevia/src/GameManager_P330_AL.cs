@@ -339,7 +339,7 @@ public class GameManager_P330_AL : GameManager_ZapZapMath
             
             // In star-base games a wrong answer resets the correct count and ends the game instead
             // of continuing.
-            if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.STAR_BASE) { 
+            if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) { 
                 ResetUserCorrectCount();
                 EndGame();            
             }

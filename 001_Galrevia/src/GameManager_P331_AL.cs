@@ -422,7 +422,7 @@ public class GameManager_P331_AL : GameManager_ZapZapMath
             yield return new WaitForSeconds(0.2f);
 
             // In quiz games a wrong answer ends the game and clears the correct count.
-            if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.QUIZ)
+            if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

@@ -425,7 +425,7 @@ public class GameManager_P334_AL : GameManager_ZapZapMath
 
 			// In TYPE_1 games a wrong answer resets the correct count and ends the game; every
 			// other case moves on.
-			if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.TYPE_1)
+			if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 			{
 				ResetUserCorrectCount();
 				EndGame();

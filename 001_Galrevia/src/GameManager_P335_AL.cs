@@ -456,7 +456,7 @@ public class GameManager_P335_AL : GameManager_ZapZapMath
 
             // In NORMAL game type, the first wrong answer ends the game and resets the correct
             // streak.
-            if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.NORMAL)
+            if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

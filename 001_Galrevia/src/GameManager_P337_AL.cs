@@ -449,7 +449,7 @@ public class GameManager_P337_AL : GameManager_ZapZapMath
 			yield return new WaitForSeconds (0.2f);
 
 			//For sequence game: you lose when you ans incorrectly
-			if (isAnswerCorrect == false && gameTypeID == GameSetting.GameTypeID.SEQUENCE_GAME) 
+			if (isAnswerCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY) 
 			{
 				ResetUserCorrectCount ();
 				EndGame ();

@@ -396,7 +396,7 @@ public class GameManager_P7_New : GameManager_ZapZapMath {
         //End game when player is incorrect in quiz mode.
         if (!isAnswerCorrect) {
             // In quiz mode a wrong answer resets the score and ends the game instead of advancing.
-            if (gameTypeID == GameSetting.GameTypeID.QUIZ) {
+            if (gameTypeID == GameSetting.GameTypeID.ACCURACY) {
                 ResetUserCorrectCount ();
                 EndGame ();
                 yield break;

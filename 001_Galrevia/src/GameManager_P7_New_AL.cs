@@ -621,7 +621,7 @@ handbool = true;
 		{
 			yield return StartCoroutine(UpdateUserScore());
 			// In permadeath one wrong answer ends the game and clears the correct count.
-			if(isAnswerCorrect == false && gameTypeID == GameSetting.GameTypeID.PERMADEATH)
+			if(isAnswerCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 			{
 				ResetUserCorrectCount();
 				EndGame();

@@ -552,7 +552,7 @@ public class GameManager_Seperator : MonoBehaviour
         
         // In Marathon mode a wrong answer ends the game at once and clears the correct count
         // before the result is calculated.
-        if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.Marathon)
+        if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {
             userCorrectCount = 0;
             postResult();

@@ -867,7 +867,7 @@ public class GameManager_SpaceHighway : GameManager_ZapZapMath
 
             // In TheZone mode the first wrong answer resets the count and ends the game. Other
             // modes move on to the next question.
-            if (!isAnswerCorrect && gameTypeID.Equals(GameSetting.GameTypeID.TheZone))
+            if (!isAnswerCorrect && gameTypeID.Equals(GameSetting.GameTypeID.ACCURACY))
             {
                 ResetUserCorrectCount();
                 EndGame();

@@ -595,7 +595,7 @@ public class GameManager_StandardAlgorithm : MonoBehaviour
 
 		// In STANDARD mode, a single wrong answer ends the round immediately and zeroes the
 		// correct count before scoring.
-		if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.STANDARD) {
+		if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
 			userCorrectCount = 0;
 			postResult ();
 		} else {

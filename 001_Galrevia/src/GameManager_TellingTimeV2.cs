@@ -589,7 +589,7 @@ public class GameManager_TellingTimeV2 : GameManager_ZapZapMath
                 AddUserAnswerIntoList(userAnswer);
 
                 // In FreePlay a single wrong answer clears the correct count and ends the game.
-                if (isAnswerCorrect == false && gameTypeID == GameSetting.GameTypeID.FreePlay)
+                if (isAnswerCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
                 {
                     ResetUserCorrectCount();
                     EndGame();

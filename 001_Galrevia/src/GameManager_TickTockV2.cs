@@ -688,7 +688,7 @@ public class GameManager_TickTockV2 : GameManager_ZapZapMath
                 AddUserAnswerIntoList(userAnswer);
 
                 // In easy mode, a single wrong answer resets the correct count and ends the game.
-                if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.EASY_MODE)
+                if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
                 {
                     ResetUserCorrectCount();
                     EndGame();

@@ -733,7 +733,7 @@ public class GameManager_TileConstructions : GameManager_ZapZapMath
 				AddUserAnswerIntoList(userAnswer);
 				// In the normal game type, the first wrong answer resets the score and ends the
 				// game.
-				if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.NormalGame)
+				if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 				{
 					ResetUserCorrectCount();
 					EndGame();

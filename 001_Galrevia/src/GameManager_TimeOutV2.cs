@@ -809,7 +809,7 @@ public class GameManager_TimeOutV2 : GameManager_ZapZapMath
 				AddUserAnswerIntoList (userAnswer);
 
 				// In arcade mode a single wrong answer clears the score and ends the run.
-				if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.Arcade)
+				if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 				{
 					ResetUserCorrectCount ();
 					EndGame ();

@@ -711,7 +711,7 @@ public class GameManager_TimesUpV2 : GameManager_ZapZapMath
 				this.AddUserAnswerIntoList (userAnswer);
 
 				// In Advanced games one wrong answer clears the correct count and ends the game.
-				if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.Advanced)
+				if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 				{
 					this.ResetUserCorrectCount ();
 					this.EndGame ();

@@ -748,7 +748,7 @@ public class GameManager_UnitSquareConstructions : GameManager_ZapZapMath
                 {
                     // In high-score play, the first wrong answer resets the count and ends the
                     // game. Other game types move on to the next question.
-                    if (gameTypeID == GameSetting.GameTypeID.Highscore)
+                    if (gameTypeID == GameSetting.GameTypeID.ACCURACY)
                     {
                         ResetUserCorrectCount();
                         EndGame();

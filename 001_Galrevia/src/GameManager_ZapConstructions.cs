@@ -520,7 +520,7 @@ public class GameManager_ZapConstructions : GameManager_ZapZapMath
 			userAnswer.answer = userAnswerInput;
 			AddUserAnswerIntoList(userAnswer);
 
-			if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.QuestionGame)
+			if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 			{
 				ResetUserCorrectCount();
 				this.EndGame();

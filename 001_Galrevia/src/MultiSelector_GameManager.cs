@@ -360,7 +360,7 @@ public class MultiSelector_GameManager : MonoBehaviour {
 
         // In Knockdown mode the first wrong answer ends the round and the score is zeroed before
         // posting.
-        if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.Knockdown) {
+        if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
             userCorrectCount = 0; // 清零，在 postResult() 中会使用；
             postResult();
             yield break;

@@ -1330,7 +1330,7 @@ public class P01_GameManager_112 : GameManager_ZapZapMath
 		yield return new WaitForSeconds(1f);
 		// In Classic mode one wrong answer ends the run. The correct count is cleared before
 		// EndGame; the score was already set from it above.
-		if (!isCorrect && gameTypeID == GameSetting.GameTypeID.Classic)
+		if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 		{
 			ResetUserCorrectCount();
 			EndGame();

@@ -1481,7 +1481,7 @@ public class P01_GameManager_112_AL : GameManager_ZapZapMath
 
             // In an individual game a wrong answer resets the correct streak and ends the game.
             // Otherwise play continues.
-            if (!isCorrect && gameTypeID == GameSetting.GameTypeID.INDIVIDUAL_GAME)
+            if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

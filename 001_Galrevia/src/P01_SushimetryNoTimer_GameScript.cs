@@ -1080,7 +1080,7 @@ public class P01_SushimetryNoTimer_GameScript: MonoBehaviour {
 
         // In arcade mode, one wrong answer ends the round with the correct count reset to zero. In
         // the other modes, play moves on to the next question.
-        if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ARCADE_GAME)
+        if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {
             userCorrectCount = 0;
             StartCoroutine(StartCalculateResult());

@@ -917,7 +917,7 @@ public class P02_GameManager_107 : GameManager_ZapZapMath
 
         // In FastFinger mode the first wrong answer ends the game and resets the correct count. In
         // other modes play always continues to the next question.
-        if (this.isCorrect == false && this.gameTypeID == GameSetting.GameTypeID.FastFinger)
+        if (this.isCorrect == false && this.gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {
             this.ResetUserCorrectCount();
             this.EndGame();

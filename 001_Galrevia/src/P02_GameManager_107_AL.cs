@@ -1029,7 +1029,7 @@ public class P02_GameManager_107_AL : GameManager_ZapZapMath
             yield return new WaitForSeconds(0.5f);
             yield return StartCoroutine(UpdateUserScore());
             yield return new WaitForSeconds(0.2f);
-            if (!isCorrect && gameTypeID == GameSetting.GameTypeID.Playtest)
+            if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

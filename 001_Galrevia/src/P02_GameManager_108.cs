@@ -774,7 +774,7 @@ public class P02_GameManager_108 : GameManager_ZapZapMath {
 		yield return new WaitForSeconds (1f);
 		// In question-bank mode one wrong answer clears the correct count and ends the game. Other
 		// modes move on to the next question.
-		if (!isCorrect && gameTypeID == GameSetting.GameTypeID.QUESTION_BANK) {
+		if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
 			ResetUserCorrectCount ();
 			EndGame ();
 		} else {

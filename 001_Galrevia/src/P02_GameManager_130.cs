@@ -835,7 +835,7 @@ public partial class P02_GameManager_130 : GameManager_ZapZapMath
 		yield return new WaitForSeconds (1f);
 		// In the Universal game type a wrong answer resets the correct count and ends the game.
 		// Any other case moves on to the next question.
-		if ((!isCorrect) && (gameTypeID == GameSetting.GameTypeID.Universal)) {
+		if ((!isCorrect) && (gameTypeID == GameSetting.GameTypeID.ACCURACY)) {
 			ResetUserCorrectCount ();
 			EndGame ();
 		} else {

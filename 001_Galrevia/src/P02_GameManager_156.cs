@@ -888,7 +888,7 @@ public class P02_GameManager_156 : GameManager_ZapZapMath
 
         // In a point game a miss resets the correct count and ends the game. Otherwise play moves
         // on regardless of the result.
-        if(isCorrect == false && gameTypeID == GameSetting.GameTypeID.PointGame)
+        if(isCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {
             ResetUserCorrectCount();
             EndGame();

@@ -626,7 +626,7 @@ public class P02_GameManager_157 : GameManager_ZapZapMath
 
 		// In single player, one wrong answer ends the game. In other modes, play moves on to the
 		// next question either way.
-		if (!isCorrect && gameTypeID == GameSetting.GameTypeID.SINGLE_PLAYER_GAME)
+		if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 		{
 			ResetUserCorrectCount();
 			EndGame();

@@ -1386,7 +1386,7 @@ public class P02_GameManager_157_AL : GameManager_ZapZapMath
             yield return StartCoroutine(UpdateUserScore());
             yield return new WaitForSeconds(0.2f);
 
-            if (!isCorrect && gameTypeID == GameSetting.GameTypeID.Challenge)
+            if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

@@ -1033,7 +1033,7 @@ public class P02_GameManager_Proto : GameManager_ZapZapMath
 		yield return new WaitForSeconds(1f);
 		// In the UserWins mode the first wrong answer clears the correct count and ends the game.
 		// Every other case goes on to the next question.
-		if (isCorrect == false && gameTypeID == GameSetting.GameTypeID.UserWins)
+		if (isCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 		{
 			ResetUserCorrectCount();
 			EndGame();

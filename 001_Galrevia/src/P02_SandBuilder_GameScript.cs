@@ -1143,7 +1143,7 @@ public class P02_SandBuilder_GameScript : MonoBehaviour
         // In study mode a single wrong answer ends the round at once, and the correct count is
         // zeroed before scoring. In every other mode the round continues to the next question
         // whether the answer was right or wrong.
-        if (!in_isCorrect && gameTypeID == GameSetting.GameTypeID.STUDY)
+        if (!in_isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {
             userCorrectCount = 0;
             StartCoroutine(StartCalculateResult());

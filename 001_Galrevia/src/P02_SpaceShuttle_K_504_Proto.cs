@@ -1200,7 +1200,7 @@ public class P02_SpaceShuttle_K_504_Proto : GameManager_ZapZapMath
             // In retry mode one wrong answer resets the correct count and ends the game. Adaptive
             // mode does not move on from here; its next question comes through
             // onQuestionInitialized.
-            if (!isCorrect && gameTypeID == GameSetting.GameTypeID.RETRY)
+            if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

@@ -942,7 +942,7 @@ public class P02_SpaceShuttle_K_504_ScriptManager : GameManager_ZapZapMath
         // if yes, end game 
         // if no, next question with animation
 
-        if (!isCorrect && gameTypeID == GameSetting.GameTypeID.FREE_MODE)
+        if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {
             ResetUserCorrectCount();
             EndGame();

@@ -1293,7 +1293,7 @@ public class P02_SpaceShuttle_K_505_Proto : GameManager_ZapZapMath
             yield return new WaitForSeconds(0.2f);
 
             // In Fix game types a single wrong answer resets the correct count and ends the game.
-            if (isCorrect == false && gameTypeID == GameSetting.GameTypeID.Fix)
+            if (isCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 this.ResetUserCorrectCount();
                 this.EndGame();

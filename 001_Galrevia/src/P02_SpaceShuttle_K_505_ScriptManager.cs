@@ -989,7 +989,7 @@ public class P02_SpaceShuttle_K_505_ScriptManager : GameManager_ZapZapMath
 
         // In this game mode a single wrong answer resets the correct count and ends the session;
         // otherwise play goes on to the next question.
-        if (!isCorrect && gameTypeID == GameSetting.GameTypeID.GUARANTEED_MIN)
+        if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {
             ResetUserCorrectCount();
             EndGame();

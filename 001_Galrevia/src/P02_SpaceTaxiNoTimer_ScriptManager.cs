@@ -890,7 +890,7 @@ public class P02_SpaceTaxiNoTimer_ScriptManager : MonoBehaviour {
 		
         // In NoLife mode a wrong answer ends the run and sets the correct count to 0 before
         // scoring. Other modes go on to the next question.
-        if (!in_isCorrect && gameTypeID == GameSetting.GameTypeID.NoLife )
+        if (!in_isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY )
         {
             userCorrectCount = 0;
             StartCoroutine(StartCalculateResult());

@@ -1596,7 +1596,7 @@ public class P04_GameManager_250 : GameManager_ZapZapMath
 
         // In a pre_class game the first wrong answer ends the game and clears the correct count.
         // Every other case moves on to the next question.
-        if (!isCorrect && gameTypeID == GameSetting.GameTypeID.pre_class)
+        if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {
             ResetUserCorrectCount ();
             EndGame ();

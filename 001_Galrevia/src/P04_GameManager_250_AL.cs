@@ -1532,7 +1532,7 @@ public class P04_GameManager_250_AL : GameManager_ZapZapMath
             yield return new WaitForSeconds(0.2f);
 
             // In game-based play, the first wrong answer ends the game.
-            if (isCorrect == false && gameTypeID == GameSetting.GameTypeID.GAME_BASED)
+            if (isCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 // end game
                 ResetUserCorrectCount();

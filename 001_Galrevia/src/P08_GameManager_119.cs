@@ -1737,7 +1737,7 @@ public class P08_GameManager_119 : GameManager_ZapZapMath
 
         // In the Cavendish game type, one wrong answer resets the correct count and ends the game
         // immediately.
-        if (!isCorrect && gameTypeID == GameSetting.GameTypeID.Cavendish)
+        if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {
             ResetUserCorrectCount();
             EndGame();

@@ -1888,7 +1888,7 @@ public class P08_GameManager_119_AL : GameManager_ZapZapMath
 
             // In a pregame round, one wrong answer resets the correct count and ends the game.
             // Otherwise the next question follows.
-            if (!isCorrect && gameTypeID == GameSetting.GameTypeID.PREGAME)
+            if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

@@ -1608,7 +1608,7 @@ public class P08_GameManager_133_AL : GameManager_ZapZapMath
 			yield return new WaitForSeconds (0.2f);
 			// In the TOTAL_ATTEMPT game type, one wrong answer clears the correct count and ends
 			// the game. Any other outcome goes to the next question.
-			if (!isCorrect && gameTypeID == GameSetting.GameTypeID.TOTAL_ATTEMPT) 
+			if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) 
 			{
 				ResetUserCorrectCount ();
 				EndGame ();

@@ -1799,7 +1799,7 @@ public class P08_Hexagon2GameScript : MonoBehaviour {
         if (currentQuestionID< sQuestions.data.questions.Count){
             // In a one-shot challenge, the first wrong answer zeroes the correct count and ends
             // the round at once.
-            if (!in_isCorrect && gameTypeID == GameSetting.GameTypeID.ONE_SHOT_CHALLENGE) {
+            if (!in_isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
                 userCorrectCount = 0;
                 StartCoroutine(StartCalculateResult());
             }else{

@@ -1729,7 +1729,7 @@ public class P08_NumberHive_GameScript : MonoBehaviour
         {
             // In No_Fail mode, one wrong answer ends the game and the correct count is zeroed
             // before scoring.
-            if (!in_isCorrect && gameTypeID == GameSetting.GameTypeID.No_Fail)
+            if (!in_isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 userCorrectCount = 0;
                 StartCoroutine(StartCalculateResult());

@@ -2058,7 +2058,7 @@ public class P08_ScriptManager : MonoBehaviour
             {                
                 // In Continuous mode, one wrong answer ends the run, and the correct count is
                 // reset to zero first.
-                if(in_isCorrect == false && gameTypeID == GameSetting.GameTypeID.Continuous)
+                if(in_isCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
                 {
                     userCorrectCount = 0;
                     StartCoroutine(StartCalculateResult());

@@ -1002,7 +1002,7 @@ public class P09_GamaManager_249: GameManager_ZapZapMath
 
         // In arcade mode a wrong answer resets the correct count and ends the run. Every other
         // mode moves on to the next question whatever the result.
-        if ((isCorrect == false) && (gameTypeID == GameSetting.GameTypeID.Arcade))
+        if ((isCorrect == false) && (gameTypeID == GameSetting.GameTypeID.ACCURACY))
         {
             ResetUserCorrectCount();
             EndGame();

@@ -1160,7 +1160,7 @@ public class P09_ScriptManager : MonoBehaviour {
 
 
 		// explore+ mode checker
-		if(in_isCorrect == false && gameTypeID == GameSetting.GameTypeID.ExplorePlus){
+		if(in_isCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY){
 			userCorrectCount = 0;
 			StartCoroutine (StartCalculateResult ());
 		}else{

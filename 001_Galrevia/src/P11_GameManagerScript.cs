@@ -389,7 +389,7 @@ public class P11_GameManagerScript : MonoBehaviour {
 
 		// In boss mode a single wrong answer ends the game and zeroes the correct count that is
 		// sent to the result calculation.
-		if ((!correct) && (gameTypeID == GameSetting.GameTypeID.BOSS)) {
+		if ((!correct) && (gameTypeID == GameSetting.GameTypeID.ACCURACY)) {
 			userCorrectCount = 0;
 			StartCoroutine(endAnim());
 		} else {

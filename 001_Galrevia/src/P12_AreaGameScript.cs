@@ -2415,7 +2415,7 @@ public class P12_AreaGameScript : MonoBehaviour
         
         // In challenge mode one wrong answer ends the round with the correct count reset to 0.
         // Other modes go on to the next question.
-        if(!in_isCorrect && gameTypeID == GameSetting.GameTypeID.CHALLENGE){
+        if(!in_isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY){
 
             userCorrectCount = 0;
             //force end game~

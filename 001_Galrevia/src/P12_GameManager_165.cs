@@ -1644,7 +1644,7 @@ public class P12_GameManager_165 : GameManager_ZapZapMath
 
         // In challenge mode a wrong answer resets the correct count before EndGame. In other modes
         // play continues to the next question whether the answer was right or wrong.
-        if (isCorrect == false && gameTypeID == GameSetting.GameTypeID.CHALLENGE)
+        if (isCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {
             //no retry, just endgame directly
             ResetUserCorrectCount();

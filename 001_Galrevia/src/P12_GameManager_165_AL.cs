@@ -1688,7 +1688,7 @@ public class P12_GameManager_165_AL : GameManager_ZapZapMath
             yield return new WaitForSeconds(0.2f);
 
             // In game type ONE, a single wrong answer resets the correct count and ends the game.
-            if (isCorrect == false && gameTypeID == GameSetting.GameTypeID.ONE)
+            if (isCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

@@ -822,7 +822,7 @@ public class P13_GameManager_128 : GameManager_ZapZapMath
         
         // In survival mode a miss resets the correct count and ends the game; in other modes play
         // always goes on.
-        if (!isCorrect && gameTypeID == GameSetting.GameTypeID.SURVIVAL)
+        if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {
             ResetUserCorrectCount();
             EndGame();

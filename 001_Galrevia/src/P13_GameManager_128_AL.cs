@@ -946,7 +946,7 @@ public class P13_GameManager_128_AL : GameManager_ZapZapMath
 
             // If the question is wrong and game type is single player game, end game without showing next question
             // Player only has a chance to do one question
-            if(!isCorrect && gameTypeID == GameSetting.GameTypeID.SINGLE_PLAYER_GAME) {
+            if(!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
                 ResetUserCorrectCount();
                 EndGame();
             } else {

@@ -118,7 +118,7 @@ public class P13_KnobRotationScript : MonoBehaviour
         shapeGenerator.FeedBackAnimation.SetActive(false);
         // In SCORE_BAR mode a wrong answer ends the game at once and the correct count is reset to
         // zero.
-        if (shapeGenerator.correct == false && shapeGenerator.gameTypeID == GameSetting.GameTypeID.SCORE_BAR)
+        if (shapeGenerator.correct == false && shapeGenerator.gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {
             shapeGenerator.userCorrectCount = 0;
             shapeGenerator.CallEndGame();

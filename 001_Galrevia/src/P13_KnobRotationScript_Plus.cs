@@ -103,7 +103,7 @@ public class P13_KnobRotationScript_Plus : MonoBehaviour
 		yield return new WaitForSeconds(1f);
 		shapeGenerator.DestroyAllShapes ();
 		shapeGenerator.FeedBackAnimation.SetActive (false);
-		if(shapeGenerator.correct == false && shapeGenerator.gameTypeID == GameSetting.GameTypeID.TournamentGame)
+		if(shapeGenerator.correct == false && shapeGenerator.gameTypeID == GameSetting.GameTypeID.ACCURACY)
 		{
 			// Zeroing the count before CallEndGame means a tournament loss is scored as no correct
 			// answers.

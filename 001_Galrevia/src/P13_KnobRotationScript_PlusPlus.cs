@@ -111,7 +111,7 @@ public class P13_KnobRotationScript_PlusPlus : MonoBehaviour {
         shapeGenerator.DestroyAllShapes();
 
         shapeGenerator.FeedBackAnimation.SetActive(false);
-        if (shapeGenerator.correct == false && shapeGenerator.gameTypeID == GameSetting.GameTypeID.Classroom)
+        if (shapeGenerator.correct == false && shapeGenerator.gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {
             shapeGenerator.userCorrectCount = 0;
             shapeGenerator.CallEndGame();

@@ -659,7 +659,7 @@ public class P14_BatteryGameManager : MonoBehaviour {
         panelFeedbackCard.GetComponent<P11_PanelFeedbackScript>().setDisable();
         // In MODE_MELSALIA_HOME one wrong answer ends the game and resets the correct count to
         // zero.
-        if (!isCorrect && gameTypeID == GameSetting.GameTypeID.MODE_MELSALIA_HOME)
+        if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {
             userCorrectCount = 0;
             yield return new WaitForSeconds(1f);

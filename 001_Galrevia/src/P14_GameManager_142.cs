@@ -940,7 +940,7 @@ public class P14_GameManager_142 : GameManager_ZapZapMath
         // In every other case it goes on to the next question.
         if (!isCorrect)
         {
-            if (gameTypeID == GameSetting.GameTypeID.A3M5)
+            if (gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

@@ -1022,7 +1022,7 @@ public class P14_GameManager_142_AL : GameManager_ZapZapMath
 
             // In a FINITE game a wrong answer ends the session and clears the correct count. Other
             // game types continue after a wrong answer.
-            if (!isCorrect && gameTypeID == GameSetting.GameTypeID.FINITE)
+            if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

@@ -892,7 +892,7 @@ public class P14_PowerUpDownScriptManager : MonoBehaviour
 		// In Rush mode, one wrong answer ends the round. The correct count is zeroed first, so the
 		// result is computed as if nothing was answered correctly. In other modes the next
 		// question follows.
-		if (!in_isCorrect && gameTypeID == GameSetting.GameTypeID.Rush) 
+		if (!in_isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) 
 		{
 			userCorrectCount = 0;
 			StartCoroutine (StartCalculateResult ());

@@ -475,7 +475,7 @@ public class P15_DigitalGameManager : MonoBehaviour
 
 
         // In ZAP mode the first wrong answer ends the game and clears the correct count.
-        if (!correct && gameTypeID == GameSetting.GameTypeID.ZAP)
+        if (!correct && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {
             userCorrectCount = 0;
             StartCoroutine(animEnd());

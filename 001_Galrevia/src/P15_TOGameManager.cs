@@ -514,7 +514,7 @@ public class P15_TOGameManager : MonoBehaviour {
 		feedback.SetActive(false);
 		// In non-repeatable mode one wrong answer ends the game and sets the correct count to
 		// zero.
-		if (correct == false && gameTypeID == GameSetting.GameTypeID.NonRepeatable) {
+		if (correct == false && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
 			userCorrectCount = 0;
 			StartCoroutine (animEnd ());
 		} else {

@@ -626,7 +626,7 @@ public class P15_TTGameManager : MonoBehaviour {
 
         // In the NA game type, one wrong answer ends the run and the correct count is zeroed
         // before scoring.
-        if (correct == false && gameTypeID == GameSetting.GameTypeID.NA)
+        if (correct == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {
             userCorrectCount = 0;
             StartCoroutine(animEnd());

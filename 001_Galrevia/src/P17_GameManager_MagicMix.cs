@@ -619,7 +619,7 @@ public class P17_GameManager_MagicMix : MonoBehaviour
         {
             if (!bool_TutorialBool)
             {
-                if (AnsIsCorrect == false && gameTypeID == GameSetting.GameTypeID.Orbs_Of_Knowledge)
+                if (AnsIsCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
                 {
                     userCorrectCount = 0;
                     StartCoroutine(animEnd());

@@ -1214,7 +1214,7 @@ public class P20_GameManager_125 : GameManager_ZapZapMath
 
         // In GAMETYPE_002 one wrong answer ends the round. Every other game type moves on to the
         // next question whatever the result.
-        if(isCorrect == false && gameTypeID == GameSetting.GameTypeID.GAMETYPE_002)
+        if(isCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {
             ResetUserCorrectCount();
             EndGame();

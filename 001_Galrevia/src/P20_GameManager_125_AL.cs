@@ -1583,7 +1583,7 @@ public class P20_GameManager_125_AL : GameManager_ZapZapMath
 
             // In this game type a wrong answer resets the correct streak and ends the game instead
             // of moving to the next question.
-            if (!isCorrect && gameTypeID == GameSetting.GameTypeID.NORMAL)
+            if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

@@ -1337,7 +1337,7 @@ public class P22_GameManager_195 : GameManager_ZapZapMath
 
         // In normal mode the first wrong answer resets the count and ends the game. Other game
         // types continue to the next question.
-        if((isCorrect == false) && (gameTypeID == GameSetting.GameTypeID.NORMAL))
+        if((isCorrect == false) && (gameTypeID == GameSetting.GameTypeID.ACCURACY))
         {
             ResetUserCorrectCount();
             EndGame();

@@ -1363,7 +1363,7 @@ public class P22_GameManager_195_AL : GameManager_ZapZapMath
             yield return new WaitForSeconds(0.2f);
             // In the yellow group the first wrong answer resets the correct count and ends the
             // game.
-            if (!isCorrect && gameTypeID == GameSetting.GameTypeID.YellowGroup)
+            if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

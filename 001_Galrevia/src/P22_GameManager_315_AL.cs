@@ -1471,7 +1471,7 @@ public class P22_GameManager_315_AL : GameManager_ZapZapMath
             yield return new WaitForSeconds(0.2f);
 
             //check if got wrong then lose the game
-            if (isCorrect == false && gameTypeID == GameSetting.GameTypeID.SURVIVAL)
+            if (isCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

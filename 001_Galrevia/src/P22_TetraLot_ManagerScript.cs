@@ -1018,7 +1018,7 @@ public class P22_TetraLot_ManagerScript : MonoBehaviour
 
         // In streak mode a wrong answer ends the round at once. The correct count is set to 0
         // before scoring.
-        if (in_isCorrect == false && gameTypeID == GameSetting.GameTypeID.streak)
+        if (in_isCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {
             userCorrectCount = 0;
             StartCoroutine(StartCalculateResult());

@@ -855,7 +855,7 @@ public class P23GameScript : MonoBehaviour {
 		yield return new WaitForSeconds (0.5f);
 
 		//if failed on challenge mode
-		if (!in_isCorrect && gameTypeID == GameSetting.GameTypeID.Challenge) {
+		if (!in_isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
 			userCorrectCount = 0;
 			StartCoroutine (StartCalculateResult ());
 		} else {

@@ -899,7 +899,7 @@ public class P23_GameManager_185 : GameManager_ZapZapMath
 
         // In survival mode the first wrong answer resets the correct count and ends the game. In
         // other modes play continues.
-        if (isCorrect == false && gameTypeID == GameSetting.GameTypeID.SurviveMode)
+        if (isCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {
             ResetUserCorrectCount();
             EndGame();

@@ -852,7 +852,7 @@ public class P23_GameManager_185_AL : GameManager_ZapZapMath
 
             // In campaign games a wrong answer ends the run and clears the correct streak.
             // Otherwise play moves to the next question.
-            if (!isCorrect && gameTypeID == GameSetting.GameTypeID.Campaign_Type)
+            if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

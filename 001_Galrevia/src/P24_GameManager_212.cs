@@ -1010,7 +1010,7 @@ public class P24_GameManager_212 : GameManager_ZapZapMath
         // other mode the game goes on to the next question.
         if (isCorrect == false)
         {
-            if (gameTypeID == GameSetting.GameTypeID.ONLINE_BATTLE)
+            if (gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
 

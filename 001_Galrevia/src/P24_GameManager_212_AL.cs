@@ -823,7 +823,7 @@ public class P24_GameManager_212_AL : GameManager_ZapZapMath
 			yield return new WaitForSeconds(0.2f);
 
 			// In TPack, one wrong answer clears the correct count and ends the game.
-			if (isCorrect == false && gameTypeID == GameSetting.GameTypeID.TPack)
+			if (isCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 			{
 				ResetUserCorrectCount();
 				EndGame();

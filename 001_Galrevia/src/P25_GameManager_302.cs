@@ -1732,7 +1732,7 @@ public class P25_GameManager_302 : GameManager_ZapZapMath
         yield return new WaitForSeconds(1.0f);
 
         // The correct count is reset before EndGame only in Weekly mode.
-        if (isCorrect == false && gameTypeID == GameSetting.GameTypeID.Weekly)
+        if (isCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {
             ResetUserCorrectCount();
             EndGame();

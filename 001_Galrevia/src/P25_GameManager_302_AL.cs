@@ -1791,7 +1791,7 @@ public class P25_GameManager_302_AL : GameManager_ZapZapMath
 
 			// In a practice game a wrong answer resets the streak and ends the game. Otherwise
 			// play continues with the next question.
-			if (!isCorrect && this.gameTypeID == GameSetting.GameTypeID.PRACISEGAME)
+			if (!isCorrect && this.gameTypeID == GameSetting.GameTypeID.ACCURACY)
 			{
 				ResetUserCorrectCount();
 				EndGame();

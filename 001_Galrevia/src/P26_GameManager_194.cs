@@ -1015,7 +1015,7 @@ public class P26_GameManager_194 : GameManager_ZapZapMath
         yield return new WaitForSeconds(1f);
         // In survival mode the first wrong answer clears the correct count and ends the game. In
         // other modes play goes on to the next question.
-        if(isCorrect == false && gameTypeID == GameSetting.GameTypeID.SURVIVAL)
+        if(isCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {
             ResetUserCorrectCount();
             EndGame();

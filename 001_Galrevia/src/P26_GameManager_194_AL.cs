@@ -1051,7 +1051,7 @@ public class P26_GameManager_194_AL : GameManager_ZapZapMath
             yield return this.StartCoroutine(this.UpdateUserScore());
 
             yield return new WaitForSeconds(0.2f);
-            if (!this.isCorrect && this.gameTypeID == GameSetting.GameTypeID.Multiplayer)
+            if (!this.isCorrect && this.gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 this.ResetUserCorrectCount();
                 this.EndGame();

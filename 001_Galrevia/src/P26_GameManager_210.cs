@@ -1577,7 +1577,7 @@ public class P26_GameManager_210 : MonoBehaviour
 		
 		// In MAIN mode any wrong answer ends the run at once, and the correct count is zeroed
 		// before scoring. Other modes always move on to the next question.
-		if (in_resultID != 1 && gameTypeID == GameSetting.GameTypeID.MAIN)
+		if (in_resultID != 1 && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 		{
 			userCorrectCount = 0;
 			

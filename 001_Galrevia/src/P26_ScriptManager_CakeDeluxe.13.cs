@@ -366,7 +366,7 @@ public partial class P26_ScriptManager_CakeDeluxe : MonoBehaviour
 		// In the real-time-timer mode one wrong answer ends the game at once and resets the
 		// correct count to 0 before the result is worked out; in other modes play moves to the
 		// next question.
-		if (!in_isCorrect && gameTypeID == GameSetting.GameTypeID.REAL_TIME_TIMER)
+		if (!in_isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 		{
 			userCorrectCount = 0;
 			StartCoroutine (StartCalculateResult());

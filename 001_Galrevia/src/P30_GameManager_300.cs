@@ -1859,7 +1859,7 @@ public class P30_GameManager_300 : GameManager_ZapZapMath
             {
                 // In assignment games one wrong answer clears the correct count and ends the game.
                 // Other game types continue to the next question.
-                if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ASSIGNMENT_GAME)
+                if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
                 {
                     ResetUserCorrectCount();
                     EndGame();
@@ -1872,7 +1872,7 @@ public class P30_GameManager_300 : GameManager_ZapZapMath
         }
         else
         {
-            if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ASSIGNMENT_GAME)
+            if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

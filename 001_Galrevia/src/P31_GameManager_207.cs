@@ -1434,7 +1434,7 @@ public class P31_GameManager_207 : MonoBehaviour
         yield return new WaitForSeconds(0.5f);
         // In TILMONG mode one wrong answer ends the game right away and clears the correct count,
         // so the result is built as zero correct.
-        if (!in_isCorrect && gameTypeID == GameSetting.GameTypeID.TILMONG)
+        if (!in_isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {
             userCorrectCount = 0;
             StartCoroutine(StartCalculateResult());

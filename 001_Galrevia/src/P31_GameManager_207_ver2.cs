@@ -1786,7 +1786,7 @@ public class P31_GameManager_207_ver2 : GameManager_ZapZapMath
 
         // In Invasion mode one wrong answer ends the game and resets the correct count. Every
         // other case goes on to the next question.
-        if (!isCorrect && gameTypeID == GameSetting.GameTypeID.Invasion)
+        if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {
             ResetUserCorrectCount();
             EndGame();

@@ -1123,7 +1123,7 @@ public class P32_GameManager_225 : GameManager_ZapZapMath
 
         yield return new WaitForSeconds(1.0f);
 
-        if (isCorrect == false && gameTypeID == GameSetting.GameTypeID.TYPE_A_PINK_ASSESSMENT)
+        if (isCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {
             // The correct count is reset before EndGame. SetUserScore above has already used the
             // count from before the reset.

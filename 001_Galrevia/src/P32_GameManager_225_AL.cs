@@ -1092,7 +1092,7 @@ public class P32_GameManager_225_AL : GameManager_ZapZapMath
 
             // With limited chances, one wrong answer ends the game after the correct count is
             // reset.
-            if ((isCorrect == false) && gameTypeID == GameSetting.GameTypeID.LIMITED_GAME_CHANCE)
+            if ((isCorrect == false) && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

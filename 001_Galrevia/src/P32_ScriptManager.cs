@@ -846,7 +846,7 @@ public class P32_ScriptManager : MonoBehaviour {
 
 		// In easy mode, the first wrong answer ends the round and resets the correct count to 0
 		// before the result is calculated.
-		if (in_isCorrect == false && gameTypeID == GameSetting.GameTypeID.EASYMODE) {
+		if (in_isCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
 			userCorrectCount = 0;
 			StartCoroutine (StartCalculateResult ());
 		} else {

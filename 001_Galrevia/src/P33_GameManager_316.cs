@@ -806,7 +806,7 @@ public class P33_GameManager_316 : GameManager_ZapZapMath {
 
 		// In series mode one wrong answer ends the game and clears the correct count; other modes
 		// move on to the next question.
-		if (!isCorrect && gameTypeID == GameSetting.GameTypeID.SERIES) {
+		if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
 			ResetUserCorrectCount();
 			EndGame();
 		} else {

@@ -829,7 +829,7 @@ public class P34_GameManager_239 : MonoBehaviour {
 		// In time attack, one wrong answer ends the round and clears the correct count before
 		// scoring. The index is not advanced here, so a miss on question 3 reports 2 questions to
 		// the result calculation.
-		if (in_resultID != 1 && gameTypeID == GameSetting.GameTypeID.TIMEATTACK)
+		if (in_resultID != 1 && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 		{
 			userCorrectCount = 0;
 			StartCoroutine(StartCalculateResult());

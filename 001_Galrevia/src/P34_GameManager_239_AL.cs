@@ -1124,7 +1124,7 @@ public class P34_GameManager_239_AL : GameManager_ZapZapMath
             yield return new WaitForSeconds(0.2f);
 
             // check game mode, kid game (game mode id = 1) or pro game (game mode id = 2)
-            if(isCorrect == false && gameTypeID == GameSetting.GameTypeID.Kid)
+            if(isCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 // game over condition
                 ResetUserCorrectCount();

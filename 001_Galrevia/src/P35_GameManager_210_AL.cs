@@ -1507,7 +1507,7 @@ public class P35_GameManager_210_AL : GameManager_ZapZapMath
             yield return new WaitForSeconds(0.2f);
             // In test games a wrong answer clears the correct count and ends the game. Otherwise
             // the next question follows.
-            if (!isCorrect && gameTypeID == GameSetting.GameTypeID.TEST)
+            if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

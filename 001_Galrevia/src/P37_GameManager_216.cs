@@ -1000,7 +1000,7 @@ public class P37_GameManager_216 : MonoBehaviour {
 
 		// In challenge mode the first wrong answer ends the game with a correct count of zero.
 		// Practice continues through all five questions.
-		if(in_resultID != 1 && gameTypeID == GameSetting.GameTypeID.challenge)
+		if(in_resultID != 1 && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 		{
 			userCorrectCount = 0;
 			StartCoroutine(StartCalculateResult());

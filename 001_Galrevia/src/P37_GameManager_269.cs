@@ -1674,7 +1674,7 @@ public class P37_GameManager_269 : GameManager_ZapZapMath
 
         // In practice mode one wrong answer ends the game and zeroes the correct count; otherwise
         // play moves on.
-        if (!isCorrect && gameTypeID == GameSetting.GameTypeID.PRACTICE)
+        if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {
             ResetUserCorrectCount();
             EndGame();

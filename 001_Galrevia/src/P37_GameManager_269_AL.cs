@@ -1609,7 +1609,7 @@ public class P37_GameManager_269_AL : GameManager_ZapZapMath
 
             // In challenge mode the first wrong answer resets the correct count and ends the game.
             // Every other case moves on to the next question.
-            if (!isCorrect && gameTypeID == GameSetting.GameTypeID.CHALLENGE)
+            if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

@@ -1196,7 +1196,7 @@ public class P44_GameManager_231: MonoBehaviour {
 		yield return new WaitForSeconds (0.5f);
 		// In the main game a wrong answer ends the round at once. The correct count is zeroed
 		// before scoring. Other game types always go on to the next question.
-		if (in_resultID != 1 && gameTypeID == GameSetting.GameTypeID.GAME_MAIN) { // mainplanet
+		if (in_resultID != 1 && gameTypeID == GameSetting.GameTypeID.ACCURACY) { // mainplanet
 			userCorrectCount=0;
 			StartCoroutine (StartCalculateResult ());
 		} else {

@@ -1475,7 +1475,7 @@ public partial class P44_GameManager_237 : MonoBehaviour
 
 				// In life mode one wrong answer ends the game, and the correct count is zeroed
 				// before the result is sent. In other modes the next question always follows.
-				if (in_resultID != 1 && gameTypeID == GameSetting.GameTypeID.LIFE_TYPE) {
+				if (in_resultID != 1 && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
 						userCorrectCount = 0;
 						StartCoroutine (StartCalculateResult ());
 				} else {

@@ -2052,7 +2052,7 @@ public class P44_GameManager_237_AL : GameManager_ZapZapMath
             yield return new WaitForSeconds(0.2f);
             // In a star tournament a wrong answer ends the game at once and clears the
             // correct-answer count.
-            if (!isCorrect && gameTypeID == GameSetting.GameTypeID.STAR_TOURNAMENT)
+            if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

@@ -1686,7 +1686,7 @@ public class P44_GameManager_237_New : GameManager_ZapZapMath
 		yield return new WaitForSeconds(1.0f);
 
 		//a wrong answer ends a PvE game
-		if(!isCorrect && gameTypeID == GameSetting.GameTypeID.PvE)
+		if(!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 		{
 			ResetUserCorrectCount();
 			EndGame();

@@ -1065,7 +1065,7 @@ public class P44_GameManager_289 : GameManager_ZapZapMath
 
         // In timed mode a wrong answer ends the game and resets the correct count to zero. Every
         // other case goes on to the next question.
-        if(!isCorrect && gameTypeID == GameSetting.GameTypeID.TIMED_TASK)
+        if(!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {
             ResetUserCorrectCount();
             EndGame();

@@ -852,7 +852,7 @@ public class P48_GameManager_243 : GameManager_ZapZapMath
 
         // In a daily challenge a single wrong answer ends the game and clears the correct count.
         // Other modes move on to the next question.
-        if (!isCorrect && gameTypeID == GameSetting.GameTypeID.dailyChallenge)
+        if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {
             ResetUserCorrectCount();
             EndGame();

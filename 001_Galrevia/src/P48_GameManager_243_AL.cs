@@ -1014,7 +1014,7 @@ public class P48_GameManager_243_AL : GameManager_ZapZapMath
 
                 // In StopAndGo a wrong answer ends the game and clears the correct count, instead
                 // of moving to the next question.
-                if (isCorrect == false && gameTypeID == GameSetting.GameTypeID.StopAndGo)
+                if (isCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
                 {
                     ResetUserCorrectCount();
                     EndGame();

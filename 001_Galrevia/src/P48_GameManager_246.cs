@@ -640,7 +640,7 @@ public class P48_GameManager_246 : GameManager_ZapZapMath {
 
 		// In a special challenge one wrong answer resets the count and ends the game; otherwise
 		// play goes on to the next question.
-		if (!isCorrect && gameTypeID == GameSetting.GameTypeID.GAME_SPECIAL_CHALLENGE) {
+		if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
 			ResetUserCorrectCount ();
 			EndGame ();
 		} else {

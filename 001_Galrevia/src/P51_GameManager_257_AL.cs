@@ -1497,7 +1497,7 @@ public class P51_GameManager_257_AL : GameManager_ZapZapMath
             yield return new WaitForSeconds(0.2f);
 
             //go to next question or end game
-            if (isCorrect == false && gameTypeID == GameSetting.GameTypeID.CompetitionVsComputer)
+            if (isCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

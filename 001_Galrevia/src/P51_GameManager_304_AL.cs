@@ -1884,7 +1884,7 @@ public class P51_GameManager_304_AL : GameManager_ZapZapMath {
 
             // For the DragonBones game type, one wrong answer resets the correct count and ends
             // the game. Otherwise play continues to the next question.
-            if (isCorrect == false && gameTypeID == GameSetting.GameTypeID.DragonBones) {
+            if (isCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
                 ResetUserCorrectCount();
 
                 EndGame();

@@ -1205,7 +1205,7 @@ public class P53_GameManager_259_AL : GameManager_ZapZapMath
 
             // In test games a wrong answer ends the run and resets the correct count. Otherwise
             // the game goes to the next question.
-            if (!isCorrect && gameTypeID == GameSetting.GameTypeID.TEST)
+            if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

@@ -972,7 +972,7 @@ public class P53_GameManager_303 : GameManager_ZapZapMath
 
 		yield return new WaitForSeconds(1f);
 		// In the ResetScore game type a wrong answer zeroes the correct count and ends the game.
-		if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ResetScore)
+		if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 		{
 			ResetUserCorrectCount();
 			EndGame();

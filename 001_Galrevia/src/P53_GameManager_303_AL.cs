@@ -1108,7 +1108,7 @@ public class P53_GameManager_303_AL : GameManager_ZapZapMath
             yield return new WaitForSeconds(0.2f);
 
             //user should reach target correct answer to proceed next question
-            if (!isCorrect && gameTypeID == GameSetting.GameTypeID.MODE_1)
+            if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

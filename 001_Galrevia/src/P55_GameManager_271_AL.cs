@@ -1113,7 +1113,7 @@ public class P55_GameManager_271_AL : GameManager_ZapZapMath {
 
 			// In a session game one wrong answer resets the correct streak and ends the game;
 			// otherwise the next question starts.
-			if (!isCorrect && gameTypeID == GameSetting.GameTypeID.Session) {
+			if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
 
 				ResetUserCorrectCount ();
 				EndGame ();

@@ -1173,7 +1173,7 @@ public class P57_GameManager_274 : GameManager_ZapZapMath {
 		yield return new WaitForSeconds (1f);
 		// In the Normal game type, the first wrong answer resets the correct count and ends the
 		// game. Other game types continue to the next question.
-		if (!isCorrect && gameTypeID == GameSetting.GameTypeID.Normal) {
+		if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
 			ResetUserCorrectCount ();
 			EndGame ();
 		} else {

@@ -1357,7 +1357,7 @@ public class P57_GameManager_274_AL : GameManager_ZapZapMath
 
 			// In the ZAP_ZAP_NORMAL game type a wrong answer resets the correct streak and ends
 			// the game. Otherwise play continues.
-			if (!isCorrect && gameTypeID.Equals(GameSetting.GameTypeID.ZAP_ZAP_NORMAL))
+			if (!isCorrect && gameTypeID.Equals(GameSetting.GameTypeID.ACCURACY))
 			{
 				ResetUserCorrectCount();
 

@@ -1253,7 +1253,7 @@ public class P61_GameManager_297_AL : GameManager_ZapZapMath
 
             // In time-attack mode a wrong answer ends the game at once, after the correct count is
             // reset.
-            if(!isCorrect && gameTypeID == GameSetting.GameTypeID.TimeAttack)
+            if(!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {   // End the game immediately when wrong answer in time attack mode.
                 // Reset user correct count before ending the game.
                 // Otherwise count in the last game.

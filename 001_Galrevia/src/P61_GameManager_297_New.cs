@@ -1219,7 +1219,7 @@ public class P61_GameManager_297_New : GameManager_ZapZapMath
 
         // In competitive play one wrong answer resets the correct count and ends the game. In
         // every other mode play continues to the next question.
-        if (isCorrect == false && gameTypeID == GameSetting.GameTypeID.Competitive)
+        if (isCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {
             ResetUserCorrectCount();
             EndGame();

@@ -1113,7 +1113,7 @@ public class P62_GameManager_309 : GameManager_ZapZapMath
         yield return new WaitForSeconds(1.0f);
         // In challenge mode a wrong answer resets the correct count and ends the game; every other
         // case moves on to the next question.
-        if (!isCorrect && gameTypeID == GameSetting.GameTypeID.CHALLENGE)
+        if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {
             ResetUserCorrectCount();
             EndGame();

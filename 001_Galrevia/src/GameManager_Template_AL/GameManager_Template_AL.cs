@@ -284,7 +284,7 @@ namespace GameManager_Template_AL
                
                 // In the normal game type one wrong answer resets the correct count and ends the
                 // game.
-                if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.NormalMode)
+                if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
                 {
                     ResetUserCorrectCount();
                     EndGame();

@@ -992,7 +992,7 @@ namespace ChooChooDelivery.Manager
 
                 // During GAMEPLAY a wrong answer resets the correct count and ends the game; all
                 // other cases continue with the next question.
-                if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.GAMEPLAY)
+                if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
                 {
                     ResetUserCorrectCount();
                     EndGame();

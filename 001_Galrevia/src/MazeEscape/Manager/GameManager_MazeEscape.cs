@@ -888,7 +888,7 @@ namespace MazeEscape.Manager
                 yield return new WaitForSeconds(0.2f);
 
                 // In a demo game, a wrong answer ends the game and resets the correct count.
-                if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.DEMO)
+                if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
                 {
                     ResetUserCorrectCount();
                     EndGame();

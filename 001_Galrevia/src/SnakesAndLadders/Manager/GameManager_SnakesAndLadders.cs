@@ -913,7 +913,7 @@ namespace SnakesAndLadders.Manager
                 yield return new WaitForSeconds(0.2f);
 
                 // In exercise games one wrong answer ends the game and clears the correct count.
-                if (isAnswerCorrect == false && gameTypeID == GameSetting.GameTypeID.Exercise)
+                if (isAnswerCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
                 {
                     ResetUserCorrectCount();
                     EndGame();

@@ -543,7 +543,7 @@ namespace SpaceInvader.Manager
 
                 // In Randomize games a wrong answer ends the game and resets the correct-answer
                 // streak.
-                if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.Randomize)
+                if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
                 {
                     ResetUserCorrectCount();
                     EndGame();

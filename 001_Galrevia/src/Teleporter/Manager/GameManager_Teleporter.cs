@@ -439,7 +439,7 @@ namespace Teleporter.Manager {
                 yield return new WaitForSeconds(0.2f);
                 // In the main game type a wrong answer resets the streak and ends the game instead
                 // of moving on.
-                if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.GAME_TYPE_MAIN) {
+                if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
                     ResetUserCorrectCount();
                     EndGame();
                 }

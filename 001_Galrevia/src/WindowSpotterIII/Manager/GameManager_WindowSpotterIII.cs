@@ -785,7 +785,7 @@ namespace WindowSpotterIII.Manager
                 // In personal-best mode one wrong answer ends the run and clears the correct
                 // count.
                 if (!isAnswerCorrect
-                    && this.gameTypeID == GameSetting.GameTypeID.PERSONAL_BEST)
+                    && this.gameTypeID == GameSetting.GameTypeID.ACCURACY)
                 {
                     ResetUserCorrectCount();
                     EndGame();
