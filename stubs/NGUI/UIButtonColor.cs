@@ -54,10 +54,6 @@ public class UIButtonColor : UIWidgetContainer
 		set { enabled = value; }
 	}
 
-	public void ResetDefaultColor() { defaultColor = mDefaultColor; }
-
-	public void CacheDefaultColor() { if (!mInitDone) OnInit(); }
-
 	protected virtual void Start()
 	{
 		if (!mInitDone) OnInit();

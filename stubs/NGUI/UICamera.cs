@@ -80,8 +80,6 @@ public class UICamera : MonoBehaviour
 		}
 	}
 
-	public static UICamera eventHandler { get { return list.Count > 0 ? list[0] : null; } }
-
 	public static int touchCount { get { return currentTouch != null && currentTouch.pressed != null ? 1 : 0; } }
 
 	public static bool isOverUI { get { return hoveredObject != null && hoveredObject != fallThrough; } }
@@ -105,8 +103,6 @@ public class UICamera : MonoBehaviour
 		if (go == null || !go.activeInHierarchy) return;
 		go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
 	}
-
-	public static bool IsHighlighted(GameObject go) { return hoveredObject == go; }
 
 	protected virtual void Awake()
 	{

@@ -253,11 +253,4 @@ public class UIDragDropItem : MonoBehaviour
 	{
 		draggedItems.Remove(this);
 	}
-
-	public static bool IsDragged(GameObject go)
-	{
-		for (int i = 0; i < draggedItems.Count; ++i)
-			if (draggedItems[i] != null && draggedItems[i].gameObject == go) return true;
-		return false;
-	}
 }

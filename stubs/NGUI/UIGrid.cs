@@ -87,14 +87,6 @@ public class UIGrid : UIWidgetContainer
 		}
 	}
 
-	public Transform GetChild(int index)
-	{
-		List<Transform> children = GetChildList();
-		return index < children.Count ? children[index] : null;
-	}
-
-	public int GetIndex(Transform trans) { return GetChildList().IndexOf(trans); }
-
 	public static int SortByName(Transform a, Transform b) { return string.Compare(a.name, b.name); }
 	public static int SortHorizontal(Transform a, Transform b) { return a.localPosition.x.CompareTo(b.localPosition.x); }
 	public static int SortVertical(Transform a, Transform b) { return b.localPosition.y.CompareTo(a.localPosition.y); }

@@ -6,8 +6,6 @@ public class UIFont : MonoBehaviour
 {
 	public bool premultipliedAlphaShader;
 	public bool packedFontShader;
-	public int defaultSize = 16;
-	public Font dynamicFont;
 }
 
 public class UILabel : UIWidget
@@ -90,8 +88,6 @@ public class UILabel : UIWidget
 			if (mFontSize != value) { mFontSize = value; mShouldProcess = true; MarkAsChanged(); }
 		}
 	}
-
-	public int defaultFontSize { get { return mFont != null ? mFont.defaultSize : mFontSize; } }
 
 	public FontStyle fontStyle
 	{
@@ -224,12 +220,6 @@ public class UILabel : UIWidget
 	{
 		base.MakePixelPerfect();
 		if (mOverflow == Overflow.ResizeFreely || mOverflow == Overflow.ResizeHeight) ProcessText();
-	}
-
-	public void AssumeNaturalSize()
-	{
-		ProcessText();
-		SetDimensions(Mathf.Max(minWidth, Mathf.RoundToInt(mPrintedSize.x)), Mathf.Max(minHeight, Mathf.RoundToInt(mPrintedSize.y)));
 	}
 
 	/// Passes this label's settings to NGUIText, which prints with them.

@@ -84,8 +84,6 @@ public class UIPanel : UIRect
 		set { if (mClipping != value) { mClipping = value; mChanged = true; } }
 	}
 
-	public bool hasClipping { get { return mClipping == UIDrawCall.Clipping.SoftClip || mClipping == UIDrawCall.Clipping.TextureMask; } }
-
 	public Vector2 clipOffset
 	{
 		get { return mClipOffset; }
@@ -206,8 +204,6 @@ public class UIPanel : UIRect
 		List<UIWidget> ws = widgets;
 		for (int i = 0; i < ws.Count; ++i) ws[i].MarkAsChanged();
 	}
-
-	public void SetDirty() { Refresh(); }
 
 	protected override void OnEnable()
 	{

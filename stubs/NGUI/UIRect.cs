@@ -28,16 +28,6 @@ public abstract class UIRect : MonoBehaviour
 			this.relative = relative;
 			this.absolute = Mathf.FloorToInt(absolute + 0.5f);
 		}
-
-		public void SetToNearest(float abs0, float abs1, float abs2) { SetToNearest(0f, 0.5f, 1f, abs0, abs1, abs2); }
-
-		public void SetToNearest(float rel0, float rel1, float rel2, float abs0, float abs1, float abs2)
-		{
-			float a0 = Mathf.Abs(abs0), a1 = Mathf.Abs(abs1), a2 = Mathf.Abs(abs2);
-			if (a0 < a1 && a0 < a2) Set(rel0, abs0);
-			else if (a1 < a0 && a1 < a2) Set(rel1, abs1);
-			else Set(rel2, abs2);
-		}
 	}
 
 	public enum AnchorUpdate

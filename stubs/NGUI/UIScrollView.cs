@@ -196,13 +196,6 @@ public class UIScrollView : MonoBehaviour
 		UpdateScrollbars(false);
 	}
 
-	public void MoveAbsolute(Vector3 absolute)
-	{
-		Vector3 a = cachedTransform.InverseTransformPoint(absolute);
-		Vector3 b = cachedTransform.InverseTransformPoint(Vector3.zero);
-		MoveRelative(a - b);
-	}
-
 	/// Pulls the content back inside the clip region; returns true when it had to move.
 	public bool RestrictWithinBounds(bool instant)
 	{

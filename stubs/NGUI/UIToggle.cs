@@ -40,16 +40,6 @@ public class UIToggle : UIWidgetContainer
 		}
 	}
 
-	public static UIToggle GetActiveToggle(int group)
-	{
-		for (int i = 0; i < list.Count; ++i)
-		{
-			UIToggle t = list[i];
-			if (t != null && t.group == group && t.mIsActive) return t;
-		}
-		return null;
-	}
-
 	void OnEnable() { list.Add(this); }
 
 	void OnDisable() { list.Remove(this); }

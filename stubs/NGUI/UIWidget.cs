@@ -108,8 +108,6 @@ public class UIWidget : UIRect
 		}
 	}
 
-	public int raycastDepth { get { return mDepth; } }
-
 	/// Changing the pivot keeps the widget where it is on screen, as NGUI does.
 	public Pivot pivot
 	{
@@ -139,15 +137,6 @@ public class UIWidget : UIRect
 	public Vector2 pivotOffset { get { return NGUIMath.GetPivotOffset(mPivot); } }
 
 	public Vector2 localSize { get { return new Vector2(mWidth, mHeight); } }
-
-	public Vector3 localCenter
-	{
-		get
-		{
-			Vector3[] c = localCorners;
-			return Vector3.Lerp(c[0], c[2], 0.5f);
-		}
-	}
 
 	public Vector3[] localCorners
 	{
@@ -196,8 +185,6 @@ public class UIWidget : UIRect
 	{
 		get { return enabled && cachedGameObject.activeInHierarchy && finalAlpha > 0.001f; }
 	}
-
-	public bool hasVertices { get { return false; } }
 
 	public virtual Material material { get; set; }
 	public virtual Texture mainTexture { get { return null; } set { } }
