@@ -105,7 +105,7 @@ public class AnnouncementBox : MonoBehaviour
         }
 
         // If local dimension type is 3D, then change z position of some objects.
-        if (GameSetup.GetCurrentGameDimensionType() == GameSetup.GameDimensionType.Dimention3D)
+        if (GameSetup.GetCurrentGameDimensionType() == GameSetup.GameDimensionType.THREE_DIMENSIONAL)
         {
 
             // OK button.

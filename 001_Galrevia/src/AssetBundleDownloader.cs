@@ -126,11 +126,11 @@ public class AssetBundleDownloader : Singleton<AssetBundleDownloader> {
 
 	public void PostToGetLatestPremiumContentInfo(string gameVersion, string filePath, Action<bool, PremiumContentInfoResponse> onCompleteCallback) {
 		string url = GameSetting.DOMAIN_NAME + POST_TO_GET_LATEST_PREMIUM_CONTENT_INFO;
-		Dictionary<string, string> headers = WWWProcessorManager.GetApiRequestHeadersWithCurrentLoggedInGameCode();
+		Dictionary<string, string> headers = WWWProcessorManager.GetApiRequestHeadersWithCurrentLoggedInGameCode(WWWProcessor.RequestMethodType.POST);
 		Dictionary<string, string> dataDict = new Dictionary<string, string>() {
 			{ "game_version", gameVersion },
 			{ "bundle_type", PREMIUM_CONTENT_ASSET_BUNDLE_NAME },
-			{ "app_id", IOSUtilZap.BUNDLE_IDENTIFIER },
+			{ "app_id", GameSetting.BUNDLE_ID },
 			{ "asset_path", filePath },
 			{ "premium_check", isPremiumCheck?"1":"0" },
 		};
@@ -153,7 +153,7 @@ public class AssetBundleDownloader : Singleton<AssetBundleDownloader> {
 				isPostSuccessful = true;
 				needToShowErrorMsg = false;
 				break;
-			case WWWProcessor.ResponseStatusType.FORBIDDEN:
+			case WWWProcessor.ResponseStatusType.FAILED_WITH_UNAUTHORISED:
 				needToShowErrorMsg = false;
 				if (!isCheckingForLatestPremiumContent && showMessageForFailed) {
 					ZapRalbeMexUtility.ShowGameMessageBox(
@@ -183,11 +183,11 @@ public class AssetBundleDownloader : Singleton<AssetBundleDownloader> {
 		}
 
 		if (!isPostSuccessful) {
-			if (statusType == WWWProcessor.ResponseStatusType.OFFLINE) {
+			if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE) {
 				currentErrorMessage = GetFriendlyMessage(ErrorMessageType.OFFLINE);
 				currentErrorCode = GetErrorCode("offline");
 			}
-			else if (statusType == WWWProcessor.ResponseStatusType.TIME_OUT) {
+			else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_TIME_OUT) {
 				currentErrorMessage = GetFriendlyMessage(ErrorMessageType.TIME_OUT);
 				currentErrorCode = GetErrorCode("time-out");
 			}
@@ -200,7 +200,7 @@ public class AssetBundleDownloader : Singleton<AssetBundleDownloader> {
 		if (needToShowErrorMsg && !isCheckingForLatestPremiumContent && showMessageForFailed) {
 			string title = GameSetting.GetLocalizedString("Download Failed");
 			string detail = string.Empty;
-			WWWProcessorManager.GetErrorMessage(statusType, ref detail);
+			WWWProcessorManager.GetErrorMessage(statusType, out detail);
 			string message =
 				GameSetting.GetLocalizedString("The premium content downloading was unsuccessful.") + " "
 				+ GameSetting.GetLocalizedString(detail);
@@ -631,7 +631,7 @@ public class AssetBundleDownloader : Singleton<AssetBundleDownloader> {
 			languageCode = "cn";
 		}
 
-		return GetVoiceOverURL() + IOSUtilZap.BUNDLE_IDENTIFIER + "/" + "v4.1.14" + "/" + "v" + version + "/" + Utility.GetPlatformName() + "/vo_" + languageCode;
+		return GetVoiceOverURL() + GameSetting.BUNDLE_ID + "/" + "v4.1.14" + "/" + "v" + version + "/" + Utility.GetPlatformName() + "/vo_" + languageCode;
 	}
 
 	private IEnumerator RunLoadingVoiceOverFromCache(Action<AssetBundleRequest> onCompleteCallback) {
@@ -663,11 +663,11 @@ public class AssetBundleDownloader : Singleton<AssetBundleDownloader> {
 
 	private void PostToGetLatestVoiceOverInfo(string filePath, Action<bool, PremiumContentInfoResponse> onCompleteCallback) {
 		string url = GameSetting.DOMAIN_NAME + POST_TO_GET_LATEST_PREMIUM_CONTENT_INFO;
-		Dictionary<string, string> headers = WWWProcessorManager.GetApiRequestHeadersWithCurrentLoggedInGameCode();
+		Dictionary<string, string> headers = WWWProcessorManager.GetApiRequestHeadersWithCurrentLoggedInGameCode(WWWProcessor.RequestMethodType.POST);
 		Dictionary<string, string> dataDict = new Dictionary<string, string>() {
 			{ "game_version", "v4.1.14" },
 			{ "bundle_type", "voice_over" },
-			{ "app_id", IOSUtilZap.BUNDLE_IDENTIFIER },
+			{ "app_id", GameSetting.BUNDLE_ID },
 			{ "asset_path", filePath },
 			{ "premium_check", "0" },
 		};
@@ -912,7 +912,7 @@ public class AssetBundleDownloader : Singleton<AssetBundleDownloader> {
 		}
 
 		string url = GameSetting.DOMAIN_NAME + POST_TO_GET_ASSET_FILE_SIZE;
-		Dictionary<string, string> headers = WWWProcessorManager.GetApiRequestHeadersWithCurrentLoggedInGameCode();
+		Dictionary<string, string> headers = WWWProcessorManager.GetApiRequestHeadersWithCurrentLoggedInGameCode(WWWProcessor.RequestMethodType.POST);
 		Dictionary<string, string> dataDict = new Dictionary<string, string>() {
 			{ "game_version", "v4.1.14" },
 			{ "asset_path", fontAssetBundlePath },
@@ -985,11 +985,11 @@ public class AssetBundleDownloader : Singleton<AssetBundleDownloader> {
 		}
 		
 		if (!isPostSuccessful) {
-			if (statusType == WWWProcessor.ResponseStatusType.OFFLINE) {
+			if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE) {
 				currentErrorMessage = GetFriendlyMessage(ErrorMessageType.OFFLINE);
 				currentErrorCode = GetErrorCode("offline");
 			}
-			else if (statusType == WWWProcessor.ResponseStatusType.TIME_OUT) {
+			else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_TIME_OUT) {
 				currentErrorMessage = GetFriendlyMessage(ErrorMessageType.TIME_OUT);
 				currentErrorCode = GetErrorCode("time-out");
 			}

@@ -256,13 +256,13 @@ public class AssetBundleDownloaderV2 : Singleton<AssetBundleDownloaderV2> {
 				Debug.Log("[Animated Lesson Get info Deserialize Failed] : " + e.Message);
 			}
 		}
-		else if(statusType == WWWProcessor.ResponseStatusType.NO_INTERNET) {
+		else if(statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE) {
 			this.animatedLessonMessageType = AnimatedLessonMessage.Type.OFFLINE;
 		}
-		else if(statusType == WWWProcessor.ResponseStatusType.TIME_OUT) {
+		else if(statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_TIME_OUT) {
 			this.animatedLessonMessageType = AnimatedLessonMessage.Type.TIME_OUT;
 		}
-		else if(statusType == WWWProcessor.ResponseStatusType.TECHNICAL_ERROR) {
+		else if(statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_TECHNICAL_ISSUE) {
 			this.animatedLessonMessageType = AnimatedLessonMessage.Type.TECHNICAL_ERROR;
 		}
 		else {
@@ -547,12 +547,12 @@ public class AssetBundleDownloaderV2 : Singleton<AssetBundleDownloaderV2> {
 		
 		if (manifestRequestSuccess == false)
 		{
-			if (statusType == WWWProcessor.ResponseStatusType.NO_INTERNET)
+			if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE)
 			{
 				currentErrorMessage = GetFriendlyMessage(ErrorMessageType.OFFLINE);
 				currentErrorCode = GetErrorCode("offline");
 			}
-			else if (statusType == WWWProcessor.ResponseStatusType.TIME_OUT)
+			else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_TIME_OUT)
 			{
 				currentErrorMessage = GetFriendlyMessage(ErrorMessageType.TIME_OUT);
 				currentErrorCode = GetErrorCode("time-out");
@@ -602,7 +602,7 @@ public class AssetBundleDownloaderV2 : Singleton<AssetBundleDownloaderV2> {
 				infoRequestSuccess = true;
 				showServerMessage = false;
 			}
-			else if (statusType == WWWProcessor.ResponseStatusType.UNAUTHORIZED)
+			else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_UNAUTHORISED)
 			{
 				showServerMessage = false;
 				if (isCheckingForLatestPremiumContent == false && showMessageForFailed)
@@ -630,12 +630,12 @@ public class AssetBundleDownloaderV2 : Singleton<AssetBundleDownloaderV2> {
 
 		if (infoRequestSuccess == false)
 		{
-			if (statusType == WWWProcessor.ResponseStatusType.NO_INTERNET)
+			if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE)
 			{
 				currentErrorMessage = GetFriendlyMessage(ErrorMessageType.OFFLINE);
 				currentErrorCode = GetErrorCode("offline");
 			}
-			else if (statusType == WWWProcessor.ResponseStatusType.TIME_OUT)
+			else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_TIME_OUT)
 			{
 				currentErrorMessage = GetFriendlyMessage(ErrorMessageType.TIME_OUT);
 				currentErrorCode = GetErrorCode("time-out");
@@ -651,7 +651,7 @@ public class AssetBundleDownloaderV2 : Singleton<AssetBundleDownloaderV2> {
 		{
 			string title = GameSetting.GetLocalizedString("Download Failed");
 			string statusMessage = string.Empty;
-			WWWProcessorManager.GetErrorMessage(statusType, ref statusMessage);
+			WWWProcessorManager.GetErrorMessage(statusType, out statusMessage);
 
 			if (UserProfileManager.GetCurrentPlayerLoginMode() == UserProfileManager.PlayerLoginMode.OFFLINE)
 			{
@@ -1071,7 +1071,7 @@ public class AssetBundleDownloaderV2 : Singleton<AssetBundleDownloaderV2> {
 		if (needToClearCache)
 		{
 			bool cleanedCache = Caching.CleanCache();
-			PlayerPrefs.SetString(ASSET_BUNDLE_GAME_VERSION_KEY, GameSetting.ASSET_BUNDLE_VERSION);
+			PlayerPrefs.SetString(ASSET_BUNDLE_GAME_VERSION_KEY, GameSetting.GAMEVERSION);
 			Debug.Log("Deleted all from cache: " + cleanedCache);
 		}
 	}
@@ -1195,25 +1195,25 @@ public class AssetBundleDownloaderV2 : Singleton<AssetBundleDownloaderV2> {
 		
 		switch (currentSelectedGrade)
 		{
-		case GameSetup.GameGrade.GRADE_K:
+		case GameSetup.GameGrade.KINDERGARTEN:
 			gradeString = "K";
 			break;
-		case GameSetup.GameGrade.GRADE_1:
+		case GameSetup.GameGrade.ONE:
 			gradeString = "1";
 			break;
-		case GameSetup.GameGrade.GRADE_2:
+		case GameSetup.GameGrade.TWO:
 			gradeString = "2";
 			break;
-		case GameSetup.GameGrade.GRADE_3:
+		case GameSetup.GameGrade.THREE:
 			gradeString = "3";
 			break;
-		case GameSetup.GameGrade.GRADE_4:
+		case GameSetup.GameGrade.FOUR:
 			gradeString = "4";
 			break;
-		case GameSetup.GameGrade.GRADE_5:
+		case GameSetup.GameGrade.FIVE:
 			gradeString = "5";
 			break;
-		case GameSetup.GameGrade.GRADE_6:
+		case GameSetup.GameGrade.SIX:
 			gradeString = "6";
 			break;
 		}
@@ -1224,25 +1224,25 @@ public class AssetBundleDownloaderV2 : Singleton<AssetBundleDownloaderV2> {
 		int premiumContentFilePatchNumber = 0;
 		switch (selectedGrade)
 		{
-		case GameSetup.GameGrade.GRADE_K:
+		case GameSetup.GameGrade.KINDERGARTEN:
 			premiumContentFilePatchNumber = premiumContentFileVersion.grade_k;
 			break;
-		case GameSetup.GameGrade.GRADE_1:
+		case GameSetup.GameGrade.ONE:
 			premiumContentFilePatchNumber = premiumContentFileVersion.grade_1;
 			break;
-		case GameSetup.GameGrade.GRADE_2:
+		case GameSetup.GameGrade.TWO:
 			premiumContentFilePatchNumber = premiumContentFileVersion.grade_2;
 			break;
-		case GameSetup.GameGrade.GRADE_3:
+		case GameSetup.GameGrade.THREE:
 			premiumContentFilePatchNumber = premiumContentFileVersion.grade_3;
 			break;
-		case GameSetup.GameGrade.GRADE_4:
+		case GameSetup.GameGrade.FOUR:
 			premiumContentFilePatchNumber = premiumContentFileVersion.grade_4;
 			break;
-		case GameSetup.GameGrade.GRADE_5:
+		case GameSetup.GameGrade.FIVE:
 			premiumContentFilePatchNumber = premiumContentFileVersion.grade_5;
 			break;
-		case GameSetup.GameGrade.GRADE_6:
+		case GameSetup.GameGrade.SIX:
 			premiumContentFilePatchNumber = premiumContentFileVersion.grade_6;
 			break;
 		}
@@ -1291,25 +1291,25 @@ public class AssetBundleDownloaderV2 : Singleton<AssetBundleDownloaderV2> {
 		string premiumContentFileName = string.Empty;
 		switch (selectedGrade)
 		{
-		case GameSetup.GameGrade.GRADE_K:
+		case GameSetup.GameGrade.KINDERGARTEN:
 			premiumContentFileName = PREMIUM_GAME_ASSET_BUNDLE_NAME_FOR_GRADE_K;
 			break;
-		case GameSetup.GameGrade.GRADE_1:
+		case GameSetup.GameGrade.ONE:
 			premiumContentFileName = PREMIUM_GAME_ASSET_BUNDLE_NAME_FOR_GRADE_1;
 			break;
-		case GameSetup.GameGrade.GRADE_2:
+		case GameSetup.GameGrade.TWO:
 			premiumContentFileName = PREMIUM_GAME_ASSET_BUNDLE_NAME_FOR_GRADE_2;
 			break;
-		case GameSetup.GameGrade.GRADE_3:
+		case GameSetup.GameGrade.THREE:
 			premiumContentFileName = PREMIUM_GAME_ASSET_BUNDLE_NAME_FOR_GRADE_3;
 			break;
-		case GameSetup.GameGrade.GRADE_4:
+		case GameSetup.GameGrade.FOUR:
 			premiumContentFileName = PREMIUM_GAME_ASSET_BUNDLE_NAME_FOR_GRADE_4;
 			break;
-		case GameSetup.GameGrade.GRADE_5:
+		case GameSetup.GameGrade.FIVE:
 			premiumContentFileName = PREMIUM_GAME_ASSET_BUNDLE_NAME_FOR_GRADE_5;
 			break;
-		case GameSetup.GameGrade.GRADE_6:
+		case GameSetup.GameGrade.SIX:
 			premiumContentFileName = PREMIUM_GAME_ASSET_BUNDLE_NAME_FOR_GRADE_6;
 			break;
 		}
@@ -1638,7 +1638,7 @@ public class AssetBundleDownloaderV2 : Singleton<AssetBundleDownloaderV2> {
 		this.showMessageForFailed = showMessageForFailed;
 		this.showMessageForWarning = showMessageForWarning;
 
-		if (GameUtilZap.GetSelectedLanguageCode() == GameSetting.DEFAULT_LANGUAGE_CODE)
+		if (GameUtilZap.GetSelectedLanguageCode() == "en-us")
 		{
 			if (onDownloadingPremiumContentCompleted != null)
 			{
@@ -1673,7 +1673,7 @@ public class AssetBundleDownloaderV2 : Singleton<AssetBundleDownloaderV2> {
 			selectedLanguageCode = "cn";
 		}
 
-		return GetVoiceOverURL() + GameSetting.BUNDLE_ID + "/"+ GameSetting.ASSET_BUNDLE_VERSION + "/v" + version + "/" + AssetBundles.Utility.GetPlatformName() + "/vo_" + selectedLanguageCode;
+		return GetVoiceOverURL() + GameSetting.BUNDLE_ID + "/"+ GameSetting.GAMEVERSION + "/v" + version + "/" + AssetBundles.Utility.GetPlatformName() + "/vo_" + selectedLanguageCode;
 	}
 
 	private IEnumerator RunLoadingVoiceOverFromCache(Action<AssetBundleRequest> onCompleteCallback) {
@@ -1718,7 +1718,7 @@ public class AssetBundleDownloaderV2 : Singleton<AssetBundleDownloaderV2> {
 		string url = GameSetting.DOMAIN_NAME + POST_TO_GET_LATEST_PREMIUM_CONTENT_INFO;
 		Dictionary<string, string> requestHeaders = WWWProcessorManager.GetApiRequestHeadersWithCurrentLoggedInGameCode(WWWProcessor.RequestMethodType.POST);
 		Dictionary<string, string> postParameters = new Dictionary<string, string>();
-		postParameters.Add("game_version", GameSetting.ASSET_BUNDLE_VERSION);
+		postParameters.Add("game_version", GameSetting.GAMEVERSION);
 		postParameters.Add("bundle_type", "voice_over");
 		postParameters.Add("app_id", GameSetting.BUNDLE_ID);
 		postParameters.Add("asset_path", filePath);
@@ -1919,7 +1919,7 @@ public class AssetBundleDownloaderV2 : Singleton<AssetBundleDownloaderV2> {
 		string url = GameSetting.DOMAIN_NAME + POST_TO_GET_ASSET_FILE_SIZE;
 		Dictionary<string, string> requestHeaders = WWWProcessorManager.GetApiRequestHeadersWithCurrentLoggedInGameCode(WWWProcessor.RequestMethodType.POST);
 		Dictionary<string, string> postParameters = new Dictionary<string, string>();
-		postParameters.Add("game_version", GameSetting.CHINESE_FONT_BUNDLE_VERSION);
+		postParameters.Add("game_version", GameSetting.ASSET_BUNBLE_VERSION_FOR_CHINESE_FONT);
 		postParameters.Add("bundle_type", "font");
 		postParameters.Add("app_id", GameSetting.BUNDLE_ID);
 		postParameters.Add("asset_path", fontAssetBundlePath);

@@ -43,7 +43,7 @@ public class ConfirmationDialogBox : MonoBehaviour {
 			this.backgroundMusicVolume = SoundManager_ZapZapMath.Instance.GetBackgroundMusicVolume();
 			
 			float _rate = SoundManager_ZapZapMath.Instance.GetInitialBackgroundMusicVolume() * SoundManager_ZapZapMath.Instance.GetBackgroundMusicVolumeRateDuringSpeech();
-			SoundManager_ZapZapMath.Instance.SetBackgroundMusicVolume(_rate, isRampUp: true, rampDurationInSec: 0.3f);
+			SoundManager_ZapZapMath.Instance.SetBackgroundMusicVolume(_rate, hasTransition: true, transitionDuration: 0.3f);
 			
 			this.thisAudioSource = this.GetComponent<AudioSource>();
 			
@@ -89,7 +89,7 @@ public class ConfirmationDialogBox : MonoBehaviour {
 			Destroy(this.thisAudioSource);
 		}
 		
-		SoundManager_ZapZapMath.Instance.SetBackgroundMusicVolume(this.backgroundMusicVolume, isRampUp: true, rampDurationInSec: 0.3f);
+		SoundManager_ZapZapMath.Instance.SetBackgroundMusicVolume(this.backgroundMusicVolume, hasTransition: true, transitionDuration: 0.3f);
 	}
 	
 	public void SetUp(Action onYesCallback, Action onNoCallback)
