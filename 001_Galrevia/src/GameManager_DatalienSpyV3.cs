@@ -156,7 +156,7 @@ public class GameManager_DatalienSpyV3 : GameManager_ZapZapMath
 
     protected ResponseQuestion_P213 GetCurrentQuestion()
     {
-        if (GetCurrentGameStatus() != GameStatus.TutorialPlay)
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             // Read from JSON object data
             if (!useDummyData)
@@ -1552,7 +1552,7 @@ public class GameManager_DatalienSpyV3 : GameManager_ZapZapMath
                 AddUserAnswerIntoList(userAnswer);
 
                 // In timed speed-match a single wrong answer resets the count and ends the game.
-                if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.SPEED_MATCH_TIMED)
+                if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
                 {
                     ResetUserCorrectCount();
                     EndGame();
@@ -1843,7 +1843,7 @@ public class GameManager_DatalienSpyV3 : GameManager_ZapZapMath
             tutorialStepObjectList[tutorialIndex].SetActive(true);
         }
 
-        if (GetCurrentGameStatus() == GameStatus.TutorialPlay)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             tutorialIndex++;
         }

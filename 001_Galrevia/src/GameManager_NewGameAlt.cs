@@ -84,7 +84,7 @@ public class GameManager_NewGameAlt : GameManager_ZapZapMath
 
 	protected ResponseQuestion_Px GetCurrentQuestion()
 	{
-		if (GetCurrentGameStatus() != GameStatus.ShowTutorial)
+		if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
 		{
 			if (useDummyData)
 			{
@@ -354,7 +354,7 @@ public class GameManager_NewGameAlt : GameManager_ZapZapMath
 
 				// In the Normal game type a wrong answer resets the correct count and ends the
 				// game. Other types go on to the next question.
-				if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.Normal)
+				if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 				{
 					ResetUserCorrectCount();
 					EndGame();
@@ -466,7 +466,7 @@ public class GameManager_NewGameAlt : GameManager_ZapZapMath
 
 		// The index only advances while the tutorial is showing. Otherwise it resets for the next
 		// tutorial.
-		if (GetCurrentGameStatus() == GameManager_ZapZapMath.GameStatus.ShowTutorial)
+		if (GetCurrentGameStatus() == GameManager_ZapZapMath.GameStatus.TUTORIAL)
 		{
 			tutorialIndex++;
 		}

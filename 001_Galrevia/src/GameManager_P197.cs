@@ -188,7 +188,7 @@ public class GameManager_P197 : GameManager_ZapZapMath
 	protected ResponseQuestion_P197 GetCurrentQuestion()
 	{
 		// The tutorial always uses a fixed count-by-5 question rather than server or dummy data.
-		if (GetCurrentGameStatus() != GameStatus.IS_IN_TUTORIAL)
+		if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
 		{
 			if (!useDummyData)
 			{
@@ -326,7 +326,7 @@ public class GameManager_P197 : GameManager_ZapZapMath
 		TweenAlpha.Begin(correct3, 0.2f, 0f, 0f);
 		TweenAlpha.Begin(correct4, 0.2f, 0f, 0f);
 		TweenAlpha.Begin(correct5, 0.2f, 0f, 0f);
-		if (GetCurrentGameStatus() == GameStatus.IS_IN_TUTORIAL)
+		if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
 		{
 			istutorial = true;
 			highlightbridge.SetActive(value: true);
@@ -814,7 +814,7 @@ public class GameManager_P197 : GameManager_ZapZapMath
 			SetUserScore((GetUserCorrectCount() * 1000).ToString());
 			ShowCorrect();
 			yield return new WaitForSeconds(2.5f);
-			UpdateCurrentQuestionInProgressBar(isAnswerCorrect: true, string.Empty, string.Empty);
+			UpdateCurrentQuestionInProgressBar(isCorrect: true, string.Empty, string.Empty);
 			userAnswer.correct = "1";
 			userAnswer.question_id = _currentQuestion.id;
 			userAnswer.answer = string.Empty;
@@ -1159,7 +1159,7 @@ public class GameManager_P197 : GameManager_ZapZapMath
 		GetSoundManager().PlaySoundEffect(losingSoundClip);
 		ShowWrong();
 		yield return new WaitForSeconds(2.5f);
-		UpdateCurrentQuestionInProgressBar(isAnswerCorrect: false, string.Empty, string.Empty);
+		UpdateCurrentQuestionInProgressBar(isCorrect: false, string.Empty, string.Empty);
 		userAnswer.correct = "0";
 		userAnswer.question_id = _currentQuestion.id;
 		userAnswer.answer = string.Empty;
@@ -1597,7 +1597,7 @@ public class GameManager_P197 : GameManager_ZapZapMath
 	/// </summary>
 	public void GoToNextTutorialStep()
 	{
-		if (GetCurrentGameStatus() == GameStatus.IS_IN_TUTORIAL)
+		if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
 		{
 			foreach (GameObject tutorialStepObject in tutorialStepObjectList)
 			{

@@ -112,7 +112,7 @@ public class GameManager_P226_AL : GameManager_ZapZapMath
     protected ResponseQuestion_P226 GetCurrentQuestion()
     {
         // The tutorial always reads from the dummy list, whatever the mode or data source.
-        if (GetCurrentGameStatus() == GameStatus.Tutorial) return dummyQuestionList[GetCurrentQuestionIndex()];
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL) return dummyQuestionList[GetCurrentQuestionIndex()];
 
         if (!useDummyData)
         {
@@ -629,7 +629,7 @@ public class GameManager_P226_AL : GameManager_ZapZapMath
             yield return new WaitForSeconds(0.2f);
 
             // In Practice, one wrong answer resets the streak and ends the game.
-            if (bool_QuestionCorrect == false && gameTypeID == GameSetting.GameTypeID.Practice)
+            if (bool_QuestionCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

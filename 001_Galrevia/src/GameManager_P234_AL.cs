@@ -134,7 +134,7 @@ public class GameManager_P234_AL : GameManager_ZapZapMath
 	}
 	protected ResponseQuestion_P234 GetCurrentQuestion()
 	{
-		if (GetCurrentGameStatus() != GameStatus.End)
+		if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
 		{
 			if (useDummyData == false)
 			{
@@ -1133,7 +1133,7 @@ public class GameManager_P234_AL : GameManager_ZapZapMath
 
 			// In league games a wrong answer ends the game and resets the streak; otherwise play
 			// moves on.
-			if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.GameLeague)
+			if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 			{
 				ResetUserCorrectCount();
 				EndGame();

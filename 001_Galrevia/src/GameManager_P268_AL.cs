@@ -105,7 +105,7 @@ public class GameManager_P268_AL : GameManager_ZapZapMath
 
 	protected ResponseQuestion_P268 GetCurrentQuestion()
 	{
-		if (GetCurrentGameStatus() != GameStatus.ENDGAME)
+		if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
 		{
 			if (useDummyData == false)
 			{
@@ -759,7 +759,7 @@ public class GameManager_P268_AL : GameManager_ZapZapMath
 			yield return new WaitForSeconds(0.5f);
 			yield return StartCoroutine(UpdateUserScore());
 			yield return new WaitForSeconds(0.2f);
-			if (bool_QuestionCorrect == false && gameTypeID == GameSetting.GameTypeID.MAIN_GAME)
+			if (bool_QuestionCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 			{
 				ResetUserCorrectCount();
 				EndGame();

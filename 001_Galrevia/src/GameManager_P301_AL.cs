@@ -160,7 +160,7 @@ public class GameManager_P301_AL : GameManager_ZapZapMath {
 	}
 
 	protected GameManager_P301_AL.ResponseQuestion_P301 GetCurrentQuestion() {
-		bool isInit = this.GetCurrentGameStatus() == GameStatus.INITIALIZE;
+		bool isInit = this.GetCurrentGameStatus() == GameStatus.TUTORIAL;
 
 		if (!isInit && !this.useDummyData) {
 			if (GameSetting.IsNormalGameMode()) {
@@ -1350,7 +1350,7 @@ public class GameManager_P301_AL : GameManager_ZapZapMath {
 
 			// In the game type AN a wrong answer ends the game and resets the correct count;
 			// otherwise play moves on.
-			if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.AN) {
+			if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
 				this.ResetUserCorrectCount();
 				this.EndGame();
 			} else {

@@ -117,7 +117,7 @@ public class GameManager_P306_AL : GameManager_ZapZapMath
 
     protected ResponseQuestion_P306 GetCurrentQuestion()
     {
-        if (GetCurrentGameStatus() != GameStatus.Result)
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             if (!useDummyData)
             {
@@ -139,7 +139,7 @@ public class GameManager_P306_AL : GameManager_ZapZapMath
             }
         }
 
-        // Reached in the Result state, and also in adaptive or normal mode when neither branch
+        // Reached in the TUTORIAL state, and also in adaptive or normal mode when neither branch
         // above returns.
         return this.dummyQuestionList[GetCurrentQuestionIndex()];
     }
@@ -782,7 +782,7 @@ public class GameManager_P306_AL : GameManager_ZapZapMath
             yield return StartCoroutine(UpdateUserScore());
             yield return new WaitForSeconds(0.2f);
 
-            if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.ZAPZAPMATH)
+            if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

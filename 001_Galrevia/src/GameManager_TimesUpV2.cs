@@ -158,7 +158,7 @@ public class GameManager_TimesUpV2 : GameManager_ZapZapMath
 	/// </summary>
 	protected ResponseQuestion_P235 GetCurrentQuestion()
 	{
-		if (GetCurrentGameStatus () != GameStatus.Tutorial) {
+		if (GetCurrentGameStatus () != GameStatus.TUTORIAL) {
             if(!useDummyData)
             {
                 if (GameSetting.IsNormalGameMode())
@@ -711,7 +711,7 @@ public class GameManager_TimesUpV2 : GameManager_ZapZapMath
 				this.AddUserAnswerIntoList (userAnswer);
 
 				// In Advanced games one wrong answer clears the correct count and ends the game.
-				if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.Advanced)
+				if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 				{
 					this.ResetUserCorrectCount ();
 					this.EndGame ();
@@ -838,7 +838,7 @@ public class GameManager_TimesUpV2 : GameManager_ZapZapMath
 			// End of tutorial
 		}
 
-		if (GetCurrentGameStatus () == GameStatus.Tutorial) {
+		if (GetCurrentGameStatus () == GameStatus.TUTORIAL) {
 			tutorialIndex++;
 		} else {
 			tutorialIndex = 0;

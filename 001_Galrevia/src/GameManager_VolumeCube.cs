@@ -129,7 +129,7 @@ public class GameManager_VolumeCube : GameManager_ZapZapMath
     }
     protected ResponseQuestion_P276 GetCurrentQuestion()
     {
-        if (GetCurrentGameStatus() != GameStatus.IS_TUTORIAL)
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             if (!useDummyData)
             {
@@ -742,7 +742,7 @@ public class GameManager_VolumeCube : GameManager_ZapZapMath
 
 
                 // In practice mode one wrong answer ends the round and clears the correct count.
-                if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.PRACTICE)
+                if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
                 {
                     //Practice mode only, reset the correct count and end round.
                     ResetUserCorrectCount();
@@ -1078,7 +1078,7 @@ public class GameManager_VolumeCube : GameManager_ZapZapMath
         {
 
         }
-        if (GetCurrentGameStatus() == GameStatus.IS_TUTORIAL)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             tutorialIndex++;
         }

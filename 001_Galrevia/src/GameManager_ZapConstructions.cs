@@ -166,7 +166,7 @@ public class GameManager_ZapConstructions : GameManager_ZapZapMath
 	/// </summary>
 	protected ResponseQuestion_P248 GetCurrentQuestion()
 	{
-		if(GetCurrentGameStatus() != GameStatus.Tutorial)
+		if(GetCurrentGameStatus() != GameStatus.TUTORIAL)
 		{
 			if (!useDummyData)
 			{
@@ -504,7 +504,7 @@ public class GameManager_ZapConstructions : GameManager_ZapZapMath
 				yield return new WaitForSeconds(2.0f);
 				// In normal mode the answer is filled in only after this call, so the id and
 				// answer passed here are still unset.
-				UpdateCurrentQuestionInProgressBar(isCorrect: isAnswerCorrect, questionId: userAnswer.question_id, userAnswer: userAnswer.answer);
+				UpdateCurrentQuestionInProgressBar(isCorrect: isAnswerCorrect, questionID: userAnswer.question_id, userAnswer: userAnswer.answer);
 			}
 			else
 			{
@@ -512,7 +512,7 @@ public class GameManager_ZapConstructions : GameManager_ZapZapMath
 				userAnswer.correct = "0";
 				ShowWrong();
 				yield return new WaitForSeconds(2.0f);
-				UpdateCurrentQuestionInProgressBar(isCorrect: isAnswerCorrect, questionId: userAnswer.question_id, userAnswer: userAnswer.answer);
+				UpdateCurrentQuestionInProgressBar(isCorrect: isAnswerCorrect, questionID: userAnswer.question_id, userAnswer: userAnswer.answer);
 			}
 
 			// Store user's answer.
@@ -520,7 +520,7 @@ public class GameManager_ZapConstructions : GameManager_ZapZapMath
 			userAnswer.answer = userAnswerInput;
 			AddUserAnswerIntoList(userAnswer);
 
-			if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.QuestionGame)
+			if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 			{
 				ResetUserCorrectCount();
 				this.EndGame();
@@ -584,7 +584,7 @@ public class GameManager_ZapConstructions : GameManager_ZapZapMath
 				userAnswer.answer = "Unknown Side : ";
 			}
 			userAnswer.answer += userAnswerInput;
-			UpdateCurrentQuestionInProgressBar(isCorrect: isAnswerCorrect, questionId: userAnswer.question_id, userAnswer: userAnswer.answer);
+			UpdateCurrentQuestionInProgressBar(isCorrect: isAnswerCorrect, questionID: userAnswer.question_id, userAnswer: userAnswer.answer);
 		}
 	}
 
@@ -1108,7 +1108,7 @@ public class GameManager_ZapConstructions : GameManager_ZapZapMath
 		}
 
 		// The index moves on only during the tutorial; after it, it goes back to 0.
-		if(GetCurrentGameStatus() == GameStatus.Tutorial)
+		if(GetCurrentGameStatus() == GameStatus.TUTORIAL)
 		{
 			tutorialIndex ++;
 		}

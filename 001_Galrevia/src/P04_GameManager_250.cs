@@ -294,12 +294,12 @@ public class P04_GameManager_250 : GameManager_ZapZapMath
 
         ResetObjectsBeforeQuestion ();
 
-        if (GetCurrentGameStatus () == GameStatus.InTutorial)
+        if (GetCurrentGameStatus () == GameStatus.TUTORIAL)
         {
             SetUpDummyQuestion ();
             StartCoroutine (RunAnimationOfInitializingTutorialQuestion ());
         }
-        else if (GetCurrentGameStatus () == GameStatus.InGameProper)
+        else if (GetCurrentGameStatus () == GameStatus.GAME_STARTED)
         {
             SetUpRealQuestion ();
             StartCoroutine (RunAnimationOfInitializingQuestion ());
@@ -349,11 +349,11 @@ public class P04_GameManager_250 : GameManager_ZapZapMath
             isCorrect = true;
         }
 
-        if (GetCurrentGameStatus () == GameStatus.InGameProper)
+        if (GetCurrentGameStatus () == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer ();
         }
-        else if (GetCurrentGameStatus () == GameStatus.InTutorial)
+        else if (GetCurrentGameStatus () == GameStatus.TUTORIAL)
         {
             RunSubmittingAnswerForTutorial ();
         }
@@ -1596,7 +1596,7 @@ public class P04_GameManager_250 : GameManager_ZapZapMath
 
         // In a pre_class game the first wrong answer ends the game and clears the correct count.
         // Every other case moves on to the next question.
-        if (!isCorrect && gameTypeID == GameSetting.GameTypeID.pre_class)
+        if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {
             ResetUserCorrectCount ();
             EndGame ();

@@ -113,7 +113,7 @@ public class P09_GameManager_249_AL : GameManager_ZapZapMath
     /// </summary>
     protected ResponseQuestion_P249 GetCurrentQuestion()
     {
-        if (currentGameStatus != GameStatus.TUTORIAL)
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             if (!useDummyData)
             {
@@ -218,7 +218,7 @@ public class P09_GameManager_249_AL : GameManager_ZapZapMath
             SetUpDummyQuestion();
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
         }
-        else if (GetCurrentGameStatus() == GameStatus.GAME)
+        else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             SetUpRealQuestion();
             StartCoroutine(RunAnimationOfInitializingQuestion());
@@ -259,7 +259,7 @@ public class P09_GameManager_249_AL : GameManager_ZapZapMath
         }
         // play
 
-        if (GetCurrentGameStatus() == GameStatus.GAME)
+        if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }
@@ -1062,7 +1062,7 @@ public class P09_GameManager_249_AL : GameManager_ZapZapMath
             yield return new WaitForSeconds(0.2f);
             
             // In a one-chance game a wrong answer ends the game and clears the correct count.
-            if(!isCorrect && gameTypeID == GameSetting.GameTypeID.ONE_CHANCE)
+            if(!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

@@ -348,7 +348,7 @@ public class P14_GameManager_142_AL : GameManager_ZapZapMath
 
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
         }
-        else if(GetCurrentGameStatus() == GameStatus.GAMING)
+        else if(GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             SetUpRealQuestion();
 
@@ -402,7 +402,7 @@ public class P14_GameManager_142_AL : GameManager_ZapZapMath
 
         Debug.Log("check user answer: "+userAnswerString);
 
-        if(GetCurrentGameStatus() == GameStatus.GAMING)
+        if(GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }
@@ -1022,7 +1022,7 @@ public class P14_GameManager_142_AL : GameManager_ZapZapMath
 
             // In a FINITE game a wrong answer ends the session and clears the correct count. Other
             // game types continue after a wrong answer.
-            if (!isCorrect && gameTypeID == GameSetting.GameTypeID.FINITE)
+            if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

@@ -193,7 +193,7 @@ public class P26_GameManager_194 : GameManager_ZapZapMath
             SetUpDummyQuestion();
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
         }
-        else if(GetCurrentGameStatus() == GameStatus.PLAYING)
+        else if(GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             SetUpRealQuestion();
             StartCoroutine(RunAnimationOfInitializingQuestion());
@@ -252,7 +252,7 @@ public class P26_GameManager_194 : GameManager_ZapZapMath
             }
         }
 
-        if(GetCurrentGameStatus() == GameStatus.PLAYING)
+        if(GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }
@@ -1015,7 +1015,7 @@ public class P26_GameManager_194 : GameManager_ZapZapMath
         yield return new WaitForSeconds(1f);
         // In survival mode the first wrong answer clears the correct count and ends the game. In
         // other modes play goes on to the next question.
-        if(isCorrect == false && gameTypeID == GameSetting.GameTypeID.SURVIVAL)
+        if(isCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {
             ResetUserCorrectCount();
             EndGame();

@@ -310,7 +310,7 @@ public class P30_GameManager_300 : GameManager_ZapZapMath
             SetUpDummyQuestion();
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
         }
-        else if (GetCurrentGameStatus() == GameStatus.PLAYING)
+        else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             // Leaving the linear tutorial marks the session as a prototype run.
             // RunAnimationOfSubmittingAnswer then shows the prototype result page after question
@@ -361,7 +361,7 @@ public class P30_GameManager_300 : GameManager_ZapZapMath
         
         Debug.Log("user answer: " + userAnswerString);
         
-        if (GetCurrentGameStatus() == GameStatus.PLAYING)
+        if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }
@@ -1859,7 +1859,7 @@ public class P30_GameManager_300 : GameManager_ZapZapMath
             {
                 // In assignment games one wrong answer clears the correct count and ends the game.
                 // Other game types continue to the next question.
-                if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ASSIGNMENT_GAME)
+                if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
                 {
                     ResetUserCorrectCount();
                     EndGame();
@@ -1872,7 +1872,7 @@ public class P30_GameManager_300 : GameManager_ZapZapMath
         }
         else
         {
-            if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ASSIGNMENT_GAME)
+            if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

@@ -192,7 +192,7 @@ public class P33_GameManager_316 : GameManager_ZapZapMath {
 
 			StartCoroutine (RunAnimationOfInitializingTutorialQuestion());
 
-		} else if (GetCurrentGameStatus() == GameStatus.PLAYING) {
+		} else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED) {
 
 			SetUpRealQuestion();
 
@@ -244,7 +244,7 @@ public class P33_GameManager_316 : GameManager_ZapZapMath {
 		userAnswerString = userAnswerDecimal.ToString();
 		Debug.Log ("isCorrect: " + isCorrect.ToString());
 
-		if (GetCurrentGameStatus() == GameStatus.PLAYING) {
+		if (GetCurrentGameStatus() == GameStatus.GAME_STARTED) {
 			RunSubmittingAnswer();
 		} else if (GetCurrentGameStatus() == GameStatus.TUTORIAL) {
 			RunSubmittingAnswerForTutorial ();
@@ -806,7 +806,7 @@ public class P33_GameManager_316 : GameManager_ZapZapMath {
 
 		// In series mode one wrong answer ends the game and clears the correct count; other modes
 		// move on to the next question.
-		if (!isCorrect && gameTypeID == GameSetting.GameTypeID.SERIES) {
+		if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
 			ResetUserCorrectCount();
 			EndGame();
 		} else {

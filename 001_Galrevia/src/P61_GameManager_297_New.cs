@@ -258,13 +258,13 @@ public class P61_GameManager_297_New : GameManager_ZapZapMath
 
         ResetObjectsBeforeQuestion();
 
-        if (GetCurrentGameStatus() == GameStatus.GameTutorial)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             SetUpDummyQuestion();
 
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
         }
-        else if (GetCurrentGameStatus() == GameStatus.InGame)
+        else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             SetUpRealQuestion();
 
@@ -401,11 +401,11 @@ public class P61_GameManager_297_New : GameManager_ZapZapMath
             }
         }
 
-        if (GetCurrentGameStatus() == GameStatus.InGame)
+        if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }
-        else if (GetCurrentGameStatus() == GameStatus.GameTutorial)
+        else if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             RunSubmittingAnswerForTutorial();
         }
@@ -1219,7 +1219,7 @@ public class P61_GameManager_297_New : GameManager_ZapZapMath
 
         // In competitive play one wrong answer resets the correct count and ends the game. In
         // every other mode play continues to the next question.
-        if (isCorrect == false && gameTypeID == GameSetting.GameTypeID.Competitive)
+        if (isCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {
             ResetUserCorrectCount();
             EndGame();

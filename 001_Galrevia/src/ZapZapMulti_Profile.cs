@@ -196,7 +196,7 @@ public class ZapZapMulti_Profile : MonoBehaviour
         // Stays false until both the profile and the price list have arrived.
         isApiReady = false;
 
-        Dictionary<string, string> requestHeaders = WWWProcessorManager.GetApiRequestHeadersWithCurrentLoggedInGameCode();
+        Dictionary<string, string> requestHeaders = WWWProcessorManager.GetApiRequestHeadersWithCurrentLoggedInGameCode(WWWProcessor.RequestMethodType.GET);
 
         WWWProcessorManager.CallAPI(_url, requestHeaders, instance.OnGettingPlayerApiComplete, staticPanelLoading, 60f);
     }
@@ -257,15 +257,15 @@ public class ZapZapMulti_Profile : MonoBehaviour
 
             Debug.Log("Multiplayer Profile Ready");
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.ERROR_UNKNOWN)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_TECHNICAL_ISSUE)
         {
             ZapRalbeMexUtility.ShowGameMessageBox("ERROR", "An Unexpected Error Has Occurred. Please Try Again.", true, AfterPressTimeOutPopUp);
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.ERROR_NO_INTERNET)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE)
         {
             ZapRalbeMexUtility.ShowGameMessageBox("ERROR", "Failed To Connect To Server. Make Sure You're Connected To The Internet.", true, AfterPressTimeOutPopUp);
         }
-        else if (statusType == WWWProcessor.ResponseStatusType.ERROR_NON_RESPONSE)
+        else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_TIME_OUT)
         {
             ZapRalbeMexUtility.ShowGameMessageBox("ERROR", "Failed To Connect To Server. Make Sure You're Connected To The Internet.", true, AfterPressTimeOutPopUp);
         }
@@ -278,7 +278,7 @@ public class ZapZapMulti_Profile : MonoBehaviour
         Debug.Log("Getting Item Price List");
         string url = baseUrl + "items/price";
 
-        Dictionary<string, string> requestHeaders = WWWProcessorManager.GetApiRequestHeadersWithCurrentLoggedInGameCode();
+        Dictionary<string, string> requestHeaders = WWWProcessorManager.GetApiRequestHeadersWithCurrentLoggedInGameCode(WWWProcessor.RequestMethodType.GET);
 
         WWWProcessorManager.CallAPI(url, requestHeaders, instance.OnGettingPlayerPriceListComplete, null, 60f);
     }
