@@ -18,7 +18,7 @@ public class Cell_MusicalCells : MonoBehaviour
 
     public event Action<Cell_MusicalCells> OnClickCellEvent;
 
-    private string value = string.Empty;
+    private string cellValue = string.Empty;
     private Vector3 normalScale = Vector3.one;
 
     /// <summary>
@@ -26,10 +26,10 @@ public class Cell_MusicalCells : MonoBehaviour
     /// </summary>
     public string currentValue
     {
-        get { return value; }
+        get { return cellValue; }
         set
         {
-            this.value = value;
+            cellValue = value;
             if (label != null)
             {
                 label.text = value;
@@ -48,7 +48,7 @@ public class Cell_MusicalCells : MonoBehaviour
     public void Setup()
     {
         isSelected = false;
-        currentValue = value;
+        currentValue = cellValue;
         transform.localScale = normalScale;
     }
 

@@ -25,6 +25,8 @@ public class GameManager_HighFive : MonoBehaviour
         highFiveCount++;
 
         yield return new WaitForSeconds(cheerDuration);
+        // The hand hides itself at the dock after the slap; it comes back only after that.
+        yield return new WaitUntil(() => !hand.gameObject.activeSelf);
 
         hand_Dock.GetComponent<TweenAlpha>().PlayReverse();
         hand.gameObject.SetActive(true);
