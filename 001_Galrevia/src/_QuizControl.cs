@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Quiz menu: holds the quiz list that the server sends and starts the quiz the player taps. The
@@ -53,6 +52,6 @@ public class _QuizControl : MonoBehaviour
 
         string sceneName = planetSceneNames[in_quizItem.quizPlanetID];
         DataManager.SetSelectedPlanetSceneName(sceneName);
-        SceneManager.LoadScene(sceneName);
+        SceneTransition.Instance.LoadScene(sceneName);
     }
 }
