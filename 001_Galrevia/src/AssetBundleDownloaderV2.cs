@@ -1071,7 +1071,7 @@ public class AssetBundleDownloaderV2 : Singleton<AssetBundleDownloaderV2> {
 		if (needToClearCache)
 		{
 			bool cleanedCache = Caching.CleanCache();
-			PlayerPrefs.SetString(ASSET_BUNDLE_GAME_VERSION_KEY, GameSetting.ASSET_BUNDLE_VERSION);
+			PlayerPrefs.SetString(ASSET_BUNDLE_GAME_VERSION_KEY, GameSetting.GAMEVERSION);
 			Debug.Log("Deleted all from cache: " + cleanedCache);
 		}
 	}
@@ -1638,7 +1638,7 @@ public class AssetBundleDownloaderV2 : Singleton<AssetBundleDownloaderV2> {
 		this.showMessageForFailed = showMessageForFailed;
 		this.showMessageForWarning = showMessageForWarning;
 
-		if (GameUtilZap.GetSelectedLanguageCode() == GameSetting.DEFAULT_LANGUAGE_CODE)
+		if (GameUtilZap.GetSelectedLanguageCode() == GameSetup.LANGUAGE_CODE_OF_ENGLISH_US)
 		{
 			if (onDownloadingPremiumContentCompleted != null)
 			{
@@ -1673,7 +1673,7 @@ public class AssetBundleDownloaderV2 : Singleton<AssetBundleDownloaderV2> {
 			selectedLanguageCode = "cn";
 		}
 
-		return GetVoiceOverURL() + GameSetting.BUNDLE_ID + "/"+ GameSetting.ASSET_BUNDLE_VERSION + "/v" + version + "/" + AssetBundles.Utility.GetPlatformName() + "/vo_" + selectedLanguageCode;
+		return GetVoiceOverURL() + GameSetting.BUNDLE_ID + "/"+ GameSetting.GAMEVERSION + "/v" + version + "/" + AssetBundles.Utility.GetPlatformName() + "/vo_" + selectedLanguageCode;
 	}
 
 	private IEnumerator RunLoadingVoiceOverFromCache(Action<AssetBundleRequest> onCompleteCallback) {
@@ -1718,7 +1718,7 @@ public class AssetBundleDownloaderV2 : Singleton<AssetBundleDownloaderV2> {
 		string url = GameSetting.DOMAIN_NAME + POST_TO_GET_LATEST_PREMIUM_CONTENT_INFO;
 		Dictionary<string, string> requestHeaders = WWWProcessorManager.GetApiRequestHeadersWithCurrentLoggedInGameCode(WWWProcessor.RequestMethodType.POST);
 		Dictionary<string, string> postParameters = new Dictionary<string, string>();
-		postParameters.Add("game_version", GameSetting.ASSET_BUNDLE_VERSION);
+		postParameters.Add("game_version", GameSetting.GAMEVERSION);
 		postParameters.Add("bundle_type", "voice_over");
 		postParameters.Add("app_id", GameSetting.BUNDLE_ID);
 		postParameters.Add("asset_path", filePath);
@@ -1919,7 +1919,7 @@ public class AssetBundleDownloaderV2 : Singleton<AssetBundleDownloaderV2> {
 		string url = GameSetting.DOMAIN_NAME + POST_TO_GET_ASSET_FILE_SIZE;
 		Dictionary<string, string> requestHeaders = WWWProcessorManager.GetApiRequestHeadersWithCurrentLoggedInGameCode(WWWProcessor.RequestMethodType.POST);
 		Dictionary<string, string> postParameters = new Dictionary<string, string>();
-		postParameters.Add("game_version", GameSetting.CHINESE_FONT_BUNDLE_VERSION);
+		postParameters.Add("game_version", GameSetting.ASSET_BUNBLE_VERSION_FOR_CHINESE_FONT);
 		postParameters.Add("bundle_type", "font");
 		postParameters.Add("app_id", GameSetting.BUNDLE_ID);
 		postParameters.Add("asset_path", fontAssetBundlePath);

@@ -720,7 +720,7 @@ public class GameManager_P135_reskin_AL : GameManager_ZapZapMath
             yield return StartCoroutine(UpdateUserScore());
 
             // In small-group games one wrong answer resets the correct count and ends the game.
-            if (!isAnswerCorrect && gameTypeID == GameSetting.GAME_TYPE_SMALL_GROUP)
+            if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

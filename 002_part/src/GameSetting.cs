@@ -59,6 +59,15 @@ public class GameSetting : MonoBehaviour {
 	 
 	public const int PRACTISE_MODE_GAME_COMPLETION_REWARDING_COINS = 50;
 
+	// Planet ids of the Correct Collector games (the same ids GameManager_CorrectCollector1 and
+	// ResultPageScript_Normal use).
+	public const string PlanetID_AdaptiveLearning_ShapeCollector = "111";
+	public const string PlanetID_AdaptiveLearning_TimeCorrector = "147";
+	public const string PlanetID_AdaptiveLearning_QuickTimeCorrector = "148";
+	public const string PlanetID_AdaptiveLearning_AmberCollectX = "166";
+	public const string PlanetID_AdaptiveLearning_QuickCollectX = "167";
+	public const string PlanetID_AdaptiveLearning_XCollector = "189";
+
 	public static string API_VERSION = "2.0";
 
 	private static string _domain 					= "https://www.mathgame.example/developers/api/";
