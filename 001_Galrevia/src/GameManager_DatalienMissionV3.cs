@@ -699,7 +699,7 @@ public class GameManager_DatalienMissionV3 : GameManager_ZapZapMath {
                 userAnswer.correct = "1";
                 ShowCorrect();
                 // Each correct answer is worth 1000 points on the score label.
-                UiManager_ZalreRaMath.Instance.GetUserScoreLabel().text = (GetUserCorrectCount() * 1000).ToString();
+                UiManager_ZapZapMath.Instance.GetUserScoreLabel().text = (GetUserCorrectCount() * 1000).ToString();
                 yield return new WaitForSeconds(1f);
 
                 StartCoroutine(ScreenCoverFadeIn());

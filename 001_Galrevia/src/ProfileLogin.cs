@@ -816,7 +816,7 @@ public class ProfileLogin : MonoBehaviour
                 string title = string.Empty;
                 string msg = string.Empty;
                 WWWProcessorManager.GetErrorTitleAndMessage(statusType, out title, out msg);
-                DorveTixGameUtility.ShowGameMessageBox(title, msg, false, null);
+                ZapRalbeMexUtility.ShowGameMessageBox(title, msg, false, null);
             }
         }
     }
@@ -1763,7 +1763,7 @@ public class ProfileLogin : MonoBehaviour
                 string title = string.Empty;
                 string msg = string.Empty;
                 WWWProcessorManager.GetErrorTitleAndMessage(statusType, out title, out msg);
-                DorveTixGameUtility.ShowGameMessageBox(title, msg, false, null);
+                ZapRalbeMexUtility.ShowGameMessageBox(title, msg, false, null);
             }
         }
     }
@@ -1911,7 +1911,7 @@ public class ProfileLogin : MonoBehaviour
                 string title = string.Empty;
                 string msg = string.Empty;
                 WWWProcessorManager.GetErrorTitleAndMessage(statusType, out title, out msg);
-                DorveTixGameUtility.ShowGameMessageBox(title, msg, false, null);
+                ZapRalbeMexUtility.ShowGameMessageBox(title, msg, false, null);
             }
         }
     }

@@ -673,7 +673,7 @@ public partial class UserInformationWindow : MonoBehaviour {
 		// header and body are passed in the order that helper takes them.
 		if (windowMessage == null) {
 			
-			DorveTixGameUtility.ShowGameMessageBox(header, body, true);
+			ZapRalbeMexUtility.ShowGameMessageBox(header, body, true);
 			return;
 		}
 			
