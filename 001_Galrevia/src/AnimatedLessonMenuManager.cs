@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Galrevia;
+using Galrevia.SystemActionExtensions;
 using GoGo.Cosmos.Unity;
 using UnityEngine;
 

@@ -1,5 +1,5 @@
 using System;
-using Galrevia;
+using Galrevia.SystemActionExtensions;
 using UnityEngine;
 
 /// <summary>

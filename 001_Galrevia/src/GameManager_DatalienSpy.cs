@@ -1080,12 +1080,12 @@ public float guardExclamationMarkOpacityDecreaseRate = 0.8f;
                 {
                     // Guards ease toward the slot that matches their list index. A swap only
                     // reorders the list, and this lerp animates the guards into their new places.
-                    Vector3 targetPos = objectHeightsFirstPosition + (objectHeightsOtherPositionOffset * i);
-                    listObjectHeights[i].transform.localPosition = Vector3.Lerp(listObjectHeights[i].transform.localPosition, targetPos, objectHeightLerpRate * Time.deltaTime);
+                    Vector3 guardTargetPos = objectHeightsFirstPosition + (objectHeightsOtherPositionOffset * i);
+                    listObjectHeights[i].transform.localPosition = Vector3.Lerp(listObjectHeights[i].transform.localPosition, guardTargetPos, objectHeightLerpRate * Time.deltaTime);
 
                     // A guard moving right is mirrored and shows the walking sprite until it is
                     // within 0.1 units of its slot.
-                    if (listObjectHeights[i].transform.localPosition.x < targetPos.x - 0.1f)
+                    if (listObjectHeights[i].transform.localPosition.x < guardTargetPos.x - 0.1f)
                     {
                         listObjectHeights[i].transform.localScale = new Vector3(-1, 1, 1);
                     }
@@ -1095,7 +1095,7 @@ public float guardExclamationMarkOpacityDecreaseRate = 0.8f;
                         listObjectHeights[i].transform.localScale = Vector3.one;
                     }
 
-                    if (Mathf.Abs(listObjectHeights[i].transform.localPosition.x - targetPos.x) > 0.1f)
+                    if (Mathf.Abs(listObjectHeights[i].transform.localPosition.x - guardTargetPos.x) > 0.1f)
                     {
                         listObjectHeights[i].spriteGuard.sprite2D = listObjectHeightsSpriteGuard[1];
                     }

@@ -271,7 +271,6 @@ public partial class GameManager_P223_AL : GameManager_ZapZapMath {
 
     protected override void SetUpGame()
     {
-        base.SetUpGame();
 
 
         if (GameSetting.IsAdaptiveLearningMode())

@@ -52,7 +52,7 @@ public class Hub_JoinClass : MonoBehaviour
             circleBlocker.PlayForward();
             yield return new WaitForSeconds(circleBlocker.duration);
 
-            TrackZapEvent.TrackEvent(TrackZapEvent.Category.HUB, label: "Join A Class", value: "Opened");
+            TrackZapEvent.TrackEvent(TrackZapEvent.Category.HUB, action: "Join A Class", label: "Opened");
             Hub_SceneManager.isAnimating = false;
         }
     }
@@ -74,7 +74,7 @@ public class Hub_JoinClass : MonoBehaviour
             popUp.SetActive(false);
             Hub_SceneManager.GetMathlingObj.gameObject.SetActive(true);
 
-            TrackZapEvent.TrackEvent(TrackZapEvent.Category.HUB, label: "Join A Class", value: "Closed");
+            TrackZapEvent.TrackEvent(TrackZapEvent.Category.HUB, action: "Join A Class", label: "Closed");
             Hub_SceneManager.isAnimating = false;
 
             // Runs after isAnimating is cleared, so the move to the terminal is not blocked by the

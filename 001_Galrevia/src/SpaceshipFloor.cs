@@ -51,7 +51,7 @@ public class SpaceshipFloor : MonoBehaviour
         originalLocalScale = thisTransform.localScale;
     }
 
-    public void SetUp(Spaceship spaceshipRef, string floorID, SpaceshipResponseData_Spaceship_Item[] floorItems)
+    public void SetUp(Spaceship spaceshipRef, string floorID, CoinRewardSystem.SpaceshipResponseData_Spaceship_Item[] floorItems)
     {
         bool _itemDefaultSelection = true;
 
@@ -83,7 +83,7 @@ public class SpaceshipFloor : MonoBehaviour
             // item 7 goes to group 2 at index 1 in that group.
             int _arrayIndex = Mathf.FloorToInt((float)_floorItemIndex / (float)_shopColumnCount);
 
-            SpaceshipResponseData_Spaceship_Item _spaceshipResponseDataSpaceshipItem = floorItems[_floorItemIndex];
+            CoinRewardSystem.SpaceshipResponseData_Spaceship_Item _spaceshipResponseDataSpaceshipItem = floorItems[_floorItemIndex];
 
             _spaceshipResponseDataSpaceshipItem.SetUp(_floorItemIndex, _arrayIndex, _floorItemIndex % _shopColumnCount);
 
@@ -146,7 +146,7 @@ public class SpaceshipFloor : MonoBehaviour
         spaceshipRef.OnFloorUnlocked(this, OpenGate);
     }
 
-    public void OpenGate(bool success, SpaceshipResponse result)
+    public void OpenGate(bool success, CoinRewardSystem.SpaceshipResponse result)
     {
         if (success)
         {

@@ -221,8 +221,8 @@ namespace WindowSpotterIII.Manager
             InputManager.Instance.OnSwipePlaySound += SwipeSound;
             InputManager.Instance.OnHorizontalSwipeToTrue += HorizontalSetting;
             InputManager.Instance.OnVerticalSwipeToTrue += VerticalSetting;
-            this.AddOnInstructionAnimationStartedDelegate(DisableInput);
-            this.AddOnInstructionAnimationEndedDelegate(EnableInput);
+            AdaptiveLearningManager.Instance.onInstructionAnimationStarted += DisableInput;
+            AdaptiveLearningManager.Instance.onInstructionAnimationEnded += EnableInput;
 
             corr_Panel = correctAnsDisplay.panel.gameObject;
             ui_TweenPos = correctAnsDisplay.UI.GetComponent<TweenPosition>();
