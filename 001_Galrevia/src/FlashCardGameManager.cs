@@ -656,7 +656,7 @@ public class FlashCardGameManager : GameManager_ZapZapMath
         SetUserScore ((GetUserCorrectCount () * 1000).ToString ());
 
         yield return new WaitForSeconds (1f);
-        // In the Nolimit mode a single wrong round resets the correct count and ends the game.
+        // In accuracy mode a single wrong round resets the correct count and ends the game.
         // Every other case moves on to the next question.
         if (!(isCorrect) && (gameTypeID == GameSetting.GameTypeID.ACCURACY)) {
             ResetUserCorrectCount ();

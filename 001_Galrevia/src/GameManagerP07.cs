@@ -776,7 +776,7 @@ public class GameManagerP07 : MonoBehaviour
         userAnswerP07.answer = userAnswer;
         userAnswerArr.Add(userAnswerP07);
 
-        // In the P07302 game type, the first wrong answer ends the round, with the correct count
+        // In accuracy mode, the first wrong answer ends the round, with the correct count
         // set to zero before scoring.
         if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {

@@ -773,7 +773,7 @@ public class GameManagerP10 : MonoBehaviour {
         btnReset.GetComponent<BoxCollider>().enabled = true;
         userPoints = 0;
 
-        // On a HardPlanet, one wrong answer ends the run and clears the correct count before
+        // In accuracy mode, one wrong answer ends the run and clears the correct count before
         // scoring.
         if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {

@@ -492,7 +492,7 @@ public class GameManagerP120 : MonoBehaviour
 			UITweener tp2 = TweenPosition.Begin (this.panelSlots, 0.35f, Vector3.zero);
 			tp2.method = UITweener.Method.BounceIn;
 
-			// In a daily game the first wrong answer ends the run and sets the correct count to 0.
+			// In accuracy mode the first wrong answer ends the run and sets the correct count to 0.
 			if(isCorrect == false && bool_TutorialBool == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 			{
 				userCorrectCount = 0;

@@ -510,7 +510,7 @@ public class GameManagerP18 : MonoBehaviour
     TweenScale.Begin (lblUserScore, 0.4f, new Vector3 (1.3f, 1.3f, 1.3f));
     yield return new WaitForSeconds (0.4f);
     TweenScale.Begin (lblUserScore, 0.4f, Vector3.one);
-    //Wrong in straight line will jump to end animation
+    //Wrong in accuracy mode will jump to end animation
     if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
       userCorrectCount = 0;
       StartCoroutine (endAnim ());

@@ -753,7 +753,7 @@ public class GameManager_AirlineLuggage : GameManager_ZapZapMath {
                 userAnswer.answer = userAnswerInput;
                 AddUserAnswerIntoList(userAnswer);
                             
-                // In timed games the first wrong answer resets the correct count and ends the
+                // In accuracy mode the first wrong answer resets the correct count and ends the
                 // game.
                 if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
                     ResetUserCorrectCount();

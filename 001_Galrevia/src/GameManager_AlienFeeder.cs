@@ -1139,7 +1139,7 @@ public class GameManager_AlienFeeder : MonoBehaviour
         yield return new WaitForSeconds(0.4f);
         TweenScale.Begin(label_UserScore, 0.4f, Vector3.one);
 
-        // General games end on the first wrong answer, with the correct count set to zero before
+        // Accuracy games end on the first wrong answer, with the correct count set to zero before
         // scoring.
         if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {

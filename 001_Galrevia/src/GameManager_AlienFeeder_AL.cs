@@ -954,7 +954,7 @@ public class GameManager_AlienFeeder_AL : MonoBehaviour {
         yield return new WaitForSeconds(0.4f);
         TweenScale.Begin(label_UserScore, 0.4f, Vector3.one);
 
-        // In Puzzle mode one wrong answer ends the game with zero correct answers reported.
+        // In accuracy mode one wrong answer ends the game with zero correct answers reported.
         // int_QuestionInt is not advanced, so the count passed to postResult is the index of the
         // failed question; failing the third question gives 2.
         if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) {

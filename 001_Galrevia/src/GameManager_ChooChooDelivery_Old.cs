@@ -1252,7 +1252,7 @@ public class GameManager_ChooChooDelivery_Old : GameManager_ZapZapMath
 		    	yield return StartCoroutine(UpdateUserScore());
 		    	yield return new WaitForSeconds(0.2f);
 
-		    	// A wrong answer in a superhero game clears the streak and ends the game. Every
+		    	// A wrong answer in accuracy mode clears the streak and ends the game. Every
 		    	// other case moves on to the next question.
 		    	if (!isAnswerCorrect)
                     if (gameTypeID == GameSetting.GameTypeID.ACCURACY)

@@ -1109,7 +1109,7 @@ public class GameManager_CorrectCollector1 : MonoBehaviour
 
         TweenScale.Begin(label_UserScore, 0.4f, Vector3.one);
 
-        // In Medal games the first wrong answer ends the round. The correct count is set to 0
+        // In accuracy mode the first wrong answer ends the round. The correct count is set to 0
         // before scoring, so an early miss posts a zero-correct result. int_QuestionInt is not
         // advanced, so postResult sees the index of the failed question.
         if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)

@@ -1134,7 +1134,7 @@ public class GameManager_CorrectCollector_AL : GameManager_ZapZapMath
             yield return StartCoroutine(UpdateUserScore());
 
             yield return new WaitForSeconds(0.2f);
-            // In a Single game a wrong answer resets the correct count and ends the game; other
+            // In accuracy mode a wrong answer resets the correct count and ends the game; other
             // game types continue.
             if (!bool_QuestionCorrect)
             {

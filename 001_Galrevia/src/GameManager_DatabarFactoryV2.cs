@@ -1118,7 +1118,7 @@ public class GameManager_DatabarFactoryV2 : GameManager_ZapZapMath
                 AddUserAnswerIntoList(userAnswer);
                 #endregion
 
-                // Ends game if game type ID is STAIRS (1)
+                // Ends game if game type ID is ACCURACY (1)
                 if (isAnswerCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
                 {
                     ResetUserCorrectCount();

@@ -1041,7 +1041,7 @@ public class GameManager_DatalienFactoryV2 : GameManager_ZapZapMath
                 userAnswer.answer = userAnswerInput;
 
                 AddUserAnswerIntoList(userAnswer);
-                // In the dynamic game type one wrong answer resets the correct count and ends the
+                // In accuracy mode one wrong answer resets the correct count and ends the
                 // game instead of moving on.
                 if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
                 {

@@ -816,7 +816,7 @@ public class GameManager_DatalienMissionV2 : GameManager_ZapZapMath
 			userAnswer.answer = userAnswerInput;
 			AddUserAnswerIntoList(userAnswer);
 
-			// Offline play ends on the first wrong answer and clears the correct count.
+			// Accuracy play ends on the first wrong answer and clears the correct count.
 			if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 			{
 				ResetUserCorrectCount();

@@ -745,7 +745,7 @@ public class GameManager_DatalienMissionV3 : GameManager_ZapZapMath {
                 userAnswer.answer = this.userAnswerInput;
                 AddUserAnswerIntoList(userAnswer);
 
-                // In the NORMAL game type a single wrong answer resets the count and ends the
+                // In accuracy mode a single wrong answer resets the count and ends the
                 // game. Other types move on.
                 if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
                     ResetUserCorrectCount();

@@ -1551,7 +1551,7 @@ public class GameManager_DatalienSpyV3 : GameManager_ZapZapMath
                 userAnswer.answer = userAnswerInput;
                 AddUserAnswerIntoList(userAnswer);
 
-                // In timed speed-match a single wrong answer resets the count and ends the game.
+                // In accuracy mode a single wrong answer resets the count and ends the game.
                 if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
                 {
                     ResetUserCorrectCount();

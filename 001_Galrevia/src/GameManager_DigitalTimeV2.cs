@@ -599,7 +599,7 @@ public class GameManager_DigitalTimeV2 : GameManager_ZapZapMath
                 userAnswer.answer = userAnswerInput;
                 AddUserAnswerIntoList(userAnswer);
 
-                // In challenge mode a wrong answer clears the correct count and ends the game.
+                // In accuracy mode a wrong answer clears the correct count and ends the game.
                 // Otherwise play moves on to the next question.
                 if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
                 {

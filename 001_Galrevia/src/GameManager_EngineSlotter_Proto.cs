@@ -1459,7 +1459,7 @@ public class GameManager_EngineSlotter_Proto: GameManager_ZapZapMath
                 yield return StartCoroutine(UpdateUserScore());
                 yield return new WaitForSeconds(0.2f);
 
-                // In story mode one wrong answer resets the correct count and ends the game
+                // In accuracy mode one wrong answer resets the correct count and ends the game
                 // instead of moving to the next question.
                 if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) 
                 {

@@ -778,7 +778,7 @@ public class GameManager_FriendlyMuncher : GameManager_ZapZapMath
 				// above, so that call receives them unset in normal mode.
 				userAnswer.answer = userAnswerInput;
 				AddUserAnswerIntoList(userAnswer);
-				// In the tutoring playground a single wrong answer ends the game and zeroes the
+				// In accuracy mode a single wrong answer ends the game and zeroes the
 				// correct count.
 				if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 				{

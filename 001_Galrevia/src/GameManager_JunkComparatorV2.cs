@@ -825,7 +825,7 @@ public class GameManager_JunkComparatorV2 : GameManager_ZapZapMath
                 userAnswer.answer = userAnswerInput;
                 AddUserAnswerIntoList(userAnswer);
 
-                // In set-difficulty games, one wrong answer resets the correct count and ends the
+                // In accuracy mode, one wrong answer resets the correct count and ends the
                 // game.
                 if (isAnswerCorrect == false && this.gameTypeID == GameSetting.GameTypeID.ACCURACY)
                 {

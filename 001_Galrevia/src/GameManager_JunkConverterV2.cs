@@ -765,7 +765,7 @@ public class GameManager_JunkConverterV2 : GameManager_ZapZapMath
 				}
 
 				AddUserAnswerIntoList(userAnswer);
-				// In GameType1, the first wrong answer resets the correct count and ends the game.
+				// In accuracy mode, the first wrong answer resets the correct count and ends the game.
 				if (isAnswerCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 				{
 					ResetUserCorrectCount();

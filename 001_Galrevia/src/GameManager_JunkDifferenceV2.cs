@@ -1066,7 +1066,7 @@ public class GameManager_JunkDifferenceV2 : GameManager_ZapZapMath
 				userAnswer.answer = currentAnswer1.ToString() + " " + currentUnit1 + " + " + currentAnswer2.ToString() + " " + currentUnit2;
 				AddUserAnswerIntoList(userAnswer);
 
-				// In TYPE_1 games, one wrong answer resets the correct count and ends the game.
+				// In accuracy mode, one wrong answer resets the correct count and ends the game.
 				// Otherwise play moves on to the next question.
 				if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 				{

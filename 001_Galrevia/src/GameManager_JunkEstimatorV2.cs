@@ -1018,7 +1018,7 @@ public class GameManager_JunkEstimatorV2 : GameManager_ZapZapMath
                 userAnswer.answer = this.userAnswerInput;
                 AddUserAnswerIntoList(userAnswer);
 
-                // In casino games a wrong answer resets the score and ends the game.
+                // In accuracy mode a wrong answer resets the score and ends the game.
                 if(isAnswerCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
                 {
                     ResetUserCorrectCount();

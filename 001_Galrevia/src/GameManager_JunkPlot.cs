@@ -965,7 +965,7 @@ public class GameManager_JunkPlot : GameManager_ZapZapMath
 
                 AddUserAnswerIntoList(userAnswer);
 
-                // If player played a game which minigame result is wrong and the game type is challenge mode, player will back to main menu.
+                // If player played a game which minigame result is wrong and the game type is accuracy mode, player will back to main menu.
                 if ((!isAnswerCorrect) && gameTypeID == GameSetting.GameTypeID.ACCURACY)
                 {
                     ResetUserCorrectCount();

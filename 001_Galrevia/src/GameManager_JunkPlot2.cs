@@ -780,7 +780,7 @@ public class GameManager_JunkPlot2 : GameManager_ZapZapMath {
                 Debug.Log("Answer displayed online: " + userAnswer.answer);
 
                 AddUserAnswerIntoList(userAnswer);
-                // In the REGULAR game type one wrong answer resets the correct count and ends the
+                // In accuracy mode one wrong answer resets the correct count and ends the
                 // game; other types go on to the next question.
                 if(!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
                     //Reset answer count for progress bar

@@ -867,7 +867,7 @@ public class GameManager_JunkPlot3 : GameManager_ZapZapMath {
 
                 AddUserAnswerIntoList(userAnswer);
 
-                // In arcade play a wrong answer resets the count and ends the game; other game
+                // In accuracy mode a wrong answer resets the count and ends the game; other game
                 // types go on to the next question.
                 if (isAnswerCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
                     ResetUserCorrectCount();

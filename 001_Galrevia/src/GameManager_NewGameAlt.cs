@@ -352,7 +352,7 @@ public class GameManager_NewGameAlt : GameManager_ZapZapMath
 
 				AddUserAnswerIntoList(userAnswer);
 
-				// In the Normal game type a wrong answer resets the correct count and ends the
+				// In accuracy mode a wrong answer resets the correct count and ends the
 				// game. Other types go on to the next question.
 				if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 				{

@@ -716,7 +716,7 @@ public class GameManager_P10_New : GameManager_ZapZapMath
             yield return new WaitForSeconds(0.2f);
             if (isAnswerCorrect == false)
             {
-                // In SquadRace a wrong answer resets the correct count and ends the game; other
+                // In accuracy mode a wrong answer resets the correct count and ends the game; other
                 // game types go on to the next question.
                 if (gameTypeID == GameSetting.GameTypeID.ACCURACY)
                 {

@@ -1243,7 +1243,7 @@ public class GameManager_P10_Proto : GameManager_ZapZapMath
 
             yield return new WaitForSeconds(0.2f);
 
-            // In a quiz game a wrong answer ends the session and clears the correct count.
+            // In accuracy mode a wrong answer ends the session and clears the correct count.
             // Otherwise play moves to the next question.
             if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {

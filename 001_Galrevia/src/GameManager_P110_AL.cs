@@ -1097,7 +1097,7 @@ public class GameManager_P110_AL : GameManager_ZapZapMath
 
         UpdateCurrentQuestionInProgressBar(isAnswerCorrect, userAnswer.question_id, userAnswer.answer);
 
-        // Only normal mode moves on from here. A miss in the LuckyOrPropertyDestruction game type
+        // Only normal mode moves on from here. A miss in accuracy mode
         // resets the streak and ends the game.
         if (GameSetting.IsNormalGameMode())
         {

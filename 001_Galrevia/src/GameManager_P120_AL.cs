@@ -917,7 +917,7 @@ public class GameManager_P120_AL : GameManager_ZapZapMath
         {
             yield return StartCoroutine(UpdateUserScore());
 
-            // In Gold games a wrong answer resets the streak and ends the game instead of moving
+            // In accuracy mode a wrong answer resets the streak and ends the game instead of moving
             // on.
             if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {

@@ -619,7 +619,7 @@ public class GameManager_P135_AL : GameManager_ZapZapMath
 		{
 			yield return StartCoroutine (UpdateUserScore ());
 			
-			// In group games a wrong answer resets the correct count and ends the game instead of
+			// In accuracy mode a wrong answer resets the correct count and ends the game instead of
 			// moving on.
 			if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 			{

@@ -1117,7 +1117,7 @@ public class GameManager_P153_AL : GameManager_ZapZapMath
         if (GameSetting.IsNormalGameMode())
         {
             yield return StartCoroutine(UpdateUserScore());
-            // In a time challenge a wrong answer resets the correct count and ends the game;
+            // In accuracy mode a wrong answer resets the correct count and ends the game;
             // otherwise play moves to the next question.
             if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {

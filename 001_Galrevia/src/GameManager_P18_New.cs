@@ -446,7 +446,7 @@ public class GameManager_P18_New : GameManager_ZapZapMath
         questionLabelObject.SetActive(false);
         selectedRulerObject.SetActive(false);
 
-        // In a post-test, one wrong answer ends the game and resets the correct count.
+        // In accuracy mode, one wrong answer ends the game and resets the correct count.
         if (!isAnswerCorrect && this.gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {
             ResetUserCorrectCount();

@@ -593,7 +593,7 @@ public class GameManager_P18_New_AL : GameManager_ZapZapMath {
         if(GameSetting.IsNormalGameMode()) {
             yield return StartCoroutine(UpdateUserScore());
 
-            // In survival mode the first wrong answer resets the streak and ends the game instead
+            // In accuracy mode the first wrong answer resets the streak and ends the game instead
             // of advancing.
             if (isAnswerCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
 				ResetUserCorrectCount();

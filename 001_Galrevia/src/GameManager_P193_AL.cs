@@ -884,7 +884,7 @@ public class GameManager_P193_AL : GameManager_ZapZapMath
 			
 			yield return new WaitForSeconds (0.2f);
 			
-			// In timed games a single wrong answer ends the round.
+			// In accuracy mode a single wrong answer ends the round.
 			if(!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 			{
 				ResetUserCorrectCount();

@@ -1338,7 +1338,7 @@ jonestweenpos.to = new Vector3(0, -1200, 0);
         {
             yield return this.StartCoroutine(this.UpdateUserScore());
 
-            // In the Focus game type a single wrong bridge ends the game and clears the correct
+            // In accuracy mode a single wrong bridge ends the game and clears the correct
             // count. Other types continue.
             if (isAnswerCorrect == false && this.gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {

@@ -518,7 +518,7 @@ public class GameManager_P198_AL : GameManager_ZapZapMath
         {
             yield return StartCoroutine(UpdateUserScore());
 
-            // In assessment, a wrong answer ends the game.
+            // In accuracy mode, a wrong answer ends the game.
             if(!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();

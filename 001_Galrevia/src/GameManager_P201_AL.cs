@@ -1331,7 +1331,7 @@ public class GameManager_P201_AL
 		{
 			yield return StartCoroutine(UpdateUserScore());
 
-			// In arcade mode a wrong answer resets the streak and ends the game.
+			// In accuracy mode a wrong answer resets the streak and ends the game.
 			if( !isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY )
 			{
 				ResetUserCorrectCount();

@@ -1064,7 +1064,7 @@ public class GameManager_P203_AL : GameManager_ZapZapMath
 		{
 			yield return StartCoroutine(UpdateUserScore());
 
-			// In speed mode a wrong answer ends the game. Otherwise the next question follows.
+			// In accuracy mode a wrong answer ends the game. Otherwise the next question follows.
 			// Adaptive mode advances through its own callbacks set in SetUpGame.
 			if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 			{

@@ -1162,7 +1162,7 @@ public class GameManager_P204_AL : GameManager_ZapZapMath {
             yield return StartCoroutine(UpdateUserScore());
             yield return new WaitForSeconds(0.2f);
 
-            // In normal game mode of the NORMAL type, one wrong answer ends the run and resets the
+            // In normal game mode of the accuracy type, one wrong answer ends the run and resets the
             // correct count. Otherwise the next question follows.
             if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {

@@ -585,7 +585,7 @@ public class GameManager_P205_AL : GameManager_ZapZapMath
         if (GameSetting.IsNormalGameMode())
         {
             yield return StartCoroutine(UpdateUserScore());
-            // In Sprint, one wrong answer ends the game and clears the correct count.
+            // In accuracy mode, one wrong answer ends the game and clears the correct count.
             if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();

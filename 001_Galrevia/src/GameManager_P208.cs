@@ -787,7 +787,7 @@ public class GameManager_P208 : GameManager_ZapZapMath {
             Debug.Log("Adding answer to userAnswer list: " + userAnswer.question_id + ", " + userAnswer.answer);
         }
 
-        // In Survival a wrong answer resets the count and ends the game; otherwise play moves on.
+        // In accuracy mode a wrong answer resets the count and ends the game; otherwise play moves on.
         if (bool_QuestionCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
             ResetUserCorrectCount();
             EndGame();

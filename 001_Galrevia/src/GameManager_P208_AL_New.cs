@@ -1057,7 +1057,7 @@ public class GameManager_P208_AL_New : GameManager_ZapZapMath
             yield return StartCoroutine(UpdateUserScore());
             yield return new WaitForSeconds(0.2f);
 
-            // In the lite game type, a wrong answer in normal mode ends the game. Otherwise play
+            // In accuracy mode, a wrong answer in normal mode ends the game. Otherwise play
             // continues to the next question.
             if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
                 //For lite version users, if question answered is incorrect: stop game.

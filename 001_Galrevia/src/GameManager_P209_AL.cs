@@ -3252,7 +3252,7 @@ public class GameManager_P209_AL : GameManager_ZapZapMath {
         UpdateCurrentQuestionInProgressBar(isAnswerCorrect, userAnswer.question_id, userAnswer.answer);
         if(GameSetting.IsNormalGameMode()) {
             yield return StartCoroutine(UpdateUserScore());
-            // In the NormalGame type a wrong answer resets the correct count and ends the game.
+            // In accuracy mode a wrong answer resets the correct count and ends the game.
             // Any other case goes on to the next question.
             if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {

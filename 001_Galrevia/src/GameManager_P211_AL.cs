@@ -955,7 +955,7 @@ public class GameManager_P211_AL : GameManager_ZapZapMath
 
             yield return new WaitForSeconds(0.2f);
 
-            // In Challenge games a wrong answer resets the correct count and ends the game;
+            // In accuracy mode a wrong answer resets the correct count and ends the game;
             // otherwise play moves to the next question.
             if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {

@@ -636,7 +636,7 @@ public class GameManager_P218_2 : GameManager_ZapZapMath
         {
             yield return StartCoroutine(UpdateUserScore());
 
-            // In SP games a wrong answer ends the run and resets the correct count.
+            // In accuracy mode a wrong answer ends the run and resets the correct count.
             if (isAnswerCorrect == false && this.gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();

@@ -1666,7 +1666,7 @@ public class GameManager_P220_AL : GameManager_ZapZapMath
             // If the AOC API responsed faster than the animation above, might wait for a while before leaving this screen
             yield return new WaitForSeconds(0.2f);
 
-            // For the mode extra modes, the player will need to reset the APM counter on each mistake.
+            // In accuracy mode, the player will need to reset the APM counter on each mistake.
             if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();

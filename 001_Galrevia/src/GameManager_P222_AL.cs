@@ -673,7 +673,7 @@ public class GameManager_P222_AL : GameManager_ZapZapMath
         if (GameSetting.IsNormalGameMode())
         {
             yield return StartCoroutine(UpdateUserScore());
-            // In classic mode a single miss ends the game and clears the streak.
+            // In accuracy mode a single miss ends the game and clears the streak.
             if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();

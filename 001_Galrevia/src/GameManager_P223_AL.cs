@@ -221,7 +221,7 @@ public partial class GameManager_P223_AL : GameManager_ZapZapMath {
 
         aLabelTweenAlpha = a_Label.GetComponent<TweenAlpha>();
 
-        // timerBool is only ever set here, so the countdown exists only in TimeAttack games.
+        // timerBool is only ever set here, so the countdown exists only in speed games.
         if (gameTypeID == GameSetting.GameTypeID.SPEED)
         {
             timerAudioSource = timer.GetComponent<AudioSource>();
@@ -841,7 +841,7 @@ public partial class GameManager_P223_AL : GameManager_ZapZapMath {
             yield return StartCoroutine(UpdateUserScore());
             yield return new WaitForSeconds(0.2f);
 
-            // In TimeToCorrect one wrong answer ends the game and clears the correct count.
+            // In accuracy mode one wrong answer ends the game and clears the correct count.
             if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();

@@ -628,7 +628,7 @@ public class GameManager_P226_AL : GameManager_ZapZapMath
             yield return StartCoroutine(UpdateUserScore());
             yield return new WaitForSeconds(0.2f);
 
-            // In Practice, one wrong answer resets the streak and ends the game.
+            // In accuracy mode, one wrong answer resets the streak and ends the game.
             if (bool_QuestionCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();

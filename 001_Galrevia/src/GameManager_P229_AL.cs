@@ -788,7 +788,7 @@ public class GameManager_P229_AL : GameManager_ZapZapMath
         {
             yield return StartCoroutine(UpdateUserScore());
 
-            // In infinity mode, a wrong answer resets the correct count and ends the game.
+            // In accuracy mode, a wrong answer resets the correct count and ends the game.
             if ((!isAnswerCorrect && this.gameTypeID == GameSetting.GameTypeID.ACCURACY))
             {
                 ResetUserCorrectCount();

@@ -1131,7 +1131,7 @@ public class GameManager_P234_AL : GameManager_ZapZapMath
 			yield return StartCoroutine(UpdateUserScore());
 			yield return new WaitForSeconds(0.2f);
 
-			// In league games a wrong answer ends the game and resets the streak; otherwise play
+			// In accuracy mode a wrong answer ends the game and resets the streak; otherwise play
 			// moves on.
 			if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 			{

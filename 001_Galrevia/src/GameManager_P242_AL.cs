@@ -833,7 +833,7 @@ public class GameManager_P242_AL : GameManager_ZapZapMath
             yield return StartCoroutine(UpdateUserScore());
             yield return new WaitForSeconds(0.2f);
 
-            // In continuous games, the first wrong answer ends the run and resets the streak.
+            // In accuracy mode, the first wrong answer ends the run and resets the streak.
             if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();

@@ -731,7 +731,7 @@ public class GameManager_P245_AL : GameManager_ZapZapMath
 			yield return StartCoroutine(UpdateUserScore());
 			yield return new WaitForSeconds(0.2f);
 
-			// In the NORMAL game type one wrong answer resets the streak and ends the game.
+			// In accuracy mode one wrong answer resets the streak and ends the game.
 			if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 			{
 				ResetUserCorrectCount();

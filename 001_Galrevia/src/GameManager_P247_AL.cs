@@ -2698,7 +2698,7 @@ public class GameManager_P247_AL : GameManager_ZapZapMath
             yield return StartCoroutine(UpdateUserScore());
             yield return new WaitForSeconds(0.2f);
 
-            // a wrong answer in practice mode ends the game, otherwise go to the next question
+            // a wrong answer in accuracy mode ends the game, otherwise go to the next question
             if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();

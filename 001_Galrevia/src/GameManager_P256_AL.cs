@@ -1304,7 +1304,7 @@ public class GameManager_P256_AL : GameManager_ZapZapMath
         if (GameSetting.IsNormalGameMode())
         {
             yield return StartCoroutine(UpdateUserScore());
-            // In normal mode a wrong answer in the NORMAL game type resets the streak and ends the
+            // In normal mode a wrong answer in accuracy mode resets the streak and ends the
             // game. Any other result moves on.
             if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {

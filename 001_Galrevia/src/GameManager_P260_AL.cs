@@ -1423,7 +1423,7 @@ public class GameManager_P260_AL : GameManager_ZapZapMath
             // The score update finishes before the next question or the end of the game.
             yield return StartCoroutine(UpdateUserScore());
 
-            // In homework, a wrong answer resets the correct count and ends the game.
+            // In accuracy mode, a wrong answer resets the correct count and ends the game.
             if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();

@@ -1269,7 +1269,7 @@ public class GameManager_P263_AL : GameManager_ZapZapMath
         {
             yield return StartCoroutine(UpdateUserScore());
 
-            // In score games one wrong answer ends the round. The correct count is reset before
+            // In accuracy mode one wrong answer ends the round. The correct count is reset before
             // EndGame runs.
             if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {

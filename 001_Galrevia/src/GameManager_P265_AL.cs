@@ -1195,7 +1195,7 @@ public class GameManager_P265_AL : GameManager_ZapZapMath
         if (GameSetting.IsNormalGameMode())
         {
             yield return this.StartCoroutine(this.UpdateUserScore());
-            // In GameType1 a single wrong answer resets the correct count and ends the game. Any
+            // In accuracy mode a single wrong answer resets the correct count and ends the game. Any
             // other result moves to the next question. Adaptive mode does not advance here; its
             // next question arrives through onQuestionInitialized.
             if (isAnswerCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)

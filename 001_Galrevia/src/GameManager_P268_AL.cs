@@ -751,7 +751,7 @@ public class GameManager_P268_AL : GameManager_ZapZapMath
 		AddUserAnswerIntoList(userAnswer);
 		UpdateCurrentQuestionInProgressBar(bool_QuestionCorrect, userAnswer.question_id, userAnswer.answer);
 		Debug.Log("Adding answer to userAnswer list: " + userAnswer.question_id + ", " + userAnswer.answer);
-		// Normal mode scores and moves on here. In the main game one wrong answer ends the run and
+		// Normal mode scores and moves on here. In accuracy mode one wrong answer ends the run and
 		// resets the correct count. Adaptive mode advances through the manager's callbacks set in
 		// SetUpGame.
 		if (GameSetting.IsNormalGameMode())

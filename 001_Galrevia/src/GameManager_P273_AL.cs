@@ -1060,7 +1060,7 @@ public class GameManager_P273_AL : GameManager_ZapZapMath {
 		if(GameSetting.IsNormalGameMode()) {
 			yield return StartCoroutine(UpdateUserScore());
 
-			// In a boss game one wrong answer resets the correct count and ends the game.
+			// In accuracy mode one wrong answer resets the correct count and ends the game.
 			// Otherwise play moves on.
 			if(!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
 				ResetUserCorrectCount();

@@ -1117,7 +1117,7 @@ public class GameManager_P275_Proto : GameManager_ZapZapMath
 
         if (GameSetting.IsNormalGameMode())
         {
-            // Survival ends on the first wrong answer. In adaptive learning play, neither call
+            // Accuracy mode ends on the first wrong answer. In adaptive learning play, neither call
             // happens here.
             if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {

@@ -1503,7 +1503,7 @@ public class GameManager_P279_Proto : GameManager_ZapZapMath {
 
 		if(GameSetting.IsNormalGameMode()) {
 			// In normal mode the score update finishes before the game moves on. A wrong answer in
-			// the basic normal type ends the game and resets the correct count.
+			// accuracy mode ends the game and resets the correct count.
 			yield return StartCoroutine( UpdateUserScore() );
 
 			if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY){

@@ -748,7 +748,7 @@ public class GameManager_P286 : GameManager_ZapZapMath
 			Debug.Log("Adding answer to userAnswer list: " + userAnswer.question_id + ", " + userAnswer.answer);
 		}
 
-		// In LifeMode, one wrong answer resets the correct count and ends the game.
+		// In accuracy mode, one wrong answer resets the correct count and ends the game.
 		if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {
             ResetUserCorrectCount();

@@ -1706,7 +1706,7 @@ public class GameManager_P298_AL : GameManager_ZapZapMath
         {
             yield return StartCoroutine(UpdateUserScore());
 
-            // In INF game type, a wrong answer ends the game instead of moving on.
+            // In accuracy mode, a wrong answer ends the game instead of moving on.
             if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();

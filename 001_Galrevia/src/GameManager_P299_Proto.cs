@@ -1756,7 +1756,7 @@ public class GameManager_P299_Proto : GameManager_ZapZapMath
 
                 yield return new WaitForSeconds(0.2f);
 
-                // In normal mode, a wrong answer in an online game resets the correct count and
+                // In normal mode, a wrong answer in accuracy mode resets the correct count and
                 // ends the game. Every other case moves on to the next question.
                 if (isAnswerCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
                 {

@@ -741,7 +741,7 @@ public class GameManager_P300 : GameManager_ZapZapMath
 
         yield return new WaitForSeconds(0.5f);
 
-        // In auto-game-over mode a wrong answer clears the correct count and ends the game.
+        // In accuracy mode a wrong answer clears the correct count and ends the game.
         // Otherwise play always continues to the next question.
         if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
             ResetUserCorrectCount();

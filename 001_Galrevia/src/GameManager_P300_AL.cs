@@ -1075,7 +1075,7 @@ public class GameManager_P300_AL : GameManager_ZapZapMath {
 		
             yield return new WaitForSeconds(0.5f);
 
-            // In practice games, the first wrong answer resets the correct count and ends the
+            // In accuracy mode, the first wrong answer resets the correct count and ends the
             // game.
             if(!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {

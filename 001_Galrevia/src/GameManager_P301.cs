@@ -1216,7 +1216,7 @@ public class GameManager_P301 : GameManager_ZapZapMath
             Debug.Log("Adding answer to userAnswer list: " + userAnswer.question_id + ", " + userAnswer.answer);
         }
 
-        // In boss rounds one wrong answer ends the game and resets the correct count.
+        // In accuracy mode one wrong answer ends the game and resets the correct count.
         if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {
             ResetUserCorrectCount();

@@ -1348,7 +1348,7 @@ public class GameManager_P301_AL : GameManager_ZapZapMath {
 
 			yield return new WaitForSeconds (0.2f);
 
-			// In the game type AN a wrong answer ends the game and resets the correct count;
+			// In accuracy mode a wrong answer ends the game and resets the correct count;
 			// otherwise play moves on.
 			if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
 				this.ResetUserCorrectCount();

@@ -826,7 +826,7 @@ public class GameManager_P310_AL : GameManager_ZapZapMath
 
 			yield return StartCoroutine(base.UpdateUserScore());
 			yield return new WaitForSeconds(0.2f);
-			// In practice mode a wrong answer ends the game. Otherwise play goes on to the next
+			// In accuracy mode a wrong answer ends the game. Otherwise play goes on to the next
 			// question.
 			if(!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY){
 				ResetUserCorrectCount();

@@ -1013,7 +1013,7 @@ public class GameManager_P313_AL : GameManager_ZapZapMath
         {
             yield return StartCoroutine(UpdateUserScore());
 
-            // In 1-star quest, a single wrong answer resets the correct count and ends the game.
+            // In accuracy mode, a single wrong answer resets the correct count and ends the game.
             if(isAnswerCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();

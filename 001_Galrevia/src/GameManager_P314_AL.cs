@@ -932,7 +932,7 @@ public class GameManager_P314_AL : GameManager_ZapZapMath
         if (GameSetting.IsNormalGameMode())
         {
             yield return StartCoroutine(UpdateUserScore());
-            // In the P3 game type one wrong answer resets the correct count and ends the game.
+            // In accuracy mode one wrong answer resets the correct count and ends the game.
             if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();

@@ -819,7 +819,7 @@ public class GameManager_P318 : GameManager_ZapZapMath
 			Debug.Log("Adding answer to userAnswer list: " + userAnswer.question_id + ", " + userAnswer.answer);
 		}
 
-		// In Story mode a wrong answer resets the count and ends the game.
+		// In accuracy mode a wrong answer resets the count and ends the game.
 		if (!this.bool_QuestionCorrect && this.gameTypeID == GameSetting.GameTypeID.ACCURACY)
 		{
 			ResetUserCorrectCount();

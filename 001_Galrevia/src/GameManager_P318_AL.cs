@@ -861,7 +861,7 @@ public class GameManager_P318_AL : GameManager_ZapZapMath
             yield return StartCoroutine(UpdateUserScore());
             yield return new WaitForSeconds(0.2f);
 
-            // In a tournament, one wrong answer resets the correct count and ends the game.
+            // In accuracy mode, one wrong answer resets the correct count and ends the game.
             if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();

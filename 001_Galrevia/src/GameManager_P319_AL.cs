@@ -1289,7 +1289,7 @@ public class GameManager_P319_AL : GameManager_ZapZapMath
                 yield return StartCoroutine(UpdateUserScore());
                 yield return new WaitForSeconds(0.2f);
 
-                // In a normal-type game a wrong answer resets the correct count and ends the game.
+                // In accuracy mode a wrong answer resets the correct count and ends the game.
                 // Any other case moves on to the next question.
                 if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
                 {

@@ -1173,7 +1173,7 @@ public class GameManager_P320 : GameManager_ZapZapMath
             AddUserAnswerIntoList(userJsonAnswer);
         }
 
-        // In weekly mode the first wrong answer resets the correct count and ends the game.
+        // In accuracy mode the first wrong answer resets the correct count and ends the game.
         if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {
             ResetUserCorrectCount();

@@ -776,7 +776,7 @@ public class GameManager_P321 : GameManager_ZapZapMath
         {
             yield return StartCoroutine(UpdateUserScore());
 
-            // In baseline games, one wrong answer resets the correct count and ends the game.
+            // In accuracy mode, one wrong answer resets the correct count and ends the game.
             if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();

@@ -406,7 +406,7 @@ public class GameManager_P324_AL : GameManager_ZapZapMath
             yield return StartCoroutine(UpdateUserScore());
             yield return new WaitForSeconds(0.2f);
 
-            // In test mode one wrong answer resets the correct count and ends the game.
+            // In accuracy mode one wrong answer resets the correct count and ends the game.
             if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();

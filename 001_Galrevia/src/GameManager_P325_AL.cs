@@ -311,7 +311,7 @@ public class GameManager_P325_AL : GameManager_ZapZapMath
 
             yield return new WaitForSeconds(0.2f);
 
-            // In GameType2 a wrong answer ends the game; in every other case play goes on to the
+            // In accuracy mode a wrong answer ends the game; in every other case play goes on to the
             // next question.
             if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {

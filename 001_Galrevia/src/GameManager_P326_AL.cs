@@ -373,7 +373,7 @@ public class GameManager_P326_AL : GameManager_ZapZapMath
             yield return StartCoroutine(UpdateUserScore());
             yield return new WaitForSeconds(0.2f);
 
-            // In Live games one wrong answer ends the game and clears the streak.
+            // In accuracy mode one wrong answer ends the game and clears the streak.
             if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();

@@ -330,7 +330,7 @@ public class GameManager_P327_AL : GameManager_ZapZapMath
 			
 			yield return new WaitForSeconds (0.2f);
 
-			// In point attack one wrong answer ends the game. Adaptive mode never reaches
+			// In accuracy mode one wrong answer ends the game. Adaptive mode never reaches
 			// NextQuestion here, because the manager's callbacks drive the next question.
 			if (isAnswerCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 			{

@@ -313,7 +313,7 @@ public class GameManager_P328_AL : GameManager_ZapZapMath
             yield return StartCoroutine(UpdateUserScore());
             yield return new WaitForSeconds(0.2f);
 
-            // In this game type a wrong answer ends the run and resets the streak.
+            // In accuracy mode a wrong answer ends the run and resets the streak.
             if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();

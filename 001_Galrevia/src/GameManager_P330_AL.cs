@@ -337,7 +337,7 @@ public class GameManager_P330_AL : GameManager_ZapZapMath
             yield return StartCoroutine(UpdateUserScore());
             yield return new WaitForSeconds(0.2f);
             
-            // In star-base games a wrong answer resets the correct count and ends the game instead
+            // In accuracy mode a wrong answer resets the correct count and ends the game instead
             // of continuing.
             if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) { 
                 ResetUserCorrectCount();

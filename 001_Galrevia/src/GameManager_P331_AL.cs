@@ -421,7 +421,7 @@ public class GameManager_P331_AL : GameManager_ZapZapMath
             yield return StartCoroutine(UpdateUserScore());
             yield return new WaitForSeconds(0.2f);
 
-            // In quiz games a wrong answer ends the game and clears the correct count.
+            // In accuracy mode a wrong answer ends the game and clears the correct count.
             if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();

@@ -423,7 +423,7 @@ public class GameManager_P334_AL : GameManager_ZapZapMath
 
 			yield return new WaitForSeconds(0.2f);
 
-			// In TYPE_1 games a wrong answer resets the correct count and ends the game; every
+			// In accuracy mode a wrong answer resets the correct count and ends the game; every
 			// other case moves on.
 			if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 			{

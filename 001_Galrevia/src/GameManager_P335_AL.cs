@@ -454,7 +454,7 @@ public class GameManager_P335_AL : GameManager_ZapZapMath
             yield return StartCoroutine(UpdateUserScore());
             yield return new WaitForSeconds(0.2f);
 
-            // In NORMAL game type, the first wrong answer ends the game and resets the correct
+            // In accuracy mode, the first wrong answer ends the game and resets the correct
             // streak.
             if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {

@@ -448,7 +448,7 @@ public class GameManager_P337_AL : GameManager_ZapZapMath
 			yield return StartCoroutine (UpdateUserScore ());
 			yield return new WaitForSeconds (0.2f);
 
-			//For sequence game: you lose when you ans incorrectly
+			//In accuracy mode: you lose when you ans incorrectly
 			if (isAnswerCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY) 
 			{
 				ResetUserCorrectCount ();

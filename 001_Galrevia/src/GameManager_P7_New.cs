@@ -393,9 +393,9 @@ public class GameManager_P7_New : GameManager_ZapZapMath {
         userAnswer.answer = selectedGearTypeSymbol;
         AddUserAnswerIntoList (userAnswer);
 
-        //End game when player is incorrect in quiz mode.
+        //End game when player is incorrect in accuracy mode.
         if (!isAnswerCorrect) {
-            // In quiz mode a wrong answer resets the score and ends the game instead of advancing.
+            // In accuracy mode a wrong answer resets the score and ends the game instead of advancing.
             if (gameTypeID == GameSetting.GameTypeID.ACCURACY) {
                 ResetUserCorrectCount ();
                 EndGame ();

@@ -620,7 +620,7 @@ handbool = true;
 		if(GameSetting.IsNormalGameMode())
 		{
 			yield return StartCoroutine(UpdateUserScore());
-			// In permadeath one wrong answer ends the game and clears the correct count.
+			// In accuracy mode one wrong answer ends the game and clears the correct count.
 			if(isAnswerCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 			{
 				ResetUserCorrectCount();

@@ -550,7 +550,7 @@ public class GameManager_Seperator : MonoBehaviour
         yield return new WaitForSeconds(0.4f);
         TweenScale.Begin(label_UserScore, 0.4f, Vector3.one);
         
-        // In Marathon mode a wrong answer ends the game at once and clears the correct count
+        // In accuracy mode a wrong answer ends the game at once and clears the correct count
         // before the result is calculated.
         if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {

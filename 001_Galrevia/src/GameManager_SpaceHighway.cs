@@ -865,7 +865,7 @@ public class GameManager_SpaceHighway : GameManager_ZapZapMath
 
             AddUserAnswerIntoList(userAnswer);
 
-            // In TheZone mode the first wrong answer resets the count and ends the game. Other
+            // In accuracy mode the first wrong answer resets the count and ends the game. Other
             // modes move on to the next question.
             if (!isAnswerCorrect && gameTypeID.Equals(GameSetting.GameTypeID.ACCURACY))
             {

@@ -593,7 +593,7 @@ public class GameManager_StandardAlgorithm : MonoBehaviour
 		yield return new WaitForSeconds (0.4f);
 		TweenScale.Begin (label_UserScore, 0.4f, Vector3.one);
 
-		// In STANDARD mode, a single wrong answer ends the round immediately and zeroes the
+		// In accuracy mode, a single wrong answer ends the round immediately and zeroes the
 		// correct count before scoring.
 		if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
 			userCorrectCount = 0;

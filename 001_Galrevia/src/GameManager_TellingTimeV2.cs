@@ -588,7 +588,7 @@ public class GameManager_TellingTimeV2 : GameManager_ZapZapMath
                 userAnswer.answer = userAnswerInput;
                 AddUserAnswerIntoList(userAnswer);
 
-                // In FreePlay a single wrong answer clears the correct count and ends the game.
+                // In accuracy mode a single wrong answer clears the correct count and ends the game.
                 if (isAnswerCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
                 {
                     ResetUserCorrectCount();

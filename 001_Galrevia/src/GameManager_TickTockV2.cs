@@ -687,7 +687,7 @@ public class GameManager_TickTockV2 : GameManager_ZapZapMath
                 userAnswer.answer = userAnswerInput;
                 AddUserAnswerIntoList(userAnswer);
 
-                // In easy mode, a single wrong answer resets the correct count and ends the game.
+                // In accuracy mode, a single wrong answer resets the correct count and ends the game.
                 if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
                 {
                     ResetUserCorrectCount();

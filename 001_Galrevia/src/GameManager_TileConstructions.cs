@@ -731,7 +731,7 @@ public class GameManager_TileConstructions : GameManager_ZapZapMath
 				userAnswer.question_id = _currentQuestion.id;
 				userAnswer.answer = userAnswerInput;
 				AddUserAnswerIntoList(userAnswer);
-				// In the normal game type, the first wrong answer resets the score and ends the
+				// In accuracy mode, the first wrong answer resets the score and ends the
 				// game.
 				if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 				{

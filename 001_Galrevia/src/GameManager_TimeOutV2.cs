@@ -808,7 +808,7 @@ public class GameManager_TimeOutV2 : GameManager_ZapZapMath
 				userAnswer.answer = userAnswerInput;
 				AddUserAnswerIntoList (userAnswer);
 
-				// In arcade mode a single wrong answer clears the score and ends the run.
+				// In accuracy mode a single wrong answer clears the score and ends the run.
 				if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 				{
 					ResetUserCorrectCount ();

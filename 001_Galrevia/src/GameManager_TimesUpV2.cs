@@ -710,7 +710,7 @@ public class GameManager_TimesUpV2 : GameManager_ZapZapMath
 
 				this.AddUserAnswerIntoList (userAnswer);
 
-				// In Advanced games one wrong answer clears the correct count and ends the game.
+				// In accuracy mode one wrong answer clears the correct count and ends the game.
 				if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 				{
 					this.ResetUserCorrectCount ();

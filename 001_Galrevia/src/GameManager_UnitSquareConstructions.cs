@@ -746,7 +746,7 @@ public class GameManager_UnitSquareConstructions : GameManager_ZapZapMath
                 AddUserAnswerIntoList(userAnswer);
                 if (!isAnswerCorrect)
                 {
-                    // In high-score play, the first wrong answer resets the count and ends the
+                    // In accuracy mode, the first wrong answer resets the count and ends the
                     // game. Other game types move on to the next question.
                     if (gameTypeID == GameSetting.GameTypeID.ACCURACY)
                     {

@@ -741,7 +741,7 @@ public class GameManager_VolumeCube : GameManager_ZapZapMath
                 AddUserAnswerIntoList(userAnswer);
 
 
-                // In practice mode one wrong answer ends the round and clears the correct count.
+                // In accuracy mode one wrong answer ends the round and clears the correct count.
                 if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
                 {
                     //Practice mode only, reset the correct count and end round.

@@ -358,7 +358,7 @@ public class MultiSelector_GameManager : MonoBehaviour {
         yield return new WaitForSeconds(0.4f);
         TweenScale.Begin(label_UserScore, 0.4f, Vector3.one);
 
-        // In Knockdown mode the first wrong answer ends the round and the score is zeroed before
+        // In accuracy mode the first wrong answer ends the round and the score is zeroed before
         // posting.
         if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
             userCorrectCount = 0; // 清零，在 postResult() 中会使用；

@@ -1328,7 +1328,7 @@ public class P01_GameManager_112 : GameManager_ZapZapMath
 		// every answer, wrong ones included.
 		SetUserScore((GetUserCorrectCount() * 1000).ToString());
 		yield return new WaitForSeconds(1f);
-		// In Classic mode one wrong answer ends the run. The correct count is cleared before
+		// In accuracy mode one wrong answer ends the run. The correct count is cleared before
 		// EndGame; the score was already set from it above.
 		if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 		{

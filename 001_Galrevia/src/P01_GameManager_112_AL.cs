@@ -1479,7 +1479,7 @@ public class P01_GameManager_112_AL : GameManager_ZapZapMath
             yield return StartCoroutine(UpdateUserScore());
             yield return new WaitForSeconds(0.2f);
 
-            // In an individual game a wrong answer resets the correct streak and ends the game.
+            // In accuracy mode a wrong answer resets the correct streak and ends the game.
             // Otherwise play continues.
             if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {

@@ -1078,7 +1078,7 @@ public class P01_SushimetryNoTimer_GameScript: MonoBehaviour {
         // The shown score is 1000 per correct answer; for example, three correct gives "3000".
         userScoreLabelObject.GetComponent<UILabel>().text = (userCorrectCount * 1000).ToString();
 
-        // In arcade mode, one wrong answer ends the round with the correct count reset to zero. In
+        // In accuracy mode, one wrong answer ends the round with the correct count reset to zero. In
         // the other modes, play moves on to the next question.
         if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {

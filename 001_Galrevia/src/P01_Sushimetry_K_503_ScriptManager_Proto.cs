@@ -1649,7 +1649,7 @@ public class P01_Sushimetry_K_503_ScriptManager_Proto : GameManager_ZapZapMath
 
             yield return new WaitForSeconds(0.2f);
 
-            // In Progress game types one wrong answer ends the game and clears the correct streak.
+            // In accuracy mode one wrong answer ends the game and clears the correct streak.
             if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();

@@ -915,7 +915,7 @@ public class P02_GameManager_107 : GameManager_ZapZapMath
 
         yield return new WaitForSeconds(1f);
 
-        // In FastFinger mode the first wrong answer ends the game and resets the correct count. In
+        // In accuracy mode the first wrong answer ends the game and resets the correct count. In
         // other modes play always continues to the next question.
         if (this.isCorrect == false && this.gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {

@@ -1022,7 +1022,7 @@ public class P02_GameManager_107_AL : GameManager_ZapZapMath
 
         UpdateCurrentQuestionInProgressBar(isCorrect, userAnswer.question_id, userAnswer.answer);
 
-        // Only normal mode moves on from here. In Playtest, a wrong answer resets the correct
+        // Only normal mode moves on from here. In accuracy mode, a wrong answer resets the correct
         // count and ends the game instead of going to the next question.
         if (GameSetting.IsNormalGameMode())
         {

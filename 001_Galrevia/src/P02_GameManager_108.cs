@@ -772,7 +772,7 @@ public class P02_GameManager_108 : GameManager_ZapZapMath {
 		SetUserScore ((GetUserCorrectCount () * 1000).ToString ());
 
 		yield return new WaitForSeconds (1f);
-		// In question-bank mode one wrong answer clears the correct count and ends the game. Other
+		// In accuracy mode one wrong answer clears the correct count and ends the game. Other
 		// modes move on to the next question.
 		if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
 			ResetUserCorrectCount ();

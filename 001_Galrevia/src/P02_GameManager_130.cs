@@ -833,7 +833,7 @@ public partial class P02_GameManager_130 : GameManager_ZapZapMath
 		SetUserScore ((GetUserCorrectCount () * 1000).ToString ());
 
 		yield return new WaitForSeconds (1f);
-		// In the Universal game type a wrong answer resets the correct count and ends the game.
+		// In accuracy mode a wrong answer resets the correct count and ends the game.
 		// Any other case moves on to the next question.
 		if ((!isCorrect) && (gameTypeID == GameSetting.GameTypeID.ACCURACY)) {
 			ResetUserCorrectCount ();

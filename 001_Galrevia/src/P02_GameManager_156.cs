@@ -886,7 +886,7 @@ public class P02_GameManager_156 : GameManager_ZapZapMath
 
         yield return new WaitForSeconds(1);
 
-        // In a point game a miss resets the correct count and ends the game. Otherwise play moves
+        // In accuracy mode a miss resets the correct count and ends the game. Otherwise play moves
         // on regardless of the result.
         if(isCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {

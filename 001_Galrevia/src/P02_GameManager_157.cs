@@ -624,7 +624,7 @@ public class P02_GameManager_157 : GameManager_ZapZapMath
 
 		yield return new WaitForSeconds(1f);
 
-		// In single player, one wrong answer ends the game. In other modes, play moves on to the
+		// In accuracy mode, one wrong answer ends the game. In other modes, play moves on to the
 		// next question either way.
 		if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 		{

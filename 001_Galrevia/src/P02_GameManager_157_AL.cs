@@ -1378,7 +1378,7 @@ public class P02_GameManager_157_AL : GameManager_ZapZapMath
 
         ownQuestionIndex++;
         UpdateCurrentQuestionInProgressBar(isCorrect, userAnswer.question_id, userAnswer.answer);
-        // Only normal mode moves on from here. In challenge mode a wrong answer resets the correct
+        // Only normal mode moves on from here. In accuracy mode a wrong answer resets the correct
         // count and ends the game.
         if (GameSetting.IsNormalGameMode())
         {

@@ -1031,7 +1031,7 @@ public class P02_GameManager_Proto : GameManager_ZapZapMath
         //to add user score after submit
         SetUserScore((GetUserCorrectCount() * 1000).ToString());
 		yield return new WaitForSeconds(1f);
-		// In the UserWins mode the first wrong answer clears the correct count and ends the game.
+		// In accuracy mode the first wrong answer clears the correct count and ends the game.
 		// Every other case goes on to the next question.
 		if (isCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 		{

@@ -1140,7 +1140,7 @@ public class P02_SandBuilder_GameScript : MonoBehaviour
        
         yield return new WaitForSeconds(1.0f);
 
-        // In study mode a single wrong answer ends the round at once, and the correct count is
+        // In accuracy mode a single wrong answer ends the round at once, and the correct count is
         // zeroed before scoring. In every other mode the round continues to the next question
         // whether the answer was right or wrong.
         if (!in_isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)

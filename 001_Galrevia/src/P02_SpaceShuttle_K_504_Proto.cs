@@ -1197,7 +1197,7 @@ public class P02_SpaceShuttle_K_504_Proto : GameManager_ZapZapMath
             yield return StartCoroutine(UpdateUserScore());
 
             yield return new WaitForSeconds(0.2f);
-            // In retry mode one wrong answer resets the correct count and ends the game. Adaptive
+            // In accuracy mode one wrong answer resets the correct count and ends the game. Adaptive
             // mode does not move on from here; its next question comes through
             // onQuestionInitialized.
             if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)

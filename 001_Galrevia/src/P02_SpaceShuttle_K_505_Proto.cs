@@ -1292,7 +1292,7 @@ public class P02_SpaceShuttle_K_505_Proto : GameManager_ZapZapMath
             yield return this.StartCoroutine(this.UpdateUserScore());
             yield return new WaitForSeconds(0.2f);
 
-            // In Fix game types a single wrong answer resets the correct count and ends the game.
+            // In accuracy mode a single wrong answer resets the correct count and ends the game.
             if (isCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 this.ResetUserCorrectCount();

@@ -987,7 +987,7 @@ public class P02_SpaceShuttle_K_505_ScriptManager : GameManager_ZapZapMath
 
         yield return new WaitForSeconds(1f);
 
-        // In this game mode a single wrong answer resets the correct count and ends the session;
+        // In accuracy mode a single wrong answer resets the correct count and ends the session;
         // otherwise play goes on to the next question.
         if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {

@@ -888,7 +888,7 @@ public class P02_SpaceTaxiNoTimer_ScriptManager : MonoBehaviour {
 
         yield return new WaitForSeconds(1f);
 		
-        // In NoLife mode a wrong answer ends the run and sets the correct count to 0 before
+        // In accuracy mode a wrong answer ends the run and sets the correct count to 0 before
         // scoring. Other modes go on to the next question.
         if (!in_isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY )
         {

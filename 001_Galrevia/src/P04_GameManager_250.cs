@@ -1594,7 +1594,7 @@ public class P04_GameManager_250 : GameManager_ZapZapMath
         // wait a while
         yield return new WaitForSeconds (1f);
 
-        // In a pre_class game the first wrong answer ends the game and clears the correct count.
+        // In accuracy mode the first wrong answer ends the game and clears the correct count.
         // Every other case moves on to the next question.
         if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {

@@ -1531,7 +1531,7 @@ public class P04_GameManager_250_AL : GameManager_ZapZapMath
             yield return StartCoroutine(UpdateUserScore());
             yield return new WaitForSeconds(0.2f);
 
-            // In game-based play, the first wrong answer ends the game.
+            // In accuracy mode, the first wrong answer ends the game.
             if (isCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 // end game

@@ -1735,7 +1735,7 @@ public class P08_GameManager_119 : GameManager_ZapZapMath
 
         isRunningFeedbackAnimation = false;
 
-        // In the Cavendish game type, one wrong answer resets the correct count and ends the game
+        // In accuracy mode, one wrong answer resets the correct count and ends the game
         // immediately.
         if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {

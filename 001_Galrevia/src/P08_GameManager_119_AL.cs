@@ -1886,7 +1886,7 @@ public class P08_GameManager_119_AL : GameManager_ZapZapMath
             yield return StartCoroutine(UpdateUserScore());
             yield return new WaitForSeconds(0.2f);
 
-            // In a pregame round, one wrong answer resets the correct count and ends the game.
+            // In accuracy mode, one wrong answer resets the correct count and ends the game.
             // Otherwise the next question follows.
             if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {

@@ -1606,7 +1606,7 @@ public class P08_GameManager_133_AL : GameManager_ZapZapMath
 			yield return new WaitForSeconds (0.5f);
 			yield return StartCoroutine (UpdateUserScore ());
 			yield return new WaitForSeconds (0.2f);
-			// In the TOTAL_ATTEMPT game type, one wrong answer clears the correct count and ends
+			// In accuracy mode, one wrong answer clears the correct count and ends
 			// the game. Any other outcome goes to the next question.
 			if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) 
 			{

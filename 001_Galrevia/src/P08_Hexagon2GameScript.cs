@@ -1797,7 +1797,7 @@ public class P08_Hexagon2GameScript : MonoBehaviour {
 		//condition to check next question exist or not
         
         if (currentQuestionID< sQuestions.data.questions.Count){
-            // In a one-shot challenge, the first wrong answer zeroes the correct count and ends
+            // In accuracy mode, the first wrong answer zeroes the correct count and ends
             // the round at once.
             if (!in_isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
                 userCorrectCount = 0;

@@ -1727,7 +1727,7 @@ public class P08_NumberHive_GameScript : MonoBehaviour
 
         if (currentQuestionID < sQuestions.data.questions.Count)
         {
-            // In No_Fail mode, one wrong answer ends the game and the correct count is zeroed
+            // In accuracy mode, one wrong answer ends the game and the correct count is zeroed
             // before scoring.
             if (!in_isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {

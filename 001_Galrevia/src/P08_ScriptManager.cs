@@ -2056,7 +2056,7 @@ public class P08_ScriptManager : MonoBehaviour
 
             if(currentQuestionID < sQuestions.data.questions.Count) //sQuestion is not completed yet
             {                
-                // In Continuous mode, one wrong answer ends the run, and the correct count is
+                // In accuracy mode, one wrong answer ends the run, and the correct count is
                 // reset to zero first.
                 if(in_isCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
                 {

@@ -1000,7 +1000,7 @@ public class P09_GamaManager_249: GameManager_ZapZapMath
 
         yield return new WaitForSeconds(1);
 
-        // In arcade mode a wrong answer resets the correct count and ends the run. Every other
+        // In accuracy mode a wrong answer resets the correct count and ends the run. Every other
         // mode moves on to the next question whatever the result.
         if ((isCorrect == false) && (gameTypeID == GameSetting.GameTypeID.ACCURACY))
         {

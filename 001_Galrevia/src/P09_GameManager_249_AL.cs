@@ -1061,7 +1061,7 @@ public class P09_GameManager_249_AL : GameManager_ZapZapMath
 
             yield return new WaitForSeconds(0.2f);
             
-            // In a one-chance game a wrong answer ends the game and clears the correct count.
+            // In accuracy mode a wrong answer ends the game and clears the correct count.
             if(!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();

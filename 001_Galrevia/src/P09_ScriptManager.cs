@@ -1159,7 +1159,7 @@ public class P09_ScriptManager : MonoBehaviour {
 		userScoreLabelObject.GetComponent<UILabel> ().text = (userCorrectCount*1000).ToString ();
 
 
-		// explore+ mode checker
+		// accuracy mode checker
 		if(in_isCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY){
 			userCorrectCount = 0;
 			StartCoroutine (StartCalculateResult ());

@@ -387,7 +387,7 @@ public class P11_GameManagerScript : MonoBehaviour {
 		questionStart = false;
 		yield return new WaitForSeconds(2.6f);
 
-		// In boss mode a single wrong answer ends the game and zeroes the correct count that is
+		// In accuracy mode a single wrong answer ends the game and zeroes the correct count that is
 		// sent to the result calculation.
 		if ((!correct) && (gameTypeID == GameSetting.GameTypeID.ACCURACY)) {
 			userCorrectCount = 0;

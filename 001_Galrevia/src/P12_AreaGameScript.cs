@@ -2413,7 +2413,7 @@ public class P12_AreaGameScript : MonoBehaviour
 
         yield return new WaitForSeconds(0.5f);
         
-        // In challenge mode one wrong answer ends the round with the correct count reset to 0.
+        // In accuracy mode one wrong answer ends the round with the correct count reset to 0.
         // Other modes go on to the next question.
         if(!in_isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY){
 

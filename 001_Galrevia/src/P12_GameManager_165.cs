@@ -1642,7 +1642,7 @@ public class P12_GameManager_165 : GameManager_ZapZapMath
 
         yield return new WaitForSeconds(0.1f);
 
-        // In challenge mode a wrong answer resets the correct count before EndGame. In other modes
+        // In accuracy mode a wrong answer resets the correct count before EndGame. In other modes
         // play continues to the next question whether the answer was right or wrong.
         if (isCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {

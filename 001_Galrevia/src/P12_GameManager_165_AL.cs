@@ -1687,7 +1687,7 @@ public class P12_GameManager_165_AL : GameManager_ZapZapMath
             yield return StartCoroutine(UpdateUserScore());
             yield return new WaitForSeconds(0.2f);
 
-            // In game type ONE, a single wrong answer resets the correct count and ends the game.
+            // In accuracy mode, a single wrong answer resets the correct count and ends the game.
             if (isCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();

@@ -820,7 +820,7 @@ public class P13_GameManager_128 : GameManager_ZapZapMath
         SetUserScore((GetUserCorrectCount() * 1000).ToString());
         yield return new WaitForSeconds(1f);
         
-        // In survival mode a miss resets the correct count and ends the game; in other modes play
+        // In accuracy mode a miss resets the correct count and ends the game; in other modes play
         // always goes on.
         if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {

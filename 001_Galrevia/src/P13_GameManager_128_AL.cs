@@ -944,7 +944,7 @@ public class P13_GameManager_128_AL : GameManager_ZapZapMath
 
             yield return new WaitForSeconds(0.2f);
 
-            // If the question is wrong and game type is single player game, end game without showing next question
+            // If the question is wrong and game type is accuracy, end game without showing next question
             // Player only has a chance to do one question
             if(!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
                 ResetUserCorrectCount();

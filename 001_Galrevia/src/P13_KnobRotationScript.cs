@@ -116,7 +116,7 @@ public class P13_KnobRotationScript : MonoBehaviour
         yield return new WaitForSeconds(1.0f);
         shapeGenerator.DestroyAllShapes();
         shapeGenerator.FeedBackAnimation.SetActive(false);
-        // In SCORE_BAR mode a wrong answer ends the game at once and the correct count is reset to
+        // In accuracy mode a wrong answer ends the game at once and the correct count is reset to
         // zero.
         if (shapeGenerator.correct == false && shapeGenerator.gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {

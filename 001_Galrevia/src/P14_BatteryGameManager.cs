@@ -657,7 +657,7 @@ public class P14_BatteryGameManager : MonoBehaviour {
         currentQID++;
         yield return new WaitForSeconds(1f);
         panelFeedbackCard.GetComponent<P11_PanelFeedbackScript>().setDisable();
-        // In MODE_MELSALIA_HOME one wrong answer ends the game and resets the correct count to
+        // In accuracy mode one wrong answer ends the game and resets the correct count to
         // zero.
         if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {

@@ -936,7 +936,7 @@ public class P14_GameManager_142 : GameManager_ZapZapMath
 
         yield return new WaitForSeconds(0.1f);
 
-        // On a wrong answer in the A3M5 game type, the correct count is reset and the game ends.
+        // On a wrong answer in accuracy mode, the correct count is reset and the game ends.
         // In every other case it goes on to the next question.
         if (!isCorrect)
         {

@@ -1020,7 +1020,7 @@ public class P14_GameManager_142_AL : GameManager_ZapZapMath
 
         	yield return new WaitForSeconds(0.2f);
 
-            // In a FINITE game a wrong answer ends the session and clears the correct count. Other
+            // In accuracy mode a wrong answer ends the session and clears the correct count. Other
             // game types continue after a wrong answer.
             if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {

@@ -889,7 +889,7 @@ public class P14_PowerUpDownScriptManager : MonoBehaviour
 		StartCoroutine(StartQuestionOutAnimation());
 		yield return new WaitForSeconds (1.0f);
 
-		// In Rush mode, one wrong answer ends the round. The correct count is zeroed first, so the
+		// In accuracy mode, one wrong answer ends the round. The correct count is zeroed first, so the
 		// result is computed as if nothing was answered correctly. In other modes the next
 		// question follows.
 		if (!in_isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) 

@@ -474,7 +474,7 @@ public class P15_DigitalGameManager : MonoBehaviour
         feedback.SetActive(false);
 
 
-        // In ZAP mode the first wrong answer ends the game and clears the correct count.
+        // In accuracy mode the first wrong answer ends the game and clears the correct count.
         if (!correct && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {
             userCorrectCount = 0;

@@ -512,7 +512,7 @@ public class P15_TOGameManager : MonoBehaviour {
 		mainCam.GetComponent<TweenOrthoSize>().enabled = false;
 		panelGame.SetActive(true);
 		feedback.SetActive(false);
-		// In non-repeatable mode one wrong answer ends the game and sets the correct count to
+		// In accuracy mode one wrong answer ends the game and sets the correct count to
 		// zero.
 		if (correct == false && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
 			userCorrectCount = 0;

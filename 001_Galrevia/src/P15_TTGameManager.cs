@@ -624,7 +624,7 @@ public class P15_TTGameManager : MonoBehaviour {
 
         feedback.SetActive(false);
 
-        // In the NA game type, one wrong answer ends the run and the correct count is zeroed
+        // In accuracy mode, one wrong answer ends the run and the correct count is zeroed
         // before scoring.
         if (correct == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {

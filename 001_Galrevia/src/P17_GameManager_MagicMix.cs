@@ -613,7 +613,7 @@ public class P17_GameManager_MagicMix : MonoBehaviour
             userAnswerArr.Add(userAnswerP110);
         }
 
-        // Question 4 (the fifth, index 4) ends the round. In Orbs_Of_Knowledge mode a wrong answer
+        // Question 4 (the fifth, index 4) ends the round. In accuracy mode a wrong answer
         // ends it at once and sets the correct count to zero.
         if (currentQID != 4)
         {

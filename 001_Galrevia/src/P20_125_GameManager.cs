@@ -960,7 +960,7 @@ public class P20_125_GameManager : MonoBehaviour
 
 		yield return new WaitForSeconds (1.0f);
 
-		// In the Error_3 game type, one wrong answer ends the round at once. The correct count is
+		// In accuracy mode, one wrong answer ends the round at once. The correct count is
 		// cleared first, so the round is scored as zero correct. The index is not advanced in this
 		// branch.
 		if (!in_isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) {

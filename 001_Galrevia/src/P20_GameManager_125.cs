@@ -1212,7 +1212,7 @@ public class P20_GameManager_125 : GameManager_ZapZapMath
 
         yield return new WaitForSeconds(1f);
 
-        // In GAMETYPE_002 one wrong answer ends the round. Every other game type moves on to the
+        // In accuracy mode one wrong answer ends the round. Every other game type moves on to the
         // next question whatever the result.
         if(isCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {

@@ -1581,7 +1581,7 @@ public class P20_GameManager_125_AL : GameManager_ZapZapMath
 
             yield return new WaitForSeconds(0.2f);
 
-            // In this game type a wrong answer resets the correct streak and ends the game instead
+            // In accuracy mode a wrong answer resets the correct streak and ends the game instead
             // of moving to the next question.
             if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {

@@ -1335,7 +1335,7 @@ public class P22_GameManager_195 : GameManager_ZapZapMath
 
         yield return new WaitForSeconds(1f);
 
-        // In normal mode the first wrong answer resets the count and ends the game. Other game
+        // In accuracy mode the first wrong answer resets the count and ends the game. Other game
         // types continue to the next question.
         if((isCorrect == false) && (gameTypeID == GameSetting.GameTypeID.ACCURACY))
         {

@@ -1361,7 +1361,7 @@ public class P22_GameManager_195_AL : GameManager_ZapZapMath
 
             yield return StartCoroutine(UpdateUserScore());
             yield return new WaitForSeconds(0.2f);
-            // In the yellow group the first wrong answer resets the correct count and ends the
+            // In accuracy mode the first wrong answer resets the correct count and ends the
             // game.
             if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {

@@ -1002,7 +1002,7 @@ public class P22_GameManager_315 : GameManager_ZapZapMath
 
         yield return new WaitForSeconds(1.0f);
 
-        // In level mode a wrong answer ends the game and resets the correct count after the score
+        // In accuracy mode a wrong answer ends the game and resets the correct count after the score
         // has been saved. Other game types go on to the next question.
         if (this.isCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {

@@ -868,7 +868,7 @@ public class P22_GameManager_343_AL : GameManager_ZapZapMath
 
             yield return new WaitForSeconds(0.2f);
 
-            // In hard mode one wrong answer ends the game and clears the correct count.
+            // In accuracy mode one wrong answer ends the game and clears the correct count.
             if (isCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();

@@ -1016,7 +1016,7 @@ public class P22_TetraLot_ManagerScript : MonoBehaviour
         userAnswerArray.Add(userAnswer);
         yield return new WaitForSeconds(0.5f);
 
-        // In streak mode a wrong answer ends the round at once. The correct count is set to 0
+        // In accuracy mode a wrong answer ends the round at once. The correct count is set to 0
         // before scoring.
         if (in_isCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {

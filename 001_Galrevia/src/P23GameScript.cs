@@ -854,7 +854,7 @@ public class P23GameScript : MonoBehaviour {
 		userScoreLabelObject.GetComponent<UILabel>().text = (userCorrectCount * 1000).ToString();
 		yield return new WaitForSeconds (0.5f);
 
-		//if failed on challenge mode
+		//if failed on accuracy mode
 		if (!in_isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
 			userCorrectCount = 0;
 			StartCoroutine (StartCalculateResult ());

@@ -897,7 +897,7 @@ public class P23_GameManager_185 : GameManager_ZapZapMath
 
         yield return new WaitForSeconds(1.0f);
 
-        // In survival mode the first wrong answer resets the correct count and ends the game. In
+        // In accuracy mode the first wrong answer resets the correct count and ends the game. In
         // other modes play continues.
         if (isCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {

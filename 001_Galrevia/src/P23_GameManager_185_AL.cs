@@ -850,7 +850,7 @@ public class P23_GameManager_185_AL : GameManager_ZapZapMath
             yield return StartCoroutine(UpdateUserScore());
             yield return new WaitForSeconds(0.2f);
 
-            // In campaign games a wrong answer ends the run and clears the correct streak.
+            // In accuracy mode a wrong answer ends the run and clears the correct streak.
             // Otherwise play moves to the next question.
             if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {

@@ -1006,7 +1006,7 @@ public class P24_GameManager_212 : GameManager_ZapZapMath
 
         yield return new WaitForSeconds(1f);
 
-        // In an online battle, a wrong answer clears the correct count and ends the game. In every
+        // In accuracy mode, a wrong answer clears the correct count and ends the game. In every
         // other mode the game goes on to the next question.
         if (isCorrect == false)
         {

@@ -822,7 +822,7 @@ public class P24_GameManager_212_AL : GameManager_ZapZapMath
 			yield return StartCoroutine(UpdateUserScore());
 			yield return new WaitForSeconds(0.2f);
 
-			// In TPack, one wrong answer clears the correct count and ends the game.
+			// In accuracy mode, one wrong answer clears the correct count and ends the game.
 			if (isCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 			{
 				ResetUserCorrectCount();

@@ -1731,7 +1731,7 @@ public class P25_GameManager_302 : GameManager_ZapZapMath
 
         yield return new WaitForSeconds(1.0f);
 
-        // The correct count is reset before EndGame only in Weekly mode.
+        // The correct count is reset before EndGame only in accuracy mode.
         if (isCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {
             ResetUserCorrectCount();

@@ -1789,7 +1789,7 @@ public class P25_GameManager_302_AL : GameManager_ZapZapMath
 
 			yield return new WaitForSeconds(0.2f);
 
-			// In a practice game a wrong answer resets the streak and ends the game. Otherwise
+			// In accuracy mode a wrong answer resets the streak and ends the game. Otherwise
 			// play continues with the next question.
 			if (!isCorrect && this.gameTypeID == GameSetting.GameTypeID.ACCURACY)
 			{

@@ -1013,7 +1013,7 @@ public class P26_GameManager_194 : GameManager_ZapZapMath
         SetUserScore((GetUserCorrectCount() * 1000).ToString());
 
         yield return new WaitForSeconds(1f);
-        // In survival mode the first wrong answer clears the correct count and ends the game. In
+        // In accuracy mode the first wrong answer clears the correct count and ends the game. In
         // other modes play goes on to the next question.
         if(isCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {

@@ -1575,7 +1575,7 @@ public class P26_GameManager_210 : MonoBehaviour
 
 		yield return new WaitForSeconds(0.5f);
 		
-		// In MAIN mode any wrong answer ends the run at once, and the correct count is zeroed
+		// In accuracy mode any wrong answer ends the run at once, and the correct count is zeroed
 		// before scoring. Other modes always move on to the next question.
 		if (in_resultID != 1 && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 		{

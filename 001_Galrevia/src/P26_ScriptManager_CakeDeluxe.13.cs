@@ -363,7 +363,7 @@ public partial class P26_ScriptManager_CakeDeluxe : MonoBehaviour
 		userScoreLabelObject.GetComponent<UILabel> ().text = (userCorrectCount * 1000).ToString();
 		userAnswerArray.Add (userAnswer);
 		yield return new WaitForSeconds (0.5f);
-		// In the real-time-timer mode one wrong answer ends the game at once and resets the
+		// In accuracy mode one wrong answer ends the game at once and resets the
 		// correct count to 0 before the result is worked out; in other modes play moves to the
 		// next question.
 		if (!in_isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)

@@ -1857,7 +1857,7 @@ public class P30_GameManager_300 : GameManager_ZapZapMath
             }
             else
             {
-                // In assignment games one wrong answer clears the correct count and ends the game.
+                // In accuracy mode one wrong answer clears the correct count and ends the game.
                 // Other game types continue to the next question.
                 if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
                 {

@@ -1432,7 +1432,7 @@ public class P31_GameManager_207 : MonoBehaviour
         userScoreLabelObject.GetComponent<UILabel>().text = (userCorrectCount * 1000).ToString();
         userAnswerArray.Add(userAnswer);
         yield return new WaitForSeconds(0.5f);
-        // In TILMONG mode one wrong answer ends the game right away and clears the correct count,
+        // In accuracy mode one wrong answer ends the game right away and clears the correct count,
         // so the result is built as zero correct.
         if (!in_isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {

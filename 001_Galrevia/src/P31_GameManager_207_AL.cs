@@ -2010,7 +2010,7 @@ public class P31_GameManager_207_AL : GameManager_ZapZapMath
 
             yield return new WaitForSeconds(0.2f);
 
-            // In this game type one wrong answer ends the run and clears the correct count.
+            // In accuracy mode one wrong answer ends the run and clears the correct count.
             if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();

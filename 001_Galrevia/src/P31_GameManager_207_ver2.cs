@@ -1784,7 +1784,7 @@ public class P31_GameManager_207_ver2 : GameManager_ZapZapMath
 
         yield return new WaitForSeconds(1f);
 
-        // In Invasion mode one wrong answer ends the game and resets the correct count. Every
+        // In accuracy mode one wrong answer ends the game and resets the correct count. Every
         // other case goes on to the next question.
         if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {

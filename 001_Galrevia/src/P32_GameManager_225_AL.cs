@@ -1090,7 +1090,7 @@ public class P32_GameManager_225_AL : GameManager_ZapZapMath
 
             yield return new WaitForSeconds(0.2f);
 
-            // With limited chances, one wrong answer ends the game after the correct count is
+            // In accuracy mode, one wrong answer ends the game after the correct count is
             // reset.
             if ((isCorrect == false) && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {

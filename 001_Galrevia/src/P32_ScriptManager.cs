@@ -844,7 +844,7 @@ public class P32_ScriptManager : MonoBehaviour {
 		
 		yield return new WaitForSeconds (0.5f);
 
-		// In easy mode, the first wrong answer ends the round and resets the correct count to 0
+		// In accuracy mode, the first wrong answer ends the round and resets the correct count to 0
 		// before the result is calculated.
 		if (in_isCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
 			userCorrectCount = 0;

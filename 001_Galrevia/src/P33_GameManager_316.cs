@@ -804,7 +804,7 @@ public class P33_GameManager_316 : GameManager_ZapZapMath {
 
 		yield return new WaitForSeconds (1f);
 
-		// In series mode one wrong answer ends the game and clears the correct count; other modes
+		// In accuracy mode one wrong answer ends the game and clears the correct count; other modes
 		// move on to the next question.
 		if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
 			ResetUserCorrectCount();

@@ -700,7 +700,7 @@ public class P33_GameManager_316_AL : GameManager_ZapZapMath {
 			yield return new WaitForSeconds (0.5f);
 			yield return StartCoroutine (UpdateUserScore ());
 			yield return new WaitForSeconds (0.2f);
-			// In lives mode, any wrong answer in normal mode ends the game. Otherwise it moves on
+			// In accuracy mode, any wrong answer in normal mode ends the game. Otherwise it moves on
 			// to the next question.
 			if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
 				ResetUserCorrectCount ();

@@ -826,7 +826,7 @@ public class P34_GameManager_239 : MonoBehaviour {
 
 		yield return new WaitForSeconds(0.5f);
 
-		// In time attack, one wrong answer ends the round and clears the correct count before
+		// In accuracy mode, one wrong answer ends the round and clears the correct count before
 		// scoring. The index is not advanced here, so a miss on question 3 reports 2 questions to
 		// the result calculation.
 		if (in_resultID != 1 && gameTypeID == GameSetting.GameTypeID.ACCURACY)

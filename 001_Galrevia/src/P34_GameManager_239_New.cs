@@ -862,7 +862,7 @@ public class P34_GameManager_239_New : GameManager_ZapZapMath
         // It is computed after IncreaseUserCorrectCount, so the current answer is included.
         this.SetUserScore((this.GetUserCorrectCount() * 1000).ToString());
         yield return new WaitForSeconds(0.1f);
-        // In SINGLE game mode one wrong answer ends the game and resets the correct count; the
+        // In accuracy mode one wrong answer ends the game and resets the correct count; the
         // score set just above is kept. Any other mode always goes on to the next question.
         if (isCorrect == false && this.gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {

@@ -712,7 +712,7 @@ public class P34_ScriptManager_209 : MonoBehaviour
 		userAnswerArray.Add(userAnswer);
 		
 		yield return new WaitForSeconds(0.5f);
-		// In a casual game, one wrong answer ends the run and sets the correct count to 0. The
+		// In accuracy mode, one wrong answer ends the run and sets the correct count to 0. The
 		// index is not advanced, so the answered count passed to the result still includes the
 		// wrong question.
 		if(in_isCorrect==false && gameTypeID == GameSetting.GameTypeID.ACCURACY)

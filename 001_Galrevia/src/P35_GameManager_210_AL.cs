@@ -1505,7 +1505,7 @@ public class P35_GameManager_210_AL : GameManager_ZapZapMath
             yield return new WaitForSeconds(0.5f);
             yield return StartCoroutine(UpdateUserScore());
             yield return new WaitForSeconds(0.2f);
-            // In test games a wrong answer clears the correct count and ends the game. Otherwise
+            // In accuracy mode a wrong answer clears the correct count and ends the game. Otherwise
             // the next question follows.
             if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {

@@ -998,7 +998,7 @@ public class P37_GameManager_216 : MonoBehaviour {
 		TweenScale.Begin(blackCoverObject, 0.3f, new Vector3(100f, 100f, 1f));
 		yield return new WaitForSeconds(1f);
 
-		// In challenge mode the first wrong answer ends the game with a correct count of zero.
+		// In accuracy mode the first wrong answer ends the game with a correct count of zero.
 		// Practice continues through all five questions.
 		if(in_resultID != 1 && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 		{

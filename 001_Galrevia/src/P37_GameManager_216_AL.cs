@@ -1393,7 +1393,7 @@ public class P37_GameManager_216_AL : GameManager_ZapZapMath
             yield return new WaitForSeconds(0.5f);
             yield return StartCoroutine(UpdateUserScore());
             yield return new WaitForSeconds(0.2f);
-            // In a sprint game, the first wrong answer resets the correct count and ends the game.
+            // In accuracy mode, the first wrong answer resets the correct count and ends the game.
             if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();

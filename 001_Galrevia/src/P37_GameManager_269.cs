@@ -1672,7 +1672,7 @@ public class P37_GameManager_269 : GameManager_ZapZapMath
 
         yield return new WaitForSeconds(0.5f);
 
-        // In practice mode one wrong answer ends the game and zeroes the correct count; otherwise
+        // In accuracy mode one wrong answer ends the game and zeroes the correct count; otherwise
         // play moves on.
         if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {

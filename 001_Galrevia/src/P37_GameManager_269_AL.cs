@@ -1607,7 +1607,7 @@ public class P37_GameManager_269_AL : GameManager_ZapZapMath
             yield return StartCoroutine(UpdateUserScore());
             yield return new WaitForSeconds(0.2f);
 
-            // In challenge mode the first wrong answer resets the correct count and ends the game.
+            // In accuracy mode the first wrong answer resets the correct count and ends the game.
             // Every other case moves on to the next question.
             if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {

@@ -1194,7 +1194,7 @@ public class P44_GameManager_231: MonoBehaviour {
 		userScoreLabelObject.GetComponent<UILabel> ().text = (userCorrectCount * 1000).ToString();
 		userAnswerArray.Add (userAnswer);
 		yield return new WaitForSeconds (0.5f);
-		// In the main game a wrong answer ends the round at once. The correct count is zeroed
+		// In accuracy mode a wrong answer ends the round at once. The correct count is zeroed
 		// before scoring. Other game types always go on to the next question.
 		if (in_resultID != 1 && gameTypeID == GameSetting.GameTypeID.ACCURACY) { // mainplanet
 			userCorrectCount=0;

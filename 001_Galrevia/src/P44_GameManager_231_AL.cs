@@ -1932,7 +1932,7 @@ public class P44_GameManager_231_AL : GameManager_ZapZapMath
             yield return new WaitForSeconds(0.5f);
             yield return StartCoroutine(UpdateUserScore());
             yield return new WaitForSeconds(0.2f);
-            // In subtraction games one wrong answer ends the game and clears the correct count;
+            // In accuracy mode one wrong answer ends the game and clears the correct count;
             // otherwise play goes to the next question.
             if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {

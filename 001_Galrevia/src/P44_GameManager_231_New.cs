@@ -1794,7 +1794,7 @@ public class P44_GameManager_231_New : GameManager_ZapZapMath
 
         yield return new WaitForSeconds(1f);
 
-        // In practice mode, the first wrong answer resets the correct count and ends the run. In
+        // In accuracy mode, the first wrong answer resets the correct count and ends the run. In
         // other modes a wrong answer goes on to the next question.
         if (isCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {

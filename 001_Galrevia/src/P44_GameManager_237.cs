@@ -1473,7 +1473,7 @@ public partial class P44_GameManager_237 : MonoBehaviour
 				userAnswerArray.Add (userAnswer);
 				yield return new WaitForSeconds (0.5f);
 
-				// In life mode one wrong answer ends the game, and the correct count is zeroed
+				// In accuracy mode one wrong answer ends the game, and the correct count is zeroed
 				// before the result is sent. In other modes the next question always follows.
 				if (in_resultID != 1 && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
 						userCorrectCount = 0;

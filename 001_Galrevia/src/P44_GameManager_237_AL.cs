@@ -2050,7 +2050,7 @@ public class P44_GameManager_237_AL : GameManager_ZapZapMath
             yield return new WaitForSeconds(0.5f);
             yield return StartCoroutine(UpdateUserScore());
             yield return new WaitForSeconds(0.2f);
-            // In a star tournament a wrong answer ends the game at once and clears the
+            // In accuracy mode a wrong answer ends the game at once and clears the
             // correct-answer count.
             if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {

@@ -1685,7 +1685,7 @@ public class P44_GameManager_237_New : GameManager_ZapZapMath
 
 		yield return new WaitForSeconds(1.0f);
 
-		//a wrong answer ends a PvE game
+		//a wrong answer ends an accuracy game
 		if(!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 		{
 			ResetUserCorrectCount();

@@ -1063,7 +1063,7 @@ public class P44_GameManager_289 : GameManager_ZapZapMath
         optionCamera3D.SetActive(false);
         isOnCamera3D = false;
 
-        // In timed mode a wrong answer ends the game and resets the correct count to zero. Every
+        // In accuracy mode a wrong answer ends the game and resets the correct count to zero. Every
         // other case goes on to the next question.
         if(!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {

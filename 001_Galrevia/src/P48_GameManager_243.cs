@@ -850,7 +850,7 @@ public class P48_GameManager_243 : GameManager_ZapZapMath
 
         yield return new WaitForSeconds(0.5f);
 
-        // In a daily challenge a single wrong answer ends the game and clears the correct count.
+        // In accuracy mode a single wrong answer ends the game and clears the correct count.
         // Other modes move on to the next question.
         if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {

@@ -1012,7 +1012,7 @@ public class P48_GameManager_243_AL : GameManager_ZapZapMath
 
                 yield return new WaitForSeconds(0.2f);
 
-                // In StopAndGo a wrong answer ends the game and clears the correct count, instead
+                // In accuracy mode a wrong answer ends the game and clears the correct count, instead
                 // of moving to the next question.
                 if (isCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
                 {

@@ -638,7 +638,7 @@ public class P48_GameManager_246 : GameManager_ZapZapMath {
 		TweenScale.Begin (blackCoverSpriteObject, 0.3f, Vector3.one);
 		yield return new WaitForSeconds (0.5f);
 
-		// In a special challenge one wrong answer resets the count and ends the game; otherwise
+		// In accuracy mode one wrong answer resets the count and ends the game; otherwise
 		// play goes on to the next question.
 		if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
 			ResetUserCorrectCount ();

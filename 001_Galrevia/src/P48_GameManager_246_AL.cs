@@ -835,7 +835,7 @@ public class P48_GameManager_246_AL : GameManager_ZapZapMath
             yield return new WaitForSeconds(0.5f);
             yield return StartCoroutine(UpdateUserScore());
             yield return new WaitForSeconds(0.2f);
-            // In an evaluation game a single wrong answer resets the correct count and ends the
+            // In accuracy mode a single wrong answer resets the correct count and ends the
             // game.
             if (isCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {

@@ -987,7 +987,7 @@ public class P51_GameManager_257 : GameManager_ZapZapMath
 
 		yield return new WaitForSeconds(1f);
 
-		// In the WildCard mode a single wrong answer clears the correct count and ends the game;
+		// In accuracy mode a single wrong answer clears the correct count and ends the game;
 		// in every other case play goes on to the next question.
 		if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {

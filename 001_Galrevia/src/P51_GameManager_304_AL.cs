@@ -1882,7 +1882,7 @@ public class P51_GameManager_304_AL : GameManager_ZapZapMath {
 
             yield return new WaitForSeconds(0.2f);
 
-            // For the DragonBones game type, one wrong answer resets the correct count and ends
+            // In accuracy mode, one wrong answer resets the correct count and ends
             // the game. Otherwise play continues to the next question.
             if (isCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
                 ResetUserCorrectCount();

@@ -1109,7 +1109,7 @@ public class P53_GameManager_259 : GameManager_ZapZapMath
 
         // training mode
         // if the user keeps wrong in training mode, end this game
-        if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
+        if (!isCorrect && gameTypeID == GameSetting.GameTypeID.TRAINING)
         {
             ResetUserCorrectCount();
             EndGame();

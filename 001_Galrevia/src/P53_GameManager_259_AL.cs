@@ -1203,7 +1203,7 @@ public class P53_GameManager_259_AL : GameManager_ZapZapMath
             yield return StartCoroutine(UpdateUserScore());
             yield return new WaitForSeconds(0.2f);
 
-            // In test games a wrong answer ends the run and resets the correct count. Otherwise
+            // In accuracy mode a wrong answer ends the run and resets the correct count. Otherwise
             // the game goes to the next question.
             if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {

@@ -971,7 +971,7 @@ public class P53_GameManager_303 : GameManager_ZapZapMath
 		SetUserScore((GetUserCorrectCount() * 1000).ToString());
 
 		yield return new WaitForSeconds(1f);
-		// In the ResetScore game type a wrong answer zeroes the correct count and ends the game.
+		// In accuracy mode a wrong answer zeroes the correct count and ends the game.
 		if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 		{
 			ResetUserCorrectCount();

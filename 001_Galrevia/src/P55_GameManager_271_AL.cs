@@ -1111,7 +1111,7 @@ public class P55_GameManager_271_AL : GameManager_ZapZapMath {
  
 			yield return new WaitForSeconds (0.2f);
 
-			// In a session game one wrong answer resets the correct streak and ends the game;
+			// In accuracy mode one wrong answer resets the correct streak and ends the game;
 			// otherwise the next question starts.
 			if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
 

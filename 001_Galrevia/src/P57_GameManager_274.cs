@@ -1171,7 +1171,7 @@ public class P57_GameManager_274 : GameManager_ZapZapMath {
 		// Score is always the correct count times 1000. Four correct gives "4000".
 		SetUserScore ((GetUserCorrectCount () * 1000).ToString());
 		yield return new WaitForSeconds (1f);
-		// In the Normal game type, the first wrong answer resets the correct count and ends the
+		// In accuracy mode, the first wrong answer resets the correct count and ends the
 		// game. Other game types continue to the next question.
 		if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
 			ResetUserCorrectCount ();

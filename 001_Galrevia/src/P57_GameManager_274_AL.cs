@@ -1355,7 +1355,7 @@ public class P57_GameManager_274_AL : GameManager_ZapZapMath
 
 			yield return new WaitForSeconds(0.2f);
 
-			// In the ZAP_ZAP_NORMAL game type a wrong answer resets the correct streak and ends
+			// In accuracy mode a wrong answer resets the correct streak and ends
 			// the game. Otherwise play continues.
 			if (!isCorrect && gameTypeID.Equals(GameSetting.GameTypeID.ACCURACY))
 			{

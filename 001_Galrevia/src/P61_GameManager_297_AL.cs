@@ -1251,7 +1251,7 @@ public class P61_GameManager_297_AL : GameManager_ZapZapMath
 
             yield return new WaitForSeconds(0.2f);
 
-            // In time-attack mode a wrong answer ends the game at once, after the correct count is
+            // In accuracy mode a wrong answer ends the game at once, after the correct count is
             // reset.
             if(!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {   // End the game immediately when wrong answer in time attack mode.

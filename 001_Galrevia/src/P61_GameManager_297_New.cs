@@ -1217,7 +1217,7 @@ public class P61_GameManager_297_New : GameManager_ZapZapMath
 
         yield return new WaitForSeconds(0.5f);
 
-        // In competitive play one wrong answer resets the correct count and ends the game. In
+        // In accuracy mode one wrong answer resets the correct count and ends the game. In
         // every other mode play continues to the next question.
         if (isCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {

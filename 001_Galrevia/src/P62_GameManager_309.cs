@@ -1111,7 +1111,7 @@ public class P62_GameManager_309 : GameManager_ZapZapMath
         SetUserScore((GetUserCorrectCount() * 1000).ToString());
 
         yield return new WaitForSeconds(1.0f);
-        // In challenge mode a wrong answer resets the correct count and ends the game; every other
+        // In accuracy mode a wrong answer resets the correct count and ends the game; every other
         // case moves on to the next question.
         if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {

@@ -1438,7 +1438,7 @@ public class P62_GameManager_309_AL : GameManager_ZapZapMath
       yield return new WaitForSeconds(0.5f);
       yield return StartCoroutine (UpdateUserScore());
       yield return new WaitForSeconds(0.2f);
-      // In practice games a wrong answer resets the correct count and ends the game. Otherwise
+      // In accuracy mode a wrong answer resets the correct count and ends the game. Otherwise
       // play moves on to the next question.
       if(isCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
       {

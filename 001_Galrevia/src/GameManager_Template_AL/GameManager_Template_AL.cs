@@ -282,7 +282,7 @@ namespace GameManager_Template_AL
 
                 yield return new WaitForSeconds(0.2f);
                
-                // In the normal game type one wrong answer resets the correct count and ends the
+                // In accuracy mode one wrong answer resets the correct count and ends the
                 // game.
                 if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
                 {

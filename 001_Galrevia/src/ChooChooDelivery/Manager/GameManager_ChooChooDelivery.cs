@@ -990,7 +990,7 @@ namespace ChooChooDelivery.Manager
                 yield return StartCoroutine(UpdateUserScore());
                 yield return new WaitForSeconds(0.2f);
 
-                // During GAMEPLAY a wrong answer resets the correct count and ends the game; all
+                // In accuracy mode a wrong answer resets the correct count and ends the game; all
                 // other cases continue with the next question.
                 if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
                 {

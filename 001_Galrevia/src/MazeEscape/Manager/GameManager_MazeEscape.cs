@@ -887,7 +887,7 @@ namespace MazeEscape.Manager
                 yield return StartCoroutine(UpdateUserScore());
                 yield return new WaitForSeconds(0.2f);
 
-                // In a demo game, a wrong answer ends the game and resets the correct count.
+                // In accuracy mode, a wrong answer ends the game and resets the correct count.
                 if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
                 {
                     ResetUserCorrectCount();

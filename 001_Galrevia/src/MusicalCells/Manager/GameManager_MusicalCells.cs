@@ -583,7 +583,7 @@ namespace MusicalCells.Manager {
 
                 yield return new WaitForSeconds(0.2f);
 
-                // In Challenge mode a single miss resets the streak and ends the game.
+                // In accuracy mode a single miss resets the streak and ends the game.
                 if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
                     ResetUserCorrectCount();
 

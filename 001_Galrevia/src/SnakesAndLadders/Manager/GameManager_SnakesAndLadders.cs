@@ -912,7 +912,7 @@ namespace SnakesAndLadders.Manager
                 yield return StartCoroutine(UpdateUserScore());
                 yield return new WaitForSeconds(0.2f);
 
-                // In exercise games one wrong answer ends the game and clears the correct count.
+                // In accuracy mode one wrong answer ends the game and clears the correct count.
                 if (isAnswerCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
                 {
                     ResetUserCorrectCount();

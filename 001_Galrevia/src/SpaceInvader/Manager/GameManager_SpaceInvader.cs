@@ -541,7 +541,7 @@ namespace SpaceInvader.Manager
 
                 yield return new WaitForSeconds(.2f);
 
-                // In Randomize games a wrong answer ends the game and resets the correct-answer
+                // In accuracy mode a wrong answer ends the game and resets the correct-answer
                 // streak.
                 if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
                 {

@@ -437,7 +437,7 @@ namespace Teleporter.Manager {
                 yield return StartCoroutine(UpdateUserScore());
 
                 yield return new WaitForSeconds(0.2f);
-                // In the main game type a wrong answer resets the streak and ends the game instead
+                // In accuracy mode a wrong answer resets the streak and ends the game instead
                 // of moving on.
                 if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
                     ResetUserCorrectCount();

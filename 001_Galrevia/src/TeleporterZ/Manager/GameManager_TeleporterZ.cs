@@ -520,7 +520,7 @@ namespace TeleporterZ.Manager
 
                 yield return new WaitForSeconds(0.2f);
 
-                // In TimeAttack_Type1 a single miss ends the game.
+                // In accuracy mode a single miss ends the game.
                 if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
                 {
                     ResetUserCorrectCount();

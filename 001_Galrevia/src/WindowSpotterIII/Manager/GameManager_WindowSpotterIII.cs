@@ -782,7 +782,7 @@ namespace WindowSpotterIII.Manager
                 yield return StartCoroutine(UpdateUserScore());
                 yield return new WaitForSeconds(0.2f);
 
-                // In personal-best mode one wrong answer ends the run and clears the correct
+                // In accuracy mode one wrong answer ends the run and clears the correct
                 // count.
                 if (!isAnswerCorrect
                     && this.gameTypeID == GameSetting.GameTypeID.ACCURACY)
