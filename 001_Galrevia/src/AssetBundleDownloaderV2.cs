@@ -1638,7 +1638,7 @@ public class AssetBundleDownloaderV2 : Singleton<AssetBundleDownloaderV2> {
 		this.showMessageForFailed = showMessageForFailed;
 		this.showMessageForWarning = showMessageForWarning;
 
-		if (GameUtilZap.GetSelectedLanguageCode() == "en-us")
+		if (GameUtilZap.GetSelectedLanguageCode() == GameSetup.LANGUAGE_CODE_OF_ENGLISH_US)
 		{
 			if (onDownloadingPremiumContentCompleted != null)
 			{
