@@ -429,4 +429,94 @@ public partial class SushiplierManager : MonoBehaviour
 
     }
 
+    /// <summary>
+    /// Sets up the current level's question: the tutorial's question while in the tutorial (when
+    /// questiontutorial is filled), else qN for level N. The question reads "multiplicand x
+    /// multiplier"; their digits go on rows 1 and 2 from the ones place. Answer rows 3 to 5 are
+    /// emptied for the player; rows 4 and 5 show only when there is a second partial product, and
+    /// then row 4's ones place holds the placeholder 0, which stays fixed. Play starts at stage 1
+    /// (row 3) with that row's digits among the six choices. After the fifth level the result is
+    /// posted instead.
+    /// </summary>
+    public void resetlevel()
+    {
+        if (level > 5)
+        {
+            postResult();
+            return;
+        }
+
+        List<string> question = q1;
+        if (tutorial && questiontutorial.Count >= 6) { question = questiontutorial; }
+        else if (level == 2) { question = q2; }
+        else if (level == 3) { question = q3; }
+        else if (level == 4) { question = q4; }
+        else if (level == 5) { question = q5; }
+
+        split = question[0].Split(new char[] { ' ' });
+        setDigits(split[0], row1_1, row1_10, row1_100, row1_1000);
+        setDigits(split[split.Length - 1], row2_1, row2_10);
+
+        setDigits(string.Empty, row3_1, row3_10, row3_100, row3_1000, row3_10000);
+        setDigits(string.Empty, row4_1, row4_10, row4_100, row4_1000, row4_10000, row4_100000);
+        setDigits(string.Empty, row5_1, row5_10, row5_100, row5_1000, row5_10000, row5_100000);
+
+        boolRow3_1 = false; boolRow3_10 = false; boolRow3_100 = false; boolRow3_1000 = false; boolRow3_10000 = false;
+        boolRow4_1 = false; boolRow4_10 = false; boolRow4_100 = false; boolRow4_1000 = false; boolRow4_10000 = false; boolRow4_100000 = false;
+        boolRow5_1 = false; boolRow5_10 = false; boolRow5_100 = false; boolRow5_1000 = false; boolRow5_10000 = false; boolRow5_100000 = false;
+
+        // An empty second row (sent as "0") means a one-digit multiplier: row 3 is then the answer.
+        bool hasSecondRow = question[4] != string.Empty;
+        Row4.SetActive(hasSecondRow);
+        Row5.SetActive(hasSecondRow);
+        if (hasSecondRow)
+        {
+            row4_1.text = "0";
+            boolRow4_1 = true;
+        }
+
+        stage = 1;
+        stage1 = true;
+        stage2 = false;
+        stage3 = false;
+
+        submit = false;
+        sucess = false;
+        sucess1 = false;
+        fail = false;
+        timer = 0;
+        customerface.sprite2D = customernormal;
+
+        // SushiplierEraseNum re-reads which slots are erasable while reset is on.
+        reset = true;
+
+        // The choices hold row 3's digits, ones first; places the row lacks are -1 and get a
+        // random digit in changeAnswer.
+        string rowDigits = question[3];
+        int[] digits = new int[] { -1, -1, -1, -1, -1, -1 };
+        for (int i = 0; i < digits.Length && i < rowDigits.Length; i++)
+        {
+            digits[i] = rowDigits[rowDigits.Length - 1 - i] - '0';
+        }
+        tempnum1 = digits[0];
+        tempnum2 = digits[1];
+        tempnum3 = digits[2];
+        tempnum4 = digits[3];
+        tempnum5 = digits[4];
+        tempnum6 = digits[5];
+        changeAnswer();
+    }
+
+    /// <summary>
+    /// Writes the number's digits into the labels, ones first; labels past the number's length
+    /// are emptied.
+    /// </summary>
+    private void setDigits(string number, params UILabel[] labelsFromOnes)
+    {
+        for (int i = 0; i < labelsFromOnes.Length; i++)
+        {
+            labelsFromOnes[i].text = i < number.Length ? number[number.Length - 1 - i].ToString() : string.Empty;
+        }
+    }
+
 }
