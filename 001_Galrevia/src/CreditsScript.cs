@@ -34,7 +34,7 @@ public class CreditsScript : MonoBehaviour
         StartCoroutine("StartOnCreditsPanelAnimation");
         creditsButtonObject.SetActive(false);
         tapToStartButtonObject.SetActive(false);
-        backButtonScriptObject.mSceneType = BackButtonScript.SceneType.CREDITS_PANEL;
+        backButtonScriptObject.mSceneType = BackButtonScript.SceneType.CreditPanel;
     }
 
     public void OnClickCancelButton()
@@ -77,6 +77,6 @@ public class CreditsScript : MonoBehaviour
         creditsPanel.SetActive(false);
         creditsButtonObject.SetActive(true);
         tapToStartButtonObject.SetActive(true);
-        backButtonScriptObject.mSceneType = BackButtonScript.SceneType.MENU_START;
+        backButtonScriptObject.mSceneType = BackButtonScript.SceneType.ConfirmationPage;
     }
 }

@@ -46,6 +46,6 @@ public class ExternalAdaptiveLearningHintController : MonoBehaviour
 			}
 		}
 		// Runs whether or not a source was found.
-		audioSettingHandler.SetSelectedAudioType(AudioSettingHandler.AudioSettingType.BOTH);
+		audioSettingHandler.SetSelectedAudioType(AudioSettingHandler.AudioSettingType.SOUND_EFFECT);
 	}
 }

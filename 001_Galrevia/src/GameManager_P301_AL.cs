@@ -869,11 +869,11 @@ public class GameManager_P301_AL : GameManager_ZapZapMath {
 		while (!bool_Submitting) {
 			worldTweenPos.from = worldTweenPos.to;
 
-			if (leverScript.vehicleDir == DecimalFactor_Lever_AL.thisEnum.forward10 || leverScript.vehicleDir == DecimalFactor_Lever_AL.thisEnum.back1) {
+			if (leverScript.vehicleDir == DecimalFactor_Lever_AL.thisEnum.back2 || leverScript.vehicleDir == DecimalFactor_Lever_AL.thisEnum.back1) {
 				// Positive x is backward and the world stays between 0 and -maxWidth. A step that
 				// would pass an end clamps to that end. A step of 10 needs the whole 10-track span
 				// free; otherwise the world jumps straight to the end.
-				if (leverScript.vehicleDir == DecimalFactor_Lever_AL.thisEnum.forward10 && worldTweenPos.from.x + offset * 10.0f <= 0) {
+				if (leverScript.vehicleDir == DecimalFactor_Lever_AL.thisEnum.back2 && worldTweenPos.from.x + offset * 10.0f <= 0) {
 					worldTweenPos.to = worldTweenPos.from + new Vector3 (offset * 10.0f, 0, 0);
 				} else if (leverScript.vehicleDir == DecimalFactor_Lever_AL.thisEnum.back1 && worldTweenPos.from.x + offset <= 0) {
 					worldTweenPos.to = worldTweenPos.from + new Vector3 (offset, 0, 0);

@@ -489,7 +489,7 @@ public class NewParentPortalManager : MonoBehaviour
         formElem.Add("grade", tempgrade);
 
         Dictionary<string, string> headers =
-            WWWProcessorManager.GetApiRequestHeadersWithCurrentLoggedInGameCode(WWWProcessor.RequestMethodType.PATCH);
+            WWWProcessorManager.GetApiRequestHeadersWithCurrentLoggedInGameCode(WWWProcessor.RequestMethodType.PUT);
         headers.Add("X-user-id", tempUserID);
 
         WWWProcessorManager.CallAPI(apiUrl, formElem, headers, OnCompleteCallback_ChangeUsernameAndPassword,

@@ -896,7 +896,7 @@ public class P08_GameManager_119 : GameManager_ZapZapMath
     /// </summary>
     public void RegisterNewPiece(GameObject in_piece)
     {
-        if(in_piece.GetComponent<P08_HexagonPieces>().currentStatus == P08_HexagonPieces.pieceStatus.UNSELECTED)
+        if(in_piece.GetComponent<P08_HexagonPieces>().currentStatus == P08_HexagonPieces.pieceStatus.DESELECTED)
         {
             if (registeredPieceList.Count > 0)
             {

@@ -952,7 +952,7 @@ public class P08_GameManager_119_AL : GameManager_ZapZapMath
     /// </summary>
     public void RegisterNewPiece(GameObject in_piece)
     {
-        if (in_piece.GetComponent<P08_PiecesScript_119_AL>().currentStatus == P08_PiecesScript_119_AL.pieceStatus.UNSELECTED)
+        if (in_piece.GetComponent<P08_PiecesScript_119_AL>().currentStatus == P08_PiecesScript_119_AL.pieceStatus.DESELECTED)
         {
             if (registeredPieceList.Count > 0)
             {

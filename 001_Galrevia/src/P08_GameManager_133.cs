@@ -897,7 +897,7 @@ public class P08_GameManager_133 : GameManager_ZapZapMath
 	{
 		P08_HexagonPieces currentPieceClass = in_piece.GetComponent<P08_HexagonPieces>();
 
-		if (currentPieceClass.currentStatus == P08_HexagonPieces.pieceStatus.NORMAL)
+		if (currentPieceClass.currentStatus == P08_HexagonPieces.pieceStatus.DESELECTED)
 		{
 			
 			if (registeredPieceList.Count > 0)

@@ -898,7 +898,7 @@ public class P08_GameManager_133_AL : GameManager_ZapZapMath
 	public void RegisterNewPiece(GameObject in_piece)
 	{
 		P08_PiecesScript_119_AL currentPieceClass = in_piece.GetComponent<P08_PiecesScript_119_AL> ();
-		if (currentPieceClass.currentStatus == P08_PiecesScript_119_AL.pieceStatus.DEFAULT) 
+		if (currentPieceClass.currentStatus == P08_PiecesScript_119_AL.pieceStatus.DESELECTED) 
 		{
 			if (registeredPieceList.Count > 0) 
 			{

@@ -790,7 +790,7 @@ public class P08_Hexagon2GameScript : MonoBehaviour {
 	public void RegisterNewPiece(GameObject in_piece)
 	{
 		//count increment when
-		if(in_piece.GetComponent<P08_Hexagon2Pieces>().currentStatus == P08_Hexagon2Pieces.pieceStatus.UNSELECTED)
+		if(in_piece.GetComponent<P08_Hexagon2Pieces>().currentStatus == P08_Hexagon2Pieces.pieceStatus.DESELECTED)
 		{
 			// Only an unselected piece next to the last registered one extends the chain. A
 			// non-adjacent piece throws away the whole chain rather than being ignored.

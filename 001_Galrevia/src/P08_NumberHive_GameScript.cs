@@ -843,7 +843,7 @@ public class P08_NumberHive_GameScript : MonoBehaviour
 	*/
     public void RegisterNewPiece(GameObject in_piece)
     {
-        if (in_piece.GetComponent<P08_HexagonPieces>().currentStatus == P08_HexagonPieces.pieceStatus.UNSELECTED)
+        if (in_piece.GetComponent<P08_HexagonPieces>().currentStatus == P08_HexagonPieces.pieceStatus.DESELECTED)
         {
             // Linkability is judged only against the most recent tile, not any earlier one in the
             // path.

@@ -992,7 +992,7 @@ public class P08_ScriptManager : MonoBehaviour
     public void RegisterNewPiece(GameObject in_piece)
     {
         //if the assigned piece has not been touched by user yet
-        if (in_piece.GetComponent<P08_HexagonPieces>().currentStatus == P08_HexagonPieces.pieceStatus.NOT_TOUCHED)
+        if (in_piece.GetComponent<P08_HexagonPieces>().currentStatus == P08_HexagonPieces.pieceStatus.DESELECTED)
         {
             //if the list(path) is not empty
             if (registeredPieceList.Count > 0)

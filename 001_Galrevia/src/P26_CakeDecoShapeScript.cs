@@ -675,7 +675,7 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 		var isCorrectGridArrangement = true;
 		foreach (var gameObject in collidedGridList) {
 			if (gameObject.GetComponent<P26_CakeGridScript>().currentGridOccupiedArea !=
-			    P26_ScriptManager_CakeDeluxe.GridAreaType.EMPTY) {
+			    P26_ScriptManager_CakeDeluxe.GridAreaType.NO_AREA) {
 				flag = false;
 			}
 		}
@@ -795,11 +795,11 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 				switch (currentShapeType) {
 					case P26_ScriptManager_CakeDeluxe.ShapeType.EQUAL_TRIANGLE_UP:
 					if (collidedGridList[0].GetComponent<P26_CakeGridScript>().leftLeftShapeType ==
-					    P26_ScriptManager_CakeDeluxe.ShapeType.EMPTY ||
+					    P26_ScriptManager_CakeDeluxe.ShapeType.NONE ||
 					    collidedGridList[0].GetComponent<P26_CakeGridScript>().leftLeftShapeType ==
 					    P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_PXNY) {
 						if (collidedGridList[0].GetComponent<P26_CakeGridScript>().rightLeftShapeType ==
-						    P26_ScriptManager_CakeDeluxe.ShapeType.EMPTY ||
+						    P26_ScriptManager_CakeDeluxe.ShapeType.NONE ||
 						    collidedGridList[0].GetComponent<P26_CakeGridScript>().rightLeftShapeType ==
 						    P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_NXNY) {
 							result = true;
@@ -809,11 +809,11 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 					break;
 					case P26_ScriptManager_CakeDeluxe.ShapeType.EQUAL_TRIANGLE_DOWN:
 					if (collidedGridList[0].GetComponent<P26_CakeGridScript>().leftLeftShapeType ==
-					    P26_ScriptManager_CakeDeluxe.ShapeType.EMPTY ||
+					    P26_ScriptManager_CakeDeluxe.ShapeType.NONE ||
 					    collidedGridList[0].GetComponent<P26_CakeGridScript>().leftLeftShapeType ==
 					    P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_PXPY) {
 						if (collidedGridList[0].GetComponent<P26_CakeGridScript>().rightLeftShapeType ==
-						    P26_ScriptManager_CakeDeluxe.ShapeType.EMPTY ||
+						    P26_ScriptManager_CakeDeluxe.ShapeType.NONE ||
 						    collidedGridList[0].GetComponent<P26_CakeGridScript>().rightLeftShapeType ==
 						    P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_NXPY) {
 							result = true;
@@ -828,11 +828,11 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 				switch (currentShapeType) {
 					case P26_ScriptManager_CakeDeluxe.ShapeType.EQUAL_TRIANGLE_LEFT:
 					if (collidedGridList[0].GetComponent<P26_CakeGridScript>().topTopShapeType ==
-					    P26_ScriptManager_CakeDeluxe.ShapeType.EMPTY ||
+					    P26_ScriptManager_CakeDeluxe.ShapeType.NONE ||
 					    collidedGridList[0].GetComponent<P26_CakeGridScript>().topTopShapeType ==
 					    P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_PXNY) {
 						if (collidedGridList[0].GetComponent<P26_CakeGridScript>().bottomBottomShapeType ==
-						    P26_ScriptManager_CakeDeluxe.ShapeType.EMPTY ||
+						    P26_ScriptManager_CakeDeluxe.ShapeType.NONE ||
 						    collidedGridList[0].GetComponent<P26_CakeGridScript>().bottomBottomShapeType ==
 						    P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_PXPY) {
 							result = true;
@@ -842,11 +842,11 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 					break;
 					case P26_ScriptManager_CakeDeluxe.ShapeType.EQUAL_TRIANGLE_RIGHT:
 					if (collidedGridList[0].GetComponent<P26_CakeGridScript>().topTopShapeType ==
-					    P26_ScriptManager_CakeDeluxe.ShapeType.EMPTY ||
+					    P26_ScriptManager_CakeDeluxe.ShapeType.NONE ||
 					    collidedGridList[0].GetComponent<P26_CakeGridScript>().topTopShapeType ==
 					    P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_NXNY) {
 						if (collidedGridList[0].GetComponent<P26_CakeGridScript>().bottomBottomShapeType ==
-						    P26_ScriptManager_CakeDeluxe.ShapeType.EMPTY ||
+						    P26_ScriptManager_CakeDeluxe.ShapeType.NONE ||
 						    collidedGridList[0].GetComponent<P26_CakeGridScript>().bottomBottomShapeType ==
 						    P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_NXPY) {
 							result = true;

@@ -916,7 +916,7 @@ public class P999_ScriptManager : MonoBehaviour {
 		// Handles the drag entering a piece. A NORMAL piece is appended when it is adjacent to the
 		// last one, and a jump to a non-adjacent piece clears the whole path. Re-entering the
 		// second-to-last SELECTED piece takes one step back.
-		if (in_piece.GetComponent<P08_HexagonPieces>().currentStatus == P08_HexagonPieces.pieceStatus.NORMAL)
+		if (in_piece.GetComponent<P08_HexagonPieces>().currentStatus == P08_HexagonPieces.pieceStatus.DESELECTED)
 		{
 			if (registeredPieceList.Count > 0)
 			{

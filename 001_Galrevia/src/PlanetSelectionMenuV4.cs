@@ -158,7 +158,7 @@ public class PlanetSelectionMenuV4: MonoBehaviour
     private bool displayRateGame = false;
     private void Start()
     {
-        DataManager.SetSelectedGameMode(DataManager.GameMode.TRADITIONAL);
+        DataManager.SetSelectedGameMode(DataManager.GameMode.NORMAL);
         AudioSettingManager.SetUpAllToFollowAudioSettings();
 
         AssetBundleDownloaderV2.Instance.SetIsPremiumCheck(true);

@@ -1154,7 +1154,7 @@ public class SappLogin : MonoBehaviour
         Dictionary<string, string> details = new Dictionary<string, string>();
         details.Add("display_name", InputCreateProfileName.value);
 
-        Dictionary<string, string> header = B2C_SeparatedAppsManager.GetApiRequestHeadersWithCurrentAuthorizationAndToken(WWWProcessor.RequestMethodType.PATCH);
+        Dictionary<string, string> header = B2C_SeparatedAppsManager.GetApiRequestHeadersWithCurrentAuthorizationAndToken(WWWProcessor.RequestMethodType.PUT);
 
         WWWProcessorManager.CallAPI(url, details, header, OnCompleteCallback_EditProfile, panelHTTPLoading, 60f);
     }

@@ -305,7 +305,7 @@ public partial class UserInformationWindow : MonoBehaviour
         mUserInfo = this;
         boolIsLeavingScene = false;
 
-        DataManager.SetSelectedGameMode(DataManager.GameMode.Normal);
+        DataManager.SetSelectedGameMode(DataManager.GameMode.NORMAL);
 
         panelIntroduction.SetActive(false);
         panelIntroduction.GetComponent<UITweener>().ResetToBeginning();

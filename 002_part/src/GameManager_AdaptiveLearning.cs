@@ -408,7 +408,7 @@ public abstract class GameManager_AdaptiveLearning : MonoBehaviour {
 		//show result page
 		//submit score -> new rank -> webservice
 
-		if (DataManager.GetSelectedGameMode () == DataManager.GameMode.RANDOM) {
+		if (DataManager.GetSelectedGameMode () == DataManager.GameMode.NORMAL) {
 			// Random mode: result, badges and pass flag come from GameUtilZap; accuracy is the
 			// correct count out of totalQuestions.
 			GameResult _gameResult = GameUtilZap.calculateGameResult (_planetId, _difficulty, userCorrectCount, totalQuestions, remainingTime, passingAccuracy);
