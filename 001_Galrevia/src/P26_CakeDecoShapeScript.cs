@@ -665,7 +665,7 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Every touched cell must have currentGridOccupiedArea == EMPTY, and two-cell shapes must also
+	/// Every touched cell must have currentGridOccupiedArea == NO_AREA, and two-cell shapes must also
 	/// sit on a valid neighbour pair. An empty list counts as placeable here, but CheckIsPlaceable
 	/// only calls this when the count matches.
 	/// </summary>
@@ -782,7 +782,7 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 
 	/// <summary>
 	/// An equal triangle can share a cell only if that cell holds quarter triangles in a single
-	/// orientation with the needed slots still open. The slot shape types must be EMPTY or the one
+	/// orientation with the needed slots still open. The slot shape types must be NONE or the one
 	/// complementary quarter triangle. Example: EQUAL_TRIANGLE_UP accepts leftLeft = VERTICAL_PXNY
 	/// and rightLeft = VERTICAL_NXNY.
 	/// </summary>

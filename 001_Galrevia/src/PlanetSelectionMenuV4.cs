@@ -910,7 +910,7 @@ public class PlanetSelectionMenuV4: MonoBehaviour
     public GameSetup.GameGrade GetCurrentSelectedGrade()
     {
         // Any intLastGrade outside 0–6, including its starting value of -1, maps to
-        // GRADE_CALCULATION.
+        // NONE.
         GameSetup.GameGrade selectedGrade = GameSetup.GameGrade.NONE;
         switch (intLastGrade)
         {
