@@ -296,7 +296,7 @@ public class B2C_IAP : IStoreListener
 				else if(response == WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE || response == WWWProcessor.ResponseStatusType.FAILED_WITH_EXCEPTION || response == WWWProcessor.ResponseStatusType.FAILED_WITH_TECHNICAL_ISSUE || response == WWWProcessor.ResponseStatusType.FAILED_WITH_TIME_OUT)
 				{
 					// Other statuses that are not listed here leave the title and message empty.
-					WWWProcessorManager.GetErrorTitleAndMessage(response, ref _title , ref _message);
+					WWWProcessorManager.GetErrorTitleAndMessage(response, out _title , out _message);
 				}
 				Debug.LogFormat("POST: {0},{1},{2}",status,_title,_message);
 				

@@ -146,7 +146,7 @@ public class GameManager_P10_Proto : GameManager_ZapZapMath
 
     protected ResponseQuestion_P10_New GetCurrentQuestion()
     {
-        if (GetCurrentGameStatus() != GameStatus.TUTORIAL_1)
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             if (!useDummyData)
             {
@@ -1011,7 +1011,7 @@ public class GameManager_P10_Proto : GameManager_ZapZapMath
 
         resetButton.isEnabled = submitButton.isEnabled = false;
 
-        if (GetCurrentGameStatus() != GameStatus.TUTORIAL_1)
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             StartCoroutine(RunAnimationOfSubmittingAnswer());
         }
@@ -1245,7 +1245,7 @@ public class GameManager_P10_Proto : GameManager_ZapZapMath
 
             // In a quiz game a wrong answer ends the session and clears the correct count.
             // Otherwise play moves to the next question.
-            if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.QUIZ_GAME)
+            if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();
@@ -1396,7 +1396,7 @@ public class GameManager_P10_Proto : GameManager_ZapZapMath
             StartGame();
         }
 
-        if (GetCurrentGameStatus() == GameStatus.TUTORIAL_1)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             tutorialIndex++;
         }

@@ -92,7 +92,7 @@ public class GameManager_P18_New : GameManager_ZapZapMath
         ResponseQuestion_P18_New currentQuestion;
 
         // The tutorial always uses this fixed question instead of server or dummy data.
-        if (GetCurrentGameStatus() == GameStatus.Tutorial)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             Debug.Log("tutorial");
 
@@ -447,7 +447,7 @@ public class GameManager_P18_New : GameManager_ZapZapMath
         selectedRulerObject.SetActive(false);
 
         // In a post-test, one wrong answer ends the game and resets the correct count.
-        if (!isAnswerCorrect && this.gameTypeID == GameSetting.GameTypeID.PostTest)
+        if (!isAnswerCorrect && this.gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {
             ResetUserCorrectCount();
             EndGame();
@@ -511,7 +511,7 @@ public class GameManager_P18_New : GameManager_ZapZapMath
             StartGame();
         }
 
-        if (GetCurrentGameStatus() == GameStatus.Tutorial)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             tutorialIndex++;
         }

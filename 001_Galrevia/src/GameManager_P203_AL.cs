@@ -162,7 +162,7 @@ public class GameManager_P203_AL : GameManager_ZapZapMath
 	/// </summary>
 	protected ResponseQuestion_P203 GetCurrentQuestion()
 	{
-		if (GetCurrentGameStatus() != GameStatus.Tutorial)
+		if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
 		{
 			if (!useDummyData)
 			{
@@ -1066,7 +1066,7 @@ public class GameManager_P203_AL : GameManager_ZapZapMath
 
 			// In speed mode a wrong answer ends the game. Otherwise the next question follows.
 			// Adaptive mode advances through its own callbacks set in SetUpGame.
-			if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.SPEED_GAMEMODE)
+			if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 			{
 				ResetUserCorrectCount();
 				EndGame();
@@ -1341,7 +1341,7 @@ public class GameManager_P203_AL : GameManager_ZapZapMath
 
 	public void GoToNextTutorialStep()
 	{
-		if (GetCurrentGameStatus() == GameStatus.Tutorial)
+		if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
 		{
 			foreach (GameObject tutorialStepObject in tutorialStepObjectList)
 			{

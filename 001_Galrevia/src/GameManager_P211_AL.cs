@@ -130,11 +130,11 @@ public class GameManager_P211_AL : GameManager_ZapZapMath
 
     /// <summary>
     /// Normal mode indexes the flat questions list, adaptive mode the set for the current
-    /// difficulty; watching and dummy modes read dummyQuestionList.
+    /// difficulty; tutorial and dummy modes read dummyQuestionList.
     /// </summary>
     protected GameManager_P211_AL.ResponseQuestion_P211 GetCurrentQuestion()
     {
-        if (GetCurrentGameStatus() != GameStatus.Watching)
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             if (!useDummyData)
             {
@@ -957,7 +957,7 @@ public class GameManager_P211_AL : GameManager_ZapZapMath
 
             // In Challenge games a wrong answer resets the correct count and ends the game;
             // otherwise play moves to the next question.
-            if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.Challenge)
+            if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

@@ -132,7 +132,7 @@ public class GameManager_P242_AL : GameManager_ZapZapMath
 	
 	protected ResponseQuestion_P242 GetCurrentQuestion()
 	{
-		if (GetCurrentGameStatus() != GameStatus.GAME_END)
+		if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
 		{
             if (!useDummyData)
             {
@@ -157,7 +157,7 @@ public class GameManager_P242_AL : GameManager_ZapZapMath
             }
 		}
 
-        // Once the game has ended, the question is read from the dummy list instead.
+        // In the tutorial, the question is read from the dummy list instead.
         return dummyQuestionList[GetCurrentQuestionIndex()];
 	}
 	
@@ -834,7 +834,7 @@ public class GameManager_P242_AL : GameManager_ZapZapMath
             yield return new WaitForSeconds(0.2f);
 
             // In continuous games, the first wrong answer ends the run and resets the streak.
-            if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.CONTINUOUS)
+            if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

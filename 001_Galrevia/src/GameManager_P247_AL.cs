@@ -140,7 +140,7 @@ public class GameManager_P247_AL : GameManager_ZapZapMath
     // Get the current question, using an index from the gameCore  (index used is updated every wrong answer)
     protected ResponseQuestion_P247 GetCurrentQuestion()
     {
-        if (GetCurrentGameStatus() != GameStatus.GameEnded)
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             if (!useDummyData)
             {
@@ -165,7 +165,7 @@ public class GameManager_P247_AL : GameManager_ZapZapMath
             }
         }
 
-        // After the game has ended this reads dummyQuestionList, which exists only if dummy
+        // During the tutorial this reads dummyQuestionList, which exists only if dummy
         // questions were generated.
         return dummyQuestionList[GetCurrentQuestionIndex()];
     }
@@ -2699,7 +2699,7 @@ public class GameManager_P247_AL : GameManager_ZapZapMath
             yield return new WaitForSeconds(0.2f);
 
             // a wrong answer in practice mode ends the game, otherwise go to the next question
-            if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.Practice)
+            if (!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
 

@@ -101,7 +101,7 @@ public class GameManager_P265_AL : GameManager_ZapZapMath
 
     protected ResponseQuestion_P265 GetCurrentQuestion()
     {
-        if (this.GetCurrentGameStatus() != GameManager_ZapZapMath.GameStatus.Tutorial)
+        if (this.GetCurrentGameStatus() != GameManager_ZapZapMath.GameStatus.TUTORIAL)
         {
             if (!this.useDummyData)
             {
@@ -442,7 +442,7 @@ public class GameManager_P265_AL : GameManager_ZapZapMath
     {
         var question = this.GetCurrentQuestion();
 
-        if (this.GetCurrentGameStatus() == GameManager_ZapZapMath.GameStatus.Tutorial)
+        if (this.GetCurrentGameStatus() == GameManager_ZapZapMath.GameStatus.TUTORIAL)
         {
             correctans = question.answer;
         }
@@ -1198,7 +1198,7 @@ public class GameManager_P265_AL : GameManager_ZapZapMath
             // In GameType1 a single wrong answer resets the correct count and ends the game. Any
             // other result moves to the next question. Adaptive mode does not advance here; its
             // next question arrives through onQuestionInitialized.
-            if (isAnswerCorrect == false && gameTypeID == GameSetting.GameTypeID.GameType1)
+            if (isAnswerCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 base.ResetUserCorrectCount();
 
@@ -1441,7 +1441,7 @@ public class GameManager_P265_AL : GameManager_ZapZapMath
             this.InitializeQuestion();
         }
 
-        if (this.GetCurrentGameStatus() == GameManager_ZapZapMath.GameStatus.Tutorial)
+        if (this.GetCurrentGameStatus() == GameManager_ZapZapMath.GameStatus.TUTORIAL)
         {
             this.tutorialIndex++;
         }

@@ -100,11 +100,11 @@ public class GameManager_P310_AL : GameManager_ZapZapMath
 		return questionData.data;
 	}
 	/// <summary>
-	/// During the countdown, and in any mode that is neither normal nor adaptive, the dummy list is
+	/// During the tutorial, and in any mode that is neither normal nor adaptive, the dummy list is
 	/// used, which must already exist.
 	/// </summary>
 	protected ResponseQuestion_P310 GetCurrentQuestion(){
-		if (GetCurrentGameStatus () != GameStatus.Anim_CountDown) {
+		if (GetCurrentGameStatus () != GameStatus.TUTORIAL) {
 			if (!useDummyData) {
 				if (GameSetting.IsNormalGameMode ()) {
 					return questionData.data.questions [GetCurrentQuestionIndex ()];
@@ -828,7 +828,7 @@ public class GameManager_P310_AL : GameManager_ZapZapMath
 			yield return new WaitForSeconds(0.2f);
 			// In practice mode a wrong answer ends the game. Otherwise play goes on to the next
 			// question.
-			if(!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.Practice){
+			if(!bool_QuestionCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY){
 				ResetUserCorrectCount();
 				EndGame();
 			}else{

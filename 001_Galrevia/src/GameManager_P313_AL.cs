@@ -118,7 +118,7 @@ public class GameManager_P313_AL : GameManager_ZapZapMath
     /// </summary>
     protected ResponseQuestion_P312 GetCurrentQuestion()
     {
-        if (this.GetCurrentGameStatus() != GameStatus.Tutorial)
+        if (this.GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             if (useDummyData == false)
             {
@@ -1014,7 +1014,7 @@ public class GameManager_P313_AL : GameManager_ZapZapMath
             yield return StartCoroutine(UpdateUserScore());
 
             // In 1-star quest, a single wrong answer resets the correct count and ends the game.
-            if(isAnswerCorrect == false && gameTypeID == GameSetting.GameTypeID._1_STAR_QUEST)
+            if(isAnswerCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
 
@@ -1201,7 +1201,7 @@ public class GameManager_P313_AL : GameManager_ZapZapMath
     public void GoToNextTutorialStep()
     {
         // Outside the tutorial status this call does nothing, so gameplay code can call it freely.
-        if (this.GetCurrentGameStatus() == GameStatus.Tutorial)
+        if (this.GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             foreach (GameObject temp in tutorialStepObjectList)
             {

@@ -167,7 +167,7 @@ public class GameManager_P314_AL : GameManager_ZapZapMath
     /// </summary>
     protected ResponseQuestion_P312 GetCurrentQuestion()
     {
-        if (GetCurrentGameStatus() != GameStatus.Tutorial)
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             if (!useDummyData)
             {
@@ -360,7 +360,7 @@ public class GameManager_P314_AL : GameManager_ZapZapMath
         }
         indicatorx.text = qdenom2.text;
         indicatory.text = qdenom1.text;
-        if (GetCurrentGameStatus() == GameStatus.Tutorial)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             tutorialsliderx.SetActive(true);
             tutorialslidery.SetActive(true);
@@ -933,7 +933,7 @@ public class GameManager_P314_AL : GameManager_ZapZapMath
         {
             yield return StartCoroutine(UpdateUserScore());
             // In the P3 game type one wrong answer resets the correct count and ends the game.
-            if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.P3)
+            if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();
@@ -1171,7 +1171,7 @@ public class GameManager_P314_AL : GameManager_ZapZapMath
     /// </summary>
     public void GoToNextTutorialStep()
     {
-        if (GetCurrentGameStatus() == GameStatus.Tutorial)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             foreach (GameObject gameObject in tutorialStepObjectList)
             {

@@ -1174,7 +1174,7 @@ public class GameManager_P320 : GameManager_ZapZapMath
         }
 
         // In weekly mode the first wrong answer resets the correct count and ends the game.
-        if (!isCorrect && gameTypeID == GameSetting.GameTypeID.Weekly)
+        if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {
             ResetUserCorrectCount();
             EndGame();
@@ -1251,7 +1251,7 @@ public class GameManager_P320 : GameManager_ZapZapMath
             StartGame();
         }
 
-        if (GetCurrentGameStatus() == GameStatus.Tutorial)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             tutorialIndex++;
         }

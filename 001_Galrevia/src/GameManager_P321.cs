@@ -121,7 +121,7 @@ public class GameManager_P321 : GameManager_ZapZapMath
     {
         GameStatus currentGameStatus = this.GetCurrentGameStatus();
 
-        if (currentGameStatus != GameStatus.GAME_TUTORIAL)
+        if (currentGameStatus != GameStatus.TUTORIAL)
         {
             if (this.useDummyData == false)
             {
@@ -777,7 +777,7 @@ public class GameManager_P321 : GameManager_ZapZapMath
             yield return StartCoroutine(UpdateUserScore());
 
             // In baseline games, one wrong answer resets the correct count and ends the game.
-            if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.Baseline)
+            if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();
@@ -833,7 +833,7 @@ public class GameManager_P321 : GameManager_ZapZapMath
     /// </summary>
     public void GoToNextTutorialStep()
     {
-        if (GetCurrentGameStatus() == GameStatus.GAME_TUTORIAL)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             foreach (GameObject objItem in tutorialStepObjectList)
             {

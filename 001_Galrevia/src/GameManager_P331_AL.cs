@@ -189,7 +189,7 @@ public class GameManager_P331_AL : GameManager_ZapZapMath
     /// </summary>
     protected ResponseQuestion_P331 GetCurrentQuestion()
     {
-        if (GetCurrentGameStatus() != GameStatus.Tutorial)
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             if (!useDummyData)
             {
@@ -422,7 +422,7 @@ public class GameManager_P331_AL : GameManager_ZapZapMath
             yield return new WaitForSeconds(0.2f);
 
             // In quiz games a wrong answer ends the game and clears the correct count.
-            if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.QUIZ)
+            if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

@@ -138,7 +138,7 @@ public class GameManager_P337_AL : GameManager_ZapZapMath
 	{
 		#region Default
 		//Default
-		if (this.GetCurrentGameStatus () != GameStatus.COMPLETE_ALL_TUTORIAL) 
+		if (this.GetCurrentGameStatus () != GameStatus.TUTORIAL) 
 		{
 			//--> Normal Game
 			if (!useDummyData) 
@@ -449,7 +449,7 @@ public class GameManager_P337_AL : GameManager_ZapZapMath
 			yield return new WaitForSeconds (0.2f);
 
 			//For sequence game: you lose when you ans incorrectly
-			if (isAnswerCorrect == false && gameTypeID == GameSetting.GameTypeID.SEQUENCE_GAME) 
+			if (isAnswerCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY) 
 			{
 				ResetUserCorrectCount ();
 				EndGame ();

@@ -160,7 +160,7 @@ public class GameManager_TimeOutV2 : GameManager_ZapZapMath
 	{
 		// Tutorial2 always uses the fixed 6:00 a.m. question so the tutorial shows the same round
 		// every time.
-		if (GetCurrentGameStatus () != GameStatus.Tutorial2)
+		if (GetCurrentGameStatus () != GameStatus.TUTORIAL)
 		{
 			if (!useDummyData)
 			{
@@ -809,7 +809,7 @@ public class GameManager_TimeOutV2 : GameManager_ZapZapMath
 				AddUserAnswerIntoList (userAnswer);
 
 				// In arcade mode a single wrong answer clears the score and ends the run.
-				if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.Arcade)
+				if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 				{
 					ResetUserCorrectCount ();
 					EndGame ();
@@ -968,7 +968,7 @@ public class GameManager_TimeOutV2 : GameManager_ZapZapMath
 			tutorialStepObjectList [tutorialIndex].SetActive (true);
 		}
 
-		if (GetCurrentGameStatus () == GameStatus.Tutorial2)
+		if (GetCurrentGameStatus () == GameStatus.TUTORIAL)
 			tutorialIndex++;
 		else
 			tutorialIndex = 0;

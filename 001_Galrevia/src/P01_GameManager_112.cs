@@ -313,12 +313,12 @@ public class P01_GameManager_112 : GameManager_ZapZapMath
 	{
 		Debug.Log("initialize question for state" + GetCurrentGameStatus());
 		ResetObjectsBeforeQuestion();
-		if (GetCurrentGameStatus() == GameStatus.Tutorial)
+		if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
 		{
 			isInteractiveTutorial = true;
 			isTutorialAnswered = false;
 		}
-		else if (GetCurrentGameStatus() == GameStatus.Playing)
+		else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
 		{
 			SetUpRealQuestion();
 			StartCoroutine(RunAnimationOfInitializingQuestion());
@@ -354,11 +354,11 @@ public class P01_GameManager_112 : GameManager_ZapZapMath
 		{
 			isCorrect = true;
 		}
-		if (GetCurrentGameStatus() == GameStatus.Playing)
+		if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
 		{
 			RunSubmittingAnswer();
 		}
-		else if (GetCurrentGameStatus() == GameStatus.Tutorial)
+		else if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
 		{
 			RunSubmittingAnswerForTutorial();
 		}
@@ -1194,7 +1194,7 @@ public class P01_GameManager_112 : GameManager_ZapZapMath
 	{
 		if (in_isOn)
 		{
-			if (GetCurrentGameStatus() != GameStatus.Tutorial)
+			if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
 			{
 				resetButtonObject.SetActive(value: true);
 				resetButtonObject.GetComponent<UI2DSprite>().color = UnityEngine.Color.white;
@@ -1300,7 +1300,7 @@ public class P01_GameManager_112 : GameManager_ZapZapMath
 			GetSoundManager().PlaySoundEffect(winningSoundClip, 1f);
 			ShowCorrect();
 			yield return new WaitForSeconds(1.5f);
-			UpdateCurrentQuestionInProgressBar(setAsCorrect: true, string.Empty, string.Empty);
+			UpdateCurrentQuestionInProgressBar(isCorrect: true, string.Empty, string.Empty);
 			IncreaseUserCorrectCount();
 			userAnswer.correct = "1";
 		}
@@ -1315,7 +1315,7 @@ public class P01_GameManager_112 : GameManager_ZapZapMath
 			GetSoundManager().PlaySoundEffect(losingSoundClip, 1f);
 			ShowWrong();
 			yield return new WaitForSeconds(1.5f);
-			UpdateCurrentQuestionInProgressBar(setAsCorrect: false, string.Empty, string.Empty);
+			UpdateCurrentQuestionInProgressBar(isCorrect: false, string.Empty, string.Empty);
 			userAnswer.correct = "0";
 		}
 		yield return new WaitForSeconds(0.5f);
@@ -1330,7 +1330,7 @@ public class P01_GameManager_112 : GameManager_ZapZapMath
 		yield return new WaitForSeconds(1f);
 		// In Classic mode one wrong answer ends the run. The correct count is cleared before
 		// EndGame; the score was already set from it above.
-		if (!isCorrect && gameTypeID == GameSetting.GameTypeID.Classic)
+		if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
 		{
 			ResetUserCorrectCount();
 			EndGame();

@@ -200,7 +200,7 @@ public class P13_GameManager_128 : GameManager_ZapZapMath
             SetUpDummyQuestion();
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
         }
-        else if (GetCurrentGameStatus() == GameStatus.INGAME)
+        else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             SetUpRealQuestion();
             StartCoroutine(RunAnimationOfInitializingQuestion());
@@ -241,7 +241,7 @@ public class P13_GameManager_128 : GameManager_ZapZapMath
         }
         Debug.Log("user answer: " + userAnswerString);
 
-        if (GetCurrentGameStatus() == GameStatus.INGAME)
+        if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }
@@ -822,7 +822,7 @@ public class P13_GameManager_128 : GameManager_ZapZapMath
         
         // In survival mode a miss resets the correct count and ends the game; in other modes play
         // always goes on.
-        if (!isCorrect && gameTypeID == GameSetting.GameTypeID.SURVIVAL)
+        if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {
             ResetUserCorrectCount();
             EndGame();

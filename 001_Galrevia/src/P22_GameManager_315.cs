@@ -261,7 +261,7 @@ public class P22_GameManager_315 : GameManager_ZapZapMath
             SetUpDummyQuestion();
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
         }
-        else if (GetCurrentGameStatus() == GameStatus.PLAYING_GAME)
+        else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             SetUpRealQuestion();
             StartCoroutine(RunAnimationOfInitializingQuestion());
@@ -291,7 +291,7 @@ public class P22_GameManager_315 : GameManager_ZapZapMath
         this.userAnswerString = this.currentQuestionParent.GetComponent<P22_QuestionScript_315>().ReturnUserAnswerString();
         Debug.Log("user answer: " + this.userAnswerString);
 
-        if (GetCurrentGameStatus() == GameStatus.PLAYING_GAME)
+        if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }
@@ -1004,7 +1004,7 @@ public class P22_GameManager_315 : GameManager_ZapZapMath
 
         // In level mode a wrong answer ends the game and resets the correct count after the score
         // has been saved. Other game types go on to the next question.
-        if (this.isCorrect == false && gameTypeID == GameSetting.GameTypeID.LEVEL)
+        if (this.isCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
         {
             ResetUserCorrectCount();
             EndGame();

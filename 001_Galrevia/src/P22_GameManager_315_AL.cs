@@ -410,7 +410,7 @@ public class P22_GameManager_315_AL : GameManager_ZapZapMath
 
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
         }
-        else if (GetCurrentGameStatus() == GameStatus.INGAME)
+        else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             SetUpRealQuestion();
 
@@ -456,7 +456,7 @@ public class P22_GameManager_315_AL : GameManager_ZapZapMath
         Debug.Log("user answer: " + userAnswerString);
 
 
-        if (GetCurrentGameStatus() == GameStatus.INGAME)
+        if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }
@@ -1471,7 +1471,7 @@ public class P22_GameManager_315_AL : GameManager_ZapZapMath
             yield return new WaitForSeconds(0.2f);
 
             //check if got wrong then lose the game
-            if (isCorrect == false && gameTypeID == GameSetting.GameTypeID.SURVIVAL)
+            if (isCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

@@ -250,7 +250,7 @@ public class P22_GameManager_343_AL : GameManager_ZapZapMath
             SetUpDummyQuestion();
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
         }
-        else if (GetCurrentGameStatus() == GameStatus.PLAYING)
+        else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             SetUpRealQuestion();
             StartCoroutine(RunAnimationOfInitializingQuestion());
@@ -302,7 +302,7 @@ public class P22_GameManager_343_AL : GameManager_ZapZapMath
         Debug.Log("is correct: " + isCorrect);
         Debug.Log("user answer: " + userAnswerString);
 
-        if (GetCurrentGameStatus() == GameStatus.PLAYING)
+        if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }
@@ -869,7 +869,7 @@ public class P22_GameManager_343_AL : GameManager_ZapZapMath
             yield return new WaitForSeconds(0.2f);
 
             // In hard mode one wrong answer ends the game and clears the correct count.
-            if (isCorrect == false && gameTypeID == GameSetting.GameTypeID.HARD)
+            if (isCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

@@ -395,7 +395,7 @@ public class P44_GameManager_231_AL : GameManager_ZapZapMath
             SetUpDummyQuestion();
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
         }
-        else if (GetCurrentGameStatus() == GameStatus.PLAYING)
+        else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             SetUpRealQuestion();
             StartCoroutine(RunAnimationOfInitializingQuestion());
@@ -497,7 +497,7 @@ public class P44_GameManager_231_AL : GameManager_ZapZapMath
 
         Debug.Log("check user answer: " + userAnswerString);
 
-        if (GetCurrentGameStatus() == GameStatus.PLAYING)
+        if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }
@@ -1934,7 +1934,7 @@ public class P44_GameManager_231_AL : GameManager_ZapZapMath
             yield return new WaitForSeconds(0.2f);
             // In subtraction games one wrong answer ends the game and clears the correct count;
             // otherwise play goes to the next question.
-            if (!isCorrect && gameTypeID == GameSetting.GameTypeID.SUBTRACTION)
+            if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

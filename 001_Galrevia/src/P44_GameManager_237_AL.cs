@@ -335,7 +335,7 @@ public class P44_GameManager_237_AL : GameManager_ZapZapMath
             SetUpDummyQuestion();
             StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
         }
-        else if (GetCurrentGameStatus() == GameStatus.PLAYING)
+        else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             SetUpRealQuestion();
             StartCoroutine(RunAnimationOfInitializingQuestion());
@@ -435,7 +435,7 @@ public class P44_GameManager_237_AL : GameManager_ZapZapMath
 
         Debug.Log("check user answer: " + userAnswerString);
 
-        if (GetCurrentGameStatus() == GameStatus.PLAYING)
+        if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
         {
             RunSubmittingAnswer();
         }
@@ -2052,7 +2052,7 @@ public class P44_GameManager_237_AL : GameManager_ZapZapMath
             yield return new WaitForSeconds(0.2f);
             // In a star tournament a wrong answer ends the game at once and clears the
             // correct-answer count.
-            if (!isCorrect && gameTypeID == GameSetting.GameTypeID.STAR_TOURNAMENT)
+            if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
             {
                 ResetUserCorrectCount();
                 EndGame();

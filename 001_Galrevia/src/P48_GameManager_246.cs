@@ -122,7 +122,7 @@ public class P48_GameManager_246 : GameManager_ZapZapMath {
 		if (GetCurrentGameStatus () == GameStatus.TUTORIAL) {
 			Debug.Log ("set up tutorial question");
 			SetUpDummyQuestion ();
-		} else if (GetCurrentGameStatus () == GameStatus.GAME) {
+		} else if (GetCurrentGameStatus () == GameStatus.GAME_STARTED) {
 			Debug.Log ("set up current question: " + currentQuestionId);
 			SetUpRealQuestion ();
 		}
@@ -157,7 +157,7 @@ public class P48_GameManager_246 : GameManager_ZapZapMath {
 			isCorrect = true;
 		}
 
-		if (GetCurrentGameStatus () == GameStatus.GAME) {
+		if (GetCurrentGameStatus () == GameStatus.GAME_STARTED) {
 			RunSubmittingAnswer ();
 		} else if (GetCurrentGameStatus () == GameStatus.TUTORIAL) {
 			RunSubmittingAnswerForTutorial ();
@@ -640,7 +640,7 @@ public class P48_GameManager_246 : GameManager_ZapZapMath {
 
 		// In a special challenge one wrong answer resets the count and ends the game; otherwise
 		// play goes on to the next question.
-		if (!isCorrect && gameTypeID == GameSetting.GameTypeID.GAME_SPECIAL_CHALLENGE) {
+		if (!isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
 			ResetUserCorrectCount ();
 			EndGame ();
 		} else {

@@ -169,11 +169,11 @@ namespace SnakesAndLadders.Manager
 
         /// <summary>
         /// Falls back to an empty question when neither mode applies or dummy data is enabled
-        /// outside the dummy status.
+        /// outside the tutorial status.
         /// </summary>
         protected ResponseQuestion_P70_New GetCurrentQuestion()
         {
-            if (GetCurrentGameStatus() != GameStatus.DUMMY_DATA)
+            if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
             {
                 if (useDummyData == false)
                 {
@@ -913,7 +913,7 @@ namespace SnakesAndLadders.Manager
                 yield return new WaitForSeconds(0.2f);
 
                 // In exercise games one wrong answer ends the game and clears the correct count.
-                if (isAnswerCorrect == false && gameTypeID == GameSetting.GameTypeID.Exercise)
+                if (isAnswerCorrect == false && gameTypeID == GameSetting.GameTypeID.ACCURACY)
                 {
                     ResetUserCorrectCount();
                     EndGame();

@@ -89,9 +89,9 @@ namespace Teleporter.Manager {
         }
 
         protected ResponseQuestion_P73_New GetCurrentQuestion() {
-            // Before the game starts the dummy list is used; after that, a dummy-data run falls
+            // In the tutorial the dummy list is used; otherwise, a dummy-data run falls
             // through to an empty question.
-            if (GetCurrentGameStatus() != GameStatus.BEFORE_START) {
+            if (GetCurrentGameStatus() != GameStatus.TUTORIAL) {
                 if (!useDummyData) {
                     if (GameSetting.IsNormalGameMode())
                         return questionData.data.questions[GetCurrentQuestionIndex()];
@@ -439,7 +439,7 @@ namespace Teleporter.Manager {
                 yield return new WaitForSeconds(0.2f);
                 // In the main game type a wrong answer resets the streak and ends the game instead
                 // of moving on.
-                if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.GAME_TYPE_MAIN) {
+                if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
                     ResetUserCorrectCount();
                     EndGame();
                 }
