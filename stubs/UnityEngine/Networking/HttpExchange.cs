@@ -171,6 +171,24 @@ namespace UnityEngine.Networking
             return result;
         }
 
+        // Form/URL escaping as Unity writes it: spaces as '+', escapes with lower-case hex digits.
+        public static string UrlEncode(string s)
+        {
+            string encoded = WebUtility.UrlEncode(s);
+            StringBuilder sb = new StringBuilder(encoded.Length);
+            for (int i = 0; i < encoded.Length; i++)
+            {
+                sb.Append(encoded[i]);
+                if (encoded[i] == '%' && i + 2 < encoded.Length)
+                {
+                    sb.Append(char.ToLowerInvariant(encoded[i + 1]));
+                    sb.Append(char.ToLowerInvariant(encoded[i + 2]));
+                    i += 2;
+                }
+            }
+            return sb.ToString();
+        }
+
         public static string DecodeText(byte[] data)
         {
             if (data == null || data.Length == 0) return "";

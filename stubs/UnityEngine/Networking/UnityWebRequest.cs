@@ -256,20 +256,7 @@ namespace UnityEngine.Networking
         public static string EscapeURL(string s)
         {
             if (s == null) return null;
-            // Unity writes the escapes with lower-case hex digits.
-            string encoded = WebUtility.UrlEncode(s);
-            StringBuilder sb = new StringBuilder(encoded.Length);
-            for (int i = 0; i < encoded.Length; i++)
-            {
-                sb.Append(encoded[i]);
-                if (encoded[i] == '%' && i + 2 < encoded.Length)
-                {
-                    sb.Append(char.ToLowerInvariant(encoded[i + 1]));
-                    sb.Append(char.ToLowerInvariant(encoded[i + 2]));
-                    i += 2;
-                }
-            }
-            return sb.ToString();
+            return HttpExchange.UrlEncode(s);
         }
 
         public static string UnEscapeURL(string s)

@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net;
 using System.Text;
 
 namespace UnityEngine
@@ -61,9 +60,9 @@ namespace UnityEngine
                 for (int i = 0; i < formFieldNames.Count; i++)
                 {
                     if (i > 0) sb.Append('&');
-                    sb.Append(WebUtility.UrlEncode(formFieldNames[i]));
+                    sb.Append(UnityEngine.Networking.HttpExchange.UrlEncode(formFieldNames[i]));
                     sb.Append('=');
-                    sb.Append(WebUtility.UrlEncode(Encoding.UTF8.GetString(formFieldData[i])));
+                    sb.Append(UnityEngine.Networking.HttpExchange.UrlEncode(Encoding.UTF8.GetString(formFieldData[i])));
                 }
                 return Encoding.UTF8.GetBytes(sb.ToString());
             }
