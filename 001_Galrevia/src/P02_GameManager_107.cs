@@ -123,7 +123,7 @@ public class P02_GameManager_107 : GameManager_ZapZapMath
 
     protected override void OnStart()
     {
-        SoundManager soundManager = this.GetSoundManager();
+        SoundManager_ZapZapMath soundManager = this.GetSoundManager();
         soundManager.PlayBackgroundMusic(this.backgroundMusicClip);
         
         this.isCorrect = false;
