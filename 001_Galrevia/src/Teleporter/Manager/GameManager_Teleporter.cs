@@ -204,15 +204,15 @@ namespace Teleporter.Manager {
 
 
         private void PlaySwipeSound() {
-            SoundManager_DorveTix.Instance.PlaySoundEffect(s_Swipe, 1);
+            SoundManager_ZapZapMath.Instance.PlaySoundEffect(s_Swipe, 1);
         }
 
         private void PlayCashIncrease() {
-            SoundManager_DorveTix.Instance.PlaySoundEffect(s_MoneyGain, 1);
+            SoundManager_ZapZapMath.Instance.PlaySoundEffect(s_MoneyGain, 1);
         }
 
         private void PlayCashDecrease() {
-            SoundManager_DorveTix.Instance.PlaySoundEffect(s_MoneyLose, 1);
+            SoundManager_ZapZapMath.Instance.PlaySoundEffect(s_MoneyLose, 1);
         }
 
         // INITIALIZE
@@ -437,7 +437,7 @@ namespace Teleporter.Manager {
                 yield return StartCoroutine(UpdateUserScore());
 
                 yield return new WaitForSeconds(0.2f);
-                // In the main game type a wrong answer resets the streak and ends the game instead
+                // In accuracy mode a wrong answer resets the streak and ends the game instead
                 // of moving on.
                 if (!isAnswerCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
                     ResetUserCorrectCount();
