@@ -12,6 +12,25 @@ namespace Galrevia.Player
 	/// </summary>
 	public static class Program
 	{
+		/// <summary>
+		/// What the login scene holds: its controllers and the objects they look up in it (the event system, the
+		/// offline indicator and checker that the controllers reach through their Instance).
+		/// </summary>
+		public static readonly string[] LoginScene = { "EventSystem", "GameSetup", "OfflineWarningIndicator", "OfflineChecker", "LoginManagerGeneral" };
+
+		/// <summary>Creates the named controllers as the scene holding them would.</summary>
+		public static void Open(IEnumerable<string> controllers)
+		{
+			foreach (string name in controllers)
+			{
+				Type type = SceneBuilder.FindType(name);
+				if (type == null)
+					throw new ArgumentException("No controller class named " + name);
+				SceneBuilder.Create(type);
+				Console.WriteLine("Started: " + type.FullName);
+			}
+		}
+
 		public static int Main(string[] args)
 		{
 			float seconds = 10f;
@@ -27,7 +46,7 @@ namespace Galrevia.Player
 					controllers.Add(args[i]);
 			}
 			if (controllers.Count == 0)
-				controllers.AddRange(new[] { "GameSetup", "LoginManagerGeneral" });
+				controllers.AddRange(LoginScene);
 
 			// The game's own setting for its server: nothing leaves this machine.
 			GameSetting.ChangeDomainName(domain);
@@ -36,15 +55,14 @@ namespace Galrevia.Player
 			EngineLoop.Step();
 			Console.WriteLine("Scene: " + SceneManager.GetActiveScene().name);
 
-			foreach (string name in controllers)
+			try
 			{
-				Type type = SceneBuilder.FindType(name);
-				if (type == null)
-				{
-					Console.Error.WriteLine("No controller class named " + name);
-					return 2;
-				}
-				SceneBuilder.Create(type);
+				Open(controllers);
+			}
+			catch (ArgumentException e)
+			{
+				Console.Error.WriteLine(e.Message);
+				return 2;
 			}
 
 			string loaded = null;

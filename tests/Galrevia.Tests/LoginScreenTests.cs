@@ -11,18 +11,27 @@ namespace Galrevia.Tests
 	{
 		const string OlderVersion = "{\"status\":\"success\",\"data\":{\"ios\":\"4.0.0\",\"android\":\"4.0.0\"}}";
 
+		static string Answer(LocalServer.Request request)
+		{
+			return request.Path.Contains("apps/version/") ? OlderVersion : "{\"status\":\"success\"}";
+		}
+
+		static int Tracked(LocalServer server, string action)
+		{
+			return server.Requests.Count(r => r.Path.EndsWith("game/event_tracking") && r.Body.Contains("action=" + action + "&"));
+		}
+
 		static void Launch()
 		{
 			EngineLoop.Reset();
-			SceneBuilder.Create<GameSetup>();
-			SceneBuilder.Create<LoginManagerGeneral>();
+			Program.Open(Program.LoginScene);
 			EngineLoop.Run(1f);
 		}
 
 		[Fact]
 		public void FirstLaunchIsTrackedOnceAndLoginScreenKeepsTheFirstGameCode()
 		{
-			using (LocalServer server = new LocalServer(request => OlderVersion))
+			using (LocalServer server = new LocalServer(Answer))
 			{
 				Scene.Fresh();
 				GameSetting.ChangeDomainName(server.Url);
@@ -33,13 +42,13 @@ namespace Galrevia.Tests
 				Assert.Equal("true", PlayerPrefs.GetString("isShowAnnouncementBefore"));
 				Assert.Equal("first01", PlayerPrefs.GetString("Old-X-game-code"));
 				Assert.Contains(server.Requests, r => r.Path.Contains("apps/version/com.brinefen.zapzapmath/"));
-				Assert.Single(server.Requests, r => r.Body.Contains("launched_app_for_the_first_time"));
+				Assert.Equal(1, Tracked(server, "launched_app_for_the_first_time"));
 
 				PlayerPrefs.SetString("X-game-code", "second02");
 				Launch();
 				Assert.Equal("first01", PlayerPrefs.GetString("Old-X-game-code"));
-				Assert.Single(server.Requests, r => r.Body.Contains("launched_app_for_the_first_time"));
-				Assert.Equal(2, server.Requests.Count(r => r.Body.Contains("action=launched_app&")));
+				Assert.Equal(1, Tracked(server, "launched_app_for_the_first_time"));
+				Assert.Equal(2, Tracked(server, "launched_app"));
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}

@@ -82,7 +82,8 @@ namespace UnityEngine
         public void LogException(Exception exception)
         {
             Engine.ExceptionCount++;
-            if (!logEnabled) return;
+            // A run must tell its exceptions even where the game has switched its log off.
+            if (!logEnabled) { Console.Error.WriteLine("EXCEPTION: " + exception); return; }
             Console.Out.WriteLine("EXCEPTION: " + exception);
             Action<string, string, LogType> h = MessageLogged;
             if (h != null) h(exception.GetType().Name + ": " + exception.Message, exception.StackTrace ?? "", LogType.Exception);
