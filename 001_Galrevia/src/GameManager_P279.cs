@@ -201,7 +201,7 @@ public class GameManager_P279 : GameManager_ZapZapMath
 
         if (showHintButton)
         {
-            UiManager_DorveTix.Instance.ShowHintAnimation();
+            UiManager_ZapZapMath.Instance.ShowHintAnimation();
             StartGame();
         }
     }

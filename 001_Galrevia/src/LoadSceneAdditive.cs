@@ -21,9 +21,9 @@ public class LoadSceneAdditive : MonoBehaviour {
 
     IEnumerator Iloading()
     {
-        if (SoundManager_DorveTix.Instance != null)
+        if (SoundManager_ZapZapMath.Instance != null)
         {
-            SoundManager_DorveTix.Instance.SetBackgroundMusicVolume(0f, true, 0.1f);
+            SoundManager_ZapZapMath.Instance.SetBackgroundMusicVolume(0f, true, 0.1f);
         }
 
         background.PlayForward();
@@ -104,9 +104,9 @@ public class LoadSceneAdditive : MonoBehaviour {
     /// </summary>
     public void UnloadScene()
     {
-        if (SoundManager_DorveTix.Instance != null)
+        if (SoundManager_ZapZapMath.Instance != null)
         {
-            SoundManager_DorveTix.Instance.SetBackgroundMusicVolume(0.5f, true, 0.1f);
+            SoundManager_ZapZapMath.Instance.SetBackgroundMusicVolume(0.5f, true, 0.1f);
         }
         UnityEngine.SceneManagement.SceneManager.UnloadSceneAsync(scene_name_load_additive);
     }

@@ -204,15 +204,15 @@ namespace Teleporter.Manager {
 
 
         private void PlaySwipeSound() {
-            SoundManager_DorveTix.Instance.PlaySoundEffect(s_Swipe, 1);
+            SoundManager_ZapZapMath.Instance.PlaySoundEffect(s_Swipe, 1);
         }
 
         private void PlayCashIncrease() {
-            SoundManager_DorveTix.Instance.PlaySoundEffect(s_MoneyGain, 1);
+            SoundManager_ZapZapMath.Instance.PlaySoundEffect(s_MoneyGain, 1);
         }
 
         private void PlayCashDecrease() {
-            SoundManager_DorveTix.Instance.PlaySoundEffect(s_MoneyLose, 1);
+            SoundManager_ZapZapMath.Instance.PlaySoundEffect(s_MoneyLose, 1);
         }
 
         // INITIALIZE

@@ -313,7 +313,7 @@ namespace WindowSpotterIII.Manager
 
         private void SwipeSound()
         {
-            SoundManager_DorveTix.Instance.PlaySoundEffect(s_Swipe, 1f);
+            SoundManager_ZapZapMath.Instance.PlaySoundEffect(s_Swipe, 1f);
         }
 
         private void SwipeRight()
@@ -517,7 +517,7 @@ namespace WindowSpotterIII.Manager
             theifs[0].GoInFrontBuilding();
             yield return new WaitForSeconds(theifs[0].duration);
 
-            SoundManager_DorveTix.Instance.PlaySoundEffect(s_Laugh, 1f);
+            SoundManager_ZapZapMath.Instance.PlaySoundEffect(s_Laugh, 1f);
 
             currentBuilding.OpenDoor();
             // Waits half the door time, so the thief walks in while the door is still opening.
@@ -601,10 +601,10 @@ namespace WindowSpotterIII.Manager
             camera_Aim.MoveCameraToTarget(Vector3.zero, 0.5f);
 
             // The "0" key pairs this loop with StopSoundEffectInLoop("0") further down.
-            SoundManager_DorveTix.Instance.PlaySoundEffectInLoop("0", s_Alarm, 1f);
+            SoundManager_ZapZapMath.Instance.PlaySoundEffectInLoop("0", s_Alarm, 1f);
             yield return new WaitForSeconds(0.1f);
 
-            SoundManager_DorveTix.Instance.PlaySoundEffect(s_CarEnter, 1f);
+            SoundManager_ZapZapMath.Instance.PlaySoundEffect(s_CarEnter, 1f);
             policeCar.GoInFrontBuilding();
             yield return new WaitForSeconds(policeCar.duration);
 
@@ -620,7 +620,7 @@ namespace WindowSpotterIII.Manager
             yield return new WaitForSeconds(police.enterDuration);
             //====================================================================================================
 
-            SoundManager_DorveTix.Instance.StopSoundEffectInLoop("0");
+            SoundManager_ZapZapMath.Instance.StopSoundEffectInLoop("0");
 
             if (isUserCorrect)
             {
@@ -649,7 +649,7 @@ namespace WindowSpotterIII.Manager
                 yield return new WaitForSeconds(police.goInPoliceCarDuration);
                 police.GoOutFromScene();
 
-                SoundManager_DorveTix.Instance.PlaySoundEffect(s_CarLeave, 1f);
+                SoundManager_ZapZapMath.Instance.PlaySoundEffect(s_CarLeave, 1f);
                 policeCar.GoOut();
                 yield return new WaitForSeconds(policeCar.goOutDuration);
             }
@@ -669,14 +669,14 @@ namespace WindowSpotterIII.Manager
                 yield return new WaitForSeconds(police.goInPoliceCarDuration);
                 police.GoOutFromScene();
 
-                SoundManager_DorveTix.Instance.PlaySoundEffect(s_CarLeave, 1f);
+                SoundManager_ZapZapMath.Instance.PlaySoundEffect(s_CarLeave, 1f);
                 policeCar.GoOut();
                 yield return new WaitForSeconds(policeCar.goOutDuration);
 
                 iconGroup.SetThiefIcon(0, true);
                 iconGroup.SetThiefIcon(1, true);
 
-                SoundManager_DorveTix.Instance.PlaySoundEffect(s_Laugh, 1f);
+                SoundManager_ZapZapMath.Instance.PlaySoundEffect(s_Laugh, 1f);
                 // Waits for the full laugh clip before scoring, so the reveal is not cut off.
                 yield return new WaitForSeconds(s_Laugh.length);
             }
