@@ -221,8 +221,8 @@ namespace WindowSpotterIII.Manager
             InputManager.Instance.OnSwipePlaySound += SwipeSound;
             InputManager.Instance.OnHorizontalSwipeToTrue += HorizontalSetting;
             InputManager.Instance.OnVerticalSwipeToTrue += VerticalSetting;
-            this.AddOnInstructionAnimationStartedDelegate(DisableInput);
-            this.AddOnInstructionAnimationEndedDelegate(EnableInput);
+            AdaptiveLearningManager.Instance.onInstructionAnimationStarted += DisableInput;
+            AdaptiveLearningManager.Instance.onInstructionAnimationEnded += EnableInput;
 
             corr_Panel = correctAnsDisplay.panel.gameObject;
             ui_TweenPos = correctAnsDisplay.UI.GetComponent<TweenPosition>();
@@ -782,7 +782,7 @@ namespace WindowSpotterIII.Manager
                 yield return StartCoroutine(UpdateUserScore());
                 yield return new WaitForSeconds(0.2f);
 
-                // In personal-best mode one wrong answer ends the run and clears the correct
+                // In accuracy mode one wrong answer ends the run and clears the correct
                 // count.
                 if (!isAnswerCorrect
                     && this.gameTypeID == GameSetting.GameTypeID.ACCURACY)
