@@ -8,7 +8,7 @@ public class AchievementSystem : MonoBehaviour
 {
 	public static AchievementSystem instance;
 
-	public AchievementItem[] achievementItems;
+	public AchievementItem[] achievementItems = new AchievementItem[0];
 
 	private const string ACCOMPLISHED_KEY_PREFIX = "Achievement_";
 
