@@ -39,7 +39,7 @@ public class B2C_API_Caller
 
 			// On success data may still be null when parsing failed; on failure data is always
 			// null, even if the body parsed.
-			if (response == ResponseStatusType.Successful)
+			if (response == ResponseStatusType.SUCCESS)
 			{ 
 				resultCallback.Invoke(response, AccessTokenResponse.message, AccessTokenResponse.data);
 				Debug.Log("[API - SubscriptionPurchaseResponse]: Get API Success!");
@@ -241,7 +241,7 @@ public class B2C_API_Caller
 				return;
 			}
 
-			if (response == ResponseStatusType.Successful)
+			if (response == ResponseStatusType.SUCCESS)
 			{
 				// Unlike the purchase call there is no try/catch, so a malformed body throws
 				// inside the callback and resultCallback is not reached; a null parse result also
@@ -294,7 +294,7 @@ public class B2C_API_Caller
 				return;
 			}
 
-			if (response == ResponseStatusType.Successful)
+			if (response == ResponseStatusType.SUCCESS)
 			{
 				var PurchaseResponse = JsonConvert.DeserializeObject<PurchaseHistoryResponse>(json);
 				resultCallback.Invoke(response, PurchaseResponse.data);

@@ -465,7 +465,7 @@ public class B2C_IAP : IStoreListener
 	private void postSubsciption(WWWURLData[] urlData, PendingItem item, GameObject loadingObject = null, System.Action<WWWProcessor.ResponseStatusType, string, ParentProfileResponse_Data> onCompletedCallback = null)
 	{
 		//Header data.
-		Dictionary<string, string> accessToken = B2C_SeparatedAppsManager.GetApiRequestHeadersWithCurrentAuthorization(WWWProcessor.RequestMethodType.Post);
+		Dictionary<string, string> accessToken = B2C_SeparatedAppsManager.GetApiRequestHeadersWithCurrentAuthorization(WWWProcessor.RequestMethodType.POST);
 
 		//Post parameter list
 		Dictionary<string, string> _parameterList = new Dictionary<string, string>();
