@@ -1,16 +1,17 @@
 using UnityEngine;
 
 /// <summary>
-/// The player's achievements: the AchievementItem assets set in the inspector, and which of them
-/// are accomplished, kept in PlayerPrefs by achievement code.
+/// Keeps which achievements the player has accomplished. The achievements are the AchievementItem
+/// assets listed in the inspector, found by their code; an accomplished one is kept in PlayerPrefs
+/// so it stays accomplished in later sessions.
 /// </summary>
 public class AchievementSystem : MonoBehaviour
 {
 	public static AchievementSystem instance;
 
-	public AchievementItem[] achievementItems = new AchievementItem[0];
+	public AchievementItem[] achievementItems;
 
-	private const string ACCOMPLISHED_KEY_PREFIX = "Achievement_";
+	private const string PREFKEY_ACHIEVEMENT = "Achievement_";
 
 	void Awake()
 	{
@@ -26,42 +27,50 @@ public class AchievementSystem : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Marks the achievement of the code accomplished; a code with no achievement is ignored.
+	/// Marks the achievement accomplished. A code no item has is only logged.
 	/// </summary>
 	public void AchievementAccomplish(string code)
 	{
 		if (GetAchievementItem(code) == null)
 		{
-			Debug.LogWarning("No achievement with code " + code + ".");
+			Debug.LogWarning("No achievement has the code " + code);
 			return;
 		}
-		PlayerPrefs.SetInt(ACCOMPLISHED_KEY_PREFIX + code, 1);
-	}
 
-	public bool AchievementCheck(string code)
-	{
-		return PlayerPrefs.GetInt(ACCOMPLISHED_KEY_PREFIX + code, 0) == 1;
+		PlayerPrefs.SetInt(PREFKEY_ACHIEVEMENT + code, 1);
+		PlayerPrefs.Save();
 	}
 
 	/// <summary>
-	/// Every achievement becomes not accomplished again.
+	/// True once the achievement has been accomplished.
+	/// </summary>
+	public bool AchievementCheck(string code)
+	{
+		return PlayerPrefs.GetInt(PREFKEY_ACHIEVEMENT + code, 0) == 1;
+	}
+
+	/// <summary>
+	/// Makes every listed achievement unaccomplished again.
 	/// </summary>
 	public void ResetAchievements()
 	{
 		foreach (AchievementItem item in achievementItems)
 		{
-			if (item != null)
-			{
-				PlayerPrefs.DeleteKey(ACCOMPLISHED_KEY_PREFIX + item.achievementCode);
-			}
+			PlayerPrefs.DeleteKey(PREFKEY_ACHIEVEMENT + item.achievementCode);
 		}
+		PlayerPrefs.Save();
 	}
 
 	/// <summary>
-	/// The achievement of the code, or null if there is none.
+	/// The item with the code, or null when there is none.
 	/// </summary>
 	public AchievementItem GetAchievementItem(string code)
 	{
+		if (achievementItems == null)
+		{
+			return null;
+		}
+
 		foreach (AchievementItem item in achievementItems)
 		{
 			if (item != null && item.achievementCode == code)

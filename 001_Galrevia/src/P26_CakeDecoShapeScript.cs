@@ -665,7 +665,7 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Every touched cell must have currentGridOccupiedArea == EMPTY, and two-cell shapes must also
+	/// Every touched cell must have currentGridOccupiedArea == NO_AREA, and two-cell shapes must also
 	/// sit on a valid neighbour pair. An empty list counts as placeable here, but CheckIsPlaceable
 	/// only calls this when the count matches.
 	/// </summary>
@@ -675,7 +675,7 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 		var isCorrectGridArrangement = true;
 		foreach (var gameObject in collidedGridList) {
 			if (gameObject.GetComponent<P26_CakeGridScript>().currentGridOccupiedArea !=
-			    P26_ScriptManager_CakeDeluxe.GridAreaType.EMPTY) {
+			    P26_ScriptManager_CakeDeluxe.GridAreaType.NO_AREA) {
 				flag = false;
 			}
 		}
@@ -782,7 +782,7 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 
 	/// <summary>
 	/// An equal triangle can share a cell only if that cell holds quarter triangles in a single
-	/// orientation with the needed slots still open. The slot shape types must be EMPTY or the one
+	/// orientation with the needed slots still open. The slot shape types must be NONE or the one
 	/// complementary quarter triangle. Example: EQUAL_TRIANGLE_UP accepts leftLeft = VERTICAL_PXNY
 	/// and rightLeft = VERTICAL_NXNY.
 	/// </summary>
@@ -795,11 +795,11 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 				switch (currentShapeType) {
 					case P26_ScriptManager_CakeDeluxe.ShapeType.EQUAL_TRIANGLE_UP:
 					if (collidedGridList[0].GetComponent<P26_CakeGridScript>().leftLeftShapeType ==
-					    P26_ScriptManager_CakeDeluxe.ShapeType.EMPTY ||
+					    P26_ScriptManager_CakeDeluxe.ShapeType.NONE ||
 					    collidedGridList[0].GetComponent<P26_CakeGridScript>().leftLeftShapeType ==
 					    P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_PXNY) {
 						if (collidedGridList[0].GetComponent<P26_CakeGridScript>().rightLeftShapeType ==
-						    P26_ScriptManager_CakeDeluxe.ShapeType.EMPTY ||
+						    P26_ScriptManager_CakeDeluxe.ShapeType.NONE ||
 						    collidedGridList[0].GetComponent<P26_CakeGridScript>().rightLeftShapeType ==
 						    P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_NXNY) {
 							result = true;
@@ -809,11 +809,11 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 					break;
 					case P26_ScriptManager_CakeDeluxe.ShapeType.EQUAL_TRIANGLE_DOWN:
 					if (collidedGridList[0].GetComponent<P26_CakeGridScript>().leftLeftShapeType ==
-					    P26_ScriptManager_CakeDeluxe.ShapeType.EMPTY ||
+					    P26_ScriptManager_CakeDeluxe.ShapeType.NONE ||
 					    collidedGridList[0].GetComponent<P26_CakeGridScript>().leftLeftShapeType ==
 					    P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_PXPY) {
 						if (collidedGridList[0].GetComponent<P26_CakeGridScript>().rightLeftShapeType ==
-						    P26_ScriptManager_CakeDeluxe.ShapeType.EMPTY ||
+						    P26_ScriptManager_CakeDeluxe.ShapeType.NONE ||
 						    collidedGridList[0].GetComponent<P26_CakeGridScript>().rightLeftShapeType ==
 						    P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_NXPY) {
 							result = true;
@@ -828,11 +828,11 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 				switch (currentShapeType) {
 					case P26_ScriptManager_CakeDeluxe.ShapeType.EQUAL_TRIANGLE_LEFT:
 					if (collidedGridList[0].GetComponent<P26_CakeGridScript>().topTopShapeType ==
-					    P26_ScriptManager_CakeDeluxe.ShapeType.EMPTY ||
+					    P26_ScriptManager_CakeDeluxe.ShapeType.NONE ||
 					    collidedGridList[0].GetComponent<P26_CakeGridScript>().topTopShapeType ==
 					    P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_PXNY) {
 						if (collidedGridList[0].GetComponent<P26_CakeGridScript>().bottomBottomShapeType ==
-						    P26_ScriptManager_CakeDeluxe.ShapeType.EMPTY ||
+						    P26_ScriptManager_CakeDeluxe.ShapeType.NONE ||
 						    collidedGridList[0].GetComponent<P26_CakeGridScript>().bottomBottomShapeType ==
 						    P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_PXPY) {
 							result = true;
@@ -842,11 +842,11 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 					break;
 					case P26_ScriptManager_CakeDeluxe.ShapeType.EQUAL_TRIANGLE_RIGHT:
 					if (collidedGridList[0].GetComponent<P26_CakeGridScript>().topTopShapeType ==
-					    P26_ScriptManager_CakeDeluxe.ShapeType.EMPTY ||
+					    P26_ScriptManager_CakeDeluxe.ShapeType.NONE ||
 					    collidedGridList[0].GetComponent<P26_CakeGridScript>().topTopShapeType ==
 					    P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_NXNY) {
 						if (collidedGridList[0].GetComponent<P26_CakeGridScript>().bottomBottomShapeType ==
-						    P26_ScriptManager_CakeDeluxe.ShapeType.EMPTY ||
+						    P26_ScriptManager_CakeDeluxe.ShapeType.NONE ||
 						    collidedGridList[0].GetComponent<P26_CakeGridScript>().bottomBottomShapeType ==
 						    P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_NXPY) {
 							result = true;

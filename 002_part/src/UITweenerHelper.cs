@@ -1,43 +1,51 @@
 using UnityEngine;
 
 /// <summary>
-/// Plays or resets together the NGUI tweens of one tween group on an object.
+/// Plays or resets the tweens of one tween group on an object, and on its children when asked.
 /// </summary>
 public class UITweenerHelper
 {
     /// <summary>
-    /// Plays forward, from the start, every tween of the group on the object (and its children).
+    /// Plays the group's tweens forward from where they are.
     /// </summary>
-    public static void PlayTweenGroup(GameObject gameObject, int tweenGroup, bool includeChildren)
+    public static void PlayTweenGroup(GameObject gameObject, int tweenGroup, bool isChildrenIncluded)
     {
-        foreach (UITweener tweener in GetTweeners(gameObject, includeChildren))
+        foreach (UITweener tweener in GetTweeners(gameObject, isChildrenIncluded))
         {
             if (tweener.tweenGroup == tweenGroup)
             {
-                tweener.ResetToBeginning();
                 tweener.PlayForward();
             }
         }
     }
 
     /// <summary>
-    /// Puts every tween of the group on the object (and its children) back at its start and stops
-    /// it.
+    /// Puts the group's tweens back at their forward start and stops them there.
     /// </summary>
-    public static void ResetTweenGroup(GameObject gameObject, int tweenGroup, bool includeChildren)
+    public static void ResetTweenGroup(GameObject gameObject, int tweenGroup, bool isChildrenIncluded)
     {
-        foreach (UITweener tweener in GetTweeners(gameObject, includeChildren))
+        foreach (UITweener tweener in GetTweeners(gameObject, isChildrenIncluded))
         {
             if (tweener.tweenGroup == tweenGroup)
             {
+                // A tween last played in reverse is turned forward first, so that ResetToBeginning
+                // goes back to the forward start.
+                if (tweener.direction != AnimationOrTween.Direction.Forward)
+                {
+                    tweener.PlayForward();
+                }
                 tweener.ResetToBeginning();
                 tweener.enabled = false;
             }
         }
     }
 
-    private static UITweener[] GetTweeners(GameObject gameObject, bool includeChildren)
+    private static UITweener[] GetTweeners(GameObject gameObject, bool isChildrenIncluded)
     {
-        return includeChildren ? gameObject.GetComponentsInChildren<UITweener>(true) : gameObject.GetComponents<UITweener>();
+        if (isChildrenIncluded)
+        {
+            return gameObject.GetComponentsInChildren<UITweener>(true);
+        }
+        return gameObject.GetComponents<UITweener>();
     }
 }
