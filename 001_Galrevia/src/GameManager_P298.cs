@@ -320,7 +320,7 @@ public class GameManager_P298 : GameManager_ZapZapMath
     protected ResponseQuestion_P298 GetCurrentQuestion()
     {
 
-        if (GetCurrentGameStatus() != GameStatus.Tutorial)
+        if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
         {
             if (!useDummyData)
             {
@@ -402,7 +402,7 @@ public class GameManager_P298 : GameManager_ZapZapMath
         divideline2.SetActive(true);
 
         if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 1 ||
-            GetCurrentGameStatus() == GameStatus.Tutorial)
+            GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             // The question has the form "w1+n1/d1+w2+n2/d2". Splitting on '+', ',' and '/' gives
             // six pieces, so "0+3/4+0+2/4" becomes [0,3,4,0,2,4]. Only the first character of each
@@ -854,7 +854,7 @@ public class GameManager_P298 : GameManager_ZapZapMath
         // Levels 1 and 2 have no whole-number cards, so the duplicate cards for the wholes are
         // hidden.
         if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 1 ||
-            GetCurrentGameStatus() == GameStatus.Tutorial)
+            GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             carddup1.gameObject.SetActive(false);
             carddup3.gameObject.SetActive(false);
@@ -882,7 +882,7 @@ public class GameManager_P298 : GameManager_ZapZapMath
         Card4.SetActive(false);
         cardinarrow.SetActive(true);
 
-        if (GetCurrentGameStatus() == GameStatus.Tutorial)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             highlight1.SetActive(true);
             cardhighlight1.SetActive(true);
@@ -1455,7 +1455,7 @@ public class GameManager_P298 : GameManager_ZapZapMath
         Card4.transform.localPosition = new Vector3(401.5f, 566, 0);
 
         if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 1 ||
-            GetCurrentGameStatus() == GameStatus.Tutorial)
+            GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             Card1.gameObject.SetActive(false);
             Card3.gameObject.SetActive(false);
@@ -1834,7 +1834,7 @@ public class GameManager_P298 : GameManager_ZapZapMath
     /// </summary>
     public void GoToNextTutorialStep()
     {
-        if (GetCurrentGameStatus() == GameStatus.Tutorial)
+        if (GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             foreach (GameObject obj in tutorialStepObjectList)
             {
