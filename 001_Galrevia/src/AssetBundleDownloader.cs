@@ -130,7 +130,7 @@ public class AssetBundleDownloader : Singleton<AssetBundleDownloader> {
 		Dictionary<string, string> dataDict = new Dictionary<string, string>() {
 			{ "game_version", gameVersion },
 			{ "bundle_type", PREMIUM_CONTENT_ASSET_BUNDLE_NAME },
-			{ "app_id", GameSetting.BUNDLE_ID },
+			{ "app_id", IOSUtilZap.BUNDLE_IDENTIFIER },
 			{ "asset_path", filePath },
 			{ "premium_check", isPremiumCheck?"1":"0" },
 		};
@@ -631,7 +631,7 @@ public class AssetBundleDownloader : Singleton<AssetBundleDownloader> {
 			languageCode = "cn";
 		}
 
-		return GetVoiceOverURL() + GameSetting.BUNDLE_ID + "/" + "v4.1.14" + "/" + "v" + version + "/" + Utility.GetPlatformName() + "/vo_" + languageCode;
+		return GetVoiceOverURL() + IOSUtilZap.BUNDLE_IDENTIFIER + "/" + "v4.1.14" + "/" + "v" + version + "/" + Utility.GetPlatformName() + "/vo_" + languageCode;
 	}
 
 	private IEnumerator RunLoadingVoiceOverFromCache(Action<AssetBundleRequest> onCompleteCallback) {
@@ -667,7 +667,7 @@ public class AssetBundleDownloader : Singleton<AssetBundleDownloader> {
 		Dictionary<string, string> dataDict = new Dictionary<string, string>() {
 			{ "game_version", "v4.1.14" },
 			{ "bundle_type", "voice_over" },
-			{ "app_id", GameSetting.BUNDLE_ID },
+			{ "app_id", IOSUtilZap.BUNDLE_IDENTIFIER },
 			{ "asset_path", filePath },
 			{ "premium_check", "0" },
 		};

@@ -263,9 +263,30 @@ namespace UnityEngine
                 Debug.LogException(e.InnerException ?? e);
                 return null;
             }
+            InitSerializedFields(c);
             Attach(g, c);
             if (g.activeInHierarchy) Wake(c);
             return c;
+        }
+
+        // As the engine's serializer leaves a new component: its serialized arrays, lists and
+        // serializable objects (UnityEvent, the game's [Serializable] classes) are empty, never null.
+        static void InitSerializedFields(Component c)
+        {
+            for (Type t = c.GetType(); !IsEngineBase(t); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (f.IsInitOnly || f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.GetValue(c) != null)
+                        continue;
+                    Type ft = f.FieldType;
+                    if (ft.IsArray && ft.GetArrayRank() == 1)
+                        f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
+                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
+                        f.SetValue(c, Activator.CreateInstance(ft));
+                    else if (ft.IsClass && !ft.IsAbstract && ft.IsSerializable && ft != typeof(string) && !typeof(Object).IsAssignableFrom(ft)
+                        && !typeof(Delegate).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
+                        f.SetValue(c, Activator.CreateInstance(ft));
+                }
         }
 
         static void AddRequired(GameObject g, Type t)
@@ -787,7 +808,7 @@ namespace UnityEngine
             List<FieldInfo> list = new List<FieldInfo>();
             for (Type t = type; t != null && t != typeof(object) && !(stopAtEngine && IsEngineBase(t)); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!typeof(Delegate).IsAssignableFrom(f.FieldType)) list.Add(f);
+                    if (!typeof(Delegate).IsAssignableFrom(f.FieldType) && !f.IsNotSerialized) list.Add(f);
             res = list.ToArray();
             s_Fields[type] = res;
             return res;
