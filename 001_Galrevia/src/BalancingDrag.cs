@@ -13,10 +13,6 @@ public class BalancingDrag : MonoBehaviour
     public Vector3 defaultpos;
     public TweenPosition tw;
     public int answer;
-    
-    void Start()
-    {
-    }
 
     void OnPress(bool isPressed)
     {
@@ -24,56 +20,23 @@ public class BalancingDrag : MonoBehaviour
         {
             // The drop zone is local y strictly between 201 and 366 and x strictly between -119
             // and 58; edges are rejected.
-            if(transform.localPosition.y<366)
+            Vector3 pos = transform.localPosition;
+            if(pos.y<366 && pos.y>201 && pos.x<58 && pos.x>-119)
             {
-                if(transform.localPosition.y>201)
-                {
-                    if(transform.localPosition.x<58)
-                    {
-                        if(transform.localPosition.x>-119)
-                        {
-                            // The weight is reparented onto the scale and placed at a fixed offset
-                            // there; the submitted answer is the weight's own value.
-                            transform.SetParent(destinationparent.transform);
-                            transform.localPosition=new Vector3(215,0,0);
-                            manager.postanswer = answer.ToString();
-                            manager.SubmitAnswer();
-                        }
-                        else
-                        {
-                            tw.from = transform.localPosition;
-                            tw.to = defaultpos;
-                            tw.ResetToBeginning();
-                            tw.PlayForward();
-                        }
-                    }
-                    else
-                    {
-                        tw.from = transform.localPosition;
-                        tw.to = defaultpos;
-                        tw.ResetToBeginning();
-                        tw.PlayForward();
-                    }
-                }
-                else
-                {
-                    tw.from = transform.localPosition;
-                    tw.to = defaultpos;
-                    tw.ResetToBeginning();
-                    tw.PlayForward();
-                }
+                // The weight is reparented onto the scale and placed at a fixed offset there; the
+                // submitted answer is the weight's own value.
+                transform.SetParent(destinationparent.transform);
+                transform.localPosition=new Vector3(215,0,0);
+                manager.postanswer = answer.ToString();
+                manager.SubmitAnswer();
             }
             else
             {
-                tw.from = transform.localPosition;
+                tw.from = pos;
                 tw.to = defaultpos;
                 tw.ResetToBeginning();
                 tw.PlayForward();
             }
         }
-    }
-    
-    void Update()
-    {
     }
 }
