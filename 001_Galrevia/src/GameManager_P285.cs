@@ -52,7 +52,7 @@ public class GameManager_P285 : MonoBehaviour
     public Animator resetbuttonanim;
     public AudioClip clicksound;
 
-    void Update()
+    protected virtual void Update()
     {
         // A slot is filled once both of its planks are laid.
         slot3filled = plank5.enabled && plank6.enabled;
