@@ -40,7 +40,6 @@ public class Carriage_P208 : MonoBehaviour
                 // The collider is off for 0.25 s so the passenger tweening back out is not
                 // immediately picked up again by OnTriggerEnter2D.
                 GetComponent<BoxCollider2D>().enabled = false;
-                int count = 0;
                 // Remove the passenger from the carriage
                 list_Passengers[list_Passengers.Count - 1].SetActive(true);
 
@@ -48,7 +47,6 @@ public class Carriage_P208 : MonoBehaviour
 
                 // Remove it from the list
                 list_Passengers.Remove(list_Passengers[list_Passengers.Count - 1]);
-                count++;
 
                 // Change the label to show the new number
                 transform.gameObject.transform.GetChild(1).GetComponent<UILabel>().text = list_Passengers.Count.ToString();
