@@ -7,7 +7,6 @@ using UnityEngine;
 public class P53_DetectorScript_303 : MonoBehaviour
 {
     public GameObject initialTrigger;
-    public GameObject previousTrigger;
     public GameObject collidedObject;
 
     public bool isActivatingCollider;
@@ -15,11 +14,6 @@ public class P53_DetectorScript_303 : MonoBehaviour
     public bool isLinkable;
 
     public P53_GameManager_303 gameManager303;
-
-    void Start()
-    {
-        
-    }
 
     private void OnTriggerEnter2D(Collider2D in_object)
     {
