@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Newtonsoft.Json;
-using Random = UnityEngine.Random;
 
 /// <summary>
 /// GameManager_P298_AL's battery game for the battery parts that name GameManager_P298
