@@ -1,0 +1,25 @@
+// Stand-in for Unity's UnityEngine.AndroidJavaObject and AndroidJavaClass (engine not rebuilt): plain; no Java VM here, so every call does nothing and answers the default value.
+using System;
+
+namespace UnityEngine
+{
+    public class AndroidJavaObject : IDisposable
+    {
+        private readonly string m_ClassName;
+
+        public AndroidJavaObject(string className, params object[] args) { m_ClassName = className; }
+
+        public void Call(string methodName, params object[] args) { }
+
+        public ReturnType Call<ReturnType>(string methodName, params object[] args) { return default(ReturnType); }
+
+        public FieldType GetStatic<FieldType>(string fieldName) { return default(FieldType); }
+
+        public void Dispose() { }
+    }
+
+    public class AndroidJavaClass : AndroidJavaObject
+    {
+        public AndroidJavaClass(string className) : base(className) { }
+    }
+}
