@@ -5,9 +5,7 @@ namespace UnityEngine
 {
     public class AndroidJavaObject : IDisposable
     {
-        private readonly string m_ClassName;
-
-        public AndroidJavaObject(string className, params object[] args) { m_ClassName = className; }
+        public AndroidJavaObject(string className, params object[] args) { }
 
         public void Call(string methodName, params object[] args) { }
 
