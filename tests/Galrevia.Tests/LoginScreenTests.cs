@@ -52,5 +52,35 @@ namespace Galrevia.Tests
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}
+
+		[Fact]
+		public void DeveloperConsoleOpensOnTheTwentySixthTapAndChangesTheDomainOnlyWithThePassword()
+		{
+			Scene.Fresh();
+			GameSetting.ChangeDomainName("http://127.0.0.1:9/developers/api/");
+			Launch();
+			LoginManagerGeneral login = Object.FindObjectOfType<LoginManagerGeneral>();
+			login.panelDeveloperConsole.AddComponent<TweenScale>();
+			UILabel message = login.lblDomainNameChanged.AddComponent<UILabel>();
+			login.lblDomainNameChanged.AddComponent<TweenAlpha>();
+			login.DebugPanel.SetActive(false);
+
+			for (int tap = 1; tap <= 25; tap++)
+				login.clickedTriggerDeveloperConsole();
+			Assert.Equal("", message.text);
+			login.clickedTriggerDeveloperConsole();
+			Assert.StartsWith("http://staging.", message.text);
+
+			login.txtDomainName.value = "http://127.0.0.1:8/developers/api/";
+			login.txtDomainNamePwd.value = "guess";
+			login.ChangeDomainName();
+			Assert.Equal("Access Denied !", message.text);
+			Assert.Equal("http://127.0.0.1:9/developers/api/2.0/", GameSetting.DOMAIN_NAME);
+
+			login.txtDomainNamePwd.value = "YOUR_DEVELOPER_CONSOLE_PASSWORD";
+			login.ChangeDomainName();
+			Assert.Equal("http://127.0.0.1:8/developers/api/2.0/", GameSetting.DOMAIN_NAME);
+			Assert.True(login.DebugPanel.activeSelf);
+		}
 	}
 }
