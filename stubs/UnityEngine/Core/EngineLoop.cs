@@ -104,6 +104,8 @@ namespace UnityEngine
             Engine.ExceptionCount = 0;
             Debug.s_Logger.logEnabled = true;
             Debug.s_Logger.filterLogType = LogType.Log;
+            Random.ResetState();
+            Application.ResetState();
         }
     }
 
