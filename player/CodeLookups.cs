@@ -1,0 +1,260 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Reflection.Emit;
+using UnityEngine;
+
+namespace Galrevia.Player
+{
+	/// <summary>
+	/// What a controller's own code looks up in its scene, read from its compiled methods (and their coroutines and
+	/// lambdas): the component it asks of an object a field holds (<c>field.GetComponent&lt;T&gt;()</c>, also through
+	/// <c>.gameObject</c>), and the objects it finds by name or tag (<c>GameObject.Find("…")</c>, <c>FindWithTag</c>),
+	/// with the component it asks of them. The scene builder gives the scene those, as the scene file holds them.
+	/// </summary>
+	public static class CodeLookups
+	{
+		public sealed class Lookup
+		{
+			public FieldInfo Field;   // the object is the one this field holds, or
+			public string Name;       // the object found by this name, or
+			public string Tag;        // the object found by this tag;
+			public List<int> Children = new List<int>();   // then the child at each index of this path;
+			public Type Component;    // the component asked of it (null: the object alone).
+
+			public Lookup Child(int index)
+			{
+				Lookup child = new Lookup { Field = Field, Name = Name, Tag = Tag };
+				child.Children.AddRange(Children);
+				child.Children.Add(index);
+				return child;
+			}
+		}
+
+		static readonly Dictionary<short, OpCode> codes = new Dictionary<short, OpCode>();
+		static readonly Dictionary<Type, List<Lookup>> scanned = new Dictionary<Type, List<Lookup>>();
+
+		static CodeLookups()
+		{
+			foreach (FieldInfo field in typeof(OpCodes).GetFields(BindingFlags.Public | BindingFlags.Static))
+			{
+				OpCode code = (OpCode)field.GetValue(null);
+				codes[code.Value] = code;
+			}
+		}
+
+		/// <summary>The look-ups of a class's own code (its base classes up to MonoBehaviour included).</summary>
+		public static List<Lookup> Of(Type type)
+		{
+			if (scanned.TryGetValue(type, out List<Lookup> found))
+				return found;
+			found = new List<Lookup>();
+			for (Type t = type; t != null && t != typeof(MonoBehaviour) && t.Assembly != typeof(Component).Assembly; t = t.BaseType)
+				ScanType(t, found);
+			scanned[type] = found;
+			return found;
+		}
+
+		static void ScanType(Type type, List<Lookup> found)
+		{
+			const BindingFlags all = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+			foreach (MethodBase method in type.GetMethods(all))
+				Scan(method, found);
+			foreach (MethodBase method in type.GetConstructors(all))
+				Scan(method, found);
+			foreach (Type nested in type.GetNestedTypes(BindingFlags.NonPublic | BindingFlags.Public))
+				ScanType(nested, found);
+		}
+
+		static void Scan(MethodBase method, List<Lookup> found)
+		{
+			byte[] il;
+			try { il = method.GetMethodBody()?.GetILAsByteArray(); }
+			catch (Exception) { return; }
+			if (il == null)
+				return;
+			Module module = method.Module;
+			Lookup source = null;   // what the last instructions put on the stack, if it is an object of the scene
+			int? number = null;     // the constant pushed after it
+			Dictionary<int, Lookup> locals = new Dictionary<int, Lookup>();
+			for (int i = 0; i < il.Length; )
+			{
+				short value = il[i] == 0xFE && i + 1 < il.Length ? (short)(0xFE00 | il[i + 1]) : il[i];
+				if (!codes.TryGetValue(value, out OpCode code))
+					return;
+				i += code.Size;
+				int token = code.OperandType == OperandType.InlineNone ? 0 : BitConverter.ToInt32(il, Math.Min(i, il.Length - 4));
+				Lookup next = null;
+				int? pushed = null;
+				int local = Local(code, il, i);
+				if (local >= 0 && code.Name.StartsWith("stloc"))
+					locals[local] = source;
+				else if (local >= 0)
+					locals.TryGetValue(local, out next);
+				else if (code.Name.StartsWith("ldc.i4") && source != null)
+				{
+					pushed = code == OpCodes.Ldc_I4_S ? (sbyte)il[i] : code == OpCodes.Ldc_I4 ? token : code == OpCodes.Ldc_I4_M1 ? -1 : code.Name[7] - '0';
+					next = source;
+				}
+				else if (code == OpCodes.Ldfld || code == OpCodes.Ldsfld)
+				{
+					FieldInfo field = Resolve(() => module.ResolveField(token));
+					if (field != null && (field.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(field.FieldType)))
+						next = new Lookup { Field = field };
+				}
+				else if (code == OpCodes.Ldstr)
+					next = new Lookup { Name = Resolve(() => module.ResolveString(token)) };
+				else if (code == OpCodes.Call || code == OpCodes.Callvirt)
+				{
+					MethodInfo called = Resolve(() => module.ResolveMethod(token)) as MethodInfo;
+					if (called != null && source != null)
+						next = called.Name == "GetChild" && number >= 0 ? source.Child(number.Value) : Called(called, source, found);
+				}
+				source = next;
+				number = pushed;
+				i += OperandSize(code, il, i);
+			}
+		}
+
+		/// <summary>What a call on the object (or with the string) of the stack gives, recording the look-up.</summary>
+		static Lookup Called(MethodInfo called, Lookup source, List<Lookup> found)
+		{
+			if (called.DeclaringType == typeof(GameObject) && source.Field == null && source.Name != null && called.IsStatic)
+			{
+				Lookup lookup = called.Name == "Find" ? new Lookup { Name = source.Name }
+					: called.Name == "FindWithTag" || called.Name == "FindGameObjectWithTag" ? new Lookup { Tag = source.Name } : null;
+				if (lookup != null)
+					found.Add(lookup);
+				return lookup;
+			}
+			if (source.Field == null && source.Tag == null && (source.Name == null || called.IsStatic))
+				return null;
+			if ((called.Name == "get_gameObject" || called.Name == "get_transform") && !called.IsStatic)
+				return source;
+			if ((called.Name == "GetComponent" || called.Name == "GetComponentInChildren") && called.IsGenericMethod && called.GetParameters().Length == 0)
+			{
+				Type component = called.GetGenericArguments()[0];
+				if (typeof(Component).IsAssignableFrom(component) && !component.IsAbstract && !component.ContainsGenericParameters)
+				{
+					Lookup lookup = source.Child(0);
+					lookup.Children.RemoveAt(lookup.Children.Count - 1);
+					lookup.Component = component;
+					found.Add(lookup);
+				}
+			}
+			else if (source.Children.Count > 0)
+				found.Add(source);
+			return null;
+		}
+
+		/// <summary>The local variable a ldloc or stloc names, or -1.</summary>
+		static int Local(OpCode code, byte[] il, int at)
+		{
+			if (!code.Name.StartsWith("ldloc") && !code.Name.StartsWith("stloc") || code == OpCodes.Ldloca || code == OpCodes.Ldloca_S)
+				return -1;
+			if (code.OperandType == OperandType.ShortInlineVar)
+				return il[at];
+			if (code.OperandType == OperandType.InlineVar)
+				return BitConverter.ToUInt16(il, at);
+			return code.Name[6] - '0';
+		}
+
+		static T Resolve<T>(Func<T> resolve) where T : class
+		{
+			try { return resolve(); }
+			catch (Exception) { return null; }
+		}
+
+		static int OperandSize(OpCode code, byte[] il, int at)
+		{
+			switch (code.OperandType)
+			{
+				case OperandType.InlineNone: return 0;
+				case OperandType.ShortInlineBrTarget:
+				case OperandType.ShortInlineI:
+				case OperandType.ShortInlineVar: return 1;
+				case OperandType.InlineVar: return 2;
+				case OperandType.InlineI8:
+				case OperandType.InlineR: return 8;
+				case OperandType.InlineSwitch: return 4 + 4 * BitConverter.ToInt32(il, at);
+				default: return 4;
+			}
+		}
+	}
+
+	public static partial class SceneBuilder
+	{
+		/// <summary>Gives the scene what the owner's code looks up (CodeLookups): the components it asks of the
+		/// objects its fields hold, and the objects it finds by name or tag, with theirs.</summary>
+		static void Furnish(Component owner, int depth, List<Component> built)
+		{
+			FillSlots(owner);
+			foreach (CodeLookups.Lookup lookup in CodeLookups.Of(owner.GetType()))
+			{
+				GameObject target;
+				if (lookup.Field != null)
+				{
+					if (!lookup.Field.DeclaringType.IsInstanceOfType(owner) || lookup.Field.IsStatic)
+						continue;
+					object value = lookup.Field.GetValue(owner);
+					target = value is GameObject gameObject ? gameObject : value is Component component && component != null ? component.gameObject : null;
+					if (target == null || target == owner.gameObject)
+						continue;
+				}
+				else if (lookup.Name != null)
+					target = GameObject.Find(lookup.Name) ?? Path(lookup.Name);
+				else
+				{
+					target = GameObject.FindWithTag(lookup.Tag);
+					if (target == null)
+					{
+						target = new GameObject(lookup.Tag);
+						target.tag = lookup.Tag;
+					}
+				}
+				foreach (int index in lookup.Children)
+				{
+					while (target.transform.childCount <= index)
+						Child("child" + target.transform.childCount, target.transform);
+					target = target.transform.GetChild(index).gameObject;
+				}
+				if (lookup.Component == null || target.GetComponent(lookup.Component) != null)
+					continue;
+				Component added = target.AddComponent(lookup.Component);
+				if (added != null && lookup.Component.Assembly == typeof(GameSetup).Assembly && depth < MaxDepth)
+				{
+					built.Add(added);
+					Wire(added, depth + 1, built);
+				}
+			}
+		}
+
+		/// <summary>Each empty slot of a serialized array of objects (sized by its declaration) gets an object.</summary>
+		static void FillSlots(Component owner)
+		{
+			for (Type type = owner.GetType(); type != null && type != typeof(MonoBehaviour); type = type.BaseType)
+				foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if (IsSerialized(field) && field.FieldType.IsArray && field.FieldType.GetArrayRank() == 1 && field.GetValue(owner) is Array slots)
+						for (int i = 0; i < slots.Length; i++)
+							if (IsNull(slots.GetValue(i)) && MakeValue(field.FieldType.GetElementType(), field.Name + i, owner.transform, MaxDepth - 1, new List<Component>()) is object value)
+								slots.SetValue(value, i);
+		}
+
+		/// <summary>An object at the scene's root found by a path of names.</summary>
+		static GameObject Path(string path)
+		{
+			Transform parent = null;
+			foreach (string name in path.Trim('/').Split('/'))
+			{
+				Transform child = parent == null ? GameObject.Find(name)?.transform : parent.Find(name);
+				if (child == null)
+				{
+					child = new GameObject(name).transform;
+					child.SetParent(parent, false);
+				}
+				parent = child;
+			}
+			return parent.gameObject;
+		}
+	}
+}
