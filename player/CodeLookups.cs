@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Reflection.Emit;
 using UnityEngine;
@@ -19,12 +20,14 @@ namespace Galrevia.Player
 			public FieldInfo Field;   // the object is the one this field holds, or
 			public string Name;       // the object found by this name, or
 			public string Tag;        // the object found by this tag;
+			public bool Self;         // the owner's own object, or
+			public bool Elements;     // (each object of the array the field holds)
 			public List<int> Children = new List<int>();   // then the child at each index of this path;
 			public Type Component;    // the component asked of it (null: the object alone).
 
 			public Lookup Child(int index)
 			{
-				Lookup child = new Lookup { Field = Field, Name = Name, Tag = Tag };
+				Lookup child = new Lookup { Self = Self, Field = Field, Name = Name, Tag = Tag, Elements = Elements };
 				child.Children.AddRange(Children);
 				child.Children.Add(index);
 				return child;
@@ -77,6 +80,8 @@ namespace Galrevia.Player
 			Lookup source = null;   // what the last instructions put on the stack, if it is an object of the scene
 			int? number = null;     // the constant pushed after it
 			Dictionary<int, Lookup> locals = new Dictionary<int, Lookup>();
+			Lookup array = null;    // an array field loaded just before, whose element an ldelem may take
+			int sinceArray = 0;
 			for (int i = 0; i < il.Length; )
 			{
 				short value = il[i] == 0xFE && i + 1 < il.Length ? (short)(0xFE00 | il[i + 1]) : il[i];
@@ -87,7 +92,9 @@ namespace Galrevia.Player
 				Lookup next = null;
 				int? pushed = null;
 				int local = Local(code, il, i);
-				if (local >= 0 && code.Name.StartsWith("stloc"))
+				if (code == OpCodes.Ldelem_Ref && array != null && sinceArray <= 4)
+					next = new Lookup { Field = array.Field, Elements = true };
+				else if (local >= 0 && code.Name.StartsWith("stloc"))
 					locals[local] = source;
 				else if (local >= 0)
 					locals.TryGetValue(local, out next);
@@ -96,11 +103,20 @@ namespace Galrevia.Player
 					pushed = code == OpCodes.Ldc_I4_S ? (sbyte)il[i] : code == OpCodes.Ldc_I4 ? token : code == OpCodes.Ldc_I4_M1 ? -1 : code.Name[7] - '0';
 					next = source;
 				}
+				else if (code == OpCodes.Ldarg_0 && !method.IsStatic && !method.DeclaringType.IsNested)
+					next = new Lookup { Self = true };
 				else if (code == OpCodes.Ldfld || code == OpCodes.Ldsfld)
 				{
 					FieldInfo field = Resolve(() => module.ResolveField(token));
-					if (field != null && (field.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(field.FieldType)))
+					if (field != null && field.Name == "<>4__this")
+						next = new Lookup { Self = true };
+					else if (field != null && (field.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(field.FieldType)))
 						next = new Lookup { Field = field };
+					else if (field != null && field.FieldType.IsArray && (field.FieldType.GetElementType() == typeof(GameObject) || typeof(Component).IsAssignableFrom(field.FieldType.GetElementType())))
+					{
+						array = new Lookup { Field = field };
+						sinceArray = 0;
+					}
 				}
 				else if (code == OpCodes.Ldstr)
 					next = new Lookup { Name = Resolve(() => module.ResolveString(token)) };
@@ -112,6 +128,7 @@ namespace Galrevia.Player
 				}
 				source = next;
 				number = pushed;
+				sinceArray++;
 				i += OperandSize(code, il, i);
 			}
 		}
@@ -127,14 +144,18 @@ namespace Galrevia.Player
 					found.Add(lookup);
 				return lookup;
 			}
-			if (source.Field == null && source.Tag == null && (source.Name == null || called.IsStatic))
+			if (!source.Self && source.Field == null && source.Tag == null && (source.Name == null || called.IsStatic))
+				return null;
+			if (source.Self && called.Name != "GetComponent" && called.Name != "get_gameObject" && called.Name != "get_transform")
 				return null;
 			if ((called.Name == "get_gameObject" || called.Name == "get_transform") && !called.IsStatic)
 				return source;
 			if ((called.Name == "GetComponent" || called.Name == "GetComponentInChildren") && called.IsGenericMethod && called.GetParameters().Length == 0)
 			{
 				Type component = called.GetGenericArguments()[0];
-				if (typeof(Component).IsAssignableFrom(component) && !component.IsAbstract && !component.ContainsGenericParameters)
+				if (component.IsAbstract)
+					component = Array.Find(component.Assembly.GetTypes().OrderBy(t => t.Name).ToArray(), t => component.IsAssignableFrom(t) && !t.IsAbstract && !t.ContainsGenericParameters);
+				if (component != null && typeof(Component).IsAssignableFrom(component) && !component.ContainsGenericParameters)
 				{
 					Lookup lookup = source.Child(0);
 					lookup.Children.RemoveAt(lookup.Children.Count - 1);
@@ -186,47 +207,66 @@ namespace Galrevia.Player
 	{
 		/// <summary>Gives the scene what the owner's code looks up (CodeLookups): the components it asks of the
 		/// objects its fields hold, and the objects it finds by name or tag, with theirs.</summary>
+		/// <summary>Gives the scene what the owner's code looks up again, once a test has sized its arrays as the
+		/// game's scene holds them.</summary>
+		public static void Furnish(Component owner)
+		{
+			Furnish(owner, 0, new List<Component> { owner });
+		}
+
 		static void Furnish(Component owner, int depth, List<Component> built)
 		{
 			FillSlots(owner);
+			PlanetID(owner);
 			foreach (CodeLookups.Lookup lookup in CodeLookups.Of(owner.GetType()))
 			{
-				GameObject target;
-				if (lookup.Field != null)
-				{
-					if (!lookup.Field.DeclaringType.IsInstanceOfType(owner) || lookup.Field.IsStatic)
-						continue;
-					object value = lookup.Field.GetValue(owner);
-					target = value is GameObject gameObject ? gameObject : value is Component component && component != null ? component.gameObject : null;
-					if (target == null || target == owner.gameObject)
-						continue;
-				}
-				else if (lookup.Name != null)
-					target = GameObject.Find(lookup.Name) ?? Path(lookup.Name);
-				else
-				{
-					target = GameObject.FindWithTag(lookup.Tag);
-					if (target == null)
-					{
-						target = new GameObject(lookup.Tag);
-						target.tag = lookup.Tag;
-					}
-				}
-				foreach (int index in lookup.Children)
-				{
-					while (target.transform.childCount <= index)
-						Child("child" + target.transform.childCount, target.transform);
-					target = target.transform.GetChild(index).gameObject;
-				}
-				if (lookup.Component == null || target.GetComponent(lookup.Component) != null)
-					continue;
-				Component added = target.AddComponent(lookup.Component);
-				if (added != null && lookup.Component.Assembly == typeof(GameSetup).Assembly && depth < MaxDepth)
-				{
-					built.Add(added);
-					Wire(added, depth + 1, built);
-				}
+				if (lookup.Self)
+					Furnish(owner, lookup, owner.gameObject, depth, built);
+				else if (lookup.Field == null || !lookup.Field.DeclaringType.IsInstanceOfType(owner) || lookup.Field.IsStatic)
+					Furnish(owner, lookup, null, depth, built);
+				else if (!lookup.Elements)
+					Furnish(owner, lookup, lookup.Field.GetValue(owner), depth, built);
+				else if (lookup.Field.GetValue(owner) is Array objects)
+					foreach (object element in objects)
+						Furnish(owner, lookup, element, depth, built);
 			}
+		}
+
+		static void Furnish(Component owner, CodeLookups.Lookup lookup, object value, int depth, List<Component> built)
+		{
+			GameObject target = value is GameObject gameObject ? gameObject : value is Component component && component != null ? component.gameObject : null;
+			if (lookup.Field != null && (target == null || target == owner.gameObject))
+				return;
+			if (lookup.Name != null)
+				target = GameObject.Find(lookup.Name) ?? Path(lookup.Name);
+			else if (lookup.Tag != null && (target = GameObject.FindWithTag(lookup.Tag)) == null)
+			{
+				target = new GameObject(lookup.Tag);
+				target.tag = lookup.Tag;
+			}
+			foreach (int index in lookup.Children)
+			{
+				while (target.transform.childCount <= index)
+					Child("child" + target.transform.childCount, target.transform);
+				target = target.transform.GetChild(index).gameObject;
+			}
+			if (lookup.Component == null || target.GetComponent(lookup.Component) != null)
+				return;
+			Component added = target.AddComponent(lookup.Component);
+			if (added != null && lookup.Component.Assembly == typeof(GameSetup).Assembly && depth < MaxDepth)
+			{
+				built.Add(added);
+				Wire(added, depth + 1, built);
+			}
+		}
+
+		/// <summary>A game's planet id left empty in the scene is the number its class name gives (GameManagerP120: 120).</summary>
+		static void PlanetID(Component owner)
+		{
+			FieldInfo field = owner.GetType().GetField("planetID");
+			System.Text.RegularExpressions.Match number = System.Text.RegularExpressions.Regex.Match(owner.GetType().Name, "P(\\d+)");
+			if (field != null && field.FieldType == typeof(string) && string.IsNullOrEmpty((string)field.GetValue(owner)) && number.Success)
+				field.SetValue(owner, int.Parse(number.Groups[1].Value).ToString());
 		}
 
 		/// <summary>Each empty slot of a serialized array of objects (sized by its declaration) gets an object.</summary>

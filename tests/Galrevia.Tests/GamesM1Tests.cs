@@ -1,3 +1,4 @@
+using System.Linq;
 using Galrevia.Tests.Support;
 using UnityEngine;
 using Xunit;
@@ -71,6 +72,38 @@ namespace Galrevia.Tests
 			game.BackMenuFromCreditFunction();
 			Assert.True(game.menuPanel.activeSelf);
 			Assert.False(game.creditPanel.activeSelf);
+		}
+	
+		[Fact]
+		public void CellCloningJudgesTheClonesAndPostsTheResult()
+		{
+			string question = "{\"id\":\"7\",\"answer\":\"2\",\"option_rows\":1,\"option_columns\":2,\"option_boxes\":2}";
+			using (LocalServer server = M1Games.Serve("120", "[" + string.Join(",", Enumerable.Repeat(question, 5)) + "]"))
+			{
+				GameManagerP120 game = M1Games.Open<GameManagerP120>(false);
+				M1Games.Size(game, 5, "questionSetArr", "fliesArr", "fliesSlotArr", "numberSelectionArr", "posColumnArr");
+				EngineLoop.RunUntil(() => game.panel_TutorialConfirm.activeSelf, 5f);
+				game.Panel_ToGame();
+				EngineLoop.Run(2f);
+				PanelFeedbackScript feedback = M1Games.HiddenCards(game.panelFeedbackCard.GetComponent<PanelFeedbackScript>());
+				game.submitAnswer("2");
+				Assert.True(EngineLoop.RunUntil(() => M1Games.Text(game.lblUserScore) == "1000", 15f));
+				Assert.True(feedback.correctCard.activeSelf);
+				EngineLoop.Run(5f);
+				game.submitAnswer("1");
+				Assert.True(EngineLoop.RunUntil(() => feedback.wrongCard.activeSelf, 15f));
+				Assert.Equal("2", M1Games.Text(game.lblStepThreeCounter));
+				for (int i = 0; i < 3; i++)
+				{
+					EngineLoop.Run(i == 0 ? 7f : 15f);
+					game.submitAnswer("2");
+				}
+				string result = M1Games.PostedResult(server, "120", 30f);
+				Assert.Contains("\"score\":\"19247\"", result);
+				Assert.Contains("\"answer\":\"1\",\"correct\":\"0\"", result);
+				Assert.True(game.panelResultPage.activeSelf);
+				Assert.False(game.panelGame.activeSelf);
+			}
 		}
 	}
 }
