@@ -82,7 +82,7 @@ namespace Galrevia.Tests
 			{
 				GameManagerP120 game = M1Games.Open<GameManagerP120>(false);
 				M1Games.Size(game, 5, "questionSetArr", "fliesArr", "fliesSlotArr", "numberSelectionArr", "posColumnArr");
-				EngineLoop.RunUntil(() => game.panel_TutorialConfirm.activeSelf, 5f);
+				M1Games.Loaded(game.panelLoading);
 				game.Panel_ToGame();
 				EngineLoop.Run(2f);
 				PanelFeedbackScript feedback = M1Games.HiddenCards(game.panelFeedbackCard.GetComponent<PanelFeedbackScript>());
@@ -103,6 +103,47 @@ namespace Galrevia.Tests
 				Assert.Contains("\"answer\":\"1\",\"correct\":\"0\"", result);
 				Assert.True(game.panelResultPage.activeSelf);
 				Assert.False(game.panelGame.activeSelf);
+			}
+		}
+	
+		[Fact]
+		public void NumberLineUfoRescuesAtTheRightDistance()
+		{
+			string question = "{\"id\":\"3\",\"question\":\"Fly 3\",\"option_from\":\"0\",\"option_until_total\":10,\"answer\":\"3\",\"ruler_type\":\"1\"}";
+			using (LocalServer server = M1Games.Serve("18", "[" + string.Join(",", Enumerable.Repeat(question, 5)) + "]"))
+			{
+				GameManagerP18 game = M1Games.Open<GameManagerP18>(false, 0f);
+				game.totalGameTime = 60f;
+				Scene.Set(game, "gameTime", 60f);
+				game.endPoint.transform.localPosition = new Vector3(1000f, 0f, 0f);
+				M1Games.Loaded(game.panelLoading);
+				game.Panel_ToGame();
+				Assert.Equal("Fly 3 from 0", M1Games.Text(game.lblQuestion));
+				PanelFeedbackScript feedback = M1Games.HiddenCards(game.panelFeedback2.GetComponent<PanelFeedbackScript>());
+				void Fly(float x)
+				{
+					game.distancePoint.transform.localPosition = new Vector3(x, 0f, 0f);
+					game.adjustUFO();
+					EngineLoop.Run(0.3f);
+					game.submitAnswer();
+				}
+				Fly(310f);
+				Assert.Equal(300f, game.ufo.transform.localPosition.x);
+				Assert.True(EngineLoop.RunUntil(() => feedback.correctCard.activeSelf, 10f));
+				Assert.True(EngineLoop.RunUntil(() => M1Games.Text(game.lblUserScore) == "1000", 5f));
+				EngineLoop.Run(1f);
+				Fly(520f);
+				Assert.True(EngineLoop.RunUntil(() => feedback.wrongCard.activeSelf, 10f));
+				EngineLoop.Run(4f);
+				for (int i = 0; i < 3; i++)
+				{
+					Fly(290f);
+					EngineLoop.Run(9f);
+				}
+				string result = M1Games.PostedResult(server, "18", 10f);
+				Assert.Contains("\"answer\":\"5\",\"correct\":\"0\"", result);
+				Assert.Equal("4000", M1Games.Text(game.lblUserScore));
+				Assert.True(game.panelResultPage.activeSelf);
 			}
 		}
 	}

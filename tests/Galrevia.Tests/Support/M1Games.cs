@@ -6,13 +6,19 @@ namespace Galrevia.Tests.Support
 	/// <summary>Opens a game of group M1 (its own manager) in its scene, as the player does, and reads what it shows.</summary>
 	public static class M1Games
 	{
-		public static T Open<T>(bool fresh = true) where T : Component
+		public static T Open<T>(bool fresh = true, float seconds = 0.1f) where T : Component
 		{
 			if (fresh)
 				Scene.Fresh();
 			T game = SceneBuilder.Create<T>();
-			EngineLoop.Run(0.1f);
+			EngineLoop.Run(seconds);
 			return game;
+		}
+
+		/// <summary>Runs until the game has its questions: its loading panel is gone.</summary>
+		public static void Loaded(GameObject panelLoading)
+		{
+			Xunit.Assert.True(EngineLoop.RunUntil(() => !panelLoading.activeSelf, 10f));
 		}
 
 		/// <summary>The game's server on this machine: the planet's questions (the JSON of data.questions) for its
