@@ -26,7 +26,10 @@ namespace Galrevia.Player
 				Type type = SceneBuilder.FindType(name);
 				if (type == null)
 					throw new ArgumentException("No controller class named " + name);
-				SceneBuilder.Create(type);
+				if (SceneBuilder.IsGame(type))
+					SceneBuilder.OpenGame(type, type.Name.Contains("_AL"));
+				else
+					SceneBuilder.Create(type);
 				Console.WriteLine("Started: " + type.FullName);
 			}
 		}

@@ -1,0 +1,72 @@
+using System;
+using Galrevia.Player;
+using UnityEngine;
+
+namespace Galrevia.Tests.Support
+{
+	/// <summary>
+	/// A mini-game's scene opened through the player's SceneBuilder, and the steps every mini-game test takes:
+	/// the tutorial dialog box, running until the round starts or ends, the result page.
+	/// </summary>
+	public static class GameScene
+	{
+		/// <summary>Opens the game's scene; with questionsServed the game asks the server instead of its dummy set.</summary>
+		public static T Open<T>(bool adaptiveLearning = false, bool questionsServed = false) where T : Component
+		{
+			return (T)SceneBuilder.OpenGame(typeof(T), adaptiveLearning, questionsServed);
+		}
+
+		public static GameManager_ZapZapMath.GameStatus Status(GameManager_ZapZapMath game)
+		{
+			return Scene.Get<GameManager_ZapZapMath.GameStatus>(game, "currentGameStatus");
+		}
+
+		/// <summary>Waits for the tutorial dialog box, then answers it with its No (skip) or Yes (play the tutorial) button.</summary>
+		public static ConfirmationDialogBox AnswerTutorialDialog(bool playTutorial, float maxSeconds = 10f)
+		{
+			GameObject dialog = UiManager_ZapZapMath.Instance.GetTutorialDialogBox();
+			if (!EngineLoop.RunUntil(() => dialog.activeSelf, maxSeconds))
+				throw new TimeoutException("The tutorial dialog box was not shown.");
+			ConfirmationDialogBox box = dialog.GetComponent<ConfirmationDialogBox>();
+			if (playTutorial)
+				box.ClickYes();
+			else
+				box.ClickNo();
+			return box;
+		}
+
+		public static void SkipTutorial(float maxSeconds = 10f)
+		{
+			AnswerTutorialDialog(false, maxSeconds);
+		}
+
+		public static void PassTutorial(float maxSeconds = 10f)
+		{
+			AnswerTutorialDialog(true, maxSeconds);
+		}
+
+		public static bool RunUntilStarted(GameManager_ZapZapMath game, float maxSeconds = 10f)
+		{
+			return EngineLoop.RunUntil(() => Status(game) == GameManager_ZapZapMath.GameStatus.GAME_STARTED, maxSeconds);
+		}
+
+		public static bool RunToEnd(GameManager_ZapZapMath game, float maxSeconds = 300f)
+		{
+			return EngineLoop.RunUntil(() => Status(game) == GameManager_ZapZapMath.GameStatus.GAME_ENDED, maxSeconds);
+		}
+
+		/// <summary>The normal result page once it is shown (null until then).</summary>
+		public static ResultPageScript_Normal ResultPage()
+		{
+			ResultPageScript_Normal page = UnityEngine.Object.FindObjectOfType<ResultPageScript_Normal>();
+			return page != null && page.gameObject.activeInHierarchy ? page : null;
+		}
+
+		/// <summary>Runs until the normal result page is shown.</summary>
+		public static ResultPageScript_Normal RunUntilResultPage(float maxSeconds = 10f)
+		{
+			EngineLoop.RunUntil(() => ResultPage() != null, maxSeconds);
+			return ResultPage();
+		}
+	}
+}
