@@ -122,6 +122,12 @@ namespace UnityEngine
             get { return EngineSettings.IsDebugBuild; }
         }
 
+        // Stand-in only: a test of the debug panel runs as a development build (EngineLoop.Reset sets it back).
+        public static void SetDebugBuild(bool value)
+        {
+            EngineSettings.IsDebugBuild = value;
+        }
+
         public static void Log(object message)
         {
             s_Logger.Log(LogType.Log, message);

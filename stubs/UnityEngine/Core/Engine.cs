@@ -271,7 +271,7 @@ namespace UnityEngine
 
         // As the engine's serializer leaves a new component: its serialized arrays, lists and
         // serializable objects (UnityEvent, the game's [Serializable] classes) are empty, never null.
-        static void InitSerializedFields(Component c)
+        internal static void InitSerializedFields(Component c)
         {
             for (Type t = c.GetType(); !IsEngineBase(t); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))

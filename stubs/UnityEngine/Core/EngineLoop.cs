@@ -90,6 +90,7 @@ namespace UnityEngine
             Engine.DestroyAll();
             SceneManager.ResetAll();
             Resources.ClearCache();
+            EngineSettings.IsDebugBuild = false;
             Time.s_Time = 0;
             Time.s_Unscaled = 0;
             Time.s_Realtime = 0;
