@@ -10,9 +10,11 @@ namespace Galrevia.Tests
 	public class ResourcesTests
 	{
 		// Each prefab with the component its callers get from it.
-		static readonly Dictionary<string, string> Components = new Dictionary<string, string>
+		static readonly Dictionary<string, System.Type> Components = new Dictionary<string, System.Type>
 		{
-			{ "Prefabs/Blocker", "UIPanel" },
+			{ "Prefabs/Blocker", typeof(UIPanel) },
+			{ "Prefabs/Panel_ResultPage_Normal", typeof(ResultPageScript_Normal) },
+			{ "Prefabs/Panel_ResultPage_Quiz", typeof(ResultPageScript_Quiz) },
 		};
 
 		[Fact]
@@ -24,9 +26,13 @@ namespace Galrevia.Tests
 				string path = Path.GetRelativePath(root, file).Replace('\\', '/').Replace(".prefab", "");
 				Scene.Fresh();
 				GameObject uiRoot = new GameObject("UI Root", typeof(UIRoot));
-				uiRoot.AddComponent<Camera>().tag = "NGUICamera";
+				GameObject camera = new GameObject("Camera", typeof(Camera), typeof(UICamera));
+				camera.tag = "NGUICamera";
+				camera.transform.SetParent(uiRoot.transform, false);
 				GameObject view = Object.Instantiate(Resources.Load(path)) as GameObject;
 				view.transform.SetParent(uiRoot.transform, false);
+				// Views the code shows later are saved hidden.
+				view.SetActive(true);
 				EngineLoop.RunFrames(2);
 				Assert.True(view.GetComponent(Components[path]) != null, path);
 				Assert.True(EngineLoop.ExceptionCount == 0, path);
