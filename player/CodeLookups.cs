@@ -217,7 +217,6 @@ namespace Galrevia.Player
 		static void Furnish(Component owner, int depth, List<Component> built)
 		{
 			FillSlots(owner);
-			PlanetID(owner);
 			foreach (CodeLookups.Lookup lookup in CodeLookups.Of(owner.GetType()))
 			{
 				if (lookup.Self)
@@ -258,15 +257,6 @@ namespace Galrevia.Player
 				built.Add(added);
 				Wire(added, depth + 1, built);
 			}
-		}
-
-		/// <summary>A game's planet id left empty in the scene is the number its class name gives (GameManagerP120: 120).</summary>
-		static void PlanetID(Component owner)
-		{
-			FieldInfo field = owner.GetType().GetField("planetID");
-			System.Text.RegularExpressions.Match number = System.Text.RegularExpressions.Regex.Match(owner.GetType().Name, "P(\\d+)");
-			if (field != null && field.FieldType == typeof(string) && string.IsNullOrEmpty((string)field.GetValue(owner)) && number.Success)
-				field.SetValue(owner, int.Parse(number.Groups[1].Value).ToString());
 		}
 
 		/// <summary>Each empty slot of a serialized array of objects (sized by its declaration) gets an object.</summary>

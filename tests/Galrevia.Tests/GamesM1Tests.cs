@@ -101,8 +101,8 @@ namespace Galrevia.Tests
 				string result = M1Games.PostedResult(server, "120", 30f);
 				Assert.Contains("\"score\":\"19247\"", result);
 				Assert.Contains("\"answer\":\"1\",\"correct\":\"0\"", result);
-				Assert.True(game.panelResultPage.activeSelf);
 				Assert.False(game.panelGame.activeSelf);
+				M1Games.ResultPageShows("19247", "80%");
 			}
 		}
 	
@@ -143,7 +143,7 @@ namespace Galrevia.Tests
 				string result = M1Games.PostedResult(server, "18", 10f);
 				Assert.Contains("\"answer\":\"5\",\"correct\":\"0\"", result);
 				Assert.Equal("4000", M1Games.Text(game.lblUserScore));
-				Assert.True(game.panelResultPage.activeSelf);
+				M1Games.ResultPageShows("0", "80%");
 			}
 		}
 	}

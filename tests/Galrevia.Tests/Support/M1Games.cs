@@ -10,7 +10,7 @@ namespace Galrevia.Tests.Support
 		{
 			if (fresh)
 				Scene.Fresh();
-			T game = SceneBuilder.Create<T>();
+			T game = GameScene.Open<T>();
 			EngineLoop.Run(seconds);
 			return game;
 		}
@@ -41,6 +41,16 @@ namespace Galrevia.Tests.Support
 			Xunit.Assert.NotNull(post);
 			string field = post.Body.Split('&')[0];
 			return System.Uri.UnescapeDataString(field.Substring(field.IndexOf('=') + 1).Replace('+', ' '));
+		}
+
+		/// <summary>Runs until the result page is shown and has counted up to the game's result.</summary>
+		public static void ResultPageShows(string score, string accuracy)
+		{
+			ResultPageScript_Normal page = GameScene.RunUntilResultPage();
+			Xunit.Assert.NotNull(page);
+			EngineLoop.RunUntil(() => page.lblScore.text == score && page.lblAccuracy.text == accuracy, 10f);
+			Xunit.Assert.Equal(score, page.lblScore.text);
+			Xunit.Assert.Equal(accuracy, page.lblAccuracy.text);
 		}
 
 		/// <summary>Gives an array field of the scene's objects as many objects as the scene holds.</summary>
