@@ -25,9 +25,9 @@ namespace Galrevia.Tests.Support
 		public static ConfirmationDialogBox AnswerTutorialDialog(bool playTutorial, float maxSeconds = 10f)
 		{
 			GameObject dialog = UiManager_ZapZapMath.Instance.GetTutorialDialogBox();
-			if (!EngineLoop.RunUntil(() => dialog.activeSelf, maxSeconds))
-				throw new TimeoutException("The tutorial dialog box was not shown.");
 			ConfirmationDialogBox box = dialog.GetComponent<ConfirmationDialogBox>();
+			if (!EngineLoop.RunUntil(() => dialog.activeSelf && box.onNoCallback != null, maxSeconds))
+				throw new TimeoutException("The tutorial dialog box was not shown.");
 			if (playTutorial)
 				box.ClickYes();
 			else

@@ -1,0 +1,96 @@
+using System.Collections.Specialized;
+using System.Linq;
+using System.Web;
+using Galrevia.Tests.Support;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Galrevia.Tests
+{
+	[Collection("engine")]
+	public class FrameTests
+	{
+		/// <summary>The question reply of game/play/{id}, as GameManager_Example's DeserializeObjectFromJson reads it.</summary>
+		const string Questions = "{\"status\":\"success\",\"data\":{"
+			+ "\"planet\":{\"id\":\"18\",\"name\":\"Number Line\"},\"status\":{\"star\":\"0\",\"difficulty\":\"2\",\"top_score\":\"0\"},"
+			+ "\"coin_rewards\":{\"game_pass\":10},\"planet_top_score\":[{\"score\":\"9000\"}],\"questions\":["
+			+ "{\"id\":\"q1\",\"question\":\"7\",\"answer\":\"7\",\"option_from\":\"0\",\"option_until_total\":10,\"ruler_type\":\"1\",\"difficulty\":\"2\"},"
+			+ "{\"id\":\"q2\",\"question\":\"2\",\"answer\":\"2\",\"option_from\":\"0\",\"option_until_total\":10,\"ruler_type\":\"1\",\"difficulty\":\"2\"},"
+			+ "{\"id\":\"q3\",\"question\":\"5\",\"answer\":\"5\",\"option_from\":\"0\",\"option_until_total\":10,\"ruler_type\":\"1\",\"difficulty\":\"2\"},"
+			+ "{\"id\":\"q4\",\"question\":\"3\",\"answer\":\"3\",\"option_from\":\"0\",\"option_until_total\":10,\"ruler_type\":\"1\",\"difficulty\":\"2\"},"
+			+ "{\"id\":\"q5\",\"question\":\"9\",\"answer\":\"9\",\"option_from\":\"0\",\"option_until_total\":10,\"ruler_type\":\"1\",\"difficulty\":\"2\"}]}}";
+
+		static string Answer(LocalServer.Request request)
+		{
+			return request.Method == "GET" && request.Path.Contains("/game/play/") ? Questions : "{\"status\":\"success\"}";
+		}
+
+		/// <summary>Drags the saucer to a mark of the number line (the drag's end calls adjustUFO) and taps submit.</summary>
+		static void AnswerWith(GameManager_Example game, int mark)
+		{
+			game.distancePoint.transform.localPosition = new Vector3(-400f + mark * 80f, 0f, 0f);
+			game.adjustUFO();
+			EngineLoop.Run(0.5f);
+			game.SubmitAnswer();
+		}
+
+		[Fact]
+		public void ServedQuestionsAreAnsweredPausedTimedOutPostedAndShownOnTheResultPage()
+		{
+			using (LocalServer server = new LocalServer(Answer))
+			{
+				Scene.Fresh();
+				GameSetting.ChangeDomainName(server.Url);
+				GameManager_Example game = GameScene.Open<GameManager_Example>(questionsServed: true);
+				game.startPoint.transform.localPosition = new Vector3(-400f, 0f, 0f);
+				game.endPoint.transform.localPosition = new Vector3(400f, 0f, 0f);
+				GameScene.SkipTutorial();
+				Assert.True(GameScene.RunUntilStarted(game));
+				Assert.Equal("7 from 0", game.lblQuestion.GetComponent<UILabel>().text);
+
+				ProgressBar progressBar = Object.FindObjectOfType<ProgressBar>();
+				PanelFeedbackScript feedback = Object.FindObjectOfType<PanelFeedbackScript>();
+				AnswerWith(game, 7);
+				Assert.True(EngineLoop.RunUntil(() => feedback.correctCard.activeSelf, 10f));
+				EngineLoop.Run(5f);
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				Assert.Same(progressBar.correctAnsSprite, progressBar.resultObjSlots[0].GetComponent<UI2DSprite>().sprite2D);
+				Assert.Same(progressBar.highlightedCover, progressBar.coverSpriteSlots[1].sprite2D);
+				Assert.Equal("2 from 0", game.lblQuestion.GetComponent<UILabel>().text);
+
+				AnswerWith(game, 6);
+				Assert.True(EngineLoop.RunUntil(() => feedback.wrongCard.activeSelf, 10f));
+				EngineLoop.Run(5f);
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				Assert.Same(progressBar.IncorrectAnsSprite, progressBar.resultObjSlots[1].GetComponent<UI2DSprite>().sprite2D);
+
+				PanelPauseMenuScript pauseMenu = UiManager_ZapZapMath.Instance.GetPauseMenuPanel();
+				UI2DSprite timer = game.fillTimer.GetComponent<UI2DSprite>();
+				pauseMenu.PauseGame();
+				float fill = timer.fillAmount;
+				EngineLoop.RunFrames(100);
+				Assert.Equal(0f, Time.timeScale);
+				Assert.Equal(fill, timer.fillAmount);
+				Assert.Equal(Vector3.one, pauseMenu.transform.localScale);
+				pauseMenu.ClickToResume();
+				EngineLoop.Run(1f);
+				Assert.True(timer.fillAmount < fill);
+
+				Assert.True(GameScene.RunToEnd(game));
+				ResultPageScript_Normal page = GameScene.RunUntilResultPage();
+				Assert.True(EngineLoop.RunUntil(() => page.lblScore.text == "1075", 10f));
+				Assert.Equal("20%", page.lblAccuracy.text);
+				Assert.Equal("Beginner", page.lblRank.text);
+
+				LocalServer.Request post = server.Requests.Single(r => r.Path.EndsWith("/game/play/18/result"));
+				NameValueCollection form = HttpUtility.ParseQueryString(post.Body);
+				Assert.Equal(GameUtilZap.GetPostResultHash(form["game_result"], form["random"]), form["hash"]);
+				JObject result = JObject.Parse(form["game_result"]);
+				Assert.Equal("1075", (string)result["score"]);
+				Assert.Equal(new[] { "1", "0", "0", "0", "0" }, result["answers"].Select(a => (string)a["correct"]));
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+	}
+}
