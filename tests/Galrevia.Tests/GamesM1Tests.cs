@@ -143,7 +143,7 @@ namespace Galrevia.Tests
 				string result = M1Games.PostedResult(server, "18", 10f);
 				Assert.Contains("\"answer\":\"5\",\"correct\":\"0\"", result);
 				Assert.Equal("4000", M1Games.Text(game.lblUserScore));
-				M1Games.ResultPageShows("0", "80%");
+				M1Games.ResultPageShows("21630", "80%");
 			}
 		}
 	}

@@ -26,7 +26,7 @@ namespace Galrevia.Tests.Support
 		public static LocalServer Serve(string planetID, string questions)
 		{
 			string reply = "{\"status\":\"success\",\"data\":{\"planet\":{\"id\":\"" + planetID + "\"},\"status\":{\"difficulty\":\"2\"},"
-				+ "\"planet_top_score\":[],\"questions\":" + questions + "}}";
+				+ "\"planet_top_score\":[{\"score\":5000}],\"questions\":" + questions + "}}";
 			LocalServer server = new LocalServer(request => request.Path.EndsWith("game/play/" + planetID) ? reply : "{\"status\":\"success\"}");
 			Scene.Fresh();
 			GameSetting.ChangeDomainName(server.Url);
