@@ -22,6 +22,7 @@ namespace Galrevia.Player
 			public string Tag;        // the object found by this tag;
 			public bool Self;         // the owner's own object, or
 			public bool Elements;     // (each object of the array the field holds)
+			public int Length;        // the array holds at least this many (it is read at a fixed index)
 			public List<int> Children = new List<int>();   // then the child at each index of this path;
 			public Type Component;    // the component asked of it (null: the object alone).
 
@@ -82,6 +83,7 @@ namespace Galrevia.Player
 			Dictionary<int, Lookup> locals = new Dictionary<int, Lookup>();
 			Lookup array = null;    // an array field loaded just before, whose element an ldelem may take
 			int sinceArray = 0;
+			int? constant = null;   // the value the last instruction pushed, if it was a constant
 			for (int i = 0; i < il.Length; )
 			{
 				short value = il[i] == 0xFE && i + 1 < il.Length ? (short)(0xFE00 | il[i + 1]) : il[i];
@@ -93,7 +95,11 @@ namespace Galrevia.Player
 				int? pushed = null;
 				int local = Local(code, il, i);
 				if (code == OpCodes.Ldelem_Ref && array != null && sinceArray <= 4)
+				{
 					next = new Lookup { Field = array.Field, Elements = true };
+					if (constant >= 0)
+						found.Add(new Lookup { Field = array.Field, Elements = true, Length = constant.Value + 1 });
+				}
 				else if (local >= 0 && code.Name.StartsWith("stloc"))
 					locals[local] = source;
 				else if (local >= 0)
@@ -129,6 +135,7 @@ namespace Galrevia.Player
 				source = next;
 				number = pushed;
 				sinceArray++;
+				constant = !code.Name.StartsWith("ldc.i4") ? null : code == OpCodes.Ldc_I4_S ? (sbyte)il[i] : code == OpCodes.Ldc_I4 ? token : code == OpCodes.Ldc_I4_M1 ? -1 : code.Name[7] - '0';
 				i += OperandSize(code, il, i);
 			}
 		}
@@ -153,8 +160,10 @@ namespace Galrevia.Player
 			if ((called.Name == "GetComponent" || called.Name == "GetComponentInChildren") && called.IsGenericMethod && called.GetParameters().Length == 0)
 			{
 				Type component = called.GetGenericArguments()[0];
+				// An engine or library part asked by its base (UITweener) is one of its kinds; a game's base class is not guessed.
 				if (component.IsAbstract)
-					component = Array.Find(component.Assembly.GetTypes().OrderBy(t => t.Name).ToArray(), t => component.IsAssignableFrom(t) && !t.IsAbstract && !t.ContainsGenericParameters);
+					component = component.Assembly == typeof(GameSetup).Assembly ? null
+						: Array.Find(component.Assembly.GetTypes().OrderBy(t => t.Name).ToArray(), t => component.IsAssignableFrom(t) && !t.IsAbstract && !t.ContainsGenericParameters);
 				if (component != null && typeof(Component).IsAssignableFrom(component) && !component.ContainsGenericParameters)
 				{
 					Lookup lookup = source.Child(0);
@@ -216,6 +225,14 @@ namespace Galrevia.Player
 
 		static void Furnish(Component owner, int depth, List<Component> built)
 		{
+			foreach (CodeLookups.Lookup lookup in CodeLookups.Of(owner.GetType()))
+				if (lookup.Length > 0 && lookup.Field.DeclaringType.IsInstanceOfType(owner) && !lookup.Field.IsStatic
+					&& lookup.Field.GetValue(owner) is Array slots && slots.Length < lookup.Length)
+				{
+					Array sized = Array.CreateInstance(slots.GetType().GetElementType(), lookup.Length);
+					Array.Copy(slots, sized, slots.Length);
+					lookup.Field.SetValue(owner, sized);
+				}
 			FillSlots(owner);
 			foreach (CodeLookups.Lookup lookup in CodeLookups.Of(owner.GetType()))
 			{
