@@ -15,6 +15,15 @@ namespace Galrevia.Tests
 			{ "Prefabs/Blocker", typeof(UIPanel) },
 			{ "Prefabs/Panel_ResultPage_Normal", typeof(ResultPageScript_Normal) },
 			{ "Prefabs/Panel_ResultPage_Quiz", typeof(ResultPageScript_Quiz) },
+			{ "Prefabs/ContentForGUI", typeof(UIWidget) },
+			{ "Prefabs/Panel_InGameOfflineMessageBox", typeof(InGameOfflineMessageBox) },
+			{ "Prefabs/UiRoot_GameMessageBox", typeof(GameMessageBoxUiRoot) },
+			{ "Prefabs/Panel_InGameGetQuestionIssueMessageBox", typeof(InGameGetQuestionIssueMessageBox) },
+			{ "Prefabs/Panel_AdaptiveLearningResultPageForEnterprise", typeof(AdaptiveLearningResultPageForEnterprise) },
+			{ "Prefabs/Panel_AdaptiveLearningResultPageForEnterprise_v2", typeof(AdaptiveLearningResultPageForEnterprise) },
+			{ "Prefabs/GameMessageBox_Universal_Smart_2", typeof(GameMessageBox) },
+			{ "Prefabs/Panel_Debug", typeof(DebugController) },
+			{ "Prefabs/Panel_DifficultySelection", typeof(DifficultySelectorScript) },
 		};
 
 		[Fact]
