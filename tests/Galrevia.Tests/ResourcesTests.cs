@@ -24,6 +24,40 @@ namespace Galrevia.Tests
 			{ "Prefabs/GameMessageBox_Universal_Smart_2", typeof(GameMessageBox) },
 			{ "Prefabs/Panel_Debug", typeof(DebugController) },
 			{ "Prefabs/Panel_DifficultySelection", typeof(DifficultySelectorScript) },
+			{ "SceneTransitionV4", typeof(SceneTransitionV4) },
+			{ "DataManagerV4", typeof(GameSystemDataManagement_Data) },
+			{ "Prefabs/LoadingProgressBar", typeof(LoadingProgressBar) },
+			{ "Prefabs/AnimatedLessonTransition", typeof(AnimatedLessonTransition) },
+			{ "Prefabs/AnimatedLessonLoadingProgressBar", typeof(AnimatedLessonLoadingProgressBar) },
+			{ "Prefabs/AnimatedLessonErrorMessageBox", typeof(AnimatedLessonErrorMessageBox) },
+			{ "Prefabs/CoinRewardSystemIntro", typeof(UIPanel) },
+			{ "TableOfContents/TableOfContents_CCSS_ON", typeof(Transform) },
+			{ "TableOfContents/TableOfContents_KSSR", typeof(Transform) },
+			{ "singleStudentCard", typeof(SingleStudentCardScript) },
+			{ "Meat", typeof(TweenPosition) },
+			{ "Vege", typeof(TweenPosition) },
+			{ "Cheese", typeof(TweenPosition) },
+			{ "Grill", typeof(TweenPosition) },
+			{ "Ring", typeof(TweenPosition) },
+			{ "Egg", typeof(TweenPosition) },
+			{ "Sos", typeof(TweenPosition) },
+			{ "Bun_Top", typeof(UI2DSprite) },
+			{ "Prefabs/Canvas_OfflineMessageBox", typeof(OfflineWarningIndicator) },
+			{ "Prefabs/EventSystem", typeof(UnityEngine.EventSystems.EventSystem) },
+			{ "I2Languages", typeof(I2.Loc.LanguageSource) },
+			{ "Prefabs/Label_UpdatingFont", typeof(UILabel) },
+			{ "tapFx", typeof(UI2DSprite) },
+			{ "Prefabs/CoinRewardSystem_CheatCode", typeof(CoinRewardSystem_CheatCode) },
+			{ "Prefabs/Label_DontCloseTheApp", typeof(UIPanel) },
+			{ "Prefabs/Label_UpdatingPendingPurchase", typeof(UIPanel) },
+			{ "Prefabs/Camera_Background", typeof(Camera) },
+			{ "Prefabs/LanguagePopUp", typeof(EvraRa_LanguagePopUp) },
+			{ "Prefabs/AnnouncementBox_Universal", typeof(AnnouncementBox) },
+			{ "Prefabs/GameMessageBoxV2_UiRoot", typeof(UIRoot) },
+			{ "Prefabs/GameMessageBoxV2_Okay", typeof(GameMessageBoxV2) },
+			{ "Prefabs/GameMessageBoxV2_YesNo", typeof(GameMessageBoxV2) },
+			{ "Prefabs/MessageBoxForEvraRa_GeneralMessage_OK", typeof(MessageBoxForEvraRa) },
+			{ "Prefabs/MessageBoxForEvraRa_GeneralMessage_YesNo", typeof(MessageBoxForEvraRa) },
 		};
 
 		[Fact]
@@ -38,6 +72,7 @@ namespace Galrevia.Tests
 				GameObject camera = new GameObject("Camera", typeof(Camera), typeof(UICamera));
 				camera.tag = "NGUICamera";
 				camera.transform.SetParent(uiRoot.transform, false);
+				new GameObject("GameController").tag = "GameController";
 				GameObject view = Object.Instantiate(Resources.Load(path)) as GameObject;
 				view.transform.SetParent(uiRoot.transform, false);
 				// Views the code shows later are saved hidden.
