@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.IO;
+using Galrevia.Player;
 using Galrevia.Tests.Support;
+using Newtonsoft.Json;
 using UnityEngine;
 using Xunit;
 
@@ -81,6 +83,34 @@ namespace Galrevia.Tests
 				Assert.True(view.GetComponent(Components[path]) != null, path);
 				Assert.True(EngineLoop.ExceptionCount == 0, path);
 			}
+		}
+
+		[Fact]
+		public void EveryDataFileReadsThroughItsGamesParser()
+		{
+			Scene.Fresh();
+			foreach (TextAsset file in Resources.LoadAll<TextAsset>("localData/183"))
+				Assert.Equal(7, JsonConvert.DeserializeObject<P11_Event_GameManagerScript.JsonResponseP183>(file.text).data.questions.Count);
+			foreach (TextAsset file in Resources.LoadAll<TextAsset>("localData/0000"))
+				Assert.Equal("success", JsonConvert.DeserializeObject<JsonResponseP0000>(file.text).status);
+			foreach (TextAsset file in Resources.LoadAll<TextAsset>("localData/141"))
+				Assert.Equal(5, JsonConvert.DeserializeObject<JsonResponseP03_i>(file.text).data.questions.Count);
+			foreach (TextAsset file in Resources.LoadAll<TextAsset>("Hexcavation_Demo_119_Questions"))
+				Assert.Equal("success", JsonConvert.DeserializeObject<DemoMenuScript.JsonResponseP119_Demo_FullDetail>(file.text).status);
+			Assert.Equal("2", JsonConvert.DeserializeObject<JsonResponseP0000>(GameSetting.GetLocalData("0000", "2")).data.status.difficulty);
+
+			// GameManagerP03_1 reads the CSV in Start and shows a question with its image.
+			GameManagerP03_1 game = SceneBuilder.Create<GameManagerP03_1>();
+			game.btnTrue.AddComponent<BoxCollider2D>();
+			game.btnFalse.AddComponent<BoxCollider2D>();
+			game.imgQuestion.AddComponent<UITexture>();
+			game.progressBar.AddComponent<UISlider>();
+			game.lblQuestion.AddComponent<UILabel>();
+			EngineLoop.Run(1f);
+			Assert.Equal(8, Scene.Get<List<string[]>>(game, "csvConverted").Count);
+			Assert.EndsWith(".", game.lblQuestion.GetComponent<UILabel>().text);
+			Assert.Equal(1, game.imgQuestion.GetComponent<UITexture>().mainTexture.width);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 	}
 }
