@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Events.UnityEvent family, 0 to 4 arguments (engine not rebuilt): listeners added from code are kept and really called by Invoke; no persistent (inspector) listeners.
+// Stand-in for Unity's UnityEngine.Events.UnityEvent family, 0 to 4 arguments (engine not rebuilt): listeners added from code are kept and really called by Invoke; a UnityEvent's persistent calls (target and method, no argument) come with a prefab.
 using System;
 using System.Collections.Generic;
 
@@ -21,6 +21,24 @@ namespace UnityEngine.Events
             m_Calls.Add(call);
         }
 
+        // Calls set in the editor and saved with a prefab: a target and a method taking no argument.
+        [Serializable]
+        internal sealed class PersistentCall
+        {
+            public Object m_Target;
+            public string m_MethodName;
+        }
+
+        [SerializeField]
+        PersistentCall[] m_PersistentCalls = new PersistentCall[0];
+
+        protected void InvokePersistentCalls()
+        {
+            foreach (PersistentCall call in m_PersistentCalls)
+                if (call.m_Target != null)
+                    Engine.CallByName(call.m_Target, call.m_MethodName, null);
+        }
+
         // A copy, so a listener may add listeners while the event runs.
         protected Delegate[] GetCalls()
         {
@@ -35,6 +53,7 @@ namespace UnityEngine.Events
 
         public void Invoke()
         {
+            InvokePersistentCalls();
             foreach (Delegate call in GetCalls())
                 ((UnityAction)call)();
         }
