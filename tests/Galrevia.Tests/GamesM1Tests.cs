@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Galrevia.Tests.Support;
 using UnityEngine;
@@ -144,6 +145,38 @@ namespace Galrevia.Tests
 				Assert.Contains("\"answer\":\"5\",\"correct\":\"0\"", result);
 				Assert.Equal("4000", M1Games.Text(game.lblUserScore));
 				M1Games.ResultPageShows("21630", "80%");
+			}
+		}
+	
+		[Fact]
+		public void ShapeTrueOrFalseCardsComeFromTheBundledQuestionsAndFillTheProgressBar()
+		{
+			List<string> judged = new List<string>();
+			Application.LogCallback listen = (message, stackTrace, type) => { if (message == "Right" || message == "Wrong") judged.Add(message); };
+			Application.logMessageReceived += listen;
+			try
+			{
+				GameManagerP03_1 game = M1Games.Open<GameManagerP03_1>(true, 1f);
+				UISlider progress = game.progressBar.GetComponent<UISlider>();
+				for (int answer = 0; answer < 5; answer++)
+				{
+					Assert.Contains(M1Games.Text(game.lblQuestion), new[] { "This shape has 4 equal sides.", "Half of this circle is shaded.",
+						"This triangle has 4 corners.", "One third of the bar is shaded.", "The clock shows 3 o'clock." });
+					bool cardIsTrue = Scene.Get<string>(game, "currentAnswer") == "TRUE";
+					if (cardIsTrue != (answer != 1))
+						game.asnwerFalse();
+					else
+						game.answerTrue();
+					EngineLoop.Run(1f);
+				}
+				Assert.Equal(new[] { "Right", "Wrong", "Right", "Right", "Right" }, judged);
+				Assert.Equal(5, game.userAnswerCount);
+				Assert.InRange(progress.value, 0.95f, 1f);
+				Assert.NotNull(game.imgQuestion.GetComponent<UITexture>().mainTexture);
+			}
+			finally
+			{
+				Application.logMessageReceived -= listen;
 			}
 		}
 	}
