@@ -179,5 +179,33 @@ namespace Galrevia.Tests
 				Application.logMessageReceived -= listen;
 			}
 		}
+	
+		[Fact]
+		public void PictureTrueOrFalsePlaysTheBundledQuestionsWhenTheServerIsUnreachable()
+		{
+			Scene.Fresh();
+			GameSetting.ChangeDomainName("http://127.0.0.1:9/developers/api/");
+			GameManagerP03_i game = M1Games.Open<GameManagerP03_i>(false, 0f);
+			M1Games.Text(game.lblHighScore, "0");
+			M1Games.Loaded(game.panelLoading);
+			Assert.True(game.panelStory.activeSelf);
+			JsonResponseP03_i questions = Scene.Get<JsonResponseP03_i>(game, "sQuestions");
+			Assert.Equal("141", questions.data.planet.id);
+			PanelFeedbackScript feedback = M1Games.HiddenCards(game.panelFeedback.GetComponent<PanelFeedbackScript>());
+			for (int i = 0; i < 5; i++)
+			{
+				EngineLoop.Run(1f);
+				Assert.Equal(questions.data.questions[i].question, M1Games.Text(game.lblQuestion));
+				if ((questions.data.questions[i].answer == "TRUE") == (i != 1))
+					game.selectTrue();
+				else
+					game.selectFalse();
+				EngineLoop.Run(0.5f);
+				Assert.True(i == 1 ? feedback.wrongCard.activeSelf : feedback.correctCard.activeSelf);
+				EngineLoop.Run(1.6f);
+				Assert.Equal((i == 0 ? 1000 : i * 1000).ToString(), M1Games.Text(game.lblUserScore));
+			}
+			M1Games.ResultPageShows("19000", "80%");
+		}
 	}
 }

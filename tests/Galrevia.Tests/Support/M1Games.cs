@@ -73,5 +73,11 @@ namespace Galrevia.Tests.Support
 		{
 			return labelObject.GetComponent<UILabel>().text;
 		}
+
+		/// <summary>A label's text as the scene holds it before the game writes it.</summary>
+		public static void Text(GameObject labelObject, string text)
+		{
+			labelObject.GetComponent<UILabel>().text = text;
+		}
 	}
 }
