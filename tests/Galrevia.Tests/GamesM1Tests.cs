@@ -207,5 +207,25 @@ namespace Galrevia.Tests
 			}
 			M1Games.ResultPageShows("19000", "80%");
 		}
+	
+		[Fact]
+		public void PlanetMenuOfflineShowsEachPlanetsStarsFromItsSavedDifficulty()
+		{
+			Scene.Fresh();
+			GameSetting.ChangeDomainName("http://127.0.0.1:9/developers/api/");
+			GameSetting.SetPlanetDiff("105", "3");
+			GameManagerPlanetMenu menu = M1Games.Open<GameManagerPlanetMenu>(false, 0f);
+			Assert.True(menu.planetPanelArea51.activeSelf);
+			Assert.False(menu.planetPanelAddSub.activeSelf);
+			M1Games.Size(menu, 2, "planetsArr");
+			PanelStarScript[] planets = menu.planetsArr.Select(p => p.GetComponent<PanelStarScript>()).ToArray();
+			planets[0].planetID = "105";
+			planets[1].planetID = "106";
+			foreach (PanelStarScript planet in planets)
+				M1Games.Size(planet, 3, "starObjects");
+			EngineLoop.Run(1f);
+			Assert.Equal(new[] { true, true, false }, planets[0].starObjects.Select(star => star.activeSelf));
+			Assert.Equal(new[] { false, false, false }, planets[1].starObjects.Select(star => star.activeSelf));
+		}
 	}
 }
