@@ -227,5 +227,56 @@ namespace Galrevia.Tests
 			Assert.Equal(new[] { true, true, false }, planets[0].starObjects.Select(star => star.activeSelf));
 			Assert.Equal(new[] { false, false, false }, planets[1].starObjects.Select(star => star.activeSelf));
 		}
+	
+		[Fact]
+		public void SmartShoppingJudgesTheBasketDroppedIn()
+		{
+			string question = "{\"id\":\"9\",\"essential_item_1\":\"Apple\",\"item_number_1\":\"1\",\"essential_item_2\":\"\",\"item_number_2\":\"0\","
+				+ "\"essential_item_3\":\"\",\"item_number_3\":\"0\",\"essential_item_4\":\"\",\"item_number_4\":\"0\",\"budget\":\"20\"}";
+			string questions = "{\"question\":[" + string.Join(",", Enumerable.Repeat(question, 5)) + "],\"price_list\":[{\"item_name\":\"Apple\",\"item_price\":3},{\"item_name\":\"Milk\",\"item_price\":5}]}";
+			using (LocalServer server = M1Games.Serve("124", questions))
+			{
+				GameManagerP124 game = M1Games.Open<GameManagerP124>(false);
+				M1Games.Size(game, 4, "buyItemTickArr");
+				M1Games.Size(game, 2, "prefabsArr");
+				game.prefabsArr[0].name = "Apple";
+				game.prefabsArr[1].name = "Milk";
+				foreach (GameObject item in game.prefabsArr)
+				{
+					item.AddComponent<UI2DSprite>();
+					item.AddComponent<SmartShopItemScript>();
+				}
+				M1Games.Size(game.parentBlock.GetComponent<BlockScriptP124>(), 12, "posArr");
+				Collider2D bucket = game.parentBucket.AddComponent<BoxCollider2D>();
+				P11_PanelFeedbackScript feedback = game.panelFeedbackCard.GetComponent<P11_PanelFeedbackScript>();
+				feedback.setDisable();
+				game.doneTutorial();
+				M1Games.Loaded(game.panelLoading);
+				Assert.Equal("20", M1Games.Text(game.lblBudget));
+				Assert.Equal("0/1", M1Games.Text(game.buyItemLabelArr[0]));
+
+				GameObject apple = Scene.Get<List<GameObject>>(game, "shoppingItems").Find(item => item.name == "Apple" && item.activeSelf);
+				apple.SendMessage("OnTriggerEnter2D", bucket);
+				apple.SendMessage("OnPress", false);
+				Assert.Equal("1/1", M1Games.Text(game.buyItemLabelArr[0]));
+				Assert.Equal((20 - apple.GetComponent<SmartShopItemScript>().price).ToString(), M1Games.Text(game.lblBalance));
+				game.submitAnswer();
+				EngineLoop.Run(0.5f);
+				Assert.True(feedback.pFeedback02.activeSelf);
+				EngineLoop.Run(2f);
+				Assert.Equal("1000", M1Games.Text(game.lblUserScore));
+				for (int round = 1; round < 5; round++)
+				{
+					game.submitAnswer();
+					EngineLoop.Run(0.5f);
+					Assert.True(feedback.nFeedback.activeSelf);
+					EngineLoop.Run(2f);
+				}
+				Assert.Equal("1000", M1Games.Text(game.lblUserScore));
+				string result = M1Games.PostedResult(server, "124", 5f);
+				Assert.Contains("\"correct\":\"0\"", result);
+				M1Games.ResultPageShows("14500", "20%");
+			}
+		}
 	}
 }
