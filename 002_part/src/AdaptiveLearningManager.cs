@@ -515,6 +515,18 @@ public class AdaptiveLearningManager : MonoBehaviour
 		SetUp(planetID, totalGameTime, false);
 	}
 
+	/// <summary>
+	/// Offline the bundled reply (the shape of game/play/{id}/request-all) gives the result page the game's data
+	/// and last result, as the server's reply does online; the lives and steps stay the local formula's.
+	/// </summary>
+	public void SetUpForOffline(GameManager_ZapZapMath gameManagerRef, GameManager_ZapZapMath.ResponseData bundledResponseData)
+	{
+		this.gameManagerRef = gameManagerRef;
+		currentGetQuestionResponseData = bundledResponseData;
+		GameManager_ZapZapMath.ResponsePlanet planet = bundledResponseData.planet;
+		selectedGameData = new AdaptiveLearningGameData(currentPlanetID, planet.name, planet.skill_name, planet.formula_settings.minimum_stars_to_pass);
+	}
+
 	public void SetTotalQuestionsForDifficulties(Dictionary<int, int> totalQuestionsForDifficulties)
 	{
 		this.totalQuestionsForDifficulties = totalQuestionsForDifficulties;

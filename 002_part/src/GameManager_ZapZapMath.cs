@@ -876,6 +876,12 @@ public abstract class GameManager_ZapZapMath : MonoBehaviour
             DeserializeObjectFromJson(jsonString);
             currentGetQuestionJsonString = jsonString;
 
+            // Bundled questions: nothing else hands the reply to the adaptive manager, whose result page reads it.
+            if (GameSetting.IsAdaptiveLearningMode() && AdaptiveLearningManager.Instance.GetGameManagerRef() == null)
+            {
+                AdaptiveLearningManager.Instance.SetUpForOffline(this, GetQuestionResponseData());
+            }
+
             if (GameSetting.IsNormalGameMode())
             {
                 // refresh player's current difficulty

@@ -92,5 +92,54 @@ namespace Galrevia.Tests
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}
+
+		/// <summary>
+		/// Once the lever is ready, pulls it to the end that rounds the question to its nearest ten (or the other end)
+		/// and lets go, as its drag's OnPress gets it.
+		/// </summary>
+		static void PullLever(GameManager_P198_AL game, bool right)
+		{
+			Assert.True(EngineLoop.RunUntil(() => game.answerdrag.selfcollider.enabled, 30f));
+			bool roundUp = int.Parse(game.questionlabel.text) % 10 >= 5;
+			game.answerdrag.transform.localPosition = new Vector3(roundUp == right ? 185f : -185f, 0f, 0f);
+			game.answerdrag.SendMessage("OnPress", false);
+			EngineLoop.RunUntil(() => game.answerdrag.selfcollider.enabled || AdaptiveLearningManager.Instance.GetHintController().GetIsPlayingHintAnimation(), 30f);
+		}
+
+		[Fact]
+		public void AdaptiveLearningOfflineStepsLivesAndLevelsAndEndsOnItsResultPage()
+		{
+			Scene.Fresh();
+			GameManager_P198_AL game = GameScene.Open<GameManager_P198_AL>(adaptiveLearning: true);
+			AdaptiveLearningManager manager = AdaptiveLearningManager.Instance;
+			GameScene.CloseHint();
+			Assert.True(GameScene.RunUntilStarted(game, 20f));
+			Assert.Equal(new[] { 3, 1 }, new[] { manager.GetNumberOfLives(), manager.GetCurrentDifficultyLevel() });
+
+			Assert.Equal("16", game.questionlabel.text);
+			PullLever(game, true);
+			Assert.Equal("23", game.questionlabel.text);
+			PullLever(game, true);
+			Assert.Equal(new[] { 4, 2, 1 }, new[] { manager.GetNumberOfLives(), manager.GetCurrentDifficultyLevel(), manager.GetCurrentNumberOfStars() });
+
+			Assert.Equal("68", game.questionlabel.text);
+			PullLever(game, false);
+			GameScene.CloseHint();
+			Assert.Equal(new[] { 3, 2 }, new[] { manager.GetNumberOfLives(), manager.GetCurrentDifficultyLevel() });
+			PullLever(game, false);
+			Assert.Equal(new[] { 2, 1 }, new[] { manager.GetNumberOfLives(), manager.GetCurrentDifficultyLevel() });
+
+			PullLever(game, false);
+			GameScene.CloseHint();
+			PullLever(game, false);
+			Assert.Equal(0, manager.GetNumberOfLives());
+			AdaptiveLearningResultPageForEnterprise page = null;
+			Assert.True(EngineLoop.RunUntil(() => (page = Object.FindObjectOfType<AdaptiveLearningResultPageForEnterprise>()) != null, 10f));
+			EngineLoop.Run(5f);
+			Assert.Equal("GAME OVER", Scene.Get<UILabel>(page, "resultPageTitleLabel").text);
+			Assert.Equal("Round to the nearest ten", Scene.Get<UILabel>(page, "lblSkillName").text);
+			Assert.Equal("0%", Scene.Get<UILabel>(page, "skillPercentageBarLabel").text);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
 	}
 }

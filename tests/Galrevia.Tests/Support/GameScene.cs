@@ -45,6 +45,15 @@ namespace Galrevia.Tests.Support
 			AnswerTutorialDialog(true, maxSeconds);
 		}
 
+		/// <summary>Adaptive-learning mode: waits for the instruction or a hint animation and taps its close button.</summary>
+		public static void CloseHint(float maxSeconds = 20f)
+		{
+			AdaptiveLearningHintController hint = AdaptiveLearningManager.Instance.GetHintController();
+			if (!EngineLoop.RunUntil(() => hint.GetIsPlayingHintAnimation(), maxSeconds))
+				throw new TimeoutException("No instruction or hint animation was shown.");
+			Scene.Get<UIButton>(hint, "closeButton").SendMessage("OnClick");
+		}
+
 		public static bool RunUntilStarted(GameManager_ZapZapMath game, float maxSeconds = 10f)
 		{
 			return EngineLoop.RunUntil(() => Status(game) == GameManager_ZapZapMath.GameStatus.GAME_STARTED, maxSeconds);
