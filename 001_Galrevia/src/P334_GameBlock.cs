@@ -38,10 +38,9 @@ public class P334_GameBlock : Poolable
         int randomColorsIndex = -1;
         do
         {
-            // Random.Range with int bounds excludes the max, so with Length - 1 the last color in
-            // possibleColors is never picked; the loop needs at least two pickable colors or it
-            // never exits.
-            randomColorsIndex = Random.Range(0, possibleColors.Length - 1);
+            // Random.Range with int bounds excludes the max, so any color in possibleColors may be
+            // picked; the loop needs at least two colors or it never exits.
+            randomColorsIndex = Random.Range(0, possibleColors.Length);
 
         } while (prevGeneratedColorIndex == randomColorsIndex);
 
