@@ -94,7 +94,8 @@ namespace Galrevia.Player
 				Lookup next = null;
 				int? pushed = null;
 				int local = Local(code, il, i);
-				if (code == OpCodes.Ldelem_Ref && array != null && sinceArray <= 4)
+				MethodInfo called = code == OpCodes.Call || code == OpCodes.Callvirt ? Resolve(() => module.ResolveMethod(token)) as MethodInfo : null;
+				if ((code == OpCodes.Ldelem_Ref || called?.Name == "get_Item") && array != null && sinceArray <= 4)
 				{
 					next = new Lookup { Field = array.Field, Elements = true };
 					if (constant >= 0)
@@ -118,7 +119,7 @@ namespace Galrevia.Player
 						next = new Lookup { Self = true };
 					else if (field != null && (field.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(field.FieldType)))
 						next = new Lookup { Field = field };
-					else if (field != null && field.FieldType.IsArray && (field.FieldType.GetElementType() == typeof(GameObject) || typeof(Component).IsAssignableFrom(field.FieldType.GetElementType())))
+					else if (field != null && ElementOf(field.FieldType) != null)
 					{
 						array = new Lookup { Field = field };
 						sinceArray = 0;
@@ -126,10 +127,9 @@ namespace Galrevia.Player
 				}
 				else if (code == OpCodes.Ldstr)
 					next = new Lookup { Name = Resolve(() => module.ResolveString(token)) };
-				else if (code == OpCodes.Call || code == OpCodes.Callvirt)
+				else if (called != null)
 				{
-					MethodInfo called = Resolve(() => module.ResolveMethod(token)) as MethodInfo;
-					if (called != null && source != null)
+					if (source != null)
 						next = called.Name == "GetChild" && number >= 0 ? source.Child(number.Value) : Called(called, source, found);
 				}
 				source = next;
@@ -175,6 +175,14 @@ namespace Galrevia.Player
 			else if (source.Children.Count > 0)
 				found.Add(source);
 			return null;
+		}
+
+		/// <summary>The objects' type of an array or list of the scene's objects, or null.</summary>
+		public static Type ElementOf(Type type)
+		{
+			Type element = type.IsArray && type.GetArrayRank() == 1 ? type.GetElementType()
+				: type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : null;
+			return element != null && (element == typeof(GameObject) || typeof(Component).IsAssignableFrom(element)) ? element : null;
 		}
 
 		/// <summary>The local variable a ldloc or stloc names, or -1.</summary>
@@ -226,12 +234,17 @@ namespace Galrevia.Player
 		static void Furnish(Component owner, int depth, List<Component> built)
 		{
 			foreach (CodeLookups.Lookup lookup in CodeLookups.Of(owner.GetType()))
-				if (lookup.Length > 0 && lookup.Field.DeclaringType.IsInstanceOfType(owner) && !lookup.Field.IsStatic
-					&& lookup.Field.GetValue(owner) is Array slots && slots.Length < lookup.Length)
+				if (lookup.Length > 0 && lookup.Field.DeclaringType.IsInstanceOfType(owner) && !lookup.Field.IsStatic)
 				{
-					Array sized = Array.CreateInstance(slots.GetType().GetElementType(), lookup.Length);
-					Array.Copy(slots, sized, slots.Length);
-					lookup.Field.SetValue(owner, sized);
+					if (lookup.Field.GetValue(owner) is Array slots && slots.Length < lookup.Length)
+					{
+						Array sized = Array.CreateInstance(slots.GetType().GetElementType(), lookup.Length);
+						Array.Copy(slots, sized, slots.Length);
+						lookup.Field.SetValue(owner, sized);
+					}
+					else if (lookup.Field.GetValue(owner) is System.Collections.IList list && !list.IsFixedSize)
+						while (list.Count < lookup.Length)
+							list.Add(MakeValue(CodeLookups.ElementOf(lookup.Field.FieldType), lookup.Field.Name + list.Count, owner.transform, MaxDepth - 1, new List<Component>()));
 				}
 			FillSlots(owner);
 			foreach (CodeLookups.Lookup lookup in CodeLookups.Of(owner.GetType()))
@@ -242,7 +255,7 @@ namespace Galrevia.Player
 					Furnish(owner, lookup, null, depth, built);
 				else if (!lookup.Elements)
 					Furnish(owner, lookup, lookup.Field.GetValue(owner), depth, built);
-				else if (lookup.Field.GetValue(owner) is Array objects)
+				else if (lookup.Field.GetValue(owner) is System.Collections.IList objects)
 					foreach (object element in objects)
 						Furnish(owner, lookup, element, depth, built);
 			}
