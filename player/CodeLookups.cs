@@ -177,12 +177,12 @@ namespace Galrevia.Player
 			return null;
 		}
 
-		/// <summary>The objects' type of an array or list of the scene's objects, or null.</summary>
+		/// <summary>The objects' type of an array or list of the scene's objects or assets, or null.</summary>
 		public static Type ElementOf(Type type)
 		{
 			Type element = type.IsArray && type.GetArrayRank() == 1 ? type.GetElementType()
 				: type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : null;
-			return element != null && (element == typeof(GameObject) || typeof(Component).IsAssignableFrom(element)) ? element : null;
+			return element != null && typeof(UnityEngine.Object).IsAssignableFrom(element) ? element : null;
 		}
 
 		/// <summary>The local variable a ldloc or stloc names, or -1.</summary>

@@ -278,5 +278,51 @@ namespace Galrevia.Tests
 				M1Games.ResultPageShows("14500", "20%");
 			}
 		}
+	
+		[Fact]
+		public void DatalienMissionDropsTheAgentByTheCaseLengthChosen()
+		{
+			string questions = "[" + string.Join(",", Enumerable.Range(1, 6).Select(id => "{\"id\":" + id + ",\"question\":\"How far do I need to drop?\",\"answer\":\"3\"}")) + "]";
+			using (LocalServer server = M1Games.Serve("215", questions))
+			{
+				GameManager_DatalienMission game = M1Games.Open<GameManager_DatalienMission>(false);
+				M1Games.Loaded(game.panelLoading);
+				void Answer(int length)
+				{
+					Assert.True(EngineLoop.RunUntil(() => game.labelCurrentLength.text == "0" && game.objectCurrentQuestionWindow.activeSelf, 10f));
+					for (int tap = 0; tap < length; tap++)
+					{
+						game.TapOnRight();
+						EngineLoop.RunFrames(1);
+					}
+					Assert.Equal(length.ToString(), game.labelCurrentLength.text);
+					game.SubmitAnswer();
+				}
+				M1Games.Hidden(game.objectTutorialStep.Concat(game.panelFeedback));
+				game.TutorialYes();
+				EngineLoop.Run(0.5f);
+				game.DragCaseOn();
+				EngineLoop.RunFrames(1);
+				game.DragCaseOff();
+				Answer(3);
+				Assert.True(EngineLoop.RunUntil(() => game.objectTutorialStep[3].activeSelf, 10f));
+				game.SubmitAnswer();
+				EngineLoop.Run(1f);
+
+				Answer(3);
+				Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[0].activeSelf, 10f));
+				Answer(4);
+				Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[1].activeSelf, 10f));
+				Assert.True(game.spriteScreenFlash.gameObject.activeSelf);
+				EngineLoop.Run(1.5f);
+				ProgressBar progress = game.panelProgressBar;
+				Assert.Equal(new[] { progress.correctAnsSprite, progress.IncorrectAnsSprite }, progress.resultObjSlots.Take(2).Select(slot => slot.GetComponent<UI2DSprite>().sprite2D));
+				for (int question = 3; question <= 5; question++)
+					Answer(3);
+				string result = M1Games.PostedResult(server, "215", 10f);
+				Assert.Contains("\"answer\":\"4\",\"correct\":\"0\"", result);
+				M1Games.ResultPageShows("20343", "80%");
+			}
+		}
 	}
 }

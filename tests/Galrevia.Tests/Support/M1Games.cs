@@ -61,6 +61,13 @@ namespace Galrevia.Tests.Support
 			SceneBuilder.Furnish(game);
 		}
 
+		/// <summary>Objects the scene holds hidden until the game shows them (tutorial steps, feedback panels).</summary>
+		public static void Hidden(System.Collections.Generic.IEnumerable<GameObject> objects)
+		{
+			foreach (GameObject hidden in objects)
+				hidden.SetActive(false);
+		}
+
 		/// <summary>The feedback cards, hidden as the scene holds them until an answer is judged.</summary>
 		public static PanelFeedbackScript HiddenCards(PanelFeedbackScript feedback)
 		{
