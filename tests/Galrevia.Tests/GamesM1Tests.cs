@@ -324,5 +324,54 @@ namespace Galrevia.Tests
 				M1Games.ResultPageShows("20343", "80%");
 			}
 		}
+	
+		[Fact]
+		public void TellingTimeTeleportsOnTheClockShowingTheTimeAdded()
+		{
+			string questions = "[" + string.Join(",", Enumerable.Range(1, 5).Select(id => "{\"id\":" + id + ",\"question\":\"10:15\",\"question_object_1\":\"01:30\",\"question_object_2\":\"\",\"answer\":\"11:45\"}")) + "]";
+			using (LocalServer server = M1Games.Serve("235", questions))
+			{
+				GameManager_TellingTime game = M1Games.Open<GameManager_TellingTime>(false);
+				M1Games.Size(game, 4, "objectClock");
+				M1Games.Loaded(game.panelLoading);
+				M1Games.Hidden(game.objectTutorialStep.Concat(game.panelFeedback));
+				void Pick(string time, bool right)
+				{
+					Assert.True(EngineLoop.RunUntil(() => game.objectClock.Any(clock => clock.labelDigitalDisplay.text.StartsWith(time)), 10f));
+					int clock = System.Array.FindIndex(game.objectClock, c => c.labelDigitalDisplay.text.StartsWith(time) == right);
+					typeof(GameManager_TellingTime).GetMethod("TapClock" + (clock + 1)).Invoke(game, null);
+					EngineLoop.RunFrames(1);
+					Assert.True(game.spriteClockGlow.gameObject.activeSelf);
+					game.TapSubmit();
+				}
+				game.TutorialYes();
+				EngineLoop.RunFrames(2);
+				Assert.True(game.objectTutorialStep[0].activeSelf);
+				game.TapSubmit();
+				EngineLoop.RunFrames(2);
+				game.TapSubmit();
+				Pick("12:30", true);
+				Assert.True(EngineLoop.RunUntil(() => game.objectTutorialStep[2].activeSelf, 10f));
+				game.TapSubmit();
+
+				Pick("11:45", true);
+				Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[0].activeSelf, 5f));
+				Assert.Equal("Add the time above by 1 hour and 30 minutes", game.labelQuestionIncrement.text);
+				Assert.True(EngineLoop.RunUntil(() => game.labelPlayerScore.text == "1000", 3f));
+				EngineLoop.Run(2f);
+				Pick("11:45", false);
+				Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[1].activeSelf, 5f));
+				Assert.True(game.spriteScreenFlash.gameObject.activeSelf);
+				for (int question = 3; question <= 5; question++)
+				{
+					EngineLoop.Run(3f);
+					Pick("11:45", true);
+				}
+				string result = M1Games.PostedResult(server, "235", 10f);
+				Assert.Contains("\"correct\":\"0\"", result);
+				Assert.Equal("4000", game.labelPlayerScore.text);
+				M1Games.ResultPageShows("24941", "80%");
+			}
+		}
 	}
 }
