@@ -373,5 +373,48 @@ namespace Galrevia.Tests
 				M1Games.ResultPageShows("24941", "80%");
 			}
 		}
+	
+		[Fact]
+		public void JunkEstimatorPicksTheJunkOfTheAskedLength()
+		{
+			string questions = "[" + string.Join(",", Enumerable.Range(1, 5).Select(id => "{\"id\":" + id + ",\"question\":\"Pick the junk\",\"answer_option\":\"3\",\"answer\":\"6\"}")) + "]";
+			using (LocalServer server = M1Games.Serve("227", questions))
+			{
+				GameManager3_JunkRecycler game = M1Games.Open<GameManager3_JunkRecycler>(false);
+				M1Games.Size(game, 4, "listSpriteJunk", "spriteMeasureJunkArrow", "spriteMeasureJunkArrowPivot", "spriteResultCorrect");
+				M1Games.Loaded(game.panelLoading);
+				M1Games.Hidden(game.objectTutorialStep.Concat(game.panelFeedback));
+				void Pick(bool right)
+				{
+					Assert.True(EngineLoop.RunUntil(() => game.objectCurrentQuestionWindow.activeSelf && game.spriteReferenceObject.gameObject.activeSelf, 10f));
+					int length = int.Parse(game.labelCurrentQuestion.text.Split('\n')[1].Split(' ')[0]) * 20;
+					int junk = System.Array.FindIndex(game.spriteMeasureJunk, sprite => (sprite.width == length) == right);
+					typeof(GameManager3_JunkRecycler).GetMethod("TapObject" + (junk + 1)).Invoke(game, null);
+					EngineLoop.RunFrames(1);
+					Assert.True(game.spriteLeverKnobGlow.gameObject.activeSelf);
+					game.TapSubmit();
+				}
+				game.TutorialYes();
+				Pick(true);
+				Assert.True(EngineLoop.RunUntil(() => game.objectTutorialStep[2].activeSelf, 10f));
+				game.TapSubmit();
+
+				Pick(true);
+				Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[0].activeSelf, 10f));
+				Assert.True(EngineLoop.RunUntil(() => game.labelPlayerScore.text == "1000", 3f));
+				Pick(false);
+				Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[1].activeSelf, 10f));
+				Assert.True(game.spriteFailSmoke.All(smoke => smoke.gameObject.activeSelf));
+				for (int question = 3; question <= 5; question++)
+				{
+					Pick(true);
+					Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[0].activeSelf, 10f));
+				}
+				string result = M1Games.PostedResult(server, "227", 20f);
+				Assert.Contains("\"correct\":\"0\"", result);
+				Assert.Equal("4000", game.labelPlayerScore.text);
+				M1Games.ResultPageShows("24972", "80%");
+			}
+		}
 	}
 }
