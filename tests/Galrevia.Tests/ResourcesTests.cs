@@ -96,7 +96,7 @@ namespace Galrevia.Tests
 			foreach (TextAsset file in Resources.LoadAll<TextAsset>("localData/141"))
 				Assert.Equal(5, JsonConvert.DeserializeObject<JsonResponseP03_i>(file.text).data.questions.Count);
 			foreach (TextAsset file in Resources.LoadAll<TextAsset>("Hexcavation_Demo_119_Questions"))
-				Assert.Equal("success", JsonConvert.DeserializeObject<DemoMenuScript.JsonResponseP119_Demo_FullDetail>(file.text).status);
+				Assert.NotEmpty(JsonConvert.DeserializeObject<DemoMenuScript.JsonResponseP119_Demo_FullDetail>(file.text).data.top_players);
 			Assert.Equal("2", JsonConvert.DeserializeObject<JsonResponseP0000>(GameSetting.GetLocalData("0000", "2")).data.status.difficulty);
 
 			// GameManagerP03_1 reads the CSV in Start and shows a question with its image.
