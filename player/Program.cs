@@ -34,7 +34,7 @@ namespace Galrevia.Player
 		public static int Main(string[] args)
 		{
 			float seconds = 10f;
-			string domain = "http://localhost:5080/developers/api/";
+			string domain = null;
 			List<string> controllers = new List<string>();
 			for (int i = 0; i < args.Length; i++)
 			{
@@ -48,7 +48,10 @@ namespace Galrevia.Player
 			if (controllers.Count == 0)
 				controllers.AddRange(LoginScene);
 
-			// The game's own setting for its server: nothing leaves this machine.
+			// The game's own setting for its server: nothing leaves this machine. Without --domain, the server
+			// stand-in answers in this process on its default domain.
+			if (domain == null)
+				domain = GameServer.Server.Start(GameServer.Server.DefaultPort).Url;
 			GameSetting.ChangeDomainName(domain);
 
 			SceneManager.LoadScene(GameSetting.SCENE_OF_PLAYER_LOGIN);

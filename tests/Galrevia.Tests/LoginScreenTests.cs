@@ -1,4 +1,5 @@
 using System.Linq;
+using Galrevia.GameServer;
 using Galrevia.Player;
 using Galrevia.Tests.Support;
 using UnityEngine;
@@ -9,16 +10,9 @@ namespace Galrevia.Tests
 	[Collection("engine")]
 	public class LoginScreenTests
 	{
-		const string OlderVersion = "{\"status\":\"success\",\"data\":{\"ios\":\"4.0.0\",\"android\":\"4.0.0\"}}";
-
-		static string Answer(LocalServer.Request request)
+		static int Tracked(Server server, string action)
 		{
-			return request.Path.Contains("apps/version/") ? OlderVersion : "{\"status\":\"success\"}";
-		}
-
-		static int Tracked(LocalServer server, string action)
-		{
-			return server.Requests.Count(r => r.Path.EndsWith("game/event_tracking") && r.Body.Contains("action=" + action + "&"));
+			return server.Store.Events.Count(e => e.Fields["action"] == action);
 		}
 
 		static void Launch()
@@ -31,17 +25,16 @@ namespace Galrevia.Tests
 		[Fact]
 		public void FirstLaunchIsTrackedOnceAndLoginScreenKeepsTheFirstGameCode()
 		{
-			using (LocalServer server = new LocalServer(Answer))
+			using (Server server = ServerStandIn.Start())
 			{
 				Scene.Fresh();
-				GameSetting.ChangeDomainName(server.Url);
 				PlayerPrefs.SetString("X-game-code", "first01");
 
 				Launch();
 				Assert.Equal(1, PlayerPrefs.GetInt(GameSetup.IS_FIRST_TIME_TO_LAUNCH_APP));
 				Assert.Equal("true", PlayerPrefs.GetString("isShowAnnouncementBefore"));
 				Assert.Equal("first01", PlayerPrefs.GetString("Old-X-game-code"));
-				Assert.Contains(server.Requests, r => r.Path.Contains("apps/version/com.brinefen.zapzapmath/"));
+				Assert.Contains(server.Store.Requests, r => r.Contains("apps/version/com.brinefen.zapzapmath/"));
 				Assert.Equal(1, Tracked(server, "launched_app_for_the_first_time"));
 
 				PlayerPrefs.SetString("X-game-code", "second02");

@@ -1,0 +1,87 @@
+// Stand-in for the game's web API server (not rebuilt): what it keeps, in memory and public, so a test can read it.
+using System.Collections.Generic;
+
+namespace Galrevia.GameServer
+{
+	/// <summary>A parent or teacher account (auth/sign-up, game/sign-up).</summary>
+	public class Parent
+	{
+		public string Id;
+		public string Name;
+		public string Email;
+		public string Password;
+		public string Role;
+		public string Country;
+		public string RegisterFrom;
+		public string Token;
+	}
+
+	/// <summary>A planet's progress from the results posted for it.</summary>
+	public class Progress
+	{
+		public int Stars;
+		public int Difficulty;
+		public int TopScore;
+		public int Plays;
+	}
+
+	/// <summary>A student's game profile: its game code (username) and password sign it in.</summary>
+	public class Student
+	{
+		public string Id;
+		public string StudentId;
+		public string ParentId = "";
+		public string GameCode;
+		public string Password;
+		public string FirstName;
+		public string Initial;
+		public string Grade;
+		public string Age;
+		public string Country;
+		public string ClassCode;
+		public string DeviceId;
+		public string AvatarId = "1";
+		public string Nickname1 = "";
+		public string Nickname2 = "";
+		public int Coins;
+		public long PlayTimeMs;
+		public int SignIns;
+		public int LoginDay;
+		public string LastCheckIn;
+		public Dictionary<string, Progress> Planets = new Dictionary<string, Progress>();
+		public List<string> UnlockedFloors = new List<string>();
+		public List<string> UnlockedItems = new List<string>();
+		public Dictionary<string, List<string>> SelectedItems = new Dictionary<string, List<string>>();
+		public Dictionary<string, string> GuidedTutorial = new Dictionary<string, string>
+		{
+			{ "hub", "0" }, { "daily_mission", "0" }, { "shop", "0" }, { "multiplayer", "0" }, { "animated_lesson", "" }
+		};
+		public string Gender = "male";
+		public List<string> CurrentOutfit = new List<string>();
+		public List<string> OutfitItems = new List<string>();
+		public string AvatarSelection;
+		public int MultiplayerScore;
+		public Dictionary<string, int> QuizScores = new Dictionary<string, int>();
+	}
+
+	/// <summary>A request the game sent that the server only keeps (event, error, feedback, posted result).</summary>
+	public class Record
+	{
+		public string Path;
+		public string GameCode;
+		public Dictionary<string, string> Fields;
+	}
+
+	public class Store
+	{
+		public List<Parent> Parents = new List<Parent>();
+		public List<Student> Students = new List<Student>();
+		/// <summary>"METHOD path" of every request, in order.</summary>
+		public List<string> Requests = new List<string>();
+		public List<Record> Events = new List<Record>();
+		public List<Record> Errors = new List<Record>();
+		public List<Record> Feedback = new List<Record>();
+		public List<Record> Results = new List<Record>();
+		public string AnnouncementVersion = "1";
+	}
+}
