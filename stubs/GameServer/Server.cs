@@ -212,6 +212,9 @@ namespace Galrevia.GameServer
 					return Failed("The receipt is not valid.");
 				case "players":
 				case "player":
+					// The tutorial flags go by the profile token alone (a game code when no parent signed in).
+					if (p.Length > 1 && p[1] == "guided_tutorial")
+						return Caller(c, s => Tutorial(c, s));
 					return Players(c);
 				case "parent":
 					return ParentFor(c["email"], c["password"]) != null ? Success(null) : Failed("Invalid email or password.");
@@ -441,7 +444,7 @@ namespace Galrevia.GameServer
 				List<Student> mine = Store.Students.Where(s => s.ParentId == parent.Id).ToList();
 				string action = c.Path.Length > 1 ? c.Path[1] : "";
 				Student selected = Find(c.Header("X-token"));
-				if (action != "" && action != "create" && action != "guided_tutorial" && (selected == null || selected.ParentId != parent.Id))
+				if (action != "" && action != "create" && (selected == null || selected.ParentId != parent.Id))
 					return Failed("No such profile.");
 				switch (action)
 				{
@@ -463,11 +466,10 @@ namespace Galrevia.GameServer
 						if (c["display_name"].Trim() == "")
 							return Failed("Name cannot be empty.");
 						selected.FirstName = c["display_name"];
-						break;
+						// The edit reply fills the three slots by index: a slot without a profile is null.
+						return Success(new { subscription = NoSubscription(), profiles = Enumerable.Range(0, 3).Select(i => i < mine.Count ? PlayerProfile(mine[i]) : null).ToArray() });
 					case "get":
 						return Success(new { subscription = NoSubscription(), profile = PlayerProfile(selected) });
-					case "guided_tutorial":
-						return Caller(c, s => Tutorial(c, s));
 				}
 				return Success(new { subscription = NoSubscription(), profiles = mine.Take(3).Select(PlayerProfile).ToArray() });
 			});
