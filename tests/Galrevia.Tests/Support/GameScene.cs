@@ -25,9 +25,9 @@ namespace Galrevia.Tests.Support
 		public static ConfirmationDialogBox AnswerTutorialDialog(bool playTutorial, float maxSeconds = 10f)
 		{
 			GameObject dialog = UiManager_ZapZapMath.Instance.GetTutorialDialogBox();
-			if (!EngineLoop.RunUntil(() => dialog.activeSelf, maxSeconds))
-				throw new TimeoutException("The tutorial dialog box was not shown.");
 			ConfirmationDialogBox box = dialog.GetComponent<ConfirmationDialogBox>();
+			if (!EngineLoop.RunUntil(() => dialog.activeSelf && box.onNoCallback != null, maxSeconds))
+				throw new TimeoutException("The tutorial dialog box was not shown.");
 			if (playTutorial)
 				box.ClickYes();
 			else
@@ -43,6 +43,15 @@ namespace Galrevia.Tests.Support
 		public static void PassTutorial(float maxSeconds = 10f)
 		{
 			AnswerTutorialDialog(true, maxSeconds);
+		}
+
+		/// <summary>Adaptive-learning mode: waits for the instruction or a hint animation and taps its close button.</summary>
+		public static void CloseHint(float maxSeconds = 20f)
+		{
+			AdaptiveLearningHintController hint = AdaptiveLearningManager.Instance.GetHintController();
+			if (!EngineLoop.RunUntil(() => hint.GetIsPlayingHintAnimation(), maxSeconds))
+				throw new TimeoutException("No instruction or hint animation was shown.");
+			Scene.Get<UIButton>(hint, "closeButton").SendMessage("OnClick");
 		}
 
 		public static bool RunUntilStarted(GameManager_ZapZapMath game, float maxSeconds = 10f)
