@@ -1283,6 +1283,7 @@ public class GameManager_P260_AL : GameManager_ZapZapMath
             {
                 go.GetComponent<TweenAlpha>().PlayForward();
             }
+            userAnswer.answer = answernumer.text + "/" + answerdenom.text;
             // On a wrong answer the counters are overwritten with the correct answer, shown in
             // red.
             split = _currentQuestion.answer.Split('/','x');
@@ -1366,7 +1367,6 @@ public class GameManager_P260_AL : GameManager_ZapZapMath
             ShowWrong();
             userAnswer.correct = "0";
             userAnswer.question_id = _currentQuestion.id;
-            userAnswer.answer = answernumer.text + "/" + answerdenom.text;
             AddUserAnswerIntoList(userAnswer);
 
             ansdenom1.text = q1botlabel.text;

@@ -1,0 +1,131 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+namespace Galrevia.Tests.Support
+{
+	/// <summary>
+	/// The steps the group AL1 tests share: a game opened in adaptive-learning mode and played offline (practice
+	/// login, the planet's bundled questions), the question the adaptive manager has put up, the answers it
+	/// recorded, and its lives.
+	/// </summary>
+	public static class GamesAL1
+	{
+		public static AdaptiveLearningManager Manager
+		{
+			get { return AdaptiveLearningManager.Instance; }
+		}
+
+		public static List<AdaptiveLearningManager.EnterprisePostResultData_Answer> Answers
+		{
+			get { return Manager.GetUserAnswerDataList(); }
+		}
+
+		/// <summary>
+		/// Opens the game's scene offline (practice login: bundled questions, nothing posted), gives it the pieces of its own scene
+		/// its code looks up (prepare, before the first frame), passes the instruction that opens the round with
+		/// its close button, and runs until the first question is ready to be answered.
+		/// </summary>
+		public static T Open<T>(Action<T> prepare = null) where T : GameManager_ZapZapMath
+		{
+			Scene.Fresh();
+			GameSetting.ChangeDomainName("http://127.0.0.1:1/developers/api/");
+			UserProfileManager.SetCurrentPlayerLoginMode(UserProfileManager.PlayerLoginMode.PRACTISE_MODE);
+			T game = GameScene.Open<T>(true, true);
+			prepare?.Invoke(game);
+			float asked = QuestionTime();
+			if (!EngineLoop.RunUntil(Manager.GetHintController().GetIsPlayingHintAnimation, 10f))
+				throw new TimeoutException("The instruction was not shown.");
+			CloseHint();
+			if (!GameScene.RunUntilStarted(game))
+				throw new TimeoutException("The round did not start.");
+			WaitForQuestion(asked);
+			return game;
+		}
+
+		static float QuestionTime()
+		{
+			return Scene.Get<float>(Manager, "questionStartedTime");
+		}
+
+		/// <summary>Closes the instruction or hint on screen with its close button, as the player does.</summary>
+		static void CloseHint()
+		{
+			EventDelegate.Execute(Scene.Get<UIButton>(Manager.GetHintController(), "closeButton").onClick);
+		}
+
+		/// <summary>
+		/// Runs until the next question is ready, closing the hint a wrong answer opens, and on while the question's
+		/// own opening animation plays (some games report it ready before it).
+		/// </summary>
+		static void WaitForQuestion(float asked)
+		{
+			bool ready = EngineLoop.RunUntil(() =>
+			{
+				if (Manager.GetHintController().GetIsPlayingHintAnimation())
+					CloseHint();
+				return QuestionTime() != asked;
+			}, 30f);
+			if (!ready)
+				throw new TimeoutException("No question was put up.");
+			EngineLoop.Run(3f);
+		}
+
+		/// <summary>Gives an answer through the game's input, then runs until the adaptive manager has judged it and
+		/// put up the next question (or the same one again); returns whether it was judged right.</summary>
+		public static bool Answer(Action input)
+		{
+			int count = Answers.Count;
+			float asked = QuestionTime();
+			input();
+			if (!EngineLoop.RunUntil(() => Answers.Count > count, 30f))
+				throw new TimeoutException("The answer was not judged.");
+			bool right = Answers[count].correct == "1";
+			if (Manager.GetNumberOfLives() > 0 && !(right && Progress() >= 1f))
+				WaitForQuestion(asked);
+			return right;
+		}
+
+		/// <summary>The question the game is showing, as its own GetCurrentQuestion gives it.</summary>
+		public static dynamic Question(GameManager_ZapZapMath game)
+		{
+			return game.GetType().GetMethod("GetCurrentQuestion", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(game, null);
+		}
+
+		/// <summary>Answers wrong until the lives run out, then runs until the result page shows.</summary>
+		public static AdaptiveLearningResultPageForEnterprise RunToEnd(Action wrongInput)
+		{
+			while (Manager.GetNumberOfLives() > 0)
+				Assert.False(Answer(wrongInput));
+			EngineLoop.RunUntil(() => ResultPage() != null, 10f);
+			return ResultPage();
+		}
+
+		public static AdaptiveLearningResultPageForEnterprise ResultPage()
+		{
+			AdaptiveLearningResultPageForEnterprise page = UnityEngine.Object.FindObjectOfType<AdaptiveLearningResultPageForEnterprise>();
+			return page != null && page.gameObject.activeInHierarchy ? page : null;
+		}
+
+		/// <summary>A child object of the game holding a component of its own, for a scene piece the builder shares.</summary>
+		public static T Add<T>(Component game, string name) where T : Component
+		{
+			return Child(game, name).AddComponent<T>();
+		}
+
+		/// <summary>A child object of the game: a scene piece its code takes from a list or an array.</summary>
+		public static GameObject Child(Component game, string name)
+		{
+			GameObject child = new GameObject(name);
+			child.transform.SetParent(game.transform, false);
+			return child;
+		}
+
+		public static float Progress()
+		{
+			return Scene.Get<float>(Manager, "currentProgress");
+		}
+	}
+}
