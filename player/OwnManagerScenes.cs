@@ -1,0 +1,149 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+namespace Galrevia.Player
+{
+	/// <summary>
+	/// What the scene of a game with its own manager holds beyond the objects of its serialized fields: the
+	/// components its code gets from them, the pieces its lists hold and the objects it finds by name or tag.
+	/// </summary>
+	public static partial class SceneBuilder
+	{
+		static readonly Dictionary<Type, Action<Component, OwnScene>> OwnScenes = new Dictionary<Type, Action<Component, OwnScene>>
+		{
+			{ typeof(P15_DigitalGameManager), Of<P15_DigitalGameManager>((game, scene) =>
+				{
+					game.planetID = "146";
+					scene.Clocks(game, typeof(P15_DigitalClockManager), typeof(P15_DigitalClockScript));
+					foreach (GameObject clock in game.clockList.GetComponent<P15_DigitalClockManager>().clocksArr)
+						Child("Time", clock.transform).gameObject.AddComponent<UILabel>();
+				}) },
+			{ typeof(P15_TOGameManager), Of<P15_TOGameManager>((game, scene) =>
+				{
+					game.planetID = "151";
+					scene.Clocks(game, typeof(P15_TOClockManager), typeof(P15_TOClockScript));
+				}) },
+			{ typeof(P15_TTGameManager), Of<P15_TTGameManager>((game, scene) =>
+				{
+					game.planetID = "149";
+					P15_TTClockManager clocks = scene.Clocks(game, typeof(P15_TTClockManager), typeof(P15_TTClockScript)).GetComponent<P15_TTClockManager>();
+					clocks.harderArr = new List<GameObject>(scene.Pieces("HarderClock", 4, typeof(P15_TTClockScript), typeof(UI2DSprite), typeof(CircleCollider2D), typeof(Animator), typeof(UIPlayTween), typeof(TweenColor)));
+					foreach (GameObject clock in clocks.clocksArr.Concat(clocks.harderArr))
+						scene.Add(Child("Face", clock.transform).gameObject, typeof(UI2DSprite)).GetComponent<UI2DSprite>().sprite2D = new Sprite();
+				}) },
+		};
+
+		static Action<Component, OwnScene> Of<T>(Action<T, OwnScene> fill) where T : Component
+		{
+			return (controller, scene) => fill((T)controller, scene);
+		}
+
+		static void FillOwnScene(Component controller, List<Component> built)
+		{
+			Action<Component, OwnScene> fill;
+			if (OwnScenes.TryGetValue(controller.GetType(), out fill))
+				fill(controller, new OwnScene(controller, built));
+		}
+
+		sealed class OwnScene
+		{
+			readonly Component controller;
+			readonly List<Component> built;
+
+			public OwnScene(Component controller, List<Component> built)
+			{
+				this.controller = controller;
+				this.built = built;
+			}
+
+			/// <summary>Gives an object the components its game gets from it, each wired as the scene wires it.</summary>
+			public GameObject Add(GameObject target, params Type[] components)
+			{
+				foreach (Type type in components)
+				{
+					Component component = target.GetComponent(type) ?? target.AddComponent(type);
+					if (type.Assembly == typeof(GameSetup).Assembly)
+					{
+						built.Add(component);
+						Wire(component, 1, built);
+					}
+				}
+				return target;
+			}
+
+			/// <summary>A row of objects named name0, name1... under the parent (the controller by default).</summary>
+			public GameObject[] Pieces(string name, int count, Transform parent, params Type[] components)
+			{
+				GameObject[] pieces = new GameObject[count];
+				for (int i = 0; i < count; i++)
+					pieces[i] = Add(Child(name + i, parent ?? controller.transform).gameObject, components);
+				return pieces;
+			}
+
+			public GameObject[] Pieces(string name, int count, params Type[] components)
+			{
+				return Pieces(name, count, null, components);
+			}
+
+			/// <summary>
+			/// The scene of the clock games: the clock pool on the clock list (four clocks with the game's clock
+			/// script and what it gets), the spawn points, the background stripes, the camera, the white flash
+			/// and the six labels of the question's time.
+			/// </summary>
+			public GameObject Clocks(Component game, Type manager, Type clock)
+			{
+				GameObject list = Get(game, "clockList");
+				Add(list, manager);
+				list.GetComponent(manager).GetType().GetField("clocksArr").SetValue(list.GetComponent(manager), new List<GameObject>(Pieces("Clock", 4,
+					clock, typeof(UI2DSprite), typeof(CircleCollider2D), typeof(Animator), typeof(UIPlayTween), typeof(TweenColor))));
+				Pieces("Point", 2, Get(game, "spawnPoints02").transform);
+				if (Get(game, "spawnPoints03") != null)
+					Pieces("Point", 3, Get(game, "spawnPoints03").transform);
+				Pieces("Point", 4, Get(game, "spawnPoints04").transform);
+				game.GetType().GetField("bgStripes").SetValue(game, Pieces("Stripe", 2, typeof(UI2DSprite)));
+				game.GetType().GetField("questionObj").SetValue(game, Pieces("Digit", 6, typeof(UILabel)));
+				Add(Get(game, "mainCam"), typeof(Camera), typeof(Animator), typeof(TweenOrthoSize));
+				Add(Get(game, "whitePanel"), typeof(TweenColor));
+				Common(game);
+				return list;
+			}
+
+			static GameObject Get(Component owner, string field)
+			{
+				System.Reflection.FieldInfo info = owner.GetType().GetField(field);
+				return info == null ? null : info.GetValue(owner) as GameObject;
+			}
+
+			/// <summary>
+			/// What the managers of these games share by field name: a label on each GameObject named lbl... or
+			/// ...Label..., the result page, the feedback panel, the progress bar and the manager's audio source.
+			/// </summary>
+			public void Common(Component game)
+			{
+				Add(game.gameObject, typeof(AudioSource));
+				for (Type type = game.GetType(); type != typeof(MonoBehaviour); type = type.BaseType)
+					foreach (System.Reflection.FieldInfo field in type.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+					{
+						GameObject target = field.GetValue(game) as GameObject;
+						if (target == null)
+							continue;
+						string name = field.Name.ToLowerInvariant();
+						if (name.StartsWith("lbl") || name.Contains("label"))
+							Add(target, typeof(UILabel));
+						else if (name.Contains("result"))
+							Add(target, typeof(ResultPageScript));
+						else if (name.Contains("feedback") && name.StartsWith("panel"))
+							Add(target, typeof(P11_PanelFeedbackScript));
+						else if (name.Contains("progressbar"))
+						{
+							ProgressBar bar = Add(target, typeof(ProgressBar), typeof(AudioSource)).GetComponent<ProgressBar>();
+							bar.resultObjSlots = Pieces("Result", 5, target.transform, typeof(UI2DSprite));
+							bar.coverSpriteSlots = Array.ConvertAll(Pieces("Cover", 5, target.transform, typeof(UI2DSprite)), piece => piece.GetComponent<UI2DSprite>());
+						}
+					}
+			}
+		}
+	}
+}

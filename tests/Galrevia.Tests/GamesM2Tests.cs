@@ -1,0 +1,87 @@
+using System.Linq;
+using Galrevia.Tests.Support;
+using UnityEngine;
+using Xunit;
+
+namespace Galrevia.Tests
+{
+	/// <summary>Group M2: games with their own manager, each opened in its scene and played to its result page.</summary>
+	[Collection("engine")]
+	public class GamesM2Tests
+	{
+		[Fact]
+		public void DigitalClocksJudgeTheTappedClockAndEndAfterFiveQuestions()
+		{
+			string question = "{\"id\":7,\"question\":\"Half past three\",\"option_hour\":3,\"option_minute\":30,\"difficulty\":3}";
+			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(146, 3, string.Join(",", Enumerable.Repeat(question, 5)))))
+			{
+				P15_DigitalGameManager game = OwnManagerGames.Open<P15_DigitalGameManager>(server);
+				Assert.True(game.panel_TutorialConfirm.activeSelf);
+				game.Panel_ToGame();
+				EngineLoop.Run(1f);
+				Assert.Equal("Half past three", game.lblQuestion.GetComponent<UILabel>().text);
+
+				game.activeClocks.First(c => c.GetComponent<P15_DigitalClockScript>().hour == 3).GetComponent<P15_DigitalClockScript>().SetAnswer();
+				EngineLoop.Run(4f);
+				Assert.Equal("1000", game.lblUserScore.GetComponent<UILabel>().text);
+				Assert.True(game.panelFeedback.GetComponent<P11_PanelFeedbackScript>().pFeedback02.activeSelf);
+
+				game.activeClocks.First(c => c.GetComponent<P15_DigitalClockScript>().hour != 3).GetComponent<P15_DigitalClockScript>().SetAnswer();
+				EngineLoop.Run(4f);
+				Assert.Equal("1000", game.lblUserScore.GetComponent<UILabel>().text);
+				for (int i = 0; i < 3; i++)
+				{
+					game.activeClocks[0].GetComponent<P15_DigitalClockScript>().SetAnswer();
+					EngineLoop.Run(4f);
+				}
+				Assert.False(game.panelGUI.activeSelf);
+				Assert.Contains("\"score\":\"", OwnManagerGames.PostedResult(server, 146));
+			}
+		}
+
+		[Fact]
+		public void TimeOutJudgesTheTappedClockAndEndsWhenItsBatteryRunsOut()
+		{
+			string question = "{\"id\":4,\"question\":\"3:30 PM\",\"option_hour\":3,\"option_minute\":30,\"difficulty\":2}";
+			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(151, 2, string.Join(",", Enumerable.Repeat(question, 10)))))
+			{
+				P15_TOGameManager game = OwnManagerGames.Open<P15_TOGameManager>(server);
+				game.Panel_ToGame();
+				EngineLoop.Run(0.5f);
+				Assert.Equal(new[] { "0", "3", "3", "0", "P", "M" }, game.questionObj.Select(o => o.GetComponent<UILabel>().text));
+
+				game.activeClocks.First(c => c.GetComponent<P15_TOClockScript>().hour == 3).GetComponent<P15_TOClockScript>().SetAnswer();
+				EngineLoop.Run(3.7f);
+				Assert.Equal("1000", game.lblUserScore.GetComponent<UILabel>().text);
+				game.activeClocks.First(c => c.GetComponent<P15_TOClockScript>().hour != 3).GetComponent<P15_TOClockScript>().SetAnswer();
+				EngineLoop.Run(0.3f);
+				Assert.True(game.panelFeedback.GetComponent<P11_PanelFeedbackScript>().nFeedback.activeSelf);
+				EngineLoop.Run(4f);
+				Assert.Equal(0f, game.battery.fillAmount, 1);
+				Assert.Contains("\"correct\":\"0\"", OwnManagerGames.PostedResult(server, 151));
+			}
+		}
+
+		[Fact]
+		public void TickTockJudgesTheTappedClockAndEndsWhenItsBatteryRunsOut()
+		{
+			string question = "{\"id\":5,\"question\":\"9:00 a.m.\",\"option_hour\":9,\"option_minute\":0,\"difficulty\":1}";
+			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(149, 1, string.Join(",", Enumerable.Repeat(question, 10)))))
+			{
+				P15_TTGameManager game = OwnManagerGames.Open<P15_TTGameManager>(server);
+				game.Panel_ToGame();
+				EngineLoop.Run(0.5f);
+				Assert.Equal(new[] { "0", "9", "0", "0", "a", "m" }, game.questionObj.Select(o => o.GetComponent<UILabel>().text));
+
+				game.activeClocks.First(c => c.GetComponent<P15_TTClockScript>().hour == 9).GetComponent<P15_TTClockScript>().SetAnswer();
+				EngineLoop.Run(3.7f);
+				Assert.Equal("1000", game.lblUserScore.GetComponent<UILabel>().text);
+				game.activeClocks.First(c => c.GetComponent<P15_TTClockScript>().hour != 9).GetComponent<P15_TTClockScript>().SetAnswer();
+				EngineLoop.Run(0.3f);
+				Assert.True(game.panelFeedback.GetComponent<P11_PanelFeedbackScript>().nFeedback.activeSelf);
+				EngineLoop.Run(4f);
+				Assert.Contains("\"correct\":\"0\"", OwnManagerGames.PostedResult(server, 149));
+			}
+		}
+	}
+}
