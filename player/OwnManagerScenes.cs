@@ -33,6 +33,15 @@ namespace Galrevia.Player
 					foreach (GameObject clock in clocks.clocksArr.Concat(clocks.harderArr))
 						scene.Add(Child("Face", clock.transform).gameObject, typeof(UI2DSprite)).GetComponent<UI2DSprite>().sprite2D = new Sprite();
 				}) },
+			{ typeof(timemachineGameManager), Of<timemachineGameManager>((game, scene) =>
+				{
+					game.planetID = "198";
+					game.questions = new List<int>(new int[5]);
+					game.answer = new List<int>(new int[5]);
+					game.MathlingBodyParts = scene.Pieces("BodyPart", 3, typeof(UI2DSprite)).Select(part => part.GetComponent<UI2DSprite>()).ToList();
+					scene.Pieces("TimeMachineSoundManager", 1, typeof(AudioSource), typeof(TimeMachineSoundManager));
+					scene.Common(game);
+				}) },
 		};
 
 		static Action<Component, OwnScene> Of<T>(Action<T, OwnScene> fill) where T : Component

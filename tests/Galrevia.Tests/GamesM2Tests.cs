@@ -83,5 +83,39 @@ namespace Galrevia.Tests
 				Assert.Contains("\"correct\":\"0\"", OwnManagerGames.PostedResult(server, 149));
 			}
 		}
+
+		[Fact]
+		public void TimeMachineJudgesTheDialledNumberAndPostsAfterFiveQuestions()
+		{
+			string questions = string.Join(",", Enumerable.Range(1, 5).Select(i => "{\"id\":\"" + i + "\",\"question\":\"16\",\"answer\":\"20\",\"difficulty\":\"1\"}"));
+			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(198, 1, questions)))
+			{
+				timemachineGameManager game = OwnManagerGames.Open<timemachineGameManager>(server);
+				game.DenyTutorial();
+				Assert.Equal("16", game.questionlabel.text);
+				Assert.Equal("6", game.Ones.text);
+
+				game.IncreaseTens();
+				for (int i = 0; i < 4; i++)
+					game.IncreaseOnes();
+				game.SubmitAnswer();
+				EngineLoop.Run(5f);
+				Assert.Equal("1000", game.userscore.text);
+				Assert.Equal("16", game.questionlabel.text);
+				game.SubmitAnswer();
+				EngineLoop.Run(5.5f);
+				Assert.True(game.object_CardWrong.activeSelf);
+				Assert.Equal("20", game.Tens.text + game.Ones.text);
+				for (int question = 0; question < 3; question++)
+				{
+					EngineLoop.Run(1f);
+					game.SubmitAnswer();
+					EngineLoop.Run(5.5f);
+				}
+				EngineLoop.Run(1f);
+				Assert.Equal("1000", game.userscore.text);
+				Assert.Contains("\"correct\":\"1\"", OwnManagerGames.PostedResult(server, 198));
+			}
+		}
 	}
 }
