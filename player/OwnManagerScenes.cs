@@ -42,6 +42,20 @@ namespace Galrevia.Player
 					scene.Pieces("TimeMachineSoundManager", 1, typeof(AudioSource), typeof(TimeMachineSoundManager));
 					scene.Common(game);
 				}) },
+			{ typeof(P32_ScriptManager), Of<P32_ScriptManager>((game, scene) =>
+				{
+					game.rightXObject.transform.localPosition = new Vector3(1000f, 0f, 0f);
+					game.topYObject.transform.localPosition = new Vector3(0f, 1000f, 0f);
+					foreach (GameObject piece in new[] { game.draggableXObject, game.draggableYObject, game.submitButtonObject })
+						scene.Add(piece, typeof(BoxCollider2D), typeof(UI2DSprite));
+					game.lightObjectArray = scene.Pieces("Light", 6, typeof(UI2DSprite));
+					game.cloudsObjectArray = scene.Pieces("Cloud", 5);
+					game.pFeedbackAlienArray = scene.Pieces("Alien", 5);
+					scene.Add(game.pFeedbackObject, typeof(Animator));
+					scene.Add(game.nFeedbackObject, typeof(Animator));
+					scene.Add(game.musicManagerScriptObject.gameObject, typeof(AudioSource));
+					scene.Common(game);
+				}) },
 		};
 
 		static Action<Component, OwnScene> Of<T>(Action<T, OwnScene> fill) where T : Component

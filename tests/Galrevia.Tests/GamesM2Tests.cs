@@ -117,5 +117,38 @@ namespace Galrevia.Tests
 				Assert.Contains("\"correct\":\"1\"", OwnManagerGames.PostedResult(server, 198));
 			}
 		}
+
+		[Fact]
+		public void ComradinatesJudgeWhereTheLasersAreDraggedAndEndAfterFiveQuestions()
+		{
+			string questions = string.Join(",", Enumerable.Range(1, 5).Select(i => "{\"id\":" + i + ",\"question\":\"(3, 5)\",\"answer_x\":3,\"answer_y\":5,\"diff_x\":1,\"diff_y\":1,\"difficulty\":2}"));
+			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(225, 2, questions)))
+			{
+				P32_ScriptManager game = OwnManagerGames.Open<P32_ScriptManager>(server);
+				game.OnClickNoTutorialButton();
+				EngineLoop.Run(3.5f);
+				Assert.Equal("(3, 5)", game.questionLabelObject.GetComponent<UILabel>().text);
+
+				game.draggableXObject.transform.localPosition = new Vector3(290f, 0f, 0f);
+				game.OnReleasingDraggableX();
+				game.draggableYObject.transform.localPosition = new Vector3(0f, 520f, 0f);
+				game.OnReleasingDraggableY();
+				game.OnPressingSubmitButton();
+				EngineLoop.Run(0.5f);
+				Assert.True(game.pFeedbackObject.activeSelf);
+				EngineLoop.Run(3f);
+				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
+
+				for (int question = 0; question < 4; question++)
+				{
+					game.OnPressingSubmitButton();
+					EngineLoop.Run(0.5f);
+					Assert.True(game.nFeedbackObject.activeSelf);
+					EngineLoop.Run(3f);
+				}
+				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
+				Assert.Contains("\"correct\":0", OwnManagerGames.PostedResult(server, 225));
+			}
+		}
 	}
 }
