@@ -56,6 +56,27 @@ namespace Galrevia.Player
 					scene.Add(game.musicManagerScriptObject.gameObject, typeof(AudioSource));
 					scene.Common(game);
 				}) },
+			{ typeof(P34_ScriptManager_209), Of<P34_ScriptManager_209>((game, scene) =>
+				{
+					game.optionObjectArray = scene.Pieces("Option", 4);
+					game.optionPositionArray = scene.Pieces("OptionPosition", 4);
+					foreach (GameObject slide in game.optionObjectArray.Append(game.questionObject))
+					{
+						P34_SlideObjectScript script = scene.Add(slide, typeof(P34_SlideObjectScript)).GetComponent<P34_SlideObjectScript>();
+						scene.Add(script.optionSlidePanel, typeof(UIPanel));
+						scene.Add(script.optionColliderObject, typeof(BoxCollider2D));
+						foreach (GameObject label in new[] { script.denomenatorLabelObject, script.numenaratorLabelObject, script.wholeNumberLabelObject })
+							scene.Add(label, typeof(UILabel));
+						script.twoSlidePiecesArray = scene.Pieces("Piece", 2, script.twoSlideParent.transform, typeof(UI2DSprite));
+						script.threeSlidePiecesArray = scene.Pieces("Piece", 3, script.threeSlideParent.transform, typeof(UI2DSprite));
+						script.fourSlidePiecesArray = scene.Pieces("Piece", 4, script.fourSlideParent.transform, typeof(UI2DSprite));
+						script.sixSlidePiecesArray = scene.Pieces("Piece", 6, script.sixSlideParent.transform, typeof(UI2DSprite));
+						script.eightSlidePiecesArray = scene.Pieces("Piece", 8, script.eightSlideParent.transform, typeof(UI2DSprite));
+					}
+					scene.Add(game.pFeedbackObject, typeof(Animator));
+					scene.Add(game.nFeedbackObject, typeof(Animator));
+					scene.Common(game);
+				}) },
 		};
 
 		static Action<Component, OwnScene> Of<T>(Action<T, OwnScene> fill) where T : Component

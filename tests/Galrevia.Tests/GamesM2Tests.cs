@@ -150,5 +150,36 @@ namespace Galrevia.Tests
 				Assert.Contains("\"correct\":0", OwnManagerGames.PostedResult(server, 225));
 			}
 		}
+
+		[Fact]
+		public void WeightLifterJudgesTheDroppedWeightAndEndsAfterFiveQuestions()
+		{
+			string questions = string.Join(",", Enumerable.Range(0, 6).Select(i => "{\"id\":" + i + ",\"question\":\"2/4\",\"answer\":\"1/2\",\"answer_option_1\":\"1/4\",\"answer_option_2\":\"3/4\",\"answer_option_3\":\"1/3\",\"difficulty\":3}"));
+			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(209, 3, questions)))
+			{
+				P34_ScriptManager_209 game = OwnManagerGames.Open<P34_ScriptManager_209>(server);
+				Assert.True(game.tutorialConfirmationPanel.activeSelf);
+				game.OnClickNoTutorialButton();
+				P34_SlideObjectScript[] options = game.optionObjectArray.Select(o => o.GetComponent<P34_SlideObjectScript>()).ToArray();
+				Assert.Equal("2", options[0].denomenatorLabelObject.GetComponent<UILabel>().text);
+
+				options[0].isPlaceable = true;
+				options[0].OnReleasingOption();
+				EngineLoop.Run(1f);
+				Assert.True(game.pFeedbackObject.activeSelf);
+				EngineLoop.Run(2f);
+				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
+				for (int question = 0; question < 4; question++)
+				{
+					options[1].isPlaceable = true;
+					options[1].OnReleasingOption();
+					EngineLoop.Run(1f);
+					Assert.True(game.nFeedbackObject.activeSelf);
+					EngineLoop.Run(2f);
+				}
+				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
+				Assert.Contains("\"answer\":\"1/4\"", OwnManagerGames.PostedResult(server, 209));
+			}
+		}
 	}
 }
