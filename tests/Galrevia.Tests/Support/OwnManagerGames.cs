@@ -1,4 +1,3 @@
-using Galrevia.Player;
 using UnityEngine;
 
 namespace Galrevia.Tests.Support
@@ -32,7 +31,7 @@ namespace Galrevia.Tests.Support
 		{
 			Scene.Fresh();
 			GameSetting.ChangeDomainName(server.Url);
-			T game = SceneBuilder.Create<T>();
+			T game = GameScene.Open<T>(questionsServed: true);
 			EngineLoop.RunUntil(() => server.Requests.Count > 0, 5f);
 			EngineLoop.Run(0.5f);
 			return game;
