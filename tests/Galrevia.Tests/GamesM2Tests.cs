@@ -36,6 +36,7 @@ namespace Galrevia.Tests
 				}
 				Assert.False(game.panelGUI.activeSelf);
 				Assert.Contains("\"score\":\"", OwnManagerGames.PostedResult(server, 146));
+				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
 			}
 		}
 
@@ -59,6 +60,7 @@ namespace Galrevia.Tests
 				EngineLoop.Run(4f);
 				Assert.Equal(0f, game.battery.fillAmount, 1);
 				Assert.Contains("\"correct\":\"0\"", OwnManagerGames.PostedResult(server, 151));
+				Assert.Equal("50%", OwnManagerGames.ShownAccuracy());
 			}
 		}
 
@@ -81,6 +83,7 @@ namespace Galrevia.Tests
 				Assert.True(game.panelFeedback.GetComponent<P11_PanelFeedbackScript>().nFeedback.activeSelf);
 				EngineLoop.Run(4f);
 				Assert.Contains("\"correct\":\"0\"", OwnManagerGames.PostedResult(server, 149));
+				Assert.Equal("50%", OwnManagerGames.ShownAccuracy());
 			}
 		}
 
@@ -115,6 +118,7 @@ namespace Galrevia.Tests
 				EngineLoop.Run(1f);
 				Assert.Equal("1000", game.userscore.text);
 				Assert.Contains("\"correct\":\"1\"", OwnManagerGames.PostedResult(server, 198));
+				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
 			}
 		}
 
@@ -148,6 +152,7 @@ namespace Galrevia.Tests
 				}
 				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
 				Assert.Contains("\"correct\":0", OwnManagerGames.PostedResult(server, 225));
+				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
 			}
 		}
 
@@ -179,6 +184,7 @@ namespace Galrevia.Tests
 				}
 				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
 				Assert.Contains("\"answer\":\"1/4\"", OwnManagerGames.PostedResult(server, 209));
+				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
 			}
 		}
 	}

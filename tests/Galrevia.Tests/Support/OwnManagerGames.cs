@@ -17,7 +17,7 @@ namespace Galrevia.Tests.Support
 		public static string Questions(int planet, int difficulty, string questions)
 		{
 			return "{\"status\":\"success\",\"data\":{\"planet\":{\"id\":" + planet + "},\"status\":{\"difficulty\":" + difficulty
-				+ "},\"coin_rewards\":{},\"planet_top_score\":[],\"questions\":[" + questions + "]}}";
+				+ "},\"coin_rewards\":{},\"planet_top_score\":[{\"score\":\"5000\"}],\"questions\":[" + questions + "]}}";
 		}
 
 		/// <summary>The game_result the game posted for the planet, decoded.</summary>
@@ -25,6 +25,14 @@ namespace Galrevia.Tests.Support
 		{
 			LocalServer.Request post = server.Requests.Find(r => r.Method == "POST" && r.Path.EndsWith("game/play/" + planet + "/result"));
 			return post == null ? null : System.Net.WebUtility.UrlDecode(post.Body);
+		}
+
+		/// <summary>Runs until the result page is shown and has counted up to the accuracy it shows (null if an exception was logged).</summary>
+		public static string ShownAccuracy()
+		{
+			ResultPageScript_Normal page = GameScene.RunUntilResultPage();
+			EngineLoop.Run(2f);
+			return EngineLoop.ExceptionCount == 0 ? page.lblAccuracy.text : null;
 		}
 
 		public static T Open<T>(LocalServer server) where T : Component
