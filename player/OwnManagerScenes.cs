@@ -77,6 +77,25 @@ namespace Galrevia.Player
 					scene.Add(game.nFeedbackObject, typeof(Animator));
 					scene.Common(game);
 				}) },
+			{ typeof(P37_GameManager_216), Of<P37_GameManager_216>((game, scene) =>
+				{
+					foreach (GameObject button in new[] { game.energyButtonObject, game.timeButtonObject, game.fuelButtonObject, game.submitButtonObject })
+						scene.Add(button, typeof(UIButton), typeof(BoxCollider2D), typeof(UI2DSprite));
+					game.lightBulbObjectArray = scene.Pieces("LightBulb", 3, typeof(UI2DSprite));
+					game.normalSpeedParticleArray = scene.Pieces("NormalSpeed", 4, typeof(ParticleSystem));
+					game.highSpeedParticleArray = scene.Pieces("HighSpeed", 4, typeof(ParticleSystem));
+					foreach (GameObject panel in new[] { game.knobObjectsPanel, game.timeObjectsPanel, game.sliderObjectsPanel })
+						scene.Add(panel, typeof(UIPanel));
+					scene.Add(game.sliderObject, typeof(UISlider));
+					scene.Add(game.portalParticle, typeof(ParticleSystem));
+					scene.Add(game.questionIconSpriteObject, typeof(UI2DSprite));
+					scene.Add(game.blackCoverObject, typeof(UI2DSprite));
+					scene.Add(game.blueMonsterObject, typeof(UI2DSprite), typeof(TweenScale));
+					scene.Add(game.captainObject, typeof(TweenScale));
+					scene.Add(game.pFeedbackObject, typeof(Animator));
+					scene.Add(game.nFeedbackObject, typeof(Animator));
+					scene.Common(game);
+				}) },
 		};
 
 		static Action<Component, OwnScene> Of<T>(Action<T, OwnScene> fill) where T : Component

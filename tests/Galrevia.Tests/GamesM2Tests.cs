@@ -187,5 +187,38 @@ namespace Galrevia.Tests
 				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
 			}
 		}
+
+		[Fact]
+		public void HyperRateDriveJudgesTheTimeSetOnTheMeterAndEndsAfterFiveQuestions()
+		{
+			string questions = string.Join(",", Enumerable.Range(0, 6).Select(i => "{\"id\":" + i + ",\"question_rate\":\"2 zm/s\",\"question_target\":\"180 zm\",\"answer_type\":\"T\",\"answer\":\"90\",\"difficulty\":1}"));
+			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(216, 1, questions)))
+			{
+				P37_GameManager_216 game = OwnManagerGames.Open<P37_GameManager_216>(server);
+				game.OnClickNoTutorialButton();
+				Assert.Equal("180 zm", game.questionTargetLabelObject.GetComponent<UILabel>().text);
+
+				game.OnClickTimeMeterButton();
+				game.OnClickAddMinute1Button();
+				for (int i = 0; i < 3; i++)
+					game.OnClickAddSecond10Button();
+				game.OnClickSubmitButton();
+				EngineLoop.Run(3.5f);
+				Assert.True(game.pFeedbackObject.activeSelf);
+				EngineLoop.Run(3f);
+				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
+				for (int question = 0; question < 4; question++)
+				{
+					game.OnClickTimeMeterButton();
+					game.OnClickSubmitButton();
+					EngineLoop.Run(3.5f);
+					Assert.True(game.nFeedbackObject.activeSelf);
+					EngineLoop.Run(3f);
+				}
+				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
+				Assert.Contains("\"answer\":\"00min and 00sec\"", OwnManagerGames.PostedResult(server, 216));
+				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
+			}
+		}
 	}
 }
