@@ -96,6 +96,25 @@ namespace Galrevia.Player
 					scene.Add(game.nFeedbackObject, typeof(Animator));
 					scene.Common(game);
 				}) },
+			{ typeof(P34_GameManager_239), Of<P34_GameManager_239>((game, scene) =>
+				{
+					game.optionObjectArray = scene.Pieces("Option", 4, typeof(P34_OptionScript));
+					game.optionPositionObjectArray = scene.Pieces("OptionPosition", 4);
+					foreach (GameObject option in game.optionObjectArray)
+					{
+						P34_OptionScript script = option.GetComponent<P34_OptionScript>();
+						script.isOld = true;
+						scene.Add(script.optionSpriteObject, typeof(BoxCollider2D), typeof(UI2DSprite));
+						scene.Add(script.valueLabelObject, typeof(UILabel));
+					}
+					game.beltObjectArray = scene.Pieces("Belt", 3, typeof(UI2DSpriteAnimation));
+					game.smokeParticleArray = scene.Pieces("Smoke", 5, typeof(ParticleSystem));
+					game.lightIndicatorObjectArray = scene.Pieces("LightIndicator", 9, typeof(UI2DSprite));
+					scene.Add(game.machineObject, typeof(TweenScale));
+					scene.Add(game.pFeedbackObject, typeof(Animator));
+					scene.Add(game.nFeedbackObject, typeof(Animator));
+					scene.Common(game);
+				}) },
 		};
 
 		static Action<Component, OwnScene> Of<T>(Action<T, OwnScene> fill) where T : Component
@@ -131,9 +150,22 @@ namespace Galrevia.Player
 					{
 						built.Add(component);
 						Wire(component, 1, built);
+						DropOtherManagers(component);
 					}
 				}
 				return target;
+			}
+
+			/// <summary>A piece that serves two games' managers is in one game's scene: the other's manager is not there.</summary>
+			void DropOtherManagers(Component piece)
+			{
+				foreach (System.Reflection.FieldInfo field in piece.GetType().GetFields())
+					if (field.GetValue(piece) is Component manager && manager != null && manager != controller && IsGame(manager.GetType()))
+					{
+						built.Remove(manager);
+						UnityEngine.Object.DestroyImmediate(manager.gameObject);
+						field.SetValue(piece, null);
+					}
 			}
 
 			/// <summary>A row of objects named name0, name1... under the parent (the controller by default).</summary>

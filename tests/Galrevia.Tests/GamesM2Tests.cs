@@ -220,5 +220,32 @@ namespace Galrevia.Tests
 				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
 			}
 		}
+
+		[Fact]
+		public void RatioConverterJudgesTheRatioDroppedInTheSlotAndEndsAfterFiveQuestions()
+		{
+			string questions = string.Join(",", Enumerable.Range(0, 6).Select(i => "{\"id\":" + i + ",\"question\":\"1kg:1000g\",\"answer\":\"1/1000\",\"answer_option_1\":\"1/10\",\"answer_option_2\":\"1/100\",\"answer_option_3\":\"1/1\",\"difficulty\":1}"));
+			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(239, 1, questions)))
+			{
+				P34_GameManager_239 game = OwnManagerGames.Open<P34_GameManager_239>(server);
+				game.OnClickNoTutorialButton();
+				Assert.Equal("1000g", game.questionRightLabelObject.GetComponent<UILabel>().text);
+				P34_OptionScript[] options = game.optionObjectArray.Select(o => o.GetComponent<P34_OptionScript>()).ToArray();
+				Assert.Equal("1:1000", options[0].valueLabelObject.GetComponent<UILabel>().text);
+
+				foreach (int pick in new[] { 0, 1, 2, 3, 1 })
+				{
+					options[pick].isPlaceable = true;
+					options[pick].collidedObject = game.answerSlotObject;
+					options[pick].OnReleasingOption();
+					EngineLoop.Run(2.5f);
+					Assert.True((pick == 0 ? game.pFeedbackObject : game.nFeedbackObject).activeSelf);
+					EngineLoop.Run(2.5f);
+					Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
+				}
+				Assert.Contains("\"answer\":\"1:10\"", OwnManagerGames.PostedResult(server, 239));
+				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
+			}
+		}
 	}
 }
