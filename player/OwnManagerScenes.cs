@@ -115,6 +115,28 @@ namespace Galrevia.Player
 					scene.Add(game.nFeedbackObject, typeof(Animator));
 					scene.Common(game);
 				}) },
+			{ typeof(P02_SpaceTaxiNoTimer_ScriptManager), Of<P02_SpaceTaxiNoTimer_ScriptManager>((game, scene) =>
+				{
+					game.cardSpriteArray = new Sprite[10];
+					game.passangerSpriteArray = new Sprite[10];
+					game.cardObjectArray = scene.Pieces("Card", 6, typeof(P02_NumberCardScript), typeof(UI2DSprite), typeof(BoxCollider2D), typeof(TweenPosition), typeof(TweenColor));
+					foreach (GameObject card in game.cardObjectArray)
+						card.GetComponent<P02_NumberCardScript>().is103Testing = true;
+					game.card2PositionArray = scene.Pieces("Card2Position", 2);
+					game.card3PositionArray = scene.Pieces("Card3Position", 3);
+					game.card4PositionArray = scene.Pieces("Card4Position", 4);
+					game.card5PositionArray = scene.Pieces("Card5Position", 5);
+					game.card6PositionArray = scene.Pieces("Card6Position", 6);
+					foreach (GameObject size in new[] { game.card2SizeObject, game.card3SizeObject, game.card4SizeObject, game.card5SizeObject, game.card6SizeObject, game.submitButtonObject, game.resetButtonObject })
+						scene.Add(size, typeof(UI2DSprite));
+					game.passangerObjectArray = scene.Pieces("Passenger", 6, typeof(UI2DSprite));
+					game.spaceShipObjectArray = scene.Pieces("SpaceShip", 6);
+					game.shipFlameObjectArray = scene.Pieces("ShipFlame", 6);
+					scene.Add(game.musicManagerObject, typeof(AudioSource));
+					scene.Add(game.pFeedbackCardObject, typeof(Animator));
+					scene.Add(game.nFeedbackCardObject, typeof(Animator));
+					scene.Common(game);
+				}) },
 		};
 
 		static Action<Component, OwnScene> Of<T>(Action<T, OwnScene> fill) where T : Component

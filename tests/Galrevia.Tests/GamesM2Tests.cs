@@ -247,5 +247,38 @@ namespace Galrevia.Tests
 				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
 			}
 		}
+
+		[Fact]
+		public void SpaceTaxiJudgesTheCardsTappedIntoTheShipAndEndsAfterFiveQuestions()
+		{
+			string questions = string.Join(",", Enumerable.Range(0, 6).Select(i => "{\"id\":" + i + ",\"question\":\"5\",\"answer_option_1\":\"2\",\"answer_option_2\":\"3\",\"answer_option_3\":\"4\",\"answer_option_4\":\"\",\"answer_option_5\":\"\",\"answer_option_6\":\"\",\"difficulty\":1}"));
+			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(157, 1, questions)))
+			{
+				P02_SpaceTaxiNoTimer_ScriptManager game = OwnManagerGames.Open<P02_SpaceTaxiNoTimer_ScriptManager>(server);
+				game.OnClickNoTutorialButton();
+				EngineLoop.Run(1f);
+				Assert.Equal("5", game.questionLabelObject.GetComponent<UILabel>().text);
+
+				game.cardObjectArray[0].GetComponent<P02_NumberCardScript>().OnClickCard();
+				game.cardObjectArray[1].GetComponent<P02_NumberCardScript>().OnClickCard();
+				Assert.True(game.passangerObjectArray[1].activeSelf);
+				game.OnClickSubmitButton();
+				EngineLoop.Run(1f);
+				Assert.True(game.pFeedbackCardObject.activeSelf);
+				EngineLoop.Run(3f);
+				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
+				for (int question = 0; question < 4; question++)
+				{
+					game.cardObjectArray[2].GetComponent<P02_NumberCardScript>().OnClickCard();
+					game.OnClickSubmitButton();
+					EngineLoop.Run(1f);
+					Assert.True(game.nFeedbackCardObject.activeSelf);
+					EngineLoop.Run(3f);
+				}
+				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
+				Assert.Contains("\"answer\":\"4, \"", OwnManagerGames.PostedResult(server, 157));
+				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
+			}
+		}
 	}
 }
