@@ -137,6 +137,15 @@ namespace Galrevia.Player
 					scene.Add(game.nFeedbackCardObject, typeof(Animator));
 					scene.Common(game);
 				}) },
+			{ typeof(P20_125_GameManager), Of<P20_125_GameManager>((game, scene) =>
+				{
+					foreach (GameObject piece in new[] { game.bill1Prefab, game.bill5Prefab, game.coin1Prefab, game.coin5Prefab, game.coin10Prefab, game.coin50Prefab,
+						game.ufoLightSpriteObject, game.submitButtonObject, game.resetButtonObject })
+						scene.Add(piece, typeof(UI2DSprite));
+					scene.Add(game.pFeedbackCardObject, typeof(Animator));
+					scene.Add(game.nFeedbackCardObject, typeof(Animator));
+					scene.Common(game);
+				}) },
 		};
 
 		static Action<Component, OwnScene> Of<T>(Action<T, OwnScene> fill) where T : Component

@@ -280,5 +280,39 @@ namespace Galrevia.Tests
 				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
 			}
 		}
+
+		[Fact]
+		public void CountingMoneyJudgesTheMoneyLaidAndEndsAfterFiveQuestions()
+		{
+			string questions = string.Join(",", Enumerable.Range(0, 5).Select(i => "{\"id\":" + i + ",\"question\":\"$1.25\",\"option_bill\":1,\"option_coin\":1,\"difficulty\":2}"));
+			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(125, 2, questions)))
+			{
+				P20_125_GameManager game = OwnManagerGames.Open<P20_125_GameManager>(server);
+				game.OnClickNoTutorialButton();
+				Assert.Equal("$1.25", game.questionLabelObject.GetComponent<UILabel>().text);
+
+				game.OnClickBill1Button();
+				game.OnClickCoin10Button();
+				game.OnClickCoin10Button();
+				game.OnClickCoin5Button();
+				Assert.Equal("2", game.coin10IndicatorLabelObject.GetComponent<UILabel>().text);
+				game.OnClickSubmitButton();
+				EngineLoop.Run(2.5f);
+				Assert.True(game.pFeedbackCardObject.activeSelf);
+				EngineLoop.Run(2.5f);
+				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
+				for (int question = 0; question < 4; question++)
+				{
+					game.OnClickCoin50Button();
+					game.OnClickSubmitButton();
+					EngineLoop.Run(0.5f);
+					Assert.True(game.nFeedbackCardObject.activeSelf);
+					EngineLoop.Run(3f);
+				}
+				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
+				Assert.Contains("\"answer\":\"0.50\"", OwnManagerGames.PostedResult(server, 125));
+				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
+			}
+		}
 	}
 }
