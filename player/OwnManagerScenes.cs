@@ -220,6 +220,9 @@ namespace Galrevia.Player
 			/// </summary>
 			public GameObject Clocks(Component game, Type manager, Type clock)
 			{
+				// The tapped clock is set when a clock is tapped: the scene leaves it empty.
+				UnityEngine.Object.DestroyImmediate(Get(game, "selectedClock"));
+				game.GetType().GetField("selectedClock").SetValue(game, null);
 				GameObject list = Get(game, "clockList");
 				Add(list, manager);
 				list.GetComponent(manager).GetType().GetField("clocksArr").SetValue(list.GetComponent(manager), new List<GameObject>(Pieces("Clock", 4,
