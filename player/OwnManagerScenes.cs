@@ -6,8 +6,9 @@ using UnityEngine;
 namespace Galrevia.Player
 {
 	/// <summary>
-	/// What the scene of a game with its own manager holds beyond the objects of its serialized fields: the
-	/// components its code gets from them, the pieces its lists hold and the objects it finds by name or tag.
+	/// What the scene of a game with its own manager holds beyond the objects of its serialized fields and the
+	/// components its code gets from them: the pieces its lists hold (with what the code gets from each), the
+	/// components it gets from objects handed to it, and the objects it finds by name or tag.
 	/// </summary>
 	public static partial class SceneBuilder
 	{
@@ -46,13 +47,9 @@ namespace Galrevia.Player
 				{
 					game.rightXObject.transform.localPosition = new Vector3(1000f, 0f, 0f);
 					game.topYObject.transform.localPosition = new Vector3(0f, 1000f, 0f);
-					foreach (GameObject piece in new[] { game.draggableXObject, game.draggableYObject, game.submitButtonObject })
-						scene.Add(piece, typeof(BoxCollider2D), typeof(UI2DSprite));
 					game.lightObjectArray = scene.Pieces("Light", 6, typeof(UI2DSprite));
 					game.cloudsObjectArray = scene.Pieces("Cloud", 5);
 					game.pFeedbackAlienArray = scene.Pieces("Alien", 5);
-					scene.Add(game.pFeedbackObject, typeof(Animator));
-					scene.Add(game.nFeedbackObject, typeof(Animator));
 					scene.Add(game.musicManagerScriptObject.gameObject, typeof(AudioSource));
 					scene.Common(game);
 				}) },
@@ -63,8 +60,6 @@ namespace Galrevia.Player
 					foreach (GameObject slide in game.optionObjectArray.Append(game.questionObject))
 					{
 						P34_SlideObjectScript script = scene.Add(slide, typeof(P34_SlideObjectScript)).GetComponent<P34_SlideObjectScript>();
-						scene.Add(script.optionSlidePanel, typeof(UIPanel));
-						scene.Add(script.optionColliderObject, typeof(BoxCollider2D));
 						foreach (GameObject label in new[] { script.denomenatorLabelObject, script.numenaratorLabelObject, script.wholeNumberLabelObject })
 							scene.Add(label, typeof(UILabel));
 						script.twoSlidePiecesArray = scene.Pieces("Piece", 2, script.twoSlideParent.transform, typeof(UI2DSprite));
@@ -73,27 +68,13 @@ namespace Galrevia.Player
 						script.sixSlidePiecesArray = scene.Pieces("Piece", 6, script.sixSlideParent.transform, typeof(UI2DSprite));
 						script.eightSlidePiecesArray = scene.Pieces("Piece", 8, script.eightSlideParent.transform, typeof(UI2DSprite));
 					}
-					scene.Add(game.pFeedbackObject, typeof(Animator));
-					scene.Add(game.nFeedbackObject, typeof(Animator));
 					scene.Common(game);
 				}) },
 			{ typeof(P37_GameManager_216), Of<P37_GameManager_216>((game, scene) =>
 				{
-					foreach (GameObject button in new[] { game.energyButtonObject, game.timeButtonObject, game.fuelButtonObject, game.submitButtonObject })
-						scene.Add(button, typeof(UIButton), typeof(BoxCollider2D), typeof(UI2DSprite));
 					game.lightBulbObjectArray = scene.Pieces("LightBulb", 3, typeof(UI2DSprite));
 					game.normalSpeedParticleArray = scene.Pieces("NormalSpeed", 4, typeof(ParticleSystem));
 					game.highSpeedParticleArray = scene.Pieces("HighSpeed", 4, typeof(ParticleSystem));
-					foreach (GameObject panel in new[] { game.knobObjectsPanel, game.timeObjectsPanel, game.sliderObjectsPanel })
-						scene.Add(panel, typeof(UIPanel));
-					scene.Add(game.sliderObject, typeof(UISlider));
-					scene.Add(game.portalParticle, typeof(ParticleSystem));
-					scene.Add(game.questionIconSpriteObject, typeof(UI2DSprite));
-					scene.Add(game.blackCoverObject, typeof(UI2DSprite));
-					scene.Add(game.blueMonsterObject, typeof(UI2DSprite), typeof(TweenScale));
-					scene.Add(game.captainObject, typeof(TweenScale));
-					scene.Add(game.pFeedbackObject, typeof(Animator));
-					scene.Add(game.nFeedbackObject, typeof(Animator));
 					scene.Common(game);
 				}) },
 			{ typeof(P34_GameManager_239), Of<P34_GameManager_239>((game, scene) =>
@@ -104,15 +85,10 @@ namespace Galrevia.Player
 					{
 						P34_OptionScript script = option.GetComponent<P34_OptionScript>();
 						script.isOld = true;
-						scene.Add(script.optionSpriteObject, typeof(BoxCollider2D), typeof(UI2DSprite));
-						scene.Add(script.valueLabelObject, typeof(UILabel));
 					}
 					game.beltObjectArray = scene.Pieces("Belt", 3, typeof(UI2DSpriteAnimation));
 					game.smokeParticleArray = scene.Pieces("Smoke", 5, typeof(ParticleSystem));
 					game.lightIndicatorObjectArray = scene.Pieces("LightIndicator", 9, typeof(UI2DSprite));
-					scene.Add(game.machineObject, typeof(TweenScale));
-					scene.Add(game.pFeedbackObject, typeof(Animator));
-					scene.Add(game.nFeedbackObject, typeof(Animator));
 					scene.Common(game);
 				}) },
 			{ typeof(P02_SpaceTaxiNoTimer_ScriptManager), Of<P02_SpaceTaxiNoTimer_ScriptManager>((game, scene) =>
@@ -132,18 +108,13 @@ namespace Galrevia.Player
 					game.passangerObjectArray = scene.Pieces("Passenger", 6, typeof(UI2DSprite));
 					game.spaceShipObjectArray = scene.Pieces("SpaceShip", 6);
 					game.shipFlameObjectArray = scene.Pieces("ShipFlame", 6);
-					scene.Add(game.musicManagerObject, typeof(AudioSource));
-					scene.Add(game.pFeedbackCardObject, typeof(Animator));
-					scene.Add(game.nFeedbackCardObject, typeof(Animator));
 					scene.Common(game);
 				}) },
 			{ typeof(P20_125_GameManager), Of<P20_125_GameManager>((game, scene) =>
 				{
 					foreach (GameObject piece in new[] { game.bill1Prefab, game.bill5Prefab, game.coin1Prefab, game.coin5Prefab, game.coin10Prefab, game.coin50Prefab,
-						game.ufoLightSpriteObject, game.submitButtonObject, game.resetButtonObject })
+						game.submitButtonObject, game.resetButtonObject })
 						scene.Add(piece, typeof(UI2DSprite));
-					scene.Add(game.pFeedbackCardObject, typeof(Animator));
-					scene.Add(game.nFeedbackCardObject, typeof(Animator));
 					scene.Common(game);
 				}) },
 		};
@@ -233,8 +204,6 @@ namespace Galrevia.Player
 				Pieces("Point", 4, Get(game, "spawnPoints04").transform);
 				game.GetType().GetField("bgStripes").SetValue(game, Pieces("Stripe", 2, typeof(UI2DSprite)));
 				game.GetType().GetField("questionObj").SetValue(game, Pieces("Digit", 6, typeof(UILabel)));
-				Add(Get(game, "mainCam"), typeof(Camera), typeof(Animator), typeof(TweenOrthoSize));
-				Add(Get(game, "whitePanel"), typeof(TweenColor));
 				Common(game);
 				return list;
 			}
@@ -245,33 +214,10 @@ namespace Galrevia.Player
 				return info == null ? null : info.GetValue(owner) as GameObject;
 			}
 
-			/// <summary>
-			/// What the managers of these games share by field name: a label on each GameObject named lbl... or
-			/// ...Label..., the result page, the feedback panel, the progress bar and the manager's audio source.
-			/// </summary>
+			/// <summary>The manager plays its sounds on its own audio source.</summary>
 			public void Common(Component game)
 			{
 				Add(game.gameObject, typeof(AudioSource));
-				for (Type type = game.GetType(); type != typeof(MonoBehaviour); type = type.BaseType)
-					foreach (System.Reflection.FieldInfo field in type.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
-					{
-						GameObject target = field.GetValue(game) as GameObject;
-						if (target == null)
-							continue;
-						string name = field.Name.ToLowerInvariant();
-						if (name.StartsWith("lbl") || name.Contains("label"))
-							Add(target, typeof(UILabel));
-						else if (name.Contains("result"))
-							Add(target, typeof(ResultPageScript));
-						else if (name.Contains("feedback") && name.StartsWith("panel"))
-							Add(target, typeof(P11_PanelFeedbackScript));
-						else if (name.Contains("progressbar"))
-						{
-							ProgressBar bar = Add(target, typeof(ProgressBar), typeof(AudioSource)).GetComponent<ProgressBar>();
-							bar.resultObjSlots = Pieces("Result", 5, target.transform, typeof(UI2DSprite));
-							bar.coverSpriteSlots = Array.ConvertAll(Pieces("Cover", 5, target.transform, typeof(UI2DSprite)), piece => piece.GetComponent<UI2DSprite>());
-						}
-					}
 			}
 		}
 	}
