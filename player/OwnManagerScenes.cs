@@ -117,6 +117,14 @@ namespace Galrevia.Player
 						scene.Add(piece, typeof(UI2DSprite));
 					scene.Common(game);
 				}) },
+			{ typeof(P14_PowerUpDownScriptManager), Of<P14_PowerUpDownScriptManager>((game, scene) =>
+				{
+					game.is_PBNT_171 = true;
+					foreach (GameObject battery in new[] { game.option1BatteryObject, game.option2BatteryObject, game.option3BatteryObject, game.option4BatteryObject })
+						scene.Add(battery, typeof(BoxCollider2D), typeof(UI2DSprite)).GetComponent<P14_BatteryScript>().isOld171 = true;
+					game.topLightObjectArray = scene.Pieces("TopLight", 3, typeof(UI2DSprite));
+					scene.Common(game);
+				}) },
 		};
 
 		static Action<Component, OwnScene> Of<T>(Action<T, OwnScene> fill) where T : Component
@@ -127,8 +135,11 @@ namespace Galrevia.Player
 		static void FillOwnScene(Component controller, List<Component> built)
 		{
 			Action<Component, OwnScene> fill;
-			if (OwnScenes.TryGetValue(controller.GetType(), out fill))
-				fill(controller, new OwnScene(controller, built));
+			if (!OwnScenes.TryGetValue(controller.GetType(), out fill))
+				return;
+			OwnScene scene = new OwnScene(controller, built);
+			fill(controller, scene);
+			scene.DropOtherManagers();
 		}
 
 		sealed class OwnScene
@@ -152,22 +163,22 @@ namespace Galrevia.Player
 					{
 						built.Add(component);
 						Wire(component, 1, built);
-						DropOtherManagers(component);
 					}
 				}
 				return target;
 			}
 
-			/// <summary>A piece that serves two games' managers is in one game's scene: the other's manager is not there.</summary>
-			void DropOtherManagers(Component piece)
+			/// <summary>
+			/// A piece that serves several games' managers links to each; the scene holds only its own game's
+			/// manager, so the others the wiring made are left out.
+			/// </summary>
+			public void DropOtherManagers()
 			{
-				foreach (System.Reflection.FieldInfo field in piece.GetType().GetFields())
-					if (field.GetValue(piece) is Component manager && manager != null && manager != controller && IsGame(manager.GetType()))
-					{
-						built.Remove(manager);
-						UnityEngine.Object.DestroyImmediate(manager.gameObject);
-						field.SetValue(piece, null);
-					}
+				foreach (Component manager in built.Skip(built.IndexOf(controller) + 1).Where(c => IsGame(c.GetType())).ToList())
+				{
+					built.Remove(manager);
+					UnityEngine.Object.DestroyImmediate(manager.gameObject);
+				}
 			}
 
 			/// <summary>A row of objects named name0, name1... under the parent (the controller by default).</summary>

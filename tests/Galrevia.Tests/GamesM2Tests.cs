@@ -314,5 +314,34 @@ namespace Galrevia.Tests
 				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
 			}
 		}
+
+		[Fact]
+		public void PowerBalanceJudgesTheBatteryDroppedInTheSlotAndEndsAfterFiveQuestions()
+		{
+			string questions = string.Join(",", Enumerable.Range(0, 5).Select(i => "{\"id\":" + i + ",\"op\":\"-\",\"answer\":\"1/12\",\"number1\":\"2/3\",\"number1_multiplier\":2,\"number2\":\"\",\"number2_multiplier\":0,\"number3\":\"3/4\",\"number3_multiplier\":3,\"difficulty\":1}"));
+			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(171, 1, questions)))
+			{
+				P14_PowerUpDownScriptManager game = OwnManagerGames.Open<P14_PowerUpDownScriptManager>(server);
+				game.OnClickNoTutorialButton();
+				EngineLoop.Run(1f);
+				P14_BatteryScript[] options = new[] { game.option1BatteryObject, game.option2BatteryObject, game.option3BatteryObject, game.option4BatteryObject }
+					.Select(o => o.GetComponent<P14_BatteryScript>()).ToArray();
+				Assert.Single(options, o => o.numeratorValue == 1 && o.denominatorValue == 12);
+
+				for (int question = 0; question < 5; question++)
+				{
+					P14_BatteryScript pick = options.First(o => (o.denominatorValue == 12) == (question == 0));
+					pick.isCollidingContainer = true;
+					pick.collidedObject = game.middleBatteryColliderPoint;
+					pick.OnReleasing();
+					EngineLoop.Run(1f);
+					Assert.True((question == 0 ? game.pFeedbackCardObject : game.nFeedbackCardObject).activeSelf);
+					EngineLoop.Run(2.5f);
+				}
+				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
+				Assert.Contains("\"correct\":1", OwnManagerGames.PostedResult(server, 171));
+				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
+			}
+		}
 	}
 }
