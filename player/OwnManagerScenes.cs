@@ -125,6 +125,33 @@ namespace Galrevia.Player
 					game.topLightObjectArray = scene.Pieces("TopLight", 3, typeof(UI2DSprite));
 					scene.Common(game);
 				}) },
+			{ typeof(P14_BatteryGameManager), Of<P14_BatteryGameManager>((game, scene) =>
+				{
+					game.planetID = "135";
+					game.optionArr = new[] { game.optionA, game.optionB, game.optionC, game.optionD };
+					foreach (GameObject option in game.optionArr)
+					{
+						scene.Add(option, typeof(UI2DSprite), typeof(Animator), typeof(BoxCollider2D), typeof(P14_BatteryButton));
+						scene.Pieces("Label", 2, option.transform, typeof(UILabel));
+						GameObject level = scene.Add(Child("Level", option.transform).gameObject, typeof(UI2DSprite), typeof(TweenHeight));
+						scene.Pieces("Part", 2, level.transform, typeof(UI2DSprite));
+						scene.Pieces("Blank", 1, option.transform, typeof(UILabel));
+					}
+					foreach (GameObject battery in new[] { game.batteryA, game.batteryB, game.batteryC })
+					{
+						foreach (GameObject part in scene.Pieces("Part", 2, battery.transform))
+							scene.Pieces("Label", 1, part.transform, typeof(UILabel));
+						GameObject level = scene.Add(Child("Level", battery.transform).gameObject, typeof(UI2DSprite), typeof(TweenHeight));
+						scene.Pieces("Mark", 12, scene.Pieces("Marks", 3, level.transform)[2].transform);
+						scene.Pieces("Ruler", 2, battery.transform);
+					}
+					game.batteryLight = scene.Pieces("BatteryLight", 3, typeof(UI2DSprite));
+					game.numArr = scene.Pieces("Number", 2);
+					game.tint.AddComponent<TweenColor>();
+					Transform answerZone = scene.Add(Child("AnswerZone", game.transform).gameObject, typeof(BoxCollider2D)).transform;
+					game.answerSlot.transform.SetParent(answerZone, false);
+					scene.Common(game);
+				}) },
 		};
 
 		static Action<Component, OwnScene> Of<T>(Action<T, OwnScene> fill) where T : Component
@@ -140,6 +167,9 @@ namespace Galrevia.Player
 			OwnScene scene = new OwnScene(controller, built);
 			fill(controller, scene);
 			scene.DropOtherManagers();
+			// The feedback cards wait hidden until an answer shows one.
+			foreach (P11_PanelFeedbackScript feedback in built.OfType<P11_PanelFeedbackScript>())
+				feedback.setDisable();
 		}
 
 		sealed class OwnScene

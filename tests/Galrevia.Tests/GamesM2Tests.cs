@@ -343,5 +343,32 @@ namespace Galrevia.Tests
 				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
 			}
 		}
+
+		[Fact]
+		public void BatteryAdditionJudgesTheBatteryDroppedInTheSlotAndEndsAfterFiveQuestions()
+		{
+			string questions = string.Join(",", Enumerable.Range(0, 5).Select(i => "{\"id\":" + i + ",\"number1\":\"1/2\",\"number1_multiplier\":1,\"number2\":\"1/4\",\"number2_multiplier\":1,\"answer\":\"3/4\",\"answer_option_1\":\"3/4\",\"answer_option_2\":\"2/3\",\"answer_option_3\":\"1/2\",\"answer_option_4\":\"2/6\"}"));
+			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(135, 1, questions)))
+			{
+				P14_BatteryGameManager game = OwnManagerGames.Open<P14_BatteryGameManager>(server);
+				Assert.True(game.panel_TutorialConfirm.activeSelf);
+				game.Panel_ToGame();
+				EngineLoop.Run(1.5f);
+
+				for (int question = 0; question < 5; question++)
+				{
+					GameObject pick = game.optionArr.First(o => o.transform.GetChild(1).GetComponent<UILabel>().text == (question == 0 ? "4" : "6"));
+					pick.transform.SetParent(game.answerSlot.transform, false);
+					pick.SendMessage("OnPress", false);
+					EngineLoop.Run(1f);
+					P11_PanelFeedbackScript feedback = game.panelFeedbackCard.GetComponent<P11_PanelFeedbackScript>();
+					Assert.True((question == 0 ? feedback.pFeedback02 : feedback.nFeedback).activeSelf);
+					EngineLoop.Run(3f);
+				}
+				Assert.Equal("1000", game.lblUserScore.GetComponent<UILabel>().text);
+				Assert.Contains("\"answer\":\"2/6\"", OwnManagerGames.PostedResult(server, 135));
+				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
+			}
+		}
 	}
 }
