@@ -152,6 +152,14 @@ namespace Galrevia.Player
 					game.answerSlot.transform.SetParent(answerZone, false);
 					scene.Common(game);
 				}) },
+			{ typeof(P11_GameManagerScript), Of<P11_GameManagerScript>((game, scene) =>
+				{
+					game.planetID = "153";
+					game.shuffleNumbers = new int[Enum.GetValues(typeof(FoodType)).Length];
+					scene.Add(game.gameObject, typeof(P11_ObjectPooling));
+					scene.Burger(game.panelGame.GetComponent<P11_PanelGameScript>(), game.minion, game.spawnPoint, game.gIndicator, game.pIndicator, game.cIndicator);
+					scene.Common(game);
+				}) },
 		};
 
 		static Action<Component, OwnScene> Of<T>(Action<T, OwnScene> fill) where T : Component
@@ -247,6 +255,32 @@ namespace Galrevia.Player
 				game.GetType().GetField("questionObj").SetValue(game, Pieces("Digit", 6, typeof(UILabel)));
 				Common(game);
 				return list;
+			}
+
+			/// <summary>
+			/// The scene of the burger games: the food buttons (the last one submits), question icons and number
+			/// indicators of the game panel, one art per food, the minion's food in hand, and the three arrows that
+			/// follow the stack from the spawn point.
+			/// </summary>
+			public void Burger(P11_PanelGameScript panel, GameObject minion, GameObject spawnPoint, params P11_ArrowIndicatorScript[] arrows)
+			{
+				int foods = Enum.GetValues(typeof(FoodType)).Length;
+				panel.buttons = Pieces("Button", 4, panel.transform, typeof(UI2DSprite), typeof(UIButton), typeof(BoxCollider2D));
+				panel.numberIndicators = Pieces("NumberIndicator", 3, panel.transform, typeof(UI2DSprite));
+				foreach (GameObject piece in panel.buttons.Concat(panel.numberIndicators))
+					Pieces("Part", 2, piece.transform, typeof(UI2DSprite));
+				panel.questionIcons = Pieces("QuestionIcon", 3, panel.transform, typeof(UI2DSprite));
+				panel.numberColor = new Color32[foods];
+				panel.foodLandSprites = new Sprite[foods];
+				panel.buttonColour = new Sprite[foods];
+				panel.foodIcon = new Sprite[foods];
+				Pieces("Food", 2, minion.transform, typeof(UI2DSprite));
+				foreach (P11_ArrowIndicatorScript arrow in arrows)
+				{
+					Add(arrow.gameObject, typeof(TweenPosition));
+					Pieces("Count", 1, arrow.transform, typeof(UILabel));
+					arrow.spawnPoint = spawnPoint;
+				}
 			}
 
 			static GameObject Get(Component owner, string field)

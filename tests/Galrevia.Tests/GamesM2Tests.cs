@@ -370,5 +370,41 @@ namespace Galrevia.Tests
 				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
 			}
 		}
+
+		[Fact]
+		public void BurgerBuilderJudgesTheRatioStackedAndEndsAfterFiveQuestions()
+		{
+			string questions = string.Join(",", Enumerable.Range(0, 5).Select(i => "{\"id\":" + i + ",\"greens\":2,\"patty\":1,\"cheese\":0,\"difficulty\":1}"));
+			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(153, 1, questions)))
+			{
+				P11_GameManagerScript game = OwnManagerGames.Open<P11_GameManagerScript>(server);
+				game.Panel_ToGame();
+				EngineLoop.Run(1f);
+				Assert.Equal("2:1", game.questionObj.GetComponent<UILabel>().text);
+
+				game.AddGreens();
+				game.AddGreens();
+				game.AddPatty();
+				EngineLoop.Run(0.5f);
+				Assert.Equal("2:1", game.ratio.GetComponent<UILabel>().text);
+				game.SubmitAnswer();
+				EngineLoop.Run(1.5f);
+				Assert.True(game.panelFeedback.GetComponent<P11_PanelFeedbackScript>().pFeedback02.activeSelf);
+				EngineLoop.Run(2f);
+				Assert.Equal("1000", game.lblPlayerScore.GetComponent<UILabel>().text);
+				for (int question = 0; question < 4; question++)
+				{
+					game.AddPatty();
+					EngineLoop.Run(0.5f);
+					game.SubmitAnswer();
+					EngineLoop.Run(1.5f);
+					Assert.True(game.panelFeedback.GetComponent<P11_PanelFeedbackScript>().nFeedback.activeSelf);
+					EngineLoop.Run(2f);
+				}
+				Assert.Equal("1000", game.lblPlayerScore.GetComponent<UILabel>().text);
+				Assert.Contains("\"green\":\"0\"", OwnManagerGames.PostedResult(server, 153));
+				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
+			}
+		}
 	}
 }
