@@ -348,7 +348,7 @@ public class GameManager_P273 : GameManager_ZapZapMath {
 
         ResponseQuestion_P273 question1 = new ResponseQuestion_P273();
         question1.id = "1";
-        question1.question = "3x2/3";
+        question1.question = "3 x 2/3";
         question1.question_param_1 = "1/2";
         question1.question_param_2 = "1/3";
         question1.question_param_3 = "1/4";
@@ -360,7 +360,7 @@ public class GameManager_P273 : GameManager_ZapZapMath {
 
         ResponseQuestion_P273 question2 = new ResponseQuestion_P273();
         question2.id = "2";
-        question2.question = "2x5/6";
+        question2.question = "2 x 5/6";
         question2.question_param_1 = "1/2";
         question2.question_param_2 = "1/3";
         question2.question_param_3 = "1/4";
@@ -372,7 +372,7 @@ public class GameManager_P273 : GameManager_ZapZapMath {
 
         ResponseQuestion_P273 question3 = new ResponseQuestion_P273();
         question3.id = "3";
-        question3.question = "3x1/2";
+        question3.question = "3 x 1/2";
         question3.question_param_1 = "1/2";
         question3.question_param_2 = "1/3";
         question3.question_param_3 = "1/4";
@@ -384,7 +384,7 @@ public class GameManager_P273 : GameManager_ZapZapMath {
 
         ResponseQuestion_P273 question4 = new ResponseQuestion_P273();
         question4.id = "4";
-        question4.question = "3x2/5";
+        question4.question = "3 x 2/5";
         question4.question_param_1 = "1/2";
         question4.question_param_2 = "1/3";
         question4.question_param_3 = "1/4";
@@ -396,7 +396,7 @@ public class GameManager_P273 : GameManager_ZapZapMath {
 
         ResponseQuestion_P273 question5 = new ResponseQuestion_P273();
         question5.id = "5";
-        question5.question = "3x3/4";
+        question5.question = "3 x 3/4";
         question5.question_param_1 = "1/2";
         question5.question_param_2 = "1/3";
         question5.question_param_3 = "1/4";

@@ -366,7 +366,7 @@ public abstract class GameManager_ZapZapMath : MonoBehaviour
         // Seconds left measured from gameStartedTime. This can be negative if the round ran past
         // totalGameTime.
         float remainingTime = totalGameTime - (Time.time - gameStartedTime);
-        ResponseData _questionResponseData = GetQuestionResponseData();
+        ResponseData _questionResponseData = useDummyData ? null : GetQuestionResponseData();
         Debug.Log("remainingTime = " + remainingTime);
         // With dummy data, the inspector planetID and difficulty "1" are reported. Otherwise the
         // values come from the server response.
@@ -442,7 +442,7 @@ public abstract class GameManager_ZapZapMath : MonoBehaviour
             gameTitle,
             rankNameArray,
             UiManager_ZapZapMath.Instance.GetWorldTopScore(),
-            _questionResponseData.coin_rewards
+            _questionResponseData?.coin_rewards
             );
         }
         else if (DataManager.GetSelectedGameMode() == DataManager.GameMode.QUIZ)

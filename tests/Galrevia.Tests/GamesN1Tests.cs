@@ -1,0 +1,81 @@
+using Galrevia.Tests.Support;
+using UnityEngine;
+using Xunit;
+
+namespace Galrevia.Tests
+{
+	/// <summary>
+	/// Group N1: games on the frame played in normal mode through their own input handlers, one right answer and one
+	/// wrong, then to the end and the result page.
+	/// </summary>
+	[Collection("engine")]
+	public class GamesN1Tests
+	{
+		public GamesN1Tests()
+		{
+			Scene.Fresh();
+		}
+
+		[Fact]
+		public void P273_FractionPowerLinesAddUpToTheProduct()
+		{
+			GameManager_P273 game = GamesN1.Start<GameManager_P273>(sceneSettings: g =>
+			{
+				for (int i = 0; i < 20; i++)
+					g.explosions.Add(new GameObject("Explosion" + i));
+			});
+			for (int i = 0; i < 4; i++)
+				game.increasecount(game.q1countlabel, game.powerline1);
+			GamesN1.Answer(game, true, game.SubmitAnswer);
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Answer(game, false, game.SubmitAnswer);
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Finish(game, game.SubmitAnswer);
+		}
+
+		[Fact]
+		public void P222_DecimalRoundedByItsDigitWheels()
+		{
+			using (GamesN1.Serve("222", GamesN1.Questions("220.0001", "220.0000", "215.3201", "220.0000", "215.3201", "220.0000", "215.3201", "220.0000", "215.3201", "220.0000")))
+			{
+				GameManager_P222 game = GamesN1.Start<GameManager_P222>(true);
+				game.decrease(game.tenthousandths);
+				GamesN1.Answer(game, true, game.SubmitAnswer);
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, game.SubmitAnswer);
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, game.SubmitAnswer);
+			}
+		}
+
+		[Fact]
+		public void P198_NumberRoundedToTensByItsDigitButtons()
+		{
+			using (GamesN1.Serve("198", GamesN1.Questions("21", "20", "16", "20", "34", "30", "45", "50", "57", "60")))
+			{
+				GameManager_P198 game = GamesN1.Start<GameManager_P198>(true);
+				game.decreasenumber(game.ones);
+				GamesN1.Answer(game, true, game.SubmitAnswer);
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, game.SubmitAnswer);
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, game.SubmitAnswer);
+			}
+		}
+
+		[Fact]
+		public void P256_ComparisonShotAtTheMonster()
+		{
+			GameManager_P256 game = GamesN1.Start<GameManager_P256>(sceneSettings: g =>
+			{
+				g.AmmoCount = 5;
+				g.myscore.text = "0";
+			});
+			GamesN1.Answer(game, true, () => game.Answering("<"));
+			Assert.Equal("1000", game.myscore.text);
+			GamesN1.Answer(game, false, () => game.Answering("<"));
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Finish(game, () => game.Answering("="));
+		}
+	}
+}

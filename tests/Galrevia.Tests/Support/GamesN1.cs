@@ -1,0 +1,79 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+namespace Galrevia.Tests.Support
+{
+	/// <summary>
+	/// What the tests of group N1 share: a question reply served in the shape the games read, the tutorial skipped,
+	/// one answer judged (the progress bar's slot shows right or wrong), play to the end and the result page.
+	/// </summary>
+	public static class GamesN1
+	{
+		/// <summary>Serves the game's question request with these questions (JSON array) and points the game at it.</summary>
+		public static LocalServer Serve(string planetID, string questions, string difficulty = "1")
+		{
+			string reply = "{\"status\":\"success\",\"data\":{\"planet\":{\"id\":\"" + planetID + "\",\"name\":\"Planet " + planetID
+				+ "\"},\"status\":{\"difficulty\":\"" + difficulty + "\",\"star\":\"0\",\"top_score\":\"0\"},\"planet_top_score\":[],\"questions\":" + questions + "}}";
+			LocalServer server = new LocalServer(r => r.Path.EndsWith("/game/play/" + planetID) ? reply : "{\"status\":\"success\"}");
+			GameSetting.ChangeDomainName(server.Url);
+			return server;
+		}
+
+		/// <summary>Questions given as question and answer pairs, ids 1, 2, ...</summary>
+		public static string Questions(params string[] questionAnswerPairs)
+		{
+			List<string> items = new List<string>();
+			for (int i = 0; i + 1 < questionAnswerPairs.Length; i += 2)
+				items.Add("{\"id\":\"" + (i / 2 + 1) + "\",\"question\":\"" + questionAnswerPairs[i] + "\",\"answer\":\"" + questionAnswerPairs[i + 1] + "\"}");
+			return "[" + string.Join(",", items) + "]";
+		}
+
+		/// <summary>Opens the game's scene in normal mode (dummy questions, or the served reply) and skips the tutorial.</summary>
+		public static T Start<T>(bool questionsServed = false, Action<T> sceneSettings = null) where T : GameManager_ZapZapMath
+		{
+			T game = GameScene.Open<T>(false, questionsServed);
+			sceneSettings?.Invoke(game);
+			Assert.True(EngineLoop.RunUntil(() => GameScene.Status(game) == GameManager_ZapZapMath.GameStatus.READY, 10f), "the questions were not loaded");
+			GameScene.SkipTutorial();
+			Assert.True(GameScene.RunUntilStarted(game), "the round did not start");
+			return game;
+		}
+
+		public static int CorrectCount(GameManager_ZapZapMath game)
+		{
+			return Scene.Get<int>(game, "userCorrectCount");
+		}
+
+		/// <summary>Gives an answer, waits for the progress bar to show it right or wrong, then for the next question.</summary>
+		public static void Answer(GameManager_ZapZapMath game, bool right, Action answer, float maxSeconds = 30f)
+		{
+			int index = Scene.Get<int>(game, "currentQuestionIndex");
+			ProgressBar bar = Scene.Get<ProgressBar>(UiManager_ZapZapMath.Instance, "progressBarPanel");
+			UI2DSprite slot = bar.resultObjSlots[index].GetComponent<UI2DSprite>();
+			answer();
+			Assert.True(EngineLoop.RunUntil(() => slot.sprite2D != null, maxSeconds), "no feedback on question " + (index + 1));
+			Assert.Same(right ? bar.correctAnsSprite : bar.IncorrectAnsSprite, slot.sprite2D);
+			EngineLoop.RunUntil(() => Scene.Get<int>(game, "currentQuestionIndex") > index || GameScene.Status(game) == GameManager_ZapZapMath.GameStatus.GAME_ENDED, 10f);
+			EngineLoop.Run(1.5f);
+		}
+
+		/// <summary>Answers the remaining questions with the given step until the game ends; returns the result page once it shows the accuracy.</summary>
+		public static ResultPageScript_Normal Finish(GameManager_ZapZapMath game, Action answer, int totalQuestions = 5)
+		{
+			for (int i = 0; i < 20 && GameScene.Status(game) != GameManager_ZapZapMath.GameStatus.GAME_ENDED; i++)
+			{
+				answer();
+				EngineLoop.RunUntil(() => GameScene.Status(game) == GameManager_ZapZapMath.GameStatus.GAME_ENDED, 12f);
+			}
+			ResultPageScript_Normal page = GameScene.RunUntilResultPage();
+			Assert.NotNull(page);
+			string accuracy = CorrectCount(game) * 100 / totalQuestions + "%";
+			EngineLoop.RunUntil(() => page.lblAccuracy.text == accuracy, 10f);
+			Assert.Equal(accuracy, page.lblAccuracy.text);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+			return page;
+		}
+	}
+}
