@@ -77,5 +77,29 @@ namespace Galrevia.Tests
 			Assert.Equal(1, GamesN1.CorrectCount(game));
 			GamesN1.Finish(game, () => game.Answering("="));
 		}
+	
+		[Fact]
+		public void P18New_UfoDraggedToTheNumberOnTheRuler()
+		{
+			GameManager_P18_New game = GamesN1.Start<GameManager_P18_New>(sceneSettings: g =>
+			{
+				Scene.Set(g, "rulerArray", GamesN1.Objects("Ruler", 3));
+				Scene.Set(g, "creatureArray", GamesN1.Objects("Creature", 2));
+				Scene.Set(g, "trashArray", GamesN1.Objects("Trash", 2));
+				P18_UFO ufo = Scene.Get<P18_UFO>(g, "ufo");
+				Scene.Get<Transform>(ufo, "startPoint").SetParent(g.transform, false);
+				Scene.Get<Transform>(ufo, "endPoint").SetParent(g.transform, false);
+				Scene.Get<Transform>(ufo, "endPoint").position = new Vector3(1000f, 0f, 0f);
+			});
+			Transform ufo = Scene.Get<P18_UFO>(game, "ufo").transform;
+			EngineLoop.Run(3f);
+			ufo.position = new Vector3(690f, 0f, 0f);
+			GamesN1.Answer(game, true, game.CallToSubmitAnswer);
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			ufo.position = new Vector3(690f, 0f, 0f);
+			GamesN1.Answer(game, false, game.CallToSubmitAnswer);
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Finish(game, () => { EngineLoop.Run(3f); game.CallToSubmitAnswer(); });
+		}
 	}
 }

@@ -41,6 +41,15 @@ namespace Galrevia.Tests.Support
 			return game;
 		}
 
+		/// <summary>Objects a scene holds in an array field (rulers, creatures...).</summary>
+		public static GameObject[] Objects(string name, int count)
+		{
+			GameObject[] objects = new GameObject[count];
+			for (int i = 0; i < count; i++)
+				objects[i] = new GameObject(name + i);
+			return objects;
+		}
+
 		public static int CorrectCount(GameManager_ZapZapMath game)
 		{
 			return Scene.Get<int>(game, "userCorrectCount");
