@@ -86,7 +86,7 @@ public class GameManager_NewGameAlt : GameManager_ZapZapMath
 	{
 		if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
 		{
-			if (useDummyData)
+			if (!useDummyData)
 			{
 				if (GameSetting.IsNormalGameMode())
 				{

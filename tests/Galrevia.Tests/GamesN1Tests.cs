@@ -101,5 +101,19 @@ namespace Galrevia.Tests
 			Assert.Equal(1, GamesN1.CorrectCount(game));
 			GamesN1.Finish(game, () => { EngineLoop.Run(3f); game.CallToSubmitAnswer(); });
 		}
+	
+		[Fact]
+		public void NewGameAlt_TemplateJudgesItsEmptyInputAgainstTheAnswer()
+		{
+			using (GamesN1.Serve("0", "[{\"id\":\"1\",\"question\":\"1 + 0\",\"answer\":\"\"}," + GamesN1.Questions("1 + 0", "1", "2 + 0", "2", "3 + 0", "3", "4 + 0", "4").Substring(1)))
+			{
+				GameManager_NewGameAlt game = GamesN1.Start<GameManager_NewGameAlt>(true);
+				GamesN1.Answer(game, true, game.TapButtonSubmit);
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, game.TapButtonSubmit);
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, game.TapButtonSubmit);
+			}
+		}
 	}
 }

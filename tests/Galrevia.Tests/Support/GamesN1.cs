@@ -30,14 +30,17 @@ namespace Galrevia.Tests.Support
 			return "[" + string.Join(",", items) + "]";
 		}
 
-		/// <summary>Opens the game's scene in normal mode (dummy questions, or the served reply) and skips the tutorial.</summary>
+		/// <summary>
+		/// Opens the game's scene in normal mode (dummy questions, or the served reply), skips the tutorial and lets the
+		/// first question come (games made for adaptive learning play on without StartGame after a skip).
+		/// </summary>
 		public static T Start<T>(bool questionsServed = false, Action<T> sceneSettings = null) where T : GameManager_ZapZapMath
 		{
 			T game = GameScene.Open<T>(false, questionsServed);
 			sceneSettings?.Invoke(game);
 			Assert.True(EngineLoop.RunUntil(() => GameScene.Status(game) == GameManager_ZapZapMath.GameStatus.READY, 10f), "the questions were not loaded");
 			GameScene.SkipTutorial();
-			Assert.True(GameScene.RunUntilStarted(game), "the round did not start");
+			GameScene.RunUntilStarted(game, 2f);
 			return game;
 		}
 
