@@ -115,5 +115,53 @@ namespace Galrevia.Tests
 				GamesN1.Finish(game, game.TapButtonSubmit);
 			}
 		}
+	
+		static void Drop(MonoBehaviour dragged, float x, float y)
+		{
+			dragged.SendMessage("OnPress", true);
+			dragged.transform.localPosition = new Vector3(x, y, 0f);
+			dragged.SendMessage("OnPress", false);
+		}
+
+		static GameP197_Drag NewDrag(GameManager_P197 game, UILabel label)
+		{
+			GameP197_Drag drag = new GameObject("Drag").AddComponent<GameP197_Drag>();
+			drag.manager = game;
+			drag.childlabel = label;
+			drag.sprite = drag.gameObject.AddComponent<UI2DSprite>();
+			drag.highlight = new GameObject("Highlight");
+			return drag;
+		}
+
+		[Fact]
+		public void P197_MissingStepsOfTheNumberPatternDraggedIn()
+		{
+			string step = GamesN1.Question("id", "1", "question", "5", "question_option_1", "5", "question_option_2", "10", "question_option_3", "15", "question_option_4", "20", "question_option_5", "25");
+			using (GamesN1.Serve("197", "[" + string.Join(",", step, step, step, step, step) + "]"))
+			{
+				GameManager_P197 game = GamesN1.Start<GameManager_P197>(true, g =>
+				{
+					g.drag1 = NewDrag(g, g.anslabel1);
+					g.drag2 = NewDrag(g, g.anslabel2);
+					g.drag3 = NewDrag(g, g.anslabel3);
+					g.drag4 = NewDrag(g, g.anslabel4);
+				});
+				GameP197_Drag[] drags = { game.drag1, game.drag2, game.drag3, game.drag4 };
+				GameP197_Drag fifteen = System.Array.Find(drags, d => d.childlabel.text == "15");
+				GameP197_Drag twentyFive = System.Array.Find(drags, d => d.childlabel.text == "25");
+				GamesN1.Answer(game, true, () => { Drop(fifteen, 0f, 1000f); Drop(twentyFive, 0f, 700f); });
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				fifteen = System.Array.Find(drags, d => d.childlabel.text == "15");
+				twentyFive = System.Array.Find(drags, d => d.childlabel.text == "25");
+				GamesN1.Answer(game, false, () => { Drop(twentyFive, 0f, 1000f); Drop(fifteen, 0f, 700f); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () =>
+				{
+					EngineLoop.Run(2f);
+					Drop(System.Array.Find(drags, d => d.childlabel.text == "25"), 0f, 1000f);
+					Drop(System.Array.Find(drags, d => d.childlabel.text == "15"), 0f, 700f);
+				});
+			}
+		}
 	}
 }

@@ -30,6 +30,15 @@ namespace Galrevia.Tests.Support
 			return "[" + string.Join(",", items) + "]";
 		}
 
+		/// <summary>One question of a reply, from field and value pairs.</summary>
+		public static string Question(params string[] fieldValuePairs)
+		{
+			List<string> fields = new List<string>();
+			for (int i = 0; i + 1 < fieldValuePairs.Length; i += 2)
+				fields.Add("\"" + fieldValuePairs[i] + "\":\"" + fieldValuePairs[i + 1] + "\"");
+			return "{" + string.Join(",", fields) + "}";
+		}
+
 		/// <summary>
 		/// Opens the game's scene in normal mode (dummy questions, or the served reply), skips the tutorial and lets the
 		/// first question come (games made for adaptive learning play on without StartGame after a skip).
