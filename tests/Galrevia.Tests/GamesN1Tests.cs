@@ -163,5 +163,21 @@ namespace Galrevia.Tests
 				});
 			}
 		}
+	
+		[Fact]
+		public void DatalienMissionV2_RopeLengthSetByTheArrowsAndSubmitted()
+		{
+			GameManager_DatalienMissionV2 game = GamesN1.Start<GameManager_DatalienMissionV2>(sceneSettings: g =>
+			{
+				g.objectGuard = new[] { new GameObject("GuardLeft").AddComponent<UI2DSprite>(), new GameObject("GuardRight").AddComponent<UI2DSprite>() };
+				g.objectGuardSprite = new[] { new Sprite(), new Sprite() };
+			});
+			EngineLoop.Run(1.5f);
+			GamesN1.Answer(game, true, () => { game.TapOnRight(); EngineLoop.RunFrames(2); game.TapButtonSubmit(); });
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Answer(game, false, () => { game.TapOnRight(); EngineLoop.RunFrames(2); game.TapOnRight(); EngineLoop.RunFrames(2); game.TapButtonSubmit(); });
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Finish(game, () => { EngineLoop.Run(1.5f); game.TapOnRight(); EngineLoop.RunFrames(2); game.TapOnRight(); EngineLoop.RunFrames(2); game.TapButtonSubmit(); });
+		}
 	}
 }
