@@ -179,5 +179,38 @@ namespace Galrevia.Tests
 			Assert.Equal(1, GamesN1.CorrectCount(game));
 			GamesN1.Finish(game, () => { EngineLoop.Run(1.5f); game.TapOnRight(); EngineLoop.RunFrames(2); game.TapOnRight(); EngineLoop.RunFrames(2); game.TapButtonSubmit(); });
 		}
+	
+		[Fact]
+		public void Example_UfoPlacedOnTheNumberLine()
+		{
+			GameManager_Example game = GamesN1.Start<GameManager_Example>(sceneSettings: g =>
+			{
+				g.ufo.AddComponent<BoxCollider2D>();
+				g.btnSubmit.AddComponent<BoxCollider2D>();
+				g.lblQuestion.AddComponent<UILabel>();
+				g.ruler.AddComponent<UISprite>();
+				g.rescueObject.AddComponent<UISprite>();
+				g.ufoLight.AddComponent<UISprite>();
+				g.fillTimer.AddComponent<UI2DSprite>();
+				g.endPoint.transform.localPosition = new Vector3(800f, 0f, 0f);
+			});
+			MoveMarker(game, 7);
+			GamesN1.Answer(game, true, game.SubmitAnswer);
+			Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+			Assert.Equal("2 from 0", game.lblQuestion.GetComponent<UILabel>().text);
+			MoveMarker(game, 3);
+			GamesN1.Answer(game, false, game.SubmitAnswer);
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Finish(game, () => { MoveMarker(game, 1); game.SubmitAnswer(); });
+		}
+
+		/// <summary>Drags the marker to about the given step and lets go (the drag's release snaps it).</summary>
+		static void MoveMarker(GameManager_Example game, int step)
+		{
+			EngineLoop.Run(0.5f);
+			game.distancePoint.transform.localPosition = new Vector3(step * 80f + 10f, 0f, 0f);
+			game.adjustUFO();
+			EngineLoop.Run(0.5f);
+		}
 	}
 }
