@@ -332,7 +332,7 @@ public class GameManager_FriendlyMuncher : GameManager_ZapZapMath
 		Debug.Log("Question: " + _question.question);
 		Debug.Log("Answer: " + _question.answer);
 
-		int difficulty = AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel();
+		int difficulty = GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() : int.Parse(GetPlayerCurrentDifficulty());
 
 		int inputAnswer = 0;	// Add calculation onto this number, starting with Question number
 
@@ -631,7 +631,7 @@ public class GameManager_FriendlyMuncher : GameManager_ZapZapMath
 					{
 						// The hint hands appear after 5 idle seconds on the easiest level,
 						// otherwise after 10; moving to a fruit resets the timer.
-						objectPremotionHand[i].SetActive(AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel () == 1 && floatIdleTimer > 5.0f || floatIdleTimer > 10.0f);
+						objectPremotionHand[i].SetActive(difficulty == 1 && floatIdleTimer > 5.0f || floatIdleTimer > 10.0f);
 					}
 				}
 			}

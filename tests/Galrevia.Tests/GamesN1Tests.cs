@@ -212,5 +212,48 @@ namespace Galrevia.Tests
 			game.adjustUFO();
 			EngineLoop.Run(0.5f);
 		}
+	
+		[Fact]
+		public void FriendlyMuncher_FruitsEatenMultiplyTheNumber()
+		{
+			GameManager_FriendlyMuncher game = GamesN1.Start<GameManager_FriendlyMuncher>(sceneSettings: g =>
+			{
+				GamesN1.FillArrays(g, 4);
+				foreach (GameObject food in g.objectFood)
+					food.AddComponent<Animator>();
+			});
+			GamesN1.Answer(game, true, () => EatAndSubmit(game, true));
+			Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+			GamesN1.Answer(game, false, () => EatAndSubmit(game, false));
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Finish(game, () => EatAndSubmit(game, false));
+		}
+
+		/// <summary>Taps the two fruits whose multipliers make the answer (or only the first fruit), then submit.</summary>
+		static void EatAndSubmit(GameManager_FriendlyMuncher game, bool right)
+		{
+			EngineLoop.Run(1.5f);
+			int number = int.Parse(game.objectCharacterPlayerLabel.text), answer = int.Parse(game.objectCharacterAnswerLabel.text);
+			System.Action[] taps = { game.TapFood1, game.TapFood2, game.TapFood3, game.TapFood4 };
+			if (!right)
+				Eat(taps[0]);
+			for (int i = 0; i < 4 && right; i++)
+				for (int j = i + 1; j < 4 && right; j++)
+					if (number * Multiplier(game, i) * Multiplier(game, j) == answer)
+					{
+						Eat(taps[i]);
+						Eat(taps[j]);
+						right = false;
+					}
+			game.TapButtonSubmit();
+		}
+
+		static int Multiplier(GameManager_FriendlyMuncher game, int food) => int.Parse(game.objectFoodLabel[food].text.Substring(1));
+
+		static void Eat(System.Action tap)
+		{
+			tap();
+			EngineLoop.Run(2f);
+		}
 	}
 }

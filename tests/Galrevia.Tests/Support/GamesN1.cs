@@ -62,6 +62,28 @@ namespace Galrevia.Tests.Support
 			return objects;
 		}
 
+		/// <summary>Gives each empty array field of objects or positions the count of entries the scene holds.</summary>
+		public static void FillArrays(Component owner, int count)
+		{
+			foreach (System.Reflection.FieldInfo field in owner.GetType().GetFields())
+			{
+				Type element = field.FieldType.GetElementType();
+				if (element == null || !(field.GetValue(owner) is Array array) || array.Length > 0)
+					continue;
+				array = Array.CreateInstance(element, count);
+				for (int i = 0; i < count; i++)
+				{
+					if (element == typeof(GameObject))
+						array.SetValue(new GameObject(field.Name + i), i);
+					else if (typeof(Component).IsAssignableFrom(element))
+						array.SetValue(new GameObject(field.Name + i).AddComponent(element), i);
+					else if (element != typeof(Vector3))
+						continue;
+				}
+				field.SetValue(owner, array);
+			}
+		}
+
 		public static int CorrectCount(GameManager_ZapZapMath game)
 		{
 			return Scene.Get<int>(game, "userCorrectCount");
