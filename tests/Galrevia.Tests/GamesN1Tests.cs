@@ -255,5 +255,43 @@ namespace Galrevia.Tests
 			tap();
 			EngineLoop.Run(2f);
 		}
+	
+		[Fact]
+		public void JunkConverterV2_LengthConvertedOnTheDigitKnobs()
+		{
+			string metres = GamesN1.Question("id", "1", "question", "300", "question_unit", "m", "answer_1", "3", "answer_1_unit", "m", "answer_2", "0", "answer_2_unit", "cm");
+			using (GamesN1.Serve("0", "[" + string.Join(",", metres, metres, metres, metres, metres) + "]"))
+			{
+				GameManager_JunkConverterV2 game = GamesN1.Start<GameManager_JunkConverterV2>(true, g =>
+				{
+					GamesN1.FillArrays(g, 4);
+					foreach (AnswerKnob_JunkRecycler knob in g.listAnswerKnob)
+						knob.dragRequirementToSwitch = 10f;
+					g.spriteResultAttention.gameObject.AddComponent<TweenScale>();
+					g.spriteResultAttention.gameObject.AddComponent<TweenAlpha>();
+					foreach (UI2DSprite smoke in g.spriteFailSmoke)
+					{
+						smoke.gameObject.AddComponent<TweenAlpha>();
+						smoke.gameObject.AddComponent<TweenPosition>();
+					}
+				});
+				AnswerKnob_JunkRecycler ones = game.listAnswerKnob[3];
+				GamesN1.Answer(game, true, () => { TurnKnob(ones, 3); game.TapButtonSubmit(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Answer(game, false, () => { TurnKnob(ones, 4); game.TapButtonSubmit(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { TurnKnob(ones, 1); game.TapButtonSubmit(); });
+			}
+		}
+
+		/// <summary>Drags a knob one notch up at a time.</summary>
+		static void TurnKnob(AnswerKnob_JunkRecycler knob, int notches)
+		{
+			for (int i = 0; i < notches; i++)
+			{
+				knob.draggableBox.transform.localPosition = new Vector3(15f, 0f, 0f);
+				EngineLoop.RunFrames(3);
+			}
+		}
 	}
 }

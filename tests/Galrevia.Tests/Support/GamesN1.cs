@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Galrevia.Player;
 using UnityEngine;
 using Xunit;
 
@@ -75,10 +76,12 @@ namespace Galrevia.Tests.Support
 				{
 					if (element == typeof(GameObject))
 						array.SetValue(new GameObject(field.Name + i), i);
+					else if (typeof(Component).IsAssignableFrom(element) && element.Assembly == owner.GetType().Assembly)
+						array.SetValue(SceneBuilder.Create(element, field.Name + i, null, new List<Component> { owner }), i);
 					else if (typeof(Component).IsAssignableFrom(element))
 						array.SetValue(new GameObject(field.Name + i).AddComponent(element), i);
-					else if (element != typeof(Vector3))
-						continue;
+					else if (typeof(UnityEngine.Object).IsAssignableFrom(element) && element.GetConstructor(Type.EmptyTypes) != null)
+						array.SetValue(Activator.CreateInstance(element), i);
 				}
 				field.SetValue(owner, array);
 			}
