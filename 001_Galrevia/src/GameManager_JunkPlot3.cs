@@ -397,9 +397,10 @@ public class GameManager_JunkPlot3 : GameManager_ZapZapMath {
         stringListPlotPoint[1] = stringListPlotPoint[1].TrimStart();
 
         int denominator = 1;
-        // The denominator comes from the adaptive difficulty level even in normal mode, so plot
-        // point and junk fractions are read in this unit whatever their own text says.
-        switch (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel()) {
+        // The denominator comes from the difficulty level, so plot point and junk fractions are
+        // read in this unit whatever their own text says.
+        int difficulty = GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() : int.Parse(GetPlayerCurrentDifficulty());
+        switch (difficulty) {
             case 1:
                 denominator = 2;
                 break;
@@ -658,7 +659,7 @@ public class GameManager_JunkPlot3 : GameManager_ZapZapMath {
                 foreach (var ob in objectPremotionHand) {
                     // The helper hands show after 5 idle seconds at difficulty 1 and after 10
                     // seconds otherwise; any knob or button input resets the timer.
-                    ob.SetActive((AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 1 && floatIdleTimer > 5) || floatIdleTimer > 10);
+                    ob.SetActive((difficulty == 1 && floatIdleTimer > 5) || floatIdleTimer > 10);
                 }
             }
 

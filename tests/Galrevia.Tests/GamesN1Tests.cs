@@ -267,13 +267,7 @@ namespace Galrevia.Tests
 					GamesN1.FillArrays(g, 4);
 					foreach (AnswerKnob_JunkRecycler knob in g.listAnswerKnob)
 						knob.dragRequirementToSwitch = 10f;
-					g.spriteResultAttention.gameObject.AddComponent<TweenScale>();
-					g.spriteResultAttention.gameObject.AddComponent<TweenAlpha>();
-					foreach (UI2DSprite smoke in g.spriteFailSmoke)
-					{
-						smoke.gameObject.AddComponent<TweenAlpha>();
-						smoke.gameObject.AddComponent<TweenPosition>();
-					}
+					JunkResultTweens(g.spriteResultAttention, g.spriteFailSmoke);
 				});
 				AnswerKnob_JunkRecycler ones = game.listAnswerKnob[3];
 				GamesN1.Answer(game, true, () => { TurnKnob(ones, 3); game.TapButtonSubmit(); });
@@ -281,6 +275,39 @@ namespace Galrevia.Tests
 				GamesN1.Answer(game, false, () => { TurnKnob(ones, 4); game.TapButtonSubmit(); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
 				GamesN1.Finish(game, () => { TurnKnob(ones, 1); game.TapButtonSubmit(); });
+			}
+		}
+
+		/// <summary>The tweens the junk machines' result sprites carry in their scenes.</summary>
+		static void JunkResultTweens(UI2DSprite attention, UI2DSprite[] smokes)
+		{
+			attention.gameObject.AddComponent<TweenScale>();
+			attention.gameObject.AddComponent<TweenAlpha>();
+			foreach (UI2DSprite smoke in smokes)
+			{
+				smoke.gameObject.AddComponent<TweenAlpha>();
+				smoke.gameObject.AddComponent<TweenPosition>();
+			}
+		}
+
+		[Fact]
+		public void JunkPlot3_JunkCountedOnTheLinePlot()
+		{
+			string plot = GamesN1.Question("id", "1", "question", "Plot the junk", "plot_point", "1 - 3", "question_object", "1, 1 1/2",
+				"answer_option_1", "1", "answer_option_2", "0", "answer_option_3", "1", "answer_option_4", "0", "answer_option_5", "0");
+			using (GamesN1.Serve("0", "[" + string.Join(",", plot, plot, plot, plot, plot) + "]"))
+			{
+				GameManager_JunkPlot3 game = GamesN1.Start<GameManager_JunkPlot3>(true, g =>
+				{
+					GamesN1.FillArrays(g, 5);
+					g.objectRulerButtonIcon.AddComponent<TweenPosition>();
+					JunkResultTweens(g.spriteResultAttention, g.spriteFailSmoke);
+				});
+				GamesN1.Answer(game, true, () => { EngineLoop.Run(1f); game.TapButtonAnswerChange1Up(); game.TapButtonAnswerChange3Up(); game.TapButtonSubmit(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Answer(game, false, () => { EngineLoop.Run(1f); game.TapButtonAnswerChange1Up(); game.TapButtonSubmit(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { EngineLoop.Run(1f); game.TapButtonAnswerChange2Up(); game.TapButtonSubmit(); });
 			}
 		}
 
