@@ -182,7 +182,7 @@ namespace Galrevia.GameServer
 			switch (p[0])
 			{
 				case "apps":
-					return Success(new { ios = CurrentVersion, android = CurrentVersion, windows = CurrentVersion, mac = CurrentVersion });
+					return Success(new { ios = Store.LatestAppVersion, android = Store.LatestAppVersion, windows = Store.LatestAppVersion, mac = Store.LatestAppVersion });
 				case "total-play-time":
 					return Caller(c, s => { s.PlayTimeMs += ParseLong(c["total_play_time"]); return Success(null); });
 				case "migrate-database-v2":

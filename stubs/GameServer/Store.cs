@@ -83,5 +83,7 @@ namespace Galrevia.GameServer
 		public List<Record> Feedback = new List<Record>();
 		public List<Record> Results = new List<Record>();
 		public string AnnouncementVersion = "1";
+		/// <summary>The latest version of the app in the stores (apps/version): the game's own, so no update is forced.</summary>
+		public string LatestAppVersion = Server.CurrentVersion;
 	}
 }

@@ -75,5 +75,45 @@ namespace Galrevia.Tests
 			Assert.Equal("http://127.0.0.1:8/developers/api/2.0/", GameSetting.DOMAIN_NAME);
 			Assert.True(login.DebugPanel.activeSelf);
 		}
+
+		[Fact]
+		public void PanelsSwitchBetweenStudentAndParentAndANewerStoreVersionForcesTheUpdate()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				server.Store.LatestAppVersion = "4.2.0";
+				Program.Open(Program.LoginScene);
+				Tap.UiRoot();
+				EngineLoop.Run(1f);
+				LoginManagerGeneral login = Object.FindObjectOfType<LoginManagerGeneral>();
+				GameObject toStudent = Scene.Get<GameObject>(login, "btnSwitchToStudent"), toParent = Scene.Get<GameObject>(login, "btnSwtichToParent");
+				TweenRotation pivot = Scene.Get<GameObject>(login, "pivot").AddComponent<TweenRotation>();
+				pivot.to = new Vector3(0, 180, 0);
+				pivot.enabled = false;
+
+				login.switchToParent();
+				EngineLoop.Run(1.1f);
+				Assert.Equal(new Vector3(-500, 0, 0), toStudent.transform.localPosition);
+				Assert.Equal(new Vector3(500, 0, 0), toParent.transform.localPosition);
+				Assert.Equal(180f, pivot.transform.localEulerAngles.y, 1);
+				login.switchToStudent();
+				EngineLoop.Run(1.1f);
+				Assert.Equal(Vector3.zero, toStudent.transform.localPosition);
+				Assert.Equal(0f, pivot.transform.localEulerAngles.y, 1);
+
+				GameMessageBox box = Object.FindObjectOfType<GameMessageBox>();
+				Assert.Equal("Update available!", Scene.Get<UILabel>(box, "titleLabel").text);
+				Assert.Equal("Update", box.transform.Find("Button_OK/Label").GetComponent<UILabel>().text);
+				Assert.True(AssetBundleDownloader.Instance.GetIsCheckingForLatestPremiumContentInterrupted());
+				Assert.Equal("", PlayerPrefs.GetString("isShowAnnouncementBefore"));
+				Tap.On(Scene.Get<UIButton[]>(box, "buttonList")[0]);
+				Tap.On(Scene.Get<UIButton[]>(box, "buttonList")[0]);
+				EngineLoop.Run(0.1f);
+				Assert.Equal(new[] { "market://details?id=com.brinefen.zapzapmath", "market://details?id=com.brinefen.zapzapmath" }, Application.OpenedURLs);
+				Assert.True(box != null);
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
 	}
 }
