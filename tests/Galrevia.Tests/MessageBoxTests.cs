@@ -1,0 +1,93 @@
+using System.Collections.Generic;
+using Galrevia.Player;
+using Galrevia.Tests.Support;
+using UnityEngine;
+using Xunit;
+
+namespace Galrevia.Tests
+{
+	[Collection("engine")]
+	public class MessageBoxTests
+	{
+		static string Label(Component box, string path)
+		{
+			return box.transform.Find(path).GetComponent<UILabel>().text;
+		}
+
+		static UIButton Button(Component box, string path)
+		{
+			return box.transform.Find(path).GetComponent<UIButton>();
+		}
+
+		[Fact]
+		public void EachBoxShowsItsTextAndCallsBackThePressedButtonOnce()
+		{
+			Scene.Fresh();
+			UIRoot root = Tap.UiRoot();
+			GameObject camera = new GameObject("Camera");
+			camera.tag = "NGUICamera";
+			camera.AddComponent<UICamera>();
+			List<string> pressed = new List<string>();
+
+			// The universal box: two open, OK answers and closes its own.
+			GameMessageBox first = GameMessageBox.ShowSmartMessageBoxUniversal("Oops!", "You are currently offline.", box => pressed.Add("first OK"));
+			GameMessageBox second = GameMessageBox.ShowSmartMessageBoxUniversal("Saved", "Your profile is saved.", box => pressed.Add("second OK"));
+			Assert.Equal("You are currently offline.", Label(first, "Label_Message"));
+			Assert.Equal("OK", Label(second, "Button_OK/Label"));
+			Tap.On(Button(second, "Button_OK"));
+			EngineLoop.RunFrames(1);
+			Assert.True(second == null);
+			Assert.True(GameMessageBox.HasMessageBox());
+			GameMessageBox.DestroyLastMessageBox();
+			EngineLoop.RunFrames(1);
+			Assert.True(first == null);
+			Assert.False(GameMessageBox.HasMessageBox());
+
+			// Version 2: the yes/no box shows the warning icon; No calls back and the box shrinks away.
+			GameMessageBoxV2 v2 = GameMessageBoxV2.ShowMessageBoxWithYesAndNo(GameMessageBoxV2.MessageType.WARNING, "Log out?", "Your progress is saved.",
+				box => pressed.Add("v2 yes"), box => pressed.Add("v2 no"));
+			Assert.Equal("Log out?", Label(v2, "Base/Label_Title"));
+			Assert.True(v2.transform.Find("Base/Icon_WARNING").gameObject.activeSelf);
+			Assert.False(v2.transform.Find("Base/Icon_GOOD").gameObject.activeSelf);
+			Tap.On(Button(v2, "Base/Button_No"));
+			EngineLoop.Run(0.5f);
+			Assert.True(v2 == null);
+
+			// The box of the lessons: Yes answers once however often it is pressed; No's default closes it.
+			MessageBoxForEvraRa evraRa = MessageBoxForEvraRa.CreateSmartMessageBoxUniversalWithYesNo(root, "Download the lesson?", () => pressed.Add("lesson yes"));
+			evraRa.Show();
+			Assert.Equal("Download the lesson?", Label(evraRa, "Label_Message"));
+			Tap.On(Button(evraRa, "ButtonContainer/Button_Yes"));
+			Tap.On(Button(evraRa, "ButtonContainer/Button_Yes"));
+			Tap.On(Button(evraRa, "ButtonContainer/Button_No"));
+			EngineLoop.Run(0.5f);
+			Assert.True(evraRa == null);
+			Assert.False(MessageBoxForEvraRa.HasMessageBox());
+
+			// The pop-up box: a close while it still opens is ignored, a later one hides it.
+			PopUpMessageBox popUp = SceneBuilder.Create<PopUpMessageBox>();
+			popUp.Close();
+			EngineLoop.Run(0.5f);
+			Assert.True(popUp.gameObject.activeSelf);
+			Assert.Equal(Vector3.one, Scene.Get<GameObject>(popUp, "panelBase").transform.localScale);
+			popUp.Close();
+			EngineLoop.Run(0.5f);
+			Assert.False(popUp.gameObject.activeSelf);
+
+			// The confirmation dialog lowers the music while its speech plays; an answer calls back and restores it.
+			SoundManager_ZapZapMath sound = SceneBuilder.Create<SoundManager_ZapZapMath>();
+			AudioSource music = Scene.Get<AudioSource>(sound, "backgroundMusic");
+			ConfirmationDialogBox dialog = SceneBuilder.Create<ConfirmationDialogBox>();
+			dialog.speechAudioClips = new[] { AudioClip.Create("speech", 441000, 1, 44100, false) };
+			dialog.SetUp(() => pressed.Add("dialog yes"), () => pressed.Add("dialog no"));
+			EngineLoop.Run(1f);
+			Assert.Equal(0.5f, music.volume, 2);
+			dialog.ClickNo();
+			EngineLoop.Run(1f);
+			Assert.Equal(1f, music.volume, 2);
+
+			Assert.Equal(new[] { "second OK", "v2 no", "lesson yes", "dialog no" }, pressed);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+	}
+}
