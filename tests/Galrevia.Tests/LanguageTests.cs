@@ -19,7 +19,7 @@ namespace Galrevia.Tests
 				{
 					Scene.Fresh();
 					Program.Open(Program.LoginScene);
-					UIRoot root = Tap.UiRoot();
+					UIRoot root = AppScreen.UiRoot();
 					HowToPlayTextLocalize howToPlay = SceneBuilder.Create<HowToPlayTextLocalize>();
 					howToPlay.textToLocalize = "{0} half + {1} quarter = {2} inside the bag.";
 					howToPlay.replaceCharacter = new List<ReplaceSymbol>
@@ -43,10 +43,10 @@ namespace Galrevia.Tests
 
 					// The language pop-up: not closable at first launch, its English button switches back.
 					EvraRa_LanguagePopUp popUp = EvraRa_LanguagePopUp.InstantiateLanguagePopUp(root, false);
-					Tap.On(popUp.transform.Find("Button_Close").GetComponent<UIButton>());
+					AppScreen.Tap(popUp.transform.Find("Button_Close").GetComponent<UIButton>());
 					EngineLoop.RunFrames(1);
 					Assert.True(popUp != null);
-					Tap.On(popUp.transform.Find("Button_English").GetComponent<UIButton>());
+					AppScreen.Tap(popUp.transform.Find("Button_English").GetComponent<UIButton>());
 					EngineLoop.RunFrames(1);
 					Assert.True(popUp == null);
 					howToPlay.Localize();

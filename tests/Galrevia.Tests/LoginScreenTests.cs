@@ -84,7 +84,7 @@ namespace Galrevia.Tests
 				Scene.Fresh();
 				server.Store.LatestAppVersion = "4.2.0";
 				Program.Open(Program.LoginScene);
-				Tap.UiRoot();
+				AppScreen.UiRoot();
 				EngineLoop.Run(1f);
 				LoginManagerGeneral login = Object.FindObjectOfType<LoginManagerGeneral>();
 				GameObject toStudent = Scene.Get<GameObject>(login, "btnSwitchToStudent"), toParent = Scene.Get<GameObject>(login, "btnSwtichToParent");
@@ -107,8 +107,8 @@ namespace Galrevia.Tests
 				Assert.Equal("Update", box.transform.Find("Button_OK/Label").GetComponent<UILabel>().text);
 				Assert.True(AssetBundleDownloader.Instance.GetIsCheckingForLatestPremiumContentInterrupted());
 				Assert.Equal("", PlayerPrefs.GetString("isShowAnnouncementBefore"));
-				Tap.On(Scene.Get<UIButton[]>(box, "buttonList")[0]);
-				Tap.On(Scene.Get<UIButton[]>(box, "buttonList")[0]);
+				AppScreen.Tap(Scene.Get<UIButton[]>(box, "buttonList")[0]);
+				AppScreen.Tap(Scene.Get<UIButton[]>(box, "buttonList")[0]);
 				EngineLoop.Run(0.1f);
 				Assert.Equal(new[] { "market://details?id=com.brinefen.zapzapmath", "market://details?id=com.brinefen.zapzapmath" }, Application.OpenedURLs);
 				Assert.True(box != null);

@@ -23,7 +23,7 @@ namespace Galrevia.Tests
 		public void EachBoxShowsItsTextAndCallsBackThePressedButtonOnce()
 		{
 			Scene.Fresh();
-			UIRoot root = Tap.UiRoot();
+			UIRoot root = AppScreen.UiRoot();
 			GameObject camera = new GameObject("Camera");
 			camera.tag = "NGUICamera";
 			camera.AddComponent<UICamera>();
@@ -34,7 +34,7 @@ namespace Galrevia.Tests
 			GameMessageBox second = GameMessageBox.ShowSmartMessageBoxUniversal("Saved", "Your profile is saved.", box => pressed.Add("second OK"));
 			Assert.Equal("You are currently offline.", Label(first, "Label_Message"));
 			Assert.Equal("OK", Label(second, "Button_OK/Label"));
-			Tap.On(Button(second, "Button_OK"));
+			AppScreen.Tap(Button(second, "Button_OK"));
 			EngineLoop.RunFrames(1);
 			Assert.True(second == null);
 			Assert.True(GameMessageBox.HasMessageBox());
@@ -49,7 +49,7 @@ namespace Galrevia.Tests
 			Assert.Equal("Log out?", Label(v2, "Base/Label_Title"));
 			Assert.True(v2.transform.Find("Base/Icon_WARNING").gameObject.activeSelf);
 			Assert.False(v2.transform.Find("Base/Icon_GOOD").gameObject.activeSelf);
-			Tap.On(Button(v2, "Base/Button_No"));
+			AppScreen.Tap(Button(v2, "Base/Button_No"));
 			EngineLoop.Run(0.5f);
 			Assert.True(v2 == null);
 
@@ -57,9 +57,9 @@ namespace Galrevia.Tests
 			MessageBoxForEvraRa evraRa = MessageBoxForEvraRa.CreateSmartMessageBoxUniversalWithYesNo(root, "Download the lesson?", () => pressed.Add("lesson yes"));
 			evraRa.Show();
 			Assert.Equal("Download the lesson?", Label(evraRa, "Label_Message"));
-			Tap.On(Button(evraRa, "ButtonContainer/Button_Yes"));
-			Tap.On(Button(evraRa, "ButtonContainer/Button_Yes"));
-			Tap.On(Button(evraRa, "ButtonContainer/Button_No"));
+			AppScreen.Tap(Button(evraRa, "ButtonContainer/Button_Yes"));
+			AppScreen.Tap(Button(evraRa, "ButtonContainer/Button_Yes"));
+			AppScreen.Tap(Button(evraRa, "ButtonContainer/Button_No"));
 			EngineLoop.Run(0.5f);
 			Assert.True(evraRa == null);
 			Assert.False(MessageBoxForEvraRa.HasMessageBox());

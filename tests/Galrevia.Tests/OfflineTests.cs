@@ -21,7 +21,7 @@ namespace Galrevia.Tests
 			{
 				Scene.Fresh();
 				Program.Open(Program.LoginScene);
-				Tap.UiRoot();
+				AppScreen.UiRoot();
 				EngineLoop.Run(1f);
 				OfflineWarningIndicator indicator = OfflineWarningIndicator.Instance;
 				GameObject warning = Scene.Get<RectTransform>(indicator, "warningIndicatorRect").gameObject;
@@ -43,7 +43,7 @@ namespace Galrevia.Tests
 				Assert.StartsWith("Log-out (", Scene.Get<UILabel>(box, "logOutButtonLabel").text);
 				indicator.ClickToHideMessage();
 				Assert.False(message.activeSelf);
-				Tap.On(Button(box, "Button_Reconnect"));
+				AppScreen.Tap(Button(box, "Button_Reconnect"));
 				EngineLoop.Run(1f);
 				Assert.True(box != null);
 

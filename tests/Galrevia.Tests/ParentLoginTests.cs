@@ -1,0 +1,177 @@
+using System.Collections.Generic;
+using System.Linq;
+using Galrevia.GameServer;
+using Galrevia.Player;
+using Galrevia.Tests.Support;
+using UnityEngine;
+using Xunit;
+
+namespace Galrevia.Tests
+{
+	[Collection("engine")]
+	public class ParentLoginTests
+	{
+		static void Type(object screen, string input, string text)
+		{
+			Scene.Get<UIInput>(screen, input).value = text;
+		}
+
+		static void Write(object form, string label, string text)
+		{
+			Scene.Get<UILabel>(form, label).text = text;
+		}
+
+		/// <summary>The parent panel of the login scene, with the tweens and sign-up pages its scene gives it.</summary>
+		static LoginManagerParent OpenParentLogin()
+		{
+			LoginManagerParent login = SceneBuilder.Create<LoginManagerParent>();
+			login.pages = new[] { new GameObject("Country"), new GameObject("Name"), new GameObject("Email"), new GameObject("Password") };
+			foreach (string panel in new[] { "panelParentLogin", "objUsername_Parent", "objPassword_Parent", "panelSignUpForParent" })
+				Scene.Get<GameObject>(login, panel).AddComponent<TweenScale>();
+			return login;
+		}
+
+		[Fact]
+		public void ParentSignsUpPageByPageAndSignsInAndTheQuickFormsTheDemoWalkthroughAndThePlanetMenuSignUpPartsWork()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				AppScreen.UiRoot();
+				LoginManagerParent login = OpenParentLogin();
+				PanelGeneralMessageScript message = AppScreen.MessagePanel(login, "panelGeneralMessage");
+				string loaded = null;
+				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
+				EngineLoop.Run(0.2f);
+
+				// Sign-up, a page at a time; an email without a dot is refused on its page.
+				login.clickedSignUp();
+				Scene.Get<UILabel>(login, "lblDropDownCountry").text = "Malaysia";
+				login.clickedSubmitCountry();
+				Type(login, "inputParentName", "Mei Tan");
+				login.clickedSubmitName();
+				Type(login, "inputParentEmail", "mei@home");
+				login.clickedSubmitEmail();
+				Assert.Equal("Please provide a valid email address.", AppScreen.Message(message));
+				Type(login, "inputParentEmail", "mei@home.example");
+				login.clickedSubmitEmail();
+				Type(login, "inputParentPassword", "sunny42");
+				Type(login, "inputParentConfirmPassword", "sunny42");
+				login.clickedSubmitPassword();
+				EngineLoop.Run(1f);
+				Parent parent = Assert.Single(server.Store.Parents);
+				Assert.Equal(new[] { "Mei Tan", "mei@home.example", "sunny42", "Malaysia", "app", "parent" },
+					new[] { parent.Name, parent.Email, parent.Password, parent.Country, parent.RegisterFrom, parent.Role });
+				Assert.Equal("Your account is ready!", AppScreen.Title(message));
+
+				// The login fields hold the new account; a wrong password is refused, the right one opens the portal.
+				Assert.Equal("mei@home.example", Scene.Get<UIInput>(login, "inputUsername_Parent").value);
+				Type(login, "inputPassword_Parent", "sunny24");
+				login.submitLoginParent();
+				EngineLoop.Run(1f);
+				Assert.Equal("We can't find that email address in our records.", AppScreen.Message(message));
+				Assert.Null(loaded);
+				Type(login, "inputPassword_Parent", "sunny42");
+				login.submitLoginParent();
+				EngineLoop.Run(1f);
+				Assert.Equal(parent.Id, PlayerPrefs.GetString("X-Parent-Id"));
+				Assert.Equal("ParentPortal", loaded);
+
+				// The quick forms: a sign-up, the demo credentials the sign-in form starts with, then the new account's.
+				EngineLoop.Reset();
+				QuickDemoManager quick = SceneBuilder.Create<QuickDemoManager>();
+				AppScreen.UiRoot();
+				EngineLoop.RunFrames(2);
+				QuickSignUpForm signUp = Scene.Get<QuickSignUpForm>(quick, "signUpForm");
+				Write(signUp, "nameLabel", "Raj Kumar");
+				Write(signUp, "emailLabel", "raj@home.example");
+				Write(signUp, "passwordLabel", "kite77");
+				Write(signUp, "countryLabel", "India");
+				Write(signUp, "registerFromLabel", "quick");
+				AppScreen.Tap(Scene.Get<UIButton>(signUp, "signUpButton"));
+				EngineLoop.Run(1f);
+				Assert.Equal(new[] { "Sign Up", "Sign Up Success" }, AppScreen.LastMessageBox());
+				Parent quickParent = server.Store.Parents.Single(p => p.Email == "raj@home.example");
+				Assert.Equal(new[] { "Raj Kumar", "kite77", "India", "quick" }, new[] { quickParent.Name, quickParent.Password, quickParent.Country, quickParent.RegisterFrom });
+				GameMessageBox.DestroyLastMessageBox();
+
+				QuickSignInForm signIn = Scene.Get<QuickSignInForm>(quick, "signInForm");
+				AppScreen.Tap(Scene.Get<UIButton>(signIn, "signInButton"));
+				EngineLoop.Run(1f);
+				Assert.Equal(new[] { "Sign In", "Sign In failed" }, AppScreen.LastMessageBox());
+				Assert.False(signIn.gameObject.activeSelf);
+				GameMessageBox.DestroyLastMessageBox();
+				quick.OpenSignInPanel();
+				Write(signIn, "emailLabel", "raj@home.example");
+				Write(signIn, "passwordLabel", "kite77");
+				AppScreen.Tap(Scene.Get<UIButton>(signIn, "signInButton"));
+				EngineLoop.Run(1f);
+				Assert.Equal(new[] { "Sign In", "Sign In Success" }, AppScreen.LastMessageBox());
+				Assert.Equal("Bearer " + quickParent.Token, B2C_SeparatedAppsManager.GetApiRequestHeadersWithCurrentAuthorization(WWWProcessor.RequestMethodType.GET)["Authorization"]);
+
+				// The parent/teacher demo walkthrough: an unknown email is cleared, the teacher's leads to the class and a pupil's keypad code.
+				ParentTeacherLogin walkthrough = SceneBuilder.Create<ParentTeacherLogin>();
+				UILabel email = new GameObject("Email").AddComponent<UILabel>();
+				email.text = "someone@mail.example";
+				walkthrough.emaillogin(email);
+				Assert.Equal("", walkthrough.emaillabel.text);
+				email.text = "teacher@mail.example";
+				walkthrough.emaillogin(email);
+				Assert.True(walkthrough.previousclasspanel.activeSelf);
+				walkthrough.selectedclass();
+				UILabel pupil = new GameObject("Name").AddComponent<UILabel>();
+				pupil.text = "PupilA72";
+				walkthrough.selectprofile(new GameObject("Avatar").AddComponent<UISprite>(), pupil, new GameObject("Grade").AddComponent<UILabel>());
+				foreach (string key in new[] { "Key (1)", "Key (4)", "Key", "Key (7)" })
+					walkthrough.enterpassword(walkthrough.choosenprofilepasswordlabel, new GameObject(key));
+				walkthrough.loginprofile();
+				Assert.True(walkthrough.successpanel.activeSelf);
+				Assert.Equal("T", PlayerPrefs.GetString("_testTorP"));
+
+				// The planet menu's sign-up parts, offline for a free grade-2 student whose last online visit saved the user type:
+				// the sign-up button (hidden at the free grade), the system name label registering, the thanks shown once.
+				PlayerPrefs.SetString("UserTypeX", "2");
+				PlayerPrefs.SetString("Grade", "2");
+				PlayerPrefs.SetString("SignUpNote", "1");
+				Application.internetReachability = NetworkReachability.NotReachable;
+				ObjectRecorder recorder = SceneBuilder.Create<ObjectRecorder>("UIManager");
+				recorder.gameObject.tag = "UIManager";
+				recorder.gameObject.AddComponent<AudioSource>();
+				recorder.gameObject.AddComponent<UI2SFX>();
+				recorder.gameObject.AddComponent<UserMapAPI_SM2>();
+				SelfRegistrar systemName = (SelfRegistrar)SceneBuilder.Create(typeof(SelfRegistrar), "Label_SystemName", null, new List<Component>(), "uIManager", SceneBuilder.None);
+				Assert.Same(systemName.gameObject, recorder.GetSystemNameLabel);
+				ShowSignUp[] buttons = new ShowSignUp[2];
+				for (int i = 0; i < 2; i++)
+				{
+					buttons[i] = (ShowSignUp)SceneBuilder.Create(typeof(ShowSignUp), "Button_SignUp", new GameObject("SignUp" + i).transform, new List<Component>());
+					buttons[i].isFree = true;
+					buttons[i].gradeLevel = i == 0 ? "K" : "2";
+					buttons[i].comit.AddComponent<TweenScale>();
+					buttons[i].comit.AddComponent<TweenPosition>();
+					buttons[i].spaceShip.AddComponent<TweenPosition>();
+					buttons[i].signUpPanel.SetActive(false);
+				}
+				ThanksForSginingUp thanks = SceneBuilder.Create<ThanksForSginingUp>();
+				GameObject thanksNote = new GameObject("Label_Thanks");
+				thanksNote.transform.SetParent(thanks.transform, false);
+				thanksNote.SetActive(false);
+				EngineLoop.RunFrames(2);
+				Assert.True(buttons[0].transform.parent.gameObject.activeSelf);
+				Assert.False(buttons[1].transform.parent.gameObject.activeSelf);
+				buttons[0].gameObject.SendMessage("OnClick");
+				Assert.True(buttons[0].signUpPanel.activeSelf);
+				Assert.False(buttons[0].mainUIRoot.activeSelf);
+				Assert.False(recorder.PlanetsRing.gameObject.activeSelf);
+				Assert.Equal("t", PlayerPrefs.GetString("ActivePlanets"));
+				Assert.True(thanksNote.activeSelf);
+				Assert.False(recorder.CurrentScrollView.gameObject.activeSelf);
+				Assert.Equal("2", PlayerPrefs.GetString("SignUpNote"));
+				ThanksForSginingUp nextVisit = SceneBuilder.Create<ThanksForSginingUp>();
+				EngineLoop.RunFrames(2);
+				Assert.False(nextVisit.gameObject.activeSelf);
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+	}
+}
