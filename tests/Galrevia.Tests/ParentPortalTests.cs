@@ -1,0 +1,162 @@
+using System.Collections.Generic;
+using System.Linq;
+using Galrevia.GameServer;
+using Galrevia.Player;
+using Galrevia.Tests.Support;
+using UnityEngine;
+using Xunit;
+
+namespace Galrevia.Tests
+{
+	[Collection("engine")]
+	public class ParentPortalTests
+	{
+		static void Type(object screen, string input, string text)
+		{
+			Scene.Get<UIInput>(screen, input).value = text;
+		}
+
+		static void AddTween(object screen, params string[] objects)
+		{
+			foreach (string name in objects)
+				Scene.Get<GameObject>(screen, name).AddComponent<TweenScale>();
+		}
+
+		/// <summary>The parent login and portal of the login scene, wired to each other as the scene holds them.</summary>
+		static NewParentPortalManager OpenPortalOfTheLoginScene(out ParentManager parentLogin)
+		{
+			List<Component> scene = new List<Component>();
+			NewParentPortalManager portal = (NewParentPortalManager)SceneBuilder.Create(typeof(NewParentPortalManager), "ParentPortal", null, scene,
+				"StudentManager", SceneBuilder.None, "ParentManager", SceneBuilder.None);
+			portal.gameObject.tag = "GameController";
+			parentLogin = (ParentManager)SceneBuilder.Create(typeof(ParentManager), "ParentLogin", null, scene);
+			Scene.Set(portal, "ParentManager", parentLogin);
+			parentLogin.pages = new[] { new GameObject("Name"), new GameObject("Email") };
+			AddTween(parentLogin, "panelSignUpForParent");
+			AddTween(portal, "panelCreateNewProfile");
+			portal.gridListOfStudent.AddComponent<UIGrid>();
+			Scene.Get<GameObject>(portal, "btnCreateProfile").AddComponent<BoxCollider2D>();
+			Scene.Get<StudentCard>(portal, "StudentCardPrefab").gameObject.AddComponent<UI2DSprite>();
+			Scene.Get<GameObject>(portal, "ParentAddProfile").AddComponent<UI2DSprite>();
+			foreach (string card in new[] { "StudentCardPrefab", "createdSingleStudentCard" })
+				Scene.Get<StudentCard>(portal, card).gameObject.AddComponent<UIDragScrollView>();
+			foreach (string page in new[] { "panelCreateProfilePage1", "panelCreateProfilePage2" })
+				Scene.Set(portal, page, new GameObject(page).AddComponent<TweenPosition>());
+			return portal;
+		}
+
+		static ParentPortalManager OpenParentPortalScene()
+		{
+			ParentPortalManager portal = SceneBuilder.Create<ParentPortalManager>();
+			portal.gameObject.tag = "GameController";
+			AddTween(portal, "panelCreateNewProfile");
+			Scene.Get<GameObject>(portal, "gridListOfStudent").AddComponent<UIGrid>();
+			Scene.Get<SingleStudentCardScript>(portal, "createdSingleStudentCard").gameObject.AddComponent<UIDragScrollView>();
+			Scene.Get<GameObject>(portal, "btnCreateProfile").AddComponent<BoxCollider2D>();
+			foreach (string page in new[] { "panelCreateProfilePage1", "panelCreateProfilePage2" })
+				Scene.Set(portal, page, new GameObject(page).AddComponent<TweenPosition>());
+			return portal;
+		}
+
+		/// <summary>Types the player's name, picks the age (unless null) and grade, and submits each page the way the portal's buttons do.</summary>
+		static void CreateProfile(object portal, System.Action submitNames, System.Action submitAgeGrade, string name, string initial, string age, string grade)
+		{
+			Type(portal, "inputStudentName", name);
+			Type(portal, "inputStudentInitial", initial);
+			submitNames();
+			if (age != null)
+				Scene.Get<UIPopupList>(portal, "popupListAge").value = age;
+			Scene.Get<UIPopupList>(portal, "popupListGrade").value = grade;
+			submitAgeGrade();
+			EngineLoop.Run(1f);
+		}
+
+		[Fact]
+		public void ParentSignsUpInThePortalAddsPlayersSeesThemListedAndOnlyTheRightGateAnswerOpensTheDashboard()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				NewParentPortalManager portal = OpenPortalOfTheLoginScene(out ParentManager parentLogin);
+				PanelGeneralMessageScript message = AppScreen.MessagePanel(parentLogin, "panelGeneralMessage");
+				AppScreen.MessagePanel(portal, "panelGeneralMessage");
+				AppScreen.MessagePanel(portal, "panelCreatedProfile");
+				EngineLoop.Run(0.2f);
+
+				// Sign-up in the portal: a five-letter password is refused, then the account is made and signed in.
+				Scene.Get<UILabel>(parentLogin, "lblDropDownCountry").text = "Malaysia";
+				Type(parentLogin, "inputParentName", "Siti Aziz");
+				parentLogin.clickedSubmitName();
+				Type(parentLogin, "inputParentEmail", "siti@home.example");
+				Type(parentLogin, "inputParentPassword", "abc12");
+				Type(parentLogin, "inputParentConfirmPassword", "abc12");
+				parentLogin.clickedSubmitEmail();
+				Assert.Equal("Please enter a password at least 6 characters long", AppScreen.Message(message));
+				Assert.Empty(server.Store.Parents);
+				Type(parentLogin, "inputParentPassword", "abc123");
+				Type(parentLogin, "inputParentConfirmPassword", "abc123");
+				parentLogin.clickedSubmitEmail();
+				EngineLoop.Run(2f);
+				Parent parent = Assert.Single(server.Store.Parents);
+				Assert.Equal(parent.Id, PlayerPrefs.GetString("X-Parent-Id"));
+				Assert.True(Scene.Get<GameObject>(portal, "PanelParentPortal").activeSelf);
+				Assert.True(Scene.Get<GameObject>(portal, "lblWelcomeMessage").activeSelf);
+				Assert.Equal("Create Profile", Scene.Get<UILabel>(portal, "addProfileLabel").text);
+
+				// A player added: it is listed with its game code and password.
+				CreateProfile(portal, portal.checkIsInputEmpty, portal.clickCreateProfile, "Adam", "Lee", "7", "2");
+				Student adam = Assert.Single(server.Store.Students);
+				Assert.Equal(new[] { parent.Id, "Adam", "L", "2", "7" }, new[] { adam.ParentId, adam.FirstName, adam.Initial, adam.Grade, adam.Age });
+				Assert.Equal(adam.GameCode, Scene.Get<StudentCard>(portal, "createdSingleStudentCard").username);
+				portal.clickedCreatedNewStudent();
+				EngineLoop.Run(2f);
+				StudentCard card = Assert.Single(portal.gridListOfStudent.GetComponentsInChildren<StudentCard>());
+				Assert.Equal(new[] { adam.GameCode, adam.Password, adam.Id }, new[] { card.username, card.password, card.id });
+				Assert.Equal(1f, card.GetComponent<UI2DSprite>().alpha);
+				Assert.Equal("Add New Profile", Scene.Get<UILabel>(portal, "addProfileLabel").text);
+
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+
+				// The portal scene of the parent signed in: the players as single student cards, one more added once an age is picked.
+				EngineLoop.Reset();
+				ParentPortalManager parentPortal = OpenParentPortalScene();
+				PanelGeneralMessageScript portalMessage = AppScreen.MessagePanel(parentPortal, "panelGeneralMessage");
+				AppScreen.MessagePanel(parentPortal, "panelCreatedProfile");
+				EngineLoop.Run(2f);
+				GameObject grid = Scene.Get<GameObject>(parentPortal, "gridListOfStudent");
+				Assert.Equal(new[] { adam.GameCode }, grid.GetComponentsInChildren<SingleStudentCardScript>().Select(c => c.username));
+				CreateProfile(parentPortal, parentPortal.checkIsInputEmpty, parentPortal.clickCreateProfile, "Bella", "Lee", null, "K");
+				Assert.Equal("Please select your age.", AppScreen.Message(portalMessage));
+				Assert.Single(server.Store.Students);
+				CreateProfile(parentPortal, parentPortal.checkIsInputEmpty, parentPortal.clickCreateProfile, "Bella", "Lee", "5", "K");
+				Student bella = server.Store.Students.Last();
+				Assert.Equal(new[] { parent.Id, "Bella", "K" }, new[] { bella.ParentId, bella.FirstName, bella.Grade });
+				parentPortal.clickedCreatedNewStudent();
+				EngineLoop.Run(2f);
+				SingleStudentCardScript[] cards = grid.GetComponentsInChildren<SingleStudentCardScript>();
+				Assert.Equal(new[] { adam.GameCode, bella.GameCode }, cards.Select(c => c.username));
+				Assert.Equal(bella.Password, cards[1].transform.Find("Password/Label").GetComponent<UILabel>().text);
+
+				// The parental gate before the dashboard: a wrong answer shows the feedback and asks another question.
+				ParentalGateManager gate = SceneBuilder.Create<ParentalGateManager>();
+				gate.verificationNegativeFeedback.AddComponent<UIPanel>();
+				gate.verifyPanel.AddComponent<UIPanel>();
+				gate.parentDashBoardURL = "https://dashboard.example/parents";
+				EngineLoop.RunFrames(1);
+				gate.OnClickVisitParentDashboardButton();
+				int asked = System.Array.IndexOf(gate.verificationQuestions, gate.verificationQuestionTXT.text);
+				gate.VerificationAnswerTxt.text = (int.Parse(gate.verificationAnswers[asked]) + 1).ToString();
+				gate.VerifyTheAnswer();
+				Assert.True(gate.verificationNegativeFeedback.activeSelf);
+				Assert.Empty(Application.OpenedURLs);
+				Assert.Equal(" 0 ", gate.VerificationAnswerTxt.text);
+				asked = System.Array.IndexOf(gate.verificationQuestions, gate.verificationQuestionTXT.text);
+				gate.VerificationAnswerTxt.text = gate.verificationAnswers[asked];
+				gate.VerifyTheAnswer();
+				Assert.Equal(new[] { "https://dashboard.example/parents" }, Application.OpenedURLs);
+				Assert.Equal(1, PlayerPrefs.GetInt("isKnowDashboard"));
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+	}
+}
