@@ -23,6 +23,8 @@ namespace Galrevia.Tests
 		public void EachBoxShowsItsTextAndCallsBackThePressedButtonOnce()
 		{
 			Scene.Fresh();
+			// Boxes an earlier test's scene held are gone with it, as after a scene load.
+			typeof(GameMessageBox).GetField("gameMessageBoxList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 			UIRoot root = AppScreen.UiRoot();
 			GameObject camera = new GameObject("Camera");
 			camera.tag = "NGUICamera";
