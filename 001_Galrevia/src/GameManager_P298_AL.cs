@@ -1700,7 +1700,7 @@ public class GameManager_P298_AL : GameManager_ZapZapMath
             } while (AdaptiveLearningManager.Instance.GetFeedbackController().GetIsPlayingAnimation());
         }
 
-        UpdateCurrentQuestionInProgressBar(isAnswerCorrect);
+        UpdateCurrentQuestionInProgressBar(isAnswerCorrect, userAnswer.question_id, userAnswer.answer);
 
         if (GameSetting.IsNormalGameMode())
         {

@@ -262,5 +262,74 @@ namespace Galrevia.Tests
 			Assert.Equal("1/5", GamesAL1.Answers[1].answer);
 			AssertGameOver(GamesAL1.RunToEnd(() => Denominator(game, 1)), "Multiply fractions with an area model");
 		}
+
+		/// <summary>Steps the charged battery's fraction up with its arrow (from 0 1/denominator), then presses submit.</summary>
+		static void ChargeBattery(GameManager_P298_AL game, int taps)
+		{
+			for (int i = 0; i < taps; i++)
+				game.lastincrease(game.finalnumer);
+			game.SubmitAnswer();
+		}
+
+		[Fact]
+		public void P298AddsFractionsIntoTheBattery()
+		{
+			GameManager_P298_AL game = GamesAL1.Open<GameManager_P298_AL>();
+			// 3/4 + 2/4 = 1 1/4: three steps up from 0 1/4.
+			Assert.Equal("3/4 + 2/4", game.up1.text + "/" + game.bot1.text + " + " + game.up2.text + "/" + game.bot2.text);
+			Assert.True(GamesAL1.Answer(() => ChargeBattery(game, 3)));
+			// 2/3 + 2/3 is not 1/3.
+			Assert.Equal("2/3 + 2/3", game.up1.text + "/" + game.bot1.text + " + " + game.up2.text + "/" + game.bot2.text);
+			Assert.False(GamesAL1.Answer(() => ChargeBattery(game, 0)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("0+1+3", GamesAL1.Answers[1].answer);
+			AssertGameOver(GamesAL1.RunToEnd(() => ChargeBattery(game, 0)), "Add fractions and mixed numbers with like denominators");
+		}
+
+		[Fact]
+		public void P256ShootsTheSignComparingTheProducts()
+		{
+			// The scene loads the gun with its full five shots (an empty one fires the out-of-ammo answer).
+			GameManager_P256_AL game = GamesAL1.Open<GameManager_P256_AL>(g => g.AmmoCount = 5);
+			// 1/3 x 2 < 4 x 2/3: the "<" target is hit.
+			Assert.True(GamesAL1.Answer(() => game.Answering("<")));
+			// 2/3 x 3 = 4 x 2/4, not ">".
+			Assert.Equal("2/3x3 4x2/4", GamesAL1.Question(game).left_question_1 + " " + GamesAL1.Question(game).right_question_1);
+			Assert.False(GamesAL1.Answer(() => game.Answering(">")));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("=", game.ctarget.text);
+			AssertGameOver(GamesAL1.RunToEnd(() => game.Answering(GamesAL1.Question(game).answer == ">" ? "<" : ">")), "Compare products of fractions and whole numbers");
+		}
+
+		/// <summary>Taps the screen low down while the alien with the sign floats in its band (the others away).</summary>
+		static void Shoot(GameManager_P265_AL game, string sign)
+		{
+			GameObject[] aliens = { game.sign1, game.sign2, game.sign3 };
+			int chosen = System.Array.IndexOf(new[] { "=", ">", "<" }, sign);
+			for (int i = 0; i < 3; i++)
+				aliens[i].transform.localPosition = new Vector3(i == chosen ? 300f - 300f * i : 2000f, 0f, 0f);
+			Input.SetMousePosition(new Vector3(0f, 100f, 0f));
+			Input.SetMouseButton(0, true);
+			EngineLoop.Step();
+			Input.SetMouseButton(0, false);
+		}
+
+		[Fact]
+		public void P265ShootsTheAlienComparingTheDecimals()
+		{
+			// The pause menu waits shrunk away and the hint window hidden while the round plays.
+			GameManager_P265_AL game = GamesAL1.Open<GameManager_P265_AL>(g =>
+			{
+				g.pausemenu.transform.localScale = Vector3.zero;
+				g.hintwindow.SetActive(false);
+			});
+			Assert.Equal("0.5 0.45", game.q1basic.text + " " + game.q2basic.text);
+			Assert.True(GamesAL1.Answer(() => Shoot(game, ">")));
+			Assert.Equal("0.3 0.30", game.q1basic.text + " " + game.q2basic.text);
+			Assert.False(GamesAL1.Answer(() => Shoot(game, ">")));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal(">", GamesAL1.Answers[1].answer);
+			AssertGameOver(GamesAL1.RunToEnd(() => Shoot(game, GamesAL1.Question(game).answer == ">" ? "<" : ">")), "Compare decimals, fractions and place values");
+		}
 	}
 }
