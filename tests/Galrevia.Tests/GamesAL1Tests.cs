@@ -331,5 +331,48 @@ namespace Galrevia.Tests
 			Assert.Equal(">", GamesAL1.Answers[1].answer);
 			AssertGameOver(GamesAL1.RunToEnd(() => Shoot(game, GamesAL1.Question(game).answer == ">" ? "<" : ">")), "Compare decimals, fractions and place values");
 		}
+
+		/// <summary>Drops the dealt planks showing these numbers onto the first and third gaps of the bridge.</summary>
+		static void Bridge(GameManager_P203_AL game, string first, string third)
+		{
+			string[] numbers = { first, third };
+			float[] gaps = { 50f, 500f };
+			for (int i = 0; i < 2; i++)
+			{
+				NewBridgeDrag_AL plank = game.transform.Find("Plank" + i).GetComponent<NewBridgeDrag_AL>();
+				plank.childlabel.text = numbers[i];
+				plank.transform.localPosition = new Vector3(gaps[i], 800f, 0f);
+				plank.SendMessage("OnPress", false);
+			}
+		}
+
+		[Fact]
+		public void P203CompletesTheCountingBridge()
+		{
+			// Two planks of the four the scene deals (the builder gives the four fields one object).
+			GameManager_P203_AL game = GamesAL1.Open<GameManager_P203_AL>(g =>
+			{
+				for (int i = 0; i < 2; i++)
+				{
+					NewBridgeDrag_AL plank = GamesAL1.Add<NewBridgeDrag_AL>(g, "Plank" + i);
+					plank.manager = g;
+					plank.childlabel = GamesAL1.Add<UILabel>(plank, "Label");
+				}
+				// The correct-answer window's eight plank labels.
+				for (int i = 0; i < 8; i++)
+					g.showcorrectplanklabel.Add(GamesAL1.Add<UILabel>(g, "ShowCorrectPlank" + i));
+			});
+			// _, 25, _ counting on by tens from 15.
+			Assert.Equal("25", game.step2num.text);
+			Assert.True(GamesAL1.Answer(() => Bridge(game, "15", "35")));
+			Assert.Equal("30", game.step2num.text);
+			// 20 and one of the other planks dealt instead of 40.
+			string other = new[] { game.ans1label.text, game.ans2label.text, game.ans3label.text, game.ans4label.text }.First(n => n != "20" && n != "40");
+			Assert.False(GamesAL1.Answer(() => Bridge(game, "20", other)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("20 , 30 , " + other, GamesAL1.Answers[1].answer);
+			Assert.Equal("? , 30 , ? = 20 30 40", game.showcorrectlabel.text + " = " + string.Join(" ", game.showcorrectplanklabel.Take(3).Select(l => l.text)));
+			AssertGameOver(GamesAL1.RunToEnd(() => Bridge(game, GamesAL1.Question(game).question_option_1, GamesAL1.Question(game).question_option_1)), "Count on by tens, hundreds and thousands");
+		}
 	}
 }
