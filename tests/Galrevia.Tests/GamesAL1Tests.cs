@@ -30,7 +30,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P205RoundsToTheRulerEndTheLeverIsPulledTo()
 		{
-			GameManager_P205_AL game = GamesAL1.Open<GameManager_P205_AL>(g => g.correctAnsDisplay.UI.AddComponent<TweenPosition>());
+			GameManager_P205_AL game = GamesAL1.Open<GameManager_P205_AL>();
 			Assert.Equal("47 40 50", game.question.text + " " + game.rulerL.text + " " + game.rulerR.text);
 			Assert.True(GamesAL1.Answer(() => Release(game.answerdrag, 250f)));
 			Assert.Equal("132 130 140", game.question.text + " " + game.rulerL.text + " " + game.rulerR.text);
@@ -43,7 +43,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P222RoundsDecimalsToThePlaceOfTheLevel()
 		{
-			GameManager_P222_AL game = GamesAL1.Open<GameManager_P222_AL>(g => g.correctAnsDisplay.UI.AddComponent<TweenPosition>());
+			GameManager_P222_AL game = GamesAL1.Open<GameManager_P222_AL>();
 			// Level 1 rounds to tens.
 			Assert.Equal("215.3201 210 220", game.question.text + " " + game.rulerL.text + " " + game.rulerR.text);
 			Assert.True(GamesAL1.Answer(() => Release(game.answerdrag, 250f)));
@@ -71,13 +71,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P201AddsTheMachinesOnTheDials()
 		{
-			// Three dials of their own (the builder points fields of one class at one object).
-			GameManager_P201_AL game = GamesAL1.Open<GameManager_P201_AL>(g =>
-			{
-				g.scrolltens = GamesAL1.Add<recomposerscroll_AL>(g, "scrolltens");
-				g.scrollones = GamesAL1.Add<recomposerscroll_AL>(g, "scrollones");
-				g.scrolltens.manager = g.scrollones.manager = g;
-			});
+			GameManager_P201_AL game = GamesAL1.Open<GameManager_P201_AL>();
 			Assert.Equal("11 + 22", game.machinebody1.text + " + " + game.machinebody2.text);
 			Assert.True(GamesAL1.Answer(() => Dial(game, 33)));
 			Assert.Equal("21 + 42", game.machinebody1.text + " + " + game.machinebody2.text);
@@ -97,16 +91,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P18MeasuresWhereTheUfoStopsOnTheRuler()
 		{
-			GameManager_P18_New_AL game = GamesAL1.Open<GameManager_P18_New_AL>(g =>
-			{
-				// The scene's rulers, creatures and trash, and a ruler one unit a point.
-				foreach (string array in new[] { "rulerArray", "creatureArray", "trashArray" })
-					Scene.Set(g, array, new[] { GamesAL1.Child(g, array) });
-				g.showcorrectruler.Add(GamesAL1.Child(g, "showcorrectruler"));
-				P18_UFO_AL ufo = Scene.Get<P18_UFO_AL>(g, "ufo");
-				Scene.Set(ufo, "useLocalPosition", true);
-				Scene.Get<Transform>(ufo, "endPoint").localPosition = new Vector3(10f, 0f, 0f);
-			});
+			GameManager_P18_New_AL game = GamesAL1.Open<GameManager_P18_New_AL>();
 			Assert.Equal("3from0", Scene.Get<UILabel>(game, "questionLabel").text);
 			Assert.True(GamesAL1.Answer(() => Fly(game, 3)));
 			Assert.Equal("7from0", Scene.Get<UILabel>(game, "questionLabel").text);
@@ -125,20 +110,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P325NamesTheStatisticTheSphinxShows()
 		{
-			GameManager_P325_AL game = GamesAL1.Open<GameManager_P325_AL>(g =>
-			{
-				P325_Ui ui = Scene.Get<P325_Ui>(g, "gameUI");
-				P325_Sphinx sphinx = Scene.Get<P325_Sphinx>(ui, "sphinx");
-				Scene.Set(sphinx, "sphinxAnimator", sphinx.gameObject.AddComponent<Animator>());
-				sphinx.vomit = sphinx.gameObject.AddComponent<ParticleSystem>();
-				for (int i = 0; i < 6; i++)
-				{
-					P325_DataSlot slot = GamesAL1.Add<P325_DataSlot>(ui, "DataSlot" + i);
-					slot.gameObject.AddComponent<TweenAlpha>();
-					Scene.Set(slot, "label", slot.gameObject.AddComponent<UILabel>());
-					Scene.Get<System.Collections.Generic.List<P325_DataSlot>>(ui, "dataSlots").Add(slot);
-				}
-			});
+			GameManager_P325_AL game = GamesAL1.Open<GameManager_P325_AL>();
 			P325_Ui gameUI = Scene.Get<P325_Ui>(game, "gameUI");
 			// 2, 2, 4, 8, 9: mean 5, median 4, mode 2; the sphinx shows one of them.
 			Assert.Contains(gameUI.questionLabel.text, new[] { "5", "4", "2" });
@@ -174,26 +146,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P324OrdersTheDigitsIntoTheNumberAsked()
 		{
-			GameManager_P324_AL game = GamesAL1.Open<GameManager_P324_AL>(g =>
-			{
-				// The tile prefab with its letter; the UI deals its tiles from it again.
-				P324_Ui ui = Scene.Get<P324_Ui>(g, "gameUI");
-				Scene.Get<UIGrid>(ui, "grid").hideInactive = true;
-				P324_TileDragDrop prefab = Scene.Get<P324_TileDragDrop>(ui, "tilePrefab");
-				prefab.gameObject.AddComponent<TweenAlpha>();
-				Scene.Set(prefab, "charLabel", prefab.gameObject.AddComponent<UILabel>());
-				ui.SendMessage("Awake");
-				// The correct-answer window's own row of tiles.
-				for (int i = 0; i < 6; i++)
-				{
-					GameObject holder = GamesAL1.Child(g, "AnswerTile" + i);
-					holder.SetActive(false);
-					P324_TileDragDrop tile = holder.AddComponent<P324_TileDragDrop>();
-					Scene.Set(tile, "charLabel", holder.AddComponent<UILabel>());
-					holder.SetActive(true);
-					Scene.Get<System.Collections.Generic.List<P324_TileDragDrop>>(g, "tileSlots").Add(tile);
-				}
-			});
+			GameManager_P324_AL game = GamesAL1.Open<GameManager_P324_AL>();
 			P324_Ui gameUI = Scene.Get<P324_Ui>(game, "gameUI");
 			// The greatest number from 3 and 7, then the smallest from 8 and 5.
 			Assert.True(GamesAL1.Answer(() => Arrange(gameUI, "73")));
@@ -218,17 +171,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P273ChargesTheReactorWithUnitFractions()
 		{
-			GameManager_P273_AL game = GamesAL1.Open<GameManager_P273_AL>(g =>
-			{
-				for (int i = 0; i < 4; i++)
-				{
-					GameObject glow = GamesAL1.Child(g, "ExplodeGlow" + i);
-					glow.AddComponent<UI2DSprite>();
-					g.explodeglow.Add(glow.AddComponent<TweenAlpha>());
-				}
-				foreach (UILabel counter in new[] { g.q1countlabel, g.q2countlabel, g.q3countlabel, g.q4countlabel, g.q5countlabel })
-					counter.gameObject.AddComponent<TweenAlpha>();
-			});
+			GameManager_P273_AL game = GamesAL1.Open<GameManager_P273_AL>();
 			// 2 x 1/3: two taps on the 1/3 counter.
 			Assert.Equal("2 1 3", game.q0basiclabel.text + " " + game.q0toplabel.text + " " + game.q0botlabel.text);
 			Assert.True(GamesAL1.Answer(() => Charge(game, 0, 2)));
@@ -289,8 +232,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P256ShootsTheSignComparingTheProducts()
 		{
-			// The scene loads the gun with its full five shots (an empty one fires the out-of-ammo answer).
-			GameManager_P256_AL game = GamesAL1.Open<GameManager_P256_AL>(g => g.AmmoCount = 5);
+			GameManager_P256_AL game = GamesAL1.Open<GameManager_P256_AL>();
 			// 1/3 x 2 < 4 x 2/3: the "<" target is hit.
 			Assert.True(GamesAL1.Answer(() => game.Answering("<")));
 			// 2/3 x 3 = 4 x 2/4, not ">".
@@ -317,12 +259,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P265ShootsTheAlienComparingTheDecimals()
 		{
-			// The pause menu waits shrunk away and the hint window hidden while the round plays.
-			GameManager_P265_AL game = GamesAL1.Open<GameManager_P265_AL>(g =>
-			{
-				g.pausemenu.transform.localScale = Vector3.zero;
-				g.hintwindow.SetActive(false);
-			});
+			GameManager_P265_AL game = GamesAL1.Open<GameManager_P265_AL>();
 			Assert.Equal("0.5 0.45", game.q1basic.text + " " + game.q2basic.text);
 			Assert.True(GamesAL1.Answer(() => Shoot(game, ">")));
 			Assert.Equal("0.3 0.30", game.q1basic.text + " " + game.q2basic.text);
@@ -335,44 +272,42 @@ namespace Galrevia.Tests
 		/// <summary>Drops the dealt planks showing these numbers onto the first and third gaps of the bridge.</summary>
 		static void Bridge(GameManager_P203_AL game, string first, string third)
 		{
-			string[] numbers = { first, third };
-			float[] gaps = { 50f, 500f };
-			for (int i = 0; i < 2; i++)
-			{
-				NewBridgeDrag_AL plank = game.transform.Find("Plank" + i).GetComponent<NewBridgeDrag_AL>();
-				plank.childlabel.text = numbers[i];
-				plank.transform.localPosition = new Vector3(gaps[i], 800f, 0f);
-				plank.SendMessage("OnPress", false);
-			}
+			NewBridgeDrag_AL[] planks = { game.answerchoice1, game.answerchoice2, game.answerchoice3, game.answerchoice4 };
+			NewBridgeDrag_AL firstPlank = planks.First(p => p.childlabel.text == first);
+			NewBridgeDrag_AL thirdPlank = planks.First(p => p.childlabel.text == third && p != firstPlank);
+			Drop(firstPlank, 50f);
+			Drop(thirdPlank, 500f);
+		}
+
+		/// <summary>A dealt plank that is neither end of the pattern.</summary>
+		static string Distractor(GameManager_P203_AL game)
+		{
+			dynamic question = GamesAL1.Question(game);
+			return new[] { game.ans1label.text, game.ans2label.text, game.ans3label.text, game.ans4label.text }
+				.First(n => n != question.question_option_1 && n != question.question_option_3);
+		}
+
+		static void Drop(NewBridgeDrag_AL plank, float x)
+		{
+			plank.transform.localPosition = new Vector3(x, 800f, 0f);
+			plank.SendMessage("OnPress", false);
 		}
 
 		[Fact]
 		public void P203CompletesTheCountingBridge()
 		{
-			// Two planks of the four the scene deals (the builder gives the four fields one object).
-			GameManager_P203_AL game = GamesAL1.Open<GameManager_P203_AL>(g =>
-			{
-				for (int i = 0; i < 2; i++)
-				{
-					NewBridgeDrag_AL plank = GamesAL1.Add<NewBridgeDrag_AL>(g, "Plank" + i);
-					plank.manager = g;
-					plank.childlabel = GamesAL1.Add<UILabel>(plank, "Label");
-				}
-				// The correct-answer window's eight plank labels.
-				for (int i = 0; i < 8; i++)
-					g.showcorrectplanklabel.Add(GamesAL1.Add<UILabel>(g, "ShowCorrectPlank" + i));
-			});
+			GameManager_P203_AL game = GamesAL1.Open<GameManager_P203_AL>();
 			// _, 25, _ counting on by tens from 15.
 			Assert.Equal("25", game.step2num.text);
 			Assert.True(GamesAL1.Answer(() => Bridge(game, "15", "35")));
 			Assert.Equal("30", game.step2num.text);
-			// 20 and one of the other planks dealt instead of 40.
-			string other = new[] { game.ans1label.text, game.ans2label.text, game.ans3label.text, game.ans4label.text }.First(n => n != "20" && n != "40");
+			// 20 and another plank dealt instead of 40.
+			string other = Distractor(game);
 			Assert.False(GamesAL1.Answer(() => Bridge(game, "20", other)));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("20 , 30 , " + other, GamesAL1.Answers[1].answer);
 			Assert.Equal("? , 30 , ? = 20 30 40", game.showcorrectlabel.text + " = " + string.Join(" ", game.showcorrectplanklabel.Take(3).Select(l => l.text)));
-			AssertGameOver(GamesAL1.RunToEnd(() => Bridge(game, GamesAL1.Question(game).question_option_1, GamesAL1.Question(game).question_option_1)), "Count on by tens, hundreds and thousands");
+			AssertGameOver(GamesAL1.RunToEnd(() => Bridge(game, GamesAL1.Question(game).question_option_1, Distractor(game))), "Count on by tens, hundreds and thousands");
 		}
 	}
 }

@@ -24,17 +24,15 @@ namespace Galrevia.Tests.Support
 		}
 
 		/// <summary>
-		/// Opens the game's scene offline (practice login: bundled questions, nothing posted), gives it the pieces of its own scene
-		/// its code looks up (prepare, before the first frame), passes the instruction that opens the round with
-		/// its close button, and runs until the first question is ready to be answered.
+		/// Opens the game's scene offline (practice login: bundled questions, nothing posted), passes the
+		/// instruction that opens the round with its close button, and runs until the first question is ready.
 		/// </summary>
-		public static T Open<T>(Action<T> prepare = null) where T : GameManager_ZapZapMath
+		public static T Open<T>() where T : GameManager_ZapZapMath
 		{
 			Scene.Fresh();
 			GameSetting.ChangeDomainName("http://127.0.0.1:1/developers/api/");
 			UserProfileManager.SetCurrentPlayerLoginMode(UserProfileManager.PlayerLoginMode.PRACTISE_MODE);
-			T game = GameScene.Open<T>(true, true);
-			prepare?.Invoke(game);
+			T game = GameScene.Open<T>(adaptiveLearning: true);
 			float asked = QuestionTime();
 			if (!EngineLoop.RunUntil(Manager.GetHintController().GetIsPlayingHintAnimation, 10f))
 				throw new TimeoutException("The instruction was not shown.");
@@ -83,7 +81,7 @@ namespace Galrevia.Tests.Support
 			if (!EngineLoop.RunUntil(() => Answers.Count > count, 30f))
 				throw new TimeoutException("The answer was not judged.");
 			bool right = Answers[count].correct == "1";
-			if (Manager.GetNumberOfLives() > 0 && !(right && Progress() >= 1f))
+			if (Manager.GetNumberOfLives() > 0)
 				WaitForQuestion(asked);
 			return right;
 		}
@@ -103,29 +101,10 @@ namespace Galrevia.Tests.Support
 			return ResultPage();
 		}
 
-		public static AdaptiveLearningResultPageForEnterprise ResultPage()
+		static AdaptiveLearningResultPageForEnterprise ResultPage()
 		{
 			AdaptiveLearningResultPageForEnterprise page = UnityEngine.Object.FindObjectOfType<AdaptiveLearningResultPageForEnterprise>();
 			return page != null && page.gameObject.activeInHierarchy ? page : null;
-		}
-
-		/// <summary>A child object of the game holding a component of its own, for a scene piece the builder shares.</summary>
-		public static T Add<T>(Component game, string name) where T : Component
-		{
-			return Child(game, name).AddComponent<T>();
-		}
-
-		/// <summary>A child object of the game: a scene piece its code takes from a list or an array.</summary>
-		public static GameObject Child(Component game, string name)
-		{
-			GameObject child = new GameObject(name);
-			child.transform.SetParent(game.transform, false);
-			return child;
-		}
-
-		public static float Progress()
-		{
-			return Scene.Get<float>(Manager, "currentProgress");
 		}
 	}
 }
