@@ -50,6 +50,21 @@ namespace Galrevia.Player
 				for (int i = 0; i < 8; i++)
 					game.showcorrectplanklabel.Add(Child("showcorrectplanklabel" + i, game.transform).gameObject.AddComponent<UILabel>());
 			})
+			&& AddScene(typeof(GameManager_P245_AL), component =>
+			{
+				// The answer node the arm deals (a tappable back, its label), the submission plate's and the correct
+				// answer window's labels, the control panel's part.
+				GameManager_P245_AL game = (GameManager_P245_AL)component;
+				game.answer_Node.AddComponent<UIWidget>();
+				Child("back", game.answer_Node.transform);
+				Transform label = Child("label", game.answer_Node.transform);
+				label.gameObject.AddComponent<Animator>();
+				label.gameObject.AddComponent<UILabel>();
+				game.answer_Node.AddComponent<AnswerNode_P245_AL>().gameManager = game;
+				Child("label", game.submission_Object.transform).gameObject.AddComponent<UILabel>();
+				Child("label", Child("answer", game.correctAnsDisplay.animStuff_Parent)).gameObject.AddComponent<UILabel>();
+				Child("part", game.controlPanel_Part1.transform);
+			})
 			&& AddScene(typeof(GameManager_P256_AL), component => ((GameManager_P256_AL)component).AmmoCount = 5)
 			&& AddScene(typeof(GameManager_P265_AL), component =>
 			{

@@ -309,5 +309,28 @@ namespace Galrevia.Tests
 			Assert.Equal("? , 30 , ? = 20 30 40", game.showcorrectlabel.text + " = " + string.Join(" ", game.showcorrectplanklabel.Take(3).Select(l => l.text)));
 			AssertGameOver(GamesAL1.RunToEnd(() => Bridge(game, GamesAL1.Question(game).question_option_1, Distractor(game))), "Count on by tens, hundreds and thousands");
 		}
+
+		/// <summary>Taps the answer node the arm holds out with this number (or any other), then presses submit.</summary>
+		static void TapNode(GameManager_P245_AL game, string number, bool other = false)
+		{
+			EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
+			Transform node = game.answer_Parent.transform.Cast<Transform>().First(n => (n.GetChild(1).GetComponent<UILabel>().text == number) != other);
+			node.SendMessage("OnPress");
+			EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
+			game.SubmitAnswer();
+		}
+
+		[Fact]
+		public void P245FindsTheMissingAddend()
+		{
+			GameManager_P245_AL game = GamesAL1.Open<GameManager_P245_AL>();
+			Assert.Equal("?+4=11", game.node_Parent2.GetComponent<UILabel>().text);
+			Assert.True(GamesAL1.Answer(() => TapNode(game, "7")));
+			Assert.Equal("?+3=8", game.node_Parent2.GetComponent<UILabel>().text);
+			Assert.False(GamesAL1.Answer(() => TapNode(game, "5", true)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("5", game.correctAnsDisplay.animStuff_Parent.GetChild(0).GetChild(0).GetComponent<UILabel>().text);
+			AssertGameOver(GamesAL1.RunToEnd(() => TapNode(game, GamesAL1.Question(game).answer, true)), "Find the missing number in addition and subtraction");
+		}
 	}
 }
