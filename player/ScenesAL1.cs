@@ -50,6 +50,32 @@ namespace Galrevia.Player
 				for (int i = 0; i < 8; i++)
 					game.showcorrectplanklabel.Add(Child("showcorrectplanklabel" + i, game.transform).gameObject.AddComponent<UILabel>());
 			})
+			&& AddScene(typeof(GameManager_P223_AL), component =>
+			{
+				// Four answer tablets, the two rows of five equation tablets (each a label that fades), the
+				// animated figures and the correct-answer label.
+				GameManager_P223_AL game = (GameManager_P223_AL)component;
+				foreach (GameObject row in new[] { game.tablet_Parent, game.tablet_Parent1, game.tablet_Parent2 })
+					for (int i = 0; i < (row == game.tablet_Parent ? 4 : 5); i++)
+					{
+						Transform tablet = Child("tablet" + i, row.transform);
+						Transform label = Child("label", tablet);
+						label.gameObject.AddComponent<UILabel>();
+						label.gameObject.AddComponent<TweenAlpha>();
+						label.gameObject.AddComponent<TweenScale>();
+						if (row == game.tablet_Parent)
+						{
+							tablet.gameObject.AddComponent<UnderwaterDoor_Tablet_AL>();
+							tablet.gameObject.AddComponent<Animator>();
+							tablet.gameObject.AddComponent<BoxCollider2D>();
+						}
+					}
+				Child("animator", game.mainChar.transform).gameObject.AddComponent<UnderwaterDoor_CharAnimEvents_AL>().gameObject.AddComponent<Animator>();
+				Child("animator", game.monster.transform).gameObject.AddComponent<UnderwaterDoor_MonsterAnimEvents_AL>().gameObject.AddComponent<Animator>();
+				Child("animator", game.treasure.transform).gameObject.AddComponent<Animator>();
+				Child("animator", game.gate.transform).gameObject.AddComponent<Animator>();
+				Child("label", Child("answer", game.correctAnsDisplay.animStuff_Parent)).gameObject.AddComponent<UILabel>();
+			})
 			&& AddScene(typeof(GameManager_P245_AL), component =>
 			{
 				// The answer node the arm deals (a tappable back, its label), the submission plate's and the correct

@@ -332,5 +332,33 @@ namespace Galrevia.Tests
 			Assert.Equal("5", game.correctAnsDisplay.animStuff_Parent.GetChild(0).GetChild(0).GetComponent<UILabel>().text);
 			AssertGameOver(GamesAL1.RunToEnd(() => TapNode(game, GamesAL1.Question(game).answer, true)), "Find the missing number in addition and subtraction");
 		}
+
+		/// <summary>Taps the answer tablet with this number (or any other), then presses submit.</summary>
+		static void TapTablet(GameManager_P223_AL game, string number, bool other = false)
+		{
+			EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
+			Transform tablet = game.tablet_Parent.transform.Cast<Transform>().First(t => (t.GetChild(0).GetComponent<UILabel>().text == number) != other);
+			tablet.GetComponent<UnderwaterDoor_Tablet_AL>().Tablet_Pressed();
+			EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
+			game.Button_Submit();
+		}
+
+		static string Row(GameObject row)
+		{
+			return string.Concat(row.transform.Cast<Transform>().Select(t => t.GetChild(0).GetComponent<UILabel>().text));
+		}
+
+		[Fact]
+		public void P223DividesWithTheRelatedMultiplication()
+		{
+			GameManager_P223_AL game = GamesAL1.Open<GameManager_P223_AL>();
+			Assert.Equal("6÷2=? ?x2=6", Row(game.tablet_Parent1) + " " + Row(game.tablet_Parent2));
+			Assert.True(GamesAL1.Answer(() => TapTablet(game, "3")));
+			Assert.Equal("8÷2=? ?x2=8", Row(game.tablet_Parent1) + " " + Row(game.tablet_Parent2));
+			Assert.False(GamesAL1.Answer(() => TapTablet(game, "4", true)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("4", game.correctAnsDisplay.animStuff_Parent.GetChild(0).GetChild(0).GetComponent<UILabel>().text);
+			AssertGameOver(GamesAL1.RunToEnd(() => TapTablet(game, GamesAL1.Question(game).answer, true)), "Divide using the related multiplication");
+		}
 	}
 }
