@@ -30,7 +30,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P205RoundsToTheRulerEndTheLeverIsPulledTo()
 		{
-			GameManager_P205_AL game = GamesAL1.Open<GameManager_P205_AL>(g => g.correctAnsDisplay.UI.AddComponent<TweenPosition>());
+			GameManager_P205_AL game = GamesAL1.Open<GameManager_P205_AL>();
 			Assert.Equal("47 40 50", game.question.text + " " + game.rulerL.text + " " + game.rulerR.text);
 			Assert.True(GamesAL1.Answer(() => Release(game.answerdrag, 250f)));
 			Assert.Equal("132 130 140", game.question.text + " " + game.rulerL.text + " " + game.rulerR.text);
@@ -43,7 +43,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P222RoundsDecimalsToThePlaceOfTheLevel()
 		{
-			GameManager_P222_AL game = GamesAL1.Open<GameManager_P222_AL>(g => g.correctAnsDisplay.UI.AddComponent<TweenPosition>());
+			GameManager_P222_AL game = GamesAL1.Open<GameManager_P222_AL>();
 			// Level 1 rounds to tens.
 			Assert.Equal("215.3201 210 220", game.question.text + " " + game.rulerL.text + " " + game.rulerR.text);
 			Assert.True(GamesAL1.Answer(() => Release(game.answerdrag, 250f)));
@@ -71,13 +71,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P201AddsTheMachinesOnTheDials()
 		{
-			// Three dials of their own (the builder points fields of one class at one object).
-			GameManager_P201_AL game = GamesAL1.Open<GameManager_P201_AL>(g =>
-			{
-				g.scrolltens = GamesAL1.Add<recomposerscroll_AL>(g, "scrolltens");
-				g.scrollones = GamesAL1.Add<recomposerscroll_AL>(g, "scrollones");
-				g.scrolltens.manager = g.scrollones.manager = g;
-			});
+			GameManager_P201_AL game = GamesAL1.Open<GameManager_P201_AL>();
 			Assert.Equal("11 + 22", game.machinebody1.text + " + " + game.machinebody2.text);
 			Assert.True(GamesAL1.Answer(() => Dial(game, 33)));
 			Assert.Equal("21 + 42", game.machinebody1.text + " + " + game.machinebody2.text);
@@ -97,16 +91,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P18MeasuresWhereTheUfoStopsOnTheRuler()
 		{
-			GameManager_P18_New_AL game = GamesAL1.Open<GameManager_P18_New_AL>(g =>
-			{
-				// The scene's rulers, creatures and trash, and a ruler one unit a point.
-				foreach (string array in new[] { "rulerArray", "creatureArray", "trashArray" })
-					Scene.Set(g, array, new[] { GamesAL1.Child(g, array) });
-				g.showcorrectruler.Add(GamesAL1.Child(g, "showcorrectruler"));
-				P18_UFO_AL ufo = Scene.Get<P18_UFO_AL>(g, "ufo");
-				Scene.Set(ufo, "useLocalPosition", true);
-				Scene.Get<Transform>(ufo, "endPoint").localPosition = new Vector3(10f, 0f, 0f);
-			});
+			GameManager_P18_New_AL game = GamesAL1.Open<GameManager_P18_New_AL>();
 			Assert.Equal("3from0", Scene.Get<UILabel>(game, "questionLabel").text);
 			Assert.True(GamesAL1.Answer(() => Fly(game, 3)));
 			Assert.Equal("7from0", Scene.Get<UILabel>(game, "questionLabel").text);
@@ -125,20 +110,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P325NamesTheStatisticTheSphinxShows()
 		{
-			GameManager_P325_AL game = GamesAL1.Open<GameManager_P325_AL>(g =>
-			{
-				P325_Ui ui = Scene.Get<P325_Ui>(g, "gameUI");
-				P325_Sphinx sphinx = Scene.Get<P325_Sphinx>(ui, "sphinx");
-				Scene.Set(sphinx, "sphinxAnimator", sphinx.gameObject.AddComponent<Animator>());
-				sphinx.vomit = sphinx.gameObject.AddComponent<ParticleSystem>();
-				for (int i = 0; i < 6; i++)
-				{
-					P325_DataSlot slot = GamesAL1.Add<P325_DataSlot>(ui, "DataSlot" + i);
-					slot.gameObject.AddComponent<TweenAlpha>();
-					Scene.Set(slot, "label", slot.gameObject.AddComponent<UILabel>());
-					Scene.Get<System.Collections.Generic.List<P325_DataSlot>>(ui, "dataSlots").Add(slot);
-				}
-			});
+			GameManager_P325_AL game = GamesAL1.Open<GameManager_P325_AL>();
 			P325_Ui gameUI = Scene.Get<P325_Ui>(game, "gameUI");
 			// 2, 2, 4, 8, 9: mean 5, median 4, mode 2; the sphinx shows one of them.
 			Assert.Contains(gameUI.questionLabel.text, new[] { "5", "4", "2" });
@@ -174,26 +146,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P324OrdersTheDigitsIntoTheNumberAsked()
 		{
-			GameManager_P324_AL game = GamesAL1.Open<GameManager_P324_AL>(g =>
-			{
-				// The tile prefab with its letter; the UI deals its tiles from it again.
-				P324_Ui ui = Scene.Get<P324_Ui>(g, "gameUI");
-				Scene.Get<UIGrid>(ui, "grid").hideInactive = true;
-				P324_TileDragDrop prefab = Scene.Get<P324_TileDragDrop>(ui, "tilePrefab");
-				prefab.gameObject.AddComponent<TweenAlpha>();
-				Scene.Set(prefab, "charLabel", prefab.gameObject.AddComponent<UILabel>());
-				ui.SendMessage("Awake");
-				// The correct-answer window's own row of tiles.
-				for (int i = 0; i < 6; i++)
-				{
-					GameObject holder = GamesAL1.Child(g, "AnswerTile" + i);
-					holder.SetActive(false);
-					P324_TileDragDrop tile = holder.AddComponent<P324_TileDragDrop>();
-					Scene.Set(tile, "charLabel", holder.AddComponent<UILabel>());
-					holder.SetActive(true);
-					Scene.Get<System.Collections.Generic.List<P324_TileDragDrop>>(g, "tileSlots").Add(tile);
-				}
-			});
+			GameManager_P324_AL game = GamesAL1.Open<GameManager_P324_AL>();
 			P324_Ui gameUI = Scene.Get<P324_Ui>(game, "gameUI");
 			// The greatest number from 3 and 7, then the smallest from 8 and 5.
 			Assert.True(GamesAL1.Answer(() => Arrange(gameUI, "73")));
@@ -218,17 +171,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P273ChargesTheReactorWithUnitFractions()
 		{
-			GameManager_P273_AL game = GamesAL1.Open<GameManager_P273_AL>(g =>
-			{
-				for (int i = 0; i < 4; i++)
-				{
-					GameObject glow = GamesAL1.Child(g, "ExplodeGlow" + i);
-					glow.AddComponent<UI2DSprite>();
-					g.explodeglow.Add(glow.AddComponent<TweenAlpha>());
-				}
-				foreach (UILabel counter in new[] { g.q1countlabel, g.q2countlabel, g.q3countlabel, g.q4countlabel, g.q5countlabel })
-					counter.gameObject.AddComponent<TweenAlpha>();
-			});
+			GameManager_P273_AL game = GamesAL1.Open<GameManager_P273_AL>();
 			// 2 x 1/3: two taps on the 1/3 counter.
 			Assert.Equal("2 1 3", game.q0basiclabel.text + " " + game.q0toplabel.text + " " + game.q0botlabel.text);
 			Assert.True(GamesAL1.Answer(() => Charge(game, 0, 2)));
@@ -261,6 +204,161 @@ namespace Galrevia.Tests
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("1/5", GamesAL1.Answers[1].answer);
 			AssertGameOver(GamesAL1.RunToEnd(() => Denominator(game, 1)), "Multiply fractions with an area model");
+		}
+
+		/// <summary>Steps the charged battery's fraction up with its arrow (from 0 1/denominator), then presses submit.</summary>
+		static void ChargeBattery(GameManager_P298_AL game, int taps)
+		{
+			for (int i = 0; i < taps; i++)
+				game.lastincrease(game.finalnumer);
+			game.SubmitAnswer();
+		}
+
+		[Fact]
+		public void P298AddsFractionsIntoTheBattery()
+		{
+			GameManager_P298_AL game = GamesAL1.Open<GameManager_P298_AL>();
+			// 3/4 + 2/4 = 1 1/4: three steps up from 0 1/4.
+			Assert.Equal("3/4 + 2/4", game.up1.text + "/" + game.bot1.text + " + " + game.up2.text + "/" + game.bot2.text);
+			Assert.True(GamesAL1.Answer(() => ChargeBattery(game, 3)));
+			// 2/3 + 2/3 is not 1/3.
+			Assert.Equal("2/3 + 2/3", game.up1.text + "/" + game.bot1.text + " + " + game.up2.text + "/" + game.bot2.text);
+			Assert.False(GamesAL1.Answer(() => ChargeBattery(game, 0)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("0+1+3", GamesAL1.Answers[1].answer);
+			AssertGameOver(GamesAL1.RunToEnd(() => ChargeBattery(game, 0)), "Add fractions and mixed numbers with like denominators");
+		}
+
+		[Fact]
+		public void P256ShootsTheSignComparingTheProducts()
+		{
+			GameManager_P256_AL game = GamesAL1.Open<GameManager_P256_AL>();
+			// 1/3 x 2 < 4 x 2/3: the "<" target is hit.
+			Assert.True(GamesAL1.Answer(() => game.Answering("<")));
+			// 2/3 x 3 = 4 x 2/4, not ">".
+			Assert.Equal("2/3x3 4x2/4", GamesAL1.Question(game).left_question_1 + " " + GamesAL1.Question(game).right_question_1);
+			Assert.False(GamesAL1.Answer(() => game.Answering(">")));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("=", game.ctarget.text);
+			AssertGameOver(GamesAL1.RunToEnd(() => game.Answering(GamesAL1.Question(game).answer == ">" ? "<" : ">")), "Compare products of fractions and whole numbers");
+		}
+
+		/// <summary>Taps the screen low down while the alien with the sign floats in its band (the others away).</summary>
+		static void Shoot(GameManager_P265_AL game, string sign)
+		{
+			GameObject[] aliens = { game.sign1, game.sign2, game.sign3 };
+			int chosen = System.Array.IndexOf(new[] { "=", ">", "<" }, sign);
+			for (int i = 0; i < 3; i++)
+				aliens[i].transform.localPosition = new Vector3(i == chosen ? 300f - 300f * i : 2000f, 0f, 0f);
+			Input.SetMousePosition(new Vector3(0f, 100f, 0f));
+			Input.SetMouseButton(0, true);
+			EngineLoop.Step();
+			Input.SetMouseButton(0, false);
+		}
+
+		[Fact]
+		public void P265ShootsTheAlienComparingTheDecimals()
+		{
+			GameManager_P265_AL game = GamesAL1.Open<GameManager_P265_AL>();
+			Assert.Equal("0.5 0.45", game.q1basic.text + " " + game.q2basic.text);
+			Assert.True(GamesAL1.Answer(() => Shoot(game, ">")));
+			Assert.Equal("0.3 0.30", game.q1basic.text + " " + game.q2basic.text);
+			Assert.False(GamesAL1.Answer(() => Shoot(game, ">")));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal(">", GamesAL1.Answers[1].answer);
+			AssertGameOver(GamesAL1.RunToEnd(() => Shoot(game, GamesAL1.Question(game).answer == ">" ? "<" : ">")), "Compare decimals, fractions and place values");
+		}
+
+		/// <summary>Drops the dealt planks showing these numbers onto the first and third gaps of the bridge.</summary>
+		static void Bridge(GameManager_P203_AL game, string first, string third)
+		{
+			NewBridgeDrag_AL[] planks = { game.answerchoice1, game.answerchoice2, game.answerchoice3, game.answerchoice4 };
+			NewBridgeDrag_AL firstPlank = planks.First(p => p.childlabel.text == first);
+			NewBridgeDrag_AL thirdPlank = planks.First(p => p.childlabel.text == third && p != firstPlank);
+			Drop(firstPlank, 50f);
+			Drop(thirdPlank, 500f);
+		}
+
+		/// <summary>A dealt plank that is neither end of the pattern.</summary>
+		static string Distractor(GameManager_P203_AL game)
+		{
+			dynamic question = GamesAL1.Question(game);
+			return new[] { game.ans1label.text, game.ans2label.text, game.ans3label.text, game.ans4label.text }
+				.First(n => n != question.question_option_1 && n != question.question_option_3);
+		}
+
+		static void Drop(NewBridgeDrag_AL plank, float x)
+		{
+			plank.transform.localPosition = new Vector3(x, 800f, 0f);
+			plank.SendMessage("OnPress", false);
+		}
+
+		[Fact]
+		public void P203CompletesTheCountingBridge()
+		{
+			GameManager_P203_AL game = GamesAL1.Open<GameManager_P203_AL>();
+			// _, 25, _ counting on by tens from 15.
+			Assert.Equal("25", game.step2num.text);
+			Assert.True(GamesAL1.Answer(() => Bridge(game, "15", "35")));
+			Assert.Equal("30", game.step2num.text);
+			// 20 and another plank dealt instead of 40.
+			string other = Distractor(game);
+			Assert.False(GamesAL1.Answer(() => Bridge(game, "20", other)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("20 , 30 , " + other, GamesAL1.Answers[1].answer);
+			Assert.Equal("? , 30 , ? = 20 30 40", game.showcorrectlabel.text + " = " + string.Join(" ", game.showcorrectplanklabel.Take(3).Select(l => l.text)));
+			AssertGameOver(GamesAL1.RunToEnd(() => Bridge(game, GamesAL1.Question(game).question_option_1, Distractor(game))), "Count on by tens, hundreds and thousands");
+		}
+
+		/// <summary>Taps the answer node the arm holds out with this number (or any other), then presses submit.</summary>
+		static void TapNode(GameManager_P245_AL game, string number, bool other = false)
+		{
+			EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
+			Transform node = game.answer_Parent.transform.Cast<Transform>().First(n => (n.GetChild(1).GetComponent<UILabel>().text == number) != other);
+			node.SendMessage("OnPress");
+			EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
+			game.SubmitAnswer();
+		}
+
+		[Fact]
+		public void P245FindsTheMissingAddend()
+		{
+			GameManager_P245_AL game = GamesAL1.Open<GameManager_P245_AL>();
+			Assert.Equal("?+4=11", game.node_Parent2.GetComponent<UILabel>().text);
+			Assert.True(GamesAL1.Answer(() => TapNode(game, "7")));
+			Assert.Equal("?+3=8", game.node_Parent2.GetComponent<UILabel>().text);
+			Assert.False(GamesAL1.Answer(() => TapNode(game, "5", true)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("5", game.correctAnsDisplay.animStuff_Parent.GetChild(0).GetChild(0).GetComponent<UILabel>().text);
+			AssertGameOver(GamesAL1.RunToEnd(() => TapNode(game, GamesAL1.Question(game).answer, true)), "Find the missing number in addition and subtraction");
+		}
+
+		/// <summary>Taps the answer tablet with this number (or any other), then presses submit.</summary>
+		static void TapTablet(GameManager_P223_AL game, string number, bool other = false)
+		{
+			EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
+			Transform tablet = game.tablet_Parent.transform.Cast<Transform>().First(t => (t.GetChild(0).GetComponent<UILabel>().text == number) != other);
+			tablet.GetComponent<UnderwaterDoor_Tablet_AL>().Tablet_Pressed();
+			EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
+			game.Button_Submit();
+		}
+
+		static string Row(GameObject row)
+		{
+			return string.Concat(row.transform.Cast<Transform>().Select(t => t.GetChild(0).GetComponent<UILabel>().text));
+		}
+
+		[Fact]
+		public void P223DividesWithTheRelatedMultiplication()
+		{
+			GameManager_P223_AL game = GamesAL1.Open<GameManager_P223_AL>();
+			Assert.Equal("6÷2=? ?x2=6", Row(game.tablet_Parent1) + " " + Row(game.tablet_Parent2));
+			Assert.True(GamesAL1.Answer(() => TapTablet(game, "3")));
+			Assert.Equal("8÷2=? ?x2=8", Row(game.tablet_Parent1) + " " + Row(game.tablet_Parent2));
+			Assert.False(GamesAL1.Answer(() => TapTablet(game, "4", true)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("4", game.correctAnsDisplay.animStuff_Parent.GetChild(0).GetChild(0).GetComponent<UILabel>().text);
+			AssertGameOver(GamesAL1.RunToEnd(() => TapTablet(game, GamesAL1.Question(game).answer, true)), "Divide using the related multiplication");
 		}
 	}
 }
