@@ -61,7 +61,7 @@ namespace Galrevia.Tests
 			Launch();
 			LoginManagerGeneral login = Object.FindObjectOfType<LoginManagerGeneral>();
 			login.panelDeveloperConsole.AddComponent<TweenScale>();
-			UILabel message = login.lblDomainNameChanged.AddComponent<UILabel>();
+			UILabel message = login.lblDomainNameChanged.GetComponent<UILabel>();
 			login.lblDomainNameChanged.AddComponent<TweenAlpha>();
 			login.DebugPanel.SetActive(false);
 
