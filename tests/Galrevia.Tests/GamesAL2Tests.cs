@@ -1,4 +1,7 @@
+using System.Collections.Generic;
+using System.Linq;
 using Galrevia.Tests.Support;
+using UnityEngine;
 using Xunit;
 
 namespace Galrevia.Tests
@@ -18,5 +21,51 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AnswerRight(game, () => game.OnClickSubmitButton(game.optionObjectArray[0]));
 			AdaptiveLearningPlay.PlayToGameOver(game, () => game.OnClickSubmitButton(game.optionObjectArray[1]), "Number patterns");
 		}
+
+		/// <summary>Taps the options that belong to the category (or the first that does not) for the claw, then submit.</summary>
+		static void PickShapes(P61_GameManager_297_AL game, bool right)
+		{
+			foreach (GameObject option in game.optionObjectArray)
+				if (option.GetComponent<P61_OptionScript_297_AL>().isCorrectAnswer == right)
+				{
+					game.OnClickOptionObject(option);
+					EngineLoop.Run(3f);
+					if (!right)
+						break;
+				}
+			game.OnClickSubmitButton();
+		}
+
+		[Fact]
+		public void P297_ClawPicksTheShapesOfTheCategory()
+		{
+			P61_GameManager_297_AL game = AdaptiveLearningPlay.Start<P61_GameManager_297_AL>();
+			Assert.Equal(new[] { "Kite", "Rhombus", "Square" }, game.answerStringList);
+			AdaptiveLearningPlay.AnswerRight(game, () => PickShapes(game, true));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => PickShapes(game, false), "Classify two-dimensional figures");
+		}
+	
+		/// <summary>Drops on each empty slot an option that fits it (or one that does not), as the option's drag does.</summary>
+		static void FillSlots(System.Action<GameObject, GameObject> drop, GameObject[] options, bool right, params GameObject[] slots)
+		{
+			List<GameObject> free = new List<GameObject>(options);
+			foreach (GameObject slot in slots)
+			{
+				P44_QuestionSlotScript_231_AL wanted = slot.GetComponent<P44_QuestionSlotScript_231_AL>();
+				GameObject option = free.First(o => (o.GetComponent<P44_OptionScript_231_AL>().optionValue == wanted.optionValue
+					&& o.GetComponent<P44_OptionScript_231_AL>().optionSpriteType == wanted.optionSpriteType) == right);
+				free.Remove(option);
+				drop(option, slot);
+			}
+		}
+
+		[Fact]
+		public void P231_FillsTheRatioTableWithEquivalentRatios()
+		{
+			P44_GameManager_231_AL game = AdaptiveLearningPlay.Start<P44_GameManager_231_AL>();
+			AdaptiveLearningPlay.AnswerRight(game, () => { FillSlots(game.PutOptionInSlotAndCheckIsCorrect, game.optionObjectArray, true, game.slot1Object, game.slot2Object); game.OnClickSubmitButton(); });
+			AdaptiveLearningPlay.PlayToGameOver(game, () => { FillSlots(game.PutOptionInSlotAndCheckIsCorrect, game.optionObjectArray, false, game.slot1Object, game.slot2Object); game.OnClickSubmitButton(); }, "Equivalent ratios");
+		}
+
 	}
 }
