@@ -67,5 +67,47 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.PlayToGameOver(game, () => { FillSlots(game.PutOptionInSlotAndCheckIsCorrect, game.optionObjectArray, false, game.slot1Object, game.slot2Object); game.OnClickSubmitButton(); }, "Equivalent ratios");
 		}
 
+	
+		/// <summary>Holds a tap until the beaker holds the given volume, then lets go.</summary>
+		static void Pour(P48_GameManager_243_AL game, bool left, int volume)
+		{
+			if (left)
+				game.OnPressingLeftTapButton();
+			else
+				game.OnPressingRightTapButton();
+			Assert.True(EngineLoop.RunUntil(() => game.currentVolumeAmount == volume, 30f));
+			game.OnReleaseLeftTapButton();
+			game.OnReleaseRightTapButton();
+		}
+
+		[Fact]
+		public void P243_PoursTheTwoTapsToTheAskedVolume()
+		{
+			P48_GameManager_243_AL game = AdaptiveLearningPlay.Start<P48_GameManager_243_AL>(scene => { scene.maxFillHeight = 750; scene.cooldownDuration = 0.5f; });
+			AdaptiveLearningPlay.AnswerRight(game, () => { Pour(game, true, 600); Pour(game, false, 800); game.OnClickSubmitButton(); });
+			AdaptiveLearningPlay.PlayToGameOver(game, () => { Pour(game, false, 100); game.OnClickSubmitButton(); }, "Add volumes");
+		}
+	
+		/// <summary>
+		/// Presses the line's first point label, drags onto its second (the drag's detector reports the point it
+		/// touches) and lets go.
+		/// </summary>
+		static void DrawLine(GameManager_ZapZapMath game, string line)
+		{
+			game.GetType().GetMethod("OnPressPoint" + line[0] + "Label").Invoke(game, null);
+			P04_DetectorScript_250_AL detector = Scene.Get<GameObject>(game, "draggedItemSpriteObject").GetComponent<P04_DetectorScript_250_AL>();
+			detector.collidedObject = Scene.Get<GameObject>(game, "point" + line[1] + "Object");
+			detector.isLinkable = true;
+			game.GetType().GetMethod("OnReleasePointLabels").Invoke(game, null);
+		}
+
+
+		[Fact]
+		public void P269_CutsTheShapeIntoEqualParts()
+		{
+			P37_GameManager_269_AL game = AdaptiveLearningPlay.Start<P37_GameManager_269_AL>();
+			AdaptiveLearningPlay.AnswerRight(game, () => { DrawLine(game, "DH"); game.OnClickSubmitButton(); });
+			AdaptiveLearningPlay.PlayToGameOver(game, () => { DrawLine(game, "AB"); game.OnClickSubmitButton(); }, "Partition shapes");
+		}
 	}
 }
