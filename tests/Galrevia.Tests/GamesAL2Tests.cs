@@ -109,5 +109,62 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AnswerRight(game, () => { DrawLine(game, "DH"); game.OnClickSubmitButton(); });
 			AdaptiveLearningPlay.PlayToGameOver(game, () => { DrawLine(game, "AB"); game.OnClickSubmitButton(); }, "Partition shapes");
 		}
+	
+		/// <summary>Drops each shape in the part of the diagram it belongs to, leaving out what belongs to neither (or every shape in the middle), then submit.</summary>
+		static void SortShapes(P55_GameManager_271_AL game, bool right)
+		{
+			int left = 0, rightSide = 0, center = 0;
+			foreach (GameObject option in game.optionObjectArray)
+			{
+				string shape = option.GetComponent<P55_OptionScript_271_AL>().optionShapeString;
+				if (!right)
+					game.PlacingOptionAtCenter(option, shape, center++);
+				else if (game.leftAnswerList.Contains(shape))
+					game.PlacingOptionAtLeft(option, shape, left++);
+				else if (game.rightAnswerList.Contains(shape))
+					game.PlacingOptionAtRight(option, shape, rightSide++);
+				else if (game.centerAnswerList.Contains(shape) && Scene.Get<int>(game, "totalCenterAnswer") > 0)
+					game.PlacingOptionAtCenter(option, shape, center++);
+			}
+			game.OnClickSubmitButton();
+		}
+
+		[Fact]
+		public void P271_SortsShapesIntoTheDiagram()
+		{
+			P55_GameManager_271_AL game = AdaptiveLearningPlay.Start<P55_GameManager_271_AL>();
+			AdaptiveLearningPlay.AnswerRight(game, () => SortShapes(game, true));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => SortShapes(game, false), "Classify shapes in a hierarchy");
+		}
+	
+		/// <summary>Drags the two sliders to the point (x, y) of the grid and lets go of each, then submit.</summary>
+		static void Aim(P32_GameManager_225_AL game, int x, int y)
+		{
+			game.OnPressingDraggableX();
+			game.draggableXObject.transform.localPosition = new Vector3(-500f + x * 100f, 0f, 0f);
+			game.OnReleasingDraggableX();
+			game.OnPressingDraggableY();
+			game.draggableYObject.transform.localPosition = new Vector3(0f, -500f + y * 100f, 0f);
+			game.OnReleasingDraggableY();
+			EngineLoop.Run(0.5f);
+			game.OnClickSubmitButton();
+		}
+
+		[Fact]
+		public void P225_AimsAtThePlanetsCoordinates()
+		{
+			P32_GameManager_225_AL game = AdaptiveLearningPlay.Start<P32_GameManager_225_AL>(scene =>
+			{
+				// The grid's axes run from -500 to 500, ten steps each.
+				scene.leftXObject.transform.localPosition = new Vector3(-500f, 0f, 0f);
+				scene.rightXObject.transform.localPosition = new Vector3(500f, 0f, 0f);
+				scene.bottomYObject.transform.localPosition = new Vector3(0f, -500f, 0f);
+				scene.topYObject.transform.localPosition = new Vector3(0f, 500f, 0f);
+			});
+			P32_GameManager_225_AL.ResponseQuestion_P225 question = Scene.Get<P32_GameManager_225_AL.ResponseQuestion_P225>(game, "currentQuestionClass");
+			Assert.Equal("(7, 10)", question.question);
+			AdaptiveLearningPlay.AnswerRight(game, () => Aim(game, 7, 10));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => Aim(game, 3, 3), "Coordinate plane");
+		}
 	}
 }
