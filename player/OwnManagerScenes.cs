@@ -160,6 +160,16 @@ namespace Galrevia.Player
 					scene.Burger(game.panelGame.GetComponent<P11_PanelGameScript>(), game.minion, game.spawnPoint, game.gIndicator, game.pIndicator, game.cIndicator);
 					scene.Common(game);
 				}) },
+			{ typeof(P11_Event_GameManagerScript), Of<P11_Event_GameManagerScript>((game, scene) =>
+				{
+					game.planetID = "183";
+					game.shuffleNumbers = new int[Enum.GetValues(typeof(EFoodType)).Length];
+					scene.Add(game.gameObject, typeof(P11_ObjectPooling));
+					scene.Burger(game.panelGame.GetComponent<P11_Event_PanelGameScript>(), game.minion, game.spawnPoint, game.gIndicator, game.pIndicator, game.cIndicator);
+					// The event's result page is its high-score board, shown at the end.
+					scene.Add(game.panelResultPage, typeof(P11_HighscoreScript)).SetActive(false);
+					scene.Common(game);
+				}) },
 		};
 
 		static Action<Component, OwnScene> Of<T>(Action<T, OwnScene> fill) where T : Component
@@ -262,18 +272,17 @@ namespace Galrevia.Player
 			/// indicators of the game panel, one art per food, the minion's food in hand, and the three arrows that
 			/// follow the stack from the spawn point.
 			/// </summary>
-			public void Burger(P11_PanelGameScript panel, GameObject minion, GameObject spawnPoint, params P11_ArrowIndicatorScript[] arrows)
+			public void Burger(Component panel, GameObject minion, GameObject spawnPoint, params P11_ArrowIndicatorScript[] arrows)
 			{
 				int foods = Enum.GetValues(typeof(FoodType)).Length;
-				panel.buttons = Pieces("Button", 4, panel.transform, typeof(UI2DSprite), typeof(UIButton), typeof(BoxCollider2D));
-				panel.numberIndicators = Pieces("NumberIndicator", 3, panel.transform, typeof(UI2DSprite));
-				foreach (GameObject piece in panel.buttons.Concat(panel.numberIndicators))
+				GameObject[] buttons = Pieces("Button", 4, panel.transform, typeof(UI2DSprite), typeof(UIButton), typeof(BoxCollider2D));
+				GameObject[] numberIndicators = Pieces("NumberIndicator", 3, panel.transform, typeof(UI2DSprite));
+				foreach (GameObject piece in buttons.Concat(numberIndicators))
 					Pieces("Part", 2, piece.transform, typeof(UI2DSprite));
-				panel.questionIcons = Pieces("QuestionIcon", 3, panel.transform, typeof(UI2DSprite));
-				panel.numberColor = new Color32[foods];
-				panel.foodLandSprites = new Sprite[foods];
-				panel.buttonColour = new Sprite[foods];
-				panel.foodIcon = new Sprite[foods];
+				foreach (KeyValuePair<string, object> value in new Dictionary<string, object> { { "buttons", buttons }, { "numberIndicators", numberIndicators },
+					{ "questionIcons", Pieces("QuestionIcon", 3, panel.transform, typeof(UI2DSprite)) }, { "numberColor", new Color32[foods] },
+					{ "foodLandSprites", new Sprite[foods] }, { "buttonColour", new Sprite[foods] }, { "foodIcon", new Sprite[foods] } })
+					panel.GetType().GetField(value.Key).SetValue(panel, value.Value);
 				Pieces("Food", 2, minion.transform, typeof(UI2DSprite));
 				foreach (P11_ArrowIndicatorScript arrow in arrows)
 				{

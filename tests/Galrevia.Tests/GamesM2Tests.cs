@@ -406,5 +406,41 @@ namespace Galrevia.Tests
 				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
 			}
 		}
+
+		[Fact]
+		public void BurgerEventJudgesTheRatioStackedFromItsBundledQuestionsAndEndsOnItsScoreBoard()
+		{
+			Scene.Fresh();
+			P11_Event_GameManagerScript game = GameScene.Open<P11_Event_GameManagerScript>();
+			EngineLoop.Run(0.5f);
+			game.SkipTut();
+			for (int question = 0; question < 5; question++)
+			{
+				EngineLoop.Run(1f);
+				int[] ratio = game.questionObj.GetComponent<UILabel>().text.Split(':').Select(int.Parse).ToArray();
+				for (int greens = 0; greens < ratio[0] + (question == 0 ? 0 : 1); greens++)
+				{
+					game.AddGreens();
+					EngineLoop.Step();
+				}
+				for (int patty = 0; patty < ratio[1]; patty++)
+				{
+					game.AddPatty();
+					EngineLoop.Step();
+				}
+				EngineLoop.Run(0.5f);
+				game.SubmitAnswer();
+				EngineLoop.Run(1.5f);
+				P11_PanelFeedbackScript feedback = game.panelFeedback.GetComponent<P11_PanelFeedbackScript>();
+				Assert.True((question == 0 ? feedback.pFeedback02 : feedback.nFeedback).activeSelf);
+				EngineLoop.Run(2f);
+			}
+			Assert.StartsWith("1", game.playerScoreObj.GetComponent<UILabel>().text);
+			Assert.True(game.panelResultPage.activeSelf);
+			game.panelResultPage.GetComponent<P11_HighscoreScript>().SetHighScore(null, 0);
+			Assert.Equal(game.playerScore, PlayerPrefs.GetInt("PlayerScore0"));
+			Assert.InRange(game.playerScore, 1001, 100000);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
 	}
 }
