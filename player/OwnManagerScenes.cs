@@ -170,6 +170,33 @@ namespace Galrevia.Player
 					scene.Add(game.panelResultPage, typeof(P11_HighscoreScript)).SetActive(false);
 					scene.Common(game);
 				}) },
+			{ typeof(P17_GameManager_MagicMix), Of<P17_GameManager_MagicMix>((game, scene) =>
+				{
+					game.planetID = "110";
+					Type[] ball = { typeof(P17_IndividualBallController_MagicMix), typeof(UI2DSprite), typeof(BoxCollider2D), typeof(AudioSource) };
+					game.Question_BallObj = scene.Pieces("QuestionBall", 6, ball);
+					// The fake balls are found by name, Fake_Ball1 to Fake_Ball5.
+					GameObject[] fakeBalls = scene.Pieces("Fake_Ball", 6, ball).Skip(1).ToArray();
+					foreach (GameObject piece in game.Question_BallObj.Concat(fakeBalls))
+						scene.Pieces("Part", 3, piece.transform)[0].AddComponent<UILabel>();
+					foreach (GameObject fakeBall in fakeBalls)
+						fakeBall.GetComponent<P17_IndividualBallController_MagicMix>().isFakeBall = true;
+					game.Question_BallObjDefaultPOS = scene.Pieces("QuestionBallPosition", 6);
+					game.AnswerSlot = scene.Pieces("AnswerSlot", 2, typeof(P17_CustomDropSurface_MagicMix), typeof(UI2DSprite));
+					foreach (P17_CustomDropSurface_MagicMix slot in game.AnswerSlot.Select(slot => slot.GetComponent<P17_CustomDropSurface_MagicMix>()))
+					{
+						slot.isAnswerSlot = true;
+						slot.MaxSlotCount = 1;
+					}
+					game.AnswerSequence = new GameObject[6];
+					game.Question_ColorCode = new string[6];
+					game.Q_BallValue = new int[6];
+					game.Number = new string[6];
+					game.BallColor = new string[6];
+					game.ColorList = new Color[6];
+					scene.Add(game.GodManager.gameObject, typeof(Animator), typeof(AudioSource));
+					scene.Common(game);
+				}) },
 		};
 
 		static Action<Component, OwnScene> Of<T>(Action<T, OwnScene> fill) where T : Component

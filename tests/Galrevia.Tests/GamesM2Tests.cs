@@ -442,5 +442,32 @@ namespace Galrevia.Tests
 			Assert.InRange(game.playerScore, 1001, 100000);
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
+
+		[Fact]
+		public void OrbsOfKnowledgeJudgeTheOrbsDroppedInTheSlotsAndEndAfterFiveQuestions()
+		{
+			string orbs = string.Join(",", Enumerable.Range(1, 6).Select(i => "\"color_" + i + "\":\"" + "RBYGPO"[i - 1] + "\",\"number_" + i + "\":\"" + i * 10 + "\""));
+			string questions = string.Join(",", Enumerable.Range(0, 5).Select(i => "{\"id\":\"" + i + "\"," + orbs + ",\"difficulty\":\"1\"}"));
+			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(110, 1, questions)))
+			{
+				P17_GameManager_MagicMix game = OwnManagerGames.Open<P17_GameManager_MagicMix>(server);
+				Assert.True(game.panel_TutorialConfirm.activeSelf);
+				game.Panel_ToGame();
+				Assert.Equal("50", game.Question_BallObj[4].transform.GetChild(0).GetComponent<UILabel>().text);
+
+				for (int question = 0; question < 5; question++)
+				{
+					game.AnswerSlot[0].GetComponent<P17_CustomDropSurface_MagicMix>().OnDrop(game.Question_BallObj[question == 0 ? 4 : 5]);
+					game.AnswerSlot[1].GetComponent<P17_CustomDropSurface_MagicMix>().OnDrop(game.Question_BallObj[question == 0 ? 5 : 4]);
+					EngineLoop.Run(0.5f);
+					Assert.Equal(Vector3.one, game.SubmitButton.transform.localScale);
+					game.SubmitAnsCheck();
+					Assert.Equal(question == 0 ? 3 : 4, game.Special_Feedback.GetComponent<Animator>().GetInteger("FeedBackAnim"));
+					EngineLoop.Run(6f);
+				}
+				Assert.Contains("\"answer\":\"R10,B20,Y30,G40,O60\"", OwnManagerGames.PostedResult(server, 110));
+				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
+			}
+		}
 	}
 }
