@@ -197,6 +197,20 @@ namespace Galrevia.Player
 					scene.Add(game.GodManager.gameObject, typeof(Animator), typeof(AudioSource));
 					scene.Common(game);
 				}) },
+			{ typeof(P09_ScriptManager), Of<P09_ScriptManager>((game, scene) =>
+				{
+					game.customersObjectArray = scene.Pieces("Customer", 4, typeof(UI2DSprite));
+					game.customersNumberPad = scene.Pieces("NumberPad", 4, typeof(UI2DSprite), typeof(BoxCollider2D));
+					foreach (GameObject pad in game.customersNumberPad)
+						scene.Pieces("Number", 1, pad.transform, typeof(UILabel));
+					game.tutorial12MeatObject = scene.Pieces("TutorialMeat", 3, typeof(UI2DSprite), typeof(TweenAlpha));
+					game.customerSpriteArray = new Sprite[8];
+					game.feedbackAnimationSpriteArray = new Sprite[4];
+					foreach (GameObject food in new[] { game.food12Prefab, game.food13Prefab, game.food14Prefab, game.food15Prefab, game.food21Prefab, game.food31Prefab, game.food41Prefab, game.food51Prefab })
+						scene.Add(food, typeof(UI2DSprite));
+					scene.Add(game.musicManagerScriptObject.gameObject, typeof(AudioSource));
+					scene.Common(game);
+				}) },
 		};
 
 		static Action<Component, OwnScene> Of<T>(Action<T, OwnScene> fill) where T : Component

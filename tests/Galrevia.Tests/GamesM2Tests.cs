@@ -469,5 +469,32 @@ namespace Galrevia.Tests
 				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
 			}
 		}
+
+		[Fact]
+		public void AddThemUpJudgesTheCustomerTappedAndEndsAfterFiveQuestions()
+		{
+			string questions = string.Join(",", Enumerable.Range(0, 6).Select(i => "{\"id\":" + i + ",\"param_1\":\"A12\",\"param_2\":\"F13\",\"answer\":5,\"difficulty\":1}"));
+			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(113, 1, questions)))
+			{
+				P09_ScriptManager game = OwnManagerGames.Open<P09_ScriptManager>(server);
+				game.OnClickStoryPlayGameButton();
+				game.OnClickSkipTutorialButton();
+				EngineLoop.Run(2.5f);
+				Assert.Equal(2, GameObject.FindGameObjectsWithTag("Ten").Length);
+				Assert.Equal(9, game.foodSlotsParent.transform.childCount);
+
+				for (int question = 0; question < 5; question++)
+				{
+					int pad = System.Array.FindIndex(game.customersNumberPad, p => (p.GetComponentInChildren<UILabel>().text == "5") == (question == 0));
+					new System.Action[] { game.OnClickCustomer1Button, game.OnClickCustomer2Button, game.OnClickCustomer3Button, game.OnClickCustomer4Button }[pad]();
+					EngineLoop.Run(1.5f);
+					Assert.True((question == 0 ? game.pFeedbackObject : game.nFeedbackObject).activeSelf);
+					EngineLoop.Run(4f);
+				}
+				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
+				Assert.Contains("\"correct\":1", OwnManagerGames.PostedResult(server, 113));
+				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
+			}
+		}
 	}
 }
