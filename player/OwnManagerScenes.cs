@@ -211,6 +211,21 @@ namespace Galrevia.Player
 					scene.Add(game.musicManagerScriptObject.gameObject, typeof(AudioSource));
 					scene.Common(game);
 				}) },
+			{ typeof(P44_GameManager_231), Of<P44_GameManager_231>((game, scene) =>
+				{
+					game.leftSlotObjectArray = scene.Pieces("LeftSlot", 3, typeof(P44_QuestionSlotScript));
+					game.rightSlotObjectArray = scene.Pieces("RightSlot", 3, typeof(P44_QuestionSlotScript));
+					game.optionObjectArray = scene.Pieces("Option", 6, typeof(P44_OptionScript));
+					game.optionPositionObjectArray = scene.Pieces("OptionPosition", 6);
+					game.lightIndicatorObjectArray = scene.Pieces("LightIndicator", 4, typeof(UI2DSprite));
+					game.dollObjectArray = scene.Pieces("Doll", 5, typeof(P44_DollScript));
+					foreach (P44_DollScript doll in game.dollObjectArray.Select(doll => doll.GetComponent<P44_DollScript>()))
+					{
+						doll.wrongBodyPartObjectArray = scene.Pieces("WrongPart", 5, doll.transform, typeof(UI2DSprite));
+						doll.correctBodyPartObjectArray = scene.Pieces("CorrectPart", 5, doll.transform, typeof(UI2DSprite));
+					}
+					scene.Common(game);
+				}) },
 		};
 
 		static Action<Component, OwnScene> Of<T>(Action<T, OwnScene> fill) where T : Component
@@ -339,10 +354,13 @@ namespace Galrevia.Player
 				return info == null ? null : info.GetValue(owner) as GameObject;
 			}
 
-			/// <summary>The manager plays its sounds on its own audio source.</summary>
+			/// <summary>The manager plays its sounds on its own audio source; its right and wrong cards wait hidden.</summary>
 			public void Common(Component game)
 			{
 				Add(game.gameObject, typeof(AudioSource));
+				foreach (System.Reflection.FieldInfo field in game.GetType().GetFields())
+					if (System.Text.RegularExpressions.Regex.IsMatch(field.Name, "^[pPnN]Feedback") && field.GetValue(game) is GameObject card)
+						card.SetActive(false);
 			}
 		}
 	}

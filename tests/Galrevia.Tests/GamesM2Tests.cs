@@ -496,5 +496,31 @@ namespace Galrevia.Tests
 				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
 			}
 		}
+
+		[Fact]
+		public void ToyFactoryJudgesTheRatiosPutInTheSlotsAndEndsAfterFiveQuestions()
+		{
+			string questions = string.Join(",", Enumerable.Range(0, 6).Select(i => "{\"id\":" + i + ",\"question\":\"2G:1N\",\"answer_option_1\":\"4G:2N\",\"answer_option_2\":\"8G:4N\",\"answer_option_3\":\"12G:6N\",\"difficulty\":1}"));
+			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(231, 1, questions)))
+			{
+				P44_GameManager_231 game = OwnManagerGames.Open<P44_GameManager_231>(server);
+				game.OnClickNoTutorialButton();
+				EngineLoop.Run(3f);
+				Assert.Equal("2", game.questionObject1.GetComponent<P44_QuestionSlotScript>().valueLabelObject.GetComponent<UILabel>().text);
+
+				for (int question = 0; question < 5; question++)
+				{
+					game.PutOptionInSlotAndCheckIsCorrect(game.optionObjectArray[question == 0 ? 0 : 1], game.slot1Object);
+					game.PutOptionInSlotAndCheckIsCorrect(game.optionObjectArray[question == 0 ? 1 : 0], game.slot2Object);
+					game.OnClickSubmitButton();
+					EngineLoop.Run(question == 0 ? 8f : 6f);
+					Assert.True((question == 0 ? game.pFeedbackObject : game.nFeedbackObject).activeSelf);
+					EngineLoop.Run(question == 0 ? 5f : 7f);
+				}
+				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
+				Assert.Contains("\"correct\":1", OwnManagerGames.PostedResult(server, 231));
+				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
+			}
+		}
 	}
 }
