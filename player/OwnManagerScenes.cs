@@ -211,21 +211,8 @@ namespace Galrevia.Player
 					scene.Add(game.musicManagerScriptObject.gameObject, typeof(AudioSource));
 					scene.Common(game);
 				}) },
-			{ typeof(P44_GameManager_231), Of<P44_GameManager_231>((game, scene) =>
-				{
-					game.leftSlotObjectArray = scene.Pieces("LeftSlot", 3, typeof(P44_QuestionSlotScript));
-					game.rightSlotObjectArray = scene.Pieces("RightSlot", 3, typeof(P44_QuestionSlotScript));
-					game.optionObjectArray = scene.Pieces("Option", 6, typeof(P44_OptionScript));
-					game.optionPositionObjectArray = scene.Pieces("OptionPosition", 6);
-					game.lightIndicatorObjectArray = scene.Pieces("LightIndicator", 4, typeof(UI2DSprite));
-					game.dollObjectArray = scene.Pieces("Doll", 5, typeof(P44_DollScript));
-					foreach (P44_DollScript doll in game.dollObjectArray.Select(doll => doll.GetComponent<P44_DollScript>()))
-					{
-						doll.wrongBodyPartObjectArray = scene.Pieces("WrongPart", 5, doll.transform, typeof(UI2DSprite));
-						doll.correctBodyPartObjectArray = scene.Pieces("CorrectPart", 5, doll.transform, typeof(UI2DSprite));
-					}
-					scene.Common(game);
-				}) },
+			{ typeof(P44_GameManager_231), Of<P44_GameManager_231>((game, scene) => scene.ToyFactory(game)) },
+			{ typeof(P44_GameManager_237), Of<P44_GameManager_237>((game, scene) => scene.ToyFactory(game)) },
 		};
 
 		static Action<Component, OwnScene> Of<T>(Action<T, OwnScene> fill) where T : Component
@@ -346,6 +333,29 @@ namespace Galrevia.Player
 					Pieces("Count", 1, arrow.transform, typeof(UILabel));
 					arrow.spawnPoint = spawnPoint;
 				}
+			}
+
+			/// <summary>
+			/// The scene of the toy factory games: the question and option slots on the belts, the options with their
+			/// places, the lights and the dolls that come out.
+			/// </summary>
+			public void ToyFactory(Component game)
+			{
+				GameObject[] dolls = Pieces("Doll", 5, typeof(P44_DollScript));
+				foreach (P44_DollScript doll in dolls.Select(doll => doll.GetComponent<P44_DollScript>()))
+				{
+					doll.wrongBodyPartObjectArray = Pieces("WrongPart", 5, doll.transform, typeof(UI2DSprite));
+					doll.correctBodyPartObjectArray = Pieces("CorrectPart", 5, doll.transform, typeof(UI2DSprite));
+				}
+				foreach (KeyValuePair<string, GameObject[]> pieces in new Dictionary<string, GameObject[]> {
+					{ "leftSlotObjectArray", Pieces("LeftSlot", 3, typeof(P44_QuestionSlotScript)) },
+					{ "rightSlotObjectArray", Pieces("RightSlot", 3, typeof(P44_QuestionSlotScript)) },
+					{ "optionObjectArray", Pieces("Option", 6, typeof(P44_OptionScript)) },
+					{ "optionPositionObjectArray", Pieces("OptionPosition", 6) },
+					{ "lightIndicatorObjectArray", Pieces("LightIndicator", 4, typeof(UI2DSprite)) },
+					{ "dollObjectArray", dolls } })
+					game.GetType().GetField(pieces.Key).SetValue(game, pieces.Value);
+				Common(game);
 			}
 
 			static GameObject Get(Component owner, string field)

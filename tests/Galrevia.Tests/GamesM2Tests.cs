@@ -522,5 +522,31 @@ namespace Galrevia.Tests
 				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
 			}
 		}
+
+		[Fact]
+		public void ToyFactoryConversionsJudgeTheMeasuresPutInTheSlotsAndEndAfterFiveQuestions()
+		{
+			string questions = string.Join(",", Enumerable.Range(0, 6).Select(i => "{\"id\":" + i + ",\"question\":\"1 ft=12 in\",\"answer_option_1\":\"2 ft=24 in\",\"answer_option_2\":\"3 ft=36 in\",\"answer_option_3\":\"4 ft=48 in\",\"difficulty\":1}"));
+			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(237, 1, questions)))
+			{
+				P44_GameManager_237 game = OwnManagerGames.Open<P44_GameManager_237>(server);
+				game.OnClickNoTutorialButton();
+				EngineLoop.Run(3f);
+				Assert.Equal("12 in", game.questionObject2.GetComponent<P44_QuestionSlotScript>().valueLabelObject.GetComponent<UILabel>().text);
+
+				for (int question = 0; question < 5; question++)
+				{
+					game.PutOptionInSlotAndCheckIsCorrect(game.optionObjectArray[question == 0 ? 0 : 1], game.slot1Object);
+					game.PutOptionInSlotAndCheckIsCorrect(game.optionObjectArray[question == 0 ? 1 : 0], game.slot2Object);
+					game.OnClickSubmitButton();
+					EngineLoop.Run(question == 0 ? 8f : 6f);
+					Assert.True((question == 0 ? game.pFeedbackObject : game.nFeedbackObject).activeSelf);
+					EngineLoop.Run(question == 0 ? 5f : 7f);
+				}
+				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
+				Assert.Contains("\"correct\":1", OwnManagerGames.PostedResult(server, 237));
+				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
+			}
+		}
 	}
 }
