@@ -15,7 +15,7 @@ public class ServerRequest
     public delegate void CallbackEventHandler(string jsonString);
 
     /// <summary>
-    /// Gets the reply to wwwGETQuestion.
+    /// Gets the reply to wwwGETQuestion when it holds the questions (status "success").
     /// </summary>
     public event CallbackEventHandler Callback_GET;
     /// <summary>
@@ -170,6 +170,12 @@ public class ServerRequest
         if (onReply != null)
         {
             onReply();
+        }
+        // Every reader of Callback_GET reads the questions' data at once: a reply that failed has none.
+        if (isGet && !www.text.Contains("\"status\":\"success\""))
+        {
+            Debug.LogWarning("ServerRequest to " + www.url + " got no questions: " + www.text);
+            yield break;
         }
         CallbackEventHandler callback = isGet ? Callback_GET : Callback_POST;
         if (callback != null)
