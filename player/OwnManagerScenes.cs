@@ -160,6 +160,59 @@ namespace Galrevia.Player
 					scene.Burger(game.panelGame.GetComponent<P11_PanelGameScript>(), game.minion, game.spawnPoint, game.gIndicator, game.pIndicator, game.cIndicator);
 					scene.Common(game);
 				}) },
+			{ typeof(P11_Event_GameManagerScript), Of<P11_Event_GameManagerScript>((game, scene) =>
+				{
+					game.planetID = "183";
+					game.shuffleNumbers = new int[Enum.GetValues(typeof(EFoodType)).Length];
+					scene.Add(game.gameObject, typeof(P11_ObjectPooling));
+					scene.Burger(game.panelGame.GetComponent<P11_Event_PanelGameScript>(), game.minion, game.spawnPoint, game.gIndicator, game.pIndicator, game.cIndicator);
+					// The event's result page is its high-score board, shown at the end.
+					scene.Add(game.panelResultPage, typeof(P11_HighscoreScript)).SetActive(false);
+					scene.Common(game);
+				}) },
+			{ typeof(P17_GameManager_MagicMix), Of<P17_GameManager_MagicMix>((game, scene) =>
+				{
+					game.planetID = "110";
+					Type[] ball = { typeof(P17_IndividualBallController_MagicMix), typeof(UI2DSprite), typeof(BoxCollider2D), typeof(AudioSource) };
+					game.Question_BallObj = scene.Pieces("QuestionBall", 6, ball);
+					// The fake balls are found by name, Fake_Ball1 to Fake_Ball5.
+					GameObject[] fakeBalls = scene.Pieces("Fake_Ball", 6, ball).Skip(1).ToArray();
+					foreach (GameObject piece in game.Question_BallObj.Concat(fakeBalls))
+						scene.Pieces("Part", 3, piece.transform)[0].AddComponent<UILabel>();
+					foreach (GameObject fakeBall in fakeBalls)
+						fakeBall.GetComponent<P17_IndividualBallController_MagicMix>().isFakeBall = true;
+					game.Question_BallObjDefaultPOS = scene.Pieces("QuestionBallPosition", 6);
+					game.AnswerSlot = scene.Pieces("AnswerSlot", 2, typeof(P17_CustomDropSurface_MagicMix), typeof(UI2DSprite));
+					foreach (P17_CustomDropSurface_MagicMix slot in game.AnswerSlot.Select(slot => slot.GetComponent<P17_CustomDropSurface_MagicMix>()))
+					{
+						slot.isAnswerSlot = true;
+						slot.MaxSlotCount = 1;
+					}
+					game.AnswerSequence = new GameObject[6];
+					game.Question_ColorCode = new string[6];
+					game.Q_BallValue = new int[6];
+					game.Number = new string[6];
+					game.BallColor = new string[6];
+					game.ColorList = new Color[6];
+					scene.Add(game.GodManager.gameObject, typeof(Animator), typeof(AudioSource));
+					scene.Common(game);
+				}) },
+			{ typeof(P09_ScriptManager), Of<P09_ScriptManager>((game, scene) =>
+				{
+					game.customersObjectArray = scene.Pieces("Customer", 4, typeof(UI2DSprite));
+					game.customersNumberPad = scene.Pieces("NumberPad", 4, typeof(UI2DSprite), typeof(BoxCollider2D));
+					foreach (GameObject pad in game.customersNumberPad)
+						scene.Pieces("Number", 1, pad.transform, typeof(UILabel));
+					game.tutorial12MeatObject = scene.Pieces("TutorialMeat", 3, typeof(UI2DSprite), typeof(TweenAlpha));
+					game.customerSpriteArray = new Sprite[8];
+					game.feedbackAnimationSpriteArray = new Sprite[4];
+					foreach (GameObject food in new[] { game.food12Prefab, game.food13Prefab, game.food14Prefab, game.food15Prefab, game.food21Prefab, game.food31Prefab, game.food41Prefab, game.food51Prefab })
+						scene.Add(food, typeof(UI2DSprite));
+					scene.Add(game.musicManagerScriptObject.gameObject, typeof(AudioSource));
+					scene.Common(game);
+				}) },
+			{ typeof(P44_GameManager_231), Of<P44_GameManager_231>((game, scene) => scene.ToyFactory(game)) },
+			{ typeof(P44_GameManager_237), Of<P44_GameManager_237>((game, scene) => scene.ToyFactory(game)) },
 		};
 
 		static Action<Component, OwnScene> Of<T>(Action<T, OwnScene> fill) where T : Component
@@ -262,18 +315,17 @@ namespace Galrevia.Player
 			/// indicators of the game panel, one art per food, the minion's food in hand, and the three arrows that
 			/// follow the stack from the spawn point.
 			/// </summary>
-			public void Burger(P11_PanelGameScript panel, GameObject minion, GameObject spawnPoint, params P11_ArrowIndicatorScript[] arrows)
+			public void Burger(Component panel, GameObject minion, GameObject spawnPoint, params P11_ArrowIndicatorScript[] arrows)
 			{
 				int foods = Enum.GetValues(typeof(FoodType)).Length;
-				panel.buttons = Pieces("Button", 4, panel.transform, typeof(UI2DSprite), typeof(UIButton), typeof(BoxCollider2D));
-				panel.numberIndicators = Pieces("NumberIndicator", 3, panel.transform, typeof(UI2DSprite));
-				foreach (GameObject piece in panel.buttons.Concat(panel.numberIndicators))
+				GameObject[] buttons = Pieces("Button", 4, panel.transform, typeof(UI2DSprite), typeof(UIButton), typeof(BoxCollider2D));
+				GameObject[] numberIndicators = Pieces("NumberIndicator", 3, panel.transform, typeof(UI2DSprite));
+				foreach (GameObject piece in buttons.Concat(numberIndicators))
 					Pieces("Part", 2, piece.transform, typeof(UI2DSprite));
-				panel.questionIcons = Pieces("QuestionIcon", 3, panel.transform, typeof(UI2DSprite));
-				panel.numberColor = new Color32[foods];
-				panel.foodLandSprites = new Sprite[foods];
-				panel.buttonColour = new Sprite[foods];
-				panel.foodIcon = new Sprite[foods];
+				foreach (KeyValuePair<string, object> value in new Dictionary<string, object> { { "buttons", buttons }, { "numberIndicators", numberIndicators },
+					{ "questionIcons", Pieces("QuestionIcon", 3, panel.transform, typeof(UI2DSprite)) }, { "numberColor", new Color32[foods] },
+					{ "foodLandSprites", new Sprite[foods] }, { "buttonColour", new Sprite[foods] }, { "foodIcon", new Sprite[foods] } })
+					panel.GetType().GetField(value.Key).SetValue(panel, value.Value);
 				Pieces("Food", 2, minion.transform, typeof(UI2DSprite));
 				foreach (P11_ArrowIndicatorScript arrow in arrows)
 				{
@@ -283,16 +335,42 @@ namespace Galrevia.Player
 				}
 			}
 
+			/// <summary>
+			/// The scene of the toy factory games: the question and option slots on the belts, the options with their
+			/// places, the lights and the dolls that come out.
+			/// </summary>
+			public void ToyFactory(Component game)
+			{
+				GameObject[] dolls = Pieces("Doll", 5, typeof(P44_DollScript));
+				foreach (P44_DollScript doll in dolls.Select(doll => doll.GetComponent<P44_DollScript>()))
+				{
+					doll.wrongBodyPartObjectArray = Pieces("WrongPart", 5, doll.transform, typeof(UI2DSprite));
+					doll.correctBodyPartObjectArray = Pieces("CorrectPart", 5, doll.transform, typeof(UI2DSprite));
+				}
+				foreach (KeyValuePair<string, GameObject[]> pieces in new Dictionary<string, GameObject[]> {
+					{ "leftSlotObjectArray", Pieces("LeftSlot", 3, typeof(P44_QuestionSlotScript)) },
+					{ "rightSlotObjectArray", Pieces("RightSlot", 3, typeof(P44_QuestionSlotScript)) },
+					{ "optionObjectArray", Pieces("Option", 6, typeof(P44_OptionScript)) },
+					{ "optionPositionObjectArray", Pieces("OptionPosition", 6) },
+					{ "lightIndicatorObjectArray", Pieces("LightIndicator", 4, typeof(UI2DSprite)) },
+					{ "dollObjectArray", dolls } })
+					game.GetType().GetField(pieces.Key).SetValue(game, pieces.Value);
+				Common(game);
+			}
+
 			static GameObject Get(Component owner, string field)
 			{
 				System.Reflection.FieldInfo info = owner.GetType().GetField(field);
 				return info == null ? null : info.GetValue(owner) as GameObject;
 			}
 
-			/// <summary>The manager plays its sounds on its own audio source.</summary>
+			/// <summary>The manager plays its sounds on its own audio source; its right and wrong cards wait hidden.</summary>
 			public void Common(Component game)
 			{
 				Add(game.gameObject, typeof(AudioSource));
+				foreach (System.Reflection.FieldInfo field in game.GetType().GetFields())
+					if (System.Text.RegularExpressions.Regex.IsMatch(field.Name, "^[pPnN]Feedback") && field.GetValue(game) is GameObject card)
+						card.SetActive(false);
 			}
 		}
 	}

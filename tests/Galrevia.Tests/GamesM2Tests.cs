@@ -406,5 +406,147 @@ namespace Galrevia.Tests
 				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
 			}
 		}
+
+		[Fact]
+		public void BurgerEventJudgesTheRatioStackedFromItsBundledQuestionsAndEndsOnItsScoreBoard()
+		{
+			Scene.Fresh();
+			P11_Event_GameManagerScript game = GameScene.Open<P11_Event_GameManagerScript>();
+			EngineLoop.Run(0.5f);
+			game.SkipTut();
+			for (int question = 0; question < 5; question++)
+			{
+				EngineLoop.Run(1f);
+				int[] ratio = game.questionObj.GetComponent<UILabel>().text.Split(':').Select(int.Parse).ToArray();
+				for (int greens = 0; greens < ratio[0] + (question == 0 ? 0 : 1); greens++)
+				{
+					game.AddGreens();
+					EngineLoop.Step();
+				}
+				for (int patty = 0; patty < ratio[1]; patty++)
+				{
+					game.AddPatty();
+					EngineLoop.Step();
+				}
+				EngineLoop.Run(0.5f);
+				game.SubmitAnswer();
+				EngineLoop.Run(1.5f);
+				P11_PanelFeedbackScript feedback = game.panelFeedback.GetComponent<P11_PanelFeedbackScript>();
+				Assert.True((question == 0 ? feedback.pFeedback02 : feedback.nFeedback).activeSelf);
+				EngineLoop.Run(2f);
+			}
+			Assert.StartsWith("1", game.playerScoreObj.GetComponent<UILabel>().text);
+			Assert.True(game.panelResultPage.activeSelf);
+			game.panelResultPage.GetComponent<P11_HighscoreScript>().SetHighScore(null, 0);
+			Assert.Equal(game.playerScore, PlayerPrefs.GetInt("PlayerScore0"));
+			Assert.InRange(game.playerScore, 1001, 100000);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
+		[Fact]
+		public void OrbsOfKnowledgeJudgeTheOrbsDroppedInTheSlotsAndEndAfterFiveQuestions()
+		{
+			string orbs = string.Join(",", Enumerable.Range(1, 6).Select(i => "\"color_" + i + "\":\"" + "RBYGPO"[i - 1] + "\",\"number_" + i + "\":\"" + i * 10 + "\""));
+			string questions = string.Join(",", Enumerable.Range(0, 5).Select(i => "{\"id\":\"" + i + "\"," + orbs + ",\"difficulty\":\"1\"}"));
+			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(110, 1, questions)))
+			{
+				P17_GameManager_MagicMix game = OwnManagerGames.Open<P17_GameManager_MagicMix>(server);
+				Assert.True(game.panel_TutorialConfirm.activeSelf);
+				game.Panel_ToGame();
+				Assert.Equal("50", game.Question_BallObj[4].transform.GetChild(0).GetComponent<UILabel>().text);
+
+				for (int question = 0; question < 5; question++)
+				{
+					game.AnswerSlot[0].GetComponent<P17_CustomDropSurface_MagicMix>().OnDrop(game.Question_BallObj[question == 0 ? 4 : 5]);
+					game.AnswerSlot[1].GetComponent<P17_CustomDropSurface_MagicMix>().OnDrop(game.Question_BallObj[question == 0 ? 5 : 4]);
+					EngineLoop.Run(0.5f);
+					Assert.Equal(Vector3.one, game.SubmitButton.transform.localScale);
+					game.SubmitAnsCheck();
+					Assert.Equal(question == 0 ? 3 : 4, game.Special_Feedback.GetComponent<Animator>().GetInteger("FeedBackAnim"));
+					EngineLoop.Run(6f);
+				}
+				Assert.Contains("\"answer\":\"R10,B20,Y30,G40,O60\"", OwnManagerGames.PostedResult(server, 110));
+				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
+			}
+		}
+
+		[Fact]
+		public void AddThemUpJudgesTheCustomerTappedAndEndsAfterFiveQuestions()
+		{
+			string questions = string.Join(",", Enumerable.Range(0, 6).Select(i => "{\"id\":" + i + ",\"param_1\":\"A12\",\"param_2\":\"F13\",\"answer\":5,\"difficulty\":1}"));
+			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(113, 1, questions)))
+			{
+				P09_ScriptManager game = OwnManagerGames.Open<P09_ScriptManager>(server);
+				game.OnClickStoryPlayGameButton();
+				game.OnClickSkipTutorialButton();
+				EngineLoop.Run(2.5f);
+				Assert.Equal(2, GameObject.FindGameObjectsWithTag("Ten").Length);
+				Assert.Equal(9, game.foodSlotsParent.transform.childCount);
+
+				for (int question = 0; question < 5; question++)
+				{
+					int pad = System.Array.FindIndex(game.customersNumberPad, p => (p.GetComponentInChildren<UILabel>().text == "5") == (question == 0));
+					new System.Action[] { game.OnClickCustomer1Button, game.OnClickCustomer2Button, game.OnClickCustomer3Button, game.OnClickCustomer4Button }[pad]();
+					EngineLoop.Run(1.5f);
+					Assert.True((question == 0 ? game.pFeedbackObject : game.nFeedbackObject).activeSelf);
+					EngineLoop.Run(4f);
+				}
+				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
+				Assert.Contains("\"correct\":1", OwnManagerGames.PostedResult(server, 113));
+				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
+			}
+		}
+
+		[Fact]
+		public void ToyFactoryJudgesTheRatiosPutInTheSlotsAndEndsAfterFiveQuestions()
+		{
+			string questions = string.Join(",", Enumerable.Range(0, 6).Select(i => "{\"id\":" + i + ",\"question\":\"2G:1N\",\"answer_option_1\":\"4G:2N\",\"answer_option_2\":\"8G:4N\",\"answer_option_3\":\"12G:6N\",\"difficulty\":1}"));
+			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(231, 1, questions)))
+			{
+				P44_GameManager_231 game = OwnManagerGames.Open<P44_GameManager_231>(server);
+				game.OnClickNoTutorialButton();
+				EngineLoop.Run(3f);
+				Assert.Equal("2", game.questionObject1.GetComponent<P44_QuestionSlotScript>().valueLabelObject.GetComponent<UILabel>().text);
+
+				for (int question = 0; question < 5; question++)
+				{
+					game.PutOptionInSlotAndCheckIsCorrect(game.optionObjectArray[question == 0 ? 0 : 1], game.slot1Object);
+					game.PutOptionInSlotAndCheckIsCorrect(game.optionObjectArray[question == 0 ? 1 : 0], game.slot2Object);
+					game.OnClickSubmitButton();
+					EngineLoop.Run(question == 0 ? 8f : 6f);
+					Assert.True((question == 0 ? game.pFeedbackObject : game.nFeedbackObject).activeSelf);
+					EngineLoop.Run(question == 0 ? 5f : 7f);
+				}
+				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
+				Assert.Contains("\"correct\":1", OwnManagerGames.PostedResult(server, 231));
+				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
+			}
+		}
+
+		[Fact]
+		public void ToyFactoryConversionsJudgeTheMeasuresPutInTheSlotsAndEndAfterFiveQuestions()
+		{
+			string questions = string.Join(",", Enumerable.Range(0, 6).Select(i => "{\"id\":" + i + ",\"question\":\"1 ft=12 in\",\"answer_option_1\":\"2 ft=24 in\",\"answer_option_2\":\"3 ft=36 in\",\"answer_option_3\":\"4 ft=48 in\",\"difficulty\":1}"));
+			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(237, 1, questions)))
+			{
+				P44_GameManager_237 game = OwnManagerGames.Open<P44_GameManager_237>(server);
+				game.OnClickNoTutorialButton();
+				EngineLoop.Run(3f);
+				Assert.Equal("12 in", game.questionObject2.GetComponent<P44_QuestionSlotScript>().valueLabelObject.GetComponent<UILabel>().text);
+
+				for (int question = 0; question < 5; question++)
+				{
+					game.PutOptionInSlotAndCheckIsCorrect(game.optionObjectArray[question == 0 ? 0 : 1], game.slot1Object);
+					game.PutOptionInSlotAndCheckIsCorrect(game.optionObjectArray[question == 0 ? 1 : 0], game.slot2Object);
+					game.OnClickSubmitButton();
+					EngineLoop.Run(question == 0 ? 8f : 6f);
+					Assert.True((question == 0 ? game.pFeedbackObject : game.nFeedbackObject).activeSelf);
+					EngineLoop.Run(question == 0 ? 5f : 7f);
+				}
+				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
+				Assert.Contains("\"correct\":1", OwnManagerGames.PostedResult(server, 237));
+				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
+			}
+		}
 	}
 }
