@@ -311,6 +311,34 @@ namespace Galrevia.Tests
 			}
 		}
 
+		[Fact]
+		public void JunkPlot2_WholeLengthsCountedOnTheLinePlot()
+		{
+			string plot = GamesN1.Question("id", "1", "question", "Plot the junk", "plot_point", "1 - 5", "question_object", "2, 2, 4",
+				"answer_option_1", "0", "answer_option_2", "2", "answer_option_3", "0", "answer_option_4", "1", "answer_option_5", "0");
+			using (GamesN1.Serve("0", "[" + string.Join(",", plot, plot, plot, plot, plot) + "]"))
+			{
+				GameManager_JunkPlot2 game = GamesN1.Start<GameManager_JunkPlot2>(true, g =>
+				{
+					GamesN1.FillArrays(g, 5);
+					g.objectRulerButtonIcon.AddComponent<TweenPosition>();
+					JunkResultTweens(g.spriteResultAttention, g.spriteFailSmoke);
+				});
+				GamesN1.Answer(game, true, () =>
+				{
+					EngineLoop.Run(1f);
+					game.TapButtonAnswerChange2Up();
+					game.TapButtonAnswerChange2Up();
+					game.TapButtonAnswerChange4Up();
+					game.TapButtonSubmit();
+				});
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Answer(game, false, () => { EngineLoop.Run(1f); game.TapButtonAnswerChange2Up(); game.TapButtonSubmit(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { EngineLoop.Run(1f); game.TapButtonAnswerChange1Up(); game.TapButtonSubmit(); });
+			}
+		}
+
 		/// <summary>Drags a knob one notch up at a time.</summary>
 		static void TurnKnob(AnswerKnob_JunkRecycler knob, int notches)
 		{
