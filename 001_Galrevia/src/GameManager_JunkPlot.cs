@@ -525,7 +525,8 @@ public class GameManager_JunkPlot : GameManager_ZapZapMath
         int denominator = 1;
 
         // For adaptive learning
-        switch (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel())
+        int difficulty = GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() : int.Parse(GetPlayerCurrentDifficulty());
+        switch (difficulty)
         {
             default:
                 break;
@@ -761,7 +762,7 @@ public class GameManager_JunkPlot : GameManager_ZapZapMath
                 {
                     // At difficulty level 1 the hint hand appears after 5 idle seconds; at other
                     // levels it appears after 10. Any answer change or ruler use resets the timer.
-                    iterator.SetActive((AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 1 && floatIdleTimer > 5) || floatIdleTimer > 10);
+                    iterator.SetActive((difficulty == 1 && floatIdleTimer > 5) || floatIdleTimer > 10);
                 }
             }
             yield return null;

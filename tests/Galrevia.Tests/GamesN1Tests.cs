@@ -339,6 +339,34 @@ namespace Galrevia.Tests
 			}
 		}
 
+		[Fact]
+		public void JunkPlot_LengthsCountedOnTheLinePlot()
+		{
+			string plot = GamesN1.Question("id", "1", "question", "Plot the junk", "plot_point", "1-5", "question_object", "3,3,5",
+				"answer_option_1", "0", "answer_option_2", "0", "answer_option_3", "2", "answer_option_4", "0", "answer_option_5", "1");
+			using (GamesN1.Serve("0", "[" + string.Join(",", plot, plot, plot, plot, plot) + "]"))
+			{
+				GameManager_JunkPlot game = GamesN1.Start<GameManager_JunkPlot>(true, g =>
+				{
+					GamesN1.FillArrays(g, 5);
+					g.objectRulerButtonIcon.AddComponent<TweenPosition>();
+					JunkResultTweens(g.spriteResultAttention, g.spriteFailSmoke);
+				});
+				GamesN1.Answer(game, true, () =>
+				{
+					EngineLoop.Run(1f);
+					game.TapButtonAnswerChange3Up();
+					game.TapButtonAnswerChange3Up();
+					game.TapButtonAnswerChange5Up();
+					game.TapButtonSubmit();
+				});
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Answer(game, false, () => { EngineLoop.Run(1f); game.TapButtonAnswerChange5Up(); game.TapButtonSubmit(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { EngineLoop.Run(1f); game.TapButtonAnswerChange1Up(); game.TapButtonSubmit(); });
+			}
+		}
+
 		/// <summary>Drags a knob one notch up at a time.</summary>
 		static void TurnKnob(AnswerKnob_JunkRecycler knob, int notches)
 		{
