@@ -275,9 +275,8 @@ public class GameManager_DatalienMissionV3 : GameManager_ZapZapMath {
         Debug.Log("Question: " + _question.question);
         Debug.Log("Answer: " + _question.answer);
 
-        // This reads the adaptive difficulty in every mode. The difficulty-based branches below
-        // depend on it.
-        int difficulty = AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel();
+        // The difficulty-based branches below depend on it.
+        int difficulty = GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() : int.Parse(GetPlayerCurrentDifficulty());
         int currentLength = 0;
         // The answer must parse as an integer. It places the target and caps the snapping.
         int correctAnswer = int.Parse(_question.answer);
@@ -512,7 +511,7 @@ public class GameManager_DatalienMissionV3 : GameManager_ZapZapMath {
                 // The hint hand appears after 5 s of idling at difficulty 1 and after 10 s
                 // otherwise. Idle time counts only while the case highlight is visible, which is
                 // until the first drag.
-                this.objectPremotionHand.SetActive((AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 1 && floatIdleTimer > 5f) || floatIdleTimer > 10f);
+                this.objectPremotionHand.SetActive((difficulty == 1 && floatIdleTimer > 5f) || floatIdleTimer > 10f);
             }
 
             yield return null;

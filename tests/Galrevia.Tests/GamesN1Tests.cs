@@ -1,3 +1,4 @@
+using System.Linq;
 using Galrevia.Tests.Support;
 using UnityEngine;
 using Xunit;
@@ -180,6 +181,24 @@ namespace Galrevia.Tests
 			GamesN1.Finish(game, () => { EngineLoop.Run(1.5f); game.TapOnRight(); EngineLoop.RunFrames(2); game.TapOnRight(); EngineLoop.RunFrames(2); game.TapButtonSubmit(); });
 		}
 	
+		[Fact]
+		public void DatalienMissionV3_RopeLengthSetByTheArrowsAndSubmitted()
+		{
+			GameManager_DatalienMissionV3 game = GamesN1.Start<GameManager_DatalienMissionV3>(sceneSettings: g =>
+			{
+				GamesN1.FillArrays(g, 3);
+				g.labelCurrentLength.gameObject.AddComponent<TweenColor>();
+				foreach (GameObject logo in g.objectGroupLogo1.Concat(g.objectGroupLogo2).Concat(g.objectGroupLogo3))
+					logo.AddComponent<TweenAlpha>();
+			});
+			EngineLoop.Run(1.5f);
+			GamesN1.Answer(game, true, () => { game.TapOnRight(); EngineLoop.RunFrames(2); game.TapButtonSubmit(); });
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Answer(game, false, () => { game.TapOnRight(); EngineLoop.RunFrames(2); game.TapOnRight(); EngineLoop.RunFrames(2); game.TapButtonSubmit(); });
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Finish(game, () => { EngineLoop.Run(1.5f); game.TapOnRight(); EngineLoop.RunFrames(2); game.TapOnRight(); EngineLoop.RunFrames(2); game.TapButtonSubmit(); });
+		}
+
 		[Fact]
 		public void Example_UfoPlacedOnTheNumberLine()
 		{
