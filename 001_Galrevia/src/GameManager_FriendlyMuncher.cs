@@ -343,8 +343,7 @@ public class GameManager_FriendlyMuncher : GameManager_ZapZapMath
 		int multiplierMin = 0;
 		int multiplierMax = 0;
 
-		// Difficulty is read from the adaptive manager even in normal mode; anything outside 2 to
-		// 5 uses the widest range, 2 to 9.
+		// Any difficulty outside 2 to 5 uses the widest range, 2 to 9.
 		switch (difficulty)
 		{
 			case 2: 

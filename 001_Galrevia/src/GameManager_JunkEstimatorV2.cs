@@ -341,7 +341,7 @@ public class GameManager_JunkEstimatorV2 : GameManager_ZapZapMath
         Debug.Log("Question: " + _question.question);
         Debug.Log("Answer: " + _question.answer);
 
-        int difficulty = AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel();
+        int difficulty = GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() : int.Parse(GetPlayerCurrentDifficulty());
 
         int currentAnswer = -1;
         int correctAnswer = int.Parse(_question.answer);
@@ -570,17 +570,17 @@ public class GameManager_JunkEstimatorV2 : GameManager_ZapZapMath
         spriteReferenceObject.gameObject.SetActive(true);
         // Size in pixels is units times pixelPerUnitPerDifficulty[level-1], so that array needs
         // one entry per difficulty level. For example, 6 units at 20 px per unit gives 120 px.
-        spriteReferenceObject.width = referenceObjectLength * pixelPerUnitPerDifficulty[AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() - 1];
+        spriteReferenceObject.width = referenceObjectLength * pixelPerUnitPerDifficulty[difficulty - 1];
         spriteReferenceObject.transform.rotation = Quaternion.Euler(0f, 0f, randomRotation); 
         // The body fills the length left over after the two end caps, so the caps plus the body
         // span the whole reference length.
-        spriteReferenceLengthBody.width = referenceObjectLength * pixelPerUnitPerDifficulty[AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() - 1] - spriteReferenceLengthStart.width - spriteReferenceLengthEnd.width;
+        spriteReferenceLengthBody.width = referenceObjectLength * pixelPerUnitPerDifficulty[difficulty - 1] - spriteReferenceLengthStart.width - spriteReferenceLengthEnd.width;
         // Moves the start cap to the left edge at minus half the length, inset by 0.51 of its
         // width. The += with the current x subtracted sets an absolute x position and keeps y and
         // z unchanged.
-        spriteReferenceLengthStart.transform.localPosition += Vector3.right * ((referenceObjectLength * pixelPerUnitPerDifficulty[AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() - 1] * 0.5f - 0.51f * spriteReferenceLengthStart.width) * -1f - spriteReferenceLengthStart.transform.localPosition.x);
+        spriteReferenceLengthStart.transform.localPosition += Vector3.right * ((referenceObjectLength * pixelPerUnitPerDifficulty[difficulty - 1] * 0.5f - 0.51f * spriteReferenceLengthStart.width) * -1f - spriteReferenceLengthStart.transform.localPosition.x);
         // Places the end cap the same way at the right edge.
-        spriteReferenceLengthEnd.transform.localPosition += Vector3.right * (referenceObjectLength * pixelPerUnitPerDifficulty[AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() - 1] * 0.5f - 0.51f * spriteReferenceLengthEnd.width - spriteReferenceLengthEnd.transform.localPosition.x);
+        spriteReferenceLengthEnd.transform.localPosition += Vector3.right * (referenceObjectLength * pixelPerUnitPerDifficulty[difficulty - 1] * 0.5f - 0.51f * spriteReferenceLengthEnd.width - spriteReferenceLengthEnd.transform.localPosition.x);
         labelReferenceObject.text = referenceObjectLength.ToString() + " " + measuringUnit;
 
         for (int i = 0; i < spriteMeasureJunk.Length && i < currentItemQuantity; i++)
@@ -619,19 +619,19 @@ public class GameManager_JunkEstimatorV2 : GameManager_ZapZapMath
                 spriteMeasureJunk[i].transform.rotation = Quaternion.Euler(0f, 0f, newRotationValue);
                 if ( i == 0)
                 {
-                    newWidthValue = length1 * pixelPerUnitPerDifficulty[AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() - 1];
+                    newWidthValue = length1 * pixelPerUnitPerDifficulty[difficulty - 1];
                 }
                 if (i == 1)
                 {
-                    newWidthValue = length2 * pixelPerUnitPerDifficulty[AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() - 1];
+                    newWidthValue = length2 * pixelPerUnitPerDifficulty[difficulty - 1];
                 }
                 if (i == 2)
                 {
-                    newWidthValue = length3 * pixelPerUnitPerDifficulty[AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() - 1];
+                    newWidthValue = length3 * pixelPerUnitPerDifficulty[difficulty - 1];
                 }
                 if (i == 3)
                 {
-                    newWidthValue = length4 * pixelPerUnitPerDifficulty[AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() - 1];
+                    newWidthValue = length4 * pixelPerUnitPerDifficulty[difficulty - 1];
                 }
 
                 // Scales height by the same ratio as width. For example, a 200x50 sprite given a
@@ -643,19 +643,19 @@ public class GameManager_JunkEstimatorV2 : GameManager_ZapZapMath
                 spriteMeasureJunk[i].transform.rotation = Quaternion.Euler(0f, 0f, newRotationValue - 90f);
                 if (i == 0)
                 {
-                    newHeightValue = length1 * pixelPerUnitPerDifficulty[AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() - 1];
+                    newHeightValue = length1 * pixelPerUnitPerDifficulty[difficulty - 1];
                 }
                 if (i == 1)
                 {
-                    newHeightValue = length2 * pixelPerUnitPerDifficulty[AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() - 1];
+                    newHeightValue = length2 * pixelPerUnitPerDifficulty[difficulty - 1];
                 }
                 if (i == 2)
                 {
-                    newHeightValue = length3 * pixelPerUnitPerDifficulty[AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() - 1];
+                    newHeightValue = length3 * pixelPerUnitPerDifficulty[difficulty - 1];
                 }
                 if (i == 3)
                 {
-                    newHeightValue = length4 * pixelPerUnitPerDifficulty[AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() - 1];
+                    newHeightValue = length4 * pixelPerUnitPerDifficulty[difficulty - 1];
                 }
 
                 newWidthValue = Mathf.RoundToInt(1f * spriteMeasureJunk[i].sprite2D.rect.width * newHeightValue / spriteMeasureJunk[i].sprite2D.rect.height);
@@ -684,8 +684,8 @@ public class GameManager_JunkEstimatorV2 : GameManager_ZapZapMath
                 spriteAnswerDisplayJunk[i].transform.rotation = spriteMeasureJunk[i].transform.rotation;
                 // Converts the item to the answer panel's scale of 18 px per unit. Integer
                 // division truncates, so a width of 120 at 20 px per unit becomes 108.
-                spriteAnswerDisplayJunk[i].width = (newWidthValue * pixelPerUnitAnswerDisplay) / pixelPerUnitPerDifficulty[AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() - 1];
-                spriteAnswerDisplayJunk[i].height = (newHeightValue * pixelPerUnitAnswerDisplay) / pixelPerUnitPerDifficulty[AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() - 1];
+                spriteAnswerDisplayJunk[i].width = (newWidthValue * pixelPerUnitAnswerDisplay) / pixelPerUnitPerDifficulty[difficulty - 1];
+                spriteAnswerDisplayJunk[i].height = (newHeightValue * pixelPerUnitAnswerDisplay) / pixelPerUnitPerDifficulty[difficulty - 1];
             }
 
         }
@@ -701,9 +701,9 @@ public class GameManager_JunkEstimatorV2 : GameManager_ZapZapMath
             // right pivots are applied so the bodies anchor to their ends.
             showcorrectbody2.pivot = UIWidget.Pivot.Center;
             showcorrectbody3.pivot = UIWidget.Pivot.Center;
-            showcorrectbody1.width = referenceObjectLength * pixelPerUnitPerDifficulty[AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() - 1] - spriteReferenceLengthStart.width - spriteReferenceLengthEnd.width;
-            showcorrectbody2.width = referenceObjectLength * pixelPerUnitPerDifficulty[AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() - 1] - spriteReferenceLengthStart.width - spriteReferenceLengthEnd.width;
-            showcorrectbody3.width = referenceObjectLength * pixelPerUnitPerDifficulty[AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() - 1] - spriteReferenceLengthStart.width - spriteReferenceLengthEnd.width;
+            showcorrectbody1.width = referenceObjectLength * pixelPerUnitPerDifficulty[difficulty - 1] - spriteReferenceLengthStart.width - spriteReferenceLengthEnd.width;
+            showcorrectbody2.width = referenceObjectLength * pixelPerUnitPerDifficulty[difficulty - 1] - spriteReferenceLengthStart.width - spriteReferenceLengthEnd.width;
+            showcorrectbody3.width = referenceObjectLength * pixelPerUnitPerDifficulty[difficulty - 1] - spriteReferenceLengthStart.width - spriteReferenceLengthEnd.width;
             showcorrectbody2.pivot = UIWidget.Pivot.Left;
             showcorrectbody3.pivot = UIWidget.Pivot.Right;
         }
@@ -822,7 +822,7 @@ public class GameManager_JunkEstimatorV2 : GameManager_ZapZapMath
                     {
                         // The hint hand appears after 5 idle seconds on difficulty 1 and after 10
                         // seconds otherwise. Any tap resets the timer.
-                        handObject.SetActive((AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 1 && floatIdleTimer > 5f) || floatIdleTimer > 10f);
+                        handObject.SetActive((difficulty == 1 && floatIdleTimer > 5f) || floatIdleTimer > 10f);
                     }
                 }
             }

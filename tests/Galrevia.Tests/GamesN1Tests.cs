@@ -386,6 +386,28 @@ namespace Galrevia.Tests
 			}
 		}
 
+		[Fact]
+		public void JunkEstimatorV2_JunkOfTheGivenLengthPicked()
+		{
+			string estimate = GamesN1.Question("id", "1", "question", "Which junk is 6 units long?", "answer", "6", "answer_option", "3");
+			using (GamesN1.Serve("0", "[" + string.Join(",", estimate, estimate, estimate, estimate, estimate) + "]"))
+			{
+				GameManager_JunkEstimatorV2 game = GamesN1.Start<GameManager_JunkEstimatorV2>(true, g =>
+				{
+					GamesN1.FillArrays(g, 4);
+					g.pixelPerUnitPerDifficulty = new[] { 20, 20, 20, 20, 20 };
+					JunkResultTweens(g.spriteResultAttention, g.spriteFailSmoke);
+				});
+				System.Action[] objects = { game.TapObject1, game.TapObject2, game.TapObject3, game.TapObject4 };
+				int Marked() => System.Array.FindIndex(game.spriteAnswerDisplayJunkArrow, arrow => arrow.gameObject.activeSelf);
+				GamesN1.Answer(game, true, () => { EngineLoop.Run(1.5f); objects[Marked()](); EngineLoop.RunFrames(2); game.TapButtonSubmit(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Answer(game, false, () => { EngineLoop.Run(1.5f); objects[(Marked() + 1) % 3](); EngineLoop.RunFrames(2); game.TapButtonSubmit(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { EngineLoop.Run(1.5f); objects[(Marked() + 1) % 3](); EngineLoop.RunFrames(2); game.TapButtonSubmit(); });
+			}
+		}
+
 		/// <summary>Drags a knob one notch up at a time.</summary>
 		static void TurnKnob(AnswerKnob_JunkRecycler knob, int notches)
 		{
