@@ -408,6 +408,52 @@ namespace Galrevia.Tests
 			}
 		}
 
+		[Fact]
+		public void JunkDifferenceV2_TwoLengthsMeasuredOnTheDials()
+		{
+			string measure = GamesN1.Question("id", "1", "question", "Measure both", "question_unit", "cm", "answer_1", "3", "answer_1_unit", "cm", "answer_2", "2", "answer_2_unit", "cm");
+			using (GamesN1.Serve("0", "[" + string.Join(",", measure, measure, measure, measure, measure) + "]"))
+			{
+				GameManager_JunkDifferenceV2 game = GamesN1.Start<GameManager_JunkDifferenceV2>(true, g =>
+				{
+					GamesN1.FillArrays(g, 3);
+					foreach (AnswerKnob_JunkRecycler knob in g.listAnswerKnob)
+						knob.dragRequirementToSwitch = 10f;
+					foreach (GameObject tool in g.objectMeasuringTool)
+						tool.AddComponent<BoxCollider2D>();
+					foreach (GameObject icon in g.objectMeasuringToolIcon)
+					{
+						icon.AddComponent<UIWidget>();
+						icon.AddComponent<TweenPosition>();
+						icon.AddComponent<TweenScale>();
+					}
+					JunkResultTweens(g.spriteResultAttention, g.spriteFailSmoke);
+				});
+				System.Action<int, int> dial = (first, second) =>
+				{
+					TurnKnobTo(game.listAnswerKnob[0], game.labelCurrentAnswer1, first);
+					TurnKnobTo(game.listAnswerKnob[1], game.labelCurrentAnswer2, second);
+					game.TapButtonSubmit();
+				};
+				GamesN1.Answer(game, true, () => dial(3, 2));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Answer(game, false, () => dial(2, 2));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => dial(1, 1));
+			}
+		}
+
+		/// <summary>Turns a knob up until its label shows the value.</summary>
+		static void TurnKnobTo(AnswerKnob_JunkRecycler knob, UILabel label, int value)
+		{
+			EngineLoop.Run(1f);
+			for (int i = 0; i < 50 && label.text != value.ToString(); i++)
+			{
+				knob.draggableBox.transform.localPosition = new Vector3(12f, 0f, 0f);
+				EngineLoop.RunFrames(3);
+			}
+		}
+
 		/// <summary>Drags a knob one notch up at a time.</summary>
 		static void TurnKnob(AnswerKnob_JunkRecycler knob, int notches)
 		{
