@@ -443,6 +443,45 @@ namespace Galrevia.Tests
 			}
 		}
 
+		[Fact]
+		public void AirlineLuggage_ContainerWithTheSumDroppedOnTheBelt()
+		{
+			GameManager_AirlineLuggage game = GamesN1.Start<GameManager_AirlineLuggage>(sceneSettings: g =>
+			{
+				GamesN1.FillArrays(g, 7);
+				g.objectContainer = new UITweener[5];
+				for (int i = 0; i < 5; i++)
+				{
+					TweenPosition container = new GameObject("Container" + i).AddComponent<TweenPosition>();
+					container.from = container.to = i < 4 ? new Vector3(-300f + 200f * i, -400f, 0f) : new Vector3(0f, 400f, 0f);
+					g.objectContainer[i] = container;
+				}
+				foreach (GameObject sign in g.objectSign)
+				{
+					sign.AddComponent<TweenPosition>();
+					sign.AddComponent<TweenRotation>();
+				}
+				foreach (GameObject icon in g.listMachineResultIcon)
+					icon.AddComponent<TweenScale>();
+			});
+			GamesN1.Answer(game, true, () => DropContainer(game, true));
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Answer(game, false, () => DropContainer(game, false));
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Finish(game, () => DropContainer(game, false));
+		}
+
+		/// <summary>Drags the container showing the answer (or another) onto the belt's empty one and lets go.</summary>
+		static void DropContainer(GameManager_AirlineLuggage game, bool right)
+		{
+			EngineLoop.Run(4f);
+			int sum = int.Parse(game.objectContainerLabel[4].text) + (game.objectSignLabel[0].text == "+" ? 1 : -1) * int.Parse(game.objectContainerLabel[5].text);
+			int pick = System.Array.FindIndex(game.objectContainerLabel, 0, 4, label => (label.text == sum.ToString()) == right);
+			game.DragOn();
+			game.objectContainer[pick].transform.localPosition = game.objectContainer[4].transform.localPosition;
+			game.DragOff();
+		}
+
 		/// <summary>Turns a knob up until its label shows the value.</summary>
 		static void TurnKnobTo(AnswerKnob_JunkRecycler knob, UILabel label, int value)
 		{
