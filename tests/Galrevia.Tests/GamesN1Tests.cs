@@ -20,11 +20,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P273_FractionPowerLinesAddUpToTheProduct()
 		{
-			GameManager_P273 game = GamesN1.Start<GameManager_P273>(sceneSettings: g =>
-			{
-				for (int i = 0; i < 20; i++)
-					g.explosions.Add(new GameObject("Explosion" + i));
-			});
+			GameManager_P273 game = GamesN1.Start<GameManager_P273>();
 			for (int i = 0; i < 4; i++)
 				game.increasecount(game.q1countlabel, game.powerline1);
 			GamesN1.Answer(game, true, game.SubmitAnswer);
@@ -67,11 +63,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P256_ComparisonShotAtTheMonster()
 		{
-			GameManager_P256 game = GamesN1.Start<GameManager_P256>(sceneSettings: g =>
-			{
-				g.AmmoCount = 5;
-				g.myscore.text = "0";
-			});
+			GameManager_P256 game = GamesN1.Start<GameManager_P256>();
 			GamesN1.Answer(game, true, () => game.Answering("<"));
 			Assert.Equal("1000", game.myscore.text);
 			GamesN1.Answer(game, false, () => game.Answering("<"));
@@ -82,16 +74,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P18New_UfoDraggedToTheNumberOnTheRuler()
 		{
-			GameManager_P18_New game = GamesN1.Start<GameManager_P18_New>(sceneSettings: g =>
-			{
-				Scene.Set(g, "rulerArray", GamesN1.Objects("Ruler", 3));
-				Scene.Set(g, "creatureArray", GamesN1.Objects("Creature", 2));
-				Scene.Set(g, "trashArray", GamesN1.Objects("Trash", 2));
-				P18_UFO ufo = Scene.Get<P18_UFO>(g, "ufo");
-				Scene.Get<Transform>(ufo, "startPoint").SetParent(g.transform, false);
-				Scene.Get<Transform>(ufo, "endPoint").SetParent(g.transform, false);
-				Scene.Get<Transform>(ufo, "endPoint").position = new Vector3(1000f, 0f, 0f);
-			});
+			GameManager_P18_New game = GamesN1.Start<GameManager_P18_New>();
 			Transform ufo = Scene.Get<P18_UFO>(game, "ufo").transform;
 			EngineLoop.Run(3f);
 			ufo.position = new Vector3(690f, 0f, 0f);
@@ -124,29 +107,13 @@ namespace Galrevia.Tests
 			dragged.SendMessage("OnPress", false);
 		}
 
-		static GameP197_Drag NewDrag(GameManager_P197 game, UILabel label)
-		{
-			GameP197_Drag drag = new GameObject("Drag").AddComponent<GameP197_Drag>();
-			drag.manager = game;
-			drag.childlabel = label;
-			drag.sprite = drag.gameObject.AddComponent<UI2DSprite>();
-			drag.highlight = new GameObject("Highlight");
-			return drag;
-		}
-
 		[Fact]
 		public void P197_MissingStepsOfTheNumberPatternDraggedIn()
 		{
 			string step = GamesN1.Question("id", "1", "question", "5", "question_option_1", "5", "question_option_2", "10", "question_option_3", "15", "question_option_4", "20", "question_option_5", "25");
 			using (GamesN1.Serve("197", "[" + string.Join(",", step, step, step, step, step) + "]"))
 			{
-				GameManager_P197 game = GamesN1.Start<GameManager_P197>(true, g =>
-				{
-					g.drag1 = NewDrag(g, g.anslabel1);
-					g.drag2 = NewDrag(g, g.anslabel2);
-					g.drag3 = NewDrag(g, g.anslabel3);
-					g.drag4 = NewDrag(g, g.anslabel4);
-				});
+				GameManager_P197 game = GamesN1.Start<GameManager_P197>(true);
 				GameP197_Drag[] drags = { game.drag1, game.drag2, game.drag3, game.drag4 };
 				GameP197_Drag fifteen = System.Array.Find(drags, d => d.childlabel.text == "15");
 				GameP197_Drag twentyFive = System.Array.Find(drags, d => d.childlabel.text == "25");
@@ -168,11 +135,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void DatalienMissionV2_RopeLengthSetByTheArrowsAndSubmitted()
 		{
-			GameManager_DatalienMissionV2 game = GamesN1.Start<GameManager_DatalienMissionV2>(sceneSettings: g =>
-			{
-				g.objectGuard = new[] { new GameObject("GuardLeft").AddComponent<UI2DSprite>(), new GameObject("GuardRight").AddComponent<UI2DSprite>() };
-				g.objectGuardSprite = new[] { new Sprite(), new Sprite() };
-			});
+			GameManager_DatalienMissionV2 game = GamesN1.Start<GameManager_DatalienMissionV2>();
 			EngineLoop.Run(1.5f);
 			GamesN1.Answer(game, true, () => { game.TapOnRight(); EngineLoop.RunFrames(2); game.TapButtonSubmit(); });
 			Assert.Equal(1, GamesN1.CorrectCount(game));
@@ -184,13 +147,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void DatalienMissionV3_RopeLengthSetByTheArrowsAndSubmitted()
 		{
-			GameManager_DatalienMissionV3 game = GamesN1.Start<GameManager_DatalienMissionV3>(sceneSettings: g =>
-			{
-				GamesN1.FillArrays(g, 3);
-				g.labelCurrentLength.gameObject.AddComponent<TweenColor>();
-				foreach (GameObject logo in g.objectGroupLogo1.Concat(g.objectGroupLogo2).Concat(g.objectGroupLogo3))
-					logo.AddComponent<TweenAlpha>();
-			});
+			GameManager_DatalienMissionV3 game = GamesN1.Start<GameManager_DatalienMissionV3>();
 			EngineLoop.Run(1.5f);
 			GamesN1.Answer(game, true, () => { game.TapOnRight(); EngineLoop.RunFrames(2); game.TapButtonSubmit(); });
 			Assert.Equal(1, GamesN1.CorrectCount(game));
@@ -202,17 +159,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void Example_UfoPlacedOnTheNumberLine()
 		{
-			GameManager_Example game = GamesN1.Start<GameManager_Example>(sceneSettings: g =>
-			{
-				g.ufo.AddComponent<BoxCollider2D>();
-				g.btnSubmit.AddComponent<BoxCollider2D>();
-				g.lblQuestion.AddComponent<UILabel>();
-				g.ruler.AddComponent<UISprite>();
-				g.rescueObject.AddComponent<UISprite>();
-				g.ufoLight.AddComponent<UISprite>();
-				g.fillTimer.AddComponent<UI2DSprite>();
-				g.endPoint.transform.localPosition = new Vector3(800f, 0f, 0f);
-			});
+			GameManager_Example game = GamesN1.Start<GameManager_Example>();
 			MoveMarker(game, 7);
 			GamesN1.Answer(game, true, game.SubmitAnswer);
 			Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
@@ -235,12 +182,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void FriendlyMuncher_FruitsEatenMultiplyTheNumber()
 		{
-			GameManager_FriendlyMuncher game = GamesN1.Start<GameManager_FriendlyMuncher>(sceneSettings: g =>
-			{
-				GamesN1.FillArrays(g, 4);
-				foreach (GameObject food in g.objectFood)
-					food.AddComponent<Animator>();
-			});
+			GameManager_FriendlyMuncher game = GamesN1.Start<GameManager_FriendlyMuncher>();
 			GamesN1.Answer(game, true, () => EatAndSubmit(game, true));
 			Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 			GamesN1.Answer(game, false, () => EatAndSubmit(game, false));
@@ -281,31 +223,13 @@ namespace Galrevia.Tests
 			string metres = GamesN1.Question("id", "1", "question", "300", "question_unit", "m", "answer_1", "3", "answer_1_unit", "m", "answer_2", "0", "answer_2_unit", "cm");
 			using (GamesN1.Serve("0", "[" + string.Join(",", metres, metres, metres, metres, metres) + "]"))
 			{
-				GameManager_JunkConverterV2 game = GamesN1.Start<GameManager_JunkConverterV2>(true, g =>
-				{
-					GamesN1.FillArrays(g, 4);
-					foreach (AnswerKnob_JunkRecycler knob in g.listAnswerKnob)
-						knob.dragRequirementToSwitch = 10f;
-					JunkResultTweens(g.spriteResultAttention, g.spriteFailSmoke);
-				});
+				GameManager_JunkConverterV2 game = GamesN1.Start<GameManager_JunkConverterV2>(true);
 				AnswerKnob_JunkRecycler ones = game.listAnswerKnob[3];
 				GamesN1.Answer(game, true, () => { TurnKnob(ones, 3); game.TapButtonSubmit(); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
 				GamesN1.Answer(game, false, () => { TurnKnob(ones, 4); game.TapButtonSubmit(); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
 				GamesN1.Finish(game, () => { TurnKnob(ones, 1); game.TapButtonSubmit(); });
-			}
-		}
-
-		/// <summary>The tweens the junk machines' result sprites carry in their scenes.</summary>
-		static void JunkResultTweens(UI2DSprite attention, UI2DSprite[] smokes)
-		{
-			attention.gameObject.AddComponent<TweenScale>();
-			attention.gameObject.AddComponent<TweenAlpha>();
-			foreach (UI2DSprite smoke in smokes)
-			{
-				smoke.gameObject.AddComponent<TweenAlpha>();
-				smoke.gameObject.AddComponent<TweenPosition>();
 			}
 		}
 
@@ -316,12 +240,7 @@ namespace Galrevia.Tests
 				"answer_option_1", "1", "answer_option_2", "0", "answer_option_3", "1", "answer_option_4", "0", "answer_option_5", "0");
 			using (GamesN1.Serve("0", "[" + string.Join(",", plot, plot, plot, plot, plot) + "]"))
 			{
-				GameManager_JunkPlot3 game = GamesN1.Start<GameManager_JunkPlot3>(true, g =>
-				{
-					GamesN1.FillArrays(g, 5);
-					g.objectRulerButtonIcon.AddComponent<TweenPosition>();
-					JunkResultTweens(g.spriteResultAttention, g.spriteFailSmoke);
-				});
+				GameManager_JunkPlot3 game = GamesN1.Start<GameManager_JunkPlot3>(true);
 				GamesN1.Answer(game, true, () => { EngineLoop.Run(1f); game.TapButtonAnswerChange1Up(); game.TapButtonAnswerChange3Up(); game.TapButtonSubmit(); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
 				GamesN1.Answer(game, false, () => { EngineLoop.Run(1f); game.TapButtonAnswerChange1Up(); game.TapButtonSubmit(); });
@@ -337,12 +256,7 @@ namespace Galrevia.Tests
 				"answer_option_1", "0", "answer_option_2", "2", "answer_option_3", "0", "answer_option_4", "1", "answer_option_5", "0");
 			using (GamesN1.Serve("0", "[" + string.Join(",", plot, plot, plot, plot, plot) + "]"))
 			{
-				GameManager_JunkPlot2 game = GamesN1.Start<GameManager_JunkPlot2>(true, g =>
-				{
-					GamesN1.FillArrays(g, 5);
-					g.objectRulerButtonIcon.AddComponent<TweenPosition>();
-					JunkResultTweens(g.spriteResultAttention, g.spriteFailSmoke);
-				});
+				GameManager_JunkPlot2 game = GamesN1.Start<GameManager_JunkPlot2>(true);
 				GamesN1.Answer(game, true, () =>
 				{
 					EngineLoop.Run(1f);
@@ -365,12 +279,7 @@ namespace Galrevia.Tests
 				"answer_option_1", "0", "answer_option_2", "0", "answer_option_3", "2", "answer_option_4", "0", "answer_option_5", "1");
 			using (GamesN1.Serve("0", "[" + string.Join(",", plot, plot, plot, plot, plot) + "]"))
 			{
-				GameManager_JunkPlot game = GamesN1.Start<GameManager_JunkPlot>(true, g =>
-				{
-					GamesN1.FillArrays(g, 5);
-					g.objectRulerButtonIcon.AddComponent<TweenPosition>();
-					JunkResultTweens(g.spriteResultAttention, g.spriteFailSmoke);
-				});
+				GameManager_JunkPlot game = GamesN1.Start<GameManager_JunkPlot>(true);
 				GamesN1.Answer(game, true, () =>
 				{
 					EngineLoop.Run(1f);
@@ -392,12 +301,7 @@ namespace Galrevia.Tests
 			string estimate = GamesN1.Question("id", "1", "question", "Which junk is 6 units long?", "answer", "6", "answer_option", "3");
 			using (GamesN1.Serve("0", "[" + string.Join(",", estimate, estimate, estimate, estimate, estimate) + "]"))
 			{
-				GameManager_JunkEstimatorV2 game = GamesN1.Start<GameManager_JunkEstimatorV2>(true, g =>
-				{
-					GamesN1.FillArrays(g, 4);
-					g.pixelPerUnitPerDifficulty = new[] { 20, 20, 20, 20, 20 };
-					JunkResultTweens(g.spriteResultAttention, g.spriteFailSmoke);
-				});
+				GameManager_JunkEstimatorV2 game = GamesN1.Start<GameManager_JunkEstimatorV2>(true);
 				System.Action[] objects = { game.TapObject1, game.TapObject2, game.TapObject3, game.TapObject4 };
 				int Marked() => System.Array.FindIndex(game.spriteAnswerDisplayJunkArrow, arrow => arrow.gameObject.activeSelf);
 				GamesN1.Answer(game, true, () => { EngineLoop.Run(1.5f); objects[Marked()](); EngineLoop.RunFrames(2); game.TapButtonSubmit(); });
@@ -414,21 +318,7 @@ namespace Galrevia.Tests
 			string measure = GamesN1.Question("id", "1", "question", "Measure both", "question_unit", "cm", "answer_1", "3", "answer_1_unit", "cm", "answer_2", "2", "answer_2_unit", "cm");
 			using (GamesN1.Serve("0", "[" + string.Join(",", measure, measure, measure, measure, measure) + "]"))
 			{
-				GameManager_JunkDifferenceV2 game = GamesN1.Start<GameManager_JunkDifferenceV2>(true, g =>
-				{
-					GamesN1.FillArrays(g, 3);
-					foreach (AnswerKnob_JunkRecycler knob in g.listAnswerKnob)
-						knob.dragRequirementToSwitch = 10f;
-					foreach (GameObject tool in g.objectMeasuringTool)
-						tool.AddComponent<BoxCollider2D>();
-					foreach (GameObject icon in g.objectMeasuringToolIcon)
-					{
-						icon.AddComponent<UIWidget>();
-						icon.AddComponent<TweenPosition>();
-						icon.AddComponent<TweenScale>();
-					}
-					JunkResultTweens(g.spriteResultAttention, g.spriteFailSmoke);
-				});
+				GameManager_JunkDifferenceV2 game = GamesN1.Start<GameManager_JunkDifferenceV2>(true);
 				System.Action<int, int> dial = (first, second) =>
 				{
 					TurnKnobTo(game.listAnswerKnob[0], game.labelCurrentAnswer1, first);
@@ -446,24 +336,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void AirlineLuggage_ContainerWithTheSumDroppedOnTheBelt()
 		{
-			GameManager_AirlineLuggage game = GamesN1.Start<GameManager_AirlineLuggage>(sceneSettings: g =>
-			{
-				GamesN1.FillArrays(g, 7);
-				g.objectContainer = new UITweener[5];
-				for (int i = 0; i < 5; i++)
-				{
-					TweenPosition container = new GameObject("Container" + i).AddComponent<TweenPosition>();
-					container.from = container.to = i < 4 ? new Vector3(-300f + 200f * i, -400f, 0f) : new Vector3(0f, 400f, 0f);
-					g.objectContainer[i] = container;
-				}
-				foreach (GameObject sign in g.objectSign)
-				{
-					sign.AddComponent<TweenPosition>();
-					sign.AddComponent<TweenRotation>();
-				}
-				foreach (GameObject icon in g.listMachineResultIcon)
-					icon.AddComponent<TweenScale>();
-			});
+			GameManager_AirlineLuggage game = GamesN1.Start<GameManager_AirlineLuggage>();
 			GamesN1.Answer(game, true, () => DropContainer(game, true));
 			Assert.Equal(1, GamesN1.CorrectCount(game));
 			GamesN1.Answer(game, false, () => DropContainer(game, false));

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Galrevia.Player;
 using UnityEngine;
 using Xunit;
 
@@ -44,47 +43,13 @@ namespace Galrevia.Tests.Support
 		/// Opens the game's scene in normal mode (dummy questions, or the served reply), skips the tutorial and lets the
 		/// first question come (games made for adaptive learning play on without StartGame after a skip).
 		/// </summary>
-		public static T Start<T>(bool questionsServed = false, Action<T> sceneSettings = null) where T : GameManager_ZapZapMath
+		public static T Start<T>(bool questionsServed = false) where T : GameManager_ZapZapMath
 		{
 			T game = GameScene.Open<T>(false, questionsServed);
-			sceneSettings?.Invoke(game);
 			Assert.True(EngineLoop.RunUntil(() => GameScene.Status(game) == GameManager_ZapZapMath.GameStatus.READY, 10f), "the questions were not loaded");
 			GameScene.SkipTutorial();
 			GameScene.RunUntilStarted(game, 2f);
 			return game;
-		}
-
-		/// <summary>Objects a scene holds in an array field (rulers, creatures...).</summary>
-		public static GameObject[] Objects(string name, int count)
-		{
-			GameObject[] objects = new GameObject[count];
-			for (int i = 0; i < count; i++)
-				objects[i] = new GameObject(name + i);
-			return objects;
-		}
-
-		/// <summary>Gives each empty array field of objects or positions the count of entries the scene holds.</summary>
-		public static void FillArrays(Component owner, int count)
-		{
-			foreach (System.Reflection.FieldInfo field in owner.GetType().GetFields())
-			{
-				Type element = field.FieldType.GetElementType();
-				if (element == null || !(field.GetValue(owner) is Array array) || array.Length > 0)
-					continue;
-				array = Array.CreateInstance(element, count);
-				for (int i = 0; i < count; i++)
-				{
-					if (element == typeof(GameObject))
-						array.SetValue(new GameObject(field.Name + i), i);
-					else if (typeof(Component).IsAssignableFrom(element) && element.Assembly == owner.GetType().Assembly)
-						array.SetValue(SceneBuilder.Create(element, field.Name + i, null, new List<Component> { owner }), i);
-					else if (typeof(Component).IsAssignableFrom(element))
-						array.SetValue(new GameObject(field.Name + i).AddComponent(element), i);
-					else if (typeof(UnityEngine.Object).IsAssignableFrom(element) && element.GetConstructor(Type.EmptyTypes) != null)
-						array.SetValue(Activator.CreateInstance(element), i);
-				}
-				field.SetValue(owner, array);
-			}
 		}
 
 		public static int CorrectCount(GameManager_ZapZapMath game)

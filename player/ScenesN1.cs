@@ -1,0 +1,144 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Galrevia.Player
+{
+	/// <summary>
+	/// What the scenes of group N1's games hold beyond the generic wiring: the entries of the lists and arrays their
+	/// code indexes, objects of their own where several fields of one class would share one, and the values the
+	/// scene sets (positions, counts, rates).
+	/// </summary>
+	public static partial class SceneBuilder
+	{
+		static readonly bool ScenesN1 =
+			AddScene(typeof(GameManager_P273), component =>
+			{
+				// The twenty explosion sprites of a wrong answer.
+				GameManager_P273 game = (GameManager_P273)component;
+				for (int i = 0; i < 20; i++)
+					game.explosions.Add(Child("Explosion" + i, game.transform).gameObject);
+			})
+			&& AddScene(typeof(GameManager_P256), component =>
+			{
+				// Five shots a round; the score label starts at 0.
+				GameManager_P256 game = (GameManager_P256)component;
+				game.AmmoCount = 5;
+				game.myscore.text = "0";
+			})
+			&& AddScene(typeof(GameManager_P18_New), component =>
+			{
+				// A ruler, two creatures and two pieces of trash; the ruler's ends stand apart from the UFO that moves along it.
+				GameManager_P18_New game = (GameManager_P18_New)component;
+				foreach (string array in new[] { "rulerArray", "creatureArray", "trashArray" })
+					FindField(game.GetType(), array).SetValue(game, N1Objects(array, game.transform, 3));
+				P18_UFO ufo = (P18_UFO)FindField(game.GetType(), "ufo").GetValue(game);
+				foreach (string end in new[] { "startPoint", "endPoint" })
+					((Transform)FindField(ufo.GetType(), end).GetValue(ufo)).SetParent(game.transform, false);
+				((Transform)FindField(ufo.GetType(), "endPoint").GetValue(ufo)).localPosition = new Vector3(1000f, 0f, 0f);
+			})
+			&& AddScene(typeof(GameManager_P197), component =>
+			{
+				// Four number stones of their own, each carrying its answer label.
+				GameManager_P197 game = (GameManager_P197)component;
+				UILabel[] labels = { game.anslabel1, game.anslabel2, game.anslabel3, game.anslabel4 };
+				GameP197_Drag[] drags = new GameP197_Drag[4];
+				for (int i = 0; i < 4; i++)
+				{
+					drags[i] = Child("Drag" + (i + 1), game.transform).gameObject.AddComponent<GameP197_Drag>();
+					drags[i].manager = game;
+					drags[i].childlabel = labels[i];
+					drags[i].sprite = drags[i].gameObject.AddComponent<UI2DSprite>();
+					drags[i].highlight = Child("Highlight", drags[i].transform).gameObject;
+				}
+				game.drag1 = drags[0];
+				game.drag2 = drags[1];
+				game.drag3 = drags[2];
+				game.drag4 = drags[3];
+			})
+			&& AddScene(typeof(GameManager_DatalienMissionV2), component =>
+			{
+				// Two guards and their calm and laughing sprites.
+				GameManager_DatalienMissionV2 game = (GameManager_DatalienMissionV2)component;
+				N1FillArrays(game, 2);
+			})
+			&& AddScene(typeof(GameManager_DatalienMissionV3), component => N1FillArrays(component, 3))
+			&& AddScene(typeof(GameManager_Example), component =>
+			{
+				// The number line's end stands apart from its start.
+				((GameManager_Example)component).endPoint.transform.localPosition = new Vector3(800f, 0f, 0f);
+			})
+			&& AddScene(typeof(GameManager_FriendlyMuncher), component => N1FillArrays(component, 4))
+			&& AddScene(typeof(GameManager_JunkConverterV2), component => N1JunkMachine(component, 4))
+			&& AddScene(typeof(GameManager_JunkPlot), component => N1JunkMachine(component, 5))
+			&& AddScene(typeof(GameManager_JunkPlot2), component => N1JunkMachine(component, 5))
+			&& AddScene(typeof(GameManager_JunkPlot3), component => N1JunkMachine(component, 5))
+			&& AddScene(typeof(GameManager_JunkDifferenceV2), component => N1JunkMachine(component, 3))
+			&& AddScene(typeof(GameManager_JunkEstimatorV2), component =>
+			{
+				N1JunkMachine(component, 4);
+				((GameManager_JunkEstimatorV2)component).pixelPerUnitPerDifficulty = new[] { 20, 20, 20, 20, 20 };
+			})
+			&& AddScene(typeof(GameManager_AirlineLuggage), component =>
+			{
+				// Four containers spread on the floor and the belt's empty one above them; seven labels.
+				GameManager_AirlineLuggage game = (GameManager_AirlineLuggage)component;
+				N1FillArrays(game, 7);
+				game.objectContainer = new UITweener[5];
+				for (int i = 0; i < 5; i++)
+				{
+					TweenPosition container = Child("Container" + i, game.transform).gameObject.AddComponent<TweenPosition>();
+					container.from = container.to = i < 4 ? new Vector3(-300f + 200f * i, -400f, 0f) : new Vector3(0f, 400f, 0f);
+					game.objectContainer[i] = container;
+				}
+				foreach (GameObject sign in game.objectSign)
+				{
+					sign.AddComponent<TweenPosition>();
+					sign.AddComponent<TweenRotation>();
+				}
+				foreach (GameObject icon in game.listMachineResultIcon)
+					icon.AddComponent<TweenScale>();
+			});
+
+		/// <summary>
+		/// The junk machines: their arrays' entries, the tweens of the failure smoke, and knobs that turn a notch per
+		/// 10 pixels dragged.
+		/// </summary>
+		static void N1JunkMachine(Component game, int count)
+		{
+			N1FillArrays(game, count);
+			foreach (UI2DSprite smoke in (UI2DSprite[])FindField(game.GetType(), "spriteFailSmoke").GetValue(game))
+			{
+				smoke.gameObject.AddComponent<TweenAlpha>();
+				smoke.gameObject.AddComponent<TweenPosition>();
+			}
+			AnswerKnob_JunkRecycler[] knobs = (AnswerKnob_JunkRecycler[])FindField(game.GetType(), "listAnswerKnob")?.GetValue(game);
+			foreach (AnswerKnob_JunkRecycler knob in knobs ?? new AnswerKnob_JunkRecycler[0])
+				knob.dragRequirementToSwitch = 10f;
+		}
+
+		/// <summary>Gives each empty public array of objects or positions the count of entries the scene holds.</summary>
+		static void N1FillArrays(Component owner, int count)
+		{
+			foreach (System.Reflection.FieldInfo field in owner.GetType().GetFields())
+			{
+				Type element = field.FieldType.GetElementType();
+				if (element == null || !(field.GetValue(owner) is Array array) || array.Length > 0 || field.FieldType.GetArrayRank() != 1)
+					continue;
+				array = Array.CreateInstance(element, count);
+				for (int i = 0; i < count; i++)
+					if (typeof(UnityEngine.Object).IsAssignableFrom(element))
+						array.SetValue(Fill(owner, field, element, field.Name + i, 1, new List<Component> { owner }), i);
+				field.SetValue(owner, array);
+			}
+		}
+
+		static GameObject[] N1Objects(string name, Transform parent, int count)
+		{
+			GameObject[] objects = new GameObject[count];
+			for (int i = 0; i < count; i++)
+				objects[i] = Child(name + i, parent).gameObject;
+			return objects;
+		}
+	}
+}
