@@ -1641,7 +1641,7 @@ public class ProfileLogin : MonoBehaviour
                     saveCanRemember = true;
                     RememberPasswordTick.SetActive(true);
                 }
-                profile.Add(new userprofile(jsonStudent.data.game_profile[0].id, jsonStudent.data.game_profile[0].user_id, inputUsername_Student.value, inputPassword_Student.value, jsonStudent.data.game_profile[0].grade, jsonStudent.data.game_profile[0].avatar.name, jsonStudent.data.game_profile[0].user_role, saveCanRemember, saveRememberPassword));
+                profile.Add(new userprofile(jsonStudent.data.game_profile[0].id, jsonStudent.data.game_profile[0].user_id, ProfileLoginUsernamelbl.text, ProfileLoginInputPassword.value, jsonStudent.data.game_profile[0].grade, jsonStudent.data.game_profile[0].avatar.name, jsonStudent.data.game_profile[0].user_role, saveCanRemember, saveRememberPassword));
                 Debug.Log("save inside list");
                 SaveFile();
                 if (File.Exists(Application.persistentDataPath + "/savefile" + "/profiles.list"))

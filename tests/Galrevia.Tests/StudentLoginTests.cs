@@ -41,6 +41,22 @@ namespace Galrevia.Tests
 			EngineLoop.Run(1f);
 		}
 
+		/// <summary>Makes a student with the class code CLS042, page by page, the way the sign-up panel takes it.</summary>
+		static void CreateStudent(LoginManagerStudent login, string firstName, string initial)
+		{
+			Scene.Get<UIInput>(login, "inputParentEmail").value = "CLS042";
+			login.submitParentEmail();
+			Scene.Get<UIInput>(login, "inputFirstName").value = firstName;
+			Scene.Get<UIInput>(login, "inputLastInitial").value = initial;
+			login.submitFirstLastName();
+			Scene.Get<UIPopupList>(login, "popupListAge").value = "8";
+			Scene.Get<UIPopupList>(login, "popupListGrade").value = "3";
+			login.submitAgeGrade();
+			Scene.Get<UILabel>(login, "lblDropDownCountry").text = "Malaysia";
+			login.submitCountry();
+			EngineLoop.Run(1f);
+		}
+
 		[Fact]
 		public void StudentMadeWithAClassCodeSignsInWithItsGameCodeAndPasswordAndNotWithAWrongOne()
 		{
@@ -48,17 +64,7 @@ namespace Galrevia.Tests
 			{
 				Scene.Fresh();
 				LoginManagerStudent login = OpenStudentLogin();
-				Scene.Get<UIInput>(login, "inputParentEmail").value = "CLS042";
-				login.submitParentEmail();
-				Scene.Get<UIInput>(login, "inputFirstName").value = "Ana";
-				Scene.Get<UIInput>(login, "inputLastInitial").value = "B";
-				login.submitFirstLastName();
-				Scene.Get<UIPopupList>(login, "popupListAge").value = "8";
-				Scene.Get<UIPopupList>(login, "popupListGrade").value = "3";
-				login.submitAgeGrade();
-				Scene.Get<UILabel>(login, "lblDropDownCountry").text = "Malaysia";
-				login.submitCountry();
-				EngineLoop.Run(1f);
+				CreateStudent(login, "Ana", "B");
 
 				Student student = Assert.Single(server.Store.Students);
 				Assert.Equal(new[] { "Ana", "B", "3", "CLS042" }, new[] { student.FirstName, student.Initial, student.Grade, student.ClassCode });
@@ -89,6 +95,103 @@ namespace Galrevia.Tests
 				Assert.Equal(student.Password, Scene.Get<UIInput>(login, "inputPassword_Student_Return").value);
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
+		}
+
+		/// <summary>The profile screen of the login scene, with the tweens, scroll view and tile button its scene gives it.</summary>
+		static ProfileLogin OpenProfileLogin()
+		{
+			ProfileLogin screen = SceneBuilder.Create<ProfileLogin>();
+			foreach (string panel in new[] { "panelStudentLogin", "panelProfileLogin" })
+				Scene.Get<GameObject>(screen, panel).AddComponent<TweenAlpha>();
+			foreach (string panel in new[] { "objUsername_Student", "objPassword_Student", "panelEnterPracticeMode", "panelFailEnterPracticeMode" })
+				Scene.Get<GameObject>(screen, panel).AddComponent<TweenScale>();
+			Scene.Get<GameObject>(screen, "PanelLanguageSelection").AddComponent<TweenPosition>();
+			Scene.Get<GameObject>(screen, "ProfileScrollView").AddComponent<UIScrollView>();
+			Scene.Get<Profile>(screen, "ProfilePrefab").gameObject.AddComponent<UIButton>();
+			AppScreen.MessagePanel(screen, "panelGeneralMessage");
+			new GameObject("GameController").tag = "GameController";
+			EngineLoop.Run(1f);
+			return screen;
+		}
+
+		static Profile[] Tiles(ProfileLogin screen)
+		{
+			return Scene.Get<GameObject>(screen, "ProfileScrollView").GetComponentsInChildren<Profile>();
+		}
+
+		/// <summary>Taps a profile tile (its button opens the login panel, the scene's second handler fills it) and plays with the password given.</summary>
+		static void PlayProfile(ProfileLogin screen, Profile tile, string password)
+		{
+			AppScreen.Tap(tile.GetComponent<UIButton>());
+			tile.OpenProfile();
+			if (password != null)
+				screen.ProfileLoginInputPassword.value = password;
+			screen.LoginProfile();
+			EngineLoop.Run(1f);
+		}
+
+		[Fact]
+		public void SignedInStudentsBecomeProfilesThatPlayOnlineAndOfflineOnlyACachedOneEntersPracticeMode()
+		{
+			Server server = ServerStandIn.Start();
+			Scene.Fresh();
+			string savedProfiles = Application.persistentDataPath + "/savefile/profiles.list";
+			if (System.IO.File.Exists(savedProfiles))
+				System.IO.File.Delete(savedProfiles);
+			LoginManagerStudent login = OpenStudentLogin();
+			CreateStudent(login, "Ana", "B");
+			CreateStudent(login, "Ben", "C");
+			Student ana = server.Store.Students[0], ben = server.Store.Students[1];
+			SignIn(login, ben.GameCode, ben.Password);
+
+			// Next launch: the last student signed in is a profile already; another signs in by game code, once without a password.
+			EngineLoop.Reset();
+			string loaded = null;
+			UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
+			ProfileLogin screen = OpenProfileLogin();
+			Assert.Equal(new[] { ben.GameCode }, Tiles(screen).Select(t => Shown(t, "Usernamelbl")));
+			Scene.Get<UIInput>(screen, "inputUsername_Student").value = ana.GameCode;
+			screen.submitLoginStudent();
+			Assert.True(Scene.Get<UILabel>(screen, "lblWarningPassword_Student").gameObject.activeSelf);
+			Assert.Equal(0, ana.SignIns);
+			Scene.Get<UIInput>(screen, "inputPassword_Student").value = ana.Password;
+			screen.submitLoginStudent();
+			EngineLoop.Run(1f);
+			Assert.Equal(1, ana.SignIns);
+			Assert.Equal(new[] { ben.GameCode, ana.GameCode }, Tiles(screen).Select(t => Shown(t, "Usernamelbl")));
+			Assert.Equal(new[] { "Grade 3", "Grade 3" }, Tiles(screen).Select(t => Shown(t, "Gradelbl")));
+
+			// Ana's tile: no password remembered for her, so she types it and plays online.
+			PlayProfile(screen, Tiles(screen)[1], null);
+			Assert.Equal("", screen.ProfileLoginInputPassword.value);
+			Assert.Equal(1, ana.SignIns);
+			PlayProfile(screen, Tiles(screen)[1], ana.Password);
+			Assert.Equal(2, ana.SignIns);
+			Assert.Equal(UserProfileManager.PlayerLoginMode.NORMAL_MODE, UserProfileManager.GetCurrentPlayerLoginMode());
+			Assert.Equal(ana.GameCode, PlayerPrefs.GetString("X-game-code"));
+			Assert.Equal("PlanetSelectionMenuV3.1", loaded);
+			// The planet menu keeps her user map for practice mode.
+			UserProfileManager.SetUserMapToCurrentLoggedInGameCode("{\"status\":\"success\"}");
+
+			// Next launch with the server down: the saved profiles come back; each goes to the practice-mode offer,
+			// which only Ana, whose map is kept, can take.
+			server.Dispose();
+			EngineLoop.Reset();
+			loaded = null;
+			UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
+			screen = OpenProfileLogin();
+			Assert.Equal(new[] { ben.GameCode, ana.GameCode }, Tiles(screen).Select(t => Shown(t, "Usernamelbl")));
+			PlayProfile(screen, Tiles(screen)[0], null);
+			Assert.Equal(ben.Password, screen.ProfileLoginInputPassword.value);
+			Assert.True(Scene.Get<GameObject>(screen, "panelEnterPracticeMode").activeSelf);
+			screen.EnterPracticeMode();
+			Assert.Null(loaded);
+			PlayProfile(screen, Tiles(screen)[1], ana.Password);
+			screen.EnterPracticeMode();
+			EngineLoop.Run(0.5f);
+			Assert.Equal(UserProfileManager.PlayerLoginMode.PRACTISE_MODE, UserProfileManager.GetCurrentPlayerLoginMode());
+			Assert.Equal("PlanetSelectionMenuV3.1", loaded);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 	}
 }
