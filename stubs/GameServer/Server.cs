@@ -482,7 +482,7 @@ namespace Galrevia.GameServer
 
 		static object PlayerProfile(Student s)
 		{
-			return new { id = s.Id, display_name = s.FirstName, stars = s.Planets.Values.Sum(x => x.Stars), coins = s.Coins };
+			return new { id = s.Id, display_name = s.FirstName, stars = s.Planets.Values.Sum(x => x.Stars), coins = s.Coins, avatar = new { gender = s.Gender, selection = s.AvatarSelection == null ? null : JToken.Parse(s.AvatarSelection) } };
 		}
 
 		string Tutorial(Call c, Student s)

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Galrevia.GameServer;
 using Galrevia.Player;
@@ -130,8 +131,34 @@ namespace Galrevia.Tests
 			EngineLoop.Run(1f);
 		}
 
+		/// <summary>The separated app's login: its three profile slots and the selected one, each a slot of its own as the scene holds them.</summary>
+		static SappLogin OpenSappLogin()
+		{
+			SappLogin sapp = SceneBuilder.Create<SappLogin>();
+			foreach (string slot in new[] { "profile1", "profile2", "profile3", "selectedprofile" })
+			{
+				SappProfile profile = (SappProfile)SceneBuilder.Create(typeof(SappProfile), slot, null, new List<Component> { sapp });
+				// Unity's serializer also fills the nested serializable avatar of the slot's details; the stand-in fills one level.
+				profile.profiledetails.avatar = new ParentProfileResponse_Data_Profile_Avatar();
+				profile.profilenum = slot == "selectedprofile" ? 0 : slot[7] - '0';
+				Scene.Set(sapp, slot, profile);
+			}
+			AppScreen.MessagePanel(sapp, "panelGeneralMessage");
+			sapp.Tick1.SetActive(false);
+			sapp.Tick2.SetActive(false);
+			EngineLoop.Run(1f);
+			return sapp;
+		}
+
+		static void AddPlayer(SappLogin sapp, string name)
+		{
+			sapp.InputCreateProfileName.value = name;
+			sapp.CreateProfile();
+			EngineLoop.Run(1f);
+		}
+
 		[Fact]
-		public void SignedInStudentsBecomeProfilesThatPlayOnlineAndOfflineOnlyACachedOneEntersPracticeMode()
+		public void StudentProfilesFromGameCodesAndParentSlotsPlayOnlineAndOfflineOnlyACachedOneEntersPracticeMode()
 		{
 			Server server = ServerStandIn.Start();
 			Scene.Fresh();
@@ -173,6 +200,39 @@ namespace Galrevia.Tests
 			// The planet menu keeps her user map for practice mode.
 			UserProfileManager.SetUserMapToCurrentLoggedInGameCode("{\"status\":\"success\"}");
 
+			// The separated app: a parent signs up (refused until the terms are ticked) and is signed in, adds two players
+			// to the profile slots, picks the second and plays: checked in for the day's reward.
+			EngineLoop.Reset();
+			loaded = null;
+			UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
+			SappLogin sapp = OpenSappLogin();
+			sapp.ParentSignUpName.value = "Nora Lim";
+			sapp.ParentlblDropDownCountry.text = "Singapore";
+			sapp.ParentSignUpStep1();
+			sapp.ParentSignUpEmail.value = "nora@home.example";
+			sapp.ParentSignUpPassword.value = "tulip55";
+			sapp.ParentSignUpConfirmPassword.value = "tulip55";
+			sapp.ParentSignUpStep2();
+			Assert.Equal("You must agree to the terms of service and privacy policy to continue", AppScreen.Message(Scene.Get<PanelGeneralMessageScript>(sapp, "panelGeneralMessage")));
+			sapp.checkbox(sapp.Tick1);
+			sapp.ParentSignUpStep2();
+			EngineLoop.Run(2f);
+			Parent nora = Assert.Single(server.Store.Parents);
+			Assert.Equal(new[] { "Nora Lim", "Singapore", "app-grade-1" }, new[] { nora.Name, nora.Country, nora.RegisterFrom });
+			AddPlayer(sapp, "Mia");
+			AddPlayer(sapp, "Leo");
+			Assert.Equal(new[] { "Mia", "Leo", "" }, new[] { sapp.profile1, sapp.profile2, sapp.profile3 }.Select(p => p.LblName.text));
+			Assert.Equal(new[] { "Mia", "Leo" }, server.Store.Students.Where(x => x.ParentId == nora.Id).Select(x => x.FirstName));
+			sapp.profile2.TellManagerWhichProfileClicked();
+			sapp.SelectProfile();
+			Assert.Equal("Leo", sapp.selectedprofile.LblName.text);
+			sapp.http_ProfileCheckIn();
+			EngineLoop.Run(1f);
+			Student leo = server.Store.Students.Single(x => x.FirstName == "Leo");
+			Assert.Equal(new[] { 1, 50 }, new[] { leo.LoginDay, leo.Coins });
+			Assert.Equal("Hub_Intro", loaded);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+
 			// Next launch with the server down: the saved profiles come back; each goes to the practice-mode offer,
 			// which only Ana, whose map is kept, can take.
 			server.Dispose();
@@ -191,6 +251,25 @@ namespace Galrevia.Tests
 			EngineLoop.Run(0.5f);
 			Assert.Equal(UserProfileManager.PlayerLoginMode.PRACTISE_MODE, UserProfileManager.GetCurrentPlayerLoginMode());
 			Assert.Equal("PlanetSelectionMenuV3.1", loaded);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+
+			// The pupils' demo login: a wrong PIN is cleared, the right one saves the pupil, who is then listed at the top.
+			EngineLoop.Reset();
+			KidLogin kids = SceneBuilder.Create<KidLogin>();
+			kids.sandygeorgetimmylist = new List<GameObject> { new GameObject("PupilA72"), new GameObject("PupilB98"), new GameObject("PupilC41"), new GameObject("PupilD65") };
+			EngineLoop.RunFrames(1);
+			Assert.True(kids.welcomepanel.activeSelf);
+			kids.usernamelabel.text = "pupilb98";
+			foreach (string[] keys in new[] { new[] { "Key (1)", "Key", "Key (4)", "Key (4)" }, new[] { "Key (1)", "Key", "Key (4)", "Key (3)" } })
+			{
+				foreach (string key in keys)
+					kids.enterpassword(kids.playerloginpasswordlabel, kids.choosenprofilepasswordlabel, new GameObject(key));
+				kids.login();
+			}
+			Assert.True(kids.successpanel.activeSelf);
+			Assert.Equal("****", kids.playerloginpasswordlabel.text);
+			Assert.Equal(new[] { false, true, false, false }, kids.sandygeorgetimmylist.Select(p => p.activeSelf));
+			Assert.Equal(0f, kids.sandygeorgetimmylist[1].transform.localPosition.y);
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 	}
