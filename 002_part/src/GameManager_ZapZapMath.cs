@@ -366,7 +366,7 @@ public abstract class GameManager_ZapZapMath : MonoBehaviour
         // Seconds left measured from gameStartedTime. This can be negative if the round ran past
         // totalGameTime.
         float remainingTime = totalGameTime - (Time.time - gameStartedTime);
-        ResponseData _questionResponseData = GetQuestionResponseData();
+        ResponseData _questionResponseData = useDummyData ? null : GetQuestionResponseData();
         Debug.Log("remainingTime = " + remainingTime);
         // With dummy data, the inspector planetID and difficulty "1" are reported. Otherwise the
         // values come from the server response.
@@ -442,7 +442,7 @@ public abstract class GameManager_ZapZapMath : MonoBehaviour
             gameTitle,
             rankNameArray,
             UiManager_ZapZapMath.Instance.GetWorldTopScore(),
-            _questionResponseData.coin_rewards
+            _questionResponseData?.coin_rewards
             );
         }
         else if (DataManager.GetSelectedGameMode() == DataManager.GameMode.QUIZ)
@@ -875,6 +875,12 @@ public abstract class GameManager_ZapZapMath : MonoBehaviour
             // reads what it produced.
             DeserializeObjectFromJson(jsonString);
             currentGetQuestionJsonString = jsonString;
+
+            // Bundled questions: nothing else hands the reply to the adaptive manager, whose result page reads it.
+            if (GameSetting.IsAdaptiveLearningMode() && AdaptiveLearningManager.Instance.GetGameManagerRef() == null)
+            {
+                AdaptiveLearningManager.Instance.SetUpForOffline(this, GetQuestionResponseData());
+            }
 
             if (GameSetting.IsNormalGameMode())
             {

@@ -1,0 +1,299 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+namespace Galrevia.Player
+{
+	/// <summary>
+	/// What the scene of a game with its own manager holds beyond the objects of its serialized fields and the
+	/// components its code gets from them: the pieces its lists hold (with what the code gets from each), the
+	/// components it gets from objects handed to it, and the objects it finds by name or tag.
+	/// </summary>
+	public static partial class SceneBuilder
+	{
+		static readonly Dictionary<Type, Action<Component, OwnScene>> OwnScenes = new Dictionary<Type, Action<Component, OwnScene>>
+		{
+			{ typeof(P15_DigitalGameManager), Of<P15_DigitalGameManager>((game, scene) =>
+				{
+					game.planetID = "146";
+					scene.Clocks(game, typeof(P15_DigitalClockManager), typeof(P15_DigitalClockScript));
+					foreach (GameObject clock in game.clockList.GetComponent<P15_DigitalClockManager>().clocksArr)
+						Child("Time", clock.transform).gameObject.AddComponent<UILabel>();
+				}) },
+			{ typeof(P15_TOGameManager), Of<P15_TOGameManager>((game, scene) =>
+				{
+					game.planetID = "151";
+					scene.Clocks(game, typeof(P15_TOClockManager), typeof(P15_TOClockScript));
+				}) },
+			{ typeof(P15_TTGameManager), Of<P15_TTGameManager>((game, scene) =>
+				{
+					game.planetID = "149";
+					P15_TTClockManager clocks = scene.Clocks(game, typeof(P15_TTClockManager), typeof(P15_TTClockScript)).GetComponent<P15_TTClockManager>();
+					clocks.harderArr = new List<GameObject>(scene.Pieces("HarderClock", 4, typeof(P15_TTClockScript), typeof(UI2DSprite), typeof(CircleCollider2D), typeof(Animator), typeof(UIPlayTween), typeof(TweenColor)));
+					foreach (GameObject clock in clocks.clocksArr.Concat(clocks.harderArr))
+						scene.Add(Child("Face", clock.transform).gameObject, typeof(UI2DSprite)).GetComponent<UI2DSprite>().sprite2D = new Sprite();
+				}) },
+			{ typeof(timemachineGameManager), Of<timemachineGameManager>((game, scene) =>
+				{
+					game.planetID = "198";
+					game.questions = new List<int>(new int[5]);
+					game.answer = new List<int>(new int[5]);
+					game.MathlingBodyParts = scene.Pieces("BodyPart", 3, typeof(UI2DSprite)).Select(part => part.GetComponent<UI2DSprite>()).ToList();
+					scene.Pieces("TimeMachineSoundManager", 1, typeof(AudioSource), typeof(TimeMachineSoundManager));
+					scene.Common(game);
+				}) },
+			{ typeof(P32_ScriptManager), Of<P32_ScriptManager>((game, scene) =>
+				{
+					game.rightXObject.transform.localPosition = new Vector3(1000f, 0f, 0f);
+					game.topYObject.transform.localPosition = new Vector3(0f, 1000f, 0f);
+					game.lightObjectArray = scene.Pieces("Light", 6, typeof(UI2DSprite));
+					game.cloudsObjectArray = scene.Pieces("Cloud", 5);
+					game.pFeedbackAlienArray = scene.Pieces("Alien", 5);
+					scene.Add(game.musicManagerScriptObject.gameObject, typeof(AudioSource));
+					scene.Common(game);
+				}) },
+			{ typeof(P34_ScriptManager_209), Of<P34_ScriptManager_209>((game, scene) =>
+				{
+					game.optionObjectArray = scene.Pieces("Option", 4);
+					game.optionPositionArray = scene.Pieces("OptionPosition", 4);
+					foreach (GameObject slide in game.optionObjectArray.Append(game.questionObject))
+					{
+						P34_SlideObjectScript script = scene.Add(slide, typeof(P34_SlideObjectScript)).GetComponent<P34_SlideObjectScript>();
+						foreach (GameObject label in new[] { script.denomenatorLabelObject, script.numenaratorLabelObject, script.wholeNumberLabelObject })
+							scene.Add(label, typeof(UILabel));
+						script.twoSlidePiecesArray = scene.Pieces("Piece", 2, script.twoSlideParent.transform, typeof(UI2DSprite));
+						script.threeSlidePiecesArray = scene.Pieces("Piece", 3, script.threeSlideParent.transform, typeof(UI2DSprite));
+						script.fourSlidePiecesArray = scene.Pieces("Piece", 4, script.fourSlideParent.transform, typeof(UI2DSprite));
+						script.sixSlidePiecesArray = scene.Pieces("Piece", 6, script.sixSlideParent.transform, typeof(UI2DSprite));
+						script.eightSlidePiecesArray = scene.Pieces("Piece", 8, script.eightSlideParent.transform, typeof(UI2DSprite));
+					}
+					scene.Common(game);
+				}) },
+			{ typeof(P37_GameManager_216), Of<P37_GameManager_216>((game, scene) =>
+				{
+					game.lightBulbObjectArray = scene.Pieces("LightBulb", 3, typeof(UI2DSprite));
+					game.normalSpeedParticleArray = scene.Pieces("NormalSpeed", 4, typeof(ParticleSystem));
+					game.highSpeedParticleArray = scene.Pieces("HighSpeed", 4, typeof(ParticleSystem));
+					scene.Common(game);
+				}) },
+			{ typeof(P34_GameManager_239), Of<P34_GameManager_239>((game, scene) =>
+				{
+					game.optionObjectArray = scene.Pieces("Option", 4, typeof(P34_OptionScript));
+					game.optionPositionObjectArray = scene.Pieces("OptionPosition", 4);
+					foreach (GameObject option in game.optionObjectArray)
+					{
+						P34_OptionScript script = option.GetComponent<P34_OptionScript>();
+						script.isOld = true;
+					}
+					game.beltObjectArray = scene.Pieces("Belt", 3, typeof(UI2DSpriteAnimation));
+					game.smokeParticleArray = scene.Pieces("Smoke", 5, typeof(ParticleSystem));
+					game.lightIndicatorObjectArray = scene.Pieces("LightIndicator", 9, typeof(UI2DSprite));
+					scene.Common(game);
+				}) },
+			{ typeof(P02_SpaceTaxiNoTimer_ScriptManager), Of<P02_SpaceTaxiNoTimer_ScriptManager>((game, scene) =>
+				{
+					game.cardSpriteArray = new Sprite[10];
+					game.passangerSpriteArray = new Sprite[10];
+					game.cardObjectArray = scene.Pieces("Card", 6, typeof(P02_NumberCardScript), typeof(UI2DSprite), typeof(BoxCollider2D), typeof(TweenPosition), typeof(TweenColor));
+					foreach (GameObject card in game.cardObjectArray)
+						card.GetComponent<P02_NumberCardScript>().is103Testing = true;
+					game.card2PositionArray = scene.Pieces("Card2Position", 2);
+					game.card3PositionArray = scene.Pieces("Card3Position", 3);
+					game.card4PositionArray = scene.Pieces("Card4Position", 4);
+					game.card5PositionArray = scene.Pieces("Card5Position", 5);
+					game.card6PositionArray = scene.Pieces("Card6Position", 6);
+					foreach (GameObject size in new[] { game.card2SizeObject, game.card3SizeObject, game.card4SizeObject, game.card5SizeObject, game.card6SizeObject, game.submitButtonObject, game.resetButtonObject })
+						scene.Add(size, typeof(UI2DSprite));
+					game.passangerObjectArray = scene.Pieces("Passenger", 6, typeof(UI2DSprite));
+					game.spaceShipObjectArray = scene.Pieces("SpaceShip", 6);
+					game.shipFlameObjectArray = scene.Pieces("ShipFlame", 6);
+					scene.Common(game);
+				}) },
+			{ typeof(P20_125_GameManager), Of<P20_125_GameManager>((game, scene) =>
+				{
+					foreach (GameObject piece in new[] { game.bill1Prefab, game.bill5Prefab, game.coin1Prefab, game.coin5Prefab, game.coin10Prefab, game.coin50Prefab,
+						game.submitButtonObject, game.resetButtonObject })
+						scene.Add(piece, typeof(UI2DSprite));
+					scene.Common(game);
+				}) },
+			{ typeof(P14_PowerUpDownScriptManager), Of<P14_PowerUpDownScriptManager>((game, scene) =>
+				{
+					game.is_PBNT_171 = true;
+					foreach (GameObject battery in new[] { game.option1BatteryObject, game.option2BatteryObject, game.option3BatteryObject, game.option4BatteryObject })
+						scene.Add(battery, typeof(BoxCollider2D), typeof(UI2DSprite)).GetComponent<P14_BatteryScript>().isOld171 = true;
+					game.topLightObjectArray = scene.Pieces("TopLight", 3, typeof(UI2DSprite));
+					scene.Common(game);
+				}) },
+			{ typeof(P14_BatteryGameManager), Of<P14_BatteryGameManager>((game, scene) =>
+				{
+					game.planetID = "135";
+					game.optionArr = new[] { game.optionA, game.optionB, game.optionC, game.optionD };
+					foreach (GameObject option in game.optionArr)
+					{
+						scene.Add(option, typeof(UI2DSprite), typeof(Animator), typeof(BoxCollider2D), typeof(P14_BatteryButton));
+						scene.Pieces("Label", 2, option.transform, typeof(UILabel));
+						GameObject level = scene.Add(Child("Level", option.transform).gameObject, typeof(UI2DSprite), typeof(TweenHeight));
+						scene.Pieces("Part", 2, level.transform, typeof(UI2DSprite));
+						scene.Pieces("Blank", 1, option.transform, typeof(UILabel));
+					}
+					foreach (GameObject battery in new[] { game.batteryA, game.batteryB, game.batteryC })
+					{
+						foreach (GameObject part in scene.Pieces("Part", 2, battery.transform))
+							scene.Pieces("Label", 1, part.transform, typeof(UILabel));
+						GameObject level = scene.Add(Child("Level", battery.transform).gameObject, typeof(UI2DSprite), typeof(TweenHeight));
+						scene.Pieces("Mark", 12, scene.Pieces("Marks", 3, level.transform)[2].transform);
+						scene.Pieces("Ruler", 2, battery.transform);
+					}
+					game.batteryLight = scene.Pieces("BatteryLight", 3, typeof(UI2DSprite));
+					game.numArr = scene.Pieces("Number", 2);
+					game.tint.AddComponent<TweenColor>();
+					Transform answerZone = scene.Add(Child("AnswerZone", game.transform).gameObject, typeof(BoxCollider2D)).transform;
+					game.answerSlot.transform.SetParent(answerZone, false);
+					scene.Common(game);
+				}) },
+			{ typeof(P11_GameManagerScript), Of<P11_GameManagerScript>((game, scene) =>
+				{
+					game.planetID = "153";
+					game.shuffleNumbers = new int[Enum.GetValues(typeof(FoodType)).Length];
+					scene.Add(game.gameObject, typeof(P11_ObjectPooling));
+					scene.Burger(game.panelGame.GetComponent<P11_PanelGameScript>(), game.minion, game.spawnPoint, game.gIndicator, game.pIndicator, game.cIndicator);
+					scene.Common(game);
+				}) },
+		};
+
+		static Action<Component, OwnScene> Of<T>(Action<T, OwnScene> fill) where T : Component
+		{
+			return (controller, scene) => fill((T)controller, scene);
+		}
+
+		static void FillOwnScene(Component controller, List<Component> built)
+		{
+			Action<Component, OwnScene> fill;
+			if (!OwnScenes.TryGetValue(controller.GetType(), out fill))
+				return;
+			OwnScene scene = new OwnScene(controller, built);
+			fill(controller, scene);
+			scene.DropOtherManagers();
+			// The feedback cards wait hidden until an answer shows one.
+			foreach (P11_PanelFeedbackScript feedback in built.OfType<P11_PanelFeedbackScript>())
+				feedback.setDisable();
+		}
+
+		sealed class OwnScene
+		{
+			readonly Component controller;
+			readonly List<Component> built;
+
+			public OwnScene(Component controller, List<Component> built)
+			{
+				this.controller = controller;
+				this.built = built;
+			}
+
+			/// <summary>Gives an object the components its game gets from it, each wired as the scene wires it.</summary>
+			public GameObject Add(GameObject target, params Type[] components)
+			{
+				foreach (Type type in components)
+				{
+					Component component = target.GetComponent(type) ?? target.AddComponent(type);
+					if (type.Assembly == typeof(GameSetup).Assembly)
+					{
+						built.Add(component);
+						Wire(component, 1, built);
+					}
+				}
+				return target;
+			}
+
+			/// <summary>
+			/// A piece that serves several games' managers links to each; the scene holds only its own game's
+			/// manager, so the others the wiring made are left out.
+			/// </summary>
+			public void DropOtherManagers()
+			{
+				foreach (Component manager in built.Skip(built.IndexOf(controller) + 1).Where(c => IsGame(c.GetType())).ToList())
+				{
+					built.Remove(manager);
+					UnityEngine.Object.DestroyImmediate(manager.gameObject);
+				}
+			}
+
+			/// <summary>A row of objects named name0, name1... under the parent (the controller by default).</summary>
+			public GameObject[] Pieces(string name, int count, Transform parent, params Type[] components)
+			{
+				GameObject[] pieces = new GameObject[count];
+				for (int i = 0; i < count; i++)
+					pieces[i] = Add(Child(name + i, parent ?? controller.transform).gameObject, components);
+				return pieces;
+			}
+
+			public GameObject[] Pieces(string name, int count, params Type[] components)
+			{
+				return Pieces(name, count, null, components);
+			}
+
+			/// <summary>
+			/// The scene of the clock games: the clock pool on the clock list (four clocks with the game's clock
+			/// script and what it gets), the spawn points, the background stripes, the camera, the white flash
+			/// and the six labels of the question's time.
+			/// </summary>
+			public GameObject Clocks(Component game, Type manager, Type clock)
+			{
+				// The tapped clock is set when a clock is tapped: the scene leaves it empty.
+				UnityEngine.Object.DestroyImmediate(Get(game, "selectedClock"));
+				game.GetType().GetField("selectedClock").SetValue(game, null);
+				GameObject list = Get(game, "clockList");
+				Add(list, manager);
+				list.GetComponent(manager).GetType().GetField("clocksArr").SetValue(list.GetComponent(manager), new List<GameObject>(Pieces("Clock", 4,
+					clock, typeof(UI2DSprite), typeof(CircleCollider2D), typeof(Animator), typeof(UIPlayTween), typeof(TweenColor))));
+				Pieces("Point", 2, Get(game, "spawnPoints02").transform);
+				if (Get(game, "spawnPoints03") != null)
+					Pieces("Point", 3, Get(game, "spawnPoints03").transform);
+				Pieces("Point", 4, Get(game, "spawnPoints04").transform);
+				game.GetType().GetField("bgStripes").SetValue(game, Pieces("Stripe", 2, typeof(UI2DSprite)));
+				game.GetType().GetField("questionObj").SetValue(game, Pieces("Digit", 6, typeof(UILabel)));
+				Common(game);
+				return list;
+			}
+
+			/// <summary>
+			/// The scene of the burger games: the food buttons (the last one submits), question icons and number
+			/// indicators of the game panel, one art per food, the minion's food in hand, and the three arrows that
+			/// follow the stack from the spawn point.
+			/// </summary>
+			public void Burger(P11_PanelGameScript panel, GameObject minion, GameObject spawnPoint, params P11_ArrowIndicatorScript[] arrows)
+			{
+				int foods = Enum.GetValues(typeof(FoodType)).Length;
+				panel.buttons = Pieces("Button", 4, panel.transform, typeof(UI2DSprite), typeof(UIButton), typeof(BoxCollider2D));
+				panel.numberIndicators = Pieces("NumberIndicator", 3, panel.transform, typeof(UI2DSprite));
+				foreach (GameObject piece in panel.buttons.Concat(panel.numberIndicators))
+					Pieces("Part", 2, piece.transform, typeof(UI2DSprite));
+				panel.questionIcons = Pieces("QuestionIcon", 3, panel.transform, typeof(UI2DSprite));
+				panel.numberColor = new Color32[foods];
+				panel.foodLandSprites = new Sprite[foods];
+				panel.buttonColour = new Sprite[foods];
+				panel.foodIcon = new Sprite[foods];
+				Pieces("Food", 2, minion.transform, typeof(UI2DSprite));
+				foreach (P11_ArrowIndicatorScript arrow in arrows)
+				{
+					Add(arrow.gameObject, typeof(TweenPosition));
+					Pieces("Count", 1, arrow.transform, typeof(UILabel));
+					arrow.spawnPoint = spawnPoint;
+				}
+			}
+
+			static GameObject Get(Component owner, string field)
+			{
+				System.Reflection.FieldInfo info = owner.GetType().GetField(field);
+				return info == null ? null : info.GetValue(owner) as GameObject;
+			}
+
+			/// <summary>The manager plays its sounds on its own audio source.</summary>
+			public void Common(Component game)
+			{
+				Add(game.gameObject, typeof(AudioSource));
+			}
+		}
+	}
+}

@@ -1,0 +1,125 @@
+using System;
+using System.Collections.Generic;
+using Galrevia.Player;
+using UnityEngine;
+using Xunit;
+
+namespace Galrevia.Tests.Support
+{
+	/// <summary>
+	/// What the tests of group N1 share: a question reply served in the shape the games read, the tutorial skipped,
+	/// one answer judged (the progress bar's slot shows right or wrong), play to the end and the result page.
+	/// </summary>
+	public static class GamesN1
+	{
+		/// <summary>Serves the game's question request with these questions (JSON array) and points the game at it.</summary>
+		public static LocalServer Serve(string planetID, string questions, string difficulty = "1")
+		{
+			string reply = "{\"status\":\"success\",\"data\":{\"planet\":{\"id\":\"" + planetID + "\",\"name\":\"Planet " + planetID
+				+ "\"},\"status\":{\"difficulty\":\"" + difficulty + "\",\"star\":\"0\",\"top_score\":\"0\"},\"planet_top_score\":[],\"questions\":" + questions + "}}";
+			LocalServer server = new LocalServer(r => r.Path.EndsWith("/game/play/" + planetID) ? reply : "{\"status\":\"success\"}");
+			GameSetting.ChangeDomainName(server.Url);
+			return server;
+		}
+
+		/// <summary>Questions given as question and answer pairs, ids 1, 2, ...</summary>
+		public static string Questions(params string[] questionAnswerPairs)
+		{
+			List<string> items = new List<string>();
+			for (int i = 0; i + 1 < questionAnswerPairs.Length; i += 2)
+				items.Add("{\"id\":\"" + (i / 2 + 1) + "\",\"question\":\"" + questionAnswerPairs[i] + "\",\"answer\":\"" + questionAnswerPairs[i + 1] + "\"}");
+			return "[" + string.Join(",", items) + "]";
+		}
+
+		/// <summary>One question of a reply, from field and value pairs.</summary>
+		public static string Question(params string[] fieldValuePairs)
+		{
+			List<string> fields = new List<string>();
+			for (int i = 0; i + 1 < fieldValuePairs.Length; i += 2)
+				fields.Add("\"" + fieldValuePairs[i] + "\":\"" + fieldValuePairs[i + 1] + "\"");
+			return "{" + string.Join(",", fields) + "}";
+		}
+
+		/// <summary>
+		/// Opens the game's scene in normal mode (dummy questions, or the served reply), skips the tutorial and lets the
+		/// first question come (games made for adaptive learning play on without StartGame after a skip).
+		/// </summary>
+		public static T Start<T>(bool questionsServed = false, Action<T> sceneSettings = null) where T : GameManager_ZapZapMath
+		{
+			T game = GameScene.Open<T>(false, questionsServed);
+			sceneSettings?.Invoke(game);
+			Assert.True(EngineLoop.RunUntil(() => GameScene.Status(game) == GameManager_ZapZapMath.GameStatus.READY, 10f), "the questions were not loaded");
+			GameScene.SkipTutorial();
+			GameScene.RunUntilStarted(game, 2f);
+			return game;
+		}
+
+		/// <summary>Objects a scene holds in an array field (rulers, creatures...).</summary>
+		public static GameObject[] Objects(string name, int count)
+		{
+			GameObject[] objects = new GameObject[count];
+			for (int i = 0; i < count; i++)
+				objects[i] = new GameObject(name + i);
+			return objects;
+		}
+
+		/// <summary>Gives each empty array field of objects or positions the count of entries the scene holds.</summary>
+		public static void FillArrays(Component owner, int count)
+		{
+			foreach (System.Reflection.FieldInfo field in owner.GetType().GetFields())
+			{
+				Type element = field.FieldType.GetElementType();
+				if (element == null || !(field.GetValue(owner) is Array array) || array.Length > 0)
+					continue;
+				array = Array.CreateInstance(element, count);
+				for (int i = 0; i < count; i++)
+				{
+					if (element == typeof(GameObject))
+						array.SetValue(new GameObject(field.Name + i), i);
+					else if (typeof(Component).IsAssignableFrom(element) && element.Assembly == owner.GetType().Assembly)
+						array.SetValue(SceneBuilder.Create(element, field.Name + i, null, new List<Component> { owner }), i);
+					else if (typeof(Component).IsAssignableFrom(element))
+						array.SetValue(new GameObject(field.Name + i).AddComponent(element), i);
+					else if (typeof(UnityEngine.Object).IsAssignableFrom(element) && element.GetConstructor(Type.EmptyTypes) != null)
+						array.SetValue(Activator.CreateInstance(element), i);
+				}
+				field.SetValue(owner, array);
+			}
+		}
+
+		public static int CorrectCount(GameManager_ZapZapMath game)
+		{
+			return Scene.Get<int>(game, "userCorrectCount");
+		}
+
+		/// <summary>Gives an answer, waits for the progress bar to show it right or wrong, then for the next question.</summary>
+		public static void Answer(GameManager_ZapZapMath game, bool right, Action answer, float maxSeconds = 30f)
+		{
+			int index = Scene.Get<int>(game, "currentQuestionIndex");
+			ProgressBar bar = Scene.Get<ProgressBar>(UiManager_ZapZapMath.Instance, "progressBarPanel");
+			UI2DSprite slot = bar.resultObjSlots[index].GetComponent<UI2DSprite>();
+			answer();
+			Assert.True(EngineLoop.RunUntil(() => slot.sprite2D != null, maxSeconds), "no feedback on question " + (index + 1));
+			Assert.Same(right ? bar.correctAnsSprite : bar.IncorrectAnsSprite, slot.sprite2D);
+			EngineLoop.RunUntil(() => Scene.Get<int>(game, "currentQuestionIndex") > index || GameScene.Status(game) == GameManager_ZapZapMath.GameStatus.GAME_ENDED, 10f);
+			EngineLoop.Run(1.5f);
+		}
+
+		/// <summary>Answers the remaining questions with the given step until the game ends; returns the result page once it shows the accuracy.</summary>
+		public static ResultPageScript_Normal Finish(GameManager_ZapZapMath game, Action answer, int totalQuestions = 5)
+		{
+			for (int i = 0; i < 20 && GameScene.Status(game) != GameManager_ZapZapMath.GameStatus.GAME_ENDED; i++)
+			{
+				answer();
+				EngineLoop.RunUntil(() => GameScene.Status(game) == GameManager_ZapZapMath.GameStatus.GAME_ENDED, 12f);
+			}
+			ResultPageScript_Normal page = GameScene.RunUntilResultPage();
+			Assert.NotNull(page);
+			string accuracy = CorrectCount(game) * 100 / totalQuestions + "%";
+			EngineLoop.RunUntil(() => page.lblAccuracy.text == accuracy, 10f);
+			Assert.Equal(accuracy, page.lblAccuracy.text);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+			return page;
+		}
+	}
+}
