@@ -101,13 +101,14 @@ namespace Galrevia.Tests
 		/// <summary>The profile screen of the login scene, with the tweens, scroll view and tile button its scene gives it.</summary>
 		static ProfileLogin OpenProfileLogin()
 		{
-			ProfileLogin screen = SceneBuilder.Create<ProfileLogin>();
+			GameObject scrollView = new GameObject("ProfileScrollView");
+			scrollView.AddComponent<UIScrollView>();
+			ProfileLogin screen = (ProfileLogin)SceneBuilder.Create(typeof(ProfileLogin), null, null, new List<Component>(), "ProfileScrollView", scrollView);
 			foreach (string panel in new[] { "panelStudentLogin", "panelProfileLogin" })
 				Scene.Get<GameObject>(screen, panel).AddComponent<TweenAlpha>();
 			foreach (string panel in new[] { "objUsername_Student", "objPassword_Student", "panelEnterPracticeMode", "panelFailEnterPracticeMode" })
 				Scene.Get<GameObject>(screen, panel).AddComponent<TweenScale>();
 			Scene.Get<GameObject>(screen, "PanelLanguageSelection").AddComponent<TweenPosition>();
-			Scene.Get<GameObject>(screen, "ProfileScrollView").AddComponent<UIScrollView>();
 			Scene.Get<Profile>(screen, "ProfilePrefab").gameObject.AddComponent<UIButton>();
 			AppScreen.MessagePanel(screen, "panelGeneralMessage");
 			new GameObject("GameController").tag = "GameController";
