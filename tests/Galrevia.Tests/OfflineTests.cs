@@ -82,6 +82,8 @@ namespace Galrevia.Tests
 			Assert.True(gameBox == null);
 			Assert.True(back.enabled);
 			Assert.Equal(0, EngineLoop.ExceptionCount);
+			// The login mode is the process's own: the next test starts as a new launch, with none chosen.
+			UserProfileManager.SetCurrentPlayerLoginMode(UserProfileManager.PlayerLoginMode.Invalid);
 		}
 	}
 }

@@ -272,6 +272,8 @@ namespace Galrevia.Tests
 			Assert.Equal(new[] { false, true, false, false }, kids.sandygeorgetimmylist.Select(p => p.activeSelf));
 			Assert.Equal(0f, kids.sandygeorgetimmylist[1].transform.localPosition.y);
 			Assert.Equal(0, EngineLoop.ExceptionCount);
+			// The login mode is the process's own: the next test starts as a new launch, with none chosen.
+			UserProfileManager.SetCurrentPlayerLoginMode(UserProfileManager.PlayerLoginMode.Invalid);
 		}
 	}
 }
