@@ -620,7 +620,7 @@ public class AvatarSelection_Manager : MonoBehaviour
 	/// </summary>
 	private string GetNicknameInputFirst()
 	{
-		UILabel[] listLabel = scrollViewNicknameInput1.GetComponentsInChildren<UILabel>();
+		UILabel[] listLabel = scrollViewNicknameInput1.GetComponentsInChildren<UILabel>(true);
 		
 		foreach(UILabel lbl in listLabel)
 		{
@@ -635,7 +635,7 @@ public class AvatarSelection_Manager : MonoBehaviour
 
 	private string GetNicknameInputLast()
 	{
-		UILabel[] listLabel = scrollViewNicknameInput2.GetComponentsInChildren<UILabel>();
+		UILabel[] listLabel = scrollViewNicknameInput2.GetComponentsInChildren<UILabel>(true);
 
 		foreach(UILabel lbl in listLabel)
 		{

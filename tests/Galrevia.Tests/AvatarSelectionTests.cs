@@ -1,0 +1,83 @@
+using Galrevia.GameServer;
+using Galrevia.Player;
+using Galrevia.Tests.Support;
+using UnityEngine;
+using Xunit;
+
+namespace Galrevia.Tests
+{
+	[Collection("engine")]
+	public class AvatarSelectionTests
+	{
+		/// <summary>The avatar scene: its carousel of avatars (named by id, tagged One), the nickname lists' panels and the back buttons.</summary>
+		static AvatarSelection_Manager Open()
+		{
+			AvatarSelection_Manager avatars = (AvatarSelection_Manager)SceneBuilder.Create(typeof(AvatarSelection_Manager), null, null,
+				new System.Collections.Generic.List<Component>(), "intScriptVersion", 0);
+			avatars.gameObject.SetActive(false);
+			avatars.panelAvatarDisplay.gameObject.AddComponent<UICenterOnChild>();
+			for (int id = 1; id <= 6; id++)
+			{
+				GameObject avatar = new GameObject(id.ToString());
+				avatar.tag = "One";
+				avatar.transform.SetParent(avatars.panelAvatarDisplay.transform, false);
+				avatar.transform.localPosition = new Vector3(-500f * (id - 1), 0f, 0f);
+				avatar.AddComponent<UI2DSprite>();
+			}
+			avatars.listSpriteNicknameInputAvatarIcon = new Sprite[6];
+			avatars.labelNicknameItemSample.gameObject.AddComponent<UIDragScrollView>();
+			avatars.scrollViewNicknameInput1.gameObject.AddComponent<UIPanel>();
+			avatars.scrollViewNicknameInput2.gameObject.AddComponent<UIPanel>();
+			avatars.objectButtonBack = new[] { new GameObject("BackMobile"), new GameObject("Back") };
+			avatars.groupConfirmation.AddComponent<TweenScale>();
+			avatars.groupComplete.AddComponent<TweenScale>();
+			avatars.gameObject.SetActive(true);
+			return avatars;
+		}
+
+		static void Tap(System.Action button)
+		{
+			button();
+			EngineLoop.Run(1f);
+		}
+
+		[Fact]
+		public void GradeAvatarAndNicknameChosenAreSavedOnTheServerAfterANoAtTheConfirmation()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				Student student = SignedIn.Student(server, "Ana", "1");
+				AvatarSelection_Manager avatars = Open();
+				EngineLoop.Run(1f);
+				Tap(avatars.TapButton2);
+				Assert.Equal("6+", avatars.labelGradePrevious.text);
+				Tap(avatars.TapButton3);
+				Tap(avatars.TapButton3);
+				Assert.Equal("2", avatars.labelGradeCurrent.text);
+				Assert.Equal("3", avatars.labelGradeNext.text);
+				Tap(avatars.TapButton1);
+				Tap(avatars.TapButton3);
+				Tap(avatars.TapButton1);
+				Assert.True(avatars.groupNicknameSelection.activeSelf);
+				Tap(avatars.TapButton2);
+
+				// A NO at the confirmation goes back to the names; a YES sends them.
+				Tap(avatars.TapButton1);
+				Assert.True(avatars.groupConfirmation.activeSelf);
+				Tap(avatars.TapButton2);
+				Assert.Equal("", student.Nickname1);
+				string loaded = null;
+				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
+				Tap(avatars.TapButton1);
+				Tap(avatars.TapButton3);
+				EngineLoop.Run(2f);
+				// The avatar centred in the carousel and the names centred in the two lists (by their place in the list).
+				Assert.Equal(new[] { "2", "3", "56", "21" }, new[] { student.Grade, student.AvatarId, student.Nickname1, student.Nickname2 });
+				Assert.Equal("3", PlayerPrefs.GetString("AvatarID"));
+				Assert.Equal("PlanetSelectionMenuV3.1", loaded);
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+	}
+}
