@@ -1,3 +1,6 @@
+using System;
+using System.IO;
+using System.Runtime.CompilerServices;
 using Xunit;
 
 namespace Galrevia.Tests
@@ -6,5 +9,13 @@ namespace Galrevia.Tests
 	[CollectionDefinition("engine", DisableParallelization = true)]
 	public class EngineCollection
 	{
+		/// <summary>Each test run keeps the files the game saves (preferences, pending data) in a folder of its own.</summary>
+		[ModuleInitializer]
+		internal static void OwnDataFolder()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), "GalreviaTests-" + Environment.ProcessId);
+			Directory.CreateDirectory(folder);
+			Environment.SetEnvironmentVariable("TMPDIR", folder);
+		}
 	}
 }
