@@ -222,13 +222,30 @@ namespace Galrevia.Player
 
 	public static partial class SceneBuilder
 	{
+		/// <summary>The games of group M1, each on its own manager: their scenes hold what their code looks up.</summary>
+		static readonly bool ScenesM1 = new[]
+		{
+			typeof(BridgeGameManager), typeof(BridgeGameManager1), typeof(EscapeRoomScriptManager), typeof(GameManager2_JunkRecycler),
+			typeof(GameManager3_JunkRecycler), typeof(GameManagerP00), typeof(GameManagerP00_Vertical), typeof(GameManagerP03_1),
+			typeof(GameManagerP03_i), typeof(GameManagerP07), typeof(GameManagerP10), typeof(GameManagerP10_Bridge), typeof(GameManagerP120),
+			typeof(GameManagerP124), typeof(GameManagerP18), typeof(GameManagerP_Hex), typeof(GameManagerPlanetMenu), typeof(GameManagerTemplate),
+			typeof(GameManager_AlienFeeder), typeof(GameManager_AlienFeeder_AL), typeof(GameManager_CorrectCollector1),
+			typeof(GameManager_DatabarFactory), typeof(GameManager_DatalienFactory), typeof(GameManager_DatalienMission),
+			typeof(GameManager_DatalienSpy), typeof(GameManager_JunkConverter), typeof(GameManager_JunkRecycler), typeof(GameManager_JunkUniter),
+			typeof(GameManager_KPlanet1), typeof(GameManager_NewGame), typeof(GameManager_Seperator), typeof(GameManager_StandardAlgorithm),
+			typeof(GameManager_TellingTime), typeof(GameMangerP197), typeof(MultiSelector_GameManager),
+		}.All(game => AddScene(game, Furnish));
+
 		/// <summary>Gives the scene what the owner's code looks up (CodeLookups): the components it asks of the
 		/// objects its fields hold, and the objects it finds by name or tag, with theirs.</summary>
-		/// <summary>Gives the scene what the owner's code looks up again, once a test has sized its arrays as the
-		/// game's scene holds them.</summary>
+		/// <summary>Gives the scene what the code of the game and its parts looks up; again once a test has sized
+		/// an array as the game's scene holds it.</summary>
 		public static void Furnish(Component owner)
 		{
-			Furnish(owner, 0, new List<Component> { owner });
+			List<Component> built = new List<Component> { owner };
+			foreach (MonoBehaviour part in owner.GetComponentsInChildren<MonoBehaviour>(true))
+				if (part.GetType().Assembly == typeof(GameSetup).Assembly)
+					Furnish(part, part == owner ? 0 : 1, built);
 		}
 
 		static void Furnish(Component owner, int depth, List<Component> built)

@@ -1,4 +1,5 @@
 using System.Linq;
+using Galrevia.GameServer;
 using Galrevia.Player;
 using Galrevia.Tests.Support;
 using UnityEngine;
@@ -9,16 +10,9 @@ namespace Galrevia.Tests
 	[Collection("engine")]
 	public class LoginScreenTests
 	{
-		const string OlderVersion = "{\"status\":\"success\",\"data\":{\"ios\":\"4.0.0\",\"android\":\"4.0.0\"}}";
-
-		static string Answer(LocalServer.Request request)
+		static int Tracked(Server server, string action)
 		{
-			return request.Path.Contains("apps/version/") ? OlderVersion : "{\"status\":\"success\"}";
-		}
-
-		static int Tracked(LocalServer server, string action)
-		{
-			return server.Requests.Count(r => r.Path.EndsWith("game/event_tracking") && r.Body.Contains("action=" + action + "&"));
+			return server.Store.Events.Count(e => e.Fields["action"] == action);
 		}
 
 		static void Launch()
@@ -31,17 +25,16 @@ namespace Galrevia.Tests
 		[Fact]
 		public void FirstLaunchIsTrackedOnceAndLoginScreenKeepsTheFirstGameCode()
 		{
-			using (LocalServer server = new LocalServer(Answer))
+			using (Server server = ServerStandIn.Start())
 			{
 				Scene.Fresh();
-				GameSetting.ChangeDomainName(server.Url);
 				PlayerPrefs.SetString("X-game-code", "first01");
 
 				Launch();
 				Assert.Equal(1, PlayerPrefs.GetInt(GameSetup.IS_FIRST_TIME_TO_LAUNCH_APP));
 				Assert.Equal("true", PlayerPrefs.GetString("isShowAnnouncementBefore"));
 				Assert.Equal("first01", PlayerPrefs.GetString("Old-X-game-code"));
-				Assert.Contains(server.Requests, r => r.Path.Contains("apps/version/com.brinefen.zapzapmath/"));
+				Assert.Contains(server.Store.Requests, r => r.Contains("apps/version/com.brinefen.zapzapmath/"));
 				Assert.Equal(1, Tracked(server, "launched_app_for_the_first_time"));
 
 				PlayerPrefs.SetString("X-game-code", "second02");
@@ -81,6 +74,46 @@ namespace Galrevia.Tests
 			login.ChangeDomainName();
 			Assert.Equal("http://127.0.0.1:8/developers/api/2.0/", GameSetting.DOMAIN_NAME);
 			Assert.True(login.DebugPanel.activeSelf);
+		}
+
+		[Fact]
+		public void PanelsSwitchBetweenStudentAndParentAndANewerStoreVersionForcesTheUpdate()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				server.Store.LatestAppVersion = "4.2.0";
+				Program.Open(Program.LoginScene);
+				AppScreen.UiRoot();
+				EngineLoop.Run(1f);
+				LoginManagerGeneral login = Object.FindObjectOfType<LoginManagerGeneral>();
+				GameObject toStudent = Scene.Get<GameObject>(login, "btnSwitchToStudent"), toParent = Scene.Get<GameObject>(login, "btnSwtichToParent");
+				TweenRotation pivot = Scene.Get<GameObject>(login, "pivot").AddComponent<TweenRotation>();
+				pivot.to = new Vector3(0, 180, 0);
+				pivot.enabled = false;
+
+				login.switchToParent();
+				EngineLoop.Run(1.1f);
+				Assert.Equal(new Vector3(-500, 0, 0), toStudent.transform.localPosition);
+				Assert.Equal(new Vector3(500, 0, 0), toParent.transform.localPosition);
+				Assert.Equal(180f, pivot.transform.localEulerAngles.y, 1);
+				login.switchToStudent();
+				EngineLoop.Run(1.1f);
+				Assert.Equal(Vector3.zero, toStudent.transform.localPosition);
+				Assert.Equal(0f, pivot.transform.localEulerAngles.y, 1);
+
+				GameMessageBox box = Object.FindObjectOfType<GameMessageBox>();
+				Assert.Equal("Update available!", Scene.Get<UILabel>(box, "titleLabel").text);
+				Assert.Equal("Update", box.transform.Find("Button_OK/Label").GetComponent<UILabel>().text);
+				Assert.True(AssetBundleDownloader.Instance.GetIsCheckingForLatestPremiumContentInterrupted());
+				Assert.Equal("", PlayerPrefs.GetString("isShowAnnouncementBefore"));
+				AppScreen.Tap(Scene.Get<UIButton[]>(box, "buttonList")[0]);
+				AppScreen.Tap(Scene.Get<UIButton[]>(box, "buttonList")[0]);
+				EngineLoop.Run(0.1f);
+				Assert.Equal(new[] { "market://details?id=com.brinefen.zapzapmath", "market://details?id=com.brinefen.zapzapmath" }, Application.OpenedURLs);
+				Assert.True(box != null);
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
 		}
 	}
 }

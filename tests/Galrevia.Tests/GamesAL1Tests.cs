@@ -1,0 +1,364 @@
+using System.Linq;
+using Galrevia.Tests.Support;
+using UnityEngine;
+using Xunit;
+
+namespace Galrevia.Tests
+{
+	/// <summary>
+	/// Group AL1: adaptive-learning games on the frame, each played offline on its planet's bundled questions:
+	/// one right and one wrong answer through the game's own input, then wrong answers until the lives run out
+	/// and the result page.
+	/// </summary>
+	[Collection("engine")]
+	public class GamesAL1Tests
+	{
+		/// <summary>Releases a lever dragged to x: far enough right or left it submits round up or round down.</summary>
+		static void Release(MonoBehaviour lever, float x)
+		{
+			lever.transform.localPosition = new Vector3(x, 0f, 0f);
+			lever.SendMessage("OnPress", false);
+		}
+
+		static void AssertGameOver(AdaptiveLearningResultPageForEnterprise page, string skill)
+		{
+			Assert.NotNull(page);
+			Assert.Equal("GAME OVER", Scene.Get<UILabel>(page, "resultPageTitleLabel").text);
+			Assert.Equal(skill, Scene.Get<UILabel>(page, "lblSkillName").text);
+		}
+
+		[Fact]
+		public void P205RoundsToTheRulerEndTheLeverIsPulledTo()
+		{
+			GameManager_P205_AL game = GamesAL1.Open<GameManager_P205_AL>();
+			Assert.Equal("47 40 50", game.question.text + " " + game.rulerL.text + " " + game.rulerR.text);
+			Assert.True(GamesAL1.Answer(() => Release(game.answerdrag, 250f)));
+			Assert.Equal("132 130 140", game.question.text + " " + game.rulerL.text + " " + game.rulerR.text);
+			Assert.False(GamesAL1.Answer(() => Release(game.answerdrag, 250f)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("Round to nearest Tens: 132 130 140", game.showcorrectround.text + ": " + game.showcorrectquestion.text + " " + game.showcorrectleft.text + " " + game.showcorrectright.text);
+			AssertGameOver(GamesAL1.RunToEnd(() => Release(game.answerdrag, game.rulerR.text == GamesAL1.Question(game).answer ? -250f : 250f)), "Round numbers to the nearest ten, hundred and thousand");
+		}
+
+		[Fact]
+		public void P222RoundsDecimalsToThePlaceOfTheLevel()
+		{
+			GameManager_P222_AL game = GamesAL1.Open<GameManager_P222_AL>();
+			// Level 1 rounds to tens.
+			Assert.Equal("215.3201 210 220", game.question.text + " " + game.rulerL.text + " " + game.rulerR.text);
+			Assert.True(GamesAL1.Answer(() => Release(game.answerdrag, 250f)));
+			Assert.Equal("348.6512 340 350", game.question.text + " " + game.rulerL.text + " " + game.rulerR.text);
+			Assert.False(GamesAL1.Answer(() => Release(game.answerdrag, -250f)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("348.6512 340 350", game.showcorrectquestion.text + " " + game.showcorrectleft.text + " " + game.showcorrectright.text);
+			AssertGameOver(GamesAL1.RunToEnd(() => Release(game.answerdrag, float.Parse(game.rulerR.text) == float.Parse(GamesAL1.Question(game).answer) ? -250f : 250f)), "Round decimals to tens, hundreds, tenths, hundredths and thousandths");
+		}
+
+		/// <summary>Turns the dials to the digits of a number, as the player releases each on its digit, then pulls the lever.</summary>
+		static void Dial(GameManager_P201_AL game, int number)
+		{
+			recomposerscroll_AL[] dials = { game.scrollhundred, game.scrolltens, game.scrollones };
+			for (int i = 0; i < 3; i++)
+			{
+				int digit = number / (int)Mathf.Pow(10, 2 - i) % 10;
+				dials[i].transform.localPosition = new Vector3(0f, digit <= 5 ? -100f * digit : 100f * (10 - digit), 0f);
+				dials[i].SendMessage("OnPress", false);
+			}
+			EngineLoop.Step();
+			game.SubmitAnswer();
+		}
+
+		[Fact]
+		public void P201AddsTheMachinesOnTheDials()
+		{
+			GameManager_P201_AL game = GamesAL1.Open<GameManager_P201_AL>();
+			Assert.Equal("11 + 22", game.machinebody1.text + " + " + game.machinebody2.text);
+			Assert.True(GamesAL1.Answer(() => Dial(game, 33)));
+			Assert.Equal("21 + 42", game.machinebody1.text + " + " + game.machinebody2.text);
+			Assert.False(GamesAL1.Answer(() => Dial(game, 64)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("64", GamesAL1.Answers[1].answer);
+			AssertGameOver(GamesAL1.RunToEnd(() => Dial(game, 999)), "Add two-digit multiples with tens and ones");
+		}
+
+		/// <summary>Flies the UFO to a point of the ruler and presses submit.</summary>
+		static void Fly(GameManager_P18_New_AL game, int point)
+		{
+			Scene.Get<P18_UFO_AL>(game, "ufo").transform.localPosition = new Vector3(point, 0f, 0f);
+			game.CallToSubmitAnswer();
+		}
+
+		[Fact]
+		public void P18MeasuresWhereTheUfoStopsOnTheRuler()
+		{
+			GameManager_P18_New_AL game = GamesAL1.Open<GameManager_P18_New_AL>();
+			Assert.Equal("3from0", Scene.Get<UILabel>(game, "questionLabel").text);
+			Assert.True(GamesAL1.Answer(() => Fly(game, 3)));
+			Assert.Equal("7from0", Scene.Get<UILabel>(game, "questionLabel").text);
+			Assert.False(GamesAL1.Answer(() => Fly(game, 6)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("6", GamesAL1.Answers[1].answer);
+			AssertGameOver(GamesAL1.RunToEnd(() => Fly(game, 10)), "Measure length on a ruler");
+		}
+
+		/// <summary>Drops the mean (0), median (1) or mode (2) tile into the sphinx's mouth.</summary>
+		static void Drop(P325_Ui ui, int tile)
+		{
+			ui.SendMessage("OnSubmitAnswer", tile);
+		}
+
+		[Fact]
+		public void P325NamesTheStatisticTheSphinxShows()
+		{
+			GameManager_P325_AL game = GamesAL1.Open<GameManager_P325_AL>();
+			P325_Ui gameUI = Scene.Get<P325_Ui>(game, "gameUI");
+			// 2, 2, 4, 8, 9: mean 5, median 4, mode 2; the sphinx shows one of them.
+			Assert.Contains(gameUI.questionLabel.text, new[] { "5", "4", "2" });
+			Assert.True(GamesAL1.Answer(() => Drop(gameUI, int.Parse(GamesAL1.Question(game).answer))));
+			// 1, 1, 3, 5, 10: mean 4, median 3, mode 1.
+			string shown = gameUI.questionLabel.text;
+			int right = int.Parse(GamesAL1.Question(game).answer);
+			Assert.Equal(new[] { "4", "3", "1" }[right], shown);
+			Assert.False(GamesAL1.Answer(() => Drop(gameUI, (right + 1) % 3)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("[ 1, 1, 3, 5, 10 ]", Scene.Get<UILabel>(game, "questionLabel").text);
+			Assert.Equal(shown + " = " + new[] { "MEAN", "MEDIAN", "MODE" }[right], Scene.Get<UILabel>(game, "answerLabel").text);
+			AssertGameOver(GamesAL1.RunToEnd(() => Drop(gameUI, (int.Parse(GamesAL1.Question(game).answer) + 1) % 3)), "Mean, median and mode of a data set");
+		}
+
+		/// <summary>Orders the dealt letter tiles in the grid as the player drags them, then presses submit.</summary>
+		static void Arrange(P324_Ui ui, string answer)
+		{
+			UIGrid grid = Scene.Get<UIGrid>(ui, "grid");
+			for (int i = 0; i < answer.Length; i++)
+				for (int j = i; j < grid.transform.childCount; j++)
+				{
+					Transform tile = grid.transform.GetChild(j);
+					if (tile.gameObject.activeSelf && tile.GetComponent<P324_TileDragDrop>().tileCharacter == answer[i].ToString())
+					{
+						tile.SetSiblingIndex(i);
+						break;
+					}
+				}
+			EventDelegate.Execute(Scene.Get<UIButton>(ui, "submitButton").onClick);
+		}
+
+		[Fact]
+		public void P324OrdersTheDigitsIntoTheNumberAsked()
+		{
+			GameManager_P324_AL game = GamesAL1.Open<GameManager_P324_AL>();
+			P324_Ui gameUI = Scene.Get<P324_Ui>(game, "gameUI");
+			// The greatest number from 3 and 7, then the smallest from 8 and 5.
+			Assert.True(GamesAL1.Answer(() => Arrange(gameUI, "73")));
+			Assert.Equal("58", GamesAL1.Question(game).answer);
+			Assert.False(GamesAL1.Answer(() => Arrange(gameUI, "85")));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("85", GamesAL1.Answers[1].answer);
+			Assert.Equal("58", string.Concat(Scene.Get<System.Collections.Generic.List<P324_TileDragDrop>>(game, "tileSlots").Where(t => t.gameObject.activeSelf).Select(t => t.tileCharacter)));
+			AssertGameOver(GamesAL1.RunToEnd(() => Arrange(gameUI, new string(((string)GamesAL1.Question(game).answer).ToCharArray().Reverse().ToArray()))), "Greatest and smallest numbers from given digits");
+		}
+
+		/// <summary>Taps the counters of the reactor's fractions (1/2 to 1/6) the given times, then presses submit.</summary>
+		static void Charge(GameManager_P273_AL game, params int[] taps)
+		{
+			UILabel[] counters = { game.q1countlabel, game.q2countlabel, game.q3countlabel, game.q4countlabel, game.q5countlabel };
+			for (int i = 0; i < taps.Length; i++)
+				for (int tap = 0; tap < taps[i]; tap++)
+					game.increasecount(counters[i], counters[i].GetComponent<TweenAlpha>());
+			game.SubmitAnswer();
+		}
+
+		[Fact]
+		public void P273ChargesTheReactorWithUnitFractions()
+		{
+			GameManager_P273_AL game = GamesAL1.Open<GameManager_P273_AL>();
+			// 2 x 1/3: two taps on the 1/3 counter.
+			Assert.Equal("2 1 3", game.q0basiclabel.text + " " + game.q0toplabel.text + " " + game.q0botlabel.text);
+			Assert.True(GamesAL1.Answer(() => Charge(game, 0, 2)));
+			// 3 x 1/4 is not one half.
+			Assert.Equal("3 1 4", game.q0basiclabel.text + " " + game.q0toplabel.text + " " + game.q0botlabel.text);
+			Assert.False(GamesAL1.Answer(() => Charge(game, 1)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			// The correct answer shown: three taps on 1/4.
+			Assert.Equal("0 0 3 0 0", string.Join(" ", game.cq1countlabel.text, game.cq2countlabel.text, game.cq3countlabel.text, game.cq4countlabel.text, game.cq5countlabel.text));
+			AssertGameOver(GamesAL1.RunToEnd(() => Charge(game, 9)), "Multiply a unit fraction by a whole number");
+		}
+
+		/// <summary>Counts the product's denominator up with its + button from the 0 it starts at, then presses submit.</summary>
+		static void Denominator(GameManager_P260_AL game, int denominator)
+		{
+			for (int i = 0; i < denominator; i++)
+				game.increasedenom();
+			game.SubmitAnswer();
+		}
+
+		[Fact]
+		public void P260MultipliesFractionsOnTheMinefield()
+		{
+			GameManager_P260_AL game = GamesAL1.Open<GameManager_P260_AL>();
+			// 1/2 x 1/2: the numerator 1 is given, the denominator is asked.
+			Assert.Equal("1/2 x 1/2 = 1/0", game.q1toplabel.text + "/" + game.q1botlabel.text + " x " + game.q2toplabel.text + "/" + game.q2botlabel.text + " = " + game.answernumer.text + "/" + game.answerdenom.text);
+			Assert.True(GamesAL1.Answer(() => Denominator(game, 4)));
+			Assert.Equal("1/2 x 1/3", game.q1toplabel.text + "/" + game.q1botlabel.text + " x " + game.q2toplabel.text + "/" + game.q2botlabel.text);
+			Assert.False(GamesAL1.Answer(() => Denominator(game, 5)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("1/5", GamesAL1.Answers[1].answer);
+			AssertGameOver(GamesAL1.RunToEnd(() => Denominator(game, 1)), "Multiply fractions with an area model");
+		}
+
+		/// <summary>Steps the charged battery's fraction up with its arrow (from 0 1/denominator), then presses submit.</summary>
+		static void ChargeBattery(GameManager_P298_AL game, int taps)
+		{
+			for (int i = 0; i < taps; i++)
+				game.lastincrease(game.finalnumer);
+			game.SubmitAnswer();
+		}
+
+		[Fact]
+		public void P298AddsFractionsIntoTheBattery()
+		{
+			GameManager_P298_AL game = GamesAL1.Open<GameManager_P298_AL>();
+			// 3/4 + 2/4 = 1 1/4: three steps up from 0 1/4.
+			Assert.Equal("3/4 + 2/4", game.up1.text + "/" + game.bot1.text + " + " + game.up2.text + "/" + game.bot2.text);
+			Assert.True(GamesAL1.Answer(() => ChargeBattery(game, 3)));
+			// 2/3 + 2/3 is not 1/3.
+			Assert.Equal("2/3 + 2/3", game.up1.text + "/" + game.bot1.text + " + " + game.up2.text + "/" + game.bot2.text);
+			Assert.False(GamesAL1.Answer(() => ChargeBattery(game, 0)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("0+1+3", GamesAL1.Answers[1].answer);
+			AssertGameOver(GamesAL1.RunToEnd(() => ChargeBattery(game, 0)), "Add fractions and mixed numbers with like denominators");
+		}
+
+		[Fact]
+		public void P256ShootsTheSignComparingTheProducts()
+		{
+			GameManager_P256_AL game = GamesAL1.Open<GameManager_P256_AL>();
+			// 1/3 x 2 < 4 x 2/3: the "<" target is hit.
+			Assert.True(GamesAL1.Answer(() => game.Answering("<")));
+			// 2/3 x 3 = 4 x 2/4, not ">".
+			Assert.Equal("2/3x3 4x2/4", GamesAL1.Question(game).left_question_1 + " " + GamesAL1.Question(game).right_question_1);
+			Assert.False(GamesAL1.Answer(() => game.Answering(">")));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("=", game.ctarget.text);
+			AssertGameOver(GamesAL1.RunToEnd(() => game.Answering(GamesAL1.Question(game).answer == ">" ? "<" : ">")), "Compare products of fractions and whole numbers");
+		}
+
+		/// <summary>Taps the screen low down while the alien with the sign floats in its band (the others away).</summary>
+		static void Shoot(GameManager_P265_AL game, string sign)
+		{
+			GameObject[] aliens = { game.sign1, game.sign2, game.sign3 };
+			int chosen = System.Array.IndexOf(new[] { "=", ">", "<" }, sign);
+			for (int i = 0; i < 3; i++)
+				aliens[i].transform.localPosition = new Vector3(i == chosen ? 300f - 300f * i : 2000f, 0f, 0f);
+			Input.SetMousePosition(new Vector3(0f, 100f, 0f));
+			Input.SetMouseButton(0, true);
+			EngineLoop.Step();
+			Input.SetMouseButton(0, false);
+		}
+
+		[Fact]
+		public void P265ShootsTheAlienComparingTheDecimals()
+		{
+			GameManager_P265_AL game = GamesAL1.Open<GameManager_P265_AL>();
+			Assert.Equal("0.5 0.45", game.q1basic.text + " " + game.q2basic.text);
+			Assert.True(GamesAL1.Answer(() => Shoot(game, ">")));
+			Assert.Equal("0.3 0.30", game.q1basic.text + " " + game.q2basic.text);
+			Assert.False(GamesAL1.Answer(() => Shoot(game, ">")));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal(">", GamesAL1.Answers[1].answer);
+			AssertGameOver(GamesAL1.RunToEnd(() => Shoot(game, GamesAL1.Question(game).answer == ">" ? "<" : ">")), "Compare decimals, fractions and place values");
+		}
+
+		/// <summary>Drops the dealt planks showing these numbers onto the first and third gaps of the bridge.</summary>
+		static void Bridge(GameManager_P203_AL game, string first, string third)
+		{
+			NewBridgeDrag_AL[] planks = { game.answerchoice1, game.answerchoice2, game.answerchoice3, game.answerchoice4 };
+			NewBridgeDrag_AL firstPlank = planks.First(p => p.childlabel.text == first);
+			NewBridgeDrag_AL thirdPlank = planks.First(p => p.childlabel.text == third && p != firstPlank);
+			Drop(firstPlank, 50f);
+			Drop(thirdPlank, 500f);
+		}
+
+		/// <summary>A dealt plank that is neither end of the pattern.</summary>
+		static string Distractor(GameManager_P203_AL game)
+		{
+			dynamic question = GamesAL1.Question(game);
+			return new[] { game.ans1label.text, game.ans2label.text, game.ans3label.text, game.ans4label.text }
+				.First(n => n != question.question_option_1 && n != question.question_option_3);
+		}
+
+		static void Drop(NewBridgeDrag_AL plank, float x)
+		{
+			plank.transform.localPosition = new Vector3(x, 800f, 0f);
+			plank.SendMessage("OnPress", false);
+		}
+
+		[Fact]
+		public void P203CompletesTheCountingBridge()
+		{
+			GameManager_P203_AL game = GamesAL1.Open<GameManager_P203_AL>();
+			// _, 25, _ counting on by tens from 15.
+			Assert.Equal("25", game.step2num.text);
+			Assert.True(GamesAL1.Answer(() => Bridge(game, "15", "35")));
+			Assert.Equal("30", game.step2num.text);
+			// 20 and another plank dealt instead of 40.
+			string other = Distractor(game);
+			Assert.False(GamesAL1.Answer(() => Bridge(game, "20", other)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("20 , 30 , " + other, GamesAL1.Answers[1].answer);
+			Assert.Equal("? , 30 , ? = 20 30 40", game.showcorrectlabel.text + " = " + string.Join(" ", game.showcorrectplanklabel.Take(3).Select(l => l.text)));
+			AssertGameOver(GamesAL1.RunToEnd(() => Bridge(game, GamesAL1.Question(game).question_option_1, Distractor(game))), "Count on by tens, hundreds and thousands");
+		}
+
+		/// <summary>Taps the answer node the arm holds out with this number (or any other), then presses submit.</summary>
+		static void TapNode(GameManager_P245_AL game, string number, bool other = false)
+		{
+			EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
+			Transform node = game.answer_Parent.transform.Cast<Transform>().First(n => (n.GetChild(1).GetComponent<UILabel>().text == number) != other);
+			node.SendMessage("OnPress");
+			EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
+			game.SubmitAnswer();
+		}
+
+		[Fact]
+		public void P245FindsTheMissingAddend()
+		{
+			GameManager_P245_AL game = GamesAL1.Open<GameManager_P245_AL>();
+			Assert.Equal("?+4=11", game.node_Parent2.GetComponent<UILabel>().text);
+			Assert.True(GamesAL1.Answer(() => TapNode(game, "7")));
+			Assert.Equal("?+3=8", game.node_Parent2.GetComponent<UILabel>().text);
+			Assert.False(GamesAL1.Answer(() => TapNode(game, "5", true)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("5", game.correctAnsDisplay.animStuff_Parent.GetChild(0).GetChild(0).GetComponent<UILabel>().text);
+			AssertGameOver(GamesAL1.RunToEnd(() => TapNode(game, GamesAL1.Question(game).answer, true)), "Find the missing number in addition and subtraction");
+		}
+
+		/// <summary>Taps the answer tablet with this number (or any other), then presses submit.</summary>
+		static void TapTablet(GameManager_P223_AL game, string number, bool other = false)
+		{
+			EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
+			Transform tablet = game.tablet_Parent.transform.Cast<Transform>().First(t => (t.GetChild(0).GetComponent<UILabel>().text == number) != other);
+			tablet.GetComponent<UnderwaterDoor_Tablet_AL>().Tablet_Pressed();
+			EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
+			game.Button_Submit();
+		}
+
+		static string Row(GameObject row)
+		{
+			return string.Concat(row.transform.Cast<Transform>().Select(t => t.GetChild(0).GetComponent<UILabel>().text));
+		}
+
+		[Fact]
+		public void P223DividesWithTheRelatedMultiplication()
+		{
+			GameManager_P223_AL game = GamesAL1.Open<GameManager_P223_AL>();
+			Assert.Equal("6÷2=? ?x2=6", Row(game.tablet_Parent1) + " " + Row(game.tablet_Parent2));
+			Assert.True(GamesAL1.Answer(() => TapTablet(game, "3")));
+			Assert.Equal("8÷2=? ?x2=8", Row(game.tablet_Parent1) + " " + Row(game.tablet_Parent2));
+			Assert.False(GamesAL1.Answer(() => TapTablet(game, "4", true)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("4", game.correctAnsDisplay.animStuff_Parent.GetChild(0).GetChild(0).GetComponent<UILabel>().text);
+			AssertGameOver(GamesAL1.RunToEnd(() => TapTablet(game, GamesAL1.Question(game).answer, true)), "Divide using the related multiplication");
+		}
+	}
+}

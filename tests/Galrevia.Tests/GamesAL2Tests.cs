@@ -1,0 +1,170 @@
+using System.Collections.Generic;
+using System.Linq;
+using Galrevia.Tests.Support;
+using UnityEngine;
+using Xunit;
+
+namespace Galrevia.Tests
+{
+	/// <summary>
+	/// Group AL2: each adaptive-learning game, offline on its planet's bundled questions, through its own input
+	/// handler: one right answer, then wrong ones until the lives run out and the result page says the game is over.
+	/// </summary>
+	[Collection("engine")]
+	public class GamesAL2Tests
+	{
+		[Fact]
+		public void P249_FixesTheBridgeWithThePatternsRule()
+		{
+			P09_GameManager_249_AL game = AdaptiveLearningPlay.Start<P09_GameManager_249_AL>();
+			Assert.Equal("+2", game.optionObjectArray[0].GetComponent<P09_OptionScript_249_AL>().optionValue);
+			AdaptiveLearningPlay.AnswerRight(game, () => game.OnClickSubmitButton(game.optionObjectArray[0]));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => game.OnClickSubmitButton(game.optionObjectArray[1]), "Number patterns");
+		}
+
+		/// <summary>Taps the options that belong to the category (or the first that does not) for the claw, then submit.</summary>
+		static void PickShapes(P61_GameManager_297_AL game, bool right)
+		{
+			foreach (GameObject option in game.optionObjectArray)
+				if (option.GetComponent<P61_OptionScript_297_AL>().isCorrectAnswer == right)
+				{
+					game.OnClickOptionObject(option);
+					EngineLoop.Run(3f);
+					if (!right)
+						break;
+				}
+			game.OnClickSubmitButton();
+		}
+
+		[Fact]
+		public void P297_ClawPicksTheShapesOfTheCategory()
+		{
+			P61_GameManager_297_AL game = AdaptiveLearningPlay.Start<P61_GameManager_297_AL>();
+			Assert.Equal(new[] { "Kite", "Rhombus", "Square" }, game.answerStringList);
+			AdaptiveLearningPlay.AnswerRight(game, () => PickShapes(game, true));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => PickShapes(game, false), "Classify two-dimensional figures");
+		}
+	
+		/// <summary>Drops on each empty slot an option that fits it (or one that does not), as the option's drag does.</summary>
+		static void FillSlots(System.Action<GameObject, GameObject> drop, GameObject[] options, bool right, params GameObject[] slots)
+		{
+			List<GameObject> free = new List<GameObject>(options);
+			foreach (GameObject slot in slots)
+			{
+				P44_QuestionSlotScript_231_AL wanted = slot.GetComponent<P44_QuestionSlotScript_231_AL>();
+				GameObject option = free.First(o => (o.GetComponent<P44_OptionScript_231_AL>().optionValue == wanted.optionValue
+					&& o.GetComponent<P44_OptionScript_231_AL>().optionSpriteType == wanted.optionSpriteType) == right);
+				free.Remove(option);
+				drop(option, slot);
+			}
+		}
+
+		[Fact]
+		public void P231_FillsTheRatioTableWithEquivalentRatios()
+		{
+			P44_GameManager_231_AL game = AdaptiveLearningPlay.Start<P44_GameManager_231_AL>();
+			AdaptiveLearningPlay.AnswerRight(game, () => { FillSlots(game.PutOptionInSlotAndCheckIsCorrect, game.optionObjectArray, true, game.slot1Object, game.slot2Object); game.OnClickSubmitButton(); });
+			AdaptiveLearningPlay.PlayToGameOver(game, () => { FillSlots(game.PutOptionInSlotAndCheckIsCorrect, game.optionObjectArray, false, game.slot1Object, game.slot2Object); game.OnClickSubmitButton(); }, "Equivalent ratios");
+		}
+
+	
+		/// <summary>Holds a tap until the beaker holds the given volume, then lets go.</summary>
+		static void Pour(P48_GameManager_243_AL game, bool left, int volume)
+		{
+			if (left)
+				game.OnPressingLeftTapButton();
+			else
+				game.OnPressingRightTapButton();
+			Assert.True(EngineLoop.RunUntil(() => game.currentVolumeAmount == volume, 30f));
+			game.OnReleaseLeftTapButton();
+			game.OnReleaseRightTapButton();
+		}
+
+		[Fact]
+		public void P243_PoursTheTwoTapsToTheAskedVolume()
+		{
+			P48_GameManager_243_AL game = AdaptiveLearningPlay.Start<P48_GameManager_243_AL>(scene => { scene.maxFillHeight = 750; scene.cooldownDuration = 0.5f; });
+			AdaptiveLearningPlay.AnswerRight(game, () => { Pour(game, true, 600); Pour(game, false, 800); game.OnClickSubmitButton(); });
+			AdaptiveLearningPlay.PlayToGameOver(game, () => { Pour(game, false, 100); game.OnClickSubmitButton(); }, "Add volumes");
+		}
+	
+		/// <summary>
+		/// Presses the line's first point label, drags onto its second (the drag's detector reports the point it
+		/// touches) and lets go.
+		/// </summary>
+		static void DrawLine(GameManager_ZapZapMath game, string line)
+		{
+			game.GetType().GetMethod("OnPressPoint" + line[0] + "Label").Invoke(game, null);
+			P04_DetectorScript_250_AL detector = Scene.Get<GameObject>(game, "draggedItemSpriteObject").GetComponent<P04_DetectorScript_250_AL>();
+			detector.collidedObject = Scene.Get<GameObject>(game, "point" + line[1] + "Object");
+			detector.isLinkable = true;
+			game.GetType().GetMethod("OnReleasePointLabels").Invoke(game, null);
+		}
+
+
+		[Fact]
+		public void P269_CutsTheShapeIntoEqualParts()
+		{
+			P37_GameManager_269_AL game = AdaptiveLearningPlay.Start<P37_GameManager_269_AL>();
+			AdaptiveLearningPlay.AnswerRight(game, () => { DrawLine(game, "DH"); game.OnClickSubmitButton(); });
+			AdaptiveLearningPlay.PlayToGameOver(game, () => { DrawLine(game, "AB"); game.OnClickSubmitButton(); }, "Partition shapes");
+		}
+	
+		/// <summary>Drops each shape in the part of the diagram it belongs to, leaving out what belongs to neither (or every shape in the middle), then submit.</summary>
+		static void SortShapes(P55_GameManager_271_AL game, bool right)
+		{
+			int left = 0, rightSide = 0, center = 0;
+			foreach (GameObject option in game.optionObjectArray)
+			{
+				string shape = option.GetComponent<P55_OptionScript_271_AL>().optionShapeString;
+				if (!right)
+					game.PlacingOptionAtCenter(option, shape, center++);
+				else if (game.leftAnswerList.Contains(shape))
+					game.PlacingOptionAtLeft(option, shape, left++);
+				else if (game.rightAnswerList.Contains(shape))
+					game.PlacingOptionAtRight(option, shape, rightSide++);
+				else if (game.centerAnswerList.Contains(shape) && Scene.Get<int>(game, "totalCenterAnswer") > 0)
+					game.PlacingOptionAtCenter(option, shape, center++);
+			}
+			game.OnClickSubmitButton();
+		}
+
+		[Fact]
+		public void P271_SortsShapesIntoTheDiagram()
+		{
+			P55_GameManager_271_AL game = AdaptiveLearningPlay.Start<P55_GameManager_271_AL>();
+			AdaptiveLearningPlay.AnswerRight(game, () => SortShapes(game, true));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => SortShapes(game, false), "Classify shapes in a hierarchy");
+		}
+	
+		/// <summary>Drags the two sliders to the point (x, y) of the grid and lets go of each, then submit.</summary>
+		static void Aim(P32_GameManager_225_AL game, int x, int y)
+		{
+			game.OnPressingDraggableX();
+			game.draggableXObject.transform.localPosition = new Vector3(-500f + x * 100f, 0f, 0f);
+			game.OnReleasingDraggableX();
+			game.OnPressingDraggableY();
+			game.draggableYObject.transform.localPosition = new Vector3(0f, -500f + y * 100f, 0f);
+			game.OnReleasingDraggableY();
+			EngineLoop.Run(0.5f);
+			game.OnClickSubmitButton();
+		}
+
+		[Fact]
+		public void P225_AimsAtThePlanetsCoordinates()
+		{
+			P32_GameManager_225_AL game = AdaptiveLearningPlay.Start<P32_GameManager_225_AL>(scene =>
+			{
+				// The grid's axes run from -500 to 500, ten steps each.
+				scene.leftXObject.transform.localPosition = new Vector3(-500f, 0f, 0f);
+				scene.rightXObject.transform.localPosition = new Vector3(500f, 0f, 0f);
+				scene.bottomYObject.transform.localPosition = new Vector3(0f, -500f, 0f);
+				scene.topYObject.transform.localPosition = new Vector3(0f, 500f, 0f);
+			});
+			P32_GameManager_225_AL.ResponseQuestion_P225 question = Scene.Get<P32_GameManager_225_AL.ResponseQuestion_P225>(game, "currentQuestionClass");
+			Assert.Equal("(7, 10)", question.question);
+			AdaptiveLearningPlay.AnswerRight(game, () => Aim(game, 7, 10));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => Aim(game, 3, 3), "Coordinate plane");
+		}
+	}
+}

@@ -1,0 +1,552 @@
+using System.Linq;
+using Galrevia.Tests.Support;
+using UnityEngine;
+using Xunit;
+
+namespace Galrevia.Tests
+{
+	/// <summary>Group M2: games with their own manager, each opened in its scene and played to its result page.</summary>
+	[Collection("engine")]
+	public class GamesM2Tests
+	{
+		[Fact]
+		public void DigitalClocksJudgeTheTappedClockAndEndAfterFiveQuestions()
+		{
+			string question = "{\"id\":7,\"question\":\"Half past three\",\"option_hour\":3,\"option_minute\":30,\"difficulty\":3}";
+			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(146, 3, string.Join(",", Enumerable.Repeat(question, 5)))))
+			{
+				P15_DigitalGameManager game = OwnManagerGames.Open<P15_DigitalGameManager>(server);
+				Assert.True(game.panel_TutorialConfirm.activeSelf);
+				game.Panel_ToGame();
+				EngineLoop.Run(1f);
+				Assert.Equal("Half past three", game.lblQuestion.GetComponent<UILabel>().text);
+
+				game.activeClocks.First(c => c.GetComponent<P15_DigitalClockScript>().hour == 3).GetComponent<P15_DigitalClockScript>().SetAnswer();
+				EngineLoop.Run(4f);
+				Assert.Equal("1000", game.lblUserScore.GetComponent<UILabel>().text);
+				Assert.True(game.panelFeedback.GetComponent<P11_PanelFeedbackScript>().pFeedback02.activeSelf);
+
+				game.activeClocks.First(c => c.GetComponent<P15_DigitalClockScript>().hour != 3).GetComponent<P15_DigitalClockScript>().SetAnswer();
+				EngineLoop.Run(4f);
+				Assert.Equal("1000", game.lblUserScore.GetComponent<UILabel>().text);
+				for (int i = 0; i < 3; i++)
+				{
+					game.activeClocks[0].GetComponent<P15_DigitalClockScript>().SetAnswer();
+					EngineLoop.Run(4f);
+				}
+				Assert.False(game.panelGUI.activeSelf);
+				Assert.Contains("\"score\":\"", OwnManagerGames.PostedResult(server, 146));
+				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
+			}
+		}
+
+		[Fact]
+		public void TimeOutJudgesTheTappedClockAndEndsWhenItsBatteryRunsOut()
+		{
+			string question = "{\"id\":4,\"question\":\"3:30 PM\",\"option_hour\":3,\"option_minute\":30,\"difficulty\":2}";
+			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(151, 2, string.Join(",", Enumerable.Repeat(question, 10)))))
+			{
+				P15_TOGameManager game = OwnManagerGames.Open<P15_TOGameManager>(server);
+				game.Panel_ToGame();
+				EngineLoop.Run(0.5f);
+				Assert.Equal(new[] { "0", "3", "3", "0", "P", "M" }, game.questionObj.Select(o => o.GetComponent<UILabel>().text));
+
+				game.activeClocks.First(c => c.GetComponent<P15_TOClockScript>().hour == 3).GetComponent<P15_TOClockScript>().SetAnswer();
+				EngineLoop.Run(3.7f);
+				Assert.Equal("1000", game.lblUserScore.GetComponent<UILabel>().text);
+				game.activeClocks.First(c => c.GetComponent<P15_TOClockScript>().hour != 3).GetComponent<P15_TOClockScript>().SetAnswer();
+				EngineLoop.Run(0.3f);
+				Assert.True(game.panelFeedback.GetComponent<P11_PanelFeedbackScript>().nFeedback.activeSelf);
+				EngineLoop.Run(4f);
+				Assert.Equal(0f, game.battery.fillAmount, 1);
+				Assert.Contains("\"correct\":\"0\"", OwnManagerGames.PostedResult(server, 151));
+				Assert.Equal("50%", OwnManagerGames.ShownAccuracy());
+			}
+		}
+
+		[Fact]
+		public void TickTockJudgesTheTappedClockAndEndsWhenItsBatteryRunsOut()
+		{
+			string question = "{\"id\":5,\"question\":\"9:00 a.m.\",\"option_hour\":9,\"option_minute\":0,\"difficulty\":1}";
+			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(149, 1, string.Join(",", Enumerable.Repeat(question, 10)))))
+			{
+				P15_TTGameManager game = OwnManagerGames.Open<P15_TTGameManager>(server);
+				game.Panel_ToGame();
+				EngineLoop.Run(0.5f);
+				Assert.Equal(new[] { "0", "9", "0", "0", "a", "m" }, game.questionObj.Select(o => o.GetComponent<UILabel>().text));
+
+				game.activeClocks.First(c => c.GetComponent<P15_TTClockScript>().hour == 9).GetComponent<P15_TTClockScript>().SetAnswer();
+				EngineLoop.Run(3.7f);
+				Assert.Equal("1000", game.lblUserScore.GetComponent<UILabel>().text);
+				game.activeClocks.First(c => c.GetComponent<P15_TTClockScript>().hour != 9).GetComponent<P15_TTClockScript>().SetAnswer();
+				EngineLoop.Run(0.3f);
+				Assert.True(game.panelFeedback.GetComponent<P11_PanelFeedbackScript>().nFeedback.activeSelf);
+				EngineLoop.Run(4f);
+				Assert.Contains("\"correct\":\"0\"", OwnManagerGames.PostedResult(server, 149));
+				Assert.Equal("50%", OwnManagerGames.ShownAccuracy());
+			}
+		}
+
+		[Fact]
+		public void TimeMachineJudgesTheDialledNumberAndPostsAfterFiveQuestions()
+		{
+			string questions = string.Join(",", Enumerable.Range(1, 5).Select(i => "{\"id\":\"" + i + "\",\"question\":\"16\",\"answer\":\"20\",\"difficulty\":\"1\"}"));
+			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(198, 1, questions)))
+			{
+				timemachineGameManager game = OwnManagerGames.Open<timemachineGameManager>(server);
+				game.DenyTutorial();
+				Assert.Equal("16", game.questionlabel.text);
+				Assert.Equal("6", game.Ones.text);
+
+				game.IncreaseTens();
+				for (int i = 0; i < 4; i++)
+					game.IncreaseOnes();
+				game.SubmitAnswer();
+				EngineLoop.Run(5f);
+				Assert.Equal("1000", game.userscore.text);
+				Assert.Equal("16", game.questionlabel.text);
+				game.SubmitAnswer();
+				EngineLoop.Run(5.5f);
+				Assert.True(game.object_CardWrong.activeSelf);
+				Assert.Equal("20", game.Tens.text + game.Ones.text);
+				for (int question = 0; question < 3; question++)
+				{
+					EngineLoop.Run(1f);
+					game.SubmitAnswer();
+					EngineLoop.Run(5.5f);
+				}
+				EngineLoop.Run(1f);
+				Assert.Equal("1000", game.userscore.text);
+				Assert.Contains("\"correct\":\"1\"", OwnManagerGames.PostedResult(server, 198));
+				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
+			}
+		}
+
+		[Fact]
+		public void ComradinatesJudgeWhereTheLasersAreDraggedAndEndAfterFiveQuestions()
+		{
+			string questions = string.Join(",", Enumerable.Range(1, 5).Select(i => "{\"id\":" + i + ",\"question\":\"(3, 5)\",\"answer_x\":3,\"answer_y\":5,\"diff_x\":1,\"diff_y\":1,\"difficulty\":2}"));
+			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(225, 2, questions)))
+			{
+				P32_ScriptManager game = OwnManagerGames.Open<P32_ScriptManager>(server);
+				game.OnClickNoTutorialButton();
+				EngineLoop.Run(3.5f);
+				Assert.Equal("(3, 5)", game.questionLabelObject.GetComponent<UILabel>().text);
+
+				game.draggableXObject.transform.localPosition = new Vector3(290f, 0f, 0f);
+				game.OnReleasingDraggableX();
+				game.draggableYObject.transform.localPosition = new Vector3(0f, 520f, 0f);
+				game.OnReleasingDraggableY();
+				game.OnPressingSubmitButton();
+				EngineLoop.Run(0.5f);
+				Assert.True(game.pFeedbackObject.activeSelf);
+				EngineLoop.Run(3f);
+				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
+
+				for (int question = 0; question < 4; question++)
+				{
+					game.OnPressingSubmitButton();
+					EngineLoop.Run(0.5f);
+					Assert.True(game.nFeedbackObject.activeSelf);
+					EngineLoop.Run(3f);
+				}
+				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
+				Assert.Contains("\"correct\":0", OwnManagerGames.PostedResult(server, 225));
+				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
+			}
+		}
+
+		[Fact]
+		public void WeightLifterJudgesTheDroppedWeightAndEndsAfterFiveQuestions()
+		{
+			string questions = string.Join(",", Enumerable.Range(0, 6).Select(i => "{\"id\":" + i + ",\"question\":\"2/4\",\"answer\":\"1/2\",\"answer_option_1\":\"1/4\",\"answer_option_2\":\"3/4\",\"answer_option_3\":\"1/3\",\"difficulty\":3}"));
+			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(209, 3, questions)))
+			{
+				P34_ScriptManager_209 game = OwnManagerGames.Open<P34_ScriptManager_209>(server);
+				Assert.True(game.tutorialConfirmationPanel.activeSelf);
+				game.OnClickNoTutorialButton();
+				P34_SlideObjectScript[] options = game.optionObjectArray.Select(o => o.GetComponent<P34_SlideObjectScript>()).ToArray();
+				Assert.Equal("2", options[0].denomenatorLabelObject.GetComponent<UILabel>().text);
+
+				options[0].isPlaceable = true;
+				options[0].OnReleasingOption();
+				EngineLoop.Run(1f);
+				Assert.True(game.pFeedbackObject.activeSelf);
+				EngineLoop.Run(2f);
+				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
+				for (int question = 0; question < 4; question++)
+				{
+					options[1].isPlaceable = true;
+					options[1].OnReleasingOption();
+					EngineLoop.Run(1f);
+					Assert.True(game.nFeedbackObject.activeSelf);
+					EngineLoop.Run(2f);
+				}
+				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
+				Assert.Contains("\"answer\":\"1/4\"", OwnManagerGames.PostedResult(server, 209));
+				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
+			}
+		}
+
+		[Fact]
+		public void HyperRateDriveJudgesTheTimeSetOnTheMeterAndEndsAfterFiveQuestions()
+		{
+			string questions = string.Join(",", Enumerable.Range(0, 6).Select(i => "{\"id\":" + i + ",\"question_rate\":\"2 zm/s\",\"question_target\":\"180 zm\",\"answer_type\":\"T\",\"answer\":\"90\",\"difficulty\":1}"));
+			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(216, 1, questions)))
+			{
+				P37_GameManager_216 game = OwnManagerGames.Open<P37_GameManager_216>(server);
+				game.OnClickNoTutorialButton();
+				Assert.Equal("180 zm", game.questionTargetLabelObject.GetComponent<UILabel>().text);
+
+				game.OnClickTimeMeterButton();
+				game.OnClickAddMinute1Button();
+				for (int i = 0; i < 3; i++)
+					game.OnClickAddSecond10Button();
+				game.OnClickSubmitButton();
+				EngineLoop.Run(3.5f);
+				Assert.True(game.pFeedbackObject.activeSelf);
+				EngineLoop.Run(3f);
+				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
+				for (int question = 0; question < 4; question++)
+				{
+					game.OnClickTimeMeterButton();
+					game.OnClickSubmitButton();
+					EngineLoop.Run(3.5f);
+					Assert.True(game.nFeedbackObject.activeSelf);
+					EngineLoop.Run(3f);
+				}
+				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
+				Assert.Contains("\"answer\":\"00min and 00sec\"", OwnManagerGames.PostedResult(server, 216));
+				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
+			}
+		}
+
+		[Fact]
+		public void RatioConverterJudgesTheRatioDroppedInTheSlotAndEndsAfterFiveQuestions()
+		{
+			string questions = string.Join(",", Enumerable.Range(0, 6).Select(i => "{\"id\":" + i + ",\"question\":\"1kg:1000g\",\"answer\":\"1/1000\",\"answer_option_1\":\"1/10\",\"answer_option_2\":\"1/100\",\"answer_option_3\":\"1/1\",\"difficulty\":1}"));
+			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(239, 1, questions)))
+			{
+				P34_GameManager_239 game = OwnManagerGames.Open<P34_GameManager_239>(server);
+				game.OnClickNoTutorialButton();
+				Assert.Equal("1000g", game.questionRightLabelObject.GetComponent<UILabel>().text);
+				P34_OptionScript[] options = game.optionObjectArray.Select(o => o.GetComponent<P34_OptionScript>()).ToArray();
+				Assert.Equal("1:1000", options[0].valueLabelObject.GetComponent<UILabel>().text);
+
+				foreach (int pick in new[] { 0, 1, 2, 3, 1 })
+				{
+					options[pick].isPlaceable = true;
+					options[pick].collidedObject = game.answerSlotObject;
+					options[pick].OnReleasingOption();
+					EngineLoop.Run(2.5f);
+					Assert.True((pick == 0 ? game.pFeedbackObject : game.nFeedbackObject).activeSelf);
+					EngineLoop.Run(2.5f);
+					Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
+				}
+				Assert.Contains("\"answer\":\"1:10\"", OwnManagerGames.PostedResult(server, 239));
+				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
+			}
+		}
+
+		[Fact]
+		public void SpaceTaxiJudgesTheCardsTappedIntoTheShipAndEndsAfterFiveQuestions()
+		{
+			string questions = string.Join(",", Enumerable.Range(0, 6).Select(i => "{\"id\":" + i + ",\"question\":\"5\",\"answer_option_1\":\"2\",\"answer_option_2\":\"3\",\"answer_option_3\":\"4\",\"answer_option_4\":\"\",\"answer_option_5\":\"\",\"answer_option_6\":\"\",\"difficulty\":1}"));
+			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(157, 1, questions)))
+			{
+				P02_SpaceTaxiNoTimer_ScriptManager game = OwnManagerGames.Open<P02_SpaceTaxiNoTimer_ScriptManager>(server);
+				game.OnClickNoTutorialButton();
+				EngineLoop.Run(1f);
+				Assert.Equal("5", game.questionLabelObject.GetComponent<UILabel>().text);
+
+				game.cardObjectArray[0].GetComponent<P02_NumberCardScript>().OnClickCard();
+				game.cardObjectArray[1].GetComponent<P02_NumberCardScript>().OnClickCard();
+				Assert.True(game.passangerObjectArray[1].activeSelf);
+				game.OnClickSubmitButton();
+				EngineLoop.Run(1f);
+				Assert.True(game.pFeedbackCardObject.activeSelf);
+				EngineLoop.Run(3f);
+				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
+				for (int question = 0; question < 4; question++)
+				{
+					game.cardObjectArray[2].GetComponent<P02_NumberCardScript>().OnClickCard();
+					game.OnClickSubmitButton();
+					EngineLoop.Run(1f);
+					Assert.True(game.nFeedbackCardObject.activeSelf);
+					EngineLoop.Run(3f);
+				}
+				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
+				Assert.Contains("\"answer\":\"4, \"", OwnManagerGames.PostedResult(server, 157));
+				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
+			}
+		}
+
+		[Fact]
+		public void CountingMoneyJudgesTheMoneyLaidAndEndsAfterFiveQuestions()
+		{
+			string questions = string.Join(",", Enumerable.Range(0, 5).Select(i => "{\"id\":" + i + ",\"question\":\"$1.25\",\"option_bill\":1,\"option_coin\":1,\"difficulty\":2}"));
+			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(125, 2, questions)))
+			{
+				P20_125_GameManager game = OwnManagerGames.Open<P20_125_GameManager>(server);
+				game.OnClickNoTutorialButton();
+				Assert.Equal("$1.25", game.questionLabelObject.GetComponent<UILabel>().text);
+
+				game.OnClickBill1Button();
+				game.OnClickCoin10Button();
+				game.OnClickCoin10Button();
+				game.OnClickCoin5Button();
+				Assert.Equal("2", game.coin10IndicatorLabelObject.GetComponent<UILabel>().text);
+				game.OnClickSubmitButton();
+				EngineLoop.Run(2.5f);
+				Assert.True(game.pFeedbackCardObject.activeSelf);
+				EngineLoop.Run(2.5f);
+				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
+				for (int question = 0; question < 4; question++)
+				{
+					game.OnClickCoin50Button();
+					game.OnClickSubmitButton();
+					EngineLoop.Run(0.5f);
+					Assert.True(game.nFeedbackCardObject.activeSelf);
+					EngineLoop.Run(3f);
+				}
+				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
+				Assert.Contains("\"answer\":\"0.50\"", OwnManagerGames.PostedResult(server, 125));
+				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
+			}
+		}
+
+		[Fact]
+		public void PowerBalanceJudgesTheBatteryDroppedInTheSlotAndEndsAfterFiveQuestions()
+		{
+			string questions = string.Join(",", Enumerable.Range(0, 5).Select(i => "{\"id\":" + i + ",\"op\":\"-\",\"answer\":\"1/12\",\"number1\":\"2/3\",\"number1_multiplier\":2,\"number2\":\"\",\"number2_multiplier\":0,\"number3\":\"3/4\",\"number3_multiplier\":3,\"difficulty\":1}"));
+			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(171, 1, questions)))
+			{
+				P14_PowerUpDownScriptManager game = OwnManagerGames.Open<P14_PowerUpDownScriptManager>(server);
+				game.OnClickNoTutorialButton();
+				EngineLoop.Run(1f);
+				P14_BatteryScript[] options = new[] { game.option1BatteryObject, game.option2BatteryObject, game.option3BatteryObject, game.option4BatteryObject }
+					.Select(o => o.GetComponent<P14_BatteryScript>()).ToArray();
+				Assert.Single(options, o => o.numeratorValue == 1 && o.denominatorValue == 12);
+
+				for (int question = 0; question < 5; question++)
+				{
+					P14_BatteryScript pick = options.First(o => (o.denominatorValue == 12) == (question == 0));
+					pick.isCollidingContainer = true;
+					pick.collidedObject = game.middleBatteryColliderPoint;
+					pick.OnReleasing();
+					EngineLoop.Run(1f);
+					Assert.True((question == 0 ? game.pFeedbackCardObject : game.nFeedbackCardObject).activeSelf);
+					EngineLoop.Run(2.5f);
+				}
+				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
+				Assert.Contains("\"correct\":1", OwnManagerGames.PostedResult(server, 171));
+				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
+			}
+		}
+
+		[Fact]
+		public void BatteryAdditionJudgesTheBatteryDroppedInTheSlotAndEndsAfterFiveQuestions()
+		{
+			string questions = string.Join(",", Enumerable.Range(0, 5).Select(i => "{\"id\":" + i + ",\"number1\":\"1/2\",\"number1_multiplier\":1,\"number2\":\"1/4\",\"number2_multiplier\":1,\"answer\":\"3/4\",\"answer_option_1\":\"3/4\",\"answer_option_2\":\"2/3\",\"answer_option_3\":\"1/2\",\"answer_option_4\":\"2/6\"}"));
+			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(135, 1, questions)))
+			{
+				P14_BatteryGameManager game = OwnManagerGames.Open<P14_BatteryGameManager>(server);
+				Assert.True(game.panel_TutorialConfirm.activeSelf);
+				game.Panel_ToGame();
+				EngineLoop.Run(1.5f);
+
+				for (int question = 0; question < 5; question++)
+				{
+					GameObject pick = game.optionArr.First(o => o.transform.GetChild(1).GetComponent<UILabel>().text == (question == 0 ? "4" : "6"));
+					pick.transform.SetParent(game.answerSlot.transform, false);
+					pick.SendMessage("OnPress", false);
+					EngineLoop.Run(1f);
+					P11_PanelFeedbackScript feedback = game.panelFeedbackCard.GetComponent<P11_PanelFeedbackScript>();
+					Assert.True((question == 0 ? feedback.pFeedback02 : feedback.nFeedback).activeSelf);
+					EngineLoop.Run(3f);
+				}
+				Assert.Equal("1000", game.lblUserScore.GetComponent<UILabel>().text);
+				Assert.Contains("\"answer\":\"2/6\"", OwnManagerGames.PostedResult(server, 135));
+				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
+			}
+		}
+
+		[Fact]
+		public void BurgerBuilderJudgesTheRatioStackedAndEndsAfterFiveQuestions()
+		{
+			string questions = string.Join(",", Enumerable.Range(0, 5).Select(i => "{\"id\":" + i + ",\"greens\":2,\"patty\":1,\"cheese\":0,\"difficulty\":1}"));
+			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(153, 1, questions)))
+			{
+				P11_GameManagerScript game = OwnManagerGames.Open<P11_GameManagerScript>(server);
+				game.Panel_ToGame();
+				EngineLoop.Run(1f);
+				Assert.Equal("2:1", game.questionObj.GetComponent<UILabel>().text);
+
+				game.AddGreens();
+				game.AddGreens();
+				game.AddPatty();
+				EngineLoop.Run(0.5f);
+				Assert.Equal("2:1", game.ratio.GetComponent<UILabel>().text);
+				game.SubmitAnswer();
+				EngineLoop.Run(1.5f);
+				Assert.True(game.panelFeedback.GetComponent<P11_PanelFeedbackScript>().pFeedback02.activeSelf);
+				EngineLoop.Run(2f);
+				Assert.Equal("1000", game.lblPlayerScore.GetComponent<UILabel>().text);
+				for (int question = 0; question < 4; question++)
+				{
+					game.AddPatty();
+					EngineLoop.Run(0.5f);
+					game.SubmitAnswer();
+					EngineLoop.Run(1.5f);
+					Assert.True(game.panelFeedback.GetComponent<P11_PanelFeedbackScript>().nFeedback.activeSelf);
+					EngineLoop.Run(2f);
+				}
+				Assert.Equal("1000", game.lblPlayerScore.GetComponent<UILabel>().text);
+				Assert.Contains("\"green\":\"0\"", OwnManagerGames.PostedResult(server, 153));
+				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
+			}
+		}
+
+		[Fact]
+		public void BurgerEventJudgesTheRatioStackedFromItsBundledQuestionsAndEndsOnItsScoreBoard()
+		{
+			Scene.Fresh();
+			P11_Event_GameManagerScript game = GameScene.Open<P11_Event_GameManagerScript>();
+			EngineLoop.Run(0.5f);
+			game.SkipTut();
+			for (int question = 0; question < 5; question++)
+			{
+				EngineLoop.Run(1f);
+				int[] ratio = game.questionObj.GetComponent<UILabel>().text.Split(':').Select(int.Parse).ToArray();
+				for (int greens = 0; greens < ratio[0] + (question == 0 ? 0 : 1); greens++)
+				{
+					game.AddGreens();
+					EngineLoop.Step();
+				}
+				for (int patty = 0; patty < ratio[1]; patty++)
+				{
+					game.AddPatty();
+					EngineLoop.Step();
+				}
+				EngineLoop.Run(0.5f);
+				game.SubmitAnswer();
+				EngineLoop.Run(1.5f);
+				P11_PanelFeedbackScript feedback = game.panelFeedback.GetComponent<P11_PanelFeedbackScript>();
+				Assert.True((question == 0 ? feedback.pFeedback02 : feedback.nFeedback).activeSelf);
+				EngineLoop.Run(2f);
+			}
+			Assert.StartsWith("1", game.playerScoreObj.GetComponent<UILabel>().text);
+			Assert.True(game.panelResultPage.activeSelf);
+			game.panelResultPage.GetComponent<P11_HighscoreScript>().SetHighScore(null, 0);
+			Assert.Equal(game.playerScore, PlayerPrefs.GetInt("PlayerScore0"));
+			Assert.InRange(game.playerScore, 1001, 100000);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
+		[Fact]
+		public void OrbsOfKnowledgeJudgeTheOrbsDroppedInTheSlotsAndEndAfterFiveQuestions()
+		{
+			string orbs = string.Join(",", Enumerable.Range(1, 6).Select(i => "\"color_" + i + "\":\"" + "RBYGPO"[i - 1] + "\",\"number_" + i + "\":\"" + i * 10 + "\""));
+			string questions = string.Join(",", Enumerable.Range(0, 5).Select(i => "{\"id\":\"" + i + "\"," + orbs + ",\"difficulty\":\"1\"}"));
+			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(110, 1, questions)))
+			{
+				P17_GameManager_MagicMix game = OwnManagerGames.Open<P17_GameManager_MagicMix>(server);
+				Assert.True(game.panel_TutorialConfirm.activeSelf);
+				game.Panel_ToGame();
+				Assert.Equal("50", game.Question_BallObj[4].transform.GetChild(0).GetComponent<UILabel>().text);
+
+				for (int question = 0; question < 5; question++)
+				{
+					game.AnswerSlot[0].GetComponent<P17_CustomDropSurface_MagicMix>().OnDrop(game.Question_BallObj[question == 0 ? 4 : 5]);
+					game.AnswerSlot[1].GetComponent<P17_CustomDropSurface_MagicMix>().OnDrop(game.Question_BallObj[question == 0 ? 5 : 4]);
+					EngineLoop.Run(0.5f);
+					Assert.Equal(Vector3.one, game.SubmitButton.transform.localScale);
+					game.SubmitAnsCheck();
+					Assert.Equal(question == 0 ? 3 : 4, game.Special_Feedback.GetComponent<Animator>().GetInteger("FeedBackAnim"));
+					EngineLoop.Run(6f);
+				}
+				Assert.Contains("\"answer\":\"R10,B20,Y30,G40,O60\"", OwnManagerGames.PostedResult(server, 110));
+				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
+			}
+		}
+
+		[Fact]
+		public void AddThemUpJudgesTheCustomerTappedAndEndsAfterFiveQuestions()
+		{
+			string questions = string.Join(",", Enumerable.Range(0, 6).Select(i => "{\"id\":" + i + ",\"param_1\":\"A12\",\"param_2\":\"F13\",\"answer\":5,\"difficulty\":1}"));
+			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(113, 1, questions)))
+			{
+				P09_ScriptManager game = OwnManagerGames.Open<P09_ScriptManager>(server);
+				game.OnClickStoryPlayGameButton();
+				game.OnClickSkipTutorialButton();
+				EngineLoop.Run(2.5f);
+				Assert.Equal(2, GameObject.FindGameObjectsWithTag("Ten").Length);
+				Assert.Equal(9, game.foodSlotsParent.transform.childCount);
+
+				for (int question = 0; question < 5; question++)
+				{
+					int pad = System.Array.FindIndex(game.customersNumberPad, p => (p.GetComponentInChildren<UILabel>().text == "5") == (question == 0));
+					new System.Action[] { game.OnClickCustomer1Button, game.OnClickCustomer2Button, game.OnClickCustomer3Button, game.OnClickCustomer4Button }[pad]();
+					EngineLoop.Run(1.5f);
+					Assert.True((question == 0 ? game.pFeedbackObject : game.nFeedbackObject).activeSelf);
+					EngineLoop.Run(4f);
+				}
+				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
+				Assert.Contains("\"correct\":1", OwnManagerGames.PostedResult(server, 113));
+				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
+			}
+		}
+
+		[Fact]
+		public void ToyFactoryJudgesTheRatiosPutInTheSlotsAndEndsAfterFiveQuestions()
+		{
+			string questions = string.Join(",", Enumerable.Range(0, 6).Select(i => "{\"id\":" + i + ",\"question\":\"2G:1N\",\"answer_option_1\":\"4G:2N\",\"answer_option_2\":\"8G:4N\",\"answer_option_3\":\"12G:6N\",\"difficulty\":1}"));
+			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(231, 1, questions)))
+			{
+				P44_GameManager_231 game = OwnManagerGames.Open<P44_GameManager_231>(server);
+				game.OnClickNoTutorialButton();
+				EngineLoop.Run(3f);
+				Assert.Equal("2", game.questionObject1.GetComponent<P44_QuestionSlotScript>().valueLabelObject.GetComponent<UILabel>().text);
+
+				for (int question = 0; question < 5; question++)
+				{
+					game.PutOptionInSlotAndCheckIsCorrect(game.optionObjectArray[question == 0 ? 0 : 1], game.slot1Object);
+					game.PutOptionInSlotAndCheckIsCorrect(game.optionObjectArray[question == 0 ? 1 : 0], game.slot2Object);
+					game.OnClickSubmitButton();
+					EngineLoop.Run(question == 0 ? 8f : 6f);
+					Assert.True((question == 0 ? game.pFeedbackObject : game.nFeedbackObject).activeSelf);
+					EngineLoop.Run(question == 0 ? 5f : 7f);
+				}
+				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
+				Assert.Contains("\"correct\":1", OwnManagerGames.PostedResult(server, 231));
+				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
+			}
+		}
+
+		[Fact]
+		public void ToyFactoryConversionsJudgeTheMeasuresPutInTheSlotsAndEndAfterFiveQuestions()
+		{
+			string questions = string.Join(",", Enumerable.Range(0, 6).Select(i => "{\"id\":" + i + ",\"question\":\"1 ft=12 in\",\"answer_option_1\":\"2 ft=24 in\",\"answer_option_2\":\"3 ft=36 in\",\"answer_option_3\":\"4 ft=48 in\",\"difficulty\":1}"));
+			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(237, 1, questions)))
+			{
+				P44_GameManager_237 game = OwnManagerGames.Open<P44_GameManager_237>(server);
+				game.OnClickNoTutorialButton();
+				EngineLoop.Run(3f);
+				Assert.Equal("12 in", game.questionObject2.GetComponent<P44_QuestionSlotScript>().valueLabelObject.GetComponent<UILabel>().text);
+
+				for (int question = 0; question < 5; question++)
+				{
+					game.PutOptionInSlotAndCheckIsCorrect(game.optionObjectArray[question == 0 ? 0 : 1], game.slot1Object);
+					game.PutOptionInSlotAndCheckIsCorrect(game.optionObjectArray[question == 0 ? 1 : 0], game.slot2Object);
+					game.OnClickSubmitButton();
+					EngineLoop.Run(question == 0 ? 8f : 6f);
+					Assert.True((question == 0 ? game.pFeedbackObject : game.nFeedbackObject).activeSelf);
+					EngineLoop.Run(question == 0 ? 5f : 7f);
+				}
+				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
+				Assert.Contains("\"correct\":1", OwnManagerGames.PostedResult(server, 237));
+				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
+			}
+		}
+	}
+}

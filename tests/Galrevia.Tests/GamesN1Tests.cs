@@ -1,0 +1,379 @@
+using System.Linq;
+using Galrevia.Tests.Support;
+using UnityEngine;
+using Xunit;
+
+namespace Galrevia.Tests
+{
+	/// <summary>
+	/// Group N1: games on the frame played in normal mode through their own input handlers, one right answer and one
+	/// wrong, then to the end and the result page.
+	/// </summary>
+	[Collection("engine")]
+	public class GamesN1Tests
+	{
+		public GamesN1Tests()
+		{
+			Scene.Fresh();
+		}
+
+		[Fact]
+		public void P273_FractionPowerLinesAddUpToTheProduct()
+		{
+			GameManager_P273 game = GamesN1.Start<GameManager_P273>();
+			for (int i = 0; i < 4; i++)
+				game.increasecount(game.q1countlabel, game.powerline1);
+			GamesN1.Answer(game, true, game.SubmitAnswer);
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Answer(game, false, game.SubmitAnswer);
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Finish(game, game.SubmitAnswer);
+		}
+
+		[Fact]
+		public void P222_DecimalRoundedByItsDigitWheels()
+		{
+			using (GamesN1.Serve("222", GamesN1.Questions("220.0001", "220.0000", "215.3201", "220.0000", "215.3201", "220.0000", "215.3201", "220.0000", "215.3201", "220.0000")))
+			{
+				GameManager_P222 game = GamesN1.Start<GameManager_P222>(true);
+				game.decrease(game.tenthousandths);
+				GamesN1.Answer(game, true, game.SubmitAnswer);
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, game.SubmitAnswer);
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, game.SubmitAnswer);
+			}
+		}
+
+		[Fact]
+		public void P198_NumberRoundedToTensByItsDigitButtons()
+		{
+			using (GamesN1.Serve("198", GamesN1.Questions("21", "20", "16", "20", "34", "30", "45", "50", "57", "60")))
+			{
+				GameManager_P198 game = GamesN1.Start<GameManager_P198>(true);
+				game.decreasenumber(game.ones);
+				GamesN1.Answer(game, true, game.SubmitAnswer);
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, game.SubmitAnswer);
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, game.SubmitAnswer);
+			}
+		}
+
+		[Fact]
+		public void P256_ComparisonShotAtTheMonster()
+		{
+			GameManager_P256 game = GamesN1.Start<GameManager_P256>();
+			GamesN1.Answer(game, true, () => game.Answering("<"));
+			Assert.Equal("1000", game.myscore.text);
+			GamesN1.Answer(game, false, () => game.Answering("<"));
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Finish(game, () => game.Answering("="));
+		}
+	
+		[Fact]
+		public void P18New_UfoDraggedToTheNumberOnTheRuler()
+		{
+			GameManager_P18_New game = GamesN1.Start<GameManager_P18_New>();
+			Transform ufo = Scene.Get<P18_UFO>(game, "ufo").transform;
+			EngineLoop.Run(3f);
+			ufo.position = new Vector3(690f, 0f, 0f);
+			GamesN1.Answer(game, true, game.CallToSubmitAnswer);
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			ufo.position = new Vector3(690f, 0f, 0f);
+			GamesN1.Answer(game, false, game.CallToSubmitAnswer);
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Finish(game, () => { EngineLoop.Run(3f); game.CallToSubmitAnswer(); });
+		}
+	
+		[Fact]
+		public void NewGameAlt_TemplateJudgesItsEmptyInputAgainstTheAnswer()
+		{
+			using (GamesN1.Serve("0", "[{\"id\":\"1\",\"question\":\"1 + 0\",\"answer\":\"\"}," + GamesN1.Questions("1 + 0", "1", "2 + 0", "2", "3 + 0", "3", "4 + 0", "4").Substring(1)))
+			{
+				GameManager_NewGameAlt game = GamesN1.Start<GameManager_NewGameAlt>(true);
+				GamesN1.Answer(game, true, game.TapButtonSubmit);
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, game.TapButtonSubmit);
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, game.TapButtonSubmit);
+			}
+		}
+	
+		static void Drop(MonoBehaviour dragged, float x, float y)
+		{
+			dragged.SendMessage("OnPress", true);
+			dragged.transform.localPosition = new Vector3(x, y, 0f);
+			dragged.SendMessage("OnPress", false);
+		}
+
+		[Fact]
+		public void P197_MissingStepsOfTheNumberPatternDraggedIn()
+		{
+			string step = GamesN1.Question("id", "1", "question", "5", "question_option_1", "5", "question_option_2", "10", "question_option_3", "15", "question_option_4", "20", "question_option_5", "25");
+			using (GamesN1.Serve("197", "[" + string.Join(",", step, step, step, step, step) + "]"))
+			{
+				GameManager_P197 game = GamesN1.Start<GameManager_P197>(true);
+				GameP197_Drag[] drags = { game.drag1, game.drag2, game.drag3, game.drag4 };
+				GameP197_Drag fifteen = System.Array.Find(drags, d => d.childlabel.text == "15");
+				GameP197_Drag twentyFive = System.Array.Find(drags, d => d.childlabel.text == "25");
+				GamesN1.Answer(game, true, () => { Drop(fifteen, 0f, 1000f); Drop(twentyFive, 0f, 700f); });
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				fifteen = System.Array.Find(drags, d => d.childlabel.text == "15");
+				twentyFive = System.Array.Find(drags, d => d.childlabel.text == "25");
+				GamesN1.Answer(game, false, () => { Drop(twentyFive, 0f, 1000f); Drop(fifteen, 0f, 700f); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () =>
+				{
+					EngineLoop.Run(2f);
+					Drop(System.Array.Find(drags, d => d.childlabel.text == "25"), 0f, 1000f);
+					Drop(System.Array.Find(drags, d => d.childlabel.text == "15"), 0f, 700f);
+				});
+			}
+		}
+	
+		[Fact]
+		public void DatalienMissionV2_RopeLengthSetByTheArrowsAndSubmitted()
+		{
+			GameManager_DatalienMissionV2 game = GamesN1.Start<GameManager_DatalienMissionV2>();
+			EngineLoop.Run(1.5f);
+			GamesN1.Answer(game, true, () => { game.TapOnRight(); EngineLoop.RunFrames(2); game.TapButtonSubmit(); });
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Answer(game, false, () => { game.TapOnRight(); EngineLoop.RunFrames(2); game.TapOnRight(); EngineLoop.RunFrames(2); game.TapButtonSubmit(); });
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Finish(game, () => { EngineLoop.Run(1.5f); game.TapOnRight(); EngineLoop.RunFrames(2); game.TapOnRight(); EngineLoop.RunFrames(2); game.TapButtonSubmit(); });
+		}
+	
+		[Fact]
+		public void DatalienMissionV3_RopeLengthSetByTheArrowsAndSubmitted()
+		{
+			GameManager_DatalienMissionV3 game = GamesN1.Start<GameManager_DatalienMissionV3>();
+			EngineLoop.Run(1.5f);
+			GamesN1.Answer(game, true, () => { game.TapOnRight(); EngineLoop.RunFrames(2); game.TapButtonSubmit(); });
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Answer(game, false, () => { game.TapOnRight(); EngineLoop.RunFrames(2); game.TapOnRight(); EngineLoop.RunFrames(2); game.TapButtonSubmit(); });
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Finish(game, () => { EngineLoop.Run(1.5f); game.TapOnRight(); EngineLoop.RunFrames(2); game.TapOnRight(); EngineLoop.RunFrames(2); game.TapButtonSubmit(); });
+		}
+
+		[Fact]
+		public void Example_UfoPlacedOnTheNumberLine()
+		{
+			GameManager_Example game = GamesN1.Start<GameManager_Example>();
+			MoveMarker(game, 7);
+			GamesN1.Answer(game, true, game.SubmitAnswer);
+			Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+			Assert.Equal("2 from 0", game.lblQuestion.GetComponent<UILabel>().text);
+			MoveMarker(game, 3);
+			GamesN1.Answer(game, false, game.SubmitAnswer);
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Finish(game, () => { MoveMarker(game, 1); game.SubmitAnswer(); });
+		}
+
+		/// <summary>Drags the marker to about the given step and lets go (the drag's release snaps it).</summary>
+		static void MoveMarker(GameManager_Example game, int step)
+		{
+			EngineLoop.Run(0.5f);
+			game.distancePoint.transform.localPosition = new Vector3(step * 80f + 10f, 0f, 0f);
+			game.adjustUFO();
+			EngineLoop.Run(0.5f);
+		}
+	
+		[Fact]
+		public void FriendlyMuncher_FruitsEatenMultiplyTheNumber()
+		{
+			GameManager_FriendlyMuncher game = GamesN1.Start<GameManager_FriendlyMuncher>();
+			GamesN1.Answer(game, true, () => EatAndSubmit(game, true));
+			Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+			GamesN1.Answer(game, false, () => EatAndSubmit(game, false));
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Finish(game, () => EatAndSubmit(game, false));
+		}
+
+		/// <summary>Taps the two fruits whose multipliers make the answer (or only the first fruit), then submit.</summary>
+		static void EatAndSubmit(GameManager_FriendlyMuncher game, bool right)
+		{
+			EngineLoop.Run(1.5f);
+			int number = int.Parse(game.objectCharacterPlayerLabel.text), answer = int.Parse(game.objectCharacterAnswerLabel.text);
+			System.Action[] taps = { game.TapFood1, game.TapFood2, game.TapFood3, game.TapFood4 };
+			if (!right)
+				Eat(taps[0]);
+			for (int i = 0; i < 4 && right; i++)
+				for (int j = i + 1; j < 4 && right; j++)
+					if (number * Multiplier(game, i) * Multiplier(game, j) == answer)
+					{
+						Eat(taps[i]);
+						Eat(taps[j]);
+						right = false;
+					}
+			game.TapButtonSubmit();
+		}
+
+		static int Multiplier(GameManager_FriendlyMuncher game, int food) => int.Parse(game.objectFoodLabel[food].text.Substring(1));
+
+		static void Eat(System.Action tap)
+		{
+			tap();
+			EngineLoop.Run(2f);
+		}
+	
+		[Fact]
+		public void JunkConverterV2_LengthConvertedOnTheDigitKnobs()
+		{
+			string metres = GamesN1.Question("id", "1", "question", "300", "question_unit", "m", "answer_1", "3", "answer_1_unit", "m", "answer_2", "0", "answer_2_unit", "cm");
+			using (GamesN1.Serve("0", "[" + string.Join(",", metres, metres, metres, metres, metres) + "]"))
+			{
+				GameManager_JunkConverterV2 game = GamesN1.Start<GameManager_JunkConverterV2>(true);
+				AnswerKnob_JunkRecycler ones = game.listAnswerKnob[3];
+				GamesN1.Answer(game, true, () => { TurnKnob(ones, 3); game.TapButtonSubmit(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Answer(game, false, () => { TurnKnob(ones, 4); game.TapButtonSubmit(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { TurnKnob(ones, 1); game.TapButtonSubmit(); });
+			}
+		}
+
+		[Fact]
+		public void JunkPlot3_JunkCountedOnTheLinePlot()
+		{
+			string plot = GamesN1.Question("id", "1", "question", "Plot the junk", "plot_point", "1 - 3", "question_object", "1, 1 1/2",
+				"answer_option_1", "1", "answer_option_2", "0", "answer_option_3", "1", "answer_option_4", "0", "answer_option_5", "0");
+			using (GamesN1.Serve("0", "[" + string.Join(",", plot, plot, plot, plot, plot) + "]"))
+			{
+				GameManager_JunkPlot3 game = GamesN1.Start<GameManager_JunkPlot3>(true);
+				GamesN1.Answer(game, true, () => { EngineLoop.Run(1f); game.TapButtonAnswerChange1Up(); game.TapButtonAnswerChange3Up(); game.TapButtonSubmit(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Answer(game, false, () => { EngineLoop.Run(1f); game.TapButtonAnswerChange1Up(); game.TapButtonSubmit(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { EngineLoop.Run(1f); game.TapButtonAnswerChange2Up(); game.TapButtonSubmit(); });
+			}
+		}
+
+		[Fact]
+		public void JunkPlot2_WholeLengthsCountedOnTheLinePlot()
+		{
+			string plot = GamesN1.Question("id", "1", "question", "Plot the junk", "plot_point", "1 - 5", "question_object", "2, 2, 4",
+				"answer_option_1", "0", "answer_option_2", "2", "answer_option_3", "0", "answer_option_4", "1", "answer_option_5", "0");
+			using (GamesN1.Serve("0", "[" + string.Join(",", plot, plot, plot, plot, plot) + "]"))
+			{
+				GameManager_JunkPlot2 game = GamesN1.Start<GameManager_JunkPlot2>(true);
+				GamesN1.Answer(game, true, () =>
+				{
+					EngineLoop.Run(1f);
+					game.TapButtonAnswerChange2Up();
+					game.TapButtonAnswerChange2Up();
+					game.TapButtonAnswerChange4Up();
+					game.TapButtonSubmit();
+				});
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Answer(game, false, () => { EngineLoop.Run(1f); game.TapButtonAnswerChange2Up(); game.TapButtonSubmit(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { EngineLoop.Run(1f); game.TapButtonAnswerChange1Up(); game.TapButtonSubmit(); });
+			}
+		}
+
+		[Fact]
+		public void JunkPlot_LengthsCountedOnTheLinePlot()
+		{
+			string plot = GamesN1.Question("id", "1", "question", "Plot the junk", "plot_point", "1-5", "question_object", "3,3,5",
+				"answer_option_1", "0", "answer_option_2", "0", "answer_option_3", "2", "answer_option_4", "0", "answer_option_5", "1");
+			using (GamesN1.Serve("0", "[" + string.Join(",", plot, plot, plot, plot, plot) + "]"))
+			{
+				GameManager_JunkPlot game = GamesN1.Start<GameManager_JunkPlot>(true);
+				GamesN1.Answer(game, true, () =>
+				{
+					EngineLoop.Run(1f);
+					game.TapButtonAnswerChange3Up();
+					game.TapButtonAnswerChange3Up();
+					game.TapButtonAnswerChange5Up();
+					game.TapButtonSubmit();
+				});
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Answer(game, false, () => { EngineLoop.Run(1f); game.TapButtonAnswerChange5Up(); game.TapButtonSubmit(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { EngineLoop.Run(1f); game.TapButtonAnswerChange1Up(); game.TapButtonSubmit(); });
+			}
+		}
+
+		[Fact]
+		public void JunkEstimatorV2_JunkOfTheGivenLengthPicked()
+		{
+			string estimate = GamesN1.Question("id", "1", "question", "Which junk is 6 units long?", "answer", "6", "answer_option", "3");
+			using (GamesN1.Serve("0", "[" + string.Join(",", estimate, estimate, estimate, estimate, estimate) + "]"))
+			{
+				GameManager_JunkEstimatorV2 game = GamesN1.Start<GameManager_JunkEstimatorV2>(true);
+				System.Action[] objects = { game.TapObject1, game.TapObject2, game.TapObject3, game.TapObject4 };
+				int Marked() => System.Array.FindIndex(game.spriteAnswerDisplayJunkArrow, arrow => arrow.gameObject.activeSelf);
+				GamesN1.Answer(game, true, () => { EngineLoop.Run(1.5f); objects[Marked()](); EngineLoop.RunFrames(2); game.TapButtonSubmit(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Answer(game, false, () => { EngineLoop.Run(1.5f); objects[(Marked() + 1) % 3](); EngineLoop.RunFrames(2); game.TapButtonSubmit(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { EngineLoop.Run(1.5f); objects[(Marked() + 1) % 3](); EngineLoop.RunFrames(2); game.TapButtonSubmit(); });
+			}
+		}
+
+		[Fact]
+		public void JunkDifferenceV2_TwoLengthsMeasuredOnTheDials()
+		{
+			string measure = GamesN1.Question("id", "1", "question", "Measure both", "question_unit", "cm", "answer_1", "3", "answer_1_unit", "cm", "answer_2", "2", "answer_2_unit", "cm");
+			using (GamesN1.Serve("0", "[" + string.Join(",", measure, measure, measure, measure, measure) + "]"))
+			{
+				GameManager_JunkDifferenceV2 game = GamesN1.Start<GameManager_JunkDifferenceV2>(true);
+				System.Action<int, int> dial = (first, second) =>
+				{
+					TurnKnobTo(game.listAnswerKnob[0], game.labelCurrentAnswer1, first);
+					TurnKnobTo(game.listAnswerKnob[1], game.labelCurrentAnswer2, second);
+					game.TapButtonSubmit();
+				};
+				GamesN1.Answer(game, true, () => dial(3, 2));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Answer(game, false, () => dial(2, 2));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => dial(1, 1));
+			}
+		}
+
+		[Fact]
+		public void AirlineLuggage_ContainerWithTheSumDroppedOnTheBelt()
+		{
+			GameManager_AirlineLuggage game = GamesN1.Start<GameManager_AirlineLuggage>();
+			GamesN1.Answer(game, true, () => DropContainer(game, true));
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Answer(game, false, () => DropContainer(game, false));
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Finish(game, () => DropContainer(game, false));
+		}
+
+		/// <summary>Drags the container showing the answer (or another) onto the belt's empty one and lets go.</summary>
+		static void DropContainer(GameManager_AirlineLuggage game, bool right)
+		{
+			EngineLoop.Run(4f);
+			int sum = int.Parse(game.objectContainerLabel[4].text) + (game.objectSignLabel[0].text == "+" ? 1 : -1) * int.Parse(game.objectContainerLabel[5].text);
+			int pick = System.Array.FindIndex(game.objectContainerLabel, 0, 4, label => (label.text == sum.ToString()) == right);
+			game.DragOn();
+			game.objectContainer[pick].transform.localPosition = game.objectContainer[4].transform.localPosition;
+			game.DragOff();
+		}
+
+		/// <summary>Turns a knob up until its label shows the value.</summary>
+		static void TurnKnobTo(AnswerKnob_JunkRecycler knob, UILabel label, int value)
+		{
+			EngineLoop.Run(1f);
+			for (int i = 0; i < 50 && label.text != value.ToString(); i++)
+			{
+				knob.draggableBox.transform.localPosition = new Vector3(12f, 0f, 0f);
+				EngineLoop.RunFrames(3);
+			}
+		}
+
+		/// <summary>Drags a knob one notch up at a time.</summary>
+		static void TurnKnob(AnswerKnob_JunkRecycler knob, int notches)
+		{
+			for (int i = 0; i < notches; i++)
+			{
+				knob.draggableBox.transform.localPosition = new Vector3(15f, 0f, 0f);
+				EngineLoop.RunFrames(3);
+			}
+		}
+	}
+}
