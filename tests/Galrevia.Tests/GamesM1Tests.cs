@@ -416,5 +416,39 @@ namespace Galrevia.Tests
 				M1Games.ResultPageShows("24972", "80%");
 			}
 		}
+	
+		[Fact]
+		public void ShapeCollectorJudgesTrueOrFalseOnTheScannedShape()
+		{
+			string questions = "[" + string.Join(",", Enumerable.Range(1, 5).Select(id => "{\"id\":\"" + id + "\",\"question\":\"It has 4 sides\",\"question_type\":\"A\",\"question_object_1\":\"1\",\"question_object_2\":\"0\",\"answer\":\"TRUE\"}")) + "]";
+			using (LocalServer server = M1Games.Serve("111", questions))
+			{
+				GameManager_CorrectCollector1 game = M1Games.Open<GameManager_CorrectCollector1>(false);
+				game.list_AmberQuestionSprite.Add(new Sprite());
+				game.float_TimerDuration = 60f;
+				M1Games.Hidden(new[] { game.panel_Results });
+				Assert.True(EngineLoop.RunUntil(() => game.panel_TutorialConfirm.activeSelf, 10f));
+				game.Panel_ToGame();
+				EngineLoop.Run(1f);
+				Assert.Equal("It has 4 sides", game.label_Question.GetComponent<UILabel>().text);
+				game.Answer_True();
+				EngineLoop.RunFrames(1);
+				Assert.True(game.object_CardCorrect.activeSelf);
+				Assert.True(EngineLoop.RunUntil(() => game.label_UserScore.GetComponent<UILabel>().text == "1000", 5f));
+				EngineLoop.Run(2f);
+				game.Answer_False();
+				EngineLoop.RunFrames(1);
+				Assert.True(game.object_CardWrong.activeSelf);
+				for (int question = 3; question <= 5; question++)
+				{
+					EngineLoop.Run(4f);
+					game.Answer_True();
+				}
+				string result = M1Games.PostedResult(server, "111", 10f);
+				Assert.Contains("\"answer\":\"FALSE\",\"correct\":\"0\"", result);
+				Assert.Equal("4000", game.label_UserScore.GetComponent<UILabel>().text);
+				M1Games.ResultPageShows("24293", "80%");
+			}
+		}
 	}
 }
