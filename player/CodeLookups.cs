@@ -234,7 +234,34 @@ namespace Galrevia.Player
 			typeof(GameManager_DatalienSpy), typeof(GameManager_JunkConverter), typeof(GameManager_JunkRecycler), typeof(GameManager_JunkUniter),
 			typeof(GameManager_KPlanet1), typeof(GameManager_NewGame), typeof(GameManager_Seperator), typeof(GameManager_StandardAlgorithm),
 			typeof(GameManager_TellingTime), typeof(GameMangerP197), typeof(MultiSelector_GameManager),
-		}.All(game => AddScene(game, Furnish));
+		}.All(game => AddScene(game, Furnish))
+			&& AddScene(typeof(GameManagerP10_Bridge), bridge =>
+			{
+				Furnish(bridge);
+				TutorialAnimation(((GameManagerP10_Bridge)bridge).tutorialAnimationRef);
+			});
+
+		/// <summary>
+		/// The tutorial animation's prefab, the one child of a GameTutorialAnimation: the objects at the paths it
+		/// finds (animator, mode label, next, replay and exit buttons).
+		/// </summary>
+		static void TutorialAnimation(GameTutorialAnimation tutorial)
+		{
+			// The objects its fields point at are elsewhere in the scene, not under it.
+			while (tutorial.transform.childCount > 0)
+				tutorial.transform.GetChild(0).SetParent(tutorial.transform.parent, false);
+			Transform root = Child("TutorialAnimation", tutorial.transform);
+			foreach (string field in new[] { "tutorialAnimatorPath", "tutorialModeLabelPath", "nextButtonPath", "replayButtonPath", "exitButtonPath" })
+			{
+				Transform part = root;
+				foreach (string name in ((string)typeof(GameTutorialAnimation).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(tutorial)).Split('/'))
+					part = part.Find(name) ?? Child(name, part);
+				if (field == "tutorialAnimatorPath")
+					part.gameObject.AddComponent<Animator>();
+				if (field == "tutorialModeLabelPath")
+					part.gameObject.AddComponent<UILabel>();
+			}
+		}
 
 		/// <summary>Gives the scene what the owner's code looks up (CodeLookups): the components it asks of the
 		/// objects its fields hold, and the objects it finds by name or tag, with theirs.</summary>

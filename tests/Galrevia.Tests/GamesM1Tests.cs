@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Galrevia.Player;
 using Galrevia.Tests.Support;
 using UnityEngine;
 using Xunit;
@@ -448,6 +449,51 @@ namespace Galrevia.Tests
 				Assert.Contains("\"answer\":\"FALSE\",\"correct\":\"0\"", result);
 				Assert.Equal("4000", game.label_UserScore.GetComponent<UILabel>().text);
 				M1Games.ResultPageShows("24293", "80%");
+			}
+		}
+	
+		[Fact]
+		public void TapTenAfterItsTutorialAnimationCountsTheCollectedCellsAgainstTheNumberAsked()
+		{
+			string questions = "[" + string.Join(",", Enumerable.Range(1, 5).Select(id => "{\"id\":\"" + id + "\",\"question\":\"Make 23\",\"option_generate\":\"1\",\"option_type\":\"ten\",\"answer\":23}")) + "]";
+			using (LocalServer server = M1Games.Serve("10", questions))
+			{
+				GameManagerP10 game = M1Games.Open<GameManagerP10>(false, 0f);
+				game.gameObject.tag = "GameManager";
+				GameObject cell = new GameObject("Cell");
+				cell.AddComponent<Rigidbody>();
+				cell.AddComponent<SphereCollider>();
+				cell.AddComponent<P10CellController>();
+				M1Games.Size(game, 10, "scoreOne", "scoreTen", "scoreHund");
+				GameManagerP10_Bridge bridge = (GameManagerP10_Bridge)SceneBuilder.Create(typeof(GameManagerP10_Bridge), null, null, new List<Component> { game });
+				M1Games.Loaded(game.panelLoading);
+				Assert.True(game.panel_TutorialConfirm.activeSelf);
+				bridge.ShowTutorialAnimation();
+				Assert.False(game.panel_TutorialConfirm.activeSelf);
+				bridge.tutorialAnimationRef.ClickToNextStep();
+				bridge.tutorialAnimationRef.ClickToExitTutorial();
+				Assert.Equal("Make 23", M1Games.Text(game.lblQuestion));
+				void Collect(params int[] points)
+				{
+					foreach (int point in points)
+						game.collectedPoint(point);
+					game.submit();
+				}
+				Collect(10, 10, 1, 1, 1);
+				Assert.Equal(new[] { "0", "2", "3" }, new[] { game.lblHundred, game.lblTen, game.lblOne }.Select(M1Games.Text));
+				Assert.True(game.correctCard.activeSelf);
+				Assert.True(EngineLoop.RunUntil(() => M1Games.Text(game.lblUserScore) == "1000", 5f));
+				EngineLoop.Run(1f);
+				Collect(10, 10, 10);
+				Assert.True(game.wrongCard.activeSelf);
+				for (int question = 3; question <= 5; question++)
+				{
+					EngineLoop.Run(4f);
+					Collect(10, 10, 3);
+				}
+				string result = M1Games.PostedResult(server, "10", 10f);
+				Assert.Contains("\"answer\":\"30\",\"correct\":\"0\"", result);
+				M1Games.ResultPageShows("23618", "80%");
 			}
 		}
 	}
