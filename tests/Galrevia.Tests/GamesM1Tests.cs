@@ -496,5 +496,50 @@ namespace Galrevia.Tests
 				M1Games.ResultPageShows("23618", "80%");
 			}
 		}
+	
+		[Fact]
+		public void JunkConverterTakesTheConvertedLengthDialledDigitByDigit()
+		{
+			string questions = "[" + string.Join(",", Enumerable.Range(1, 5).Select(id => "{\"id\":" + id + ",\"question_unit\":\"m\",\"answer_1\":\"300\",\"answer_1_unit\":\"cm\",\"answer_2\":\"\",\"answer_2_unit\":\"\"}")) + "]";
+			using (LocalServer server = M1Games.Serve("230", questions))
+			{
+				GameManager_JunkConverter game = M1Games.Open<GameManager_JunkConverter>(false);
+				M1Games.Size(game, 4, "listSpriteJunk", "spriteResultCorrect");
+				foreach (AnswerKnob_JunkRecycler knob in game.listAnswerKnob)
+					knob.dragRequirementToSwitch = 100f;
+				M1Games.Loaded(game.panelLoading);
+				M1Games.Hidden(game.objectTutorialStep.Concat(game.panelFeedback));
+				void Dial(params int[] digits)
+				{
+					Assert.True(EngineLoop.RunUntil(() => game.spriteMeasureJunk.gameObject.activeSelf && game.labelCurrentValue[3].text == "0", 10f));
+					for (int knob = 0; knob < 4; knob++)
+						for (int turn = 0; turn < digits[knob]; turn++)
+						{
+							game.listAnswerKnob[knob].draggableBox.transform.localPosition = new Vector3(150f, 0f, 0f);
+							EngineLoop.RunFrames(2);
+						}
+					Assert.Equal(digits.Select(digit => digit.ToString()), game.labelCurrentValue.Select(label => label.text));
+					game.TapSubmit();
+				}
+				game.TutorialYes();
+				Dial(0, 0, 2, 4);
+				Assert.True(EngineLoop.RunUntil(() => game.objectTutorialStep[1].activeSelf, 10f));
+				game.TapSubmit();
+
+				Dial(0, 3, 0, 0);
+				Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[0].activeSelf, 10f));
+				Assert.Equal("3 m", game.labelCurrentQuestion.text);
+				Dial(0, 5, 2, 0);
+				Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[1].activeSelf, 10f));
+				for (int question = 3; question <= 5; question++)
+				{
+					Dial(0, 3, 0, 0);
+					Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[0].activeSelf, 10f));
+				}
+				string result = M1Games.PostedResult(server, "230", 10f);
+				Assert.Contains("\"answer\":\"520 cm\",\"correct\":\"0\"", result);
+				M1Games.ResultPageShows("24906", "80%");
+			}
+		}
 	}
 }
