@@ -541,5 +541,45 @@ namespace Galrevia.Tests
 				M1Games.ResultPageShows("24906", "80%");
 			}
 		}
+	
+		[Fact]
+		public void JunkUniterTakesBothLengthsDialledOnItsKnobs()
+		{
+			string questions = "[" + string.Join(",", Enumerable.Range(1, 6).Select(id => "{\"id\":" + id + ",\"question\":\"How long?\",\"answer_1\":\"3\",\"answer_1_unit\":\"ft\",\"answer_2\":\"4\",\"answer_2_unit\":\"in\"}")) + "]";
+			using (LocalServer server = M1Games.Serve("240", questions))
+			{
+				GameManager_JunkUniter game = M1Games.Open<GameManager_JunkUniter>(false);
+				M1Games.Size(game, 4, "spriteMeasureJunk", "spriteResultCorrect");
+				foreach (AnswerKnob_JunkRecycler knob in game.listAnswerKnob)
+					knob.dragRequirementToSwitch = 100f;
+				M1Games.Loaded(game.panelLoading);
+				M1Games.Hidden(game.objectTutorialStep.Concat(game.panelFeedback));
+				void Dial(int first, int second)
+				{
+					Assert.True(EngineLoop.RunUntil(() => game.objectCurrentQuestionWindow.activeSelf && game.labelCurrentAnswer1.text == "0", 10f));
+					for (int knob = 0; knob < 2; knob++)
+						for (int turn = 0; turn < (knob == 0 ? first : second); turn++)
+						{
+							game.listAnswerKnob[knob].draggableBox.transform.localPosition = new Vector3(101f, 0f, 0f);
+							EngineLoop.RunFrames(2);
+						}
+					Assert.Equal(new[] { first.ToString(), second.ToString() }, new[] { game.labelCurrentAnswer1.text, game.labelCurrentAnswer2.text });
+					game.TapSubmit();
+				}
+				game.TutorialNo();
+				Dial(3, 4);
+				Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[0].activeSelf, 10f));
+				Dial(4, 3);
+				Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[1].activeSelf, 10f));
+				for (int question = 3; question <= 5; question++)
+				{
+					Dial(3, 4);
+					Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[0].activeSelf, 10f));
+				}
+				string result = M1Games.PostedResult(server, "240", 10f);
+				Assert.Contains("\"answer\":\"4 ft + 3 in\",\"correct\":\"0\"", result);
+				M1Games.ResultPageShows("24879", "80%");
+			}
+		}
 	}
 }
