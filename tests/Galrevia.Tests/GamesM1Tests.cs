@@ -581,5 +581,42 @@ namespace Galrevia.Tests
 				M1Games.ResultPageShows("24879", "80%");
 			}
 		}
+	
+		[Fact]
+		public void JunkRecyclerTakesTheMeasuredLengthSetWithItsButtons()
+		{
+			string questions = "[" + string.Join(",", Enumerable.Range(1, 5).Select(id => "{\"id\":" + id + ",\"question\":\"How long is the junk?\",\"answer\":\"5\",\"question_unit\":\"in\"}")) + "]";
+			using (LocalServer server = M1Games.Serve("219", questions))
+			{
+				GameManager_JunkRecycler game = M1Games.Open<GameManager_JunkRecycler>(false);
+				M1Games.Size(game, 2, "spriteMeasureJunkSmall", "spriteMeasureJunkMedium", "spriteMeasureJunkLarge", "spriteResultCorrectSmall", "spriteResultCorrectLarge");
+				M1Games.Loaded(game.panelLoading);
+				M1Games.Hidden(game.objectTutorialStep.Concat(game.panelFeedback));
+				void Measure(int length)
+				{
+					Assert.True(EngineLoop.RunUntil(() => game.objectCurrentQuestionWindow.activeSelf, 10f));
+					for (int tap = 0; tap < length; tap++)
+					{
+						game.TapValueUp();
+						EngineLoop.RunFrames(1);
+					}
+					game.TapSubmit();
+					EngineLoop.RunFrames(1);
+				}
+				game.TutorialNo();
+				Measure(5);
+				Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[0].activeSelf, 10f));
+				Measure(4);
+				Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[1].activeSelf, 10f));
+				for (int question = 3; question <= 5; question++)
+				{
+					Measure(5);
+					Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[0].activeSelf, 10f));
+				}
+				string result = M1Games.PostedResult(server, "219", 10f);
+				Assert.Contains("\"correct\":\"0\"", result);
+				M1Games.ResultPageShows("24948", "80%");
+			}
+		}
 	}
 }
