@@ -9,9 +9,10 @@ namespace Galrevia.Player
 {
 	/// <summary>
 	/// What a controller's own code looks up in its scene, read from its compiled methods (and their coroutines and
-	/// lambdas): the component it asks of an object a field holds (<c>field.GetComponent&lt;T&gt;()</c>, also through
-	/// <c>.gameObject</c>), and the objects it finds by name or tag (<c>GameObject.Find("…")</c>, <c>FindWithTag</c>),
-	/// with the component it asks of them. The scene builder gives the scene those, as the scene file holds them.
+	/// lambdas): the component it asks of its own object, of an object a field holds (also through .gameObject,
+	/// .transform, a child by index or each element of an array or list), and of the objects it finds by name or tag;
+	/// the length an array or list must have where the code reads it at a fixed index. The scene builder gives the
+	/// scenes of the games of group M1 (their own managers) those, as their scene files hold them.
 	/// </summary>
 	public static class CodeLookups
 	{
