@@ -83,6 +83,7 @@ namespace Galrevia.Player
 			int? number = null;     // the constant pushed after it
 			Dictionary<int, Lookup> locals = new Dictionary<int, Lookup>();
 			Lookup array = null;    // an array field loaded just before, whose element an ldelem may take
+			Dictionary<int, Lookup> arrays = new Dictionary<int, Lookup>();
 			int sinceArray = 0;
 			int? constant = null;   // the value the last instruction pushed, if it was a constant
 			for (int i = 0; i < il.Length; )
@@ -103,9 +104,19 @@ namespace Galrevia.Player
 						found.Add(new Lookup { Field = array.Field, Elements = true, Length = constant.Value + 1 });
 				}
 				else if (local >= 0 && code.Name.StartsWith("stloc"))
+				{
 					locals[local] = source;
+					arrays[local] = sinceArray == 1 ? array : null;   // a foreach keeps the array in a local
+				}
 				else if (local >= 0)
+				{
 					locals.TryGetValue(local, out next);
+					if (arrays.TryGetValue(local, out Lookup kept) && kept != null)
+					{
+						array = kept;
+						sinceArray = 0;
+					}
+				}
 				else if (code.Name.StartsWith("ldc.i4") && source != null)
 				{
 					pushed = code == OpCodes.Ldc_I4_S ? (sbyte)il[i] : code == OpCodes.Ldc_I4 ? token : code == OpCodes.Ldc_I4_M1 ? -1 : code.Name[7] - '0';

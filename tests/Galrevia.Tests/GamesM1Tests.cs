@@ -618,5 +618,42 @@ namespace Galrevia.Tests
 				M1Games.ResultPageShows("24948", "80%");
 			}
 		}
+	
+		[Fact]
+		public void GearComparisonTakesTheSymbolGearDroppedInTheSlot()
+		{
+			string question = "{\"id\":\"4\",\"questions\":{\"left_question_1\":\"7\",\"left_question_2\":\"\",\"left_question_3\":\"\",\"right_question_1\":\"5\",\"right_question_2\":\"\",\"right_question_3\":\"\"},\"answers\":{\"answer\":\">\"}}";
+			using (LocalServer server = M1Games.Serve("7", "[" + string.Join(",", Enumerable.Repeat(question, 10)) + "]"))
+			{
+				GameManagerP07 game = M1Games.Open<GameManagerP07>(false);
+				M1Games.Size(game, 3, "btnP07Arr", "lblSymbols");
+				string[] gears = { "btnMore", "btnEqual", "btnLess" };
+				for (int gear = 0; gear < 3; gear++)
+					game.btnP07Arr[gear].name = gears[gear];
+				while (game.userAnswerSlot.transform.childCount > 0)
+					Object.DestroyImmediate(game.userAnswerSlot.transform.GetChild(0).gameObject);
+				Assert.True(EngineLoop.RunUntil(() => game.panel_TutorialConfirm.activeSelf && !game.panelLoading.activeSelf, 10f));
+				game.Panel_ToGame();
+				void Drop(string gear)
+				{
+					Assert.True(EngineLoop.RunUntil(() => Scene.Get<bool>(game, "isNextQuestionReady"), 15f));
+					game.btnP07Arr[System.Array.IndexOf(gears, gear)].transform.SetParent(game.userAnswerSlot.transform, false);
+					game.checkResult();
+				}
+				Drop("btnMore");
+				Assert.True(EngineLoop.RunUntil(() => game.correctCard.activeSelf, 10f));
+				Assert.Equal("7", M1Games.Text(game.lblLeft1));
+				Drop("btnLess");
+				Assert.True(EngineLoop.RunUntil(() => game.wrongCard.activeSelf, 15f));
+				for (int round = 3; round <= 10; round++)
+				{
+					Drop("btnMore");
+					Assert.True(EngineLoop.RunUntil(() => game.correctCard.activeSelf, 15f));
+				}
+				string result = M1Games.PostedResult(server, "7", 15f);
+				Assert.Contains("\"answer\":\"<\",\"correct\":\"0\"", result);
+				M1Games.ResultPageShows("22528", "90%");
+			}
+		}
 	}
 }
