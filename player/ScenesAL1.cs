@@ -76,6 +76,24 @@ namespace Galrevia.Player
 				Child("animator", game.gate.transform).gameObject.AddComponent<Animator>();
 				Child("label", Child("answer", game.correctAnsDisplay.animStuff_Parent)).gameObject.AddComponent<UILabel>();
 			})
+			&& AddScene(typeof(GameManager_P226_AL), component =>
+			{
+				// Four answer tablets, the animated figures and gate, and the correct-answer label.
+				GameManager_P226_AL game = (GameManager_P226_AL)component;
+				for (int i = 0; i < 4; i++)
+				{
+					Transform tablet = Child("tablet" + i, game.tablet_Parent.transform);
+					tablet.gameObject.AddComponent<SpaceDoor_Tablet_AL>();
+					tablet.gameObject.AddComponent<Animator>();
+					Transform label = Child("label", tablet);
+					label.gameObject.AddComponent<UILabel>();
+					label.gameObject.AddComponent<TweenScale>();
+				}
+				Child("animator", game.mainChar.transform).gameObject.AddComponent<SpaceDoor_CharAnimEvents_AL>().gameObject.AddComponent<Animator>();
+				Child("animator", game.monster.transform).gameObject.AddComponent<SpaceDoor_MonsterAnimEvents_AL>().gameObject.AddComponent<Animator>();
+				Child("animator", game.gate.transform).gameObject.AddComponent<SpaceDoor_GateAnimEvent_AL>().gameObject.AddComponent<Animator>();
+				Child("label", Child("answer", game.correctAnsDisplay.animStuff_Parent)).gameObject.AddComponent<UILabel>();
+			})
 			&& AddScene(typeof(GameManager_P245_AL), component =>
 			{
 				// The answer node the arm deals (a tappable back, its label), the submission plate's and the correct

@@ -360,5 +360,28 @@ namespace Galrevia.Tests
 			Assert.Equal("4", game.correctAnsDisplay.animStuff_Parent.GetChild(0).GetChild(0).GetComponent<UILabel>().text);
 			AssertGameOver(GamesAL1.RunToEnd(() => TapTablet(game, GamesAL1.Question(game).answer, true)), "Divide using the related multiplication");
 		}
+
+		/// <summary>Taps the door tablet with this number (or any other), then presses submit.</summary>
+		static void TapTablet(GameManager_P226_AL game, string number, bool other = false)
+		{
+			EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
+			Transform tablet = game.tablet_Parent.transform.Cast<Transform>().First(t => (t.GetChild(0).GetComponent<UILabel>().text == number) != other);
+			tablet.GetComponent<SpaceDoor_Tablet_AL>().Tablet_Pressed();
+			EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
+			game.Button_Submit();
+		}
+
+		[Fact]
+		public void P226FindsTheMissingFactorOnTheDoor()
+		{
+			GameManager_P226_AL game = GamesAL1.Open<GameManager_P226_AL>();
+			Assert.Equal("2x?=4", game.q_Label.GetComponent<UILabel>().text);
+			Assert.True(GamesAL1.Answer(() => TapTablet(game, "2")));
+			Assert.Equal("2x?=10", game.q_Label.GetComponent<UILabel>().text);
+			Assert.False(GamesAL1.Answer(() => TapTablet(game, "5", true)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("5", game.correctAnsDisplay.animStuff_Parent.GetChild(0).GetChild(0).GetComponent<UILabel>().text);
+			AssertGameOver(GamesAL1.RunToEnd(() => TapTablet(game, GamesAL1.Question(game).answer, true)), "Find the missing factor in multiplication and division");
+		}
 	}
 }
