@@ -94,6 +94,35 @@ namespace Galrevia.Player
 				Child("animator", game.gate.transform).gameObject.AddComponent<SpaceDoor_GateAnimEvent_AL>().gameObject.AddComponent<Animator>();
 				Child("label", Child("answer", game.correctAnsDisplay.animStuff_Parent)).gameObject.AddComponent<UILabel>();
 			})
+			&& AddScene(typeof(GameManager_P242_AL), component =>
+			{
+				// Five meal buttons on the arm (a face and a hidden side, each with its label) beside the hand
+				// hologram, one door, the spy inside a fading holder, the submit button's face and the correct-answer
+				// window's two labels.
+				GameManager_P242_AL game = (GameManager_P242_AL)component;
+				Transform arm = Child("arm", game.transform);
+				game.answer_Parent.SetParent(arm, false);
+				Transform hologram = Child("hologram", arm);
+				hologram.gameObject.AddComponent<TweenScale>();
+				Child("back", hologram);
+				Child("ui", hologram).gameObject.AddComponent<TweenAlpha>();
+				for (int i = 0; i < 5; i++)
+				{
+					Transform button = Child("meal" + i, game.answer_Parent);
+					button.gameObject.AddComponent<AnswerButton_P242_AL>().gameManager = game;
+					button.gameObject.AddComponent<Animator>();
+					Child("label", Child("face", button)).gameObject.AddComponent<UILabel>();
+					Child("label", Child("hidden", button)).gameObject.AddComponent<UILabel>();
+				}
+				Child("door", Child("door0", game.door_Parent)).gameObject.AddComponent<TweenScale>();
+				Transform spy = Child("spy", game.transform);
+				spy.gameObject.AddComponent<TweenAlpha>();
+				game.spyAnimator.transform.SetParent(spy, false);
+				Child("face", game.button_Submit);
+				Transform answer = Child("answer", game.correctAnsDisplay.animStuff_Parent);
+				Child("label1", answer).gameObject.AddComponent<UILabel>();
+				Child("label2", answer).gameObject.AddComponent<UILabel>();
+			})
 			&& AddScene(typeof(GameManager_P245_AL), component =>
 			{
 				// The answer node the arm deals (a tappable back, its label), the submission plate's and the correct

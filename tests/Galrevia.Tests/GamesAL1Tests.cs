@@ -383,5 +383,28 @@ namespace Galrevia.Tests
 			Assert.Equal("5", game.correctAnsDisplay.animStuff_Parent.GetChild(0).GetChild(0).GetComponent<UILabel>().text);
 			AssertGameOver(GamesAL1.RunToEnd(() => TapTablet(game, GamesAL1.Question(game).answer, true)), "Find the missing factor in multiplication and division");
 		}
+
+		/// <summary>Presses the meal button with this number (or any other), then submit.</summary>
+		static void PressMeal(GameManager_P242_AL game, string number, bool other = false)
+		{
+			EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 30f);
+			Transform meal = game.answer_Parent.Cast<Transform>().First(b => (b.GetChild(0).GetChild(0).GetComponent<UILabel>().text == number) != other);
+			meal.GetComponent<AnswerButton_P242_AL>().Button_Pressed();
+			EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 30f);
+			game.Button_Submit();
+		}
+
+		[Fact]
+		public void P242SolvesTheWordProblem()
+		{
+			GameManager_P242_AL game = GamesAL1.Open<GameManager_P242_AL>();
+			Assert.Equal("The chef cooks 3 meals and then 4 more. How many meals are there?", game.q_Label1.text + " " + game.q_Label2.text);
+			Assert.True(GamesAL1.Answer(() => PressMeal(game, "7")));
+			Assert.Equal("There are 9 meals and 5 are eaten. How many meals are left?", game.q_Label1.text + " " + game.q_Label2.text);
+			Assert.False(GamesAL1.Answer(() => PressMeal(game, "4", true)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("4", game.correctAnsDisplay.animStuff_Parent.GetChild(0).GetChild(1).GetComponent<UILabel>().text);
+			AssertGameOver(GamesAL1.RunToEnd(() => PressMeal(game, GamesAL1.Question(game).answer, true)), "Solve one- and two-step word problems");
+		}
 	}
 }
