@@ -22,6 +22,32 @@ namespace Galrevia.Player
 				Put(ufo, "useLocalPosition", true);
 				Get<Transform>(ufo, "endPoint").localPosition = new Vector3(10f, 0f, 0f);
 			})
+			&& AddScene(typeof(GameManager_P197_AL), component =>
+			{
+				// Four planks of their own, each carrying its answer label; the correct bridge's five planks.
+				GameManager_P197_AL game = (GameManager_P197_AL)component;
+				UILabel[] labels = { game.anslabel1, game.anslabel2, game.anslabel3, game.anslabel4 };
+				GameP197_Drag_AL[] planks = new GameP197_Drag_AL[4];
+				for (int i = 0; i < 4; i++)
+				{
+					planks[i] = Child("drag" + (i + 1), game.transform).gameObject.AddComponent<GameP197_Drag_AL>();
+					planks[i].manager = game;
+					planks[i].childlabel = labels[i];
+					labels[i].transform.SetParent(planks[i].transform, false);
+					planks[i].sprite = planks[i].gameObject.AddComponent<UI2DSprite>();
+					planks[i].highlight = Child("highlight", planks[i].transform).gameObject;
+				}
+				game.drag1 = planks[0];
+				game.drag2 = planks[1];
+				game.drag3 = planks[2];
+				game.drag4 = planks[3];
+				for (int i = 0; i < 5; i++)
+				{
+					Transform plank = Child("showcorrectplank" + i, game.transform);
+					game.showcorrectplank.Add(plank.gameObject.AddComponent<UI2DSprite>());
+					game.showcorrectplanklabel.Add(Child("label", plank).gameObject.AddComponent<UILabel>());
+				}
+			})
 			&& AddScene(typeof(GameManager_P201_AL), component =>
 			{
 				// Three dials of their own.

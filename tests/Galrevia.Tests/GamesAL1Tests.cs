@@ -406,5 +406,41 @@ namespace Galrevia.Tests
 			Assert.Equal("4", game.correctAnsDisplay.animStuff_Parent.GetChild(0).GetChild(1).GetComponent<UILabel>().text);
 			AssertGameOver(GamesAL1.RunToEnd(() => PressMeal(game, GamesAL1.Question(game).answer, true)), "Solve one- and two-step word problems");
 		}
+
+		/// <summary>Drops the planks showing these numbers onto the bridge's third and fifth gaps.</summary>
+		static void Build(GameManager_P197_AL game, string third, string fifth)
+		{
+			GameP197_Drag_AL[] planks = { game.drag1, game.drag2, game.drag3, game.drag4 };
+			GameP197_Drag_AL thirdPlank = planks.First(p => p.childlabel.text == third);
+			GameP197_Drag_AL fifthPlank = planks.First(p => p.childlabel.text == fifth && p != thirdPlank);
+			foreach (var (plank, y) in new[] { (thirdPlank, 1031f), (fifthPlank, 775f) })
+			{
+				plank.transform.localPosition = new Vector3(0f, y, 0f);
+				plank.SendMessage("OnPress", false);
+			}
+		}
+
+		/// <summary>A dealt plank that goes in neither gap.</summary>
+		static string Distractor(GameManager_P197_AL game)
+		{
+			dynamic question = GamesAL1.Question(game);
+			return new[] { game.anslabel1.text, game.anslabel2.text, game.anslabel3.text, game.anslabel4.text }
+				.First(n => n != question.question_option_3 && n != question.question_option_5);
+		}
+
+		[Fact]
+		public void P197BuildsTheSkipCountingBridge()
+		{
+			GameManager_P197_AL game = GamesAL1.Open<GameManager_P197_AL>();
+			// 5, 10, _, 20, _
+			Assert.Equal("5 10 20", game.label1.text + " " + game.label2.text + " " + game.label4.text);
+			Assert.True(GamesAL1.Answer(() => Build(game, "15", "25")));
+			Assert.Equal("2 4 8", game.label1.text + " " + game.label2.text + " " + game.label4.text);
+			string other = Distractor(game);
+			Assert.False(GamesAL1.Answer(() => Build(game, "6", other)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("2 4 6 8 10", string.Join(" ", game.showcorrectplanklabel.Select(l => l.text)));
+			AssertGameOver(GamesAL1.RunToEnd(() => Build(game, GamesAL1.Question(game).question_option_3, Distractor(game))), "Skip counting to complete a sequence");
+		}
 	}
 }
