@@ -11,7 +11,35 @@ namespace Galrevia.Player
 	public static partial class SceneBuilder
 	{
 		static readonly bool ScenesAL1 =
-			AddScene(typeof(GameManager_P18_New_AL), component =>
+			AddScene(typeof(GameManager_CountingSnake_AL), component =>
+			{
+				// The snake's five number labels, the five counting labels, four fruits (a label and a sprite) on
+				// four spawn points, an arrow pointing at each, and the obstacle sets of levels 2 to 5.
+				GameManager_CountingSnake_AL game = (GameManager_CountingSnake_AL)component;
+				for (int i = 0; i < 5; i++)
+				{
+					UILabel snakeLabel = Child("snakeLabel" + i, game.transform).gameObject.AddComponent<UILabel>();
+					snakeLabel.gameObject.AddComponent<TweenScale>();
+					game.list_SnakeLabels.Add(snakeLabel);
+					game.list_Labels.Add(Child("label" + i, game.transform).gameObject.AddComponent<UILabel>());
+				}
+				for (int i = 0; i < 4; i++)
+				{
+					CountingSnake_Fruit fruit = Child("fruit" + i, game.transform).gameObject.AddComponent<CountingSnake_Fruit>();
+					fruit.label = Child("label", fruit.transform).gameObject.AddComponent<UILabel>();
+					Child("sprite", fruit.transform).gameObject.AddComponent<UI2DSprite>();
+					game.list_Fruits.Add(fruit);
+					Transform spawnPoint = Child("spawnPoint" + i, game.transform);
+					spawnPoint.localPosition = new Vector3(200f * i, 0f, 0f);
+					game.list_SpawnPoints.Add(spawnPoint);
+					CountingSnake_ArrowIndicator arrow = Child("arrow" + i, game.transform).gameObject.AddComponent<CountingSnake_ArrowIndicator>();
+					arrow.fruits_Parent = Child("fruits", arrow.transform);
+					arrow.pivot = arrow.gameObject;
+					game.list_Arrows.Add(arrow);
+					game.list_Obstacles.Add(Child("obstacles" + i, game.transform).gameObject);
+				}
+			})
+			&& AddScene(typeof(GameManager_P18_New_AL), component =>
 			{
 				GameManager_P18_New_AL game = (GameManager_P18_New_AL)component;
 				// One ruler (ruler_type 1), creature and piece of trash; the UFO measures on the ruler's local units.

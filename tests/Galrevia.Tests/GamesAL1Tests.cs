@@ -442,5 +442,26 @@ namespace Galrevia.Tests
 			Assert.Equal("2 4 6 8 10", string.Join(" ", game.showcorrectplanklabel.Select(l => l.text)));
 			AssertGameOver(GamesAL1.RunToEnd(() => Build(game, GamesAL1.Question(game).question_option_3, Distractor(game))), "Skip counting to complete a sequence");
 		}
+
+		/// <summary>The snake eats the fruits with these numbers, in order.</summary>
+		static void Eat(GameManager_CountingSnake_AL game, params string[] numbers)
+		{
+			foreach (string number in numbers)
+				game.Submit(game.list_Fruits.First(f => f.label.text == number).label.text);
+		}
+
+		[Fact]
+		public void CountingSnakeEatsTheFruitsInCountingOrder()
+		{
+			GameManager_CountingSnake_AL game = GamesAL1.Open<GameManager_CountingSnake_AL>();
+			// Counting on from 3 (planet 300's first question).
+			Assert.Equal("3 4 5 6 7", string.Join(" ", game.list_Labels.Select(l => l.text)));
+			Assert.True(GamesAL1.Answer(() => Eat(game, "4", "5", "6", "7")));
+			Assert.Equal("2 3 4 5 6", string.Join(" ", game.list_Labels.Select(l => l.text)));
+			Assert.False(GamesAL1.Answer(() => Eat(game, "3", "5")));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("2, 3, 5", GamesAL1.Answers[1].answer);
+			AssertGameOver(GamesAL1.RunToEnd(() => Eat(game, game.list_Labels[2].text)), "Find common factors and the greatest common factor");
+		}
 	}
 }
