@@ -104,6 +104,32 @@ namespace Galrevia.Player
 				for (int i = 0; i < 8; i++)
 					game.showcorrectplanklabel.Add(Child("showcorrectplanklabel" + i, game.transform).gameObject.AddComponent<UILabel>());
 			})
+			&& AddScene(typeof(GameManager_P211_AL), component =>
+			{
+				// No tablet picked yet; the tablet the row is dealt from (its label and selection mark), the
+				// correct-answer window's row of twelve tiles, the animated figures and door.
+				GameManager_P211_AL game = (GameManager_P211_AL)component;
+				game.tabletToSwap1 = game.tabletToSwap2 = null;
+				game.tablet.AddComponent<UIWidget>();
+				game.tablet.AddComponent<TweenPosition>();
+				game.tablet.AddComponent<TweenAlpha>();
+				game.tablet.AddComponent<Animator>();
+				game.tablet.AddComponent<TreasureDoor_TabletSwapAnim_AL>();
+				game.tablet.AddComponent<UIButton>();
+				Child("label", game.tablet.transform).gameObject.AddComponent<UILabel>();
+				Child("selected", game.tablet.transform);
+				game.correctAnsDisplay.animStuff_Parent.gameObject.AddComponent<UIWidget>().width = 1100;
+				for (int i = 0; i < 12; i++)
+				{
+					Transform tile = Child("tile" + i, game.correctAnsDisplay.animStuff_Parent);
+					tile.gameObject.AddComponent<UIWidget>();
+					tile.gameObject.AddComponent<TweenScale>();
+					Child("label", tile).gameObject.AddComponent<UILabel>();
+				}
+				Child("animator", game.mainChar.transform).gameObject.AddComponent<TreasureDoor_CharAnimEvents_AL>().gameObject.AddComponent<Animator>();
+				Child("animator", game.monster.transform).gameObject.AddComponent<TreasureDoor_MonsterAnimEvents_AL>().gameObject.AddComponent<Animator>();
+				Child("animator", game.door.transform).gameObject.AddComponent<Animator>();
+			})
 			&& AddScene(typeof(GameManager_P223_AL), component =>
 			{
 				// Four answer tablets, the two rows of five equation tablets (each a label that fades), the

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Galrevia.Tests.Support;
 using UnityEngine;
@@ -398,8 +399,10 @@ namespace Galrevia.Tests
 		public void P242SolvesTheWordProblem()
 		{
 			GameManager_P242_AL game = GamesAL1.Open<GameManager_P242_AL>();
+			EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 30f);
 			Assert.Equal("The chef cooks 3 meals and then 4 more. How many meals are there?", game.q_Label1.text + " " + game.q_Label2.text);
 			Assert.True(GamesAL1.Answer(() => PressMeal(game, "7")));
+			EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 30f);
 			Assert.Equal("There are 9 meals and 5 are eaten. How many meals are left?", game.q_Label1.text + " " + game.q_Label2.text);
 			Assert.False(GamesAL1.Answer(() => PressMeal(game, "4", true)));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
@@ -462,6 +465,44 @@ namespace Galrevia.Tests
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("2, 3, 5", GamesAL1.Answers[1].answer);
 			AssertGameOver(GamesAL1.RunToEnd(() => Eat(game, game.list_Labels[2].text)), "Find common factors and the greatest common factor");
+		}
+
+		static string Tablets(GameManager_P211_AL game)
+		{
+			return string.Concat(game.tablet_Parent.transform.Cast<Transform>().Select(t => t.GetChild(0).GetComponent<UILabel>().text));
+		}
+
+		/// <summary>Swaps tablets two at a time (tapping each) until the row reads the expression, then presses submit.</summary>
+		static void Order(GameManager_P211_AL game, string expression)
+		{
+			for (int i = 0; i < expression.Length; i++)
+			{
+				EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
+				List<Transform> tablets = game.tablet_Parent.transform.Cast<Transform>().ToList();
+				if (tablets[i].GetChild(0).GetComponent<UILabel>().text == expression[i].ToString())
+					continue;
+				Transform other = tablets.Skip(i + 1).First(t => t.GetChild(0).GetComponent<UILabel>().text == expression[i].ToString());
+				tablets[i].GetComponent<TreasureDoor_TabletSwapAnim_AL>().SwapSetUp();
+				other.GetComponent<TreasureDoor_TabletSwapAnim_AL>().SwapSetUp();
+			}
+			EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
+			game.Button_Submit();
+		}
+
+		[Fact]
+		public void P211OrdersTheBracketedExpressionToItsValue()
+		{
+			GameManager_P211_AL game = GamesAL1.Open<GameManager_P211_AL>();
+			// The tablets dealt are the expression's, shuffled.
+			Assert.Equal(string.Concat("2x(1+1)".OrderBy(c => c)), string.Concat(Tablets(game).OrderBy(c => c)));
+			Assert.True(GamesAL1.Answer(() => Order(game, "2x(1+1)")));
+			// The tablets of 3x(2+1) = 9 put in another order.
+			Assert.Equal(string.Concat("3x(2+1)".OrderBy(c => c)), string.Concat(Tablets(game).OrderBy(c => c)));
+			Assert.False(GamesAL1.Answer(() => Order(game, "(3x2)+1")));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("(3x2)+1", GamesAL1.Answers[1].answer);
+			// Reversed, the expression reads as none.
+			AssertGameOver(GamesAL1.RunToEnd(() => Order(game, new string(((string)GamesAL1.Question(game).question).Split('=')[0].Reverse().ToArray()))), "Evaluate expressions with brackets");
 		}
 	}
 }

@@ -33,7 +33,7 @@ namespace Galrevia.Tests.Support
 			GameSetting.ChangeDomainName("http://127.0.0.1:1/developers/api/");
 			UserProfileManager.SetCurrentPlayerLoginMode(UserProfileManager.PlayerLoginMode.PRACTISE_MODE);
 			T game = GameScene.Open<T>(adaptiveLearning: true);
-			float asked = QuestionTime();
+			int asked = Manager.GetQuestionCount();
 			if (!EngineLoop.RunUntil(Manager.GetHintController().GetIsPlayingHintAnimation, 10f))
 				throw new TimeoutException("The instruction was not shown.");
 			CloseHint();
@@ -43,11 +43,6 @@ namespace Galrevia.Tests.Support
 			return game;
 		}
 
-		static float QuestionTime()
-		{
-			return Scene.Get<float>(Manager, "questionStartedTime");
-		}
-
 		/// <summary>Closes the instruction or hint on screen with its close button, as the player does.</summary>
 		static void CloseHint()
 		{
@@ -55,16 +50,16 @@ namespace Galrevia.Tests.Support
 		}
 
 		/// <summary>
-		/// Runs until the next question is ready, closing the hint a wrong answer opens, and on while the question's
-		/// own opening animation plays (some games report it ready before it).
+		/// Runs until the adaptive manager puts up the next question (or the same one again), closing the hint a
+		/// wrong answer opens, and on while the game's own animation of the question plays.
 		/// </summary>
-		static void WaitForQuestion(float asked)
+		static void WaitForQuestion(int asked)
 		{
 			bool ready = EngineLoop.RunUntil(() =>
 			{
 				if (Manager.GetHintController().GetIsPlayingHintAnimation())
 					CloseHint();
-				return QuestionTime() != asked;
+				return Manager.GetQuestionCount() != asked;
 			}, 30f);
 			if (!ready)
 				throw new TimeoutException("No question was put up.");
@@ -76,7 +71,7 @@ namespace Galrevia.Tests.Support
 		public static bool Answer(Action input)
 		{
 			int count = Answers.Count;
-			float asked = QuestionTime();
+			int asked = Manager.GetQuestionCount();
 			input();
 			if (!EngineLoop.RunUntil(() => Answers.Count > count, 30f))
 				throw new TimeoutException("The answer was not judged.");
