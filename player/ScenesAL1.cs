@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace Galrevia.Player
@@ -38,6 +39,35 @@ namespace Galrevia.Player
 					game.list_Arrows.Add(arrow);
 					game.list_Obstacles.Add(Child("obstacles" + i, game.transform).gameObject);
 				}
+			})
+			&& AddScene(typeof(GameManager_P135_reskin_AL), component =>
+			{
+				// Each battery shows its fraction (numerator, denominator) over a charge bar; each answer battery
+				// can be dragged (one of its own).
+				GameManager_P135_reskin_AL game = (GameManager_P135_reskin_AL)component;
+				GameObject[] answers = { game.option1battery, game.option2battery, game.option3battery, game.option4battery };
+				foreach (GameObject battery in new[] { game.q1battery, game.q2battery }.Concat(answers))
+				{
+					Child("numerator", battery.transform).gameObject.AddComponent<UILabel>();
+					Child("denominator", battery.transform).gameObject.AddComponent<UILabel>();
+					Child("charge", battery.transform).gameObject.AddComponent<TweenScale>();
+				}
+				ChargeUpDragReskin[] drags = new ChargeUpDragReskin[4];
+				for (int i = 0; i < 4; i++)
+				{
+					drags[i] = answers[i].AddComponent<ChargeUpDragReskin>();
+					answers[i].AddComponent<UIDragObject>();
+					drags[i].gameManager = game;
+					drags[i].numerlabel = answers[i].transform.GetChild(0).GetComponent<UILabel>();
+					drags[i].denomlabel = answers[i].transform.GetChild(1).GetComponent<UILabel>();
+					drags[i].twpos = answers[i].AddComponent<TweenPosition>();
+					drags[i].twscale = drags[i].childtwscale = answers[i].GetComponentInChildren<TweenScale>();
+					drags[i].shadow = Child("shadow", answers[i].transform).gameObject;
+				}
+				game.bat1 = drags[0];
+				game.bat2 = drags[1];
+				game.bat3 = drags[2];
+				game.bat4 = drags[3];
 			})
 			&& AddScene(typeof(GameManager_P18_New_AL), component =>
 			{

@@ -504,5 +504,31 @@ namespace Galrevia.Tests
 			// Reversed, the expression reads as none.
 			AssertGameOver(GamesAL1.RunToEnd(() => Order(game, new string(((string)GamesAL1.Question(game).question).Split('=')[0].Reverse().ToArray()))), "Evaluate expressions with brackets");
 		}
+
+		/// <summary>Drags the answer battery showing this fraction (or another) into the holder and lets go.</summary>
+		static void Plug(GameManager_P135_reskin_AL game, string fraction, bool other = false)
+		{
+			ChargeUpDragReskin battery = new[] { game.bat1, game.bat2, game.bat3, game.bat4 }
+				.First(b => (b.numerlabel.text + "/" + b.denomlabel.text == fraction) != other);
+			battery.transform.localPosition = new Vector3(350f, 0f, 0f);
+			battery.OnPress(false);
+		}
+
+		[Fact]
+		public void P135ChargesTheBatteryWithTheSum()
+		{
+			GameManager_P135_reskin_AL game = GamesAL1.Open<GameManager_P135_reskin_AL>();
+			Assert.Equal("1/4 + 2/4", Fraction(game.q1battery) + " + " + Fraction(game.q2battery));
+			Assert.True(GamesAL1.Answer(() => Plug(game, "3/4")));
+			Assert.Equal("1/3 + 1/3", Fraction(game.q1battery) + " + " + Fraction(game.q2battery));
+			Assert.False(GamesAL1.Answer(() => Plug(game, "2/3", true)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			AssertGameOver(GamesAL1.RunToEnd(() => Plug(game, GamesAL1.Question(game).answer, true)), "Add fractions with unlike denominators");
+		}
+
+		static string Fraction(GameObject battery)
+		{
+			return battery.transform.GetChild(0).GetComponent<UILabel>().text + "/" + battery.transform.GetChild(1).GetComponent<UILabel>().text;
+		}
 	}
 }
