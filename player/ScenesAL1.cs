@@ -40,6 +40,38 @@ namespace Galrevia.Player
 					game.list_Obstacles.Add(Child("obstacles" + i, game.transform).gameObject);
 				}
 			})
+			&& AddScene(typeof(GameManager_P135_AL), component =>
+			{
+				// Each battery shows its fraction (numerator, denominator) over a charge bar; each answer battery
+				// can be dragged (one of its own).
+				GameManager_P135_AL game = (GameManager_P135_AL)component;
+				GameObject[] answers = { game.option1battery, game.option2battery, game.option3battery, game.option4battery };
+				foreach (GameObject battery in new[] { game.q1battery, game.q2battery }.Concat(answers))
+				{
+					Child("numerator", battery.transform).gameObject.AddComponent<UILabel>();
+					Child("denominator", battery.transform).gameObject.AddComponent<UILabel>();
+					Transform charge = Child("charge", battery.transform);
+					charge.gameObject.AddComponent<UI2DSprite>();
+					charge.gameObject.AddComponent<TweenHeight>();
+					Child("top", charge).gameObject.AddComponent<UI2DSprite>();
+					Child("bottom", charge).gameObject.AddComponent<UI2DSprite>();
+					battery.AddComponent<UI2DSprite>();
+				}
+				ChargeUpDrag[] drags = new ChargeUpDrag[4];
+				for (int i = 0; i < 4; i++)
+				{
+					drags[i] = answers[i].AddComponent<ChargeUpDrag>();
+					answers[i].AddComponent<UIDragObject>();
+					drags[i].gameManager = game;
+					drags[i].numerlabel = answers[i].transform.GetChild(0).GetComponent<UILabel>();
+					drags[i].denomlabel = answers[i].transform.GetChild(1).GetComponent<UILabel>();
+					drags[i].twpos = answers[i].AddComponent<TweenPosition>();
+				}
+				game.bat1 = drags[0];
+				game.bat2 = drags[1];
+				game.bat3 = drags[2];
+				game.bat4 = drags[3];
+			})
 			&& AddScene(typeof(GameManager_P135_reskin_AL), component =>
 			{
 				// Each battery shows its fraction (numerator, denominator) over a charge bar; each answer battery

@@ -530,5 +530,26 @@ namespace Galrevia.Tests
 		{
 			return battery.transform.GetChild(0).GetComponent<UILabel>().text + "/" + battery.transform.GetChild(1).GetComponent<UILabel>().text;
 		}
+
+		/// <summary>Drags the answer battery showing this fraction (or another) onto the answer slot and lets go.</summary>
+		static void Plug(GameManager_P135_AL game, string fraction, bool other = false)
+		{
+			ChargeUpDrag battery = new[] { game.bat1, game.bat2, game.bat3, game.bat4 }
+				.First(b => (b.numerlabel.text + "/" + b.denomlabel.text == fraction) != other);
+			battery.transform.localPosition = new Vector3(350f, 100f, 0f);
+			battery.OnPress(false);
+		}
+
+		[Fact]
+		public void P135FirstSkinChargesTheBatteryWithTheSum()
+		{
+			GameManager_P135_AL game = GamesAL1.Open<GameManager_P135_AL>();
+			Assert.Equal("1/4 + 2/4", Fraction(game.q1battery) + " + " + Fraction(game.q2battery));
+			Assert.True(GamesAL1.Answer(() => Plug(game, "3/4")));
+			Assert.Equal("1/3 + 1/3", Fraction(game.q1battery) + " + " + Fraction(game.q2battery));
+			Assert.False(GamesAL1.Answer(() => Plug(game, "2/3", true)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			AssertGameOver(GamesAL1.RunToEnd(() => Plug(game, GamesAL1.Question(game).answer, true)), "Add fractions with unlike denominators");
+		}
 	}
 }
