@@ -166,6 +166,34 @@ namespace Galrevia.Player
 				for (int i = 0; i < 8; i++)
 					game.showcorrectplanklabel.Add(Child("showcorrectplanklabel" + i, game.transform).gameObject.AddComponent<UILabel>());
 			})
+			&& AddScene(typeof(GameManager_P209_AL), component =>
+			{
+				// Each fraction bar's cells (as many as its name's denominator, eight for the first card's), and four
+				// cards of their own on the rope, the first the right one.
+				GameManager_P209_AL game = (GameManager_P209_AL)component;
+				foreach (System.Reflection.FieldInfo field in typeof(GameManager_P209_AL).GetFields())
+					if (field.FieldType == typeof(List<UI2DSprite>))
+					{
+						List<UI2DSprite> cells = (List<UI2DSprite>)field.GetValue(game);
+						string digits = new string(field.Name.Where(char.IsDigit).ToArray());
+						for (int i = 0; i < (digits.Length > 0 ? int.Parse(digits) : 8); i++)
+							cells.Add(Child(field.Name + i, game.transform).gameObject.AddComponent<UI2DSprite>());
+					}
+				BalancingDrag_AL[] cards = new BalancingDrag_AL[4];
+				for (int i = 0; i < 4; i++)
+				{
+					cards[i] = Child("drag" + (i + 1), game.transform).gameObject.AddComponent<BalancingDrag_AL>();
+					cards[i].manager = game;
+					cards[i].answer = i + 1;
+					cards[i].defaultparent = game.gameObject;
+					cards[i].destinationparent = Child("rope" + (i + 1), game.transform).gameObject;
+					cards[i].tw = cards[i].gameObject.AddComponent<TweenPosition>();
+				}
+				game.drag1 = cards[0];
+				game.drag2 = cards[1];
+				game.drag3 = cards[2];
+				game.drag4 = cards[3];
+			})
 			&& AddScene(typeof(GameManager_P211_AL), component =>
 			{
 				// No tablet picked yet; the tablet the row is dealt from (its label and selection mark), the

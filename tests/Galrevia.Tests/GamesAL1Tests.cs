@@ -551,5 +551,26 @@ namespace Galrevia.Tests
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			AssertGameOver(GamesAL1.RunToEnd(() => Plug(game, GamesAL1.Question(game).answer, true)), "Add fractions with unlike denominators");
 		}
+
+		/// <summary>Drags a card onto the rope's end and lets go.</summary>
+		static void Hang(BalancingDrag_AL card)
+		{
+			card.transform.localPosition = new Vector3(0f, 300f, 0f);
+			card.SendMessage("OnPress", false);
+		}
+
+		[Fact]
+		public void P209PicksTheEquivalentFraction()
+		{
+			GameManager_P209_AL game = GamesAL1.Open<GameManager_P209_AL>();
+			// 1/2: the card 2/4 is the equivalent one (the first card holds it).
+			Assert.Equal("1/2", GamesAL1.Question(game).question);
+			Assert.True(GamesAL1.Answer(() => Hang(game.drag1)));
+			Assert.Equal("3/4", GamesAL1.Question(game).question);
+			Assert.False(GamesAL1.Answer(() => Hang(game.drag2)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("2", GamesAL1.Answers[1].answer);
+			AssertGameOver(GamesAL1.RunToEnd(() => Hang(game.drag3)), "Find equivalent fractions");
+		}
 	}
 }
