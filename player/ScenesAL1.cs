@@ -264,6 +264,13 @@ namespace Galrevia.Player
 				Child("animator", game.gate.transform).gameObject.AddComponent<SpaceDoor_GateAnimEvent_AL>().gameObject.AddComponent<Animator>();
 				Child("label", Child("answer", game.correctAnsDisplay.animStuff_Parent)).gameObject.AddComponent<UILabel>();
 			})
+			&& AddScene(typeof(GameManager_P229_AL), component =>
+			{
+				// The fly button takes touches on its two colliders.
+				GameManager_P229_AL game = (GameManager_P229_AL)component;
+				game.flybutton.gameObject.AddComponent<BoxCollider2D>();
+				game.flybutton.gameObject.AddComponent<BoxCollider2D>();
+			})
 			&& AddScene(typeof(GameManager_P242_AL), component =>
 			{
 				// Five meal buttons on the arm (a face and a hidden side, each with its label) beside the hand

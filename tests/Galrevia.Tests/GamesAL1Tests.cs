@@ -572,5 +572,26 @@ namespace Galrevia.Tests
 			Assert.Equal("2", GamesAL1.Answers[1].answer);
 			AssertGameOver(GamesAL1.RunToEnd(() => Hang(game.drag3)), "Find equivalent fractions");
 		}
+
+		/// <summary>Flies the jetpack to the lane of the sign (its height), then presses submit.</summary>
+		static void Fly(GameManager_P229_AL game, string sign)
+		{
+			float height = sign == ">" ? 100f : sign == "=" ? -200f : -500f;
+			game.character.transform.localPosition = new Vector3(game.character.transform.localPosition.x, height, 0f);
+			game.SubmitAnswer();
+		}
+
+		[Fact]
+		public void P229FliesInTheLaneOfTheComparison()
+		{
+			GameManager_P229_AL game = GamesAL1.Open<GameManager_P229_AL>();
+			Assert.Equal("45 ? 54", game.leftpanellabel.text + " " + game.middlepanellabel.text + " " + game.rightpanellabel.text);
+			Assert.True(GamesAL1.Answer(() => Fly(game, "<")));
+			Assert.Equal("80 ? 80", game.leftpanellabel.text + " " + game.middlepanellabel.text + " " + game.rightpanellabel.text);
+			Assert.False(GamesAL1.Answer(() => Fly(game, ">")));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal(">", GamesAL1.Answers[1].answer);
+			AssertGameOver(GamesAL1.RunToEnd(() => Fly(game, GamesAL1.Question(game).answer == ">" ? "<" : ">")), "Compare numbers and expressions with <, = and >");
+		}
 	}
 }
