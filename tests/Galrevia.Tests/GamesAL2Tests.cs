@@ -83,7 +83,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P243_PoursTheTwoTapsToTheAskedVolume()
 		{
-			P48_GameManager_243_AL game = AdaptiveLearningPlay.Start<P48_GameManager_243_AL>(scene => { scene.maxFillHeight = 750; scene.cooldownDuration = 0.5f; });
+			P48_GameManager_243_AL game = AdaptiveLearningPlay.Start<P48_GameManager_243_AL>();
 			AdaptiveLearningPlay.AnswerRight(game, () => { Pour(game, true, 600); Pour(game, false, 800); game.OnClickSubmitButton(); });
 			AdaptiveLearningPlay.PlayToGameOver(game, () => { Pour(game, false, 100); game.OnClickSubmitButton(); }, "Add volumes");
 		}
@@ -137,7 +137,7 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.PlayToGameOver(game, () => SortShapes(game, false), "Classify shapes in a hierarchy");
 		}
 	
-		/// <summary>Drags the two sliders to the point (x, y) of the grid and lets go of each, then submit.</summary>
+		/// <summary>Drags the two sliders to the point (x, y) of the grid (its axes run from -500 to 500) and lets go of each, then submit.</summary>
 		static void Aim(P32_GameManager_225_AL game, int x, int y)
 		{
 			game.OnPressingDraggableX();
@@ -153,14 +153,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P225_AimsAtThePlanetsCoordinates()
 		{
-			P32_GameManager_225_AL game = AdaptiveLearningPlay.Start<P32_GameManager_225_AL>(scene =>
-			{
-				// The grid's axes run from -500 to 500, ten steps each.
-				scene.leftXObject.transform.localPosition = new Vector3(-500f, 0f, 0f);
-				scene.rightXObject.transform.localPosition = new Vector3(500f, 0f, 0f);
-				scene.bottomYObject.transform.localPosition = new Vector3(0f, -500f, 0f);
-				scene.topYObject.transform.localPosition = new Vector3(0f, 500f, 0f);
-			});
+			P32_GameManager_225_AL game = AdaptiveLearningPlay.Start<P32_GameManager_225_AL>();
 			P32_GameManager_225_AL.ResponseQuestion_P225 question = Scene.Get<P32_GameManager_225_AL.ResponseQuestion_P225>(game, "currentQuestionClass");
 			Assert.Equal("(7, 10)", question.question);
 			AdaptiveLearningPlay.AnswerRight(game, () => Aim(game, 7, 10));

@@ -26,15 +26,11 @@ namespace Galrevia.Tests.Support
 			return Scene.Get<Animator[]>(Manager.GetFeedbackController(), animators)[0].gameObject;
 		}
 
-		/// <summary>
-		/// Opens the game (sceneValues sets what its scene holds beyond the builder's objects), closes its instruction
-		/// and runs until its first question can be answered.
-		/// </summary>
-		public static T Start<T>(Action<T> sceneValues = null) where T : GameManager_ZapZapMath
+		/// <summary>Opens the game, closes its instruction and runs until its first question can be answered.</summary>
+		public static T Start<T>() where T : GameManager_ZapZapMath
 		{
 			Scene.Fresh();
 			T game = GameScene.Open<T>(adaptiveLearning: true);
-			sceneValues?.Invoke(game);
 			GameScene.CloseHint();
 			Assert.True(GameScene.RunUntilStarted(game, 20f));
 			Assert.True(EngineLoop.RunUntil(() => QuestionShownAt() > 0f, 20f));

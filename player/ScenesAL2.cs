@@ -1,0 +1,25 @@
+using UnityEngine;
+
+namespace Galrevia.Player
+{
+	/// <summary>What the scenes of group AL2's adaptive-learning games hold beyond the generic wiring.</summary>
+	public static partial class SceneBuilder
+	{
+		static readonly bool ScenesAL2 =
+			AddScene(typeof(P48_GameManager_243_AL), game =>
+			{
+				// The beaker's full height and the taps' pace.
+				((P48_GameManager_243_AL)game).maxFillHeight = 750;
+				((P48_GameManager_243_AL)game).cooldownDuration = 0.5f;
+			})
+			&& AddScene(typeof(P32_GameManager_225_AL), scene =>
+			{
+				// The grid's axes run from -500 to 500.
+				P32_GameManager_225_AL game = (P32_GameManager_225_AL)scene;
+				game.leftXObject.transform.localPosition = new Vector3(-500f, 0f, 0f);
+				game.rightXObject.transform.localPosition = new Vector3(500f, 0f, 0f);
+				game.bottomYObject.transform.localPosition = new Vector3(0f, -500f, 0f);
+				game.topYObject.transform.localPosition = new Vector3(0f, 500f, 0f);
+			});
+	}
+}
