@@ -20,6 +20,20 @@ namespace Galrevia.Player
 				game.rightXObject.transform.localPosition = new Vector3(500f, 0f, 0f);
 				game.bottomYObject.transform.localPosition = new Vector3(0f, -500f, 0f);
 				game.topYObject.transform.localPosition = new Vector3(0f, 500f, 0f);
+			})
+			&& AddScene(typeof(P326_Ui), ui =>
+			{
+				// The places of the asteroids for three and for four choices.
+				FindField(typeof(P326_Ui), "asteroidPositions3").SetValue(ui, Places(ui.transform, "Asteroid3_", 3));
+				FindField(typeof(P326_Ui), "asteroidPositions4").SetValue(ui, Places(ui.transform, "Asteroid4_", 4));
 			});
+
+		static Transform[] Places(Transform parent, string name, int count)
+		{
+			Transform[] places = new Transform[count];
+			for (int i = 0; i < count; i++)
+				places[i] = Child(name + i, parent);
+			return places;
+		}
 	}
 }

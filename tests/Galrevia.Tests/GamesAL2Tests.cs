@@ -159,5 +159,33 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AnswerRight(game, () => Aim(game, 7, 10));
 			AdaptiveLearningPlay.PlayToGameOver(game, () => Aim(game, 3, 3), "Coordinate plane");
 		}
+	
+		[Fact]
+		public void P328_SlotsTheDiscsOfTheTablesEquation()
+		{
+			GameManager_P328_AL game = AdaptiveLearningPlay.Start<GameManager_P328_AL>();
+			P328_Ui ui = Scene.Get<P328_Ui>(game, "gameUI");
+			// The discs slotted in order make the equation the table's panel hands on.
+			AdaptiveLearningPlay.AnswerRight(game, () => ui.onSelectedAnswer.Invoke("y=3+x"));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => ui.onSelectedAnswer.Invoke("y=x-3"), "Write an equation for a table of values");
+		}
+
+		/// <summary>The laser hits the asteroid that carries the question's value (or one that does not).</summary>
+		static void Shoot(GameManager_P326_AL game, bool right)
+		{
+			P326_Ui ui = Scene.Get<P326_Ui>(game, "gameUI");
+			string answer = Scene.Get<GameManager_P326_AL.ResponseQuestion_P326>(ui, "cachedQuestion").answer;
+			P326_Asteroid asteroid = Scene.Get<List<P326_Asteroid>>(ui, "currentAsteroidsPtr").First(a => (a.answerId == answer) == right);
+			Scene.Get<P326_Bullet>(ui, "bullet").onHitAsteroid.Invoke(asteroid);
+		}
+
+		[Fact]
+		public void P326_ShootsTheAsteroidWithTheValue()
+		{
+			GameManager_P326_AL game = AdaptiveLearningPlay.Start<GameManager_P326_AL>();
+			Assert.Equal("2^{3}", Scene.Get<UILabel>(Scene.Get<P326_Ui>(game, "gameUI"), "expressionLabel").text);
+			AdaptiveLearningPlay.AnswerRight(game, () => Shoot(game, true));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => Shoot(game, false), "Evaluate whole-number exponents");
+		}
 	}
 }
