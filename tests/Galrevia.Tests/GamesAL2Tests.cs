@@ -187,5 +187,32 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AnswerRight(game, () => Shoot(game, true));
 			AdaptiveLearningPlay.PlayToGameOver(game, () => Shoot(game, false), "Evaluate whole-number exponents");
 		}
+	
+		[Fact]
+		public void P142_ChargesTheBatteryWithTheMissingFraction()
+		{
+			P14_GameManager_142_AL game = AdaptiveLearningPlay.Start<P14_GameManager_142_AL>();
+			Assert.Equal(new[] { 1, 3 }, new[] { game.answerNumerator, game.answerDenominator });
+			// The battery dropped in the slot hands on its fraction.
+			AdaptiveLearningPlay.AnswerRight(game, () => game.SetAndCheckAnswer(2, 6));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => game.SetAndCheckAnswer(game.answerNumerator + 1, game.answerDenominator), "Add and subtract fractions");
+		}
+	
+		/// <summary>Taps as many gifts as the order asks for, of its shape (or of another), then submit.</summary>
+		static void PackGifts(P26_GameManager_194_AL game, bool right)
+		{
+			foreach (GameObject option in game.optionObjectArray.Where(o => o.GetComponent<P26_OptionScript_194_AL>().isAnswer == right).Take(game.totalAnswerNumber).ToList())
+				game.OnClickOption(option, null);
+			EngineLoop.Run(1f);
+			game.OnClickSubmitButton();
+		}
+
+		[Fact]
+		public void P194_PacksTheGiftsOfTheOrderedShape()
+		{
+			P26_GameManager_194_AL game = AdaptiveLearningPlay.Start<P26_GameManager_194_AL>();
+			AdaptiveLearningPlay.AnswerRight(game, () => PackGifts(game, true));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => PackGifts(game, false), "Recognise shapes");
+		}
 	}
 }
