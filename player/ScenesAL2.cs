@@ -21,6 +21,14 @@ namespace Galrevia.Player
 				game.bottomYObject.transform.localPosition = new Vector3(0f, -500f, 0f);
 				game.topYObject.transform.localPosition = new Vector3(0f, 500f, 0f);
 			})
+			&& AddScene(typeof(P25_GameManager_302_AL), scene =>
+			{
+				// A six by six grid of 100-unit squares.
+				P25_GameManager_302_AL game = (P25_GameManager_302_AL)scene;
+				game.totalGridX = 6;
+				game.totalGridY = 6;
+				game.gridSize = 100;
+			})
 			&& AddScene(typeof(P326_Ui), ui =>
 			{
 				// The places of the asteroids for three and for four choices.

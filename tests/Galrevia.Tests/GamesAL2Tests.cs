@@ -214,5 +214,34 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AnswerRight(game, () => PackGifts(game, true));
 			AdaptiveLearningPlay.PlayToGameOver(game, () => PackGifts(game, false), "Recognise shapes");
 		}
+	
+		/// <summary>
+		/// Taps each suspect and swipes its aim onto the suspect's point (the first one a step beside it for a wrong
+		/// answer), then submit.
+		/// </summary>
+		static void AimAtSuspects(P25_GameManager_302_AL game, bool right)
+		{
+			P25_ButtonScript_302[] suspects = Scene.Get<P25_ButtonScript_302[]>(game, "suspect" + game.totalAnswerAmount + "ButtonScriptArray");
+			for (int i = 0; i < game.totalAnswerAmount; i++)
+			{
+				game.OnClickSuspectButton(i);
+				CoordinateGetSetScript aim = game.aimingObjectArray[i].GetComponent<CoordinateGetSetScript>();
+				int x = Scene.Get<int>(suspects[i], "answerX") + (right || i > 0 ? 0 : aim.currentX > 1 ? -1 : 1), y = Scene.Get<int>(suspects[i], "answerY");
+				for (int step = 0; step < 10 && aim.currentX != x; step++)
+					if (aim.currentX < x) game.SwipingToRight(); else game.SwipingToLeft();
+				for (int step = 0; step < 10 && aim.currentY != y; step++)
+					if (aim.currentY < y) game.SwipingToUp(); else game.SwipingToDown();
+			}
+			EngineLoop.Run(1f);
+			game.OnClickSubmitButton();
+		}
+
+		[Fact]
+		public void P302_AimsAtEachSuspectsCoordinates()
+		{
+			P25_GameManager_302_AL game = AdaptiveLearningPlay.Start<P25_GameManager_302_AL>();
+			AdaptiveLearningPlay.AnswerRight(game, () => AimAtSuspects(game, true));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => AimAtSuspects(game, false), "Plot ordered pairs");
+		}
 	}
 }
