@@ -83,7 +83,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P243_PoursTheTwoTapsToTheAskedVolume()
 		{
-			P48_GameManager_243_AL game = AdaptiveLearningPlay.Start<P48_GameManager_243_AL>(scene => { scene.maxFillHeight = 750; scene.cooldownDuration = 0.5f; });
+			P48_GameManager_243_AL game = AdaptiveLearningPlay.Start<P48_GameManager_243_AL>();
 			AdaptiveLearningPlay.AnswerRight(game, () => { Pour(game, true, 600); Pour(game, false, 800); game.OnClickSubmitButton(); });
 			AdaptiveLearningPlay.PlayToGameOver(game, () => { Pour(game, false, 100); game.OnClickSubmitButton(); }, "Add volumes");
 		}
@@ -137,7 +137,7 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.PlayToGameOver(game, () => SortShapes(game, false), "Classify shapes in a hierarchy");
 		}
 	
-		/// <summary>Drags the two sliders to the point (x, y) of the grid and lets go of each, then submit.</summary>
+		/// <summary>Drags the two sliders to the point (x, y) of the grid (its axes run from -500 to 500) and lets go of each, then submit.</summary>
 		static void Aim(P32_GameManager_225_AL game, int x, int y)
 		{
 			game.OnPressingDraggableX();
@@ -153,18 +153,95 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P225_AimsAtThePlanetsCoordinates()
 		{
-			P32_GameManager_225_AL game = AdaptiveLearningPlay.Start<P32_GameManager_225_AL>(scene =>
-			{
-				// The grid's axes run from -500 to 500, ten steps each.
-				scene.leftXObject.transform.localPosition = new Vector3(-500f, 0f, 0f);
-				scene.rightXObject.transform.localPosition = new Vector3(500f, 0f, 0f);
-				scene.bottomYObject.transform.localPosition = new Vector3(0f, -500f, 0f);
-				scene.topYObject.transform.localPosition = new Vector3(0f, 500f, 0f);
-			});
+			P32_GameManager_225_AL game = AdaptiveLearningPlay.Start<P32_GameManager_225_AL>();
 			P32_GameManager_225_AL.ResponseQuestion_P225 question = Scene.Get<P32_GameManager_225_AL.ResponseQuestion_P225>(game, "currentQuestionClass");
 			Assert.Equal("(7, 10)", question.question);
 			AdaptiveLearningPlay.AnswerRight(game, () => Aim(game, 7, 10));
 			AdaptiveLearningPlay.PlayToGameOver(game, () => Aim(game, 3, 3), "Coordinate plane");
+		}
+	
+		[Fact]
+		public void P328_SlotsTheDiscsOfTheTablesEquation()
+		{
+			GameManager_P328_AL game = AdaptiveLearningPlay.Start<GameManager_P328_AL>();
+			P328_Ui ui = Scene.Get<P328_Ui>(game, "gameUI");
+			// The discs slotted in order make the equation the table's panel hands on.
+			AdaptiveLearningPlay.AnswerRight(game, () => ui.onSelectedAnswer.Invoke("y=3+x"));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => ui.onSelectedAnswer.Invoke("y=x-3"), "Write an equation for a table of values");
+		}
+
+		/// <summary>The laser hits the asteroid that carries the question's value (or one that does not).</summary>
+		static void Shoot(GameManager_P326_AL game, bool right)
+		{
+			P326_Ui ui = Scene.Get<P326_Ui>(game, "gameUI");
+			string answer = Scene.Get<GameManager_P326_AL.ResponseQuestion_P326>(ui, "cachedQuestion").answer;
+			P326_Asteroid asteroid = Scene.Get<List<P326_Asteroid>>(ui, "currentAsteroidsPtr").First(a => (a.answerId == answer) == right);
+			Scene.Get<P326_Bullet>(ui, "bullet").onHitAsteroid.Invoke(asteroid);
+		}
+
+		[Fact]
+		public void P326_ShootsTheAsteroidWithTheValue()
+		{
+			GameManager_P326_AL game = AdaptiveLearningPlay.Start<GameManager_P326_AL>();
+			Assert.Equal("2^{3}", Scene.Get<UILabel>(Scene.Get<P326_Ui>(game, "gameUI"), "expressionLabel").text);
+			AdaptiveLearningPlay.AnswerRight(game, () => Shoot(game, true));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => Shoot(game, false), "Evaluate whole-number exponents");
+		}
+	
+		[Fact]
+		public void P142_ChargesTheBatteryWithTheMissingFraction()
+		{
+			P14_GameManager_142_AL game = AdaptiveLearningPlay.Start<P14_GameManager_142_AL>();
+			Assert.Equal(new[] { 1, 3 }, new[] { game.answerNumerator, game.answerDenominator });
+			// The battery dropped in the slot hands on its fraction.
+			AdaptiveLearningPlay.AnswerRight(game, () => game.SetAndCheckAnswer(2, 6));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => game.SetAndCheckAnswer(game.answerNumerator + 1, game.answerDenominator), "Add and subtract fractions");
+		}
+	
+		/// <summary>Taps as many gifts as the order asks for, of its shape (or of another), then submit.</summary>
+		static void PackGifts(P26_GameManager_194_AL game, bool right)
+		{
+			foreach (GameObject option in game.optionObjectArray.Where(o => o.GetComponent<P26_OptionScript_194_AL>().isAnswer == right).Take(game.totalAnswerNumber).ToList())
+				game.OnClickOption(option, null);
+			EngineLoop.Run(1f);
+			game.OnClickSubmitButton();
+		}
+
+		[Fact]
+		public void P194_PacksTheGiftsOfTheOrderedShape()
+		{
+			P26_GameManager_194_AL game = AdaptiveLearningPlay.Start<P26_GameManager_194_AL>();
+			AdaptiveLearningPlay.AnswerRight(game, () => PackGifts(game, true));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => PackGifts(game, false), "Recognise shapes");
+		}
+	
+		/// <summary>
+		/// Taps each suspect and swipes its aim onto the suspect's point (the first one a step beside it for a wrong
+		/// answer), then submit.
+		/// </summary>
+		static void AimAtSuspects(P25_GameManager_302_AL game, bool right)
+		{
+			P25_ButtonScript_302[] suspects = Scene.Get<P25_ButtonScript_302[]>(game, "suspect" + game.totalAnswerAmount + "ButtonScriptArray");
+			for (int i = 0; i < game.totalAnswerAmount; i++)
+			{
+				game.OnClickSuspectButton(i);
+				CoordinateGetSetScript aim = game.aimingObjectArray[i].GetComponent<CoordinateGetSetScript>();
+				int x = Scene.Get<int>(suspects[i], "answerX") + (right || i > 0 ? 0 : aim.currentX > 1 ? -1 : 1), y = Scene.Get<int>(suspects[i], "answerY");
+				for (int step = 0; step < 10 && aim.currentX != x; step++)
+					if (aim.currentX < x) game.SwipingToRight(); else game.SwipingToLeft();
+				for (int step = 0; step < 10 && aim.currentY != y; step++)
+					if (aim.currentY < y) game.SwipingToUp(); else game.SwipingToDown();
+			}
+			EngineLoop.Run(1f);
+			game.OnClickSubmitButton();
+		}
+
+		[Fact]
+		public void P302_AimsAtEachSuspectsCoordinates()
+		{
+			P25_GameManager_302_AL game = AdaptiveLearningPlay.Start<P25_GameManager_302_AL>();
+			AdaptiveLearningPlay.AnswerRight(game, () => AimAtSuspects(game, true));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => AimAtSuspects(game, false), "Plot ordered pairs");
 		}
 	}
 }
