@@ -213,6 +213,12 @@ namespace Galrevia.Player
 				}) },
 			{ typeof(P44_GameManager_231), Of<P44_GameManager_231>((game, scene) => scene.ToyFactory(game)) },
 			{ typeof(P44_GameManager_237), Of<P44_GameManager_237>((game, scene) => scene.ToyFactory(game)) },
+			{ typeof(P26_GameManager_210), Of<P26_GameManager_210>((game, scene) =>
+				{
+					foreach (GameObject fossil in game.fossilObjectArray.Concat(game.displayFossilObjectArray))
+						scene.Add(fossil, typeof(UI2DSprite));
+					scene.Common(game);
+				}) },
 		};
 
 		static Action<Component, OwnScene> Of<T>(Action<T, OwnScene> fill) where T : Component
@@ -369,7 +375,7 @@ namespace Galrevia.Player
 			{
 				Add(game.gameObject, typeof(AudioSource));
 				foreach (System.Reflection.FieldInfo field in game.GetType().GetFields())
-					if (System.Text.RegularExpressions.Regex.IsMatch(field.Name, "^[pPnN]Feedback") && field.GetValue(game) is GameObject card)
+					if (System.Text.RegularExpressions.Regex.IsMatch(field.Name, "^[pPnN][A-Za-z]*Feedback") && field.GetValue(game) is GameObject card)
 						card.SetActive(false);
 			}
 		}

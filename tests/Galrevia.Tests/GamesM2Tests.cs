@@ -548,5 +548,35 @@ namespace Galrevia.Tests
 				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
 			}
 		}
+
+		[Fact]
+		public void FossilDigJudgesTheAreaCountedAfterDiggingAndEndsAfterFiveQuestions()
+		{
+			string questions = string.Join(",", Enumerable.Range(0, 5).Select(i => "{\"id\":" + i + ",\"question_object_1\":\"2\",\"question_object_2\":\"0\",\"question_object_3\":\"0\",\"question_param_1\":\"h\",\"difficulty\":1}"));
+			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(210, 1, questions)))
+			{
+				P26_GameManager_210 game = OwnManagerGames.Open<P26_GameManager_210>(server);
+				game.OnClickNoTutorialButton();
+				EngineLoop.Run(1f);
+
+				for (int question = 0; question < 5; question++)
+				{
+					Assert.Equal(2, game.fossiledSandGridList.Count);
+					foreach (GameObject sand in game.fossiledSandGridList.ToList())
+						sand.GetComponent<P26_SandGridScript>().OnClickSandGrid();
+					Assert.True(game.isAreaAmountSliderOn);
+					game.sliderObject.GetComponent<UISlider>().value = question == 0 ? 2 / 30f : 1 / 30f;
+					EngineLoop.Run(0.5f);
+					Assert.Equal(question == 0 ? "2" : "1", game.userFossilAreaLabelObject.GetComponent<UILabel>().text);
+					game.OnClickSubmitButton();
+					EngineLoop.Run(5f);
+					Assert.True((question == 0 ? game.pFeedbackObject : game.nTooLessFeedbackObject).activeSelf);
+					EngineLoop.Run(3f);
+				}
+				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
+				Assert.Contains("\"correct\":1", OwnManagerGames.PostedResult(server, 210));
+				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
+			}
+		}
 	}
 }
