@@ -219,6 +219,12 @@ namespace Galrevia.Player
 						scene.Add(fossil, typeof(UI2DSprite));
 					scene.Common(game);
 				}) },
+			{ typeof(P08_ScriptManager), Of<P08_ScriptManager>((game, scene) =>
+				{
+					game.isHexcavationBasic_119 = true;
+					game.timerPerLvl = 90f;
+					scene.Hexcavation(game, game.musicManagerScriptObject);
+				}) },
 		};
 
 		static Action<Component, OwnScene> Of<T>(Action<T, OwnScene> fill) where T : Component
@@ -274,7 +280,7 @@ namespace Galrevia.Player
 				foreach (Component manager in built.Skip(built.IndexOf(controller) + 1).Where(c => IsGame(c.GetType())).ToList())
 				{
 					built.Remove(manager);
-					UnityEngine.Object.DestroyImmediate(manager.gameObject);
+					UnityEngine.Object.DestroyImmediate(manager);
 				}
 			}
 
@@ -361,6 +367,33 @@ namespace Galrevia.Player
 					{ "lightIndicatorObjectArray", Pieces("LightIndicator", 4, typeof(UI2DSprite)) },
 					{ "dollObjectArray", dolls } })
 					game.GetType().GetField(pieces.Key).SetValue(game, pieces.Value);
+				Common(game);
+			}
+
+			/// <summary>
+			/// The scene of the hexcavation games: the seven hexagon pieces (each with its label, linked to the
+			/// manager of the basic game), the rocks, fossils, ores, ambers and light rays of the digging, and the
+			/// music manager's sources and piece sounds.
+			/// </summary>
+			public void Hexcavation(Component game, P08_MusicManager music)
+			{
+				GameObject[] hexagons = Pieces("Hexagon", 7, typeof(P08_HexagonPieces), typeof(UI2DSprite), typeof(BoxCollider2D));
+				foreach (P08_HexagonPieces piece in hexagons.Select(hexagon => hexagon.GetComponent<P08_HexagonPieces>()))
+				{
+					piece.is_Ember_119 = true;
+					Pieces("Value", 1, piece.transform, typeof(UILabel));
+					if (piece.numberHiveScriptObject != null)
+						UnityEngine.Object.DestroyImmediate(piece.numberHiveScriptObject);
+				}
+				foreach (KeyValuePair<string, GameObject[]> pieces in new Dictionary<string, GameObject[]> { { "hexagonPiecesArray", hexagons },
+					{ "stonePieces", Pieces("Stone", 8, typeof(UI2DSprite)) }, { "fossilePieces", Pieces("Fossil", 6, typeof(UI2DSprite)) },
+					{ "amberOrePieces", Pieces("AmberOre", 3, typeof(UI2DSprite)) }, { "smallStonePieces", Pieces("SmallStone", 3, typeof(UI2DSprite)) },
+					{ "amberPieces", Pieces("Amber", 6, typeof(UI2DSprite)) }, { "lightRayPieces", Pieces("LightRay", 5, typeof(UI2DSprite)) } })
+					game.GetType().GetField(pieces.Key).SetValue(game, pieces.Value);
+				Add(music.gameObject, typeof(AudioSource));
+				music.timeTickAudioSource = Pieces("TimeTick", 1, music.transform, typeof(AudioSource))[0].GetComponent<AudioSource>();
+				music.hexagonPiecesMusicalAudio = new AudioClip[7];
+				music.hexagonPiecesTickAudio = new AudioClip[7];
 				Common(game);
 			}
 
