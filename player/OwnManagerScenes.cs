@@ -223,7 +223,13 @@ namespace Galrevia.Player
 				{
 					game.isHexcavationBasic_119 = true;
 					game.timerPerLvl = 90f;
-					scene.Hexcavation(game, game.musicManagerScriptObject);
+					scene.Hexcavation(game, game.musicManagerScriptObject, true);
+				}) },
+			{ typeof(P999_ScriptManager), Of<P999_ScriptManager>((game, scene) =>
+				{
+					game.isHexcavationBasic_119 = true;
+					game.timerPerLvl = 90f;
+					scene.Hexcavation(game, game.musicManagerScriptObject, false);
 				}) },
 		};
 
@@ -371,16 +377,16 @@ namespace Galrevia.Player
 			}
 
 			/// <summary>
-			/// The scene of the hexcavation games: the seven hexagon pieces (each with its label, linked to the
-			/// manager of the basic game), the rocks, fossils, ores, ambers and light rays of the digging, and the
+			/// The scene of the hexcavation games: the seven hexagon pieces (each with its label; in the basic game's
+			/// scene they call its manager), the rocks, fossils, ores, ambers and light rays of the digging, and the
 			/// music manager's sources and piece sounds.
 			/// </summary>
-			public void Hexcavation(Component game, P08_MusicManager music)
+			public void Hexcavation(Component game, P08_MusicManager music, bool isEmber)
 			{
 				GameObject[] hexagons = Pieces("Hexagon", 7, typeof(P08_HexagonPieces), typeof(UI2DSprite), typeof(BoxCollider2D));
 				foreach (P08_HexagonPieces piece in hexagons.Select(hexagon => hexagon.GetComponent<P08_HexagonPieces>()))
 				{
-					piece.is_Ember_119 = true;
+					piece.is_Ember_119 = isEmber;
 					Pieces("Value", 1, piece.transform, typeof(UILabel));
 					if (piece.numberHiveScriptObject != null)
 						UnityEngine.Object.DestroyImmediate(piece.numberHiveScriptObject);

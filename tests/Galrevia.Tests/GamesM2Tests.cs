@@ -606,5 +606,36 @@ namespace Galrevia.Tests
 				Assert.Equal("33%", OwnManagerGames.ShownAccuracy());
 			}
 		}
+
+		[Fact]
+		public void HexcavationTestBuildJudgesTheEquationItsPiecesRegisterAndEndsAfterItsQuestions()
+		{
+			string questions = string.Join(",", Enumerable.Range(0, 3).Select(i => "{\"id\":" + i + ",\"param_1\":\"1\",\"param_2\":\"+\",\"param_3\":\"2\",\"param_4\":\"=\",\"param_5\":\"3\",\"param_6\":\"\",\"param_7\":\"\",\"hexagon_path\":\"a\",\"difficulty\":1}"));
+			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(119, 1, questions)))
+			{
+				P999_ScriptManager game = OwnManagerGames.Open<P999_ScriptManager>(server);
+				game.OnClickNoTutorialButton();
+				EngineLoop.Run(2f);
+
+				foreach (int[] path in new[] { new[] { 1, 2, 3, 4, 7 }, new[] { 2, 1, 4, 3, 7 } })
+				{
+					Input.SetMouseButton(0, true);
+					foreach (int id in path)
+					{
+						game.hexagonPiecesArray[id - 1].GetComponent<P08_HexagonPieces>().PiecesTriggered();
+						game.RegisterNewPiece(game.hexagonPiecesArray[id - 1]);
+					}
+					EngineLoop.Step();
+					Assert.Equal(path[0] == 1 ? "1+2=3" : "+1=23", game.userEquationLabelObject.GetComponent<UILabel>().text);
+					Input.SetMouseButton(0, false);
+					EngineLoop.Run(1f);
+					Assert.Equal(path[0] == 1, game.PFeedbackObject.activeSelf);
+					EngineLoop.Run(4f);
+				}
+				Assert.Equal("1", game.questionCountLabelObject.GetComponent<UILabel>().text);
+				Assert.Contains("\"correct\":0", OwnManagerGames.PostedResult(server, 119));
+				Assert.Equal("33%", OwnManagerGames.ShownAccuracy());
+			}
+		}
 	}
 }
