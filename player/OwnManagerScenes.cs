@@ -231,6 +231,7 @@ namespace Galrevia.Player
 					game.timerPerLvl = 90f;
 					scene.Hexcavation(game, game.musicManagerScriptObject, false);
 				}) },
+			{ typeof(P31_GameManager_207), Of<P31_GameManager_207>((game, scene) => scene.Common(game)) },
 		};
 
 		static Action<Component, OwnScene> Of<T>(Action<T, OwnScene> fill) where T : Component

@@ -637,5 +637,32 @@ namespace Galrevia.Tests
 				Assert.Equal("33%", OwnManagerGames.ShownAccuracy());
 			}
 		}
+
+		/// <summary>
+		/// This manager counts no topping put on the cake (its count stays 0 from the submit button on), so a
+		/// request of no topping is the one it can judge right.
+		/// </summary>
+		[Fact]
+		public void CakePartytionJudgesTheToppingsCountedAgainstTheRequestsAndEndsAfterFiveQuestions()
+		{
+			string questions = string.Join(",", Enumerable.Range(0, 6).Select(i => "{\"id\":" + i + ",\"question_option\":\"4\",\"question_param_1\":\"" + (i == 1 ? 0 : 2) + "/4\",\"answer_1\":\"" + (i == 1 ? 0 : 2) + "\",\"answer_2\":\"0\",\"answer_3\":\"0\",\"difficulty\":1}"));
+			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(207, 1, questions)))
+			{
+				P31_GameManager_207 game = OwnManagerGames.Open<P31_GameManager_207>(server);
+				game.OnClickNoTutorialButton();
+				EngineLoop.Run(1f);
+
+				for (int question = 0; question < 5; question++)
+				{
+					game.OnClickSubmitButton();
+					EngineLoop.Run(1f);
+					Assert.True((question == 0 ? game.pFeedbackObject : game.nFeedbackObject).activeSelf);
+					EngineLoop.Run(2f);
+				}
+				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
+				Assert.Contains("\"answer\":\"0, 0, 0\"", OwnManagerGames.PostedResult(server, 207));
+				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
+			}
+		}
 	}
 }
