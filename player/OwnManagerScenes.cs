@@ -30,7 +30,7 @@ namespace Galrevia.Player
 				{
 					game.planetID = "149";
 					P15_TTClockManager clocks = scene.Clocks(game, typeof(P15_TTClockManager), typeof(P15_TTClockScript)).GetComponent<P15_TTClockManager>();
-					clocks.harderArr = new List<GameObject>(scene.Pieces("HarderClock", 4, typeof(P15_TTClockScript), typeof(UI2DSprite), typeof(CircleCollider2D), typeof(Animator), typeof(UIPlayTween), typeof(TweenColor)));
+					clocks.harderArr = new List<GameObject>(scene.Pieces("HarderClock", 4, typeof(P15_TTClockScript)));
 					foreach (GameObject clock in clocks.clocksArr.Concat(clocks.harderArr))
 						scene.Add(Child("Face", clock.transform).gameObject, typeof(UI2DSprite)).GetComponent<UI2DSprite>().sprite2D = new Sprite();
 				}) },
@@ -50,7 +50,6 @@ namespace Galrevia.Player
 					game.lightObjectArray = scene.Pieces("Light", 6, typeof(UI2DSprite));
 					game.cloudsObjectArray = scene.Pieces("Cloud", 5);
 					game.pFeedbackAlienArray = scene.Pieces("Alien", 5);
-					scene.Add(game.musicManagerScriptObject.gameObject, typeof(AudioSource));
 					scene.Common(game);
 				}) },
 			{ typeof(P34_ScriptManager_209), Of<P34_ScriptManager_209>((game, scene) =>
@@ -95,7 +94,7 @@ namespace Galrevia.Player
 				{
 					game.cardSpriteArray = new Sprite[10];
 					game.passangerSpriteArray = new Sprite[10];
-					game.cardObjectArray = scene.Pieces("Card", 6, typeof(P02_NumberCardScript), typeof(UI2DSprite), typeof(BoxCollider2D), typeof(TweenPosition), typeof(TweenColor));
+					game.cardObjectArray = scene.Pieces("Card", 6, typeof(P02_NumberCardScript));
 					foreach (GameObject card in game.cardObjectArray)
 						card.GetComponent<P02_NumberCardScript>().is103Testing = true;
 					game.card2PositionArray = scene.Pieces("Card2Position", 2);
@@ -121,7 +120,7 @@ namespace Galrevia.Player
 				{
 					game.is_PBNT_171 = true;
 					foreach (GameObject battery in new[] { game.option1BatteryObject, game.option2BatteryObject, game.option3BatteryObject, game.option4BatteryObject })
-						scene.Add(battery, typeof(BoxCollider2D), typeof(UI2DSprite)).GetComponent<P14_BatteryScript>().isOld171 = true;
+						battery.GetComponent<P14_BatteryScript>().isOld171 = true;
 					game.topLightObjectArray = scene.Pieces("TopLight", 3, typeof(UI2DSprite));
 					scene.Common(game);
 				}) },
@@ -156,7 +155,6 @@ namespace Galrevia.Player
 				{
 					game.planetID = "153";
 					game.shuffleNumbers = new int[Enum.GetValues(typeof(FoodType)).Length];
-					scene.Add(game.gameObject, typeof(P11_ObjectPooling));
 					scene.Burger(game.panelGame.GetComponent<P11_PanelGameScript>(), game.minion, game.spawnPoint, game.gIndicator, game.pIndicator, game.cIndicator);
 					scene.Common(game);
 				}) },
@@ -164,7 +162,6 @@ namespace Galrevia.Player
 				{
 					game.planetID = "183";
 					game.shuffleNumbers = new int[Enum.GetValues(typeof(EFoodType)).Length];
-					scene.Add(game.gameObject, typeof(P11_ObjectPooling));
 					scene.Burger(game.panelGame.GetComponent<P11_Event_PanelGameScript>(), game.minion, game.spawnPoint, game.gIndicator, game.pIndicator, game.cIndicator);
 					// The event's result page is its high-score board, shown at the end.
 					scene.Add(game.panelResultPage, typeof(P11_HighscoreScript)).SetActive(false);
@@ -173,7 +170,7 @@ namespace Galrevia.Player
 			{ typeof(P17_GameManager_MagicMix), Of<P17_GameManager_MagicMix>((game, scene) =>
 				{
 					game.planetID = "110";
-					Type[] ball = { typeof(P17_IndividualBallController_MagicMix), typeof(UI2DSprite), typeof(BoxCollider2D), typeof(AudioSource) };
+					Type[] ball = { typeof(P17_IndividualBallController_MagicMix) };
 					game.Question_BallObj = scene.Pieces("QuestionBall", 6, ball);
 					// The fake balls are found by name, Fake_Ball1 to Fake_Ball5.
 					GameObject[] fakeBalls = scene.Pieces("Fake_Ball", 6, ball).Skip(1).ToArray();
@@ -194,7 +191,6 @@ namespace Galrevia.Player
 					game.Number = new string[6];
 					game.BallColor = new string[6];
 					game.ColorList = new Color[6];
-					scene.Add(game.GodManager.gameObject, typeof(Animator), typeof(AudioSource));
 					scene.Common(game);
 				}) },
 			{ typeof(P09_ScriptManager), Of<P09_ScriptManager>((game, scene) =>
@@ -208,7 +204,6 @@ namespace Galrevia.Player
 					game.feedbackAnimationSpriteArray = new Sprite[4];
 					foreach (GameObject food in new[] { game.food12Prefab, game.food13Prefab, game.food14Prefab, game.food15Prefab, game.food21Prefab, game.food31Prefab, game.food41Prefab, game.food51Prefab })
 						scene.Add(food, typeof(UI2DSprite));
-					scene.Add(game.musicManagerScriptObject.gameObject, typeof(AudioSource));
 					scene.Common(game);
 				}) },
 			{ typeof(P44_GameManager_231), Of<P44_GameManager_231>((game, scene) => scene.ToyFactory(game)) },
@@ -317,8 +312,7 @@ namespace Galrevia.Player
 				game.GetType().GetField("selectedClock").SetValue(game, null);
 				GameObject list = Get(game, "clockList");
 				Add(list, manager);
-				list.GetComponent(manager).GetType().GetField("clocksArr").SetValue(list.GetComponent(manager), new List<GameObject>(Pieces("Clock", 4,
-					clock, typeof(UI2DSprite), typeof(CircleCollider2D), typeof(Animator), typeof(UIPlayTween), typeof(TweenColor))));
+				list.GetComponent(manager).GetType().GetField("clocksArr").SetValue(list.GetComponent(manager), new List<GameObject>(Pieces("Clock", 4, clock)));
 				Pieces("Point", 2, Get(game, "spawnPoints02").transform);
 				if (Get(game, "spawnPoints03") != null)
 					Pieces("Point", 3, Get(game, "spawnPoints03").transform);
@@ -397,7 +391,6 @@ namespace Galrevia.Player
 					{ "amberOrePieces", Pieces("AmberOre", 3, typeof(UI2DSprite)) }, { "smallStonePieces", Pieces("SmallStone", 3, typeof(UI2DSprite)) },
 					{ "amberPieces", Pieces("Amber", 6, typeof(UI2DSprite)) }, { "lightRayPieces", Pieces("LightRay", 5, typeof(UI2DSprite)) } })
 					game.GetType().GetField(pieces.Key).SetValue(game, pieces.Value);
-				Add(music.gameObject, typeof(AudioSource));
 				music.timeTickAudioSource = Pieces("TimeTick", 1, music.transform, typeof(AudioSource))[0].GetComponent<AudioSource>();
 				music.hexagonPiecesMusicalAudio = new AudioClip[7];
 				music.hexagonPiecesTickAudio = new AudioClip[7];
@@ -410,10 +403,9 @@ namespace Galrevia.Player
 				return info == null ? null : info.GetValue(owner) as GameObject;
 			}
 
-			/// <summary>The manager plays its sounds on its own audio source; its right and wrong cards wait hidden.</summary>
+			/// <summary>The manager's right and wrong cards wait hidden.</summary>
 			public void Common(Component game)
 			{
-				Add(game.gameObject, typeof(AudioSource));
 				foreach (System.Reflection.FieldInfo field in game.GetType().GetFields())
 					if (System.Text.RegularExpressions.Regex.IsMatch(field.Name, "^[pPnN][A-Za-z]*Feedback") && field.GetValue(game) is GameObject card)
 						card.SetActive(false);
