@@ -234,17 +234,19 @@ namespace Galrevia.Player
 			return (controller, scene) => fill((T)controller, scene);
 		}
 
-		static void FillOwnScene(Component controller, List<Component> built)
+		static readonly bool OwnScenesAdded = AddOwnScenes();
+
+		static bool AddOwnScenes()
 		{
-			Action<Component, OwnScene> fill;
-			if (!OwnScenes.TryGetValue(controller.GetType(), out fill))
-				return;
-			OwnScene scene = new OwnScene(controller, built);
-			fill(controller, scene);
-			scene.DropOtherManagers();
-			// The feedback cards wait hidden until an answer shows one.
-			foreach (P11_PanelFeedbackScript feedback in built.OfType<P11_PanelFeedbackScript>())
-				feedback.setDisable();
+			foreach (KeyValuePair<Type, Action<Component, OwnScene>> own in OwnScenes)
+				AddScene(own.Key, controller =>
+				{
+					own.Value(controller, new OwnScene(controller));
+					// The feedback cards wait hidden until an answer shows one.
+					foreach (P11_PanelFeedbackScript feedback in controller.GetComponentsInChildren<P11_PanelFeedbackScript>(true))
+						feedback.setDisable();
+				});
+			return true;
 		}
 
 		sealed class OwnScene
@@ -252,10 +254,10 @@ namespace Galrevia.Player
 			readonly Component controller;
 			readonly List<Component> built;
 
-			public OwnScene(Component controller, List<Component> built)
+			public OwnScene(Component controller)
 			{
 				this.controller = controller;
-				this.built = built;
+				built = new List<Component> { controller };
 			}
 
 			/// <summary>Gives an object the components its game gets from it, each wired as the scene wires it.</summary>
@@ -271,19 +273,6 @@ namespace Galrevia.Player
 					}
 				}
 				return target;
-			}
-
-			/// <summary>
-			/// A piece that serves several games' managers links to each; the scene holds only its own game's
-			/// manager, so the others the wiring made are left out.
-			/// </summary>
-			public void DropOtherManagers()
-			{
-				foreach (Component manager in built.Skip(built.IndexOf(controller) + 1).Where(c => IsGame(c.GetType())).ToList())
-				{
-					built.Remove(manager);
-					UnityEngine.Object.DestroyImmediate(manager);
-				}
 			}
 
 			/// <summary>A row of objects named name0, name1... under the parent (the controller by default).</summary>
