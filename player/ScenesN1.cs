@@ -74,6 +74,13 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_JunkPlot2), component => N1JunkMachine(component, 5))
 			&& AddScene(typeof(GameManager_JunkPlot3), component => N1JunkMachine(component, 5))
 			&& AddScene(typeof(GameManager_JunkDifferenceV2), component => N1JunkMachine(component, 3))
+			&& AddScene(typeof(GameManager_JunkComparatorV2), component =>
+			{
+				// Three knobs (two lengths and their difference) and the two pieces of junk compared.
+				GameManager_JunkComparatorV2 game = (GameManager_JunkComparatorV2)component;
+				N1JunkMachine(game, 3);
+				Array.Resize(ref game.spriteMeasureJunk, 2);
+			})
 			&& AddScene(typeof(GameManager_JunkEstimatorV2), component =>
 			{
 				N1JunkMachine(component, 4);

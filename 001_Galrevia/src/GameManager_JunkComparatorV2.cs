@@ -312,7 +312,7 @@ public class GameManager_JunkComparatorV2 : GameManager_ZapZapMath
         Debug.Log("Question: " + _question.question);
         Debug.Log("Answer: " + _question.answer);
 
-        int difficulty = AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel();
+        int difficulty = GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() : int.Parse(GetPlayerCurrentDifficulty());
 
         int currentItem1 = 0;
         int currentItem2 = 0;
@@ -624,7 +624,7 @@ public class GameManager_JunkComparatorV2 : GameManager_ZapZapMath
                 floatIdleTimer += Time.deltaTime;
                 // The helping hand appears after 5 idle seconds at difficulty 1 and after 10
                 // seconds otherwise. Any knob step or ruler pickup resets the timer.
-                objectPremotionHand.SetActive((AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 1 && floatIdleTimer > 5f) || floatIdleTimer > 10);
+                objectPremotionHand.SetActive((difficulty == 1 && floatIdleTimer > 5f) || floatIdleTimer > 10);
             }
 
             yield return null;

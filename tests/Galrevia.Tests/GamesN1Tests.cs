@@ -355,11 +355,31 @@ namespace Galrevia.Tests
 			game.DragOff();
 		}
 
+		[Fact]
+		public void JunkComparatorV2_DifferenceOfTwoLengthsDialled()
+		{
+			string compare = GamesN1.Question("id", "1", "question", "How much longer?", "question_object_1", "5", "question_object_2", "2", "answer", "3");
+			using (GamesN1.Serve("0", "[" + string.Join(",", compare, compare, compare, compare, compare) + "]"))
+			{
+				GameManager_JunkComparatorV2 game = GamesN1.Start<GameManager_JunkComparatorV2>(true);
+				System.Action<int> dial = value =>
+				{
+					TurnKnobTo(game.listAnswerKnob[2], game.labelCurrentAnswer, value);
+					game.TapButtonSubmit();
+				};
+				GamesN1.Answer(game, true, () => dial(3));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Answer(game, false, () => dial(4));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => dial(1));
+			}
+		}
+
 		/// <summary>Turns a knob up until its label shows the value.</summary>
 		static void TurnKnobTo(AnswerKnob_JunkRecycler knob, UILabel label, int value)
 		{
 			EngineLoop.Run(1f);
-			for (int i = 0; i < 50 && label.text != value.ToString(); i++)
+			for (int i = 0; i < 50 && label.text.Split(' ')[0] != value.ToString(); i++)
 			{
 				knob.draggableBox.transform.localPosition = new Vector3(12f, 0f, 0f);
 				EngineLoop.RunFrames(3);
