@@ -86,6 +86,20 @@ namespace Galrevia.Player
 				N1JunkMachine(component, 4);
 				((GameManager_JunkEstimatorV2)component).pixelPerUnitPerDifficulty = new[] { 20, 20, 20, 20, 20 };
 			})
+			&& AddScene(typeof(GameManager_DigitalTimeV2), component =>
+			{
+				// Three clocks to drag into the machine (animated, holding the submitted clock), which stands apart from
+				// them; the tray slides in.
+				GameManager_DigitalTimeV2 game = (GameManager_DigitalTimeV2)component;
+				N1FillArrays(game, 3);
+				game.tweenerTray = Child("Tray", game.transform).gameObject.AddComponent<TweenPosition>();
+				for (int i = 0; i < 3; i++)
+					game.listDragClock[i].transform.localPosition = new Vector3(-300f + 300f * i, -400f, 0f);
+				game.positionClockSubmit.localPosition = new Vector3(0f, 400f, 0f);
+				Transform machine = Child("Machine", game.transform);
+				machine.gameObject.AddComponent<Animator>();
+				game.objectClockSubmit.transform.SetParent(machine, false);
+			})
 			&& AddScene(typeof(GameManager_AirlineLuggage), component =>
 			{
 				// Four containers spread on the floor and the belt's empty one above them; seven labels.

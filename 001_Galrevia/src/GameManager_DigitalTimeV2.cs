@@ -314,9 +314,8 @@ public class GameManager_DigitalTimeV2 : GameManager_ZapZapMath
         Debug.Log("Minute: " + _question.option_minute);
         Debug.Log("Answer: " + _question.answer);
 
-        // The level is read from the adaptive manager in every mode, so it also drives clock
-        // rotation and distractor minutes outside adaptive mode.
-        var difficulty = AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel();
+        // The level drives clock rotation and distractor minutes.
+        var difficulty = GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() : int.Parse(GetPlayerCurrentDifficulty());
 
         int correctClock = Random.Range(0, listObjectClock.Length);
         int hourCorrect = int.Parse(_question.option_hour);
@@ -460,7 +459,7 @@ public class GameManager_DigitalTimeV2 : GameManager_ZapZapMath
 
                 // The hint hand appears after 5 idle seconds at difficulty 1 and after 10 seconds
                 // otherwise. Any drag resets the timer.
-                if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 1)
+                if (difficulty == 1)
                     objectPremotionHand.SetActive(floatIdleTimer > 5f);
                 else
                     objectPremotionHand.SetActive(floatIdleTimer > 10f);

@@ -344,6 +344,31 @@ namespace Galrevia.Tests
 			GamesN1.Finish(game, () => DropContainer(game, false));
 		}
 
+		[Fact]
+		public void DigitalTimeV2_ClockShowingTheTimeDraggedIn()
+		{
+			string time = GamesN1.Question("id", "1", "question", "Find 3 o'clock", "option_hour", "3", "option_minute", "0", "answer", "3:00");
+			using (GamesN1.Serve("0", "[" + string.Join(",", time, time, time, time, time) + "]"))
+			{
+				GameManager_DigitalTimeV2 game = GamesN1.Start<GameManager_DigitalTimeV2>(true);
+				GamesN1.Answer(game, true, () => DragClock(game, true));
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => DragClock(game, false));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => DragClock(game, false));
+			}
+		}
+
+		/// <summary>Drags the clock that reads 03:00 (or another) into the machine and lets go.</summary>
+		static void DragClock(GameManager_DigitalTimeV2 game, bool right)
+		{
+			EngineLoop.Run(2f);
+			int pick = System.Array.FindIndex(game.listObjectClock, clock => (clock.labelDigitalDisplay.text == "03:00") == right);
+			game.DragClockOn();
+			game.listDragClock[pick].transform.localPosition = game.positionClockSubmit.localPosition;
+			game.DragClockOff();
+		}
+
 		/// <summary>Drags the container showing the answer (or another) onto the belt's empty one and lets go.</summary>
 		static void DropContainer(GameManager_AirlineLuggage game, bool right)
 		{
