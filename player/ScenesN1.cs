@@ -100,6 +100,21 @@ namespace Galrevia.Player
 				machine.gameObject.AddComponent<Animator>();
 				game.objectClockSubmit.transform.SetParent(machine, false);
 			})
+			&& AddScene(typeof(GameManager_P218_2), component =>
+			{
+				// Nine food pieces (sprite and number label), each with its collider, particle and answer picture.
+				GameManager_P218_2 game = (GameManager_P218_2)component;
+				for (int i = 0; i < 9; i++)
+				{
+					Transform food = Child("Lingo" + i, game.transform);
+					food.gameObject.AddComponent<UI2DSprite>();
+					Child("Label", food).gameObject.AddComponent<UILabel>();
+					game.lingoanimator.Add(food.gameObject.AddComponent<Animator>());
+					game.lingocoll.Add(food.gameObject.AddComponent<BoxCollider2D>());
+					game.lingoparticle.Add(Child("Particle", food).gameObject.AddComponent<ParticleSystem>());
+					game.showcorrectlingo.Add(Child("ShowCorrectLingo" + i, game.transform).gameObject);
+				}
+			})
 			&& AddScene(typeof(GameManager_AirlineLuggage), component =>
 			{
 				// Four containers spread on the floor and the belt's empty one above them; seven labels.

@@ -118,7 +118,7 @@ public class GameManager_P218_2 : GameManager_ZapZapMath
                 }
                 else if (GameSetting.IsAdaptiveLearningMode()) 
                 {
-                    var currentDifficultyLevel = AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel();
+                    var currentDifficultyLevel = GetDifficultyLevel();
                     var questions = GetQuestions(currentDifficultyLevel.ToString());
                     var actualQuestionIndex = AdaptiveLearningManager.Instance.GetCurrentQuestionIndex();
                     return questions[actualQuestionIndex];
@@ -224,18 +224,18 @@ public class GameManager_P218_2 : GameManager_ZapZapMath
         questionlabel2.transform.localPosition = new Vector3(0, -80, 0);
         // Level 4 shows the answer as the amount taken away, so the player builds
         // question_option_2.
-        if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 4) 
+        if (GetDifficultyLevel() == 4) 
         {
             questionlabel2.text = "- " + currentQuestion.answer + " = ?";
         }
         // Level 5 overwrites this line again just below; the result is "answer" on top and "? -
         // option_2 = " underneath, and the player builds question_option_1.
-        if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 5)
+        if (GetDifficultyLevel() == 5)
         {
             questionlabel2.text =  "- ? = " + currentQuestion.answer  ;
         }
 
-        if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 5)
+        if (GetDifficultyLevel() == 5)
         {
            questionlabel.text =  currentQuestion.answer ;
            questionlabel2.text = "? - " + currentQuestion.question_option_2 + " = ";
@@ -348,7 +348,7 @@ public class GameManager_P218_2 : GameManager_ZapZapMath
         if (handbool == true)
         {
             handtimer += Time.deltaTime;
-            if (handtimer >= 5 && AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 1)
+            if (handtimer >= 5 && GetDifficultyLevel() == 1)
             {
                 handtimer = 0f;
                 hand.SetActive(true);
@@ -360,6 +360,12 @@ public class GameManager_P218_2 : GameManager_ZapZapMath
             }
         }
     }
+    // The adaptive manager's level in adaptive learning, else the player's difficulty.
+    int GetDifficultyLevel()
+    {
+        return GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() : int.Parse(GetPlayerCurrentDifficulty());
+    }
+
     /// <summary>
     /// Called when a piece is eaten. The particle object is switched off and on so its effect
     /// restarts each time.
@@ -379,7 +385,7 @@ public class GameManager_P218_2 : GameManager_ZapZapMath
         // At levels 3 to 5 the question line slides in and submit is enabled once the pile equals
         // the top number. The comparison reads questionlabel.text, so that label must hold only
         // digits.
-        if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 3 || AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 4) 
+        if (GetDifficultyLevel() == 3 || GetDifficultyLevel() == 4) 
         {
             if ((count * 10) == int.Parse(questionlabel.text))
             {
@@ -390,7 +396,7 @@ public class GameManager_P218_2 : GameManager_ZapZapMath
                 submitcollider.enabled = true;
             }
         }
-        if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 5) 
+        if (GetDifficultyLevel() == 5) 
         {
             if ((count * 10) == int.Parse(questionlabel.text)) 
             {
@@ -430,7 +436,7 @@ public class GameManager_P218_2 : GameManager_ZapZapMath
                 break;
             }
         }
-        if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 3 || AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 4)
+        if (GetDifficultyLevel() == 3 || GetDifficultyLevel() == 4)
         {
             if ((count * 10) == int.Parse(questionlabel.text))
             {
@@ -440,7 +446,7 @@ public class GameManager_P218_2 : GameManager_ZapZapMath
                 submitcollider.enabled = true;
             }
         }
-        if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 5)
+        if (GetDifficultyLevel() == 5)
         {
             if ((count * 10) == int.Parse(questionlabel.text)) 
             {
@@ -457,7 +463,7 @@ public class GameManager_P218_2 : GameManager_ZapZapMath
     /// </summary>
     private IEnumerator RunAnimationOfInitializingQuestion()
     {
-        if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() ==1 || AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 2)
+        if (GetDifficultyLevel() ==1 || GetDifficultyLevel() == 2)
         {
             for (int i = 0; i < firstnum; ++i)
             {
@@ -507,12 +513,12 @@ public class GameManager_P218_2 : GameManager_ZapZapMath
         handbool = false;
         handtimer = 0f;
         hand.SetActive(false);
-        Debug.Log(AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel());
+        Debug.Log(GetDifficultyLevel());
         foreach (var lingo in showcorrectlingo)
         {
             lingo.SetActive(false);
         }
-        if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 1 || AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 2 || AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 3)
+        if (GetDifficultyLevel() == 1 || GetDifficultyLevel() == 2 || GetDifficultyLevel() == 3)
         { 
             if (count * 10 == int.Parse(_currentQuestion.answer))
             {
@@ -525,7 +531,7 @@ public class GameManager_P218_2 : GameManager_ZapZapMath
             }
             showcorrectquestion.text = _currentQuestion.question_option_1 + " - " + _currentQuestion.question_option_2 + " = " + _currentQuestion.answer;
         }
-        else if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 4)
+        else if (GetDifficultyLevel() == 4)
         {
             Debug.Log(_currentQuestion.question_option_2);
             if (count * 10 == int.Parse(_currentQuestion.question_option_2))
@@ -539,7 +545,7 @@ public class GameManager_P218_2 : GameManager_ZapZapMath
             }
             showcorrectquestion.text = _currentQuestion.question_option_1 + " - " + _currentQuestion.question_option_2 + " = " + _currentQuestion.answer;
         }
-        else if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 5)
+        else if (GetDifficultyLevel() == 5)
         {
             if (count * 10 == int.Parse(_currentQuestion.question_option_1))
             {

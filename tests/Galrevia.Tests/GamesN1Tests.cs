@@ -369,6 +369,28 @@ namespace Galrevia.Tests
 			game.DragClockOff();
 		}
 
+		[Fact]
+		public void P218_2_FoodEatenDownToTheDifference()
+		{
+			string subtract = GamesN1.Question("id", "1", "question", "30 - 10", "question_option_1", "30", "question_option_2", "10", "answer", "20");
+			using (GamesN1.Serve("218", "[" + string.Join(",", subtract, subtract, subtract, subtract, subtract) + "]"))
+			{
+				GameManager_P218_2 game = GamesN1.Start<GameManager_P218_2>(true);
+				System.Action<int> eat = pieces =>
+				{
+					EngineLoop.Run(3f);
+					for (int i = 0; i < pieces; i++)
+						game.removefood(game.lingoanimator[i], game.lingoparticle[i], game.lingoanimator[i].GetComponentInChildren<UILabel>(true));
+					game.SubmitAnswer();
+				};
+				GamesN1.Answer(game, true, () => eat(1));
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => eat(2));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => eat(2));
+			}
+		}
+
 		/// <summary>Drags the container showing the answer (or another) onto the belt's empty one and lets go.</summary>
 		static void DropContainer(GameManager_AirlineLuggage game, bool right)
 		{
