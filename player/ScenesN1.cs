@@ -115,6 +115,22 @@ namespace Galrevia.Player
 					game.showcorrectlingo.Add(Child("ShowCorrectLingo" + i, game.transform).gameObject);
 				}
 			})
+			&& AddScene(typeof(FlashCardGameManager), component =>
+			{
+				// Each of the four gems shows a value as a number, a word or that many animated objects (1 to 10).
+				FlashCardGameManager game = (FlashCardGameManager)component;
+				foreach (GameObject option in game.optionObjectArray)
+				{
+					P22_OptionScript_343 script = option.GetComponent<P22_OptionScript_343>();
+					for (int value = 1; value <= 10; value++)
+					{
+						Transform objects = Child("Objects" + value, option.transform);
+						for (int i = 0; i < value; i++)
+							Child("Object" + i, objects).gameObject.AddComponent<Animator>();
+						script.optionObjectValueList.Add(objects.gameObject);
+					}
+				}
+			})
 			&& AddScene(typeof(GameManager_AirlineLuggage), component =>
 			{
 				// Four containers spread on the floor and the belt's empty one above them; seven labels.

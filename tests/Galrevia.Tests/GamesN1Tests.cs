@@ -391,6 +391,34 @@ namespace Galrevia.Tests
 			}
 		}
 
+		[Fact]
+		public void FlashCard_GemsTappedInCountingOrder()
+		{
+			FlashCardGameManager game = GamesN1.Start<FlashCardGameManager>();
+			GamesN1.Answer(game, true, () => TapGems(game, true));
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Answer(game, false, () => TapGems(game, false));
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Finish(game, () => TapGems(game, false));
+		}
+
+		/// <summary>Taps the four gems from the smallest value up, or three times the smallest then the largest (a chance lost each time).</summary>
+		static void TapGems(FlashCardGameManager game, bool right)
+		{
+			EngineLoop.Run(1f);
+			P22_OptionScript_343[] gems = game.optionObjectArray.Select(o => o.GetComponent<P22_OptionScript_343>()).OrderBy(g => int.Parse(g.optionValue)).ToArray();
+			if (right)
+				foreach (P22_OptionScript_343 gem in gems)
+					gem.OnClickOption();
+			else
+				for (int i = 0; i < 3; i++)
+				{
+					gems[0].OnClickOption();
+					gems[3].OnClickOption();
+					EngineLoop.Run(0.6f);
+				}
+		}
+
 		/// <summary>Drags the container showing the answer (or another) onto the belt's empty one and lets go.</summary>
 		static void DropContainer(GameManager_AirlineLuggage game, bool right)
 		{
