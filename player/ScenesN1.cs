@@ -131,6 +131,18 @@ namespace Galrevia.Player
 					}
 				}
 			})
+			&& AddScene(typeof(GameManager_Example2), component =>
+			{
+				// Six stops on the path, the three gears to drop in the slot (more, equal, less) and the entries of
+				// the scene's other arrays.
+				GameManager_Example2 game = (GameManager_Example2)component;
+				N1FillArrays(game, 6);
+				Array.Resize(ref game.btnP07Arr, 3);
+				Array.Resize(ref game.lblSymbols, 3);
+				game.btnP07Arr[0].name = "btnMore";
+				game.btnP07Arr[1].name = "btnEqual";
+				game.btnP07Arr[2].name = "btnLess";
+			})
 			&& AddScene(typeof(GameManager_AirlineLuggage), component =>
 			{
 				// Four containers spread on the floor and the belt's empty one above them; seven labels.

@@ -170,6 +170,25 @@ namespace Galrevia.Tests
 			GamesN1.Finish(game, () => { MoveMarker(game, 1); game.SubmitAnswer(); });
 		}
 
+		[Fact]
+		public void Example2_ComparisonGearDroppedInTheSlot()
+		{
+			GameManager_Example2 game = GamesN1.Start<GameManager_Example2>();
+			GamesN1.Answer(game, true, () => DropGear(game, "btnLess"));
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Answer(game, false, () => DropGear(game, "btnMore"));
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Finish(game, () => DropGear(game, "btnMore"));
+		}
+
+		/// <summary>Drags the named gear into the answer slot and pulls the lever.</summary>
+		static void DropGear(GameManager_Example2 game, string gear)
+		{
+			EngineLoop.Run(3f);
+			System.Array.Find(game.btnP07Arr, g => g.name == gear).transform.SetParent(game.userAnswerSlot.transform, false);
+			game.checkResult();
+		}
+
 		/// <summary>Drags the marker to about the given step and lets go (the drag's release snaps it).</summary>
 		static void MoveMarker(GameManager_Example game, int step)
 		{
