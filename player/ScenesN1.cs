@@ -143,6 +143,8 @@ namespace Galrevia.Player
 				game.btnP07Arr[1].name = "btnEqual";
 				game.btnP07Arr[2].name = "btnLess";
 			})
+			&& AddScene(typeof(GameManager_DatabarFactoryV2), component => N1FactoryFloor(component))
+			&& AddScene(typeof(GameManager_DatalienFactoryV2), component => N1FactoryFloor(component))
 			&& AddScene(typeof(GameManager_AirlineLuggage), component =>
 			{
 				// Four containers spread on the floor and the belt's empty one above them; seven labels.
@@ -179,6 +181,19 @@ namespace Galrevia.Player
 			AnswerKnob_JunkRecycler[] knobs = (AnswerKnob_JunkRecycler[])FindField(game.GetType(), "listAnswerKnob")?.GetValue(game);
 			foreach (AnswerKnob_JunkRecycler knob in knobs ?? new AnswerKnob_JunkRecycler[0])
 				knob.dragRequirementToSwitch = 10f;
+		}
+
+		/// <summary>The factories: three kinds of part (each with its collider), their labels and gauges, the smoke's tweens.</summary>
+		static void N1FactoryFloor(Component game)
+		{
+			N1FillArrays(game, 3);
+			foreach (ObjectPart_DatalienFactory part in (ObjectPart_DatalienFactory[])FindField(game.GetType(), "objectPartsPrefab").GetValue(game))
+				part.gameObject.AddComponent<BoxCollider2D>();
+			foreach (UI2DSprite smoke in (UI2DSprite[])FindField(game.GetType(), "spriteFailSmoke").GetValue(game))
+			{
+				smoke.gameObject.AddComponent<TweenAlpha>();
+				smoke.gameObject.AddComponent<TweenPosition>();
+			}
 		}
 
 		/// <summary>Gives each empty public array of objects or positions the count of entries the scene holds.</summary>

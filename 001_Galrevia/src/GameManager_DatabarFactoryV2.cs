@@ -517,7 +517,7 @@ public class GameManager_DatabarFactoryV2 : GameManager_ZapZapMath
 
         // The adaptive manager's difficulty level is read in every mode and scales the release
         // timing.
-        int difficulty = AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel();
+        int difficulty = GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() : int.Parse(GetPlayerCurrentDifficulty());
 
         currentStep = 0;
 
@@ -742,7 +742,7 @@ public class GameManager_DatabarFactoryV2 : GameManager_ZapZapMath
                     floatIdleTimer = 0f;
                 }
 
-                objectPremotionHand.SetActive((AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 1 && floatIdleTimer > 0.5f) || floatIdleTimer > 2f);
+                objectPremotionHand.SetActive((difficulty == 1 && floatIdleTimer > 0.5f) || floatIdleTimer > 2f);
             }
             #endregion
 

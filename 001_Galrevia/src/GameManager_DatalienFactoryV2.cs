@@ -437,7 +437,7 @@ public class GameManager_DatalienFactoryV2 : GameManager_ZapZapMath
 
         // The difficulty is read from AdaptiveLearningManager in every mode, and it scales the
         // spawn delays below.
-        int difficulty = AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel();
+        int difficulty = GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() : int.Parse(GetPlayerCurrentDifficulty());
         currentStep = 0;
 
         quantityInContainerPart1Total = int.Parse(_question.question_param_1);
@@ -659,7 +659,7 @@ public class GameManager_DatalienFactoryV2 : GameManager_ZapZapMath
                     floatIdleTimer = 0f;
                 }
 
-                objectPremotionHand.SetActive((AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 1) && floatIdleTimer > .5f || floatIdleTimer > 2f);
+                objectPremotionHand.SetActive((difficulty == 1) && floatIdleTimer > .5f || floatIdleTimer > 2f);
             }
 
             yield return null;

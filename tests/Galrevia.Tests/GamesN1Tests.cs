@@ -438,6 +438,54 @@ namespace Galrevia.Tests
 				}
 		}
 
+		[Fact]
+		public void DatabarFactoryV2_PartsCaughtThenTheirCountPicked()
+		{
+			string parts = GamesN1.Question("id", "1", "question", "How many blue parts?", "question_param_1", "2", "question_param_2", "1", "question_param_3", "0", "answer", "2");
+			using (GamesN1.Serve("0", "[" + string.Join(",", parts, parts, parts, parts, parts) + "]"))
+			{
+				GameManager_DatabarFactoryV2 game = GamesN1.Start<GameManager_DatabarFactoryV2>(true);
+				GamesN1.Answer(game, true, () => CatchAndPick(game, game.draggableBin.transform, game.labelCurrentAnswer, game.TapButtonSubmit, true));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Answer(game, false, () => CatchAndPick(game, game.draggableBin.transform, game.labelCurrentAnswer, game.TapButtonSubmit, false));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => CatchAndPick(game, game.draggableBin.transform, game.labelCurrentAnswer, game.TapButtonSubmit, false));
+			}
+		}
+
+		[Fact]
+		public void DatalienFactoryV2_PartsCaughtThenTheirCountPicked()
+		{
+			string parts = GamesN1.Question("id", "1", "question", "How many parts?", "question_param_1", "1", "question_param_2", "1", "question_param_3", "0", "answer", "2");
+			using (GamesN1.Serve("0", "[" + string.Join(",", parts, parts, parts, parts, parts) + "]"))
+			{
+				GameManager_DatalienFactoryV2 game = GamesN1.Start<GameManager_DatalienFactoryV2>(true);
+				GamesN1.Answer(game, true, () => CatchAndPick(game, game.draggableBin.transform, game.labelCurrentAnswer, game.TapButtonSubmit, true));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Answer(game, false, () => CatchAndPick(game, game.draggableBin.transform, game.labelCurrentAnswer, game.TapButtonSubmit, false));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => CatchAndPick(game, game.draggableBin.transform, game.labelCurrentAnswer, game.TapButtonSubmit, false));
+			}
+		}
+
+		/// <summary>
+		/// Drags the bin under each falling part until the parts are all caught, then pulls the lever when the rotating
+		/// answer shows 2 (or another number).
+		/// </summary>
+		static void CatchAndPick(Component game, Transform bin, UILabel answer, System.Action lever, bool right)
+		{
+			EngineLoop.Run(1f);
+			for (int frame = 0; frame < 3000 && answer.text == string.Empty; frame++)
+			{
+				ObjectPart_DatalienFactory part = System.Array.Find(Object.FindObjectsOfType<ObjectPart_DatalienFactory>(), p => p.transform.parent != bin && !p.stopMoving && p.gameObject.activeInHierarchy);
+				if (part != null)
+					bin.localPosition = bin.parent.InverseTransformPoint(part.transform.position);
+				EngineLoop.RunFrames(1);
+			}
+			EngineLoop.RunUntil(() => (answer.text == "2") == right && answer.text != string.Empty, 20f);
+			lever();
+		}
+
 		/// <summary>Drags the container showing the answer (or another) onto the belt's empty one and lets go.</summary>
 		static void DropContainer(GameManager_AirlineLuggage game, bool right)
 		{
