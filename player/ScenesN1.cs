@@ -145,6 +145,14 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_DatabarFactoryV2), component => N1FactoryFloor(component))
 			&& AddScene(typeof(GameManager_DatalienFactoryV2), component => N1FactoryFloor(component))
+			&& AddScene(typeof(GameManager_DatalienSpyV3), component =>
+			{
+				// Three buildings of heights 0 to 2 with their highlights, shapes and guards.
+				GameManager_DatalienSpyV3 game = (GameManager_DatalienSpyV3)component;
+				N1FillArrays(game, 3);
+				for (int i = 0; i < 3; i++)
+					game.listObjectHeights[i].objectHeight = i;
+			})
 			&& AddScene(typeof(GameManager_AirlineLuggage), component =>
 			{
 				// Four containers spread on the floor and the belt's empty one above them; seven labels.
@@ -196,11 +204,15 @@ namespace Galrevia.Player
 			}
 		}
 
-		/// <summary>Gives each empty public array of objects or positions the count of entries the scene holds.</summary>
+		/// <summary>Gives each empty public array (or list) of objects or positions the count of entries the scene holds.</summary>
 		static void N1FillArrays(Component owner, int count)
 		{
 			foreach (System.Reflection.FieldInfo field in owner.GetType().GetFields())
 			{
+				if (field.GetValue(owner) is System.Collections.IList list && !(list is Array) && list.Count == 0
+					&& typeof(UnityEngine.Object).IsAssignableFrom(field.FieldType.GetGenericArguments()[0]))
+					for (int i = 0; i < count; i++)
+						list.Add(Fill(owner, field, field.FieldType.GetGenericArguments()[0], field.Name + i, 1, new List<Component> { owner }));
 				Type element = field.FieldType.GetElementType();
 				if (element == null || !(field.GetValue(owner) is Array array) || array.Length > 0 || field.FieldType.GetArrayRank() != 1)
 					continue;

@@ -167,7 +167,7 @@ public class GameManager_DatalienSpyV3 : GameManager_ZapZapMath
                 }
                 else if (GameSetting.IsAdaptiveLearningMode())
                 {
-                    int currentQuestionDifficulty = AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel();
+                    int currentQuestionDifficulty = GetDifficultyLevel();
                     List<ResponseQuestion_P213> currentQuestionList = GetQuestions(currentQuestionDifficulty.ToString());
                     int currentQuestionIndex = AdaptiveLearningManager.Instance.GetCurrentQuestionIndex();
                     return currentQuestionList[currentQuestionIndex];
@@ -332,6 +332,12 @@ public class GameManager_DatalienSpyV3 : GameManager_ZapZapMath
         tappedSubmit = true;
     }
 
+    // The adaptive manager's level in adaptive learning, else the player's difficulty.
+    int GetDifficultyLevel()
+    {
+        return GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() : int.Parse(GetPlayerCurrentDifficulty());
+    }
+
     public void TapOnHeight1()
     {
         tappedHeight1 = true;
@@ -358,8 +364,7 @@ public class GameManager_DatalienSpyV3 : GameManager_ZapZapMath
         // Load question data
         ResponseQuestion_P213 _question = GetCurrentQuestion();
         int difficulty = 0;
-        // Difficulty is always read from the adaptive manager, even in normal mode.
-        difficulty = AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel();
+        difficulty = GetDifficultyLevel();
 
         string inputAnswer = string.Empty;
 
@@ -666,7 +671,7 @@ public class GameManager_DatalienSpyV3 : GameManager_ZapZapMath
             {
                 this.floatIdleTimer += Time.deltaTime;
                 foreach (GameObject gameObject in objectPremotionHand)
-                    gameObject.SetActive(AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 1 && this.floatIdleTimer > 5.0f || this.floatIdleTimer > 10.0f);
+                    gameObject.SetActive(GetDifficultyLevel() == 1 && this.floatIdleTimer > 5.0f || this.floatIdleTimer > 10.0f);
             }
 
             // The first part ends when enough correct picks are made or after any wrong pick. In a
@@ -1006,7 +1011,7 @@ public class GameManager_DatalienSpyV3 : GameManager_ZapZapMath
         GameManager_ZapZapMath.JsonAnswer userAnswer = new GameManager_ZapZapMath.JsonAnswer();
         ResponseQuestion_P213 _question = GetCurrentQuestion();
         bool isAnswerCorrect = false;
-        int difficulty = AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel();
+        int difficulty = GetDifficultyLevel();
 
         bool isFailure = false;
         int currentStep = -1;
@@ -1581,9 +1586,9 @@ public class GameManager_DatalienSpyV3 : GameManager_ZapZapMath
                 IncreaseUserCorrectCount();
                 userAnswer.correct = "1";
                 ShowCorrect();
-                if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 1)
+                if (GetDifficultyLevel() == 1)
                     userAnswer.answer = "Corect shape was selected";
-                else if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 2)
+                else if (GetDifficultyLevel() == 2)
                     userAnswer.answer = "Object has been arrange correctly";
                 else
                     userAnswer.answer = "Object was selected and arrange correctly";
@@ -1593,9 +1598,9 @@ public class GameManager_DatalienSpyV3 : GameManager_ZapZapMath
                 GetSoundManager().PlaySoundEffect(losingSoundClip);
                 userAnswer.correct = "0";
                 ShowWrong();
-                if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 1)
+                if (GetDifficultyLevel() == 1)
                     userAnswer.answer = "Incorect shape was selected";
-                else if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 2)
+                else if (GetDifficultyLevel() == 2)
                     userAnswer.answer = "Object has been arrange incorrectly";
                 else
                     userAnswer.answer = "Object was selected and arrange incorrectly";

@@ -486,6 +486,23 @@ namespace Galrevia.Tests
 			lever();
 		}
 
+		[Fact]
+		public void DatalienSpyV3_TallestBuildingTapped()
+		{
+			string spy = GamesN1.Question("id", "1", "question", "Spy", "question_1", "Which is the tallest?", "question_2", "Go", "question_shapes", "0", "answer_option_1", "3", "answer_option_2", "0");
+			using (GamesN1.Serve("0", "[" + string.Join(",", spy, spy, spy, spy, spy) + "]"))
+			{
+				GameManager_DatalienSpyV3 game = GamesN1.Start<GameManager_DatalienSpyV3>(true);
+				System.Action[] taps = { game.TapOnHeight1, game.TapOnHeight2, game.TapOnHeight3 };
+				System.Action<int> tap = height => { EngineLoop.Run(3f); taps[game.listObjectHeights.FindIndex(b => b.objectHeight == height)](); };
+				GamesN1.Answer(game, true, () => tap(2));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Answer(game, false, () => tap(0));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => tap(0));
+			}
+		}
+
 		/// <summary>Drags the container showing the answer (or another) onto the belt's empty one and lets go.</summary>
 		static void DropContainer(GameManager_AirlineLuggage game, bool right)
 		{
