@@ -153,6 +153,47 @@ namespace Galrevia.Player
 				for (int i = 0; i < 3; i++)
 					game.listObjectHeights[i].objectHeight = i;
 			})
+			&& AddScene(typeof(GameManager_P110), component => N1Orbs(component, 6))
+			&& AddScene(typeof(GameManager_P121), component => N1Orbs(component, 6))
+			&& AddScene(typeof(Selector_P208), component =>
+			{
+				// The selector's line is a prefab, not one of the children its Awake clears.
+				Selector_P208 selector = (Selector_P208)component;
+				selector.line.transform.SetParent(null, false);
+				selector.line.AddComponent<UIWidget>();
+			})
+			&& AddScene(typeof(GameManager_P208), component =>
+			{
+				// One tutorial step whose first child forwards presses; the passenger's face and the question's label.
+				GameManager_P208 game = (GameManager_P208)component;
+				Transform step = Child("Step", game.tutorial_Objects.transform);
+				Child("Button", step).gameObject.AddComponent<UIEventTrigger>();
+				for (int i = 0; i < 2; i++)
+				{
+					Child("Face" + i, game.passenger.transform);
+					Child("Label" + i, game.question_Object.transform).gameObject.AddComponent<UILabel>();
+				}
+			})
+			&& AddScene(typeof(GameManager_ChooChooDelivery_Old), component =>
+			{
+				// The mathling's animated body; three cargo slots (number, highlight) and the group's last child.
+				GameManager_ChooChooDelivery_Old game = (GameManager_ChooChooDelivery_Old)component;
+				Child("Body", game.mathling.transform).gameObject.AddComponent<Animator>();
+				for (int i = 0; i < 4; i++)
+				{
+					Transform cargo = Child("Cargo" + i, game.cargoGroup.transform);
+					Child("Number", cargo).gameObject.AddComponent<UILabel>();
+					Child("Highlight", cargo).gameObject.AddComponent<UI2DSprite>();
+				}
+			})
+			&& AddScene(typeof(GameManager_P209_QuestionSolver), component => N1FillArrays(component, 8))
+			&& AddScene(typeof(CorrectAnswerDisplay), component =>
+			{
+				// Its animation holder: the games read a solution and an answer label (or cell and label rows) from it.
+				Transform holder = ((CorrectAnswerDisplay)component).animStuff_Parent;
+				for (int i = 0; i < 2; i++)
+					Child("Row" + i, holder).gameObject.AddComponent<UILabel>();
+			})
 			&& AddScene(typeof(GameManager_AirlineLuggage), component =>
 			{
 				// Four containers spread on the floor and the belt's empty one above them; seven labels.
@@ -202,6 +243,15 @@ namespace Galrevia.Player
 				smoke.gameObject.AddComponent<TweenAlpha>();
 				smoke.gameObject.AddComponent<TweenPosition>();
 			}
+		}
+
+		/// <summary>The orb games: their orb lists and the answer's number, colour and code slots.</summary>
+		static void N1Orbs(Component game, int count)
+		{
+			N1FillArrays(game, count);
+			foreach (string slots in new[] { "answerstring", "answercolor", "orbcolorcode" })
+				for (int i = 0; i < count; i++)
+					((List<string>)FindField(game.GetType(), slots).GetValue(game)).Add(string.Empty);
 		}
 
 		/// <summary>Gives each empty public array (or list) of objects or positions the count of entries the scene holds.</summary>
