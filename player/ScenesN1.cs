@@ -178,6 +178,7 @@ namespace Galrevia.Player
 			{
 				// The mathling's animated body; three cargo slots (number, highlight) and the group's last child.
 				GameManager_ChooChooDelivery_Old game = (GameManager_ChooChooDelivery_Old)component;
+				N1AnswerRows(game.correctAnsDisplay);
 				Child("Body", game.mathling.transform).gameObject.AddComponent<Animator>();
 				for (int i = 0; i < 4; i++)
 				{
@@ -187,13 +188,9 @@ namespace Galrevia.Player
 				}
 			})
 			&& AddScene(typeof(GameManager_P209_QuestionSolver), component => N1FillArrays(component, 8))
-			&& AddScene(typeof(CorrectAnswerDisplay), component =>
-			{
-				// Its animation holder: the games read a solution and an answer label (or cell and label rows) from it.
-				Transform holder = ((CorrectAnswerDisplay)component).animStuff_Parent;
-				for (int i = 0; i < 2; i++)
-					Child("Row" + i, holder).gameObject.AddComponent<UILabel>();
-			})
+			&& AddScene(typeof(GameManager_P10_Proto), component => N1AnswerRows(((GameManager_P10_Proto)component).correctAnsDisplay))
+			&& AddScene(typeof(ChooChooDelivery.Manager.GameManager_ChooChooDelivery), component =>
+				N1AnswerRows(((ChooChooDelivery.Manager.GameManager_ChooChooDelivery)component).correctAnsDisplay))
 			&& AddScene(typeof(GameManager_AirlineLuggage), component =>
 			{
 				// Four containers spread on the floor and the belt's empty one above them; seven labels.
@@ -243,6 +240,13 @@ namespace Galrevia.Player
 				smoke.gameObject.AddComponent<TweenAlpha>();
 				smoke.gameObject.AddComponent<TweenPosition>();
 			}
+		}
+
+		/// <summary>The correct-answer display's animation holder: the solution and answer labels (or cell and label rows).</summary>
+		static void N1AnswerRows(CorrectAnswerDisplay display)
+		{
+			for (int i = 0; i < 2; i++)
+				Child("Row" + i, display.animStuff_Parent).gameObject.AddComponent<UILabel>();
 		}
 
 		/// <summary>The orb games: their orb lists and the answer's number, colour and code slots.</summary>
