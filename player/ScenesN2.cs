@@ -27,6 +27,34 @@ namespace Galrevia.Player
 				option.is108 = option.gameManager108 != null;
 				option.is130 = option.gameManager130 != null;
 				option.is156 = option.gameManager156 != null;
-			});
+			})
+			&& AddScene(typeof(P02_NumberCardScript), component =>
+			{
+				// A number card reports its taps to the manager of its level.
+				P02_NumberCardScript card = (P02_NumberCardScript)component;
+				card.is504 = card.ss504ScriptManager != null;
+				card.is505 = card.ss505ScriptManager != null;
+				card.is157 = card.gameManager157 != null;
+			})
+			&& AddScene(typeof(P02_NumberCardScript_Proto), component =>
+			{
+				P02_NumberCardScript_Proto card = (P02_NumberCardScript_Proto)component;
+				card.is504 = card.ss504ScriptManager != null;
+				card.is505 = card.ss505ScriptManager != null;
+				card.is157 = card.gameManager157 != null;
+			})
+			&& AddScene(typeof(P02_GameManager_157), N2CardSizes)
+			&& AddScene(typeof(P02_GameManager_Proto), N2CardSizes)
+			&& AddScene(typeof(P02_SpaceShuttle_K_504_ScriptManager), N2CardSizes)
+			&& AddScene(typeof(P02_SpaceShuttle_K_504_Proto), N2CardSizes)
+			&& AddScene(typeof(P02_SpaceShuttle_K_505_Proto), N2CardSizes);
+
+		/// <summary>The card games' example cards of each layout, whose picture gives the cards their size.</summary>
+		static void N2CardSizes(Component game)
+		{
+			foreach (System.Reflection.FieldInfo field in game.GetType().GetFields())
+				if (System.Text.RegularExpressions.Regex.IsMatch(field.Name, @"^card\dSizeObject$"))
+					((GameObject)field.GetValue(game)).AddComponent<UI2DSprite>();
+		}
 	}
 }

@@ -40,6 +40,61 @@ namespace Galrevia.Tests
 			LoadPlate<P02_GameManager_156>("156", game => game.OnClickOption, game => game.OnClickSubmitButton);
 		}
 
+		[Fact]
+		public void P157_PassengerCardsMakeTheNumber()
+		{
+			using (GamesN2.ServeFiveTimes("157", "id", "1", "question", "7", "answer_option_1", "1", "answer_option_2", "6", "answer_option_3", "2",
+				"answer_option_4", "", "answer_option_5", "", "answer_option_6", ""))
+			{
+				P02_GameManager_157 game = GamesN1.Start<P02_GameManager_157>(true);
+				GamesN1.Answer(game, true, () => { TapCard(game.cardObjectArray, 1); TapCard(game.cardObjectArray, 6); game.OnClickSubmitButton(); });
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => { TapCard(game.cardObjectArray, 2); game.OnClickSubmitButton(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, game.OnClickSubmitButton);
+			}
+		}
+
+		[Fact]
+		public void P02Proto_PassengerCardsMakeTheNumber()
+		{
+			using (GamesN2.ServeFiveTimes("2", "id", "1", "question", "7", "answer_option_1", "1", "answer_option_2", "6", "answer_option_3", "2",
+				"answer_option_4", "", "answer_option_5", "", "answer_option_6", ""))
+			{
+				P02_GameManager_Proto game = GamesN1.Start<P02_GameManager_Proto>(true);
+				GamesN1.Answer(game, true, () => { TapCard(game.cardObjectArray, 1); TapCard(game.cardObjectArray, 6); game.OnClickSubmitButton(); });
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => { TapCard(game.cardObjectArray, 2); game.OnClickSubmitButton(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, game.OnClickSubmitButton);
+			}
+		}
+
+		[Fact]
+		public void SpaceShuttle504_EveryCardOfTheNumberBoarded()
+		{
+			using (GamesN2.ServeFiveTimes("504", "id", "1", "difficulty", "1", "question", "4", "answer_option_1", "4", "answer_option_2", "3", "answer_option_3", "",
+				"answer_option_4", "", "answer_option_5", "", "answer_option_6", ""))
+			{
+				P02_SpaceShuttle_K_504_ScriptManager game = GamesN1.Start<P02_SpaceShuttle_K_504_ScriptManager>(true);
+				GamesN1.Answer(game, true, () => { TapCard(game.cardObjectArray, 4); game.OnClickSubmitButton(); });
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => { TapCard(game.cardObjectArray, 3); game.OnClickSubmitButton(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, game.OnClickSubmitButton);
+			}
+		}
+
+		/// <summary>Taps (as its button does) the number card of this value once the cards are on screen.</summary>
+		static void TapCard(GameObject[] cards, int value)
+		{
+			MonoBehaviour Script(GameObject card) => System.Array.Find(card.GetComponents<MonoBehaviour>(), m => m.GetType().Name.StartsWith("P02_NumberCardScript"));
+			GameObject found = null;
+			EngineLoop.RunUntil(() => (found = System.Array.Find(cards, c => c.activeSelf && Scene.Get<bool>(Script(c), "isActive")
+				&& Scene.Get<int>(Script(c), "cardIntValue") == value)) != null, 5f);
+			found.SendMessage("OnClickCard");
+		}
+
 		/// <summary>The plate games: the cards tapped (their value and picture) add up to the amount asked, 350.</summary>
 		static void LoadPlate<T>(string planetID, System.Func<T, System.Action<int, int>> option, System.Func<T, System.Action> submit) where T : GameManager_ZapZapMath
 		{
