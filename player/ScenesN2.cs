@@ -43,6 +43,13 @@ namespace Galrevia.Player
 				card.is505 = card.ss505ScriptManager != null;
 				card.is157 = card.gameManager157 != null;
 			})
+			&& AddScene(typeof(GameManager_P511), component =>
+			{
+				// The swipe handle at its rest point below the crossing.
+				MazeEscapeSwipe swipe = Child("Swipe", component.transform).gameObject.AddComponent<MazeEscapeSwipe>();
+				swipe.manager = (GameManager_P511)component;
+				swipe.transform.localPosition = new Vector3(0f, -250f, 0f);
+			})
 			&& AddScene(typeof(P02_GameManager_157), N2CardSizes)
 			&& AddScene(typeof(P02_GameManager_Proto), N2CardSizes)
 			&& AddScene(typeof(P02_SpaceShuttle_K_504_ScriptManager), N2CardSizes)

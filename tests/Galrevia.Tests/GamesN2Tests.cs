@@ -95,6 +95,28 @@ namespace Galrevia.Tests
 			found.SendMessage("OnClickCard");
 		}
 
+		[Fact]
+		public void P511_SwipedToTheSideShowingTheFraction()
+		{
+			using (GamesN2.ServeFiveTimes("511", "id", "1", "question", "1/2", "question_1", "3,2,4,1,5", "answer", "2/4", "answer_option_1", "1/3"))
+			{
+				GameManager_P511 game = GamesN1.Start<GameManager_P511>(true);
+				MazeEscapeSwipe swipe = Object.FindObjectOfType<MazeEscapeSwipe>();
+				void Swipe(bool right)
+				{
+					bool[] correct = { game.upcorrect, game.rightcorrect, game.downcorrect, game.leftcoorect };
+					Vector3[] ends = { new Vector3(0f, 0f, 0f), new Vector3(200f, -250f, 0f), new Vector3(0f, -500f, 0f), new Vector3(-200f, -250f, 0f) };
+					swipe.transform.localPosition = ends[System.Array.IndexOf(correct, right)];
+					swipe.SendMessage("OnPress", false);
+				}
+				GamesN1.Answer(game, true, () => Swipe(true));
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => Swipe(false));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => Swipe(false));
+			}
+		}
+
 		/// <summary>The plate games: the cards tapped (their value and picture) add up to the amount asked, 350.</summary>
 		static void LoadPlate<T>(string planetID, System.Func<T, System.Action<int, int>> option, System.Func<T, System.Action> submit) where T : GameManager_ZapZapMath
 		{
