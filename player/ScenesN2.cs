@@ -1,0 +1,67 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Galrevia.Player
+{
+	/// <summary>
+	/// What the scenes of group N2's games hold beyond the generic wiring: the entries of the lists and arrays their
+	/// code indexes, and the values the scene sets.
+	/// </summary>
+	public static partial class SceneBuilder
+	{
+		static readonly bool ScenesN2 =
+			AddScene(typeof(P02_OptionScript_107), component =>
+			{
+				// A card of planet 107, 108, 130 or 156: the slots of its layouts for three to six cards, and the flag
+				// of the level whose manager it reports to.
+				P02_OptionScript_107 option = (P02_OptionScript_107)component;
+				for (int i = 0; i < 6; i++)
+				{
+					option.initialPosition3.Add(Child("Position3_" + i, option.transform).gameObject);
+					option.initialPosition4.Add(Child("Position4_" + i, option.transform).gameObject);
+					option.initialPosition5.Add(Child("Position5_" + i, option.transform).gameObject);
+					option.initialPosition6.Add(Child("Position6_" + i, option.transform).gameObject);
+				}
+				option.is107 = option.gameManager107 != null;
+				option.is108 = option.gameManager108 != null;
+				option.is130 = option.gameManager130 != null;
+				option.is156 = option.gameManager156 != null;
+			})
+			&& AddScene(typeof(P02_NumberCardScript), component =>
+			{
+				// A number card reports its taps to the manager of its level.
+				P02_NumberCardScript card = (P02_NumberCardScript)component;
+				card.is504 = card.ss504ScriptManager != null;
+				card.is505 = card.ss505ScriptManager != null;
+				card.is157 = card.gameManager157 != null;
+			})
+			&& AddScene(typeof(P02_NumberCardScript_Proto), component =>
+			{
+				P02_NumberCardScript_Proto card = (P02_NumberCardScript_Proto)component;
+				card.is504 = card.ss504ScriptManager != null;
+				card.is505 = card.ss505ScriptManager != null;
+				card.is157 = card.gameManager157 != null;
+			})
+			&& AddScene(typeof(GameManager_P511), component =>
+			{
+				// The swipe handle at its rest point below the crossing.
+				MazeEscapeSwipe swipe = Child("Swipe", component.transform).gameObject.AddComponent<MazeEscapeSwipe>();
+				swipe.manager = (GameManager_P511)component;
+				swipe.transform.localPosition = new Vector3(0f, -250f, 0f);
+			})
+			&& AddScene(typeof(P02_GameManager_157), N2CardSizes)
+			&& AddScene(typeof(P02_GameManager_Proto), N2CardSizes)
+			&& AddScene(typeof(P02_SpaceShuttle_K_504_ScriptManager), N2CardSizes)
+			&& AddScene(typeof(P02_SpaceShuttle_K_504_Proto), N2CardSizes)
+			&& AddScene(typeof(P02_SpaceShuttle_K_505_Proto), N2CardSizes);
+
+		/// <summary>The card games' example cards of each layout, whose picture gives the cards their size.</summary>
+		static void N2CardSizes(Component game)
+		{
+			foreach (System.Reflection.FieldInfo field in game.GetType().GetFields())
+				if (System.Text.RegularExpressions.Regex.IsMatch(field.Name, @"^card\dSizeObject$"))
+					((GameObject)field.GetValue(game)).AddComponent<UI2DSprite>();
+		}
+	}
+}
