@@ -257,7 +257,7 @@ public class P44_GameManager_289 : GameManager_ZapZapMath
 
         dummyQuestion3.id = "3";
         dummyQuestion3.question = "It's a cylinder";
-        dummyQuestion3.answer_option_1 = "CI";
+        dummyQuestion3.answer_option_1 = "CL";
         dummyQuestion3.answer_option_2 = "R";
         dummyQuestion3.answer_option_3 = "LBX";
         dummyQuestion3.difficulty = "1";

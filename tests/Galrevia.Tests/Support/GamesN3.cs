@@ -1,0 +1,36 @@
+using System.Collections;
+using Newtonsoft.Json;
+using UnityEngine;
+
+namespace Galrevia.Tests.Support
+{
+	/// <summary>
+	/// What the tests of group N3 share: these games play their dummy questions in the tutorial only and ask the server
+	/// for the round's questions, so the test serves a reply holding the game's own dummy questions in the shape its
+	/// DeserializeObjectFromJson reads.
+	/// </summary>
+	public static class GamesN3
+	{
+		/// <summary>Serves the game's question request with its own dummy questions and opens it past the tutorial.</summary>
+		public static LocalServer Serve<T>(out T game) where T : GameManager_ZapZapMath
+		{
+			LocalServer server = new LocalServer(r => r.Path.Contains("/game/play/") ? Reply(Object.FindObjectOfType<T>()) : "{\"status\":\"success\"}");
+			GameSetting.ChangeDomainName(server.Url);
+			game = GamesN1.Start<T>(true);
+			return server;
+		}
+
+		/// <summary>The answer field of the question on show.</summary>
+		public static string Answer(GameManager_ZapZapMath game, string field = "answer")
+		{
+			return (string)Newtonsoft.Json.Linq.JObject.FromObject(Scene.Get<object>(game, "currentQuestionClass"))[field];
+		}
+
+		static string Reply(GameManager_ZapZapMath game)
+		{
+			IList questions = Scene.Get<IList>(game, "dummyQuestionList");
+			return "{\"status\":\"success\",\"data\":{\"planet\":{\"id\":\"1\",\"name\":\"Planet\"},\"status\":{\"difficulty\":\"1\",\"star\":\"0\",\"top_score\":\"0\"},"
+				+ "\"planet_top_score\":[],\"questions\":" + JsonConvert.SerializeObject(questions) + "}}";
+		}
+	}
+}
