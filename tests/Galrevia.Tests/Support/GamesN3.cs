@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using Newtonsoft.Json;
 using UnityEngine;
 
@@ -6,7 +7,7 @@ namespace Galrevia.Tests.Support
 {
 	/// <summary>
 	/// What the tests of group N3 share: these games play their dummy questions in the tutorial only and ask the server
-	/// for the round's questions, so the test serves a reply holding the game's own dummy questions in the shape its
+	/// for the round's questions, so the test serves a reply of five of the game's own dummy questions (repeated where it has fewer) in the shape its
 	/// DeserializeObjectFromJson reads.
 	/// </summary>
 	public static class GamesN3
@@ -28,7 +29,10 @@ namespace Galrevia.Tests.Support
 
 		static string Reply(GameManager_ZapZapMath game)
 		{
-			IList questions = Scene.Get<IList>(game, "dummyQuestionList");
+			IList dummies = Scene.Get<IList>(game, "dummyQuestionList");
+			List<object> questions = new List<object>();
+			for (int i = 0; i < 5; i++)
+				questions.Add(dummies[i % dummies.Count]);
 			return "{\"status\":\"success\",\"data\":{\"planet\":{\"id\":\"1\",\"name\":\"Planet\"},\"status\":{\"difficulty\":\"1\",\"star\":\"0\",\"top_score\":\"0\"},"
 				+ "\"planet_top_score\":[],\"questions\":" + JsonConvert.SerializeObject(questions) + "}}";
 		}
