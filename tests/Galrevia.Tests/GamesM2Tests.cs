@@ -13,9 +13,9 @@ namespace Galrevia.Tests
 		public void DigitalClocksJudgeTheTappedClockAndEndAfterFiveQuestions()
 		{
 			string question = "{\"id\":7,\"question\":\"Half past three\",\"option_hour\":3,\"option_minute\":30,\"difficulty\":3}";
-			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(146, 3, string.Join(",", Enumerable.Repeat(question, 5)))))
+			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(146, 3, string.Join(",", Enumerable.Repeat(question, 5)))))
 			{
-				P15_DigitalGameManager game = OwnManagerGames.Open<P15_DigitalGameManager>(server);
+				P15_DigitalGameManager game = GamesM2.Open<P15_DigitalGameManager>(server);
 				Assert.True(game.panel_TutorialConfirm.activeSelf);
 				game.Panel_ToGame();
 				EngineLoop.Run(1f);
@@ -35,8 +35,8 @@ namespace Galrevia.Tests
 					EngineLoop.Run(4f);
 				}
 				Assert.False(game.panelGUI.activeSelf);
-				Assert.Contains("\"score\":\"", OwnManagerGames.PostedResult(server, 146));
-				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
+				Assert.Contains("\"score\":\"", GamesM2.PostedResult(server, 146));
+				Assert.Equal("20%", GamesM2.ShownAccuracy());
 			}
 		}
 
@@ -44,9 +44,9 @@ namespace Galrevia.Tests
 		public void TimeOutJudgesTheTappedClockAndEndsWhenItsBatteryRunsOut()
 		{
 			string question = "{\"id\":4,\"question\":\"3:30 PM\",\"option_hour\":3,\"option_minute\":30,\"difficulty\":2}";
-			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(151, 2, string.Join(",", Enumerable.Repeat(question, 10)))))
+			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(151, 2, string.Join(",", Enumerable.Repeat(question, 10)))))
 			{
-				P15_TOGameManager game = OwnManagerGames.Open<P15_TOGameManager>(server);
+				P15_TOGameManager game = GamesM2.Open<P15_TOGameManager>(server);
 				game.Panel_ToGame();
 				EngineLoop.Run(0.5f);
 				Assert.Equal(new[] { "0", "3", "3", "0", "P", "M" }, game.questionObj.Select(o => o.GetComponent<UILabel>().text));
@@ -59,8 +59,8 @@ namespace Galrevia.Tests
 				Assert.True(game.panelFeedback.GetComponent<P11_PanelFeedbackScript>().nFeedback.activeSelf);
 				EngineLoop.Run(4f);
 				Assert.Equal(0f, game.battery.fillAmount, 1);
-				Assert.Contains("\"correct\":\"0\"", OwnManagerGames.PostedResult(server, 151));
-				Assert.Equal("50%", OwnManagerGames.ShownAccuracy());
+				Assert.Contains("\"correct\":\"0\"", GamesM2.PostedResult(server, 151));
+				Assert.Equal("50%", GamesM2.ShownAccuracy());
 			}
 		}
 
@@ -68,9 +68,9 @@ namespace Galrevia.Tests
 		public void TickTockJudgesTheTappedClockAndEndsWhenItsBatteryRunsOut()
 		{
 			string question = "{\"id\":5,\"question\":\"9:00 a.m.\",\"option_hour\":9,\"option_minute\":0,\"difficulty\":1}";
-			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(149, 1, string.Join(",", Enumerable.Repeat(question, 10)))))
+			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(149, 1, string.Join(",", Enumerable.Repeat(question, 10)))))
 			{
-				P15_TTGameManager game = OwnManagerGames.Open<P15_TTGameManager>(server);
+				P15_TTGameManager game = GamesM2.Open<P15_TTGameManager>(server);
 				game.Panel_ToGame();
 				EngineLoop.Run(0.5f);
 				Assert.Equal(new[] { "0", "9", "0", "0", "a", "m" }, game.questionObj.Select(o => o.GetComponent<UILabel>().text));
@@ -82,8 +82,8 @@ namespace Galrevia.Tests
 				EngineLoop.Run(0.3f);
 				Assert.True(game.panelFeedback.GetComponent<P11_PanelFeedbackScript>().nFeedback.activeSelf);
 				EngineLoop.Run(4f);
-				Assert.Contains("\"correct\":\"0\"", OwnManagerGames.PostedResult(server, 149));
-				Assert.Equal("50%", OwnManagerGames.ShownAccuracy());
+				Assert.Contains("\"correct\":\"0\"", GamesM2.PostedResult(server, 149));
+				Assert.Equal("50%", GamesM2.ShownAccuracy());
 			}
 		}
 
@@ -91,9 +91,9 @@ namespace Galrevia.Tests
 		public void TimeMachineJudgesTheDialledNumberAndPostsAfterFiveQuestions()
 		{
 			string questions = string.Join(",", Enumerable.Range(1, 5).Select(i => "{\"id\":\"" + i + "\",\"question\":\"16\",\"answer\":\"20\",\"difficulty\":\"1\"}"));
-			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(198, 1, questions)))
+			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(198, 1, questions)))
 			{
-				timemachineGameManager game = OwnManagerGames.Open<timemachineGameManager>(server);
+				timemachineGameManager game = GamesM2.Open<timemachineGameManager>(server);
 				game.DenyTutorial();
 				Assert.Equal("16", game.questionlabel.text);
 				Assert.Equal("6", game.Ones.text);
@@ -117,8 +117,8 @@ namespace Galrevia.Tests
 				}
 				EngineLoop.Run(1f);
 				Assert.Equal("1000", game.userscore.text);
-				Assert.Contains("\"correct\":\"1\"", OwnManagerGames.PostedResult(server, 198));
-				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
+				Assert.Contains("\"correct\":\"1\"", GamesM2.PostedResult(server, 198));
+				Assert.Equal("20%", GamesM2.ShownAccuracy());
 			}
 		}
 
@@ -126,9 +126,9 @@ namespace Galrevia.Tests
 		public void ComradinatesJudgeWhereTheLasersAreDraggedAndEndAfterFiveQuestions()
 		{
 			string questions = string.Join(",", Enumerable.Range(1, 5).Select(i => "{\"id\":" + i + ",\"question\":\"(3, 5)\",\"answer_x\":3,\"answer_y\":5,\"diff_x\":1,\"diff_y\":1,\"difficulty\":2}"));
-			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(225, 2, questions)))
+			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(225, 2, questions)))
 			{
-				P32_ScriptManager game = OwnManagerGames.Open<P32_ScriptManager>(server);
+				P32_ScriptManager game = GamesM2.Open<P32_ScriptManager>(server);
 				game.OnClickNoTutorialButton();
 				EngineLoop.Run(3.5f);
 				Assert.Equal("(3, 5)", game.questionLabelObject.GetComponent<UILabel>().text);
@@ -151,8 +151,8 @@ namespace Galrevia.Tests
 					EngineLoop.Run(3f);
 				}
 				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
-				Assert.Contains("\"correct\":0", OwnManagerGames.PostedResult(server, 225));
-				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
+				Assert.Contains("\"correct\":0", GamesM2.PostedResult(server, 225));
+				Assert.Equal("20%", GamesM2.ShownAccuracy());
 			}
 		}
 
@@ -160,9 +160,9 @@ namespace Galrevia.Tests
 		public void WeightLifterJudgesTheDroppedWeightAndEndsAfterFiveQuestions()
 		{
 			string questions = string.Join(",", Enumerable.Range(0, 6).Select(i => "{\"id\":" + i + ",\"question\":\"2/4\",\"answer\":\"1/2\",\"answer_option_1\":\"1/4\",\"answer_option_2\":\"3/4\",\"answer_option_3\":\"1/3\",\"difficulty\":3}"));
-			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(209, 3, questions)))
+			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(209, 3, questions)))
 			{
-				P34_ScriptManager_209 game = OwnManagerGames.Open<P34_ScriptManager_209>(server);
+				P34_ScriptManager_209 game = GamesM2.Open<P34_ScriptManager_209>(server);
 				Assert.True(game.tutorialConfirmationPanel.activeSelf);
 				game.OnClickNoTutorialButton();
 				P34_SlideObjectScript[] options = game.optionObjectArray.Select(o => o.GetComponent<P34_SlideObjectScript>()).ToArray();
@@ -183,8 +183,8 @@ namespace Galrevia.Tests
 					EngineLoop.Run(2f);
 				}
 				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
-				Assert.Contains("\"answer\":\"1/4\"", OwnManagerGames.PostedResult(server, 209));
-				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
+				Assert.Contains("\"answer\":\"1/4\"", GamesM2.PostedResult(server, 209));
+				Assert.Equal("20%", GamesM2.ShownAccuracy());
 			}
 		}
 
@@ -192,9 +192,9 @@ namespace Galrevia.Tests
 		public void HyperRateDriveJudgesTheTimeSetOnTheMeterAndEndsAfterFiveQuestions()
 		{
 			string questions = string.Join(",", Enumerable.Range(0, 6).Select(i => "{\"id\":" + i + ",\"question_rate\":\"2 zm/s\",\"question_target\":\"180 zm\",\"answer_type\":\"T\",\"answer\":\"90\",\"difficulty\":1}"));
-			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(216, 1, questions)))
+			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(216, 1, questions)))
 			{
-				P37_GameManager_216 game = OwnManagerGames.Open<P37_GameManager_216>(server);
+				P37_GameManager_216 game = GamesM2.Open<P37_GameManager_216>(server);
 				game.OnClickNoTutorialButton();
 				Assert.Equal("180 zm", game.questionTargetLabelObject.GetComponent<UILabel>().text);
 
@@ -216,8 +216,8 @@ namespace Galrevia.Tests
 					EngineLoop.Run(3f);
 				}
 				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
-				Assert.Contains("\"answer\":\"00min and 00sec\"", OwnManagerGames.PostedResult(server, 216));
-				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
+				Assert.Contains("\"answer\":\"00min and 00sec\"", GamesM2.PostedResult(server, 216));
+				Assert.Equal("20%", GamesM2.ShownAccuracy());
 			}
 		}
 
@@ -225,9 +225,9 @@ namespace Galrevia.Tests
 		public void RatioConverterJudgesTheRatioDroppedInTheSlotAndEndsAfterFiveQuestions()
 		{
 			string questions = string.Join(",", Enumerable.Range(0, 6).Select(i => "{\"id\":" + i + ",\"question\":\"1kg:1000g\",\"answer\":\"1/1000\",\"answer_option_1\":\"1/10\",\"answer_option_2\":\"1/100\",\"answer_option_3\":\"1/1\",\"difficulty\":1}"));
-			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(239, 1, questions)))
+			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(239, 1, questions)))
 			{
-				P34_GameManager_239 game = OwnManagerGames.Open<P34_GameManager_239>(server);
+				P34_GameManager_239 game = GamesM2.Open<P34_GameManager_239>(server);
 				game.OnClickNoTutorialButton();
 				Assert.Equal("1000g", game.questionRightLabelObject.GetComponent<UILabel>().text);
 				P34_OptionScript[] options = game.optionObjectArray.Select(o => o.GetComponent<P34_OptionScript>()).ToArray();
@@ -243,8 +243,8 @@ namespace Galrevia.Tests
 					EngineLoop.Run(2.5f);
 					Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
 				}
-				Assert.Contains("\"answer\":\"1:10\"", OwnManagerGames.PostedResult(server, 239));
-				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
+				Assert.Contains("\"answer\":\"1:10\"", GamesM2.PostedResult(server, 239));
+				Assert.Equal("20%", GamesM2.ShownAccuracy());
 			}
 		}
 
@@ -252,9 +252,9 @@ namespace Galrevia.Tests
 		public void SpaceTaxiJudgesTheCardsTappedIntoTheShipAndEndsAfterFiveQuestions()
 		{
 			string questions = string.Join(",", Enumerable.Range(0, 6).Select(i => "{\"id\":" + i + ",\"question\":\"5\",\"answer_option_1\":\"2\",\"answer_option_2\":\"3\",\"answer_option_3\":\"4\",\"answer_option_4\":\"\",\"answer_option_5\":\"\",\"answer_option_6\":\"\",\"difficulty\":1}"));
-			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(157, 1, questions)))
+			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(157, 1, questions)))
 			{
-				P02_SpaceTaxiNoTimer_ScriptManager game = OwnManagerGames.Open<P02_SpaceTaxiNoTimer_ScriptManager>(server);
+				P02_SpaceTaxiNoTimer_ScriptManager game = GamesM2.Open<P02_SpaceTaxiNoTimer_ScriptManager>(server);
 				game.OnClickNoTutorialButton();
 				EngineLoop.Run(1f);
 				Assert.Equal("5", game.questionLabelObject.GetComponent<UILabel>().text);
@@ -276,8 +276,8 @@ namespace Galrevia.Tests
 					EngineLoop.Run(3f);
 				}
 				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
-				Assert.Contains("\"answer\":\"4, \"", OwnManagerGames.PostedResult(server, 157));
-				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
+				Assert.Contains("\"answer\":\"4, \"", GamesM2.PostedResult(server, 157));
+				Assert.Equal("20%", GamesM2.ShownAccuracy());
 			}
 		}
 
@@ -285,9 +285,9 @@ namespace Galrevia.Tests
 		public void CountingMoneyJudgesTheMoneyLaidAndEndsAfterFiveQuestions()
 		{
 			string questions = string.Join(",", Enumerable.Range(0, 5).Select(i => "{\"id\":" + i + ",\"question\":\"$1.25\",\"option_bill\":1,\"option_coin\":1,\"difficulty\":2}"));
-			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(125, 2, questions)))
+			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(125, 2, questions)))
 			{
-				P20_125_GameManager game = OwnManagerGames.Open<P20_125_GameManager>(server);
+				P20_125_GameManager game = GamesM2.Open<P20_125_GameManager>(server);
 				game.OnClickNoTutorialButton();
 				Assert.Equal("$1.25", game.questionLabelObject.GetComponent<UILabel>().text);
 
@@ -310,8 +310,8 @@ namespace Galrevia.Tests
 					EngineLoop.Run(3f);
 				}
 				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
-				Assert.Contains("\"answer\":\"0.50\"", OwnManagerGames.PostedResult(server, 125));
-				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
+				Assert.Contains("\"answer\":\"0.50\"", GamesM2.PostedResult(server, 125));
+				Assert.Equal("20%", GamesM2.ShownAccuracy());
 			}
 		}
 
@@ -319,9 +319,9 @@ namespace Galrevia.Tests
 		public void PowerBalanceJudgesTheBatteryDroppedInTheSlotAndEndsAfterFiveQuestions()
 		{
 			string questions = string.Join(",", Enumerable.Range(0, 5).Select(i => "{\"id\":" + i + ",\"op\":\"-\",\"answer\":\"1/12\",\"number1\":\"2/3\",\"number1_multiplier\":2,\"number2\":\"\",\"number2_multiplier\":0,\"number3\":\"3/4\",\"number3_multiplier\":3,\"difficulty\":1}"));
-			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(171, 1, questions)))
+			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(171, 1, questions)))
 			{
-				P14_PowerUpDownScriptManager game = OwnManagerGames.Open<P14_PowerUpDownScriptManager>(server);
+				P14_PowerUpDownScriptManager game = GamesM2.Open<P14_PowerUpDownScriptManager>(server);
 				game.OnClickNoTutorialButton();
 				EngineLoop.Run(1f);
 				P14_BatteryScript[] options = new[] { game.option1BatteryObject, game.option2BatteryObject, game.option3BatteryObject, game.option4BatteryObject }
@@ -339,8 +339,8 @@ namespace Galrevia.Tests
 					EngineLoop.Run(2.5f);
 				}
 				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
-				Assert.Contains("\"correct\":1", OwnManagerGames.PostedResult(server, 171));
-				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
+				Assert.Contains("\"correct\":1", GamesM2.PostedResult(server, 171));
+				Assert.Equal("20%", GamesM2.ShownAccuracy());
 			}
 		}
 
@@ -348,9 +348,9 @@ namespace Galrevia.Tests
 		public void BatteryAdditionJudgesTheBatteryDroppedInTheSlotAndEndsAfterFiveQuestions()
 		{
 			string questions = string.Join(",", Enumerable.Range(0, 5).Select(i => "{\"id\":" + i + ",\"number1\":\"1/2\",\"number1_multiplier\":1,\"number2\":\"1/4\",\"number2_multiplier\":1,\"answer\":\"3/4\",\"answer_option_1\":\"3/4\",\"answer_option_2\":\"2/3\",\"answer_option_3\":\"1/2\",\"answer_option_4\":\"2/6\"}"));
-			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(135, 1, questions)))
+			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(135, 1, questions)))
 			{
-				P14_BatteryGameManager game = OwnManagerGames.Open<P14_BatteryGameManager>(server);
+				P14_BatteryGameManager game = GamesM2.Open<P14_BatteryGameManager>(server);
 				Assert.True(game.panel_TutorialConfirm.activeSelf);
 				game.Panel_ToGame();
 				EngineLoop.Run(1.5f);
@@ -366,8 +366,8 @@ namespace Galrevia.Tests
 					EngineLoop.Run(3f);
 				}
 				Assert.Equal("1000", game.lblUserScore.GetComponent<UILabel>().text);
-				Assert.Contains("\"answer\":\"2/6\"", OwnManagerGames.PostedResult(server, 135));
-				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
+				Assert.Contains("\"answer\":\"2/6\"", GamesM2.PostedResult(server, 135));
+				Assert.Equal("20%", GamesM2.ShownAccuracy());
 			}
 		}
 
@@ -375,9 +375,9 @@ namespace Galrevia.Tests
 		public void BurgerBuilderJudgesTheRatioStackedAndEndsAfterFiveQuestions()
 		{
 			string questions = string.Join(",", Enumerable.Range(0, 5).Select(i => "{\"id\":" + i + ",\"greens\":2,\"patty\":1,\"cheese\":0,\"difficulty\":1}"));
-			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(153, 1, questions)))
+			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(153, 1, questions)))
 			{
-				P11_GameManagerScript game = OwnManagerGames.Open<P11_GameManagerScript>(server);
+				P11_GameManagerScript game = GamesM2.Open<P11_GameManagerScript>(server);
 				game.Panel_ToGame();
 				EngineLoop.Run(1f);
 				Assert.Equal("2:1", game.questionObj.GetComponent<UILabel>().text);
@@ -402,8 +402,8 @@ namespace Galrevia.Tests
 					EngineLoop.Run(2f);
 				}
 				Assert.Equal("1000", game.lblPlayerScore.GetComponent<UILabel>().text);
-				Assert.Contains("\"green\":\"0\"", OwnManagerGames.PostedResult(server, 153));
-				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
+				Assert.Contains("\"green\":\"0\"", GamesM2.PostedResult(server, 153));
+				Assert.Equal("20%", GamesM2.ShownAccuracy());
 			}
 		}
 
@@ -448,9 +448,9 @@ namespace Galrevia.Tests
 		{
 			string orbs = string.Join(",", Enumerable.Range(1, 6).Select(i => "\"color_" + i + "\":\"" + "RBYGPO"[i - 1] + "\",\"number_" + i + "\":\"" + i * 10 + "\""));
 			string questions = string.Join(",", Enumerable.Range(0, 5).Select(i => "{\"id\":\"" + i + "\"," + orbs + ",\"difficulty\":\"1\"}"));
-			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(110, 1, questions)))
+			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(110, 1, questions)))
 			{
-				P17_GameManager_MagicMix game = OwnManagerGames.Open<P17_GameManager_MagicMix>(server);
+				P17_GameManager_MagicMix game = GamesM2.Open<P17_GameManager_MagicMix>(server);
 				Assert.True(game.panel_TutorialConfirm.activeSelf);
 				game.Panel_ToGame();
 				Assert.Equal("50", game.Question_BallObj[4].transform.GetChild(0).GetComponent<UILabel>().text);
@@ -465,8 +465,8 @@ namespace Galrevia.Tests
 					Assert.Equal(question == 0 ? 3 : 4, game.Special_Feedback.GetComponent<Animator>().GetInteger("FeedBackAnim"));
 					EngineLoop.Run(6f);
 				}
-				Assert.Contains("\"answer\":\"R10,B20,Y30,G40,O60\"", OwnManagerGames.PostedResult(server, 110));
-				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
+				Assert.Contains("\"answer\":\"R10,B20,Y30,G40,O60\"", GamesM2.PostedResult(server, 110));
+				Assert.Equal("20%", GamesM2.ShownAccuracy());
 			}
 		}
 
@@ -474,9 +474,9 @@ namespace Galrevia.Tests
 		public void AddThemUpJudgesTheCustomerTappedAndEndsAfterFiveQuestions()
 		{
 			string questions = string.Join(",", Enumerable.Range(0, 6).Select(i => "{\"id\":" + i + ",\"param_1\":\"A12\",\"param_2\":\"F13\",\"answer\":5,\"difficulty\":1}"));
-			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(113, 1, questions)))
+			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(113, 1, questions)))
 			{
-				P09_ScriptManager game = OwnManagerGames.Open<P09_ScriptManager>(server);
+				P09_ScriptManager game = GamesM2.Open<P09_ScriptManager>(server);
 				game.OnClickStoryPlayGameButton();
 				game.OnClickSkipTutorialButton();
 				EngineLoop.Run(2.5f);
@@ -492,8 +492,8 @@ namespace Galrevia.Tests
 					EngineLoop.Run(4f);
 				}
 				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
-				Assert.Contains("\"correct\":1", OwnManagerGames.PostedResult(server, 113));
-				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
+				Assert.Contains("\"correct\":1", GamesM2.PostedResult(server, 113));
+				Assert.Equal("20%", GamesM2.ShownAccuracy());
 			}
 		}
 
@@ -501,9 +501,9 @@ namespace Galrevia.Tests
 		public void ToyFactoryJudgesTheRatiosPutInTheSlotsAndEndsAfterFiveQuestions()
 		{
 			string questions = string.Join(",", Enumerable.Range(0, 6).Select(i => "{\"id\":" + i + ",\"question\":\"2G:1N\",\"answer_option_1\":\"4G:2N\",\"answer_option_2\":\"8G:4N\",\"answer_option_3\":\"12G:6N\",\"difficulty\":1}"));
-			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(231, 1, questions)))
+			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(231, 1, questions)))
 			{
-				P44_GameManager_231 game = OwnManagerGames.Open<P44_GameManager_231>(server);
+				P44_GameManager_231 game = GamesM2.Open<P44_GameManager_231>(server);
 				game.OnClickNoTutorialButton();
 				EngineLoop.Run(3f);
 				Assert.Equal("2", game.questionObject1.GetComponent<P44_QuestionSlotScript>().valueLabelObject.GetComponent<UILabel>().text);
@@ -518,8 +518,8 @@ namespace Galrevia.Tests
 					EngineLoop.Run(question == 0 ? 5f : 7f);
 				}
 				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
-				Assert.Contains("\"correct\":1", OwnManagerGames.PostedResult(server, 231));
-				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
+				Assert.Contains("\"correct\":1", GamesM2.PostedResult(server, 231));
+				Assert.Equal("20%", GamesM2.ShownAccuracy());
 			}
 		}
 
@@ -527,9 +527,9 @@ namespace Galrevia.Tests
 		public void ToyFactoryConversionsJudgeTheMeasuresPutInTheSlotsAndEndAfterFiveQuestions()
 		{
 			string questions = string.Join(",", Enumerable.Range(0, 6).Select(i => "{\"id\":" + i + ",\"question\":\"1 ft=12 in\",\"answer_option_1\":\"2 ft=24 in\",\"answer_option_2\":\"3 ft=36 in\",\"answer_option_3\":\"4 ft=48 in\",\"difficulty\":1}"));
-			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(237, 1, questions)))
+			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(237, 1, questions)))
 			{
-				P44_GameManager_237 game = OwnManagerGames.Open<P44_GameManager_237>(server);
+				P44_GameManager_237 game = GamesM2.Open<P44_GameManager_237>(server);
 				game.OnClickNoTutorialButton();
 				EngineLoop.Run(3f);
 				Assert.Equal("12 in", game.questionObject2.GetComponent<P44_QuestionSlotScript>().valueLabelObject.GetComponent<UILabel>().text);
@@ -544,8 +544,8 @@ namespace Galrevia.Tests
 					EngineLoop.Run(question == 0 ? 5f : 7f);
 				}
 				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
-				Assert.Contains("\"correct\":1", OwnManagerGames.PostedResult(server, 237));
-				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
+				Assert.Contains("\"correct\":1", GamesM2.PostedResult(server, 237));
+				Assert.Equal("20%", GamesM2.ShownAccuracy());
 			}
 		}
 
@@ -553,9 +553,9 @@ namespace Galrevia.Tests
 		public void FossilDigJudgesTheAreaCountedAfterDiggingAndEndsAfterFiveQuestions()
 		{
 			string questions = string.Join(",", Enumerable.Range(0, 5).Select(i => "{\"id\":" + i + ",\"question_object_1\":\"2\",\"question_object_2\":\"0\",\"question_object_3\":\"0\",\"question_param_1\":\"h\",\"difficulty\":1}"));
-			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(210, 1, questions)))
+			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(210, 1, questions)))
 			{
-				P26_GameManager_210 game = OwnManagerGames.Open<P26_GameManager_210>(server);
+				P26_GameManager_210 game = GamesM2.Open<P26_GameManager_210>(server);
 				game.OnClickNoTutorialButton();
 				EngineLoop.Run(1f);
 
@@ -574,8 +574,8 @@ namespace Galrevia.Tests
 					EngineLoop.Run(3f);
 				}
 				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
-				Assert.Contains("\"correct\":1", OwnManagerGames.PostedResult(server, 210));
-				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
+				Assert.Contains("\"correct\":1", GamesM2.PostedResult(server, 210));
+				Assert.Equal("20%", GamesM2.ShownAccuracy());
 			}
 		}
 
@@ -583,9 +583,9 @@ namespace Galrevia.Tests
 		public void HexcavationJudgesTheEquationDrawnAcrossTheHexagonsAndEndsAfterItsQuestions()
 		{
 			string questions = string.Join(",", Enumerable.Range(0, 3).Select(i => "{\"id\":" + i + ",\"param_1\":\"1\",\"param_2\":\"+\",\"param_3\":\"2\",\"param_4\":\"=\",\"param_5\":\"3\",\"param_6\":\"\",\"param_7\":\"\",\"hexagon_path\":\"a\",\"difficulty\":1}"));
-			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(119, 1, questions)))
+			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(119, 1, questions)))
 			{
-				P08_ScriptManager game = OwnManagerGames.Open<P08_ScriptManager>(server);
+				P08_ScriptManager game = GamesM2.Open<P08_ScriptManager>(server);
 				game.OnClickNoTutorialButton();
 				EngineLoop.Run(2f);
 
@@ -602,8 +602,8 @@ namespace Galrevia.Tests
 					EngineLoop.Run(4f);
 				}
 				Assert.Equal("1", game.questionCountLabelObject.GetComponent<UILabel>().text);
-				Assert.Contains("\"correct\":0", OwnManagerGames.PostedResult(server, 119));
-				Assert.Equal("33%", OwnManagerGames.ShownAccuracy());
+				Assert.Contains("\"correct\":0", GamesM2.PostedResult(server, 119));
+				Assert.Equal("33%", GamesM2.ShownAccuracy());
 			}
 		}
 
@@ -611,9 +611,9 @@ namespace Galrevia.Tests
 		public void HexcavationTestBuildJudgesTheEquationItsPiecesRegisterAndEndsAfterItsQuestions()
 		{
 			string questions = string.Join(",", Enumerable.Range(0, 3).Select(i => "{\"id\":" + i + ",\"param_1\":\"1\",\"param_2\":\"+\",\"param_3\":\"2\",\"param_4\":\"=\",\"param_5\":\"3\",\"param_6\":\"\",\"param_7\":\"\",\"hexagon_path\":\"a\",\"difficulty\":1}"));
-			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(119, 1, questions)))
+			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(119, 1, questions)))
 			{
-				P999_ScriptManager game = OwnManagerGames.Open<P999_ScriptManager>(server);
+				P999_ScriptManager game = GamesM2.Open<P999_ScriptManager>(server);
 				game.OnClickNoTutorialButton();
 				EngineLoop.Run(2f);
 
@@ -633,8 +633,8 @@ namespace Galrevia.Tests
 					EngineLoop.Run(4f);
 				}
 				Assert.Equal("1", game.questionCountLabelObject.GetComponent<UILabel>().text);
-				Assert.Contains("\"correct\":0", OwnManagerGames.PostedResult(server, 119));
-				Assert.Equal("33%", OwnManagerGames.ShownAccuracy());
+				Assert.Contains("\"correct\":0", GamesM2.PostedResult(server, 119));
+				Assert.Equal("33%", GamesM2.ShownAccuracy());
 			}
 		}
 
@@ -646,9 +646,9 @@ namespace Galrevia.Tests
 		public void CakePartytionJudgesTheToppingsCountedAgainstTheRequestsAndEndsAfterFiveQuestions()
 		{
 			string questions = string.Join(",", Enumerable.Range(0, 6).Select(i => "{\"id\":" + i + ",\"question_option\":\"4\",\"question_param_1\":\"" + (i == 1 ? 0 : 2) + "/4\",\"answer_1\":\"" + (i == 1 ? 0 : 2) + "\",\"answer_2\":\"0\",\"answer_3\":\"0\",\"difficulty\":1}"));
-			using (LocalServer server = OwnManagerGames.Serve(OwnManagerGames.Questions(207, 1, questions)))
+			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(207, 1, questions)))
 			{
-				P31_GameManager_207 game = OwnManagerGames.Open<P31_GameManager_207>(server);
+				P31_GameManager_207 game = GamesM2.Open<P31_GameManager_207>(server);
 				game.OnClickNoTutorialButton();
 				EngineLoop.Run(1f);
 
@@ -660,8 +660,8 @@ namespace Galrevia.Tests
 					EngineLoop.Run(2f);
 				}
 				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
-				Assert.Contains("\"answer\":\"0, 0, 0\"", OwnManagerGames.PostedResult(server, 207));
-				Assert.Equal("20%", OwnManagerGames.ShownAccuracy());
+				Assert.Contains("\"answer\":\"0, 0, 0\"", GamesM2.PostedResult(server, 207));
+				Assert.Equal("20%", GamesM2.ShownAccuracy());
 			}
 		}
 	}

@@ -6,7 +6,7 @@ namespace Galrevia.Tests.Support
 	/// What the tests of the games with their own manager share: the server's question reply the game asks
 	/// for (game/play/{planet}) and a success for each result it posts, and the game opened in its scene.
 	/// </summary>
-	public static class OwnManagerGames
+	public static class GamesM2
 	{
 		public static LocalServer Serve(string questions)
 		{

@@ -6,9 +6,9 @@ using UnityEngine;
 namespace Galrevia.Player
 {
 	/// <summary>
-	/// What the scene of a game with its own manager holds beyond the objects of its serialized fields and the
-	/// components its code gets from them: the pieces its lists hold (with what the code gets from each), the
-	/// components it gets from objects handed to it, and the objects it finds by name or tag.
+	/// What the scenes of group M2's games (each on its own manager) hold beyond the generic wiring: the pieces
+	/// their lists hold (with what the code gets from each), the components they get from objects handed around,
+	/// the objects they find by name, and the values the scene sets (planet ids, counts).
 	/// </summary>
 	public static partial class SceneBuilder
 	{
