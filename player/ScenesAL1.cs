@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace Galrevia.Player
@@ -11,7 +12,96 @@ namespace Galrevia.Player
 	public static partial class SceneBuilder
 	{
 		static readonly bool ScenesAL1 =
-			AddScene(typeof(GameManager_P18_New_AL), component =>
+			AddScene(typeof(GameManager_CountingSnake_AL), component =>
+			{
+				// The snake's five number labels, the five counting labels, four fruits (a label and a sprite) on
+				// four spawn points, an arrow pointing at each, and the obstacle sets of levels 2 to 5.
+				GameManager_CountingSnake_AL game = (GameManager_CountingSnake_AL)component;
+				for (int i = 0; i < 5; i++)
+				{
+					UILabel snakeLabel = Child("snakeLabel" + i, game.transform).gameObject.AddComponent<UILabel>();
+					snakeLabel.gameObject.AddComponent<TweenScale>();
+					game.list_SnakeLabels.Add(snakeLabel);
+					game.list_Labels.Add(Child("label" + i, game.transform).gameObject.AddComponent<UILabel>());
+				}
+				for (int i = 0; i < 4; i++)
+				{
+					CountingSnake_Fruit fruit = Child("fruit" + i, game.transform).gameObject.AddComponent<CountingSnake_Fruit>();
+					fruit.label = Child("label", fruit.transform).gameObject.AddComponent<UILabel>();
+					Child("sprite", fruit.transform).gameObject.AddComponent<UI2DSprite>();
+					game.list_Fruits.Add(fruit);
+					Transform spawnPoint = Child("spawnPoint" + i, game.transform);
+					spawnPoint.localPosition = new Vector3(200f * i, 0f, 0f);
+					game.list_SpawnPoints.Add(spawnPoint);
+					CountingSnake_ArrowIndicator arrow = Child("arrow" + i, game.transform).gameObject.AddComponent<CountingSnake_ArrowIndicator>();
+					arrow.fruits_Parent = Child("fruits", arrow.transform);
+					arrow.pivot = arrow.gameObject;
+					game.list_Arrows.Add(arrow);
+					game.list_Obstacles.Add(Child("obstacles" + i, game.transform).gameObject);
+				}
+			})
+			&& AddScene(typeof(GameManager_P135_AL), component =>
+			{
+				// Each battery shows its fraction (numerator, denominator) over a charge bar; each answer battery
+				// can be dragged (one of its own).
+				GameManager_P135_AL game = (GameManager_P135_AL)component;
+				GameObject[] answers = { game.option1battery, game.option2battery, game.option3battery, game.option4battery };
+				foreach (GameObject battery in new[] { game.q1battery, game.q2battery }.Concat(answers))
+				{
+					Child("numerator", battery.transform).gameObject.AddComponent<UILabel>();
+					Child("denominator", battery.transform).gameObject.AddComponent<UILabel>();
+					Transform charge = Child("charge", battery.transform);
+					charge.gameObject.AddComponent<UI2DSprite>();
+					charge.gameObject.AddComponent<TweenHeight>();
+					Child("top", charge).gameObject.AddComponent<UI2DSprite>();
+					Child("bottom", charge).gameObject.AddComponent<UI2DSprite>();
+					battery.AddComponent<UI2DSprite>();
+				}
+				ChargeUpDrag[] drags = new ChargeUpDrag[4];
+				for (int i = 0; i < 4; i++)
+				{
+					drags[i] = answers[i].AddComponent<ChargeUpDrag>();
+					answers[i].AddComponent<UIDragObject>();
+					drags[i].gameManager = game;
+					drags[i].numerlabel = answers[i].transform.GetChild(0).GetComponent<UILabel>();
+					drags[i].denomlabel = answers[i].transform.GetChild(1).GetComponent<UILabel>();
+					drags[i].twpos = answers[i].AddComponent<TweenPosition>();
+				}
+				game.bat1 = drags[0];
+				game.bat2 = drags[1];
+				game.bat3 = drags[2];
+				game.bat4 = drags[3];
+			})
+			&& AddScene(typeof(GameManager_P135_reskin_AL), component =>
+			{
+				// Each battery shows its fraction (numerator, denominator) over a charge bar; each answer battery
+				// can be dragged (one of its own).
+				GameManager_P135_reskin_AL game = (GameManager_P135_reskin_AL)component;
+				GameObject[] answers = { game.option1battery, game.option2battery, game.option3battery, game.option4battery };
+				foreach (GameObject battery in new[] { game.q1battery, game.q2battery }.Concat(answers))
+				{
+					Child("numerator", battery.transform).gameObject.AddComponent<UILabel>();
+					Child("denominator", battery.transform).gameObject.AddComponent<UILabel>();
+					Child("charge", battery.transform).gameObject.AddComponent<TweenScale>();
+				}
+				ChargeUpDragReskin[] drags = new ChargeUpDragReskin[4];
+				for (int i = 0; i < 4; i++)
+				{
+					drags[i] = answers[i].AddComponent<ChargeUpDragReskin>();
+					answers[i].AddComponent<UIDragObject>();
+					drags[i].gameManager = game;
+					drags[i].numerlabel = answers[i].transform.GetChild(0).GetComponent<UILabel>();
+					drags[i].denomlabel = answers[i].transform.GetChild(1).GetComponent<UILabel>();
+					drags[i].twpos = answers[i].AddComponent<TweenPosition>();
+					drags[i].twscale = drags[i].childtwscale = answers[i].GetComponentInChildren<TweenScale>();
+					drags[i].shadow = Child("shadow", answers[i].transform).gameObject;
+				}
+				game.bat1 = drags[0];
+				game.bat2 = drags[1];
+				game.bat3 = drags[2];
+				game.bat4 = drags[3];
+			})
+			&& AddScene(typeof(GameManager_P18_New_AL), component =>
 			{
 				GameManager_P18_New_AL game = (GameManager_P18_New_AL)component;
 				// One ruler (ruler_type 1), creature and piece of trash; the UFO measures on the ruler's local units.
@@ -21,6 +111,32 @@ namespace Galrevia.Player
 				P18_UFO_AL ufo = Get<P18_UFO_AL>(game, "ufo");
 				Put(ufo, "useLocalPosition", true);
 				Get<Transform>(ufo, "endPoint").localPosition = new Vector3(10f, 0f, 0f);
+			})
+			&& AddScene(typeof(GameManager_P197_AL), component =>
+			{
+				// Four planks of their own, each carrying its answer label; the correct bridge's five planks.
+				GameManager_P197_AL game = (GameManager_P197_AL)component;
+				UILabel[] labels = { game.anslabel1, game.anslabel2, game.anslabel3, game.anslabel4 };
+				GameP197_Drag_AL[] planks = new GameP197_Drag_AL[4];
+				for (int i = 0; i < 4; i++)
+				{
+					planks[i] = Child("drag" + (i + 1), game.transform).gameObject.AddComponent<GameP197_Drag_AL>();
+					planks[i].manager = game;
+					planks[i].childlabel = labels[i];
+					labels[i].transform.SetParent(planks[i].transform, false);
+					planks[i].sprite = planks[i].gameObject.AddComponent<UI2DSprite>();
+					planks[i].highlight = Child("highlight", planks[i].transform).gameObject;
+				}
+				game.drag1 = planks[0];
+				game.drag2 = planks[1];
+				game.drag3 = planks[2];
+				game.drag4 = planks[3];
+				for (int i = 0; i < 5; i++)
+				{
+					Transform plank = Child("showcorrectplank" + i, game.transform);
+					game.showcorrectplank.Add(plank.gameObject.AddComponent<UI2DSprite>());
+					game.showcorrectplanklabel.Add(Child("label", plank).gameObject.AddComponent<UILabel>());
+				}
 			})
 			&& AddScene(typeof(GameManager_P201_AL), component =>
 			{
@@ -50,6 +166,60 @@ namespace Galrevia.Player
 				for (int i = 0; i < 8; i++)
 					game.showcorrectplanklabel.Add(Child("showcorrectplanklabel" + i, game.transform).gameObject.AddComponent<UILabel>());
 			})
+			&& AddScene(typeof(GameManager_P209_AL), component =>
+			{
+				// Each fraction bar's cells (as many as its name's denominator, eight for the first card's), and four
+				// cards of their own on the rope, the first the right one.
+				GameManager_P209_AL game = (GameManager_P209_AL)component;
+				foreach (System.Reflection.FieldInfo field in typeof(GameManager_P209_AL).GetFields())
+					if (field.FieldType == typeof(List<UI2DSprite>))
+					{
+						List<UI2DSprite> cells = (List<UI2DSprite>)field.GetValue(game);
+						string digits = new string(field.Name.Where(char.IsDigit).ToArray());
+						for (int i = 0; i < (digits.Length > 0 ? int.Parse(digits) : 8); i++)
+							cells.Add(Child(field.Name + i, game.transform).gameObject.AddComponent<UI2DSprite>());
+					}
+				BalancingDrag_AL[] cards = new BalancingDrag_AL[4];
+				for (int i = 0; i < 4; i++)
+				{
+					cards[i] = Child("drag" + (i + 1), game.transform).gameObject.AddComponent<BalancingDrag_AL>();
+					cards[i].manager = game;
+					cards[i].answer = i + 1;
+					cards[i].defaultparent = game.gameObject;
+					cards[i].destinationparent = Child("rope" + (i + 1), game.transform).gameObject;
+					cards[i].tw = cards[i].gameObject.AddComponent<TweenPosition>();
+				}
+				game.drag1 = cards[0];
+				game.drag2 = cards[1];
+				game.drag3 = cards[2];
+				game.drag4 = cards[3];
+			})
+			&& AddScene(typeof(GameManager_P211_AL), component =>
+			{
+				// No tablet picked yet; the tablet the row is dealt from (its label and selection mark), the
+				// correct-answer window's row of twelve tiles, the animated figures and door.
+				GameManager_P211_AL game = (GameManager_P211_AL)component;
+				game.tabletToSwap1 = game.tabletToSwap2 = null;
+				game.tablet.AddComponent<UIWidget>();
+				game.tablet.AddComponent<TweenPosition>();
+				game.tablet.AddComponent<TweenAlpha>();
+				game.tablet.AddComponent<Animator>();
+				game.tablet.AddComponent<TreasureDoor_TabletSwapAnim_AL>();
+				game.tablet.AddComponent<UIButton>();
+				Child("label", game.tablet.transform).gameObject.AddComponent<UILabel>();
+				Child("selected", game.tablet.transform);
+				game.correctAnsDisplay.animStuff_Parent.gameObject.AddComponent<UIWidget>().width = 1100;
+				for (int i = 0; i < 12; i++)
+				{
+					Transform tile = Child("tile" + i, game.correctAnsDisplay.animStuff_Parent);
+					tile.gameObject.AddComponent<UIWidget>();
+					tile.gameObject.AddComponent<TweenScale>();
+					Child("label", tile).gameObject.AddComponent<UILabel>();
+				}
+				Child("animator", game.mainChar.transform).gameObject.AddComponent<TreasureDoor_CharAnimEvents_AL>().gameObject.AddComponent<Animator>();
+				Child("animator", game.monster.transform).gameObject.AddComponent<TreasureDoor_MonsterAnimEvents_AL>().gameObject.AddComponent<Animator>();
+				Child("animator", game.door.transform).gameObject.AddComponent<Animator>();
+			})
 			&& AddScene(typeof(GameManager_P223_AL), component =>
 			{
 				// Four answer tablets, the two rows of five equation tablets (each a label that fades), the
@@ -75,6 +245,60 @@ namespace Galrevia.Player
 				Child("animator", game.treasure.transform).gameObject.AddComponent<Animator>();
 				Child("animator", game.gate.transform).gameObject.AddComponent<Animator>();
 				Child("label", Child("answer", game.correctAnsDisplay.animStuff_Parent)).gameObject.AddComponent<UILabel>();
+			})
+			&& AddScene(typeof(GameManager_P226_AL), component =>
+			{
+				// Four answer tablets, the animated figures and gate, and the correct-answer label.
+				GameManager_P226_AL game = (GameManager_P226_AL)component;
+				for (int i = 0; i < 4; i++)
+				{
+					Transform tablet = Child("tablet" + i, game.tablet_Parent.transform);
+					tablet.gameObject.AddComponent<SpaceDoor_Tablet_AL>();
+					tablet.gameObject.AddComponent<Animator>();
+					Transform label = Child("label", tablet);
+					label.gameObject.AddComponent<UILabel>();
+					label.gameObject.AddComponent<TweenScale>();
+				}
+				Child("animator", game.mainChar.transform).gameObject.AddComponent<SpaceDoor_CharAnimEvents_AL>().gameObject.AddComponent<Animator>();
+				Child("animator", game.monster.transform).gameObject.AddComponent<SpaceDoor_MonsterAnimEvents_AL>().gameObject.AddComponent<Animator>();
+				Child("animator", game.gate.transform).gameObject.AddComponent<SpaceDoor_GateAnimEvent_AL>().gameObject.AddComponent<Animator>();
+				Child("label", Child("answer", game.correctAnsDisplay.animStuff_Parent)).gameObject.AddComponent<UILabel>();
+			})
+			&& AddScene(typeof(GameManager_P229_AL), component =>
+			{
+				// The fly button takes touches on its two colliders.
+				GameManager_P229_AL game = (GameManager_P229_AL)component;
+				game.flybutton.gameObject.AddComponent<BoxCollider2D>();
+				game.flybutton.gameObject.AddComponent<BoxCollider2D>();
+			})
+			&& AddScene(typeof(GameManager_P242_AL), component =>
+			{
+				// Five meal buttons on the arm (a face and a hidden side, each with its label) beside the hand
+				// hologram, one door, the spy inside a fading holder, the submit button's face and the correct-answer
+				// window's two labels.
+				GameManager_P242_AL game = (GameManager_P242_AL)component;
+				Transform arm = Child("arm", game.transform);
+				game.answer_Parent.SetParent(arm, false);
+				Transform hologram = Child("hologram", arm);
+				hologram.gameObject.AddComponent<TweenScale>();
+				Child("back", hologram);
+				Child("ui", hologram).gameObject.AddComponent<TweenAlpha>();
+				for (int i = 0; i < 5; i++)
+				{
+					Transform button = Child("meal" + i, game.answer_Parent);
+					button.gameObject.AddComponent<AnswerButton_P242_AL>().gameManager = game;
+					button.gameObject.AddComponent<Animator>();
+					Child("label", Child("face", button)).gameObject.AddComponent<UILabel>();
+					Child("label", Child("hidden", button)).gameObject.AddComponent<UILabel>();
+				}
+				Child("door", Child("door0", game.door_Parent)).gameObject.AddComponent<TweenScale>();
+				Transform spy = Child("spy", game.transform);
+				spy.gameObject.AddComponent<TweenAlpha>();
+				game.spyAnimator.transform.SetParent(spy, false);
+				Child("face", game.button_Submit);
+				Transform answer = Child("answer", game.correctAnsDisplay.animStuff_Parent);
+				Child("label1", answer).gameObject.AddComponent<UILabel>();
+				Child("label2", answer).gameObject.AddComponent<UILabel>();
 			})
 			&& AddScene(typeof(GameManager_P245_AL), component =>
 			{

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Galrevia.Tests.Support;
 using UnityEngine;
@@ -359,6 +360,238 @@ namespace Galrevia.Tests
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("4", game.correctAnsDisplay.animStuff_Parent.GetChild(0).GetChild(0).GetComponent<UILabel>().text);
 			AssertGameOver(GamesAL1.RunToEnd(() => TapTablet(game, GamesAL1.Question(game).answer, true)), "Divide using the related multiplication");
+		}
+
+		/// <summary>Taps the door tablet with this number (or any other), then presses submit.</summary>
+		static void TapTablet(GameManager_P226_AL game, string number, bool other = false)
+		{
+			EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
+			Transform tablet = game.tablet_Parent.transform.Cast<Transform>().First(t => (t.GetChild(0).GetComponent<UILabel>().text == number) != other);
+			tablet.GetComponent<SpaceDoor_Tablet_AL>().Tablet_Pressed();
+			EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
+			game.Button_Submit();
+		}
+
+		[Fact]
+		public void P226FindsTheMissingFactorOnTheDoor()
+		{
+			GameManager_P226_AL game = GamesAL1.Open<GameManager_P226_AL>();
+			Assert.Equal("2x?=4", game.q_Label.GetComponent<UILabel>().text);
+			Assert.True(GamesAL1.Answer(() => TapTablet(game, "2")));
+			Assert.Equal("2x?=10", game.q_Label.GetComponent<UILabel>().text);
+			Assert.False(GamesAL1.Answer(() => TapTablet(game, "5", true)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("5", game.correctAnsDisplay.animStuff_Parent.GetChild(0).GetChild(0).GetComponent<UILabel>().text);
+			AssertGameOver(GamesAL1.RunToEnd(() => TapTablet(game, GamesAL1.Question(game).answer, true)), "Find the missing factor in multiplication and division");
+		}
+
+		/// <summary>Presses the meal button with this number (or any other), then submit.</summary>
+		static void PressMeal(GameManager_P242_AL game, string number, bool other = false)
+		{
+			EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 30f);
+			Transform meal = game.answer_Parent.Cast<Transform>().First(b => (b.GetChild(0).GetChild(0).GetComponent<UILabel>().text == number) != other);
+			meal.GetComponent<AnswerButton_P242_AL>().Button_Pressed();
+			EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 30f);
+			game.Button_Submit();
+		}
+
+		[Fact]
+		public void P242SolvesTheWordProblem()
+		{
+			GameManager_P242_AL game = GamesAL1.Open<GameManager_P242_AL>();
+			EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 30f);
+			Assert.Equal("The chef cooks 3 meals and then 4 more. How many meals are there?", game.q_Label1.text + " " + game.q_Label2.text);
+			Assert.True(GamesAL1.Answer(() => PressMeal(game, "7")));
+			EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 30f);
+			Assert.Equal("There are 9 meals and 5 are eaten. How many meals are left?", game.q_Label1.text + " " + game.q_Label2.text);
+			Assert.False(GamesAL1.Answer(() => PressMeal(game, "4", true)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("4", game.correctAnsDisplay.animStuff_Parent.GetChild(0).GetChild(1).GetComponent<UILabel>().text);
+			AssertGameOver(GamesAL1.RunToEnd(() => PressMeal(game, GamesAL1.Question(game).answer, true)), "Solve one- and two-step word problems");
+		}
+
+		/// <summary>Drops the planks showing these numbers onto the bridge's third and fifth gaps.</summary>
+		static void Build(GameManager_P197_AL game, string third, string fifth)
+		{
+			GameP197_Drag_AL[] planks = { game.drag1, game.drag2, game.drag3, game.drag4 };
+			GameP197_Drag_AL thirdPlank = planks.First(p => p.childlabel.text == third);
+			GameP197_Drag_AL fifthPlank = planks.First(p => p.childlabel.text == fifth && p != thirdPlank);
+			foreach (var (plank, y) in new[] { (thirdPlank, 1031f), (fifthPlank, 775f) })
+			{
+				plank.transform.localPosition = new Vector3(0f, y, 0f);
+				plank.SendMessage("OnPress", false);
+			}
+		}
+
+		/// <summary>A dealt plank that goes in neither gap.</summary>
+		static string Distractor(GameManager_P197_AL game)
+		{
+			dynamic question = GamesAL1.Question(game);
+			return new[] { game.anslabel1.text, game.anslabel2.text, game.anslabel3.text, game.anslabel4.text }
+				.First(n => n != question.question_option_3 && n != question.question_option_5);
+		}
+
+		[Fact]
+		public void P197BuildsTheSkipCountingBridge()
+		{
+			GameManager_P197_AL game = GamesAL1.Open<GameManager_P197_AL>();
+			// 5, 10, _, 20, _
+			Assert.Equal("5 10 20", game.label1.text + " " + game.label2.text + " " + game.label4.text);
+			Assert.True(GamesAL1.Answer(() => Build(game, "15", "25")));
+			Assert.Equal("2 4 8", game.label1.text + " " + game.label2.text + " " + game.label4.text);
+			string other = Distractor(game);
+			Assert.False(GamesAL1.Answer(() => Build(game, "6", other)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("2 4 6 8 10", string.Join(" ", game.showcorrectplanklabel.Select(l => l.text)));
+			AssertGameOver(GamesAL1.RunToEnd(() => Build(game, GamesAL1.Question(game).question_option_3, Distractor(game))), "Skip counting to complete a sequence");
+		}
+
+		/// <summary>The snake eats the fruits with these numbers, in order.</summary>
+		static void Eat(GameManager_CountingSnake_AL game, params string[] numbers)
+		{
+			foreach (string number in numbers)
+				game.Submit(game.list_Fruits.First(f => f.label.text == number).label.text);
+		}
+
+		[Fact]
+		public void CountingSnakeEatsTheFruitsInCountingOrder()
+		{
+			GameManager_CountingSnake_AL game = GamesAL1.Open<GameManager_CountingSnake_AL>();
+			// Counting on from 3 (planet 300's first question).
+			Assert.Equal("3 4 5 6 7", string.Join(" ", game.list_Labels.Select(l => l.text)));
+			Assert.True(GamesAL1.Answer(() => Eat(game, "4", "5", "6", "7")));
+			Assert.Equal("2 3 4 5 6", string.Join(" ", game.list_Labels.Select(l => l.text)));
+			Assert.False(GamesAL1.Answer(() => Eat(game, "3", "5")));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("2, 3, 5", GamesAL1.Answers[1].answer);
+			AssertGameOver(GamesAL1.RunToEnd(() => Eat(game, game.list_Labels[2].text)), "Find common factors and the greatest common factor");
+		}
+
+		static string Tablets(GameManager_P211_AL game)
+		{
+			return string.Concat(game.tablet_Parent.transform.Cast<Transform>().Select(t => t.GetChild(0).GetComponent<UILabel>().text));
+		}
+
+		/// <summary>Swaps tablets two at a time (tapping each) until the row reads the expression, then presses submit.</summary>
+		static void Order(GameManager_P211_AL game, string expression)
+		{
+			for (int i = 0; i < expression.Length; i++)
+			{
+				EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
+				List<Transform> tablets = game.tablet_Parent.transform.Cast<Transform>().ToList();
+				if (tablets[i].GetChild(0).GetComponent<UILabel>().text == expression[i].ToString())
+					continue;
+				Transform other = tablets.Skip(i + 1).First(t => t.GetChild(0).GetComponent<UILabel>().text == expression[i].ToString());
+				tablets[i].GetComponent<TreasureDoor_TabletSwapAnim_AL>().SwapSetUp();
+				other.GetComponent<TreasureDoor_TabletSwapAnim_AL>().SwapSetUp();
+			}
+			EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
+			game.Button_Submit();
+		}
+
+		[Fact]
+		public void P211OrdersTheBracketedExpressionToItsValue()
+		{
+			GameManager_P211_AL game = GamesAL1.Open<GameManager_P211_AL>();
+			// The tablets dealt are the expression's, shuffled.
+			Assert.Equal(string.Concat("2x(1+1)".OrderBy(c => c)), string.Concat(Tablets(game).OrderBy(c => c)));
+			Assert.True(GamesAL1.Answer(() => Order(game, "2x(1+1)")));
+			// The tablets of 3x(2+1) = 9 put in another order.
+			Assert.Equal(string.Concat("3x(2+1)".OrderBy(c => c)), string.Concat(Tablets(game).OrderBy(c => c)));
+			Assert.False(GamesAL1.Answer(() => Order(game, "(3x2)+1")));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("(3x2)+1", GamesAL1.Answers[1].answer);
+			// Reversed, the expression reads as none.
+			AssertGameOver(GamesAL1.RunToEnd(() => Order(game, new string(((string)GamesAL1.Question(game).question).Split('=')[0].Reverse().ToArray()))), "Evaluate expressions with brackets");
+		}
+
+		/// <summary>Drags the answer battery showing this fraction (or another) into the holder and lets go.</summary>
+		static void Plug(GameManager_P135_reskin_AL game, string fraction, bool other = false)
+		{
+			ChargeUpDragReskin battery = new[] { game.bat1, game.bat2, game.bat3, game.bat4 }
+				.First(b => (b.numerlabel.text + "/" + b.denomlabel.text == fraction) != other);
+			battery.transform.localPosition = new Vector3(350f, 0f, 0f);
+			battery.OnPress(false);
+		}
+
+		[Fact]
+		public void P135ChargesTheBatteryWithTheSum()
+		{
+			GameManager_P135_reskin_AL game = GamesAL1.Open<GameManager_P135_reskin_AL>();
+			Assert.Equal("1/4 + 2/4", Fraction(game.q1battery) + " + " + Fraction(game.q2battery));
+			Assert.True(GamesAL1.Answer(() => Plug(game, "3/4")));
+			Assert.Equal("1/3 + 1/3", Fraction(game.q1battery) + " + " + Fraction(game.q2battery));
+			Assert.False(GamesAL1.Answer(() => Plug(game, "2/3", true)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			AssertGameOver(GamesAL1.RunToEnd(() => Plug(game, GamesAL1.Question(game).answer, true)), "Add fractions with unlike denominators");
+		}
+
+		static string Fraction(GameObject battery)
+		{
+			return battery.transform.GetChild(0).GetComponent<UILabel>().text + "/" + battery.transform.GetChild(1).GetComponent<UILabel>().text;
+		}
+
+		/// <summary>Drags the answer battery showing this fraction (or another) onto the answer slot and lets go.</summary>
+		static void Plug(GameManager_P135_AL game, string fraction, bool other = false)
+		{
+			ChargeUpDrag battery = new[] { game.bat1, game.bat2, game.bat3, game.bat4 }
+				.First(b => (b.numerlabel.text + "/" + b.denomlabel.text == fraction) != other);
+			battery.transform.localPosition = new Vector3(350f, 100f, 0f);
+			battery.OnPress(false);
+		}
+
+		[Fact]
+		public void P135FirstSkinChargesTheBatteryWithTheSum()
+		{
+			GameManager_P135_AL game = GamesAL1.Open<GameManager_P135_AL>();
+			Assert.Equal("1/4 + 2/4", Fraction(game.q1battery) + " + " + Fraction(game.q2battery));
+			Assert.True(GamesAL1.Answer(() => Plug(game, "3/4")));
+			Assert.Equal("1/3 + 1/3", Fraction(game.q1battery) + " + " + Fraction(game.q2battery));
+			Assert.False(GamesAL1.Answer(() => Plug(game, "2/3", true)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			AssertGameOver(GamesAL1.RunToEnd(() => Plug(game, GamesAL1.Question(game).answer, true)), "Add fractions with unlike denominators");
+		}
+
+		/// <summary>Drags a card onto the rope's end and lets go.</summary>
+		static void Hang(BalancingDrag_AL card)
+		{
+			card.transform.localPosition = new Vector3(0f, 300f, 0f);
+			card.SendMessage("OnPress", false);
+		}
+
+		[Fact]
+		public void P209PicksTheEquivalentFraction()
+		{
+			GameManager_P209_AL game = GamesAL1.Open<GameManager_P209_AL>();
+			// 1/2: the card 2/4 is the equivalent one (the first card holds it).
+			Assert.Equal("1/2", GamesAL1.Question(game).question);
+			Assert.True(GamesAL1.Answer(() => Hang(game.drag1)));
+			Assert.Equal("3/4", GamesAL1.Question(game).question);
+			Assert.False(GamesAL1.Answer(() => Hang(game.drag2)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("2", GamesAL1.Answers[1].answer);
+			AssertGameOver(GamesAL1.RunToEnd(() => Hang(game.drag3)), "Find equivalent fractions");
+		}
+
+		/// <summary>Flies the jetpack to the lane of the sign (its height), then presses submit.</summary>
+		static void Fly(GameManager_P229_AL game, string sign)
+		{
+			float height = sign == ">" ? 100f : sign == "=" ? -200f : -500f;
+			game.character.transform.localPosition = new Vector3(game.character.transform.localPosition.x, height, 0f);
+			game.SubmitAnswer();
+		}
+
+		[Fact]
+		public void P229FliesInTheLaneOfTheComparison()
+		{
+			GameManager_P229_AL game = GamesAL1.Open<GameManager_P229_AL>();
+			Assert.Equal("45 ? 54", game.leftpanellabel.text + " " + game.middlepanellabel.text + " " + game.rightpanellabel.text);
+			Assert.True(GamesAL1.Answer(() => Fly(game, "<")));
+			Assert.Equal("80 ? 80", game.leftpanellabel.text + " " + game.middlepanellabel.text + " " + game.rightpanellabel.text);
+			Assert.False(GamesAL1.Answer(() => Fly(game, ">")));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal(">", GamesAL1.Answers[1].answer);
+			AssertGameOver(GamesAL1.RunToEnd(() => Fly(game, GamesAL1.Question(game).answer == ">" ? "<" : ">")), "Compare numbers and expressions with <, = and >");
 		}
 	}
 }

@@ -170,6 +170,25 @@ namespace Galrevia.Tests
 			GamesN1.Finish(game, () => { MoveMarker(game, 1); game.SubmitAnswer(); });
 		}
 
+		[Fact]
+		public void Example2_ComparisonGearDroppedInTheSlot()
+		{
+			GameManager_Example2 game = GamesN1.Start<GameManager_Example2>();
+			GamesN1.Answer(game, true, () => DropGear(game, "btnLess"));
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Answer(game, false, () => DropGear(game, "btnMore"));
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Finish(game, () => DropGear(game, "btnMore"));
+		}
+
+		/// <summary>Drags the named gear into the answer slot and pulls the lever.</summary>
+		static void DropGear(GameManager_Example2 game, string gear)
+		{
+			EngineLoop.Run(3f);
+			System.Array.Find(game.btnP07Arr, g => g.name == gear).transform.SetParent(game.userAnswerSlot.transform, false);
+			game.checkResult();
+		}
+
 		/// <summary>Drags the marker to about the given step and lets go (the drag's release snaps it).</summary>
 		static void MoveMarker(GameManager_Example game, int step)
 		{
@@ -344,6 +363,146 @@ namespace Galrevia.Tests
 			GamesN1.Finish(game, () => DropContainer(game, false));
 		}
 
+		[Fact]
+		public void DigitalTimeV2_ClockShowingTheTimeDraggedIn()
+		{
+			string time = GamesN1.Question("id", "1", "question", "Find 3 o'clock", "option_hour", "3", "option_minute", "0", "answer", "3:00");
+			using (GamesN1.Serve("0", "[" + string.Join(",", time, time, time, time, time) + "]"))
+			{
+				GameManager_DigitalTimeV2 game = GamesN1.Start<GameManager_DigitalTimeV2>(true);
+				GamesN1.Answer(game, true, () => DragClock(game, true));
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => DragClock(game, false));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => DragClock(game, false));
+			}
+		}
+
+		/// <summary>Drags the clock that reads 03:00 (or another) into the machine and lets go.</summary>
+		static void DragClock(GameManager_DigitalTimeV2 game, bool right)
+		{
+			EngineLoop.Run(2f);
+			int pick = System.Array.FindIndex(game.listObjectClock, clock => (clock.labelDigitalDisplay.text == "03:00") == right);
+			game.DragClockOn();
+			game.listDragClock[pick].transform.localPosition = game.positionClockSubmit.localPosition;
+			game.DragClockOff();
+		}
+
+		[Fact]
+		public void P218_2_FoodEatenDownToTheDifference()
+		{
+			string subtract = GamesN1.Question("id", "1", "question", "30 - 10", "question_option_1", "30", "question_option_2", "10", "answer", "20");
+			using (GamesN1.Serve("218", "[" + string.Join(",", subtract, subtract, subtract, subtract, subtract) + "]"))
+			{
+				GameManager_P218_2 game = GamesN1.Start<GameManager_P218_2>(true);
+				System.Action<int> eat = pieces =>
+				{
+					EngineLoop.Run(3f);
+					for (int i = 0; i < pieces; i++)
+						game.removefood(game.lingoanimator[i], game.lingoparticle[i], game.lingoanimator[i].GetComponentInChildren<UILabel>(true));
+					game.SubmitAnswer();
+				};
+				GamesN1.Answer(game, true, () => eat(1));
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => eat(2));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => eat(2));
+			}
+		}
+
+		[Fact]
+		public void FlashCard_GemsTappedInCountingOrder()
+		{
+			FlashCardGameManager game = GamesN1.Start<FlashCardGameManager>();
+			GamesN1.Answer(game, true, () => TapGems(game, true));
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Answer(game, false, () => TapGems(game, false));
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Finish(game, () => TapGems(game, false));
+		}
+
+		/// <summary>Taps the four gems from the smallest value up, or three times the smallest then the largest (a chance lost each time).</summary>
+		static void TapGems(FlashCardGameManager game, bool right)
+		{
+			EngineLoop.Run(1f);
+			P22_OptionScript_343[] gems = game.optionObjectArray.Select(o => o.GetComponent<P22_OptionScript_343>()).OrderBy(g => int.Parse(g.optionValue)).ToArray();
+			if (right)
+				foreach (P22_OptionScript_343 gem in gems)
+					gem.OnClickOption();
+			else
+				for (int i = 0; i < 3; i++)
+				{
+					gems[0].OnClickOption();
+					gems[3].OnClickOption();
+					EngineLoop.Run(0.6f);
+				}
+		}
+
+		[Fact]
+		public void DatabarFactoryV2_PartsCaughtThenTheirCountPicked()
+		{
+			string parts = GamesN1.Question("id", "1", "question", "How many blue parts?", "question_param_1", "2", "question_param_2", "1", "question_param_3", "0", "answer", "2");
+			using (GamesN1.Serve("0", "[" + string.Join(",", parts, parts, parts, parts, parts) + "]"))
+			{
+				GameManager_DatabarFactoryV2 game = GamesN1.Start<GameManager_DatabarFactoryV2>(true);
+				GamesN1.Answer(game, true, () => CatchAndPick(game, game.draggableBin.transform, game.labelCurrentAnswer, game.TapButtonSubmit, true));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Answer(game, false, () => CatchAndPick(game, game.draggableBin.transform, game.labelCurrentAnswer, game.TapButtonSubmit, false));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => CatchAndPick(game, game.draggableBin.transform, game.labelCurrentAnswer, game.TapButtonSubmit, false));
+			}
+		}
+
+		[Fact]
+		public void DatalienFactoryV2_PartsCaughtThenTheirCountPicked()
+		{
+			string parts = GamesN1.Question("id", "1", "question", "How many parts?", "question_param_1", "1", "question_param_2", "1", "question_param_3", "0", "answer", "2");
+			using (GamesN1.Serve("0", "[" + string.Join(",", parts, parts, parts, parts, parts) + "]"))
+			{
+				GameManager_DatalienFactoryV2 game = GamesN1.Start<GameManager_DatalienFactoryV2>(true);
+				GamesN1.Answer(game, true, () => CatchAndPick(game, game.draggableBin.transform, game.labelCurrentAnswer, game.TapButtonSubmit, true));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Answer(game, false, () => CatchAndPick(game, game.draggableBin.transform, game.labelCurrentAnswer, game.TapButtonSubmit, false));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => CatchAndPick(game, game.draggableBin.transform, game.labelCurrentAnswer, game.TapButtonSubmit, false));
+			}
+		}
+
+		/// <summary>
+		/// Drags the bin under each falling part until the parts are all caught, then pulls the lever when the rotating
+		/// answer shows 2 (or another number).
+		/// </summary>
+		static void CatchAndPick(Component game, Transform bin, UILabel answer, System.Action lever, bool right)
+		{
+			EngineLoop.Run(1f);
+			for (int frame = 0; frame < 3000 && answer.text == string.Empty; frame++)
+			{
+				ObjectPart_DatalienFactory part = System.Array.Find(Object.FindObjectsOfType<ObjectPart_DatalienFactory>(), p => p.transform.parent != bin && !p.stopMoving && p.gameObject.activeInHierarchy);
+				if (part != null)
+					bin.localPosition = bin.parent.InverseTransformPoint(part.transform.position);
+				EngineLoop.RunFrames(1);
+			}
+			EngineLoop.RunUntil(() => (answer.text == "2") == right && answer.text != string.Empty, 20f);
+			lever();
+		}
+
+		[Fact]
+		public void DatalienSpyV3_TallestBuildingTapped()
+		{
+			string spy = GamesN1.Question("id", "1", "question", "Spy", "question_1", "Which is the tallest?", "question_2", "Go", "question_shapes", "0", "answer_option_1", "3", "answer_option_2", "0");
+			using (GamesN1.Serve("0", "[" + string.Join(",", spy, spy, spy, spy, spy) + "]"))
+			{
+				GameManager_DatalienSpyV3 game = GamesN1.Start<GameManager_DatalienSpyV3>(true);
+				System.Action[] taps = { game.TapOnHeight1, game.TapOnHeight2, game.TapOnHeight3 };
+				System.Action<int> tap = height => { EngineLoop.Run(3f); taps[game.listObjectHeights.FindIndex(b => b.objectHeight == height)](); };
+				GamesN1.Answer(game, true, () => tap(2));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Answer(game, false, () => tap(0));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => tap(0));
+			}
+		}
+
 		/// <summary>Drags the container showing the answer (or another) onto the belt's empty one and lets go.</summary>
 		static void DropContainer(GameManager_AirlineLuggage game, bool right)
 		{
@@ -355,11 +514,31 @@ namespace Galrevia.Tests
 			game.DragOff();
 		}
 
+		[Fact]
+		public void JunkComparatorV2_DifferenceOfTwoLengthsDialled()
+		{
+			string compare = GamesN1.Question("id", "1", "question", "How much longer?", "question_object_1", "5", "question_object_2", "2", "answer", "3");
+			using (GamesN1.Serve("0", "[" + string.Join(",", compare, compare, compare, compare, compare) + "]"))
+			{
+				GameManager_JunkComparatorV2 game = GamesN1.Start<GameManager_JunkComparatorV2>(true);
+				System.Action<int> dial = value =>
+				{
+					TurnKnobTo(game.listAnswerKnob[2], game.labelCurrentAnswer, value);
+					game.TapButtonSubmit();
+				};
+				GamesN1.Answer(game, true, () => dial(3));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Answer(game, false, () => dial(4));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => dial(1));
+			}
+		}
+
 		/// <summary>Turns a knob up until its label shows the value.</summary>
 		static void TurnKnobTo(AnswerKnob_JunkRecycler knob, UILabel label, int value)
 		{
 			EngineLoop.Run(1f);
-			for (int i = 0; i < 50 && label.text != value.ToString(); i++)
+			for (int i = 0; i < 50 && label.text.Split(' ')[0] != value.ToString(); i++)
 			{
 				knob.draggableBox.transform.localPosition = new Vector3(12f, 0f, 0f);
 				EngineLoop.RunFrames(3);
