@@ -336,6 +336,42 @@ namespace Galrevia.Player
 				foreach (UILabel counter in new[] { game.q1countlabel, game.q2countlabel, game.q3countlabel, game.q4countlabel, game.q5countlabel })
 					counter.gameObject.AddComponent<TweenAlpha>();
 			})
+			&& AddScene(typeof(GameManager_P306_AL), component =>
+			{
+				// The quotient's four place-value slots: a wheel of multiples (its three labels, a fade, its drag
+				// sensitivity in world units), a lock, a hint (value, light, slide), a submit button, a hand and a
+				// label for each.
+				GameManager_P306_AL game = (GameManager_P306_AL)component;
+				for (int i = 0; i < 4; i++)
+				{
+					Transform slot = Child("slot" + i, game.transform);
+					AnswerWheel_P306_AL wheel = Child("wheel", slot).gameObject.AddComponent<AnswerWheel_P306_AL>();
+					wheel.gameObject.AddComponent<TweenPosition>();
+					wheel.gameObject.AddComponent<AudioSource>();
+					wheel.labelL = Child("left", wheel.transform).gameObject.AddComponent<UILabel>();
+					wheel.labelM = Child("middle", wheel.transform).gameObject.AddComponent<UILabel>();
+					wheel.labelR = Child("right", wheel.transform).gameObject.AddComponent<UILabel>();
+					wheel.tweenAlpha = wheel.gameObject.AddComponent<TweenAlpha>();
+					wheel.valueOffsetMax = 0.01f;
+					game.list_Slots.Add(wheel);
+					game.list_Locks.Add(Child("lock", slot).gameObject.AddComponent<TweenAlpha>());
+					Hint_P306_AL hint = Child("hint", slot).gameObject.AddComponent<Hint_P306_AL>();
+					hint.label = Child("label", hint.transform).gameObject.AddComponent<UILabel>();
+					hint.light = Child("light", hint.transform).gameObject.AddComponent<UI2DSprite>();
+					hint.tweenPos = hint.gameObject.AddComponent<TweenPosition>();
+					game.list_Hints.Add(hint);
+					Transform button = Child("button", slot);
+					button.gameObject.AddComponent<BoxCollider2D>();
+					button.gameObject.AddComponent<UI2DSprite>();
+					game.list_Buttons.Add(button);
+					game.list_Hands.Add(Child("hand", slot).gameObject);
+					game.list_Label.Add(Child("label", slot).gameObject.AddComponent<UILabel>());
+				}
+				Child("animator", game.mainChar).gameObject.AddComponent<Animator>();
+				Child("painting", game.painting_Parent);
+				// The wheels read swipes through the UI camera, an orthographic one as NGUI's is.
+				UICamera.mainCamera.orthographic = true;
+			})
 			&& AddScene(typeof(GameManager_P324_AL), component =>
 			{
 				// The correct-answer window's row of six letter tiles.

@@ -593,5 +593,45 @@ namespace Galrevia.Tests
 			Assert.Equal(">", GamesAL1.Answers[1].answer);
 			AssertGameOver(GamesAL1.RunToEnd(() => Fly(game, GamesAL1.Question(game).answer == ">" ? "<" : ">")), "Compare numbers and expressions with <, = and >");
 		}
+
+		/// <summary>
+		/// For each place of the quotient in turn, swipes its wheel left the given number of steps (each a drag
+		/// across the screen) and presses the slot's submit; stops at a slot the game turns down.
+		/// </summary>
+		static void Divide(GameManager_P306_AL game, params int[] steps)
+		{
+			for (int slot = 0; slot < steps.Length; slot++)
+			{
+				EngineLoop.RunUntil(() => !GameManager_P306_AL.bool_Submitting && Scene.Get<int>(game, "slotInt") == slot, 30f);
+				if (Scene.Get<int>(game, "slotInt") != slot)
+					return;
+				AnswerWheel_P306_AL wheel = game.list_Slots[slot];
+				for (int step = 0; step < steps[slot]; step++)
+				{
+					Input.SetMousePosition(new Vector3(600f, 300f, 0f));
+					wheel.OnDrag_Start();
+					Input.SetMousePosition(new Vector3(200f, 300f, 0f));
+					Input.SetMouseButton(0, true);
+					EngineLoop.Step();
+					Input.SetMouseButton(0, false);
+					wheel.OnDrag_End();
+					EngineLoop.RunUntil(() => !GameManager_P306_AL.bool_Submitting, 10f);
+				}
+				game.SubmitAnswer();
+			}
+		}
+
+		[Fact]
+		public void P306DividesPlaceByPlaceOnTheWheels()
+		{
+			GameManager_P306_AL game = GamesAL1.Open<GameManager_P306_AL>();
+			// 1234 / 2 = 617: no thousands, then 2 x 600, 2 x 10 and 2 x 7.
+			Assert.Equal("2", game.divisor_Label.text);
+			Assert.True(GamesAL1.Answer(() => Divide(game, 0, 2, 2, 2)));
+			// 846 / 2 = 423: one step short on the hundreds.
+			Assert.False(GamesAL1.Answer(() => Divide(game, 0, 1)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			AssertGameOver(GamesAL1.RunToEnd(() => Divide(game, 1)), "Long division with place-value partial quotients");
+		}
 	}
 }
