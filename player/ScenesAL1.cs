@@ -372,6 +372,26 @@ namespace Galrevia.Player
 				// The wheels read swipes through the UI camera, an orthographic one as NGUI's is.
 				UICamera.mainCamera.orthographic = true;
 			})
+			&& AddScene(typeof(GameManager_P314_AL), component =>
+			{
+				// The cube the area is dug in (it slides), and the two drags of the rectangle's sides, each with its
+				// label and the fifteen grid lines it snaps to.
+				GameManager_P314_AL game = (GameManager_P314_AL)component;
+				game.cube.AddComponent<TweenPosition>();
+				game.cube.AddComponent<UI2DSprite>();
+				game.hordrag.gameObject.SetActive(false);
+				game.hordrag = Child("hordrag", game.transform).gameObject.AddComponent<MixedMineralDrag_AL>();
+				game.verdrag = Child("verdrag", game.transform).gameObject.AddComponent<MixedMineralDrag_AL>();
+				foreach (MixedMineralDrag_AL drag in new[] { game.hordrag, game.verdrag })
+				{
+					drag.manager = game;
+					drag.x = drag == game.hordrag;
+					drag.targetlabel = Child("label", drag.transform).gameObject.AddComponent<UILabel>();
+					for (int i = 0; i < 15; i++)
+						drag.lines4.Add(60 * i);
+					drag.limitmax = 900;
+				}
+			})
 			&& AddScene(typeof(GameManager_P324_AL), component =>
 			{
 				// The correct-answer window's row of six letter tiles.

@@ -633,5 +633,44 @@ namespace Galrevia.Tests
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			AssertGameOver(GamesAL1.RunToEnd(() => Divide(game, 1)), "Long division with place-value partial quotients");
 		}
+
+		/// <summary>
+		/// Digs the rectangle of rows by columns (where the two drags were let go) and presses the first submit; if it
+		/// was the rectangle asked, sets the product's numerator and denominator with their arrows and presses submit.
+		/// </summary>
+		static void Excavate(GameManager_P314_AL game, int rows, int columns, int numerator, int denominator)
+		{
+			game.verdrag.draganswer = rows;
+			game.hordrag.draganswer = columns;
+			game.firstsubmit();
+			if (Scene.Get<bool>(game, "wrong1"))
+				return;
+			EngineLoop.Run(5f);
+			for (int i = 0; i < numerator; i++)
+				game.increaselabel(game.answernumer);
+			for (int i = 0; i < denominator; i++)
+				game.increaselabel(game.answerdenom);
+			game.SubmitAnswer();
+		}
+
+		static int Numerator(string fraction)
+		{
+			return int.Parse(fraction.Split('/')[0]);
+		}
+
+		[Fact]
+		public void P314MultipliesFractionsByDiggingTheirArea()
+		{
+			GameManager_P314_AL game = GamesAL1.Open<GameManager_P314_AL>();
+			// 1/2 x 1/3: a 1 by 1 rectangle of sixths.
+			Assert.Equal("1/2x1/3", GamesAL1.Question(game).question);
+			Assert.True(GamesAL1.Answer(() => Excavate(game, 1, 1, 1, 6)));
+			// 1/2 x 1/4 is not dug as 1 by 2.
+			Assert.Equal("1/2x1/4", GamesAL1.Question(game).question);
+			Assert.False(GamesAL1.Answer(() => Excavate(game, 1, 2, 0, 0)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			// One column too many each time.
+			AssertGameOver(GamesAL1.RunToEnd(() => Excavate(game, Numerator(GamesAL1.Question(game).question_param_1), Numerator(GamesAL1.Question(game).question_param_2) + 1, 0, 0)), "Multiply fractions and mixed numbers with an area model");
+		}
 	}
 }
