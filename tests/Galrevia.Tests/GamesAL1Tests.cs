@@ -593,5 +593,84 @@ namespace Galrevia.Tests
 			Assert.Equal(">", GamesAL1.Answers[1].answer);
 			AssertGameOver(GamesAL1.RunToEnd(() => Fly(game, GamesAL1.Question(game).answer == ">" ? "<" : ">")), "Compare numbers and expressions with <, = and >");
 		}
+
+		/// <summary>
+		/// For each place of the quotient in turn, swipes its wheel left the given number of steps (each a drag
+		/// across the screen) and presses the slot's submit; stops at a slot the game turns down.
+		/// </summary>
+		static void Divide(GameManager_P306_AL game, params int[] steps)
+		{
+			for (int slot = 0; slot < steps.Length; slot++)
+			{
+				EngineLoop.RunUntil(() => !GameManager_P306_AL.bool_Submitting && Scene.Get<int>(game, "slotInt") == slot, 30f);
+				if (Scene.Get<int>(game, "slotInt") != slot)
+					return;
+				AnswerWheel_P306_AL wheel = game.list_Slots[slot];
+				for (int step = 0; step < steps[slot]; step++)
+				{
+					Input.SetMousePosition(new Vector3(600f, 300f, 0f));
+					wheel.OnDrag_Start();
+					Input.SetMousePosition(new Vector3(200f, 300f, 0f));
+					Input.SetMouseButton(0, true);
+					EngineLoop.Step();
+					Input.SetMouseButton(0, false);
+					wheel.OnDrag_End();
+					EngineLoop.RunUntil(() => !GameManager_P306_AL.bool_Submitting, 10f);
+				}
+				game.SubmitAnswer();
+			}
+		}
+
+		[Fact]
+		public void P306DividesPlaceByPlaceOnTheWheels()
+		{
+			GameManager_P306_AL game = GamesAL1.Open<GameManager_P306_AL>();
+			// 1234 / 2 = 617: no thousands, then 2 x 600, 2 x 10 and 2 x 7.
+			Assert.Equal("2", game.divisor_Label.text);
+			Assert.True(GamesAL1.Answer(() => Divide(game, 0, 2, 2, 2)));
+			// 846 / 2 = 423: one step short on the hundreds.
+			Assert.False(GamesAL1.Answer(() => Divide(game, 0, 1)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			AssertGameOver(GamesAL1.RunToEnd(() => Divide(game, 1)), "Long division with place-value partial quotients");
+		}
+
+		/// <summary>
+		/// Digs the rectangle of rows by columns (where the two drags were let go) and presses the first submit; if it
+		/// was the rectangle asked, sets the product's numerator and denominator with their arrows and presses submit.
+		/// </summary>
+		static void Excavate(GameManager_P314_AL game, int rows, int columns, int numerator, int denominator)
+		{
+			game.verdrag.draganswer = rows;
+			game.hordrag.draganswer = columns;
+			game.firstsubmit();
+			if (Scene.Get<bool>(game, "wrong1"))
+				return;
+			EngineLoop.Run(5f);
+			for (int i = 0; i < numerator; i++)
+				game.increaselabel(game.answernumer);
+			for (int i = 0; i < denominator; i++)
+				game.increaselabel(game.answerdenom);
+			game.SubmitAnswer();
+		}
+
+		static int Numerator(string fraction)
+		{
+			return int.Parse(fraction.Split('/')[0]);
+		}
+
+		[Fact]
+		public void P314MultipliesFractionsByDiggingTheirArea()
+		{
+			GameManager_P314_AL game = GamesAL1.Open<GameManager_P314_AL>();
+			// 1/2 x 1/3: a 1 by 1 rectangle of sixths.
+			Assert.Equal("1/2x1/3", GamesAL1.Question(game).question);
+			Assert.True(GamesAL1.Answer(() => Excavate(game, 1, 1, 1, 6)));
+			// 1/2 x 1/4 is not dug as 1 by 2.
+			Assert.Equal("1/2x1/4", GamesAL1.Question(game).question);
+			Assert.False(GamesAL1.Answer(() => Excavate(game, 1, 2, 0, 0)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			// One column too many each time.
+			AssertGameOver(GamesAL1.RunToEnd(() => Excavate(game, Numerator(GamesAL1.Question(game).question_param_1), Numerator(GamesAL1.Question(game).question_param_2) + 1, 0, 0)), "Multiply fractions and mixed numbers with an area model");
+		}
 	}
 }
