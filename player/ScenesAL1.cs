@@ -101,6 +101,26 @@ namespace Galrevia.Player
 				game.bat3 = drags[2];
 				game.bat4 = drags[3];
 			})
+			&& AddScene(typeof(GameManager_P153_AL), component =>
+			{
+				// The two shades (fill, outline) of each colour group, the three slots' indicator parts and
+				// ingredient sprites, and the icons' pop and button.
+				GameManager_P153_AL game = (GameManager_P153_AL)component;
+				foreach (List<Color> shades in new[] { game.redcolor, game.yellowcolor, game.greencolor, game.bluecolor })
+					shades.AddRange(new[] { Color.white, Color.black });
+				for (int i = 0; i < 3; i++)
+				{
+					foreach (List<UI2DSprite> parts in new[] { game.indicatorcircle, game.indicatoroutline, game.indicatorarrowin, game.indicatorarrowout })
+						parts.Add(Child("indicator" + i, game.transform).gameObject.AddComponent<UI2DSprite>());
+					game.displayingredientsprites.Add(null);
+				}
+				foreach (GameObject icon in new[] { game.eggicon, game.majerinicon, game.baconicon, game.grillicon, game.ketchupicon, game.meaticon, game.onionicon, game.tomatoicon, game.vegeicon })
+				{
+					icon.AddComponent<TweenScale>();
+					icon.AddComponent<UIButton>();
+					icon.AddComponent<BoxCollider2D>();
+				}
+			})
 			&& AddScene(typeof(GameManager_P18_New_AL), component =>
 			{
 				GameManager_P18_New_AL game = (GameManager_P18_New_AL)component;

@@ -508,7 +508,7 @@ public class GameManager_P153_AL : GameManager_ZapZapMath
 		EventDelegate.Set(button.onClick, ed);
 		ing1coll = button.GetComponent<BoxCollider2D>();
 
-		button = displayicons[1].GetComponentInChildren<UIButton>();
+		button = displayicons[1].GetComponentInChildren<UIButton>(true);
 		button.onClick.Clear();
 		ed = new EventDelegate(this, "ingredient2select");
 		EventDelegate.Set(button.onClick, ed);

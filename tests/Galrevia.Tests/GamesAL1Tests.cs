@@ -672,5 +672,30 @@ namespace Galrevia.Tests
 			// One column too many each time.
 			AssertGameOver(GamesAL1.RunToEnd(() => Excavate(game, Numerator(GamesAL1.Question(game).question_param_1), Numerator(GamesAL1.Question(game).question_param_2) + 1, 0, 0)), "Multiply fractions and mixed numbers with an area model");
 		}
+			/// <summary>Taps the icon of each slot's ingredient the given times, then presses submit.</summary>
+		static void Stack(GameManager_P153_AL game, params int[] taps)
+		{
+			for (int slot = 0; slot < 3; slot++)
+				for (int i = 0; i < taps[slot]; i++)
+				{
+					EventDelegate.Execute(Scene.Get<List<GameObject>>(game, "displayicons")[slot].GetComponent<UIButton>().onClick);
+					EngineLoop.Run(0.3f);
+				}
+			game.SubmitAnswer();
+		}
+
+		[Fact]
+		public void P153StacksTheBurgerInTheRatio()
+		{
+			GameManager_P153_AL game = GamesAL1.Open<GameManager_P153_AL>();
+			// 1 patty to 2 greens (a two-part burger stacks the second on the third slot): 2 to 4 holds it.
+			Assert.True(GamesAL1.Answer(() => Stack(game, 2, 0, 4)));
+			// 2 to 3 is not 2 to 2.
+			Assert.False(GamesAL1.Answer(() => Stack(game, 2, 0, 2)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("2  : 2", GamesAL1.Answers[1].answer);
+			Assert.Equal("2 3", game.showcorrectratio1.text + " " + game.showcorrectratio3.text);
+			AssertGameOver(GamesAL1.RunToEnd(() => Stack(game, 0, 0, 1)), "Build burgers in a given ratio");
+		}
 	}
 }
