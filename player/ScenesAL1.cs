@@ -40,6 +40,8 @@ namespace Galrevia.Player
 					game.list_Obstacles.Add(Child("obstacles" + i, game.transform).gameObject);
 				}
 			})
+			&& AddScene(typeof(GameManager_P110_AL), Orbs)
+			&& AddScene(typeof(GameManager_P121_AL), Orbs)
 			&& AddScene(typeof(GameManager_P135_AL), component =>
 			{
 				// Each battery shows its fraction (numerator, denominator) over a charge bar; each answer battery
@@ -437,6 +439,46 @@ namespace Galrevia.Player
 					slots.Add(slot);
 				}
 			});
+
+		/// <summary>
+		/// The orb games' six of each: board orbs (sprite, glows, shadow, label, particle), choice orbs, the shown
+		/// question and answer rows, slot entries and the six palette colours; and six draggable orbs of their own,
+		/// each with its sprites, label, the six slot holders and the tray it is dragged from.
+		/// </summary>
+		static void Orbs(Component game)
+		{
+			foreach (System.Reflection.FieldInfo field in game.GetType().GetFields())
+				for (int i = 0; i < 6 && field.Name != "tutorialStepObjectList" && field.Name != "chosenorb"; i++)
+				{
+					object list = field.GetValue(game);
+					if (list is List<string> strings)
+						strings.Add(string.Empty);
+					else if (list is List<Color> colours)
+						colours.Add(new Color(i / 6f, 0f, 0f));
+					else if (list is List<GameObject> objects)
+						objects.Add(Child(field.Name + i, game.transform).gameObject);
+					else if (list is System.Collections.IList components && field.FieldType.GetGenericArguments()[0].IsSubclassOf(typeof(Component)))
+					{
+						Transform holder = Child(field.Name + i, game.transform);
+						Component component = holder.gameObject.AddComponent(field.FieldType.GetGenericArguments()[0]);
+						components.Add(component);
+						if (field.Name == "orblist")
+							foreach (System.Reflection.FieldInfo part in component.GetType().GetFields())
+								if (part.FieldType == typeof(GameObject))
+									part.SetValue(component, part.Name == "defaultparent" ? game.gameObject : Child(part.Name, holder).gameObject);
+								else if (part.Name == "manager")
+									part.SetValue(component, game);
+								else if (part.FieldType.IsSubclassOf(typeof(Component)))
+									part.SetValue(component, Child(part.Name, holder).gameObject.AddComponent(part.FieldType));
+					}
+				}
+			int ball = 0;
+			foreach (Component orb in (System.Collections.IEnumerable)game.GetType().GetField("orblist").GetValue(game))
+			{
+				orb.gameObject.AddComponent<TweenPosition>();
+				orb.GetType().GetField("ball").SetValue(orb, ball++);
+			}
+		}
 
 		static T Get<T>(Component owner, string name)
 		{
