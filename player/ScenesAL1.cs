@@ -441,7 +441,7 @@ namespace Galrevia.Player
 			});
 
 		/// <summary>
-		/// The orb games' six of each: board orbs (sprite, glows, shadow, label, particle), choice orbs, the shown
+		/// The orb games' six of each: board orbs (sprite, glows, shadow, label, particle; each pops), choice orbs, the shown
 		/// question and answer rows, slot entries and the six palette colours; and six draggable orbs of their own,
 		/// each with its sprites, label, the six slot holders and the tray it is dragged from.
 		/// </summary>
@@ -461,6 +461,7 @@ namespace Galrevia.Player
 					{
 						Transform holder = Child(field.Name + i, game.transform);
 						Component component = holder.gameObject.AddComponent(field.FieldType.GetGenericArguments()[0]);
+						holder.gameObject.AddComponent<TweenScale>();
 						components.Add(component);
 						if (field.Name == "orblist")
 							foreach (System.Reflection.FieldInfo part in component.GetType().GetFields())
