@@ -41,6 +41,52 @@ namespace Galrevia.Player
 				}
 			})
 			&& AddScene(typeof(GameManager_P110_AL), Orbs)
+			&& AddScene(typeof(GameManager_P120_AL), component =>
+			{
+				// The game found by its tag; twenty-five nests; twenty-five flies (a panel each); the question sets
+				// of two to five boxes (each a highlight and its number label); cards 1 to 9 (dropped on the
+				// machine's slot), the tray they slide in on, the machine's shake and steps, and the worked
+				// solution's number labels.
+				GameManager_P120_AL game = (GameManager_P120_AL)component;
+				game.gameObject.tag = "GameManager";
+				for (int i = 0; i < 25; i++)
+				{
+					Child("nest" + i, game.nestParent.transform);
+					Transform fly = Child("fly" + i, game.flyParent.transform);
+					P120_Fly insect = fly.gameObject.AddComponent<P120_Fly>();
+					insect.layer = fly.gameObject.AddComponent<UIPanel>();
+					insect.wings = Child("wings", fly).gameObject;
+					insect.eye = Child("eye", fly).gameObject;
+					insect.deadEye = Child("deadEye", fly).gameObject;
+					insect.mouth = Child("mouth", fly).gameObject;
+				}
+				for (int boxes = 2; boxes <= 5; boxes++)
+				{
+					Transform set = Child("questionSet" + boxes, game.questionSetParent.transform);
+					set.gameObject.AddComponent<P120_QuestionSet>().highLightArr = new[] { Child("highlight", set).gameObject };
+					Child("QuestionNumber", set).gameObject.AddComponent<UILabel>();
+				}
+				Transform slot = Child("slot", game.machine.transform);
+				for (int i = 1; i <= 9; i++)
+				{
+					GameObject card = Child("card" + i, game.draggableParent.transform).gameObject;
+					card.AddComponent<BoxCollider2D>();
+					card.AddComponent<AudioSource>();
+					P120_DraggableCard_AL draggable = card.AddComponent<P120_DraggableCard_AL>();
+					draggable.answer = i.ToString();
+					draggable.target = slot.gameObject;
+				}
+				game.draggableParent.AddComponent<TweenPosition>();
+				game.machine.AddComponent<TweenRotation>();
+				game.machineStep = new[] { Child("step0", game.machine.transform).gameObject, Child("step1", game.machine.transform).gameObject };
+				foreach (GameObject step in game.machineStep)
+					step.AddComponent<TweenPosition>();
+				for (int i = 0; i < 5; i++)
+				{
+					game.evensetnumber.Add(Child("evensetnumber" + i, game.transform).gameObject.AddComponent<UILabel>());
+					game.oddsetnumber.Add(Child("oddsetnumber" + i, game.transform).gameObject.AddComponent<UILabel>());
+				}
+			})
 			&& AddScene(typeof(GameManager_P121_AL), Orbs)
 			&& AddScene(typeof(GameManager_P135_AL), component =>
 			{

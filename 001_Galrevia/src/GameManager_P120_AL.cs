@@ -393,7 +393,7 @@ public class GameManager_P120_AL : GameManager_ZapZapMath
 
         foreach (var item in flyList)
         {
-            item.GetComponentInChildren<P120_Fly>().Reset();
+            item.GetComponentInChildren<P120_Fly>(true).Reset();
             item.gameObject.SetActive(false);
         }
     }

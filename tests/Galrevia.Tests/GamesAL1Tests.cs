@@ -744,5 +744,28 @@ namespace Galrevia.Tests
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			AssertGameOver(GamesAL1.RunToEnd(() => FillOrbs(game, false, slots)), "Continue a repeating pattern");
 		}
+			/// <summary>Drags the card of this number onto the machine's slot and lets go.</summary>
+		static void Feed(GameManager_P120_AL game, string number)
+		{
+			P120_DraggableCard_AL card = game.draggableParent.GetComponentsInChildren<P120_DraggableCard_AL>().First(c => c.answer == number);
+			card.transform.position = card.target.transform.position;
+			card.SendMessage("OnPress", false);
+		}
+
+		[Fact]
+		public void P120FeedsEachBoxTheFliesOfARow()
+		{
+			GameManager_P120_AL game = GamesAL1.Open<GameManager_P120_AL>();
+			// 4 rows of 2 nests: 4 flies in each of the 2 boxes.
+			Assert.Equal("4x2=8", GamesAL1.Question(game).question);
+			Assert.True(GamesAL1.Answer(() => Feed(game, "4")));
+			// The machine counts out the flies the card gives the boxes.
+			Assert.Equal("8", game.displayAnswer.text);
+			Assert.Equal("3x2=6", GamesAL1.Question(game).question);
+			Assert.False(GamesAL1.Answer(() => Feed(game, "2")));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("4", game.displayAnswer.text);
+			AssertGameOver(GamesAL1.RunToEnd(() => Feed(game, "9")), "Multiplication as equal rows and columns");
+		}
 	}
 }
