@@ -440,6 +440,57 @@ namespace Galrevia.Player
 				// The wheels read swipes through the UI camera, an orthographic one as NGUI's is.
 				UICamera.mainCamera.orthographic = true;
 			})
+			&& AddScene(typeof(GameManager_P310_AL), component =>
+			{
+				// Six customers (each on a panel, with its figure); five pizzas (their slicing marker and its seven
+				// cut lines); the chef's and the submit button's animators; the speech bubble's and the correct
+				// answer window's question labels (a sentence, or the division with its two numbers); the correct
+				// answer window's five pizzas (a label and a marker each).
+				GameManager_P310_AL game = (GameManager_P310_AL)component;
+				for (int i = 0; i < 6; i++)
+				{
+					Transform customer = Child("customer" + i, game.transform);
+					customer.gameObject.AddComponent<TweenPosition>();
+					customer.gameObject.AddComponent<UIPanel>();
+					Child("figure", customer).gameObject.AddComponent<Animator>();
+					game.list_Char.Add(customer);
+				}
+				for (int i = 0; i < 5; i++)
+				{
+					Transform pizza = Child("pizza" + i, game.pizza_Parent);
+					pizza.gameObject.AddComponent<TweenPosition>();
+					pizza.gameObject.AddComponent<TweenRotation>();
+					pizza.gameObject.AddComponent<TweenScale>();
+					pizza.gameObject.AddComponent<Animator>();
+					pizza.gameObject.AddComponent<BoxCollider2D>();
+					pizza.gameObject.AddComponent<Pizza_P310_AL>();
+					Transform marker = Child("marker", pizza);
+					marker.gameObject.AddComponent<Animator>();
+					marker.gameObject.AddComponent<PizzaAnimEvents_P310_AL>();
+					Transform lines = Child("lines", marker);
+					for (int line = 0; line < 7; line++)
+						Child("line" + line, lines);
+					Transform shown = Child("pizza" + i, game.correctAnsDisplay.animStuff_Parent);
+					Child("label", shown).gameObject.AddComponent<UILabel>();
+					Child("marker", shown).gameObject.AddComponent<Animator>();
+				}
+				game.pizza.gameObject.AddComponent<Animator>();
+				game.button_Submit.gameObject.AddComponent<Animator>();
+				Child("face", game.button_Submit).gameObject.AddComponent<BoxCollider2D>();
+				game.chefScript.gameObject.AddComponent<Animator>();
+				Transform bubble = Child("bubble", game.speechBubble);
+				bubble.gameObject.AddComponent<TweenScale>();
+				foreach (Transform question in new[] { bubble, game.correctAnsDisplay.q_Label })
+				{
+					Child("sentence", question).gameObject.AddComponent<UILabel>();
+					Transform division = Child("division", question);
+					Transform fraction = Child("fraction", division);
+					Child("numerator", fraction).gameObject.AddComponent<UILabel>();
+					Child("bar", fraction);
+					Child("denominator", fraction).gameObject.AddComponent<UILabel>();
+					Child("statement", division).gameObject.AddComponent<UILabel>();
+				}
+			})
 			&& AddScene(typeof(GameManager_P314_AL), component =>
 			{
 				// The cube the area is dug in (it slides), and the two drags of the rectangle's sides, each with its

@@ -767,5 +767,32 @@ namespace Galrevia.Tests
 			Assert.Equal("4", game.displayAnswer.text);
 			AssertGameOver(GamesAL1.RunToEnd(() => Feed(game, "9")), "Multiplication as equal rows and columns");
 		}
+				/// <summary>Once the pizzas are served, taps the first to slice it into more pieces, then presses submit.</summary>
+		static void Slice(GameManager_P310_AL game, int taps)
+		{
+			EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
+			for (int i = 0; i < taps; i++)
+			{
+				Scene.Get<List<TweenPosition>>(game, "list_PizzaTweenPos")[0].GetComponent<Pizza_P310_AL>().Pizza_Pressed();
+				EngineLoop.Run(0.7f);
+			}
+			game.Button_Submit();
+		}
+
+		[Fact]
+		public void P310SlicesThePizzasToShareThem()
+		{
+			GameManager_P310_AL game = GamesAL1.Open<GameManager_P310_AL>();
+			// 1 pizza for 2 customers: cut in halves.
+			Assert.Equal("1/2", GamesAL1.Question(game).question);
+			Assert.True(GamesAL1.Answer(() => Slice(game, 1)));
+			// 3 pizzas for 4 customers cannot be shared uncut.
+			Assert.Equal("3/4", GamesAL1.Question(game).question);
+			Assert.False(GamesAL1.Answer(() => Slice(game, 0)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			// Recorded as pieces each over the pieces' greatest divisor: halves give each 1/2; three whole pizzas 0/3.
+			Assert.Equal("1/2 0/3", GamesAL1.Answers[0].answer + " " + GamesAL1.Answers[1].answer);
+			AssertGameOver(GamesAL1.RunToEnd(() => Slice(game, 0)), "Fractions as division: share pizzas among customers");
+		}
 	}
 }
