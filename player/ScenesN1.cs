@@ -188,6 +188,24 @@ namespace Galrevia.Player
 				}
 			})
 			&& AddScene(typeof(GameManager_P209_QuestionSolver), component => N1FillArrays(component, 8))
+			&& AddScene(typeof(GameManager_P10_New), component =>
+			{
+				// The pool the cells are spawned from: a one, a ten, a hundred (breakable or not) and a thousand cell.
+				GameObject pool = new GameObject("PoolingSystem");
+				pool.SetActive(false);
+				FindField(typeof(PoolingSystem), "poolingObjectDataList").SetValue(pool.AddComponent<PoolingSystem>(), new PoolingSystem.PoolingObjectData[0]);
+				pool.SetActive(true);
+				foreach (string cell in new[] { "Cell_One", "Cell_Ten", "Cell_Hundred", "Cell_Hundred_Unbreakable", "Cell_Thousand" })
+				{
+					GameObject original = Create(typeof(P10_CellController_New), cell, pool.transform, new List<Component> { component }).gameObject;
+					if (original.GetComponent<Rigidbody>() == null)
+						original.AddComponent<Rigidbody>();
+					if (original.GetComponent<SphereCollider>() == null)
+						original.AddComponent<SphereCollider>();
+					original.SetActive(false);
+					PoolingSystem.Instance.Register(cell, original);
+				}
+			})
 			&& AddScene(typeof(GameManager_P10_Proto), component => N1AnswerRows(((GameManager_P10_Proto)component).correctAnsDisplay))
 			&& AddScene(typeof(ChooChooDelivery.Manager.GameManager_ChooChooDelivery), component =>
 				N1AnswerRows(((ChooChooDelivery.Manager.GameManager_ChooChooDelivery)component).correctAnsDisplay))
