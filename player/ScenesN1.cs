@@ -188,25 +188,19 @@ namespace Galrevia.Player
 				}
 			})
 			&& AddScene(typeof(GameManager_P209_QuestionSolver), component => N1FillArrays(component, 8))
-			&& AddScene(typeof(GameManager_P10_New), component =>
+			&& AddScene(typeof(GameManager_P10_New), component => N1CellPool(component, typeof(P10_CellController_New)))
+			&& AddScene(typeof(GameManager_P10_Proto), component =>
 			{
-				// The pool the cells are spawned from: a one, a ten, a hundred (breakable or not) and a thousand cell.
-				GameObject pool = new GameObject("PoolingSystem");
-				pool.SetActive(false);
-				FindField(typeof(PoolingSystem), "poolingObjectDataList").SetValue(pool.AddComponent<PoolingSystem>(), new PoolingSystem.PoolingObjectData[0]);
-				pool.SetActive(true);
-				foreach (string cell in new[] { "Cell_One", "Cell_Ten", "Cell_Hundred", "Cell_Hundred_Unbreakable", "Cell_Thousand" })
+				// Its correct answer shows a row of cells and a row of labels per place value (ones to thousands).
+				Transform rows = ((GameManager_P10_Proto)component).correctAnsDisplay.animStuff_Parent;
+				N1AnswerRows(((GameManager_P10_Proto)component).correctAnsDisplay);
+				for (int place = 0; place < 4; place++)
 				{
-					GameObject original = Create(typeof(P10_CellController_New), cell, pool.transform, new List<Component> { component }).gameObject;
-					if (original.GetComponent<Rigidbody>() == null)
-						original.AddComponent<Rigidbody>();
-					if (original.GetComponent<SphereCollider>() == null)
-						original.AddComponent<SphereCollider>();
-					original.SetActive(false);
-					PoolingSystem.Instance.Register(cell, original);
+					Child("Cells" + place, rows.GetChild(0));
+					Child("Label" + place, rows.GetChild(1)).gameObject.AddComponent<UILabel>();
 				}
+				N1CellPool(component, typeof(P10_CellController_Proto));
 			})
-			&& AddScene(typeof(GameManager_P10_Proto), component => N1AnswerRows(((GameManager_P10_Proto)component).correctAnsDisplay))
 			&& AddScene(typeof(ChooChooDelivery.Manager.GameManager_ChooChooDelivery), component =>
 				N1AnswerRows(((ChooChooDelivery.Manager.GameManager_ChooChooDelivery)component).correctAnsDisplay))
 			&& AddScene(typeof(GameManager_AirlineLuggage), component =>
@@ -257,6 +251,25 @@ namespace Galrevia.Player
 			{
 				smoke.gameObject.AddComponent<TweenAlpha>();
 				smoke.gameObject.AddComponent<TweenPosition>();
+			}
+		}
+
+		/// <summary>The pool the cells are spawned from: a one, a ten, a hundred (breakable or not) and a thousand cell.</summary>
+		static void N1CellPool(Component game, Type cellController)
+		{
+			GameObject pool = new GameObject("PoolingSystem");
+			pool.SetActive(false);
+			FindField(typeof(PoolingSystem), "poolingObjectDataList").SetValue(pool.AddComponent<PoolingSystem>(), new PoolingSystem.PoolingObjectData[0]);
+			pool.SetActive(true);
+			foreach (string cell in new[] { "Cell_One", "Cell_Ten", "Cell_Hundred", "Cell_Hundred_Unbreakable", "Cell_Thousand" })
+			{
+				GameObject original = Create(cellController, cell, pool.transform, new List<Component> { game }).gameObject;
+				if (original.GetComponent<Rigidbody>() == null)
+					original.AddComponent<Rigidbody>();
+				if (original.GetComponent<SphereCollider>() == null)
+					original.AddComponent<SphereCollider>();
+				original.SetActive(false);
+				PoolingSystem.Instance.Register(cell, original);
 			}
 		}
 

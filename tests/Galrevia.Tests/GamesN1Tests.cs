@@ -172,6 +172,21 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
+		public void P10Proto_CellsCollectedToTheNumber()
+		{
+			string cells = GamesN1.Question("id", "1", "question", "1", "answer", "1", "option_type", "one", "option_generate", "10");
+			using (GamesN1.Serve("10", "[" + string.Join(",", cells, cells, cells, cells, cells) + "]"))
+			{
+				GameManager_P10_Proto game = GamesN1.Start<GameManager_P10_Proto>(true);
+				GamesN1.Answer(game, true, () => { EngineLoop.Run(1f); game.CollectPoint(1); game.ClickToSubmit(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Answer(game, false, () => { EngineLoop.Run(1f); game.CollectPoint(2); game.ClickToSubmit(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { EngineLoop.Run(1f); game.CollectPoint(2); game.ClickToSubmit(); });
+			}
+		}
+
+		[Fact]
 		public void Example_UfoPlacedOnTheNumberLine()
 		{
 			GameManager_Example game = GamesN1.Start<GameManager_Example>();
