@@ -280,10 +280,12 @@ namespace Galrevia.Player
 				Child("Row" + i, display.animStuff_Parent).gameObject.AddComponent<UILabel>();
 		}
 
-		/// <summary>The orb games: their orb lists and the answer's number, colour and code slots.</summary>
+		/// <summary>The orb games: their orb lists, the six orb colours, and the answer's number, colour and code slots.</summary>
 		static void N1Orbs(Component game, int count)
 		{
 			N1FillArrays(game, count);
+			foreach (string colours in new[] { "maincolor", "glowcolor", "touchglowcolor" })
+				((List<Color>)FindField(game.GetType(), colours).GetValue(game)).AddRange(new[] { Color.blue, Color.yellow, Color.green, Color.magenta, Color.red, Color.red });
 			foreach (string slots in new[] { "answerstring", "answercolor", "orbcolorcode" })
 				for (int i = 0; i < count; i++)
 					((List<string>)FindField(game.GetType(), slots).GetValue(game)).Add(string.Empty);

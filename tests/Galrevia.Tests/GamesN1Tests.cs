@@ -157,6 +157,35 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
+		public void P121_MissingOrbOfThePatternDropped()
+		{
+			string orbs = GamesN1.Question("id", "1", "question", "Pattern", "number_1", "2", "number_2", "4", "number_3", "6", "number_4", "0", "number_5", "0",
+				"color_1", "B", "color_2", "Y", "color_3", "G", "color_4", "0", "color_5", "0");
+			using (GamesN1.Serve("121", "[" + string.Join(",", orbs, orbs, orbs, orbs, orbs) + "]"))
+			{
+				GameManager_P121 game = GamesN1.Start<GameManager_P121>(true);
+				GamesN1.Answer(game, true, () => DropOrb(game, true));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Answer(game, false, () => DropOrb(game, false));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => DropOrb(game, false));
+			}
+		}
+
+		/// <summary>Drags the orb of the missing number and colour (or another) onto the gap and submits.</summary>
+		static void DropOrb(GameManager_P121 game, bool right)
+		{
+			EngineLoop.Run(1f);
+			int gap = game.mainorb.FindIndex(orb => !orb.gameObject.activeSelf);
+			OrbDrag_121 orb = game.orblist.Find(o => (o.ballnumber == game.mainorblabel[gap].text && o.ballcolor == game.orbcolorcode[gap]) == right);
+			orb.SendMessage("OnPress", true);
+			orb.transform.localPosition = new Vector3(-200f + 200f * (gap - 1), 50f, 0f);
+			orb.SendMessage("OnPress", false);
+			EngineLoop.RunFrames(2);
+			game.SubmitAnswer();
+		}
+
+		[Fact]
 		public void P10New_CellsCollectedToTheNumber()
 		{
 			string cells = GamesN1.Question("id", "1", "question", "1", "answer", "1", "option_type", "one", "option_generate", "10");
