@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Galrevia.Tests.Support;
 using UnityEngine;
@@ -181,6 +182,42 @@ namespace Galrevia.Tests
 			orb.SendMessage("OnPress", true);
 			orb.transform.localPosition = new Vector3(-200f + 200f * (gap - 1), 50f, 0f);
 			orb.SendMessage("OnPress", false);
+			EngineLoop.RunFrames(2);
+			game.SubmitAnswer();
+		}
+
+		[Fact]
+		public void P110_TwoMissingOrbsOfTheRowDropped()
+		{
+			string orbs = GamesN1.Question("id", "1", "question", "Row", "number_1", "1", "number_2", "2", "number_3", "3", "number_4", "4", "number_5", "5", "number_6", "6",
+				"color_1", "B", "color_2", "Y", "color_3", "G", "color_4", "P", "color_5", "O", "color_6", "R");
+			using (GamesN1.Serve("110", "[" + string.Join(",", orbs, orbs, orbs, orbs, orbs) + "]"))
+			{
+				GameManager_P110 game = GamesN1.Start<GameManager_P110>(true);
+				GamesN1.Answer(game, true, () => DropOrbs(game, true));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Answer(game, false, () => DropOrbs(game, false));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => DropOrbs(game, false));
+			}
+		}
+
+		/// <summary>Drags the orbs of the missing numbers and colours onto the two gaps (or a wrong one onto the second) and submits.</summary>
+		static void DropOrbs(GameManager_P110 game, bool right)
+		{
+			EngineLoop.Run(1f);
+			float[] slots = { -465f, -260f, -60f, 105f, 285f, 455f };
+			List<OrbDrag_110> unused = new List<OrbDrag_110>(game.orblist);
+			List<int> gaps = Enumerable.Range(0, 6).Where(i => !game.mainorb[i].gameObject.activeSelf).ToList();
+			for (int k = 0; k < gaps.Count; k++)
+			{
+				int gap = gaps[k];
+				OrbDrag_110 orb = unused.Find(o => (o.ballnumber == game.mainorblabel[gap].text && o.ballcolor == game.orbcolorcode[gap]) == (right || k == 0));
+				unused.Remove(orb);
+				orb.SendMessage("OnPress", true);
+				orb.transform.localPosition = new Vector3(slots[gap], 50f, 0f);
+				orb.SendMessage("OnPress", false);
+			}
 			EngineLoop.RunFrames(2);
 			game.SubmitAnswer();
 		}
