@@ -23,7 +23,7 @@ namespace Galrevia.GameServer
 		public const int DefaultPort = 5080;
 		/// <summary>The game's own current version (GameSetting.GAMEVERSION), so no update is forced.</summary>
 		public const string CurrentVersion = "4.1.14";
-		const int FloorPrice = 500, ItemPrice = 100, OutfitPrice = 100, PracticePassCoins = 50;
+		const int FloorPrice = 500, ItemPrice = 100, OutfitPrice = 100, PassCoins = 50;
 		const int Floors = 4, ItemsPerFloor = 16, OutfitItems = 30;
 
 		readonly HttpListener listener = new HttpListener();
@@ -200,7 +200,7 @@ namespace Galrevia.GameServer
 						return Success(null, "You have joined the class.");
 					});
 				case "announcement":
-					return Success(new { version = Store.AnnouncementVersion });
+					return Store.AnnouncementVersion == null ? Failed("No announcement.") : Success(new { version = Store.AnnouncementVersion });
 				case "auth":
 					return Auth(c);
 				case "students":
@@ -626,13 +626,30 @@ namespace Galrevia.GameServer
 					stars = s.Planets.Values.Sum(x => x.Stars), total_best_stars = s.Planets.Values.Sum(x => x.Stars),
 					total_best_score = s.Planets.Values.Sum(x => x.TopScore), total_play_time = s.PlayTimeMs.ToString(),
 					nick_name1 = s.Nickname1, nick_name2 = s.Nickname2, avatar = new { id = s.AvatarId, name = "imgAvatar" + s.AvatarId },
-					subscriptions = new object[0], daily_missions = new object[0],
+					subscriptions = new object[0], daily_missions = DailyMissions(s),
 				},
 				system_planet = new[]
 				{
 					new { system_id = (grade * 100).ToString(), name = "Grade " + s.Grade, subsystem = new[] { new { subsystem_id = "1", subsystem_name = "1", planet = planets } } },
 				},
 			};
+		}
+
+		/// <summary>The planets the game bundles questions for (its Resources/AdaptiveLearningQuestions folders beside this
+		/// program), by id: the game planets (ids from 100) the daily missions are drawn from.</summary>
+		static readonly int[] GamePlanets = Directory.Exists(Path.Combine(AppContext.BaseDirectory, "Resources", "AdaptiveLearningQuestions"))
+			? Directory.GetDirectories(Path.Combine(AppContext.BaseDirectory, "Resources", "AdaptiveLearningQuestions"))
+				.Select(d => int.TryParse(Path.GetFileName(d), out int id) ? id : 0).Where(id => id >= 100).OrderBy(id => id).ToArray()
+			: new int[0];
+
+		/// <summary>Two missions: the first two game planets; one is completed by a passed result on its planet.</summary>
+		static object[] DailyMissions(Student s)
+		{
+			return GamePlanets.Take(2).Select(id => new
+			{
+				planet_id = id, game_name = "Planet " + id, coins = 100, energy = 0,
+				is_completed = s.Planets.TryGetValue(id.ToString(), out Progress progress) && progress.Stars > 0 ? 1 : 0,
+			}).ToArray();
 		}
 
 		string Play(Call c)
@@ -646,15 +663,16 @@ namespace Galrevia.GameServer
 				return Caller(c, s =>
 				{
 					Keep(Store.Results, c);
-					Record(s, p[2], c["game_result"]);
+					if (Record(s, p[2], c["game_result"]))
+						s.Coins += PassCoins;
 					return Success(new { profile = new { coin = s.Coins.ToString() } }, "Result saved.");
 				});
 			return Failed("The question bank is not part of this server.");
 		}
 
 		/// <summary>Progress from a posted result: the frame's {score, status, difficulty} (a pass at a difficulty earns
-		/// that many stars) or adaptive learning's {result_progress}.</summary>
-		static void Record(Student s, string planetId, string gameResult)
+		/// that many stars) or adaptive learning's {result_progress}. True for a pass, which earns the pass coins.</summary>
+		static bool Record(Student s, string planetId, string gameResult)
 		{
 			JObject result = JObject.Parse(gameResult);
 			if (!s.Planets.TryGetValue(planetId, out Progress progress))
@@ -665,15 +683,15 @@ namespace Galrevia.GameServer
 				progress.Stars = Math.Max(progress.Stars, (int?)al["number_of_stars_obtained"] ?? 0);
 				progress.TopScore = Math.Max(progress.TopScore, (int?)al["total_score"] ?? 0);
 				progress.Difficulty = Math.Max(progress.Difficulty, (int?)al["highest_completion_level"] ?? 0);
-				return;
+				return (int?)al["is_passed"] == 1;
 			}
 			int difficulty = int.TryParse((string)result["difficulty"], out int d) ? d : 1;
 			progress.TopScore = Math.Max(progress.TopScore, (int)ParseLong((string)result["score"]));
-			if (string.Equals((string)result["status"], "true", StringComparison.OrdinalIgnoreCase))
-			{
-				progress.Stars = Math.Max(progress.Stars, difficulty);
-				progress.Difficulty = Math.Max(progress.Difficulty, difficulty);
-			}
+			if (!string.Equals((string)result["status"], "true", StringComparison.OrdinalIgnoreCase))
+				return false;
+			progress.Stars = Math.Max(progress.Stars, difficulty);
+			progress.Difficulty = Math.Max(progress.Difficulty, difficulty);
+			return true;
 		}
 
 		static int? PassedCount(string gameResult)
@@ -685,7 +703,7 @@ namespace Galrevia.GameServer
 
 		static string Practice(Student s, int passed)
 		{
-			s.Coins += passed * PracticePassCoins;
+			s.Coins += passed * PassCoins;
 			return Success(new { profile = new { username = s.GameCode, coins = s.Coins } });
 		}
 

@@ -23,6 +23,8 @@ namespace Galrevia.Tests.Support
 			PlayerPrefs.SetString("LastLoginFirstName", student.FirstName);
 			PlayerPrefs.SetString("HasSeenIntro", "True");
 			UserProfileManager.SetCurrentPlayerLoginMode(UserProfileManager.PlayerLoginMode.NORMAL_MODE);
+			// No failed calls of earlier runs are waiting on this device to be reported again.
+			WWWProcessorManager.ClearErrorTrackingPendingData();
 			return student;
 		}
 	}
