@@ -74,5 +74,55 @@ namespace Galrevia.Tests
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}
+
+		[Fact]
+		public void SpaceshipFloorsAndGachaItemsSpendCoinsOnTheServerAndAFloorWithoutEnoughCoinsIsRefused()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				server.Store.AnnouncementVersion = null;
+				Student student = SignedIn.Student(server, "Ana", "1", 650);
+				HubScene.Regular(student);
+				List<Component> hub = HubScene.Open();
+				GachaManager gacha = (GachaManager)SceneBuilder.Create(typeof(GachaManager), null, null, hub);
+				Hub_RewardSystem rewards = HubScene.Part<Hub_RewardSystem>(hub);
+				Floor first = rewards.list_Floors[0], second = rewards.list_Floors[1];
+				rewards.PopUp_Open(first.room.transform);
+				EngineLoop.Run(2f);
+				Assert.Equal(" 500", rewards.popUp_Label.text);
+				rewards.SetBuildingToBuild(first.building_Locked, first.building_Unlocked);
+				rewards.BuildBuildingToBuild();
+				EngineLoop.Run(10f);
+				Assert.Equal(new[] { "1" }, student.UnlockedFloors);
+				Assert.Equal(150, student.Coins);
+				Assert.True(first.building_Unlocked.activeSelf);
+				Assert.Equal("150", HubScene.Part<Hub_SceneManager>(hub).list_CoinLabels[0].text);
+
+				// The gift box of the new floor gives its first item; the second floor costs more than is left.
+				first.list_ItemTypes[0].giftbox.GetComponent<Hub_GiftBox>().GiftBox_Open();
+				EngineLoop.Run(1f);
+				Assert.True(first.list_ItemTypes[0].list_Items[0].obj.activeSelf);
+				rewards.PopUp_Open(second.room.transform);
+				EngineLoop.Run(2f);
+				rewards.SetBuildingToBuild(second.building_Locked, second.building_Unlocked);
+				rewards.BuildBuildingToBuild();
+				EngineLoop.Run(3f);
+				Assert.True(HubScene.Part<Hub_SceneManager>(hub).notEnoughCoins.activeSelf);
+				Assert.Equal(new[] { "1" }, student.UnlockedFloors);
+
+				rewards.BeginEdit(first.room.transform);
+				EngineLoop.Run(3f);
+				gacha.CallGacha();
+				EngineLoop.Run(3f);
+				Assert.Equal(" 100", gacha.price_Label.text);
+				gacha.ClickPlayGacha();
+				EngineLoop.Run(8f);
+				string item = Assert.Single(student.UnlockedItems);
+				Assert.Equal(50, student.Coins);
+				Assert.Contains(item, student.SelectedItems["1"]);
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
 	}
 }

@@ -40,7 +40,9 @@ namespace Galrevia.Tests.Support
 				button.gameObject.AddComponent<UI2DSprite>();
 				button.gameObject.AddComponent<BoxCollider2D>();
 			}
-			EngineLoop.Run(3f);
+			EngineLoop.Step();
+			EngineLoop.RunUntil(() => Hub_GetAPI.isApiReady && !Hub_SceneManager.isAnimating, 20f);
+			EngineLoop.Run(1f);
 			return scene;
 		}
 
