@@ -124,5 +124,60 @@ namespace Galrevia.Tests
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}
+
+		[Fact]
+		public void HubPartsShowTheProfileOfTheServerAndJoinAClassAfterAnEmptyCode()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				server.Store.AnnouncementVersion = null;
+				Student student = SignedIn.Student(server, "Ana", "1", 300);
+				HubScene.PostResult("110", true);
+				HubScene.Regular(student);
+				List<Component> hub = HubScene.Open();
+				Hub_SceneManager manager = HubScene.Part<Hub_SceneManager>(hub);
+				Assert.Equal(new[] { "1", "350" }, new[] { manager.stars_Label.text, manager.list_CoinLabels[0].text });
+				// Clothes: the mathling wears the outfit of its profile; noticeboard: nothing published.
+				Assert.Same(HubScene.Part<Hub_ChangeClothes>(hub).partsList.list_Hats[0].hat, manager.mathling.GetComponent<ZapZapMulti_MathlingParts>().hat.sprite2D);
+				Hub_Noticeboard noticeboard = HubScene.Part<Hub_Noticeboard>(hub);
+				Assert.True(noticeboard.noNotices.gameObject.activeSelf);
+
+				// Fast travel: the floors the server keeps locked are greyed and cannot be tapped.
+				Hub_FastTravel travel = HubScene.Part<Hub_FastTravel>(hub);
+				travel.FastTravel_Open(travel.portalButton);
+				EngineLoop.Run(2f);
+				Assert.True(travel.fastTravel.activeSelf);
+				Assert.Equal(Color.grey, travel.button_RewardSystem1.GetComponent<UI2DSprite>().color);
+				Assert.False(travel.button_RewardSystem1.GetComponent<BoxCollider2D>().enabled);
+				travel.FastTravel_Close();
+				EngineLoop.Run(2f);
+
+				// Join a class: an empty code is asked for, a class code joins the class on the server.
+				Hub_JoinClass joinClass = HubScene.Part<Hub_JoinClass>(hub);
+				joinClass.PopUp_Open();
+				EngineLoop.Run(3f);
+				Assert.True(joinClass.popUp.activeSelf);
+				joinClass.inputClassCode.value = " ";
+				joinClass.ClassQuizSubmit();
+				EngineLoop.Run(1f);
+				Assert.Equal("Please put in your class code to continue.", joinClass.labelWindowMessageBody.text);
+				joinClass.inputClassCode.value = "CLS 042";
+				joinClass.ClassQuizSubmit();
+				EngineLoop.Run(4f);
+				Assert.Equal("CLS042", student.ClassCode);
+				Assert.Equal("You've successfully joined the class", joinClass.labelWindowMessageBody.text);
+				Assert.False(joinClass.popUp.activeSelf);
+
+				// Settings: opened on the main tab, then the audio tab.
+				Hub_Settings settings = HubScene.Part<Hub_Settings>(hub);
+				settings.PopUp_Open();
+				EngineLoop.Run(1f);
+				Assert.True(settings.settings_Main.activeSelf);
+				settings.PopUp_ChangeTab(settings.settings_Audio);
+				Assert.Equal(new[] { false, true }, new[] { settings.settings_Main.activeSelf, settings.settings_Audio.activeSelf });
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
 	}
 }
