@@ -628,6 +628,8 @@ namespace Galrevia.GameServer
 					nick_name1 = s.Nickname1, nick_name2 = s.Nickname2, avatar = new { id = s.AvatarId, name = "imgAvatar" + s.AvatarId },
 					subscriptions = new object[0], daily_missions = DailyMissions(s),
 				},
+				// No world percentiles are worked out here: the percentile page shows no badge.
+				percentile_for_all_games = new object[0],
 				system_planet = new[]
 				{
 					new { system_id = (grade * 100).ToString(), name = "Grade " + s.Grade, subsystem = new[] { new { subsystem_id = "1", subsystem_name = "1", planet = planets } } },

@@ -55,11 +55,11 @@ namespace Galrevia.Tests.Support
 		}
 
 		/// <summary>A game's result posted as the frame posts it: its planet, score, pass and difficulty.</summary>
-		public static void PostResult(string planetID, bool passed)
+		public static void PostResult(string planetID, bool passed, int difficulty = 1)
 		{
 			GameObject poster = new GameObject("ResultPoster");
 			poster.AddComponent<UIRoot>().StartCoroutine(new ServerRequest().wwwPOSTGameResult(planetID,
-				"{\"score\":\"" + (passed ? 900 : 200) + "\",\"status\":\"" + (passed ? "true" : "false") + "\",\"difficulty\":\"1\"}"));
+				"{\"score\":\"" + (passed ? 900 : 200) + "\",\"status\":\"" + (passed ? "true" : "false") + "\",\"difficulty\":\"" + difficulty + "\"}"));
 			EngineLoop.Run(1f);
 			Object.Destroy(poster);
 		}
