@@ -195,7 +195,7 @@ namespace Galrevia.GameServer
 					return Caller(c, s =>
 					{
 						if (c["class_code"].Length != 6)
-							return Reply("fail", "Invalid class code.");
+							return Reply("fail", "Invalid class code");
 						s.ClassCode = c["class_code"];
 						return Success(null, "You have joined the class.");
 					});
