@@ -179,5 +179,32 @@ namespace Galrevia.Tests
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}
+
+		[Fact]
+		public void HubIntroLoadsTheUserMapAndANewPlayersHubStartsItsGuidedTutorialWithNoStarsShown()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				server.Store.AnnouncementVersion = null;
+				Student student = SignedIn.Student(server, "Ana", "1", 300);
+				HubScene.Regular(student);
+				student.GuidedTutorial["hub"] = "0";
+				HubScene.PostResult("110", true);
+				Hub_Intro intro = SceneBuilder.Create<Hub_Intro>();
+				EngineLoop.Run(0.1f);
+				Assert.False(intro.animator.enabled);
+				EngineLoop.Run(3f);
+				Assert.True(intro.animator.enabled);
+				Assert.Equal("ana123", UserMap.currentUserMapResponse.data.profile.username);
+
+				EngineLoop.Reset();
+				Hub_SceneManager hub = HubScene.Part<Hub_SceneManager>(HubScene.Open());
+				Assert.True(Hub_SceneManager.isGuidedTutorial);
+				Assert.Equal(0, Hub_GuidedTutorial.currStep);
+				Assert.Equal("0", hub.stars_Label.text);
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
 	}
 }

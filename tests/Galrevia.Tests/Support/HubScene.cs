@@ -17,6 +17,8 @@ namespace Galrevia.Tests.Support
 		public static List<Component> Open()
 		{
 			List<Component> scene = new List<Component>();
+			// As the app launches: no guided tutorial of an earlier hub is running.
+			Hub_SceneManager.isGuidedTutorial = false;
 			Transform mathling = SceneBuilder.Create<ZapZapMulti_MathlingParts>("Mathling").transform;
 			mathling.GetChild(0).gameObject.AddComponent<Animator>();
 			mathling.gameObject.AddComponent<TweenPosition>();
