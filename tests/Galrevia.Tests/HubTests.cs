@@ -126,7 +126,7 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
-		public void HubPartsShowTheProfileOfTheServerAndJoinAClassAfterAnEmptyCode()
+		public void HubPartsShowTheProfileOfTheServerJoinAClassAfterAnEmptyCodeAndTheEngineRoomsKeyIsNotSoldWithoutPayment()
 		{
 			using (Server server = ServerStandIn.Start())
 			{
@@ -176,6 +176,22 @@ namespace Galrevia.Tests
 				Assert.True(settings.settings_Main.activeSelf);
 				settings.PopUp_ChangeTab(settings.settings_Audio);
 				Assert.Equal(new[] { false, true }, new[] { settings.settings_Main.activeSelf, settings.settings_Audio.activeSelf });
+				settings.PopUp_Close();
+				EngineLoop.Run(1f);
+
+				// Engine room: a grade's key shown with its price; buying it goes to the store, which takes no payment.
+				Hub_EngineRoom engineRoom = HubScene.Part<Hub_EngineRoom>(hub);
+				Scene.Set(engineRoom, "list_BodyText", new[] { "K", "1", "2", "3", "4", "5", "6", "All" });
+				Scene.Set(engineRoom, "list_Prices", new[] { "$1", "$1", "$2", "$3", "$4", "$5", "$6", "$9" });
+				engineRoom.PopUp_Open();
+				EngineLoop.Run(2f);
+				Hub_EngineRoom.GradeInfo_Open("2");
+				EngineLoop.Run(2f);
+				Assert.Equal(new[] { "GRADE 2", "$2" }, new[] { Scene.Get<UILabel>(engineRoom, "gradeInfo_Title").text, Scene.Get<UILabel>(engineRoom, "gradeInfo_Price").text });
+				engineRoom.PurchaseGrade();
+				EngineLoop.Run(2f);
+				Assert.Equal("PaymentDeclined", Scene.Get<UILabel>(engineRoom, "purchase_Failed_UiLabel").text);
+				Assert.DoesNotContain(server.Store.Requests, request => request.Contains("subscription"));
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}
