@@ -76,5 +76,35 @@ namespace Galrevia.Tests
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}
+
+		[Fact]
+		public void PlanetOfTheUserMapShowsItsStarsKeepsHigherDifficultiesLockedAndPlayLoadsItsGamesScene()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				SignedIn.Student(server, "Ana", "1", 300);
+				HubScene.PostResult("110", true, 2);
+				PlanetListing grade1 = ScriptableObject.CreateInstance<PlanetListing>();
+				grade1.listPlanetData = new System.Collections.Generic.List<PlanetData> { new PlanetData { planetID = 110, planetSceneName = "P110_NumberBridge" } };
+				UserInformationWindow window = UserInformationWindowTests.Open(new[] { grade1 });
+				window.SubsystemSelected(0, 0);
+				EngineLoop.Run(3f);
+				PlanetDisplayAndSelect planets = window.planetManager;
+				Assert.Equal(110, Assert.Single(planets.objectPlanetList).planetID);
+				Assert.Equal(new[] { "2", "3" }, new[] { planets.selectedPlanetStar, planets.currentStar.ToString() });
+				// Difficulty 4 stays locked with two stars; difficulty 1 is chosen and played.
+				planets.difficultyChange4();
+				Assert.Equal(3, planets.currentStar);
+				planets.difficultyChange1();
+				string loaded = null;
+				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
+				window.SceneTransferButtonPlay();
+				EngineLoop.RunUntil(() => loaded != null, 10f);
+				Assert.Equal("P110_NumberBridge", loaded);
+				Assert.Equal("1", PlayerPrefs.GetString("playerSelectedDiff"));
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
 	}
 }

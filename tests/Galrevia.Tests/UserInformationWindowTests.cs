@@ -35,7 +35,7 @@ namespace Galrevia.Tests
 		}
 
 		/// <summary>The planet display's art, work-in-progress marks, star and difficulty circles, as its scene holds them.</summary>
-		public static void PlanetDisplay(PlanetDisplayAndSelect planets)
+		static void PlanetDisplay(PlanetDisplayAndSelect planets)
 		{
 			planets.planetSpriteList = new[] { new Sprite() };
 			planets.planetList = new PlanetListing[0];
@@ -46,6 +46,20 @@ namespace Galrevia.Tests
 			for (int circle = 0; circle < 5; circle++)
 				planets.spriteCircleDifficulty[circle] = new GameObject("Difficulty" + circle).AddComponent<UI2DSprite>();
 			planets.planetPrefab.sRenderer = planets.planetPrefab.gameObject.AddComponent<SpriteRenderer>();
+		}
+
+		/// <summary>The planet selection scene's window with its system box, planet display and the game's planet listings.</summary>
+		public static UserInformationWindow Open(PlanetListing[] planetListings)
+		{
+			UserInformationWindow window = SceneBuilder.Create<UserInformationWindow>();
+			SceneTweens.Give(window);
+			SceneTweens.On(Scene.Get<GameObject>(window, "panelIntroduction"));
+			Scene.Set(window, "systemBoxGradeColor", new Color[7]);
+			window.systemBoxPrefab = new[] { null, SystemBox() };
+			window.planetList = planetListings;
+			PlanetDisplay(window.planetManager);
+			EngineLoop.Run(3f);
+			return window;
 		}
 
 		static string Shown(UserInformationWindow window, string label)
@@ -63,13 +77,7 @@ namespace Galrevia.Tests
 				student.Nickname1 = "Brave";
 				student.Nickname2 = "Aki";
 				HubScene.PostResult("110", true, 2);
-				UserInformationWindow window = SceneBuilder.Create<UserInformationWindow>();
-				SceneTweens.Give(window);
-				SceneTweens.On(Scene.Get<GameObject>(window, "panelIntroduction"));
-				Scene.Set(window, "systemBoxGradeColor", new Color[7]);
-				window.systemBoxPrefab = new[] { null, SystemBox() };
-				PlanetDisplay(window.planetManager);
-				EngineLoop.Run(3f);
+				UserInformationWindow window = Open(new PlanetListing[0]);
 				Assert.Equal(new[] { "Ana", "Brave Aki", "2", "350" },
 					new[] { Shown(window, "labelUserName"), Shown(window, "labelUserInfo1"), Shown(window, "labelUserInfo3"), Shown(window, "labelUserInfo4") });
 				// Grades: the student's grade lists its system of the map; grade 2 has none.
