@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Galrevia.Tests.Support;
 using UnityEngine;
@@ -30,7 +31,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P205RoundsToTheRulerEndTheLeverIsPulledTo()
 		{
-			GameManager_P205_AL game = GamesAL1.Open<GameManager_P205_AL>(g => g.correctAnsDisplay.UI.AddComponent<TweenPosition>());
+			GameManager_P205_AL game = GamesAL1.Open<GameManager_P205_AL>();
 			Assert.Equal("47 40 50", game.question.text + " " + game.rulerL.text + " " + game.rulerR.text);
 			Assert.True(GamesAL1.Answer(() => Release(game.answerdrag, 250f)));
 			Assert.Equal("132 130 140", game.question.text + " " + game.rulerL.text + " " + game.rulerR.text);
@@ -43,7 +44,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P222RoundsDecimalsToThePlaceOfTheLevel()
 		{
-			GameManager_P222_AL game = GamesAL1.Open<GameManager_P222_AL>(g => g.correctAnsDisplay.UI.AddComponent<TweenPosition>());
+			GameManager_P222_AL game = GamesAL1.Open<GameManager_P222_AL>();
 			// Level 1 rounds to tens.
 			Assert.Equal("215.3201 210 220", game.question.text + " " + game.rulerL.text + " " + game.rulerR.text);
 			Assert.True(GamesAL1.Answer(() => Release(game.answerdrag, 250f)));
@@ -71,13 +72,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P201AddsTheMachinesOnTheDials()
 		{
-			// Three dials of their own (the builder points fields of one class at one object).
-			GameManager_P201_AL game = GamesAL1.Open<GameManager_P201_AL>(g =>
-			{
-				g.scrolltens = GamesAL1.Add<recomposerscroll_AL>(g, "scrolltens");
-				g.scrollones = GamesAL1.Add<recomposerscroll_AL>(g, "scrollones");
-				g.scrolltens.manager = g.scrollones.manager = g;
-			});
+			GameManager_P201_AL game = GamesAL1.Open<GameManager_P201_AL>();
 			Assert.Equal("11 + 22", game.machinebody1.text + " + " + game.machinebody2.text);
 			Assert.True(GamesAL1.Answer(() => Dial(game, 33)));
 			Assert.Equal("21 + 42", game.machinebody1.text + " + " + game.machinebody2.text);
@@ -97,16 +92,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P18MeasuresWhereTheUfoStopsOnTheRuler()
 		{
-			GameManager_P18_New_AL game = GamesAL1.Open<GameManager_P18_New_AL>(g =>
-			{
-				// The scene's rulers, creatures and trash, and a ruler one unit a point.
-				foreach (string array in new[] { "rulerArray", "creatureArray", "trashArray" })
-					Scene.Set(g, array, new[] { GamesAL1.Child(g, array) });
-				g.showcorrectruler.Add(GamesAL1.Child(g, "showcorrectruler"));
-				P18_UFO_AL ufo = Scene.Get<P18_UFO_AL>(g, "ufo");
-				Scene.Set(ufo, "useLocalPosition", true);
-				Scene.Get<Transform>(ufo, "endPoint").localPosition = new Vector3(10f, 0f, 0f);
-			});
+			GameManager_P18_New_AL game = GamesAL1.Open<GameManager_P18_New_AL>();
 			Assert.Equal("3from0", Scene.Get<UILabel>(game, "questionLabel").text);
 			Assert.True(GamesAL1.Answer(() => Fly(game, 3)));
 			Assert.Equal("7from0", Scene.Get<UILabel>(game, "questionLabel").text);
@@ -125,20 +111,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P325NamesTheStatisticTheSphinxShows()
 		{
-			GameManager_P325_AL game = GamesAL1.Open<GameManager_P325_AL>(g =>
-			{
-				P325_Ui ui = Scene.Get<P325_Ui>(g, "gameUI");
-				P325_Sphinx sphinx = Scene.Get<P325_Sphinx>(ui, "sphinx");
-				Scene.Set(sphinx, "sphinxAnimator", sphinx.gameObject.AddComponent<Animator>());
-				sphinx.vomit = sphinx.gameObject.AddComponent<ParticleSystem>();
-				for (int i = 0; i < 6; i++)
-				{
-					P325_DataSlot slot = GamesAL1.Add<P325_DataSlot>(ui, "DataSlot" + i);
-					slot.gameObject.AddComponent<TweenAlpha>();
-					Scene.Set(slot, "label", slot.gameObject.AddComponent<UILabel>());
-					Scene.Get<System.Collections.Generic.List<P325_DataSlot>>(ui, "dataSlots").Add(slot);
-				}
-			});
+			GameManager_P325_AL game = GamesAL1.Open<GameManager_P325_AL>();
 			P325_Ui gameUI = Scene.Get<P325_Ui>(game, "gameUI");
 			// 2, 2, 4, 8, 9: mean 5, median 4, mode 2; the sphinx shows one of them.
 			Assert.Contains(gameUI.questionLabel.text, new[] { "5", "4", "2" });
@@ -174,26 +147,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P324OrdersTheDigitsIntoTheNumberAsked()
 		{
-			GameManager_P324_AL game = GamesAL1.Open<GameManager_P324_AL>(g =>
-			{
-				// The tile prefab with its letter; the UI deals its tiles from it again.
-				P324_Ui ui = Scene.Get<P324_Ui>(g, "gameUI");
-				Scene.Get<UIGrid>(ui, "grid").hideInactive = true;
-				P324_TileDragDrop prefab = Scene.Get<P324_TileDragDrop>(ui, "tilePrefab");
-				prefab.gameObject.AddComponent<TweenAlpha>();
-				Scene.Set(prefab, "charLabel", prefab.gameObject.AddComponent<UILabel>());
-				ui.SendMessage("Awake");
-				// The correct-answer window's own row of tiles.
-				for (int i = 0; i < 6; i++)
-				{
-					GameObject holder = GamesAL1.Child(g, "AnswerTile" + i);
-					holder.SetActive(false);
-					P324_TileDragDrop tile = holder.AddComponent<P324_TileDragDrop>();
-					Scene.Set(tile, "charLabel", holder.AddComponent<UILabel>());
-					holder.SetActive(true);
-					Scene.Get<System.Collections.Generic.List<P324_TileDragDrop>>(g, "tileSlots").Add(tile);
-				}
-			});
+			GameManager_P324_AL game = GamesAL1.Open<GameManager_P324_AL>();
 			P324_Ui gameUI = Scene.Get<P324_Ui>(game, "gameUI");
 			// The greatest number from 3 and 7, then the smallest from 8 and 5.
 			Assert.True(GamesAL1.Answer(() => Arrange(gameUI, "73")));
@@ -218,17 +172,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P273ChargesTheReactorWithUnitFractions()
 		{
-			GameManager_P273_AL game = GamesAL1.Open<GameManager_P273_AL>(g =>
-			{
-				for (int i = 0; i < 4; i++)
-				{
-					GameObject glow = GamesAL1.Child(g, "ExplodeGlow" + i);
-					glow.AddComponent<UI2DSprite>();
-					g.explodeglow.Add(glow.AddComponent<TweenAlpha>());
-				}
-				foreach (UILabel counter in new[] { g.q1countlabel, g.q2countlabel, g.q3countlabel, g.q4countlabel, g.q5countlabel })
-					counter.gameObject.AddComponent<TweenAlpha>();
-			});
+			GameManager_P273_AL game = GamesAL1.Open<GameManager_P273_AL>();
 			// 2 x 1/3: two taps on the 1/3 counter.
 			Assert.Equal("2 1 3", game.q0basiclabel.text + " " + game.q0toplabel.text + " " + game.q0botlabel.text);
 			Assert.True(GamesAL1.Answer(() => Charge(game, 0, 2)));
@@ -261,6 +205,472 @@ namespace Galrevia.Tests
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("1/5", GamesAL1.Answers[1].answer);
 			AssertGameOver(GamesAL1.RunToEnd(() => Denominator(game, 1)), "Multiply fractions with an area model");
+		}
+
+		/// <summary>Steps the charged battery's fraction up with its arrow (from 0 1/denominator), then presses submit.</summary>
+		static void ChargeBattery(GameManager_P298_AL game, int taps)
+		{
+			for (int i = 0; i < taps; i++)
+				game.lastincrease(game.finalnumer);
+			game.SubmitAnswer();
+		}
+
+		[Fact]
+		public void P298AddsFractionsIntoTheBattery()
+		{
+			GameManager_P298_AL game = GamesAL1.Open<GameManager_P298_AL>();
+			// 3/4 + 2/4 = 1 1/4: three steps up from 0 1/4.
+			Assert.Equal("3/4 + 2/4", game.up1.text + "/" + game.bot1.text + " + " + game.up2.text + "/" + game.bot2.text);
+			Assert.True(GamesAL1.Answer(() => ChargeBattery(game, 3)));
+			// 2/3 + 2/3 is not 1/3.
+			Assert.Equal("2/3 + 2/3", game.up1.text + "/" + game.bot1.text + " + " + game.up2.text + "/" + game.bot2.text);
+			Assert.False(GamesAL1.Answer(() => ChargeBattery(game, 0)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("0+1+3", GamesAL1.Answers[1].answer);
+			AssertGameOver(GamesAL1.RunToEnd(() => ChargeBattery(game, 0)), "Add fractions and mixed numbers with like denominators");
+		}
+
+		[Fact]
+		public void P256ShootsTheSignComparingTheProducts()
+		{
+			GameManager_P256_AL game = GamesAL1.Open<GameManager_P256_AL>();
+			// 1/3 x 2 < 4 x 2/3: the "<" target is hit.
+			Assert.True(GamesAL1.Answer(() => game.Answering("<")));
+			// 2/3 x 3 = 4 x 2/4, not ">".
+			Assert.Equal("2/3x3 4x2/4", GamesAL1.Question(game).left_question_1 + " " + GamesAL1.Question(game).right_question_1);
+			Assert.False(GamesAL1.Answer(() => game.Answering(">")));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("=", game.ctarget.text);
+			AssertGameOver(GamesAL1.RunToEnd(() => game.Answering(GamesAL1.Question(game).answer == ">" ? "<" : ">")), "Compare products of fractions and whole numbers");
+		}
+
+		/// <summary>Taps the screen low down while the alien with the sign floats in its band (the others away).</summary>
+		static void Shoot(GameManager_P265_AL game, string sign)
+		{
+			GameObject[] aliens = { game.sign1, game.sign2, game.sign3 };
+			int chosen = System.Array.IndexOf(new[] { "=", ">", "<" }, sign);
+			for (int i = 0; i < 3; i++)
+				aliens[i].transform.localPosition = new Vector3(i == chosen ? 300f - 300f * i : 2000f, 0f, 0f);
+			Input.SetMousePosition(new Vector3(0f, 100f, 0f));
+			Input.SetMouseButton(0, true);
+			EngineLoop.Step();
+			Input.SetMouseButton(0, false);
+		}
+
+		[Fact]
+		public void P265ShootsTheAlienComparingTheDecimals()
+		{
+			GameManager_P265_AL game = GamesAL1.Open<GameManager_P265_AL>();
+			Assert.Equal("0.5 0.45", game.q1basic.text + " " + game.q2basic.text);
+			Assert.True(GamesAL1.Answer(() => Shoot(game, ">")));
+			Assert.Equal("0.3 0.30", game.q1basic.text + " " + game.q2basic.text);
+			Assert.False(GamesAL1.Answer(() => Shoot(game, ">")));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal(">", GamesAL1.Answers[1].answer);
+			AssertGameOver(GamesAL1.RunToEnd(() => Shoot(game, GamesAL1.Question(game).answer == ">" ? "<" : ">")), "Compare decimals, fractions and place values");
+		}
+
+		/// <summary>Drops the dealt planks showing these numbers onto the first and third gaps of the bridge.</summary>
+		static void Bridge(GameManager_P203_AL game, string first, string third)
+		{
+			NewBridgeDrag_AL[] planks = { game.answerchoice1, game.answerchoice2, game.answerchoice3, game.answerchoice4 };
+			NewBridgeDrag_AL firstPlank = planks.First(p => p.childlabel.text == first);
+			NewBridgeDrag_AL thirdPlank = planks.First(p => p.childlabel.text == third && p != firstPlank);
+			Drop(firstPlank, 50f);
+			Drop(thirdPlank, 500f);
+		}
+
+		/// <summary>A dealt plank that is neither end of the pattern.</summary>
+		static string Distractor(GameManager_P203_AL game)
+		{
+			dynamic question = GamesAL1.Question(game);
+			return new[] { game.ans1label.text, game.ans2label.text, game.ans3label.text, game.ans4label.text }
+				.First(n => n != question.question_option_1 && n != question.question_option_3);
+		}
+
+		static void Drop(NewBridgeDrag_AL plank, float x)
+		{
+			plank.transform.localPosition = new Vector3(x, 800f, 0f);
+			plank.SendMessage("OnPress", false);
+		}
+
+		[Fact]
+		public void P203CompletesTheCountingBridge()
+		{
+			GameManager_P203_AL game = GamesAL1.Open<GameManager_P203_AL>();
+			// _, 25, _ counting on by tens from 15.
+			Assert.Equal("25", game.step2num.text);
+			Assert.True(GamesAL1.Answer(() => Bridge(game, "15", "35")));
+			Assert.Equal("30", game.step2num.text);
+			// 20 and another plank dealt instead of 40.
+			string other = Distractor(game);
+			Assert.False(GamesAL1.Answer(() => Bridge(game, "20", other)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("20 , 30 , " + other, GamesAL1.Answers[1].answer);
+			Assert.Equal("? , 30 , ? = 20 30 40", game.showcorrectlabel.text + " = " + string.Join(" ", game.showcorrectplanklabel.Take(3).Select(l => l.text)));
+			AssertGameOver(GamesAL1.RunToEnd(() => Bridge(game, GamesAL1.Question(game).question_option_1, Distractor(game))), "Count on by tens, hundreds and thousands");
+		}
+
+		/// <summary>Taps the answer node the arm holds out with this number (or any other), then presses submit.</summary>
+		static void TapNode(GameManager_P245_AL game, string number, bool other = false)
+		{
+			EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
+			Transform node = game.answer_Parent.transform.Cast<Transform>().First(n => (n.GetChild(1).GetComponent<UILabel>().text == number) != other);
+			node.SendMessage("OnPress");
+			EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
+			game.SubmitAnswer();
+		}
+
+		[Fact]
+		public void P245FindsTheMissingAddend()
+		{
+			GameManager_P245_AL game = GamesAL1.Open<GameManager_P245_AL>();
+			Assert.Equal("?+4=11", game.node_Parent2.GetComponent<UILabel>().text);
+			Assert.True(GamesAL1.Answer(() => TapNode(game, "7")));
+			Assert.Equal("?+3=8", game.node_Parent2.GetComponent<UILabel>().text);
+			Assert.False(GamesAL1.Answer(() => TapNode(game, "5", true)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("5", game.correctAnsDisplay.animStuff_Parent.GetChild(0).GetChild(0).GetComponent<UILabel>().text);
+			AssertGameOver(GamesAL1.RunToEnd(() => TapNode(game, GamesAL1.Question(game).answer, true)), "Find the missing number in addition and subtraction");
+		}
+
+		/// <summary>Taps the answer tablet with this number (or any other), then presses submit.</summary>
+		static void TapTablet(GameManager_P223_AL game, string number, bool other = false)
+		{
+			EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
+			Transform tablet = game.tablet_Parent.transform.Cast<Transform>().First(t => (t.GetChild(0).GetComponent<UILabel>().text == number) != other);
+			tablet.GetComponent<UnderwaterDoor_Tablet_AL>().Tablet_Pressed();
+			EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
+			game.Button_Submit();
+		}
+
+		static string Row(GameObject row)
+		{
+			return string.Concat(row.transform.Cast<Transform>().Select(t => t.GetChild(0).GetComponent<UILabel>().text));
+		}
+
+		[Fact]
+		public void P223DividesWithTheRelatedMultiplication()
+		{
+			GameManager_P223_AL game = GamesAL1.Open<GameManager_P223_AL>();
+			Assert.Equal("6÷2=? ?x2=6", Row(game.tablet_Parent1) + " " + Row(game.tablet_Parent2));
+			Assert.True(GamesAL1.Answer(() => TapTablet(game, "3")));
+			Assert.Equal("8÷2=? ?x2=8", Row(game.tablet_Parent1) + " " + Row(game.tablet_Parent2));
+			Assert.False(GamesAL1.Answer(() => TapTablet(game, "4", true)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("4", game.correctAnsDisplay.animStuff_Parent.GetChild(0).GetChild(0).GetComponent<UILabel>().text);
+			AssertGameOver(GamesAL1.RunToEnd(() => TapTablet(game, GamesAL1.Question(game).answer, true)), "Divide using the related multiplication");
+		}
+
+		/// <summary>Taps the door tablet with this number (or any other), then presses submit.</summary>
+		static void TapTablet(GameManager_P226_AL game, string number, bool other = false)
+		{
+			EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
+			Transform tablet = game.tablet_Parent.transform.Cast<Transform>().First(t => (t.GetChild(0).GetComponent<UILabel>().text == number) != other);
+			tablet.GetComponent<SpaceDoor_Tablet_AL>().Tablet_Pressed();
+			EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
+			game.Button_Submit();
+		}
+
+		[Fact]
+		public void P226FindsTheMissingFactorOnTheDoor()
+		{
+			GameManager_P226_AL game = GamesAL1.Open<GameManager_P226_AL>();
+			Assert.Equal("2x?=4", game.q_Label.GetComponent<UILabel>().text);
+			Assert.True(GamesAL1.Answer(() => TapTablet(game, "2")));
+			Assert.Equal("2x?=10", game.q_Label.GetComponent<UILabel>().text);
+			Assert.False(GamesAL1.Answer(() => TapTablet(game, "5", true)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("5", game.correctAnsDisplay.animStuff_Parent.GetChild(0).GetChild(0).GetComponent<UILabel>().text);
+			AssertGameOver(GamesAL1.RunToEnd(() => TapTablet(game, GamesAL1.Question(game).answer, true)), "Find the missing factor in multiplication and division");
+		}
+
+		/// <summary>Presses the meal button with this number (or any other), then submit.</summary>
+		static void PressMeal(GameManager_P242_AL game, string number, bool other = false)
+		{
+			EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 30f);
+			Transform meal = game.answer_Parent.Cast<Transform>().First(b => (b.GetChild(0).GetChild(0).GetComponent<UILabel>().text == number) != other);
+			meal.GetComponent<AnswerButton_P242_AL>().Button_Pressed();
+			EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 30f);
+			game.Button_Submit();
+		}
+
+		[Fact]
+		public void P242SolvesTheWordProblem()
+		{
+			GameManager_P242_AL game = GamesAL1.Open<GameManager_P242_AL>();
+			EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 30f);
+			Assert.Equal("The chef cooks 3 meals and then 4 more. How many meals are there?", game.q_Label1.text + " " + game.q_Label2.text);
+			Assert.True(GamesAL1.Answer(() => PressMeal(game, "7")));
+			EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 30f);
+			Assert.Equal("There are 9 meals and 5 are eaten. How many meals are left?", game.q_Label1.text + " " + game.q_Label2.text);
+			Assert.False(GamesAL1.Answer(() => PressMeal(game, "4", true)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("4", game.correctAnsDisplay.animStuff_Parent.GetChild(0).GetChild(1).GetComponent<UILabel>().text);
+			AssertGameOver(GamesAL1.RunToEnd(() => PressMeal(game, GamesAL1.Question(game).answer, true)), "Solve one- and two-step word problems");
+		}
+
+		/// <summary>Drops the planks showing these numbers onto the bridge's third and fifth gaps.</summary>
+		static void Build(GameManager_P197_AL game, string third, string fifth)
+		{
+			GameP197_Drag_AL[] planks = { game.drag1, game.drag2, game.drag3, game.drag4 };
+			GameP197_Drag_AL thirdPlank = planks.First(p => p.childlabel.text == third);
+			GameP197_Drag_AL fifthPlank = planks.First(p => p.childlabel.text == fifth && p != thirdPlank);
+			foreach (var (plank, y) in new[] { (thirdPlank, 1031f), (fifthPlank, 775f) })
+			{
+				plank.transform.localPosition = new Vector3(0f, y, 0f);
+				plank.SendMessage("OnPress", false);
+			}
+		}
+
+		/// <summary>A dealt plank that goes in neither gap.</summary>
+		static string Distractor(GameManager_P197_AL game)
+		{
+			dynamic question = GamesAL1.Question(game);
+			return new[] { game.anslabel1.text, game.anslabel2.text, game.anslabel3.text, game.anslabel4.text }
+				.First(n => n != question.question_option_3 && n != question.question_option_5);
+		}
+
+		[Fact]
+		public void P197BuildsTheSkipCountingBridge()
+		{
+			GameManager_P197_AL game = GamesAL1.Open<GameManager_P197_AL>();
+			// 5, 10, _, 20, _
+			Assert.Equal("5 10 20", game.label1.text + " " + game.label2.text + " " + game.label4.text);
+			Assert.True(GamesAL1.Answer(() => Build(game, "15", "25")));
+			Assert.Equal("2 4 8", game.label1.text + " " + game.label2.text + " " + game.label4.text);
+			string other = Distractor(game);
+			Assert.False(GamesAL1.Answer(() => Build(game, "6", other)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("2 4 6 8 10", string.Join(" ", game.showcorrectplanklabel.Select(l => l.text)));
+			AssertGameOver(GamesAL1.RunToEnd(() => Build(game, GamesAL1.Question(game).question_option_3, Distractor(game))), "Skip counting to complete a sequence");
+		}
+
+		/// <summary>The snake eats the fruits with these numbers, in order.</summary>
+		static void Eat(GameManager_CountingSnake_AL game, params string[] numbers)
+		{
+			foreach (string number in numbers)
+				game.Submit(game.list_Fruits.First(f => f.label.text == number).label.text);
+		}
+
+		[Fact]
+		public void CountingSnakeEatsTheFruitsInCountingOrder()
+		{
+			GameManager_CountingSnake_AL game = GamesAL1.Open<GameManager_CountingSnake_AL>();
+			// Counting on from 3 (planet 300's first question).
+			Assert.Equal("3 4 5 6 7", string.Join(" ", game.list_Labels.Select(l => l.text)));
+			Assert.True(GamesAL1.Answer(() => Eat(game, "4", "5", "6", "7")));
+			Assert.Equal("2 3 4 5 6", string.Join(" ", game.list_Labels.Select(l => l.text)));
+			Assert.False(GamesAL1.Answer(() => Eat(game, "3", "5")));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("2, 3, 5", GamesAL1.Answers[1].answer);
+			AssertGameOver(GamesAL1.RunToEnd(() => Eat(game, game.list_Labels[2].text)), "Find common factors and the greatest common factor");
+		}
+
+		static string Tablets(GameManager_P211_AL game)
+		{
+			return string.Concat(game.tablet_Parent.transform.Cast<Transform>().Select(t => t.GetChild(0).GetComponent<UILabel>().text));
+		}
+
+		/// <summary>Swaps tablets two at a time (tapping each) until the row reads the expression, then presses submit.</summary>
+		static void Order(GameManager_P211_AL game, string expression)
+		{
+			for (int i = 0; i < expression.Length; i++)
+			{
+				EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
+				List<Transform> tablets = game.tablet_Parent.transform.Cast<Transform>().ToList();
+				if (tablets[i].GetChild(0).GetComponent<UILabel>().text == expression[i].ToString())
+					continue;
+				Transform other = tablets.Skip(i + 1).First(t => t.GetChild(0).GetComponent<UILabel>().text == expression[i].ToString());
+				tablets[i].GetComponent<TreasureDoor_TabletSwapAnim_AL>().SwapSetUp();
+				other.GetComponent<TreasureDoor_TabletSwapAnim_AL>().SwapSetUp();
+			}
+			EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
+			game.Button_Submit();
+		}
+
+		[Fact]
+		public void P211OrdersTheBracketedExpressionToItsValue()
+		{
+			GameManager_P211_AL game = GamesAL1.Open<GameManager_P211_AL>();
+			// The tablets dealt are the expression's, shuffled.
+			Assert.Equal(string.Concat("2x(1+1)".OrderBy(c => c)), string.Concat(Tablets(game).OrderBy(c => c)));
+			Assert.True(GamesAL1.Answer(() => Order(game, "2x(1+1)")));
+			// The tablets of 3x(2+1) = 9 put in another order.
+			Assert.Equal(string.Concat("3x(2+1)".OrderBy(c => c)), string.Concat(Tablets(game).OrderBy(c => c)));
+			Assert.False(GamesAL1.Answer(() => Order(game, "(3x2)+1")));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("(3x2)+1", GamesAL1.Answers[1].answer);
+			// Reversed, the expression reads as none.
+			AssertGameOver(GamesAL1.RunToEnd(() => Order(game, new string(((string)GamesAL1.Question(game).question).Split('=')[0].Reverse().ToArray()))), "Evaluate expressions with brackets");
+		}
+
+		/// <summary>Drags the answer battery showing this fraction (or another) into the holder and lets go.</summary>
+		static void Plug(GameManager_P135_reskin_AL game, string fraction, bool other = false)
+		{
+			ChargeUpDragReskin battery = new[] { game.bat1, game.bat2, game.bat3, game.bat4 }
+				.First(b => (b.numerlabel.text + "/" + b.denomlabel.text == fraction) != other);
+			battery.transform.localPosition = new Vector3(350f, 0f, 0f);
+			battery.OnPress(false);
+		}
+
+		[Fact]
+		public void P135ChargesTheBatteryWithTheSum()
+		{
+			GameManager_P135_reskin_AL game = GamesAL1.Open<GameManager_P135_reskin_AL>();
+			Assert.Equal("1/4 + 2/4", Fraction(game.q1battery) + " + " + Fraction(game.q2battery));
+			Assert.True(GamesAL1.Answer(() => Plug(game, "3/4")));
+			Assert.Equal("1/3 + 1/3", Fraction(game.q1battery) + " + " + Fraction(game.q2battery));
+			Assert.False(GamesAL1.Answer(() => Plug(game, "2/3", true)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			AssertGameOver(GamesAL1.RunToEnd(() => Plug(game, GamesAL1.Question(game).answer, true)), "Add fractions with unlike denominators");
+		}
+
+		static string Fraction(GameObject battery)
+		{
+			return battery.transform.GetChild(0).GetComponent<UILabel>().text + "/" + battery.transform.GetChild(1).GetComponent<UILabel>().text;
+		}
+
+		/// <summary>Drags the answer battery showing this fraction (or another) onto the answer slot and lets go.</summary>
+		static void Plug(GameManager_P135_AL game, string fraction, bool other = false)
+		{
+			ChargeUpDrag battery = new[] { game.bat1, game.bat2, game.bat3, game.bat4 }
+				.First(b => (b.numerlabel.text + "/" + b.denomlabel.text == fraction) != other);
+			battery.transform.localPosition = new Vector3(350f, 100f, 0f);
+			battery.OnPress(false);
+		}
+
+		[Fact]
+		public void P135FirstSkinChargesTheBatteryWithTheSum()
+		{
+			GameManager_P135_AL game = GamesAL1.Open<GameManager_P135_AL>();
+			Assert.Equal("1/4 + 2/4", Fraction(game.q1battery) + " + " + Fraction(game.q2battery));
+			Assert.True(GamesAL1.Answer(() => Plug(game, "3/4")));
+			Assert.Equal("1/3 + 1/3", Fraction(game.q1battery) + " + " + Fraction(game.q2battery));
+			Assert.False(GamesAL1.Answer(() => Plug(game, "2/3", true)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			AssertGameOver(GamesAL1.RunToEnd(() => Plug(game, GamesAL1.Question(game).answer, true)), "Add fractions with unlike denominators");
+		}
+
+		/// <summary>Drags a card onto the rope's end and lets go.</summary>
+		static void Hang(BalancingDrag_AL card)
+		{
+			card.transform.localPosition = new Vector3(0f, 300f, 0f);
+			card.SendMessage("OnPress", false);
+		}
+
+		[Fact]
+		public void P209PicksTheEquivalentFraction()
+		{
+			GameManager_P209_AL game = GamesAL1.Open<GameManager_P209_AL>();
+			// 1/2: the card 2/4 is the equivalent one (the first card holds it).
+			Assert.Equal("1/2", GamesAL1.Question(game).question);
+			Assert.True(GamesAL1.Answer(() => Hang(game.drag1)));
+			Assert.Equal("3/4", GamesAL1.Question(game).question);
+			Assert.False(GamesAL1.Answer(() => Hang(game.drag2)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("2", GamesAL1.Answers[1].answer);
+			AssertGameOver(GamesAL1.RunToEnd(() => Hang(game.drag3)), "Find equivalent fractions");
+		}
+
+		/// <summary>Flies the jetpack to the lane of the sign (its height), then presses submit.</summary>
+		static void Fly(GameManager_P229_AL game, string sign)
+		{
+			float height = sign == ">" ? 100f : sign == "=" ? -200f : -500f;
+			game.character.transform.localPosition = new Vector3(game.character.transform.localPosition.x, height, 0f);
+			game.SubmitAnswer();
+		}
+
+		[Fact]
+		public void P229FliesInTheLaneOfTheComparison()
+		{
+			GameManager_P229_AL game = GamesAL1.Open<GameManager_P229_AL>();
+			Assert.Equal("45 ? 54", game.leftpanellabel.text + " " + game.middlepanellabel.text + " " + game.rightpanellabel.text);
+			Assert.True(GamesAL1.Answer(() => Fly(game, "<")));
+			Assert.Equal("80 ? 80", game.leftpanellabel.text + " " + game.middlepanellabel.text + " " + game.rightpanellabel.text);
+			Assert.False(GamesAL1.Answer(() => Fly(game, ">")));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal(">", GamesAL1.Answers[1].answer);
+			AssertGameOver(GamesAL1.RunToEnd(() => Fly(game, GamesAL1.Question(game).answer == ">" ? "<" : ">")), "Compare numbers and expressions with <, = and >");
+		}
+
+		/// <summary>
+		/// For each place of the quotient in turn, swipes its wheel left the given number of steps (each a drag
+		/// across the screen) and presses the slot's submit; stops at a slot the game turns down.
+		/// </summary>
+		static void Divide(GameManager_P306_AL game, params int[] steps)
+		{
+			for (int slot = 0; slot < steps.Length; slot++)
+			{
+				EngineLoop.RunUntil(() => !GameManager_P306_AL.bool_Submitting && Scene.Get<int>(game, "slotInt") == slot, 30f);
+				if (Scene.Get<int>(game, "slotInt") != slot)
+					return;
+				AnswerWheel_P306_AL wheel = game.list_Slots[slot];
+				for (int step = 0; step < steps[slot]; step++)
+				{
+					Input.SetMousePosition(new Vector3(600f, 300f, 0f));
+					wheel.OnDrag_Start();
+					Input.SetMousePosition(new Vector3(200f, 300f, 0f));
+					Input.SetMouseButton(0, true);
+					EngineLoop.Step();
+					Input.SetMouseButton(0, false);
+					wheel.OnDrag_End();
+					EngineLoop.RunUntil(() => !GameManager_P306_AL.bool_Submitting, 10f);
+				}
+				game.SubmitAnswer();
+			}
+		}
+
+		[Fact]
+		public void P306DividesPlaceByPlaceOnTheWheels()
+		{
+			GameManager_P306_AL game = GamesAL1.Open<GameManager_P306_AL>();
+			// 1234 / 2 = 617: no thousands, then 2 x 600, 2 x 10 and 2 x 7.
+			Assert.Equal("2", game.divisor_Label.text);
+			Assert.True(GamesAL1.Answer(() => Divide(game, 0, 2, 2, 2)));
+			// 846 / 2 = 423: one step short on the hundreds.
+			Assert.False(GamesAL1.Answer(() => Divide(game, 0, 1)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			AssertGameOver(GamesAL1.RunToEnd(() => Divide(game, 1)), "Long division with place-value partial quotients");
+		}
+
+		/// <summary>
+		/// Digs the rectangle of rows by columns (where the two drags were let go) and presses the first submit; if it
+		/// was the rectangle asked, sets the product's numerator and denominator with their arrows and presses submit.
+		/// </summary>
+		static void Excavate(GameManager_P314_AL game, int rows, int columns, int numerator, int denominator)
+		{
+			game.verdrag.draganswer = rows;
+			game.hordrag.draganswer = columns;
+			game.firstsubmit();
+			if (Scene.Get<bool>(game, "wrong1"))
+				return;
+			EngineLoop.Run(5f);
+			for (int i = 0; i < numerator; i++)
+				game.increaselabel(game.answernumer);
+			for (int i = 0; i < denominator; i++)
+				game.increaselabel(game.answerdenom);
+			game.SubmitAnswer();
+		}
+
+		static int Numerator(string fraction)
+		{
+			return int.Parse(fraction.Split('/')[0]);
+		}
+
+		[Fact]
+		public void P314MultipliesFractionsByDiggingTheirArea()
+		{
+			GameManager_P314_AL game = GamesAL1.Open<GameManager_P314_AL>();
+			// 1/2 x 1/3: a 1 by 1 rectangle of sixths.
+			Assert.Equal("1/2x1/3", GamesAL1.Question(game).question);
+			Assert.True(GamesAL1.Answer(() => Excavate(game, 1, 1, 1, 6)));
+			// 1/2 x 1/4 is not dug as 1 by 2.
+			Assert.Equal("1/2x1/4", GamesAL1.Question(game).question);
+			Assert.False(GamesAL1.Answer(() => Excavate(game, 1, 2, 0, 0)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			// One column too many each time.
+			AssertGameOver(GamesAL1.RunToEnd(() => Excavate(game, Numerator(GamesAL1.Question(game).question_param_1), Numerator(GamesAL1.Question(game).question_param_2) + 1, 0, 0)), "Multiply fractions and mixed numbers with an area model");
 		}
 	}
 }

@@ -1,3 +1,4 @@
+using System.Linq;
 using Galrevia.Tests.Support;
 using UnityEngine;
 using Xunit;
@@ -19,11 +20,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P273_FractionPowerLinesAddUpToTheProduct()
 		{
-			GameManager_P273 game = GamesN1.Start<GameManager_P273>(sceneSettings: g =>
-			{
-				for (int i = 0; i < 20; i++)
-					g.explosions.Add(new GameObject("Explosion" + i));
-			});
+			GameManager_P273 game = GamesN1.Start<GameManager_P273>();
 			for (int i = 0; i < 4; i++)
 				game.increasecount(game.q1countlabel, game.powerline1);
 			GamesN1.Answer(game, true, game.SubmitAnswer);
@@ -66,11 +63,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P256_ComparisonShotAtTheMonster()
 		{
-			GameManager_P256 game = GamesN1.Start<GameManager_P256>(sceneSettings: g =>
-			{
-				g.AmmoCount = 5;
-				g.myscore.text = "0";
-			});
+			GameManager_P256 game = GamesN1.Start<GameManager_P256>();
 			GamesN1.Answer(game, true, () => game.Answering("<"));
 			Assert.Equal("1000", game.myscore.text);
 			GamesN1.Answer(game, false, () => game.Answering("<"));
@@ -81,16 +74,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P18New_UfoDraggedToTheNumberOnTheRuler()
 		{
-			GameManager_P18_New game = GamesN1.Start<GameManager_P18_New>(sceneSettings: g =>
-			{
-				Scene.Set(g, "rulerArray", GamesN1.Objects("Ruler", 3));
-				Scene.Set(g, "creatureArray", GamesN1.Objects("Creature", 2));
-				Scene.Set(g, "trashArray", GamesN1.Objects("Trash", 2));
-				P18_UFO ufo = Scene.Get<P18_UFO>(g, "ufo");
-				Scene.Get<Transform>(ufo, "startPoint").SetParent(g.transform, false);
-				Scene.Get<Transform>(ufo, "endPoint").SetParent(g.transform, false);
-				Scene.Get<Transform>(ufo, "endPoint").position = new Vector3(1000f, 0f, 0f);
-			});
+			GameManager_P18_New game = GamesN1.Start<GameManager_P18_New>();
 			Transform ufo = Scene.Get<P18_UFO>(game, "ufo").transform;
 			EngineLoop.Run(3f);
 			ufo.position = new Vector3(690f, 0f, 0f);
@@ -123,29 +107,13 @@ namespace Galrevia.Tests
 			dragged.SendMessage("OnPress", false);
 		}
 
-		static GameP197_Drag NewDrag(GameManager_P197 game, UILabel label)
-		{
-			GameP197_Drag drag = new GameObject("Drag").AddComponent<GameP197_Drag>();
-			drag.manager = game;
-			drag.childlabel = label;
-			drag.sprite = drag.gameObject.AddComponent<UI2DSprite>();
-			drag.highlight = new GameObject("Highlight");
-			return drag;
-		}
-
 		[Fact]
 		public void P197_MissingStepsOfTheNumberPatternDraggedIn()
 		{
 			string step = GamesN1.Question("id", "1", "question", "5", "question_option_1", "5", "question_option_2", "10", "question_option_3", "15", "question_option_4", "20", "question_option_5", "25");
 			using (GamesN1.Serve("197", "[" + string.Join(",", step, step, step, step, step) + "]"))
 			{
-				GameManager_P197 game = GamesN1.Start<GameManager_P197>(true, g =>
-				{
-					g.drag1 = NewDrag(g, g.anslabel1);
-					g.drag2 = NewDrag(g, g.anslabel2);
-					g.drag3 = NewDrag(g, g.anslabel3);
-					g.drag4 = NewDrag(g, g.anslabel4);
-				});
+				GameManager_P197 game = GamesN1.Start<GameManager_P197>(true);
 				GameP197_Drag[] drags = { game.drag1, game.drag2, game.drag3, game.drag4 };
 				GameP197_Drag fifteen = System.Array.Find(drags, d => d.childlabel.text == "15");
 				GameP197_Drag twentyFive = System.Array.Find(drags, d => d.childlabel.text == "25");
@@ -167,11 +135,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void DatalienMissionV2_RopeLengthSetByTheArrowsAndSubmitted()
 		{
-			GameManager_DatalienMissionV2 game = GamesN1.Start<GameManager_DatalienMissionV2>(sceneSettings: g =>
-			{
-				g.objectGuard = new[] { new GameObject("GuardLeft").AddComponent<UI2DSprite>(), new GameObject("GuardRight").AddComponent<UI2DSprite>() };
-				g.objectGuardSprite = new[] { new Sprite(), new Sprite() };
-			});
+			GameManager_DatalienMissionV2 game = GamesN1.Start<GameManager_DatalienMissionV2>();
 			EngineLoop.Run(1.5f);
 			GamesN1.Answer(game, true, () => { game.TapOnRight(); EngineLoop.RunFrames(2); game.TapButtonSubmit(); });
 			Assert.Equal(1, GamesN1.CorrectCount(game));
@@ -181,19 +145,21 @@ namespace Galrevia.Tests
 		}
 	
 		[Fact]
+		public void DatalienMissionV3_RopeLengthSetByTheArrowsAndSubmitted()
+		{
+			GameManager_DatalienMissionV3 game = GamesN1.Start<GameManager_DatalienMissionV3>();
+			EngineLoop.Run(1.5f);
+			GamesN1.Answer(game, true, () => { game.TapOnRight(); EngineLoop.RunFrames(2); game.TapButtonSubmit(); });
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Answer(game, false, () => { game.TapOnRight(); EngineLoop.RunFrames(2); game.TapOnRight(); EngineLoop.RunFrames(2); game.TapButtonSubmit(); });
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Finish(game, () => { EngineLoop.Run(1.5f); game.TapOnRight(); EngineLoop.RunFrames(2); game.TapOnRight(); EngineLoop.RunFrames(2); game.TapButtonSubmit(); });
+		}
+
+		[Fact]
 		public void Example_UfoPlacedOnTheNumberLine()
 		{
-			GameManager_Example game = GamesN1.Start<GameManager_Example>(sceneSettings: g =>
-			{
-				g.ufo.AddComponent<BoxCollider2D>();
-				g.btnSubmit.AddComponent<BoxCollider2D>();
-				g.lblQuestion.AddComponent<UILabel>();
-				g.ruler.AddComponent<UISprite>();
-				g.rescueObject.AddComponent<UISprite>();
-				g.ufoLight.AddComponent<UISprite>();
-				g.fillTimer.AddComponent<UI2DSprite>();
-				g.endPoint.transform.localPosition = new Vector3(800f, 0f, 0f);
-			});
+			GameManager_Example game = GamesN1.Start<GameManager_Example>();
 			MoveMarker(game, 7);
 			GamesN1.Answer(game, true, game.SubmitAnswer);
 			Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
@@ -202,6 +168,25 @@ namespace Galrevia.Tests
 			GamesN1.Answer(game, false, game.SubmitAnswer);
 			Assert.Equal(1, GamesN1.CorrectCount(game));
 			GamesN1.Finish(game, () => { MoveMarker(game, 1); game.SubmitAnswer(); });
+		}
+
+		[Fact]
+		public void Example2_ComparisonGearDroppedInTheSlot()
+		{
+			GameManager_Example2 game = GamesN1.Start<GameManager_Example2>();
+			GamesN1.Answer(game, true, () => DropGear(game, "btnLess"));
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Answer(game, false, () => DropGear(game, "btnMore"));
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Finish(game, () => DropGear(game, "btnMore"));
+		}
+
+		/// <summary>Drags the named gear into the answer slot and pulls the lever.</summary>
+		static void DropGear(GameManager_Example2 game, string gear)
+		{
+			EngineLoop.Run(3f);
+			System.Array.Find(game.btnP07Arr, g => g.name == gear).transform.SetParent(game.userAnswerSlot.transform, false);
+			game.checkResult();
 		}
 
 		/// <summary>Drags the marker to about the given step and lets go (the drag's release snaps it).</summary>
@@ -216,12 +201,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void FriendlyMuncher_FruitsEatenMultiplyTheNumber()
 		{
-			GameManager_FriendlyMuncher game = GamesN1.Start<GameManager_FriendlyMuncher>(sceneSettings: g =>
-			{
-				GamesN1.FillArrays(g, 4);
-				foreach (GameObject food in g.objectFood)
-					food.AddComponent<Animator>();
-			});
+			GameManager_FriendlyMuncher game = GamesN1.Start<GameManager_FriendlyMuncher>();
 			GamesN1.Answer(game, true, () => EatAndSubmit(game, true));
 			Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 			GamesN1.Answer(game, false, () => EatAndSubmit(game, false));
@@ -262,31 +242,13 @@ namespace Galrevia.Tests
 			string metres = GamesN1.Question("id", "1", "question", "300", "question_unit", "m", "answer_1", "3", "answer_1_unit", "m", "answer_2", "0", "answer_2_unit", "cm");
 			using (GamesN1.Serve("0", "[" + string.Join(",", metres, metres, metres, metres, metres) + "]"))
 			{
-				GameManager_JunkConverterV2 game = GamesN1.Start<GameManager_JunkConverterV2>(true, g =>
-				{
-					GamesN1.FillArrays(g, 4);
-					foreach (AnswerKnob_JunkRecycler knob in g.listAnswerKnob)
-						knob.dragRequirementToSwitch = 10f;
-					JunkResultTweens(g.spriteResultAttention, g.spriteFailSmoke);
-				});
+				GameManager_JunkConverterV2 game = GamesN1.Start<GameManager_JunkConverterV2>(true);
 				AnswerKnob_JunkRecycler ones = game.listAnswerKnob[3];
 				GamesN1.Answer(game, true, () => { TurnKnob(ones, 3); game.TapButtonSubmit(); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
 				GamesN1.Answer(game, false, () => { TurnKnob(ones, 4); game.TapButtonSubmit(); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
 				GamesN1.Finish(game, () => { TurnKnob(ones, 1); game.TapButtonSubmit(); });
-			}
-		}
-
-		/// <summary>The tweens the junk machines' result sprites carry in their scenes.</summary>
-		static void JunkResultTweens(UI2DSprite attention, UI2DSprite[] smokes)
-		{
-			attention.gameObject.AddComponent<TweenScale>();
-			attention.gameObject.AddComponent<TweenAlpha>();
-			foreach (UI2DSprite smoke in smokes)
-			{
-				smoke.gameObject.AddComponent<TweenAlpha>();
-				smoke.gameObject.AddComponent<TweenPosition>();
 			}
 		}
 
@@ -297,17 +259,289 @@ namespace Galrevia.Tests
 				"answer_option_1", "1", "answer_option_2", "0", "answer_option_3", "1", "answer_option_4", "0", "answer_option_5", "0");
 			using (GamesN1.Serve("0", "[" + string.Join(",", plot, plot, plot, plot, plot) + "]"))
 			{
-				GameManager_JunkPlot3 game = GamesN1.Start<GameManager_JunkPlot3>(true, g =>
-				{
-					GamesN1.FillArrays(g, 5);
-					g.objectRulerButtonIcon.AddComponent<TweenPosition>();
-					JunkResultTweens(g.spriteResultAttention, g.spriteFailSmoke);
-				});
+				GameManager_JunkPlot3 game = GamesN1.Start<GameManager_JunkPlot3>(true);
 				GamesN1.Answer(game, true, () => { EngineLoop.Run(1f); game.TapButtonAnswerChange1Up(); game.TapButtonAnswerChange3Up(); game.TapButtonSubmit(); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
 				GamesN1.Answer(game, false, () => { EngineLoop.Run(1f); game.TapButtonAnswerChange1Up(); game.TapButtonSubmit(); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
 				GamesN1.Finish(game, () => { EngineLoop.Run(1f); game.TapButtonAnswerChange2Up(); game.TapButtonSubmit(); });
+			}
+		}
+
+		[Fact]
+		public void JunkPlot2_WholeLengthsCountedOnTheLinePlot()
+		{
+			string plot = GamesN1.Question("id", "1", "question", "Plot the junk", "plot_point", "1 - 5", "question_object", "2, 2, 4",
+				"answer_option_1", "0", "answer_option_2", "2", "answer_option_3", "0", "answer_option_4", "1", "answer_option_5", "0");
+			using (GamesN1.Serve("0", "[" + string.Join(",", plot, plot, plot, plot, plot) + "]"))
+			{
+				GameManager_JunkPlot2 game = GamesN1.Start<GameManager_JunkPlot2>(true);
+				GamesN1.Answer(game, true, () =>
+				{
+					EngineLoop.Run(1f);
+					game.TapButtonAnswerChange2Up();
+					game.TapButtonAnswerChange2Up();
+					game.TapButtonAnswerChange4Up();
+					game.TapButtonSubmit();
+				});
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Answer(game, false, () => { EngineLoop.Run(1f); game.TapButtonAnswerChange2Up(); game.TapButtonSubmit(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { EngineLoop.Run(1f); game.TapButtonAnswerChange1Up(); game.TapButtonSubmit(); });
+			}
+		}
+
+		[Fact]
+		public void JunkPlot_LengthsCountedOnTheLinePlot()
+		{
+			string plot = GamesN1.Question("id", "1", "question", "Plot the junk", "plot_point", "1-5", "question_object", "3,3,5",
+				"answer_option_1", "0", "answer_option_2", "0", "answer_option_3", "2", "answer_option_4", "0", "answer_option_5", "1");
+			using (GamesN1.Serve("0", "[" + string.Join(",", plot, plot, plot, plot, plot) + "]"))
+			{
+				GameManager_JunkPlot game = GamesN1.Start<GameManager_JunkPlot>(true);
+				GamesN1.Answer(game, true, () =>
+				{
+					EngineLoop.Run(1f);
+					game.TapButtonAnswerChange3Up();
+					game.TapButtonAnswerChange3Up();
+					game.TapButtonAnswerChange5Up();
+					game.TapButtonSubmit();
+				});
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Answer(game, false, () => { EngineLoop.Run(1f); game.TapButtonAnswerChange5Up(); game.TapButtonSubmit(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { EngineLoop.Run(1f); game.TapButtonAnswerChange1Up(); game.TapButtonSubmit(); });
+			}
+		}
+
+		[Fact]
+		public void JunkEstimatorV2_JunkOfTheGivenLengthPicked()
+		{
+			string estimate = GamesN1.Question("id", "1", "question", "Which junk is 6 units long?", "answer", "6", "answer_option", "3");
+			using (GamesN1.Serve("0", "[" + string.Join(",", estimate, estimate, estimate, estimate, estimate) + "]"))
+			{
+				GameManager_JunkEstimatorV2 game = GamesN1.Start<GameManager_JunkEstimatorV2>(true);
+				System.Action[] objects = { game.TapObject1, game.TapObject2, game.TapObject3, game.TapObject4 };
+				int Marked() => System.Array.FindIndex(game.spriteAnswerDisplayJunkArrow, arrow => arrow.gameObject.activeSelf);
+				GamesN1.Answer(game, true, () => { EngineLoop.Run(1.5f); objects[Marked()](); EngineLoop.RunFrames(2); game.TapButtonSubmit(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Answer(game, false, () => { EngineLoop.Run(1.5f); objects[(Marked() + 1) % 3](); EngineLoop.RunFrames(2); game.TapButtonSubmit(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { EngineLoop.Run(1.5f); objects[(Marked() + 1) % 3](); EngineLoop.RunFrames(2); game.TapButtonSubmit(); });
+			}
+		}
+
+		[Fact]
+		public void JunkDifferenceV2_TwoLengthsMeasuredOnTheDials()
+		{
+			string measure = GamesN1.Question("id", "1", "question", "Measure both", "question_unit", "cm", "answer_1", "3", "answer_1_unit", "cm", "answer_2", "2", "answer_2_unit", "cm");
+			using (GamesN1.Serve("0", "[" + string.Join(",", measure, measure, measure, measure, measure) + "]"))
+			{
+				GameManager_JunkDifferenceV2 game = GamesN1.Start<GameManager_JunkDifferenceV2>(true);
+				System.Action<int, int> dial = (first, second) =>
+				{
+					TurnKnobTo(game.listAnswerKnob[0], game.labelCurrentAnswer1, first);
+					TurnKnobTo(game.listAnswerKnob[1], game.labelCurrentAnswer2, second);
+					game.TapButtonSubmit();
+				};
+				GamesN1.Answer(game, true, () => dial(3, 2));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Answer(game, false, () => dial(2, 2));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => dial(1, 1));
+			}
+		}
+
+		[Fact]
+		public void AirlineLuggage_ContainerWithTheSumDroppedOnTheBelt()
+		{
+			GameManager_AirlineLuggage game = GamesN1.Start<GameManager_AirlineLuggage>();
+			GamesN1.Answer(game, true, () => DropContainer(game, true));
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Answer(game, false, () => DropContainer(game, false));
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Finish(game, () => DropContainer(game, false));
+		}
+
+		[Fact]
+		public void DigitalTimeV2_ClockShowingTheTimeDraggedIn()
+		{
+			string time = GamesN1.Question("id", "1", "question", "Find 3 o'clock", "option_hour", "3", "option_minute", "0", "answer", "3:00");
+			using (GamesN1.Serve("0", "[" + string.Join(",", time, time, time, time, time) + "]"))
+			{
+				GameManager_DigitalTimeV2 game = GamesN1.Start<GameManager_DigitalTimeV2>(true);
+				GamesN1.Answer(game, true, () => DragClock(game, true));
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => DragClock(game, false));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => DragClock(game, false));
+			}
+		}
+
+		/// <summary>Drags the clock that reads 03:00 (or another) into the machine and lets go.</summary>
+		static void DragClock(GameManager_DigitalTimeV2 game, bool right)
+		{
+			EngineLoop.Run(2f);
+			int pick = System.Array.FindIndex(game.listObjectClock, clock => (clock.labelDigitalDisplay.text == "03:00") == right);
+			game.DragClockOn();
+			game.listDragClock[pick].transform.localPosition = game.positionClockSubmit.localPosition;
+			game.DragClockOff();
+		}
+
+		[Fact]
+		public void P218_2_FoodEatenDownToTheDifference()
+		{
+			string subtract = GamesN1.Question("id", "1", "question", "30 - 10", "question_option_1", "30", "question_option_2", "10", "answer", "20");
+			using (GamesN1.Serve("218", "[" + string.Join(",", subtract, subtract, subtract, subtract, subtract) + "]"))
+			{
+				GameManager_P218_2 game = GamesN1.Start<GameManager_P218_2>(true);
+				System.Action<int> eat = pieces =>
+				{
+					EngineLoop.Run(3f);
+					for (int i = 0; i < pieces; i++)
+						game.removefood(game.lingoanimator[i], game.lingoparticle[i], game.lingoanimator[i].GetComponentInChildren<UILabel>(true));
+					game.SubmitAnswer();
+				};
+				GamesN1.Answer(game, true, () => eat(1));
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => eat(2));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => eat(2));
+			}
+		}
+
+		[Fact]
+		public void FlashCard_GemsTappedInCountingOrder()
+		{
+			FlashCardGameManager game = GamesN1.Start<FlashCardGameManager>();
+			GamesN1.Answer(game, true, () => TapGems(game, true));
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Answer(game, false, () => TapGems(game, false));
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Finish(game, () => TapGems(game, false));
+		}
+
+		/// <summary>Taps the four gems from the smallest value up, or three times the smallest then the largest (a chance lost each time).</summary>
+		static void TapGems(FlashCardGameManager game, bool right)
+		{
+			EngineLoop.Run(1f);
+			P22_OptionScript_343[] gems = game.optionObjectArray.Select(o => o.GetComponent<P22_OptionScript_343>()).OrderBy(g => int.Parse(g.optionValue)).ToArray();
+			if (right)
+				foreach (P22_OptionScript_343 gem in gems)
+					gem.OnClickOption();
+			else
+				for (int i = 0; i < 3; i++)
+				{
+					gems[0].OnClickOption();
+					gems[3].OnClickOption();
+					EngineLoop.Run(0.6f);
+				}
+		}
+
+		[Fact]
+		public void DatabarFactoryV2_PartsCaughtThenTheirCountPicked()
+		{
+			string parts = GamesN1.Question("id", "1", "question", "How many blue parts?", "question_param_1", "2", "question_param_2", "1", "question_param_3", "0", "answer", "2");
+			using (GamesN1.Serve("0", "[" + string.Join(",", parts, parts, parts, parts, parts) + "]"))
+			{
+				GameManager_DatabarFactoryV2 game = GamesN1.Start<GameManager_DatabarFactoryV2>(true);
+				GamesN1.Answer(game, true, () => CatchAndPick(game, game.draggableBin.transform, game.labelCurrentAnswer, game.TapButtonSubmit, true));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Answer(game, false, () => CatchAndPick(game, game.draggableBin.transform, game.labelCurrentAnswer, game.TapButtonSubmit, false));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => CatchAndPick(game, game.draggableBin.transform, game.labelCurrentAnswer, game.TapButtonSubmit, false));
+			}
+		}
+
+		[Fact]
+		public void DatalienFactoryV2_PartsCaughtThenTheirCountPicked()
+		{
+			string parts = GamesN1.Question("id", "1", "question", "How many parts?", "question_param_1", "1", "question_param_2", "1", "question_param_3", "0", "answer", "2");
+			using (GamesN1.Serve("0", "[" + string.Join(",", parts, parts, parts, parts, parts) + "]"))
+			{
+				GameManager_DatalienFactoryV2 game = GamesN1.Start<GameManager_DatalienFactoryV2>(true);
+				GamesN1.Answer(game, true, () => CatchAndPick(game, game.draggableBin.transform, game.labelCurrentAnswer, game.TapButtonSubmit, true));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Answer(game, false, () => CatchAndPick(game, game.draggableBin.transform, game.labelCurrentAnswer, game.TapButtonSubmit, false));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => CatchAndPick(game, game.draggableBin.transform, game.labelCurrentAnswer, game.TapButtonSubmit, false));
+			}
+		}
+
+		/// <summary>
+		/// Drags the bin under each falling part until the parts are all caught, then pulls the lever when the rotating
+		/// answer shows 2 (or another number).
+		/// </summary>
+		static void CatchAndPick(Component game, Transform bin, UILabel answer, System.Action lever, bool right)
+		{
+			EngineLoop.Run(1f);
+			for (int frame = 0; frame < 3000 && answer.text == string.Empty; frame++)
+			{
+				ObjectPart_DatalienFactory part = System.Array.Find(Object.FindObjectsOfType<ObjectPart_DatalienFactory>(), p => p.transform.parent != bin && !p.stopMoving && p.gameObject.activeInHierarchy);
+				if (part != null)
+					bin.localPosition = bin.parent.InverseTransformPoint(part.transform.position);
+				EngineLoop.RunFrames(1);
+			}
+			EngineLoop.RunUntil(() => (answer.text == "2") == right && answer.text != string.Empty, 20f);
+			lever();
+		}
+
+		[Fact]
+		public void DatalienSpyV3_TallestBuildingTapped()
+		{
+			string spy = GamesN1.Question("id", "1", "question", "Spy", "question_1", "Which is the tallest?", "question_2", "Go", "question_shapes", "0", "answer_option_1", "3", "answer_option_2", "0");
+			using (GamesN1.Serve("0", "[" + string.Join(",", spy, spy, spy, spy, spy) + "]"))
+			{
+				GameManager_DatalienSpyV3 game = GamesN1.Start<GameManager_DatalienSpyV3>(true);
+				System.Action[] taps = { game.TapOnHeight1, game.TapOnHeight2, game.TapOnHeight3 };
+				System.Action<int> tap = height => { EngineLoop.Run(3f); taps[game.listObjectHeights.FindIndex(b => b.objectHeight == height)](); };
+				GamesN1.Answer(game, true, () => tap(2));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Answer(game, false, () => tap(0));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => tap(0));
+			}
+		}
+
+		/// <summary>Drags the container showing the answer (or another) onto the belt's empty one and lets go.</summary>
+		static void DropContainer(GameManager_AirlineLuggage game, bool right)
+		{
+			EngineLoop.Run(4f);
+			int sum = int.Parse(game.objectContainerLabel[4].text) + (game.objectSignLabel[0].text == "+" ? 1 : -1) * int.Parse(game.objectContainerLabel[5].text);
+			int pick = System.Array.FindIndex(game.objectContainerLabel, 0, 4, label => (label.text == sum.ToString()) == right);
+			game.DragOn();
+			game.objectContainer[pick].transform.localPosition = game.objectContainer[4].transform.localPosition;
+			game.DragOff();
+		}
+
+		[Fact]
+		public void JunkComparatorV2_DifferenceOfTwoLengthsDialled()
+		{
+			string compare = GamesN1.Question("id", "1", "question", "How much longer?", "question_object_1", "5", "question_object_2", "2", "answer", "3");
+			using (GamesN1.Serve("0", "[" + string.Join(",", compare, compare, compare, compare, compare) + "]"))
+			{
+				GameManager_JunkComparatorV2 game = GamesN1.Start<GameManager_JunkComparatorV2>(true);
+				System.Action<int> dial = value =>
+				{
+					TurnKnobTo(game.listAnswerKnob[2], game.labelCurrentAnswer, value);
+					game.TapButtonSubmit();
+				};
+				GamesN1.Answer(game, true, () => dial(3));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Answer(game, false, () => dial(4));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => dial(1));
+			}
+		}
+
+		/// <summary>Turns a knob up until its label shows the value.</summary>
+		static void TurnKnobTo(AnswerKnob_JunkRecycler knob, UILabel label, int value)
+		{
+			EngineLoop.Run(1f);
+			for (int i = 0; i < 50 && label.text.Split(' ')[0] != value.ToString(); i++)
+			{
+				knob.draggableBox.transform.localPosition = new Vector3(12f, 0f, 0f);
+				EngineLoop.RunFrames(3);
 			}
 		}
 

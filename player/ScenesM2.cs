@@ -6,9 +6,9 @@ using UnityEngine;
 namespace Galrevia.Player
 {
 	/// <summary>
-	/// What the scene of a game with its own manager holds beyond the objects of its serialized fields and the
-	/// components its code gets from them: the pieces its lists hold (with what the code gets from each), the
-	/// components it gets from objects handed to it, and the objects it finds by name or tag.
+	/// What the scenes of group M2's games (each on its own manager) hold beyond the generic wiring: the pieces
+	/// their lists hold (with what the code gets from each), the components they get from objects handed around,
+	/// the objects they find by name, and the values the scene sets (planet ids, counts).
 	/// </summary>
 	public static partial class SceneBuilder
 	{
@@ -30,7 +30,7 @@ namespace Galrevia.Player
 				{
 					game.planetID = "149";
 					P15_TTClockManager clocks = scene.Clocks(game, typeof(P15_TTClockManager), typeof(P15_TTClockScript)).GetComponent<P15_TTClockManager>();
-					clocks.harderArr = new List<GameObject>(scene.Pieces("HarderClock", 4, typeof(P15_TTClockScript), typeof(UI2DSprite), typeof(CircleCollider2D), typeof(Animator), typeof(UIPlayTween), typeof(TweenColor)));
+					clocks.harderArr = new List<GameObject>(scene.Pieces("HarderClock", 4, typeof(P15_TTClockScript)));
 					foreach (GameObject clock in clocks.clocksArr.Concat(clocks.harderArr))
 						scene.Add(Child("Face", clock.transform).gameObject, typeof(UI2DSprite)).GetComponent<UI2DSprite>().sprite2D = new Sprite();
 				}) },
@@ -41,7 +41,7 @@ namespace Galrevia.Player
 					game.answer = new List<int>(new int[5]);
 					game.MathlingBodyParts = scene.Pieces("BodyPart", 3, typeof(UI2DSprite)).Select(part => part.GetComponent<UI2DSprite>()).ToList();
 					scene.Pieces("TimeMachineSoundManager", 1, typeof(AudioSource), typeof(TimeMachineSoundManager));
-					scene.Common(game);
+					scene.HideFeedbackCards(game);
 				}) },
 			{ typeof(P32_ScriptManager), Of<P32_ScriptManager>((game, scene) =>
 				{
@@ -50,8 +50,7 @@ namespace Galrevia.Player
 					game.lightObjectArray = scene.Pieces("Light", 6, typeof(UI2DSprite));
 					game.cloudsObjectArray = scene.Pieces("Cloud", 5);
 					game.pFeedbackAlienArray = scene.Pieces("Alien", 5);
-					scene.Add(game.musicManagerScriptObject.gameObject, typeof(AudioSource));
-					scene.Common(game);
+					scene.HideFeedbackCards(game);
 				}) },
 			{ typeof(P34_ScriptManager_209), Of<P34_ScriptManager_209>((game, scene) =>
 				{
@@ -68,14 +67,14 @@ namespace Galrevia.Player
 						script.sixSlidePiecesArray = scene.Pieces("Piece", 6, script.sixSlideParent.transform, typeof(UI2DSprite));
 						script.eightSlidePiecesArray = scene.Pieces("Piece", 8, script.eightSlideParent.transform, typeof(UI2DSprite));
 					}
-					scene.Common(game);
+					scene.HideFeedbackCards(game);
 				}) },
 			{ typeof(P37_GameManager_216), Of<P37_GameManager_216>((game, scene) =>
 				{
 					game.lightBulbObjectArray = scene.Pieces("LightBulb", 3, typeof(UI2DSprite));
 					game.normalSpeedParticleArray = scene.Pieces("NormalSpeed", 4, typeof(ParticleSystem));
 					game.highSpeedParticleArray = scene.Pieces("HighSpeed", 4, typeof(ParticleSystem));
-					scene.Common(game);
+					scene.HideFeedbackCards(game);
 				}) },
 			{ typeof(P34_GameManager_239), Of<P34_GameManager_239>((game, scene) =>
 				{
@@ -89,13 +88,13 @@ namespace Galrevia.Player
 					game.beltObjectArray = scene.Pieces("Belt", 3, typeof(UI2DSpriteAnimation));
 					game.smokeParticleArray = scene.Pieces("Smoke", 5, typeof(ParticleSystem));
 					game.lightIndicatorObjectArray = scene.Pieces("LightIndicator", 9, typeof(UI2DSprite));
-					scene.Common(game);
+					scene.HideFeedbackCards(game);
 				}) },
 			{ typeof(P02_SpaceTaxiNoTimer_ScriptManager), Of<P02_SpaceTaxiNoTimer_ScriptManager>((game, scene) =>
 				{
 					game.cardSpriteArray = new Sprite[10];
 					game.passangerSpriteArray = new Sprite[10];
-					game.cardObjectArray = scene.Pieces("Card", 6, typeof(P02_NumberCardScript), typeof(UI2DSprite), typeof(BoxCollider2D), typeof(TweenPosition), typeof(TweenColor));
+					game.cardObjectArray = scene.Pieces("Card", 6, typeof(P02_NumberCardScript));
 					foreach (GameObject card in game.cardObjectArray)
 						card.GetComponent<P02_NumberCardScript>().is103Testing = true;
 					game.card2PositionArray = scene.Pieces("Card2Position", 2);
@@ -108,22 +107,22 @@ namespace Galrevia.Player
 					game.passangerObjectArray = scene.Pieces("Passenger", 6, typeof(UI2DSprite));
 					game.spaceShipObjectArray = scene.Pieces("SpaceShip", 6);
 					game.shipFlameObjectArray = scene.Pieces("ShipFlame", 6);
-					scene.Common(game);
+					scene.HideFeedbackCards(game);
 				}) },
 			{ typeof(P20_125_GameManager), Of<P20_125_GameManager>((game, scene) =>
 				{
 					foreach (GameObject piece in new[] { game.bill1Prefab, game.bill5Prefab, game.coin1Prefab, game.coin5Prefab, game.coin10Prefab, game.coin50Prefab,
 						game.submitButtonObject, game.resetButtonObject })
 						scene.Add(piece, typeof(UI2DSprite));
-					scene.Common(game);
+					scene.HideFeedbackCards(game);
 				}) },
 			{ typeof(P14_PowerUpDownScriptManager), Of<P14_PowerUpDownScriptManager>((game, scene) =>
 				{
 					game.is_PBNT_171 = true;
 					foreach (GameObject battery in new[] { game.option1BatteryObject, game.option2BatteryObject, game.option3BatteryObject, game.option4BatteryObject })
-						scene.Add(battery, typeof(BoxCollider2D), typeof(UI2DSprite)).GetComponent<P14_BatteryScript>().isOld171 = true;
+						battery.GetComponent<P14_BatteryScript>().isOld171 = true;
 					game.topLightObjectArray = scene.Pieces("TopLight", 3, typeof(UI2DSprite));
-					scene.Common(game);
+					scene.HideFeedbackCards(game);
 				}) },
 			{ typeof(P14_BatteryGameManager), Of<P14_BatteryGameManager>((game, scene) =>
 				{
@@ -150,16 +149,84 @@ namespace Galrevia.Player
 					game.tint.AddComponent<TweenColor>();
 					Transform answerZone = scene.Add(Child("AnswerZone", game.transform).gameObject, typeof(BoxCollider2D)).transform;
 					game.answerSlot.transform.SetParent(answerZone, false);
-					scene.Common(game);
+					scene.HideFeedbackCards(game);
 				}) },
 			{ typeof(P11_GameManagerScript), Of<P11_GameManagerScript>((game, scene) =>
 				{
 					game.planetID = "153";
 					game.shuffleNumbers = new int[Enum.GetValues(typeof(FoodType)).Length];
-					scene.Add(game.gameObject, typeof(P11_ObjectPooling));
 					scene.Burger(game.panelGame.GetComponent<P11_PanelGameScript>(), game.minion, game.spawnPoint, game.gIndicator, game.pIndicator, game.cIndicator);
-					scene.Common(game);
+					scene.HideFeedbackCards(game);
 				}) },
+			{ typeof(P11_Event_GameManagerScript), Of<P11_Event_GameManagerScript>((game, scene) =>
+				{
+					game.planetID = "183";
+					game.shuffleNumbers = new int[Enum.GetValues(typeof(EFoodType)).Length];
+					scene.Burger(game.panelGame.GetComponent<P11_Event_PanelGameScript>(), game.minion, game.spawnPoint, game.gIndicator, game.pIndicator, game.cIndicator);
+					// The event's result page is its high-score board, shown at the end.
+					scene.Add(game.panelResultPage, typeof(P11_HighscoreScript)).SetActive(false);
+					scene.HideFeedbackCards(game);
+				}) },
+			{ typeof(P17_GameManager_MagicMix), Of<P17_GameManager_MagicMix>((game, scene) =>
+				{
+					game.planetID = "110";
+					Type[] ball = { typeof(P17_IndividualBallController_MagicMix) };
+					game.Question_BallObj = scene.Pieces("QuestionBall", 6, ball);
+					// The fake balls are found by name, Fake_Ball1 to Fake_Ball5.
+					GameObject[] fakeBalls = scene.Pieces("Fake_Ball", 6, ball).Skip(1).ToArray();
+					foreach (GameObject piece in game.Question_BallObj.Concat(fakeBalls))
+						scene.Pieces("Part", 3, piece.transform)[0].AddComponent<UILabel>();
+					foreach (GameObject fakeBall in fakeBalls)
+						fakeBall.GetComponent<P17_IndividualBallController_MagicMix>().isFakeBall = true;
+					game.Question_BallObjDefaultPOS = scene.Pieces("QuestionBallPosition", 6);
+					game.AnswerSlot = scene.Pieces("AnswerSlot", 2, typeof(P17_CustomDropSurface_MagicMix), typeof(UI2DSprite));
+					foreach (P17_CustomDropSurface_MagicMix slot in game.AnswerSlot.Select(slot => slot.GetComponent<P17_CustomDropSurface_MagicMix>()))
+					{
+						slot.isAnswerSlot = true;
+						slot.MaxSlotCount = 1;
+					}
+					game.AnswerSequence = new GameObject[6];
+					game.Question_ColorCode = new string[6];
+					game.Q_BallValue = new int[6];
+					game.Number = new string[6];
+					game.BallColor = new string[6];
+					game.ColorList = new Color[6];
+					scene.HideFeedbackCards(game);
+				}) },
+			{ typeof(P09_ScriptManager), Of<P09_ScriptManager>((game, scene) =>
+				{
+					game.customersObjectArray = scene.Pieces("Customer", 4, typeof(UI2DSprite));
+					game.customersNumberPad = scene.Pieces("NumberPad", 4, typeof(UI2DSprite), typeof(BoxCollider2D));
+					foreach (GameObject pad in game.customersNumberPad)
+						scene.Pieces("Number", 1, pad.transform, typeof(UILabel));
+					game.tutorial12MeatObject = scene.Pieces("TutorialMeat", 3, typeof(UI2DSprite), typeof(TweenAlpha));
+					game.customerSpriteArray = new Sprite[8];
+					game.feedbackAnimationSpriteArray = new Sprite[4];
+					foreach (GameObject food in new[] { game.food12Prefab, game.food13Prefab, game.food14Prefab, game.food15Prefab, game.food21Prefab, game.food31Prefab, game.food41Prefab, game.food51Prefab })
+						scene.Add(food, typeof(UI2DSprite));
+					scene.HideFeedbackCards(game);
+				}) },
+			{ typeof(P44_GameManager_231), Of<P44_GameManager_231>((game, scene) => scene.ToyFactory(game)) },
+			{ typeof(P44_GameManager_237), Of<P44_GameManager_237>((game, scene) => scene.ToyFactory(game)) },
+			{ typeof(P26_GameManager_210), Of<P26_GameManager_210>((game, scene) =>
+				{
+					foreach (GameObject fossil in game.fossilObjectArray.Concat(game.displayFossilObjectArray))
+						scene.Add(fossil, typeof(UI2DSprite));
+					scene.HideFeedbackCards(game);
+				}) },
+			{ typeof(P08_ScriptManager), Of<P08_ScriptManager>((game, scene) =>
+				{
+					game.isHexcavationBasic_119 = true;
+					game.timerPerLvl = 90f;
+					scene.Hexcavation(game, game.musicManagerScriptObject, true);
+				}) },
+			{ typeof(P999_ScriptManager), Of<P999_ScriptManager>((game, scene) =>
+				{
+					game.isHexcavationBasic_119 = true;
+					game.timerPerLvl = 90f;
+					scene.Hexcavation(game, game.musicManagerScriptObject, false);
+				}) },
+			{ typeof(P31_GameManager_207), Of<P31_GameManager_207>((game, scene) => scene.HideFeedbackCards(game)) },
 		};
 
 		static Action<Component, OwnScene> Of<T>(Action<T, OwnScene> fill) where T : Component
@@ -167,17 +234,19 @@ namespace Galrevia.Player
 			return (controller, scene) => fill((T)controller, scene);
 		}
 
-		static void FillOwnScene(Component controller, List<Component> built)
+		static readonly bool OwnScenesAdded = AddOwnScenes();
+
+		static bool AddOwnScenes()
 		{
-			Action<Component, OwnScene> fill;
-			if (!OwnScenes.TryGetValue(controller.GetType(), out fill))
-				return;
-			OwnScene scene = new OwnScene(controller, built);
-			fill(controller, scene);
-			scene.DropOtherManagers();
-			// The feedback cards wait hidden until an answer shows one.
-			foreach (P11_PanelFeedbackScript feedback in built.OfType<P11_PanelFeedbackScript>())
-				feedback.setDisable();
+			foreach (KeyValuePair<Type, Action<Component, OwnScene>> own in OwnScenes)
+				AddScene(own.Key, controller =>
+				{
+					own.Value(controller, new OwnScene(controller));
+					// The feedback cards wait hidden until an answer shows one.
+					foreach (P11_PanelFeedbackScript feedback in controller.GetComponentsInChildren<P11_PanelFeedbackScript>(true))
+						feedback.setDisable();
+				});
+			return true;
 		}
 
 		sealed class OwnScene
@@ -185,10 +254,10 @@ namespace Galrevia.Player
 			readonly Component controller;
 			readonly List<Component> built;
 
-			public OwnScene(Component controller, List<Component> built)
+			public OwnScene(Component controller)
 			{
 				this.controller = controller;
-				this.built = built;
+				built = new List<Component> { controller };
 			}
 
 			/// <summary>Gives an object the components its game gets from it, each wired as the scene wires it.</summary>
@@ -204,19 +273,6 @@ namespace Galrevia.Player
 					}
 				}
 				return target;
-			}
-
-			/// <summary>
-			/// A piece that serves several games' managers links to each; the scene holds only its own game's
-			/// manager, so the others the wiring made are left out.
-			/// </summary>
-			public void DropOtherManagers()
-			{
-				foreach (Component manager in built.Skip(built.IndexOf(controller) + 1).Where(c => IsGame(c.GetType())).ToList())
-				{
-					built.Remove(manager);
-					UnityEngine.Object.DestroyImmediate(manager.gameObject);
-				}
 			}
 
 			/// <summary>A row of objects named name0, name1... under the parent (the controller by default).</summary>
@@ -245,15 +301,14 @@ namespace Galrevia.Player
 				game.GetType().GetField("selectedClock").SetValue(game, null);
 				GameObject list = Get(game, "clockList");
 				Add(list, manager);
-				list.GetComponent(manager).GetType().GetField("clocksArr").SetValue(list.GetComponent(manager), new List<GameObject>(Pieces("Clock", 4,
-					clock, typeof(UI2DSprite), typeof(CircleCollider2D), typeof(Animator), typeof(UIPlayTween), typeof(TweenColor))));
+				list.GetComponent(manager).GetType().GetField("clocksArr").SetValue(list.GetComponent(manager), new List<GameObject>(Pieces("Clock", 4, clock)));
 				Pieces("Point", 2, Get(game, "spawnPoints02").transform);
 				if (Get(game, "spawnPoints03") != null)
 					Pieces("Point", 3, Get(game, "spawnPoints03").transform);
 				Pieces("Point", 4, Get(game, "spawnPoints04").transform);
 				game.GetType().GetField("bgStripes").SetValue(game, Pieces("Stripe", 2, typeof(UI2DSprite)));
 				game.GetType().GetField("questionObj").SetValue(game, Pieces("Digit", 6, typeof(UILabel)));
-				Common(game);
+				HideFeedbackCards(game);
 				return list;
 			}
 
@@ -262,18 +317,17 @@ namespace Galrevia.Player
 			/// indicators of the game panel, one art per food, the minion's food in hand, and the three arrows that
 			/// follow the stack from the spawn point.
 			/// </summary>
-			public void Burger(P11_PanelGameScript panel, GameObject minion, GameObject spawnPoint, params P11_ArrowIndicatorScript[] arrows)
+			public void Burger(Component panel, GameObject minion, GameObject spawnPoint, params P11_ArrowIndicatorScript[] arrows)
 			{
 				int foods = Enum.GetValues(typeof(FoodType)).Length;
-				panel.buttons = Pieces("Button", 4, panel.transform, typeof(UI2DSprite), typeof(UIButton), typeof(BoxCollider2D));
-				panel.numberIndicators = Pieces("NumberIndicator", 3, panel.transform, typeof(UI2DSprite));
-				foreach (GameObject piece in panel.buttons.Concat(panel.numberIndicators))
+				GameObject[] buttons = Pieces("Button", 4, panel.transform, typeof(UI2DSprite), typeof(UIButton), typeof(BoxCollider2D));
+				GameObject[] numberIndicators = Pieces("NumberIndicator", 3, panel.transform, typeof(UI2DSprite));
+				foreach (GameObject piece in buttons.Concat(numberIndicators))
 					Pieces("Part", 2, piece.transform, typeof(UI2DSprite));
-				panel.questionIcons = Pieces("QuestionIcon", 3, panel.transform, typeof(UI2DSprite));
-				panel.numberColor = new Color32[foods];
-				panel.foodLandSprites = new Sprite[foods];
-				panel.buttonColour = new Sprite[foods];
-				panel.foodIcon = new Sprite[foods];
+				foreach (KeyValuePair<string, object> value in new Dictionary<string, object> { { "buttons", buttons }, { "numberIndicators", numberIndicators },
+					{ "questionIcons", Pieces("QuestionIcon", 3, panel.transform, typeof(UI2DSprite)) }, { "numberColor", new Color32[foods] },
+					{ "foodLandSprites", new Sprite[foods] }, { "buttonColour", new Sprite[foods] }, { "foodIcon", new Sprite[foods] } })
+					panel.GetType().GetField(value.Key).SetValue(panel, value.Value);
 				Pieces("Food", 2, minion.transform, typeof(UI2DSprite));
 				foreach (P11_ArrowIndicatorScript arrow in arrows)
 				{
@@ -283,16 +337,67 @@ namespace Galrevia.Player
 				}
 			}
 
+			/// <summary>
+			/// The scene of the toy factory games: the question and option slots on the belts, the options with their
+			/// places, the lights and the dolls that come out.
+			/// </summary>
+			public void ToyFactory(Component game)
+			{
+				GameObject[] dolls = Pieces("Doll", 5, typeof(P44_DollScript));
+				foreach (P44_DollScript doll in dolls.Select(doll => doll.GetComponent<P44_DollScript>()))
+				{
+					doll.wrongBodyPartObjectArray = Pieces("WrongPart", 5, doll.transform, typeof(UI2DSprite));
+					doll.correctBodyPartObjectArray = Pieces("CorrectPart", 5, doll.transform, typeof(UI2DSprite));
+				}
+				foreach (KeyValuePair<string, GameObject[]> pieces in new Dictionary<string, GameObject[]> {
+					{ "leftSlotObjectArray", Pieces("LeftSlot", 3, typeof(P44_QuestionSlotScript)) },
+					{ "rightSlotObjectArray", Pieces("RightSlot", 3, typeof(P44_QuestionSlotScript)) },
+					{ "optionObjectArray", Pieces("Option", 6, typeof(P44_OptionScript)) },
+					{ "optionPositionObjectArray", Pieces("OptionPosition", 6) },
+					{ "lightIndicatorObjectArray", Pieces("LightIndicator", 4, typeof(UI2DSprite)) },
+					{ "dollObjectArray", dolls } })
+					game.GetType().GetField(pieces.Key).SetValue(game, pieces.Value);
+				HideFeedbackCards(game);
+			}
+
+			/// <summary>
+			/// The scene of the hexcavation games: the seven hexagon pieces (each with its label; in the basic game's
+			/// scene they call its manager), the rocks, fossils, ores, ambers and light rays of the digging, and the
+			/// music manager's sources and piece sounds.
+			/// </summary>
+			public void Hexcavation(Component game, P08_MusicManager music, bool isEmber)
+			{
+				GameObject[] hexagons = Pieces("Hexagon", 7, typeof(P08_HexagonPieces), typeof(UI2DSprite), typeof(BoxCollider2D));
+				foreach (P08_HexagonPieces piece in hexagons.Select(hexagon => hexagon.GetComponent<P08_HexagonPieces>()))
+				{
+					piece.is_Ember_119 = isEmber;
+					Pieces("Value", 1, piece.transform, typeof(UILabel));
+					if (piece.numberHiveScriptObject != null)
+						UnityEngine.Object.DestroyImmediate(piece.numberHiveScriptObject);
+				}
+				foreach (KeyValuePair<string, GameObject[]> pieces in new Dictionary<string, GameObject[]> { { "hexagonPiecesArray", hexagons },
+					{ "stonePieces", Pieces("Stone", 8, typeof(UI2DSprite)) }, { "fossilePieces", Pieces("Fossil", 6, typeof(UI2DSprite)) },
+					{ "amberOrePieces", Pieces("AmberOre", 3, typeof(UI2DSprite)) }, { "smallStonePieces", Pieces("SmallStone", 3, typeof(UI2DSprite)) },
+					{ "amberPieces", Pieces("Amber", 6, typeof(UI2DSprite)) }, { "lightRayPieces", Pieces("LightRay", 5, typeof(UI2DSprite)) } })
+					game.GetType().GetField(pieces.Key).SetValue(game, pieces.Value);
+				music.timeTickAudioSource = Pieces("TimeTick", 1, music.transform, typeof(AudioSource))[0].GetComponent<AudioSource>();
+				music.hexagonPiecesMusicalAudio = new AudioClip[7];
+				music.hexagonPiecesTickAudio = new AudioClip[7];
+				HideFeedbackCards(game);
+			}
+
 			static GameObject Get(Component owner, string field)
 			{
 				System.Reflection.FieldInfo info = owner.GetType().GetField(field);
 				return info == null ? null : info.GetValue(owner) as GameObject;
 			}
 
-			/// <summary>The manager plays its sounds on its own audio source.</summary>
-			public void Common(Component game)
+			/// <summary>The manager's right and wrong cards wait hidden.</summary>
+			public void HideFeedbackCards(Component game)
 			{
-				Add(game.gameObject, typeof(AudioSource));
+				foreach (System.Reflection.FieldInfo field in game.GetType().GetFields())
+					if (System.Text.RegularExpressions.Regex.IsMatch(field.Name, "^[pPnN][A-Za-z]*Feedback") && field.GetValue(game) is GameObject card)
+						card.SetActive(false);
 			}
 		}
 	}

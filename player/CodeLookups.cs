@@ -1,0 +1,376 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Reflection.Emit;
+using UnityEngine;
+
+namespace Galrevia.Player
+{
+	/// <summary>
+	/// What a controller's own code looks up in its scene, read from its compiled methods (and their coroutines and
+	/// lambdas): the component it asks of its own object, of an object a field holds (also through .gameObject,
+	/// .transform, a child by index or each element of an array or list), and of the objects it finds by name or tag;
+	/// the length an array or list must have where the code reads it at a fixed index. The scene builder gives the
+	/// scenes of the games of group M1 (their own managers) those, as their scene files hold them.
+	/// </summary>
+	public static class CodeLookups
+	{
+		public sealed class Lookup
+		{
+			public FieldInfo Field;   // the object is the one this field holds, or
+			public string Name;       // the object found by this name, or
+			public string Tag;        // the object found by this tag;
+			public bool Self;         // the owner's own object, or
+			public bool Elements;     // (each object of the array the field holds)
+			public int Length;        // the array holds at least this many (it is read at a fixed index)
+			public List<int> Children = new List<int>();   // then the child at each index of this path;
+			public Type Component;    // the component asked of it (null: the object alone).
+
+			public Lookup Child(int index)
+			{
+				Lookup child = new Lookup { Self = Self, Field = Field, Name = Name, Tag = Tag, Elements = Elements };
+				child.Children.AddRange(Children);
+				child.Children.Add(index);
+				return child;
+			}
+		}
+
+		static readonly Dictionary<short, OpCode> codes = new Dictionary<short, OpCode>();
+		static readonly Dictionary<Type, List<Lookup>> scanned = new Dictionary<Type, List<Lookup>>();
+
+		static CodeLookups()
+		{
+			foreach (FieldInfo field in typeof(OpCodes).GetFields(BindingFlags.Public | BindingFlags.Static))
+			{
+				OpCode code = (OpCode)field.GetValue(null);
+				codes[code.Value] = code;
+			}
+		}
+
+		/// <summary>The look-ups of a class's own code (its base classes up to MonoBehaviour included).</summary>
+		public static List<Lookup> Of(Type type)
+		{
+			if (scanned.TryGetValue(type, out List<Lookup> found))
+				return found;
+			found = new List<Lookup>();
+			for (Type t = type; t != null && t != typeof(MonoBehaviour) && t.Assembly != typeof(Component).Assembly; t = t.BaseType)
+				ScanType(t, found);
+			scanned[type] = found;
+			return found;
+		}
+
+		static void ScanType(Type type, List<Lookup> found)
+		{
+			const BindingFlags all = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+			foreach (MethodBase method in type.GetMethods(all))
+				Scan(method, found);
+			foreach (MethodBase method in type.GetConstructors(all))
+				Scan(method, found);
+			foreach (Type nested in type.GetNestedTypes(BindingFlags.NonPublic | BindingFlags.Public))
+				ScanType(nested, found);
+		}
+
+		static void Scan(MethodBase method, List<Lookup> found)
+		{
+			byte[] il;
+			try { il = method.GetMethodBody()?.GetILAsByteArray(); }
+			catch (Exception) { return; }
+			if (il == null)
+				return;
+			Module module = method.Module;
+			Lookup source = null;   // what the last instructions put on the stack, if it is an object of the scene
+			int? number = null;     // the constant pushed after it
+			Dictionary<int, Lookup> locals = new Dictionary<int, Lookup>();
+			Lookup array = null;    // an array field loaded just before, whose element an ldelem may take
+			Dictionary<int, Lookup> arrays = new Dictionary<int, Lookup>();
+			int sinceArray = 0;
+			int? constant = null;   // the value the last instruction pushed, if it was a constant
+			for (int i = 0; i < il.Length; )
+			{
+				short value = il[i] == 0xFE && i + 1 < il.Length ? (short)(0xFE00 | il[i + 1]) : il[i];
+				if (!codes.TryGetValue(value, out OpCode code))
+					return;
+				i += code.Size;
+				int token = code.OperandType == OperandType.InlineNone ? 0 : BitConverter.ToInt32(il, Math.Min(i, il.Length - 4));
+				Lookup next = null;
+				int? pushed = null;
+				int local = Local(code, il, i);
+				MethodInfo called = code == OpCodes.Call || code == OpCodes.Callvirt ? Resolve(() => module.ResolveMethod(token)) as MethodInfo : null;
+				if ((code == OpCodes.Ldelem_Ref || called?.Name == "get_Item") && array != null && sinceArray <= 4)
+				{
+					next = new Lookup { Field = array.Field, Elements = true };
+					if (constant >= 0)
+						found.Add(new Lookup { Field = array.Field, Elements = true, Length = constant.Value + 1 });
+				}
+				else if (local >= 0 && code.Name.StartsWith("stloc"))
+				{
+					locals[local] = source;
+					arrays[local] = sinceArray == 1 ? array : null;   // a foreach keeps the array in a local
+				}
+				else if (local >= 0)
+				{
+					locals.TryGetValue(local, out next);
+					if (arrays.TryGetValue(local, out Lookup kept) && kept != null)
+					{
+						array = kept;
+						sinceArray = 0;
+					}
+				}
+				else if (code.Name.StartsWith("ldc.i4") && source != null)
+				{
+					pushed = code == OpCodes.Ldc_I4_S ? (sbyte)il[i] : code == OpCodes.Ldc_I4 ? token : code == OpCodes.Ldc_I4_M1 ? -1 : code.Name[7] - '0';
+					next = source;
+				}
+				else if (code == OpCodes.Ldarg_0 && !method.IsStatic && !method.DeclaringType.IsNested)
+					next = new Lookup { Self = true };
+				else if (code == OpCodes.Ldfld || code == OpCodes.Ldsfld)
+				{
+					FieldInfo field = Resolve(() => module.ResolveField(token));
+					if (field != null && field.Name == "<>4__this")
+						next = new Lookup { Self = true };
+					else if (field != null && (field.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(field.FieldType)))
+						next = new Lookup { Field = field };
+					else if (field != null && ElementOf(field.FieldType) != null)
+					{
+						array = new Lookup { Field = field };
+						sinceArray = 0;
+					}
+				}
+				else if (code == OpCodes.Ldstr)
+					next = new Lookup { Name = Resolve(() => module.ResolveString(token)) };
+				else if (called != null)
+				{
+					if (source != null)
+						next = called.Name == "GetChild" && number >= 0 ? source.Child(number.Value) : Called(called, source, found);
+				}
+				source = next;
+				number = pushed;
+				sinceArray++;
+				constant = !code.Name.StartsWith("ldc.i4") ? null : code == OpCodes.Ldc_I4_S ? (sbyte)il[i] : code == OpCodes.Ldc_I4 ? token : code == OpCodes.Ldc_I4_M1 ? -1 : code.Name[7] - '0';
+				i += OperandSize(code, il, i);
+			}
+		}
+
+		/// <summary>What a call on the object (or with the string) of the stack gives, recording the look-up.</summary>
+		static Lookup Called(MethodInfo called, Lookup source, List<Lookup> found)
+		{
+			if (called.DeclaringType == typeof(GameObject) && source.Field == null && source.Name != null && called.IsStatic)
+			{
+				Lookup lookup = called.Name == "Find" ? new Lookup { Name = source.Name }
+					: called.Name == "FindWithTag" || called.Name == "FindGameObjectWithTag" ? new Lookup { Tag = source.Name } : null;
+				if (lookup != null)
+					found.Add(lookup);
+				return lookup;
+			}
+			if (!source.Self && source.Field == null && source.Tag == null && (source.Name == null || called.IsStatic))
+				return null;
+			if (source.Self && called.Name != "GetComponent" && called.Name != "get_gameObject" && called.Name != "get_transform")
+				return null;
+			if ((called.Name == "get_gameObject" || called.Name == "get_transform") && !called.IsStatic)
+				return source;
+			if ((called.Name == "GetComponent" || called.Name == "GetComponentInChildren") && called.IsGenericMethod && called.GetParameters().Length == 0)
+			{
+				Type component = called.GetGenericArguments()[0];
+				// An engine or library part asked by its base (UITweener) is one of its kinds; a game's base class is not guessed.
+				if (component.IsAbstract)
+					component = component.Assembly == typeof(GameSetup).Assembly ? null
+						: Array.Find(component.Assembly.GetTypes().OrderBy(t => t.Name).ToArray(), t => component.IsAssignableFrom(t) && !t.IsAbstract && !t.ContainsGenericParameters);
+				if (component != null && typeof(Component).IsAssignableFrom(component) && !component.ContainsGenericParameters)
+				{
+					Lookup lookup = source.Child(0);
+					lookup.Children.RemoveAt(lookup.Children.Count - 1);
+					lookup.Component = component;
+					found.Add(lookup);
+				}
+			}
+			else if (source.Children.Count > 0)
+				found.Add(source);
+			return null;
+		}
+
+		/// <summary>The objects' type of an array or list of the scene's objects or assets, or null.</summary>
+		public static Type ElementOf(Type type)
+		{
+			Type element = type.IsArray && type.GetArrayRank() == 1 ? type.GetElementType()
+				: type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : null;
+			return element != null && typeof(UnityEngine.Object).IsAssignableFrom(element) ? element : null;
+		}
+
+		/// <summary>The local variable a ldloc or stloc names, or -1.</summary>
+		static int Local(OpCode code, byte[] il, int at)
+		{
+			if (!code.Name.StartsWith("ldloc") && !code.Name.StartsWith("stloc") || code == OpCodes.Ldloca || code == OpCodes.Ldloca_S)
+				return -1;
+			if (code.OperandType == OperandType.ShortInlineVar)
+				return il[at];
+			if (code.OperandType == OperandType.InlineVar)
+				return BitConverter.ToUInt16(il, at);
+			return code.Name[6] - '0';
+		}
+
+		static T Resolve<T>(Func<T> resolve) where T : class
+		{
+			try { return resolve(); }
+			catch (Exception) { return null; }
+		}
+
+		static int OperandSize(OpCode code, byte[] il, int at)
+		{
+			switch (code.OperandType)
+			{
+				case OperandType.InlineNone: return 0;
+				case OperandType.ShortInlineBrTarget:
+				case OperandType.ShortInlineI:
+				case OperandType.ShortInlineVar: return 1;
+				case OperandType.InlineVar: return 2;
+				case OperandType.InlineI8:
+				case OperandType.InlineR: return 8;
+				case OperandType.InlineSwitch: return 4 + 4 * BitConverter.ToInt32(il, at);
+				default: return 4;
+			}
+		}
+	}
+
+	public static partial class SceneBuilder
+	{
+		/// <summary>The games of group M1, each on its own manager: their scenes hold what their code looks up.</summary>
+		static readonly bool ScenesM1 = new[]
+		{
+			typeof(BridgeGameManager), typeof(BridgeGameManager1), typeof(EscapeRoomScriptManager), typeof(GameManager2_JunkRecycler),
+			typeof(GameManager3_JunkRecycler), typeof(GameManagerP00), typeof(GameManagerP00_Vertical), typeof(GameManagerP03_1),
+			typeof(GameManagerP03_i), typeof(GameManagerP07), typeof(GameManagerP10), typeof(GameManagerP10_Bridge), typeof(GameManagerP120),
+			typeof(GameManagerP124), typeof(GameManagerP18), typeof(GameManagerP_Hex), typeof(GameManagerPlanetMenu), typeof(GameManagerTemplate),
+			typeof(GameManager_AlienFeeder), typeof(GameManager_AlienFeeder_AL), typeof(GameManager_CorrectCollector1),
+			typeof(GameManager_DatabarFactory), typeof(GameManager_DatalienFactory), typeof(GameManager_DatalienMission),
+			typeof(GameManager_DatalienSpy), typeof(GameManager_JunkConverter), typeof(GameManager_JunkRecycler), typeof(GameManager_JunkUniter),
+			typeof(GameManager_KPlanet1), typeof(GameManager_NewGame), typeof(GameManager_Seperator), typeof(GameManager_StandardAlgorithm),
+			typeof(GameManager_TellingTime), typeof(GameMangerP197), typeof(MultiSelector_GameManager),
+		}.All(game => AddScene(game, Furnish))
+			&& AddScene(typeof(GameManagerP10_Bridge), bridge =>
+			{
+				Furnish(bridge);
+				TutorialAnimation(((GameManagerP10_Bridge)bridge).tutorialAnimationRef);
+			});
+
+		/// <summary>
+		/// The tutorial animation's prefab, the one child of a GameTutorialAnimation: the objects at the paths it
+		/// finds (animator, mode label, next, replay and exit buttons).
+		/// </summary>
+		static void TutorialAnimation(GameTutorialAnimation tutorial)
+		{
+			// The objects its fields point at are elsewhere in the scene, not under it.
+			while (tutorial.transform.childCount > 0)
+				tutorial.transform.GetChild(0).SetParent(tutorial.transform.parent, false);
+			Transform root = Child("TutorialAnimation", tutorial.transform);
+			foreach (string field in new[] { "tutorialAnimatorPath", "tutorialModeLabelPath", "nextButtonPath", "replayButtonPath", "exitButtonPath" })
+			{
+				Transform part = root;
+				foreach (string name in ((string)typeof(GameTutorialAnimation).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(tutorial)).Split('/'))
+					part = part.Find(name) ?? Child(name, part);
+				if (field == "tutorialAnimatorPath")
+					part.gameObject.AddComponent<Animator>();
+				if (field == "tutorialModeLabelPath")
+					part.gameObject.AddComponent<UILabel>();
+			}
+		}
+
+		/// <summary>Gives the scene what the owner's code looks up (CodeLookups): the components it asks of the
+		/// objects its fields hold, and the objects it finds by name or tag, with theirs.</summary>
+		/// <summary>Gives the scene what the code of the game and its parts looks up; again once a test has sized
+		/// an array as the game's scene holds it.</summary>
+		public static void Furnish(Component owner)
+		{
+			List<Component> built = new List<Component> { owner };
+			foreach (MonoBehaviour part in owner.GetComponentsInChildren<MonoBehaviour>(true))
+				if (part.GetType().Assembly == typeof(GameSetup).Assembly)
+					Furnish(part, part == owner ? 0 : 1, built);
+		}
+
+		static void Furnish(Component owner, int depth, List<Component> built)
+		{
+			foreach (CodeLookups.Lookup lookup in CodeLookups.Of(owner.GetType()))
+				if (lookup.Length > 0 && lookup.Field.DeclaringType.IsInstanceOfType(owner) && !lookup.Field.IsStatic)
+				{
+					if (lookup.Field.GetValue(owner) is Array slots && slots.Length < lookup.Length)
+					{
+						Array sized = Array.CreateInstance(slots.GetType().GetElementType(), lookup.Length);
+						Array.Copy(slots, sized, slots.Length);
+						lookup.Field.SetValue(owner, sized);
+					}
+					else if (lookup.Field.GetValue(owner) is System.Collections.IList list && !list.IsFixedSize)
+						while (list.Count < lookup.Length)
+							list.Add(MakeValue(CodeLookups.ElementOf(lookup.Field.FieldType), lookup.Field.Name + list.Count, owner.transform, MaxDepth - 1, new List<Component>()));
+				}
+			FillSlots(owner);
+			foreach (CodeLookups.Lookup lookup in CodeLookups.Of(owner.GetType()))
+			{
+				if (lookup.Self)
+					Furnish(owner, lookup, owner.gameObject, depth, built);
+				else if (lookup.Field == null || !lookup.Field.DeclaringType.IsInstanceOfType(owner) || lookup.Field.IsStatic)
+					Furnish(owner, lookup, null, depth, built);
+				else if (!lookup.Elements)
+					Furnish(owner, lookup, lookup.Field.GetValue(owner), depth, built);
+				else if (lookup.Field.GetValue(owner) is System.Collections.IList objects)
+					foreach (object element in objects)
+						Furnish(owner, lookup, element, depth, built);
+			}
+		}
+
+		static void Furnish(Component owner, CodeLookups.Lookup lookup, object value, int depth, List<Component> built)
+		{
+			GameObject target = value is GameObject gameObject ? gameObject : value is Component component && component != null ? component.gameObject : null;
+			if (lookup.Field != null && (target == null || target == owner.gameObject))
+				return;
+			if (lookup.Name != null)
+				target = GameObject.Find(lookup.Name) ?? Path(lookup.Name);
+			else if (lookup.Tag != null && (target = GameObject.FindWithTag(lookup.Tag)) == null)
+			{
+				target = new GameObject(lookup.Tag);
+				target.tag = lookup.Tag;
+			}
+			foreach (int index in lookup.Children)
+			{
+				while (target.transform.childCount <= index)
+					Child("child" + target.transform.childCount, target.transform);
+				target = target.transform.GetChild(index).gameObject;
+			}
+			if (lookup.Component == null || target.GetComponent(lookup.Component) != null)
+				return;
+			Component added = target.AddComponent(lookup.Component);
+			if (added != null && lookup.Component.Assembly == typeof(GameSetup).Assembly && depth < MaxDepth)
+			{
+				built.Add(added);
+				Wire(added, depth + 1, built);
+			}
+		}
+
+		/// <summary>Each empty slot of a serialized array of objects (sized by its declaration) gets an object.</summary>
+		static void FillSlots(Component owner)
+		{
+			for (Type type = owner.GetType(); type != null && type != typeof(MonoBehaviour); type = type.BaseType)
+				foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if (IsSerialized(field) && field.FieldType.IsArray && field.FieldType.GetArrayRank() == 1 && field.GetValue(owner) is Array slots)
+						for (int i = 0; i < slots.Length; i++)
+							if (IsNull(slots.GetValue(i)) && MakeValue(field.FieldType.GetElementType(), field.Name + i, owner.transform, MaxDepth - 1, new List<Component>()) is object value)
+								slots.SetValue(value, i);
+		}
+
+		/// <summary>An object at the scene's root found by a path of names.</summary>
+		static GameObject Path(string path)
+		{
+			Transform parent = null;
+			foreach (string name in path.Trim('/').Split('/'))
+			{
+				Transform child = parent == null ? GameObject.Find(name)?.transform : parent.Find(name);
+				if (child == null)
+				{
+					child = new GameObject(name).transform;
+					child.SetParent(parent, false);
+				}
+				parent = child;
+			}
+			return parent.gameObject;
+		}
+	}
+}

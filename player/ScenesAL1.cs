@@ -1,0 +1,431 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+namespace Galrevia.Player
+{
+	/// <summary>
+	/// What the scenes of group AL1's adaptive-learning games hold beyond the generic wiring: the entries of the
+	/// lists and arrays their code indexes, objects of their own where several fields of one class would share one,
+	/// and the values the scene sets.
+	/// </summary>
+	public static partial class SceneBuilder
+	{
+		static readonly bool ScenesAL1 =
+			AddScene(typeof(GameManager_CountingSnake_AL), component =>
+			{
+				// The snake's five number labels, the five counting labels, four fruits (a label and a sprite) on
+				// four spawn points, an arrow pointing at each, and the obstacle sets of levels 2 to 5.
+				GameManager_CountingSnake_AL game = (GameManager_CountingSnake_AL)component;
+				for (int i = 0; i < 5; i++)
+				{
+					UILabel snakeLabel = Child("snakeLabel" + i, game.transform).gameObject.AddComponent<UILabel>();
+					snakeLabel.gameObject.AddComponent<TweenScale>();
+					game.list_SnakeLabels.Add(snakeLabel);
+					game.list_Labels.Add(Child("label" + i, game.transform).gameObject.AddComponent<UILabel>());
+				}
+				for (int i = 0; i < 4; i++)
+				{
+					CountingSnake_Fruit fruit = Child("fruit" + i, game.transform).gameObject.AddComponent<CountingSnake_Fruit>();
+					fruit.label = Child("label", fruit.transform).gameObject.AddComponent<UILabel>();
+					Child("sprite", fruit.transform).gameObject.AddComponent<UI2DSprite>();
+					game.list_Fruits.Add(fruit);
+					Transform spawnPoint = Child("spawnPoint" + i, game.transform);
+					spawnPoint.localPosition = new Vector3(200f * i, 0f, 0f);
+					game.list_SpawnPoints.Add(spawnPoint);
+					CountingSnake_ArrowIndicator arrow = Child("arrow" + i, game.transform).gameObject.AddComponent<CountingSnake_ArrowIndicator>();
+					arrow.fruits_Parent = Child("fruits", arrow.transform);
+					arrow.pivot = arrow.gameObject;
+					game.list_Arrows.Add(arrow);
+					game.list_Obstacles.Add(Child("obstacles" + i, game.transform).gameObject);
+				}
+			})
+			&& AddScene(typeof(GameManager_P135_AL), component =>
+			{
+				// Each battery shows its fraction (numerator, denominator) over a charge bar; each answer battery
+				// can be dragged (one of its own).
+				GameManager_P135_AL game = (GameManager_P135_AL)component;
+				GameObject[] answers = { game.option1battery, game.option2battery, game.option3battery, game.option4battery };
+				foreach (GameObject battery in new[] { game.q1battery, game.q2battery }.Concat(answers))
+				{
+					Child("numerator", battery.transform).gameObject.AddComponent<UILabel>();
+					Child("denominator", battery.transform).gameObject.AddComponent<UILabel>();
+					Transform charge = Child("charge", battery.transform);
+					charge.gameObject.AddComponent<UI2DSprite>();
+					charge.gameObject.AddComponent<TweenHeight>();
+					Child("top", charge).gameObject.AddComponent<UI2DSprite>();
+					Child("bottom", charge).gameObject.AddComponent<UI2DSprite>();
+					battery.AddComponent<UI2DSprite>();
+				}
+				ChargeUpDrag[] drags = new ChargeUpDrag[4];
+				for (int i = 0; i < 4; i++)
+				{
+					drags[i] = answers[i].AddComponent<ChargeUpDrag>();
+					answers[i].AddComponent<UIDragObject>();
+					drags[i].gameManager = game;
+					drags[i].numerlabel = answers[i].transform.GetChild(0).GetComponent<UILabel>();
+					drags[i].denomlabel = answers[i].transform.GetChild(1).GetComponent<UILabel>();
+					drags[i].twpos = answers[i].AddComponent<TweenPosition>();
+				}
+				game.bat1 = drags[0];
+				game.bat2 = drags[1];
+				game.bat3 = drags[2];
+				game.bat4 = drags[3];
+			})
+			&& AddScene(typeof(GameManager_P135_reskin_AL), component =>
+			{
+				// Each battery shows its fraction (numerator, denominator) over a charge bar; each answer battery
+				// can be dragged (one of its own).
+				GameManager_P135_reskin_AL game = (GameManager_P135_reskin_AL)component;
+				GameObject[] answers = { game.option1battery, game.option2battery, game.option3battery, game.option4battery };
+				foreach (GameObject battery in new[] { game.q1battery, game.q2battery }.Concat(answers))
+				{
+					Child("numerator", battery.transform).gameObject.AddComponent<UILabel>();
+					Child("denominator", battery.transform).gameObject.AddComponent<UILabel>();
+					Child("charge", battery.transform).gameObject.AddComponent<TweenScale>();
+				}
+				ChargeUpDragReskin[] drags = new ChargeUpDragReskin[4];
+				for (int i = 0; i < 4; i++)
+				{
+					drags[i] = answers[i].AddComponent<ChargeUpDragReskin>();
+					answers[i].AddComponent<UIDragObject>();
+					drags[i].gameManager = game;
+					drags[i].numerlabel = answers[i].transform.GetChild(0).GetComponent<UILabel>();
+					drags[i].denomlabel = answers[i].transform.GetChild(1).GetComponent<UILabel>();
+					drags[i].twpos = answers[i].AddComponent<TweenPosition>();
+					drags[i].twscale = drags[i].childtwscale = answers[i].GetComponentInChildren<TweenScale>();
+					drags[i].shadow = Child("shadow", answers[i].transform).gameObject;
+				}
+				game.bat1 = drags[0];
+				game.bat2 = drags[1];
+				game.bat3 = drags[2];
+				game.bat4 = drags[3];
+			})
+			&& AddScene(typeof(GameManager_P18_New_AL), component =>
+			{
+				GameManager_P18_New_AL game = (GameManager_P18_New_AL)component;
+				// One ruler (ruler_type 1), creature and piece of trash; the UFO measures on the ruler's local units.
+				foreach (string array in new[] { "rulerArray", "creatureArray", "trashArray" })
+					Put(game, array, new[] { Child(array, game.transform).gameObject });
+				game.showcorrectruler.Add(Child("showcorrectruler", game.transform).gameObject);
+				P18_UFO_AL ufo = Get<P18_UFO_AL>(game, "ufo");
+				Put(ufo, "useLocalPosition", true);
+				Get<Transform>(ufo, "endPoint").localPosition = new Vector3(10f, 0f, 0f);
+			})
+			&& AddScene(typeof(GameManager_P197_AL), component =>
+			{
+				// Four planks of their own, each carrying its answer label; the correct bridge's five planks.
+				GameManager_P197_AL game = (GameManager_P197_AL)component;
+				UILabel[] labels = { game.anslabel1, game.anslabel2, game.anslabel3, game.anslabel4 };
+				GameP197_Drag_AL[] planks = new GameP197_Drag_AL[4];
+				for (int i = 0; i < 4; i++)
+				{
+					planks[i] = Child("drag" + (i + 1), game.transform).gameObject.AddComponent<GameP197_Drag_AL>();
+					planks[i].manager = game;
+					planks[i].childlabel = labels[i];
+					labels[i].transform.SetParent(planks[i].transform, false);
+					planks[i].sprite = planks[i].gameObject.AddComponent<UI2DSprite>();
+					planks[i].highlight = Child("highlight", planks[i].transform).gameObject;
+				}
+				game.drag1 = planks[0];
+				game.drag2 = planks[1];
+				game.drag3 = planks[2];
+				game.drag4 = planks[3];
+				for (int i = 0; i < 5; i++)
+				{
+					Transform plank = Child("showcorrectplank" + i, game.transform);
+					game.showcorrectplank.Add(plank.gameObject.AddComponent<UI2DSprite>());
+					game.showcorrectplanklabel.Add(Child("label", plank).gameObject.AddComponent<UILabel>());
+				}
+			})
+			&& AddScene(typeof(GameManager_P201_AL), component =>
+			{
+				// Three dials of their own.
+				GameManager_P201_AL game = (GameManager_P201_AL)component;
+				game.scrolltens = Child("scrolltens", game.transform).gameObject.AddComponent<recomposerscroll_AL>();
+				game.scrollones = Child("scrollones", game.transform).gameObject.AddComponent<recomposerscroll_AL>();
+				game.scrolltens.manager = game.scrollones.manager = game;
+			})
+			&& AddScene(typeof(GameManager_P203_AL), component =>
+			{
+				// Four planks of their own, each carrying its answer label; the correct-answer window's eight plank labels.
+				GameManager_P203_AL game = (GameManager_P203_AL)component;
+				UILabel[] labels = { game.ans1label, game.ans2label, game.ans3label, game.ans4label };
+				NewBridgeDrag_AL[] planks = new NewBridgeDrag_AL[4];
+				for (int i = 0; i < 4; i++)
+				{
+					planks[i] = Child("answerchoice" + (i + 1), game.transform).gameObject.AddComponent<NewBridgeDrag_AL>();
+					planks[i].manager = game;
+					planks[i].childlabel = labels[i];
+					labels[i].transform.SetParent(planks[i].transform, false);
+				}
+				game.answerchoice1 = planks[0];
+				game.answerchoice2 = planks[1];
+				game.answerchoice3 = planks[2];
+				game.answerchoice4 = planks[3];
+				for (int i = 0; i < 8; i++)
+					game.showcorrectplanklabel.Add(Child("showcorrectplanklabel" + i, game.transform).gameObject.AddComponent<UILabel>());
+			})
+			&& AddScene(typeof(GameManager_P209_AL), component =>
+			{
+				// Each fraction bar's cells (as many as its name's denominator, eight for the first card's), and four
+				// cards of their own on the rope, the first the right one.
+				GameManager_P209_AL game = (GameManager_P209_AL)component;
+				foreach (System.Reflection.FieldInfo field in typeof(GameManager_P209_AL).GetFields())
+					if (field.FieldType == typeof(List<UI2DSprite>))
+					{
+						List<UI2DSprite> cells = (List<UI2DSprite>)field.GetValue(game);
+						string digits = new string(field.Name.Where(char.IsDigit).ToArray());
+						for (int i = 0; i < (digits.Length > 0 ? int.Parse(digits) : 8); i++)
+							cells.Add(Child(field.Name + i, game.transform).gameObject.AddComponent<UI2DSprite>());
+					}
+				BalancingDrag_AL[] cards = new BalancingDrag_AL[4];
+				for (int i = 0; i < 4; i++)
+				{
+					cards[i] = Child("drag" + (i + 1), game.transform).gameObject.AddComponent<BalancingDrag_AL>();
+					cards[i].manager = game;
+					cards[i].answer = i + 1;
+					cards[i].defaultparent = game.gameObject;
+					cards[i].destinationparent = Child("rope" + (i + 1), game.transform).gameObject;
+					cards[i].tw = cards[i].gameObject.AddComponent<TweenPosition>();
+				}
+				game.drag1 = cards[0];
+				game.drag2 = cards[1];
+				game.drag3 = cards[2];
+				game.drag4 = cards[3];
+			})
+			&& AddScene(typeof(GameManager_P211_AL), component =>
+			{
+				// No tablet picked yet; the tablet the row is dealt from (its label and selection mark), the
+				// correct-answer window's row of twelve tiles, the animated figures and door.
+				GameManager_P211_AL game = (GameManager_P211_AL)component;
+				game.tabletToSwap1 = game.tabletToSwap2 = null;
+				game.tablet.AddComponent<UIWidget>();
+				game.tablet.AddComponent<TweenPosition>();
+				game.tablet.AddComponent<TweenAlpha>();
+				game.tablet.AddComponent<Animator>();
+				game.tablet.AddComponent<TreasureDoor_TabletSwapAnim_AL>();
+				game.tablet.AddComponent<UIButton>();
+				Child("label", game.tablet.transform).gameObject.AddComponent<UILabel>();
+				Child("selected", game.tablet.transform);
+				game.correctAnsDisplay.animStuff_Parent.gameObject.AddComponent<UIWidget>().width = 1100;
+				for (int i = 0; i < 12; i++)
+				{
+					Transform tile = Child("tile" + i, game.correctAnsDisplay.animStuff_Parent);
+					tile.gameObject.AddComponent<UIWidget>();
+					tile.gameObject.AddComponent<TweenScale>();
+					Child("label", tile).gameObject.AddComponent<UILabel>();
+				}
+				Child("animator", game.mainChar.transform).gameObject.AddComponent<TreasureDoor_CharAnimEvents_AL>().gameObject.AddComponent<Animator>();
+				Child("animator", game.monster.transform).gameObject.AddComponent<TreasureDoor_MonsterAnimEvents_AL>().gameObject.AddComponent<Animator>();
+				Child("animator", game.door.transform).gameObject.AddComponent<Animator>();
+			})
+			&& AddScene(typeof(GameManager_P223_AL), component =>
+			{
+				// Four answer tablets, the two rows of five equation tablets (each a label that fades), the
+				// animated figures and the correct-answer label.
+				GameManager_P223_AL game = (GameManager_P223_AL)component;
+				foreach (GameObject row in new[] { game.tablet_Parent, game.tablet_Parent1, game.tablet_Parent2 })
+					for (int i = 0; i < (row == game.tablet_Parent ? 4 : 5); i++)
+					{
+						Transform tablet = Child("tablet" + i, row.transform);
+						Transform label = Child("label", tablet);
+						label.gameObject.AddComponent<UILabel>();
+						label.gameObject.AddComponent<TweenAlpha>();
+						label.gameObject.AddComponent<TweenScale>();
+						if (row == game.tablet_Parent)
+						{
+							tablet.gameObject.AddComponent<UnderwaterDoor_Tablet_AL>();
+							tablet.gameObject.AddComponent<Animator>();
+							tablet.gameObject.AddComponent<BoxCollider2D>();
+						}
+					}
+				Child("animator", game.mainChar.transform).gameObject.AddComponent<UnderwaterDoor_CharAnimEvents_AL>().gameObject.AddComponent<Animator>();
+				Child("animator", game.monster.transform).gameObject.AddComponent<UnderwaterDoor_MonsterAnimEvents_AL>().gameObject.AddComponent<Animator>();
+				Child("animator", game.treasure.transform).gameObject.AddComponent<Animator>();
+				Child("animator", game.gate.transform).gameObject.AddComponent<Animator>();
+				Child("label", Child("answer", game.correctAnsDisplay.animStuff_Parent)).gameObject.AddComponent<UILabel>();
+			})
+			&& AddScene(typeof(GameManager_P226_AL), component =>
+			{
+				// Four answer tablets, the animated figures and gate, and the correct-answer label.
+				GameManager_P226_AL game = (GameManager_P226_AL)component;
+				for (int i = 0; i < 4; i++)
+				{
+					Transform tablet = Child("tablet" + i, game.tablet_Parent.transform);
+					tablet.gameObject.AddComponent<SpaceDoor_Tablet_AL>();
+					tablet.gameObject.AddComponent<Animator>();
+					Transform label = Child("label", tablet);
+					label.gameObject.AddComponent<UILabel>();
+					label.gameObject.AddComponent<TweenScale>();
+				}
+				Child("animator", game.mainChar.transform).gameObject.AddComponent<SpaceDoor_CharAnimEvents_AL>().gameObject.AddComponent<Animator>();
+				Child("animator", game.monster.transform).gameObject.AddComponent<SpaceDoor_MonsterAnimEvents_AL>().gameObject.AddComponent<Animator>();
+				Child("animator", game.gate.transform).gameObject.AddComponent<SpaceDoor_GateAnimEvent_AL>().gameObject.AddComponent<Animator>();
+				Child("label", Child("answer", game.correctAnsDisplay.animStuff_Parent)).gameObject.AddComponent<UILabel>();
+			})
+			&& AddScene(typeof(GameManager_P229_AL), component =>
+			{
+				// The fly button takes touches on its two colliders.
+				GameManager_P229_AL game = (GameManager_P229_AL)component;
+				game.flybutton.gameObject.AddComponent<BoxCollider2D>();
+				game.flybutton.gameObject.AddComponent<BoxCollider2D>();
+			})
+			&& AddScene(typeof(GameManager_P242_AL), component =>
+			{
+				// Five meal buttons on the arm (a face and a hidden side, each with its label) beside the hand
+				// hologram, one door, the spy inside a fading holder, the submit button's face and the correct-answer
+				// window's two labels.
+				GameManager_P242_AL game = (GameManager_P242_AL)component;
+				Transform arm = Child("arm", game.transform);
+				game.answer_Parent.SetParent(arm, false);
+				Transform hologram = Child("hologram", arm);
+				hologram.gameObject.AddComponent<TweenScale>();
+				Child("back", hologram);
+				Child("ui", hologram).gameObject.AddComponent<TweenAlpha>();
+				for (int i = 0; i < 5; i++)
+				{
+					Transform button = Child("meal" + i, game.answer_Parent);
+					button.gameObject.AddComponent<AnswerButton_P242_AL>().gameManager = game;
+					button.gameObject.AddComponent<Animator>();
+					Child("label", Child("face", button)).gameObject.AddComponent<UILabel>();
+					Child("label", Child("hidden", button)).gameObject.AddComponent<UILabel>();
+				}
+				Child("door", Child("door0", game.door_Parent)).gameObject.AddComponent<TweenScale>();
+				Transform spy = Child("spy", game.transform);
+				spy.gameObject.AddComponent<TweenAlpha>();
+				game.spyAnimator.transform.SetParent(spy, false);
+				Child("face", game.button_Submit);
+				Transform answer = Child("answer", game.correctAnsDisplay.animStuff_Parent);
+				Child("label1", answer).gameObject.AddComponent<UILabel>();
+				Child("label2", answer).gameObject.AddComponent<UILabel>();
+			})
+			&& AddScene(typeof(GameManager_P245_AL), component =>
+			{
+				// The answer node the arm deals (a tappable back, its label), the submission plate's and the correct
+				// answer window's labels, the control panel's part.
+				GameManager_P245_AL game = (GameManager_P245_AL)component;
+				game.answer_Node.AddComponent<UIWidget>();
+				Child("back", game.answer_Node.transform);
+				Transform label = Child("label", game.answer_Node.transform);
+				label.gameObject.AddComponent<Animator>();
+				label.gameObject.AddComponent<UILabel>();
+				game.answer_Node.AddComponent<AnswerNode_P245_AL>().gameManager = game;
+				Child("label", game.submission_Object.transform).gameObject.AddComponent<UILabel>();
+				Child("label", Child("answer", game.correctAnsDisplay.animStuff_Parent)).gameObject.AddComponent<UILabel>();
+				Child("part", game.controlPanel_Part1.transform);
+			})
+			&& AddScene(typeof(GameManager_P256_AL), component => ((GameManager_P256_AL)component).AmmoCount = 5)
+			&& AddScene(typeof(GameManager_P265_AL), component =>
+			{
+				// The pause menu waits shrunk away and the hint window hidden while the round plays.
+				GameManager_P265_AL game = (GameManager_P265_AL)component;
+				game.pausemenu.transform.localScale = Vector3.zero;
+				game.hintwindow.SetActive(false);
+			})
+			&& AddScene(typeof(GameManager_P273_AL), component =>
+			{
+				// The four warning glows, and the counters' tap flash.
+				GameManager_P273_AL game = (GameManager_P273_AL)component;
+				for (int i = 0; i < 4; i++)
+				{
+					GameObject glow = Child("explodeglow" + i, game.transform).gameObject;
+					glow.AddComponent<UI2DSprite>();
+					game.explodeglow.Add(glow.AddComponent<TweenAlpha>());
+				}
+				foreach (UILabel counter in new[] { game.q1countlabel, game.q2countlabel, game.q3countlabel, game.q4countlabel, game.q5countlabel })
+					counter.gameObject.AddComponent<TweenAlpha>();
+			})
+			&& AddScene(typeof(GameManager_P306_AL), component =>
+			{
+				// The quotient's four place-value slots: a wheel of multiples (its three labels, a fade, its drag
+				// sensitivity in world units), a lock, a hint (value, light, slide), a submit button, a hand and a
+				// label for each.
+				GameManager_P306_AL game = (GameManager_P306_AL)component;
+				for (int i = 0; i < 4; i++)
+				{
+					Transform slot = Child("slot" + i, game.transform);
+					AnswerWheel_P306_AL wheel = Child("wheel", slot).gameObject.AddComponent<AnswerWheel_P306_AL>();
+					wheel.gameObject.AddComponent<TweenPosition>();
+					wheel.gameObject.AddComponent<AudioSource>();
+					wheel.labelL = Child("left", wheel.transform).gameObject.AddComponent<UILabel>();
+					wheel.labelM = Child("middle", wheel.transform).gameObject.AddComponent<UILabel>();
+					wheel.labelR = Child("right", wheel.transform).gameObject.AddComponent<UILabel>();
+					wheel.tweenAlpha = wheel.gameObject.AddComponent<TweenAlpha>();
+					wheel.valueOffsetMax = 0.01f;
+					game.list_Slots.Add(wheel);
+					game.list_Locks.Add(Child("lock", slot).gameObject.AddComponent<TweenAlpha>());
+					Hint_P306_AL hint = Child("hint", slot).gameObject.AddComponent<Hint_P306_AL>();
+					hint.label = Child("label", hint.transform).gameObject.AddComponent<UILabel>();
+					hint.light = Child("light", hint.transform).gameObject.AddComponent<UI2DSprite>();
+					hint.tweenPos = hint.gameObject.AddComponent<TweenPosition>();
+					game.list_Hints.Add(hint);
+					Transform button = Child("button", slot);
+					button.gameObject.AddComponent<BoxCollider2D>();
+					button.gameObject.AddComponent<UI2DSprite>();
+					game.list_Buttons.Add(button);
+					game.list_Hands.Add(Child("hand", slot).gameObject);
+					game.list_Label.Add(Child("label", slot).gameObject.AddComponent<UILabel>());
+				}
+				Child("animator", game.mainChar).gameObject.AddComponent<Animator>();
+				Child("painting", game.painting_Parent);
+				// The wheels read swipes through the UI camera, an orthographic one as NGUI's is.
+				UICamera.mainCamera.orthographic = true;
+			})
+			&& AddScene(typeof(GameManager_P314_AL), component =>
+			{
+				// The cube the area is dug in (it slides), and the two drags of the rectangle's sides, each with its
+				// label and the fifteen grid lines it snaps to.
+				GameManager_P314_AL game = (GameManager_P314_AL)component;
+				game.cube.AddComponent<TweenPosition>();
+				game.cube.AddComponent<UI2DSprite>();
+				game.hordrag.gameObject.SetActive(false);
+				game.hordrag = Child("hordrag", game.transform).gameObject.AddComponent<MixedMineralDrag_AL>();
+				game.verdrag = Child("verdrag", game.transform).gameObject.AddComponent<MixedMineralDrag_AL>();
+				foreach (MixedMineralDrag_AL drag in new[] { game.hordrag, game.verdrag })
+				{
+					drag.manager = game;
+					drag.x = drag == game.hordrag;
+					drag.targetlabel = Child("label", drag.transform).gameObject.AddComponent<UILabel>();
+					for (int i = 0; i < 15; i++)
+						drag.lines4.Add(60 * i);
+					drag.limitmax = 900;
+				}
+			})
+			&& AddScene(typeof(GameManager_P324_AL), component =>
+			{
+				// The correct-answer window's row of six letter tiles.
+				GameManager_P324_AL game = (GameManager_P324_AL)component;
+				List<P324_TileDragDrop> tiles = Get<List<P324_TileDragDrop>>(game, "tileSlots");
+				for (int i = 0; i < 6; i++)
+				{
+					P324_TileDragDrop tile = Child("tileSlot" + i, game.transform).gameObject.AddComponent<P324_TileDragDrop>();
+					Put(tile, "charLabel", tile.gameObject.AddComponent<UILabel>());
+					tiles.Add(tile);
+				}
+			})
+			&& AddScene(typeof(P324_Ui), component => Get<UIGrid>(component, "grid").hideInactive = true)
+			&& AddScene(typeof(P325_Ui), component =>
+			{
+				// Six slots for the data set's values.
+				List<P325_DataSlot> slots = Get<List<P325_DataSlot>>(component, "dataSlots");
+				for (int i = 0; i < 6; i++)
+				{
+					P325_DataSlot slot = Child("dataSlot" + i, component.transform).gameObject.AddComponent<P325_DataSlot>();
+					slot.gameObject.AddComponent<TweenAlpha>();
+					Put(slot, "label", slot.gameObject.AddComponent<UILabel>());
+					slots.Add(slot);
+				}
+			});
+
+		static T Get<T>(Component owner, string name)
+		{
+			return (T)FindField(owner.GetType(), name).GetValue(owner);
+		}
+
+		static void Put(Component owner, string name, object value)
+		{
+			FindField(owner.GetType(), name).SetValue(owner, value);
+		}
+	}
+}

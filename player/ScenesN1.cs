@@ -1,0 +1,289 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Galrevia.Player
+{
+	/// <summary>
+	/// What the scenes of group N1's games hold beyond the generic wiring: the entries of the lists and arrays their
+	/// code indexes, objects of their own where several fields of one class would share one, and the values the
+	/// scene sets (positions, counts, rates).
+	/// </summary>
+	public static partial class SceneBuilder
+	{
+		static readonly bool ScenesN1 =
+			AddScene(typeof(GameManager_P273), component =>
+			{
+				// The twenty explosion sprites of a wrong answer.
+				GameManager_P273 game = (GameManager_P273)component;
+				for (int i = 0; i < 20; i++)
+					game.explosions.Add(Child("Explosion" + i, game.transform).gameObject);
+			})
+			&& AddScene(typeof(GameManager_P256), component =>
+			{
+				// Five shots a round; the score label starts at 0.
+				GameManager_P256 game = (GameManager_P256)component;
+				game.AmmoCount = 5;
+				game.myscore.text = "0";
+			})
+			&& AddScene(typeof(GameManager_P18_New), component =>
+			{
+				// A ruler, two creatures and two pieces of trash; the ruler's ends stand apart from the UFO that moves along it.
+				GameManager_P18_New game = (GameManager_P18_New)component;
+				foreach (string array in new[] { "rulerArray", "creatureArray", "trashArray" })
+					FindField(game.GetType(), array).SetValue(game, N1Objects(array, game.transform, 3));
+				P18_UFO ufo = (P18_UFO)FindField(game.GetType(), "ufo").GetValue(game);
+				foreach (string end in new[] { "startPoint", "endPoint" })
+					((Transform)FindField(ufo.GetType(), end).GetValue(ufo)).SetParent(game.transform, false);
+				((Transform)FindField(ufo.GetType(), "endPoint").GetValue(ufo)).localPosition = new Vector3(1000f, 0f, 0f);
+			})
+			&& AddScene(typeof(GameManager_P197), component =>
+			{
+				// Four number stones of their own, each carrying its answer label.
+				GameManager_P197 game = (GameManager_P197)component;
+				UILabel[] labels = { game.anslabel1, game.anslabel2, game.anslabel3, game.anslabel4 };
+				GameP197_Drag[] drags = new GameP197_Drag[4];
+				for (int i = 0; i < 4; i++)
+				{
+					drags[i] = Child("Drag" + (i + 1), game.transform).gameObject.AddComponent<GameP197_Drag>();
+					drags[i].manager = game;
+					drags[i].childlabel = labels[i];
+					drags[i].sprite = drags[i].gameObject.AddComponent<UI2DSprite>();
+					drags[i].highlight = Child("Highlight", drags[i].transform).gameObject;
+				}
+				game.drag1 = drags[0];
+				game.drag2 = drags[1];
+				game.drag3 = drags[2];
+				game.drag4 = drags[3];
+			})
+			&& AddScene(typeof(GameManager_DatalienMissionV2), component =>
+			{
+				// Two guards and their calm and laughing sprites.
+				GameManager_DatalienMissionV2 game = (GameManager_DatalienMissionV2)component;
+				N1FillArrays(game, 2);
+			})
+			&& AddScene(typeof(GameManager_DatalienMissionV3), component => N1FillArrays(component, 3))
+			&& AddScene(typeof(GameManager_Example), component =>
+			{
+				// The number line's end stands apart from its start.
+				((GameManager_Example)component).endPoint.transform.localPosition = new Vector3(800f, 0f, 0f);
+			})
+			&& AddScene(typeof(GameManager_FriendlyMuncher), component => N1FillArrays(component, 4))
+			&& AddScene(typeof(GameManager_JunkConverterV2), component => N1JunkMachine(component, 4))
+			&& AddScene(typeof(GameManager_JunkPlot), component => N1JunkMachine(component, 5))
+			&& AddScene(typeof(GameManager_JunkPlot2), component => N1JunkMachine(component, 5))
+			&& AddScene(typeof(GameManager_JunkPlot3), component => N1JunkMachine(component, 5))
+			&& AddScene(typeof(GameManager_JunkDifferenceV2), component => N1JunkMachine(component, 3))
+			&& AddScene(typeof(GameManager_JunkComparatorV2), component =>
+			{
+				// Three knobs (two lengths and their difference) and the two pieces of junk compared.
+				GameManager_JunkComparatorV2 game = (GameManager_JunkComparatorV2)component;
+				N1JunkMachine(game, 3);
+				Array.Resize(ref game.spriteMeasureJunk, 2);
+			})
+			&& AddScene(typeof(GameManager_JunkEstimatorV2), component =>
+			{
+				N1JunkMachine(component, 4);
+				((GameManager_JunkEstimatorV2)component).pixelPerUnitPerDifficulty = new[] { 20, 20, 20, 20, 20 };
+			})
+			&& AddScene(typeof(GameManager_DigitalTimeV2), component =>
+			{
+				// Three clocks to drag into the machine (animated, holding the submitted clock), which stands apart from
+				// them; the tray slides in.
+				GameManager_DigitalTimeV2 game = (GameManager_DigitalTimeV2)component;
+				N1FillArrays(game, 3);
+				game.tweenerTray = Child("Tray", game.transform).gameObject.AddComponent<TweenPosition>();
+				for (int i = 0; i < 3; i++)
+					game.listDragClock[i].transform.localPosition = new Vector3(-300f + 300f * i, -400f, 0f);
+				game.positionClockSubmit.localPosition = new Vector3(0f, 400f, 0f);
+				Transform machine = Child("Machine", game.transform);
+				machine.gameObject.AddComponent<Animator>();
+				game.objectClockSubmit.transform.SetParent(machine, false);
+			})
+			&& AddScene(typeof(GameManager_P218_2), component =>
+			{
+				// Nine food pieces (sprite and number label), each with its collider, particle and answer picture.
+				GameManager_P218_2 game = (GameManager_P218_2)component;
+				for (int i = 0; i < 9; i++)
+				{
+					Transform food = Child("Lingo" + i, game.transform);
+					food.gameObject.AddComponent<UI2DSprite>();
+					Child("Label", food).gameObject.AddComponent<UILabel>();
+					game.lingoanimator.Add(food.gameObject.AddComponent<Animator>());
+					game.lingocoll.Add(food.gameObject.AddComponent<BoxCollider2D>());
+					game.lingoparticle.Add(Child("Particle", food).gameObject.AddComponent<ParticleSystem>());
+					game.showcorrectlingo.Add(Child("ShowCorrectLingo" + i, game.transform).gameObject);
+				}
+			})
+			&& AddScene(typeof(FlashCardGameManager), component =>
+			{
+				// Each of the four gems shows a value as a number, a word or that many animated objects (1 to 10).
+				FlashCardGameManager game = (FlashCardGameManager)component;
+				foreach (GameObject option in game.optionObjectArray)
+				{
+					P22_OptionScript_343 script = option.GetComponent<P22_OptionScript_343>();
+					for (int value = 1; value <= 10; value++)
+					{
+						Transform objects = Child("Objects" + value, option.transform);
+						for (int i = 0; i < value; i++)
+							Child("Object" + i, objects).gameObject.AddComponent<Animator>();
+						script.optionObjectValueList.Add(objects.gameObject);
+					}
+				}
+			})
+			&& AddScene(typeof(GameManager_Example2), component =>
+			{
+				// Six stops on the path, the three gears to drop in the slot (more, equal, less) and the entries of
+				// the scene's other arrays.
+				GameManager_Example2 game = (GameManager_Example2)component;
+				N1FillArrays(game, 6);
+				Array.Resize(ref game.btnP07Arr, 3);
+				Array.Resize(ref game.lblSymbols, 3);
+				game.btnP07Arr[0].name = "btnMore";
+				game.btnP07Arr[1].name = "btnEqual";
+				game.btnP07Arr[2].name = "btnLess";
+			})
+			&& AddScene(typeof(GameManager_DatabarFactoryV2), component => N1FactoryFloor(component))
+			&& AddScene(typeof(GameManager_DatalienFactoryV2), component => N1FactoryFloor(component))
+			&& AddScene(typeof(GameManager_DatalienSpyV3), component =>
+			{
+				// Three buildings of heights 0 to 2 with their highlights, shapes and guards.
+				GameManager_DatalienSpyV3 game = (GameManager_DatalienSpyV3)component;
+				N1FillArrays(game, 3);
+				for (int i = 0; i < 3; i++)
+					game.listObjectHeights[i].objectHeight = i;
+			})
+			&& AddScene(typeof(GameManager_P110), component => N1Orbs(component, 6))
+			&& AddScene(typeof(GameManager_P121), component => N1Orbs(component, 6))
+			&& AddScene(typeof(Selector_P208), component =>
+			{
+				// The selector's line is a prefab, not one of the children its Awake clears.
+				Selector_P208 selector = (Selector_P208)component;
+				selector.line.transform.SetParent(null, false);
+				selector.line.AddComponent<UIWidget>();
+			})
+			&& AddScene(typeof(GameManager_P208), component =>
+			{
+				// One tutorial step whose first child forwards presses; the passenger's face and the question's label.
+				GameManager_P208 game = (GameManager_P208)component;
+				Transform step = Child("Step", game.tutorial_Objects.transform);
+				Child("Button", step).gameObject.AddComponent<UIEventTrigger>();
+				for (int i = 0; i < 2; i++)
+				{
+					Child("Face" + i, game.passenger.transform);
+					Child("Label" + i, game.question_Object.transform).gameObject.AddComponent<UILabel>();
+				}
+			})
+			&& AddScene(typeof(GameManager_ChooChooDelivery_Old), component =>
+			{
+				// The mathling's animated body; three cargo slots (number, highlight) and the group's last child.
+				GameManager_ChooChooDelivery_Old game = (GameManager_ChooChooDelivery_Old)component;
+				N1AnswerRows(game.correctAnsDisplay);
+				Child("Body", game.mathling.transform).gameObject.AddComponent<Animator>();
+				for (int i = 0; i < 4; i++)
+				{
+					Transform cargo = Child("Cargo" + i, game.cargoGroup.transform);
+					Child("Number", cargo).gameObject.AddComponent<UILabel>();
+					Child("Highlight", cargo).gameObject.AddComponent<UI2DSprite>();
+				}
+			})
+			&& AddScene(typeof(GameManager_P209_QuestionSolver), component => N1FillArrays(component, 8))
+			&& AddScene(typeof(GameManager_P10_Proto), component => N1AnswerRows(((GameManager_P10_Proto)component).correctAnsDisplay))
+			&& AddScene(typeof(ChooChooDelivery.Manager.GameManager_ChooChooDelivery), component =>
+				N1AnswerRows(((ChooChooDelivery.Manager.GameManager_ChooChooDelivery)component).correctAnsDisplay))
+			&& AddScene(typeof(GameManager_AirlineLuggage), component =>
+			{
+				// Four containers spread on the floor and the belt's empty one above them; seven labels.
+				GameManager_AirlineLuggage game = (GameManager_AirlineLuggage)component;
+				N1FillArrays(game, 7);
+				game.objectContainer = new UITweener[5];
+				for (int i = 0; i < 5; i++)
+				{
+					TweenPosition container = Child("Container" + i, game.transform).gameObject.AddComponent<TweenPosition>();
+					container.from = container.to = i < 4 ? new Vector3(-300f + 200f * i, -400f, 0f) : new Vector3(0f, 400f, 0f);
+					game.objectContainer[i] = container;
+				}
+				foreach (GameObject sign in game.objectSign)
+				{
+					sign.AddComponent<TweenPosition>();
+					sign.AddComponent<TweenRotation>();
+				}
+				foreach (GameObject icon in game.listMachineResultIcon)
+					icon.AddComponent<TweenScale>();
+			});
+
+		/// <summary>
+		/// The junk machines: their arrays' entries, the tweens of the failure smoke, and knobs that turn a notch per
+		/// 10 pixels dragged.
+		/// </summary>
+		static void N1JunkMachine(Component game, int count)
+		{
+			N1FillArrays(game, count);
+			foreach (UI2DSprite smoke in (UI2DSprite[])FindField(game.GetType(), "spriteFailSmoke").GetValue(game))
+			{
+				smoke.gameObject.AddComponent<TweenAlpha>();
+				smoke.gameObject.AddComponent<TweenPosition>();
+			}
+			AnswerKnob_JunkRecycler[] knobs = (AnswerKnob_JunkRecycler[])FindField(game.GetType(), "listAnswerKnob")?.GetValue(game);
+			foreach (AnswerKnob_JunkRecycler knob in knobs ?? new AnswerKnob_JunkRecycler[0])
+				knob.dragRequirementToSwitch = 10f;
+		}
+
+		/// <summary>The factories: three kinds of part (each with its collider), their labels and gauges, the smoke's tweens.</summary>
+		static void N1FactoryFloor(Component game)
+		{
+			N1FillArrays(game, 3);
+			foreach (ObjectPart_DatalienFactory part in (ObjectPart_DatalienFactory[])FindField(game.GetType(), "objectPartsPrefab").GetValue(game))
+				part.gameObject.AddComponent<BoxCollider2D>();
+			foreach (UI2DSprite smoke in (UI2DSprite[])FindField(game.GetType(), "spriteFailSmoke").GetValue(game))
+			{
+				smoke.gameObject.AddComponent<TweenAlpha>();
+				smoke.gameObject.AddComponent<TweenPosition>();
+			}
+		}
+
+		/// <summary>The correct-answer display's animation holder: the solution and answer labels (or cell and label rows).</summary>
+		static void N1AnswerRows(CorrectAnswerDisplay display)
+		{
+			for (int i = 0; i < 2; i++)
+				Child("Row" + i, display.animStuff_Parent).gameObject.AddComponent<UILabel>();
+		}
+
+		/// <summary>The orb games: their orb lists and the answer's number, colour and code slots.</summary>
+		static void N1Orbs(Component game, int count)
+		{
+			N1FillArrays(game, count);
+			foreach (string slots in new[] { "answerstring", "answercolor", "orbcolorcode" })
+				for (int i = 0; i < count; i++)
+					((List<string>)FindField(game.GetType(), slots).GetValue(game)).Add(string.Empty);
+		}
+
+		/// <summary>Gives each empty public array (or list) of objects or positions the count of entries the scene holds.</summary>
+		static void N1FillArrays(Component owner, int count)
+		{
+			foreach (System.Reflection.FieldInfo field in owner.GetType().GetFields())
+			{
+				if (field.GetValue(owner) is System.Collections.IList list && !(list is Array) && list.Count == 0
+					&& typeof(UnityEngine.Object).IsAssignableFrom(field.FieldType.GetGenericArguments()[0]))
+					for (int i = 0; i < count; i++)
+						list.Add(Fill(owner, field, field.FieldType.GetGenericArguments()[0], field.Name + i, 1, new List<Component> { owner }));
+				Type element = field.FieldType.GetElementType();
+				if (element == null || !(field.GetValue(owner) is Array array) || array.Length > 0 || field.FieldType.GetArrayRank() != 1)
+					continue;
+				array = Array.CreateInstance(element, count);
+				for (int i = 0; i < count; i++)
+					if (typeof(UnityEngine.Object).IsAssignableFrom(element))
+						array.SetValue(Fill(owner, field, element, field.Name + i, 1, new List<Component> { owner }), i);
+				field.SetValue(owner, array);
+			}
+		}
+
+		static GameObject[] N1Objects(string name, Transform parent, int count)
+		{
+			GameObject[] objects = new GameObject[count];
+			for (int i = 0; i < count; i++)
+				objects[i] = Child(name + i, parent).gameObject;
+			return objects;
+		}
+	}
+}
