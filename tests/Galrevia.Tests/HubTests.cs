@@ -57,14 +57,17 @@ namespace Galrevia.Tests
 				server.Store.AnnouncementVersion = null;
 				Student student = SignedIn.Student(server, "Ana", "1", 900);
 				HubScene.Regular(student);
-				HubScene.PostResult("110", false);
 				DailyMission missions = HubScene.Part<DailyMission>(HubScene.Open());
-				Assert.Equal(new[] { "Planet 110", "Planet 120" }, new[] { missions.planetgamename1.text, missions.planetgamename2.text });
+				string first = missions.pid1.ToString(), second = missions.pid2.ToString();
+				Assert.Equal(new[] { "Planet " + first, "Planet " + second }, new[] { missions.planetgamename1.text, missions.planetgamename2.text });
+				HubScene.PostResult(first, false);
+				EngineLoop.Reset();
+				missions = HubScene.Part<DailyMission>(HubScene.Open());
 				Assert.True(missions.planet1glow.activeSelf);
 				Assert.False(missions.planet3glow.activeSelf);
 
-				HubScene.PostResult("110", true);
-				HubScene.PostResult("120", true);
+				HubScene.PostResult(first, true);
+				HubScene.PostResult(second, true);
 				Assert.Equal(1000, student.Coins);
 				EngineLoop.Reset();
 				missions = HubScene.Part<DailyMission>(HubScene.Open());

@@ -23,6 +23,8 @@ namespace Galrevia.Tests.Support
 			PlayerPrefs.SetString("LastLoginFirstName", student.FirstName);
 			PlayerPrefs.SetString("HasSeenIntro", "True");
 			UserProfileManager.SetCurrentPlayerLoginMode(UserProfileManager.PlayerLoginMode.NORMAL_MODE);
+			// The student login selects no parent's profile: the profile token is the game code.
+			B2C_SeparatedAppsManager.SetCurrentSelectedProfile(null);
 			// No failed calls of earlier runs are waiting on this device to be reported again.
 			WWWProcessorManager.ClearErrorTrackingPendingData();
 			return student;
