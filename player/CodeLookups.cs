@@ -247,6 +247,14 @@ namespace Galrevia.Player
 			typeof(GameManager_KPlanet1), typeof(GameManager_NewGame), typeof(GameManager_Seperator), typeof(GameManager_StandardAlgorithm),
 			typeof(GameManager_TellingTime), typeof(GameMangerP197), typeof(MultiSelector_GameManager),
 		}.All(game => AddScene(game, Furnish))
+			&& AddScene(typeof(GameManager_KPlanet1), map =>
+			{
+				Furnish(map);
+				// The walk's path, drawn in the scene with the iTween editor: a start and an end point at least.
+				GameManager_KPlanet1 kPlanet = (GameManager_KPlanet1)map;
+				if (kPlanet.path.Length < 2)
+					kPlanet.path = new[] { Child("PathStart", map.transform), Child("PathEnd", map.transform) };
+			})
 			&& AddScene(typeof(GameManagerP10_Bridge), bridge =>
 			{
 				Furnish(bridge);
@@ -303,6 +311,7 @@ namespace Galrevia.Player
 							list.Add(MakeValue(CodeLookups.ElementOf(lookup.Field.FieldType), lookup.Field.Name + list.Count, owner.transform, MaxDepth - 1, new List<Component>()));
 				}
 			FillSlots(owner);
+			Kinds(owner);
 			foreach (CodeLookups.Lookup lookup in CodeLookups.Of(owner.GetType()))
 			{
 				if (lookup.Self)
@@ -343,6 +352,17 @@ namespace Galrevia.Player
 				built.Add(added);
 				Wire(added, depth + 1, built);
 			}
+		}
+
+		/// <summary>A serialized field asking for an engine or NGUI part by its base (UITweener) holds one of its kinds.</summary>
+		static void Kinds(Component owner)
+		{
+			for (Type type = owner.GetType(); type != null && type != typeof(MonoBehaviour); type = type.BaseType)
+				foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if (IsSerialized(field) && field.FieldType.IsAbstract && typeof(Component).IsAssignableFrom(field.FieldType)
+						&& field.FieldType.Assembly != typeof(GameSetup).Assembly && IsNull(field.GetValue(owner))
+						&& Array.Find(field.FieldType.Assembly.GetTypes().OrderBy(t => t.Name).ToArray(), t => field.FieldType.IsAssignableFrom(t) && !t.IsAbstract) is Type kind)
+						field.SetValue(owner, Child(field.Name, owner.transform).gameObject.AddComponent(kind));
 		}
 
 		/// <summary>Each empty slot of a serialized array of objects (sized by its declaration) gets an object.</summary>

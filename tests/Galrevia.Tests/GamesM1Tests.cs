@@ -655,5 +655,32 @@ namespace Galrevia.Tests
 				M1Games.ResultPageShows("22528", "90%");
 			}
 		}
+	
+		[Fact]
+		public void KindergartenMapWalksToAnOpenStageAndRefusesALockedOne()
+		{
+			Scene.Fresh();
+			PlayerPrefs.SetString("isIntroPlanet1Played", "played");
+			GameManager_KPlanet1 map = M1Games.Open<GameManager_KPlanet1>(false);
+			map.speedWalk = 1f;
+			map.stagesPercentage = new[] { 0f, 0.5f, 0.8f };
+			M1Games.Size(map, 3, "stages");
+			for (int stage = 0; stage < 3; stage++)
+			{
+				map.stages[stage].name = stage.ToString();
+				PlanetStageScript detail = map.stages[stage].GetComponent<PlanetStageScript>();
+				detail.stage_id = stage.ToString();
+				detail.stage_isAvailableToPlay = stage < 2;
+			}
+			map.walkToPercentage(map.stages[1]);
+			EngineLoop.Run(1.5f);
+			Assert.Equal(0.5f, PlayerPrefs.GetFloat("_LastPos"));
+			Assert.Equal(map.stages[1].transform, map.PanelStageDetail.transform.parent);
+			map.walkToPercentage(map.stages[2]);
+			EngineLoop.Run(1.5f);
+			Assert.Equal(0.5f, PlayerPrefs.GetFloat("_LastPos"));
+			Assert.Equal(map.stages[1].transform, map.PanelStageDetail.transform.parent);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
 	}
 }
