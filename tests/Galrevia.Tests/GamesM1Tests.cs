@@ -682,5 +682,46 @@ namespace Galrevia.Tests
 			Assert.Equal(map.stages[1].transform, map.PanelStageDetail.transform.parent);
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
+	
+		[Fact]
+		public void JunkDifferenceTakesTheDifferenceDialledOnTheAnswerKnob()
+		{
+			string questions = "[" + string.Join(",", Enumerable.Range(1, 5).Select(id => "{\"id\":" + id + ",\"question\":\"What is the difference?\",\"question_object_1\":\"7\",\"question_object_2\":\"4\",\"answer\":\"3\"}")) + "]";
+			using (LocalServer server = M1Games.Serve("228", questions))
+			{
+				GameManager2_JunkRecycler game = M1Games.Open<GameManager2_JunkRecycler>(false);
+				M1Games.Size(game, 4, "listSpriteJunk", "spriteResultCorrect");
+				M1Games.Size(game, 3, "listAnswerKnob");
+				game.pixelPerUnitPerDifficulty = new[] { 10, 20, 30, 40, 50 };
+				foreach (AnswerKnob_JunkRecycler knob in game.listAnswerKnob)
+					knob.dragRequirementToSwitch = 100f;
+				M1Games.Loaded(game.panelLoading);
+				M1Games.Hidden(game.objectTutorialStep.Concat(game.panelFeedback));
+				void Dial(int difference)
+				{
+					Assert.True(EngineLoop.RunUntil(() => game.labelCurrentAnswer.text == "0 in", 10f));
+					for (int turn = 0; turn < difference; turn++)
+					{
+						game.listAnswerKnob[2].draggableBox.transform.localPosition = new Vector3(101f, 0f, 0f);
+						EngineLoop.RunFrames(2);
+					}
+					Assert.StartsWith(difference + " ", game.labelCurrentAnswer.text);
+					game.TapSubmit();
+				}
+				game.TutorialNo();
+				Dial(3);
+				Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[0].activeSelf, 10f));
+				Dial(2);
+				Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[1].activeSelf, 10f));
+				for (int round = 3; round <= 5; round++)
+				{
+					Dial(3);
+					Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[0].activeSelf, 10f));
+				}
+				string result = M1Games.PostedResult(server, "228", 10f);
+				Assert.Contains("\"correct\":\"0\"", result);
+				M1Games.ResultPageShows("24942", "80%");
+			}
+		}
 	}
 }
