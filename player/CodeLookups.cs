@@ -73,11 +73,6 @@ namespace Galrevia.Player
 
 		static void Scan(MethodBase method, List<Lookup> found)
 		{
-			byte[] il;
-			try { il = method.GetMethodBody()?.GetILAsByteArray(); }
-			catch (Exception) { return; }
-			if (il == null)
-				return;
 			Module module = method.Module;
 			Lookup source = null;   // what the last instructions put on the stack, if it is an object of the scene
 			int? number = null;     // the constant pushed after it
@@ -86,17 +81,14 @@ namespace Galrevia.Player
 			Dictionary<int, Lookup> arrays = new Dictionary<int, Lookup>();
 			int sinceArray = 0;
 			int? constant = null;   // the value the last instruction pushed, if it was a constant
-			for (int i = 0; i < il.Length; )
+			foreach (Instruction instruction in Read(method))
 			{
-				short value = il[i] == 0xFE && i + 1 < il.Length ? (short)(0xFE00 | il[i + 1]) : il[i];
-				if (!codes.TryGetValue(value, out OpCode code))
-					return;
-				i += code.Size;
-				int token = code.OperandType == OperandType.InlineNone ? 0 : BitConverter.ToInt32(il, Math.Min(i, il.Length - 4));
+				OpCode code = instruction.Code;
+				int token = instruction.Token;
 				Lookup next = null;
 				int? pushed = null;
-				int local = Local(code, il, i);
-				MethodInfo called = code == OpCodes.Call || code == OpCodes.Callvirt ? Resolve(() => module.ResolveMethod(token)) as MethodInfo : null;
+				int local = code == OpCodes.Ldloca || code == OpCodes.Ldloca_S ? -1 : instruction.Local;
+				MethodInfo called = code == OpCodes.Call || code == OpCodes.Callvirt ? instruction.Member as MethodInfo : null;
 				if ((code == OpCodes.Ldelem_Ref || called?.Name == "get_Item") && array != null && sinceArray <= 4)
 				{
 					next = new Lookup { Field = array.Field, Elements = true };
@@ -117,16 +109,16 @@ namespace Galrevia.Player
 						sinceArray = 0;
 					}
 				}
-				else if (code.Name.StartsWith("ldc.i4") && source != null)
+				else if (instruction.Constant != null && source != null)
 				{
-					pushed = code == OpCodes.Ldc_I4_S ? (sbyte)il[i] : code == OpCodes.Ldc_I4 ? token : code == OpCodes.Ldc_I4_M1 ? -1 : code.Name[7] - '0';
+					pushed = instruction.Constant;
 					next = source;
 				}
 				else if (code == OpCodes.Ldarg_0 && !method.IsStatic && !method.DeclaringType.IsNested)
 					next = new Lookup { Self = true };
 				else if (code == OpCodes.Ldfld || code == OpCodes.Ldsfld)
 				{
-					FieldInfo field = Resolve(() => module.ResolveField(token));
+					FieldInfo field = instruction.Member as FieldInfo;
 					if (field != null && field.Name == "<>4__this")
 						next = new Lookup { Self = true };
 					else if (field != null && (field.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(field.FieldType)))
@@ -147,8 +139,7 @@ namespace Galrevia.Player
 				source = next;
 				number = pushed;
 				sinceArray++;
-				constant = !code.Name.StartsWith("ldc.i4") ? null : code == OpCodes.Ldc_I4_S ? (sbyte)il[i] : code == OpCodes.Ldc_I4 ? token : code == OpCodes.Ldc_I4_M1 ? -1 : code.Name[7] - '0';
-				i += OperandSize(code, il, i);
+				constant = instruction.Constant;
 			}
 		}
 
@@ -197,16 +188,39 @@ namespace Galrevia.Player
 			return element != null && typeof(UnityEngine.Object).IsAssignableFrom(element) ? element : null;
 		}
 
-		/// <summary>The local variable a ldloc or stloc names, or -1.</summary>
-		static int Local(OpCode code, byte[] il, int at)
+		/// <summary>One instruction of a method's compiled code.</summary>
+		public struct Instruction
 		{
-			if (!code.Name.StartsWith("ldloc") && !code.Name.StartsWith("stloc") || code == OpCodes.Ldloca || code == OpCodes.Ldloca_S)
-				return -1;
-			if (code.OperandType == OperandType.ShortInlineVar)
-				return il[at];
-			if (code.OperandType == OperandType.InlineVar)
-				return BitConverter.ToUInt16(il, at);
-			return code.Name[6] - '0';
+			public OpCode Code;
+			public int Token;           // its four bytes of operand (a token, a constant), 0 where it has none
+			public int? Constant;       // the value an ldc.i4 pushes
+			public int Local;           // the local variable it loads, stores or takes the address of, or -1
+			public MemberInfo Member;   // the field or method it names, where that resolves
+		}
+
+		/// <summary>The instructions of a method's compiled code, up to the first of an unknown code.</summary>
+		public static IEnumerable<Instruction> Read(MethodBase method)
+		{
+			byte[] il = Resolve(() => method.GetMethodBody()?.GetILAsByteArray());
+			for (int i = 0; il != null && i < il.Length; )
+			{
+				short value = il[i] == 0xFE && i + 1 < il.Length ? (short)(0xFE00 | il[i + 1]) : il[i];
+				if (!codes.TryGetValue(value, out OpCode code))
+					yield break;
+				i += code.Size;
+				Instruction instruction = new Instruction { Code = code, Local = -1 };
+				if (code.OperandType != OperandType.InlineNone)
+					instruction.Token = BitConverter.ToInt32(il, Math.Min(i, il.Length - 4));
+				if (code.Name.StartsWith("ldc.i4"))
+					instruction.Constant = code == OpCodes.Ldc_I4_S ? (sbyte)il[i] : code == OpCodes.Ldc_I4 ? instruction.Token : code == OpCodes.Ldc_I4_M1 ? -1 : code.Name[7] - '0';
+				if (code.Name.StartsWith("ldloc") || code.Name.StartsWith("stloc"))
+					instruction.Local = code.OperandType == OperandType.ShortInlineVar ? il[i] : code.OperandType == OperandType.InlineVar ? BitConverter.ToUInt16(il, i) : code.Name[6] - '0';
+				int token = instruction.Token;
+				if (code.OperandType == OperandType.InlineField || code.OperandType == OperandType.InlineMethod)
+					instruction.Member = Resolve(() => method.Module.ResolveMember(token, method.DeclaringType.GetGenericArguments(), method.IsGenericMethod ? method.GetGenericArguments() : null));
+				yield return instruction;
+				i += OperandSize(code, il, i);
+			}
 		}
 
 		static T Resolve<T>(Func<T> resolve) where T : class
