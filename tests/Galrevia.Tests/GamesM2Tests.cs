@@ -508,15 +508,8 @@ namespace Galrevia.Tests
 				EngineLoop.Run(3f);
 				Assert.Equal("2", game.questionObject1.GetComponent<P44_QuestionSlotScript>().valueLabelObject.GetComponent<UILabel>().text);
 
-				for (int question = 0; question < 5; question++)
-				{
-					game.PutOptionInSlotAndCheckIsCorrect(game.optionObjectArray[question == 0 ? 0 : 1], game.slot1Object);
-					game.PutOptionInSlotAndCheckIsCorrect(game.optionObjectArray[question == 0 ? 1 : 0], game.slot2Object);
-					game.OnClickSubmitButton();
-					EngineLoop.Run(question == 0 ? 8f : 6f);
-					Assert.True((question == 0 ? game.pFeedbackObject : game.nFeedbackObject).activeSelf);
-					EngineLoop.Run(question == 0 ? 5f : 7f);
-				}
+				GamesM2.PutOptionsInSlots(game.PutOptionInSlotAndCheckIsCorrect, game.optionObjectArray, game.slot1Object, game.slot2Object, game.OnClickSubmitButton,
+					question => Assert.True((question == 0 ? game.pFeedbackObject : game.nFeedbackObject).activeSelf));
 				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
 				Assert.Contains("\"correct\":1", GamesM2.PostedResult(server, 231));
 				Assert.Equal("20%", GamesM2.ShownAccuracy());
@@ -534,15 +527,8 @@ namespace Galrevia.Tests
 				EngineLoop.Run(3f);
 				Assert.Equal("12 in", game.questionObject2.GetComponent<P44_QuestionSlotScript>().valueLabelObject.GetComponent<UILabel>().text);
 
-				for (int question = 0; question < 5; question++)
-				{
-					game.PutOptionInSlotAndCheckIsCorrect(game.optionObjectArray[question == 0 ? 0 : 1], game.slot1Object);
-					game.PutOptionInSlotAndCheckIsCorrect(game.optionObjectArray[question == 0 ? 1 : 0], game.slot2Object);
-					game.OnClickSubmitButton();
-					EngineLoop.Run(question == 0 ? 8f : 6f);
-					Assert.True((question == 0 ? game.pFeedbackObject : game.nFeedbackObject).activeSelf);
-					EngineLoop.Run(question == 0 ? 5f : 7f);
-				}
+				GamesM2.PutOptionsInSlots(game.PutOptionInSlotAndCheckIsCorrect, game.optionObjectArray, game.slot1Object, game.slot2Object, game.OnClickSubmitButton,
+					question => Assert.True((question == 0 ? game.pFeedbackObject : game.nFeedbackObject).activeSelf));
 				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
 				Assert.Contains("\"correct\":1", GamesM2.PostedResult(server, 237));
 				Assert.Equal("20%", GamesM2.ShownAccuracy());
@@ -582,25 +568,15 @@ namespace Galrevia.Tests
 		[Fact]
 		public void HexcavationJudgesTheEquationDrawnAcrossTheHexagonsAndEndsAfterItsQuestions()
 		{
-			string questions = string.Join(",", Enumerable.Range(0, 3).Select(i => "{\"id\":" + i + ",\"param_1\":\"1\",\"param_2\":\"+\",\"param_3\":\"2\",\"param_4\":\"=\",\"param_5\":\"3\",\"param_6\":\"\",\"param_7\":\"\",\"hexagon_path\":\"a\",\"difficulty\":1}"));
-			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(119, 1, questions)))
+			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(119, 1, GamesM2.HexcavationQuestions)))
 			{
 				P08_ScriptManager game = GamesM2.Open<P08_ScriptManager>(server);
 				game.OnClickNoTutorialButton();
 				EngineLoop.Run(2f);
 
-				foreach (int[] path in new[] { new[] { 1, 2, 3, 4, 7 }, new[] { 2, 1, 4, 3, 7 } })
-				{
-					Input.SetMouseButton(0, true);
-					foreach (int id in path)
-						game.hexagonPiecesArray[id - 1].GetComponent<P08_HexagonPieces>().PiecesTriggered();
-					EngineLoop.Step();
-					Assert.Equal(path[0] == 1 ? "1+2=3" : "+1=23", game.userEquationLabelObject.GetComponent<UILabel>().text);
-					Input.SetMouseButton(0, false);
-					EngineLoop.Run(1f);
-					Assert.Equal(path[0] == 1, game.PFeedbackObject.activeSelf);
-					EngineLoop.Run(4f);
-				}
+				GamesM2.DrawEquations(game.hexagonPiecesArray, null,
+					path => Assert.Equal(path[0] == 1 ? "1+2=3" : "+1=23", game.userEquationLabelObject.GetComponent<UILabel>().text),
+					path => Assert.Equal(path[0] == 1, game.PFeedbackObject.activeSelf));
 				Assert.Equal("1", game.questionCountLabelObject.GetComponent<UILabel>().text);
 				Assert.Contains("\"correct\":0", GamesM2.PostedResult(server, 119));
 				Assert.Equal("33%", GamesM2.ShownAccuracy());
@@ -610,28 +586,15 @@ namespace Galrevia.Tests
 		[Fact]
 		public void HexcavationTestBuildJudgesTheEquationItsPiecesRegisterAndEndsAfterItsQuestions()
 		{
-			string questions = string.Join(",", Enumerable.Range(0, 3).Select(i => "{\"id\":" + i + ",\"param_1\":\"1\",\"param_2\":\"+\",\"param_3\":\"2\",\"param_4\":\"=\",\"param_5\":\"3\",\"param_6\":\"\",\"param_7\":\"\",\"hexagon_path\":\"a\",\"difficulty\":1}"));
-			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(119, 1, questions)))
+			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(119, 1, GamesM2.HexcavationQuestions)))
 			{
 				P999_ScriptManager game = GamesM2.Open<P999_ScriptManager>(server);
 				game.OnClickNoTutorialButton();
 				EngineLoop.Run(2f);
 
-				foreach (int[] path in new[] { new[] { 1, 2, 3, 4, 7 }, new[] { 2, 1, 4, 3, 7 } })
-				{
-					Input.SetMouseButton(0, true);
-					foreach (int id in path)
-					{
-						game.hexagonPiecesArray[id - 1].GetComponent<P08_HexagonPieces>().PiecesTriggered();
-						game.RegisterNewPiece(game.hexagonPiecesArray[id - 1]);
-					}
-					EngineLoop.Step();
-					Assert.Equal(path[0] == 1 ? "1+2=3" : "+1=23", game.userEquationLabelObject.GetComponent<UILabel>().text);
-					Input.SetMouseButton(0, false);
-					EngineLoop.Run(1f);
-					Assert.Equal(path[0] == 1, game.PFeedbackObject.activeSelf);
-					EngineLoop.Run(4f);
-				}
+				GamesM2.DrawEquations(game.hexagonPiecesArray, game.RegisterNewPiece,
+					path => Assert.Equal(path[0] == 1 ? "1+2=3" : "+1=23", game.userEquationLabelObject.GetComponent<UILabel>().text),
+					path => Assert.Equal(path[0] == 1, game.PFeedbackObject.activeSelf));
 				Assert.Equal("1", game.questionCountLabelObject.GetComponent<UILabel>().text);
 				Assert.Contains("\"correct\":0", GamesM2.PostedResult(server, 119));
 				Assert.Equal("33%", GamesM2.ShownAccuracy());

@@ -112,7 +112,7 @@ namespace Galrevia.Tests
 		public void P197_MissingStepsOfTheNumberPatternDraggedIn()
 		{
 			string step = GamesN1.Question("id", "1", "question", "5", "question_option_1", "5", "question_option_2", "10", "question_option_3", "15", "question_option_4", "20", "question_option_5", "25");
-			using (GamesN1.Serve("197", "[" + string.Join(",", step, step, step, step, step) + "]"))
+			using (GamesN1.Serve("197", GamesN1.FiveOf(step)))
 			{
 				GameManager_P197 game = GamesN1.Start<GameManager_P197>(true);
 				GameP197_Drag[] drags = { game.drag1, game.drag2, game.drag3, game.drag4 };
@@ -138,11 +138,11 @@ namespace Galrevia.Tests
 		{
 			GameManager_DatalienMissionV2 game = GamesN1.Start<GameManager_DatalienMissionV2>();
 			EngineLoop.Run(1.5f);
-			GamesN1.Answer(game, true, () => { game.TapOnRight(); EngineLoop.RunFrames(2); game.TapButtonSubmit(); });
+			GamesN1.Answer(game, true, GamesN1.TapThenSubmit(1, game.TapOnRight, game.TapButtonSubmit));
 			Assert.Equal(1, GamesN1.CorrectCount(game));
-			GamesN1.Answer(game, false, () => { game.TapOnRight(); EngineLoop.RunFrames(2); game.TapOnRight(); EngineLoop.RunFrames(2); game.TapButtonSubmit(); });
+			GamesN1.Answer(game, false, GamesN1.TapThenSubmit(2, game.TapOnRight, game.TapButtonSubmit));
 			Assert.Equal(1, GamesN1.CorrectCount(game));
-			GamesN1.Finish(game, () => { EngineLoop.Run(1.5f); game.TapOnRight(); EngineLoop.RunFrames(2); game.TapOnRight(); EngineLoop.RunFrames(2); game.TapButtonSubmit(); });
+			GamesN1.Finish(game, () => { EngineLoop.Run(1.5f); GamesN1.TapThenSubmit(2, game.TapOnRight, game.TapButtonSubmit)(); });
 		}
 	
 		[Fact]
@@ -150,11 +150,11 @@ namespace Galrevia.Tests
 		{
 			GameManager_DatalienMissionV3 game = GamesN1.Start<GameManager_DatalienMissionV3>();
 			EngineLoop.Run(1.5f);
-			GamesN1.Answer(game, true, () => { game.TapOnRight(); EngineLoop.RunFrames(2); game.TapButtonSubmit(); });
+			GamesN1.Answer(game, true, GamesN1.TapThenSubmit(1, game.TapOnRight, game.TapButtonSubmit));
 			Assert.Equal(1, GamesN1.CorrectCount(game));
-			GamesN1.Answer(game, false, () => { game.TapOnRight(); EngineLoop.RunFrames(2); game.TapOnRight(); EngineLoop.RunFrames(2); game.TapButtonSubmit(); });
+			GamesN1.Answer(game, false, GamesN1.TapThenSubmit(2, game.TapOnRight, game.TapButtonSubmit));
 			Assert.Equal(1, GamesN1.CorrectCount(game));
-			GamesN1.Finish(game, () => { EngineLoop.Run(1.5f); game.TapOnRight(); EngineLoop.RunFrames(2); game.TapOnRight(); EngineLoop.RunFrames(2); game.TapButtonSubmit(); });
+			GamesN1.Finish(game, () => { EngineLoop.Run(1.5f); GamesN1.TapThenSubmit(2, game.TapOnRight, game.TapButtonSubmit)(); });
 		}
 
 		[Fact]
@@ -162,7 +162,7 @@ namespace Galrevia.Tests
 		{
 			string orbs = GamesN1.Question("id", "1", "question", "Pattern", "number_1", "2", "number_2", "4", "number_3", "6", "number_4", "0", "number_5", "0",
 				"color_1", "B", "color_2", "Y", "color_3", "G", "color_4", "0", "color_5", "0");
-			using (GamesN1.Serve("121", "[" + string.Join(",", orbs, orbs, orbs, orbs, orbs) + "]"))
+			using (GamesN1.Serve("121", GamesN1.FiveOf(orbs)))
 			{
 				GameManager_P121 game = GamesN1.Start<GameManager_P121>(true);
 				GamesN1.Answer(game, true, () => DropOrb(game, true));
@@ -191,7 +191,7 @@ namespace Galrevia.Tests
 		{
 			string orbs = GamesN1.Question("id", "1", "question", "Row", "number_1", "1", "number_2", "2", "number_3", "3", "number_4", "4", "number_5", "5", "number_6", "6",
 				"color_1", "B", "color_2", "Y", "color_3", "G", "color_4", "P", "color_5", "O", "color_6", "R");
-			using (GamesN1.Serve("110", "[" + string.Join(",", orbs, orbs, orbs, orbs, orbs) + "]"))
+			using (GamesN1.Serve("110", GamesN1.FiveOf(orbs)))
 			{
 				GameManager_P110 game = GamesN1.Start<GameManager_P110>(true);
 				GamesN1.Answer(game, true, () => DropOrbs(game, true));
@@ -226,7 +226,7 @@ namespace Galrevia.Tests
 		public void P10New_CellsCollectedToTheNumber()
 		{
 			string cells = GamesN1.Question("id", "1", "question", "1", "answer", "1", "option_type", "one", "option_generate", "10");
-			using (GamesN1.Serve("10", "[" + string.Join(",", cells, cells, cells, cells, cells) + "]"))
+			using (GamesN1.Serve("10", GamesN1.FiveOf(cells)))
 			{
 				GameManager_P10_New game = GamesN1.Start<GameManager_P10_New>(true);
 				GamesN1.Answer(game, true, () => { EngineLoop.Run(1f); game.CollectPoint(1); game.ClickToSubmit(); });
@@ -241,7 +241,7 @@ namespace Galrevia.Tests
 		public void P10Proto_CellsCollectedToTheNumber()
 		{
 			string cells = GamesN1.Question("id", "1", "question", "1", "answer", "1", "option_type", "one", "option_generate", "10");
-			using (GamesN1.Serve("10", "[" + string.Join(",", cells, cells, cells, cells, cells) + "]"))
+			using (GamesN1.Serve("10", GamesN1.FiveOf(cells)))
 			{
 				GameManager_P10_Proto game = GamesN1.Start<GameManager_P10_Proto>(true);
 				GamesN1.Answer(game, true, () => { EngineLoop.Run(1f); game.CollectPoint(1); game.ClickToSubmit(); });
@@ -336,7 +336,7 @@ namespace Galrevia.Tests
 		public void JunkConverterV2_LengthConvertedOnTheDigitKnobs()
 		{
 			string metres = GamesN1.Question("id", "1", "question", "300", "question_unit", "m", "answer_1", "3", "answer_1_unit", "m", "answer_2", "0", "answer_2_unit", "cm");
-			using (GamesN1.Serve("0", "[" + string.Join(",", metres, metres, metres, metres, metres) + "]"))
+			using (GamesN1.Serve("0", GamesN1.FiveOf(metres)))
 			{
 				GameManager_JunkConverterV2 game = GamesN1.Start<GameManager_JunkConverterV2>(true);
 				AnswerKnob_JunkRecycler ones = game.listAnswerKnob[3];
@@ -353,7 +353,7 @@ namespace Galrevia.Tests
 		{
 			string plot = GamesN1.Question("id", "1", "question", "Plot the junk", "plot_point", "1 - 3", "question_object", "1, 1 1/2",
 				"answer_option_1", "1", "answer_option_2", "0", "answer_option_3", "1", "answer_option_4", "0", "answer_option_5", "0");
-			using (GamesN1.Serve("0", "[" + string.Join(",", plot, plot, plot, plot, plot) + "]"))
+			using (GamesN1.Serve("0", GamesN1.FiveOf(plot)))
 			{
 				GameManager_JunkPlot3 game = GamesN1.Start<GameManager_JunkPlot3>(true);
 				GamesN1.Answer(game, true, () => { EngineLoop.Run(1f); game.TapButtonAnswerChange1Up(); game.TapButtonAnswerChange3Up(); game.TapButtonSubmit(); });
@@ -369,7 +369,7 @@ namespace Galrevia.Tests
 		{
 			string plot = GamesN1.Question("id", "1", "question", "Plot the junk", "plot_point", "1 - 5", "question_object", "2, 2, 4",
 				"answer_option_1", "0", "answer_option_2", "2", "answer_option_3", "0", "answer_option_4", "1", "answer_option_5", "0");
-			using (GamesN1.Serve("0", "[" + string.Join(",", plot, plot, plot, plot, plot) + "]"))
+			using (GamesN1.Serve("0", GamesN1.FiveOf(plot)))
 			{
 				GameManager_JunkPlot2 game = GamesN1.Start<GameManager_JunkPlot2>(true);
 				GamesN1.Answer(game, true, () =>
@@ -392,7 +392,7 @@ namespace Galrevia.Tests
 		{
 			string plot = GamesN1.Question("id", "1", "question", "Plot the junk", "plot_point", "1-5", "question_object", "3,3,5",
 				"answer_option_1", "0", "answer_option_2", "0", "answer_option_3", "2", "answer_option_4", "0", "answer_option_5", "1");
-			using (GamesN1.Serve("0", "[" + string.Join(",", plot, plot, plot, plot, plot) + "]"))
+			using (GamesN1.Serve("0", GamesN1.FiveOf(plot)))
 			{
 				GameManager_JunkPlot game = GamesN1.Start<GameManager_JunkPlot>(true);
 				GamesN1.Answer(game, true, () =>
@@ -414,7 +414,7 @@ namespace Galrevia.Tests
 		public void JunkEstimatorV2_JunkOfTheGivenLengthPicked()
 		{
 			string estimate = GamesN1.Question("id", "1", "question", "Which junk is 6 units long?", "answer", "6", "answer_option", "3");
-			using (GamesN1.Serve("0", "[" + string.Join(",", estimate, estimate, estimate, estimate, estimate) + "]"))
+			using (GamesN1.Serve("0", GamesN1.FiveOf(estimate)))
 			{
 				GameManager_JunkEstimatorV2 game = GamesN1.Start<GameManager_JunkEstimatorV2>(true);
 				System.Action[] objects = { game.TapObject1, game.TapObject2, game.TapObject3, game.TapObject4 };
@@ -431,7 +431,7 @@ namespace Galrevia.Tests
 		public void JunkDifferenceV2_TwoLengthsMeasuredOnTheDials()
 		{
 			string measure = GamesN1.Question("id", "1", "question", "Measure both", "question_unit", "cm", "answer_1", "3", "answer_1_unit", "cm", "answer_2", "2", "answer_2_unit", "cm");
-			using (GamesN1.Serve("0", "[" + string.Join(",", measure, measure, measure, measure, measure) + "]"))
+			using (GamesN1.Serve("0", GamesN1.FiveOf(measure)))
 			{
 				GameManager_JunkDifferenceV2 game = GamesN1.Start<GameManager_JunkDifferenceV2>(true);
 				System.Action<int, int> dial = (first, second) =>
@@ -463,7 +463,7 @@ namespace Galrevia.Tests
 		public void DigitalTimeV2_ClockShowingTheTimeDraggedIn()
 		{
 			string time = GamesN1.Question("id", "1", "question", "Find 3 o'clock", "option_hour", "3", "option_minute", "0", "answer", "3:00");
-			using (GamesN1.Serve("0", "[" + string.Join(",", time, time, time, time, time) + "]"))
+			using (GamesN1.Serve("0", GamesN1.FiveOf(time)))
 			{
 				GameManager_DigitalTimeV2 game = GamesN1.Start<GameManager_DigitalTimeV2>(true);
 				GamesN1.Answer(game, true, () => DragClock(game, true));
@@ -488,7 +488,7 @@ namespace Galrevia.Tests
 		public void P218_2_FoodEatenDownToTheDifference()
 		{
 			string subtract = GamesN1.Question("id", "1", "question", "30 - 10", "question_option_1", "30", "question_option_2", "10", "answer", "20");
-			using (GamesN1.Serve("218", "[" + string.Join(",", subtract, subtract, subtract, subtract, subtract) + "]"))
+			using (GamesN1.Serve("218", GamesN1.FiveOf(subtract)))
 			{
 				GameManager_P218_2 game = GamesN1.Start<GameManager_P218_2>(true);
 				System.Action<int> eat = pieces =>
@@ -538,14 +538,14 @@ namespace Galrevia.Tests
 		public void DatabarFactoryV2_PartsCaughtThenTheirCountPicked()
 		{
 			string parts = GamesN1.Question("id", "1", "question", "How many blue parts?", "question_param_1", "2", "question_param_2", "1", "question_param_3", "0", "answer", "2");
-			using (GamesN1.Serve("0", "[" + string.Join(",", parts, parts, parts, parts, parts) + "]"))
+			using (GamesN1.Serve("0", GamesN1.FiveOf(parts)))
 			{
 				GameManager_DatabarFactoryV2 game = GamesN1.Start<GameManager_DatabarFactoryV2>(true);
-				GamesN1.Answer(game, true, () => CatchAndPick(game, game.draggableBin.transform, game.labelCurrentAnswer, game.TapButtonSubmit, true));
+				GamesN1.Answer(game, true, () => GamesN1.CatchAndPick(game, game.draggableBin.transform, game.labelCurrentAnswer, game.TapButtonSubmit, true));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Answer(game, false, () => CatchAndPick(game, game.draggableBin.transform, game.labelCurrentAnswer, game.TapButtonSubmit, false));
+				GamesN1.Answer(game, false, () => GamesN1.CatchAndPick(game, game.draggableBin.transform, game.labelCurrentAnswer, game.TapButtonSubmit, false));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => CatchAndPick(game, game.draggableBin.transform, game.labelCurrentAnswer, game.TapButtonSubmit, false));
+				GamesN1.Finish(game, () => GamesN1.CatchAndPick(game, game.draggableBin.transform, game.labelCurrentAnswer, game.TapButtonSubmit, false));
 			}
 		}
 
@@ -553,40 +553,22 @@ namespace Galrevia.Tests
 		public void DatalienFactoryV2_PartsCaughtThenTheirCountPicked()
 		{
 			string parts = GamesN1.Question("id", "1", "question", "How many parts?", "question_param_1", "1", "question_param_2", "1", "question_param_3", "0", "answer", "2");
-			using (GamesN1.Serve("0", "[" + string.Join(",", parts, parts, parts, parts, parts) + "]"))
+			using (GamesN1.Serve("0", GamesN1.FiveOf(parts)))
 			{
 				GameManager_DatalienFactoryV2 game = GamesN1.Start<GameManager_DatalienFactoryV2>(true);
-				GamesN1.Answer(game, true, () => CatchAndPick(game, game.draggableBin.transform, game.labelCurrentAnswer, game.TapButtonSubmit, true));
+				GamesN1.Answer(game, true, () => GamesN1.CatchAndPick(game, game.draggableBin.transform, game.labelCurrentAnswer, game.TapButtonSubmit, true));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Answer(game, false, () => CatchAndPick(game, game.draggableBin.transform, game.labelCurrentAnswer, game.TapButtonSubmit, false));
+				GamesN1.Answer(game, false, () => GamesN1.CatchAndPick(game, game.draggableBin.transform, game.labelCurrentAnswer, game.TapButtonSubmit, false));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => CatchAndPick(game, game.draggableBin.transform, game.labelCurrentAnswer, game.TapButtonSubmit, false));
+				GamesN1.Finish(game, () => GamesN1.CatchAndPick(game, game.draggableBin.transform, game.labelCurrentAnswer, game.TapButtonSubmit, false));
 			}
-		}
-
-		/// <summary>
-		/// Drags the bin under each falling part until the parts are all caught, then pulls the lever when the rotating
-		/// answer shows 2 (or another number).
-		/// </summary>
-		static void CatchAndPick(Component game, Transform bin, UILabel answer, System.Action lever, bool right)
-		{
-			EngineLoop.Run(1f);
-			for (int frame = 0; frame < 3000 && answer.text == string.Empty; frame++)
-			{
-				ObjectPart_DatalienFactory part = System.Array.Find(Object.FindObjectsOfType<ObjectPart_DatalienFactory>(), p => p.transform.parent != bin && !p.stopMoving && p.gameObject.activeInHierarchy);
-				if (part != null)
-					bin.localPosition = bin.parent.InverseTransformPoint(part.transform.position);
-				EngineLoop.RunFrames(1);
-			}
-			EngineLoop.RunUntil(() => (answer.text == "2") == right && answer.text != string.Empty, 20f);
-			lever();
 		}
 
 		[Fact]
 		public void DatalienSpyV3_TallestBuildingTapped()
 		{
 			string spy = GamesN1.Question("id", "1", "question", "Spy", "question_1", "Which is the tallest?", "question_2", "Go", "question_shapes", "0", "answer_option_1", "3", "answer_option_2", "0");
-			using (GamesN1.Serve("0", "[" + string.Join(",", spy, spy, spy, spy, spy) + "]"))
+			using (GamesN1.Serve("0", GamesN1.FiveOf(spy)))
 			{
 				GameManager_DatalienSpyV3 game = GamesN1.Start<GameManager_DatalienSpyV3>(true);
 				System.Action[] taps = { game.TapOnHeight1, game.TapOnHeight2, game.TapOnHeight3 };
@@ -614,7 +596,7 @@ namespace Galrevia.Tests
 		public void JunkComparatorV2_DifferenceOfTwoLengthsDialled()
 		{
 			string compare = GamesN1.Question("id", "1", "question", "How much longer?", "question_object_1", "5", "question_object_2", "2", "answer", "3");
-			using (GamesN1.Serve("0", "[" + string.Join(",", compare, compare, compare, compare, compare) + "]"))
+			using (GamesN1.Serve("0", GamesN1.FiveOf(compare)))
 			{
 				GameManager_JunkComparatorV2 game = GamesN1.Start<GameManager_JunkComparatorV2>(true);
 				System.Action<int> dial = value =>

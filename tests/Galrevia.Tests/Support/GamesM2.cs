@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using UnityEngine;
 
 namespace Galrevia.Tests.Support
@@ -33,6 +35,49 @@ namespace Galrevia.Tests.Support
 			ResultPageScript_Normal page = GameScene.RunUntilResultPage();
 			EngineLoop.Run(2f);
 			return EngineLoop.ExceptionCount == 0 ? page.lblAccuracy.text : null;
+		}
+
+		/// <summary>Three Hexcavation questions, each the equation 1+2=3.</summary>
+		public static readonly string HexcavationQuestions = string.Join(",", Enumerable.Range(0, 3).Select(i => "{\"id\":" + i + ",\"param_1\":\"1\",\"param_2\":\"+\",\"param_3\":\"2\",\"param_4\":\"=\",\"param_5\":\"3\",\"param_6\":\"\",\"param_7\":\"\",\"hexagon_path\":\"a\",\"difficulty\":1}"));
+
+		/// <summary>
+		/// Draws two equations across the hexagons with the button held, pieces 1, 2, 3, 4, 7 then 2, 1, 4, 3, 7 (each
+		/// piece also handed to register where given); drawn runs before the button is let go, judged once it is.
+		/// </summary>
+		public static void DrawEquations(GameObject[] pieces, Action<GameObject> register, Action<int[]> drawn, Action<int[]> judged)
+		{
+			foreach (int[] path in new[] { new[] { 1, 2, 3, 4, 7 }, new[] { 2, 1, 4, 3, 7 } })
+			{
+				Input.SetMouseButton(0, true);
+				foreach (int id in path)
+				{
+					pieces[id - 1].GetComponent<P08_HexagonPieces>().PiecesTriggered();
+					register?.Invoke(pieces[id - 1]);
+				}
+				EngineLoop.Step();
+				drawn(path);
+				Input.SetMouseButton(0, false);
+				EngineLoop.Run(1f);
+				judged(path);
+				EngineLoop.Run(4f);
+			}
+		}
+
+		/// <summary>
+		/// Five Toy Factory questions: the first two options put in the two slots (the right way round the first time,
+		/// swapped after) and submitted; shown runs once the question's feedback is up.
+		/// </summary>
+		public static void PutOptionsInSlots(Action<GameObject, GameObject> put, GameObject[] options, GameObject slot1, GameObject slot2, Action submit, Action<int> shown)
+		{
+			for (int question = 0; question < 5; question++)
+			{
+				put(options[question == 0 ? 0 : 1], slot1);
+				put(options[question == 0 ? 1 : 0], slot2);
+				submit();
+				EngineLoop.Run(question == 0 ? 8f : 6f);
+				shown(question);
+				EngineLoop.Run(question == 0 ? 5f : 7f);
+			}
 		}
 
 		public static T Open<T>(LocalServer server) where T : Component

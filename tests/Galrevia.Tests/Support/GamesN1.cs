@@ -39,6 +39,44 @@ namespace Galrevia.Tests.Support
 			return "{" + string.Join(",", fields) + "}";
 		}
 
+		/// <summary>Serves a question five times over (JSON array).</summary>
+		public static string FiveOf(string question)
+		{
+			return "[" + string.Join(",", question, question, question, question, question) + "]";
+		}
+
+		/// <summary>Taps an arrow the given times (two frames apart), then submits.</summary>
+		public static Action TapThenSubmit(int taps, Action tap, Action submit)
+		{
+			return () =>
+			{
+				for (int i = 0; i < taps; i++)
+				{
+					tap();
+					EngineLoop.RunFrames(2);
+				}
+				submit();
+			};
+		}
+
+		/// <summary>
+		/// Drags the bin under each falling part until the parts are all caught, then pulls the lever when the rotating
+		/// answer shows 2 (or another number).
+		/// </summary>
+		public static void CatchAndPick(Component game, Transform bin, UILabel answer, Action lever, bool right)
+		{
+			EngineLoop.Run(1f);
+			for (int frame = 0; frame < 3000 && answer.text == string.Empty; frame++)
+			{
+				ObjectPart_DatalienFactory part = Array.Find(UnityEngine.Object.FindObjectsOfType<ObjectPart_DatalienFactory>(), p => p.transform.parent != bin && !p.stopMoving && p.gameObject.activeInHierarchy);
+				if (part != null)
+					bin.localPosition = bin.parent.InverseTransformPoint(part.transform.position);
+				EngineLoop.RunFrames(1);
+			}
+			EngineLoop.RunUntil(() => (answer.text == "2") == right && answer.text != string.Empty, 20f);
+			lever();
+		}
+
 		/// <summary>
 		/// Opens the game's scene in normal mode (dummy questions, or the served reply), skips the tutorial and lets the
 		/// first question come (games made for adaptive learning play on without StartGame after a skip).
