@@ -24,11 +24,7 @@ namespace Galrevia.Tests
 			GameManager_P273 game = GamesN1.Start<GameManager_P273>();
 			for (int i = 0; i < 4; i++)
 				game.increasecount(game.q1countlabel, game.powerline1);
-			GamesN1.Answer(game, true, game.SubmitAnswer);
-			Assert.Equal(1, GamesN1.CorrectCount(game));
-			GamesN1.Answer(game, false, game.SubmitAnswer);
-			Assert.Equal(1, GamesN1.CorrectCount(game));
-			GamesN1.Finish(game, game.SubmitAnswer);
+			Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, game.SubmitAnswer, game.SubmitAnswer, game.SubmitAnswer));
 		}
 
 		[Fact]
@@ -138,11 +134,9 @@ namespace Galrevia.Tests
 		{
 			GameManager_DatalienMissionV2 game = GamesN1.Start<GameManager_DatalienMissionV2>();
 			EngineLoop.Run(1.5f);
-			GamesN1.Answer(game, true, GamesN1.TapThenSubmit(1, game.TapOnRight, game.TapButtonSubmit));
-			Assert.Equal(1, GamesN1.CorrectCount(game));
-			GamesN1.Answer(game, false, GamesN1.TapThenSubmit(2, game.TapOnRight, game.TapButtonSubmit));
-			Assert.Equal(1, GamesN1.CorrectCount(game));
-			GamesN1.Finish(game, () => { EngineLoop.Run(1.5f); GamesN1.TapThenSubmit(2, game.TapOnRight, game.TapButtonSubmit)(); });
+			Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, GamesN1.TapThenSubmit(1, game.TapOnRight, game.TapButtonSubmit),
+				GamesN1.TapThenSubmit(2, game.TapOnRight, game.TapButtonSubmit),
+				() => { EngineLoop.Run(1.5f); GamesN1.TapThenSubmit(2, game.TapOnRight, game.TapButtonSubmit)(); }));
 		}
 	
 		[Fact]
@@ -150,11 +144,9 @@ namespace Galrevia.Tests
 		{
 			GameManager_DatalienMissionV3 game = GamesN1.Start<GameManager_DatalienMissionV3>();
 			EngineLoop.Run(1.5f);
-			GamesN1.Answer(game, true, GamesN1.TapThenSubmit(1, game.TapOnRight, game.TapButtonSubmit));
-			Assert.Equal(1, GamesN1.CorrectCount(game));
-			GamesN1.Answer(game, false, GamesN1.TapThenSubmit(2, game.TapOnRight, game.TapButtonSubmit));
-			Assert.Equal(1, GamesN1.CorrectCount(game));
-			GamesN1.Finish(game, () => { EngineLoop.Run(1.5f); GamesN1.TapThenSubmit(2, game.TapOnRight, game.TapButtonSubmit)(); });
+			Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, GamesN1.TapThenSubmit(1, game.TapOnRight, game.TapButtonSubmit),
+				GamesN1.TapThenSubmit(2, game.TapOnRight, game.TapButtonSubmit),
+				() => { EngineLoop.Run(1.5f); GamesN1.TapThenSubmit(2, game.TapOnRight, game.TapButtonSubmit)(); }));
 		}
 
 		[Fact]
@@ -165,11 +157,9 @@ namespace Galrevia.Tests
 			using (GamesN1.Serve("121", GamesN1.FiveOf(orbs)))
 			{
 				GameManager_P121 game = GamesN1.Start<GameManager_P121>(true);
-				GamesN1.Answer(game, true, () => DropOrb(game, true));
-				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Answer(game, false, () => DropOrb(game, false));
-				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => DropOrb(game, false));
+				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => DropOrb(game, true),
+					() => DropOrb(game, false),
+					() => DropOrb(game, false)));
 			}
 		}
 
@@ -194,11 +184,9 @@ namespace Galrevia.Tests
 			using (GamesN1.Serve("110", GamesN1.FiveOf(orbs)))
 			{
 				GameManager_P110 game = GamesN1.Start<GameManager_P110>(true);
-				GamesN1.Answer(game, true, () => DropOrbs(game, true));
-				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Answer(game, false, () => DropOrbs(game, false));
-				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => DropOrbs(game, false));
+				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => DropOrbs(game, true),
+					() => DropOrbs(game, false),
+					() => DropOrbs(game, false)));
 			}
 		}
 
@@ -244,11 +232,9 @@ namespace Galrevia.Tests
 			using (GamesN1.Serve("10", GamesN1.FiveOf(cells)))
 			{
 				GameManager_P10_Proto game = GamesN1.Start<GameManager_P10_Proto>(true);
-				GamesN1.Answer(game, true, () => { EngineLoop.Run(1f); game.CollectPoint(1); game.ClickToSubmit(); });
-				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Answer(game, false, () => { EngineLoop.Run(1f); game.CollectPoint(2); game.ClickToSubmit(); });
-				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { EngineLoop.Run(1f); game.CollectPoint(2); game.ClickToSubmit(); });
+				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => { EngineLoop.Run(1f); game.CollectPoint(1); game.ClickToSubmit(); },
+					() => { EngineLoop.Run(1f); game.CollectPoint(2); game.ClickToSubmit(); },
+					() => { EngineLoop.Run(1f); game.CollectPoint(2); game.ClickToSubmit(); }));
 			}
 		}
 
@@ -270,11 +256,9 @@ namespace Galrevia.Tests
 		public void Example2_ComparisonGearDroppedInTheSlot()
 		{
 			GameManager_Example2 game = GamesN1.Start<GameManager_Example2>();
-			GamesN1.Answer(game, true, () => DropGear(game, "btnLess"));
-			Assert.Equal(1, GamesN1.CorrectCount(game));
-			GamesN1.Answer(game, false, () => DropGear(game, "btnMore"));
-			Assert.Equal(1, GamesN1.CorrectCount(game));
-			GamesN1.Finish(game, () => DropGear(game, "btnMore"));
+			Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => DropGear(game, "btnLess"),
+				() => DropGear(game, "btnMore"),
+				() => DropGear(game, "btnMore")));
 		}
 
 		/// <summary>Drags the named gear into the answer slot and pulls the lever.</summary>
@@ -340,11 +324,9 @@ namespace Galrevia.Tests
 			{
 				GameManager_JunkConverterV2 game = GamesN1.Start<GameManager_JunkConverterV2>(true);
 				AnswerKnob_JunkRecycler ones = game.listAnswerKnob[3];
-				GamesN1.Answer(game, true, () => { TurnKnob(ones, 3); game.TapButtonSubmit(); });
-				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Answer(game, false, () => { TurnKnob(ones, 4); game.TapButtonSubmit(); });
-				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { TurnKnob(ones, 1); game.TapButtonSubmit(); });
+				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => { TurnKnob(ones, 3); game.TapButtonSubmit(); },
+					() => { TurnKnob(ones, 4); game.TapButtonSubmit(); },
+					() => { TurnKnob(ones, 1); game.TapButtonSubmit(); }));
 			}
 		}
 
@@ -356,11 +338,9 @@ namespace Galrevia.Tests
 			using (GamesN1.Serve("0", GamesN1.FiveOf(plot)))
 			{
 				GameManager_JunkPlot3 game = GamesN1.Start<GameManager_JunkPlot3>(true);
-				GamesN1.Answer(game, true, () => { EngineLoop.Run(1f); game.TapButtonAnswerChange1Up(); game.TapButtonAnswerChange3Up(); game.TapButtonSubmit(); });
-				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Answer(game, false, () => { EngineLoop.Run(1f); game.TapButtonAnswerChange1Up(); game.TapButtonSubmit(); });
-				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { EngineLoop.Run(1f); game.TapButtonAnswerChange2Up(); game.TapButtonSubmit(); });
+				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => { EngineLoop.Run(1f); game.TapButtonAnswerChange1Up(); game.TapButtonAnswerChange3Up(); game.TapButtonSubmit(); },
+					() => { EngineLoop.Run(1f); game.TapButtonAnswerChange1Up(); game.TapButtonSubmit(); },
+					() => { EngineLoop.Run(1f); game.TapButtonAnswerChange2Up(); game.TapButtonSubmit(); }));
 			}
 		}
 
@@ -372,18 +352,16 @@ namespace Galrevia.Tests
 			using (GamesN1.Serve("0", GamesN1.FiveOf(plot)))
 			{
 				GameManager_JunkPlot2 game = GamesN1.Start<GameManager_JunkPlot2>(true);
-				GamesN1.Answer(game, true, () =>
+				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () =>
 				{
 					EngineLoop.Run(1f);
 					game.TapButtonAnswerChange2Up();
 					game.TapButtonAnswerChange2Up();
 					game.TapButtonAnswerChange4Up();
 					game.TapButtonSubmit();
-				});
-				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Answer(game, false, () => { EngineLoop.Run(1f); game.TapButtonAnswerChange2Up(); game.TapButtonSubmit(); });
-				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { EngineLoop.Run(1f); game.TapButtonAnswerChange1Up(); game.TapButtonSubmit(); });
+				},
+					() => { EngineLoop.Run(1f); game.TapButtonAnswerChange2Up(); game.TapButtonSubmit(); },
+					() => { EngineLoop.Run(1f); game.TapButtonAnswerChange1Up(); game.TapButtonSubmit(); }));
 			}
 		}
 
@@ -395,18 +373,16 @@ namespace Galrevia.Tests
 			using (GamesN1.Serve("0", GamesN1.FiveOf(plot)))
 			{
 				GameManager_JunkPlot game = GamesN1.Start<GameManager_JunkPlot>(true);
-				GamesN1.Answer(game, true, () =>
+				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () =>
 				{
 					EngineLoop.Run(1f);
 					game.TapButtonAnswerChange3Up();
 					game.TapButtonAnswerChange3Up();
 					game.TapButtonAnswerChange5Up();
 					game.TapButtonSubmit();
-				});
-				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Answer(game, false, () => { EngineLoop.Run(1f); game.TapButtonAnswerChange5Up(); game.TapButtonSubmit(); });
-				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { EngineLoop.Run(1f); game.TapButtonAnswerChange1Up(); game.TapButtonSubmit(); });
+				},
+					() => { EngineLoop.Run(1f); game.TapButtonAnswerChange5Up(); game.TapButtonSubmit(); },
+					() => { EngineLoop.Run(1f); game.TapButtonAnswerChange1Up(); game.TapButtonSubmit(); }));
 			}
 		}
 
@@ -419,11 +395,9 @@ namespace Galrevia.Tests
 				GameManager_JunkEstimatorV2 game = GamesN1.Start<GameManager_JunkEstimatorV2>(true);
 				System.Action[] objects = { game.TapObject1, game.TapObject2, game.TapObject3, game.TapObject4 };
 				int Marked() => System.Array.FindIndex(game.spriteAnswerDisplayJunkArrow, arrow => arrow.gameObject.activeSelf);
-				GamesN1.Answer(game, true, () => { EngineLoop.Run(1.5f); objects[Marked()](); EngineLoop.RunFrames(2); game.TapButtonSubmit(); });
-				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Answer(game, false, () => { EngineLoop.Run(1.5f); objects[(Marked() + 1) % 3](); EngineLoop.RunFrames(2); game.TapButtonSubmit(); });
-				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { EngineLoop.Run(1.5f); objects[(Marked() + 1) % 3](); EngineLoop.RunFrames(2); game.TapButtonSubmit(); });
+				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => { EngineLoop.Run(1.5f); objects[Marked()](); EngineLoop.RunFrames(2); game.TapButtonSubmit(); },
+					() => { EngineLoop.Run(1.5f); objects[(Marked() + 1) % 3](); EngineLoop.RunFrames(2); game.TapButtonSubmit(); },
+					() => { EngineLoop.Run(1.5f); objects[(Marked() + 1) % 3](); EngineLoop.RunFrames(2); game.TapButtonSubmit(); }));
 			}
 		}
 
@@ -440,11 +414,7 @@ namespace Galrevia.Tests
 					TurnKnobTo(game.listAnswerKnob[1], game.labelCurrentAnswer2, second);
 					game.TapButtonSubmit();
 				};
-				GamesN1.Answer(game, true, () => dial(3, 2));
-				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Answer(game, false, () => dial(2, 2));
-				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => dial(1, 1));
+				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => dial(3, 2), () => dial(2, 2), () => dial(1, 1)));
 			}
 		}
 
@@ -452,11 +422,9 @@ namespace Galrevia.Tests
 		public void AirlineLuggage_ContainerWithTheSumDroppedOnTheBelt()
 		{
 			GameManager_AirlineLuggage game = GamesN1.Start<GameManager_AirlineLuggage>();
-			GamesN1.Answer(game, true, () => DropContainer(game, true));
-			Assert.Equal(1, GamesN1.CorrectCount(game));
-			GamesN1.Answer(game, false, () => DropContainer(game, false));
-			Assert.Equal(1, GamesN1.CorrectCount(game));
-			GamesN1.Finish(game, () => DropContainer(game, false));
+			Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => DropContainer(game, true),
+				() => DropContainer(game, false),
+				() => DropContainer(game, false)));
 		}
 
 		[Fact]
@@ -510,11 +478,9 @@ namespace Galrevia.Tests
 		public void FlashCard_GemsTappedInCountingOrder()
 		{
 			FlashCardGameManager game = GamesN1.Start<FlashCardGameManager>();
-			GamesN1.Answer(game, true, () => TapGems(game, true));
-			Assert.Equal(1, GamesN1.CorrectCount(game));
-			GamesN1.Answer(game, false, () => TapGems(game, false));
-			Assert.Equal(1, GamesN1.CorrectCount(game));
-			GamesN1.Finish(game, () => TapGems(game, false));
+			Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => TapGems(game, true),
+				() => TapGems(game, false),
+				() => TapGems(game, false)));
 		}
 
 		/// <summary>Taps the four gems from the smallest value up, or three times the smallest then the largest (a chance lost each time).</summary>
@@ -541,11 +507,9 @@ namespace Galrevia.Tests
 			using (GamesN1.Serve("0", GamesN1.FiveOf(parts)))
 			{
 				GameManager_DatabarFactoryV2 game = GamesN1.Start<GameManager_DatabarFactoryV2>(true);
-				GamesN1.Answer(game, true, () => GamesN1.CatchAndPick(game, game.draggableBin.transform, game.labelCurrentAnswer, game.TapButtonSubmit, true));
-				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Answer(game, false, () => GamesN1.CatchAndPick(game, game.draggableBin.transform, game.labelCurrentAnswer, game.TapButtonSubmit, false));
-				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => GamesN1.CatchAndPick(game, game.draggableBin.transform, game.labelCurrentAnswer, game.TapButtonSubmit, false));
+				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => GamesN1.CatchAndPick(game, game.draggableBin.transform, game.labelCurrentAnswer, game.TapButtonSubmit, true),
+					() => GamesN1.CatchAndPick(game, game.draggableBin.transform, game.labelCurrentAnswer, game.TapButtonSubmit, false),
+					() => GamesN1.CatchAndPick(game, game.draggableBin.transform, game.labelCurrentAnswer, game.TapButtonSubmit, false)));
 			}
 		}
 
@@ -556,11 +520,9 @@ namespace Galrevia.Tests
 			using (GamesN1.Serve("0", GamesN1.FiveOf(parts)))
 			{
 				GameManager_DatalienFactoryV2 game = GamesN1.Start<GameManager_DatalienFactoryV2>(true);
-				GamesN1.Answer(game, true, () => GamesN1.CatchAndPick(game, game.draggableBin.transform, game.labelCurrentAnswer, game.TapButtonSubmit, true));
-				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Answer(game, false, () => GamesN1.CatchAndPick(game, game.draggableBin.transform, game.labelCurrentAnswer, game.TapButtonSubmit, false));
-				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => GamesN1.CatchAndPick(game, game.draggableBin.transform, game.labelCurrentAnswer, game.TapButtonSubmit, false));
+				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => GamesN1.CatchAndPick(game, game.draggableBin.transform, game.labelCurrentAnswer, game.TapButtonSubmit, true),
+					() => GamesN1.CatchAndPick(game, game.draggableBin.transform, game.labelCurrentAnswer, game.TapButtonSubmit, false),
+					() => GamesN1.CatchAndPick(game, game.draggableBin.transform, game.labelCurrentAnswer, game.TapButtonSubmit, false)));
 			}
 		}
 
@@ -573,11 +535,7 @@ namespace Galrevia.Tests
 				GameManager_DatalienSpyV3 game = GamesN1.Start<GameManager_DatalienSpyV3>(true);
 				System.Action[] taps = { game.TapOnHeight1, game.TapOnHeight2, game.TapOnHeight3 };
 				System.Action<int> tap = height => { EngineLoop.Run(3f); taps[game.listObjectHeights.FindIndex(b => b.objectHeight == height)](); };
-				GamesN1.Answer(game, true, () => tap(2));
-				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Answer(game, false, () => tap(0));
-				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => tap(0));
+				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => tap(2), () => tap(0), () => tap(0)));
 			}
 		}
 
@@ -604,11 +562,7 @@ namespace Galrevia.Tests
 					TurnKnobTo(game.listAnswerKnob[2], game.labelCurrentAnswer, value);
 					game.TapButtonSubmit();
 				};
-				GamesN1.Answer(game, true, () => dial(3));
-				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Answer(game, false, () => dial(4));
-				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => dial(1));
+				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => dial(3), () => dial(4), () => dial(1)));
 			}
 		}
 

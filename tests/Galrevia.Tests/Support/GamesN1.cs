@@ -124,5 +124,18 @@ namespace Galrevia.Tests.Support
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 			return page;
 		}
+		/// <summary>
+		/// The first question answered right, the second wrong, the rest with the last step until the game ends (Finish);
+		/// returns the correct count after each of the first two.
+		/// </summary>
+		public static int[] RightWrongThenFinish(GameManager_ZapZapMath game, Action right, Action wrong, Action rest)
+		{
+			Answer(game, true, right);
+			int afterRight = CorrectCount(game);
+			Answer(game, false, wrong);
+			int afterWrong = CorrectCount(game);
+			Finish(game, rest);
+			return new[] { afterRight, afterWrong };
+		}
 	}
 }
