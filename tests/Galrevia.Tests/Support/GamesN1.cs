@@ -11,11 +11,11 @@ namespace Galrevia.Tests.Support
 	/// </summary>
 	public static class GamesN1
 	{
-		/// <summary>Serves the game's question request with these questions (JSON array) and points the game at it.</summary>
-		public static LocalServer Serve(string planetID, string questions, string difficulty = "1")
+		/// <summary>Serves the game's question request with these questions (JSON array) at difficulty 1 and points the game at it.</summary>
+		public static LocalServer Serve(string planetID, string questions)
 		{
 			string reply = "{\"status\":\"success\",\"data\":{\"planet\":{\"id\":\"" + planetID + "\",\"name\":\"Planet " + planetID
-				+ "\"},\"status\":{\"difficulty\":\"" + difficulty + "\",\"star\":\"0\",\"top_score\":\"0\"},\"planet_top_score\":[],\"questions\":" + questions + "}}";
+				+ "\"},\"status\":{\"difficulty\":\"1\",\"star\":\"0\",\"top_score\":\"0\"},\"planet_top_score\":[],\"questions\":" + questions + "}}";
 			LocalServer server = new LocalServer(r => r.Path.EndsWith("/game/play/" + planetID) ? reply : "{\"status\":\"success\"}");
 			GameSetting.ChangeDomainName(server.Url);
 			return server;
@@ -37,6 +37,44 @@ namespace Galrevia.Tests.Support
 			for (int i = 0; i + 1 < fieldValuePairs.Length; i += 2)
 				fields.Add("\"" + fieldValuePairs[i] + "\":\"" + fieldValuePairs[i + 1] + "\"");
 			return "{" + string.Join(",", fields) + "}";
+		}
+
+		/// <summary>Serves a question five times over (JSON array).</summary>
+		public static string FiveOf(string question)
+		{
+			return "[" + string.Join(",", question, question, question, question, question) + "]";
+		}
+
+		/// <summary>Taps an arrow the given times (two frames apart), then submits.</summary>
+		public static Action TapThenSubmit(int taps, Action tap, Action submit)
+		{
+			return () =>
+			{
+				for (int i = 0; i < taps; i++)
+				{
+					tap();
+					EngineLoop.RunFrames(2);
+				}
+				submit();
+			};
+		}
+
+		/// <summary>
+		/// Drags the bin under each falling part until the parts are all caught, then pulls the lever when the rotating
+		/// answer shows 2 (or another number).
+		/// </summary>
+		public static void CatchAndPick(Component game, Transform bin, UILabel answer, Action lever, bool right)
+		{
+			EngineLoop.Run(1f);
+			for (int frame = 0; frame < 3000 && answer.text == string.Empty; frame++)
+			{
+				ObjectPart_DatalienFactory part = Array.Find(UnityEngine.Object.FindObjectsOfType<ObjectPart_DatalienFactory>(), p => p.transform.parent != bin && !p.stopMoving && p.gameObject.activeInHierarchy);
+				if (part != null)
+					bin.localPosition = bin.parent.InverseTransformPoint(part.transform.position);
+				EngineLoop.RunFrames(1);
+			}
+			EngineLoop.RunUntil(() => (answer.text == "2") == right && answer.text != string.Empty, 20f);
+			lever();
 		}
 
 		/// <summary>
@@ -85,6 +123,19 @@ namespace Galrevia.Tests.Support
 			Assert.Equal(accuracy, page.lblAccuracy.text);
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 			return page;
+		}
+		/// <summary>
+		/// The first question answered right, the second wrong, the rest with the last step until the game ends (Finish);
+		/// returns the correct count after each of the first two.
+		/// </summary>
+		public static int[] RightWrongThenFinish(GameManager_ZapZapMath game, Action right, Action wrong, Action rest)
+		{
+			Answer(game, true, right);
+			int afterRight = CorrectCount(game);
+			Answer(game, false, wrong);
+			int afterWrong = CorrectCount(game);
+			Finish(game, rest);
+			return new[] { afterRight, afterWrong };
 		}
 	}
 }
