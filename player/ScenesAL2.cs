@@ -29,6 +29,33 @@ namespace Galrevia.Player
 				game.totalGridY = 6;
 				game.gridSize = 100;
 			})
+			&& AddScene(typeof(P327_ChargeBar), bar =>
+			{
+				// Seven charge lights, each a light and a border sprite.
+				P327_ChargeLight[] lights = new P327_ChargeLight[7];
+				for (int i = 0; i < lights.Length; i++)
+				{
+					lights[i] = new P327_ChargeLight();
+					foreach (string sprite in new[] { "lightSprite", "borderSprite" })
+						FindField(typeof(P327_ChargeLight), sprite).SetValue(lights[i], Child(sprite + i, bar.transform).gameObject.AddComponent<UI2DSprite>());
+				}
+				FindField(typeof(P327_ChargeBar), "lights").SetValue(bar, lights);
+			})
+			&& AddScene(typeof(P34_GameManager_239_AL), game =>
+			{
+				// The belt's sixteen gears turn with it.
+				P34_GameManager_239_AL belt = (P34_GameManager_239_AL)game;
+				belt.gearObjectArray = new GameObject[16];
+				for (int i = 0; i < 16; i++)
+					belt.gearObjectArray[i] = Child("Gear" + i, game.transform).gameObject.AddComponent<TweenRotation>().gameObject;
+			})
+			&& AddScene(typeof(P20_GameManager_125_AL), game =>
+			{
+				// The coin and bill templates are sprites.
+				P20_GameManager_125_AL money = (P20_GameManager_125_AL)game;
+				foreach (GameObject template in new[] { money.bill1Prefab, money.bill5Prefab, money.coin1Prefab, money.coin10Prefab, money.coin5Prefab, money.coin50Prefab })
+					template.AddComponent<UI2DSprite>();
+			})
 			&& AddScene(typeof(P326_Ui), ui =>
 			{
 				// The places of the asteroids for three and for four choices.

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Galrevia.Tests.Support;
 using UnityEngine;
 using Xunit;
@@ -242,6 +243,25 @@ namespace Galrevia.Tests
 			P25_GameManager_302_AL game = AdaptiveLearningPlay.Start<P25_GameManager_302_AL>();
 			AdaptiveLearningPlay.AnswerRight(game, () => AimAtSuspects(game, true));
 			AdaptiveLearningPlay.PlayToGameOver(game, () => AimAtSuspects(game, false), "Plot ordered pairs");
+		}
+	
+	
+		/// <summary>Turns the wheel all the way to "equal" or to "not equal": the right way for the question or the other.</summary>
+		static void TurnWheel(GameManager_P327_AL game, bool right)
+		{
+			GameManager_P327_AL.ResponseQuestion_P327 question = (GameManager_P327_AL.ResponseQuestion_P327)typeof(GameManager_P327_AL)
+				.GetMethod("GetCurrentQuestion", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(game, null);
+			P327_Knob wheel = Scene.Get<P327_Knob>(Scene.Get<P327_Ui>(game, "gameUI"), "wheel");
+			((question.answer == "TRUE") == right ? wheel.onReachMaxRevolution : wheel.onReachMinRevolution).Invoke();
+		}
+
+		[Fact]
+		public void P327_LaunchesTheRocketWhenBothSidesAreEqual()
+		{
+			GameManager_P327_AL game = AdaptiveLearningPlay.Start<GameManager_P327_AL>();
+			Assert.Equal("3 + 4", Scene.Get<UILabel>(Scene.Get<P327_Ui>(game, "gameUI"), "leftEquation").text);
+			AdaptiveLearningPlay.AnswerRight(game, () => TurnWheel(game, true));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => TurnWheel(game, false), "Understand the meaning of the equal sign");
 		}
 	}
 }
