@@ -55,6 +55,13 @@ namespace Galrevia.Player
 				P20_GameManager_125_AL money = (P20_GameManager_125_AL)game;
 				foreach (GameObject template in new[] { money.bill1Prefab, money.bill5Prefab, money.coin1Prefab, money.coin10Prefab, money.coin5Prefab, money.coin50Prefab })
 					template.AddComponent<UI2DSprite>();
+				// Each money button bounces with its own tweens when tapped.
+				foreach (GameObject button in new[] { money.bill1ButtonObject, money.bill5ButtonObject, money.coin1ButtonObject, money.coin10ButtonObject, money.coin5ButtonObject, money.coin50ButtonObject })
+				{
+					button.AddComponent<TweenPosition>();
+					button.AddComponent<TweenRotation>();
+					button.AddComponent<TweenAlpha>();
+				}
 			})
 			&& AddScene(typeof(P326_Ui), ui =>
 			{

@@ -263,5 +263,42 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AnswerRight(game, () => TurnWheel(game, true));
 			AdaptiveLearningPlay.PlayToGameOver(game, () => TurnWheel(game, false), "Understand the meaning of the equal sign");
 		}
+	
+		/// <summary>The template judges no answer right (its check is left for a game to fill in): each submit costs a life.</summary>
+		[Fact]
+		public void Template_CountsEverySubmitWrongUntilTheGameIsOver()
+		{
+			GameManager_Template_AL.GameManager_Template_AL game = AdaptiveLearningPlay.Start<GameManager_Template_AL.GameManager_Template_AL>();
+			AdaptiveLearningPlay.PlayToGameOver(game, game.SubmitAnswer, "Template game");
+		}
+	
+		[Fact]
+		public void P239_PutsTheEquivalentRatioOnTheBelt()
+		{
+			P34_GameManager_239_AL game = AdaptiveLearningPlay.Start<P34_GameManager_239_AL>();
+			Assert.Equal("1000:1", game.optionObjectArray[0].GetComponent<P34_OptionScript_239_AL>().optionValue);
+			// The option dragged into the slot hands itself on.
+			AdaptiveLearningPlay.AnswerRight(game, () => game.PutOptionInSlotAndCheckIsCorrect(game.optionObjectArray[0]));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => game.PutOptionInSlotAndCheckIsCorrect(game.optionObjectArray[1]), "Convert units with ratios");
+		}
+
+		/// <summary>Taps money buttons one after another, each adding its coin or bill, then submit.</summary>
+		static void Pay(P20_GameManager_125_AL game, params System.Action[] taps)
+		{
+			foreach (System.Action tap in taps)
+			{
+				tap();
+				EngineLoop.Run(1f);
+			}
+			game.OnClickSubmitButton();
+		}
+
+		[Fact]
+		public void P125_PaysTheAskedAmount()
+		{
+			P20_GameManager_125_AL game = AdaptiveLearningPlay.Start<P20_GameManager_125_AL>();
+			AdaptiveLearningPlay.AnswerRight(game, () => Pay(game, game.OnClickCoin50Button, game.OnClickCoin10Button, game.OnClickCoin10Button, game.OnClickCoin10Button, game.OnClickCoin10Button));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => Pay(game, game.OnClickCoin1Button), "Count money");
+		}
 	}
 }

@@ -65,6 +65,7 @@ namespace Galrevia.Tests.Support
 		/// </summary>
 		public static AdaptiveLearningResultPageForEnterprise PlayToGameOver(GameManager_ZapZapMath game, Action wrongAnswer, string skillName)
 		{
+			int rightAnswers = Scene.Get<int>(game, "userCorrectCount");
 			for (int lives = 3; lives > 0; lives--)
 			{
 				if (lives < 3)
@@ -73,8 +74,8 @@ namespace Galrevia.Tests.Support
 				wrongAnswer();
 				Assert.True(EngineLoop.RunUntil(() => Feedback("wrongFeedbacks").activeSelf, 30f));
 				Assert.True(EngineLoop.RunUntil(() => Manager.GetNumberOfLives() == lives - 1, 30f));
-				Assert.Equal("0", Manager.GetUserAnswerDataList()[4 - lives].correct);
-				Assert.Equal(1, Scene.Get<int>(game, "userCorrectCount"));
+				Assert.Equal("0", Manager.GetUserAnswerDataList()[3 - lives + rightAnswers].correct);
+				Assert.Equal(rightAnswers, Scene.Get<int>(game, "userCorrectCount"));
 			}
 			AdaptiveLearningResultPageForEnterprise page = null;
 			Assert.True(EngineLoop.RunUntil(() => (page = UnityEngine.Object.FindObjectOfType<AdaptiveLearningResultPageForEnterprise>()) != null, 30f));
