@@ -300,5 +300,24 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AnswerRight(game, () => Pay(game, game.OnClickCoin50Button, game.OnClickCoin10Button, game.OnClickCoin10Button, game.OnClickCoin10Button, game.OnClickCoin10Button));
 			AdaptiveLearningPlay.PlayToGameOver(game, () => Pay(game, game.OnClickCoin1Button), "Count money");
 		}
+	
+		/// <summary>Holds the satellite, turns it to the given angle from A, lets go so it snaps to its ten, then submit.</summary>
+		static void TurnSatellite(P23_GameManager_185_AL game, int degrees)
+		{
+			game.OnPressingMovingSaterlliteButton();
+			game.saterlliteSpriteObject.transform.localRotation = Quaternion.Euler(0f, 0f, 360f - degrees);
+			EngineLoop.RunFrames(2);
+			game.OnReleasingMovingSaterlliteButton();
+			EngineLoop.Run(3f);
+			game.OnClickSubmitButton();
+		}
+
+		[Fact]
+		public void P185_TurnsTheSatelliteToTheAngle()
+		{
+			P23_GameManager_185_AL game = AdaptiveLearningPlay.Start<P23_GameManager_185_AL>();
+			AdaptiveLearningPlay.AnswerRight(game, () => TurnSatellite(game, 120));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => TurnSatellite(game, 50), "Measure angles");
+		}
 	}
 }
