@@ -29,6 +29,14 @@ namespace Galrevia.Player
 				game.totalGridY = 6;
 				game.gridSize = 100;
 			})
+			&& AddScene(typeof(P57_GameManager_274_AL), scene =>
+			{
+				// A six by six grid of 100-unit squares.
+				P57_GameManager_274_AL game = (P57_GameManager_274_AL)scene;
+				game.totalGridX = 6;
+				game.totalGridY = 6;
+				game.gridSize = 100;
+			})
 			&& AddScene(typeof(P327_ChargeBar), bar =>
 			{
 				// Seven charge lights, each a light and a border sprite.

@@ -319,5 +319,38 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AnswerRight(game, () => TurnSatellite(game, 120));
 			AdaptiveLearningPlay.PlayToGameOver(game, () => TurnSatellite(game, 50), "Measure angles");
 		}
+	
+		/// <summary>
+		/// Goes through the suspects with the right arrow and swipes each one's aim onto its point of the pattern (the
+		/// first a step beside it for a wrong answer), then submit.
+		/// </summary>
+		static void AimAtPattern(P57_GameManager_274_AL game, bool right)
+		{
+			int[][] answers = { game.answer1IntArray, game.answer2IntArray, game.answer3IntArray, game.answer4IntArray };
+			for (int k = 0; k < game.totalAnswerAmount; k++)
+			{
+				for (int tap = 0; tap < 4 && game.currentAimingIndex != k; tap++)
+				{
+					game.OnClickRightSuspectButton();
+					EngineLoop.Run(0.5f);
+				}
+				CoordinateGetSetScript aim = game.aimingObjectArray[k].GetComponent<CoordinateGetSetScript>();
+				int x = answers[k][0] + (right || k > 0 ? 0 : aim.currentX > 1 ? -1 : 1), y = answers[k][1];
+				for (int step = 0; step < 10 && aim.currentX != x; step++)
+					if (aim.currentX < x) game.SwipingToRight(); else game.SwipingToLeft();
+				for (int step = 0; step < 10 && aim.currentY != y; step++)
+					if (aim.currentY < y) game.SwipingToUp(); else game.SwipingToDown();
+				EngineLoop.Run(0.5f);
+			}
+			game.OnClickSubmitButton();
+		}
+
+		[Fact]
+		public void P274_AimsAtTheSuspectsOfThePattern()
+		{
+			P57_GameManager_274_AL game = AdaptiveLearningPlay.Start<P57_GameManager_274_AL>();
+			AdaptiveLearningPlay.AnswerRight(game, () => AimAtPattern(game, true));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => AimAtPattern(game, false), "Numerical patterns on a grid");
+		}
 	}
 }
