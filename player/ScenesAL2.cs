@@ -37,6 +37,9 @@ namespace Galrevia.Player
 				game.totalGridY = 6;
 				game.gridSize = 100;
 			})
+			// A serialized text the scene leaves blank is empty, not null (P237's options and slots keep no unit).
+			&& AddScene(typeof(P44_OptionScript_231_AL), BlankTexts)
+			&& AddScene(typeof(P44_QuestionSlotScript_231_AL), BlankTexts)
 			&& AddScene(typeof(P327_ChargeBar), bar =>
 			{
 				// Seven charge lights, each a light and a border sprite.
@@ -77,6 +80,13 @@ namespace Galrevia.Player
 				FindField(typeof(P326_Ui), "asteroidPositions3").SetValue(ui, Places(ui.transform, "Asteroid3_", 3));
 				FindField(typeof(P326_Ui), "asteroidPositions4").SetValue(ui, Places(ui.transform, "Asteroid4_", 4));
 			});
+
+		static void BlankTexts(Component owner)
+		{
+			foreach (System.Reflection.FieldInfo field in owner.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public))
+				if (field.FieldType == typeof(string) && field.GetValue(owner) == null)
+					field.SetValue(owner, string.Empty);
+		}
 
 		static Transform[] Places(Transform parent, string name, int count)
 		{

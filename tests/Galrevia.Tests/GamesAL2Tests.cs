@@ -352,5 +352,21 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AnswerRight(game, () => AimAtPattern(game, true));
 			AdaptiveLearningPlay.PlayToGameOver(game, () => AimAtPattern(game, false), "Numerical patterns on a grid");
 		}
+	
+		/// <summary>Drops the two options made for the empty slots on them, in order or swapped, as the options' drag does, then submit.</summary>
+		static void Convert(P44_GameManager_237_AL game, bool right)
+		{
+			game.PutOptionInSlotAndCheckIsCorrect(game.optionObjectArray[right ? 0 : 1], game.slot1Object);
+			game.PutOptionInSlotAndCheckIsCorrect(game.optionObjectArray[right ? 1 : 0], game.slot2Object);
+			game.OnClickSubmitButton();
+		}
+
+		[Fact]
+		public void P237_FillsTheConversionTable()
+		{
+			P44_GameManager_237_AL game = AdaptiveLearningPlay.Start<P44_GameManager_237_AL>();
+			AdaptiveLearningPlay.AnswerRight(game, () => Convert(game, true));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => Convert(game, false), "Convert measurement units");
+		}
 	}
 }
