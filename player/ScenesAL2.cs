@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace Galrevia.Player
@@ -40,6 +41,49 @@ namespace Galrevia.Player
 			// A serialized text the scene leaves blank is empty, not null (P237's options and slots keep no unit).
 			&& AddScene(typeof(P44_OptionScript_231_AL), BlankTexts)
 			&& AddScene(typeof(P44_QuestionSlotScript_231_AL), BlankTexts)
+			&& AddScene(typeof(P335_BoxPlotController), plot =>
+			{
+				// The five pips of the box plot, minimum to maximum.
+				for (int type = 1; type <= 5; type++)
+				{
+					P335_BoxPlotPip pip = (P335_BoxPlotPip)Create(typeof(P335_BoxPlotPip), "Pip" + type, plot.transform, new List<Component>());
+					pip.type = (P335_BoxPlotPip.P335_PipType)type;
+					((P335_BoxPlotController)plot).pips.Add(pip);
+				}
+			})
+			&& AddScene(typeof(P22_OptionScript_343), option =>
+			{
+				// The groups of one to ten objects, each object animated.
+				for (int count = 1; count <= 10; count++)
+				{
+					Transform group = Child("Objects" + count, option.transform);
+					for (int i = 0; i < count; i++)
+						Child("Object" + i, group).gameObject.AddComponent<Animator>();
+					((P22_OptionScript_343)option).optionObjectValueList.Add(group.gameObject);
+				}
+			})
+			&& AddScene(typeof(P330_Ui), ui =>
+			{
+				// The shapes by the index P330_Ui.Awake files them under: three rectangles-minus-triangles share one key.
+				System.Type[] kinds = { typeof(P330_RightTriangle), typeof(P330_IsoscelesTriangle), typeof(P330_IrregularTriangle), typeof(P330_Parallelogram),
+					typeof(P330_Trapezium), typeof(P330_Kites), typeof(P330_Pentagon), typeof(P330_Hexagon), typeof(P330_TriangleMinusTriangle),
+					typeof(P330_TriangleMinusTriangle), typeof(P330_TriangleMinusTriangle), typeof(P330_RectangleMinusTriangle),
+					typeof(P330_RectangleMinusRectangle), typeof(P330_RectangleMinusRectangle) };
+				P330_Shape[] shapes = new P330_Shape[kinds.Length];
+				for (int i = 0; i < kinds.Length; i++)
+					shapes[i] = (P330_Shape)Create(kinds[i], kinds[i].Name + i, ui.transform, new List<Component>());
+				FindField(typeof(P330_Ui), "shapes").SetValue(ui, shapes);
+			})
+			&& AddScene(typeof(P334_GameBlock), block =>
+			{
+				// A block pooled from its template shows its value on a label over its sprite.
+				foreach (string part in new[] { "label", "block", "redHighlight", "tScale" })
+				{
+					System.Reflection.FieldInfo field = FindField(typeof(P334_GameBlock), part);
+					if (IsNull(field.GetValue(block)))
+						field.SetValue(block, Child(part, block.transform).gameObject.AddComponent(field.FieldType));
+				}
+			})
 			&& AddScene(typeof(P327_ChargeBar), bar =>
 			{
 				// Seven charge lights, each a light and a border sprite.
