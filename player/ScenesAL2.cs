@@ -84,6 +84,13 @@ namespace Galrevia.Player
 						field.SetValue(block, Child(part, block.transform).gameObject.AddComponent(field.FieldType));
 				}
 			})
+			&& AddScene(typeof(P04_GemScript_250_AL), gem =>
+			{
+				// Each cut of a gem is a separated gem the cut shows.
+				foreach (System.Reflection.FieldInfo field in typeof(P04_GemScript_250_AL).GetFields())
+					if (field.Name.EndsWith("CutParent") && field.GetValue(gem) is GameObject cut && cut.GetComponent<P04_SeperatedGemScript_250_AL>() == null)
+						Wire(cut.AddComponent<P04_SeperatedGemScript_250_AL>(), 1, new List<Component>());
+			})
 			&& AddScene(typeof(P327_ChargeBar), bar =>
 			{
 				// Seven charge lights, each a light and a border sprite.

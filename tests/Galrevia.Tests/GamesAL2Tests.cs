@@ -368,5 +368,14 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AnswerRight(game, () => Convert(game, true));
 			AdaptiveLearningPlay.PlayToGameOver(game, () => Convert(game, false), "Convert measurement units");
 		}
+	
+		[Fact]
+		public void P250_CutsTheGemAlongItsLineOfSymmetry()
+		{
+			P04_GameManager_250_AL game = AdaptiveLearningPlay.Start<P04_GameManager_250_AL>();
+			Assert.Equal("BF", Scene.Get<P04_GameManager_250_AL.ResponseQuestion_P250>(game, "currentQuestionClass").answer_option_1);
+			AdaptiveLearningPlay.AnswerRight(game, () => DrawLine(game, "BF"));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => DrawLine(game, "AB"), "Lines of symmetry");
+		}
 	}
 }
