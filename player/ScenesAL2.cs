@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace Galrevia.Player
@@ -29,12 +30,114 @@ namespace Galrevia.Player
 				game.totalGridY = 6;
 				game.gridSize = 100;
 			})
+			&& AddScene(typeof(P57_GameManager_274_AL), scene =>
+			{
+				// A six by six grid of 100-unit squares.
+				P57_GameManager_274_AL game = (P57_GameManager_274_AL)scene;
+				game.totalGridX = 6;
+				game.totalGridY = 6;
+				game.gridSize = 100;
+			})
+			// A serialized text the scene leaves blank is empty, not null (P237's options and slots keep no unit).
+			&& AddScene(typeof(P44_OptionScript_231_AL), BlankTexts)
+			&& AddScene(typeof(P44_QuestionSlotScript_231_AL), BlankTexts)
+			&& AddScene(typeof(P335_BoxPlotController), plot =>
+			{
+				// The five pips of the box plot, minimum to maximum.
+				for (int type = 1; type <= 5; type++)
+				{
+					P335_BoxPlotPip pip = (P335_BoxPlotPip)Create(typeof(P335_BoxPlotPip), "Pip" + type, plot.transform, new List<Component>());
+					pip.type = (P335_BoxPlotPip.P335_PipType)type;
+					((P335_BoxPlotController)plot).pips.Add(pip);
+				}
+			})
+			&& AddScene(typeof(P22_OptionScript_343), option =>
+			{
+				// The groups of one to ten objects, each object animated.
+				for (int count = 1; count <= 10; count++)
+				{
+					Transform group = Child("Objects" + count, option.transform);
+					for (int i = 0; i < count; i++)
+						Child("Object" + i, group).gameObject.AddComponent<Animator>();
+					((P22_OptionScript_343)option).optionObjectValueList.Add(group.gameObject);
+				}
+			})
+			&& AddScene(typeof(P330_Ui), ui =>
+			{
+				// The shapes by the index P330_Ui.Awake files them under: three rectangles-minus-triangles share one key.
+				System.Type[] kinds = { typeof(P330_RightTriangle), typeof(P330_IsoscelesTriangle), typeof(P330_IrregularTriangle), typeof(P330_Parallelogram),
+					typeof(P330_Trapezium), typeof(P330_Kites), typeof(P330_Pentagon), typeof(P330_Hexagon), typeof(P330_TriangleMinusTriangle),
+					typeof(P330_TriangleMinusTriangle), typeof(P330_TriangleMinusTriangle), typeof(P330_RectangleMinusTriangle),
+					typeof(P330_RectangleMinusRectangle), typeof(P330_RectangleMinusRectangle) };
+				P330_Shape[] shapes = new P330_Shape[kinds.Length];
+				for (int i = 0; i < kinds.Length; i++)
+					shapes[i] = (P330_Shape)Create(kinds[i], kinds[i].Name + i, ui.transform, new List<Component>());
+				FindField(typeof(P330_Ui), "shapes").SetValue(ui, shapes);
+			})
+			&& AddScene(typeof(P334_GameBlock), block =>
+			{
+				// A block pooled from its template shows its value on a label over its sprite.
+				foreach (string part in new[] { "label", "block", "redHighlight", "tScale" })
+				{
+					System.Reflection.FieldInfo field = FindField(typeof(P334_GameBlock), part);
+					if (IsNull(field.GetValue(block)))
+						field.SetValue(block, Child(part, block.transform).gameObject.AddComponent(field.FieldType));
+				}
+			})
+			&& AddScene(typeof(P04_GemScript_250_AL), gem =>
+			{
+				// Each cut of a gem is a separated gem the cut shows.
+				foreach (System.Reflection.FieldInfo field in typeof(P04_GemScript_250_AL).GetFields())
+					if (field.Name.EndsWith("CutParent") && field.GetValue(gem) is GameObject cut && cut.GetComponent<P04_SeperatedGemScript_250_AL>() == null)
+						Wire(cut.AddComponent<P04_SeperatedGemScript_250_AL>(), 1, new List<Component>());
+			})
+			&& AddScene(typeof(P327_ChargeBar), bar =>
+			{
+				// Seven charge lights, each a light and a border sprite.
+				P327_ChargeLight[] lights = new P327_ChargeLight[7];
+				for (int i = 0; i < lights.Length; i++)
+				{
+					lights[i] = new P327_ChargeLight();
+					foreach (string sprite in new[] { "lightSprite", "borderSprite" })
+						FindField(typeof(P327_ChargeLight), sprite).SetValue(lights[i], Child(sprite + i, bar.transform).gameObject.AddComponent<UI2DSprite>());
+				}
+				FindField(typeof(P327_ChargeBar), "lights").SetValue(bar, lights);
+			})
+			&& AddScene(typeof(P34_GameManager_239_AL), game =>
+			{
+				// The belt's sixteen gears turn with it.
+				P34_GameManager_239_AL belt = (P34_GameManager_239_AL)game;
+				belt.gearObjectArray = new GameObject[16];
+				for (int i = 0; i < 16; i++)
+					belt.gearObjectArray[i] = Child("Gear" + i, game.transform).gameObject.AddComponent<TweenRotation>().gameObject;
+			})
+			&& AddScene(typeof(P20_GameManager_125_AL), game =>
+			{
+				// The coin and bill templates are sprites.
+				P20_GameManager_125_AL money = (P20_GameManager_125_AL)game;
+				foreach (GameObject template in new[] { money.bill1Prefab, money.bill5Prefab, money.coin1Prefab, money.coin10Prefab, money.coin5Prefab, money.coin50Prefab })
+					template.AddComponent<UI2DSprite>();
+				// Each money button bounces with its own tweens when tapped.
+				foreach (GameObject button in new[] { money.bill1ButtonObject, money.bill5ButtonObject, money.coin1ButtonObject, money.coin10ButtonObject, money.coin5ButtonObject, money.coin50ButtonObject })
+				{
+					button.AddComponent<TweenPosition>();
+					button.AddComponent<TweenRotation>();
+					button.AddComponent<TweenAlpha>();
+				}
+			})
 			&& AddScene(typeof(P326_Ui), ui =>
 			{
 				// The places of the asteroids for three and for four choices.
 				FindField(typeof(P326_Ui), "asteroidPositions3").SetValue(ui, Places(ui.transform, "Asteroid3_", 3));
 				FindField(typeof(P326_Ui), "asteroidPositions4").SetValue(ui, Places(ui.transform, "Asteroid4_", 4));
 			});
+
+		static void BlankTexts(Component owner)
+		{
+			foreach (System.Reflection.FieldInfo field in owner.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public))
+				if (field.FieldType == typeof(string) && field.GetValue(owner) == null)
+					field.SetValue(owner, string.Empty);
+		}
 
 		static Transform[] Places(Transform parent, string name, int count)
 		{
