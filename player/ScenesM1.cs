@@ -10,14 +10,16 @@ namespace Galrevia.Player
 	public static partial class SceneBuilder
 	{
 		static readonly bool ScenesM1Values =
-			AddScene(typeof(GameManager_DatabarFactory), component =>
-			{
-				// The parts fall down the screen, away from a point above them.
-				Furnish(component);
-				N1FactoryFloor(component);
-				GameManager_DatabarFactory game = (GameManager_DatabarFactory)component;
-				foreach (ObjectPart_DatalienFactory part in game.objectPartsPrefab)
-					part.moveAwayFromThisPoint = new Vector3(0f, 5000f, 0f);
-			});
+			AddScene(typeof(GameManager_DatabarFactory), FactoryFloor)
+			&& AddScene(typeof(GameManager_DatalienFactory), FactoryFloor);
+
+		/// <summary>The factory's parts, which fall down the screen away from a point above them.</summary>
+		static void FactoryFloor(Component game)
+		{
+			Furnish(game);
+			N1FactoryFloor(game);
+			foreach (ObjectPart_DatalienFactory part in (ObjectPart_DatalienFactory[])FindField(game.GetType(), "objectPartsPrefab").GetValue(game))
+				part.moveAwayFromThisPoint = new Vector3(0f, 5000f, 0f);
+		}
 	}
 }

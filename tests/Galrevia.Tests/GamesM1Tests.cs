@@ -727,52 +727,13 @@ namespace Galrevia.Tests
 		[Fact]
 		public void DatabarFactoryTakesTheDifferenceOfThePartsCaughtInTheBin()
 		{
-			string questions = "[" + string.Join(",", Enumerable.Range(1, 5).Select(id => "{\"id\":" + id
-				+ ",\"question\":\"What's the difference between Parts A & B?\",\"answer\":\"2\",\"question_param_1\":3,\"question_param_2\":1,\"question_param_3\":1}")) + "]";
-			using (LocalServer server = M1Games.Serve("264", questions))
-			{
-				GameManager_DatabarFactory game = M1Games.Open<GameManager_DatabarFactory>(false);
-				game.objectPartsTimeBeforeMovePerPart = 0.5f;
-				M1Games.Loaded(game.panelLoading);
-				game.DisableTutorial();
-				P11_PanelFeedbackScript feedback = game.panelFeedback;
-				M1Games.Hidden(new[] { feedback.pFeedback02, feedback.nFeedback });
-				// The bin is dragged under each falling part; the three kinds caught, the answers turn on the machine.
-				void CatchAndPick(bool right)
-				{
-					Assert.True(EngineLoop.RunUntil(() => game.labelCurrentAnswer.text == "", 10f));
-					Assert.True(EngineLoop.RunUntil(() =>
-					{
-						Transform bin = game.draggableBin.transform;
-						ObjectPart_DatalienFactory falling = Object.FindObjectsOfType<ObjectPart_DatalienFactory>().FirstOrDefault(part => part.transform.parent != bin && !game.objectPartsPrefab.Contains(part) && !part.stopMoving && part.delayBeforeMoving <= 0);
-						if (falling != null)
-							bin.localPosition = bin.parent.InverseTransformPoint(falling.transform.position);
-						return game.labelCurrentAnswer.text != "";
-					}, 30f));
-					Assert.Equal("5/5", game.labelPartsCaughtAndTotal.text);
-					Assert.True(EngineLoop.RunUntil(() => (game.labelCurrentAnswer.text == "2") == right && game.labelCurrentAnswer.text != "", 10f));
-					game.SubmitAnswer();
-				}
-				CatchAndPick(true);
-				Assert.True(EngineLoop.RunUntil(() => feedback.pFeedback02.activeSelf, 10f));
-				Assert.True(EngineLoop.RunUntil(() => game.labelPlayerScore.text == "1000", 5f));
-				CatchAndPick(false);
-				Assert.True(EngineLoop.RunUntil(() => feedback.nFeedback.activeSelf, 10f));
-				// The bin left aside: two parts missed end each question left as wrong.
-				bool shownWrong = false;
-				EngineLoop.RunUntil(() =>
-				{
-					game.draggableBin.transform.localPosition = new Vector3(3000f, 0f, 0f);
-					shownWrong |= feedback.nFeedback.activeSelf;
-					return server.Requests.Exists(request => request.Path.EndsWith("264/result"));
-				}, 150f);
-				Assert.True(shownWrong);
-				string result = M1Games.PostedResult(server, "264", 1f);
-				Assert.Contains("\"answer\":\"2\",\"correct\":\"1\"},{\"question_id\":\"2\"", result);
-				Assert.DoesNotContain("\"question_id\":\"3\"", result);
-				Assert.Equal("1000", game.labelPlayerScore.text);
-				M1Games.ResultPageShows("8546", "20%");
-			}
+			M1Games.PlayFactory<GameManager_DatabarFactory>("264", "8546");
+		}
+
+		[Fact]
+		public void DatalienFactoryTakesTheDifferenceOfThePartsCaughtInTheBin()
+		{
+			M1Games.PlayFactory<GameManager_DatalienFactory>("202", "8546");
 		}
 	}
 }

@@ -1,3 +1,4 @@
+using System.Linq;
 using Galrevia.Player;
 using UnityEngine;
 
@@ -85,6 +86,62 @@ namespace Galrevia.Tests.Support
 		public static void Text(GameObject labelObject, string text)
 		{
 			labelObject.GetComponent<UILabel>().text = text;
+		}
+
+		/// <summary>
+		/// A factory game, served five questions (parts 3|1|1, answer 2): skips the tutorial, catches the parts
+		/// with the dragged bin and pulls the lever on the turning answer 2, then on another; leaves the bin
+		/// aside the three last questions (two parts missed end each as wrong); the result page shows the score.
+		/// </summary>
+		public static void PlayFactory<T>(string planetID, string score) where T : Component
+		{
+			string questions = "[" + string.Join(",", System.Linq.Enumerable.Range(1, 5).Select(id => "{\"id\":" + id
+				+ ",\"question\":\"What's the difference between Parts A & B?\",\"answer\":\"2\",\"question_param_1\":3,\"question_param_2\":1,\"question_param_3\":1}")) + "]";
+			using (LocalServer server = Serve(planetID, questions))
+			{
+				T game = Open<T>(false);
+				Scene.Set(game, "objectPartsTimeBeforeMovePerPart", 0.5f);
+				Loaded(Scene.Get<GameObject>(game, "panelLoading"));
+				game.SendMessage("DisableTutorial");
+				Transform bin = Scene.Get<Component>(game, "draggableBin").transform;
+				UILabel answer = Scene.Get<UILabel>(game, "labelCurrentAnswer");
+				UILabel playerScore = Scene.Get<UILabel>(game, "labelPlayerScore");
+				P11_PanelFeedbackScript feedback = Scene.Get<P11_PanelFeedbackScript>(game, "panelFeedback");
+				Hidden(new[] { feedback.pFeedback02, feedback.nFeedback });
+				void CatchAndPick(bool right)
+				{
+					Xunit.Assert.True(EngineLoop.RunUntil(() => answer.text == "", 10f));
+					Xunit.Assert.True(EngineLoop.RunUntil(() =>
+					{
+						ObjectPart_DatalienFactory falling = Object.FindObjectsOfType<ObjectPart_DatalienFactory>().FirstOrDefault(part => part.transform.parent != bin
+							&& !Scene.Get<ObjectPart_DatalienFactory[]>(game, "objectPartsPrefab").Contains(part) && !part.stopMoving && part.delayBeforeMoving <= 0);
+						if (falling != null)
+							bin.localPosition = bin.parent.InverseTransformPoint(falling.transform.position);
+						return answer.text != "";
+					}, 30f));
+					Xunit.Assert.Equal("5/5", Scene.Get<UILabel>(game, "labelPartsCaughtAndTotal").text);
+					Xunit.Assert.True(EngineLoop.RunUntil(() => (answer.text == "2") == right && answer.text != "", 10f));
+					game.SendMessage("SubmitAnswer");
+				}
+				CatchAndPick(true);
+				Xunit.Assert.True(EngineLoop.RunUntil(() => feedback.pFeedback02.activeSelf, 10f));
+				Xunit.Assert.True(EngineLoop.RunUntil(() => playerScore.text == "1000", 5f));
+				CatchAndPick(false);
+				Xunit.Assert.True(EngineLoop.RunUntil(() => feedback.nFeedback.activeSelf, 10f));
+				bool shownWrong = false;
+				EngineLoop.RunUntil(() =>
+				{
+					bin.localPosition = new Vector3(3000f, 0f, 0f);
+					shownWrong |= feedback.nFeedback.activeSelf;
+					return server.Requests.Exists(request => request.Path.EndsWith(planetID + "/result"));
+				}, 150f);
+				Xunit.Assert.True(shownWrong);
+				string result = PostedResult(server, planetID, 1f);
+				Xunit.Assert.Contains("\"answer\":\"2\",\"correct\":\"1\"},{\"question_id\":\"2\"", result);
+				Xunit.Assert.DoesNotContain("\"question_id\":\"3\"", result);
+				Xunit.Assert.Equal("1000", playerScore.text);
+				ResultPageShows(score, "20%");
+			}
 		}
 	}
 }
