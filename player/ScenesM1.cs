@@ -11,7 +11,16 @@ namespace Galrevia.Player
 	{
 		static readonly bool ScenesM1Values =
 			AddScene(typeof(GameManager_DatabarFactory), FactoryFloor)
-			&& AddScene(typeof(GameManager_DatalienFactory), FactoryFloor);
+			&& AddScene(typeof(GameManager_DatalienFactory), FactoryFloor)
+			&& AddScene(typeof(GameManager_DatalienSpy), component =>
+			{
+				// Three guards of heights 0 to 2 with their highlights and shapes.
+				Furnish(component);
+				GameManager_DatalienSpy game = (GameManager_DatalienSpy)component;
+				N1FillArrays(game, 3);
+				for (int i = 0; i < 3; i++)
+					game.listObjectHeights[i].objectHeight = i;
+			});
 
 		/// <summary>The factory's parts, which fall down the screen away from a point above them.</summary>
 		static void FactoryFloor(Component game)

@@ -735,5 +735,47 @@ namespace Galrevia.Tests
 		{
 			M1Games.PlayFactory<GameManager_DatalienFactory>("202", "8546");
 		}
+
+		[Fact]
+		public void DatalienSpyClimbsTheGuardsLinedUpInTheOrderAsked()
+		{
+			string questions = "[" + string.Join(",", Enumerable.Range(1, 5).Select(id => "{\"id\":" + id + ",\"question_1\":\"Identify the Shortest Object\","
+				+ "\"question_2\":\"Arrange the Objects by Ascending Order\",\"question_shapes\":\"0\",\"answer_option_1\":\"1\",\"answer_option_2\":\"1\"}")) + "]";
+			using (LocalServer server = M1Games.Serve("213", questions))
+			{
+				GameManager_DatalienSpy game = M1Games.Open<GameManager_DatalienSpy>(false);
+				M1Games.Loaded(game.panelLoading);
+				M1Games.Hidden(game.panelFeedback);
+				game.TutorialNo();
+				System.Action[] taps = { game.TapOnHeight1, game.TapOnHeight2, game.TapOnHeight3 };
+				void LineUp(bool ascending)
+				{
+					Assert.True(EngineLoop.RunUntil(() => game.objectSubmitButton.activeSelf, 20f));
+					EngineLoop.Run(2f);
+					for (int place = 0; place < 3; place++)
+					{
+						int guard = game.listObjectHeights.FindIndex(height => height.objectHeight == (ascending ? place : 2 - place));
+						if (guard == place)
+							continue;
+						taps[place]();
+						EngineLoop.RunFrames(1);
+						taps[guard]();
+						EngineLoop.RunFrames(1);
+					}
+					Assert.Equal(ascending ? new[] { 0, 1, 2 } : new[] { 2, 1, 0 }, game.listObjectHeights.Select(height => height.objectHeight));
+					game.SubmitAnswer();
+					Assert.True(EngineLoop.RunUntil(() => !game.objectSubmitButton.activeSelf, 5f));
+				}
+				LineUp(true);
+				Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[0].activeSelf, 30f));
+				LineUp(false);
+				Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[1].activeSelf, 30f));
+				for (int question = 3; question <= 5; question++)
+					LineUp(true);
+				string result = M1Games.PostedResult(server, "213", 60f);
+				Assert.Contains("\"correct\":\"0\"", result);
+				M1Games.ResultPageShows("15790", "80%");
+			}
+		}
 	}
 }
