@@ -777,5 +777,42 @@ namespace Galrevia.Tests
 				M1Games.ResultPageShows("15790", "80%");
 			}
 		}
+
+		/// <summary>The template of a game's manager: no input sets its answer; offline it reads its bundled
+		/// questions (localData/0000) when asked, and judges the answer it holds on submit.</summary>
+		[Fact]
+		public void TemplateReadsItsBundledQuestionsOfflineAndJudgesTheAnswerItHolds()
+		{
+			GameManagerTemplate game = M1Games.Open<GameManagerTemplate>();
+			game.planetID = "0000";
+			Application.internetReachability = NetworkReachability.NotReachable;
+			try
+			{
+				game.SendMessage("GETQuestion");
+			}
+			finally
+			{
+				Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+			}
+			Assert.Equal("Offline", M1Games.Text(game.lblHighScore));
+			ProgressBar progress = game.panelProgressBar.GetComponent<ProgressBar>();
+			game.submitAnswer();
+			EngineLoop.Run(2.5f);
+			Assert.Equal(progress.IncorrectAnsSprite, progress.resultObjSlots[0].GetComponent<UI2DSprite>().sprite2D);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
+		/// <summary>The skeleton of a new game: only a development build's dummy set starts it (its online
+		/// questions are blank and no input sets its answer), so in the player it stays loading.</summary>
+		[Fact]
+		public void NewGameSkeletonStaysLoadingOutsideADevelopmentBuild()
+		{
+			GameManager_NewGame game = M1Games.Open<GameManager_NewGame>(true, 5f);
+			Assert.True(game.panelLoading.activeSelf);
+			Assert.False(game.panelTutorial.activeSelf);
+			Assert.False(game.exampleObject.activeSelf);
+			Assert.Equal("0", game.labelPlayerScore.text);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
 	}
 }
