@@ -34,7 +34,7 @@ namespace Galrevia.Tests
 				DataManager.SetLastQuizType("invited");
 				try
 				{
-					using (QuestionsBeforeStandIn.Start(server, Questions))
+					using (QuestionsBeforeStandIn.Start(server, "/game/play/", Questions))
 					{
 						P14_GameManager_142 game = GamesN1.Start<P14_GameManager_142>(true);
 						GamesN1.Answer(game, true, () => { string[] answer = GamesN3.Answer(game).Split('/'); game.SetAndCheckAnswer(int.Parse(answer[0]) * 2, int.Parse(answer[1]) * 2); });

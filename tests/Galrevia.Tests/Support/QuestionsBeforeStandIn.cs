@@ -6,17 +6,17 @@ using Galrevia.GameServer;
 namespace Galrevia.Tests.Support
 {
 	/// <summary>
-	/// The game pointed at a local server that answers a game's question request with the questions the test gives
+	/// The game pointed at a local server that answers a screen's question request (a GET of that path) with the questions the test gives
 	/// (the server stand-in has no question bank) and passes every other call on to the server stand-in, which records it.
 	/// </summary>
 	public static class QuestionsBeforeStandIn
 	{
 		static readonly HttpClient client = new HttpClient();
 
-		public static LocalServer Start(Server standIn, Func<string> questions)
+		public static LocalServer Start(Server standIn, string questionPath, Func<string> questions)
 		{
 			string standInRoot = new Uri(standIn.Url).GetLeftPart(UriPartial.Authority);
-			LocalServer server = new LocalServer(r => r.Method == "GET" && r.Path.Contains("/game/play/") ? questions() : PassOn(standInRoot, r));
+			LocalServer server = new LocalServer(r => r.Method == "GET" && r.Path.Contains(questionPath) ? questions() : PassOn(standInRoot, r));
 			GameSetting.ChangeDomainName(server.Url);
 			return server;
 		}

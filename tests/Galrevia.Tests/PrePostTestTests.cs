@@ -1,0 +1,60 @@
+using System.Collections.Generic;
+using System.Linq;
+using Galrevia.GameServer;
+using Galrevia.Player;
+using Galrevia.Tests.Support;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Galrevia.Tests
+{
+	[Collection("engine")]
+	public class PrePostTestTests
+	{
+		const string Questions = "{\"status\":\"success\",\"count\":2,\"data\":["
+			+ "{\"id\":\"11\",\"topic\":\"Place Value\",\"grade\":\"2\",\"question\":\"7 tens and 3 ones?\",\"sprite_id\":\"\",\"question_type_id\":\"4\",\"answer_choice_a\":\"73\",\"answer_choice_b\":\"37\",\"answer_choice_c\":\"703\",\"answer_choice_d\":\"10\",\"difficulty\":\"1\"},"
+			+ "{\"id\":\"12\",\"topic\":\"Place Value\",\"grade\":\"2\",\"question\":\"5 hundreds?\",\"sprite_id\":\"\",\"question_type_id\":\"4\",\"answer_choice_a\":\"500\",\"answer_choice_b\":\"50\",\"answer_choice_c\":\"5\",\"answer_choice_d\":\"5000\",\"difficulty\":\"1\"}]}";
+
+		static PrePostTest_OptionScript Option(PrePostTest_Manager test, string value)
+		{
+			return test.optionObjectList.ConvertAll(o => o.GetComponent<PrePostTest_OptionScript>()).Find(o => o.valueLabelClass.text == value);
+		}
+
+		[Fact]
+		public void APreTestOfServedQuestionsTakesTheChosenAnswersShowsTheResultAndPostsIt()
+		{
+			using (Server server = ServerStandIn.Start())
+			using (QuestionsBeforeStandIn.Start(server, "/game/pre_and_post/questions", () => Questions))
+			{
+				Scene.Fresh();
+				SignedIn.Student(server, "Pia", "2");
+				PrePostTest_Manager.SetDetailForPreTest("2", "Place Value", "pre test");
+				PrePostTest_Manager test = SceneBuilder.Create<PrePostTest_Manager>();
+				for (int i = 0; i < 4; i++)
+				{
+					PrePostTest_OptionScript option = (PrePostTest_OptionScript)SceneBuilder.Create(typeof(PrePostTest_OptionScript), "Option" + i, null, new List<Component> { test });
+					test.optionObjectList.Add(option.gameObject);
+				}
+
+				Assert.True(EngineLoop.RunUntil(() => test.lineTypeLabelClass.text == "7 tens and 3 ones?" && Option(test, "73").optionCollider.enabled, 20f));
+				Option(test, "37").OnClickOption();
+				Assert.True(EngineLoop.RunUntil(() => test.lineTypeLabelClass.text == "5 hundreds?" && Option(test, "500").optionCollider.enabled, 20f));
+				Option(test, "500").OnClickOption();
+				Assert.True(EngineLoop.RunUntil(() => test.resultPanel.activeSelf, 20f));
+				EngineLoop.Run(1f);
+
+				Assert.Equal("PRE-TEST RESULT", test.resultTitleLabelClass.text);
+				Assert.Equal("GRADE 2", test.resultGradeLabelClass.text);
+				Assert.Equal("1", test.resultUserCorrectAmountLabelClass.text);
+				Assert.Equal("2", test.resultTotalQuestionLabelClass.text);
+				JObject result = JObject.Parse(server.Store.Results.Find(r => r.Path.EndsWith("pre_and_post/result")).Fields["data"]);
+				Assert.Equal("4", (string)result["game_type"]);
+				Assert.Equal("1", (string)result["is_completed"]);
+				Assert.Equal(new[] { "37", "500" }, result["answers"].Select(a => (string)a["answer"]));
+				Assert.Equal(new[] { "0", "1" }, result["answers"].Select(a => (string)a["correct"]));
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+	}
+}
