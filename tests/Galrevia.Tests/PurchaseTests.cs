@@ -1,0 +1,60 @@
+using Galrevia.GameServer;
+using Galrevia.Player;
+using Galrevia.Tests.Support;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using Xunit;
+
+namespace Galrevia.Tests
+{
+	[Collection("engine")]
+	public class PurchaseTests
+	{
+		[Fact]
+		public void TheStoreAnswersUnpaidAndAnOwnedProductsReceiptIsRefusedSoThePlayerStaysBasic()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				server.Store.Parents.Add(new Parent { Id = "p1", Name = "Rae", Email = "rae@example.com", Password = "secret9", Role = "parent", Token = "token-rae" });
+				SignedIn.Student(server, "Rio", "2");
+				AppScreen.UiRoot();
+				SappEngineRoom room = SceneBuilder.Create<SappEngineRoom>();
+				EngineLoop.Run(0.5f);
+
+				// The parent signs in on the screen: a wrong password keeps no token.
+				room.ParentLoginEmail.value = "rae@example.com";
+				room.ParentLoginPassword.value = "wrong";
+				room.http_ParentLogin();
+				EngineLoop.Run(2f);
+				Assert.False(PlayerPrefs.HasKey("LoginAccessToken"));
+				room.ParentLoginPassword.value = "secret9";
+				room.http_ParentLogin();
+				EngineLoop.Run(2f);
+				Assert.Equal("token-rae", PlayerPrefs.GetString("LoginAccessToken"));
+
+				// The store answers unpaid: the purchase does not go through and no receipt is posted.
+				room.StartSubscribe();
+				EngineLoop.Run(3f);
+				Assert.Equal("", room.ParentLoginPassword.value);
+				Assert.Equal("Purchase Failed", AppScreen.LastMessageBox()[0]);
+				Assert.DoesNotContain(server.Store.Requests, r => r.Contains("google-receipt"));
+
+				// Only the test's own call makes the product owned; its receipt is then refused by the server.
+				try
+				{
+					UnityPurchasing.SimulateOwnedProduct(B2C_IAP_DATA.YEARLY_PRODUCT_ID, "{\"Payload\":\"receipt-1\"}");
+					room.StartSubscribe();
+					EngineLoop.Run(5f);
+					Assert.Contains(server.Store.Requests, r => r.EndsWith("subscription/validation/google-receipt"));
+					Assert.Contains(server.Store.Errors, e => e.Fields["error_message"].Contains("The receipt is not valid."));
+					Assert.Equal("Purchase Failed", AppScreen.LastMessageBox()[0]);
+				}
+				finally
+				{
+					UnityPurchasing.ClearSimulatedProducts();
+				}
+			}
+		}
+	}
+}
