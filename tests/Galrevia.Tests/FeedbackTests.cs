@@ -1,0 +1,80 @@
+using Galrevia.GameServer;
+using Galrevia.Player;
+using Galrevia.Tests.Support;
+using UnityEngine;
+using Xunit;
+
+namespace Galrevia.Tests
+{
+	[Collection("engine")]
+	public class FeedbackTests
+	{
+		[Fact]
+		public void AFeedbackWithSubjectAndCommentIsPostedOneWithoutACommentIsRefusedAndTheNextWaitsForTheCooldown()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				SignedIn.Student(server, "Fay", "2");
+				FeedbackForm form = SceneBuilder.Create<FeedbackForm>();
+				EngineLoop.Run(0.5f);
+
+				form.inputHeader.value = "Stuck on planet 7";
+				form.SubmitForm();
+				Assert.Equal("Please fill the message of this form.", form.labelNotificationBody.text);
+				Assert.Empty(server.Store.Feedback);
+
+				form.inputBody.value = "The rocket would not take off.";
+				form.SubmitForm();
+				EngineLoop.Run(2f);
+				Assert.Equal("Success", form.labelNotificationHeader.text);
+				Galrevia.GameServer.Record feedback = Assert.Single(server.Store.Feedback);
+				Assert.Equal("Stuck on planet 7", feedback.Fields["subject"]);
+				Assert.Equal("The rocket would not take off.", feedback.Fields["comment"]);
+				Assert.Equal("fay123", feedback.GameCode);
+				Assert.Equal("", form.inputBody.value);
+				Assert.False(form.gameObject.activeSelf);
+
+				form.inputHeader.value = "Again";
+				form.inputBody.value = "Once more.";
+				form.SubmitForm();
+				Assert.Equal("You must wait for 60 seconds before you can submit another form.", form.labelNotificationBody.text);
+				Assert.Single(server.Store.Feedback);
+			}
+		}
+
+		[Fact]
+		public void TheRatingPageComesOnTheThirdCountAndNoThanksStopsIt()
+		{
+			Scene.Fresh();
+			RatingPageScript page = SceneBuilder.Create<RatingPageScript>();
+			page.ObjectDisables = new[] { new GameObject("PlanetMenu") };
+			EngineLoop.Run(0.5f);
+			page.VersionCompare();
+
+			RatingPageScript.AddRatingPageCounter();
+			RatingPageScript.AddRatingPageCounter();
+			page.SpawnRatingPage();
+			EngineLoop.Run(2f);
+			Assert.False(page.RatingCard.activeSelf);
+
+			RatingPageScript.AddRatingPageCounter();
+			page.SpawnRatingPage();
+			EngineLoop.Run(2f);
+			Assert.True(page.RatingCard.activeSelf);
+			Assert.False(page.ObjectDisables[0].activeSelf);
+
+			page.FeedbackRedirectLink();
+			Assert.Equal("https://feedback.example/beta-feedback", page.Weblink);
+			page.NoThanksDisable();
+			EngineLoop.Run(1f);
+			Assert.False(page.RatingCard.activeSelf);
+			Assert.True(page.ObjectDisables[0].activeSelf);
+			for (int i = 0; i < 3; i++)
+				RatingPageScript.AddRatingPageCounter();
+			page.SpawnRatingPage();
+			EngineLoop.Run(2f);
+			Assert.False(page.RatingCard.activeSelf);
+		}
+	}
+}
