@@ -184,7 +184,7 @@ namespace Galrevia.GameServer
 				case "apps":
 					return Success(new { ios = Store.LatestAppVersion, android = Store.LatestAppVersion, windows = Store.LatestAppVersion, mac = Store.LatestAppVersion });
 				case "total-play-time":
-					return Caller(c, s => { s.PlayTimeMs += ParseLong(c["total_play_time"]); return Success(null); });
+					return Caller(c, s => { s.PlayTimeMs = Math.Max(s.PlayTimeMs, ParseLong(c["total_play_time"])); return Success(null); });
 				case "migrate-database-v2":
 					return Success(null, "Nothing to migrate.");
 				case "check-user-type":
