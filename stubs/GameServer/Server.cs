@@ -224,6 +224,8 @@ namespace Galrevia.GameServer
 					return Caller(c, s => Multiplayer(c, s));
 				case "multi-player-quiz":
 					return Caller(c, s => Quiz(c, s));
+				case "quiz":
+					return Failed("The question bank is not part of this server.");
 			}
 			return Failed("Unknown path: " + string.Join("/", p));
 		}

@@ -1,0 +1,100 @@
+using Galrevia.GameServer;
+using Galrevia.Player;
+using Galrevia.Tests.Support;
+using UnityEngine;
+using Xunit;
+
+namespace Galrevia.Tests
+{
+	[Collection("engine")]
+	public class DemoAndToolsTests
+	{
+		[Fact]
+		public void TheDemoMenuAsksTheServerForItsQuizAndWithNoQuestionBankShowsTheOfflinePanelAndChecksTheNameAndAdminPassword()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				DemoMenuScript menu = (DemoMenuScript)SceneBuilder.Create(typeof(DemoMenuScript), null, null, new System.Collections.Generic.List<Component>(), "saveDataIntoLocal", false);
+				// The scene's quiz address: the server stand-in.
+				menu.domainName = server.Url.TrimEnd('/');
+				EngineLoop.Run(0.5f);
+
+				menu.OnClickStartButton();
+				EngineLoop.Run(2f);
+				Assert.Contains("GET quiz/load/3", server.Store.Requests);
+				Assert.Equal(Vector3.one, menu.offlineWarningPanel.transform.localScale);
+				Assert.False(menu.startButtonObject.activeSelf);
+				menu.OnClickGotInternetButton();
+				EngineLoop.Run(0.5f);
+				Assert.True(menu.startButtonObject.activeSelf);
+				// The LAN address the menu keeps is only a preference: nothing was asked of it.
+				Assert.Equal("http://192.168.1.101", PlayerPrefs.GetString("quiz_Ip_Address"));
+
+				menu.OnClickPlayButton(" ", "kid@example.com", "", "", "");
+				Assert.Equal("Please enter a name.", menu.warningUILabelClass.text);
+				menu.txtPassword.value = "guess";
+				menu.ChangeIPAddress();
+				Assert.Equal("Access Denied", menu.lblMessage.GetComponent<UILabel>().text);
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+
+		[Fact]
+		public void TheQuickToolSetsTheSelectedProfileAndTheDemoManagerWritesItsFormulas()
+		{
+			Scene.Fresh();
+			B2C_QuickTool tool = SceneBuilder.Create<B2C_QuickTool>();
+			UnityEngine.UI.InputField input = Scene.Get<UnityEngine.UI.InputField>(tool, "inputForSettingCurrentSelectedProfile");
+			input.text = "{not a profile";
+			tool.ClickToSetCurrentSelectedProfile();
+			Assert.Null(B2C_SeparatedAppsManager.GetCurrentSelectedProfile());
+			input.text = "{\"id\":\"kid42\",\"first_name\":\"Lee\"}";
+			tool.ClickToSetCurrentSelectedProfile();
+			Assert.Equal("kid42", B2C_SeparatedAppsManager.GetCurrentSelectedProfile().id);
+			Assert.Equal("kid42", UserProfileManager.GetCurrentLoggedInGameCode());
+			B2C_SeparatedAppsManager.SetCurrentSelectedProfile(null);
+
+			DemoManager demo = (DemoManager)SceneBuilder.Create(typeof(DemoManager), null, null, new System.Collections.Generic.List<Component>(),
+				"input", "Add", "wholeNumber", "1", "numerator", "3", "denomenator", "4", "hasLine", true, "radicand", "9", "index", "3");
+			EngineLoop.Run(0.1f);
+			Assert.Equal("1\\frac{3}{4}", demo.fractionLabel.text);
+			Assert.Contains("9", demo.squareRootLabel.text);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
+		[Fact]
+		public void InADebugBuildTheDebugPanelSkipsQuestionsRightAndWrong()
+		{
+			Scene.Fresh();
+			Debug.SetDebugBuild(true);
+			try
+			{
+				GameManager_Example game = GameScene.Open<GameManager_Example>();
+				GameScene.SkipTutorial();
+				Assert.True(GameScene.RunUntilStarted(game));
+				DebugController panel = Object.FindObjectOfType<DebugController>();
+				GameObject skipping = Scene.Get<GameObject>(panel, "skippingButtonContainer");
+				Assert.True(skipping.activeSelf);
+
+				AppScreen.Tap(Scene.Get<UIButton>(panel, "correctButton"));
+				EngineLoop.Run(2f);
+				AppScreen.Tap(Scene.Get<UIButton>(panel, "wrongButton"));
+				EngineLoop.Run(2f);
+				Assert.Equal(1, Scene.Get<int>(game, "userCorrectCount"));
+				Assert.Equal(2, Scene.Get<int>(game, "currentQuestionIndex"));
+				for (int i = 0; i < 20 && GameScene.Status(game) != GameManager_ZapZapMath.GameStatus.GAME_ENDED; i++)
+				{
+					AppScreen.Tap(Scene.Get<UIButton>(panel, "wrongButton"));
+					EngineLoop.Run(2f);
+				}
+				Assert.True(GameScene.RunToEnd(game));
+				Assert.False(skipping.activeSelf);
+			}
+			finally
+			{
+				Debug.SetDebugBuild(false);
+			}
+		}
+	}
+}
