@@ -40,6 +40,54 @@ namespace Galrevia.Player
 					game.list_Obstacles.Add(Child("obstacles" + i, game.transform).gameObject);
 				}
 			})
+			&& AddScene(typeof(GameManager_P110_AL), Orbs)
+			&& AddScene(typeof(GameManager_P120_AL), component =>
+			{
+				// The game found by its tag; twenty-five nests; twenty-five flies (a panel each); the question sets
+				// of two to five boxes (each a highlight and its number label); cards 1 to 9 (dropped on the
+				// machine's slot), the tray they slide in on, the machine's shake and steps, and the worked
+				// solution's number labels.
+				GameManager_P120_AL game = (GameManager_P120_AL)component;
+				game.gameObject.tag = "GameManager";
+				for (int i = 0; i < 25; i++)
+				{
+					Child("nest" + i, game.nestParent.transform);
+					Transform fly = Child("fly" + i, game.flyParent.transform);
+					P120_Fly insect = fly.gameObject.AddComponent<P120_Fly>();
+					insect.layer = fly.gameObject.AddComponent<UIPanel>();
+					insect.wings = Child("wings", fly).gameObject;
+					insect.eye = Child("eye", fly).gameObject;
+					insect.deadEye = Child("deadEye", fly).gameObject;
+					insect.mouth = Child("mouth", fly).gameObject;
+				}
+				for (int boxes = 2; boxes <= 5; boxes++)
+				{
+					Transform set = Child("questionSet" + boxes, game.questionSetParent.transform);
+					set.gameObject.AddComponent<P120_QuestionSet>().highLightArr = new[] { Child("highlight", set).gameObject };
+					Child("QuestionNumber", set).gameObject.AddComponent<UILabel>();
+				}
+				Transform slot = Child("slot", game.machine.transform);
+				for (int i = 1; i <= 9; i++)
+				{
+					GameObject card = Child("card" + i, game.draggableParent.transform).gameObject;
+					card.AddComponent<BoxCollider2D>();
+					card.AddComponent<AudioSource>();
+					P120_DraggableCard_AL draggable = card.AddComponent<P120_DraggableCard_AL>();
+					draggable.answer = i.ToString();
+					draggable.target = slot.gameObject;
+				}
+				game.draggableParent.AddComponent<TweenPosition>();
+				game.machine.AddComponent<TweenRotation>();
+				game.machineStep = new[] { Child("step0", game.machine.transform).gameObject, Child("step1", game.machine.transform).gameObject };
+				foreach (GameObject step in game.machineStep)
+					step.AddComponent<TweenPosition>();
+				for (int i = 0; i < 5; i++)
+				{
+					game.evensetnumber.Add(Child("evensetnumber" + i, game.transform).gameObject.AddComponent<UILabel>());
+					game.oddsetnumber.Add(Child("oddsetnumber" + i, game.transform).gameObject.AddComponent<UILabel>());
+				}
+			})
+			&& AddScene(typeof(GameManager_P121_AL), Orbs)
 			&& AddScene(typeof(GameManager_P135_AL), component =>
 			{
 				// Each battery shows its fraction (numerator, denominator) over a charge bar; each answer battery
@@ -100,6 +148,26 @@ namespace Galrevia.Player
 				game.bat2 = drags[1];
 				game.bat3 = drags[2];
 				game.bat4 = drags[3];
+			})
+			&& AddScene(typeof(GameManager_P153_AL), component =>
+			{
+				// The two shades (fill, outline) of each colour group, the three slots' indicator parts and
+				// ingredient sprites, and the icons' pop and button.
+				GameManager_P153_AL game = (GameManager_P153_AL)component;
+				foreach (List<Color> shades in new[] { game.redcolor, game.yellowcolor, game.greencolor, game.bluecolor })
+					shades.AddRange(new[] { Color.white, Color.black });
+				for (int i = 0; i < 3; i++)
+				{
+					foreach (List<UI2DSprite> parts in new[] { game.indicatorcircle, game.indicatoroutline, game.indicatorarrowin, game.indicatorarrowout })
+						parts.Add(Child("indicator" + i, game.transform).gameObject.AddComponent<UI2DSprite>());
+					game.displayingredientsprites.Add(null);
+				}
+				foreach (GameObject icon in new[] { game.eggicon, game.majerinicon, game.baconicon, game.grillicon, game.ketchupicon, game.meaticon, game.onionicon, game.tomatoicon, game.vegeicon })
+				{
+					icon.AddComponent<TweenScale>();
+					icon.AddComponent<UIButton>();
+					icon.AddComponent<BoxCollider2D>();
+				}
 			})
 			&& AddScene(typeof(GameManager_P18_New_AL), component =>
 			{
@@ -336,6 +404,113 @@ namespace Galrevia.Player
 				foreach (UILabel counter in new[] { game.q1countlabel, game.q2countlabel, game.q3countlabel, game.q4countlabel, game.q5countlabel })
 					counter.gameObject.AddComponent<TweenAlpha>();
 			})
+			&& AddScene(typeof(GameManager_P306_AL), component =>
+			{
+				// The quotient's four place-value slots: a wheel of multiples (its three labels, a fade, its drag
+				// sensitivity in world units), a lock, a hint (value, light, slide), a submit button, a hand and a
+				// label for each.
+				GameManager_P306_AL game = (GameManager_P306_AL)component;
+				for (int i = 0; i < 4; i++)
+				{
+					Transform slot = Child("slot" + i, game.transform);
+					AnswerWheel_P306_AL wheel = Child("wheel", slot).gameObject.AddComponent<AnswerWheel_P306_AL>();
+					wheel.gameObject.AddComponent<TweenPosition>();
+					wheel.gameObject.AddComponent<AudioSource>();
+					wheel.labelL = Child("left", wheel.transform).gameObject.AddComponent<UILabel>();
+					wheel.labelM = Child("middle", wheel.transform).gameObject.AddComponent<UILabel>();
+					wheel.labelR = Child("right", wheel.transform).gameObject.AddComponent<UILabel>();
+					wheel.tweenAlpha = wheel.gameObject.AddComponent<TweenAlpha>();
+					wheel.valueOffsetMax = 0.01f;
+					game.list_Slots.Add(wheel);
+					game.list_Locks.Add(Child("lock", slot).gameObject.AddComponent<TweenAlpha>());
+					Hint_P306_AL hint = Child("hint", slot).gameObject.AddComponent<Hint_P306_AL>();
+					hint.label = Child("label", hint.transform).gameObject.AddComponent<UILabel>();
+					hint.light = Child("light", hint.transform).gameObject.AddComponent<UI2DSprite>();
+					hint.tweenPos = hint.gameObject.AddComponent<TweenPosition>();
+					game.list_Hints.Add(hint);
+					Transform button = Child("button", slot);
+					button.gameObject.AddComponent<BoxCollider2D>();
+					button.gameObject.AddComponent<UI2DSprite>();
+					game.list_Buttons.Add(button);
+					game.list_Hands.Add(Child("hand", slot).gameObject);
+					game.list_Label.Add(Child("label", slot).gameObject.AddComponent<UILabel>());
+				}
+				Child("animator", game.mainChar).gameObject.AddComponent<Animator>();
+				Child("painting", game.painting_Parent);
+				// The wheels read swipes through the UI camera, an orthographic one as NGUI's is.
+				UICamera.mainCamera.orthographic = true;
+			})
+			&& AddScene(typeof(GameManager_P310_AL), component =>
+			{
+				// Six customers (each on a panel, with its figure); five pizzas (their slicing marker and its seven
+				// cut lines); the chef's and the submit button's animators; the speech bubble's and the correct
+				// answer window's question labels (a sentence, or the division with its two numbers); the correct
+				// answer window's five pizzas (a label and a marker each).
+				GameManager_P310_AL game = (GameManager_P310_AL)component;
+				for (int i = 0; i < 6; i++)
+				{
+					Transform customer = Child("customer" + i, game.transform);
+					customer.gameObject.AddComponent<TweenPosition>();
+					customer.gameObject.AddComponent<UIPanel>();
+					Child("figure", customer).gameObject.AddComponent<Animator>();
+					game.list_Char.Add(customer);
+				}
+				for (int i = 0; i < 5; i++)
+				{
+					Transform pizza = Child("pizza" + i, game.pizza_Parent);
+					pizza.gameObject.AddComponent<TweenPosition>();
+					pizza.gameObject.AddComponent<TweenRotation>();
+					pizza.gameObject.AddComponent<TweenScale>();
+					pizza.gameObject.AddComponent<Animator>();
+					pizza.gameObject.AddComponent<BoxCollider2D>();
+					pizza.gameObject.AddComponent<Pizza_P310_AL>();
+					Transform marker = Child("marker", pizza);
+					marker.gameObject.AddComponent<Animator>();
+					marker.gameObject.AddComponent<PizzaAnimEvents_P310_AL>();
+					Transform lines = Child("lines", marker);
+					for (int line = 0; line < 7; line++)
+						Child("line" + line, lines);
+					Transform shown = Child("pizza" + i, game.correctAnsDisplay.animStuff_Parent);
+					Child("label", shown).gameObject.AddComponent<UILabel>();
+					Child("marker", shown).gameObject.AddComponent<Animator>();
+				}
+				game.pizza.gameObject.AddComponent<Animator>();
+				game.button_Submit.gameObject.AddComponent<Animator>();
+				Child("face", game.button_Submit).gameObject.AddComponent<BoxCollider2D>();
+				game.chefScript.gameObject.AddComponent<Animator>();
+				Transform bubble = Child("bubble", game.speechBubble);
+				bubble.gameObject.AddComponent<TweenScale>();
+				foreach (Transform question in new[] { bubble, game.correctAnsDisplay.q_Label })
+				{
+					Child("sentence", question).gameObject.AddComponent<UILabel>();
+					Transform division = Child("division", question);
+					Transform fraction = Child("fraction", division);
+					Child("numerator", fraction).gameObject.AddComponent<UILabel>();
+					Child("bar", fraction);
+					Child("denominator", fraction).gameObject.AddComponent<UILabel>();
+					Child("statement", division).gameObject.AddComponent<UILabel>();
+				}
+			})
+			&& AddScene(typeof(GameManager_P314_AL), component =>
+			{
+				// The cube the area is dug in (it slides), and the two drags of the rectangle's sides, each with its
+				// label and the fifteen grid lines it snaps to.
+				GameManager_P314_AL game = (GameManager_P314_AL)component;
+				game.cube.AddComponent<TweenPosition>();
+				game.cube.AddComponent<UI2DSprite>();
+				game.hordrag.gameObject.SetActive(false);
+				game.hordrag = Child("hordrag", game.transform).gameObject.AddComponent<MixedMineralDrag_AL>();
+				game.verdrag = Child("verdrag", game.transform).gameObject.AddComponent<MixedMineralDrag_AL>();
+				foreach (MixedMineralDrag_AL drag in new[] { game.hordrag, game.verdrag })
+				{
+					drag.manager = game;
+					drag.x = drag == game.hordrag;
+					drag.targetlabel = Child("label", drag.transform).gameObject.AddComponent<UILabel>();
+					for (int i = 0; i < 15; i++)
+						drag.lines4.Add(60 * i);
+					drag.limitmax = 900;
+				}
+			})
 			&& AddScene(typeof(GameManager_P324_AL), component =>
 			{
 				// The correct-answer window's row of six letter tiles.
@@ -361,6 +536,47 @@ namespace Galrevia.Player
 					slots.Add(slot);
 				}
 			});
+
+		/// <summary>
+		/// The orb games' six of each: board orbs (sprite, glows, shadow, label, particle; each pops), choice orbs, the shown
+		/// question and answer rows, slot entries and the six palette colours; and six draggable orbs of their own,
+		/// each with its sprites, label, the six slot holders and the tray it is dragged from.
+		/// </summary>
+		static void Orbs(Component game)
+		{
+			foreach (System.Reflection.FieldInfo field in game.GetType().GetFields())
+				for (int i = 0; i < 6 && field.Name != "tutorialStepObjectList" && field.Name != "chosenorb"; i++)
+				{
+					object list = field.GetValue(game);
+					if (list is List<string> strings)
+						strings.Add(string.Empty);
+					else if (list is List<Color> colours)
+						colours.Add(new Color(i / 6f, 0f, 0f));
+					else if (list is List<GameObject> objects)
+						objects.Add(Child(field.Name + i, game.transform).gameObject);
+					else if (list is System.Collections.IList components && field.FieldType.GetGenericArguments()[0].IsSubclassOf(typeof(Component)))
+					{
+						Transform holder = Child(field.Name + i, game.transform);
+						Component component = holder.gameObject.AddComponent(field.FieldType.GetGenericArguments()[0]);
+						holder.gameObject.AddComponent<TweenScale>();
+						components.Add(component);
+						if (field.Name == "orblist")
+							foreach (System.Reflection.FieldInfo part in component.GetType().GetFields())
+								if (part.FieldType == typeof(GameObject))
+									part.SetValue(component, part.Name == "defaultparent" ? game.gameObject : Child(part.Name, holder).gameObject);
+								else if (part.Name == "manager")
+									part.SetValue(component, game);
+								else if (part.FieldType.IsSubclassOf(typeof(Component)))
+									part.SetValue(component, Child(part.Name, holder).gameObject.AddComponent(part.FieldType));
+					}
+				}
+			int ball = 0;
+			foreach (Component orb in (System.Collections.IEnumerable)game.GetType().GetField("orblist").GetValue(game))
+			{
+				orb.gameObject.AddComponent<TweenPosition>();
+				orb.GetType().GetField("ball").SetValue(orb, ball++);
+			}
+		}
 
 		static T Get<T>(Component owner, string name)
 		{

@@ -593,5 +593,206 @@ namespace Galrevia.Tests
 			Assert.Equal(">", GamesAL1.Answers[1].answer);
 			AssertGameOver(GamesAL1.RunToEnd(() => Fly(game, GamesAL1.Question(game).answer == ">" ? "<" : ">")), "Compare numbers and expressions with <, = and >");
 		}
+
+		/// <summary>
+		/// For each place of the quotient in turn, swipes its wheel left the given number of steps (each a drag
+		/// across the screen) and presses the slot's submit; stops at a slot the game turns down.
+		/// </summary>
+		static void Divide(GameManager_P306_AL game, params int[] steps)
+		{
+			for (int slot = 0; slot < steps.Length; slot++)
+			{
+				EngineLoop.RunUntil(() => !GameManager_P306_AL.bool_Submitting && Scene.Get<int>(game, "slotInt") == slot, 30f);
+				if (Scene.Get<int>(game, "slotInt") != slot)
+					return;
+				AnswerWheel_P306_AL wheel = game.list_Slots[slot];
+				for (int step = 0; step < steps[slot]; step++)
+				{
+					Input.SetMousePosition(new Vector3(600f, 300f, 0f));
+					wheel.OnDrag_Start();
+					Input.SetMousePosition(new Vector3(200f, 300f, 0f));
+					Input.SetMouseButton(0, true);
+					EngineLoop.Step();
+					Input.SetMouseButton(0, false);
+					wheel.OnDrag_End();
+					EngineLoop.RunUntil(() => !GameManager_P306_AL.bool_Submitting, 10f);
+				}
+				game.SubmitAnswer();
+			}
+		}
+
+		[Fact]
+		public void P306DividesPlaceByPlaceOnTheWheels()
+		{
+			GameManager_P306_AL game = GamesAL1.Open<GameManager_P306_AL>();
+			// 1234 / 2 = 617: no thousands, then 2 x 600, 2 x 10 and 2 x 7.
+			Assert.Equal("2", game.divisor_Label.text);
+			Assert.True(GamesAL1.Answer(() => Divide(game, 0, 2, 2, 2)));
+			// 846 / 2 = 423: one step short on the hundreds.
+			Assert.False(GamesAL1.Answer(() => Divide(game, 0, 1)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			AssertGameOver(GamesAL1.RunToEnd(() => Divide(game, 1)), "Long division with place-value partial quotients");
+		}
+
+		/// <summary>
+		/// Digs the rectangle of rows by columns (where the two drags were let go) and presses the first submit; if it
+		/// was the rectangle asked, sets the product's numerator and denominator with their arrows and presses submit.
+		/// </summary>
+		static void Excavate(GameManager_P314_AL game, int rows, int columns, int numerator, int denominator)
+		{
+			game.verdrag.draganswer = rows;
+			game.hordrag.draganswer = columns;
+			game.firstsubmit();
+			if (Scene.Get<bool>(game, "wrong1"))
+				return;
+			EngineLoop.Run(5f);
+			for (int i = 0; i < numerator; i++)
+				game.increaselabel(game.answernumer);
+			for (int i = 0; i < denominator; i++)
+				game.increaselabel(game.answerdenom);
+			game.SubmitAnswer();
+		}
+
+		static int Numerator(string fraction)
+		{
+			return int.Parse(fraction.Split('/')[0]);
+		}
+
+		[Fact]
+		public void P314MultipliesFractionsByDiggingTheirArea()
+		{
+			GameManager_P314_AL game = GamesAL1.Open<GameManager_P314_AL>();
+			// 1/2 x 1/3: a 1 by 1 rectangle of sixths.
+			Assert.Equal("1/2x1/3", GamesAL1.Question(game).question);
+			Assert.True(GamesAL1.Answer(() => Excavate(game, 1, 1, 1, 6)));
+			// 1/2 x 1/4 is not dug as 1 by 2.
+			Assert.Equal("1/2x1/4", GamesAL1.Question(game).question);
+			Assert.False(GamesAL1.Answer(() => Excavate(game, 1, 2, 0, 0)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			// One column too many each time.
+			AssertGameOver(GamesAL1.RunToEnd(() => Excavate(game, Numerator(GamesAL1.Question(game).question_param_1), Numerator(GamesAL1.Question(game).question_param_2) + 1, 0, 0)), "Multiply fractions and mixed numbers with an area model");
+		}
+			/// <summary>Taps the icon of each slot's ingredient the given times, then presses submit.</summary>
+		static void Stack(GameManager_P153_AL game, params int[] taps)
+		{
+			for (int slot = 0; slot < 3; slot++)
+				for (int i = 0; i < taps[slot]; i++)
+				{
+					EventDelegate.Execute(Scene.Get<List<GameObject>>(game, "displayicons")[slot].GetComponent<UIButton>().onClick);
+					EngineLoop.Run(0.3f);
+				}
+			game.SubmitAnswer();
+		}
+
+		[Fact]
+		public void P153StacksTheBurgerInTheRatio()
+		{
+			GameManager_P153_AL game = GamesAL1.Open<GameManager_P153_AL>();
+			// 1 patty to 2 greens (a two-part burger stacks the second on the third slot): 2 to 4 holds it.
+			Assert.True(GamesAL1.Answer(() => Stack(game, 2, 0, 4)));
+			// 2 to 3 is not 2 to 2.
+			Assert.False(GamesAL1.Answer(() => Stack(game, 2, 0, 2)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("2  : 2", GamesAL1.Answers[1].answer);
+			Assert.Equal("2 3", game.showcorrectratio1.text + " " + game.showcorrectratio3.text);
+			AssertGameOver(GamesAL1.RunToEnd(() => Stack(game, 0, 0, 1)), "Build burgers in a given ratio");
+		}
+			/// <summary>
+		/// Drags into each empty slot of the board the orb of the number and colour taken out of it (into the first, when wrong, a
+		/// decoy fitting no empty slot), each let go over its slot, then presses submit.
+		/// </summary>
+		static void FillOrbs(dynamic game, bool right, params float[] slotX)
+		{
+			List<int> empty = Enumerable.Range(0, slotX.Length).Where(i => game.answerstring[i] == string.Empty).ToList();
+			List<MonoBehaviour> used = new List<MonoBehaviour>();
+			foreach (int slot in empty)
+			{
+				bool decoy = !right && slot == empty[0];
+				MonoBehaviour orb = ((IEnumerable<dynamic>)game.orblist).First(o => !used.Contains((MonoBehaviour)o)
+					&& (decoy ? empty : new List<int> { slot }).Any(i => o.ballnumber == game.mainorblabel[i].text && o.ballcolor == game.orbcolorcode[i]) != decoy);
+				used.Add(orb);
+				orb.transform.localPosition = new Vector3(slotX[slot], 100f, 0f);
+				orb.SendMessage("OnPress", false);
+			}
+			game.SubmitAnswer();
+		}
+
+		static readonly float[] P110Slots = { -465f, -260f, -60f, 105f, 285f, 455f };
+
+		[Fact]
+		public void P110CompletesThePatternOfPairs()
+		{
+			GameManager_P110_AL game = GamesAL1.Open<GameManager_P110_AL>();
+			// Yellow 1 2, red 3 4, orange 5 6 with two orbs taken out.
+			Assert.Equal("1 2 3 4 5 6", string.Join(" ", game.mainorblabel.Select(l => l.text)));
+			Assert.True(GamesAL1.Answer(() => FillOrbs(game, true, P110Slots)));
+			Assert.Equal("2 4 6 8 10 12", string.Join(" ", game.mainorblabel.Select(l => l.text)));
+			Assert.False(GamesAL1.Answer(() => FillOrbs(game, false, P110Slots)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			AssertGameOver(GamesAL1.RunToEnd(() => FillOrbs(game, false, P110Slots)), "Continue a pattern of pairs");
+		}
+			[Fact]
+		public void P121ContinuesTheRepeatingPattern()
+		{
+			GameManager_P121_AL game = GamesAL1.Open<GameManager_P121_AL>();
+			float[] slots = { -385f, -200f, 0f, 200f, 415f };
+			// Level 1 shows three orbs in the middle slots: blue 1, red 2, blue 1, one of them taken out.
+			Assert.Equal("1 2 1", string.Join(" ", game.mainorblabel.Skip(1).Take(3).Select(l => l.text)));
+			Assert.True(GamesAL1.Answer(() => FillOrbs(game, true, slots)));
+			Assert.Equal("3 5 3", string.Join(" ", game.mainorblabel.Skip(1).Take(3).Select(l => l.text)));
+			Assert.False(GamesAL1.Answer(() => FillOrbs(game, false, slots)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			AssertGameOver(GamesAL1.RunToEnd(() => FillOrbs(game, false, slots)), "Continue a repeating pattern");
+		}
+			/// <summary>Drags the card of this number onto the machine's slot and lets go.</summary>
+		static void Feed(GameManager_P120_AL game, string number)
+		{
+			P120_DraggableCard_AL card = game.draggableParent.GetComponentsInChildren<P120_DraggableCard_AL>().First(c => c.answer == number);
+			card.transform.position = card.target.transform.position;
+			card.SendMessage("OnPress", false);
+		}
+
+		[Fact]
+		public void P120FeedsEachBoxTheFliesOfARow()
+		{
+			GameManager_P120_AL game = GamesAL1.Open<GameManager_P120_AL>();
+			// 4 rows of 2 nests: 4 flies in each of the 2 boxes.
+			Assert.Equal("4x2=8", GamesAL1.Question(game).question);
+			Assert.True(GamesAL1.Answer(() => Feed(game, "4")));
+			// The machine counts out the flies the card gives the boxes.
+			Assert.Equal("8", game.displayAnswer.text);
+			Assert.Equal("3x2=6", GamesAL1.Question(game).question);
+			Assert.False(GamesAL1.Answer(() => Feed(game, "2")));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("4", game.displayAnswer.text);
+			AssertGameOver(GamesAL1.RunToEnd(() => Feed(game, "9")), "Multiplication as equal rows and columns");
+		}
+				/// <summary>Once the pizzas are served, taps the first to slice it into more pieces, then presses submit.</summary>
+		static void Slice(GameManager_P310_AL game, int taps)
+		{
+			EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
+			for (int i = 0; i < taps; i++)
+			{
+				Scene.Get<List<TweenPosition>>(game, "list_PizzaTweenPos")[0].GetComponent<Pizza_P310_AL>().Pizza_Pressed();
+				EngineLoop.Run(0.7f);
+			}
+			game.Button_Submit();
+		}
+
+		[Fact]
+		public void P310SlicesThePizzasToShareThem()
+		{
+			GameManager_P310_AL game = GamesAL1.Open<GameManager_P310_AL>();
+			// 1 pizza for 2 customers: cut in halves.
+			Assert.Equal("1/2", GamesAL1.Question(game).question);
+			Assert.True(GamesAL1.Answer(() => Slice(game, 1)));
+			// 3 pizzas for 4 customers cannot be shared uncut.
+			Assert.Equal("3/4", GamesAL1.Question(game).question);
+			Assert.False(GamesAL1.Answer(() => Slice(game, 0)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			// Recorded as pieces each over the pieces' greatest divisor: halves give each 1/2; three whole pizzas 0/3.
+			Assert.Equal("1/2 0/3", GamesAL1.Answers[0].answer + " " + GamesAL1.Answers[1].answer);
+			AssertGameOver(GamesAL1.RunToEnd(() => Slice(game, 0)), "Fractions as division: share pizzas among customers");
+		}
 	}
 }
