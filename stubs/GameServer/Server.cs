@@ -619,12 +619,8 @@ namespace Galrevia.GameServer
 				planet_id = x.Key, name = "Planet " + x.Key, description = "", star = x.Value.Stars.ToString(), enable = 1, playable = 1,
 				is_premium_game = 0, result_progress = new { best_stars = x.Value.Stars, best_score = x.Value.TopScore },
 			}).ToArray();
-			// The world's percentiles: the total best score a player needs to be in the top 5, 15, 30, 50 and 100 percent.
-			List<int> totals = Store.Students.Select(x => x.Planets.Values.Sum(p => p.TopScore)).OrderByDescending(t => t).ToList();
-			var percentiles = new[] { 5, 15, 30, 50, 100 }.Select(top => new { percent = top, score = totals[Math.Max(0, (int)Math.Ceiling(totals.Count * top / 100.0) - 1)] });
 			return new
 			{
-				percentile_for_all_games = percentiles.ToArray(),
 				profile = new
 				{
 					first_name = s.FirstName, initial = s.Initial, grade = s.Grade, username = s.GameCode, user_id = s.ParentId,

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Galrevia.GameServer;
 using Galrevia.Player;
 using Galrevia.Tests.Support;
-using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -11,7 +11,10 @@ namespace Galrevia.Tests
 	[Collection("engine")]
 	public class WorldPercentileTests
 	{
-		/// <summary>The user map as the planet menu gets it from the server, shown on the percentile page.</summary>
+		/// <summary>
+		/// The user map as the planet menu gets it from the server stand-in, with the world's percentiles the real server
+		/// adds (the stand-in works none out): the total best score needed for the top 5, 15, 30, 50 and 100 percent.
+		/// </summary>
 		static WorldPercentilePopUpPage ShowFor(Student student)
 		{
 			PlayerPrefs.SetString("X-game-code", student.GameCode);
@@ -24,7 +27,10 @@ namespace Galrevia.Tests
 			for (int i = 0; i < badges.Length; i++)
 				(badges[i] = new GameObject("Badge" + i)).SetActive(false);
 			Scene.Set(page, "badgeObjects", badges);
-			page.SetUp(JsonConvert.DeserializeObject<UserMap.JsonResponsePSM>(map).data);
+			JObject reply = JObject.Parse(map);
+			reply["data"]["percentile_for_all_games"] = JArray.FromObject(new[] { new { percent = 5, score = 11000 }, new { percent = 15, score = 9900 },
+				new { percent = 30, score = 8800 }, new { percent = 50, score = 6600 }, new { percent = 100, score = 1100 } });
+			page.SetUp(reply.ToObject<UserMap.JsonResponsePSM>().data);
 			page.Show();
 			EngineLoop.Run(1f);
 			return page;
