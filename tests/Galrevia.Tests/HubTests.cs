@@ -146,6 +146,23 @@ namespace Galrevia.Tests
 				Hub_Noticeboard noticeboard = HubScene.Part<Hub_Noticeboard>(hub);
 				Assert.True(noticeboard.noNotices.gameObject.activeSelf);
 
+				// Areas: held on the right of the screen, the mathling faces and walks right to the area's bound and the
+				// camera follows to its own; held on the left, it turns back and walks left.
+				Hub_AreaManager area = HubScene.Part<Hub_AreaManager>(hub);
+				Transform mathling = Hub_SceneManager.GetMathlingObj;
+				Input.SetMousePosition(new Vector3(Screen.width * 0.9f, Screen.height / 2f, 0f));
+				area.Button_OnPress();
+				EngineLoop.Run(6f);
+				float right = mathling.localPosition.x;
+				Assert.InRange(right, 2800f, 3000f);
+				Assert.Equal(Vector3.one, mathling.localScale);
+				Assert.Equal(area.maxXCamPos, Hub_SceneManager.GetCameraObj.localPosition.x, 1f);
+				Input.SetMousePosition(new Vector3(Screen.width * 0.1f, Screen.height / 2f, 0f));
+				EngineLoop.Run(1f);
+				area.Button_OnRelease();
+				Assert.Equal(new Vector3(-1f, 1f, 1f), mathling.localScale);
+				Assert.True(mathling.localPosition.x < right - 500f);
+
 				// Fast travel: the floors the server keeps locked are greyed and cannot be tapped.
 				Hub_FastTravel travel = HubScene.Part<Hub_FastTravel>(hub);
 				travel.FastTravel_Open(travel.portalButton);

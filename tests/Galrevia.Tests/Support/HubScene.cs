@@ -24,7 +24,23 @@ namespace Galrevia.Tests.Support
 			mathling.gameObject.AddComponent<TweenPosition>();
 			mathling.gameObject.AddComponent<TweenScale>();
 			mathling.gameObject.AddComponent<TweenAlpha>();
-			SceneBuilder.Create(typeof(Hub_SceneManager), null, null, scene, "mathling", mathling);
+			// The hub's NGUI root: its UI camera (orthographic, as NGUI's is), the scene camera the walk area reads the
+			// pointer through, and the walk area over the hub's three containers with the bounds the scene gives the mathling.
+			GameObject root = new GameObject("UI Root");
+			root.SetActive(false);
+			root.AddComponent<UIRoot>();
+			Transform camera = new GameObject("Camera").transform;
+			camera.SetParent(root.transform, false);
+			camera.gameObject.AddComponent<Camera>().orthographic = true;
+			camera.GetComponent<Camera>().orthographicSize = 1f;
+			camera.gameObject.AddComponent<UICamera>();
+			camera.gameObject.AddComponent<TweenPosition>();
+			mathling.SetParent(root.transform, false);
+			Hub_AreaManager area = (Hub_AreaManager)SceneBuilder.Create(typeof(Hub_AreaManager), null, root.transform, scene, "maxXPos", 3000f);
+			for (int i = 0; i < 3; i++)
+				area.list_Containers.Add(new GameObject("Container" + i).transform);
+			root.SetActive(true);
+			SceneBuilder.Create(typeof(Hub_SceneManager), null, null, scene, "mathling", mathling, "sceneCamera", camera);
 			// A part one made before points at is that one (the scene manager's daily mission, noticeboard, rewards).
 			foreach (string part in Parts)
 				if (!scene.Exists(c => c.GetType().Name == part))
