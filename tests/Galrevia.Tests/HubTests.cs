@@ -1,0 +1,183 @@
+using System.Collections.Generic;
+using Galrevia.GameServer;
+using Galrevia.Player;
+using Galrevia.Tests.Support;
+using UnityEngine;
+using Xunit;
+
+namespace Galrevia.Tests
+{
+	[Collection("engine")]
+	public class HubTests
+	{
+		[Fact]
+		public void DailyLoginRewardAndAPassedGamesCoinsAreAddedOnTheServerAndShownInTheHub()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				server.Store.AnnouncementVersion = null;
+				Student student = SignedIn.Student(server, "Ana", "1", 900);
+				HubScene.Regular(student);
+				string loaded = null;
+				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
+				SceneBuilder.Create<SappLogin>().http_ProfileCheckIn();
+				EngineLoop.Run(1f);
+				Assert.Equal("Hub_Intro", loaded);
+				Assert.Equal(950, student.Coins);
+				Assert.Equal(50, PlayerPrefs.GetInt("ana123loginreward"));
+
+				// A failed game earns nothing; a passed one its coins.
+				HubScene.PostResult("110", false);
+				Assert.Equal(950, student.Coins);
+				HubScene.PostResult("110", true);
+				Assert.Equal(1000, student.Coins);
+
+				EngineLoop.Reset();
+				List<Component> hub = HubScene.Open();
+				Assert.Equal("1000", HubScene.Part<Hub_SceneManager>(hub).list_CoinLabels[0].text);
+				DailyLoginRewardSystem daily = HubScene.Part<DailyLoginRewardSystem>(hub);
+				Assert.Equal("50", daily.todaycoinlabel.text);
+				Assert.Equal("950", daily.fakecoinlabel.text);
+				Assert.True(daily.todaycoin.activeSelf);
+				daily.openchest(new GameObject("TapAnywhere"));
+				EngineLoop.Run(3.5f);
+				Assert.Equal("1000", daily.fakecoinlabel.text);
+				Assert.Equal(0, PlayerPrefs.GetInt("ana123loginreward"));
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+
+		[Fact]
+		public void DailyMissionsOfTheUserMapAreCompletedByPassedGamesAndBothTogetherAdd500Coins()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				server.Store.AnnouncementVersion = null;
+				Student student = SignedIn.Student(server, "Ana", "1", 900);
+				HubScene.Regular(student);
+				HubScene.PostResult("110", false);
+				DailyMission missions = HubScene.Part<DailyMission>(HubScene.Open());
+				Assert.Equal(new[] { "Planet 110", "Planet 120" }, new[] { missions.planetgamename1.text, missions.planetgamename2.text });
+				Assert.True(missions.planet1glow.activeSelf);
+				Assert.False(missions.planet3glow.activeSelf);
+
+				HubScene.PostResult("110", true);
+				HubScene.PostResult("120", true);
+				Assert.Equal(1000, student.Coins);
+				EngineLoop.Reset();
+				missions = HubScene.Part<DailyMission>(HubScene.Open());
+				Assert.True(missions.planet3glow.activeSelf);
+				Assert.Equal(1500, student.Coins);
+				Assert.Equal("1", PlayerPrefs.GetString("ana123mission2_id&completed"));
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+
+		[Fact]
+		public void SpaceshipFloorsAndGachaItemsSpendCoinsOnTheServerAndAFloorWithoutEnoughCoinsIsRefused()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				server.Store.AnnouncementVersion = null;
+				Student student = SignedIn.Student(server, "Ana", "1", 650);
+				HubScene.Regular(student);
+				List<Component> hub = HubScene.Open();
+				GachaManager gacha = (GachaManager)SceneBuilder.Create(typeof(GachaManager), null, null, hub);
+				Hub_RewardSystem rewards = HubScene.Part<Hub_RewardSystem>(hub);
+				Floor first = rewards.list_Floors[0], second = rewards.list_Floors[1];
+				rewards.PopUp_Open(first.room.transform);
+				EngineLoop.Run(2f);
+				Assert.Equal(" 500", rewards.popUp_Label.text);
+				rewards.SetBuildingToBuild(first.building_Locked, first.building_Unlocked);
+				rewards.BuildBuildingToBuild();
+				EngineLoop.Run(10f);
+				Assert.Equal(new[] { "1" }, student.UnlockedFloors);
+				Assert.Equal(150, student.Coins);
+				Assert.True(first.building_Unlocked.activeSelf);
+				Assert.Equal("150", HubScene.Part<Hub_SceneManager>(hub).list_CoinLabels[0].text);
+
+				// The gift box of the new floor gives its first item; the second floor costs more than is left.
+				first.list_ItemTypes[0].giftbox.GetComponent<Hub_GiftBox>().GiftBox_Open();
+				EngineLoop.Run(1f);
+				Assert.True(first.list_ItemTypes[0].list_Items[0].obj.activeSelf);
+				rewards.PopUp_Open(second.room.transform);
+				EngineLoop.Run(2f);
+				rewards.SetBuildingToBuild(second.building_Locked, second.building_Unlocked);
+				rewards.BuildBuildingToBuild();
+				EngineLoop.Run(3f);
+				Assert.True(HubScene.Part<Hub_SceneManager>(hub).notEnoughCoins.activeSelf);
+				Assert.Equal(new[] { "1" }, student.UnlockedFloors);
+
+				rewards.BeginEdit(first.room.transform);
+				EngineLoop.Run(3f);
+				gacha.CallGacha();
+				EngineLoop.Run(3f);
+				Assert.Equal(" 100", gacha.price_Label.text);
+				gacha.ClickPlayGacha();
+				EngineLoop.Run(8f);
+				string item = Assert.Single(student.UnlockedItems);
+				Assert.Equal(50, student.Coins);
+				Assert.Contains(item, student.SelectedItems["1"]);
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+
+		[Fact]
+		public void HubPartsShowTheProfileOfTheServerAndJoinAClassAfterAnEmptyCode()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				server.Store.AnnouncementVersion = null;
+				Student student = SignedIn.Student(server, "Ana", "1", 300);
+				HubScene.PostResult("110", true);
+				HubScene.Regular(student);
+				List<Component> hub = HubScene.Open();
+				Hub_SceneManager manager = HubScene.Part<Hub_SceneManager>(hub);
+				Assert.Equal(new[] { "1", "350" }, new[] { manager.stars_Label.text, manager.list_CoinLabels[0].text });
+				// Clothes: the mathling wears the outfit of its profile; noticeboard: nothing published.
+				Assert.Same(HubScene.Part<Hub_ChangeClothes>(hub).partsList.list_Hats[0].hat, manager.mathling.GetComponent<ZapZapMulti_MathlingParts>().hat.sprite2D);
+				Hub_Noticeboard noticeboard = HubScene.Part<Hub_Noticeboard>(hub);
+				Assert.True(noticeboard.noNotices.gameObject.activeSelf);
+
+				// Fast travel: the floors the server keeps locked are greyed and cannot be tapped.
+				Hub_FastTravel travel = HubScene.Part<Hub_FastTravel>(hub);
+				travel.FastTravel_Open(travel.portalButton);
+				EngineLoop.Run(2f);
+				Assert.True(travel.fastTravel.activeSelf);
+				Assert.Equal(Color.grey, travel.button_RewardSystem1.GetComponent<UI2DSprite>().color);
+				Assert.False(travel.button_RewardSystem1.GetComponent<BoxCollider2D>().enabled);
+				travel.FastTravel_Close();
+				EngineLoop.Run(2f);
+
+				// Join a class: an empty code is asked for, a class code joins the class on the server.
+				Hub_JoinClass joinClass = HubScene.Part<Hub_JoinClass>(hub);
+				joinClass.PopUp_Open();
+				EngineLoop.Run(3f);
+				Assert.True(joinClass.popUp.activeSelf);
+				joinClass.inputClassCode.value = " ";
+				joinClass.ClassQuizSubmit();
+				EngineLoop.Run(1f);
+				Assert.Equal("Please put in your class code to continue.", joinClass.labelWindowMessageBody.text);
+				joinClass.inputClassCode.value = "CLS 042";
+				joinClass.ClassQuizSubmit();
+				EngineLoop.Run(4f);
+				Assert.Equal("CLS042", student.ClassCode);
+				Assert.Equal("You've successfully joined the class", joinClass.labelWindowMessageBody.text);
+				Assert.False(joinClass.popUp.activeSelf);
+
+				// Settings: opened on the main tab, then the audio tab.
+				Hub_Settings settings = HubScene.Part<Hub_Settings>(hub);
+				settings.PopUp_Open();
+				EngineLoop.Run(1f);
+				Assert.True(settings.settings_Main.activeSelf);
+				settings.PopUp_ChangeTab(settings.settings_Audio);
+				Assert.Equal(new[] { false, true }, new[] { settings.settings_Main.activeSelf, settings.settings_Audio.activeSelf });
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+	}
+}
