@@ -56,6 +56,33 @@ namespace Galrevia.Tests
 			}
 		}
 
+		[Fact]
+		public void P20_PriceCountedOutInBillsAndCoins()
+		{
+			using (GamesN3.Serve(out P20_GameManager_125 game))
+			{
+				GamesN1.Answer(game, true, () => { Pay(game, game.questionAmount); game.OnClickSubmitButton(); });
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => { Pay(game, game.questionAmount + 1); game.OnClickSubmitButton(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { Pay(game, 1); game.OnClickSubmitButton(); });
+			}
+		}
+
+		/// <summary>Taps the money buttons, largest first, to make up the amount in cents.</summary>
+		static void Pay(P20_GameManager_125 game, int cents)
+		{
+			EngineLoop.Run(1f);
+			int[] values = { 500, 100, 50, 10, 5, 1 };
+			System.Action[] taps = { game.OnClickBill5Button, game.OnClickBill1Button, game.OnClickCoin50Button, game.OnClickCoin10Button, game.OnClickCoin5Button, game.OnClickCoin1Button };
+			for (int i = 0; i < values.Length; i++)
+				for (; cents >= values[i]; cents -= values[i])
+				{
+					taps[i]();
+					EngineLoop.RunFrames(2);
+				}
+		}
+
 		/// <summary>Turns the option carousel with its arrows until the game's option of that index (0 the answer) is in front.</summary>
 		static void TurnTo(P44_GameManager_289 game, int option)
 		{

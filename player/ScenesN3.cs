@@ -1,0 +1,21 @@
+using System;
+using UnityEngine;
+
+namespace Galrevia.Player
+{
+	/// <summary>
+	/// What the scenes of group N3's games hold beyond the generic wiring: the components their prefabs and objects
+	/// carry, and the values the scene sets.
+	/// </summary>
+	public static partial class SceneBuilder
+	{
+		static readonly bool ScenesN3 =
+			AddScene(typeof(P20_GameManager_125), component =>
+			{
+				// The money pieces are sprites.
+				P20_GameManager_125 game = (P20_GameManager_125)component;
+				foreach (GameObject piece in new[] { game.bill1Prefab, game.bill5Prefab, game.coin1Prefab, game.coin5Prefab, game.coin10Prefab, game.coin50Prefab })
+					piece.AddComponent<UI2DSprite>();
+			});
+	}
+}
