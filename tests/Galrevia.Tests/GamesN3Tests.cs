@@ -83,6 +83,34 @@ namespace Galrevia.Tests
 				}
 		}
 
+		[Fact]
+		public void P61_ClawPicksEveryOptionOfTheAnswer()
+		{
+			using (GamesN3.Serve(out P61_GameManager_297_New game))
+			{
+				GamesN1.Answer(game, true, () => { Pick(game, true); game.OnClickSubmitButton(); });
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => { Pick(game, false); game.OnClickSubmitButton(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { Pick(game, false); game.OnClickSubmitButton(); });
+			}
+		}
+
+		/// <summary>Taps the options of the answer with the claw (or one that is not), each move to its end.</summary>
+		static void Pick(P61_GameManager_297_New game, bool right)
+		{
+			EngineLoop.Run(2f);
+			System.Collections.Generic.List<string> answer = Scene.Get<System.Collections.Generic.List<string>>(game, "answerStringList");
+			foreach (GameObject option in game.optionObjectArray)
+				if (option.activeInHierarchy && answer.Contains(option.GetComponent<P61_OptionScript_297>().optionValue) == right)
+				{
+					game.OnClickOptionObject(option);
+					EngineLoop.Run(3f);
+					if (!right)
+						return;
+				}
+		}
+
 		/// <summary>Turns the option carousel with its arrows until the game's option of that index (0 the answer) is in front.</summary>
 		static void TurnTo(P44_GameManager_289 game, int option)
 		{
