@@ -111,6 +111,31 @@ namespace Galrevia.Tests
 				}
 		}
 
+		[Fact]
+		public void P26_GiftsOfTheShapeBoxed()
+		{
+			using (GamesN3.Serve(out P26_GameManager_194 game))
+			{
+				GamesN1.Answer(game, true, () => { Box(game, true); game.OnClickSubmitButton(); });
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => { Box(game, false); game.OnClickSubmitButton(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { Box(game, false); game.OnClickSubmitButton(); });
+			}
+		}
+
+		/// <summary>Taps the gifts that are answers (or as many that are not) to put them into the boxes.</summary>
+		static void Box(P26_GameManager_194 game, bool right)
+		{
+			EngineLoop.Run(2f);
+			foreach (GameObject option in game.optionObjectArray)
+				if (option.GetComponent<P26_OptionScript_194>().isAnswer == right)
+				{
+					option.GetComponent<P26_OptionScript_194>().OnClickedOption();
+					EngineLoop.Run(1f);
+				}
+		}
+
 		/// <summary>Turns the option carousel with its arrows until the game's option of that index (0 the answer) is in front.</summary>
 		static void TurnTo(P44_GameManager_289 game, int option)
 		{
