@@ -136,6 +136,20 @@ namespace Galrevia.Tests
 				}
 		}
 
+		[Fact]
+		public void P34_MeasureOfTheRatioDroppedInTheSlot()
+		{
+			using (GamesN3.Serve(out P34_GameManager_239_New game))
+			{
+				GameObject Option(bool right) => System.Array.Find(game.optionObjectArray, o => (o.GetComponent<P34_OptionScript>().optionValue == GamesN3.Answer(game)) == right);
+				GamesN1.Answer(game, true, () => { EngineLoop.Run(1f); game.PutOptionInSlotAndCheckIsCorrect(Option(true)); });
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => { EngineLoop.Run(1f); game.PutOptionInSlotAndCheckIsCorrect(Option(false)); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { EngineLoop.Run(1f); game.PutOptionInSlotAndCheckIsCorrect(Option(false)); });
+			}
+		}
+
 		/// <summary>Turns the option carousel with its arrows until the game's option of that index (0 the answer) is in front.</summary>
 		static void TurnTo(P44_GameManager_289 game, int option)
 		{
