@@ -150,6 +150,46 @@ namespace Galrevia.Tests
 			}
 		}
 
+		[Fact]
+		public void P44_231_NumberAndShapeOfBothSlotsPicked()
+		{
+			using (GamesN3.Serve(out P44_GameManager_231_New game))
+			{
+				void Fill(bool right) => FillSlots(game.optionObjectArray, new[] { game.slot1Object, game.slot2Object }, right, game.PutOptionInSlotAndCheckIsCorrect);
+				GamesN1.Answer(game, true, () => { Fill(true); game.OnClickSubmitButton(); });
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => { Fill(false); game.OnClickSubmitButton(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { Fill(false); game.OnClickSubmitButton(); });
+			}
+		}
+
+		[Fact]
+		public void P44_237_NumberAndShapeOfBothSlotsPicked()
+		{
+			using (GamesN3.Serve(out P44_GameManager_237_New game))
+			{
+				void Fill(bool right) => FillSlots(game.optionObjectArray, new[] { game.slot1Object, game.slot2Object }, right, game.PutOptionInSlotAndCheckIsCorrect);
+				GamesN1.Answer(game, true, () => { Fill(true); game.OnClickSubmitButton(); });
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => { Fill(false); game.OnClickSubmitButton(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { Fill(false); game.OnClickSubmitButton(); });
+			}
+		}
+
+		/// <summary>Drops into each slot the option of its value and shape (or one of another, into the first slot only).</summary>
+		static void FillSlots(GameObject[] options, GameObject[] slots, bool right, System.Action<GameObject, GameObject> put)
+		{
+			EngineLoop.Run(2f);
+			foreach (GameObject slot in right ? slots : new[] { slots[0] })
+			{
+				P44_QuestionSlotScript wanted = slot.GetComponent<P44_QuestionSlotScript>();
+				put(System.Array.Find(options, o => (o.GetComponent<P44_OptionScript>().optionValue == wanted.optionValue
+					&& o.GetComponent<P44_OptionScript>().optionSpriteType == wanted.optionSpriteType) == right), slot);
+			}
+		}
+
 		/// <summary>Turns the option carousel with its arrows until the game's option of that index (0 the answer) is in front.</summary>
 		static void TurnTo(P44_GameManager_289 game, int option)
 		{
