@@ -190,6 +190,34 @@ namespace Galrevia.Tests
 			}
 		}
 
+		[Fact]
+		public void P53_259_AreaModelProductsPlacedInTheirCells()
+		{
+			using (GamesN3.Serve(out P53_GameManager_259 game))
+			{
+				GamesN1.Answer(game, true, () => PlaceProducts(game, 4));
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => { PlaceProducts(game, 3); game.OnClickSubmitButton(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { PlaceProducts(game, 1); game.OnClickSubmitButton(); });
+			}
+		}
+
+		/// <summary>Drops the options holding the cells' products on the first cells of the area model (the fourth submits).</summary>
+		static void PlaceProducts(P53_GameManager_259 game, int cells)
+		{
+			EngineLoop.Run(2f);
+			System.Collections.Generic.List<GameObject> used = new System.Collections.Generic.List<GameObject>();
+			for (int i = 0; i < cells; i++)
+			{
+				int product = Scene.Get<int>(game, "answerValue" + (i + 1));
+				GameObject option = System.Array.Find(game.optionObjectArray, o => !used.Contains(o) && o.GetComponent<P53_OptionScript>().optionValue == product);
+				used.Add(option);
+				game.PlacingOption(option, product, game.colliderObjectArray[i]);
+				EngineLoop.RunFrames(2);
+			}
+		}
+
 		/// <summary>Turns the option carousel with its arrows until the game's option of that index (0 the answer) is in front.</summary>
 		static void TurnTo(P44_GameManager_289 game, int option)
 		{
