@@ -16,6 +16,12 @@ namespace Galrevia.Player
 				P20_GameManager_125 game = (P20_GameManager_125)component;
 				foreach (GameObject piece in new[] { game.bill1Prefab, game.bill5Prefab, game.coin1Prefab, game.coin5Prefab, game.coin10Prefab, game.coin50Prefab })
 					piece.AddComponent<UI2DSprite>();
+			})
+			&& AddScene(typeof(P48_GameManager_243), game =>
+			{
+				// The beaker's full height and the taps' pace.
+				((P48_GameManager_243)game).maxFillHeight = 750;
+				((P48_GameManager_243)game).cooldownDuration = 0.5f;
 			});
 	}
 }

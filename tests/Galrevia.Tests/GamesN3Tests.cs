@@ -218,6 +218,31 @@ namespace Galrevia.Tests
 			}
 		}
 
+		[Fact]
+		public void P48_243_TwoTapsPouredToTheAskedVolume()
+		{
+			using (GamesN3.Serve(out P48_GameManager_243 game))
+			{
+				GamesN1.Answer(game, true, () => { Pour(game, true, 600); Pour(game, false, 800); game.OnClickSubmitButton(); });
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => { Pour(game, false, 100); game.OnClickSubmitButton(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { EngineLoop.Run(2f); Pour(game, false, 100); game.OnClickSubmitButton(); });
+			}
+		}
+
+		/// <summary>Holds a tap until the beaker holds the given volume (of the question 800 from taps of 300 and 100), then lets go.</summary>
+		static void Pour(P48_GameManager_243 game, bool left, int volume)
+		{
+			if (left)
+				game.OnPressingLeftTapButton();
+			else
+				game.OnPressingRightTapButton();
+			Assert.True(EngineLoop.RunUntil(() => game.currentVolumeAmount == volume, 30f));
+			game.OnReleaseLeftTapButton();
+			game.OnReleaseRightTapButton();
+		}
+
 		/// <summary>Turns the option carousel with its arrows until the game's option of that index (0 the answer) is in front.</summary>
 		static void TurnTo(P44_GameManager_289 game, int option)
 		{
