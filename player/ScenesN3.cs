@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 
 namespace Galrevia.Player
@@ -22,6 +24,16 @@ namespace Galrevia.Player
 				// The beaker's full height and the taps' pace.
 				((P48_GameManager_243)game).maxFillHeight = 750;
 				((P48_GameManager_243)game).cooldownDuration = 0.5f;
+			})
+			&& AddScene(typeof(P04_GemScript), component =>
+			{
+				// Each cut of a gem is a separated gem of two pieces.
+				foreach (string angle in new[] { "angle1", "angle2" })
+					foreach (string cut in new[] { "AE", "BF", "CG", "DH" })
+					{
+						FieldInfo field = FindField(component.GetType(), angle + cut + "CutParent");
+						field.SetValue(component, Create(typeof(P04_SeparatedGemScript), field.Name, component.transform, new List<Component>()).gameObject);
+					}
 			});
 	}
 }

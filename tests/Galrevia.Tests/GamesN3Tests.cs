@@ -1,3 +1,4 @@
+using System.Linq;
 using Galrevia.Tests.Support;
 using UnityEngine;
 using Xunit;
@@ -241,6 +242,53 @@ namespace Galrevia.Tests
 			Assert.True(EngineLoop.RunUntil(() => game.currentVolumeAmount == volume, 30f));
 			game.OnReleaseLeftTapButton();
 			game.OnReleaseRightTapButton();
+		}
+
+		[Fact]
+		public void P04_LineOfSymmetryDrawnBetweenTwoPoints()
+		{
+			using (GamesN3.Serve(out P04_GameManager_250 game))
+			{
+				GamesN1.Answer(game, true, () => DrawLine(game, GamesN3.Answer(game, "answer_option_1")));
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => DrawLine(game, OtherLine(GamesN3.Answer(game, "answer_option_1"))));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => DrawLine(game, OtherLine(GamesN3.Answer(game, "answer_option_1"))));
+			}
+		}
+
+		[Fact]
+		public void P37_ShapeCutIntoEqualParts()
+		{
+			using (GamesN3.Serve(out P37_GameManager_269 game))
+			{
+				GamesN1.Answer(game, true, () => { DrawLine(game, GamesN3.Answer(game).Split(',')[0]); game.OnClickSubmitButton(); });
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => { DrawLine(game, OtherLine(GamesN3.Answer(game))); game.OnClickSubmitButton(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { DrawLine(game, OtherLine(GamesN3.Answer(game))); game.OnClickSubmitButton(); });
+			}
+		}
+
+		/// <summary>
+		/// Presses the line's first point label, drags onto its second (the drag's detector reports the point it
+		/// touches) and lets go.
+		/// </summary>
+		static void DrawLine(GameManager_ZapZapMath game, string line)
+		{
+			EngineLoop.Run(1.5f);
+			game.GetType().GetMethod("OnPressPoint" + line[0] + "Label").Invoke(game, null);
+			P04_DetectorScript detector = Scene.Get<GameObject>(game, "draggedItemSpriteObject").GetComponent<P04_DetectorScript>();
+			detector.collidedObject = Scene.Get<GameObject>(game, "point" + line[1] + "Object");
+			detector.isLinkable = true;
+			game.GetType().GetMethod("OnReleasePointLabels").Invoke(game, null);
+			EngineLoop.RunFrames(2);
+		}
+
+		/// <summary>A line between two points that no line of the answer touches (P04 submits a line once drawn).</summary>
+		static string OtherLine(string answer)
+		{
+			return new string("ABCDEFGH".Where(point => !answer.Contains(point)).Take(2).ToArray());
 		}
 
 		/// <summary>Turns the option carousel with its arrows until the game's option of that index (0 the answer) is in front.</summary>
