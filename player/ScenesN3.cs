@@ -25,6 +25,14 @@ namespace Galrevia.Player
 				((P48_GameManager_243)game).maxFillHeight = 750;
 				((P48_GameManager_243)game).cooldownDuration = 0.5f;
 			})
+			&& AddScene(typeof(P25_GameManager_302), component =>
+			{
+				// A six by six grid of 100-unit squares.
+				P25_GameManager_302 game = (P25_GameManager_302)component;
+				game.totalGridX = 6;
+				game.totalGridY = 6;
+				game.gridSize = 100;
+			})
 			&& AddScene(typeof(P04_GemScript), component =>
 			{
 				// Each cut of a gem is a separated gem of two pieces.

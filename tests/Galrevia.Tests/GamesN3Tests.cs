@@ -291,6 +291,41 @@ namespace Galrevia.Tests
 			return new string("ABCDEFGH".Where(point => !answer.Contains(point)).Take(2).ToArray());
 		}
 
+		[Fact]
+		public void P25_AimsSwipedOntoTheSuspectsCoordinates()
+		{
+			using (GamesN3.Serve(out P25_GameManager_302 game))
+			{
+				GamesN1.Answer(game, true, () => { Aim(game, 0); game.OnClickSubmitButton(); });
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => { Aim(game, 1); game.OnClickSubmitButton(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { Aim(game, 1); game.OnClickSubmitButton(); });
+			}
+		}
+
+		/// <summary>Picks each suspect's aim and swipes it onto the suspect's coordinates (the first one off by the given columns).</summary>
+		static void Aim(P25_GameManager_302 game, int off)
+		{
+			EngineLoop.Run(2f);
+			int suspects = Scene.Get<int>(game, "totalAnswerAmount");
+			P25_ButtonScript_302[] buttons = Scene.Get<P25_ButtonScript_302[]>(game, "suspect" + suspects + "ButtonScriptArray");
+			for (int i = 0; i < suspects; i++)
+			{
+				game.OnClickSuspectButton(i);
+				CoordinateGetSetScript aim = game.aimingObjectArray[i].GetComponent<CoordinateGetSetScript>();
+				int x = Scene.Get<int>(buttons[i], "answerX") + (i == 0 ? off : 0), y = Scene.Get<int>(buttons[i], "answerY");
+				for (int step = 0; step < 40 && (aim.currentX != x || aim.currentY != y); step++)
+				{
+					if (aim.currentX != x)
+						(aim.currentX < x ? (System.Action)game.SwipingToRight : game.SwipingToLeft)();
+					else
+						(aim.currentY < y ? (System.Action)game.SwipingToUp : game.SwipingToDown)();
+					EngineLoop.Run(0.5f);
+				}
+			}
+		}
+
 		/// <summary>Turns the option carousel with its arrows until the game's option of that index (0 the answer) is in front.</summary>
 		static void TurnTo(P44_GameManager_289 game, int option)
 		{
