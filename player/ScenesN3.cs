@@ -33,6 +33,14 @@ namespace Galrevia.Player
 				game.totalGridY = 6;
 				game.gridSize = 100;
 			})
+			&& AddScene(typeof(P57_GameManager_274), component =>
+			{
+				// A seven by six grid of 100-unit squares.
+				P57_GameManager_274 game = (P57_GameManager_274)component;
+				game.totalGridX = 7;
+				game.totalGridY = 6;
+				game.gridSize = 100;
+			})
 			&& AddScene(typeof(P04_GemScript), component =>
 			{
 				// Each cut of a gem is a separated gem of two pieces.

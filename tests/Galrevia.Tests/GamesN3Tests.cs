@@ -307,22 +307,50 @@ namespace Galrevia.Tests
 		/// <summary>Picks each suspect's aim and swipes it onto the suspect's coordinates (the first one off by the given columns).</summary>
 		static void Aim(P25_GameManager_302 game, int off)
 		{
-			EngineLoop.Run(2f);
 			int suspects = Scene.Get<int>(game, "totalAnswerAmount");
 			P25_ButtonScript_302[] buttons = Scene.Get<P25_ButtonScript_302[]>(game, "suspect" + suspects + "ButtonScriptArray");
+			Aim(game, suspects, game.aimingObjectArray, game.OnClickSuspectButton, i => (Scene.Get<int>(buttons[i], "answerX") + (i == 0 ? off : 0), Scene.Get<int>(buttons[i], "answerY")));
+		}
+
+		static void Aim(GameManager_ZapZapMath game, int suspects, GameObject[] aims, System.Action<int> pick, System.Func<int, System.ValueTuple<int, int>> target)
+		{
+			EngineLoop.Run(2f);
+			System.Action left = () => game.GetType().GetMethod("SwipingToLeft").Invoke(game, null), right = () => game.GetType().GetMethod("SwipingToRight").Invoke(game, null);
+			System.Action up = () => game.GetType().GetMethod("SwipingToUp").Invoke(game, null), down = () => game.GetType().GetMethod("SwipingToDown").Invoke(game, null);
 			for (int i = 0; i < suspects; i++)
 			{
-				game.OnClickSuspectButton(i);
-				CoordinateGetSetScript aim = game.aimingObjectArray[i].GetComponent<CoordinateGetSetScript>();
-				int x = Scene.Get<int>(buttons[i], "answerX") + (i == 0 ? off : 0), y = Scene.Get<int>(buttons[i], "answerY");
-				for (int step = 0; step < 40 && (aim.currentX != x || aim.currentY != y); step++)
+				pick(i);
+				EngineLoop.Run(1f);
+				CoordinateGetSetScript aim = aims[i].GetComponent<CoordinateGetSetScript>();
+				System.ValueTuple<int, int> place = target(i);
+				for (int step = 0; step < 40 && (aim.currentX != place.Item1 || aim.currentY != place.Item2); step++)
 				{
-					if (aim.currentX != x)
-						(aim.currentX < x ? (System.Action)game.SwipingToRight : game.SwipingToLeft)();
-					else
-						(aim.currentY < y ? (System.Action)game.SwipingToUp : game.SwipingToDown)();
+					(aim.currentX < place.Item1 ? right : aim.currentX > place.Item1 ? left : aim.currentY < place.Item2 ? up : down)();
 					EngineLoop.Run(0.5f);
 				}
+			}
+		}
+
+		[Fact]
+		public void P57_AimsSwipedByTheSuspectsMoves()
+		{
+			using (GamesN3.Serve(out P57_GameManager_274 game))
+			{
+				void Pick(int suspect)
+				{
+					for (int i = 0; i < 4 && Scene.Get<int>(game, "currentAimingIndex") != suspect; i++)
+					{
+						game.OnClickRightSuspectButton();
+						EngineLoop.Run(1f);
+					}
+				}
+				void Aim57(int off) => Aim(game, Scene.Get<int>(game, "totalAnswerAmount"), game.aimingObjectArray, Pick,
+					i => { int[] answer = Scene.Get<int[]>(game, "answer" + (i + 1) + "IntArray"); return (answer[0] + (i == 0 ? off : 0), answer[1]); });
+				GamesN1.Answer(game, true, () => { Aim57(0); game.OnClickSubmitButton(); });
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => { Aim57(1); game.OnClickSubmitButton(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { Aim57(1); game.OnClickSubmitButton(); });
 			}
 		}
 
