@@ -41,6 +41,15 @@ namespace Galrevia.Player
 				game.totalGridY = 6;
 				game.gridSize = 100;
 			})
+			&& AddScene(typeof(P32_GameManager_225), component =>
+			{
+				// The grid's axes run from -500 to 500.
+				P32_GameManager_225 game = (P32_GameManager_225)component;
+				game.leftXObject.transform.localPosition = new Vector3(-500f, 0f, 0f);
+				game.rightXObject.transform.localPosition = new Vector3(500f, 0f, 0f);
+				game.bottomYObject.transform.localPosition = new Vector3(0f, -500f, 0f);
+				game.topYObject.transform.localPosition = new Vector3(0f, 500f, 0f);
+			})
 			&& AddScene(typeof(P04_GemScript), component =>
 			{
 				// Each cut of a gem is a separated gem of two pieces.

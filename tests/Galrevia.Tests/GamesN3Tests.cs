@@ -354,6 +354,35 @@ namespace Galrevia.Tests
 			}
 		}
 
+		[Fact]
+		public void P32_SlidersAimedAtThePlanetsCoordinates()
+		{
+			using (GamesN3.Serve(out P32_GameManager_225 game))
+			{
+				int X() => int.Parse(GamesN3.Answer(game, "answer_x"));
+				int Y() => int.Parse(GamesN3.Answer(game, "answer_y"));
+				GamesN1.Answer(game, true, () => Aim(game, X(), Y()));
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => Aim(game, X() + 1, Y()));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => Aim(game, X() + 1, Y()));
+			}
+		}
+
+		/// <summary>Drags the two sliders to the point (x, y) of the grid (its axes run from -500 to 500) and lets go of each, then submit.</summary>
+		static void Aim(P32_GameManager_225 game, int x, int y)
+		{
+			EngineLoop.Run(1.5f);
+			game.OnPressingDraggableX();
+			game.draggableXObject.transform.localPosition = new Vector3(-500f + x * 100f, 0f, 0f);
+			game.OnReleasingDraggableX();
+			game.OnPressingDraggableY();
+			game.draggableYObject.transform.localPosition = new Vector3(0f, -500f + y * 100f, 0f);
+			game.OnReleasingDraggableY();
+			EngineLoop.Run(0.5f);
+			game.OnClickSubmitButton();
+		}
+
 		/// <summary>Turns the option carousel with its arrows until the game's option of that index (0 the answer) is in front.</summary>
 		static void TurnTo(P44_GameManager_289 game, int option)
 		{
