@@ -383,6 +383,37 @@ namespace Galrevia.Tests
 			game.OnClickSubmitButton();
 		}
 
+		[Fact]
+		public void P24_KnobTurnedToThePercentage()
+		{
+			using (GamesN3.Serve(out P24_GameManager_212 game))
+			{
+				int Percentage() => Scene.Get<int>(game, "answerPercentage");
+				GamesN1.Answer(game, true, () => { TurnKnob(game, Percentage()); game.OnClickSubmitButton(); });
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => { TurnKnob(game, Percentage() + 3); game.OnClickSubmitButton(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { TurnKnob(game, Percentage() + 3); game.OnClickSubmitButton(); });
+			}
+		}
+
+		/// <summary>Presses the knob, drags the mouse round it to the angle that reads the percentage and lets go.</summary>
+		static void TurnKnob(P24_GameManager_212 game, int percentage)
+		{
+			EngineLoop.Run(1.5f);
+			Vector3 centre = UICamera.mainCamera.WorldToScreenPoint(game.knobObject.transform.position);
+			float angle = (100 - percentage + 0.5f) * 360f / 101f * Mathf.Deg2Rad;
+			game.OnPressingKnobButton();
+			Input.SetMousePosition(centre + game.knobObject.transform.right * 100f);
+			Input.SetMouseButton(0, true);
+			EngineLoop.RunFrames(2);
+			Input.SetMousePosition(centre + new Vector3(Mathf.Cos(angle), Mathf.Sin(angle), 0f) * 100f);
+			EngineLoop.RunFrames(2);
+			Input.SetMouseButton(0, false);
+			game.OnReleasingKnobButton();
+			EngineLoop.RunFrames(2);
+		}
+
 		/// <summary>Turns the option carousel with its arrows until the game's option of that index (0 the answer) is in front.</summary>
 		static void TurnTo(P44_GameManager_289 game, int option)
 		{
