@@ -414,6 +414,30 @@ namespace Galrevia.Tests
 			EngineLoop.RunFrames(2);
 		}
 
+		[Fact]
+		public void P23_DishTurnedToTheAngle()
+		{
+			using (GamesN3.Serve(out P23_GameManager_185 game))
+			{
+				int Angle() => int.Parse(GamesN3.Answer(game)) * 10;
+				GamesN1.Answer(game, true, () => { TurnDish(game, Angle()); game.OnClickSubmitButton(); });
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => { TurnDish(game, Angle() == 90 ? 120 : 90); game.OnClickSubmitButton(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { TurnDish(game, Angle() == 90 ? 120 : 90); game.OnClickSubmitButton(); });
+			}
+		}
+
+		/// <summary>Holds the satellite's button until the dish is near the angle, lets go (it snaps down to the ten degrees).</summary>
+		static void TurnDish(P23_GameManager_185 game, int angle)
+		{
+			EngineLoop.Run(1.5f);
+			game.OnPressingMovingSaterlliteButton();
+			Assert.True(EngineLoop.RunUntil(() => Scene.Get<float>(game, "angleFromA") > angle + 1f && Scene.Get<float>(game, "angleFromA") < angle + 6f, 30f));
+			game.OnReleasingMovingSaterlliteButton();
+			Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "isSnapping"), 20f));
+		}
+
 		/// <summary>Turns the option carousel with its arrows until the game's option of that index (0 the answer) is in front.</summary>
 		static void TurnTo(P44_GameManager_289 game, int option)
 		{
