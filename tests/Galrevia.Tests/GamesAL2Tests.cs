@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Galrevia.Tests.Support;
 using UnityEngine;
 using Xunit;
@@ -242,6 +243,139 @@ namespace Galrevia.Tests
 			P25_GameManager_302_AL game = AdaptiveLearningPlay.Start<P25_GameManager_302_AL>();
 			AdaptiveLearningPlay.AnswerRight(game, () => AimAtSuspects(game, true));
 			AdaptiveLearningPlay.PlayToGameOver(game, () => AimAtSuspects(game, false), "Plot ordered pairs");
+		}
+	
+	
+		/// <summary>Turns the wheel all the way to "equal" or to "not equal": the right way for the question or the other.</summary>
+		static void TurnWheel(GameManager_P327_AL game, bool right)
+		{
+			GameManager_P327_AL.ResponseQuestion_P327 question = (GameManager_P327_AL.ResponseQuestion_P327)typeof(GameManager_P327_AL)
+				.GetMethod("GetCurrentQuestion", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(game, null);
+			P327_Knob wheel = Scene.Get<P327_Knob>(Scene.Get<P327_Ui>(game, "gameUI"), "wheel");
+			((question.answer == "TRUE") == right ? wheel.onReachMaxRevolution : wheel.onReachMinRevolution).Invoke();
+		}
+
+		[Fact]
+		public void P327_LaunchesTheRocketWhenBothSidesAreEqual()
+		{
+			GameManager_P327_AL game = AdaptiveLearningPlay.Start<GameManager_P327_AL>();
+			Assert.Equal("3 + 4", Scene.Get<UILabel>(Scene.Get<P327_Ui>(game, "gameUI"), "leftEquation").text);
+			AdaptiveLearningPlay.AnswerRight(game, () => TurnWheel(game, true));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => TurnWheel(game, false), "Understand the meaning of the equal sign");
+		}
+	
+		/// <summary>The template judges no answer right (its check is left for a game to fill in): each submit costs a life.</summary>
+		[Fact]
+		public void Template_CountsEverySubmitWrongUntilTheGameIsOver()
+		{
+			GameManager_Template_AL.GameManager_Template_AL game = AdaptiveLearningPlay.Start<GameManager_Template_AL.GameManager_Template_AL>();
+			AdaptiveLearningPlay.PlayToGameOver(game, game.SubmitAnswer, "Template game");
+		}
+	
+		[Fact]
+		public void P239_PutsTheEquivalentRatioOnTheBelt()
+		{
+			P34_GameManager_239_AL game = AdaptiveLearningPlay.Start<P34_GameManager_239_AL>();
+			Assert.Equal("1000:1", game.optionObjectArray[0].GetComponent<P34_OptionScript_239_AL>().optionValue);
+			// The option dragged into the slot hands itself on.
+			AdaptiveLearningPlay.AnswerRight(game, () => game.PutOptionInSlotAndCheckIsCorrect(game.optionObjectArray[0]));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => game.PutOptionInSlotAndCheckIsCorrect(game.optionObjectArray[1]), "Convert units with ratios");
+		}
+
+		/// <summary>Taps money buttons one after another, each adding its coin or bill, then submit.</summary>
+		static void Pay(P20_GameManager_125_AL game, params System.Action[] taps)
+		{
+			foreach (System.Action tap in taps)
+			{
+				tap();
+				EngineLoop.Run(1f);
+			}
+			game.OnClickSubmitButton();
+		}
+
+		[Fact]
+		public void P125_PaysTheAskedAmount()
+		{
+			P20_GameManager_125_AL game = AdaptiveLearningPlay.Start<P20_GameManager_125_AL>();
+			AdaptiveLearningPlay.AnswerRight(game, () => Pay(game, game.OnClickCoin50Button, game.OnClickCoin10Button, game.OnClickCoin10Button, game.OnClickCoin10Button, game.OnClickCoin10Button));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => Pay(game, game.OnClickCoin1Button), "Count money");
+		}
+	
+		/// <summary>Holds the satellite, turns it to the given angle from A, lets go so it snaps to its ten, then submit.</summary>
+		static void TurnSatellite(P23_GameManager_185_AL game, int degrees)
+		{
+			game.OnPressingMovingSaterlliteButton();
+			game.saterlliteSpriteObject.transform.localRotation = Quaternion.Euler(0f, 0f, 360f - degrees);
+			EngineLoop.RunFrames(2);
+			game.OnReleasingMovingSaterlliteButton();
+			EngineLoop.Run(3f);
+			game.OnClickSubmitButton();
+		}
+
+		[Fact]
+		public void P185_TurnsTheSatelliteToTheAngle()
+		{
+			P23_GameManager_185_AL game = AdaptiveLearningPlay.Start<P23_GameManager_185_AL>();
+			AdaptiveLearningPlay.AnswerRight(game, () => TurnSatellite(game, 120));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => TurnSatellite(game, 50), "Measure angles");
+		}
+	
+		/// <summary>
+		/// Goes through the suspects with the right arrow and swipes each one's aim onto its point of the pattern (the
+		/// first a step beside it for a wrong answer), then submit.
+		/// </summary>
+		static void AimAtPattern(P57_GameManager_274_AL game, bool right)
+		{
+			int[][] answers = { game.answer1IntArray, game.answer2IntArray, game.answer3IntArray, game.answer4IntArray };
+			for (int k = 0; k < game.totalAnswerAmount; k++)
+			{
+				for (int tap = 0; tap < 4 && game.currentAimingIndex != k; tap++)
+				{
+					game.OnClickRightSuspectButton();
+					EngineLoop.Run(0.5f);
+				}
+				CoordinateGetSetScript aim = game.aimingObjectArray[k].GetComponent<CoordinateGetSetScript>();
+				int x = answers[k][0] + (right || k > 0 ? 0 : aim.currentX > 1 ? -1 : 1), y = answers[k][1];
+				for (int step = 0; step < 10 && aim.currentX != x; step++)
+					if (aim.currentX < x) game.SwipingToRight(); else game.SwipingToLeft();
+				for (int step = 0; step < 10 && aim.currentY != y; step++)
+					if (aim.currentY < y) game.SwipingToUp(); else game.SwipingToDown();
+				EngineLoop.Run(0.5f);
+			}
+			game.OnClickSubmitButton();
+		}
+
+		[Fact]
+		public void P274_AimsAtTheSuspectsOfThePattern()
+		{
+			P57_GameManager_274_AL game = AdaptiveLearningPlay.Start<P57_GameManager_274_AL>();
+			AdaptiveLearningPlay.AnswerRight(game, () => AimAtPattern(game, true));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => AimAtPattern(game, false), "Numerical patterns on a grid");
+		}
+	
+		/// <summary>Drops the two options made for the empty slots on them, in order or swapped, as the options' drag does, then submit.</summary>
+		static void Convert(P44_GameManager_237_AL game, bool right)
+		{
+			game.PutOptionInSlotAndCheckIsCorrect(game.optionObjectArray[right ? 0 : 1], game.slot1Object);
+			game.PutOptionInSlotAndCheckIsCorrect(game.optionObjectArray[right ? 1 : 0], game.slot2Object);
+			game.OnClickSubmitButton();
+		}
+
+		[Fact]
+		public void P237_FillsTheConversionTable()
+		{
+			P44_GameManager_237_AL game = AdaptiveLearningPlay.Start<P44_GameManager_237_AL>();
+			AdaptiveLearningPlay.AnswerRight(game, () => Convert(game, true));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => Convert(game, false), "Convert measurement units");
+		}
+	
+		[Fact]
+		public void P250_CutsTheGemAlongItsLineOfSymmetry()
+		{
+			P04_GameManager_250_AL game = AdaptiveLearningPlay.Start<P04_GameManager_250_AL>();
+			Assert.Equal("BF", Scene.Get<P04_GameManager_250_AL.ResponseQuestion_P250>(game, "currentQuestionClass").answer_option_1);
+			AdaptiveLearningPlay.AnswerRight(game, () => DrawLine(game, "BF"));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => DrawLine(game, "AB"), "Lines of symmetry");
 		}
 	}
 }

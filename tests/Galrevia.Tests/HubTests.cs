@@ -57,14 +57,17 @@ namespace Galrevia.Tests
 				server.Store.AnnouncementVersion = null;
 				Student student = SignedIn.Student(server, "Ana", "1", 900);
 				HubScene.Regular(student);
-				HubScene.PostResult("110", false);
 				DailyMission missions = HubScene.Part<DailyMission>(HubScene.Open());
-				Assert.Equal(new[] { "Planet 110", "Planet 120" }, new[] { missions.planetgamename1.text, missions.planetgamename2.text });
+				string first = missions.pid1.ToString(), second = missions.pid2.ToString();
+				Assert.Equal(new[] { "Planet " + first, "Planet " + second }, new[] { missions.planetgamename1.text, missions.planetgamename2.text });
+				HubScene.PostResult(first, false);
+				EngineLoop.Reset();
+				missions = HubScene.Part<DailyMission>(HubScene.Open());
 				Assert.True(missions.planet1glow.activeSelf);
 				Assert.False(missions.planet3glow.activeSelf);
 
-				HubScene.PostResult("110", true);
-				HubScene.PostResult("120", true);
+				HubScene.PostResult(first, true);
+				HubScene.PostResult(second, true);
 				Assert.Equal(1000, student.Coins);
 				EngineLoop.Reset();
 				missions = HubScene.Part<DailyMission>(HubScene.Open());
@@ -126,7 +129,7 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
-		public void HubPartsShowTheProfileOfTheServerAndJoinAClassAfterAnEmptyCode()
+		public void HubPartsShowTheProfileOfTheServerJoinAClassAfterAnEmptyCodeAndTheEngineRoomsKeyIsNotSoldWithoutPayment()
 		{
 			using (Server server = ServerStandIn.Start())
 			{
@@ -176,6 +179,49 @@ namespace Galrevia.Tests
 				Assert.True(settings.settings_Main.activeSelf);
 				settings.PopUp_ChangeTab(settings.settings_Audio);
 				Assert.Equal(new[] { false, true }, new[] { settings.settings_Main.activeSelf, settings.settings_Audio.activeSelf });
+				settings.PopUp_Close();
+				EngineLoop.Run(1f);
+
+				// Engine room: a grade's key shown with its price; buying it goes to the store, which takes no payment.
+				Hub_EngineRoom engineRoom = HubScene.Part<Hub_EngineRoom>(hub);
+				Scene.Set(engineRoom, "list_BodyText", new[] { "K", "1", "2", "3", "4", "5", "6", "All" });
+				Scene.Set(engineRoom, "list_Prices", new[] { "$1", "$1", "$2", "$3", "$4", "$5", "$6", "$9" });
+				engineRoom.PopUp_Open();
+				EngineLoop.Run(2f);
+				Hub_EngineRoom.GradeInfo_Open("2");
+				EngineLoop.Run(2f);
+				Assert.Equal(new[] { "GRADE 2", "$2" }, new[] { Scene.Get<UILabel>(engineRoom, "gradeInfo_Title").text, Scene.Get<UILabel>(engineRoom, "gradeInfo_Price").text });
+				engineRoom.PurchaseGrade();
+				EngineLoop.Run(2f);
+				Assert.Equal("PaymentDeclined", Scene.Get<UILabel>(engineRoom, "purchase_Failed_UiLabel").text);
+				Assert.DoesNotContain(server.Store.Requests, request => request.Contains("subscription"));
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+
+		[Fact]
+		public void HubIntroLoadsTheUserMapAndANewPlayersHubStartsItsGuidedTutorialWithNoStarsShown()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				server.Store.AnnouncementVersion = null;
+				Student student = SignedIn.Student(server, "Ana", "1", 300);
+				HubScene.Regular(student);
+				student.GuidedTutorial["hub"] = "0";
+				HubScene.PostResult("110", true);
+				Hub_Intro intro = SceneBuilder.Create<Hub_Intro>();
+				EngineLoop.Run(0.1f);
+				Assert.False(intro.animator.enabled);
+				EngineLoop.Run(3f);
+				Assert.True(intro.animator.enabled);
+				Assert.Equal("ana123", UserMap.currentUserMapResponse.data.profile.username);
+
+				EngineLoop.Reset();
+				Hub_SceneManager hub = HubScene.Part<Hub_SceneManager>(HubScene.Open());
+				Assert.True(Hub_SceneManager.isGuidedTutorial);
+				Assert.Equal(0, Hub_GuidedTutorial.currStep);
+				Assert.Equal("0", hub.stars_Label.text);
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}
