@@ -274,9 +274,7 @@ namespace TeleporterZ.Manager
             current_range = _question.questionparam_5;
             current_type = _question.questionparam_4;
             current_answer = _question.answer;
-            // The difficulty is read from the adaptive manager in every mode, including normal
-            // play.
-            current_difficulty = AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel().ToString();
+            current_difficulty = GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel().ToString() : GetPlayerCurrentDifficulty();
 
             //Environment init
             List<Environment_TeleporterZ> _enviList = environments.ToList();
