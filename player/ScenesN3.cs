@@ -12,7 +12,30 @@ namespace Galrevia.Player
 	public static partial class SceneBuilder
 	{
 		static readonly bool ScenesN3 =
-			AddScene(typeof(P20_GameManager_125), component =>
+			AddScene(typeof(P08_GameManager_119), component =>
+			{
+				// The round's time, a tick and a note for each of the seven pieces, which report to their game.
+				((P08_GameManager_119)component).timerPerLvl = 180f;
+				((P08_GameManager_119)component).hexagonPiecesMusicalAudio = new AudioClip[7];
+				((P08_GameManager_119)component).hexagonPiecesTickAudio = new AudioClip[7];
+				foreach (GameObject piece in ((P08_GameManager_119)component).hexagonPiecesArray)
+				{
+					piece.GetComponent<P08_HexagonPieces>().is_119 = true;
+					piece.GetComponent<P08_HexagonPieces>().gameManager119 = (P08_GameManager_119)component;
+				}
+			})
+			&& AddScene(typeof(P08_GameManager_133), component =>
+			{
+				((P08_GameManager_133)component).timerPerLvl = 180f;
+				((P08_GameManager_133)component).hexagonPiecesMusicalAudio = new AudioClip[7];
+				((P08_GameManager_133)component).hexagonPiecesTickAudio = new AudioClip[7];
+				foreach (GameObject piece in ((P08_GameManager_133)component).hexagonPiecesArray)
+				{
+					piece.GetComponent<P08_HexagonPieces>().is_133 = true;
+					piece.GetComponent<P08_HexagonPieces>().gameManager133 = (P08_GameManager_133)component;
+				}
+			})
+			&& AddScene(typeof(P20_GameManager_125), component =>
 			{
 				// The money pieces are sprites.
 				P20_GameManager_125 game = (P20_GameManager_125)component;

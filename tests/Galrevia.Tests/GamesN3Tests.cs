@@ -18,6 +18,38 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
+		public void P08_119_EquationLinkedAcrossTheHexagons()
+		{
+			using (GamesN3.Serve(out P08_GameManager_119 game))
+			{
+				// The game keeps no progress bar: its label counts the right answers, a wrong one shows the equation.
+				Link(game, game.hexagonPiecesArray, 0, game.OnClickSubmitButton);
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				Assert.Equal("1", game.questionCountLabelObject.GetComponent<UILabel>().text);
+				Link(game, game.hexagonPiecesArray, 1, game.OnClickSubmitButton);
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				Assert.Equal("2X2=4", game.displayAnswerLabelObject.GetComponent<UILabel>().text);
+				GamesN1.Finish(game, () => Link(game, game.hexagonPiecesArray, 1, game.OnClickSubmitButton));
+			}
+		}
+
+		/// <summary>Drags over the pieces of the question's path in order, leaving off the given number of the last ones, submits and waits for the next question.</summary>
+		static void Link(GameManager_ZapZapMath game, GameObject[] pieces, int leftOff, System.Action submit)
+		{
+			EngineLoop.Run(2f);
+			int[] path = Scene.Get<int[]>(game, "generatedArrangementArray");
+			int count = Scene.Get<int>(game, "totalPiecesAvailable");
+			foreach (int id in path.Take(count - leftOff))
+			{
+				pieces[id - 1].GetComponent<P08_HexagonPieces>().PiecesTriggered();
+				EngineLoop.RunFrames(2);
+			}
+			int index = Scene.Get<int>(game, "currentQuestionIndex");
+			submit();
+			EngineLoop.RunUntil(() => Scene.Get<int>(game, "currentQuestionIndex") > index || GameScene.Status(game) == GameManager_ZapZapMath.GameStatus.GAME_ENDED, 10f);
+		}
+
+		[Fact]
 		public void P14_FractionBatteryOfTheSumChosen()
 		{
 			using (GamesN3.Serve(out P14_GameManager_142 game))
