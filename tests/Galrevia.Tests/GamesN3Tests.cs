@@ -33,6 +33,21 @@ namespace Galrevia.Tests
 			}
 		}
 
+		[Fact]
+		public void P08_133_EquationOfTheHiveLinked()
+		{
+			using (GamesN3.Serve(out P08_GameManager_133 game))
+			{
+				Link(game, game.hexagonPiecesArray, 0, game.OnClickSubmitButton);
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				Assert.Equal("1", game.questionCountLabelObject.GetComponent<UILabel>().text);
+				Link(game, game.hexagonPiecesArray, 1, game.OnClickSubmitButton);
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				Assert.Equal("8+4=12", game.displayAnswerLabelObject.GetComponent<UILabel>().text);
+				GamesN1.Finish(game, () => Link(game, game.hexagonPiecesArray, 1, game.OnClickSubmitButton));
+			}
+		}
+
 		/// <summary>Drags over the pieces of the question's path in order, leaving off the given number of the last ones, submits and waits for the next question.</summary>
 		static void Link(GameManager_ZapZapMath game, GameObject[] pieces, int leftOff, System.Action submit)
 		{
