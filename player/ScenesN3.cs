@@ -35,6 +35,23 @@ namespace Galrevia.Player
 					piece.GetComponent<P08_HexagonPieces>().gameManager133 = (P08_GameManager_133)component;
 				}
 			})
+			&& AddScene(typeof(P13_GameManager_128), component =>
+			{
+				// Each scroller's labels 0 to 9, one under another, 100 units apart.
+				P13_GameManager_128 game = (P13_GameManager_128)component;
+				foreach (GameObject scroller in new[] { game.scrollerValue1Object, game.scrollerValue10Object })
+				{
+					P62_NumberScroller_309 numbers = scroller.GetComponent<P62_NumberScroller_309>();
+					for (int i = 0; i < 10; i++)
+					{
+						GameObject label = new GameObject("Number" + i);
+						label.transform.parent = numbers.numberLabelsParent.transform;
+						label.transform.localPosition = new Vector3(0f, -100f * i, 0f);
+						label.AddComponent<UILabel>().text = i.ToString();
+						numbers.numberLabelObjectList.Add(label);
+					}
+				}
+			})
 			&& AddScene(typeof(P20_GameManager_125), component =>
 			{
 				// The money pieces are sprites.

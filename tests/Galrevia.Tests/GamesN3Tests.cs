@@ -48,6 +48,34 @@ namespace Galrevia.Tests
 			}
 		}
 
+		[Fact]
+		public void P13_AnswerDialedOnTheTensAndUnitsScrollers()
+		{
+			using (GamesN3.Serve(out P13_GameManager_128 game))
+			{
+				int Answer() => int.Parse(GamesN3.Answer(game));
+				GamesN1.Answer(game, true, () => { Dial(game, Answer()); game.OnClickSubmitButton(); });
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => { Dial(game, Answer() + 1); game.OnClickSubmitButton(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { Dial(game, Answer() + 1); game.OnClickSubmitButton(); });
+			}
+		}
+
+		/// <summary>Drags each scroller until the digit's label sits at its panel's centre and lets go.</summary>
+		static void Dial(P13_GameManager_128 game, int value)
+		{
+			EngineLoop.Run(2f);
+			foreach (System.ValueTuple<GameObject, int> dial in new[] { (game.scrollerValue10Object, value / 10 % 10), (game.scrollerValue1Object, value % 10) })
+			{
+				game.OnDraggingScrollBar();
+				P62_NumberScroller_309 scroller = dial.Item1.GetComponent<P62_NumberScroller_309>();
+				scroller.scrollViewObject.GetComponent<UIPanel>().clipOffset = scroller.numberLabelObjectList[dial.Item2].transform.localPosition;
+				game.OnReleaseScrollBar();
+				EngineLoop.Run(0.5f);
+			}
+		}
+
 		/// <summary>Drags over the pieces of the question's path in order, leaving off the given number of the last ones, submits and waits for the next question.</summary>
 		static void Link(GameManager_ZapZapMath game, GameObject[] pieces, int leftOff, System.Action submit)
 		{
