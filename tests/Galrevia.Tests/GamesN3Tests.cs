@@ -76,6 +76,32 @@ namespace Galrevia.Tests
 			}
 		}
 
+		[Fact]
+		public void P33_HundredthsCountedAndTheDotDialed()
+		{
+			using (GamesN3.Serve(out P33_GameManager_316 game))
+			{
+				GamesN1.Answer(game, true, () => { Dial(game, 0); game.OnClickSubmitButton(); });
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => { Dial(game, 1); game.OnClickSubmitButton(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { Dial(game, 1); game.OnClickSubmitButton(); });
+			}
+		}
+
+		/// <summary>Counts the numerator up to the answer's (and the given number past it), then drags the dot to its key point.</summary>
+		static void Dial(P33_GameManager_316 game, int off)
+		{
+			EngineLoop.Run(2f);
+			for (int i = game.minAnswerNumerator; i < game.answerNumerator + off; i++)
+				game.OnClickNumeratorRightButton(game.userNumeratorLabelClass.gameObject);
+			P33_DraggedDialScript_316 dial = game.draggedDotSpriteObject.GetComponent<P33_DraggedDialScript_316>();
+			dial.OnPressDial();
+			dial.collidedObject = dial.keyPointObjectArray[game.answerDraggedKeyPoint];
+			dial.OnReleaseDial();
+			EngineLoop.Run(0.5f);
+		}
+
 		/// <summary>Drags over the pieces of the question's path in order, leaving off the given number of the last ones, submits and waits for the next question.</summary>
 		static void Link(GameManager_ZapZapMath game, GameObject[] pieces, int leftOff, System.Action submit)
 		{
