@@ -52,6 +52,14 @@ namespace Galrevia.Player
 					}
 				}
 			})
+			&& AddScene(typeof(P31_GameManager_207_ver2), component =>
+			{
+				// Each fruit's button carries its topping.
+				P31_GameManager_207_ver2 game = (P31_GameManager_207_ver2)component;
+				GameObject[] buttons = { game.orangeButtonObject, game.cherryButtonObject, game.kiwiButtonObject, game.peachButtonObject, game.blueBerryButtonObject, game.mangoButtonObject };
+				for (int i = 0; i < buttons.Length; i++)
+					buttons[i].AddComponent<PartitionCakeScript>().buttonToppyingType = (P31_GameManager_207_ver2.ToppingType)(i + 1);
+			})
 			&& AddScene(typeof(P20_GameManager_125), component =>
 			{
 				// The money pieces are sprites.

@@ -102,6 +102,38 @@ namespace Galrevia.Tests
 			EngineLoop.Run(0.5f);
 		}
 
+		[Fact]
+		public void P31_CakePiecesToppedAsRequested()
+		{
+			using (GamesN3.Serve(out P31_GameManager_207_ver2 game))
+			{
+				// Wrong: the cake sent without its toppings.
+				GamesN1.Answer(game, true, () => { Top(game); game.OnClickSubmitButton(); });
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => { EngineLoop.Run(2f); game.OnClickSubmitButton(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { EngineLoop.Run(2f); game.OnClickSubmitButton(); });
+			}
+		}
+
+		/// <summary>Drags each button's topping onto as many cake pieces as it asks for, one piece each.</summary>
+		static void Top(P31_GameManager_207_ver2 game)
+		{
+			EngineLoop.Run(2f);
+			GameObject[] buttons = { game.orangeButtonObject, game.cherryButtonObject, game.kiwiButtonObject, game.peachButtonObject, game.blueBerryButtonObject, game.mangoButtonObject };
+			P31_GameManager_207_ver2.ToppingType[] types = { game.button1ToppingType, game.button2ToppingType, game.button3ToppingType };
+			int piece = 0;
+			for (int i = 0; i < 3; i++)
+				for (int n = Scene.Get<int>(game, "answerTopping" + (i + 1)); n > 0 && types[i] != P31_GameManager_207_ver2.ToppingType.NONE; n--)
+				{
+					game.OnPressingIngredientButton(System.Array.Find(buttons, b => b.GetComponent<PartitionCakeScript>().buttonToppyingType == types[i]));
+					game.draggedToppingSpriteObject.transform.localPosition = Vector3.zero;
+					game.draggedToppingSpriteObject.GetComponent<PartitionCakeScript>().collidedCakePieces = game.currentQuestionCakePiecesArray[piece++];
+					game.OnReleaseIngredientButton();
+					EngineLoop.RunFrames(2);
+				}
+		}
+
 		/// <summary>Drags over the pieces of the question's path in order, leaving off the given number of the last ones, submits and waits for the next question.</summary>
 		static void Link(GameManager_ZapZapMath game, GameObject[] pieces, int leftOff, System.Action submit)
 		{
