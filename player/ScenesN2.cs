@@ -50,11 +50,33 @@ namespace Galrevia.Player
 				swipe.manager = (GameManager_P511)component;
 				swipe.transform.localPosition = new Vector3(0f, -250f, 0f);
 			})
+			&& AddScene(typeof(GameManager_TellingTimeV2), N2Clocks)
+			&& AddScene(typeof(GameManager_TickTockV2), N2Clocks)
+			&& AddScene(typeof(GameManager_TimeOutV2), N2Clocks)
+			&& AddScene(typeof(GameManager_TimesUpV2), N2Clocks)
 			&& AddScene(typeof(P02_GameManager_157), N2CardSizes)
 			&& AddScene(typeof(P02_GameManager_Proto), N2CardSizes)
 			&& AddScene(typeof(P02_SpaceShuttle_K_504_ScriptManager), N2CardSizes)
 			&& AddScene(typeof(P02_SpaceShuttle_K_504_Proto), N2CardSizes)
 			&& AddScene(typeof(P02_SpaceShuttle_K_505_Proto), N2CardSizes);
+
+		/// <summary>
+		/// The clock games: the tray, which slides in, holding four clocks side by side, and the slot a clock is dragged
+		/// into above them, with its animator.
+		/// </summary>
+		static void N2Clocks(Component game)
+		{
+			FindField(game.GetType(), "tweenerTray").SetValue(game, Child("Tray", game.transform).gameObject.AddComponent<TweenPosition>());
+			N1FillArrays(game, 4);
+			UIDragObject[] clocks = (UIDragObject[])FindField(game.GetType(), "listDragClock").GetValue(game);
+			for (int i = 0; i < clocks.Length; i++)
+				clocks[i].transform.localPosition = new Vector3(-450f + 300f * i, 0f, 0f);
+			((Transform)FindField(game.GetType(), "positionClockSubmit").GetValue(game)).localPosition = new Vector3(0f, 600f, 0f);
+			// The slot's clock sits in the animated holder that drops it on a wrong answer.
+			Transform holder = Child("ClockSlot", game.transform);
+			holder.gameObject.AddComponent<Animator>();
+			((Component)FindField(game.GetType(), "objectClockSubmit").GetValue(game)).transform.SetParent(holder, false);
+		}
 
 		/// <summary>The card games' example cards of each layout, whose picture gives the cards their size.</summary>
 		static void N2CardSizes(Component game)

@@ -281,7 +281,7 @@ public class GameManager_TellingTimeV2 : GameManager_ZapZapMath
 
         // The difficulty is always read from the adaptive manager, even in normal mode, and it
         // drives distractor minutes, tilt and spin.
-        int difficulty = AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel();
+        int difficulty = GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() : int.Parse(GetPlayerCurrentDifficulty());
         // A clock index is used for both listObjectClock and listDragClock, so the two arrays must
         // have the same length and order. Clock i is the one dragged through listDragClock[i].
         int correctClock = UnityEngine.Random.Range(0, listObjectClock.Length);
@@ -438,7 +438,7 @@ public class GameManager_TellingTimeV2 : GameManager_ZapZapMath
 
                 // The hint hand appears after 5 seconds without dragging at level 1, or after 10
                 // seconds at any level. Dragging resets the timer.
-                objectPremotionHand.SetActive((AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 1 && floatIdleTimer > 5f) || floatIdleTimer > 10f);
+                objectPremotionHand.SetActive((difficulty == 1 && floatIdleTimer > 5f) || floatIdleTimer > 10f);
             }
 
             yield return null;

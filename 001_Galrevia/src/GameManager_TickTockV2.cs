@@ -314,9 +314,9 @@ public class GameManager_TickTockV2 : GameManager_ZapZapMath
 		Debug.Log("Minute: " + _question.option_minute);
 		Debug.Log("Answer: " + _question.answer);
 
-        // Difficulty is read from the adaptive manager even in normal mode. It drives distractor
+        // Difficulty comes from the adaptive manager, in normal mode from the player. It drives distractor
         // minutes, clock rotation and the hint timing.
-        int difficulty = AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel();
+        int difficulty = GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() : int.Parse(GetPlayerCurrentDifficulty());
 		
 		//Set up next question
 		int correctClock = Random.Range(0, listObjectClock.Length);
@@ -513,7 +513,7 @@ public class GameManager_TickTockV2 : GameManager_ZapZapMath
 				
 				// The hint hand appears after 5 idle seconds on difficulty 1 and after 10 seconds
 				// on other levels. Dragging resets the idle timer.
-				objectPremotionHand.SetActive((AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 1 && floatIdleTimer > 5f) || floatIdleTimer > 10f);
+				objectPremotionHand.SetActive((difficulty == 1 && floatIdleTimer > 5f) || floatIdleTimer > 10f);
 			}
 			
 			yield return null;

@@ -117,6 +117,36 @@ namespace Galrevia.Tests
 			}
 		}
 
+		[Fact]
+		public void TickTockV2_ClockShowingTheTimeDraggedIntoTheSlot()
+		{
+			GameManager_TickTockV2 game = GamesN1.Start<GameManager_TickTockV2>();
+			GamesN1.Answer(game, true, () => DragClock(game.listObjectClock, game.listDragClock, true, game.DragClockOn, game.DragClockOff));
+			Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+			GamesN1.Answer(game, false, () => DragClock(game.listObjectClock, game.listDragClock, false, game.DragClockOn, game.DragClockOff));
+			GamesN1.Finish(game, () => DragClock(game.listObjectClock, game.listDragClock, false, game.DragClockOn, game.DragClockOff));
+		}
+
+		[Fact]
+		public void TellingTimeV2_ClockShowingTheTimeDraggedIntoTheSlot()
+		{
+			GameManager_TellingTimeV2 game = GamesN1.Start<GameManager_TellingTimeV2>();
+			GamesN1.Answer(game, true, () => DragClock(game.listObjectClock, game.listDragClock, true, game.DragClockOn, game.DragClockOff));
+			Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+			GamesN1.Answer(game, false, () => DragClock(game.listObjectClock, game.listDragClock, false, game.DragClockOn, game.DragClockOff));
+			GamesN1.Finish(game, () => DragClock(game.listObjectClock, game.listDragClock, false, game.DragClockOn, game.DragClockOff));
+		}
+
+		/// <summary>Drags the clock showing 6 o'clock (the dummy questions' time), or another, into the slot above the tray.</summary>
+		static void DragClock(ObjectClock_TellingTime[] clocks, UIDragObject[] drags, bool right, System.Action dragOn, System.Action dragOff)
+		{
+			EngineLoop.Run(1.5f);
+			int pick = System.Array.FindIndex(clocks, c => (Quaternion.Angle(c.spriteAnalogHandHour.transform.localRotation, Quaternion.Euler(0f, 0f, 180f)) < 1f) == right);
+			dragOn();
+			drags[pick].transform.localPosition = new Vector3(0f, 600f, 0f);
+			dragOff();
+		}
+
 		/// <summary>The plate games: the cards tapped (their value and picture) add up to the amount asked, 350.</summary>
 		static void LoadPlate<T>(string planetID, System.Func<T, System.Action<int, int>> option, System.Func<T, System.Action> submit) where T : GameManager_ZapZapMath
 		{
