@@ -279,7 +279,7 @@ public class GameManager_TellingTimeV2 : GameManager_ZapZapMath
         Debug.Log("Minute: " + _question.option_minute);
         Debug.Log("Answer: " + _question.answer);
 
-        // The difficulty is always read from the adaptive manager, even in normal mode, and it
+        // The difficulty comes from the adaptive manager, in normal mode from the player, and it
         // drives distractor minutes, tilt and spin.
         int difficulty = GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() : int.Parse(GetPlayerCurrentDifficulty());
         // A clock index is used for both listObjectClock and listDragClock, so the two arrays must
