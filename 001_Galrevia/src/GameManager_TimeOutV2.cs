@@ -391,7 +391,7 @@ public class GameManager_TimeOutV2 : GameManager_ZapZapMath
 		Debug.Log ("Minute: " + _question.option_minute);
 		Debug.Log ("Answer: " + _question.answer);
 
-		int difficulty = AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel ();
+		int difficulty = GameSetting.IsAdaptiveLearningMode () ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel () : int.Parse (GetPlayerCurrentDifficulty ());
 
 		int correctClock = 0;
 
@@ -641,7 +641,7 @@ public class GameManager_TimeOutV2 : GameManager_ZapZapMath
 
 				// The hint hand shows after 5 idle seconds on difficulty 1 and after 10 on any
 				// level; any drag resets the count.
-				objectPremotionHand.SetActive (((AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel () == 1) && (floatIdleTimer > 5f)) || floatIdleTimer > 10);
+				objectPremotionHand.SetActive (((difficulty == 1) && (floatIdleTimer > 5f)) || floatIdleTimer > 10);
 			}
 
 			yield return null;

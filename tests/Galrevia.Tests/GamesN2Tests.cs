@@ -137,11 +137,25 @@ namespace Galrevia.Tests
 			GamesN1.Finish(game, () => DragClock(game.listObjectClock, game.listDragClock, false, game.DragClockOn, game.DragClockOff));
 		}
 
-		/// <summary>Drags the clock showing 6 o'clock (the dummy questions' time), or another, into the slot above the tray.</summary>
-		static void DragClock(ObjectClock_TellingTime[] clocks, UIDragObject[] drags, bool right, System.Action dragOn, System.Action dragOff)
+		[Fact]
+		public void TimeOutV2_ClockShowingTheTimeDraggedIntoTheSlot()
+		{
+			using (GamesN2.ServeFiveTimes("0", "id", "1", "question", "3:30 p.m.", "option_hour", "3", "option_minute", "30", "answer", ""))
+			{
+				GameManager_TimeOutV2 game = GamesN1.Start<GameManager_TimeOutV2>(true);
+				GamesN1.Answer(game, true, () => DragClock(game.listObjectClock, game.listDragClock, true, game.DragClockOn, game.DragClockOff, 3, 30));
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => DragClock(game.listObjectClock, game.listDragClock, false, game.DragClockOn, game.DragClockOff, 3, 30));
+				GamesN1.Finish(game, () => DragClock(game.listObjectClock, game.listDragClock, false, game.DragClockOn, game.DragClockOff, 3, 30));
+			}
+		}
+
+		/// <summary>Drags the clock showing the time (by default 6 o'clock, the dummy questions' time), or another, into the slot above the tray.</summary>
+		static void DragClock(ObjectClock_TellingTime[] clocks, UIDragObject[] drags, bool right, System.Action dragOn, System.Action dragOff, int hour = 6, int minute = 0)
 		{
 			EngineLoop.Run(1.5f);
-			int pick = System.Array.FindIndex(clocks, c => (Quaternion.Angle(c.spriteAnalogHandHour.transform.localRotation, Quaternion.Euler(0f, 0f, 180f)) < 1f) == right);
+			Quaternion hourHand = Quaternion.Euler(0f, 0f, hour * -30f - minute / 2f);
+			int pick = System.Array.FindIndex(clocks, c => (Quaternion.Angle(c.spriteAnalogHandHour.transform.localRotation, hourHand) < 1f) == right);
 			dragOn();
 			drags[pick].transform.localPosition = new Vector3(0f, 600f, 0f);
 			dragOff();
