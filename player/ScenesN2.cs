@@ -54,6 +54,17 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_TickTockV2), N2Clocks)
 			&& AddScene(typeof(GameManager_TimeOutV2), N2Clocks)
 			&& AddScene(typeof(GameManager_TimesUpV2), N2Clocks)
+			&& AddScene(typeof(GameManager_SpaceHighway), component =>
+			{
+				// Three ship pictures; the ships bump with their colliders as they fly in and are pushed off by force.
+				GameManager_SpaceHighway game = (GameManager_SpaceHighway)component;
+				N1FillArrays(game, 3);
+				foreach (GameObject ship in new[] { game.prefabVehicleLeft, game.prefabVehicleRight })
+				{
+					ship.AddComponent<BoxCollider2D>();
+					ship.AddComponent<Rigidbody2D>();
+				}
+			})
 			&& AddScene(typeof(P02_GameManager_157), N2CardSizes)
 			&& AddScene(typeof(P02_GameManager_Proto), N2CardSizes)
 			&& AddScene(typeof(P02_SpaceShuttle_K_504_ScriptManager), N2CardSizes)

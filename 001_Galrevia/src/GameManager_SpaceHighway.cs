@@ -281,19 +281,19 @@ public class GameManager_SpaceHighway : GameManager_ZapZapMath
 
             if (randomLeftValid > randomRightValid)
             {
-                dummyQuestionData.answer = "0";
+                dummyQuestionData.answers.answer = ">";
             }
             else if (randomLeftValid < randomRightValid)
             {
-                dummyQuestionData.answer = "2";
+                dummyQuestionData.answers.answer = "<";
             }
             else if (randomLeftValid == randomRightValid)
             {
-                dummyQuestionData.answer = "1";
+                dummyQuestionData.answers.answer = "=";
             }
             else
             {
-                dummyQuestionData.answer = "0";
+                dummyQuestionData.answers.answer = ">";
             }
 
             dummyQuestionList.Add(dummyQuestionData);

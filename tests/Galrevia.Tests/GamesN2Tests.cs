@@ -161,6 +161,25 @@ namespace Galrevia.Tests
 			dragOff();
 		}
 
+		[Fact]
+		public void SpaceHighway_SignBetweenTheTwoFleetsPicked()
+		{
+			GameManager_SpaceHighway game = GamesN1.Start<GameManager_SpaceHighway>();
+			void Pick(bool right)
+			{
+				EngineLoop.Run(2f);
+				var question = Scene.Get<System.Collections.Generic.List<GameManager_SpaceHighway.ResponseQuestion_P288>>(game, "dummyQuestionList")[Scene.Get<int>(game, "currentQuestionIndex")];
+				int sign = System.Array.IndexOf(new[] { ">", "=", "<" }, question.answers.answer);
+				new System.Action[] { game.TapButtonAnswer1, game.TapButtonAnswer2, game.TapButtonAnswer3 }[right ? sign : (sign + 1) % 3]();
+				game.TapButtonSubmit();
+			}
+			GamesN1.Answer(game, true, () => Pick(true));
+			Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+			GamesN1.Answer(game, false, () => Pick(false));
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Finish(game, () => Pick(false));
+		}
+
 		/// <summary>The plate games: the cards tapped (their value and picture) add up to the amount asked, 350.</summary>
 		static void LoadPlate<T>(string planetID, System.Func<T, System.Action<int, int>> option, System.Func<T, System.Action> submit) where T : GameManager_ZapZapMath
 		{
