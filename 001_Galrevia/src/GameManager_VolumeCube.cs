@@ -308,6 +308,7 @@ public class GameManager_VolumeCube : GameManager_ZapZapMath
     private IEnumerator GameLoopAnswerInput(bool isTutorial = false)
     {
         ResponseQuestion_P276 _question = GetCurrentQuestion();
+        int difficulty = GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() : int.Parse(GetPlayerCurrentDifficulty());
 
         int playerInputAnswer = 0;
 
@@ -383,9 +384,9 @@ public class GameManager_VolumeCube : GameManager_ZapZapMath
 
             //Change the prefab used to generate the cube item depending on the difficulty level. Difficulty level 1, 2 and 3 will use the original one with gap, others use the no gap prefab.
             GameObject newCubeItem;
-            // The prefab choice, the dimension labels and the hint delay all read the adaptive
-            // difficulty level, even in normal mode.
-            if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() <= 3)
+            // The prefab choice, the dimension labels and the hint delay all read the difficulty,
+            // from the adaptive manager or in normal mode the player.
+            if (difficulty <= 3)
             {
                 newCubeItem = Instantiate(objectCubeItemPrefab);
             }
@@ -407,7 +408,7 @@ public class GameManager_VolumeCube : GameManager_ZapZapMath
             item.transform.localPosition += new Vector3((objectWidth - 1) * -0.5f, (objectHeight - 1) * -0.5f, (objectLength - 1) * -0.5f);
         }
 
-        if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() > 3)
+        if (difficulty > 3)
         {
             //Enable the dimension length labels
             foreach (TextMesh layerTextMesh in labelObjectCubeDimensionLengths) layerTextMesh.gameObject.SetActive(true);
@@ -625,7 +626,7 @@ public class GameManager_VolumeCube : GameManager_ZapZapMath
                 }
                 // The hint hand appears after 5 idle seconds on difficulty 1, otherwise after 10.
                 // Any press or drag restarts the count.
-                objectPremotionHand.SetActive((AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 1 && floatIdleTimer > 5) || floatIdleTimer > 10);
+                objectPremotionHand.SetActive((difficulty == 1 && floatIdleTimer > 5) || floatIdleTimer > 10);
             }
             yield return null;
         }

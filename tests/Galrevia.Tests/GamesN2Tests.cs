@@ -180,6 +180,29 @@ namespace Galrevia.Tests
 			GamesN1.Finish(game, () => Pick(false));
 		}
 
+		[Fact]
+		public void VolumeCube_VolumeCountedUpOnTheButtons()
+		{
+			GameManager_VolumeCube game = GamesN1.Start<GameManager_VolumeCube>();
+			void Enter(int offset)
+			{
+				EngineLoop.Run(2f);
+				for (int i = int.Parse(GamesN2.DummyAnswer(game)) + offset; i > 0; i--)
+				{
+					game.ButtonHoldOnValueUp();
+					EngineLoop.RunFrames(1);
+					game.ButtonHoldOffValueUp();
+					EngineLoop.RunFrames(1);
+				}
+				game.TapButtonSubmit();
+			}
+			GamesN1.Answer(game, true, () => Enter(0));
+			Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+			GamesN1.Answer(game, false, () => Enter(1));
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Finish(game, () => Enter(1));
+		}
+
 		/// <summary>The plate games: the cards tapped (their value and picture) add up to the amount asked, 350.</summary>
 		static void LoadPlate<T>(string planetID, System.Func<T, System.Action<int, int>> option, System.Func<T, System.Action> submit) where T : GameManager_ZapZapMath
 		{

@@ -14,5 +14,12 @@ namespace Galrevia.Tests.Support
 			string question = GamesN1.Question(fieldValuePairs);
 			return GamesN1.Serve(planetID, "[" + string.Join(",", Enumerable.Repeat(question, 5)) + "]");
 		}
+
+		/// <summary>The answer of the dummy question the game asks now (the games that make up their own).</summary>
+		public static string DummyAnswer(GameManager_ZapZapMath game)
+		{
+			System.Collections.IList questions = Scene.Get<System.Collections.IList>(game, "dummyQuestionList");
+			return ((GameManager_ZapZapMath.ResponseQuestion)questions[Scene.Get<int>(game, "currentQuestionIndex")]).answer;
+		}
 	}
 }
