@@ -65,6 +65,14 @@ namespace Galrevia.Player
 					ship.AddComponent<Rigidbody2D>();
 				}
 			})
+			&& AddScene(typeof(GameManager_TileConstructions), component =>
+			{
+				// Two digit dials, three gates that slide open, the hint hands and tutorial results.
+				GameManager_TileConstructions game = (GameManager_TileConstructions)component;
+				N1FillArrays(game, 3);
+				for (int i = 0; i < game.tweenPositionGate.Length; i++)
+					game.tweenPositionGate[i] = Child("Gate" + i, game.transform).gameObject.AddComponent<TweenPosition>();
+			})
 			&& AddScene(typeof(P02_GameManager_157), N2CardSizes)
 			&& AddScene(typeof(P02_GameManager_Proto), N2CardSizes)
 			&& AddScene(typeof(P02_SpaceShuttle_K_504_ScriptManager), N2CardSizes)

@@ -203,6 +203,33 @@ namespace Galrevia.Tests
 			GamesN1.Finish(game, () => Enter(1));
 		}
 
+		[Fact]
+		public void TileConstructions_AreaDialledIn()
+		{
+			using (GamesN2.ServeFiveTimes("0", "id", "1", "difficulty", "1", "question", "What is the area?", "question_width_a", "3", "question_length_a", "4", "question_area_a", "0", "answer", "12"))
+			{
+				GameManager_TileConstructions game = GamesN1.Start<GameManager_TileConstructions>(true);
+				void Dial(int tens, int ones)
+				{
+					EngineLoop.Run(2f);
+					for (int i = 0; i < tens + ones; i++)
+					{
+						game.DragOn();
+						game.panelAnswerUnit[i < tens ? 0 : 1].clipOffset = new Vector2(0f, 1f);
+						EngineLoop.RunFrames(1);
+						game.DragOff();
+						EngineLoop.RunFrames(2);
+					}
+					game.TapButtonSubmit();
+				}
+				GamesN1.Answer(game, true, () => Dial(1, 2));
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => Dial(1, 3));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => Dial(0, 1));
+			}
+		}
+
 		/// <summary>The plate games: the cards tapped (their value and picture) add up to the amount asked, 350.</summary>
 		static void LoadPlate<T>(string planetID, System.Func<T, System.Action<int, int>> option, System.Func<T, System.Action> submit) where T : GameManager_ZapZapMath
 		{
