@@ -65,14 +65,9 @@ namespace Galrevia.Player
 					ship.AddComponent<Rigidbody2D>();
 				}
 			})
-			&& AddScene(typeof(GameManager_TileConstructions), component =>
-			{
-				// Two digit dials, three gates that slide open, the hint hands and tutorial results.
-				GameManager_TileConstructions game = (GameManager_TileConstructions)component;
-				N1FillArrays(game, 3);
-				for (int i = 0; i < game.tweenPositionGate.Length; i++)
-					game.tweenPositionGate[i] = Child("Gate" + i, game.transform).gameObject.AddComponent<TweenPosition>();
-			})
+			&& AddScene(typeof(GameManager_TileConstructions), component => N2Construction(component, 3))
+			&& AddScene(typeof(GameManager_ZapConstructions), component => N2Construction(component, 3))
+			&& AddScene(typeof(GameManager_UnitSquareConstructions), component => N2Construction(component, 10))
 			&& AddScene(typeof(P02_GameManager_157), N2CardSizes)
 			&& AddScene(typeof(P02_GameManager_Proto), N2CardSizes)
 			&& AddScene(typeof(P02_SpaceShuttle_K_504_ScriptManager), N2CardSizes)
@@ -95,6 +90,18 @@ namespace Galrevia.Player
 			Transform holder = Child("ClockSlot", game.transform);
 			holder.gameObject.AddComponent<Animator>();
 			((Component)FindField(game.GetType(), "objectClockSubmit").GetValue(game)).transform.SetParent(holder, false);
+		}
+
+		/// <summary>
+		/// The construction games: their two digit dials, gates that slide open, hint hands and tutorial results (and
+		/// the rows of unit squares, ten by ten).
+		/// </summary>
+		static void N2Construction(Component game, int count)
+		{
+			N1FillArrays(game, count);
+			UITweener[] gates = (UITweener[])FindField(game.GetType(), "tweenPositionGate").GetValue(game);
+			for (int i = 0; i < gates.Length; i++)
+				gates[i] = Child("Gate" + i, game.transform).gameObject.AddComponent<TweenPosition>();
 		}
 
 		/// <summary>The card games' example cards of each layout, whose picture gives the cards their size.</summary>

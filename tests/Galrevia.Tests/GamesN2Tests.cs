@@ -209,25 +209,51 @@ namespace Galrevia.Tests
 			using (GamesN2.ServeFiveTimes("0", "id", "1", "difficulty", "1", "question", "What is the area?", "question_width_a", "3", "question_length_a", "4", "question_area_a", "0", "answer", "12"))
 			{
 				GameManager_TileConstructions game = GamesN1.Start<GameManager_TileConstructions>(true);
-				void Dial(int tens, int ones)
-				{
-					EngineLoop.Run(2f);
-					for (int i = 0; i < tens + ones; i++)
-					{
-						game.DragOn();
-						game.panelAnswerUnit[i < tens ? 0 : 1].clipOffset = new Vector2(0f, 1f);
-						EngineLoop.RunFrames(1);
-						game.DragOff();
-						EngineLoop.RunFrames(2);
-					}
-					game.TapButtonSubmit();
-				}
-				GamesN1.Answer(game, true, () => Dial(1, 2));
+				GamesN1.Answer(game, true, () => Dial(game.panelAnswerUnit, game.DragOn, game.DragOff, game.TapButtonSubmit, 12));
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => Dial(1, 3));
+				GamesN1.Answer(game, false, () => Dial(game.panelAnswerUnit, game.DragOn, game.DragOff, game.TapButtonSubmit, 13));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => Dial(0, 1));
+				GamesN1.Finish(game, () => Dial(game.panelAnswerUnit, game.DragOn, game.DragOff, game.TapButtonSubmit, 1));
 			}
+		}
+
+		[Fact]
+		public void ZapConstructions_AreaDialledIn()
+		{
+			GameManager_ZapConstructions game = GamesN1.Start<GameManager_ZapConstructions>();
+			System.Action<int> dial = offset => Dial(game.panelAnswerUnit, game.DragOn, game.DragOff, game.TapButtonSubmit, int.Parse(GamesN2.DummyAnswer(game)) + offset, 2f);
+			GamesN1.Answer(game, true, () => dial(0));
+			Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+			GamesN1.Answer(game, false, () => dial(1));
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Finish(game, () => dial(1));
+		}
+
+		[Fact]
+		public void UnitSquareConstructions_SquaresCountedOnTheDials()
+		{
+			GameManager_UnitSquareConstructions game = GamesN1.Start<GameManager_UnitSquareConstructions>();
+			System.Action<int> dial = offset => Dial(game.panelAnswerUnit, game.DragOn, game.DragOff, game.TapButtonSubmit, int.Parse(GamesN2.DummyAnswer(game)) + offset, 2f);
+			GamesN1.Answer(game, true, () => dial(0));
+			Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+			GamesN1.Answer(game, false, () => dial(1));
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Finish(game, () => dial(1));
+		}
+
+		/// <summary>Drags the tens dial, then the ones dial, up a notch at a time to the value, then submits.</summary>
+		static void Dial(UIPanel[] dials, System.Action dragOn, System.Action dragOff, System.Action submit, int value, float wait = 2f)
+		{
+			EngineLoop.Run(wait);
+			for (int i = 0; i < value / 10 + value % 10; i++)
+			{
+				dragOn();
+				dials[i < value / 10 ? 0 : 1].clipOffset = new Vector2(0f, 1f);
+				EngineLoop.RunFrames(1);
+				dragOff();
+				EngineLoop.RunFrames(2);
+			}
+			submit();
 		}
 
 		/// <summary>The plate games: the cards tapped (their value and picture) add up to the amount asked, 350.</summary>
