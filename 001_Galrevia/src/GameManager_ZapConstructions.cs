@@ -1025,9 +1025,8 @@ public class GameManager_ZapConstructions : GameManager_ZapZapMath
 				foreach (GameObject v in objectPremotionHand)
 				{
 					// The hint hand shows after 5 idle seconds at difficulty 1, otherwise after
-					// 10; && binds tighter than ||. The adaptive manager is queried here in normal
-					// mode too.
-					v.SetActive(AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 1 && floatIdleTimer > 5.0f || floatIdleTimer > 10.0f);
+					// 10; && binds tighter than ||.
+					v.SetActive((GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() : int.Parse(GetPlayerCurrentDifficulty())) == 1 && floatIdleTimer > 5.0f || floatIdleTimer > 10.0f);
 				}
 			}
 

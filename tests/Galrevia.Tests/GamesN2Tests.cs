@@ -218,15 +218,24 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
-		public void ZapConstructions_AreaDialledIn()
+		public void ZapConstructions_AreaCountedOnTheArrows()
 		{
 			GameManager_ZapConstructions game = GamesN1.Start<GameManager_ZapConstructions>();
-			System.Action<int> dial = offset => Dial(game.panelAnswerUnit, game.DragOn, game.DragOff, game.TapButtonSubmit, int.Parse(GamesN2.DummyAnswer(game)) + offset, 2f);
-			GamesN1.Answer(game, true, () => dial(0));
+			void Tap(int offset)
+			{
+				EngineLoop.Run(2f);
+				for (int i = int.Parse(GamesN2.DummyAnswer(game)) + offset; i > 0; i--)
+				{
+					game.TapButtonRight();
+					EngineLoop.RunFrames(1);
+				}
+				game.TapButtonSubmit();
+			}
+			GamesN1.Answer(game, true, () => Tap(0));
 			Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-			GamesN1.Answer(game, false, () => dial(1));
+			GamesN1.Answer(game, false, () => Tap(1));
 			Assert.Equal(1, GamesN1.CorrectCount(game));
-			GamesN1.Finish(game, () => dial(1));
+			GamesN1.Finish(game, () => Tap(1));
 		}
 
 		[Fact]
