@@ -67,7 +67,14 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_TileConstructions), component => N2Construction(component, 3))
 			&& AddScene(typeof(GameManager_ZapConstructions), component => N2Construction(component, 3))
-			&& AddScene(typeof(GameManager_UnitSquareConstructions), component => N2Construction(component, 10))
+			&& AddScene(typeof(GameManager_UnitSquareConstructions), component =>
+			{
+				// The shapes of unit squares hold one square more each.
+				N2Construction(component, 10);
+				SpriteList_UnitSquareConstructions[] shapes = ((GameManager_UnitSquareConstructions)component).listSquareShape;
+				for (int i = 0; i < shapes.Length; i++)
+					N1FillArrays(shapes[i], i + 1);
+			})
 			&& AddScene(typeof(P02_GameManager_157), N2CardSizes)
 			&& AddScene(typeof(P02_GameManager_Proto), N2CardSizes)
 			&& AddScene(typeof(P02_SpaceShuttle_K_504_ScriptManager), N2CardSizes)

@@ -242,12 +242,12 @@ namespace Galrevia.Tests
 		public void UnitSquareConstructions_SquaresCountedOnTheDials()
 		{
 			GameManager_UnitSquareConstructions game = GamesN1.Start<GameManager_UnitSquareConstructions>();
-			System.Action<int> dial = offset => Dial(game.panelAnswerUnit, game.DragOn, game.DragOff, game.TapButtonSubmit, int.Parse(GamesN2.DummyAnswer(game)) + offset, 2f);
-			GamesN1.Answer(game, true, () => dial(0));
+			System.Action<bool> dial = right => Dial(game.panelAnswerUnit, game.DragOn, game.DragOff, game.TapButtonSubmit, int.Parse(GamesN2.DummyAnswer(game)) is int answer && (right || answer == 1) ? answer + (right ? 0 : 1) : answer - 1);
+			GamesN1.Answer(game, true, () => dial(true));
 			Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-			GamesN1.Answer(game, false, () => dial(1));
+			GamesN1.Answer(game, false, () => dial(false));
 			Assert.Equal(1, GamesN1.CorrectCount(game));
-			GamesN1.Finish(game, () => dial(1));
+			GamesN1.Finish(game, () => dial(false));
 		}
 
 		/// <summary>Drags the tens dial, then the ones dial, up a notch at a time to the value, then submits.</summary>
