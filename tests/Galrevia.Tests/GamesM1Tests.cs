@@ -1,0 +1,727 @@
+using System.Collections.Generic;
+using System.Linq;
+using Galrevia.Player;
+using Galrevia.Tests.Support;
+using UnityEngine;
+using Xunit;
+
+namespace Galrevia.Tests
+{
+	/// <summary>The games of group M1, each on its own manager, opened in its scene as the player does.</summary>
+	[Collection("engine")]
+	public class GamesM1Tests
+	{
+		[Fact]
+		public void HexSumIsJudgedOnSubmit()
+		{
+			GameManagerP_Hex game = M1Games.Open<GameManagerP_Hex>();
+			void Tap(string symbols)
+			{
+				foreach (char symbol in symbols)
+				{
+					HexScript hex = new GameObject("hex" + symbol + Random.value).AddComponent<HexScript>();
+					hex.myName = symbol.ToString();
+					hex.gameManager = game;
+					hex.SendMessage("OnPress", true);
+				}
+			}
+			Tap("2+3=5");
+			Assert.Equal("2+3=5", M1Games.Text(game.lblSumStr));
+			game.submit();
+			EngineLoop.Run(0.1f);
+			Assert.True(game.imgCorrect.activeSelf);
+			Tap("4=2*3");
+			game.submit();
+			EngineLoop.Run(0.1f);
+			Assert.True(game.imgWrong.activeSelf);
+			Assert.False(game.imgCorrect.activeSelf);
+			Assert.Equal("", M1Games.Text(game.lblSumStr));
+		}
+
+		[Fact]
+		public void TrueOrFalseRaceScoresAndEndsWhenTheTimeIsUp()
+		{
+			GameManagerP00 game = M1Games.Open<GameManagerP00>();
+			game.startGame();
+			EngineLoop.Run(9.1f);
+			Assert.Equal("1 + 2 = 2 + 1", M1Games.Text(game.lblQuestion));
+			game.pressedTrue();
+			Assert.Equal("1", M1Games.Text(game.lblScoreFriendly));
+			Assert.True(game.imgCorrect.activeSelf);
+			EngineLoop.Run(1f);
+			Assert.Equal("3 + 4 = 4 - 3", M1Games.Text(game.lblQuestion));
+			game.pressedTrue();
+			Assert.Equal("0", M1Games.Text(game.lblScoreFriendly));
+			Assert.True(game.imgWrong.activeSelf);
+			EngineLoop.Run(30f);
+			Assert.True(game.panelEndGame.activeSelf);
+			Assert.True(game.lblLose.activeSelf);
+			Assert.Equal("0", M1Games.Text(game.lblTimer));
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
+		[Fact]
+		public void EscapeRoomMenuSlidesToTheCreditsAndBack()
+		{
+			EscapeRoomScriptManager game = M1Games.Open<EscapeRoomScriptManager>();
+			Assert.True(game.menuPanel.activeSelf);
+			Assert.False(game.gamePanel.activeSelf);
+			game.CreditButtonFunction();
+			EngineLoop.Run(1.1f);
+			Assert.True(game.creditPanel.activeSelf);
+			Assert.False(game.menuPanel.activeSelf);
+			Assert.Equal(Vector3.zero, game.creditPanel.transform.localPosition);
+			game.BackMenuFromCreditFunction();
+			Assert.True(game.menuPanel.activeSelf);
+			Assert.False(game.creditPanel.activeSelf);
+		}
+	
+		[Fact]
+		public void CellCloningJudgesTheClonesAndPostsTheResult()
+		{
+			string question = "{\"id\":\"7\",\"answer\":\"2\",\"option_rows\":1,\"option_columns\":2,\"option_boxes\":2}";
+			using (LocalServer server = M1Games.Serve("120", "[" + string.Join(",", Enumerable.Repeat(question, 5)) + "]"))
+			{
+				GameManagerP120 game = M1Games.Open<GameManagerP120>(false);
+				M1Games.Size(game, 5, "questionSetArr", "fliesArr", "fliesSlotArr", "numberSelectionArr", "posColumnArr");
+				M1Games.Loaded(game.panelLoading);
+				game.Panel_ToGame();
+				EngineLoop.Run(2f);
+				PanelFeedbackScript feedback = M1Games.HiddenCards(game.panelFeedbackCard.GetComponent<PanelFeedbackScript>());
+				game.submitAnswer("2");
+				Assert.True(EngineLoop.RunUntil(() => M1Games.Text(game.lblUserScore) == "1000", 15f));
+				Assert.True(feedback.correctCard.activeSelf);
+				EngineLoop.Run(5f);
+				game.submitAnswer("1");
+				Assert.True(EngineLoop.RunUntil(() => feedback.wrongCard.activeSelf, 15f));
+				Assert.Equal("2", M1Games.Text(game.lblStepThreeCounter));
+				for (int i = 0; i < 3; i++)
+				{
+					EngineLoop.Run(i == 0 ? 7f : 15f);
+					game.submitAnswer("2");
+				}
+				string result = M1Games.PostedResult(server, "120", 30f);
+				Assert.Contains("\"score\":\"19247\"", result);
+				Assert.Contains("\"answer\":\"1\",\"correct\":\"0\"", result);
+				Assert.False(game.panelGame.activeSelf);
+				M1Games.ResultPageShows("19247", "80%");
+			}
+		}
+	
+		[Fact]
+		public void NumberLineUfoRescuesAtTheRightDistance()
+		{
+			string question = "{\"id\":\"3\",\"question\":\"Fly 3\",\"option_from\":\"0\",\"option_until_total\":10,\"answer\":\"3\",\"ruler_type\":\"1\"}";
+			using (LocalServer server = M1Games.Serve("18", "[" + string.Join(",", Enumerable.Repeat(question, 5)) + "]"))
+			{
+				GameManagerP18 game = M1Games.Open<GameManagerP18>(false, 0f);
+				game.totalGameTime = 60f;
+				Scene.Set(game, "gameTime", 60f);
+				game.endPoint.transform.localPosition = new Vector3(1000f, 0f, 0f);
+				M1Games.Loaded(game.panelLoading);
+				game.Panel_ToGame();
+				Assert.Equal("Fly 3 from 0", M1Games.Text(game.lblQuestion));
+				PanelFeedbackScript feedback = M1Games.HiddenCards(game.panelFeedback2.GetComponent<PanelFeedbackScript>());
+				void Fly(float x)
+				{
+					game.distancePoint.transform.localPosition = new Vector3(x, 0f, 0f);
+					game.adjustUFO();
+					EngineLoop.Run(0.3f);
+					game.submitAnswer();
+				}
+				Fly(310f);
+				Assert.Equal(300f, game.ufo.transform.localPosition.x);
+				Assert.True(EngineLoop.RunUntil(() => feedback.correctCard.activeSelf, 10f));
+				Assert.True(EngineLoop.RunUntil(() => M1Games.Text(game.lblUserScore) == "1000", 5f));
+				EngineLoop.Run(1f);
+				Fly(520f);
+				Assert.True(EngineLoop.RunUntil(() => feedback.wrongCard.activeSelf, 10f));
+				EngineLoop.Run(4f);
+				for (int i = 0; i < 3; i++)
+				{
+					Fly(290f);
+					EngineLoop.Run(9f);
+				}
+				string result = M1Games.PostedResult(server, "18", 10f);
+				Assert.Contains("\"answer\":\"5\",\"correct\":\"0\"", result);
+				Assert.Equal("4000", M1Games.Text(game.lblUserScore));
+				M1Games.ResultPageShows("21630", "80%");
+			}
+		}
+	
+		[Fact]
+		public void ShapeTrueOrFalseCardsComeFromTheBundledQuestionsAndFillTheProgressBar()
+		{
+			List<string> judged = new List<string>();
+			Application.LogCallback listen = (message, stackTrace, type) => { if (message == "Right" || message == "Wrong") judged.Add(message); };
+			Application.logMessageReceived += listen;
+			try
+			{
+				GameManagerP03_1 game = M1Games.Open<GameManagerP03_1>(true, 1f);
+				UISlider progress = game.progressBar.GetComponent<UISlider>();
+				for (int answer = 0; answer < 5; answer++)
+				{
+					Assert.Contains(M1Games.Text(game.lblQuestion), new[] { "This shape has 4 equal sides.", "Half of this circle is shaded.",
+						"This triangle has 4 corners.", "One third of the bar is shaded.", "The clock shows 3 o'clock." });
+					bool cardIsTrue = Scene.Get<string>(game, "currentAnswer") == "TRUE";
+					if (cardIsTrue != (answer != 1))
+						game.asnwerFalse();
+					else
+						game.answerTrue();
+					EngineLoop.Run(1f);
+				}
+				Assert.Equal(new[] { "Right", "Wrong", "Right", "Right", "Right" }, judged);
+				Assert.Equal(5, game.userAnswerCount);
+				Assert.InRange(progress.value, 0.95f, 1f);
+				Assert.NotNull(game.imgQuestion.GetComponent<UITexture>().mainTexture);
+			}
+			finally
+			{
+				Application.logMessageReceived -= listen;
+			}
+		}
+	
+		[Fact]
+		public void PictureTrueOrFalsePlaysTheBundledQuestionsWhenTheServerIsUnreachable()
+		{
+			Scene.Fresh();
+			GameSetting.ChangeDomainName("http://127.0.0.1:9/developers/api/");
+			GameManagerP03_i game = M1Games.Open<GameManagerP03_i>(false, 0f);
+			M1Games.Text(game.lblHighScore, "0");
+			M1Games.Loaded(game.panelLoading);
+			Assert.True(game.panelStory.activeSelf);
+			JsonResponseP03_i questions = Scene.Get<JsonResponseP03_i>(game, "sQuestions");
+			Assert.Equal("141", questions.data.planet.id);
+			PanelFeedbackScript feedback = M1Games.HiddenCards(game.panelFeedback.GetComponent<PanelFeedbackScript>());
+			for (int i = 0; i < 5; i++)
+			{
+				EngineLoop.Run(1f);
+				Assert.Equal(questions.data.questions[i].question, M1Games.Text(game.lblQuestion));
+				if ((questions.data.questions[i].answer == "TRUE") == (i != 1))
+					game.selectTrue();
+				else
+					game.selectFalse();
+				EngineLoop.Run(0.5f);
+				Assert.True(i == 1 ? feedback.wrongCard.activeSelf : feedback.correctCard.activeSelf);
+				EngineLoop.Run(1.6f);
+				Assert.Equal((i == 0 ? 1000 : i * 1000).ToString(), M1Games.Text(game.lblUserScore));
+			}
+			M1Games.ResultPageShows("19000", "80%");
+		}
+	
+		[Fact]
+		public void PlanetMenuOfflineShowsEachPlanetsStarsFromItsSavedDifficulty()
+		{
+			Scene.Fresh();
+			GameSetting.ChangeDomainName("http://127.0.0.1:9/developers/api/");
+			GameSetting.SetPlanetDiff("105", "3");
+			GameManagerPlanetMenu menu = M1Games.Open<GameManagerPlanetMenu>(false, 0f);
+			Assert.True(menu.planetPanelArea51.activeSelf);
+			Assert.False(menu.planetPanelAddSub.activeSelf);
+			M1Games.Size(menu, 2, "planetsArr");
+			PanelStarScript[] planets = menu.planetsArr.Select(p => p.GetComponent<PanelStarScript>()).ToArray();
+			planets[0].planetID = "105";
+			planets[1].planetID = "106";
+			foreach (PanelStarScript planet in planets)
+				M1Games.Size(planet, 3, "starObjects");
+			EngineLoop.Run(1f);
+			Assert.Equal(new[] { true, true, false }, planets[0].starObjects.Select(star => star.activeSelf));
+			Assert.Equal(new[] { false, false, false }, planets[1].starObjects.Select(star => star.activeSelf));
+		}
+	
+		[Fact]
+		public void SmartShoppingJudgesTheBasketDroppedIn()
+		{
+			string question = "{\"id\":\"9\",\"essential_item_1\":\"Apple\",\"item_number_1\":\"1\",\"essential_item_2\":\"\",\"item_number_2\":\"0\","
+				+ "\"essential_item_3\":\"\",\"item_number_3\":\"0\",\"essential_item_4\":\"\",\"item_number_4\":\"0\",\"budget\":\"20\"}";
+			string questions = "{\"question\":[" + string.Join(",", Enumerable.Repeat(question, 5)) + "],\"price_list\":[{\"item_name\":\"Apple\",\"item_price\":3},{\"item_name\":\"Milk\",\"item_price\":5}]}";
+			using (LocalServer server = M1Games.Serve("124", questions))
+			{
+				GameManagerP124 game = M1Games.Open<GameManagerP124>(false);
+				M1Games.Size(game, 4, "buyItemTickArr");
+				M1Games.Size(game, 2, "prefabsArr");
+				game.prefabsArr[0].name = "Apple";
+				game.prefabsArr[1].name = "Milk";
+				foreach (GameObject item in game.prefabsArr)
+				{
+					item.AddComponent<UI2DSprite>();
+					item.AddComponent<SmartShopItemScript>();
+				}
+				M1Games.Size(game.parentBlock.GetComponent<BlockScriptP124>(), 12, "posArr");
+				Collider2D bucket = game.parentBucket.AddComponent<BoxCollider2D>();
+				P11_PanelFeedbackScript feedback = game.panelFeedbackCard.GetComponent<P11_PanelFeedbackScript>();
+				feedback.setDisable();
+				game.doneTutorial();
+				M1Games.Loaded(game.panelLoading);
+				Assert.Equal("20", M1Games.Text(game.lblBudget));
+				Assert.Equal("0/1", M1Games.Text(game.buyItemLabelArr[0]));
+
+				GameObject apple = Scene.Get<List<GameObject>>(game, "shoppingItems").Find(item => item.name == "Apple" && item.activeSelf);
+				apple.SendMessage("OnTriggerEnter2D", bucket);
+				apple.SendMessage("OnPress", false);
+				Assert.Equal("1/1", M1Games.Text(game.buyItemLabelArr[0]));
+				Assert.Equal((20 - apple.GetComponent<SmartShopItemScript>().price).ToString(), M1Games.Text(game.lblBalance));
+				game.submitAnswer();
+				EngineLoop.Run(0.5f);
+				Assert.True(feedback.pFeedback02.activeSelf);
+				EngineLoop.Run(2f);
+				Assert.Equal("1000", M1Games.Text(game.lblUserScore));
+				for (int round = 1; round < 5; round++)
+				{
+					game.submitAnswer();
+					EngineLoop.Run(0.5f);
+					Assert.True(feedback.nFeedback.activeSelf);
+					EngineLoop.Run(2f);
+				}
+				Assert.Equal("1000", M1Games.Text(game.lblUserScore));
+				string result = M1Games.PostedResult(server, "124", 5f);
+				Assert.Contains("\"correct\":\"0\"", result);
+				M1Games.ResultPageShows("14500", "20%");
+			}
+		}
+	
+		[Fact]
+		public void DatalienMissionDropsTheAgentByTheCaseLengthChosen()
+		{
+			string questions = "[" + string.Join(",", Enumerable.Range(1, 6).Select(id => "{\"id\":" + id + ",\"question\":\"How far do I need to drop?\",\"answer\":\"3\"}")) + "]";
+			using (LocalServer server = M1Games.Serve("215", questions))
+			{
+				GameManager_DatalienMission game = M1Games.Open<GameManager_DatalienMission>(false);
+				M1Games.Loaded(game.panelLoading);
+				void Answer(int length)
+				{
+					Assert.True(EngineLoop.RunUntil(() => game.labelCurrentLength.text == "0" && game.objectCurrentQuestionWindow.activeSelf, 10f));
+					for (int tap = 0; tap < length; tap++)
+					{
+						game.TapOnRight();
+						EngineLoop.RunFrames(1);
+					}
+					Assert.Equal(length.ToString(), game.labelCurrentLength.text);
+					game.SubmitAnswer();
+				}
+				M1Games.Hidden(game.objectTutorialStep.Concat(game.panelFeedback));
+				game.TutorialYes();
+				EngineLoop.Run(0.5f);
+				game.DragCaseOn();
+				EngineLoop.RunFrames(1);
+				game.DragCaseOff();
+				Answer(3);
+				Assert.True(EngineLoop.RunUntil(() => game.objectTutorialStep[3].activeSelf, 10f));
+				game.SubmitAnswer();
+				EngineLoop.Run(1f);
+
+				Answer(3);
+				Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[0].activeSelf, 10f));
+				Answer(4);
+				Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[1].activeSelf, 10f));
+				Assert.True(game.spriteScreenFlash.gameObject.activeSelf);
+				EngineLoop.Run(1.5f);
+				ProgressBar progress = game.panelProgressBar;
+				Assert.Equal(new[] { progress.correctAnsSprite, progress.IncorrectAnsSprite }, progress.resultObjSlots.Take(2).Select(slot => slot.GetComponent<UI2DSprite>().sprite2D));
+				for (int question = 3; question <= 5; question++)
+					Answer(3);
+				string result = M1Games.PostedResult(server, "215", 10f);
+				Assert.Contains("\"answer\":\"4\",\"correct\":\"0\"", result);
+				M1Games.ResultPageShows("20343", "80%");
+			}
+		}
+	
+		[Fact]
+		public void TellingTimeTeleportsOnTheClockShowingTheTimeAdded()
+		{
+			string questions = "[" + string.Join(",", Enumerable.Range(1, 5).Select(id => "{\"id\":" + id + ",\"question\":\"10:15\",\"question_object_1\":\"01:30\",\"question_object_2\":\"\",\"answer\":\"11:45\"}")) + "]";
+			using (LocalServer server = M1Games.Serve("235", questions))
+			{
+				GameManager_TellingTime game = M1Games.Open<GameManager_TellingTime>(false);
+				M1Games.Size(game, 4, "objectClock");
+				M1Games.Loaded(game.panelLoading);
+				M1Games.Hidden(game.objectTutorialStep.Concat(game.panelFeedback));
+				void Pick(string time, bool right)
+				{
+					Assert.True(EngineLoop.RunUntil(() => game.objectClock.Any(clock => clock.labelDigitalDisplay.text.StartsWith(time)), 10f));
+					int clock = System.Array.FindIndex(game.objectClock, c => c.labelDigitalDisplay.text.StartsWith(time) == right);
+					typeof(GameManager_TellingTime).GetMethod("TapClock" + (clock + 1)).Invoke(game, null);
+					EngineLoop.RunFrames(1);
+					Assert.True(game.spriteClockGlow.gameObject.activeSelf);
+					game.TapSubmit();
+				}
+				game.TutorialYes();
+				EngineLoop.RunFrames(2);
+				Assert.True(game.objectTutorialStep[0].activeSelf);
+				game.TapSubmit();
+				EngineLoop.RunFrames(2);
+				game.TapSubmit();
+				Pick("12:30", true);
+				Assert.True(EngineLoop.RunUntil(() => game.objectTutorialStep[2].activeSelf, 10f));
+				game.TapSubmit();
+
+				Pick("11:45", true);
+				Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[0].activeSelf, 5f));
+				Assert.Equal("Add the time above by 1 hour and 30 minutes", game.labelQuestionIncrement.text);
+				Assert.True(EngineLoop.RunUntil(() => game.labelPlayerScore.text == "1000", 3f));
+				EngineLoop.Run(2f);
+				Pick("11:45", false);
+				Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[1].activeSelf, 5f));
+				Assert.True(game.spriteScreenFlash.gameObject.activeSelf);
+				for (int question = 3; question <= 5; question++)
+				{
+					EngineLoop.Run(3f);
+					Pick("11:45", true);
+				}
+				string result = M1Games.PostedResult(server, "235", 10f);
+				Assert.Contains("\"correct\":\"0\"", result);
+				Assert.Equal("4000", game.labelPlayerScore.text);
+				M1Games.ResultPageShows("24941", "80%");
+			}
+		}
+	
+		[Fact]
+		public void JunkEstimatorPicksTheJunkOfTheAskedLength()
+		{
+			string questions = "[" + string.Join(",", Enumerable.Range(1, 5).Select(id => "{\"id\":" + id + ",\"question\":\"Pick the junk\",\"answer_option\":\"3\",\"answer\":\"6\"}")) + "]";
+			using (LocalServer server = M1Games.Serve("227", questions))
+			{
+				GameManager3_JunkRecycler game = M1Games.Open<GameManager3_JunkRecycler>(false);
+				M1Games.Size(game, 4, "listSpriteJunk", "spriteMeasureJunkArrow", "spriteMeasureJunkArrowPivot", "spriteResultCorrect");
+				M1Games.Loaded(game.panelLoading);
+				M1Games.Hidden(game.objectTutorialStep.Concat(game.panelFeedback));
+				void Pick(bool right)
+				{
+					Assert.True(EngineLoop.RunUntil(() => game.objectCurrentQuestionWindow.activeSelf && game.spriteReferenceObject.gameObject.activeSelf, 10f));
+					int length = int.Parse(game.labelCurrentQuestion.text.Split('\n')[1].Split(' ')[0]) * 20;
+					int junk = System.Array.FindIndex(game.spriteMeasureJunk, sprite => (sprite.width == length) == right);
+					typeof(GameManager3_JunkRecycler).GetMethod("TapObject" + (junk + 1)).Invoke(game, null);
+					EngineLoop.RunFrames(1);
+					Assert.True(game.spriteLeverKnobGlow.gameObject.activeSelf);
+					game.TapSubmit();
+				}
+				game.TutorialYes();
+				Pick(true);
+				Assert.True(EngineLoop.RunUntil(() => game.objectTutorialStep[2].activeSelf, 10f));
+				game.TapSubmit();
+
+				Pick(true);
+				Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[0].activeSelf, 10f));
+				Assert.True(EngineLoop.RunUntil(() => game.labelPlayerScore.text == "1000", 3f));
+				Pick(false);
+				Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[1].activeSelf, 10f));
+				Assert.True(game.spriteFailSmoke.All(smoke => smoke.gameObject.activeSelf));
+				for (int question = 3; question <= 5; question++)
+				{
+					Pick(true);
+					Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[0].activeSelf, 10f));
+				}
+				string result = M1Games.PostedResult(server, "227", 20f);
+				Assert.Contains("\"correct\":\"0\"", result);
+				Assert.Equal("4000", game.labelPlayerScore.text);
+				M1Games.ResultPageShows("24972", "80%");
+			}
+		}
+	
+		[Fact]
+		public void ShapeCollectorJudgesTrueOrFalseOnTheScannedShape()
+		{
+			string questions = "[" + string.Join(",", Enumerable.Range(1, 5).Select(id => "{\"id\":\"" + id + "\",\"question\":\"It has 4 sides\",\"question_type\":\"A\",\"question_object_1\":\"1\",\"question_object_2\":\"0\",\"answer\":\"TRUE\"}")) + "]";
+			using (LocalServer server = M1Games.Serve("111", questions))
+			{
+				GameManager_CorrectCollector1 game = M1Games.Open<GameManager_CorrectCollector1>(false);
+				game.list_AmberQuestionSprite.Add(new Sprite());
+				game.float_TimerDuration = 60f;
+				M1Games.Hidden(new[] { game.panel_Results });
+				Assert.True(EngineLoop.RunUntil(() => game.panel_TutorialConfirm.activeSelf, 10f));
+				game.Panel_ToGame();
+				EngineLoop.Run(1f);
+				Assert.Equal("It has 4 sides", game.label_Question.GetComponent<UILabel>().text);
+				game.Answer_True();
+				EngineLoop.RunFrames(1);
+				Assert.True(game.object_CardCorrect.activeSelf);
+				Assert.True(EngineLoop.RunUntil(() => game.label_UserScore.GetComponent<UILabel>().text == "1000", 5f));
+				EngineLoop.Run(2f);
+				game.Answer_False();
+				EngineLoop.RunFrames(1);
+				Assert.True(game.object_CardWrong.activeSelf);
+				for (int question = 3; question <= 5; question++)
+				{
+					EngineLoop.Run(4f);
+					game.Answer_True();
+				}
+				string result = M1Games.PostedResult(server, "111", 10f);
+				Assert.Contains("\"answer\":\"FALSE\",\"correct\":\"0\"", result);
+				Assert.Equal("4000", game.label_UserScore.GetComponent<UILabel>().text);
+				M1Games.ResultPageShows("24293", "80%");
+			}
+		}
+	
+		[Fact]
+		public void TapTenAfterItsTutorialAnimationCountsTheCollectedCellsAgainstTheNumberAsked()
+		{
+			string questions = "[" + string.Join(",", Enumerable.Range(1, 5).Select(id => "{\"id\":\"" + id + "\",\"question\":\"Make 23\",\"option_generate\":\"1\",\"option_type\":\"ten\",\"answer\":23}")) + "]";
+			using (LocalServer server = M1Games.Serve("10", questions))
+			{
+				GameManagerP10 game = M1Games.Open<GameManagerP10>(false, 0f);
+				game.gameObject.tag = "GameManager";
+				GameObject cell = new GameObject("Cell");
+				cell.AddComponent<Rigidbody>();
+				cell.AddComponent<SphereCollider>();
+				cell.AddComponent<P10CellController>();
+				M1Games.Size(game, 10, "scoreOne", "scoreTen", "scoreHund");
+				GameManagerP10_Bridge bridge = (GameManagerP10_Bridge)SceneBuilder.Create(typeof(GameManagerP10_Bridge), null, null, new List<Component> { game });
+				M1Games.Loaded(game.panelLoading);
+				Assert.True(game.panel_TutorialConfirm.activeSelf);
+				bridge.ShowTutorialAnimation();
+				Assert.False(game.panel_TutorialConfirm.activeSelf);
+				bridge.tutorialAnimationRef.ClickToNextStep();
+				bridge.tutorialAnimationRef.ClickToExitTutorial();
+				Assert.Equal("Make 23", M1Games.Text(game.lblQuestion));
+				void Collect(params int[] points)
+				{
+					foreach (int point in points)
+						game.collectedPoint(point);
+					game.submit();
+				}
+				Collect(10, 10, 1, 1, 1);
+				Assert.Equal(new[] { "0", "2", "3" }, new[] { game.lblHundred, game.lblTen, game.lblOne }.Select(M1Games.Text));
+				Assert.True(game.correctCard.activeSelf);
+				Assert.True(EngineLoop.RunUntil(() => M1Games.Text(game.lblUserScore) == "1000", 5f));
+				EngineLoop.Run(1f);
+				Collect(10, 10, 10);
+				Assert.True(game.wrongCard.activeSelf);
+				for (int question = 3; question <= 5; question++)
+				{
+					EngineLoop.Run(4f);
+					Collect(10, 10, 3);
+				}
+				string result = M1Games.PostedResult(server, "10", 10f);
+				Assert.Contains("\"answer\":\"30\",\"correct\":\"0\"", result);
+				M1Games.ResultPageShows("23618", "80%");
+			}
+		}
+	
+		[Fact]
+		public void JunkConverterTakesTheConvertedLengthDialledDigitByDigit()
+		{
+			string questions = "[" + string.Join(",", Enumerable.Range(1, 5).Select(id => "{\"id\":" + id + ",\"question_unit\":\"m\",\"answer_1\":\"300\",\"answer_1_unit\":\"cm\",\"answer_2\":\"\",\"answer_2_unit\":\"\"}")) + "]";
+			using (LocalServer server = M1Games.Serve("230", questions))
+			{
+				GameManager_JunkConverter game = M1Games.Open<GameManager_JunkConverter>(false);
+				M1Games.Size(game, 4, "listSpriteJunk", "spriteResultCorrect");
+				foreach (AnswerKnob_JunkRecycler knob in game.listAnswerKnob)
+					knob.dragRequirementToSwitch = 100f;
+				M1Games.Loaded(game.panelLoading);
+				M1Games.Hidden(game.objectTutorialStep.Concat(game.panelFeedback));
+				void Dial(params int[] digits)
+				{
+					Assert.True(EngineLoop.RunUntil(() => game.spriteMeasureJunk.gameObject.activeSelf && game.labelCurrentValue[3].text == "0", 10f));
+					for (int knob = 0; knob < 4; knob++)
+						for (int turn = 0; turn < digits[knob]; turn++)
+						{
+							game.listAnswerKnob[knob].draggableBox.transform.localPosition = new Vector3(150f, 0f, 0f);
+							EngineLoop.RunFrames(2);
+						}
+					Assert.Equal(digits.Select(digit => digit.ToString()), game.labelCurrentValue.Select(label => label.text));
+					game.TapSubmit();
+				}
+				game.TutorialYes();
+				Dial(0, 0, 2, 4);
+				Assert.True(EngineLoop.RunUntil(() => game.objectTutorialStep[1].activeSelf, 10f));
+				game.TapSubmit();
+
+				Dial(0, 3, 0, 0);
+				Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[0].activeSelf, 10f));
+				Assert.Equal("3 m", game.labelCurrentQuestion.text);
+				Dial(0, 5, 2, 0);
+				Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[1].activeSelf, 10f));
+				for (int question = 3; question <= 5; question++)
+				{
+					Dial(0, 3, 0, 0);
+					Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[0].activeSelf, 10f));
+				}
+				string result = M1Games.PostedResult(server, "230", 10f);
+				Assert.Contains("\"answer\":\"520 cm\",\"correct\":\"0\"", result);
+				M1Games.ResultPageShows("24906", "80%");
+			}
+		}
+	
+		[Fact]
+		public void JunkUniterTakesBothLengthsDialledOnItsKnobs()
+		{
+			string questions = "[" + string.Join(",", Enumerable.Range(1, 6).Select(id => "{\"id\":" + id + ",\"question\":\"How long?\",\"answer_1\":\"3\",\"answer_1_unit\":\"ft\",\"answer_2\":\"4\",\"answer_2_unit\":\"in\"}")) + "]";
+			using (LocalServer server = M1Games.Serve("240", questions))
+			{
+				GameManager_JunkUniter game = M1Games.Open<GameManager_JunkUniter>(false);
+				M1Games.Size(game, 4, "spriteMeasureJunk", "spriteResultCorrect");
+				foreach (AnswerKnob_JunkRecycler knob in game.listAnswerKnob)
+					knob.dragRequirementToSwitch = 100f;
+				M1Games.Loaded(game.panelLoading);
+				M1Games.Hidden(game.objectTutorialStep.Concat(game.panelFeedback));
+				void Dial(int first, int second)
+				{
+					Assert.True(EngineLoop.RunUntil(() => game.objectCurrentQuestionWindow.activeSelf && game.labelCurrentAnswer1.text == "0", 10f));
+					for (int knob = 0; knob < 2; knob++)
+						for (int turn = 0; turn < (knob == 0 ? first : second); turn++)
+						{
+							game.listAnswerKnob[knob].draggableBox.transform.localPosition = new Vector3(101f, 0f, 0f);
+							EngineLoop.RunFrames(2);
+						}
+					Assert.Equal(new[] { first.ToString(), second.ToString() }, new[] { game.labelCurrentAnswer1.text, game.labelCurrentAnswer2.text });
+					game.TapSubmit();
+				}
+				game.TutorialNo();
+				Dial(3, 4);
+				Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[0].activeSelf, 10f));
+				Dial(4, 3);
+				Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[1].activeSelf, 10f));
+				for (int question = 3; question <= 5; question++)
+				{
+					Dial(3, 4);
+					Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[0].activeSelf, 10f));
+				}
+				string result = M1Games.PostedResult(server, "240", 10f);
+				Assert.Contains("\"answer\":\"4 ft + 3 in\",\"correct\":\"0\"", result);
+				M1Games.ResultPageShows("24879", "80%");
+			}
+		}
+	
+		[Fact]
+		public void JunkRecyclerTakesTheMeasuredLengthSetWithItsButtons()
+		{
+			string questions = "[" + string.Join(",", Enumerable.Range(1, 5).Select(id => "{\"id\":" + id + ",\"question\":\"How long is the junk?\",\"answer\":\"5\",\"question_unit\":\"in\"}")) + "]";
+			using (LocalServer server = M1Games.Serve("219", questions))
+			{
+				GameManager_JunkRecycler game = M1Games.Open<GameManager_JunkRecycler>(false);
+				M1Games.Size(game, 2, "spriteMeasureJunkSmall", "spriteMeasureJunkMedium", "spriteMeasureJunkLarge", "spriteResultCorrectSmall", "spriteResultCorrectLarge");
+				M1Games.Loaded(game.panelLoading);
+				M1Games.Hidden(game.objectTutorialStep.Concat(game.panelFeedback));
+				void Measure(int length)
+				{
+					Assert.True(EngineLoop.RunUntil(() => game.objectCurrentQuestionWindow.activeSelf, 10f));
+					for (int tap = 0; tap < length; tap++)
+					{
+						game.TapValueUp();
+						EngineLoop.RunFrames(1);
+					}
+					game.TapSubmit();
+					EngineLoop.RunFrames(1);
+				}
+				game.TutorialNo();
+				Measure(5);
+				Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[0].activeSelf, 10f));
+				Measure(4);
+				Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[1].activeSelf, 10f));
+				for (int question = 3; question <= 5; question++)
+				{
+					Measure(5);
+					Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[0].activeSelf, 10f));
+				}
+				string result = M1Games.PostedResult(server, "219", 10f);
+				Assert.Contains("\"correct\":\"0\"", result);
+				M1Games.ResultPageShows("24948", "80%");
+			}
+		}
+	
+		[Fact]
+		public void GearComparisonTakesTheSymbolGearDroppedInTheSlot()
+		{
+			string question = "{\"id\":\"4\",\"questions\":{\"left_question_1\":\"7\",\"left_question_2\":\"\",\"left_question_3\":\"\",\"right_question_1\":\"5\",\"right_question_2\":\"\",\"right_question_3\":\"\"},\"answers\":{\"answer\":\">\"}}";
+			using (LocalServer server = M1Games.Serve("7", "[" + string.Join(",", Enumerable.Repeat(question, 10)) + "]"))
+			{
+				GameManagerP07 game = M1Games.Open<GameManagerP07>(false);
+				M1Games.Size(game, 3, "btnP07Arr", "lblSymbols");
+				string[] gears = { "btnMore", "btnEqual", "btnLess" };
+				for (int gear = 0; gear < 3; gear++)
+					game.btnP07Arr[gear].name = gears[gear];
+				while (game.userAnswerSlot.transform.childCount > 0)
+					Object.DestroyImmediate(game.userAnswerSlot.transform.GetChild(0).gameObject);
+				Assert.True(EngineLoop.RunUntil(() => game.panel_TutorialConfirm.activeSelf && !game.panelLoading.activeSelf, 10f));
+				game.Panel_ToGame();
+				void Drop(string gear)
+				{
+					Assert.True(EngineLoop.RunUntil(() => Scene.Get<bool>(game, "isNextQuestionReady"), 15f));
+					game.btnP07Arr[System.Array.IndexOf(gears, gear)].transform.SetParent(game.userAnswerSlot.transform, false);
+					game.checkResult();
+				}
+				Drop("btnMore");
+				Assert.True(EngineLoop.RunUntil(() => game.correctCard.activeSelf, 10f));
+				Assert.Equal("7", M1Games.Text(game.lblLeft1));
+				Drop("btnLess");
+				Assert.True(EngineLoop.RunUntil(() => game.wrongCard.activeSelf, 15f));
+				for (int round = 3; round <= 10; round++)
+				{
+					Drop("btnMore");
+					Assert.True(EngineLoop.RunUntil(() => game.correctCard.activeSelf, 15f));
+				}
+				string result = M1Games.PostedResult(server, "7", 15f);
+				Assert.Contains("\"answer\":\"<\",\"correct\":\"0\"", result);
+				M1Games.ResultPageShows("22528", "90%");
+			}
+		}
+	
+		[Fact]
+		public void KindergartenMapWalksToAnOpenStageAndRefusesALockedOne()
+		{
+			Scene.Fresh();
+			PlayerPrefs.SetString("isIntroPlanet1Played", "played");
+			GameManager_KPlanet1 map = M1Games.Open<GameManager_KPlanet1>(false);
+			map.speedWalk = 1f;
+			map.stagesPercentage = new[] { 0f, 0.5f, 0.8f };
+			M1Games.Size(map, 3, "stages");
+			for (int stage = 0; stage < 3; stage++)
+			{
+				map.stages[stage].name = stage.ToString();
+				PlanetStageScript detail = map.stages[stage].GetComponent<PlanetStageScript>();
+				detail.stage_id = stage.ToString();
+				detail.stage_isAvailableToPlay = stage < 2;
+			}
+			map.walkToPercentage(map.stages[1]);
+			EngineLoop.Run(1.5f);
+			Assert.Equal(0.5f, PlayerPrefs.GetFloat("_LastPos"));
+			Assert.Equal(map.stages[1].transform, map.PanelStageDetail.transform.parent);
+			map.walkToPercentage(map.stages[2]);
+			EngineLoop.Run(1.5f);
+			Assert.Equal(0.5f, PlayerPrefs.GetFloat("_LastPos"));
+			Assert.Equal(map.stages[1].transform, map.PanelStageDetail.transform.parent);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+	
+		[Fact]
+		public void JunkDifferenceTakesTheDifferenceDialledOnTheAnswerKnob()
+		{
+			string questions = "[" + string.Join(",", Enumerable.Range(1, 5).Select(id => "{\"id\":" + id + ",\"question\":\"What is the difference?\",\"question_object_1\":\"7\",\"question_object_2\":\"4\",\"answer\":\"3\"}")) + "]";
+			using (LocalServer server = M1Games.Serve("228", questions))
+			{
+				GameManager2_JunkRecycler game = M1Games.Open<GameManager2_JunkRecycler>(false);
+				M1Games.Size(game, 4, "listSpriteJunk", "spriteResultCorrect");
+				M1Games.Size(game, 3, "listAnswerKnob");
+				game.pixelPerUnitPerDifficulty = new[] { 10, 20, 30, 40, 50 };
+				foreach (AnswerKnob_JunkRecycler knob in game.listAnswerKnob)
+					knob.dragRequirementToSwitch = 100f;
+				M1Games.Loaded(game.panelLoading);
+				M1Games.Hidden(game.objectTutorialStep.Concat(game.panelFeedback));
+				void Dial(int difference)
+				{
+					Assert.True(EngineLoop.RunUntil(() => game.labelCurrentAnswer.text == "0 in", 10f));
+					for (int turn = 0; turn < difference; turn++)
+					{
+						game.listAnswerKnob[2].draggableBox.transform.localPosition = new Vector3(101f, 0f, 0f);
+						EngineLoop.RunFrames(2);
+					}
+					Assert.StartsWith(difference + " ", game.labelCurrentAnswer.text);
+					game.TapSubmit();
+				}
+				game.TutorialNo();
+				Dial(3);
+				Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[0].activeSelf, 10f));
+				Dial(2);
+				Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[1].activeSelf, 10f));
+				for (int round = 3; round <= 5; round++)
+				{
+					Dial(3);
+					Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[0].activeSelf, 10f));
+				}
+				string result = M1Games.PostedResult(server, "228", 10f);
+				Assert.Contains("\"correct\":\"0\"", result);
+				M1Games.ResultPageShows("24942", "80%");
+			}
+		}
+	}
+}
