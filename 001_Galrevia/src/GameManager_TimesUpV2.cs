@@ -351,7 +351,7 @@ public class GameManager_TimesUpV2 : GameManager_ZapZapMath
 		string[] stringClockQuestionAdd = _question.question_object_1.Split (':');
 		string[] stringClockAnswer = _question.answer.Split (':');
 
-		int difficulty = AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel();
+		int difficulty = (GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() : int.Parse(GetPlayerCurrentDifficulty()));
 		// The correct answer is placed on a random clock index each round; decoys fill every other
 		// index.
 		int correctClock = UnityEngine.Random.Range(0, listObjectClock.Length);
@@ -456,7 +456,7 @@ public class GameManager_TimesUpV2 : GameManager_ZapZapMath
 			// The listed answer is shifted back to 12-hour form at difficulty 1 after the clock is
 			// drawn, so the clock face shows the 24-hour value while the string compared in
 			// GameResult uses the 12-hour one.
-			if (hour > 12 && AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 1)
+			if (hour > 12 && difficulty == 1)
 				hour -= 12;
 
 			listSelectableAnswers.Add (hour.ToString ("00") + ":" + minute.ToString ("00"));
@@ -532,7 +532,7 @@ public class GameManager_TimesUpV2 : GameManager_ZapZapMath
 				}
                 // The hint hand appears after 5 idle seconds at difficulty 1, otherwise after 10;
                 // any drag resets the timer.
-                objectPremotionHand.SetActive((AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 1 && floatIdleTimer > 5f) || floatIdleTimer > 10f);
+                objectPremotionHand.SetActive((difficulty == 1 && floatIdleTimer > 5f) || floatIdleTimer > 10f);
 			}
 
 			yield return null;
@@ -569,7 +569,7 @@ public class GameManager_TimesUpV2 : GameManager_ZapZapMath
 
 		// At difficulty 2 and 4 a trailing space is appended before splitting; int.Parse accepts
 		// surrounding whitespace, so the parsed minute is unchanged.
-		if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 2 || AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 4) {
+		if ((GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() : int.Parse(GetPlayerCurrentDifficulty())) % 2 == 0) {
 			userAnswerInput += " ";
 		}
 		string[] userAnswerSplit = userAnswerInput.Split (':');

@@ -150,6 +150,24 @@ namespace Galrevia.Tests
 			}
 		}
 
+		[Fact]
+		public void TimesUpV2_ClockShowingTheTimeLaterDraggedIntoTheSlot()
+		{
+			GameManager_TimesUpV2 game = GamesN1.Start<GameManager_TimesUpV2>();
+			void Drag(bool right)
+			{
+				EngineLoop.Run(1.5f);
+				int pick = System.Array.FindIndex(game.listObjectClock, c => c.labelDigitalDisplay.text.StartsWith("12:30") == right);
+				game.DragClockOn();
+				game.listDragClock[pick].transform.localPosition = new Vector3(0f, 600f, 0f);
+				game.DragClockOff();
+			}
+			GamesN1.Answer(game, true, () => Drag(true));
+			Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+			GamesN1.Answer(game, false, () => Drag(false));
+			GamesN1.Finish(game, () => Drag(false));
+		}
+
 		/// <summary>Drags the clock showing the time (by default 6 o'clock, the dummy questions' time), or another, into the slot above the tray.</summary>
 		static void DragClock(ObjectClock_TellingTime[] clocks, UIDragObject[] drags, bool right, System.Action dragOn, System.Action dragOff, int hour = 6, int minute = 0)
 		{
