@@ -78,8 +78,28 @@ namespace Galrevia.Player
 			&& AddScene(typeof(P02_GameManager_157), N2CardSizes)
 			&& AddScene(typeof(P02_GameManager_Proto), N2CardSizes)
 			&& AddScene(typeof(P02_SpaceShuttle_K_504_ScriptManager), N2CardSizes)
-			&& AddScene(typeof(P02_SpaceShuttle_K_504_Proto), N2CardSizes)
-			&& AddScene(typeof(P02_SpaceShuttle_K_505_Proto), N2CardSizes);
+			&& AddScene(typeof(P02_SpaceShuttle_K_504_Proto), component => N2ProtoCards(component, ((P02_SpaceShuttle_K_504_Proto)component).correctAnsDisplay))
+			&& AddScene(typeof(P02_SpaceShuttle_K_505_Proto), component => N2ProtoCards(component, ((P02_SpaceShuttle_K_505_Proto)component).correctAnsDisplay));
+
+		/// <summary>
+		/// The space shuttle prototypes: their layouts' example cards, the card their correct-answer display pops in, and
+		/// six ships of each difficulty with their flames and particles.
+		/// </summary>
+		static void N2ProtoCards(Component game, CorrectAnswerDisplay display)
+		{
+			N2CardSizes(game);
+			foreach (System.Reflection.FieldInfo field in game.GetType().GetFields())
+				if (System.Text.RegularExpressions.Regex.IsMatch(field.Name, @"^diff\dShip") && field.GetValue(game) is List<GameObject> ships && ships.Count == 0)
+					for (int i = 0; i < 6; i++)
+					{
+						ships.Add(Child(field.Name + i, game.transform).gameObject);
+						if (field.Name.Contains("Particle"))
+							ships[i].AddComponent<ParticleSystem>();
+					}
+			GameObject card = Child("Card", display.animStuff_Parent).gameObject;
+			card.AddComponent<UI2DSprite>();
+			card.AddComponent<TweenScale>();
+		}
 
 		/// <summary>
 		/// The clock games: the tray, which slides in, holding four clocks side by side, and the slot a clock is dragged

@@ -73,15 +73,33 @@ namespace Galrevia.Tests
 		[Fact]
 		public void SpaceShuttle504_EveryCardOfTheNumberBoarded()
 		{
-			using (GamesN2.ServeFiveTimes("504", "id", "1", "difficulty", "1", "question", "4", "answer_option_1", "4", "answer_option_2", "3", "answer_option_3", "",
+			BoardShuttle<P02_SpaceShuttle_K_504_ScriptManager>("504", game => game.cardObjectArray, game => game.OnClickSubmitButton);
+		}
+
+		[Fact]
+		public void SpaceShuttle504Proto_EveryCardOfTheNumberBoarded()
+		{
+			BoardShuttle<P02_SpaceShuttle_K_504_Proto>("504", game => game.cardObjectArray, game => game.OnClickSubmitButton);
+		}
+
+		[Fact]
+		public void SpaceShuttle505Proto_EveryCardOfTheNumberBoarded()
+		{
+			BoardShuttle<P02_SpaceShuttle_K_505_Proto>("505", game => game.cardObjectArray, game => game.OnClickSubmitButton);
+		}
+
+		/// <summary>The space shuttles: each card tapped must show the number asked, 4 (of the cards 4 and 3).</summary>
+		static void BoardShuttle<T>(string planetID, System.Func<T, GameObject[]> cards, System.Func<T, System.Action> submit) where T : GameManager_ZapZapMath
+		{
+			using (GamesN2.ServeFiveTimes(planetID, "id", "1", "difficulty", "1", "question", "4", "answer_option_1", "4", "answer_option_2", "3", "answer_option_3", "",
 				"answer_option_4", "", "answer_option_5", "", "answer_option_6", ""))
 			{
-				P02_SpaceShuttle_K_504_ScriptManager game = GamesN1.Start<P02_SpaceShuttle_K_504_ScriptManager>(true);
-				GamesN1.Answer(game, true, () => { TapCard(game.cardObjectArray, 4); game.OnClickSubmitButton(); });
+				T game = GamesN1.Start<T>(true);
+				GamesN1.Answer(game, true, () => { TapCard(cards(game), 4); submit(game)(); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { TapCard(game.cardObjectArray, 3); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, false, () => { TapCard(cards(game), 3); submit(game)(); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, game.OnClickSubmitButton);
+				GamesN1.Finish(game, submit(game));
 			}
 		}
 
