@@ -301,6 +301,31 @@ namespace Galrevia.Tests
 			submit();
 		}
 
+		[Fact]
+		public void P112_SushiOfTheAskedShapesServedInTheBowl()
+		{
+			string question = "{\"id\":\"1\",\"difficulty\":\"1\",\"question\":\"3 Triangles and 1 Quadrilateral\","
+				+ "\"questions\":{\"angle3\":\"4\",\"angle4\":\"4\",\"angle5\":\"4\",\"angle6\":\"0\"},\"answers\":{\"angle3\":\"3\",\"angle4\":\"1\",\"angle5\":\"0\",\"angle6\":\"0\"}}";
+			using (GamesN1.Serve("112", "[" + string.Join(",", System.Linq.Enumerable.Repeat(question, 5)) + "]"))
+			{
+				P01_GameManager_112 game = GamesN1.Start<P01_GameManager_112>(true);
+				void Serve(int triangles, int quadrilaterals)
+				{
+					EngineLoop.Run(2f);
+					for (int i = 0; i < triangles; i++)
+						game.GenerateSushiInBowl(P01_Sushimetry_K_SushiScript.ShapeType.TRIANGLE);
+					for (int i = 0; i < quadrilaterals; i++)
+						game.GenerateSushiInBowl(P01_Sushimetry_K_SushiScript.ShapeType.QUADRILATERAL);
+					game.OnClickSubmitButton();
+				}
+				GamesN1.Answer(game, true, () => Serve(3, 1));
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => Serve(2, 1));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => Serve(1, 0));
+			}
+		}
+
 		/// <summary>The plate games: the cards tapped (their value and picture) add up to the amount asked, 350.</summary>
 		static void LoadPlate<T>(string planetID, System.Func<T, System.Action<int, int>> option, System.Func<T, System.Action> submit) where T : GameManager_ZapZapMath
 		{
