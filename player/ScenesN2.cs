@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 
 namespace Galrevia.Player
@@ -49,6 +50,15 @@ namespace Galrevia.Player
 				MazeEscapeSwipe swipe = Child("Swipe", component.transform).gameObject.AddComponent<MazeEscapeSwipe>();
 				swipe.manager = (GameManager_P511)component;
 				swipe.transform.localPosition = new Vector3(0f, -250f, 0f);
+			})
+			&& AddScene(typeof(P01_Sushimetry_K_SushiScript), component => N2OwnLevelOnly(component, "sushimetry112ScriptManager"))
+			&& AddScene(typeof(P01_Sushimetry_K_SushiScript_Proto), component => N2OwnLevelOnly(component, "sushimetry112ScriptManager"))
+			&& AddScene(typeof(P01_Sushimetry_K_503_ScriptManager_Proto), component =>
+			{
+				// The belt's sushi, which pulse now and then.
+				GameObject belt = ((P01_Sushimetry_K_503_ScriptManager_Proto)component).sushiObjectsParent;
+				for (int i = 0; i < 4; i++)
+					Child("Sushi" + i, belt.transform).gameObject.AddComponent<Animator>();
 			})
 			&& AddScene(typeof(GameManager_TellingTimeV2), N2Clocks)
 			&& AddScene(typeof(GameManager_TickTockV2), N2Clocks)
@@ -129,6 +139,15 @@ namespace Galrevia.Player
 			UITweener[] gates = (UITweener[])FindField(game.GetType(), "tweenPositionGate").GetValue(game);
 			for (int i = 0; i < gates.Length; i++)
 				gates[i] = Child("Gate" + i, game.transform).gameObject.AddComponent<TweenPosition>();
+		}
+
+		/// <summary>A scene holds one game: the field naming another level's manager stays empty.</summary>
+		static void N2OwnLevelOnly(Component owner, string field)
+		{
+			FieldInfo manager = FindField(owner.GetType(), field);
+			if (manager.GetValue(owner) is Component other && other != null)
+				other.gameObject.SetActive(false);
+			manager.SetValue(owner, null);
 		}
 
 		/// <summary>The card games' example cards of each layout, whose picture gives the cards their size.</summary>

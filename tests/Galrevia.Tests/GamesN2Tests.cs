@@ -326,6 +326,27 @@ namespace Galrevia.Tests
 			}
 		}
 
+		[Fact]
+		public void Sushimetry503Proto_AllSushiOfTheAskedShapeServed()
+		{
+			using (GamesN2.ServeFiveTimes("503", "id", "1", "difficulty", "1", "question", "Circles", "answer", ""))
+			{
+				P01_Sushimetry_K_503_ScriptManager_Proto game = GamesN1.Start<P01_Sushimetry_K_503_ScriptManager_Proto>(true);
+				void Serve(int circles)
+				{
+					EngineLoop.Run(2f);
+					for (int i = 0; i < circles; i++)
+						game.GenerateSushiInBowl(P01_Sushimetry_K_SushiScript_Proto.ShapeType.CIRCLE, 0);
+					game.OnClickSubmitButton();
+				}
+				GamesN1.Answer(game, true, () => Serve(5));
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => Serve(4));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => Serve(1));
+			}
+		}
+
 		/// <summary>The plate games: the cards tapped (their value and picture) add up to the amount asked, 350.</summary>
 		static void LoadPlate<T>(string planetID, System.Func<T, System.Action<int, int>> option, System.Func<T, System.Action> submit) where T : GameManager_ZapZapMath
 		{
