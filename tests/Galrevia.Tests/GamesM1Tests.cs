@@ -723,5 +723,96 @@ namespace Galrevia.Tests
 				M1Games.ResultPageShows("24942", "80%");
 			}
 		}
+	
+		[Fact]
+		public void DatabarFactoryTakesTheDifferenceOfThePartsCaughtInTheBin()
+		{
+			M1Games.PlayFactory<GameManager_DatabarFactory>("264", "8546");
+		}
+
+		[Fact]
+		public void DatalienFactoryTakesTheDifferenceOfThePartsCaughtInTheBin()
+		{
+			M1Games.PlayFactory<GameManager_DatalienFactory>("202", "8546");
+		}
+
+		[Fact]
+		public void DatalienSpyClimbsTheGuardsLinedUpInTheOrderAsked()
+		{
+			string questions = "[" + string.Join(",", Enumerable.Range(1, 5).Select(id => "{\"id\":" + id + ",\"question_1\":\"Identify the Shortest Object\","
+				+ "\"question_2\":\"Arrange the Objects by Ascending Order\",\"question_shapes\":\"0\",\"answer_option_1\":\"1\",\"answer_option_2\":\"1\"}")) + "]";
+			using (LocalServer server = M1Games.Serve("213", questions))
+			{
+				GameManager_DatalienSpy game = M1Games.Open<GameManager_DatalienSpy>(false);
+				M1Games.Loaded(game.panelLoading);
+				M1Games.Hidden(game.panelFeedback);
+				game.TutorialNo();
+				System.Action[] taps = { game.TapOnHeight1, game.TapOnHeight2, game.TapOnHeight3 };
+				void LineUp(bool ascending)
+				{
+					Assert.True(EngineLoop.RunUntil(() => game.objectSubmitButton.activeSelf, 20f));
+					EngineLoop.Run(2f);
+					for (int place = 0; place < 3; place++)
+					{
+						int guard = game.listObjectHeights.FindIndex(height => height.objectHeight == (ascending ? place : 2 - place));
+						if (guard == place)
+							continue;
+						taps[place]();
+						EngineLoop.RunFrames(1);
+						taps[guard]();
+						EngineLoop.RunFrames(1);
+					}
+					Assert.Equal(ascending ? new[] { 0, 1, 2 } : new[] { 2, 1, 0 }, game.listObjectHeights.Select(height => height.objectHeight));
+					game.SubmitAnswer();
+					Assert.True(EngineLoop.RunUntil(() => !game.objectSubmitButton.activeSelf, 5f));
+				}
+				LineUp(true);
+				Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[0].activeSelf, 30f));
+				LineUp(false);
+				Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[1].activeSelf, 30f));
+				for (int question = 3; question <= 5; question++)
+					LineUp(true);
+				string result = M1Games.PostedResult(server, "213", 60f);
+				Assert.Contains("\"correct\":\"0\"", result);
+				M1Games.ResultPageShows("15790", "80%");
+			}
+		}
+
+		/// <summary>The template of a game's manager: no input sets its answer; offline it reads its bundled
+		/// questions (localData/0000) when asked, and judges the answer it holds on submit.</summary>
+		[Fact]
+		public void TemplateReadsItsBundledQuestionsOfflineAndJudgesTheAnswerItHolds()
+		{
+			GameManagerTemplate game = M1Games.Open<GameManagerTemplate>();
+			game.planetID = "0000";
+			Application.internetReachability = NetworkReachability.NotReachable;
+			try
+			{
+				game.SendMessage("GETQuestion");
+			}
+			finally
+			{
+				Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+			}
+			Assert.Equal("Offline", M1Games.Text(game.lblHighScore));
+			ProgressBar progress = game.panelProgressBar.GetComponent<ProgressBar>();
+			game.submitAnswer();
+			EngineLoop.Run(2.5f);
+			Assert.Equal(progress.IncorrectAnsSprite, progress.resultObjSlots[0].GetComponent<UI2DSprite>().sprite2D);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
+		/// <summary>The skeleton of a new game: only a development build's dummy set starts it (its online
+		/// questions are blank and no input sets its answer), so in the player it stays loading.</summary>
+		[Fact]
+		public void NewGameSkeletonStaysLoadingOutsideADevelopmentBuild()
+		{
+			GameManager_NewGame game = M1Games.Open<GameManager_NewGame>(true, 5f);
+			Assert.True(game.panelLoading.activeSelf);
+			Assert.False(game.panelTutorial.activeSelf);
+			Assert.False(game.exampleObject.activeSelf);
+			Assert.Equal("0", game.labelPlayerScore.text);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
 	}
 }
