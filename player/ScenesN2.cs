@@ -60,6 +60,13 @@ namespace Galrevia.Player
 				for (int i = 0; i < 4; i++)
 					Child("Sushi" + i, belt.transform).gameObject.AddComponent<Animator>();
 			})
+			&& AddScene(typeof(GameManager_P300), component =>
+			{
+				// Ten slots on the table, one bun each.
+				GameManager_P300 game = (GameManager_P300)component;
+				for (int i = 0; i < 10; i++)
+					game.tableSlotList.Add(Child("TableSlot" + i, game.transform));
+			})
 			&& AddScene(typeof(GameManager_TellingTimeV2), N2Clocks)
 			&& AddScene(typeof(GameManager_TickTockV2), N2Clocks)
 			&& AddScene(typeof(GameManager_TimeOutV2), N2Clocks)
