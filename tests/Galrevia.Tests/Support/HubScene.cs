@@ -117,7 +117,7 @@ namespace Galrevia.Tests.Support
 		}
 
 		/// <summary>The hub's parts list asset: two of each part, ids by kind as the shop reads them.</summary>
-		static Hub_PartsList PartsList()
+		public static Hub_PartsList PartsList()
 		{
 			Hub_PartsList parts = ScriptableObject.CreateInstance<Hub_PartsList>();
 			parts.list_Hats = new List<Hat> { new Hat { id = "H_1", hat = new Sprite(), helmet = new Sprite() }, new Hat { id = "H_2", hat = new Sprite(), helmet = new Sprite() } };

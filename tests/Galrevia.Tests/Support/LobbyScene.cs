@@ -1,0 +1,57 @@
+using System.Collections.Generic;
+using Com.PelneLia.MyGam;
+using Galrevia.Player;
+using UnityEngine;
+
+namespace Galrevia.Tests.Support
+{
+	/// <summary>
+	/// The multiplayer lobby's scene: Hub_Multiplayer with its sound child, PhotonView, lobby buttons (collider and slide),
+	/// the two portrait slots (each a fading portrait two levels down), the leaderboard panel and its ten label rows.
+	/// </summary>
+	public static class LobbyScene
+	{
+		public static Hub_Multiplayer Open()
+		{
+			// Its Start runs on the first frame: the scene's parts are added before it.
+			Hub_Multiplayer lobby = (Hub_Multiplayer)SceneBuilder.Create(typeof(Hub_Multiplayer), null, null, new List<Component>(), "partsList", HubScene.PartsList());
+			Transform sound = new GameObject("Sound").transform;
+			sound.gameObject.AddComponent<AudioSource>();
+			sound.SetParent(lobby.transform, false);
+			sound.SetAsFirstSibling();
+			lobby.gameObject.AddComponent<PhotonView>();
+			lobby.mathling_Parent.AddComponent<UIWidget>();
+			lobby.list_Mathling.Add(new GameObject("Mathling"));
+			for (int i = 0; i < 3; i++)
+			{
+				GameObject button = new GameObject("Button" + i);
+				button.AddComponent<BoxCollider2D>();
+				button.AddComponent<TweenPosition>();
+				button.transform.SetParent(lobby.button_Parent, false);
+			}
+			for (int i = 0; i < 2; i++)
+			{
+				Transform slot = new GameObject("Slot" + i).transform;
+				slot.SetParent(lobby.slot_Parent, false);
+				Transform frame = new GameObject("Frame").transform;
+				frame.SetParent(slot, false);
+				GameObject portrait = new GameObject("Portrait");
+				portrait.AddComponent<TweenAlpha>();
+				portrait.transform.SetParent(frame, false);
+			}
+			new GameObject("Dim").transform.SetParent(lobby.leaderboard_TweenAlpha.transform, false);
+			GameObject panel = new GameObject("Panel");
+			panel.AddComponent<TweenScale>();
+			panel.transform.SetParent(lobby.leaderboard_TweenAlpha.transform, false);
+			for (int i = 0; i < 10; i++)
+			{
+				lobby.leaderboardname.Add(new GameObject("Name" + i).AddComponent<UILabel>());
+				lobby.leaderboardscore.Add(new GameObject("Score" + i).AddComponent<UILabel>());
+				lobby.leaderboardrank.Add(new GameObject("Rank" + i).AddComponent<UILabel>());
+			}
+			EngineLoop.Step();
+			EngineLoop.Run(4f);
+			return lobby;
+		}
+	}
+}
