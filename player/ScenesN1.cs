@@ -170,9 +170,23 @@ namespace Galrevia.Player
 				Child("Button", step).gameObject.AddComponent<UIEventTrigger>();
 				for (int i = 0; i < 2; i++)
 				{
-					Child("Face" + i, game.passenger.transform);
-					Child("Label" + i, game.question_Object.transform).gameObject.AddComponent<UILabel>();
+					Child("Mood", Child("Face" + i, game.passenger.transform)).gameObject.AddComponent<UI2DSprite>();
+					Child("Label" + i, game.question_Object.transform).gameObject.AddComponent<UILabel>().gameObject.AddComponent<TweenScale>();
 				}
+				// Passengers (named as the carriages and the selector look for them) drawn from one sprite.
+				game.passenger.name = "Passenger";
+				Child("Mood", game.passenger.transform.GetChild(1)).SetSiblingIndex(0);
+				N1Need<TweenPosition>(game.passenger);
+				N1Need<UI2DSprite>(game.passenger);
+				N1Need<BoxCollider2D>(game.passenger);
+				// A carriage: its target mark, its count label and the six passengers it shows.
+				Carriage_P208 carriage = N1Need<Carriage_P208>(game.carriage);
+				N1Need<BoxCollider2D>(game.carriage);
+				N1Need<UI2DSprite>(game.carriage);
+				Child("Target", game.carriage.transform);
+				Child("Count", game.carriage.transform).gameObject.AddComponent<UILabel>().text = "0";
+				carriage.arr_PassengersSprites = N1Objects("Seat", game.carriage.transform, 6);
+				game.list_PassengerSprites.Add(new Sprite());
 			})
 			&& AddScene(typeof(GameManager_ChooChooDelivery_Old), component =>
 			{
@@ -309,6 +323,11 @@ namespace Galrevia.Player
 						array.SetValue(Fill(owner, field, element, field.Name + i, 1, new List<Component> { owner }), i);
 				field.SetValue(owner, array);
 			}
+		}
+
+		static T N1Need<T>(GameObject holder) where T : Component
+		{
+			return holder.GetComponent<T>() ?? holder.AddComponent<T>();
 		}
 
 		static GameObject[] N1Objects(string name, Transform parent, int count)

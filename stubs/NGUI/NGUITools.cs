@@ -22,10 +22,11 @@ public static class NGUITools
 		return go;
 	}
 
-	/// A copy of the prefab under the parent, at the parent's origin with unit scale, on the parent's layer.
+	/// A copy of the prefab, named as the prefab, under the parent, at the parent's origin with unit scale, on the parent's layer.
 	public static GameObject AddChild(GameObject parent, GameObject prefab)
 	{
 		GameObject go = Object.Instantiate(prefab) as GameObject;
+		if (go != null) go.name = prefab.name;
 		if (go != null) Attach(go, parent);
 		return go;
 	}
