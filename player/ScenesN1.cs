@@ -201,6 +201,26 @@ namespace Galrevia.Player
 					Child("Highlight", cargo).gameObject.AddComponent<UI2DSprite>();
 				}
 			})
+			&& AddScene(typeof(GameManager_EngineSlotter_Proto), component =>
+			{
+				// The hint screen, shrunk away until shown.
+				GameManager_EngineSlotter_Proto game = (GameManager_EngineSlotter_Proto)component;
+				game.hintscreen = Child("HintScreen", game.transform).gameObject;
+				game.hintscreen.transform.localScale = Vector3.zero;
+				// The two slots above the three power cells, each out of the others' reach.
+				game.objectQuestionSide1.transform.localPosition = new Vector3(-300f, 400f, 0f);
+				game.objectQuestionSide2.transform.localPosition = new Vector3(300f, 400f, 0f);
+				game.objectAnswer1.transform.localPosition = new Vector3(-400f, -400f, 0f);
+				game.objectAnswer2.transform.localPosition = new Vector3(0f, -400f, 0f);
+				game.objectAnswer3.transform.localPosition = new Vector3(400f, -400f, 0f);
+				// Each slot holds its number label and, next to it, the effect shown when a cell is slotted.
+				foreach (UILabel label in new[] { game.labelQuestionSide1, game.labelQuestionSide2 })
+				{
+					label.transform.SetParent((label == game.labelQuestionSide1 ? game.objectQuestionSide1 : game.objectQuestionSide2).transform, false);
+					label.transform.SetSiblingIndex(0);
+					Child("Effect", label.transform.parent).SetSiblingIndex(1);
+				}
+			})
 			&& AddScene(typeof(GameManager_P209_QuestionSolver), component => N1FillArrays(component, 8))
 			&& AddScene(typeof(GameManager_P10_New), component => N1CellPool(component, typeof(P10_CellController_New)))
 			&& AddScene(typeof(GameManager_P10_Proto), component =>

@@ -686,5 +686,29 @@ namespace Galrevia.Tests
 			}
 			game.Button_Submit();
 		}
+			[Fact]
+		public void EngineSlotterProto_PowerCellDraggedIntoTheEmptySlot()
+		{
+			string round = GamesN1.Question("id", "1", "question", "5", "question_multiplier_1", "2", "question_multiplier_2", "0", "question_row_1", "3", "question_row_2", "1", "answer", "4");
+			using (GamesN1.Serve("0", "[" + string.Join(",", round, round, round, round, round) + "]"))
+			{
+				GameManager_EngineSlotter_Proto game = GamesN1.Start<GameManager_EngineSlotter_Proto>(true);
+				System.Action<GameObject> slot = option =>
+				{
+					EngineLoop.RunUntil(() => game.submitButtonObject.transform.localScale == Vector3.one, 15f);
+					game.DragOn();
+					option.transform.localPosition = game.objectQuestionSide2.transform.localPosition;
+					EngineLoop.RunFrames(2);
+					game.DragOff();
+					EngineLoop.RunFrames(2);
+					game.TapButtonSubmit();
+				};
+				GamesN1.Answer(game, true, () => slot(game.objectAnswer1));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Answer(game, false, () => slot(game.objectAnswer2));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => slot(game.objectAnswer2));
+			}
+		}
 	}
 }
