@@ -221,6 +221,9 @@ namespace Galrevia.Player
 					Child("Effect", label.transform.parent).SetSiblingIndex(1);
 				}
 			})
+			&& AddScene(typeof(GameManager_KnobTest), component =>
+				// The timer label pops at each count of the countdown.
+				((GameManager_KnobTest)component).labelCurrentTime.gameObject.AddComponent<TweenScale>())
 			&& AddScene(typeof(GameManager_P209_QuestionSolver), component => N1FillArrays(component, 8))
 			&& AddScene(typeof(GameManager_P10_New), component => N1CellPool(component, typeof(P10_CellController_New)))
 			&& AddScene(typeof(GameManager_P10_Proto), component =>

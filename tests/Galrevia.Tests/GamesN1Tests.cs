@@ -650,7 +650,8 @@ namespace Galrevia.Tests
 				EngineLoop.RunFrames(3);
 			}
 		}
-			[Fact]
+
+		[Fact]
 		public void P208_PassengersSharedEquallyAmongTheCarriages()
 		{
 			GameManager_P208 game = GamesN1.Start<GameManager_P208>();
@@ -686,7 +687,8 @@ namespace Galrevia.Tests
 			}
 			game.Button_Submit();
 		}
-			[Fact]
+
+		[Fact]
 		public void EngineSlotterProto_PowerCellDraggedIntoTheEmptySlot()
 		{
 			string round = GamesN1.Question("id", "1", "question", "5", "question_multiplier_1", "2", "question_multiplier_2", "0", "question_row_1", "3", "question_row_2", "1", "answer", "4");
@@ -709,6 +711,30 @@ namespace Galrevia.Tests
 				Assert.Equal(1, GamesN1.CorrectCount(game));
 				GamesN1.Finish(game, () => slot(game.objectAnswer2));
 			}
+		}
+
+		/// <summary>
+		/// KnobTest has no questions and never submits or ends: after its countdown it counts the knob's steps until 200,
+		/// then shows the time taken and the spin rate.
+		/// </summary>
+		[Fact]
+		public void KnobTest_TwoHundredStepsTurnedShowTheSpinRate()
+		{
+			using LocalServer server = GamesN1.Serve("0", "[]");
+			GameManager_KnobTest game = GamesN1.Start<GameManager_KnobTest>(true);
+			EngineLoop.Run(3.6f);
+			Vector3 centre = game.objectKnob.mainCamera.WorldToScreenPoint(game.objectKnob.transform.position);
+			game.objectKnob.KnobEnable();
+			for (int frame = 0; frame < 400 && game.labelSpinRate.text?.EndsWith("RPM") != true; frame++)
+			{
+				float angle = frame * 30f * Mathf.Deg2Rad;
+				Input.SetTouches(new Touch { position = new Vector2(centre.x + 100f * Mathf.Cos(angle), centre.y + 100f * Mathf.Sin(angle)), phase = TouchPhase.Moved });
+				EngineLoop.RunFrames(1);
+			}
+			Input.ResetStandIn();
+			Assert.Equal("200", game.labelCurrentAnswer.text);
+			Assert.EndsWith(" RPM", game.labelSpinRate.text);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 	}
 }
