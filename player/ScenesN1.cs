@@ -239,7 +239,32 @@ namespace Galrevia.Player
 				N1CellPool(component, typeof(P10_CellController_Proto));
 			})
 			&& AddScene(typeof(ChooChooDelivery.Manager.GameManager_ChooChooDelivery), component =>
-				N1AnswerRows(((ChooChooDelivery.Manager.GameManager_ChooChooDelivery)component).correctAnsDisplay))
+			{
+				N1AnswerRows(((ChooChooDelivery.Manager.GameManager_ChooChooDelivery)component).correctAnsDisplay);
+				// The worked answer's two layouts (a power, or a power and a number around a sign): number labels
+				// each with its exponent label.
+				ChooChooDelivery.Manager.GameManager_ChooChooDelivery game = (ChooChooDelivery.Manager.GameManager_ChooChooDelivery)component;
+				game.questionNumbers = N1Objects("QuestionNumbers", game.transform, 2);
+				foreach (GameObject layout in game.questionNumbers)
+					for (int i = 0; i < 3; i++)
+						Child("Exponent", Child("Number" + i, layout.transform).gameObject.AddComponent<UILabel>().transform).gameObject.AddComponent<UILabel>();
+				// Four answer boxes float by.
+				Transform boxes = (Transform)FindField(component.GetType(), "answerBoxGroup").GetValue(component);
+				while (boxes.GetComponentsInChildren<AnswerBox_ChooChooDelivery>(true).Length < 4)
+					Create(typeof(AnswerBox_ChooChooDelivery), "AnswerBox" + boxes.GetComponentsInChildren<AnswerBox_ChooChooDelivery>(true).Length, boxes, new List<Component> { component }).gameObject.SetActive(true);
+				// Each cargo box's first child is its animated body.
+				foreach (string train in new[] { "shortTrain", "longTrain" })
+				{
+					object owner = FindField(component.GetType(), train).GetValue(component);
+					foreach (System.Reflection.FieldInfo field in owner.GetType().GetFields())
+						if (field.GetValue(owner) is CargoBox_ChooChooDelivery box)
+						{
+							Transform body = Child("Body", box.transform);
+							body.SetSiblingIndex(0);
+							body.gameObject.AddComponent<Animator>();
+						}
+				}
+			})
 			&& AddScene(typeof(GameManager_AirlineLuggage), component =>
 			{
 				// Four containers spread on the floor and the belt's empty one above them; seven labels.

@@ -736,5 +736,29 @@ namespace Galrevia.Tests
 			Assert.EndsWith(" RPM", game.labelSpinRate.text);
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
+
+		[Fact]
+		public void ChooChooDelivery_BoxWithThePowerDroppedOnTheTrain()
+		{
+			using (GamesN1.Serve("0", GamesN1.Questions("2^3", "8", "3^2", "9", "2^2", "4", "5^2", "25", "4^2", "16")))
+			{
+				ChooChooDelivery.Manager.GameManager_ChooChooDelivery game = GamesN1.Start<ChooChooDelivery.Manager.GameManager_ChooChooDelivery>(true);
+				System.Action<bool> deliver = right =>
+				{
+					EngineLoop.Run(6f);
+					Train_ChooChooDelivery train = Scene.Get<Train_ChooChooDelivery>(game, "currentTrain");
+					string answer = Scene.Get<string>(game, "correct_answer");
+					AnswerBox_ChooChooDelivery box = Scene.Get<List<AnswerBox_ChooChooDelivery>>(game, "answerBoxList").First(b => (b.label.text == answer) == right);
+					box.SendMessage("OnPress", true);
+					box.transform.position = train.submitArea[0].position;
+					box.SendMessage("OnPress", false);
+				};
+				GamesN1.Answer(game, true, () => deliver(true));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Answer(game, false, () => deliver(false));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => deliver(false));
+			}
+		}
 	}
 }

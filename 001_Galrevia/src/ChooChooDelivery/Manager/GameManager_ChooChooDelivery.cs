@@ -249,7 +249,7 @@ namespace ChooChooDelivery.Manager
 
         protected override void RunNextQuestionAnimation()
         {
-
+            InitializeQuestion();
         }
 
         protected override void GenerateDummyQuestions()
@@ -546,9 +546,9 @@ namespace ChooChooDelivery.Manager
             ResponseQuestion_P24_New currentQuestion = GetCurrentQuestion();
             current_question = currentQuestion.question;
             current_answer = currentQuestion.answer;
-            // The level comes from the adaptive manager even in normal mode, so that manager must
-            // have a valid level whenever a question is set up.
-            current_difficulty = AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel();
+            // In adaptive learning the level comes from the adaptive manager, which must then have a
+            // valid level whenever a question is set up.
+            current_difficulty = GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() : int.Parse(GetPlayerCurrentDifficulty());
 
             zoomPanel.SetCurrentZoom();
 
