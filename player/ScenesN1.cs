@@ -200,6 +200,28 @@ namespace Galrevia.Player
 					Child("Number", cargo).gameObject.AddComponent<UILabel>();
 					Child("Highlight", cargo).gameObject.AddComponent<UI2DSprite>();
 				}
+				// The short train (levels 1 to 3) and the long one: smoke, a head with its wheel, and the power's
+				// number, exponent and answer.
+				GameObject[] trains = N1Objects("Train", game.transform, 2);
+				FindField(game.GetType(), "trains").SetValue(game, trains);
+				foreach (GameObject train in trains)
+				{
+					train.AddComponent<TweenPosition>();
+					for (int i = 0; i < 2; i++)
+						Child("Smoke" + i, train.transform).gameObject.AddComponent<ParticleSystem>();
+					Child("Wheel", Child("Head", train.transform)).gameObject.AddComponent<Animator>();
+					foreach (Number_ChooChooDelivery.NumberType type in new[] { Number_ChooChooDelivery.NumberType.Question, Number_ChooChooDelivery.NumberType.Power, Number_ChooChooDelivery.NumberType.Answer })
+					{
+						Component number = Create(typeof(Number_ChooChooDelivery), type.ToString(), train.transform, new List<Component> { game });
+						FindField(typeof(Number_ChooChooDelivery), "numberType").SetValue(number, type);
+						number.transform.localPosition = new Vector3(200f * (int)type, 0f, 0f);
+					}
+				}
+				FindField(game.GetType(), "questionNumbers").SetValue(game, N1WorkedAnswerLayouts(game.transform));
+				// Four boxes float by.
+				Transform boxes = (Transform)FindField(game.GetType(), "boxGroup").GetValue(game);
+				while (boxes.GetComponentsInChildren<Box_ChooChooDelivery>(true).Length < 4)
+					Create(typeof(Box_ChooChooDelivery), "Box" + boxes.GetComponentsInChildren<Box_ChooChooDelivery>(true).Length, boxes, new List<Component> { game }).gameObject.SetActive(true);
 			})
 			&& AddScene(typeof(GameManager_EngineSlotter_Proto), component =>
 			{
@@ -241,13 +263,7 @@ namespace Galrevia.Player
 			&& AddScene(typeof(ChooChooDelivery.Manager.GameManager_ChooChooDelivery), component =>
 			{
 				N1AnswerRows(((ChooChooDelivery.Manager.GameManager_ChooChooDelivery)component).correctAnsDisplay);
-				// The worked answer's two layouts (a power, or a power and a number around a sign): number labels
-				// each with its exponent label.
-				ChooChooDelivery.Manager.GameManager_ChooChooDelivery game = (ChooChooDelivery.Manager.GameManager_ChooChooDelivery)component;
-				game.questionNumbers = N1Objects("QuestionNumbers", game.transform, 2);
-				foreach (GameObject layout in game.questionNumbers)
-					for (int i = 0; i < 3; i++)
-						Child("Exponent", Child("Number" + i, layout.transform).gameObject.AddComponent<UILabel>().transform).gameObject.AddComponent<UILabel>();
+				((ChooChooDelivery.Manager.GameManager_ChooChooDelivery)component).questionNumbers = N1WorkedAnswerLayouts(component.transform);
 				// Four answer boxes float by.
 				Transform boxes = (Transform)FindField(component.GetType(), "answerBoxGroup").GetValue(component);
 				while (boxes.GetComponentsInChildren<AnswerBox_ChooChooDelivery>(true).Length < 4)
@@ -371,6 +387,16 @@ namespace Galrevia.Player
 						array.SetValue(Fill(owner, field, element, field.Name + i, 1, new List<Component> { owner }), i);
 				field.SetValue(owner, array);
 			}
+		}
+
+		/// <summary>The worked answer's two layouts (a power, or a power and a number around a sign): number labels each with its exponent label.</summary>
+		static GameObject[] N1WorkedAnswerLayouts(Transform parent)
+		{
+			GameObject[] layouts = N1Objects("QuestionNumbers", parent, 2);
+			foreach (GameObject layout in layouts)
+				for (int i = 0; i < 3; i++)
+					Child("Exponent", Child("Number" + i, layout.transform).gameObject.AddComponent<UILabel>().transform).gameObject.AddComponent<UILabel>();
+			return layouts;
 		}
 
 		static T N1Need<T>(GameObject holder) where T : Component

@@ -363,6 +363,7 @@ public class GameManager_ChooChooDelivery_Old : GameManager_ZapZapMath
 
     protected override void RunNextQuestionAnimation()
     {
+        InitializeQuestion();
     }
 
     protected override void GenerateDummyQuestions()
@@ -730,10 +731,9 @@ public class GameManager_ChooChooDelivery_Old : GameManager_ZapZapMath
 	{
 		string question 				  = currQuestion.question;
 		string numberWithExponent         = GetNumberAndExponentOrNumberOnly(question, false);
-		// The case chosen comes from the manager's difficulty level and not from the question's
-		// own field. That holds in normal mode too, where the question may carry a different
-		// difficulty.
-		string difficulty = AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel().ToString();
+		// The case chosen comes from the level being played (the adaptive manager's, or the
+		// player's in normal mode) and not from the question's own field.
+		string difficulty = GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel().ToString() : GetPlayerCurrentDifficulty();
 
 		string wholeNumberWithExponent    = SplitNumberAndExponent (numberWithExponent, true);
 		string exponent            = SplitNumberAndExponent (numberWithExponent, false);
@@ -974,7 +974,7 @@ public class GameManager_ChooChooDelivery_Old : GameManager_ZapZapMath
 	{
 		var currQuestion  = GetCurrentQuestion();
 		ResetPosition ();
-		SetUpTrainBasedOnDifficulty (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel().ToString());
+		SetUpTrainBasedOnDifficulty (GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel().ToString() : GetPlayerCurrentDifficulty());
 		ResetTrainValueToQuestionAndNumberType ();
 		SetUpNumberQuestionBasedOnDifficulty (currQuestion);
 		SetUpBoxValue (questionAnswer);

@@ -760,5 +760,28 @@ namespace Galrevia.Tests
 				GamesN1.Finish(game, () => deliver(false));
 			}
 		}
+
+		[Fact]
+		public void ChooChooDeliveryOld_BoxWithThePowerDroppedOnItsTarget()
+		{
+			using (GamesN1.Serve("0", GamesN1.Questions("2^3", "8", "3^2", "9", "2^2", "4", "5^2", "25", "4^2", "16")))
+			{
+				GameManager_ChooChooDelivery_Old game = GamesN1.Start<GameManager_ChooChooDelivery_Old>(true);
+				System.Action<bool> deliver = right =>
+				{
+					EngineLoop.Run(6f);
+					string answer = Scene.Get<string>(game, "questionAnswer");
+					Box_ChooChooDelivery box = Scene.Get<List<Box_ChooChooDelivery>>(game, "boxList").First(b => (b.GetValue() == answer) == right);
+					box.SendMessage("OnPress", true);
+					box.transform.position = Scene.Get<Vector3>(box, "targetPosition");
+					box.SendMessage("OnPress", false);
+				};
+				GamesN1.Answer(game, true, () => deliver(true));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Answer(game, false, () => deliver(false));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => deliver(false));
+			}
+		}
 	}
 }
