@@ -672,5 +672,127 @@ namespace Galrevia.Tests
 			// One column too many each time.
 			AssertGameOver(GamesAL1.RunToEnd(() => Excavate(game, Numerator(GamesAL1.Question(game).question_param_1), Numerator(GamesAL1.Question(game).question_param_2) + 1, 0, 0)), "Multiply fractions and mixed numbers with an area model");
 		}
+			/// <summary>Taps the icon of each slot's ingredient the given times, then presses submit.</summary>
+		static void Stack(GameManager_P153_AL game, params int[] taps)
+		{
+			for (int slot = 0; slot < 3; slot++)
+				for (int i = 0; i < taps[slot]; i++)
+				{
+					EventDelegate.Execute(Scene.Get<List<GameObject>>(game, "displayicons")[slot].GetComponent<UIButton>().onClick);
+					EngineLoop.Run(0.3f);
+				}
+			game.SubmitAnswer();
+		}
+
+		[Fact]
+		public void P153StacksTheBurgerInTheRatio()
+		{
+			GameManager_P153_AL game = GamesAL1.Open<GameManager_P153_AL>();
+			// 1 patty to 2 greens (a two-part burger stacks the second on the third slot): 2 to 4 holds it.
+			Assert.True(GamesAL1.Answer(() => Stack(game, 2, 0, 4)));
+			// 2 to 3 is not 2 to 2.
+			Assert.False(GamesAL1.Answer(() => Stack(game, 2, 0, 2)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("2  : 2", GamesAL1.Answers[1].answer);
+			Assert.Equal("2 3", game.showcorrectratio1.text + " " + game.showcorrectratio3.text);
+			AssertGameOver(GamesAL1.RunToEnd(() => Stack(game, 0, 0, 1)), "Build burgers in a given ratio");
+		}
+			/// <summary>
+		/// Drags into each empty slot of the board the orb of the number and colour taken out of it (into the first, when wrong, a
+		/// decoy fitting no empty slot), each let go over its slot, then presses submit.
+		/// </summary>
+		static void FillOrbs(dynamic game, bool right, params float[] slotX)
+		{
+			List<int> empty = Enumerable.Range(0, slotX.Length).Where(i => game.answerstring[i] == string.Empty).ToList();
+			List<MonoBehaviour> used = new List<MonoBehaviour>();
+			foreach (int slot in empty)
+			{
+				bool decoy = !right && slot == empty[0];
+				MonoBehaviour orb = ((IEnumerable<dynamic>)game.orblist).First(o => !used.Contains((MonoBehaviour)o)
+					&& (decoy ? empty : new List<int> { slot }).Any(i => o.ballnumber == game.mainorblabel[i].text && o.ballcolor == game.orbcolorcode[i]) != decoy);
+				used.Add(orb);
+				orb.transform.localPosition = new Vector3(slotX[slot], 100f, 0f);
+				orb.SendMessage("OnPress", false);
+			}
+			game.SubmitAnswer();
+		}
+
+		static readonly float[] P110Slots = { -465f, -260f, -60f, 105f, 285f, 455f };
+
+		[Fact]
+		public void P110CompletesThePatternOfPairs()
+		{
+			GameManager_P110_AL game = GamesAL1.Open<GameManager_P110_AL>();
+			// Yellow 1 2, red 3 4, orange 5 6 with two orbs taken out.
+			Assert.Equal("1 2 3 4 5 6", string.Join(" ", game.mainorblabel.Select(l => l.text)));
+			Assert.True(GamesAL1.Answer(() => FillOrbs(game, true, P110Slots)));
+			Assert.Equal("2 4 6 8 10 12", string.Join(" ", game.mainorblabel.Select(l => l.text)));
+			Assert.False(GamesAL1.Answer(() => FillOrbs(game, false, P110Slots)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			AssertGameOver(GamesAL1.RunToEnd(() => FillOrbs(game, false, P110Slots)), "Continue a pattern of pairs");
+		}
+			[Fact]
+		public void P121ContinuesTheRepeatingPattern()
+		{
+			GameManager_P121_AL game = GamesAL1.Open<GameManager_P121_AL>();
+			float[] slots = { -385f, -200f, 0f, 200f, 415f };
+			// Level 1 shows three orbs in the middle slots: blue 1, red 2, blue 1, one of them taken out.
+			Assert.Equal("1 2 1", string.Join(" ", game.mainorblabel.Skip(1).Take(3).Select(l => l.text)));
+			Assert.True(GamesAL1.Answer(() => FillOrbs(game, true, slots)));
+			Assert.Equal("3 5 3", string.Join(" ", game.mainorblabel.Skip(1).Take(3).Select(l => l.text)));
+			Assert.False(GamesAL1.Answer(() => FillOrbs(game, false, slots)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			AssertGameOver(GamesAL1.RunToEnd(() => FillOrbs(game, false, slots)), "Continue a repeating pattern");
+		}
+			/// <summary>Drags the card of this number onto the machine's slot and lets go.</summary>
+		static void Feed(GameManager_P120_AL game, string number)
+		{
+			P120_DraggableCard_AL card = game.draggableParent.GetComponentsInChildren<P120_DraggableCard_AL>().First(c => c.answer == number);
+			card.transform.position = card.target.transform.position;
+			card.SendMessage("OnPress", false);
+		}
+
+		[Fact]
+		public void P120FeedsEachBoxTheFliesOfARow()
+		{
+			GameManager_P120_AL game = GamesAL1.Open<GameManager_P120_AL>();
+			// 4 rows of 2 nests: 4 flies in each of the 2 boxes.
+			Assert.Equal("4x2=8", GamesAL1.Question(game).question);
+			Assert.True(GamesAL1.Answer(() => Feed(game, "4")));
+			// The machine counts out the flies the card gives the boxes.
+			Assert.Equal("8", game.displayAnswer.text);
+			Assert.Equal("3x2=6", GamesAL1.Question(game).question);
+			Assert.False(GamesAL1.Answer(() => Feed(game, "2")));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("4", game.displayAnswer.text);
+			AssertGameOver(GamesAL1.RunToEnd(() => Feed(game, "9")), "Multiplication as equal rows and columns");
+		}
+				/// <summary>Once the pizzas are served, taps the first to slice it into more pieces, then presses submit.</summary>
+		static void Slice(GameManager_P310_AL game, int taps)
+		{
+			EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
+			for (int i = 0; i < taps; i++)
+			{
+				Scene.Get<List<TweenPosition>>(game, "list_PizzaTweenPos")[0].GetComponent<Pizza_P310_AL>().Pizza_Pressed();
+				EngineLoop.Run(0.7f);
+			}
+			game.Button_Submit();
+		}
+
+		[Fact]
+		public void P310SlicesThePizzasToShareThem()
+		{
+			GameManager_P310_AL game = GamesAL1.Open<GameManager_P310_AL>();
+			// 1 pizza for 2 customers: cut in halves.
+			Assert.Equal("1/2", GamesAL1.Question(game).question);
+			Assert.True(GamesAL1.Answer(() => Slice(game, 1)));
+			// 3 pizzas for 4 customers cannot be shared uncut.
+			Assert.Equal("3/4", GamesAL1.Question(game).question);
+			Assert.False(GamesAL1.Answer(() => Slice(game, 0)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			// Recorded as pieces each over the pieces' greatest divisor: halves give each 1/2; three whole pizzas 0/3.
+			Assert.Equal("1/2 0/3", GamesAL1.Answers[0].answer + " " + GamesAL1.Answers[1].answer);
+			AssertGameOver(GamesAL1.RunToEnd(() => Slice(game, 0)), "Fractions as division: share pizzas among customers");
+		}
 	}
 }
