@@ -246,6 +246,34 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_KnobTest), component =>
 				// The timer label pops at each count of the countdown.
 				((GameManager_KnobTest)component).labelCurrentTime.gameObject.AddComponent<TweenScale>())
+			&& AddScene(typeof(GameManager_P209), component =>
+			{
+				// Each fraction bar's cells (as many as its name's denominator, eight for the first card's), and four
+				// weights of their own, the first the right one.
+				GameManager_P209 game = (GameManager_P209)component;
+				foreach (System.Reflection.FieldInfo field in typeof(GameManager_P209).GetFields())
+					if (field.FieldType == typeof(List<UI2DSprite>))
+					{
+						List<UI2DSprite> cells = (List<UI2DSprite>)field.GetValue(game);
+						string digits = new string(Array.FindAll(field.Name.ToCharArray(), char.IsDigit));
+						for (int i = 0; i < (digits.Length > 0 ? int.Parse(digits) : 8); i++)
+							cells.Add(Child(field.Name + i, game.transform).gameObject.AddComponent<UI2DSprite>());
+					}
+				BalancingDrag[] weights = new BalancingDrag[4];
+				for (int i = 0; i < 4; i++)
+				{
+					weights[i] = Child("drag" + (i + 1), game.transform).gameObject.AddComponent<BalancingDrag>();
+					weights[i].manager = game;
+					weights[i].answer = i + 1;
+					weights[i].defaultparent = game.gameObject;
+					weights[i].destinationparent = Child("scale" + (i + 1), game.transform).gameObject;
+					weights[i].tw = weights[i].gameObject.AddComponent<TweenPosition>();
+				}
+				game.drag1 = weights[0];
+				game.drag2 = weights[1];
+				game.drag3 = weights[2];
+				game.drag4 = weights[3];
+			})
 			&& AddScene(typeof(GameManager_P209_QuestionSolver), component => N1FillArrays(component, 8))
 			&& AddScene(typeof(GameManager_P10_New), component => N1CellPool(component, typeof(P10_CellController_New)))
 			&& AddScene(typeof(GameManager_P10_Proto), component =>

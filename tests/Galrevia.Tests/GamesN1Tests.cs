@@ -719,5 +719,22 @@ namespace Galrevia.Tests
 				GamesN1.Finish(game, () => deliver(false));
 			}
 		}
+
+		[Fact]
+		public void P209_EquivalentFractionWeightDroppedOnTheScale()
+		{
+			GameManager_P209 game = GamesN1.Start<GameManager_P209>();
+			System.Action<BalancingDrag> drop = weight =>
+			{
+				EngineLoop.Run(3f);
+				weight.transform.localPosition = new Vector3(0f, 300f, 0f);
+				weight.SendMessage("OnPress", false);
+			};
+			GamesN1.Answer(game, true, () => drop(game.drag1));
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Answer(game, false, () => drop(game.drag2));
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Finish(game, () => drop(game.drag3));
+		}
 	}
 }
