@@ -736,5 +736,32 @@ namespace Galrevia.Tests
 			Assert.Equal(1, GamesN1.CorrectCount(game));
 			GamesN1.Finish(game, () => drop(game.drag3));
 		}
+
+		/// <summary>The question solver keeps its own revision bar: a star per right answer in a row, all lost on a wrong one, its result card at the streak.</summary>
+		[Fact]
+		public void P209QuestionSolver_StreakOfEquivalentFractionsFillsItsRevisionBar()
+		{
+			GameManager_P209_QuestionSolver game = GameScene.Open<GameManager_P209_QuestionSolver>();
+			Assert.True(GameScene.RunUntilStarted(game), "it starts once its questions are in, with no tutorial");
+			ProgressionBar_RevisionModule bar = ProgressionBar_RevisionModule.Instance;
+			System.Action<P209_BalancingDrag> drop = weight =>
+			{
+				EngineLoop.Run(3f);
+				weight.transform.localPosition = new Vector3(0f, 300f, 0f);
+				weight.SendMessage("OnPress", false);
+				EngineLoop.Run(8f);
+			};
+			drop(game.drag1);
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			Assert.Equal(Vector3.one, bar.starArr[0].transform.localScale);
+			drop(game.drag2);
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			Assert.Equal(Vector3.zero, bar.starArr[0].transform.localScale);
+			for (int i = 0; i < 10 && !game.QS_ResultCard.activeSelf; i++)
+				drop(game.drag1);
+			Assert.True(game.QS_ResultCard.activeSelf);
+			Assert.Equal(Vector3.one, bar.starArr[bar.starArr.Length - 1].transform.localScale);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
 	}
 }
