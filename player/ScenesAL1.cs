@@ -535,6 +535,43 @@ namespace Galrevia.Player
 					Put(slot, "label", slot.gameObject.AddComponent<UILabel>());
 					slots.Add(slot);
 				}
+			})
+			&& AddScene(typeof(GameManager_CorrectCollector_AL), component =>
+			{
+				// The correct-answer window's answer label and shape (with its hidden child); the backgrounds of the
+				// magnifying glass, the scanner and the clocks, each with its timer last; the amber and its shadow;
+				// the true and false buttons, each sliding on its first child and marked right or wrong by its fifth
+				// and sixth; nine shape sprites.
+				GameManager_CorrectCollector_AL game = (GameManager_CorrectCollector_AL)component;
+				Transform answers = game.correctAnsDisplay.animStuff_Parent;
+				Child("label", answers).gameObject.AddComponent<UILabel>();
+				Child("shape", Child("shape", answers).gameObject.AddComponent<UI2DSprite>().transform);
+				for (int i = 0; i < 3; i++)
+				{
+					Transform package = Child("package" + i, game.bg_Packages);
+					Child("prop", package);
+					Child("tool", package).gameObject.AddComponent<TweenPosition>().gameObject.AddComponent<TweenRotation>();
+					Child("timer", package);
+				}
+				game.q_Label.gameObject.AddComponent<TweenAlpha>();
+				for (int i = 0; i < 2; i++)
+				{
+					GameObject piece = Child("piece" + i, game.amber_Parent).gameObject;
+					piece.AddComponent<UI2DSprite>();
+					piece.AddComponent<TweenAlpha>();
+					piece.AddComponent<TweenScale>();
+					piece.AddComponent<TweenRotation>();
+				}
+				foreach (Transform button in new[] { game.button_True, game.button_False })
+				{
+					button.gameObject.AddComponent<TweenScale>();
+					button.gameObject.AddComponent<Animator>();
+					Child("face", button).gameObject.AddComponent<TweenPosition>();
+					for (int i = 1; i < 6; i++)
+						Child("mark" + i, button).gameObject.SetActive(false);
+				}
+				for (int i = 0; i < 9; i++)
+					game.list_QuestionSprite.Add(new Sprite());
 			});
 
 		/// <summary>

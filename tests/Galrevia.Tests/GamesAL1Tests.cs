@@ -794,5 +794,30 @@ namespace Galrevia.Tests
 			Assert.Equal("1/2 0/3", GamesAL1.Answers[0].answer + " " + GamesAL1.Answers[1].answer);
 			AssertGameOver(GamesAL1.RunToEnd(() => Slice(game, 0)), "Fractions as division: share pizzas among customers");
 		}
+	
+
+		/// <summary>Once the shape, the scanner and the question have come in, releases the true or false button.</summary>
+		static void Release(GameManager_CorrectCollector_AL game, bool pressTrue)
+		{
+			Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 10f));
+			if (pressTrue)
+				game.True_Released();
+			else
+				game.False_Released();
+		}
+
+		[Fact]
+		public void CorrectCollectorJudgesTrueOrFalseOnTheScannedShape()
+		{
+			GameManager_CorrectCollector_AL game = GamesAL1.Open<GameManager_CorrectCollector_AL>();
+			Assert.Equal("This is a Circle", game.q_Label.text);
+			Assert.True(GamesAL1.Answer(() => Release(game, true)));
+			Assert.Equal("This is a Triangle", game.q_Label.text);
+			Assert.False(GamesAL1.Answer(() => Release(game, false)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("This is a Triangle TRUE", game.correctAnsDisplay.corrAnsUi_qLabel().text + " " + game.correctAnsDisplay.animStuff_Parent.GetChild(0).GetComponent<UILabel>().text);
+			Assert.Equal("FALSE", GamesAL1.Answers[1].answer);
+			AssertGameOver(GamesAL1.RunToEnd(() => Release(game, GamesAL1.Question(game).answer != "TRUE")), "Recognise 2D shapes and their sides and corners");
+		}
 	}
 }
