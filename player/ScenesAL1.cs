@@ -536,6 +536,22 @@ namespace Galrevia.Player
 					slots.Add(slot);
 				}
 			})
+			&& AddScene(typeof(GameManager_P300_AL), component =>
+			{
+				// The tray's ten table slots, two ingredients, the correct-answer window's factor label (the third
+				// piece of its first child), and the two boxes' insert points the coins are dropped on.
+				GameManager_P300_AL game = (GameManager_P300_AL)component;
+				for (int i = 0; i < 10; i++)
+					game.tableSlotList.Add(Child("tableSlot" + i, game.burgerTrayObject.transform));
+				for (int i = 0; i < 2; i++)
+					game.burgerIngredientRefList.Add(Child("ingredient" + i, game.transform).gameObject);
+				Transform answer = Child("answer", game.correctAnsDisplay.animStuff_Parent);
+				Child("left", answer);
+				Child("right", answer);
+				Child("factor", answer).gameObject.AddComponent<UILabel>();
+				Child("LeftInsertPoint", game.panelOneObject.transform).gameObject.AddComponent<UIDragDropContainer>();
+				Child("RightInsertPoint", game.panelOneObject.transform).gameObject.AddComponent<UIDragDropContainer>();
+			})
 			&& AddScene(typeof(GameManager_CorrectCollector_AL), component =>
 			{
 				// The correct-answer window's answer label and shape (with its hidden child); the backgrounds of the

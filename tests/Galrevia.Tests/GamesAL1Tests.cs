@@ -819,5 +819,38 @@ namespace Galrevia.Tests
 			Assert.Equal("FALSE", GamesAL1.Answers[1].answer);
 			AssertGameOver(GamesAL1.RunToEnd(() => Release(game, GamesAL1.Question(game).answer != "TRUE")), "Recognise 2D shapes and their sides and corners");
 		}
+
+		/// <summary>Drops the coins of each number's factor pairs into its box, then picks the factor with the
+		/// arrow and submits it.</summary>
+		static void Serve(GameManager_P300_AL game, int factor)
+		{
+			dynamic question = GamesAL1.Question(game);
+			foreach (string point in new[] { "LeftInsertPoint", "RightInsertPoint" })
+				foreach (string pair in (point == "LeftInsertPoint" ? (string)question.answer_number1 : (string)question.answer_number2).Split(','))
+				{
+					DraggableFactorChoice_AL coin = Scene.Get<List<DraggableFactorChoice_AL>>(game, "draggableFactorChoiceList").First(choice => choice.GetChoiceLabel() == pair);
+					coin.transform.SetParent(game.panelOneObject.transform.Find(point), false);
+					coin.SendMessage("OnPress", false);
+					EngineLoop.Run(1f);
+				}
+			Assert.True(EngineLoop.RunUntil(() => game.submitButtonObject.activeSelf, 10f));
+			for (int i = 1; i < factor; i++)
+				game.ClickToNextNumber();
+			game.ClickToSubmitAnswer();
+		}
+
+		[Fact]
+		public void P300FindsTheFactorPairsThenTheGreatestCommonFactor()
+		{
+			GameManager_P300_AL game = GamesAL1.Open<GameManager_P300_AL>();
+			Assert.Equal("3 9", game.leftBoxLabel.text + " " + game.rightBoxLabel.text);
+			Assert.True(GamesAL1.Answer(() => Serve(game, 3)));
+			Assert.Equal("2 4", game.leftBoxLabel.text + " " + game.rightBoxLabel.text);
+			Assert.False(GamesAL1.Answer(() => Serve(game, 1)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("3 1", GamesAL1.Answers[0].answer + " " + GamesAL1.Answers[1].answer);
+			Assert.Equal("2", game.correctAnsDisplay.animStuff_Parent.GetChild(0).GetChild(2).GetComponent<UILabel>().text);
+			AssertGameOver(GamesAL1.RunToEnd(() => Serve(game, 1)), "Find common factors and the greatest common factor");
+		}
 	}
 }
