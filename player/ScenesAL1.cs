@@ -552,6 +552,37 @@ namespace Galrevia.Player
 				Child("LeftInsertPoint", game.panelOneObject.transform).gameObject.AddComponent<UIDragDropContainer>();
 				Child("RightInsertPoint", game.panelOneObject.transform).gameObject.AddComponent<UIDragDropContainer>();
 			})
+			&& AddScene(typeof(GameManager_P268_AL), component =>
+			{
+				// Node, knob and arm sized; a node with its number label second, in a row whose frame they spread over; the spy's animated
+				// body; the console's cover; the correct-answer window's five boxes, each with its label.
+				GameManager_P268_AL game = (GameManager_P268_AL)component;
+				foreach (GameObject sized in new[] { game.node1, game.answer_Node, game.spy_Arm })
+					if (sized.GetComponent<UIWidget>() == null)
+						sized.AddComponent<UIWidget>().width = 1000;
+				Child("back", game.node1.transform);
+				Child("label", game.node1.transform).gameObject.AddComponent<UILabel>();
+				Transform row = Child("row", game.transform);
+				row.gameObject.AddComponent<UIWidget>().width = 1050;
+				game.node_Parent1.transform.SetParent(row, false);
+				Child("body", game.spy.transform).gameObject.AddComponent<Animator>();
+				Child("cover", game.controlPanel_Part1.transform);
+				for (int i = 0; i < 5; i++)
+					Child("label", Child("box" + i, game.correctAnsDisplay.animStuff_Parent).gameObject.AddComponent<UI2DSprite>().transform).gameObject.AddComponent<UILabel>();
+				// The knob's bar second, its wheel of three option labels fourth, the hint hand last; a full step
+				// of the dragged box turns it one option; the bar's two frames.
+				AnswerKnob_P268_AL knob = game.answer_Node.GetComponent<AnswerKnob_P268_AL>();
+				Child("knob", knob.transform).SetSiblingIndex(0);
+				knob.spriteBar.transform.SetSiblingIndex(1);
+				Child("arrows", knob.transform).SetSiblingIndex(2);
+				Transform wheel = Child("wheel", knob.transform);
+				wheel.SetSiblingIndex(3);
+				for (int i = 0; i < 3; i++)
+					Child("option" + i, wheel).gameObject.AddComponent<UILabel>();
+				Child("hand", knob.transform);
+				knob.dragRequirementToSwitch = 100f;
+				knob.spriteBarSpritesheet = new[] { new Sprite(), new Sprite() };
+			})
 			&& AddScene(typeof(GameManager_CorrectCollector_AL), component =>
 			{
 				// The correct-answer window's answer label and shape (with its hidden child); the backgrounds of the

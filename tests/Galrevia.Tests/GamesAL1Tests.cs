@@ -852,5 +852,41 @@ namespace Galrevia.Tests
 			Assert.Equal("2", game.correctAnsDisplay.animStuff_Parent.GetChild(0).GetChild(2).GetComponent<UILabel>().text);
 			AssertGameOver(GamesAL1.RunToEnd(() => Serve(game, 1)), "Find common factors and the greatest common factor");
 		}
+
+		/// <summary>Once the console is open, turns each blank's knob (its box dragged down a full step a frame)
+		/// until its wheel shows the missing number, or another, then presses submit.</summary>
+		static void Crack(GameManager_P268_AL game, bool right)
+		{
+			Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 20f));
+			string[] numbers = ((string)GamesAL1.Question(game).question).Split(',');
+			for (int i = 0; i < numbers.Length; i++)
+			{
+				AnswerKnob_P268_AL knob = game.answer_Parent.transform.GetChild(i).GetComponent<AnswerKnob_P268_AL>();
+				if (!knob.transform.GetChild(3).gameObject.activeSelf)
+					continue;
+				while ((knob.transform.GetChild(3).GetChild(1).GetComponent<UILabel>().text == numbers[i]) != right)
+				{
+					knob.draggableBox.transform.localPosition = new Vector3(0f, -knob.dragRequirementToSwitch, 0f);
+					EngineLoop.Step();
+				}
+			}
+			game.SubmitAnswer();
+		}
+
+		[Fact]
+		public void P268FillsTheMissingNumbersOfTheSequenceWithTheKnobs()
+		{
+			GameManager_P268_AL game = GamesAL1.Open<GameManager_P268_AL>();
+			Assert.Equal("2,4,6,8,10", GamesAL1.Question(game).question);
+			Assert.True(GamesAL1.Answer(() => Crack(game, true)));
+			Assert.Equal("5,10,15,20,25", GamesAL1.Question(game).question);
+			Assert.False(GamesAL1.Answer(() => Crack(game, false)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			// The correct-answer window shows the sequence with its blank, and the missing number in the box lit under it.
+			UI2DSprite box = game.correctAnsDisplay.animStuff_Parent.GetComponentsInChildren<UI2DSprite>(true).Single(lit => lit.color == Color.white);
+			Assert.Equal("5, 10, 15, 20, 25", game.correctAnsDisplay.corrAnsUi_qLabel().text.Replace("?", box.transform.GetChild(0).GetComponent<UILabel>().text));
+			Assert.NotEqual(box.transform.GetChild(0).GetComponent<UILabel>().text, GamesAL1.Answers[1].answer);
+			AssertGameOver(GamesAL1.RunToEnd(() => Crack(game, false)), "Complete skip-counting sequences");
+		}
 	}
 }
