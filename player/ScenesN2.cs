@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 
 namespace Galrevia.Player
@@ -50,11 +51,111 @@ namespace Galrevia.Player
 				swipe.manager = (GameManager_P511)component;
 				swipe.transform.localPosition = new Vector3(0f, -250f, 0f);
 			})
+			&& AddScene(typeof(P01_Sushimetry_K_SushiScript), component => N2OwnLevelOnly(component, "sushimetry112ScriptManager"))
+			&& AddScene(typeof(P01_Sushimetry_K_SushiScript_Proto), component => N2OwnLevelOnly(component, "sushimetry112ScriptManager"))
+			&& AddScene(typeof(P01_Sushimetry_K_503_ScriptManager_Proto), component =>
+			{
+				// The belt's sushi, which pulse now and then.
+				GameObject belt = ((P01_Sushimetry_K_503_ScriptManager_Proto)component).sushiObjectsParent;
+				for (int i = 0; i < 4; i++)
+					Child("Sushi" + i, belt.transform).gameObject.AddComponent<Animator>();
+			})
+			&& AddScene(typeof(GameManager_P300), component =>
+			{
+				// Ten slots on the table, one bun each.
+				GameManager_P300 game = (GameManager_P300)component;
+				for (int i = 0; i < 10; i++)
+					game.tableSlotList.Add(Child("TableSlot" + i, game.transform));
+			})
+			&& AddScene(typeof(GameManager_TellingTimeV2), N2Clocks)
+			&& AddScene(typeof(GameManager_TickTockV2), N2Clocks)
+			&& AddScene(typeof(GameManager_TimeOutV2), N2Clocks)
+			&& AddScene(typeof(GameManager_TimesUpV2), N2Clocks)
+			&& AddScene(typeof(GameManager_SpaceHighway), component =>
+			{
+				// Three ship pictures; the ships bump with their colliders as they fly in and are pushed off by force.
+				GameManager_SpaceHighway game = (GameManager_SpaceHighway)component;
+				N1FillArrays(game, 3);
+				foreach (GameObject ship in new[] { game.prefabVehicleLeft, game.prefabVehicleRight })
+				{
+					ship.AddComponent<BoxCollider2D>();
+					ship.AddComponent<Rigidbody2D>();
+				}
+			})
+			&& AddScene(typeof(GameManager_TileConstructions), component => N2Construction(component, 3))
+			&& AddScene(typeof(GameManager_ZapConstructions), component => N2Construction(component, 3))
+			&& AddScene(typeof(GameManager_UnitSquareConstructions), component =>
+			{
+				// The shapes of unit squares hold one square more each.
+				N2Construction(component, 10);
+				SpriteList_UnitSquareConstructions[] shapes = ((GameManager_UnitSquareConstructions)component).listSquareShape;
+				for (int i = 0; i < shapes.Length; i++)
+					N1FillArrays(shapes[i], i + 1);
+			})
 			&& AddScene(typeof(P02_GameManager_157), N2CardSizes)
 			&& AddScene(typeof(P02_GameManager_Proto), N2CardSizes)
 			&& AddScene(typeof(P02_SpaceShuttle_K_504_ScriptManager), N2CardSizes)
-			&& AddScene(typeof(P02_SpaceShuttle_K_504_Proto), N2CardSizes)
-			&& AddScene(typeof(P02_SpaceShuttle_K_505_Proto), N2CardSizes);
+			&& AddScene(typeof(P02_SpaceShuttle_K_504_Proto), component => N2ProtoCards(component, ((P02_SpaceShuttle_K_504_Proto)component).correctAnsDisplay))
+			&& AddScene(typeof(P02_SpaceShuttle_K_505_Proto), component => N2ProtoCards(component, ((P02_SpaceShuttle_K_505_Proto)component).correctAnsDisplay));
+
+		/// <summary>
+		/// The space shuttle prototypes: their layouts' example cards, the card their correct-answer display pops in, and
+		/// six ships of each difficulty with their flames and particles.
+		/// </summary>
+		static void N2ProtoCards(Component game, CorrectAnswerDisplay display)
+		{
+			N2CardSizes(game);
+			foreach (System.Reflection.FieldInfo field in game.GetType().GetFields())
+				if (System.Text.RegularExpressions.Regex.IsMatch(field.Name, @"^diff\dShip") && field.GetValue(game) is List<GameObject> ships && ships.Count == 0)
+					for (int i = 0; i < 6; i++)
+					{
+						ships.Add(Child(field.Name + i, game.transform).gameObject);
+						if (field.Name.Contains("Particle"))
+							ships[i].AddComponent<ParticleSystem>();
+					}
+			GameObject card = Child("Card", display.animStuff_Parent).gameObject;
+			card.AddComponent<UI2DSprite>();
+			card.AddComponent<TweenScale>();
+		}
+
+		/// <summary>
+		/// The clock games: the tray, which slides in, holding four clocks side by side, and the slot a clock is dragged
+		/// into above them, with its animator.
+		/// </summary>
+		static void N2Clocks(Component game)
+		{
+			FindField(game.GetType(), "tweenerTray").SetValue(game, Child("Tray", game.transform).gameObject.AddComponent<TweenPosition>());
+			N1FillArrays(game, 4);
+			UIDragObject[] clocks = (UIDragObject[])FindField(game.GetType(), "listDragClock").GetValue(game);
+			for (int i = 0; i < clocks.Length; i++)
+				clocks[i].transform.localPosition = new Vector3(-450f + 300f * i, 0f, 0f);
+			((Transform)FindField(game.GetType(), "positionClockSubmit").GetValue(game)).localPosition = new Vector3(0f, 600f, 0f);
+			// The slot's clock sits in the animated holder that drops it on a wrong answer.
+			Transform holder = Child("ClockSlot", game.transform);
+			holder.gameObject.AddComponent<Animator>();
+			((Component)FindField(game.GetType(), "objectClockSubmit").GetValue(game)).transform.SetParent(holder, false);
+		}
+
+		/// <summary>
+		/// The construction games: their two digit dials, gates that slide open, hint hands and tutorial results (and
+		/// the rows of unit squares, ten by ten).
+		/// </summary>
+		static void N2Construction(Component game, int count)
+		{
+			N1FillArrays(game, count);
+			UITweener[] gates = (UITweener[])FindField(game.GetType(), "tweenPositionGate").GetValue(game);
+			for (int i = 0; i < gates.Length; i++)
+				gates[i] = Child("Gate" + i, game.transform).gameObject.AddComponent<TweenPosition>();
+		}
+
+		/// <summary>A scene holds one game: the field naming another level's manager stays empty.</summary>
+		static void N2OwnLevelOnly(Component owner, string field)
+		{
+			FieldInfo manager = FindField(owner.GetType(), field);
+			if (manager.GetValue(owner) is Component other && other != null)
+				other.gameObject.SetActive(false);
+			manager.SetValue(owner, null);
+		}
 
 		/// <summary>The card games' example cards of each layout, whose picture gives the cards their size.</summary>
 		static void N2CardSizes(Component game)

@@ -1,0 +1,76 @@
+using System.Collections.Generic;
+using Galrevia.GameServer;
+using Galrevia.Player;
+using Galrevia.Tests.Support;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Galrevia.Tests
+{
+	[Collection("engine")]
+	public class WorldPercentileTests
+	{
+		/// <summary>
+		/// The user map as the planet menu gets it from the server stand-in, with the world's percentiles the real server
+		/// adds (the stand-in works none out): the total best score needed for the top 5, 15, 30, 50 and 100 percent.
+		/// </summary>
+		static WorldPercentilePopUpPage ShowFor(Student student)
+		{
+			PlayerPrefs.SetString("X-game-code", student.GameCode);
+			string map = null;
+			Dictionary<string, string> headers = new Dictionary<string, string> { { GameUtilZap.GetApiHeaderXGameCodeKey(), student.GameCode } };
+			WWWProcessorManager.CallAPI(GameSetting.DOMAIN_NAME + "game/user-map", headers, (status, json) => map = json, null, 60);
+			EngineLoop.RunUntil(() => map != null, 5f);
+			WorldPercentilePopUpPage page = SceneBuilder.Create<WorldPercentilePopUpPage>();
+			GameObject[] badges = new GameObject[5];
+			for (int i = 0; i < badges.Length; i++)
+				(badges[i] = new GameObject("Badge" + i)).SetActive(false);
+			Scene.Set(page, "badgeObjects", badges);
+			JObject reply = JObject.Parse(map);
+			reply["data"]["percentile_for_all_games"] = JArray.FromObject(new[] { new { percent = 5, score = 11000 }, new { percent = 15, score = 9900 },
+				new { percent = 30, score = 8800 }, new { percent = 50, score = 6600 }, new { percent = 100, score = 1100 } });
+			page.SetUp(reply.ToObject<UserMap.JsonResponsePSM>().data);
+			page.Show();
+			EngineLoop.Run(1f);
+			return page;
+		}
+
+		static string Label(WorldPercentilePopUpPage page, string field)
+		{
+			return Scene.Get<UILabel>(page, field).text;
+		}
+
+		[Fact]
+		public void APlayersTotalBestScoreIsPlacedAmongTheWorldsPercentilesAndThePageShowsItsBadgeAndBestGame()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				List<Student> students = new List<Student>();
+				for (int i = 1; i <= 10; i++)
+				{
+					Student student = SignedIn.Student(server, "Kid" + i, "2");
+					student.Planets["7"] = new Progress { TopScore = i * 1000, Stars = 1 };
+					student.Planets["12"] = new Progress { TopScore = i * 100, Stars = 1 };
+					students.Add(student);
+				}
+
+				WorldPercentilePopUpPage best = ShowFor(students[9]);
+				Assert.Equal("World Top 5%", Label(best, "worldTopPercentageLabel"));
+				Assert.Equal("You are the TOP 5% among the mathlings in the world.", Label(best, "worldPercentileDescription"));
+				Assert.Equal("Planet 7", Label(best, "bestGameLabel"));
+				Assert.True(Scene.Get<GameObject[]>(best, "badgeObjects")[0].activeSelf);
+
+				WorldPercentilePopUpPage middle = ShowFor(students[7]);
+				Assert.Equal("World Top 30%", Label(middle, "worldTopPercentageLabel"));
+				Assert.True(Scene.Get<GameObject[]>(middle, "badgeObjects")[2].activeSelf);
+
+				WorldPercentilePopUpPage last = ShowFor(students[0]);
+				Assert.Equal("There is room for improvement.", Label(last, "worldPercentileDescription"));
+				Assert.False(Scene.Get<GameObject>(last, "worldTopPercentageBoard").activeSelf);
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+	}
+}
