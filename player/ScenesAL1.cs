@@ -535,6 +535,90 @@ namespace Galrevia.Player
 					Put(slot, "label", slot.gameObject.AddComponent<UILabel>());
 					slots.Add(slot);
 				}
+			})
+			&& AddScene(typeof(GameManager_P300_AL), component =>
+			{
+				// The tray's ten table slots, two ingredients, the correct-answer window's factor label (the third
+				// piece of its first child), and the two boxes' insert points the coins are dropped on.
+				GameManager_P300_AL game = (GameManager_P300_AL)component;
+				for (int i = 0; i < 10; i++)
+					game.tableSlotList.Add(Child("tableSlot" + i, game.burgerTrayObject.transform));
+				for (int i = 0; i < 2; i++)
+					game.burgerIngredientRefList.Add(Child("ingredient" + i, game.transform).gameObject);
+				Transform answer = Child("answer", game.correctAnsDisplay.animStuff_Parent);
+				Child("left", answer);
+				Child("right", answer);
+				Child("factor", answer).gameObject.AddComponent<UILabel>();
+				Child("LeftInsertPoint", game.panelOneObject.transform).gameObject.AddComponent<UIDragDropContainer>();
+				Child("RightInsertPoint", game.panelOneObject.transform).gameObject.AddComponent<UIDragDropContainer>();
+			})
+			&& AddScene(typeof(GameManager_P268_AL), component =>
+			{
+				// Node, knob and arm sized; a node with its number label second, in a row whose frame they spread over; the spy's animated
+				// body; the console's cover; the correct-answer window's five boxes, each with its label.
+				GameManager_P268_AL game = (GameManager_P268_AL)component;
+				foreach (GameObject sized in new[] { game.node1, game.answer_Node, game.spy_Arm })
+					if (sized.GetComponent<UIWidget>() == null)
+						sized.AddComponent<UIWidget>().width = 1000;
+				Child("back", game.node1.transform);
+				Child("label", game.node1.transform).gameObject.AddComponent<UILabel>();
+				Transform row = Child("row", game.transform);
+				row.gameObject.AddComponent<UIWidget>().width = 1050;
+				game.node_Parent1.transform.SetParent(row, false);
+				Child("body", game.spy.transform).gameObject.AddComponent<Animator>();
+				Child("cover", game.controlPanel_Part1.transform);
+				for (int i = 0; i < 5; i++)
+					Child("label", Child("box" + i, game.correctAnsDisplay.animStuff_Parent).gameObject.AddComponent<UI2DSprite>().transform).gameObject.AddComponent<UILabel>();
+				// The knob's bar second, its wheel of three option labels fourth, the hint hand last; a full step
+				// of the dragged box turns it one option; the bar's two frames.
+				AnswerKnob_P268_AL knob = game.answer_Node.GetComponent<AnswerKnob_P268_AL>();
+				Child("knob", knob.transform).SetSiblingIndex(0);
+				knob.spriteBar.transform.SetSiblingIndex(1);
+				Child("arrows", knob.transform).SetSiblingIndex(2);
+				Transform wheel = Child("wheel", knob.transform);
+				wheel.SetSiblingIndex(3);
+				for (int i = 0; i < 3; i++)
+					Child("option" + i, wheel).gameObject.AddComponent<UILabel>();
+				Child("hand", knob.transform);
+				knob.dragRequirementToSwitch = 100f;
+				knob.spriteBarSpritesheet = new[] { new Sprite(), new Sprite() };
+			})
+			&& AddScene(typeof(GameManager_CorrectCollector_AL), component =>
+			{
+				// The correct-answer window's answer label and shape (with its hidden child); the backgrounds of the
+				// magnifying glass, the scanner and the clocks, each with its timer last; the amber and its shadow;
+				// the true and false buttons, each sliding on its first child and marked right or wrong by its fifth
+				// and sixth; nine shape sprites.
+				GameManager_CorrectCollector_AL game = (GameManager_CorrectCollector_AL)component;
+				Transform answers = game.correctAnsDisplay.animStuff_Parent;
+				Child("label", answers).gameObject.AddComponent<UILabel>();
+				Child("shape", Child("shape", answers).gameObject.AddComponent<UI2DSprite>().transform);
+				for (int i = 0; i < 3; i++)
+				{
+					Transform package = Child("package" + i, game.bg_Packages);
+					Child("prop", package);
+					Child("tool", package).gameObject.AddComponent<TweenPosition>().gameObject.AddComponent<TweenRotation>();
+					Child("timer", package);
+				}
+				game.q_Label.gameObject.AddComponent<TweenAlpha>();
+				for (int i = 0; i < 2; i++)
+				{
+					GameObject piece = Child("piece" + i, game.amber_Parent).gameObject;
+					piece.AddComponent<UI2DSprite>();
+					piece.AddComponent<TweenAlpha>();
+					piece.AddComponent<TweenScale>();
+					piece.AddComponent<TweenRotation>();
+				}
+				foreach (Transform button in new[] { game.button_True, game.button_False })
+				{
+					button.gameObject.AddComponent<TweenScale>();
+					button.gameObject.AddComponent<Animator>();
+					Child("face", button).gameObject.AddComponent<TweenPosition>();
+					for (int i = 1; i < 6; i++)
+						Child("mark" + i, button).gameObject.SetActive(false);
+				}
+				for (int i = 0; i < 9; i++)
+					game.list_QuestionSprite.Add(new Sprite());
 			});
 
 		/// <summary>
