@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace Galrevia.Player
@@ -71,7 +72,11 @@ namespace Galrevia.Player
 					typeof(P330_RectangleMinusRectangle), typeof(P330_RectangleMinusRectangle) };
 				P330_Shape[] shapes = new P330_Shape[kinds.Length];
 				for (int i = 0; i < kinds.Length; i++)
+				{
 					shapes[i] = (P330_Shape)Create(kinds[i], kinds[i].Name + i, ui.transform, new List<Component>());
+					// Up to four measurement labels a shape shows.
+					FindField(typeof(P330_Shape), "labels").SetValue(shapes[i], Places(shapes[i].transform, "Label", 4).Select(label => label.gameObject.AddComponent<UILabel>()).ToArray());
+				}
 				FindField(typeof(P330_Ui), "shapes").SetValue(ui, shapes);
 			})
 			&& AddScene(typeof(P334_GameBlock), block =>

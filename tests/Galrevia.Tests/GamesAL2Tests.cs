@@ -171,6 +171,17 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.PlayToGameOver(game, () => ui.onSelectedAnswer.Invoke("y=x-3"), "Write an equation for a table of values");
 		}
 
+		[Fact]
+		public void P330_FillsTheShapeWithItsArea()
+		{
+			GameManager_P330_AL game = AdaptiveLearningPlay.Start<GameManager_P330_AL>();
+			P330_Ui ui = Scene.Get<P330_Ui>(game, "gameUI");
+			// The valve's fill on submit hands on the area; a wrong one shows the last question's area in the correct-answer window.
+			AdaptiveLearningPlay.AnswerRight(game, () => ui.onSelectedAnswer.Invoke(24));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => ui.onSelectedAnswer.Invoke(25), "Area of polygons");
+			Assert.Equal("18 cm[sup]2[/sup]", Scene.Get<UILabel>(game, "answerLabel").text);
+		}
+
 		/// <summary>The laser hits the asteroid that carries the question's value (or one that does not).</summary>
 		static void Shoot(GameManager_P326_AL game, bool right)
 		{
