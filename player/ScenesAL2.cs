@@ -62,6 +62,8 @@ namespace Galrevia.Player
 						Child("Object" + i, group).gameObject.AddComponent<Animator>();
 					((P22_OptionScript_343)option).optionObjectValueList.Add(group.gameObject);
 				}
+				// In P343's scene a card hands its taps to the adaptive-learning game.
+				((P22_OptionScript_343)option).isAL = true;
 			})
 			&& AddScene(typeof(P330_Ui), ui =>
 			{

@@ -182,6 +182,31 @@ namespace Galrevia.Tests
 			Assert.Equal("18 cm[sup]2[/sup]", Scene.Get<UILabel>(game, "answerLabel").text);
 		}
 
+		/// <summary>
+		/// Taps the cards from the smallest number up (the fourth submits), or, for a wrong answer, the largest then
+		/// the smallest until the three chances are gone.
+		/// </summary>
+		static void OrderCards(P22_GameManager_343_AL game, bool right)
+		{
+			List<P22_OptionScript_343> cards = game.optionObjectArray.Select(o => o.GetComponent<P22_OptionScript_343>()).OrderBy(o => int.Parse(o.optionValue)).ToList();
+			if (right)
+				cards.ForEach(card => card.OnClickOption());
+			for (int chance = 0; !right && chance < 3; chance++)
+			{
+				cards[3].OnClickOption();
+				cards[0].OnClickOption();
+				EngineLoop.Run(1f);
+			}
+		}
+
+		[Fact]
+		public void P343_TapsTheNumbersInOrder()
+		{
+			P22_GameManager_343_AL game = AdaptiveLearningPlay.Start<P22_GameManager_343_AL>();
+			AdaptiveLearningPlay.AnswerRight(game, () => OrderCards(game, true));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => OrderCards(game, false), "Order numbers");
+		}
+
 		/// <summary>The laser hits the asteroid that carries the question's value (or one that does not).</summary>
 		static void Shoot(GameManager_P326_AL game, bool right)
 		{
