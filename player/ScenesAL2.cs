@@ -52,6 +52,12 @@ namespace Galrevia.Player
 					((P335_BoxPlotController)plot).pips.Add(pip);
 				}
 			})
+			&& AddScene(typeof(GameManager_P335_AL), game =>
+			{
+				// The correct-answer window's grid holds five rows (minimum to maximum), each with its value label.
+				UIGrid grid = (UIGrid)FindField(typeof(GameManager_P335_AL), "grid").GetValue(game);
+				FindField(typeof(GameManager_P335_AL), "labels").SetValue(game, Places(grid.transform, "Row", 5).Select(row => Child("Label", row).gameObject.AddComponent<UILabel>()).ToArray());
+			})
 			&& AddScene(typeof(P22_OptionScript_343), option =>
 			{
 				// The groups of one to ten objects, each object animated.

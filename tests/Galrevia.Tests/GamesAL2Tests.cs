@@ -207,6 +207,16 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.PlayToGameOver(game, () => OrderCards(game, false), "Order numbers");
 		}
 
+		[Fact]
+		public void P335_SetsTheBoxPlotsFiveValues()
+		{
+			GameManager_P335_AL game = AdaptiveLearningPlay.Start<GameManager_P335_AL>();
+			P335_Ui ui = Scene.Get<P335_Ui>(game, "gameUI");
+			// On submit the plot's pips hand on their places: minimum, quartiles, median and maximum of 4,8,2,9,5,1,7,3,6.
+			AdaptiveLearningPlay.AnswerRight(game, () => ui.onSelectedAnswer.Invoke("1,2,5,7,9"));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => ui.onSelectedAnswer.Invoke("0,2,5,7,9"), "Summarise data with a box plot");
+		}
+
 		/// <summary>The laser hits the asteroid that carries the question's value (or one that does not).</summary>
 		static void Shoot(GameManager_P326_AL game, bool right)
 		{
