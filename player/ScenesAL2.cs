@@ -58,6 +58,23 @@ namespace Galrevia.Player
 				UIGrid grid = (UIGrid)FindField(typeof(GameManager_P335_AL), "grid").GetValue(game);
 				FindField(typeof(GameManager_P335_AL), "labels").SetValue(game, Places(grid.transform, "Row", 5).Select(row => Child("Label", row).gameObject.AddComponent<UILabel>()).ToArray());
 			})
+			&& AddScene(typeof(P331_Ui), ui =>
+			{
+				// The two number scrollers, the second for a question with two inequalities, each ten numbers either side of zero.
+				P331_NumberScroller[] scrollers = new P331_NumberScroller[2];
+				for (int i = 0; i < 2; i++)
+				{
+					scrollers[i] = (P331_NumberScroller)Create(typeof(P331_NumberScroller), "NumberScroller" + i, ui.transform, new List<Component>());
+					FindField(typeof(P331_NumberScroller), "rangeFromZero").SetValue(scrollers[i], 10);
+				}
+				FindField(typeof(P331_Ui), "numberScrollers").SetValue(ui, scrollers);
+			})
+			&& AddScene(typeof(GameManager_P331_AL), game =>
+			{
+				// The correct-answer window's two devices for a question with two inequalities.
+				FindField(typeof(GameManager_P331_AL), "twoDevices").SetValue(game, new[] { 0, 1 }
+					.Select(i => (P331_CorrectAnswerDisplayDevice)Create(typeof(P331_CorrectAnswerDisplayDevice), "Device" + i, game.transform, new List<Component>())).ToArray());
+			})
 			&& AddScene(typeof(P22_OptionScript_343), option =>
 			{
 				// The groups of one to ten objects, each object animated.

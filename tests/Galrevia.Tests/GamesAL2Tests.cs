@@ -217,6 +217,16 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.PlayToGameOver(game, () => ui.onSelectedAnswer.Invoke("0,2,5,7,9"), "Summarise data with a box plot");
 		}
 
+		[Fact]
+		public void P331_ScrollsTheInequalitysSignAndNumber()
+		{
+			GameManager_P331_AL game = AdaptiveLearningPlay.Start<GameManager_P331_AL>();
+			P331_Ui ui = Scene.Get<P331_Ui>(game, "gameUI");
+			// On submit the number scroller hands on its sign and number: "x > 3" is ">3".
+			AdaptiveLearningPlay.AnswerRight(game, () => ui.onSelectedAnswer.Invoke(new List<string> { ">3" }));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => ui.onSelectedAnswer.Invoke(new List<string> { "<3" }), "Write and graph inequalities");
+		}
+
 		/// <summary>The laser hits the asteroid that carries the question's value (or one that does not).</summary>
 		static void Shoot(GameManager_P326_AL game, bool right)
 		{
