@@ -75,6 +75,12 @@ namespace Galrevia.Player
 				FindField(typeof(GameManager_P331_AL), "twoDevices").SetValue(game, new[] { 0, 1 }
 					.Select(i => (P331_CorrectAnswerDisplayDevice)Create(typeof(P331_CorrectAnswerDisplayDevice), "Device" + i, game.transform, new List<Component>())).ToArray());
 			})
+			&& AddScene(typeof(P22_GameManager_343_AL), game =>
+			{
+				// In P343's scene the cards hand their taps to the adaptive-learning game.
+				foreach (GameObject option in ((P22_GameManager_343_AL)game).optionObjectArray)
+					option.GetComponent<P22_OptionScript_343>().isAL = true;
+			})
 			&& AddScene(typeof(P22_OptionScript_343), option =>
 			{
 				// The groups of one to ten objects, each object animated.
@@ -85,8 +91,6 @@ namespace Galrevia.Player
 						Child("Object" + i, group).gameObject.AddComponent<Animator>();
 					((P22_OptionScript_343)option).optionObjectValueList.Add(group.gameObject);
 				}
-				// In P343's scene a card hands its taps to the adaptive-learning game.
-				((P22_OptionScript_343)option).isAL = true;
 			})
 			&& AddScene(typeof(P330_Ui), ui =>
 			{
