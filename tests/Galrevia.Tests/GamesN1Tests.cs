@@ -586,5 +586,182 @@ namespace Galrevia.Tests
 				EngineLoop.RunFrames(3);
 			}
 		}
+
+		[Fact]
+		public void P208_PassengersSharedEquallyAmongTheCarriages()
+		{
+			GameManager_P208 game = GamesN1.Start<GameManager_P208>();
+			GamesN1.Answer(game, true, () => Board(game, 2, 2));
+			Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+			GamesN1.Answer(game, false, () => Board(game, 3, 1));
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Finish(game, () => Board(game, 4, 0));
+		}
+
+		/// <summary>Once the trains are in, boxes passengers with the selector into each carriage in turn (a tap on a carriage makes it the target), then submits.</summary>
+		static void Board(GameManager_P208 game, params int[] perCarriage)
+		{
+			EngineLoop.RunUntil(() => !game.bool_Submitting, 15f);
+			Selector_P208 selector = game.selector.GetComponent<Selector_P208>();
+			Queue<Transform> waiting = new Queue<Transform>(game.passenger_Parent.transform.Cast<Transform>());
+			for (int carriage = 0; carriage < perCarriage.Length; carriage++)
+			{
+				Carriage_P208 target = game.arr_Carriages[carriage].GetComponent<Carriage_P208>();
+				target.ResetTargetCarriage();
+				game.selector_Start();
+				List<Transform> boxed = new List<Transform>();
+				for (int i = 0; i < perCarriage[carriage]; i++)
+				{
+					boxed.Add(waiting.Dequeue());
+					selector.SendMessage("OnTriggerEnter2D", boxed[i].GetComponent<Collider2D>());
+				}
+				game.selector_End();
+				EngineLoop.RunFrames(2);
+				foreach (Transform passenger in boxed)
+					target.SendMessage("OnTriggerEnter2D", passenger.GetComponent<Collider2D>());
+				EngineLoop.RunUntil(() => !game.isPassengerMoving, 10f);
+			}
+			game.Button_Submit();
+		}
+
+		[Fact]
+		public void EngineSlotterProto_PowerCellDraggedIntoTheEmptySlot()
+		{
+			string round = GamesN1.Question("id", "1", "question", "5", "question_multiplier_1", "2", "question_multiplier_2", "0", "question_row_1", "3", "question_row_2", "1", "answer", "4");
+			using (GamesN1.Serve("0", "[" + string.Join(",", round, round, round, round, round) + "]"))
+			{
+				GameManager_EngineSlotter_Proto game = GamesN1.Start<GameManager_EngineSlotter_Proto>(true);
+				System.Action<GameObject> slot = option =>
+				{
+					EngineLoop.RunUntil(() => game.submitButtonObject.transform.localScale == Vector3.one, 15f);
+					game.DragOn();
+					option.transform.localPosition = game.objectQuestionSide2.transform.localPosition;
+					EngineLoop.RunFrames(2);
+					game.DragOff();
+					EngineLoop.RunFrames(2);
+					game.TapButtonSubmit();
+				};
+				GamesN1.Answer(game, true, () => slot(game.objectAnswer1));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Answer(game, false, () => slot(game.objectAnswer2));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => slot(game.objectAnswer2));
+			}
+		}
+
+		/// <summary>
+		/// KnobTest has no questions and never submits or ends: after its countdown it counts the knob's steps until 200,
+		/// then shows the time taken and the spin rate.
+		/// </summary>
+		[Fact]
+		public void KnobTest_TwoHundredStepsTurnedShowTheSpinRate()
+		{
+			using LocalServer server = GamesN1.Serve("0", "[]");
+			GameManager_KnobTest game = GamesN1.Start<GameManager_KnobTest>(true);
+			EngineLoop.Run(3.6f);
+			Vector3 centre = game.objectKnob.mainCamera.WorldToScreenPoint(game.objectKnob.transform.position);
+			game.objectKnob.KnobEnable();
+			for (int frame = 0; frame < 400 && game.labelSpinRate.text?.EndsWith("RPM") != true; frame++)
+			{
+				float angle = frame * 30f * Mathf.Deg2Rad;
+				Input.SetTouches(new Touch { position = new Vector2(centre.x + 100f * Mathf.Cos(angle), centre.y + 100f * Mathf.Sin(angle)), phase = TouchPhase.Moved });
+				EngineLoop.RunFrames(1);
+			}
+			Input.ResetStandIn();
+			Assert.Equal("200", game.labelCurrentAnswer.text);
+			Assert.EndsWith(" RPM", game.labelSpinRate.text);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
+		[Fact]
+		public void ChooChooDelivery_BoxWithThePowerDroppedOnTheTrain()
+		{
+			using (GamesN1.Serve("0", GamesN1.Questions("2^3", "8", "3^2", "9", "2^2", "4", "5^2", "25", "4^2", "16")))
+			{
+				ChooChooDelivery.Manager.GameManager_ChooChooDelivery game = GamesN1.Start<ChooChooDelivery.Manager.GameManager_ChooChooDelivery>(true);
+				System.Action<bool> deliver = right =>
+				{
+					EngineLoop.Run(6f);
+					Train_ChooChooDelivery train = Scene.Get<Train_ChooChooDelivery>(game, "currentTrain");
+					string answer = Scene.Get<string>(game, "correct_answer");
+					AnswerBox_ChooChooDelivery box = Scene.Get<List<AnswerBox_ChooChooDelivery>>(game, "answerBoxList").First(b => (b.label.text == answer) == right);
+					box.SendMessage("OnPress", true);
+					box.transform.position = train.submitArea[0].position;
+					box.SendMessage("OnPress", false);
+				};
+				GamesN1.Answer(game, true, () => deliver(true));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Answer(game, false, () => deliver(false));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => deliver(false));
+			}
+		}
+
+		[Fact]
+		public void ChooChooDeliveryOld_BoxWithThePowerDroppedOnItsTarget()
+		{
+			using (GamesN1.Serve("0", GamesN1.Questions("2^3", "8", "3^2", "9", "2^2", "4", "5^2", "25", "4^2", "16")))
+			{
+				GameManager_ChooChooDelivery_Old game = GamesN1.Start<GameManager_ChooChooDelivery_Old>(true);
+				System.Action<bool> deliver = right =>
+				{
+					EngineLoop.Run(6f);
+					string answer = Scene.Get<string>(game, "questionAnswer");
+					Box_ChooChooDelivery box = Scene.Get<List<Box_ChooChooDelivery>>(game, "boxList").First(b => (b.GetValue() == answer) == right);
+					box.SendMessage("OnPress", true);
+					box.transform.position = Scene.Get<Vector3>(box, "targetPosition");
+					box.SendMessage("OnPress", false);
+				};
+				GamesN1.Answer(game, true, () => deliver(true));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Answer(game, false, () => deliver(false));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => deliver(false));
+			}
+		}
+
+		[Fact]
+		public void P209_EquivalentFractionWeightDroppedOnTheScale()
+		{
+			GameManager_P209 game = GamesN1.Start<GameManager_P209>();
+			System.Action<BalancingDrag> drop = weight =>
+			{
+				EngineLoop.Run(3f);
+				weight.transform.localPosition = new Vector3(0f, 300f, 0f);
+				weight.SendMessage("OnPress", false);
+			};
+			GamesN1.Answer(game, true, () => drop(game.drag1));
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Answer(game, false, () => drop(game.drag2));
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Finish(game, () => drop(game.drag3));
+		}
+
+		/// <summary>The question solver keeps its own revision bar: a star per right answer in a row, all lost on a wrong one, its result card at the streak.</summary>
+		[Fact]
+		public void P209QuestionSolver_StreakOfEquivalentFractionsFillsItsRevisionBar()
+		{
+			GameManager_P209_QuestionSolver game = GameScene.Open<GameManager_P209_QuestionSolver>();
+			Assert.True(GameScene.RunUntilStarted(game), "it starts once its questions are in, with no tutorial");
+			ProgressionBar_RevisionModule bar = ProgressionBar_RevisionModule.Instance;
+			System.Action<P209_BalancingDrag> drop = weight =>
+			{
+				EngineLoop.Run(3f);
+				weight.transform.localPosition = new Vector3(0f, 300f, 0f);
+				weight.SendMessage("OnPress", false);
+				EngineLoop.Run(8f);
+			};
+			drop(game.drag1);
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			Assert.Equal(Vector3.one, bar.starArr[0].transform.localScale);
+			drop(game.drag2);
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			Assert.Equal(Vector3.zero, bar.starArr[0].transform.localScale);
+			for (int i = 0; i < 10 && !game.QS_ResultCard.activeSelf; i++)
+				drop(game.drag1);
+			Assert.True(game.QS_ResultCard.activeSelf);
+			Assert.Equal(Vector3.one, bar.starArr[bar.starArr.Length - 1].transform.localScale);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
 	}
 }

@@ -1,3 +1,4 @@
+using System.Linq;
 using Galrevia.Tests.Support;
 using UnityEngine;
 using Xunit;
@@ -54,6 +55,387 @@ namespace Galrevia.Tests
 				Assert.Equal(1, GamesN1.CorrectCount(game));
 				GamesN1.Finish(game, () => { EngineLoop.Run(1f); game.OnClickSubmitButton(Option(false)); });
 			}
+		}
+
+		[Fact]
+		public void P20_PriceCountedOutInBillsAndCoins()
+		{
+			using (GamesN3.Serve(out P20_GameManager_125 game))
+			{
+				GamesN1.Answer(game, true, () => { Pay(game, game.questionAmount); game.OnClickSubmitButton(); });
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => { Pay(game, game.questionAmount + 1); game.OnClickSubmitButton(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { Pay(game, 1); game.OnClickSubmitButton(); });
+			}
+		}
+
+		/// <summary>Taps the money buttons, largest first, to make up the amount in cents.</summary>
+		static void Pay(P20_GameManager_125 game, int cents)
+		{
+			EngineLoop.Run(1f);
+			int[] values = { 500, 100, 50, 10, 5, 1 };
+			System.Action[] taps = { game.OnClickBill5Button, game.OnClickBill1Button, game.OnClickCoin50Button, game.OnClickCoin10Button, game.OnClickCoin5Button, game.OnClickCoin1Button };
+			for (int i = 0; i < values.Length; i++)
+				for (; cents >= values[i]; cents -= values[i])
+				{
+					taps[i]();
+					EngineLoop.RunFrames(2);
+				}
+		}
+
+		[Fact]
+		public void P61_ClawPicksEveryOptionOfTheAnswer()
+		{
+			using (GamesN3.Serve(out P61_GameManager_297_New game))
+			{
+				GamesN1.Answer(game, true, () => { Pick(game, true); game.OnClickSubmitButton(); });
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => { Pick(game, false); game.OnClickSubmitButton(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { Pick(game, false); game.OnClickSubmitButton(); });
+			}
+		}
+
+		/// <summary>Taps the options of the answer with the claw (or one that is not), each move to its end.</summary>
+		static void Pick(P61_GameManager_297_New game, bool right)
+		{
+			EngineLoop.Run(2f);
+			System.Collections.Generic.List<string> answer = Scene.Get<System.Collections.Generic.List<string>>(game, "answerStringList");
+			foreach (GameObject option in game.optionObjectArray)
+				if (option.activeInHierarchy && answer.Contains(option.GetComponent<P61_OptionScript_297>().optionValue) == right)
+				{
+					game.OnClickOptionObject(option);
+					EngineLoop.Run(3f);
+					if (!right)
+						return;
+				}
+		}
+
+		[Fact]
+		public void P26_GiftsOfTheShapeBoxed()
+		{
+			using (GamesN3.Serve(out P26_GameManager_194 game))
+			{
+				GamesN1.Answer(game, true, () => { Box(game, true); game.OnClickSubmitButton(); });
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => { Box(game, false); game.OnClickSubmitButton(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { Box(game, false); game.OnClickSubmitButton(); });
+			}
+		}
+
+		/// <summary>Taps the gifts that are answers (or as many that are not) to put them into the boxes.</summary>
+		static void Box(P26_GameManager_194 game, bool right)
+		{
+			EngineLoop.Run(2f);
+			foreach (GameObject option in game.optionObjectArray)
+				if (option.GetComponent<P26_OptionScript_194>().isAnswer == right)
+				{
+					option.GetComponent<P26_OptionScript_194>().OnClickedOption();
+					EngineLoop.Run(1f);
+				}
+		}
+
+		[Fact]
+		public void P34_MeasureOfTheRatioDroppedInTheSlot()
+		{
+			using (GamesN3.Serve(out P34_GameManager_239_New game))
+			{
+				GameObject Option(bool right) => System.Array.Find(game.optionObjectArray, o => (o.GetComponent<P34_OptionScript>().optionValue == GamesN3.Answer(game)) == right);
+				GamesN1.Answer(game, true, () => { EngineLoop.Run(1f); game.PutOptionInSlotAndCheckIsCorrect(Option(true)); });
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => { EngineLoop.Run(1f); game.PutOptionInSlotAndCheckIsCorrect(Option(false)); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { EngineLoop.Run(1f); game.PutOptionInSlotAndCheckIsCorrect(Option(false)); });
+			}
+		}
+
+		[Fact]
+		public void P44_231_NumberAndShapeOfBothSlotsPicked()
+		{
+			using (GamesN3.Serve(out P44_GameManager_231_New game))
+			{
+				void Fill(bool right) => FillSlots(game.optionObjectArray, new[] { game.slot1Object, game.slot2Object }, right, game.PutOptionInSlotAndCheckIsCorrect);
+				GamesN1.Answer(game, true, () => { Fill(true); game.OnClickSubmitButton(); });
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => { Fill(false); game.OnClickSubmitButton(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { Fill(false); game.OnClickSubmitButton(); });
+			}
+		}
+
+		[Fact]
+		public void P44_237_NumberAndShapeOfBothSlotsPicked()
+		{
+			using (GamesN3.Serve(out P44_GameManager_237_New game))
+			{
+				void Fill(bool right) => FillSlots(game.optionObjectArray, new[] { game.slot1Object, game.slot2Object }, right, game.PutOptionInSlotAndCheckIsCorrect);
+				GamesN1.Answer(game, true, () => { Fill(true); game.OnClickSubmitButton(); });
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => { Fill(false); game.OnClickSubmitButton(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { Fill(false); game.OnClickSubmitButton(); });
+			}
+		}
+
+		/// <summary>Drops into each slot the option of its value and shape (or one of another, into the first slot only).</summary>
+		static void FillSlots(GameObject[] options, GameObject[] slots, bool right, System.Action<GameObject, GameObject> put)
+		{
+			EngineLoop.Run(2f);
+			foreach (GameObject slot in right ? slots : new[] { slots[0] })
+			{
+				P44_QuestionSlotScript wanted = slot.GetComponent<P44_QuestionSlotScript>();
+				put(System.Array.Find(options, o => (o.GetComponent<P44_OptionScript>().optionValue == wanted.optionValue
+					&& o.GetComponent<P44_OptionScript>().optionSpriteType == wanted.optionSpriteType) == right), slot);
+			}
+		}
+
+		[Fact]
+		public void P53_259_AreaModelProductsPlacedInTheirCells()
+		{
+			using (GamesN3.Serve(out P53_GameManager_259 game))
+			{
+				GamesN1.Answer(game, true, () => PlaceProducts(game, 4));
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => { PlaceProducts(game, 3); game.OnClickSubmitButton(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { PlaceProducts(game, 1); game.OnClickSubmitButton(); });
+			}
+		}
+
+		/// <summary>Drops the options holding the cells' products on the first cells of the area model (the fourth submits).</summary>
+		static void PlaceProducts(P53_GameManager_259 game, int cells)
+		{
+			EngineLoop.Run(2f);
+			System.Collections.Generic.List<GameObject> used = new System.Collections.Generic.List<GameObject>();
+			for (int i = 0; i < cells; i++)
+			{
+				int product = Scene.Get<int>(game, "answerValue" + (i + 1));
+				GameObject option = System.Array.Find(game.optionObjectArray, o => !used.Contains(o) && o.GetComponent<P53_OptionScript>().optionValue == product);
+				used.Add(option);
+				game.PlacingOption(option, product, game.colliderObjectArray[i]);
+				EngineLoop.RunFrames(2);
+			}
+		}
+
+		[Fact]
+		public void P48_243_TwoTapsPouredToTheAskedVolume()
+		{
+			using (GamesN3.Serve(out P48_GameManager_243 game))
+			{
+				GamesN1.Answer(game, true, () => { Pour(game, true, 600); Pour(game, false, 800); game.OnClickSubmitButton(); });
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => { Pour(game, false, 100); game.OnClickSubmitButton(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { EngineLoop.Run(2f); Pour(game, false, 100); game.OnClickSubmitButton(); });
+			}
+		}
+
+		/// <summary>Holds a tap until the beaker holds the given volume (of the question 800 from taps of 300 and 100), then lets go.</summary>
+		static void Pour(P48_GameManager_243 game, bool left, int volume)
+		{
+			if (left)
+				game.OnPressingLeftTapButton();
+			else
+				game.OnPressingRightTapButton();
+			Assert.True(EngineLoop.RunUntil(() => game.currentVolumeAmount == volume, 30f));
+			game.OnReleaseLeftTapButton();
+			game.OnReleaseRightTapButton();
+		}
+
+		[Fact]
+		public void P04_LineOfSymmetryDrawnBetweenTwoPoints()
+		{
+			using (GamesN3.Serve(out P04_GameManager_250 game))
+			{
+				GamesN1.Answer(game, true, () => DrawLine(game, GamesN3.Answer(game, "answer_option_1")));
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => DrawLine(game, OtherLine(GamesN3.Answer(game, "answer_option_1"))));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => DrawLine(game, OtherLine(GamesN3.Answer(game, "answer_option_1"))));
+			}
+		}
+
+		[Fact]
+		public void P37_ShapeCutIntoEqualParts()
+		{
+			using (GamesN3.Serve(out P37_GameManager_269 game))
+			{
+				GamesN1.Answer(game, true, () => { DrawLine(game, GamesN3.Answer(game).Split(',')[0]); game.OnClickSubmitButton(); });
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => { DrawLine(game, OtherLine(GamesN3.Answer(game))); game.OnClickSubmitButton(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { DrawLine(game, OtherLine(GamesN3.Answer(game))); game.OnClickSubmitButton(); });
+			}
+		}
+
+		/// <summary>
+		/// Presses the line's first point label, drags onto its second (the drag's detector reports the point it
+		/// touches) and lets go.
+		/// </summary>
+		static void DrawLine(GameManager_ZapZapMath game, string line)
+		{
+			EngineLoop.Run(1.5f);
+			game.GetType().GetMethod("OnPressPoint" + line[0] + "Label").Invoke(game, null);
+			P04_DetectorScript detector = Scene.Get<GameObject>(game, "draggedItemSpriteObject").GetComponent<P04_DetectorScript>();
+			detector.collidedObject = Scene.Get<GameObject>(game, "point" + line[1] + "Object");
+			detector.isLinkable = true;
+			game.GetType().GetMethod("OnReleasePointLabels").Invoke(game, null);
+			EngineLoop.RunFrames(2);
+		}
+
+		/// <summary>A line between two points that no line of the answer touches (P04 submits a line once drawn).</summary>
+		static string OtherLine(string answer)
+		{
+			return new string("ABCDEFGH".Where(point => !answer.Contains(point)).Take(2).ToArray());
+		}
+
+		[Fact]
+		public void P25_AimsSwipedOntoTheSuspectsCoordinates()
+		{
+			using (GamesN3.Serve(out P25_GameManager_302 game))
+			{
+				GamesN1.Answer(game, true, () => { Aim(game, 0); game.OnClickSubmitButton(); });
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => { Aim(game, 1); game.OnClickSubmitButton(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { Aim(game, 1); game.OnClickSubmitButton(); });
+			}
+		}
+
+		/// <summary>Picks each suspect's aim and swipes it onto the suspect's coordinates (the first one off by the given columns).</summary>
+		static void Aim(P25_GameManager_302 game, int off)
+		{
+			int suspects = Scene.Get<int>(game, "totalAnswerAmount");
+			P25_ButtonScript_302[] buttons = Scene.Get<P25_ButtonScript_302[]>(game, "suspect" + suspects + "ButtonScriptArray");
+			Aim(game, suspects, game.aimingObjectArray, game.OnClickSuspectButton, i => (Scene.Get<int>(buttons[i], "answerX") + (i == 0 ? off : 0), Scene.Get<int>(buttons[i], "answerY")));
+		}
+
+		static void Aim(GameManager_ZapZapMath game, int suspects, GameObject[] aims, System.Action<int> pick, System.Func<int, System.ValueTuple<int, int>> target)
+		{
+			EngineLoop.Run(2f);
+			System.Action left = () => game.GetType().GetMethod("SwipingToLeft").Invoke(game, null), right = () => game.GetType().GetMethod("SwipingToRight").Invoke(game, null);
+			System.Action up = () => game.GetType().GetMethod("SwipingToUp").Invoke(game, null), down = () => game.GetType().GetMethod("SwipingToDown").Invoke(game, null);
+			for (int i = 0; i < suspects; i++)
+			{
+				pick(i);
+				EngineLoop.Run(1f);
+				CoordinateGetSetScript aim = aims[i].GetComponent<CoordinateGetSetScript>();
+				System.ValueTuple<int, int> place = target(i);
+				for (int step = 0; step < 40 && (aim.currentX != place.Item1 || aim.currentY != place.Item2); step++)
+				{
+					(aim.currentX < place.Item1 ? right : aim.currentX > place.Item1 ? left : aim.currentY < place.Item2 ? up : down)();
+					EngineLoop.Run(0.5f);
+				}
+			}
+		}
+
+		[Fact]
+		public void P57_AimsSwipedByTheSuspectsMoves()
+		{
+			using (GamesN3.Serve(out P57_GameManager_274 game))
+			{
+				void Pick(int suspect)
+				{
+					for (int i = 0; i < 4 && Scene.Get<int>(game, "currentAimingIndex") != suspect; i++)
+					{
+						game.OnClickRightSuspectButton();
+						EngineLoop.Run(1f);
+					}
+				}
+				void Aim57(int off) => Aim(game, Scene.Get<int>(game, "totalAnswerAmount"), game.aimingObjectArray, Pick,
+					i => { int[] answer = Scene.Get<int[]>(game, "answer" + (i + 1) + "IntArray"); return (answer[0] + (i == 0 ? off : 0), answer[1]); });
+				GamesN1.Answer(game, true, () => { Aim57(0); game.OnClickSubmitButton(); });
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => { Aim57(1); game.OnClickSubmitButton(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { Aim57(1); game.OnClickSubmitButton(); });
+			}
+		}
+
+		[Fact]
+		public void P32_SlidersAimedAtThePlanetsCoordinates()
+		{
+			using (GamesN3.Serve(out P32_GameManager_225 game))
+			{
+				int X() => int.Parse(GamesN3.Answer(game, "answer_x"));
+				int Y() => int.Parse(GamesN3.Answer(game, "answer_y"));
+				GamesN1.Answer(game, true, () => Aim(game, X(), Y()));
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => Aim(game, X() + 1, Y()));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => Aim(game, X() + 1, Y()));
+			}
+		}
+
+		/// <summary>Drags the two sliders to the point (x, y) of the grid (its axes run from -500 to 500) and lets go of each, then submit.</summary>
+		static void Aim(P32_GameManager_225 game, int x, int y)
+		{
+			EngineLoop.Run(1.5f);
+			game.OnPressingDraggableX();
+			game.draggableXObject.transform.localPosition = new Vector3(-500f + x * 100f, 0f, 0f);
+			game.OnReleasingDraggableX();
+			game.OnPressingDraggableY();
+			game.draggableYObject.transform.localPosition = new Vector3(0f, -500f + y * 100f, 0f);
+			game.OnReleasingDraggableY();
+			EngineLoop.Run(0.5f);
+			game.OnClickSubmitButton();
+		}
+
+		[Fact]
+		public void P24_KnobTurnedToThePercentage()
+		{
+			using (GamesN3.Serve(out P24_GameManager_212 game))
+			{
+				int Percentage() => Scene.Get<int>(game, "answerPercentage");
+				GamesN1.Answer(game, true, () => { TurnKnob(game, Percentage()); game.OnClickSubmitButton(); });
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => { TurnKnob(game, Percentage() + 3); game.OnClickSubmitButton(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { TurnKnob(game, Percentage() + 3); game.OnClickSubmitButton(); });
+			}
+		}
+
+		/// <summary>Presses the knob, drags the mouse round it to the angle that reads the percentage and lets go.</summary>
+		static void TurnKnob(P24_GameManager_212 game, int percentage)
+		{
+			EngineLoop.Run(1.5f);
+			Vector3 centre = UICamera.mainCamera.WorldToScreenPoint(game.knobObject.transform.position);
+			float angle = (100 - percentage + 0.5f) * 360f / 101f * Mathf.Deg2Rad;
+			game.OnPressingKnobButton();
+			Input.SetMousePosition(centre + game.knobObject.transform.right * 100f);
+			Input.SetMouseButton(0, true);
+			EngineLoop.RunFrames(2);
+			Input.SetMousePosition(centre + new Vector3(Mathf.Cos(angle), Mathf.Sin(angle), 0f) * 100f);
+			EngineLoop.RunFrames(2);
+			Input.SetMouseButton(0, false);
+			game.OnReleasingKnobButton();
+			EngineLoop.RunFrames(2);
+		}
+
+		[Fact]
+		public void P23_DishTurnedToTheAngle()
+		{
+			using (GamesN3.Serve(out P23_GameManager_185 game))
+			{
+				int Angle() => int.Parse(GamesN3.Answer(game)) * 10;
+				GamesN1.Answer(game, true, () => { TurnDish(game, Angle()); game.OnClickSubmitButton(); });
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => { TurnDish(game, Angle() == 90 ? 120 : 90); game.OnClickSubmitButton(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { TurnDish(game, Angle() == 90 ? 120 : 90); game.OnClickSubmitButton(); });
+			}
+		}
+
+		/// <summary>Holds the satellite's button until the dish is near the angle, lets go (it snaps down to the ten degrees).</summary>
+		static void TurnDish(P23_GameManager_185 game, int angle)
+		{
+			EngineLoop.Run(1.5f);
+			game.OnPressingMovingSaterlliteButton();
+			Assert.True(EngineLoop.RunUntil(() => Scene.Get<float>(game, "angleFromA") > angle + 1f && Scene.Get<float>(game, "angleFromA") < angle + 6f, 30f));
+			game.OnReleasingMovingSaterlliteButton();
+			Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "isSnapping"), 20f));
 		}
 
 		/// <summary>Turns the option carousel with its arrows until the game's option of that index (0 the answer) is in front.</summary>
