@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace Galrevia.Player
@@ -51,6 +52,35 @@ namespace Galrevia.Player
 					((P335_BoxPlotController)plot).pips.Add(pip);
 				}
 			})
+			&& AddScene(typeof(GameManager_P335_AL), game =>
+			{
+				// The correct-answer window's grid holds five rows (minimum to maximum), each with its value label.
+				UIGrid grid = (UIGrid)FindField(typeof(GameManager_P335_AL), "grid").GetValue(game);
+				FindField(typeof(GameManager_P335_AL), "labels").SetValue(game, Places(grid.transform, "Row", 5).Select(row => Child("Label", row).gameObject.AddComponent<UILabel>()).ToArray());
+			})
+			&& AddScene(typeof(P331_Ui), ui =>
+			{
+				// The two number scrollers, the second for a question with two inequalities, each ten numbers either side of zero.
+				P331_NumberScroller[] scrollers = new P331_NumberScroller[2];
+				for (int i = 0; i < 2; i++)
+				{
+					scrollers[i] = (P331_NumberScroller)Create(typeof(P331_NumberScroller), "NumberScroller" + i, ui.transform, new List<Component>());
+					FindField(typeof(P331_NumberScroller), "rangeFromZero").SetValue(scrollers[i], 10);
+				}
+				FindField(typeof(P331_Ui), "numberScrollers").SetValue(ui, scrollers);
+			})
+			&& AddScene(typeof(GameManager_P331_AL), game =>
+			{
+				// The correct-answer window's two devices for a question with two inequalities.
+				FindField(typeof(GameManager_P331_AL), "twoDevices").SetValue(game, new[] { 0, 1 }
+					.Select(i => (P331_CorrectAnswerDisplayDevice)Create(typeof(P331_CorrectAnswerDisplayDevice), "Device" + i, game.transform, new List<Component>())).ToArray());
+			})
+			&& AddScene(typeof(P22_GameManager_343_AL), game =>
+			{
+				// In P343's scene the cards hand their taps to the adaptive-learning game.
+				foreach (GameObject option in ((P22_GameManager_343_AL)game).optionObjectArray)
+					option.GetComponent<P22_OptionScript_343>().isAL = true;
+			})
 			&& AddScene(typeof(P22_OptionScript_343), option =>
 			{
 				// The groups of one to ten objects, each object animated.
@@ -71,7 +101,11 @@ namespace Galrevia.Player
 					typeof(P330_RectangleMinusRectangle), typeof(P330_RectangleMinusRectangle) };
 				P330_Shape[] shapes = new P330_Shape[kinds.Length];
 				for (int i = 0; i < kinds.Length; i++)
+				{
 					shapes[i] = (P330_Shape)Create(kinds[i], kinds[i].Name + i, ui.transform, new List<Component>());
+					// Up to four measurement labels a shape shows.
+					FindField(typeof(P330_Shape), "labels").SetValue(shapes[i], Places(shapes[i].transform, "Label", 4).Select(label => label.gameObject.AddComponent<UILabel>()).ToArray());
+				}
 				FindField(typeof(P330_Ui), "shapes").SetValue(ui, shapes);
 			})
 			&& AddScene(typeof(P334_GameBlock), block =>

@@ -170,9 +170,23 @@ namespace Galrevia.Player
 				Child("Button", step).gameObject.AddComponent<UIEventTrigger>();
 				for (int i = 0; i < 2; i++)
 				{
-					Child("Face" + i, game.passenger.transform);
-					Child("Label" + i, game.question_Object.transform).gameObject.AddComponent<UILabel>();
+					Child("Mood", Child("Face" + i, game.passenger.transform)).gameObject.AddComponent<UI2DSprite>();
+					Child("Label" + i, game.question_Object.transform).gameObject.AddComponent<UILabel>().gameObject.AddComponent<TweenScale>();
 				}
+				// Passengers (named as the carriages and the selector look for them) drawn from one sprite.
+				game.passenger.name = "Passenger";
+				Child("Mood", game.passenger.transform.GetChild(1)).SetSiblingIndex(0);
+				N1Need<TweenPosition>(game.passenger);
+				N1Need<UI2DSprite>(game.passenger);
+				N1Need<BoxCollider2D>(game.passenger);
+				// A carriage: its target mark, its count label and the six passengers it shows.
+				Carriage_P208 carriage = N1Need<Carriage_P208>(game.carriage);
+				N1Need<BoxCollider2D>(game.carriage);
+				N1Need<UI2DSprite>(game.carriage);
+				Child("Target", game.carriage.transform);
+				Child("Count", game.carriage.transform).gameObject.AddComponent<UILabel>().text = "0";
+				carriage.arr_PassengersSprites = N1Objects("Seat", game.carriage.transform, 6);
+				game.list_PassengerSprites.Add(new Sprite());
 			})
 			&& AddScene(typeof(GameManager_ChooChooDelivery_Old), component =>
 			{
@@ -186,8 +200,107 @@ namespace Galrevia.Player
 					Child("Number", cargo).gameObject.AddComponent<UILabel>();
 					Child("Highlight", cargo).gameObject.AddComponent<UI2DSprite>();
 				}
+				// The short train (levels 1 to 3) and the long one: smoke, a head with its wheel, and the power's
+				// number, exponent and answer.
+				GameObject[] trains = N1Objects("Train", game.transform, 2);
+				FindField(game.GetType(), "trains").SetValue(game, trains);
+				foreach (GameObject train in trains)
+				{
+					train.AddComponent<TweenPosition>();
+					for (int i = 0; i < 2; i++)
+						Child("Smoke" + i, train.transform).gameObject.AddComponent<ParticleSystem>();
+					Child("Wheel", Child("Head", train.transform)).gameObject.AddComponent<Animator>();
+					foreach (Number_ChooChooDelivery.NumberType type in new[] { Number_ChooChooDelivery.NumberType.Question, Number_ChooChooDelivery.NumberType.Power, Number_ChooChooDelivery.NumberType.Answer })
+					{
+						Component number = Create(typeof(Number_ChooChooDelivery), type.ToString(), train.transform, new List<Component> { game });
+						FindField(typeof(Number_ChooChooDelivery), "numberType").SetValue(number, type);
+						number.transform.localPosition = new Vector3(200f * (int)type, 0f, 0f);
+					}
+				}
+				FindField(game.GetType(), "questionNumbers").SetValue(game, N1WorkedAnswerLayouts(game.transform));
+				// Four boxes float by.
+				Transform boxes = (Transform)FindField(game.GetType(), "boxGroup").GetValue(game);
+				while (boxes.GetComponentsInChildren<Box_ChooChooDelivery>(true).Length < 4)
+					Create(typeof(Box_ChooChooDelivery), "Box" + boxes.GetComponentsInChildren<Box_ChooChooDelivery>(true).Length, boxes, new List<Component> { game }).gameObject.SetActive(true);
 			})
-			&& AddScene(typeof(GameManager_P209_QuestionSolver), component => N1FillArrays(component, 8))
+			&& AddScene(typeof(GameManager_EngineSlotter_Proto), component =>
+			{
+				// The hint screen, shrunk away until shown.
+				GameManager_EngineSlotter_Proto game = (GameManager_EngineSlotter_Proto)component;
+				game.hintscreen = Child("HintScreen", game.transform).gameObject;
+				game.hintscreen.transform.localScale = Vector3.zero;
+				// The two slots above the three power cells, each out of the others' reach.
+				game.objectQuestionSide1.transform.localPosition = new Vector3(-300f, 400f, 0f);
+				game.objectQuestionSide2.transform.localPosition = new Vector3(300f, 400f, 0f);
+				game.objectAnswer1.transform.localPosition = new Vector3(-400f, -400f, 0f);
+				game.objectAnswer2.transform.localPosition = new Vector3(0f, -400f, 0f);
+				game.objectAnswer3.transform.localPosition = new Vector3(400f, -400f, 0f);
+				// Each slot holds its number label and, next to it, the effect shown when a cell is slotted.
+				foreach (UILabel label in new[] { game.labelQuestionSide1, game.labelQuestionSide2 })
+				{
+					label.transform.SetParent((label == game.labelQuestionSide1 ? game.objectQuestionSide1 : game.objectQuestionSide2).transform, false);
+					label.transform.SetSiblingIndex(0);
+					Child("Effect", label.transform.parent).SetSiblingIndex(1);
+				}
+			})
+			&& AddScene(typeof(GameManager_KnobTest), component =>
+				// The timer label pops at each count of the countdown.
+				((GameManager_KnobTest)component).labelCurrentTime.gameObject.AddComponent<TweenScale>())
+			&& AddScene(typeof(GameManager_P209), component =>
+			{
+				// Each fraction bar's cells (as many as its name's denominator, eight for the first card's), and four
+				// weights of their own, the first the right one.
+				GameManager_P209 game = (GameManager_P209)component;
+				foreach (System.Reflection.FieldInfo field in typeof(GameManager_P209).GetFields())
+					if (field.FieldType == typeof(List<UI2DSprite>))
+					{
+						List<UI2DSprite> cells = (List<UI2DSprite>)field.GetValue(game);
+						string digits = new string(Array.FindAll(field.Name.ToCharArray(), char.IsDigit));
+						for (int i = 0; i < (digits.Length > 0 ? int.Parse(digits) : 8); i++)
+							cells.Add(Child(field.Name + i, game.transform).gameObject.AddComponent<UI2DSprite>());
+					}
+				BalancingDrag[] weights = new BalancingDrag[4];
+				for (int i = 0; i < 4; i++)
+				{
+					weights[i] = Child("drag" + (i + 1), game.transform).gameObject.AddComponent<BalancingDrag>();
+					weights[i].manager = game;
+					weights[i].answer = i + 1;
+					weights[i].defaultparent = game.gameObject;
+					weights[i].destinationparent = Child("scale" + (i + 1), game.transform).gameObject;
+					weights[i].tw = weights[i].gameObject.AddComponent<TweenPosition>();
+				}
+				game.drag1 = weights[0];
+				game.drag2 = weights[1];
+				game.drag3 = weights[2];
+				game.drag4 = weights[3];
+			})
+			&& AddScene(typeof(GameManager_P209_QuestionSolver), component =>
+			{
+				N1FillArrays(component, 8);
+				// Four weights of their own on the game, each with the scale it hangs on, the first the right one.
+				GameManager_P209_QuestionSolver game = (GameManager_P209_QuestionSolver)component;
+				P209_BalancingDrag[] weights = new P209_BalancingDrag[4];
+				for (int i = 0; i < 4; i++)
+				{
+					weights[i] = (P209_BalancingDrag)Create(typeof(P209_BalancingDrag), "drag" + (i + 1), game.transform, new List<Component> { game });
+					weights[i].manager = game;
+					weights[i].answer = i + 1;
+					weights[i].defaultparent = game.gameObject;
+					weights[i].destinationparent = Child("scale" + (i + 1), game.transform).gameObject;
+				}
+				game.drag1 = weights[0];
+				game.drag2 = weights[1];
+				game.drag3 = weights[2];
+				game.drag4 = weights[3];
+				// Its own revision bar, a star for each right answer of the streak that passes.
+				ProgressionBar_RevisionModule bar = (ProgressionBar_RevisionModule)Create(typeof(ProgressionBar_RevisionModule), "RevisionBar", component.transform, new List<Component> { component });
+				N1FillArrays(bar, DataStorage_QuestionSolver.howManyInARowToPass);
+				foreach (TweenScale star in bar.starArr)
+				{
+					star.from = Vector3.zero;
+					star.to = Vector3.one;
+				}
+			})
 			&& AddScene(typeof(GameManager_P10_New), component => N1CellPool(component, typeof(P10_CellController_New)))
 			&& AddScene(typeof(GameManager_P10_Proto), component =>
 			{
@@ -202,7 +315,26 @@ namespace Galrevia.Player
 				N1CellPool(component, typeof(P10_CellController_Proto));
 			})
 			&& AddScene(typeof(ChooChooDelivery.Manager.GameManager_ChooChooDelivery), component =>
-				N1AnswerRows(((ChooChooDelivery.Manager.GameManager_ChooChooDelivery)component).correctAnsDisplay))
+			{
+				N1AnswerRows(((ChooChooDelivery.Manager.GameManager_ChooChooDelivery)component).correctAnsDisplay);
+				((ChooChooDelivery.Manager.GameManager_ChooChooDelivery)component).questionNumbers = N1WorkedAnswerLayouts(component.transform);
+				// Four answer boxes float by.
+				Transform boxes = (Transform)FindField(component.GetType(), "answerBoxGroup").GetValue(component);
+				while (boxes.GetComponentsInChildren<AnswerBox_ChooChooDelivery>(true).Length < 4)
+					Create(typeof(AnswerBox_ChooChooDelivery), "AnswerBox" + boxes.GetComponentsInChildren<AnswerBox_ChooChooDelivery>(true).Length, boxes, new List<Component> { component }).gameObject.SetActive(true);
+				// Each cargo box's first child is its animated body.
+				foreach (string train in new[] { "shortTrain", "longTrain" })
+				{
+					object owner = FindField(component.GetType(), train).GetValue(component);
+					foreach (System.Reflection.FieldInfo field in owner.GetType().GetFields())
+						if (field.GetValue(owner) is CargoBox_ChooChooDelivery box)
+						{
+							Transform body = Child("Body", box.transform);
+							body.SetSiblingIndex(0);
+							body.gameObject.AddComponent<Animator>();
+						}
+				}
+			})
 			&& AddScene(typeof(GameManager_AirlineLuggage), component =>
 			{
 				// Four containers spread on the floor and the belt's empty one above them; seven labels.
@@ -309,6 +441,21 @@ namespace Galrevia.Player
 						array.SetValue(Fill(owner, field, element, field.Name + i, 1, new List<Component> { owner }), i);
 				field.SetValue(owner, array);
 			}
+		}
+
+		/// <summary>The worked answer's two layouts (a power, or a power and a number around a sign): number labels each with its exponent label.</summary>
+		static GameObject[] N1WorkedAnswerLayouts(Transform parent)
+		{
+			GameObject[] layouts = N1Objects("QuestionNumbers", parent, 2);
+			foreach (GameObject layout in layouts)
+				for (int i = 0; i < 3; i++)
+					Child("Exponent", Child("Number" + i, layout.transform).gameObject.AddComponent<UILabel>().transform).gameObject.AddComponent<UILabel>();
+			return layouts;
+		}
+
+		static T N1Need<T>(GameObject holder) where T : Component
+		{
+			return holder.GetComponent<T>() ?? holder.AddComponent<T>();
 		}
 
 		static GameObject[] N1Objects(string name, Transform parent, int count)

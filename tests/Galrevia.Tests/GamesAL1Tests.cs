@@ -794,5 +794,99 @@ namespace Galrevia.Tests
 			Assert.Equal("1/2 0/3", GamesAL1.Answers[0].answer + " " + GamesAL1.Answers[1].answer);
 			AssertGameOver(GamesAL1.RunToEnd(() => Slice(game, 0)), "Fractions as division: share pizzas among customers");
 		}
+	
+
+		/// <summary>Once the shape, the scanner and the question have come in, releases the true or false button.</summary>
+		static void Release(GameManager_CorrectCollector_AL game, bool pressTrue)
+		{
+			Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 10f));
+			if (pressTrue)
+				game.True_Released();
+			else
+				game.False_Released();
+		}
+
+		[Fact]
+		public void CorrectCollectorJudgesTrueOrFalseOnTheScannedShape()
+		{
+			GameManager_CorrectCollector_AL game = GamesAL1.Open<GameManager_CorrectCollector_AL>();
+			Assert.Equal("This is a Circle", game.q_Label.text);
+			Assert.True(GamesAL1.Answer(() => Release(game, true)));
+			Assert.Equal("This is a Triangle", game.q_Label.text);
+			Assert.False(GamesAL1.Answer(() => Release(game, false)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("This is a Triangle TRUE", game.correctAnsDisplay.corrAnsUi_qLabel().text + " " + game.correctAnsDisplay.animStuff_Parent.GetChild(0).GetComponent<UILabel>().text);
+			Assert.Equal("FALSE", GamesAL1.Answers[1].answer);
+			AssertGameOver(GamesAL1.RunToEnd(() => Release(game, GamesAL1.Question(game).answer != "TRUE")), "Recognise 2D shapes and their sides and corners");
+		}
+
+		/// <summary>Drops the coins of each number's factor pairs into its box, then picks the factor with the
+		/// arrow and submits it.</summary>
+		static void Serve(GameManager_P300_AL game, int factor)
+		{
+			dynamic question = GamesAL1.Question(game);
+			foreach (string point in new[] { "LeftInsertPoint", "RightInsertPoint" })
+				foreach (string pair in (point == "LeftInsertPoint" ? (string)question.answer_number1 : (string)question.answer_number2).Split(','))
+				{
+					DraggableFactorChoice_AL coin = Scene.Get<List<DraggableFactorChoice_AL>>(game, "draggableFactorChoiceList").First(choice => choice.GetChoiceLabel() == pair);
+					coin.transform.SetParent(game.panelOneObject.transform.Find(point), false);
+					coin.SendMessage("OnPress", false);
+					EngineLoop.Run(1f);
+				}
+			Assert.True(EngineLoop.RunUntil(() => game.submitButtonObject.activeSelf, 10f));
+			for (int i = 1; i < factor; i++)
+				game.ClickToNextNumber();
+			game.ClickToSubmitAnswer();
+		}
+
+		[Fact]
+		public void P300FindsTheFactorPairsThenTheGreatestCommonFactor()
+		{
+			GameManager_P300_AL game = GamesAL1.Open<GameManager_P300_AL>();
+			Assert.Equal("3 9", game.leftBoxLabel.text + " " + game.rightBoxLabel.text);
+			Assert.True(GamesAL1.Answer(() => Serve(game, 3)));
+			Assert.Equal("2 4", game.leftBoxLabel.text + " " + game.rightBoxLabel.text);
+			Assert.False(GamesAL1.Answer(() => Serve(game, 1)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("3 1", GamesAL1.Answers[0].answer + " " + GamesAL1.Answers[1].answer);
+			Assert.Equal("2", game.correctAnsDisplay.animStuff_Parent.GetChild(0).GetChild(2).GetComponent<UILabel>().text);
+			AssertGameOver(GamesAL1.RunToEnd(() => Serve(game, 1)), "Find common factors and the greatest common factor");
+		}
+
+		/// <summary>Once the console is open, turns each blank's knob (its box dragged down a full step a frame)
+		/// until its wheel shows the missing number, or another, then presses submit.</summary>
+		static void Crack(GameManager_P268_AL game, bool right)
+		{
+			Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 20f));
+			string[] numbers = ((string)GamesAL1.Question(game).question).Split(',');
+			for (int i = 0; i < numbers.Length; i++)
+			{
+				AnswerKnob_P268_AL knob = game.answer_Parent.transform.GetChild(i).GetComponent<AnswerKnob_P268_AL>();
+				if (!knob.transform.GetChild(3).gameObject.activeSelf)
+					continue;
+				while ((knob.transform.GetChild(3).GetChild(1).GetComponent<UILabel>().text == numbers[i]) != right)
+				{
+					knob.draggableBox.transform.localPosition = new Vector3(0f, -knob.dragRequirementToSwitch, 0f);
+					EngineLoop.Step();
+				}
+			}
+			game.SubmitAnswer();
+		}
+
+		[Fact]
+		public void P268FillsTheMissingNumbersOfTheSequenceWithTheKnobs()
+		{
+			GameManager_P268_AL game = GamesAL1.Open<GameManager_P268_AL>();
+			Assert.Equal("2,4,6,8,10", GamesAL1.Question(game).question);
+			Assert.True(GamesAL1.Answer(() => Crack(game, true)));
+			Assert.Equal("5,10,15,20,25", GamesAL1.Question(game).question);
+			Assert.False(GamesAL1.Answer(() => Crack(game, false)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			// The correct-answer window shows the sequence with its blank, and the missing number in the box lit under it.
+			UI2DSprite box = game.correctAnsDisplay.animStuff_Parent.GetComponentsInChildren<UI2DSprite>(true).Single(lit => lit.color == Color.white);
+			Assert.Equal("5, 10, 15, 20, 25", game.correctAnsDisplay.corrAnsUi_qLabel().text.Replace("?", box.transform.GetChild(0).GetComponent<UILabel>().text));
+			Assert.NotEqual(box.transform.GetChild(0).GetComponent<UILabel>().text, GamesAL1.Answers[1].answer);
+			AssertGameOver(GamesAL1.RunToEnd(() => Crack(game, false)), "Complete skip-counting sequences");
+		}
 	}
 }

@@ -171,6 +171,62 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.PlayToGameOver(game, () => ui.onSelectedAnswer.Invoke("y=x-3"), "Write an equation for a table of values");
 		}
 
+		[Fact]
+		public void P330_FillsTheShapeWithItsArea()
+		{
+			GameManager_P330_AL game = AdaptiveLearningPlay.Start<GameManager_P330_AL>();
+			P330_Ui ui = Scene.Get<P330_Ui>(game, "gameUI");
+			// The valve's fill on submit hands on the area; a wrong one shows the last question's area in the correct-answer window.
+			AdaptiveLearningPlay.AnswerRight(game, () => ui.onSelectedAnswer.Invoke(24));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => ui.onSelectedAnswer.Invoke(25), "Area of polygons");
+			Assert.Equal("18 cm[sup]2[/sup]", Scene.Get<UILabel>(game, "answerLabel").text);
+		}
+
+		/// <summary>
+		/// Taps the cards from the smallest number up (the fourth submits), or, for a wrong answer, the largest then
+		/// the smallest until the three chances are gone.
+		/// </summary>
+		static void OrderCards(P22_GameManager_343_AL game, bool right)
+		{
+			List<P22_OptionScript_343> cards = game.optionObjectArray.Select(o => o.GetComponent<P22_OptionScript_343>()).OrderBy(o => int.Parse(o.optionValue)).ToList();
+			if (right)
+				cards.ForEach(card => card.OnClickOption());
+			for (int chance = 0; !right && chance < 3; chance++)
+			{
+				cards[3].OnClickOption();
+				cards[0].OnClickOption();
+				EngineLoop.Run(1f);
+			}
+		}
+
+		[Fact]
+		public void P343_TapsTheNumbersInOrder()
+		{
+			P22_GameManager_343_AL game = AdaptiveLearningPlay.Start<P22_GameManager_343_AL>();
+			AdaptiveLearningPlay.AnswerRight(game, () => OrderCards(game, true));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => OrderCards(game, false), "Order numbers");
+		}
+
+		[Fact]
+		public void P335_SetsTheBoxPlotsFiveValues()
+		{
+			GameManager_P335_AL game = AdaptiveLearningPlay.Start<GameManager_P335_AL>();
+			P335_Ui ui = Scene.Get<P335_Ui>(game, "gameUI");
+			// On submit the plot's pips hand on their places: minimum, quartiles, median and maximum of 4,8,2,9,5,1,7,3,6.
+			AdaptiveLearningPlay.AnswerRight(game, () => ui.onSelectedAnswer.Invoke("1,2,5,7,9"));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => ui.onSelectedAnswer.Invoke("0,2,5,7,9"), "Summarise data with a box plot");
+		}
+
+		[Fact]
+		public void P331_ScrollsTheInequalitysSignAndNumber()
+		{
+			GameManager_P331_AL game = AdaptiveLearningPlay.Start<GameManager_P331_AL>();
+			P331_Ui ui = Scene.Get<P331_Ui>(game, "gameUI");
+			// On submit the number scroller hands on its sign and number: "x > 3" is ">3".
+			AdaptiveLearningPlay.AnswerRight(game, () => ui.onSelectedAnswer.Invoke(new List<string> { ">3" }));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => ui.onSelectedAnswer.Invoke(new List<string> { "<3" }), "Write and graph inequalities");
+		}
+
 		/// <summary>The laser hits the asteroid that carries the question's value (or one that does not).</summary>
 		static void Shoot(GameManager_P326_AL game, bool right)
 		{

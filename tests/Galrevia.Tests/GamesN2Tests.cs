@@ -73,15 +73,33 @@ namespace Galrevia.Tests
 		[Fact]
 		public void SpaceShuttle504_EveryCardOfTheNumberBoarded()
 		{
-			using (GamesN2.ServeFiveTimes("504", "id", "1", "difficulty", "1", "question", "4", "answer_option_1", "4", "answer_option_2", "3", "answer_option_3", "",
+			BoardShuttle<P02_SpaceShuttle_K_504_ScriptManager>("504", game => game.cardObjectArray, game => game.OnClickSubmitButton);
+		}
+
+		[Fact]
+		public void SpaceShuttle504Proto_EveryCardOfTheNumberBoarded()
+		{
+			BoardShuttle<P02_SpaceShuttle_K_504_Proto>("504", game => game.cardObjectArray, game => game.OnClickSubmitButton);
+		}
+
+		[Fact]
+		public void SpaceShuttle505Proto_EveryCardOfTheNumberBoarded()
+		{
+			BoardShuttle<P02_SpaceShuttle_K_505_Proto>("505", game => game.cardObjectArray, game => game.OnClickSubmitButton);
+		}
+
+		/// <summary>The space shuttles: each card tapped must show the number asked, 4 (of the cards 4 and 3).</summary>
+		static void BoardShuttle<T>(string planetID, System.Func<T, GameObject[]> cards, System.Func<T, System.Action> submit) where T : GameManager_ZapZapMath
+		{
+			using (GamesN2.ServeFiveTimes(planetID, "id", "1", "difficulty", "1", "question", "4", "answer_option_1", "4", "answer_option_2", "3", "answer_option_3", "",
 				"answer_option_4", "", "answer_option_5", "", "answer_option_6", ""))
 			{
-				P02_SpaceShuttle_K_504_ScriptManager game = GamesN1.Start<P02_SpaceShuttle_K_504_ScriptManager>(true);
-				GamesN1.Answer(game, true, () => { TapCard(game.cardObjectArray, 4); game.OnClickSubmitButton(); });
+				T game = GamesN1.Start<T>(true);
+				GamesN1.Answer(game, true, () => { TapCard(cards(game), 4); submit(game)(); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { TapCard(game.cardObjectArray, 3); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, false, () => { TapCard(cards(game), 3); submit(game)(); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, game.OnClickSubmitButton);
+				GamesN1.Finish(game, submit(game));
 			}
 		}
 
@@ -114,6 +132,218 @@ namespace Galrevia.Tests
 				GamesN1.Answer(game, false, () => Swipe(false));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
 				GamesN1.Finish(game, () => Swipe(false));
+			}
+		}
+
+		[Fact]
+		public void TickTockV2_ClockShowingTheTimeDraggedIntoTheSlot()
+		{
+			GameManager_TickTockV2 game = GamesN1.Start<GameManager_TickTockV2>();
+			GamesN1.Answer(game, true, () => DragClock(game.listObjectClock, game.listDragClock, true, game.DragClockOn, game.DragClockOff));
+			Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+			GamesN1.Answer(game, false, () => DragClock(game.listObjectClock, game.listDragClock, false, game.DragClockOn, game.DragClockOff));
+			GamesN1.Finish(game, () => DragClock(game.listObjectClock, game.listDragClock, false, game.DragClockOn, game.DragClockOff));
+		}
+
+		[Fact]
+		public void TellingTimeV2_ClockShowingTheTimeDraggedIntoTheSlot()
+		{
+			GameManager_TellingTimeV2 game = GamesN1.Start<GameManager_TellingTimeV2>();
+			GamesN1.Answer(game, true, () => DragClock(game.listObjectClock, game.listDragClock, true, game.DragClockOn, game.DragClockOff));
+			Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+			GamesN1.Answer(game, false, () => DragClock(game.listObjectClock, game.listDragClock, false, game.DragClockOn, game.DragClockOff));
+			GamesN1.Finish(game, () => DragClock(game.listObjectClock, game.listDragClock, false, game.DragClockOn, game.DragClockOff));
+		}
+
+		[Fact]
+		public void TimeOutV2_ClockShowingTheTimeDraggedIntoTheSlot()
+		{
+			using (GamesN2.ServeFiveTimes("0", "id", "1", "question", "3:30 p.m.", "option_hour", "3", "option_minute", "30", "answer", ""))
+			{
+				GameManager_TimeOutV2 game = GamesN1.Start<GameManager_TimeOutV2>(true);
+				GamesN1.Answer(game, true, () => DragClock(game.listObjectClock, game.listDragClock, true, game.DragClockOn, game.DragClockOff, 3, 30));
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => DragClock(game.listObjectClock, game.listDragClock, false, game.DragClockOn, game.DragClockOff, 3, 30));
+				GamesN1.Finish(game, () => DragClock(game.listObjectClock, game.listDragClock, false, game.DragClockOn, game.DragClockOff, 3, 30));
+			}
+		}
+
+		[Fact]
+		public void TimesUpV2_ClockShowingTheTimeLaterDraggedIntoTheSlot()
+		{
+			GameManager_TimesUpV2 game = GamesN1.Start<GameManager_TimesUpV2>();
+			void Drag(bool right)
+			{
+				EngineLoop.Run(1.5f);
+				int pick = System.Array.FindIndex(game.listObjectClock, c => c.labelDigitalDisplay.text.StartsWith("12:30") == right);
+				game.DragClockOn();
+				game.listDragClock[pick].transform.localPosition = new Vector3(0f, 600f, 0f);
+				game.DragClockOff();
+			}
+			GamesN1.Answer(game, true, () => Drag(true));
+			Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+			GamesN1.Answer(game, false, () => Drag(false));
+			GamesN1.Finish(game, () => Drag(false));
+		}
+
+		/// <summary>Drags the clock showing the time (by default 6 o'clock, the dummy questions' time), or another, into the slot above the tray.</summary>
+		static void DragClock(ObjectClock_TellingTime[] clocks, UIDragObject[] drags, bool right, System.Action dragOn, System.Action dragOff, int hour = 6, int minute = 0)
+		{
+			EngineLoop.Run(1.5f);
+			Quaternion hourHand = Quaternion.Euler(0f, 0f, hour * -30f - minute / 2f);
+			int pick = System.Array.FindIndex(clocks, c => (Quaternion.Angle(c.spriteAnalogHandHour.transform.localRotation, hourHand) < 1f) == right);
+			dragOn();
+			drags[pick].transform.localPosition = new Vector3(0f, 600f, 0f);
+			dragOff();
+		}
+
+		[Fact]
+		public void SpaceHighway_SignBetweenTheTwoFleetsPicked()
+		{
+			GameManager_SpaceHighway game = GamesN1.Start<GameManager_SpaceHighway>();
+			void Pick(bool right)
+			{
+				EngineLoop.Run(2f);
+				var question = Scene.Get<System.Collections.Generic.List<GameManager_SpaceHighway.ResponseQuestion_P288>>(game, "dummyQuestionList")[Scene.Get<int>(game, "currentQuestionIndex")];
+				int sign = System.Array.IndexOf(new[] { ">", "=", "<" }, question.answers.answer);
+				new System.Action[] { game.TapButtonAnswer1, game.TapButtonAnswer2, game.TapButtonAnswer3 }[right ? sign : (sign + 1) % 3]();
+				game.TapButtonSubmit();
+			}
+			GamesN1.Answer(game, true, () => Pick(true));
+			Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+			GamesN1.Answer(game, false, () => Pick(false));
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Finish(game, () => Pick(false));
+		}
+
+		[Fact]
+		public void VolumeCube_VolumeCountedUpOnTheButtons()
+		{
+			GameManager_VolumeCube game = GamesN1.Start<GameManager_VolumeCube>();
+			void Enter(int offset)
+			{
+				EngineLoop.Run(2f);
+				for (int i = int.Parse(GamesN2.DummyAnswer(game)) + offset; i > 0; i--)
+				{
+					game.ButtonHoldOnValueUp();
+					EngineLoop.RunFrames(1);
+					game.ButtonHoldOffValueUp();
+					EngineLoop.RunFrames(1);
+				}
+				game.TapButtonSubmit();
+			}
+			GamesN1.Answer(game, true, () => Enter(0));
+			Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+			GamesN1.Answer(game, false, () => Enter(1));
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Finish(game, () => Enter(1));
+		}
+
+		[Fact]
+		public void TileConstructions_AreaDialledIn()
+		{
+			using (GamesN2.ServeFiveTimes("0", "id", "1", "difficulty", "1", "question", "What is the area?", "question_width_a", "3", "question_length_a", "4", "question_area_a", "0", "answer", "12"))
+			{
+				GameManager_TileConstructions game = GamesN1.Start<GameManager_TileConstructions>(true);
+				GamesN1.Answer(game, true, () => Dial(game.panelAnswerUnit, game.DragOn, game.DragOff, game.TapButtonSubmit, 12));
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => Dial(game.panelAnswerUnit, game.DragOn, game.DragOff, game.TapButtonSubmit, 13));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => Dial(game.panelAnswerUnit, game.DragOn, game.DragOff, game.TapButtonSubmit, 1));
+			}
+		}
+
+		[Fact]
+		public void ZapConstructions_AreaCountedOnTheArrows()
+		{
+			GameManager_ZapConstructions game = GamesN1.Start<GameManager_ZapConstructions>();
+			void Tap(int offset)
+			{
+				EngineLoop.Run(2f);
+				for (int i = int.Parse(GamesN2.DummyAnswer(game)) + offset; i > 0; i--)
+				{
+					game.TapButtonRight();
+					EngineLoop.RunFrames(1);
+				}
+				game.TapButtonSubmit();
+			}
+			GamesN1.Answer(game, true, () => Tap(0));
+			Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+			GamesN1.Answer(game, false, () => Tap(1));
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Finish(game, () => Tap(1));
+		}
+
+		[Fact]
+		public void UnitSquareConstructions_SquaresCountedOnTheDials()
+		{
+			GameManager_UnitSquareConstructions game = GamesN1.Start<GameManager_UnitSquareConstructions>();
+			System.Action<bool> dial = right => Dial(game.panelAnswerUnit, game.DragOn, game.DragOff, game.TapButtonSubmit, int.Parse(GamesN2.DummyAnswer(game)) is int answer && (right || answer == 1) ? answer + (right ? 0 : 1) : answer - 1);
+			GamesN1.Answer(game, true, () => dial(true));
+			Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+			GamesN1.Answer(game, false, () => dial(false));
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Finish(game, () => dial(false));
+		}
+
+		/// <summary>Drags the tens dial, then the ones dial, up a notch at a time to the value, then submits.</summary>
+		static void Dial(UIPanel[] dials, System.Action dragOn, System.Action dragOff, System.Action submit, int value, float wait = 2f)
+		{
+			EngineLoop.Run(wait);
+			for (int i = 0; i < value / 10 + value % 10; i++)
+			{
+				dragOn();
+				dials[i < value / 10 ? 0 : 1].clipOffset = new Vector2(0f, 1f);
+				EngineLoop.RunFrames(1);
+				dragOff();
+				EngineLoop.RunFrames(2);
+			}
+			submit();
+		}
+
+		[Fact]
+		public void P112_SushiOfTheAskedShapesServedInTheBowl()
+		{
+			string question = "{\"id\":\"1\",\"difficulty\":\"1\",\"question\":\"3 Triangles and 1 Quadrilateral\","
+				+ "\"questions\":{\"angle3\":\"4\",\"angle4\":\"4\",\"angle5\":\"4\",\"angle6\":\"0\"},\"answers\":{\"angle3\":\"3\",\"angle4\":\"1\",\"angle5\":\"0\",\"angle6\":\"0\"}}";
+			using (GamesN1.Serve("112", "[" + string.Join(",", System.Linq.Enumerable.Repeat(question, 5)) + "]"))
+			{
+				P01_GameManager_112 game = GamesN1.Start<P01_GameManager_112>(true);
+				void Serve(int triangles, int quadrilaterals)
+				{
+					EngineLoop.Run(2f);
+					for (int i = 0; i < triangles; i++)
+						game.GenerateSushiInBowl(P01_Sushimetry_K_SushiScript.ShapeType.TRIANGLE);
+					for (int i = 0; i < quadrilaterals; i++)
+						game.GenerateSushiInBowl(P01_Sushimetry_K_SushiScript.ShapeType.QUADRILATERAL);
+					game.OnClickSubmitButton();
+				}
+				GamesN1.Answer(game, true, () => Serve(3, 1));
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => Serve(2, 1));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => Serve(1, 0));
+			}
+		}
+
+		[Fact]
+		public void Sushimetry503Proto_AllSushiOfTheAskedShapeServed()
+		{
+			using (GamesN2.ServeFiveTimes("503", "id", "1", "difficulty", "1", "question", "Circles", "answer", ""))
+			{
+				P01_Sushimetry_K_503_ScriptManager_Proto game = GamesN1.Start<P01_Sushimetry_K_503_ScriptManager_Proto>(true);
+				void Serve(int circles)
+				{
+					EngineLoop.Run(2f);
+					for (int i = 0; i < circles; i++)
+						game.GenerateSushiInBowl(P01_Sushimetry_K_SushiScript_Proto.ShapeType.CIRCLE, 0);
+					game.OnClickSubmitButton();
+				}
+				GamesN1.Answer(game, true, () => Serve(5));
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => Serve(4));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => Serve(1));
 			}
 		}
 
