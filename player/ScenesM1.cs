@@ -20,7 +20,34 @@ namespace Galrevia.Player
 				N1FillArrays(game, 3);
 				for (int i = 0; i < 3; i++)
 					game.listObjectHeights[i].objectHeight = i;
-			});
+			})
+			&& AddScene(typeof(GameManager_AlienFeeder), AlienFeederPen)
+			&& AddScene(typeof(GameManager_AlienFeeder_AL), AlienFeederPen);
+
+		/// <summary>
+		/// The alien feeder's five aliens (one a difficulty) with their emotes, and its token: a number whose
+		/// popcorn pieces (up to 20) fall under it.
+		/// </summary>
+		static void AlienFeederPen(Component game)
+		{
+			Furnish(game);
+			// No title of its own: the result page names the planet.
+			FindField(game.GetType(), "gameTitle").SetValue(game, "");
+			N1FillArrays(game, 5);
+			GameObject alien = (GameObject)FindField(game.GetType(), "alien").GetValue(game);
+			for (int i = alien.transform.childCount; i < 5; i++)
+				Child("Alien" + i, alien.transform);
+			foreach (Transform each in alien.transform)
+				if (each.GetComponent<Animator>() == null)
+					each.gameObject.AddComponent<Animator>();
+			GameObject token = (GameObject)FindField(game.GetType(), "answerObject").GetValue(game);
+			if (token.GetComponent<UILabel>() == null)
+				token.AddComponent<UILabel>();
+			token.AddComponent<TweenPosition>();
+			Transform popcorn = Child("Popcorn", token.transform);
+			for (int i = 0; i < 20; i++)
+				Child("Popcorn" + i, popcorn).gameObject.AddComponent<TweenPosition>();
+		}
 
 		/// <summary>The factory's parts, which fall down the screen away from a point above them.</summary>
 		static void FactoryFloor(Component game)
