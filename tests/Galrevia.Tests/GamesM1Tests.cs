@@ -818,32 +818,13 @@ namespace Galrevia.Tests
 		[Fact]
 		public void AlienFeederFillsTheHungerBarOnEvenNumbersAndTheSickBarOnOdd()
 		{
-			string question = "{\"id\":\"3\",\"question\":\"Feed even\",\"answer\":\"2\",\"difficulty\":\"2\"}";
-			using (LocalServer server = M1Games.Serve("204", "[" + string.Join(",", Enumerable.Repeat(question, 5)) + "]"))
-			{
-				GameManager_AlienFeeder game = M1Games.Open<GameManager_AlienFeeder>(false);
-				M1Games.Loaded(game.panel_Loading);
-				game.Panel_ToGame();
-				EngineLoop.Run(1f);
-				game.AnswerListAdd("4");
-				Assert.True(EngineLoop.RunUntil(() => game.object_CardCorrect.activeSelf, 5f));
-				Assert.True(EngineLoop.RunUntil(() => M1Games.Text(game.label_UserScore) == "1000", 5f));
-				EngineLoop.Run(2f);
-				game.AnswerListAdd("3");
-				game.AnswerListAdd("5");
-				game.AnswerListAdd("7");
-				Assert.True(EngineLoop.RunUntil(() => game.object_CardWrong.activeSelf, 5f));
-				for (int round = 0; round < 3; round++)
-				{
-					EngineLoop.Run(3f);
-					game.AnswerListAdd("2");
-				}
-				string result = M1Games.PostedResult(server, "204", 10f);
-				Assert.Contains("\"answer\":\"7\",\"correct\":\"0\"", result);
-				Assert.Contains("\"score\":\"25000\"", result);
-				Assert.Equal("4000", M1Games.Text(game.label_UserScore));
-				M1Games.ResultPageShows("25000", "80%");
-			}
+			M1Games.FeedTheAlien<GameManager_AlienFeeder>();
+		}
+
+		[Fact]
+		public void AlienFeederOfTheAdaptivePackFillsTheHungerBarOnEvenNumbersAndTheSickBarOnOdd()
+		{
+			M1Games.FeedTheAlien<GameManager_AlienFeeder_AL>();
 		}
 	}
 }

@@ -143,5 +143,40 @@ namespace Galrevia.Tests.Support
 				ResultPageShows(score, "20%");
 			}
 		}
+
+		/// <summary>
+		/// An alien feeder on planet 204, served five questions at difficulty 2 (even numbers): feeds 4 (the hunger
+		/// bar fills, the round is right), then 3, 5 and 7 (the sick bar fills, the round is wrong), then 2 in the
+		/// three last rounds; the posted result and the result page show 4 of 5.
+		/// </summary>
+		public static void FeedTheAlien<T>() where T : Component
+		{
+			string question = "{\"id\":\"3\",\"question\":\"Feed even\",\"answer\":\"2\",\"difficulty\":\"2\"}";
+			using (LocalServer server = Serve("204", "[" + string.Join(",", Enumerable.Repeat(question, 5)) + "]"))
+			{
+				T game = Open<T>(false);
+				Loaded(Scene.Get<GameObject>(game, "panel_Loading"));
+				game.SendMessage("Panel_ToGame");
+				EngineLoop.Run(1f);
+				game.SendMessage("AnswerListAdd", "4");
+				Xunit.Assert.True(EngineLoop.RunUntil(() => Scene.Get<GameObject>(game, "object_CardCorrect").activeSelf, 5f));
+				GameObject score = Scene.Get<GameObject>(game, "label_UserScore");
+				Xunit.Assert.True(EngineLoop.RunUntil(() => Text(score) == "1000", 5f));
+				EngineLoop.Run(2f);
+				foreach (string odd in new[] { "3", "5", "7" })
+					game.SendMessage("AnswerListAdd", odd);
+				Xunit.Assert.True(EngineLoop.RunUntil(() => Scene.Get<GameObject>(game, "object_CardWrong").activeSelf, 5f));
+				for (int round = 0; round < 3; round++)
+				{
+					EngineLoop.Run(3f);
+					game.SendMessage("AnswerListAdd", "2");
+				}
+				string result = PostedResult(server, "204", 10f);
+				Xunit.Assert.Contains("\"answer\":\"7\",\"correct\":\"0\"", result);
+				Xunit.Assert.Contains("\"score\":\"25000\"", result);
+				Xunit.Assert.Equal("4000", Text(score));
+				ResultPageShows("25000", "80%");
+			}
+		}
 	}
 }
