@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 
 namespace Galrevia.Player
@@ -22,7 +23,30 @@ namespace Galrevia.Player
 					game.listObjectHeights[i].objectHeight = i;
 			})
 			&& AddScene(typeof(GameManager_AlienFeeder), AlienFeederPen)
-			&& AddScene(typeof(GameManager_AlienFeeder_AL), AlienFeederPen);
+			&& AddScene(typeof(GameManager_AlienFeeder_AL), AlienFeederPen)
+			&& AddScene(typeof(BridgeGameManager1), component =>
+			{
+				// Two numbers a question, eight walking frames, five steps side by side, four answer tiles
+				// each holding its label and dragged onto the steps.
+				Furnish(component);
+				BridgeGameManager1 bridge = (BridgeGameManager1)component;
+				foreach (System.Reflection.FieldInfo list in typeof(BridgeGameManager1).GetFields().Where(f => f.FieldType == typeof(System.Collections.Generic.List<int>)))
+					list.SetValue(bridge, new System.Collections.Generic.List<int> { 0, 0 });
+				N1FillArrays(bridge, 8);
+				UILabel[] steps = { bridge.step1num, bridge.step2num, bridge.step3num, bridge.step4num, bridge.step5num };
+				for (int i = 0; i < 5; i++)
+					steps[i].transform.position = new Vector3(i - 2, 0f, 0f);
+				for (int i = 1; i <= 4; i++)
+				{
+					BridgeDrag2 tile = Child("AnswerChoice" + i, bridge.transform).gameObject.AddComponent<BridgeDrag2>();
+					tile.manager = bridge;
+					tile.childlabel = Child("Label", tile.transform).gameObject.AddComponent<UILabel>();
+					tile.transform.position = new Vector3(i - 2, -3f, 0f);
+					typeof(BridgeGameManager1).GetField("answer" + i).SetValue(bridge, tile);
+					typeof(BridgeGameManager1).GetField("ans" + i + "label").SetValue(bridge, tile.childlabel);
+					typeof(BridgeGameManager1).GetField("answerchoice" + i).SetValue(bridge, tile.gameObject);
+				}
+			});
 
 		/// <summary>
 		/// The alien feeder's five aliens (one a difficulty) with their emotes, and its token: a number whose

@@ -826,5 +826,41 @@ namespace Galrevia.Tests
 		{
 			M1Games.FeedTheAlien<GameManager_AlienFeeder_AL>();
 		}
+
+		[Fact]
+		public void BridgeWalksOverTheSumDraggedOntoTheLastStep()
+		{
+			string questions = "[" + string.Join(",", Enumerable.Range(1, 5).Select(id => "{\"id\":\"" + id + "\",\"question\":\"3\",\"question_modifier\":\"4\",\"difficulty\":\"1\"}")) + "]";
+			using (LocalServer server = M1Games.Serve("197", questions))
+			{
+				BridgeGameManager1 game = M1Games.Open<BridgeGameManager1>(false);
+				M1Games.Loaded(game.panel_Loading);
+				game.tutorialdeny();
+				BridgeDrag2[] tiles = { game.answer1, game.answer2, game.answer3, game.answer4 };
+				void Drag(bool right)
+				{
+					EngineLoop.Run(6.5f);
+					Assert.Equal("3", game.step1num.text);
+					BridgeDrag2 tile = tiles.First(each => (each.childlabel.text == "7") == right);
+					tile.transform.position = game.step5num.transform.position;
+					tile.SendMessage("OnPress", false);
+				}
+				Drag(true);
+				Assert.True(EngineLoop.RunUntil(() => game.WinCard.activeSelf, 5f));
+				Assert.True(EngineLoop.RunUntil(() => game.userscore.text == "1000", 8f));
+				Drag(false);
+				Assert.True(EngineLoop.RunUntil(() => game.WrongCard.activeSelf, 5f));
+				for (int question = 3; question <= 5; question++)
+				{
+					EngineLoop.RunUntil(() => game.Level == question, 10f);
+					Drag(true);
+				}
+				string result = M1Games.PostedResult(server, "197", 20f);
+				Assert.Matches("\"question_id\":\"1\",\"answer\":\"7\",\"correct\":\"1\"},\\{\"question_id\":\"2\",\"answer\":\"\\d+\",\"correct\":\"0\"", result);
+				Assert.Contains("\"score\":\"20746\"", result);
+				Assert.Equal("4000", game.userscore.text);
+				M1Games.ResultPageShows("20746", "80%");
+			}
+		}
 	}
 }
