@@ -36,17 +36,42 @@ namespace Galrevia.Player
 				UILabel[] steps = { bridge.step1num, bridge.step2num, bridge.step3num, bridge.step4num, bridge.step5num };
 				for (int i = 0; i < 5; i++)
 					steps[i].transform.position = new Vector3(i - 2, 0f, 0f);
-				for (int i = 1; i <= 4; i++)
-				{
-					BridgeDrag2 tile = Child("AnswerChoice" + i, bridge.transform).gameObject.AddComponent<BridgeDrag2>();
-					tile.manager = bridge;
-					tile.childlabel = Child("Label", tile.transform).gameObject.AddComponent<UILabel>();
-					tile.transform.position = new Vector3(i - 2, -3f, 0f);
-					typeof(BridgeGameManager1).GetField("answer" + i).SetValue(bridge, tile);
-					typeof(BridgeGameManager1).GetField("ans" + i + "label").SetValue(bridge, tile.childlabel);
-					typeof(BridgeGameManager1).GetField("answerchoice" + i).SetValue(bridge, tile.gameObject);
-				}
+				BridgeTiles(bridge, typeof(BridgeDrag2));
+			})
+			&& AddScene(typeof(GameMangerP197), component =>
+			{
+				// Five numbers a question, eight walking frames, steps apart (tiles are matched by distance from the origin).
+				Furnish(component);
+				GameMangerP197 bridge = (GameMangerP197)component;
+				foreach (System.Reflection.FieldInfo list in typeof(GameMangerP197).GetFields().Where(f => f.FieldType == typeof(System.Collections.Generic.List<int>)))
+					list.SetValue(bridge, new System.Collections.Generic.List<int> { 0, 0, 0, 0, 0 });
+				N1FillArrays(bridge, 8);
+				UILabel[] steps = { bridge.step1num, bridge.step2num, bridge.step3num, bridge.step4num, bridge.step5num };
+				for (int i = 0; i < 5; i++)
+					steps[i].transform.position = new Vector3(i + 1, 0f, 0f);
+				BridgeTiles(bridge, typeof(GameP197_DragObjectItem));
+				// The jumps' sound player.
+				GameObject sound = Child("SoundManager", bridge.transform).gameObject;
+				sound.AddComponent<AudioSource>();
+				sound.AddComponent<SoundManagerScript>();
 			});
+
+		/// <summary>The bridge's four answer tiles, each holding its label, under the game that judges what they are dropped on.</summary>
+		static void BridgeTiles(Component bridge, Type tileType)
+		{
+			for (int i = 1; i <= 4; i++)
+			{
+				Component tile = Child("AnswerChoice" + i, bridge.transform).gameObject.AddComponent(tileType);
+				UILabel label = Child("Label", tile.transform).gameObject.AddComponent<UILabel>();
+				FindField(tileType, "manager").SetValue(tile, bridge);
+				FindField(tileType, "childlabel").SetValue(tile, label);
+				FindField(tileType, "sprite").SetValue(tile, tile.gameObject.AddComponent<UI2DSprite>());
+				tile.transform.position = new Vector3(i - 2, -3f, 0f);
+				FindField(bridge.GetType(), "answer" + i).SetValue(bridge, tile);
+				FindField(bridge.GetType(), "ans" + i + "label").SetValue(bridge, label);
+				FindField(bridge.GetType(), "answerchoice" + i).SetValue(bridge, tile.gameObject);
+			}
+		}
 
 		/// <summary>
 		/// The alien feeder's five aliens (one a difficulty) with their emotes, and its token: a number whose

@@ -1372,22 +1372,17 @@ public class GameMangerP197 : MonoBehaviour
         questionlist3[3] = int.Parse(sQuestions.data.questions[2].question_option_4);
         questionlist3[4] = int.Parse(sQuestions.data.questions[2].question_option_5);
 
-        // The fourth list reads questions[4], not questions[3], while checkans tags Level 4
-        // answers with questions[3].id, so the posted id and the graded numbers can come from
-        // different questions.
-        questionlist4[0] = int.Parse(sQuestions.data.questions[4].question_option_1);
-        questionlist4[1] = int.Parse(sQuestions.data.questions[4].question_option_2);
-        questionlist4[2] = int.Parse(sQuestions.data.questions[4].question_option_3);
-        questionlist4[3] = int.Parse(sQuestions.data.questions[4].question_option_4);
-        questionlist4[4] = int.Parse(sQuestions.data.questions[4].question_option_5);
+        questionlist4[0] = int.Parse(sQuestions.data.questions[3].question_option_1);
+        questionlist4[1] = int.Parse(sQuestions.data.questions[3].question_option_2);
+        questionlist4[2] = int.Parse(sQuestions.data.questions[3].question_option_3);
+        questionlist4[3] = int.Parse(sQuestions.data.questions[3].question_option_4);
+        questionlist4[4] = int.Parse(sQuestions.data.questions[3].question_option_5);
 
-        // The fifth list reads questions[5], so the response must hold at least six questions or
-        // this throws; questions[3] is never read into any list.
-        questionlist5[0] = int.Parse(sQuestions.data.questions[5].question_option_1);
-        questionlist5[1] = int.Parse(sQuestions.data.questions[5].question_option_2);
-        questionlist5[2] = int.Parse(sQuestions.data.questions[5].question_option_3);
-        questionlist5[3] = int.Parse(sQuestions.data.questions[5].question_option_4);
-        questionlist5[4] = int.Parse(sQuestions.data.questions[5].question_option_5);
+        questionlist5[0] = int.Parse(sQuestions.data.questions[4].question_option_1);
+        questionlist5[1] = int.Parse(sQuestions.data.questions[4].question_option_2);
+        questionlist5[2] = int.Parse(sQuestions.data.questions[4].question_option_3);
+        questionlist5[3] = int.Parse(sQuestions.data.questions[4].question_option_4);
+        questionlist5[4] = int.Parse(sQuestions.data.questions[4].question_option_5);
         Level = 1;
         panelTutorialConfirm.SetActive(true);
     }

@@ -862,5 +862,46 @@ namespace Galrevia.Tests
 				M1Games.ResultPageShows("20746", "80%");
 			}
 		}
+
+		[Fact]
+		public void SkipCountingBridgeWalksOverTheNumbersDraggedOntoTheMissingSteps()
+		{
+			string questions = "[" + string.Join(",", Enumerable.Range(1, 5).Select(id => "{\"id\":\"" + id + "\",\"difficulty\":\"2\""
+				+ string.Concat(Enumerable.Range(1, 5).Select(step => ",\"question_option_" + step + "\":\"" + 2 * step + "\"")) + "}")) + "]";
+			using (LocalServer server = M1Games.Serve("197", questions))
+			{
+				GameMangerP197 game = M1Games.Open<GameMangerP197>(false);
+				M1Games.Loaded(game.panel_Loading);
+				game.tutorialdeny();
+				GameP197_DragObjectItem[] tiles = { game.answer1, game.answer2, game.answer3, game.answer4 };
+				void Drag(string second, string fourth)
+				{
+					EngineLoop.Run(6.5f);
+					Assert.Equal("6", game.step3num.text);
+					foreach ((string number, UILabel step) in new[] { (second, game.step2num), (fourth, game.step4num) })
+					{
+						GameP197_DragObjectItem tile = tiles.First(each => each.childlabel.text == number);
+						tile.transform.position = step.transform.position;
+						tile.SendMessage("OnPress", false);
+					}
+				}
+				Drag("4", "8");
+				Assert.True(EngineLoop.RunUntil(() => game.CorrectCard.activeSelf, 10f));
+				Assert.True(EngineLoop.RunUntil(() => game.userscore.text == "1000", 10f));
+				EngineLoop.RunUntil(() => game.Level == 2 && !game.CorrectCard.activeSelf, 10f);
+				Drag("8", "4");
+				Assert.True(EngineLoop.RunUntil(() => game.WrongCard.activeSelf, 10f));
+				for (int question = 3; question <= 5; question++)
+				{
+					EngineLoop.RunUntil(() => game.Level == question, 15f);
+					Drag("4", "8");
+				}
+				string result = M1Games.PostedResult(server, "197", 30f);
+				Assert.Contains("{\"question_id\":\"2\",\"answer\":\"2,8,6,4,10\",\"correct\":\"0\"},{\"question_id\":\"3\"", result);
+				Assert.Contains("{\"question_id\":\"5\",\"answer\":\"2,4,6,8,10\",\"correct\":\"1\"}", result);
+				Assert.Equal("4000", game.userscore.text);
+				M1Games.ResultPageShows("19456", "80%");
+			}
+		}
 	}
 }
