@@ -98,6 +98,57 @@ namespace Galrevia.Player
 				game.bottomYObject.transform.localPosition = new Vector3(0f, -500f, 0f);
 				game.topYObject.transform.localPosition = new Vector3(0f, 500f, 0f);
 			})
+			&& AddScene(typeof(TeleporterZ.Manager.GameManager_TeleporterZ), component =>
+			{
+				// Three lands of five mathlings, a number line of five points, three answer buttons with their
+				// indicators; each mathling and effect plays on the animator of its first child.
+				TeleporterZ.Manager.GameManager_TeleporterZ game = (TeleporterZ.Manager.GameManager_TeleporterZ)component;
+				List<Component> built = new List<Component>();
+				GameObject Animated(GameObject holder)
+				{
+					new GameObject("Animator").AddComponent<Animator>().transform.parent = holder.transform;
+					return holder;
+				}
+				game.environments = new Environment_TeleporterZ[3];
+				for (int land = 0; land < 3; land++)
+				{
+					Environment_TeleporterZ environment = game.environments[land] = (Environment_TeleporterZ)Create(typeof(Environment_TeleporterZ), "Environment" + land, game.transform, built);
+					environment.mathlings = new Mathling_TeleporterZ[5];
+					for (int i = 0; i < 5; i++)
+						Animated((environment.mathlings[i] = (Mathling_TeleporterZ)Create(typeof(Mathling_TeleporterZ), "Mathling" + i, environment.transform, built)).teleportObject);
+				}
+				QuestionUI_TeleporterZ ui = game.questionUI;
+				ui.numberLineLabels = new UILabel[5];
+				ui.indicatorPosition = new Vector3[5];
+				for (int i = 0; i < 5; i++)
+				{
+					ui.numberLineLabels[i] = new GameObject("Number" + i).AddComponent<UILabel>();
+					ui.indicatorPosition[i] = new Vector3(-400f + 200f * i, 0f, 0f);
+				}
+				ui.indicators = new GameObject[3];
+				ui.buttons = new Button_TeleporterZ[3];
+				for (int i = 0; i < 3; i++)
+				{
+					ui.indicators[i] = new GameObject("Indicator" + i);
+					new GameObject("Arrow").transform.parent = ui.indicators[i].transform;
+					new GameObject("Label").AddComponent<UILabel>().transform.parent = ui.indicators[i].transform;
+					(ui.buttons[i] = (Button_TeleporterZ)Create(typeof(Button_TeleporterZ), "Button" + i, ui.transform, built)).gameObject.AddComponent<TweenScale>();
+				}
+				CorrectAnswer_TeleporterZ correct = game.correctAnswerObject;
+				correct.type1Mathlings = new Transform[5];
+				correct.type2Mathlings = new Transform[5];
+				correct.type3Mathlings = new Transform[5];
+				correct.type1IdleClips = new AnimationClip[5];
+				correct.type2IdleClips = new AnimationClip[5];
+				correct.type3IdleClips = new AnimationClip[5];
+				for (int i = 0; i < 5; i++)
+				{
+					correct.type1Mathlings[i] = Animated(new GameObject("Type1Mathling" + i)).transform;
+					correct.type2Mathlings[i] = Animated(new GameObject("Type2Mathling" + i)).transform;
+					correct.type3Mathlings[i] = Animated(new GameObject("Type3Mathling" + i)).transform;
+					correct.type1IdleClips[i] = new AnimationClip();
+				}
+			})
 			&& AddScene(typeof(P04_GemScript), component =>
 			{
 				// Each cut of a gem is a separated gem of two pieces.

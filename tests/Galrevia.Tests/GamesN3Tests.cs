@@ -18,6 +18,22 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
+		public void TeleporterZ_PointOfTheNumberLineTeleported()
+		{
+			string question = GamesN1.Question("id", "1", "questionparam_1", "Which number is greater?", "questionparam_4", "1", "questionparam_5", "0,1,2,3,4", "question", "1,3", "answer", "3");
+			using (GamesN3.Serve(GamesN1.FiveOf(question), out TeleporterZ.Manager.GameManager_TeleporterZ game))
+			{
+				Button_TeleporterZ Button(string value) => System.Array.Find(game.questionUI.buttons, b => b.currentValue == value);
+				GamesN1.Answer(game, true, () => { EngineLoop.Run(2f); game.SubmitUserAnswer(Button("3")); });
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => { EngineLoop.Run(2f); game.SubmitUserAnswer(Button("1")); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				Assert.Equal("3", game.correctAnswerLabel.text);
+				GamesN1.Finish(game, () => { EngineLoop.Run(2f); game.SubmitUserAnswer(Button("1")); });
+			}
+		}
+
+		[Fact]
 		public void P08_119_EquationLinkedAcrossTheHexagons()
 		{
 			using (GamesN3.Serve(out P08_GameManager_119 game))

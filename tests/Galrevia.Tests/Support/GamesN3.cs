@@ -21,6 +21,15 @@ namespace Galrevia.Tests.Support
 			return server;
 		}
 
+		/// <summary>Serves the game's question request with these questions (JSON array) and opens it past the tutorial.</summary>
+		public static LocalServer Serve<T>(string questions, out T game) where T : GameManager_ZapZapMath
+		{
+			LocalServer server = new LocalServer(r => r.Path.Contains("/game/play/") ? Reply(questions) : "{\"status\":\"success\"}");
+			GameSetting.ChangeDomainName(server.Url);
+			game = GamesN1.Start<T>(true);
+			return server;
+		}
+
 		/// <summary>The answer field of the question on show.</summary>
 		public static string Answer(GameManager_ZapZapMath game, string field = "answer")
 		{
@@ -33,8 +42,13 @@ namespace Galrevia.Tests.Support
 			List<object> questions = new List<object>();
 			for (int i = 0; i < 5; i++)
 				questions.Add(dummies[i % dummies.Count]);
+			return Reply(JsonConvert.SerializeObject(questions));
+		}
+
+		static string Reply(string questions)
+		{
 			return "{\"status\":\"success\",\"data\":{\"planet\":{\"id\":\"1\",\"name\":\"Planet\"},\"status\":{\"difficulty\":\"1\",\"star\":\"0\",\"top_score\":\"0\"},"
-				+ "\"planet_top_score\":[],\"questions\":" + JsonConvert.SerializeObject(questions) + "}}";
+				+ "\"planet_top_score\":[],\"questions\":" + questions + "}}";
 		}
 	}
 }
