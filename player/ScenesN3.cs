@@ -149,6 +149,34 @@ namespace Galrevia.Player
 					correct.type1IdleClips[i] = new AnimationClip();
 				}
 			})
+			&& AddScene(typeof(SnakesAndLadders.Manager.GameManager_SnakesAndLadders), component =>
+			{
+				// Six lanes of a pawn, a ladder of nine rungs and a six-sided die; ten board lines 100 units apart
+				// over the drag area, seen by an orthographic camera, a deviation dial up to 10 and six dice for the correct answer.
+				SnakesAndLadders.Manager.GameManager_SnakesAndLadders game = (SnakesAndLadders.Manager.GameManager_SnakesAndLadders)component;
+				List<Component> built = new List<Component>();
+				for (int i = 0; i < 6; i++)
+				{
+					Create(typeof(Pawn_SnakesAndLadders), "Pawn" + i, game.pawnGroup, built);
+					Ladder_SnakesAndLadders ladder = (Ladder_SnakesAndLadders)Create(typeof(Ladder_SnakesAndLadders), "Ladder" + i, game.ladderGroup, built);
+					for (int rung = 0; rung < 9; rung++)
+						new GameObject("Rung" + rung).transform.parent = ladder.horizontalGroup;
+					((Dice_SnakesAndLadders)Create(typeof(Dice_SnakesAndLadders), "Dice" + i, game.diceGroup, built)).maxDiceNumber = 6;
+					game.firstStageCorrectAnswer.dice.Add((Dice_SnakesAndLadders)Create(typeof(Dice_SnakesAndLadders), "Dice" + i, game.firstStageCorrectAnswer.transform, built));
+				}
+				game.dragArea.dragPoints = new Transform[10];
+				for (int i = 0; i < 10; i++)
+				{
+					game.dragArea.dragPoints[i] = new GameObject("Line" + (i + 1)).transform;
+					game.dragArea.dragPoints[i].SetParent(game.dragArea.transform, false);
+					game.dragArea.dragPoints[i].localPosition = new Vector3(0f, 100f * i, 0f);
+				}
+				game.dragArea.boxCollider.size = new Vector2(5000f, 5000f);
+				game.dragArea.cam.orthographic = true;
+				game.dragArea.cam.orthographicSize = 1000f;
+				game.dragArea.cam.transform.position = new Vector3(0f, 0f, -10f);
+				game.bigDevice.maximumValue = 10f;
+			})
 			&& AddScene(typeof(P04_GemScript), component =>
 			{
 				// Each cut of a gem is a separated gem of two pieces.

@@ -18,6 +18,63 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
+		public void SnakesAndLadders_MeanDrawnAndDeviationRolled()
+		{
+			string question = GamesN1.Question("id", "1", "question", "3,5,3,5", "answer1", "4", "answer2", "1");
+			using (GamesN3.Serve(GamesN1.FiveOf(question), out SnakesAndLadders.Manager.GameManager_SnakesAndLadders game))
+			{
+				// Wrong: the dice left unrolled.
+				GamesN1.Answer(game, true, () => { Draw(game, 4); Roll(game, 1); Dial(game.bigDevice, 10); game.bigDevice.SubmitAction(); }, 60f);
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => { Draw(game, 4); Roll(game, 0); }, 60f);
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				Assert.Equal("Mean = 4", game.correctQuestionLabel.text);
+				GamesN1.Finish(game, () => { Draw(game, 4); Roll(game, 0); });
+			}
+		}
+
+		/// <summary>Draws a line with the mouse from the given board line across the board and waits for the dice.</summary>
+		static void Draw(SnakesAndLadders.Manager.GameManager_SnakesAndLadders game, int line)
+		{
+			EngineLoop.Run(3f);
+			Camera camera = game.dragArea.cam;
+			Transform point = game.dragArea.dragPoints[line - 1];
+			Input.SetMousePosition(camera.WorldToScreenPoint(point.position));
+			Input.SetMouseButton(0, true);
+			EngineLoop.RunFrames(2);
+			Input.SetMousePosition(camera.WorldToScreenPoint(point.parent.TransformPoint(point.localPosition + new Vector3(1000f, 0f, 0f))));
+			EngineLoop.RunFrames(2);
+			Input.SetMouseButton(0, false);
+			EngineLoop.Run(5f);
+		}
+
+		/// <summary>Taps the big device's increase button the given times.</summary>
+		static void Dial(BigDevice_SnakesAndLadders device, int taps)
+		{
+			UIEventTrigger increase = device.increaseButton.GetComponent<UIEventTrigger>();
+			for (int i = 0; i < taps; i++)
+			{
+				EventDelegate.Execute(increase.onPress);
+				EngineLoop.RunFrames(1);
+				EventDelegate.Execute(increase.onRelease);
+				EngineLoop.RunFrames(1);
+			}
+		}
+
+		/// <summary>Taps each die of a lane the given times, then submits the small device.</summary>
+		static void Roll(SnakesAndLadders.Manager.GameManager_SnakesAndLadders game, int taps)
+		{
+			foreach (Dice_SnakesAndLadders dice in game.diceList.Where(d => d.gameObject.activeSelf))
+				for (int i = 0; i < taps; i++)
+				{
+					dice.SendMessage("OnPress", true);
+					EngineLoop.Run(1f);
+				}
+			game.smallDevice.SubmitAnswer();
+			EngineLoop.Run(8f);
+		}
+
+		[Fact]
 		public void TeleporterZ_PointOfTheNumberLineTeleported()
 		{
 			string question = GamesN1.Question("id", "1", "questionparam_1", "Which number is greater?", "questionparam_4", "1", "questionparam_5", "0,1,2,3,4", "question", "1,3", "answer", "3");

@@ -321,7 +321,7 @@ namespace SnakesAndLadders.Manager
 
         protected override void RunNextQuestionAnimation()
         {
-            ;
+            InitializeQuestion();
         }
 
         protected override void GenerateDummyQuestions()

@@ -237,6 +237,7 @@ namespace TeleporterZ.Manager
 
         protected override void RunNextQuestionAnimation()
         {
+            InitializeQuestion();
         }
 
         protected override void GenerateDummyQuestions()
