@@ -62,10 +62,19 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P300), component =>
 			{
-				// Ten slots on the table, one bun each.
+				// Ten slots on the table, one bun each; two ingredients; seven tutorial steps.
 				GameManager_P300 game = (GameManager_P300)component;
 				for (int i = 0; i < 10; i++)
 					game.tableSlotList.Add(Child("TableSlot" + i, game.transform));
+				for (int i = 0; i < 2; i++)
+				{
+					GameObject ingredient = Child("Ingredient" + i, game.transform).gameObject;
+					ingredient.AddComponent<UI2DSprite>();
+					ingredient.AddComponent<OffsetPoint>();
+					game.burgerIngredientRefList.Add(ingredient);
+				}
+				for (int i = 0; i < 7; i++)
+					game.tutorialStepObjectList.Add(Child("TutorialStep" + i, game.transform).gameObject);
 			})
 			&& AddScene(typeof(GameManager_TellingTimeV2), N2Clocks)
 			&& AddScene(typeof(GameManager_TickTockV2), N2Clocks)

@@ -361,5 +361,27 @@ namespace Galrevia.Tests
 				GamesN1.Finish(game, submit(game));
 			}
 		}
+
+		[Fact]
+		public void P300_GreatestCommonFactorPickedOnTheCounter()
+		{
+			GameManager_P300 game = GamesN1.Start<GameManager_P300>();
+			GamesN1.Answer(game, true, () => PickCommonFactor(game, GamesN2.DummyAnswer(game)));
+			Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+			GamesN1.Answer(game, false, () => PickCommonFactor(game, "9"));
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Finish(game, () => PickCommonFactor(game, GamesN2.DummyAnswer(game)));
+		}
+
+		/// <summary>Sends the pairs panel away, steps the counter to the number, then submits it.</summary>
+		static void PickCommonFactor(GameManager_P300 game, string number)
+		{
+			EngineLoop.Run(1f);
+			game.ClickToSubmitAnswer();
+			EngineLoop.RunUntil(() => Scene.Get<bool>(game, "isFindingGreatestCommonFactor"), 5f);
+			while (game.answerNumberLabel.text != number)
+				game.ClickToNextNumber();
+			game.ClickToSubmitAnswer();
+		}
 	}
 }
