@@ -76,6 +76,28 @@ namespace Galrevia.Player
 				for (int i = 0; i < 7; i++)
 					game.tutorialStepObjectList.Add(Child("TutorialStep" + i, game.transform).gameObject);
 			})
+			&& AddScene(typeof(GameManager_P7_New), component =>
+			{
+				// The robot's five stops, the platform's stop on each of its three ways, a gear of each comparison.
+				GameManager_P7_New game = (GameManager_P7_New)component;
+				Transform[] stops = new Transform[5];
+				for (int i = 0; i < stops.Length; i++)
+					stops[i] = Child("RobotStop" + i, game.transform);
+				FindField(typeof(P7_Robot), "movePointArray").SetValue(Get<P7_Robot>(game, "mainCharacter"), stops);
+				foreach (string way in new[] { "Top", "Middle", "Bottom" })
+					FindField(typeof(P7_MovingPlatform), "movePointArrayFor" + way).SetValue(Get<P7_MovingPlatform>(game, "movingPlatform"),
+						new[] { new P7_MovingPlatform.MovePointData(Child("PlatformStop" + way, game.transform), 0.5f) });
+				P7_Gear.GearType[] types = { P7_Gear.GearType.MORE_THAN, P7_Gear.GearType.EQUAL_TO, P7_Gear.GearType.LESS_THAN };
+				P7_Gear[] gears = new P7_Gear[types.Length];
+				for (int i = 0; i < gears.Length; i++)
+				{
+					GameObject gear = Child("Gear" + i, game.transform).gameObject;
+					gear.AddComponent<UIDragDropItem>();
+					gears[i] = gear.AddComponent<P7_Gear>();
+					FindField(typeof(P7_Gear), "selectedGearType").SetValue(gears[i], types[i]);
+				}
+				FindField(typeof(GameManager_P7_New), "gears").SetValue(game, gears);
+			})
 			&& AddScene(typeof(GameManager_TellingTimeV2), N2Clocks)
 			&& AddScene(typeof(GameManager_TickTockV2), N2Clocks)
 			&& AddScene(typeof(GameManager_TimeOutV2), N2Clocks)

@@ -383,5 +383,30 @@ namespace Galrevia.Tests
 				game.ClickToNextNumber();
 			game.ClickToSubmitAnswer();
 		}
+
+		[Fact]
+		public void P7New_GearOfTheComparisonDroppedInTheSlot()
+		{
+			string question = "{\"id\":\"1\",\"questions\":{\"left_question_1\":\"7\",\"left_question_2\":\"\",\"left_question_3\":\"\","
+				+ "\"right_question_1\":\"3\",\"right_question_2\":\"\",\"right_question_3\":\"\"},\"answers\":{\"answer\":\">\"}}";
+			using (GamesN1.Serve(Galrevia.Player.SceneBuilder.PlanetID(typeof(GameManager_P7_New)), GamesN1.FiveOf(question)))
+			{
+				GameManager_P7_New game = GamesN1.Start<GameManager_P7_New>(true);
+				GamesN1.Answer(game, true, () => DropGear(game, P7_Gear.GearType.MORE_THAN));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Answer(game, false, () => DropGear(game, P7_Gear.GearType.LESS_THAN));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => DropGear(game, P7_Gear.GearType.MORE_THAN));
+			}
+		}
+
+		/// <summary>Drags the gear of this comparison into the answer slot and lets it go, once the gears are enabled.</summary>
+		static void DropGear(GameManager_P7_New game, P7_Gear.GearType type)
+		{
+			P7_Gear gear = System.Array.Find(Scene.Get<P7_Gear[]>(game, "gears"), g => g.GetSelectedGearType() == type);
+			EngineLoop.RunUntil(() => gear.GetComponent<UIDragDropItem>().interactable, 5f);
+			gear.transform.SetParent(Scene.Get<Transform>(game, "answerSlotTransform"), false);
+			gear.SendMessage("OnPress", false);
+		}
 	}
 }
