@@ -12,7 +12,55 @@ namespace Galrevia.Player
 	public static partial class SceneBuilder
 	{
 		static readonly bool ScenesN3 =
-			AddScene(typeof(P20_GameManager_125), component =>
+			AddScene(typeof(P08_GameManager_119), component =>
+			{
+				// The round's time, a tick and a note for each of the seven pieces, which report to their game.
+				((P08_GameManager_119)component).timerPerLvl = 180f;
+				((P08_GameManager_119)component).hexagonPiecesMusicalAudio = new AudioClip[7];
+				((P08_GameManager_119)component).hexagonPiecesTickAudio = new AudioClip[7];
+				foreach (GameObject piece in ((P08_GameManager_119)component).hexagonPiecesArray)
+				{
+					piece.GetComponent<P08_HexagonPieces>().is_119 = true;
+					piece.GetComponent<P08_HexagonPieces>().gameManager119 = (P08_GameManager_119)component;
+				}
+			})
+			&& AddScene(typeof(P08_GameManager_133), component =>
+			{
+				((P08_GameManager_133)component).timerPerLvl = 180f;
+				((P08_GameManager_133)component).hexagonPiecesMusicalAudio = new AudioClip[7];
+				((P08_GameManager_133)component).hexagonPiecesTickAudio = new AudioClip[7];
+				foreach (GameObject piece in ((P08_GameManager_133)component).hexagonPiecesArray)
+				{
+					piece.GetComponent<P08_HexagonPieces>().is_133 = true;
+					piece.GetComponent<P08_HexagonPieces>().gameManager133 = (P08_GameManager_133)component;
+				}
+			})
+			&& AddScene(typeof(P13_GameManager_128), component =>
+			{
+				// Each scroller's labels 0 to 9, one under another, 100 units apart.
+				P13_GameManager_128 game = (P13_GameManager_128)component;
+				foreach (GameObject scroller in new[] { game.scrollerValue1Object, game.scrollerValue10Object })
+				{
+					P62_NumberScroller_309 numbers = scroller.GetComponent<P62_NumberScroller_309>();
+					for (int i = 0; i < 10; i++)
+					{
+						GameObject label = new GameObject("Number" + i);
+						label.transform.parent = numbers.numberLabelsParent.transform;
+						label.transform.localPosition = new Vector3(0f, -100f * i, 0f);
+						label.AddComponent<UILabel>().text = i.ToString();
+						numbers.numberLabelObjectList.Add(label);
+					}
+				}
+			})
+			&& AddScene(typeof(P31_GameManager_207_ver2), component =>
+			{
+				// Each fruit's button carries its topping.
+				P31_GameManager_207_ver2 game = (P31_GameManager_207_ver2)component;
+				GameObject[] buttons = { game.orangeButtonObject, game.cherryButtonObject, game.kiwiButtonObject, game.peachButtonObject, game.blueBerryButtonObject, game.mangoButtonObject };
+				for (int i = 0; i < buttons.Length; i++)
+					buttons[i].AddComponent<PartitionCakeScript>().buttonToppyingType = (P31_GameManager_207_ver2.ToppingType)(i + 1);
+			})
+			&& AddScene(typeof(P20_GameManager_125), component =>
 			{
 				// The money pieces are sprites.
 				P20_GameManager_125 game = (P20_GameManager_125)component;

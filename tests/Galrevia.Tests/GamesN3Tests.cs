@@ -18,6 +18,139 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
+		public void P08_119_EquationLinkedAcrossTheHexagons()
+		{
+			using (GamesN3.Serve(out P08_GameManager_119 game))
+			{
+				// The game keeps no progress bar: its label counts the right answers, a wrong one shows the equation.
+				Link(game, game.hexagonPiecesArray, 0, game.OnClickSubmitButton);
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				Assert.Equal("1", game.questionCountLabelObject.GetComponent<UILabel>().text);
+				Link(game, game.hexagonPiecesArray, 1, game.OnClickSubmitButton);
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				Assert.Equal("2X2=4", game.displayAnswerLabelObject.GetComponent<UILabel>().text);
+				GamesN1.Finish(game, () => Link(game, game.hexagonPiecesArray, 1, game.OnClickSubmitButton));
+			}
+		}
+
+		[Fact]
+		public void P08_133_EquationOfTheHiveLinked()
+		{
+			using (GamesN3.Serve(out P08_GameManager_133 game))
+			{
+				Link(game, game.hexagonPiecesArray, 0, game.OnClickSubmitButton);
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				Assert.Equal("1", game.questionCountLabelObject.GetComponent<UILabel>().text);
+				Link(game, game.hexagonPiecesArray, 1, game.OnClickSubmitButton);
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				Assert.Equal("8+4=12", game.displayAnswerLabelObject.GetComponent<UILabel>().text);
+				GamesN1.Finish(game, () => Link(game, game.hexagonPiecesArray, 1, game.OnClickSubmitButton));
+			}
+		}
+
+		[Fact]
+		public void P13_AnswerDialedOnTheTensAndUnitsScrollers()
+		{
+			using (GamesN3.Serve(out P13_GameManager_128 game))
+			{
+				int Answer() => int.Parse(GamesN3.Answer(game));
+				GamesN1.Answer(game, true, () => { Dial(game, Answer()); game.OnClickSubmitButton(); });
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => { Dial(game, Answer() + 1); game.OnClickSubmitButton(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { Dial(game, Answer() + 1); game.OnClickSubmitButton(); });
+			}
+		}
+
+		/// <summary>Drags each scroller until the digit's label sits at its panel's centre and lets go.</summary>
+		static void Dial(P13_GameManager_128 game, int value)
+		{
+			EngineLoop.Run(2f);
+			foreach (System.ValueTuple<GameObject, int> dial in new[] { (game.scrollerValue10Object, value / 10 % 10), (game.scrollerValue1Object, value % 10) })
+			{
+				game.OnDraggingScrollBar();
+				P62_NumberScroller_309 scroller = dial.Item1.GetComponent<P62_NumberScroller_309>();
+				scroller.scrollViewObject.GetComponent<UIPanel>().clipOffset = scroller.numberLabelObjectList[dial.Item2].transform.localPosition;
+				game.OnReleaseScrollBar();
+				EngineLoop.Run(0.5f);
+			}
+		}
+
+		[Fact]
+		public void P33_HundredthsCountedAndTheDotDialed()
+		{
+			using (GamesN3.Serve(out P33_GameManager_316 game))
+			{
+				GamesN1.Answer(game, true, () => { Dial(game, 0); game.OnClickSubmitButton(); });
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => { Dial(game, 1); game.OnClickSubmitButton(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { Dial(game, 1); game.OnClickSubmitButton(); });
+			}
+		}
+
+		/// <summary>Counts the numerator up to the answer's (and the given number past it), then drags the dot to its key point.</summary>
+		static void Dial(P33_GameManager_316 game, int off)
+		{
+			EngineLoop.Run(2f);
+			for (int i = game.minAnswerNumerator; i < game.answerNumerator + off; i++)
+				game.OnClickNumeratorRightButton(game.userNumeratorLabelClass.gameObject);
+			P33_DraggedDialScript_316 dial = game.draggedDotSpriteObject.GetComponent<P33_DraggedDialScript_316>();
+			dial.OnPressDial();
+			dial.collidedObject = dial.keyPointObjectArray[game.answerDraggedKeyPoint];
+			dial.OnReleaseDial();
+			EngineLoop.Run(0.5f);
+		}
+
+		[Fact]
+		public void P31_CakePiecesToppedAsRequested()
+		{
+			using (GamesN3.Serve(out P31_GameManager_207_ver2 game))
+			{
+				// Wrong: the cake sent without its toppings.
+				GamesN1.Answer(game, true, () => { Top(game); game.OnClickSubmitButton(); });
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => { EngineLoop.Run(2f); game.OnClickSubmitButton(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { EngineLoop.Run(2f); game.OnClickSubmitButton(); });
+			}
+		}
+
+		/// <summary>Drags each button's topping onto as many cake pieces as it asks for, one piece each.</summary>
+		static void Top(P31_GameManager_207_ver2 game)
+		{
+			EngineLoop.Run(2f);
+			GameObject[] buttons = { game.orangeButtonObject, game.cherryButtonObject, game.kiwiButtonObject, game.peachButtonObject, game.blueBerryButtonObject, game.mangoButtonObject };
+			P31_GameManager_207_ver2.ToppingType[] types = { game.button1ToppingType, game.button2ToppingType, game.button3ToppingType };
+			int piece = 0;
+			for (int i = 0; i < 3; i++)
+				for (int n = Scene.Get<int>(game, "answerTopping" + (i + 1)); n > 0 && types[i] != P31_GameManager_207_ver2.ToppingType.NONE; n--)
+				{
+					game.OnPressingIngredientButton(System.Array.Find(buttons, b => b.GetComponent<PartitionCakeScript>().buttonToppyingType == types[i]));
+					game.draggedToppingSpriteObject.transform.localPosition = Vector3.zero;
+					game.draggedToppingSpriteObject.GetComponent<PartitionCakeScript>().collidedCakePieces = game.currentQuestionCakePiecesArray[piece++];
+					game.OnReleaseIngredientButton();
+					EngineLoop.RunFrames(2);
+				}
+		}
+
+		/// <summary>Drags over the pieces of the question's path in order, leaving off the given number of the last ones, submits and waits for the next question.</summary>
+		static void Link(GameManager_ZapZapMath game, GameObject[] pieces, int leftOff, System.Action submit)
+		{
+			EngineLoop.Run(2f);
+			int[] path = Scene.Get<int[]>(game, "generatedArrangementArray");
+			int count = Scene.Get<int>(game, "totalPiecesAvailable");
+			foreach (int id in path.Take(count - leftOff))
+			{
+				pieces[id - 1].GetComponent<P08_HexagonPieces>().PiecesTriggered();
+				EngineLoop.RunFrames(2);
+			}
+			int index = Scene.Get<int>(game, "currentQuestionIndex");
+			submit();
+			EngineLoop.RunUntil(() => Scene.Get<int>(game, "currentQuestionIndex") > index || GameScene.Status(game) == GameManager_ZapZapMath.GameStatus.GAME_ENDED, 10f);
+		}
+
+		[Fact]
 		public void P14_FractionBatteryOfTheSumChosen()
 		{
 			using (GamesN3.Serve(out P14_GameManager_142 game))
