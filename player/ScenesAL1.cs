@@ -583,6 +583,34 @@ namespace Galrevia.Player
 				knob.dragRequirementToSwitch = 100f;
 				knob.spriteBarSpritesheet = new[] { new Sprite(), new Sprite() };
 			})
+			&& AddScene(typeof(GameManager_P318_AL), component =>
+			{
+				// The grid's node is a 100-wide cell.
+				GameManager_P318_AL game = (GameManager_P318_AL)component;
+				UIWidget node = game.grid_Node.gameObject.AddComponent<UIWidget>();
+				node.width = node.height = 100;
+			})
+			&& AddScene(typeof(GameManager_P296_AL), component =>
+			{
+				// The grid point's dot, its picked dot, its fences, the sheep and the slime (each with its animated
+				// body); the question box's and the farmer's animated first child; the example answer's 7 by 5 points.
+				GameManager_P296_AL game = (GameManager_P296_AL)component;
+				Transform point = game.grid_Point.transform;
+				Child("dot", point).gameObject.AddComponent<UI2DSprite>();
+				Child("picked", point).gameObject.AddComponent<UI2DSprite>();
+				Child("fences", point);
+				foreach (string creature in new[] { "sheep", "slime" })
+					Child("body", Child(creature, point).gameObject.AddComponent<TweenScale>().transform).gameObject.AddComponent<Animator>();
+				Child("animator", game.questionBox.transform).gameObject.AddComponent<Animator>();
+				Child("animator", game.farmer.transform).gameObject.AddComponent<Animator>();
+				for (int i = 0; i < 35; i++)
+					Child("point" + i, game.correctAnsDisplay.animStuff_Parent);
+				// The pool the grid points are spawned from.
+				GameObject pool = new GameObject("PoolingSystem");
+				pool.SetActive(false);
+				FindField(typeof(PoolingSystem), "poolingObjectDataList").SetValue(pool.AddComponent<PoolingSystem>(), new PoolingSystem.PoolingObjectData[0]);
+				pool.SetActive(true);
+			})
 			&& AddScene(typeof(GameManager_CorrectCollector_AL), component =>
 			{
 				// The correct-answer window's answer label and shape (with its hidden child); the backgrounds of the
