@@ -611,6 +611,46 @@ namespace Galrevia.Player
 				FindField(typeof(PoolingSystem), "poolingObjectDataList").SetValue(pool.AddComponent<PoolingSystem>(), new PoolingSystem.PoolingObjectData[0]);
 				pool.SetActive(true);
 			})
+			&& AddScene(typeof(GameManager_P301_AL), component =>
+			{
+				// Planet 301's layout: each battery a fill, two parts and its fraction (two labels) fourth (the example
+				// answer's battery one part, its fraction third); the example answer's knob (its fraction second of its
+				// second child) and question labels; the
+				// animated character, machines (the first's fill and labels) and the 100 indicator's two bars; the
+				// submit button's sprite and its fading answer third.
+				GameManager_P301_AL game = (GameManager_P301_AL)component;
+				Transform answers = game.correctAnsDisplay.animStuff_Parent;
+				Transform qLabel = game.correctAnsDisplay.corrAnsUi_qLabel().transform;
+				foreach (Transform battery in new[] { game.battery.transform, game.battery_Part2.transform, Child("battery", answers) })
+				{
+					Child("fill", battery).gameObject.AddComponent<TweenScale>();
+					Child("part", battery);
+					if (battery.parent != answers)
+						Child("part", battery);
+					Fraction(battery);
+				}
+				Transform knob = Child("knob", answers);
+				Child("back", knob);
+				Transform dial = Child("dial", knob);
+				Child("back", dial);
+				Fraction(dial);
+				Child("label1", qLabel);
+				Child("label2", qLabel);
+				Fraction(qLabel);
+				Fraction(qLabel);
+				Child("body", game.character.transform).gameObject.AddComponent<Animator>();
+				Transform screen = Child("screen", Child("body", game.machine1.transform).gameObject.AddComponent<Animator>().transform);
+				Child("back", screen);
+				Child("fill", screen).gameObject.AddComponent<TweenScale>();
+				Child("label", screen).gameObject.AddComponent<UILabel>().gameObject.AddComponent<TweenAlpha>();
+				Child("label", Child("top", screen)).gameObject.AddComponent<UILabel>().gameObject.AddComponent<TweenAlpha>();
+				Child("bar", game.machine1_100Indicator.transform).gameObject.AddComponent<TweenScale>();
+				Child("fill", Child("bar", game.machine1_100Indicator.transform).gameObject.AddComponent<TweenScale>().transform);
+				Child("body", game.machine2.transform).gameObject.AddComponent<Animator>();
+				Child("sprite", game.button_Submit.transform);
+				Child("back", game.button_Submit.transform);
+				Child("answer", game.button_Submit.transform).gameObject.AddComponent<TweenAlpha>();
+			})
 			&& AddScene(typeof(GameManager_CorrectCollector_AL), component =>
 			{
 				// The correct-answer window's answer label and shape (with its hidden child); the backgrounds of the
@@ -688,6 +728,14 @@ namespace Galrevia.Player
 				orb.gameObject.AddComponent<TweenPosition>();
 				orb.GetType().GetField("ball").SetValue(orb, ball++);
 			}
+		}
+
+		/// <summary>A fraction: its numerator and denominator labels, the next child of the parent.</summary>
+		static void Fraction(Transform parent)
+		{
+			Transform fraction = Child("fraction", parent);
+			Child("numerator", fraction).gameObject.AddComponent<UILabel>();
+			Child("denominator", fraction).gameObject.AddComponent<UILabel>();
 		}
 
 		static T Get<T>(Component owner, string name)
