@@ -433,5 +433,26 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AnswerRight(game, () => DrawLine(game, "BF"));
 			AdaptiveLearningPlay.PlayToGameOver(game, () => DrawLine(game, "AB"), "Lines of symmetry");
 		}
+
+		/// <summary>Counts the numerator up to the answer's (and the given number past it), then drags the dot to its key point, then submit.</summary>
+		static void DialDecimal(P33_GameManager_316_AL game, int off)
+		{
+			for (int i = game.minAnswerNumerator; i < game.answerNumerator + off; i++)
+				game.OnClickNumeratorRightButton(game.userNumeratorLabelClass.gameObject);
+			P33_DraggedDialScript_316 dial = game.draggedDotSpriteObject.GetComponent<P33_DraggedDialScript_316>();
+			dial.OnPressDial();
+			dial.collidedObject = dial.keyPointObjectArray[game.answerDraggedKeyPoint];
+			dial.OnReleaseDial();
+			EngineLoop.Run(0.5f);
+			game.OnClickSubmitButton();
+		}
+
+		[Fact]
+		public void P316_CountsTheHundredthsAndDialsTheDot()
+		{
+			P33_GameManager_316_AL game = AdaptiveLearningPlay.Start<P33_GameManager_316_AL>();
+			AdaptiveLearningPlay.AnswerRight(game, () => DialDecimal(game, 0));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => DialDecimal(game, 1), "Multiply decimals");
+		}
 	}
 }
