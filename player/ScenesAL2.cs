@@ -159,6 +159,8 @@ namespace Galrevia.Player
 					button.AddComponent<TweenAlpha>();
 				}
 			})
+			// The two scrollers' number labels, as in P128's normal-mode scene.
+			&& AddScene(typeof(P13_GameManager_128_AL), game => NumberLabels(((P13_GameManager_128_AL)game).scrollerValue1Object, ((P13_GameManager_128_AL)game).scrollerValue10Object))
 			&& AddScene(typeof(P326_Ui), ui =>
 			{
 				// The places of the asteroids for three and for four choices.

@@ -36,22 +36,7 @@ namespace Galrevia.Player
 				}
 			})
 			&& AddScene(typeof(P13_GameManager_128), component =>
-			{
-				// Each scroller's labels 0 to 9, one under another, 100 units apart.
-				P13_GameManager_128 game = (P13_GameManager_128)component;
-				foreach (GameObject scroller in new[] { game.scrollerValue1Object, game.scrollerValue10Object })
-				{
-					P62_NumberScroller_309 numbers = scroller.GetComponent<P62_NumberScroller_309>();
-					for (int i = 0; i < 10; i++)
-					{
-						GameObject label = new GameObject("Number" + i);
-						label.transform.parent = numbers.numberLabelsParent.transform;
-						label.transform.localPosition = new Vector3(0f, -100f * i, 0f);
-						label.AddComponent<UILabel>().text = i.ToString();
-						numbers.numberLabelObjectList.Add(label);
-					}
-				}
-			})
+				NumberLabels(((P13_GameManager_128)component).scrollerValue1Object, ((P13_GameManager_128)component).scrollerValue10Object))
 			&& AddScene(typeof(P31_GameManager_207_ver2), component =>
 			{
 				// Each fruit's button carries its topping.
@@ -108,5 +93,22 @@ namespace Galrevia.Player
 						field.SetValue(component, Create(typeof(P04_SeparatedGemScript), field.Name, component.transform, new List<Component>()).gameObject);
 					}
 			});
+
+		/// <summary>Each scroller's labels 0 to 9, one under another, 100 units apart.</summary>
+		static void NumberLabels(params GameObject[] scrollers)
+		{
+			foreach (GameObject scroller in scrollers)
+			{
+				P62_NumberScroller_309 numbers = scroller.GetComponent<P62_NumberScroller_309>();
+				for (int i = 0; i < 10; i++)
+				{
+					GameObject label = new GameObject("Number" + i);
+					label.transform.parent = numbers.numberLabelsParent.transform;
+					label.transform.localPosition = new Vector3(0f, -100f * i, 0f);
+					label.AddComponent<UILabel>().text = i.ToString();
+					numbers.numberLabelObjectList.Add(label);
+				}
+			}
+		}
 	}
 }

@@ -795,6 +795,7 @@ public class P13_GameManager_128_AL : GameManager_ZapZapMath
         // Controls open only after the whole intro, 0.5 + 1 + 1 + 1.5 = 4 seconds after the
         // coroutine starts.
         OnOffButtons(true);
+        AdaptiveLearningManager.Instance.OnQuestionReadyToBeAnswered();
         this.gameObject.GetComponent<RandomTScaleScript>().OnOffPreMotionHand(ReturnCurrentDifficulty(), true);
     }
 

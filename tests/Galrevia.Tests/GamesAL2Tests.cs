@@ -454,5 +454,27 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AnswerRight(game, () => DialDecimal(game, 0));
 			AdaptiveLearningPlay.PlayToGameOver(game, () => DialDecimal(game, 1), "Multiply decimals");
 		}
+
+		/// <summary>Drags each scroller until the digit's label of the value sits at its panel's centre and lets go, then submit.</summary>
+		static void DialNumber(P13_GameManager_128_AL game, int value)
+		{
+			foreach (System.ValueTuple<GameObject, int> dial in new[] { (game.scrollerValue10Object, value / 10 % 10), (game.scrollerValue1Object, value % 10) })
+			{
+				game.OnDraggingScrollBar();
+				P62_NumberScroller_309 scroller = dial.Item1.GetComponent<P62_NumberScroller_309>();
+				scroller.scrollViewObject.GetComponent<UIPanel>().clipOffset = scroller.numberLabelObjectList[dial.Item2].transform.localPosition;
+				game.OnReleaseScrollBar();
+				EngineLoop.Run(0.5f);
+			}
+			game.OnClickSubmitButton();
+		}
+
+		[Fact]
+		public void P128_DialsTheMissingNumberOfTheFractions()
+		{
+			P13_GameManager_128_AL game = AdaptiveLearningPlay.Start<P13_GameManager_128_AL>();
+			AdaptiveLearningPlay.AnswerRight(game, () => DialNumber(game, 3));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => DialNumber(game, 4), "Equivalent fractions");
+		}
 	}
 }
