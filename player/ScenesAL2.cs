@@ -161,6 +161,19 @@ namespace Galrevia.Player
 			})
 			// The two scrollers' number labels, as in P128's normal-mode scene.
 			&& AddScene(typeof(P13_GameManager_128_AL), game => NumberLabels(((P13_GameManager_128_AL)game).scrollerValue1Object, ((P13_GameManager_128_AL)game).scrollerValue10Object))
+			&& AddScene(typeof(P08_GameManager_119_AL), component =>
+			{
+				// The round's time, a tick and a note for each of the seven pieces, which report to their game.
+				P08_GameManager_119_AL game = (P08_GameManager_119_AL)component;
+				game.timerPerLvl = 180f;
+				game.hexagonPiecesMusicalAudio = new AudioClip[7];
+				game.hexagonPiecesTickAudio = new AudioClip[7];
+				foreach (GameObject piece in game.hexagonPiecesArray)
+				{
+					piece.GetComponent<P08_PiecesScript_119_AL>().is_119AL = true;
+					piece.GetComponent<P08_PiecesScript_119_AL>().gameManager119AL = game;
+				}
+			})
 			&& AddScene(typeof(P326_Ui), ui =>
 			{
 				// The places of the asteroids for three and for four choices.

@@ -476,5 +476,25 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AnswerRight(game, () => DialNumber(game, 3));
 			AdaptiveLearningPlay.PlayToGameOver(game, () => DialNumber(game, 4), "Equivalent fractions");
 		}
+
+		/// <summary>Drags over the pieces of the question's path in order, leaving off the given number of the last ones, then submit.</summary>
+		static void Link(GameManager_ZapZapMath game, GameObject[] pieces, int leftOff, System.Action submit)
+		{
+			int[] path = Scene.Get<int[]>(game, "generatedArrangementArray");
+			foreach (int id in path.Take(Scene.Get<int>(game, "totalPiecesAvailable") - leftOff))
+			{
+				pieces[id - 1].GetComponent<P08_PiecesScript_119_AL>().PiecesTriggered();
+				EngineLoop.RunFrames(2);
+			}
+			submit();
+		}
+
+		[Fact]
+		public void P119_LinksTheEquationAcrossTheHexagons()
+		{
+			P08_GameManager_119_AL game = AdaptiveLearningPlay.Start<P08_GameManager_119_AL>();
+			AdaptiveLearningPlay.AnswerRight(game, () => Link(game, game.hexagonPiecesArray, 0, game.OnClickSubmitButton));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => Link(game, game.hexagonPiecesArray, 1, game.OnClickSubmitButton), "Add and subtract within 20");
+		}
 	}
 }
