@@ -174,6 +174,18 @@ namespace Galrevia.Player
 					piece.GetComponent<P08_PiecesScript_119_AL>().gameManager119AL = game;
 				}
 			})
+			&& AddScene(typeof(P08_GameManager_133_AL), component =>
+			{
+				P08_GameManager_133_AL game = (P08_GameManager_133_AL)component;
+				game.timerPerLvl = 180f;
+				game.hexagonPiecesMusicalAudio = new AudioClip[7];
+				game.hexagonPiecesTickAudio = new AudioClip[7];
+				foreach (GameObject piece in game.hexagonPiecesArray)
+				{
+					piece.GetComponent<P08_PiecesScript_119_AL>().is_133AL = true;
+					piece.GetComponent<P08_PiecesScript_119_AL>().gameManager133AL = game;
+				}
+			})
 			&& AddScene(typeof(P326_Ui), ui =>
 			{
 				// The places of the asteroids for three and for four choices.

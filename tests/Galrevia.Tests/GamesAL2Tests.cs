@@ -496,5 +496,13 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AnswerRight(game, () => Link(game, game.hexagonPiecesArray, 0, game.OnClickSubmitButton));
 			AdaptiveLearningPlay.PlayToGameOver(game, () => Link(game, game.hexagonPiecesArray, 1, game.OnClickSubmitButton), "Add and subtract within 20");
 		}
+
+		[Fact]
+		public void P133_LinksTheEquationOfTheHive()
+		{
+			P08_GameManager_133_AL game = AdaptiveLearningPlay.Start<P08_GameManager_133_AL>();
+			AdaptiveLearningPlay.AnswerRight(game, () => Link(game, game.hexagonPiecesArray, 0, game.OnClickSubmitButton));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => Link(game, game.hexagonPiecesArray, 1, game.OnClickSubmitButton), "Add and subtract within 10000");
+		}
 	}
 }
