@@ -186,6 +186,39 @@ namespace Galrevia.Player
 					piece.GetComponent<P08_PiecesScript_119_AL>().gameManager133AL = game;
 				}
 			})
+			&& AddScene(typeof(P31_GameManager_207_AL), component =>
+			{
+				// Each fruit's button carries its topping.
+				P31_GameManager_207_AL game = (P31_GameManager_207_AL)component;
+				GameObject[] buttons = { game.orangeButtonObject, game.cherryButtonObject, game.kiwiButtonObject, game.peachButtonObject, game.blueBerryButtonObject, game.mangoButtonObject };
+				for (int i = 0; i < buttons.Length; i++)
+					buttons[i].AddComponent<P31_CakeScript_207_AL>().buttonToppyingType = (P31_GameManager_207_AL.ToppingType)(i + 1);
+				// Each speech bubble holds its label and, found by tag, its topping icon ("One"), wrong ("Left") and correct ("Right") marks.
+				foreach (GameObject speech in game.questionSpeechObjectArray)
+				{
+					Child("Label", speech.transform).gameObject.AddComponent<UILabel>();
+					Child("Topping", speech.transform).gameObject.AddComponent<UI2DSprite>().gameObject.tag = "One";
+					Child("Wrong", speech.transform).gameObject.tag = "Left";
+					Child("Correct", speech.transform).gameObject.tag = "Right";
+				}
+				// Each cake (its number of slices in its name) holds its slices ("Respawn"), each with its collider ("Ten") and topping parent ("Three").
+				foreach (System.Reflection.FieldInfo field in typeof(P31_GameManager_207_AL).GetFields())
+				{
+					System.Text.RegularExpressions.Match slices = System.Text.RegularExpressions.Regex.Match(field.Name, "\\d+");
+					if (!field.Name.EndsWith("Parent") || !slices.Success || !(field.GetValue(game) is GameObject cake) || IsNull(cake))
+						continue;
+					for (int i = 0; i < int.Parse(slices.Value); i++)
+					{
+						Transform slice = Child("Slice" + i, cake.transform);
+						slice.gameObject.tag = "Respawn";
+						slice.gameObject.AddComponent<P31_CakeScript_207_AL>();
+						Child("Collider", slice).gameObject.AddComponent<BoxCollider2D>().gameObject.tag = "Ten";
+						Transform toppings = Child("Toppings", slice);
+						toppings.gameObject.tag = "Three";
+						Child("Topping", toppings).gameObject.AddComponent<UI2DSprite>();
+					}
+				}
+			})
 			&& AddScene(typeof(P326_Ui), ui =>
 			{
 				// The places of the asteroids for three and for four choices.

@@ -504,5 +504,32 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AnswerRight(game, () => Link(game, game.hexagonPiecesArray, 0, game.OnClickSubmitButton));
 			AdaptiveLearningPlay.PlayToGameOver(game, () => Link(game, game.hexagonPiecesArray, 1, game.OnClickSubmitButton), "Add and subtract within 10000");
 		}
+
+		/// <summary>Drags each button's topping onto as many cake pieces as it asks for, one piece each, then submit.</summary>
+		static void Top(P31_GameManager_207_AL game)
+		{
+			GameObject[] buttons = { game.orangeButtonObject, game.cherryButtonObject, game.kiwiButtonObject, game.peachButtonObject, game.blueBerryButtonObject, game.mangoButtonObject };
+			P31_GameManager_207_AL.ToppingType[] types = { game.button1ToppingType, game.button2ToppingType, game.button3ToppingType };
+			int piece = 0;
+			for (int i = 0; i < 3; i++)
+				for (int n = Scene.Get<int>(game, "answerTopping" + (i + 1)); n > 0 && types[i] != P31_GameManager_207_AL.ToppingType.NONE; n--)
+				{
+					game.OnPressingIngredientButton(System.Array.Find(buttons, b => b.GetComponent<P31_CakeScript_207_AL>().buttonToppyingType == types[i]));
+					game.draggedToppingSpriteObject.transform.localPosition = Vector3.zero;
+					game.draggedToppingSpriteObject.GetComponent<P31_CakeScript_207_AL>().collidedCakePieces = game.currentQuestionCakeSliceScriptList[piece++].gameObject;
+					game.OnReleaseIngredientButton();
+					EngineLoop.RunFrames(2);
+				}
+			game.OnClickSubmitButton();
+		}
+
+		[Fact]
+		public void P207_TopsTheCakePiecesAsRequested()
+		{
+			P31_GameManager_207_AL game = AdaptiveLearningPlay.Start<P31_GameManager_207_AL>();
+			AdaptiveLearningPlay.AnswerRight(game, () => Top(game));
+			// Wrong: the cake sent without its toppings.
+			AdaptiveLearningPlay.PlayToGameOver(game, game.OnClickSubmitButton, "Partition shapes into equal shares");
+		}
 	}
 }
