@@ -62,10 +62,41 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P300), component =>
 			{
-				// Ten slots on the table, one bun each.
+				// Ten slots on the table, one bun each; two ingredients; seven tutorial steps.
 				GameManager_P300 game = (GameManager_P300)component;
 				for (int i = 0; i < 10; i++)
 					game.tableSlotList.Add(Child("TableSlot" + i, game.transform));
+				for (int i = 0; i < 2; i++)
+				{
+					GameObject ingredient = Child("Ingredient" + i, game.transform).gameObject;
+					ingredient.AddComponent<UI2DSprite>();
+					ingredient.AddComponent<OffsetPoint>();
+					game.burgerIngredientRefList.Add(ingredient);
+				}
+				for (int i = 0; i < 7; i++)
+					game.tutorialStepObjectList.Add(Child("TutorialStep" + i, game.transform).gameObject);
+			})
+			&& AddScene(typeof(GameManager_P7_New), component =>
+			{
+				// The robot's five stops, the platform's stop on each of its three ways, a gear of each comparison.
+				GameManager_P7_New game = (GameManager_P7_New)component;
+				Transform[] stops = new Transform[5];
+				for (int i = 0; i < stops.Length; i++)
+					stops[i] = Child("RobotStop" + i, game.transform);
+				FindField(typeof(P7_Robot), "movePointArray").SetValue(Get<P7_Robot>(game, "mainCharacter"), stops);
+				foreach (string way in new[] { "Top", "Middle", "Bottom" })
+					FindField(typeof(P7_MovingPlatform), "movePointArrayFor" + way).SetValue(Get<P7_MovingPlatform>(game, "movingPlatform"),
+						new[] { new P7_MovingPlatform.MovePointData(Child("PlatformStop" + way, game.transform), 0.5f) });
+				P7_Gear.GearType[] types = { P7_Gear.GearType.MORE_THAN, P7_Gear.GearType.EQUAL_TO, P7_Gear.GearType.LESS_THAN };
+				P7_Gear[] gears = new P7_Gear[types.Length];
+				for (int i = 0; i < gears.Length; i++)
+				{
+					GameObject gear = Child("Gear" + i, game.transform).gameObject;
+					gear.AddComponent<UIDragDropItem>();
+					gears[i] = gear.AddComponent<P7_Gear>();
+					FindField(typeof(P7_Gear), "selectedGearType").SetValue(gears[i], types[i]);
+				}
+				FindField(typeof(GameManager_P7_New), "gears").SetValue(game, gears);
 			})
 			&& AddScene(typeof(GameManager_TellingTimeV2), N2Clocks)
 			&& AddScene(typeof(GameManager_TickTockV2), N2Clocks)
