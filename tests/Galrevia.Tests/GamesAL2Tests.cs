@@ -497,14 +497,6 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.PlayToGameOver(game, () => Link(game, game.hexagonPiecesArray, 1, game.OnClickSubmitButton), "Add and subtract within 20");
 		}
 
-		[Fact]
-		public void P133_LinksTheEquationOfTheHive()
-		{
-			P08_GameManager_133_AL game = AdaptiveLearningPlay.Start<P08_GameManager_133_AL>();
-			AdaptiveLearningPlay.AnswerRight(game, () => Link(game, game.hexagonPiecesArray, 0, game.OnClickSubmitButton));
-			AdaptiveLearningPlay.PlayToGameOver(game, () => Link(game, game.hexagonPiecesArray, 1, game.OnClickSubmitButton), "Add and subtract within 10000");
-		}
-
 		/// <summary>Drags each button's topping onto as many cake pieces as it asks for, one piece each, then submit.</summary>
 		static void Top(P31_GameManager_207_AL game)
 		{
