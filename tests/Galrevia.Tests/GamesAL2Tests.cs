@@ -433,5 +433,95 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AnswerRight(game, () => DrawLine(game, "BF"));
 			AdaptiveLearningPlay.PlayToGameOver(game, () => DrawLine(game, "AB"), "Lines of symmetry");
 		}
+
+		/// <summary>Counts the numerator up to the answer's (and the given number past it), then drags the dot to its key point, then submit.</summary>
+		static void DialDecimal(P33_GameManager_316_AL game, int off)
+		{
+			for (int i = game.minAnswerNumerator; i < game.answerNumerator + off; i++)
+				game.OnClickNumeratorRightButton(game.userNumeratorLabelClass.gameObject);
+			P33_DraggedDialScript_316 dial = game.draggedDotSpriteObject.GetComponent<P33_DraggedDialScript_316>();
+			dial.OnPressDial();
+			dial.collidedObject = dial.keyPointObjectArray[game.answerDraggedKeyPoint];
+			dial.OnReleaseDial();
+			EngineLoop.Run(0.5f);
+			game.OnClickSubmitButton();
+		}
+
+		[Fact]
+		public void P316_CountsTheHundredthsAndDialsTheDot()
+		{
+			P33_GameManager_316_AL game = AdaptiveLearningPlay.Start<P33_GameManager_316_AL>();
+			AdaptiveLearningPlay.AnswerRight(game, () => DialDecimal(game, 0));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => DialDecimal(game, 1), "Multiply decimals");
+		}
+
+		/// <summary>Drags each scroller until the digit's label of the value sits at its panel's centre and lets go, then submit.</summary>
+		static void DialNumber(P13_GameManager_128_AL game, int value)
+		{
+			foreach (System.ValueTuple<GameObject, int> dial in new[] { (game.scrollerValue10Object, value / 10 % 10), (game.scrollerValue1Object, value % 10) })
+			{
+				game.OnDraggingScrollBar();
+				P62_NumberScroller_309 scroller = dial.Item1.GetComponent<P62_NumberScroller_309>();
+				scroller.scrollViewObject.GetComponent<UIPanel>().clipOffset = scroller.numberLabelObjectList[dial.Item2].transform.localPosition;
+				game.OnReleaseScrollBar();
+				EngineLoop.Run(0.5f);
+			}
+			game.OnClickSubmitButton();
+		}
+
+		[Fact]
+		public void P128_DialsTheMissingNumberOfTheFractions()
+		{
+			P13_GameManager_128_AL game = AdaptiveLearningPlay.Start<P13_GameManager_128_AL>();
+			AdaptiveLearningPlay.AnswerRight(game, () => DialNumber(game, 3));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => DialNumber(game, 4), "Equivalent fractions");
+		}
+
+		/// <summary>Drags over the pieces of the question's path in order, leaving off the given number of the last ones, then submit.</summary>
+		static void Link(GameManager_ZapZapMath game, GameObject[] pieces, int leftOff, System.Action submit)
+		{
+			int[] path = Scene.Get<int[]>(game, "generatedArrangementArray");
+			foreach (int id in path.Take(Scene.Get<int>(game, "totalPiecesAvailable") - leftOff))
+			{
+				pieces[id - 1].GetComponent<P08_PiecesScript_119_AL>().PiecesTriggered();
+				EngineLoop.RunFrames(2);
+			}
+			submit();
+		}
+
+		[Fact]
+		public void P119_LinksTheEquationAcrossTheHexagons()
+		{
+			P08_GameManager_119_AL game = AdaptiveLearningPlay.Start<P08_GameManager_119_AL>();
+			AdaptiveLearningPlay.AnswerRight(game, () => Link(game, game.hexagonPiecesArray, 0, game.OnClickSubmitButton));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => Link(game, game.hexagonPiecesArray, 1, game.OnClickSubmitButton), "Add and subtract within 20");
+		}
+
+		/// <summary>Drags each button's topping onto as many cake pieces as it asks for, one piece each, then submit.</summary>
+		static void Top(P31_GameManager_207_AL game)
+		{
+			GameObject[] buttons = { game.orangeButtonObject, game.cherryButtonObject, game.kiwiButtonObject, game.peachButtonObject, game.blueBerryButtonObject, game.mangoButtonObject };
+			P31_GameManager_207_AL.ToppingType[] types = { game.button1ToppingType, game.button2ToppingType, game.button3ToppingType };
+			int piece = 0;
+			for (int i = 0; i < 3; i++)
+				for (int n = Scene.Get<int>(game, "answerTopping" + (i + 1)); n > 0 && types[i] != P31_GameManager_207_AL.ToppingType.NONE; n--)
+				{
+					game.OnPressingIngredientButton(System.Array.Find(buttons, b => b.GetComponent<P31_CakeScript_207_AL>().buttonToppyingType == types[i]));
+					game.draggedToppingSpriteObject.transform.localPosition = Vector3.zero;
+					game.draggedToppingSpriteObject.GetComponent<P31_CakeScript_207_AL>().collidedCakePieces = game.currentQuestionCakeSliceScriptList[piece++].gameObject;
+					game.OnReleaseIngredientButton();
+					EngineLoop.RunFrames(2);
+				}
+			game.OnClickSubmitButton();
+		}
+
+		[Fact]
+		public void P207_TopsTheCakePiecesAsRequested()
+		{
+			P31_GameManager_207_AL game = AdaptiveLearningPlay.Start<P31_GameManager_207_AL>();
+			AdaptiveLearningPlay.AnswerRight(game, () => Top(game));
+			// Wrong: the cake sent without its toppings.
+			AdaptiveLearningPlay.PlayToGameOver(game, game.OnClickSubmitButton, "Partition shapes into equal shares");
+		}
 	}
 }
