@@ -689,6 +689,31 @@ namespace Galrevia.Player
 					game.list_QuestionSprite.Add(new Sprite());
 			});
 
+		static readonly bool ScenesAL1P193ToP313 =
+			AddScene(typeof(GameManager_P313_AL), component =>
+			{
+				// The arrows step the answer label by one a press (their long-press script); six customer slots
+				// (each animated, with its normal and its hidden sad look) and the six customers spawned on them.
+				GameManager_P313_AL game = (GameManager_P313_AL)component;
+				foreach (BoxCollider2D arrow in new[] { game.arrowupcollider, game.arrowdowncollider })
+				{
+					longpress press = arrow.gameObject.AddComponent<longpress>();
+					press.target = game.answerlabel;
+					press.self = arrow.gameObject.AddComponent<UI2DSprite>();
+					press.increase = arrow == game.arrowupcollider;
+					press.targetmax = 99;
+				}
+				for (int i = 0; i < 6; i++)
+				{
+					TweenPosition slot = Child("customerSlot" + i, game.transform).gameObject.AddComponent<TweenPosition>();
+					slot.gameObject.AddComponent<Animator>();
+					Child("NormalSet", slot.transform).gameObject.AddComponent<UI2DSprite>();
+					Child("SadSet", slot.transform).gameObject.AddComponent<UI2DSprite>().gameObject.SetActive(false);
+					game.CakeEaterParent.Add(slot);
+					game.CakeEatersPrefab.Add(Child("customer" + i, game.transform).gameObject);
+				}
+			});
+
 		/// <summary>
 		/// The orb games' six of each: board orbs (sprite, glows, shadow, label, particle; each pops), choice orbs, the shown
 		/// question and answer rows, slot entries and the six palette colours; and six draggable orbs of their own,

@@ -888,5 +888,33 @@ namespace Galrevia.Tests
 			Assert.NotEqual(box.transform.GetChild(0).GetComponent<UILabel>().text, GamesAL1.Answers[1].answer);
 			AssertGameOver(GamesAL1.RunToEnd(() => Crack(game, false)), "Complete skip-counting sequences");
 		}
+
+		/// <summary>Steps the answer with the up or down arrow (a press each) to this number, then presses submit.</summary>
+		static void Share(GameManager_P313_AL game, int answer)
+		{
+			int steps = answer - int.Parse(game.answerlabel.text);
+			GameObject arrow = (steps > 0 ? game.arrowupcollider : game.arrowdowncollider).gameObject;
+			for (int i = 0; i < System.Math.Abs(steps); i++)
+			{
+				arrow.SendMessage("OnPress", true);
+				arrow.SendMessage("OnPress", false);
+			}
+			game.SubmitAnswer();
+		}
+
+		[Fact]
+		public void P313SharesAUnitFractionOfCakeAmongTheCustomers()
+		{
+			GameManager_P313_AL game = GamesAL1.Open<GameManager_P313_AL>();
+			// 1/2 of a cake shared by 2: each gets 1/4.
+			Assert.Equal("1/2 2 1", game.qnumer.text + "/" + game.qdenom.text + " " + game.qwhole.text + " " + game.answerlabel.text);
+			Assert.True(GamesAL1.Answer(() => Share(game, 4)));
+			// 1/3 shared by 2 is not 1/5.
+			Assert.Equal("1/3 2", game.qnumer.text + "/" + game.qdenom.text + " " + game.qwhole.text);
+			Assert.False(GamesAL1.Answer(() => Share(game, 5)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("3 2 6", game.showcorrectquestionbase.text + " " + game.showcorrectquestionbasic.text + " " + game.showcorrectanswer.text);
+			AssertGameOver(GamesAL1.RunToEnd(() => Share(game, int.Parse(GamesAL1.Question(game).answer) + 1)), "Divide a unit fraction by a whole number");
+		}
 	}
 }
