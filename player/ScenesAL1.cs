@@ -712,6 +712,39 @@ namespace Galrevia.Player
 					game.CakeEaterParent.Add(slot);
 					game.CakeEatersPrefab.Add(Child("customer" + i, game.transform).gameObject);
 				}
+			})
+			&& AddScene(typeof(GameManager_P204_AL), component =>
+			{
+				// The scientist's text box sixth (a label that pops), the question's popping box; the food (it fades
+				// as it is eaten): its sprite, its twenty countable pieces second, two groups, its number label last;
+				// the belt starts right and runs left; five aliens (animated first child); the correct-answer
+				// window's food.
+				GameManager_P204_AL game = (GameManager_P204_AL)component;
+				for (int i = 0; i < 5; i++)
+					Child("part" + i, game.scientist.transform);
+				Child("label", Child("textBox", game.scientist.transform).gameObject.AddComponent<TweenScale>().transform).gameObject.AddComponent<UILabel>();
+				game.q_Label.transform.SetParent(Child("textBox", game.transform).gameObject.AddComponent<TweenScale>().transform, false);
+				game.food.AddComponent<TweenAlpha>();
+				Transform body = Child("body", game.food.transform);
+				Child("sprite", body);
+				Transform pieces = Child("pieces", Child("count", body));
+				for (int i = 0; i < 20; i++)
+					Child("piece" + i, pieces);
+				Child("groups", body);
+				Child("signs", body);
+				Child("label", body).gameObject.AddComponent<UILabel>();
+				game.food_Spawner.transform.localPosition = new Vector3(500f, 0f, 0f);
+				for (int i = 0; i < 5; i++)
+				{
+					GameObject alien = Child("alien" + i, game.transform).gameObject;
+					Child("animator", alien.transform).gameObject.AddComponent<Animator>();
+					game.list_Aliens.Add(alien);
+				}
+				Transform shown = Child("food", game.correctAnsDisplay.animStuff_Parent);
+				Child("label", shown);
+				Transform shownPieces = Child("pieces", shown);
+				for (int i = 0; i < 20; i++)
+					Child("piece" + i, shownPieces);
 			});
 
 		/// <summary>

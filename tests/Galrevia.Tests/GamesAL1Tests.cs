@@ -916,5 +916,31 @@ namespace Galrevia.Tests
 			Assert.Equal("3 2 6", game.showcorrectquestionbase.text + " " + game.showcorrectquestionbasic.text + " " + game.showcorrectanswer.text);
 			AssertGameOver(GamesAL1.RunToEnd(() => Share(game, int.Parse(GamesAL1.Question(game).answer) + 1)), "Divide a unit fraction by a whole number");
 		}
+
+		static int FoodNumber(Transform food)
+		{
+			return int.Parse(food.GetChild(0).GetChild(4).GetComponent<UILabel>().text);
+		}
+
+		/// <summary>Waits for a food with an odd (or even) number to come along the belt and taps it to throw it to the alien.</summary>
+		static void Feed(GameManager_P204_AL game, bool odd)
+		{
+			Transform food = null;
+			Assert.True(EngineLoop.RunUntil(() => (food = game.food_Spawner.transform.Cast<Transform>().FirstOrDefault(f => f.gameObject.activeSelf && FoodNumber(f) % 2 == (odd ? 1 : 0))) != null, 120f));
+			food.GetComponent<AlienFeeder_CurveTween_AL>().StartCurveTween();
+		}
+
+		[Fact]
+		public void P204FeedsTheAlienOddOrEvenNumbers()
+		{
+			GameManager_P204_AL game = GamesAL1.Open<GameManager_P204_AL>();
+			Assert.Equal("Feed me odd numbers!", game.q_Label.text);
+			Assert.True(GamesAL1.Answer(() => Feed(game, true)));
+			Assert.False(GamesAL1.Answer(() => Feed(game, false)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal(0, int.Parse(GamesAL1.Answers[1].answer) % 2);
+			Assert.Equal("That is not an odd number!", game.scientist.transform.GetChild(5).GetChild(0).GetComponent<UILabel>().text);
+			AssertGameOver(GamesAL1.RunToEnd(() => Feed(game, game.q_Label.text.Contains("even"))), "Odd and even numbers");
+		}
 	}
 }
