@@ -745,6 +745,37 @@ namespace Galrevia.Player
 				Transform shownPieces = Child("pieces", shown);
 				for (int i = 0; i < 20; i++)
 					Child("piece" + i, shownPieces);
+			})
+			&& AddScene(typeof(GameManager_P193_AL), component =>
+			{
+				// The grid cell and conveyor tile the game clones (a 100-wide sprite that slides, its collider,
+				// animator, sound and digit label); the grid's row lines, the answer lines; the ten ship sprites and
+				// three operator sprites; the belt left of centre; the correct-answer window's cells and lines.
+				GameManager_P193_AL game = (GameManager_P193_AL)component;
+				game.node.gameObject.SetActive(false);
+				game.node = Child("node", game.transform);
+				UI2DSprite sprite = game.node.gameObject.AddComponent<UI2DSprite>();
+				sprite.width = sprite.height = 100;
+				game.node.gameObject.AddComponent<TweenPosition>().duration = 4f;
+				game.node.gameObject.AddComponent<BoxCollider2D>();
+				game.node.gameObject.AddComponent<Animator>();
+				game.node.gameObject.AddComponent<AudioSource>();
+				game.node.gameObject.AddComponent<Node_P193_AL>();
+				Child("label", game.node).gameObject.AddComponent<UILabel>();
+				for (int i = 0; i < 7; i++)
+					Child("line" + i, game.lineUI_Parent);
+				for (int i = 0; i < 10; i++)
+					game.list_NodeShipSprites.Add(new Sprite());
+				for (int i = 0; i < 3; i++)
+					game.list_NodeOperatorSprites.Add(new Sprite());
+				game.answer_Parent.localPosition = new Vector3(-800f, -400f, 0f);
+				Child("nodes", game.correctAnsDisplay.animStuff_Parent);
+				Transform lines = Child("lines", game.correctAnsDisplay.animStuff_Parent);
+				for (int i = 0; i < 2; i++)
+				{
+					Child("line" + i, game.lineAns_Parent);
+					Child("line" + i, lines);
+				}
 			});
 
 		/// <summary>

@@ -942,5 +942,39 @@ namespace Galrevia.Tests
 			Assert.Equal("That is not an odd number!", game.scientist.transform.GetChild(5).GetChild(0).GetComponent<UILabel>().text);
 			AssertGameOver(GamesAL1.RunToEnd(() => Feed(game, game.q_Label.text.Contains("even"))), "Odd and even numbers");
 		}
+
+		/// <summary>
+		/// Fills each blank of the grid with the conveyor tile of its digit (for the first, when wrong, the digit above): waits
+		/// for the tile on the belt, taps it up and lets it touch the blank; then presses submit.
+		/// </summary>
+		static void Fill(GameManager_P193_AL game, bool right)
+		{
+			string question = GamesAL1.Question(game).question;
+			for (int i = 0; i < game.list_Blanks.Count; i++)
+			{
+				int x = (int)game.list_Blanks[i].x, y = (int)game.list_Blanks[i].y;
+				Transform tile = game.answer_Parent.Find(((question[y * 5 + x] - '0' + (right || i > 0 ? 0 : 1)) % 10).ToString());
+				Assert.True(EngineLoop.RunUntil(() => tile.GetComponent<TweenPosition>().enabled, 30f));
+				tile.GetComponent<Node_P193_AL>().Node_MoveUp();
+				EngineLoop.Step();
+				tile.SendMessage("OnTriggerEnter2D", game.node_Parent.Find("Node [" + x + ", " + y + "]").GetComponent<BoxCollider2D>());
+			}
+			game.SubmitAnswer();
+		}
+
+		[Fact]
+		public void P193FillsTheBlanksOfTheColumnSum()
+		{
+			GameManager_P193_AL game = GamesAL1.Open<GameManager_P193_AL>();
+			Assert.Equal("xxx12+xx15=xx27", GamesAL1.Question(game).question);
+			Assert.True(GamesAL1.Answer(() => Fill(game, true)));
+			Assert.Equal("12+15 = 27", GamesAL1.Answers[0].answer);
+			Assert.Equal("xxx21+xx34=xx55", GamesAL1.Question(game).question);
+			Assert.False(GamesAL1.Answer(() => Fill(game, false)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			// The correct-answer window shows the sum's digits.
+			Assert.Equal("213455", string.Concat(game.correctAnsDisplay.animStuff_Parent.GetChild(0).GetComponentsInChildren<UILabel>().Select(l => l.text)));
+			AssertGameOver(GamesAL1.RunToEnd(() => Fill(game, false)), "Add and subtract in columns");
+		}
 	}
 }
