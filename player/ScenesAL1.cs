@@ -692,9 +692,13 @@ namespace Galrevia.Player
 		static readonly bool ScenesAL1P193ToP313 =
 			AddScene(typeof(GameManager_P313_AL), component =>
 			{
-				// The arrows step the answer label by one a press (their long-press script); six customer slots
-				// (each animated, with its normal and its hidden sad look) and the six customers spawned on them.
+				// The hand and the cut slice drawn as sprites; the arrows step the answer label by one a press (their
+				// long-press script); six customer slots (each animated, with its normal and its hidden sad look)
+				// and the six customers spawned on them.
 				GameManager_P313_AL game = (GameManager_P313_AL)component;
+				foreach (GameObject piece in new[] { game.stealhand, game.cutcake })
+					if (piece.GetComponent<UI2DSprite>() == null)
+						piece.AddComponent<UI2DSprite>();
 				foreach (BoxCollider2D arrow in new[] { game.arrowupcollider, game.arrowdowncollider })
 				{
 					longpress press = arrow.gameObject.AddComponent<longpress>();

@@ -915,6 +915,7 @@ namespace Galrevia.Tests
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("3 2 6", game.showcorrectquestionbase.text + " " + game.showcorrectquestionbasic.text + " " + game.showcorrectanswer.text);
 			AssertGameOver(GamesAL1.RunToEnd(() => Share(game, int.Parse(GamesAL1.Question(game).answer) + 1)), "Divide a unit fraction by a whole number");
+			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
 		static int FoodNumber(Transform food)
@@ -941,6 +942,7 @@ namespace Galrevia.Tests
 			Assert.Equal(0, int.Parse(GamesAL1.Answers[1].answer) % 2);
 			Assert.Equal("That is not an odd number!", game.scientist.transform.GetChild(5).GetChild(0).GetComponent<UILabel>().text);
 			AssertGameOver(GamesAL1.RunToEnd(() => Feed(game, game.q_Label.text.Contains("even"))), "Odd and even numbers");
+			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
 		/// <summary>
@@ -975,6 +977,7 @@ namespace Galrevia.Tests
 			// The correct-answer window shows the sum's digits.
 			Assert.Equal("213455", string.Concat(game.correctAnsDisplay.animStuff_Parent.GetChild(0).GetComponentsInChildren<UILabel>().Select(l => l.text)));
 			AssertGameOver(GamesAL1.RunToEnd(() => Fill(game, false)), "Add and subtract in columns");
+			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 	}
 }
