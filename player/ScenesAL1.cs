@@ -780,6 +780,39 @@ namespace Galrevia.Player
 					Child("line" + i, game.lineAns_Parent);
 					Child("line" + i, lines);
 				}
+			})
+			&& AddScene(typeof(GameManager_P234_AL), component =>
+			{
+				// The selection box's edge line (a widget) and collider; the ore the grid is cloned from (named as the
+				// box looks for it: a 100-wide sprite that fades and slides, its collider, its selection mark first);
+				// the train's count label (flashing) in its second child; the question label second, popping and
+				// flashing; a carriage load for each ore; the correct-answer window's label and gems; the ore sprites.
+				GameManager_P234_AL game = (GameManager_P234_AL)component;
+				game.selector.GetComponent<Selector_P234_AL>().line.AddComponent<UIWidget>();
+				game.selector.AddComponent<BoxCollider2D>();
+				game.ore.SetActive(false);
+				game.ore = Child("Ore", game.transform).gameObject;
+				UI2DSprite sprite = game.ore.AddComponent<UI2DSprite>();
+				sprite.width = sprite.height = 100;
+				game.ore.AddComponent<TweenAlpha>();
+				game.ore.AddComponent<TweenPosition>();
+				game.ore.AddComponent<BoxCollider2D>();
+				Child("mark", game.ore.transform).gameObject.AddComponent<UI2DSprite>();
+				Child("engine", game.train.transform);
+				Transform count = Child("count", Child("wagon", game.train.transform));
+				count.gameObject.AddComponent<UILabel>();
+				count.gameObject.AddComponent<TweenColor>();
+				Child("box", game.question_Object.transform);
+				Transform question = Child("label", game.question_Object.transform);
+				question.gameObject.AddComponent<UILabel>();
+				question.gameObject.AddComponent<TweenScale>();
+				question.gameObject.AddComponent<TweenColor>();
+				for (int i = 0; i < 88; i++)
+					Child("load" + i, game.ore_Carriage.transform);
+				Child("label", game.correctAnsDisplay.animStuff_Parent).gameObject.AddComponent<UILabel>();
+				Child("gems", game.correctAnsDisplay.animStuff_Parent);
+				for (int i = 0; i < 3; i++)
+					game.list_OreSprites.Add(new Sprite());
 			});
 
 		/// <summary>

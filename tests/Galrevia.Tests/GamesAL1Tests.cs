@@ -979,5 +979,40 @@ namespace Galrevia.Tests
 			AssertGameOver(GamesAL1.RunToEnd(() => Fill(game, false)), "Add and subtract in columns");
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
+
+		/// <summary>Draws the selection box over this many ores on the grid (each touching the box) and lets go: they load into the train.</summary>
+		static void Select(GameManager_P234_AL game, int count)
+		{
+			Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 30f));
+			game.selector_Start();
+			foreach (Transform ore in game.ore_Parent.transform.Cast<Transform>().Where(o => o.gameObject.activeSelf).Take(count).ToList())
+				game.selector.SendMessage("OnTriggerEnter2D", ore.GetComponent<BoxCollider2D>());
+			game.selector_End();
+		}
+
+		/// <summary>Loads the train for the first product, then for the second (the factors swapped), and presses submit.</summary>
+		static void Load(GameManager_P234_AL game, int first, int second)
+		{
+			Select(game, first);
+			Select(game, second);
+			Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 30f));
+			game.Game_QuestionSubmit();
+		}
+
+		[Fact]
+		public void P234LoadsTheOreOfBothOrdersOfTheFactors()
+		{
+			GameManager_P234_AL game = GamesAL1.Open<GameManager_P234_AL>();
+			UILabel question = game.question_Object.transform.GetChild(1).GetComponent<UILabel>();
+			Assert.Equal("2x1=?", question.text);
+			Assert.True(GamesAL1.Answer(() => Load(game, 2, 2)));
+			Assert.Equal("3x2=?", question.text);
+			// 3 x 2 loaded right, then 2 x 3 one short.
+			Assert.False(GamesAL1.Answer(() => Load(game, 6, 5)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("3x2=?\n2x3=? 6", game.correctAnsDisplay.corrAnsUi_qLabel().text + " " + game.correctAnsDisplay.animStuff_Parent.GetChild(0).GetComponent<UILabel>().text);
+			AssertGameOver(GamesAL1.RunToEnd(() => Load(game, int.Parse(GamesAL1.Question(game).answer), int.Parse(GamesAL1.Question(game).answer) + 1)), "Multiply two and three factors");
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
 	}
 }
