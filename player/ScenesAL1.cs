@@ -813,6 +813,57 @@ namespace Galrevia.Player
 				Child("gems", game.correctAnsDisplay.animStuff_Parent);
 				for (int i = 0; i < 3; i++)
 					game.list_OreSprites.Add(new Sprite());
+			
+			})
+			&& AddScene(typeof(GameManager_P208_AL), component =>
+			{
+				// The selection box's edge line (a widget) and collider; the passenger the grid is filled with (named as
+				// the box and carriages look for it: a sprite that slides, its collider, its hidden highlight first and
+				// eating bubble second, whose face is second); the carriage the trains are built of (a 180-wide sprite
+				// and collider, its hidden target mark first, its count second, six seats it shows); the question label
+				// second, popping; the correct-answer window's two trains of five (a count and six seats each); the
+				// passenger sprites.
+				GameManager_P208_AL game = (GameManager_P208_AL)component;
+				game.selector.GetComponent<Selector_P208_AL>().line.AddComponent<UIWidget>();
+				game.selector.AddComponent<BoxCollider2D>();
+				game.passenger.SetActive(false);
+				game.passenger = Child("Passenger_AL", game.transform).gameObject;
+				UI2DSprite sprite = game.passenger.AddComponent<UI2DSprite>();
+				sprite.width = sprite.height = 100;
+				game.passenger.AddComponent<TweenPosition>().duration = 0.3f;
+				game.passenger.AddComponent<BoxCollider2D>();
+				Child("highlight", game.passenger.transform).gameObject.SetActive(false);
+				Transform bubble = Child("bubble", game.passenger.transform);
+				Child("back", bubble);
+				Child("face", bubble).gameObject.AddComponent<UI2DSprite>();
+				game.carriage.SetActive(false);
+				game.carriage = Child("carriage", game.transform).gameObject;
+				game.carriage.AddComponent<UI2DSprite>().width = 180;
+				game.carriage.AddComponent<BoxCollider2D>();
+				Child("mark", game.carriage.transform);
+				Child("count", game.carriage.transform).gameObject.AddComponent<UILabel>().text = "0";
+				Carriage_P208_AL carriage = game.carriage.AddComponent<Carriage_P208_AL>();
+				for (int i = 0; i < carriage.arr_PassengersSprites.Length; i++)
+					carriage.arr_PassengersSprites[i] = Child("seat" + i, game.carriage.transform).gameObject;
+				Child("box", game.question_Object.transform);
+				Transform question = Child("label", game.question_Object.transform);
+				question.gameObject.AddComponent<UILabel>();
+				question.gameObject.AddComponent<TweenScale>();
+				for (int train = 0; train < 2; train++)
+				{
+					Transform shown = Child("train" + train, game.correctAnsDisplay.animStuff_Parent);
+					Child("engine", shown);
+					for (int i = 1; i < 5; i++)
+					{
+						Transform shownCarriage = Child("carriage" + i, shown);
+						Child("count", shownCarriage).gameObject.AddComponent<UILabel>();
+						Transform seats = Child("seats", shownCarriage);
+						for (int seat = 0; seat < 6; seat++)
+							Child("seat" + seat, seats);
+					}
+				}
+				for (int i = 0; i < 3; i++)
+					game.list_PassengerSprites.Add(new Sprite());
 			});
 
 		/// <summary>

@@ -1014,5 +1014,47 @@ namespace Galrevia.Tests
 			AssertGameOver(GamesAL1.RunToEnd(() => Load(game, int.Parse(GamesAL1.Question(game).answer), int.Parse(GamesAL1.Question(game).answer) + 1)), "Multiply two and three factors");
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
+
+		/// <summary>
+		/// For each carriage in turn: taps it to make it the target, draws the selection box over this many passengers
+		/// still on the platform and lets go; they walk to the carriage and board it as each reaches it. Then presses submit.
+		/// </summary>
+		static void Board(GameManager_P208_AL game, params int[] counts)
+		{
+			for (int i = 0; i < counts.Length; i++)
+			{
+				Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting") && !game.isPassengerMoving, 30f));
+				GameObject carriage = game.arr_Carriages[i];
+				carriage.GetComponent<Carriage_P208_AL>().ResetTargetCarriage();
+				game.selector_Start();
+				List<Transform> passengers = game.passenger_Parent.transform.Cast<Transform>().Where(p => p.gameObject.activeSelf && !game.list_PassengerTweenSet.Contains(p.gameObject)).Take(counts[i]).ToList();
+				foreach (Transform passenger in passengers)
+					game.selector.SendMessage("OnTriggerEnter2D", passenger.GetComponent<BoxCollider2D>());
+				game.selector_End();
+				TweenPosition last = passengers[passengers.Count - 1].GetComponent<TweenPosition>();
+				Assert.True(EngineLoop.RunUntil(() => last.enabled, 10f) && EngineLoop.RunUntil(() => !last.enabled, 10f));
+				foreach (Transform passenger in passengers)
+					carriage.SendMessage("OnTriggerEnter2D", passenger.GetComponent<BoxCollider2D>());
+			}
+			Assert.True(EngineLoop.RunUntil(() => !game.isPassengerMoving, 30f));
+			game.Button_Submit();
+		}
+
+		[Fact]
+		public void P208SharesThePassengersEquallyAmongTheCarriages()
+		{
+			GameManager_P208_AL game = GamesAL1.Open<GameManager_P208_AL>();
+			UILabel question = game.question_Object.transform.GetChild(1).GetComponent<UILabel>();
+			Assert.True(EngineLoop.RunUntil(() => question.text == "6 ÷ 2", 30f));
+			Assert.True(GamesAL1.Answer(() => Board(game, 3, 3)));
+			Assert.Equal("3", GamesAL1.Answers[0].answer);
+			Assert.True(EngineLoop.RunUntil(() => question.text == "8 ÷ 4", 30f));
+			// The last of the four carriages left empty.
+			Assert.False(GamesAL1.Answer(() => Board(game, 2, 2, 2)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("8÷4 2", game.correctAnsDisplay.corrAnsUi_qLabel().text + " " + game.correctAnsDisplay.animStuff_Parent.GetChild(1).GetChild(2).GetChild(0).GetComponent<UILabel>().text);
+			AssertGameOver(GamesAL1.RunToEnd(() => Board(game, 1)), "Share people equally among carriages");
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
 	}
 }
