@@ -864,6 +864,68 @@ namespace Galrevia.Player
 				}
 				for (int i = 0; i < 3; i++)
 					game.list_PassengerSprites.Add(new Sprite());
+			
+			})
+			&& AddScene(typeof(GameManager_P208_AL_New), component =>
+			{
+				// The selection box that follows the finger (its edge line a widget, its collider); the two trains side
+				// by side, each an engine and four carriages (a count label, an animated mark, two parts, then eight
+				// passenger seats and a frame); two kinds of passenger (a hidden highlight, a collider on the second
+				// child, an animated body third); the correct-answer window's two trains (a count, eight seats each).
+				GameManager_P208_AL_New game = (GameManager_P208_AL_New)component;
+				Selector_P208_AL_New selector = game.selector.AddComponent<Selector_P208_AL_New>();
+				selector.line = Child("line", game.transform).gameObject;
+				selector.line.AddComponent<UIWidget>();
+				game.selector.AddComponent<AudioSource>();
+				game.selector.AddComponent<BoxCollider2D>();
+				Transform trains = Child("trains", game.transform);
+				foreach (Transform train in new[] { game.train1, game.train2 })
+				{
+					train.SetParent(trains, false);
+					Child("engine", train);
+					for (int i = 1; i < 5; i++)
+					{
+						Transform carriage = Child("carriage" + i, train);
+						carriage.gameObject.AddComponent<Carriage_P208_AL_New>();
+						Child("count", carriage).gameObject.AddComponent<UILabel>();
+						Child("mark", carriage).gameObject.AddComponent<Animator>();
+						Child("body", carriage);
+						Child("door", carriage);
+						Transform seats = Child("seats", carriage);
+						for (int seat = 0; seat < 8; seat++)
+						{
+							Transform figure = Child("figure", Child("seat" + seat, seats));
+							Child("body", figure);
+							Child("part", figure);
+							Child("animator", figure).gameObject.AddComponent<Animator>();
+						}
+						Child("frame", seats);
+					}
+				}
+				for (int i = 0; i < 2; i++)
+				{
+					GameObject passenger = Child("passenger" + i, game.transform).gameObject;
+					passenger.AddComponent<TweenPosition>().duration = 0.3f;
+					Child("highlight", passenger.transform).gameObject.SetActive(false);
+					Child("collider", passenger.transform).gameObject.AddComponent<BoxCollider2D>();
+					Child("body", passenger.transform).gameObject.AddComponent<Animator>();
+					game.list_PassengerTypes.Add(passenger);
+				}
+				for (int train = 0; train < 2; train++)
+				{
+					Transform shown = Child("train" + train, game.correctAnsDisplay.animStuff_Parent);
+					Child("engine", shown);
+					for (int i = 1; i < 5; i++)
+					{
+						Transform shownCarriage = Child("carriage" + i, shown);
+						Child("count", shownCarriage).gameObject.AddComponent<UILabel>();
+						for (int part = 1; part < 4; part++)
+							Child("part" + part, shownCarriage);
+						Transform seats = Child("seats", shownCarriage);
+						for (int seat = 0; seat < 8; seat++)
+							Child("seat" + seat, seats);
+					}
+				}
 			});
 
 		/// <summary>

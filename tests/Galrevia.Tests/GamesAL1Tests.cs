@@ -1056,5 +1056,51 @@ namespace Galrevia.Tests
 			AssertGameOver(GamesAL1.RunToEnd(() => Board(game, 1)), "Share people equally among carriages");
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
+
+		/// <summary>
+		/// For each carriage in turn: taps it (unless picked), drags the finger over this many passengers on the platform
+		/// (each touching the selection box) and lifts it; they walk to the carriage and board it as each reaches it. Then
+		/// presses submit.
+		/// </summary>
+		static void Board(GameManager_P208_AL_New game, params int[] counts)
+		{
+			List<Transform> carriages = new[] { game.train1, game.train2 }.SelectMany(train => train.Cast<Transform>().Skip(1)).Where(c => c.gameObject.activeSelf).ToList();
+			for (int i = 0; i < counts.Length; i++)
+			{
+				Assert.True(EngineLoop.RunUntil(() => !GameManager_P208_AL_New.GetBoolSubmitting(), 30f));
+				if (GameManager_P208_AL_New.selectedCarriage != carriages[i])
+					carriages[i].GetComponent<Carriage_P208_AL_New>().Carriage_OnPress();
+				Input.SetMousePosition(new Vector3(300f, 300f, 0f));
+				Input.SetMouseButton(0, true);
+				EngineLoop.Step();
+				List<Transform> passengers = game.passenger_Parent.Cast<Transform>().Where(p => p.gameObject.activeSelf && p.localScale != Vector3.zero).Take(counts[i]).ToList();
+				foreach (Transform passenger in passengers)
+					game.selector.SendMessage("OnTriggerEnter2D", passenger.GetChild(1).GetComponent<BoxCollider2D>());
+				Input.SetMouseButton(0, false);
+				TweenPosition last = passengers[passengers.Count - 1].GetComponent<TweenPosition>();
+				Assert.True(EngineLoop.RunUntil(() => last.enabled, 10f) && EngineLoop.RunUntil(() => !last.enabled, 10f));
+				foreach (Transform passenger in passengers)
+					carriages[i].SendMessage("OnTriggerEnter2D", passenger.GetChild(1).GetComponent<BoxCollider2D>());
+			}
+			Assert.True(EngineLoop.RunUntil(() => !GameManager_P208_AL_New.GetBoolSubmitting(), 30f));
+			game.Button_Submit();
+		}
+
+		[Fact]
+		public void P208NewSharesThePassengersEquallyAmongTheCarriages()
+		{
+			GameManager_P208_AL_New game = GamesAL1.Open<GameManager_P208_AL_New>();
+			Assert.Equal("6 ÷ 2", game.q_Label.text);
+			Assert.True(GamesAL1.Answer(() => Board(game, 3, 3)));
+			Assert.Equal("3", GamesAL1.Answers[0].answer);
+			Assert.Equal("8 ÷ 4", game.q_Label.text);
+			// Two in each carriage but the last, which gets one.
+			Assert.False(GamesAL1.Answer(() => Board(game, 2, 2, 2, 1)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("1", GamesAL1.Answers[1].answer);
+			Assert.Equal("2", game.correctAnsDisplay.animStuff_Parent.GetChild(1).GetChild(2).GetChild(0).GetComponent<UILabel>().text);
+			AssertGameOver(GamesAL1.RunToEnd(() => Board(game, 1)), "Share people equally among carriages");
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
 	}
 }
