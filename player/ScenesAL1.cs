@@ -926,6 +926,50 @@ namespace Galrevia.Player
 							Child("seat" + seat, seats);
 					}
 				}
+			
+			})
+			&& AddScene(typeof(GameManager_P220_AL), component =>
+			{
+				// The port and the thruster it clones (named as the thrusters look for them): a port's label (it
+				// glows) first and light second, its collider and width; a thruster's label first (it glows), its
+				// 100-wide sprite that fades, slides and turns, collider, drag, sound and script; the parent the
+				// thrusters wait in; the rocket's animated first child, the astronaut's hand; two explosions and
+				// two pulses; the correct-answer window's six thrusters and six ports.
+				GameManager_P220_AL game = (GameManager_P220_AL)component;
+				game.port.SetActive(false);
+				game.port = Child("Port", game.transform).gameObject;
+				game.port.AddComponent<UIWidget>().width = 200;
+				game.port.AddComponent<BoxCollider2D>();
+				Child("label", game.port.transform).gameObject.AddComponent<UILabel>().gameObject.AddComponent<TweenColor>();
+				Child("light", game.port.transform);
+				game.thruster.SetActive(false);
+				game.thruster = Child("Thruster", game.transform).gameObject;
+				game.thruster.AddComponent<UI2DSprite>().width = 100;
+				game.thruster.AddComponent<BoxCollider2D>();
+				game.thruster.AddComponent<UIDragObject>();
+				game.thruster.AddComponent<TweenAlpha>();
+				game.thruster.AddComponent<TweenPosition>().duration = 0.3f;
+				game.thruster.AddComponent<TweenRotation>();
+				game.thruster.AddComponent<AudioSource>();
+				game.thruster.AddComponent<RocketEnginNear_Thruster_AL>();
+				Child("label", game.thruster.transform).gameObject.AddComponent<UILabel>().gameObject.AddComponent<TweenColor>();
+				game.thrusters_Parent.name = "Thrusters_Parent";
+				Child("body", game.rocket.transform).gameObject.AddComponent<Animator>();
+				Child("hand", Child("arm", game.astronaut.transform));
+				for (int i = 0; i < 2; i++)
+				{
+					Child("explosion" + i, game.explosions.transform).gameObject.AddComponent<TweenScale>();
+					GameObject pulse = Child("pulse" + i, game.transform).gameObject;
+					pulse.AddComponent<TweenScale>();
+					pulse.AddComponent<TweenAlpha>();
+					game.list_Pulse.Add(pulse);
+				}
+				foreach (string parts in new[] { "thrusters", "ports" })
+				{
+					Transform shown = Child(parts, game.correctAnsDisplay.animStuff_Parent);
+					for (int i = 0; i < 6; i++)
+						Child("label", Child(parts + i, shown)).gameObject.AddComponent<UILabel>();
+				}
 			});
 
 		/// <summary>
