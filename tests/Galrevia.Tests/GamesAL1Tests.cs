@@ -1102,5 +1102,45 @@ namespace Galrevia.Tests
 			AssertGameOver(GamesAL1.RunToEnd(() => Board(game, 1)), "Share people equally among carriages");
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
+
+		static double Value(Transform part)
+		{
+			return GameManager_P220_AL.Evaluate(part.GetChild(0).GetComponent<UILabel>().text);
+		}
+
+		/// <summary>Drags the thruster onto the port (it touches it) and lets go: it snaps in.</summary>
+		static void Plug(RocketEnginNear_Thruster_AL thruster, Transform port)
+		{
+			thruster.SendMessage("OnTriggerEnter2D", port.GetComponent<BoxCollider2D>());
+			thruster.OnRelease();
+			EngineLoop.Run(1f);
+		}
+
+		/// <summary>Plugs each thruster the astronaut hands over into the empty port of equal value (when wrong, of another value).</summary>
+		static void Fit(GameManager_P220_AL game, bool right)
+		{
+			List<Transform> empty;
+			while ((empty = game.list_Ports.Select(p => p.transform).Where(p => p.gameObject.activeSelf && !p.GetChild(p.childCount - 1).name.Contains("Thruster")).ToList()).Count > 0)
+			{
+				Transform thruster = null;
+				Assert.True(EngineLoop.RunUntil(() => !game.bool_Submitting && (thruster = game.thrusters_Parent.transform.Cast<Transform>().FirstOrDefault(t => t.gameObject.activeSelf)) != null, 30f));
+				Transform match = empty.FirstOrDefault(p => Value(p) == Value(thruster));
+				Plug(thruster.GetComponent<RocketEnginNear_Thruster_AL>(), right ? match : empty.FirstOrDefault(p => p != match) ?? match);
+			}
+		}
+
+		[Fact]
+		public void P220PlugsTheThrustersOfEqualValueIntoThePorts()
+		{
+			GameManager_P220_AL game = GamesAL1.Open<GameManager_P220_AL>();
+			Assert.Equal("2+3 3+3", string.Join(" ", game.list_Ports.Where(p => p.activeSelf).Select(p => p.transform.GetChild(0).GetComponent<UILabel>().text).OrderBy(t => t)));
+			Assert.True(GamesAL1.Answer(() => Fit(game, true)));
+			Assert.Equal("5+2 6+2", string.Join(" ", game.list_Ports.Where(p => p.activeSelf).Select(p => p.transform.GetChild(0).GetComponent<UILabel>().text).OrderBy(t => t)));
+			Assert.False(GamesAL1.Answer(() => Fit(game, false)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("Find The Equal Parts", game.correctAnsDisplay.corrAnsUi_qLabel().text);
+			AssertGameOver(GamesAL1.RunToEnd(() => Fit(game, false)), "Match expressions of equal value");
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
 	}
 }
