@@ -577,7 +577,7 @@ public class GameManager_P208_AL : GameManager_ZapZapMath
             passenger.GetComponent<TweenPosition>().ResetToBeginning();
         }
 
-        bool_Submitting = false;
+        StartCoroutine(Anim_Start());
     }
 
     public IEnumerator Anim_TransportationExit()

@@ -1046,6 +1046,8 @@ namespace Galrevia.Tests
 			GameManager_P208_AL game = GamesAL1.Open<GameManager_P208_AL>();
 			UILabel question = game.question_Object.transform.GetChild(1).GetComponent<UILabel>();
 			Assert.True(EngineLoop.RunUntil(() => question.text == "6 ÷ 2", 30f));
+			// The adaptive manager times the answer from when the question is ready.
+			Assert.True(EngineLoop.RunUntil(() => Scene.Get<float>(GamesAL1.Manager, "questionStartedTime") > 0f, 5f));
 			Assert.True(GamesAL1.Answer(() => Board(game, 3, 3)));
 			Assert.Equal("3", GamesAL1.Answers[0].answer);
 			Assert.True(EngineLoop.RunUntil(() => question.text == "8 ÷ 4", 30f));
