@@ -689,6 +689,10 @@ namespace Galrevia.Player
 					game.list_QuestionSprite.Add(new Sprite());
 			});
 
+		/// <summary>
+		/// The scenes of P193, P204, P208 (both), P220, P234 and P313. Where the object a game clones must be a sprite or
+		/// carry the name its code looks for, a new one takes the place of the one the generic wiring gave (left inactive).
+		/// </summary>
 		static readonly bool ScenesAL1P193ToP313 =
 			AddScene(typeof(GameManager_P313_AL), component =>
 			{
