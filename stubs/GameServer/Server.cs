@@ -24,7 +24,9 @@ namespace Galrevia.GameServer
 		/// <summary>The game's own current version (GameSetting.GAMEVERSION), so no update is forced.</summary>
 		public const string CurrentVersion = "4.1.14";
 		const int FloorPrice = 500, ItemPrice = 100, OutfitPrice = 100, PassCoins = 50;
-		const int Floors = 4, ItemsPerFloor = 16, OutfitItems = 30;
+		const int Floors = 4, ItemsPerFloor = 16;
+		/// <summary>The avatar parts on sale, ids by kind as the game's shop reads them: hats H_, eyes E_, skins S_, clothes C_.</summary>
+		static readonly string[] OutfitItems = new[] { "H_", "E_", "S_", "C_" }.SelectMany(kind => Enumerable.Range(1, 8).Select(i => kind + i)).ToArray();
 
 		readonly HttpListener listener = new HttpListener();
 		readonly Random random = new Random(1);
@@ -792,7 +794,7 @@ namespace Galrevia.GameServer
 			string[] p = c.Path;
 			string what = p.Length > 1 ? p[1] : "";
 			if (what == "items")
-				return Success(Enumerable.Range(1, OutfitItems).Select(i => new { item_id = i.ToString(), price = OutfitPrice.ToString() }).ToArray());
+				return Success(OutfitItems.Select(id => new { item_id = id, price = OutfitPrice.ToString() }).ToArray());
 			if (what == "update")
 			{
 				if (c["gender"] != "") s.Gender = c["gender"];
@@ -805,7 +807,7 @@ namespace Galrevia.GameServer
 			}
 			else if (what == "purchase" && p.Length > 2)
 			{
-				if (!int.TryParse(p[2], out int item) || item < 1 || item > OutfitItems)
+				if (!OutfitItems.Contains(p[2]))
 					return Failed("No such item.");
 				if (!s.OutfitItems.Contains(p[2]))
 				{

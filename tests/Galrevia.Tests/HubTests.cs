@@ -217,6 +217,55 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
+		public void ShopShowsItsPartsWithTheServersPricesBuysALockedHatAndRefusesAnEyeWithoutEnoughCoins()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				server.Store.AnnouncementVersion = null;
+				Student student = SignedIn.Student(server, "Ana", "1", 150);
+				HubScene.Regular(student);
+				student.OutfitItems.AddRange(student.CurrentOutfit);
+				List<Component> hub = HubScene.Open();
+				Hub_Shop shop = HubScene.Part<Hub_Shop>(hub);
+				HubScene.Part<Hub_FastTravel>(hub).GoToShop();
+				EngineLoop.Run(10f);
+				Assert.True(shop.popUp.gameObject.activeSelf);
+				// The hat worn is in the centre, unlocked; the next one is locked at the server's price.
+				Hub_PartSelection hats = shop.selection_Hat;
+				Assert.Equal(new[] { "H_1", "H_2" }, hats.list_SelectionParts);
+				Assert.False(hats.list_ItemParents[2].lock_Obj.activeSelf);
+				Assert.True(hats.list_ItemParents[3].lock_Obj.activeSelf);
+				Assert.Equal("100", hats.list_ItemParents[3].price.text);
+
+				hats.MoveRight();
+				EngineLoop.Run(4f);
+				Assert.Equal("H_2", Hub_Shop.arr_CurrClothes[0]);
+				shop.Submit_Char();
+				EngineLoop.Run(4f);
+				Assert.True(shop.purchase_Confirm.activeSelf);
+				Assert.Equal("100", shop.list_ItemWindows[0].price.text);
+				shop.BuySprite();
+				EngineLoop.Run(5f);
+				Assert.Equal(50, student.Coins);
+				Assert.Contains("H_2", student.OutfitItems);
+				Assert.Equal("50", HubScene.Part<Hub_SceneManager>(hub).list_CoinLabels[0].text);
+
+				// An eye costs 100 more coins than the 50 left: the pop-up says so and nothing is bought.
+				shop.selection_Eye.MoveRight();
+				EngineLoop.Run(4f);
+				shop.Submit_Char();
+				EngineLoop.Run(4f);
+				Assert.True(shop.purchase_NotEnough.activeSelf);
+				Assert.False(shop.purchase_Confirm.activeSelf);
+				Assert.Equal("You need 50 more coins to purchase this part.", shop.purchase_NotEnough.GetComponentInChildren<UILabel>().text);
+				Assert.Equal(50, student.Coins);
+				Assert.DoesNotContain("E_2", student.OutfitItems);
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+
+		[Fact]
 		public void HubIntroLoadsTheUserMapAndANewPlayersHubStartsItsGuidedTutorialWithNoStarsShown()
 		{
 			using (Server server = ServerStandIn.Start())

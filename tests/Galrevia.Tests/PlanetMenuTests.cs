@@ -60,12 +60,13 @@ namespace Galrevia.Tests
 				// Both planets lie within reach of the ship.
 				open.transform.localPosition = system.objectPlayerShip.transform.localPosition + new Vector3(30f, 0f, 0f);
 				locked.transform.localPosition = system.objectPlayerShip.transform.localPosition - new Vector3(30f, 0f, 0f);
+				string loaded = null;
+				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
 				system.PlanetTouch(locked);
 				EngineLoop.Run(2f);
 				Assert.False(system.objectButtonEnterPlanet.activeSelf);
+				Assert.Null(loaded);
 
-				string loaded = null;
-				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
 				system.PlanetTouch(open);
 				EngineLoop.Run(2f);
 				Assert.True(system.objectButtonEnterPlanet.activeSelf);
