@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using Com.PelneLia.MyGam;
 using Galrevia.GameServer;
+using Galrevia.Player;
 using Galrevia.Tests.Support;
 using UnityEngine;
 using Xunit;
@@ -10,7 +12,7 @@ namespace Galrevia.Tests
 	public class MultiplayerTests
 	{
 		[Fact]
-		public void WithoutPhotonThePlayerSearchStaysOpenAndSimulatedConnectedItFindsNoPlayerAndStartsABotMatch()
+		public void WithoutPhotonThePlayerSearchStaysOpenAndSimulatedConnectedABotMatchIsPlayedToItsPostedResult()
 		{
 			using (Server server = ServerStandIn.Start())
 			{
@@ -21,6 +23,12 @@ namespace Galrevia.Tests
 				// Ten players on the leaderboard, as many as its label rows.
 				for (int i = 1; i <= 9; i++)
 					server.Store.Students.Add(new Student { Id = "9" + i, GameCode = "p" + i, FirstName = "Player" + i, MultiplayerScore = i * 100 });
+				// The planet menu the player came through keeps the user map: its grade sets the match's questions.
+				PlanetSelectionMenuV4 menu = SceneBuilder.Create<PlanetSelectionMenuV4>();
+				SceneTweens.Give(menu);
+				SceneTweens.On(Scene.Get<GameObject>(menu, "panelIntroduction"));
+				EngineLoop.Run(2f);
+				EngineLoop.Reset();
 				string loaded = null;
 				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
 				Hub_Multiplayer lobby = LobbyScene.Open();
@@ -49,6 +57,35 @@ namespace Galrevia.Tests
 				Assert.Equal(1, PhotonNetwork.room.MaxPlayers);
 				Assert.Equal(4, PlayerPrefs.GetString("botsprite").Split(' ').Length);
 				Assert.Equal("WhackAMole_Demo", loaded);
+
+				// The match against the bot: ready, a three-second countdown, nine moles of which the first holds the sum.
+				WhackAMoleGameManager match = LobbyScene.Match();
+				match.OnClickReadyMultiplayerButton();
+				EngineLoop.Run(4f);
+				Assert.True(match.isSinglePlayerMode);
+				Assert.Equal(match.value1 + "+" + match.value2 + "=?", match.question1LineLabelClass.text);
+				List<OptionScript_Multiplayer> moles = match.optionObjectList.ConvertAll(mole => mole.GetComponent<OptionScript_Multiplayer>());
+				OptionAndFlagScript player = match.flagPlayerObject.GetComponent<OptionAndFlagScript>();
+				moles[0].OnClickOption();
+				EngineLoop.Run(5f);
+				Assert.Equal(new[] { 10, 1 }, new[] { player.totalScore, match.currentUserCorrectCount });
+				moles.Find(mole => mole.optionValue != match.answerValue.ToString()).OnClickOption();
+				EngineLoop.Run(6.5f);
+				Assert.Equal(new[] { 10, 1 }, new[] { player.totalScore, match.currentUserCorrectCount });
+				Assert.False(match.resultPanel.activeSelf);
+
+				// Nine more right answers in a row (combo 10 to 90) win before the bot's ten: the result is posted.
+				for (int i = 0; i < 9; i++)
+				{
+					moles[0].OnClickOption();
+					EngineLoop.Run(5f);
+				}
+				Assert.True(match.resultPanel.activeSelf);
+				Assert.Equal(new[] { "ana123", "WON", player.totalScore.ToString(), (player.totalScore / 27).ToString() },
+					new[] { match.resultPlayerNameLabel.text, match.resultPlayerStatusLabel.text, match.resultPlayerScoreLabel.text, match.resultPlayerCoinLabel.text });
+				Assert.True(player.totalScore > 460);
+				Assert.Equal(450 + player.totalScore, student.MultiplayerScore);
+				Assert.Equal("LOST", match.resultOpponentStatusLabel.text);
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}

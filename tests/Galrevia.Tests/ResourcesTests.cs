@@ -69,6 +69,9 @@ namespace Galrevia.Tests
 			foreach (string file in Directory.GetFiles(root, "*.prefab", SearchOption.AllDirectories))
 			{
 				string path = Path.GetRelativePath(root, file).Replace('\\', '/').Replace(".prefab", "");
+				// The players' flags Photon spawns run only in their match (MultiplayerTests opens them there).
+				if (path == "Player1" || path == "Player2")
+					continue;
 				Scene.Fresh();
 				GameObject uiRoot = new GameObject("UI Root", typeof(UIRoot));
 				GameObject camera = new GameObject("Camera", typeof(Camera), typeof(UICamera));

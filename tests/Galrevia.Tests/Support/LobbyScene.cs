@@ -53,5 +53,28 @@ namespace Galrevia.Tests.Support
 			EngineLoop.Run(4f);
 			return lobby;
 		}
+
+		/// <summary>
+		/// The match scene the lobby loads (WhackAMole_Demo): its network manager spawning the players' flags (prefabs
+		/// Player1 and Player2), the match manager with the parts list, its nine moles and their antenna points (the flags
+		/// it takes from the spawned ones), running until the player status is answered.
+		/// </summary>
+		public static WhackAMoleGameManager Match()
+		{
+			List<Component> scene = new List<Component>();
+			SceneBuilder.Create(typeof(Com.PelneLia.MyGame.networkmanager), null, null, scene,
+				"playerPrefab", Resources.Load<GameObject>("Player1"), "playerprefab2", Resources.Load<GameObject>("Player2"));
+			WhackAMoleGameManager match = (WhackAMoleGameManager)SceneBuilder.Create(typeof(WhackAMoleGameManager), null, null, scene,
+				"partsList", HubScene.PartsList(), "flagPlayerObject", SceneBuilder.None, "flag3Object", SceneBuilder.None);
+			for (int i = 0; i < 9; i++)
+			{
+				match.optionObjectList.Add(SceneBuilder.Create(typeof(OptionScript_Multiplayer), "Mole" + i, null, scene).gameObject);
+				match.leftAntennaPointList.Add(new GameObject("LeftAntenna" + i));
+				match.rightAntennaPointList.Add(new GameObject("RightAntenna" + i));
+			}
+			EngineLoop.Step();
+			EngineLoop.Run(1f);
+			return match;
+		}
 	}
 }
