@@ -56,6 +56,22 @@ namespace Galrevia.Player
 				sound.AddComponent<SoundManagerScript>();
 			});
 
+		static readonly bool ScenesM1Vertical = AddScene(typeof(GameManagerP00_Vertical), component =>
+		{
+			// Up to five ghosts (the normal race), a rank bar and its place for each racer, the sounds it picks from;
+			// each ghost holds an empty recording until the manager hands it the server's, and finds the manager by its tag.
+			GameManagerP00_Vertical race = (GameManagerP00_Vertical)component;
+			race.gameObject.tag = "GameManager";
+			race.botArr = new GameObject[5];
+			race.rankArr = new GameObject[6];
+			race.rankPosArr = new GameObject[6];
+			race.s_correctArr = new AudioClip[2];
+			race.s_shootArr = new AudioClip[2];
+			Furnish(race);
+			foreach (GameObject bot in race.botArr)
+				bot.GetComponent<GhostScriptP00_Vertical>().jsonStr = "[]";
+		});
+
 		/// <summary>The bridge's four answer tiles, each holding its label, under the game that judges what they are dropped on.</summary>
 		static void BridgeTiles(Component bridge, Type tileType)
 		{

@@ -71,6 +71,11 @@ namespace Galrevia.GameServer
 				{
 					reply = Handle(context.Request);
 				}
+				catch (UnknownPath e)
+				{
+					context.Response.StatusCode = 404;
+					reply = Failed(e.Message);
+				}
 				catch (Exception e)
 				{
 					reply = Reply("exception", e.Message);
@@ -161,6 +166,12 @@ namespace Galrevia.GameServer
 			return form;
 		}
 
+		/// <summary>A path the API doesn't have: answered 404, as a web server answers it, with the failed reply.</summary>
+		sealed class UnknownPath : Exception
+		{
+			public UnknownPath(string message) : base(message) { }
+		}
+
 		static string Reply(string status, string message, object data = null)
 		{
 			return JsonConvert.SerializeObject(new { status, message, data });
@@ -227,7 +238,7 @@ namespace Galrevia.GameServer
 				case "quiz":
 					return Failed("The question bank is not part of this server.");
 			}
-			return Failed("Unknown path: " + string.Join("/", p));
+			throw new UnknownPath("Unknown path: " + string.Join("/", p));
 		}
 
 		// ---- Accounts ----
@@ -326,7 +337,7 @@ namespace Galrevia.GameServer
 					return Success(new { game_profile = new object[] { Profile(student), new { login_reward = CheckIn(student) } }, old_db = "no" }, "Signed in.");
 				}
 			}
-			return Failed("Unknown path.");
+			throw new UnknownPath("Unknown path.");
 		}
 
 		/// <summary>A new game profile; its game code is the first name and a number, its password four digits.</summary>
@@ -571,7 +582,7 @@ namespace Galrevia.GameServer
 				case "premium-assets":
 					return Reply("fail-unauthorised", "Premium content is for members only.");
 			}
-			return Failed("Unknown path.");
+			throw new UnknownPath("Unknown path.");
 		}
 
 		string Keep(List<Record> list, Call c, string message = "")
