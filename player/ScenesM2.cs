@@ -229,6 +229,24 @@ namespace Galrevia.Player
 			{ typeof(P31_GameManager_207), Of<P31_GameManager_207>((game, scene) => scene.HideFeedbackCards(game)) },
 		};
 
+		static readonly bool ScenesM2CakeDeluxe = AddScene(typeof(P26_ScriptManager_CakeDeluxe), component =>
+		{
+			// Each piece (an option to drag, a shadow) is its own widget, shown, dragged and hit by its collider; each
+			// cell holds its drop triggers, the whole cell's and its halves'. The feedback waits hidden.
+			P26_ScriptManager_CakeDeluxe cake = (P26_ScriptManager_CakeDeluxe)component;
+			foreach (GameObject piece in cake.optionShapeArray.Concat(cake.questionShapeArray))
+			{
+				piece.GetComponent<P26_CakeDecoShapeScript>().optionWidget = piece;
+				piece.AddComponent<UIWidget>();
+				piece.AddComponent<BoxCollider2D>();
+			}
+			foreach (P26_CakeGridScript cell in cake.gridObjectArray.Select(cell => cell.GetComponent<P26_CakeGridScript>()))
+				foreach (GameObject trigger in new[] { cell.wholeGridCollider, cell.halfGridTopCollider, cell.halfGridBottomCollider, cell.halfGridLeftCollider, cell.halfGridRightCollider })
+					trigger.AddComponent<BoxCollider2D>();
+			cake.pFeedbackObject.SetActive(false);
+			cake.nFeedbackObject.SetActive(false);
+		});
+
 		static Action<Component, OwnScene> Of<T>(Action<T, OwnScene> fill) where T : Component
 		{
 			return (controller, scene) => fill((T)controller, scene);

@@ -324,7 +324,7 @@ public partial class P26_ScriptManager_CakeDeluxe : MonoBehaviour
 		OnOffButtons (false);
 		feedbackPanel.SetActive (true);
 		userAnswer = new AnswerP199 ();
-		userAnswer.question_id = sQuestions.data.questions[currentQuestionIndex].id;
+		userAnswer.question_id = sQuestions.data.questions[currentQuestionIndex - 1].id;
 
 		if (in_isCorrect) {
 			Debug.Log ("correct~~");

@@ -121,7 +121,7 @@ public partial class P26_ScriptManager_CakeDeluxe : MonoBehaviour
 			gridObjectArray[i].GetComponent<P26_CakeGridScript>().gridID = i;
         }
 
-		SetUpQuestion();
+		GETQuestion();
 	}
 	
 	void Update ()
