@@ -72,6 +72,37 @@ namespace Galrevia.Player
 				bot.GetComponent<GhostScriptP00_Vertical>().jsonStr = "[]";
 		});
 
+		static readonly bool ScenesM1StandardAlgorithm = AddScene(typeof(GameManager_StandardAlgorithm), component =>
+		{
+			// The node each cell and passing digit is cloned from: its sprite (the ten digits, the blank, the three
+			// signs), the trigger it meets others with, the tween that carries it (at rest until played), its sound,
+			// its label first.
+			GameManager_StandardAlgorithm game = (GameManager_StandardAlgorithm)component;
+			Furnish(game);
+			// No title of its own: the result page names the planet.
+			game.gameTitle = "";
+			GameObject node = game.node;
+			foreach (Type part in new[] { typeof(UI2DSprite), typeof(BoxCollider2D), typeof(TweenPosition), typeof(AudioSource), typeof(NodeManager) })
+				if (node.GetComponent(part) == null)
+					node.AddComponent(part);
+			node.GetComponent<TweenPosition>().enabled = false;
+			N1FillArrays(node.GetComponent<NodeManager>(), 14);
+			// The lines drawn along the rows are widgets, their lights sprites; the answer line and the arrows under
+			// the columns hold a label first, as the cells do (the game reads it from whatever stands in a column).
+			foreach (GameObject widget in new[] { game.ui_Line, game.node_Line })
+				if (widget.GetComponent<UIWidget>() == null)
+					widget.AddComponent<UIWidget>();
+			foreach (GameObject marker in new[] { game.node_Line, game.ui_Arrow })
+				Child("Label", marker.transform).gameObject.AddComponent<UILabel>().transform.SetAsFirstSibling();
+			if (game.ui_LineLight.GetComponent<UI2DSprite>() == null)
+				game.ui_LineLight.AddComponent<UI2DSprite>();
+			// The result cards wait hidden until an answer is judged.
+			game.object_CardCorrect.SetActive(false);
+			game.object_CardWrong.SetActive(false);
+			if (node.transform.childCount == 0 || node.transform.GetChild(0).GetComponent<UILabel>() == null)
+				Child("Number", node.transform).gameObject.AddComponent<UILabel>().transform.SetAsFirstSibling();
+		});
+
 		/// <summary>The bridge's four answer tiles, each holding its label, under the game that judges what they are dropped on.</summary>
 		static void BridgeTiles(Component bridge, Type tileType)
 		{

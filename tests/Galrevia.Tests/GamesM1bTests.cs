@@ -44,5 +44,55 @@ namespace Galrevia.Tests
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}
+
+		[Fact]
+		public void StandardAlgorithmFillsTheBlanksWithTheDigitsTappedAsTheyPass()
+		{
+			const string sum = "x1234+1234=2468";
+			string question = "{\"id\":\"8\",\"question\":\"" + sum + "\",\"difficulty\":\"1\"}";
+			using (LocalServer server = M1Games.Serve("0", "[" + string.Join(",", Enumerable.Repeat(question, 5)) + "]"))
+			{
+				GameManager_StandardAlgorithm game = M1Games.Open<GameManager_StandardAlgorithm>(false);
+				M1Games.Loaded(game.panel_Loading);
+				Assert.True(game.panel_TutorialConfirm.activeSelf);
+				game.Panel_ToGame();
+				// Each blank gets the digit the sum had there (once a wrong one): the passing digit is tapped, rises
+				// and meets the blank above it.
+				void Fill(bool right)
+				{
+					foreach (Vector2 blank in game.grid_NodeBlank)
+					{
+						GameObject cell = game.grid_NodeArray[(int)blank.x, (int)blank.y];
+						string digit = sum[(int)blank.y * 5 + (int)blank.x].ToString();
+						if (!right)
+							digit = digit == "1" ? "2" : "1";
+						Transform passing = null;
+						Assert.True(EngineLoop.RunUntil(() => (passing = game.node_AnswerSpawner.transform.Cast<Transform>()
+							.FirstOrDefault(answer => M1Games.Text(answer.GetChild(0).gameObject) == digit)) != null && passing.GetComponent<TweenPosition>().enabled, 15f));
+						passing.GetComponent<NodeManager>().Node_MoveUp();
+						passing.localPosition = new Vector3(passing.localPosition.x, cell.transform.localPosition.y + 1f, 0f);
+						passing.SendMessage("OnTriggerEnter2D", cell.GetComponent<BoxCollider2D>());
+						Assert.Equal(digit, M1Games.Text(cell.transform.GetChild(0).gameObject));
+					}
+					game.Game_QuestionSubmit();
+				}
+				Fill(true);
+				Assert.True(EngineLoop.RunUntil(() => game.object_CardCorrect.activeSelf, 1f));
+				Assert.True(EngineLoop.RunUntil(() => M1Games.Text(game.label_UserScore) == "1000", 3f));
+				EngineLoop.Run(1f);
+				Fill(false);
+				Assert.True(EngineLoop.RunUntil(() => game.object_CardWrong.activeSelf, 1f));
+				for (int i = 0; i < 3; i++)
+				{
+					EngineLoop.Run(3f);
+					game.Game_QuestionSubmit();
+				}
+				string result = M1Games.PostedResult(server, "0", 10f);
+				Assert.Contains(";1234+1234=2468\",\"correct\":\"1\"},{\"question_id\":\"8\"", result);
+				Assert.Contains("\"correct\":\"0\"", result);
+				Assert.Equal("1000", M1Games.Text(game.label_UserScore));
+				M1Games.ResultPageShows("19000", "20%");
+			}
+		}
 	}
 }
