@@ -103,6 +103,44 @@ namespace Galrevia.Player
 				Child("Number", node.transform).gameObject.AddComponent<UILabel>().transform.SetAsFirstSibling();
 		});
 
+		static readonly bool ScenesM1MultiSelector = AddScene(typeof(MultiSelector_GameManager), component =>
+		{
+			// The ore each cell is cloned from (found by its name: its highlight first, its sprite, the tweens that fade
+			// it and carry it to the cart, the trigger the selector meets), the cart's twelve ores, the train's cart
+			// with its count, the question's label second, the selector's border line, the ore sprites; the result
+			// cards wait hidden and the game has no title of its own.
+			MultiSelector_GameManager game = (MultiSelector_GameManager)component;
+			Furnish(game);
+			game.gameTitle = "";
+			GameObject ore = game.ore;
+			ore.name = "Ore";
+			foreach (Type part in new[] { typeof(UI2DSprite), typeof(TweenPosition), typeof(TweenAlpha), typeof(BoxCollider2D) })
+				if (ore.GetComponent(part) == null)
+					ore.AddComponent(part);
+			if (ore.transform.childCount == 0)
+				Child("Highlight", ore.transform).gameObject.AddComponent<UI2DSprite>();
+			for (int i = game.ore_Carriage.transform.childCount; i < 12; i++)
+				Child("CartOre" + i, game.ore_Carriage.transform);
+			while (game.train.transform.childCount < 2)
+				Child("Cart", game.train.transform);
+			Transform count = game.train.transform.GetChild(1);
+			if (count.childCount == 0)
+				Child("Count", count).gameObject.AddComponent<UILabel>();
+			count.GetChild(0).gameObject.AddComponent<TweenColor>();
+			while (game.question_Object.transform.childCount < 2)
+				Child("Question", game.question_Object.transform);
+			GameObject question = game.question_Object.transform.GetChild(1).gameObject;
+			foreach (Type part in new[] { typeof(UILabel), typeof(TweenScale), typeof(TweenColor) })
+				if (question.GetComponent(part) == null)
+					question.AddComponent(part);
+			foreach (GameObject widget in new[] { game.train, game.touchArea, game.selector.GetComponent<Selector_P234_AL>().line })
+				if (widget.GetComponent<UIWidget>() == null)
+					widget.AddComponent<UIWidget>();
+			N1FillArrays(game, 3);
+			game.object_CardCorrect.SetActive(false);
+			game.object_CardWrong.SetActive(false);
+		});
+
 		/// <summary>The bridge's four answer tiles, each holding its label, under the game that judges what they are dropped on.</summary>
 		static void BridgeTiles(Component bridge, Type tileType)
 		{

@@ -94,5 +94,52 @@ namespace Galrevia.Tests
 				M1Games.ResultPageShows("19000", "20%");
 			}
 		}
+
+		[Fact]
+		public void MultiSelectorLoadsTheCartWithTheOresSelectedForEachStep()
+		{
+			string question = "{\"id\":\"4\",\"question\":\"2x3=?,3x2=?\",\"answer\":\"6\",\"difficulty\":\"1\"}";
+			using (LocalServer server = M1Games.Serve("0", "[" + string.Join(",", Enumerable.Repeat(question, 5)) + "]"))
+			{
+				MultiSelector_GameManager game = M1Games.Open<MultiSelector_GameManager>(false);
+				M1Games.Loaded(game.panel_Loading);
+				Assert.True(game.panel_TutorialConfirm.activeSelf);
+				game.Panel_ToGame();
+				Selector_P234_AL selector = game.selector.GetComponent<Selector_P234_AL>();
+				UILabel cart = game.train.transform.GetChild(1).GetChild(0).GetComponent<UILabel>();
+				// The selector dragged over so many ores of the grid (it meets each one's trigger), then let go.
+				void Select(int ores)
+				{
+					Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 20f));
+					game.selector_Start();
+					foreach (Transform ore in game.ore_Parent.transform.Cast<Transform>().Where(ore => ore.gameObject.activeSelf).Take(ores))
+						selector.SendMessage("OnTriggerEnter2D", ore.GetComponent<BoxCollider2D>());
+					game.selector_End();
+					EngineLoop.Run(0.1f);
+				}
+				UILabel shown = game.question_Object.transform.GetChild(1).GetComponent<UILabel>();
+				Select(6);
+				Assert.True(EngineLoop.RunUntil(() => cart.text == "6", 5f));
+				Select(6);
+				Assert.Equal("2x3=6, 3x2=?", shown.text);
+				Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 10f));
+				game.Game_QuestionSubmit();
+				Assert.True(EngineLoop.RunUntil(() => game.object_CardCorrect.activeSelf, 10f));
+				Assert.True(EngineLoop.RunUntil(() => M1Games.Text(game.label_UserScore) == "1000", 5f));
+				for (int round = 1; round < 5; round++)
+				{
+					Select(6);
+					Select(round == 1 ? 5 : 6);
+					Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 10f));
+					game.Game_QuestionSubmit();
+					if (round == 1)
+						Assert.True(EngineLoop.RunUntil(() => game.object_CardWrong.activeSelf, 10f));
+				}
+				string result = M1Games.PostedResult(server, "0", 20f);
+				Assert.Contains("\"correct\":\"0\"", result);
+				Assert.Equal("4000", M1Games.Text(game.label_UserScore));
+				M1Games.ResultPageShows("25000", "80%");
+			}
+		}
 	}
 }
