@@ -94,6 +94,9 @@ namespace Galrevia.Player
 					widget.AddComponent<UIWidget>();
 			foreach (GameObject marker in new[] { game.node_Line, game.ui_Arrow })
 				Child("Label", marker.transform).gameObject.AddComponent<UILabel>().transform.SetAsFirstSibling();
+			// The row lines and the arrows are found by their names, clones' (to clear them and hide them).
+			game.ui_Line.name = "UI_Line(Clone)";
+			game.ui_Arrow.name = "Arrow(Clone)";
 			if (game.ui_LineLight.GetComponent<UI2DSprite>() == null)
 				game.ui_LineLight.AddComponent<UI2DSprite>();
 			// The result cards wait hidden until an answer is judged.
@@ -137,6 +140,53 @@ namespace Galrevia.Player
 				if (widget.GetComponent<UIWidget>() == null)
 					widget.AddComponent<UIWidget>();
 			N1FillArrays(game, 3);
+			game.object_CardCorrect.SetActive(false);
+			game.object_CardWrong.SetActive(false);
+		});
+
+		static readonly bool ScenesM1Seperator = AddScene(typeof(GameManager_Seperator), component =>
+		{
+			// The passenger each rider is cloned from (found by its name, a clone's: its selection mark first, hidden, its mood bubble
+			// second with its face second, its sprite, the tween that walks it, the trigger the selector and the
+			// carriages meet), the carriage each is cloned from (its highlight first, its count second, the riders'
+			// seats), the question label second, widgets, passenger sprites; the result cards wait hidden and the game
+			// has no title of its own.
+			GameManager_Seperator game = (GameManager_Seperator)component;
+			Furnish(game);
+			game.gameTitle = "";
+			GameObject passenger = game.passenger;
+			passenger.name = "Passenger(Clone)";
+			foreach (Type part in new[] { typeof(UI2DSprite), typeof(TweenPosition), typeof(BoxCollider2D) })
+				if (passenger.GetComponent(part) == null)
+					passenger.AddComponent(part);
+			while (passenger.transform.childCount < 2)
+				Child("Part" + passenger.transform.childCount, passenger.transform);
+			passenger.transform.GetChild(0).gameObject.SetActive(false);
+			Transform bubble = passenger.transform.GetChild(1);
+			while (bubble.childCount < 2)
+				Child("Face" + bubble.childCount, bubble).gameObject.AddComponent<UI2DSprite>();
+			GameObject carriage = game.carriage;
+			foreach (Type part in new[] { typeof(UI2DSprite), typeof(BoxCollider2D), typeof(Seperator_Carriage) })
+				if (carriage.GetComponent(part) == null)
+					carriage.AddComponent(part);
+			while (carriage.transform.childCount < 2)
+				Child("Part" + carriage.transform.childCount, carriage.transform);
+			UILabel seated = carriage.transform.GetChild(1).GetComponent<UILabel>() ?? carriage.transform.GetChild(1).gameObject.AddComponent<UILabel>();
+			seated.text = "0";
+			Seperator_Carriage seats = carriage.GetComponent<Seperator_Carriage>();
+			for (int i = 0; i < seats.arr_PassengersSprites.Length; i++)
+				seats.arr_PassengersSprites[i] = seats.arr_PassengersSprites[i] ?? Child("Seat" + i, carriage.transform).gameObject;
+			while (game.question_Object.transform.childCount < 2)
+				Child("Question", game.question_Object.transform);
+			GameObject question = game.question_Object.transform.GetChild(1).gameObject;
+			foreach (Type part in new[] { typeof(UILabel), typeof(TweenScale) })
+				if (question.GetComponent(part) == null)
+					question.AddComponent(part);
+			foreach (GameObject widget in new[] { game.node, game.train1, game.train2, game.selector.GetComponent<Seperator_Selector>().line })
+				if (widget.GetComponent<UIWidget>() == null)
+					widget.AddComponent<UIWidget>();
+			N1FillArrays(game, 3);
+			game.list_PassengerTweenSet.Clear();
 			game.object_CardCorrect.SetActive(false);
 			game.object_CardWrong.SetActive(false);
 		});

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Galrevia.Player;
 using Galrevia.Tests.Support;
@@ -134,6 +135,55 @@ namespace Galrevia.Tests
 					game.Game_QuestionSubmit();
 					if (round == 1)
 						Assert.True(EngineLoop.RunUntil(() => game.object_CardWrong.activeSelf, 10f));
+				}
+				string result = M1Games.PostedResult(server, "0", 20f);
+				Assert.Contains("\"correct\":\"0\"", result);
+				Assert.Equal("4000", M1Games.Text(game.label_UserScore));
+				M1Games.ResultPageShows("25000", "80%");
+			}
+		}
+
+		[Fact]
+		public void SeperatorSharesThePassengersOutAmongTheCarriages()
+		{
+			string question = "{\"id\":\"6\",\"question_param_1\":\"4\",\"question_param_2\":\"2\",\"answer\":\"2\",\"difficulty\":\"1\"}";
+			using (LocalServer server = M1Games.Serve("0", "[" + string.Join(",", Enumerable.Repeat(question, 5)) + "]"))
+			{
+				GameManager_Seperator game = M1Games.Open<GameManager_Seperator>(false);
+				M1Games.Loaded(game.panel_Loading);
+				Assert.True(game.panel_TutorialConfirm.activeSelf);
+				game.Panel_ToGame();
+				// The carriage tapped, the selector dragged over so many waiting passengers (it meets each one's
+				// trigger) and let go; they walk into the carriage (they meet its trigger).
+				void Board(Transform train, int riders)
+				{
+					Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting") && !game.isPassengerMoving, 20f));
+					Seperator_Carriage carriage = train.GetChild(0).GetComponent<Seperator_Carriage>();
+					carriage.ResetTargetCarriage();
+					game.selector_Start();
+					List<Transform> boarding = game.passenger_Parent.transform.Cast<Transform>().Where(rider => rider.gameObject.activeSelf).Take(riders).ToList();
+					foreach (Transform rider in boarding)
+						game.selector.SendMessage("OnTriggerEnter2D", rider.GetComponent<BoxCollider2D>());
+					game.selector_End();
+					EngineLoop.Run(1.5f);
+					foreach (Transform rider in boarding)
+						carriage.SendMessage("OnTriggerEnter2D", rider.GetComponent<BoxCollider2D>());
+					Assert.True(EngineLoop.RunUntil(() => !game.isPassengerMoving, 10f));
+				}
+				Board(game.train1.transform, 2);
+				Board(game.train2.transform, 2);
+				Assert.Equal("2", M1Games.Text(game.train2.transform.GetChild(0).GetChild(1).gameObject));
+				game.Game_QuestionSubmit();
+				Assert.True(EngineLoop.RunUntil(() => game.object_CardCorrect.activeSelf, 1f));
+				Assert.True(EngineLoop.RunUntil(() => M1Games.Text(game.label_UserScore) == "1000", 5f));
+				for (int round = 1; round < 5; round++)
+				{
+					Board(game.train1.transform, round == 1 ? 4 : 2);
+					if (round > 1)
+						Board(game.train2.transform, 2);
+					game.Game_QuestionSubmit();
+					if (round == 1)
+						Assert.True(EngineLoop.RunUntil(() => game.object_CardWrong.activeSelf, 1f));
 				}
 				string result = M1Games.PostedResult(server, "0", 20f);
 				Assert.Contains("\"correct\":\"0\"", result);
