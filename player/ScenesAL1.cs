@@ -651,6 +651,37 @@ namespace Galrevia.Player
 				Child("back", game.button_Submit.transform);
 				Child("answer", game.button_Submit.transform).gameObject.AddComponent<TweenAlpha>();
 			})
+			&& AddScene(typeof(GameManager_P247_AL), component =>
+			{
+				// The two platforms the grid is cloned from (each tappable, rising into place: its marker, operation label,
+				// standing part raised when stepped on, and the left and right flags); the start and finish signs'
+				// labels; the bridge's widget; the example answer's line and its five step labels.
+				GameManager_P247_AL game = (GameManager_P247_AL)component;
+				foreach (GameObject node in new[] { game.node1, game.node2 })
+				{
+					node.AddComponent<UIWidget>();
+					node.AddComponent<BoxCollider2D>();
+					node.AddComponent<TweenPosition>().enabled = false;
+					node.AddComponent<Animator>();
+					Child("marker", node.transform);
+					Child("label", node.transform).gameObject.AddComponent<UILabel>();
+					TweenPosition standing = Child("standing", node.transform).gameObject.AddComponent<TweenPosition>();
+					standing.to = new Vector3(0f, 25f, 0f);
+					standing.enabled = false;
+					standing.gameObject.AddComponent<TweenRotation>().enabled = false;
+					Child("flagLeft", node.transform).gameObject.AddComponent<TweenScale>().enabled = false;
+					Child("flagRight", node.transform).gameObject.AddComponent<TweenScale>().enabled = false;
+				}
+				Child("label", game.start.transform).gameObject.AddComponent<UILabel>();
+				Child("label", game.finish.transform).gameObject.AddComponent<UILabel>();
+				game.bridge.AddComponent<UIWidget>();
+				Transform answers = game.correctAnsDisplay.animStuff_Parent;
+				answers.gameObject.AddComponent<UIWidget>();
+				Child("line", answers).gameObject.AddComponent<UIWidget>().gameObject.AddComponent<TweenScale>();
+				Transform steps = Child("steps", answers);
+				for (int i = 0; i < 5; i++)
+					Child("label", Child("step" + i, steps)).gameObject.AddComponent<UILabel>();
+			})
 			&& AddScene(typeof(GameManager_CorrectCollector_AL), component =>
 			{
 				// The correct-answer window's answer label and shape (with its hidden child); the backgrounds of the

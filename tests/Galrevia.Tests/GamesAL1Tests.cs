@@ -888,5 +888,34 @@ namespace Galrevia.Tests
 			Assert.NotEqual(box.transform.GetChild(0).GetComponent<UILabel>().text, GamesAL1.Answers[1].answer);
 			AssertGameOver(GamesAL1.RunToEnd(() => Crack(game, false)), "Complete skip-counting sequences");
 		}
+
+		/// <summary>Once the platforms have risen, taps the platform at each grid index along the path, then the finish.</summary>
+		static void Walk(GameManager_P247_AL game, params int[] path)
+		{
+			Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 20f));
+			foreach (int index in path.Append(game.grid_Parent.transform.childCount - 1))
+			{
+				GameObject platform = game.grid_Parent.transform.GetChild(index).gameObject;
+				platform.GetComponent<Node_P247_AL>().Pressed();
+				EngineLoop.RunUntil(() => game.node_Current == platform, 10f);
+			}
+		}
+
+		[Fact]
+		public void P247WalksThePowerPathFromTheQuestionToTheAnswer()
+		{
+			GameManager_P247_AL game = GamesAL1.Open<GameManager_P247_AL>();
+			// 100 to 10: the first platform multiplies by 10, the second divides.
+			Assert.Equal("100 10 x10 ÷10", game.start.GetComponentInChildren<UILabel>().text + " " + game.finish.GetComponentInChildren<UILabel>().text + " "
+				+ game.grid_Parent.transform.GetChild(1).GetChild(1).GetComponent<UILabel>().text + " " + game.grid_Parent.transform.GetChild(2).GetChild(1).GetComponent<UILabel>().text);
+			Assert.True(GamesAL1.Answer(() => Walk(game, 2)));
+			// 30 to 300 is not by dividing.
+			Assert.Equal("30 300", game.start.GetComponentInChildren<UILabel>().text + " " + game.finish.GetComponentInChildren<UILabel>().text);
+			Assert.False(GamesAL1.Answer(() => Walk(game, 2)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("100÷10=10 30÷10=3", GamesAL1.Answers[0].answer + " " + GamesAL1.Answers[1].answer);
+			Assert.Equal("x10", game.correctAnsDisplay.animStuff_Parent.GetChild(1).GetChild(0).GetComponentInChildren<UILabel>().text);
+			AssertGameOver(GamesAL1.RunToEnd(() => Walk(game, int.Parse(GamesAL1.Question(game).question) < int.Parse(GamesAL1.Question(game).answer) ? 2 : 1)), "Multiply and divide by 10, 100 and 1000");
+		}
 	}
 }
