@@ -682,6 +682,38 @@ namespace Galrevia.Player
 				for (int i = 0; i < 5; i++)
 					Child("label", Child("step" + i, steps)).gameObject.AddComponent<UILabel>();
 			})
+			&& AddScene(typeof(GameManager_P263_AL), component =>
+			{
+				// The topping ball's own sprite and collider (the game's projectile collider); the splat a hit leaves,
+				// fading (the last one already under the pizza, which does not fade itself); the toppings' and filled
+				// slices' art by the names the code tells them by; each slice named for its pizza, as a hit tells it,
+				// with its collider; the eight slices of each of the manager's sample pizzas.
+				GameManager_P263_AL game = (GameManager_P263_AL)component;
+				foreach (List<UI2DSprite> sample in new[] { game.managerpizza2, game.managerpizza3, game.managerpizza4, game.managerpizza6, game.managerpizza8 })
+					for (int i = 0; i < 8; i++)
+						sample.Add(Child("slice" + i, game.manageranim.transform).gameObject.AddComponent<UI2DSprite>());
+				projectile_AL ball = game.ingredient;
+				ball.selfsprite = ball.GetComponent<UI2DSprite>();
+				// Its collider is a circle (the plain one its code asks for stands in no scene).
+				Object.DestroyImmediate(ball.GetComponent<Collider2D>());
+				game.projectilecollider = ball.selfcollider = ball.gameObject.AddComponent<CircleCollider2D>();
+				ball.splatprefab.AddComponent<UI2DSprite>();
+				ball.splatprefab.AddComponent<TweenAlpha>();
+				Object.DestroyImmediate(ball.parent.GetComponent<TweenAlpha>());
+				Child("splat", ball.parent.transform).gameObject.AddComponent<TweenAlpha>();
+				string[] art = { "pepperoni", "23", "pickle", "24", "mushroom", "25",
+					"filled1pizzafrac2", "20", "filled2pizzafrac2", "08", "filled3pizzafrac2", "07", "filled1pizzafrac3", "09", "filled2pizzafrac3", "11", "filled3pizzafrac3", "12",
+					"filled1pizzafrac4", "14", "filled2pizzafrac4", "22", "filled3pizzafrac4", "13", "filled1pizzafrac6", "05", "filled2pizzafrac6", "04", "filled3pizzafrac6", "03",
+					"filled1pizzafrac8", "17", "filled2pizzafrac8", "18", "filled3pizzafrac8", "16" };
+				for (int i = 0; i < art.Length; i += 2)
+					Get<Sprite>(ball, art[i]).name = "PizzaMaker-" + art[i + 1];
+				foreach (System.Reflection.FieldInfo slice in typeof(GameManager_P263_AL).GetFields().Where(f => System.Text.RegularExpressions.Regex.IsMatch(f.Name, @"^pizza\d_\d$")))
+				{
+					GameObject sliceObject = ((UI2DSprite)slice.GetValue(game)).gameObject;
+					sliceObject.name = "Pizza" + slice.Name[5];
+					sliceObject.AddComponent<PolygonCollider2D>();
+				}
+			})
 			&& AddScene(typeof(GameManager_CorrectCollector_AL), component =>
 			{
 				// The correct-answer window's answer label and shape (with its hidden child); the backgrounds of the

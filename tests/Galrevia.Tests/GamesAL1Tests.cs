@@ -917,5 +917,33 @@ namespace Galrevia.Tests
 			Assert.Equal("x10", game.correctAnsDisplay.animStuff_Parent.GetChild(1).GetChild(0).GetComponentInChildren<UILabel>().text);
 			AssertGameOver(GamesAL1.RunToEnd(() => Walk(game, int.Parse(GamesAL1.Question(game).question) < int.Parse(GamesAL1.Question(game).answer) ? 2 : 1)), "Multiply and divide by 10, 100 and 1000");
 		}
+
+		/// <summary>Picks pickles and shoots one at each slice given (the hit the slingshot's flight ends in), then presses submit.</summary>
+		static void Pickles(GameManager_P263_AL game, params UI2DSprite[] slices)
+		{
+			foreach (UI2DSprite slice in slices)
+			{
+				game.ingredient.SwitchToPickle();
+				game.ingredient.SendMessage("OnCollisionEnter2D", new Collision2D(slice.GetComponent<Collider2D>(), game.projectilecollider));
+				EngineLoop.Step();
+			}
+			game.SubmitAnswer();
+		}
+
+		[Fact]
+		public void P263TopsThePizzaSlicesOfTheFraction()
+		{
+			GameManager_P263_AL game = GamesAL1.Open<GameManager_P263_AL>();
+			Assert.Equal("1/2", game.fraction2Top.text + "/" + game.fraction2Bot.text);
+			Assert.True(GamesAL1.Answer(() => Pickles(game, game.pizza2_1)));
+			// Two thirds asked, one third topped.
+			Assert.Equal("2/3", game.fraction2Top.text + "/" + game.fraction2Bot.text);
+			Assert.False(GamesAL1.Answer(() => Pickles(game, game.pizza3_2)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("pepperoni on pizza 0/3, pickle on pizza 1/3, mushroom on pizza 0/3", GamesAL1.Answers[1].answer);
+			Assert.Equal("2/3", game.correcttop2.text + "/" + game.correctbot2.text);
+			AssertGameOver(GamesAL1.RunToEnd(() => Pickles(game)), "Show fractions of a pizza with toppings");
+		}
+
 	}
 }
