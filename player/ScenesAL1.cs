@@ -714,6 +714,65 @@ namespace Galrevia.Player
 					sliceObject.AddComponent<PolygonCollider2D>();
 				}
 			})
+			&& AddScene(typeof(GameManager_P319_AL), component =>
+			{
+				// The example answer's three fractions (a whole-number label first, then numerator and denominator)
+				// between two signs, and its three answer boxes (among signs) fourth; the block the tower is cloned from (its texture and
+				// fall, waiting) and three textures; the example block's and each dimension's fraction; each slider's
+				// thumb and number (from its full 6), which its moves update with the grid (the height's with the
+				// hook); the cannon holding its bottom, the labels' width, length and height among signs; the tower
+				// on its shaking ground, a sound for its collapse; the smoke's particles.
+				GameManager_P319_AL game = (GameManager_P319_AL)component;
+				Transform qLabel = game.correctAnsDisplay.corrAnsUi_qLabel().transform;
+				for (int i = 0; i < 5; i++)
+				{
+					Transform part = Child("part" + i, qLabel);
+					if (i % 2 == 0)
+						WholeAndFraction(part);
+				}
+				for (int i = 0; i < 3; i++)
+					Child("piece" + i, game.correctAnsDisplay.animStuff_Parent);
+				Transform answers = Child("answers", game.correctAnsDisplay.animStuff_Parent);
+				for (int i = 0; i < 5; i++)
+					Child("box" + i, answers).gameObject.AddComponent<UILabel>();
+				game.block_Obj.gameObject.AddComponent<MeshRenderer>();
+				game.block_Obj.gameObject.AddComponent<TweenPosition>().enabled = false;
+				for (int i = 0; i < 3; i++)
+					game.list_MatTextures.Add(new Texture());
+				Child("cube", Child("block", game.block_Example));
+				Fraction(game.block_Example);
+				foreach (Transform fraction in new[] { game.frac_X, game.frac_Y, game.frac_Z })
+					WholeAndFraction(fraction);
+				foreach (UISlider slider in new[] { game.sliderX, game.sliderY, game.sliderZ })
+				{
+					slider.thumb = Child("thumb", slider.transform);
+					slider.thumb.gameObject.AddComponent<BoxCollider2D>();
+					Child("background", slider.transform);
+					Child("foreground", slider.transform);
+					Transform number = Child("number", slider.transform);
+					number.gameObject.AddComponent<UILabel>().text = "6";
+					slider.onChange.Add(new EventDelegate(() => game.Slider_AdjustNumber(number)));
+					if (slider == game.sliderY)
+						slider.onChange.Add(new EventDelegate(game.Slider_AdjustHook));
+					slider.onChange.Add(new EventDelegate(game.Slider_AdjustGrid));
+				}
+				game.CannonBottom_TweenHeight.transform.SetParent(game.cannon_Animator.transform, false);
+				game.cannon_Animator.gameObject.AddComponent<CannonAnimEvents_P319_AL>();
+				game.cannon_Animator.gameObject.AddComponent<AudioSource>();
+				game.CannonBottom_TweenHeight.gameObject.AddComponent<UIWidget>();
+				for (int i = 0; i < 5; i++)
+				{
+					Transform label = Child("label" + i, game.cannon_Labels);
+					label.gameObject.AddComponent<UILabel>();
+					label.gameObject.AddComponent<TweenColor>().enabled = false;
+				}
+				Transform ground = Child("ground", game.transform);
+				ground.gameObject.AddComponent<AudioSource>();
+				ground.gameObject.AddComponent<TweenPosition>().enabled = false;
+				game.block_Parent.SetParent(ground, false);
+				Child("particles", game.smoke.transform).gameObject.AddComponent<ParticleSystem>();
+				game.list_CollapseAudios.Add(new AudioClip());
+			})
 			&& AddScene(typeof(GameManager_CorrectCollector_AL), component =>
 			{
 				// The correct-answer window's answer label and shape (with its hidden child); the backgrounds of the
@@ -791,6 +850,15 @@ namespace Galrevia.Player
 				orb.gameObject.AddComponent<TweenPosition>();
 				orb.GetType().GetField("ball").SetValue(orb, ball++);
 			}
+		}
+
+		/// <summary>A whole number's label, then its fraction's numerator and denominator labels.</summary>
+		static void WholeAndFraction(Transform parent)
+		{
+			Child("whole", parent).gameObject.AddComponent<UILabel>();
+			Transform fraction = Child("fraction", parent);
+			Child("numerator", fraction).gameObject.AddComponent<UILabel>();
+			Child("denominator", fraction).gameObject.AddComponent<UILabel>();
 		}
 
 		/// <summary>A fraction: its numerator and denominator labels, the next child of the parent.</summary>

@@ -945,5 +945,38 @@ namespace Galrevia.Tests
 			AssertGameOver(GamesAL1.RunToEnd(() => Pickles(game)), "Show fractions of a pizza with toppings");
 		}
 
+		/// <summary>Once the level is open, drags the width, length and height sliders to these numbers, then presses submit.</summary>
+		static void Build(GameManager_P319_AL game, int width, int length, int height)
+		{
+			Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 20f));
+			game.sliderX.value = (width + 0.5f) / 6f;
+			game.sliderZ.value = (length + 0.5f) / 6f;
+			game.sliderY.value = (height + 0.5f) / 6f;
+			game.Submit();
+		}
+
+		static string Fraction(Transform shown)
+		{
+			return shown.GetChild(1).GetChild(0).GetComponent<UILabel>().text + "/" + shown.GetChild(1).GetChild(1).GetComponent<UILabel>().text;
+		}
+
+		[Fact]
+		public void P319BuildsTheTowerOfTheFractionsOfABlock()
+		{
+			GameManager_P319_AL game = GamesAL1.Open<GameManager_P319_AL>();
+			// 1/2, 2/2 and 3/2 of a block: 1 wide, 2 long, 3 high.
+			Assert.Equal("1/2", Fraction(game.frac_X));
+			Assert.True(GamesAL1.Answer(() => Build(game, 1, 2, 3)));
+			Assert.Equal("6", game.cannon_Labels_Total.GetComponent<UILabel>().text);
+			// 1/3, 2/3 and 3/3: one block too low.
+			Assert.Equal("1/3", Fraction(game.frac_X));
+			Assert.False(GamesAL1.Answer(() => Build(game, 1, 2, 2)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("Width: 1, Length: 2, Height: 2", GamesAL1.Answers[1].answer);
+			Assert.Equal("1,2,3", string.Join(",", new[] { 0, 2, 4 }.Select(i => game.correctAnsDisplay.animStuff_Parent.GetChild(3).GetChild(i).GetComponent<UILabel>().text)));
+			AssertGameOver(GamesAL1.RunToEnd(() => Build(game, 1, 1, 1)), "Place fractions greater than one on a number line");
+		}
+
+
 	}
 }

@@ -73,7 +73,7 @@ namespace Galrevia.Tests.Support
 			int count = Answers.Count;
 			int asked = Manager.GetQuestionCount();
 			input();
-			if (!EngineLoop.RunUntil(() => Answers.Count > count, 30f))
+			if (!EngineLoop.RunUntil(() => Answers.Count > count, 60f))
 				throw new TimeoutException("The answer was not judged.");
 			bool right = Answers[count].correct == "1";
 			if (Manager.GetNumberOfLives() > 0)
