@@ -585,10 +585,26 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P318_AL), component =>
 			{
-				// The grid's node is a 100-wide cell.
+				// The grid's node is a 100-wide cell. The cube's net, the one shape the pool is cloned from (a dragged
+				// panel with its collider and tweens, its folding net of six squares), and the look of its eight nets.
 				GameManager_P318_AL game = (GameManager_P318_AL)component;
 				UIWidget node = game.grid_Node.gameObject.AddComponent<UIWidget>();
 				node.width = node.height = 100;
+				Transform prefabs = Child("prefabs", game.transform);
+				prefabs.gameObject.SetActive(false);
+				GameObject shape = Child("Cube", prefabs).gameObject;
+				shape.AddComponent<UIPanel>();
+				shape.AddComponent<BoxCollider2D>();
+				shape.AddComponent<UIDragObject>();
+				shape.AddComponent<TweenScale>().enabled = false;
+				shape.AddComponent<TweenRotation>().enabled = false;
+				shape.AddComponent<TweenPosition>().enabled = false;
+				shape.AddComponent<ShapeManager_P318_AL>();
+				Squares(Child("pieces", Child("net", shape.transform).gameObject.AddComponent<Animator>().transform));
+				game.list_Shapes.Add(shape.transform);
+				Transform nets = Child("Cube", game.sprites_Parent);
+				for (int i = 0; i < 8; i++)
+					Squares(Child("net" + i, nets));
 			})
 			&& AddScene(typeof(GameManager_P296_AL), component =>
 			{
@@ -850,6 +866,13 @@ namespace Galrevia.Player
 				orb.gameObject.AddComponent<TweenPosition>();
 				orb.GetType().GetField("ball").SetValue(orb, ball++);
 			}
+		}
+
+		/// <summary>The six squares of a cube's net.</summary>
+		static void Squares(Transform net)
+		{
+			for (int i = 0; i < 6; i++)
+				Child("square" + i, net).gameObject.AddComponent<UI2DSprite>();
 		}
 
 		/// <summary>A whole number's label, then its fraction's numerator and denominator labels.</summary>

@@ -977,6 +977,33 @@ namespace Galrevia.Tests
 			AssertGameOver(GamesAL1.RunToEnd(() => Build(game, 1, 1, 1)), "Place fractions greater than one on a number line");
 		}
 
+		/// <summary>Once the nets are dealt, drags the one for the building (or another) onto the building and lets go.</summary>
+		static void PickNet(GameManager_P318_AL game, bool right)
+		{
+			Assert.True(EngineLoop.RunUntil(() => !game.bool_Submitting, 30f));
+			Transform building = game.questions_Parent.GetChild(0);
+			Transform net = game.answers_Parent.Cast<Transform>().First(n => (n.name == building.name) == right);
+			ShapeManager_P318_AL drag = net.GetComponent<ShapeManager_P318_AL>();
+			drag.StartDrag();
+			net.SendMessage("OnTriggerEnter2D", building.GetComponent<Collider2D>());
+			drag.StopDrag();
+		}
+
+		[Fact]
+		public void P318PicksTheNetThatFoldsIntoTheBuilding()
+		{
+			GameManager_P318_AL game = GamesAL1.Open<GameManager_P318_AL>();
+			Assert.Equal("Cube0", game.questions_Parent.GetChild(0).name);
+			Assert.True(GamesAL1.Answer(() => PickNet(game, true)));
+			Assert.Equal("Cube1", game.questions_Parent.GetChild(0).name);
+			Assert.False(GamesAL1.Answer(() => PickNet(game, false)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("Correct net Wrong net", GamesAL1.Answers[0].answer + " " + GamesAL1.Answers[1].answer);
+			Assert.Equal("Cube1", game.correctAnsDisplay.animStuff_Parent.GetChild(0).name);
+			AssertGameOver(GamesAL1.RunToEnd(() => PickNet(game, false)), "Match nets to the cubes they fold into");
+		}
+
+
 
 	}
 }
