@@ -608,19 +608,28 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P296_AL), component =>
 			{
-				// The grid point's dot, its picked dot, its fences, the sheep and the slime (each with its animated
-				// body); the question box's and the farmer's animated first child; the example answer's 7 by 5 points.
+				// The grid point's dot, its picked dot, its fences (left, right, up, down), the sheep and the slime (each
+				// with its animated body); the grass and dug ground sprites; the question box's and the farmer's animated
+				// first child; the example answer's 7 by 5 points (each its ground, dug ground and fences).
 				GameManager_P296_AL game = (GameManager_P296_AL)component;
 				Transform point = game.grid_Point.transform;
+				point.gameObject.AddComponent<FenceBuilder_Point_AL>();
 				Child("dot", point).gameObject.AddComponent<UI2DSprite>();
 				Child("picked", point).gameObject.AddComponent<UI2DSprite>();
-				Child("fences", point);
+				Fences(point);
 				foreach (string creature in new[] { "sheep", "slime" })
 					Child("body", Child(creature, point).gameObject.AddComponent<TweenScale>().transform).gameObject.AddComponent<Animator>();
+				game.list_GroundSprite.Add(new Sprite());
+				game.list_GroundSprite.Add(new Sprite());
 				Child("animator", game.questionBox.transform).gameObject.AddComponent<Animator>();
 				Child("animator", game.farmer.transform).gameObject.AddComponent<Animator>();
 				for (int i = 0; i < 35; i++)
-					Child("point" + i, game.correctAnsDisplay.animStuff_Parent);
+				{
+					Transform example = Child("point" + i, game.correctAnsDisplay.animStuff_Parent);
+					Child("ground", example);
+					Child("dug", example);
+					Fences(example);
+				}
 				// The pool the grid points are spawned from.
 				GameObject pool = new GameObject("PoolingSystem");
 				pool.SetActive(false);
@@ -866,6 +875,14 @@ namespace Galrevia.Player
 				orb.gameObject.AddComponent<TweenPosition>();
 				orb.GetType().GetField("ball").SetValue(orb, ball++);
 			}
+		}
+
+		/// <summary>A grid point's fences, left, right, up and down.</summary>
+		static void Fences(Transform point)
+		{
+			Transform fences = Child("fences", point);
+			foreach (string side in new[] { "L", "R", "U", "D" })
+				Child(side, fences).gameObject.AddComponent<UIWidget>();
 		}
 
 		/// <summary>The six squares of a cube's net.</summary>

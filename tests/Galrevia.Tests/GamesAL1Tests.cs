@@ -1003,6 +1003,32 @@ namespace Galrevia.Tests
 			AssertGameOver(GamesAL1.RunToEnd(() => PickNet(game, false)), "Match nets to the cubes they fold into");
 		}
 
+		/// <summary>Once the farmer is ready, drags the selector over the cells (column, row) to dig them, then presses submit.</summary>
+		static void Dig(GameManager_P296_AL game, params (int column, int row)[] cells)
+		{
+			Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 20f));
+			foreach ((int column, int row) in cells)
+				game.selector.SendMessage("OnTriggerEnter2D", Scene.Get<GameObject[,]>(game, "arr_GridPoints")[column, row].GetComponent<Collider2D>());
+			game.Button_Submit();
+		}
+
+		[Fact]
+		public void P296FencesAFieldOfTheAreaAsked()
+		{
+			GameManager_P296_AL game = GamesAL1.Open<GameManager_P296_AL>();
+			Assert.Equal("Area = 2 square units.", game.q_Label.text);
+			Assert.True(GamesAL1.Answer(() => Dig(game, (2, 2), (3, 2))));
+			// Area 3 asked, 2 fenced: 6 fences round it.
+			Assert.Equal("Area = 3 square units.", game.q_Label.text);
+			Assert.False(GamesAL1.Answer(() => Dig(game, (2, 2), (3, 2))));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("Area: 2 Perimeter: 6", game.area_Label.text + " " + game.peri_Label.text);
+			Assert.Equal("Area: 2 Area: 2", GamesAL1.Answers[0].answer + " " + GamesAL1.Answers[1].answer);
+			Assert.Equal(3, game.correctAnsDisplay.animStuff_Parent.Cast<Transform>().Count(point => point.GetChild(1).gameObject.activeSelf));
+			AssertGameOver(GamesAL1.RunToEnd(() => Dig(game, (0, 0))), "Build shapes with a given area and perimeter");
+		}
+
+
 
 
 	}
