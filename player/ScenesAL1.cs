@@ -675,6 +675,10 @@ namespace Galrevia.Player
 				Child("sprite", game.button_Submit.transform);
 				Child("back", game.button_Submit.transform);
 				Child("answer", game.button_Submit.transform).gameObject.AddComponent<TweenAlpha>();
+				// The batteries' holder by the name a released battery's code tells it by; the first machine takes
+				// a battery dropped on its collider.
+				game.battery_Parent.name = "Battery_Parent";
+				game.machine1.AddComponent<BoxCollider2D>();
 			})
 			&& AddScene(typeof(GameManager_P247_AL), component =>
 			{

@@ -955,9 +955,10 @@ namespace Galrevia.Tests
 			game.Submit();
 		}
 
-		static string Fraction(Transform shown)
+		/// <summary>A fraction shown as its numerator and denominator labels.</summary>
+		static string Fraction(Transform fraction)
 		{
-			return shown.GetChild(1).GetChild(0).GetComponent<UILabel>().text + "/" + shown.GetChild(1).GetChild(1).GetComponent<UILabel>().text;
+			return fraction.GetChild(0).GetComponent<UILabel>().text + "/" + fraction.GetChild(1).GetComponent<UILabel>().text;
 		}
 
 		[Fact]
@@ -965,11 +966,11 @@ namespace Galrevia.Tests
 		{
 			GameManager_P319_AL game = GamesAL1.Open<GameManager_P319_AL>();
 			// 1/2, 2/2 and 3/2 of a block: 1 wide, 2 long, 3 high.
-			Assert.Equal("1/2", Fraction(game.frac_X));
+			Assert.Equal("1/2", Fraction(game.frac_X.GetChild(1)));
 			Assert.True(GamesAL1.Answer(() => Build(game, 1, 2, 3)));
 			Assert.Equal("6", game.cannon_Labels_Total.GetComponent<UILabel>().text);
 			// 1/3, 2/3 and 3/3: one block too low.
-			Assert.Equal("1/3", Fraction(game.frac_X));
+			Assert.Equal("1/3", Fraction(game.frac_X.GetChild(1)));
 			Assert.False(GamesAL1.Answer(() => Build(game, 1, 2, 2)));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("Width: 1, Length: 2, Height: 2", GamesAL1.Answers[1].answer);
@@ -1027,6 +1028,32 @@ namespace Galrevia.Tests
 			Assert.Equal(3, game.correctAnsDisplay.animStuff_Parent.Cast<Transform>().Count(point => point.GetChild(1).gameObject.activeSelf));
 			AssertGameOver(GamesAL1.RunToEnd(() => Dig(game, (0, 0))), "Build shapes with a given area and perimeter");
 		}
+
+		/// <summary>Once the batteries are in, drags the one charged to the fraction asked (or another) onto the first machine and lets go.</summary>
+		static void PlugIn(GameManager_P301_AL game, bool right)
+		{
+			Assert.True(EngineLoop.RunUntil(() => !game.bool_Submitting, 20f));
+			string asked = GamesAL1.Question(game).question_param_1;
+			Transform battery = game.battery_Parent.transform.Cast<Transform>().First(b => (Fraction(b.GetChild(3)) == asked) == right);
+			battery.SendMessage("OnTriggerEnter2D", game.machine1.GetComponent<Collider2D>());
+			battery.GetComponent<BatteryFactor_Battery_AL>().OnRelease();
+		}
+
+		[Fact]
+		public void P301PicksTheBatteryOfTheTenthsTheMachineShowsInHundredths()
+		{
+			GameManager_P301_AL game = GamesAL1.Open<GameManager_P301_AL>();
+			Assert.Equal("30/100", Scene.Get<UILabel>(game, "machine1UiLabelU").text + "/" + Scene.Get<UILabel>(game, "machine1UiLabelD").text);
+			Assert.True(GamesAL1.Answer(() => PlugIn(game, true)));
+			Assert.Equal("70/100", Scene.Get<UILabel>(game, "machine1UiLabelU").text + "/" + Scene.Get<UILabel>(game, "machine1UiLabelD").text);
+			Assert.False(GamesAL1.Answer(() => PlugIn(game, false)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			// The example answer: the 7/10 battery for 70/100.
+			Assert.Equal("7/10 70/100", Fraction(game.correctAnsDisplay.animStuff_Parent.GetChild(0).GetChild(2)) + " "
+				+ Scene.Get<UILabel>(game, "correctAnsDisplay_ULabel1").text + "/" + Scene.Get<UILabel>(game, "correctAnsDisplay_DLabel1").text);
+			AssertGameOver(GamesAL1.RunToEnd(() => PlugIn(game, false)), "Tenths and hundredths as equivalent fractions and their sums");
+		}
+
 
 
 
