@@ -683,8 +683,8 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_P247_AL), component =>
 			{
 				// The two platforms the grid is cloned from (each tappable, rising into place: its marker, operation label,
-				// standing part raised when stepped on, and the left and right flags); the start and finish signs'
-				// labels; the bridge's widget; the example answer's line and its five step labels.
+				// standing part raised when stepped on, and the left and right flags; their tweens wait to be played);
+				// the start and finish signs' labels; the bridge's widget; the example answer's line and five step labels.
 				GameManager_P247_AL game = (GameManager_P247_AL)component;
 				foreach (GameObject node in new[] { game.node1, game.node2 })
 				{
@@ -746,11 +746,11 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_P319_AL), component =>
 			{
 				// The example answer's three fractions (a whole-number label first, then numerator and denominator)
-				// between two signs, and its three answer boxes (among signs) fourth; the block the tower is cloned from (its texture and
-				// fall, waiting) and three textures; the example block's and each dimension's fraction; each slider's
-				// thumb and number (from its full 6), which its moves update with the grid (the height's with the
-				// hook); the cannon holding its bottom, the labels' width, length and height among signs; the tower
-				// on its shaking ground, a sound for its collapse; the smoke's particles.
+				// between two signs, and its three answer boxes (among signs) fourth; the block the tower is cloned
+				// from (its texture and fall, waiting) and three textures; the example block's and each dimension's
+				// fraction; each slider's thumb and number (from its full 6), which its moves update with the grid
+				// (the height's with the hook); the cannon holding its bottom, the labels' width, length and height
+				// among signs; the tower on its shaking ground, a sound for its collapse; the smoke's particles.
 				GameManager_P319_AL game = (GameManager_P319_AL)component;
 				Transform qLabel = game.correctAnsDisplay.corrAnsUi_qLabel().transform;
 				for (int i = 0; i < 5; i++)
@@ -900,9 +900,7 @@ namespace Galrevia.Player
 		static void WholeAndFraction(Transform parent)
 		{
 			Child("whole", parent).gameObject.AddComponent<UILabel>();
-			Transform fraction = Child("fraction", parent);
-			Child("numerator", fraction).gameObject.AddComponent<UILabel>();
-			Child("denominator", fraction).gameObject.AddComponent<UILabel>();
+			Fraction(parent);
 		}
 
 		/// <summary>A fraction: its numerator and denominator labels, the next child of the parent.</summary>

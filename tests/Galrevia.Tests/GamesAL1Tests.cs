@@ -916,6 +916,7 @@ namespace Galrevia.Tests
 			Assert.Equal("100÷10=10 30÷10=3", GamesAL1.Answers[0].answer + " " + GamesAL1.Answers[1].answer);
 			Assert.Equal("x10", game.correctAnsDisplay.animStuff_Parent.GetChild(1).GetChild(0).GetComponentInChildren<UILabel>().text);
 			AssertGameOver(GamesAL1.RunToEnd(() => Walk(game, int.Parse(GamesAL1.Question(game).question) < int.Parse(GamesAL1.Question(game).answer) ? 2 : 1)), "Multiply and divide by 10, 100 and 1000");
+			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
 		/// <summary>Picks pickles and shoots one at each slice given (the hit the slingshot's flight ends in), then presses submit.</summary>
@@ -943,6 +944,7 @@ namespace Galrevia.Tests
 			Assert.Equal("pepperoni on pizza 0/3, pickle on pizza 1/3, mushroom on pizza 0/3", GamesAL1.Answers[1].answer);
 			Assert.Equal("2/3", game.correcttop2.text + "/" + game.correctbot2.text);
 			AssertGameOver(GamesAL1.RunToEnd(() => Pickles(game)), "Show fractions of a pizza with toppings");
+			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
 		/// <summary>Once the level is open, drags the width, length and height sliders to these numbers, then presses submit.</summary>
@@ -976,6 +978,7 @@ namespace Galrevia.Tests
 			Assert.Equal("Width: 1, Length: 2, Height: 2", GamesAL1.Answers[1].answer);
 			Assert.Equal("1,2,3", string.Join(",", new[] { 0, 2, 4 }.Select(i => game.correctAnsDisplay.animStuff_Parent.GetChild(3).GetChild(i).GetComponent<UILabel>().text)));
 			AssertGameOver(GamesAL1.RunToEnd(() => Build(game, 1, 1, 1)), "Place fractions greater than one on a number line");
+			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
 		/// <summary>Once the nets are dealt, drags the one for the building (or another) onto the building and lets go.</summary>
@@ -1002,6 +1005,7 @@ namespace Galrevia.Tests
 			Assert.Equal("Correct net Wrong net", GamesAL1.Answers[0].answer + " " + GamesAL1.Answers[1].answer);
 			Assert.Equal("Cube1", game.correctAnsDisplay.animStuff_Parent.GetChild(0).name);
 			AssertGameOver(GamesAL1.RunToEnd(() => PickNet(game, false)), "Match nets to the cubes they fold into");
+			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
 		/// <summary>Once the farmer is ready, drags the selector over the cells (column, row) to dig them, then presses submit.</summary>
@@ -1027,6 +1031,7 @@ namespace Galrevia.Tests
 			Assert.Equal("Area: 2 Area: 2", GamesAL1.Answers[0].answer + " " + GamesAL1.Answers[1].answer);
 			Assert.Equal(3, game.correctAnsDisplay.animStuff_Parent.Cast<Transform>().Count(point => point.GetChild(1).gameObject.activeSelf));
 			AssertGameOver(GamesAL1.RunToEnd(() => Dig(game, (0, 0))), "Build shapes with a given area and perimeter");
+			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
 		/// <summary>Once the batteries are in, drags the one charged to the fraction asked (or another) onto the first machine and lets go.</summary>
@@ -1052,11 +1057,7 @@ namespace Galrevia.Tests
 			Assert.Equal("7/10 70/100", Fraction(game.correctAnsDisplay.animStuff_Parent.GetChild(0).GetChild(2)) + " "
 				+ Scene.Get<UILabel>(game, "correctAnsDisplay_ULabel1").text + "/" + Scene.Get<UILabel>(game, "correctAnsDisplay_DLabel1").text);
 			AssertGameOver(GamesAL1.RunToEnd(() => PlugIn(game, false)), "Tenths and hundredths as equivalent fractions and their sums");
+			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
-
-
-
-
-
 	}
 }
