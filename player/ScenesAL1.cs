@@ -585,26 +585,51 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P318_AL), component =>
 			{
-				// The grid's node is a 100-wide cell.
+				// The grid's node is a 100-wide cell. The cube's net, the one shape the pool is cloned from (a dragged
+				// panel with its collider and tweens, its folding net of six squares), and the look of its eight nets.
 				GameManager_P318_AL game = (GameManager_P318_AL)component;
 				UIWidget node = game.grid_Node.gameObject.AddComponent<UIWidget>();
 				node.width = node.height = 100;
+				Transform prefabs = Child("prefabs", game.transform);
+				prefabs.gameObject.SetActive(false);
+				GameObject shape = Child("Cube", prefabs).gameObject;
+				shape.AddComponent<UIPanel>();
+				shape.AddComponent<BoxCollider2D>();
+				shape.AddComponent<UIDragObject>();
+				shape.AddComponent<TweenScale>().enabled = false;
+				shape.AddComponent<TweenRotation>().enabled = false;
+				shape.AddComponent<TweenPosition>().enabled = false;
+				shape.AddComponent<ShapeManager_P318_AL>();
+				Squares(Child("pieces", Child("net", shape.transform).gameObject.AddComponent<Animator>().transform));
+				game.list_Shapes.Add(shape.transform);
+				Transform nets = Child("Cube", game.sprites_Parent);
+				for (int i = 0; i < 8; i++)
+					Squares(Child("net" + i, nets));
 			})
 			&& AddScene(typeof(GameManager_P296_AL), component =>
 			{
-				// The grid point's dot, its picked dot, its fences, the sheep and the slime (each with its animated
-				// body); the question box's and the farmer's animated first child; the example answer's 7 by 5 points.
+				// The grid point's dot, its picked dot, its fences (left, right, up, down), the sheep and the slime (each
+				// with its animated body); the grass and dug ground sprites; the question box's and the farmer's animated
+				// first child; the example answer's 7 by 5 points (each its ground, dug ground and fences).
 				GameManager_P296_AL game = (GameManager_P296_AL)component;
 				Transform point = game.grid_Point.transform;
+				point.gameObject.AddComponent<FenceBuilder_Point_AL>();
 				Child("dot", point).gameObject.AddComponent<UI2DSprite>();
 				Child("picked", point).gameObject.AddComponent<UI2DSprite>();
-				Child("fences", point);
+				Fences(point);
 				foreach (string creature in new[] { "sheep", "slime" })
 					Child("body", Child(creature, point).gameObject.AddComponent<TweenScale>().transform).gameObject.AddComponent<Animator>();
+				game.list_GroundSprite.Add(new Sprite());
+				game.list_GroundSprite.Add(new Sprite());
 				Child("animator", game.questionBox.transform).gameObject.AddComponent<Animator>();
 				Child("animator", game.farmer.transform).gameObject.AddComponent<Animator>();
 				for (int i = 0; i < 35; i++)
-					Child("point" + i, game.correctAnsDisplay.animStuff_Parent);
+				{
+					Transform example = Child("point" + i, game.correctAnsDisplay.animStuff_Parent);
+					Child("ground", example);
+					Child("dug", example);
+					Fences(example);
+				}
 				// The pool the grid points are spawned from.
 				GameObject pool = new GameObject("PoolingSystem");
 				pool.SetActive(false);
@@ -650,6 +675,132 @@ namespace Galrevia.Player
 				Child("sprite", game.button_Submit.transform);
 				Child("back", game.button_Submit.transform);
 				Child("answer", game.button_Submit.transform).gameObject.AddComponent<TweenAlpha>();
+				// The batteries' holder by the name a released battery's code tells it by; the first machine takes
+				// a battery dropped on its collider.
+				game.battery_Parent.name = "Battery_Parent";
+				game.machine1.AddComponent<BoxCollider2D>();
+			})
+			&& AddScene(typeof(GameManager_P247_AL), component =>
+			{
+				// The two platforms the grid is cloned from (each tappable, rising into place: its marker, operation label,
+				// standing part raised when stepped on, and the left and right flags; their tweens wait to be played);
+				// the start and finish signs' labels; the bridge's widget; the example answer's line and five step labels.
+				GameManager_P247_AL game = (GameManager_P247_AL)component;
+				foreach (GameObject node in new[] { game.node1, game.node2 })
+				{
+					node.AddComponent<UIWidget>();
+					node.AddComponent<BoxCollider2D>();
+					node.AddComponent<TweenPosition>().enabled = false;
+					node.AddComponent<Animator>();
+					Child("marker", node.transform);
+					Child("label", node.transform).gameObject.AddComponent<UILabel>();
+					TweenPosition standing = Child("standing", node.transform).gameObject.AddComponent<TweenPosition>();
+					standing.to = new Vector3(0f, 25f, 0f);
+					standing.enabled = false;
+					standing.gameObject.AddComponent<TweenRotation>().enabled = false;
+					Child("flagLeft", node.transform).gameObject.AddComponent<TweenScale>().enabled = false;
+					Child("flagRight", node.transform).gameObject.AddComponent<TweenScale>().enabled = false;
+				}
+				Child("label", game.start.transform).gameObject.AddComponent<UILabel>();
+				Child("label", game.finish.transform).gameObject.AddComponent<UILabel>();
+				game.bridge.AddComponent<UIWidget>();
+				Transform answers = game.correctAnsDisplay.animStuff_Parent;
+				answers.gameObject.AddComponent<UIWidget>();
+				Child("line", answers).gameObject.AddComponent<UIWidget>().gameObject.AddComponent<TweenScale>();
+				Transform steps = Child("steps", answers);
+				for (int i = 0; i < 5; i++)
+					Child("label", Child("step" + i, steps)).gameObject.AddComponent<UILabel>();
+			})
+			&& AddScene(typeof(GameManager_P263_AL), component =>
+			{
+				// The topping ball's own sprite and collider (the game's projectile collider); the splat a hit leaves,
+				// fading (the last one already under the pizza, which does not fade itself); the toppings' and filled
+				// slices' art by the names the code tells them by; each slice named for its pizza, as a hit tells it,
+				// with its collider; the eight slices of each of the manager's sample pizzas.
+				GameManager_P263_AL game = (GameManager_P263_AL)component;
+				foreach (List<UI2DSprite> sample in new[] { game.managerpizza2, game.managerpizza3, game.managerpizza4, game.managerpizza6, game.managerpizza8 })
+					for (int i = 0; i < 8; i++)
+						sample.Add(Child("slice" + i, game.manageranim.transform).gameObject.AddComponent<UI2DSprite>());
+				projectile_AL ball = game.ingredient;
+				ball.selfsprite = ball.GetComponent<UI2DSprite>();
+				// Its collider is a circle (the plain one its code asks for stands in no scene).
+				Object.DestroyImmediate(ball.GetComponent<Collider2D>());
+				game.projectilecollider = ball.selfcollider = ball.gameObject.AddComponent<CircleCollider2D>();
+				ball.splatprefab.AddComponent<UI2DSprite>();
+				ball.splatprefab.AddComponent<TweenAlpha>();
+				Object.DestroyImmediate(ball.parent.GetComponent<TweenAlpha>());
+				Child("splat", ball.parent.transform).gameObject.AddComponent<TweenAlpha>();
+				string[] art = { "pepperoni", "23", "pickle", "24", "mushroom", "25",
+					"filled1pizzafrac2", "20", "filled2pizzafrac2", "08", "filled3pizzafrac2", "07", "filled1pizzafrac3", "09", "filled2pizzafrac3", "11", "filled3pizzafrac3", "12",
+					"filled1pizzafrac4", "14", "filled2pizzafrac4", "22", "filled3pizzafrac4", "13", "filled1pizzafrac6", "05", "filled2pizzafrac6", "04", "filled3pizzafrac6", "03",
+					"filled1pizzafrac8", "17", "filled2pizzafrac8", "18", "filled3pizzafrac8", "16" };
+				for (int i = 0; i < art.Length; i += 2)
+					Get<Sprite>(ball, art[i]).name = "PizzaMaker-" + art[i + 1];
+				foreach (System.Reflection.FieldInfo slice in typeof(GameManager_P263_AL).GetFields().Where(f => System.Text.RegularExpressions.Regex.IsMatch(f.Name, @"^pizza\d_\d$")))
+				{
+					GameObject sliceObject = ((UI2DSprite)slice.GetValue(game)).gameObject;
+					sliceObject.name = "Pizza" + slice.Name[5];
+					sliceObject.AddComponent<PolygonCollider2D>();
+				}
+			})
+			&& AddScene(typeof(GameManager_P319_AL), component =>
+			{
+				// The example answer's three fractions (a whole-number label first, then numerator and denominator)
+				// between two signs, and its three answer boxes (among signs) fourth; the block the tower is cloned
+				// from (its texture and fall, waiting) and three textures; the example block's and each dimension's
+				// fraction; each slider's thumb and number (from its full 6), which its moves update with the grid
+				// (the height's with the hook); the cannon holding its bottom, the labels' width, length and height
+				// among signs; the tower on its shaking ground, a sound for its collapse; the smoke's particles.
+				GameManager_P319_AL game = (GameManager_P319_AL)component;
+				Transform qLabel = game.correctAnsDisplay.corrAnsUi_qLabel().transform;
+				for (int i = 0; i < 5; i++)
+				{
+					Transform part = Child("part" + i, qLabel);
+					if (i % 2 == 0)
+						WholeAndFraction(part);
+				}
+				for (int i = 0; i < 3; i++)
+					Child("piece" + i, game.correctAnsDisplay.animStuff_Parent);
+				Transform answers = Child("answers", game.correctAnsDisplay.animStuff_Parent);
+				for (int i = 0; i < 5; i++)
+					Child("box" + i, answers).gameObject.AddComponent<UILabel>();
+				game.block_Obj.gameObject.AddComponent<MeshRenderer>();
+				game.block_Obj.gameObject.AddComponent<TweenPosition>().enabled = false;
+				for (int i = 0; i < 3; i++)
+					game.list_MatTextures.Add(new Texture());
+				Child("cube", Child("block", game.block_Example));
+				Fraction(game.block_Example);
+				foreach (Transform fraction in new[] { game.frac_X, game.frac_Y, game.frac_Z })
+					WholeAndFraction(fraction);
+				foreach (UISlider slider in new[] { game.sliderX, game.sliderY, game.sliderZ })
+				{
+					slider.thumb = Child("thumb", slider.transform);
+					slider.thumb.gameObject.AddComponent<BoxCollider2D>();
+					Child("background", slider.transform);
+					Child("foreground", slider.transform);
+					Transform number = Child("number", slider.transform);
+					number.gameObject.AddComponent<UILabel>().text = "6";
+					slider.onChange.Add(new EventDelegate(() => game.Slider_AdjustNumber(number)));
+					if (slider == game.sliderY)
+						slider.onChange.Add(new EventDelegate(game.Slider_AdjustHook));
+					slider.onChange.Add(new EventDelegate(game.Slider_AdjustGrid));
+				}
+				game.CannonBottom_TweenHeight.transform.SetParent(game.cannon_Animator.transform, false);
+				game.cannon_Animator.gameObject.AddComponent<CannonAnimEvents_P319_AL>();
+				game.cannon_Animator.gameObject.AddComponent<AudioSource>();
+				game.CannonBottom_TweenHeight.gameObject.AddComponent<UIWidget>();
+				for (int i = 0; i < 5; i++)
+				{
+					Transform label = Child("label" + i, game.cannon_Labels);
+					label.gameObject.AddComponent<UILabel>();
+					label.gameObject.AddComponent<TweenColor>().enabled = false;
+				}
+				Transform ground = Child("ground", game.transform);
+				ground.gameObject.AddComponent<AudioSource>();
+				ground.gameObject.AddComponent<TweenPosition>().enabled = false;
+				game.block_Parent.SetParent(ground, false);
+				Child("particles", game.smoke.transform).gameObject.AddComponent<ParticleSystem>();
+				game.list_CollapseAudios.Add(new AudioClip());
 			})
 			&& AddScene(typeof(GameManager_CorrectCollector_AL), component =>
 			{
@@ -728,6 +879,28 @@ namespace Galrevia.Player
 				orb.gameObject.AddComponent<TweenPosition>();
 				orb.GetType().GetField("ball").SetValue(orb, ball++);
 			}
+		}
+
+		/// <summary>A grid point's fences, left, right, up and down.</summary>
+		static void Fences(Transform point)
+		{
+			Transform fences = Child("fences", point);
+			foreach (string side in new[] { "L", "R", "U", "D" })
+				Child(side, fences).gameObject.AddComponent<UIWidget>();
+		}
+
+		/// <summary>The six squares of a cube's net.</summary>
+		static void Squares(Transform net)
+		{
+			for (int i = 0; i < 6; i++)
+				Child("square" + i, net).gameObject.AddComponent<UI2DSprite>();
+		}
+
+		/// <summary>A whole number's label, then its fraction's numerator and denominator labels.</summary>
+		static void WholeAndFraction(Transform parent)
+		{
+			Child("whole", parent).gameObject.AddComponent<UILabel>();
+			Fraction(parent);
 		}
 
 		/// <summary>A fraction: its numerator and denominator labels, the next child of the parent.</summary>
