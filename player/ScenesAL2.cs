@@ -224,6 +224,15 @@ namespace Galrevia.Player
 				// The places of the asteroids for three and for four choices.
 				FindField(typeof(P326_Ui), "asteroidPositions3").SetValue(ui, Places(ui.transform, "Asteroid3_", 3));
 				FindField(typeof(P326_Ui), "asteroidPositions4").SetValue(ui, Places(ui.transform, "Asteroid4_", 4));
+			})
+			&& AddScene(typeof(P35_GameManager_210_AL), component =>
+			{
+				// The fossils on the grid, in the list and in the correct-answer window are sprites; the window's area labels are labels.
+				P35_GameManager_210_AL game = (P35_GameManager_210_AL)component;
+				foreach (GameObject fossil in game.fossilObjectArray.Concat(game.displayFossilObjectArray).Concat(game.answerDisplay21ObjectArray).Concat(game.answerDisplay32ObjectArray).Append(game.answerDisplay42Object))
+					fossil.AddComponent<UI2DSprite>();
+				foreach (GameObject label in game.answerDisplay21LabelArray.Concat(game.answerDisplay32LabelArray).Append(game.answerDisplay42Label))
+					label.AddComponent<UILabel>();
 			});
 
 		static void BlankTexts(Component owner)

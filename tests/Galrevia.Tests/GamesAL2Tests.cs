@@ -523,5 +523,53 @@ namespace Galrevia.Tests
 			// Wrong: the cake sent without its toppings.
 			AdaptiveLearningPlay.PlayToGameOver(game, game.OnClickSubmitButton, "Partition shapes into equal shares");
 		}
-	}
+	
+		/// <summary>Clears the sand off every cell, then slides the area to the fossils' total (plus the given number) and submits.</summary>
+		static void DigAndMeasure(P35_GameManager_210_AL game, int off)
+		{
+			foreach (P35_SandGrid_210_AL cell in game.sandGridParent.GetComponentsInChildren<P35_SandGrid_210_AL>())
+				cell.OnClickSandGrid();
+			Assert.True(EngineLoop.RunUntil(() => game.isAreaAmountSliderOn, 10f));
+			game.sliderControllerObject.GetComponent<UISlider>().value = (game.totalFossilGridArea + off + 0.5f) / 30f;
+			EngineLoop.RunFrames(2);
+			game.OnClickSubmitButton();
+		}
+
+		[Fact]
+		public void P210_DigsUpTheFossilsAndMeasuresTheirArea()
+		{
+			P35_GameManager_210_AL game = AdaptiveLearningPlay.Start<P35_GameManager_210_AL>();
+			Assert.Equal(8, game.totalFossilGridArea);
+			AdaptiveLearningPlay.AnswerRight(game, () => DigAndMeasure(game, 0));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => DigAndMeasure(game, 1), "Area of rectangles");
+			Assert.Equal("8", game.answerLabelClass.text);
+		}
+
+		/// <summary>Presses the knob, drags the mouse round it to the angle that reads the percentage, lets go and submits.</summary>
+		static void TurnKnob(P24_GameManager_212_AL game, int percentage)
+		{
+			Vector3 centre = UICamera.mainCamera.WorldToScreenPoint(game.knobObject.transform.position);
+			float angle = (100 - percentage + 0.5f) * 360f / 101f * Mathf.Deg2Rad;
+			game.OnPressingKnobButton();
+			Input.SetMousePosition(centre + game.knobObject.transform.right * 100f);
+			Input.SetMouseButton(0, true);
+			EngineLoop.RunFrames(2);
+			Input.SetMousePosition(centre + new Vector3(Mathf.Cos(angle), Mathf.Sin(angle), 0f) * 100f);
+			EngineLoop.RunFrames(2);
+			Input.SetMouseButton(0, false);
+			game.OnReleasingKnobButton();
+			EngineLoop.RunFrames(2);
+			game.OnClickSubmitButton();
+		}
+
+		[Fact]
+		public void P212_TurnsTheKnobToTheFractionsPercentage()
+		{
+			P24_GameManager_212_AL game = AdaptiveLearningPlay.Start<P24_GameManager_212_AL>();
+			Assert.Equal("20", game.answerPercentageLabelClass.text);
+			AdaptiveLearningPlay.AnswerRight(game, () => TurnKnob(game, 20));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => TurnKnob(game, 23), "Fractions with denominator 100");
+			Assert.Equal("3", Scene.Get<UILabel[]>(game, "rotatedAngleLabelClass")[0].text);
+		}
+}
 }
