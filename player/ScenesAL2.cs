@@ -233,6 +233,29 @@ namespace Galrevia.Player
 					fossil.AddComponent<UI2DSprite>();
 				foreach (GameObject label in game.answerDisplay21LabelArray.Concat(game.answerDisplay32LabelArray).Append(game.answerDisplay42Label))
 					label.AddComponent<UILabel>();
+			})
+			&& AddScene(typeof(P22_QuestionScript_315_AL), component =>
+			{
+				// A layout holds as many slots as its difficulty (in its name) asks shapes: each a slot's collider
+				// (tagged "One", found by the dragged shape), the shape shown in it and its place.
+				P22_QuestionScript_315_AL layout = (P22_QuestionScript_315_AL)component;
+				System.Text.RegularExpressions.Match slots = System.Text.RegularExpressions.Regex.Match(layout.name, "[dD]iff(\\d)");
+				for (int i = 0; slots.Success && i < int.Parse(slots.Groups[1].Value); i++)
+				{
+					GameObject slot = Create(typeof(P22_SlotColliderScript_315_AL), "Slot" + i, layout.transform, new List<Component>()).gameObject;
+					slot.tag = "One";
+					layout.colliderObjectList.Add(slot);
+					layout.displayObjectList.Add(Create(typeof(P22_DisplayObjectScript_315_AL), "Display" + i, layout.transform, new List<Component>()).gameObject);
+					layout.positionObjectList.Add(Child("Position" + i, layout.transform).gameObject);
+				}
+			})
+			&& AddScene(typeof(P22_GameManager_315_AL), component =>
+			{
+				// Each shape button carries the shape it drags.
+				P22_GameManager_315_AL game = (P22_GameManager_315_AL)component;
+				GameObject[] buttons = { game.cubeButtonObject, game.cuboidButtonObject, game.cylinderButtonObject, game.coneButtonObject };
+				for (int i = 0; i < buttons.Length; i++)
+					buttons[i].AddComponent<P22_SlotColliderScript_315_AL>().answerShapeType = (P22_GameManager_315_AL.ShapeType)i;
 			});
 
 		static void BlankTexts(Component owner)

@@ -571,5 +571,30 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.PlayToGameOver(game, () => TurnKnob(game, 23), "Fractions with denominator 100");
 			Assert.Equal("3", Scene.Get<UILabel[]>(game, "rotatedAngleLabelClass")[0].text);
 		}
+
+		/// <summary>Drags onto each slot of the figure the button of its shape (or, for the first slot, a cone's or a cube's instead), then submit.</summary>
+		static void BuildFigure(P22_GameManager_315_AL game, bool right)
+		{
+			GameObject[] buttons = { game.cubeButtonObject, game.cuboidButtonObject, game.cylinderButtonObject, game.coneButtonObject };
+			P22_QuestionScript_315_AL figure = game.currentQuestionParent.GetComponent<P22_QuestionScript_315_AL>();
+			for (int i = 0; i < figure.totalSlotObject; i++)
+			{
+				P22_GameManager_315_AL.ShapeType shape = figure.colliderObjectList[i].GetComponent<P22_SlotColliderScript_315_AL>().answerShapeType;
+				game.OnPressShapeButton(buttons[right || i > 0 ? (int)shape : shape == P22_GameManager_315_AL.ShapeType.CONE ? 0 : 3]);
+				game.draggedShapeObject.GetComponent<P22_DraggedTriggerScript_315_AL>().collidedObject = figure.colliderObjectList[i];
+				game.OnReleaseOption();
+			}
+			game.OnClickSubmitButton();
+		}
+
+		[Fact]
+		public void P315_BuildsTheFigureFromItsShapes()
+		{
+			P22_GameManager_315_AL game = AdaptiveLearningPlay.Start<P22_GameManager_315_AL>();
+			Assert.Equal("Cone", Scene.Get<GameManager_ZapZapMath.ResponseQuestion>(game, "currentQuestionClass").question);
+			AdaptiveLearningPlay.AnswerRight(game, () => BuildFigure(game, true));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => BuildFigure(game, false), "Identify 3D shapes");
+			Assert.Equal("Cube, ", game.userAnswerString);
+		}
 }
 }
