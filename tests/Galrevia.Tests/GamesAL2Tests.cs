@@ -545,20 +545,25 @@ namespace Galrevia.Tests
 			Assert.Equal("8", game.answerLabelClass.text);
 		}
 
-		/// <summary>Presses the knob, drags the mouse round it to the angle that reads the percentage, lets go and submits.</summary>
-		static void TurnKnob(P24_GameManager_212_AL game, int percentage)
+		/// <summary>Presses the knob, drags the mouse round it until it is turned to the given angle and lets go.</summary>
+		static void TurnKnob(GameObject knob, System.Action press, System.Action release, float degrees)
 		{
-			Vector3 centre = UICamera.mainCamera.WorldToScreenPoint(game.knobObject.transform.position);
-			float angle = (100 - percentage + 0.5f) * 360f / 101f * Mathf.Deg2Rad;
-			game.OnPressingKnobButton();
-			Input.SetMousePosition(centre + game.knobObject.transform.right * 100f);
+			Vector3 centre = UICamera.mainCamera.WorldToScreenPoint(knob.transform.position);
+			press();
+			Input.SetMousePosition(centre + knob.transform.right * 100f);
 			Input.SetMouseButton(0, true);
 			EngineLoop.RunFrames(2);
-			Input.SetMousePosition(centre + new Vector3(Mathf.Cos(angle), Mathf.Sin(angle), 0f) * 100f);
+			Input.SetMousePosition(centre + new Vector3(Mathf.Cos(degrees * Mathf.Deg2Rad), Mathf.Sin(degrees * Mathf.Deg2Rad), 0f) * 100f);
 			EngineLoop.RunFrames(2);
 			Input.SetMouseButton(0, false);
-			game.OnReleasingKnobButton();
+			release();
 			EngineLoop.RunFrames(2);
+		}
+
+		/// <summary>Turns the knob to the angle that reads the percentage (a full turn is 101 steps, clockwise), then submit.</summary>
+		static void TurnKnob(P24_GameManager_212_AL game, int percentage)
+		{
+			TurnKnob(game.knobObject, game.OnPressingKnobButton, game.OnReleasingKnobButton, (100 - percentage + 0.5f) * 360f / 101f);
 			game.OnClickSubmitButton();
 		}
 
@@ -595,6 +600,24 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AnswerRight(game, () => BuildFigure(game, true));
 			AdaptiveLearningPlay.PlayToGameOver(game, () => BuildFigure(game, false), "Identify 3D shapes");
 			Assert.Equal("Cube, ", game.userAnswerString);
+		}
+
+		/// <summary>Picks the fuel knob, turns it to the amount of fuel (a full turn is 31 steps, clockwise), then submit.</summary>
+		static void Refuel(P37_GameManager_216_AL game, int fuel)
+		{
+			game.OnClickFuelKnobButton();
+			EngineLoop.Run(1f);
+			TurnKnob(game.knobObject, game.OnPressingKnobButton, game.OnReleasingKnobButton, (30 - fuel + 0.5f) * 360f / 31f);
+			game.OnClickSubmitButton();
+		}
+
+		[Fact]
+		public void P216_FillsTheFuelTheRateAsksFor()
+		{
+			P37_GameManager_216_AL game = AdaptiveLearningPlay.Start<P37_GameManager_216_AL>();
+			AdaptiveLearningPlay.AnswerRight(game, () => Refuel(game, 2));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => Refuel(game, 3), "Unit rate problems");
+			Assert.Equal("3 fuel", game.userAnswerString);
 		}
 }
 }
