@@ -256,6 +256,13 @@ namespace Galrevia.Player
 				GameObject[] buttons = { game.cubeButtonObject, game.cuboidButtonObject, game.cylinderButtonObject, game.coneButtonObject };
 				for (int i = 0; i < buttons.Length; i++)
 					buttons[i].AddComponent<P22_SlotColliderScript_315_AL>().answerShapeType = (P22_GameManager_315_AL.ShapeType)i;
+			})
+			&& AddScene(typeof(P48_GameManager_246_AL), component =>
+			{
+				// A load is a body tagged "One" that the container's trigger weighs.
+				P48_GameManager_246_AL game = (P48_GameManager_246_AL)component;
+				game.loadObjectPrefab.tag = "One";
+				game.loadObjectPrefab.AddComponent<BoxCollider2D>();
 			});
 
 		static void BlankTexts(Component owner)

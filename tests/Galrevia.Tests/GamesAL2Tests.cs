@@ -619,5 +619,31 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.PlayToGameOver(game, () => Refuel(game, 3), "Unit rate problems");
 			Assert.Equal("3 fuel", game.userAnswerString);
 		}
+
+		/// <summary>Taps the left and the right weight buttons the given times, each load falling into the container, then submit.</summary>
+		static void Load(P48_GameManager_246_AL game, int left, int right)
+		{
+			for (int i = 0; i < left + right; i++)
+			{
+				if (i < left)
+					game.OnClickLeftTapButton();
+				else
+					game.OnClickRightTapButton();
+				Transform load = game.loadObjectParent.transform.GetChild(game.loadObjectParent.transform.childCount - 1);
+				game.containerObject.SendMessage("OnTriggerEnter2D", load.GetComponent<Collider2D>());
+				EngineLoop.Run(0.5f);
+			}
+			game.OnClickSubmitButton();
+		}
+
+		[Fact]
+		public void P246_LoadsTheWeightsToTheParcelsMass()
+		{
+			P48_GameManager_246_AL game = AdaptiveLearningPlay.Start<P48_GameManager_246_AL>();
+			Assert.Equal(800, game.questionMassAmount);
+			// 800g is two 300g weights and two 100g ones.
+			AdaptiveLearningPlay.AnswerRight(game, () => Load(game, 2, 2));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => Load(game, 1, 1), "Add masses");
+		}
 }
 }
