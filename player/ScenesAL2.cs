@@ -263,6 +263,13 @@ namespace Galrevia.Player
 				P48_GameManager_246_AL game = (P48_GameManager_246_AL)component;
 				game.loadObjectPrefab.tag = "One";
 				game.loadObjectPrefab.AddComponent<BoxCollider2D>();
+			})
+			&& AddScene(typeof(P51_GameManager_257_AL), game =>
+			{
+				// Each shape the screen shows for the suspect in the middle is a sprite.
+				foreach (System.Reflection.FieldInfo field in typeof(P51_GameManager_257_AL).GetFields())
+					if (field.Name.EndsWith("DisplayShapeObject") && field.GetValue(game) is GameObject shape && shape.GetComponent<UI2DSprite>() == null)
+						shape.AddComponent<UI2DSprite>();
 			});
 
 		static void BlankTexts(Component owner)

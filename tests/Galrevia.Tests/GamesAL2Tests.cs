@@ -645,5 +645,27 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AnswerRight(game, () => Load(game, 2, 2));
 			AdaptiveLearningPlay.PlayToGameOver(game, () => Load(game, 1, 1), "Add masses");
 		}
+
+		/// <summary>Slides the line-up until the given suspect (0 the answer) stands in the detector, which reports it, then submit.</summary>
+		static void Arrest(P51_GameManager_257_AL game, int suspect)
+		{
+			int place = game.randomArrangementArray[suspect];
+			if (place == 0)
+				game.OnClickLeftButton();
+			else if (place == 2)
+				game.OnClickRightButton();
+			if (place != 1)
+				game.detectorContainerObject.GetComponent<P51_DetectorScript>().collidedObject = game.optionObjectArray[suspect];
+			EngineLoop.Run(1f);
+			game.OnClickSubmitButton();
+		}
+
+		[Fact]
+		public void P257_ArrestsTheShapeTheCluesDescribe()
+		{
+			P51_GameManager_257_AL game = AdaptiveLearningPlay.Start<P51_GameManager_257_AL>();
+			AdaptiveLearningPlay.AnswerRight(game, () => Arrest(game, 0));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => Arrest(game, 1), "Classify two-dimensional figures");
+		}
 }
 }
