@@ -264,13 +264,16 @@ namespace Galrevia.Player
 				game.loadObjectPrefab.tag = "One";
 				game.loadObjectPrefab.AddComponent<BoxCollider2D>();
 			})
-			&& AddScene(typeof(P51_GameManager_257_AL), game =>
-			{
-				// Each shape the screen shows for the suspect in the middle is a sprite.
-				foreach (System.Reflection.FieldInfo field in typeof(P51_GameManager_257_AL).GetFields())
-					if (field.Name.EndsWith("DisplayShapeObject") && field.GetValue(game) is GameObject shape && shape.GetComponent<UI2DSprite>() == null)
-						shape.AddComponent<UI2DSprite>();
-			});
+			// Each shape the screen shows for the suspect in the middle is a sprite.
+			&& AddScene(typeof(P51_GameManager_257_AL), DisplayShapeSprites)
+			&& AddScene(typeof(P51_GameManager_304_AL), DisplayShapeSprites);
+
+		static void DisplayShapeSprites(Component game)
+		{
+			foreach (System.Reflection.FieldInfo field in game.GetType().GetFields())
+				if (field.Name.EndsWith("DisplayShapeObject") && field.GetValue(game) is GameObject shape && shape.GetComponent<UI2DSprite>() == null)
+					shape.AddComponent<UI2DSprite>();
+		}
 
 		static void BlankTexts(Component owner)
 		{

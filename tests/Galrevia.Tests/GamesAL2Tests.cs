@@ -647,7 +647,7 @@ namespace Galrevia.Tests
 		}
 
 		/// <summary>Slides the line-up until the given suspect (0 the answer) stands in the detector, which reports it, then submit.</summary>
-		static void Arrest(P51_GameManager_257_AL game, int suspect)
+		static void Arrest(dynamic game, int suspect)
 		{
 			int place = game.randomArrangementArray[suspect];
 			if (place == 0)
@@ -655,7 +655,7 @@ namespace Galrevia.Tests
 			else if (place == 2)
 				game.OnClickRightButton();
 			if (place != 1)
-				game.detectorContainerObject.GetComponent<P51_DetectorScript>().collidedObject = game.optionObjectArray[suspect];
+				((GameObject)game.detectorContainerObject).GetComponent<P51_DetectorScript>().collidedObject = game.optionObjectArray[suspect];
 			EngineLoop.Run(1f);
 			game.OnClickSubmitButton();
 		}
@@ -666,6 +666,15 @@ namespace Galrevia.Tests
 			P51_GameManager_257_AL game = AdaptiveLearningPlay.Start<P51_GameManager_257_AL>();
 			AdaptiveLearningPlay.AnswerRight(game, () => Arrest(game, 0));
 			AdaptiveLearningPlay.PlayToGameOver(game, () => Arrest(game, 1), "Classify two-dimensional figures");
+		}
+
+		[Fact]
+		public void P304_ArrestsTheQuadrilateralTheCluesDescribe()
+		{
+			P51_GameManager_304_AL game = AdaptiveLearningPlay.Start<P51_GameManager_304_AL>();
+			AdaptiveLearningPlay.AnswerRight(game, () => Arrest(game, 0));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => Arrest(game, 2), "Classify two-dimensional figures");
+			Assert.Equal("Trapezoid", AdaptiveLearningManager.Instance.GetUserAnswerDataList().Last().answer);
 		}
 }
 }
