@@ -264,7 +264,13 @@ namespace Galrevia.Player
 				game.loadObjectPrefab.tag = "One";
 				game.loadObjectPrefab.AddComponent<BoxCollider2D>();
 			})
-			// Each shape the screen shows for the suspect in the middle is a sprite.
+				&& AddScene(typeof(P53_SlotScript_259_AL), slot =>
+			{
+				// A slot of the area model holds two chips, one for each factor's part.
+				for (int i = 0; i < 2; i++)
+					((P53_SlotScript_259_AL)slot).slotObjectList.Add(Child("Holder" + i, slot.transform).gameObject);
+			})
+		// Each shape the screen shows for the suspect in the middle is a sprite.
 			&& AddScene(typeof(P51_GameManager_257_AL), DisplayShapeSprites)
 			&& AddScene(typeof(P51_GameManager_304_AL), DisplayShapeSprites);
 

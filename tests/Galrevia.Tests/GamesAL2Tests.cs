@@ -676,5 +676,44 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.PlayToGameOver(game, () => Arrest(game, 2), "Classify two-dimensional figures");
 			Assert.Equal("Trapezoid", AdaptiveLearningManager.Instance.GetUserAnswerDataList().Last().answer);
 		}
+
+		/// <summary>
+		/// Drops on each cell of the area model the chips of its two parts (red tens or ones, yellow tens or ones),
+		/// each chip's trigger reporting the cell it is over when the mouse lets go; then dials the product's digits
+		/// (plus the given number) and submits.
+		/// </summary>
+		static void MultiplyByParts(P53_GameManager_259_AL game, int off)
+		{
+			int[][] parts = { new[] { 0, 2 }, new[] { 0, 3 }, new[] { 1, 2 }, new[] { 1, 3 } };
+			for (int cell = 0; cell < 4; cell++)
+				foreach (int part in parts[cell])
+				{
+					game.OnPressOptionButton(game.optionButtonLabelClassArray[part].gameObject);
+					P53_ChipScript_259_AL chip = Scene.Get<GameObject>(game, "selectedShapeObject").GetComponent<P53_ChipScript_259_AL>();
+					chip.collidedObject = game.slotColliderObjectArray[cell];
+					chip.isCollided = true;
+					Input.SetMouseButton(0, true);
+					EngineLoop.RunFrames(2);
+					Input.SetMouseButton(0, false);
+					EngineLoop.Run(0.5f);
+				}
+			// The four cells filled, the product's panel opens.
+			Assert.Equal(4, game.isCorrectSlotCount);
+			Assert.True(EngineLoop.RunUntil(() => game.submitButtonObject.transform.localScale == Vector3.one, 10f));
+			int product = Scene.Get<int>(game, "question2RealAnswer") + off;
+			for (int digit = 0; digit < 4; digit++, product /= 10)
+				for (int i = 0; i < product % 10; i++)
+					game.OnClickIncreaseNumberButton(game.userAnswerLabelClassArray[digit].gameObject);
+			game.OnClickSubmitButton();
+		}
+
+		[Fact]
+		public void P259_MultipliesWithTheAreaModel()
+		{
+			P53_GameManager_259_AL game = AdaptiveLearningPlay.Start<P53_GameManager_259_AL>();
+			Assert.Equal(196, Scene.Get<int>(game, "question2RealAnswer"));
+			AdaptiveLearningPlay.AnswerRight(game, () => MultiplyByParts(game, 0));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => MultiplyByParts(game, 1), "Multiply with an area model");
+		}
 }
 }
