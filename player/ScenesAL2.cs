@@ -270,6 +270,22 @@ namespace Galrevia.Player
 				for (int i = 0; i < 2; i++)
 					((P53_SlotScript_259_AL)slot).slotObjectList.Add(Child("Holder" + i, slot.transform).gameObject);
 			})
+			&& AddScene(typeof(P53_GameManager_303_AL), component =>
+			{
+				// Each grid's dots, numbered row by row from 1, tagged "Two" for the drag's detector.
+				P53_GameManager_303_AL game = (P53_GameManager_303_AL)component;
+				foreach (System.ValueTuple<GameObject, int> grid in new[] { (game.dotStyle3x3, 3), (game.dotStyle4x4, 4) })
+					for (int id = 1; id <= grid.Item2 * grid.Item2; id++)
+					{
+						P53_TriggerScript_303_AL dot = (P53_TriggerScript_303_AL)Create(typeof(P53_TriggerScript_303_AL), "Dot" + id, grid.Item1.transform, new List<Component>(), "gameManager303AL", game);
+						dot.isDot = true;
+						dot.dotID = id;
+						dot.columnX = (id - 1) % grid.Item2 + 1;
+						dot.rowY = (id - 1) / grid.Item2 + 1;
+						dot.gameObject.tag = "Two";
+						dot.gameObject.AddComponent<BoxCollider2D>();
+					}
+			})
 		// Each shape the screen shows for the suspect in the middle is a sprite.
 			&& AddScene(typeof(P51_GameManager_257_AL), DisplayShapeSprites)
 			&& AddScene(typeof(P51_GameManager_304_AL), DisplayShapeSprites);

@@ -715,5 +715,30 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AnswerRight(game, () => MultiplyByParts(game, 0));
 			AdaptiveLearningPlay.PlayToGameOver(game, () => MultiplyByParts(game, 1), "Multiply with an area model");
 		}
+
+		/// <summary>Presses the first dot and drags through the others, the drag's detector touching each, lets go and submits.</summary>
+		static void DrawThrough(P53_GameManager_303_AL game, params int[] dots)
+		{
+			P53_TriggerScript_303_AL[] grid = game.dotStyle3x3.GetComponentsInChildren<P53_TriggerScript_303_AL>();
+			game.OnPressTriggerObject(grid.First(dot => dot.dotID == dots[0]).gameObject);
+			foreach (int id in dots.Skip(1))
+			{
+				EngineLoop.RunFrames(2);
+				game.draggedItemSpriteObject.SendMessage("OnTriggerEnter2D", grid.First(dot => dot.dotID == id).GetComponent<Collider2D>());
+			}
+			game.OnReleaseTriggerObject();
+			EngineLoop.Run(0.5f);
+			game.OnClickSubmitButton();
+		}
+
+		[Fact]
+		public void P303_DrawsTheAngleOnTheDots()
+		{
+			P53_GameManager_303_AL game = AdaptiveLearningPlay.Start<P53_GameManager_303_AL>();
+			Assert.Equal("Right Angle", Scene.Get<GameManager_ZapZapMath.ResponseQuestion>(game, "currentQuestionClass").question);
+			AdaptiveLearningPlay.AnswerRight(game, () => DrawThrough(game, 2, 1, 4));
+			// Wrong: a straight line across the top row for an angle.
+			AdaptiveLearningPlay.PlayToGameOver(game, () => DrawThrough(game, 1, 2, 3), "Points, lines and angles");
+		}
 }
 }
