@@ -286,6 +286,26 @@ namespace Galrevia.Player
 						dot.gameObject.AddComponent<BoxCollider2D>();
 					}
 			})
+			// The four scrollers' number labels (the tens and ones of the count, and of the equation's).
+			&& AddScene(typeof(P62_GameManager_309_AL), component =>
+			{
+				P62_GameManager_309_AL game = (P62_GameManager_309_AL)component;
+				NumberLabels(game.nullNumScrollValue1Object, game.nullNumScrollValue10Object, game.equationNumScrollValue1Object, game.equationNumScrollValue10Object);
+				// The correct-answer window shows up to ten of each food, icons tagged "Eight".
+				foreach (GameObject foods in new[] { game.answerNullFoodObjectParent, game.answerEquationFood1ObjectParent, game.answerEquationFood2ObjectParent })
+					foreach (Transform food in Places(foods.transform, "Food", 10))
+						food.gameObject.AddComponent<UI2DSprite>().gameObject.tag = "Eight";
+			})
+			&& AddScene(typeof(P62_TableScript_309), component =>
+			{
+				// A table seats up to ten diners, each served a food.
+				P62_TableScript_309 table = (P62_TableScript_309)component;
+				for (int i = 0; i < 10; i++)
+				{
+					table.characterObjectList.Add(Create(typeof(P62_CharacterScript_309), "Character" + i, table.transform, new List<Component>()).gameObject);
+					table.foodObjectList.Add(Child("Food" + i, table.transform).gameObject.AddComponent<UI2DSprite>().gameObject);
+				}
+			})
 		// Each shape the screen shows for the suspect in the middle is a sprite.
 			&& AddScene(typeof(P51_GameManager_257_AL), DisplayShapeSprites)
 			&& AddScene(typeof(P51_GameManager_304_AL), DisplayShapeSprites);

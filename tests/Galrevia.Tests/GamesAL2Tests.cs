@@ -740,5 +740,30 @@ namespace Galrevia.Tests
 			// Wrong: a straight line across the top row for an angle.
 			AdaptiveLearningPlay.PlayToGameOver(game, () => DrawThrough(game, 1, 2, 3), "Points, lines and angles");
 		}
+
+		/// <summary>Drags the count's tens and ones scrollers until the value's digits sit at their panels' centres and lets go, then submit.</summary>
+		static void CountFood(P62_GameManager_309_AL game, int value)
+		{
+			foreach (System.ValueTuple<GameObject, int> dial in new[] { (game.nullNumScrollValue10Object, value / 10 % 10), (game.nullNumScrollValue1Object, value % 10) })
+			{
+				game.OnDraggingScrollBar();
+				P62_NumberScroller_309 scroller = dial.Item1.GetComponent<P62_NumberScroller_309>();
+				scroller.scrollViewObject.GetComponent<UIPanel>().clipOffset = scroller.numberLabelObjectList[dial.Item2].transform.localPosition;
+				game.OnReleaseScrollBar();
+				EngineLoop.Run(0.5f);
+			}
+			game.OnClickSubmitButton();
+		}
+
+		[Fact]
+		public void P309_CountsTheFoodOnTheTables()
+		{
+			P62_GameManager_309_AL game = AdaptiveLearningPlay.Start<P62_GameManager_309_AL>();
+			// The first table's one food is the count asked for.
+			Assert.Equal(1, Scene.Get<int>(game, "totalAnswer"));
+			AdaptiveLearningPlay.AnswerRight(game, () => CountFood(game, 1));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => CountFood(game, 12), "Add and subtract to count");
+			Assert.Equal("12", game.userAnswerString);
+		}
 }
 }
