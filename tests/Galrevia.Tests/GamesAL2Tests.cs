@@ -207,6 +207,248 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.PlayToGameOver(game, () => OrderCards(game, false), "Order numbers");
 		}
 
+		/// <summary>Clears the sand off every cell, then slides the area to the fossils' total (plus the given number) and submits.</summary>
+		static void DigAndMeasure(P35_GameManager_210_AL game, int off)
+		{
+			foreach (P35_SandGrid_210_AL cell in game.sandGridParent.GetComponentsInChildren<P35_SandGrid_210_AL>())
+				cell.OnClickSandGrid();
+			Assert.True(EngineLoop.RunUntil(() => game.isAreaAmountSliderOn, 10f));
+			game.sliderControllerObject.GetComponent<UISlider>().value = (game.totalFossilGridArea + off + 0.5f) / 30f;
+			EngineLoop.RunFrames(2);
+			game.OnClickSubmitButton();
+		}
+
+		[Fact]
+		public void P210_DigsUpTheFossilsAndMeasuresTheirArea()
+		{
+			P35_GameManager_210_AL game = AdaptiveLearningPlay.Start<P35_GameManager_210_AL>();
+			Assert.Equal(8, game.totalFossilGridArea);
+			AdaptiveLearningPlay.AnswerRight(game, () => DigAndMeasure(game, 0));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => DigAndMeasure(game, 1), "Area of rectangles");
+			Assert.Equal("8", game.answerLabelClass.text);
+		}
+
+		/// <summary>Presses the knob, drags the mouse round it until it is turned to the given angle and lets go.</summary>
+		static void TurnKnob(GameObject knob, System.Action press, System.Action release, float degrees)
+		{
+			Vector3 centre = UICamera.mainCamera.WorldToScreenPoint(knob.transform.position);
+			press();
+			Input.SetMousePosition(centre + knob.transform.right * 100f);
+			Input.SetMouseButton(0, true);
+			EngineLoop.RunFrames(2);
+			Input.SetMousePosition(centre + new Vector3(Mathf.Cos(degrees * Mathf.Deg2Rad), Mathf.Sin(degrees * Mathf.Deg2Rad), 0f) * 100f);
+			EngineLoop.RunFrames(2);
+			Input.SetMouseButton(0, false);
+			release();
+			EngineLoop.RunFrames(2);
+		}
+
+		/// <summary>Turns the knob to the angle that reads the percentage (a full turn is 101 steps, clockwise), then submit.</summary>
+		static void TurnKnob(P24_GameManager_212_AL game, int percentage)
+		{
+			TurnKnob(game.knobObject, game.OnPressingKnobButton, game.OnReleasingKnobButton, (100 - percentage + 0.5f) * 360f / 101f);
+			game.OnClickSubmitButton();
+		}
+
+		[Fact]
+		public void P212_TurnsTheKnobToTheFractionsPercentage()
+		{
+			P24_GameManager_212_AL game = AdaptiveLearningPlay.Start<P24_GameManager_212_AL>();
+			Assert.Equal("20", game.answerPercentageLabelClass.text);
+			AdaptiveLearningPlay.AnswerRight(game, () => TurnKnob(game, 20));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => TurnKnob(game, 23), "Fractions with denominator 100");
+			Assert.Equal("3", Scene.Get<UILabel[]>(game, "rotatedAngleLabelClass")[0].text);
+		}
+
+		/// <summary>Drags onto each slot of the figure the button of its shape (or, for the first slot, a cone's or a cube's instead), then submit.</summary>
+		static void BuildFigure(P22_GameManager_315_AL game, bool right)
+		{
+			GameObject[] buttons = { game.cubeButtonObject, game.cuboidButtonObject, game.cylinderButtonObject, game.coneButtonObject };
+			P22_QuestionScript_315_AL figure = game.currentQuestionParent.GetComponent<P22_QuestionScript_315_AL>();
+			for (int i = 0; i < figure.totalSlotObject; i++)
+			{
+				P22_GameManager_315_AL.ShapeType shape = figure.colliderObjectList[i].GetComponent<P22_SlotColliderScript_315_AL>().answerShapeType;
+				game.OnPressShapeButton(buttons[right || i > 0 ? (int)shape : shape == P22_GameManager_315_AL.ShapeType.CONE ? 0 : 3]);
+				game.draggedShapeObject.GetComponent<P22_DraggedTriggerScript_315_AL>().collidedObject = figure.colliderObjectList[i];
+				game.OnReleaseOption();
+			}
+			game.OnClickSubmitButton();
+		}
+
+		[Fact]
+		public void P315_BuildsTheFigureFromItsShapes()
+		{
+			P22_GameManager_315_AL game = AdaptiveLearningPlay.Start<P22_GameManager_315_AL>();
+			Assert.Equal("Cone", Scene.Get<GameManager_ZapZapMath.ResponseQuestion>(game, "currentQuestionClass").question);
+			AdaptiveLearningPlay.AnswerRight(game, () => BuildFigure(game, true));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => BuildFigure(game, false), "Identify 3D shapes");
+			Assert.Equal("Cube, ", game.userAnswerString);
+		}
+
+		/// <summary>Picks the fuel knob, turns it to the amount of fuel (a full turn is 31 steps, clockwise), then submit.</summary>
+		static void Refuel(P37_GameManager_216_AL game, int fuel)
+		{
+			game.OnClickFuelKnobButton();
+			EngineLoop.Run(1f);
+			TurnKnob(game.knobObject, game.OnPressingKnobButton, game.OnReleasingKnobButton, (30 - fuel + 0.5f) * 360f / 31f);
+			game.OnClickSubmitButton();
+		}
+
+		[Fact]
+		public void P216_FillsTheFuelTheRateAsksFor()
+		{
+			P37_GameManager_216_AL game = AdaptiveLearningPlay.Start<P37_GameManager_216_AL>();
+			AdaptiveLearningPlay.AnswerRight(game, () => Refuel(game, 2));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => Refuel(game, 3), "Unit rate problems");
+			Assert.Equal("3 fuel", game.userAnswerString);
+		}
+
+		/// <summary>Taps the left and the right weight buttons the given times, each load falling into the container, then submit.</summary>
+		static void Load(P48_GameManager_246_AL game, int left, int right)
+		{
+			for (int i = 0; i < left + right; i++)
+			{
+				if (i < left)
+					game.OnClickLeftTapButton();
+				else
+					game.OnClickRightTapButton();
+				Transform load = game.loadObjectParent.transform.GetChild(game.loadObjectParent.transform.childCount - 1);
+				game.containerObject.SendMessage("OnTriggerEnter2D", load.GetComponent<Collider2D>());
+				EngineLoop.Run(0.5f);
+			}
+			game.OnClickSubmitButton();
+		}
+
+		[Fact]
+		public void P246_LoadsTheWeightsToTheParcelsMass()
+		{
+			P48_GameManager_246_AL game = AdaptiveLearningPlay.Start<P48_GameManager_246_AL>();
+			Assert.Equal(800, game.questionMassAmount);
+			// 800g is two 300g weights and two 100g ones.
+			AdaptiveLearningPlay.AnswerRight(game, () => Load(game, 2, 2));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => Load(game, 1, 1), "Add masses");
+		}
+
+		/// <summary>Slides the line-up until the given suspect (0 the answer) stands in the detector, which reports it, then submit.</summary>
+		static void Arrest(dynamic game, int suspect)
+		{
+			int place = game.randomArrangementArray[suspect];
+			if (place == 0)
+				game.OnClickLeftButton();
+			else if (place == 2)
+				game.OnClickRightButton();
+			if (place != 1)
+				((GameObject)game.detectorContainerObject).GetComponent<P51_DetectorScript>().collidedObject = game.optionObjectArray[suspect];
+			EngineLoop.Run(1f);
+			game.OnClickSubmitButton();
+		}
+
+		[Fact]
+		public void P257_ArrestsTheShapeTheCluesDescribe()
+		{
+			P51_GameManager_257_AL game = AdaptiveLearningPlay.Start<P51_GameManager_257_AL>();
+			AdaptiveLearningPlay.AnswerRight(game, () => Arrest(game, 0));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => Arrest(game, 1), "Classify two-dimensional figures");
+		}
+
+		[Fact]
+		public void P304_ArrestsTheQuadrilateralTheCluesDescribe()
+		{
+			P51_GameManager_304_AL game = AdaptiveLearningPlay.Start<P51_GameManager_304_AL>();
+			AdaptiveLearningPlay.AnswerRight(game, () => Arrest(game, 0));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => Arrest(game, 2), "Classify two-dimensional figures");
+			Assert.Equal("Trapezoid", AdaptiveLearningManager.Instance.GetUserAnswerDataList().Last().answer);
+		}
+
+		/// <summary>
+		/// Drops on each cell of the area model the chips of its two parts (red tens or ones, yellow tens or ones),
+		/// each chip's trigger reporting the cell it is over when the mouse lets go; then dials the product's digits
+		/// (plus the given number) and submits.
+		/// </summary>
+		static void MultiplyByParts(P53_GameManager_259_AL game, int off)
+		{
+			int[][] parts = { new[] { 0, 2 }, new[] { 0, 3 }, new[] { 1, 2 }, new[] { 1, 3 } };
+			for (int cell = 0; cell < 4; cell++)
+				foreach (int part in parts[cell])
+				{
+					game.OnPressOptionButton(game.optionButtonLabelClassArray[part].gameObject);
+					P53_ChipScript_259_AL chip = Scene.Get<GameObject>(game, "selectedShapeObject").GetComponent<P53_ChipScript_259_AL>();
+					chip.collidedObject = game.slotColliderObjectArray[cell];
+					chip.isCollided = true;
+					Input.SetMouseButton(0, true);
+					EngineLoop.RunFrames(2);
+					Input.SetMouseButton(0, false);
+					EngineLoop.Run(0.5f);
+				}
+			// The four cells filled, the product's panel opens.
+			Assert.Equal(4, game.isCorrectSlotCount);
+			Assert.True(EngineLoop.RunUntil(() => game.submitButtonObject.transform.localScale == Vector3.one, 10f));
+			int product = Scene.Get<int>(game, "question2RealAnswer") + off;
+			for (int digit = 0; digit < 4; digit++, product /= 10)
+				for (int i = 0; i < product % 10; i++)
+					game.OnClickIncreaseNumberButton(game.userAnswerLabelClassArray[digit].gameObject);
+			game.OnClickSubmitButton();
+		}
+
+		[Fact]
+		public void P259_MultipliesWithTheAreaModel()
+		{
+			P53_GameManager_259_AL game = AdaptiveLearningPlay.Start<P53_GameManager_259_AL>();
+			Assert.Equal(196, Scene.Get<int>(game, "question2RealAnswer"));
+			AdaptiveLearningPlay.AnswerRight(game, () => MultiplyByParts(game, 0));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => MultiplyByParts(game, 1), "Multiply with an area model");
+		}
+
+		/// <summary>Presses the first dot and drags through the others, the drag's detector touching each, lets go and submits.</summary>
+		static void DrawThrough(P53_GameManager_303_AL game, params int[] dots)
+		{
+			P53_TriggerScript_303_AL[] grid = game.dotStyle3x3.GetComponentsInChildren<P53_TriggerScript_303_AL>();
+			game.OnPressTriggerObject(grid.First(dot => dot.dotID == dots[0]).gameObject);
+			foreach (int id in dots.Skip(1))
+			{
+				EngineLoop.RunFrames(2);
+				game.draggedItemSpriteObject.SendMessage("OnTriggerEnter2D", grid.First(dot => dot.dotID == id).GetComponent<Collider2D>());
+			}
+			game.OnReleaseTriggerObject();
+			EngineLoop.Run(0.5f);
+			game.OnClickSubmitButton();
+		}
+
+		[Fact]
+		public void P303_DrawsTheAngleOnTheDots()
+		{
+			P53_GameManager_303_AL game = AdaptiveLearningPlay.Start<P53_GameManager_303_AL>();
+			Assert.Equal("Right Angle", Scene.Get<GameManager_ZapZapMath.ResponseQuestion>(game, "currentQuestionClass").question);
+			AdaptiveLearningPlay.AnswerRight(game, () => DrawThrough(game, 2, 1, 4));
+			// Wrong: a straight line across the top row for an angle.
+			AdaptiveLearningPlay.PlayToGameOver(game, () => DrawThrough(game, 1, 2, 3), "Points, lines and angles");
+		}
+
+		/// <summary>Drags the count's tens and ones scrollers until the value's digits sit at their panels' centres and lets go, then submit.</summary>
+		static void CountFood(P62_GameManager_309_AL game, int value)
+		{
+			foreach (System.ValueTuple<GameObject, int> dial in new[] { (game.nullNumScrollValue10Object, value / 10 % 10), (game.nullNumScrollValue1Object, value % 10) })
+			{
+				game.OnDraggingScrollBar();
+				P62_NumberScroller_309 scroller = dial.Item1.GetComponent<P62_NumberScroller_309>();
+				scroller.scrollViewObject.GetComponent<UIPanel>().clipOffset = scroller.numberLabelObjectList[dial.Item2].transform.localPosition;
+				game.OnReleaseScrollBar();
+				EngineLoop.Run(0.5f);
+			}
+			game.OnClickSubmitButton();
+		}
+
+		[Fact]
+		public void P309_CountsTheFoodOnTheTables()
+		{
+			P62_GameManager_309_AL game = AdaptiveLearningPlay.Start<P62_GameManager_309_AL>();
+			// The first table's one food is the count asked for.
+			Assert.Equal(1, Scene.Get<int>(game, "totalAnswer"));
+			AdaptiveLearningPlay.AnswerRight(game, () => CountFood(game, 1));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => CountFood(game, 12), "Add and subtract to count");
+			Assert.Equal("12", game.userAnswerString);
+		}
+
 		[Fact]
 		public void P335_SetsTheBoxPlotsFiveValues()
 		{
@@ -523,247 +765,5 @@ namespace Galrevia.Tests
 			// Wrong: the cake sent without its toppings.
 			AdaptiveLearningPlay.PlayToGameOver(game, game.OnClickSubmitButton, "Partition shapes into equal shares");
 		}
-	
-		/// <summary>Clears the sand off every cell, then slides the area to the fossils' total (plus the given number) and submits.</summary>
-		static void DigAndMeasure(P35_GameManager_210_AL game, int off)
-		{
-			foreach (P35_SandGrid_210_AL cell in game.sandGridParent.GetComponentsInChildren<P35_SandGrid_210_AL>())
-				cell.OnClickSandGrid();
-			Assert.True(EngineLoop.RunUntil(() => game.isAreaAmountSliderOn, 10f));
-			game.sliderControllerObject.GetComponent<UISlider>().value = (game.totalFossilGridArea + off + 0.5f) / 30f;
-			EngineLoop.RunFrames(2);
-			game.OnClickSubmitButton();
-		}
-
-		[Fact]
-		public void P210_DigsUpTheFossilsAndMeasuresTheirArea()
-		{
-			P35_GameManager_210_AL game = AdaptiveLearningPlay.Start<P35_GameManager_210_AL>();
-			Assert.Equal(8, game.totalFossilGridArea);
-			AdaptiveLearningPlay.AnswerRight(game, () => DigAndMeasure(game, 0));
-			AdaptiveLearningPlay.PlayToGameOver(game, () => DigAndMeasure(game, 1), "Area of rectangles");
-			Assert.Equal("8", game.answerLabelClass.text);
-		}
-
-		/// <summary>Presses the knob, drags the mouse round it until it is turned to the given angle and lets go.</summary>
-		static void TurnKnob(GameObject knob, System.Action press, System.Action release, float degrees)
-		{
-			Vector3 centre = UICamera.mainCamera.WorldToScreenPoint(knob.transform.position);
-			press();
-			Input.SetMousePosition(centre + knob.transform.right * 100f);
-			Input.SetMouseButton(0, true);
-			EngineLoop.RunFrames(2);
-			Input.SetMousePosition(centre + new Vector3(Mathf.Cos(degrees * Mathf.Deg2Rad), Mathf.Sin(degrees * Mathf.Deg2Rad), 0f) * 100f);
-			EngineLoop.RunFrames(2);
-			Input.SetMouseButton(0, false);
-			release();
-			EngineLoop.RunFrames(2);
-		}
-
-		/// <summary>Turns the knob to the angle that reads the percentage (a full turn is 101 steps, clockwise), then submit.</summary>
-		static void TurnKnob(P24_GameManager_212_AL game, int percentage)
-		{
-			TurnKnob(game.knobObject, game.OnPressingKnobButton, game.OnReleasingKnobButton, (100 - percentage + 0.5f) * 360f / 101f);
-			game.OnClickSubmitButton();
-		}
-
-		[Fact]
-		public void P212_TurnsTheKnobToTheFractionsPercentage()
-		{
-			P24_GameManager_212_AL game = AdaptiveLearningPlay.Start<P24_GameManager_212_AL>();
-			Assert.Equal("20", game.answerPercentageLabelClass.text);
-			AdaptiveLearningPlay.AnswerRight(game, () => TurnKnob(game, 20));
-			AdaptiveLearningPlay.PlayToGameOver(game, () => TurnKnob(game, 23), "Fractions with denominator 100");
-			Assert.Equal("3", Scene.Get<UILabel[]>(game, "rotatedAngleLabelClass")[0].text);
-		}
-
-		/// <summary>Drags onto each slot of the figure the button of its shape (or, for the first slot, a cone's or a cube's instead), then submit.</summary>
-		static void BuildFigure(P22_GameManager_315_AL game, bool right)
-		{
-			GameObject[] buttons = { game.cubeButtonObject, game.cuboidButtonObject, game.cylinderButtonObject, game.coneButtonObject };
-			P22_QuestionScript_315_AL figure = game.currentQuestionParent.GetComponent<P22_QuestionScript_315_AL>();
-			for (int i = 0; i < figure.totalSlotObject; i++)
-			{
-				P22_GameManager_315_AL.ShapeType shape = figure.colliderObjectList[i].GetComponent<P22_SlotColliderScript_315_AL>().answerShapeType;
-				game.OnPressShapeButton(buttons[right || i > 0 ? (int)shape : shape == P22_GameManager_315_AL.ShapeType.CONE ? 0 : 3]);
-				game.draggedShapeObject.GetComponent<P22_DraggedTriggerScript_315_AL>().collidedObject = figure.colliderObjectList[i];
-				game.OnReleaseOption();
-			}
-			game.OnClickSubmitButton();
-		}
-
-		[Fact]
-		public void P315_BuildsTheFigureFromItsShapes()
-		{
-			P22_GameManager_315_AL game = AdaptiveLearningPlay.Start<P22_GameManager_315_AL>();
-			Assert.Equal("Cone", Scene.Get<GameManager_ZapZapMath.ResponseQuestion>(game, "currentQuestionClass").question);
-			AdaptiveLearningPlay.AnswerRight(game, () => BuildFigure(game, true));
-			AdaptiveLearningPlay.PlayToGameOver(game, () => BuildFigure(game, false), "Identify 3D shapes");
-			Assert.Equal("Cube, ", game.userAnswerString);
-		}
-
-		/// <summary>Picks the fuel knob, turns it to the amount of fuel (a full turn is 31 steps, clockwise), then submit.</summary>
-		static void Refuel(P37_GameManager_216_AL game, int fuel)
-		{
-			game.OnClickFuelKnobButton();
-			EngineLoop.Run(1f);
-			TurnKnob(game.knobObject, game.OnPressingKnobButton, game.OnReleasingKnobButton, (30 - fuel + 0.5f) * 360f / 31f);
-			game.OnClickSubmitButton();
-		}
-
-		[Fact]
-		public void P216_FillsTheFuelTheRateAsksFor()
-		{
-			P37_GameManager_216_AL game = AdaptiveLearningPlay.Start<P37_GameManager_216_AL>();
-			AdaptiveLearningPlay.AnswerRight(game, () => Refuel(game, 2));
-			AdaptiveLearningPlay.PlayToGameOver(game, () => Refuel(game, 3), "Unit rate problems");
-			Assert.Equal("3 fuel", game.userAnswerString);
-		}
-
-		/// <summary>Taps the left and the right weight buttons the given times, each load falling into the container, then submit.</summary>
-		static void Load(P48_GameManager_246_AL game, int left, int right)
-		{
-			for (int i = 0; i < left + right; i++)
-			{
-				if (i < left)
-					game.OnClickLeftTapButton();
-				else
-					game.OnClickRightTapButton();
-				Transform load = game.loadObjectParent.transform.GetChild(game.loadObjectParent.transform.childCount - 1);
-				game.containerObject.SendMessage("OnTriggerEnter2D", load.GetComponent<Collider2D>());
-				EngineLoop.Run(0.5f);
-			}
-			game.OnClickSubmitButton();
-		}
-
-		[Fact]
-		public void P246_LoadsTheWeightsToTheParcelsMass()
-		{
-			P48_GameManager_246_AL game = AdaptiveLearningPlay.Start<P48_GameManager_246_AL>();
-			Assert.Equal(800, game.questionMassAmount);
-			// 800g is two 300g weights and two 100g ones.
-			AdaptiveLearningPlay.AnswerRight(game, () => Load(game, 2, 2));
-			AdaptiveLearningPlay.PlayToGameOver(game, () => Load(game, 1, 1), "Add masses");
-		}
-
-		/// <summary>Slides the line-up until the given suspect (0 the answer) stands in the detector, which reports it, then submit.</summary>
-		static void Arrest(dynamic game, int suspect)
-		{
-			int place = game.randomArrangementArray[suspect];
-			if (place == 0)
-				game.OnClickLeftButton();
-			else if (place == 2)
-				game.OnClickRightButton();
-			if (place != 1)
-				((GameObject)game.detectorContainerObject).GetComponent<P51_DetectorScript>().collidedObject = game.optionObjectArray[suspect];
-			EngineLoop.Run(1f);
-			game.OnClickSubmitButton();
-		}
-
-		[Fact]
-		public void P257_ArrestsTheShapeTheCluesDescribe()
-		{
-			P51_GameManager_257_AL game = AdaptiveLearningPlay.Start<P51_GameManager_257_AL>();
-			AdaptiveLearningPlay.AnswerRight(game, () => Arrest(game, 0));
-			AdaptiveLearningPlay.PlayToGameOver(game, () => Arrest(game, 1), "Classify two-dimensional figures");
-		}
-
-		[Fact]
-		public void P304_ArrestsTheQuadrilateralTheCluesDescribe()
-		{
-			P51_GameManager_304_AL game = AdaptiveLearningPlay.Start<P51_GameManager_304_AL>();
-			AdaptiveLearningPlay.AnswerRight(game, () => Arrest(game, 0));
-			AdaptiveLearningPlay.PlayToGameOver(game, () => Arrest(game, 2), "Classify two-dimensional figures");
-			Assert.Equal("Trapezoid", AdaptiveLearningManager.Instance.GetUserAnswerDataList().Last().answer);
-		}
-
-		/// <summary>
-		/// Drops on each cell of the area model the chips of its two parts (red tens or ones, yellow tens or ones),
-		/// each chip's trigger reporting the cell it is over when the mouse lets go; then dials the product's digits
-		/// (plus the given number) and submits.
-		/// </summary>
-		static void MultiplyByParts(P53_GameManager_259_AL game, int off)
-		{
-			int[][] parts = { new[] { 0, 2 }, new[] { 0, 3 }, new[] { 1, 2 }, new[] { 1, 3 } };
-			for (int cell = 0; cell < 4; cell++)
-				foreach (int part in parts[cell])
-				{
-					game.OnPressOptionButton(game.optionButtonLabelClassArray[part].gameObject);
-					P53_ChipScript_259_AL chip = Scene.Get<GameObject>(game, "selectedShapeObject").GetComponent<P53_ChipScript_259_AL>();
-					chip.collidedObject = game.slotColliderObjectArray[cell];
-					chip.isCollided = true;
-					Input.SetMouseButton(0, true);
-					EngineLoop.RunFrames(2);
-					Input.SetMouseButton(0, false);
-					EngineLoop.Run(0.5f);
-				}
-			// The four cells filled, the product's panel opens.
-			Assert.Equal(4, game.isCorrectSlotCount);
-			Assert.True(EngineLoop.RunUntil(() => game.submitButtonObject.transform.localScale == Vector3.one, 10f));
-			int product = Scene.Get<int>(game, "question2RealAnswer") + off;
-			for (int digit = 0; digit < 4; digit++, product /= 10)
-				for (int i = 0; i < product % 10; i++)
-					game.OnClickIncreaseNumberButton(game.userAnswerLabelClassArray[digit].gameObject);
-			game.OnClickSubmitButton();
-		}
-
-		[Fact]
-		public void P259_MultipliesWithTheAreaModel()
-		{
-			P53_GameManager_259_AL game = AdaptiveLearningPlay.Start<P53_GameManager_259_AL>();
-			Assert.Equal(196, Scene.Get<int>(game, "question2RealAnswer"));
-			AdaptiveLearningPlay.AnswerRight(game, () => MultiplyByParts(game, 0));
-			AdaptiveLearningPlay.PlayToGameOver(game, () => MultiplyByParts(game, 1), "Multiply with an area model");
-		}
-
-		/// <summary>Presses the first dot and drags through the others, the drag's detector touching each, lets go and submits.</summary>
-		static void DrawThrough(P53_GameManager_303_AL game, params int[] dots)
-		{
-			P53_TriggerScript_303_AL[] grid = game.dotStyle3x3.GetComponentsInChildren<P53_TriggerScript_303_AL>();
-			game.OnPressTriggerObject(grid.First(dot => dot.dotID == dots[0]).gameObject);
-			foreach (int id in dots.Skip(1))
-			{
-				EngineLoop.RunFrames(2);
-				game.draggedItemSpriteObject.SendMessage("OnTriggerEnter2D", grid.First(dot => dot.dotID == id).GetComponent<Collider2D>());
-			}
-			game.OnReleaseTriggerObject();
-			EngineLoop.Run(0.5f);
-			game.OnClickSubmitButton();
-		}
-
-		[Fact]
-		public void P303_DrawsTheAngleOnTheDots()
-		{
-			P53_GameManager_303_AL game = AdaptiveLearningPlay.Start<P53_GameManager_303_AL>();
-			Assert.Equal("Right Angle", Scene.Get<GameManager_ZapZapMath.ResponseQuestion>(game, "currentQuestionClass").question);
-			AdaptiveLearningPlay.AnswerRight(game, () => DrawThrough(game, 2, 1, 4));
-			// Wrong: a straight line across the top row for an angle.
-			AdaptiveLearningPlay.PlayToGameOver(game, () => DrawThrough(game, 1, 2, 3), "Points, lines and angles");
-		}
-
-		/// <summary>Drags the count's tens and ones scrollers until the value's digits sit at their panels' centres and lets go, then submit.</summary>
-		static void CountFood(P62_GameManager_309_AL game, int value)
-		{
-			foreach (System.ValueTuple<GameObject, int> dial in new[] { (game.nullNumScrollValue10Object, value / 10 % 10), (game.nullNumScrollValue1Object, value % 10) })
-			{
-				game.OnDraggingScrollBar();
-				P62_NumberScroller_309 scroller = dial.Item1.GetComponent<P62_NumberScroller_309>();
-				scroller.scrollViewObject.GetComponent<UIPanel>().clipOffset = scroller.numberLabelObjectList[dial.Item2].transform.localPosition;
-				game.OnReleaseScrollBar();
-				EngineLoop.Run(0.5f);
-			}
-			game.OnClickSubmitButton();
-		}
-
-		[Fact]
-		public void P309_CountsTheFoodOnTheTables()
-		{
-			P62_GameManager_309_AL game = AdaptiveLearningPlay.Start<P62_GameManager_309_AL>();
-			// The first table's one food is the count asked for.
-			Assert.Equal(1, Scene.Get<int>(game, "totalAnswer"));
-			AdaptiveLearningPlay.AnswerRight(game, () => CountFood(game, 1));
-			AdaptiveLearningPlay.PlayToGameOver(game, () => CountFood(game, 12), "Add and subtract to count");
-			Assert.Equal("12", game.userAnswerString);
-		}
-}
+	}
 }
