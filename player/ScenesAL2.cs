@@ -264,7 +264,7 @@ namespace Galrevia.Player
 				game.loadObjectPrefab.tag = "One";
 				game.loadObjectPrefab.AddComponent<BoxCollider2D>();
 			})
-				&& AddScene(typeof(P53_SlotScript_259_AL), slot =>
+			&& AddScene(typeof(P53_SlotScript_259_AL), slot =>
 			{
 				// A slot of the area model holds two chips, one for each factor's part.
 				for (int i = 0; i < 2; i++)
@@ -306,7 +306,7 @@ namespace Galrevia.Player
 					table.foodObjectList.Add(Child("Food" + i, table.transform).gameObject.AddComponent<UI2DSprite>().gameObject);
 				}
 			})
-		// Each shape the screen shows for the suspect in the middle is a sprite.
+			// Each shape the screen shows for the suspect in the middle is a sprite.
 			&& AddScene(typeof(P51_GameManager_257_AL), DisplayShapeSprites)
 			&& AddScene(typeof(P51_GameManager_304_AL), DisplayShapeSprites);
 
