@@ -224,7 +224,98 @@ namespace Galrevia.Player
 				// The places of the asteroids for three and for four choices.
 				FindField(typeof(P326_Ui), "asteroidPositions3").SetValue(ui, Places(ui.transform, "Asteroid3_", 3));
 				FindField(typeof(P326_Ui), "asteroidPositions4").SetValue(ui, Places(ui.transform, "Asteroid4_", 4));
-			});
+			})
+			&& AddScene(typeof(P35_GameManager_210_AL), component =>
+			{
+				// The fossils on the grid, in the list and in the correct-answer window are sprites; the window's area labels are labels.
+				P35_GameManager_210_AL game = (P35_GameManager_210_AL)component;
+				foreach (GameObject fossil in game.fossilObjectArray.Concat(game.displayFossilObjectArray).Concat(game.answerDisplay21ObjectArray).Concat(game.answerDisplay32ObjectArray).Append(game.answerDisplay42Object))
+					fossil.AddComponent<UI2DSprite>();
+				foreach (GameObject label in game.answerDisplay21LabelArray.Concat(game.answerDisplay32LabelArray).Append(game.answerDisplay42Label))
+					label.AddComponent<UILabel>();
+			})
+			&& AddScene(typeof(P22_QuestionScript_315_AL), component =>
+			{
+				// A layout holds as many slots as its difficulty (in its name) asks shapes: each a slot's collider
+				// (tagged "One", found by the dragged shape), the shape shown in it and its place.
+				P22_QuestionScript_315_AL layout = (P22_QuestionScript_315_AL)component;
+				System.Text.RegularExpressions.Match slots = System.Text.RegularExpressions.Regex.Match(layout.name, "[dD]iff(\\d)");
+				for (int i = 0; slots.Success && i < int.Parse(slots.Groups[1].Value); i++)
+				{
+					GameObject slot = Create(typeof(P22_SlotColliderScript_315_AL), "Slot" + i, layout.transform, new List<Component>()).gameObject;
+					slot.tag = "One";
+					layout.colliderObjectList.Add(slot);
+					layout.displayObjectList.Add(Create(typeof(P22_DisplayObjectScript_315_AL), "Display" + i, layout.transform, new List<Component>()).gameObject);
+					layout.positionObjectList.Add(Child("Position" + i, layout.transform).gameObject);
+				}
+			})
+			&& AddScene(typeof(P22_GameManager_315_AL), component =>
+			{
+				// Each shape button carries the shape it drags.
+				P22_GameManager_315_AL game = (P22_GameManager_315_AL)component;
+				GameObject[] buttons = { game.cubeButtonObject, game.cuboidButtonObject, game.cylinderButtonObject, game.coneButtonObject };
+				for (int i = 0; i < buttons.Length; i++)
+					buttons[i].AddComponent<P22_SlotColliderScript_315_AL>().answerShapeType = (P22_GameManager_315_AL.ShapeType)i;
+			})
+			&& AddScene(typeof(P48_GameManager_246_AL), component =>
+			{
+				// A load is a body tagged "One" that the container's trigger weighs.
+				P48_GameManager_246_AL game = (P48_GameManager_246_AL)component;
+				game.loadObjectPrefab.tag = "One";
+				game.loadObjectPrefab.AddComponent<BoxCollider2D>();
+			})
+			&& AddScene(typeof(P53_SlotScript_259_AL), slot =>
+			{
+				// A slot of the area model holds two chips, one for each factor's part.
+				for (int i = 0; i < 2; i++)
+					((P53_SlotScript_259_AL)slot).slotObjectList.Add(Child("Holder" + i, slot.transform).gameObject);
+			})
+			&& AddScene(typeof(P53_GameManager_303_AL), component =>
+			{
+				// Each grid's dots, numbered row by row from 1, tagged "Two" for the drag's detector.
+				P53_GameManager_303_AL game = (P53_GameManager_303_AL)component;
+				foreach (System.ValueTuple<GameObject, int> grid in new[] { (game.dotStyle3x3, 3), (game.dotStyle4x4, 4) })
+					for (int id = 1; id <= grid.Item2 * grid.Item2; id++)
+					{
+						P53_TriggerScript_303_AL dot = (P53_TriggerScript_303_AL)Create(typeof(P53_TriggerScript_303_AL), "Dot" + id, grid.Item1.transform, new List<Component>(), "gameManager303AL", game);
+						dot.isDot = true;
+						dot.dotID = id;
+						dot.columnX = (id - 1) % grid.Item2 + 1;
+						dot.rowY = (id - 1) / grid.Item2 + 1;
+						dot.gameObject.tag = "Two";
+						dot.gameObject.AddComponent<BoxCollider2D>();
+					}
+			})
+			// The four scrollers' number labels (the tens and ones of the count, and of the equation's).
+			&& AddScene(typeof(P62_GameManager_309_AL), component =>
+			{
+				P62_GameManager_309_AL game = (P62_GameManager_309_AL)component;
+				NumberLabels(game.nullNumScrollValue1Object, game.nullNumScrollValue10Object, game.equationNumScrollValue1Object, game.equationNumScrollValue10Object);
+				// The correct-answer window shows up to ten of each food, icons tagged "Eight".
+				foreach (GameObject foods in new[] { game.answerNullFoodObjectParent, game.answerEquationFood1ObjectParent, game.answerEquationFood2ObjectParent })
+					foreach (Transform food in Places(foods.transform, "Food", 10))
+						food.gameObject.AddComponent<UI2DSprite>().gameObject.tag = "Eight";
+			})
+			&& AddScene(typeof(P62_TableScript_309), component =>
+			{
+				// A table seats up to ten diners, each served a food.
+				P62_TableScript_309 table = (P62_TableScript_309)component;
+				for (int i = 0; i < 10; i++)
+				{
+					table.characterObjectList.Add(Create(typeof(P62_CharacterScript_309), "Character" + i, table.transform, new List<Component>()).gameObject);
+					table.foodObjectList.Add(Child("Food" + i, table.transform).gameObject.AddComponent<UI2DSprite>().gameObject);
+				}
+			})
+			// Each shape the screen shows for the suspect in the middle is a sprite.
+			&& AddScene(typeof(P51_GameManager_257_AL), DisplayShapeSprites)
+			&& AddScene(typeof(P51_GameManager_304_AL), DisplayShapeSprites);
+
+		static void DisplayShapeSprites(Component game)
+		{
+			foreach (System.Reflection.FieldInfo field in game.GetType().GetFields())
+				if (field.Name.EndsWith("DisplayShapeObject") && field.GetValue(game) is GameObject shape && shape.GetComponent<UI2DSprite>() == null)
+					shape.AddComponent<UI2DSprite>();
+		}
 
 		static void BlankTexts(Component owner)
 		{
