@@ -56,6 +56,141 @@ namespace Galrevia.Player
 				sound.AddComponent<SoundManagerScript>();
 			});
 
+		static readonly bool ScenesM1Vertical = AddScene(typeof(GameManagerP00_Vertical), component =>
+		{
+			// Up to five ghosts (the normal race), a rank bar and its place for each racer, the sounds it picks from;
+			// each ghost holds an empty recording until the manager hands it the server's, and finds the manager by its tag.
+			GameManagerP00_Vertical race = (GameManagerP00_Vertical)component;
+			race.gameObject.tag = "GameManager";
+			race.botArr = new GameObject[5];
+			race.rankArr = new GameObject[6];
+			race.rankPosArr = new GameObject[6];
+			race.s_correctArr = new AudioClip[2];
+			race.s_shootArr = new AudioClip[2];
+			Furnish(race);
+			foreach (GameObject bot in race.botArr)
+				bot.GetComponent<GhostScriptP00_Vertical>().jsonStr = "[]";
+		});
+
+		static readonly bool ScenesM1StandardAlgorithm = AddScene(typeof(GameManager_StandardAlgorithm), component =>
+		{
+			// The node each cell and passing digit is cloned from: its sprite (the ten digits, the blank, the three
+			// signs), the trigger it meets others with, the tween that carries it (at rest until played), its sound,
+			// its label first.
+			GameManager_StandardAlgorithm game = (GameManager_StandardAlgorithm)component;
+			Furnish(game);
+			// No title of its own: the result page names the planet.
+			game.gameTitle = "";
+			GameObject node = game.node;
+			foreach (Type part in new[] { typeof(UI2DSprite), typeof(BoxCollider2D), typeof(TweenPosition), typeof(AudioSource), typeof(NodeManager) })
+				if (node.GetComponent(part) == null)
+					node.AddComponent(part);
+			node.GetComponent<TweenPosition>().enabled = false;
+			N1FillArrays(node.GetComponent<NodeManager>(), 14);
+			// The lines drawn along the rows are widgets, their lights sprites; the answer line and the arrows under
+			// the columns hold a label first, as the cells do (the game reads it from whatever stands in a column).
+			foreach (GameObject widget in new[] { game.ui_Line, game.node_Line })
+				if (widget.GetComponent<UIWidget>() == null)
+					widget.AddComponent<UIWidget>();
+			foreach (GameObject marker in new[] { game.node_Line, game.ui_Arrow })
+				Child("Label", marker.transform).gameObject.AddComponent<UILabel>().transform.SetAsFirstSibling();
+			// The row lines and the arrows are found by their names, clones' (to clear them and hide them).
+			game.ui_Line.name = "UI_Line(Clone)";
+			game.ui_Arrow.name = "Arrow(Clone)";
+			if (game.ui_LineLight.GetComponent<UI2DSprite>() == null)
+				game.ui_LineLight.AddComponent<UI2DSprite>();
+			// The result cards wait hidden until an answer is judged.
+			game.object_CardCorrect.SetActive(false);
+			game.object_CardWrong.SetActive(false);
+			if (node.transform.childCount == 0 || node.transform.GetChild(0).GetComponent<UILabel>() == null)
+				Child("Number", node.transform).gameObject.AddComponent<UILabel>().transform.SetAsFirstSibling();
+		});
+
+		static readonly bool ScenesM1MultiSelector = AddScene(typeof(MultiSelector_GameManager), component =>
+		{
+			// The ore each cell is cloned from (found by its name: its highlight first, its sprite, the tweens that fade
+			// it and carry it to the cart, the trigger the selector meets), the cart's twelve ores, the train's cart
+			// with its count, the question's label second, the selector's border line, the ore sprites; the result
+			// cards wait hidden and the game has no title of its own.
+			MultiSelector_GameManager game = (MultiSelector_GameManager)component;
+			Furnish(game);
+			game.gameTitle = "";
+			GameObject ore = game.ore;
+			ore.name = "Ore";
+			foreach (Type part in new[] { typeof(UI2DSprite), typeof(TweenPosition), typeof(TweenAlpha), typeof(BoxCollider2D) })
+				if (ore.GetComponent(part) == null)
+					ore.AddComponent(part);
+			if (ore.transform.childCount == 0)
+				Child("Highlight", ore.transform).gameObject.AddComponent<UI2DSprite>();
+			for (int i = game.ore_Carriage.transform.childCount; i < 12; i++)
+				Child("CartOre" + i, game.ore_Carriage.transform);
+			while (game.train.transform.childCount < 2)
+				Child("Cart", game.train.transform);
+			Transform count = game.train.transform.GetChild(1);
+			if (count.childCount == 0)
+				Child("Count", count).gameObject.AddComponent<UILabel>();
+			count.GetChild(0).gameObject.AddComponent<TweenColor>();
+			while (game.question_Object.transform.childCount < 2)
+				Child("Question", game.question_Object.transform);
+			GameObject question = game.question_Object.transform.GetChild(1).gameObject;
+			foreach (Type part in new[] { typeof(UILabel), typeof(TweenScale), typeof(TweenColor) })
+				if (question.GetComponent(part) == null)
+					question.AddComponent(part);
+			foreach (GameObject widget in new[] { game.train, game.touchArea, game.selector.GetComponent<Selector_P234_AL>().line })
+				if (widget.GetComponent<UIWidget>() == null)
+					widget.AddComponent<UIWidget>();
+			N1FillArrays(game, 3);
+			game.object_CardCorrect.SetActive(false);
+			game.object_CardWrong.SetActive(false);
+		});
+
+		static readonly bool ScenesM1Seperator = AddScene(typeof(GameManager_Seperator), component =>
+		{
+			// The passenger each rider is cloned from (found by its name, a clone's: its selection mark first, hidden, its mood bubble
+			// second with its face second, its sprite, the tween that walks it, the trigger the selector and the
+			// carriages meet), the carriage each is cloned from (its highlight first, its count second, the riders'
+			// seats), the question label second, widgets, passenger sprites; the result cards wait hidden and the game
+			// has no title of its own.
+			GameManager_Seperator game = (GameManager_Seperator)component;
+			Furnish(game);
+			game.gameTitle = "";
+			GameObject passenger = game.passenger;
+			passenger.name = "Passenger(Clone)";
+			foreach (Type part in new[] { typeof(UI2DSprite), typeof(TweenPosition), typeof(BoxCollider2D) })
+				if (passenger.GetComponent(part) == null)
+					passenger.AddComponent(part);
+			while (passenger.transform.childCount < 2)
+				Child("Part" + passenger.transform.childCount, passenger.transform);
+			passenger.transform.GetChild(0).gameObject.SetActive(false);
+			Transform bubble = passenger.transform.GetChild(1);
+			while (bubble.childCount < 2)
+				Child("Face" + bubble.childCount, bubble).gameObject.AddComponent<UI2DSprite>();
+			GameObject carriage = game.carriage;
+			foreach (Type part in new[] { typeof(UI2DSprite), typeof(BoxCollider2D), typeof(Seperator_Carriage) })
+				if (carriage.GetComponent(part) == null)
+					carriage.AddComponent(part);
+			while (carriage.transform.childCount < 2)
+				Child("Part" + carriage.transform.childCount, carriage.transform);
+			UILabel seated = carriage.transform.GetChild(1).GetComponent<UILabel>() ?? carriage.transform.GetChild(1).gameObject.AddComponent<UILabel>();
+			seated.text = "0";
+			Seperator_Carriage seats = carriage.GetComponent<Seperator_Carriage>();
+			for (int i = 0; i < seats.arr_PassengersSprites.Length; i++)
+				seats.arr_PassengersSprites[i] = seats.arr_PassengersSprites[i] ?? Child("Seat" + i, carriage.transform).gameObject;
+			while (game.question_Object.transform.childCount < 2)
+				Child("Question", game.question_Object.transform);
+			GameObject question = game.question_Object.transform.GetChild(1).gameObject;
+			foreach (Type part in new[] { typeof(UILabel), typeof(TweenScale) })
+				if (question.GetComponent(part) == null)
+					question.AddComponent(part);
+			foreach (GameObject widget in new[] { game.node, game.train1, game.train2, game.selector.GetComponent<Seperator_Selector>().line })
+				if (widget.GetComponent<UIWidget>() == null)
+					widget.AddComponent<UIWidget>();
+			N1FillArrays(game, 3);
+			game.list_PassengerTweenSet.Clear();
+			game.object_CardCorrect.SetActive(false);
+			game.object_CardWrong.SetActive(false);
+		});
+
 		/// <summary>The bridge's four answer tiles, each holding its label, under the game that judges what they are dropped on.</summary>
 		static void BridgeTiles(Component bridge, Type tileType)
 		{
