@@ -162,6 +162,19 @@ namespace Galrevia.Player
 				game.dragArea.cam.transform.position = new Vector3(0f, 0f, -10f);
 				game.bigDevice.maximumValue = 10f;
 			})
+			&& AddScene(typeof(P48_GameManager_246), component =>
+			{
+				// A load is caught by the container's trigger by its tag.
+				GameObject load = ((P48_GameManager_246)component).loadObjectPrefab;
+				load.tag = "One";
+				load.AddComponent<BoxCollider2D>();
+			})
+			&& AddScene(typeof(P51_GameManager_257), component =>
+			{
+				// Each suspect meets the detector's trigger.
+				foreach (GameObject suspect in ((P51_GameManager_257)component).optionObjectArray)
+					suspect.AddComponent<BoxCollider2D>();
+			})
 			&& AddScene(typeof(P04_GemScript), component =>
 			{
 				// Each cut of a gem is a separated gem of two pieces.

@@ -659,5 +659,71 @@ namespace Galrevia.Tests
 				EngineLoop.Run(1.5f);
 			}
 		}
+
+		[Fact]
+		public void P48_246_OrangesLoadedToTheAskedMass()
+		{
+			using (GamesN3.Serve(out P48_GameManager_246 game))
+			{
+				// 800g from loads of 300g and 100g.
+				GamesN1.Answer(game, true, () => { Load(game, 2, 2); game.OnClickSubmitButton(); });
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => { Load(game, 0, 1); game.OnClickSubmitButton(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { Load(game, 0, 1); game.OnClickSubmitButton(); });
+			}
+		}
+
+		/// <summary>Taps the left and right taps the given times; each load falls into the container (its trigger).</summary>
+		static void Load(P48_GameManager_246 game, int left, int right)
+		{
+			EngineLoop.Run(2f);
+			for (int i = 0; i < left + right; i++)
+			{
+				if (i < left)
+					game.OnClickLeftTapButton();
+				else
+					game.OnClickRightTapButton();
+				Transform load = game.loadObjectParent.transform.GetChild(game.loadObjectParent.transform.childCount - 1);
+				game.containerObject.SendMessage("OnTriggerEnter2D", load.GetComponent<Collider2D>());
+				EngineLoop.Run(0.5f);
+			}
+		}
+
+
+		[Fact]
+		public void P51_SuspectOfTheDescriptionJailed()
+		{
+			using (GamesN3.Serve(out P51_GameManager_257 game))
+			{
+				GamesN1.Answer(game, true, () => { Line(game, true); game.OnClickSubmitButton(); });
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => { Line(game, false); game.OnClickSubmitButton(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { Line(game, false); game.OnClickSubmitButton(); });
+			}
+		}
+
+		/// <summary>
+		/// Turns the line-up with its arrows until the suspect of the answer (or another) stands in the middle, where
+		/// the detector's trigger meets it.
+		/// </summary>
+		static void Line(P51_GameManager_257 game, bool right)
+		{
+			EngineLoop.Run(3f);
+			float answerAt = Scene.Get<float>(game, "answerPosX");
+			float target = right ? answerAt : answerAt == 0f ? 600f : 0f;
+			for (int i = 0; i < 2 && game.optionParent.transform.localPosition.x != target; i++)
+			{
+				if (game.optionParent.transform.localPosition.x < target)
+					game.OnClickLeftButton();
+				else
+					game.OnClickRightButton();
+				EngineLoop.Run(1f);
+			}
+			int slot = (int)((600f - target) / 600f);
+			GameObject suspect = game.optionObjectArray[System.Array.IndexOf(game.randomArrangementArray, slot)];
+			game.detectorContainerObject.SendMessage("OnTriggerEnter2D", suspect.GetComponent<Collider2D>());
+		}
 	}
 }
