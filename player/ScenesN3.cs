@@ -175,6 +175,29 @@ namespace Galrevia.Player
 				foreach (GameObject suspect in ((P51_GameManager_257)component).optionObjectArray)
 					suspect.AddComponent<BoxCollider2D>();
 			})
+			&& AddScene(typeof(P02_SpaceShuttle_K_505_ScriptManager), component =>
+			{
+				// Twenty seconds a question.
+				N2CardSizes(component);
+				((P02_SpaceShuttle_K_505_ScriptManager)component).gameTimer = 20f;
+			})
+			&& AddScene(typeof(P62_GameManager_309), component =>
+			{
+				P62_GameManager_309 game = (P62_GameManager_309)component;
+				NumberLabels(game.nullNumScrollValue1Object, game.nullNumScrollValue10Object, game.equationNumScrollValue1Object, game.equationNumScrollValue10Object);
+			})
+			&& AddScene(typeof(P62_TableScript_309), component =>
+			{
+				// Ten diners at a table, each with a plate.
+				P62_TableScript_309 table = (P62_TableScript_309)component;
+				List<Component> built = new List<Component>();
+				for (int i = 0; i < 10; i++)
+				{
+					table.foodObjectList.Add(Child("Food" + i, table.transform).gameObject);
+					table.foodObjectList[i].AddComponent<UI2DSprite>();
+					table.characterObjectList.Add(Create(typeof(P62_CharacterScript_309), "Diner" + i, table.transform, built).gameObject);
+				}
+			})
 			&& AddScene(typeof(P04_GemScript), component =>
 			{
 				// Each cut of a gem is a separated gem of two pieces.

@@ -89,7 +89,7 @@ namespace Galrevia.Tests
 		}
 
 		/// <summary>The space shuttles: each card tapped must show the number asked, 4 (of the cards 4 and 3).</summary>
-		static void BoardShuttle<T>(string planetID, System.Func<T, GameObject[]> cards, System.Func<T, System.Action> submit) where T : GameManager_ZapZapMath
+		internal static void BoardShuttle<T>(string planetID, System.Func<T, GameObject[]> cards, System.Func<T, System.Action> submit) where T : GameManager_ZapZapMath
 		{
 			using (GamesN2.ServeFiveTimes(planetID, "id", "1", "difficulty", "1", "question", "4", "answer_option_1", "4", "answer_option_2", "3", "answer_option_3", "",
 				"answer_option_4", "", "answer_option_5", "", "answer_option_6", ""))

@@ -725,5 +725,44 @@ namespace Galrevia.Tests
 			GameObject suspect = game.optionObjectArray[System.Array.IndexOf(game.randomArrangementArray, slot)];
 			game.detectorContainerObject.SendMessage("OnTriggerEnter2D", suspect.GetComponent<Collider2D>());
 		}
+
+
+		[Fact]
+		public void SpaceShuttle505_EveryCardOfTheNumberBoarded()
+		{
+			GamesN2Tests.BoardShuttle<P02_SpaceShuttle_K_505_ScriptManager>("505", game => game.cardObjectArray, game => game.OnClickSubmitButton);
+		}
+
+
+		[Fact]
+		public void P62_TotalOfTheTablesDialed()
+		{
+			using (GamesN3.Serve(out P62_GameManager_309 game))
+			{
+				int Total() => Scene.Get<int>(game, "totalAnswer");
+				GamesN1.Answer(game, true, () => { Dial(game, Total()); game.OnClickSubmitButton(); });
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => { Dial(game, Total() + 1); game.OnClickSubmitButton(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { Dial(game, Total() + 1); game.OnClickSubmitButton(); });
+			}
+		}
+
+		/// <summary>Drags the tens and units scrollers of the question's kind (a plain total at difficulty 1, else the equation's) to the value.</summary>
+		static void Dial(P62_GameManager_309 game, int value)
+		{
+			EngineLoop.Run(2f);
+			bool plain = Scene.Get<P62_GameManager_309.ResponseQuestion_P309>(game, "currentQuestionClass").difficulty == "1";
+			GameObject[] scrollers = plain ? new[] { game.nullNumScrollValue10Object, game.nullNumScrollValue1Object } : new[] { game.equationNumScrollValue10Object, game.equationNumScrollValue1Object };
+			int[] digits = { value / 10 % 10, value % 10 };
+			for (int i = 0; i < 2; i++)
+			{
+				game.OnDraggingScrollBar();
+				P62_NumberScroller_309 scroller = scrollers[i].GetComponent<P62_NumberScroller_309>();
+				scroller.scrollViewObject.GetComponent<UIPanel>().clipOffset = scroller.numberLabelObjectList[digits[i]].transform.localPosition;
+				game.OnReleaseScrollBar();
+				EngineLoop.Run(0.5f);
+			}
+		}
 	}
 }
