@@ -198,6 +198,33 @@ namespace Galrevia.Player
 					table.characterObjectList.Add(Create(typeof(P62_CharacterScript_309), "Diner" + i, table.transform, built).gameObject);
 				}
 			})
+			&& AddScene(typeof(P22_GameManager_315), component =>
+			{
+				// Each layout holds as many slots as its difficulty asks shapes, a slot's collider found by its tag; each
+				// shape's button carries its shape.
+				P22_GameManager_315 game = (P22_GameManager_315)component;
+				List<Component> built = new List<Component>();
+				foreach (FieldInfo field in typeof(P22_GameManager_315).GetFields())
+					if (field.Name.StartsWith("diff") && field.Name.EndsWith("Parent"))
+					{
+						P22_QuestionScript_315 layout = ((GameObject)field.GetValue(game)).GetComponent<P22_QuestionScript_315>();
+						for (int i = 0; i < field.Name[4] - '0'; i++)
+						{
+							GameObject slot = Create(typeof(P22_SlotColliderScript_315), "Slot" + i, layout.transform, built).gameObject;
+							slot.tag = "One";
+							slot.AddComponent<BoxCollider2D>();
+							layout.colliderObjectList.Add(slot);
+							layout.displayObjectList.Add(Create(typeof(P22_DisplayObjectScript_315), "Display" + i, layout.transform, built).gameObject);
+							layout.positionObjectList.Add(Child("Position" + i, layout.transform).gameObject);
+						}
+					}
+				game.cubeButtonObject.AddComponent<P22_SlotColliderScript_315>().answerShapeType = P22_GameManager_315.ShapeType.CUBE;
+				game.cuboidButtonObject.AddComponent<P22_SlotColliderScript_315>().answerShapeType = P22_GameManager_315.ShapeType.CUBOID;
+				game.cylinderButtonObject.AddComponent<P22_SlotColliderScript_315>().answerShapeType = P22_GameManager_315.ShapeType.CYLINDER;
+				game.coneButtonObject.AddComponent<P22_SlotColliderScript_315>().answerShapeType = P22_GameManager_315.ShapeType.CONE;
+				// The dragged shape starts over no slot.
+				game.draggedShapeObject.GetComponent<P22_DraggedTriggerScript_315>().collidedObject = null;
+			})
 			&& AddScene(typeof(P04_GemScript), component =>
 			{
 				// Each cut of a gem is a separated gem of two pieces.

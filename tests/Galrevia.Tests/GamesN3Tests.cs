@@ -764,5 +764,35 @@ namespace Galrevia.Tests
 				EngineLoop.Run(0.5f);
 			}
 		}
+
+
+		[Fact]
+		public void P22_315_ShapesOfTheViewDraggedIntoTheirSlots()
+		{
+			using (GamesN3.Serve(out P22_GameManager_315 game))
+			{
+				GamesN1.Answer(game, true, () => { FillShapes(game, true); game.OnClickSubmitButton(); });
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => { FillShapes(game, false); game.OnClickSubmitButton(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { FillShapes(game, false); game.OnClickSubmitButton(); });
+			}
+		}
+
+		/// <summary>Drags each slot's shape (or, into the first slot, another) from its button onto the slot (its trigger) and lets go.</summary>
+		static void FillShapes(P22_GameManager_315 game, bool right)
+		{
+			EngineLoop.Run(2f);
+			GameObject[] buttons = { game.cubeButtonObject, game.cuboidButtonObject, game.cylinderButtonObject, game.coneButtonObject };
+			foreach (GameObject slot in game.currentQuestionParent.GetComponent<P22_QuestionScript_315>().colliderObjectList.Take(right ? 5 : 1))
+			{
+				P22_GameManager_315.ShapeType shape = slot.GetComponent<P22_SlotColliderScript_315>().answerShapeType;
+				game.OnPressShapeButton(buttons[((int)shape + (right ? 0 : 1)) % 4]);
+				EngineLoop.RunFrames(1);
+				game.draggedShapeObject.SendMessage("OnTriggerEnter2D", slot.GetComponent<Collider2D>());
+				game.OnReleaseOption();
+				EngineLoop.RunFrames(2);
+			}
+		}
 	}
 }
