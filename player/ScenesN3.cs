@@ -225,6 +225,19 @@ namespace Galrevia.Player
 				// The dragged shape starts over no slot.
 				game.draggedShapeObject.GetComponent<P22_DraggedTriggerScript_315>().collidedObject = null;
 			})
+			&& AddScene(typeof(P30_SnakeScript_300), component =>
+			{
+				// The snake's five body pieces, each with its number's label (which blinks).
+				P30_SnakeScript_300 snake = (P30_SnakeScript_300)component;
+				for (int i = 0; i < 5; i++)
+				{
+					snake.snakeBodyObjectList.Add(Child("Body" + i, snake.transform).gameObject);
+					snake.snakeBodyObjectList[i].AddComponent<UI2DSprite>();
+					snake.snakeBodyLabelObjectList.Add(Child("BodyLabel" + i, snake.transform).gameObject);
+					snake.snakeBodyLabelObjectList[i].AddComponent<UILabel>();
+					snake.snakeBodyLabelObjectList[i].AddComponent<TweenColor>();
+				}
+			})
 			&& AddScene(typeof(P04_GemScript), component =>
 			{
 				// Each cut of a gem is a separated gem of two pieces.

@@ -794,5 +794,31 @@ namespace Galrevia.Tests
 				EngineLoop.RunFrames(2);
 			}
 		}
+
+
+		[Fact]
+		public void P30_SnakeEatsTheEggsInCountingOrder()
+		{
+			using (GamesN3.Serve(out P30_GameManager_300 game))
+			{
+				GamesN1.Answer(game, true, () => Eat(game, true));
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => Eat(game, false));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => Eat(game, false));
+			}
+		}
+
+		/// <summary>The snake reaches the eggs' cells in counting order (or first the egg after next, which it eats wrong).</summary>
+		static void Eat(P30_GameManager_300 game, bool right)
+		{
+			EngineLoop.Run(3f);
+			int[] eggs = System.Linq.Enumerable.Range(0, 4).OrderBy(i => game.eggValueList[i + 1]).ToArray();
+			foreach (int egg in right ? eggs : eggs.Skip(1).Take(1))
+			{
+				game.EatingEgg(game.eggGridIDList[egg]);
+				EngineLoop.RunFrames(2);
+			}
+		}
 	}
 }
