@@ -238,6 +238,46 @@ namespace Galrevia.Player
 					snake.snakeBodyLabelObjectList[i].AddComponent<TweenColor>();
 				}
 			})
+			&& AddScene(typeof(Teleporter.Manager.GameManager_Teleporter), component =>
+			{
+				// The swipes' input manager; a scale of five floors 600 units apart, each with its label, light and
+				// character in each of the three buildings, and a mathling (on the animator of its first child) of each
+				// type for the correct answer.
+				Teleporter.Manager.GameManager_Teleporter game = (Teleporter.Manager.GameManager_Teleporter)component;
+				List<Component> built = new List<Component>();
+				Create(typeof(InputManager));
+				game.teleportCam.floorHeights = new float[] { 0f, 600f, 1200f, 1800f, 2400f };
+				QuestionUI_Teleporter ui = game.questionUI;
+				ui.scaleLabels = new UILabel[5];
+				ui.indicatorPosition = new Vector3[5];
+				ui.questionObjectPosition = new Vector3[5];
+				for (int i = 0; i < 5; i++)
+					ui.scaleLabels[i] = Child("Scale" + i, ui.transform).gameObject.AddComponent<UILabel>();
+				game.buildingArr = new BuildingCharacterType_Teleporter[3];
+				for (int type = 0; type < 3; type++)
+				{
+					BuildingCharacterType_Teleporter building = game.buildingArr[type] = (BuildingCharacterType_Teleporter)Create(typeof(BuildingCharacterType_Teleporter), "Building" + type, game.transform, built);
+					building.floorLights = new GameObject[5];
+					building.floorCharacters = new Animator[5];
+					for (int i = 0; i < 5; i++)
+					{
+						building.floorLights[i] = Child("Light" + i, building.transform).gameObject;
+						building.floorCharacters[i] = Child("Character" + i, building.transform).gameObject.AddComponent<Animator>();
+					}
+				}
+				CorrectAnswer_Teleporter correct = game.correctAnswerObject;
+				Transform[][] mathlings = { correct.type1Mathlings = new Transform[5], correct.type2Mathlings = new Transform[5], correct.type3Mathlings = new Transform[5] };
+				correct.type1IdleClips = new AnimationClip[5];
+				correct.type3IdleClips = new AnimationClip[5];
+				for (int i = 0; i < 5; i++)
+				{
+					for (int type = 0; type < 3; type++)
+						Child("Animator", mathlings[type][i] = Child("Type" + (type + 1) + "Mathling" + i, correct.transform)).gameObject.AddComponent<Animator>();
+					correct.type1IdleClips[i] = new AnimationClip();
+					correct.type3IdleClips[i] = new AnimationClip();
+				}
+			})
+			&& AddScene(typeof(WindowSpotterIII.Manager.GameManager_WindowSpotterIII), component => Create(typeof(InputManager)))
 			&& AddScene(typeof(P04_GemScript), component =>
 			{
 				// Each cut of a gem is a separated gem of two pieces.

@@ -820,5 +820,31 @@ namespace Galrevia.Tests
 				EngineLoop.RunFrames(2);
 			}
 		}
+
+
+		[Fact]
+		public void Teleporter_SwipedUpTheScaleToTheAnswer()
+		{
+			string question = GamesN1.Question("id", "1", "questionparam_1", "Which number is greater?", "questionparam_2", "1", "questionparam_3", "0,1,2,3,4", "question", "1", "answer", "3");
+			using (GamesN3.Serve(GamesN1.FiveOf(question), out Teleporter.Manager.GameManager_Teleporter game))
+			{
+				void Teleport(int floors)
+				{
+					EngineLoop.Run(1f);
+					for (int i = 0; i < floors; i++)
+					{
+						InputManager.Instance.OnSwipeUp();
+						EngineLoop.Run(2f);
+					}
+					game.questionUI.submitButton.SendMessage("OnClick");
+				}
+				GamesN1.Answer(game, true, () => Teleport(2));
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => Teleport(0));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				Assert.Equal("3", game.correctAnswerLabel.text);
+				GamesN1.Finish(game, () => Teleport(0));
+			}
+		}
 	}
 }

@@ -202,8 +202,11 @@ namespace SpaceInvader.Manager
 
             // The timer pauses while instruction animations play and resumes from the stored
             // elapsed time.
-            AdaptiveLearningManager.Instance.onInstructionAnimationStarted += PauseTimer;
-            AdaptiveLearningManager.Instance.onInstructionAnimationEnded += ResumeTimer;
+            if (GameSetting.IsAdaptiveLearningMode())
+            {
+                AdaptiveLearningManager.Instance.onInstructionAnimationStarted += PauseTimer;
+                AdaptiveLearningManager.Instance.onInstructionAnimationEnded += ResumeTimer;
+            }
 
             GetSoundManager().PlayBackgroundMusic(backgroundMusicClip);
             timerObj.SetDisable();

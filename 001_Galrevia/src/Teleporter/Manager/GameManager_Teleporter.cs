@@ -178,6 +178,7 @@ namespace Teleporter.Manager {
         protected override void RunSubmittingAnswerForTutorial() { }
 
         protected override void RunNextQuestionAnimation() {
+            InitializeQuestion();
         }
 
 
@@ -234,8 +235,7 @@ namespace Teleporter.Manager {
             currentRange = question.questionparam_3;
             currentType = question.questionparam_2;
             currentAnswer = question.answer;
-            // The difficulty is read from the adaptive manager even in normal mode.
-            currentDifficulty = AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel().ToString();
+            currentDifficulty = GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel().ToString() : GetPlayerCurrentDifficulty();
             userSubmitAnswer = String.Empty;
 
             string textLocalized = GameSetting.GetLocalizedString(question.questionparam_1);

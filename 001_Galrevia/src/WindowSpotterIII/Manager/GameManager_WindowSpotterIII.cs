@@ -221,8 +221,11 @@ namespace WindowSpotterIII.Manager
             InputManager.Instance.OnSwipePlaySound += SwipeSound;
             InputManager.Instance.OnHorizontalSwipeToTrue += HorizontalSetting;
             InputManager.Instance.OnVerticalSwipeToTrue += VerticalSetting;
-            AdaptiveLearningManager.Instance.onInstructionAnimationStarted += DisableInput;
-            AdaptiveLearningManager.Instance.onInstructionAnimationEnded += EnableInput;
+            if (GameSetting.IsAdaptiveLearningMode())
+            {
+                AdaptiveLearningManager.Instance.onInstructionAnimationStarted += DisableInput;
+                AdaptiveLearningManager.Instance.onInstructionAnimationEnded += EnableInput;
+            }
 
             corr_Panel = correctAnsDisplay.panel.gameObject;
             ui_TweenPos = correctAnsDisplay.UI.GetComponent<TweenPosition>();
@@ -389,9 +392,7 @@ namespace WindowSpotterIII.Manager
             ResponseQuestion_P30_New question = GetCurrentQuestion();
             current_PointA = question.question_option_1;
             current_PointB = question.question_option_2;
-            // Difficulty always comes from AdaptiveLearningManager, even in normal mode, so that
-            // manager must be set up whatever the mode.
-            current_Difficulty = AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel().ToString();
+            current_Difficulty = GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel().ToString() : GetPlayerCurrentDifficulty();
             current_Answer = question.answer;
 
             // All buildings are reset and hidden first, and only the chosen one is shown again
