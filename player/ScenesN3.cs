@@ -278,6 +278,23 @@ namespace Galrevia.Player
 				}
 			})
 			&& AddScene(typeof(WindowSpotterIII.Manager.GameManager_WindowSpotterIII), component => Create(typeof(InputManager)))
+			&& AddScene(typeof(SpaceInvader.Manager.GameManager_SpaceInvader), component =>
+			{
+				// Twenty seconds a question; the ships found by name by the shots that hit them.
+				SpaceInvader.Manager.GameManager_SpaceInvader game = (SpaceInvader.Manager.GameManager_SpaceInvader)component;
+				game.countDown = 20f;
+				game.playerShip.playerObj.gameObject.name = "Player Spaceship";
+				game.playerShip.playerObj.gameObject.AddComponent<BoxCollider2D>();
+				game.enemyShip.enemyObj.gameObject.name = "Enemy Spaceship";
+				game.enemyShip.enemyObj.gameObject.AddComponent<BoxCollider2D>();
+			})
+			&& AddScene(typeof(PlayerShip_SpaceInvader), component =>
+			{
+				// Two bullets.
+				PlayerShip_SpaceInvader ship = (PlayerShip_SpaceInvader)component;
+				for (int i = 0; i < 2; i++)
+					ship.bullets.Add((Bullet_SpaceInvader)Create(typeof(Bullet_SpaceInvader), "Bullet" + i, ship.transform, new List<Component>()));
+			})
 			&& AddScene(typeof(P04_GemScript), component =>
 			{
 				// Each cut of a gem is a separated gem of two pieces.

@@ -846,5 +846,34 @@ namespace Galrevia.Tests
 				GamesN1.Finish(game, () => Teleport(0));
 			}
 		}
+
+
+		[Fact]
+		public void SpaceInvader_StatementJudgedTrueOrFalse()
+		{
+			string question = GamesN1.Question("id", "1", "question", "5 > 3", "answer", "TRUE");
+			using (GamesN3.Serve(GamesN1.FiveOf(question), out SpaceInvader.Manager.GameManager_SpaceInvader game))
+			{
+				GamesN1.Answer(game, true, () => Judge(game, game.SubmitTrueAnswer, true));
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => Judge(game, game.SubmitFalseAnswer, false));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				Assert.Equal("TRUE", game.correctAnswerLabel.text);
+				GamesN1.Finish(game, () => Judge(game, game.SubmitFalseAnswer, false));
+			}
+		}
+
+		/// <summary>Taps a button once it shows; the player's bullets then reach the enemy ship (a right answer) or its laser the player's.</summary>
+		static void Judge(SpaceInvader.Manager.GameManager_SpaceInvader game, System.Action tap, bool right)
+		{
+			EngineLoop.RunUntil(() => game.trueButton.gameObject.activeSelf, 10f);
+			tap();
+			EngineLoop.Run(0.5f);
+			if (right)
+				foreach (Bullet_SpaceInvader bullet in game.playerShip.bullets)
+					bullet.SendMessage("OnTriggerEnter2D", game.enemyShip.enemyObj.GetComponent<Collider2D>());
+			else
+				game.enemyShip.laser.SendMessage("OnTriggerEnter2D", game.playerShip.playerObj.GetComponent<Collider2D>());
+		}
 	}
 }

@@ -265,7 +265,10 @@ namespace SpaceInvader.Manager
         {
         }
 
-        protected override void RunNextQuestionAnimation() { }
+        protected override void RunNextQuestionAnimation()
+        {
+            InitializeQuestion();
+        }
 
         protected override void GenerateDummyQuestions()
         {
