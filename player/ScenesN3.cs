@@ -277,7 +277,47 @@ namespace Galrevia.Player
 					correct.type3IdleClips[i] = new AnimationClip();
 				}
 			})
-			&& AddScene(typeof(WindowSpotterIII.Manager.GameManager_WindowSpotterIII), component => Create(typeof(InputManager)))
+			&& AddScene(typeof(WindowSpotterIII.Manager.GameManager_WindowSpotterIII), component =>
+			{
+				// The swipes' input manager; four buildings (one a difficulty, the last two's), each with a door and
+				// a window at each point of its ten by ten grid, 100 units apart; two thieves and their icons, two
+				// aims; the console's increase and decrease buttons, counting up to 20.
+				WindowSpotterIII.Manager.GameManager_WindowSpotterIII game = (WindowSpotterIII.Manager.GameManager_WindowSpotterIII)component;
+				List<Component> built = new List<Component>();
+				Create(typeof(InputManager));
+				game.buildings = new Building_WindowSpotterIII[4];
+				for (int b = 0; b < 4; b++)
+				{
+					Building_WindowSpotterIII building = game.buildings[b] = (Building_WindowSpotterIII)Create(typeof(Building_WindowSpotterIII), "Building" + b, game.transform, built, "doorTween", null);
+					building.doorTween = building.gameObject.AddComponent<TweenPosition>();
+					for (int x = 0; x < 10; x++)
+						for (int y = 0; y < 10; y++)
+						{
+							Point_WindowSpotterIII point = Child("Point" + x + y, building.transform).gameObject.AddComponent<Point_WindowSpotterIII>();
+							point.coordinate = new Vector2(x, y);
+							point.transform.localPosition = new Vector3(100f * x, 100f * y, 0f);
+						}
+				}
+				game.theifs = new TweenObject_WindowSpotterIII[2];
+				game.iconGroup.theifGroup = new GameObject[2];
+				game.iconGroup.aimIconGroup = new GameObject[2];
+				for (int i = 0; i < 2; i++)
+				{
+					game.theifs[i] = (TweenObject_WindowSpotterIII)Create(typeof(TweenObject_WindowSpotterIII), "Thief" + i, game.transform, built);
+					game.iconGroup.theifGroup[i] = Child("ThiefIcon" + i, game.iconGroup.transform).gameObject;
+					game.iconGroup.aimIconGroup[i] = Child("AimIcon" + i, game.iconGroup.transform).gameObject;
+				}
+				Console_WindowSpotterIII console = game.console;
+				console.maximumValue = 20;
+				console.valueButtons = new UIButton[2];
+				string[] names = { "increase_btn", "decrease_btn" };
+				for (int i = 0; i < 2; i++)
+				{
+					console.valueButtons[i] = Child(names[i], console.transform).gameObject.AddComponent<UIButton>();
+					console.valueButtons[i].gameObject.AddComponent<UIEventTrigger>();
+					console.valueButtons[i].gameObject.AddComponent<TweenScale>();
+				}
+			})
 			&& AddScene(typeof(SpaceInvader.Manager.GameManager_SpaceInvader), component =>
 			{
 				// Twenty seconds a question; the ships found by name by the shots that hit them.

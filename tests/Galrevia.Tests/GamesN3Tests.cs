@@ -875,5 +875,34 @@ namespace Galrevia.Tests
 			else
 				game.enemyShip.laser.SendMessage("OnTriggerEnter2D", game.playerShip.playerObj.GetComponent<Collider2D>());
 		}
+
+
+		[Fact]
+		public void WindowSpotterIII_DistanceBetweenTheWindowsCounted()
+		{
+			string question = GamesN1.Question("id", "1", "question_option_1", "3,4", "question_option_2", "3,9", "answer", "5");
+			using (GamesN3.Serve(GamesN1.FiveOf(question), out WindowSpotterIII.Manager.GameManager_WindowSpotterIII game))
+			{
+				void Count(int taps)
+				{
+					EngineLoop.RunUntil(() => game.console.submitButtons.gameObject.activeSelf, 20f);
+					UIEventTrigger increase = game.console.valueButtons[0].GetComponent<UIEventTrigger>();
+					for (int i = 0; i < taps; i++)
+					{
+						EventDelegate.Execute(increase.onPress);
+						EngineLoop.RunFrames(1);
+						EventDelegate.Execute(increase.onRelease);
+						EngineLoop.RunFrames(1);
+					}
+					game.console.submitButtons.SendMessage("OnClick");
+				}
+				GamesN1.Answer(game, true, () => Count(5));
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => Count(4));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				Assert.Equal("5 Units", game.correctAnswerLabel.text);
+				GamesN1.Finish(game, () => Count(4));
+			}
+		}
 	}
 }

@@ -284,6 +284,7 @@ namespace WindowSpotterIII.Manager
 
         protected override void RunNextQuestionAnimation()
         {
+            InitializeQuestion();
         }
         //====================================================================================================
 
