@@ -335,6 +335,26 @@ namespace Galrevia.Player
 				for (int i = 0; i < 2; i++)
 					ship.bullets.Add((Bullet_SpaceInvader)Create(typeof(Bullet_SpaceInvader), "Bullet" + i, ship.transform, new List<Component>()));
 			})
+			&& AddScene(typeof(P53_GameManager_303), component =>
+			{
+				// The three by three board's nine dots, numbered by row, each found by its tag and name; a line is a sprite.
+				P53_GameManager_303 game = (P53_GameManager_303)component;
+				List<Component> built = new List<Component> { game };
+				if (game.lineObjectPrefab.GetComponent<UI2DSprite>() == null)
+					game.lineObjectPrefab.AddComponent<UI2DSprite>();
+				for (int i = 0; i < 9; i++)
+				{
+					P53_TriggerScript_303 dot = (P53_TriggerScript_303)Create(typeof(P53_TriggerScript_303), "Dot" + (i + 1), game.dotStyle3x3.transform, built);
+					dot.isDot = true;
+					dot.dotID = i + 1;
+					dot.columnX = i % 3 + 1;
+					dot.rowY = i / 3 + 1;
+					dot.gameObject.tag = "Two";
+					dot.gameObject.AddComponent<BoxCollider2D>();
+					if (dot.blinkSpriteClass.GetComponent<TweenAlpha>() == null)
+						dot.blinkSpriteClass.gameObject.AddComponent<TweenAlpha>();
+				}
+			})
 			&& AddScene(typeof(P04_GemScript), component =>
 			{
 				// Each cut of a gem is a separated gem of two pieces.

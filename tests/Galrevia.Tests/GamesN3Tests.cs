@@ -904,5 +904,36 @@ namespace Galrevia.Tests
 				GamesN1.Finish(game, () => Count(4));
 			}
 		}
+
+
+		[Fact]
+		public void P53_303_AngleDrawnBetweenTheDots()
+		{
+			string question = GamesN1.Question("id", "1", "difficulty", "1", "question", "Right Angle", "question_param_1", "3", "question_param_2", "An angle whose measure is exactly 90°");
+			using (GamesN3.Serve(GamesN1.FiveOf(question), out P53_GameManager_303 game))
+			{
+				// Wrong: a straight line down the middle column.
+				GamesN1.Answer(game, true, () => { DrawThrough(game, 2, 5, 4); game.OnClickSubmitButton(); });
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => { DrawThrough(game, 2, 5, 8); game.OnClickSubmitButton(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { DrawThrough(game, 2, 5, 8); game.OnClickSubmitButton(); });
+			}
+		}
+
+		/// <summary>Presses the first dot and drags through the others (the detector meets each), then lets go.</summary>
+		static void DrawThrough(P53_GameManager_303 game, params int[] dots)
+		{
+			EngineLoop.Run(3f);
+			Transform board = game.dotStyle3x3.transform;
+			game.OnPressTriggerObject(board.Find("Dot" + dots[0]).gameObject);
+			foreach (int dot in dots.Skip(1))
+			{
+				game.draggedItemSpriteObject.SendMessage("OnTriggerEnter2D", board.Find("Dot" + dot).GetComponent<Collider2D>());
+				EngineLoop.RunFrames(2);
+			}
+			game.OnReleaseTriggerObject();
+			EngineLoop.RunFrames(2);
+		}
 	}
 }
