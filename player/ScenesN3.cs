@@ -355,6 +355,18 @@ namespace Galrevia.Player
 						dot.blinkSpriteClass.gameObject.AddComponent<TweenAlpha>();
 				}
 			})
+			&& AddScene(typeof(P12_GameManager_165), component =>
+			{
+				// A farm cell is its own parent, tagged by the game and met by the shapes' triggers through its collider;
+				// the black grid is 620 units wide and high.
+				P12_GameManager_165 game = (P12_GameManager_165)component;
+				game.farmGridPrefab.GetComponent<P12_GridScript>().gridParent = game.farmGridPrefab;
+				game.farmGridPrefab.AddComponent<UI2DSprite>();
+				game.farmGridPrefab.AddComponent<BoxCollider2D>();
+				UI2DSprite black = game.blackGridObject.GetComponent<UI2DSprite>();
+				black.width = 620;
+				black.height = 620;
+			})
 			&& AddScene(typeof(P04_GemScript), component =>
 			{
 				// Each cut of a gem is a separated gem of two pieces.

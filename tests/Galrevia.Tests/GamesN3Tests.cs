@@ -935,5 +935,43 @@ namespace Galrevia.Tests
 			game.OnReleaseTriggerObject();
 			EngineLoop.RunFrames(2);
 		}
+
+
+		[Fact]
+		public void P12_ShapesPlacedOnTheFarmToTheArea()
+		{
+			string question = GamesN1.Question("id", "1", "difficulty", "1", "question", "9", "option1", "A33", "option1_num", "1", "option2", "A11", "option2_num", "1",
+				"option3", "A12", "option3_num", "1", "option4", "A13", "option4_num", "1");
+			using (GamesN3.Serve(GamesN1.FiveOf(question), out P12_GameManager_165 game))
+			{
+				GamesN1.Answer(game, true, () => Place(game, "A33", 3));
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => Place(game, "A11", 1));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => Place(game, "A11", 1));
+			}
+		}
+
+		/// <summary>
+		/// Presses the button of a square shape, drags it over the top-left cells of the six by six farm it covers
+		/// (their triggers), lets go of the mouse, submits and waits for the next question (the harvest takes long).
+		/// </summary>
+		static void Place(P12_GameManager_165 game, string shape, int size)
+		{
+			EngineLoop.Run(3f);
+			System.Array.Find(game.shapeButtonObjectArray, b => b.GetComponent<P12_OptionButtonScript>().optionString == shape).GetComponent<P12_OptionButtonScript>().OnPressShapeButton();
+			Input.SetMouseButton(0, true);
+			EngineLoop.RunFrames(2);
+			GameObject dragged = Scene.Get<GameObject>(game, "selectedShapeObject");
+			foreach (GameObject cell in Scene.Get<System.Collections.Generic.List<GameObject>>(game, "grid6x6ObjectList"))
+				if (cell.GetComponent<P12_GridScript>().posXID < size && cell.GetComponent<P12_GridScript>().posYID < size)
+					dragged.SendMessage("OnTriggerEnter2D", cell.GetComponent<Collider2D>());
+			EngineLoop.RunFrames(2);
+			Input.SetMouseButton(0, false);
+			EngineLoop.RunFrames(2);
+			int index = Scene.Get<int>(game, "currentQuestionIndex");
+			game.OnClickSubmitButton();
+			EngineLoop.RunUntil(() => Scene.Get<int>(game, "currentQuestionIndex") > index || GameScene.Status(game) == GameManager_ZapZapMath.GameStatus.GAME_ENDED, 30f);
+		}
 	}
 }
