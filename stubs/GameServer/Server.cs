@@ -24,7 +24,9 @@ namespace Galrevia.GameServer
 		/// <summary>The game's own current version (GameSetting.GAMEVERSION), so no update is forced.</summary>
 		public const string CurrentVersion = "4.1.14";
 		const int FloorPrice = 500, ItemPrice = 100, OutfitPrice = 100, PassCoins = 50;
-		const int Floors = 4, ItemsPerFloor = 16, OutfitItems = 30;
+		const int Floors = 4, ItemsPerFloor = 16;
+		/// <summary>The avatar parts on sale, ids by kind as the game's shop reads them: hats H_, eyes E_, skins S_, clothes C_.</summary>
+		static readonly string[] OutfitItems = new[] { "H_", "E_", "S_", "C_" }.SelectMany(kind => Enumerable.Range(1, 8).Select(i => kind + i)).ToArray();
 
 		readonly HttpListener listener = new HttpListener();
 		readonly Random random = new Random(1);
@@ -70,6 +72,11 @@ namespace Galrevia.GameServer
 				try
 				{
 					reply = Handle(context.Request);
+				}
+				catch (UnknownPath e)
+				{
+					context.Response.StatusCode = 404;
+					reply = Failed(e.Message);
 				}
 				catch (Exception e)
 				{
@@ -161,6 +168,12 @@ namespace Galrevia.GameServer
 			return form;
 		}
 
+		/// <summary>A path the API doesn't have: answered 404, as a web server answers it, with the failed reply.</summary>
+		sealed class UnknownPath : Exception
+		{
+			public UnknownPath(string message) : base(message) { }
+		}
+
 		static string Reply(string status, string message, object data = null)
 		{
 			return JsonConvert.SerializeObject(new { status, message, data });
@@ -227,7 +240,7 @@ namespace Galrevia.GameServer
 				case "quiz":
 					return Failed("The question bank is not part of this server.");
 			}
-			return Failed("Unknown path: " + string.Join("/", p));
+			throw new UnknownPath("Unknown path: " + string.Join("/", p));
 		}
 
 		// ---- Accounts ----
@@ -326,7 +339,7 @@ namespace Galrevia.GameServer
 					return Success(new { game_profile = new object[] { Profile(student), new { login_reward = CheckIn(student) } }, old_db = "no" }, "Signed in.");
 				}
 			}
-			return Failed("Unknown path.");
+			throw new UnknownPath("Unknown path.");
 		}
 
 		/// <summary>A new game profile; its game code is the first name and a number, its password four digits.</summary>
@@ -571,7 +584,7 @@ namespace Galrevia.GameServer
 				case "premium-assets":
 					return Reply("fail-unauthorised", "Premium content is for members only.");
 			}
-			return Failed("Unknown path.");
+			throw new UnknownPath("Unknown path.");
 		}
 
 		string Keep(List<Record> list, Call c, string message = "")
@@ -792,7 +805,7 @@ namespace Galrevia.GameServer
 			string[] p = c.Path;
 			string what = p.Length > 1 ? p[1] : "";
 			if (what == "items")
-				return Success(Enumerable.Range(1, OutfitItems).Select(i => new { item_id = i.ToString(), price = OutfitPrice.ToString() }).ToArray());
+				return Success(OutfitItems.Select(id => new { item_id = id, price = OutfitPrice.ToString() }).ToArray());
 			if (what == "update")
 			{
 				if (c["gender"] != "") s.Gender = c["gender"];
@@ -805,7 +818,7 @@ namespace Galrevia.GameServer
 			}
 			else if (what == "purchase" && p.Length > 2)
 			{
-				if (!int.TryParse(p[2], out int item) || item < 1 || item > OutfitItems)
+				if (!OutfitItems.Contains(p[2]))
 					return Failed("No such item.");
 				if (!s.OutfitItems.Contains(p[2]))
 				{

@@ -888,5 +888,176 @@ namespace Galrevia.Tests
 			Assert.NotEqual(box.transform.GetChild(0).GetComponent<UILabel>().text, GamesAL1.Answers[1].answer);
 			AssertGameOver(GamesAL1.RunToEnd(() => Crack(game, false)), "Complete skip-counting sequences");
 		}
+
+		/// <summary>Once the platforms have risen, taps the platform at each grid index along the path, then the finish.</summary>
+		static void Walk(GameManager_P247_AL game, params int[] path)
+		{
+			Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 20f));
+			foreach (int index in path.Append(game.grid_Parent.transform.childCount - 1))
+			{
+				GameObject platform = game.grid_Parent.transform.GetChild(index).gameObject;
+				platform.GetComponent<Node_P247_AL>().Pressed();
+				EngineLoop.RunUntil(() => game.node_Current == platform, 10f);
+			}
+		}
+
+		[Fact]
+		public void P247WalksThePowerPathFromTheQuestionToTheAnswer()
+		{
+			GameManager_P247_AL game = GamesAL1.Open<GameManager_P247_AL>();
+			// 100 to 10: the first platform multiplies by 10, the second divides.
+			Assert.Equal("100 10 x10 ÷10", game.start.GetComponentInChildren<UILabel>().text + " " + game.finish.GetComponentInChildren<UILabel>().text + " "
+				+ game.grid_Parent.transform.GetChild(1).GetChild(1).GetComponent<UILabel>().text + " " + game.grid_Parent.transform.GetChild(2).GetChild(1).GetComponent<UILabel>().text);
+			Assert.True(GamesAL1.Answer(() => Walk(game, 2)));
+			// 30 to 300 is not by dividing.
+			Assert.Equal("30 300", game.start.GetComponentInChildren<UILabel>().text + " " + game.finish.GetComponentInChildren<UILabel>().text);
+			Assert.False(GamesAL1.Answer(() => Walk(game, 2)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("100÷10=10 30÷10=3", GamesAL1.Answers[0].answer + " " + GamesAL1.Answers[1].answer);
+			Assert.Equal("x10", game.correctAnsDisplay.animStuff_Parent.GetChild(1).GetChild(0).GetComponentInChildren<UILabel>().text);
+			AssertGameOver(GamesAL1.RunToEnd(() => Walk(game, int.Parse(GamesAL1.Question(game).question) < int.Parse(GamesAL1.Question(game).answer) ? 2 : 1)), "Multiply and divide by 10, 100 and 1000");
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
+		/// <summary>Picks pickles and shoots one at each slice given (the hit the slingshot's flight ends in), then presses submit.</summary>
+		static void Pickles(GameManager_P263_AL game, params UI2DSprite[] slices)
+		{
+			foreach (UI2DSprite slice in slices)
+			{
+				game.ingredient.SwitchToPickle();
+				game.ingredient.SendMessage("OnCollisionEnter2D", new Collision2D(slice.GetComponent<Collider2D>(), game.projectilecollider));
+				EngineLoop.Step();
+			}
+			game.SubmitAnswer();
+		}
+
+		[Fact]
+		public void P263TopsThePizzaSlicesOfTheFraction()
+		{
+			GameManager_P263_AL game = GamesAL1.Open<GameManager_P263_AL>();
+			Assert.Equal("1/2", game.fraction2Top.text + "/" + game.fraction2Bot.text);
+			Assert.True(GamesAL1.Answer(() => Pickles(game, game.pizza2_1)));
+			// Two thirds asked, one third topped.
+			Assert.Equal("2/3", game.fraction2Top.text + "/" + game.fraction2Bot.text);
+			Assert.False(GamesAL1.Answer(() => Pickles(game, game.pizza3_2)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("pepperoni on pizza 0/3, pickle on pizza 1/3, mushroom on pizza 0/3", GamesAL1.Answers[1].answer);
+			Assert.Equal("2/3", game.correcttop2.text + "/" + game.correctbot2.text);
+			AssertGameOver(GamesAL1.RunToEnd(() => Pickles(game)), "Show fractions of a pizza with toppings");
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
+		/// <summary>Once the level is open, drags the width, length and height sliders to these numbers, then presses submit.</summary>
+		static void Build(GameManager_P319_AL game, int width, int length, int height)
+		{
+			Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 20f));
+			game.sliderX.value = (width + 0.5f) / 6f;
+			game.sliderZ.value = (length + 0.5f) / 6f;
+			game.sliderY.value = (height + 0.5f) / 6f;
+			game.Submit();
+		}
+
+		/// <summary>A fraction shown as its numerator and denominator labels.</summary>
+		static string Fraction(Transform fraction)
+		{
+			return fraction.GetChild(0).GetComponent<UILabel>().text + "/" + fraction.GetChild(1).GetComponent<UILabel>().text;
+		}
+
+		[Fact]
+		public void P319BuildsTheTowerOfTheFractionsOfABlock()
+		{
+			GameManager_P319_AL game = GamesAL1.Open<GameManager_P319_AL>();
+			// 1/2, 2/2 and 3/2 of a block: 1 wide, 2 long, 3 high.
+			Assert.Equal("1/2", Fraction(game.frac_X.GetChild(1)));
+			Assert.True(GamesAL1.Answer(() => Build(game, 1, 2, 3)));
+			Assert.Equal("6", game.cannon_Labels_Total.GetComponent<UILabel>().text);
+			// 1/3, 2/3 and 3/3: one block too low.
+			Assert.Equal("1/3", Fraction(game.frac_X.GetChild(1)));
+			Assert.False(GamesAL1.Answer(() => Build(game, 1, 2, 2)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("Width: 1, Length: 2, Height: 2", GamesAL1.Answers[1].answer);
+			Assert.Equal("1,2,3", string.Join(",", new[] { 0, 2, 4 }.Select(i => game.correctAnsDisplay.animStuff_Parent.GetChild(3).GetChild(i).GetComponent<UILabel>().text)));
+			AssertGameOver(GamesAL1.RunToEnd(() => Build(game, 1, 1, 1)), "Place fractions greater than one on a number line");
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
+		/// <summary>Once the nets are dealt, drags the one for the building (or another) onto the building and lets go.</summary>
+		static void PickNet(GameManager_P318_AL game, bool right)
+		{
+			Assert.True(EngineLoop.RunUntil(() => !game.bool_Submitting, 30f));
+			Transform building = game.questions_Parent.GetChild(0);
+			Transform net = game.answers_Parent.Cast<Transform>().First(n => (n.name == building.name) == right);
+			ShapeManager_P318_AL drag = net.GetComponent<ShapeManager_P318_AL>();
+			drag.StartDrag();
+			net.SendMessage("OnTriggerEnter2D", building.GetComponent<Collider2D>());
+			drag.StopDrag();
+		}
+
+		[Fact]
+		public void P318PicksTheNetThatFoldsIntoTheBuilding()
+		{
+			GameManager_P318_AL game = GamesAL1.Open<GameManager_P318_AL>();
+			Assert.Equal("Cube0", game.questions_Parent.GetChild(0).name);
+			Assert.True(GamesAL1.Answer(() => PickNet(game, true)));
+			Assert.Equal("Cube1", game.questions_Parent.GetChild(0).name);
+			Assert.False(GamesAL1.Answer(() => PickNet(game, false)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("Correct net Wrong net", GamesAL1.Answers[0].answer + " " + GamesAL1.Answers[1].answer);
+			Assert.Equal("Cube1", game.correctAnsDisplay.animStuff_Parent.GetChild(0).name);
+			AssertGameOver(GamesAL1.RunToEnd(() => PickNet(game, false)), "Match nets to the cubes they fold into");
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
+		/// <summary>Once the farmer is ready, drags the selector over the cells (column, row) to dig them, then presses submit.</summary>
+		static void Dig(GameManager_P296_AL game, params (int column, int row)[] cells)
+		{
+			Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 20f));
+			foreach ((int column, int row) in cells)
+				game.selector.SendMessage("OnTriggerEnter2D", Scene.Get<GameObject[,]>(game, "arr_GridPoints")[column, row].GetComponent<Collider2D>());
+			game.Button_Submit();
+		}
+
+		[Fact]
+		public void P296FencesAFieldOfTheAreaAsked()
+		{
+			GameManager_P296_AL game = GamesAL1.Open<GameManager_P296_AL>();
+			Assert.Equal("Area = 2 square units.", game.q_Label.text);
+			Assert.True(GamesAL1.Answer(() => Dig(game, (2, 2), (3, 2))));
+			// Area 3 asked, 2 fenced: 6 fences round it.
+			Assert.Equal("Area = 3 square units.", game.q_Label.text);
+			Assert.False(GamesAL1.Answer(() => Dig(game, (2, 2), (3, 2))));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("Area: 2 Perimeter: 6", game.area_Label.text + " " + game.peri_Label.text);
+			Assert.Equal("Area: 2 Area: 2", GamesAL1.Answers[0].answer + " " + GamesAL1.Answers[1].answer);
+			Assert.Equal(3, game.correctAnsDisplay.animStuff_Parent.Cast<Transform>().Count(point => point.GetChild(1).gameObject.activeSelf));
+			AssertGameOver(GamesAL1.RunToEnd(() => Dig(game, (0, 0))), "Build shapes with a given area and perimeter");
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
+		/// <summary>Once the batteries are in, drags the one charged to the fraction asked (or another) onto the first machine and lets go.</summary>
+		static void PlugIn(GameManager_P301_AL game, bool right)
+		{
+			Assert.True(EngineLoop.RunUntil(() => !game.bool_Submitting, 20f));
+			string asked = GamesAL1.Question(game).question_param_1;
+			Transform battery = game.battery_Parent.transform.Cast<Transform>().First(b => (Fraction(b.GetChild(3)) == asked) == right);
+			battery.SendMessage("OnTriggerEnter2D", game.machine1.GetComponent<Collider2D>());
+			battery.GetComponent<BatteryFactor_Battery_AL>().OnRelease();
+		}
+
+		[Fact]
+		public void P301PicksTheBatteryOfTheTenthsTheMachineShowsInHundredths()
+		{
+			GameManager_P301_AL game = GamesAL1.Open<GameManager_P301_AL>();
+			Assert.Equal("30/100", Scene.Get<UILabel>(game, "machine1UiLabelU").text + "/" + Scene.Get<UILabel>(game, "machine1UiLabelD").text);
+			Assert.True(GamesAL1.Answer(() => PlugIn(game, true)));
+			Assert.Equal("70/100", Scene.Get<UILabel>(game, "machine1UiLabelU").text + "/" + Scene.Get<UILabel>(game, "machine1UiLabelD").text);
+			Assert.False(GamesAL1.Answer(() => PlugIn(game, false)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			// The example answer: the 7/10 battery for 70/100.
+			Assert.Equal("7/10 70/100", Fraction(game.correctAnsDisplay.animStuff_Parent.GetChild(0).GetChild(2)) + " "
+				+ Scene.Get<UILabel>(game, "correctAnsDisplay_ULabel1").text + "/" + Scene.Get<UILabel>(game, "correctAnsDisplay_DLabel1").text);
+			AssertGameOver(GamesAL1.RunToEnd(() => PlugIn(game, false)), "Tenths and hundredths as equivalent fractions and their sums");
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
 	}
 }
