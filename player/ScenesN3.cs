@@ -186,18 +186,6 @@ namespace Galrevia.Player
 				P62_GameManager_309 game = (P62_GameManager_309)component;
 				NumberLabels(game.nullNumScrollValue1Object, game.nullNumScrollValue10Object, game.equationNumScrollValue1Object, game.equationNumScrollValue10Object);
 			})
-			&& AddScene(typeof(P62_TableScript_309), component =>
-			{
-				// Ten diners at a table, each with a plate.
-				P62_TableScript_309 table = (P62_TableScript_309)component;
-				List<Component> built = new List<Component>();
-				for (int i = 0; i < 10; i++)
-				{
-					table.foodObjectList.Add(Child("Food" + i, table.transform).gameObject);
-					table.foodObjectList[i].AddComponent<UI2DSprite>();
-					table.characterObjectList.Add(Create(typeof(P62_CharacterScript_309), "Diner" + i, table.transform, built).gameObject);
-				}
-			})
 			&& AddScene(typeof(P22_GameManager_315), component =>
 			{
 				// Each layout holds as many slots as its difficulty asks shapes, a slot's collider found by its tag; each
