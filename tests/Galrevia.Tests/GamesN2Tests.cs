@@ -408,5 +408,34 @@ namespace Galrevia.Tests
 			gear.transform.SetParent(Scene.Get<Transform>(game, "answerSlotTransform"), false);
 			gear.SendMessage("OnPress", false);
 		}
+
+		[Fact]
+		public void Template_QuestionsLoadedButItsHooksStartNoRound()
+		{
+			// The blank template's hooks are empty: neither skipping nor playing the tutorial starts a round.
+			using (GamesN1.Serve(Galrevia.Player.SceneBuilder.PlanetID(typeof(GameManager_Template)), GamesN1.Questions("1+1", "2", "2+2", "4")))
+			{
+				GameManager_Template game = GameScene.Open<GameManager_Template>(false, true);
+				Assert.True(EngineLoop.RunUntil(() => GameScene.Status(game) == GameManager_ZapZapMath.GameStatus.READY, 10f), "the questions were not loaded");
+				GameScene.SkipTutorial();
+				EngineLoop.Run(3f);
+				Assert.Equal(GameManager_ZapZapMath.GameStatus.READY, GameScene.Status(game));
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+
+		[Fact]
+		public void Template2_EverySubmissionJudgedWrongToTheResultPage()
+		{
+			// The template's submission sets no answer check: every answer submitted counts wrong.
+			using (GamesN1.Serve(Galrevia.Player.SceneBuilder.PlanetID(typeof(GameManager_Template2)), GamesN1.Questions("1", "1", "2", "2", "3", "3", "4", "4", "5", "5")))
+			{
+				GameManager_Template2 game = GamesN1.Start<GameManager_Template2>(true);
+				GamesN1.Answer(game, false, game.SubmitAnswer);
+				GamesN1.Answer(game, false, game.SubmitAnswer);
+				Assert.Equal(0, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, game.SubmitAnswer);
+			}
+		}
 	}
 }
