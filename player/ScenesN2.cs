@@ -127,7 +127,26 @@ namespace Galrevia.Player
 			&& AddScene(typeof(P02_GameManager_Proto), N2CardSizes)
 			&& AddScene(typeof(P02_SpaceShuttle_K_504_ScriptManager), N2CardSizes)
 			&& AddScene(typeof(P02_SpaceShuttle_K_504_Proto), component => N2ProtoCards(component, ((P02_SpaceShuttle_K_504_Proto)component).correctAnsDisplay))
-			&& AddScene(typeof(P02_SpaceShuttle_K_505_Proto), component => N2ProtoCards(component, ((P02_SpaceShuttle_K_505_Proto)component).correctAnsDisplay));
+			&& AddScene(typeof(P02_SpaceShuttle_K_505_Proto), component => N2ProtoCards(component, ((P02_SpaceShuttle_K_505_Proto)component).correctAnsDisplay))
+			&& AddScene(typeof(PlusMinus_MusicalCells), component =>
+			{
+				// A sum's worksheet: three digit cells in each of its rows (the two numbers and the answer).
+				PlusMinus_MusicalCells sheet = (PlusMinus_MusicalCells)component;
+				foreach (Transform row in new[] { sheet.questionRow1Parent, sheet.questionRow2Parent, sheet.answerParent })
+					for (int i = 0; i < 3; i++)
+						Create(typeof(Cell_MusicalCells), "Cell" + i, row, new List<Component>());
+			})
+			&& AddScene(typeof(MusicalCells.Manager.GameManager_MusicalCells), component =>
+			{
+				// A worksheet of each kind to play and another to show the right answer on (the decimal division one
+				// of its own); the five tunes played on a right answer.
+				foreach (string sheet in new[] { "decimalDivisionType", "correctPlusMinusType", "correctMultiplicationType", "correctDivisionType", "correctDecimalDivisionType" })
+				{
+					FieldInfo field = FindField(component.GetType(), sheet);
+					field.SetValue(component, Create(field.FieldType, sheet, component.transform, new List<Component>()));
+				}
+				N1FillArrays(component, 5);
+			});
 
 		/// <summary>
 		/// The space shuttle prototypes: their layouts' example cards, the card their correct-answer display pops in, and

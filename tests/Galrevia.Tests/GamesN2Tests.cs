@@ -437,5 +437,31 @@ namespace Galrevia.Tests
 				GamesN1.Finish(game, game.SubmitAnswer);
 			}
 		}
+
+		[Fact]
+		public void MusicalCells_AnswerDigitsSwappedIntoPlace()
+		{
+			using (GamesN2.ServeFiveTimes(Galrevia.Player.SceneBuilder.PlanetID(typeof(MusicalCells.Manager.GameManager_MusicalCells)),
+				"id", "1", "difficulty", "1", "question", "12+34", "questionparameter", "", "answer", "46"))
+			{
+				MusicalCells.Manager.GameManager_MusicalCells game = GamesN1.Start<MusicalCells.Manager.GameManager_MusicalCells>(true);
+				void Swap(bool right)
+				{
+					System.Collections.Generic.List<Cell_MusicalCells> cells = game.plusMinusType.answerRow;
+					EngineLoop.RunUntil(() => cells[0].boxCollider.enabled, 15f);
+					if ((game.plusMinusType.GetUserInputAnswer() == "46") != right)
+					{
+						cells[0].SendMessage("OnClick");
+						cells[1].SendMessage("OnClick");
+					}
+					game.CheckUserAnswer();
+				}
+				GamesN1.Answer(game, true, () => Swap(true));
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => Swap(false));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => Swap(false));
+			}
+		}
 	}
 }

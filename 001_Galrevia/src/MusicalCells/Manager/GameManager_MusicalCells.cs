@@ -277,10 +277,10 @@ namespace MusicalCells.Manager {
             current_Question = question.question;
             current_Number = question.questionparameter;
             current_Answer = question.answer;
-            // The difficulty is read from the adaptive learning manager even in normal mode. Every
+            // The level being played (the adaptive manager's, or the player's in normal mode). Every
             // branch below keys on this string, and a value outside "1" to "5" leaves currentType
             // unchanged from the previous question.
-            current_Difficulty = AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel().ToString();
+            current_Difficulty = GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel().ToString() : GetPlayerCurrentDifficulty();
 
             // Reset
             plusMinusType.gameObject.SetActive(false);
