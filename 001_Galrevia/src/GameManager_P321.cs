@@ -276,9 +276,9 @@ public class GameManager_P321 : GameManager_ZapZapMath
 
 
 
-        // Splitting "20 x 92" on 'x' and ' ' gives "20", "", "", "92". The second factor therefore
-        // sits at the last index, and split[1] is an empty string.
-        split = _currentQuestion.question.Split('x',' ');
+        // Splitting "20 x 92" on 'x' and ' ', dropping the empty parts between them, gives "20" and
+        // "92".
+        split = _currentQuestion.question.Split(new[] { 'x', ' ' }, StringSplitOptions.RemoveEmptyEntries);
         // The first factor is 2 to 4 digits, written right-to-left. Unused high columns are
         // hidden, but their earlier text is not cleared.
         if (split[0].Length == 2)

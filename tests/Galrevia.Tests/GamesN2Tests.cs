@@ -463,5 +463,42 @@ namespace Galrevia.Tests
 				GamesN1.Finish(game, () => Swap(false));
 			}
 		}
+
+		[Fact]
+		public void P321_ProductDigitsSwappedIntoPlace()
+		{
+			using (GamesN2.ServeFiveTimes("321", "id", "1", "difficulty", "1", "question", "12 x 34", "answer", "48/36"))
+			{
+				GameManager_P321 game = GamesN1.Start<GameManager_P321>(true);
+				GamesN1.Answer(game, true, () => { ArrangeProduct(game, true); game.SubmitAnswer(); });
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => { ArrangeProduct(game, false); game.SubmitAnswer(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { ArrangeProduct(game, false); game.SubmitAnswer(); });
+			}
+		}
+
+		/// <summary>
+		/// Swaps (as its buttons do, two taps a swap) the shuffled digits of 12 x 34's working into the places the
+		/// correct-answer display shows, then, for a wrong answer, an 8 of the first row with the product's 0.
+		/// </summary>
+		static void ArrangeProduct(GameManager_P321 game, bool right)
+		{
+			EngineLoop.Run(1f);
+			UILabel[] board = { game.row3_1, game.row3_2, game.row4_1, game.row4_2, game.row5_1, game.row5_2, game.row5_3 };
+			UILabel[] places = { game.crow3_1, game.crow3_2, game.crow4_1, game.crow4_2, game.crow5_1, game.crow5_2, game.crow5_3 };
+			UI2DSprite button = game.floor2;
+			for (int i = 0; i < board.Length; i++)
+				if (board[i].text != places[i].text)
+				{
+					game.exchange(board[i], button, button);
+					game.exchange(System.Array.Find(board, l => System.Array.IndexOf(board, l) > i && l.text == places[i].text), button, button);
+				}
+			if (!right)
+			{
+				game.exchange(game.row3_1, button, button);
+				game.exchange(game.row5_2, button, button);
+			}
+		}
 	}
 }
