@@ -146,6 +146,37 @@ namespace Galrevia.Player
 					field.SetValue(component, Create(field.FieldType, sheet, component.transform, new List<Component>()));
 				}
 				N1FillArrays(component, 5);
+			})
+			&& AddScene(typeof(GameManager_P320), component =>
+			{
+				// The grid's points from (-6,-6) to (6,6), 60 apart; five draggable points; the eight shapes, each with
+				// its box of five corner labels, its width and height labels; five lines; eight tutorial steps.
+				GameManager_P320 game = (GameManager_P320)component;
+				game.gameObject.tag = "GameManager";
+				for (int x = -6; x <= 6; x++)
+					for (int y = -6; y <= 6; y++)
+					{
+						P320_CoordinatePoint point = Child("Point" + x + "_" + y, game.coordinateParent).gameObject.AddComponent<P320_CoordinatePoint>();
+						point.coordinate = new Vector2(x, y);
+						point.transform.localPosition = new Vector3(x * 60f, y * 60f, 0f);
+					}
+				for (int i = 0; i < 5; i++)
+				{
+					P320_DraggablePoint point = (P320_DraggablePoint)Create(typeof(P320_DraggablePoint), "Draggable" + i, game.draggableParent, new List<Component> { game });
+					point.tutorialID = i + 1;
+				}
+				for (int i = 0; i < 8; i++)
+				{
+					Child("Shape" + i, game.AllShapeParent);
+					Transform box = Child("Box" + i, game.AllBoxParent);
+					for (int corner = 0; corner < 5; corner++)
+						Child("Corner" + corner, box).gameObject.AddComponent<UILabel>();
+					Child("Label", Child("Width" + i, game.AllWidthParent)).gameObject.AddComponent<UILabel>();
+					Child("Label", Child("Height" + i, game.AllHeightParent)).gameObject.AddComponent<UILabel>();
+					Child("Step" + i, game.tutorialObject);
+				}
+				for (int i = 0; i < 5; i++)
+					Child("Line" + i, game.lineParent).gameObject.AddComponent<UI2DSprite>();
 			});
 
 		/// <summary>

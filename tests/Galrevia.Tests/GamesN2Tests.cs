@@ -500,5 +500,35 @@ namespace Galrevia.Tests
 				game.exchange(game.row5_2, button, button);
 			}
 		}
+
+		[Fact]
+		public void P320_PointsDraggedOntoTheSquaresCorners()
+		{
+			// Level 3: the square's width and height are shown, and one of its corners.
+			using (GamesN2.ServeFiveTimes("320", "id", "1", "difficulty", "3", "question", "(-1,1);(1,1);(-1,-1);(1,-1)", "question_modifier", "Square", "answer", ""))
+			{
+				GameManager_P320 game = GamesN1.Start<GameManager_P320>(true);
+				Vector2[] corners = { new Vector2(-1, 1), new Vector2(1, 1), new Vector2(-1, -1), new Vector2(1, -1) };
+				void Drag(bool right)
+				{
+					EngineLoop.RunUntil(() => game.draggableParent.gameObject.activeSelf && game.unlockButton.GetComponent<BoxCollider2D>().enabled, 10f);
+					for (int i = 0; i < corners.Length; i++)
+					{
+						Vector2 corner = right || i > 0 ? corners[i] : new Vector2(3, 3);
+						game.draggablePointList[i].SendMessage("OnPress", true);
+						game.draggablePointList[i].transform.localPosition = new Vector3(corner.x * 60f, corner.y * 60f, 0f);
+						EngineLoop.RunFrames(1);
+						game.draggablePointList[i].SendMessage("OnPress", false);
+						EngineLoop.RunFrames(1);
+					}
+					game.checkAnswer();
+				}
+				GamesN1.Answer(game, true, () => Drag(true));
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => Drag(false));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => Drag(false));
+			}
+		}
 	}
 }
