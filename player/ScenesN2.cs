@@ -177,6 +177,21 @@ namespace Galrevia.Player
 				}
 				for (int i = 0; i < 5; i++)
 					Child("Line" + i, game.lineParent).gameObject.AddComponent<UI2DSprite>();
+			})
+			&& AddScene(typeof(GameManager_P279), component =>
+			{
+				// The fish the hook catches by name, each swimming and wiggling by its own tweens; the hook at its rest
+				// below the boat, the pause menu shrunk away.
+				GameManager_P279 game = (GameManager_P279)component;
+				UI2DSprite[] fish = { game.fish1, game.fish2, game.fish3, game.fish4, game.fish5 };
+				for (int i = 0; i < fish.Length; i++)
+				{
+					fish[i].gameObject.name = "Fish" + (i + 1);
+					FindField(game.GetType(), "fish" + (i + 1) + "tweenpos").SetValue(game, fish[i].gameObject.AddComponent<TweenPosition>());
+					FindField(game.GetType(), "fish" + (i + 1) + "tweenrot").SetValue(game, fish[i].gameObject.AddComponent<TweenRotation>());
+				}
+				game.GameHook.transform.localPosition = new Vector3(-10.3f, 216.8f, 0f);
+				game.pausemenu.transform.localScale = Vector3.zero;
 			});
 
 		/// <summary>

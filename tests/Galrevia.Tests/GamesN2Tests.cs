@@ -530,5 +530,31 @@ namespace Galrevia.Tests
 				GamesN1.Finish(game, () => Drag(false));
 			}
 		}
+
+		[Fact]
+		public void P279_FishOfTheComparisonReeledIn()
+		{
+			GameManager_P279 game = GamesN1.Start<GameManager_P279>();
+			GamesN1.Answer(game, true, () => ReelIn(game, true));
+			Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+			GamesN1.Answer(game, false, () => ReelIn(game, false));
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Finish(game, () => ReelIn(game, false));
+		}
+
+		/// <summary>
+		/// Holds the screen to let the hook down, has it touch the fish showing the number that makes the comparison
+		/// true (or another), then lets go so the hook reels it up.
+		/// </summary>
+		static void ReelIn(GameManager_P279 game, bool right)
+		{
+			EngineLoop.RunUntil(() => game.input, 10f);
+			UILabel[] labels = { game.label1, game.label2, game.label3 };
+			UI2DSprite fish = new[] { game.fish1, game.fish2, game.fish3 }[System.Array.FindIndex(labels, l => (l.text == game.correctanswerlabel.text) == right)];
+			Input.SetMouseButton(0, true);
+			EngineLoop.RunFrames(10);
+			game.GameHook.SendMessage("OnCollisionEnter2D", new Collision2D(fish.GetComponent<BoxCollider2D>(), null));
+			Input.SetMouseButton(0, false);
+		}
 	}
 }
