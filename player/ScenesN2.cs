@@ -192,6 +192,19 @@ namespace Galrevia.Player
 				}
 				game.GameHook.transform.localPosition = new Vector3(-10.3f, 216.8f, 0f);
 				game.pausemenu.transform.localScale = Vector3.zero;
+			})
+			// The maze's four ways (a passage, its answer label and the label's holder each), a chart's bars.
+			&& AddScene(typeof(Map_MazeEscape), component => N1FillArrays(component, 4))
+			&& AddScene(typeof(Chart_MazeEscape), component => N1FillArrays(component, 5))
+			&& AddScene(typeof(MazeEscape.Manager.GameManager_MazeEscape), component =>
+			{
+				// The two charts of a pair, a guard and the hunter's start on each way; a swipe counts when it is
+				// quick and long enough and ends on the input area, which covers the screen.
+				MazeEscape.Manager.GameManager_MazeEscape game = (MazeEscape.Manager.GameManager_MazeEscape)component;
+				N1FillArrays(game, 4);
+				game.minimumSwipeDistance = 50f;
+				game.maximumSwipeTime = 0.5f;
+				game.inputCollider.size = new Vector2(100000f, 100000f);
 			});
 
 		/// <summary>

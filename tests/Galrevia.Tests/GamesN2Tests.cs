@@ -448,7 +448,7 @@ namespace Galrevia.Tests
 				void Swap(bool right)
 				{
 					System.Collections.Generic.List<Cell_MusicalCells> cells = game.plusMinusType.answerRow;
-					EngineLoop.RunUntil(() => cells[0].boxCollider.enabled, 15f);
+					Assert.True(EngineLoop.RunUntil(() => cells[0].boxCollider.enabled, 15f), "the question was not set up");
 					if ((game.plusMinusType.GetUserInputAnswer() == "46") != right)
 					{
 						cells[0].SendMessage("OnClick");
@@ -555,6 +555,33 @@ namespace Galrevia.Tests
 			EngineLoop.RunFrames(10);
 			game.GameHook.SendMessage("OnCollisionEnter2D", new Collision2D(fish.GetComponent<BoxCollider2D>(), null));
 			Input.SetMouseButton(0, false);
+		}
+
+		[Fact]
+		public void MazeEscape_SwipedTowardTheWayOfTheAnswer()
+		{
+			using (GamesN2.ServeFiveTimes(Galrevia.Player.SceneBuilder.PlanetID(typeof(MazeEscape.Manager.GameManager_MazeEscape)),
+				"id", "1", "difficulty", "1", "question_1", "3,5,2", "answer", "5", "answer_option_1", "3", "answer_option_2", "2"))
+			{
+				MazeEscape.Manager.GameManager_MazeEscape game = GamesN1.Start<MazeEscape.Manager.GameManager_MazeEscape>(true);
+				void Swipe(bool right)
+				{
+					Assert.True(EngineLoop.RunUntil(() => Scene.Get<bool>(game, "isSwipeable"), 10f), "the question was not set up");
+					int way = System.Array.FindIndex(game.map.Labels, l => l.gameObject.activeSelf && (l.text == "5") == right);
+					Vector3[] ends = { new Vector3(500f, 700f), new Vector3(500f, 300f), new Vector3(300f, 500f), new Vector3(700f, 500f) };
+					Input.SetMousePosition(new Vector3(500f, 500f));
+					Input.SetMouseButton(0, true);
+					EngineLoop.RunFrames(1);
+					Input.SetMousePosition(ends[way]);
+					Input.SetMouseButton(0, false);
+					EngineLoop.RunFrames(1);
+				}
+				GamesN1.Answer(game, true, () => Swipe(true));
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => Swipe(false));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => Swipe(false));
+			}
 		}
 	}
 }

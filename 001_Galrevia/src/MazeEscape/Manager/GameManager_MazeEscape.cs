@@ -231,7 +231,7 @@ namespace MazeEscape.Manager
 
 		protected override void RunNextQuestionAnimation ()
 		{
-
+			InitializeQuestion ();
 		}
 
 		protected override void GenerateDummyQuestions ()
@@ -461,15 +461,15 @@ namespace MazeEscape.Manager
 			}
 
 			ResponseQuestion_P51_New currentQuestion = GetCurrentQuestion ();
-			var adaptiveLevel = AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel().ToString();
+			var adaptiveLevel = GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel().ToString() : GetPlayerCurrentDifficulty();
 			string question_1 = currentQuestion.question_1, question_2 = currentQuestion.question_2, 
 			answer = GameSetting.GetLocalizedString(currentQuestion.answer), answer_1 = GameSetting.GetLocalizedString(currentQuestion.answer_option_1), answer_2 = GameSetting.GetLocalizedString(currentQuestion.answer_option_2);
 			string originalAnswer = currentQuestion.answer;
 			string originalAnswer_1 = currentQuestion.answer_option_1, originalAnswer_2 = currentQuestion.answer_option_2;
 
 			int leastIndex = 0;
-			// The level is read from the adaptive manager even in normal mode. Any level other
-			// than "1", "2" or "3" counts as a harder map.
+			// The level being played (the adaptive manager's, or the player's in normal mode). Any
+			// level other than "1", "2" or "3" counts as a harder map.
 			if (adaptiveLevel == "1" || adaptiveLevel == "2" || adaptiveLevel == "3")
 			{
 				// The integer Random.Range excludes its upper bound, so levels 1–3 get a map

@@ -251,6 +251,7 @@ namespace MusicalCells.Manager {
         }
 
         protected override void RunNextQuestionAnimation() {
+            InitializeQuestion();
         }
 
         protected override void GenerateDummyQuestions() {
