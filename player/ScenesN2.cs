@@ -205,6 +205,13 @@ namespace Galrevia.Player
 				game.minimumSwipeDistance = 50f;
 				game.maximumSwipeTime = 0.5f;
 				game.inputCollider.size = new Vector2(100000f, 100000f);
+			})
+			&& AddScene(typeof(GameManager_P273_2), component =>
+			{
+				// The core's four explosion glows (sprites that fade), its explosions and tutorial steps.
+				GameManager_P273_2 game = (GameManager_P273_2)component;
+				N1FillArrays(game, 4);
+				game.explodeglow.ForEach(glow => glow.gameObject.AddComponent<UI2DSprite>());
 			});
 
 		/// <summary>

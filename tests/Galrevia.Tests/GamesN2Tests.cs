@@ -583,5 +583,28 @@ namespace Galrevia.Tests
 				GamesN1.Finish(game, () => Swipe(false));
 			}
 		}
+
+		[Fact]
+		public void P273_2_UnitFractionsCountedUpToTheProduct()
+		{
+			// 3 x 1/4: three of the 1/4 option make it; one is wrong; the rest run out of time and submit themselves.
+			using (GamesN2.ServeFiveTimes("273", "id", "1", "difficulty", "1", "question", "3 x 1/4", "question_param_1", "1/2", "question_param_2", "1/3",
+				"question_param_3", "1/4", "question_param_4", "1/5", "question_param_5", "1/6", "answer", "3/4 - 0,0,3,0,0"))
+			{
+				GameManager_P273_2 game = GamesN1.Start<GameManager_P273_2>(true);
+				void Count(int quarters)
+				{
+					EngineLoop.Run(1f);
+					for (int i = 0; i < quarters; i++)
+						game.increasecount(game.q3countlabel, game.glowgreen);
+					game.SubmitAnswer();
+				}
+				GamesN1.Answer(game, true, () => Count(3));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Answer(game, false, () => Count(1));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { });
+			}
+		}
 	}
 }
