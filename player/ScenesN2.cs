@@ -212,6 +212,26 @@ namespace Galrevia.Player
 				GameManager_P273_2 game = (GameManager_P273_2)component;
 				N1FillArrays(game, 4);
 				game.explodeglow.ForEach(glow => glow.gameObject.AddComponent<UI2DSprite>());
+			})
+			&& AddScene(typeof(GameManager_P286), component =>
+			{
+				// The scene's pool; the zapple it copies (its body, its fading puff and its shine); the animated art
+				// of the dispenser, oven, chef and counter, the counter's eleven digits; the container the zapples
+				// fall into.
+				GameManager_P286 game = (GameManager_P286)component;
+				Create(typeof(PoolingSystem), "PoolingSystem", game.transform.parent, new List<Component>(), "poolingObjectDataList", new PoolingSystem.PoolingObjectData[0]);
+				game.zapple.name = "Zapple";
+				Child("Body", game.zapple.transform);
+				GameObject puff = Child("Puff", game.zapple.transform).gameObject;
+				puff.AddComponent<TweenAlpha>();
+				puff.AddComponent<TweenScale>();
+				Child("Shine", game.zapple.transform).gameObject.AddComponent<TweenScale>();
+				foreach (GameObject part in new[] { game.dispenser, game.oven, game.chef, game.numbers })
+					Child("Art", part.transform).gameObject.AddComponent<Animator>();
+				Transform digits = Child("Digits", game.numbers.transform.GetChild(0));
+				for (int i = 0; i < 11; i++)
+					Child("Digit" + i, digits);
+				game.container.AddComponent<BoxCollider2D>().isTrigger = true;
 			});
 
 		/// <summary>

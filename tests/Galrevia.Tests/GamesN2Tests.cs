@@ -606,5 +606,46 @@ namespace Galrevia.Tests
 				GamesN1.Finish(game, () => { });
 			}
 		}
+
+		[Fact]
+		public void P286_ZapplesAddedThenCountedInTheContainer()
+		{
+			// One zapple to start with, add 2: the three in the container are counted.
+			using (GamesN2.ServeFiveTimes("286", "id", "1", "difficulty", "1", "question_param_1", "1", "question_param_2", "Add 2", "answer", "3"))
+			{
+				GameManager_P286 game = GamesN1.Start<GameManager_P286>(true);
+				Collider2D container = game.container.GetComponent<Collider2D>();
+				void Bake(bool right)
+				{
+					// The starting zapple falls into the container, then (for the right answer) each dispensed one is
+					// dragged in and the three are tapped to count them; the wrong answer is submitted before adding any.
+					EngineLoop.RunUntil(() => game.zappleSpawn.transform.childCount > 0, 10f);
+					foreach (ZapplePie_Zapple fallen in game.zappleSpawn.GetComponentsInChildren<ZapplePie_Zapple>())
+						fallen.SendMessage("OnTriggerEnter2D", container);
+					for (int i = 0; i < 2 && right; i++)
+					{
+						Assert.True(EngineLoop.RunUntil(() => game.dispenser.transform.childCount > 1, 10f), "no zapple was dispensed");
+						EngineLoop.RunFrames(2);
+						ZapplePie_Zapple dragged = game.dispenser.transform.GetChild(1).GetComponent<ZapplePie_Zapple>();
+						dragged.OnPressZapple();
+						dragged.SendMessage("OnTriggerEnter2D", container);
+						dragged.OnReleaseZapple();
+					}
+					Assert.True(EngineLoop.RunUntil(() => !game.bool_Submitting && (game.isPart2 || !right), 15f), "the counting part did not start");
+					if (right)
+						foreach (ZapplePie_Zapple counted in game.container.GetComponentsInChildren<ZapplePie_Zapple>())
+						{
+							counted.OnPressZapple();
+							counted.OnReleaseZapple();
+						}
+					game.Button_Submit();
+				}
+				GamesN1.Answer(game, true, () => Bake(true));
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => Bake(false));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => Bake(false));
+			}
+		}
 	}
 }
