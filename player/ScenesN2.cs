@@ -232,6 +232,29 @@ namespace Galrevia.Player
 				for (int i = 0; i < 11; i++)
 					Child("Digit" + i, digits);
 				game.container.AddComponent<BoxCollider2D>().isTrigger = true;
+			})
+			&& AddScene(typeof(GameManager_P318), component =>
+			{
+				// The cube's net the pool copies (its animated art holding six faces) and the cube's five styles of
+				// six face sprites; the grid's 100-wide cell; a tutorial step with its button.
+				GameManager_P318 game = (GameManager_P318)component;
+				Transform shape = Child("Cube", game.transform);
+				foreach (Type part in new[] { typeof(BoxCollider2D), typeof(TweenScale), typeof(UIPanel), typeof(UIDragObject), typeof(TweenPosition), typeof(TweenRotation), typeof(ShapeManager_P318) })
+					shape.gameObject.AddComponent(part);
+				Transform faces = Child("Faces", Child("Art", shape).gameObject.AddComponent<Animator>().transform);
+				Transform styles = Child("Cube", game.sprites_Parent);
+				for (int i = 0; i < 6; i++)
+					Child("Face" + i, faces).gameObject.AddComponent<UI2DSprite>();
+				for (int style = 0; style < 5; style++)
+				{
+					Transform sprites = Child("Style" + style, styles);
+					for (int i = 0; i < 6; i++)
+						Child("Face" + i, sprites).gameObject.AddComponent<UI2DSprite>();
+				}
+				game.list_Shapes.Add(shape);
+				UIWidget node = game.grid_Node.gameObject.AddComponent<UIWidget>();
+				node.width = node.height = 100;
+				Child("Button", Child("Step0", game.tutorial_Objects.transform)).gameObject.AddComponent<UIEventTrigger>();
 			});
 
 		/// <summary>

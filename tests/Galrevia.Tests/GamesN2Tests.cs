@@ -647,5 +647,28 @@ namespace Galrevia.Tests
 				GamesN1.Finish(game, () => Bake(false));
 			}
 		}
+
+		[Fact]
+		public void P318_NetOfTheBuildingDroppedOnIt()
+		{
+			using (GamesN2.ServeFiveTimes("318", "id", "1", "difficulty", "1", "question", "Cube0", "answer", ""))
+			{
+				GameManager_P318 game = GamesN1.Start<GameManager_P318>(true);
+				void Drop(bool right)
+				{
+					Assert.True(EngineLoop.RunUntil(() => !game.bool_Submitting, 30f), "the nets were not offered");
+					Transform building = game.questions_Parent.GetChild(0);
+					ShapeManager_P318 net = System.Array.Find(game.answers_Parent.GetComponentsInChildren<ShapeManager_P318>(), n => (n.name == building.name) == right);
+					net.StartDrag();
+					net.SendMessage("OnTriggerEnter2D", building.GetComponent<Collider2D>());
+					net.StopDrag();
+				}
+				GamesN1.Answer(game, true, () => Drop(true));
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => Drop(false));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => Drop(false));
+			}
+		}
 	}
 }
