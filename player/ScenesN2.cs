@@ -255,6 +255,38 @@ namespace Galrevia.Player
 				UIWidget node = game.grid_Node.gameObject.AddComponent<UIWidget>();
 				node.width = node.height = 100;
 				Child("Button", Child("Step0", game.tutorial_Objects.transform)).gameObject.AddComponent<UIEventTrigger>();
+			})
+			&& AddScene(typeof(GameManager_P301), component =>
+			{
+				// Planet 301's layout: each battery a fill, two parts and its fraction (two labels) fourth; the animated
+				// character, machines (the first's fill and labels, and the box a battery is plugged into) and the 100
+				// indicator's two bars; the submit button's sprite and its fading answer third; a tutorial step with
+				// its button.
+				GameManager_P301 game = (GameManager_P301)component;
+				game.battery_Parent.name = "Battery_Parent";
+				foreach (Transform battery in new[] { game.battery.transform, game.battery_Part2.transform })
+				{
+					Child("fill", battery).gameObject.AddComponent<TweenScale>();
+					Child("part", battery);
+					Child("part", battery);
+					Transform fraction = Child("fraction", battery);
+					Child("numerator", fraction).gameObject.AddComponent<UILabel>();
+					Child("denominator", fraction).gameObject.AddComponent<UILabel>();
+				}
+				Child("body", game.character.transform).gameObject.AddComponent<Animator>();
+				Transform screen = Child("screen", Child("body", game.machine1.transform).gameObject.AddComponent<Animator>().transform);
+				Child("back", screen);
+				Child("fill", screen).gameObject.AddComponent<TweenScale>();
+				Child("label", screen).gameObject.AddComponent<UILabel>().gameObject.AddComponent<TweenAlpha>();
+				Child("label", Child("top", screen)).gameObject.AddComponent<UILabel>().gameObject.AddComponent<TweenAlpha>();
+				game.machine1.AddComponent<BoxCollider2D>().isTrigger = true;
+				Child("bar", game.machine1_100Indicator.transform).gameObject.AddComponent<TweenScale>();
+				Child("fill", Child("bar", game.machine1_100Indicator.transform).gameObject.AddComponent<TweenScale>().transform);
+				Child("body", game.machine2.transform).gameObject.AddComponent<Animator>();
+				Child("sprite", game.button_Submit.transform);
+				Child("back", game.button_Submit.transform);
+				Child("answer", game.button_Submit.transform).gameObject.AddComponent<TweenAlpha>();
+				Child("Button", Child("Step0", game.tutorial_Objects.transform)).gameObject.AddComponent<UIEventTrigger>();
 			});
 
 		/// <summary>

@@ -670,5 +670,28 @@ namespace Galrevia.Tests
 				GamesN1.Finish(game, () => Drop(false));
 			}
 		}
+
+		[Fact]
+		public void P301_BatteryOfTheFractionPluggedIntoTheMachine()
+		{
+			using (GamesN2.ServeFiveTimes("301", "id", "1", "difficulty", "1", "question_param_1", "30/100", "question_param_2", "", "answer", ""))
+			{
+				GameManager_P301 game = GamesN1.Start<GameManager_P301>(true);
+				void Plug(bool right)
+				{
+					Assert.True(EngineLoop.RunUntil(() => !game.bool_Submitting, 30f), "the batteries were not offered");
+					BatteryFactor_Battery battery = System.Array.Find(game.battery_Parent.GetComponentsInChildren<BatteryFactor_Battery>(),
+						b => (b.transform.GetChild(3).GetChild(0).GetComponent<UILabel>().text + "/" + b.transform.GetChild(3).GetChild(1).GetComponent<UILabel>().text == "30/100") == right);
+					battery.OnPressed();
+					battery.SendMessage("OnTriggerEnter2D", game.machine1.GetComponent<Collider2D>());
+					battery.OnRelease();
+				}
+				GamesN1.Answer(game, true, () => Plug(true));
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => Plug(false));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => Plug(false));
+			}
+		}
 	}
 }
