@@ -287,7 +287,52 @@ namespace Galrevia.Player
 				Child("back", game.button_Submit.transform);
 				Child("answer", game.button_Submit.transform).gameObject.AddComponent<TweenAlpha>();
 				Child("Button", Child("Step0", game.tutorial_Objects.transform)).gameObject.AddComponent<UIEventTrigger>();
+			})
+			&& AddScene(typeof(GameManager_P275_Proto), component =>
+			{
+				// The star the sky is filled with (100 wide, its glow and ring), the sky's size; the worked answer's
+				// count label and twenty stars; the animated mathling, the speech bubble, the counter's eleven digits;
+				// the spawner three levels deep in Santa's sleigh.
+				GameManager_P275_Proto game = (GameManager_P275_Proto)component;
+				UIWidget sky = game.star_Parent.AddComponent<UIWidget>();
+				sky.width = 1600;
+				sky.height = 800;
+				N2Star(game.star);
+				Child("Count", game.correctAnsDisplay.animStuff_Parent).gameObject.AddComponent<UILabel>();
+				Transform stars = Child("Stars", game.correctAnsDisplay.animStuff_Parent);
+				stars.gameObject.AddComponent<UIWidget>().width = 400;
+				for (int i = 0; i < 20; i++)
+				{
+					GameObject star = Child("Star" + i, stars).gameObject;
+					star.AddComponent<CountingStars_StarOnClick_Proto>();
+					N2Star(star);
+				}
+				GameObject mathling = Child("Body", game.mathling.transform).gameObject;
+				mathling.AddComponent<Animator>();
+				mathling.AddComponent<AudioSource>();
+				mathling.AddComponent<CountingStars_MainCharAnim_Proto>();
+				Child("Bubble", game.mathling_Bubble.transform).gameObject.AddComponent<TweenAlpha>();
+				Transform digits = Child("Digits", Child("Counter", game.numbers.transform));
+				digits.gameObject.AddComponent<TweenScale>();
+				digits.gameObject.AddComponent<TweenAlpha>();
+				for (int i = 0; i < 11; i++)
+					Child("Digit" + i, digits);
+				game.star_Spawner.transform.SetParent(Child("Sack", Child("Sleigh", Child("Santa", game.transform))), false);
 			});
+
+		/// <summary>A star of planet 275: 100 wide and high, tweened in, its glow (scaling, fading) and ring (fading).</summary>
+		static void N2Star(GameObject star)
+		{
+			foreach (Type part in new[] { typeof(TweenPosition), typeof(TweenRotation), typeof(TweenScale), typeof(BoxCollider2D), typeof(AudioSource) })
+				if (star.GetComponent(part) == null)
+					star.AddComponent(part);
+			UIWidget size = star.GetComponent<UIWidget>() ?? star.AddComponent<UIWidget>();
+			size.width = size.height = 100;
+			GameObject glow = Child("Glow", star.transform).gameObject;
+			glow.AddComponent<TweenAlpha>();
+			glow.AddComponent<TweenScale>();
+			Child("Ring", star.transform).gameObject.AddComponent<TweenAlpha>();
+		}
 
 		/// <summary>
 		/// The space shuttle prototypes: their layouts' example cards, the card their correct-answer display pops in, and

@@ -693,5 +693,26 @@ namespace Galrevia.Tests
 				GamesN1.Finish(game, () => Plug(false));
 			}
 		}
+
+		[Fact]
+		public void P275Proto_StarsTappedToCountThem()
+		{
+			using (GamesN2.ServeFiveTimes("275", "id", "1", "difficulty", "1", "question", "7", "answer", "7"))
+			{
+				GameManager_P275_Proto game = GamesN1.Start<GameManager_P275_Proto>(true);
+				void Count(int stars)
+				{
+					EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 30f);
+					for (int i = 0; i < stars; i++)
+						game.star_Parent.transform.GetChild(i).GetComponent<CountingStars_StarOnClick_Proto>().OnClick();
+					game.Button_Submit();
+				}
+				GamesN1.Answer(game, true, () => Count(7));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Answer(game, false, () => Count(6));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => Count(6));
+			}
+		}
 	}
 }
