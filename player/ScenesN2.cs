@@ -318,6 +318,26 @@ namespace Galrevia.Player
 				for (int i = 0; i < 11; i++)
 					Child("Digit" + i, digits);
 				game.star_Spawner.transform.SetParent(Child("Sack", Child("Sleigh", Child("Santa", game.transform))), false);
+			})
+			&& AddScene(typeof(GameManager_P279_Proto), component =>
+			{
+				// The fish the hook catches by name, each its sprite, collider and tweens with its number label and
+				// bubble; a boat of each level, the labels the question is shown on, ten spoken numbers a level; the
+				// hint shrunk away (the hook moves only while it is hidden).
+				GameManager_P279_Proto game = (GameManager_P279_Proto)component;
+				Animator[] fish = { game.fish1anim, game.fish2anim, game.fish3anim, game.fish4anim, game.fish5anim };
+				for (int i = 0; i < fish.Length; i++)
+				{
+					fish[i].gameObject.name = "Fish" + (i + 1);
+					foreach (Type part in new[] { typeof(UI2DSprite), typeof(BoxCollider2D), typeof(TweenPosition), typeof(TweenRotation) })
+						if (fish[i].GetComponent(part) == null)
+							fish[i].gameObject.AddComponent(part);
+					Child("Label", fish[i].transform).gameObject.AddComponent<UILabel>();
+					Child("Bubble", fish[i].transform);
+				}
+				N1FillArrays(game, 5);
+				N1FillArrays(game.questionAudioListScript, 10);
+				game.hint.transform.localScale = Vector3.zero;
 			});
 
 		/// <summary>A star of planet 275: 100 wide and high, tweened in, its glow (scaling, fading) and ring (fading).</summary>

@@ -360,6 +360,12 @@ public class GameManager_P279_Proto : GameManager_ZapZapMath {
             AdaptiveLearningManager.Instance.onQuestionReplayed = this.InitializeQuestion;
 		}
 	}
+	/// <summary>
+	/// The level being played: the adaptive manager's, or the player's in normal mode.
+	/// </summary>
+	int GetCurrentLevel() {
+		return GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() : int.Parse(GetPlayerCurrentDifficulty());
+	}
 	protected override void OnJsonDataDeserialized() {
 
 	}
@@ -428,7 +434,7 @@ public class GameManager_P279_Proto : GameManager_ZapZapMath {
 		Debug.Log (_currentQuestion.question);
 		
 		//answer gen logic
-		if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 1 || AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 2) {
+		if (GetCurrentLevel() == 1 || GetCurrentLevel() == 2) {
 			//config specifically for Level 1&2
 			hookoriginalpos.x = -3;
 			// Levels 1 and 2 use three fish, a higher hook rest point, a shallow ocean floor and
@@ -551,7 +557,7 @@ public class GameManager_P279_Proto : GameManager_ZapZapMath {
 		}
 		
 		
-		if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 3 || AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 4) {
+		if (GetCurrentLevel() == 3 || GetCurrentLevel() == 4) {
 			//config specifically for level 3&4
 			hookoriginalpos.x = -3;
 			// Levels 3 and 4 use four fish, a deeper floor and the arrow sign.
@@ -681,7 +687,7 @@ public class GameManager_P279_Proto : GameManager_ZapZapMath {
 			}
 		}
 		
-		if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 5) {
+		if (GetCurrentLevel() == 5) {
 			//config specifically for level 5
 			hookoriginalpos.x = -21;
 			// Level 5 uses five fish, its own hook rest point and the deepest floor.
@@ -863,19 +869,19 @@ public class GameManager_P279_Proto : GameManager_ZapZapMath {
 			Debug.Log ("eql");
 		}
 		// BoatsAnimator is indexed by level minus one, so it needs five entries for levels 1 to 5.
-		if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 1)
+		if (GetCurrentLevel() == 1)
 			Boatanim =BoatsAnimator[0];
 		
-		if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 2)
+		if (GetCurrentLevel() == 2)
 			Boatanim =BoatsAnimator[1];
 		
-		if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 3)
+		if (GetCurrentLevel() == 3)
 			Boatanim =BoatsAnimator[2];
 		
-		if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 4)
+		if (GetCurrentLevel() == 4)
 			Boatanim =BoatsAnimator[3];
 		
-		if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 5)
+		if (GetCurrentLevel() == 5)
 			Boatanim =BoatsAnimator[4];
 
 		StartCoroutine (RunAnimationOfInitializingQuestion ());
@@ -974,23 +980,23 @@ public class GameManager_P279_Proto : GameManager_ZapZapMath {
 			}
 
 				  //AD INPUT
-				  if (GameHook.transform.localPosition.y-20 <=-1350 && AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel () == 1)
+				  if (GameHook.transform.localPosition.y-20 <=-1350 && GetCurrentLevel() == 1)
 			{
 				GameHook.transform.localPosition = new Vector3 (GameHook.transform.localPosition.x, -1350);
 				reelinloop.enabled = false;
-			} else if (GameHook.transform.localPosition.y-20 <=-1350 && AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel () == 2)
+			} else if (GameHook.transform.localPosition.y-20 <=-1350 && GetCurrentLevel() == 2)
 			{
 				GameHook.transform.localPosition = new Vector3 (GameHook.transform.localPosition.x, -1350);
 				reelinloop.enabled = false;
-			}else if (GameHook.transform.localPosition.y-20 <=-1965 && AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel () == 3)
+			}else if (GameHook.transform.localPosition.y-20 <=-1965 && GetCurrentLevel() == 3)
 			{
 				GameHook.transform.localPosition = new Vector3 (GameHook.transform.localPosition.x, -1965);
 				reelinloop.enabled = false;
-			}else if (GameHook.transform.localPosition.y-20 <=-1965 && AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel () == 4)
+			}else if (GameHook.transform.localPosition.y-20 <=-1965 && GetCurrentLevel() == 4)
 			{
 				GameHook.transform.localPosition = new Vector3 (GameHook.transform.localPosition.x, -1965);
 				reelinloop.enabled = false;
-			}else if (GameHook.transform.localPosition.y-20 <=-2425 && AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel () == 5)
+			}else if (GameHook.transform.localPosition.y-20 <=-2425 && GetCurrentLevel() == 5)
 			{
 				GameHook.transform.localPosition = new Vector3 (GameHook.transform.localPosition.x, -2425);
 				reelinloop.enabled = false;
@@ -1002,7 +1008,7 @@ public class GameManager_P279_Proto : GameManager_ZapZapMath {
 			
 			// On levels 3 to 5, once the hook is below -710, this object scrolls down by inte per
 			// step. It stops at -1.4 on levels 3 and 4, or -1.9 on level 5.
-			if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel () == 3 || AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel () == 4) {
+			if (GetCurrentLevel() == 3 || GetCurrentLevel() == 4) {
 				if (GameHook.transform.localPosition.y <= -710) {
 					if (transform.localPosition.y - inte <= -1.4f) {
 						transform.localPosition = new Vector3 (transform.localPosition.x, -1.4f);
@@ -1012,7 +1018,7 @@ public class GameManager_P279_Proto : GameManager_ZapZapMath {
 				}
 			} 
 
-			if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel () == 5) {
+			if (GetCurrentLevel() == 5) {
 				if (GameHook.transform.localPosition.y <= -710) {
 					if (transform.localPosition.y - inte <= -1.9f) {
 						transform.localPosition = new Vector3 (transform.localPosition.x, -1.9f);
@@ -1038,7 +1044,7 @@ public class GameManager_P279_Proto : GameManager_ZapZapMath {
 			
 			// On the way up, the view climbs back by inte per step, no higher than -0.6, once the
 			// hook passes -1155 (levels 2 and 3) or -1660 (levels 4 and 5).
-			if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel () == 2 || AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel () == 3) {
+			if (GetCurrentLevel() == 2 || GetCurrentLevel() == 3) {
 				if (GameHook.transform.localPosition.y >= -1155) {
 					if (transform.localPosition.y + inte > -0.6f) {
 						transform.localPosition = new Vector3 (transform.localPosition.x, -0.6f);
@@ -1046,7 +1052,7 @@ public class GameManager_P279_Proto : GameManager_ZapZapMath {
 						transform.localPosition = new Vector3 (transform.localPosition.x, transform.localPosition.y + inte);
 					}
 				}
-			} else if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel () == 4 || AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel () == 5) {
+			} else if (GetCurrentLevel() == 4 || GetCurrentLevel() == 5) {
                 if (GameHook.transform.localPosition.y >= -1660)
                 {
 					if (transform.localPosition.y + inte > -0.6f) {
@@ -1252,7 +1258,7 @@ public class GameManager_P279_Proto : GameManager_ZapZapMath {
 			if (!Input.GetMouseButton(0) && fish1hooked ==false && fish2hooked ==false &&fish3hooked ==false &&fish4hooked ==false &&fish5hooked ==false){
 				handtimer += Time.deltaTime;
 			}
-			if(handtimer >= 5 && AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel () == 1){
+			if(handtimer >= 5 && GetCurrentLevel() == 1){
 				handbool = false;
 				handtimer= 0;
 				hand.SetActive (true);
@@ -1320,21 +1326,21 @@ public class GameManager_P279_Proto : GameManager_ZapZapMath {
 	/// </summary>
 	IEnumerator RunAnimationOfInitializingQuestion() {
 		Boatanim.Play ("BoatIn", 0, 0f);
-		Debug.Log (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel ());
+		Debug.Log (GetCurrentLevel());
 
-		if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel () == 1)
+		if (GetCurrentLevel() == 1)
 			level1stuff.SetActive (true);
 		
-		if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel () == 2)
+		if (GetCurrentLevel() == 2)
 			level2stuff.SetActive (true);
 		
-		if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel () == 3)
+		if (GetCurrentLevel() == 3)
 			level3stuff.SetActive (true);
 		
-		if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel () == 4)
+		if (GetCurrentLevel() == 4)
 			level4stuff.SetActive (true);
 		
-		if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel () == 5)
+		if (GetCurrentLevel() == 5)
 			level5stuff.SetActive (true);
 		
 		yield return new WaitForSeconds (1.5f);

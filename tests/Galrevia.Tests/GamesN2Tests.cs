@@ -714,5 +714,29 @@ namespace Galrevia.Tests
 				GamesN1.Finish(game, () => Count(6));
 			}
 		}
+
+		[Fact]
+		public void P279Proto_FishOfTheComparisonReeledIn()
+		{
+			GameManager_P279_Proto game = GamesN1.Start<GameManager_P279_Proto>();
+			void ReelIn(bool right)
+			{
+				// The hook let down while the screen is held; on the way up it touches the fish with the number that
+				// makes the comparison true (or another) and reels it in.
+				EngineLoop.RunUntil(() => game.input, 10f);
+				UILabel[] labels = { game.label1, game.label2, game.label3 };
+				Animator fish = new[] { game.fish1anim, game.fish2anim, game.fish3anim }[System.Array.FindIndex(labels, l => (l.text == game.correctfishlabel.text) == right)];
+				Input.SetMouseButton(0, true);
+				EngineLoop.RunFrames(10);
+				Input.SetMouseButton(0, false);
+				EngineLoop.RunFrames(1);
+				game.GameHook.SendMessage("OnCollisionEnter2D", new Collision2D(fish.GetComponent<BoxCollider2D>(), null));
+			}
+			GamesN1.Answer(game, true, () => ReelIn(true));
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Answer(game, false, () => ReelIn(false));
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Finish(game, () => ReelIn(false));
+		}
 	}
 }
