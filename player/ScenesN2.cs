@@ -338,6 +338,38 @@ namespace Galrevia.Player
 				N1FillArrays(game, 5);
 				N1FillArrays(game.questionAudioListScript, 10);
 				game.hint.transform.localScale = Vector3.zero;
+			})
+			&& AddScene(typeof(GameManager_P299_Proto), component =>
+			{
+				// Each creature the field is filled with: its kind, its highlight third and two sound sources fifth
+				// and sixth; the field's twelve spots and the worked answer's eleven; the counter's eleven digits.
+				GameManager_P299_Proto game = (GameManager_P299_Proto)component;
+				GameObject[] creatures = { game.bearprefab, game.alienprefab, game.rabbitprefab, game.lionprefab };
+				foreach (GameObject creature in creatures)
+				{
+					TapAnimal_Proto animal = creature.GetComponent<TapAnimal_Proto>() ?? creature.AddComponent<TapAnimal_Proto>();
+					animal.bear = creature == game.bearprefab;
+					animal.alien = creature == game.alienprefab;
+					animal.rabbit = creature == game.rabbitprefab;
+					animal.lion = creature == game.lionprefab;
+					for (int i = 0; i < 6; i++)
+					{
+						Transform part = Child("Part" + i, creature.transform);
+						part.SetSiblingIndex(i);
+						if (i >= 4)
+							part.gameObject.AddComponent<AudioSource>();
+					}
+					creature.transform.GetChild(2).gameObject.SetActive(false);
+				}
+				for (int i = 0; i < 12; i++)
+					game.aliens.Add(Child("Spot" + i, game.transform).gameObject);
+				for (int i = 0; i < 11; i++)
+					game.showcorrectanimalsparent.Add(Child("AnswerSpot" + i, game.transform).gameObject);
+				Transform digits = Child("Digits", Child("Counter", game.numbers_Obj));
+				digits.gameObject.AddComponent<TweenScale>();
+				digits.gameObject.AddComponent<TweenAlpha>();
+				for (int i = 0; i < 11; i++)
+					Child("Digit" + i, digits);
 			});
 
 		/// <summary>A star of planet 275: 100 wide and high, tweened in, its glow (scaling, fading) and ring (fading).</summary>

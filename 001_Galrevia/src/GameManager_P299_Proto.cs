@@ -195,13 +195,11 @@ public class GameManager_P299_Proto : GameManager_ZapZapMath
         // bound is exclusive). The first kind is the one the learner must count. The rejection
         // loops end quickly because at most two values are excluded.
         int random = UnityEngine.Random.Range(1, 5);
-        int random2;
         do
         {
             random2 = UnityEngine.Random.Range(1, 5);
         }
         while (random == random2);
-        int random3;
         do
         {
             random3 = UnityEngine.Random.Range(1, 5);

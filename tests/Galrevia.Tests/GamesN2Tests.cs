@@ -738,5 +738,28 @@ namespace Galrevia.Tests
 			Assert.Equal(1, GamesN1.CorrectCount(game));
 			GamesN1.Finish(game, () => ReelIn(false));
 		}
+
+		[Fact]
+		public void P299Proto_CreaturesOfTheAskedKindTapped()
+		{
+			// Three of the asked kind among two and four of two others.
+			using (GamesN2.ServeFiveTimes("299", "id", "1", "difficulty", "1", "question", "3", "question_param_1", "2", "question_param_2", "4", "answer", "3"))
+			{
+				GameManager_P299_Proto game = GamesN1.Start<GameManager_P299_Proto>(true);
+				void Tap(int count)
+				{
+					EngineLoop.RunUntil(() => game.animals.Count == 3, 10f);
+					EngineLoop.Run(2f);
+					foreach (TapAnimal_Proto animal in game.animals.GetRange(0, count))
+						animal.SendMessage("OnPress", false);
+					game.SubmitAnswer();
+				}
+				GamesN1.Answer(game, true, () => Tap(3));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Answer(game, false, () => Tap(2));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => Tap(2));
+			}
+		}
 	}
 }
