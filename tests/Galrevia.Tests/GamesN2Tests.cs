@@ -412,7 +412,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void Template_QuestionsLoadedButItsHooksStartNoRound()
 		{
-			// The blank template's hooks are empty: neither skipping nor playing the tutorial starts a round.
+			// The blank template's hooks are empty: skipping the tutorial (ProceedToPlayingGame) starts no round.
 			using (GamesN1.Serve(Galrevia.Player.SceneBuilder.PlanetID(typeof(GameManager_Template)), GamesN1.Questions("1+1", "2", "2+2", "4")))
 			{
 				GameManager_Template game = GameScene.Open<GameManager_Template>(false, true);
