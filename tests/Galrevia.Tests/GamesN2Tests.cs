@@ -408,5 +408,358 @@ namespace Galrevia.Tests
 			gear.transform.SetParent(Scene.Get<Transform>(game, "answerSlotTransform"), false);
 			gear.SendMessage("OnPress", false);
 		}
+
+		[Fact]
+		public void Template_QuestionsLoadedButItsHooksStartNoRound()
+		{
+			// The blank template's hooks are empty: skipping the tutorial (ProceedToPlayingGame) starts no round.
+			using (GamesN1.Serve(Galrevia.Player.SceneBuilder.PlanetID(typeof(GameManager_Template)), GamesN1.Questions("1+1", "2", "2+2", "4")))
+			{
+				GameManager_Template game = GameScene.Open<GameManager_Template>(false, true);
+				Assert.True(EngineLoop.RunUntil(() => GameScene.Status(game) == GameManager_ZapZapMath.GameStatus.READY, 10f), "the questions were not loaded");
+				GameScene.SkipTutorial();
+				EngineLoop.Run(3f);
+				Assert.Equal(GameManager_ZapZapMath.GameStatus.READY, GameScene.Status(game));
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+
+		[Fact]
+		public void Template2_EverySubmissionJudgedWrongToTheResultPage()
+		{
+			// The template's submission sets no answer check: every answer submitted counts wrong.
+			using (GamesN1.Serve(Galrevia.Player.SceneBuilder.PlanetID(typeof(GameManager_Template2)), GamesN1.Questions("1", "1", "2", "2", "3", "3", "4", "4", "5", "5")))
+			{
+				GameManager_Template2 game = GamesN1.Start<GameManager_Template2>(true);
+				GamesN1.Answer(game, false, game.SubmitAnswer);
+				GamesN1.Answer(game, false, game.SubmitAnswer);
+				Assert.Equal(0, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, game.SubmitAnswer);
+			}
+		}
+
+		[Fact]
+		public void MusicalCells_AnswerDigitsSwappedIntoPlace()
+		{
+			using (GamesN2.ServeFiveTimes(Galrevia.Player.SceneBuilder.PlanetID(typeof(MusicalCells.Manager.GameManager_MusicalCells)),
+				"id", "1", "difficulty", "1", "question", "12+34", "questionparameter", "", "answer", "46"))
+			{
+				MusicalCells.Manager.GameManager_MusicalCells game = GamesN1.Start<MusicalCells.Manager.GameManager_MusicalCells>(true);
+				void Swap(bool right)
+				{
+					System.Collections.Generic.List<Cell_MusicalCells> cells = game.plusMinusType.answerRow;
+					Assert.True(EngineLoop.RunUntil(() => cells[0].boxCollider.enabled, 15f), "the question was not set up");
+					if ((game.plusMinusType.GetUserInputAnswer() == "46") != right)
+					{
+						cells[0].SendMessage("OnClick");
+						cells[1].SendMessage("OnClick");
+					}
+					game.CheckUserAnswer();
+				}
+				GamesN1.Answer(game, true, () => Swap(true));
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => Swap(false));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => Swap(false));
+			}
+		}
+
+		[Fact]
+		public void P321_ProductDigitsSwappedIntoPlace()
+		{
+			using (GamesN2.ServeFiveTimes("321", "id", "1", "difficulty", "1", "question", "12 x 34", "answer", "48/36"))
+			{
+				GameManager_P321 game = GamesN1.Start<GameManager_P321>(true);
+				GamesN1.Answer(game, true, () => { ArrangeProduct(game, true); game.SubmitAnswer(); });
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => { ArrangeProduct(game, false); game.SubmitAnswer(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { ArrangeProduct(game, false); game.SubmitAnswer(); });
+			}
+		}
+
+		/// <summary>
+		/// Swaps (as its buttons do, two taps a swap) the shuffled digits of 12 x 34's working into the places the
+		/// correct-answer display shows, then, for a wrong answer, an 8 of the first row with the product's 0.
+		/// </summary>
+		static void ArrangeProduct(GameManager_P321 game, bool right)
+		{
+			EngineLoop.Run(1f);
+			UILabel[] board = { game.row3_1, game.row3_2, game.row4_1, game.row4_2, game.row5_1, game.row5_2, game.row5_3 };
+			UILabel[] places = { game.crow3_1, game.crow3_2, game.crow4_1, game.crow4_2, game.crow5_1, game.crow5_2, game.crow5_3 };
+			UI2DSprite button = game.floor2;
+			for (int i = 0; i < board.Length; i++)
+				if (board[i].text != places[i].text)
+				{
+					game.exchange(board[i], button, button);
+					game.exchange(System.Array.Find(board, l => System.Array.IndexOf(board, l) > i && l.text == places[i].text), button, button);
+				}
+			if (!right)
+			{
+				game.exchange(game.row3_1, button, button);
+				game.exchange(game.row5_2, button, button);
+			}
+		}
+
+		[Fact]
+		public void P320_PointsDraggedOntoTheSquaresCorners()
+		{
+			// Level 3: the square's width and height are shown, and one of its corners.
+			using (GamesN2.ServeFiveTimes("320", "id", "1", "difficulty", "3", "question", "(-1,1);(1,1);(-1,-1);(1,-1)", "question_modifier", "Square", "answer", ""))
+			{
+				GameManager_P320 game = GamesN1.Start<GameManager_P320>(true);
+				Vector2[] corners = { new Vector2(-1, 1), new Vector2(1, 1), new Vector2(-1, -1), new Vector2(1, -1) };
+				void Drag(bool right)
+				{
+					EngineLoop.RunUntil(() => game.draggableParent.gameObject.activeSelf && game.unlockButton.GetComponent<BoxCollider2D>().enabled, 10f);
+					for (int i = 0; i < corners.Length; i++)
+					{
+						Vector2 corner = right || i > 0 ? corners[i] : new Vector2(3, 3);
+						game.draggablePointList[i].SendMessage("OnPress", true);
+						game.draggablePointList[i].transform.localPosition = new Vector3(corner.x * 60f, corner.y * 60f, 0f);
+						EngineLoop.RunFrames(1);
+						game.draggablePointList[i].SendMessage("OnPress", false);
+						EngineLoop.RunFrames(1);
+					}
+					game.checkAnswer();
+				}
+				GamesN1.Answer(game, true, () => Drag(true));
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => Drag(false));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => Drag(false));
+			}
+		}
+
+		[Fact]
+		public void P279_FishOfTheComparisonReeledIn()
+		{
+			GameManager_P279 game = GamesN1.Start<GameManager_P279>();
+			GamesN1.Answer(game, true, () => ReelIn(game, true));
+			Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+			GamesN1.Answer(game, false, () => ReelIn(game, false));
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Finish(game, () => ReelIn(game, false));
+		}
+
+		/// <summary>
+		/// Holds the screen to let the hook down, has it touch the fish showing the number that makes the comparison
+		/// true (or another), then lets go so the hook reels it up.
+		/// </summary>
+		static void ReelIn(GameManager_P279 game, bool right)
+		{
+			EngineLoop.RunUntil(() => game.input, 10f);
+			UILabel[] labels = { game.label1, game.label2, game.label3 };
+			UI2DSprite fish = new[] { game.fish1, game.fish2, game.fish3 }[System.Array.FindIndex(labels, l => (l.text == game.correctanswerlabel.text) == right)];
+			Input.SetMouseButton(0, true);
+			EngineLoop.RunFrames(10);
+			game.GameHook.SendMessage("OnCollisionEnter2D", new Collision2D(fish.GetComponent<BoxCollider2D>(), null));
+			Input.SetMouseButton(0, false);
+		}
+
+		[Fact]
+		public void MazeEscape_SwipedTowardTheWayOfTheAnswer()
+		{
+			using (GamesN2.ServeFiveTimes(Galrevia.Player.SceneBuilder.PlanetID(typeof(MazeEscape.Manager.GameManager_MazeEscape)),
+				"id", "1", "difficulty", "1", "question_1", "3,5,2", "answer", "5", "answer_option_1", "3", "answer_option_2", "2"))
+			{
+				MazeEscape.Manager.GameManager_MazeEscape game = GamesN1.Start<MazeEscape.Manager.GameManager_MazeEscape>(true);
+				void Swipe(bool right)
+				{
+					Assert.True(EngineLoop.RunUntil(() => Scene.Get<bool>(game, "isSwipeable"), 10f), "the question was not set up");
+					int way = System.Array.FindIndex(game.map.Labels, l => l.gameObject.activeSelf && (l.text == "5") == right);
+					Vector3[] ends = { new Vector3(500f, 700f), new Vector3(500f, 300f), new Vector3(300f, 500f), new Vector3(700f, 500f) };
+					Input.SetMousePosition(new Vector3(500f, 500f));
+					Input.SetMouseButton(0, true);
+					EngineLoop.RunFrames(1);
+					Input.SetMousePosition(ends[way]);
+					Input.SetMouseButton(0, false);
+					EngineLoop.RunFrames(1);
+				}
+				GamesN1.Answer(game, true, () => Swipe(true));
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => Swipe(false));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => Swipe(false));
+			}
+		}
+
+		[Fact]
+		public void P273_2_UnitFractionsCountedUpToTheProduct()
+		{
+			// 3 x 1/4: three of the 1/4 option make it; one is wrong; the rest run out of time and submit themselves.
+			using (GamesN2.ServeFiveTimes("273", "id", "1", "difficulty", "1", "question", "3 x 1/4", "question_param_1", "1/2", "question_param_2", "1/3",
+				"question_param_3", "1/4", "question_param_4", "1/5", "question_param_5", "1/6", "answer", "3/4 - 0,0,3,0,0"))
+			{
+				GameManager_P273_2 game = GamesN1.Start<GameManager_P273_2>(true);
+				void Count(int quarters)
+				{
+					EngineLoop.Run(1f);
+					for (int i = 0; i < quarters; i++)
+						game.increasecount(game.q3countlabel, game.glowgreen);
+					game.SubmitAnswer();
+				}
+				GamesN1.Answer(game, true, () => Count(3));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Answer(game, false, () => Count(1));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { });
+			}
+		}
+
+		[Fact]
+		public void P286_ZapplesAddedThenCountedInTheContainer()
+		{
+			// One zapple to start with, add 2: the three in the container are counted.
+			using (GamesN2.ServeFiveTimes("286", "id", "1", "difficulty", "1", "question_param_1", "1", "question_param_2", "Add 2", "answer", "3"))
+			{
+				GameManager_P286 game = GamesN1.Start<GameManager_P286>(true);
+				Collider2D container = game.container.GetComponent<Collider2D>();
+				void Bake(bool right)
+				{
+					// The starting zapple falls into the container, then (for the right answer) each dispensed one is
+					// dragged in and the three are tapped to count them; the wrong answer is submitted before adding any.
+					EngineLoop.RunUntil(() => game.zappleSpawn.transform.childCount > 0, 10f);
+					foreach (ZapplePie_Zapple fallen in game.zappleSpawn.GetComponentsInChildren<ZapplePie_Zapple>())
+						fallen.SendMessage("OnTriggerEnter2D", container);
+					for (int i = 0; i < 2 && right; i++)
+					{
+						Assert.True(EngineLoop.RunUntil(() => game.dispenser.transform.childCount > 1, 10f), "no zapple was dispensed");
+						EngineLoop.RunFrames(2);
+						ZapplePie_Zapple dragged = game.dispenser.transform.GetChild(1).GetComponent<ZapplePie_Zapple>();
+						dragged.OnPressZapple();
+						dragged.SendMessage("OnTriggerEnter2D", container);
+						dragged.OnReleaseZapple();
+					}
+					Assert.True(EngineLoop.RunUntil(() => !game.bool_Submitting && (game.isPart2 || !right), 15f), "the counting part did not start");
+					if (right)
+						foreach (ZapplePie_Zapple counted in game.container.GetComponentsInChildren<ZapplePie_Zapple>())
+						{
+							counted.OnPressZapple();
+							counted.OnReleaseZapple();
+						}
+					game.Button_Submit();
+				}
+				GamesN1.Answer(game, true, () => Bake(true));
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => Bake(false));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => Bake(false));
+			}
+		}
+
+		[Fact]
+		public void P318_NetOfTheBuildingDroppedOnIt()
+		{
+			using (GamesN2.ServeFiveTimes("318", "id", "1", "difficulty", "1", "question", "Cube0", "answer", ""))
+			{
+				GameManager_P318 game = GamesN1.Start<GameManager_P318>(true);
+				void Drop(bool right)
+				{
+					Assert.True(EngineLoop.RunUntil(() => !game.bool_Submitting, 30f), "the nets were not offered");
+					Transform building = game.questions_Parent.GetChild(0);
+					ShapeManager_P318 net = System.Array.Find(game.answers_Parent.GetComponentsInChildren<ShapeManager_P318>(), n => (n.name == building.name) == right);
+					net.StartDrag();
+					net.SendMessage("OnTriggerEnter2D", building.GetComponent<Collider2D>());
+					net.StopDrag();
+				}
+				GamesN1.Answer(game, true, () => Drop(true));
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => Drop(false));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => Drop(false));
+			}
+		}
+
+		[Fact]
+		public void P301_BatteryOfTheFractionPluggedIntoTheMachine()
+		{
+			using (GamesN2.ServeFiveTimes("301", "id", "1", "difficulty", "1", "question_param_1", "30/100", "question_param_2", "", "answer", ""))
+			{
+				GameManager_P301 game = GamesN1.Start<GameManager_P301>(true);
+				void Plug(bool right)
+				{
+					Assert.True(EngineLoop.RunUntil(() => !game.bool_Submitting, 30f), "the batteries were not offered");
+					BatteryFactor_Battery battery = System.Array.Find(game.battery_Parent.GetComponentsInChildren<BatteryFactor_Battery>(),
+						b => (b.transform.GetChild(3).GetChild(0).GetComponent<UILabel>().text + "/" + b.transform.GetChild(3).GetChild(1).GetComponent<UILabel>().text == "30/100") == right);
+					battery.OnPressed();
+					battery.SendMessage("OnTriggerEnter2D", game.machine1.GetComponent<Collider2D>());
+					battery.OnRelease();
+				}
+				GamesN1.Answer(game, true, () => Plug(true));
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => Plug(false));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => Plug(false));
+			}
+		}
+
+		[Fact]
+		public void P275Proto_StarsTappedToCountThem()
+		{
+			using (GamesN2.ServeFiveTimes("275", "id", "1", "difficulty", "1", "question", "7", "answer", "7"))
+			{
+				GameManager_P275_Proto game = GamesN1.Start<GameManager_P275_Proto>(true);
+				void Count(int stars)
+				{
+					EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 30f);
+					for (int i = 0; i < stars; i++)
+						game.star_Parent.transform.GetChild(i).GetComponent<CountingStars_StarOnClick_Proto>().OnClick();
+					game.Button_Submit();
+				}
+				GamesN1.Answer(game, true, () => Count(7));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Answer(game, false, () => Count(6));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => Count(6));
+			}
+		}
+
+		[Fact]
+		public void P279Proto_FishOfTheComparisonReeledIn()
+		{
+			GameManager_P279_Proto game = GamesN1.Start<GameManager_P279_Proto>();
+			void ReelIn(bool right)
+			{
+				// The hook let down while the screen is held; on the way up it touches the fish with the number that
+				// makes the comparison true (or another) and reels it in.
+				EngineLoop.RunUntil(() => game.input, 10f);
+				UILabel[] labels = { game.label1, game.label2, game.label3 };
+				Animator fish = new[] { game.fish1anim, game.fish2anim, game.fish3anim }[System.Array.FindIndex(labels, l => (l.text == game.correctfishlabel.text) == right)];
+				Input.SetMouseButton(0, true);
+				EngineLoop.RunFrames(10);
+				Input.SetMouseButton(0, false);
+				EngineLoop.RunFrames(1);
+				game.GameHook.SendMessage("OnCollisionEnter2D", new Collision2D(fish.GetComponent<BoxCollider2D>(), null));
+			}
+			GamesN1.Answer(game, true, () => ReelIn(true));
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Answer(game, false, () => ReelIn(false));
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+			GamesN1.Finish(game, () => ReelIn(false));
+		}
+
+		[Fact]
+		public void P299Proto_CreaturesOfTheAskedKindTapped()
+		{
+			// Three of the asked kind among two and four of two others.
+			using (GamesN2.ServeFiveTimes("299", "id", "1", "difficulty", "1", "question", "3", "question_param_1", "2", "question_param_2", "4", "answer", "3"))
+			{
+				GameManager_P299_Proto game = GamesN1.Start<GameManager_P299_Proto>(true);
+				void Tap(int count)
+				{
+					EngineLoop.RunUntil(() => game.animals.Count == 3, 10f);
+					EngineLoop.Run(2f);
+					foreach (TapAnimal_Proto animal in game.animals.GetRange(0, count))
+						animal.SendMessage("OnPress", false);
+					game.SubmitAnswer();
+				}
+				GamesN1.Answer(game, true, () => Tap(3));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Answer(game, false, () => Tap(2));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => Tap(2));
+			}
+		}
 	}
 }
