@@ -117,7 +117,47 @@ namespace Galrevia.Player
 					if (IsNull(field.GetValue(block)))
 						field.SetValue(block, Child(part, block.transform).gameObject.AddComponent(field.FieldType));
 				}
+				// Its colors, no two blocks in a row alike (SetData draws until the color differs from the last one's).
+				((P334_GameBlock)block).possibleColors = new[] { Color.red, Color.green, Color.blue, Color.yellow };
 			})
+			// The board's four columns the blocks stack in.
+			&& AddScene(typeof(P334_GameBoard), board => ((P334_GameBoard)board).columns = Places(board.transform, "Column", 4))
+			&& AddScene(typeof(P334_CorrectAnswer), window =>
+			{
+				// The correct-answer window's four columns, each a grid of up to eight blocks.
+				List<UIGrid> grids = Places(window.transform, "Column", 4).Select(column => column.gameObject.AddComponent<UIGrid>()).ToList();
+				FindField(typeof(P334_CorrectAnswer), "columnGrids").SetValue(window, grids);
+				FindField(typeof(P334_CorrectAnswer), "columnBlocks").SetValue(window, grids.Select(grid => new p334_CorrectAnswerColumn { blocks = Places(grid.transform, "Block", 8).Select(block => block.gameObject).ToList() }).ToList());
+			})
+			&& AddScene(typeof(P02_OptionScript_107_AL), component =>
+			{
+				// A tile of planet 107: the slots of its layouts for three to six tiles, and the flag of the game it reports to.
+				P02_OptionScript_107_AL option = (P02_OptionScript_107_AL)component;
+				for (int i = 0; i < 6; i++)
+				{
+					option.initialPosition3.Add(Child("Position3_" + i, option.transform).gameObject);
+					option.initialPosition4.Add(Child("Position4_" + i, option.transform).gameObject);
+					option.initialPosition5.Add(Child("Position5_" + i, option.transform).gameObject);
+					option.initialPosition6.Add(Child("Position6_" + i, option.transform).gameObject);
+				}
+				option.is107 = option.gameManager107AL != null;
+			})
+			// P157's card sizes, as in its normal-mode scene.
+			&& AddScene(typeof(P02_GameManager_157_AL), game =>
+			{
+				N2CardSizes(game);
+				// The five rockets of each difficulty a question picks from, with their flames and particles.
+				foreach (System.Reflection.FieldInfo field in typeof(P02_GameManager_157_AL).GetFields())
+					if (System.Text.RegularExpressions.Regex.IsMatch(field.Name, @"^diff\dShip\w*ObjectArray$"))
+						foreach (Transform ship in Places(game.transform, field.Name, 5))
+						{
+							if (field.Name.Contains("Particle"))
+								ship.gameObject.AddComponent<ParticleSystem>();
+							((List<GameObject>)field.GetValue(game)).Add(ship.gameObject);
+						}
+			})
+			// A number card of planet 157 reports its taps to the game.
+			&& AddScene(typeof(P02_NumberCardScript_AL), card => ((P02_NumberCardScript_AL)card).is157 = ((P02_NumberCardScript_AL)card).gameManager157AL != null)
 			&& AddScene(typeof(P04_GemScript_250_AL), gem =>
 			{
 				// Each cut of a gem is a separated gem the cut shows.

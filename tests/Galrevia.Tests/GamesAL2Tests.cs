@@ -523,5 +523,81 @@ namespace Galrevia.Tests
 			// Wrong: the cake sent without its toppings.
 			AdaptiveLearningPlay.PlayToGameOver(game, game.OnClickSubmitButton, "Partition shapes into equal shares");
 		}
+
+		/// <summary>
+		/// Plays the board the Intro animation starts (its events call ShowInitialBlocks and StartGame by name): each
+		/// falling block is flung sideways to the column of its number's band (or the next column) and flung down.
+		/// </summary>
+		static void StackBlocks(GameManager_P334_AL game, bool right)
+		{
+			P334_Ui ui = Scene.Get<P334_Ui>(game, "gameUI");
+			P334_Controller controller = Scene.Get<P334_Controller>(ui, "controller");
+			ui.gameObject.SendMessage("ShowInitialBlocks");
+			ui.gameObject.SendMessage("StartGame");
+			while (Scene.Get<bool>(ui.gameBoard, "gameRunning"))
+			{
+				P334_ActiveBlock token = Scene.Get<P334_ActiveBlock>(ui.gameBoard, "token");
+				int column = ((token.value - 1) / 3 + (right ? 0 : 1)) % 4;
+				for (int step = token.position.x; step < column; step++)
+					controller.onFlingRight.Invoke();
+				for (int step = token.position.x; step > column; step--)
+					controller.onFlingLeft.Invoke();
+				controller.onFlingDown.Invoke();
+				EngineLoop.Run(0.5f);
+			}
+		}
+
+		[Fact]
+		public void P334_StacksTheBlocksInTheColumnsOfTheirBands()
+		{
+			GameManager_P334_AL game = AdaptiveLearningPlay.Start<GameManager_P334_AL>();
+			AdaptiveLearningPlay.AnswerRight(game, () => StackBlocks(game, true));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => StackBlocks(game, false), "Add within 100 by place value");
+		}
+
+		/// <summary>The places of two or three of the values that add up to the total (or of the first alone, for a wrong answer).</summary>
+		static int[] Adding(IList<int> values, int total, bool right)
+		{
+			IEnumerable<int[]> picks = from a in Enumerable.Range(0, values.Count) from b in Enumerable.Range(a + 1, values.Count - a - 1)
+				from c in Enumerable.Range(b, values.Count - b) select c == b ? new[] { a, b } : new[] { a, b, c };
+			return right ? picks.First(pick => pick.Sum(k => values[k]) == total) : new[] { 0 };
+		}
+
+		/// <summary>Taps two or three tiles that add up to the number (or the smallest alone), then submit.</summary>
+		static void LoadPlate(P02_GameManager_107_AL game, bool right)
+		{
+			foreach (int k in Adding(Scene.Get<List<int>>(game, "optionValueList"), game.questionAnswer, right))
+				Scene.Get<P02_OptionScript_107_AL[]>(game, "optionScriptArray")[k].OnClickOption();
+			EngineLoop.Run(0.5f);
+			game.OnClickSubmitButton();
+		}
+
+		[Fact]
+		public void P107_LoadsThePlateWithTilesThatMakeTheNumber()
+		{
+			P02_GameManager_107_AL game = AdaptiveLearningPlay.Start<P02_GameManager_107_AL>();
+			Assert.Equal(350, game.questionAnswer);
+			AdaptiveLearningPlay.AnswerRight(game, () => LoadPlate(game, true));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => LoadPlate(game, false), "Subtract within 1000");
+		}
+
+		/// <summary>Taps two or three number cards that add up to the question's number (or the first alone) to board the rocket, then submit.</summary>
+		static void BoardCards(P02_GameManager_157_AL game, bool right)
+		{
+			P02_NumberCardScript_AL[] cards = Scene.Get<P02_NumberCardScript_AL[]>(game, "cardScriptArray").Take(Scene.Get<int>(game, "totalCardAmount")).ToArray();
+			foreach (int k in Adding(cards.Select(card => card.cardIntValue).ToList(), Scene.Get<int>(game, "questionAnswer"), right))
+				cards[k].OnClickCard();
+			EngineLoop.Run(0.5f);
+			game.OnClickSubmitButton();
+		}
+
+		[Fact]
+		public void P157_BoardsTheCardsThatMakeTheNumber()
+		{
+			P02_GameManager_157_AL game = AdaptiveLearningPlay.Start<P02_GameManager_157_AL>();
+			Assert.Equal(7, Scene.Get<int>(game, "questionAnswer"));
+			AdaptiveLearningPlay.AnswerRight(game, () => BoardCards(game, true));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => BoardCards(game, false), "Make a number from parts");
+		}
 	}
 }

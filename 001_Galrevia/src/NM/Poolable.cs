@@ -45,7 +45,8 @@ namespace NM.PoolingSystem
         }
 
         /// <summary>
-        /// Hides the instance and keeps it for the next GetPoolableInstance of its prefab.
+        /// Hides the instance, moves it back beside its prefab (out of the parent it was used in) and keeps it
+        /// for the next GetPoolableInstance of its prefab.
         /// </summary>
         public void ReturnToPool()
         {
@@ -54,6 +55,7 @@ namespace NM.PoolingSystem
             {
                 return;
             }
+            transform.SetParent(prefab.transform.parent, false);
             Stack<Poolable> pool;
             if (!pools.TryGetValue(prefab, out pool))
             {
