@@ -158,6 +158,30 @@ namespace Galrevia.Player
 			})
 			// A number card of planet 157 reports its taps to the game.
 			&& AddScene(typeof(P02_NumberCardScript_AL), card => ((P02_NumberCardScript_AL)card).is157 = ((P02_NumberCardScript_AL)card).gameManager157AL != null)
+			&& AddScene(typeof(P01_GameManager_112_AL), component =>
+			{
+				// The belt's sushi of each shape (tagged "One") report to the game when they touch the bowl ("Player");
+				// the sushi served in the bowl are tagged "Two".
+				P01_GameManager_112_AL game = (P01_GameManager_112_AL)component;
+				Child("Bowl", game.sushiBowlParentObject.transform).gameObject.AddComponent<BoxCollider2D>().gameObject.tag = "Player";
+				foreach (System.ValueTuple<GameObject[], GameObject[], P01_SushiScript_112_AL.ShapeType> shape in new[] {
+					(game.sushiTriangleObjectArray, game.servedSushiTriangleArray, P01_SushiScript_112_AL.ShapeType.TRIANGLE),
+					(game.sushiQuadObjectArray, game.servedSushiQuadArray, P01_SushiScript_112_AL.ShapeType.QUADRILATERAL),
+					(game.sushiPentagonObjectArray, game.servedSushiPentagonArray, P01_SushiScript_112_AL.ShapeType.PENTAGON),
+					(game.sushiHexagonObjectArray, game.servedSushiHexagonArray, P01_SushiScript_112_AL.ShapeType.HEXAGON) })
+				{
+					foreach (GameObject sushi in shape.Item1)
+					{
+						P01_SushiScript_112_AL script = sushi.GetComponent<P01_SushiScript_112_AL>();
+						script.currentShapeType = shape.Item3;
+						script.is112AL = true;
+						script.gameManager112AL = game;
+						sushi.tag = "One";
+					}
+					foreach (GameObject served in shape.Item2)
+						served.tag = "Two";
+				}
+			})
 			&& AddScene(typeof(P04_GemScript_250_AL), gem =>
 			{
 				// Each cut of a gem is a separated gem the cut shows.

@@ -497,6 +497,14 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.PlayToGameOver(game, () => Link(game, game.hexagonPiecesArray, 1, game.OnClickSubmitButton), "Add and subtract within 20");
 		}
 
+		[Fact]
+		public void P133_LinksTheEquationOfTheHive()
+		{
+			P08_GameManager_133_AL game = AdaptiveLearningPlay.Start<P08_GameManager_133_AL>();
+			AdaptiveLearningPlay.AnswerRight(game, () => Link(game, game.hexagonPiecesArray, 0, game.OnClickSubmitButton));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => Link(game, game.hexagonPiecesArray, 1, game.OnClickSubmitButton), "Add and subtract within 10000");
+		}
+
 		/// <summary>Drags each button's topping onto as many cake pieces as it asks for, one piece each, then submit.</summary>
 		static void Top(P31_GameManager_207_AL game)
 		{
@@ -598,6 +606,34 @@ namespace Galrevia.Tests
 			Assert.Equal(7, Scene.Get<int>(game, "questionAnswer"));
 			AdaptiveLearningPlay.AnswerRight(game, () => BoardCards(game, true));
 			AdaptiveLearningPlay.PlayToGameOver(game, () => BoardCards(game, false), "Make a number from parts");
+		}
+
+		/// <summary>
+		/// Drags onto the bowl as many sushi of each shape as the order asks for (or one triangle alone), each
+		/// reporting the bowl it touches, then submit.
+		/// </summary>
+		static void ServeSushi(P01_GameManager_112_AL game, bool right)
+		{
+			Collider2D bowl = game.sushiBowlParentObject.transform.Find("Bowl").GetComponent<Collider2D>();
+			P01_GameManager_112_AL.ResponseQuestion_P112 order = Scene.Get<P01_GameManager_112_AL.ResponseQuestion_P112>(game, "currentQuestionClass");
+			GameObject[][] belt = { game.sushiTriangleObjectArray, game.sushiQuadObjectArray, game.sushiPentagonObjectArray, game.sushiHexagonObjectArray };
+			string[] amounts = right ? new[] { order.answer_angle3, order.answer_angle4, order.answer_angle5, order.answer_angle6 } : new[] { "1", "0", "0", "0" };
+			for (int shape = 0; shape < 4; shape++)
+				foreach (GameObject sushi in belt[shape].Take(int.Parse(amounts[shape])))
+				{
+					game.OnPressSushi();
+					sushi.SendMessage("OnTriggerEnter2D", bowl);
+				}
+			game.OnClickSubmitButton();
+		}
+
+		[Fact]
+		public void P112_ServesTheSushiOfTheOrderedShapes()
+		{
+			P01_GameManager_112_AL game = AdaptiveLearningPlay.Start<P01_GameManager_112_AL>();
+			Assert.Equal("3 Triangles and 1 Quadrilateral", Scene.Get<P01_GameManager_112_AL.ResponseQuestion_P112>(game, "currentQuestionClass").question);
+			AdaptiveLearningPlay.AnswerRight(game, () => ServeSushi(game, true));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => ServeSushi(game, false), "Sum of interior angles");
 		}
 	}
 }

@@ -3,12 +3,14 @@ using UnityEngine;
 
 namespace Galrevia.Tests.Support
 {
-	/// <summary>A fresh engine and empty preferences for each test, as a new launch of the app.</summary>
+	/// <summary>A fresh engine, no input held and empty preferences for each test, as a new launch of the app.</summary>
 	public static class Scene
 	{
 		public static void Fresh()
 		{
 			EngineLoop.Reset();
+			// The input a test left (a release at some frame) would come again when the new engine reaches that frame.
+			Input.ResetStandIn();
 			PlayerPrefs.DeleteAll();
 		}
 
