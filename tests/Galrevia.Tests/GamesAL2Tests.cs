@@ -635,5 +635,31 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AnswerRight(game, () => ServeSushi(game, true));
 			AdaptiveLearningPlay.PlayToGameOver(game, () => ServeSushi(game, false), "Sum of interior angles");
 		}
+
+		/// <summary>Runs until the gears can be dragged: the question is ready to answer from then (the game tells the manager so again).</summary>
+		static void RunUntilGearsEnabled(GameManager_P7_New_AL game)
+		{
+			Assert.True(EngineLoop.RunUntil(() => Scene.Get<P7_Gear_AL[]>(game, "gears")[0].GetComponent<UIDragDropItem>().interactable, 10f));
+		}
+
+		/// <summary>Drags the gear of the question's comparison (or of another) into the answer slot and lets it go.</summary>
+		static void DropGear(GameManager_P7_New_AL game, bool right)
+		{
+			string answer = ((GameManager_ZapZapMath.ResponseQuestion)typeof(GameManager_P7_New_AL).GetMethod("GetCurrentQuestion", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(game, null)).answer;
+			string[] symbols = { "", ">", "=", "<" };
+			P7_Gear_AL gear = System.Array.Find(Scene.Get<P7_Gear_AL[]>(game, "gears"), g => (symbols[(int)g.GetSelectedGearType()] == answer) == right);
+			RunUntilGearsEnabled(game);
+			gear.transform.SetParent(Scene.Get<Transform>(game, "answerSlotTransform"), false);
+			gear.SendMessage("OnPress", false);
+		}
+
+		[Fact]
+		public void P7_DropsTheGearOfTheComparison()
+		{
+			GameManager_P7_New_AL game = AdaptiveLearningPlay.Start<GameManager_P7_New_AL>();
+			RunUntilGearsEnabled(game);
+			AdaptiveLearningPlay.AnswerRight(game, () => DropGear(game, true));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => DropGear(game, false), "Compare numbers and expressions");
+		}
 	}
 }
