@@ -204,6 +204,27 @@ namespace Galrevia.Player
 				}
 				FindField(typeof(GameManager_P7_New_AL), "gears").SetValue(game, gears);
 			})
+			&& AddScene(typeof(P12_GameManager_165_AL), component =>
+			{
+				P12_GameManager_165_AL game = (P12_GameManager_165_AL)component;
+				// A farm cell is its own sprite with its collider, which a shape dragged over it touches.
+				GameObject farmCell = game.farmGridPrefab;
+				farmCell.AddComponent<UI2DSprite>();
+				farmCell.AddComponent<BoxCollider2D>();
+				farmCell.GetComponent<P12_GridScript>().gridParent = farmCell;
+				// The correct-answer farms hold six by six and eight by eight cells, each a sprite with its collider and plant.
+				foreach (System.ValueTuple<GameObject, int> farm in new[] { (game.answer6X6Parent, 36), (game.answer8X8Parent, 64) })
+					foreach (Transform cell in Places(farm.Item1.transform, "Cell", farm.Item2))
+					{
+						cell.gameObject.AddComponent<UI2DSprite>();
+						cell.gameObject.AddComponent<BoxCollider2D>();
+						P12_GridScript grid = cell.gameObject.AddComponent<P12_GridScript>();
+						grid.gridParent = cell.gameObject;
+						grid.plantSpriteObject = Child("Plant", cell).gameObject.AddComponent<UI2DSprite>();
+					}
+			})
+			// A shape button of planet 165 reports its presses to the adaptive-learning game.
+			&& AddScene(typeof(P12_OptionButtonScript), button => ((P12_OptionButtonScript)button).isAL = ((P12_OptionButtonScript)button).gameManager165AL != null)
 			&& AddScene(typeof(P04_GemScript_250_AL), gem =>
 			{
 				// Each cut of a gem is a separated gem the cut shows.

@@ -661,5 +661,47 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AnswerRight(game, () => DropGear(game, true));
 			AdaptiveLearningPlay.PlayToGameOver(game, () => DropGear(game, false), "Compare numbers and expressions");
 		}
+
+		/// <summary>
+		/// Plants every shape the buttons offer (or a single one) on the farm: each pressed shape is dragged over the
+		/// first free block of cells it fits, each cell reporting itself to the shape, and let go; then submit.
+		/// </summary>
+		static void Plant(P12_GameManager_165_AL game, bool right)
+		{
+			List<P12_GridScript> cells = Scene.Get<List<P12_GridScript>>(game, "grid6x6ScriptList");
+			HashSet<P12_GridScript> used = new HashSet<P12_GridScript>();
+			foreach (P12_OptionButtonScript button in Scene.Get<P12_OptionButtonScript[]>(game, "buttonScriptArray").Take(right ? 4 : 1))
+				for (int n = right ? button.currentAmount : 1; n > 0; n--)
+				{
+					button.OnPressShapeButton();
+					P12_OptionShapeScript shape = game.selectedShapeObject.GetComponent<P12_OptionShapeScript>();
+					P12_GridScript corner = cells.First(c => Block(cells, c, button.scaleX, button.scaleY).All(b => b != null && !used.Contains(b)));
+					foreach (P12_GridScript cell in Block(cells, corner, button.scaleX, button.scaleY))
+					{
+						used.Add(cell);
+						shape.SendMessage("OnTriggerEnter2D", cell.GetComponent<Collider2D>());
+					}
+					EngineLoop.RunFrames(2);
+					shape.OnReleaseShape();
+					EngineLoop.RunFrames(2);
+				}
+			game.OnClickSubmitButton();
+		}
+
+		/// <summary>The cells of a block of the given size from its top-left cell (null where it leaves the farm).</summary>
+		static IEnumerable<P12_GridScript> Block(List<P12_GridScript> cells, P12_GridScript corner, int width, int height)
+		{
+			for (int x = 0; x < width; x++)
+				for (int y = 0; y < height; y++)
+					yield return cells.FirstOrDefault(c => c.posXID == corner.posXID + x && c.posYID == corner.posYID + y);
+		}
+
+		[Fact]
+		public void P165_PlantsShapesCoveringTheArea()
+		{
+			P12_GameManager_165_AL game = AdaptiveLearningPlay.Start<P12_GameManager_165_AL>();
+			AdaptiveLearningPlay.AnswerRight(game, () => Plant(game, true));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => Plant(game, false), "Area of composite shapes");
+		}
 	}
 }
