@@ -225,6 +225,37 @@ namespace Galrevia.Player
 			})
 			// A shape button of planet 165 reports its presses to the adaptive-learning game.
 			&& AddScene(typeof(P12_OptionButtonScript), button => ((P12_OptionButtonScript)button).isAL = ((P12_OptionButtonScript)button).gameManager165AL != null)
+			&& AddScene(typeof(P22_GameManager_195_AL), component =>
+			{
+				// The board's twelve cells (tagged "Five") and the pieces (tagged "Three"), each piece of the shape its
+				// name's letter gives, covering as many cells as its shape; all report to the adaptive-learning game.
+				P22_GameManager_195_AL game = (P22_GameManager_195_AL)component;
+				foreach (GameObject cell in game.gridArray)
+				{
+					cell.tag = "Five";
+					cell.AddComponent<BoxCollider2D>();
+					TetraPuzzleGridScript grid = cell.GetComponent<TetraPuzzleGridScript>();
+					grid.isAL = true;
+					grid.gameManager195AL = game;
+				}
+				Dictionary<string, int> cells = new Dictionary<string, int> { { "A", 1 }, { "B", 2 }, { "C", 3 }, { "E", 2 }, { "F", 3 }, { "H", 3 }, { "I", 3 }, { "M", 3 } };
+				foreach (System.Reflection.FieldInfo field in typeof(P22_GameManager_195_AL).GetFields())
+				{
+					System.Text.RegularExpressions.Match shape = System.Text.RegularExpressions.Regex.Match(field.Name, "^puzzle([A-Z])Object\\d*$");
+					if (!shape.Success)
+						continue;
+					GameObject piece = (GameObject)field.GetValue(game);
+					piece.tag = "Three";
+					piece.AddComponent<BoxCollider2D>();
+					TetraPuzzlePiecesScript script = piece.GetComponent<TetraPuzzlePiecesScript>();
+					if (script == null)
+						Wire(script = piece.AddComponent<TetraPuzzlePiecesScript>(), 1, new List<Component>());
+					script.currentPuzzleType = (TetraPuzzlePiecesScript.PuzzleType)System.Enum.Parse(typeof(TetraPuzzlePiecesScript.PuzzleType), shape.Groups[1].Value);
+					script.pieceActiveNumber = cells.TryGetValue(shape.Groups[1].Value, out int count) ? count : 4;
+					script.isAL = true;
+					script.gameManager195AL = game;
+				}
+			})
 			&& AddScene(typeof(P04_GemScript_250_AL), gem =>
 			{
 				// Each cut of a gem is a separated gem the cut shows.

@@ -703,5 +703,67 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AnswerRight(game, () => Plant(game, true));
 			AdaptiveLearningPlay.PlayToGameOver(game, () => Plant(game, false), "Area of composite shapes");
 		}
+
+		/// <summary>
+		/// Fills the operand cells from the lowest empty one with pieces whose digits are the question's there, each
+		/// set of cells one its shape fits (the piece's own check says), and gives the pieces and their cells in order.
+		/// </summary>
+		static bool Solve(GameObject[] cells, int[] digits, List<TetraPuzzlePiecesScript> pieces, bool[] filled, List<System.ValueTuple<TetraPuzzlePiecesScript, int[]>> plan)
+		{
+			int lowest = System.Array.IndexOf(filled, false);
+			if (lowest < 0)
+				return true;
+			foreach (TetraPuzzlePiecesScript piece in pieces.Where(p => plan.All(step => step.Item1 != p)).ToList())
+			{
+				IEnumerable<int[]> sets = new[] { new[] { lowest } };
+				for (int n = 1; n < piece.pieceActiveNumber; n++)
+					sets = sets.SelectMany(set => Enumerable.Range(set.Last() + 1, 8 - set.Last() - 1).Where(c => !filled[c]).Select(c => set.Append(c).ToArray()));
+				foreach (int[] set in sets.Where(set => set.Select((c, k) => piece.puzzleValueList[k] == digits[c]).All(same => same)).ToList())
+				{
+					Scene.Set(piece, "collidedObjectList", set.Select(c => cells[c]).ToList());
+					if (!(bool)typeof(TetraPuzzlePiecesScript).GetMethod("CheckIsSuitableLocation", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(piece, null))
+						continue;
+					plan.Add((piece, set));
+					foreach (int c in set)
+						filled[c] = true;
+					if (Solve(cells, digits, pieces, filled, plan))
+						return true;
+					plan.RemoveAt(plan.Count - 1);
+					foreach (int c in set)
+						filled[c] = false;
+				}
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// Drags the pieces onto the cells that make the question's sum (each cell it covers reporting the piece) and
+		/// lets go of each, or leaves the board empty, then submit.
+		/// </summary>
+		static void AssemblePuzzle(P22_GameManager_195_AL game, bool right)
+		{
+			List<System.ValueTuple<TetraPuzzlePiecesScript, int[]>> plan = new List<System.ValueTuple<TetraPuzzlePiecesScript, int[]>>();
+			List<TetraPuzzlePiecesScript> pieces = game.activePuzzlePiecesList.Select(p => p.GetComponent<TetraPuzzlePiecesScript>()).ToList();
+			Assert.True(!right || Solve(game.gridArray, game.questionIntValueArray, pieces, new bool[8], plan));
+			foreach (System.ValueTuple<TetraPuzzlePiecesScript, int[]> step in plan)
+			{
+				Scene.Set(step.Item1, "collidedObjectList", new List<GameObject>());
+				step.Item1.OnPressPuzzlePiece();
+				foreach (int c in step.Item2)
+					step.Item1.SendMessage("OnTriggerEnter2D", game.gridArray[c].GetComponent<Collider2D>());
+				EngineLoop.RunFrames(2);
+				step.Item1.OnReleasePuzzlePiece();
+				EngineLoop.RunFrames(2);
+			}
+			game.OnClickSubmitButton();
+		}
+
+		[Fact]
+		public void P195_AssemblesThePuzzleOfTheSum()
+		{
+			P22_GameManager_195_AL game = AdaptiveLearningPlay.Start<P22_GameManager_195_AL>();
+			AdaptiveLearningPlay.AnswerRight(game, () => AssemblePuzzle(game, true));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => AssemblePuzzle(game, false), "Add within 10000");
+		}
 	}
 }
