@@ -256,6 +256,24 @@ namespace Galrevia.Player
 					script.gameManager195AL = game;
 				}
 			})
+			&& AddScene(typeof(P337_Ui), ui =>
+			{
+				// Five rows of ice, one for each step a question takes and the last block.
+				FindField(typeof(P337_Ui), "iceRows").SetValue(ui, Enumerable.Range(0, 5).Select(i => (P337_IceBlockRow)Create(typeof(P337_IceBlockRow), "IceRow" + i, ui.transform, new List<Component>())).ToArray());
+			})
+			// The row's ice block template carries the collider the highlighter touches.
+			&& AddScene(typeof(P337_IceBlockRow), row => ((Component)FindField(typeof(P337_IceBlockRow), "iceBlockPrefab").GetValue(row)).gameObject.AddComponent<BoxCollider>())
+			&& AddScene(typeof(P337_Highlighter), highlighter =>
+			{
+				// Its collider child that gathers the blocks it covers, and the four solution buttons.
+				Child("Collider", highlighter.transform).gameObject.AddComponent<P337_HighlightCollider>();
+				((P337_Highlighter)highlighter).lastSelection = new List<P337_IceBlock>();
+				FindField(typeof(P337_Highlighter), "solutionButtons").SetValue(highlighter, Enumerable.Range(0, 4).Select(i => (P337_SolutionButton)Create(typeof(P337_SolutionButton), "Solution" + i, highlighter.transform, new List<Component>())).ToArray());
+			})
+			// The correct-answer window's twelve labels under the ice blocks.
+			&& AddScene(typeof(GameManager_P337_AL), game => FindField(typeof(GameManager_P337_AL), "iceBlockLabels").SetValue(game, Places(game.transform, "IceBlockLabel", 12).Select(label => label.gameObject.AddComponent<UILabel>()).ToArray()))
+			// The treasures the ice hides (blank art).
+			&& AddScene(typeof(P337_TreasureBlock), treasure => FindField(typeof(P337_TreasureBlock), "treasureSprites").SetValue(treasure, new[] { new Sprite(), new Sprite(), new Sprite() }))
 			&& AddScene(typeof(P04_GemScript_250_AL), gem =>
 			{
 				// Each cut of a gem is a separated gem the cut shows.

@@ -765,5 +765,58 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AnswerRight(game, () => AssemblePuzzle(game, true));
 			AdaptiveLearningPlay.PlayToGameOver(game, () => AssemblePuzzle(game, false), "Add within 10000");
 		}
+
+		/// <summary>
+		/// Drags the highlighter across the blocks of the row's expected step (or across the first three, when that is
+		/// not the step) and lets go; a right step's result is then picked among the choices where the level offers them.
+		/// </summary>
+		static void Select(P337_Ui ui, bool right)
+		{
+			object[] move = { 0, null };
+			int start = (int)typeof(P337_Ui).GetMethod("GetStartIndexOfCorrectMove", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(ui, move);
+			if (!right)
+				(start, move[0]) = (start == 0 ? 2 : 0, 3);
+			List<P337_IceBlock> blocks = ui.iceRows[ui.currentRow].GetBlocksWithData().Skip(start).Take((int)move[0]).ToList();
+			blocks[0].onPress.Invoke(blocks[0]);
+			foreach (P337_IceBlock block in blocks)
+				ui.GetComponentInChildren<P337_HighlightCollider>(true).SendMessage("OnTriggerEnter", block.GetComponent<Collider>());
+			blocks[0].onRelease.Invoke(blocks[0]);
+			if (right && !Scene.Get<bool>(ui, "disableSolutionChoice"))
+				ui.OnPressSolutionAnswer(((string)move[1]).Split("= ")[1]);
+		}
+
+		/// <summary>
+		/// Plays the question's rows, the stage's animation events (intro end, the shot, the end of the win or of the
+		/// game over) sent as its animation sends them: every step right until one block is left, or the same wrong
+		/// step twice.
+		/// </summary>
+		static void BreakTheIce(GameManager_P337_AL game, bool right)
+		{
+			P337_Ui ui = Scene.Get<P337_Ui>(game, "gameUI");
+			GameObject stage = Scene.Get<P337_StageAnimator>(ui, "stage").gameObject;
+			stage.SendMessage("ReachIntroEnd");
+			for (int step = 0; step < (right ? 5 : 2); step++)
+			{
+				EngineLoop.RunFrames(1);
+				Assert.True(EngineLoop.RunUntil(() => P337_Ui.iceBlockInteractable, 10f));
+				Select(ui, right);
+				if (!right)
+					continue;
+				stage.SendMessage("ReachShootingPoint");
+				EngineLoop.RunFrames(1);
+				if (Scene.Get<List<string>>(ui, "currentRowBlocks").Count == 1)
+					break;
+			}
+			EngineLoop.Run(3f);
+			stage.SendMessage(right ? "ReachCorrectEnd" : "ReachGameOverPoint");
+		}
+
+		[Fact]
+		public void P337_BreaksTheIceInTheOrderOfOperations()
+		{
+			GameManager_P337_AL game = AdaptiveLearningPlay.Start<GameManager_P337_AL>();
+			AdaptiveLearningPlay.AnswerRight(game, () => BreakTheIce(game, true));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => BreakTheIce(game, false), "Order of operations");
+		}
 	}
 }
