@@ -585,26 +585,51 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P318_AL), component =>
 			{
-				// The grid's node is a 100-wide cell.
+				// The grid's node is a 100-wide cell. The cube's net, the one shape the pool is cloned from (a dragged
+				// panel with its collider and tweens, its folding net of six squares), and the look of its eight nets.
 				GameManager_P318_AL game = (GameManager_P318_AL)component;
 				UIWidget node = game.grid_Node.gameObject.AddComponent<UIWidget>();
 				node.width = node.height = 100;
+				Transform prefabs = Child("prefabs", game.transform);
+				prefabs.gameObject.SetActive(false);
+				GameObject shape = Child("Cube", prefabs).gameObject;
+				shape.AddComponent<UIPanel>();
+				shape.AddComponent<BoxCollider2D>();
+				shape.AddComponent<UIDragObject>();
+				shape.AddComponent<TweenScale>().enabled = false;
+				shape.AddComponent<TweenRotation>().enabled = false;
+				shape.AddComponent<TweenPosition>().enabled = false;
+				shape.AddComponent<ShapeManager_P318_AL>();
+				Squares(Child("pieces", Child("net", shape.transform).gameObject.AddComponent<Animator>().transform));
+				game.list_Shapes.Add(shape.transform);
+				Transform nets = Child("Cube", game.sprites_Parent);
+				for (int i = 0; i < 8; i++)
+					Squares(Child("net" + i, nets));
 			})
 			&& AddScene(typeof(GameManager_P296_AL), component =>
 			{
-				// The grid point's dot, its picked dot, its fences, the sheep and the slime (each with its animated
-				// body); the question box's and the farmer's animated first child; the example answer's 7 by 5 points.
+				// The grid point's dot, its picked dot, its fences (left, right, up, down), the sheep and the slime (each
+				// with its animated body); the grass and dug ground sprites; the question box's and the farmer's animated
+				// first child; the example answer's 7 by 5 points (each its ground, dug ground and fences).
 				GameManager_P296_AL game = (GameManager_P296_AL)component;
 				Transform point = game.grid_Point.transform;
+				point.gameObject.AddComponent<FenceBuilder_Point_AL>();
 				Child("dot", point).gameObject.AddComponent<UI2DSprite>();
 				Child("picked", point).gameObject.AddComponent<UI2DSprite>();
-				Child("fences", point);
+				Fences(point);
 				foreach (string creature in new[] { "sheep", "slime" })
 					Child("body", Child(creature, point).gameObject.AddComponent<TweenScale>().transform).gameObject.AddComponent<Animator>();
+				game.list_GroundSprite.Add(new Sprite());
+				game.list_GroundSprite.Add(new Sprite());
 				Child("animator", game.questionBox.transform).gameObject.AddComponent<Animator>();
 				Child("animator", game.farmer.transform).gameObject.AddComponent<Animator>();
 				for (int i = 0; i < 35; i++)
-					Child("point" + i, game.correctAnsDisplay.animStuff_Parent);
+				{
+					Transform example = Child("point" + i, game.correctAnsDisplay.animStuff_Parent);
+					Child("ground", example);
+					Child("dug", example);
+					Fences(example);
+				}
 				// The pool the grid points are spawned from.
 				GameObject pool = new GameObject("PoolingSystem");
 				pool.SetActive(false);
@@ -650,6 +675,132 @@ namespace Galrevia.Player
 				Child("sprite", game.button_Submit.transform);
 				Child("back", game.button_Submit.transform);
 				Child("answer", game.button_Submit.transform).gameObject.AddComponent<TweenAlpha>();
+				// The batteries' holder by the name a released battery's code tells it by; the first machine takes
+				// a battery dropped on its collider.
+				game.battery_Parent.name = "Battery_Parent";
+				game.machine1.AddComponent<BoxCollider2D>();
+			})
+			&& AddScene(typeof(GameManager_P247_AL), component =>
+			{
+				// The two platforms the grid is cloned from (each tappable, rising into place: its marker, operation label,
+				// standing part raised when stepped on, and the left and right flags; their tweens wait to be played);
+				// the start and finish signs' labels; the bridge's widget; the example answer's line and five step labels.
+				GameManager_P247_AL game = (GameManager_P247_AL)component;
+				foreach (GameObject node in new[] { game.node1, game.node2 })
+				{
+					node.AddComponent<UIWidget>();
+					node.AddComponent<BoxCollider2D>();
+					node.AddComponent<TweenPosition>().enabled = false;
+					node.AddComponent<Animator>();
+					Child("marker", node.transform);
+					Child("label", node.transform).gameObject.AddComponent<UILabel>();
+					TweenPosition standing = Child("standing", node.transform).gameObject.AddComponent<TweenPosition>();
+					standing.to = new Vector3(0f, 25f, 0f);
+					standing.enabled = false;
+					standing.gameObject.AddComponent<TweenRotation>().enabled = false;
+					Child("flagLeft", node.transform).gameObject.AddComponent<TweenScale>().enabled = false;
+					Child("flagRight", node.transform).gameObject.AddComponent<TweenScale>().enabled = false;
+				}
+				Child("label", game.start.transform).gameObject.AddComponent<UILabel>();
+				Child("label", game.finish.transform).gameObject.AddComponent<UILabel>();
+				game.bridge.AddComponent<UIWidget>();
+				Transform answers = game.correctAnsDisplay.animStuff_Parent;
+				answers.gameObject.AddComponent<UIWidget>();
+				Child("line", answers).gameObject.AddComponent<UIWidget>().gameObject.AddComponent<TweenScale>();
+				Transform steps = Child("steps", answers);
+				for (int i = 0; i < 5; i++)
+					Child("label", Child("step" + i, steps)).gameObject.AddComponent<UILabel>();
+			})
+			&& AddScene(typeof(GameManager_P263_AL), component =>
+			{
+				// The topping ball's own sprite and collider (the game's projectile collider); the splat a hit leaves,
+				// fading (the last one already under the pizza, which does not fade itself); the toppings' and filled
+				// slices' art by the names the code tells them by; each slice named for its pizza, as a hit tells it,
+				// with its collider; the eight slices of each of the manager's sample pizzas.
+				GameManager_P263_AL game = (GameManager_P263_AL)component;
+				foreach (List<UI2DSprite> sample in new[] { game.managerpizza2, game.managerpizza3, game.managerpizza4, game.managerpizza6, game.managerpizza8 })
+					for (int i = 0; i < 8; i++)
+						sample.Add(Child("slice" + i, game.manageranim.transform).gameObject.AddComponent<UI2DSprite>());
+				projectile_AL ball = game.ingredient;
+				ball.selfsprite = ball.GetComponent<UI2DSprite>();
+				// Its collider is a circle (the plain one its code asks for stands in no scene).
+				Object.DestroyImmediate(ball.GetComponent<Collider2D>());
+				game.projectilecollider = ball.selfcollider = ball.gameObject.AddComponent<CircleCollider2D>();
+				ball.splatprefab.AddComponent<UI2DSprite>();
+				ball.splatprefab.AddComponent<TweenAlpha>();
+				Object.DestroyImmediate(ball.parent.GetComponent<TweenAlpha>());
+				Child("splat", ball.parent.transform).gameObject.AddComponent<TweenAlpha>();
+				string[] art = { "pepperoni", "23", "pickle", "24", "mushroom", "25",
+					"filled1pizzafrac2", "20", "filled2pizzafrac2", "08", "filled3pizzafrac2", "07", "filled1pizzafrac3", "09", "filled2pizzafrac3", "11", "filled3pizzafrac3", "12",
+					"filled1pizzafrac4", "14", "filled2pizzafrac4", "22", "filled3pizzafrac4", "13", "filled1pizzafrac6", "05", "filled2pizzafrac6", "04", "filled3pizzafrac6", "03",
+					"filled1pizzafrac8", "17", "filled2pizzafrac8", "18", "filled3pizzafrac8", "16" };
+				for (int i = 0; i < art.Length; i += 2)
+					Get<Sprite>(ball, art[i]).name = "PizzaMaker-" + art[i + 1];
+				foreach (System.Reflection.FieldInfo slice in typeof(GameManager_P263_AL).GetFields().Where(f => System.Text.RegularExpressions.Regex.IsMatch(f.Name, @"^pizza\d_\d$")))
+				{
+					GameObject sliceObject = ((UI2DSprite)slice.GetValue(game)).gameObject;
+					sliceObject.name = "Pizza" + slice.Name[5];
+					sliceObject.AddComponent<PolygonCollider2D>();
+				}
+			})
+			&& AddScene(typeof(GameManager_P319_AL), component =>
+			{
+				// The example answer's three fractions (a whole-number label first, then numerator and denominator)
+				// between two signs, and its three answer boxes (among signs) fourth; the block the tower is cloned
+				// from (its texture and fall, waiting) and three textures; the example block's and each dimension's
+				// fraction; each slider's thumb and number (from its full 6), which its moves update with the grid
+				// (the height's with the hook); the cannon holding its bottom, the labels' width, length and height
+				// among signs; the tower on its shaking ground, a sound for its collapse; the smoke's particles.
+				GameManager_P319_AL game = (GameManager_P319_AL)component;
+				Transform qLabel = game.correctAnsDisplay.corrAnsUi_qLabel().transform;
+				for (int i = 0; i < 5; i++)
+				{
+					Transform part = Child("part" + i, qLabel);
+					if (i % 2 == 0)
+						WholeAndFraction(part);
+				}
+				for (int i = 0; i < 3; i++)
+					Child("piece" + i, game.correctAnsDisplay.animStuff_Parent);
+				Transform answers = Child("answers", game.correctAnsDisplay.animStuff_Parent);
+				for (int i = 0; i < 5; i++)
+					Child("box" + i, answers).gameObject.AddComponent<UILabel>();
+				game.block_Obj.gameObject.AddComponent<MeshRenderer>();
+				game.block_Obj.gameObject.AddComponent<TweenPosition>().enabled = false;
+				for (int i = 0; i < 3; i++)
+					game.list_MatTextures.Add(new Texture());
+				Child("cube", Child("block", game.block_Example));
+				Fraction(game.block_Example);
+				foreach (Transform fraction in new[] { game.frac_X, game.frac_Y, game.frac_Z })
+					WholeAndFraction(fraction);
+				foreach (UISlider slider in new[] { game.sliderX, game.sliderY, game.sliderZ })
+				{
+					slider.thumb = Child("thumb", slider.transform);
+					slider.thumb.gameObject.AddComponent<BoxCollider2D>();
+					Child("background", slider.transform);
+					Child("foreground", slider.transform);
+					Transform number = Child("number", slider.transform);
+					number.gameObject.AddComponent<UILabel>().text = "6";
+					slider.onChange.Add(new EventDelegate(() => game.Slider_AdjustNumber(number)));
+					if (slider == game.sliderY)
+						slider.onChange.Add(new EventDelegate(game.Slider_AdjustHook));
+					slider.onChange.Add(new EventDelegate(game.Slider_AdjustGrid));
+				}
+				game.CannonBottom_TweenHeight.transform.SetParent(game.cannon_Animator.transform, false);
+				game.cannon_Animator.gameObject.AddComponent<CannonAnimEvents_P319_AL>();
+				game.cannon_Animator.gameObject.AddComponent<AudioSource>();
+				game.CannonBottom_TweenHeight.gameObject.AddComponent<UIWidget>();
+				for (int i = 0; i < 5; i++)
+				{
+					Transform label = Child("label" + i, game.cannon_Labels);
+					label.gameObject.AddComponent<UILabel>();
+					label.gameObject.AddComponent<TweenColor>().enabled = false;
+				}
+				Transform ground = Child("ground", game.transform);
+				ground.gameObject.AddComponent<AudioSource>();
+				ground.gameObject.AddComponent<TweenPosition>().enabled = false;
+				game.block_Parent.SetParent(ground, false);
+				Child("particles", game.smoke.transform).gameObject.AddComponent<ParticleSystem>();
+				game.list_CollapseAudios.Add(new AudioClip());
 			})
 			&& AddScene(typeof(GameManager_CorrectCollector_AL), component =>
 			{
@@ -687,6 +838,293 @@ namespace Galrevia.Player
 				}
 				for (int i = 0; i < 9; i++)
 					game.list_QuestionSprite.Add(new Sprite());
+			});
+
+		/// <summary>
+		/// The scenes of P193, P204, P208 (both), P220, P234 and P313. Where the object a game clones must be a sprite or
+		/// carry the name its code looks for, a new one takes the place of the one the generic wiring gave (left inactive).
+		/// </summary>
+		static readonly bool ScenesAL1P193ToP313 =
+			AddScene(typeof(GameManager_P313_AL), component =>
+			{
+				// The hand and the cut slice drawn as sprites; the arrows step the answer label by one a press (their
+				// long-press script); six customer slots (each animated, with its normal and its hidden sad look)
+				// and the six customers spawned on them.
+				GameManager_P313_AL game = (GameManager_P313_AL)component;
+				foreach (GameObject piece in new[] { game.stealhand, game.cutcake })
+					if (piece.GetComponent<UI2DSprite>() == null)
+						piece.AddComponent<UI2DSprite>();
+				foreach (BoxCollider2D arrow in new[] { game.arrowupcollider, game.arrowdowncollider })
+				{
+					longpress press = arrow.gameObject.AddComponent<longpress>();
+					press.target = game.answerlabel;
+					press.self = arrow.gameObject.AddComponent<UI2DSprite>();
+					press.increase = arrow == game.arrowupcollider;
+					press.targetmax = 99;
+				}
+				for (int i = 0; i < 6; i++)
+				{
+					TweenPosition slot = Child("customerSlot" + i, game.transform).gameObject.AddComponent<TweenPosition>();
+					slot.gameObject.AddComponent<Animator>();
+					Child("NormalSet", slot.transform).gameObject.AddComponent<UI2DSprite>();
+					Child("SadSet", slot.transform).gameObject.AddComponent<UI2DSprite>().gameObject.SetActive(false);
+					game.CakeEaterParent.Add(slot);
+					game.CakeEatersPrefab.Add(Child("customer" + i, game.transform).gameObject);
+				}
+			})
+			&& AddScene(typeof(GameManager_P204_AL), component =>
+			{
+				// The scientist's text box sixth (a label that pops), the question's popping box; the food (it fades
+				// as it is eaten): its sprite, its twenty countable pieces second, two groups, its number label last;
+				// the belt starts right and runs left; five aliens (animated first child); the correct-answer
+				// window's food.
+				GameManager_P204_AL game = (GameManager_P204_AL)component;
+				for (int i = 0; i < 5; i++)
+					Child("part" + i, game.scientist.transform);
+				Child("label", Child("textBox", game.scientist.transform).gameObject.AddComponent<TweenScale>().transform).gameObject.AddComponent<UILabel>();
+				game.q_Label.transform.SetParent(Child("textBox", game.transform).gameObject.AddComponent<TweenScale>().transform, false);
+				game.food.AddComponent<TweenAlpha>();
+				Transform body = Child("body", game.food.transform);
+				Child("sprite", body);
+				Transform pieces = Child("pieces", Child("count", body));
+				for (int i = 0; i < 20; i++)
+					Child("piece" + i, pieces);
+				Child("groups", body);
+				Child("signs", body);
+				Child("label", body).gameObject.AddComponent<UILabel>();
+				game.food_Spawner.transform.localPosition = new Vector3(500f, 0f, 0f);
+				for (int i = 0; i < 5; i++)
+				{
+					GameObject alien = Child("alien" + i, game.transform).gameObject;
+					Child("animator", alien.transform).gameObject.AddComponent<Animator>();
+					game.list_Aliens.Add(alien);
+				}
+				Transform shown = Child("food", game.correctAnsDisplay.animStuff_Parent);
+				Child("label", shown);
+				Transform shownPieces = Child("pieces", shown);
+				for (int i = 0; i < 20; i++)
+					Child("piece" + i, shownPieces);
+			})
+			&& AddScene(typeof(GameManager_P193_AL), component =>
+			{
+				// The grid cell and conveyor tile the game clones (a 100-wide sprite that slides, its collider,
+				// animator, sound and digit label); the grid's row lines, the answer lines; the ten ship sprites and
+				// three operator sprites; the belt left of centre; the correct-answer window's cells and lines.
+				GameManager_P193_AL game = (GameManager_P193_AL)component;
+				game.node.gameObject.SetActive(false);
+				game.node = Child("node", game.transform);
+				UI2DSprite sprite = game.node.gameObject.AddComponent<UI2DSprite>();
+				sprite.width = sprite.height = 100;
+				game.node.gameObject.AddComponent<TweenPosition>().duration = 4f;
+				game.node.gameObject.AddComponent<BoxCollider2D>();
+				game.node.gameObject.AddComponent<Animator>();
+				game.node.gameObject.AddComponent<AudioSource>();
+				game.node.gameObject.AddComponent<Node_P193_AL>();
+				Child("label", game.node).gameObject.AddComponent<UILabel>();
+				for (int i = 0; i < 7; i++)
+					Child("line" + i, game.lineUI_Parent);
+				for (int i = 0; i < 10; i++)
+					game.list_NodeShipSprites.Add(new Sprite());
+				for (int i = 0; i < 3; i++)
+					game.list_NodeOperatorSprites.Add(new Sprite());
+				game.answer_Parent.localPosition = new Vector3(-800f, -400f, 0f);
+				Child("nodes", game.correctAnsDisplay.animStuff_Parent);
+				Transform lines = Child("lines", game.correctAnsDisplay.animStuff_Parent);
+				for (int i = 0; i < 2; i++)
+				{
+					Child("line" + i, game.lineAns_Parent);
+					Child("line" + i, lines);
+				}
+			})
+			&& AddScene(typeof(GameManager_P234_AL), component =>
+			{
+				// The selection box's edge line (a widget) and collider; the ore the grid is cloned from (named as the
+				// box looks for it: a 100-wide sprite that fades and slides, its collider, its selection mark first);
+				// the train's count label (flashing) in its second child; the question label second, popping and
+				// flashing; a carriage load for each ore; the correct-answer window's label and gems; the ore sprites.
+				GameManager_P234_AL game = (GameManager_P234_AL)component;
+				game.selector.GetComponent<Selector_P234_AL>().line.AddComponent<UIWidget>();
+				game.selector.AddComponent<BoxCollider2D>();
+				game.ore.SetActive(false);
+				game.ore = Child("Ore", game.transform).gameObject;
+				UI2DSprite sprite = game.ore.AddComponent<UI2DSprite>();
+				sprite.width = sprite.height = 100;
+				game.ore.AddComponent<TweenAlpha>();
+				game.ore.AddComponent<TweenPosition>();
+				game.ore.AddComponent<BoxCollider2D>();
+				Child("mark", game.ore.transform).gameObject.AddComponent<UI2DSprite>();
+				Child("engine", game.train.transform);
+				Transform count = Child("count", Child("wagon", game.train.transform));
+				count.gameObject.AddComponent<UILabel>();
+				count.gameObject.AddComponent<TweenColor>();
+				Child("box", game.question_Object.transform);
+				Transform question = Child("label", game.question_Object.transform);
+				question.gameObject.AddComponent<UILabel>();
+				question.gameObject.AddComponent<TweenScale>();
+				question.gameObject.AddComponent<TweenColor>();
+				for (int i = 0; i < 88; i++)
+					Child("load" + i, game.ore_Carriage.transform);
+				Child("label", game.correctAnsDisplay.animStuff_Parent).gameObject.AddComponent<UILabel>();
+				Child("gems", game.correctAnsDisplay.animStuff_Parent);
+				for (int i = 0; i < 3; i++)
+					game.list_OreSprites.Add(new Sprite());
+			
+			})
+			&& AddScene(typeof(GameManager_P208_AL), component =>
+			{
+				// The selection box's edge line (a widget) and collider; the passenger the grid is filled with (named as
+				// the box and carriages look for it: a sprite that slides, its collider, its hidden highlight first and
+				// eating bubble second, whose face is second); the carriage the trains are built of (a 180-wide sprite
+				// and collider, its hidden target mark first, its count second, six seats it shows); the question label
+				// second, popping; the correct-answer window's two trains of five (a count and six seats each); the
+				// passenger sprites.
+				GameManager_P208_AL game = (GameManager_P208_AL)component;
+				game.selector.GetComponent<Selector_P208_AL>().line.AddComponent<UIWidget>();
+				game.selector.AddComponent<BoxCollider2D>();
+				game.passenger.SetActive(false);
+				game.passenger = Child("Passenger_AL", game.transform).gameObject;
+				UI2DSprite sprite = game.passenger.AddComponent<UI2DSprite>();
+				sprite.width = sprite.height = 100;
+				game.passenger.AddComponent<TweenPosition>().duration = 0.3f;
+				game.passenger.AddComponent<BoxCollider2D>();
+				Child("highlight", game.passenger.transform).gameObject.SetActive(false);
+				Transform bubble = Child("bubble", game.passenger.transform);
+				Child("back", bubble);
+				Child("face", bubble).gameObject.AddComponent<UI2DSprite>();
+				game.carriage.SetActive(false);
+				game.carriage = Child("carriage", game.transform).gameObject;
+				game.carriage.AddComponent<UI2DSprite>().width = 180;
+				game.carriage.AddComponent<BoxCollider2D>();
+				Child("mark", game.carriage.transform);
+				Child("count", game.carriage.transform).gameObject.AddComponent<UILabel>().text = "0";
+				Carriage_P208_AL carriage = game.carriage.AddComponent<Carriage_P208_AL>();
+				for (int i = 0; i < carriage.arr_PassengersSprites.Length; i++)
+					carriage.arr_PassengersSprites[i] = Child("seat" + i, game.carriage.transform).gameObject;
+				Child("box", game.question_Object.transform);
+				Transform question = Child("label", game.question_Object.transform);
+				question.gameObject.AddComponent<UILabel>();
+				question.gameObject.AddComponent<TweenScale>();
+				for (int train = 0; train < 2; train++)
+				{
+					Transform shown = Child("train" + train, game.correctAnsDisplay.animStuff_Parent);
+					Child("engine", shown);
+					for (int i = 1; i < 5; i++)
+					{
+						Transform shownCarriage = Child("carriage" + i, shown);
+						Child("count", shownCarriage).gameObject.AddComponent<UILabel>();
+						Transform seats = Child("seats", shownCarriage);
+						for (int seat = 0; seat < 6; seat++)
+							Child("seat" + seat, seats);
+					}
+				}
+				for (int i = 0; i < 3; i++)
+					game.list_PassengerSprites.Add(new Sprite());
+			
+			})
+			&& AddScene(typeof(GameManager_P208_AL_New), component =>
+			{
+				// The selection box that follows the finger (its edge line a widget, its collider); the two trains side
+				// by side, each an engine and four carriages (a count label, an animated mark, two parts, then eight
+				// passenger seats and a frame); two kinds of passenger (a hidden highlight, a collider on the second
+				// child, an animated body third); the correct-answer window's two trains (a count, eight seats each).
+				GameManager_P208_AL_New game = (GameManager_P208_AL_New)component;
+				Selector_P208_AL_New selector = game.selector.AddComponent<Selector_P208_AL_New>();
+				selector.line = Child("line", game.transform).gameObject;
+				selector.line.AddComponent<UIWidget>();
+				game.selector.AddComponent<AudioSource>();
+				game.selector.AddComponent<BoxCollider2D>();
+				Transform trains = Child("trains", game.transform);
+				foreach (Transform train in new[] { game.train1, game.train2 })
+				{
+					train.SetParent(trains, false);
+					Child("engine", train);
+					for (int i = 1; i < 5; i++)
+					{
+						Transform carriage = Child("carriage" + i, train);
+						carriage.gameObject.AddComponent<Carriage_P208_AL_New>();
+						Child("count", carriage).gameObject.AddComponent<UILabel>();
+						Child("mark", carriage).gameObject.AddComponent<Animator>();
+						Child("body", carriage);
+						Child("door", carriage);
+						Transform seats = Child("seats", carriage);
+						for (int seat = 0; seat < 8; seat++)
+						{
+							Transform figure = Child("figure", Child("seat" + seat, seats));
+							Child("body", figure);
+							Child("part", figure);
+							Child("animator", figure).gameObject.AddComponent<Animator>();
+						}
+						Child("frame", seats);
+					}
+				}
+				for (int i = 0; i < 2; i++)
+				{
+					GameObject passenger = Child("passenger" + i, game.transform).gameObject;
+					passenger.AddComponent<TweenPosition>().duration = 0.3f;
+					Child("highlight", passenger.transform).gameObject.SetActive(false);
+					Child("collider", passenger.transform).gameObject.AddComponent<BoxCollider2D>();
+					Child("body", passenger.transform).gameObject.AddComponent<Animator>();
+					game.list_PassengerTypes.Add(passenger);
+				}
+				for (int train = 0; train < 2; train++)
+				{
+					Transform shown = Child("train" + train, game.correctAnsDisplay.animStuff_Parent);
+					Child("engine", shown);
+					for (int i = 1; i < 5; i++)
+					{
+						Transform shownCarriage = Child("carriage" + i, shown);
+						Child("count", shownCarriage).gameObject.AddComponent<UILabel>();
+						for (int part = 1; part < 4; part++)
+							Child("part" + part, shownCarriage);
+						Transform seats = Child("seats", shownCarriage);
+						for (int seat = 0; seat < 8; seat++)
+							Child("seat" + seat, seats);
+					}
+				}
+			
+			})
+			&& AddScene(typeof(GameManager_P220_AL), component =>
+			{
+				// The port and the thruster it clones (named as the thrusters look for them): a port's label (it
+				// glows) first and light second, its collider and width; a thruster's label first (it glows), its
+				// 100-wide sprite that fades, slides and turns, collider, drag, sound and script; the parent the
+				// thrusters wait in; the rocket's animated first child, the astronaut's hand; two explosions and
+				// two pulses; the correct-answer window's six thrusters and six ports.
+				GameManager_P220_AL game = (GameManager_P220_AL)component;
+				game.port.SetActive(false);
+				game.port = Child("Port", game.transform).gameObject;
+				game.port.AddComponent<UIWidget>().width = 200;
+				game.port.AddComponent<BoxCollider2D>();
+				Child("label", game.port.transform).gameObject.AddComponent<UILabel>().gameObject.AddComponent<TweenColor>();
+				Child("light", game.port.transform);
+				game.thruster.SetActive(false);
+				game.thruster = Child("Thruster", game.transform).gameObject;
+				game.thruster.AddComponent<UI2DSprite>().width = 100;
+				game.thruster.AddComponent<BoxCollider2D>();
+				game.thruster.AddComponent<UIDragObject>();
+				game.thruster.AddComponent<TweenAlpha>();
+				game.thruster.AddComponent<TweenPosition>().duration = 0.3f;
+				game.thruster.AddComponent<TweenRotation>();
+				game.thruster.AddComponent<AudioSource>();
+				game.thruster.AddComponent<RocketEnginNear_Thruster_AL>();
+				Child("label", game.thruster.transform).gameObject.AddComponent<UILabel>().gameObject.AddComponent<TweenColor>();
+				game.thrusters_Parent.name = "Thrusters_Parent";
+				Child("body", game.rocket.transform).gameObject.AddComponent<Animator>();
+				Child("hand", Child("arm", game.astronaut.transform));
+				for (int i = 0; i < 2; i++)
+				{
+					Child("explosion" + i, game.explosions.transform).gameObject.AddComponent<TweenScale>();
+					GameObject pulse = Child("pulse" + i, game.transform).gameObject;
+					pulse.AddComponent<TweenScale>();
+					pulse.AddComponent<TweenAlpha>();
+					game.list_Pulse.Add(pulse);
+				}
+				foreach (string parts in new[] { "thrusters", "ports" })
+				{
+					Transform shown = Child(parts, game.correctAnsDisplay.animStuff_Parent);
+					for (int i = 0; i < 6; i++)
+						Child("label", Child(parts + i, shown)).gameObject.AddComponent<UILabel>();
+				}
 			});
 
 		/// <summary>
@@ -728,6 +1166,28 @@ namespace Galrevia.Player
 				orb.gameObject.AddComponent<TweenPosition>();
 				orb.GetType().GetField("ball").SetValue(orb, ball++);
 			}
+		}
+
+		/// <summary>A grid point's fences, left, right, up and down.</summary>
+		static void Fences(Transform point)
+		{
+			Transform fences = Child("fences", point);
+			foreach (string side in new[] { "L", "R", "U", "D" })
+				Child(side, fences).gameObject.AddComponent<UIWidget>();
+		}
+
+		/// <summary>The six squares of a cube's net.</summary>
+		static void Squares(Transform net)
+		{
+			for (int i = 0; i < 6; i++)
+				Child("square" + i, net).gameObject.AddComponent<UI2DSprite>();
+		}
+
+		/// <summary>A whole number's label, then its fraction's numerator and denominator labels.</summary>
+		static void WholeAndFraction(Transform parent)
+		{
+			Child("whole", parent).gameObject.AddComponent<UILabel>();
+			Fraction(parent);
 		}
 
 		/// <summary>A fraction: its numerator and denominator labels, the next child of the parent.</summary>

@@ -127,7 +127,264 @@ namespace Galrevia.Player
 			&& AddScene(typeof(P02_GameManager_Proto), N2CardSizes)
 			&& AddScene(typeof(P02_SpaceShuttle_K_504_ScriptManager), N2CardSizes)
 			&& AddScene(typeof(P02_SpaceShuttle_K_504_Proto), component => N2ProtoCards(component, ((P02_SpaceShuttle_K_504_Proto)component).correctAnsDisplay))
-			&& AddScene(typeof(P02_SpaceShuttle_K_505_Proto), component => N2ProtoCards(component, ((P02_SpaceShuttle_K_505_Proto)component).correctAnsDisplay));
+			&& AddScene(typeof(P02_SpaceShuttle_K_505_Proto), component => N2ProtoCards(component, ((P02_SpaceShuttle_K_505_Proto)component).correctAnsDisplay))
+			&& AddScene(typeof(PlusMinus_MusicalCells), component =>
+			{
+				// A sum's worksheet: three digit cells in each of its rows (the two numbers and the answer).
+				PlusMinus_MusicalCells sheet = (PlusMinus_MusicalCells)component;
+				foreach (Transform row in new[] { sheet.questionRow1Parent, sheet.questionRow2Parent, sheet.answerParent })
+					for (int i = 0; i < 3; i++)
+						Create(typeof(Cell_MusicalCells), "Cell" + i, row, new List<Component>());
+			})
+			&& AddScene(typeof(MusicalCells.Manager.GameManager_MusicalCells), component =>
+			{
+				// A worksheet of each kind to play and another to show the right answer on (the decimal division one
+				// of its own); the five tunes played on a right answer.
+				foreach (string sheet in new[] { "decimalDivisionType", "correctPlusMinusType", "correctMultiplicationType", "correctDivisionType", "correctDecimalDivisionType" })
+				{
+					FieldInfo field = FindField(component.GetType(), sheet);
+					field.SetValue(component, Create(field.FieldType, sheet, component.transform, new List<Component>()));
+				}
+				N1FillArrays(component, 5);
+			})
+			&& AddScene(typeof(GameManager_P320), component =>
+			{
+				// The grid's points from (-6,-6) to (6,6), 60 apart; five draggable points; the eight shapes, each with
+				// its box of five corner labels, its width and height labels; five lines; eight tutorial steps.
+				GameManager_P320 game = (GameManager_P320)component;
+				game.gameObject.tag = "GameManager";
+				for (int x = -6; x <= 6; x++)
+					for (int y = -6; y <= 6; y++)
+					{
+						P320_CoordinatePoint point = Child("Point" + x + "_" + y, game.coordinateParent).gameObject.AddComponent<P320_CoordinatePoint>();
+						point.coordinate = new Vector2(x, y);
+						point.transform.localPosition = new Vector3(x * 60f, y * 60f, 0f);
+					}
+				for (int i = 0; i < 5; i++)
+				{
+					P320_DraggablePoint point = (P320_DraggablePoint)Create(typeof(P320_DraggablePoint), "Draggable" + i, game.draggableParent, new List<Component> { game });
+					point.tutorialID = i + 1;
+				}
+				for (int i = 0; i < 8; i++)
+				{
+					Child("Shape" + i, game.AllShapeParent);
+					Transform box = Child("Box" + i, game.AllBoxParent);
+					for (int corner = 0; corner < 5; corner++)
+						Child("Corner" + corner, box).gameObject.AddComponent<UILabel>();
+					Child("Label", Child("Width" + i, game.AllWidthParent)).gameObject.AddComponent<UILabel>();
+					Child("Label", Child("Height" + i, game.AllHeightParent)).gameObject.AddComponent<UILabel>();
+					Child("Step" + i, game.tutorialObject);
+				}
+				for (int i = 0; i < 5; i++)
+					Child("Line" + i, game.lineParent).gameObject.AddComponent<UI2DSprite>();
+			})
+			&& AddScene(typeof(GameManager_P279), component =>
+			{
+				// The fish the hook catches by name, each swimming and wiggling by its own tweens; the hook at its rest
+				// below the boat, the pause menu shrunk away.
+				GameManager_P279 game = (GameManager_P279)component;
+				UI2DSprite[] fish = { game.fish1, game.fish2, game.fish3, game.fish4, game.fish5 };
+				for (int i = 0; i < fish.Length; i++)
+				{
+					fish[i].gameObject.name = "Fish" + (i + 1);
+					FindField(game.GetType(), "fish" + (i + 1) + "tweenpos").SetValue(game, fish[i].gameObject.AddComponent<TweenPosition>());
+					FindField(game.GetType(), "fish" + (i + 1) + "tweenrot").SetValue(game, fish[i].gameObject.AddComponent<TweenRotation>());
+				}
+				game.GameHook.transform.localPosition = new Vector3(-10.3f, 216.8f, 0f);
+				game.pausemenu.transform.localScale = Vector3.zero;
+			})
+			// The maze's four ways (a passage, its answer label and the label's holder each), a chart's bars.
+			&& AddScene(typeof(Map_MazeEscape), component => N1FillArrays(component, 4))
+			&& AddScene(typeof(Chart_MazeEscape), component => N1FillArrays(component, 5))
+			&& AddScene(typeof(MazeEscape.Manager.GameManager_MazeEscape), component =>
+			{
+				// The two charts of a pair, a guard and the hunter's start on each way; a swipe counts when it is
+				// quick and long enough and ends on the input area, which covers the screen.
+				MazeEscape.Manager.GameManager_MazeEscape game = (MazeEscape.Manager.GameManager_MazeEscape)component;
+				N1FillArrays(game, 4);
+				game.minimumSwipeDistance = 50f;
+				game.maximumSwipeTime = 0.5f;
+				game.inputCollider.size = new Vector2(100000f, 100000f);
+			})
+			&& AddScene(typeof(GameManager_P273_2), component =>
+			{
+				// The core's four explosion glows (sprites that fade), its explosions and tutorial steps.
+				GameManager_P273_2 game = (GameManager_P273_2)component;
+				N1FillArrays(game, 4);
+				game.explodeglow.ForEach(glow => glow.gameObject.AddComponent<UI2DSprite>());
+			})
+			&& AddScene(typeof(GameManager_P286), component =>
+			{
+				// The scene's pool; the zapple it copies (its body, its fading puff and its shine); the animated art
+				// of the dispenser, oven, chef and counter, the counter's eleven digits; the container the zapples
+				// fall into.
+				GameManager_P286 game = (GameManager_P286)component;
+				Create(typeof(PoolingSystem), "PoolingSystem", game.transform.parent, new List<Component>(), "poolingObjectDataList", new PoolingSystem.PoolingObjectData[0]);
+				game.zapple.name = "Zapple";
+				Child("Body", game.zapple.transform);
+				GameObject puff = Child("Puff", game.zapple.transform).gameObject;
+				puff.AddComponent<TweenAlpha>();
+				puff.AddComponent<TweenScale>();
+				Child("Shine", game.zapple.transform).gameObject.AddComponent<TweenScale>();
+				foreach (GameObject part in new[] { game.dispenser, game.oven, game.chef, game.numbers })
+					Child("Art", part.transform).gameObject.AddComponent<Animator>();
+				Transform digits = Child("Digits", game.numbers.transform.GetChild(0));
+				for (int i = 0; i < 11; i++)
+					Child("Digit" + i, digits);
+				game.container.AddComponent<BoxCollider2D>().isTrigger = true;
+			})
+			&& AddScene(typeof(GameManager_P318), component =>
+			{
+				// The cube's net the pool copies (its animated art holding six faces) and the cube's five styles of
+				// six face sprites; the grid's 100-wide cell; a tutorial step with its button.
+				GameManager_P318 game = (GameManager_P318)component;
+				Transform shape = Child("Cube", game.transform);
+				foreach (Type part in new[] { typeof(BoxCollider2D), typeof(TweenScale), typeof(UIPanel), typeof(UIDragObject), typeof(TweenPosition), typeof(TweenRotation), typeof(ShapeManager_P318) })
+					shape.gameObject.AddComponent(part);
+				Transform faces = Child("Faces", Child("Art", shape).gameObject.AddComponent<Animator>().transform);
+				Transform styles = Child("Cube", game.sprites_Parent);
+				for (int i = 0; i < 6; i++)
+					Child("Face" + i, faces).gameObject.AddComponent<UI2DSprite>();
+				for (int style = 0; style < 5; style++)
+				{
+					Transform sprites = Child("Style" + style, styles);
+					for (int i = 0; i < 6; i++)
+						Child("Face" + i, sprites).gameObject.AddComponent<UI2DSprite>();
+				}
+				game.list_Shapes.Add(shape);
+				UIWidget node = game.grid_Node.gameObject.AddComponent<UIWidget>();
+				node.width = node.height = 100;
+				Child("Button", Child("Step0", game.tutorial_Objects.transform)).gameObject.AddComponent<UIEventTrigger>();
+			})
+			&& AddScene(typeof(GameManager_P301), component =>
+			{
+				// Planet 301's layout: each battery a fill, two parts and its fraction (two labels) fourth; the animated
+				// character, machines (the first's fill and labels, and the box a battery is plugged into) and the 100
+				// indicator's two bars; the submit button's sprite and its fading answer third; a tutorial step with
+				// its button.
+				GameManager_P301 game = (GameManager_P301)component;
+				game.battery_Parent.name = "Battery_Parent";
+				foreach (Transform battery in new[] { game.battery.transform, game.battery_Part2.transform })
+				{
+					Child("fill", battery).gameObject.AddComponent<TweenScale>();
+					Child("part", battery);
+					Child("part", battery);
+					Transform fraction = Child("fraction", battery);
+					Child("numerator", fraction).gameObject.AddComponent<UILabel>();
+					Child("denominator", fraction).gameObject.AddComponent<UILabel>();
+				}
+				Child("body", game.character.transform).gameObject.AddComponent<Animator>();
+				Transform screen = Child("screen", Child("body", game.machine1.transform).gameObject.AddComponent<Animator>().transform);
+				Child("back", screen);
+				Child("fill", screen).gameObject.AddComponent<TweenScale>();
+				Child("label", screen).gameObject.AddComponent<UILabel>().gameObject.AddComponent<TweenAlpha>();
+				Child("label", Child("top", screen)).gameObject.AddComponent<UILabel>().gameObject.AddComponent<TweenAlpha>();
+				game.machine1.AddComponent<BoxCollider2D>().isTrigger = true;
+				Child("bar", game.machine1_100Indicator.transform).gameObject.AddComponent<TweenScale>();
+				Child("fill", Child("bar", game.machine1_100Indicator.transform).gameObject.AddComponent<TweenScale>().transform);
+				Child("body", game.machine2.transform).gameObject.AddComponent<Animator>();
+				Child("sprite", game.button_Submit.transform);
+				Child("back", game.button_Submit.transform);
+				Child("answer", game.button_Submit.transform).gameObject.AddComponent<TweenAlpha>();
+				Child("Button", Child("Step0", game.tutorial_Objects.transform)).gameObject.AddComponent<UIEventTrigger>();
+			})
+			&& AddScene(typeof(GameManager_P275_Proto), component =>
+			{
+				// The star the sky is filled with (100 wide, its glow and ring), the sky's size; the worked answer's
+				// count label and twenty stars; the animated mathling, the speech bubble, the counter's eleven digits;
+				// the spawner three levels deep in Santa's sleigh.
+				GameManager_P275_Proto game = (GameManager_P275_Proto)component;
+				UIWidget sky = game.star_Parent.AddComponent<UIWidget>();
+				sky.width = 1600;
+				sky.height = 800;
+				N2Star(game.star);
+				Child("Count", game.correctAnsDisplay.animStuff_Parent).gameObject.AddComponent<UILabel>();
+				Transform stars = Child("Stars", game.correctAnsDisplay.animStuff_Parent);
+				stars.gameObject.AddComponent<UIWidget>().width = 400;
+				for (int i = 0; i < 20; i++)
+				{
+					GameObject star = Child("Star" + i, stars).gameObject;
+					star.AddComponent<CountingStars_StarOnClick_Proto>();
+					N2Star(star);
+				}
+				GameObject mathling = Child("Body", game.mathling.transform).gameObject;
+				mathling.AddComponent<Animator>();
+				mathling.AddComponent<AudioSource>();
+				mathling.AddComponent<CountingStars_MainCharAnim_Proto>();
+				Child("Bubble", game.mathling_Bubble.transform).gameObject.AddComponent<TweenAlpha>();
+				Transform digits = Child("Digits", Child("Counter", game.numbers.transform));
+				digits.gameObject.AddComponent<TweenScale>();
+				digits.gameObject.AddComponent<TweenAlpha>();
+				for (int i = 0; i < 11; i++)
+					Child("Digit" + i, digits);
+				game.star_Spawner.transform.SetParent(Child("Sack", Child("Sleigh", Child("Santa", game.transform))), false);
+			})
+			&& AddScene(typeof(GameManager_P279_Proto), component =>
+			{
+				// The fish the hook catches by name, each its sprite, collider and tweens with its number label and
+				// bubble; a boat of each level, the labels the question is shown on, ten spoken numbers a level; the
+				// hint shrunk away (the hook moves only while it is hidden).
+				GameManager_P279_Proto game = (GameManager_P279_Proto)component;
+				Animator[] fish = { game.fish1anim, game.fish2anim, game.fish3anim, game.fish4anim, game.fish5anim };
+				for (int i = 0; i < fish.Length; i++)
+				{
+					fish[i].gameObject.name = "Fish" + (i + 1);
+					foreach (Type part in new[] { typeof(UI2DSprite), typeof(BoxCollider2D), typeof(TweenPosition), typeof(TweenRotation) })
+						if (fish[i].GetComponent(part) == null)
+							fish[i].gameObject.AddComponent(part);
+					Child("Label", fish[i].transform).gameObject.AddComponent<UILabel>();
+					Child("Bubble", fish[i].transform);
+				}
+				N1FillArrays(game, 5);
+				N1FillArrays(game.questionAudioListScript, 10);
+				game.hint.transform.localScale = Vector3.zero;
+			})
+			&& AddScene(typeof(GameManager_P299_Proto), component =>
+			{
+				// Each creature the field is filled with: its kind, its highlight third and two sound sources fifth
+				// and sixth; the field's twelve spots and the worked answer's eleven; the counter's eleven digits.
+				GameManager_P299_Proto game = (GameManager_P299_Proto)component;
+				GameObject[] creatures = { game.bearprefab, game.alienprefab, game.rabbitprefab, game.lionprefab };
+				foreach (GameObject creature in creatures)
+				{
+					TapAnimal_Proto animal = creature.GetComponent<TapAnimal_Proto>() ?? creature.AddComponent<TapAnimal_Proto>();
+					animal.bear = creature == game.bearprefab;
+					animal.alien = creature == game.alienprefab;
+					animal.rabbit = creature == game.rabbitprefab;
+					animal.lion = creature == game.lionprefab;
+					for (int i = 0; i < 6; i++)
+					{
+						Transform part = Child("Part" + i, creature.transform);
+						part.SetSiblingIndex(i);
+						if (i >= 4)
+							part.gameObject.AddComponent<AudioSource>();
+					}
+					creature.transform.GetChild(2).gameObject.SetActive(false);
+				}
+				for (int i = 0; i < 12; i++)
+					game.aliens.Add(Child("Spot" + i, game.transform).gameObject);
+				for (int i = 0; i < 11; i++)
+					game.showcorrectanimalsparent.Add(Child("AnswerSpot" + i, game.transform).gameObject);
+				Transform digits = Child("Digits", Child("Counter", game.numbers_Obj));
+				digits.gameObject.AddComponent<TweenScale>();
+				digits.gameObject.AddComponent<TweenAlpha>();
+				for (int i = 0; i < 11; i++)
+					Child("Digit" + i, digits);
+			});
+
+		/// <summary>A star of planet 275: 100 wide and high, tweened in, its glow (scaling, fading) and ring (fading).</summary>
+		static void N2Star(GameObject star)
+		{
+			foreach (Type part in new[] { typeof(TweenPosition), typeof(TweenRotation), typeof(TweenScale), typeof(BoxCollider2D), typeof(AudioSource) })
+				if (star.GetComponent(part) == null)
+					star.AddComponent(part);
+			UIWidget size = star.GetComponent<UIWidget>() ?? star.AddComponent<UIWidget>();
+			size.width = size.height = 100;
+			GameObject glow = Child("Glow", star.transform).gameObject;
+			glow.AddComponent<TweenAlpha>();
+			glow.AddComponent<TweenScale>();
+			Child("Ring", star.transform).gameObject.AddComponent<TweenAlpha>();
+		}
 
 		/// <summary>
 		/// The space shuttle prototypes: their layouts' example cards, the card their correct-answer display pops in, and

@@ -162,6 +162,225 @@ namespace Galrevia.Player
 				game.dragArea.cam.transform.position = new Vector3(0f, 0f, -10f);
 				game.bigDevice.maximumValue = 10f;
 			})
+			&& AddScene(typeof(P48_GameManager_246), component =>
+			{
+				// A load is caught by the container's trigger by its tag.
+				GameObject load = ((P48_GameManager_246)component).loadObjectPrefab;
+				load.tag = "One";
+				load.AddComponent<BoxCollider2D>();
+			})
+			&& AddScene(typeof(P51_GameManager_257), component =>
+			{
+				// Each suspect meets the detector's trigger.
+				foreach (GameObject suspect in ((P51_GameManager_257)component).optionObjectArray)
+					suspect.AddComponent<BoxCollider2D>();
+			})
+			&& AddScene(typeof(P02_SpaceShuttle_K_505_ScriptManager), component =>
+			{
+				// Twenty seconds a question.
+				N2CardSizes(component);
+				((P02_SpaceShuttle_K_505_ScriptManager)component).gameTimer = 20f;
+			})
+			&& AddScene(typeof(P62_GameManager_309), component =>
+			{
+				P62_GameManager_309 game = (P62_GameManager_309)component;
+				NumberLabels(game.nullNumScrollValue1Object, game.nullNumScrollValue10Object, game.equationNumScrollValue1Object, game.equationNumScrollValue10Object);
+			})
+			&& AddScene(typeof(P22_GameManager_315), component =>
+			{
+				// Each layout holds as many slots as its difficulty asks shapes, a slot's collider found by its tag; each
+				// shape's button carries its shape.
+				P22_GameManager_315 game = (P22_GameManager_315)component;
+				List<Component> built = new List<Component>();
+				foreach (FieldInfo field in typeof(P22_GameManager_315).GetFields())
+					if (field.Name.StartsWith("diff") && field.Name.EndsWith("Parent"))
+					{
+						P22_QuestionScript_315 layout = ((GameObject)field.GetValue(game)).GetComponent<P22_QuestionScript_315>();
+						for (int i = 0; i < field.Name[4] - '0'; i++)
+						{
+							GameObject slot = Create(typeof(P22_SlotColliderScript_315), "Slot" + i, layout.transform, built).gameObject;
+							slot.tag = "One";
+							slot.AddComponent<BoxCollider2D>();
+							layout.colliderObjectList.Add(slot);
+							layout.displayObjectList.Add(Create(typeof(P22_DisplayObjectScript_315), "Display" + i, layout.transform, built).gameObject);
+							layout.positionObjectList.Add(Child("Position" + i, layout.transform).gameObject);
+						}
+					}
+				game.cubeButtonObject.AddComponent<P22_SlotColliderScript_315>().answerShapeType = P22_GameManager_315.ShapeType.CUBE;
+				game.cuboidButtonObject.AddComponent<P22_SlotColliderScript_315>().answerShapeType = P22_GameManager_315.ShapeType.CUBOID;
+				game.cylinderButtonObject.AddComponent<P22_SlotColliderScript_315>().answerShapeType = P22_GameManager_315.ShapeType.CYLINDER;
+				game.coneButtonObject.AddComponent<P22_SlotColliderScript_315>().answerShapeType = P22_GameManager_315.ShapeType.CONE;
+				// The dragged shape starts over no slot.
+				game.draggedShapeObject.GetComponent<P22_DraggedTriggerScript_315>().collidedObject = null;
+			})
+			&& AddScene(typeof(P30_SnakeScript_300), component =>
+			{
+				// The snake's five body pieces, each with its number's label (which blinks).
+				P30_SnakeScript_300 snake = (P30_SnakeScript_300)component;
+				for (int i = 0; i < 5; i++)
+				{
+					snake.snakeBodyObjectList.Add(Child("Body" + i, snake.transform).gameObject);
+					snake.snakeBodyObjectList[i].AddComponent<UI2DSprite>();
+					snake.snakeBodyLabelObjectList.Add(Child("BodyLabel" + i, snake.transform).gameObject);
+					snake.snakeBodyLabelObjectList[i].AddComponent<UILabel>();
+					snake.snakeBodyLabelObjectList[i].AddComponent<TweenColor>();
+				}
+			})
+			&& AddScene(typeof(Teleporter.Manager.GameManager_Teleporter), component =>
+			{
+				// The swipes' input manager; a scale of five floors 600 units apart, each with its label, light and
+				// character in each of the three buildings, and a mathling (on the animator of its first child) of each
+				// type for the correct answer.
+				Teleporter.Manager.GameManager_Teleporter game = (Teleporter.Manager.GameManager_Teleporter)component;
+				List<Component> built = new List<Component>();
+				Create(typeof(InputManager));
+				game.teleportCam.floorHeights = new float[] { 0f, 600f, 1200f, 1800f, 2400f };
+				QuestionUI_Teleporter ui = game.questionUI;
+				ui.scaleLabels = new UILabel[5];
+				ui.indicatorPosition = new Vector3[5];
+				ui.questionObjectPosition = new Vector3[5];
+				for (int i = 0; i < 5; i++)
+					ui.scaleLabels[i] = Child("Scale" + i, ui.transform).gameObject.AddComponent<UILabel>();
+				game.buildingArr = new BuildingCharacterType_Teleporter[3];
+				for (int type = 0; type < 3; type++)
+				{
+					BuildingCharacterType_Teleporter building = game.buildingArr[type] = (BuildingCharacterType_Teleporter)Create(typeof(BuildingCharacterType_Teleporter), "Building" + type, game.transform, built);
+					building.floorLights = new GameObject[5];
+					building.floorCharacters = new Animator[5];
+					for (int i = 0; i < 5; i++)
+					{
+						building.floorLights[i] = Child("Light" + i, building.transform).gameObject;
+						building.floorCharacters[i] = Child("Character" + i, building.transform).gameObject.AddComponent<Animator>();
+					}
+				}
+				CorrectAnswer_Teleporter correct = game.correctAnswerObject;
+				Transform[][] mathlings = { correct.type1Mathlings = new Transform[5], correct.type2Mathlings = new Transform[5], correct.type3Mathlings = new Transform[5] };
+				correct.type1IdleClips = new AnimationClip[5];
+				correct.type3IdleClips = new AnimationClip[5];
+				for (int i = 0; i < 5; i++)
+				{
+					for (int type = 0; type < 3; type++)
+						Child("Animator", mathlings[type][i] = Child("Type" + (type + 1) + "Mathling" + i, correct.transform)).gameObject.AddComponent<Animator>();
+					correct.type1IdleClips[i] = new AnimationClip();
+					correct.type3IdleClips[i] = new AnimationClip();
+				}
+			})
+			&& AddScene(typeof(WindowSpotterIII.Manager.GameManager_WindowSpotterIII), component =>
+			{
+				// The swipes' input manager; four buildings (one a difficulty, the last two's), each with a door and
+				// a window at each point of its ten by ten grid, 100 units apart; two thieves and their icons, two
+				// aims; the console's increase and decrease buttons, counting up to 20.
+				WindowSpotterIII.Manager.GameManager_WindowSpotterIII game = (WindowSpotterIII.Manager.GameManager_WindowSpotterIII)component;
+				List<Component> built = new List<Component>();
+				Create(typeof(InputManager));
+				game.buildings = new Building_WindowSpotterIII[4];
+				for (int b = 0; b < 4; b++)
+				{
+					Building_WindowSpotterIII building = game.buildings[b] = (Building_WindowSpotterIII)Create(typeof(Building_WindowSpotterIII), "Building" + b, game.transform, built, "doorTween", null);
+					building.doorTween = building.gameObject.AddComponent<TweenPosition>();
+					for (int x = 0; x < 10; x++)
+						for (int y = 0; y < 10; y++)
+						{
+							Point_WindowSpotterIII point = Child("Point" + x + y, building.transform).gameObject.AddComponent<Point_WindowSpotterIII>();
+							point.coordinate = new Vector2(x, y);
+							point.transform.localPosition = new Vector3(100f * x, 100f * y, 0f);
+						}
+				}
+				game.theifs = new TweenObject_WindowSpotterIII[2];
+				game.iconGroup.theifGroup = new GameObject[2];
+				game.iconGroup.aimIconGroup = new GameObject[2];
+				for (int i = 0; i < 2; i++)
+				{
+					game.theifs[i] = (TweenObject_WindowSpotterIII)Create(typeof(TweenObject_WindowSpotterIII), "Thief" + i, game.transform, built);
+					game.iconGroup.theifGroup[i] = Child("ThiefIcon" + i, game.iconGroup.transform).gameObject;
+					game.iconGroup.aimIconGroup[i] = Child("AimIcon" + i, game.iconGroup.transform).gameObject;
+				}
+				Console_WindowSpotterIII console = game.console;
+				console.maximumValue = 20;
+				console.valueButtons = new UIButton[2];
+				string[] names = { "increase_btn", "decrease_btn" };
+				for (int i = 0; i < 2; i++)
+				{
+					console.valueButtons[i] = Child(names[i], console.transform).gameObject.AddComponent<UIButton>();
+					console.valueButtons[i].gameObject.AddComponent<UIEventTrigger>();
+					console.valueButtons[i].gameObject.AddComponent<TweenScale>();
+				}
+			})
+			&& AddScene(typeof(SpaceInvader.Manager.GameManager_SpaceInvader), component =>
+			{
+				// Twenty seconds a question; the ships found by name by the shots that hit them.
+				SpaceInvader.Manager.GameManager_SpaceInvader game = (SpaceInvader.Manager.GameManager_SpaceInvader)component;
+				game.countDown = 20f;
+				game.playerShip.playerObj.gameObject.name = "Player Spaceship";
+				game.playerShip.playerObj.gameObject.AddComponent<BoxCollider2D>();
+				game.enemyShip.enemyObj.gameObject.name = "Enemy Spaceship";
+				game.enemyShip.enemyObj.gameObject.AddComponent<BoxCollider2D>();
+			})
+			&& AddScene(typeof(PlayerShip_SpaceInvader), component =>
+			{
+				// Two bullets.
+				PlayerShip_SpaceInvader ship = (PlayerShip_SpaceInvader)component;
+				for (int i = 0; i < 2; i++)
+					ship.bullets.Add((Bullet_SpaceInvader)Create(typeof(Bullet_SpaceInvader), "Bullet" + i, ship.transform, new List<Component>()));
+			})
+			&& AddScene(typeof(P53_GameManager_303), component =>
+			{
+				// The three by three board's nine dots, numbered by row, each found by its tag and name; a line is a sprite.
+				P53_GameManager_303 game = (P53_GameManager_303)component;
+				List<Component> built = new List<Component> { game };
+				if (game.lineObjectPrefab.GetComponent<UI2DSprite>() == null)
+					game.lineObjectPrefab.AddComponent<UI2DSprite>();
+				for (int i = 0; i < 9; i++)
+				{
+					P53_TriggerScript_303 dot = (P53_TriggerScript_303)Create(typeof(P53_TriggerScript_303), "Dot" + (i + 1), game.dotStyle3x3.transform, built);
+					dot.isDot = true;
+					dot.dotID = i + 1;
+					dot.columnX = i % 3 + 1;
+					dot.rowY = i / 3 + 1;
+					dot.gameObject.tag = "Two";
+					dot.gameObject.AddComponent<BoxCollider2D>();
+					if (dot.blinkSpriteClass.GetComponent<TweenAlpha>() == null)
+						dot.blinkSpriteClass.gameObject.AddComponent<TweenAlpha>();
+				}
+			})
+			&& AddScene(typeof(P12_GameManager_165), component =>
+			{
+				// A farm cell is its own parent, tagged by the game and met by the shapes' triggers through its collider;
+				// the black grid is 620 units wide and high.
+				P12_GameManager_165 game = (P12_GameManager_165)component;
+				game.farmGridPrefab.GetComponent<P12_GridScript>().gridParent = game.farmGridPrefab;
+				game.farmGridPrefab.AddComponent<UI2DSprite>();
+				game.farmGridPrefab.AddComponent<BoxCollider2D>();
+				UI2DSprite black = game.blackGridObject.GetComponent<UI2DSprite>();
+				black.width = 620;
+				black.height = 620;
+			})
+			&& AddScene(typeof(P22_GameManager_195), component =>
+			{
+				// Each puzzle piece is of the shape its name gives, of as many cells; it and the twelve grid cells (found
+				// by their tag) carry the colliders their triggers meet, and report to this game (not the adaptive one).
+				P22_GameManager_195 game = (P22_GameManager_195)component;
+				List<Component> built = new List<Component> { game };
+				foreach (FieldInfo field in typeof(P22_GameManager_195).GetFields())
+					if (field.Name.StartsWith("puzzle") && field.FieldType == typeof(GameObject))
+					{
+						TetraPuzzlePiecesScript script = (TetraPuzzlePiecesScript)Create(typeof(TetraPuzzlePiecesScript), field.Name, game.transform, built, "gameManager195AL", None);
+						GameObject piece = script.gameObject;
+						field.SetValue(game, piece);
+						script.isNew = true;
+						script.currentPuzzleType = (TetraPuzzlePiecesScript.PuzzleType)Enum.Parse(typeof(TetraPuzzlePiecesScript.PuzzleType), field.Name.Substring(6, 1));
+						script.pieceActiveNumber = "ABE".Contains(field.Name[6]) ? field.Name[6] == 'A' ? 1 : 2 : "CFHIM".Contains(field.Name[6]) ? 3 : 4;
+						piece.AddComponent<BoxCollider2D>();
+					}
+				for (int i = 0; i < game.gridArray.Length; i++)
+				{
+					GameObject cell = game.gridArray[i] = Create(typeof(TetraPuzzleGridScript), "Grid" + i, game.transform, built, "gameManager195AL", None).gameObject;
+					cell.GetComponent<TetraPuzzleGridScript>().isNew = true;
+					cell.tag = "Five";
+					cell.AddComponent<BoxCollider2D>();
+					cell.AddComponent<UI2DSprite>();
+				}
+			})
 			&& AddScene(typeof(P04_GemScript), component =>
 			{
 				// Each cut of a gem is a separated gem of two pieces.

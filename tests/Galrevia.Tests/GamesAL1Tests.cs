@@ -888,5 +888,432 @@ namespace Galrevia.Tests
 			Assert.NotEqual(box.transform.GetChild(0).GetComponent<UILabel>().text, GamesAL1.Answers[1].answer);
 			AssertGameOver(GamesAL1.RunToEnd(() => Crack(game, false)), "Complete skip-counting sequences");
 		}
+
+		/// <summary>Once the platforms have risen, taps the platform at each grid index along the path, then the finish.</summary>
+		static void Walk(GameManager_P247_AL game, params int[] path)
+		{
+			Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 20f));
+			foreach (int index in path.Append(game.grid_Parent.transform.childCount - 1))
+			{
+				GameObject platform = game.grid_Parent.transform.GetChild(index).gameObject;
+				platform.GetComponent<Node_P247_AL>().Pressed();
+				EngineLoop.RunUntil(() => game.node_Current == platform, 10f);
+			}
+		}
+
+		[Fact]
+		public void P247WalksThePowerPathFromTheQuestionToTheAnswer()
+		{
+			GameManager_P247_AL game = GamesAL1.Open<GameManager_P247_AL>();
+			// 100 to 10: the first platform multiplies by 10, the second divides.
+			Assert.Equal("100 10 x10 ÷10", game.start.GetComponentInChildren<UILabel>().text + " " + game.finish.GetComponentInChildren<UILabel>().text + " "
+				+ game.grid_Parent.transform.GetChild(1).GetChild(1).GetComponent<UILabel>().text + " " + game.grid_Parent.transform.GetChild(2).GetChild(1).GetComponent<UILabel>().text);
+			Assert.True(GamesAL1.Answer(() => Walk(game, 2)));
+			// 30 to 300 is not by dividing.
+			Assert.Equal("30 300", game.start.GetComponentInChildren<UILabel>().text + " " + game.finish.GetComponentInChildren<UILabel>().text);
+			Assert.False(GamesAL1.Answer(() => Walk(game, 2)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("100÷10=10 30÷10=3", GamesAL1.Answers[0].answer + " " + GamesAL1.Answers[1].answer);
+			Assert.Equal("x10", game.correctAnsDisplay.animStuff_Parent.GetChild(1).GetChild(0).GetComponentInChildren<UILabel>().text);
+			AssertGameOver(GamesAL1.RunToEnd(() => Walk(game, int.Parse(GamesAL1.Question(game).question) < int.Parse(GamesAL1.Question(game).answer) ? 2 : 1)), "Multiply and divide by 10, 100 and 1000");
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
+		/// <summary>Picks pickles and shoots one at each slice given (the hit the slingshot's flight ends in), then presses submit.</summary>
+		static void Pickles(GameManager_P263_AL game, params UI2DSprite[] slices)
+		{
+			foreach (UI2DSprite slice in slices)
+			{
+				game.ingredient.SwitchToPickle();
+				game.ingredient.SendMessage("OnCollisionEnter2D", new Collision2D(slice.GetComponent<Collider2D>(), game.projectilecollider));
+				EngineLoop.Step();
+			}
+			game.SubmitAnswer();
+		}
+
+		[Fact]
+		public void P263TopsThePizzaSlicesOfTheFraction()
+		{
+			GameManager_P263_AL game = GamesAL1.Open<GameManager_P263_AL>();
+			Assert.Equal("1/2", game.fraction2Top.text + "/" + game.fraction2Bot.text);
+			Assert.True(GamesAL1.Answer(() => Pickles(game, game.pizza2_1)));
+			// Two thirds asked, one third topped.
+			Assert.Equal("2/3", game.fraction2Top.text + "/" + game.fraction2Bot.text);
+			Assert.False(GamesAL1.Answer(() => Pickles(game, game.pizza3_2)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("pepperoni on pizza 0/3, pickle on pizza 1/3, mushroom on pizza 0/3", GamesAL1.Answers[1].answer);
+			Assert.Equal("2/3", game.correcttop2.text + "/" + game.correctbot2.text);
+			AssertGameOver(GamesAL1.RunToEnd(() => Pickles(game)), "Show fractions of a pizza with toppings");
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
+		/// <summary>Once the level is open, drags the width, length and height sliders to these numbers, then presses submit.</summary>
+		static void Build(GameManager_P319_AL game, int width, int length, int height)
+		{
+			Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 20f));
+			game.sliderX.value = (width + 0.5f) / 6f;
+			game.sliderZ.value = (length + 0.5f) / 6f;
+			game.sliderY.value = (height + 0.5f) / 6f;
+			game.Submit();
+		}
+
+		/// <summary>A fraction shown as its numerator and denominator labels.</summary>
+		static string Fraction(Transform fraction)
+		{
+			return fraction.GetChild(0).GetComponent<UILabel>().text + "/" + fraction.GetChild(1).GetComponent<UILabel>().text;
+		}
+
+		[Fact]
+		public void P319BuildsTheTowerOfTheFractionsOfABlock()
+		{
+			GameManager_P319_AL game = GamesAL1.Open<GameManager_P319_AL>();
+			// 1/2, 2/2 and 3/2 of a block: 1 wide, 2 long, 3 high.
+			Assert.Equal("1/2", Fraction(game.frac_X.GetChild(1)));
+			Assert.True(GamesAL1.Answer(() => Build(game, 1, 2, 3)));
+			Assert.Equal("6", game.cannon_Labels_Total.GetComponent<UILabel>().text);
+			// 1/3, 2/3 and 3/3: one block too low.
+			Assert.Equal("1/3", Fraction(game.frac_X.GetChild(1)));
+			Assert.False(GamesAL1.Answer(() => Build(game, 1, 2, 2)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("Width: 1, Length: 2, Height: 2", GamesAL1.Answers[1].answer);
+			Assert.Equal("1,2,3", string.Join(",", new[] { 0, 2, 4 }.Select(i => game.correctAnsDisplay.animStuff_Parent.GetChild(3).GetChild(i).GetComponent<UILabel>().text)));
+			AssertGameOver(GamesAL1.RunToEnd(() => Build(game, 1, 1, 1)), "Place fractions greater than one on a number line");
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
+		/// <summary>Once the nets are dealt, drags the one for the building (or another) onto the building and lets go.</summary>
+		static void PickNet(GameManager_P318_AL game, bool right)
+		{
+			Assert.True(EngineLoop.RunUntil(() => !game.bool_Submitting, 30f));
+			Transform building = game.questions_Parent.GetChild(0);
+			Transform net = game.answers_Parent.Cast<Transform>().First(n => (n.name == building.name) == right);
+			ShapeManager_P318_AL drag = net.GetComponent<ShapeManager_P318_AL>();
+			drag.StartDrag();
+			net.SendMessage("OnTriggerEnter2D", building.GetComponent<Collider2D>());
+			drag.StopDrag();
+		}
+
+		[Fact]
+		public void P318PicksTheNetThatFoldsIntoTheBuilding()
+		{
+			GameManager_P318_AL game = GamesAL1.Open<GameManager_P318_AL>();
+			Assert.Equal("Cube0", game.questions_Parent.GetChild(0).name);
+			Assert.True(GamesAL1.Answer(() => PickNet(game, true)));
+			Assert.Equal("Cube1", game.questions_Parent.GetChild(0).name);
+			Assert.False(GamesAL1.Answer(() => PickNet(game, false)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("Correct net Wrong net", GamesAL1.Answers[0].answer + " " + GamesAL1.Answers[1].answer);
+			Assert.Equal("Cube1", game.correctAnsDisplay.animStuff_Parent.GetChild(0).name);
+			AssertGameOver(GamesAL1.RunToEnd(() => PickNet(game, false)), "Match nets to the cubes they fold into");
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
+		/// <summary>Once the farmer is ready, drags the selector over the cells (column, row) to dig them, then presses submit.</summary>
+		static void Dig(GameManager_P296_AL game, params (int column, int row)[] cells)
+		{
+			Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 20f));
+			foreach ((int column, int row) in cells)
+				game.selector.SendMessage("OnTriggerEnter2D", Scene.Get<GameObject[,]>(game, "arr_GridPoints")[column, row].GetComponent<Collider2D>());
+			game.Button_Submit();
+		}
+
+		[Fact]
+		public void P296FencesAFieldOfTheAreaAsked()
+		{
+			GameManager_P296_AL game = GamesAL1.Open<GameManager_P296_AL>();
+			Assert.Equal("Area = 2 square units.", game.q_Label.text);
+			Assert.True(GamesAL1.Answer(() => Dig(game, (2, 2), (3, 2))));
+			// Area 3 asked, 2 fenced: 6 fences round it.
+			Assert.Equal("Area = 3 square units.", game.q_Label.text);
+			Assert.False(GamesAL1.Answer(() => Dig(game, (2, 2), (3, 2))));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("Area: 2 Perimeter: 6", game.area_Label.text + " " + game.peri_Label.text);
+			Assert.Equal("Area: 2 Area: 2", GamesAL1.Answers[0].answer + " " + GamesAL1.Answers[1].answer);
+			Assert.Equal(3, game.correctAnsDisplay.animStuff_Parent.Cast<Transform>().Count(point => point.GetChild(1).gameObject.activeSelf));
+			AssertGameOver(GamesAL1.RunToEnd(() => Dig(game, (0, 0))), "Build shapes with a given area and perimeter");
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
+		/// <summary>Once the batteries are in, drags the one charged to the fraction asked (or another) onto the first machine and lets go.</summary>
+		static void PlugIn(GameManager_P301_AL game, bool right)
+		{
+			Assert.True(EngineLoop.RunUntil(() => !game.bool_Submitting, 20f));
+			string asked = GamesAL1.Question(game).question_param_1;
+			Transform battery = game.battery_Parent.transform.Cast<Transform>().First(b => (Fraction(b.GetChild(3)) == asked) == right);
+			battery.SendMessage("OnTriggerEnter2D", game.machine1.GetComponent<Collider2D>());
+			battery.GetComponent<BatteryFactor_Battery_AL>().OnRelease();
+		}
+
+		[Fact]
+		public void P301PicksTheBatteryOfTheTenthsTheMachineShowsInHundredths()
+		{
+			GameManager_P301_AL game = GamesAL1.Open<GameManager_P301_AL>();
+			Assert.Equal("30/100", Scene.Get<UILabel>(game, "machine1UiLabelU").text + "/" + Scene.Get<UILabel>(game, "machine1UiLabelD").text);
+			Assert.True(GamesAL1.Answer(() => PlugIn(game, true)));
+			Assert.Equal("70/100", Scene.Get<UILabel>(game, "machine1UiLabelU").text + "/" + Scene.Get<UILabel>(game, "machine1UiLabelD").text);
+			Assert.False(GamesAL1.Answer(() => PlugIn(game, false)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			// The example answer: the 7/10 battery for 70/100.
+			Assert.Equal("7/10 70/100", Fraction(game.correctAnsDisplay.animStuff_Parent.GetChild(0).GetChild(2)) + " "
+				+ Scene.Get<UILabel>(game, "correctAnsDisplay_ULabel1").text + "/" + Scene.Get<UILabel>(game, "correctAnsDisplay_DLabel1").text);
+			AssertGameOver(GamesAL1.RunToEnd(() => PlugIn(game, false)), "Tenths and hundredths as equivalent fractions and their sums");
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
+		/// <summary>Steps the answer with the up or down arrow (a press each) to this number, then presses submit.</summary>
+		static void Share(GameManager_P313_AL game, int answer)
+		{
+			int steps = answer - int.Parse(game.answerlabel.text);
+			GameObject arrow = (steps > 0 ? game.arrowupcollider : game.arrowdowncollider).gameObject;
+			for (int i = 0; i < System.Math.Abs(steps); i++)
+			{
+				arrow.SendMessage("OnPress", true);
+				arrow.SendMessage("OnPress", false);
+			}
+			game.SubmitAnswer();
+		}
+
+		[Fact]
+		public void P313SharesAUnitFractionOfCakeAmongTheCustomers()
+		{
+			GameManager_P313_AL game = GamesAL1.Open<GameManager_P313_AL>();
+			// 1/2 of a cake shared by 2: each gets 1/4.
+			Assert.Equal("1/2 2 1", game.qnumer.text + "/" + game.qdenom.text + " " + game.qwhole.text + " " + game.answerlabel.text);
+			Assert.True(GamesAL1.Answer(() => Share(game, 4)));
+			// 1/3 shared by 2 is not 1/5.
+			Assert.Equal("1/3 2", game.qnumer.text + "/" + game.qdenom.text + " " + game.qwhole.text);
+			Assert.False(GamesAL1.Answer(() => Share(game, 5)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("3 2 6", game.showcorrectquestionbase.text + " " + game.showcorrectquestionbasic.text + " " + game.showcorrectanswer.text);
+			AssertGameOver(GamesAL1.RunToEnd(() => Share(game, int.Parse(GamesAL1.Question(game).answer) + 1)), "Divide a unit fraction by a whole number");
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
+		static int FoodNumber(Transform food)
+		{
+			return int.Parse(food.GetChild(0).GetChild(4).GetComponent<UILabel>().text);
+		}
+
+		/// <summary>Waits for a food with an odd (or even) number to come along the belt and taps it to throw it to the alien.</summary>
+		static void Feed(GameManager_P204_AL game, bool odd)
+		{
+			Transform food = null;
+			Assert.True(EngineLoop.RunUntil(() => (food = game.food_Spawner.transform.Cast<Transform>().FirstOrDefault(f => f.gameObject.activeSelf && FoodNumber(f) % 2 == (odd ? 1 : 0))) != null, 120f));
+			food.GetComponent<AlienFeeder_CurveTween_AL>().StartCurveTween();
+		}
+
+		[Fact]
+		public void P204FeedsTheAlienOddOrEvenNumbers()
+		{
+			GameManager_P204_AL game = GamesAL1.Open<GameManager_P204_AL>();
+			Assert.Equal("Feed me odd numbers!", game.q_Label.text);
+			Assert.True(GamesAL1.Answer(() => Feed(game, true)));
+			Assert.False(GamesAL1.Answer(() => Feed(game, false)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal(0, int.Parse(GamesAL1.Answers[1].answer) % 2);
+			Assert.Equal("That is not an odd number!", game.scientist.transform.GetChild(5).GetChild(0).GetComponent<UILabel>().text);
+			AssertGameOver(GamesAL1.RunToEnd(() => Feed(game, game.q_Label.text.Contains("even"))), "Odd and even numbers");
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
+		/// <summary>
+		/// Fills each blank of the grid with the conveyor tile of its digit (for the first, when wrong, the digit above): waits
+		/// for the tile on the belt, taps it up and lets it touch the blank; then presses submit.
+		/// </summary>
+		static void Fill(GameManager_P193_AL game, bool right)
+		{
+			string question = GamesAL1.Question(game).question;
+			for (int i = 0; i < game.list_Blanks.Count; i++)
+			{
+				int x = (int)game.list_Blanks[i].x, y = (int)game.list_Blanks[i].y;
+				Transform tile = game.answer_Parent.Find(((question[y * 5 + x] - '0' + (right || i > 0 ? 0 : 1)) % 10).ToString());
+				Assert.True(EngineLoop.RunUntil(() => tile.GetComponent<TweenPosition>().enabled, 30f));
+				tile.GetComponent<Node_P193_AL>().Node_MoveUp();
+				EngineLoop.Step();
+				tile.SendMessage("OnTriggerEnter2D", game.node_Parent.Find("Node [" + x + ", " + y + "]").GetComponent<BoxCollider2D>());
+			}
+			game.SubmitAnswer();
+		}
+
+		[Fact]
+		public void P193FillsTheBlanksOfTheColumnSum()
+		{
+			GameManager_P193_AL game = GamesAL1.Open<GameManager_P193_AL>();
+			Assert.Equal("xxx12+xx15=xx27", GamesAL1.Question(game).question);
+			Assert.True(GamesAL1.Answer(() => Fill(game, true)));
+			Assert.Equal("12+15 = 27", GamesAL1.Answers[0].answer);
+			Assert.Equal("xxx21+xx34=xx55", GamesAL1.Question(game).question);
+			Assert.False(GamesAL1.Answer(() => Fill(game, false)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			// The correct-answer window shows the sum's digits.
+			Assert.Equal("213455", string.Concat(game.correctAnsDisplay.animStuff_Parent.GetChild(0).GetComponentsInChildren<UILabel>().Select(l => l.text)));
+			AssertGameOver(GamesAL1.RunToEnd(() => Fill(game, false)), "Add and subtract in columns");
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
+		/// <summary>Draws the selection box over this many ores on the grid (each touching the box) and lets go: they load into the train.</summary>
+		static void Select(GameManager_P234_AL game, int count)
+		{
+			Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 30f));
+			game.selector_Start();
+			foreach (Transform ore in game.ore_Parent.transform.Cast<Transform>().Where(o => o.gameObject.activeSelf).Take(count).ToList())
+				game.selector.SendMessage("OnTriggerEnter2D", ore.GetComponent<BoxCollider2D>());
+			game.selector_End();
+		}
+
+		/// <summary>Loads the train for the first product, then for the second (the factors swapped), and presses submit.</summary>
+		static void Load(GameManager_P234_AL game, int first, int second)
+		{
+			Select(game, first);
+			Select(game, second);
+			Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 30f));
+			game.Game_QuestionSubmit();
+		}
+
+		[Fact]
+		public void P234LoadsTheOreOfBothOrdersOfTheFactors()
+		{
+			GameManager_P234_AL game = GamesAL1.Open<GameManager_P234_AL>();
+			UILabel question = game.question_Object.transform.GetChild(1).GetComponent<UILabel>();
+			Assert.Equal("2x1=?", question.text);
+			Assert.True(GamesAL1.Answer(() => Load(game, 2, 2)));
+			Assert.Equal("3x2=?", question.text);
+			// 3 x 2 loaded right, then 2 x 3 one short.
+			Assert.False(GamesAL1.Answer(() => Load(game, 6, 5)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("3x2=?\n2x3=? 6", game.correctAnsDisplay.corrAnsUi_qLabel().text + " " + game.correctAnsDisplay.animStuff_Parent.GetChild(0).GetComponent<UILabel>().text);
+			AssertGameOver(GamesAL1.RunToEnd(() => Load(game, int.Parse(GamesAL1.Question(game).answer), int.Parse(GamesAL1.Question(game).answer) + 1)), "Multiply two and three factors");
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
+		/// <summary>
+		/// For each carriage in turn: taps it to make it the target, draws the selection box over this many passengers
+		/// still on the platform and lets go; they walk to the carriage and board it as each reaches it. Then presses submit.
+		/// </summary>
+		static void Board(GameManager_P208_AL game, params int[] counts)
+		{
+			for (int i = 0; i < counts.Length; i++)
+			{
+				Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting") && !game.isPassengerMoving, 30f));
+				GameObject carriage = game.arr_Carriages[i];
+				carriage.GetComponent<Carriage_P208_AL>().ResetTargetCarriage();
+				game.selector_Start();
+				List<Transform> passengers = game.passenger_Parent.transform.Cast<Transform>().Where(p => p.gameObject.activeSelf && !game.list_PassengerTweenSet.Contains(p.gameObject)).Take(counts[i]).ToList();
+				foreach (Transform passenger in passengers)
+					game.selector.SendMessage("OnTriggerEnter2D", passenger.GetComponent<BoxCollider2D>());
+				game.selector_End();
+				TweenPosition last = passengers[passengers.Count - 1].GetComponent<TweenPosition>();
+				Assert.True(EngineLoop.RunUntil(() => last.enabled, 10f) && EngineLoop.RunUntil(() => !last.enabled, 10f));
+				foreach (Transform passenger in passengers)
+					carriage.SendMessage("OnTriggerEnter2D", passenger.GetComponent<BoxCollider2D>());
+			}
+			Assert.True(EngineLoop.RunUntil(() => !game.isPassengerMoving, 30f));
+			game.Button_Submit();
+		}
+
+		[Fact]
+		public void P208SharesThePassengersEquallyAmongTheCarriages()
+		{
+			GameManager_P208_AL game = GamesAL1.Open<GameManager_P208_AL>();
+			UILabel question = game.question_Object.transform.GetChild(1).GetComponent<UILabel>();
+			Assert.True(EngineLoop.RunUntil(() => question.text == "6 ÷ 2", 30f));
+			// The adaptive manager times the answer from when the question is ready.
+			Assert.True(EngineLoop.RunUntil(() => Scene.Get<float>(GamesAL1.Manager, "questionStartedTime") > 0f, 5f));
+			Assert.True(GamesAL1.Answer(() => Board(game, 3, 3)));
+			Assert.Equal("3", GamesAL1.Answers[0].answer);
+			Assert.True(EngineLoop.RunUntil(() => question.text == "8 ÷ 4", 30f));
+			// The last of the four carriages left empty.
+			Assert.False(GamesAL1.Answer(() => Board(game, 2, 2, 2)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("8÷4 2", game.correctAnsDisplay.corrAnsUi_qLabel().text + " " + game.correctAnsDisplay.animStuff_Parent.GetChild(1).GetChild(2).GetChild(0).GetComponent<UILabel>().text);
+			AssertGameOver(GamesAL1.RunToEnd(() => Board(game, 1)), "Share people equally among carriages");
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
+		/// <summary>
+		/// For each carriage in turn: taps it (unless picked), drags the finger over this many passengers on the platform
+		/// (each touching the selection box) and lifts it; they walk to the carriage and board it as each reaches it. Then
+		/// presses submit.
+		/// </summary>
+		static void Board(GameManager_P208_AL_New game, params int[] counts)
+		{
+			List<Transform> carriages = new[] { game.train1, game.train2 }.SelectMany(train => train.Cast<Transform>().Skip(1)).Where(c => c.gameObject.activeSelf).ToList();
+			for (int i = 0; i < counts.Length; i++)
+			{
+				Assert.True(EngineLoop.RunUntil(() => !GameManager_P208_AL_New.GetBoolSubmitting(), 30f));
+				if (GameManager_P208_AL_New.selectedCarriage != carriages[i])
+					carriages[i].GetComponent<Carriage_P208_AL_New>().Carriage_OnPress();
+				Input.SetMousePosition(new Vector3(300f, 300f, 0f));
+				Input.SetMouseButton(0, true);
+				EngineLoop.Step();
+				List<Transform> passengers = game.passenger_Parent.Cast<Transform>().Where(p => p.gameObject.activeSelf && p.localScale != Vector3.zero).Take(counts[i]).ToList();
+				foreach (Transform passenger in passengers)
+					game.selector.SendMessage("OnTriggerEnter2D", passenger.GetChild(1).GetComponent<BoxCollider2D>());
+				Input.SetMouseButton(0, false);
+				TweenPosition last = passengers[passengers.Count - 1].GetComponent<TweenPosition>();
+				Assert.True(EngineLoop.RunUntil(() => last.enabled, 10f) && EngineLoop.RunUntil(() => !last.enabled, 10f));
+				foreach (Transform passenger in passengers)
+					carriages[i].SendMessage("OnTriggerEnter2D", passenger.GetChild(1).GetComponent<BoxCollider2D>());
+			}
+			Assert.True(EngineLoop.RunUntil(() => !GameManager_P208_AL_New.GetBoolSubmitting(), 30f));
+			game.Button_Submit();
+		}
+
+		[Fact]
+		public void P208NewSharesThePassengersEquallyAmongTheCarriages()
+		{
+			GameManager_P208_AL_New game = GamesAL1.Open<GameManager_P208_AL_New>();
+			Assert.Equal("6 ÷ 2", game.q_Label.text);
+			Assert.True(GamesAL1.Answer(() => Board(game, 3, 3)));
+			Assert.Equal("3", GamesAL1.Answers[0].answer);
+			Assert.Equal("8 ÷ 4", game.q_Label.text);
+			// Two in each carriage but the last, which gets one.
+			Assert.False(GamesAL1.Answer(() => Board(game, 2, 2, 2, 1)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("1", GamesAL1.Answers[1].answer);
+			Assert.Equal("2", game.correctAnsDisplay.animStuff_Parent.GetChild(1).GetChild(2).GetChild(0).GetComponent<UILabel>().text);
+			AssertGameOver(GamesAL1.RunToEnd(() => Board(game, 1)), "Share people equally among carriages");
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
+		static double Value(Transform part)
+		{
+			return GameManager_P220_AL.Evaluate(part.GetChild(0).GetComponent<UILabel>().text);
+		}
+
+		/// <summary>Drags the thruster onto the port (it touches it) and lets go: it snaps in.</summary>
+		static void Plug(RocketEnginNear_Thruster_AL thruster, Transform port)
+		{
+			thruster.SendMessage("OnTriggerEnter2D", port.GetComponent<BoxCollider2D>());
+			thruster.OnRelease();
+			EngineLoop.Run(1f);
+		}
+
+		/// <summary>Plugs each thruster the astronaut hands over into the empty port of equal value (when wrong, of another value).</summary>
+		static void Fit(GameManager_P220_AL game, bool right)
+		{
+			List<Transform> empty;
+			while ((empty = game.list_Ports.Select(p => p.transform).Where(p => p.gameObject.activeSelf && !p.GetChild(p.childCount - 1).name.Contains("Thruster")).ToList()).Count > 0)
+			{
+				Transform thruster = null;
+				Assert.True(EngineLoop.RunUntil(() => !game.bool_Submitting && (thruster = game.thrusters_Parent.transform.Cast<Transform>().FirstOrDefault(t => t.gameObject.activeSelf)) != null, 30f));
+				Transform match = empty.FirstOrDefault(p => Value(p) == Value(thruster));
+				Plug(thruster.GetComponent<RocketEnginNear_Thruster_AL>(), right ? match : empty.FirstOrDefault(p => p != match) ?? match);
+			}
+		}
+
+		[Fact]
+		public void P220PlugsTheThrustersOfEqualValueIntoThePorts()
+		{
+			GameManager_P220_AL game = GamesAL1.Open<GameManager_P220_AL>();
+			Assert.Equal("2+3 3+3", string.Join(" ", game.list_Ports.Where(p => p.activeSelf).Select(p => p.transform.GetChild(0).GetComponent<UILabel>().text).OrderBy(t => t)));
+			Assert.True(GamesAL1.Answer(() => Fit(game, true)));
+			Assert.Equal("5+2 6+2", string.Join(" ", game.list_Ports.Where(p => p.activeSelf).Select(p => p.transform.GetChild(0).GetComponent<UILabel>().text).OrderBy(t => t)));
+			Assert.False(GamesAL1.Answer(() => Fit(game, false)));
+			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("Find The Equal Parts", game.correctAnsDisplay.corrAnsUi_qLabel().text);
+			AssertGameOver(GamesAL1.RunToEnd(() => Fit(game, false)), "Match expressions of equal value");
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
 	}
 }

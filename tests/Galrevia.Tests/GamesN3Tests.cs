@@ -659,5 +659,389 @@ namespace Galrevia.Tests
 				EngineLoop.Run(1.5f);
 			}
 		}
+
+		[Fact]
+		public void P48_246_OrangesLoadedToTheAskedMass()
+		{
+			using (GamesN3.Serve(out P48_GameManager_246 game))
+			{
+				// 800g from loads of 300g and 100g.
+				GamesN1.Answer(game, true, () => { Load(game, 2, 2); game.OnClickSubmitButton(); });
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => { Load(game, 0, 1); game.OnClickSubmitButton(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { Load(game, 0, 1); game.OnClickSubmitButton(); });
+			}
+		}
+
+		/// <summary>Taps the left and right taps the given times; each load falls into the container (its trigger).</summary>
+		static void Load(P48_GameManager_246 game, int left, int right)
+		{
+			EngineLoop.Run(2f);
+			for (int i = 0; i < left + right; i++)
+			{
+				if (i < left)
+					game.OnClickLeftTapButton();
+				else
+					game.OnClickRightTapButton();
+				Transform load = game.loadObjectParent.transform.GetChild(game.loadObjectParent.transform.childCount - 1);
+				game.containerObject.SendMessage("OnTriggerEnter2D", load.GetComponent<Collider2D>());
+				EngineLoop.Run(0.5f);
+			}
+		}
+
+
+		[Fact]
+		public void P51_SuspectOfTheDescriptionJailed()
+		{
+			using (GamesN3.Serve(out P51_GameManager_257 game))
+			{
+				GamesN1.Answer(game, true, () => { Line(game, true); game.OnClickSubmitButton(); });
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => { Line(game, false); game.OnClickSubmitButton(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { Line(game, false); game.OnClickSubmitButton(); });
+			}
+		}
+
+		/// <summary>
+		/// Turns the line-up with its arrows until the suspect of the answer (or another) stands in the middle, where
+		/// the detector's trigger meets it.
+		/// </summary>
+		static void Line(P51_GameManager_257 game, bool right)
+		{
+			EngineLoop.Run(3f);
+			float answerAt = Scene.Get<float>(game, "answerPosX");
+			float target = right ? answerAt : answerAt == 0f ? 600f : 0f;
+			for (int i = 0; i < 2 && game.optionParent.transform.localPosition.x != target; i++)
+			{
+				if (game.optionParent.transform.localPosition.x < target)
+					game.OnClickLeftButton();
+				else
+					game.OnClickRightButton();
+				EngineLoop.Run(1f);
+			}
+			int slot = (int)((600f - target) / 600f);
+			GameObject suspect = game.optionObjectArray[System.Array.IndexOf(game.randomArrangementArray, slot)];
+			game.detectorContainerObject.SendMessage("OnTriggerEnter2D", suspect.GetComponent<Collider2D>());
+		}
+
+
+		[Fact]
+		public void SpaceShuttle505_EveryCardOfTheNumberBoarded()
+		{
+			GamesN2Tests.BoardShuttle<P02_SpaceShuttle_K_505_ScriptManager>("505", game => game.cardObjectArray, game => game.OnClickSubmitButton);
+		}
+
+
+		[Fact]
+		public void P62_TotalOfTheTablesDialed()
+		{
+			using (GamesN3.Serve(out P62_GameManager_309 game))
+			{
+				int Total() => Scene.Get<int>(game, "totalAnswer");
+				GamesN1.Answer(game, true, () => { Dial(game, Total()); game.OnClickSubmitButton(); });
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => { Dial(game, Total() + 1); game.OnClickSubmitButton(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { Dial(game, Total() + 1); game.OnClickSubmitButton(); });
+			}
+		}
+
+		/// <summary>Drags the tens and units scrollers of the question's kind (a plain total at difficulty 1, else the equation's) to the value.</summary>
+		static void Dial(P62_GameManager_309 game, int value)
+		{
+			EngineLoop.Run(2f);
+			bool plain = Scene.Get<P62_GameManager_309.ResponseQuestion_P309>(game, "currentQuestionClass").difficulty == "1";
+			GameObject[] scrollers = plain ? new[] { game.nullNumScrollValue10Object, game.nullNumScrollValue1Object } : new[] { game.equationNumScrollValue10Object, game.equationNumScrollValue1Object };
+			int[] digits = { value / 10 % 10, value % 10 };
+			for (int i = 0; i < 2; i++)
+			{
+				game.OnDraggingScrollBar();
+				P62_NumberScroller_309 scroller = scrollers[i].GetComponent<P62_NumberScroller_309>();
+				scroller.scrollViewObject.GetComponent<UIPanel>().clipOffset = scroller.numberLabelObjectList[digits[i]].transform.localPosition;
+				game.OnReleaseScrollBar();
+				EngineLoop.Run(0.5f);
+			}
+		}
+
+
+		[Fact]
+		public void P22_315_ShapesOfTheViewDraggedIntoTheirSlots()
+		{
+			using (GamesN3.Serve(out P22_GameManager_315 game))
+			{
+				GamesN1.Answer(game, true, () => { FillShapes(game, true); game.OnClickSubmitButton(); });
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => { FillShapes(game, false); game.OnClickSubmitButton(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { FillShapes(game, false); game.OnClickSubmitButton(); });
+			}
+		}
+
+		/// <summary>Drags each slot's shape (or, into the first slot, another) from its button onto the slot (its trigger) and lets go.</summary>
+		static void FillShapes(P22_GameManager_315 game, bool right)
+		{
+			EngineLoop.Run(2f);
+			GameObject[] buttons = { game.cubeButtonObject, game.cuboidButtonObject, game.cylinderButtonObject, game.coneButtonObject };
+			foreach (GameObject slot in game.currentQuestionParent.GetComponent<P22_QuestionScript_315>().colliderObjectList.Take(right ? 5 : 1))
+			{
+				P22_GameManager_315.ShapeType shape = slot.GetComponent<P22_SlotColliderScript_315>().answerShapeType;
+				game.OnPressShapeButton(buttons[((int)shape + (right ? 0 : 1)) % 4]);
+				EngineLoop.RunFrames(1);
+				game.draggedShapeObject.SendMessage("OnTriggerEnter2D", slot.GetComponent<Collider2D>());
+				game.OnReleaseOption();
+				EngineLoop.RunFrames(2);
+			}
+		}
+
+
+		[Fact]
+		public void P30_SnakeEatsTheEggsInCountingOrder()
+		{
+			using (GamesN3.Serve(out P30_GameManager_300 game))
+			{
+				GamesN1.Answer(game, true, () => Eat(game, true));
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => Eat(game, false));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => Eat(game, false));
+			}
+		}
+
+		/// <summary>The snake reaches the eggs' cells in counting order (or first the egg after next, which it eats wrong).</summary>
+		static void Eat(P30_GameManager_300 game, bool right)
+		{
+			EngineLoop.Run(3f);
+			int[] eggs = System.Linq.Enumerable.Range(0, 4).OrderBy(i => game.eggValueList[i + 1]).ToArray();
+			foreach (int egg in right ? eggs : eggs.Skip(1).Take(1))
+			{
+				game.EatingEgg(game.eggGridIDList[egg]);
+				EngineLoop.RunFrames(2);
+			}
+		}
+
+
+		[Fact]
+		public void Teleporter_SwipedUpTheScaleToTheAnswer()
+		{
+			string question = GamesN1.Question("id", "1", "questionparam_1", "Which number is greater?", "questionparam_2", "1", "questionparam_3", "0,1,2,3,4", "question", "1", "answer", "3");
+			using (GamesN3.Serve(GamesN1.FiveOf(question), out Teleporter.Manager.GameManager_Teleporter game))
+			{
+				void Teleport(int floors)
+				{
+					EngineLoop.Run(1f);
+					for (int i = 0; i < floors; i++)
+					{
+						InputManager.Instance.OnSwipeUp();
+						EngineLoop.Run(2f);
+					}
+					game.questionUI.submitButton.SendMessage("OnClick");
+				}
+				GamesN1.Answer(game, true, () => Teleport(2));
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => Teleport(0));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				Assert.Equal("3", game.correctAnswerLabel.text);
+				GamesN1.Finish(game, () => Teleport(0));
+			}
+		}
+
+
+		[Fact]
+		public void SpaceInvader_StatementJudgedTrueOrFalse()
+		{
+			string question = GamesN1.Question("id", "1", "question", "5 > 3", "answer", "TRUE");
+			using (GamesN3.Serve(GamesN1.FiveOf(question), out SpaceInvader.Manager.GameManager_SpaceInvader game))
+			{
+				GamesN1.Answer(game, true, () => Judge(game, game.SubmitTrueAnswer, true));
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => Judge(game, game.SubmitFalseAnswer, false));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				Assert.Equal("TRUE", game.correctAnswerLabel.text);
+				GamesN1.Finish(game, () => Judge(game, game.SubmitFalseAnswer, false));
+			}
+		}
+
+		/// <summary>Taps a button once it shows; the player's bullets then reach the enemy ship (a right answer) or its laser the player's.</summary>
+		static void Judge(SpaceInvader.Manager.GameManager_SpaceInvader game, System.Action tap, bool right)
+		{
+			EngineLoop.RunUntil(() => game.trueButton.gameObject.activeSelf, 10f);
+			tap();
+			EngineLoop.Run(0.5f);
+			if (right)
+				foreach (Bullet_SpaceInvader bullet in game.playerShip.bullets)
+					bullet.SendMessage("OnTriggerEnter2D", game.enemyShip.enemyObj.GetComponent<Collider2D>());
+			else
+				game.enemyShip.laser.SendMessage("OnTriggerEnter2D", game.playerShip.playerObj.GetComponent<Collider2D>());
+		}
+
+
+		[Fact]
+		public void WindowSpotterIII_DistanceBetweenTheWindowsCounted()
+		{
+			string question = GamesN1.Question("id", "1", "question_option_1", "3,4", "question_option_2", "3,9", "answer", "5");
+			using (GamesN3.Serve(GamesN1.FiveOf(question), out WindowSpotterIII.Manager.GameManager_WindowSpotterIII game))
+			{
+				void Count(int taps)
+				{
+					EngineLoop.RunUntil(() => game.console.submitButtons.gameObject.activeSelf, 20f);
+					UIEventTrigger increase = game.console.valueButtons[0].GetComponent<UIEventTrigger>();
+					for (int i = 0; i < taps; i++)
+					{
+						EventDelegate.Execute(increase.onPress);
+						EngineLoop.RunFrames(1);
+						EventDelegate.Execute(increase.onRelease);
+						EngineLoop.RunFrames(1);
+					}
+					game.console.submitButtons.SendMessage("OnClick");
+				}
+				GamesN1.Answer(game, true, () => Count(5));
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => Count(4));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				Assert.Equal("5 Units", game.correctAnswerLabel.text);
+				GamesN1.Finish(game, () => Count(4));
+			}
+		}
+
+
+		[Fact]
+		public void P53_303_AngleDrawnBetweenTheDots()
+		{
+			string question = GamesN1.Question("id", "1", "difficulty", "1", "question", "Right Angle", "question_param_1", "3", "question_param_2", "An angle whose measure is exactly 90°");
+			using (GamesN3.Serve(GamesN1.FiveOf(question), out P53_GameManager_303 game))
+			{
+				// Wrong: a straight line down the middle column.
+				GamesN1.Answer(game, true, () => { DrawThrough(game, 2, 5, 4); game.OnClickSubmitButton(); });
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => { DrawThrough(game, 2, 5, 8); game.OnClickSubmitButton(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { DrawThrough(game, 2, 5, 8); game.OnClickSubmitButton(); });
+			}
+		}
+
+		/// <summary>Presses the first dot and drags through the others (the detector meets each), then lets go.</summary>
+		static void DrawThrough(P53_GameManager_303 game, params int[] dots)
+		{
+			EngineLoop.Run(3f);
+			Transform board = game.dotStyle3x3.transform;
+			game.OnPressTriggerObject(board.Find("Dot" + dots[0]).gameObject);
+			foreach (int dot in dots.Skip(1))
+			{
+				game.draggedItemSpriteObject.SendMessage("OnTriggerEnter2D", board.Find("Dot" + dot).GetComponent<Collider2D>());
+				EngineLoop.RunFrames(2);
+			}
+			game.OnReleaseTriggerObject();
+			EngineLoop.RunFrames(2);
+		}
+
+
+		[Fact]
+		public void P12_ShapesPlacedOnTheFarmToTheArea()
+		{
+			string question = GamesN1.Question("id", "1", "difficulty", "1", "question", "9", "option1", "A33", "option1_num", "1", "option2", "A11", "option2_num", "1",
+				"option3", "A12", "option3_num", "1", "option4", "A13", "option4_num", "1");
+			using (GamesN3.Serve(GamesN1.FiveOf(question), out P12_GameManager_165 game))
+			{
+				GamesN1.Answer(game, true, () => Place(game, "A33", 3));
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => Place(game, "A11", 1));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => Place(game, "A11", 1));
+			}
+		}
+
+		/// <summary>
+		/// Presses the button of a square shape, drags it over the top-left cells of the six by six farm it covers
+		/// (their triggers), lets go of the mouse, submits and waits for the next question (the harvest takes long).
+		/// </summary>
+		static void Place(P12_GameManager_165 game, string shape, int size)
+		{
+			EngineLoop.Run(3f);
+			System.Array.Find(game.shapeButtonObjectArray, b => b.GetComponent<P12_OptionButtonScript>().optionString == shape).GetComponent<P12_OptionButtonScript>().OnPressShapeButton();
+			Input.SetMouseButton(0, true);
+			EngineLoop.RunFrames(2);
+			GameObject dragged = Scene.Get<GameObject>(game, "selectedShapeObject");
+			foreach (GameObject cell in Scene.Get<System.Collections.Generic.List<GameObject>>(game, "grid6x6ObjectList"))
+				if (cell.GetComponent<P12_GridScript>().posXID < size && cell.GetComponent<P12_GridScript>().posYID < size)
+					dragged.SendMessage("OnTriggerEnter2D", cell.GetComponent<Collider2D>());
+			EngineLoop.RunFrames(2);
+			Input.SetMouseButton(0, false);
+			EngineLoop.RunFrames(2);
+			int index = Scene.Get<int>(game, "currentQuestionIndex");
+			game.OnClickSubmitButton();
+			EngineLoop.RunUntil(() => Scene.Get<int>(game, "currentQuestionIndex") > index || GameScene.Status(game) == GameManager_ZapZapMath.GameStatus.GAME_ENDED, 30f);
+		}
+
+
+		[Fact]
+		public void P22_195_PiecesOfTheSumFittedOnTheGrid()
+		{
+			string question = GamesN1.Question("id", "1", "difficulty", "1", "question", "3962+3433=7395");
+			using (GamesN3.Serve(GamesN1.FiveOf(question), out P22_GameManager_195 game))
+			{
+				// Wrong: submitted with the pieces left aside.
+				GamesN1.Answer(game, true, () => { FitPieces(game); game.OnClickSubmitButton(); });
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => { EngineLoop.Run(3f); game.OnClickSubmitButton(); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { EngineLoop.Run(3f); game.OnClickSubmitButton(); });
+			}
+		}
+
+		/// <summary>Cells (grid ids from a piece's first) each shape covers, in ascending order, as the pieces' placement check reads them.</summary>
+		static readonly System.Collections.Generic.Dictionary<char, int[]> Shapes = new System.Collections.Generic.Dictionary<char, int[]>
+		{
+			{ 'A', new[] { 0 } }, { 'B', new[] { 0, 1 } }, { 'C', new[] { 0, 1, 2 } }, { 'D', new[] { 0, 1, 2, 3 } }, { 'E', new[] { 0, 4 } },
+			{ 'F', new[] { 0, 4, 8 } }, { 'G', new[] { 0, 1, 4, 5 } }, { 'H', new[] { 0, 3, 4 } }, { 'I', new[] { 0, 4, 5 } }, { 'J', new[] { 0, 4, 5, 6 } },
+			{ 'M', new[] { 0, 1, 5 } }, { 'N', new[] { 0, 1, 5, 9 } }, { 'R', new[] { 0, 1, 5, 6 } }, { 'T', new[] { 0, 1, 3, 4 } }, { 'U', new[] { 0, 3, 4, 7 } },
+			{ 'V', new[] { 0, 3, 4, 5 } }, { 'W', new[] { 0, 4, 5, 8 } }, { 'X', new[] { 0, 1, 2, 5 } }, { 'Y', new[] { 0, 3, 4, 8 } }
+		};
+
+		/// <summary>
+		/// Finds where the pieces on screen fit the two numbers of the sum on the grid's first eight cells (digit for
+		/// digit), then drags each there: pressed, over its cells (their triggers) and let go.
+		/// </summary>
+		static void FitPieces(P22_GameManager_195 game)
+		{
+			EngineLoop.Run(3f);
+			int[] digits = Scene.Get<int[]>(game, "questionIntValueArray");
+			System.Collections.Generic.List<TetraPuzzlePiecesScript> pieces = game.activePuzzlePiecesList.Select(p => p.GetComponent<TetraPuzzlePiecesScript>()).ToList();
+			int?[] placed = new int?[pieces.Count];
+			bool[] used = new bool[13];
+			bool Fit(int cell)
+			{
+				for (; cell <= 8 && used[cell]; cell++) { }
+				if (cell > 8)
+					return true;
+				for (int i = 0; i < pieces.Count; i++)
+				{
+					int[] cells = Shapes[pieces[i].currentPuzzleType.ToString()[0]].Select(offset => cell + offset).ToArray();
+					if (placed[i] != null || cells.Any(c => c > 8 || used[c]) || cells.Where((c, k) => digits[c - 1] != pieces[i].puzzleValueList[k]).Any())
+						continue;
+					placed[i] = cell;
+					foreach (int c in cells)
+						used[c] = true;
+					if (Fit(cell))
+						return true;
+					placed[i] = null;
+					foreach (int c in cells)
+						used[c] = false;
+				}
+				return false;
+			}
+			Assert.True(Fit(1), "the pieces fit no way");
+			for (int i = 0; i < pieces.Count; i++)
+				if (placed[i] != null)
+				{
+					pieces[i].OnPressPuzzlePiece();
+					foreach (int offset in Shapes[pieces[i].currentPuzzleType.ToString()[0]])
+						pieces[i].SendMessage("OnTriggerEnter2D", game.gridArray[placed[i].Value + offset - 1].GetComponent<Collider2D>());
+					EngineLoop.RunFrames(2);
+					pieces[i].OnReleasePuzzlePiece();
+					EngineLoop.RunFrames(2);
+				}
+		}
 	}
 }
