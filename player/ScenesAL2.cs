@@ -117,7 +117,163 @@ namespace Galrevia.Player
 					if (IsNull(field.GetValue(block)))
 						field.SetValue(block, Child(part, block.transform).gameObject.AddComponent(field.FieldType));
 				}
+				// Its colors, no two blocks in a row alike (SetData draws until the color differs from the last one's).
+				((P334_GameBlock)block).possibleColors = new[] { Color.red, Color.green, Color.blue, Color.yellow };
 			})
+			// The board's four columns the blocks stack in.
+			&& AddScene(typeof(P334_GameBoard), board => ((P334_GameBoard)board).columns = Places(board.transform, "Column", 4))
+			&& AddScene(typeof(P334_CorrectAnswer), window =>
+			{
+				// The correct-answer window's four columns, each a grid of up to eight blocks.
+				List<UIGrid> grids = Places(window.transform, "Column", 4).Select(column => column.gameObject.AddComponent<UIGrid>()).ToList();
+				FindField(typeof(P334_CorrectAnswer), "columnGrids").SetValue(window, grids);
+				FindField(typeof(P334_CorrectAnswer), "columnBlocks").SetValue(window, grids.Select(grid => new p334_CorrectAnswerColumn { blocks = Places(grid.transform, "Block", 8).Select(block => block.gameObject).ToList() }).ToList());
+			})
+			&& AddScene(typeof(P02_OptionScript_107_AL), component =>
+			{
+				// A tile of planet 107: the slots of its layouts for three to six tiles, and the flag of the game it reports to.
+				P02_OptionScript_107_AL option = (P02_OptionScript_107_AL)component;
+				for (int i = 0; i < 6; i++)
+				{
+					option.initialPosition3.Add(Child("Position3_" + i, option.transform).gameObject);
+					option.initialPosition4.Add(Child("Position4_" + i, option.transform).gameObject);
+					option.initialPosition5.Add(Child("Position5_" + i, option.transform).gameObject);
+					option.initialPosition6.Add(Child("Position6_" + i, option.transform).gameObject);
+				}
+				option.is107 = option.gameManager107AL != null;
+			})
+			// P157's card sizes, as in its normal-mode scene.
+			&& AddScene(typeof(P02_GameManager_157_AL), game =>
+			{
+				N2CardSizes(game);
+				// The five rockets of each difficulty a question picks from, with their flames and particles.
+				foreach (System.Reflection.FieldInfo field in typeof(P02_GameManager_157_AL).GetFields())
+					if (System.Text.RegularExpressions.Regex.IsMatch(field.Name, @"^diff\dShip\w*ObjectArray$"))
+						foreach (Transform ship in Places(game.transform, field.Name, 5))
+						{
+							if (field.Name.Contains("Particle"))
+								ship.gameObject.AddComponent<ParticleSystem>();
+							((List<GameObject>)field.GetValue(game)).Add(ship.gameObject);
+						}
+			})
+			// A number card of planet 157 reports its taps to the game.
+			&& AddScene(typeof(P02_NumberCardScript_AL), card => ((P02_NumberCardScript_AL)card).is157 = ((P02_NumberCardScript_AL)card).gameManager157AL != null)
+			&& AddScene(typeof(P01_GameManager_112_AL), component =>
+			{
+				// The belt's sushi of each shape (tagged "One") report to the game when they touch the bowl ("Player");
+				// the sushi served in the bowl are tagged "Two".
+				P01_GameManager_112_AL game = (P01_GameManager_112_AL)component;
+				Child("Bowl", game.sushiBowlParentObject.transform).gameObject.AddComponent<BoxCollider2D>().gameObject.tag = "Player";
+				foreach (System.ValueTuple<GameObject[], GameObject[], P01_SushiScript_112_AL.ShapeType> shape in new[] {
+					(game.sushiTriangleObjectArray, game.servedSushiTriangleArray, P01_SushiScript_112_AL.ShapeType.TRIANGLE),
+					(game.sushiQuadObjectArray, game.servedSushiQuadArray, P01_SushiScript_112_AL.ShapeType.QUADRILATERAL),
+					(game.sushiPentagonObjectArray, game.servedSushiPentagonArray, P01_SushiScript_112_AL.ShapeType.PENTAGON),
+					(game.sushiHexagonObjectArray, game.servedSushiHexagonArray, P01_SushiScript_112_AL.ShapeType.HEXAGON) })
+				{
+					foreach (GameObject sushi in shape.Item1)
+					{
+						P01_SushiScript_112_AL script = sushi.GetComponent<P01_SushiScript_112_AL>();
+						script.currentShapeType = shape.Item3;
+						script.is112AL = true;
+						script.gameManager112AL = game;
+						sushi.tag = "One";
+					}
+					foreach (GameObject served in shape.Item2)
+						served.tag = "Two";
+				}
+			})
+			&& AddScene(typeof(GameManager_P7_New_AL), component =>
+			{
+				// As P7's normal-mode scene: the robot's five stops, the platform's stop on each of its three ways, a gear of each comparison.
+				GameManager_P7_New_AL game = (GameManager_P7_New_AL)component;
+				FindField(typeof(P7_Robot), "movePointArray").SetValue(Get<P7_Robot>(game, "mainCharacter"), Places(game.transform, "RobotStop", 5));
+				foreach (string way in new[] { "Top", "Middle", "Bottom" })
+					FindField(typeof(P7_MovingPlatform), "movePointArrayFor" + way).SetValue(Get<P7_MovingPlatform>(game, "movingPlatform"),
+						new[] { new P7_MovingPlatform.MovePointData(Child("PlatformStop" + way, game.transform), 0.5f) });
+				P7_Gear_AL.GearType[] types = { P7_Gear_AL.GearType.MORE_THAN, P7_Gear_AL.GearType.EQUAL_TO, P7_Gear_AL.GearType.LESS_THAN };
+				P7_Gear_AL[] gears = new P7_Gear_AL[types.Length];
+				for (int i = 0; i < gears.Length; i++)
+				{
+					GameObject gear = Child("Gear" + i, game.transform).gameObject;
+					gear.AddComponent<UIDragDropItem>();
+					gear.AddComponent<BoxCollider2D>();
+					gears[i] = gear.AddComponent<P7_Gear_AL>();
+					FindField(typeof(P7_Gear_AL), "selectedGearType").SetValue(gears[i], types[i]);
+					// Its spark, symbol label and press tween.
+					Wire(gears[i], 1, new List<Component>());
+				}
+				FindField(typeof(GameManager_P7_New_AL), "gears").SetValue(game, gears);
+			})
+			&& AddScene(typeof(P12_GameManager_165_AL), component =>
+			{
+				P12_GameManager_165_AL game = (P12_GameManager_165_AL)component;
+				// A farm cell is its own sprite with its collider, which a shape dragged over it touches.
+				GameObject farmCell = game.farmGridPrefab;
+				farmCell.AddComponent<UI2DSprite>();
+				farmCell.AddComponent<BoxCollider2D>();
+				farmCell.GetComponent<P12_GridScript>().gridParent = farmCell;
+				// The correct-answer farms hold six by six and eight by eight cells, each a sprite with its collider and plant.
+				foreach (System.ValueTuple<GameObject, int> farm in new[] { (game.answer6X6Parent, 36), (game.answer8X8Parent, 64) })
+					foreach (Transform cell in Places(farm.Item1.transform, "Cell", farm.Item2))
+					{
+						cell.gameObject.AddComponent<UI2DSprite>();
+						cell.gameObject.AddComponent<BoxCollider2D>();
+						P12_GridScript grid = cell.gameObject.AddComponent<P12_GridScript>();
+						grid.gridParent = cell.gameObject;
+						grid.plantSpriteObject = Child("Plant", cell).gameObject.AddComponent<UI2DSprite>();
+					}
+			})
+			// A shape button of planet 165 reports its presses to the adaptive-learning game.
+			&& AddScene(typeof(P12_OptionButtonScript), button => ((P12_OptionButtonScript)button).isAL = ((P12_OptionButtonScript)button).gameManager165AL != null)
+			&& AddScene(typeof(P22_GameManager_195_AL), component =>
+			{
+				// The board's twelve cells (tagged "Five") and the pieces (tagged "Three"), each piece of the shape its
+				// name's letter gives, covering as many cells as its shape; all report to the adaptive-learning game.
+				P22_GameManager_195_AL game = (P22_GameManager_195_AL)component;
+				foreach (GameObject cell in game.gridArray)
+				{
+					cell.tag = "Five";
+					cell.AddComponent<BoxCollider2D>();
+					TetraPuzzleGridScript grid = cell.GetComponent<TetraPuzzleGridScript>();
+					grid.isAL = true;
+					grid.gameManager195AL = game;
+				}
+				Dictionary<string, int> cells = new Dictionary<string, int> { { "A", 1 }, { "B", 2 }, { "C", 3 }, { "E", 2 }, { "F", 3 }, { "H", 3 }, { "I", 3 }, { "M", 3 } };
+				foreach (System.Reflection.FieldInfo field in typeof(P22_GameManager_195_AL).GetFields())
+				{
+					System.Text.RegularExpressions.Match shape = System.Text.RegularExpressions.Regex.Match(field.Name, "^puzzle([A-Z])Object\\d*$");
+					if (!shape.Success)
+						continue;
+					GameObject piece = (GameObject)field.GetValue(game);
+					piece.tag = "Three";
+					piece.AddComponent<BoxCollider2D>();
+					TetraPuzzlePiecesScript script = piece.GetComponent<TetraPuzzlePiecesScript>();
+					if (script == null)
+						Wire(script = piece.AddComponent<TetraPuzzlePiecesScript>(), 1, new List<Component>());
+					script.currentPuzzleType = (TetraPuzzlePiecesScript.PuzzleType)System.Enum.Parse(typeof(TetraPuzzlePiecesScript.PuzzleType), shape.Groups[1].Value);
+					script.pieceActiveNumber = cells.TryGetValue(shape.Groups[1].Value, out int count) ? count : 4;
+					script.isAL = true;
+					script.gameManager195AL = game;
+				}
+			})
+			&& AddScene(typeof(P337_Ui), ui =>
+			{
+				// Five rows of ice, one for each step a question takes and the last block.
+				FindField(typeof(P337_Ui), "iceRows").SetValue(ui, Enumerable.Range(0, 5).Select(i => (P337_IceBlockRow)Create(typeof(P337_IceBlockRow), "IceRow" + i, ui.transform, new List<Component>())).ToArray());
+			})
+			// The row's ice block template carries the collider the highlighter touches.
+			&& AddScene(typeof(P337_IceBlockRow), row => ((Component)FindField(typeof(P337_IceBlockRow), "iceBlockPrefab").GetValue(row)).gameObject.AddComponent<BoxCollider>())
+			&& AddScene(typeof(P337_Highlighter), highlighter =>
+			{
+				// Its collider child that gathers the blocks it covers, and the four solution buttons.
+				Child("Collider", highlighter.transform).gameObject.AddComponent<P337_HighlightCollider>();
+				((P337_Highlighter)highlighter).lastSelection = new List<P337_IceBlock>();
+				FindField(typeof(P337_Highlighter), "solutionButtons").SetValue(highlighter, Enumerable.Range(0, 4).Select(i => (P337_SolutionButton)Create(typeof(P337_SolutionButton), "Solution" + i, highlighter.transform, new List<Component>())).ToArray());
+			})
+			// The correct-answer window's twelve labels under the ice blocks.
+			&& AddScene(typeof(GameManager_P337_AL), game => FindField(typeof(GameManager_P337_AL), "iceBlockLabels").SetValue(game, Places(game.transform, "IceBlockLabel", 12).Select(label => label.gameObject.AddComponent<UILabel>()).ToArray()))
+			// The treasures the ice hides (blank art).
+			&& AddScene(typeof(P337_TreasureBlock), treasure => FindField(typeof(P337_TreasureBlock), "treasureSprites").SetValue(treasure, new[] { new Sprite(), new Sprite(), new Sprite() }))
 			&& AddScene(typeof(P04_GemScript_250_AL), gem =>
 			{
 				// Each cut of a gem is a separated gem the cut shows.

@@ -739,6 +739,14 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.PlayToGameOver(game, () => Link(game, game.hexagonPiecesArray, 1, game.OnClickSubmitButton), "Add and subtract within 20");
 		}
 
+		[Fact]
+		public void P133_LinksTheEquationOfTheHive()
+		{
+			P08_GameManager_133_AL game = AdaptiveLearningPlay.Start<P08_GameManager_133_AL>();
+			AdaptiveLearningPlay.AnswerRight(game, () => Link(game, game.hexagonPiecesArray, 0, game.OnClickSubmitButton));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => Link(game, game.hexagonPiecesArray, 1, game.OnClickSubmitButton), "Add and subtract within 10000");
+		}
+
 		/// <summary>Drags each button's topping onto as many cake pieces as it asks for, one piece each, then submit.</summary>
 		static void Top(P31_GameManager_207_AL game)
 		{
@@ -764,6 +772,293 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AnswerRight(game, () => Top(game));
 			// Wrong: the cake sent without its toppings.
 			AdaptiveLearningPlay.PlayToGameOver(game, game.OnClickSubmitButton, "Partition shapes into equal shares");
+		}
+
+		/// <summary>
+		/// Plays the board the Intro animation starts (its events call ShowInitialBlocks and StartGame by name): each
+		/// falling block is flung sideways to the column of its number's band (or the next column) and flung down.
+		/// </summary>
+		static void StackBlocks(GameManager_P334_AL game, bool right)
+		{
+			P334_Ui ui = Scene.Get<P334_Ui>(game, "gameUI");
+			P334_Controller controller = Scene.Get<P334_Controller>(ui, "controller");
+			ui.gameObject.SendMessage("ShowInitialBlocks");
+			ui.gameObject.SendMessage("StartGame");
+			while (Scene.Get<bool>(ui.gameBoard, "gameRunning"))
+			{
+				P334_ActiveBlock token = Scene.Get<P334_ActiveBlock>(ui.gameBoard, "token");
+				int column = ((token.value - 1) / 3 + (right ? 0 : 1)) % 4;
+				for (int step = token.position.x; step < column; step++)
+					controller.onFlingRight.Invoke();
+				for (int step = token.position.x; step > column; step--)
+					controller.onFlingLeft.Invoke();
+				controller.onFlingDown.Invoke();
+				EngineLoop.Run(0.5f);
+			}
+		}
+
+		[Fact]
+		public void P334_StacksTheBlocksInTheColumnsOfTheirBands()
+		{
+			GameManager_P334_AL game = AdaptiveLearningPlay.Start<GameManager_P334_AL>();
+			AdaptiveLearningPlay.AnswerRight(game, () => StackBlocks(game, true));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => StackBlocks(game, false), "Add within 100 by place value");
+		}
+
+		/// <summary>The places of two or three of the values that add up to the total (or of the first alone, for a wrong answer).</summary>
+		static int[] Adding(IList<int> values, int total, bool right)
+		{
+			IEnumerable<int[]> picks = from a in Enumerable.Range(0, values.Count) from b in Enumerable.Range(a + 1, values.Count - a - 1)
+				from c in Enumerable.Range(b, values.Count - b) select c == b ? new[] { a, b } : new[] { a, b, c };
+			return right ? picks.First(pick => pick.Sum(k => values[k]) == total) : new[] { 0 };
+		}
+
+		/// <summary>Taps two or three tiles that add up to the number (or the smallest alone), then submit.</summary>
+		static void LoadPlate(P02_GameManager_107_AL game, bool right)
+		{
+			foreach (int k in Adding(Scene.Get<List<int>>(game, "optionValueList"), game.questionAnswer, right))
+				Scene.Get<P02_OptionScript_107_AL[]>(game, "optionScriptArray")[k].OnClickOption();
+			EngineLoop.Run(0.5f);
+			game.OnClickSubmitButton();
+		}
+
+		[Fact]
+		public void P107_LoadsThePlateWithTilesThatMakeTheNumber()
+		{
+			P02_GameManager_107_AL game = AdaptiveLearningPlay.Start<P02_GameManager_107_AL>();
+			Assert.Equal(350, game.questionAnswer);
+			AdaptiveLearningPlay.AnswerRight(game, () => LoadPlate(game, true));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => LoadPlate(game, false), "Subtract within 1000");
+		}
+
+		/// <summary>Taps two or three number cards that add up to the question's number (or the first alone) to board the rocket, then submit.</summary>
+		static void BoardCards(P02_GameManager_157_AL game, bool right)
+		{
+			P02_NumberCardScript_AL[] cards = Scene.Get<P02_NumberCardScript_AL[]>(game, "cardScriptArray").Take(Scene.Get<int>(game, "totalCardAmount")).ToArray();
+			foreach (int k in Adding(cards.Select(card => card.cardIntValue).ToList(), Scene.Get<int>(game, "questionAnswer"), right))
+				cards[k].OnClickCard();
+			EngineLoop.Run(0.5f);
+			game.OnClickSubmitButton();
+		}
+
+		[Fact]
+		public void P157_BoardsTheCardsThatMakeTheNumber()
+		{
+			P02_GameManager_157_AL game = AdaptiveLearningPlay.Start<P02_GameManager_157_AL>();
+			Assert.Equal(7, Scene.Get<int>(game, "questionAnswer"));
+			AdaptiveLearningPlay.AnswerRight(game, () => BoardCards(game, true));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => BoardCards(game, false), "Make a number from parts");
+		}
+
+		/// <summary>
+		/// Drags onto the bowl as many sushi of each shape as the order asks for (or one triangle alone), each
+		/// reporting the bowl it touches, then submit.
+		/// </summary>
+		static void ServeSushi(P01_GameManager_112_AL game, bool right)
+		{
+			Collider2D bowl = game.sushiBowlParentObject.transform.Find("Bowl").GetComponent<Collider2D>();
+			P01_GameManager_112_AL.ResponseQuestion_P112 order = Scene.Get<P01_GameManager_112_AL.ResponseQuestion_P112>(game, "currentQuestionClass");
+			GameObject[][] belt = { game.sushiTriangleObjectArray, game.sushiQuadObjectArray, game.sushiPentagonObjectArray, game.sushiHexagonObjectArray };
+			string[] amounts = right ? new[] { order.answer_angle3, order.answer_angle4, order.answer_angle5, order.answer_angle6 } : new[] { "1", "0", "0", "0" };
+			for (int shape = 0; shape < 4; shape++)
+				foreach (GameObject sushi in belt[shape].Take(int.Parse(amounts[shape])))
+				{
+					game.OnPressSushi();
+					sushi.SendMessage("OnTriggerEnter2D", bowl);
+				}
+			game.OnClickSubmitButton();
+		}
+
+		[Fact]
+		public void P112_ServesTheSushiOfTheOrderedShapes()
+		{
+			P01_GameManager_112_AL game = AdaptiveLearningPlay.Start<P01_GameManager_112_AL>();
+			Assert.Equal("3 Triangles and 1 Quadrilateral", Scene.Get<P01_GameManager_112_AL.ResponseQuestion_P112>(game, "currentQuestionClass").question);
+			AdaptiveLearningPlay.AnswerRight(game, () => ServeSushi(game, true));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => ServeSushi(game, false), "Sum of interior angles");
+		}
+
+		/// <summary>Runs until the gears can be dragged: the question is ready to answer from then (the game tells the manager so again).</summary>
+		static void RunUntilGearsEnabled(GameManager_P7_New_AL game)
+		{
+			Assert.True(EngineLoop.RunUntil(() => Scene.Get<P7_Gear_AL[]>(game, "gears")[0].GetComponent<UIDragDropItem>().interactable, 10f));
+		}
+
+		/// <summary>Drags the gear of the question's comparison (or of another) into the answer slot and lets it go.</summary>
+		static void DropGear(GameManager_P7_New_AL game, bool right)
+		{
+			string answer = ((GameManager_ZapZapMath.ResponseQuestion)typeof(GameManager_P7_New_AL).GetMethod("GetCurrentQuestion", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(game, null)).answer;
+			string[] symbols = { "", ">", "=", "<" };
+			P7_Gear_AL gear = System.Array.Find(Scene.Get<P7_Gear_AL[]>(game, "gears"), g => (symbols[(int)g.GetSelectedGearType()] == answer) == right);
+			RunUntilGearsEnabled(game);
+			gear.transform.SetParent(Scene.Get<Transform>(game, "answerSlotTransform"), false);
+			gear.SendMessage("OnPress", false);
+		}
+
+		[Fact]
+		public void P7_DropsTheGearOfTheComparison()
+		{
+			GameManager_P7_New_AL game = AdaptiveLearningPlay.Start<GameManager_P7_New_AL>();
+			RunUntilGearsEnabled(game);
+			AdaptiveLearningPlay.AnswerRight(game, () => DropGear(game, true));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => DropGear(game, false), "Compare numbers and expressions");
+		}
+
+		/// <summary>
+		/// Plants every shape the buttons offer (or a single one) on the farm: each pressed shape is dragged over the
+		/// first free block of cells it fits, each cell reporting itself to the shape, and let go; then submit.
+		/// </summary>
+		static void Plant(P12_GameManager_165_AL game, bool right)
+		{
+			List<P12_GridScript> cells = Scene.Get<List<P12_GridScript>>(game, "grid6x6ScriptList");
+			HashSet<P12_GridScript> used = new HashSet<P12_GridScript>();
+			foreach (P12_OptionButtonScript button in Scene.Get<P12_OptionButtonScript[]>(game, "buttonScriptArray").Take(right ? 4 : 1))
+				for (int n = right ? button.currentAmount : 1; n > 0; n--)
+				{
+					button.OnPressShapeButton();
+					P12_OptionShapeScript shape = game.selectedShapeObject.GetComponent<P12_OptionShapeScript>();
+					P12_GridScript corner = cells.First(c => Block(cells, c, button.scaleX, button.scaleY).All(b => b != null && !used.Contains(b)));
+					foreach (P12_GridScript cell in Block(cells, corner, button.scaleX, button.scaleY))
+					{
+						used.Add(cell);
+						shape.SendMessage("OnTriggerEnter2D", cell.GetComponent<Collider2D>());
+					}
+					EngineLoop.RunFrames(2);
+					shape.OnReleaseShape();
+					EngineLoop.RunFrames(2);
+				}
+			game.OnClickSubmitButton();
+		}
+
+		/// <summary>The cells of a block of the given size from its top-left cell (null where it leaves the farm).</summary>
+		static IEnumerable<P12_GridScript> Block(List<P12_GridScript> cells, P12_GridScript corner, int width, int height)
+		{
+			for (int x = 0; x < width; x++)
+				for (int y = 0; y < height; y++)
+					yield return cells.FirstOrDefault(c => c.posXID == corner.posXID + x && c.posYID == corner.posYID + y);
+		}
+
+		[Fact]
+		public void P165_PlantsShapesCoveringTheArea()
+		{
+			P12_GameManager_165_AL game = AdaptiveLearningPlay.Start<P12_GameManager_165_AL>();
+			AdaptiveLearningPlay.AnswerRight(game, () => Plant(game, true));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => Plant(game, false), "Area of composite shapes");
+		}
+
+		/// <summary>
+		/// Fills the operand cells from the lowest empty one with pieces whose digits are the question's there, each
+		/// set of cells one its shape fits (the piece's own check says), and gives the pieces and their cells in order.
+		/// </summary>
+		static bool Solve(GameObject[] cells, int[] digits, List<TetraPuzzlePiecesScript> pieces, bool[] filled, List<System.ValueTuple<TetraPuzzlePiecesScript, int[]>> plan)
+		{
+			int lowest = System.Array.IndexOf(filled, false);
+			if (lowest < 0)
+				return true;
+			foreach (TetraPuzzlePiecesScript piece in pieces.Where(p => plan.All(step => step.Item1 != p)).ToList())
+			{
+				IEnumerable<int[]> sets = new[] { new[] { lowest } };
+				for (int n = 1; n < piece.pieceActiveNumber; n++)
+					sets = sets.SelectMany(set => Enumerable.Range(set.Last() + 1, 8 - set.Last() - 1).Where(c => !filled[c]).Select(c => set.Append(c).ToArray()));
+				foreach (int[] set in sets.Where(set => set.Select((c, k) => piece.puzzleValueList[k] == digits[c]).All(same => same)).ToList())
+				{
+					Scene.Set(piece, "collidedObjectList", set.Select(c => cells[c]).ToList());
+					if (!(bool)typeof(TetraPuzzlePiecesScript).GetMethod("CheckIsSuitableLocation", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(piece, null))
+						continue;
+					plan.Add((piece, set));
+					foreach (int c in set)
+						filled[c] = true;
+					if (Solve(cells, digits, pieces, filled, plan))
+						return true;
+					plan.RemoveAt(plan.Count - 1);
+					foreach (int c in set)
+						filled[c] = false;
+				}
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// Drags the pieces onto the cells that make the question's sum (each cell it covers reporting the piece) and
+		/// lets go of each, or leaves the board empty, then submit.
+		/// </summary>
+		static void AssemblePuzzle(P22_GameManager_195_AL game, bool right)
+		{
+			List<System.ValueTuple<TetraPuzzlePiecesScript, int[]>> plan = new List<System.ValueTuple<TetraPuzzlePiecesScript, int[]>>();
+			List<TetraPuzzlePiecesScript> pieces = game.activePuzzlePiecesList.Select(p => p.GetComponent<TetraPuzzlePiecesScript>()).ToList();
+			Assert.True(!right || Solve(game.gridArray, game.questionIntValueArray, pieces, new bool[8], plan));
+			foreach (System.ValueTuple<TetraPuzzlePiecesScript, int[]> step in plan)
+			{
+				Scene.Set(step.Item1, "collidedObjectList", new List<GameObject>());
+				step.Item1.OnPressPuzzlePiece();
+				foreach (int c in step.Item2)
+					step.Item1.SendMessage("OnTriggerEnter2D", game.gridArray[c].GetComponent<Collider2D>());
+				EngineLoop.RunFrames(2);
+				step.Item1.OnReleasePuzzlePiece();
+				EngineLoop.RunFrames(2);
+			}
+			game.OnClickSubmitButton();
+		}
+
+		[Fact]
+		public void P195_AssemblesThePuzzleOfTheSum()
+		{
+			P22_GameManager_195_AL game = AdaptiveLearningPlay.Start<P22_GameManager_195_AL>();
+			AdaptiveLearningPlay.AnswerRight(game, () => AssemblePuzzle(game, true));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => AssemblePuzzle(game, false), "Add within 10000");
+		}
+
+		/// <summary>
+		/// Drags the highlighter across the blocks of the row's expected step (or across the first three, when that is
+		/// not the step) and lets go; a right step's result is then picked among the choices where the level offers them.
+		/// </summary>
+		static void Select(P337_Ui ui, bool right)
+		{
+			object[] move = { 0, null };
+			int start = (int)typeof(P337_Ui).GetMethod("GetStartIndexOfCorrectMove", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(ui, move);
+			if (!right)
+				(start, move[0]) = (start == 0 ? 2 : 0, 3);
+			List<P337_IceBlock> blocks = ui.iceRows[ui.currentRow].GetBlocksWithData().Skip(start).Take((int)move[0]).ToList();
+			blocks[0].onPress.Invoke(blocks[0]);
+			foreach (P337_IceBlock block in blocks)
+				ui.GetComponentInChildren<P337_HighlightCollider>(true).SendMessage("OnTriggerEnter", block.GetComponent<Collider>());
+			blocks[0].onRelease.Invoke(blocks[0]);
+			if (right && !Scene.Get<bool>(ui, "disableSolutionChoice"))
+				ui.OnPressSolutionAnswer(((string)move[1]).Split("= ")[1]);
+		}
+
+		/// <summary>
+		/// Plays the question's rows, the stage's animation events (intro end, the shot, the end of the win or of the
+		/// game over) sent as its animation sends them: every step right until one block is left, or the same wrong
+		/// step twice.
+		/// </summary>
+		static void BreakTheIce(GameManager_P337_AL game, bool right)
+		{
+			P337_Ui ui = Scene.Get<P337_Ui>(game, "gameUI");
+			GameObject stage = Scene.Get<P337_StageAnimator>(ui, "stage").gameObject;
+			stage.SendMessage("ReachIntroEnd");
+			for (int step = 0; step < (right ? 5 : 2); step++)
+			{
+				EngineLoop.RunFrames(1);
+				Assert.True(EngineLoop.RunUntil(() => P337_Ui.iceBlockInteractable, 10f));
+				Select(ui, right);
+				if (!right)
+					continue;
+				stage.SendMessage("ReachShootingPoint");
+				EngineLoop.RunFrames(1);
+				if (Scene.Get<List<string>>(ui, "currentRowBlocks").Count == 1)
+					break;
+			}
+			EngineLoop.Run(3f);
+			stage.SendMessage(right ? "ReachCorrectEnd" : "ReachGameOverPoint");
+		}
+
+		[Fact]
+		public void P337_BreaksTheIceInTheOrderOfOperations()
+		{
+			GameManager_P337_AL game = AdaptiveLearningPlay.Start<GameManager_P337_AL>();
+			AdaptiveLearningPlay.AnswerRight(game, () => BreakTheIce(game, true));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => BreakTheIce(game, false), "Order of operations");
 		}
 	}
 }
