@@ -165,8 +165,7 @@ namespace Galrevia.Player
 				Type component = called.GetGenericArguments()[0];
 				// An engine or library part asked by its base (UITweener) is one of its kinds; a game's base class is not guessed.
 				if (component.IsAbstract)
-					component = component.Assembly == typeof(GameSetup).Assembly ? null
-						: Array.Find(component.Assembly.GetTypes().OrderBy(t => t.Name).ToArray(), t => component.IsAssignableFrom(t) && !t.IsAbstract && !t.ContainsGenericParameters);
+					component = component.Assembly == typeof(GameSetup).Assembly ? null : KindOf(component);
 				if (component != null && typeof(Component).IsAssignableFrom(component) && !component.ContainsGenericParameters)
 				{
 					Lookup lookup = source.Child(0);
@@ -178,6 +177,12 @@ namespace Galrevia.Player
 			else if (source.Children.Count > 0)
 				found.Add(source);
 			return null;
+		}
+
+		/// <summary>The first by name of the kinds of an engine or library part's abstract base (UITweener).</summary>
+		public static Type KindOf(Type abstractType)
+		{
+			return Array.Find(abstractType.Assembly.GetTypes().OrderBy(t => t.Name).ToArray(), t => abstractType.IsAssignableFrom(t) && !t.IsAbstract && !t.ContainsGenericParameters);
 		}
 
 		/// <summary>The objects' type of an array or list of the scene's objects or assets, or null.</summary>
@@ -297,10 +302,9 @@ namespace Galrevia.Player
 			}
 		}
 
-		/// <summary>Gives the scene what the owner's code looks up (CodeLookups): the components it asks of the
-		/// objects its fields hold, and the objects it finds by name or tag, with theirs.</summary>
-		/// <summary>Gives the scene what the code of the game and its parts looks up; again once a test has sized
-		/// an array as the game's scene holds it.</summary>
+		/// <summary>Gives the scene what the code of the game and its parts looks up (CodeLookups): the components it
+		/// asks of the objects its fields hold, and the objects it finds by name or tag, with theirs; again once a test
+		/// has sized an array as the game's scene holds it.</summary>
 		public static void Furnish(Component owner)
 		{
 			List<Component> built = new List<Component> { owner };
@@ -375,7 +379,7 @@ namespace Galrevia.Player
 				foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					if (IsSerialized(field) && field.FieldType.IsAbstract && typeof(Component).IsAssignableFrom(field.FieldType)
 						&& field.FieldType.Assembly != typeof(GameSetup).Assembly && IsNull(field.GetValue(owner))
-						&& Array.Find(field.FieldType.Assembly.GetTypes().OrderBy(t => t.Name).ToArray(), t => field.FieldType.IsAssignableFrom(t) && !t.IsAbstract) is Type kind)
+						&& CodeLookups.KindOf(field.FieldType) is Type kind)
 						field.SetValue(owner, Child(field.Name, owner.transform).gameObject.AddComponent(kind));
 		}
 
