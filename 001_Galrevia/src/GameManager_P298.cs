@@ -978,7 +978,7 @@ public class GameManager_P298 : GameManager_P298_AL
             } while (AdaptiveLearningManager.Instance.GetFeedbackController().GetIsPlayingAnimation());
         }
 
-        UpdateCurrentQuestionInProgressBar(isAnswerCorrect);
+        UpdateCurrentQuestionInProgressBar(isAnswerCorrect, userAnswer.question_id, userAnswer.answer);
 
         if (GameSetting.IsNormalGameMode())
         {
