@@ -358,12 +358,6 @@ public class GameManager_AirlineLuggage : GameManager_ZapZapMath {
 	/// </summary>
 	bool tappedSubmit = false;
 
-	// The adaptive manager's level in adaptive learning, else the player's difficulty.
-	int GetDifficultyLevel()
-	{
-		return GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() : int.Parse(GetPlayerCurrentDifficulty());
-	}
-
 	public void TapButtonSubmit()
 	{
 		tappedSubmit = true;
@@ -586,7 +580,7 @@ public class GameManager_AirlineLuggage : GameManager_ZapZapMath {
             }
 
             if (objectPremotionHand != null)
-                objectPremotionHand.SetActive( (GetDifficultyLevel() == 1 && floatIdleTimer > 5.0f) || floatIdleTimer > 10.0f );
+                objectPremotionHand.SetActive( (GetPlayingDifficultyLevel() == 1 && floatIdleTimer > 5.0f) || floatIdleTimer > 10.0f );
 
 			yield return null;
 		}
@@ -643,7 +637,7 @@ public class GameManager_AirlineLuggage : GameManager_ZapZapMath {
 
 		// The machine reveals faster at higher difficulty. Level 1 waits 0.25 s per step and level
 		// 5 waits 0.13 s; the wait reaches 0 at level 9.33, and later levels give negative waits.
-		float waitPeriod = 0.25f - ((GetDifficultyLevel()-1)*0.03f);
+		float waitPeriod = 0.25f - ((GetPlayingDifficultyLevel()-1)*0.03f);
 		labelMachineDisplay.text = _currentQuestion.question_number1; 
 		if(clipMachineBeep != null)
 			GetSoundManager().PlaySoundEffect(clipMachineBeep);

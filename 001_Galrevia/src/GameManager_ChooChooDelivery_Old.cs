@@ -733,7 +733,7 @@ public class GameManager_ChooChooDelivery_Old : GameManager_ZapZapMath
 		string numberWithExponent         = GetNumberAndExponentOrNumberOnly(question, false);
 		// The case chosen comes from the level being played (the adaptive manager's, or the
 		// player's in normal mode) and not from the question's own field.
-		string difficulty = GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel().ToString() : GetPlayerCurrentDifficulty();
+		string difficulty = GetPlayingDifficulty();
 
 		string wholeNumberWithExponent    = SplitNumberAndExponent (numberWithExponent, true);
 		string exponent            = SplitNumberAndExponent (numberWithExponent, false);
@@ -974,7 +974,7 @@ public class GameManager_ChooChooDelivery_Old : GameManager_ZapZapMath
 	{
 		var currQuestion  = GetCurrentQuestion();
 		ResetPosition ();
-		SetUpTrainBasedOnDifficulty (GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel().ToString() : GetPlayerCurrentDifficulty());
+		SetUpTrainBasedOnDifficulty (GetPlayingDifficulty());
 		ResetTrainValueToQuestionAndNumberType ();
 		SetUpNumberQuestionBasedOnDifficulty (currQuestion);
 		SetUpBoxValue (questionAnswer);

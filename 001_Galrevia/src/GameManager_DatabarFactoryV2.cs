@@ -517,7 +517,7 @@ public class GameManager_DatabarFactoryV2 : GameManager_ZapZapMath
 
         // The adaptive manager's difficulty level is read in every mode and scales the release
         // timing.
-        int difficulty = GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() : int.Parse(GetPlayerCurrentDifficulty());
+        int difficulty = GetPlayingDifficultyLevel();
 
         currentStep = 0;
 

@@ -437,7 +437,7 @@ public class GameManager_DatalienFactoryV2 : GameManager_ZapZapMath
 
         // The difficulty is read from AdaptiveLearningManager in every mode, and it scales the
         // spawn delays below.
-        int difficulty = GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() : int.Parse(GetPlayerCurrentDifficulty());
+        int difficulty = GetPlayingDifficultyLevel();
         currentStep = 0;
 
         quantityInContainerPart1Total = int.Parse(_question.question_param_1);

@@ -276,7 +276,7 @@ public class GameManager_DatalienMissionV3 : GameManager_ZapZapMath {
         Debug.Log("Answer: " + _question.answer);
 
         // The difficulty-based branches below depend on it.
-        int difficulty = GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() : int.Parse(GetPlayerCurrentDifficulty());
+        int difficulty = GetPlayingDifficultyLevel();
         int currentLength = 0;
         // The answer must parse as an integer. It places the target and caps the snapping.
         int correctAnswer = int.Parse(_question.answer);

@@ -167,7 +167,7 @@ public class GameManager_DatalienSpyV3 : GameManager_ZapZapMath
                 }
                 else if (GameSetting.IsAdaptiveLearningMode())
                 {
-                    int currentQuestionDifficulty = GetDifficultyLevel();
+                    int currentQuestionDifficulty = AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel();
                     List<ResponseQuestion_P213> currentQuestionList = GetQuestions(currentQuestionDifficulty.ToString());
                     int currentQuestionIndex = AdaptiveLearningManager.Instance.GetCurrentQuestionIndex();
                     return currentQuestionList[currentQuestionIndex];
@@ -332,12 +332,6 @@ public class GameManager_DatalienSpyV3 : GameManager_ZapZapMath
         tappedSubmit = true;
     }
 
-    // The adaptive manager's level in adaptive learning, else the player's difficulty.
-    int GetDifficultyLevel()
-    {
-        return GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() : int.Parse(GetPlayerCurrentDifficulty());
-    }
-
     public void TapOnHeight1()
     {
         tappedHeight1 = true;
@@ -364,7 +358,7 @@ public class GameManager_DatalienSpyV3 : GameManager_ZapZapMath
         // Load question data
         ResponseQuestion_P213 _question = GetCurrentQuestion();
         int difficulty = 0;
-        difficulty = GetDifficultyLevel();
+        difficulty = GetPlayingDifficultyLevel();
 
         string inputAnswer = string.Empty;
 
@@ -671,7 +665,7 @@ public class GameManager_DatalienSpyV3 : GameManager_ZapZapMath
             {
                 this.floatIdleTimer += Time.deltaTime;
                 foreach (GameObject gameObject in objectPremotionHand)
-                    gameObject.SetActive(GetDifficultyLevel() == 1 && this.floatIdleTimer > 5.0f || this.floatIdleTimer > 10.0f);
+                    gameObject.SetActive(GetPlayingDifficultyLevel() == 1 && this.floatIdleTimer > 5.0f || this.floatIdleTimer > 10.0f);
             }
 
             // The first part ends when enough correct picks are made or after any wrong pick. In a
@@ -1011,7 +1005,7 @@ public class GameManager_DatalienSpyV3 : GameManager_ZapZapMath
         GameManager_ZapZapMath.JsonAnswer userAnswer = new GameManager_ZapZapMath.JsonAnswer();
         ResponseQuestion_P213 _question = GetCurrentQuestion();
         bool isAnswerCorrect = false;
-        int difficulty = GetDifficultyLevel();
+        int difficulty = GetPlayingDifficultyLevel();
 
         bool isFailure = false;
         int currentStep = -1;
@@ -1586,9 +1580,9 @@ public class GameManager_DatalienSpyV3 : GameManager_ZapZapMath
                 IncreaseUserCorrectCount();
                 userAnswer.correct = "1";
                 ShowCorrect();
-                if (GetDifficultyLevel() == 1)
+                if (GetPlayingDifficultyLevel() == 1)
                     userAnswer.answer = "Corect shape was selected";
-                else if (GetDifficultyLevel() == 2)
+                else if (GetPlayingDifficultyLevel() == 2)
                     userAnswer.answer = "Object has been arrange correctly";
                 else
                     userAnswer.answer = "Object was selected and arrange correctly";
@@ -1598,9 +1592,9 @@ public class GameManager_DatalienSpyV3 : GameManager_ZapZapMath
                 GetSoundManager().PlaySoundEffect(losingSoundClip);
                 userAnswer.correct = "0";
                 ShowWrong();
-                if (GetDifficultyLevel() == 1)
+                if (GetPlayingDifficultyLevel() == 1)
                     userAnswer.answer = "Incorect shape was selected";
-                else if (GetDifficultyLevel() == 2)
+                else if (GetPlayingDifficultyLevel() == 2)
                     userAnswer.answer = "Object has been arrange incorrectly";
                 else
                     userAnswer.answer = "Object was selected and arrange incorrectly";

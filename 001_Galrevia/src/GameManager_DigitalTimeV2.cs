@@ -315,7 +315,7 @@ public class GameManager_DigitalTimeV2 : GameManager_ZapZapMath
         Debug.Log("Answer: " + _question.answer);
 
         // The level drives clock rotation and distractor minutes.
-        var difficulty = GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() : int.Parse(GetPlayerCurrentDifficulty());
+        var difficulty = GetPlayingDifficultyLevel();
 
         int correctClock = Random.Range(0, listObjectClock.Length);
         int hourCorrect = int.Parse(_question.option_hour);

@@ -332,7 +332,7 @@ public class GameManager_FriendlyMuncher : GameManager_ZapZapMath
 		Debug.Log("Question: " + _question.question);
 		Debug.Log("Answer: " + _question.answer);
 
-		int difficulty = GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() : int.Parse(GetPlayerCurrentDifficulty());
+		int difficulty = GetPlayingDifficultyLevel();
 
 		int inputAnswer = 0;	// Add calculation onto this number, starting with Question number
 

@@ -312,7 +312,7 @@ public class GameManager_JunkComparatorV2 : GameManager_ZapZapMath
         Debug.Log("Question: " + _question.question);
         Debug.Log("Answer: " + _question.answer);
 
-        int difficulty = GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() : int.Parse(GetPlayerCurrentDifficulty());
+        int difficulty = GetPlayingDifficultyLevel();
 
         int currentItem1 = 0;
         int currentItem2 = 0;

@@ -527,7 +527,7 @@ public class GameManager_JunkConverterV2 : GameManager_ZapZapMath
 				{
 					// The hint hand shows after 5 idle seconds at difficulty 1 and after 10
 					// seconds otherwise. Any knob step resets the timer to zero.
-					obj.SetActive(((GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() : int.Parse(GetPlayerCurrentDifficulty())) == 1 && floatIdleTimer > 5) || floatIdleTimer > 10);
+					obj.SetActive((GetPlayingDifficultyLevel() == 1 && floatIdleTimer > 5) || floatIdleTimer > 10);
 				}
 			}
 

@@ -218,7 +218,7 @@ public class GameManager_JunkDifferenceV2 : GameManager_ZapZapMath
 				}
 				else if (GameSetting.IsAdaptiveLearningMode())
 				{
-					int difficultyLevel = GetDifficultyLevel();
+					int difficultyLevel = AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel();
 					List<ResponseQuestion_P240> q = GetQuestions(difficultyLevel.ToString());
 					int index = AdaptiveLearningManager.Instance.GetCurrentQuestionIndex();
 					return q[index];
@@ -432,7 +432,7 @@ public class GameManager_JunkDifferenceV2 : GameManager_ZapZapMath
 		Debug.Log("Question: " + _question.question);
 		Debug.Log("Answer: " + _question.answer_1 + " " + _question.answer_1_unit + ", " + _question.answer_2 + " " + _question.answer_2_unit);
 
-		int difficulty = GetDifficultyLevel();
+		int difficulty = GetPlayingDifficultyLevel();
 
 		currentAnswer1 = 0;
 		currentAnswer2 = 0;
@@ -864,7 +864,7 @@ public class GameManager_JunkDifferenceV2 : GameManager_ZapZapMath
 				foreach (var item in objectPremotionHand)
 				{
 					item.SetActive(
-						(GetDifficultyLevel() == 1 && floatIdleTimer > 5f) || floatIdleTimer > 10f
+						(GetPlayingDifficultyLevel() == 1 && floatIdleTimer > 5f) || floatIdleTimer > 10f
 						);
 				}
 			}
@@ -1118,18 +1118,18 @@ public class GameManager_JunkDifferenceV2 : GameManager_ZapZapMath
 				// The solution panel shows the expected numbers. Unit text is shown only above
 				// difficulty 2. Icon set A is shown at difficulty 1 and icon set B at difficulty
 				// 2.
-				labelAnswerDisplayA1.gameObject.SetActive(GetDifficultyLevel() > 2);
-				labelAnswerDisplayB1.gameObject.SetActive(GetDifficultyLevel() > 2);
+				labelAnswerDisplayA1.gameObject.SetActive(GetPlayingDifficultyLevel() > 2);
+				labelAnswerDisplayB1.gameObject.SetActive(GetPlayingDifficultyLevel() > 2);
 				labelAnswerDisplayA1.text = _question.answer_1_unit;
 				labelAnswerDisplayB1.text = _question.answer_2_unit;
 
 				foreach (var item in objectAnswerDisplayIconA)
 				{
-					item.SetActive(GetDifficultyLevel() == 1);
+					item.SetActive(GetPlayingDifficultyLevel() == 1);
 				}
 				foreach (var item in objectAnswerDisplayIconB)
 				{
-					item.SetActive(GetDifficultyLevel() == 2);
+					item.SetActive(GetPlayingDifficultyLevel() == 2);
 				}
 
 				// Showing the correct result
@@ -1257,19 +1257,13 @@ public class GameManager_JunkDifferenceV2 : GameManager_ZapZapMath
 		}
 	}
 
-	// The adaptive manager's level in adaptive learning, else the player's difficulty.
-	private int GetDifficultyLevel()
-	{
-		return GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() : int.Parse(GetPlayerCurrentDifficulty());
-	}
-
 	// Enable measurement objects
 	private void EnableTool(int i)
 	{
 		// Hides the icon and shows the matching tool. The tool is rotated to the junk's random
 		// angle. Custom object tools are rotated a further -90 degrees.
 		objectMeasuringToolIcon[i].GetComponent<UIWidget>().alpha = 0f;
-		switch (GetDifficultyLevel())
+		switch (GetPlayingDifficultyLevel())
 		{
 			case 1:
 				objectMeasuringTool[i].transform.rotation = Quaternion.Euler(0, 0, randomRotation - 90);

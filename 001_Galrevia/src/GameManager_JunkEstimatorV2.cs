@@ -341,7 +341,7 @@ public class GameManager_JunkEstimatorV2 : GameManager_ZapZapMath
         Debug.Log("Question: " + _question.question);
         Debug.Log("Answer: " + _question.answer);
 
-        int difficulty = GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() : int.Parse(GetPlayerCurrentDifficulty());
+        int difficulty = GetPlayingDifficultyLevel();
 
         int currentAnswer = -1;
         int correctAnswer = int.Parse(_question.answer);

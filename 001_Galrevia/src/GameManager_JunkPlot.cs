@@ -525,7 +525,7 @@ public class GameManager_JunkPlot : GameManager_ZapZapMath
         int denominator = 1;
 
         // For adaptive learning
-        int difficulty = GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() : int.Parse(GetPlayerCurrentDifficulty());
+        int difficulty = GetPlayingDifficultyLevel();
         switch (difficulty)
         {
             default:

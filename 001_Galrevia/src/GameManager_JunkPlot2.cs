@@ -589,7 +589,7 @@ public class GameManager_JunkPlot2 : GameManager_ZapZapMath {
                 foreach(GameObject item in objectPremotionHand) {
                     item.SetActive(
                         (
-                        ((GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() : int.Parse(GetPlayerCurrentDifficulty())) == 1 && floatIdleTimer > 5f) ||
+                        (GetPlayingDifficultyLevel() == 1 && floatIdleTimer > 5f) ||
                         floatIdleTimer > 10f
                         )
                         );

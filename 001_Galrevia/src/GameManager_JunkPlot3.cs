@@ -399,7 +399,7 @@ public class GameManager_JunkPlot3 : GameManager_ZapZapMath {
         int denominator = 1;
         // The denominator comes from the difficulty level, so plot point and junk fractions are
         // read in this unit whatever their own text says.
-        int difficulty = GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() : int.Parse(GetPlayerCurrentDifficulty());
+        int difficulty = GetPlayingDifficultyLevel();
         switch (difficulty) {
             case 1:
                 denominator = 2;

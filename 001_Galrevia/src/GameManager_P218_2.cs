@@ -118,7 +118,7 @@ public class GameManager_P218_2 : GameManager_ZapZapMath
                 }
                 else if (GameSetting.IsAdaptiveLearningMode()) 
                 {
-                    var currentDifficultyLevel = GetDifficultyLevel();
+                    var currentDifficultyLevel = AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel();
                     var questions = GetQuestions(currentDifficultyLevel.ToString());
                     var actualQuestionIndex = AdaptiveLearningManager.Instance.GetCurrentQuestionIndex();
                     return questions[actualQuestionIndex];
@@ -224,18 +224,18 @@ public class GameManager_P218_2 : GameManager_ZapZapMath
         questionlabel2.transform.localPosition = new Vector3(0, -80, 0);
         // Level 4 shows the answer as the amount taken away, so the player builds
         // question_option_2.
-        if (GetDifficultyLevel() == 4) 
+        if (GetPlayingDifficultyLevel() == 4) 
         {
             questionlabel2.text = "- " + currentQuestion.answer + " = ?";
         }
         // Level 5 overwrites this line again just below; the result is "answer" on top and "? -
         // option_2 = " underneath, and the player builds question_option_1.
-        if (GetDifficultyLevel() == 5)
+        if (GetPlayingDifficultyLevel() == 5)
         {
             questionlabel2.text =  "- ? = " + currentQuestion.answer  ;
         }
 
-        if (GetDifficultyLevel() == 5)
+        if (GetPlayingDifficultyLevel() == 5)
         {
            questionlabel.text =  currentQuestion.answer ;
            questionlabel2.text = "? - " + currentQuestion.question_option_2 + " = ";
@@ -348,7 +348,7 @@ public class GameManager_P218_2 : GameManager_ZapZapMath
         if (handbool == true)
         {
             handtimer += Time.deltaTime;
-            if (handtimer >= 5 && GetDifficultyLevel() == 1)
+            if (handtimer >= 5 && GetPlayingDifficultyLevel() == 1)
             {
                 handtimer = 0f;
                 hand.SetActive(true);
@@ -360,12 +360,6 @@ public class GameManager_P218_2 : GameManager_ZapZapMath
             }
         }
     }
-    // The adaptive manager's level in adaptive learning, else the player's difficulty.
-    int GetDifficultyLevel()
-    {
-        return GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() : int.Parse(GetPlayerCurrentDifficulty());
-    }
-
     /// <summary>
     /// Called when a piece is eaten. The particle object is switched off and on so its effect
     /// restarts each time.
@@ -385,7 +379,7 @@ public class GameManager_P218_2 : GameManager_ZapZapMath
         // At levels 3 to 5 the question line slides in and submit is enabled once the pile equals
         // the top number. The comparison reads questionlabel.text, so that label must hold only
         // digits.
-        if (GetDifficultyLevel() == 3 || GetDifficultyLevel() == 4) 
+        if (GetPlayingDifficultyLevel() == 3 || GetPlayingDifficultyLevel() == 4) 
         {
             if ((count * 10) == int.Parse(questionlabel.text))
             {
@@ -396,7 +390,7 @@ public class GameManager_P218_2 : GameManager_ZapZapMath
                 submitcollider.enabled = true;
             }
         }
-        if (GetDifficultyLevel() == 5) 
+        if (GetPlayingDifficultyLevel() == 5) 
         {
             if ((count * 10) == int.Parse(questionlabel.text)) 
             {
@@ -436,7 +430,7 @@ public class GameManager_P218_2 : GameManager_ZapZapMath
                 break;
             }
         }
-        if (GetDifficultyLevel() == 3 || GetDifficultyLevel() == 4)
+        if (GetPlayingDifficultyLevel() == 3 || GetPlayingDifficultyLevel() == 4)
         {
             if ((count * 10) == int.Parse(questionlabel.text))
             {
@@ -446,7 +440,7 @@ public class GameManager_P218_2 : GameManager_ZapZapMath
                 submitcollider.enabled = true;
             }
         }
-        if (GetDifficultyLevel() == 5)
+        if (GetPlayingDifficultyLevel() == 5)
         {
             if ((count * 10) == int.Parse(questionlabel.text)) 
             {
@@ -463,7 +457,7 @@ public class GameManager_P218_2 : GameManager_ZapZapMath
     /// </summary>
     private IEnumerator RunAnimationOfInitializingQuestion()
     {
-        if (GetDifficultyLevel() ==1 || GetDifficultyLevel() == 2)
+        if (GetPlayingDifficultyLevel() ==1 || GetPlayingDifficultyLevel() == 2)
         {
             for (int i = 0; i < firstnum; ++i)
             {
@@ -513,12 +507,12 @@ public class GameManager_P218_2 : GameManager_ZapZapMath
         handbool = false;
         handtimer = 0f;
         hand.SetActive(false);
-        Debug.Log(GetDifficultyLevel());
+        Debug.Log(GetPlayingDifficultyLevel());
         foreach (var lingo in showcorrectlingo)
         {
             lingo.SetActive(false);
         }
-        if (GetDifficultyLevel() == 1 || GetDifficultyLevel() == 2 || GetDifficultyLevel() == 3)
+        if (GetPlayingDifficultyLevel() == 1 || GetPlayingDifficultyLevel() == 2 || GetPlayingDifficultyLevel() == 3)
         { 
             if (count * 10 == int.Parse(_currentQuestion.answer))
             {
@@ -531,7 +525,7 @@ public class GameManager_P218_2 : GameManager_ZapZapMath
             }
             showcorrectquestion.text = _currentQuestion.question_option_1 + " - " + _currentQuestion.question_option_2 + " = " + _currentQuestion.answer;
         }
-        else if (GetDifficultyLevel() == 4)
+        else if (GetPlayingDifficultyLevel() == 4)
         {
             Debug.Log(_currentQuestion.question_option_2);
             if (count * 10 == int.Parse(_currentQuestion.question_option_2))
@@ -545,7 +539,7 @@ public class GameManager_P218_2 : GameManager_ZapZapMath
             }
             showcorrectquestion.text = _currentQuestion.question_option_1 + " - " + _currentQuestion.question_option_2 + " = " + _currentQuestion.answer;
         }
-        else if (GetDifficultyLevel() == 5)
+        else if (GetPlayingDifficultyLevel() == 5)
         {
             if (count * 10 == int.Parse(_currentQuestion.question_option_1))
             {

@@ -1680,7 +1680,7 @@ public class GameManager_P275_Proto : GameManager_ZapZapMath
         // Reset question
         if (questionData != null)
         {
-            difficulty = GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel().ToString() : GetPlayerCurrentDifficulty();
+            difficulty = GetPlayingDifficulty();
         }
         else
         {

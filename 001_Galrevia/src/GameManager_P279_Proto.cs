@@ -360,12 +360,6 @@ public class GameManager_P279_Proto : GameManager_ZapZapMath {
             AdaptiveLearningManager.Instance.onQuestionReplayed = this.InitializeQuestion;
 		}
 	}
-	/// <summary>
-	/// The level being played: the adaptive manager's, or the player's in normal mode.
-	/// </summary>
-	int GetCurrentLevel() {
-		return GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() : int.Parse(GetPlayerCurrentDifficulty());
-	}
 	protected override void OnJsonDataDeserialized() {
 
 	}
@@ -434,7 +428,7 @@ public class GameManager_P279_Proto : GameManager_ZapZapMath {
 		Debug.Log (_currentQuestion.question);
 		
 		//answer gen logic
-		if (GetCurrentLevel() == 1 || GetCurrentLevel() == 2) {
+		if (GetPlayingDifficultyLevel() == 1 || GetPlayingDifficultyLevel() == 2) {
 			//config specifically for Level 1&2
 			hookoriginalpos.x = -3;
 			// Levels 1 and 2 use three fish, a higher hook rest point, a shallow ocean floor and
@@ -557,7 +551,7 @@ public class GameManager_P279_Proto : GameManager_ZapZapMath {
 		}
 		
 		
-		if (GetCurrentLevel() == 3 || GetCurrentLevel() == 4) {
+		if (GetPlayingDifficultyLevel() == 3 || GetPlayingDifficultyLevel() == 4) {
 			//config specifically for level 3&4
 			hookoriginalpos.x = -3;
 			// Levels 3 and 4 use four fish, a deeper floor and the arrow sign.
@@ -687,7 +681,7 @@ public class GameManager_P279_Proto : GameManager_ZapZapMath {
 			}
 		}
 		
-		if (GetCurrentLevel() == 5) {
+		if (GetPlayingDifficultyLevel() == 5) {
 			//config specifically for level 5
 			hookoriginalpos.x = -21;
 			// Level 5 uses five fish, its own hook rest point and the deepest floor.
@@ -869,19 +863,19 @@ public class GameManager_P279_Proto : GameManager_ZapZapMath {
 			Debug.Log ("eql");
 		}
 		// BoatsAnimator is indexed by level minus one, so it needs five entries for levels 1 to 5.
-		if (GetCurrentLevel() == 1)
+		if (GetPlayingDifficultyLevel() == 1)
 			Boatanim =BoatsAnimator[0];
 		
-		if (GetCurrentLevel() == 2)
+		if (GetPlayingDifficultyLevel() == 2)
 			Boatanim =BoatsAnimator[1];
 		
-		if (GetCurrentLevel() == 3)
+		if (GetPlayingDifficultyLevel() == 3)
 			Boatanim =BoatsAnimator[2];
 		
-		if (GetCurrentLevel() == 4)
+		if (GetPlayingDifficultyLevel() == 4)
 			Boatanim =BoatsAnimator[3];
 		
-		if (GetCurrentLevel() == 5)
+		if (GetPlayingDifficultyLevel() == 5)
 			Boatanim =BoatsAnimator[4];
 
 		StartCoroutine (RunAnimationOfInitializingQuestion ());
@@ -980,23 +974,23 @@ public class GameManager_P279_Proto : GameManager_ZapZapMath {
 			}
 
 				  //AD INPUT
-				  if (GameHook.transform.localPosition.y-20 <=-1350 && GetCurrentLevel() == 1)
+				  if (GameHook.transform.localPosition.y-20 <=-1350 && GetPlayingDifficultyLevel() == 1)
 			{
 				GameHook.transform.localPosition = new Vector3 (GameHook.transform.localPosition.x, -1350);
 				reelinloop.enabled = false;
-			} else if (GameHook.transform.localPosition.y-20 <=-1350 && GetCurrentLevel() == 2)
+			} else if (GameHook.transform.localPosition.y-20 <=-1350 && GetPlayingDifficultyLevel() == 2)
 			{
 				GameHook.transform.localPosition = new Vector3 (GameHook.transform.localPosition.x, -1350);
 				reelinloop.enabled = false;
-			}else if (GameHook.transform.localPosition.y-20 <=-1965 && GetCurrentLevel() == 3)
+			}else if (GameHook.transform.localPosition.y-20 <=-1965 && GetPlayingDifficultyLevel() == 3)
 			{
 				GameHook.transform.localPosition = new Vector3 (GameHook.transform.localPosition.x, -1965);
 				reelinloop.enabled = false;
-			}else if (GameHook.transform.localPosition.y-20 <=-1965 && GetCurrentLevel() == 4)
+			}else if (GameHook.transform.localPosition.y-20 <=-1965 && GetPlayingDifficultyLevel() == 4)
 			{
 				GameHook.transform.localPosition = new Vector3 (GameHook.transform.localPosition.x, -1965);
 				reelinloop.enabled = false;
-			}else if (GameHook.transform.localPosition.y-20 <=-2425 && GetCurrentLevel() == 5)
+			}else if (GameHook.transform.localPosition.y-20 <=-2425 && GetPlayingDifficultyLevel() == 5)
 			{
 				GameHook.transform.localPosition = new Vector3 (GameHook.transform.localPosition.x, -2425);
 				reelinloop.enabled = false;
@@ -1008,7 +1002,7 @@ public class GameManager_P279_Proto : GameManager_ZapZapMath {
 			
 			// On levels 3 to 5, once the hook is below -710, this object scrolls down by inte per
 			// step. It stops at -1.4 on levels 3 and 4, or -1.9 on level 5.
-			if (GetCurrentLevel() == 3 || GetCurrentLevel() == 4) {
+			if (GetPlayingDifficultyLevel() == 3 || GetPlayingDifficultyLevel() == 4) {
 				if (GameHook.transform.localPosition.y <= -710) {
 					if (transform.localPosition.y - inte <= -1.4f) {
 						transform.localPosition = new Vector3 (transform.localPosition.x, -1.4f);
@@ -1018,7 +1012,7 @@ public class GameManager_P279_Proto : GameManager_ZapZapMath {
 				}
 			} 
 
-			if (GetCurrentLevel() == 5) {
+			if (GetPlayingDifficultyLevel() == 5) {
 				if (GameHook.transform.localPosition.y <= -710) {
 					if (transform.localPosition.y - inte <= -1.9f) {
 						transform.localPosition = new Vector3 (transform.localPosition.x, -1.9f);
@@ -1044,7 +1038,7 @@ public class GameManager_P279_Proto : GameManager_ZapZapMath {
 			
 			// On the way up, the view climbs back by inte per step, no higher than -0.6, once the
 			// hook passes -1155 (levels 2 and 3) or -1660 (levels 4 and 5).
-			if (GetCurrentLevel() == 2 || GetCurrentLevel() == 3) {
+			if (GetPlayingDifficultyLevel() == 2 || GetPlayingDifficultyLevel() == 3) {
 				if (GameHook.transform.localPosition.y >= -1155) {
 					if (transform.localPosition.y + inte > -0.6f) {
 						transform.localPosition = new Vector3 (transform.localPosition.x, -0.6f);
@@ -1052,7 +1046,7 @@ public class GameManager_P279_Proto : GameManager_ZapZapMath {
 						transform.localPosition = new Vector3 (transform.localPosition.x, transform.localPosition.y + inte);
 					}
 				}
-			} else if (GetCurrentLevel() == 4 || GetCurrentLevel() == 5) {
+			} else if (GetPlayingDifficultyLevel() == 4 || GetPlayingDifficultyLevel() == 5) {
                 if (GameHook.transform.localPosition.y >= -1660)
                 {
 					if (transform.localPosition.y + inte > -0.6f) {
@@ -1258,7 +1252,7 @@ public class GameManager_P279_Proto : GameManager_ZapZapMath {
 			if (!Input.GetMouseButton(0) && fish1hooked ==false && fish2hooked ==false &&fish3hooked ==false &&fish4hooked ==false &&fish5hooked ==false){
 				handtimer += Time.deltaTime;
 			}
-			if(handtimer >= 5 && GetCurrentLevel() == 1){
+			if(handtimer >= 5 && GetPlayingDifficultyLevel() == 1){
 				handbool = false;
 				handtimer= 0;
 				hand.SetActive (true);
@@ -1326,21 +1320,21 @@ public class GameManager_P279_Proto : GameManager_ZapZapMath {
 	/// </summary>
 	IEnumerator RunAnimationOfInitializingQuestion() {
 		Boatanim.Play ("BoatIn", 0, 0f);
-		Debug.Log (GetCurrentLevel());
+		Debug.Log (GetPlayingDifficultyLevel());
 
-		if (GetCurrentLevel() == 1)
+		if (GetPlayingDifficultyLevel() == 1)
 			level1stuff.SetActive (true);
 		
-		if (GetCurrentLevel() == 2)
+		if (GetPlayingDifficultyLevel() == 2)
 			level2stuff.SetActive (true);
 		
-		if (GetCurrentLevel() == 3)
+		if (GetPlayingDifficultyLevel() == 3)
 			level3stuff.SetActive (true);
 		
-		if (GetCurrentLevel() == 4)
+		if (GetPlayingDifficultyLevel() == 4)
 			level4stuff.SetActive (true);
 		
-		if (GetCurrentLevel() == 5)
+		if (GetPlayingDifficultyLevel() == 5)
 			level5stuff.SetActive (true);
 		
 		yield return new WaitForSeconds (1.5f);

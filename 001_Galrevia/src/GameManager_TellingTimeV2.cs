@@ -281,7 +281,7 @@ public class GameManager_TellingTimeV2 : GameManager_ZapZapMath
 
         // The difficulty comes from the adaptive manager, in normal mode from the player, and it
         // drives distractor minutes, tilt and spin.
-        int difficulty = GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() : int.Parse(GetPlayerCurrentDifficulty());
+        int difficulty = GetPlayingDifficultyLevel();
         // A clock index is used for both listObjectClock and listDragClock, so the two arrays must
         // have the same length and order. Clock i is the one dragged through listDragClock[i].
         int correctClock = UnityEngine.Random.Range(0, listObjectClock.Length);

@@ -316,7 +316,7 @@ public class GameManager_TickTockV2 : GameManager_ZapZapMath
 
         // Difficulty comes from the adaptive manager, in normal mode from the player. It drives distractor
         // minutes, clock rotation and the hint timing.
-        int difficulty = GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() : int.Parse(GetPlayerCurrentDifficulty());
+        int difficulty = GetPlayingDifficultyLevel();
 		
 		//Set up next question
 		int correctClock = Random.Range(0, listObjectClock.Length);

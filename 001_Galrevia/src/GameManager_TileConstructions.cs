@@ -623,7 +623,7 @@ public class GameManager_TileConstructions : GameManager_ZapZapMath
 				if (!isChangingAnswer)
 					floatIdleTimer += Time.deltaTime;
 				foreach (GameObject entry in objectPremotionHand)
-					entry.SetActive((((GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() : int.Parse(GetPlayerCurrentDifficulty())) == 1) && floatIdleTimer > 5f) || floatIdleTimer > 10f);
+					entry.SetActive(((GetPlayingDifficultyLevel() == 1) && floatIdleTimer > 5f) || floatIdleTimer > 10f);
 			}
 
 			yield return null;

@@ -351,7 +351,7 @@ public class GameManager_TimesUpV2 : GameManager_ZapZapMath
 		string[] stringClockQuestionAdd = _question.question_object_1.Split (':');
 		string[] stringClockAnswer = _question.answer.Split (':');
 
-		int difficulty = (GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() : int.Parse(GetPlayerCurrentDifficulty()));
+		int difficulty = GetPlayingDifficultyLevel();
 		// The correct answer is placed on a random clock index each round; decoys fill every other
 		// index.
 		int correctClock = UnityEngine.Random.Range(0, listObjectClock.Length);
@@ -569,7 +569,7 @@ public class GameManager_TimesUpV2 : GameManager_ZapZapMath
 
 		// At difficulty 2 and 4 a trailing space is appended before splitting; int.Parse accepts
 		// surrounding whitespace, so the parsed minute is unchanged.
-		if ((GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() : int.Parse(GetPlayerCurrentDifficulty())) % 2 == 0) {
+		if (GetPlayingDifficultyLevel() % 2 == 0) {
 			userAnswerInput += " ";
 		}
 		string[] userAnswerSplit = userAnswerInput.Split (':');

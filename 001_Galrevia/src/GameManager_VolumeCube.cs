@@ -308,7 +308,7 @@ public class GameManager_VolumeCube : GameManager_ZapZapMath
     private IEnumerator GameLoopAnswerInput(bool isTutorial = false)
     {
         ResponseQuestion_P276 _question = GetCurrentQuestion();
-        int difficulty = GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() : int.Parse(GetPlayerCurrentDifficulty());
+        int difficulty = GetPlayingDifficultyLevel();
 
         int playerInputAnswer = 0;
 

@@ -1026,7 +1026,7 @@ public class GameManager_ZapConstructions : GameManager_ZapZapMath
 				{
 					// The hint hand shows after 5 idle seconds at difficulty 1, otherwise after
 					// 10; && binds tighter than ||.
-					v.SetActive((GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() : int.Parse(GetPlayerCurrentDifficulty())) == 1 && floatIdleTimer > 5.0f || floatIdleTimer > 10.0f);
+					v.SetActive(GetPlayingDifficultyLevel() == 1 && floatIdleTimer > 5.0f || floatIdleTimer > 10.0f);
 				}
 			}
 

@@ -1236,6 +1236,23 @@ public abstract class GameManager_ZapZapMath : MonoBehaviour
         return playerCurrentDifficulty;
     }
 
+    /// <summary>
+    /// The difficulty being played: the adaptive manager's current level as text in adaptive mode,
+    /// otherwise GetPlayerCurrentDifficulty().
+    /// </summary>
+    protected string GetPlayingDifficulty()
+    {
+        return GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel().ToString() : GetPlayerCurrentDifficulty();
+    }
+
+    /// <summary>
+    /// GetPlayingDifficulty() as a number.
+    /// </summary>
+    protected int GetPlayingDifficultyLevel()
+    {
+        return int.Parse(GetPlayingDifficulty());
+    }
+
     protected int GetCurrentQuestionIndex()
     {
         return currentQuestionIndex;

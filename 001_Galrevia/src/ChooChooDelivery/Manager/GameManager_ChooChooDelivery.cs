@@ -548,7 +548,7 @@ namespace ChooChooDelivery.Manager
             current_answer = currentQuestion.answer;
             // In adaptive learning the level comes from the adaptive manager, which must then have a
             // valid level whenever a question is set up.
-            current_difficulty = GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() : int.Parse(GetPlayerCurrentDifficulty());
+            current_difficulty = GetPlayingDifficultyLevel();
 
             zoomPanel.SetCurrentZoom();
 

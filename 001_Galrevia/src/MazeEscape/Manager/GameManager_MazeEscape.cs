@@ -461,7 +461,7 @@ namespace MazeEscape.Manager
 			}
 
 			ResponseQuestion_P51_New currentQuestion = GetCurrentQuestion ();
-			var adaptiveLevel = GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel().ToString() : GetPlayerCurrentDifficulty();
+			var adaptiveLevel = GetPlayingDifficulty();
 			string question_1 = currentQuestion.question_1, question_2 = currentQuestion.question_2, 
 			answer = GameSetting.GetLocalizedString(currentQuestion.answer), answer_1 = GameSetting.GetLocalizedString(currentQuestion.answer_option_1), answer_2 = GameSetting.GetLocalizedString(currentQuestion.answer_option_2);
 			string originalAnswer = currentQuestion.answer;

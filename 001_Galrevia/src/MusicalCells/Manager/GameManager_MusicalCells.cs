@@ -281,7 +281,7 @@ namespace MusicalCells.Manager {
             // The level being played (the adaptive manager's, or the player's in normal mode). Every
             // branch below keys on this string, and a value outside "1" to "5" leaves currentType
             // unchanged from the previous question.
-            current_Difficulty = GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel().ToString() : GetPlayerCurrentDifficulty();
+            current_Difficulty = GetPlayingDifficulty();
 
             // Reset
             plusMinusType.gameObject.SetActive(false);

@@ -396,7 +396,7 @@ namespace SnakesAndLadders.Manager
                 current_question = question.question;
                 current_answer1 = question.answer1;
                 current_answer2 = question.answer2;
-                current_difficulty = GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel().ToString() : GetPlayerCurrentDifficulty();
+                current_difficulty = GetPlayingDifficulty();
             }
 
             //Reset variable

@@ -235,7 +235,7 @@ namespace Teleporter.Manager {
             currentRange = question.questionparam_3;
             currentType = question.questionparam_2;
             currentAnswer = question.answer;
-            currentDifficulty = GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel().ToString() : GetPlayerCurrentDifficulty();
+            currentDifficulty = GetPlayingDifficulty();
             userSubmitAnswer = String.Empty;
 
             string textLocalized = GameSetting.GetLocalizedString(question.questionparam_1);

@@ -275,7 +275,7 @@ namespace TeleporterZ.Manager
             current_range = _question.questionparam_5;
             current_type = _question.questionparam_4;
             current_answer = _question.answer;
-            current_difficulty = GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel().ToString() : GetPlayerCurrentDifficulty();
+            current_difficulty = GetPlayingDifficulty();
 
             //Environment init
             List<Environment_TeleporterZ> _enviList = environments.ToList();

@@ -393,7 +393,7 @@ namespace WindowSpotterIII.Manager
             ResponseQuestion_P30_New question = GetCurrentQuestion();
             current_PointA = question.question_option_1;
             current_PointB = question.question_option_2;
-            current_Difficulty = GameSetting.IsAdaptiveLearningMode() ? AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel().ToString() : GetPlayerCurrentDifficulty();
+            current_Difficulty = GetPlayingDifficulty();
             current_Answer = question.answer;
 
             // All buildings are reset and hidden first, and only the chosen one is shown again
