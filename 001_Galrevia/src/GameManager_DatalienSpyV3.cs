@@ -665,7 +665,7 @@ public class GameManager_DatalienSpyV3 : GameManager_ZapZapMath
             {
                 this.floatIdleTimer += Time.deltaTime;
                 foreach (GameObject gameObject in objectPremotionHand)
-                    gameObject.SetActive(GetPlayingDifficultyLevel() == 1 && this.floatIdleTimer > 5.0f || this.floatIdleTimer > 10.0f);
+                    gameObject.SetActive(difficulty == 1 && this.floatIdleTimer > 5.0f || this.floatIdleTimer > 10.0f);
             }
 
             // The first part ends when enough correct picks are made or after any wrong pick. In a
@@ -1580,9 +1580,9 @@ public class GameManager_DatalienSpyV3 : GameManager_ZapZapMath
                 IncreaseUserCorrectCount();
                 userAnswer.correct = "1";
                 ShowCorrect();
-                if (GetPlayingDifficultyLevel() == 1)
+                if (difficulty == 1)
                     userAnswer.answer = "Corect shape was selected";
-                else if (GetPlayingDifficultyLevel() == 2)
+                else if (difficulty == 2)
                     userAnswer.answer = "Object has been arrange correctly";
                 else
                     userAnswer.answer = "Object was selected and arrange correctly";
@@ -1592,9 +1592,9 @@ public class GameManager_DatalienSpyV3 : GameManager_ZapZapMath
                 GetSoundManager().PlaySoundEffect(losingSoundClip);
                 userAnswer.correct = "0";
                 ShowWrong();
-                if (GetPlayingDifficultyLevel() == 1)
+                if (difficulty == 1)
                     userAnswer.answer = "Incorect shape was selected";
-                else if (GetPlayingDifficultyLevel() == 2)
+                else if (difficulty == 2)
                     userAnswer.answer = "Object has been arrange incorrectly";
                 else
                     userAnswer.answer = "Object was selected and arrange incorrectly";

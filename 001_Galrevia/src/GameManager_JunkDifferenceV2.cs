@@ -864,7 +864,7 @@ public class GameManager_JunkDifferenceV2 : GameManager_ZapZapMath
 				foreach (var item in objectPremotionHand)
 				{
 					item.SetActive(
-						(GetPlayingDifficultyLevel() == 1 && floatIdleTimer > 5f) || floatIdleTimer > 10f
+						(difficulty == 1 && floatIdleTimer > 5f) || floatIdleTimer > 10f
 						);
 				}
 			}
