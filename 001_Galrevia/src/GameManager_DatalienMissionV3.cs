@@ -275,7 +275,8 @@ public class GameManager_DatalienMissionV3 : GameManager_ZapZapMath {
         Debug.Log("Question: " + _question.question);
         Debug.Log("Answer: " + _question.answer);
 
-        // The difficulty-based branches below depend on it.
+        // The difficulty being played (the adaptive manager's level in adaptive mode, else the
+        // player's). The difficulty-based branches below depend on it.
         int difficulty = GetPlayingDifficultyLevel();
         int currentLength = 0;
         // The answer must parse as an integer. It places the target and caps the snapping.
