@@ -82,12 +82,7 @@ public class ServerRequest
         SaveStackedPendingResults(stillPending);
         foreach (PendingResult pendingResult in pendingResults)
         {
-            bool hasReply = false;
-            yield return RunRequest(CreateResultPost(pendingResult.url, pendingResult.game_result), false, null, () => hasReply = true);
-            if (!hasReply)
-            {
-                stillPending.Add(pendingResult);
-            }
+            yield return RunRequest(CreateResultPost(pendingResult.url, pendingResult.game_result), false, () => stillPending.Add(pendingResult));
         }
         if (stillPending.Count > 0)
         {
@@ -145,11 +140,11 @@ public class ServerRequest
     }
 
     /// <summary>
-    /// Waits for the reply, up to the time-out, and hands its text to the callback (then calls
-    /// onReply). With no reply (offline, timed out, empty) the callback is not called, the error
-    /// is logged and onNoReply is called.
+    /// Waits for the reply, up to the time-out, and hands its text to the callback. With no reply
+    /// (offline, timed out, empty) the callback is not called, the error is logged and onNoReply
+    /// is called. A question reply without status "success" is logged and not handed on.
     /// </summary>
-    private IEnumerator RunRequest(WWW www, bool isGet, System.Action onNoReply, System.Action onReply = null)
+    private IEnumerator RunRequest(WWW www, bool isGet, System.Action onNoReply)
     {
         float startedTime = Time.time;
         while (!www.isDone && Time.time - startedTime <= TIME_OUT_DURATION)
@@ -167,10 +162,6 @@ public class ServerRequest
             yield break;
         }
 
-        if (onReply != null)
-        {
-            onReply();
-        }
         // Every reader of Callback_GET reads the questions' data at once: a reply that failed has none.
         if (isGet && !www.text.Contains("\"status\":\"success\""))
         {
