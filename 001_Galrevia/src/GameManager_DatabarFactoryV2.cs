@@ -515,8 +515,8 @@ public class GameManager_DatabarFactoryV2 : GameManager_ZapZapMath
         #region Variable initialization
         string playerAnswer = string.Empty;
 
-        // The adaptive manager's difficulty level is read in every mode and scales the release
-        // timing.
+        // The difficulty level being played (the adaptive manager's, or the player's in normal mode)
+        // scales the release timing.
         int difficulty = GetPlayingDifficultyLevel();
 
         currentStep = 0;

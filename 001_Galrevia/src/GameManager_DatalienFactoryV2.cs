@@ -435,8 +435,8 @@ public class GameManager_DatalienFactoryV2 : GameManager_ZapZapMath
 
         string playerAnswer = string.Empty;
 
-        // The difficulty is read from AdaptiveLearningManager in every mode, and it scales the
-        // spawn delays below.
+        // The difficulty being played (the adaptive manager's, or the player's in normal mode)
+        // scales the spawn delays below.
         int difficulty = GetPlayingDifficultyLevel();
         currentStep = 0;
 

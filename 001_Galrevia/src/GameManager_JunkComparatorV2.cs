@@ -304,7 +304,7 @@ public class GameManager_JunkComparatorV2 : GameManager_ZapZapMath
 
     /// <summary>
     /// Runs one question from setup until a non-zero difference is submitted. Unit, rotation and
-    /// unit choice all depend on the adaptive difficulty level, even outside adaptive mode.
+    /// unit choice all depend on the difficulty level being played (adaptive or normal).
     /// </summary>
     private IEnumerator GameLoopAnswerInput(bool isTutorial = false)
     {

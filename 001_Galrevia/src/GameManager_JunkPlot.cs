@@ -524,7 +524,7 @@ public class GameManager_JunkPlot : GameManager_ZapZapMath
         // The generate number for different challenge
         int denominator = 1;
 
-        // For adaptive learning
+        // The difficulty being played, adaptive or normal
         int difficulty = GetPlayingDifficultyLevel();
         switch (difficulty)
         {

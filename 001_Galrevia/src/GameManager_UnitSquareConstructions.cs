@@ -628,7 +628,7 @@ public class GameManager_UnitSquareConstructions : GameManager_ZapZapMath
 
                 foreach(GameObject o in objectPremotionHand)
                 {
-                    // The hint hand appears after 5 idle seconds at adaptive difficulty 1, and
+                    // The hint hand appears after 5 idle seconds at difficulty 1, and
                     // after 10 seconds otherwise. Dragging resets the timer, and the timer does
                     // not count up while a drag is in progress.
                     o.SetActive((GetPlayingDifficultyLevel() == 1 && floatIdleTimer > 5f) || floatIdleTimer > 10f);
