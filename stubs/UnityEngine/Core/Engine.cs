@@ -273,20 +273,19 @@ namespace UnityEngine
         // serializable objects (UnityEvent, the game's [Serializable] classes) are empty, never null.
         internal static void InitSerializedFields(Component c)
         {
-            for (Type t = c.GetType(); !IsEngineBase(t); t = t.BaseType)
-                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    if (f.IsInitOnly || f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.GetValue(c) != null)
-                        continue;
-                    Type ft = f.FieldType;
-                    if (ft.IsArray && ft.GetArrayRank() == 1)
-                        f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
-                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
-                        f.SetValue(c, Activator.CreateInstance(ft));
-                    else if (ft.IsClass && !ft.IsAbstract && ft.IsSerializable && ft != typeof(string) && !typeof(Object).IsAssignableFrom(ft)
-                        && !typeof(Delegate).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
-                        f.SetValue(c, Activator.CreateInstance(ft));
-                }
+            foreach (FieldInfo f in FieldsOf(c.GetType(), true))
+            {
+                if (f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.GetValue(c) != null)
+                    continue;
+                Type ft = f.FieldType;
+                if (ft.IsArray && ft.GetArrayRank() == 1)
+                    f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
+                else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
+                    f.SetValue(c, Activator.CreateInstance(ft));
+                else if (ft.IsClass && !ft.IsAbstract && ft.IsSerializable && ft != typeof(string) && !typeof(Object).IsAssignableFrom(ft)
+                    && ft.GetConstructor(Type.EmptyTypes) != null)
+                    f.SetValue(c, Activator.CreateInstance(ft));
+            }
         }
 
         static void AddRequired(GameObject g, Type t)
