@@ -343,23 +343,23 @@ namespace Galrevia.GameServer
 		}
 
 		/// <summary>A new game profile; its game code is the first name and a number, its password four digits.</summary>
-		Student Create(Call c, string parentId, out string error)
+		Student Create(Call c, string parentId, string firstName, string initial, string grade, out string error)
 		{
 			error = null;
-			if (c["first_name"].Trim() == "")
+			if (firstName.Trim() == "")
 				error = "Name cannot be empty.";
-			else if (c["initial"].Trim() == "")
+			else if (initial.Trim() == "")
 				error = "Initial cannot be empty.";
-			else if (c["grade"].Trim() == "")
+			else if (grade.Trim() == "")
 				error = "Please select your grade.";
 			if (error != null)
 				return null;
 			string id = NewId();
-			string stem = new string(c["first_name"].ToLowerInvariant().Where(char.IsLetter).ToArray());
+			string stem = new string(firstName.ToLowerInvariant().Where(char.IsLetter).ToArray());
 			Student student = new Student
 			{
-				Id = id, StudentId = id, ParentId = parentId ?? "", FirstName = c["first_name"].Trim(), Initial = c["initial"].Trim(),
-				Grade = c["grade"], Age = c["age"], Country = c["country"], ClassCode = c["class_code"],
+				Id = id, StudentId = id, ParentId = parentId ?? "", FirstName = firstName.Trim(), Initial = initial.Trim(),
+				Grade = grade, Age = c["age"], Country = c["country"], ClassCode = c["class_code"],
 				GameCode = (stem == "" ? "player" : stem) + id, Password = random.Next(1000, 10000).ToString(),
 			};
 			Store.Students.Add(student);
@@ -396,7 +396,7 @@ namespace Galrevia.GameServer
 				Parent parent = Store.Parents.FirstOrDefault(x => x.Email == c["parent_email"] && c["parent_email"] != "");
 				if (c["parent_email"] == "" && c["class_code"] == "")
 					return Failed("Please give your parent's email or your class code.");
-				Student student = Create(c, parent?.Id, out string error);
+				Student student = Create(c, parent?.Id, c["first_name"], c["initial"], c["grade"], out string error);
 				return student == null ? Failed(error) : Success(new { game_profiles = new[] { Profile(student) } }, "Profile created.");
 			}
 			if (p.Length == 2 && p[1] == "check-in")
@@ -407,7 +407,7 @@ namespace Galrevia.GameServer
 			{
 				if (p.Length == 2 && p[1] == "create")
 				{
-					Student student = Create(c, parent.Id, out string error);
+					Student student = Create(c, parent.Id, c["first_name"], c["initial"], c["grade"], out string error);
 					return student == null ? Failed(error) : Success(new { game_profiles = new[] { Profile(student) } }, "Profile created.");
 				}
 				if (p.Length == 2)
@@ -468,10 +468,7 @@ namespace Galrevia.GameServer
 							return Failed("Name cannot be empty.");
 						if (mine.Count >= 3)
 							return Failed("An account holds three profiles at most.");
-						c.Form["first_name"] = c["display_name"];
-						c.Form["initial"] = "-";
-						c.Form["grade"] = "1";
-						mine.Add(Create(c, parent.Id, out _));
+						mine.Add(Create(c, parent.Id, c["display_name"], "-", "1", out _));
 						break;
 					case "delete":
 						Store.Students.Remove(selected);
@@ -531,10 +528,7 @@ namespace Galrevia.GameServer
 					Student anonymous = Store.Students.FirstOrDefault(s => s.DeviceId == c["device_Id"] && s.ParentId == "" && c["device_Id"] != "");
 					if (anonymous == null)
 					{
-						c.Form["first_name"] = "Player";
-						c.Form["initial"] = "-";
-						c.Form["grade"] = "1";
-						anonymous = Create(c, null, out _);
+						anonymous = Create(c, null, "Player", "-", "1", out _);
 						anonymous.DeviceId = c["device_Id"];
 					}
 					return Success(new { student_id = anonymous.StudentId });
@@ -612,10 +606,7 @@ namespace Galrevia.GameServer
 					return Success(own.GameCode, "linked");
 				case "add_profile":
 				{
-					c.Form["first_name"] = own?.FirstName ?? "Player";
-					c.Form["initial"] = own?.Initial ?? "-";
-					c.Form["grade"] = own?.Grade ?? "1";
-					Student added = Create(c, parent.Id, out _);
+					Student added = Create(c, parent.Id, own?.FirstName ?? "Player", own?.Initial ?? "-", own?.Grade ?? "1", out _);
 					return Success(added.GameCode, "profile added");
 				}
 			}
