@@ -494,7 +494,7 @@ namespace Galrevia.GameServer
 
 		static object PlayerProfile(Student s)
 		{
-			return new { id = s.Id, display_name = s.FirstName, stars = s.Planets.Values.Sum(x => x.Stars), coins = s.Coins, avatar = new { gender = s.Gender, selection = s.AvatarSelection == null ? null : JToken.Parse(s.AvatarSelection) } };
+			return new { id = s.Id, display_name = s.FirstName, stars = s.Stars, coins = s.Coins, avatar = new { gender = s.Gender, selection = s.AvatarSelection == null ? null : JToken.Parse(s.AvatarSelection) } };
 		}
 
 		string Tutorial(Call c, Student s)
@@ -541,7 +541,7 @@ namespace Galrevia.GameServer
 					return Success(new
 					{
 						game_code = s.GameCode, student_id = s.StudentId, first_name = s.FirstName, last_name = s.Initial, grade = s.Grade,
-						total_star = s.Planets.Values.Sum(x => x.Stars).ToString(), nick_name1 = s.Nickname1, nick_name2 = s.Nickname2, avatar_id = s.AvatarId,
+						total_star = s.Stars.ToString(), nick_name1 = s.Nickname1, nick_name2 = s.Nickname2, avatar_id = s.AvatarId,
 					});
 				}
 				case "login":
@@ -629,7 +629,7 @@ namespace Galrevia.GameServer
 				{
 					first_name = s.FirstName, initial = s.Initial, grade = s.Grade, username = s.GameCode, user_id = s.ParentId,
 					user_role = "student", coin = s.Coins.ToString(), paid = 0, signed_up = s.ParentId == "" ? 0 : 1,
-					stars = s.Planets.Values.Sum(x => x.Stars), total_best_stars = s.Planets.Values.Sum(x => x.Stars),
+					stars = s.Stars, total_best_stars = s.Stars,
 					total_best_score = s.Planets.Values.Sum(x => x.TopScore), total_play_time = s.PlayTimeMs.ToString(),
 					nick_name1 = s.Nickname1, nick_name2 = s.Nickname2, avatar = new { id = s.AvatarId, name = "imgAvatar" + s.AvatarId },
 					subscriptions = new object[0], daily_missions = DailyMissions(s),

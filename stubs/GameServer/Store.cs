@@ -1,5 +1,6 @@
 // Stand-in for the game's web API server (not rebuilt): what it keeps, in memory and public, so a test can read it.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Galrevia.GameServer
 {
@@ -62,6 +63,9 @@ namespace Galrevia.GameServer
 		public string AvatarSelection;
 		public int MultiplayerScore;
 		public Dictionary<string, int> QuizScores = new Dictionary<string, int>();
+
+		/// <summary>The stars of all its planets.</summary>
+		public int Stars => Planets.Values.Sum(p => p.Stars);
 	}
 
 	/// <summary>A request the game sent that the server only keeps (event, error, feedback, posted result).</summary>
