@@ -685,7 +685,6 @@ namespace Galrevia.GameServer
 			JObject result = JObject.Parse(gameResult);
 			if (!s.Planets.TryGetValue(planetId, out Progress progress))
 				s.Planets[planetId] = progress = new Progress();
-			progress.Plays++;
 			if (result["result_progress"] is JObject al)
 			{
 				progress.Stars = Math.Max(progress.Stars, (int?)al["number_of_stars_obtained"] ?? 0);

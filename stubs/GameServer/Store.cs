@@ -23,7 +23,6 @@ namespace Galrevia.GameServer
 		public int Stars;
 		public int Difficulty;
 		public int TopScore;
-		public int Plays;
 	}
 
 	/// <summary>A student's game profile: its game code (username) and password sign it in.</summary>
