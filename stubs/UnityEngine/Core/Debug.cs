@@ -82,9 +82,10 @@ namespace UnityEngine
         public void LogException(Exception exception)
         {
             Engine.ExceptionCount++;
-            // A run must tell its exceptions even where the game has switched its log off.
-            if (!logEnabled) { Console.Error.WriteLine("EXCEPTION: " + exception); return; }
-            Console.Out.WriteLine("EXCEPTION: " + exception);
+            // A run must tell its exceptions even where the game has switched its log off (then on the error stream, and no more).
+            bool enabled = logEnabled;
+            (enabled ? Console.Out : Console.Error).WriteLine("EXCEPTION: " + exception);
+            if (!enabled) return;
             Action<string, string, LogType> h = MessageLogged;
             if (h != null) h(exception.GetType().Name + ": " + exception.Message, exception.StackTrace ?? "", LogType.Exception);
         }
