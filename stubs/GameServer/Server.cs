@@ -752,7 +752,7 @@ namespace Galrevia.GameServer
 			}
 			else if (p.Length == 5 && p[2] == "floor" && p[4] == "items")
 			{
-				List<string> items = c["item_id"].Split(',', StringSplitOptions.RemoveEmptyEntries).Select(x => x.Trim()).ToList();
+				List<string> items = CommaList(c["item_id"]);
 				if (items.Any(i => !s.UnlockedItems.Contains(i) || !FloorItems(p[3]).Contains(i)))
 					return Failed("Only unlocked items of this floor can be placed.");
 				s.SelectedItems[p[3]] = items;
@@ -799,7 +799,7 @@ namespace Galrevia.GameServer
 			if (what == "update")
 			{
 				if (c["gender"] != "") s.Gender = c["gender"];
-				s.CurrentOutfit = c["current"].Split(',', StringSplitOptions.RemoveEmptyEntries).Select(x => x.Trim()).ToList();
+				s.CurrentOutfit = CommaList(c["current"]);
 			}
 			else if (what == "avatar-selection")
 			{
@@ -869,6 +869,12 @@ namespace Galrevia.GameServer
 		static long ParseLong(string value)
 		{
 			return long.TryParse(value, out long n) ? n : 0;
+		}
+
+		/// <summary>A comma-separated field's entries, each trimmed (empty entries are dropped before the trim).</summary>
+		static List<string> CommaList(string value)
+		{
+			return value.Split(',', StringSplitOptions.RemoveEmptyEntries).Select(x => x.Trim()).ToList();
 		}
 	}
 }

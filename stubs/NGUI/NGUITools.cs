@@ -26,8 +26,11 @@ public static class NGUITools
 	public static GameObject AddChild(GameObject parent, GameObject prefab)
 	{
 		GameObject go = Object.Instantiate(prefab) as GameObject;
-		if (go != null) go.name = prefab.name;
-		if (go != null) Attach(go, parent);
+		if (go != null)
+		{
+			go.name = prefab.name;
+			Attach(go, parent);
+		}
 		return go;
 	}
 
