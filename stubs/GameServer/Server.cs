@@ -343,23 +343,23 @@ namespace Galrevia.GameServer
 		}
 
 		/// <summary>A new game profile; its game code is the first name and a number, its password four digits.</summary>
-		Student Create(Call c, string parentId, out string error)
+		Student Create(Call c, string parentId, string firstName, string initial, string grade, out string error)
 		{
 			error = null;
-			if (c["first_name"].Trim() == "")
+			if (firstName.Trim() == "")
 				error = "Name cannot be empty.";
-			else if (c["initial"].Trim() == "")
+			else if (initial.Trim() == "")
 				error = "Initial cannot be empty.";
-			else if (c["grade"].Trim() == "")
+			else if (grade.Trim() == "")
 				error = "Please select your grade.";
 			if (error != null)
 				return null;
 			string id = NewId();
-			string stem = new string(c["first_name"].ToLowerInvariant().Where(char.IsLetter).ToArray());
+			string stem = new string(firstName.ToLowerInvariant().Where(char.IsLetter).ToArray());
 			Student student = new Student
 			{
-				Id = id, StudentId = id, ParentId = parentId ?? "", FirstName = c["first_name"].Trim(), Initial = c["initial"].Trim(),
-				Grade = c["grade"], Age = c["age"], Country = c["country"], ClassCode = c["class_code"],
+				Id = id, StudentId = id, ParentId = parentId ?? "", FirstName = firstName.Trim(), Initial = initial.Trim(),
+				Grade = grade, Age = c["age"], Country = c["country"], ClassCode = c["class_code"],
 				GameCode = (stem == "" ? "player" : stem) + id, Password = random.Next(1000, 10000).ToString(),
 			};
 			Store.Students.Add(student);
@@ -396,7 +396,7 @@ namespace Galrevia.GameServer
 				Parent parent = Store.Parents.FirstOrDefault(x => x.Email == c["parent_email"] && c["parent_email"] != "");
 				if (c["parent_email"] == "" && c["class_code"] == "")
 					return Failed("Please give your parent's email or your class code.");
-				Student student = Create(c, parent?.Id, out string error);
+				Student student = Create(c, parent?.Id, c["first_name"], c["initial"], c["grade"], out string error);
 				return student == null ? Failed(error) : Success(new { game_profiles = new[] { Profile(student) } }, "Profile created.");
 			}
 			if (p.Length == 2 && p[1] == "check-in")
@@ -407,7 +407,7 @@ namespace Galrevia.GameServer
 			{
 				if (p.Length == 2 && p[1] == "create")
 				{
-					Student student = Create(c, parent.Id, out string error);
+					Student student = Create(c, parent.Id, c["first_name"], c["initial"], c["grade"], out string error);
 					return student == null ? Failed(error) : Success(new { game_profiles = new[] { Profile(student) } }, "Profile created.");
 				}
 				if (p.Length == 2)
@@ -468,10 +468,7 @@ namespace Galrevia.GameServer
 							return Failed("Name cannot be empty.");
 						if (mine.Count >= 3)
 							return Failed("An account holds three profiles at most.");
-						c.Form["first_name"] = c["display_name"];
-						c.Form["initial"] = "-";
-						c.Form["grade"] = "1";
-						mine.Add(Create(c, parent.Id, out _));
+						mine.Add(Create(c, parent.Id, c["display_name"], "-", "1", out _));
 						break;
 					case "delete":
 						Store.Students.Remove(selected);
@@ -497,7 +494,7 @@ namespace Galrevia.GameServer
 
 		static object PlayerProfile(Student s)
 		{
-			return new { id = s.Id, display_name = s.FirstName, stars = s.Planets.Values.Sum(x => x.Stars), coins = s.Coins, avatar = new { gender = s.Gender, selection = s.AvatarSelection == null ? null : JToken.Parse(s.AvatarSelection) } };
+			return new { id = s.Id, display_name = s.FirstName, stars = s.Stars, coins = s.Coins, avatar = new { gender = s.Gender, selection = s.AvatarSelection == null ? null : JToken.Parse(s.AvatarSelection) } };
 		}
 
 		string Tutorial(Call c, Student s)
@@ -531,10 +528,7 @@ namespace Galrevia.GameServer
 					Student anonymous = Store.Students.FirstOrDefault(s => s.DeviceId == c["device_Id"] && s.ParentId == "" && c["device_Id"] != "");
 					if (anonymous == null)
 					{
-						c.Form["first_name"] = "Player";
-						c.Form["initial"] = "-";
-						c.Form["grade"] = "1";
-						anonymous = Create(c, null, out _);
+						anonymous = Create(c, null, "Player", "-", "1", out _);
 						anonymous.DeviceId = c["device_Id"];
 					}
 					return Success(new { student_id = anonymous.StudentId });
@@ -547,7 +541,7 @@ namespace Galrevia.GameServer
 					return Success(new
 					{
 						game_code = s.GameCode, student_id = s.StudentId, first_name = s.FirstName, last_name = s.Initial, grade = s.Grade,
-						total_star = s.Planets.Values.Sum(x => x.Stars).ToString(), nick_name1 = s.Nickname1, nick_name2 = s.Nickname2, avatar_id = s.AvatarId,
+						total_star = s.Stars.ToString(), nick_name1 = s.Nickname1, nick_name2 = s.Nickname2, avatar_id = s.AvatarId,
 					});
 				}
 				case "login":
@@ -612,10 +606,7 @@ namespace Galrevia.GameServer
 					return Success(own.GameCode, "linked");
 				case "add_profile":
 				{
-					c.Form["first_name"] = own?.FirstName ?? "Player";
-					c.Form["initial"] = own?.Initial ?? "-";
-					c.Form["grade"] = own?.Grade ?? "1";
-					Student added = Create(c, parent.Id, out _);
+					Student added = Create(c, parent.Id, own?.FirstName ?? "Player", own?.Initial ?? "-", own?.Grade ?? "1", out _);
 					return Success(added.GameCode, "profile added");
 				}
 			}
@@ -638,7 +629,7 @@ namespace Galrevia.GameServer
 				{
 					first_name = s.FirstName, initial = s.Initial, grade = s.Grade, username = s.GameCode, user_id = s.ParentId,
 					user_role = "student", coin = s.Coins.ToString(), paid = 0, signed_up = s.ParentId == "" ? 0 : 1,
-					stars = s.Planets.Values.Sum(x => x.Stars), total_best_stars = s.Planets.Values.Sum(x => x.Stars),
+					stars = s.Stars, total_best_stars = s.Stars,
 					total_best_score = s.Planets.Values.Sum(x => x.TopScore), total_play_time = s.PlayTimeMs.ToString(),
 					nick_name1 = s.Nickname1, nick_name2 = s.Nickname2, avatar = new { id = s.AvatarId, name = "imgAvatar" + s.AvatarId },
 					subscriptions = new object[0], daily_missions = DailyMissions(s),
@@ -694,7 +685,6 @@ namespace Galrevia.GameServer
 			JObject result = JObject.Parse(gameResult);
 			if (!s.Planets.TryGetValue(planetId, out Progress progress))
 				s.Planets[planetId] = progress = new Progress();
-			progress.Plays++;
 			if (result["result_progress"] is JObject al)
 			{
 				progress.Stars = Math.Max(progress.Stars, (int?)al["number_of_stars_obtained"] ?? 0);
@@ -762,7 +752,7 @@ namespace Galrevia.GameServer
 			}
 			else if (p.Length == 5 && p[2] == "floor" && p[4] == "items")
 			{
-				List<string> items = c["item_id"].Split(',', StringSplitOptions.RemoveEmptyEntries).Select(x => x.Trim()).ToList();
+				List<string> items = CommaList(c["item_id"]);
 				if (items.Any(i => !s.UnlockedItems.Contains(i) || !FloorItems(p[3]).Contains(i)))
 					return Failed("Only unlocked items of this floor can be placed.");
 				s.SelectedItems[p[3]] = items;
@@ -809,7 +799,7 @@ namespace Galrevia.GameServer
 			if (what == "update")
 			{
 				if (c["gender"] != "") s.Gender = c["gender"];
-				s.CurrentOutfit = c["current"].Split(',', StringSplitOptions.RemoveEmptyEntries).Select(x => x.Trim()).ToList();
+				s.CurrentOutfit = CommaList(c["current"]);
 			}
 			else if (what == "avatar-selection")
 			{
@@ -879,6 +869,12 @@ namespace Galrevia.GameServer
 		static long ParseLong(string value)
 		{
 			return long.TryParse(value, out long n) ? n : 0;
+		}
+
+		/// <summary>A comma-separated field's entries, each trimmed (empty entries are dropped before the trim).</summary>
+		static List<string> CommaList(string value)
+		{
+			return value.Split(',', StringSplitOptions.RemoveEmptyEntries).Select(x => x.Trim()).ToList();
 		}
 	}
 }

@@ -1,5 +1,6 @@
 // Stand-in for the game's web API server (not rebuilt): what it keeps, in memory and public, so a test can read it.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Galrevia.GameServer
 {
@@ -22,7 +23,6 @@ namespace Galrevia.GameServer
 		public int Stars;
 		public int Difficulty;
 		public int TopScore;
-		public int Plays;
 	}
 
 	/// <summary>A student's game profile: its game code (username) and password sign it in.</summary>
@@ -62,6 +62,9 @@ namespace Galrevia.GameServer
 		public string AvatarSelection;
 		public int MultiplayerScore;
 		public Dictionary<string, int> QuizScores = new Dictionary<string, int>();
+
+		/// <summary>The stars of all its planets.</summary>
+		public int Stars => Planets.Values.Sum(p => p.Stars);
 	}
 
 	/// <summary>A request the game sent that the server only keeps (event, error, feedback, posted result).</summary>
