@@ -41,7 +41,6 @@ namespace Galrevia.Player
 					game.answer = new List<int>(new int[5]);
 					game.MathlingBodyParts = scene.Pieces("BodyPart", 3, typeof(UI2DSprite)).Select(part => part.GetComponent<UI2DSprite>()).ToList();
 					scene.Pieces("TimeMachineSoundManager", 1, typeof(AudioSource), typeof(TimeMachineSoundManager));
-					scene.HideFeedbackCards(game);
 				}) },
 			{ typeof(P32_ScriptManager), Of<P32_ScriptManager>((game, scene) =>
 				{
@@ -50,7 +49,6 @@ namespace Galrevia.Player
 					game.lightObjectArray = scene.Pieces("Light", 6, typeof(UI2DSprite));
 					game.cloudsObjectArray = scene.Pieces("Cloud", 5);
 					game.pFeedbackAlienArray = scene.Pieces("Alien", 5);
-					scene.HideFeedbackCards(game);
 				}) },
 			{ typeof(P34_ScriptManager_209), Of<P34_ScriptManager_209>((game, scene) =>
 				{
@@ -67,14 +65,12 @@ namespace Galrevia.Player
 						script.sixSlidePiecesArray = scene.Pieces("Piece", 6, script.sixSlideParent.transform, typeof(UI2DSprite));
 						script.eightSlidePiecesArray = scene.Pieces("Piece", 8, script.eightSlideParent.transform, typeof(UI2DSprite));
 					}
-					scene.HideFeedbackCards(game);
 				}) },
 			{ typeof(P37_GameManager_216), Of<P37_GameManager_216>((game, scene) =>
 				{
 					game.lightBulbObjectArray = scene.Pieces("LightBulb", 3, typeof(UI2DSprite));
 					game.normalSpeedParticleArray = scene.Pieces("NormalSpeed", 4, typeof(ParticleSystem));
 					game.highSpeedParticleArray = scene.Pieces("HighSpeed", 4, typeof(ParticleSystem));
-					scene.HideFeedbackCards(game);
 				}) },
 			{ typeof(P34_GameManager_239), Of<P34_GameManager_239>((game, scene) =>
 				{
@@ -88,7 +84,6 @@ namespace Galrevia.Player
 					game.beltObjectArray = scene.Pieces("Belt", 3, typeof(UI2DSpriteAnimation));
 					game.smokeParticleArray = scene.Pieces("Smoke", 5, typeof(ParticleSystem));
 					game.lightIndicatorObjectArray = scene.Pieces("LightIndicator", 9, typeof(UI2DSprite));
-					scene.HideFeedbackCards(game);
 				}) },
 			{ typeof(P02_SpaceTaxiNoTimer_ScriptManager), Of<P02_SpaceTaxiNoTimer_ScriptManager>((game, scene) =>
 				{
@@ -107,14 +102,12 @@ namespace Galrevia.Player
 					game.passangerObjectArray = scene.Pieces("Passenger", 6, typeof(UI2DSprite));
 					game.spaceShipObjectArray = scene.Pieces("SpaceShip", 6);
 					game.shipFlameObjectArray = scene.Pieces("ShipFlame", 6);
-					scene.HideFeedbackCards(game);
 				}) },
 			{ typeof(P20_125_GameManager), Of<P20_125_GameManager>((game, scene) =>
 				{
 					foreach (GameObject piece in new[] { game.bill1Prefab, game.bill5Prefab, game.coin1Prefab, game.coin5Prefab, game.coin10Prefab, game.coin50Prefab,
 						game.submitButtonObject, game.resetButtonObject })
 						scene.Add(piece, typeof(UI2DSprite));
-					scene.HideFeedbackCards(game);
 				}) },
 			{ typeof(P14_PowerUpDownScriptManager), Of<P14_PowerUpDownScriptManager>((game, scene) =>
 				{
@@ -122,7 +115,6 @@ namespace Galrevia.Player
 					foreach (GameObject battery in new[] { game.option1BatteryObject, game.option2BatteryObject, game.option3BatteryObject, game.option4BatteryObject })
 						battery.GetComponent<P14_BatteryScript>().isOld171 = true;
 					game.topLightObjectArray = scene.Pieces("TopLight", 3, typeof(UI2DSprite));
-					scene.HideFeedbackCards(game);
 				}) },
 			{ typeof(P14_BatteryGameManager), Of<P14_BatteryGameManager>((game, scene) =>
 				{
@@ -149,14 +141,12 @@ namespace Galrevia.Player
 					game.tint.AddComponent<TweenColor>();
 					Transform answerZone = scene.Add(Child("AnswerZone", game.transform).gameObject, typeof(BoxCollider2D)).transform;
 					game.answerSlot.transform.SetParent(answerZone, false);
-					scene.HideFeedbackCards(game);
 				}) },
 			{ typeof(P11_GameManagerScript), Of<P11_GameManagerScript>((game, scene) =>
 				{
 					game.planetID = "153";
 					game.shuffleNumbers = new int[Enum.GetValues(typeof(FoodType)).Length];
 					scene.Burger(game.panelGame.GetComponent<P11_PanelGameScript>(), game.minion, game.spawnPoint, game.gIndicator, game.pIndicator, game.cIndicator);
-					scene.HideFeedbackCards(game);
 				}) },
 			{ typeof(P11_Event_GameManagerScript), Of<P11_Event_GameManagerScript>((game, scene) =>
 				{
@@ -165,7 +155,6 @@ namespace Galrevia.Player
 					scene.Burger(game.panelGame.GetComponent<P11_Event_PanelGameScript>(), game.minion, game.spawnPoint, game.gIndicator, game.pIndicator, game.cIndicator);
 					// The event's result page is its high-score board, shown at the end.
 					scene.Add(game.panelResultPage, typeof(P11_HighscoreScript)).SetActive(false);
-					scene.HideFeedbackCards(game);
 				}) },
 			{ typeof(P17_GameManager_MagicMix), Of<P17_GameManager_MagicMix>((game, scene) =>
 				{
@@ -191,7 +180,6 @@ namespace Galrevia.Player
 					game.Number = new string[6];
 					game.BallColor = new string[6];
 					game.ColorList = new Color[6];
-					scene.HideFeedbackCards(game);
 				}) },
 			{ typeof(P09_ScriptManager), Of<P09_ScriptManager>((game, scene) =>
 				{
@@ -204,7 +192,6 @@ namespace Galrevia.Player
 					game.feedbackAnimationSpriteArray = new Sprite[4];
 					foreach (GameObject food in new[] { game.food12Prefab, game.food13Prefab, game.food14Prefab, game.food15Prefab, game.food21Prefab, game.food31Prefab, game.food41Prefab, game.food51Prefab })
 						scene.Add(food, typeof(UI2DSprite));
-					scene.HideFeedbackCards(game);
 				}) },
 			{ typeof(P44_GameManager_231), Of<P44_GameManager_231>((game, scene) => scene.ToyFactory(game)) },
 			{ typeof(P44_GameManager_237), Of<P44_GameManager_237>((game, scene) => scene.ToyFactory(game)) },
@@ -212,7 +199,6 @@ namespace Galrevia.Player
 				{
 					foreach (GameObject fossil in game.fossilObjectArray.Concat(game.displayFossilObjectArray))
 						scene.Add(fossil, typeof(UI2DSprite));
-					scene.HideFeedbackCards(game);
 				}) },
 			{ typeof(P08_ScriptManager), Of<P08_ScriptManager>((game, scene) =>
 				{
@@ -226,7 +212,7 @@ namespace Galrevia.Player
 					game.timerPerLvl = 90f;
 					scene.Hexcavation(game, game.musicManagerScriptObject, false);
 				}) },
-			{ typeof(P31_GameManager_207), Of<P31_GameManager_207>((game, scene) => scene.HideFeedbackCards(game)) },
+			{ typeof(P31_GameManager_207), Of<P31_GameManager_207>((game, scene) => { }) },
 		};
 
 		static readonly bool ScenesM2CakeDeluxe = AddScene(typeof(P26_ScriptManager_CakeDeluxe), component =>
@@ -259,8 +245,10 @@ namespace Galrevia.Player
 			foreach (KeyValuePair<Type, Action<Component, OwnScene>> own in OwnScenes)
 				AddScene(own.Key, controller =>
 				{
-					own.Value(controller, new OwnScene(controller));
+					OwnScene scene = new OwnScene(controller);
+					own.Value(controller, scene);
 					// The feedback cards wait hidden until an answer shows one.
+					scene.HideFeedbackCards(controller);
 					foreach (P11_PanelFeedbackScript feedback in controller.GetComponentsInChildren<P11_PanelFeedbackScript>(true))
 						feedback.setDisable();
 				});
@@ -326,7 +314,6 @@ namespace Galrevia.Player
 				Pieces("Point", 4, Get(game, "spawnPoints04").transform);
 				game.GetType().GetField("bgStripes").SetValue(game, Pieces("Stripe", 2, typeof(UI2DSprite)));
 				game.GetType().GetField("questionObj").SetValue(game, Pieces("Digit", 6, typeof(UILabel)));
-				HideFeedbackCards(game);
 				return list;
 			}
 
@@ -375,7 +362,6 @@ namespace Galrevia.Player
 					{ "lightIndicatorObjectArray", Pieces("LightIndicator", 4, typeof(UI2DSprite)) },
 					{ "dollObjectArray", dolls } })
 					game.GetType().GetField(pieces.Key).SetValue(game, pieces.Value);
-				HideFeedbackCards(game);
 			}
 
 			/// <summary>
@@ -401,7 +387,6 @@ namespace Galrevia.Player
 				music.timeTickAudioSource = Pieces("TimeTick", 1, music.transform, typeof(AudioSource))[0].GetComponent<AudioSource>();
 				music.hexagonPiecesMusicalAudio = new AudioClip[7];
 				music.hexagonPiecesTickAudio = new AudioClip[7];
-				HideFeedbackCards(game);
 			}
 
 			static GameObject Get(Component owner, string field)
