@@ -852,8 +852,7 @@ namespace Galrevia.Player
 				// and the six customers spawned on them.
 				GameManager_P313_AL game = (GameManager_P313_AL)component;
 				foreach (GameObject piece in new[] { game.stealhand, game.cutcake })
-					if (piece.GetComponent<UI2DSprite>() == null)
-						piece.AddComponent<UI2DSprite>();
+					Need(piece, typeof(UI2DSprite));
 				foreach (BoxCollider2D arrow in new[] { game.arrowupcollider, game.arrowdowncollider })
 				{
 					longpress press = arrow.gameObject.AddComponent<longpress>();

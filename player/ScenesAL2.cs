@@ -469,8 +469,8 @@ namespace Galrevia.Player
 		static void DisplayShapeSprites(Component game)
 		{
 			foreach (System.Reflection.FieldInfo field in game.GetType().GetFields())
-				if (field.Name.EndsWith("DisplayShapeObject") && field.GetValue(game) is GameObject shape && shape.GetComponent<UI2DSprite>() == null)
-					shape.AddComponent<UI2DSprite>();
+				if (field.Name.EndsWith("DisplayShapeObject") && field.GetValue(game) is GameObject shape)
+					Need(shape, typeof(UI2DSprite));
 		}
 
 		static void BlankTexts(Component owner)

@@ -82,23 +82,19 @@ namespace Galrevia.Player
 			// No title of its own: the result page names the planet.
 			game.gameTitle = "";
 			GameObject node = game.node;
-			foreach (Type part in new[] { typeof(UI2DSprite), typeof(BoxCollider2D), typeof(TweenPosition), typeof(AudioSource), typeof(NodeManager) })
-				if (node.GetComponent(part) == null)
-					node.AddComponent(part);
+			Need(node, typeof(UI2DSprite), typeof(BoxCollider2D), typeof(TweenPosition), typeof(AudioSource), typeof(NodeManager));
 			node.GetComponent<TweenPosition>().enabled = false;
 			N1FillArrays(node.GetComponent<NodeManager>(), 14);
 			// The lines drawn along the rows are widgets, their lights sprites; the answer line and the arrows under
 			// the columns hold a label first, as the cells do (the game reads it from whatever stands in a column).
 			foreach (GameObject widget in new[] { game.ui_Line, game.node_Line })
-				if (widget.GetComponent<UIWidget>() == null)
-					widget.AddComponent<UIWidget>();
+				Need(widget, typeof(UIWidget));
 			foreach (GameObject marker in new[] { game.node_Line, game.ui_Arrow })
 				Child("Label", marker.transform).gameObject.AddComponent<UILabel>().transform.SetAsFirstSibling();
 			// The row lines and the arrows are found by their names, clones' (to clear them and hide them).
 			game.ui_Line.name = "UI_Line(Clone)";
 			game.ui_Arrow.name = "Arrow(Clone)";
-			if (game.ui_LineLight.GetComponent<UI2DSprite>() == null)
-				game.ui_LineLight.AddComponent<UI2DSprite>();
+			Need(game.ui_LineLight, typeof(UI2DSprite));
 			// The result cards wait hidden until an answer is judged.
 			game.object_CardCorrect.SetActive(false);
 			game.object_CardWrong.SetActive(false);
@@ -117,9 +113,7 @@ namespace Galrevia.Player
 			game.gameTitle = "";
 			GameObject ore = game.ore;
 			ore.name = "Ore";
-			foreach (Type part in new[] { typeof(UI2DSprite), typeof(TweenPosition), typeof(TweenAlpha), typeof(BoxCollider2D) })
-				if (ore.GetComponent(part) == null)
-					ore.AddComponent(part);
+			Need(ore, typeof(UI2DSprite), typeof(TweenPosition), typeof(TweenAlpha), typeof(BoxCollider2D));
 			if (ore.transform.childCount == 0)
 				Child("Highlight", ore.transform).gameObject.AddComponent<UI2DSprite>();
 			for (int i = game.ore_Carriage.transform.childCount; i < 12; i++)
@@ -133,12 +127,9 @@ namespace Galrevia.Player
 			while (game.question_Object.transform.childCount < 2)
 				Child("Question", game.question_Object.transform);
 			GameObject question = game.question_Object.transform.GetChild(1).gameObject;
-			foreach (Type part in new[] { typeof(UILabel), typeof(TweenScale), typeof(TweenColor) })
-				if (question.GetComponent(part) == null)
-					question.AddComponent(part);
+			Need(question, typeof(UILabel), typeof(TweenScale), typeof(TweenColor));
 			foreach (GameObject widget in new[] { game.train, game.touchArea, game.selector.GetComponent<Selector_P234_AL>().line })
-				if (widget.GetComponent<UIWidget>() == null)
-					widget.AddComponent<UIWidget>();
+				Need(widget, typeof(UIWidget));
 			N1FillArrays(game, 3);
 			game.object_CardCorrect.SetActive(false);
 			game.object_CardWrong.SetActive(false);
@@ -156,9 +147,7 @@ namespace Galrevia.Player
 			game.gameTitle = "";
 			GameObject passenger = game.passenger;
 			passenger.name = "Passenger(Clone)";
-			foreach (Type part in new[] { typeof(UI2DSprite), typeof(TweenPosition), typeof(BoxCollider2D) })
-				if (passenger.GetComponent(part) == null)
-					passenger.AddComponent(part);
+			Need(passenger, typeof(UI2DSprite), typeof(TweenPosition), typeof(BoxCollider2D));
 			while (passenger.transform.childCount < 2)
 				Child("Part" + passenger.transform.childCount, passenger.transform);
 			passenger.transform.GetChild(0).gameObject.SetActive(false);
@@ -166,12 +155,10 @@ namespace Galrevia.Player
 			while (bubble.childCount < 2)
 				Child("Face" + bubble.childCount, bubble).gameObject.AddComponent<UI2DSprite>();
 			GameObject carriage = game.carriage;
-			foreach (Type part in new[] { typeof(UI2DSprite), typeof(BoxCollider2D), typeof(Seperator_Carriage) })
-				if (carriage.GetComponent(part) == null)
-					carriage.AddComponent(part);
+			Need(carriage, typeof(UI2DSprite), typeof(BoxCollider2D), typeof(Seperator_Carriage));
 			while (carriage.transform.childCount < 2)
 				Child("Part" + carriage.transform.childCount, carriage.transform);
-			UILabel seated = carriage.transform.GetChild(1).GetComponent<UILabel>() ?? carriage.transform.GetChild(1).gameObject.AddComponent<UILabel>();
+			UILabel seated = N1Need<UILabel>(carriage.transform.GetChild(1).gameObject);
 			seated.text = "0";
 			Seperator_Carriage seats = carriage.GetComponent<Seperator_Carriage>();
 			for (int i = 0; i < seats.arr_PassengersSprites.Length; i++)
@@ -179,12 +166,9 @@ namespace Galrevia.Player
 			while (game.question_Object.transform.childCount < 2)
 				Child("Question", game.question_Object.transform);
 			GameObject question = game.question_Object.transform.GetChild(1).gameObject;
-			foreach (Type part in new[] { typeof(UILabel), typeof(TweenScale) })
-				if (question.GetComponent(part) == null)
-					question.AddComponent(part);
+			Need(question, typeof(UILabel), typeof(TweenScale));
 			foreach (GameObject widget in new[] { game.node, game.train1, game.train2, game.selector.GetComponent<Seperator_Selector>().line })
-				if (widget.GetComponent<UIWidget>() == null)
-					widget.AddComponent<UIWidget>();
+				Need(widget, typeof(UIWidget));
 			N1FillArrays(game, 3);
 			game.list_PassengerTweenSet.Clear();
 			game.object_CardCorrect.SetActive(false);
@@ -222,11 +206,9 @@ namespace Galrevia.Player
 			for (int i = alien.transform.childCount; i < 5; i++)
 				Child("Alien" + i, alien.transform);
 			foreach (Transform each in alien.transform)
-				if (each.GetComponent<Animator>() == null)
-					each.gameObject.AddComponent<Animator>();
+				Need(each.gameObject, typeof(Animator));
 			GameObject token = (GameObject)FindField(game.GetType(), "answerObject").GetValue(game);
-			if (token.GetComponent<UILabel>() == null)
-				token.AddComponent<UILabel>();
+			Need(token, typeof(UILabel));
 			token.AddComponent<TweenPosition>();
 			Transform popcorn = Child("Popcorn", token.transform);
 			for (int i = 0; i < 20; i++)

@@ -396,10 +396,7 @@ namespace Galrevia.Player
 			foreach (string cell in new[] { "Cell_One", "Cell_Ten", "Cell_Hundred", "Cell_Hundred_Unbreakable", "Cell_Thousand" })
 			{
 				GameObject original = Create(cellController, cell, pool.transform, new List<Component> { game }).gameObject;
-				if (original.GetComponent<Rigidbody>() == null)
-					original.AddComponent<Rigidbody>();
-				if (original.GetComponent<SphereCollider>() == null)
-					original.AddComponent<SphereCollider>();
+				Need(original, typeof(Rigidbody), typeof(SphereCollider));
 				original.SetActive(false);
 				PoolingSystem.Instance.Register(cell, original);
 			}
@@ -456,6 +453,14 @@ namespace Galrevia.Player
 		static T N1Need<T>(GameObject holder) where T : Component
 		{
 			return holder.GetComponent<T>() ?? holder.AddComponent<T>();
+		}
+
+		/// <summary>Gives the object each of the parts it lacks, in turn.</summary>
+		static void Need(GameObject holder, params Type[] parts)
+		{
+			foreach (Type part in parts)
+				if (holder.GetComponent(part) == null)
+					holder.AddComponent(part);
 		}
 
 		static GameObject[] N1Objects(string name, Transform parent, int count)

@@ -329,9 +329,7 @@ namespace Galrevia.Player
 				for (int i = 0; i < fish.Length; i++)
 				{
 					fish[i].gameObject.name = "Fish" + (i + 1);
-					foreach (Type part in new[] { typeof(UI2DSprite), typeof(BoxCollider2D), typeof(TweenPosition), typeof(TweenRotation) })
-						if (fish[i].GetComponent(part) == null)
-							fish[i].gameObject.AddComponent(part);
+					Need(fish[i].gameObject, typeof(UI2DSprite), typeof(BoxCollider2D), typeof(TweenPosition), typeof(TweenRotation));
 					Child("Label", fish[i].transform).gameObject.AddComponent<UILabel>();
 					Child("Bubble", fish[i].transform);
 				}
@@ -347,7 +345,7 @@ namespace Galrevia.Player
 				GameObject[] creatures = { game.bearprefab, game.alienprefab, game.rabbitprefab, game.lionprefab };
 				foreach (GameObject creature in creatures)
 				{
-					TapAnimal_Proto animal = creature.GetComponent<TapAnimal_Proto>() ?? creature.AddComponent<TapAnimal_Proto>();
+					TapAnimal_Proto animal = N1Need<TapAnimal_Proto>(creature);
 					animal.bear = creature == game.bearprefab;
 					animal.alien = creature == game.alienprefab;
 					animal.rabbit = creature == game.rabbitprefab;
@@ -375,10 +373,8 @@ namespace Galrevia.Player
 		/// <summary>A star of planet 275: 100 wide and high, tweened in, its glow (scaling, fading) and ring (fading).</summary>
 		static void N2Star(GameObject star)
 		{
-			foreach (Type part in new[] { typeof(TweenPosition), typeof(TweenRotation), typeof(TweenScale), typeof(BoxCollider2D), typeof(AudioSource) })
-				if (star.GetComponent(part) == null)
-					star.AddComponent(part);
-			UIWidget size = star.GetComponent<UIWidget>() ?? star.AddComponent<UIWidget>();
+			Need(star, typeof(TweenPosition), typeof(TweenRotation), typeof(TweenScale), typeof(BoxCollider2D), typeof(AudioSource));
+			UIWidget size = N1Need<UIWidget>(star);
 			size.width = size.height = 100;
 			GameObject glow = Child("Glow", star.transform).gameObject;
 			glow.AddComponent<TweenAlpha>();

@@ -328,8 +328,7 @@ namespace Galrevia.Player
 				// The three by three board's nine dots, numbered by row, each found by its tag and name; a line is a sprite.
 				P53_GameManager_303 game = (P53_GameManager_303)component;
 				List<Component> built = new List<Component> { game };
-				if (game.lineObjectPrefab.GetComponent<UI2DSprite>() == null)
-					game.lineObjectPrefab.AddComponent<UI2DSprite>();
+				Need(game.lineObjectPrefab, typeof(UI2DSprite));
 				for (int i = 0; i < 9; i++)
 				{
 					P53_TriggerScript_303 dot = (P53_TriggerScript_303)Create(typeof(P53_TriggerScript_303), "Dot" + (i + 1), game.dotStyle3x3.transform, built);
@@ -339,8 +338,7 @@ namespace Galrevia.Player
 					dot.rowY = i / 3 + 1;
 					dot.gameObject.tag = "Two";
 					dot.gameObject.AddComponent<BoxCollider2D>();
-					if (dot.blinkSpriteClass.GetComponent<TweenAlpha>() == null)
-						dot.blinkSpriteClass.gameObject.AddComponent<TweenAlpha>();
+					Need(dot.blinkSpriteClass.gameObject, typeof(TweenAlpha));
 				}
 			})
 			&& AddScene(typeof(P12_GameManager_165), component =>
