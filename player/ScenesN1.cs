@@ -465,10 +465,7 @@ namespace Galrevia.Player
 
 		static GameObject[] N1Objects(string name, Transform parent, int count)
 		{
-			GameObject[] objects = new GameObject[count];
-			for (int i = 0; i < count; i++)
-				objects[i] = Child(name + i, parent).gameObject;
-			return objects;
+			return Array.ConvertAll(Places(parent, name, count), place => place.gameObject);
 		}
 	}
 }

@@ -80,10 +80,7 @@ namespace Galrevia.Player
 			{
 				// The robot's five stops, the platform's stop on each of its three ways, a gear of each comparison.
 				GameManager_P7_New game = (GameManager_P7_New)component;
-				Transform[] stops = new Transform[5];
-				for (int i = 0; i < stops.Length; i++)
-					stops[i] = Child("RobotStop" + i, game.transform);
-				FindField(typeof(P7_Robot), "movePointArray").SetValue(Get<P7_Robot>(game, "mainCharacter"), stops);
+				FindField(typeof(P7_Robot), "movePointArray").SetValue(Get<P7_Robot>(game, "mainCharacter"), Places(game.transform, "RobotStop", 5));
 				foreach (string way in new[] { "Top", "Middle", "Bottom" })
 					FindField(typeof(P7_MovingPlatform), "movePointArrayFor" + way).SetValue(Get<P7_MovingPlatform>(game, "movingPlatform"),
 						new[] { new P7_MovingPlatform.MovePointData(Child("PlatformStop" + way, game.transform), 0.5f) });
@@ -229,8 +226,7 @@ namespace Galrevia.Player
 				foreach (GameObject part in new[] { game.dispenser, game.oven, game.chef, game.numbers })
 					Child("Art", part.transform).gameObject.AddComponent<Animator>();
 				Transform digits = Child("Digits", game.numbers.transform.GetChild(0));
-				for (int i = 0; i < 11; i++)
-					Child("Digit" + i, digits);
+				Places(digits, "Digit", 11);
 				game.container.AddComponent<BoxCollider2D>().isTrigger = true;
 			})
 			&& AddScene(typeof(GameManager_P318), component =>
@@ -315,8 +311,7 @@ namespace Galrevia.Player
 				Transform digits = Child("Digits", Child("Counter", game.numbers.transform));
 				digits.gameObject.AddComponent<TweenScale>();
 				digits.gameObject.AddComponent<TweenAlpha>();
-				for (int i = 0; i < 11; i++)
-					Child("Digit" + i, digits);
+				Places(digits, "Digit", 11);
 				game.star_Spawner.transform.SetParent(Child("Sack", Child("Sleigh", Child("Santa", game.transform))), false);
 			})
 			&& AddScene(typeof(GameManager_P279_Proto), component =>
@@ -366,8 +361,7 @@ namespace Galrevia.Player
 				Transform digits = Child("Digits", Child("Counter", game.numbers_Obj));
 				digits.gameObject.AddComponent<TweenScale>();
 				digits.gameObject.AddComponent<TweenAlpha>();
-				for (int i = 0; i < 11; i++)
-					Child("Digit" + i, digits);
+				Places(digits, "Digit", 11);
 			});
 
 		/// <summary>A star of planet 275: 100 wide and high, tweened in, its glow (scaling, fading) and ring (fading).</summary>
