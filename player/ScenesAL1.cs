@@ -663,18 +663,7 @@ namespace Galrevia.Player
 				Child("label2", qLabel);
 				Fraction(qLabel);
 				Fraction(qLabel);
-				Child("body", game.character.transform).gameObject.AddComponent<Animator>();
-				Transform screen = Child("screen", Child("body", game.machine1.transform).gameObject.AddComponent<Animator>().transform);
-				Child("back", screen);
-				Child("fill", screen).gameObject.AddComponent<TweenScale>();
-				Child("label", screen).gameObject.AddComponent<UILabel>().gameObject.AddComponent<TweenAlpha>();
-				Child("label", Child("top", screen)).gameObject.AddComponent<UILabel>().gameObject.AddComponent<TweenAlpha>();
-				Child("bar", game.machine1_100Indicator.transform).gameObject.AddComponent<TweenScale>();
-				Child("fill", Child("bar", game.machine1_100Indicator.transform).gameObject.AddComponent<TweenScale>().transform);
-				Child("body", game.machine2.transform).gameObject.AddComponent<Animator>();
-				Child("sprite", game.button_Submit.transform);
-				Child("back", game.button_Submit.transform);
-				Child("answer", game.button_Submit.transform).gameObject.AddComponent<TweenAlpha>();
+				BatteryMachines(game.character.transform, game.machine1.transform, game.machine1_100Indicator.transform, game.machine2.transform, game.button_Submit.transform);
 				// The batteries' holder by the name a released battery's code tells it by; the first machine takes
 				// a battery dropped on its collider.
 				game.battery_Parent.name = "Battery_Parent";
@@ -1195,6 +1184,27 @@ namespace Galrevia.Player
 			Transform fraction = Child("fraction", parent);
 			Child("numerator", fraction).gameObject.AddComponent<UILabel>();
 			Child("denominator", fraction).gameObject.AddComponent<UILabel>();
+		}
+
+		/// <summary>
+		/// Planet 301's machines: the character's animated body, the first machine's animated body with its screen
+		/// (back, fill, label, top label), the first machine's 100 indicator's two bars, the second machine's animated
+		/// body and the submit button's sprite, back and answer.
+		/// </summary>
+		static void BatteryMachines(Transform character, Transform machine1, Transform indicator, Transform machine2, Transform submit)
+		{
+			Child("body", character).gameObject.AddComponent<Animator>();
+			Transform screen = Child("screen", Child("body", machine1).gameObject.AddComponent<Animator>().transform);
+			Child("back", screen);
+			Child("fill", screen).gameObject.AddComponent<TweenScale>();
+			Child("label", screen).gameObject.AddComponent<UILabel>().gameObject.AddComponent<TweenAlpha>();
+			Child("label", Child("top", screen)).gameObject.AddComponent<UILabel>().gameObject.AddComponent<TweenAlpha>();
+			Child("bar", indicator).gameObject.AddComponent<TweenScale>();
+			Child("fill", Child("bar", indicator).gameObject.AddComponent<TweenScale>().transform);
+			Child("body", machine2).gameObject.AddComponent<Animator>();
+			Child("sprite", submit);
+			Child("back", submit);
+			Child("answer", submit).gameObject.AddComponent<TweenAlpha>();
 		}
 
 		static T Get<T>(Component owner, string name)

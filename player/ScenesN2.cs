@@ -265,23 +265,10 @@ namespace Galrevia.Player
 					Child("fill", battery).gameObject.AddComponent<TweenScale>();
 					Child("part", battery);
 					Child("part", battery);
-					Transform fraction = Child("fraction", battery);
-					Child("numerator", fraction).gameObject.AddComponent<UILabel>();
-					Child("denominator", fraction).gameObject.AddComponent<UILabel>();
+					Fraction(battery);
 				}
-				Child("body", game.character.transform).gameObject.AddComponent<Animator>();
-				Transform screen = Child("screen", Child("body", game.machine1.transform).gameObject.AddComponent<Animator>().transform);
-				Child("back", screen);
-				Child("fill", screen).gameObject.AddComponent<TweenScale>();
-				Child("label", screen).gameObject.AddComponent<UILabel>().gameObject.AddComponent<TweenAlpha>();
-				Child("label", Child("top", screen)).gameObject.AddComponent<UILabel>().gameObject.AddComponent<TweenAlpha>();
+				BatteryMachines(game.character.transform, game.machine1.transform, game.machine1_100Indicator.transform, game.machine2.transform, game.button_Submit.transform);
 				game.machine1.AddComponent<BoxCollider2D>().isTrigger = true;
-				Child("bar", game.machine1_100Indicator.transform).gameObject.AddComponent<TweenScale>();
-				Child("fill", Child("bar", game.machine1_100Indicator.transform).gameObject.AddComponent<TweenScale>().transform);
-				Child("body", game.machine2.transform).gameObject.AddComponent<Animator>();
-				Child("sprite", game.button_Submit.transform);
-				Child("back", game.button_Submit.transform);
-				Child("answer", game.button_Submit.transform).gameObject.AddComponent<TweenAlpha>();
 				Child("Button", Child("Step0", game.tutorial_Objects.transform)).gameObject.AddComponent<UIEventTrigger>();
 			})
 			&& AddScene(typeof(GameManager_P275_Proto), component =>
