@@ -631,10 +631,7 @@ namespace Galrevia.Player
 					Fences(example);
 				}
 				// The pool the grid points are spawned from.
-				GameObject pool = new GameObject("PoolingSystem");
-				pool.SetActive(false);
-				FindField(typeof(PoolingSystem), "poolingObjectDataList").SetValue(pool.AddComponent<PoolingSystem>(), new PoolingSystem.PoolingObjectData[0]);
-				pool.SetActive(true);
+				EmptyPool();
 			})
 			&& AddScene(typeof(GameManager_P301_AL), component =>
 			{

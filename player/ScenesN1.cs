@@ -389,10 +389,7 @@ namespace Galrevia.Player
 		/// <summary>The pool the cells are spawned from: a one, a ten, a hundred (breakable or not) and a thousand cell.</summary>
 		static void N1CellPool(Component game, Type cellController)
 		{
-			GameObject pool = new GameObject("PoolingSystem");
-			pool.SetActive(false);
-			FindField(typeof(PoolingSystem), "poolingObjectDataList").SetValue(pool.AddComponent<PoolingSystem>(), new PoolingSystem.PoolingObjectData[0]);
-			pool.SetActive(true);
+			GameObject pool = EmptyPool();
 			foreach (string cell in new[] { "Cell_One", "Cell_Ten", "Cell_Hundred", "Cell_Hundred_Unbreakable", "Cell_Thousand" })
 			{
 				GameObject original = Create(cellController, cell, pool.transform, new List<Component> { game }).gameObject;
@@ -400,6 +397,16 @@ namespace Galrevia.Player
 				original.SetActive(false);
 				PoolingSystem.Instance.Register(cell, original);
 			}
+		}
+
+		/// <summary>The scene's PoolingSystem, awake with no objects of its own to pool.</summary>
+		static GameObject EmptyPool()
+		{
+			GameObject pool = new GameObject("PoolingSystem");
+			pool.SetActive(false);
+			FindField(typeof(PoolingSystem), "poolingObjectDataList").SetValue(pool.AddComponent<PoolingSystem>(), new PoolingSystem.PoolingObjectData[0]);
+			pool.SetActive(true);
+			return pool;
 		}
 
 		/// <summary>The correct-answer display's animation holder: the solution and answer labels (or cell and label rows).</summary>
