@@ -363,11 +363,7 @@ namespace Galrevia.Player
 		static void N1JunkMachine(Component game, int count)
 		{
 			N1FillArrays(game, count);
-			foreach (UI2DSprite smoke in (UI2DSprite[])FindField(game.GetType(), "spriteFailSmoke").GetValue(game))
-			{
-				smoke.gameObject.AddComponent<TweenAlpha>();
-				smoke.gameObject.AddComponent<TweenPosition>();
-			}
+			N1SmokeTweens(game);
 			AnswerKnob_JunkRecycler[] knobs = (AnswerKnob_JunkRecycler[])FindField(game.GetType(), "listAnswerKnob")?.GetValue(game);
 			foreach (AnswerKnob_JunkRecycler knob in knobs ?? new AnswerKnob_JunkRecycler[0])
 				knob.dragRequirementToSwitch = 10f;
@@ -379,6 +375,12 @@ namespace Galrevia.Player
 			N1FillArrays(game, 3);
 			foreach (ObjectPart_DatalienFactory part in (ObjectPart_DatalienFactory[])FindField(game.GetType(), "objectPartsPrefab").GetValue(game))
 				part.gameObject.AddComponent<BoxCollider2D>();
+			N1SmokeTweens(game);
+		}
+
+		/// <summary>Each failure smoke fades and moves by its tweens.</summary>
+		static void N1SmokeTweens(Component game)
+		{
 			foreach (UI2DSprite smoke in (UI2DSprite[])FindField(game.GetType(), "spriteFailSmoke").GetValue(game))
 			{
 				smoke.gameObject.AddComponent<TweenAlpha>();
