@@ -28,30 +28,14 @@ namespace Galrevia.Player
 			{
 				// Two numbers a question, eight walking frames, five steps side by side, four answer tiles
 				// each holding its label and dragged onto the steps.
-				Furnish(component);
-				BridgeGameManager1 bridge = (BridgeGameManager1)component;
-				foreach (System.Reflection.FieldInfo list in typeof(BridgeGameManager1).GetFields().Where(f => f.FieldType == typeof(System.Collections.Generic.List<int>)))
-					list.SetValue(bridge, new System.Collections.Generic.List<int> { 0, 0 });
-				N1FillArrays(bridge, 8);
-				UILabel[] steps = { bridge.step1num, bridge.step2num, bridge.step3num, bridge.step4num, bridge.step5num };
-				for (int i = 0; i < 5; i++)
-					steps[i].transform.position = new Vector3(i - 2, 0f, 0f);
-				BridgeTiles(bridge, typeof(BridgeDrag2));
+				Bridge(component, 2, -2f, typeof(BridgeDrag2));
 			})
 			&& AddScene(typeof(GameMangerP197), component =>
 			{
 				// Five numbers a question, eight walking frames, steps apart (tiles are matched by distance from the origin).
-				Furnish(component);
-				GameMangerP197 bridge = (GameMangerP197)component;
-				foreach (System.Reflection.FieldInfo list in typeof(GameMangerP197).GetFields().Where(f => f.FieldType == typeof(System.Collections.Generic.List<int>)))
-					list.SetValue(bridge, new System.Collections.Generic.List<int> { 0, 0, 0, 0, 0 });
-				N1FillArrays(bridge, 8);
-				UILabel[] steps = { bridge.step1num, bridge.step2num, bridge.step3num, bridge.step4num, bridge.step5num };
-				for (int i = 0; i < 5; i++)
-					steps[i].transform.position = new Vector3(i + 1, 0f, 0f);
-				BridgeTiles(bridge, typeof(GameP197_DragObjectItem));
+				Bridge(component, 5, 1f, typeof(GameP197_DragObjectItem));
 				// The jumps' sound player.
-				GameObject sound = Child("SoundManager", bridge.transform).gameObject;
+				GameObject sound = Child("SoundManager", component.transform).gameObject;
 				sound.AddComponent<AudioSource>();
 				sound.AddComponent<SoundManagerScript>();
 			});
@@ -174,6 +158,21 @@ namespace Galrevia.Player
 			game.object_CardCorrect.SetActive(false);
 			game.object_CardWrong.SetActive(false);
 		});
+
+		/// <summary>
+		/// A bridge game's scene: each list of numbers holds the count of a question's numbers (all 0), eight
+		/// walking frames, five steps one apart from the first's x, and the four answer tiles of the tile type.
+		/// </summary>
+		static void Bridge(Component bridge, int numbers, float firstStepX, Type tileType)
+		{
+			Furnish(bridge);
+			foreach (System.Reflection.FieldInfo list in bridge.GetType().GetFields().Where(f => f.FieldType == typeof(System.Collections.Generic.List<int>)))
+				list.SetValue(bridge, new System.Collections.Generic.List<int>(new int[numbers]));
+			N1FillArrays(bridge, 8);
+			for (int i = 0; i < 5; i++)
+				((UILabel)FindField(bridge.GetType(), "step" + (i + 1) + "num").GetValue(bridge)).transform.position = new Vector3(firstStepX + i, 0f, 0f);
+			BridgeTiles(bridge, tileType);
+		}
 
 		/// <summary>The bridge's four answer tiles, each holding its label, under the game that judges what they are dropped on.</summary>
 		static void BridgeTiles(Component bridge, Type tileType)
