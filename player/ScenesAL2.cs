@@ -8,37 +8,12 @@ namespace Galrevia.Player
 	public static partial class SceneBuilder
 	{
 		static readonly bool ScenesAL2 =
-			AddScene(typeof(P48_GameManager_243_AL), game =>
-			{
-				// The beaker's full height and the taps' pace.
-				((P48_GameManager_243_AL)game).maxFillHeight = 750;
-				((P48_GameManager_243_AL)game).cooldownDuration = 0.5f;
-			})
-			&& AddScene(typeof(P32_GameManager_225_AL), scene =>
-			{
-				// The grid's axes run from -500 to 500.
-				P32_GameManager_225_AL game = (P32_GameManager_225_AL)scene;
-				game.leftXObject.transform.localPosition = new Vector3(-500f, 0f, 0f);
-				game.rightXObject.transform.localPosition = new Vector3(500f, 0f, 0f);
-				game.bottomYObject.transform.localPosition = new Vector3(0f, -500f, 0f);
-				game.topYObject.transform.localPosition = new Vector3(0f, 500f, 0f);
-			})
-			&& AddScene(typeof(P25_GameManager_302_AL), scene =>
-			{
-				// A six by six grid of 100-unit squares.
-				P25_GameManager_302_AL game = (P25_GameManager_302_AL)scene;
-				game.totalGridX = 6;
-				game.totalGridY = 6;
-				game.gridSize = 100;
-			})
-			&& AddScene(typeof(P57_GameManager_274_AL), scene =>
-			{
-				// A six by six grid of 100-unit squares.
-				P57_GameManager_274_AL game = (P57_GameManager_274_AL)scene;
-				game.totalGridX = 6;
-				game.totalGridY = 6;
-				game.gridSize = 100;
-			})
+			AddScene(typeof(P48_GameManager_243_AL), Beaker)
+			&& AddScene(typeof(P32_GameManager_225_AL), Axes)
+			// A six by six grid of 100-unit squares.
+			&& AddScene(typeof(P25_GameManager_302_AL), Grid(6, 6))
+			// A six by six grid of 100-unit squares.
+			&& AddScene(typeof(P57_GameManager_274_AL), Grid(6, 6))
 			// A serialized text the scene leaves blank is empty, not null (P237's options and slots keep no unit).
 			&& AddScene(typeof(P44_OptionScript_231_AL), BlankTexts)
 			&& AddScene(typeof(P44_QuestionSlotScript_231_AL), BlankTexts)

@@ -304,16 +304,16 @@ namespace Galrevia.Player
 			{
 				// The tapped clock is set when a clock is tapped: the scene leaves it empty.
 				UnityEngine.Object.DestroyImmediate(Get(game, "selectedClock"));
-				game.GetType().GetField("selectedClock").SetValue(game, null);
+				Put(game, "selectedClock", null);
 				GameObject list = Get(game, "clockList");
 				Add(list, manager);
-				list.GetComponent(manager).GetType().GetField("clocksArr").SetValue(list.GetComponent(manager), new List<GameObject>(Pieces("Clock", 4, clock)));
+				Put(list.GetComponent(manager), "clocksArr", new List<GameObject>(Pieces("Clock", 4, clock)));
 				Pieces("Point", 2, Get(game, "spawnPoints02").transform);
 				if (Get(game, "spawnPoints03") != null)
 					Pieces("Point", 3, Get(game, "spawnPoints03").transform);
 				Pieces("Point", 4, Get(game, "spawnPoints04").transform);
-				game.GetType().GetField("bgStripes").SetValue(game, Pieces("Stripe", 2, typeof(UI2DSprite)));
-				game.GetType().GetField("questionObj").SetValue(game, Pieces("Digit", 6, typeof(UILabel)));
+				Put(game, "bgStripes", Pieces("Stripe", 2, typeof(UI2DSprite)));
+				Put(game, "questionObj", Pieces("Digit", 6, typeof(UILabel)));
 				return list;
 			}
 
@@ -332,7 +332,7 @@ namespace Galrevia.Player
 				foreach (KeyValuePair<string, object> value in new Dictionary<string, object> { { "buttons", buttons }, { "numberIndicators", numberIndicators },
 					{ "questionIcons", Pieces("QuestionIcon", 3, panel.transform, typeof(UI2DSprite)) }, { "numberColor", new Color32[foods] },
 					{ "foodLandSprites", new Sprite[foods] }, { "buttonColour", new Sprite[foods] }, { "foodIcon", new Sprite[foods] } })
-					panel.GetType().GetField(value.Key).SetValue(panel, value.Value);
+					Put(panel, value.Key, value.Value);
 				Pieces("Food", 2, minion.transform, typeof(UI2DSprite));
 				foreach (P11_ArrowIndicatorScript arrow in arrows)
 				{
@@ -361,7 +361,7 @@ namespace Galrevia.Player
 					{ "optionPositionObjectArray", Pieces("OptionPosition", 6) },
 					{ "lightIndicatorObjectArray", Pieces("LightIndicator", 4, typeof(UI2DSprite)) },
 					{ "dollObjectArray", dolls } })
-					game.GetType().GetField(pieces.Key).SetValue(game, pieces.Value);
+					Put(game, pieces.Key, pieces.Value);
 			}
 
 			/// <summary>
@@ -383,7 +383,7 @@ namespace Galrevia.Player
 					{ "stonePieces", Pieces("Stone", 8, typeof(UI2DSprite)) }, { "fossilePieces", Pieces("Fossil", 6, typeof(UI2DSprite)) },
 					{ "amberOrePieces", Pieces("AmberOre", 3, typeof(UI2DSprite)) }, { "smallStonePieces", Pieces("SmallStone", 3, typeof(UI2DSprite)) },
 					{ "amberPieces", Pieces("Amber", 6, typeof(UI2DSprite)) }, { "lightRayPieces", Pieces("LightRay", 5, typeof(UI2DSprite)) } })
-					game.GetType().GetField(pieces.Key).SetValue(game, pieces.Value);
+					Put(game, pieces.Key, pieces.Value);
 				music.timeTickAudioSource = Pieces("TimeTick", 1, music.transform, typeof(AudioSource))[0].GetComponent<AudioSource>();
 				music.hexagonPiecesMusicalAudio = new AudioClip[7];
 				music.hexagonPiecesTickAudio = new AudioClip[7];

@@ -29,21 +29,8 @@ namespace Galrevia.Player
 				option.is130 = option.gameManager130 != null;
 				option.is156 = option.gameManager156 != null;
 			})
-			&& AddScene(typeof(P02_NumberCardScript), component =>
-			{
-				// A number card reports its taps to the manager of its level.
-				P02_NumberCardScript card = (P02_NumberCardScript)component;
-				card.is504 = card.ss504ScriptManager != null;
-				card.is505 = card.ss505ScriptManager != null;
-				card.is157 = card.gameManager157 != null;
-			})
-			&& AddScene(typeof(P02_NumberCardScript_Proto), component =>
-			{
-				P02_NumberCardScript_Proto card = (P02_NumberCardScript_Proto)component;
-				card.is504 = card.ss504ScriptManager != null;
-				card.is505 = card.ss505ScriptManager != null;
-				card.is157 = card.gameManager157 != null;
-			})
+			&& AddScene(typeof(P02_NumberCardScript), NumberCardLevel)
+			&& AddScene(typeof(P02_NumberCardScript_Proto), NumberCardLevel)
 			&& AddScene(typeof(GameManager_P511), component =>
 			{
 				// The swipe handle at its rest point below the crossing.
@@ -350,6 +337,14 @@ namespace Galrevia.Player
 				digits.gameObject.AddComponent<TweenAlpha>();
 				Places(digits, "Digit", 11);
 			});
+
+		/// <summary>A number card (or its prototype's) reports its taps to the manager of its level.</summary>
+		static void NumberCardLevel(Component card)
+		{
+			Put(card, "is504", !IsNull(Get<object>(card, "ss504ScriptManager")));
+			Put(card, "is505", !IsNull(Get<object>(card, "ss505ScriptManager")));
+			Put(card, "is157", !IsNull(Get<object>(card, "gameManager157")));
+		}
 
 		/// <summary>A star of planet 275: 100 wide and high, tweened in, its glow (scaling, fading) and ring (fading).</summary>
 		static void N2Star(GameObject star)

@@ -52,37 +52,12 @@ namespace Galrevia.Player
 				foreach (GameObject piece in new[] { game.bill1Prefab, game.bill5Prefab, game.coin1Prefab, game.coin5Prefab, game.coin10Prefab, game.coin50Prefab })
 					piece.AddComponent<UI2DSprite>();
 			})
-			&& AddScene(typeof(P48_GameManager_243), game =>
-			{
-				// The beaker's full height and the taps' pace.
-				((P48_GameManager_243)game).maxFillHeight = 750;
-				((P48_GameManager_243)game).cooldownDuration = 0.5f;
-			})
-			&& AddScene(typeof(P25_GameManager_302), component =>
-			{
-				// A six by six grid of 100-unit squares.
-				P25_GameManager_302 game = (P25_GameManager_302)component;
-				game.totalGridX = 6;
-				game.totalGridY = 6;
-				game.gridSize = 100;
-			})
-			&& AddScene(typeof(P57_GameManager_274), component =>
-			{
-				// A seven by six grid of 100-unit squares.
-				P57_GameManager_274 game = (P57_GameManager_274)component;
-				game.totalGridX = 7;
-				game.totalGridY = 6;
-				game.gridSize = 100;
-			})
-			&& AddScene(typeof(P32_GameManager_225), component =>
-			{
-				// The grid's axes run from -500 to 500.
-				P32_GameManager_225 game = (P32_GameManager_225)component;
-				game.leftXObject.transform.localPosition = new Vector3(-500f, 0f, 0f);
-				game.rightXObject.transform.localPosition = new Vector3(500f, 0f, 0f);
-				game.bottomYObject.transform.localPosition = new Vector3(0f, -500f, 0f);
-				game.topYObject.transform.localPosition = new Vector3(0f, 500f, 0f);
-			})
+			&& AddScene(typeof(P48_GameManager_243), Beaker)
+			// A six by six grid of 100-unit squares.
+			&& AddScene(typeof(P25_GameManager_302), Grid(6, 6))
+			// A seven by six grid of 100-unit squares.
+			&& AddScene(typeof(P57_GameManager_274), Grid(7, 6))
+			&& AddScene(typeof(P32_GameManager_225), Axes)
 			&& AddScene(typeof(TeleporterZ.Manager.GameManager_TeleporterZ), component =>
 			{
 				// Three lands of five mathlings, a number line of five points, three answer buttons with their
@@ -389,6 +364,33 @@ namespace Galrevia.Player
 						field.SetValue(component, Create(typeof(P04_SeparatedGemScript), field.Name, component.transform, new List<Component>()).gameObject);
 					}
 			});
+
+		/// <summary>The beaker's full height and the taps' pace (planet 243, normal and AL).</summary>
+		static void Beaker(Component game)
+		{
+			Put(game, "maxFillHeight", 750);
+			Put(game, "cooldownDuration", 0.5f);
+		}
+
+		/// <summary>A grid of the given squares across and down, each 100 units (planets 302 and 274, normal and AL).</summary>
+		static Action<Component> Grid(int across, int down)
+		{
+			return game =>
+			{
+				Put(game, "totalGridX", across);
+				Put(game, "totalGridY", down);
+				Put(game, "gridSize", 100);
+			};
+		}
+
+		/// <summary>The grid's axes run from -500 to 500 (planet 225, normal and AL).</summary>
+		static void Axes(Component game)
+		{
+			Get<GameObject>(game, "leftXObject").transform.localPosition = new Vector3(-500f, 0f, 0f);
+			Get<GameObject>(game, "rightXObject").transform.localPosition = new Vector3(500f, 0f, 0f);
+			Get<GameObject>(game, "bottomYObject").transform.localPosition = new Vector3(0f, -500f, 0f);
+			Get<GameObject>(game, "topYObject").transform.localPosition = new Vector3(0f, 500f, 0f);
+		}
 
 		/// <summary>Each scroller's labels 0 to 9, one under another, 100 units apart.</summary>
 		static void NumberLabels(params GameObject[] scrollers)
