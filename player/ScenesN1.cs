@@ -363,11 +363,7 @@ namespace Galrevia.Player
 		static void N1JunkMachine(Component game, int count)
 		{
 			N1FillArrays(game, count);
-			foreach (UI2DSprite smoke in (UI2DSprite[])FindField(game.GetType(), "spriteFailSmoke").GetValue(game))
-			{
-				smoke.gameObject.AddComponent<TweenAlpha>();
-				smoke.gameObject.AddComponent<TweenPosition>();
-			}
+			N1SmokeTweens(game);
 			AnswerKnob_JunkRecycler[] knobs = (AnswerKnob_JunkRecycler[])FindField(game.GetType(), "listAnswerKnob")?.GetValue(game);
 			foreach (AnswerKnob_JunkRecycler knob in knobs ?? new AnswerKnob_JunkRecycler[0])
 				knob.dragRequirementToSwitch = 10f;
@@ -379,6 +375,12 @@ namespace Galrevia.Player
 			N1FillArrays(game, 3);
 			foreach (ObjectPart_DatalienFactory part in (ObjectPart_DatalienFactory[])FindField(game.GetType(), "objectPartsPrefab").GetValue(game))
 				part.gameObject.AddComponent<BoxCollider2D>();
+			N1SmokeTweens(game);
+		}
+
+		/// <summary>Each failure smoke fades and moves by its tweens.</summary>
+		static void N1SmokeTweens(Component game)
+		{
 			foreach (UI2DSprite smoke in (UI2DSprite[])FindField(game.GetType(), "spriteFailSmoke").GetValue(game))
 			{
 				smoke.gameObject.AddComponent<TweenAlpha>();
@@ -389,20 +391,24 @@ namespace Galrevia.Player
 		/// <summary>The pool the cells are spawned from: a one, a ten, a hundred (breakable or not) and a thousand cell.</summary>
 		static void N1CellPool(Component game, Type cellController)
 		{
+			GameObject pool = EmptyPool();
+			foreach (string cell in new[] { "Cell_One", "Cell_Ten", "Cell_Hundred", "Cell_Hundred_Unbreakable", "Cell_Thousand" })
+			{
+				GameObject original = Create(cellController, cell, pool.transform, new List<Component> { game }).gameObject;
+				Need(original, typeof(Rigidbody), typeof(SphereCollider));
+				original.SetActive(false);
+				PoolingSystem.Instance.Register(cell, original);
+			}
+		}
+
+		/// <summary>The scene's PoolingSystem, awake with no objects of its own to pool.</summary>
+		static GameObject EmptyPool()
+		{
 			GameObject pool = new GameObject("PoolingSystem");
 			pool.SetActive(false);
 			FindField(typeof(PoolingSystem), "poolingObjectDataList").SetValue(pool.AddComponent<PoolingSystem>(), new PoolingSystem.PoolingObjectData[0]);
 			pool.SetActive(true);
-			foreach (string cell in new[] { "Cell_One", "Cell_Ten", "Cell_Hundred", "Cell_Hundred_Unbreakable", "Cell_Thousand" })
-			{
-				GameObject original = Create(cellController, cell, pool.transform, new List<Component> { game }).gameObject;
-				if (original.GetComponent<Rigidbody>() == null)
-					original.AddComponent<Rigidbody>();
-				if (original.GetComponent<SphereCollider>() == null)
-					original.AddComponent<SphereCollider>();
-				original.SetActive(false);
-				PoolingSystem.Instance.Register(cell, original);
-			}
+			return pool;
 		}
 
 		/// <summary>The correct-answer display's animation holder: the solution and answer labels (or cell and label rows).</summary>
@@ -458,12 +464,17 @@ namespace Galrevia.Player
 			return holder.GetComponent<T>() ?? holder.AddComponent<T>();
 		}
 
+		/// <summary>Gives the object each of the parts it lacks, in turn.</summary>
+		static void Need(GameObject holder, params Type[] parts)
+		{
+			foreach (Type part in parts)
+				if (holder.GetComponent(part) == null)
+					holder.AddComponent(part);
+		}
+
 		static GameObject[] N1Objects(string name, Transform parent, int count)
 		{
-			GameObject[] objects = new GameObject[count];
-			for (int i = 0; i < count; i++)
-				objects[i] = Child(name + i, parent).gameObject;
-			return objects;
+			return Array.ConvertAll(Places(parent, name, count), place => place.gameObject);
 		}
 	}
 }

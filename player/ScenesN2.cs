@@ -29,21 +29,8 @@ namespace Galrevia.Player
 				option.is130 = option.gameManager130 != null;
 				option.is156 = option.gameManager156 != null;
 			})
-			&& AddScene(typeof(P02_NumberCardScript), component =>
-			{
-				// A number card reports its taps to the manager of its level.
-				P02_NumberCardScript card = (P02_NumberCardScript)component;
-				card.is504 = card.ss504ScriptManager != null;
-				card.is505 = card.ss505ScriptManager != null;
-				card.is157 = card.gameManager157 != null;
-			})
-			&& AddScene(typeof(P02_NumberCardScript_Proto), component =>
-			{
-				P02_NumberCardScript_Proto card = (P02_NumberCardScript_Proto)component;
-				card.is504 = card.ss504ScriptManager != null;
-				card.is505 = card.ss505ScriptManager != null;
-				card.is157 = card.gameManager157 != null;
-			})
+			&& AddScene(typeof(P02_NumberCardScript), NumberCardLevel)
+			&& AddScene(typeof(P02_NumberCardScript_Proto), NumberCardLevel)
 			&& AddScene(typeof(GameManager_P511), component =>
 			{
 				// The swipe handle at its rest point below the crossing.
@@ -80,10 +67,7 @@ namespace Galrevia.Player
 			{
 				// The robot's five stops, the platform's stop on each of its three ways, a gear of each comparison.
 				GameManager_P7_New game = (GameManager_P7_New)component;
-				Transform[] stops = new Transform[5];
-				for (int i = 0; i < stops.Length; i++)
-					stops[i] = Child("RobotStop" + i, game.transform);
-				FindField(typeof(P7_Robot), "movePointArray").SetValue(Get<P7_Robot>(game, "mainCharacter"), stops);
+				FindField(typeof(P7_Robot), "movePointArray").SetValue(Get<P7_Robot>(game, "mainCharacter"), Places(game.transform, "RobotStop", 5));
 				foreach (string way in new[] { "Top", "Middle", "Bottom" })
 					FindField(typeof(P7_MovingPlatform), "movePointArrayFor" + way).SetValue(Get<P7_MovingPlatform>(game, "movingPlatform"),
 						new[] { new P7_MovingPlatform.MovePointData(Child("PlatformStop" + way, game.transform), 0.5f) });
@@ -229,8 +213,7 @@ namespace Galrevia.Player
 				foreach (GameObject part in new[] { game.dispenser, game.oven, game.chef, game.numbers })
 					Child("Art", part.transform).gameObject.AddComponent<Animator>();
 				Transform digits = Child("Digits", game.numbers.transform.GetChild(0));
-				for (int i = 0; i < 11; i++)
-					Child("Digit" + i, digits);
+				Places(digits, "Digit", 11);
 				game.container.AddComponent<BoxCollider2D>().isTrigger = true;
 			})
 			&& AddScene(typeof(GameManager_P318), component =>
@@ -269,23 +252,10 @@ namespace Galrevia.Player
 					Child("fill", battery).gameObject.AddComponent<TweenScale>();
 					Child("part", battery);
 					Child("part", battery);
-					Transform fraction = Child("fraction", battery);
-					Child("numerator", fraction).gameObject.AddComponent<UILabel>();
-					Child("denominator", fraction).gameObject.AddComponent<UILabel>();
+					Fraction(battery);
 				}
-				Child("body", game.character.transform).gameObject.AddComponent<Animator>();
-				Transform screen = Child("screen", Child("body", game.machine1.transform).gameObject.AddComponent<Animator>().transform);
-				Child("back", screen);
-				Child("fill", screen).gameObject.AddComponent<TweenScale>();
-				Child("label", screen).gameObject.AddComponent<UILabel>().gameObject.AddComponent<TweenAlpha>();
-				Child("label", Child("top", screen)).gameObject.AddComponent<UILabel>().gameObject.AddComponent<TweenAlpha>();
+				BatteryMachines(game.character.transform, game.machine1.transform, game.machine1_100Indicator.transform, game.machine2.transform, game.button_Submit.transform);
 				game.machine1.AddComponent<BoxCollider2D>().isTrigger = true;
-				Child("bar", game.machine1_100Indicator.transform).gameObject.AddComponent<TweenScale>();
-				Child("fill", Child("bar", game.machine1_100Indicator.transform).gameObject.AddComponent<TweenScale>().transform);
-				Child("body", game.machine2.transform).gameObject.AddComponent<Animator>();
-				Child("sprite", game.button_Submit.transform);
-				Child("back", game.button_Submit.transform);
-				Child("answer", game.button_Submit.transform).gameObject.AddComponent<TweenAlpha>();
 				Child("Button", Child("Step0", game.tutorial_Objects.transform)).gameObject.AddComponent<UIEventTrigger>();
 			})
 			&& AddScene(typeof(GameManager_P275_Proto), component =>
@@ -315,8 +285,7 @@ namespace Galrevia.Player
 				Transform digits = Child("Digits", Child("Counter", game.numbers.transform));
 				digits.gameObject.AddComponent<TweenScale>();
 				digits.gameObject.AddComponent<TweenAlpha>();
-				for (int i = 0; i < 11; i++)
-					Child("Digit" + i, digits);
+				Places(digits, "Digit", 11);
 				game.star_Spawner.transform.SetParent(Child("Sack", Child("Sleigh", Child("Santa", game.transform))), false);
 			})
 			&& AddScene(typeof(GameManager_P279_Proto), component =>
@@ -329,9 +298,7 @@ namespace Galrevia.Player
 				for (int i = 0; i < fish.Length; i++)
 				{
 					fish[i].gameObject.name = "Fish" + (i + 1);
-					foreach (Type part in new[] { typeof(UI2DSprite), typeof(BoxCollider2D), typeof(TweenPosition), typeof(TweenRotation) })
-						if (fish[i].GetComponent(part) == null)
-							fish[i].gameObject.AddComponent(part);
+					Need(fish[i].gameObject, typeof(UI2DSprite), typeof(BoxCollider2D), typeof(TweenPosition), typeof(TweenRotation));
 					Child("Label", fish[i].transform).gameObject.AddComponent<UILabel>();
 					Child("Bubble", fish[i].transform);
 				}
@@ -347,7 +314,7 @@ namespace Galrevia.Player
 				GameObject[] creatures = { game.bearprefab, game.alienprefab, game.rabbitprefab, game.lionprefab };
 				foreach (GameObject creature in creatures)
 				{
-					TapAnimal_Proto animal = creature.GetComponent<TapAnimal_Proto>() ?? creature.AddComponent<TapAnimal_Proto>();
+					TapAnimal_Proto animal = N1Need<TapAnimal_Proto>(creature);
 					animal.bear = creature == game.bearprefab;
 					animal.alien = creature == game.alienprefab;
 					animal.rabbit = creature == game.rabbitprefab;
@@ -368,17 +335,22 @@ namespace Galrevia.Player
 				Transform digits = Child("Digits", Child("Counter", game.numbers_Obj));
 				digits.gameObject.AddComponent<TweenScale>();
 				digits.gameObject.AddComponent<TweenAlpha>();
-				for (int i = 0; i < 11; i++)
-					Child("Digit" + i, digits);
+				Places(digits, "Digit", 11);
 			});
+
+		/// <summary>A number card (or its prototype's) reports its taps to the manager of its level.</summary>
+		static void NumberCardLevel(Component card)
+		{
+			Put(card, "is504", !IsNull(Get<object>(card, "ss504ScriptManager")));
+			Put(card, "is505", !IsNull(Get<object>(card, "ss505ScriptManager")));
+			Put(card, "is157", !IsNull(Get<object>(card, "gameManager157")));
+		}
 
 		/// <summary>A star of planet 275: 100 wide and high, tweened in, its glow (scaling, fading) and ring (fading).</summary>
 		static void N2Star(GameObject star)
 		{
-			foreach (Type part in new[] { typeof(TweenPosition), typeof(TweenRotation), typeof(TweenScale), typeof(BoxCollider2D), typeof(AudioSource) })
-				if (star.GetComponent(part) == null)
-					star.AddComponent(part);
-			UIWidget size = star.GetComponent<UIWidget>() ?? star.AddComponent<UIWidget>();
+			Need(star, typeof(TweenPosition), typeof(TweenRotation), typeof(TweenScale), typeof(BoxCollider2D), typeof(AudioSource));
+			UIWidget size = N1Need<UIWidget>(star);
 			size.width = size.height = 100;
 			GameObject glow = Child("Glow", star.transform).gameObject;
 			glow.AddComponent<TweenAlpha>();
