@@ -80,7 +80,7 @@ namespace Galrevia.Tests
 		public void CellCloningJudgesTheClonesAndPostsTheResult()
 		{
 			string question = "{\"id\":\"7\",\"answer\":\"2\",\"option_rows\":1,\"option_columns\":2,\"option_boxes\":2}";
-			using (LocalServer server = M1Games.Serve("120", "[" + string.Join(",", Enumerable.Repeat(question, 5)) + "]"))
+			using (LocalServer server = M1Games.Serve("120", GamesN1.FiveOf(question)))
 			{
 				GameManagerP120 game = M1Games.Open<GameManagerP120>(false);
 				M1Games.Size(game, 5, "questionSetArr", "fliesArr", "fliesSlotArr", "numberSelectionArr", "posColumnArr");
@@ -112,7 +112,7 @@ namespace Galrevia.Tests
 		public void NumberLineUfoRescuesAtTheRightDistance()
 		{
 			string question = "{\"id\":\"3\",\"question\":\"Fly 3\",\"option_from\":\"0\",\"option_until_total\":10,\"answer\":\"3\",\"ruler_type\":\"1\"}";
-			using (LocalServer server = M1Games.Serve("18", "[" + string.Join(",", Enumerable.Repeat(question, 5)) + "]"))
+			using (LocalServer server = M1Games.Serve("18", GamesN1.FiveOf(question)))
 			{
 				GameManagerP18 game = M1Games.Open<GameManagerP18>(false, 0f);
 				game.totalGameTime = 60f;
@@ -234,7 +234,7 @@ namespace Galrevia.Tests
 		{
 			string question = "{\"id\":\"9\",\"essential_item_1\":\"Apple\",\"item_number_1\":\"1\",\"essential_item_2\":\"\",\"item_number_2\":\"0\","
 				+ "\"essential_item_3\":\"\",\"item_number_3\":\"0\",\"essential_item_4\":\"\",\"item_number_4\":\"0\",\"budget\":\"20\"}";
-			string questions = "{\"question\":[" + string.Join(",", Enumerable.Repeat(question, 5)) + "],\"price_list\":[{\"item_name\":\"Apple\",\"item_price\":3},{\"item_name\":\"Milk\",\"item_price\":5}]}";
+			string questions = "{\"question\":" + GamesN1.FiveOf(question) + ",\"price_list\":[{\"item_name\":\"Apple\",\"item_price\":3},{\"item_name\":\"Milk\",\"item_price\":5}]}";
 			using (LocalServer server = M1Games.Serve("124", questions))
 			{
 				GameManagerP124 game = M1Games.Open<GameManagerP124>(false);
@@ -944,7 +944,7 @@ namespace Galrevia.Tests
 		{
 			const string sum = "x1234+1234=2468";
 			string question = "{\"id\":\"8\",\"question\":\"" + sum + "\",\"difficulty\":\"1\"}";
-			using (LocalServer server = M1Games.Serve("0", "[" + string.Join(",", Enumerable.Repeat(question, 5)) + "]"))
+			using (LocalServer server = M1Games.Serve("0", GamesN1.FiveOf(question)))
 			{
 				GameManager_StandardAlgorithm game = M1Games.Open<GameManager_StandardAlgorithm>(false);
 				M1Games.Loaded(game.panel_Loading);
@@ -993,7 +993,7 @@ namespace Galrevia.Tests
 		public void MultiSelectorLoadsTheCartWithTheOresSelectedForEachStep()
 		{
 			string question = "{\"id\":\"4\",\"question\":\"2x3=?,3x2=?\",\"answer\":\"6\",\"difficulty\":\"1\"}";
-			using (LocalServer server = M1Games.Serve("0", "[" + string.Join(",", Enumerable.Repeat(question, 5)) + "]"))
+			using (LocalServer server = M1Games.Serve("0", GamesN1.FiveOf(question)))
 			{
 				MultiSelector_GameManager game = M1Games.Open<MultiSelector_GameManager>(false);
 				M1Games.Loaded(game.panel_Loading);
@@ -1040,7 +1040,7 @@ namespace Galrevia.Tests
 		public void SeperatorSharesThePassengersOutAmongTheCarriages()
 		{
 			string question = "{\"id\":\"6\",\"question_param_1\":\"4\",\"question_param_2\":\"2\",\"answer\":\"2\",\"difficulty\":\"1\"}";
-			using (LocalServer server = M1Games.Serve("0", "[" + string.Join(",", Enumerable.Repeat(question, 5)) + "]"))
+			using (LocalServer server = M1Games.Serve("0", GamesN1.FiveOf(question)))
 			{
 				GameManager_Seperator game = M1Games.Open<GameManager_Seperator>(false);
 				M1Games.Loaded(game.panel_Loading);

@@ -107,8 +107,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P197_MissingStepsOfTheNumberPatternDraggedIn()
 		{
-			string step = GamesN1.Question("id", "1", "question", "5", "question_option_1", "5", "question_option_2", "10", "question_option_3", "15", "question_option_4", "20", "question_option_5", "25");
-			using (GamesN1.Serve("197", GamesN1.FiveOf(step)))
+			using (GamesN1.ServeFiveTimes("197", "id", "1", "question", "5", "question_option_1", "5", "question_option_2", "10", "question_option_3", "15", "question_option_4", "20", "question_option_5", "25"))
 			{
 				GameManager_P197 game = GamesN1.Start<GameManager_P197>(true);
 				GameP197_Drag[] drags = { game.drag1, game.drag2, game.drag3, game.drag4 };
@@ -152,9 +151,8 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P121_MissingOrbOfThePatternDropped()
 		{
-			string orbs = GamesN1.Question("id", "1", "question", "Pattern", "number_1", "2", "number_2", "4", "number_3", "6", "number_4", "0", "number_5", "0",
-				"color_1", "B", "color_2", "Y", "color_3", "G", "color_4", "0", "color_5", "0");
-			using (GamesN1.Serve("121", GamesN1.FiveOf(orbs)))
+			using (GamesN1.ServeFiveTimes("121", "id", "1", "question", "Pattern", "number_1", "2", "number_2", "4", "number_3", "6", "number_4", "0", "number_5", "0",
+				"color_1", "B", "color_2", "Y", "color_3", "G", "color_4", "0", "color_5", "0"))
 			{
 				GameManager_P121 game = GamesN1.Start<GameManager_P121>(true);
 				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => DropOrb(game, true),
@@ -179,9 +177,8 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P110_TwoMissingOrbsOfTheRowDropped()
 		{
-			string orbs = GamesN1.Question("id", "1", "question", "Row", "number_1", "1", "number_2", "2", "number_3", "3", "number_4", "4", "number_5", "5", "number_6", "6",
-				"color_1", "B", "color_2", "Y", "color_3", "G", "color_4", "P", "color_5", "O", "color_6", "R");
-			using (GamesN1.Serve("110", GamesN1.FiveOf(orbs)))
+			using (GamesN1.ServeFiveTimes("110", "id", "1", "question", "Row", "number_1", "1", "number_2", "2", "number_3", "3", "number_4", "4", "number_5", "5", "number_6", "6",
+				"color_1", "B", "color_2", "Y", "color_3", "G", "color_4", "P", "color_5", "O", "color_6", "R"))
 			{
 				GameManager_P110 game = GamesN1.Start<GameManager_P110>(true);
 				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => DropOrbs(game, true),
@@ -213,8 +210,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P10New_CellsCollectedToTheNumber()
 		{
-			string cells = GamesN1.Question("id", "1", "question", "1", "answer", "1", "option_type", "one", "option_generate", "10");
-			using (GamesN1.Serve("10", GamesN1.FiveOf(cells)))
+			using (GamesN1.ServeFiveTimes("10", "id", "1", "question", "1", "answer", "1", "option_type", "one", "option_generate", "10"))
 			{
 				GameManager_P10_New game = GamesN1.Start<GameManager_P10_New>(true);
 				GamesN1.Answer(game, true, () => { EngineLoop.Run(1f); game.CollectPoint(1); game.ClickToSubmit(); });
@@ -228,8 +224,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P10Proto_CellsCollectedToTheNumber()
 		{
-			string cells = GamesN1.Question("id", "1", "question", "1", "answer", "1", "option_type", "one", "option_generate", "10");
-			using (GamesN1.Serve("10", GamesN1.FiveOf(cells)))
+			using (GamesN1.ServeFiveTimes("10", "id", "1", "question", "1", "answer", "1", "option_type", "one", "option_generate", "10"))
 			{
 				GameManager_P10_Proto game = GamesN1.Start<GameManager_P10_Proto>(true);
 				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => { EngineLoop.Run(1f); game.CollectPoint(1); game.ClickToSubmit(); },
@@ -319,8 +314,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void JunkConverterV2_LengthConvertedOnTheDigitKnobs()
 		{
-			string metres = GamesN1.Question("id", "1", "question", "300", "question_unit", "m", "answer_1", "3", "answer_1_unit", "m", "answer_2", "0", "answer_2_unit", "cm");
-			using (GamesN1.Serve("0", GamesN1.FiveOf(metres)))
+			using (GamesN1.ServeFiveTimes("0", "id", "1", "question", "300", "question_unit", "m", "answer_1", "3", "answer_1_unit", "m", "answer_2", "0", "answer_2_unit", "cm"))
 			{
 				GameManager_JunkConverterV2 game = GamesN1.Start<GameManager_JunkConverterV2>(true);
 				AnswerKnob_JunkRecycler ones = game.listAnswerKnob[3];
@@ -333,9 +327,8 @@ namespace Galrevia.Tests
 		[Fact]
 		public void JunkPlot3_JunkCountedOnTheLinePlot()
 		{
-			string plot = GamesN1.Question("id", "1", "question", "Plot the junk", "plot_point", "1 - 3", "question_object", "1, 1 1/2",
-				"answer_option_1", "1", "answer_option_2", "0", "answer_option_3", "1", "answer_option_4", "0", "answer_option_5", "0");
-			using (GamesN1.Serve("0", GamesN1.FiveOf(plot)))
+			using (GamesN1.ServeFiveTimes("0", "id", "1", "question", "Plot the junk", "plot_point", "1 - 3", "question_object", "1, 1 1/2",
+				"answer_option_1", "1", "answer_option_2", "0", "answer_option_3", "1", "answer_option_4", "0", "answer_option_5", "0"))
 			{
 				GameManager_JunkPlot3 game = GamesN1.Start<GameManager_JunkPlot3>(true);
 				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => { EngineLoop.Run(1f); game.TapButtonAnswerChange1Up(); game.TapButtonAnswerChange3Up(); game.TapButtonSubmit(); },
@@ -347,9 +340,8 @@ namespace Galrevia.Tests
 		[Fact]
 		public void JunkPlot2_WholeLengthsCountedOnTheLinePlot()
 		{
-			string plot = GamesN1.Question("id", "1", "question", "Plot the junk", "plot_point", "1 - 5", "question_object", "2, 2, 4",
-				"answer_option_1", "0", "answer_option_2", "2", "answer_option_3", "0", "answer_option_4", "1", "answer_option_5", "0");
-			using (GamesN1.Serve("0", GamesN1.FiveOf(plot)))
+			using (GamesN1.ServeFiveTimes("0", "id", "1", "question", "Plot the junk", "plot_point", "1 - 5", "question_object", "2, 2, 4",
+				"answer_option_1", "0", "answer_option_2", "2", "answer_option_3", "0", "answer_option_4", "1", "answer_option_5", "0"))
 			{
 				GameManager_JunkPlot2 game = GamesN1.Start<GameManager_JunkPlot2>(true);
 				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () =>
@@ -368,9 +360,8 @@ namespace Galrevia.Tests
 		[Fact]
 		public void JunkPlot_LengthsCountedOnTheLinePlot()
 		{
-			string plot = GamesN1.Question("id", "1", "question", "Plot the junk", "plot_point", "1-5", "question_object", "3,3,5",
-				"answer_option_1", "0", "answer_option_2", "0", "answer_option_3", "2", "answer_option_4", "0", "answer_option_5", "1");
-			using (GamesN1.Serve("0", GamesN1.FiveOf(plot)))
+			using (GamesN1.ServeFiveTimes("0", "id", "1", "question", "Plot the junk", "plot_point", "1-5", "question_object", "3,3,5",
+				"answer_option_1", "0", "answer_option_2", "0", "answer_option_3", "2", "answer_option_4", "0", "answer_option_5", "1"))
 			{
 				GameManager_JunkPlot game = GamesN1.Start<GameManager_JunkPlot>(true);
 				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () =>
@@ -389,8 +380,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void JunkEstimatorV2_JunkOfTheGivenLengthPicked()
 		{
-			string estimate = GamesN1.Question("id", "1", "question", "Which junk is 6 units long?", "answer", "6", "answer_option", "3");
-			using (GamesN1.Serve("0", GamesN1.FiveOf(estimate)))
+			using (GamesN1.ServeFiveTimes("0", "id", "1", "question", "Which junk is 6 units long?", "answer", "6", "answer_option", "3"))
 			{
 				GameManager_JunkEstimatorV2 game = GamesN1.Start<GameManager_JunkEstimatorV2>(true);
 				System.Action[] objects = { game.TapObject1, game.TapObject2, game.TapObject3, game.TapObject4 };
@@ -404,8 +394,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void JunkDifferenceV2_TwoLengthsMeasuredOnTheDials()
 		{
-			string measure = GamesN1.Question("id", "1", "question", "Measure both", "question_unit", "cm", "answer_1", "3", "answer_1_unit", "cm", "answer_2", "2", "answer_2_unit", "cm");
-			using (GamesN1.Serve("0", GamesN1.FiveOf(measure)))
+			using (GamesN1.ServeFiveTimes("0", "id", "1", "question", "Measure both", "question_unit", "cm", "answer_1", "3", "answer_1_unit", "cm", "answer_2", "2", "answer_2_unit", "cm"))
 			{
 				GameManager_JunkDifferenceV2 game = GamesN1.Start<GameManager_JunkDifferenceV2>(true);
 				System.Action<int, int> dial = (first, second) =>
@@ -430,8 +419,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void DigitalTimeV2_ClockShowingTheTimeDraggedIn()
 		{
-			string time = GamesN1.Question("id", "1", "question", "Find 3 o'clock", "option_hour", "3", "option_minute", "0", "answer", "3:00");
-			using (GamesN1.Serve("0", GamesN1.FiveOf(time)))
+			using (GamesN1.ServeFiveTimes("0", "id", "1", "question", "Find 3 o'clock", "option_hour", "3", "option_minute", "0", "answer", "3:00"))
 			{
 				GameManager_DigitalTimeV2 game = GamesN1.Start<GameManager_DigitalTimeV2>(true);
 				GamesN1.Answer(game, true, () => DragClock(game, true));
@@ -455,8 +443,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P218_2_FoodEatenDownToTheDifference()
 		{
-			string subtract = GamesN1.Question("id", "1", "question", "30 - 10", "question_option_1", "30", "question_option_2", "10", "answer", "20");
-			using (GamesN1.Serve("218", GamesN1.FiveOf(subtract)))
+			using (GamesN1.ServeFiveTimes("218", "id", "1", "question", "30 - 10", "question_option_1", "30", "question_option_2", "10", "answer", "20"))
 			{
 				GameManager_P218_2 game = GamesN1.Start<GameManager_P218_2>(true);
 				System.Action<int> eat = pieces =>
@@ -503,8 +490,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void DatabarFactoryV2_PartsCaughtThenTheirCountPicked()
 		{
-			string parts = GamesN1.Question("id", "1", "question", "How many blue parts?", "question_param_1", "2", "question_param_2", "1", "question_param_3", "0", "answer", "2");
-			using (GamesN1.Serve("0", GamesN1.FiveOf(parts)))
+			using (GamesN1.ServeFiveTimes("0", "id", "1", "question", "How many blue parts?", "question_param_1", "2", "question_param_2", "1", "question_param_3", "0", "answer", "2"))
 			{
 				GameManager_DatabarFactoryV2 game = GamesN1.Start<GameManager_DatabarFactoryV2>(true);
 				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => GamesN1.CatchAndPick(game, game.draggableBin.transform, game.labelCurrentAnswer, game.TapButtonSubmit, true),
@@ -516,8 +502,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void DatalienFactoryV2_PartsCaughtThenTheirCountPicked()
 		{
-			string parts = GamesN1.Question("id", "1", "question", "How many parts?", "question_param_1", "1", "question_param_2", "1", "question_param_3", "0", "answer", "2");
-			using (GamesN1.Serve("0", GamesN1.FiveOf(parts)))
+			using (GamesN1.ServeFiveTimes("0", "id", "1", "question", "How many parts?", "question_param_1", "1", "question_param_2", "1", "question_param_3", "0", "answer", "2"))
 			{
 				GameManager_DatalienFactoryV2 game = GamesN1.Start<GameManager_DatalienFactoryV2>(true);
 				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => GamesN1.CatchAndPick(game, game.draggableBin.transform, game.labelCurrentAnswer, game.TapButtonSubmit, true),
@@ -529,8 +514,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void DatalienSpyV3_TallestBuildingTapped()
 		{
-			string spy = GamesN1.Question("id", "1", "question", "Spy", "question_1", "Which is the tallest?", "question_2", "Go", "question_shapes", "0", "answer_option_1", "3", "answer_option_2", "0");
-			using (GamesN1.Serve("0", GamesN1.FiveOf(spy)))
+			using (GamesN1.ServeFiveTimes("0", "id", "1", "question", "Spy", "question_1", "Which is the tallest?", "question_2", "Go", "question_shapes", "0", "answer_option_1", "3", "answer_option_2", "0"))
 			{
 				GameManager_DatalienSpyV3 game = GamesN1.Start<GameManager_DatalienSpyV3>(true);
 				System.Action[] taps = { game.TapOnHeight1, game.TapOnHeight2, game.TapOnHeight3 };
@@ -553,8 +537,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void JunkComparatorV2_DifferenceOfTwoLengthsDialled()
 		{
-			string compare = GamesN1.Question("id", "1", "question", "How much longer?", "question_object_1", "5", "question_object_2", "2", "answer", "3");
-			using (GamesN1.Serve("0", GamesN1.FiveOf(compare)))
+			using (GamesN1.ServeFiveTimes("0", "id", "1", "question", "How much longer?", "question_object_1", "5", "question_object_2", "2", "answer", "3"))
 			{
 				GameManager_JunkComparatorV2 game = GamesN1.Start<GameManager_JunkComparatorV2>(true);
 				System.Action<int> dial = value =>

@@ -43,7 +43,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P157_PassengerCardsMakeTheNumber()
 		{
-			using (GamesN2.ServeFiveTimes("157", "id", "1", "question", "7", "answer_option_1", "1", "answer_option_2", "6", "answer_option_3", "2",
+			using (GamesN1.ServeFiveTimes("157", "id", "1", "question", "7", "answer_option_1", "1", "answer_option_2", "6", "answer_option_3", "2",
 				"answer_option_4", "", "answer_option_5", "", "answer_option_6", ""))
 			{
 				P02_GameManager_157 game = GamesN1.Start<P02_GameManager_157>(true);
@@ -58,7 +58,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P02Proto_PassengerCardsMakeTheNumber()
 		{
-			using (GamesN2.ServeFiveTimes("2", "id", "1", "question", "7", "answer_option_1", "1", "answer_option_2", "6", "answer_option_3", "2",
+			using (GamesN1.ServeFiveTimes("2", "id", "1", "question", "7", "answer_option_1", "1", "answer_option_2", "6", "answer_option_3", "2",
 				"answer_option_4", "", "answer_option_5", "", "answer_option_6", ""))
 			{
 				P02_GameManager_Proto game = GamesN1.Start<P02_GameManager_Proto>(true);
@@ -91,7 +91,7 @@ namespace Galrevia.Tests
 		/// <summary>The space shuttles: each card tapped must show the number asked, 4 (of the cards 4 and 3).</summary>
 		internal static void BoardShuttle<T>(string planetID, System.Func<T, GameObject[]> cards, System.Func<T, System.Action> submit) where T : GameManager_ZapZapMath
 		{
-			using (GamesN2.ServeFiveTimes(planetID, "id", "1", "difficulty", "1", "question", "4", "answer_option_1", "4", "answer_option_2", "3", "answer_option_3", "",
+			using (GamesN1.ServeFiveTimes(planetID, "id", "1", "difficulty", "1", "question", "4", "answer_option_1", "4", "answer_option_2", "3", "answer_option_3", "",
 				"answer_option_4", "", "answer_option_5", "", "answer_option_6", ""))
 			{
 				T game = GamesN1.Start<T>(true);
@@ -116,7 +116,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P511_SwipedToTheSideShowingTheFraction()
 		{
-			using (GamesN2.ServeFiveTimes("511", "id", "1", "question", "1/2", "question_1", "3,2,4,1,5", "answer", "2/4", "answer_option_1", "1/3"))
+			using (GamesN1.ServeFiveTimes("511", "id", "1", "question", "1/2", "question_1", "3,2,4,1,5", "answer", "2/4", "answer_option_1", "1/3"))
 			{
 				GameManager_P511 game = GamesN1.Start<GameManager_P511>(true);
 				MazeEscapeSwipe swipe = Object.FindObjectOfType<MazeEscapeSwipe>();
@@ -158,7 +158,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void TimeOutV2_ClockShowingTheTimeDraggedIntoTheSlot()
 		{
-			using (GamesN2.ServeFiveTimes("0", "id", "1", "question", "3:30 p.m.", "option_hour", "3", "option_minute", "30", "answer", ""))
+			using (GamesN1.ServeFiveTimes("0", "id", "1", "question", "3:30 p.m.", "option_hour", "3", "option_minute", "30", "answer", ""))
 			{
 				GameManager_TimeOutV2 game = GamesN1.Start<GameManager_TimeOutV2>(true);
 				GamesN1.Answer(game, true, () => DragClock(game.listObjectClock, game.listDragClock, true, game.DragClockOn, game.DragClockOff, 3, 30));
@@ -242,7 +242,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void TileConstructions_AreaDialledIn()
 		{
-			using (GamesN2.ServeFiveTimes("0", "id", "1", "difficulty", "1", "question", "What is the area?", "question_width_a", "3", "question_length_a", "4", "question_area_a", "0", "answer", "12"))
+			using (GamesN1.ServeFiveTimes("0", "id", "1", "difficulty", "1", "question", "What is the area?", "question_width_a", "3", "question_length_a", "4", "question_area_a", "0", "answer", "12"))
 			{
 				GameManager_TileConstructions game = GamesN1.Start<GameManager_TileConstructions>(true);
 				GamesN1.Answer(game, true, () => Dial(game.panelAnswerUnit, game.DragOn, game.DragOff, game.TapButtonSubmit, 12));
@@ -306,7 +306,7 @@ namespace Galrevia.Tests
 		{
 			string question = "{\"id\":\"1\",\"difficulty\":\"1\",\"question\":\"3 Triangles and 1 Quadrilateral\","
 				+ "\"questions\":{\"angle3\":\"4\",\"angle4\":\"4\",\"angle5\":\"4\",\"angle6\":\"0\"},\"answers\":{\"angle3\":\"3\",\"angle4\":\"1\",\"angle5\":\"0\",\"angle6\":\"0\"}}";
-			using (GamesN1.Serve("112", "[" + string.Join(",", System.Linq.Enumerable.Repeat(question, 5)) + "]"))
+			using (GamesN1.Serve("112", GamesN1.FiveOf(question)))
 			{
 				P01_GameManager_112 game = GamesN1.Start<P01_GameManager_112>(true);
 				void Serve(int triangles, int quadrilaterals)
@@ -329,7 +329,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void Sushimetry503Proto_AllSushiOfTheAskedShapeServed()
 		{
-			using (GamesN2.ServeFiveTimes("503", "id", "1", "difficulty", "1", "question", "Circles", "answer", ""))
+			using (GamesN1.ServeFiveTimes("503", "id", "1", "difficulty", "1", "question", "Circles", "answer", ""))
 			{
 				P01_Sushimetry_K_503_ScriptManager_Proto game = GamesN1.Start<P01_Sushimetry_K_503_ScriptManager_Proto>(true);
 				void Serve(int circles)
@@ -350,7 +350,7 @@ namespace Galrevia.Tests
 		/// <summary>The plate games: the cards tapped (their value and picture) add up to the amount asked, 350.</summary>
 		static void LoadPlate<T>(string planetID, System.Func<T, System.Action<int, int>> option, System.Func<T, System.Action> submit) where T : GameManager_ZapZapMath
 		{
-			using (GamesN2.ServeFiveTimes(planetID, "id", "1", "question", "350", "answer_option_1", "260", "answer_option_2", "90", "answer_option_3", "10",
+			using (GamesN1.ServeFiveTimes(planetID, "id", "1", "question", "350", "answer_option_1", "260", "answer_option_2", "90", "answer_option_3", "10",
 				"answer_option_4", "", "answer_option_5", "", "answer_option_6", ""))
 			{
 				T game = GamesN1.Start<T>(true);
@@ -441,7 +441,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void MusicalCells_AnswerDigitsSwappedIntoPlace()
 		{
-			using (GamesN2.ServeFiveTimes(Galrevia.Player.SceneBuilder.PlanetID(typeof(MusicalCells.Manager.GameManager_MusicalCells)),
+			using (GamesN1.ServeFiveTimes(Galrevia.Player.SceneBuilder.PlanetID(typeof(MusicalCells.Manager.GameManager_MusicalCells)),
 				"id", "1", "difficulty", "1", "question", "12+34", "questionparameter", "", "answer", "46"))
 			{
 				MusicalCells.Manager.GameManager_MusicalCells game = GamesN1.Start<MusicalCells.Manager.GameManager_MusicalCells>(true);
@@ -467,7 +467,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P321_ProductDigitsSwappedIntoPlace()
 		{
-			using (GamesN2.ServeFiveTimes("321", "id", "1", "difficulty", "1", "question", "12 x 34", "answer", "48/36"))
+			using (GamesN1.ServeFiveTimes("321", "id", "1", "difficulty", "1", "question", "12 x 34", "answer", "48/36"))
 			{
 				GameManager_P321 game = GamesN1.Start<GameManager_P321>(true);
 				GamesN1.Answer(game, true, () => { ArrangeProduct(game, true); game.SubmitAnswer(); });
@@ -505,7 +505,7 @@ namespace Galrevia.Tests
 		public void P320_PointsDraggedOntoTheSquaresCorners()
 		{
 			// Level 3: the square's width and height are shown, and one of its corners.
-			using (GamesN2.ServeFiveTimes("320", "id", "1", "difficulty", "3", "question", "(-1,1);(1,1);(-1,-1);(1,-1)", "question_modifier", "Square", "answer", ""))
+			using (GamesN1.ServeFiveTimes("320", "id", "1", "difficulty", "3", "question", "(-1,1);(1,1);(-1,-1);(1,-1)", "question_modifier", "Square", "answer", ""))
 			{
 				GameManager_P320 game = GamesN1.Start<GameManager_P320>(true);
 				Vector2[] corners = { new Vector2(-1, 1), new Vector2(1, 1), new Vector2(-1, -1), new Vector2(1, -1) };
@@ -560,7 +560,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void MazeEscape_SwipedTowardTheWayOfTheAnswer()
 		{
-			using (GamesN2.ServeFiveTimes(Galrevia.Player.SceneBuilder.PlanetID(typeof(MazeEscape.Manager.GameManager_MazeEscape)),
+			using (GamesN1.ServeFiveTimes(Galrevia.Player.SceneBuilder.PlanetID(typeof(MazeEscape.Manager.GameManager_MazeEscape)),
 				"id", "1", "difficulty", "1", "question_1", "3,5,2", "answer", "5", "answer_option_1", "3", "answer_option_2", "2"))
 			{
 				MazeEscape.Manager.GameManager_MazeEscape game = GamesN1.Start<MazeEscape.Manager.GameManager_MazeEscape>(true);
@@ -588,7 +588,7 @@ namespace Galrevia.Tests
 		public void P273_2_UnitFractionsCountedUpToTheProduct()
 		{
 			// 3 x 1/4: three of the 1/4 option make it; one is wrong; the rest run out of time and submit themselves.
-			using (GamesN2.ServeFiveTimes("273", "id", "1", "difficulty", "1", "question", "3 x 1/4", "question_param_1", "1/2", "question_param_2", "1/3",
+			using (GamesN1.ServeFiveTimes("273", "id", "1", "difficulty", "1", "question", "3 x 1/4", "question_param_1", "1/2", "question_param_2", "1/3",
 				"question_param_3", "1/4", "question_param_4", "1/5", "question_param_5", "1/6", "answer", "3/4 - 0,0,3,0,0"))
 			{
 				GameManager_P273_2 game = GamesN1.Start<GameManager_P273_2>(true);
@@ -611,7 +611,7 @@ namespace Galrevia.Tests
 		public void P286_ZapplesAddedThenCountedInTheContainer()
 		{
 			// One zapple to start with, add 2: the three in the container are counted.
-			using (GamesN2.ServeFiveTimes("286", "id", "1", "difficulty", "1", "question_param_1", "1", "question_param_2", "Add 2", "answer", "3"))
+			using (GamesN1.ServeFiveTimes("286", "id", "1", "difficulty", "1", "question_param_1", "1", "question_param_2", "Add 2", "answer", "3"))
 			{
 				GameManager_P286 game = GamesN1.Start<GameManager_P286>(true);
 				Collider2D container = game.container.GetComponent<Collider2D>();
@@ -651,7 +651,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P318_NetOfTheBuildingDroppedOnIt()
 		{
-			using (GamesN2.ServeFiveTimes("318", "id", "1", "difficulty", "1", "question", "Cube0", "answer", ""))
+			using (GamesN1.ServeFiveTimes("318", "id", "1", "difficulty", "1", "question", "Cube0", "answer", ""))
 			{
 				GameManager_P318 game = GamesN1.Start<GameManager_P318>(true);
 				void Drop(bool right)
@@ -674,7 +674,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P301_BatteryOfTheFractionPluggedIntoTheMachine()
 		{
-			using (GamesN2.ServeFiveTimes("301", "id", "1", "difficulty", "1", "question_param_1", "30/100", "question_param_2", "", "answer", ""))
+			using (GamesN1.ServeFiveTimes("301", "id", "1", "difficulty", "1", "question_param_1", "30/100", "question_param_2", "", "answer", ""))
 			{
 				GameManager_P301 game = GamesN1.Start<GameManager_P301>(true);
 				void Plug(bool right)
@@ -697,7 +697,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P275Proto_StarsTappedToCountThem()
 		{
-			using (GamesN2.ServeFiveTimes("275", "id", "1", "difficulty", "1", "question", "7", "answer", "7"))
+			using (GamesN1.ServeFiveTimes("275", "id", "1", "difficulty", "1", "question", "7", "answer", "7"))
 			{
 				GameManager_P275_Proto game = GamesN1.Start<GameManager_P275_Proto>(true);
 				void Count(int stars)
@@ -743,7 +743,7 @@ namespace Galrevia.Tests
 		public void P299Proto_CreaturesOfTheAskedKindTapped()
 		{
 			// Three of the asked kind among two and four of two others.
-			using (GamesN2.ServeFiveTimes("299", "id", "1", "difficulty", "1", "question", "3", "question_param_1", "2", "question_param_2", "4", "answer", "3"))
+			using (GamesN1.ServeFiveTimes("299", "id", "1", "difficulty", "1", "question", "3", "question_param_1", "2", "question_param_2", "4", "answer", "3"))
 			{
 				GameManager_P299_Proto game = GamesN1.Start<GameManager_P299_Proto>(true);
 				void Tap(int count)

@@ -45,6 +45,12 @@ namespace Galrevia.Tests.Support
 			return "[" + string.Join(",", question, question, question, question, question) + "]";
 		}
 
+		/// <summary>Serves the game's question request with this question (fields and values) five times over.</summary>
+		public static LocalServer ServeFiveTimes(string planetID, params string[] fieldValuePairs)
+		{
+			return Serve(planetID, FiveOf(Question(fieldValuePairs)));
+		}
+
 		/// <summary>Taps an arrow the given times (two frames apart), then submits.</summary>
 		public static Action TapThenSubmit(int taps, Action tap, Action submit)
 		{

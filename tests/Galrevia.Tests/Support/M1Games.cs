@@ -152,7 +152,7 @@ namespace Galrevia.Tests.Support
 		public static void FeedTheAlien<T>() where T : Component
 		{
 			string question = "{\"id\":\"3\",\"question\":\"Feed even\",\"answer\":\"2\",\"difficulty\":\"2\"}";
-			using (LocalServer server = Serve("204", "[" + string.Join(",", Enumerable.Repeat(question, 5)) + "]"))
+			using (LocalServer server = Serve("204", GamesN1.FiveOf(question)))
 			{
 				T game = Open<T>(false);
 				Loaded(Scene.Get<GameObject>(game, "panel_Loading"));
