@@ -21,11 +21,6 @@ namespace Galrevia.Tests
 			+ "{\"id\":\"q4\",\"question\":\"3\",\"answer\":\"3\",\"option_from\":\"0\",\"option_until_total\":10,\"ruler_type\":\"1\",\"difficulty\":\"2\"},"
 			+ "{\"id\":\"q5\",\"question\":\"9\",\"answer\":\"9\",\"option_from\":\"0\",\"option_until_total\":10,\"ruler_type\":\"1\",\"difficulty\":\"2\"}]}}";
 
-		static string Answer(LocalServer.Request request)
-		{
-			return request.Method == "GET" && request.Path.Contains("/game/play/") ? Questions : "{\"status\":\"success\"}";
-		}
-
 		/// <summary>Drags the saucer to a mark of the number line (the drag's end calls adjustUFO) and taps submit.</summary>
 		static void AnswerWith(GameManager_Example game, int mark)
 		{
@@ -38,7 +33,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void ServedQuestionsAreAnsweredPausedTimedOutPostedAndShownOnTheResultPage()
 		{
-			using (LocalServer server = new LocalServer(Answer))
+			using (LocalServer server = GamesM2.Serve(Questions))
 			{
 				Scene.Fresh();
 				GameSetting.ChangeDomainName(server.Url);
