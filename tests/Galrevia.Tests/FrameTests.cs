@@ -73,7 +73,7 @@ namespace Galrevia.Tests
 				Assert.True(timer.fillAmount < fill);
 
 				Assert.True(GameScene.RunToEnd(game));
-				ResultPageScript_Normal page = GameScene.RunUntilResultPage();
+				ResultPageScript_Normal page = GameScene.RunUntilResultPage<ResultPageScript_Normal>();
 				Assert.True(EngineLoop.RunUntil(() => page.lblScore.text == "1075", 10f));
 				Assert.Equal("20%", page.lblAccuracy.text);
 				Assert.Equal("Beginner", page.lblRank.text);

@@ -47,7 +47,7 @@ namespace Galrevia.Tests
 						ResultPageScript_Quiz page = null;
 						EngineLoop.RunUntil(() => (page = Object.FindObjectOfType<ResultPageScript_Quiz>()) != null && Scene.Get<UIButton>(page, "okButton").isEnabled, 20f);
 						Assert.NotNull(page);
-						Assert.Null(GameScene.ResultPage());
+						Assert.Null(GameScene.ResultPage<ResultPageScript_Normal>());
 
 						Galrevia.GameServer.Record posted = server.Store.Results.Find(r => r.Path.EndsWith("multi-player-quiz/result"));
 						JObject result = JObject.Parse(posted.Fields["game_result"]);

@@ -64,18 +64,18 @@ namespace Galrevia.Tests.Support
 			return EngineLoop.RunUntil(() => Status(game) == GameManager_ZapZapMath.GameStatus.GAME_ENDED, maxSeconds);
 		}
 
-		/// <summary>The normal result page once it is shown (null until then).</summary>
-		public static ResultPageScript_Normal ResultPage()
+		/// <summary>The result page of this type (the normal or the adaptive-learning one) once it is shown (null until then).</summary>
+		public static T ResultPage<T>() where T : Component
 		{
-			ResultPageScript_Normal page = UnityEngine.Object.FindObjectOfType<ResultPageScript_Normal>();
+			T page = UnityEngine.Object.FindObjectOfType<T>();
 			return page != null && page.gameObject.activeInHierarchy ? page : null;
 		}
 
-		/// <summary>Runs until the normal result page is shown.</summary>
-		public static ResultPageScript_Normal RunUntilResultPage(float maxSeconds = 10f)
+		/// <summary>Runs until the result page of this type is shown.</summary>
+		public static T RunUntilResultPage<T>(float maxSeconds = 10f) where T : Component
 		{
-			EngineLoop.RunUntil(() => ResultPage() != null, maxSeconds);
-			return ResultPage();
+			EngineLoop.RunUntil(() => ResultPage<T>() != null, maxSeconds);
+			return ResultPage<T>();
 		}
 	}
 }

@@ -92,14 +92,7 @@ namespace Galrevia.Tests.Support
 		{
 			while (Manager.GetNumberOfLives() > 0)
 				Assert.False(Answer(wrongInput));
-			EngineLoop.RunUntil(() => ResultPage() != null, 10f);
-			return ResultPage();
-		}
-
-		static AdaptiveLearningResultPageForEnterprise ResultPage()
-		{
-			AdaptiveLearningResultPageForEnterprise page = UnityEngine.Object.FindObjectOfType<AdaptiveLearningResultPageForEnterprise>();
-			return page != null && page.gameObject.activeInHierarchy ? page : null;
+			return GameScene.RunUntilResultPage<AdaptiveLearningResultPageForEnterprise>();
 		}
 	}
 }

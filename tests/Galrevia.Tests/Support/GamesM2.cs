@@ -32,7 +32,7 @@ namespace Galrevia.Tests.Support
 		/// <summary>Runs until the result page is shown and has counted up to the accuracy it shows (null if an exception was logged).</summary>
 		public static string ShownAccuracy()
 		{
-			ResultPageScript_Normal page = GameScene.RunUntilResultPage();
+			ResultPageScript_Normal page = GameScene.RunUntilResultPage<ResultPageScript_Normal>();
 			EngineLoop.Run(2f);
 			return EngineLoop.ExceptionCount == 0 ? page.lblAccuracy.text : null;
 		}

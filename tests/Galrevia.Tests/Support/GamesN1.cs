@@ -122,7 +122,7 @@ namespace Galrevia.Tests.Support
 				answer();
 				EngineLoop.RunUntil(() => GameScene.Status(game) == GameManager_ZapZapMath.GameStatus.GAME_ENDED, 12f);
 			}
-			ResultPageScript_Normal page = GameScene.RunUntilResultPage();
+			ResultPageScript_Normal page = GameScene.RunUntilResultPage<ResultPageScript_Normal>();
 			Assert.NotNull(page);
 			string accuracy = CorrectCount(game) * 100 / totalQuestions + "%";
 			EngineLoop.RunUntil(() => page.lblAccuracy.text == accuracy, 10f);

@@ -47,7 +47,7 @@ namespace Galrevia.Tests.Support
 		/// <summary>Runs until the result page is shown and has counted up to the game's result.</summary>
 		public static void ResultPageShows(string score, string accuracy)
 		{
-			ResultPageScript_Normal page = GameScene.RunUntilResultPage();
+			ResultPageScript_Normal page = GameScene.RunUntilResultPage<ResultPageScript_Normal>();
 			Xunit.Assert.NotNull(page);
 			EngineLoop.RunUntil(() => page.lblScore.text == score && page.lblAccuracy.text == accuracy, 10f);
 			Xunit.Assert.Equal(score, page.lblScore.text);
