@@ -131,8 +131,7 @@ namespace Galrevia.Tests
 			AdaptiveLearningResultPageForEnterprise page = null;
 			Assert.True(EngineLoop.RunUntil(() => (page = Object.FindObjectOfType<AdaptiveLearningResultPageForEnterprise>()) != null, 10f));
 			EngineLoop.Run(5f);
-			Assert.Equal("GAME OVER", Scene.Get<UILabel>(page, "resultPageTitleLabel").text);
-			Assert.Equal("Round to the nearest ten", Scene.Get<UILabel>(page, "lblSkillName").text);
+			AdaptiveLearningPlay.AssertGameOver(page, "Round to the nearest ten");
 			Assert.Equal("0%", Scene.Get<UILabel>(page, "skillPercentageBarLabel").text);
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}

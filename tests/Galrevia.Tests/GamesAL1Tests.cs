@@ -21,13 +21,6 @@ namespace Galrevia.Tests
 			lever.SendMessage("OnPress", false);
 		}
 
-		static void AssertGameOver(AdaptiveLearningResultPageForEnterprise page, string skill)
-		{
-			Assert.NotNull(page);
-			Assert.Equal("GAME OVER", Scene.Get<UILabel>(page, "resultPageTitleLabel").text);
-			Assert.Equal(skill, Scene.Get<UILabel>(page, "lblSkillName").text);
-		}
-
 		[Fact]
 		public void P205RoundsToTheRulerEndTheLeverIsPulledTo()
 		{
@@ -38,7 +31,7 @@ namespace Galrevia.Tests
 			Assert.False(GamesAL1.Answer(() => Release(game.answerdrag, 250f)));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("Round to nearest Tens: 132 130 140", game.showcorrectround.text + ": " + game.showcorrectquestion.text + " " + game.showcorrectleft.text + " " + game.showcorrectright.text);
-			AssertGameOver(GamesAL1.RunToEnd(() => Release(game.answerdrag, game.rulerR.text == GamesAL1.Question(game).answer ? -250f : 250f)), "Round numbers to the nearest ten, hundred and thousand");
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Release(game.answerdrag, game.rulerR.text == GamesAL1.Question(game).answer ? -250f : 250f)), "Round numbers to the nearest ten, hundred and thousand");
 		}
 
 		[Fact]
@@ -52,7 +45,7 @@ namespace Galrevia.Tests
 			Assert.False(GamesAL1.Answer(() => Release(game.answerdrag, -250f)));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("348.6512 340 350", game.showcorrectquestion.text + " " + game.showcorrectleft.text + " " + game.showcorrectright.text);
-			AssertGameOver(GamesAL1.RunToEnd(() => Release(game.answerdrag, float.Parse(game.rulerR.text) == float.Parse(GamesAL1.Question(game).answer) ? -250f : 250f)), "Round decimals to tens, hundreds, tenths, hundredths and thousandths");
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Release(game.answerdrag, float.Parse(game.rulerR.text) == float.Parse(GamesAL1.Question(game).answer) ? -250f : 250f)), "Round decimals to tens, hundreds, tenths, hundredths and thousandths");
 		}
 
 		/// <summary>Turns the dials to the digits of a number, as the player releases each on its digit, then pulls the lever.</summary>
@@ -79,7 +72,7 @@ namespace Galrevia.Tests
 			Assert.False(GamesAL1.Answer(() => Dial(game, 64)));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("64", GamesAL1.Answers[1].answer);
-			AssertGameOver(GamesAL1.RunToEnd(() => Dial(game, 999)), "Add two-digit multiples with tens and ones");
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Dial(game, 999)), "Add two-digit multiples with tens and ones");
 		}
 
 		/// <summary>Flies the UFO to a point of the ruler and presses submit.</summary>
@@ -99,7 +92,7 @@ namespace Galrevia.Tests
 			Assert.False(GamesAL1.Answer(() => Fly(game, 6)));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("6", GamesAL1.Answers[1].answer);
-			AssertGameOver(GamesAL1.RunToEnd(() => Fly(game, 10)), "Measure length on a ruler");
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Fly(game, 10)), "Measure length on a ruler");
 		}
 
 		/// <summary>Drops the mean (0), median (1) or mode (2) tile into the sphinx's mouth.</summary>
@@ -124,7 +117,7 @@ namespace Galrevia.Tests
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("[ 1, 1, 3, 5, 10 ]", Scene.Get<UILabel>(game, "questionLabel").text);
 			Assert.Equal(shown + " = " + new[] { "MEAN", "MEDIAN", "MODE" }[right], Scene.Get<UILabel>(game, "answerLabel").text);
-			AssertGameOver(GamesAL1.RunToEnd(() => Drop(gameUI, (int.Parse(GamesAL1.Question(game).answer) + 1) % 3)), "Mean, median and mode of a data set");
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Drop(gameUI, (int.Parse(GamesAL1.Question(game).answer) + 1) % 3)), "Mean, median and mode of a data set");
 		}
 
 		/// <summary>Orders the dealt letter tiles in the grid as the player drags them, then presses submit.</summary>
@@ -156,7 +149,7 @@ namespace Galrevia.Tests
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("85", GamesAL1.Answers[1].answer);
 			Assert.Equal("58", string.Concat(Scene.Get<System.Collections.Generic.List<P324_TileDragDrop>>(game, "tileSlots").Where(t => t.gameObject.activeSelf).Select(t => t.tileCharacter)));
-			AssertGameOver(GamesAL1.RunToEnd(() => Arrange(gameUI, new string(((string)GamesAL1.Question(game).answer).ToCharArray().Reverse().ToArray()))), "Greatest and smallest numbers from given digits");
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Arrange(gameUI, new string(((string)GamesAL1.Question(game).answer).ToCharArray().Reverse().ToArray()))), "Greatest and smallest numbers from given digits");
 		}
 
 		/// <summary>Taps the counters of the reactor's fractions (1/2 to 1/6) the given times, then presses submit.</summary>
@@ -182,7 +175,7 @@ namespace Galrevia.Tests
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			// The correct answer shown: three taps on 1/4.
 			Assert.Equal("0 0 3 0 0", string.Join(" ", game.cq1countlabel.text, game.cq2countlabel.text, game.cq3countlabel.text, game.cq4countlabel.text, game.cq5countlabel.text));
-			AssertGameOver(GamesAL1.RunToEnd(() => Charge(game, 9)), "Multiply a unit fraction by a whole number");
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Charge(game, 9)), "Multiply a unit fraction by a whole number");
 		}
 
 		/// <summary>Counts the product's denominator up with its + button from the 0 it starts at, then presses submit.</summary>
@@ -204,7 +197,7 @@ namespace Galrevia.Tests
 			Assert.False(GamesAL1.Answer(() => Denominator(game, 5)));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("1/5", GamesAL1.Answers[1].answer);
-			AssertGameOver(GamesAL1.RunToEnd(() => Denominator(game, 1)), "Multiply fractions with an area model");
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Denominator(game, 1)), "Multiply fractions with an area model");
 		}
 
 		/// <summary>Steps the charged battery's fraction up with its arrow (from 0 1/denominator), then presses submit.</summary>
@@ -227,7 +220,7 @@ namespace Galrevia.Tests
 			Assert.False(GamesAL1.Answer(() => ChargeBattery(game, 0)));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("0+1+3", GamesAL1.Answers[1].answer);
-			AssertGameOver(GamesAL1.RunToEnd(() => ChargeBattery(game, 0)), "Add fractions and mixed numbers with like denominators");
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => ChargeBattery(game, 0)), "Add fractions and mixed numbers with like denominators");
 		}
 
 		[Fact]
@@ -241,7 +234,7 @@ namespace Galrevia.Tests
 			Assert.False(GamesAL1.Answer(() => game.Answering(">")));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("=", game.ctarget.text);
-			AssertGameOver(GamesAL1.RunToEnd(() => game.Answering(GamesAL1.Question(game).answer == ">" ? "<" : ">")), "Compare products of fractions and whole numbers");
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => game.Answering(GamesAL1.Question(game).answer == ">" ? "<" : ">")), "Compare products of fractions and whole numbers");
 		}
 
 		/// <summary>Taps the screen low down while the alien with the sign floats in its band (the others away).</summary>
@@ -267,7 +260,7 @@ namespace Galrevia.Tests
 			Assert.False(GamesAL1.Answer(() => Shoot(game, ">")));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal(">", GamesAL1.Answers[1].answer);
-			AssertGameOver(GamesAL1.RunToEnd(() => Shoot(game, GamesAL1.Question(game).answer == ">" ? "<" : ">")), "Compare decimals, fractions and place values");
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Shoot(game, GamesAL1.Question(game).answer == ">" ? "<" : ">")), "Compare decimals, fractions and place values");
 		}
 
 		/// <summary>Drops the dealt planks showing these numbers onto the first and third gaps of the bridge.</summary>
@@ -308,7 +301,7 @@ namespace Galrevia.Tests
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("20 , 30 , " + other, GamesAL1.Answers[1].answer);
 			Assert.Equal("? , 30 , ? = 20 30 40", game.showcorrectlabel.text + " = " + string.Join(" ", game.showcorrectplanklabel.Take(3).Select(l => l.text)));
-			AssertGameOver(GamesAL1.RunToEnd(() => Bridge(game, GamesAL1.Question(game).question_option_1, Distractor(game))), "Count on by tens, hundreds and thousands");
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Bridge(game, GamesAL1.Question(game).question_option_1, Distractor(game))), "Count on by tens, hundreds and thousands");
 		}
 
 		/// <summary>Taps the answer node the arm holds out with this number (or any other), then presses submit.</summary>
@@ -331,7 +324,7 @@ namespace Galrevia.Tests
 			Assert.False(GamesAL1.Answer(() => TapNode(game, "5", true)));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("5", game.correctAnsDisplay.animStuff_Parent.GetChild(0).GetChild(0).GetComponent<UILabel>().text);
-			AssertGameOver(GamesAL1.RunToEnd(() => TapNode(game, GamesAL1.Question(game).answer, true)), "Find the missing number in addition and subtraction");
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => TapNode(game, GamesAL1.Question(game).answer, true)), "Find the missing number in addition and subtraction");
 		}
 
 		/// <summary>Taps the answer tablet with this number (or any other), then presses submit.</summary>
@@ -359,7 +352,7 @@ namespace Galrevia.Tests
 			Assert.False(GamesAL1.Answer(() => TapTablet(game, "4", true)));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("4", game.correctAnsDisplay.animStuff_Parent.GetChild(0).GetChild(0).GetComponent<UILabel>().text);
-			AssertGameOver(GamesAL1.RunToEnd(() => TapTablet(game, GamesAL1.Question(game).answer, true)), "Divide using the related multiplication");
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => TapTablet(game, GamesAL1.Question(game).answer, true)), "Divide using the related multiplication");
 		}
 
 		/// <summary>Taps the door tablet with this number (or any other), then presses submit.</summary>
@@ -382,7 +375,7 @@ namespace Galrevia.Tests
 			Assert.False(GamesAL1.Answer(() => TapTablet(game, "5", true)));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("5", game.correctAnsDisplay.animStuff_Parent.GetChild(0).GetChild(0).GetComponent<UILabel>().text);
-			AssertGameOver(GamesAL1.RunToEnd(() => TapTablet(game, GamesAL1.Question(game).answer, true)), "Find the missing factor in multiplication and division");
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => TapTablet(game, GamesAL1.Question(game).answer, true)), "Find the missing factor in multiplication and division");
 		}
 
 		/// <summary>Presses the meal button with this number (or any other), then submit.</summary>
@@ -407,7 +400,7 @@ namespace Galrevia.Tests
 			Assert.False(GamesAL1.Answer(() => PressMeal(game, "4", true)));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("4", game.correctAnsDisplay.animStuff_Parent.GetChild(0).GetChild(1).GetComponent<UILabel>().text);
-			AssertGameOver(GamesAL1.RunToEnd(() => PressMeal(game, GamesAL1.Question(game).answer, true)), "Solve one- and two-step word problems");
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => PressMeal(game, GamesAL1.Question(game).answer, true)), "Solve one- and two-step word problems");
 		}
 
 		/// <summary>Drops the planks showing these numbers onto the bridge's third and fifth gaps.</summary>
@@ -443,7 +436,7 @@ namespace Galrevia.Tests
 			Assert.False(GamesAL1.Answer(() => Build(game, "6", other)));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("2 4 6 8 10", string.Join(" ", game.showcorrectplanklabel.Select(l => l.text)));
-			AssertGameOver(GamesAL1.RunToEnd(() => Build(game, GamesAL1.Question(game).question_option_3, Distractor(game))), "Skip counting to complete a sequence");
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Build(game, GamesAL1.Question(game).question_option_3, Distractor(game))), "Skip counting to complete a sequence");
 		}
 
 		/// <summary>The snake eats the fruits with these numbers, in order.</summary>
@@ -464,7 +457,7 @@ namespace Galrevia.Tests
 			Assert.False(GamesAL1.Answer(() => Eat(game, "3", "5")));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("2, 3, 5", GamesAL1.Answers[1].answer);
-			AssertGameOver(GamesAL1.RunToEnd(() => Eat(game, game.list_Labels[2].text)), "Find common factors and the greatest common factor");
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Eat(game, game.list_Labels[2].text)), "Find common factors and the greatest common factor");
 		}
 
 		static string Tablets(GameManager_P211_AL game)
@@ -502,7 +495,7 @@ namespace Galrevia.Tests
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("(3x2)+1", GamesAL1.Answers[1].answer);
 			// Reversed, the expression reads as none.
-			AssertGameOver(GamesAL1.RunToEnd(() => Order(game, new string(((string)GamesAL1.Question(game).question).Split('=')[0].Reverse().ToArray()))), "Evaluate expressions with brackets");
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Order(game, new string(((string)GamesAL1.Question(game).question).Split('=')[0].Reverse().ToArray()))), "Evaluate expressions with brackets");
 		}
 
 		/// <summary>Drags the answer battery showing this fraction (or another) into the holder and lets go.</summary>
@@ -523,7 +516,7 @@ namespace Galrevia.Tests
 			Assert.Equal("1/3 + 1/3", Fraction(game.q1battery) + " + " + Fraction(game.q2battery));
 			Assert.False(GamesAL1.Answer(() => Plug(game, "2/3", true)));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
-			AssertGameOver(GamesAL1.RunToEnd(() => Plug(game, GamesAL1.Question(game).answer, true)), "Add fractions with unlike denominators");
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Plug(game, GamesAL1.Question(game).answer, true)), "Add fractions with unlike denominators");
 		}
 
 		static string Fraction(GameObject battery)
@@ -549,7 +542,7 @@ namespace Galrevia.Tests
 			Assert.Equal("1/3 + 1/3", Fraction(game.q1battery) + " + " + Fraction(game.q2battery));
 			Assert.False(GamesAL1.Answer(() => Plug(game, "2/3", true)));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
-			AssertGameOver(GamesAL1.RunToEnd(() => Plug(game, GamesAL1.Question(game).answer, true)), "Add fractions with unlike denominators");
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Plug(game, GamesAL1.Question(game).answer, true)), "Add fractions with unlike denominators");
 		}
 
 		/// <summary>Drags a card onto the rope's end and lets go.</summary>
@@ -570,7 +563,7 @@ namespace Galrevia.Tests
 			Assert.False(GamesAL1.Answer(() => Hang(game.drag2)));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("2", GamesAL1.Answers[1].answer);
-			AssertGameOver(GamesAL1.RunToEnd(() => Hang(game.drag3)), "Find equivalent fractions");
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Hang(game.drag3)), "Find equivalent fractions");
 		}
 
 		/// <summary>Flies the jetpack to the lane of the sign (its height), then presses submit.</summary>
@@ -591,7 +584,7 @@ namespace Galrevia.Tests
 			Assert.False(GamesAL1.Answer(() => Fly(game, ">")));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal(">", GamesAL1.Answers[1].answer);
-			AssertGameOver(GamesAL1.RunToEnd(() => Fly(game, GamesAL1.Question(game).answer == ">" ? "<" : ">")), "Compare numbers and expressions with <, = and >");
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Fly(game, GamesAL1.Question(game).answer == ">" ? "<" : ">")), "Compare numbers and expressions with <, = and >");
 		}
 
 		/// <summary>
@@ -631,7 +624,7 @@ namespace Galrevia.Tests
 			// 846 / 2 = 423: one step short on the hundreds.
 			Assert.False(GamesAL1.Answer(() => Divide(game, 0, 1)));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
-			AssertGameOver(GamesAL1.RunToEnd(() => Divide(game, 1)), "Long division with place-value partial quotients");
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Divide(game, 1)), "Long division with place-value partial quotients");
 		}
 
 		/// <summary>
@@ -670,7 +663,7 @@ namespace Galrevia.Tests
 			Assert.False(GamesAL1.Answer(() => Excavate(game, 1, 2, 0, 0)));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			// One column too many each time.
-			AssertGameOver(GamesAL1.RunToEnd(() => Excavate(game, Numerator(GamesAL1.Question(game).question_param_1), Numerator(GamesAL1.Question(game).question_param_2) + 1, 0, 0)), "Multiply fractions and mixed numbers with an area model");
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Excavate(game, Numerator(GamesAL1.Question(game).question_param_1), Numerator(GamesAL1.Question(game).question_param_2) + 1, 0, 0)), "Multiply fractions and mixed numbers with an area model");
 		}
 			/// <summary>Taps the icon of each slot's ingredient the given times, then presses submit.</summary>
 		static void Stack(GameManager_P153_AL game, params int[] taps)
@@ -695,7 +688,7 @@ namespace Galrevia.Tests
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("2  : 2", GamesAL1.Answers[1].answer);
 			Assert.Equal("2 3", game.showcorrectratio1.text + " " + game.showcorrectratio3.text);
-			AssertGameOver(GamesAL1.RunToEnd(() => Stack(game, 0, 0, 1)), "Build burgers in a given ratio");
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Stack(game, 0, 0, 1)), "Build burgers in a given ratio");
 		}
 			/// <summary>
 		/// Drags into each empty slot of the board the orb of the number and colour taken out of it (into the first, when wrong, a
@@ -729,7 +722,7 @@ namespace Galrevia.Tests
 			Assert.Equal("2 4 6 8 10 12", string.Join(" ", game.mainorblabel.Select(l => l.text)));
 			Assert.False(GamesAL1.Answer(() => FillOrbs(game, false, P110Slots)));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
-			AssertGameOver(GamesAL1.RunToEnd(() => FillOrbs(game, false, P110Slots)), "Continue a pattern of pairs");
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => FillOrbs(game, false, P110Slots)), "Continue a pattern of pairs");
 		}
 			[Fact]
 		public void P121ContinuesTheRepeatingPattern()
@@ -742,7 +735,7 @@ namespace Galrevia.Tests
 			Assert.Equal("3 5 3", string.Join(" ", game.mainorblabel.Skip(1).Take(3).Select(l => l.text)));
 			Assert.False(GamesAL1.Answer(() => FillOrbs(game, false, slots)));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
-			AssertGameOver(GamesAL1.RunToEnd(() => FillOrbs(game, false, slots)), "Continue a repeating pattern");
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => FillOrbs(game, false, slots)), "Continue a repeating pattern");
 		}
 			/// <summary>Drags the card of this number onto the machine's slot and lets go.</summary>
 		static void Feed(GameManager_P120_AL game, string number)
@@ -765,7 +758,7 @@ namespace Galrevia.Tests
 			Assert.False(GamesAL1.Answer(() => Feed(game, "2")));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("4", game.displayAnswer.text);
-			AssertGameOver(GamesAL1.RunToEnd(() => Feed(game, "9")), "Multiplication as equal rows and columns");
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Feed(game, "9")), "Multiplication as equal rows and columns");
 		}
 				/// <summary>Once the pizzas are served, taps the first to slice it into more pieces, then presses submit.</summary>
 		static void Slice(GameManager_P310_AL game, int taps)
@@ -792,7 +785,7 @@ namespace Galrevia.Tests
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			// Recorded as pieces each over the pieces' greatest divisor: halves give each 1/2; three whole pizzas 0/3.
 			Assert.Equal("1/2 0/3", GamesAL1.Answers[0].answer + " " + GamesAL1.Answers[1].answer);
-			AssertGameOver(GamesAL1.RunToEnd(() => Slice(game, 0)), "Fractions as division: share pizzas among customers");
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Slice(game, 0)), "Fractions as division: share pizzas among customers");
 		}
 	
 
@@ -817,7 +810,7 @@ namespace Galrevia.Tests
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("This is a Triangle TRUE", game.correctAnsDisplay.corrAnsUi_qLabel().text + " " + game.correctAnsDisplay.animStuff_Parent.GetChild(0).GetComponent<UILabel>().text);
 			Assert.Equal("FALSE", GamesAL1.Answers[1].answer);
-			AssertGameOver(GamesAL1.RunToEnd(() => Release(game, GamesAL1.Question(game).answer != "TRUE")), "Recognise 2D shapes and their sides and corners");
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Release(game, GamesAL1.Question(game).answer != "TRUE")), "Recognise 2D shapes and their sides and corners");
 		}
 
 		/// <summary>Drops the coins of each number's factor pairs into its box, then picks the factor with the
@@ -850,7 +843,7 @@ namespace Galrevia.Tests
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("3 1", GamesAL1.Answers[0].answer + " " + GamesAL1.Answers[1].answer);
 			Assert.Equal("2", game.correctAnsDisplay.animStuff_Parent.GetChild(0).GetChild(2).GetComponent<UILabel>().text);
-			AssertGameOver(GamesAL1.RunToEnd(() => Serve(game, 1)), "Find common factors and the greatest common factor");
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Serve(game, 1)), "Find common factors and the greatest common factor");
 		}
 
 		/// <summary>Once the console is open, turns each blank's knob (its box dragged down a full step a frame)
@@ -886,7 +879,7 @@ namespace Galrevia.Tests
 			UI2DSprite box = game.correctAnsDisplay.animStuff_Parent.GetComponentsInChildren<UI2DSprite>(true).Single(lit => lit.color == Color.white);
 			Assert.Equal("5, 10, 15, 20, 25", game.correctAnsDisplay.corrAnsUi_qLabel().text.Replace("?", box.transform.GetChild(0).GetComponent<UILabel>().text));
 			Assert.NotEqual(box.transform.GetChild(0).GetComponent<UILabel>().text, GamesAL1.Answers[1].answer);
-			AssertGameOver(GamesAL1.RunToEnd(() => Crack(game, false)), "Complete skip-counting sequences");
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Crack(game, false)), "Complete skip-counting sequences");
 		}
 
 		/// <summary>Once the platforms have risen, taps the platform at each grid index along the path, then the finish.</summary>
@@ -915,7 +908,7 @@ namespace Galrevia.Tests
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("100÷10=10 30÷10=3", GamesAL1.Answers[0].answer + " " + GamesAL1.Answers[1].answer);
 			Assert.Equal("x10", game.correctAnsDisplay.animStuff_Parent.GetChild(1).GetChild(0).GetComponentInChildren<UILabel>().text);
-			AssertGameOver(GamesAL1.RunToEnd(() => Walk(game, int.Parse(GamesAL1.Question(game).question) < int.Parse(GamesAL1.Question(game).answer) ? 2 : 1)), "Multiply and divide by 10, 100 and 1000");
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Walk(game, int.Parse(GamesAL1.Question(game).question) < int.Parse(GamesAL1.Question(game).answer) ? 2 : 1)), "Multiply and divide by 10, 100 and 1000");
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
@@ -943,7 +936,7 @@ namespace Galrevia.Tests
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("pepperoni on pizza 0/3, pickle on pizza 1/3, mushroom on pizza 0/3", GamesAL1.Answers[1].answer);
 			Assert.Equal("2/3", game.correcttop2.text + "/" + game.correctbot2.text);
-			AssertGameOver(GamesAL1.RunToEnd(() => Pickles(game)), "Show fractions of a pizza with toppings");
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Pickles(game)), "Show fractions of a pizza with toppings");
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
@@ -977,7 +970,7 @@ namespace Galrevia.Tests
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("Width: 1, Length: 2, Height: 2", GamesAL1.Answers[1].answer);
 			Assert.Equal("1,2,3", string.Join(",", new[] { 0, 2, 4 }.Select(i => game.correctAnsDisplay.animStuff_Parent.GetChild(3).GetChild(i).GetComponent<UILabel>().text)));
-			AssertGameOver(GamesAL1.RunToEnd(() => Build(game, 1, 1, 1)), "Place fractions greater than one on a number line");
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Build(game, 1, 1, 1)), "Place fractions greater than one on a number line");
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
@@ -1004,7 +997,7 @@ namespace Galrevia.Tests
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("Correct net Wrong net", GamesAL1.Answers[0].answer + " " + GamesAL1.Answers[1].answer);
 			Assert.Equal("Cube1", game.correctAnsDisplay.animStuff_Parent.GetChild(0).name);
-			AssertGameOver(GamesAL1.RunToEnd(() => PickNet(game, false)), "Match nets to the cubes they fold into");
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => PickNet(game, false)), "Match nets to the cubes they fold into");
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
@@ -1030,7 +1023,7 @@ namespace Galrevia.Tests
 			Assert.Equal("Area: 2 Perimeter: 6", game.area_Label.text + " " + game.peri_Label.text);
 			Assert.Equal("Area: 2 Area: 2", GamesAL1.Answers[0].answer + " " + GamesAL1.Answers[1].answer);
 			Assert.Equal(3, game.correctAnsDisplay.animStuff_Parent.Cast<Transform>().Count(point => point.GetChild(1).gameObject.activeSelf));
-			AssertGameOver(GamesAL1.RunToEnd(() => Dig(game, (0, 0))), "Build shapes with a given area and perimeter");
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Dig(game, (0, 0))), "Build shapes with a given area and perimeter");
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
@@ -1056,7 +1049,7 @@ namespace Galrevia.Tests
 			// The example answer: the 7/10 battery for 70/100.
 			Assert.Equal("7/10 70/100", Fraction(game.correctAnsDisplay.animStuff_Parent.GetChild(0).GetChild(2)) + " "
 				+ Scene.Get<UILabel>(game, "correctAnsDisplay_ULabel1").text + "/" + Scene.Get<UILabel>(game, "correctAnsDisplay_DLabel1").text);
-			AssertGameOver(GamesAL1.RunToEnd(() => PlugIn(game, false)), "Tenths and hundredths as equivalent fractions and their sums");
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => PlugIn(game, false)), "Tenths and hundredths as equivalent fractions and their sums");
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
@@ -1085,7 +1078,7 @@ namespace Galrevia.Tests
 			Assert.False(GamesAL1.Answer(() => Share(game, 5)));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("3 2 6", game.showcorrectquestionbase.text + " " + game.showcorrectquestionbasic.text + " " + game.showcorrectanswer.text);
-			AssertGameOver(GamesAL1.RunToEnd(() => Share(game, int.Parse(GamesAL1.Question(game).answer) + 1)), "Divide a unit fraction by a whole number");
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Share(game, int.Parse(GamesAL1.Question(game).answer) + 1)), "Divide a unit fraction by a whole number");
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
@@ -1112,7 +1105,7 @@ namespace Galrevia.Tests
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal(0, int.Parse(GamesAL1.Answers[1].answer) % 2);
 			Assert.Equal("That is not an odd number!", game.scientist.transform.GetChild(5).GetChild(0).GetComponent<UILabel>().text);
-			AssertGameOver(GamesAL1.RunToEnd(() => Feed(game, game.q_Label.text.Contains("even"))), "Odd and even numbers");
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Feed(game, game.q_Label.text.Contains("even"))), "Odd and even numbers");
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
@@ -1147,7 +1140,7 @@ namespace Galrevia.Tests
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			// The correct-answer window shows the sum's digits.
 			Assert.Equal("213455", string.Concat(game.correctAnsDisplay.animStuff_Parent.GetChild(0).GetComponentsInChildren<UILabel>().Select(l => l.text)));
-			AssertGameOver(GamesAL1.RunToEnd(() => Fill(game, false)), "Add and subtract in columns");
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Fill(game, false)), "Add and subtract in columns");
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
@@ -1182,7 +1175,7 @@ namespace Galrevia.Tests
 			Assert.False(GamesAL1.Answer(() => Load(game, 6, 5)));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("3x2=?\n2x3=? 6", game.correctAnsDisplay.corrAnsUi_qLabel().text + " " + game.correctAnsDisplay.animStuff_Parent.GetChild(0).GetComponent<UILabel>().text);
-			AssertGameOver(GamesAL1.RunToEnd(() => Load(game, int.Parse(GamesAL1.Question(game).answer), int.Parse(GamesAL1.Question(game).answer) + 1)), "Multiply two and three factors");
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Load(game, int.Parse(GamesAL1.Question(game).answer), int.Parse(GamesAL1.Question(game).answer) + 1)), "Multiply two and three factors");
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
@@ -1226,7 +1219,7 @@ namespace Galrevia.Tests
 			Assert.False(GamesAL1.Answer(() => Board(game, 2, 2, 2)));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("8÷4 2", game.correctAnsDisplay.corrAnsUi_qLabel().text + " " + game.correctAnsDisplay.animStuff_Parent.GetChild(1).GetChild(2).GetChild(0).GetComponent<UILabel>().text);
-			AssertGameOver(GamesAL1.RunToEnd(() => Board(game, 1)), "Share people equally among carriages");
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Board(game, 1)), "Share people equally among carriages");
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
@@ -1272,7 +1265,7 @@ namespace Galrevia.Tests
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("1", GamesAL1.Answers[1].answer);
 			Assert.Equal("2", game.correctAnsDisplay.animStuff_Parent.GetChild(1).GetChild(2).GetChild(0).GetComponent<UILabel>().text);
-			AssertGameOver(GamesAL1.RunToEnd(() => Board(game, 1)), "Share people equally among carriages");
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Board(game, 1)), "Share people equally among carriages");
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
@@ -1312,7 +1305,7 @@ namespace Galrevia.Tests
 			Assert.False(GamesAL1.Answer(() => Fit(game, false)));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("Find The Equal Parts", game.correctAnsDisplay.corrAnsUi_qLabel().text);
-			AssertGameOver(GamesAL1.RunToEnd(() => Fit(game, false)), "Match expressions of equal value");
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Fit(game, false)), "Match expressions of equal value");
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 	}

@@ -80,10 +80,17 @@ namespace Galrevia.Tests.Support
 			AdaptiveLearningResultPageForEnterprise page = null;
 			Assert.True(EngineLoop.RunUntil(() => (page = UnityEngine.Object.FindObjectOfType<AdaptiveLearningResultPageForEnterprise>()) != null, 30f));
 			EngineLoop.Run(5f);
-			Assert.Equal("GAME OVER", Scene.Get<UILabel>(page, "resultPageTitleLabel").text);
-			Assert.Equal(skillName, Scene.Get<UILabel>(page, "lblSkillName").text);
+			AssertGameOver(page, skillName);
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 			return page;
+		}
+
+		/// <summary>The result page is shown and says the game is over for the planet's skill.</summary>
+		public static void AssertGameOver(AdaptiveLearningResultPageForEnterprise page, string skill)
+		{
+			Assert.NotNull(page);
+			Assert.Equal("GAME OVER", Scene.Get<UILabel>(page, "resultPageTitleLabel").text);
+			Assert.Equal(skill, Scene.Get<UILabel>(page, "lblSkillName").text);
 		}
 	}
 }
