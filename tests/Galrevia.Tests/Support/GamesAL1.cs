@@ -46,7 +46,7 @@ namespace Galrevia.Tests.Support
 		/// <summary>Closes the instruction or hint on screen with its close button, as the player does.</summary>
 		static void CloseHint()
 		{
-			EventDelegate.Execute(Scene.Get<UIButton>(Manager.GetHintController(), "closeButton").onClick);
+			AppScreen.Tap(Scene.Get<UIButton>(Manager.GetHintController(), "closeButton"));
 		}
 
 		/// <summary>
