@@ -547,8 +547,7 @@ namespace Galrevia.Tests
 		/// <summary>Turns the wheel all the way to "equal" or to "not equal": the right way for the question or the other.</summary>
 		static void TurnWheel(GameManager_P327_AL game, bool right)
 		{
-			GameManager_P327_AL.ResponseQuestion_P327 question = (GameManager_P327_AL.ResponseQuestion_P327)typeof(GameManager_P327_AL)
-				.GetMethod("GetCurrentQuestion", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(game, null);
+			GameManager_P327_AL.ResponseQuestion_P327 question = (GameManager_P327_AL.ResponseQuestion_P327)GamesAL1.Question(game);
 			P327_Knob wheel = Scene.Get<P327_Knob>(Scene.Get<P327_Ui>(game, "gameUI"), "wheel");
 			((question.answer == "TRUE") == right ? wheel.onReachMaxRevolution : wheel.onReachMinRevolution).Invoke();
 		}
@@ -887,7 +886,7 @@ namespace Galrevia.Tests
 		/// <summary>Drags the gear of the question's comparison (or of another) into the answer slot and lets it go.</summary>
 		static void DropGear(GameManager_P7_New_AL game, bool right)
 		{
-			string answer = ((GameManager_ZapZapMath.ResponseQuestion)typeof(GameManager_P7_New_AL).GetMethod("GetCurrentQuestion", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(game, null)).answer;
+			string answer = ((GameManager_ZapZapMath.ResponseQuestion)GamesAL1.Question(game)).answer;
 			string[] symbols = { "", ">", "=", "<" };
 			P7_Gear_AL gear = System.Array.Find(Scene.Get<P7_Gear_AL[]>(game, "gears"), g => (symbols[(int)g.GetSelectedGearType()] == answer) == right);
 			RunUntilGearsEnabled(game);
