@@ -21,28 +21,14 @@ namespace Galrevia.Tests.Support
 			return Scene.Get<GameManager_ZapZapMath.GameStatus>(game, "currentGameStatus");
 		}
 
-		/// <summary>Waits for the tutorial dialog box, then answers it with its No (skip) or Yes (play the tutorial) button.</summary>
-		public static ConfirmationDialogBox AnswerTutorialDialog(bool playTutorial, float maxSeconds = 10f)
+		/// <summary>Waits for the tutorial dialog box, then answers it with its No button (skip the tutorial).</summary>
+		public static void SkipTutorial(float maxSeconds = 10f)
 		{
 			GameObject dialog = UiManager_ZapZapMath.Instance.GetTutorialDialogBox();
 			ConfirmationDialogBox box = dialog.GetComponent<ConfirmationDialogBox>();
 			if (!EngineLoop.RunUntil(() => dialog.activeSelf && box.onNoCallback != null, maxSeconds))
 				throw new TimeoutException("The tutorial dialog box was not shown.");
-			if (playTutorial)
-				box.ClickYes();
-			else
-				box.ClickNo();
-			return box;
-		}
-
-		public static void SkipTutorial(float maxSeconds = 10f)
-		{
-			AnswerTutorialDialog(false, maxSeconds);
-		}
-
-		public static void PassTutorial(float maxSeconds = 10f)
-		{
-			AnswerTutorialDialog(true, maxSeconds);
+			box.ClickNo();
 		}
 
 		/// <summary>Adaptive-learning mode: waits for the instruction or a hint animation and taps its close button.</summary>
