@@ -69,7 +69,7 @@ namespace Galrevia.Tests.Support
 			for (int lives = 3; lives > 0; lives--)
 			{
 				if (lives < 3)
-					RunUntilNextQuestion(Scene.Get<float>(Manager, "questionStartedTime"));
+					RunUntilNextQuestion(QuestionShownAt());
 				float shownAt = QuestionShownAt();
 				wrongAnswer();
 				Assert.True(EngineLoop.RunUntil(() => Feedback("wrongFeedbacks").activeSelf, 30f));

@@ -15,16 +15,19 @@ namespace Galrevia.Tests.Support
 		/// <summary>Serves the game's question request with its own dummy questions and opens it past the tutorial.</summary>
 		public static LocalServer Serve<T>(out T game) where T : GameManager_ZapZapMath
 		{
-			LocalServer server = new LocalServer(r => r.Path.Contains("/game/play/") ? Reply(Object.FindObjectOfType<T>()) : "{\"status\":\"success\"}");
-			GameSetting.ChangeDomainName(server.Url);
-			game = GamesN1.Start<T>(true);
-			return server;
+			return Serve(() => Reply(Object.FindObjectOfType<T>()), out game);
 		}
 
 		/// <summary>Serves the game's question request with these questions (JSON array) and opens it past the tutorial.</summary>
 		public static LocalServer Serve<T>(string questions, out T game) where T : GameManager_ZapZapMath
 		{
-			LocalServer server = new LocalServer(r => r.Path.Contains("/game/play/") ? Reply(questions) : "{\"status\":\"success\"}");
+			return Serve(() => Reply(questions), out game);
+		}
+
+		/// <summary>Serves the game's question request with the reply made when it is asked, a success for anything else, and opens the game past the tutorial.</summary>
+		static LocalServer Serve<T>(System.Func<string> reply, out T game) where T : GameManager_ZapZapMath
+		{
+			LocalServer server = new LocalServer(r => r.Path.Contains("/game/play/") ? reply() : "{\"status\":\"success\"}");
 			GameSetting.ChangeDomainName(server.Url);
 			game = GamesN1.Start<T>(true);
 			return server;
