@@ -21,11 +21,6 @@ namespace Galrevia.Tests
 			+ "{\"id\":\"q4\",\"question\":\"3\",\"answer\":\"3\",\"option_from\":\"0\",\"option_until_total\":10,\"ruler_type\":\"1\",\"difficulty\":\"2\"},"
 			+ "{\"id\":\"q5\",\"question\":\"9\",\"answer\":\"9\",\"option_from\":\"0\",\"option_until_total\":10,\"ruler_type\":\"1\",\"difficulty\":\"2\"}]}}";
 
-		static string Answer(LocalServer.Request request)
-		{
-			return request.Method == "GET" && request.Path.Contains("/game/play/") ? Questions : "{\"status\":\"success\"}";
-		}
-
 		/// <summary>Drags the saucer to a mark of the number line (the drag's end calls adjustUFO) and taps submit.</summary>
 		static void AnswerWith(GameManager_Example game, int mark)
 		{
@@ -38,7 +33,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void ServedQuestionsAreAnsweredPausedTimedOutPostedAndShownOnTheResultPage()
 		{
-			using (LocalServer server = new LocalServer(Answer))
+			using (LocalServer server = GamesM2.Serve(Questions))
 			{
 				Scene.Fresh();
 				GameSetting.ChangeDomainName(server.Url);
@@ -78,7 +73,7 @@ namespace Galrevia.Tests
 				Assert.True(timer.fillAmount < fill);
 
 				Assert.True(GameScene.RunToEnd(game));
-				ResultPageScript_Normal page = GameScene.RunUntilResultPage();
+				ResultPageScript_Normal page = GameScene.RunUntilResultPage<ResultPageScript_Normal>();
 				Assert.True(EngineLoop.RunUntil(() => page.lblScore.text == "1075", 10f));
 				Assert.Equal("20%", page.lblAccuracy.text);
 				Assert.Equal("Beginner", page.lblRank.text);
@@ -136,8 +131,7 @@ namespace Galrevia.Tests
 			AdaptiveLearningResultPageForEnterprise page = null;
 			Assert.True(EngineLoop.RunUntil(() => (page = Object.FindObjectOfType<AdaptiveLearningResultPageForEnterprise>()) != null, 10f));
 			EngineLoop.Run(5f);
-			Assert.Equal("GAME OVER", Scene.Get<UILabel>(page, "resultPageTitleLabel").text);
-			Assert.Equal("Round to the nearest ten", Scene.Get<UILabel>(page, "lblSkillName").text);
+			AdaptiveLearningPlay.AssertGameOver(page, "Round to the nearest ten");
 			Assert.Equal("0%", Scene.Get<UILabel>(page, "skillPercentageBarLabel").text);
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}

@@ -21,28 +21,14 @@ namespace Galrevia.Tests.Support
 			return Scene.Get<GameManager_ZapZapMath.GameStatus>(game, "currentGameStatus");
 		}
 
-		/// <summary>Waits for the tutorial dialog box, then answers it with its No (skip) or Yes (play the tutorial) button.</summary>
-		public static ConfirmationDialogBox AnswerTutorialDialog(bool playTutorial, float maxSeconds = 10f)
+		/// <summary>Waits for the tutorial dialog box, then answers it with its No button (skip the tutorial).</summary>
+		public static void SkipTutorial(float maxSeconds = 10f)
 		{
 			GameObject dialog = UiManager_ZapZapMath.Instance.GetTutorialDialogBox();
 			ConfirmationDialogBox box = dialog.GetComponent<ConfirmationDialogBox>();
 			if (!EngineLoop.RunUntil(() => dialog.activeSelf && box.onNoCallback != null, maxSeconds))
 				throw new TimeoutException("The tutorial dialog box was not shown.");
-			if (playTutorial)
-				box.ClickYes();
-			else
-				box.ClickNo();
-			return box;
-		}
-
-		public static void SkipTutorial(float maxSeconds = 10f)
-		{
-			AnswerTutorialDialog(false, maxSeconds);
-		}
-
-		public static void PassTutorial(float maxSeconds = 10f)
-		{
-			AnswerTutorialDialog(true, maxSeconds);
+			box.ClickNo();
 		}
 
 		/// <summary>Adaptive-learning mode: waits for the instruction or a hint animation and taps its close button.</summary>
@@ -64,18 +50,18 @@ namespace Galrevia.Tests.Support
 			return EngineLoop.RunUntil(() => Status(game) == GameManager_ZapZapMath.GameStatus.GAME_ENDED, maxSeconds);
 		}
 
-		/// <summary>The normal result page once it is shown (null until then).</summary>
-		public static ResultPageScript_Normal ResultPage()
+		/// <summary>The result page of this type (the normal or the adaptive-learning one) once it is shown (null until then).</summary>
+		public static T ResultPage<T>() where T : Component
 		{
-			ResultPageScript_Normal page = UnityEngine.Object.FindObjectOfType<ResultPageScript_Normal>();
+			T page = UnityEngine.Object.FindObjectOfType<T>();
 			return page != null && page.gameObject.activeInHierarchy ? page : null;
 		}
 
-		/// <summary>Runs until the normal result page is shown.</summary>
-		public static ResultPageScript_Normal RunUntilResultPage(float maxSeconds = 10f)
+		/// <summary>Runs until the result page of this type is shown.</summary>
+		public static T RunUntilResultPage<T>(float maxSeconds = 10f) where T : Component
 		{
-			EngineLoop.RunUntil(() => ResultPage() != null, maxSeconds);
-			return ResultPage();
+			EngineLoop.RunUntil(() => ResultPage<T>() != null, maxSeconds);
+			return ResultPage<T>();
 		}
 	}
 }

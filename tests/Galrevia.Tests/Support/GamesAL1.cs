@@ -46,7 +46,7 @@ namespace Galrevia.Tests.Support
 		/// <summary>Closes the instruction or hint on screen with its close button, as the player does.</summary>
 		static void CloseHint()
 		{
-			EventDelegate.Execute(Scene.Get<UIButton>(Manager.GetHintController(), "closeButton").onClick);
+			AppScreen.Tap(Scene.Get<UIButton>(Manager.GetHintController(), "closeButton"));
 		}
 
 		/// <summary>
@@ -92,14 +92,7 @@ namespace Galrevia.Tests.Support
 		{
 			while (Manager.GetNumberOfLives() > 0)
 				Assert.False(Answer(wrongInput));
-			EngineLoop.RunUntil(() => ResultPage() != null, 10f);
-			return ResultPage();
-		}
-
-		static AdaptiveLearningResultPageForEnterprise ResultPage()
-		{
-			AdaptiveLearningResultPageForEnterprise page = UnityEngine.Object.FindObjectOfType<AdaptiveLearningResultPageForEnterprise>();
-			return page != null && page.gameObject.activeInHierarchy ? page : null;
+			return GameScene.RunUntilResultPage<AdaptiveLearningResultPageForEnterprise>();
 		}
 	}
 }

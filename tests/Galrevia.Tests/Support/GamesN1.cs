@@ -45,6 +45,12 @@ namespace Galrevia.Tests.Support
 			return "[" + string.Join(",", question, question, question, question, question) + "]";
 		}
 
+		/// <summary>Serves the game's question request with this question (fields and values) five times over.</summary>
+		public static LocalServer ServeFiveTimes(string planetID, params string[] fieldValuePairs)
+		{
+			return Serve(planetID, FiveOf(Question(fieldValuePairs)));
+		}
+
 		/// <summary>Taps an arrow the given times (two frames apart), then submits.</summary>
 		public static Action TapThenSubmit(int taps, Action tap, Action submit)
 		{
@@ -116,7 +122,7 @@ namespace Galrevia.Tests.Support
 				answer();
 				EngineLoop.RunUntil(() => GameScene.Status(game) == GameManager_ZapZapMath.GameStatus.GAME_ENDED, 12f);
 			}
-			ResultPageScript_Normal page = GameScene.RunUntilResultPage();
+			ResultPageScript_Normal page = GameScene.RunUntilResultPage<ResultPageScript_Normal>();
 			Assert.NotNull(page);
 			string accuracy = CorrectCount(game) * 100 / totalQuestions + "%";
 			EngineLoop.RunUntil(() => page.lblAccuracy.text == accuracy, 10f);

@@ -47,7 +47,7 @@ namespace Galrevia.Tests.Support
 		/// <summary>Runs until the result page is shown and has counted up to the game's result.</summary>
 		public static void ResultPageShows(string score, string accuracy)
 		{
-			ResultPageScript_Normal page = GameScene.RunUntilResultPage();
+			ResultPageScript_Normal page = GameScene.RunUntilResultPage<ResultPageScript_Normal>();
 			Xunit.Assert.NotNull(page);
 			EngineLoop.RunUntil(() => page.lblScore.text == score && page.lblAccuracy.text == accuracy, 10f);
 			Xunit.Assert.Equal(score, page.lblScore.text);
@@ -152,7 +152,7 @@ namespace Galrevia.Tests.Support
 		public static void FeedTheAlien<T>() where T : Component
 		{
 			string question = "{\"id\":\"3\",\"question\":\"Feed even\",\"answer\":\"2\",\"difficulty\":\"2\"}";
-			using (LocalServer server = Serve("204", "[" + string.Join(",", Enumerable.Repeat(question, 5)) + "]"))
+			using (LocalServer server = Serve("204", GamesN1.FiveOf(question)))
 			{
 				T game = Open<T>(false);
 				Loaded(Scene.Get<GameObject>(game, "panel_Loading"));
