@@ -163,9 +163,10 @@ namespace Galrevia.Player
 			if ((called.Name == "GetComponent" || called.Name == "GetComponentInChildren") && called.IsGenericMethod && called.GetParameters().Length == 0)
 			{
 				Type component = called.GetGenericArguments()[0];
-				// An engine or library part asked by its base (UITweener) is one of its kinds; a game's base class is not guessed.
-				if (component.IsAbstract)
-					component = component.Assembly == typeof(GameSetup).Assembly ? null : KindOf(component);
+				// An engine or library part asked by its base (UITweener) is one of its kinds (given where none is there);
+				// a game's base class is not guessed.
+				if (component.IsAbstract && (component.Assembly == typeof(GameSetup).Assembly || KindOf(component) == null))
+					component = null;
 				if (component != null && typeof(Component).IsAssignableFrom(component) && !component.ContainsGenericParameters)
 				{
 					Lookup lookup = source.Child(0);
@@ -307,13 +308,20 @@ namespace Galrevia.Player
 		/// has sized an array as the game's scene holds it.</summary>
 		public static void Furnish(Component owner)
 		{
+			Furnish(owner, true);
+		}
+
+		/// <param name="byName">Whether the objects the code finds by name are given (an app screen's scene holds
+		/// those of its own only, and its code asks for others that may not be there).</param>
+		static void Furnish(Component owner, bool byName)
+		{
 			List<Component> built = new List<Component> { owner };
 			foreach (MonoBehaviour part in owner.GetComponentsInChildren<MonoBehaviour>(true))
 				if (part.GetType().Assembly == typeof(GameSetup).Assembly)
-					Furnish(part, part == owner ? 0 : 1, built);
+					Furnish(part, part == owner ? 0 : 1, built, byName);
 		}
 
-		static void Furnish(Component owner, int depth, List<Component> built)
+		static void Furnish(Component owner, int depth, List<Component> built, bool byName)
 		{
 			foreach (CodeLookups.Lookup lookup in CodeLookups.Of(owner.GetType()))
 				if (lookup.Length > 0 && lookup.Field.DeclaringType.IsInstanceOfType(owner) && !lookup.Field.IsStatic)
@@ -335,7 +343,10 @@ namespace Galrevia.Player
 				if (lookup.Self)
 					Furnish(owner, lookup, owner.gameObject, depth, built);
 				else if (lookup.Field == null || !lookup.Field.DeclaringType.IsInstanceOfType(owner) || lookup.Field.IsStatic)
-					Furnish(owner, lookup, null, depth, built);
+				{
+					if (byName || lookup.Name == null)
+						Furnish(owner, lookup, null, depth, built);
+				}
 				else if (!lookup.Elements)
 					Furnish(owner, lookup, lookup.Field.GetValue(owner), depth, built);
 				else if (lookup.Field.GetValue(owner) is System.Collections.IList objects)
@@ -364,7 +375,7 @@ namespace Galrevia.Player
 			}
 			if (lookup.Component == null || target.GetComponent(lookup.Component) != null)
 				return;
-			Component added = target.AddComponent(lookup.Component);
+			Component added = target.AddComponent(lookup.Component.IsAbstract ? CodeLookups.KindOf(lookup.Component) : lookup.Component);
 			if (added != null && lookup.Component.Assembly == typeof(GameSetup).Assembly && depth < MaxDepth)
 			{
 				built.Add(added);

@@ -29,7 +29,7 @@ namespace Galrevia.Player
 				if (SceneBuilder.IsGame(type))
 					SceneBuilder.OpenGame(type, type.Name.Contains("_AL"));
 				else
-					SceneBuilder.Create(type);
+					SceneBuilder.OpenScreen(type);
 				Console.WriteLine("Started: " + type.FullName);
 			}
 		}

@@ -88,9 +88,7 @@ namespace Galrevia.Tests
 				EngineLoop.Run(1f);
 				LoginManagerGeneral login = Object.FindObjectOfType<LoginManagerGeneral>();
 				GameObject toStudent = Scene.Get<GameObject>(login, "btnSwitchToStudent"), toParent = Scene.Get<GameObject>(login, "btnSwtichToParent");
-				TweenRotation pivot = Scene.Get<GameObject>(login, "pivot").AddComponent<TweenRotation>();
-				pivot.to = new Vector3(0, 180, 0);
-				pivot.enabled = false;
+				TweenRotation pivot = Scene.Get<GameObject>(login, "pivot").GetComponent<TweenRotation>();
 
 				login.switchToParent();
 				EngineLoop.Run(1.1f);
