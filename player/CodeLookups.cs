@@ -315,19 +315,7 @@ namespace Galrevia.Player
 
 		static void Furnish(Component owner, int depth, List<Component> built)
 		{
-			foreach (CodeLookups.Lookup lookup in CodeLookups.Of(owner.GetType()))
-				if (lookup.Length > 0 && lookup.Field.DeclaringType.IsInstanceOfType(owner) && !lookup.Field.IsStatic)
-				{
-					if (lookup.Field.GetValue(owner) is Array slots && slots.Length < lookup.Length)
-					{
-						Array sized = Array.CreateInstance(slots.GetType().GetElementType(), lookup.Length);
-						Array.Copy(slots, sized, slots.Length);
-						lookup.Field.SetValue(owner, sized);
-					}
-					else if (lookup.Field.GetValue(owner) is System.Collections.IList list && !list.IsFixedSize)
-						while (list.Count < lookup.Length)
-							list.Add(MakeValue(CodeLookups.ElementOf(lookup.Field.FieldType), lookup.Field.Name + list.Count, owner.transform, MaxDepth - 1, new List<Component>()));
-				}
+			Size(owner, field => true);
 			FillSlots(owner);
 			Kinds(owner);
 			foreach (CodeLookups.Lookup lookup in CodeLookups.Of(owner.GetType()))
@@ -343,6 +331,51 @@ namespace Galrevia.Player
 						Furnish(owner, lookup, element, depth, built);
 			}
 		}
+
+		/// <summary>
+		/// Every game's tutorial (its steps, results and labels): each of its arrays and lists that the code reads at a
+		/// fixed index holds that many objects of its own, hidden until the code shows them.
+		/// </summary>
+		static void Tutorial(Component game)
+		{
+			Size(game, field => field.Name.IndexOf("tutorial", StringComparison.OrdinalIgnoreCase) >= 0, true);
+		}
+
+		/// <summary>Each array or list of these fields that the owner's code reads at a fixed index holds that many, the
+		/// added ones objects of their own (hidden: each on an inactive object).</summary>
+		static void Size(Component owner, Predicate<FieldInfo> fields, bool hidden = false)
+		{
+			foreach (CodeLookups.Lookup lookup in CodeLookups.Of(owner.GetType()))
+				if (lookup.Length > 0 && lookup.Field.DeclaringType.IsInstanceOfType(owner) && !lookup.Field.IsStatic && fields(lookup.Field))
+				{
+					Func<int, object> added = i =>
+					{
+						object value = MakeValue(CodeLookups.ElementOf(lookup.Field.FieldType), lookup.Field.Name + i, owner.transform, MaxDepth - 1, new List<Component>());
+						(value as GameObject ?? (value as Component)?.gameObject)?.SetActive(!hidden);
+						return value;
+					};
+					if (lookup.Field.GetValue(owner) is Array slots && slots.Length < lookup.Length)
+					{
+						Array sized = Array.CreateInstance(slots.GetType().GetElementType(), lookup.Length);
+						Array.Copy(slots, sized, slots.Length);
+						for (int i = slots.Length; i < sized.Length; i++)
+							sized.SetValue(added(i), i);
+						lookup.Field.SetValue(owner, sized);
+					}
+					else if (lookup.Field.GetValue(owner) is System.Collections.IList list && !list.IsFixedSize)
+						while (list.Count < lookup.Length)
+							list.Add(added(list.Count));
+				}
+		}
+
+		/// <summary>The tutorial's text panels a game shows through TutorialObjectsManagerScript: each label object holds its label.</summary>
+		static readonly bool TutorialLabels = AddScene(typeof(TutorialObjectsManagerScript), part =>
+		{
+			TutorialObjectsManagerScript tutorial = (TutorialObjectsManagerScript)part;
+			foreach (GameObject label in new[] { tutorial.tutorialLabelObject, tutorial.tutorialLabel2Object, tutorial.continueGameLabelObject })
+				if (label.GetComponent<UILabel>() == null)
+					label.AddComponent<UILabel>();
+		});
 
 		static void Furnish(Component owner, CodeLookups.Lookup lookup, object value, int depth, List<Component> built)
 		{

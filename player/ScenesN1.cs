@@ -65,15 +65,27 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_DatalienMissionV3), component => N1FillArrays(component, 3))
 			&& AddScene(typeof(GameManager_Example), component =>
 			{
-				// The number line's end stands apart from its start.
-				((GameManager_Example)component).endPoint.transform.localPosition = new Vector3(800f, 0f, 0f);
+				// The number line's end stands apart from its start. The tutorial's two steps, hidden until shown: how to
+				// place the saucer, and the try again after a wrong answer (a right one skips it into the round).
+				GameManager_Example game = (GameManager_Example)component;
+				game.endPoint.transform.localPosition = new Vector3(800f, 0f, 0f);
+				foreach (GameObject step in N1Objects("TutorialStep", game.transform, 2))
+				{
+					step.SetActive(false);
+					game.list_TutorialSteps.Add(step);
+				}
 			})
 			&& AddScene(typeof(GameManager_FriendlyMuncher), component => N1FillArrays(component, 4))
 			&& AddScene(typeof(GameManager_JunkConverterV2), component => N1JunkMachine(component, 4))
 			&& AddScene(typeof(GameManager_JunkPlot), component => N1JunkMachine(component, 5))
 			&& AddScene(typeof(GameManager_JunkPlot2), component => N1JunkMachine(component, 5))
 			&& AddScene(typeof(GameManager_JunkPlot3), component => N1JunkMachine(component, 5))
-			&& AddScene(typeof(GameManager_JunkDifferenceV2), component => N1JunkMachine(component, 3))
+			&& AddScene(typeof(GameManager_JunkDifferenceV2), component =>
+			{
+				// The phone and transistor measuring tools show four icons each (the last two their units).
+				N1JunkMachine(component, 3);
+				Size(component, field => field.Name.StartsWith("objectMeasuringToolIconAlt"));
+			})
 			&& AddScene(typeof(GameManager_JunkComparatorV2), component =>
 			{
 				// Three knobs (two lengths and their difference) and the two pieces of junk compared.
