@@ -444,6 +444,8 @@ public class GameManager_P299_Proto : GameManager_ZapZapMath
         dQuestion.question_param_2 = "2";
         dQuestion.difficulty = "5";
         dummyQuestionList.Add(dQuestion);
+        // Each answer is the count of the asked kind, the question itself.
+        dummyQuestionList.ForEach(q => q.answer = q.question);
     }
 
     #region From ZapZap Master 1

@@ -301,6 +301,8 @@ public class GameManager_P7_New : GameManager_ZapZapMath {
         dummyQuestion2.answer = "1";
         dummyQuestion2.difficulty = "1";
         dummyQuestionList.Add(dummyQuestion2);
+        // The round reads the comparison's sides and its sign: question against answer, 1 = 1.
+        dummyQuestionList.ForEach(q => { q.questions = new QuestionsQuestionP07 { left_question_1 = q.question, right_question_1 = q.answer }; q.answers = new QuestionsAnswerP07 { answer = "=" }; });
     }
 
     private IEnumerator RunAnimationOfInitializingQuestion () {
