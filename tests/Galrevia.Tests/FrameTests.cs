@@ -31,7 +31,7 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
-		public void ServedQuestionsAreAnsweredPausedTimedOutPostedAndShownOnTheResultPage()
+		public void TutorialThenServedQuestionsAreAnsweredPausedTimedOutPostedAndShownOnTheResultPage()
 		{
 			using (LocalServer server = GamesM2.Serve(Questions))
 			{
@@ -40,8 +40,16 @@ namespace Galrevia.Tests
 				GameManager_Example game = GameScene.Open<GameManager_Example>(questionsServed: true);
 				game.startPoint.transform.localPosition = new Vector3(-400f, 0f, 0f);
 				game.endPoint.transform.localPosition = new Vector3(400f, 0f, 0f);
-				GameScene.SkipTutorial();
+				// The tutorial's fixed question, 5 on the line: a wrong try shows its try-again step, the right one starts the round.
+				GameScene.PlayTutorial();
+				Assert.True(EngineLoop.RunUntil(() => game.list_TutorialSteps[0].activeSelf, 5f));
+				Assert.Equal("5 from 0", game.lblQuestion.GetComponent<UILabel>().text);
+				AnswerWith(game, 3);
+				Assert.True(EngineLoop.RunUntil(() => game.list_TutorialSteps[1].activeSelf, 10f));
+				Assert.Equal(GameManager_ZapZapMath.GameStatus.TUTORIAL, GameScene.Status(game));
+				AnswerWith(game, 5);
 				Assert.True(GameScene.RunUntilStarted(game));
+				Assert.DoesNotContain(game.list_TutorialSteps, step => step.activeSelf);
 				Assert.Equal("7 from 0", game.lblQuestion.GetComponent<UILabel>().text);
 
 				ProgressBar progressBar = Object.FindObjectOfType<ProgressBar>();

@@ -282,13 +282,32 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
-		public void CountingMoneyJudgesTheMoneyLaidAndEndsAfterFiveQuestions()
+		public void CountingMoneyTutorialThenJudgesTheMoneyLaidAndEndsAfterFiveQuestions()
 		{
 			string questions = string.Join(",", Enumerable.Range(0, 5).Select(i => "{\"id\":" + i + ",\"question\":\"$1.25\",\"option_bill\":1,\"option_coin\":1,\"difficulty\":2}"));
 			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(125, 2, questions)))
 			{
 				P20_125_GameManager game = GamesM2.Open<P20_125_GameManager>(server);
-				game.OnClickNoTutorialButton();
+				// The tutorial's own 0.90: 50 alone is told to try again, 50 and four 10s are praised and go on to the round.
+				game.OnClickYesTutorialButton();
+				EngineLoop.Run(0.5f);
+				UILabel tutorialLabel = game.tutorialObjectsScript.tutorialLabelObject.GetComponent<UILabel>();
+				Assert.Equal(new[] { "0.90", "Read the question and form the correct amount of money." }, new[] { game.questionLabelObject.GetComponent<UILabel>().text, tutorialLabel.text });
+				game.OnClickCoin50Button();
+				game.OnClickSubmitButton();
+				EngineLoop.Run(0.5f);
+				Assert.Equal("That's not right. Try again.", tutorialLabel.text);
+				EngineLoop.Run(2f);
+				Assert.Equal("0", game.coin50IndicatorLabelObject.GetComponent<UILabel>().text);
+				game.OnClickCoin50Button();
+				for (int coin = 0; coin < 4; coin++)
+					game.OnClickCoin10Button();
+				game.OnClickSubmitButton();
+				EngineLoop.Run(0.5f);
+				Assert.True(game.tutorialObjectsScript.continueGamePanel.activeSelf);
+				Assert.StartsWith("Well done", game.tutorialObjectsScript.continueGameLabelObject.GetComponent<UILabel>().text);
+				game.OnClickContinueGameButton();
+				Assert.False(game.tutorialObjectsScript.mainParent.activeSelf);
 				Assert.Equal("$1.25", game.questionLabelObject.GetComponent<UILabel>().text);
 
 				game.OnClickBill1Button();

@@ -24,11 +24,22 @@ namespace Galrevia.Tests.Support
 		/// <summary>Waits for the tutorial dialog box, then answers it with its No button (skip the tutorial).</summary>
 		public static void SkipTutorial(float maxSeconds = 10f)
 		{
+			TutorialDialog(maxSeconds).ClickNo();
+		}
+
+		/// <summary>Waits for the tutorial dialog box, then answers it with its Yes button (play the tutorial).</summary>
+		public static void PlayTutorial(float maxSeconds = 10f)
+		{
+			TutorialDialog(maxSeconds).ClickYes();
+		}
+
+		static ConfirmationDialogBox TutorialDialog(float maxSeconds)
+		{
 			GameObject dialog = UiManager_ZapZapMath.Instance.GetTutorialDialogBox();
 			ConfirmationDialogBox box = dialog.GetComponent<ConfirmationDialogBox>();
 			if (!EngineLoop.RunUntil(() => dialog.activeSelf && box.onNoCallback != null, maxSeconds))
 				throw new TimeoutException("The tutorial dialog box was not shown.");
-			box.ClickNo();
+			return box;
 		}
 
 		/// <summary>Adaptive-learning mode: waits for the instruction or a hint animation and taps its close button.</summary>
