@@ -21,10 +21,10 @@ namespace Galrevia.Tests
 			+ "{\"id\":\"q4\",\"question\":\"3\",\"answer\":\"3\",\"option_from\":\"0\",\"option_until_total\":10,\"ruler_type\":\"1\",\"difficulty\":\"2\"},"
 			+ "{\"id\":\"q5\",\"question\":\"9\",\"answer\":\"9\",\"option_from\":\"0\",\"option_until_total\":10,\"ruler_type\":\"1\",\"difficulty\":\"2\"}]}}";
 
-		/// <summary>Drags the saucer to a mark of the number line (the drag's end calls adjustUFO) and taps submit.</summary>
+		/// <summary>Drags the saucer to a mark of the scene's number line, 0 to 800 (the drag's end calls adjustUFO), and taps submit.</summary>
 		static void AnswerWith(GameManager_Example game, int mark)
 		{
-			game.distancePoint.transform.localPosition = new Vector3(-400f + mark * 80f, 0f, 0f);
+			game.distancePoint.transform.localPosition = new Vector3(mark * 80f, 0f, 0f);
 			game.adjustUFO();
 			EngineLoop.Run(0.5f);
 			game.SubmitAnswer();
@@ -38,8 +38,6 @@ namespace Galrevia.Tests
 				Scene.Fresh();
 				GameSetting.ChangeDomainName(server.Url);
 				GameManager_Example game = GameScene.Open<GameManager_Example>(questionsServed: true);
-				game.startPoint.transform.localPosition = new Vector3(-400f, 0f, 0f);
-				game.endPoint.transform.localPosition = new Vector3(400f, 0f, 0f);
 				// The tutorial's fixed question, 5 on the line: a wrong try shows its try-again step, the right one starts the round.
 				GameScene.PlayTutorial();
 				Assert.True(EngineLoop.RunUntil(() => game.list_TutorialSteps[0].activeSelf, 5f));
