@@ -21,27 +21,33 @@ namespace Galrevia.Tests
 			+ "{\"id\":\"q4\",\"question\":\"3\",\"answer\":\"3\",\"option_from\":\"0\",\"option_until_total\":10,\"ruler_type\":\"1\",\"difficulty\":\"2\"},"
 			+ "{\"id\":\"q5\",\"question\":\"9\",\"answer\":\"9\",\"option_from\":\"0\",\"option_until_total\":10,\"ruler_type\":\"1\",\"difficulty\":\"2\"}]}}";
 
-		/// <summary>Drags the saucer to a mark of the number line (the drag's end calls adjustUFO) and taps submit.</summary>
+		/// <summary>Drags the saucer to a mark of the scene's number line, 0 to 800 (the drag's end calls adjustUFO), and taps submit.</summary>
 		static void AnswerWith(GameManager_Example game, int mark)
 		{
-			game.distancePoint.transform.localPosition = new Vector3(-400f + mark * 80f, 0f, 0f);
+			game.distancePoint.transform.localPosition = new Vector3(mark * 80f, 0f, 0f);
 			game.adjustUFO();
 			EngineLoop.Run(0.5f);
 			game.SubmitAnswer();
 		}
 
 		[Fact]
-		public void ServedQuestionsAreAnsweredPausedTimedOutPostedAndShownOnTheResultPage()
+		public void TutorialThenServedQuestionsAreAnsweredPausedTimedOutPostedAndShownOnTheResultPage()
 		{
 			using (LocalServer server = GamesM2.Serve(Questions))
 			{
 				Scene.Fresh();
 				GameSetting.ChangeDomainName(server.Url);
 				GameManager_Example game = GameScene.Open<GameManager_Example>(questionsServed: true);
-				game.startPoint.transform.localPosition = new Vector3(-400f, 0f, 0f);
-				game.endPoint.transform.localPosition = new Vector3(400f, 0f, 0f);
-				GameScene.SkipTutorial();
+				// The tutorial's fixed question, 5 on the line: a wrong try shows its try-again step, the right one starts the round.
+				GameScene.PlayTutorial();
+				Assert.True(EngineLoop.RunUntil(() => game.list_TutorialSteps[0].activeSelf, 5f));
+				Assert.Equal("5 from 0", game.lblQuestion.GetComponent<UILabel>().text);
+				AnswerWith(game, 3);
+				Assert.True(EngineLoop.RunUntil(() => game.list_TutorialSteps[1].activeSelf, 10f));
+				Assert.Equal(GameManager_ZapZapMath.GameStatus.TUTORIAL, GameScene.Status(game));
+				AnswerWith(game, 5);
 				Assert.True(GameScene.RunUntilStarted(game));
+				Assert.DoesNotContain(game.list_TutorialSteps, step => step.activeSelf);
 				Assert.Equal("7 from 0", game.lblQuestion.GetComponent<UILabel>().text);
 
 				ProgressBar progressBar = Object.FindObjectOfType<ProgressBar>();
