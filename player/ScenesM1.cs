@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 namespace Galrevia.Player
@@ -21,6 +23,7 @@ namespace Galrevia.Player
 				N1FillArrays(game, 3);
 				for (int i = 0; i < 3; i++)
 					game.listObjectHeights[i].objectHeight = i;
+				HiddenUntilShown(game, "panelFeedback");
 			})
 			&& AddScene(typeof(GameManager_AlienFeeder), AlienFeederPen)
 			&& AddScene(typeof(GameManager_AlienFeeder_AL), AlienFeederPen)
@@ -51,6 +54,12 @@ namespace Galrevia.Player
 			race.rankPosArr = new GameObject[6];
 			race.s_correctArr = new AudioClip[2];
 			race.s_shootArr = new AudioClip[2];
+			// The multiplayer race's questions and result (planet PM01); a race of 20 seconds on a bar of 100 points.
+			race.gameType = "PM01";
+			race.GETQuestionUrl = "game/play/";
+			race.POSTAnswerUrl = "game/play/PM01/result";
+			race.gameTimeCountDown = 20;
+			race.totalCapacity = 100;
 			Furnish(race);
 			foreach (GameObject bot in race.botArr)
 				bot.GetComponent<GhostScriptP00_Vertical>().jsonStr = "[]";
@@ -159,9 +168,239 @@ namespace Galrevia.Player
 			game.object_CardWrong.SetActive(false);
 		});
 
+		static readonly bool ScenesM1Rounds =
+			AddScene(typeof(BridgeGameManager), component =>
+			{
+				// Planet 203 (the planet its result is scored and shown for): five numbers a question, eight
+				// walking frames, five steps side by side, four answer tiles each holding its label and dragged onto the steps.
+				((BridgeGameManager)component).planetID = "203";
+				Bridge(component, 5, -2f, typeof(BridgeDrag));
+			})
+			&& AddScene(typeof(GameManagerP_Hex), component =>
+			{
+				// The board: a hexagon for each digit, sign and "=", each handing its character to the game, its
+				// selection mark hidden until it is selected.
+				Furnish(component);
+				foreach (char symbol in "0123456789+-*/=")
+				{
+					HexScript hex = (HexScript)Create(typeof(HexScript), "Hex" + symbol, component.transform, new List<Component> { component },
+						"myName", symbol.ToString(), "gameManager", component);
+					hex.selectedObject.SetActive(false);
+				}
+			})
+			&& AddScene(typeof(GameManagerP120), component =>
+			{
+				// Five question sets, flies, fly slots, number choices and columns; the feedback cards hidden.
+				Sized(component, 5, "questionSetArr", "fliesArr", "fliesSlotArr", "numberSelectionArr", "posColumnArr");
+				FeedbackHidden(component);
+			})
+			&& AddScene(typeof(GameManagerP18), component =>
+			{
+				// The ruler runs 1000 from its start to its end point; a minute of play; the feedback cards hidden.
+				GameManagerP18 game = (GameManagerP18)component;
+				Furnish(game);
+				game.endPoint.transform.localPosition = new Vector3(1000f, 0f, 0f);
+				game.totalGameTime = 60f;
+				FeedbackHidden(game);
+			})
+			&& AddScene(typeof(GameManagerP03_i), component =>
+			{
+				// The high score reads 0 until the server's is shown; the feedback cards hidden.
+				GameManagerP03_i game = (GameManagerP03_i)component;
+				Furnish(game);
+				game.lblHighScore.GetComponent<UILabel>().text = "0";
+				FeedbackHidden(game);
+			})
+			&& AddScene(typeof(GameManagerPlanetMenu), component =>
+			{
+				// Two planets (105 and 106) of three stars each.
+				GameManagerPlanetMenu menu = (GameManagerPlanetMenu)component;
+				Sized(menu, 2, "planetsArr");
+				for (int i = 0; i < 2; i++)
+				{
+					PanelStarScript planet = menu.planetsArr[i].GetComponent<PanelStarScript>();
+					planet.planetID = (105 + i).ToString();
+					Sized(planet, 3, "starObjects");
+				}
+			})
+			&& AddScene(typeof(GameManagerP124), component =>
+			{
+				// The items on sale (an apple and milk: each its sprite and its script, by the name the price list
+				// gives), four ticks of the shopping list, the shelf's twelve places, the basket's trigger; the
+				// feedback hidden.
+				GameManagerP124 game = (GameManagerP124)component;
+				Sized(game, 4, "buyItemTickArr");
+				Sized(game, 2, "prefabsArr");
+				string[] items = { "Apple", "Milk" };
+				for (int i = 0; i < 2; i++)
+				{
+					game.prefabsArr[i].name = items[i];
+					Need(game.prefabsArr[i], typeof(UI2DSprite), typeof(SmartShopItemScript));
+				}
+				Sized(game.parentBlock.GetComponent<BlockScriptP124>(), 12, "posArr");
+				Need(game.parentBucket, typeof(BoxCollider2D));
+				FeedbackHidden(game);
+			})
+			&& AddScene(typeof(GameManager_DatalienMission), component =>
+			{
+				Furnish(component);
+				HiddenUntilShown(component, "objectTutorialStep", "panelFeedback");
+			})
+			&& AddScene(typeof(GameManager_TellingTime), component =>
+			{
+				// Four clocks to pick from.
+				Sized(component, 4, "objectClock");
+				HiddenUntilShown(component, "objectTutorialStep", "panelFeedback");
+			})
+			&& AddScene(typeof(GameManager3_JunkRecycler), component =>
+				M1JunkMachine(component, 4, "listSpriteJunk", "spriteMeasureJunkArrow", "spriteMeasureJunkArrowPivot", "spriteResultCorrect"))
+			&& AddScene(typeof(GameManager_JunkConverter), component => M1JunkMachine(component, 4, "listSpriteJunk", "spriteResultCorrect"))
+			&& AddScene(typeof(GameManager_JunkUniter), component => M1JunkMachine(component, 4, "spriteMeasureJunk", "spriteResultCorrect"))
+			&& AddScene(typeof(GameManager_JunkRecycler), component => M1JunkMachine(component, 2, "spriteMeasureJunkSmall", "spriteMeasureJunkMedium",
+				"spriteMeasureJunkLarge", "spriteResultCorrectSmall", "spriteResultCorrectLarge"))
+			&& AddScene(typeof(GameManager2_JunkRecycler), component =>
+			{
+				// Three answer knobs; the junk drawn 10 to 50 pixels a unit by difficulty.
+				Sized(component, 3, "listAnswerKnob");
+				((GameManager2_JunkRecycler)component).pixelPerUnitPerDifficulty = new[] { 10, 20, 30, 40, 50 };
+				M1JunkMachine(component, 4, "listSpriteJunk", "spriteResultCorrect");
+			})
+			&& AddScene(typeof(GameManager_CorrectCollector1), component =>
+			{
+				// Ten amber shapes, a minute on the speed timer; the result page hidden until shown.
+				GameManager_CorrectCollector1 game = (GameManager_CorrectCollector1)component;
+				Furnish(game);
+				while (game.list_AmberQuestionSprite.Count < 10)
+					game.list_AmberQuestionSprite.Add(new Sprite());
+				game.float_TimerDuration = 60f;
+				game.panel_Results.SetActive(false);
+			})
+			&& AddScene(typeof(GameManagerP10), component =>
+			{
+				// The manager the cells find by its tag, its ten score marks of each place, the pool of cells (ten of
+				// each place value, sharing one music player) and the tutorial animation's bridge to the game.
+				GameManagerP10 game = (GameManagerP10)component;
+				game.gameObject.tag = "GameManager";
+				Sized(game, 10, "scoreOne", "scoreTen", "scoreHund");
+				List<Component> cells = new List<Component> { game };
+				foreach (P10CellController.Type type in Enum.GetValues(typeof(P10CellController.Type)))
+					for (int i = 0; i < 10; i++)
+					{
+						GameObject cell = new GameObject("Cell" + type + i);
+						cell.SetActive(false);
+						cell.transform.SetParent(game.transform, false);
+						Need(cell, typeof(Rigidbody), typeof(SphereCollider), typeof(UISprite), typeof(AudioSource));
+						P10CellController controller = cell.AddComponent<P10CellController>();
+						controller.type = type;
+						Wire(controller, 1, cells);
+						cell.SetActive(true);
+					}
+				Create(typeof(GameManagerP10_Bridge), null, game.transform, new List<Component> { game });
+			})
+			&& AddScene(typeof(GameManagerP07), component =>
+			{
+				// The three gears (more, equal, less) with their symbols; the answer slot starts empty.
+				GameManagerP07 game = (GameManagerP07)component;
+				Sized(game, 3, "btnP07Arr", "lblSymbols");
+				string[] gears = { "btnMore", "btnEqual", "btnLess" };
+				for (int i = 0; i < 3; i++)
+					game.btnP07Arr[i].name = gears[i];
+				while (game.userAnswerSlot.transform.childCount > 0)
+					UnityEngine.Object.DestroyImmediate(game.userAnswerSlot.transform.GetChild(0).gameObject);
+			})
+			&& AddToScene(typeof(GameManager_KPlanet1), component =>
+			{
+				// Three stages named by their index at 0, 50% and 80% of the walk's path, the first two open; a
+				// second's walk between them.
+				GameManager_KPlanet1 map = (GameManager_KPlanet1)component;
+				map.speedWalk = 1f;
+				map.stagesPercentage = new[] { 0f, 0.5f, 0.8f };
+				Sized(map, 3, "stages");
+				for (int stage = 0; stage < 3; stage++)
+				{
+					map.stages[stage].name = stage.ToString();
+					PlanetStageScript detail = map.stages[stage].GetComponent<PlanetStageScript>();
+					detail.stage_id = stage.ToString();
+					detail.stage_isAvailableToPlay = stage < 2;
+				}
+			});
+
+		/// <summary>Adds to what the scene of the game holds already (its lookups, CodeLookups) what this file gives it.</summary>
+		static bool AddToScene(Type type, Action<Component> more)
+		{
+			Action<Component> before = scenes != null && scenes.TryGetValue(type, out Action<Component> given) ? given : Furnish;
+			return AddScene(type, component =>
+			{
+				before(component);
+				more(component);
+			});
+		}
+
+		/// <summary>
+		/// A game's question and result paths, where its scene leaves them empty: its planet's, in the form
+		/// P11_Event_GameManagerScript gives its own ("game/play/183/request", "game/play/183/result").
+		/// </summary>
+		static void QuestionPaths(Component game)
+		{
+			FieldInfo planet = FindField(game.GetType(), "planetID");
+			string planetID = planet?.GetValue(game) as string;
+			if (string.IsNullOrEmpty(planetID))
+				return;
+			foreach ((string name, string path) in new[] { ("GETQuestionUrl", "request"), ("POSTAnswerUrl", "result") })
+			{
+				FieldInfo url = FindField(game.GetType(), name);
+				if (url != null && url.FieldType == typeof(string) && string.IsNullOrEmpty((string)url.GetValue(game)))
+					url.SetValue(game, "game/play/" + planetID + "/" + path);
+			}
+		}
+
+		/// <summary>Gives the array fields as many objects as the scene holds, each with what the code gets from it.</summary>
+		static void Sized(Component owner, int count, params string[] arrays)
+		{
+			foreach (string name in arrays)
+			{
+				FieldInfo field = FindField(owner.GetType(), name);
+				field.SetValue(owner, Array.CreateInstance(field.FieldType.GetElementType(), count));
+			}
+			Furnish(owner);
+		}
+
+		/// <summary>Objects the scene holds hidden until the game shows them (tutorial steps, feedback panels), by field.</summary>
+		static void HiddenUntilShown(Component game, params string[] fields)
+		{
+			foreach (string name in fields)
+				foreach (GameObject hidden in (GameObject[])FindField(game.GetType(), name).GetValue(game))
+					hidden.SetActive(false);
+		}
+
+		/// <summary>The game's feedback cards, hidden as the scene holds them until an answer is judged.</summary>
+		static void FeedbackHidden(Component game)
+		{
+			foreach (PanelFeedbackScript feedback in game.GetComponentsInChildren<PanelFeedbackScript>(true))
+			{
+				feedback.correctCard.SetActive(false);
+				feedback.wrongCard.SetActive(false);
+			}
+			foreach (P11_PanelFeedbackScript feedback in game.GetComponentsInChildren<P11_PanelFeedbackScript>(true))
+				feedback.setDisable();
+		}
+
+		/// <summary>
+		/// A junk machine of group M1: so many of each of its arrays' objects, knobs that turn a notch per 100 pixels
+		/// dragged, the tutorial steps and feedback panels hidden until shown.
+		/// </summary>
+		static void M1JunkMachine(Component game, int count, params string[] arrays)
+		{
+			Sized(game, count, arrays);
+			foreach (AnswerKnob_JunkRecycler knob in (AnswerKnob_JunkRecycler[])FindField(game.GetType(), "listAnswerKnob")?.GetValue(game) ?? new AnswerKnob_JunkRecycler[0])
+				knob.dragRequirementToSwitch = 100f;
+			HiddenUntilShown(game, "objectTutorialStep", "panelFeedback");
+		}
+
 		/// <summary>
 		/// A bridge game's scene: each list of numbers holds the count of a question's numbers (all 0), eight
-		/// walking frames, five steps one apart from the first's x, and the four answer tiles of the tile type.
+		/// walking frames, five steps one apart from the first's x, the four answer tiles of the tile type and the
+		/// result cards, hidden.
 		/// </summary>
 		static void Bridge(Component bridge, int numbers, float firstStepX, Type tileType)
 		{
@@ -172,6 +411,9 @@ namespace Galrevia.Player
 			for (int i = 0; i < 5; i++)
 				((UILabel)FindField(bridge.GetType(), "step" + (i + 1) + "num").GetValue(bridge)).transform.position = new Vector3(firstStepX + i, 0f, 0f);
 			BridgeTiles(bridge, tileType);
+			// The result cards wait hidden until an answer is judged.
+			foreach (string card in new[] { "WinCard", "CorrectCard", "WrongCard" })
+				(FindField(bridge.GetType(), card)?.GetValue(bridge) as GameObject)?.SetActive(false);
 		}
 
 		/// <summary>The bridge's four answer tiles, each holding its label, under the game that judges what they are dropped on.</summary>
@@ -214,13 +456,16 @@ namespace Galrevia.Player
 				Child("Popcorn" + i, popcorn).gameObject.AddComponent<TweenPosition>();
 		}
 
-		/// <summary>The factory's parts, which fall down the screen away from a point above them.</summary>
+		/// <summary>The factory's parts, which fall down the screen away from a point above them, one after another.</summary>
 		static void FactoryFloor(Component game)
 		{
 			Furnish(game);
 			N1FactoryFloor(game);
 			foreach (ObjectPart_DatalienFactory part in (ObjectPart_DatalienFactory[])FindField(game.GetType(), "objectPartsPrefab").GetValue(game))
 				part.moveAwayFromThisPoint = new Vector3(0f, 5000f, 0f);
+			// Half a second between the parts; the feedback hidden.
+			FindField(game.GetType(), "objectPartsTimeBeforeMovePerPart").SetValue(game, 0.5f);
+			FeedbackHidden(game);
 		}
 	}
 }

@@ -381,7 +381,8 @@ public class GameManagerP03_i : MonoBehaviour
         Debug.Log("Getting Question...");
         yield return www;
 
-        if (www.error == null)
+        // A reply that failed holds no questions: the bundled ones are played, as when the server is out of reach.
+        if (www.error == null && www.text.Contains("\"status\":\"success\""))
         {
             Debug.Log(www.text);
             sQuestions = Newtonsoft.Json.JsonConvert.DeserializeObject<JsonResponseP03_i>(www.text);

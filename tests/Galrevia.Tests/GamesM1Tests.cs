@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Galrevia.Player;
 using Galrevia.Tests.Support;
 using UnityEngine;
 using Xunit;
@@ -18,12 +17,7 @@ namespace Galrevia.Tests
 			void Tap(string symbols)
 			{
 				foreach (char symbol in symbols)
-				{
-					HexScript hex = new GameObject("hex" + symbol + Random.value).AddComponent<HexScript>();
-					hex.myName = symbol.ToString();
-					hex.gameManager = game;
-					hex.SendMessage("OnPress", true);
-				}
+					game.GetComponentsInChildren<HexScript>().First(hex => hex.myName == symbol.ToString()).SendMessage("OnPress", true);
 			}
 			Tap("2+3=5");
 			Assert.Equal("2+3=5", M1Games.Text(game.lblSumStr));
@@ -83,11 +77,10 @@ namespace Galrevia.Tests
 			using (LocalServer server = M1Games.Serve("120", GamesN1.FiveOf(question)))
 			{
 				GameManagerP120 game = M1Games.Open<GameManagerP120>(false);
-				M1Games.Size(game, 5, "questionSetArr", "fliesArr", "fliesSlotArr", "numberSelectionArr", "posColumnArr");
 				M1Games.Loaded(game.panelLoading);
 				game.Panel_ToGame();
 				EngineLoop.Run(2f);
-				PanelFeedbackScript feedback = M1Games.HiddenCards(game.panelFeedbackCard.GetComponent<PanelFeedbackScript>());
+				PanelFeedbackScript feedback = game.panelFeedbackCard.GetComponent<PanelFeedbackScript>();
 				game.submitAnswer("2");
 				Assert.True(EngineLoop.RunUntil(() => M1Games.Text(game.lblUserScore) == "1000", 15f));
 				Assert.True(feedback.correctCard.activeSelf);
@@ -115,13 +108,10 @@ namespace Galrevia.Tests
 			using (LocalServer server = M1Games.Serve("18", GamesN1.FiveOf(question)))
 			{
 				GameManagerP18 game = M1Games.Open<GameManagerP18>(false, 0f);
-				game.totalGameTime = 60f;
-				Scene.Set(game, "gameTime", 60f);
-				game.endPoint.transform.localPosition = new Vector3(1000f, 0f, 0f);
 				M1Games.Loaded(game.panelLoading);
 				game.Panel_ToGame();
 				Assert.Equal("Fly 3 from 0", M1Games.Text(game.lblQuestion));
-				PanelFeedbackScript feedback = M1Games.HiddenCards(game.panelFeedback2.GetComponent<PanelFeedbackScript>());
+				PanelFeedbackScript feedback = game.panelFeedback2.GetComponent<PanelFeedbackScript>();
 				void Fly(float x)
 				{
 					game.distancePoint.transform.localPosition = new Vector3(x, 0f, 0f);
@@ -187,12 +177,11 @@ namespace Galrevia.Tests
 			Scene.Fresh();
 			GameSetting.ChangeDomainName("http://127.0.0.1:9/developers/api/");
 			GameManagerP03_i game = M1Games.Open<GameManagerP03_i>(false, 0f);
-			M1Games.Text(game.lblHighScore, "0");
 			M1Games.Loaded(game.panelLoading);
 			Assert.True(game.panelStory.activeSelf);
 			JsonResponseP03_i questions = Scene.Get<JsonResponseP03_i>(game, "sQuestions");
 			Assert.Equal("141", questions.data.planet.id);
-			PanelFeedbackScript feedback = M1Games.HiddenCards(game.panelFeedback.GetComponent<PanelFeedbackScript>());
+			PanelFeedbackScript feedback = game.panelFeedback.GetComponent<PanelFeedbackScript>();
 			for (int i = 0; i < 5; i++)
 			{
 				EngineLoop.Run(1f);
@@ -218,12 +207,8 @@ namespace Galrevia.Tests
 			GameManagerPlanetMenu menu = M1Games.Open<GameManagerPlanetMenu>(false, 0f);
 			Assert.True(menu.planetPanelArea51.activeSelf);
 			Assert.False(menu.planetPanelAddSub.activeSelf);
-			M1Games.Size(menu, 2, "planetsArr");
 			PanelStarScript[] planets = menu.planetsArr.Select(p => p.GetComponent<PanelStarScript>()).ToArray();
-			planets[0].planetID = "105";
-			planets[1].planetID = "106";
-			foreach (PanelStarScript planet in planets)
-				M1Games.Size(planet, 3, "starObjects");
+			Assert.Equal(new[] { "105", "106" }, planets.Select(planet => planet.planetID));
 			EngineLoop.Run(1f);
 			Assert.Equal(new[] { true, true, false }, planets[0].starObjects.Select(star => star.activeSelf));
 			Assert.Equal(new[] { false, false, false }, planets[1].starObjects.Select(star => star.activeSelf));
@@ -238,19 +223,8 @@ namespace Galrevia.Tests
 			using (LocalServer server = M1Games.Serve("124", questions))
 			{
 				GameManagerP124 game = M1Games.Open<GameManagerP124>(false);
-				M1Games.Size(game, 4, "buyItemTickArr");
-				M1Games.Size(game, 2, "prefabsArr");
-				game.prefabsArr[0].name = "Apple";
-				game.prefabsArr[1].name = "Milk";
-				foreach (GameObject item in game.prefabsArr)
-				{
-					item.AddComponent<UI2DSprite>();
-					item.AddComponent<SmartShopItemScript>();
-				}
-				M1Games.Size(game.parentBlock.GetComponent<BlockScriptP124>(), 12, "posArr");
-				Collider2D bucket = game.parentBucket.AddComponent<BoxCollider2D>();
+				Collider2D bucket = game.parentBucket.GetComponent<BoxCollider2D>();
 				P11_PanelFeedbackScript feedback = game.panelFeedbackCard.GetComponent<P11_PanelFeedbackScript>();
-				feedback.setDisable();
 				game.doneTutorial();
 				M1Games.Loaded(game.panelLoading);
 				Assert.Equal("20", M1Games.Text(game.lblBudget));
@@ -299,7 +273,6 @@ namespace Galrevia.Tests
 					Assert.Equal(length.ToString(), game.labelCurrentLength.text);
 					game.SubmitAnswer();
 				}
-				M1Games.Hidden(game.objectTutorialStep.Concat(game.panelFeedback));
 				game.TutorialYes();
 				EngineLoop.Run(0.5f);
 				game.DragCaseOn();
@@ -333,9 +306,7 @@ namespace Galrevia.Tests
 			using (LocalServer server = M1Games.Serve("235", questions))
 			{
 				GameManager_TellingTime game = M1Games.Open<GameManager_TellingTime>(false);
-				M1Games.Size(game, 4, "objectClock");
 				M1Games.Loaded(game.panelLoading);
-				M1Games.Hidden(game.objectTutorialStep.Concat(game.panelFeedback));
 				void Pick(string time, bool right)
 				{
 					Assert.True(EngineLoop.RunUntil(() => game.objectClock.Any(clock => clock.labelDigitalDisplay.text.StartsWith(time)), 10f));
@@ -382,9 +353,7 @@ namespace Galrevia.Tests
 			using (LocalServer server = M1Games.Serve("227", questions))
 			{
 				GameManager3_JunkRecycler game = M1Games.Open<GameManager3_JunkRecycler>(false);
-				M1Games.Size(game, 4, "listSpriteJunk", "spriteMeasureJunkArrow", "spriteMeasureJunkArrowPivot", "spriteResultCorrect");
 				M1Games.Loaded(game.panelLoading);
-				M1Games.Hidden(game.objectTutorialStep.Concat(game.panelFeedback));
 				void Pick(bool right)
 				{
 					Assert.True(EngineLoop.RunUntil(() => game.objectCurrentQuestionWindow.activeSelf && game.spriteReferenceObject.gameObject.activeSelf, 10f));
@@ -425,9 +394,6 @@ namespace Galrevia.Tests
 			using (LocalServer server = M1Games.Serve("111", questions))
 			{
 				GameManager_CorrectCollector1 game = M1Games.Open<GameManager_CorrectCollector1>(false);
-				game.list_AmberQuestionSprite.Add(new Sprite());
-				game.float_TimerDuration = 60f;
-				M1Games.Hidden(new[] { game.panel_Results });
 				Assert.True(EngineLoop.RunUntil(() => game.panel_TutorialConfirm.activeSelf, 10f));
 				game.Panel_ToGame();
 				EngineLoop.Run(1f);
@@ -448,7 +414,7 @@ namespace Galrevia.Tests
 				string result = M1Games.PostedResult(server, "111", 10f);
 				Assert.Contains("\"answer\":\"FALSE\",\"correct\":\"0\"", result);
 				Assert.Equal("4000", game.label_UserScore.GetComponent<UILabel>().text);
-				M1Games.ResultPageShows("24293", "80%");
+				M1Games.ResultPageShows("24285", "80%");
 			}
 		}
 	
@@ -459,13 +425,7 @@ namespace Galrevia.Tests
 			using (LocalServer server = M1Games.Serve("10", questions))
 			{
 				GameManagerP10 game = M1Games.Open<GameManagerP10>(false, 0f);
-				game.gameObject.tag = "GameManager";
-				GameObject cell = new GameObject("Cell");
-				cell.AddComponent<Rigidbody>();
-				cell.AddComponent<SphereCollider>();
-				cell.AddComponent<P10CellController>();
-				M1Games.Size(game, 10, "scoreOne", "scoreTen", "scoreHund");
-				GameManagerP10_Bridge bridge = (GameManagerP10_Bridge)SceneBuilder.Create(typeof(GameManagerP10_Bridge), null, null, new List<Component> { game });
+				GameManagerP10_Bridge bridge = game.GetComponentInChildren<GameManagerP10_Bridge>();
 				M1Games.Loaded(game.panelLoading);
 				Assert.True(game.panel_TutorialConfirm.activeSelf);
 				bridge.ShowTutorialAnimation();
@@ -504,11 +464,7 @@ namespace Galrevia.Tests
 			using (LocalServer server = M1Games.Serve("230", questions))
 			{
 				GameManager_JunkConverter game = M1Games.Open<GameManager_JunkConverter>(false);
-				M1Games.Size(game, 4, "listSpriteJunk", "spriteResultCorrect");
-				foreach (AnswerKnob_JunkRecycler knob in game.listAnswerKnob)
-					knob.dragRequirementToSwitch = 100f;
 				M1Games.Loaded(game.panelLoading);
-				M1Games.Hidden(game.objectTutorialStep.Concat(game.panelFeedback));
 				void Dial(params int[] digits)
 				{
 					Assert.True(EngineLoop.RunUntil(() => game.spriteMeasureJunk.gameObject.activeSelf && game.labelCurrentValue[3].text == "0", 10f));
@@ -549,11 +505,7 @@ namespace Galrevia.Tests
 			using (LocalServer server = M1Games.Serve("240", questions))
 			{
 				GameManager_JunkUniter game = M1Games.Open<GameManager_JunkUniter>(false);
-				M1Games.Size(game, 4, "spriteMeasureJunk", "spriteResultCorrect");
-				foreach (AnswerKnob_JunkRecycler knob in game.listAnswerKnob)
-					knob.dragRequirementToSwitch = 100f;
 				M1Games.Loaded(game.panelLoading);
-				M1Games.Hidden(game.objectTutorialStep.Concat(game.panelFeedback));
 				void Dial(int first, int second)
 				{
 					Assert.True(EngineLoop.RunUntil(() => game.objectCurrentQuestionWindow.activeSelf && game.labelCurrentAnswer1.text == "0", 10f));
@@ -589,9 +541,7 @@ namespace Galrevia.Tests
 			using (LocalServer server = M1Games.Serve("219", questions))
 			{
 				GameManager_JunkRecycler game = M1Games.Open<GameManager_JunkRecycler>(false);
-				M1Games.Size(game, 2, "spriteMeasureJunkSmall", "spriteMeasureJunkMedium", "spriteMeasureJunkLarge", "spriteResultCorrectSmall", "spriteResultCorrectLarge");
 				M1Games.Loaded(game.panelLoading);
-				M1Games.Hidden(game.objectTutorialStep.Concat(game.panelFeedback));
 				void Measure(int length)
 				{
 					Assert.True(EngineLoop.RunUntil(() => game.objectCurrentQuestionWindow.activeSelf, 10f));
@@ -626,12 +576,7 @@ namespace Galrevia.Tests
 			using (LocalServer server = M1Games.Serve("7", "[" + string.Join(",", Enumerable.Repeat(question, 10)) + "]"))
 			{
 				GameManagerP07 game = M1Games.Open<GameManagerP07>(false);
-				M1Games.Size(game, 3, "btnP07Arr", "lblSymbols");
 				string[] gears = { "btnMore", "btnEqual", "btnLess" };
-				for (int gear = 0; gear < 3; gear++)
-					game.btnP07Arr[gear].name = gears[gear];
-				while (game.userAnswerSlot.transform.childCount > 0)
-					Object.DestroyImmediate(game.userAnswerSlot.transform.GetChild(0).gameObject);
 				Assert.True(EngineLoop.RunUntil(() => game.panel_TutorialConfirm.activeSelf && !game.panelLoading.activeSelf, 10f));
 				game.Panel_ToGame();
 				void Drop(string gear)
@@ -662,16 +607,6 @@ namespace Galrevia.Tests
 			Scene.Fresh();
 			PlayerPrefs.SetString("isIntroPlanet1Played", "played");
 			GameManager_KPlanet1 map = M1Games.Open<GameManager_KPlanet1>(false);
-			map.speedWalk = 1f;
-			map.stagesPercentage = new[] { 0f, 0.5f, 0.8f };
-			M1Games.Size(map, 3, "stages");
-			for (int stage = 0; stage < 3; stage++)
-			{
-				map.stages[stage].name = stage.ToString();
-				PlanetStageScript detail = map.stages[stage].GetComponent<PlanetStageScript>();
-				detail.stage_id = stage.ToString();
-				detail.stage_isAvailableToPlay = stage < 2;
-			}
 			map.walkToPercentage(map.stages[1]);
 			EngineLoop.Run(1.5f);
 			Assert.Equal(0.5f, PlayerPrefs.GetFloat("_LastPos"));
@@ -690,13 +625,7 @@ namespace Galrevia.Tests
 			using (LocalServer server = M1Games.Serve("228", questions))
 			{
 				GameManager2_JunkRecycler game = M1Games.Open<GameManager2_JunkRecycler>(false);
-				M1Games.Size(game, 4, "listSpriteJunk", "spriteResultCorrect");
-				M1Games.Size(game, 3, "listAnswerKnob");
-				game.pixelPerUnitPerDifficulty = new[] { 10, 20, 30, 40, 50 };
-				foreach (AnswerKnob_JunkRecycler knob in game.listAnswerKnob)
-					knob.dragRequirementToSwitch = 100f;
 				M1Games.Loaded(game.panelLoading);
-				M1Games.Hidden(game.objectTutorialStep.Concat(game.panelFeedback));
 				void Dial(int difference)
 				{
 					Assert.True(EngineLoop.RunUntil(() => game.labelCurrentAnswer.text == "0 in", 10f));
@@ -745,7 +674,6 @@ namespace Galrevia.Tests
 			{
 				GameManager_DatalienSpy game = M1Games.Open<GameManager_DatalienSpy>(false);
 				M1Games.Loaded(game.panelLoading);
-				M1Games.Hidden(game.panelFeedback);
 				game.TutorialNo();
 				System.Action[] taps = { game.TapOnHeight1, game.TapOnHeight2, game.TapOnHeight3 };
 				void LineUp(bool ascending)
@@ -784,7 +712,6 @@ namespace Galrevia.Tests
 		public void TemplateReadsItsBundledQuestionsOfflineAndJudgesTheAnswerItHolds()
 		{
 			GameManagerTemplate game = M1Games.Open<GameManagerTemplate>();
-			game.planetID = "0000";
 			Application.internetReachability = NetworkReachability.NotReachable;
 			try
 			{
@@ -913,11 +840,6 @@ namespace Galrevia.Tests
 				Scene.Fresh();
 				GameSetting.ChangeDomainName(server.Url);
 				GameManagerP00_Vertical game = M1Games.Open<GameManagerP00_Vertical>(false);
-				game.GETQuestionUrl = "game/play/";
-				game.gameType = "PM01";
-				game.POSTAnswerUrl = "game/play/PM01/result";
-				game.gameTimeCountDown = 20;
-				game.totalCapacity = 100;
 				game.panelSelection.GetComponent<P00PanelSelection>().ClickToSelectNumberOfPlayers(1);
 				Assert.True(EngineLoop.RunUntil(() => game.currentGameState == GameManagerP00_Vertical.gameState.start, 15f));
 				Assert.Equal("3 + 4", M1Games.Text(game.lblQuestion));

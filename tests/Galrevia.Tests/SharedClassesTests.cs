@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Galrevia.Player;
 using Galrevia.Tests.Support;
 using UnityEngine;
 using Xunit;
@@ -27,19 +26,16 @@ namespace Galrevia.Tests
 				UserProfileManager.SetCurrentLoggedInGameCode("kid42");
 				PlayerPrefs.SetString("playerSelectedDiff", "2");
 
-				BridgeGameManager game = SceneBuilder.Create<BridgeGameManager>();
-				game.planetID = "197";
-				for (int i = 1; i <= 5; i++)
-					Scene.Set(game, "questionlist" + i, new List<int> { 0, 0, 0, 0, 0 });
-				// Start asks for the questions.
+				// Start asks for the questions of its planet.
+				BridgeGameManager game = GameScene.Open<BridgeGameManager>();
 				EngineLoop.Run(0.5f);
 
-				LocalServer.Request get = Assert.Single(server.Requests, r => r.Path.EndsWith("game/play/197"));
+				LocalServer.Request get = Assert.Single(server.Requests, r => r.Path.EndsWith("game/play/203"));
 				Assert.Equal("GET", get.Headers["X-HTTP-Method-Override"]);
 				Assert.Equal("kid42", get.Headers[GameUtilZap.GetApiHeaderXGameCodeKey()]);
 				Assert.Equal(new List<int> { 1, 2, 3, 4, 5 }, game.questionlist1);
 				Assert.Equal(new List<int> { 5, 6, 7, 8, 9 }, game.questionlist5);
-				Assert.Equal("3", GameSetting.GetPlanetDiff("197"));
+				Assert.Equal("3", GameSetting.GetPlanetDiff("203"));
 			}
 		}
 

@@ -1,5 +1,4 @@
 using System.Linq;
-using Galrevia.Player;
 using UnityEngine;
 
 namespace Galrevia.Tests.Support
@@ -54,38 +53,9 @@ namespace Galrevia.Tests.Support
 			Xunit.Assert.Equal(accuracy, page.lblAccuracy.text);
 		}
 
-		/// <summary>Gives an array field of the scene's objects as many objects as the scene holds.</summary>
-		public static void Size(Component game, int count, params string[] fields)
-		{
-			foreach (string field in fields)
-				Scene.Set(game, field, System.Array.CreateInstance(Scene.Get<System.Array>(game, field).GetType().GetElementType(), count));
-			SceneBuilder.Furnish(game);
-		}
-
-		/// <summary>Objects the scene holds hidden until the game shows them (tutorial steps, feedback panels).</summary>
-		public static void Hidden(System.Collections.Generic.IEnumerable<GameObject> objects)
-		{
-			foreach (GameObject hidden in objects)
-				hidden.SetActive(false);
-		}
-
-		/// <summary>The feedback cards, hidden as the scene holds them until an answer is judged.</summary>
-		public static PanelFeedbackScript HiddenCards(PanelFeedbackScript feedback)
-		{
-			feedback.correctCard.SetActive(false);
-			feedback.wrongCard.SetActive(false);
-			return feedback;
-		}
-
 		public static string Text(GameObject labelObject)
 		{
 			return labelObject.GetComponent<UILabel>().text;
-		}
-
-		/// <summary>A label's text as the scene holds it before the game writes it.</summary>
-		public static void Text(GameObject labelObject, string text)
-		{
-			labelObject.GetComponent<UILabel>().text = text;
 		}
 
 		/// <summary>
@@ -100,14 +70,12 @@ namespace Galrevia.Tests.Support
 			using (LocalServer server = Serve(planetID, questions))
 			{
 				T game = Open<T>(false);
-				Scene.Set(game, "objectPartsTimeBeforeMovePerPart", 0.5f);
 				Loaded(Scene.Get<GameObject>(game, "panelLoading"));
 				game.SendMessage("DisableTutorial");
 				Transform bin = Scene.Get<Component>(game, "draggableBin").transform;
 				UILabel answer = Scene.Get<UILabel>(game, "labelCurrentAnswer");
 				UILabel playerScore = Scene.Get<UILabel>(game, "labelPlayerScore");
 				P11_PanelFeedbackScript feedback = Scene.Get<P11_PanelFeedbackScript>(game, "panelFeedback");
-				Hidden(new[] { feedback.pFeedback02, feedback.nFeedback });
 				void CatchAndPick(bool right)
 				{
 					Xunit.Assert.True(EngineLoop.RunUntil(() => answer.text == "", 10f));
