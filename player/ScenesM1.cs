@@ -325,6 +325,16 @@ namespace Galrevia.Player
 				}
 			});
 
+		/// <summary>
+		/// The planets of the games on their own managers that no group plays (the player opens them as plain
+		/// controllers): the planet their code scores and shows their result for.
+		/// </summary>
+		static readonly bool OwnManagerPlanets = new Dictionary<Type, string>
+		{
+			{ typeof(FrankenWifeManager), "222" }, { typeof(FrankenWifeManager1), "222" }, { typeof(FrankenLabManager), "205" },
+			{ typeof(DrillerManager), "224" }, { typeof(RecompManager), "201" }, { typeof(ComparisonManager2), "214" },
+		}.All(planet => AddScene(planet.Key, game => FindField(game.GetType(), "planetID").SetValue(game, planet.Value)));
+
 		/// <summary>Adds to what the scene of the game holds already (its lookups, CodeLookups) what this file gives it.</summary>
 		static bool AddToScene(Type type, Action<Component> more)
 		{

@@ -172,10 +172,10 @@ namespace Galrevia.Tests
 		}
 	
 		[Fact]
-		public void PictureTrueOrFalsePlaysTheBundledQuestionsWhenTheServerIsUnreachable()
+		public void PictureTrueOrFalsePlaysTheBundledQuestionsWhenTheServerHasNoneAndPostsToItsPlanet()
 		{
 			Scene.Fresh();
-			GameSetting.ChangeDomainName("http://127.0.0.1:9/developers/api/");
+			using Galrevia.GameServer.Server server = ServerStandIn.Start();
 			GameManagerP03_i game = M1Games.Open<GameManagerP03_i>(false, 0f);
 			M1Games.Loaded(game.panelLoading);
 			Assert.True(game.panelStory.activeSelf);
@@ -196,6 +196,7 @@ namespace Galrevia.Tests
 				Assert.Equal((i == 0 ? 1000 : i * 1000).ToString(), M1Games.Text(game.lblUserScore));
 			}
 			M1Games.ResultPageShows("19000", "80%");
+			Assert.Equal(new[] { "GET game/play/141/request", "POST game/play/141/result" }, server.Store.Requests.Where(path => path.Contains("game/play")));
 		}
 	
 		[Fact]
