@@ -171,6 +171,9 @@ public class GameManagerP03_i : MonoBehaviour
             
             progressBarPanel.GetComponent<ProgressBar>().UpdateProgressBar(currentQID, false);
         }
+        userAnswerP03_i.question_id = sQuestions.data.questions[currentQID].id;
+        userAnswerP03_i.answer = compareAnswerStr;
+        userAnswerArr.Add(userAnswerP03_i);
         TweenScale.Begin(lblUserScore, 0.5f, new Vector3(2, 2, 2));
 
         yield return new WaitForSeconds(0.5f);

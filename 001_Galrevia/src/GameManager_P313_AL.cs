@@ -1007,7 +1007,7 @@ public class GameManager_P313_AL : GameManager_ZapZapMath
             } while (AdaptiveLearningManager.Instance.GetFeedbackController().GetIsPlayingAnimation());
         }
 
-        UpdateCurrentQuestionInProgressBar(isAnswerCorrect);
+        UpdateCurrentQuestionInProgressBar(isAnswerCorrect, userAnswer.question_id, answerlabel.text);
 
         if (GameSetting.IsNormalGameMode())
         {

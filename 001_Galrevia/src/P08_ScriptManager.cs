@@ -1168,7 +1168,8 @@ public class P08_ScriptManager : MonoBehaviour
         // cannot read as a number yields NaN rather than throwing.
         XPathDocument xpdoc = new XPathDocument(new StringReader("<r/>"));
         XPathNavigator nav = xpdoc.CreateNavigator();
-        string str = expression;
+        // The "x" tile is the multiplication sign (as FormingUserEquation's checks treat it): XPath reads it as *.
+        string str = expression.Replace("x", "*").Replace("X", "*");
         // Spaces go around +, - and * because XPath would otherwise read a run like "3-2" as one
         // name token instead of a subtraction. For example, "12-3*2" becomes "12 - 3 * 2", which
         // evaluates to 6.

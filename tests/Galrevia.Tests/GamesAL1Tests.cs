@@ -1077,6 +1077,8 @@ namespace Galrevia.Tests
 			Assert.Equal("1/3 2", game.qnumer.text + "/" + game.qdenom.text + " " + game.qwhole.text);
 			Assert.False(GamesAL1.Answer(() => Share(game, 5)));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal("4 5", GamesAL1.Answers[0].answer + " " + GamesAL1.Answers[1].answer);
+			Assert.False(string.IsNullOrEmpty(GamesAL1.Answers[1].question_id));
 			Assert.Equal("3 2 6", game.showcorrectquestionbase.text + " " + game.showcorrectquestionbasic.text + " " + game.showcorrectanswer.text);
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Share(game, int.Parse(GamesAL1.Question(game).answer) + 1)), "Divide a unit fraction by a whole number");
 			Assert.Equal(0, EngineLoop.ExceptionCount);

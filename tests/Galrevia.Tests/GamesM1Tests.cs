@@ -207,6 +207,8 @@ namespace Galrevia.Tests
 				Assert.Equal((i == 0 ? 1000 : i * 1000).ToString(), M1Games.Text(game.lblUserScore));
 			}
 			M1Games.ResultPageShows("19000", "80%");
+			Assert.Equal(questions.data.questions.Select(q => q.id + " " + (q == questions.data.questions[1] ? "0" : "1")),
+				Scene.Get<List<AnswerP03_i>>(game, "userAnswerArr").Select(a => a.question_id + " " + a.correct));
 		}
 	
 		[Fact]

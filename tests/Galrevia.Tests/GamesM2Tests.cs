@@ -568,14 +568,15 @@ namespace Galrevia.Tests
 		[Fact]
 		public void HexcavationJudgesTheEquationDrawnAcrossTheHexagonsAndEndsAfterItsQuestions()
 		{
-			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(119, 1, GamesM2.HexcavationQuestions)))
+			// Its questions multiply: "1x2=2".
+			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(119, 1, GamesM2.HexcavationQuestions.Replace("\"+\"", "\"x\"").Replace("\"3\"", "\"2\""))))
 			{
 				P08_ScriptManager game = GamesM2.Open<P08_ScriptManager>(server);
 				game.OnClickNoTutorialButton();
 				EngineLoop.Run(2f);
 
 				GamesM2.DrawEquations(game.hexagonPiecesArray, null,
-					path => Assert.Equal(path[0] == 1 ? "1+2=3" : "+1=23", game.userEquationLabelObject.GetComponent<UILabel>().text),
+					path => Assert.Equal(path[0] == 1 ? "1x2=2" : "x1=22", game.userEquationLabelObject.GetComponent<UILabel>().text),
 					path => Assert.Equal(path[0] == 1, game.PFeedbackObject.activeSelf));
 				Assert.Equal("1", game.questionCountLabelObject.GetComponent<UILabel>().text);
 				Assert.Contains("\"correct\":0", GamesM2.PostedResult(server, 119));
