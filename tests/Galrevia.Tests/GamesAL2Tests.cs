@@ -613,6 +613,7 @@ namespace Galrevia.Tests
 		public void P185_TurnsTheSatelliteToTheAngle()
 		{
 			P23_GameManager_185_AL game = AdaptiveLearningPlay.Start<P23_GameManager_185_AL>();
+			Assert.Equal("60° from B", game.questionLabelClass.text);
 			AdaptiveLearningPlay.AnswerRight(game, () => TurnSatellite(game, 120));
 			AdaptiveLearningPlay.PlayToGameOver(game, () => TurnSatellite(game, 50), "Measure angles");
 		}

@@ -78,8 +78,8 @@ namespace Galrevia.Tests
 				student.Nickname2 = "Aki";
 				HubScene.PostResult("110", true, 2);
 				UserInformationWindow window = Open(new PlanetListing[0]);
-				Assert.Equal(new[] { "Ana", "Brave Aki", "2", "350" },
-					new[] { Shown(window, "labelUserName"), Shown(window, "labelUserInfo1"), Shown(window, "labelUserInfo3"), Shown(window, "labelUserInfo4") });
+				Assert.Equal(new[] { "Ana", "Brave Aki", "GRADE 1", "2", "350" },
+					new[] { Shown(window, "labelUserName"), Shown(window, "labelUserInfo1"), Shown(window, "labelUserInfo2"), Shown(window, "labelUserInfo3"), Shown(window, "labelUserInfo4") });
 				// Grades: the student's grade lists its system of the map; grade 2 has none.
 				UIPanel systems = Scene.Get<UIPanel>(window, "systemBoxScrollViewPanel");
 				Assert.Equal("Grade 1", systems.transform.Find("SystemBox0").GetComponent<SubsystemSelectModifier>().labelSystemName.text);
