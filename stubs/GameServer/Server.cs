@@ -285,10 +285,11 @@ namespace Galrevia.GameServer
 			string name = c["name"], email = c["email"], password = c["password"];
 			if (name == "" || email == "" || password == "")
 				error = "Please fill in your name, email and password.";
+			// In the words the game matches: the app's sign-up forms (game/...) and the parent login (auth/sign-up).
 			else if (!email.Contains("@"))
-				error = "The email must be a valid email address.";
+				error = c.Path[0] == "game" ? "invalid email format" : "The email address you used is invalid.";
 			else if (Store.Parents.Any(x => x.Email == email))
-				error = "The email has already been taken.";
+				error = c.Path[0] == "game" ? "email used" : "Email already used";
 			if (error != null)
 				return null;
 			Parent parent = new Parent
@@ -311,7 +312,7 @@ namespace Galrevia.GameServer
 						return Failed("Please fill in your email and password.");
 					Parent parent = ParentFor(c["email"], c["password"]);
 					if (parent == null)
-						return Failed("Invalid email or password.");
+						return Failed("We can't find that username or password in our records.");
 					return Success(new
 					{
 						user = new { id = parent.Id, role = parent.Role, name = parent.Name, register_from = parent.RegisterFrom },

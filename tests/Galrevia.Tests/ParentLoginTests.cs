@@ -63,6 +63,9 @@ namespace Galrevia.Tests
 				Assert.Equal(new[] { "Mei Tan", "mei@home.example", "sunny42", "Malaysia", "app", "parent" },
 					new[] { parent.Name, parent.Email, parent.Password, parent.Country, parent.RegisterFrom, parent.Role });
 				Assert.Equal("Your account is ready!", AppScreen.Title(message));
+				login.clickedSubmitPassword();
+				EngineLoop.Run(1f);
+				Assert.StartsWith("That email address has already been used.", AppScreen.Message(message));
 
 				// The login fields hold the new account; a wrong password is refused, the right one opens the portal.
 				Assert.Equal("mei@home.example", Scene.Get<UIInput>(login, "inputUsername_Parent").value);

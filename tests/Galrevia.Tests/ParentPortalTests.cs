@@ -102,6 +102,11 @@ namespace Galrevia.Tests
 				Assert.True(Scene.Get<GameObject>(portal, "PanelParentPortal").activeSelf);
 				Assert.True(Scene.Get<GameObject>(portal, "lblWelcomeMessage").activeSelf);
 				Assert.Equal("Create Profile", Scene.Get<UILabel>(portal, "addProfileLabel").text);
+				Type(parentLogin, "inputUsername_Parent", "siti@home.example");
+				Type(parentLogin, "inputPassword_Parent", "abc124");
+				parentLogin.submitLoginParent();
+				EngineLoop.Run(1f);
+				Assert.StartsWith("We can't find that username or password in our records.", AppScreen.Message(message));
 
 				// A player added: it is listed with its game code and password.
 				CreateProfile(portal, portal.checkIsInputEmpty, portal.clickCreateProfile, "Adam", "Lee", "7", "2");
