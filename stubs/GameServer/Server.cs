@@ -827,9 +827,10 @@ namespace Galrevia.GameServer
 				s.MultiplayerScore += (int?)mine?["score"] ?? 0;
 				return Success(null, "Result saved.");
 			}
+			// The parts it wears are its own, bought or not (its first outfit is chosen free).
 			var status = new
 			{
-				gender = s.Gender, coins = s.Coins.ToString(), current = s.CurrentOutfit.ToArray(), unlocked_items = s.OutfitItems.ToArray(),
+				gender = s.Gender, coins = s.Coins.ToString(), current = s.CurrentOutfit.ToArray(), unlocked_items = s.OutfitItems.Union(s.CurrentOutfit).ToArray(),
 				total_score = s.MultiplayerScore.ToString(), coin_rewards = new { winner = "50", loser = "10" },
 			};
 			if (what == "player" && p.Length > 2)

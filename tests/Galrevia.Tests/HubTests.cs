@@ -225,7 +225,6 @@ namespace Galrevia.Tests
 				server.Store.AnnouncementVersion = null;
 				Student student = SignedIn.Student(server, "Ana", "1", 150);
 				HubScene.Regular(student);
-				student.OutfitItems.AddRange(student.CurrentOutfit);
 				List<Component> hub = HubScene.Open();
 				Hub_Shop shop = HubScene.Part<Hub_Shop>(hub);
 				HubScene.Part<Hub_FastTravel>(hub).GoToShop();
@@ -244,6 +243,7 @@ namespace Galrevia.Tests
 				shop.Submit_Char();
 				EngineLoop.Run(4f);
 				Assert.True(shop.purchase_Confirm.activeSelf);
+				Assert.Equal(new[] { "H_2" }, shop.list_ItemIdsToBuy);
 				Assert.Equal("100", shop.list_ItemWindows[0].price.text);
 				shop.BuySprite();
 				EngineLoop.Run(5f);
