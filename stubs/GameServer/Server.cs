@@ -356,7 +356,8 @@ namespace Galrevia.GameServer
 			if (error != null)
 				return null;
 			string id = NewId();
-			string stem = new string(firstName.ToLowerInvariant().Where(char.IsLetter).ToArray());
+			// A request header carries plain ASCII only: accents are dropped ("Esmé" gives esme), other letters left out.
+			string stem = new string(firstName.ToLowerInvariant().Normalize(NormalizationForm.FormD).Where(ch => ch >= 'a' && ch <= 'z').ToArray());
 			Student student = new Student
 			{
 				Id = id, StudentId = id, ParentId = parentId ?? "", FirstName = firstName.Trim(), Initial = initial.Trim(),
@@ -852,13 +853,14 @@ namespace Galrevia.GameServer
 				JObject result = JObject.Parse(c["game_result"]);
 				string quiz = (string)result["quiz_id"] ?? "";
 				s.QuizScores[quiz] = Math.Max(s.QuizScores.TryGetValue(quiz, out int best) ? best : 0, (int)ParseLong((string)result["score"]));
+				s.QuizTypes[quiz] = (string)result["type"] ?? "";
 				return Success(null, "Result saved.");
 			}
 			if (p.Length > 2 && p[1] == "guest" && p[2] == "history")
 			{
 				var played = s.QuizScores.Select(q => new
 				{
-					quiz_id = q.Key, type = "",
+					quiz_id = q.Key, type = s.QuizTypes.TryGetValue(q.Key, out string type) ? type : "",
 					rank = (Store.Students.Count(x => x.QuizScores.TryGetValue(q.Key, out int score) && score > q.Value) + 1).ToString(),
 				}).ToArray();
 				return Success(new { active_quiz = played, expired_quiz = new object[0] });

@@ -62,6 +62,8 @@ namespace Galrevia.GameServer
 		public string AvatarSelection;
 		public int MultiplayerScore;
 		public Dictionary<string, int> QuizScores = new Dictionary<string, int>();
+		/// <summary>The type each quiz's result was posted with (invited or guest).</summary>
+		public Dictionary<string, string> QuizTypes = new Dictionary<string, string>();
 
 		/// <summary>The stars of all its planets.</summary>
 		public int Stars => Planets.Values.Sum(p => p.Stars);

@@ -65,10 +65,12 @@ namespace Galrevia.Tests
 			{
 				Scene.Fresh();
 				LoginManagerStudent login = OpenStudentLogin();
-				CreateStudent(login, "Ana", "B");
+				CreateStudent(login, "Esmé", "B");
 
 				Student student = Assert.Single(server.Store.Students);
-				Assert.Equal(new[] { "Ana", "B", "3", "CLS042" }, new[] { student.FirstName, student.Initial, student.Grade, student.ClassCode });
+				Assert.Equal(new[] { "Esmé", "B", "3", "CLS042" }, new[] { student.FirstName, student.Initial, student.Grade, student.ClassCode });
+				// A game code a request header can carry.
+				Assert.Equal("esme" + student.Id, student.GameCode);
 				PanelGeneralMessageScript message = Scene.Get<PanelGeneralMessageScript>(login, "panelGeneralMessage");
 				Assert.Equal("Player Profile Created!", Shown(message, "lblTitle"));
 				SingleStudentCardScript card = Scene.Get<SingleStudentCardScript>(login, "createdSingleStudentCard");
@@ -86,7 +88,7 @@ namespace Galrevia.Tests
 				Assert.Equal(1, student.SignIns);
 				Assert.Equal("AnimationHub_IntroAnimation", loaded);
 				Assert.Equal(student.GameCode, PlayerPrefs.GetString("X-game-code"));
-				Assert.Equal("Ana", PlayerPrefs.GetString("LastLoginFirstName"));
+				Assert.Equal("Esmé", PlayerPrefs.GetString("LastLoginFirstName"));
 
 				// The next launch welcomes the student back with the profile signed in.
 				EngineLoop.Reset();
