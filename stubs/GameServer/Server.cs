@@ -285,10 +285,11 @@ namespace Galrevia.GameServer
 			string name = c["name"], email = c["email"], password = c["password"];
 			if (name == "" || email == "" || password == "")
 				error = "Please fill in your name, email and password.";
+			// In the words the game matches: the app's sign-up forms (game/...) and the parent login (auth/sign-up).
 			else if (!email.Contains("@"))
-				error = "The email must be a valid email address.";
+				error = c.Path[0] == "game" ? "invalid email format" : "The email address you used is invalid.";
 			else if (Store.Parents.Any(x => x.Email == email))
-				error = "The email has already been taken.";
+				error = c.Path[0] == "game" ? "email used" : "Email already used";
 			if (error != null)
 				return null;
 			Parent parent = new Parent
@@ -311,7 +312,7 @@ namespace Galrevia.GameServer
 						return Failed("Please fill in your email and password.");
 					Parent parent = ParentFor(c["email"], c["password"]);
 					if (parent == null)
-						return Failed("Invalid email or password.");
+						return Failed("We can't find that username or password in our records.");
 					return Success(new
 					{
 						user = new { id = parent.Id, role = parent.Role, name = parent.Name, register_from = parent.RegisterFrom },
@@ -355,7 +356,8 @@ namespace Galrevia.GameServer
 			if (error != null)
 				return null;
 			string id = NewId();
-			string stem = new string(firstName.ToLowerInvariant().Where(char.IsLetter).ToArray());
+			// A request header carries plain ASCII only: accents are dropped ("Esmé" gives esme), other letters left out.
+			string stem = new string(firstName.ToLowerInvariant().Normalize(NormalizationForm.FormD).Where(ch => ch >= 'a' && ch <= 'z').ToArray());
 			Student student = new Student
 			{
 				Id = id, StudentId = id, ParentId = parentId ?? "", FirstName = firstName.Trim(), Initial = initial.Trim(),
@@ -826,9 +828,10 @@ namespace Galrevia.GameServer
 				s.MultiplayerScore += (int?)mine?["score"] ?? 0;
 				return Success(null, "Result saved.");
 			}
+			// The parts it wears are its own, bought or not (its first outfit is chosen free).
 			var status = new
 			{
-				gender = s.Gender, coins = s.Coins.ToString(), current = s.CurrentOutfit.ToArray(), unlocked_items = s.OutfitItems.ToArray(),
+				gender = s.Gender, coins = s.Coins.ToString(), current = s.CurrentOutfit.ToArray(), unlocked_items = s.OutfitItems.Union(s.CurrentOutfit).ToArray(),
 				total_score = s.MultiplayerScore.ToString(), coin_rewards = new { winner = "50", loser = "10" },
 			};
 			if (what == "player" && p.Length > 2)
@@ -850,13 +853,14 @@ namespace Galrevia.GameServer
 				JObject result = JObject.Parse(c["game_result"]);
 				string quiz = (string)result["quiz_id"] ?? "";
 				s.QuizScores[quiz] = Math.Max(s.QuizScores.TryGetValue(quiz, out int best) ? best : 0, (int)ParseLong((string)result["score"]));
+				s.QuizTypes[quiz] = (string)result["type"] ?? "";
 				return Success(null, "Result saved.");
 			}
 			if (p.Length > 2 && p[1] == "guest" && p[2] == "history")
 			{
 				var played = s.QuizScores.Select(q => new
 				{
-					quiz_id = q.Key, type = "",
+					quiz_id = q.Key, type = s.QuizTypes.TryGetValue(q.Key, out string type) ? type : "",
 					rank = (Store.Students.Count(x => x.QuizScores.TryGetValue(q.Key, out int score) && score > q.Value) + 1).ToString(),
 				}).ToArray();
 				return Success(new { active_quiz = played, expired_quiz = new object[0] });

@@ -197,6 +197,8 @@ namespace Galrevia.Tests
 			}
 			M1Games.ResultPageShows("19000", "80%");
 			Assert.Equal(new[] { "GET game/play/141/request", "POST game/play/141/result" }, server.Store.Requests.Where(path => path.Contains("game/play")));
+			Assert.Equal(questions.data.questions.Select(q => q.id + " " + (q == questions.data.questions[1] ? "0" : "1")),
+				Scene.Get<List<AnswerP03_i>>(game, "userAnswerArr").Select(a => a.question_id + " " + a.correct));
 		}
 	
 		[Fact]
