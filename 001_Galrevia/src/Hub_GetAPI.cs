@@ -484,9 +484,12 @@ public class Hub_GetAPI:MonoBehaviour
             WWWProcessorManager.GetErrorTitleAndMessage(statusType, out _title, out _msg);
             box = ZapRalbeMexUtility.ShowGameMessageBox(_title, _msg, false, CloseGameMessageBox);
             // Parented to the hub camera at local zero so the box stays in view whatever the
-            // camera position.
-            box.transform.parent = Hub_SceneManager.GetCameraObj;
-            box.transform.localPosition = Vector3.zero;
+            // camera position. The intro's scene has no hub: there the box stays under its UI root.
+            if (FindObjectOfType<Hub_SceneManager>() != null)
+            {
+                box.transform.parent = Hub_SceneManager.GetCameraObj;
+                box.transform.localPosition = Vector3.zero;
+            }
         }
     }
 

@@ -21,7 +21,7 @@ namespace Galrevia.Tests
 				HubScene.Regular(student);
 				string loaded = null;
 				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
-				SceneBuilder.Create<SappLogin>().http_ProfileCheckIn();
+				((SappLogin)SceneBuilder.OpenScreen(typeof(SappLogin))).http_ProfileCheckIn();
 				EngineLoop.Run(1f);
 				Assert.Equal("Hub_Intro", loaded);
 				Assert.Equal(950, student.Coins);
@@ -34,9 +34,8 @@ namespace Galrevia.Tests
 				Assert.Equal(1000, student.Coins);
 
 				EngineLoop.Reset();
-				List<Component> hub = HubScene.Open();
-				Assert.Equal("1000", HubScene.Part<Hub_SceneManager>(hub).list_CoinLabels[0].text);
-				DailyLoginRewardSystem daily = HubScene.Part<DailyLoginRewardSystem>(hub);
+				Assert.Equal("1000", HubScene.Open().list_CoinLabels[0].text);
+				DailyLoginRewardSystem daily = HubScene.Part<DailyLoginRewardSystem>();
 				Assert.Equal("50", daily.todaycoinlabel.text);
 				Assert.Equal("950", daily.fakecoinlabel.text);
 				Assert.True(daily.todaycoin.activeSelf);
@@ -57,12 +56,12 @@ namespace Galrevia.Tests
 				server.Store.AnnouncementVersion = null;
 				Student student = SignedIn.Student(server, "Ana", "1", 900);
 				HubScene.Regular(student);
-				DailyMission missions = HubScene.Part<DailyMission>(HubScene.Open());
+				DailyMission missions = HubScene.Open().dailyMission;
 				string first = missions.pid1.ToString(), second = missions.pid2.ToString();
 				Assert.Equal(new[] { "Planet " + first, "Planet " + second }, new[] { missions.planetgamename1.text, missions.planetgamename2.text });
 				HubScene.PostResult(first, false);
 				EngineLoop.Reset();
-				missions = HubScene.Part<DailyMission>(HubScene.Open());
+				missions = HubScene.Open().dailyMission;
 				Assert.True(missions.planet1glow.activeSelf);
 				Assert.False(missions.planet3glow.activeSelf);
 
@@ -70,7 +69,7 @@ namespace Galrevia.Tests
 				HubScene.PostResult(second, true);
 				Assert.Equal(1000, student.Coins);
 				EngineLoop.Reset();
-				missions = HubScene.Part<DailyMission>(HubScene.Open());
+				missions = HubScene.Open().dailyMission;
 				Assert.True(missions.planet3glow.activeSelf);
 				Assert.Equal(1500, student.Coins);
 				Assert.Equal("1", PlayerPrefs.GetString("ana123mission2_id&completed"));
@@ -87,9 +86,9 @@ namespace Galrevia.Tests
 				server.Store.AnnouncementVersion = null;
 				Student student = SignedIn.Student(server, "Ana", "1", 650);
 				HubScene.Regular(student);
-				List<Component> hub = HubScene.Open();
-				GachaManager gacha = (GachaManager)SceneBuilder.Create(typeof(GachaManager), null, null, hub);
-				Hub_RewardSystem rewards = HubScene.Part<Hub_RewardSystem>(hub);
+				Hub_SceneManager hub = HubScene.Open();
+				GachaManager gacha = HubScene.Part<GachaManager>();
+				Hub_RewardSystem rewards = hub.hub_RewardSystem;
 				Floor first = rewards.list_Floors[0], second = rewards.list_Floors[1];
 				rewards.PopUp_Open(first.room.transform);
 				EngineLoop.Run(2f);
@@ -100,7 +99,7 @@ namespace Galrevia.Tests
 				Assert.Equal(new[] { "1" }, student.UnlockedFloors);
 				Assert.Equal(150, student.Coins);
 				Assert.True(first.building_Unlocked.activeSelf);
-				Assert.Equal("150", HubScene.Part<Hub_SceneManager>(hub).list_CoinLabels[0].text);
+				Assert.Equal("150", hub.list_CoinLabels[0].text);
 
 				// The gift box of the new floor gives its first item; the second floor costs more than is left.
 				first.list_ItemTypes[0].giftbox.GetComponent<Hub_GiftBox>().GiftBox_Open();
@@ -111,7 +110,7 @@ namespace Galrevia.Tests
 				rewards.SetBuildingToBuild(second.building_Locked, second.building_Unlocked);
 				rewards.BuildBuildingToBuild();
 				EngineLoop.Run(3f);
-				Assert.True(HubScene.Part<Hub_SceneManager>(hub).notEnoughCoins.activeSelf);
+				Assert.True(hub.notEnoughCoins.activeSelf);
 				Assert.Equal(new[] { "1" }, student.UnlockedFloors);
 
 				rewards.BeginEdit(first.room.transform);
@@ -138,17 +137,16 @@ namespace Galrevia.Tests
 				Student student = SignedIn.Student(server, "Ana", "1", 300);
 				HubScene.PostResult("110", true);
 				HubScene.Regular(student);
-				List<Component> hub = HubScene.Open();
-				Hub_SceneManager manager = HubScene.Part<Hub_SceneManager>(hub);
+				Hub_SceneManager manager = HubScene.Open();
 				Assert.Equal(new[] { "1", "350" }, new[] { manager.stars_Label.text, manager.list_CoinLabels[0].text });
 				// Clothes: the mathling wears the outfit of its profile; noticeboard: nothing published.
-				Assert.Same(HubScene.Part<Hub_ChangeClothes>(hub).partsList.list_Hats[0].hat, manager.mathling.GetComponent<ZapZapMulti_MathlingParts>().hat.sprite2D);
-				Hub_Noticeboard noticeboard = HubScene.Part<Hub_Noticeboard>(hub);
+				Assert.Same(HubScene.Part<Hub_ChangeClothes>().partsList.list_Hats[0].hat, manager.mathling.GetComponent<ZapZapMulti_MathlingParts>().hat.sprite2D);
+				Hub_Noticeboard noticeboard = HubScene.Part<Hub_Noticeboard>();
 				Assert.True(noticeboard.noNotices.gameObject.activeSelf);
 
 				// Areas: held on the right of the screen, the mathling faces and walks right to the area's bound and the
 				// camera follows to its own; held on the left, it turns back and walks left.
-				Hub_AreaManager area = HubScene.Part<Hub_AreaManager>(hub);
+				Hub_AreaManager area = HubScene.Part<Hub_AreaManager>();
 				Transform mathling = Hub_SceneManager.GetMathlingObj;
 				Input.SetMousePosition(new Vector3(Screen.width * 0.9f, Screen.height / 2f, 0f));
 				area.Button_OnPress();
@@ -164,7 +162,7 @@ namespace Galrevia.Tests
 				Assert.True(mathling.localPosition.x < right - 500f);
 
 				// Fast travel: the floors the server keeps locked are greyed and cannot be tapped.
-				Hub_FastTravel travel = HubScene.Part<Hub_FastTravel>(hub);
+				Hub_FastTravel travel = HubScene.Part<Hub_FastTravel>();
 				travel.FastTravel_Open(travel.portalButton);
 				EngineLoop.Run(2f);
 				Assert.True(travel.fastTravel.activeSelf);
@@ -174,7 +172,7 @@ namespace Galrevia.Tests
 				EngineLoop.Run(2f);
 
 				// Join a class: an empty code is asked for, a class code joins the class on the server.
-				Hub_JoinClass joinClass = HubScene.Part<Hub_JoinClass>(hub);
+				Hub_JoinClass joinClass = HubScene.Part<Hub_JoinClass>();
 				joinClass.PopUp_Open();
 				EngineLoop.Run(3f);
 				Assert.True(joinClass.popUp.activeSelf);
@@ -190,7 +188,7 @@ namespace Galrevia.Tests
 				Assert.False(joinClass.popUp.activeSelf);
 
 				// Settings: opened on the main tab, then the audio tab.
-				Hub_Settings settings = HubScene.Part<Hub_Settings>(hub);
+				Hub_Settings settings = HubScene.Part<Hub_Settings>();
 				settings.PopUp_Open();
 				EngineLoop.Run(1f);
 				Assert.True(settings.settings_Main.activeSelf);
@@ -200,9 +198,7 @@ namespace Galrevia.Tests
 				EngineLoop.Run(1f);
 
 				// Engine room: a grade's key shown with its price; buying it goes to the store, which takes no payment.
-				Hub_EngineRoom engineRoom = HubScene.Part<Hub_EngineRoom>(hub);
-				Scene.Set(engineRoom, "list_BodyText", new[] { "K", "1", "2", "3", "4", "5", "6", "All" });
-				Scene.Set(engineRoom, "list_Prices", new[] { "$1", "$1", "$2", "$3", "$4", "$5", "$6", "$9" });
+				Hub_EngineRoom engineRoom = HubScene.Part<Hub_EngineRoom>();
 				engineRoom.PopUp_Open();
 				EngineLoop.Run(2f);
 				Hub_EngineRoom.GradeInfo_Open("2");
@@ -226,9 +222,9 @@ namespace Galrevia.Tests
 				Student student = SignedIn.Student(server, "Ana", "1", 150);
 				HubScene.Regular(student);
 				student.OutfitItems.AddRange(student.CurrentOutfit);
-				List<Component> hub = HubScene.Open();
-				Hub_Shop shop = HubScene.Part<Hub_Shop>(hub);
-				HubScene.Part<Hub_FastTravel>(hub).GoToShop();
+				Hub_SceneManager hub = HubScene.Open();
+				Hub_Shop shop = HubScene.Part<Hub_Shop>();
+				HubScene.Part<Hub_FastTravel>().GoToShop();
 				EngineLoop.Run(10f);
 				Assert.True(shop.popUp.gameObject.activeSelf);
 				// The hat worn is in the centre, unlocked; the next one is locked at the server's price.
@@ -249,7 +245,7 @@ namespace Galrevia.Tests
 				EngineLoop.Run(5f);
 				Assert.Equal(50, student.Coins);
 				Assert.Contains("H_2", student.OutfitItems);
-				Assert.Equal("50", HubScene.Part<Hub_SceneManager>(hub).list_CoinLabels[0].text);
+				Assert.Equal("50", hub.list_CoinLabels[0].text);
 
 				// An eye costs 100 more coins than the 50 left: the pop-up says so and nothing is bought.
 				shop.selection_Eye.MoveRight();
@@ -276,7 +272,7 @@ namespace Galrevia.Tests
 				HubScene.Regular(student);
 				student.GuidedTutorial["hub"] = "0";
 				HubScene.PostResult("110", true);
-				Hub_Intro intro = SceneBuilder.Create<Hub_Intro>();
+				Hub_Intro intro = (Hub_Intro)SceneBuilder.OpenScreen(typeof(Hub_Intro));
 				EngineLoop.Run(0.1f);
 				Assert.False(intro.animator.enabled);
 				EngineLoop.Run(3f);
@@ -284,7 +280,7 @@ namespace Galrevia.Tests
 				Assert.Equal("ana123", UserMap.currentUserMapResponse.data.profile.username);
 
 				EngineLoop.Reset();
-				Hub_SceneManager hub = HubScene.Part<Hub_SceneManager>(HubScene.Open());
+				Hub_SceneManager hub = HubScene.Open();
 				Assert.True(Hub_SceneManager.isGuidedTutorial);
 				Assert.Equal(0, Hub_GuidedTutorial.currStep);
 				Assert.Equal("0", hub.stars_Label.text);

@@ -17,9 +17,8 @@ namespace Galrevia.Tests
 				Scene.Fresh();
 				server.Store.AnnouncementVersion = null;
 				Student student = SignedIn.Student(server, "Ana", "1", 650);
-				List<Component> scene = SpaceshipScene.Open();
-				CoinRewardSystem system = HubScene.Part<CoinRewardSystem>(scene);
-				Spaceship spaceship = HubScene.Part<Spaceship>(scene);
+				Spaceship spaceship = SpaceshipScene.Open();
+				CoinRewardSystem system = Object.FindObjectOfType<CoinRewardSystem>();
 				List<SpaceshipFloor> floors = Scene.Get<List<SpaceshipFloor>>(spaceship, "floorList");
 				Assert.Equal("650", Scene.Get<UILabel>(system, "playerCoinLabel").text);
 				Assert.False(floors[0].GetIsUnlocked());

@@ -1,38 +1,18 @@
-using System.Collections.Generic;
 using Galrevia.Player;
 using UnityEngine;
 
 namespace Galrevia.Tests.Support
 {
-	/// <summary>
-	/// The spaceship scene: its coin reward system and spaceship from the player's SceneBuilder, with the four floors
-	/// the scene lays out, each with four gift boxes over four item groups of four items, and the shop's sixteen slots.
-	/// </summary>
+	/// <summary>The spaceship scene as the player opens it (its coin reward system with the spaceship), and a user's input on it.</summary>
 	public static class SpaceshipScene
 	{
 		/// <summary>Opens the scene and runs it until the server's spaceship is shown (the start mode).</summary>
-		public static List<Component> Open()
+		public static Spaceship Open()
 		{
-			List<Component> scene = new List<Component>();
-			SceneBuilder.Create(typeof(SpaceshipSoundController), null, null, scene);
-			List<SpaceshipFloor> floors = new List<SpaceshipFloor>();
-			for (int f = 1; f <= 4; f++)
-			{
-				// Each floor holds its own gate, wheel and boxes.
-				floors.Add((SpaceshipFloor)SceneBuilder.Create(typeof(SpaceshipFloor), "Floor" + f, null, new List<Component>()));
-				Scene.Set(floors[f - 1], "giftBoxes", GiftBoxes(f));
-				Scene.Set(floors[f - 1], "animatorGroups", Groups(f));
-			}
-			Spaceship spaceship = (Spaceship)SceneBuilder.Create(typeof(Spaceship), null, null, scene);
-			Scene.Set(spaceship, "floorList", floors);
-			SpaceshipShop shop = Scene.Get<SpaceshipShop>(spaceship, "itemShop");
-			shop.shopItems = new SpaceshipShopItem[16];
-			for (int i = 0; i < 16; i++)
-				shop.shopItems[i] = (SpaceshipShopItem)SceneBuilder.Create(typeof(SpaceshipShopItem), "ShopItem" + i, shop.transform, scene);
-			SceneBuilder.Create(typeof(CoinRewardSystem), null, null, scene, "spaceshipRef", spaceship);
+			Spaceship spaceship = (Spaceship)SceneBuilder.OpenScreen(typeof(Spaceship));
 			EngineLoop.Step();
 			EngineLoop.RunUntil(() => spaceship.GetCurrentTransitionMode() == Spaceship.TransitionModes.START, 10f);
-			return scene;
+			return spaceship;
 		}
 
 		/// <summary>Presses the wheel of a gate or gachapon, drags clockwise around it the given degrees a little each frame, and lets go.</summary>
@@ -57,40 +37,6 @@ namespace Galrevia.Tests.Support
 			EngineLoop.Step();
 			Input.SetKey(KeyCode.Escape, false);
 			EngineLoop.Step();
-		}
-
-		static SpaceshipGiftBox[] GiftBoxes(int floor)
-		{
-			SpaceshipGiftBox[] boxes = new SpaceshipGiftBox[4];
-			for (int b = 0; b < 4; b++)
-			{
-				GameObject box = new GameObject("GiftBox" + floor + b);
-				box.AddComponent<Animator>();
-				boxes[b] = box.AddComponent<SpaceshipGiftBox>();
-				Scene.Set(boxes[b], "particlePoint", box.transform);
-			}
-			return boxes;
-		}
-
-		static SpaceshipFloor.AnimatorGroup[] Groups(int floor)
-		{
-			SpaceshipFloor.AnimatorGroup[] groups = new SpaceshipFloor.AnimatorGroup[4];
-			for (int g = 0; g < 4; g++)
-			{
-				SpaceshipFloor.AnimatorData[] items = new SpaceshipFloor.AnimatorData[4];
-				for (int i = 0; i < 4; i++)
-				{
-					items[i] = new SpaceshipFloor.AnimatorData();
-					GameObject item = new GameObject("Item" + floor + g + i);
-					item.SetActive(false);
-					Scene.Set(items[i], "containerObject", item);
-					Scene.Set(items[i], "animators", new[] { item.AddComponent<Animator>() });
-					Scene.Set(items[i], "effectPoints", new Transform[0]);
-				}
-				groups[g] = new SpaceshipFloor.AnimatorGroup();
-				Scene.Set(groups[g], "objectAnimatorData", items);
-			}
-			return groups;
 		}
 	}
 }

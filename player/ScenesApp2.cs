@@ -1,0 +1,214 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Assets.SimpleAndroidNotifications;
+using UnityEngine;
+
+namespace Galrevia.Player
+{
+	/// <summary>
+	/// What the scenes of the planet menu, the user window, the hub and its shop, the avatar selection, the spaceship,
+	/// the rewards, missions, achievements and audio settings hold beyond the generic wiring and what their code looks
+	/// up: the parts of the hub's scene, the entries of the lists the code walks, the values the scene sets.
+	/// </summary>
+	public static partial class SceneBuilder
+	{
+		/// <summary>
+		/// The hub's parts, which its scene manager (and they each other) reach through their statics, and the scene's
+		/// other controllers (the gacha machine, the notifications of the daily login reward), in the order they wake.
+		/// </summary>
+		static readonly Type[] HubParts = { typeof(Hub_GetAPI), typeof(Hub_ChangeClothes), typeof(Hub_FastTravel), typeof(Hub_GuidedTutorial),
+			typeof(Hub_Shop), typeof(Hub_RewardSystem), typeof(Hub_Noticeboard), typeof(DailyMission), typeof(DailyLoginRewardSystem), typeof(Hub_Settings),
+			typeof(Hub_JoinClass), typeof(Hub_EngineRoom), typeof(Hub_TrackingTimers), typeof(GachaManager), typeof(Notification) };
+
+		static readonly bool ScenesApp2 =
+			AddScene(typeof(Hub_SceneManager), hub => Hub((Hub_SceneManager)hub))
+			&& HubParts.All(part => AddScene(part, typeof(Hub_SceneManager)))
+			// The spaceship's scene: its coin reward system with the spaceship it points at, and the scene's sound.
+			&& AddScene(typeof(Spaceship), typeof(CoinRewardSystem))
+			&& AddScene(typeof(CoinRewardSystem), coins => Create(typeof(SpaceshipSoundController), null, coins.transform, new List<Component>()))
+			&& AddScene(typeof(Spaceship), spaceship => Spaceship((Spaceship)spaceship));
+
+		/// <summary>
+		/// The hub's scene, around its scene manager: the mathling it walks, the UI root's camera as the scene camera,
+		/// the walk area over the three rooms, and the parts, each under the scene manager so that they wake after it.
+		/// </summary>
+		static void Hub(Hub_SceneManager hub)
+		{
+			if (hub.transform.parent != null)
+				return;
+			List<Component> scene = hub.GetComponentsInChildren<MonoBehaviour>(true).Where(c => c.GetType().Assembly == typeof(GameSetup).Assembly).Cast<Component>().ToList();
+			// The mathling fades when the spaceship's floors are edited; the hub's count of coins shows on one label.
+			hub.mathling.gameObject.AddComponent<TweenAlpha>();
+			hub.list_CoinLabels.Add(Child("Label_Coins", hub.transform).gameObject.AddComponent<UILabel>());
+			// The scene camera is the UI root's (orthographic, as NGUI's is), which the walk area reads the pointer through.
+			UnityEngine.Object.DestroyImmediate(hub.sceneCamera.gameObject);
+			hub.sceneCamera = UnityEngine.Object.FindObjectOfType<UICamera>().transform;
+			Camera camera = hub.sceneCamera.GetComponent<Camera>();
+			camera.orthographic = true;
+			camera.orthographicSize = 1f;
+			hub.sceneCamera.gameObject.AddComponent<TweenPosition>();
+			// The hub's objects are under the UI root, which scales them to the screen.
+			hub.transform.SetParent(hub.sceneCamera.parent, false);
+			// The walk area over the hub's three rooms, as far as the bounds the scene gives the mathling.
+			Hub_AreaManager area = (Hub_AreaManager)Create(typeof(Hub_AreaManager), null, hub.transform, scene, "maxXPos", 3000f);
+			for (int i = 0; i < 3; i++)
+				area.list_Containers.Add(Child("Container" + i, area.transform));
+			// The interior's rooms are the walk area's containers: the exit, the start and the shop; the multiplayer door
+			// leads to the lobby's scene (Hub_Multiplayer). The shop's four part pickers are pickers of their own kinds.
+			Dictionary<Type, object[]> settings = new Dictionary<Type, object[]>
+			{
+				[typeof(Hub_ChangeClothes)] = new object[] { "partsList", HubPartsList() },
+				[typeof(Hub_FastTravel)] = new object[] { "room_Start", area.list_Containers[1].gameObject, "room_ExitToInterior", area.list_Containers[0].gameObject,
+					"room_Shop", area.list_Containers[2].gameObject, "multiplayer", "Hub_Multiplayer" },
+				[typeof(Hub_Shop)] = new object[] { "selection_Hat", Picker(Hub_PartSelection.PartType.Hat, hub), "selection_Eye", Picker(Hub_PartSelection.PartType.Eye, hub),
+					"selection_Skin", Picker(Hub_PartSelection.PartType.Skin, hub), "selection_Clothes", Picker(Hub_PartSelection.PartType.Clothes, hub) },
+			};
+			// A part the scene manager points at is that one (its daily mission, noticeboard, rewards).
+			foreach (Type part in HubParts)
+				if (!scene.Exists(part.IsInstanceOfType))
+					Create(part, null, hub.transform, scene, settings.TryGetValue(part, out object[] set) ? set : new object[0]);
+			Floors(Part<Hub_RewardSystem>(scene));
+			Chests(Part<DailyLoginRewardSystem>(scene));
+			Shop(Part<Hub_Shop>(scene));
+			// The engine room's grades, K to 6 and all, with their keys' prices.
+			Hub_EngineRoom engineRoom = Part<Hub_EngineRoom>(scene);
+			engineRoom.list_BodyText = new[] { "K", "1", "2", "3", "4", "5", "6", "All" };
+			engineRoom.list_Prices = new[] { "$1", "$1", "$2", "$3", "$4", "$5", "$6", "$9" };
+			// The guided tutorial's first step says hello.
+			Part<Hub_GuidedTutorial>(scene).list_TutorialSteps.Add(new TutorialTextList { list_TutorialTexts = { new TutorialText { text = "Hello!" } } });
+			Hub_FastTravel travel = Part<Hub_FastTravel>(scene);
+			travel.room_NotUnlocked = Color.grey;
+			travel.list_Areas.Add(area.gameObject);
+			foreach (Transform button in new[] { travel.button_RewardSystem1, travel.button_RewardSystem2, travel.button_RewardSystem3, travel.button_RewardSystem4 })
+			{
+				button.SetParent(travel.fastTravel_ButtonsParent, false);
+				button.gameObject.AddComponent<UI2DSprite>();
+				button.gameObject.AddComponent<BoxCollider2D>();
+			}
+		}
+
+		/// <summary>
+		/// The spaceship's four floors, each with four gift boxes over four item groups of four items, and the shop's
+		/// sixteen slots, the items of a floor.
+		/// </summary>
+		static void Spaceship(Spaceship spaceship)
+		{
+			List<SpaceshipFloor> floors = (List<SpaceshipFloor>)FindField(typeof(Spaceship), "floorList").GetValue(spaceship);
+			for (int f = 1; f <= 4; f++)
+			{
+				SpaceshipFloor floor = (SpaceshipFloor)Create(typeof(SpaceshipFloor), "Floor" + f, spaceship.transform, new List<Component>());
+				SpaceshipGiftBox[] boxes = new SpaceshipGiftBox[4];
+				SpaceshipFloor.AnimatorGroup[] groups = new SpaceshipFloor.AnimatorGroup[4];
+				for (int g = 0; g < 4; g++)
+				{
+					GameObject box = Child("GiftBox" + g, floor.transform).gameObject;
+					box.AddComponent<Animator>();
+					boxes[g] = box.AddComponent<SpaceshipGiftBox>();
+					FindField(typeof(SpaceshipGiftBox), "particlePoint").SetValue(boxes[g], box.transform);
+					SpaceshipFloor.AnimatorData[] items = new SpaceshipFloor.AnimatorData[4];
+					for (int i = 0; i < 4; i++)
+					{
+						GameObject item = Child("Item" + g + i, floor.transform).gameObject;
+						item.SetActive(false);
+						items[i] = new SpaceshipFloor.AnimatorData();
+						FindField(typeof(SpaceshipFloor.AnimatorData), "containerObject").SetValue(items[i], item);
+						FindField(typeof(SpaceshipFloor.AnimatorData), "animators").SetValue(items[i], new[] { item.AddComponent<Animator>() });
+						FindField(typeof(SpaceshipFloor.AnimatorData), "effectPoints").SetValue(items[i], new Transform[0]);
+					}
+					groups[g] = new SpaceshipFloor.AnimatorGroup();
+					FindField(typeof(SpaceshipFloor.AnimatorGroup), "objectAnimatorData").SetValue(groups[g], items);
+				}
+				FindField(typeof(SpaceshipFloor), "giftBoxes").SetValue(floor, boxes);
+				FindField(typeof(SpaceshipFloor), "animatorGroups").SetValue(floor, groups);
+				floors.Add(floor);
+			}
+			SpaceshipShop shop = (SpaceshipShop)FindField(typeof(Spaceship), "itemShop").GetValue(spaceship);
+			shop.shopItems = new SpaceshipShopItem[16];
+			for (int i = 0; i < 16; i++)
+				shop.shopItems[i] = (SpaceshipShopItem)Create(typeof(SpaceshipShopItem), "ShopItem" + i, shop.transform, new List<Component> { spaceship });
+		}
+
+		static T Part<T>(List<Component> scene) where T : Component
+		{
+			return (T)scene.Find(c => c is T);
+		}
+
+		/// <summary>The hub's parts list asset: two of each part, ids by kind as the shop reads them.</summary>
+		public static Hub_PartsList HubPartsList()
+		{
+			Hub_PartsList parts = ScriptableObject.CreateInstance<Hub_PartsList>();
+			parts.list_Hats = new List<Hat> { new Hat { id = "H_1", hat = new Sprite(), helmet = new Sprite() }, new Hat { id = "H_2", hat = new Sprite(), helmet = new Sprite() } };
+			parts.list_Eyes = new List<Eye> { new Eye { id = "E_1", eye = new Sprite(), eyeBrow = new Sprite() }, new Eye { id = "E_2", eye = new Sprite(), eyeBrow = new Sprite() } };
+			parts.list_Skins = new List<Skin> { new Skin { id = "S_1", body = new Sprite(), arm = new Sprite(), leg = new Sprite() }, new Skin { id = "S_2", body = new Sprite(), arm = new Sprite(), leg = new Sprite() } };
+			parts.list_ClothesM = new List<Clothes> { new Clothes { id = "C_1", shirt = new Sprite(), sleeve = new Sprite(), pants = new Sprite(), shoe = new Sprite() },
+				new Clothes { id = "C_3", shirt = new Sprite(), sleeve = new Sprite(), pants = new Sprite(), shoe = new Sprite() } };
+			parts.list_ClothesF = new List<Clothes> { new Clothes { id = "C_2", shirt = new Sprite(), sleeve = new Sprite(), pants = new Sprite(), shoe = new Sprite() },
+				new Clothes { id = "C_4", shirt = new Sprite(), sleeve = new Sprite(), pants = new Sprite(), shoe = new Sprite() } };
+			return parts;
+		}
+
+		/// <summary>
+		/// One of the shop's four part pickers: five slots, the centre one its centre object, every slot a lock, a price
+		/// tag and the part's sprites.
+		/// </summary>
+		static Hub_PartSelection Picker(Hub_PartSelection.PartType kind, Component hub)
+		{
+			Hub_PartSelection picker = (Hub_PartSelection)Create(typeof(Hub_PartSelection), kind + "Picker", hub.transform, new List<Component>(), "partType", kind);
+			for (int i = 0; i < 5; i++)
+			{
+				GameObject slot = i == 2 ? picker.centerObj : Child("Slot" + i, picker.transform).gameObject;
+				slot.AddComponent<BoxCollider2D>();
+				Transform item = Child("Item", slot.transform).gameObject.AddComponent<UI2DSprite>().transform;
+				for (int part = 0; part < 7; part++)
+					Child("Part" + part, item).gameObject.AddComponent<UI2DSprite>();
+				UILabel price = Child("Price", Child("PriceTag", slot.transform)).gameObject.AddComponent<UILabel>();
+				picker.list_ItemParents.Add(new Hub_PartSelection.ItemParent { obj = slot, lock_Obj = Child("Lock", slot.transform).gameObject, itemParent = item,
+					highlight = Child("Highlight", slot.transform).gameObject.AddComponent<UI2DSprite>(), price = price });
+			}
+			return picker;
+		}
+
+		/// <summary>The purchase pop-up's item windows, one for each of the four parts a basket holds, and its shortfall label.</summary>
+		static void Shop(Hub_Shop shop)
+		{
+			for (int i = 0; i < 4; i++)
+				shop.list_ItemWindows.Add((Hub_ItemWindow)Create(typeof(Hub_ItemWindow), "ItemWindow" + i, shop.transform, new List<Component>()));
+			Child("Label", shop.purchase_NotEnough.transform).gameObject.AddComponent<UILabel>();
+		}
+
+		/// <summary>The daily login panel's seven chests, one a day, each with its lid, body, reward animation and tick.</summary>
+		static void Chests(DailyLoginRewardSystem daily)
+		{
+			for (int day = 1; day <= 7; day++)
+			{
+				daily.chestanim.Add(Child("Chest" + day, daily.transform).gameObject.AddComponent<Animator>());
+				daily.energyandcoinanim.Add(Child("Reward" + day, daily.transform).gameObject.AddComponent<Animator>());
+				daily.chesttop.Add(Child("Lid" + day, daily.transform).gameObject);
+				daily.chestbody.Add(Child("Body" + day, daily.transform).gameObject);
+				daily.tick.Add(Child("Tick" + day, daily.transform).gameObject.AddComponent<TweenScale>());
+			}
+			daily.todayenergybooster.AddComponent<UI2DSprite>();
+		}
+
+		/// <summary>The spaceship's four floors in the hub, each a building and a gift box over the sixteen items the server numbers on it.</summary>
+		static void Floors(Hub_RewardSystem rewards)
+		{
+			for (int f = 1; f <= 4; f++)
+			{
+				Floor floor = new Floor { id = f.ToString(), room = Child("Room" + f, rewards.transform).gameObject, unlockedObj = Child("Unlocked" + f, rewards.transform).gameObject,
+					building_Locked = Child("Locked" + f, rewards.transform).gameObject, building_Unlocked = Child("Built" + f, rewards.transform).gameObject };
+				floor.building_Unlocked.AddComponent<TweenScale>();
+				GameObject giftbox = Child("GiftBox" + f, rewards.transform).gameObject;
+				giftbox.AddComponent<AudioSource>();
+				giftbox.AddComponent<Animator>();
+				giftbox.AddComponent<Hub_GiftBox>();
+				ItemType items = new ItemType { giftbox = giftbox };
+				for (int i = 1; i <= 16; i++)
+					items.list_Items.Add(new Item { id = ((f - 1) * 16 + i).ToString(), icon = new Sprite(), obj = Child("Item" + ((f - 1) * 16 + i), rewards.transform).gameObject });
+				floor.list_ItemTypes.Add(items);
+				rewards.list_Floors.Add(floor);
+			}
+		}
+	}
+}
