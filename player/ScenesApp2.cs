@@ -27,7 +27,14 @@ namespace Galrevia.Player
 			// The spaceship's scene: its coin reward system with the spaceship it points at, and the scene's sound.
 			&& AddScene(typeof(Spaceship), typeof(CoinRewardSystem))
 			&& AddScene(typeof(CoinRewardSystem), coins => Create(typeof(SpaceshipSoundController), null, coins.transform, new List<Component>()))
-			&& AddScene(typeof(Spaceship), spaceship => Spaceship((Spaceship)spaceship));
+			&& AddScene(typeof(Spaceship), spaceship => Spaceship((Spaceship)spaceship))
+			// The energy gate shows the time to the next energy on a label; an energy comes back in 30 minutes, as the remote
+			// setting's default has it.
+			&& AddScene(typeof(EnergyGate), gate =>
+			{
+				((EnergyGate)gate).labelTimeRemainDisplay = new[] { Child("Label_TimeRemain", gate.transform).gameObject.AddComponent<UILabel>() };
+				((EnergyGate)gate).timeNextEnergyMinute = 30;
+			});
 
 		/// <summary>
 		/// The hub's scene, around its scene manager: the mathling it walks, the UI root's camera as the scene camera,
