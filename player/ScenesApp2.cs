@@ -34,6 +34,20 @@ namespace Galrevia.Player
 			{
 				((EnergyGate)gate).labelTimeRemainDisplay = new[] { Child("Label_TimeRemain", gate.transform).gameObject.AddComponent<UILabel>() };
 				((EnergyGate)gate).timeNextEnergyMinute = 30;
+			})
+			&& AddScene(typeof(SystemMenuV4), menu => SystemMenu((SystemMenuV4)menu))
+			&& AddScene(typeof(UserInformationWindow), window => PlanetWindow((UserInformationWindow)window))
+			// The planet display's art, work-in-progress marks, and the stars and circles of the five difficulties.
+			&& AddScene(typeof(PlanetDisplayAndSelect), display =>
+			{
+				PlanetDisplayAndSelect planets = (PlanetDisplayAndSelect)display;
+				planets.planetSpriteList = new[] { new Sprite() };
+				planets.planetList = PlanetListings();
+				planets.spriteWIP = new[] { Child("WIP0", planets.transform).gameObject, Child("WIP1", planets.transform).gameObject };
+				planets.spriteStarSelectBack = new UI2DSprite[5];
+				planets.spriteStarSelectBackBtm = new UI2DSprite[5];
+				planets.spriteCircleDifficulty = Enumerable.Range(0, 5).Select(i => Child("Difficulty" + i, planets.transform).gameObject.AddComponent<UI2DSprite>()).ToArray();
+				planets.planetPrefab.sRenderer = planets.planetPrefab.gameObject.AddComponent<SpriteRenderer>();
 			});
 
 		/// <summary>
@@ -134,6 +148,70 @@ namespace Galrevia.Player
 			shop.shopItems = new SpaceshipShopItem[16];
 			for (int i = 0; i < 16; i++)
 				shop.shopItems[i] = (SpaceshipShopItem)Create(typeof(SpaceshipShopItem), "ShopItem" + i, shop.transform, new List<Component> { spaceship });
+		}
+
+		/// <summary>
+		/// The system menu's ship (the one its names give: the default), with its map icon and sprite, and the planets
+		/// of the map: the ship starts between Number Bridge and the locked Shape Lab.
+		/// </summary>
+		static void SystemMenu(SystemMenuV4 menu)
+		{
+			int ships = menu.stringPlayerShipName.Length;
+			menu.objectPlayerShipType = Enumerable.Range(0, ships).Select(i => Child("Ship" + i, menu.transform).gameObject).ToArray();
+			menu.objectMapIconPlayerShipType = Enumerable.Range(0, ships).Select(i => Child("ShipIcon" + i, menu.transform).gameObject).ToArray();
+			menu.spritePlayerShipList = Enumerable.Range(0, ships).Select(i => new Sprite()).ToArray();
+			foreach (object[] planet in new[] { new object[] { "Number Bridge", "P110_NumberBridge", false, 30f }, new object[] { "Shape Lab", "P120_ShapeLab", true, -30f } })
+			{
+				SystemMenuV4_PlanetInfo info = Child((string)planet[0], menu.objectPlayerShip.transform.parent).gameObject.AddComponent<SystemMenuV4_PlanetInfo>();
+				info.gameObject.AddComponent<UI2DSprite>().sprite2D = new Sprite();
+				info.planetInfoHeader = (string)planet[0];
+				info.planetSceneName = (string)planet[1];
+				info.isLocked = (bool)planet[2];
+				info.transform.localPosition = GameSystemDataManagement_Data.data.playerShipLastPos + new Vector3((float)planet[3], 0f, 0f);
+			}
+		}
+
+		/// <summary>The game's planet listings (assets), one a grade K to 6: grade 1 holds Number Bridge.</summary>
+		static PlanetListing[] PlanetListings()
+		{
+			PlanetListing[] listings = new PlanetListing[7];
+			for (int grade = 0; grade < 7; grade++)
+			{
+				listings[grade] = ScriptableObject.CreateInstance<PlanetListing>();
+				listings[grade].planetGrade = GameSetup.GameGrade.KINDERGARTEN + grade;
+				listings[grade].listPlanetData = new List<PlanetData>();
+			}
+			listings[1].listPlanetData.Add(new PlanetData { planetID = 110, planetSceneName = "P110_NumberBridge" });
+			return listings;
+		}
+
+		/// <summary>
+		/// The planet selection's user window: a colour for each grade K to 6, the planet listings, and its system box
+		/// (the prefab the code makes a box a system of, in slot 1; it slides into place), with its four subsystem
+		/// buttons, sign-up gift boxes and free-play marks.
+		/// </summary>
+		static void PlanetWindow(UserInformationWindow window)
+		{
+			window.systemBoxGradeColor = Enumerable.Repeat(Color.white, 7).ToArray();
+			window.planetList = PlanetListings();
+			SubsystemSelectModifier box = (SubsystemSelectModifier)Create(typeof(SubsystemSelectModifier), "SystemBoxPrefab", window.transform, new List<Component>());
+			box.gameObject.SetActive(false);
+			box.gameObject.AddComponent<UIWidget>();
+			box.gameObject.AddComponent<UIDragScrollView>();
+			box.gameObject.AddComponent<TweenPosition>();
+			box.subsystemButtonList = new SubsystemSelect[4];
+			box.signUpGiftBoxList = new GiftBoxClick[4];
+			box.objectFreeIndicatorBack = new GameObject[4];
+			for (int i = 0; i < 4; i++)
+			{
+				box.subsystemButtonList[i] = Child("Subsystem" + i, box.transform).gameObject.AddComponent<SubsystemSelect>();
+				box.subsystemButtonList[i].gameObject.AddComponent<UI2DSprite>();
+				box.subsystemButtonList[i].dragScrollView = box.subsystemButtonList[i].gameObject.AddComponent<UIDragScrollView>();
+				box.signUpGiftBoxList[i] = Child("GiftBox" + i, box.transform).gameObject.AddComponent<GiftBoxClick>();
+				box.signUpGiftBoxList[i].gameObject.AddComponent<UIDragScrollView>();
+				box.objectFreeIndicatorBack[i] = Child("Free" + i, box.transform).gameObject;
+			}
+			window.systemBoxPrefab = new[] { null, box };
 		}
 
 		static T Part<T>(List<Component> scene) where T : Component
