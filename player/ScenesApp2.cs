@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Assets.SimpleAndroidNotifications;
 using UnityEngine;
 
@@ -35,6 +36,42 @@ namespace Galrevia.Player
 				((EnergyGate)gate).labelTimeRemainDisplay = new[] { Child("Label_TimeRemain", gate.transform).gameObject.AddComponent<UILabel>() };
 				((EnergyGate)gate).timeNextEnergyMinute = 30;
 			})
+			// The avatar carousel: the six avatars (named by id, tagged One), 500 apart, and their icons in the nickname lists.
+			&& AddScene(typeof(AvatarSelection_Manager), manager =>
+			{
+				AvatarSelection_Manager avatars = (AvatarSelection_Manager)manager;
+				for (int id = 1; id <= 6; id++)
+				{
+					GameObject avatar = Child(id.ToString(), avatars.panelAvatarDisplay.transform).gameObject;
+					avatar.tag = "One";
+					avatar.transform.localPosition = new Vector3(-500f * (id - 1), 0f, 0f);
+					avatar.AddComponent<UI2DSprite>();
+				}
+				avatars.listSpriteNicknameInputAvatarIcon = Enumerable.Range(0, 6).Select(i => new Sprite()).ToArray();
+			})
+			// Each audio toggle's knob slides between its On place on the left and its Off place on the right; a drag turns
+			// it only past the marker a quarter of the way from the other side, where the UI camera puts the pointer.
+			&& AddScene(typeof(AudioSettingsUI), settings =>
+			{
+				FieldInfo input = FindField(typeof(AudioSettingsUI), "inputCamera");
+				UnityEngine.Object.DestroyImmediate(((Camera)input.GetValue(settings)).gameObject);
+				input.SetValue(settings, UiCamera(settings));
+				foreach (string toggle in new[] { "BackgroundMusic", "SoundEffect" })
+				{
+					Place(settings, "positionOf" + toggle + "On", -50f);
+					Place(settings, "positionOf" + toggle + "Off", 50f);
+					Place(settings, "slidePosOf" + toggle + "On", -25f);
+					Place(settings, "slidePosOf" + toggle + "Off", 25f);
+					((GameObject)FindField(typeof(AudioSettingsUI), char.ToLower(toggle[0]) + toggle.Substring(1) + "ButtonObject").GetValue(settings)).transform.localPosition = new Vector3(-50f, 0f, 0f);
+				}
+				// The scene's sounds the settings mute by their tags: its music and a click.
+				Transform music = Child("Music", settings.transform);
+				music.tag = AudioSettingManager.BACKGROUND_MUSIC_TAG;
+				music.gameObject.AddComponent<AudioSource>();
+				Transform click = Child("Click", settings.transform);
+				click.tag = AudioSettingManager.SOUND_EFFECT_TAG;
+				click.gameObject.AddComponent<AudioSource>();
+			})
 			&& AddScene(typeof(SystemMenuV4), menu => SystemMenu((SystemMenuV4)menu))
 			&& AddScene(typeof(UserInformationWindow), window => PlanetWindow((UserInformationWindow)window))
 			// The planet display's art, work-in-progress marks, and the stars and circles of the five difficulties.
@@ -62,15 +99,10 @@ namespace Galrevia.Player
 			// The mathling fades when the spaceship's floors are edited; the hub's count of coins shows on one label.
 			hub.mathling.gameObject.AddComponent<TweenAlpha>();
 			hub.list_CoinLabels.Add(Child("Label_Coins", hub.transform).gameObject.AddComponent<UILabel>());
-			// The scene camera is the UI root's (orthographic, as NGUI's is), which the walk area reads the pointer through.
+			// The scene camera is the UI camera, which the walk area reads the pointer through.
 			UnityEngine.Object.DestroyImmediate(hub.sceneCamera.gameObject);
-			hub.sceneCamera = UnityEngine.Object.FindObjectOfType<UICamera>().transform;
-			Camera camera = hub.sceneCamera.GetComponent<Camera>();
-			camera.orthographic = true;
-			camera.orthographicSize = 1f;
+			hub.sceneCamera = UiCamera(hub).transform;
 			hub.sceneCamera.gameObject.AddComponent<TweenPosition>();
-			// The hub's objects are under the UI root, which scales them to the screen.
-			hub.transform.SetParent(hub.sceneCamera.parent, false);
 			// The walk area over the hub's three rooms, as far as the bounds the scene gives the mathling.
 			Hub_AreaManager area = (Hub_AreaManager)Create(typeof(Hub_AreaManager), null, hub.transform, scene, "maxXPos", 3000f);
 			for (int i = 0; i < 3; i++)
@@ -212,6 +244,25 @@ namespace Galrevia.Player
 				box.objectFreeIndicatorBack[i] = Child("Free" + i, box.transform).gameObject;
 			}
 			window.systemBoxPrefab = new[] { null, box };
+		}
+
+		/// <summary>
+		/// The scene's UI camera, orthographic as NGUI's is (a world unit to half the screen's height), the screen's
+		/// objects put under its UI root, which scales them to the screen.
+		/// </summary>
+		static Camera UiCamera(Component screen)
+		{
+			Camera camera = UnityEngine.Object.FindObjectOfType<UICamera>().GetComponent<Camera>();
+			camera.orthographic = true;
+			camera.orthographicSize = 1f;
+			screen.transform.SetParent(camera.transform.parent, false);
+			return camera;
+		}
+
+		/// <summary>Puts the object a field of the owner holds at the x given, in the owner's space.</summary>
+		static void Place(Component owner, string field, float x)
+		{
+			((Transform)FindField(owner.GetType(), field).GetValue(owner)).localPosition = new Vector3(x, 0f, 0f);
 		}
 
 		static T Part<T>(List<Component> scene) where T : Component

@@ -9,32 +9,6 @@ namespace Galrevia.Tests
 	[Collection("engine")]
 	public class AvatarSelectionTests
 	{
-		/// <summary>The avatar scene: its carousel of avatars (named by id, tagged One), the nickname lists' panels and the back buttons.</summary>
-		static AvatarSelection_Manager Open()
-		{
-			AvatarSelection_Manager avatars = (AvatarSelection_Manager)SceneBuilder.Create(typeof(AvatarSelection_Manager), null, null,
-				new System.Collections.Generic.List<Component>(), "intScriptVersion", 0);
-			avatars.gameObject.SetActive(false);
-			avatars.panelAvatarDisplay.gameObject.AddComponent<UICenterOnChild>();
-			for (int id = 1; id <= 6; id++)
-			{
-				GameObject avatar = new GameObject(id.ToString());
-				avatar.tag = "One";
-				avatar.transform.SetParent(avatars.panelAvatarDisplay.transform, false);
-				avatar.transform.localPosition = new Vector3(-500f * (id - 1), 0f, 0f);
-				avatar.AddComponent<UI2DSprite>();
-			}
-			avatars.listSpriteNicknameInputAvatarIcon = new Sprite[6];
-			avatars.labelNicknameItemSample.gameObject.AddComponent<UIDragScrollView>();
-			avatars.scrollViewNicknameInput1.gameObject.AddComponent<UIPanel>();
-			avatars.scrollViewNicknameInput2.gameObject.AddComponent<UIPanel>();
-			avatars.objectButtonBack = new[] { new GameObject("BackMobile"), new GameObject("Back") };
-			avatars.groupConfirmation.AddComponent<TweenScale>();
-			avatars.groupComplete.AddComponent<TweenScale>();
-			avatars.gameObject.SetActive(true);
-			return avatars;
-		}
-
 		static void Tap(System.Action button)
 		{
 			button();
@@ -48,7 +22,7 @@ namespace Galrevia.Tests
 			{
 				Scene.Fresh();
 				Student student = SignedIn.Student(server, "Ana", "1");
-				AvatarSelection_Manager avatars = Open();
+				AvatarSelection_Manager avatars = (AvatarSelection_Manager)SceneBuilder.OpenScreen(typeof(AvatarSelection_Manager));
 				EngineLoop.Run(1f);
 				Tap(avatars.TapButton2);
 				Assert.Equal("6+", avatars.labelGradePrevious.text);
