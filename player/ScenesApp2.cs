@@ -313,7 +313,7 @@ namespace Galrevia.Player
 			Child("Label", shop.purchase_NotEnough.transform).gameObject.AddComponent<UILabel>();
 		}
 
-		/// <summary>The daily login panel's seven chests, one a day, each with its lid, body, reward animation and tick.</summary>
+		/// <summary>The daily login panel's seven chests, one a day, each with its lid, body, reward animation and tick, and its tap.</summary>
 		static void Chests(DailyLoginRewardSystem daily)
 		{
 			for (int day = 1; day <= 7; day++)
@@ -325,6 +325,10 @@ namespace Galrevia.Player
 				daily.tick.Add(Child("Tick" + day, daily.transform).gameObject.AddComponent<TweenScale>());
 			}
 			daily.todayenergybooster.AddComponent<UI2DSprite>();
+			// A tap anywhere on the panel (its tap collider's button) opens the chest and hides the tap-anywhere label.
+			EventDelegate open = new EventDelegate(daily, nameof(DailyLoginRewardSystem.openchest));
+			open.parameters[0].value = Child("Label_TapAnywhere", daily.tapcoll.transform).gameObject;
+			daily.tapcoll.gameObject.AddComponent<UIButton>().onClick.Add(open);
 		}
 
 		/// <summary>The spaceship's four floors in the hub, each a building and a gift box over the sixteen items the server numbers on it.</summary>

@@ -39,7 +39,7 @@ namespace Galrevia.Tests
 				Assert.Equal("50", daily.todaycoinlabel.text);
 				Assert.Equal("950", daily.fakecoinlabel.text);
 				Assert.True(daily.todaycoin.activeSelf);
-				daily.openchest(new GameObject("TapAnywhere"));
+				AppScreen.Tap(daily.tapcoll.GetComponent<UIButton>());
 				EngineLoop.Run(3.5f);
 				Assert.Equal("1000", daily.fakecoinlabel.text);
 				Assert.Equal(0, PlayerPrefs.GetInt("ana123loginreward"));

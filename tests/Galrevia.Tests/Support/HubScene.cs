@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using Galrevia.Player;
 using UnityEngine;
@@ -34,14 +35,19 @@ namespace Galrevia.Tests.Support
 			student.GuidedTutorial["hub"] = "1";
 		}
 
-		/// <summary>A game's result posted as the frame posts it: its planet, score, pass and difficulty.</summary>
+		/// <summary>A game's result posted as the frame posts it: its planet, score, pass and difficulty, a frame at each wait.</summary>
 		public static void PostResult(string planetID, bool passed, int difficulty = 1)
 		{
-			GameObject poster = new GameObject("ResultPoster");
-			poster.AddComponent<UIRoot>().StartCoroutine(new ServerRequest().wwwPOSTGameResult(planetID,
+			Stack<IEnumerator> post = new Stack<IEnumerator>();
+			post.Push(new ServerRequest().wwwPOSTGameResult(planetID,
 				"{\"score\":\"" + (passed ? 900 : 200) + "\",\"status\":\"" + (passed ? "true" : "false") + "\",\"difficulty\":\"" + difficulty + "\"}"));
-			EngineLoop.Run(1f);
-			Object.DestroyImmediate(poster);
+			while (post.Count > 0)
+				if (!post.Peek().MoveNext())
+					post.Pop();
+				else if (post.Peek().Current is IEnumerator waited)
+					post.Push(waited);
+				else
+					EngineLoop.Step();
 		}
 
 		/// <summary>The hub's parts list asset, as the player's hub holds it.</summary>
