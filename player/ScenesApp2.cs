@@ -8,9 +8,9 @@ using UnityEngine;
 namespace Galrevia.Player
 {
 	/// <summary>
-	/// What the scenes of the planet menu, the user window, the hub and its shop, the avatar selection, the spaceship,
-	/// the rewards, missions, achievements and audio settings hold beyond the generic wiring and what their code looks
-	/// up: the parts of the hub's scene, the entries of the lists the code walks, the values the scene sets.
+	/// What the scenes of the planet menu, the user window, the hub and its shop, rewards and missions, the avatar
+	/// selection, the spaceship and the audio settings hold beyond the generic wiring and what their code looks up: the
+	/// parts of the hub's and the spaceship's scenes, the entries of the lists the code walks, the values the scene sets.
 	/// </summary>
 	public static partial class SceneBuilder
 	{
@@ -28,7 +28,7 @@ namespace Galrevia.Player
 			// The spaceship's scene: its coin reward system with the spaceship it points at, and the scene's sound.
 			&& AddScene(typeof(Spaceship), typeof(CoinRewardSystem))
 			&& AddScene(typeof(CoinRewardSystem), coins => Create(typeof(SpaceshipSoundController), null, coins.transform, new List<Component>()))
-			&& AddScene(typeof(Spaceship), spaceship => Spaceship((Spaceship)spaceship))
+			&& AddScene(typeof(Spaceship), spaceship => SpaceshipFloors((Spaceship)spaceship))
 			// The energy gate shows the time to the next energy on a label; an energy comes back in 30 minutes, as the remote
 			// setting's default has it.
 			&& AddScene(typeof(EnergyGate), gate =>
@@ -93,6 +93,7 @@ namespace Galrevia.Player
 		/// </summary>
 		static void Hub(Hub_SceneManager hub)
 		{
+			// Only the scene's own scene manager holds the scene, not one a field of another asks for.
 			if (hub.transform.parent != null)
 				return;
 			List<Component> scene = hub.GetComponentsInChildren<MonoBehaviour>(true).Where(c => c.GetType().Assembly == typeof(GameSetup).Assembly).Cast<Component>().ToList();
@@ -145,7 +146,7 @@ namespace Galrevia.Player
 		/// The spaceship's four floors, each with four gift boxes over four item groups of four items, and the shop's
 		/// sixteen slots, the items of a floor.
 		/// </summary>
-		static void Spaceship(Spaceship spaceship)
+		static void SpaceshipFloors(Spaceship spaceship)
 		{
 			List<SpaceshipFloor> floors = (List<SpaceshipFloor>)FindField(typeof(Spaceship), "floorList").GetValue(spaceship);
 			for (int f = 1; f <= 4; f++)

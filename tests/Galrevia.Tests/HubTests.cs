@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Galrevia.GameServer;
 using Galrevia.Player;
 using Galrevia.Tests.Support;
