@@ -324,7 +324,7 @@ namespace Galrevia.Player
 		static void Furnish(Component owner, int depth, List<Component> built, bool byName)
 		{
 			foreach (CodeLookups.Lookup lookup in CodeLookups.Of(owner.GetType()))
-				if (lookup.Length > 0 && lookup.Field.DeclaringType.IsInstanceOfType(owner) && !lookup.Field.IsStatic)
+				if (lookup.Length > 0 && lookup.Field.DeclaringType.IsInstanceOfType(owner) && !lookup.Field.IsStatic && IsSerialized(lookup.Field))
 				{
 					if (lookup.Field.GetValue(owner) is Array slots && slots.Length < lookup.Length)
 					{

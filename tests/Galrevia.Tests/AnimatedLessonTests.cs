@@ -16,8 +16,7 @@ namespace Galrevia.Tests
 			{
 				Scene.Fresh();
 				SignedIn.Student(server, "Ana", "1");
-				AppScreen.UiRoot();
-				SceneBuilder.Create<AnimatedLessonMenuManager>();
+				SceneBuilder.OpenScreen(typeof(AnimatedLessonMenuManager));
 				EngineLoop.Run(5f);
 				AnimatedLessonErrorMessageBox box = Object.FindObjectOfType<AnimatedLessonErrorMessageBox>();
 				Assert.EndsWith("Error Code: 600", Scene.Get<UILabel>(box, "messageLabel").text);

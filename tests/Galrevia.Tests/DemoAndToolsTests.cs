@@ -15,9 +15,7 @@ namespace Galrevia.Tests
 			using (Server server = ServerStandIn.Start())
 			{
 				Scene.Fresh();
-				DemoMenuScript menu = (DemoMenuScript)SceneBuilder.Create(typeof(DemoMenuScript), null, null, new System.Collections.Generic.List<Component>(), "saveDataIntoLocal", false);
-				// The scene's quiz address: the server stand-in.
-				menu.domainName = server.Url.TrimEnd('/');
+				DemoMenuScript menu = (DemoMenuScript)SceneBuilder.OpenScreen(typeof(DemoMenuScript));
 				EngineLoop.Run(0.5f);
 
 				menu.OnClickStartButton();
@@ -33,9 +31,14 @@ namespace Galrevia.Tests
 
 				menu.OnClickPlayButton(" ", "kid@example.com", "", "", "");
 				Assert.Equal("Please enter a name.", menu.warningUILabelClass.text);
+				string loaded = null;
+				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
 				menu.txtPassword.value = "guess";
 				menu.ChangeIPAddress();
 				Assert.Equal("Access Denied", menu.lblMessage.GetComponent<UILabel>().text);
+				// The admin panel folds away and the menu starts again.
+				EngineLoop.Run(2f);
+				Assert.Equal(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name, loaded);
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}
@@ -44,7 +47,7 @@ namespace Galrevia.Tests
 		public void TheQuickToolSetsTheSelectedProfileAndTheDemoManagerWritesItsFormulas()
 		{
 			Scene.Fresh();
-			B2C_QuickTool tool = SceneBuilder.Create<B2C_QuickTool>();
+			B2C_QuickTool tool = (B2C_QuickTool)SceneBuilder.OpenScreen(typeof(B2C_QuickTool));
 			UnityEngine.UI.InputField input = Scene.Get<UnityEngine.UI.InputField>(tool, "inputForSettingCurrentSelectedProfile");
 			input.text = "{not a profile";
 			tool.ClickToSetCurrentSelectedProfile();
@@ -55,8 +58,7 @@ namespace Galrevia.Tests
 			Assert.Equal("kid42", UserProfileManager.GetCurrentLoggedInGameCode());
 			B2C_SeparatedAppsManager.SetCurrentSelectedProfile(null);
 
-			DemoManager demo = (DemoManager)SceneBuilder.Create(typeof(DemoManager), null, null, new System.Collections.Generic.List<Component>(),
-				"input", "Add", "wholeNumber", "1", "numerator", "3", "denomenator", "4", "hasLine", true, "radicand", "9", "index", "3");
+			DemoManager demo = (DemoManager)SceneBuilder.OpenScreen(typeof(DemoManager));
 			EngineLoop.Run(0.1f);
 			Assert.Equal("1\\frac{3}{4}", demo.fractionLabel.text);
 			Assert.Contains("9", demo.squareRootLabel.text);

@@ -16,9 +16,8 @@ namespace Galrevia.Tests
 			{
 				Scene.Fresh();
 				SignedIn.Student(server, "Lin", "2");
-				AppScreen.UiRoot();
 				bool? downloaded = null;
-				FontAssetBundleManager.Instance.DownloadChineseFont(done => downloaded = done);
+				((FontAssetBundleManager)SceneBuilder.OpenScreen(typeof(FontAssetBundleManager))).DownloadChineseFont(done => downloaded = done);
 				LoadingProgressBar bar = Object.FindObjectOfType<LoadingProgressBar>();
 				Assert.NotNull(bar);
 				EngineLoop.Run(3f);
@@ -32,23 +31,12 @@ namespace Galrevia.Tests
 			}
 		}
 
-		static VoiceOverAssetBundleHandler.AudioClipDataGroup VoiceOver(string context, string clipName)
-		{
-			VoiceOverAssetBundleHandler.AudioClipDataGroup group = new VoiceOverAssetBundleHandler.AudioClipDataGroup();
-			group.SetContext(context);
-			group.SetClipName(clipName);
-			return group;
-		}
-
 		[Fact]
 		public void WithNoVoiceOverBundleTheClipsComeFromTheGamesOwnEnglishVoiceOverAndPlayByContext()
 		{
 			Scene.Fresh();
-			VoiceOverAssetBundleHandler handler = (VoiceOverAssetBundleHandler)SceneBuilder.Create(typeof(VoiceOverAssetBundleHandler), "Robot", null, new System.Collections.Generic.List<Component>(), "isVoiceOverAvailable", true);
-			Scene.Set(handler, "specifiedKeyword", "Intro");
-			handler.SetVoiceOverArray(new[] { VoiceOver("hello", "Hello"), VoiceOver("bye", "Bye") });
-			VoiceOverAssetBundleManager manager = SceneBuilder.Create<VoiceOverAssetBundleManager>();
-			Scene.Get<System.Collections.Generic.List<VoiceOverAssetBundleHandler>>(manager, "voiceOverHandlerList").Add(handler);
+			VoiceOverAssetBundleManager manager = (VoiceOverAssetBundleManager)SceneBuilder.OpenScreen(typeof(VoiceOverAssetBundleManager));
+			VoiceOverAssetBundleHandler handler = Object.FindObjectOfType<VoiceOverAssetBundleHandler>();
 			manager.Initialize();
 			Assert.True(VoiceOverAssetBundleManagerHelper.Instance.GetIsVoiceOverAssetBundleManagerReady());
 

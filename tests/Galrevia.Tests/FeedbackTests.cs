@@ -16,7 +16,7 @@ namespace Galrevia.Tests
 			{
 				Scene.Fresh();
 				SignedIn.Student(server, "Fay", "2");
-				FeedbackForm form = SceneBuilder.Create<FeedbackForm>();
+				FeedbackForm form = (FeedbackForm)SceneBuilder.OpenScreen(typeof(FeedbackForm));
 				EngineLoop.Run(0.5f);
 
 				form.inputHeader.value = "Stuck on planet 7";
@@ -47,8 +47,7 @@ namespace Galrevia.Tests
 		public void TheRatingPageComesOnTheThirdCountAndNoThanksStopsIt()
 		{
 			Scene.Fresh();
-			RatingPageScript page = SceneBuilder.Create<RatingPageScript>();
-			page.ObjectDisables = new[] { new GameObject("PlanetMenu") };
+			RatingPageScript page = (RatingPageScript)SceneBuilder.OpenScreen(typeof(RatingPageScript));
 			EngineLoop.Run(0.5f);
 			page.VersionCompare();
 

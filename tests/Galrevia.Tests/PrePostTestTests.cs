@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using Galrevia.GameServer;
 using Galrevia.Player;
@@ -30,12 +29,7 @@ namespace Galrevia.Tests
 				Scene.Fresh();
 				SignedIn.Student(server, "Pia", "2");
 				PrePostTest_Manager.SetDetailForPreTest("2", "Place Value", "pre test");
-				PrePostTest_Manager test = SceneBuilder.Create<PrePostTest_Manager>();
-				for (int i = 0; i < 4; i++)
-				{
-					PrePostTest_OptionScript option = (PrePostTest_OptionScript)SceneBuilder.Create(typeof(PrePostTest_OptionScript), "Option" + i, null, new List<Component> { test });
-					test.optionObjectList.Add(option.gameObject);
-				}
+				PrePostTest_Manager test = (PrePostTest_Manager)SceneBuilder.OpenScreen(typeof(PrePostTest_Manager));
 
 				Assert.True(EngineLoop.RunUntil(() => test.lineTypeLabelClass.text == "7 tens and 3 ones?" && Option(test, "73").optionCollider.enabled, 20f));
 				Option(test, "37").OnClickOption();

@@ -18,8 +18,7 @@ namespace Galrevia.Tests
 				Scene.Fresh();
 				server.Store.Parents.Add(new Parent { Id = "p1", Name = "Rae", Email = "rae@example.com", Password = "secret9", Role = "parent", Token = "token-rae" });
 				SignedIn.Student(server, "Rio", "2");
-				AppScreen.UiRoot();
-				SappEngineRoom room = SceneBuilder.Create<SappEngineRoom>();
+				SappEngineRoom room = (SappEngineRoom)SceneBuilder.OpenScreen(typeof(SappEngineRoom));
 				EngineLoop.Run(0.5f);
 
 				// The parent signs in on the screen: a wrong password keeps no token.

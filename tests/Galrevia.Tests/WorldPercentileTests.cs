@@ -22,11 +22,7 @@ namespace Galrevia.Tests
 			Dictionary<string, string> headers = new Dictionary<string, string> { { GameUtilZap.GetApiHeaderXGameCodeKey(), student.GameCode } };
 			WWWProcessorManager.CallAPI(GameSetting.DOMAIN_NAME + "game/user-map", headers, (status, json) => map = json, null, 60);
 			EngineLoop.RunUntil(() => map != null, 5f);
-			WorldPercentilePopUpPage page = SceneBuilder.Create<WorldPercentilePopUpPage>();
-			GameObject[] badges = new GameObject[5];
-			for (int i = 0; i < badges.Length; i++)
-				(badges[i] = new GameObject("Badge" + i)).SetActive(false);
-			Scene.Set(page, "badgeObjects", badges);
+			WorldPercentilePopUpPage page = (WorldPercentilePopUpPage)SceneBuilder.OpenScreen(typeof(WorldPercentilePopUpPage));
 			JObject reply = JObject.Parse(map);
 			reply["data"]["percentile_for_all_games"] = JArray.FromObject(new[] { new { percent = 5, score = 11000 }, new { percent = 15, score = 9900 },
 				new { percent = 30, score = 8800 }, new { percent = 50, score = 6600 }, new { percent = 100, score = 1100 } });

@@ -1,0 +1,150 @@
+using System.Collections.Generic;
+using System.Reflection;
+using Com.PelneLia.MyGam;
+using UnityEngine;
+
+namespace Galrevia.Player
+{
+	/// <summary>
+	/// What the scenes of the app's lesson, test, download, percentile, demo, rating and multiplayer screens hold beyond
+	/// the generic wiring and what their code looks up: the pieces their lists hold, the panels hidden until shown, and
+	/// the values the scene sets on them.
+	/// </summary>
+	public static partial class SceneBuilder
+	{
+		static readonly bool ScenesApp3 =
+			// A battery sits in its own panel, which it goes back to from the hook (the wiring made the panel its child).
+			AddScene(typeof(P14_BatteryScript), battery =>
+			{
+				Transform panel = ((P14_BatteryScript)battery).ownPanel.transform;
+				panel.SetParent(battery.transform.parent, false);
+				battery.transform.SetParent(panel, false);
+			})
+			// Its four answer options, each telling it which was chosen.
+			&& AddScene(typeof(PrePostTest_Manager), screen =>
+			{
+				PrePostTest_Manager test = (PrePostTest_Manager)screen;
+				for (int i = test.optionObjectList.Count; i < 4; i++)
+					test.optionObjectList.Add(Create(typeof(PrePostTest_OptionScript), "Option" + i, test.optionParent.transform, new List<Component> { test }).gameObject);
+			})
+			// Outside a game's frame (where the game's own speakers are listed): a robot whose intro says hello and bye.
+			&& AddScene(typeof(VoiceOverAssetBundleManager), manager =>
+			{
+				if (Object.FindObjectOfType<UiManager_ZapZapMath>() != null)
+					return;
+				Component robot = Create(typeof(VoiceOverAssetBundleHandler), "Robot", null, new List<Component>(), "isVoiceOverAvailable", true);
+				FindField(typeof(VoiceOverAssetBundleHandler), "specifiedKeyword").SetValue(robot, "Intro");
+				VoiceOverAssetBundleHandler.AudioClipDataGroup hello = new VoiceOverAssetBundleHandler.AudioClipDataGroup(), bye = new VoiceOverAssetBundleHandler.AudioClipDataGroup();
+				hello.SetContext("hello");
+				hello.SetClipName("Hello");
+				bye.SetContext("bye");
+				bye.SetClipName("Bye");
+				((VoiceOverAssetBundleHandler)robot).SetVoiceOverArray(new[] { hello, bye });
+				((List<VoiceOverAssetBundleHandler>)FindField(typeof(VoiceOverAssetBundleManager), "voiceOverHandlerList").GetValue(manager)).Add((VoiceOverAssetBundleHandler)robot);
+			})
+			// A badge for each percentile level, hidden until the player's is shown.
+			&& AddScene(typeof(WorldPercentilePopUpPage), page =>
+			{
+				Transform container = ((GameObject)FindField(typeof(WorldPercentilePopUpPage), "badgeContainerObject").GetValue(page)).transform;
+				GameObject[] badges = new GameObject[((int[])FindField(typeof(WorldPercentilePopUpPage), "badgePercentageLevels").GetValue(page)).Length];
+				for (int i = 0; i < badges.Length; i++)
+					(badges[i] = Child("Badge" + i, container).gameObject).SetActive(false);
+				FindField(typeof(WorldPercentilePopUpPage), "badgeObjects").SetValue(page, badges);
+			})
+			// Its quiz server is the game's own (the address its admin panel keeps is used only without one).
+			&& AddScene(typeof(DemoMenuScript), menu => ((DemoMenuScript)menu).domainName = GameSetting.DOMAIN_NAME_NO_VERSION.TrimEnd('/'))
+			// The formulas the demo writes.
+			&& AddScene(typeof(DemoManager), demo =>
+			{
+				object[] formulas = { "input", "Add", "wholeNumber", "1", "numerator", "3", "denomenator", "4", "hasLine", true, "radicand", "9", "index", "3" };
+				for (int i = 0; i < formulas.Length; i += 2)
+					Set(demo, (string)formulas[i], formulas[i + 1]);
+			})
+			// The planet menu the rating card hides while it is shown.
+			&& AddScene(typeof(RatingPageScript), page => ((RatingPageScript)page).ObjectDisables = new[] { Child("PlanetMenu", null).gameObject })
+			&& AddScene(typeof(Hub_Multiplayer), Lobby)
+			&& AddScene(typeof(Com.PelneLia.MyGame.networkmanager), network =>
+			{
+				// The players' flags it spawns are the prefabs Player1 and Player2.
+				Com.PelneLia.MyGame.networkmanager spawner = (Com.PelneLia.MyGame.networkmanager)network;
+				Object.Destroy(spawner.playerPrefab);
+				Object.Destroy(spawner.playerprefab2);
+				spawner.playerPrefab = Resources.Load<GameObject>("Player1");
+				spawner.playerprefab2 = Resources.Load<GameObject>("Player2");
+			})
+			&& AddScene(typeof(WhackAMoleGameManager), Match);
+
+		/// <summary>
+		/// The multiplayer lobby: its sound first among its children, the avatar parts, its three buttons sliding in
+		/// (each with its collider), the leaderboard's dimmer and panel with ten rows of name, score and rank; the
+		/// panels it shows on an event hidden.
+		/// </summary>
+		static void Lobby(Component screen)
+		{
+			Hub_Multiplayer lobby = (Hub_Multiplayer)screen;
+			Transform sound = Child("Sound", lobby.transform);
+			sound.gameObject.AddComponent<AudioSource>();
+			sound.SetAsFirstSibling();
+			lobby.partsList = PartsList();
+			foreach (UIButton button in new[] { lobby.backbutton, lobby.leaderboardbutton, lobby.wardrobebutton })
+			{
+				button.transform.SetParent(lobby.button_Parent, false);
+				button.gameObject.AddComponent<BoxCollider2D>();
+				button.gameObject.AddComponent<TweenPosition>();
+			}
+			Child("Dim", lobby.leaderboard_TweenAlpha.transform);
+			Transform panel = Child("Panel", lobby.leaderboard_TweenAlpha.transform);
+			panel.gameObject.AddComponent<TweenScale>();
+			for (int i = 0; i < 10; i++)
+			{
+				Transform row = Child("Row" + i, panel);
+				lobby.leaderboardname.Add(Child("Name", row).gameObject.AddComponent<UILabel>());
+				lobby.leaderboardscore.Add(Child("Score", row).gameObject.AddComponent<UILabel>());
+				lobby.leaderboardrank.Add(Child("Rank", row).gameObject.AddComponent<UILabel>());
+			}
+			foreach (GameObject shown in new[] { lobby.failgetapipanel, lobby.noleaderboard, lobby.findplayerloading, lobby.loadingscreenship })
+				shown.SetActive(false);
+		}
+
+		/// <summary>
+		/// The match the lobby loads (WhackAMole_Demo): the avatar parts, nine moles on the game panel, each with its
+		/// antenna points; the players' flags are the ones the network manager spawns.
+		/// </summary>
+		static void Match(Component game)
+		{
+			WhackAMoleGameManager match = (WhackAMoleGameManager)game;
+			match.partsList = PartsList();
+			Object.Destroy(match.flagPlayerObject);
+			Object.Destroy(match.flag3Object);
+			match.flagPlayerObject = match.flag3Object = null;
+			List<Component> scene = new List<Component> { match };
+			for (int i = match.optionObjectList.Count; i < 9; i++)
+			{
+				match.optionObjectList.Add(Create(typeof(OptionScript_Multiplayer), "Mole" + i, match.gamePanel.transform, scene).gameObject);
+				match.leftAntennaPointList.Add(Child("LeftAntenna" + i, match.gamePanel.transform).gameObject);
+				match.rightAntennaPointList.Add(Child("RightAntenna" + i, match.gamePanel.transform).gameObject);
+			}
+		}
+
+		/// <summary>The avatar parts asset the hub's scenes share: two of each part, ids by kind as the shop reads them.</summary>
+		static Hub_PartsList PartsList()
+		{
+			Hub_PartsList parts = ScriptableObject.CreateInstance<Hub_PartsList>();
+			parts.list_Hats = new List<Hat>();
+			parts.list_Eyes = new List<Eye>();
+			parts.list_Skins = new List<Skin>();
+			parts.list_ClothesM = new List<Clothes>();
+			parts.list_ClothesF = new List<Clothes>();
+			for (int i = 1; i <= 2; i++)
+			{
+				parts.list_Hats.Add(new Hat { id = "H_" + i, hat = new Sprite(), helmet = new Sprite() });
+				parts.list_Eyes.Add(new Eye { id = "E_" + i, eye = new Sprite(), eyeBrow = new Sprite() });
+				parts.list_Skins.Add(new Skin { id = "S_" + i, body = new Sprite(), arm = new Sprite(), leg = new Sprite() });
+				// Odd clothes are the boys', even the girls'.
+				parts.list_ClothesM.Add(new Clothes { id = "C_" + (2 * i - 1), shirt = new Sprite(), sleeve = new Sprite(), pants = new Sprite(), shoe = new Sprite() });
+				parts.list_ClothesF.Add(new Clothes { id = "C_" + (2 * i), shirt = new Sprite(), sleeve = new Sprite(), pants = new Sprite(), shoe = new Sprite() });
+			}
+			return parts;
+		}
+	}
+}
