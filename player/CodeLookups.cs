@@ -323,6 +323,7 @@ namespace Galrevia.Player
 
 		static void Furnish(Component owner, int depth, List<Component> built, bool byName)
 		{
+			// A list the scene holds (serialized) is sized; one the code fills itself (in its Start) is not.
 			foreach (CodeLookups.Lookup lookup in CodeLookups.Of(owner.GetType()))
 				if (lookup.Length > 0 && lookup.Field.DeclaringType.IsInstanceOfType(owner) && !lookup.Field.IsStatic && IsSerialized(lookup.Field))
 				{

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Reflection;
 using Com.PelneLia.MyGam;
 using UnityEngine;
 
@@ -92,6 +91,8 @@ namespace Galrevia.Player
 				button.gameObject.AddComponent<BoxCollider2D>();
 				button.gameObject.AddComponent<TweenPosition>();
 			}
+			for (int i = 0; i < 2; i++)
+				Child("Portrait", Child("Frame", Child("Slot" + i, lobby.slot_Parent))).gameObject.AddComponent<TweenAlpha>();
 			Child("Dim", lobby.leaderboard_TweenAlpha.transform);
 			Transform panel = Child("Panel", lobby.leaderboard_TweenAlpha.transform);
 			panel.gameObject.AddComponent<TweenScale>();

@@ -24,16 +24,16 @@ namespace Galrevia.Tests
 				for (int i = 1; i <= 9; i++)
 					server.Store.Students.Add(new Student { Id = "9" + i, GameCode = "p" + i, FirstName = "Player" + i, MultiplayerScore = i * 100 });
 				// The planet menu the player came through keeps the user map: its grade sets the match's questions.
-				PlanetSelectionMenuV4 menu = SceneBuilder.Create<PlanetSelectionMenuV4>();
-				SceneTweens.Give(menu);
-				SceneTweens.On(Scene.Get<GameObject>(menu, "panelIntroduction"));
+				SceneBuilder.OpenScreen(typeof(PlanetSelectionMenuV4));
 				EngineLoop.Run(2f);
 				EngineLoop.Reset();
 				string loaded = null;
 				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
-				Hub_Multiplayer lobby = LobbyScene.Open();
+				Hub_Multiplayer lobby = (Hub_Multiplayer)SceneBuilder.OpenScreen(typeof(Hub_Multiplayer));
+				EngineLoop.Run(4f);
 				Assert.True(lobby.lobbymathling.gameObject.activeSelf);
 				Assert.True(lobby.backbutton.enabled);
+				Assert.False(lobby.failgetapipanel.activeSelf);
 				Assert.Equal("Player9", lobby.leaderboardname[0].text);
 				Assert.Equal("Ana", lobby.leaderboardname[5].text);
 				Assert.Equal("450", lobby.leaderboardscore[5].text);
@@ -59,7 +59,8 @@ namespace Galrevia.Tests
 				Assert.Equal("WhackAMole_Demo", loaded);
 
 				// The match against the bot: ready, a three-second countdown, nine moles of which the first holds the sum.
-				WhackAMoleGameManager match = LobbyScene.Match();
+				WhackAMoleGameManager match = (WhackAMoleGameManager)SceneBuilder.OpenScreen(typeof(WhackAMoleGameManager));
+				EngineLoop.Run(1f);
 				match.OnClickReadyMultiplayerButton();
 				EngineLoop.Run(4f);
 				Assert.True(match.isSinglePlayerMode);
