@@ -342,7 +342,10 @@ namespace Galrevia.Player
 			foreach (CodeLookups.Lookup lookup in CodeLookups.Of(owner.GetType()))
 			{
 				if (lookup.Self)
-					Furnish(owner, lookup, owner.gameObject, depth, built);
+				{
+					if (!IsLeftOut(owner.GetType(), lookup.Component))
+						Furnish(owner, lookup, owner.gameObject, depth, built);
+				}
 				else if (lookup.Field == null || !lookup.Field.DeclaringType.IsInstanceOfType(owner) || lookup.Field.IsStatic)
 				{
 					if (byName || lookup.Name == null)

@@ -59,6 +59,9 @@ namespace Galrevia.Player
 				for (int i = 0; i < formulas.Length; i += 2)
 					Set(demo, (string)formulas[i], formulas[i + 1]);
 			})
+			// The feedback form stays shown where its screen holds it (its page opens with its tween): no window of its
+			// own that its toggle would close.
+			&& LeaveOut(typeof(FeedbackForm), typeof(IndividualWindow))
 			// The planet menu the rating card hides while it is shown.
 			&& AddScene(typeof(RatingPageScript), page => ((RatingPageScript)page).ObjectDisables = new[] { Child("PlanetMenu", null).gameObject })
 			&& AddScene(typeof(Hub_Multiplayer), Lobby)

@@ -18,6 +18,8 @@ namespace Galrevia.Tests
 				SignedIn.Student(server, "Fay", "2");
 				FeedbackForm form = (FeedbackForm)SceneBuilder.OpenScreen(typeof(FeedbackForm));
 				EngineLoop.Run(0.5f);
+				form.ToggleWindow();
+				EngineLoop.Run(0.5f);
 
 				form.inputHeader.value = "Stuck on planet 7";
 				form.SubmitForm();
@@ -33,7 +35,7 @@ namespace Galrevia.Tests
 				Assert.Equal("The rocket would not take off.", feedback.Fields["comment"]);
 				Assert.Equal("fay123", feedback.GameCode);
 				Assert.Equal("", form.inputBody.value);
-				Assert.False(form.gameObject.activeSelf);
+				Assert.False(form.feedbackPageObject.activeSelf);
 
 				form.inputHeader.value = "Again";
 				form.inputBody.value = "Once more.";
