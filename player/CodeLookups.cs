@@ -323,13 +323,17 @@ namespace Galrevia.Player
 
 		static void Furnish(Component owner, int depth, List<Component> built, bool byName)
 		{
-			Size(owner, field => true);
+			// A list the scene holds (serialized) is sized; one the code fills itself (in its Start) is not.
+			Size(owner, IsSerialized);
 			FillSlots(owner);
 			Kinds(owner);
 			foreach (CodeLookups.Lookup lookup in CodeLookups.Of(owner.GetType()))
 			{
 				if (lookup.Self)
-					Furnish(owner, lookup, owner.gameObject, depth, built);
+				{
+					if (!IsLeftOut(owner.GetType(), lookup.Component))
+						Furnish(owner, lookup, owner.gameObject, depth, built);
+				}
 				else if (lookup.Field == null || !lookup.Field.DeclaringType.IsInstanceOfType(owner) || lookup.Field.IsStatic)
 				{
 					if (byName || lookup.Name == null)

@@ -16,7 +16,9 @@ namespace Galrevia.Tests
 			{
 				Scene.Fresh();
 				SignedIn.Student(server, "Fay", "2");
-				FeedbackForm form = SceneBuilder.Create<FeedbackForm>();
+				FeedbackForm form = (FeedbackForm)SceneBuilder.OpenScreen(typeof(FeedbackForm));
+				EngineLoop.Run(0.5f);
+				form.ToggleWindow();
 				EngineLoop.Run(0.5f);
 
 				form.inputHeader.value = "Stuck on planet 7";
@@ -33,7 +35,7 @@ namespace Galrevia.Tests
 				Assert.Equal("The rocket would not take off.", feedback.Fields["comment"]);
 				Assert.Equal("fay123", feedback.GameCode);
 				Assert.Equal("", form.inputBody.value);
-				Assert.False(form.gameObject.activeSelf);
+				Assert.False(form.feedbackPageObject.activeSelf);
 
 				form.inputHeader.value = "Again";
 				form.inputBody.value = "Once more.";
@@ -47,8 +49,7 @@ namespace Galrevia.Tests
 		public void TheRatingPageComesOnTheThirdCountAndNoThanksStopsIt()
 		{
 			Scene.Fresh();
-			RatingPageScript page = SceneBuilder.Create<RatingPageScript>();
-			page.ObjectDisables = new[] { new GameObject("PlanetMenu") };
+			RatingPageScript page = (RatingPageScript)SceneBuilder.OpenScreen(typeof(RatingPageScript));
 			EngineLoop.Run(0.5f);
 			page.VersionCompare();
 
