@@ -632,17 +632,25 @@ namespace Galrevia.GameServer
 					first_name = s.FirstName, initial = s.Initial, grade = s.Grade, username = s.GameCode, user_id = s.ParentId,
 					user_role = "student", coin = s.Coins.ToString(), paid = 0, signed_up = s.ParentId == "" ? 0 : 1,
 					stars = s.Stars, total_best_stars = s.Stars,
-					total_best_score = s.Planets.Values.Sum(x => x.TopScore), total_play_time = s.PlayTimeMs.ToString(),
+					total_best_score = s.TotalBestScore, total_play_time = s.PlayTimeMs.ToString(),
 					nick_name1 = s.Nickname1, nick_name2 = s.Nickname2, avatar = new { id = s.AvatarId, name = "imgAvatar" + s.AvatarId },
 					subscriptions = new object[0], daily_missions = DailyMissions(s),
 				},
-				// No world percentiles are worked out here: the percentile page shows no badge.
-				percentile_for_all_games = new object[0],
+				percentile_for_all_games = WorldPercentiles(),
 				system_planet = new[]
 				{
 					new { system_id = (grade * 100).ToString(), name = "Grade " + s.Grade, subsystem = new[] { new { subsystem_id = "1", subsystem_name = "1", planet = planets } } },
 				},
 			};
+		}
+
+		/// <summary>The world's percentiles of the students' total best scores, highest first: for each percent that holds a
+		/// student, the least score within that top percent (the game takes the first its score reaches).</summary>
+		object[] WorldPercentiles()
+		{
+			int[] totals = Store.Students.Select(x => x.TotalBestScore).OrderByDescending(t => t).ToArray();
+			return Enumerable.Range(1, 100).Where(percent => percent * totals.Length / 100 > 0)
+				.Select(percent => (object)new { percent, score = totals[percent * totals.Length / 100 - 1] }).ToArray();
 		}
 
 		/// <summary>The planets the game bundles questions for (its Resources/AdaptiveLearningQuestions folders beside this

@@ -67,6 +67,8 @@ namespace Galrevia.GameServer
 
 		/// <summary>The stars of all its planets.</summary>
 		public int Stars => Planets.Values.Sum(p => p.Stars);
+		/// <summary>The best scores of all its planets.</summary>
+		public int TotalBestScore => Planets.Values.Sum(p => p.TopScore);
 	}
 
 	/// <summary>A request the game sent that the server only keeps (event, error, feedback, posted result).</summary>

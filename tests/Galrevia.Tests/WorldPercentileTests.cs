@@ -12,8 +12,8 @@ namespace Galrevia.Tests
 	public class WorldPercentileTests
 	{
 		/// <summary>
-		/// The user map as the planet menu gets it from the server stand-in, with the world's percentiles the real server
-		/// adds (the stand-in works none out): the total best score needed for the top 5, 15, 30, 50 and 100 percent.
+		/// The user map as the planet menu gets it from the server stand-in, with the world's percentiles of the students'
+		/// total best scores.
 		/// </summary>
 		static WorldPercentilePopUpPage ShowFor(Student student)
 		{
@@ -23,10 +23,7 @@ namespace Galrevia.Tests
 			WWWProcessorManager.CallAPI(GameSetting.DOMAIN_NAME + "game/user-map", headers, (status, json) => map = json, null, 60);
 			EngineLoop.RunUntil(() => map != null, 5f);
 			WorldPercentilePopUpPage page = (WorldPercentilePopUpPage)SceneBuilder.OpenScreen(typeof(WorldPercentilePopUpPage));
-			JObject reply = JObject.Parse(map);
-			reply["data"]["percentile_for_all_games"] = JArray.FromObject(new[] { new { percent = 5, score = 11000 }, new { percent = 15, score = 9900 },
-				new { percent = 30, score = 8800 }, new { percent = 50, score = 6600 }, new { percent = 100, score = 1100 } });
-			page.SetUp(reply.ToObject<UserMap.JsonResponsePSM>().data);
+			page.SetUp(JObject.Parse(map).ToObject<UserMap.JsonResponsePSM>().data);
 			page.Show();
 			EngineLoop.Run(1f);
 			return page;
@@ -53,10 +50,11 @@ namespace Galrevia.Tests
 				}
 
 				WorldPercentilePopUpPage best = ShowFor(students[9]);
-				Assert.Equal("World Top 5%", Label(best, "worldTopPercentageLabel"));
-				Assert.Equal("You are the TOP 5% among the mathlings in the world.", Label(best, "worldPercentileDescription"));
+				// The best of ten is the top 10%, the eighth the top 30%.
+				Assert.Equal("World Top 10%", Label(best, "worldTopPercentageLabel"));
+				Assert.Equal("You are the TOP 10% among the mathlings in the world.", Label(best, "worldPercentileDescription"));
 				Assert.Equal("Planet 7", Label(best, "bestGameLabel"));
-				Assert.True(Scene.Get<GameObject[]>(best, "badgeObjects")[0].activeSelf);
+				Assert.True(Scene.Get<GameObject[]>(best, "badgeObjects")[1].activeSelf);
 
 				WorldPercentilePopUpPage middle = ShowFor(students[7]);
 				Assert.Equal("World Top 30%", Label(middle, "worldTopPercentageLabel"));
