@@ -271,17 +271,24 @@ namespace Galrevia.Player
 			return (T)scene.Find(c => c is T);
 		}
 
-		/// <summary>The hub's parts list asset: two of each part, ids by kind as the shop reads them.</summary>
+		/// <summary>The avatar parts asset the hub's scenes share: two of each part, ids by kind as the shop reads them.</summary>
 		public static Hub_PartsList HubPartsList()
 		{
 			Hub_PartsList parts = ScriptableObject.CreateInstance<Hub_PartsList>();
-			parts.list_Hats = new List<Hat> { new Hat { id = "H_1", hat = new Sprite(), helmet = new Sprite() }, new Hat { id = "H_2", hat = new Sprite(), helmet = new Sprite() } };
-			parts.list_Eyes = new List<Eye> { new Eye { id = "E_1", eye = new Sprite(), eyeBrow = new Sprite() }, new Eye { id = "E_2", eye = new Sprite(), eyeBrow = new Sprite() } };
-			parts.list_Skins = new List<Skin> { new Skin { id = "S_1", body = new Sprite(), arm = new Sprite(), leg = new Sprite() }, new Skin { id = "S_2", body = new Sprite(), arm = new Sprite(), leg = new Sprite() } };
-			parts.list_ClothesM = new List<Clothes> { new Clothes { id = "C_1", shirt = new Sprite(), sleeve = new Sprite(), pants = new Sprite(), shoe = new Sprite() },
-				new Clothes { id = "C_3", shirt = new Sprite(), sleeve = new Sprite(), pants = new Sprite(), shoe = new Sprite() } };
-			parts.list_ClothesF = new List<Clothes> { new Clothes { id = "C_2", shirt = new Sprite(), sleeve = new Sprite(), pants = new Sprite(), shoe = new Sprite() },
-				new Clothes { id = "C_4", shirt = new Sprite(), sleeve = new Sprite(), pants = new Sprite(), shoe = new Sprite() } };
+			parts.list_Hats = new List<Hat>();
+			parts.list_Eyes = new List<Eye>();
+			parts.list_Skins = new List<Skin>();
+			parts.list_ClothesM = new List<Clothes>();
+			parts.list_ClothesF = new List<Clothes>();
+			for (int i = 1; i <= 2; i++)
+			{
+				parts.list_Hats.Add(new Hat { id = "H_" + i, hat = new Sprite(), helmet = new Sprite() });
+				parts.list_Eyes.Add(new Eye { id = "E_" + i, eye = new Sprite(), eyeBrow = new Sprite() });
+				parts.list_Skins.Add(new Skin { id = "S_" + i, body = new Sprite(), arm = new Sprite(), leg = new Sprite() });
+				// Odd clothes are the boys', even the girls'.
+				parts.list_ClothesM.Add(new Clothes { id = "C_" + (2 * i - 1), shirt = new Sprite(), sleeve = new Sprite(), pants = new Sprite(), shoe = new Sprite() });
+				parts.list_ClothesF.Add(new Clothes { id = "C_" + (2 * i), shirt = new Sprite(), sleeve = new Sprite(), pants = new Sprite(), shoe = new Sprite() });
+			}
 			return parts;
 		}
 

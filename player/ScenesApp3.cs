@@ -87,7 +87,7 @@ namespace Galrevia.Player
 			Transform sound = Child("Sound", lobby.transform);
 			sound.gameObject.AddComponent<AudioSource>();
 			sound.SetAsFirstSibling();
-			lobby.partsList = PartsList();
+			lobby.partsList = HubPartsList();
 			foreach (UIButton button in new[] { lobby.backbutton, lobby.leaderboardbutton, lobby.wardrobebutton })
 			{
 				button.transform.SetParent(lobby.button_Parent, false);
@@ -117,7 +117,7 @@ namespace Galrevia.Player
 		static void Match(Component game)
 		{
 			WhackAMoleGameManager match = (WhackAMoleGameManager)game;
-			match.partsList = PartsList();
+			match.partsList = HubPartsList();
 			Object.Destroy(match.flagPlayerObject);
 			Object.Destroy(match.flag3Object);
 			match.flagPlayerObject = match.flag3Object = null;
@@ -128,27 +128,6 @@ namespace Galrevia.Player
 				match.leftAntennaPointList.Add(Child("LeftAntenna" + i, match.gamePanel.transform).gameObject);
 				match.rightAntennaPointList.Add(Child("RightAntenna" + i, match.gamePanel.transform).gameObject);
 			}
-		}
-
-		/// <summary>The avatar parts asset the hub's scenes share: two of each part, ids by kind as the shop reads them.</summary>
-		static Hub_PartsList PartsList()
-		{
-			Hub_PartsList parts = ScriptableObject.CreateInstance<Hub_PartsList>();
-			parts.list_Hats = new List<Hat>();
-			parts.list_Eyes = new List<Eye>();
-			parts.list_Skins = new List<Skin>();
-			parts.list_ClothesM = new List<Clothes>();
-			parts.list_ClothesF = new List<Clothes>();
-			for (int i = 1; i <= 2; i++)
-			{
-				parts.list_Hats.Add(new Hat { id = "H_" + i, hat = new Sprite(), helmet = new Sprite() });
-				parts.list_Eyes.Add(new Eye { id = "E_" + i, eye = new Sprite(), eyeBrow = new Sprite() });
-				parts.list_Skins.Add(new Skin { id = "S_" + i, body = new Sprite(), arm = new Sprite(), leg = new Sprite() });
-				// Odd clothes are the boys', even the girls'.
-				parts.list_ClothesM.Add(new Clothes { id = "C_" + (2 * i - 1), shirt = new Sprite(), sleeve = new Sprite(), pants = new Sprite(), shoe = new Sprite() });
-				parts.list_ClothesF.Add(new Clothes { id = "C_" + (2 * i), shirt = new Sprite(), sleeve = new Sprite(), pants = new Sprite(), shoe = new Sprite() });
-			}
-			return parts;
 		}
 	}
 }

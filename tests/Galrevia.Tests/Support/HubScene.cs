@@ -49,11 +49,5 @@ namespace Galrevia.Tests.Support
 				else
 					EngineLoop.Step();
 		}
-
-		/// <summary>The hub's parts list asset, as the player's hub holds it.</summary>
-		public static Hub_PartsList PartsList()
-		{
-			return SceneBuilder.HubPartsList();
-		}
 	}
 }
