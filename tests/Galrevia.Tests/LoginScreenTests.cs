@@ -53,10 +53,7 @@ namespace Galrevia.Tests
 			GameSetting.ChangeDomainName("http://127.0.0.1:9/developers/api/");
 			Launch();
 			LoginManagerGeneral login = Object.FindObjectOfType<LoginManagerGeneral>();
-			login.panelDeveloperConsole.AddComponent<TweenScale>();
 			UILabel message = login.lblDomainNameChanged.GetComponent<UILabel>();
-			login.lblDomainNameChanged.AddComponent<TweenAlpha>();
-			login.DebugPanel.SetActive(false);
 
 			for (int tap = 1; tap <= 25; tap++)
 				login.clickedTriggerDeveloperConsole();
@@ -69,6 +66,7 @@ namespace Galrevia.Tests
 			login.ChangeDomainName();
 			Assert.Equal("Access Denied !", message.text);
 			Assert.Equal("http://127.0.0.1:9/developers/api/2.0/", GameSetting.DOMAIN_NAME);
+			Assert.False(login.DebugPanel.activeSelf);
 
 			login.txtDomainNamePwd.value = "YOUR_DEVELOPER_CONSOLE_PASSWORD";
 			login.ChangeDomainName();
@@ -84,7 +82,6 @@ namespace Galrevia.Tests
 				Scene.Fresh();
 				server.Store.LatestAppVersion = "4.2.0";
 				Program.Open(Program.LoginScene);
-				AppScreen.UiRoot();
 				EngineLoop.Run(1f);
 				LoginManagerGeneral login = Object.FindObjectOfType<LoginManagerGeneral>();
 				GameObject toStudent = Scene.Get<GameObject>(login, "btnSwitchToStudent"), toParent = Scene.Get<GameObject>(login, "btnSwtichToParent");

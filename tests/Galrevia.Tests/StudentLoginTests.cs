@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using Galrevia.GameServer;
 using Galrevia.Player;
@@ -11,19 +10,11 @@ namespace Galrevia.Tests
 	[Collection("engine")]
 	public class StudentLoginTests
 	{
-		/// <summary>The login scene with its student panel, and the scene objects the panel reads that the builder leaves out.</summary>
+		/// <summary>The login scene with its student panel.</summary>
 		static LoginManagerStudent OpenStudentLogin()
 		{
 			Program.Open(Program.LoginScene);
-			LoginManagerStudent login = SceneBuilder.Create<LoginManagerStudent>();
-			login.pages = new[] { new GameObject("ParentEmail"), new GameObject("Name"), new GameObject("AgeGrade"), new GameObject("Country") };
-			Scene.Set(Scene.Get<PanelGeneralMessageScript>(login, "panelGeneralMessage"), "iconTypes",
-				new[] { new GameObject("Good"), new GameObject("Warning"), new GameObject("NoConnection") });
-			Scene.Get<SingleStudentCardScript>(login, "createdSingleStudentCard").gameObject.AddComponent<UIDragScrollView>();
-			new GameObject("GameController").tag = "GameController";
-			Scene.Get<GameObject>(login, "panelStudentLogin").AddComponent<UIPanel>();
-			foreach (string panel in new[] { "panelStudentLogin_Return", "panelWelcomeBack", "panelZero", "pivotStudent" })
-				Scene.Get<GameObject>(login, panel).AddComponent<TweenScale>();
+			LoginManagerStudent login = (LoginManagerStudent)SceneBuilder.OpenScreen(typeof(LoginManagerStudent));
 			EngineLoop.Run(0.5f);
 			return login;
 		}
@@ -75,6 +66,8 @@ namespace Galrevia.Tests
 				Assert.Equal(student.GameCode, Shown(card, "lblUserName"));
 				Assert.Equal(student.Password, Shown(card, "lblPassword"));
 
+				SignIn(login, student.GameCode, "");
+				Assert.True(Scene.Get<UILabel>(login, "lblWarningPassword_Student").gameObject.activeSelf);
 				SignIn(login, student.GameCode, student.Password + "1");
 				Assert.Equal("We can't find that username or password in our records. Make sure you've put it in correctly!", Shown(message, "lblMessage"));
 				Assert.Equal("", Scene.Get<UIInput>(login, "inputUsername_Student").value);
@@ -98,20 +91,10 @@ namespace Galrevia.Tests
 			}
 		}
 
-		/// <summary>The profile screen of the login scene, with the tweens, scroll view and tile button its scene gives it.</summary>
+		/// <summary>The profile screen of the login scene.</summary>
 		static ProfileLogin OpenProfileLogin()
 		{
-			GameObject scrollView = new GameObject("ProfileScrollView");
-			scrollView.AddComponent<UIScrollView>();
-			ProfileLogin screen = (ProfileLogin)SceneBuilder.Create(typeof(ProfileLogin), null, null, new List<Component>(), "ProfileScrollView", scrollView);
-			foreach (string panel in new[] { "panelStudentLogin", "panelProfileLogin" })
-				Scene.Get<GameObject>(screen, panel).AddComponent<TweenAlpha>();
-			foreach (string panel in new[] { "objUsername_Student", "objPassword_Student", "panelEnterPracticeMode", "panelFailEnterPracticeMode" })
-				Scene.Get<GameObject>(screen, panel).AddComponent<TweenScale>();
-			Scene.Get<GameObject>(screen, "PanelLanguageSelection").AddComponent<TweenPosition>();
-			Scene.Get<Profile>(screen, "ProfilePrefab").gameObject.AddComponent<UIButton>();
-			AppScreen.MessagePanel(screen, "panelGeneralMessage");
-			new GameObject("GameController").tag = "GameController";
+			ProfileLogin screen = (ProfileLogin)SceneBuilder.OpenScreen(typeof(ProfileLogin));
 			EngineLoop.Run(1f);
 			return screen;
 		}
@@ -132,21 +115,10 @@ namespace Galrevia.Tests
 			EngineLoop.Run(1f);
 		}
 
-		/// <summary>The separated app's login: its three profile slots and the selected one, each a slot of its own as the scene holds them.</summary>
+		/// <summary>The separated app's login with its three profile slots and the selected one.</summary>
 		static SappLogin OpenSappLogin()
 		{
-			SappLogin sapp = SceneBuilder.Create<SappLogin>();
-			foreach (string slot in new[] { "profile1", "profile2", "profile3", "selectedprofile" })
-			{
-				SappProfile profile = (SappProfile)SceneBuilder.Create(typeof(SappProfile), slot, null, new List<Component> { sapp });
-				// Unity's serializer also fills the nested serializable avatar of the slot's details; the stand-in fills one level.
-				profile.profiledetails.avatar = new ParentProfileResponse_Data_Profile_Avatar();
-				profile.profilenum = slot == "selectedprofile" ? 0 : slot[7] - '0';
-				Scene.Set(sapp, slot, profile);
-			}
-			AppScreen.MessagePanel(sapp, "panelGeneralMessage");
-			sapp.Tick1.SetActive(false);
-			sapp.Tick2.SetActive(false);
+			SappLogin sapp = (SappLogin)SceneBuilder.OpenScreen(typeof(SappLogin));
 			EngineLoop.Run(1f);
 			return sapp;
 		}
@@ -256,15 +228,15 @@ namespace Galrevia.Tests
 
 			// The pupils' demo login: a wrong PIN is cleared, the right one saves the pupil, who is then listed at the top.
 			EngineLoop.Reset();
-			KidLogin kids = SceneBuilder.Create<KidLogin>();
-			kids.sandygeorgetimmylist = new List<GameObject> { new GameObject("PupilA72"), new GameObject("PupilB98"), new GameObject("PupilC41"), new GameObject("PupilD65") };
+			KidLogin kids = (KidLogin)SceneBuilder.OpenScreen(typeof(KidLogin));
 			EngineLoop.RunFrames(1);
 			Assert.True(kids.welcomepanel.activeSelf);
+			Assert.False(kids.successpanel.activeSelf);
 			kids.usernamelabel.text = "pupilb98";
 			foreach (string[] keys in new[] { new[] { "Key (1)", "Key", "Key (4)", "Key (4)" }, new[] { "Key (1)", "Key", "Key (4)", "Key (3)" } })
 			{
 				foreach (string key in keys)
-					kids.enterpassword(kids.playerloginpasswordlabel, kids.choosenprofilepasswordlabel, new GameObject(key));
+					kids.enterpassword(kids.playerloginpasswordlabel, kids.choosenprofilepasswordlabel, kids.transform.Find("Keypad/" + key).gameObject);
 				kids.login();
 			}
 			Assert.True(kids.successpanel.activeSelf);
