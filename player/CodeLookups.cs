@@ -128,6 +128,9 @@ namespace Galrevia.Player
 						array = new Lookup { Field = field };
 						sinceArray = 0;
 					}
+					// A name or tag the game keeps in a static string (Tagger.uImanager).
+					else if (field != null && field.IsStatic && field.FieldType == typeof(string))
+						next = new Lookup { Name = Resolve(() => (string)field.GetValue(null)) };
 				}
 				else if (code == OpCodes.Ldstr)
 					next = new Lookup { Name = Resolve(() => module.ResolveString(token)) };

@@ -73,7 +73,110 @@ namespace Galrevia.Player
 				Keypad(kids.transform);
 				kids.successpanel.SetActive(false);
 			})
-			&& AddScene(typeof(LoginManagerParent), login => Pages(login, "Country", "Name", "Email", "Password"));
+			&& AddScene(typeof(LoginManagerParent), login => Pages(login, "Country", "Name", "Email", "Password"))
+			&& AddScene(typeof(ParentManager), login => Pages(login, "Name", "Email"))
+			// The parents' and teachers' demo walkthrough: the pupils' tiles and the PIN keypad; each step's panel shows
+			// when reached, the welcome pages first.
+			&& AddScene(typeof(ParentTeacherLogin), component =>
+			{
+				ParentTeacherLogin walkthrough = (ParentTeacherLogin)component;
+				Transform pupils = Child("Pupils", walkthrough.transform);
+				foreach (string name in new[] { "PupilA72", "PupilB98", "PupilC41", "PupilD65" })
+				{
+					Transform pupil = Child(name, pupils);
+					Child("Avatar", pupil).gameObject.AddComponent<UISprite>().spriteName = "avatar_" + name;
+					Child("Name", pupil).gameObject.AddComponent<UILabel>().text = name;
+					Child("Grade", pupil).gameObject.AddComponent<UILabel>().text = "Grade 1";
+				}
+				Keypad(walkthrough.transform);
+				foreach (GameObject panel in new[] { walkthrough.previousclasspanel, walkthrough.successpanel, walkthrough.previoususerpanel,
+					walkthrough.classloginpanel, walkthrough.emailloginpanel, walkthrough.choosenprofilepanel })
+					panel.SetActive(false);
+			})
+			// The planet menu's sign-up button, for a free student of grade K, in its own group; the sign-up panel shows on
+			// a click.
+			&& AddScene(typeof(ShowSignUp), component =>
+			{
+				ShowSignUp button = (ShowSignUp)component;
+				UiManager();
+				button.isFree = true;
+				button.gradeLevel = "K";
+				button.signUpPanel.SetActive(false);
+				button.transform.SetParent(new GameObject("SignUp").transform, false);
+			})
+			&& AddScene(typeof(SelfRegistrar), label =>
+			{
+				// The system name label registers with the scene's UI manager.
+				((SelfRegistrar)label).uIManager = UiManager();
+			})
+			// The thanks note, shown once after a sign-up; the topic icons it hides are the planet menu's.
+			&& AddScene(typeof(ThanksForSginingUp), component =>
+			{
+				UiManager();
+				((ThanksForSginingUp)component).topicIcons.transform.SetParent(null, false);
+				Child("Label_Thanks", component.transform).gameObject.SetActive(false);
+			})
+			// The parent portal of the login scene (the object tagged GameController that the student cards find): the
+			// student card prefab (cloned into the list, where the add-profile button joins the cards), the create-profile
+			// pages sliding in.
+			&& AddScene(typeof(NewParentPortalManager), component =>
+			{
+				component.gameObject.tag = "GameController";
+				StudentCard card = (StudentCard)FindField(typeof(NewParentPortalManager), "StudentCardPrefab").GetValue(component);
+				card.gameObject.AddComponent<UI2DSprite>();
+				Prefab(card.gameObject, component.transform);
+				((GameObject)FindField(typeof(NewParentPortalManager), "ParentAddProfile").GetValue(component)).AddComponent<UI2DSprite>();
+				Slides(component, "panelCreateProfilePage1", "panelCreateProfilePage2", "panelCreateProfilePage1_Quick", "panelCreateProfilePage2_Quick");
+			})
+			&& AddScene(typeof(ParentPortalManager), portal => Slides(portal, "panelCreateProfilePage1", "panelCreateProfilePage2"))
+			// A how-to-play label of a fractions game: its term and what its symbols stand for.
+			&& AddScene(typeof(HowToPlayTextLocalize), label =>
+			{
+				HowToPlayTextLocalize howToPlay = (HowToPlayTextLocalize)label;
+				howToPlay.textToLocalize = "{0} half + {1} quarter = {2} inside the bag.";
+				howToPlay.replaceCharacter = new List<ReplaceSymbol>
+				{
+					new ReplaceSymbol { symbolToReplace = "{0}", text = "2" },
+					new ReplaceSymbol { symbolToReplace = "{1}", text = "4" },
+					new ReplaceSymbol { symbolToReplace = "{2}", text = "a whole", isLocalizeKey = true },
+				};
+			})
+			// A confirmation dialog of its own (a game's tutorial dialog is the game's scene's) speaks its question over the
+			// scene's music.
+			&& AddScene(typeof(ConfirmationDialogBox), dialog =>
+			{
+				if (dialog.transform.parent != null)
+					return;
+				((ConfirmationDialogBox)dialog).speechAudioClips = new[] { AudioClip.Create("speech", 441000, 1, 44100, false) };
+				if (UnityEngine.Object.FindObjectOfType<SoundManager_ZapZapMath>() == null)
+					Create(typeof(SoundManager_ZapZapMath));
+			})
+			// The parental gate: its answer panels fade in; a right answer opens the parents' dashboard.
+			&& AddScene(typeof(ParentalGateManager), component =>
+			{
+				ParentalGateManager gate = (ParentalGateManager)component;
+				gate.verifyPanel.AddComponent<UIPanel>();
+				gate.verificationNegativeFeedback.AddComponent<UIPanel>();
+				gate.parentDashBoardURL = "https://www.mathgame.example/parents/dashboard";
+			});
+
+		/// <summary>
+		/// The planet menu's UI manager (tag UIManager) that its sign-up parts find: the object recorder, the sign-up's
+		/// sounds and the user map.
+		/// </summary>
+		static GameObject UiManager()
+		{
+			GameObject manager = GameObject.FindWithTag("UIManager");
+			if (manager != null)
+				return manager;
+			return Build(typeof(ObjectRecorder), "UIManager", null, new List<Component>(), recorder =>
+			{
+				recorder.gameObject.tag = "UIManager";
+				recorder.gameObject.AddComponent<AudioSource>();
+				recorder.gameObject.AddComponent<UI2SFX>();
+				recorder.gameObject.AddComponent<UserMapAPI_SM2>();
+			}, new object[0]).gameObject;
+		}
 
 		/// <summary>The screen's sign-up pages, in their order.</summary>
 		static void Pages(Component screen, params string[] names)
@@ -82,6 +185,13 @@ namespace Galrevia.Player
 			foreach (string name in names)
 				pages.Add(Child(name, screen.transform).gameObject);
 			FindField(screen.GetType(), "pages").SetValue(screen, pages.ToArray());
+		}
+
+		/// <summary>The pages whose UITweener the screen plays: they slide.</summary>
+		static void Slides(Component screen, params string[] pages)
+		{
+			foreach (string page in pages)
+				FindField(screen.GetType(), page).SetValue(screen, Child(page, screen.transform).gameObject.AddComponent<TweenPosition>());
 		}
 
 		/// <summary>A prefab the screen clones: kept under an inactive holder, so that only its clones wake.</summary>

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Galrevia.GameServer;
 using Galrevia.Player;
 using Galrevia.Tests.Support;
@@ -19,15 +18,7 @@ namespace Galrevia.Tests
 				{
 					Scene.Fresh();
 					Program.Open(Program.LoginScene);
-					UIRoot root = AppScreen.UiRoot();
-					HowToPlayTextLocalize howToPlay = SceneBuilder.Create<HowToPlayTextLocalize>();
-					howToPlay.textToLocalize = "{0} half + {1} quarter = {2} inside the bag.";
-					howToPlay.replaceCharacter = new List<ReplaceSymbol>
-					{
-						new ReplaceSymbol { symbolToReplace = "{0}", text = "2" },
-						new ReplaceSymbol { symbolToReplace = "{1}", text = "4" },
-						new ReplaceSymbol { symbolToReplace = "{2}", text = "a whole", isLocalizeKey = true },
-					};
+					HowToPlayTextLocalize howToPlay = (HowToPlayTextLocalize)SceneBuilder.OpenScreen(typeof(HowToPlayTextLocalize));
 					EngineLoop.Run(1f);
 					Assert.Equal("OK", GameSetting.GetLocalizedString("OK"));
 					Assert.Equal("en-us", PlayerPrefs.GetString("selectedLanguage"));
@@ -42,7 +33,7 @@ namespace Galrevia.Tests
 					Assert.Equal("一个整体", howToPlay.replaceCharacter[2].GetLocalizeText());
 
 					// The language pop-up: not closable at first launch, its English button switches back.
-					EvraRa_LanguagePopUp popUp = EvraRa_LanguagePopUp.InstantiateLanguagePopUp(root, false);
+					EvraRa_LanguagePopUp popUp = EvraRa_LanguagePopUp.InstantiateLanguagePopUp(Object.FindObjectOfType<UIRoot>(), false);
 					AppScreen.Tap(popUp.transform.Find("Button_Close").GetComponent<UIButton>());
 					EngineLoop.RunFrames(1);
 					Assert.True(popUp != null);

@@ -25,10 +25,17 @@ namespace Galrevia.Tests
 			Scene.Fresh();
 			// Boxes an earlier test's scene held are gone with it, as after a scene load.
 			typeof(GameMessageBox).GetField("gameMessageBoxList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
-			UIRoot root = AppScreen.UiRoot();
-			GameObject camera = new GameObject("Camera");
-			camera.tag = "NGUICamera";
-			camera.AddComponent<UICamera>();
+			// The pop-up box, the first over the scene: a close while it still opens is ignored, a later one hides it.
+			PopUpMessageBox popUp = (PopUpMessageBox)SceneBuilder.OpenScreen(typeof(PopUpMessageBox));
+			UIRoot root = Object.FindObjectOfType<UIRoot>();
+			popUp.Close();
+			EngineLoop.Run(0.5f);
+			Assert.True(popUp.gameObject.activeSelf);
+			Assert.Equal(Vector3.one, Scene.Get<GameObject>(popUp, "panelBase").transform.localScale);
+			popUp.Close();
+			EngineLoop.Run(0.5f);
+			Assert.False(popUp.gameObject.activeSelf);
+
 			List<string> pressed = new List<string>();
 
 			// The universal box: two open, OK answers and closes its own.
@@ -44,6 +51,10 @@ namespace Galrevia.Tests
 			EngineLoop.RunFrames(1);
 			Assert.True(first == null);
 			Assert.False(GameMessageBox.HasMessageBox());
+			// The announcement box shows its type's icon.
+			GameMessageBox announcement = ZapRalbeMexUtility.ShowAnnouncementBox(2, "New planets!", "Two planets are open.", false);
+			Assert.NotNull(announcement.transform.Find("Icon").GetComponent<UI2DSprite>().sprite2D);
+			GameMessageBox.DestroyLastMessageBox();
 
 			// Version 2: the yes/no box shows the warning icon; No calls back and the box shrinks away.
 			GameMessageBoxV2 v2 = GameMessageBoxV2.ShowMessageBoxWithYesAndNo(GameMessageBoxV2.MessageType.WARNING, "Log out?", "Your progress is saved.",
@@ -66,21 +77,9 @@ namespace Galrevia.Tests
 			Assert.True(evraRa == null);
 			Assert.False(MessageBoxForEvraRa.HasMessageBox());
 
-			// The pop-up box: a close while it still opens is ignored, a later one hides it.
-			PopUpMessageBox popUp = SceneBuilder.Create<PopUpMessageBox>();
-			popUp.Close();
-			EngineLoop.Run(0.5f);
-			Assert.True(popUp.gameObject.activeSelf);
-			Assert.Equal(Vector3.one, Scene.Get<GameObject>(popUp, "panelBase").transform.localScale);
-			popUp.Close();
-			EngineLoop.Run(0.5f);
-			Assert.False(popUp.gameObject.activeSelf);
-
 			// The confirmation dialog lowers the music while its speech plays; an answer calls back and restores it.
-			SoundManager_ZapZapMath sound = SceneBuilder.Create<SoundManager_ZapZapMath>();
-			AudioSource music = Scene.Get<AudioSource>(sound, "backgroundMusic");
-			ConfirmationDialogBox dialog = SceneBuilder.Create<ConfirmationDialogBox>();
-			dialog.speechAudioClips = new[] { AudioClip.Create("speech", 441000, 1, 44100, false) };
+			ConfirmationDialogBox dialog = (ConfirmationDialogBox)SceneBuilder.OpenScreen(typeof(ConfirmationDialogBox));
+			AudioSource music = Scene.Get<AudioSource>(Object.FindObjectOfType<SoundManager_ZapZapMath>(), "backgroundMusic");
 			dialog.SetUp(() => pressed.Add("dialog yes"), () => pressed.Add("dialog no"));
 			EngineLoop.Run(1f);
 			Assert.Equal(0.5f, music.volume, 2);

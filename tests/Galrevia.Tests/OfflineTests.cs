@@ -21,7 +21,6 @@ namespace Galrevia.Tests
 			{
 				Scene.Fresh();
 				Program.Open(Program.LoginScene);
-				AppScreen.UiRoot();
 				EngineLoop.Run(1f);
 				OfflineWarningIndicator indicator = OfflineWarningIndicator.Instance;
 				GameObject warning = Scene.Get<RectTransform>(indicator, "warningIndicatorRect").gameObject;
@@ -76,6 +75,7 @@ namespace Galrevia.Tests
 			Assert.False(Scene.Get<UIButton>(gameBox, "logOutButton").isEnabled);
 			EngineLoop.Run(10f);
 			Assert.Equal("Log-out", Scene.Get<UILabel>(gameBox, "logOutButtonLabel").text);
+			Assert.True(Scene.Get<UIButton>(gameBox, "logOutButton").isEnabled);
 
 			Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 			EngineLoop.Run(3f);

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using Galrevia.GameServer;
 using Galrevia.Player;
@@ -21,25 +20,14 @@ namespace Galrevia.Tests
 			Scene.Get<UILabel>(form, label).text = text;
 		}
 
-		/// <summary>The parent panel of the login scene, with the tweens and sign-up pages its scene gives it.</summary>
-		static LoginManagerParent OpenParentLogin()
-		{
-			LoginManagerParent login = SceneBuilder.Create<LoginManagerParent>();
-			login.pages = new[] { new GameObject("Country"), new GameObject("Name"), new GameObject("Email"), new GameObject("Password") };
-			foreach (string panel in new[] { "panelParentLogin", "objUsername_Parent", "objPassword_Parent", "panelSignUpForParent" })
-				Scene.Get<GameObject>(login, panel).AddComponent<TweenScale>();
-			return login;
-		}
-
 		[Fact]
 		public void ParentSignsUpPageByPageAndSignsInAndTheQuickFormsTheDemoWalkthroughAndThePlanetMenuSignUpPartsWork()
 		{
 			using (Server server = ServerStandIn.Start())
 			{
 				Scene.Fresh();
-				AppScreen.UiRoot();
-				LoginManagerParent login = OpenParentLogin();
-				PanelGeneralMessageScript message = AppScreen.MessagePanel(login, "panelGeneralMessage");
+				LoginManagerParent login = (LoginManagerParent)SceneBuilder.OpenScreen(typeof(LoginManagerParent));
+				PanelGeneralMessageScript message = Scene.Get<PanelGeneralMessageScript>(login, "panelGeneralMessage");
 				string loaded = null;
 				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
 				EngineLoop.Run(0.2f);
@@ -79,8 +67,7 @@ namespace Galrevia.Tests
 
 				// The quick forms: a sign-up, the demo credentials the sign-in form starts with, then the new account's.
 				EngineLoop.Reset();
-				QuickDemoManager quick = SceneBuilder.Create<QuickDemoManager>();
-				AppScreen.UiRoot();
+				QuickDemoManager quick = (QuickDemoManager)SceneBuilder.OpenScreen(typeof(QuickDemoManager));
 				EngineLoop.RunFrames(2);
 				QuickSignUpForm signUp = Scene.Get<QuickSignUpForm>(quick, "signUpForm");
 				Write(signUp, "nameLabel", "Raj Kumar");
@@ -110,20 +97,20 @@ namespace Galrevia.Tests
 				Assert.Equal("Bearer " + quickParent.Token, B2C_SeparatedAppsManager.GetApiRequestHeadersWithCurrentAuthorization(WWWProcessor.RequestMethodType.GET)["Authorization"]);
 
 				// The parent/teacher demo walkthrough: an unknown email is cleared, the teacher's leads to the class and a pupil's keypad code.
-				ParentTeacherLogin walkthrough = SceneBuilder.Create<ParentTeacherLogin>();
-				UILabel email = new GameObject("Email").AddComponent<UILabel>();
-				email.text = "someone@mail.example";
-				walkthrough.emaillogin(email);
+				ParentTeacherLogin walkthrough = (ParentTeacherLogin)SceneBuilder.OpenScreen(typeof(ParentTeacherLogin));
+				EngineLoop.RunFrames(1);
+				walkthrough.emaillabel.text = "someone@mail.example";
+				walkthrough.emaillogin(walkthrough.emaillabel);
 				Assert.Equal("", walkthrough.emaillabel.text);
-				email.text = "teacher@mail.example";
-				walkthrough.emaillogin(email);
+				Assert.False(walkthrough.previousclasspanel.activeSelf);
+				walkthrough.emaillabel.text = "teacher@mail.example";
+				walkthrough.emaillogin(walkthrough.emaillabel);
 				Assert.True(walkthrough.previousclasspanel.activeSelf);
 				walkthrough.selectedclass();
-				UILabel pupil = new GameObject("Name").AddComponent<UILabel>();
-				pupil.text = "PupilA72";
-				walkthrough.selectprofile(new GameObject("Avatar").AddComponent<UISprite>(), pupil, new GameObject("Grade").AddComponent<UILabel>());
+				Transform pupil = walkthrough.transform.Find("Pupils/PupilA72");
+				walkthrough.selectprofile(pupil.Find("Avatar").GetComponent<UISprite>(), pupil.Find("Name").GetComponent<UILabel>(), pupil.Find("Grade").GetComponent<UILabel>());
 				foreach (string key in new[] { "Key (1)", "Key (4)", "Key", "Key (7)" })
-					walkthrough.enterpassword(walkthrough.choosenprofilepasswordlabel, new GameObject(key));
+					walkthrough.enterpassword(walkthrough.choosenprofilepasswordlabel, walkthrough.transform.Find("Keypad/" + key).gameObject);
 				walkthrough.loginprofile();
 				Assert.True(walkthrough.successpanel.activeSelf);
 				Assert.Equal("T", PlayerPrefs.GetString("_testTorP"));
@@ -134,41 +121,27 @@ namespace Galrevia.Tests
 				PlayerPrefs.SetString("Grade", "2");
 				PlayerPrefs.SetString("SignUpNote", "1");
 				Application.internetReachability = NetworkReachability.NotReachable;
-				ObjectRecorder recorder = SceneBuilder.Create<ObjectRecorder>("UIManager");
-				recorder.gameObject.tag = "UIManager";
-				recorder.gameObject.AddComponent<AudioSource>();
-				recorder.gameObject.AddComponent<UI2SFX>();
-				recorder.gameObject.AddComponent<UserMapAPI_SM2>();
-				SelfRegistrar systemName = (SelfRegistrar)SceneBuilder.Create(typeof(SelfRegistrar), "Label_SystemName", null, new List<Component>(), "uIManager", SceneBuilder.None);
+				ShowSignUp button = (ShowSignUp)SceneBuilder.OpenScreen(typeof(ShowSignUp));
+				SelfRegistrar systemName = (SelfRegistrar)SceneBuilder.OpenScreen(typeof(SelfRegistrar));
+				ObjectRecorder recorder = GameObject.FindWithTag("UIManager").GetComponent<ObjectRecorder>();
 				Assert.Same(systemName.gameObject, recorder.GetSystemNameLabel);
-				ShowSignUp[] buttons = new ShowSignUp[2];
-				for (int i = 0; i < 2; i++)
-				{
-					buttons[i] = (ShowSignUp)SceneBuilder.Create(typeof(ShowSignUp), "Button_SignUp", new GameObject("SignUp" + i).transform, new List<Component>());
-					buttons[i].isFree = true;
-					buttons[i].gradeLevel = i == 0 ? "K" : "2";
-					buttons[i].comit.AddComponent<TweenScale>();
-					buttons[i].comit.AddComponent<TweenPosition>();
-					buttons[i].spaceShip.AddComponent<TweenPosition>();
-					buttons[i].signUpPanel.SetActive(false);
-				}
-				ThanksForSginingUp thanks = SceneBuilder.Create<ThanksForSginingUp>();
-				GameObject thanksNote = new GameObject("Label_Thanks");
-				thanksNote.transform.SetParent(thanks.transform, false);
-				thanksNote.SetActive(false);
+				ThanksForSginingUp thanks = (ThanksForSginingUp)SceneBuilder.OpenScreen(typeof(ThanksForSginingUp));
 				EngineLoop.RunFrames(2);
-				Assert.True(buttons[0].transform.parent.gameObject.activeSelf);
-				Assert.False(buttons[1].transform.parent.gameObject.activeSelf);
-				buttons[0].gameObject.SendMessage("OnClick");
-				Assert.True(buttons[0].signUpPanel.activeSelf);
-				Assert.False(buttons[0].mainUIRoot.activeSelf);
+				Assert.True(button.transform.parent.gameObject.activeSelf);
+				button.gameObject.SendMessage("OnClick");
+				Assert.True(button.signUpPanel.activeSelf);
+				Assert.False(button.mainUIRoot.activeSelf);
 				Assert.False(recorder.PlanetsRing.gameObject.activeSelf);
 				Assert.Equal("t", PlayerPrefs.GetString("ActivePlanets"));
-				Assert.True(thanksNote.activeSelf);
+				Assert.True(thanks.transform.Find("Label_Thanks").gameObject.activeSelf);
 				Assert.False(recorder.CurrentScrollView.gameObject.activeSelf);
 				Assert.Equal("2", PlayerPrefs.GetString("SignUpNote"));
-				ThanksForSginingUp nextVisit = SceneBuilder.Create<ThanksForSginingUp>();
+				// A student at the button's own free grade has no sign-up button; the thanks shows once.
+				PlayerPrefs.SetString("Grade", "K");
+				ShowSignUp atItsGrade = (ShowSignUp)SceneBuilder.OpenScreen(typeof(ShowSignUp));
+				ThanksForSginingUp nextVisit = (ThanksForSginingUp)SceneBuilder.OpenScreen(typeof(ThanksForSginingUp));
 				EngineLoop.RunFrames(2);
+				Assert.False(atItsGrade.transform.parent.gameObject.activeSelf);
 				Assert.False(nextVisit.gameObject.activeSelf);
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}

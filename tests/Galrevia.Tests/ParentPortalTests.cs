@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using Galrevia.GameServer;
 using Galrevia.Player;
@@ -14,48 +13,6 @@ namespace Galrevia.Tests
 		static void Type(object screen, string input, string text)
 		{
 			Scene.Get<UIInput>(screen, input).value = text;
-		}
-
-		static void AddTween(object screen, params string[] objects)
-		{
-			foreach (string name in objects)
-				Scene.Get<GameObject>(screen, name).AddComponent<TweenScale>();
-		}
-
-		/// <summary>The parent login and portal of the login scene, wired to each other as the scene holds them.</summary>
-		static NewParentPortalManager OpenPortalOfTheLoginScene(out ParentManager parentLogin)
-		{
-			List<Component> scene = new List<Component>();
-			NewParentPortalManager portal = (NewParentPortalManager)SceneBuilder.Create(typeof(NewParentPortalManager), "ParentPortal", null, scene,
-				"StudentManager", SceneBuilder.None, "ParentManager", SceneBuilder.None);
-			portal.gameObject.tag = "GameController";
-			parentLogin = (ParentManager)SceneBuilder.Create(typeof(ParentManager), "ParentLogin", null, scene);
-			Scene.Set(portal, "ParentManager", parentLogin);
-			parentLogin.pages = new[] { new GameObject("Name"), new GameObject("Email") };
-			AddTween(parentLogin, "panelSignUpForParent");
-			AddTween(portal, "panelCreateNewProfile");
-			portal.gridListOfStudent.AddComponent<UIGrid>();
-			Scene.Get<GameObject>(portal, "btnCreateProfile").AddComponent<BoxCollider2D>();
-			Scene.Get<StudentCard>(portal, "StudentCardPrefab").gameObject.AddComponent<UI2DSprite>();
-			Scene.Get<GameObject>(portal, "ParentAddProfile").AddComponent<UI2DSprite>();
-			foreach (string card in new[] { "StudentCardPrefab", "createdSingleStudentCard" })
-				Scene.Get<StudentCard>(portal, card).gameObject.AddComponent<UIDragScrollView>();
-			foreach (string page in new[] { "panelCreateProfilePage1", "panelCreateProfilePage2" })
-				Scene.Set(portal, page, new GameObject(page).AddComponent<TweenPosition>());
-			return portal;
-		}
-
-		static ParentPortalManager OpenParentPortalScene()
-		{
-			ParentPortalManager portal = SceneBuilder.Create<ParentPortalManager>();
-			portal.gameObject.tag = "GameController";
-			AddTween(portal, "panelCreateNewProfile");
-			Scene.Get<GameObject>(portal, "gridListOfStudent").AddComponent<UIGrid>();
-			Scene.Get<SingleStudentCardScript>(portal, "createdSingleStudentCard").gameObject.AddComponent<UIDragScrollView>();
-			Scene.Get<GameObject>(portal, "btnCreateProfile").AddComponent<BoxCollider2D>();
-			foreach (string page in new[] { "panelCreateProfilePage1", "panelCreateProfilePage2" })
-				Scene.Set(portal, page, new GameObject(page).AddComponent<TweenPosition>());
-			return portal;
 		}
 
 		/// <summary>Types the player's name, picks the age (unless null) and grade, and submits each page the way the portal's buttons do.</summary>
@@ -77,10 +34,9 @@ namespace Galrevia.Tests
 			using (Server server = ServerStandIn.Start())
 			{
 				Scene.Fresh();
-				NewParentPortalManager portal = OpenPortalOfTheLoginScene(out ParentManager parentLogin);
-				PanelGeneralMessageScript message = AppScreen.MessagePanel(parentLogin, "panelGeneralMessage");
-				AppScreen.MessagePanel(portal, "panelGeneralMessage");
-				AppScreen.MessagePanel(portal, "panelCreatedProfile");
+				NewParentPortalManager portal = (NewParentPortalManager)SceneBuilder.OpenScreen(typeof(NewParentPortalManager));
+				ParentManager parentLogin = Scene.Get<ParentManager>(portal, "ParentManager");
+				PanelGeneralMessageScript message = Scene.Get<PanelGeneralMessageScript>(parentLogin, "panelGeneralMessage");
 				EngineLoop.Run(0.2f);
 
 				// Sign-up in the portal: a five-letter password is refused, then the account is made and signed in.
@@ -119,9 +75,8 @@ namespace Galrevia.Tests
 
 				// The portal scene of the parent signed in: the players as single student cards, one more added once an age is picked.
 				EngineLoop.Reset();
-				ParentPortalManager parentPortal = OpenParentPortalScene();
-				PanelGeneralMessageScript portalMessage = AppScreen.MessagePanel(parentPortal, "panelGeneralMessage");
-				AppScreen.MessagePanel(parentPortal, "panelCreatedProfile");
+				ParentPortalManager parentPortal = (ParentPortalManager)SceneBuilder.OpenScreen(typeof(ParentPortalManager));
+				PanelGeneralMessageScript portalMessage = Scene.Get<PanelGeneralMessageScript>(parentPortal, "panelGeneralMessage");
 				EngineLoop.Run(2f);
 				GameObject grid = Scene.Get<GameObject>(parentPortal, "gridListOfStudent");
 				Assert.Equal(new[] { adam.GameCode }, grid.GetComponentsInChildren<SingleStudentCardScript>().Select(c => c.username));
@@ -138,10 +93,7 @@ namespace Galrevia.Tests
 				Assert.Equal(bella.Password, cards[1].transform.Find("Password/Label").GetComponent<UILabel>().text);
 
 				// The parental gate before the dashboard: a wrong answer shows the feedback and asks another question.
-				ParentalGateManager gate = SceneBuilder.Create<ParentalGateManager>();
-				gate.verificationNegativeFeedback.AddComponent<UIPanel>();
-				gate.verifyPanel.AddComponent<UIPanel>();
-				gate.parentDashBoardURL = "https://dashboard.example/parents";
+				ParentalGateManager gate = (ParentalGateManager)SceneBuilder.OpenScreen(typeof(ParentalGateManager));
 				EngineLoop.RunFrames(1);
 				gate.OnClickVisitParentDashboardButton();
 				int asked = System.Array.IndexOf(gate.verificationQuestions, gate.verificationQuestionTXT.text);
@@ -153,7 +105,8 @@ namespace Galrevia.Tests
 				asked = System.Array.IndexOf(gate.verificationQuestions, gate.verificationQuestionTXT.text);
 				gate.VerificationAnswerTxt.text = gate.verificationAnswers[asked];
 				gate.VerifyTheAnswer();
-				Assert.Equal(new[] { "https://dashboard.example/parents" }, Application.OpenedURLs);
+				Assert.Equal(new[] { gate.parentDashBoardURL }, Application.OpenedURLs);
+				Assert.StartsWith("https://", gate.parentDashBoardURL);
 				Assert.Equal(1, PlayerPrefs.GetInt("isKnowDashboard"));
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}

@@ -170,8 +170,11 @@ namespace Galrevia.Tests
 			Assert.Equal(UserProfileManager.PlayerLoginMode.NORMAL_MODE, UserProfileManager.GetCurrentPlayerLoginMode());
 			Assert.Equal(ana.GameCode, PlayerPrefs.GetString("X-game-code"));
 			Assert.Equal("PlanetSelectionMenuV3.1", loaded);
-			// The planet menu keeps her user map for practice mode.
-			UserProfileManager.SetUserMapToCurrentLoggedInGameCode("{\"status\":\"success\"}");
+			// The planet menu she reaches keeps her user map for practice mode.
+			SceneBuilder.OpenScreen(typeof(PlanetSelectionMenuV4));
+			EngineLoop.Run(2f);
+			Assert.NotEqual("", PlayerPrefs.GetString("UserMap_" + ana.GameCode));
+			Assert.Equal(0, EngineLoop.ExceptionCount);
 
 			// The separated app: a parent signs up (refused until the terms are ticked) and is signed in, adds two players
 			// to the profile slots, picks the second and plays: checked in for the day's reward.
