@@ -40,11 +40,7 @@ namespace Galrevia.Player
 				GameObject scrollView = (GameObject)FindField(typeof(ProfileLogin), "ProfileScrollView").GetValue(screen);
 				if (scrollView.GetComponent<UIScrollView>() == null)
 					scrollView.AddComponent<UIScrollView>();
-				FieldInfo prefab = FindField(typeof(ProfileLogin), "ProfilePrefab");
-				Profile tile = (Profile)prefab.GetValue(screen) ?? (Profile)Create(typeof(Profile), "ProfilePrefab", screen.transform, new List<Component> { screen });
-				prefab.SetValue(screen, tile);
-				Add(tile.gameObject, typeof(UIButton));
-				Prefab(tile.gameObject, screen.transform);
+				Add(Prefab(screen, "ProfilePrefab").gameObject, typeof(UIButton));
 				// The language panel's back button follows its anchor.
 				GameObject back = (GameObject)FindField(typeof(ProfileLogin), "BtnLanguageBack").GetValue(screen);
 				AnchorFollower follower = back.GetComponent<AnchorFollower>() ?? back.AddComponent<AnchorFollower>();
@@ -73,8 +69,16 @@ namespace Galrevia.Player
 				Keypad(kids.transform);
 				kids.successpanel.SetActive(false);
 			})
-			&& AddScene(typeof(LoginManagerParent), login => Pages(login, "Country", "Name", "Email", "Password"))
-			&& AddScene(typeof(ParentManager), login => Pages(login, "Name", "Email"))
+			&& AddScene(typeof(LoginManagerParent), login =>
+			{
+				Pages(login, "Country", "Name", "Email", "Password");
+				ForgotPassword(login);
+			})
+			&& AddScene(typeof(ParentManager), login =>
+			{
+				Pages(login, "Name", "Email");
+				ForgotPassword(login);
+			})
 			// The parents' and teachers' demo walkthrough: the pupils' tiles and the PIN keypad; each step's panel shows
 			// when reached, the welcome pages first.
 			&& AddScene(typeof(ParentTeacherLogin), component =>
@@ -122,11 +126,14 @@ namespace Galrevia.Player
 			&& AddScene(typeof(NewParentPortalManager), component =>
 			{
 				component.gameObject.tag = "GameController";
-				StudentCard card = (StudentCard)FindField(typeof(NewParentPortalManager), "StudentCardPrefab").GetValue(component);
-				card.gameObject.AddComponent<UI2DSprite>();
-				Prefab(card.gameObject, component.transform);
+				Prefab(component, "StudentCardPrefab").gameObject.AddComponent<UI2DSprite>();
+				// The quick create form's pickers show their prompts until picked.
+				((UILabel)FindField(typeof(NewParentPortalManager), "popupListAge_Quick").GetValue(component)).text = "Age";
+				((UILabel)FindField(typeof(NewParentPortalManager), "popupListGrade_Quick").GetValue(component)).text = "Grade";
 				((GameObject)FindField(typeof(NewParentPortalManager), "ParentAddProfile").GetValue(component)).AddComponent<UI2DSprite>();
 				Slides(component, "panelCreateProfilePage1", "panelCreateProfilePage2", "panelCreateProfilePage1_Quick", "panelCreateProfilePage2_Quick");
+				// Also where a card's scene finds it by its tag: it holds what its code looks up.
+				Furnish(component, false);
 			})
 			&& AddScene(typeof(ParentPortalManager), portal => Slides(portal, "panelCreateProfilePage1", "panelCreateProfilePage2"))
 			// A how-to-play label of a fractions game: its term and what its symbols stand for.
@@ -194,12 +201,30 @@ namespace Galrevia.Player
 				FindField(screen.GetType(), page).SetValue(screen, Child(page, screen.transform).gameObject.AddComponent<TweenPosition>());
 		}
 
-		/// <summary>A prefab the screen clones: kept under an inactive holder, so that only its clones wake.</summary>
-		static void Prefab(GameObject prefab, Transform screen)
+		/// <summary>The forgot-password panel, shown on a click: its email field sits in a box that shakes when sent empty.</summary>
+		static void ForgotPassword(Component login)
 		{
-			Transform prefabs = screen.Find("Prefabs") ?? Child("Prefabs", screen);
+			GameObject panel = (GameObject)FindField(login.GetType(), "panelForgotPassword_Parent").GetValue(login);
+			panel.SetActive(false);
+			Transform box = Child("EmailBox", panel.transform);
+			box.gameObject.AddComponent(CodeLookups.KindOf(typeof(UITweener)));
+			((UIInput)FindField(login.GetType(), "inputForgotPassword").GetValue(login)).transform.SetParent(box, false);
+		}
+
+		/// <summary>
+		/// The prefab in a screen's field that it clones: one of its own (not a component the scene built elsewhere), kept
+		/// under an inactive holder, so that only its clones wake.
+		/// </summary>
+		static Component Prefab(Component screen, string field)
+		{
+			FieldInfo prefabField = FindField(screen.GetType(), field);
+			Component prefab = (Component)prefabField.GetValue(screen);
+			if (prefab == null || prefab.transform.parent != screen.transform)
+				prefabField.SetValue(screen, prefab = Create(prefabField.FieldType, field, screen.transform, new List<Component> { screen }));
+			Transform prefabs = screen.transform.Find("Prefabs") ?? Child("Prefabs", screen.transform);
 			prefabs.gameObject.SetActive(false);
 			prefab.transform.SetParent(prefabs, false);
+			return prefab;
 		}
 
 		/// <summary>A PIN keypad: the keys Key, Key (1) ... Key (8), which the demo logins read by name.</summary>
