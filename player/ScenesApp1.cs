@@ -97,8 +97,8 @@ namespace Galrevia.Player
 					walkthrough.classloginpanel, walkthrough.emailloginpanel, walkthrough.choosenprofilepanel })
 					panel.SetActive(false);
 			})
-			// The planet menu's sign-up button, for a free student of grade K, in its own group; the sign-up panel shows on
-			// a click.
+			// The planet menu's sign-up button of the free grade K (a free student of that grade has none), in its own group;
+			// the sign-up panel shows on a click.
 			&& AddScene(typeof(ShowSignUp), component =>
 			{
 				ShowSignUp button = (ShowSignUp)component;
