@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 
 namespace Galrevia.Player
@@ -15,6 +18,222 @@ namespace Galrevia.Player
 				TweenRotation turn = ((GameObject)FindField(typeof(LoginManagerGeneral), "pivot").GetValue(login)).AddComponent<TweenRotation>();
 				turn.to = new Vector3(0f, 180f, 0f);
 				turn.enabled = false;
+				// The debug panel shows once the developer console's password is right.
+				((LoginManagerGeneral)login).DebugPanel.SetActive(false);
+			})
+			// The message panel, hidden until shown, with an icon per category (in the order of Category).
+			&& AddScene(typeof(PanelGeneralMessageScript), panel =>
+			{
+				List<GameObject> icons = new List<GameObject>();
+				foreach (string category in Enum.GetNames(typeof(PanelGeneralMessageScript.Category)))
+					icons.Add(Child("Icon_" + category, panel.transform).gameObject);
+				FindField(typeof(PanelGeneralMessageScript), "iconTypes").SetValue(panel, icons.ToArray());
+				panel.gameObject.SetActive(false);
+			})
+			// The sign-up pages, one a step.
+			&& AddScene(typeof(LoginManagerStudent), login => Pages(login, "ParentEmail", "Name", "AgeGrade", "Country"))
+			&& AddScene(typeof(ProfileLogin), component =>
+			{
+				ProfileLogin screen = (ProfileLogin)component;
+				Pages(screen, "ParentEmail", "Name", "AgeGrade", "Country");
+				// The profile tiles are cloned into the scroll view from the tile prefab, a button.
+				GameObject scrollView = (GameObject)FindField(typeof(ProfileLogin), "ProfileScrollView").GetValue(screen);
+				if (scrollView.GetComponent<UIScrollView>() == null)
+					scrollView.AddComponent<UIScrollView>();
+				Add(Prefab(screen, "ProfilePrefab").gameObject, typeof(UIButton));
+				// The language panel's back button follows its anchor.
+				GameObject back = (GameObject)FindField(typeof(ProfileLogin), "BtnLanguageBack").GetValue(screen);
+				AnchorFollower follower = back.GetComponent<AnchorFollower>() ?? back.AddComponent<AnchorFollower>();
+				follower.anchor = follower.anchor ?? Child("LanguageBackAnchor", screen.transform);
+			})
+			// Four slots of its own: the three profiles and the selected one, each telling its manager its number.
+			&& AddScene(typeof(SappLogin), component =>
+			{
+				SappLogin sapp = (SappLogin)component;
+				foreach (string slot in new[] { "profile1", "profile2", "profile3", "selectedprofile" })
+				{
+					SappProfile profile = (SappProfile)Create(typeof(SappProfile), slot, sapp.transform, new List<Component> { sapp });
+					// Unity's serializer also fills the nested serializable avatar of the slot's details.
+					profile.profiledetails.avatar = new ParentProfileResponse_Data_Profile_Avatar();
+					profile.profilenum = slot == "selectedprofile" ? 0 : slot[7] - '0';
+					FindField(typeof(SappLogin), slot).SetValue(sapp, profile);
+				}
+				// The terms and marketing ticks start unticked.
+				sapp.Tick1.SetActive(false);
+				sapp.Tick2.SetActive(false);
+			})
+			// The pupils' demo login: its PIN keypad; the success panel shows on a right PIN.
+			&& AddScene(typeof(KidLogin), component =>
+			{
+				KidLogin kids = (KidLogin)component;
+				Keypad(kids.transform);
+				kids.successpanel.SetActive(false);
+			})
+			&& AddScene(typeof(LoginManagerParent), login =>
+			{
+				Pages(login, "Country", "Name", "Email", "Password");
+				ForgotPassword(login);
+			})
+			&& AddScene(typeof(ParentManager), login =>
+			{
+				Pages(login, "Name", "Email");
+				ForgotPassword(login);
+			})
+			// The parents' and teachers' demo walkthrough: the pupils' tiles and the PIN keypad; each step's panel shows
+			// when reached, the welcome pages first.
+			&& AddScene(typeof(ParentTeacherLogin), component =>
+			{
+				ParentTeacherLogin walkthrough = (ParentTeacherLogin)component;
+				Transform pupils = Child("Pupils", walkthrough.transform);
+				foreach (string name in new[] { "PupilA72", "PupilB98", "PupilC41", "PupilD65" })
+				{
+					Transform pupil = Child(name, pupils);
+					Child("Avatar", pupil).gameObject.AddComponent<UISprite>().spriteName = "avatar_" + name;
+					Child("Name", pupil).gameObject.AddComponent<UILabel>().text = name;
+					Child("Grade", pupil).gameObject.AddComponent<UILabel>().text = "Grade 1";
+				}
+				Keypad(walkthrough.transform);
+				foreach (GameObject panel in new[] { walkthrough.previousclasspanel, walkthrough.successpanel, walkthrough.previoususerpanel,
+					walkthrough.classloginpanel, walkthrough.emailloginpanel, walkthrough.choosenprofilepanel })
+					panel.SetActive(false);
+			})
+			// The planet menu's sign-up button of the free grade K (a free student of that grade has none), in its own group;
+			// the sign-up panel shows on a click.
+			&& AddScene(typeof(ShowSignUp), component =>
+			{
+				ShowSignUp button = (ShowSignUp)component;
+				UiManager();
+				button.isFree = true;
+				button.gradeLevel = "K";
+				button.signUpPanel.SetActive(false);
+				button.transform.SetParent(new GameObject("SignUp").transform, false);
+			})
+			&& AddScene(typeof(SelfRegistrar), label =>
+			{
+				// The system name label registers with the scene's UI manager.
+				((SelfRegistrar)label).uIManager = UiManager();
+			})
+			// The thanks note, shown once after a sign-up; the topic icons it hides are the planet menu's.
+			&& AddScene(typeof(ThanksForSginingUp), component =>
+			{
+				UiManager();
+				((ThanksForSginingUp)component).topicIcons.transform.SetParent(null, false);
+				Child("Label_Thanks", component.transform).gameObject.SetActive(false);
+			})
+			// The parent portal of the login scene (the object tagged GameController that the student cards find): the
+			// student card prefab (cloned into the list, where the add-profile button joins the cards), the create-profile
+			// pages sliding in.
+			&& AddScene(typeof(NewParentPortalManager), component =>
+			{
+				component.gameObject.tag = "GameController";
+				Prefab(component, "StudentCardPrefab").gameObject.AddComponent<UI2DSprite>();
+				// The quick create form's pickers show their prompts until picked.
+				((UILabel)FindField(typeof(NewParentPortalManager), "popupListAge_Quick").GetValue(component)).text = "Age";
+				((UILabel)FindField(typeof(NewParentPortalManager), "popupListGrade_Quick").GetValue(component)).text = "Grade";
+				((GameObject)FindField(typeof(NewParentPortalManager), "ParentAddProfile").GetValue(component)).AddComponent<UI2DSprite>();
+				Slides(component, "panelCreateProfilePage1", "panelCreateProfilePage2", "panelCreateProfilePage1_Quick", "panelCreateProfilePage2_Quick");
+				// Also where a card's scene finds it by its tag: it holds what its code looks up.
+				Furnish(component, false);
+			})
+			&& AddScene(typeof(ParentPortalManager), portal => Slides(portal, "panelCreateProfilePage1", "panelCreateProfilePage2"))
+			// A how-to-play label of a fractions game: its term and what its symbols stand for.
+			&& AddScene(typeof(HowToPlayTextLocalize), label =>
+			{
+				HowToPlayTextLocalize howToPlay = (HowToPlayTextLocalize)label;
+				howToPlay.textToLocalize = "{0} half + {1} quarter = {2} inside the bag.";
+				howToPlay.replaceCharacter = new List<ReplaceSymbol>
+				{
+					new ReplaceSymbol { symbolToReplace = "{0}", text = "2" },
+					new ReplaceSymbol { symbolToReplace = "{1}", text = "4" },
+					new ReplaceSymbol { symbolToReplace = "{2}", text = "a whole", isLocalizeKey = true },
+				};
+			})
+			// A confirmation dialog of its own (a game's tutorial dialog is the game's scene's) speaks its question over the
+			// scene's music.
+			&& AddScene(typeof(ConfirmationDialogBox), dialog =>
+			{
+				if (dialog.transform.parent != null)
+					return;
+				((ConfirmationDialogBox)dialog).speechAudioClips = new[] { AudioClip.Create("speech", 441000, 1, 44100, false) };
+				if (UnityEngine.Object.FindObjectOfType<SoundManager_ZapZapMath>() == null)
+					Create(typeof(SoundManager_ZapZapMath));
+			})
+			// The parental gate: its answer panels fade in; a right answer opens the parents' dashboard.
+			&& AddScene(typeof(ParentalGateManager), component =>
+			{
+				ParentalGateManager gate = (ParentalGateManager)component;
+				gate.verifyPanel.AddComponent<UIPanel>();
+				gate.verificationNegativeFeedback.AddComponent<UIPanel>();
+				gate.parentDashBoardURL = "https://www.mathgame.example/parents/dashboard";
 			});
+
+		/// <summary>
+		/// The planet menu's UI manager (tag UIManager) that its sign-up parts find: the object recorder, the sign-up's
+		/// sounds and the user map.
+		/// </summary>
+		static GameObject UiManager()
+		{
+			GameObject manager = GameObject.FindWithTag("UIManager");
+			if (manager != null)
+				return manager;
+			return Build(typeof(ObjectRecorder), "UIManager", null, new List<Component>(), recorder =>
+			{
+				recorder.gameObject.tag = "UIManager";
+				recorder.gameObject.AddComponent<AudioSource>();
+				recorder.gameObject.AddComponent<UI2SFX>();
+				recorder.gameObject.AddComponent<UserMapAPI_SM2>();
+			}, new object[0]).gameObject;
+		}
+
+		/// <summary>The screen's sign-up pages, in their order.</summary>
+		static void Pages(Component screen, params string[] names)
+		{
+			List<GameObject> pages = new List<GameObject>();
+			foreach (string name in names)
+				pages.Add(Child(name, screen.transform).gameObject);
+			FindField(screen.GetType(), "pages").SetValue(screen, pages.ToArray());
+		}
+
+		/// <summary>The pages whose UITweener the screen plays: they slide.</summary>
+		static void Slides(Component screen, params string[] pages)
+		{
+			foreach (string page in pages)
+				FindField(screen.GetType(), page).SetValue(screen, Child(page, screen.transform).gameObject.AddComponent<TweenPosition>());
+		}
+
+		/// <summary>The forgot-password panel, shown on a click: its email field sits in a box that shakes when sent empty.</summary>
+		static void ForgotPassword(Component login)
+		{
+			GameObject panel = (GameObject)FindField(login.GetType(), "panelForgotPassword_Parent").GetValue(login);
+			panel.SetActive(false);
+			Transform box = Child("EmailBox", panel.transform);
+			box.gameObject.AddComponent(CodeLookups.KindOf(typeof(UITweener)));
+			((UIInput)FindField(login.GetType(), "inputForgotPassword").GetValue(login)).transform.SetParent(box, false);
+		}
+
+		/// <summary>
+		/// The prefab in a screen's field that it clones: one of its own (not a component the scene built elsewhere), kept
+		/// under an inactive holder, so that only its clones wake.
+		/// </summary>
+		static Component Prefab(Component screen, string field)
+		{
+			FieldInfo prefabField = FindField(screen.GetType(), field);
+			Component prefab = (Component)prefabField.GetValue(screen);
+			if (prefab == null || prefab.transform.parent != screen.transform)
+				prefabField.SetValue(screen, prefab = Create(prefabField.FieldType, field, screen.transform, new List<Component> { screen }));
+			Transform prefabs = screen.transform.Find("Prefabs") ?? Child("Prefabs", screen.transform);
+			prefabs.gameObject.SetActive(false);
+			prefab.transform.SetParent(prefabs, false);
+			return prefab;
+		}
+
+		/// <summary>A PIN keypad: the keys Key, Key (1) ... Key (8), which the demo logins read by name.</summary>
+		static void Keypad(Transform screen)
+		{
+			Transform keypad = Child("Keypad", screen);
+			Child("Key", keypad);
+			for (int i = 1; i <= 8; i++)
+				Child("Key (" + i + ")", keypad);
+		}
 	}
 }
