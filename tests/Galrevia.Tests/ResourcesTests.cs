@@ -103,12 +103,7 @@ namespace Galrevia.Tests
 			Assert.Equal("2", JsonConvert.DeserializeObject<JsonResponseP0000>(GameSetting.GetLocalData("0000", "2")).data.status.difficulty);
 
 			// GameManagerP03_1 reads the CSV in Start and shows a question with its image.
-			GameManagerP03_1 game = SceneBuilder.Create<GameManagerP03_1>();
-			game.btnTrue.AddComponent<BoxCollider2D>();
-			game.btnFalse.AddComponent<BoxCollider2D>();
-			game.imgQuestion.AddComponent<UITexture>();
-			game.progressBar.AddComponent<UISlider>();
-			game.lblQuestion.AddComponent<UILabel>();
+			GameManagerP03_1 game = (GameManagerP03_1)SceneBuilder.OpenGame(typeof(GameManagerP03_1));
 			EngineLoop.Run(1f);
 			Assert.Equal(8, Scene.Get<List<string[]>>(game, "csvConverted").Count);
 			Assert.EndsWith(".", game.lblQuestion.GetComponent<UILabel>().text);

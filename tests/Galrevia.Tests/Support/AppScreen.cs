@@ -2,27 +2,12 @@ using UnityEngine;
 
 namespace Galrevia.Tests.Support
 {
-	/// <summary>What the app's screens share in a test: a button's onClick, the UI root, the general message panel.</summary>
+	/// <summary>What the app's screens share in a test: a button's onClick, the general message panel's and message boxes' text.</summary>
 	public static class AppScreen
 	{
 		public static void Tap(UIButton button)
 		{
 			EventDelegate.Execute(button.onClick);
-		}
-
-		/// <summary>The UI root every NGUI scene holds, where message boxes are put.</summary>
-		public static UIRoot UiRoot()
-		{
-			UIRoot root = Object.FindObjectOfType<UIRoot>();
-			return root != null ? root : new GameObject("UI Root").AddComponent<UIRoot>();
-		}
-
-		/// <summary>A screen's general message panel, with the three category icons its scene gives it.</summary>
-		public static PanelGeneralMessageScript MessagePanel(object screen, string field)
-		{
-			PanelGeneralMessageScript panel = Scene.Get<PanelGeneralMessageScript>(screen, field);
-			Scene.Set(panel, "iconTypes", new[] { new GameObject("Good"), new GameObject("Warning"), new GameObject("NoConnection") });
-			return panel;
 		}
 
 		public static string Title(PanelGeneralMessageScript panel)
