@@ -270,14 +270,6 @@ namespace Galrevia.Player
 			typeof(GameManager_KPlanet1), typeof(GameManager_NewGame), typeof(GameManager_Seperator), typeof(GameManager_StandardAlgorithm),
 			typeof(GameManager_TellingTime), typeof(GameMangerP197), typeof(MultiSelector_GameManager),
 		}.All(game => AddScene(game, Furnish))
-			&& AddScene(typeof(GameManager_KPlanet1), map =>
-			{
-				Furnish(map);
-				// The walk's path, drawn in the scene with the iTween editor: a start and an end point at least.
-				GameManager_KPlanet1 kPlanet = (GameManager_KPlanet1)map;
-				if (kPlanet.path.Length < 2)
-					kPlanet.path = new[] { Child("PathStart", map.transform), Child("PathEnd", map.transform) };
-			})
 			&& AddScene(typeof(GameManagerP10_Bridge), bridge =>
 			{
 				Furnish(bridge);

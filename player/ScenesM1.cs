@@ -308,11 +308,15 @@ namespace Galrevia.Player
 				while (game.userAnswerSlot.transform.childCount > 0)
 					UnityEngine.Object.DestroyImmediate(game.userAnswerSlot.transform.GetChild(0).gameObject);
 			})
-			&& AddToScene(typeof(GameManager_KPlanet1), component =>
+			&& AddScene(typeof(GameManager_KPlanet1), component =>
 			{
+				// The walk's path, drawn in the scene with the iTween editor: a start and an end point at least.
+				GameManager_KPlanet1 map = (GameManager_KPlanet1)component;
+				Furnish(map);
+				if (map.path.Length < 2)
+					map.path = new[] { Child("PathStart", map.transform), Child("PathEnd", map.transform) };
 				// Three stages named by their index at 0, 50% and 80% of the walk's path, the first two open; a
 				// second's walk between them.
-				GameManager_KPlanet1 map = (GameManager_KPlanet1)component;
 				map.speedWalk = 1f;
 				map.stagesPercentage = new[] { 0f, 0.5f, 0.8f };
 				Sized(map, 3, "stages");
@@ -334,17 +338,6 @@ namespace Galrevia.Player
 			{ typeof(FrankenWifeManager), "222" }, { typeof(FrankenWifeManager1), "222" }, { typeof(FrankenLabManager), "205" },
 			{ typeof(DrillerManager), "224" }, { typeof(RecompManager), "201" }, { typeof(ComparisonManager2), "214" },
 		}.All(planet => AddScene(planet.Key, game => FindField(game.GetType(), "planetID").SetValue(game, planet.Value)));
-
-		/// <summary>Adds to what the scene of the game holds already (its lookups, CodeLookups) what this file gives it.</summary>
-		static bool AddToScene(Type type, Action<Component> more)
-		{
-			Action<Component> before = scenes != null && scenes.TryGetValue(type, out Action<Component> given) ? given : Furnish;
-			return AddScene(type, component =>
-			{
-				before(component);
-				more(component);
-			});
-		}
 
 		/// <summary>
 		/// A game's question and result paths, where its scene leaves them empty: its planet's, in the form
