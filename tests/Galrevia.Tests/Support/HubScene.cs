@@ -1,4 +1,3 @@
-using System.Collections;
 using System.Collections.Generic;
 using Galrevia.Player;
 using UnityEngine;
@@ -35,19 +34,15 @@ namespace Galrevia.Tests.Support
 			student.GuidedTutorial["hub"] = "1";
 		}
 
-		/// <summary>A game's result posted as the frame posts it: its planet, score, pass and difficulty, a frame at each wait.</summary>
+		/// <summary>A game's result posted as the frame posts it: its planet, score, pass and difficulty.</summary>
 		public static void PostResult(string planetID, bool passed, int difficulty = 1)
 		{
-			Stack<IEnumerator> post = new Stack<IEnumerator>();
-			post.Push(new ServerRequest().wwwPOSTGameResult(planetID,
+			// A holder of the post's coroutine, gone at once after it so that the next screen opened is not taken for it.
+			GameObject poster = new GameObject("ResultPoster");
+			poster.AddComponent<UIRoot>().StartCoroutine(new ServerRequest().wwwPOSTGameResult(planetID,
 				"{\"score\":\"" + (passed ? 900 : 200) + "\",\"status\":\"" + (passed ? "true" : "false") + "\",\"difficulty\":\"" + difficulty + "\"}"));
-			while (post.Count > 0)
-				if (!post.Peek().MoveNext())
-					post.Pop();
-				else if (post.Peek().Current is IEnumerator waited)
-					post.Push(waited);
-				else
-					EngineLoop.Step();
+			EngineLoop.Run(1f);
+			Object.DestroyImmediate(poster);
 		}
 	}
 }
