@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Reflection;
 using Com.PelneLia.MyGam;
 using UnityEngine;
 
@@ -25,6 +26,19 @@ namespace Galrevia.Player
 				PrePostTest_Manager test = (PrePostTest_Manager)screen;
 				for (int i = test.optionObjectList.Count; i < 4; i++)
 					test.optionObjectList.Add(Create(typeof(PrePostTest_OptionScript), "Option" + i, test.optionParent.transform, new List<Component> { test }).gameObject);
+			})
+			// The older lesson player: each grade's animator has a controller holding the grade's clip, named as its code
+			// names it (art: a blank placeholder, 2 s long).
+			&& AddScene(typeof(AnimatedLessonManager), lessons =>
+			{
+				foreach (string grade in new[] { "K", "1", "2", "3", "4", "5", "6" })
+				{
+					AnimationClip clip = new AnimationClip { name = (string)FindField(typeof(AnimatedLessonManager), "grade" + grade + "ClipName").GetValue(lessons) };
+					typeof(AnimationClip).GetProperty("length").SetValue(clip, 2f);
+					RuntimeAnimatorController controller = new RuntimeAnimatorController { name = "Grade" + grade };
+					typeof(RuntimeAnimatorController).GetField("m_Clips", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(controller, new[] { clip });
+					((Animator)FindField(typeof(AnimatedLessonManager), "grade" + grade + "Animator").GetValue(lessons)).runtimeAnimatorController = controller;
+				}
 			})
 			// Outside a game's frame (where the game's own speakers are listed): a robot whose intro says hello and bye.
 			&& AddScene(typeof(VoiceOverAssetBundleManager), manager =>

@@ -37,5 +37,37 @@ namespace Galrevia.Tests
 				Assert.Equal("Hub", loaded);
 			}
 		}
+
+		[Fact]
+		public void TheOlderLessonPlayerPlaysAGradesLessonToItsEndAndAsksForARatingUntilItIsWatched()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				AnimatedLessonManager lessons = (AnimatedLessonManager)SceneBuilder.OpenScreen(typeof(AnimatedLessonManager));
+				EngineLoop.RunFrames(1);
+				// Grade 3, then grade 2 twice (its clip, named apart from its state, gives the length): a grade's first
+				// lesson ends on the rating, which marks it watched; a watched one ends on its controls.
+				string[] grades = { "3", "2", "2" };
+				for (int i = 0; i < grades.Length; i++)
+				{
+					AnimatedLessonManager.SetCurrentGrade(grades[i]);
+					lessons.OnClickPlayAnimationButton();
+					EngineLoop.Run(1f);
+					lessons.OnClickPlayButton();
+					EngineLoop.Run(1f);
+					Assert.True(lessons.isPlaying);
+					EngineLoop.Run(lessons.currentClipLength);
+					Assert.False(lessons.isPlaying);
+					Assert.Equal(i < 2, lessons.ratingPanel.activeSelf);
+					if (lessons.ratingPanel.activeSelf)
+						lessons.OnClickRatingNoButton();
+					lessons.OnClickYesBackMenuButton();
+				}
+				Assert.Equal(1, PlayerPrefs.GetInt("IsWatchedGrade3"));
+				Assert.Equal(1, PlayerPrefs.GetInt("IsWatchedGrade2"));
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
 	}
 }

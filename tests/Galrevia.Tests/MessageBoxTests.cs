@@ -55,6 +55,27 @@ namespace Galrevia.Tests
 			GameMessageBox announcement = ZapRalbeMexUtility.ShowAnnouncementBox(2, "New planets!", "Two planets are open.", false);
 			Assert.NotNull(announcement.transform.Find("Icon").GetComponent<UI2DSprite>().sprite2D);
 			GameMessageBox.DestroyLastMessageBox();
+			EngineLoop.RunFrames(1);
+
+			// The 2D boxes of the test screens: typed text shown, the screen hidden until the box's OK shows it again.
+			TestAnnouncementBox announcer = (TestAnnouncementBox)SceneBuilder.OpenScreen(typeof(TestAnnouncementBox));
+			announcer.titleInput.text = "Quiz time";
+			announcer.messageInput.text = "Ten questions.";
+			announcer.SubmitAnnouncement();
+			Assert.False(announcer.containerObject.activeSelf);
+			Assert.Equal(new[] { "Quiz time", "Ten questions." }, AppScreen.LastMessageBox());
+			AppScreen.Tap(Button(Object.FindObjectOfType<GameMessageBox>(), "Button_OK"));
+			EngineLoop.RunFrames(1);
+			Assert.True(announcer.containerObject.activeSelf);
+			TestGameMessageBox2 smart = (TestGameMessageBox2)SceneBuilder.OpenScreen(typeof(TestGameMessageBox2));
+			smart.messageInput.text = "A short note.";
+			smart.SubmitMessage();
+			// A box under the full height has no side bars.
+			Assert.False(Object.FindObjectOfType<GameMessageBox>().transform.Find("Bar_Left").gameObject.activeSelf);
+			AppScreen.Tap(Button(Object.FindObjectOfType<GameMessageBox>(), "Button_OK"));
+			EngineLoop.RunFrames(1);
+			Assert.True(smart.containerObject.activeSelf);
+			Assert.False(GameMessageBox.HasMessageBox());
 
 			// Version 2: the yes/no box shows the warning icon; No calls back and the box shrinks away.
 			GameMessageBoxV2 v2 = GameMessageBoxV2.ShowMessageBoxWithYesAndNo(GameMessageBoxV2.MessageType.WARNING, "Log out?", "Your progress is saved.",
