@@ -23,7 +23,7 @@ namespace Galrevia.GameServer
 		public const int DefaultPort = 5080;
 		/// <summary>The game's own current version (GameSetting.GAMEVERSION), so no update is forced.</summary>
 		public const string CurrentVersion = "4.1.14";
-		const int FloorPrice = 500, ItemPrice = 100, OutfitPrice = 100, PassCoins = 50;
+		const int FloorPrice = 500, ItemPrice = 100, OutfitPrice = 100, PassCoins = 50, MissionCoins = 100;
 		const int Floors = 4, ItemsPerFloor = 16;
 		/// <summary>The avatar parts on sale, ids by kind as the game's shop reads them: hats H_, eyes E_, skins S_, clothes C_.</summary>
 		static readonly string[] OutfitItems = new[] { "H_", "E_", "S_", "C_" }.SelectMany(kind => Enumerable.Range(1, 8).Select(i => kind + i)).ToArray();
@@ -665,9 +665,14 @@ namespace Galrevia.GameServer
 		{
 			return GamePlanets.Take(2).Select(id => new
 			{
-				planet_id = id, game_name = "Planet " + id, coins = 100, energy = 0,
-				is_completed = s.Planets.TryGetValue(id.ToString(), out Progress progress) && progress.Stars > 0 ? 1 : 0,
+				planet_id = id, game_name = "Planet " + id, coins = MissionCoins, energy = 0, is_completed = Passed(s, id.ToString()) ? 1 : 0,
 			}).ToArray();
+		}
+
+		/// <summary>Whether a posted result passed the planet (gave it a star): what completes its daily mission.</summary>
+		static bool Passed(Student s, string planetId)
+		{
+			return s.Planets.TryGetValue(planetId, out Progress progress) && progress.Stars > 0;
 		}
 
 		string Play(Call c)
@@ -681,8 +686,12 @@ namespace Galrevia.GameServer
 				return Caller(c, s =>
 				{
 					Keep(Store.Results, c);
+					bool passedBefore = Passed(s, p[2]);
 					if (Record(s, p[2], c["game_result"]))
 						s.Coins += PassCoins;
+					// The first pass on a daily mission's planet completes it: it earns the mission's coins.
+					if (!passedBefore && Passed(s, p[2]) && GamePlanets.Take(2).Any(id => id.ToString() == p[2]))
+						s.Coins += MissionCoins;
 					return Success(new { profile = new { coin = s.Coins.ToString() } }, "Result saved.");
 				});
 			return Failed("The question bank is not part of this server.");
@@ -833,7 +842,10 @@ namespace Galrevia.GameServer
 				Keep(Store.Results, c);
 				JToken ranking = JObject.Parse(c["game_result"])["player_ranking"];
 				JToken mine = ranking?.FirstOrDefault(r => (string)r["username"] == s.GameCode || (string)r["name"] == s.FirstName);
-				s.MultiplayerScore += (int?)mine?["score"] ?? 0;
+				int score = (int?)mine?["score"] ?? 0;
+				s.MultiplayerScore += score;
+				// The coins the result page shows for the score (OptionAndFlagScript.CalculateTotalScoreAndCoin).
+				s.Coins += score / 27;
 				return Success(null, "Result saved.");
 			}
 			// The parts it wears are its own, bought or not (its first outfit is chosen free).

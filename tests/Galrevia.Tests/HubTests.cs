@@ -26,10 +26,10 @@ namespace Galrevia.Tests
 				Assert.Equal(950, student.Coins);
 				Assert.Equal(50, PlayerPrefs.GetInt("ana123loginreward"));
 
-				// A failed game earns nothing; a passed one its coins.
-				HubScene.PostResult("110", false);
+				// A failed game earns nothing; a passed one its coins (111 is no daily mission's planet).
+				HubScene.PostResult("111", false);
 				Assert.Equal(950, student.Coins);
-				HubScene.PostResult("110", true);
+				HubScene.PostResult("111", true);
 				Assert.Equal(1000, student.Coins);
 
 				EngineLoop.Reset();
@@ -47,7 +47,7 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
-		public void DailyMissionsOfTheUserMapAreCompletedByPassedGamesAndBothTogetherAdd500Coins()
+		public void DailyMissionsOfTheUserMapAreCompletedByPassedGamesEarnTheirCoinsAndBothTogetherAdd500Coins()
 		{
 			using (Server server = ServerStandIn.Start())
 			{
@@ -64,13 +64,20 @@ namespace Galrevia.Tests
 				Assert.True(missions.planet1glow.activeSelf);
 				Assert.False(missions.planet3glow.activeSelf);
 
+				// A pass completes its mission: the pass's coins and the mission's, which the hub's total holds.
 				HubScene.PostResult(first, true);
+				Assert.Equal(1050, student.Coins);
+				EngineLoop.Reset();
+				Hub_SceneManager hub = HubScene.Open();
+				Assert.True(hub.dailyMission.planet2glow.activeSelf);
+				Assert.Equal("1050", hub.list_CoinLabels[0].text);
+
 				HubScene.PostResult(second, true);
-				Assert.Equal(1000, student.Coins);
+				Assert.Equal(1200, student.Coins);
 				EngineLoop.Reset();
 				missions = HubScene.Open().dailyMission;
 				Assert.True(missions.planet3glow.activeSelf);
-				Assert.Equal(1500, student.Coins);
+				Assert.Equal(1700, student.Coins);
 				Assert.Equal("1", PlayerPrefs.GetString("ana123mission2_id&completed"));
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
@@ -134,7 +141,7 @@ namespace Galrevia.Tests
 				Scene.Fresh();
 				server.Store.AnnouncementVersion = null;
 				Student student = SignedIn.Student(server, "Ana", "1", 300);
-				HubScene.PostResult("110", true);
+				HubScene.PostResult("111", true);
 				HubScene.Regular(student);
 				Hub_SceneManager manager = HubScene.Open();
 				Assert.Equal(new[] { "1", "350" }, new[] { manager.stars_Label.text, manager.list_CoinLabels[0].text });

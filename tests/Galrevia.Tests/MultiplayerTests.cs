@@ -75,7 +75,9 @@ namespace Galrevia.Tests
 				Assert.Equal(new[] { 10, 1 }, new[] { player.totalScore, match.currentUserCorrectCount });
 				Assert.False(match.resultPanel.activeSelf);
 
-				// Nine more right answers in a row (combo 10 to 90) win before the bot's ten: the result is posted.
+				// Nine more right answers in a row (combo 10 to 90) win before the bot's ten: the result is posted, and earns the
+				// coins its page shows.
+				int coins = student.Coins;
 				for (int i = 0; i < 9; i++)
 				{
 					moles[0].OnClickOption();
@@ -86,6 +88,7 @@ namespace Galrevia.Tests
 					new[] { match.resultPlayerNameLabel.text, match.resultPlayerStatusLabel.text, match.resultPlayerScoreLabel.text, match.resultPlayerCoinLabel.text });
 				Assert.True(player.totalScore > 460);
 				Assert.Equal(450 + player.totalScore, student.MultiplayerScore);
+				Assert.Equal(coins + int.Parse(match.resultPlayerCoinLabel.text), student.Coins);
 				Assert.Equal("LOST", match.resultOpponentStatusLabel.text);
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}

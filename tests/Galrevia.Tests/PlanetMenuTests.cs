@@ -16,11 +16,12 @@ namespace Galrevia.Tests
 			{
 				Scene.Fresh();
 				SignedIn.Student(server, "Ana", "1", 300);
+				// The pass earns its coins and its daily mission's (110 is one).
 				HubScene.PostResult("110", true, 3);
 				HubScene.PostResult("120", false, 2);
 				PlanetSelectionMenuV4 menu = (PlanetSelectionMenuV4)SceneBuilder.OpenScreen(typeof(PlanetSelectionMenuV4));
 				EngineLoop.Run(2f);
-				Assert.Equal(new[] { "3", "350" }, new[] { Scene.Get<UILabel>(menu, "totalBestStarLabel").text, Scene.Get<UILabel>(menu, "userCoinLabel").text });
+				Assert.Equal(new[] { "3", "450" }, new[] { Scene.Get<UILabel>(menu, "totalBestStarLabel").text, Scene.Get<UILabel>(menu, "userCoinLabel").text });
 				// Each planet of the map starts at the difficulty of its stars.
 				Assert.Equal(new[] { "3", "1" }, new[] { GameSetting.GetPlanetDiff("110"), GameSetting.GetPlanetDiff("120") });
 

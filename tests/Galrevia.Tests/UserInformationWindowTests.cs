@@ -31,9 +31,10 @@ namespace Galrevia.Tests
 				Student student = SignedIn.Student(server, "Ana", "1", 300);
 				student.Nickname1 = "Brave";
 				student.Nickname2 = "Aki";
+				// The pass earns its coins and its daily mission's (110 is one).
 				HubScene.PostResult("110", true, 2);
 				UserInformationWindow window = Open();
-				Assert.Equal(new[] { "Ana", "Brave Aki", "GRADE 1", "2", "350" },
+				Assert.Equal(new[] { "Ana", "Brave Aki", "GRADE 1", "2", "450" },
 					new[] { Shown(window, "labelUserName"), Shown(window, "labelUserInfo1"), Shown(window, "labelUserInfo2"), Shown(window, "labelUserInfo3"), Shown(window, "labelUserInfo4") });
 				// Grades: the student's grade lists its system of the map; grade 2 has none.
 				UIPanel systems = Scene.Get<UIPanel>(window, "systemBoxScrollViewPanel");
