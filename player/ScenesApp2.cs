@@ -16,11 +16,12 @@ namespace Galrevia.Player
 	{
 		/// <summary>
 		/// The hub's parts, which its scene manager (and they each other) reach through their statics, and the scene's
-		/// other controllers (the gacha machine, the notifications of the daily login reward), in the order they wake.
+		/// other controllers (the gacha machine, the energy gate, the notifications of the energy and the daily login reward), in
+		/// the order they wake and update: the gate before the notifications that read it.
 		/// </summary>
 		static readonly Type[] HubParts = { typeof(Hub_GetAPI), typeof(Hub_ChangeClothes), typeof(Hub_FastTravel), typeof(Hub_GuidedTutorial),
 			typeof(Hub_Shop), typeof(Hub_RewardSystem), typeof(Hub_Noticeboard), typeof(DailyMission), typeof(DailyLoginRewardSystem), typeof(Hub_Settings),
-			typeof(Hub_JoinClass), typeof(Hub_EngineRoom), typeof(Hub_TrackingTimers), typeof(GachaManager), typeof(Notification) };
+			typeof(Hub_JoinClass), typeof(Hub_EngineRoom), typeof(Hub_TrackingTimers), typeof(GachaManager), typeof(EnergyGate), typeof(Notification) };
 
 		static readonly bool ScenesApp2 =
 			AddScene(typeof(Hub_SceneManager), hub => Hub((Hub_SceneManager)hub))

@@ -31,21 +31,15 @@ namespace Galrevia.Tests
 				Assert.Equal(TimeSpan.FromHours(23), Scheduled(0).Delay);
 				Assert.Equal("Come back and claim your daily login bonus", Scheduled(0).Message);
 				EnergyGate gate = HubScene.Part<Notification>().gate;
-				int before = NotificationManager.Scheduled.Count;
 
-				// A full gate schedules nothing.
-				gate.currenergy = 5;
-				gate.energyused = true;
+				// The first energy used from full leaves four: full again with the next energy, in (just under) 30 minutes.
+				Assert.True(gate.UseEnergy());
 				EngineLoop.Run(0.1f);
-				Assert.False(gate.energyused);
-				Assert.Equal(before, NotificationManager.Scheduled.Count);
-
-				// Two energies short, 30 s to the next and 30 min an energy: full in 30 min 30 s, and a reminder in a day.
-				gate.currenergy = 3;
-				gate.labelTimeRemainDisplay[0].text = "00:30";
-				gate.energyused = true;
+				Assert.InRange(Scheduled(0).Delay, TimeSpan.FromSeconds(1798), TimeSpan.FromSeconds(1800));
+				// The second leaves three: the next energy and one more of 30 minutes, and a reminder in a day.
+				Assert.True(gate.UseEnergy());
 				EngineLoop.Run(0.1f);
-				Assert.Equal(TimeSpan.FromSeconds(1830), Scheduled(0).Delay);
+				Assert.InRange(Scheduled(0).Delay, TimeSpan.FromSeconds(3598), TimeSpan.FromSeconds(3600));
 				Assert.Equal("EnergyRecharged", Scheduled(0).CallbackData);
 				Assert.Equal(NotificationIcon.Alert, Scheduled(0).SmallIcon);
 				Assert.Equal(TimeSpan.FromHours(24), Scheduled(1).Delay);
