@@ -37,6 +37,13 @@ namespace Galrevia.Player
 				((EnergyGate)gate).labelTimeRemainDisplay = new[] { Child("Label_TimeRemain", gate.transform).gameObject.AddComponent<UILabel>() };
 				((EnergyGate)gate).timeNextEnergyMinute = 30;
 			})
+			// The achievement system lists its achievement as the editor's menu makes one: the item's own defaults, a blank icon.
+			&& AddScene(typeof(AchievementSystem), system =>
+			{
+				AchievementItem item = ScriptableObject.CreateInstance<AchievementItem>();
+				item.achievementIcon = new Sprite();
+				((AchievementSystem)system).achievementItems = new[] { item };
+			})
 			// The avatar carousel: the six avatars (named by id, tagged One), 500 apart, and their icons in the nickname lists.
 			&& AddScene(typeof(AvatarSelection_Manager), manager =>
 			{

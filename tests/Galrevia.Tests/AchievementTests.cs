@@ -10,26 +10,15 @@ namespace Galrevia.Tests
 	[Collection("engine")]
 	public class AchievementTests
 	{
-		static AchievementItem Item(string code, string name, int value)
-		{
-			AchievementItem item = ScriptableObject.CreateInstance<AchievementItem>();
-			item.achievementCode = code;
-			item.achievementName = name;
-			item.achievementValue = value;
-			item.achievementDescription = "Play " + value + " games";
-			return item;
-		}
-
-		/// <summary>The achievement system with its listed items, and the test panel whose buttons call it.</summary>
+		/// <summary>The achievement system in its scene, and the test panel whose buttons call it.</summary>
 		static AchievementTest Open()
 		{
-			AchievementSystem system = (AchievementSystem)SceneBuilder.OpenScreen(typeof(AchievementSystem));
-			system.achievementItems = new[] { Item("PLAY10", "Explorer", 10), Item("STAR5", "Star Catcher", 5) };
+			SceneBuilder.OpenScreen(typeof(AchievementSystem));
 			return (AchievementTest)SceneBuilder.OpenScreen(typeof(AchievementTest));
 		}
 
 		[Fact]
-		public void AnAchievementOfAListedCodeIsAccomplishedKeptAndShownAndAnUnknownCodeIsNot()
+		public void TheScenesAchievementIsAccomplishedKeptShownAndResetAndAnUnknownCodeIsNot()
 		{
 			using (Server server = ServerStandIn.Start())
 			{
@@ -45,21 +34,21 @@ namespace Galrevia.Tests
 					Assert.Contains("No achievement has the code PLAY11", log);
 					Assert.False(AchievementSystem.instance.AchievementCheck("PLAY11"));
 
-					panel.AchievementAccomplish("STAR5");
-					panel.AchievementCheck("STAR5");
-					panel.AchievementCheck("PLAY10");
-					Assert.Contains("STAR5: True", log);
-					Assert.Contains("PLAY10: False", log);
+					// The scene's achievement, as the editor's menu makes it.
+					panel.AchievementAccomplish("CODE");
+					panel.AchievementCheck("CODE");
+					Assert.Contains("CODE: True", log);
 
 					// The next session still has it; a reset takes every listed one back.
 					EngineLoop.Reset();
 					panel = Open();
-					panel.AchievementCheck("STAR5");
-					panel.AchievementDetails("STAR5");
-					Assert.Equal(2, log.FindAll(line => line == "STAR5: True").Count);
-					Assert.Contains("STAR5 | Star Catcher (5) | Play 5 games", log);
+					panel.AchievementCheck("CODE");
+					panel.AchievementDetails("CODE");
+					Assert.Equal(2, log.FindAll(line => line == "CODE: True").Count);
+					Assert.Contains("CODE | Name (0) | Description", log);
 					panel.ResetAchievements();
-					Assert.False(AchievementSystem.instance.AchievementCheck("STAR5"));
+					panel.AchievementCheck("CODE");
+					Assert.Contains("CODE: False", log);
 				}
 				finally
 				{
