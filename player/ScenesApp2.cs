@@ -16,11 +16,12 @@ namespace Galrevia.Player
 	{
 		/// <summary>
 		/// The hub's parts, which its scene manager (and they each other) reach through their statics, and the scene's
-		/// other controllers (the gacha machine, the notifications of the daily login reward), in the order they wake.
+		/// other controllers (the gacha machine, the energy gate, the notifications of the energy and the daily login reward), in
+		/// the order they wake and update: the gate before the notifications that read it.
 		/// </summary>
 		static readonly Type[] HubParts = { typeof(Hub_GetAPI), typeof(Hub_ChangeClothes), typeof(Hub_FastTravel), typeof(Hub_GuidedTutorial),
 			typeof(Hub_Shop), typeof(Hub_RewardSystem), typeof(Hub_Noticeboard), typeof(DailyMission), typeof(DailyLoginRewardSystem), typeof(Hub_Settings),
-			typeof(Hub_JoinClass), typeof(Hub_EngineRoom), typeof(Hub_TrackingTimers), typeof(GachaManager), typeof(Notification) };
+			typeof(Hub_JoinClass), typeof(Hub_EngineRoom), typeof(Hub_TrackingTimers), typeof(GachaManager), typeof(EnergyGate), typeof(Notification) };
 
 		static readonly bool ScenesApp2 =
 			AddScene(typeof(Hub_SceneManager), hub => Hub((Hub_SceneManager)hub))
@@ -35,6 +36,13 @@ namespace Galrevia.Player
 			{
 				((EnergyGate)gate).labelTimeRemainDisplay = new[] { Child("Label_TimeRemain", gate.transform).gameObject.AddComponent<UILabel>() };
 				((EnergyGate)gate).timeNextEnergyMinute = 30;
+			})
+			// The achievement system lists its achievement as the editor's menu makes one: the item's own defaults, a blank icon.
+			&& AddScene(typeof(AchievementSystem), system =>
+			{
+				AchievementItem item = ScriptableObject.CreateInstance<AchievementItem>();
+				item.achievementIcon = new Sprite();
+				((AchievementSystem)system).achievementItems = new[] { item };
 			})
 			// The avatar carousel: the six avatars (named by id, tagged One), 500 apart, and their icons in the nickname lists.
 			&& AddScene(typeof(AvatarSelection_Manager), manager =>
