@@ -133,6 +133,11 @@ namespace Galrevia.Player
 			Floors(Part<Hub_RewardSystem>(scene));
 			Chests(Part<DailyLoginRewardSystem>(scene));
 			Shop(Part<Hub_Shop>(scene));
+			// The daily mission finds its planets in the game's planet listings, grade K to 6.
+			DailyMission mission = Part<DailyMission>(scene);
+			PlanetListing[] listings = PlanetListings();
+			(mission.gradek, mission.grade1, mission.grade2, mission.grade3, mission.grade4, mission.grade5, mission.grade6) =
+				(listings[0], listings[1], listings[2], listings[3], listings[4], listings[5], listings[6]);
 			// The engine room's grades, K to 6 and all, with their keys' prices.
 			Hub_EngineRoom engineRoom = Part<Hub_EngineRoom>(scene);
 			engineRoom.list_BodyText = new[] { "K", "1", "2", "3", "4", "5", "6", "All" };

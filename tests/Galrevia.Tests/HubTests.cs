@@ -58,6 +58,10 @@ namespace Galrevia.Tests
 				DailyMission missions = HubScene.Open().dailyMission;
 				string first = missions.pid1.ToString(), second = missions.pid2.ToString();
 				Assert.Equal(new[] { "Planet " + first, "Planet " + second }, new[] { missions.planetgamename1.text, missions.planetgamename2.text });
+				// The panel opens on the missions' planets as the planet listings hold them (the second is Number Bridge's).
+				missions.openpanel();
+				EngineLoop.Run(2f);
+				Assert.NotNull(missions.planetB.sprite2D);
 				HubScene.PostResult(first, false);
 				EngineLoop.Reset();
 				missions = HubScene.Open().dailyMission;
