@@ -50,6 +50,9 @@ namespace Galrevia.Player
 			}
 			if (controllers.Count == 0)
 				controllers.AddRange(LoginScene);
+			// A screen started alone comes after the app's launch: the login scene's GameSetup wakes first.
+			else
+				controllers.Insert(0, "GameSetup");
 
 			// The game's own setting for its server: nothing leaves this machine. Without --domain, the server
 			// stand-in answers in this process on its default domain.

@@ -569,6 +569,7 @@ public class LoginManagerStudent : MonoBehaviour
 			Debug.Log("POST Success");
 
 			TrackZapEvent.TrackEvent(TrackZapEvent.Category.NEW_LOGIN, "Student Login", "Success with username : " + inputUsername_Student.value);
+			UserProfileManager.SetCurrentPlayerLoginMode(UserProfileManager.PlayerLoginMode.LOGIN_MODE);
 
 			PlayerPrefs.SetString("LastLoginUsername", inputUsername_Student.value);
 			PlayerPrefs.SetString("LastLoginPassword", inputPassword_Student.value);

@@ -918,6 +918,7 @@ public class SappLogin : MonoBehaviour
                 }
             }
 
+            UserProfileManager.SetCurrentPlayerLoginMode(UserProfileManager.PlayerLoginMode.LOGIN_MODE);
             LoadGame();
 
         }

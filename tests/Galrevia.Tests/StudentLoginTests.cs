@@ -74,12 +74,15 @@ namespace Galrevia.Tests
 				Assert.Equal("We can't find that username or password in our records. Make sure you've put it in correctly!", Shown(message, "lblMessage"));
 				Assert.Equal("", Scene.Get<UIInput>(login, "inputUsername_Student").value);
 				Assert.Equal(0, student.SignIns);
+				Assert.Equal(UserProfileManager.PlayerLoginMode.Invalid, UserProfileManager.GetCurrentPlayerLoginMode());
 
 				string loaded = null;
 				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
 				SignIn(login, student.GameCode, student.Password);
 				Assert.Equal(1, student.SignIns);
 				Assert.Equal("AnimationHub_IntroAnimation", loaded);
+				// Signed in, the menus it leads to are played online.
+				Assert.Equal(UserProfileManager.PlayerLoginMode.NORMAL_MODE, UserProfileManager.GetCurrentPlayerLoginMode());
 				Assert.Equal(student.GameCode, PlayerPrefs.GetString("X-game-code"));
 				Assert.Equal("Esmé", PlayerPrefs.GetString("LastLoginFirstName"));
 

@@ -22,6 +22,7 @@ namespace Galrevia.Tests.Support
 			PlayerPrefs.SetString("LastLoginPassword", student.Password);
 			PlayerPrefs.SetString("LastLoginFirstName", student.FirstName);
 			PlayerPrefs.SetString("HasSeenIntro", "True");
+			// The mode the student login's sign-in sets (its test checks it).
 			UserProfileManager.SetCurrentPlayerLoginMode(UserProfileManager.PlayerLoginMode.NORMAL_MODE);
 			// The student login selects no parent's profile: the profile token is the game code.
 			B2C_SeparatedAppsManager.SetCurrentSelectedProfile(null);
