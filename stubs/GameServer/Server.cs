@@ -815,6 +815,10 @@ namespace Galrevia.GameServer
 			{
 				if (c["gender"] != "") s.Gender = c["gender"];
 				s.AvatarSelection = c["avatar"];
+				// The outfit chosen is worn, and its own from then on.
+				JObject avatar = JObject.Parse(c["avatar"]);
+				s.CurrentOutfit = new[] { "hat", "eye", "skin", "clothes" }.Select(part => (string)avatar[part]?["id"]).ToList();
+				s.OutfitItems = s.OutfitItems.Union(s.CurrentOutfit).ToList();
 			}
 			else if (what == "purchase" && p.Length > 2)
 			{

@@ -56,9 +56,10 @@ namespace Galrevia.GameServer
 		{
 			{ "hub", "0" }, { "daily_mission", "0" }, { "shop", "0" }, { "multiplayer", "0" }, { "animated_lesson", "" }
 		};
-		public string Gender = "male";
-		public List<string> CurrentOutfit = new List<string>();
-		public List<string> OutfitItems = new List<string>();
+		/// <summary>A new student's outfit, its own: a boy ("M", the gender the game reads) in the first hat, eyes, skin and clothes.</summary>
+		public string Gender = "M";
+		public List<string> CurrentOutfit = new List<string> { "H_1", "E_1", "S_1", "C_1" };
+		public List<string> OutfitItems = new List<string> { "H_1", "E_1", "S_1", "C_1" };
 		public string AvatarSelection;
 		public int MultiplayerScore;
 		public Dictionary<string, int> QuizScores = new Dictionary<string, int>();

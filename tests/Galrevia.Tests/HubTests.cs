@@ -267,9 +267,7 @@ namespace Galrevia.Tests
 			{
 				Scene.Fresh();
 				server.Store.AnnouncementVersion = null;
-				Student student = SignedIn.Student(server, "Ana", "1", 300);
-				HubScene.Regular(student);
-				student.GuidedTutorial["hub"] = "0";
+				SignedIn.Student(server, "Ana", "1", 300);
 				HubScene.PostResult("110", true);
 				Hub_Intro intro = (Hub_Intro)SceneBuilder.OpenScreen(typeof(Hub_Intro));
 				EngineLoop.Run(0.1f);

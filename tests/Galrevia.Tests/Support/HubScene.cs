@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Galrevia.Player;
 using UnityEngine;
 
@@ -26,11 +25,9 @@ namespace Galrevia.Tests.Support
 			return Object.FindObjectOfType<T>();
 		}
 
-		/// <summary>A student whose avatar was made (gender and outfit) and who has been through the hub's guided tutorial.</summary>
+		/// <summary>A student who has been through the hub's guided tutorial.</summary>
 		public static void Regular(Galrevia.GameServer.Student student)
 		{
-			student.Gender = "M";
-			student.CurrentOutfit = new List<string> { "H_1", "E_1", "S_1", "C_1" };
 			student.GuidedTutorial["hub"] = "1";
 		}
 
