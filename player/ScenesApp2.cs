@@ -49,6 +49,21 @@ namespace Galrevia.Player
 				}
 				avatars.listSpriteNicknameInputAvatarIcon = Enumerable.Range(0, 6).Select(i => new Sprite()).ToArray();
 			})
+			// The mathling's avatar selection: the hub's parts it dresses through and posts with, the carousel's five mathlings,
+			// and the outfits to choose from, each of the parts list's as a boy and as a girl.
+			&& AddScene(typeof(Hub_AvatarSelection), screen =>
+			{
+				Hub_AvatarSelection selection = (Hub_AvatarSelection)screen;
+				Hub_PartsList parts = HubPartsList();
+				for (int i = 0; i < 5; i++)
+					Create(typeof(ZapZapMulti_MathlingParts), "Mathling" + i, selection.avatar_Parent, new List<Component>());
+				Create(typeof(Hub_GetAPI), null, selection.transform, new List<Component>());
+				Create(typeof(Hub_ChangeClothes), null, selection.transform, new List<Component>(), "partsList", parts);
+				for (int i = 0; i < parts.list_Hats.Count; i++)
+					foreach (string gender in new[] { "M", "F" })
+						selection.list_MathlingOutfits.Add(new MathlingOutfit { gender = gender, arr_CurrentClothes = new[] { parts.list_Hats[i].id, parts.list_Eyes[i].id,
+							parts.list_Skins[i].id, (gender == "M" ? parts.list_ClothesM : parts.list_ClothesF)[i].id } });
+			})
 			// Each audio toggle's knob slides between its On place on the left and its Off place on the right; a drag turns
 			// it only past the marker a quarter of the way from the other side, where the UI camera puts the pointer.
 			&& AddScene(typeof(AudioSettingsUI), settings =>
@@ -189,6 +204,9 @@ namespace Galrevia.Player
 		/// </summary>
 		static void SystemMenu(SystemMenuV4 menu)
 		{
+			// The title menu opens the system menu with its intro for a save that has not seen it.
+			GameSystemDataManagement.Load();
+			SystemMenuV4.showIntroCutscenes = !GameSystemDataManagement_Data.data.seenIntro;
 			int ships = menu.stringPlayerShipName.Length;
 			menu.objectPlayerShipType = Enumerable.Range(0, ships).Select(i => Child("Ship" + i, menu.transform).gameObject).ToArray();
 			menu.objectMapIconPlayerShipType = Enumerable.Range(0, ships).Select(i => Child("ShipIcon" + i, menu.transform).gameObject).ToArray();

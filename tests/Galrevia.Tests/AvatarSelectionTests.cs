@@ -53,5 +53,35 @@ namespace Galrevia.Tests
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}
+
+		[Fact]
+		public void MathlingChosenIsSavedAsTheStudentsOutfitKeepingTheFirstOneAndTheHubDressesItsMathlingInIt()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				Student student = SignedIn.Student(server, "Ana", "1");
+				Hub_AvatarSelection selection = (Hub_AvatarSelection)SceneBuilder.OpenScreen(typeof(Hub_AvatarSelection));
+				EngineLoop.Run(2f);
+				// The next mathling of the carousel, a girl, confirmed.
+				Tap(selection.MoveRight);
+				Tap(selection.PopUp_Submit_Open);
+				Assert.True(selection.popUp_ConfirmAvatar.activeSelf);
+				string loaded = null;
+				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
+				Tap(selection.SubmitAvatar);
+				EngineLoop.RunUntil(() => loaded != null, 10f);
+				Assert.Equal("Hub", loaded);
+				Assert.Equal("F", student.Gender);
+				Assert.Equal(new[] { "H_1", "E_1", "S_1", "C_2" }, student.CurrentOutfit);
+				Assert.Contains("C_1", student.OutfitItems);
+
+				EngineLoop.Reset();
+				HubScene.Regular(student);
+				Hub_SceneManager hub = HubScene.Open();
+				Assert.Same(HubScene.Part<Hub_ChangeClothes>().partsList.list_ClothesF[0].shirt, hub.mathling.GetComponent<ZapZapMulti_MathlingParts>().shirt.sprite2D);
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
 	}
 }

@@ -24,12 +24,15 @@ namespace Galrevia.Tests
 				// Each planet of the map starts at the difficulty of its stars.
 				Assert.Equal(new[] { "3", "1" }, new[] { GameSetting.GetPlanetDiff("110"), GameSetting.GetPlanetDiff("120") });
 
+				// A new save opens the system menu with its intro, which, skipped, gives the save its gender and marks it seen.
 				EngineLoop.Reset();
-				GameSystemDataManagement.Load();
-				GameSystemDataManagement_Data.data.playerGender = 1;
-				GameSystemDataManagement.Save();
 				SystemMenuV4 system = (SystemMenuV4)SceneBuilder.OpenScreen(typeof(SystemMenuV4));
 				EngineLoop.Run(1f);
+				Assert.True(system.objectPanelIntroCutscene.activeSelf);
+				system.SkipCutscene();
+				EngineLoop.Run(5f);
+				GameSystemDataManagement.Load();
+				Assert.Equal(new object[] { true, 1 }, new object[] { GameSystemDataManagement_Data.data.seenIntro, GameSystemDataManagement_Data.data.playerGender });
 				// The ship starts within reach of an open planet and a locked one.
 				SystemMenuV4_PlanetInfo[] planets = Object.FindObjectsOfType<SystemMenuV4_PlanetInfo>();
 				SystemMenuV4_PlanetInfo open = System.Array.Find(planets, planet => !planet.isLocked), locked = System.Array.Find(planets, planet => planet.isLocked);
