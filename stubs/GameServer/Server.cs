@@ -745,6 +745,9 @@ namespace Galrevia.GameServer
 					return Failed("Not enough coins.");
 				s.Coins -= FloorPrice;
 				s.UnlockedFloors.Add(c["floor_id"]);
+				// A new floor holds its first item, unlocked and placed: the gate shows it, the hub's tutorial builds on it.
+				s.UnlockedItems.Add(FloorItems(c["floor_id"]).First());
+				s.SelectedItems[c["floor_id"]] = new List<string> { FloorItems(c["floor_id"]).First() };
 			}
 			else if (p.Length == 4 && p[2] == "unlock" && p[3] == "item")
 			{

@@ -119,7 +119,9 @@ namespace Galrevia.Tests
 				Assert.Equal(" 100", gacha.price_Label.text);
 				gacha.ClickPlayGacha();
 				EngineLoop.Run(8f);
-				string item = Assert.Single(student.UnlockedItems);
+				// The floor came with its first item; the gacha gives one more.
+				string item = Assert.Single(student.UnlockedItems, unlocked => unlocked != "1");
+				Assert.Equal(new[] { "1", item }, student.UnlockedItems);
 				Assert.Equal(50, student.Coins);
 				Assert.Contains(item, student.SelectedItems["1"]);
 				Assert.Equal(0, EngineLoop.ExceptionCount);
