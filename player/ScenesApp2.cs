@@ -25,9 +25,14 @@ namespace Galrevia.Player
 		static readonly bool ScenesApp2 =
 			AddScene(typeof(Hub_SceneManager), hub => Hub((Hub_SceneManager)hub))
 			&& HubParts.All(part => AddScene(part, typeof(Hub_SceneManager)))
-			// The spaceship's scene: its coin reward system with the spaceship it points at, and the scene's sound.
+			// The spaceship's scene: its coin reward system with the spaceship it points at, and the scene's sound; the
+			// processing overlay shows only while a request is out.
 			&& AddScene(typeof(Spaceship), typeof(CoinRewardSystem))
-			&& AddScene(typeof(CoinRewardSystem), coins => Create(typeof(SpaceshipSoundController), null, coins.transform, new List<Component>()))
+			&& AddScene(typeof(CoinRewardSystem), coins =>
+			{
+				Create(typeof(SpaceshipSoundController), null, coins.transform, new List<Component>());
+				((GameObject)FindField(typeof(CoinRewardSystem), "processingObject").GetValue(coins)).SetActive(false);
+			})
 			&& AddScene(typeof(Spaceship), spaceship => SpaceshipFloors((Spaceship)spaceship))
 			// The energy gate shows the time to the next energy on a label; an energy comes back in 30 minutes, as the remote
 			// setting's default has it.
@@ -144,10 +149,15 @@ namespace Galrevia.Player
 
 		/// <summary>
 		/// The spaceship's four floors, each with four gift boxes over four item groups of four items, and the shop's
-		/// sixteen slots, the items of a floor.
+		/// sixteen slots, the items of a floor; its back button, and the intro panel in front that a tap closes.
 		/// </summary>
 		static void SpaceshipFloors(Spaceship spaceship)
 		{
+			((UIButton)FindField(typeof(Spaceship), "backButton").GetValue(spaceship)).onClick.Add(new EventDelegate(spaceship, nameof(Spaceship.ClickToClose)));
+			MonoBehaviour intro = (MonoBehaviour)Create(typeof(SpaceshipIntroduction), "Panel_Introduction", spaceship.transform.parent, new List<Component> { spaceship });
+			intro.gameObject.AddComponent<UIPanel>();
+			intro.gameObject.AddComponent<BoxCollider>();
+			intro.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(intro, nameof(SpaceshipIntroduction.ClickToClose)));
 			List<SpaceshipFloor> floors = (List<SpaceshipFloor>)FindField(typeof(Spaceship), "floorList").GetValue(spaceship);
 			for (int f = 1; f <= 4; f++)
 			{
@@ -156,7 +166,9 @@ namespace Galrevia.Player
 				SpaceshipFloor.AnimatorGroup[] groups = new SpaceshipFloor.AnimatorGroup[4];
 				for (int g = 0; g < 4; g++)
 				{
+					// A gift box shows when its group's first item comes (the gate's, a bought one).
 					GameObject box = Child("GiftBox" + g, floor.transform).gameObject;
+					box.SetActive(false);
 					box.AddComponent<Animator>();
 					boxes[g] = box.AddComponent<SpaceshipGiftBox>();
 					FindField(typeof(SpaceshipGiftBox), "particlePoint").SetValue(boxes[g], box.transform);

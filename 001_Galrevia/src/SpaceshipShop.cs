@@ -28,6 +28,9 @@ public class SpaceshipShop : MonoBehaviour
 
             if (hasItem)
             {
+                // Each reply holds new items: their group and place are worked out again, as the floor
+                // does on its set-up.
+                floorItems[i].SetUp(i, i / spaceshipRef.GetShopColumnCount(), i % spaceshipRef.GetShopColumnCount());
                 shopItems[i].SetUp(this, floorItems[i]);
             }
         }
@@ -79,7 +82,9 @@ public class SpaceshipShop : MonoBehaviour
 
     /// <summary>
     /// The gachapon takes the floor's next item price; only when it is turned all the way is the
-    /// item unlocked on the server, and only a successful answer unlocks it here.
+    /// item unlocked on the server, and only a successful answer unlocks it here. The item is then
+    /// shown on the preview board; once that hides, it is put on the floor, in the gift box of its
+    /// group when it is the group's first item.
     /// </summary>
     private void BuyItem(SpaceshipShopItem item)
     {
@@ -93,8 +98,17 @@ public class SpaceshipShop : MonoBehaviour
             {
                 if (success)
                 {
+                    bool isNewGroup = !System.Array.Exists(shopItems, other => other.gameObject.activeSelf
+                        && !other.GetIsLocked() && other.GetGroupId() == item.GetGroupId());
                     item.SetLocked(false);
-                    SelectItem(item);
+                    spaceshipRef.GetItemPreviewBoard().Show(item.GetItemName(), item.itemImage, () =>
+                    {
+                        SelectItem(item);
+                        if (isNewGroup)
+                        {
+                            floorRef.ShowGiftBox(item.GetGroupId(), item.GetIndexInGroup());
+                        }
+                    });
                 }
             });
         });

@@ -9,6 +9,8 @@ public class SpaceshipShopItem : MonoBehaviour
 {
     public GameObject lockedObject;
     public GameObject selectedObject;
+    // The item's picture, shown on the preview board when it is bought.
+    public Sprite itemImage;
 
     private SpaceshipShop shopRef;
     private CoinRewardSystem.SpaceshipResponseData_Spaceship_Item itemData;
@@ -28,6 +30,11 @@ public class SpaceshipShopItem : MonoBehaviour
     public string GetItemID()
     {
         return itemData.item_id;
+    }
+
+    public string GetItemName()
+    {
+        return itemData.item_name;
     }
 
     public int GetGroupId()

@@ -10,80 +10,105 @@ namespace Galrevia.Tests
 	public class SpaceshipTests
 	{
 		[Fact]
-		public void TurningAFloorsGateUnlocksItAndTheGachaponAnItemWithCoinsOnTheServerAndAGateWithoutEnoughCoinsStops()
+		public void AFloorBoughtWithItsFirstItemAndItemsOfTwoGroupsPlacedThereAreSavedAndShownOnTheNextVisitAndAGateWithoutEnoughCoinsStops()
 		{
 			using (Server server = ServerStandIn.Start())
 			{
 				Scene.Fresh();
 				server.Store.AnnouncementVersion = null;
-				Student student = SignedIn.Student(server, "Ana", "1", 650);
+				Student student = SignedIn.Student(server, "Ana", "1", 700);
 				Spaceship spaceship = SpaceshipScene.Open();
 				CoinRewardSystem system = Object.FindObjectOfType<CoinRewardSystem>();
 				List<SpaceshipFloor> floors = Scene.Get<List<SpaceshipFloor>>(spaceship, "floorList");
-				Assert.Equal("650", Scene.Get<UILabel>(system, "playerCoinLabel").text);
-				Assert.False(floors[0].GetIsUnlocked());
+				Assert.Equal("700", Scene.Get<UILabel>(system, "playerCoinLabel").text);
+				AppScreen.Tap(Object.FindObjectOfType<SpaceshipIntroduction>().GetComponent<UIButton>());
+				EngineLoop.Step();
+				Assert.Null(Object.FindObjectOfType<SpaceshipIntroduction>());
 
-				// The gate: zoom in, focus the first floor and turn its wheel until the bar is full.
+				// The gate: zoom in, focus the first floor and turn its wheel until the bar is full. The floor comes with its
+				// first item, shown once its gift box is opened.
 				spaceship.ClickToZoomIn();
 				EngineLoop.Run(1f);
 				floors[0].Focus();
 				EngineLoop.Run(1f);
-				Assert.Equal(Spaceship.TransitionModes.FLOOR_FOCUSED, spaceship.GetCurrentTransitionMode());
 				SpaceshipScene.Turn(floors[0].GetGate(), 500 * 45f);
 				EngineLoop.Run(1f);
 				Assert.Equal(new[] { "1" }, student.UnlockedFloors);
-				Assert.Equal(150, student.Coins);
-				Assert.Equal("150", Scene.Get<UILabel>(system, "playerCoinLabel").text);
-				Assert.True(Scene.Get<GameObject>(floors[0], "floorObjectContainer").activeSelf);
-				// The gate's open animation ends, the first gift box appears and the view backs out of the floor.
+				Assert.Equal(new[] { "1" }, student.SelectedItems["1"]);
+				Assert.Equal("200", Scene.Get<UILabel>(system, "playerCoinLabel").text);
 				floors[0].GetGate().OnGateOpeningComplete();
-				Scene.Get<SpaceshipGiftBox[]>(floors[0], "giftBoxes")[0].OnShowingBoxComplete();
+				SpaceshipGiftBox[] boxes = Scene.Get<SpaceshipGiftBox[]>(floors[0], "giftBoxes");
+				SpaceshipScene.OpenBox(boxes[0]);
 				EngineLoop.Run(1f);
-				Assert.False(floors[0].GetGate().gameObject.activeSelf);
 				Assert.Equal(Spaceship.TransitionModes.ZOOM_IN, spaceship.GetCurrentTransitionMode());
+				Assert.Equal(new[] { 0, -1, -1, -1 }, SpaceshipScene.Shown(floors[0]));
 
-				// The shop of the floor: a locked item is bought by turning the gachapon's twister.
+				// The shop: the first item is there, placed; a bought item is previewed, then placed at once in its group's
+				// place, or in a new gift box for a group that had none.
 				floors[0].ClickToSelectFloor();
 				EngineLoop.Run(1f);
 				SpaceshipShop shop = Scene.Get<SpaceshipShop>(spaceship, "itemShop");
-				Assert.True(shop.shopItems[15].gameObject.activeSelf);
-				Assert.True(shop.shopItems[1].GetIsLocked());
-				shop.shopItems[1].ClickToSelect();
-				EngineLoop.Run(1f);
-				Assert.Equal("100", Scene.Get<UILabel>(spaceship.GetGachapon(), "priceLabel").text);
-				SpaceshipScene.Turn(spaceship.GetGachapon(), 271 * 45f);
-				EngineLoop.Run(1f);
-				Assert.Equal(new[] { "2" }, student.UnlockedItems);
-				Assert.Equal(50, student.Coins);
-				Assert.False(shop.shopItems[1].GetIsLocked());
-				Assert.True(shop.shopItems[1].GetIsSelected());
-				Assert.Equal("50", Scene.Get<UILabel>(system, "playerCoinLabel").text);
-
-				// The item preview board: while it shows, the back key is held off; closed, it backs out of the shop,
-				// which saves the floor's chosen item on the server.
+				Assert.True(shop.shopItems[0].GetIsSelected());
 				SpaceshipItemPreviewBoard preview = spaceship.GetItemPreviewBoard();
-				preview.Show("Item 2", new Sprite());
-				Assert.Equal("Item 2", Scene.Get<UILabel>(preview, "nameLabel").text);
+				SpaceshipScene.Buy(spaceship, shop.shopItems[3]);
+				Assert.Equal("Item 4", Scene.Get<UILabel>(preview, "nameLabel").text);
+				Assert.Same(shop.shopItems[3].itemImage, Scene.Get<UI2DSprite>(preview, "imageUiSprite").sprite2D);
 				SpaceshipScene.PressBack();
 				Assert.Equal(Spaceship.TransitionModes.FLOOR_SELECTED, spaceship.GetCurrentTransitionMode());
 				preview.ClickToClose();
 				EngineLoop.Run(1f);
-				Assert.False(preview.GetIsShowing());
-				Assert.False(Scene.Get<GameObject>(preview, "darkLayerObject").activeSelf);
+				Assert.Equal(new[] { 3, -1, -1, -1 }, SpaceshipScene.Shown(floors[0]));
+				SpaceshipScene.Buy(spaceship, shop.shopItems[9]);
+				preview.ClickToClose();
+				EngineLoop.Run(1f);
+				Assert.True(boxes[2].gameObject.activeSelf);
+				Assert.False(boxes[1].gameObject.activeSelf);
+				SpaceshipScene.OpenBox(boxes[2]);
+				Assert.Equal(new[] { 3, -1, 1, -1 }, SpaceshipScene.Shown(floors[0]));
+				Assert.Equal(new[] { "1", "4", "10" }, student.UnlockedItems);
+				Assert.Equal(0, student.Coins);
+
+				// No coins left: the gachapon is refused with a message; once it is closed, Back takes the gachapon away
+				// and again closes the shop, which saves the floor's placed items.
+				shop.shopItems[12].ClickToSelect();
+				EngineLoop.Run(1f);
+				Assert.Equal(new[] { "Whoops!", "Not enough coins! Play games to get more coins!" }, AppScreen.LastMessageBox());
+				AppScreen.Tap(Scene.Get<UIButton[]>(Object.FindObjectOfType<GameMessageBox>(), "buttonList")[0]);
+				AppScreen.Tap(Scene.Get<UIButton>(spaceship, "backButton"));
+				EngineLoop.Run(1f);
+				Assert.Equal(Spaceship.TransitionModes.FLOOR_SELECTED, spaceship.GetCurrentTransitionMode());
 				SpaceshipScene.PressBack();
 				EngineLoop.Run(2f);
-				Assert.Equal(new[] { "2" }, student.SelectedItems["1"]);
+				Assert.Equal(new[] { "4", "10" }, student.SelectedItems["1"]);
 				Assert.Equal(Spaceship.TransitionModes.ZOOM_IN, spaceship.GetCurrentTransitionMode());
 
-				// The second floor's gate turns only as far as 50 coins go: it stops there with a message, and the floor stays locked.
+				// The second floor's gate turns only as far as the coins go: it stops there with a message, the floor locked.
 				floors[1].Focus();
 				EngineLoop.Run(1f);
-				SpaceshipScene.Turn(floors[1].GetGate(), 500 * 45f);
+				SpaceshipScene.Turn(floors[1].GetGate(), 360f);
 				EngineLoop.Run(1f);
-				Assert.Equal("Not enough coins! Play games to get more coins!", Object.FindObjectOfType<GameMessageBox>().GetMessageLabel().text);
+				Assert.Equal(new[] { "Whoops!", "Not enough coins! Play games to get more coins!" }, AppScreen.LastMessageBox());
 				Assert.False(floors[1].GetIsUnlocked());
 				Assert.Equal(new[] { "1" }, student.UnlockedFloors);
-				Assert.Equal(50, student.Coins);
+				AppScreen.Tap(Scene.Get<UIButton[]>(Object.FindObjectOfType<GameMessageBox>(), "buttonList")[0]);
+				EngineLoop.Step();
+
+				// Back steps out of the floor and the ship to the planet menu; the next visit shows the placed items, and
+				// Back leaves at once.
+				string loaded = null;
+				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
+				for (int press = 0; press < 3; press++)
+				{
+					SpaceshipScene.PressBack();
+					EngineLoop.Run(1f);
+				}
+				Assert.Equal("PlanetSelectionMenuV3.1", loaded);
+				loaded = null;
+				spaceship = SpaceshipScene.Open();
+				Assert.Equal(new[] { 3, -1, 1, -1 }, SpaceshipScene.Shown(Scene.Get<List<SpaceshipFloor>>(spaceship, "floorList")[0]));
+				SpaceshipScene.PressBack();
+				EngineLoop.Run(1f);
+				Assert.Equal("PlanetSelectionMenuV3.1", loaded);
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}

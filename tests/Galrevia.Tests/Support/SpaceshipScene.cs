@@ -31,6 +31,30 @@ namespace Galrevia.Tests.Support
 			EngineLoop.Step();
 		}
 
+		/// <summary>Taps an item of the shop and turns the gachapon all the way: the item bought is shown on the preview board.</summary>
+		public static void Buy(Spaceship spaceship, SpaceshipShopItem item)
+		{
+			item.ClickToSelect();
+			EngineLoop.Run(1f);
+			Turn(spaceship.GetGachapon(), 271 * 45f);
+			EngineLoop.Run(1f);
+		}
+
+		/// <summary>A gift box's appear animation ends, a tap opens it and its open animation ends.</summary>
+		public static void OpenBox(SpaceshipGiftBox box)
+		{
+			box.OnShowingBoxComplete();
+			box.OpenBox();
+			box.OnOpeningBoxComplete();
+		}
+
+		/// <summary>The place in its group of the item each group of the floor shows (-1: none).</summary>
+		public static int[] Shown(SpaceshipFloor floor)
+		{
+			SpaceshipFloor.AnimatorGroup[] groups = Scene.Get<SpaceshipFloor.AnimatorGroup[]>(floor, "animatorGroups");
+			return System.Array.ConvertAll(groups, group => System.Array.FindIndex(new[] { 0, 1, 2, 3 }, i => group.GetAnimationData(i).GetContainerObject().activeSelf));
+		}
+
 		public static void PressBack()
 		{
 			Input.SetKey(KeyCode.Escape, true);
