@@ -11,8 +11,9 @@ namespace Galrevia.Player
 	/// What a controller's own code looks up in its scene, read from its compiled methods (and their coroutines and
 	/// lambdas): the component it asks of its own object, of an object a field holds (also through .gameObject,
 	/// .transform, a child by index or each element of an array or list), and of the objects it finds by name or tag;
-	/// the length an array or list must have where the code reads it at a fixed index. The scene builder gives the
-	/// scenes of the games of group M1 (their own managers) those, as their scene files hold them.
+	/// the length an array or list must have where the code reads it at a fixed index; the object a field holds that
+	/// the code puts its own object under. The scene builder gives the scenes of the games of group M1 (their own
+	/// managers) those, as their scene files hold them.
 	/// </summary>
 	public static class CodeLookups
 	{
@@ -24,6 +25,7 @@ namespace Galrevia.Player
 			public bool Self;         // the owner's own object, or
 			public bool Elements;     // (each object of the array the field holds)
 			public int Length;        // the array holds at least this many (it is read at a fixed index)
+			public bool Parent;       // the owner's own object is put under it (transform.parent = field.transform)
 			public List<int> Children = new List<int>();   // then the child at each index of this path;
 			public Type Component;    // the component asked of it (null: the object alone).
 
@@ -81,11 +83,14 @@ namespace Galrevia.Player
 			Dictionary<int, Lookup> arrays = new Dictionary<int, Lookup>();
 			int sinceArray = 0;
 			int? constant = null;   // the value the last instruction pushed, if it was a constant
+			Lookup below = null;    // what the stack held when the last ldarg.0 began a load (what a call on that load acts on)
 			foreach (Instruction instruction in Read(method))
 			{
 				OpCode code = instruction.Code;
 				int token = instruction.Token;
 				Lookup next = null;
+				if (code == OpCodes.Ldarg_0)
+					below = source;
 				int? pushed = null;
 				int local = code == OpCodes.Ldloca || code == OpCodes.Ldloca_S ? -1 : instruction.Local;
 				MethodInfo called = code == OpCodes.Call || code == OpCodes.Callvirt ? instruction.Member as MethodInfo : null;
@@ -136,7 +141,10 @@ namespace Galrevia.Player
 					next = new Lookup { Name = Resolve(() => module.ResolveString(token)) };
 				else if (called != null)
 				{
-					if (source != null)
+					if (source?.Field != null && !source.Elements && source.Children.Count == 0 && below?.Self == true && below.Children.Count == 0
+						&& (called.Name == "set_parent" || called.Name == "SetParent"))
+						found.Add(new Lookup { Field = source.Field, Parent = true });
+					else if (source != null)
 						next = called.Name == "GetChild" && number >= 0 ? source.Child(number.Value) : Called(called, source, found);
 				}
 				source = next;
@@ -344,7 +352,7 @@ namespace Galrevia.Player
 
 		/// <summary>
 		/// Every game's tutorial (its steps, results and labels): each of its arrays and lists that the code reads at a
-		/// fixed index holds that many objects of its own, hidden until the code shows them.
+		/// fixed index holds that many objects of its own, hidden until the code shows them (those its scene gave it too).
 		/// </summary>
 		static void Tutorial(Component game)
 		{
@@ -352,7 +360,7 @@ namespace Galrevia.Player
 		}
 
 		/// <summary>Each array or list of these fields that the owner's code reads at a fixed index holds that many, the
-		/// added ones objects of their own (hidden: each on an inactive object).</summary>
+		/// added ones objects of their own (hidden: each of its objects inactive).</summary>
 		static void Size(Component owner, Predicate<FieldInfo> fields, bool hidden = false)
 		{
 			foreach (CodeLookups.Lookup lookup in CodeLookups.Of(owner.GetType()))
@@ -375,6 +383,10 @@ namespace Galrevia.Player
 					else if (lookup.Field.GetValue(owner) is System.Collections.IList list && !list.IsFixedSize)
 						while (list.Count < lookup.Length)
 							list.Add(added(list.Count));
+					if (hidden && lookup.Field.GetValue(owner) is System.Collections.IList entries)
+						foreach (object entry in entries)
+							if ((entry as GameObject ?? (entry as Component)?.gameObject) is GameObject shown && shown != owner.gameObject)
+								shown.SetActive(false);
 				}
 		}
 

@@ -172,9 +172,12 @@ namespace Galrevia.Player
 			AddScene(typeof(BridgeGameManager), component =>
 			{
 				// Planet 203 (the planet its result is scored and shown for): five numbers a question, eight
-				// walking frames, five steps side by side, four answer tiles each holding its label and dragged onto the steps.
-				((BridgeGameManager)component).planetID = "203";
-				Bridge(component, 5, -2f, typeof(BridgeDrag));
+				// walking frames, five steps side by side, four answer tiles each holding its label and dragged onto the steps;
+				// a tutorial of difficulty 1 or 2 has three steps, the last two 0 as in a reply's question.
+				BridgeGameManager game = (BridgeGameManager)component;
+				game.planetID = "203";
+				Bridge(game, 5, -2f, typeof(BridgeDrag));
+				game.TutorialDiff1[3] = game.TutorialDiff1[4] = game.TutorialDiff2[3] = game.TutorialDiff2[4] = 0;
 			})
 			&& AddScene(typeof(GameManagerP_Hex), component =>
 			{
@@ -196,12 +199,15 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManagerP18), component =>
 			{
-				// The ruler runs 1000 from its start to its end point; a minute of play; the feedback cards hidden.
+				// The ruler runs 1000 from its start to its end point; a minute of play; the feedback cards hidden; the
+				// tutorial's two steps, hidden until shown: how to fly the saucer, and the try again after a wrong answer.
 				GameManagerP18 game = (GameManagerP18)component;
 				Furnish(game);
 				game.endPoint.transform.localPosition = new Vector3(1000f, 0f, 0f);
 				game.totalGameTime = 60f;
 				FeedbackHidden(game);
+				game.list_TutorialSteps.AddRange(N1Objects("TutorialStep", game.transform, 2));
+				game.list_TutorialSteps.ForEach(step => step.SetActive(false));
 			})
 			&& AddScene(typeof(GameManagerP03_i), component =>
 			{
@@ -401,15 +407,15 @@ namespace Galrevia.Player
 		}
 
 		/// <summary>
-		/// A bridge game's scene: each list of numbers holds the count of a question's numbers (all 0), eight
-		/// walking frames, five steps one apart from the first's x, the four answer tiles of the tile type and the
-		/// result cards, hidden.
+		/// A bridge game's scene: each list of numbers holds the count of a question's numbers (0 until the reply's
+		/// question fills it; the tutorial's a question of its own, steps 2 apart from 2), eight walking frames, five
+		/// steps one apart from the first's x, the four answer tiles of the tile type and the result cards, hidden.
 		/// </summary>
 		static void Bridge(Component bridge, int numbers, float firstStepX, Type tileType)
 		{
 			Furnish(bridge);
 			foreach (System.Reflection.FieldInfo list in bridge.GetType().GetFields().Where(f => f.FieldType == typeof(System.Collections.Generic.List<int>)))
-				list.SetValue(bridge, new System.Collections.Generic.List<int>(new int[numbers]));
+				list.SetValue(bridge, new System.Collections.Generic.List<int>(Enumerable.Range(1, numbers).Select(step => list.Name.StartsWith("TutorialDiff") ? 2 * step : 0)));
 			N1FillArrays(bridge, 8);
 			for (int i = 0; i < 5; i++)
 				((UILabel)FindField(bridge.GetType(), "step" + (i + 1) + "num").GetValue(bridge)).transform.position = new Vector3(firstStepX + i, 0f, 0f);
@@ -446,6 +452,8 @@ namespace Galrevia.Player
 			// No title of its own: the result page names the planet.
 			FindField(game.GetType(), "gameTitle").SetValue(game, "");
 			N1FillArrays(game, 5);
+			// The result page waits hidden until the game ends (the time bonus runs down until then).
+			((GameObject)FindField(game.GetType(), "panel_Results").GetValue(game)).SetActive(false);
 			GameObject alien = (GameObject)FindField(game.GetType(), "alien").GetValue(game);
 			for (int i = alien.transform.childCount; i < 5; i++)
 				Child("Alien" + i, alien.transform);

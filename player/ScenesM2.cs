@@ -376,8 +376,6 @@ namespace Galrevia.Player
 				{
 					piece.is_Ember_119 = isEmber;
 					Pieces("Value", 1, piece.transform, typeof(UILabel));
-					if (piece.numberHiveScriptObject != null)
-						UnityEngine.Object.DestroyImmediate(piece.numberHiveScriptObject);
 				}
 				foreach (KeyValuePair<string, GameObject[]> pieces in new Dictionary<string, GameObject[]> { { "hexagonPiecesArray", hexagons },
 					{ "stonePieces", Pieces("Stone", 8, typeof(UI2DSprite)) }, { "fossilePieces", Pieces("Fossil", 6, typeof(UI2DSprite)) },

@@ -109,8 +109,9 @@ namespace Galrevia.Tests
 			{
 				GameManagerP18 game = M1Games.Open<GameManagerP18>(false, 0f);
 				M1Games.Loaded(game.panelLoading);
-				game.Panel_ToGame();
+				game.Panel_ToTutorial();
 				Assert.Equal("Fly 3 from 0", M1Games.Text(game.lblQuestion));
+				Assert.True(game.list_TutorialSteps[0].activeSelf);
 				PanelFeedbackScript feedback = game.panelFeedback2.GetComponent<PanelFeedbackScript>();
 				void Fly(float x)
 				{
@@ -119,6 +120,15 @@ namespace Galrevia.Tests
 					EngineLoop.Run(0.3f);
 					game.submitAnswer();
 				}
+				// The tutorial's try again after a wrong answer, then a right one ends it unscored: the round's timer runs.
+				Fly(520f);
+				Assert.True(EngineLoop.RunUntil(() => game.list_TutorialSteps[1].activeSelf, 10f));
+				Fly(310f);
+				Assert.True(EngineLoop.RunUntil(() => feedback.correctCard.activeSelf, 10f));
+				UI2DSprite timer = game.fillTimer.GetComponent<UI2DSprite>();
+				Assert.True(EngineLoop.RunUntil(() => timer.fillAmount < 1f, 10f));
+				Assert.DoesNotContain(game.list_TutorialSteps, step => step.activeSelf);
+				Assert.Equal("", M1Games.Text(game.lblUserScore));
 				Fly(310f);
 				Assert.Equal(300f, game.ufo.transform.localPosition.x);
 				Assert.True(EngineLoop.RunUntil(() => feedback.correctCard.activeSelf, 10f));
@@ -127,15 +137,15 @@ namespace Galrevia.Tests
 				Fly(520f);
 				Assert.True(EngineLoop.RunUntil(() => feedback.wrongCard.activeSelf, 10f));
 				EngineLoop.Run(4f);
-				for (int i = 0; i < 3; i++)
+				for (int i = 0; i < 2; i++)
 				{
 					Fly(290f);
 					EngineLoop.Run(9f);
 				}
 				string result = M1Games.PostedResult(server, "18", 10f);
 				Assert.Contains("\"answer\":\"5\",\"correct\":\"0\"", result);
-				Assert.Equal("4000", M1Games.Text(game.lblUserScore));
-				M1Games.ResultPageShows("21630", "80%");
+				Assert.Equal("3000", M1Games.Text(game.lblUserScore));
+				M1Games.ResultPageShows("17096", "60%");
 			}
 		}
 	
@@ -790,6 +800,42 @@ namespace Galrevia.Tests
 				Assert.Contains("\"score\":\"20746\"", result);
 				Assert.Equal("4000", game.userscore.text);
 				M1Games.ResultPageShows("20746", "80%");
+			}
+		}
+
+		[Fact]
+		public void HoloBridgeTutorialRetriesAWrongBoardThenStartsTheRound()
+		{
+			string questions = "[" + string.Join(",", Enumerable.Range(1, 5).Select(id => "{\"id\":\"" + id + "\",\"difficulty\":\"1\""
+				+ string.Concat(Enumerable.Range(1, 3).Select(step => ",\"question_option_" + step + "\":\"" + 3 * step + "\"")) + "}")) + "]";
+			using (LocalServer server = M1Games.Serve("203", questions))
+			{
+				BridgeGameManager game = M1Games.Open<BridgeGameManager>(false);
+				M1Games.Loaded(game.panel_Loading);
+				game.tutorialconfirm();
+				BridgeDrag[] tiles = { game.answer1, game.answer2, game.answer3, game.answer4 };
+				void Drag(string first, string third)
+				{
+					EngineLoop.Run(6.5f);
+					Assert.Equal("4", game.step2num.text);
+					foreach ((string number, UILabel step) in new[] { (first, game.step1num), (third, game.step3num) })
+					{
+						BridgeDrag tile = tiles.First(each => each.childlabel.text == number);
+						tile.transform.position = step.transform.position;
+						tile.SendMessage("OnPress", false);
+					}
+				}
+				Drag("6", "2");
+				Assert.True(EngineLoop.RunUntil(() => game.WrongCard.activeSelf, 5f));
+				Assert.True(EngineLoop.RunUntil(() => !game.WrongCard.activeSelf, 5f));
+				Drag("2", "6");
+				Assert.True(EngineLoop.RunUntil(() => game.Diamond.activeSelf, 10f));
+				Input.SetKey(KeyCode.Space, true);
+				EngineLoop.RunFrames(1);
+				Input.SetKey(KeyCode.Space, false);
+				Assert.False(game.tutorial);
+				Assert.Equal("6", game.step2num.text);
+				Assert.Equal("", game.userscore.text);
 			}
 		}
 

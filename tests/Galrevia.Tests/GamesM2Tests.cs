@@ -252,6 +252,10 @@ namespace Galrevia.Tests
 		public void SpaceTaxiJudgesTheCardsTappedIntoTheShipAndEndsAfterFiveQuestions()
 		{
 			string questions = string.Join(",", Enumerable.Range(0, 6).Select(i => "{\"id\":" + i + ",\"question\":\"5\",\"answer_option_1\":\"2\",\"answer_option_2\":\"3\",\"answer_option_3\":\"4\",\"answer_option_4\":\"\",\"answer_option_5\":\"\",\"answer_option_6\":\"\",\"difficulty\":1}"));
+			// Played to its result with no parenting error (a card goes back under a parent of its own, not its child).
+			System.Collections.Generic.List<string> errors = new System.Collections.Generic.List<string>();
+			Application.LogCallback listen = (message, stackTrace, type) => { if (message.Contains("child of itself")) errors.Add(message); };
+			Application.logMessageReceived += listen;
 			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(157, 1, questions)))
 			{
 				P02_SpaceTaxiNoTimer_ScriptManager game = GamesM2.Open<P02_SpaceTaxiNoTimer_ScriptManager>(server);
@@ -279,6 +283,8 @@ namespace Galrevia.Tests
 				Assert.Contains("\"answer\":\"4, \"", GamesM2.PostedResult(server, 157));
 				Assert.Equal("20%", GamesM2.ShownAccuracy());
 			}
+			Application.logMessageReceived -= listen;
+			Assert.Empty(errors);
 		}
 
 		[Fact]
@@ -593,6 +599,8 @@ namespace Galrevia.Tests
 				P08_ScriptManager game = GamesM2.Open<P08_ScriptManager>(server);
 				game.OnClickNoTutorialButton();
 				EngineLoop.Run(2f);
+				// Its own question request only: its pieces' number hive manager (another game's) is not started.
+				Assert.Equal(new[] { "119" }, server.Requests.Where(r => r.Method == "GET" && r.Path.Contains("/game/play/")).Select(r => r.Path.Substring(r.Path.LastIndexOf('/') + 1)));
 
 				GamesM2.DrawEquations(game.hexagonPiecesArray, null,
 					path => Assert.Equal(path[0] == 1 ? "1x2=2" : "x1=22", game.userEquationLabelObject.GetComponent<UILabel>().text),

@@ -424,6 +424,8 @@ namespace Galrevia.Tests
 				GameManager_DigitalTimeV2 game = GamesN1.Start<GameManager_DigitalTimeV2>(true);
 				GamesN1.Answer(game, true, () => DragClock(game, true));
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				// The tutorial's result cards show only on a tutorial answer.
+				Assert.DoesNotContain(game.objectTutorialResult, card => card.activeSelf);
 				GamesN1.Answer(game, false, () => DragClock(game, false));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
 				GamesN1.Finish(game, () => DragClock(game, false));

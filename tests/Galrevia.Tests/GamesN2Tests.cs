@@ -141,6 +141,8 @@ namespace Galrevia.Tests
 			GameManager_TickTockV2 game = GamesN1.Start<GameManager_TickTockV2>();
 			GamesN1.Answer(game, true, () => DragClock(game.listObjectClock, game.listDragClock, true, game.DragClockOn, game.DragClockOff));
 			Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+			// The tutorial's result cards show only on a tutorial answer.
+			Assert.DoesNotContain(game.objectTutorialResult, card => card.activeSelf);
 			GamesN1.Answer(game, false, () => DragClock(game.listObjectClock, game.listDragClock, false, game.DragClockOn, game.DragClockOff));
 			GamesN1.Finish(game, () => DragClock(game.listObjectClock, game.listDragClock, false, game.DragClockOn, game.DragClockOff));
 		}

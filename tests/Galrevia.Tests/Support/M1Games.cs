@@ -115,7 +115,8 @@ namespace Galrevia.Tests.Support
 		/// <summary>
 		/// An alien feeder on planet 204, served five questions at difficulty 2 (even numbers): feeds 4 (the hunger
 		/// bar fills, the round is right), then 3, 5 and 7 (the sick bar fills, the round is wrong), then 2 in the
-		/// three last rounds; the posted result and the result page show 4 of 5.
+		/// three last rounds; the posted result and the result page show 4 of 5, the score under the 25000 of no time
+		/// taken (the result page waits hidden, so the time bonus runs down while the rounds are played).
 		/// </summary>
 		public static void FeedTheAlien<T>() where T : Component
 		{
@@ -141,9 +142,9 @@ namespace Galrevia.Tests.Support
 				}
 				string result = PostedResult(server, "204", 10f);
 				Xunit.Assert.Contains("\"answer\":\"7\",\"correct\":\"0\"", result);
-				Xunit.Assert.Contains("\"score\":\"25000\"", result);
+				Xunit.Assert.Contains("\"score\":\"24534\"", result);
 				Xunit.Assert.Equal("4000", Text(score));
-				ResultPageShows("25000", "80%");
+				ResultPageShows("24534", "80%");
 			}
 		}
 	}
