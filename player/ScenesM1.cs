@@ -126,6 +126,8 @@ namespace Galrevia.Player
 			N1FillArrays(game, 3);
 			game.object_CardCorrect.SetActive(false);
 			game.object_CardWrong.SetActive(false);
+			// The result page waits hidden until the game ends (the time bonus runs down until then).
+			game.panel_Results.SetActive(false);
 		});
 
 		static readonly bool ScenesM1Seperator = AddScene(typeof(GameManager_Seperator), component =>
@@ -166,6 +168,8 @@ namespace Galrevia.Player
 			game.list_PassengerTweenSet.Clear();
 			game.object_CardCorrect.SetActive(false);
 			game.object_CardWrong.SetActive(false);
+			// The result page waits hidden until the game ends (the time bonus runs down until then).
+			game.panel_Results.SetActive(false);
 		});
 
 		static readonly bool ScenesM1Rounds =

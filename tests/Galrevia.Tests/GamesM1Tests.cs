@@ -1003,7 +1003,7 @@ namespace Galrevia.Tests
 				string result = M1Games.PostedResult(server, "0", 20f);
 				Assert.Contains("\"correct\":\"0\"", result);
 				Assert.Equal("4000", M1Games.Text(game.label_UserScore));
-				M1Games.ResultPageShows("25000", "80%");
+				M1Games.ResultPageShows("17355", "80%");   // the time bonus ran down while the rounds were played
 			}
 		}
 
@@ -1052,7 +1052,7 @@ namespace Galrevia.Tests
 				string result = M1Games.PostedResult(server, "0", 20f);
 				Assert.Contains("\"correct\":\"0\"", result);
 				Assert.Equal("4000", M1Games.Text(game.label_UserScore));
-				M1Games.ResultPageShows("25000", "80%");
+				M1Games.ResultPageShows("19508", "80%");   // the time bonus ran down while the rounds were played
 			}
 		}
 	}
