@@ -660,12 +660,15 @@ namespace Galrevia.GameServer
 				.Select(d => int.TryParse(Path.GetFileName(d), out int id) ? id : 0).Where(id => id >= 100).OrderBy(id => id).ToArray()
 			: new int[0];
 
+		/// <summary>The daily missions' planets: the first two game planets.</summary>
+		static readonly string[] MissionPlanets = GamePlanets.Take(2).Select(id => id.ToString()).ToArray();
+
 		/// <summary>Two missions: the first two game planets; one is completed by a passed result on its planet.</summary>
 		static object[] DailyMissions(Student s)
 		{
-			return GamePlanets.Take(2).Select(id => new
+			return MissionPlanets.Select(id => new
 			{
-				planet_id = id, game_name = "Planet " + id, coins = MissionCoins, energy = 0, is_completed = Passed(s, id.ToString()) ? 1 : 0,
+				planet_id = int.Parse(id), game_name = "Planet " + id, coins = MissionCoins, energy = 0, is_completed = Passed(s, id) ? 1 : 0,
 			}).ToArray();
 		}
 
@@ -690,7 +693,7 @@ namespace Galrevia.GameServer
 					if (Record(s, p[2], c["game_result"]))
 						s.Coins += PassCoins;
 					// The first pass on a daily mission's planet completes it: it earns the mission's coins.
-					if (!passedBefore && Passed(s, p[2]) && GamePlanets.Take(2).Any(id => id.ToString() == p[2]))
+					if (!passedBefore && Passed(s, p[2]) && MissionPlanets.Contains(p[2]))
 						s.Coins += MissionCoins;
 					return Success(new { profile = new { coin = s.Coins.ToString() } }, "Result saved.");
 				});
