@@ -33,11 +33,8 @@ namespace Galrevia.Player
 			{
 				foreach (string grade in new[] { "K", "1", "2", "3", "4", "5", "6" })
 				{
-					AnimationClip clip = new AnimationClip { name = (string)FindField(typeof(AnimatedLessonManager), "grade" + grade + "ClipName").GetValue(lessons) };
-					typeof(AnimationClip).GetProperty("length").SetValue(clip, 2f);
-					RuntimeAnimatorController controller = new RuntimeAnimatorController { name = "Grade" + grade };
-					typeof(RuntimeAnimatorController).GetField("m_Clips", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(controller, new[] { clip });
-					((Animator)FindField(typeof(AnimatedLessonManager), "grade" + grade + "Animator").GetValue(lessons)).runtimeAnimatorController = controller;
+					AnimationClip clip = new AnimationClip((string)FindField(typeof(AnimatedLessonManager), "grade" + grade + "ClipName").GetValue(lessons), 2f);
+					((Animator)FindField(typeof(AnimatedLessonManager), "grade" + grade + "Animator").GetValue(lessons)).runtimeAnimatorController = new RuntimeAnimatorController { name = "Grade" + grade }.State(clip);
 				}
 			})
 			// Outside a game's frame (where the game's own speakers are listed): a robot whose intro says hello and bye.

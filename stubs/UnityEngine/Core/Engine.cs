@@ -41,6 +41,7 @@ namespace UnityEngine
             g.m_Components.Add(c);
             MonoBehaviour mb = c as MonoBehaviour;
             if (mb != null) s_Behaviours.Add(mb);
+            if (c is Animator) Animator.s_All.Add((Animator)c);
         }
 
         internal static List<GameObject> LiveGameObjects()
@@ -119,7 +120,7 @@ namespace UnityEngine
                 || t == typeof(MonoBehaviour) || t == typeof(ScriptableObject) || t == typeof(Transform);
         }
 
-        static MethodInfo[] Methods(Type type, string name)
+        internal static MethodInfo[] Methods(Type type, string name)
         {
             Dictionary<string, MethodInfo[]> byName;
             if (!s_Methods.TryGetValue(type, out byName))
@@ -703,6 +704,7 @@ namespace UnityEngine
                 if (!g.m_Destroyed && g.m_Transform.m_Parent == null) DestroyNow(g);
             s_Objects.Clear();
             s_Behaviours.Clear();
+            Animator.s_All.Clear();
             s_Coroutines.Clear();
             s_Invokes.Clear();
             s_Destroys.Clear();

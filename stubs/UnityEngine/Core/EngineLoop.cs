@@ -48,6 +48,7 @@ namespace UnityEngine
             Engine.Phase++;
             Engine.RunInvokes();
             Engine.RunCoroutines(0);
+            Animator.UpdateAll();
             Engine.Phase++;
             Engine.CallAll("LateUpdate", true);
             Engine.Phase++;

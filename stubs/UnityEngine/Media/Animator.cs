@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Animator, animation clips and controllers (engine not rebuilt): plain; keeps parameters and the state last played, time moves only through Animator.Update.
+// Stand-in for Unity's UnityEngine.Animator, animation clips and controllers (engine not rebuilt): keeps parameters and the state last played; with a controller, plays its states' clips on the engine's frames, takes its transitions and calls the clips' animation events. No pose is animated.
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -36,6 +36,14 @@ namespace UnityEngine
 
         public AnimationClip() { }
 
+        // Stand-in-only: a blank clip of the given length carrying its events (what the editor stores in the clip asset).
+        public AnimationClip(string name, float length, params AnimationEvent[] events)
+        {
+            this.name = name;
+            this.length = length;
+            this.events = events;
+        }
+
         public float length { get; internal set; }
         public float frameRate { get; set; } = 60f;
         public WrapMode wrapMode { get; set; }
@@ -63,8 +71,39 @@ namespace UnityEngine
     public class RuntimeAnimatorController : Object
     {
         internal AnimationClip[] m_Clips = new AnimationClip[0];
+        internal readonly List<Arrow> m_Transitions = new List<Arrow>();
+
+        internal sealed class Arrow
+        {
+            internal string from, to, trigger;
+            internal KeyValuePair<string, object>[] conditions;
+        }
 
         public virtual AnimationClip[] animationClips { get { return (AnimationClip[])m_Clips.Clone(); } }
+
+        // Stand-in-only: what the editor stores in a controller asset. Each state plays the clip of its name; the
+        // first added is the default state.
+        public RuntimeAnimatorController State(AnimationClip clip)
+        {
+            Array.Resize(ref m_Clips, m_Clips.Length + 1);
+            m_Clips[m_Clips.Length - 1] = clip;
+            return this;
+        }
+
+        // Stand-in-only: a transition from a state (null: Any State) taken when its trigger is set (and then consumed)
+        // and each condition holds (a bool or an int parameter equal to the value); one with neither is taken at
+        // the end of its state's clip (exit time 1).
+        public RuntimeAnimatorController Transition(string from, string to, string trigger, params (string parameter, object value)[] conditions)
+        {
+            m_Transitions.Add(new Arrow
+            {
+                from = from,
+                to = to,
+                trigger = trigger,
+                conditions = Array.ConvertAll(conditions, c => new KeyValuePair<string, object>(c.parameter, c.value))
+            });
+            return this;
+        }
     }
 
     public class AnimatorOverrideController : RuntimeAnimatorController
@@ -179,6 +218,7 @@ namespace UnityEngine
             internal int shortHash;
             internal float normalizedTime;
             internal float weight = 1f;
+            internal bool entered; // no frame has played the state yet: its clip's events at the start time are still due
         }
 
         // Runtime state (parameters, playing states) belongs to this instance only: a copy made by
@@ -257,7 +297,7 @@ namespace UnityEngine
             return State.bools.TryGetValue(id, out v) && v;
         }
 
-        // No transitions run here, so a trigger stays set until ResetTrigger.
+        // A trigger stays set until a transition takes it or ResetTrigger.
         public void SetTrigger(string name) { SetBool(name, true); }
         public void SetTrigger(int id) { SetBool(id, true); }
         public void ResetTrigger(string name) { SetBool(name, false); }
@@ -292,9 +332,11 @@ namespace UnityEngine
             s.name = name;
             if (float.IsNegativeInfinity(normalizedTime))
             {
-                if (!same) s.normalizedTime = 0f;
+                if (same) return;
+                s.normalizedTime = 0f;
             }
             else s.normalizedTime = normalizedTime;
+            s.entered = true;
         }
 
         public void Play(string stateName) { Play(stateName, -1, float.NegativeInfinity); }
@@ -402,14 +444,94 @@ namespace UnityEngine
 
         public void SetLayerWeight(int layerIndex, float weight) { Layer(layerIndex).weight = weight; }
 
-        // Advances every playing state by deltaTime at the animator's speed.
+        // The engine's frame: every enabled animator with a controller plays on by the frame's time (the unscaled
+        // time in UnscaledTime mode).
+        internal static readonly List<Animator> s_All = new List<Animator>();
+
+        internal static void UpdateAll()
+        {
+            s_All.RemoveAll(a => a.m_Destroyed);
+            foreach (Animator a in s_All.ToArray())
+                if (a.isActiveAndEnabled && a.runtimeAnimatorController != null)
+                    a.Update(a.updateMode == AnimatorUpdateMode.UnscaledTime ? Time.unscaledDeltaTime : Time.deltaTime);
+        }
+
+        private bool Holds(KeyValuePair<string, object> condition)
+        {
+            if (condition.Value is bool) return GetBool(condition.Key) == (bool)condition.Value;
+            return GetInteger(condition.Key) == Convert.ToInt32(condition.Value);
+        }
+
+        // Enters the default state at first, then takes the first transition whose trigger and conditions hold.
+        private void Transit(LayerState s)
+        {
+            RuntimeAnimatorController c = runtimeAnimatorController;
+            if (c == null) return;
+            if (s.name == null && c.m_Clips.Length > 0)
+                Play(c.m_Clips[0].name, 0, 0f);
+            foreach (RuntimeAnimatorController.Arrow t in c.m_Transitions)
+            {
+                if (t.from != null && t.from != s.name) continue;
+                bool onExit = t.trigger == null && t.conditions.Length == 0;
+                if (onExit ? s.name == null || s.normalizedTime < 1f : t.trigger != null && !GetBool(t.trigger)) continue;
+                if (!Array.TrueForAll(t.conditions, Holds)) continue;
+                if (t.trigger != null) ResetTrigger(t.trigger);
+                Play(t.to, 0, 0f);
+                return;
+            }
+        }
+
+        // Plays on by deltaTime at the animator's speed (as the engine does each frame): the transitions first, then each
+        // playing state's time, calling the events its clip passes (those at the start time too on its first frame).
         public void Update(float deltaTime)
         {
-            foreach (LayerState s in State.layers.Values)
+            Transit(Layer(0));
+            foreach (LayerState s in new List<LayerState>(State.layers.Values))
             {
                 if (s.name == null) continue;
-                s.normalizedTime += deltaTime * speed / StateLength(s.name);
+                string name = s.name;
+                float length = StateLength(name);
+                float from = s.normalizedTime * length, to = from + deltaTime * speed;
+                bool first = s.entered;
+                s.entered = false;
+                s.normalizedTime = to / length;
+                AnimationClip clip = ClipFor(name);
+                if (clip == null) continue;
+                foreach (AnimationEvent e in clip.events)
+                {
+                    float at = e.time;
+                    if (clip.isLooping)
+                        at += Mathf.Ceil((from - e.time) / length) * length; // its first time at or after from
+                    for (; at <= to && (clip.isLooping || at <= length); at += length)
+                    {
+                        if (at > from || (first && at >= from)) Fire(e);
+                        if (s.name != name || !isActiveAndEnabled) return;
+                        if (!clip.isLooping) break;
+                    }
+                }
             }
+        }
+
+        // As the engine calls an animation event: the function of that name on each script of the animator's object,
+        // given the event's parameter of the type it takes.
+        private void Fire(AnimationEvent e)
+        {
+            bool got = false;
+            foreach (Component c in gameObject.m_Components.ToArray())
+            {
+                MonoBehaviour mb = c as MonoBehaviour;
+                if (mb == null || mb.m_Destroyed) continue;
+                foreach (System.Reflection.MethodInfo m in Engine.Methods(mb.GetType(), e.functionName))
+                {
+                    System.Reflection.ParameterInfo[] ps = m.GetParameters();
+                    object arg = ps.Length == 0 ? null : ps[0].ParameterType == typeof(float) ? e.floatParameter : ps[0].ParameterType == typeof(int) ? e.intParameter
+                        : ps[0].ParameterType == typeof(string) ? e.stringParameter : ps[0].ParameterType == typeof(AnimationEvent) ? (object)e : e.objectReferenceParameter;
+                    Engine.Invoke(m, mb, ps.Length == 0 ? null : new[] { arg });
+                    got = true;
+                    break;
+                }
+            }
+            if (!got) Debug.LogError("'" + e.functionName + "' AnimationEvent has no receiver! Are you missing a component?");
         }
 
         // Back to the default state with every parameter cleared.
