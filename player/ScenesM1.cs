@@ -448,7 +448,7 @@ namespace Galrevia.Player
 
 		/// <summary>
 		/// The alien feeder's five aliens (one a difficulty) with their emotes, and its token: a number whose
-		/// popcorn pieces (up to 20) fall under it.
+		/// popcorn pieces (up to 20) fall under it, with its tweens of position and scale.
 		/// </summary>
 		static void AlienFeederPen(Component game)
 		{
@@ -458,6 +458,12 @@ namespace Galrevia.Player
 			N1FillArrays(game, 5);
 			// The result page waits hidden until the game ends (the time bonus runs down until then).
 			((GameObject)FindField(game.GetType(), "panel_Results").GetValue(game)).SetActive(false);
+			// The result cards show on an answer; the spawner holds only the tokens each round makes and launches.
+			foreach (string card in new[] { "object_CardCorrect", "object_CardWrong" })
+				((GameObject)FindField(game.GetType(), card).GetValue(game)).SetActive(false);
+			Transform spawner = ((GameObject)FindField(game.GetType(), "answerSpawner").GetValue(game)).transform;
+			while (spawner.childCount > 0)
+				UnityEngine.Object.DestroyImmediate(spawner.GetChild(0).gameObject);
 			GameObject alien = (GameObject)FindField(game.GetType(), "alien").GetValue(game);
 			for (int i = alien.transform.childCount; i < 5; i++)
 				Child("Alien" + i, alien.transform);
@@ -466,6 +472,7 @@ namespace Galrevia.Player
 			GameObject token = (GameObject)FindField(game.GetType(), "answerObject").GetValue(game);
 			Need(token, typeof(UILabel));
 			token.AddComponent<TweenPosition>();
+			token.AddComponent<TweenScale>();
 			Transform popcorn = Child("Popcorn", token.transform);
 			for (int i = 0; i < 20; i++)
 				Child("Popcorn" + i, popcorn).gameObject.AddComponent<TweenPosition>();

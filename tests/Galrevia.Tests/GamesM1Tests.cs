@@ -759,12 +759,15 @@ namespace Galrevia.Tests
 		public void AlienFeederFillsTheHungerBarOnEvenNumbersAndTheSickBarOnOdd()
 		{
 			M1Games.FeedTheAlien<GameManager_AlienFeeder>();
+			// Each round launched its tokens one after another without a fault.
+			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
 		[Fact]
 		public void AlienFeederOfTheAdaptivePackFillsTheHungerBarOnEvenNumbersAndTheSickBarOnOdd()
 		{
 			M1Games.FeedTheAlien<GameManager_AlienFeeder_AL>();
+			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
 		[Fact]

@@ -75,14 +75,23 @@ namespace Galrevia.Tests
 				Hub_SceneManager hub = HubScene.Open();
 				Assert.True(hub.dailyMission.planet2glow.activeSelf);
 				Assert.Equal("1050", hub.list_CoinLabels[0].text);
+				HubScene.OpenMissions(hub);
+				Assert.Equal("1", PlayerPrefs.GetString("ana123mission1_id&completed"));
 
+				// The second pass adds both missions' 500 once: the panel's sequence ends on the server's coins, the hub unlocked.
 				HubScene.PostResult(second, true);
 				Assert.Equal(1200, student.Coins);
 				EngineLoop.Reset();
-				missions = HubScene.Open().dailyMission;
-				Assert.True(missions.planet3glow.activeSelf);
-				Assert.Equal(1700, student.Coins);
+				hub = HubScene.Open();
+				Assert.True(hub.dailyMission.planet3glow.activeSelf);
+				HubScene.OpenMissions(hub);
+				Assert.False(Hub_SceneManager.isAnimating);
+				Assert.True(hub.dailyMission.closebuttoncoll.enabled);
+				Assert.Equal(new[] { "1700", "1700" }, new[] { student.Coins.ToString(), hub.list_CoinLabels[0].text });
 				Assert.Equal("1", PlayerPrefs.GetString("ana123mission2_id&completed"));
+				EngineLoop.Reset();
+				Assert.Equal("1700", HubScene.Open().list_CoinLabels[0].text);
+				Assert.Equal(1700, student.Coins);
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}

@@ -12,6 +12,31 @@ namespace Galrevia.Tests
 	public class MultiplayerTests
 	{
 		[Fact]
+		public void WithFewerThanTenPlayersTheLobbyOpensWithoutALeaderboardAndItsButtonsWork()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				HubScene.Regular(SignedIn.Student(server, "Ana", "1"));
+				string loaded = null;
+				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
+				Hub_Multiplayer lobby = (Hub_Multiplayer)SceneBuilder.OpenScreen(typeof(Hub_Multiplayer));
+				EngineLoop.Run(4f);
+				Assert.True(lobby.lobbymathling.gameObject.activeSelf);
+				Assert.True(lobby.backbutton.enabled && lobby.leaderboardbutton.enabled && lobby.wardrobebutton.enabled);
+				// No board until ten students fill its rows: the leaderboard button tells so; the back button leaves.
+				lobby.Button_LeaderboardOpen();
+				EngineLoop.Run(1f);
+				Assert.True(lobby.noleaderboard.activeSelf);
+				lobby.closenoleaderboard();
+				lobby.quitmulti();
+				EngineLoop.Run(2f);
+				Assert.Equal("Hub", loaded);
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+
+		[Fact]
 		public void WithoutPhotonThePlayerSearchStaysOpenAndSimulatedConnectedABotMatchIsPlayedToItsPostedResult()
 		{
 			using (Server server = ServerStandIn.Start())

@@ -19,6 +19,14 @@ namespace Galrevia.Tests.Support
 			return hub;
 		}
 
+		/// <summary>Opens the open hub's daily-mission panel, as its button does, and runs the panel's sequence to its end.</summary>
+		public static void OpenMissions(Hub_SceneManager hub)
+		{
+			hub.dailyMission.openpanel();
+			EngineLoop.Step();
+			EngineLoop.RunUntil(() => !Hub_SceneManager.isAnimating, 20f);
+		}
+
 		/// <summary>A part of the open hub.</summary>
 		public static T Part<T>() where T : Component
 		{

@@ -142,9 +142,9 @@ namespace Galrevia.Tests.Support
 				}
 				string result = PostedResult(server, "204", 10f);
 				Xunit.Assert.Contains("\"answer\":\"7\",\"correct\":\"0\"", result);
-				Xunit.Assert.Contains("\"score\":\"24534\"", result);
+				Xunit.Assert.Contains("\"score\":\"24422\"", result);
 				Xunit.Assert.Equal("4000", Text(score));
-				ResultPageShows("24534", "80%");
+				ResultPageShows("24422", "80%");
 			}
 		}
 	}
