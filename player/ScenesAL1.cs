@@ -513,7 +513,8 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P324_AL), component =>
 			{
-				// The correct-answer window's row of six letter tiles.
+				// The correct-answer window's row of six letter tiles; the stage's intro (as long as the UI waits on
+				// it) fades the letters in and at its end opens the input; its submit plays the result.
 				GameManager_P324_AL game = (GameManager_P324_AL)component;
 				List<P324_TileDragDrop> tiles = Get<List<P324_TileDragDrop>>(game, "tileSlots");
 				for (int i = 0; i < 6; i++)
@@ -522,6 +523,8 @@ namespace Galrevia.Player
 					Put(tile, "charLabel", tile.gameObject.AddComponent<UILabel>());
 					tiles.Add(tile);
 				}
+				Get<P324_StageAnimator>(Get<P324_Ui>(game, "gameUI"), "stage").GetComponent<Animator>().runtimeAnimatorController = Triggered("P324_Stage",
+					new AnimationClip("Intro", 3.67f, At(3f, "IntroFadeInGameplay"), At(3.67f, "SetGameReadyToPlay")), new AnimationClip("Submit", 6f));
 			})
 			&& AddScene(typeof(P324_Ui), component => Get<UIGrid>(component, "grid").hideInactive = true)
 			&& AddScene(typeof(P325_Ui), component =>

@@ -95,6 +95,9 @@ namespace Galrevia.Player
 				// Its colors, no two blocks in a row alike (SetData draws until the color differs from the last one's).
 				((P334_GameBlock)block).possibleColors = new[] { Color.red, Color.green, Color.blue, Color.yellow };
 			})
+			// The Intro (as long as PrepareUI waits on it) grows the initial blocks in and at its end starts the falling.
+			&& AddScene(typeof(P334_Ui), ui => ui.GetComponent<Animator>().runtimeAnimatorController = Triggered("P334_Stage",
+				new AnimationClip("Intro", 3f, At(1f, "ShowInitialBlocks"), At(3f, "StartGame"))))
 			// The board's four columns the blocks stack in.
 			&& AddScene(typeof(P334_GameBoard), board => ((P334_GameBoard)board).columns = Places(board.transform, "Column", 4))
 			&& AddScene(typeof(P334_CorrectAnswer), window =>
@@ -247,6 +250,11 @@ namespace Galrevia.Player
 			})
 			// The correct-answer window's twelve labels under the ice blocks.
 			&& AddScene(typeof(GameManager_P337_AL), game => FindField(typeof(GameManager_P337_AL), "iceBlockLabels").SetValue(game, Places(game.transform, "IceBlockLabel", 12).Select(label => label.gameObject.AddComponent<UILabel>()).ToArray()))
+			// The stage's intro opens the first row at its end; a shot builds the next row at its shooting point; the win
+			// explodes the treasure and ends the question right, the game over ends it wrong.
+			&& AddScene(typeof(P337_StageAnimator), stage => stage.GetComponent<Animator>().runtimeAnimatorController = Triggered("P337_Stage",
+				new AnimationClip("Intro", 1f, At(1f, "ReachIntroEnd")), new AnimationClip("Shoot", 1f, At(0.5f, "ReachShootingPoint")),
+				new AnimationClip("Correct", 1f, At(0.5f, "ReachTreasureExplodePoint"), At(1f, "ReachCorrectEnd")), new AnimationClip("GameOver", 1f, At(1f, "ReachGameOverPoint"))))
 			// The treasures the ice hides (blank art).
 			&& AddScene(typeof(P337_TreasureBlock), treasure => FindField(typeof(P337_TreasureBlock), "treasureSprites").SetValue(treasure, new[] { new Sprite(), new Sprite(), new Sprite() }))
 			&& AddScene(typeof(P04_GemScript_250_AL), gem =>
@@ -256,6 +264,18 @@ namespace Galrevia.Player
 					if (field.Name.EndsWith("CutParent") && field.GetValue(gem) is GameObject cut && cut.GetComponent<P04_SeperatedGemScript_250_AL>() == null)
 						Wire(cut.AddComponent<P04_SeperatedGemScript_250_AL>(), 1, new List<Component>());
 			})
+			// The rocket back at its idle gives the instruction, which lets the wheel turn.
+			&& AddScene(typeof(P327_Ui), ui => ((Animator)FindField(typeof(P327_Ui), "rocket").GetValue(ui)).runtimeAnimatorController = new RuntimeAnimatorController { name = "P327_Rocket" }
+				.State(new AnimationClip("Start", 1f)).State(new AnimationClip("Idle", 1f, At(1f, "OnPlayInstruction"))).Transition(null, "Idle", "Idle"))
+			// The table's intro shows the data discs and at its end lets them be dragged.
+			&& AddScene(typeof(P328_Ui), ui => ((Animator)FindField(typeof(P328_Ui), "anim").GetValue(ui)).runtimeAnimatorController = Triggered("P328_Table",
+				new AnimationClip("Intro", 1f, At(0.5f, "ShowDataDisc"), At(1f, "IntroEnd"))))
+			// The stage's intro opens the valve at its end; the result (as long as ShowResult waits) drains the valve, then
+			// fills the shape once it is drained (1.1 s).
+			&& AddScene(typeof(P330_StageAnimator), stage => stage.GetComponent<Animator>().runtimeAnimatorController = Triggered("P330_Stage",
+				new AnimationClip("Intro", 1f, At(1f, "ReachIntroEnd")), new AnimationClip("Submit", 4.5f, At(0f, "StartPlaySubmit"), At(1.1f, "ReachShapeFill"))))
+			// The stage's intro unlocks the box plot and its buttons at its end.
+			&& AddScene(typeof(P335_StageAnimator), stage => stage.GetComponent<Animator>().runtimeAnimatorController = Triggered("P335_Stage", new AnimationClip("Intro", 1f, At(1f, "IntroFinished"))))
 			&& AddScene(typeof(P327_ChargeBar), bar =>
 			{
 				// Seven charge lights, each a light and a border sprite.
@@ -355,6 +375,17 @@ namespace Galrevia.Player
 				// The places of the asteroids for three and for four choices.
 				FindField(typeof(P326_Ui), "asteroidPositions3").SetValue(ui, Places(ui.transform, "Asteroid3_", 3));
 				FindField(typeof(P326_Ui), "asteroidPositions4").SetValue(ui, Places(ui.transform, "Asteroid4_", 4));
+			})
+			&& AddScene(typeof(P326_StageAnimator), stage =>
+			{
+				// Its animator is on its own object, whose scripts the intro's events call: the fake move, the asteroids
+				// coming in, and at its end their HUD and the turret's input.
+				System.Reflection.FieldInfo anim = FindField(typeof(P326_StageAnimator), "anim");
+				Object.DestroyImmediate(((Animator)anim.GetValue(stage)).gameObject);
+				Animator own = stage.gameObject.AddComponent<Animator>();
+				own.runtimeAnimatorController = Triggered("P326_Stage", new AnimationClip("Intro", 1f,
+					At(0f, "ShowFakeMove"), At(0.5f, "ShowAsteroid"), At(1f, "HideFakeMove"), At(1f, "EndIntro")));
+				anim.SetValue(stage, own);
 			})
 			&& AddScene(typeof(P35_GameManager_210_AL), component =>
 			{

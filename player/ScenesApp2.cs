@@ -26,6 +26,15 @@ namespace Galrevia.Player
 		static readonly bool ScenesApp2 =
 			AddScene(typeof(Hub_SceneManager), hub => Hub((Hub_SceneManager)hub))
 			&& HubParts.All(part => AddScene(part, typeof(Hub_SceneManager)))
+			// The hub's intro: its animator's object holds the intro's events, whose clip ends by closing the blocker and
+			// going on to the hub.
+			&& AddScene(typeof(Hub_Intro), screen =>
+			{
+				Hub_Intro intro = (Hub_Intro)screen;
+				intro.animator.gameObject.AddComponent<Hub_IntroAnimEvents>().circleBlocker = intro.circleBlocker;
+				intro.animator.runtimeAnimatorController = new RuntimeAnimatorController { name = "Hub_Intro" }
+					.State(new AnimationClip("Intro", 1f, At(1f, nameof(Hub_IntroAnimEvents.GoToScene))));
+			})
 			// The spaceship's scene: its coin reward system with the spaceship it points at, and the scene's sound; the
 			// processing overlay shows only while a request is out.
 			&& AddScene(typeof(Spaceship), typeof(CoinRewardSystem))
@@ -197,6 +206,9 @@ namespace Galrevia.Player
 			for (int f = 1; f <= 4; f++)
 			{
 				SpaceshipFloor floor = (SpaceshipFloor)Create(typeof(SpaceshipFloor), "Floor" + f, spaceship.transform, new List<Component>());
+				// The gate stands closed until its GateOpen plays, whose last frame tells the gate it is open.
+				floor.GetGate().GetComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController { name = "FloorGate" }.State(new AnimationClip("GateIdle", 1f))
+					.State(new AnimationClip("GateOpen", 1f, At(1f, nameof(SpaceshipFloorGate.OnGateOpeningComplete))));
 				SpaceshipGiftBox[] boxes = new SpaceshipGiftBox[4];
 				SpaceshipFloor.AnimatorGroup[] groups = new SpaceshipFloor.AnimatorGroup[4];
 				for (int g = 0; g < 4; g++)
@@ -204,8 +216,13 @@ namespace Galrevia.Player
 					// A gift box shows when its group's first item comes (the gate's, a bought one).
 					GameObject box = Child("GiftBox" + g, floor.transform).gameObject;
 					box.SetActive(false);
-					box.AddComponent<Animator>();
+					// Its appearing and opening clips each tell the box at their last frame; a tap on it opens it.
+					box.AddComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController { name = "GiftBox" }
+						.State(new AnimationClip("Appearing_Scale_Anim", 1f, At(1f, nameof(SpaceshipGiftBox.OnShowingBoxComplete))))
+						.State(new AnimationClip("GiftBox_OpenBox", 1f, At(1f, nameof(SpaceshipGiftBox.OnOpeningBoxComplete))));
+					box.AddComponent<BoxCollider2D>();
 					boxes[g] = box.AddComponent<SpaceshipGiftBox>();
+					box.AddComponent<UIEventTrigger>().onClick.Add(new EventDelegate(boxes[g], nameof(SpaceshipGiftBox.OpenBox)));
 					FindField(typeof(SpaceshipGiftBox), "particlePoint").SetValue(boxes[g], box.transform);
 					SpaceshipFloor.AnimatorData[] items = new SpaceshipFloor.AnimatorData[4];
 					for (int i = 0; i < 4; i++)

@@ -37,6 +37,18 @@ namespace Galrevia.Player
 					((Animator)FindField(typeof(AnimatedLessonManager), "grade" + grade + "Animator").GetValue(lessons)).runtimeAnimatorController = new RuntimeAnimatorController { name = "Grade" + grade }.State(clip);
 				}
 			})
+			// The newer lesson player: the lesson's animator has a controller whose state (named as the player names it)
+			// plays the lesson's clip (art: a blank placeholder, 2 s long) at the speed the player sets; the notifier that the player's end event
+			// calls sits on the animator's object.
+			&& AddScene(typeof(AnimatedLessonPlayerManager), manager =>
+			{
+				Animator animator = (Animator)FindField(typeof(AnimatedLessonPlayerManager), "animator").GetValue(manager);
+				FindField(typeof(AnimatedLessonPlayerManager), "eventNotifier").SetValue(manager, animator.gameObject.AddComponent<AnimationEventNotifier>());
+				AnimatedLessonPlayer player = manager.GetComponentInChildren<AnimatedLessonPlayer>(true);
+				AnimationClip clip = new AnimationClip((string)FindField(typeof(AnimatedLessonPlayer), "animatedState").GetValue(player), 2f);
+				FindField(typeof(AnimatedLessonPlayerManager), "animationClip").SetValue(manager, clip);
+				animator.runtimeAnimatorController = new RuntimeAnimatorController { name = "Lesson" }.State(clip, (string)FindField(typeof(AnimatedLessonPlayer), "ANIMATOR_SPEED").GetValue(player));
+			})
 			// Outside a game's frame (where the game's own speakers are listed): a robot whose intro says hello and bye.
 			&& AddScene(typeof(VoiceOverAssetBundleManager), manager =>
 			{

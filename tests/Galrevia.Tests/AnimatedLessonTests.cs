@@ -69,5 +69,28 @@ namespace Galrevia.Tests
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}
+
+		[Fact]
+		public void TheNewerLessonPlayerHoldsWhilePausedPlaysFasterWhenFastForwardedAndAtItsLessonsLastFrameGoesBackToTheLessonMenu()
+		{
+			Scene.Fresh();
+			AnimatedLessonPlayer player = SceneBuilder.OpenScreen(typeof(AnimatedLessonPlayerManager)).GetComponentInChildren<AnimatedLessonPlayer>();
+			string loaded = null;
+			UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
+			EngineLoop.Run(1f);
+			player.Pause();
+			EngineLoop.Run(5f);
+			Assert.Null(loaded);
+			player.Play();
+			EngineLoop.Run(0.5f);
+			Assert.Null(loaded);
+			// Half a second of the 2 s lesson is left: at twice the speed it reaches its last frame (which pauses it) in a quarter.
+			player.FastForward();
+			EngineLoop.Run(0.3f);
+			Assert.Equal(0f, player.CurrentSpeed);
+			EngineLoop.Run(4f);
+			Assert.Equal("AnimatedLessonMenuScene", loaded);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
 	}
 }

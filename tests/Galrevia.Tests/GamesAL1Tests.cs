@@ -120,9 +120,11 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Drop(gameUI, (int.Parse(GamesAL1.Question(game).answer) + 1) % 3)), "Mean, median and mode of a data set");
 		}
 
-		/// <summary>Orders the dealt letter tiles in the grid as the player drags them, then presses submit.</summary>
+		/// <summary>Once the stage's intro opens the input, orders the dealt letter tiles in the grid as the player drags them, then taps submit.</summary>
 		static void Arrange(P324_Ui ui, string answer)
 		{
+			UIButton submit = Scene.Get<UIButton>(ui, "submitButton");
+			Assert.True(EngineLoop.RunUntil(() => submit.isEnabled, 10f));
 			UIGrid grid = Scene.Get<UIGrid>(ui, "grid");
 			for (int i = 0; i < answer.Length; i++)
 				for (int j = i; j < grid.transform.childCount; j++)
@@ -134,7 +136,7 @@ namespace Galrevia.Tests
 						break;
 					}
 				}
-			EventDelegate.Execute(Scene.Get<UIButton>(ui, "submitButton").onClick);
+			submit.SendMessage("OnClick");
 		}
 
 		[Fact]
@@ -150,6 +152,7 @@ namespace Galrevia.Tests
 			Assert.Equal("85", GamesAL1.Answers[1].answer);
 			Assert.Equal("58", string.Concat(Scene.Get<System.Collections.Generic.List<P324_TileDragDrop>>(game, "tileSlots").Where(t => t.gameObject.activeSelf).Select(t => t.tileCharacter)));
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Arrange(gameUI, new string(((string)GamesAL1.Question(game).answer).ToCharArray().Reverse().ToArray()))), "Greatest and smallest numbers from given digits");
+			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
 		/// <summary>Taps the counters of the reactor's fractions (1/2 to 1/6) the given times, then presses submit.</summary>

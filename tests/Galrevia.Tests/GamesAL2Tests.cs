@@ -775,15 +775,14 @@ namespace Galrevia.Tests
 		}
 
 		/// <summary>
-		/// Plays the board the Intro animation starts (its events call ShowInitialBlocks and StartGame by name): each
-		/// falling block is flung sideways to the column of its number's band (or the next column) and flung down.
+		/// Plays the board once the Intro animation has started it: each falling block is flung sideways to the column of
+		/// its number's band (or the next column) and flung down.
 		/// </summary>
 		static void StackBlocks(GameManager_P334_AL game, bool right)
 		{
 			P334_Ui ui = Scene.Get<P334_Ui>(game, "gameUI");
 			P334_Controller controller = Scene.Get<P334_Controller>(ui, "controller");
-			ui.gameObject.SendMessage("ShowInitialBlocks");
-			ui.gameObject.SendMessage("StartGame");
+			Assert.True(EngineLoop.RunUntil(() => Scene.Get<bool>(ui.gameBoard, "gameRunning"), 10f));
 			while (Scene.Get<bool>(ui.gameBoard, "gameRunning"))
 			{
 				P334_ActiveBlock token = Scene.Get<P334_ActiveBlock>(ui.gameBoard, "token");
@@ -1028,29 +1027,23 @@ namespace Galrevia.Tests
 		}
 
 		/// <summary>
-		/// Plays the question's rows, the stage's animation events (intro end, the shot, the end of the win or of the
-		/// game over) sent as its animation sends them: every step right until one block is left, or the same wrong
-		/// step twice.
+		/// Plays the question's rows as the stage's animation opens them (its intro the first, each shot the next): every
+		/// step right until one block is left, or the same wrong step twice; the end of the win or the game over answers.
 		/// </summary>
 		static void BreakTheIce(GameManager_P337_AL game, bool right)
 		{
 			P337_Ui ui = Scene.Get<P337_Ui>(game, "gameUI");
-			GameObject stage = Scene.Get<P337_StageAnimator>(ui, "stage").gameObject;
-			stage.SendMessage("ReachIntroEnd");
+			System.Func<bool> solved = () => Scene.Get<List<string>>(ui, "currentRowBlocks").Count == 1;
+			int row = 0;
 			for (int step = 0; step < (right ? 5 : 2); step++)
 			{
-				EngineLoop.RunFrames(1);
-				Assert.True(EngineLoop.RunUntil(() => P337_Ui.iceBlockInteractable, 10f));
+				Assert.True(EngineLoop.RunUntil(() => ui.currentRow == row && (P337_Ui.iceBlockInteractable || solved()), 10f));
+				if (solved())
+					return;
 				Select(ui, right);
-				if (!right)
-					continue;
-				stage.SendMessage("ReachShootingPoint");
-				EngineLoop.RunFrames(1);
-				if (Scene.Get<List<string>>(ui, "currentRowBlocks").Count == 1)
-					break;
+				if (right)
+					row++;
 			}
-			EngineLoop.Run(3f);
-			stage.SendMessage(right ? "ReachCorrectEnd" : "ReachGameOverPoint");
 		}
 
 		[Fact]

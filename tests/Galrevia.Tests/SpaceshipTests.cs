@@ -36,10 +36,9 @@ namespace Galrevia.Tests
 				Assert.Equal(new[] { "1" }, student.UnlockedFloors);
 				Assert.Equal(new[] { "1" }, student.SelectedItems["1"]);
 				Assert.Equal("200", Scene.Get<UILabel>(system, "playerCoinLabel").text);
-				floors[0].GetGate().OnGateOpeningComplete();
 				SpaceshipGiftBox[] boxes = Scene.Get<SpaceshipGiftBox[]>(floors[0], "giftBoxes");
+				Assert.Equal(new[] { -1, -1, -1, -1 }, SpaceshipScene.Shown(floors[0]));
 				SpaceshipScene.OpenBox(boxes[0]);
-				EngineLoop.Run(1f);
 				Assert.Equal(Spaceship.TransitionModes.ZOOM_IN, spaceship.GetCurrentTransitionMode());
 				Assert.Equal(new[] { 0, -1, -1, -1 }, SpaceshipScene.Shown(floors[0]));
 

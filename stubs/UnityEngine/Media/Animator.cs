@@ -72,6 +72,7 @@ namespace UnityEngine
     {
         internal AnimationClip[] m_Clips = new AnimationClip[0];
         internal readonly List<Arrow> m_Transitions = new List<Arrow>();
+        internal readonly Dictionary<string, string> m_SpeedParameters = new Dictionary<string, string>();
 
         internal sealed class Arrow
         {
@@ -81,12 +82,13 @@ namespace UnityEngine
 
         public virtual AnimationClip[] animationClips { get { return (AnimationClip[])m_Clips.Clone(); } }
 
-        // Stand-in-only: what the editor stores in a controller asset. Each state plays the clip of its name; the
-        // first added is the default state.
-        public RuntimeAnimatorController State(AnimationClip clip)
+        // Stand-in-only: what the editor stores in a controller asset. Each state plays the clip of its name, its speed
+        // multiplied by the float parameter named (if any); the first added is the default state.
+        public RuntimeAnimatorController State(AnimationClip clip, string speedParameter = null)
         {
             Array.Resize(ref m_Clips, m_Clips.Length + 1);
             m_Clips[m_Clips.Length - 1] = clip;
+            if (speedParameter != null) m_SpeedParameters[clip.name] = speedParameter;
             return this;
         }
 
@@ -491,7 +493,13 @@ namespace UnityEngine
                 if (s.name == null) continue;
                 string name = s.name;
                 float length = StateLength(name);
-                float from = s.normalizedTime * length, to = from + deltaTime * speed;
+                string speedParameter;
+                float multiplier;
+                if (runtimeAnimatorController == null || !runtimeAnimatorController.m_SpeedParameters.TryGetValue(name, out speedParameter)
+                    || !State.floats.TryGetValue(StringToHash(speedParameter), out multiplier))
+                    multiplier = 1f; // also the speed parameter's value in the placeholder controller until the code sets it
+                float stateSpeed = speed * multiplier;
+                float from = s.normalizedTime * length, to = from + deltaTime * stateSpeed;
                 bool first = s.entered;
                 s.entered = false;
                 s.normalizedTime = to / length;
@@ -502,10 +510,12 @@ namespace UnityEngine
                     float at = e.time;
                     if (clip.isLooping)
                         at += Mathf.Ceil((from - e.time) / length) * length; // its first time at or after from
-                    for (; at <= to && (clip.isLooping || at <= length); at += length)
+                    for (; clip.isLooping ? at <= to : at <= length; at += length)
                     {
-                        if (at > from || (first && at >= from)) Fire(e);
-                        if (s.name != name || !isActiveAndEnabled) return;
+                        // Played backwards (a negative speed), a clip passes its events the other way.
+                        bool passed = to >= from ? at <= to && (at > from || (first && at == from)) : !clip.isLooping && at >= to && (at < from || (first && at == from));
+                        if (passed) Fire(e);
+                        if (s.name != name || s.entered || !isActiveAndEnabled) return; // the event played another state, or this one again
                         if (!clip.isLooping) break;
                     }
                 }

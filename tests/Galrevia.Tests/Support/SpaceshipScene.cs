@@ -40,12 +40,13 @@ namespace Galrevia.Tests.Support
 			EngineLoop.Run(1f);
 		}
 
-		/// <summary>A gift box's appear animation ends, a tap opens it and its open animation ends.</summary>
+		/// <summary>Waits for a gift box to show and play in, taps it and lets it play open.</summary>
 		public static void OpenBox(SpaceshipGiftBox box)
 		{
-			box.OnShowingBoxComplete();
-			box.OpenBox();
-			box.OnOpeningBoxComplete();
+			EngineLoop.RunUntil(() => box.gameObject.activeInHierarchy, 5f);
+			EngineLoop.Run(1f);
+			EventDelegate.Execute(box.GetComponent<UIEventTrigger>().onClick);
+			EngineLoop.Run(1.5f);
 		}
 
 		/// <summary>The place in its group of the item each group of the floor shows (-1: none).</summary>
