@@ -38,8 +38,8 @@ namespace Galrevia.Player
 				}
 			})
 			// The newer lesson player: the lesson's animator has a controller whose state (named as the player names it)
-			// plays the lesson's clip (art: a blank placeholder, 2 s long) at the speed the player sets; the notifier that the player's end event
-			// calls sits on the animator's object.
+			// plays the lesson's clip (art: a blank placeholder, 2 s long) at the speed the player sets; the notifier that
+			// the player's end event calls sits on the animator's object.
 			&& AddScene(typeof(AnimatedLessonPlayerManager), manager =>
 			{
 				Animator animator = (Animator)FindField(typeof(AnimatedLessonPlayerManager), "animator").GetValue(manager);
