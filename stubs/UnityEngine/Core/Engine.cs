@@ -696,6 +696,7 @@ namespace UnityEngine
         internal static void Compact()
         {
             s_Behaviours.RemoveAll(b => b.m_Destroyed);
+            Animator.s_All.RemoveAll(a => a.m_Destroyed);
         }
 
         internal static void DestroyAll()

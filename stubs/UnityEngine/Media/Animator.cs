@@ -452,7 +452,6 @@ namespace UnityEngine
 
         internal static void UpdateAll()
         {
-            s_All.RemoveAll(a => a.m_Destroyed);
             foreach (Animator a in s_All.ToArray())
                 if (a.isActiveAndEnabled && a.runtimeAnimatorController != null)
                     a.Update(a.updateMode == AnimatorUpdateMode.UnscaledTime ? Time.unscaledDeltaTime : Time.deltaTime);
@@ -531,15 +530,13 @@ namespace UnityEngine
             {
                 MonoBehaviour mb = c as MonoBehaviour;
                 if (mb == null || mb.m_Destroyed) continue;
-                foreach (System.Reflection.MethodInfo m in Engine.Methods(mb.GetType(), e.functionName))
-                {
-                    System.Reflection.ParameterInfo[] ps = m.GetParameters();
-                    object arg = ps.Length == 0 ? null : ps[0].ParameterType == typeof(float) ? e.floatParameter : ps[0].ParameterType == typeof(int) ? e.intParameter
-                        : ps[0].ParameterType == typeof(string) ? e.stringParameter : ps[0].ParameterType == typeof(AnimationEvent) ? (object)e : e.objectReferenceParameter;
-                    Engine.Invoke(m, mb, ps.Length == 0 ? null : new[] { arg });
-                    got = true;
-                    break;
-                }
+                System.Reflection.MethodInfo[] ms = Engine.Methods(mb.GetType(), e.functionName);
+                if (ms.Length == 0) continue;
+                System.Reflection.ParameterInfo[] ps = ms[0].GetParameters();
+                object arg = ps.Length == 0 ? null : ps[0].ParameterType == typeof(float) ? e.floatParameter : ps[0].ParameterType == typeof(int) ? e.intParameter
+                    : ps[0].ParameterType == typeof(string) ? e.stringParameter : ps[0].ParameterType == typeof(AnimationEvent) ? (object)e : e.objectReferenceParameter;
+                Engine.Invoke(ms[0], mb, ps.Length == 0 ? null : new[] { arg });
+                got = true;
             }
             if (!got) Debug.LogError("'" + e.functionName + "' AnimationEvent has no receiver! Are you missing a component?");
         }
