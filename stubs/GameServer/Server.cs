@@ -868,7 +868,7 @@ namespace Galrevia.GameServer
 			{
 				// The lobby reads ten rows from a board that is not empty: the board comes once ten students fill it.
 				var board = Store.Students.OrderByDescending(x => x.MultiplayerScore).Take(Store.Students.Count < 10 ? 0 : 10)
-					.Select((x, i) => new { position = (i + 1).ToString(), name = x.FirstName, score = x.MultiplayerScore.ToString() }).ToArray();
+					.Select((x, i) => new { position = (i + 1).ToString(), name = x.GameCode, score = x.MultiplayerScore.ToString() }).ToArray();
 				return Success(new { player_status = status, leaderboard = board, coin_rewards = status.coin_rewards });
 			}
 			return Success(new { player_status = status });

@@ -59,10 +59,12 @@ namespace Galrevia.Tests
 				Assert.True(lobby.lobbymathling.gameObject.activeSelf);
 				Assert.True(lobby.backbutton.enabled);
 				Assert.False(lobby.failgetapipanel.activeSelf);
-				Assert.Equal("Player9", lobby.leaderboardname[0].text);
-				Assert.Equal("Ana", lobby.leaderboardname[5].text);
+				Assert.Equal("p9", lobby.leaderboardname[0].text);
+				Assert.Equal("ana123", lobby.leaderboardname[5].text);
 				Assert.Equal("450", lobby.leaderboardscore[5].text);
 				Assert.Equal("6", lobby.leaderboardrank[5].text);
+				// The highlight marks the signed-in student's row alone (row i at y 345 - 90 i).
+				Assert.Equal(new Vector3(0, 345 - 5 * 90, 0), lobby.leaderboardhighlight.transform.localPosition);
 
 				// Not connected: the search panel stays, no room is joined and no match is loaded.
 				lobby.Connect();
