@@ -541,13 +541,13 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P300_AL), component =>
 			{
-				// The tray's ten table slots, two ingredients, the correct-answer window's factor label (the third
-				// piece of its first child), and the two boxes' insert points the coins are dropped on.
+				// The tray's ten table slots, two ingredients (each a sprite with its offset), the correct-answer window's
+				// factor label (the third piece of its first child), and the two boxes' insert points the coins are dropped on.
 				GameManager_P300_AL game = (GameManager_P300_AL)component;
 				for (int i = 0; i < 10; i++)
 					game.tableSlotList.Add(Child("tableSlot" + i, game.burgerTrayObject.transform));
 				for (int i = 0; i < 2; i++)
-					game.burgerIngredientRefList.Add(Child("ingredient" + i, game.transform).gameObject);
+					game.burgerIngredientRefList.Add(Child("ingredient" + i, game.transform).gameObject.AddComponent<UI2DSprite>().gameObject.AddComponent<OffsetPoint>().gameObject);
 				Transform answer = Child("answer", game.correctAnsDisplay.animStuff_Parent);
 				Child("left", answer);
 				Child("right", answer);

@@ -841,12 +841,15 @@ namespace Galrevia.Tests
 			GameManager_P300_AL game = GamesAL1.Open<GameManager_P300_AL>();
 			Assert.Equal("3 9", game.leftBoxLabel.text + " " + game.rightBoxLabel.text);
 			Assert.True(GamesAL1.Answer(() => Serve(game, 3)));
+			// The game deals 3 / 3 pieces of one ingredient and 9 / 3 of the other over the whole tray, then tops each of the three burgers.
+			Assert.Equal(1 + 3 + 3, Scene.Get<List<GameObject>>(game, "ingredientObjectList").Count);
 			Assert.Equal("2 4", game.leftBoxLabel.text + " " + game.rightBoxLabel.text);
 			Assert.False(GamesAL1.Answer(() => Serve(game, 1)));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("3 1", GamesAL1.Answers[0].answer + " " + GamesAL1.Answers[1].answer);
 			Assert.Equal("2", game.correctAnsDisplay.animStuff_Parent.GetChild(0).GetChild(2).GetComponent<UILabel>().text);
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Serve(game, 1)), "Find common factors and the greatest common factor");
+			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
 		/// <summary>Once the console is open, turns each blank's knob (its box dragged down a full step a frame)
