@@ -448,7 +448,9 @@ namespace Galrevia.Player
 
 		/// <summary>
 		/// The alien feeder's five aliens (one a difficulty) with their emotes, and its token: a number whose
-		/// popcorn pieces (up to 20) fall under it, with its tweens of position and scale.
+		/// popcorn pieces (up to 20) fall under it, with its tweens of position and scale and its curve tween, which a
+		/// tap starts (it flies the token to the bowl); the spawner sits off centre, so tokens cross a lane of 600
+		/// and the arrow its 300.
 		/// </summary>
 		static void AlienFeederPen(Component game)
 		{
@@ -464,15 +466,27 @@ namespace Galrevia.Player
 			Transform spawner = ((GameObject)FindField(game.GetType(), "answerSpawner").GetValue(game)).transform;
 			while (spawner.childCount > 0)
 				UnityEngine.Object.DestroyImmediate(spawner.GetChild(0).gameObject);
+			spawner.localPosition = new Vector3(-300f, 0f, 0f);
+			((GameObject)FindField(game.GetType(), "arrowPanelsContainer").GetValue(game)).GetComponent<TweenPosition>().to.x = 300f;
 			GameObject alien = (GameObject)FindField(game.GetType(), "alien").GetValue(game);
 			for (int i = alien.transform.childCount; i < 5; i++)
 				Child("Alien" + i, alien.transform);
 			foreach (Transform each in alien.transform)
 				Need(each.gameObject, typeof(Animator));
 			GameObject token = (GameObject)FindField(game.GetType(), "answerObject").GetValue(game);
-			Need(token, typeof(UILabel));
+			Need(token, typeof(UILabel), typeof(AudioSource));
 			token.AddComponent<TweenPosition>();
 			token.AddComponent<TweenScale>();
+			// The manager's AnsSpawn hands the feeder's curve tween its bowl, manager and alien; the adaptive pack's
+			// curve tween holds them from the scene.
+			MonoBehaviour curve = (MonoBehaviour)token.AddComponent(game is GameManager_AlienFeeder ? typeof(CurveTween_AlienFeeder) : typeof(CurveTween_AlienFeeder_AL));
+			if (curve is CurveTween_AlienFeeder_AL own)
+			{
+				own.gameManager = (GameManager_AlienFeeder_AL)game;
+				own.target = own.gameManager.bowl;
+				own.alienAnimator = alien.GetComponent<Animator>();
+			}
+			token.AddComponent<UIEventTrigger>().onClick.Add(new EventDelegate(curve, nameof(CurveTween_AlienFeeder.StartCurveTween)));
 			Transform popcorn = Child("Popcorn", token.transform);
 			for (int i = 0; i < 20; i++)
 				Child("Popcorn" + i, popcorn).gameObject.AddComponent<TweenPosition>();

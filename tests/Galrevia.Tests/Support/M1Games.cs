@@ -113,10 +113,11 @@ namespace Galrevia.Tests.Support
 		}
 
 		/// <summary>
-		/// An alien feeder on planet 204, served five questions at difficulty 2 (even numbers): feeds 4 (the hunger
-		/// bar fills, the round is right), then 3, 5 and 7 (the sick bar fills, the round is wrong), then 2 in the
-		/// three last rounds; the posted result and the result page show 4 of 5, the score under the 25000 of no time
-		/// taken (the result page waits hidden, so the time bonus runs down while the rounds are played).
+		/// An alien feeder on planet 204, served five questions at difficulty 2 (even numbers): taps an even token
+		/// crossing the lane (it flies to the bowl, the hunger bar fills, the round is right), then three odd ones (the
+		/// sick bar fills, the round is wrong), then an even one in each of the three last rounds; the posted result
+		/// and the result page show 4 of 5, the score under the 25000 of no time taken (the result page waits hidden,
+		/// so the time bonus runs down while the rounds are played).
 		/// </summary>
 		public static void FeedTheAlien<T>() where T : Component
 		{
@@ -126,25 +127,34 @@ namespace Galrevia.Tests.Support
 				T game = Open<T>(false);
 				Loaded(Scene.Get<GameObject>(game, "panel_Loading"));
 				game.SendMessage("Panel_ToGame");
-				EngineLoop.Run(1f);
-				game.SendMessage("AnswerListAdd", "4");
+				Transform spawner = Scene.Get<GameObject>(game, "answerSpawner").transform;
+				// Taps the first token crossing the lane whose number is even (or odd); gives its number.
+				string Tap(bool even)
+				{
+					Transform token = null;
+					Xunit.Assert.True(EngineLoop.RunUntil(() => (token = spawner.Cast<Transform>().FirstOrDefault(each => each.gameObject.activeSelf
+						&& each.GetComponent<TweenPosition>().enabled && each.localPosition.x > 0f && int.Parse(Text(each.gameObject)) % 2 == 0 == even)) != null, 40f));
+					EventDelegate.Execute(token.GetComponent<UIEventTrigger>().onClick);
+					return Text(token.gameObject);
+				}
+				Tap(true);
 				Xunit.Assert.True(EngineLoop.RunUntil(() => Scene.Get<GameObject>(game, "object_CardCorrect").activeSelf, 5f));
 				GameObject score = Scene.Get<GameObject>(game, "label_UserScore");
 				Xunit.Assert.True(EngineLoop.RunUntil(() => Text(score) == "1000", 5f));
-				EngineLoop.Run(2f);
-				foreach (string odd in new[] { "3", "5", "7" })
-					game.SendMessage("AnswerListAdd", odd);
+				string odd = null;
+				for (int i = 0; i < 3; i++)
+					odd = Tap(false);
 				Xunit.Assert.True(EngineLoop.RunUntil(() => Scene.Get<GameObject>(game, "object_CardWrong").activeSelf, 5f));
 				for (int round = 0; round < 3; round++)
 				{
-					EngineLoop.Run(3f);
-					game.SendMessage("AnswerListAdd", "2");
+					Tap(true);
+					Xunit.Assert.True(EngineLoop.RunUntil(() => Scene.Get<GameObject>(game, "object_CardCorrect").activeSelf, 5f));
 				}
 				string result = PostedResult(server, "204", 10f);
-				Xunit.Assert.Contains("\"answer\":\"7\",\"correct\":\"0\"", result);
-				Xunit.Assert.Contains("\"score\":\"24422\"", result);
+				Xunit.Assert.Contains("\"answer\":\"" + odd + "\",\"correct\":\"0\"", result);
+				Xunit.Assert.Contains("\"score\":\"21526\"", result);
 				Xunit.Assert.Equal("4000", Text(score));
-				ResultPageShows("24422", "80%");
+				ResultPageShows("21526", "80%");
 			}
 		}
 	}
