@@ -1051,7 +1051,17 @@ namespace Galrevia.Tests
 		{
 			GameManager_P337_AL game = AdaptiveLearningPlay.Start<GameManager_P337_AL>();
 			AdaptiveLearningPlay.AnswerRight(game, () => BreakTheIce(game, true));
+			// Three more right answers climb through level 2 (a product in brackets, a number by a bracketed one) to
+			// level 3; each wrong answer then shows the right step, going down a level every second one.
+			for (int right = 2; right <= 4; right++)
+			{
+				float shownAt = Scene.Get<float>(AdaptiveLearningManager.Instance, "questionStartedTime");
+				BreakTheIce(game, true);
+				AdaptiveLearningPlay.RunUntilNextQuestion(shownAt);
+			}
+			Assert.Equal(3, AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel());
 			AdaptiveLearningPlay.PlayToGameOver(game, () => BreakTheIce(game, false), "Order of operations");
+			Assert.Matches(@"^\d+ x \d+ = \d+$", Scene.Get<UILabel>(game, "answerEquationLabel").text);
 		}
 	}
 }

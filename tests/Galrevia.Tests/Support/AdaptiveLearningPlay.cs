@@ -66,15 +66,16 @@ namespace Galrevia.Tests.Support
 		public static AdaptiveLearningResultPageForEnterprise PlayToGameOver(GameManager_ZapZapMath game, Action wrongAnswer, string skillName)
 		{
 			int rightAnswers = Scene.Get<int>(game, "userCorrectCount");
-			for (int lives = 3; lives > 0; lives--)
+			int startLives = Manager.GetNumberOfLives();
+			for (int lives = startLives; lives > 0; lives--)
 			{
-				if (lives < 3)
+				if (lives < startLives)
 					RunUntilNextQuestion(QuestionShownAt());
 				float shownAt = QuestionShownAt();
 				wrongAnswer();
 				Assert.True(EngineLoop.RunUntil(() => Feedback("wrongFeedbacks").activeSelf, 30f));
 				Assert.True(EngineLoop.RunUntil(() => Manager.GetNumberOfLives() == lives - 1, 30f));
-				Assert.Equal("0", Manager.GetUserAnswerDataList()[3 - lives + rightAnswers].correct);
+				Assert.Equal("0", Manager.GetUserAnswerDataList()[startLives - lives + rightAnswers].correct);
 				Assert.Equal(rightAnswers, Scene.Get<int>(game, "userCorrectCount"));
 			}
 			AdaptiveLearningResultPageForEnterprise page = null;
