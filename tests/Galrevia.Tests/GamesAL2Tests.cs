@@ -1055,7 +1055,7 @@ namespace Galrevia.Tests
 			// level 3; each wrong answer then shows the right step, going down a level every second one.
 			for (int right = 2; right <= 4; right++)
 			{
-				float shownAt = Scene.Get<float>(AdaptiveLearningManager.Instance, "questionStartedTime");
+				float shownAt = AdaptiveLearningPlay.QuestionShownAt();
 				BreakTheIce(game, true);
 				AdaptiveLearningPlay.RunUntilNextQuestion(shownAt);
 			}

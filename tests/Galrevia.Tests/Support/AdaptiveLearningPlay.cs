@@ -16,7 +16,7 @@ namespace Galrevia.Tests.Support
 			get { return AdaptiveLearningManager.Instance; }
 		}
 
-		static float QuestionShownAt()
+		public static float QuestionShownAt()
 		{
 			return Scene.Get<float>(Manager, "questionStartedTime");
 		}
