@@ -474,7 +474,7 @@ namespace Galrevia.Player
 			foreach (Transform each in alien.transform)
 				Need(each.gameObject, typeof(Animator));
 			GameObject token = (GameObject)FindField(game.GetType(), "answerObject").GetValue(game);
-			Need(token, typeof(UILabel), typeof(AudioSource));
+			Need(token, typeof(UILabel), typeof(AudioSource), typeof(BoxCollider2D));
 			token.AddComponent<TweenPosition>();
 			token.AddComponent<TweenScale>();
 			// The manager's AnsSpawn hands the feeder's curve tween its bowl, manager and alien; the adaptive pack's

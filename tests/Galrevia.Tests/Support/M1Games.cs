@@ -134,7 +134,7 @@ namespace Galrevia.Tests.Support
 					Transform token = null;
 					Xunit.Assert.True(EngineLoop.RunUntil(() => (token = spawner.Cast<Transform>().FirstOrDefault(each => each.gameObject.activeSelf
 						&& each.GetComponent<TweenPosition>().enabled && each.localPosition.x > 0f && int.Parse(Text(each.gameObject)) % 2 == 0 == even)) != null, 40f));
-					EventDelegate.Execute(token.GetComponent<UIEventTrigger>().onClick);
+					UICamera.Notify(token.gameObject, "OnClick", null);
 					return Text(token.gameObject);
 				}
 				Tap(true);
