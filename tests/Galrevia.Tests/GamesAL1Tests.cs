@@ -816,17 +816,22 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Release(game, GamesAL1.Question(game).answer != "TRUE")), "Recognise 2D shapes and their sides and corners");
 		}
 
-		/// <summary>Drops the coins of each number's factor pairs into its box, then picks the factor with the
-		/// arrow and submits it.</summary>
+		/// <summary>Drags the coins of each number's factor pairs onto its box's insert point (pressed, dragged, dropped
+		/// and released as NGUI sends it), then picks the factor with the arrow and submits it.</summary>
 		static void Serve(GameManager_P300_AL game, int factor)
 		{
 			dynamic question = GamesAL1.Question(game);
 			foreach (string point in new[] { "LeftInsertPoint", "RightInsertPoint" })
 				foreach (string pair in (point == "LeftInsertPoint" ? (string)question.answer_number1 : (string)question.answer_number2).Split(','))
 				{
-					DraggableFactorChoice_AL coin = Scene.Get<List<DraggableFactorChoice_AL>>(game, "draggableFactorChoiceList").First(choice => choice.GetChoiceLabel() == pair);
-					coin.transform.SetParent(game.panelOneObject.transform.Find(point), false);
-					coin.SendMessage("OnPress", false);
+					GameObject coin = Scene.Get<List<DraggableFactorChoice_AL>>(game, "draggableFactorChoiceList").First(choice => choice.GetChoiceLabel() == pair).gameObject;
+					UICamera.Notify(coin, "OnPress", true);
+					UICamera.Notify(coin, "OnDragStart", null);
+					UICamera.Notify(coin, "OnDrag", new Vector2(0f, -300f));
+					UICamera.hoveredObject = game.panelOneObject.transform.Find(point).gameObject;
+					UICamera.Notify(coin, "OnDragEnd", null);
+					UICamera.Notify(coin, "OnPress", false);
+					UICamera.hoveredObject = null;
 					EngineLoop.Run(1f);
 				}
 			Assert.True(EngineLoop.RunUntil(() => game.submitButtonObject.activeSelf, 10f));
