@@ -395,8 +395,7 @@ namespace Galrevia.Player
 		{
 			TutorialObjectsManagerScript tutorial = (TutorialObjectsManagerScript)part;
 			foreach (GameObject label in new[] { tutorial.tutorialLabelObject, tutorial.tutorialLabel2Object, tutorial.continueGameLabelObject })
-				if (label.GetComponent<UILabel>() == null)
-					label.AddComponent<UILabel>();
+				Need(label, typeof(UILabel));
 		});
 
 		static void Furnish(Component owner, CodeLookups.Lookup lookup, object value, int depth, List<Component> built)

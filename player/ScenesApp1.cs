@@ -37,9 +37,7 @@ namespace Galrevia.Player
 				ProfileLogin screen = (ProfileLogin)component;
 				Pages(screen, "ParentEmail", "Name", "AgeGrade", "Country");
 				// The profile tiles are cloned into the scroll view from the tile prefab, a button.
-				GameObject scrollView = (GameObject)FindField(typeof(ProfileLogin), "ProfileScrollView").GetValue(screen);
-				if (scrollView.GetComponent<UIScrollView>() == null)
-					scrollView.AddComponent<UIScrollView>();
+				Need((GameObject)FindField(typeof(ProfileLogin), "ProfileScrollView").GetValue(screen), typeof(UIScrollView));
 				Add(Prefab(screen, "ProfilePrefab").gameObject, typeof(UIButton));
 				// The language panel's back button follows its anchor.
 				GameObject back = (GameObject)FindField(typeof(ProfileLogin), "BtnLanguageBack").GetValue(screen);

@@ -378,12 +378,16 @@ namespace Galrevia.Player
 			Furnish(owner);
 		}
 
-		/// <summary>Objects the scene holds hidden until the game shows them (tutorial steps, feedback panels), by field.</summary>
+		/// <summary>Objects the scene holds hidden until the game shows them (tutorial steps, feedback panels, result
+		/// page), by field: an object or an array of them.</summary>
 		static void HiddenUntilShown(Component game, params string[] fields)
 		{
 			foreach (string name in fields)
-				foreach (GameObject hidden in (GameObject[])FindField(game.GetType(), name).GetValue(game))
+			{
+				object value = FindField(game.GetType(), name).GetValue(game);
+				foreach (GameObject hidden in value as GameObject[] ?? new[] { (GameObject)value })
 					hidden.SetActive(false);
+			}
 		}
 
 		/// <summary>The game's feedback cards, hidden as the scene holds them until an answer is judged.</summary>
@@ -458,11 +462,9 @@ namespace Galrevia.Player
 			// No title of its own: the result page names the planet.
 			FindField(game.GetType(), "gameTitle").SetValue(game, "");
 			N1FillArrays(game, 5);
-			// The result page waits hidden until the game ends (the time bonus runs down until then).
-			((GameObject)FindField(game.GetType(), "panel_Results").GetValue(game)).SetActive(false);
-			// The result cards show on an answer; the spawner holds only the tokens each round makes and launches.
-			foreach (string card in new[] { "object_CardCorrect", "object_CardWrong" })
-				((GameObject)FindField(game.GetType(), card).GetValue(game)).SetActive(false);
+			// The result page waits hidden until the game ends (the time bonus runs down until then), the result cards
+			// until an answer; the spawner holds only the tokens each round makes and launches.
+			HiddenUntilShown(game, "panel_Results", "object_CardCorrect", "object_CardWrong");
 			Transform spawner = ((GameObject)FindField(game.GetType(), "answerSpawner").GetValue(game)).transform;
 			while (spawner.childCount > 0)
 				UnityEngine.Object.DestroyImmediate(spawner.GetChild(0).gameObject);

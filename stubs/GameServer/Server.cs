@@ -758,8 +758,9 @@ namespace Galrevia.GameServer
 				s.Coins -= FloorPrice;
 				s.UnlockedFloors.Add(c["floor_id"]);
 				// A new floor holds its first item, unlocked and placed: the gate shows it, the hub's tutorial builds on it.
-				s.UnlockedItems.Add(FloorItems(c["floor_id"]).First());
-				s.SelectedItems[c["floor_id"]] = new List<string> { FloorItems(c["floor_id"]).First() };
+				string firstItem = FloorItems(c["floor_id"]).First();
+				s.UnlockedItems.Add(firstItem);
+				s.SelectedItems[c["floor_id"]] = new List<string> { firstItem };
 			}
 			else if (p.Length == 4 && p[2] == "unlock" && p[3] == "item")
 			{

@@ -45,7 +45,7 @@ namespace Galrevia.Tests.Support
 		{
 			EngineLoop.RunUntil(() => box.gameObject.activeInHierarchy, 5f);
 			EngineLoop.Run(1f);
-			EventDelegate.Execute(box.GetComponent<UIEventTrigger>().onClick);
+			UICamera.Notify(box.gameObject, "OnClick", null);
 			EngineLoop.Run(1.5f);
 		}
 
