@@ -328,32 +328,8 @@ namespace Galrevia.Player
 				black.width = 620;
 				black.height = 620;
 			})
-			&& AddScene(typeof(P22_GameManager_195), component =>
-			{
-				// Each puzzle piece is of the shape its name gives, of as many cells; it and the twelve grid cells (found
-				// by their tag) carry the colliders their triggers meet, and report to this game (not the adaptive one).
-				P22_GameManager_195 game = (P22_GameManager_195)component;
-				List<Component> built = new List<Component> { game };
-				foreach (FieldInfo field in typeof(P22_GameManager_195).GetFields())
-					if (field.Name.StartsWith("puzzle") && field.FieldType == typeof(GameObject))
-					{
-						TetraPuzzlePiecesScript script = (TetraPuzzlePiecesScript)Create(typeof(TetraPuzzlePiecesScript), field.Name, game.transform, built, "gameManager195AL", None);
-						GameObject piece = script.gameObject;
-						field.SetValue(game, piece);
-						script.isNew = true;
-						script.currentPuzzleType = (TetraPuzzlePiecesScript.PuzzleType)Enum.Parse(typeof(TetraPuzzlePiecesScript.PuzzleType), field.Name.Substring(6, 1));
-						script.pieceActiveNumber = "ABE".Contains(field.Name[6]) ? field.Name[6] == 'A' ? 1 : 2 : "CFHIM".Contains(field.Name[6]) ? 3 : 4;
-						piece.AddComponent<BoxCollider2D>();
-					}
-				for (int i = 0; i < game.gridArray.Length; i++)
-				{
-					GameObject cell = game.gridArray[i] = Create(typeof(TetraPuzzleGridScript), "Grid" + i, game.transform, built, "gameManager195AL", None).gameObject;
-					cell.GetComponent<TetraPuzzleGridScript>().isNew = true;
-					cell.tag = "Five";
-					cell.AddComponent<BoxCollider2D>();
-					cell.AddComponent<UI2DSprite>();
-				}
-			})
+			// The puzzle with its airships, each piece and cell reporting to this game.
+			&& AddScene(typeof(P22_GameManager_195), component => TetraPuzzle(component, "isNew"))
 			&& AddScene(typeof(P04_GemScript), component =>
 			{
 				// Each cut of a gem is a separated gem of two pieces.

@@ -1,0 +1,133 @@
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+namespace Galrevia.Player
+{
+	/// <summary>
+	/// What the scenes of group L2's games on their own game scripts (first part: planets 165, 195, 185, 112 and the
+	/// sand builder's) hold beyond what their code looks up (CodeLookups): the parts their prefabs and pieces carry,
+	/// the tags the code finds them by, and the values the scene sets.
+	/// </summary>
+	public static partial class SceneBuilder
+	{
+		static readonly bool ScenesL2a =
+			AddScene(typeof(P23GameScript), component =>
+			{
+				// The five screens, one a question, that fade in and show the wrong sprite for a wrong answer, hidden until
+				// then; the feedback cards hidden.
+				P23GameScript game = (P23GameScript)component;
+				Furnish(game);
+				foreach (GameObject screen in new[] { game.screenDisplay1, game.screenDisplay2, game.screenDisplay3, game.screenDisplay4, game.screenDisplay5 })
+				{
+					Need(screen, typeof(TweenAlpha), typeof(UI2DSprite));
+					screen.SetActive(false);
+				}
+				HiddenUntilShown(game, "correctCardObject", "wrongCardObject");
+			})
+			&& AddScene(typeof(P01_SushimetryNoTimer_GameScript), component =>
+			{
+				// The belt's sushi of each shape (tagged "One") report to this game when they touch the bowl ("Player");
+				// the sushi served in the bowl are tagged "Two"; the bowl comes in from the left of the counter; the
+				// feedback cards hidden.
+				P01_SushimetryNoTimer_GameScript game = (P01_SushimetryNoTimer_GameScript)component;
+				Furnish(game);
+				Child("Bowl", game.sushiBowlParentObject.transform).gameObject.AddComponent<BoxCollider2D>().gameObject.tag = "Player";
+				game.sushiBowlGeneratedPoint.transform.localPosition = new Vector3(-900f, 0f, 0f);
+				foreach ((GameObject[] belt, GameObject[] served, P01_Sushimetry_K_SushiScript.ShapeType shape) in new[] {
+					(game.sushiTriangleObjectArray, game.servedSushiTriangleArray, P01_Sushimetry_K_SushiScript.ShapeType.TRIANGLE),
+					(game.sushiQuadObjectArray, game.servedSushiQuadArray, P01_Sushimetry_K_SushiScript.ShapeType.QUADRILATERAL),
+					(game.sushiPentagonObjectArray, game.servedSushiPentagonArray, P01_Sushimetry_K_SushiScript.ShapeType.PENTAGON),
+					(game.sushiHexagonObjectArray, game.servedSushiHexagonArray, P01_Sushimetry_K_SushiScript.ShapeType.HEXAGON) })
+				{
+					foreach (GameObject sushi in belt)
+					{
+						P01_Sushimetry_K_SushiScript script = sushi.GetComponent<P01_Sushimetry_K_SushiScript>();
+						script.currentShapeType = shape;
+						script.is112 = true;
+						script.sushimetry112ScriptManager = game;
+						Need(sushi, typeof(BoxCollider2D));
+						sushi.tag = "One";
+					}
+					foreach (GameObject sushi in served)
+					{
+						Need(sushi, typeof(BoxCollider2D));
+						sushi.tag = "Two";
+					}
+				}
+				HiddenUntilShown(game, "pFeedbackCardObject", "nFeedbackCardObject");
+			})
+			&& AddScene(typeof(P02_SandBuilder_GameScript), component =>
+			{
+				// Mega Builder (planet 107, no timer): six bricks, each a sprite taking taps and reporting them to this
+				// game, and six places on the plate, each showing the sprite of the brick loaded there; the feedback cards hidden.
+				P02_SandBuilder_GameScript game = (P02_SandBuilder_GameScript)component;
+				game.is_NT999_107 = true;
+				Furnish(game);
+				foreach (GameObject brick in game.optionLoadObjectArray)
+				{
+					P02_BuilderLoadDataScript script = brick.GetComponent<P02_BuilderLoadDataScript>();
+					script.isSCNT = true;
+					script.p02_SBScriptObject = game;
+					Need(script.optionLoadSpriteObject, typeof(UI2DSprite), typeof(BoxCollider2D));
+				}
+				foreach (GameObject placed in game.placedOptionSpriteObjectArray)
+					Need(placed, typeof(UI2DSprite));
+				HiddenUntilShown(game, "pFeedbackCardObject", "nFeedbackCardObject");
+			})
+			&& AddScene(typeof(P22_TetraLot_ManagerScript), component =>
+			{
+				// The puzzle of planet 195 without its airships; the pieces found by their tag; the feedback cards and the
+				// red alarm hidden.
+				TetraPuzzle(component, "isOld");
+				foreach (TetraPuzzlePiecesScript piece in component.GetComponentsInChildren<TetraPuzzlePiecesScript>(true))
+					piece.gameObject.tag = "Three";
+				Furnish(component);
+				HiddenUntilShown(component, "pFeedbackObject", "nFeedbackObject", "emergencyRedLayer");
+			})
+			&& AddScene(typeof(P12_AreaGameScript), component =>
+			{
+				// The black grid is 620 units wide and high; each farm cell cloned is a sprite holding its status; each shape
+				// cloned a sprite with the collider its triggers meet; the feedback cards hidden.
+				P12_AreaGameScript game = (P12_AreaGameScript)component;
+				Furnish(game);
+				UI2DSprite black = game.blackGridObject.GetComponent<UI2DSprite>();
+				black.width = 620;
+				black.height = 620;
+				Need(game.farmGridPrefab, typeof(UI2DSprite), typeof(P12_FarmGridScript));
+				foreach (GameObject shape in new[] { game.quadShapePrefab, game.rightTrianglePrefab, game.isoTriangleShapePrefab, game.trapezoidShapePrefab, game.parallalogramShapePrefab })
+					Need(shape, typeof(UI2DSprite), typeof(BoxCollider2D), typeof(P12_ShapeObjectScript));
+				HiddenUntilShown(game, "PFeedbackObject", "NFeedbackObject");
+			});
+
+		/// <summary>
+		/// The puzzle of planet 195 (P22_GameManager_195 and the Tetralot manager): each puzzle piece is of the shape its
+		/// name gives, of as many cells; it and the twelve grid cells (found by their tag) carry the colliders their
+		/// triggers meet, and are of the game's kind (isNew: with airships; isOld) and report to no adaptive game.
+		/// </summary>
+		static void TetraPuzzle(Component game, string kind)
+		{
+			List<Component> built = new List<Component> { game };
+			foreach (FieldInfo field in game.GetType().GetFields())
+				if (field.Name.StartsWith("puzzle") && field.FieldType == typeof(GameObject))
+				{
+					TetraPuzzlePiecesScript script = (TetraPuzzlePiecesScript)Create(typeof(TetraPuzzlePiecesScript), field.Name, game.transform, built, "gameManager195AL", None);
+					GameObject piece = script.gameObject;
+					field.SetValue(game, piece);
+					FindField(typeof(TetraPuzzlePiecesScript), kind).SetValue(script, true);
+					script.currentPuzzleType = (TetraPuzzlePiecesScript.PuzzleType)System.Enum.Parse(typeof(TetraPuzzlePiecesScript.PuzzleType), field.Name.Substring(6, 1));
+					script.pieceActiveNumber = "ABE".Contains(field.Name[6]) ? field.Name[6] == 'A' ? 1 : 2 : "CFHIM".Contains(field.Name[6]) ? 3 : 4;
+					piece.AddComponent<BoxCollider2D>();
+				}
+			GameObject[] grid = (GameObject[])FindField(game.GetType(), "gridArray").GetValue(game);
+			for (int i = 0; i < grid.Length; i++)
+			{
+				GameObject cell = grid[i] = Create(typeof(TetraPuzzleGridScript), "Grid" + i, game.transform, built, "gameManager195AL", None).gameObject;
+				FindField(typeof(TetraPuzzleGridScript), kind).SetValue(cell.GetComponent<TetraPuzzleGridScript>(), true);
+				cell.tag = "Five";
+				cell.AddComponent<BoxCollider2D>();
+				cell.AddComponent<UI2DSprite>();
+			}
+		}
+	}
+}

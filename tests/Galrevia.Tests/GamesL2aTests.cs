@@ -1,0 +1,136 @@
+using System.Linq;
+using Galrevia.Tests.Support;
+using UnityEngine;
+using Xunit;
+
+namespace Galrevia.Tests
+{
+	/// <summary>Group L2 (first part): games on their own game scripts, each served its questions and played to its result.</summary>
+	[Collection("engine")]
+	public class GamesL2aTests
+	{
+		[Fact]
+		public void AngleAlignJudgesTheDishTurnedToTheAngle()
+		{
+			// Its questions are read from the second on: six served.
+			string question = "{\"id\":3,\"question\":\"90° from A\",\"answer\":9,\"plane\":0,\"difficulty\":1}";
+			using (LocalServer server = GamesL2a.Serve(185, 1, question, 6, out P23GameScript game))
+			{
+				// Holds the button until the dish is a little past the angle, lets go (it snaps to the ten below) and submits.
+				void TurnTo(int angle)
+				{
+					EngineLoop.Run(1f);
+					game.OnPressingMovingSaterlliteButton();
+					Assert.True(EngineLoop.RunUntil(() => game.convertedZAngle > angle + 1f && game.convertedZAngle < angle + 6f, 30f));
+					game.OnReleasingMovingSaterlliteButton();
+					Assert.True(EngineLoop.RunUntil(() => !game.isSnapping, 20f));
+					game.ClickSubmitButton();
+					EngineLoop.Run(3.5f);
+				}
+				GamesL2a.RightWrongThenEnd(server, 185, game.userScoreLabelObject, () => TurnTo(90), () => TurnTo(120), () => TurnTo(40),
+					"\"answer\":\"120\",\"correct\":0");
+			}
+		}
+
+		[Fact]
+		public void SushiSanJudgesTheSushiServedInTheBowl()
+		{
+			string question = "{\"id\":4,\"question\":\"3 Triangles and 1 Quadrilateral\",\"difficulty\":1,"
+				+ "\"questions\":{\"angle3\":4,\"angle4\":4,\"angle5\":4,\"angle6\":0},\"answers\":{\"angle3\":3,\"angle4\":1,\"angle5\":0,\"angle6\":0}}";
+			using (LocalServer server = GamesL2a.Serve(112, 1, question, 6, out P01_SushimetryNoTimer_GameScript game))
+			{
+				Collider2D bowl = game.sushiBowlParentObject.transform.Find("Bowl").GetComponent<Collider2D>();
+				// Drags sushi of each shape on the belt onto the bowl once it has stopped, then submits.
+				void Serve(int triangles, int quadrilaterals)
+				{
+					Assert.True(EngineLoop.RunUntil(() => game.submitButtonObject.activeSelf, 10f));
+					foreach (GameObject sushi in game.sushiTriangleObjectArray.Where(s => s.activeSelf).Take(triangles).Concat(game.sushiQuadObjectArray.Where(s => s.activeSelf).Take(quadrilaterals)).ToList())
+						sushi.SendMessage("OnTriggerEnter2D", bowl);
+					game.OnClickSubmitButton();
+					EngineLoop.Run(3f);
+				}
+				GamesL2a.RightWrongThenEnd(server, 112, game.userScoreLabelObject, () => Serve(3, 1), () => Serve(2, 1), () => Serve(0, 0),
+					"\"answer\":{\"angle3\":2,\"angle4\":1,\"angle5\":0,\"angle6\":0},\"correct\":0");
+			}
+		}
+
+		[Fact]
+		public void SandBuilderJudgesTheBricksLoadedToTheSum()
+		{
+			string question = "{\"id\":5,\"question\":\"300+200\",\"answer_option_1\":\"300\",\"answer_option_2\":\"200\",\"answer_option_3\":\"100\","
+				+ "\"answer_option_4\":\"\",\"answer_option_5\":\"\",\"answer_option_6\":\"\",\"difficulty\":1}";
+			using (LocalServer server = GamesL2a.Serve(107, 1, question, 6, out P02_SandBuilder_GameScript game))
+			{
+				// Taps the bricks of these values once they are on screen, then submits.
+				void Load(params int[] values)
+				{
+					Assert.True(EngineLoop.RunUntil(() => game.submitButtonObject.activeSelf, 10f));
+					foreach (int value in values)
+						game.optionLoadObjectArray.Select(b => b.GetComponent<P02_BuilderLoadDataScript>()).First(b => b.gameObject.activeSelf && b.optionIntValue == value).OnClickSelectedOption();
+					game.OnClickSubmitButton();
+					EngineLoop.Run(3.6f);
+				}
+				Assert.Equal("300+200", M1Games.Text(game.questionLabelObject));
+				GamesL2a.RightWrongThenEnd(server, 107, game.userScoreLabelObject, () => Load(300, 200), () => Load(300, 100), () => Load(100),
+					"\"answer\":\"300, 100, \",\"correct\":0");
+			}
+		}
+
+		[Fact]
+		public void TetralotJudgesThePiecesFittedOnTheGrid()
+		{
+			// Difficulty 3: four pieces of four cells, one for each number of the sum and one more.
+			string question = "{\"id\":6,\"question\":\"3962+3433=7395\",\"difficulty\":3}";
+			using (LocalServer server = GamesL2a.Serve(195, 3, question, 6, out P22_TetraLot_ManagerScript game))
+			{
+				// Drags the piece holding each number onto the row of four cells given, then submits.
+				void Fit(params string[] rows)
+				{
+					EngineLoop.Run(1f);
+					for (int row = 0; row < rows.Length; row++)
+					{
+						TetraPuzzlePiecesScript piece = game.activePuzzlePiecesList.Select(p => p.GetComponent<TetraPuzzlePiecesScript>())
+							.First(p => string.Concat(p.puzzleValueList) == rows[row]);
+						piece.OnPressPuzzlePiece();
+						for (int cell = 4 * row; cell < 4 * row + 4; cell++)
+							piece.SendMessage("OnTriggerEnter2D", game.gridArray[cell].GetComponent<Collider2D>());
+						EngineLoop.RunFrames(2);
+						piece.OnReleasePuzzlePiece();
+					}
+					game.OnClickSubmitButton();
+					EngineLoop.Run(4f);
+				}
+				GamesL2a.RightWrongThenEnd(server, 195, game.userScoreLabelObject, () => Fit("3962", "3433", "7395"), () => Fit("7395", "3433", "3962"), () => Fit(),
+					"\"answer\":\"7395+3433=3962\",\"correct\":0");
+			}
+		}
+
+		[Fact]
+		public void AreaFarmJudgesTheShapesPlantedToTheArea()
+		{
+			string question = "{\"id\":7,\"question\":9,\"option1\":\"A33\",\"option1_num\":1,\"option2\":\"A11\",\"option2_num\":1,"
+				+ "\"option3\":\"A12\",\"option3_num\":1,\"option4\":\"A13\",\"option4_num\":1,\"difficulty\":1}";
+			using (LocalServer server = GamesL2a.Serve(165, 1, question, 5, out P12_AreaGameScript game))
+			{
+				// Presses a shape button, drags the shape (by the pointer at its centre) over the farm's top-left
+				// cells and lets go, then submits; the harvest runs before the next question.
+				void Plant(System.Action press, int size)
+				{
+					EngineLoop.Run(1f);
+					press();
+					Vector3 centre = game.farmGridsParent.transform.TransformPoint(new Vector3(-300f + 50f * size, 300f - 50f * size, 0f));
+					Input.SetMousePosition(UICamera.mainCamera.WorldToScreenPoint(centre));
+					Input.SetMouseButton(0, true);
+					EngineLoop.RunFrames(3);
+					Input.SetMouseButton(0, false);
+					game.OnReleaseShapeButton();
+					EngineLoop.RunFrames(2);
+					game.OnClickSubmitButton();
+					EngineLoop.Run(8f);
+				}
+				GamesL2a.RightWrongThenEnd(server, 165, game.userScoreLabelObject, () => Plant(game.OnPressShapeButton1, 3), () => Plant(game.OnPressShapeButton2, 1), () => Plant(() => { }, 1),
+					"\"answer\":\"1\",\"correct\":0");
+			}
+		}
+	}
+}
