@@ -103,15 +103,17 @@ namespace Galrevia.Player
 		/// <summary>
 		/// The puzzle of planet 195 (P22_GameManager_195 and the Tetralot manager): each puzzle piece is of the shape its
 		/// name gives, of as many cells; it and the twelve grid cells (found by their tag) carry the colliders their
-		/// triggers meet, and are of the game's kind (isNew: with airships; isOld) and report to no adaptive game.
+		/// triggers meet, and are of the game's kind (isNew: with airships; isOld) and report to P22_GameManager_195 only in its
+		/// own scene (to no other game's manager).
 		/// </summary>
 		static void TetraPuzzle(Component game, string kind)
 		{
 			List<Component> built = new List<Component> { game };
+			object[] reportTo = { "gameManager195", game is P22_GameManager_195 ? game : None, "gameManager195AL", None };
 			foreach (FieldInfo field in game.GetType().GetFields())
 				if (field.Name.StartsWith("puzzle") && field.FieldType == typeof(GameObject))
 				{
-					TetraPuzzlePiecesScript script = (TetraPuzzlePiecesScript)Create(typeof(TetraPuzzlePiecesScript), field.Name, game.transform, built, "gameManager195AL", None);
+					TetraPuzzlePiecesScript script = (TetraPuzzlePiecesScript)Create(typeof(TetraPuzzlePiecesScript), field.Name, game.transform, built, reportTo);
 					GameObject piece = script.gameObject;
 					field.SetValue(game, piece);
 					FindField(typeof(TetraPuzzlePiecesScript), kind).SetValue(script, true);
@@ -122,7 +124,7 @@ namespace Galrevia.Player
 			GameObject[] grid = (GameObject[])FindField(game.GetType(), "gridArray").GetValue(game);
 			for (int i = 0; i < grid.Length; i++)
 			{
-				GameObject cell = grid[i] = Create(typeof(TetraPuzzleGridScript), "Grid" + i, game.transform, built, "gameManager195AL", None).gameObject;
+				GameObject cell = grid[i] = Create(typeof(TetraPuzzleGridScript), "Grid" + i, game.transform, built, reportTo).gameObject;
 				FindField(typeof(TetraPuzzleGridScript), kind).SetValue(cell.GetComponent<TetraPuzzleGridScript>(), true);
 				cell.tag = "Five";
 				cell.AddComponent<BoxCollider2D>();
