@@ -27,7 +27,7 @@ namespace Galrevia.Player
 				if (type == null)
 					throw new ArgumentException("No controller class named " + name);
 				if (SceneBuilder.IsGame(type))
-					SceneBuilder.OpenGame(type, type.Name.Contains("_AL"));
+					SceneBuilder.OpenGame(type, SceneBuilder.AdaptiveLearning(type));
 				else
 					SceneBuilder.OpenScreen(type);
 				Console.WriteLine("Started: " + type.FullName);

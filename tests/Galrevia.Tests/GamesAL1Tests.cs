@@ -204,7 +204,7 @@ namespace Galrevia.Tests
 		}
 
 		/// <summary>Steps the charged battery's fraction up with its arrow (from 0 1/denominator), then presses submit.</summary>
-		static void ChargeBattery(GameManager_P298_AL game, int taps)
+		internal static void ChargeBattery(GameManager_P298_AL game, int taps)
 		{
 			for (int i = 0; i < taps; i++)
 				game.lastincrease(game.finalnumer);
@@ -1095,13 +1095,14 @@ namespace Galrevia.Tests
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
+		/// <summary>The number a food shows (a sum, "3+4", on the hardest level).</summary>
 		static int FoodNumber(Transform food)
 		{
-			return int.Parse(food.GetChild(0).GetChild(4).GetComponent<UILabel>().text);
+			return food.GetChild(0).GetChild(4).GetComponent<UILabel>().text.Split('+').Sum(int.Parse);
 		}
 
 		/// <summary>Waits for a food with an odd (or even) number to come along the belt and taps it to throw it to the alien.</summary>
-		static void Feed(GameManager_P204_AL game, bool odd)
+		internal static void Feed(GameManager_P204_AL game, bool odd)
 		{
 			Transform food = null;
 			Assert.True(EngineLoop.RunUntil(() => (food = game.food_Spawner.transform.Cast<Transform>().FirstOrDefault(f => f.gameObject.activeSelf && FoodNumber(f) % 2 == (odd ? 1 : 0))) != null, 120f));

@@ -471,11 +471,17 @@ namespace Galrevia.Tests
 		[Fact]
 		public void OrbsOfKnowledgeJudgeTheOrbsDroppedInTheSlotsAndEndAfterFiveQuestions()
 		{
+			MixOrbs<P17_GameManager_MagicMix>(110);
+		}
+
+		/// <summary>Magic Mix's orbs (its Shape Sage too, on its own planet): the last two dropped in the slots, swapped after the first question.</summary>
+		internal static void MixOrbs<T>(int planet) where T : P17_GameManager_MagicMix
+		{
 			string orbs = string.Join(",", Enumerable.Range(1, 6).Select(i => "\"color_" + i + "\":\"" + "RBYGPO"[i - 1] + "\",\"number_" + i + "\":\"" + i * 10 + "\""));
 			string questions = string.Join(",", Enumerable.Range(0, 5).Select(i => "{\"id\":\"" + i + "\"," + orbs + ",\"difficulty\":\"1\"}"));
-			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(110, 1, questions)))
+			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(planet, 1, questions)))
 			{
-				P17_GameManager_MagicMix game = GamesM2.Open<P17_GameManager_MagicMix>(server);
+				T game = GamesM2.Open<T>(server);
 				Assert.True(game.panel_TutorialConfirm.activeSelf);
 				game.Panel_ToGame();
 				Assert.Equal("50", game.Question_BallObj[4].transform.GetChild(0).GetComponent<UILabel>().text);
@@ -490,7 +496,7 @@ namespace Galrevia.Tests
 					Assert.Equal(question == 0 ? 3 : 4, game.Special_Feedback.GetComponent<Animator>().GetInteger("FeedBackAnim"));
 					EngineLoop.Run(6f);
 				}
-				Assert.Contains("\"answer\":\"R10,B20,Y30,G40,O60\"", GamesM2.PostedResult(server, 110));
+				Assert.Contains("\"answer\":\"R10,B20,Y30,G40,O60\"", GamesM2.PostedResult(server, planet));
 				Assert.Equal("20%", GamesM2.ShownAccuracy());
 			}
 		}

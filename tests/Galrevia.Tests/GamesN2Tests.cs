@@ -331,14 +331,20 @@ namespace Galrevia.Tests
 		[Fact]
 		public void Sushimetry503Proto_AllSushiOfTheAskedShapeServed()
 		{
+			ServeCircles<P01_Sushimetry_K_503_ScriptManager_Proto>(game => game.GenerateSushiInBowl(P01_Sushimetry_K_SushiScript_Proto.ShapeType.CIRCLE, 0));
+		}
+
+		/// <summary>Sushimetry 503 (and its prototype): all five circles asked, each served to the bowl as the game's handler takes it.</summary>
+		internal static void ServeCircles<T>(System.Action<T> circle) where T : P01_Sushimetry_K_503_ScriptManager_Proto
+		{
 			using (GamesN1.ServeFiveTimes("503", "id", "1", "difficulty", "1", "question", "Circles", "answer", ""))
 			{
-				P01_Sushimetry_K_503_ScriptManager_Proto game = GamesN1.Start<P01_Sushimetry_K_503_ScriptManager_Proto>(true);
+				T game = GamesN1.Start<T>(true);
 				void Serve(int circles)
 				{
 					EngineLoop.Run(2f);
 					for (int i = 0; i < circles; i++)
-						game.GenerateSushiInBowl(P01_Sushimetry_K_SushiScript_Proto.ShapeType.CIRCLE, 0);
+						circle(game);
 					game.OnClickSubmitButton();
 				}
 				GamesN1.Answer(game, true, () => Serve(5));
@@ -612,10 +618,15 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P286_ZapplesAddedThenCountedInTheContainer()
 		{
-			// One zapple to start with, add 2: the three in the container are counted.
+			BakeZapplePie<GameManager_P286>();
+		}
+
+		/// <summary>Zapple Pie (P286 and its prototype): one zapple to start with, add 2: the three in the container are counted.</summary>
+		internal static void BakeZapplePie<T>() where T : GameManager_P286
+		{
 			using (GamesN1.ServeFiveTimes("286", "id", "1", "difficulty", "1", "question_param_1", "1", "question_param_2", "Add 2", "answer", "3"))
 			{
-				GameManager_P286 game = GamesN1.Start<GameManager_P286>(true);
+				T game = GamesN1.Start<T>(true);
 				Collider2D container = game.container.GetComponent<Collider2D>();
 				void Bake(bool right)
 				{
