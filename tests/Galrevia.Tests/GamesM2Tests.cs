@@ -590,43 +590,18 @@ namespace Galrevia.Tests
 			}
 		}
 
+		/// <summary>Its questions multiply: "1x2=2". Its own question request only: its pieces' number hive manager
+		/// (another game's) is not started.</summary>
 		[Fact]
 		public void HexcavationJudgesTheEquationDrawnAcrossTheHexagonsAndEndsAfterItsQuestions()
 		{
-			// Its questions multiply: "1x2=2".
-			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(119, 1, GamesM2.HexcavationQuestions.Replace("\"+\"", "\"x\"").Replace("\"3\"", "\"2\""))))
-			{
-				P08_ScriptManager game = GamesM2.Open<P08_ScriptManager>(server);
-				game.OnClickNoTutorialButton();
-				EngineLoop.Run(2f);
-				// Its own question request only: its pieces' number hive manager (another game's) is not started.
-				Assert.Equal(new[] { "119" }, server.Requests.Where(r => r.Method == "GET" && r.Path.Contains("/game/play/")).Select(r => r.Path.Substring(r.Path.LastIndexOf('/') + 1)));
-
-				GamesM2.DrawEquations(game.hexagonPiecesArray, null,
-					path => Assert.Equal(path[0] == 1 ? "1x2=2" : "x1=22", game.userEquationLabelObject.GetComponent<UILabel>().text),
-					path => Assert.Equal(path[0] == 1, game.PFeedbackObject.activeSelf));
-				Assert.Equal("1", game.questionCountLabelObject.GetComponent<UILabel>().text);
-				Assert.Contains("\"correct\":0", GamesM2.PostedResult(server, 119));
-				Assert.Equal("33%", GamesM2.ShownAccuracy());
-			}
+			GamesM2.PlayHexagons<P08_ScriptManager>(119, GamesM2.HexcavationQuestions.Replace("\"+\"", "\"x\"").Replace("\"3\"", "\"2\""), "1x2=2", "x1=22");
 		}
 
 		[Fact]
 		public void HexcavationTestBuildJudgesTheEquationItsPiecesRegisterAndEndsAfterItsQuestions()
 		{
-			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(119, 1, GamesM2.HexcavationQuestions)))
-			{
-				P999_ScriptManager game = GamesM2.Open<P999_ScriptManager>(server);
-				game.OnClickNoTutorialButton();
-				EngineLoop.Run(2f);
-
-				GamesM2.DrawEquations(game.hexagonPiecesArray, game.RegisterNewPiece,
-					path => Assert.Equal(path[0] == 1 ? "1+2=3" : "+1=23", game.userEquationLabelObject.GetComponent<UILabel>().text),
-					path => Assert.Equal(path[0] == 1, game.PFeedbackObject.activeSelf));
-				Assert.Equal("1", game.questionCountLabelObject.GetComponent<UILabel>().text);
-				Assert.Contains("\"correct\":0", GamesM2.PostedResult(server, 119));
-				Assert.Equal("33%", GamesM2.ShownAccuracy());
-			}
+			GamesM2.PlayHexagons<P999_ScriptManager>(119, GamesM2.HexcavationQuestions, "1+2=3", "+1=23", game => game.RegisterNewPiece);
 		}
 
 		/// <summary>

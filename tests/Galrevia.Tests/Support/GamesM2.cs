@@ -41,25 +41,38 @@ namespace Galrevia.Tests.Support
 		public static readonly string HexcavationQuestions = string.Join(",", Enumerable.Range(0, 3).Select(i => "{\"id\":" + i + ",\"param_1\":\"1\",\"param_2\":\"+\",\"param_3\":\"2\",\"param_4\":\"=\",\"param_5\":\"3\",\"param_6\":\"\",\"param_7\":\"\",\"hexagon_path\":\"a\",\"difficulty\":1}"));
 
 		/// <summary>
-		/// Draws two equations across the hexagons with the button held, pieces 1, 2, 3, 4, 7 then 2, 1, 4, 3, 7 (each
-		/// piece also handed to register where given); drawn runs before the button is let go, judged once it is.
+		/// A hexagon game served three questions (the first of a reply is never played, so two are): asks for its planet's
+		/// questions only; skips the tutorial; draws an equation across the hexagons with the button held on each, pieces
+		/// 1, 2, 3, 4, 7 (the right one: shown, judged right) then 2, 1, 4, 3, 7 (the wrong one), each piece, of whichever
+		/// game's kind, also handed to the game's register where it has one; the posted result and the result page (scored
+		/// on three questions at the least) show one right of three.
 		/// </summary>
-		public static void DrawEquations(GameObject[] pieces, Action<GameObject> register, Action<int[]> drawn, Action<int[]> judged)
+		public static void PlayHexagons<T>(int planet, string questions, string right, string wrong, Func<T, Action<GameObject>> register = null) where T : Component
 		{
-			foreach (int[] path in new[] { new[] { 1, 2, 3, 4, 7 }, new[] { 2, 1, 4, 3, 7 } })
+			using (LocalServer server = Serve(Questions(planet, 1, questions)))
 			{
-				Input.SetMouseButton(0, true);
-				foreach (int id in path)
+				T game = Open<T>(server);
+				Xunit.Assert.Equal(new[] { planet.ToString() }, server.Requests.Where(r => r.Method == "GET" && r.Path.Contains("/game/play/")).Select(r => r.Path.Substring(r.Path.LastIndexOf('/') + 1)));
+				game.SendMessage("OnClickNoTutorialButton");
+				EngineLoop.Run(2f);
+				GameObject[] pieces = Scene.Get<GameObject[]>(game, "hexagonPiecesArray");
+				foreach (int[] path in new[] { new[] { 1, 2, 3, 4, 7 }, new[] { 2, 1, 4, 3, 7 } })
 				{
-					pieces[id - 1].GetComponent<P08_HexagonPieces>().PiecesTriggered();
-					register?.Invoke(pieces[id - 1]);
+					Input.SetMouseButton(0, true);
+					foreach (int id in path)
+					{
+						pieces[id - 1].SendMessage("PiecesTriggered");
+						register?.Invoke(game)(pieces[id - 1]);
+					}
+					EngineLoop.Step();
+					Xunit.Assert.Equal(path[0] == 1 ? right : wrong, M1Games.Text(Scene.Get<GameObject>(game, "userEquationLabelObject")));
+					Input.SetMouseButton(0, false);
+					Xunit.Assert.Equal(path[0] == 1, EngineLoop.RunUntil(() => Scene.Get<GameObject>(game, "PFeedbackObject").activeSelf, 2f));
+					EngineLoop.Run(4f);
 				}
-				EngineLoop.Step();
-				drawn(path);
-				Input.SetMouseButton(0, false);
-				EngineLoop.Run(1f);
-				judged(path);
-				EngineLoop.Run(4f);
+				Xunit.Assert.Equal("1", M1Games.Text(Scene.Get<GameObject>(game, "questionCountLabelObject")));
+				Xunit.Assert.Contains("\"answer\":\"" + wrong + "\",\"correct\":0", PostedResult(server, planet));
+				Xunit.Assert.Equal("33%", ShownAccuracy());
 			}
 		}
 

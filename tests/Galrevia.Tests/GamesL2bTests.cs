@@ -1,0 +1,71 @@
+using System.Linq;
+using Galrevia.Tests.Support;
+using UnityEngine;
+using Xunit;
+
+namespace Galrevia.Tests
+{
+	/// <summary>Group L2: the hexagon games, the shape scanners and the New Year puzzle, each on its own manager, opened
+	/// in its scene and played to its result.</summary>
+	[Collection("engine")]
+	public class GamesL2bTests
+	{
+		/// <summary>Its questions multiply with an X: "1X2=2".</summary>
+		[Fact]
+		public void HexcavationXJudgesTheEquationDrawnAcrossItsPiecesAndEndsAfterItsQuestions()
+		{
+			GamesM2.PlayHexagons<P08_Hexagon2GameScript>(172, GamesM2.HexcavationQuestions.Replace("\"+\"", "\"X\"").Replace("\"3\"", "\"2\""), "1X2=2", "X1=22");
+		}
+
+		[Fact]
+		public void NumberHiveJudgesTheEquationDrawnAcrossItsHiveAndEndsAfterItsQuestions()
+		{
+			GamesM2.PlayHexagons<P08_NumberHive_GameScript>(133, GamesM2.HexcavationQuestions, "1+2=3", "+1=23");
+		}
+
+		[Fact]
+		public void DiamondScannerJudgesTheSidesDialledForTheUnknownFraction()
+		{
+			GamesL2b.ScanShapes<P13_ShapeGenerator>(128);
+		}
+
+		[Fact]
+		public void DiamondScannerPlusJudgesTheDialledAnswerAgainstItsQuestions()
+		{
+			GamesL2b.ScanShapes<P13_ShapeGenerator_Plus>(137);
+		}
+
+		[Fact]
+		public void DiamondScannerPlusPlusJudgesTheDialledAnswerAgainstItsQuestions()
+		{
+			GamesL2b.ScanShapes<P13_ShapeGenerator_PlusPlus>(143);
+		}
+
+		/// <summary>
+		/// Each box holds its row's number plus its column's; a box chosen closes the others of its row and column (one
+		/// tapped then is refused); the four chosen, one a row and column, add up to the year, and the end panel shows.
+		/// </summary>
+		[Fact]
+		public void NewYearPuzzleTakesOneBoxARowAndColumnAndItsFourAddUpToTheYear()
+		{
+			Scene.Fresh();
+			CNY_Dog_Manager puzzle = GameScene.Open<CNY_Dog_Manager>();
+			EngineLoop.Run(0.1f);
+			int Number(int box) => int.Parse(puzzle.label[box].text);
+			Assert.Equal(Number(0) + Number(5), Number(1) + Number(4));
+			Assert.Equal(Number(10) + Number(15), Number(11) + Number(14));
+
+			UICamera.Notify(puzzle.box[1], "OnClick", null);
+			UICamera.Notify(puzzle.box[2], "OnClick", null);
+			Assert.Same(puzzle.box[1], puzzle.chosen1);
+			Assert.Null(puzzle.chosen2);
+			foreach (int box in new[] { 4, 11, 14 })
+				UICamera.Notify(puzzle.box[box], "OnClick", null);
+			Assert.Equal(new[] { puzzle.box[1], puzzle.box[4], puzzle.box[11], puzzle.box[14] }, new[] { puzzle.chosen1, puzzle.chosen2, puzzle.chosen3, puzzle.chosen4 });
+			Assert.Equal(2018, new[] { 1, 4, 11, 14 }.Sum(Number));
+			Assert.False(puzzle.End.activeSelf);
+			Assert.True(EngineLoop.RunUntil(() => puzzle.End.activeSelf, 15f));
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+	}
+}
