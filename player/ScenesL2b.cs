@@ -50,11 +50,11 @@ namespace Galrevia.Player
 		}.All(planet => AddScene(planet.Key, game => ShapeScanner(game, planet.Value)));
 
 		/// <summary>
-		/// A shape scanner's scene: four spawn points with the fractions' upper and lower labels above them, the shapes
-		/// (a triangle, a square, a hexagon and an octagon: each its outline first, then its sides, unlit until a question
-		/// lights them, tagged One to be cleared after it) kept as prefabs, three tutorial steps hidden, the feedback
-		/// (its sprite and label) hidden; its two dials (tens, then units) apart in front of the UI camera, an
-		/// orthographic one as NGUI's is, each with its collider and label.
+		/// A shape scanner's scene: four spawn points and the four fractions' upper and lower labels, the shapes (a
+		/// triangle, a square, a hexagon and an octagon: each its outline first, then its sides, unlit until a question
+		/// lights them, tagged One to be cleared after it) kept as prefabs, three tutorial steps hidden, the feedback with
+		/// its sprite and label; its two dials (tens, then units) apart in front of the UI camera, an orthographic one as
+		/// NGUI's is, each with its collider and label.
 		/// </summary>
 		static void ShapeScanner(Component game, string planetID)
 		{
