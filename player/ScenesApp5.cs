@@ -1,0 +1,183 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Galrevia.Player
+{
+	/// <summary>
+	/// What the scenes of the quest maps (the prototype map and the Question Solver's), their system menu, lesson and
+	/// result page, and the holiday share flow hold beyond the generic wiring and what their code looks up: the stops
+	/// of a map's path, the buttons that reach their handlers, and the values the scene sets.
+	/// </summary>
+	public static partial class SceneBuilder
+	{
+		/// <summary>The store link the holiday share sends (ChristmasSetting.ShareFromAndroid).</summary>
+		const string StoreLink = "https://play.google.com/store/apps/details?id=com.brinefen.zapzapmath";
+
+		static readonly bool ScenesApp5 =
+			// The prototype map ("Prototype_Navigation", where the counting snake's back button goes): five game stops, the
+			// last three in zone 2 behind its cover, between plain path points, each a station a press sends the
+			// character to.
+			AddScene(typeof(Navigator), component =>
+			{
+				Navigator map = (Navigator)component;
+				foreach (Component point in QuestMap(map, "P30_CountingSnake_300_AL", "P22_CountingStars_275_AL", "P33_CountingWild_P300_AL", "P10_TapOnes_501_AL", "P07_SpaceHighway_288_AL"))
+				{
+					PathNode station = (PathNode)Create(typeof(PathNode), "Station", point.transform, new List<Component> { map });
+					station.isStation = true;
+					station.index = point.transform.GetSiblingIndex();
+				}
+			})
+			&& AddScene(typeof(PathNode_YN), typeof(Navigator))
+			&& AddScene(typeof(PathNode), typeof(Navigator))
+			// The quest panel: its alarm opens the quest board, whose accept starts the quest's game; its exit ends the quest.
+			&& AddScene(typeof(Quest_Prototype_YN), component =>
+			{
+				Quest_Prototype_YN quest = (Quest_Prototype_YN)component;
+				quest.planetMenuSceneName = GameSetting.SCENE_OF_PLANET_SELECTION_MENU;
+				quest.questGameSceneName = "P30_CountingSnake_300_AL";
+				quest.endSceneName = "Prototype_End";
+				Taps(quest.alarmParent, quest, nameof(Quest_Prototype_YN.OnClickQuestAlarmButton));
+				Taps(quest.questBoardParent, quest, nameof(Quest_Prototype_YN.OnClickAcceptQuestButton));
+				Taps(quest.exitTriggerButtonObject, quest, nameof(Quest_Prototype_YN.OnClickEndSceneButton));
+			})
+			&& AddScene(typeof(TryAgainScript), component =>
+			{
+				TryAgainScript tryAgain = (TryAgainScript)component;
+				tryAgain.restartCurrentLevelString = "P30_CountingSnake_300_AL";
+				tryAgain.finishGameString = "Prototype_End";
+				Taps(tryAgain.yesButton, tryAgain, nameof(TryAgainScript.resetLevel));
+				Taps(tryAgain.noButton, tryAgain, nameof(TryAgainScript.loadEnd));
+			})
+			// The quest's result page: the ring fills in 2 s; the chest (on the collider its code turns on once delivered)
+			// opens on a tap, OK goes back to the map, yes and no of the try-again card restart the quest or end it.
+			&& AddScene(typeof(ResultPage_Prototype_YN), component =>
+			{
+				ResultPage_Prototype_YN page = (ResultPage_Prototype_YN)component;
+				page.TotalExpAnimTime = 2f;
+				page.gameMenuSceneName = "Prototype_Navigation";
+				page.restartQuestGameSceneName = "P30_CountingSnake_300_AL";
+				page.finishGameSceneName = "Prototype_End";
+				Taps(page.chestParent, page, nameof(ResultPage_Prototype_YN.OnClickTreasureChest));
+				Taps(page.okButton, page, nameof(ResultPage_Prototype_YN.OnClickBackGameMenu));
+				Taps(page.yesButton, page, nameof(ResultPage_Prototype_YN.OnClickYesButton));
+				Taps(page.noButton, page, nameof(ResultPage_Prototype_YN.OnClickNoButton));
+			})
+			// The Question Solver's system menu: the ship, held, flies up to the planet above it; the planet's message enters
+			// its level, the Question Solver's map.
+			&& AddScene(typeof(SystemMenu_QuestionSolver), component =>
+			{
+				SystemMenu_QuestionSolver menu = (SystemMenu_QuestionSolver)component;
+				menu.playerShipMovementSpeed = 20f;
+				menu.playerShipLandingSpeed = 3f;
+				menu.distanceBetweenPlanetAndShipToStop = 200f;
+				menu.delayBeforeSceneLoad = 1f;
+				menu.planet.transform.localPosition = new Vector3(0f, 300f, 0f);
+				menu.planet.planetInfoHeader = "Planet Balance";
+				menu.planet.planetInfoBody = "Solve for the missing weight.";
+				menu.planet.planetSceneName = "QuestionSolver_Navigation";
+				UIEventTrigger ship = menu.playerShip.AddComponent<UIEventTrigger>();
+				ship.onPress.Add(new EventDelegate(menu, nameof(SystemMenu_QuestionSolver.movingShip)));
+				ship.onRelease.Add(new EventDelegate(menu, nameof(SystemMenu_QuestionSolver.stopShip)));
+				Taps(menu.planetMessage, menu, nameof(SystemMenu_QuestionSolver.EnterSelectedPlanet));
+			})
+			// The Question Solver's map: its lesson, its game and the lesson after, then a stop still to come.
+			&& AddScene(typeof(Navigator_QuestionSolver), map => QuestMap((MonoBehaviour)map, "QuestionSolver_Lesson1", "P209_QuestionSolver", "QuestionSolver_Lesson2", ""))
+			&& AddScene(typeof(PathNode_QuestionSolver), typeof(Navigator_QuestionSolver))
+			// The lesson: a 2 s clip played at the speed its AnimationSpeed sets; its buttons pause (the one shown while it
+			// plays), play, rewind, fast-forward and restart it; the end panel's buttons finish it or watch it again.
+			&& AddScene(typeof(Animation_QuestionSolver), component =>
+			{
+				Animation_QuestionSolver lesson = (Animation_QuestionSolver)component;
+				lesson.loopClip = new AnimationClip("Lesson", 2f);
+				lesson.learningAnimation.runtimeAnimatorController = new RuntimeAnimatorController { name = "Lesson" }.State(lesson.loopClip, "AnimationSpeed");
+				lesson.playingSpeed = 1f;
+				lesson.forwardSpeed = lesson.rewindSpeed = 2f;
+				lesson.nextSceneName = "QuestionSolver_Navigation";
+				Taps(lesson.resumeButton, lesson, nameof(Animation_QuestionSolver.pauseAnimation));
+				Taps(lesson.playButton, lesson, nameof(Animation_QuestionSolver.resumeNormalAnimation));
+				Taps(lesson.rewindButton, lesson, nameof(Animation_QuestionSolver.rewindingAnimation));
+				Taps(lesson.forwardButton, lesson, nameof(Animation_QuestionSolver.forwardingAnimation));
+				Taps(lesson.resetButton, lesson, nameof(Animation_QuestionSolver.resetAnimation));
+				Taps(Child("FinishButton", lesson.endPanel.transform).gameObject, lesson, nameof(Animation_QuestionSolver.FinishLesson));
+				Taps(Child("LearnAgainButton", lesson.endPanel.transform).gameObject, lesson, nameof(Animation_QuestionSolver.LearnAgain));
+			})
+			// A hint dims the scene's music while it speaks.
+			&& AddScene(typeof(Hint_QuestionSolver), hint =>
+			{
+				if (Object.FindObjectOfType<SoundManager_ZapZapMath>() == null)
+					Create(typeof(SoundManager_ZapZapMath));
+			})
+			// The holiday share flow: the closed gift box opens the parental gate (its answer sent by its button, a right
+			// one opening the store link the share sends), the share card's buttons share or cancel, the gift opens on a
+			// tap and the continue card's button keeps the theme.
+			&& AddScene(typeof(ChristmasSetting), component =>
+			{
+				ChristmasSetting christmas = (ChristmasSetting)component;
+				ParentalGateManager gate = christmas.parentalGateScript;
+				gate.ratingPageScript.Weblink = StoreLink;
+				Taps(christmas.christmasBoxClosedObject, christmas, nameof(ChristmasSetting.OnClickShareIconButton));
+				EventDelegate openGate = new EventDelegate(gate, nameof(ParentalGateManager.onOffPanel));
+				openGate.parameters[0].value = gate.verifyPanel;
+				christmas.christmasBoxClosedObject.GetComponent<UIButton>().onClick.Add(openGate);
+				Taps(Child("SubmitButton", gate.verifyPanel.transform).gameObject, gate, nameof(ParentalGateManager.VerifyTheAnswer));
+				Taps(christmas.shareButtonObject, christmas, nameof(ChristmasSetting.OnClickCommonShareButton));
+				Taps(Child("CancelButton", christmas.shareCardPanel.transform).gameObject, christmas, nameof(ChristmasSetting.OnClickCancelShareCardButton));
+				Taps(christmas.afterShareGiftButtonObject, christmas, nameof(ChristmasSetting.OnClickChristmasGift));
+				Taps(christmas.continueButtonObject, christmas, nameof(ChristmasSetting.OnClickContinueButton));
+			});
+
+		/// <summary>
+		/// A quest map's path: a plain start, then each game stop (a scene's name; "" a stop still to come) after a plain
+		/// path point, as children of the path object in the order the map walks them, zigzagging up the map. The first
+		/// two game stops are zone 1, the rest zone 2. A game stop's tile takes taps on the collider its zone lock turns
+		/// off, its play button loads its scene. The map's back button, dialogue and drag reach its handlers; its opening
+		/// clip lasts 2 s, and the stops' description audio plays on the map's own AudioSource. Returns the plain points.
+		/// </summary>
+		static List<Component> QuestMap(MonoBehaviour map, params string[] games)
+		{
+			FindField(map.GetType(), "audioSource").SetValue(map, map.gameObject.AddComponent<AudioSource>());
+			FindField(map.GetType(), "openningClip").SetValue(map, AudioClip.Create("Opening", 88200, 1, 44100, false));
+			FindField(map.GetType(), "speed").SetValue(map, 600f);
+			Taps((GameObject)FindField(map.GetType(), "backRocketButtonObject").GetValue(map), map, "OnClickBackRocketButton");
+			Taps((GameObject)FindField(map.GetType(), "dialogueObject").GetValue(map), map, "OnClickOffDialogue");
+			UIEventTrigger drag = ((GameObject)FindField(map.GetType(), "draggedMapObject").GetValue(map)).AddComponent<UIEventTrigger>();
+			drag.onPress.Add(new EventDelegate(map, "OnPressDragMap"));
+			drag.onRelease.Add(new EventDelegate(map, "OnReleaseDragMap"));
+			System.Type nodeType = FindField(map.GetType(), "pathNodeScriptList").FieldType.GetGenericArguments()[0];
+			Transform path = ((GameObject)FindField(map.GetType(), "pathObject").GetValue(map)).transform;
+			List<Component> points = new List<Component>();
+			// The map's lists of stops and of game stops (which its code reads at fixed places) list them in the order walked,
+			// as its inspector shows them; its Start lists them again after.
+			System.Collections.IList stops = (System.Collections.IList)FindField(map.GetType(), "pathNodeScriptList").GetValue(map);
+			System.Collections.IList gameStops = (System.Collections.IList)FindField(map.GetType(), "gameNodeScriptList").GetValue(map);
+			for (int i = 0; i <= 2 * games.Length; i++)
+			{
+				MonoBehaviour node = (MonoBehaviour)Create(nodeType, "Node" + i, path, new List<Component> { map });
+				node.transform.localPosition = new Vector3(i % 2 == 0 ? -150f : 150f, 200f * i, 0f);
+				stops.Add(node);
+				if (i % 2 == 0)
+				{
+					points.Add(node);
+					continue;
+				}
+				string scene = games[i / 2];
+				Set(node, scene == "" && FindField(nodeType, "isPlaceHolder") != null ? "isPlaceHolder" : "isGame", true);
+				Set(node, "zoneIndex", i < 4 ? 1 : 2);
+				Set(node, "linkedGameSceneName", scene);
+				gameStops.Add(node);
+				Taps((GameObject)FindField(nodeType, "containerObject").GetValue(node), node, "OnClickGameButton");
+				Taps((GameObject)FindField(nodeType, "playButtonObject").GetValue(node), node, "OnClickPlayButton");
+			}
+			return points;
+		}
+
+		/// <summary>A part that takes taps: its button (on the collider its code turns off, where it has one) calls the handler.</summary>
+		static void Taps(GameObject part, MonoBehaviour handler, string method)
+		{
+			if (part.GetComponent<Collider2D>() == null)
+				Need(part, typeof(BoxCollider));
+			Need(part, typeof(UIButton));
+			part.GetComponent<UIButton>().onClick.Add(new EventDelegate(handler, method));
+		}
+	}
+}

@@ -1,0 +1,172 @@
+using Galrevia.Player;
+using Galrevia.Tests.Support;
+using UnityEngine;
+using Xunit;
+
+namespace Galrevia.Tests
+{
+	[Collection("engine")]
+	public class QuestMapTests
+	{
+		/// <summary>Opens the screen in its scene and records the scene it loads.</summary>
+		static T Open<T>(out System.Func<string> loaded) where T : Component
+		{
+			T screen = (T)SceneBuilder.OpenScreen(typeof(T));
+			string name = null;
+			UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => name = scene.name;
+			loaded = () => name;
+			return screen;
+		}
+
+		static void Tap(GameObject part)
+		{
+			UICamera.Notify(part, "OnClick", null);
+		}
+
+		[Fact]
+		public void APressOnAGameStopWalksTheCharacterThereAndItsPlayButtonLoadsItsGameWhileAStopOfTheCoveredZoneTakesNoTap()
+		{
+			Scene.Fresh();
+			// The quest's progress a new launch of the app starts with.
+			Quest_Prototype_YN.ResetNavigator();
+			Navigator map = Open<Navigator>(out System.Func<string> loaded);
+			EngineLoop.Run(5f);
+			Assert.True(map.isAbleGaming);
+
+			PathNode_YN covered = map.gameNodeScriptList[2];
+			Tap(covered.containerObject);
+			EngineLoop.Run(2f);
+			Assert.True(covered.isLocked && map.zoneCoverPanel.activeSelf);
+			Assert.False(map.isMoving);
+			Assert.Equal(map.pathNodeScriptList[0].transform.localPosition, map.characterObjectParent.transform.localPosition);
+
+			// The second game stop: the character runs past the first one and stops there, where its play button shows.
+			PathNode_YN stop = map.gameNodeScriptList[1];
+			Tap(stop.containerObject);
+			EngineLoop.Run(3f);
+			Assert.Equal(stop.transform.localPosition, map.characterObjectParent.transform.localPosition);
+			Assert.Equal(stop.pathIndex, Quest_Prototype_YN.currentCharLocationIndex);
+			Assert.Equal(Vector3.one, stop.playButtonObject.transform.localScale);
+			Tap(stop.playButtonObject);
+			EngineLoop.Run(0.5f);
+			Assert.Equal("P22_CountingStars_275_AL", loaded());
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
+		[Fact]
+		public void TheQuestsResultPageOpensItsChestOnceDeliveredRaisesTheLevelAndTheMapThenUnlocksTheNextZone()
+		{
+			Scene.Fresh();
+			Quest_Prototype_YN.ResetNavigator();
+			ResultPage_Prototype_YN page = Open<ResultPage_Prototype_YN>(out System.Func<string> loaded);
+			EngineLoop.RunFrames(1);
+			// As the counting snake's prototype run ends on it.
+			page.OnResultPage(false, true);
+			EngineLoop.Run(1f);
+			// A tap on the chest before it is delivered does nothing (else the level would go up twice).
+			Tap(page.chestParent);
+			EngineLoop.Run(5f);
+			Assert.Equal("2", page.levelText.text);
+			Tap(page.chestParent);
+			EngineLoop.Run(9f);
+			Assert.Equal(new[] { 2, 1 }, new[] { Quest_Prototype_YN.currentUserLevel, Quest_Prototype_YN.currentGamePlayed });
+			Assert.True(Quest_Prototype_YN.currentIsUnlockNewZone);
+			Assert.Equal(Vector3.one, page.okButton.transform.localScale);
+			Tap(page.okButton);
+			EngineLoop.Run(0.5f);
+			Assert.Equal("Prototype_Navigation", loaded());
+
+			// Back on the map its zone's cover goes and the third game stop opens.
+			Navigator map = (Navigator)SceneBuilder.OpenScreen(typeof(Navigator));
+			EngineLoop.Run(7f);
+			Assert.False(map.zoneCoverPanel.activeSelf);
+			Assert.False(map.gameNodeScriptList[2].isLocked);
+			Assert.True(map.gameNodeScriptList[3].isLocked);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
+		[Fact]
+		public void TheQuestionSolversShipHeldFliesUpToThePlanetWhoseMessageEntersItsLevel()
+		{
+			Scene.Fresh();
+			SystemMenu_QuestionSolver menu = Open<SystemMenu_QuestionSolver>(out System.Func<string> loaded);
+			EngineLoop.RunFrames(1);
+			// Let go too soon, the ship stops short of the planet.
+			UICamera.Notify(menu.playerShip, "OnPress", true);
+			EngineLoop.Run(0.5f);
+			UICamera.Notify(menu.playerShip, "OnPress", false);
+			float stopped = menu.playerShip.transform.localPosition.y;
+			EngineLoop.Run(1f);
+			Assert.Equal(stopped, menu.playerShip.transform.localPosition.y);
+			Assert.False(menu.planetMessage.activeSelf);
+
+			UICamera.Notify(menu.playerShip, "OnPress", true);
+			EngineLoop.Run(3f);
+			Assert.True(menu.planetMessage.activeSelf);
+			Assert.Equal(menu.planet.planetInfoHeader, menu.planetLabelHeader.text);
+			Tap(menu.planetMessage);
+			EngineLoop.Run(8f);
+			Assert.Equal(menu.planet.planetSceneName, loaded());
+			Assert.Equal(0, DataStorage_QuestionSolver.currentUserLevel);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
+		[Fact]
+		public void TheLessonHoldsWhilePausedAndAtItsEndGoesOnToTheMapWhichUnlocksTheStopAfterIt()
+		{
+			Scene.Fresh();
+			// The progress a new launch starts with.
+			DataStorage_QuestionSolver.currentGamePlayed = DataStorage_QuestionSolver.currentUserLevel = 0;
+			Animation_QuestionSolver lesson = Open<Animation_QuestionSolver>(out System.Func<string> loaded);
+			EngineLoop.Run(1f);
+			Tap(lesson.resumeButton);
+			EngineLoop.Run(5f);
+			Assert.False(lesson.endPanel.activeSelf);
+			Assert.True(lesson.playButton.activeSelf);
+			Tap(lesson.playButton);
+			EngineLoop.Run(1.5f);
+			Assert.True(lesson.endPanel.activeSelf);
+			Assert.Null(loaded());
+			Tap(lesson.endPanel.transform.Find("FinishButton").gameObject);
+			EngineLoop.Run(0.5f);
+			Assert.Equal("QuestionSolver_Navigation", loaded());
+			Assert.Equal(1, DataStorage_QuestionSolver.currentGamePlayed);
+
+			Navigator_QuestionSolver map = (Navigator_QuestionSolver)SceneBuilder.OpenScreen(typeof(Navigator_QuestionSolver));
+			EngineLoop.RunFrames(1);
+			Assert.True(map.gameNodeScriptList[2].isLocked);
+			EngineLoop.Run(7f);
+			Assert.False(map.gameNodeScriptList[2].isLocked);
+			Assert.True(map.gameNodeScriptList[3].isLocked);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
+		[Fact]
+		public void TheHolidayGiftBoxAsksTheParentalGateWhichRefusesAWrongAnswerAndTakesARightOne()
+		{
+			Scene.Fresh();
+			ChristmasSetting christmas = (ChristmasSetting)SceneBuilder.OpenScreen(typeof(ChristmasSetting));
+			EngineLoop.RunFrames(1);
+			Assert.False(christmas.christmasThemePanel.activeSelf);
+			ParentalGateManager gate = christmas.parentalGateScript;
+			Tap(christmas.christmasBoxClosedObject);
+			EngineLoop.Run(0.5f);
+			Assert.False(christmas.outlineScrollViewObject.activeSelf || christmas.christmasBoxClosedObject.activeSelf);
+			Assert.True(gate.verifyPanel.activeSelf);
+
+			GameObject submit = gate.verifyPanel.transform.Find("SubmitButton").gameObject;
+			int asked = System.Array.IndexOf(gate.verificationQuestions, gate.verificationQuestionTXT.text);
+			gate.VerificationAnswerTxt.text = (int.Parse(gate.verificationAnswers[asked]) + 1).ToString();
+			Tap(submit);
+			Assert.True(gate.verificationNegativeFeedback.activeSelf && gate.verifyPanel.activeSelf);
+			Assert.Empty(Application.OpenedURLs);
+			asked = System.Array.IndexOf(gate.verificationQuestions, gate.verificationQuestionTXT.text);
+			gate.VerificationAnswerTxt.text = gate.verificationAnswers[asked];
+			Tap(submit);
+			Assert.False(gate.verifyPanel.activeSelf);
+			Assert.Equal(new[] { "https://play.google.com/store/apps/details?id=com.brinefen.zapzapmath" }, Application.OpenedURLs);
+			Assert.Equal(0, PlayerPrefs.GetInt("dataIsSharedForChristmas"));
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+	}
+}
