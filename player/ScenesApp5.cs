@@ -29,7 +29,8 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(PathNode_YN), typeof(Navigator))
 			&& AddScene(typeof(PathNode), typeof(Navigator))
-			// The quest panel: its alarm opens the quest board, whose accept starts the quest's game; its exit ends the quest.
+			// The quest panel: a tap on its alarm opens the quest board, whose accept button starts the quest's game; its exit
+			// ends the quest.
 			&& AddScene(typeof(Quest_Prototype_YN), component =>
 			{
 				Quest_Prototype_YN quest = (Quest_Prototype_YN)component;
@@ -37,7 +38,7 @@ namespace Galrevia.Player
 				quest.questGameSceneName = "P30_CountingSnake_300_AL";
 				quest.endSceneName = "Prototype_End";
 				Taps(quest.alarmParent, quest, nameof(Quest_Prototype_YN.OnClickQuestAlarmButton));
-				Taps(quest.questBoardParent, quest, nameof(Quest_Prototype_YN.OnClickAcceptQuestButton));
+				Taps(Child("AcceptButton", quest.questBoardParent.transform).gameObject, quest, nameof(Quest_Prototype_YN.OnClickAcceptQuestButton));
 				Taps(quest.exitTriggerButtonObject, quest, nameof(Quest_Prototype_YN.OnClickEndSceneButton));
 			})
 			&& AddScene(typeof(TryAgainScript), component =>
