@@ -340,16 +340,6 @@ namespace Galrevia.Player
 			});
 
 		/// <summary>
-		/// The planets of the games on their own managers that no group plays (the player opens them as plain
-		/// controllers): the planet their code scores and shows their result for.
-		/// </summary>
-		static readonly bool OwnManagerPlanets = new Dictionary<Type, string>
-		{
-			{ typeof(FrankenWifeManager), "222" }, { typeof(FrankenWifeManager1), "222" }, { typeof(FrankenLabManager), "205" },
-			{ typeof(DrillerManager), "224" }, { typeof(RecompManager), "201" }, { typeof(ComparisonManager2), "214" },
-		}.All(planet => AddScene(planet.Key, game => FindField(game.GetType(), "planetID").SetValue(game, planet.Value)));
-
-		/// <summary>
 		/// A game's question and result paths, where its scene leaves them empty: its planet's, in the form
 		/// P11_Event_GameManagerScript gives its own ("game/play/183/request", "game/play/183/result").
 		/// </summary>
