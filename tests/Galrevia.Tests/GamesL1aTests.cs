@@ -48,5 +48,51 @@ namespace Galrevia.Tests
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}
+
+		[Fact]
+		public void FrankenLabWakesTheMathlingOnTheNumberRoundedToTheTens()
+		{
+			string question = "{\"id\":\"3\",\"question_param_1\":\"347\",\"question_param_2\":\"10\",\"answer\":\"350\",\"difficulty\":\"1\"}";
+			using (LocalServer server = M1Games.Serve("205", GamesN1.FiveOf(question)))
+			{
+				FrankenLabManager game = M1Games.Open<FrankenLabManager>(false);
+				string result = L1Games.FrankenRounds(server, "205", game, () =>
+				{
+					Assert.Equal("Round to nearest Tens", game.RoundLabel.text);
+					Assert.Equal("00347", game.TenThousands.text + game.Thousands.text + game.Hundreds.text + game.Tens.text + game.Ones.text);
+					L1Games.Dial(game, "50", "Tens", "Ones");
+				}, "17627");
+				Assert.Contains("{\"question_id\":\"3\",\"answer\":\"350\",\"correct\":\"1\"},{\"question_id\":\"3\",\"answer\":\"347\",\"correct\":\"0\"}", result);
+			}
+		}
+
+		[Fact]
+		public void FrankenWifeWakesOnTheDecimalRoundedToTheTens()
+		{
+			FrankenWife<FrankenWifeManager>();
+		}
+
+		[Fact]
+		public void FrankenWifeOfTheSecondLabWakesOnTheDecimalRoundedToTheTens()
+		{
+			FrankenWife<FrankenWifeManager1>();
+		}
+
+		/// <summary>123.456 rounded to the tens is 120.0000 on the dials; the question as it stands is wrong.</summary>
+		static void FrankenWife<T>() where T : Component
+		{
+			string question = "{\"id\":\"4\",\"question\":\"123.456\",\"answer\":\"120.0000\",\"difficulty\":\"1\"}";
+			using (LocalServer server = M1Games.Serve("222", GamesN1.FiveOf(question)))
+			{
+				T game = M1Games.Open<T>(false);
+				dynamic shown = game;
+				string result = L1Games.FrankenRounds(server, "222", game, () =>
+				{
+					Assert.Equal("123.4560", shown.Hundreds.text + shown.Tens.text + shown.Ones.text + "." + shown.Tenth.text + shown.Hundredth.text + shown.Thousandth.text + shown.TenThousandth.text);
+					L1Games.Dial(game, "0000", "Ones", "Tenth", "Hundredth", "Thousandth");
+				}, "17627");
+				Assert.Contains("{\"question_id\":\"4\",\"answer\":\"120.0000\",\"correct\":\"1\"},{\"question_id\":\"4\",\"answer\":\"123.4560\",\"correct\":\"0\"}", result);
+			}
+		}
 	}
 }
