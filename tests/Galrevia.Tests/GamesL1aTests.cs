@@ -94,5 +94,23 @@ namespace Galrevia.Tests
 				Assert.Contains("{\"question_id\":\"4\",\"answer\":\"120.0000\",\"correct\":\"1\"},{\"question_id\":\"4\",\"answer\":\"123.4560\",\"correct\":\"0\"}", result);
 			}
 		}
+
+		[Fact]
+		public void ComparisonJonesFliesThroughTheLaneOfTheSign()
+		{
+			L1Games.JetpackRun<ComparisonManager>("229", "15976");
+		}
+
+		[Fact]
+		public void ComparisonSeaRunFliesThroughTheLaneOfTheSign()
+		{
+			L1Games.JetpackRun<ComparisonManager2>("214", "16539");
+		}
+
+		[Fact]
+		public void ComparisonMeteorRunFliesThroughTheLaneOfTheSign()
+		{
+			L1Games.JetpackRun<ComparisonManager3>("236", "16539");
+		}
 	}
 }

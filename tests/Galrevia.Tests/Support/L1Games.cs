@@ -1,10 +1,11 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
 namespace Galrevia.Tests.Support
 {
-	/// <summary>What the tests of group L1's own managers share: the Franken labs' five rounds on their dials.</summary>
+	/// <summary>What the tests of group L1's own managers share: the Franken labs' five rounds on their dials, the jetpack runs'.</summary>
 	public static class L1Games
 	{
 		/// <summary>Turns each dial (by its label's field) up with its arrow (Increase and its name) until it shows the
@@ -44,6 +45,42 @@ namespace Galrevia.Tests.Support
 			M1Games.ResultPageShows(score, "20%");
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 			return result;
+		}
+
+		/// <summary>
+		/// A jetpack run's five served questions (one path for the three runs): the tutorial declined, each submitted
+		/// where the mathling flies in unlifted, the lowest lane ("&lt;"): the first (123 &lt; 124) right, the rest (121 &gt; 112)
+		/// wrong; gives the posted result once the result page shows the score at 20%.
+		/// </summary>
+		public static string JetpackRun<T>(string planetID, string score) where T : Component
+		{
+			string Question(string left, string answer, string right) => "{\"id\":\"" + left + "\",\"difficulty\":\"1\",\"questions\":{\"left_question_1\":\""
+				+ left + "\",\"left_question_2\":\"\",\"left_question_3\":\"\",\"right_question_1\":\"" + right
+				+ "\",\"right_question_2\":\"\",\"right_question_3\":\"\"},\"answers\":{\"answer\":\"" + answer + "\"}}";
+			string questions = "[" + Question("123", "<", "124") + string.Concat(Enumerable.Repeat("," + Question("121", ">", "112"), 4)) + "]";
+			using (LocalServer server = M1Games.Serve(planetID, questions))
+			{
+				T run = M1Games.Open<T>(false);
+				dynamic game = run;
+				M1Games.Loaded(game.panel_Loading);
+				game.DenyTutorial();
+				for (int question = 1; question <= 5; question++)
+				{
+					// The mathling has flown in and falls: the controls are on.
+					Assert.True(EngineLoop.RunUntil(() => game.level == question && !Scene.Get<bool>(run, "enablegravity"), 10f));
+					Assert.Equal(question == 1 ? "124" : "112", (string)game.questionR.text);
+					game.Submit();
+					Assert.Equal("<", (string)game.SubmitString);
+					Assert.True(EngineLoop.RunUntil(() => (question == 1 ? game.wincard : game.losecard).activeSelf, 5f));
+					Assert.True(EngineLoop.RunUntil(() => game.userscore.text == "1000", 1f));
+				}
+				string result = M1Games.PostedResult(server, planetID, 10f);
+				Assert.Contains("{\"question_id\":\"123\",\"answer\":\"<\",\"correct\":\"1\"},{\"question_id\":\"121\",\"answer\":\"<\",\"correct\":\"0\"}", result);
+				Assert.Contains("\"score\":\"" + score + "\"", result);
+				M1Games.ResultPageShows(score, "20%");
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+				return result;
+			}
 		}
 	}
 }
