@@ -95,9 +95,51 @@ namespace Galrevia.Player
 			HiddenUntilShown(game, "paneltutorial", "wincard", "losecard");
 		}
 
-		/// <summary>The recomposer (planet 201).</summary>
-		static void Recomposer(Component game)
+		/// <summary>
+		/// The recomposer: four robots (OnesTensChild 8 to 11), each breaking its box's number when tapped (its collider takes the touch) into its tens and
+		/// ones parts (0 to 7 in pairs, hidden until then), which are dragged into the tens or the ones portal (apart, their
+		/// sums on the adding labels); in the second stage the two sums are dragged into the final portal; the tutorial,
+		/// robot and result panels hidden until shown.
+		/// </summary>
+		static void Recomposer(Component component)
 		{
+			RecompManager game = (RecompManager)component;
+			// Its parts play the third sound when they drop into a portal.
+			while (game.sfxs.Count < 3)
+				game.sfxs.Add(new AudioClip());
+			game.TensPortal.transform.position = new Vector3(-1f, 0f, 0f);
+			game.OnesPortal.transform.position = new Vector3(1f, 0f, 0f);
+			game.FinalPortal.transform.position = new Vector3(0f, -1f, 0f);
+			UILabel Part(GameObject holder, UILabel label, bool ones)
+			{
+				recompDrag part = N1Need<recompDrag>(holder);
+				part.manager = game;
+				part.Mylabel = label;
+				part.ones = ones;
+				part.OnesInput = game.OnesPortal.gameObject;
+				part.TensInput = game.TensPortal.gameObject;
+				part.OnesInputlabel = game.AddOnes;
+				part.TensInputlabel = game.AddTens;
+				part.LastInputdrag = game.FinalPortal.gameObject;
+				part.Lastlabel = game.lastlabel;
+				return label;
+			}
+			UILabel[] boxes = { game.FirstBox, game.SecondBox, game.ThirdBox, game.FourthBox };
+			for (int robot = 0; robot < 4; robot++)
+			{
+				GameObject tens = game.OnesTensChild[2 * robot], ones = game.OnesTensChild[2 * robot + 1];
+				object[] broken = { game.OnesTensChild[8 + robot], tens, ones, boxes[robot], Part(tens, N1Need<UILabel>(tens), false), Part(ones, N1Need<UILabel>(ones), true) };
+				EventDelegate tap = new EventDelegate(game, nameof(RecompManager.Breakdown));
+				for (int i = 0; i < broken.Length; i++)
+					tap.parameters[i].value = broken[i];
+				Need(game.OnesTensChild[8 + robot], typeof(BoxCollider2D), typeof(UIEventTrigger));
+				game.OnesTensChild[8 + robot].GetComponent<UIEventTrigger>().onClick.Add(tap);
+				tens.SetActive(false);
+				ones.SetActive(false);
+			}
+			Part(game.secondstagetens.gameObject, game.SecondStageTens, false);
+			Part(game.secondstageones.gameObject, game.SecondStageOnes, true);
+			HiddenUntilShown(game, "tutorialconfirm", "paneltutorial", "robotpanel", "panelfeedback", "wincard", "losecard");
 		}
 	}
 }

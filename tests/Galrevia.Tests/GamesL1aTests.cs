@@ -112,5 +112,62 @@ namespace Galrevia.Tests
 		{
 			L1Games.JetpackRun<ComparisonManager3>("236", "16539");
 		}
+
+		[Fact]
+		public void RecomposerAddsTheTensAndTheOnesOfTheRobotsItBreaksDown()
+		{
+			string question = "{\"id\":\"5\",\"question_option_1\":\"12\",\"question_option_2\":\"23\",\"question_option_3\":\"34\",\"question_option_4\":\"41\",\"difficulty\":\"3\"}";
+			using (LocalServer server = M1Games.Serve("201", GamesN1.FiveOf(question)))
+			{
+				RecompManager game = M1Games.Open<RecompManager>(false);
+				M1Games.Loaded(game.panel_Loading);
+				Assert.True(game.tutorialconfirm.activeSelf);
+				game.Denytutorial();
+				void Drop(GameObject part, Component portal)
+				{
+					part.transform.position = portal.transform.position;
+					part.SendMessage("OnPress", false);
+				}
+				// Each robot tapped, its parts dragged into their portals, the tens and the ones counted up and submitted.
+				void Split(int tens, int ones)
+				{
+					EngineLoop.Run(1f);
+					for (int robot = 8; robot < 12; robot++)
+						UICamera.Notify(game.OnesTensChild[robot], "OnClick", null);
+					for (int part = 0; part < 8; part++)
+						Drop(game.OnesTensChild[part], part % 2 == 0 ? game.TensPortal : game.OnesPortal);
+					while (game.Tens.text != tens.ToString())
+						game.IncreaseTens();
+					while (game.Ones.text != ones.ToString())
+						game.IncreaseOnes();
+					game.SubmitTens();
+					game.SubmitOnes();
+				}
+				Split(100, 10);
+				Assert.Equal("10+20+30+40", game.AddTens.text);
+				Assert.True(game.stage2);
+				EngineLoop.Run(3.5f);
+				Drop(game.secondstagetens.gameObject, game.FinalPortal);
+				Drop(game.secondstageones.gameObject, game.FinalPortal);
+				Assert.Equal("100+10", game.lastlabel.text);
+				game.IncreaseLastHundred();
+				game.IncreaseLastTens();
+				game.FinalSubmit();
+				Assert.True(EngineLoop.RunUntil(() => game.wincard.activeSelf, 5f));
+				Assert.True(EngineLoop.RunUntil(() => game.userscore.text == "1000", 1f));
+				for (int level = 2; level <= 5; level++)
+				{
+					Assert.True(EngineLoop.RunUntil(() => game.level == level && !game.panelfeedback.activeSelf, 10f));
+					Split(90, 10);
+					if (level == 2)
+						Assert.True(game.losecard.activeSelf && game.Tens.text == "100");
+				}
+				string result = M1Games.PostedResult(server, "201", 10f);
+				Assert.Contains("{\"question_id\":\"5\",\"answer\":\"110\",\"correct\":\"1\"},{\"question_id\":\"5\",\"answer\":\"90+10\",\"correct\":\"0\"}", result);
+				Assert.Contains("\"score\":\"17409\"", result);
+				M1Games.ResultPageShows("17409", "20%");
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
 	}
 }
