@@ -34,6 +34,13 @@ namespace Galrevia.Player
 			own.Value.scene(game);
 		}));
 
+		/// <summary>The sushi multiplier (no group's): the slots of its questions, which its start reads.</summary>
+		static readonly bool ScenesL1aSushiplier = AddScene(typeof(SushiplierManager), game =>
+		{
+			Furnish(game);
+			Slots(game);
+		});
+
 		/// <summary>
 		/// Each list of numbers or texts the scene holds that the game's code reads or writes at a fixed index (Q1[3],
 		/// questions[4]) holds that many, 0 or empty until a question fills them.
