@@ -1,0 +1,152 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+namespace Galrevia.Player
+{
+	/// <summary>
+	/// What the scenes of group L1's games on their own managers hold beyond what their code looks up (CodeLookups):
+	/// their planet, the slots of the numbers and texts their code writes a question into, the panels hidden until
+	/// shown, the parts one of their objects shares with another.
+	/// </summary>
+	public static partial class SceneBuilder
+	{
+		/// <summary>
+		/// The planets of the games on their own managers (the player opens them as games): the planet their code asks
+		/// questions of and scores its result for (Comparison Jones and the meteor run name theirs only when they score,
+		/// 229 and 236), with what each scene holds besides.
+		/// </summary>
+		static readonly bool OwnManagerPlanets = new Dictionary<Type, (string planet, Action<Component> scene)>
+		{
+			{ typeof(FrankenWifeManager), ("222", FrankenLab) }, { typeof(FrankenWifeManager1), ("222", FrankenLab) },
+			{ typeof(FrankenLabManager), ("205", FrankenLab) }, { typeof(DrillerManager), ("224", Drill) },
+			{ typeof(RecompManager), ("201", Recomposer) }, { typeof(ComparisonManager), ("229", game => JetpackRun(game, typeof(Parallax1))) },
+			{ typeof(ComparisonManager2), ("214", game => JetpackRun(game, typeof(Parallax2))) },
+			{ typeof(ComparisonManager3), ("236", game => JetpackRun(game, typeof(Parallax3))) },
+		}.All(own => AddScene(own.Key, game =>
+		{
+			FindField(game.GetType(), "planetID").SetValue(game, own.Value.planet);
+			Furnish(game);
+			Slots(game);
+			own.Value.scene(game);
+		}));
+
+		/// <summary>The sushi multiplier (no group's): the slots of its questions, which its start reads.</summary>
+		static readonly bool ScenesL1aSushiplier = AddScene(typeof(SushiplierManager), game =>
+		{
+			Furnish(game);
+			Slots(game);
+		});
+
+		/// <summary>
+		/// Each list of numbers or texts the scene holds that the game's code reads or writes at a fixed index (Q1[3],
+		/// questions[4]) holds that many, 0 or empty until a question fills them.
+		/// </summary>
+		static void Slots(Component game)
+		{
+			foreach (MethodInfo method in game.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			{
+				FieldInfo list = null;
+				foreach (CodeLookups.Instruction instruction in CodeLookups.Read(method))
+				{
+					if (list != null && instruction.Constant is int index)
+						for (IList slots = (IList)list.GetValue(game); slots.Count <= index; )
+							slots.Add(list.FieldType == typeof(List<int>) ? 0 : (object)"");
+					list = instruction.Member is FieldInfo field && IsSerialized(field)
+						&& (field.FieldType == typeof(List<int>) || field.FieldType == typeof(List<string>)) ? field : null;
+				}
+			}
+		}
+
+		/// <summary>The driller's tutorial panel, its closing label and the result cards, hidden until shown.</summary>
+		static void Drill(Component game)
+		{
+			HiddenUntilShown(game, "paneltutorial", "endtutoriallabel", "panelfeedback", "wincard", "wrongcard");
+		}
+
+		/// <summary>
+		/// A Franken lab: the tutorial question its loaded questions show is the one its choice hides (one panel), hidden
+		/// until then with the tutorial panel, its closing label and the result cards.
+		/// </summary>
+		static void FrankenLab(Component game)
+		{
+			FindField(game.GetType(), "ConfirmTutorial").SetValue(game, FindField(game.GetType(), "panel_TutorialConfirm").GetValue(game));
+			((UILabel)FindField(game.GetType(), "FinishTutorial").GetValue(game)).gameObject.SetActive(false);
+			HiddenUntilShown(game, "panel_TutorialConfirm", "TutorialPanel", "PanelFeedback", "wincard", "wrongcard");
+		}
+
+		/// <summary>
+		/// A jetpack run: the fly button lifts the game's own mathling (its body and animator), two background layers
+		/// scroll under it (their parallax script follows the game, wrapping from 2000 to -2000, 5 a frame, 20 boosted),
+		/// the tutorial panel and the result cards hidden until shown.
+		/// </summary>
+		static void JetpackRun(Component game, Type parallax)
+		{
+			if (game is ComparisonManager jones)
+			{
+				jones.flybutton.character = jones.character;
+				jones.flybutton.characteranim = jones.characteranim;
+				jones.flybutto = jones.flybutton.gameObject;
+			}
+			foreach (string layer in new[] { "BG1", "BG2" })
+			{
+				GameObject background = FindField(game.GetType(), layer)?.GetValue(game) as GameObject ?? Child(layer, game.transform).gameObject;
+				Component scroll = background.AddComponent(parallax);
+				Set(scroll, "manager", game);
+				foreach ((string field, float value) in new[] { ("minimumXpos", -2000f), ("maximimXpos", 2000f), ("speed", 5f), ("boostspeed", 20f) })
+					FindField(parallax, field).SetValue(scroll, value);
+			}
+			HiddenUntilShown(game, "paneltutorial", "wincard", "losecard");
+		}
+
+		/// <summary>
+		/// The recomposer: four robots (OnesTensChild 8 to 11), each breaking its box's number when tapped (its collider takes the touch) into its tens and
+		/// ones parts (0 to 7 in pairs, hidden until then), which are dragged into the tens or the ones portal (apart, their
+		/// sums on the adding labels); in the second stage the two sums are dragged into the final portal; the tutorial,
+		/// robot and result panels hidden until shown.
+		/// </summary>
+		static void Recomposer(Component component)
+		{
+			RecompManager game = (RecompManager)component;
+			// Its parts play the third sound when they drop into a portal.
+			while (game.sfxs.Count < 3)
+				game.sfxs.Add(new AudioClip());
+			game.TensPortal.transform.position = new Vector3(-1f, 0f, 0f);
+			game.OnesPortal.transform.position = new Vector3(1f, 0f, 0f);
+			game.FinalPortal.transform.position = new Vector3(0f, -1f, 0f);
+			UILabel Part(GameObject holder, UILabel label, bool ones)
+			{
+				recompDrag part = N1Need<recompDrag>(holder);
+				part.manager = game;
+				part.Mylabel = label;
+				part.ones = ones;
+				part.OnesInput = game.OnesPortal.gameObject;
+				part.TensInput = game.TensPortal.gameObject;
+				part.OnesInputlabel = game.AddOnes;
+				part.TensInputlabel = game.AddTens;
+				part.LastInputdrag = game.FinalPortal.gameObject;
+				part.Lastlabel = game.lastlabel;
+				return label;
+			}
+			UILabel[] boxes = { game.FirstBox, game.SecondBox, game.ThirdBox, game.FourthBox };
+			for (int robot = 0; robot < 4; robot++)
+			{
+				GameObject tens = game.OnesTensChild[2 * robot], ones = game.OnesTensChild[2 * robot + 1];
+				object[] broken = { game.OnesTensChild[8 + robot], tens, ones, boxes[robot], Part(tens, N1Need<UILabel>(tens), false), Part(ones, N1Need<UILabel>(ones), true) };
+				EventDelegate tap = new EventDelegate(game, nameof(RecompManager.Breakdown));
+				for (int i = 0; i < broken.Length; i++)
+					tap.parameters[i].value = broken[i];
+				Need(game.OnesTensChild[8 + robot], typeof(BoxCollider2D), typeof(UIEventTrigger));
+				game.OnesTensChild[8 + robot].GetComponent<UIEventTrigger>().onClick.Add(tap);
+				tens.SetActive(false);
+				ones.SetActive(false);
+			}
+			Part(game.secondstagetens.gameObject, game.SecondStageTens, false);
+			Part(game.secondstageones.gameObject, game.SecondStageOnes, true);
+			HiddenUntilShown(game, "tutorialconfirm", "paneltutorial", "robotpanel", "panelfeedback", "wincard", "losecard");
+		}
+	}
+}

@@ -1,0 +1,173 @@
+using System.Linq;
+using Galrevia.Tests.Support;
+using UnityEngine;
+using Xunit;
+
+namespace Galrevia.Tests
+{
+	/// <summary>The games of group L1 on their own managers, opened in their scenes as the player does, served their questions.</summary>
+	[Collection("engine")]
+	public class GamesL1aTests
+	{
+		[Fact]
+		public void DrillerDigsTheQuotientDigitByDigitAndBreaksOnThreeWrongDigits()
+		{
+			string question = "{\"id\":\"7\",\"question\":\"2101\",\"question_divisor\":\"2\",\"answer\":\"1050\",\"answer_remainder\":\"1\",\"difficulty\":\"2\"}";
+			using (LocalServer server = M1Games.Serve("224", GamesN1.FiveOf(question)))
+			{
+				DrillerManager game = M1Games.Open<DrillerManager>(false);
+				M1Games.Loaded(game.panel_Loading);
+				game.Denytutorial();
+				// A digit dialled down with the arrow (from 1, the remainder's from 0) and submitted.
+				void Dial(int digit)
+				{
+					EngineLoop.RunFrames(1);
+					Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "disableinput"), 10f));
+					while (game.InputLabel.text != digit.ToString())
+						game.DecreaseInput();
+					game.Submit();
+				}
+				Assert.Equal("2", game.Drill1label.text);
+				foreach (int digit in new[] { 1, 0, 5, 0, 1 })
+					Dial(digit);
+				Assert.Equal("1050", game.Answer1label.text + game.Answer2label.text + game.Answer3label.text + game.Answer4label.text);
+				Assert.True(EngineLoop.RunUntil(() => game.wincard.activeSelf, 3f));
+				Assert.Equal("1000", game.userscore.text);
+				Assert.True(EngineLoop.RunUntil(() => game.level == 2, 5f));
+				Dial(2);
+				Assert.Equal(2, game.health);
+				Assert.False(game.healthbar[2].activeSelf);
+				Assert.True(game.healthbar[3].activeSelf);
+				for (int wrong = 0; wrong < 11; wrong++)
+					Dial(2);
+				string result = M1Games.PostedResult(server, "224", 10f);
+				Assert.Contains("{\"question_id\":\"7\",\"answer\":\"remainder1\",\"correct\":\"1\"},{\"question_id\":\"7\",\"answer\":\"thousands answered wrong 2\",\"correct\":\"0\"}", result);
+				Assert.Equal("1000", game.userscore.text);
+				Assert.Contains("\"score\":\"16901\"", result);
+				M1Games.ResultPageShows("16901", "20%");
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+
+		[Fact]
+		public void FrankenLabWakesTheMathlingOnTheNumberRoundedToTheTens()
+		{
+			string question = "{\"id\":\"3\",\"question_param_1\":\"347\",\"question_param_2\":\"10\",\"answer\":\"350\",\"difficulty\":\"1\"}";
+			using (LocalServer server = M1Games.Serve("205", GamesN1.FiveOf(question)))
+			{
+				FrankenLabManager game = M1Games.Open<FrankenLabManager>(false);
+				string result = L1Games.FrankenRounds(server, "205", game, () =>
+				{
+					Assert.Equal("Round to nearest Tens", game.RoundLabel.text);
+					Assert.Equal("00347", game.TenThousands.text + game.Thousands.text + game.Hundreds.text + game.Tens.text + game.Ones.text);
+					L1Games.Dial(game, "50", "Tens", "Ones");
+				}, "17627");
+				Assert.Contains("{\"question_id\":\"3\",\"answer\":\"350\",\"correct\":\"1\"},{\"question_id\":\"3\",\"answer\":\"347\",\"correct\":\"0\"}", result);
+			}
+		}
+
+		[Fact]
+		public void FrankenWifeWakesOnTheDecimalRoundedToTheTens()
+		{
+			FrankenWife<FrankenWifeManager>();
+		}
+
+		[Fact]
+		public void FrankenWifeOfTheSecondLabWakesOnTheDecimalRoundedToTheTens()
+		{
+			FrankenWife<FrankenWifeManager1>();
+		}
+
+		/// <summary>123.456 rounded to the tens is 120.0000 on the dials; the question as it stands is wrong.</summary>
+		static void FrankenWife<T>() where T : Component
+		{
+			string question = "{\"id\":\"4\",\"question\":\"123.456\",\"answer\":\"120.0000\",\"difficulty\":\"1\"}";
+			using (LocalServer server = M1Games.Serve("222", GamesN1.FiveOf(question)))
+			{
+				T game = M1Games.Open<T>(false);
+				dynamic shown = game;
+				string result = L1Games.FrankenRounds(server, "222", game, () =>
+				{
+					Assert.Equal("123.4560", shown.Hundreds.text + shown.Tens.text + shown.Ones.text + "." + shown.Tenth.text + shown.Hundredth.text + shown.Thousandth.text + shown.TenThousandth.text);
+					L1Games.Dial(game, "0000", "Ones", "Tenth", "Hundredth", "Thousandth");
+				}, "17627");
+				Assert.Contains("{\"question_id\":\"4\",\"answer\":\"120.0000\",\"correct\":\"1\"},{\"question_id\":\"4\",\"answer\":\"123.4560\",\"correct\":\"0\"}", result);
+			}
+		}
+
+		[Fact]
+		public void ComparisonJonesFliesThroughTheLaneOfTheSign()
+		{
+			L1Games.JetpackRun<ComparisonManager>("229", "15976");
+		}
+
+		[Fact]
+		public void ComparisonSeaRunFliesThroughTheLaneOfTheSign()
+		{
+			L1Games.JetpackRun<ComparisonManager2>("214", "16539");
+		}
+
+		[Fact]
+		public void ComparisonMeteorRunFliesThroughTheLaneOfTheSign()
+		{
+			L1Games.JetpackRun<ComparisonManager3>("236", "16539");
+		}
+
+		[Fact]
+		public void RecomposerAddsTheTensAndTheOnesOfTheRobotsItBreaksDown()
+		{
+			string question = "{\"id\":\"5\",\"question_option_1\":\"12\",\"question_option_2\":\"23\",\"question_option_3\":\"34\",\"question_option_4\":\"41\",\"difficulty\":\"3\"}";
+			using (LocalServer server = M1Games.Serve("201", GamesN1.FiveOf(question)))
+			{
+				RecompManager game = M1Games.Open<RecompManager>(false);
+				M1Games.Loaded(game.panel_Loading);
+				Assert.True(game.tutorialconfirm.activeSelf);
+				game.Denytutorial();
+				void Drop(GameObject part, Component portal)
+				{
+					part.transform.position = portal.transform.position;
+					part.SendMessage("OnPress", false);
+				}
+				// Each robot tapped, its parts dragged into their portals, the tens and the ones counted up and submitted.
+				void Split(int tens, int ones)
+				{
+					EngineLoop.Run(1f);
+					for (int robot = 8; robot < 12; robot++)
+						UICamera.Notify(game.OnesTensChild[robot], "OnClick", null);
+					for (int part = 0; part < 8; part++)
+						Drop(game.OnesTensChild[part], part % 2 == 0 ? game.TensPortal : game.OnesPortal);
+					while (game.Tens.text != tens.ToString())
+						game.IncreaseTens();
+					while (game.Ones.text != ones.ToString())
+						game.IncreaseOnes();
+					game.SubmitTens();
+					game.SubmitOnes();
+				}
+				Split(100, 10);
+				Assert.Equal("10+20+30+40", game.AddTens.text);
+				Assert.True(game.stage2);
+				EngineLoop.Run(3.5f);
+				Drop(game.secondstagetens.gameObject, game.FinalPortal);
+				Drop(game.secondstageones.gameObject, game.FinalPortal);
+				Assert.Equal("100+10", game.lastlabel.text);
+				game.IncreaseLastHundred();
+				game.IncreaseLastTens();
+				game.FinalSubmit();
+				Assert.True(EngineLoop.RunUntil(() => game.wincard.activeSelf, 5f));
+				Assert.True(EngineLoop.RunUntil(() => game.userscore.text == "1000", 1f));
+				for (int level = 2; level <= 5; level++)
+				{
+					Assert.True(EngineLoop.RunUntil(() => game.level == level && !game.panelfeedback.activeSelf, 10f));
+					Split(90, 10);
+					if (level == 2)
+						Assert.True(game.losecard.activeSelf && game.Tens.text == "100");
+				}
+				string result = M1Games.PostedResult(server, "201", 10f);
+				Assert.Contains("{\"question_id\":\"5\",\"answer\":\"110\",\"correct\":\"1\"},{\"question_id\":\"5\",\"answer\":\"90+10\",\"correct\":\"0\"}", result);
+				Assert.Contains("\"score\":\"17409\"", result);
+				M1Games.ResultPageShows("17409", "20%");
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+	}
+}
