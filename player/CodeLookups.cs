@@ -410,12 +410,7 @@ namespace Galrevia.Player
 				target = new GameObject(lookup.Tag);
 				target.tag = lookup.Tag;
 			}
-			foreach (int index in lookup.Children)
-			{
-				while (target.transform.childCount <= index)
-					Child("child" + target.transform.childCount, target.transform);
-				target = target.transform.GetChild(index).gameObject;
-			}
+			target = At(target.transform, lookup.Children.ToArray()).gameObject;
 			if (lookup.Component == null || target.GetComponent(lookup.Component) != null)
 				return;
 			Component added = target.AddComponent(lookup.Component.IsAbstract ? CodeLookups.KindOf(lookup.Component) : lookup.Component);

@@ -162,18 +162,8 @@ namespace Galrevia.Player
 			Floors(Part<Hub_RewardSystem>(scene));
 			Chests(Part<DailyLoginRewardSystem>(scene));
 			Shop(Part<Hub_Shop>(scene));
-			// The daily mission finds its planets in the game's planet listings, grade K to 6.
 			DailyMission mission = Part<DailyMission>(scene);
-			PlanetListing[] listings = PlanetListings();
-			(mission.gradek, mission.grade1, mission.grade2, mission.grade3, mission.grade4, mission.grade5, mission.grade6) =
-				(listings[0], listings[1], listings[2], listings[3], listings[4], listings[5], listings[6]);
-			// Each route to the next planet is a few segments, each growing to full width as its FillRoute plays: empty (x scale 0).
-			foreach ((List<Animator> route, string name) in new[] { (mission.route1, "Route1_"), (mission.route2, "Route2_") })
-				for (int i = 0; i < 4; i++)
-				{
-					route.Add(Child(name + i, mission.Display.transform).gameObject.AddComponent<Animator>());
-					route[i].transform.localScale = new Vector3(0f, 1f, 1f);
-				}
+			MissionPlanets(mission, mission.Display.transform);
 			// The engine room's grades, K to 6 and all, with their keys' prices.
 			Hub_EngineRoom engineRoom = Part<Hub_EngineRoom>(scene);
 			engineRoom.list_BodyText = new[] { "K", "1", "2", "3", "4", "5", "6", "All" };

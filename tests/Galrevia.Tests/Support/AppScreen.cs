@@ -20,6 +20,18 @@ namespace Galrevia.Tests.Support
 			return Scene.Get<UILabel>(panel, "lblMessage").text;
 		}
 
+		/// <summary>A drag on the object as the UI camera sends it: press, drag start, a move by dx, then drag end and release.</summary>
+		public static void Drag(GameObject dragged, float dx)
+		{
+			UICamera.Notify(dragged, "OnPress", true);
+			UICamera.Notify(dragged, "OnDragStart", null);
+			UICamera.Notify(dragged, "OnDrag", new Vector2(dx, 0f));
+			EngineLoop.RunFrames(2);
+			UICamera.Notify(dragged, "OnDragEnd", null);
+			UICamera.Notify(dragged, "OnPress", false);
+			EngineLoop.RunFrames(2);
+		}
+
 		/// <summary>The title and message of the newest universal message box.</summary>
 		public static string[] LastMessageBox()
 		{

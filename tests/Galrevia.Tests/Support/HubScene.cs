@@ -39,6 +39,20 @@ namespace Galrevia.Tests.Support
 			student.GuidedTutorial["hub"] = "1";
 		}
 
+		/// <summary>
+		/// The user map's two daily missions of a signed-in student whose first mission a pass has just completed, read
+		/// by the hub (left open) as its scene manager reads them.
+		/// </summary>
+		public static UserMap.DailyMission[] FirstMissionPassed(Galrevia.GameServer.Server server)
+		{
+			server.Store.AnnouncementVersion = null;
+			Regular(SignedIn.Student(server, "Ana", "1", 900));
+			PostResult(Open().dailyMission.pid1.ToString(), true);
+			EngineLoop.Reset();
+			Open();
+			return UserMap.currentUserMapResponse.data.profile.daily_missions.ToArray();
+		}
+
 		/// <summary>A game's result posted as the frame posts it: its planet, score, pass and difficulty.</summary>
 		public static void PostResult(string planetID, bool passed, int difficulty = 1)
 		{

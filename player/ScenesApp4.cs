@@ -1,0 +1,221 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+namespace Galrevia.Player
+{
+	/// <summary>
+	/// What the scenes of the credits, the mathling wardrobe of the multiplayer menu and its mock sign-in, the intros,
+	/// the prototype games' menu, the other versions of the daily missions and the carousel planet menu hold beyond the
+	/// generic wiring and what their code looks up: their buttons, the child layout the wardrobe reads by index, the
+	/// pieces their lists hold and the values the scene sets.
+	/// </summary>
+	public static partial class SceneBuilder
+	{
+		static readonly bool ScenesApp4 =
+			// The credits button, and the cancel button on the credits panel.
+			AddScene(typeof(CreditsScript), screen =>
+			{
+				CreditsScript credits = (CreditsScript)screen;
+				Tapped(credits.creditsButtonObject, credits, nameof(CreditsScript.OnClickCreditsButton));
+				Tapped(Child("CancelButton", credits.creditsPanel.transform).gameObject, credits, nameof(CreditsScript.OnClickCancelButton));
+			})
+			&& AddScene(typeof(CustomizeMathlingScript), Wardrobe)
+			// Three mock sign-in panels, the first shown; the loading animation shows when the game loads.
+			&& AddScene(typeof(SignInMockScript), screen =>
+			{
+				SignInMockScript signIn = (SignInMockScript)screen;
+				for (int i = 0; i < 3; i++)
+				{
+					signIn.mocksignin.Add(Child("SignInPanel" + i, signIn.transform).gameObject);
+					signIn.mocksignin[i].SetActive(i == 0);
+				}
+				signIn.loadinganim.gameObject.SetActive(false);
+			})
+			&& AddScene(typeof(IntroManager), screen => Intro((IntroManager)screen))
+			// The prototypes' intro story goes on to the prototype games' menu.
+			&& AddScene(typeof(PrototypeIntroScript), intro => ((PrototypeIntroScript)intro).nextSceneString = "protoNavigation")
+			// A button for each game the menu loads, named as its handler.
+			&& AddScene(typeof(ProtoNavigate), menu =>
+			{
+				foreach (MethodInfo game in typeof(ProtoNavigate).GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
+					Tapped(Child(game.Name, menu.transform).gameObject, (MonoBehaviour)menu, game.Name);
+			})
+			&& AddScene(typeof(DailyMissionv2), mission => MissionPlanets(mission, mission.transform))
+			// Its planet chain moves only when the panel plays it.
+			&& AddScene(typeof(DailyMissiondup), mission =>
+			{
+				MissionPlanets(mission, mission.transform);
+				((DailyMissiondup)mission).planetchainmove.enabled = false;
+			})
+			&& AddScene(typeof(PlanetController), Carousel);
+
+		/// <summary>A button on the object (with its collider) whose tap calls the target's handler of that name.</summary>
+		static UIButton Tapped(GameObject holder, MonoBehaviour target, string handler)
+		{
+			if (holder.GetComponent<Collider>() == null)
+				holder.AddComponent<BoxCollider>();
+			UIButton button = holder.AddComponent<UIButton>();
+			button.onClick.Add(new EventDelegate(target, handler));
+			return button;
+		}
+
+		/// <summary>The object at a path of child indices under the parent, the children before it made as needed.</summary>
+		static Transform At(Transform parent, params int[] path)
+		{
+			foreach (int index in path)
+			{
+				while (parent.childCount <= index)
+					Child("child" + parent.childCount, parent);
+				parent = parent.GetChild(index);
+			}
+			return parent;
+		}
+
+		/// <summary>
+		/// A daily mission's planets, found in the game's planet listings grade K to 6, and, where it has them, its two
+		/// routes to the next planet: each four segments growing to full width as its FillRoute plays, empty (x scale 0).
+		/// </summary>
+		static void MissionPlanets(Component mission, Transform display)
+		{
+			PlanetListing[] listings = PlanetListings();
+			for (int grade = 0; grade < listings.Length; grade++)
+				FindField(mission.GetType(), "grade" + (grade == 0 ? "k" : grade.ToString())).SetValue(mission, listings[grade]);
+			foreach (string route in new[] { "route1", "route2" })
+				if (FindField(mission.GetType(), route)?.GetValue(mission) is List<Animator> segments)
+					for (int i = 0; i < 4; i++)
+					{
+						segments.Add(Child("R" + route.Substring(1) + "_" + i, display).gameObject.AddComponent<Animator>());
+						segments[i].transform.localScale = new Vector3(0f, 1f, 1f);
+					}
+		}
+
+		/// <summary>
+		/// The mathling wardrobe as its code reads it by child index: the wallet's label, the shop window (its tween, the
+		/// previews of each part, the price, the yes and no cards), the locked pop-up's tween, and the four part pickers
+		/// beside the gender buttons M and F, each a strip (its tween) of five slots: a mark, a lock, the part's sprites
+		/// and its price; a tap on a slot whose collider is on (a locked part) opens the shop. The multiplayer profile
+		/// that the menu keeps across scenes, where none came with it.
+		/// </summary>
+		static void Wardrobe(Component screen)
+		{
+			CustomizeMathlingScript wardrobe = (CustomizeMathlingScript)screen;
+			if (Object.FindObjectOfType<ZapZapMulti_Profile>() == null)
+				MathlingProfile();
+			Need(At(wardrobe.wallet_TweenPos.transform, 1, 0).gameObject, typeof(UILabel));
+			Transform window = At(wardrobe.shop, 1);
+			Need(window.gameObject, typeof(TweenScale));
+			foreach ((int item, int pieces) in new[] { (1, 0), (2, 2), (3, 4), (4, 7) })
+				Sprites(At(window, 1, item), pieces);
+			Need(At(window, 2, 1, 0).gameObject, typeof(UILabel));
+			Need(At(window, 4, 0).gameObject, typeof(UILabel));
+			Need(At(wardrobe.popUp_StillLocked, 1).gameObject, typeof(TweenScale));
+			Transform pickers = Child("Pickers", wardrobe.transform);
+			Transform genders = Child("Gender", pickers);
+			foreach (string gender in new[] { "M", "F" })
+			{
+				Transform button = Child(gender, genders);
+				Need(Child("Mark", button).gameObject, typeof(UI2DSprite));
+				button.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(() => wardrobe.Button_SetGender(button)));
+			}
+			foreach ((Transform picker, int pieces) in new[] { (wardrobe.selection_Hat, 0), (wardrobe.selection_Eye, 2), (wardrobe.selection_Skin, 4), (wardrobe.selection_Clothes, 7) })
+			{
+				picker.SetParent(pickers, false);
+				Transform strip = At(picker, 2, 0);
+				strip.gameObject.AddComponent<TweenPosition>();
+				for (int i = 0; i < 5; i++)
+				{
+					Transform slot = Child("Slot" + i, strip);
+					slot.gameObject.AddComponent<BoxCollider2D>();
+					Need(Child("Mark", slot).gameObject, typeof(UI2DSprite));
+					Child("Lock", slot);
+					Sprites(Child("Part", slot), pieces);
+					Need(Child("Price", slot).gameObject, typeof(UILabel));
+					slot.gameObject.AddComponent<UIEventTrigger>().onClick.Add(new EventDelegate(() => wardrobe.Shop_Open(slot)));
+				}
+			}
+		}
+
+		/// <summary>A part's sprite and the sprites of its pieces under it.</summary>
+		static void Sprites(Transform part, int pieces)
+		{
+			Need(part.gameObject, typeof(UI2DSprite));
+			for (int i = 0; i < pieces; i++)
+				Need(At(part, i).gameObject, typeof(UI2DSprite));
+		}
+
+		/// <summary>
+		/// The multiplayer profile: three of each part (ids by kind, as the server prices them) and the pieces their
+		/// sprites are matched with by name or index.
+		/// </summary>
+		static void MathlingProfile()
+		{
+			List<object> settings = new List<object>();
+			foreach ((string list, string kind) in new[] { ("hatList", "H"), ("eyeList", "E"), ("skinList", "S"), ("clothesList", "C") })
+			{
+				ZapZapMulti_PartsList parts = ScriptableObject.CreateInstance<ZapZapMulti_PartsList>();
+				parts.list_Parts = Enumerable.Range(1, 3).Select(i => new PartData { id = kind + "_" + i, sprite = new Sprite { name = kind + "_" + i } }).ToList();
+				settings.AddRange(new object[] { list, parts });
+			}
+			Build(typeof(ZapZapMulti_Profile), null, null, new List<Component>(), profile =>
+			{
+				foreach (string pieces in new[] { "Eyebrow", "Arm", "Leg", "Pants", "Skirt", "Sleeve", "ShoeM", "ShoeF", "Front", "Back" })
+					((List<Sprite>)FindField(typeof(ZapZapMulti_Profile), "list_" + pieces).GetValue(profile)).AddRange(Enumerable.Range(1, 3).Select(i => new Sprite { name = pieces + "_" + i }));
+			}, settings.ToArray());
+		}
+
+		/// <summary>
+		/// The intro slides, the whole of their scene (closing removes it): three pages on the movable panel, the box a drag
+		/// moves (its drag start and end told to it), the skip button on the close label, arrows to the next and the
+		/// previous page, and on the last page the button going on to the login.
+		/// </summary>
+		static void Intro(IntroManager intro)
+		{
+			Object.DestroyImmediate(intro.panelIntroPanelRoot);
+			intro.panelIntroPanelRoot = intro.gameObject;
+			intro.sceneNameNext = GameSetting.SCENE_OF_PLAYER_LOGIN;
+			for (int i = 0; i < intro.numberOfPages; i++)
+				Child("Page" + i, intro.panelMovable.transform);
+			Tapped(Child("StartButton", intro.panelMovable.transform.GetChild(intro.numberOfPages - 1)).gameObject, intro, nameof(IntroManager.GoToNextScene));
+			Tapped(intro.labelCloseButton.gameObject, intro, nameof(IntroManager.ClosePanel));
+			GameObject box = intro.draggableBox.gameObject;
+			box.AddComponent<BoxCollider>();
+			box.AddComponent<UIDragObject>();
+			UIEventTrigger drag = box.AddComponent<UIEventTrigger>();
+			drag.onDragStart.Add(new EventDelegate(intro.draggableBox, nameof(DraggableBox.IsDraggingOn)));
+			drag.onDragEnd.Add(new EventDelegate(intro.draggableBox, nameof(DraggableBox.IsDraggingOff)));
+			foreach ((string name, CurrentPageScaleAdjust.InteractType kind, int page) in new[] { ("Next", CurrentPageScaleAdjust.InteractType.moveToNextPage, intro.numberOfPages - 1),
+				("Previous", CurrentPageScaleAdjust.InteractType.moveToPreviousPage, 0) })
+			{
+				CurrentPageScaleAdjust arrow = (CurrentPageScaleAdjust)Create(typeof(CurrentPageScaleAdjust), name, intro.transform, new List<Component> { intro }, "buttonType", kind, "pageNumber", page);
+				Tapped(arrow.gameObject, arrow, nameof(CurrentPageScaleAdjust.TappedOn));
+			}
+		}
+
+		/// <summary>
+		/// The carousel: four planets on it (each with its sprite, a tap on it picks it), and the area a drag moves, its
+		/// press and release told to the carousel.
+		/// </summary>
+		static void Carousel(Component screen)
+		{
+			PlanetController carousel = (PlanetController)screen;
+			for (int i = 0; i < 4; i++)
+			{
+				GameObject planet = Child("Planet" + i, carousel.transform).gameObject;
+				planet.AddComponent<SpriteRenderer>();
+				planet.AddComponent<BoxCollider>();
+				PlanetController.PlanetInfo info = planet.AddComponent<PlanetController.PlanetInfo>();
+				(info.planetQueue, info.planetID, info.planetName, info.planetManager) = (i, 110 + i, "Planet " + (110 + i), carousel);
+				planet.AddComponent<UIEventTrigger>().onClick.Add(new EventDelegate(info, nameof(PlanetController.PlanetInfo.isTouched)));
+				carousel.objectPlanetList.Add(info);
+			}
+			GameObject area = carousel.objectDraggableArea;
+			area.AddComponent<BoxCollider>();
+			area.AddComponent<UIDragObject>();
+			UIEventTrigger press = area.AddComponent<UIEventTrigger>();
+			press.onPress.Add(new EventDelegate(carousel, nameof(PlanetController.onPressTrue)));
+			press.onRelease.Add(new EventDelegate(carousel, nameof(PlanetController.onPressFalse)));
+		}
+	}
+}

@@ -1,0 +1,266 @@
+using Galrevia.GameServer;
+using Galrevia.Player;
+using Galrevia.Tests.Support;
+using UnityEngine;
+using Xunit;
+
+namespace Galrevia.Tests
+{
+	/// <summary>The screens found later: the credits, the mathling wardrobe, the intros, the prototype games' menu and the other versions of listed screens.</summary>
+	[Collection("engine")]
+	public class LaterScreensTests
+	{
+		string loaded;
+
+		void Loads()
+		{
+			loaded = null;
+			UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
+		}
+
+		[Fact]
+		public void TheCreditsCloseOnCancelWithoutClosingAgainLaterAndOtherwiseAfter30Seconds()
+		{
+			Scene.Fresh();
+			CreditsScript credits = (CreditsScript)SceneBuilder.OpenScreen(typeof(CreditsScript));
+			UIButton open = credits.creditsButtonObject.GetComponent<UIButton>();
+			EngineLoop.RunFrames(1);
+			Assert.False(credits.creditsPanel.activeSelf);
+			AppScreen.Tap(open);
+			EngineLoop.Run(5f);
+			Assert.True(credits.creditsPanel.activeSelf);
+			Assert.False(credits.tapToStartButtonObject.activeSelf);
+			Assert.Equal(BackButtonScript.SceneType.CreditPanel, credits.backButtonScriptObject.mSceneType);
+			AppScreen.Tap(credits.creditsPanel.transform.Find("CancelButton").GetComponent<UIButton>());
+			EngineLoop.Run(1f);
+			Assert.False(credits.creditsPanel.activeSelf);
+			Assert.True(credits.tapToStartButtonObject.activeSelf);
+			Assert.Equal(BackButtonScript.SceneType.ConfirmationPage, credits.backButtonScriptObject.mSceneType);
+
+			// Opened again: the cancelled opening's 30 s pass without closing it, its own 30 s close it.
+			AppScreen.Tap(open);
+			EngineLoop.Run(27f);
+			Assert.True(credits.creditsPanel.activeSelf);
+			EngineLoop.Run(4f);
+			Assert.False(credits.creditsPanel.activeSelf);
+			Assert.Equal(BackButtonScript.SceneType.ConfirmationPage, credits.backButtonScriptObject.mSceneType);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
+		[Fact]
+		public void TheMockSignInOpensTheWardrobeWhereAHatIsBoughtWithCoinsTheNextRefusedForWantOfCoinsAndTheBoughtOneWorn()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				Student student = SignedIn.Student(server, "Ana", "1", 150);
+				SignInMockScript signIn = (SignInMockScript)SceneBuilder.OpenScreen(typeof(SignInMockScript));
+				Loads();
+				signIn.nextmocksignin();
+				Assert.Equal(new[] { false, true }, new[] { signIn.mocksignin[0].activeSelf, signIn.mocksignin[1].activeSelf });
+				signIn.loadgame();
+				EngineLoop.Run(1.5f);
+				Assert.Equal("CustomizeMathling", loaded);
+
+				CustomizeMathlingScript wardrobe = (CustomizeMathlingScript)SceneBuilder.OpenScreen(typeof(CustomizeMathlingScript));
+				EngineLoop.Run(10f);
+				Assert.Equal(1, PlayerPrefs.GetInt("PlayedMulti"));
+				UILabel wallet = Scene.Get<UILabel>(wardrobe, "wallet_UiLabel");
+				Assert.Equal("150", wallet.text);
+				// The hat strip around the worn H_1: H_2, H_3, H_1, H_2, H_3; a tap on the worn (owned) one opens no shop.
+				Transform strip = wardrobe.selection_Hat.GetChild(2).GetChild(0);
+				UICamera.Notify(strip.GetChild(2).gameObject, "OnClick", null);
+				EngineLoop.Run(2f);
+				Assert.False(wardrobe.shop.gameObject.activeSelf);
+				UICamera.Notify(strip.GetChild(3).gameObject, "OnClick", null);
+				EngineLoop.Run(2f);
+				Assert.Equal("100", Scene.Get<UILabel>(wardrobe, "price").text);
+				Assert.True(Scene.Get<GameObject>(wardrobe, "shop_Yay").activeSelf);
+				wardrobe.BuySprite();
+				EngineLoop.Run(3f);
+				Assert.Equal(50, student.Coins);
+				Assert.Equal("50", wallet.text);
+				Assert.False(strip.GetChild(3).GetChild(1).gameObject.activeSelf);
+
+				UICamera.Notify(strip.GetChild(4).gameObject, "OnClick", null);
+				EngineLoop.Run(2f);
+				GameObject refused = Scene.Get<GameObject>(wardrobe, "shop_Nay");
+				Assert.True(refused.activeSelf);
+				Assert.Equal("You need 50 more coins to purchase this part.", refused.transform.GetChild(0).GetComponent<UILabel>().text);
+				wardrobe.Shop_Close();
+				EngineLoop.Run(2f);
+
+				// The next hat, the bought one, is worn and saved; the wardrobe goes back to the multiplayer menu.
+				wardrobe.Button_HatIncrease();
+				EngineLoop.Run(2f);
+				wardrobe.Button_ConfirmMathling();
+				EngineLoop.Run(2f);
+				Assert.Equal("H_2", student.CurrentOutfit[0]);
+				Assert.Equal("ZapZapMulti_MainMenu", loaded);
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+
+		[Fact]
+		public void TheIntroIsDraggedAndTappedPageByPageToItsEndWhichGoesToTheLoginAndThePrototypesIntroGoesToTheirMenu()
+		{
+			Scene.Fresh();
+			SceneBuilder.OpenScreen(typeof(PrototypeIntroScript));
+			Loads();
+			EngineLoop.Run(13f);
+			Assert.Null(loaded);
+			EngineLoop.Run(1f);
+			Assert.Equal("protoNavigation", loaded);
+
+			EngineLoop.Reset();
+			IntroManager intro = (IntroManager)SceneBuilder.OpenScreen(typeof(IntroManager));
+			Loads();
+			EngineLoop.Run(1f);
+			Assert.Equal("[SKIP]", intro.labelCloseButton.text);
+			AppScreen.Drag(intro.draggableBox.gameObject, -300f);
+			Assert.Equal(1, intro.currentPage);
+			// A drag too short turns no page.
+			AppScreen.Drag(intro.draggableBox.gameObject, -100f);
+			Assert.Equal(1, intro.currentPage);
+			AppScreen.Tap(intro.transform.Find("Next").GetComponent<UIButton>());
+			EngineLoop.Run(2f);
+			Assert.Equal(2, intro.currentPage);
+			Assert.InRange(intro.panelMovable.transform.localPosition.x, -2 * 1440 - 2f, -2 * 1440 + 2f);
+			Assert.Null(loaded);
+			AppScreen.Tap(intro.panelMovable.transform.GetChild(2).Find("StartButton").GetComponent<UIButton>());
+			EngineLoop.RunFrames(1);
+			Assert.Equal(GameSetting.SCENE_OF_PLAYER_LOGIN, loaded);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
+		[Fact]
+		public void ThePrototypeMenusButtonsLoadTheirGamesScenes()
+		{
+			Scene.Fresh();
+			foreach ((string button, string scene) in new[] { ("SpaceHighway", "P07_SpaceHighway_288_AL"), ("SpeedTaxi", "P02_SpaceTaxi_K_505_AL") })
+			{
+				EngineLoop.Reset();
+				Component menu = SceneBuilder.OpenScreen(typeof(ProtoNavigate));
+				Loads();
+				AppScreen.Tap(menu.transform.Find(button).GetComponent<UIButton>());
+				EngineLoop.RunFrames(1);
+				Assert.Equal(scene, loaded);
+			}
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
+		[Fact]
+		public void TheSecondDailyMissionPanelFillsTheRouteOfACompletedMissionShowsItsRewardAndGoesToTheNextMission()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				// The hub's scene holding this version of the panel, given the user map's missions as the hub gives its own.
+				UserMap.DailyMission[] daily = HubScene.FirstMissionPassed(server);
+				DailyMissionv2 missions = (DailyMissionv2)SceneBuilder.OpenScreen(typeof(DailyMissionv2));
+				EngineLoop.RunFrames(1);
+				missions.SetPlanet(daily[0].planet_id, daily[0].is_completed, daily[0].game_name, daily[1].planet_id, daily[1].is_completed, daily[1].game_name);
+				Assert.Equal(new[] { "Planet " + daily[0].planet_id, "Planet 110" }, new[] { missions.planetgamename1.text, missions.planetgamename2.text });
+				Assert.True(missions.planet2glow.activeSelf);
+				Assert.Equal(Vector3.zero, missions.reward2scale.transform.localScale);
+				Loads();
+				missions.openpanel();
+				EngineLoop.Run(1f);
+				// Next while the route fills is ignored.
+				missions.nextplanet();
+				EngineLoop.RunUntil(() => !Hub_SceneManager.isAnimating, 10f);
+				Assert.Null(loaded);
+				Assert.NotNull(missions.planetB.sprite2D);
+				Assert.Equal(Vector3.one, missions.reward2scale.transform.localScale);
+				missions.nextplanet();
+				EngineLoop.RunFrames(2);
+				Assert.Equal("P110_NumberBridge", loaded);
+				Assert.Equal("Hub", DataManager.GetFromSceneInDailyMission());
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+
+		[Fact]
+		public void TheEarlierDailyMissionPanelMovesItsPlanetChainOnToACompletedMissionsNextAndGoesThere()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				UserMap.DailyMission[] daily = HubScene.FirstMissionPassed(server);
+				DailyMissiondup missions = (DailyMissiondup)SceneBuilder.OpenScreen(typeof(DailyMissiondup));
+				EngineLoop.RunFrames(1);
+				missions.SetPlanet(daily[0].planet_id, daily[0].is_completed, daily[0].game_name, daily[1].planet_id, daily[1].is_completed, daily[1].game_name);
+				Assert.Equal("Planet " + daily[0].planet_id, missions.planetgamename.text);
+				Assert.Equal(860f, missions.planetchainmove.transform.localPosition.y);
+				Loads();
+				missions.openpanel();
+				EngineLoop.Run(1f);
+				// Closing while the chain moves is ignored.
+				missions.closepanel();
+				EngineLoop.RunUntil(() => !Hub_SceneManager.isAnimating, 10f);
+				Assert.True(missions.blocker.activeSelf);
+				Assert.Equal("Planet 110", missions.planetgamename.text);
+				Assert.Equal(140f, missions.planetchainmove.transform.localPosition.y, 1);
+				missions.nextplanet();
+				EngineLoop.RunFrames(2);
+				Assert.Equal("P110_NumberBridge", loaded);
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+
+		[Fact]
+		public void TheOlderLessonMenuPagesItsGradesOpensAGradesListOnlyOnItsPageAndPlaysItsLesson()
+		{
+			Scene.Fresh();
+			AnimatedLessonMenuScript menu = (AnimatedLessonMenuScript)SceneBuilder.OpenScreen(typeof(AnimatedLessonMenuScript));
+			EngineLoop.Run(0.5f);
+			menu.OnClickGrade1Button();
+			EngineLoop.Run(1f);
+			Assert.Equal(new[] { "1", "Meaning Of The Equal Sign" }, new[] { menu.currentVideoListGrade, menu.topicButtonLabelClass.text });
+			Assert.Equal(575, menu.videoListMiddleBGSpriteClass.height);
+			menu.OnClickRightButton();
+			EngineLoop.Run(1f);
+			menu.OnClickRightButton();
+			EngineLoop.Run(1f);
+			Assert.Equal(3, menu.currentGradeButtonsParentPosID);
+			Assert.Equal(-1100f, menu.gradeButtonsParent.transform.localPosition.x, 1);
+			// Grade 2 is on no slot of the third page: its list does not open.
+			menu.OnClickGrade2Button();
+			EngineLoop.Run(1f);
+			Assert.Equal("0", menu.currentVideoListGrade);
+			menu.OnClickGrade4Button();
+			EngineLoop.Run(1f);
+			Assert.Equal(new[] { "4", "Multiplication of Two Two Digit Numbers" }, new[] { menu.currentVideoListGrade, menu.topicButtonLabelClass.text });
+			Assert.Equal(575, menu.videoListLeftBGSpriteClass.height);
+			menu.OnClickVideoButton("Multiplication");
+			EngineLoop.Run(1f);
+			Assert.Equal(new[] { "4", "Multiplication" }, new[] { menu.gradeDisplayLabelClass.text, menu.topicLabelClass.text });
+			Assert.Equal(Vector3.one, menu.displayVideoPanel.transform.localScale);
+			menu.OnClickPlayVideoButton();
+			EngineLoop.Run(1f);
+			Assert.Equal("4", AnimatedLessonManager.currentGrade);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
+		[Fact]
+		public void TheCarouselPicksATappedPlanetAndTheNextOnALongDragWrappingRoundButNotOnAShortOne()
+		{
+			Scene.Fresh();
+			PlanetController carousel = (PlanetController)SceneBuilder.OpenScreen(typeof(PlanetController));
+			EngineLoop.RunFrames(2);
+			UICamera.Notify(carousel.objectPlanetList[2].gameObject, "OnClick", null);
+			Assert.Equal(2, PlanetController.currentSelectedPlanetID);
+			Assert.Equal(112, PlanetController.planetTouchedID);
+			AppScreen.Drag(carousel.objectDraggableArea, -300f);
+			Assert.Equal(3, PlanetController.currentSelectedPlanetID);
+			Assert.Equal(85f, carousel.planetCameraPivot.transform.eulerAngles.y, 1);
+			AppScreen.Drag(carousel.objectDraggableArea, -100f);
+			Assert.Equal(3, PlanetController.currentSelectedPlanetID);
+			AppScreen.Drag(carousel.objectDraggableArea, -300f);
+			Assert.Equal(0, PlanetController.currentSelectedPlanetID);
+			AppScreen.Drag(carousel.objectDraggableArea, 300f);
+			Assert.Equal(3, PlanetController.currentSelectedPlanetID);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+	}
+}
