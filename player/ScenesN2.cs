@@ -112,23 +112,28 @@ namespace Galrevia.Player
 			&& AddScene(typeof(P02_SpaceShuttle_K_504_ScriptManager), N2CardSizes)
 			&& AddScene(typeof(P02_SpaceShuttle_K_504_Proto), component => N2ProtoCards(component, ((P02_SpaceShuttle_K_504_Proto)component).correctAnsDisplay))
 			&& AddScene(typeof(P02_SpaceShuttle_K_505_Proto), component => N2ProtoCards(component, ((P02_SpaceShuttle_K_505_Proto)component).correctAnsDisplay))
-			&& AddScene(typeof(PlusMinus_MusicalCells), component =>
-			{
-				// A sum's worksheet: three digit cells in each of its rows (the two numbers and the answer).
-				PlusMinus_MusicalCells sheet = (PlusMinus_MusicalCells)component;
-				foreach (Transform row in new[] { sheet.questionRow1Parent, sheet.questionRow2Parent, sheet.answerParent })
-					for (int i = 0; i < 3; i++)
-						Create(typeof(Cell_MusicalCells), "Cell" + i, row, new List<Component>());
-			})
 			&& AddScene(typeof(MusicalCells.Manager.GameManager_MusicalCells), component =>
 			{
 				// A worksheet of each kind to play and another to show the right answer on (the decimal division one
-				// of its own); the five tunes played on a right answer.
+				// of its own), each its own symbol cell and the same digit cells in its rows, from the top: a sum's
+				// three-digit numbers and an answer with a carry; a two-digit by two-digit product's partial products;
+				// a long division's three-digit dividend, divisor, answer (a two-digit one from its second cell) and
+				// five working rows; a decimal one's "dd.d" and "0.d" exactly, as its swaps of the point take them.
+				// The five tunes played on a right answer.
 				foreach (string sheet in new[] { "decimalDivisionType", "correctPlusMinusType", "correctMultiplicationType", "correctDivisionType", "correctDecimalDivisionType" })
 				{
 					FieldInfo field = FindField(component.GetType(), sheet);
 					field.SetValue(component, Create(field.FieldType, sheet, component.transform, new List<Component>()));
 				}
+				MusicalCells.Manager.GameManager_MusicalCells game = (MusicalCells.Manager.GameManager_MusicalCells)component;
+				foreach (PlusMinus_MusicalCells sheet in new[] { game.plusMinusType, game.correctPlusMinusType })
+					N2Cells(sheet, new[] { sheet.questionRow1Parent, sheet.questionRow2Parent, sheet.answerParent }, 3, 3, 4);
+				foreach (Multiplication_MusicalCells sheet in new[] { game.multiplicationType, game.correctMultiplicationType })
+					N2Cells(sheet, new[] { sheet.questionRow1Parent, sheet.questionRow2Parent, sheet.answer1Parent, sheet.answer2Parent, sheet.answer3Parent }, 2, 2, 4, 4, 4);
+				foreach (Division_MusicalCells sheet in new[] { game.divisionType, game.correctDivisionType })
+					N2Cells(sheet, N2DivisionRows(sheet), 3, 2, 3, 3, 3, 3, 3, 3);
+				foreach (Division_MusicalCells sheet in new[] { game.decimalDivisionType, game.correctDecimalDivisionType })
+					N2Cells(sheet, N2DivisionRows(sheet), 4, 3, 4, 4, 4, 4, 4, 4);
 				N1FillArrays(component, 5);
 			})
 			&& AddScene(typeof(GameManager_P320), component =>
@@ -344,6 +349,23 @@ namespace Galrevia.Player
 			Put(card, "is504", !IsNull(Get<object>(card, "ss504ScriptManager")));
 			Put(card, "is505", !IsNull(Get<object>(card, "ss505ScriptManager")));
 			Put(card, "is157", !IsNull(Get<object>(card, "gameManager157")));
+		}
+
+		/// <summary>A Musical Cells worksheet's rows of digit cells (so many in each) and its own symbol cell, where it has one.</summary>
+		static void N2Cells(QuestionSetup_MusicalCells sheet, Transform[] rows, params int[] counts)
+		{
+			for (int row = 0; row < rows.Length; row++)
+				for (int i = 0; i < counts[row]; i++)
+					Create(typeof(Cell_MusicalCells), "Cell" + i, rows[row], new List<Component>());
+			FieldInfo symbol = FindField(sheet.GetType(), "symbolCell");
+			if (symbol != null && !((Component)symbol.GetValue(sheet)).transform.IsChildOf(sheet.transform))
+				symbol.SetValue(sheet, Create(typeof(Cell_MusicalCells), "Symbol", sheet.transform, new List<Component>()));
+		}
+
+		/// <summary>A long division's rows: the dividend, the divisor, the answer and the five working rows.</summary>
+		static Transform[] N2DivisionRows(Division_MusicalCells sheet)
+		{
+			return new[] { sheet.dividendParent, sheet.divisorParent, sheet.answerParent, sheet.option1Parent, sheet.option2Parent, sheet.option3Parent, sheet.option4Parent, sheet.option5Parent };
 		}
 
 		/// <summary>A star of planet 275: 100 wide and high, tweened in, its glow (scaling, fading) and ring (fading).</summary>

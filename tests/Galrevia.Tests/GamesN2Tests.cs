@@ -1,3 +1,4 @@
+using System.Linq;
 using Galrevia.Tests.Support;
 using UnityEngine;
 using Xunit;
@@ -464,6 +465,45 @@ namespace Galrevia.Tests
 				Assert.Equal(1, GamesN1.CorrectCount(game));
 				GamesN1.Finish(game, () => Swap(false));
 			}
+		}
+
+		[Fact]
+		public void MusicalCells_LongDivisionWorkedIntoPlace()
+		{
+			// 156 / 12 = 13 at difficulty 4: the quotient's and the five working rows' digits are shuffled among their cells.
+			string question = GamesN1.Question("id", "1", "difficulty", "4", "question", "156/12", "questionparameter", "12/3/36/36/0", "answer", "13");
+			using (GamesN1.Serve(Galrevia.Player.SceneBuilder.PlanetID(typeof(MusicalCells.Manager.GameManager_MusicalCells)), GamesN1.FiveOf(question), "4"))
+			{
+				MusicalCells.Manager.GameManager_MusicalCells game = GamesN1.Start<MusicalCells.Manager.GameManager_MusicalCells>(true);
+				Division_MusicalCells sheet = game.divisionType;
+				void Work(bool right)
+				{
+					Assert.True(EngineLoop.RunUntil(() => sheet.answerList[1].boxCollider.enabled, 15f), "the question was not set up");
+					System.Collections.Generic.List<Cell_MusicalCells> cells = new[] { sheet.answerList, sheet.option1List, sheet.option2List, sheet.option3List, sheet.option4List, sheet.option5List }
+						.SelectMany(row => row.Where(cell => cell.gameObject.activeSelf)).ToList();
+					SwapInto(cells, right ? "1312336360" : "3112336360");
+					game.CheckUserAnswer();
+				}
+				GamesN1.Answer(game, true, () => Work(true));
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => Work(false));
+				Assert.Equal("13", game.correctDivisionType.GetUserInputAnswer());
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => Work(false));
+			}
+		}
+
+		/// <summary>Swaps the cells' digits (two taps a swap, through the UI camera) until they read these, cell by cell.</summary>
+		static void SwapInto(System.Collections.Generic.List<Cell_MusicalCells> cells, string digits)
+		{
+			for (int i = 0; i < cells.Count; i++)
+				if (cells[i].currentValue != digits[i].ToString())
+				{
+					Cell_MusicalCells other = cells.Skip(i + 1).First(cell => cell.currentValue == digits[i].ToString());
+					UICamera.Notify(cells[i].gameObject, "OnClick", null);
+					UICamera.Notify(other.gameObject, "OnClick", null);
+				}
+			Assert.Equal(digits, string.Concat(cells.Select(cell => cell.currentValue)));
 		}
 
 		[Fact]

@@ -11,11 +11,11 @@ namespace Galrevia.Tests.Support
 	/// </summary>
 	public static class GamesN1
 	{
-		/// <summary>Serves the game's question request with these questions (JSON array) at difficulty 1 and points the game at it.</summary>
-		public static LocalServer Serve(string planetID, string questions)
+		/// <summary>Serves the game's question request with these questions (JSON array) at difficulty 1 (or another) and points the game at it.</summary>
+		public static LocalServer Serve(string planetID, string questions, string difficulty = "1")
 		{
 			string reply = "{\"status\":\"success\",\"data\":{\"planet\":{\"id\":\"" + planetID + "\",\"name\":\"Planet " + planetID
-				+ "\"},\"status\":{\"difficulty\":\"1\",\"star\":\"0\",\"top_score\":\"0\"},\"planet_top_score\":[],\"questions\":" + questions + "}}";
+				+ "\"},\"status\":{\"difficulty\":\"" + difficulty + "\",\"star\":\"0\",\"top_score\":\"0\"},\"planet_top_score\":[],\"questions\":" + questions + "}}";
 			LocalServer server = new LocalServer(r => r.Path.EndsWith("/game/play/" + planetID) ? reply : "{\"status\":\"success\"}");
 			GameSetting.ChangeDomainName(server.Url);
 			return server;
