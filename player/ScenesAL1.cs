@@ -552,8 +552,7 @@ namespace Galrevia.Player
 				Child("left", answer);
 				Child("right", answer);
 				Child("factor", answer).gameObject.AddComponent<UILabel>();
-				Child("LeftInsertPoint", game.panelOneObject.transform).gameObject.AddComponent<UIDragDropContainer>();
-				Child("RightInsertPoint", game.panelOneObject.transform).gameObject.AddComponent<UIDragDropContainer>();
+				P300InsertPoints(game.panelOneObject);
 			})
 			&& AddScene(typeof(GameManager_P268_AL), component =>
 			{

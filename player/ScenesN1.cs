@@ -202,18 +202,23 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_ChooChooDelivery_Old), component =>
 			{
-				// The mathling's animated body; three cargo slots (number, highlight) and the group's last child.
+				// The mathling's animated body; five small cargo slots (animated, number, highlight) with the four signs
+				// between them, and the group's last child.
 				GameManager_ChooChooDelivery_Old game = (GameManager_ChooChooDelivery_Old)component;
 				N1AnswerRows(game.correctAnsDisplay);
 				Child("Body", game.mathling.transform).gameObject.AddComponent<Animator>();
-				for (int i = 0; i < 4; i++)
+				for (int i = 0; i < 6; i++)
 				{
 					Transform cargo = Child("Cargo" + i, game.cargoGroup.transform);
+					cargo.gameObject.AddComponent<Animator>();
 					Child("Number", cargo).gameObject.AddComponent<UILabel>();
 					Child("Highlight", cargo).gameObject.AddComponent<UI2DSprite>();
+					if (i > 0 && i < 5)
+						Child("Sign" + i, game.multiplyGroup.transform);
 				}
-				// The short train (levels 1 to 3) and the long one: smoke, a head with its wheel, and the power's
-				// number, exponent and answer.
+				// The short train (levels 1 to 3) and the long one: smoke, a head with its wheel, the power's number
+				// and exponent on its cargo (its two looks, tapped to break it into the small cargo put on the train), and the
+				// answer.
 				GameObject[] trains = N1Objects("Train", game.transform, 2);
 				FindField(game.GetType(), "trains").SetValue(game, trains);
 				foreach (GameObject train in trains)
@@ -222,9 +227,14 @@ namespace Galrevia.Player
 					for (int i = 0; i < 2; i++)
 						Child("Smoke" + i, train.transform).gameObject.AddComponent<ParticleSystem>();
 					Child("Wheel", Child("Head", train.transform)).gameObject.AddComponent<Animator>();
+					Cargo_ChooChooDelivery cargo = (Cargo_ChooChooDelivery)Create(typeof(Cargo_ChooChooDelivery), "Cargo", train.transform, new List<Component> { game });
+					N1FillArrays(cargo, 2);
+					cargo.parent = train.transform;
+					cargo.gameObject.AddComponent<BoxCollider2D>();
+					cargo.gameObject.AddComponent<UIEventTrigger>().onClick.Add(new EventDelegate(cargo, nameof(Cargo_ChooChooDelivery.OpenCargo)));
 					foreach (Number_ChooChooDelivery.NumberType type in new[] { Number_ChooChooDelivery.NumberType.Question, Number_ChooChooDelivery.NumberType.Power, Number_ChooChooDelivery.NumberType.Answer })
 					{
-						Component number = Create(typeof(Number_ChooChooDelivery), type.ToString(), train.transform, new List<Component> { game });
+						Component number = Create(typeof(Number_ChooChooDelivery), type.ToString(), type == Number_ChooChooDelivery.NumberType.Answer ? train.transform : cargo.transform, new List<Component> { game });
 						FindField(typeof(Number_ChooChooDelivery), "numberType").SetValue(number, type);
 						number.transform.localPosition = new Vector3(200f * (int)type, 0f, 0f);
 					}
@@ -330,22 +340,33 @@ namespace Galrevia.Player
 			{
 				N1AnswerRows(((ChooChooDelivery.Manager.GameManager_ChooChooDelivery)component).correctAnsDisplay);
 				((ChooChooDelivery.Manager.GameManager_ChooChooDelivery)component).questionNumbers = N1WorkedAnswerLayouts(component.transform);
-				// Four answer boxes float by.
+				// Four answer boxes float by, 360 apart across the row below the train the drag hint starts from; the
+				// long train of levels 4 and 5 is a train of its own.
 				Transform boxes = (Transform)FindField(component.GetType(), "answerBoxGroup").GetValue(component);
 				while (boxes.GetComponentsInChildren<AnswerBox_ChooChooDelivery>(true).Length < 4)
 					Create(typeof(AnswerBox_ChooChooDelivery), "AnswerBox" + boxes.GetComponentsInChildren<AnswerBox_ChooChooDelivery>(true).Length, boxes, new List<Component> { component }).gameObject.SetActive(true);
-				// Each cargo box's first child is its animated body.
-				foreach (string train in new[] { "shortTrain", "longTrain" })
+				Put(component, "answerBoxStartPos", new Vector3(-900f, -700f, 0f));
+				Put(component, "distanceBetweenAnswerBox", 360f);
+				Put(component, "longTrain", Create(typeof(LongTrain_ChooChooDelivery), "longTrain", component.transform, new List<Component>()));
+			})
+			// A train's head and cargo boxes, each its own; a cargo box's own numbers, its animated body first, and the
+			// group it breaks into: five small boxes with the four signs between them.
+			&& AddScene(typeof(Train_ChooChooDelivery), train => Own(train, "head", "woodenBox", "metalBox"))
+			&& AddScene(typeof(LongTrain_ChooChooDelivery), train => Own(train, "head", "woodenBox", "metalBox", "woodenTailBox", "metalTailBox"))
+			&& AddScene(typeof(CargoBase_ChooChooDelivery), cargo => Own(cargo, "wholeNumber"))
+			&& AddScene(typeof(CargoBox_ChooChooDelivery), component =>
+			{
+				CargoBox_ChooChooDelivery box = (CargoBox_ChooChooDelivery)component;
+				Own(box, "wholeNumber", "exponent", "cargoGroup");
+				for (int i = 0; i < 5; i++)
 				{
-					object owner = FindField(component.GetType(), train).GetValue(component);
-					foreach (System.Reflection.FieldInfo field in owner.GetType().GetFields())
-						if (field.GetValue(owner) is CargoBox_ChooChooDelivery box)
-						{
-							Transform body = Child("Body", box.transform);
-							body.SetSiblingIndex(0);
-							body.gameObject.AddComponent<Animator>();
-						}
+					Create(typeof(CargoBase_ChooChooDelivery), "Box" + i, box.cargoGroup.boxGroup, new List<Component>());
+					if (i > 0)
+						Child("Sign" + i, box.cargoGroup.multiplyGroup);
 				}
+				Transform body = Child("Body", box.transform);
+				body.SetSiblingIndex(0);
+				body.gameObject.AddComponent<Animator>();
 			})
 			&& AddScene(typeof(GameManager_AirlineLuggage), component =>
 			{
@@ -469,6 +490,20 @@ namespace Galrevia.Player
 				for (int i = 0; i < 3; i++)
 					Child("Exponent", Child("Number" + i, layout.transform).gameObject.AddComponent<UILabel>().transform).gameObject.AddComponent<UILabel>();
 			return layouts;
+		}
+
+		/// <summary>
+		/// Parts that are the owner's own (a box's numbers, a train's cargo): a field the generic wiring pointed at
+		/// another's part of its type (or left empty) gets one of its own.
+		/// </summary>
+		static void Own(Component owner, params string[] fields)
+		{
+			foreach (string name in fields)
+			{
+				System.Reflection.FieldInfo field = FindField(owner.GetType(), name);
+				if (!(field.GetValue(owner) is Component part && part != null && part.name == name && part.transform.parent == owner.transform))
+					field.SetValue(owner, Create(field.FieldType, name, owner.transform, new List<Component>()));
+			}
 		}
 
 		static T N1Need<T>(GameObject holder) where T : Component

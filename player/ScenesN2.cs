@@ -49,8 +49,9 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P300), component =>
 			{
-				// Ten slots on the table, one bun each; two ingredients; seven tutorial steps.
+				// Ten slots on the table, one bun each; two ingredients; seven tutorial steps; the two boxes' insert points.
 				GameManager_P300 game = (GameManager_P300)component;
+				P300InsertPoints(game.panelOneObject);
 				for (int i = 0; i < 10; i++)
 					game.tableSlotList.Add(Child("TableSlot" + i, game.transform));
 				for (int i = 0; i < 2; i++)
@@ -63,6 +64,8 @@ namespace Galrevia.Player
 				for (int i = 0; i < 7; i++)
 					game.tutorialStepObjectList.Add(Child("TutorialStep" + i, game.transform).gameObject);
 			})
+			// A factor slot of either P300 scene: its red X hidden until a wrong coin shows it.
+			&& AddScene(typeof(FactorSlot), slot => HiddenUntilShown(slot, "warningObject"))
 			&& AddScene(typeof(GameManager_P7_New), component =>
 			{
 				// The robot's five stops, the platform's stop on each of its three ways, a gear of each comparison.
@@ -351,15 +354,21 @@ namespace Galrevia.Player
 			Put(card, "is157", !IsNull(Get<object>(card, "gameManager157")));
 		}
 
+		/// <summary>P300's two boxes' insert points on the panel of factor pairs: the drop targets its coins know by name.</summary>
+		static void P300InsertPoints(GameObject panel)
+		{
+			foreach (string point in new[] { "LeftInsertPoint", "RightInsertPoint" })
+				Child(point, panel.transform).gameObject.AddComponent<UIDragDropContainer>();
+		}
+
 		/// <summary>A Musical Cells worksheet's rows of digit cells (so many in each) and its own symbol cell, where it has one.</summary>
 		static void N2Cells(QuestionSetup_MusicalCells sheet, Transform[] rows, params int[] counts)
 		{
 			for (int row = 0; row < rows.Length; row++)
 				for (int i = 0; i < counts[row]; i++)
 					Create(typeof(Cell_MusicalCells), "Cell" + i, rows[row], new List<Component>());
-			FieldInfo symbol = FindField(sheet.GetType(), "symbolCell");
-			if (symbol != null && !((Component)symbol.GetValue(sheet)).transform.IsChildOf(sheet.transform))
-				symbol.SetValue(sheet, Create(typeof(Cell_MusicalCells), "Symbol", sheet.transform, new List<Component>()));
+			if (!(sheet is Division_MusicalCells))
+				Own(sheet, "symbolCell");
 		}
 
 		/// <summary>A long division's rows: the dividend, the divisor, the answer and the five working rows.</summary>

@@ -825,13 +825,7 @@ namespace Galrevia.Tests
 				foreach (string pair in (point == "LeftInsertPoint" ? (string)question.answer_number1 : (string)question.answer_number2).Split(','))
 				{
 					GameObject coin = Scene.Get<List<DraggableFactorChoice_AL>>(game, "draggableFactorChoiceList").First(choice => choice.GetChoiceLabel() == pair).gameObject;
-					UICamera.Notify(coin, "OnPress", true);
-					UICamera.Notify(coin, "OnDragStart", null);
-					UICamera.Notify(coin, "OnDrag", new Vector2(0f, -300f));
-					UICamera.hoveredObject = game.panelOneObject.transform.Find(point).gameObject;
-					UICamera.Notify(coin, "OnDragEnd", null);
-					UICamera.Notify(coin, "OnPress", false);
-					UICamera.hoveredObject = null;
+					GameScene.DragOnto(coin, game.panelOneObject.transform.Find(point).gameObject);
 					EngineLoop.Run(1f);
 				}
 			Assert.True(EngineLoop.RunUntil(() => game.submitButtonObject.activeSelf, 10f));

@@ -659,20 +659,29 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
-		public void ChooChooDelivery_BoxWithThePowerDroppedOnTheTrain()
+		public void ChooChooDelivery_WoodenBoxBrokenThenTheBaseDroppedOnIt()
 		{
-			using (GamesN1.Serve("0", GamesN1.Questions("2^3", "8", "3^2", "9", "2^2", "4", "5^2", "25", "4^2", "16")))
+			// Level 3 asks the power's base: the wooden box, tapped, breaks into as many boxes as the power, which take it.
+			using (GamesN1.Serve("0", GamesN1.Questions("2^3", "8", "3^2", "9", "2^2", "4", "5^2", "25", "4^2", "16"), "3"))
 			{
 				ChooChooDelivery.Manager.GameManager_ChooChooDelivery game = GamesN1.Start<ChooChooDelivery.Manager.GameManager_ChooChooDelivery>(true);
 				System.Action<bool> deliver = right =>
 				{
 					EngineLoop.Run(6f);
 					Train_ChooChooDelivery train = Scene.Get<Train_ChooChooDelivery>(game, "currentTrain");
+					UICamera.Notify(train.woodenBox.gameObject, "OnClick", null);
+					EngineLoop.Run(3f);
+					int power = int.Parse(Scene.Get<string>(game, "current_question").Split('^')[1]);
+					Assert.Equal(power + " " + power, train.woodenBox.cargoGroup.ActiveBoxsInList().Count + " " + train.submitArea.Count);
 					string answer = Scene.Get<string>(game, "correct_answer");
 					AnswerBox_ChooChooDelivery box = Scene.Get<List<AnswerBox_ChooChooDelivery>>(game, "answerBoxList").First(b => (b.label.text == answer) == right);
-					box.SendMessage("OnPress", true);
-					box.transform.position = train.submitArea[0].position;
-					box.SendMessage("OnPress", false);
+					// Let go where it floats, away from the train, the box is not delivered.
+					UICamera.Notify(box.gameObject, "OnPress", true);
+					UICamera.Notify(box.gameObject, "OnPress", false);
+					Assert.True(box.gameObject.activeSelf);
+					UICamera.Notify(box.gameObject, "OnPress", true);
+					box.transform.position = train.submitArea[power - 1].position;
+					UICamera.Notify(box.gameObject, "OnPress", false);
 				};
 				GamesN1.Answer(game, true, () => deliver(true));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
@@ -691,6 +700,14 @@ namespace Galrevia.Tests
 				System.Action<bool> deliver = right =>
 				{
 					EngineLoop.Run(6f);
+					// The hint: the train's cargo (its base and power), tapped, breaks into a box of the base for each power.
+					List<Number_ChooChooDelivery> numbers = Scene.Get<List<Number_ChooChooDelivery>>(game, "numberList");
+					string number = numbers.First(n => n.GetNumberType() == Number_ChooChooDelivery.NumberType.Question).GetValue();
+					int power = int.Parse(numbers.First(n => n.GetNumberType() == Number_ChooChooDelivery.NumberType.Power).GetValue());
+					UICamera.Notify(Scene.Get<List<Cargo_ChooChooDelivery>>(game, "cargoObjects")[0].gameObject, "OnClick", null);
+					EngineLoop.RunUntil(() => game.cargoList.Count(c => c.gameObject.activeSelf) == power, 10f);
+					Assert.Equal(Enumerable.Repeat(number, power), game.cargoList.Where(c => c.gameObject.activeSelf).Select(c => c.GetComponentInChildren<UILabel>().text));
+					Assert.Equal(power - 1, game.multiplyList.Count(sign => sign.gameObject.activeSelf));
 					string answer = Scene.Get<string>(game, "questionAnswer");
 					Box_ChooChooDelivery box = Scene.Get<List<Box_ChooChooDelivery>>(game, "boxList").First(b => (b.GetValue() == answer) == right);
 					box.SendMessage("OnPress", true);

@@ -366,25 +366,48 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
-		public void P300_GreatestCommonFactorPickedOnTheCounter()
+		public void P300_FactorPairsDroppedInTheBoxesThenTheGreatestCommonFactor()
 		{
 			GameManager_P300 game = GamesN1.Start<GameManager_P300>();
-			GamesN1.Answer(game, true, () => PickCommonFactor(game, GamesN2.DummyAnswer(game)));
+			GamesN1.Answer(game, true, () => Serve(game, GamesN2.DummyAnswer(game)));
 			Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-			GamesN1.Answer(game, false, () => PickCommonFactor(game, "9"));
+			// 2 and 4: a coin that is no factor pair of 2 gets its slot's red X, the other slots none, until pushed out.
+			EngineLoop.Run(1f);
+			DropCoin(game, "3 x 3", "LeftInsertPoint");
+			System.Collections.Generic.List<FactorSlot> slots = Scene.Get<System.Collections.Generic.List<FactorSlot>>(game, "leftFactorSlotList")
+				.Concat(Scene.Get<System.Collections.Generic.List<FactorSlot>>(game, "rightFactorSlotList")).ToList();
+			Assert.Equal("3 x 3 True, False, False", string.Join(", ", slots.Select(slot => (slot.GetSlotLabel() + " " + slot.IsShowingWarning()).Trim())));
+			game.PushCoinFromLeftBox();
+			EngineLoop.Run(1f);
+			GamesN1.Answer(game, false, () => Serve(game, "1"));
 			Assert.Equal(1, GamesN1.CorrectCount(game));
-			GamesN1.Finish(game, () => PickCommonFactor(game, GamesN2.DummyAnswer(game)));
+			GamesN1.Finish(game, () => Serve(game, GamesN2.DummyAnswer(game)));
 		}
 
-		/// <summary>Sends the pairs panel away, steps the counter to the number, then submits it.</summary>
-		static void PickCommonFactor(GameManager_P300 game, string number)
+		/// <summary>
+		/// Drags each factor pair of the two numbers onto its box's insert point; once the boxes are full the panel of
+		/// pairs goes and the counter comes: steps it to the number and submits.
+		/// </summary>
+		static void Serve(GameManager_P300 game, string number)
 		{
 			EngineLoop.Run(1f);
-			game.ClickToSubmitAnswer();
-			EngineLoop.RunUntil(() => Scene.Get<bool>(game, "isFindingGreatestCommonFactor"), 5f);
+			dynamic question = Scene.Get<System.Collections.IList>(game, "dummyQuestionList")[Scene.Get<int>(game, "currentQuestionIndex")];
+			foreach (string pair in (string[])question.answer_number1)
+				DropCoin(game, pair, "LeftInsertPoint");
+			foreach (string pair in (string[])question.answer_number2)
+				DropCoin(game, pair, "RightInsertPoint");
+			Assert.True(EngineLoop.RunUntil(() => game.submitButtonObject.activeSelf, 5f), "the factor step was not reached");
 			while (game.answerNumberLabel.text != number)
 				game.ClickToNextNumber();
 			game.ClickToSubmitAnswer();
+		}
+
+		/// <summary>Drags the coin of this pair from the grid onto the insert point and lets it drop in.</summary>
+		static void DropCoin(GameManager_P300 game, string pair, string point)
+		{
+			DraggableFactorChoice coin = game.gridOfChoices.GetComponentsInChildren<DraggableFactorChoice>().First(choice => choice.GetChoiceLabel() == pair);
+			GameScene.DragOnto(coin.gameObject, game.panelOneObject.transform.Find(point).gameObject);
+			EngineLoop.Run(1f);
 		}
 
 		[Fact]

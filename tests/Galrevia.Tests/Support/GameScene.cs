@@ -51,6 +51,18 @@ namespace Galrevia.Tests.Support
 			Scene.Get<UIButton>(hint, "closeButton").SendMessage("OnClick");
 		}
 
+		/// <summary>Drags the item onto the target as NGUI sends it: pressed, drag started, dragged, let go over the target, released.</summary>
+		public static void DragOnto(GameObject item, GameObject target)
+		{
+			UICamera.Notify(item, "OnPress", true);
+			UICamera.Notify(item, "OnDragStart", null);
+			UICamera.Notify(item, "OnDrag", new Vector2(0f, -300f));
+			UICamera.hoveredObject = target;
+			UICamera.Notify(item, "OnDragEnd", null);
+			UICamera.Notify(item, "OnPress", false);
+			UICamera.hoveredObject = null;
+		}
+
 		public static bool RunUntilStarted(GameManager_ZapZapMath game, float maxSeconds = 10f)
 		{
 			return EngineLoop.RunUntil(() => Status(game) == GameManager_ZapZapMath.GameStatus.GAME_STARTED, maxSeconds);
