@@ -10,10 +10,10 @@ namespace Galrevia.Player
 		static readonly bool ScenesAL2 =
 			AddScene(typeof(P48_GameManager_243_AL), Beaker)
 			&& AddScene(typeof(P32_GameManager_225_AL), Axes)
-			// A six by six grid of 100-unit squares.
-			&& AddScene(typeof(P25_GameManager_302_AL), Grid(6, 6))
-			// A six by six grid of 100-unit squares.
-			&& AddScene(typeof(P57_GameManager_274_AL), Grid(6, 6))
+			// A six by six grid of 100-unit squares and the correct-answer panel's; the suspects' taps go to the game.
+			&& AddScene(typeof(P25_GameManager_302_AL), component => { Grid(6, 6)(component); AnswerGrid(component); Suspects(component); })
+			// A six by six grid of 100-unit squares and the correct-answer panel's.
+			&& AddScene(typeof(P57_GameManager_274_AL), component => { Grid(6, 6)(component); AnswerGrid(component); })
 			// A serialized text the scene leaves blank is empty, not null (P237's options and slots keep no unit).
 			&& AddScene(typeof(P44_OptionScript_231_AL), BlankTexts)
 			&& AddScene(typeof(P44_QuestionSlotScript_231_AL), BlankTexts)

@@ -53,8 +53,8 @@ namespace Galrevia.Player
 					piece.AddComponent<UI2DSprite>();
 			})
 			&& AddScene(typeof(P48_GameManager_243), Beaker)
-			// A six by six grid of 100-unit squares.
-			&& AddScene(typeof(P25_GameManager_302), Grid(6, 6))
+			// A six by six grid of 100-unit squares; the suspects' taps go to the game.
+			&& AddScene(typeof(P25_GameManager_302), component => { Grid(6, 6)(component); Suspects(component); })
 			// A seven by six grid of 100-unit squares.
 			&& AddScene(typeof(P57_GameManager_274), Grid(7, 6))
 			&& AddScene(typeof(P32_GameManager_225), Axes)
@@ -381,6 +381,30 @@ namespace Galrevia.Player
 				Put(game, "totalGridY", down);
 				Put(game, "gridSize", 100);
 			};
+		}
+
+		/// <summary>Planet 302's suspects (normal and AL) send their taps to the game's own object.</summary>
+		static void Suspects(Component game)
+		{
+			foreach (P25_ButtonScript_302 suspect in game.GetComponentsInChildren<P25_ButtonScript_302>(true))
+				suspect.gameManagerObject = game.gameObject;
+		}
+
+		/// <summary>
+		/// The correct-answer panel's grid (planets 302 and 274, AL): a cell tagged "One" with its coordinate for each
+		/// of the play grid's squares, laid out as the code lays out the play grid round its centre.
+		/// </summary>
+		static void AnswerGrid(Component game)
+		{
+			int across = Get<int>(game, "totalGridX"), down = Get<int>(game, "totalGridY"), size = Get<int>(game, "gridSize");
+			for (int y = 1; y <= down; y++)
+				for (int x = 1; x <= across; x++)
+				{
+					GameObject cell = Child("Cell" + x + "_" + y, Get<GameObject>(game, "answerGridParent").transform).gameObject;
+					cell.tag = "One";
+					cell.AddComponent<CoordinateGetSetScript>().SetCurrentCoordinate(x, y);
+					cell.transform.localPosition = new Vector3(x * size - across * size / 2, y * size - down * size / 2, 0f);
+				}
 		}
 
 		/// <summary>The grid's axes run from -500 to 500 (planet 225, normal and AL).</summary>

@@ -515,15 +515,15 @@ namespace Galrevia.Tests
 		}
 	
 		/// <summary>
-		/// Taps each suspect and swipes its aim onto the suspect's point (the first one a step beside it for a wrong
-		/// answer), then submit.
+		/// Taps each suspect (through the UI camera) and swipes its aim onto the suspect's point (the first one a step
+		/// beside it for a wrong answer), then submit.
 		/// </summary>
 		static void AimAtSuspects(P25_GameManager_302_AL game, bool right)
 		{
 			P25_ButtonScript_302[] suspects = Scene.Get<P25_ButtonScript_302[]>(game, "suspect" + game.totalAnswerAmount + "ButtonScriptArray");
 			for (int i = 0; i < game.totalAnswerAmount; i++)
 			{
-				game.OnClickSuspectButton(i);
+				UICamera.Notify(suspects[i].gameObject, "OnClick", null);
 				CoordinateGetSetScript aim = game.aimingObjectArray[i].GetComponent<CoordinateGetSetScript>();
 				int x = Scene.Get<int>(suspects[i], "answerX") + (right || i > 0 ? 0 : aim.currentX > 1 ? -1 : 1), y = Scene.Get<int>(suspects[i], "answerY");
 				for (int step = 0; step < 10 && aim.currentX != x; step++)
@@ -532,6 +532,7 @@ namespace Galrevia.Tests
 					if (aim.currentY < y) game.SwipingToUp(); else game.SwipingToDown();
 			}
 			EngineLoop.Run(1f);
+			Assert.True(Scene.Get<bool>(game, "isAllSuspectsTapped"));
 			game.OnClickSubmitButton();
 		}
 
@@ -541,6 +542,16 @@ namespace Galrevia.Tests
 			P25_GameManager_302_AL game = AdaptiveLearningPlay.Start<P25_GameManager_302_AL>();
 			AdaptiveLearningPlay.AnswerRight(game, () => AimAtSuspects(game, true));
 			AdaptiveLearningPlay.PlayToGameOver(game, () => AimAtSuspects(game, false), "Plot ordered pairs");
+			// The correct-answer panel marked each suspect's point on its own grid.
+			P25_ButtonScript_302[] suspects = Scene.Get<P25_ButtonScript_302[]>(game, "suspect" + game.totalAnswerAmount + "ButtonScriptArray");
+			for (int i = 0; i < game.totalAnswerAmount; i++)
+				Assert.Equal(AnswerCell(game.answerGridParent, Scene.Get<int>(suspects[i], "answerX"), Scene.Get<int>(suspects[i], "answerY")), game.answerAimingObjectArray[i].transform.localPosition);
+		}
+
+		/// <summary>Where the cell of the correct-answer panel's grid at these coordinates sits.</summary>
+		static Vector3 AnswerCell(GameObject grid, int x, int y)
+		{
+			return grid.GetComponentsInChildren<CoordinateGetSetScript>().Single(cell => cell.currentX == x && cell.currentY == y).transform.localPosition;
 		}
 	
 	
@@ -649,6 +660,9 @@ namespace Galrevia.Tests
 			P57_GameManager_274_AL game = AdaptiveLearningPlay.Start<P57_GameManager_274_AL>();
 			AdaptiveLearningPlay.AnswerRight(game, () => AimAtPattern(game, true));
 			AdaptiveLearningPlay.PlayToGameOver(game, () => AimAtPattern(game, false), "Numerical patterns on a grid");
+			int[][] answers = { game.answer1IntArray, game.answer2IntArray, game.answer3IntArray, game.answer4IntArray };
+			for (int i = 0; i < game.totalAnswerAmount; i++)
+				Assert.Equal(AnswerCell(game.answerGridParent, answers[i][0], answers[i][1]), game.answerAimingObjectArray[i].transform.localPosition);
 		}
 	
 		/// <summary>Drops the two options made for the empty slots on them, in order or swapped, as the options' drag does, then submit.</summary>

@@ -510,12 +510,18 @@ namespace Galrevia.Tests
 			}
 		}
 
-		/// <summary>Picks each suspect's aim and swipes it onto the suspect's coordinates (the first one off by the given columns).</summary>
+		/// <summary>
+		/// Taps each suspect (through the UI camera) for its aim and swipes it onto the suspect's coordinates (the first
+		/// one off by the given columns), once the question is set up; every suspect is then tapped, which the submit waits for.
+		/// </summary>
 		static void Aim(P25_GameManager_302 game, int off)
 		{
+			if (!EngineLoop.RunUntil(() => Scene.Get<bool>(game, "isAbleSwiping"), 10f))
+				return;
 			int suspects = Scene.Get<int>(game, "totalAnswerAmount");
 			P25_ButtonScript_302[] buttons = Scene.Get<P25_ButtonScript_302[]>(game, "suspect" + suspects + "ButtonScriptArray");
-			Aim(game, suspects, game.aimingObjectArray, game.OnClickSuspectButton, i => (Scene.Get<int>(buttons[i], "answerX") + (i == 0 ? off : 0), Scene.Get<int>(buttons[i], "answerY")));
+			Aim(game, suspects, game.aimingObjectArray, i => UICamera.Notify(buttons[i].gameObject, "OnClick", null), i => (Scene.Get<int>(buttons[i], "answerX") + (i == 0 ? off : 0), Scene.Get<int>(buttons[i], "answerY")));
+			Assert.True(Scene.Get<bool>(game, "isAllSuspectsTapped"));
 		}
 
 		static void Aim(GameManager_ZapZapMath game, int suspects, GameObject[] aims, System.Action<int> pick, System.Func<int, System.ValueTuple<int, int>> target)
