@@ -1,3 +1,4 @@
+using System.Linq;
 using Galrevia.Tests.Support;
 using UnityEngine;
 using Xunit;
@@ -371,25 +372,48 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
-		public void P300_GreatestCommonFactorPickedOnTheCounter()
+		public void P300_FactorPairsDroppedInTheBoxesThenTheGreatestCommonFactor()
 		{
 			GameManager_P300 game = GamesN1.Start<GameManager_P300>();
-			GamesN1.Answer(game, true, () => PickCommonFactor(game, GamesN2.DummyAnswer(game)));
+			GamesN1.Answer(game, true, () => Serve(game, GamesN2.DummyAnswer(game)));
 			Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-			GamesN1.Answer(game, false, () => PickCommonFactor(game, "9"));
+			// 2 and 4: a coin that is no factor pair of 2 gets its slot's red X, the other slots none, until pushed out.
+			EngineLoop.Run(1f);
+			DropCoin(game, "3 x 3", "LeftInsertPoint");
+			System.Collections.Generic.List<FactorSlot> slots = Scene.Get<System.Collections.Generic.List<FactorSlot>>(game, "leftFactorSlotList")
+				.Concat(Scene.Get<System.Collections.Generic.List<FactorSlot>>(game, "rightFactorSlotList")).ToList();
+			Assert.Equal("3 x 3 True, False, False", string.Join(", ", slots.Select(slot => (slot.GetSlotLabel() + " " + slot.IsShowingWarning()).Trim())));
+			game.PushCoinFromLeftBox();
+			EngineLoop.Run(1f);
+			GamesN1.Answer(game, false, () => Serve(game, "1"));
 			Assert.Equal(1, GamesN1.CorrectCount(game));
-			GamesN1.Finish(game, () => PickCommonFactor(game, GamesN2.DummyAnswer(game)));
+			GamesN1.Finish(game, () => Serve(game, GamesN2.DummyAnswer(game)));
 		}
 
-		/// <summary>Sends the pairs panel away, steps the counter to the number, then submits it.</summary>
-		static void PickCommonFactor(GameManager_P300 game, string number)
+		/// <summary>
+		/// Drags each factor pair of the two numbers onto its box's insert point; once the boxes are full the panel of
+		/// pairs goes and the counter comes: steps it to the number and submits.
+		/// </summary>
+		static void Serve(GameManager_P300 game, string number)
 		{
 			EngineLoop.Run(1f);
-			game.ClickToSubmitAnswer();
-			EngineLoop.RunUntil(() => Scene.Get<bool>(game, "isFindingGreatestCommonFactor"), 5f);
+			dynamic question = Scene.Get<System.Collections.IList>(game, "dummyQuestionList")[Scene.Get<int>(game, "currentQuestionIndex")];
+			foreach (string pair in (string[])question.answer_number1)
+				DropCoin(game, pair, "LeftInsertPoint");
+			foreach (string pair in (string[])question.answer_number2)
+				DropCoin(game, pair, "RightInsertPoint");
+			Assert.True(EngineLoop.RunUntil(() => game.submitButtonObject.activeSelf, 5f), "the factor step was not reached");
 			while (game.answerNumberLabel.text != number)
 				game.ClickToNextNumber();
 			game.ClickToSubmitAnswer();
+		}
+
+		/// <summary>Drags the coin of this pair from the grid onto the insert point and lets it drop in.</summary>
+		static void DropCoin(GameManager_P300 game, string pair, string point)
+		{
+			DraggableFactorChoice coin = game.gridOfChoices.GetComponentsInChildren<DraggableFactorChoice>().First(choice => choice.GetChoiceLabel() == pair);
+			GameScene.DragOnto(coin.gameObject, game.panelOneObject.transform.Find(point).gameObject);
+			EngineLoop.Run(1f);
 		}
 
 		[Fact]
@@ -470,6 +494,45 @@ namespace Galrevia.Tests
 				Assert.Equal(1, GamesN1.CorrectCount(game));
 				GamesN1.Finish(game, () => Swap(false));
 			}
+		}
+
+		[Fact]
+		public void MusicalCells_LongDivisionWorkedIntoPlace()
+		{
+			// 156 / 12 = 13 at difficulty 4: the quotient's and the five working rows' digits are shuffled among their cells.
+			string question = GamesN1.Question("id", "1", "difficulty", "4", "question", "156/12", "questionparameter", "12/3/36/36/0", "answer", "13");
+			using (GamesN1.Serve(Galrevia.Player.SceneBuilder.PlanetID(typeof(MusicalCells.Manager.GameManager_MusicalCells)), GamesN1.FiveOf(question), "4"))
+			{
+				MusicalCells.Manager.GameManager_MusicalCells game = GamesN1.Start<MusicalCells.Manager.GameManager_MusicalCells>(true);
+				Division_MusicalCells sheet = game.divisionType;
+				void Work(bool right)
+				{
+					Assert.True(EngineLoop.RunUntil(() => sheet.answerList[1].boxCollider.enabled, 15f), "the question was not set up");
+					System.Collections.Generic.List<Cell_MusicalCells> cells = new[] { sheet.answerList, sheet.option1List, sheet.option2List, sheet.option3List, sheet.option4List, sheet.option5List }
+						.SelectMany(row => row.Where(cell => cell.gameObject.activeSelf)).ToList();
+					SwapInto(cells, right ? "1312336360" : "3112336360");
+					game.CheckUserAnswer();
+				}
+				GamesN1.Answer(game, true, () => Work(true));
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => Work(false));
+				Assert.Equal("13", game.correctDivisionType.GetUserInputAnswer());
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => Work(false));
+			}
+		}
+
+		/// <summary>Swaps the cells' digits (two taps a swap, through the UI camera) until they read these, cell by cell.</summary>
+		static void SwapInto(System.Collections.Generic.List<Cell_MusicalCells> cells, string digits)
+		{
+			for (int i = 0; i < cells.Count; i++)
+				if (cells[i].currentValue != digits[i].ToString())
+				{
+					Cell_MusicalCells other = cells.Skip(i + 1).First(cell => cell.currentValue == digits[i].ToString());
+					UICamera.Notify(cells[i].gameObject, "OnClick", null);
+					UICamera.Notify(other.gameObject, "OnClick", null);
+				}
+			Assert.Equal(digits, string.Concat(cells.Select(cell => cell.currentValue)));
 		}
 
 		[Fact]
