@@ -25,6 +25,8 @@ namespace Galrevia.Player
 			public bool Self;         // the owner's own object, or
 			public bool Elements;     // (each object of the array the field holds)
 			public int Length;        // the array holds at least this many (it is read at a fixed index)
+			public bool Varying;      // (it is read at an index the code computes:
+			public FieldInfo Index;   //  the one this number field holds, where it is one)
 			public bool Parent;       // the owner's own object is put under it (transform.parent = field.transform)
 			public List<int> Children = new List<int>();   // then the child at each index of this path;
 			public Type Component;    // the component asked of it (null: the object alone).
@@ -56,21 +58,85 @@ namespace Galrevia.Player
 			if (scanned.TryGetValue(type, out List<Lookup> found))
 				return found;
 			found = new List<Lookup>();
-			for (Type t = type; t != null && t != typeof(MonoBehaviour) && t.Assembly != typeof(Component).Assembly; t = t.BaseType)
-				ScanType(t, found);
+			foreach (MethodBase method in Methods(type))
+				Scan(method, found);
 			scanned[type] = found;
 			return found;
 		}
 
-		static void ScanType(Type type, List<Lookup> found)
+		/// <summary>A class's own methods and constructors, with those of its nested classes (coroutines, lambdas) and
+		/// of its base classes up to MonoBehaviour.</summary>
+		static IEnumerable<MethodBase> Methods(Type type)
+		{
+			for (Type t = type; t != null && t != typeof(MonoBehaviour) && t.Assembly != typeof(Component).Assembly; t = t.BaseType)
+				foreach (MethodBase method in Declared(t))
+					yield return method;
+		}
+
+		static IEnumerable<MethodBase> Declared(Type type)
 		{
 			const BindingFlags all = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-			foreach (MethodBase method in type.GetMethods(all))
-				Scan(method, found);
-			foreach (MethodBase method in type.GetConstructors(all))
-				Scan(method, found);
-			foreach (Type nested in type.GetNestedTypes(BindingFlags.NonPublic | BindingFlags.Public))
-				ScanType(nested, found);
+			return type.GetMethods(all).Concat<MethodBase>(type.GetConstructors(all))
+				.Concat(type.GetNestedTypes(BindingFlags.NonPublic | BindingFlags.Public).SelectMany(Declared));
+		}
+
+		/// <summary>
+		/// The steps of a tutorial list read at an index the code computes: from 0 up to the first index the code
+		/// skips. A step shown moves the index on, so 0 and 1; then each index the code sets the field it reads at to
+		/// (tutorialIndex = 2); one set past a gap (tutorialIndex = 8 on a right answer) ends the tutorial. None for a
+		/// list the code makes itself (outside a constructor).
+		/// </summary>
+		public static int Steps(Type type, Lookup lookup)
+		{
+			HashSet<int> indexes = new HashSet<int> { 0, 1 };
+			foreach (MethodBase method in Methods(type))
+			{
+				int? constant = null;
+				foreach (Instruction instruction in Read(method))
+				{
+					if (instruction.Code == OpCodes.Stfld && instruction.Member is FieldInfo field)
+					{
+						if (Same(field, lookup.Field) && !method.IsConstructor)
+							return 0;
+						if (Same(field, lookup.Index) && constant >= 0)
+							indexes.Add(constant.Value);
+					}
+					constant = instruction.Constant;
+				}
+			}
+			int steps = 0;
+			while (indexes.Contains(steps))
+				steps++;
+			return steps;
+		}
+
+		/// <summary>The field holding the object whose children the code makes the list's entries (foreach (Transform step
+		/// in tutorial_Objects.transform) list.Add(step.gameObject)), or null.</summary>
+		public static FieldInfo ChildrenOf(Type type, FieldInfo list)
+		{
+			foreach (MethodBase method in Methods(type))
+			{
+				FieldInfo loaded = null, parent = null;
+				bool adding = false;   // the list was loaded after the enumeration began
+				foreach (Instruction instruction in Read(method))
+				{
+					FieldInfo field = instruction.Member as FieldInfo;
+					MethodInfo called = instruction.Member as MethodInfo;
+					if (adding && called?.Name == "Add")
+						return parent;
+					if (called?.Name == "GetEnumerator" && loaded != null)
+						parent = loaded;
+					adding |= parent != null && field != null && Same(field, list);
+					loaded = instruction.Code == OpCodes.Ldfld && (field?.FieldType == typeof(GameObject) || field?.FieldType == typeof(Transform)) ? field
+						: called?.Name == "get_transform" ? loaded : null;
+				}
+			}
+			return null;
+		}
+
+		static bool Same(FieldInfo field, FieldInfo other)
+		{
+			return other != null && field.MetadataToken == other.MetadataToken && field.Module == other.Module;
 		}
 
 		static void Scan(MethodBase method, List<Lookup> found)
@@ -84,6 +150,7 @@ namespace Galrevia.Player
 			int sinceArray = 0;
 			int? constant = null;   // the value the last instruction pushed, if it was a constant
 			Lookup below = null;    // what the stack held when the last ldarg.0 began a load (what a call on that load acts on)
+			FieldInfo index = null;    // the number field the last instruction loaded
 			foreach (Instruction instruction in Read(method))
 			{
 				OpCode code = instruction.Code;
@@ -99,6 +166,8 @@ namespace Galrevia.Player
 					next = new Lookup { Field = array.Field, Elements = true };
 					if (constant >= 0)
 						found.Add(new Lookup { Field = array.Field, Elements = true, Length = constant.Value + 1 });
+					else if (constant == null)
+						found.Add(new Lookup { Field = array.Field, Elements = true, Varying = true, Index = index });
 				}
 				else if (local >= 0 && code.Name.StartsWith("stloc"))
 				{
@@ -151,6 +220,7 @@ namespace Galrevia.Player
 				number = pushed;
 				sinceArray++;
 				constant = instruction.Constant;
+				index = code == OpCodes.Ldfld && instruction.Member is FieldInfo loaded && loaded.FieldType == typeof(int) ? loaded : null;
 			}
 		}
 
@@ -352,7 +422,8 @@ namespace Galrevia.Player
 
 		/// <summary>
 		/// Every game's tutorial (its steps, results and labels): each of its arrays and lists that the code reads at a
-		/// fixed index holds that many objects of its own, hidden until the code shows them (those its scene gave it too).
+		/// fixed index holds that many objects of its own, one read at an index the code computes its steps
+		/// (CodeLookups.Steps); all hidden until the code shows them (those its scene gave it too).
 		/// </summary>
 		static void Tutorial(Component game)
 		{
@@ -360,28 +431,39 @@ namespace Galrevia.Player
 		}
 
 		/// <summary>Each array or list of these fields that the owner's code reads at a fixed index holds that many, the
-		/// added ones objects of their own (hidden: each of its objects inactive).</summary>
+		/// added ones objects of their own (hidden: each of its objects inactive, and one read at an index the code
+		/// computes holds its steps).</summary>
 		static void Size(Component owner, Predicate<FieldInfo> fields, bool hidden = false)
 		{
 			foreach (CodeLookups.Lookup lookup in CodeLookups.Of(owner.GetType()))
-				if (lookup.Length > 0 && lookup.Field.DeclaringType.IsInstanceOfType(owner) && !lookup.Field.IsStatic && fields(lookup.Field))
+				if ((lookup.Length > 0 || hidden && lookup.Varying) && lookup.Field.DeclaringType.IsInstanceOfType(owner) && !lookup.Field.IsStatic && fields(lookup.Field))
 				{
+					int length = lookup.Varying ? CodeLookups.Steps(owner.GetType(), lookup) : lookup.Length;
+					// Steps the code takes from an object's children are its children (where the scene gave it none).
+					if (lookup.Varying && CodeLookups.ChildrenOf(owner.GetType(), lookup.Field)?.GetValue(owner) is UnityEngine.Object parent)
+					{
+						Transform steps = parent is GameObject holder ? holder.transform : (Transform)parent;
+						int given = steps.childCount;
+						for (int i = 0; given == 0 && i < length; i++)
+							Child(lookup.Field.Name + i, steps).gameObject.SetActive(false);
+						continue;
+					}
 					Func<int, object> added = i =>
 					{
 						object value = MakeValue(CodeLookups.ElementOf(lookup.Field.FieldType), lookup.Field.Name + i, owner.transform, MaxDepth - 1, new List<Component>());
 						(value as GameObject ?? (value as Component)?.gameObject)?.SetActive(!hidden);
 						return value;
 					};
-					if (lookup.Field.GetValue(owner) is Array slots && slots.Length < lookup.Length)
+					if (lookup.Field.GetValue(owner) is Array slots && slots.Length < length)
 					{
-						Array sized = Array.CreateInstance(slots.GetType().GetElementType(), lookup.Length);
+						Array sized = Array.CreateInstance(slots.GetType().GetElementType(), length);
 						Array.Copy(slots, sized, slots.Length);
 						for (int i = slots.Length; i < sized.Length; i++)
 							sized.SetValue(added(i), i);
 						lookup.Field.SetValue(owner, sized);
 					}
 					else if (lookup.Field.GetValue(owner) is System.Collections.IList list && !list.IsFixedSize)
-						while (list.Count < lookup.Length)
+						while (list.Count < length)
 							list.Add(added(list.Count));
 					if (hidden && lookup.Field.GetValue(owner) is System.Collections.IList entries)
 						foreach (object entry in entries)

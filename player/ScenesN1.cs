@@ -21,11 +21,13 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P256), component =>
 			{
-				// Five shots a round; the score label starts at 0.
+				// Five shots a round; the score label starts at 0; the tutorial's success overlay hidden until shown.
 				GameManager_P256 game = (GameManager_P256)component;
 				game.AmmoCount = 5;
 				game.myscore.text = "0";
+				HiddenUntilShown(game, "tutorialsucess");
 			})
+			&& AddScene(typeof(GameManager_P198), component => HiddenUntilShown(component, "tutorialsuccess"))
 			&& AddScene(typeof(GameManager_P18_New), component =>
 			{
 				// A ruler, two creatures and two pieces of trash; the ruler's ends stand apart from the UFO that moves along it.
@@ -39,8 +41,10 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P197), component =>
 			{
-				// Four number stones of their own, each carrying its answer label.
+				// Four number stones of their own, each carrying its answer label; the tutorial's success overlay hidden
+				// until shown.
 				GameManager_P197 game = (GameManager_P197)component;
+				HiddenUntilShown(game, "tutorialsuccess");
 				UILabel[] labels = { game.anslabel1, game.anslabel2, game.anslabel3, game.anslabel4 };
 				GameP197_Drag[] drags = new GameP197_Drag[4];
 				for (int i = 0; i < 4; i++)

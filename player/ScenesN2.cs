@@ -134,7 +134,8 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_P320), component =>
 			{
 				// The grid's points from (-6,-6) to (6,6), 60 apart; five draggable points; the eight shapes, each with
-				// its box of five corner labels, its width and height labels; five lines; eight tutorial steps.
+				// its box of five corner labels, its width and height (each its own label); five lines; eight tutorial
+				// steps, hidden until shown.
 				GameManager_P320 game = (GameManager_P320)component;
 				game.gameObject.tag = "GameManager";
 				for (int x = -6; x <= 6; x++)
@@ -155,9 +156,9 @@ namespace Galrevia.Player
 					Transform box = Child("Box" + i, game.AllBoxParent);
 					for (int corner = 0; corner < 5; corner++)
 						Child("Corner" + corner, box).gameObject.AddComponent<UILabel>();
-					Child("Label", Child("Width" + i, game.AllWidthParent)).gameObject.AddComponent<UILabel>();
-					Child("Label", Child("Height" + i, game.AllHeightParent)).gameObject.AddComponent<UILabel>();
-					Child("Step" + i, game.tutorialObject);
+					Child("Width" + i, game.AllWidthParent).gameObject.AddComponent<UILabel>();
+					Child("Height" + i, game.AllHeightParent).gameObject.AddComponent<UILabel>();
+					Child("Step" + i, game.tutorialObject).gameObject.SetActive(false);
 				}
 				for (int i = 0; i < 5; i++)
 					Child("Line" + i, game.lineParent).gameObject.AddComponent<UI2DSprite>();

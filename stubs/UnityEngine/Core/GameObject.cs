@@ -184,7 +184,8 @@ namespace UnityEngine
             foreach (Transform t in Engine.Subtree(m_Transform))
             {
                 GameObject g = t.m_GameObject;
-                if (!includeInactive && !g.activeInHierarchy) continue;
+                // The object it is called on is searched whether active or not; its children only when active (or includeInactive).
+                if (!includeInactive && t != m_Transform && !g.activeInHierarchy) continue;
                 Component c = g.GetComponent(type);
                 if (c != null) return c;
             }
