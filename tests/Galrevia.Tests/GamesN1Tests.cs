@@ -104,10 +104,12 @@ namespace Galrevia.Tests
 			dragged.SendMessage("OnPress", false);
 		}
 
+		static readonly string[] P197Pattern = { "id", "1", "question", "5", "question_option_1", "5", "question_option_2", "10", "question_option_3", "15", "question_option_4", "20", "question_option_5", "25" };
+
 		[Fact]
 		public void P197_MissingStepsOfTheNumberPatternDraggedIn()
 		{
-			using (GamesN1.ServeFiveTimes("197", "id", "1", "question", "5", "question_option_1", "5", "question_option_2", "10", "question_option_3", "15", "question_option_4", "20", "question_option_5", "25"))
+			using (GamesN1.ServeFiveTimes("197", P197Pattern))
 			{
 				GameManager_P197 game = GamesN1.Start<GameManager_P197>(true);
 				GameP197_Drag[] drags = { game.drag1, game.drag2, game.drag3, game.drag4 };
@@ -128,6 +130,34 @@ namespace Galrevia.Tests
 			}
 		}
 	
+		[Fact]
+		public void P197_TutorialShowsItsStepsOneAtATimeThenTheGame()
+		{
+			using (GamesN1.ServeFiveTimes("197", P197Pattern))
+			{
+				GameManager_P197 game = GameScene.Open<GameManager_P197>(false, true);
+				EngineLoop.RunUntil(() => GameScene.Status(game) == GameManager_ZapZapMath.GameStatus.READY, 10f);
+				GameScene.PlayTutorial();
+				EngineLoop.Run(1f);
+				Assert.Equal(new[] { true, false }, game.tutorialStepObjectList.Select(step => step.activeSelf));
+				Assert.False(game.tutorialsuccess.activeSelf);
+				GameP197_Drag[] drags = { game.drag1, game.drag2, game.drag3, game.drag4 };
+				System.Action<bool> answer = right =>
+				{
+					Drop(System.Array.Find(drags, d => d.childlabel.text == "15"), 0f, right ? 1000f : 700f);
+					Drop(System.Array.Find(drags, d => d.childlabel.text == "25"), 0f, right ? 700f : 1000f);
+				};
+				answer(false);
+				Assert.True(EngineLoop.RunUntil(() => game.tutorialStepObjectList[1].activeSelf, 10f), "no step after a wrong answer");
+				Assert.Equal(new[] { false, true }, game.tutorialStepObjectList.Select(step => step.activeSelf));
+				Assert.Equal(GameManager_ZapZapMath.GameStatus.TUTORIAL, GameScene.Status(game));
+				answer(true);
+				Assert.True(GameScene.RunUntilStarted(game, 10f), "the tutorial did not end into the game");
+				Assert.True(game.tutorialsuccess.activeSelf);
+				Assert.DoesNotContain(game.tutorialStepObjectList, step => step.activeSelf);
+			}
+		}
+
 		[Fact]
 		public void DatalienMissionV2_RopeLengthSetByTheArrowsAndSubmitted()
 		{
