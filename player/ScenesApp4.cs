@@ -51,14 +51,14 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(PlanetController), Carousel);
 
-		/// <summary>A button on the object (with its collider) whose tap calls the target's handler of that name.</summary>
-		static UIButton Tapped(GameObject holder, MonoBehaviour target, string handler)
+		/// <summary>A part that takes taps: its button (on the collider it has, one its code may turn off, or a box of its
+		/// own) calls the target's handler of that name.</summary>
+		static void Tapped(GameObject holder, MonoBehaviour target, string handler)
 		{
-			if (holder.GetComponent<Collider>() == null)
+			if (holder.GetComponent<Collider>() == null && holder.GetComponent<Collider2D>() == null)
 				holder.AddComponent<BoxCollider>();
-			UIButton button = holder.AddComponent<UIButton>();
-			button.onClick.Add(new EventDelegate(target, handler));
-			return button;
+			Need(holder, typeof(UIButton));
+			holder.GetComponent<UIButton>().onClick.Add(new EventDelegate(target, handler));
 		}
 
 		/// <summary>The object at a path of child indices under the parent, the children before it made as needed.</summary>

@@ -37,17 +37,17 @@ namespace Galrevia.Player
 				quest.planetMenuSceneName = GameSetting.SCENE_OF_PLANET_SELECTION_MENU;
 				quest.questGameSceneName = "P30_CountingSnake_300_AL";
 				quest.endSceneName = "Prototype_End";
-				Taps(quest.alarmParent, quest, nameof(Quest_Prototype_YN.OnClickQuestAlarmButton));
-				Taps(Child("AcceptButton", quest.questBoardParent.transform).gameObject, quest, nameof(Quest_Prototype_YN.OnClickAcceptQuestButton));
-				Taps(quest.exitTriggerButtonObject, quest, nameof(Quest_Prototype_YN.OnClickEndSceneButton));
+				Tapped(quest.alarmParent, quest, nameof(Quest_Prototype_YN.OnClickQuestAlarmButton));
+				Tapped(Child("AcceptButton", quest.questBoardParent.transform).gameObject, quest, nameof(Quest_Prototype_YN.OnClickAcceptQuestButton));
+				Tapped(quest.exitTriggerButtonObject, quest, nameof(Quest_Prototype_YN.OnClickEndSceneButton));
 			})
 			&& AddScene(typeof(TryAgainScript), component =>
 			{
 				TryAgainScript tryAgain = (TryAgainScript)component;
 				tryAgain.restartCurrentLevelString = "P30_CountingSnake_300_AL";
 				tryAgain.finishGameString = "Prototype_End";
-				Taps(tryAgain.yesButton, tryAgain, nameof(TryAgainScript.resetLevel));
-				Taps(tryAgain.noButton, tryAgain, nameof(TryAgainScript.loadEnd));
+				Tapped(tryAgain.yesButton, tryAgain, nameof(TryAgainScript.resetLevel));
+				Tapped(tryAgain.noButton, tryAgain, nameof(TryAgainScript.loadEnd));
 			})
 			// The quest's result page: the ring fills in 2 s; the chest (on the collider its code turns on once delivered)
 			// opens on a tap, OK goes back to the map, yes and no of the try-again card restart the quest or end it.
@@ -58,10 +58,10 @@ namespace Galrevia.Player
 				page.gameMenuSceneName = "Prototype_Navigation";
 				page.restartQuestGameSceneName = "P30_CountingSnake_300_AL";
 				page.finishGameSceneName = "Prototype_End";
-				Taps(page.chestParent, page, nameof(ResultPage_Prototype_YN.OnClickTreasureChest));
-				Taps(page.okButton, page, nameof(ResultPage_Prototype_YN.OnClickBackGameMenu));
-				Taps(page.yesButton, page, nameof(ResultPage_Prototype_YN.OnClickYesButton));
-				Taps(page.noButton, page, nameof(ResultPage_Prototype_YN.OnClickNoButton));
+				Tapped(page.chestParent, page, nameof(ResultPage_Prototype_YN.OnClickTreasureChest));
+				Tapped(page.okButton, page, nameof(ResultPage_Prototype_YN.OnClickBackGameMenu));
+				Tapped(page.yesButton, page, nameof(ResultPage_Prototype_YN.OnClickYesButton));
+				Tapped(page.noButton, page, nameof(ResultPage_Prototype_YN.OnClickNoButton));
 			})
 			// The Question Solver's system menu: the ship, held, flies up to the planet above it; the planet's message enters
 			// its level, the Question Solver's map.
@@ -79,7 +79,7 @@ namespace Galrevia.Player
 				UIEventTrigger ship = menu.playerShip.AddComponent<UIEventTrigger>();
 				ship.onPress.Add(new EventDelegate(menu, nameof(SystemMenu_QuestionSolver.movingShip)));
 				ship.onRelease.Add(new EventDelegate(menu, nameof(SystemMenu_QuestionSolver.stopShip)));
-				Taps(menu.planetMessage, menu, nameof(SystemMenu_QuestionSolver.EnterSelectedPlanet));
+				Tapped(menu.planetMessage, menu, nameof(SystemMenu_QuestionSolver.EnterSelectedPlanet));
 			})
 			// The Question Solver's map: its lesson, its game and the lesson after, then a stop still to come.
 			&& AddScene(typeof(Navigator_QuestionSolver), map => QuestMap((MonoBehaviour)map, "QuestionSolver_Lesson1", "P209_QuestionSolver", "QuestionSolver_Lesson2", ""))
@@ -94,13 +94,13 @@ namespace Galrevia.Player
 				lesson.playingSpeed = 1f;
 				lesson.forwardSpeed = lesson.rewindSpeed = 2f;
 				lesson.nextSceneName = "QuestionSolver_Navigation";
-				Taps(lesson.resumeButton, lesson, nameof(Animation_QuestionSolver.pauseAnimation));
-				Taps(lesson.playButton, lesson, nameof(Animation_QuestionSolver.resumeNormalAnimation));
-				Taps(lesson.rewindButton, lesson, nameof(Animation_QuestionSolver.rewindingAnimation));
-				Taps(lesson.forwardButton, lesson, nameof(Animation_QuestionSolver.forwardingAnimation));
-				Taps(lesson.resetButton, lesson, nameof(Animation_QuestionSolver.resetAnimation));
-				Taps(Child("FinishButton", lesson.endPanel.transform).gameObject, lesson, nameof(Animation_QuestionSolver.FinishLesson));
-				Taps(Child("LearnAgainButton", lesson.endPanel.transform).gameObject, lesson, nameof(Animation_QuestionSolver.LearnAgain));
+				Tapped(lesson.resumeButton, lesson, nameof(Animation_QuestionSolver.pauseAnimation));
+				Tapped(lesson.playButton, lesson, nameof(Animation_QuestionSolver.resumeNormalAnimation));
+				Tapped(lesson.rewindButton, lesson, nameof(Animation_QuestionSolver.rewindingAnimation));
+				Tapped(lesson.forwardButton, lesson, nameof(Animation_QuestionSolver.forwardingAnimation));
+				Tapped(lesson.resetButton, lesson, nameof(Animation_QuestionSolver.resetAnimation));
+				Tapped(Child("FinishButton", lesson.endPanel.transform).gameObject, lesson, nameof(Animation_QuestionSolver.FinishLesson));
+				Tapped(Child("LearnAgainButton", lesson.endPanel.transform).gameObject, lesson, nameof(Animation_QuestionSolver.LearnAgain));
 			})
 			// A hint dims the scene's music while it speaks.
 			&& AddScene(typeof(Hint_QuestionSolver), hint =>
@@ -116,15 +116,15 @@ namespace Galrevia.Player
 				ChristmasSetting christmas = (ChristmasSetting)component;
 				ParentalGateManager gate = christmas.parentalGateScript;
 				gate.ratingPageScript.Weblink = StoreLink;
-				Taps(christmas.christmasBoxClosedObject, christmas, nameof(ChristmasSetting.OnClickShareIconButton));
+				Tapped(christmas.christmasBoxClosedObject, christmas, nameof(ChristmasSetting.OnClickShareIconButton));
 				EventDelegate openGate = new EventDelegate(gate, nameof(ParentalGateManager.onOffPanel));
 				openGate.parameters[0].value = gate.verifyPanel;
 				christmas.christmasBoxClosedObject.GetComponent<UIButton>().onClick.Add(openGate);
-				Taps(Child("SubmitButton", gate.verifyPanel.transform).gameObject, gate, nameof(ParentalGateManager.VerifyTheAnswer));
-				Taps(christmas.shareButtonObject, christmas, nameof(ChristmasSetting.OnClickCommonShareButton));
-				Taps(Child("CancelButton", christmas.shareCardPanel.transform).gameObject, christmas, nameof(ChristmasSetting.OnClickCancelShareCardButton));
-				Taps(christmas.afterShareGiftButtonObject, christmas, nameof(ChristmasSetting.OnClickChristmasGift));
-				Taps(christmas.continueButtonObject, christmas, nameof(ChristmasSetting.OnClickContinueButton));
+				Tapped(Child("SubmitButton", gate.verifyPanel.transform).gameObject, gate, nameof(ParentalGateManager.VerifyTheAnswer));
+				Tapped(christmas.shareButtonObject, christmas, nameof(ChristmasSetting.OnClickCommonShareButton));
+				Tapped(Child("CancelButton", christmas.shareCardPanel.transform).gameObject, christmas, nameof(ChristmasSetting.OnClickCancelShareCardButton));
+				Tapped(christmas.afterShareGiftButtonObject, christmas, nameof(ChristmasSetting.OnClickChristmasGift));
+				Tapped(christmas.continueButtonObject, christmas, nameof(ChristmasSetting.OnClickContinueButton));
 			});
 
 		/// <summary>
@@ -139,8 +139,8 @@ namespace Galrevia.Player
 			FindField(map.GetType(), "audioSource").SetValue(map, map.gameObject.AddComponent<AudioSource>());
 			FindField(map.GetType(), "openningClip").SetValue(map, AudioClip.Create("Opening", 88200, 1, 44100, false));
 			FindField(map.GetType(), "speed").SetValue(map, 600f);
-			Taps((GameObject)FindField(map.GetType(), "backRocketButtonObject").GetValue(map), map, "OnClickBackRocketButton");
-			Taps((GameObject)FindField(map.GetType(), "dialogueObject").GetValue(map), map, "OnClickOffDialogue");
+			Tapped((GameObject)FindField(map.GetType(), "backRocketButtonObject").GetValue(map), map, "OnClickBackRocketButton");
+			Tapped((GameObject)FindField(map.GetType(), "dialogueObject").GetValue(map), map, "OnClickOffDialogue");
 			UIEventTrigger drag = ((GameObject)FindField(map.GetType(), "draggedMapObject").GetValue(map)).AddComponent<UIEventTrigger>();
 			drag.onPress.Add(new EventDelegate(map, "OnPressDragMap"));
 			drag.onRelease.Add(new EventDelegate(map, "OnReleaseDragMap"));
@@ -166,19 +166,10 @@ namespace Galrevia.Player
 				Set(node, "zoneIndex", i < 4 ? 1 : 2);
 				Set(node, "linkedGameSceneName", scene);
 				gameStops.Add(node);
-				Taps((GameObject)FindField(nodeType, "containerObject").GetValue(node), node, "OnClickGameButton");
-				Taps((GameObject)FindField(nodeType, "playButtonObject").GetValue(node), node, "OnClickPlayButton");
+				Tapped((GameObject)FindField(nodeType, "containerObject").GetValue(node), node, "OnClickGameButton");
+				Tapped((GameObject)FindField(nodeType, "playButtonObject").GetValue(node), node, "OnClickPlayButton");
 			}
 			return points;
-		}
-
-		/// <summary>A part that takes taps: its button (on the collider its code turns off, where it has one) calls the handler.</summary>
-		static void Taps(GameObject part, MonoBehaviour handler, string method)
-		{
-			if (part.GetComponent<Collider2D>() == null)
-				Need(part, typeof(BoxCollider));
-			Need(part, typeof(UIButton));
-			part.GetComponent<UIButton>().onClick.Add(new EventDelegate(handler, method));
 		}
 	}
 }
