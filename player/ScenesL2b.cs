@@ -18,7 +18,7 @@ namespace Galrevia.Player
 				// Hexcavation X on planet 172 (its scene's flag; the other is 241).
 				P08_Hexagon2GameScript game = (P08_Hexagon2GameScript)component;
 				game.is172 = true;
-				Hexagons(game, game.musicManagerScriptObject, game.PFeedbackObject, game.NFeedbackObject);
+				Hexagons(game, game.musicManagerScriptObject);
 			})
 			&& AddScene(typeof(P08_NumberHive_GameScript), component =>
 			{
@@ -27,20 +27,19 @@ namespace Galrevia.Player
 				P08_NumberHive_GameScript game = (P08_NumberHive_GameScript)component;
 				game.is_133 = true;
 				game.timerPerLvl = 180f;
-				Hexagons(game, game.musicManagerScriptObject, game.PFeedbackObject, game.NFeedbackObject);
+				Hexagons(game, game.musicManagerScriptObject);
 				foreach (GameObject piece in game.hexagonPiecesArray)
 					piece.GetComponent<P08_HexagonPieces>().is_Hive_133 = true;
 			});
 
 		/// <summary>A hexagon game's scene: its seven pieces (each holding its label) and decorations as its code gets them,
 		/// a sound for each piece of the equation, the feedback waiting hidden.</summary>
-		static void Hexagons(Component game, P08_MusicManager music, params GameObject[] feedback)
+		static void Hexagons(Component game, P08_MusicManager music)
 		{
 			Furnish(game);
 			music.hexagonPiecesMusicalAudio = new AudioClip[7];
 			music.hexagonPiecesTickAudio = new AudioClip[7];
-			foreach (GameObject card in feedback)
-				card.SetActive(false);
+			HiddenUntilShown(game, "PFeedbackObject", "NFeedbackObject");
 		}
 
 		/// <summary>The shape scanners, each on the planet of its reply class (JsonResponseP128, P137, P143).</summary>
