@@ -1,0 +1,102 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Reflection.Emit;
+using UnityEngine;
+
+namespace Galrevia.Player
+{
+	public static partial class SceneBuilder
+	{
+		const BindingFlags Declared = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+
+		/// <summary>Pieces that take a tap or a hold and are not dragged (the animal tapped, the held button, the battery
+		/// tapped to charge or pick).</summary>
+		static readonly bool Taps = new[] { typeof(TapAnimal_Proto), typeof(longpress), typeof(BatteryChargeAndTransfer), typeof(BatteryChargeAndTransfer_AL) }
+			.All(type => LeaveOut(type, typeof(UIDragObject)));
+
+		/// <summary>
+		/// The pieces a user drags, as a game's scene holds them: a piece whose class takes a press and a release (NGUI's
+		/// OnPress, or the OnPress…/OnRelease… pair of handlers an event trigger on it calls) and judges where it was let
+		/// go, with no OnDrag of its own, is moved between the two by NGUI's UIDragObject, on the object whose place its
+		/// code sets (its own, or the sprite it moves: P44's optionSpriteObject); the pair is its trigger's, on a collider.
+		/// </summary>
+		static void Draggable(IEnumerable<GameObject> roots)
+		{
+			foreach (MonoBehaviour piece in roots.SelectMany(root => root.GetComponentsInChildren<MonoBehaviour>(true)).ToList())
+			{
+				Type type = piece.GetType();
+				if (type.Assembly != typeof(GameSetup).Assembly || IsGame(type) || IsLeftOut(type, typeof(UIDragObject)) || Handles(type, "OnDrag") != null)
+					continue;
+				MethodInfo press = Handles(type, "OnPress", typeof(bool));
+				MethodInfo[] pair = new[] { "OnPress", "OnReleas" }.Select(name => type.GetMethods(BindingFlags.Instance | BindingFlags.Public)
+					.FirstOrDefault(m => m.Name.StartsWith(name) && m.GetParameters().Length == 0 && m.DeclaringType.Assembly == type.Assembly)).ToArray();
+				MethodInfo release = press ?? pair[1];
+				if (release == null || press == null && pair[0] == null || !Places(type))
+					continue;
+				if (press == null && piece.GetComponent<UIEventTrigger>() == null)
+				{
+					if (piece.GetComponent<Collider>() == null && piece.GetComponent<Collider2D>() == null)
+						piece.gameObject.AddComponent<BoxCollider>();
+					UIEventTrigger trigger = piece.gameObject.AddComponent<UIEventTrigger>();
+					trigger.onPress.Add(new EventDelegate(piece, pair[0].Name));
+					trigger.onRelease.Add(new EventDelegate(piece, pair[1].Name));
+				}
+				if (piece.GetComponent<UIDragObject>() == null)
+					piece.gameObject.AddComponent<UIDragObject>().target = Moved(piece, release) ?? piece.transform;
+			}
+		}
+
+		/// <summary>The class's own handler of that name (with those parameters), from its base classes of the game too.</summary>
+		static MethodInfo Handles(Type type, string name, params Type[] parameters)
+		{
+			for (; type != null && type.Assembly == typeof(GameSetup).Assembly; type = type.BaseType)
+				if (type.GetMethods(Declared).FirstOrDefault(m => m.Name == name && (parameters.Length == 0 || m.GetParameters().Select(p => p.ParameterType).SequenceEqual(parameters))) is MethodInfo found)
+					return found;
+			return null;
+		}
+
+		/// <summary>Whether the class's code reads or sets a place (a position, or a distance between two).</summary>
+		static bool Places(Type type)
+		{
+			for (; type != null && type.Assembly == typeof(GameSetup).Assembly; type = type.BaseType)
+				if (type.GetMethods(Declared).Any(method => CodeLookups.Read(method).Any(instruction => instruction.Member is MethodInfo called
+					&& (called.Name.EndsWith("_localPosition") || called.Name.EndsWith("_position") || called.Name == "Distance"))))
+					return true;
+			return false;
+		}
+
+		/// <summary>
+		/// The object whose place the release handler (else any method of the class) sets: the object a field holds, read
+		/// through .transform (optionSpriteObject.transform.localPosition = …), or null for the piece's own; another
+		/// object's (manager.panel) is not the piece's.
+		/// </summary>
+		static Transform Moved(Component piece, MethodInfo release)
+		{
+			foreach (MethodInfo method in new[] { release }.Concat(piece.GetType().GetMethods(Declared)))
+			{
+				Stack<FieldInfo> owners = new Stack<FieldInfo>();
+				FieldInfo loaded = null;
+				foreach (CodeLookups.Instruction instruction in CodeLookups.Read(method))
+				{
+					MethodInfo called = instruction.Member as MethodInfo;
+					if (instruction.Code == OpCodes.Ldfld)
+						loaded = instruction.Member is FieldInfo field && field.DeclaringType.IsInstanceOfType(piece) ? field : Self;
+					else if (called?.Name == "get_transform")
+						owners.Push(loaded);
+					else if (called?.Name == "get_localPosition" || called?.Name == "get_position")
+						owners.TryPop(out _);
+					else if ((called?.Name == "set_localPosition" || called?.Name == "set_position") && owners.Count > 0 && owners.Peek() != Self)
+						return owners.Peek()?.GetValue(piece) is UnityEngine.Object moved && moved != null
+							? (moved as GameObject)?.transform ?? (moved as Component)?.transform : null;
+					else if (called != null && called.Name != "get_gameObject" && called.DeclaringType != typeof(Vector3) && called.DeclaringType != typeof(Vector2))
+						owners.Clear();
+					if (instruction.Code != OpCodes.Ldfld && called?.Name != "get_gameObject")
+						loaded = null;
+				}
+			}
+			return null;
+		}
+	}
+}
