@@ -48,6 +48,16 @@ namespace Galrevia.Player
 			}
 		}
 
+		/// <summary>A part a trigger handler meets (the stand-in has no physics solver: a contact is the handler called with
+		/// this part's collider): it carries the tag the handler compares, on a collider of the handler's kind.</summary>
+		static GameObject Carries(GameObject part, string tag, Type collider = null)
+		{
+			part.tag = tag;
+			if (part.GetComponent<Collider2D>() == null && part.GetComponent<Collider>() == null)
+				part.AddComponent(collider ?? typeof(BoxCollider2D));
+			return part;
+		}
+
 		/// <summary>The class's own handler of that name (with those parameters), from its base classes of the game too.</summary>
 		static MethodInfo Handles(Type type, string name, params Type[] parameters)
 		{
