@@ -110,6 +110,19 @@ namespace Galrevia.Player
 			return steps;
 		}
 
+		/// <summary>Whether the class's Start adds to the list the field holds: the code fills it itself.</summary>
+		public static bool FilledInStart(Type type, FieldInfo list)
+		{
+			MethodInfo start = type.GetMethod("Start", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			FieldInfo loaded = null;
+			foreach (Instruction instruction in start == null ? new Instruction[0] : Read(start))
+				if (instruction.Member is FieldInfo field)
+					loaded = field;
+				else if ((instruction.Member as MethodInfo)?.Name == "Add" && Same(list, loaded))
+					return true;
+			return false;
+		}
+
 		/// <summary>The field holding the object whose children the code makes the list's entries (foreach (Transform step
 		/// in tutorial_Objects.transform) list.Add(step.gameObject)), or null.</summary>
 		public static FieldInfo ChildrenOf(Type type, FieldInfo list)
@@ -397,7 +410,7 @@ namespace Galrevia.Player
 		static void Furnish(Component owner, int depth, List<Component> built, bool byName)
 		{
 			// A list the scene holds (serialized) is sized; one the code fills itself (in its Start) is not.
-			Size(owner, IsSerialized);
+			Size(owner, field => IsSerialized(field) && !CodeLookups.FilledInStart(owner.GetType(), field));
 			FillSlots(owner);
 			Kinds(owner);
 			foreach (CodeLookups.Lookup lookup in CodeLookups.Of(owner.GetType()))

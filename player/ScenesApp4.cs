@@ -14,10 +14,15 @@ namespace Galrevia.Player
 	public static partial class SceneBuilder
 	{
 		static readonly bool ScenesApp4 =
-			// The credits button, and the cancel button on the credits panel.
+			// The credits button, and the cancel button on the credits panel; the labels' tween scrolls them up from their
+			// start below the view to as far above it over the 30 s the panel shows.
 			AddScene(typeof(CreditsScript), screen =>
 			{
 				CreditsScript credits = (CreditsScript)screen;
+				TweenPosition scroll = credits.labelsParent.GetComponent<TweenPosition>();
+				scroll.from = new Vector3(0f, -2300f, 0f);
+				scroll.to = new Vector3(0f, 2300f, 0f);
+				scroll.duration = 30f;
 				Tapped(credits.creditsButtonObject, credits, nameof(CreditsScript.OnClickCreditsButton));
 				Tapped(Child("CancelButton", credits.creditsPanel.transform).gameObject, credits, nameof(CreditsScript.OnClickCancelButton));
 			})

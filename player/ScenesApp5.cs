@@ -85,7 +85,8 @@ namespace Galrevia.Player
 			&& AddScene(typeof(Navigator_QuestionSolver), map => QuestMap((MonoBehaviour)map, "QuestionSolver_Lesson1", "P209_QuestionSolver", "QuestionSolver_Lesson2", ""))
 			&& AddScene(typeof(PathNode_QuestionSolver), typeof(Navigator_QuestionSolver))
 			// The lesson: a 2 s clip played at the speed its AnimationSpeed sets; its buttons pause (the one shown while it
-			// plays), play, rewind, fast-forward and restart it; the end panel's buttons finish it or watch it again.
+			// plays), play, rewind (shown: the scene turns rewind on), fast-forward and restart it; the end panel's buttons
+			// finish it or watch it again.
 			&& AddScene(typeof(Animation_QuestionSolver), component =>
 			{
 				Animation_QuestionSolver lesson = (Animation_QuestionSolver)component;
@@ -93,6 +94,7 @@ namespace Galrevia.Player
 				lesson.learningAnimation.runtimeAnimatorController = new RuntimeAnimatorController { name = "Lesson" }.State(lesson.loopClip, "AnimationSpeed");
 				lesson.playingSpeed = 1f;
 				lesson.forwardSpeed = lesson.rewindSpeed = 2f;
+				lesson.enableRewind = true;
 				lesson.nextSceneName = "QuestionSolver_Navigation";
 				Tapped(lesson.resumeButton, lesson, nameof(Animation_QuestionSolver.pauseAnimation));
 				Tapped(lesson.playButton, lesson, nameof(Animation_QuestionSolver.resumeNormalAnimation));
@@ -129,10 +131,11 @@ namespace Galrevia.Player
 
 		/// <summary>
 		/// A quest map's path: a plain start, then each game stop (a scene's name; "" a stop still to come) after a plain
-		/// path point, as children of the path object in the order the map walks them, zigzagging up the map. The first
-		/// two game stops are zone 1, the rest zone 2. A game stop's tile takes taps on the collider its zone lock turns
-		/// off, its play button loads its scene. The map's back button, dialogue and drag reach its handlers; its opening
-		/// clip lasts 2 s, and the stops' description audio plays on the map's own AudioSource. Returns the plain points.
+		/// path point, as children of the path object in the order the map walks them (its Start lists them), zigzagging up
+		/// the map. The first two game stops are zone 1, the rest zone 2. A game stop's tile takes taps on the collider its
+		/// zone lock turns off, its play button loads its scene. The map's back button and dialogue reach its handlers; the
+		/// map, dragged up or down on its collider, moves and tells its handlers it is held; its opening clip lasts 2 s,
+		/// and the stops' description audio plays on the map's own AudioSource. Returns the plain points.
 		/// </summary>
 		static List<Component> QuestMap(MonoBehaviour map, params string[] games)
 		{
@@ -141,21 +144,19 @@ namespace Galrevia.Player
 			FindField(map.GetType(), "speed").SetValue(map, 600f);
 			Tapped((GameObject)FindField(map.GetType(), "backRocketButtonObject").GetValue(map), map, "OnClickBackRocketButton");
 			Tapped((GameObject)FindField(map.GetType(), "dialogueObject").GetValue(map), map, "OnClickOffDialogue");
-			UIEventTrigger drag = ((GameObject)FindField(map.GetType(), "draggedMapObject").GetValue(map)).AddComponent<UIEventTrigger>();
+			GameObject dragged = (GameObject)FindField(map.GetType(), "draggedMapObject").GetValue(map);
+			dragged.AddComponent<BoxCollider>();
+			dragged.AddComponent<UIDragObject>().dragMovement = Vector3.up;
+			UIEventTrigger drag = dragged.AddComponent<UIEventTrigger>();
 			drag.onPress.Add(new EventDelegate(map, "OnPressDragMap"));
 			drag.onRelease.Add(new EventDelegate(map, "OnReleaseDragMap"));
 			System.Type nodeType = FindField(map.GetType(), "pathNodeScriptList").FieldType.GetGenericArguments()[0];
 			Transform path = ((GameObject)FindField(map.GetType(), "pathObject").GetValue(map)).transform;
 			List<Component> points = new List<Component>();
-			// The map's lists of stops and of game stops (which its code reads at fixed places) list them in the order walked,
-			// as its inspector shows them; its Start lists them again after.
-			System.Collections.IList stops = (System.Collections.IList)FindField(map.GetType(), "pathNodeScriptList").GetValue(map);
-			System.Collections.IList gameStops = (System.Collections.IList)FindField(map.GetType(), "gameNodeScriptList").GetValue(map);
 			for (int i = 0; i <= 2 * games.Length; i++)
 			{
 				MonoBehaviour node = (MonoBehaviour)Create(nodeType, "Node" + i, path, new List<Component> { map });
 				node.transform.localPosition = new Vector3(i % 2 == 0 ? -150f : 150f, 200f * i, 0f);
-				stops.Add(node);
 				if (i % 2 == 0)
 				{
 					points.Add(node);
@@ -165,7 +166,6 @@ namespace Galrevia.Player
 				Set(node, scene == "" && FindField(nodeType, "isPlaceHolder") != null ? "isPlaceHolder" : "isGame", true);
 				Set(node, "zoneIndex", i < 4 ? 1 : 2);
 				Set(node, "linkedGameSceneName", scene);
-				gameStops.Add(node);
 				Tapped((GameObject)FindField(nodeType, "containerObject").GetValue(node), node, "OnClickGameButton");
 				Tapped((GameObject)FindField(nodeType, "playButtonObject").GetValue(node), node, "OnClickPlayButton");
 			}

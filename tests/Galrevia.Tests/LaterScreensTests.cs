@@ -29,6 +29,8 @@ namespace Galrevia.Tests
 			AppScreen.Tap(open);
 			EngineLoop.Run(5f);
 			Assert.True(credits.creditsPanel.activeSelf);
+			// The labels rise from their start below the view (y -2300), through the view (720 high) halfway, above it near the end.
+			Assert.InRange(credits.labelsParent.transform.localPosition.y, -2000f, -1000f);
 			Assert.False(credits.tapToStartButtonObject.activeSelf);
 			Assert.Equal(BackButtonScript.SceneType.CreditPanel, credits.backButtonScriptObject.mSceneType);
 			AppScreen.Tap(credits.creditsPanel.transform.Find("CancelButton").GetComponent<UIButton>());
@@ -39,7 +41,10 @@ namespace Galrevia.Tests
 
 			// Opened again: the cancelled opening's 30 s pass without closing it, its own 30 s close it.
 			AppScreen.Tap(open);
-			EngineLoop.Run(27f);
+			EngineLoop.Run(15f);
+			Assert.InRange(credits.labelsParent.transform.localPosition.y, -360f, 360f);
+			EngineLoop.Run(12f);
+			Assert.True(credits.labelsParent.transform.localPosition.y > 360f);
 			Assert.True(credits.creditsPanel.activeSelf);
 			EngineLoop.Run(4f);
 			Assert.False(credits.creditsPanel.activeSelf);

@@ -32,6 +32,15 @@ namespace Galrevia.Tests
 			Navigator map = Open<Navigator>(out System.Func<string> loaded);
 			EngineLoop.Run(5f);
 			Assert.True(map.isAbleGaming);
+			// Its lists hold each stop and game stop of its path once, in the order walked.
+			Assert.Equal(map.pathObject.GetComponentsInChildren<PathNode_YN>(), map.pathNodeScriptList);
+			Assert.Equal(map.pathNodeScriptList.FindAll(node => node.isGame), map.gameNodeScriptList);
+
+			// Dragged down far past its range, the map stops at its bottom (y -200), dragged up, at its top (1000).
+			AppScreen.Drag(map.draggedMapObject, 0f, -5000f);
+			Assert.Equal(-200f, map.draggedMapObject.transform.localPosition.y);
+			AppScreen.Drag(map.draggedMapObject, 0f, 5000f);
+			Assert.Equal(1000f, map.draggedMapObject.transform.localPosition.y);
 
 			PathNode_YN covered = map.gameNodeScriptList[2];
 			Tap(covered.containerObject);
@@ -118,6 +127,13 @@ namespace Galrevia.Tests
 			// The progress a new launch starts with.
 			DataStorage_QuestionSolver.currentGamePlayed = DataStorage_QuestionSolver.currentUserLevel = 0;
 			Animation_QuestionSolver lesson = Open<Animation_QuestionSolver>(out System.Func<string> loaded);
+			EngineLoop.Run(1f);
+			// Rewound, the lesson runs back to its start and holds there until played.
+			Tap(lesson.rewindButton);
+			EngineLoop.Run(1f);
+			Assert.True(lesson.playButton.activeSelf);
+			Assert.Equal(0f, lesson.learningAnimation.speed);
+			Tap(lesson.playButton);
 			EngineLoop.Run(1f);
 			Tap(lesson.resumeButton);
 			EngineLoop.Run(5f);

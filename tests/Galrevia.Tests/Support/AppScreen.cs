@@ -20,12 +20,12 @@ namespace Galrevia.Tests.Support
 			return Scene.Get<UILabel>(panel, "lblMessage").text;
 		}
 
-		/// <summary>A drag on the object as the UI camera sends it: press, drag start, a move by dx, then drag end and release.</summary>
-		public static void Drag(GameObject dragged, float dx)
+		/// <summary>A drag on the object as the UI camera sends it: press, drag start, a move by (dx, dy), then drag end and release.</summary>
+		public static void Drag(GameObject dragged, float dx, float dy = 0f)
 		{
 			UICamera.Notify(dragged, "OnPress", true);
 			UICamera.Notify(dragged, "OnDragStart", null);
-			UICamera.Notify(dragged, "OnDrag", new Vector2(dx, 0f));
+			UICamera.Notify(dragged, "OnDrag", new Vector2(dx, dy));
 			EngineLoop.RunFrames(2);
 			UICamera.Notify(dragged, "OnDragEnd", null);
 			UICamera.Notify(dragged, "OnPress", false);
