@@ -261,7 +261,8 @@ namespace Galrevia.Player
 			}
 		}
 
-		/// <summary>The game's planet listings (assets), one a grade K to 6: grade 1 holds Number Bridge.</summary>
+		/// <summary>The game's planet listings (assets), one a grade K to 6: grade 1 holds Number Bridge, grade 2 Mega Builder
+		/// (planet 107, the grade the game's planet list gives it); the daily missions name both. Their art is blank.</summary>
 		static PlanetListing[] PlanetListings()
 		{
 			PlanetListing[] listings = new PlanetListing[7];
@@ -271,7 +272,8 @@ namespace Galrevia.Player
 				listings[grade].planetGrade = GameSetup.GameGrade.KINDERGARTEN + grade;
 				listings[grade].listPlanetData = new List<PlanetData>();
 			}
-			listings[1].listPlanetData.Add(new PlanetData { planetID = 110, planetSceneName = "P110_NumberBridge" });
+			listings[1].listPlanetData.Add(new PlanetData { planetID = 110, planetSceneName = "P110_NumberBridge", planetSpriteFileName = "P110_NumberBridge" });
+			listings[2].listPlanetData.Add(new PlanetData { planetID = 107, planetSceneName = "P107_MegaBuilder", planetSpriteFileName = "P107_MegaBuilder" });
 			return listings;
 		}
 

@@ -58,10 +58,15 @@ namespace Galrevia.Tests
 				DailyMission missions = HubScene.Open().dailyMission;
 				string first = missions.pid1.ToString(), second = missions.pid2.ToString();
 				Assert.Equal(new[] { "Planet " + first, "Planet " + second }, new[] { missions.planetgamename1.text, missions.planetgamename2.text });
-				// The panel opens on the missions' planets as the planet listings hold them (the second is Number Bridge's).
+				// The panel opens on the missions' planets as the planet listings hold them (the second is Number Bridge's);
+				// next, with no mission done, goes to the first mission's game.
 				missions.openpanel();
 				EngineLoop.Run(2f);
+				Assert.NotNull(missions.planetA.sprite2D);
 				Assert.NotNull(missions.planetB.sprite2D);
+				missions.nextplanet();
+				EngineLoop.RunFrames(2);
+				Assert.Equal("P107_MegaBuilder", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 				HubScene.PostResult(first, false);
 				EngineLoop.Reset();
 				missions = HubScene.Open().dailyMission;
@@ -77,6 +82,9 @@ namespace Galrevia.Tests
 				Assert.Equal("1050", hub.list_CoinLabels[0].text);
 				HubScene.OpenMissions(hub);
 				Assert.Equal("1", PlayerPrefs.GetString("ana123mission1_id&completed"));
+				hub.dailyMission.nextplanet();
+				EngineLoop.RunFrames(2);
+				Assert.Equal("P110_NumberBridge", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 
 				// The second pass adds both missions' 500 once: the panel's sequence ends on the server's coins, the hub unlocked.
 				HubScene.PostResult(second, true);
