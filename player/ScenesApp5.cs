@@ -10,9 +10,6 @@ namespace Galrevia.Player
 	/// </summary>
 	public static partial class SceneBuilder
 	{
-		/// <summary>The store link the holiday share sends (ChristmasSetting.ShareFromAndroid).</summary>
-		const string StoreLink = "https://play.google.com/store/apps/details?id=com.brinefen.zapzapmath";
-
 		static readonly bool ScenesApp5 =
 			// The prototype map ("Prototype_Navigation", where the counting snake's back button goes): five game stops, the
 			// last three in zone 2 behind its cover, between plain path points, each a station a press sends the
@@ -108,23 +105,47 @@ namespace Galrevia.Player
 				if (Object.FindObjectOfType<SoundManager_ZapZapMath>() == null)
 					Create(typeof(SoundManager_ZapZapMath));
 			})
-			// The holiday share flow: the closed gift box opens the parental gate (its answer sent by its button, a right
-			// one opening the store link the share sends), the share card's buttons share or cancel, the gift opens on a
-			// tap and the continue card's button keeps the theme.
+			// The holiday share flow: the closed gift box opens the parental gate (the gate's own panel, its answer sent by its
+			// button, a right one opening the share card); the share card's buttons share or cancel, the gift opens on a tap
+			// and the continue card's button keeps the theme, each button in its card. With the theme on, snow falls (four
+			// groups of flakes under the generator, each given its size, place and life from its ranges) and Santa flies.
 			&& AddScene(typeof(ChristmasSetting), component =>
 			{
 				ChristmasSetting christmas = (ChristmasSetting)component;
 				ParentalGateManager gate = christmas.parentalGateScript;
-				gate.ratingPageScript.Weblink = StoreLink;
+				Object.DestroyImmediate(christmas.parentalVerifyPanel);
+				christmas.parentalVerifyPanel = gate.verifyPanel;
 				Tapped(christmas.christmasBoxClosedObject, christmas, nameof(ChristmasSetting.OnClickShareIconButton));
-				EventDelegate openGate = new EventDelegate(gate, nameof(ParentalGateManager.onOffPanel));
-				openGate.parameters[0].value = gate.verifyPanel;
-				christmas.christmasBoxClosedObject.GetComponent<UIButton>().onClick.Add(openGate);
 				Tapped(Child("SubmitButton", gate.verifyPanel.transform).gameObject, gate, nameof(ParentalGateManager.VerifyTheAnswer));
+				christmas.shareButtonObject.transform.SetParent(christmas.shareCardPanel.transform, false);
+				christmas.afterShareGiftButtonObject.transform.SetParent(christmas.afterSharePanel.transform, false);
+				christmas.continueButtonObject.transform.SetParent(christmas.continueCardPanel.transform, false);
 				Tapped(christmas.shareButtonObject, christmas, nameof(ChristmasSetting.OnClickCommonShareButton));
 				Tapped(Child("CancelButton", christmas.shareCardPanel.transform).gameObject, christmas, nameof(ChristmasSetting.OnClickCancelShareCardButton));
 				Tapped(christmas.afterShareGiftButtonObject, christmas, nameof(ChristmasSetting.OnClickChristmasGift));
 				Tapped(christmas.continueButtonObject, christmas, nameof(ChristmasSetting.OnClickContinueButton));
+				SnowGenerator snow = christmas.snowGeneratorObject.GetComponent<SnowGenerator>();
+				snow.minGenerateSnowPosX = -600f;
+				snow.maxGenerateSnowPosX = 600f;
+				snow.minGenerateSnowPosY = 300f;
+				snow.maxGenerateSnowPosY = 400f;
+				snow.minSnowWidth = 20;
+				snow.maxSnowWidth = 60;
+				snow.minSnowTimelife = 4f;
+				snow.maxSnowTimelife = 8f;
+				for (int group = 1; group <= 4; group++)
+				{
+					GameObject[] flakes = new GameObject[3];
+					for (int i = 0; i < flakes.Length; i++)
+					{
+						flakes[i] = Child("Snowflake" + group + i, snow.transform).gameObject;
+						flakes[i].AddComponent<UI2DSprite>();
+						flakes[i].AddComponent<SnowMovement>();
+					}
+					FindField(typeof(SnowGenerator), "snowflakeObjectArray" + group).SetValue(snow, flakes);
+				}
+				christmas.santanClauseScriptObject.minMovingSpeed = 5f;
+				christmas.santanClauseScriptObject.maxMovingSpeed = 10f;
 			});
 
 		/// <summary>

@@ -163,8 +163,13 @@ namespace Galrevia.Player
 					game.Question_BallObj = scene.Pieces("QuestionBall", 6, ball);
 					// The fake balls are found by name, Fake_Ball1 to Fake_Ball5.
 					GameObject[] fakeBalls = scene.Pieces("Fake_Ball", 6, ball).Skip(1).ToArray();
-					foreach (GameObject piece in game.Question_BallObj.Concat(fakeBalls))
-						scene.Pieces("Part", 3, piece.transform)[0].AddComponent<UILabel>();
+					GameObject[] balls = game.Question_BallObj.Concat(fakeBalls).ToArray();
+					foreach (GameObject piece in balls)
+					{
+						GameObject[] parts = scene.Pieces("Part", 5, piece.transform);
+						parts[0].AddComponent<UILabel>();
+						parts[4].SetActive(false);
+					}
 					foreach (GameObject fakeBall in fakeBalls)
 						fakeBall.GetComponent<P17_IndividualBallController_MagicMix>().isFakeBall = true;
 					game.Question_BallObjDefaultPOS = scene.Pieces("QuestionBallPosition", 6);
@@ -180,6 +185,21 @@ namespace Galrevia.Player
 					game.Number = new string[6];
 					game.BallColor = new string[6];
 					game.ColorList = new Color[6];
+					// The holiday skin, which reads the saved flag at its start: each ball's overlay (its child 4, hidden), a
+					// child of the god for each of its Santa sprites, and the holiday decorations, hidden.
+					P17_ChristmasSkinMod skin = Child("ChristmasSkin", game.transform).gameObject.AddComponent<P17_ChristmasSkinMod>();
+					skin.Balls = balls;
+					skin.God = game.GodManager.gameObject;
+					skin.Santa = new[] { new Sprite(), new Sprite() };
+					for (int i = 0; i < skin.Santa.Length; i++)
+					{
+						Transform santa = Child("Santa" + i, skin.God.transform);
+						santa.SetSiblingIndex(i);
+						santa.gameObject.AddComponent<UI2DSprite>();
+					}
+					skin.ChristmasObjects = scene.Pieces("ChristmasObject", 2);
+					foreach (GameObject decoration in skin.ChristmasObjects)
+						decoration.SetActive(false);
 				}) },
 			{ typeof(P09_ScriptManager), Of<P09_ScriptManager>((game, scene) =>
 				{

@@ -65,12 +65,14 @@ public class ChristmasSetting : MonoBehaviour
     }
 
     /// <summary>
-    /// Clears the menu and the box before the parental gate; the share card itself opens later from
-    /// TurnOnShareCardPanelFromParentalGate.
+    /// Clears the menu and the box and opens the parental gate; the share card itself opens later from
+    /// TurnOnShareCardPanelFromParentalGate, once the gate passes.
     /// </summary>
     public void OnClickShareIconButton()
     {
         Debug.Log("click share icon and on parental gate");
+        parentalGateScript.christmasShareCard = this;
+        parentalGateScript.onOffPanel(parentalVerifyPanel);
         outlineScrollViewObject.SetActive(false);
         systemScrollObject.SetActive(false);
 

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A math question that must be answered before the store, the parent dashboard or the unlock share
-/// opens.
+/// A math question that must be answered before the store, the parent dashboard, the unlock share or
+/// the holiday share card opens.
 /// </summary>
 public class ParentalGateManager : MonoBehaviour {
 
@@ -39,6 +39,7 @@ public string[] verificationAnswers = {
     public UnlockNewGameScript unlockGameScript;
     public string parentDashBoardURL;
     public bool isToParentDashBoardURL;
+    [System.NonSerialized] public ChristmasSetting christmasShareCard;
 
 	void Start () {
 	// Random.Range with int arguments excludes the upper bound, so the index always falls inside
@@ -67,7 +68,8 @@ public string[] verificationAnswers = {
             ResetTheVerificationQuestion();
 
             // Decides where a correct answer leads: the unlock flow first, then the dashboard link
-            // if one was requested, otherwise the store or feedback link in Weblink.
+            // if one was requested, then the holiday share card if its gift box opened the gate,
+            // otherwise the store or feedback link in Weblink.
             if(isForUnlockGame){
                 unlockGameScript.ShareToSocialMedia();
                 isForUnlockGame = false;
@@ -75,6 +77,9 @@ public string[] verificationAnswers = {
             }else if(!isForUnlockGame && isToParentDashBoardURL){
                 Application.OpenURL(parentDashBoardURL);
                 isToParentDashBoardURL = false;
+            }else if(christmasShareCard != null){
+                christmasShareCard.TurnOnShareCardPanelFromParentalGate();
+                christmasShareCard = null;
             }else if(!isForUnlockGame && !isToParentDashBoardURL){
                 Application.OpenURL(ratingPageScript.Weblink);
                 // Once the rating link has been opened, the rating prompt is turned off for good.

@@ -474,15 +474,18 @@ namespace Galrevia.Tests
 			MixOrbs<P17_GameManager_MagicMix>(110);
 		}
 
-		/// <summary>Magic Mix's orbs (its Shape Sage too, on its own planet): the last two dropped in the slots, swapped after the first question.</summary>
+		/// <summary>Magic Mix's orbs (its Shape Sage too, on its own planet), opened once shared for the holidays: the last two
+		/// dropped in the slots, swapped after the first question.</summary>
 		internal static void MixOrbs<T>(int planet) where T : P17_GameManager_MagicMix
 		{
 			string orbs = string.Join(",", Enumerable.Range(1, 6).Select(i => "\"color_" + i + "\":\"" + "RBYGPO"[i - 1] + "\",\"number_" + i + "\":\"" + i * 10 + "\""));
 			string questions = string.Join(",", Enumerable.Range(0, 5).Select(i => "{\"id\":\"" + i + "\"," + orbs + ",\"difficulty\":\"1\"}"));
 			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(planet, 1, questions)))
 			{
-				T game = GamesM2.Open<T>(server);
+				T game = GamesM2.Open<T>(server, "dataIsSharedForChristmas");
 				Assert.True(game.panel_TutorialConfirm.activeSelf);
+				// Shared for the holidays: the balls wear their overlays and the god its Santa art.
+				Assert.True(game.Question_BallObj.All(ball => ball.transform.GetChild(4).gameObject.activeSelf) && game.GodManager.transform.GetChild(1).GetComponent<UI2DSprite>().sprite2D != null);
 				game.Panel_ToGame();
 				Assert.Equal("50", game.Question_BallObj[4].transform.GetChild(0).GetComponent<UILabel>().text);
 

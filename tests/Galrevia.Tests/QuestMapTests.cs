@@ -142,12 +142,18 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
-		public void TheHolidayGiftBoxAsksTheParentalGateWhichRefusesAWrongAnswerAndTakesARightOne()
+		public void TheHolidayGiftBoxAsksTheParentalGateWhoseRightAnswerOpensTheShareCardAndItsFlowTurnsTheThemeOn()
 		{
 			Scene.Fresh();
 			ChristmasSetting christmas = (ChristmasSetting)SceneBuilder.OpenScreen(typeof(ChristmasSetting));
 			EngineLoop.RunFrames(1);
 			Assert.False(christmas.christmasThemePanel.activeSelf);
+			// The card's buttons take no tap while their cards are hidden.
+			Tap(christmas.shareButtonObject);
+			Tap(christmas.continueButtonObject);
+			EngineLoop.Run(0.5f);
+			Assert.False(christmas.afterSharePanel.activeSelf);
+			Assert.Equal(0, PlayerPrefs.GetInt("dataIsSharedForChristmas"));
 			ParentalGateManager gate = christmas.parentalGateScript;
 			Tap(christmas.christmasBoxClosedObject);
 			EngineLoop.Run(0.5f);
@@ -158,14 +164,42 @@ namespace Galrevia.Tests
 			int asked = System.Array.IndexOf(gate.verificationQuestions, gate.verificationQuestionTXT.text);
 			gate.VerificationAnswerTxt.text = (int.Parse(gate.verificationAnswers[asked]) + 1).ToString();
 			Tap(submit);
+			EngineLoop.Run(0.5f);
 			Assert.True(gate.verificationNegativeFeedback.activeSelf && gate.verifyPanel.activeSelf);
-			Assert.Empty(Application.OpenedURLs);
+			Assert.False(christmas.shareCardPanel.activeSelf);
 			asked = System.Array.IndexOf(gate.verificationQuestions, gate.verificationQuestionTXT.text);
 			gate.VerificationAnswerTxt.text = gate.verificationAnswers[asked];
 			Tap(submit);
+			EngineLoop.Run(0.5f);
 			Assert.False(gate.verifyPanel.activeSelf);
-			Assert.Equal(new[] { "https://play.google.com/store/apps/details?id=com.brinefen.zapzapmath" }, Application.OpenedURLs);
-			Assert.Equal(0, PlayerPrefs.GetInt("dataIsSharedForChristmas"));
+			Assert.True(christmas.shareCardPanel.activeSelf);
+			Assert.Empty(Application.OpenedURLs);
+
+			Tap(christmas.shareButtonObject);
+			EngineLoop.Run(0.5f);
+			Assert.True(christmas.afterSharePanel.activeSelf && !christmas.shareCardPanel.activeSelf);
+			Tap(christmas.afterShareGiftButtonObject);
+			EngineLoop.Run(1.5f);
+			Assert.True(christmas.continueCardPanel.activeSelf && !christmas.afterSharePanel.activeSelf);
+			Tap(christmas.continueButtonObject);
+			EngineLoop.Run(0.5f);
+			Assert.Equal(1, PlayerPrefs.GetInt("dataIsSharedForChristmas"));
+			Assert.True(christmas.christmasThemePanel.activeSelf && christmas.christmasBoxOpenedObject.activeSelf && christmas.outlineScrollViewObject.activeSelf);
+			GameObject flake = christmas.snowGeneratorObject.GetComponent<SnowGenerator>().snowflakeObjectArray1[0];
+			Vector3 flakeAt = flake.transform.localPosition;
+			EngineLoop.Run(1f);
+			Assert.True(flake.activeSelf && flake.transform.localPosition.y < flakeAt.y);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+
+			// Santa, hidden while the share card was up (until the menu starts again), flies when the menu opens once shared.
+			EngineLoop.Reset();
+			christmas = (ChristmasSetting)SceneBuilder.OpenScreen(typeof(ChristmasSetting));
+			EngineLoop.RunFrames(1);
+			Transform santa = christmas.santanClauseScriptObject.santanClauseObject.transform;
+			Vector3 santaAt = santa.position;
+			EngineLoop.Run(1f);
+			Assert.True(christmas.christmasThemePanel.activeSelf && santa.gameObject.activeSelf);
+			Assert.NotEqual(santaAt, santa.position);
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 	}

@@ -93,9 +93,12 @@ namespace Galrevia.Tests.Support
 			}
 		}
 
-		public static T Open<T>(LocalServer server) where T : Component
+		/// <param name="flag">A preference a launch left at 1 (the holiday flag), or none.</param>
+		public static T Open<T>(LocalServer server, string flag = null) where T : Component
 		{
 			Scene.Fresh();
+			if (flag != null)
+				PlayerPrefs.SetInt(flag, 1);
 			GameSetting.ChangeDomainName(server.Url);
 			T game = GameScene.Open<T>(questionsServed: true);
 			EngineLoop.RunUntil(() => server.Requests.Count > 0, 5f);
