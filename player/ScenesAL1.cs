@@ -437,8 +437,6 @@ namespace Galrevia.Player
 				}
 				Child("animator", game.mainChar).gameObject.AddComponent<Animator>();
 				Child("painting", game.painting_Parent);
-				// The wheels read swipes through the UI camera, an orthographic one as NGUI's is.
-				UICamera.mainCamera.orthographic = true;
 			})
 			&& AddScene(typeof(GameManager_P310_AL), component =>
 			{

@@ -92,7 +92,7 @@ namespace Galrevia.Player
 			{
 				FieldInfo input = FindField(typeof(AudioSettingsUI), "inputCamera");
 				UnityEngine.Object.DestroyImmediate(((Camera)input.GetValue(settings)).gameObject);
-				input.SetValue(settings, UiCamera(settings));
+				input.SetValue(settings, UICamera.mainCamera);
 				foreach (string toggle in new[] { "BackgroundMusic", "SoundEffect" })
 				{
 					Place(settings, "positionOf" + toggle + "On", -50f);
@@ -139,7 +139,7 @@ namespace Galrevia.Player
 			hub.list_CoinLabels.Add(Child("Label_Coins", hub.transform).gameObject.AddComponent<UILabel>());
 			// The scene camera is the UI camera, which the walk area reads the pointer through.
 			UnityEngine.Object.DestroyImmediate(hub.sceneCamera.gameObject);
-			hub.sceneCamera = UiCamera(hub).transform;
+			hub.sceneCamera = UICamera.mainCamera.transform;
 			hub.sceneCamera.gameObject.AddComponent<TweenPosition>();
 			// The walk area over the hub's three rooms, as far as the bounds the scene gives the mathling.
 			Hub_AreaManager area = (Hub_AreaManager)Create(typeof(Hub_AreaManager), null, hub.transform, scene, "maxXPos", 3000f);
@@ -302,19 +302,6 @@ namespace Galrevia.Player
 				box.objectFreeIndicatorBack[i] = Child("Free" + i, box.transform).gameObject;
 			}
 			window.systemBoxPrefab = new[] { null, box };
-		}
-
-		/// <summary>
-		/// The scene's UI camera, orthographic as NGUI's is (a world unit to half the screen's height), the screen's
-		/// objects put under its UI root, which scales them to the screen.
-		/// </summary>
-		static Camera UiCamera(Component screen)
-		{
-			Camera camera = UnityEngine.Object.FindObjectOfType<UICamera>().GetComponent<Camera>();
-			camera.orthographic = true;
-			camera.orthographicSize = 1f;
-			screen.transform.SetParent(camera.transform.parent, false);
-			return camera;
 		}
 
 		/// <summary>Puts the object a field of the owner holds at the x given, in the owner's space.</summary>

@@ -52,8 +52,8 @@ namespace Galrevia.Player
 		/// A shape scanner's scene: four spawn points and the four fractions' upper and lower labels, the shapes (a
 		/// triangle, a square, a hexagon and an octagon: each its outline first, then its sides, unlit until a question
 		/// lights them, tagged One to be cleared after it) kept as prefabs, three tutorial steps hidden, the feedback with
-		/// its sprite and label; its two dials (tens, then units) apart in front of the UI camera, an orthographic one as
-		/// NGUI's is, each with its collider and label.
+		/// its sprite and label; its two dials (tens, then units) apart on the screen, each with its collider (400 pixels
+		/// square) and label.
 		/// </summary>
 		static void ShapeScanner(Component game, string planetID)
 		{
@@ -91,10 +91,10 @@ namespace Galrevia.Player
 			GameObject[] knobs = (GameObject[])FindField(dials.GetType(), "Knobs").GetValue(dials);
 			for (int i = 0; i < 2; i++)
 			{
-				knobs[i].transform.position = new Vector3(4f * i - 2f, 0f, 10f);
+				knobs[i].transform.localPosition = new Vector3(600f * i - 300f, 0f, 0f);
 				Need(knobs[i], typeof(BoxCollider));
+				knobs[i].GetComponent<BoxCollider>().size = new Vector3(400f, 400f, 1f);
 			}
-			UICamera.mainCamera.orthographic = true;
 		}
 
 		static readonly bool ScenesL2bNewYear = AddScene(typeof(CNY_Dog_Manager), component =>

@@ -112,7 +112,7 @@ namespace Galrevia.Player
 			&& AddScene(typeof(SnakesAndLadders.Manager.GameManager_SnakesAndLadders), component =>
 			{
 				// Six lanes of a pawn, a ladder of nine rungs and a six-sided die; ten board lines 100 units apart
-				// over the drag area, seen by an orthographic camera, a deviation dial up to 10 and six dice for the correct answer.
+				// over the drag area, whose line (an NGUI sprite) reads the pointer through the UI camera, a deviation dial up to 10 and six dice for the correct answer.
 				SnakesAndLadders.Manager.GameManager_SnakesAndLadders game = (SnakesAndLadders.Manager.GameManager_SnakesAndLadders)component;
 				List<Component> built = new List<Component>();
 				for (int i = 0; i < 6; i++)
@@ -132,9 +132,8 @@ namespace Galrevia.Player
 					game.dragArea.dragPoints[i].localPosition = new Vector3(0f, 100f * i, 0f);
 				}
 				game.dragArea.boxCollider.size = new Vector2(5000f, 5000f);
-				game.dragArea.cam.orthographic = true;
-				game.dragArea.cam.orthographicSize = 1000f;
-				game.dragArea.cam.transform.position = new Vector3(0f, 0f, -10f);
+				UnityEngine.Object.DestroyImmediate(game.dragArea.cam.gameObject);
+				game.dragArea.cam = UICamera.mainCamera;
 				game.bigDevice.maximumValue = 10f;
 			})
 			&& AddScene(typeof(P48_GameManager_246), component =>

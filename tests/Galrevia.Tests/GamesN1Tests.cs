@@ -74,10 +74,10 @@ namespace Galrevia.Tests
 			GameManager_P18_New game = GamesN1.Start<GameManager_P18_New>();
 			Transform ufo = Scene.Get<P18_UFO>(game, "ufo").transform;
 			EngineLoop.Run(3f);
-			ufo.position = new Vector3(690f, 0f, 0f);
+			AppScreen.Drag(ufo.gameObject, 690f - ufo.localPosition.x);
 			GamesN1.Answer(game, true, game.CallToSubmitAnswer);
 			Assert.Equal(1, GamesN1.CorrectCount(game));
-			ufo.position = new Vector3(690f, 0f, 0f);
+			AppScreen.Drag(ufo.gameObject, 690f - ufo.localPosition.x);
 			GamesN1.Answer(game, false, game.CallToSubmitAnswer);
 			Assert.Equal(1, GamesN1.CorrectCount(game));
 			GamesN1.Finish(game, () => { EngineLoop.Run(3f); game.CallToSubmitAnswer(); });
