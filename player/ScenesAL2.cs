@@ -314,8 +314,9 @@ namespace Galrevia.Player
 			&& AddScene(typeof(P13_GameManager_128_AL), game => NumberLabels(((P13_GameManager_128_AL)game).scrollerValue1Object, ((P13_GameManager_128_AL)game).scrollerValue10Object))
 			&& AddScene(typeof(P08_GameManager_119_AL), component =>
 			{
-				// The round's time, a tick and a note for each of the seven pieces, which report to their game.
+				// The pointer, the round's time, a tick and a note for each of the seven pieces, which report to their game.
 				P08_GameManager_119_AL game = (P08_GameManager_119_AL)component;
+				Pointer(game);
 				game.timerPerLvl = 180f;
 				game.hexagonPiecesMusicalAudio = new AudioClip[7];
 				game.hexagonPiecesTickAudio = new AudioClip[7];
@@ -328,6 +329,7 @@ namespace Galrevia.Player
 			&& AddScene(typeof(P08_GameManager_133_AL), component =>
 			{
 				P08_GameManager_133_AL game = (P08_GameManager_133_AL)component;
+				Pointer(game);
 				game.timerPerLvl = 180f;
 				game.hexagonPiecesMusicalAudio = new AudioClip[7];
 				game.hexagonPiecesTickAudio = new AudioClip[7];

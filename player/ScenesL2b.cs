@@ -37,9 +37,19 @@ namespace Galrevia.Player
 		static void Hexagons(Component game, P08_MusicManager music)
 		{
 			Furnish(game);
+			Pointer(game);
 			music.hexagonPiecesMusicalAudio = new AudioClip[7];
 			music.hexagonPiecesTickAudio = new AudioClip[7];
 			HiddenUntilShown(game, "PFeedbackObject", "NFeedbackObject");
+		}
+
+		/// <summary>The object a game moves to the pointer while the screen is held (its undraggableObject, draggedObject):
+		/// tagged Player with a collider, which the pieces under it read in their trigger handlers.</summary>
+		static void Pointer(Component game)
+		{
+			GameObject pointer = (GameObject)(FindField(game.GetType(), "undraggableObject") ?? FindField(game.GetType(), "draggedObject")).GetValue(game);
+			pointer.tag = "Player";
+			Need(pointer, typeof(BoxCollider2D));
 		}
 
 		/// <summary>The shape scanners, each on the planet of its reply class (JsonResponseP128, P137, P143).</summary>

@@ -197,6 +197,12 @@ namespace Galrevia.Player
 			{ typeof(P44_GameManager_237), Of<P44_GameManager_237>((game, scene) => scene.ToyFactory(game)) },
 			{ typeof(P26_GameManager_210), Of<P26_GameManager_210>((game, scene) =>
 				{
+					// The sand's seven columns and rows a cell (100 pixels) apart, the pointer that digs the cells it passes (while
+					// the pause panel is folded away).
+					for (int i = 0; i < 7; i++)
+						game.gridPositionIndicatorArray[i].transform.localPosition = new Vector3(100f * (i - 3), 100f * (3 - i), 0f);
+					Pointer(game);
+					game.pauseGamePanel.transform.localScale = Vector3.zero;
 					foreach (GameObject fossil in game.fossilObjectArray.Concat(game.displayFossilObjectArray))
 						scene.Add(fossil, typeof(UI2DSprite));
 				}) },
@@ -371,6 +377,7 @@ namespace Galrevia.Player
 			/// </summary>
 			public void Hexcavation(Component game, P08_MusicManager music, bool isEmber)
 			{
+				Pointer(game);
 				GameObject[] hexagons = Pieces("Hexagon", 7, typeof(P08_HexagonPieces), typeof(UI2DSprite), typeof(BoxCollider2D));
 				foreach (P08_HexagonPieces piece in hexagons.Select(hexagon => hexagon.GetComponent<P08_HexagonPieces>()))
 				{

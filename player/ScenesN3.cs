@@ -14,7 +14,8 @@ namespace Galrevia.Player
 		static readonly bool ScenesN3 =
 			AddScene(typeof(P08_GameManager_119), component =>
 			{
-				// The round's time, a tick and a note for each of the seven pieces, which report to their game.
+				// The pointer, the round's time, a tick and a note for each of the seven pieces, which report to their game.
+				Pointer(component);
 				((P08_GameManager_119)component).timerPerLvl = 180f;
 				((P08_GameManager_119)component).hexagonPiecesMusicalAudio = new AudioClip[7];
 				((P08_GameManager_119)component).hexagonPiecesTickAudio = new AudioClip[7];
@@ -26,6 +27,7 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(P08_GameManager_133), component =>
 			{
+				Pointer(component);
 				((P08_GameManager_133)component).timerPerLvl = 180f;
 				((P08_GameManager_133)component).hexagonPiecesMusicalAudio = new AudioClip[7];
 				((P08_GameManager_133)component).hexagonPiecesTickAudio = new AudioClip[7];

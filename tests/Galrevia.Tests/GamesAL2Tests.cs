@@ -739,7 +739,7 @@ namespace Galrevia.Tests
 			int[] path = Scene.Get<int[]>(game, "generatedArrangementArray");
 			foreach (int id in path.Take(Scene.Get<int>(game, "totalPiecesAvailable") - leftOff))
 			{
-				pieces[id - 1].GetComponent<P08_PiecesScript_119_AL>().PiecesTriggered();
+				GameScene.Touch(game, pieces[id - 1]);
 				EngineLoop.RunFrames(2);
 			}
 			submit();

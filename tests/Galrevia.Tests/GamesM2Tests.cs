@@ -579,8 +579,16 @@ namespace Galrevia.Tests
 				for (int question = 0; question < 5; question++)
 				{
 					Assert.Equal(2, game.fossiledSandGridList.Count);
+					// The screen held at each fossil's cell: the pointer lands on that cell and digs it by its contact.
+					Input.SetMouseButton(0, true);
 					foreach (GameObject sand in game.fossiledSandGridList.ToList())
-						sand.GetComponent<P26_SandGridScript>().OnClickSandGrid();
+					{
+						Input.SetMousePosition(UICamera.mainCamera.WorldToScreenPoint(sand.transform.position));
+						EngineLoop.RunFrames(2);
+						Assert.True(sand.GetComponent<Collider2D>().OverlapPoint(game.draggedObject.transform.position));
+						GameScene.Touch(game, sand, "draggedObject");
+					}
+					Input.SetMouseButton(0, false);
 					Assert.True(game.isAreaAmountSliderOn);
 					game.sliderObject.GetComponent<UISlider>().value = question == 0 ? 2 / 30f : 1 / 30f;
 					EngineLoop.Run(0.5f);

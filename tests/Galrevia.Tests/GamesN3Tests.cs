@@ -215,7 +215,7 @@ namespace Galrevia.Tests
 			int count = Scene.Get<int>(game, "totalPiecesAvailable");
 			foreach (int id in path.Take(count - leftOff))
 			{
-				pieces[id - 1].GetComponent<P08_HexagonPieces>().PiecesTriggered();
+				GameScene.Touch(game, pieces[id - 1]);
 				EngineLoop.RunFrames(2);
 			}
 			int index = Scene.Get<int>(game, "currentQuestionIndex");

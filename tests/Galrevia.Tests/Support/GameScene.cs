@@ -63,6 +63,13 @@ namespace Galrevia.Tests.Support
 			UICamera.hoveredObject = null;
 		}
 
+		/// <summary>The pointer the game moves while the screen is held (in the field given) touches the part: the part's
+		/// trigger handler called with the pointer's own collider.</summary>
+		public static void Touch(Component game, GameObject part, string pointer = "undraggableObject")
+		{
+			part.SendMessage("OnTriggerEnter2D", Scene.Get<GameObject>(game, pointer).GetComponent<Collider2D>());
+		}
+
 		public static bool RunUntilStarted(GameManager_ZapZapMath game, float maxSeconds = 10f)
 		{
 			return EngineLoop.RunUntil(() => Status(game) == GameManager_ZapZapMath.GameStatus.GAME_STARTED, maxSeconds);

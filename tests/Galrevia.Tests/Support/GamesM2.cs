@@ -61,7 +61,7 @@ namespace Galrevia.Tests.Support
 					Input.SetMouseButton(0, true);
 					foreach (int id in path)
 					{
-						pieces[id - 1].SendMessage("PiecesTriggered");
+						GameScene.Touch(game, pieces[id - 1]);
 						register?.Invoke(game)(pieces[id - 1]);
 					}
 					EngineLoop.Step();
