@@ -192,12 +192,14 @@ namespace Galrevia.Player
 			&& AddScene(typeof(MazeEscape.Manager.GameManager_MazeEscape), component =>
 			{
 				// The two charts of a pair, a guard and the hunter's start on each way; a swipe counts when it is
-				// quick and long enough and ends on the input area, which covers the screen.
+				// quick and long enough and ends on the input area, which covers the screen, read through the NGUI camera.
 				MazeEscape.Manager.GameManager_MazeEscape game = (MazeEscape.Manager.GameManager_MazeEscape)component;
 				N1FillArrays(game, 4);
 				game.minimumSwipeDistance = 50f;
 				game.maximumSwipeTime = 0.5f;
-				game.inputCollider.size = new Vector2(100000f, 100000f);
+				game.inputCollider.size = new Vector2(1920f, 1080f);
+				UnityEngine.Object.DestroyImmediate(game.nguiCam.gameObject);
+				game.nguiCam = UICamera.mainCamera;
 			})
 			&& AddScene(typeof(GameManager_P273_2), component =>
 			{
