@@ -146,8 +146,9 @@ namespace Galrevia.Player
 					}
 					FindField(typeof(SnowGenerator), "snowflakeObjectArray" + group).SetValue(snow, flakes);
 				}
-				christmas.santanClauseScriptObject.minMovingSpeed = 5f;
-				christmas.santanClauseScriptObject.maxMovingSpeed = 10f;
+				// Santa's step a physics tick is in world units, which the UI root makes 540 pixels: a crossing in a few seconds.
+				christmas.santanClauseScriptObject.minMovingSpeed = 0.01f;
+				christmas.santanClauseScriptObject.maxMovingSpeed = 0.02f;
 			});
 
 		/// <summary>
