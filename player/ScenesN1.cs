@@ -220,31 +220,45 @@ namespace Galrevia.Player
 					if (i > 0 && i < 5)
 						Child("Sign" + i, game.multiplyGroup.transform);
 				}
-				// The short train (levels 1 to 3) and the long one: smoke, a head with its wheel, the power's number
-				// and exponent on its cargo (its two looks, tapped to break it into the small cargo put on the train), and the
-				// answer.
+				// The short train (levels 1 to 3) and the long one (4 and 5): smoke, a head with its wheel, and cargo (its two
+				// looks, tapped to break it into the small cargo put on the train) holding a number, the power's or the plain
+				// one as the question puts them, with the power's exponent shown while it is the power: one cargo on the short
+				// train; on the long one the front cargo and the body with the sign between them (b^e±n, n±b^e). Then the answer.
 				GameObject[] trains = N1Objects("Train", game.transform, 2);
 				FindField(game.GetType(), "trains").SetValue(game, trains);
-				foreach (GameObject train in trains)
+				Func<string, Transform, Number_ChooChooDelivery.NumberType, float, Number_ChooChooDelivery> number = (name, parent, type, x) =>
 				{
-					train.AddComponent<TweenPosition>();
+					Number_ChooChooDelivery made = (Number_ChooChooDelivery)Create(typeof(Number_ChooChooDelivery), name, parent, new List<Component> { game }, "numberType", type);
+					made.transform.localPosition = new Vector3(x, 0f, 0f);
+					return made;
+				};
+				for (int t = 0; t < trains.Length; t++)
+				{
+					Transform train = trains[t].transform;
+					train.gameObject.AddComponent<TweenPosition>();
 					for (int i = 0; i < 2; i++)
-						Child("Smoke" + i, train.transform).gameObject.AddComponent<ParticleSystem>();
-					Child("Wheel", Child("Head", train.transform)).gameObject.AddComponent<Animator>();
-					Cargo_ChooChooDelivery cargo = (Cargo_ChooChooDelivery)Create(typeof(Cargo_ChooChooDelivery), "Cargo", train.transform, new List<Component> { game });
-					N1FillArrays(cargo, 2);
-					cargo.parent = train.transform;
-					cargo.gameObject.AddComponent<BoxCollider2D>();
-					cargo.gameObject.AddComponent<UIEventTrigger>().onClick.Add(new EventDelegate(cargo, nameof(Cargo_ChooChooDelivery.OpenCargo)));
-					foreach (Number_ChooChooDelivery.NumberType type in new[] { Number_ChooChooDelivery.NumberType.Question, Number_ChooChooDelivery.NumberType.Power, Number_ChooChooDelivery.NumberType.Answer })
+						Child("Smoke" + i, train).gameObject.AddComponent<ParticleSystem>();
+					Child("Wheel", Child("Head", train)).gameObject.AddComponent<Animator>();
+					for (int body = 0; body <= t; body++)
 					{
-						Component number = Create(typeof(Number_ChooChooDelivery), type.ToString(), type == Number_ChooChooDelivery.NumberType.Answer ? train.transform : cargo.transform, new List<Component> { game });
-						FindField(typeof(Number_ChooChooDelivery), "numberType").SetValue(number, type);
-						number.transform.localPosition = new Vector3(200f * (int)type, 0f, 0f);
+						Cargo_ChooChooDelivery cargo = (Cargo_ChooChooDelivery)Create(typeof(Cargo_ChooChooDelivery), "Cargo" + body, train, new List<Component> { game });
+						N1FillArrays(cargo, 2);
+						cargo.parent = train;
+						cargo.transform.localPosition = new Vector3(400f * body, 0f, 0f);
+						cargo.gameObject.AddComponent<BoxCollider2D>();
+						cargo.gameObject.AddComponent<UIEventTrigger>().onClick.Add(new EventDelegate(cargo, nameof(Cargo_ChooChooDelivery.OpenCargo)));
+						Number_ChooChooDelivery held = number("Number", cargo.transform, Number_ChooChooDelivery.NumberType.QuestionOrNumber, 0f);
+						held.isBody = body == 1;
+						FindField(typeof(Number_ChooChooDelivery), "exponentObjects").SetValue(held, new[] { number("Power", held.transform, Number_ChooChooDelivery.NumberType.Power, 100f).gameObject });
 					}
+					if (t == 1)
+						number("Operator", train, Number_ChooChooDelivery.NumberType.Operator, 200f);
+					number("Answer", train, Number_ChooChooDelivery.NumberType.Answer, 600f);
 				}
 				FindField(game.GetType(), "questionNumbers").SetValue(game, N1WorkedAnswerLayouts(game.transform));
-				// Four boxes float by.
+				// Four boxes float by, 300 apart along the row below the train, from the screen's middle (their reset border).
+				Put(game, "boxStartPosition", new Vector3(0f, -350f, 0f));
+				Put(game, "intervalBetweenBoxes", new Vector3(300f, 0f, 0f));
 				Transform boxes = (Transform)FindField(game.GetType(), "boxGroup").GetValue(game);
 				while (boxes.GetComponentsInChildren<Box_ChooChooDelivery>(true).Length < 4)
 					Create(typeof(Box_ChooChooDelivery), "Box" + boxes.GetComponentsInChildren<Box_ChooChooDelivery>(true).Length, boxes, new List<Component> { game }).gameObject.SetActive(true);

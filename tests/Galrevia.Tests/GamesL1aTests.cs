@@ -123,11 +123,7 @@ namespace Galrevia.Tests
 				M1Games.Loaded(game.panel_Loading);
 				Assert.True(game.tutorialconfirm.activeSelf);
 				game.Denytutorial();
-				void Drop(GameObject part, Component portal)
-				{
-					part.transform.position = portal.transform.position;
-					part.SendMessage("OnPress", false);
-				}
+				void Drop(GameObject part, Component portal) => GameScene.DragTo(part, portal.transform.position);
 				// Each robot tapped, its parts dragged into their portals, the tens and the ones counted up and submitted.
 				void Split(int tens, int ones)
 				{

@@ -705,13 +705,11 @@ namespace Galrevia.Tests
 					Assert.Equal(power + " " + power, train.woodenBox.cargoGroup.ActiveBoxsInList().Count + " " + train.submitArea.Count);
 					string answer = Scene.Get<string>(game, "correct_answer");
 					AnswerBox_ChooChooDelivery box = Scene.Get<List<AnswerBox_ChooChooDelivery>>(game, "answerBoxList").First(b => (b.label.text == answer) == right);
-					// Let go where it floats, away from the train, the box is not delivered.
-					UICamera.Notify(box.gameObject, "OnPress", true);
-					UICamera.Notify(box.gameObject, "OnPress", false);
+					// Let go halfway to the train, the box is not delivered; dragged onto the train's last box, it is.
+					Vector3 target = train.submitArea[power - 1].position;
+					GameScene.DragTo(box.gameObject, Vector3.Lerp(box.transform.position, target, 0.5f));
 					Assert.True(box.gameObject.activeSelf);
-					UICamera.Notify(box.gameObject, "OnPress", true);
-					box.transform.position = train.submitArea[power - 1].position;
-					UICamera.Notify(box.gameObject, "OnPress", false);
+					GameScene.DragTo(box.gameObject, target);
 				};
 				GamesN1.Answer(game, true, () => deliver(true));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
@@ -724,25 +722,31 @@ namespace Galrevia.Tests
 		[Fact]
 		public void ChooChooDeliveryOld_BoxWithThePowerDroppedOnItsTarget()
 		{
-			using (GamesN1.Serve("0", GamesN1.Questions("2^3", "8", "3^2", "9", "2^2", "4", "5^2", "25", "4^2", "16")))
+			// Level 5 asks the power's base, the power first or last (b^e±n, n±b^e): the long train shows the question with
+			// "?" for the base, and its cargo holding the power, tapped, breaks into a "?" box for each power.
+			string[] questions = { "6+2^5", "38", "2^3-1", "7", "3^2+4", "13", "10-2^3", "2", "4^2+1", "17" };
+			using (GamesN1.Serve("0", "[" + string.Join(",", Enumerable.Range(0, 5).Select(i => GamesN1.Question("id", (i + 1).ToString(), "question", questions[2 * i], "answer", questions[2 * i + 1], "difficulty", "5"))) + "]", "5"))
 			{
 				GameManager_ChooChooDelivery_Old game = GamesN1.Start<GameManager_ChooChooDelivery_Old>(true);
 				System.Action<bool> deliver = right =>
 				{
 					EngineLoop.Run(6f);
-					// The hint: the train's cargo (its base and power), tapped, breaks into a box of the base for each power.
 					List<Number_ChooChooDelivery> numbers = Scene.Get<List<Number_ChooChooDelivery>>(game, "numberList");
-					string number = numbers.First(n => n.GetNumberType() == Number_ChooChooDelivery.NumberType.Question).GetValue();
-					int power = int.Parse(numbers.First(n => n.GetNumberType() == Number_ChooChooDelivery.NumberType.Power).GetValue());
-					UICamera.Notify(Scene.Get<List<Cargo_ChooChooDelivery>>(game, "cargoObjects")[0].gameObject, "OnClick", null);
-					EngineLoop.RunUntil(() => game.cargoList.Count(c => c.gameObject.activeSelf) == power, 10f);
-					Assert.Equal(Enumerable.Repeat(number, power), game.cargoList.Where(c => c.gameObject.activeSelf).Select(c => c.GetComponentInChildren<UILabel>().text));
-					Assert.Equal(power - 1, game.multiplyList.Count(sign => sign.gameObject.activeSelf));
 					string answer = Scene.Get<string>(game, "questionAnswer");
+					Assert.Equal(questions[2 * Scene.Get<int>(game, "currentQuestionIndex")].Replace(answer + "^", "?^"), string.Concat(numbers
+						.Where(n => n.gameObject.activeInHierarchy && n.GetNumberType() != Number_ChooChooDelivery.NumberType.Answer)
+						.OrderBy(n => n.transform.position.x).Select(n => (n.GetNumberType() == Number_ChooChooDelivery.NumberType.Power ? "^" : "") + n.GetValue())));
+					Number_ChooChooDelivery asked = numbers.First(n => n.GetNumberType() == Number_ChooChooDelivery.NumberType.Question);
+					int power = int.Parse(numbers.First(n => n.GetNumberType() == Number_ChooChooDelivery.NumberType.Power).GetValue());
+					UICamera.Notify(Scene.Get<List<Cargo_ChooChooDelivery>>(game, "cargoObjects").First(c => c.isClickable).gameObject, "OnClick", null);
+					EngineLoop.RunUntil(() => game.cargoList.Count(c => c.gameObject.activeSelf) == power, 10f);
+					Assert.Equal(Enumerable.Repeat("?", power), game.cargoList.Where(c => c.gameObject.activeSelf).Select(c => c.GetComponentInChildren<UILabel>().text));
+					Assert.Equal(power - 1, game.multiplyList.Count(sign => sign.gameObject.activeSelf));
+					// Let go halfway to the "?", the box floats on; dragged onto it, it is delivered.
 					Box_ChooChooDelivery box = Scene.Get<List<Box_ChooChooDelivery>>(game, "boxList").First(b => (b.GetValue() == answer) == right);
-					box.SendMessage("OnPress", true);
-					box.transform.position = Scene.Get<Vector3>(box, "targetPosition");
-					box.SendMessage("OnPress", false);
+					GameScene.DragTo(box.gameObject, Vector3.Lerp(box.transform.position, asked.transform.position, 0.5f));
+					Assert.True(box.gameObject.activeSelf);
+					GameScene.DragTo(box.gameObject, asked.transform.position);
 				};
 				GamesN1.Answer(game, true, () => deliver(true));
 				Assert.Equal(1, GamesN1.CorrectCount(game));

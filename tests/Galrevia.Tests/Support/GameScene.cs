@@ -63,6 +63,21 @@ namespace Galrevia.Tests.Support
 			UICamera.hoveredObject = null;
 		}
 
+		/// <summary>
+		/// Drags the item as NGUI sends it (pressed, drag started, dragged, drag ended, released) by the screen pixels
+		/// from its place to the given world place, as a user aims at a part they see.
+		/// </summary>
+		public static void DragTo(GameObject item, Vector3 place)
+		{
+			Vector3 local = item.transform.parent.InverseTransformPoint(place) - item.transform.localPosition;
+			float pixel = UIRoot.GetPixelSizeAdjustment(item);
+			UICamera.Notify(item, "OnPress", true);
+			UICamera.Notify(item, "OnDragStart", null);
+			UICamera.Notify(item, "OnDrag", new Vector2(local.x / pixel, local.y / pixel));
+			UICamera.Notify(item, "OnDragEnd", null);
+			UICamera.Notify(item, "OnPress", false);
+		}
+
 		public static bool RunUntilStarted(GameManager_ZapZapMath game, float maxSeconds = 10f)
 		{
 			return EngineLoop.RunUntil(() => Status(game) == GameManager_ZapZapMath.GameStatus.GAME_STARTED, maxSeconds);
