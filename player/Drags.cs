@@ -19,8 +19,9 @@ namespace Galrevia.Player
 		/// <summary>
 		/// The pieces a user drags, as a game's scene holds them: a piece whose class takes a press and a release (NGUI's
 		/// OnPress, or the OnPress…/OnRelease… pair of handlers an event trigger on it calls) and judges where it was let
-		/// go, with no OnDrag of its own, is moved between the two by NGUI's UIDragObject, on the object whose place its
-		/// code sets (its own, or the sprite it moves: P44's optionSpriteObject); the pair is its trigger's, on a collider.
+		/// go (or gets the UIDragObject that drags it), with no OnDrag of its own, is moved between the two by NGUI's
+		/// UIDragObject, on the object whose place its code sets (its own, or the sprite it moves: P44's
+		/// optionSpriteObject); the pair is its trigger's, on a collider.
 		/// </summary>
 		static void Draggable(IEnumerable<GameObject> roots)
 		{
@@ -33,7 +34,7 @@ namespace Galrevia.Player
 				MethodInfo[] pair = new[] { "OnPress", "OnReleas" }.Select(name => type.GetMethods(BindingFlags.Instance | BindingFlags.Public)
 					.FirstOrDefault(m => m.Name.StartsWith(name) && m.GetParameters().Length == 0 && m.DeclaringType.Assembly == type.Assembly)).ToArray();
 				MethodInfo release = press ?? pair[1];
-				if (release == null || press == null && pair[0] == null || !Places(type))
+				if (release == null || press == null && pair[0] == null || !Places(type) && !GetsDrag(type))
 					continue;
 				if (press == null && piece.GetComponent<UIEventTrigger>() == null)
 				{
@@ -75,6 +76,15 @@ namespace Galrevia.Player
 					&& (called.Name.EndsWith("_localPosition") || called.Name.EndsWith("_position") || called.Name == "Distance"))))
 					return true;
 			return false;
+		}
+
+		/// <summary>Whether the class's code (its coroutines too) gets its own UIDragObject, switching or slowing the drag
+		/// that moves it where a contact judges the drop (P286's zapple, P301's battery).</summary>
+		static bool GetsDrag(Type type)
+		{
+			return type.GetMethods(Declared).Concat(type.GetNestedTypes(BindingFlags.NonPublic).SelectMany(nested => nested.GetMethods(Declared)))
+				.Any(method => CodeLookups.Read(method).Any(instruction => instruction.Member is MethodInfo called && called.IsGenericMethod
+					&& called.GetGenericArguments()[0] == typeof(UIDragObject)));
 		}
 
 		/// <summary>

@@ -1038,8 +1038,7 @@ namespace Galrevia.Tests
 			Assert.True(EngineLoop.RunUntil(() => !game.bool_Submitting, 20f));
 			string asked = GamesAL1.Question(game).question_param_1;
 			Transform battery = game.battery_Parent.transform.Cast<Transform>().First(b => (Fraction(b.GetChild(3)) == asked) == right);
-			battery.SendMessage("OnTriggerEnter2D", game.machine1.GetComponent<Collider2D>());
-			battery.GetComponent<BatteryFactor_Battery_AL>().OnRelease();
+			GameScene.DragTo(battery.gameObject, game.machine1.transform.position, () => battery.SendMessage("OnTriggerEnter2D", game.machine1.GetComponent<Collider2D>()));
 		}
 
 		[Fact]

@@ -124,9 +124,8 @@ namespace Galrevia.Tests
 				void Swipe(bool right)
 				{
 					bool[] correct = { game.upcorrect, game.rightcorrect, game.downcorrect, game.leftcoorect };
-					Vector3[] ends = { new Vector3(0f, 0f, 0f), new Vector3(200f, -250f, 0f), new Vector3(0f, -500f, 0f), new Vector3(-200f, -250f, 0f) };
-					swipe.transform.localPosition = ends[System.Array.IndexOf(correct, right)];
-					swipe.SendMessage("OnPress", false);
+					Vector2[] swipes = { new Vector2(0f, 250f), new Vector2(200f, 0f), new Vector2(0f, -250f), new Vector2(-200f, 0f) };
+					GameScene.DragBy(swipe.gameObject, swipes[System.Array.IndexOf(correct, right)]);
 				}
 				GamesN1.Answer(game, true, () => Swipe(true));
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
@@ -586,10 +585,7 @@ namespace Galrevia.Tests
 					for (int i = 0; i < corners.Length; i++)
 					{
 						Vector2 corner = right || i > 0 ? corners[i] : new Vector2(3, 3);
-						game.draggablePointList[i].SendMessage("OnPress", true);
-						game.draggablePointList[i].transform.localPosition = new Vector3(corner.x * 60f, corner.y * 60f, 0f);
-						EngineLoop.RunFrames(1);
-						game.draggablePointList[i].SendMessage("OnPress", false);
+						GameScene.DragTo(game.draggablePointList[i].gameObject, game.coordinatePointList.First(point => point.coordinate == corner).transform.position, () => EngineLoop.RunFrames(1));
 						EngineLoop.RunFrames(1);
 					}
 					game.checkAnswer();
@@ -690,29 +686,33 @@ namespace Galrevia.Tests
 			using (GamesN1.ServeFiveTimes("286", "id", "1", "difficulty", "1", "question_param_1", "1", "question_param_2", "Add 2", "answer", "3"))
 			{
 				T game = GamesN1.Start<T>(true);
-				Collider2D container = game.container.GetComponent<Collider2D>();
+				Collider2D container = game.container.GetComponent<Collider2D>(), killbox = GameObject.Find("Killbox").GetComponent<Collider2D>();
 				void Bake(bool right)
 				{
 					// The starting zapple falls into the container, then (for the right answer) each dispensed one is
-					// dragged in and the three are tapped to count them; the wrong answer is submitted before adding any.
+					// dragged in (the first, let go on the rim, bounces out and falls past into the killbox: gone, and another
+					// comes) and the three are tapped to count them; the wrong answer is submitted before adding any.
 					EngineLoop.RunUntil(() => game.zappleSpawn.transform.childCount > 0, 10f);
 					foreach (ZapplePie_Zapple fallen in game.zappleSpawn.GetComponentsInChildren<ZapplePie_Zapple>())
 						fallen.SendMessage("OnTriggerEnter2D", container);
-					for (int i = 0; i < 2 && right; i++)
+					for (int i = 0; i < 3 && right; i++)
 					{
 						Assert.True(EngineLoop.RunUntil(() => game.dispenser.transform.childCount > 1, 10f), "no zapple was dispensed");
 						EngineLoop.RunFrames(2);
-						ZapplePie_Zapple dragged = game.dispenser.transform.GetChild(1).GetComponent<ZapplePie_Zapple>();
-						dragged.OnPressZapple();
-						dragged.SendMessage("OnTriggerEnter2D", container);
-						dragged.OnReleaseZapple();
+						GameObject dragged = game.dispenser.transform.GetChild(1).gameObject;
+						GameScene.DragTo(dragged, game.container.transform.position, () => dragged.SendMessage("OnTriggerEnter2D", container));
+						if (i > 0)
+							continue;
+						dragged.SendMessage("OnTriggerExit2D", container);
+						dragged.SendMessage("OnTriggerEnter2D", killbox);
+						Assert.Equal(1, game.dispenser.transform.childCount);
 					}
 					Assert.True(EngineLoop.RunUntil(() => !game.bool_Submitting && (game.isPart2 || !right), 15f), "the counting part did not start");
 					if (right)
 						foreach (ZapplePie_Zapple counted in game.container.GetComponentsInChildren<ZapplePie_Zapple>())
 						{
-							counted.OnPressZapple();
-							counted.OnReleaseZapple();
+							UICamera.Notify(counted.gameObject, "OnPress", true);
+							UICamera.Notify(counted.gameObject, "OnPress", false);
 						}
 					game.Button_Submit();
 				}
@@ -758,9 +758,7 @@ namespace Galrevia.Tests
 					Assert.True(EngineLoop.RunUntil(() => !game.bool_Submitting, 30f), "the batteries were not offered");
 					BatteryFactor_Battery battery = System.Array.Find(game.battery_Parent.GetComponentsInChildren<BatteryFactor_Battery>(),
 						b => (b.transform.GetChild(3).GetChild(0).GetComponent<UILabel>().text + "/" + b.transform.GetChild(3).GetChild(1).GetComponent<UILabel>().text == "30/100") == right);
-					battery.OnPressed();
-					battery.SendMessage("OnTriggerEnter2D", game.machine1.GetComponent<Collider2D>());
-					battery.OnRelease();
+					GameScene.DragTo(battery.gameObject, game.machine1.transform.position, () => battery.SendMessage("OnTriggerEnter2D", game.machine1.GetComponent<Collider2D>()));
 				}
 				GamesN1.Answer(game, true, () => Plug(true));
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());

@@ -63,17 +63,23 @@ namespace Galrevia.Tests.Support
 			UICamera.hoveredObject = null;
 		}
 
-		/// <summary>
-		/// Drags the item as NGUI sends it (pressed, drag started, dragged, drag ended, released) by the screen pixels
-		/// from its place to the given world place, as a user aims at a part they see.
-		/// </summary>
-		public static void DragTo(GameObject item, Vector3 place)
+		/// <summary>Drags the item by the screen pixels from its place to the given world place, as a user aims at a part they see.</summary>
+		public static void DragTo(GameObject item, Vector3 place, Action over = null)
 		{
 			Vector3 local = item.transform.parent.InverseTransformPoint(place) - item.transform.localPosition;
-			float pixel = UIRoot.GetPixelSizeAdjustment(item);
+			DragBy(item, local / UIRoot.GetPixelSizeAdjustment(item), over);
+		}
+
+		/// <summary>
+		/// Drags the item as NGUI sends it (pressed, drag started, dragged by these screen pixels, drag ended, released);
+		/// over (a contact the item makes where it is dragged) happens before it is let go.
+		/// </summary>
+		public static void DragBy(GameObject item, Vector2 pixels, Action over = null)
+		{
 			UICamera.Notify(item, "OnPress", true);
 			UICamera.Notify(item, "OnDragStart", null);
-			UICamera.Notify(item, "OnDrag", new Vector2(local.x / pixel, local.y / pixel));
+			UICamera.Notify(item, "OnDrag", pixels);
+			over?.Invoke();
 			UICamera.Notify(item, "OnDragEnd", null);
 			UICamera.Notify(item, "OnPress", false);
 		}
