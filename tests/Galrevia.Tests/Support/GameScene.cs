@@ -70,6 +70,27 @@ namespace Galrevia.Tests.Support
 			part.SendMessage("OnTriggerEnter2D", Scene.Get<GameObject>(game, pointer).GetComponent<Collider2D>());
 		}
 
+		/// <summary>Drags the item by the screen pixels from its place to the given world place, as a user aims at a part they see.</summary>
+		public static void DragOnto(GameObject item, Vector3 place, Action over = null)
+		{
+			Vector3 local = item.transform.parent.InverseTransformPoint(place) - item.transform.localPosition;
+			DragBy(item, local / UIRoot.GetPixelSizeAdjustment(item), over);
+		}
+
+		/// <summary>
+		/// Drags the item as NGUI sends it (pressed, drag started, dragged by these screen pixels, drag ended, released);
+		/// over (a contact the item makes where it is dragged) happens before it is let go.
+		/// </summary>
+		public static void DragBy(GameObject item, Vector2 pixels, Action over = null)
+		{
+			UICamera.Notify(item, "OnPress", true);
+			UICamera.Notify(item, "OnDragStart", null);
+			UICamera.Notify(item, "OnDrag", pixels);
+			over?.Invoke();
+			UICamera.Notify(item, "OnDragEnd", null);
+			UICamera.Notify(item, "OnPress", false);
+		}
+
 		public static bool RunUntilStarted(GameManager_ZapZapMath game, float maxSeconds = 10f)
 		{
 			return EngineLoop.RunUntil(() => Status(game) == GameManager_ZapZapMath.GameStatus.GAME_STARTED, maxSeconds);
