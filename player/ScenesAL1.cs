@@ -731,6 +731,8 @@ namespace Galrevia.Player
 					sliceObject.AddComponent<PolygonCollider2D>();
 				}
 			})
+			// The topping ball follows the pointer itself while held (its Update), as a slingshot's is pulled.
+			&& LeaveOut(typeof(projectile_AL), typeof(UIDragObject))
 			&& AddScene(typeof(GameManager_P319_AL), component =>
 			{
 				// The example answer's three fractions (a whole-number label first, then numerator and denominator)
@@ -1093,7 +1095,8 @@ namespace Galrevia.Player
 				game.thruster.AddComponent<TweenPosition>().duration = 0.3f;
 				game.thruster.AddComponent<TweenRotation>();
 				game.thruster.AddComponent<AudioSource>();
-				game.thruster.AddComponent<RocketEnginNear_Thruster_AL>();
+				// Let go, its event trigger calls the script's release handler.
+				game.thruster.AddComponent<UIEventTrigger>().onRelease.Add(new EventDelegate(game.thruster.AddComponent<RocketEnginNear_Thruster_AL>(), "OnRelease"));
 				Child("label", game.thruster.transform).gameObject.AddComponent<UILabel>().gameObject.AddComponent<TweenColor>();
 				game.thrusters_Parent.name = "Thrusters_Parent";
 				Child("body", game.rocket.transform).gameObject.AddComponent<Animator>();

@@ -197,9 +197,11 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManagerP120), component =>
 			{
-				// Five question sets, flies, fly slots, number choices and columns; the feedback cards hidden.
+				// Five question sets, flies, fly slots, number choices and columns; the feedback cards hidden; the fence a
+				// fly dies on (known by its name, on a collider).
 				Sized(component, 5, "questionSetArr", "fliesArr", "fliesSlotArr", "numberSelectionArr", "posColumnArr");
 				FeedbackHidden(component);
+				Child("dieFence", component.transform).gameObject.AddComponent<BoxCollider2D>();
 			})
 			&& AddScene(typeof(GameManagerP18), component =>
 			{

@@ -425,9 +425,14 @@ namespace Galrevia.Player
 			}
 		}
 
-		/// <summary>The pool the cells are spawned from: a one, a ten, a hundred (breakable or not) and a thousand cell.</summary>
+		/// <summary>
+		/// The pool the cells are spawned from: a one, a ten, a hundred (breakable or not) and a thousand cell; and the
+		/// walls either side that a cell rolling off leaves the play through (known by their names, on colliders).
+		/// </summary>
 		static void N1CellPool(Component game, Type cellController)
 		{
+			foreach (string wall in new[] { "Out_Left", "Out_Right" })
+				Child(wall, game.transform).gameObject.AddComponent<BoxCollider>();
 			GameObject pool = EmptyPool();
 			foreach (string cell in new[] { "Cell_One", "Cell_Ten", "Cell_Hundred", "Cell_Hundred_Unbreakable", "Cell_Thousand" })
 			{

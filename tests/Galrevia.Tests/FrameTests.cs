@@ -96,14 +96,13 @@ namespace Galrevia.Tests
 
 		/// <summary>
 		/// Once the lever is ready, pulls it to the end that rounds the question to its nearest ten (or the other end)
-		/// and lets go, as its drag's OnPress gets it.
+		/// and lets go, as NGUI sends a drag.
 		/// </summary>
 		static void PullLever(GameManager_P198_AL game, bool right)
 		{
 			Assert.True(EngineLoop.RunUntil(() => game.answerdrag.selfcollider.enabled, 30f));
 			bool roundUp = int.Parse(game.questionlabel.text) % 10 >= 5;
-			game.answerdrag.transform.localPosition = new Vector3(roundUp == right ? 185f : -185f, 0f, 0f);
-			game.answerdrag.SendMessage("OnPress", false);
+			GameScene.DragTo(game.answerdrag.gameObject, new Vector3(roundUp == right ? 185f : -185f, 0f, 0f));
 			EngineLoop.RunUntil(() => game.answerdrag.selfcollider.enabled || AdaptiveLearningManager.Instance.GetHintController().GetIsPlayingHintAnimation(), 30f);
 		}
 

@@ -17,8 +17,7 @@ namespace Galrevia.Tests
 		/// <summary>Releases a lever dragged to x: far enough right or left it submits round up or round down.</summary>
 		static void Release(MonoBehaviour lever, float x)
 		{
-			lever.transform.localPosition = new Vector3(x, 0f, 0f);
-			lever.SendMessage("OnPress", false);
+			GameScene.DragTo(lever.gameObject, new Vector3(x, 0f, 0f));
 		}
 
 		[Fact]
@@ -55,8 +54,7 @@ namespace Galrevia.Tests
 			for (int i = 0; i < 3; i++)
 			{
 				int digit = number / (int)Mathf.Pow(10, 2 - i) % 10;
-				dials[i].transform.localPosition = new Vector3(0f, digit <= 5 ? -100f * digit : 100f * (10 - digit), 0f);
-				dials[i].SendMessage("OnPress", false);
+				GameScene.DragTo(dials[i].gameObject, new Vector3(0f, digit <= 5 ? -100f * digit : 100f * (10 - digit), 0f));
 			}
 			EngineLoop.Step();
 			game.SubmitAnswer();
@@ -286,8 +284,7 @@ namespace Galrevia.Tests
 
 		static void Drop(NewBridgeDrag_AL plank, float x)
 		{
-			plank.transform.localPosition = new Vector3(x, 800f, 0f);
-			plank.SendMessage("OnPress", false);
+			GameScene.DragTo(plank.gameObject, new Vector3(x, 800f, 0f));
 		}
 
 		[Fact]
@@ -413,10 +410,7 @@ namespace Galrevia.Tests
 			GameP197_Drag_AL thirdPlank = planks.First(p => p.childlabel.text == third);
 			GameP197_Drag_AL fifthPlank = planks.First(p => p.childlabel.text == fifth && p != thirdPlank);
 			foreach (var (plank, y) in new[] { (thirdPlank, 1031f), (fifthPlank, 775f) })
-			{
-				plank.transform.localPosition = new Vector3(0f, y, 0f);
-				plank.SendMessage("OnPress", false);
-			}
+				GameScene.DragTo(plank.gameObject, new Vector3(0f, y, 0f));
 		}
 
 		/// <summary>A dealt plank that goes in neither gap.</summary>
@@ -551,8 +545,7 @@ namespace Galrevia.Tests
 		/// <summary>Drags a card onto the rope's end and lets go.</summary>
 		static void Hang(BalancingDrag_AL card)
 		{
-			card.transform.localPosition = new Vector3(0f, 300f, 0f);
-			card.SendMessage("OnPress", false);
+			GameScene.DragTo(card.gameObject, new Vector3(0f, 300f, 0f));
 		}
 
 		[Fact]
@@ -631,13 +624,14 @@ namespace Galrevia.Tests
 		}
 
 		/// <summary>
-		/// Digs the rectangle of rows by columns (where the two drags were let go) and presses the first submit; if it
-		/// was the rectangle asked, sets the product's numerator and denominator with their arrows and presses submit.
+		/// Digs the rectangle of rows by columns (each side's drag let go where its label shows the count) and presses the
+		/// first submit; if it was the rectangle asked, sets the product's numerator and denominator with their arrows and
+		/// presses submit.
 		/// </summary>
 		static void Excavate(GameManager_P314_AL game, int rows, int columns, int numerator, int denominator)
 		{
-			game.verdrag.draganswer = rows;
-			game.hordrag.draganswer = columns;
+			Slide(game.verdrag, rows);
+			Slide(game.hordrag, columns);
 			game.firstsubmit();
 			if (Scene.Get<bool>(game, "wrong1"))
 				return;
@@ -647,6 +641,22 @@ namespace Galrevia.Tests
 			for (int i = 0; i < denominator; i++)
 				game.increaselabel(game.answerdenom);
 			game.SubmitAnswer();
+		}
+
+		/// <summary>Holds a side's drag, slides it down to its end, then up a line at a time until its label shows the count, and lets go.</summary>
+		static void Slide(MixedMineralDrag_AL side, int count)
+		{
+			UICamera.Notify(side.gameObject, "OnPress", true);
+			UICamera.Notify(side.gameObject, "OnDragStart", null);
+			UICamera.Notify(side.gameObject, "OnDrag", new Vector2(0f, -1000f));
+			EngineLoop.Step();
+			for (int i = 0; i < 40 && side.targetlabel.text != count.ToString(); i++)
+			{
+				UICamera.Notify(side.gameObject, "OnDrag", new Vector2(0f, 30f));
+				EngineLoop.Step();
+			}
+			UICamera.Notify(side.gameObject, "OnDragEnd", null);
+			UICamera.Notify(side.gameObject, "OnPress", false);
 		}
 
 		static int Numerator(string fraction)
@@ -707,8 +717,7 @@ namespace Galrevia.Tests
 				MonoBehaviour orb = ((IEnumerable<dynamic>)game.orblist).First(o => !used.Contains((MonoBehaviour)o)
 					&& (decoy ? empty : new List<int> { slot }).Any(i => o.ballnumber == game.mainorblabel[i].text && o.ballcolor == game.orbcolorcode[i]) != decoy);
 				used.Add(orb);
-				orb.transform.localPosition = new Vector3(slotX[slot], 100f, 0f);
-				orb.SendMessage("OnPress", false);
+				GameScene.DragTo(orb.gameObject, new Vector3(slotX[slot], 100f, 0f));
 			}
 			game.SubmitAnswer();
 		}
@@ -744,8 +753,7 @@ namespace Galrevia.Tests
 		static void Feed(GameManager_P120_AL game, string number)
 		{
 			P120_DraggableCard_AL card = game.draggableParent.GetComponentsInChildren<P120_DraggableCard_AL>().First(c => c.answer == number);
-			card.transform.position = card.target.transform.position;
-			card.SendMessage("OnPress", false);
+			GameScene.DragTo(card.gameObject, card.transform.parent.InverseTransformPoint(card.target.transform.position));
 		}
 
 		[Fact]
@@ -1282,11 +1290,11 @@ namespace Galrevia.Tests
 			return GameManager_P220_AL.Evaluate(part.GetChild(0).GetComponent<UILabel>().text);
 		}
 
-		/// <summary>Drags the thruster onto the port (it touches it) and lets go: it snaps in.</summary>
+		/// <summary>Drags the thruster onto the port (over it, it touches it) and lets go: it snaps in.</summary>
 		static void Plug(RocketEnginNear_Thruster_AL thruster, Transform port)
 		{
-			thruster.SendMessage("OnTriggerEnter2D", port.GetComponent<BoxCollider2D>());
-			thruster.OnRelease();
+			GameScene.DragTo(thruster.gameObject, thruster.transform.parent.InverseTransformPoint(port.position),
+				() => thruster.SendMessage("OnTriggerEnter2D", port.GetComponent<Collider2D>()));
 			EngineLoop.Run(1f);
 		}
 

@@ -82,6 +82,12 @@ namespace Galrevia.Tests
 				EngineLoop.Run(2f);
 				PanelFeedbackScript feedback = game.panelFeedbackCard.GetComponent<PanelFeedbackScript>();
 				game.submitAnswer("2");
+				// A clone flying to its slot, dragged onto the fence, dies there.
+				P120_FlieScript fly = game.fliesArr[0].GetComponentInChildren<P120_FlieScript>();
+				Assert.True(EngineLoop.RunUntil(() => fly.isPermissionToFly, 10f));
+				Collider2D fence = GameObject.Find("dieFence").GetComponent<Collider2D>();
+				GameScene.DragTo(fly.gameObject, fly.transform.parent.InverseTransformPoint(fence.transform.position), () => fly.SendMessage("OnTriggerEnter2D", fence));
+				Assert.True(fly.heavenRing.activeSelf && !fly.isPermissionToFly);
 				Assert.True(EngineLoop.RunUntil(() => M1Games.Text(game.lblUserScore) == "1000", 15f));
 				Assert.True(feedback.correctCard.activeSelf);
 				EngineLoop.Run(5f);
@@ -785,8 +791,7 @@ namespace Galrevia.Tests
 					EngineLoop.Run(6.5f);
 					Assert.Equal("3", game.step1num.text);
 					BridgeDrag2 tile = tiles.First(each => (each.childlabel.text == "7") == right);
-					tile.transform.position = game.step5num.transform.position;
-					tile.SendMessage("OnPress", false);
+					GameScene.DragTo(tile.gameObject, tile.transform.parent.InverseTransformPoint(game.step5num.transform.position));
 				}
 				Drag(true);
 				Assert.True(EngineLoop.RunUntil(() => game.WinCard.activeSelf, 5f));
@@ -824,8 +829,7 @@ namespace Galrevia.Tests
 					foreach ((string number, UILabel step) in new[] { (first, game.step1num), (third, game.step3num) })
 					{
 						BridgeDrag tile = tiles.First(each => each.childlabel.text == number);
-						tile.transform.position = step.transform.position;
-						tile.SendMessage("OnPress", false);
+						GameScene.DragTo(tile.gameObject, tile.transform.parent.InverseTransformPoint(step.transform.position));
 					}
 				}
 				Drag("6", "2");
@@ -860,8 +864,7 @@ namespace Galrevia.Tests
 					foreach ((string number, UILabel step) in new[] { (second, game.step2num), (fourth, game.step4num) })
 					{
 						GameP197_DragObjectItem tile = tiles.First(each => each.childlabel.text == number);
-						tile.transform.position = step.transform.position;
-						tile.SendMessage("OnPress", false);
+						GameScene.DragTo(tile.gameObject, tile.transform.parent.InverseTransformPoint(step.transform.position));
 					}
 				}
 				Drag("4", "8");

@@ -99,9 +99,7 @@ namespace Galrevia.Tests
 	
 		static void Drop(MonoBehaviour dragged, float x, float y)
 		{
-			dragged.SendMessage("OnPress", true);
-			dragged.transform.localPosition = new Vector3(x, y, 0f);
-			dragged.SendMessage("OnPress", false);
+			GameScene.DragTo(dragged.gameObject, new Vector3(x, y, 0f));
 		}
 
 		static readonly string[] P197Pattern = { "id", "1", "question", "5", "question_option_1", "5", "question_option_2", "10", "question_option_3", "15", "question_option_4", "20", "question_option_5", "25" };
@@ -197,9 +195,7 @@ namespace Galrevia.Tests
 			EngineLoop.Run(1f);
 			int gap = game.mainorb.FindIndex(orb => !orb.gameObject.activeSelf);
 			OrbDrag_121 orb = game.orblist.Find(o => (o.ballnumber == game.mainorblabel[gap].text && o.ballcolor == game.orbcolorcode[gap]) == right);
-			orb.SendMessage("OnPress", true);
-			orb.transform.localPosition = new Vector3(-200f + 200f * (gap - 1), 50f, 0f);
-			orb.SendMessage("OnPress", false);
+			GameScene.DragTo(orb.gameObject, new Vector3(-200f + 200f * (gap - 1), 50f, 0f));
 			EngineLoop.RunFrames(2);
 			game.SubmitAnswer();
 		}
@@ -229,12 +225,19 @@ namespace Galrevia.Tests
 				int gap = gaps[k];
 				OrbDrag_110 orb = unused.Find(o => (o.ballnumber == game.mainorblabel[gap].text && o.ballcolor == game.orbcolorcode[gap]) == (right || k == 0));
 				unused.Remove(orb);
-				orb.SendMessage("OnPress", true);
-				orb.transform.localPosition = new Vector3(slots[gap], 50f, 0f);
-				orb.SendMessage("OnPress", false);
+				GameScene.DragTo(orb.gameObject, new Vector3(slots[gap], 50f, 0f));
 			}
 			EngineLoop.RunFrames(2);
 			game.SubmitAnswer();
+		}
+
+		/// <summary>A cell in play that touches the wall on that side leaves the play's plane.</summary>
+		static void RollsOut<T>(string wall) where T : MonoBehaviour
+		{
+			EngineLoop.Run(1f);
+			T cell = Object.FindObjectsOfType<T>().First(each => each.gameObject.activeInHierarchy);
+			cell.SendMessage("OnTriggerEnter", GameObject.Find(wall).GetComponent<Collider>());
+			Assert.Equal(200f, cell.transform.localPosition.z);
 		}
 
 		[Fact]
@@ -243,6 +246,7 @@ namespace Galrevia.Tests
 			using (GamesN1.ServeFiveTimes("10", "id", "1", "question", "1", "answer", "1", "option_type", "one", "option_generate", "10"))
 			{
 				GameManager_P10_New game = GamesN1.Start<GameManager_P10_New>(true);
+				RollsOut<P10_CellController_New>("Out_Left");
 				GamesN1.Answer(game, true, () => { EngineLoop.Run(1f); game.CollectPoint(1); game.ClickToSubmit(); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 				GamesN1.Answer(game, false, () => { EngineLoop.Run(1f); game.CollectPoint(2); game.ClickToSubmit(); });
@@ -257,6 +261,7 @@ namespace Galrevia.Tests
 			using (GamesN1.ServeFiveTimes("10", "id", "1", "question", "1", "answer", "1", "option_type", "one", "option_generate", "10"))
 			{
 				GameManager_P10_Proto game = GamesN1.Start<GameManager_P10_Proto>(true);
+				RollsOut<P10_CellController_Proto>("Out_Right");
 				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => { EngineLoop.Run(1f); game.CollectPoint(1); game.ClickToSubmit(); },
 					() => { EngineLoop.Run(1f); game.CollectPoint(2); game.ClickToSubmit(); },
 					() => { EngineLoop.Run(1f); game.CollectPoint(2); game.ClickToSubmit(); }));
@@ -759,8 +764,7 @@ namespace Galrevia.Tests
 			System.Action<BalancingDrag> drop = weight =>
 			{
 				EngineLoop.Run(3f);
-				weight.transform.localPosition = new Vector3(0f, 300f, 0f);
-				weight.SendMessage("OnPress", false);
+				GameScene.DragTo(weight.gameObject, new Vector3(0f, 300f, 0f));
 			};
 			GamesN1.Answer(game, true, () => drop(game.drag1));
 			Assert.Equal(1, GamesN1.CorrectCount(game));
@@ -779,8 +783,7 @@ namespace Galrevia.Tests
 			System.Action<P209_BalancingDrag> drop = weight =>
 			{
 				EngineLoop.Run(3f);
-				weight.transform.localPosition = new Vector3(0f, 300f, 0f);
-				weight.SendMessage("OnPress", false);
+				GameScene.DragTo(weight.gameObject, new Vector3(0f, 300f, 0f));
 				EngineLoop.Run(8f);
 			};
 			drop(game.drag1);

@@ -63,6 +63,22 @@ namespace Galrevia.Tests.Support
 			UICamera.hoveredObject = null;
 		}
 
+		/// <summary>
+		/// Drags the piece as NGUI sends it (pressed, drag started, dragged, drag ended, released) by the screen distance
+		/// that takes it to that local place (in its parent once pressed; its press may put it under another); over
+		/// it, before it is let go, what it meets there (a contact).
+		/// </summary>
+		public static void DragTo(GameObject piece, Vector3 place, Action over = null)
+		{
+			UICamera.Notify(piece, "OnPress", true);
+			UICamera.Notify(piece, "OnDragStart", null);
+			Vector3 delta = (place - piece.transform.localPosition) / UIRoot.GetPixelSizeAdjustment(piece);
+			UICamera.Notify(piece, "OnDrag", new Vector2(delta.x, delta.y));
+			over?.Invoke();
+			UICamera.Notify(piece, "OnDragEnd", null);
+			UICamera.Notify(piece, "OnPress", false);
+		}
+
 		public static bool RunUntilStarted(GameManager_ZapZapMath game, float maxSeconds = 10f)
 		{
 			return EngineLoop.RunUntil(() => Status(game) == GameManager_ZapZapMath.GameStatus.GAME_STARTED, maxSeconds);
