@@ -77,15 +77,27 @@ namespace Galrevia.Tests.Support
 			DragBy(item, local / UIRoot.GetPixelSizeAdjustment(item), over);
 		}
 
+		/// <summary>Drags the piece by the screen distance that takes it to that local place (in its parent once pressed; its
+		/// press may put it under another).</summary>
+		public static void DragTo(GameObject piece, Vector3 place, Action over = null)
+		{
+			Drag(piece, () => (place - piece.transform.localPosition) / UIRoot.GetPixelSizeAdjustment(piece), over);
+		}
+
+		public static void DragBy(GameObject item, Vector2 pixels, Action over = null)
+		{
+			Drag(item, () => pixels, over);
+		}
+
 		/// <summary>
 		/// Drags the item as NGUI sends it (pressed, drag started, dragged by these screen pixels, drag ended, released);
 		/// over (a contact the item makes where it is dragged) happens before it is let go.
 		/// </summary>
-		public static void DragBy(GameObject item, Vector2 pixels, Action over = null)
+		static void Drag(GameObject item, Func<Vector2> pixels, Action over)
 		{
 			UICamera.Notify(item, "OnPress", true);
 			UICamera.Notify(item, "OnDragStart", null);
-			UICamera.Notify(item, "OnDrag", pixels);
+			UICamera.Notify(item, "OnDrag", pixels());
 			over?.Invoke();
 			UICamera.Notify(item, "OnDragEnd", null);
 			UICamera.Notify(item, "OnPress", false);
