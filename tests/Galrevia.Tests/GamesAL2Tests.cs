@@ -540,6 +540,8 @@ namespace Galrevia.Tests
 		public void P302_AimsAtEachSuspectsCoordinates()
 		{
 			P25_GameManager_302_AL game = AdaptiveLearningPlay.Start<P25_GameManager_302_AL>();
+			// The correct-answer panel stays hidden until a wrong answer slides it in.
+			Assert.False(game.answerDisplayScript.panel.gameObject.activeSelf);
 			AdaptiveLearningPlay.AnswerRight(game, () => AimAtSuspects(game, true));
 			AdaptiveLearningPlay.PlayToGameOver(game, () => AimAtSuspects(game, false), "Plot ordered pairs");
 			// The correct-answer panel marked each suspect's point on its own grid.
