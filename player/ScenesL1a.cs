@@ -79,18 +79,20 @@ namespace Galrevia.Player
 		}
 
 		/// <summary>
-		/// A jetpack run: the fly button lifts the game's own mathling (its body and animator), two background layers
+		/// A jetpack run: the fly button (Comparison Jones's script, on the other runs' button object too) lifts the game's
+		/// own mathling (its body and animator) while held, its pressed look hidden until a press shows it; two background layers
 		/// scroll under it (their parallax script follows the game, wrapping from 2000 to -2000, 5 a frame, 20 boosted),
 		/// the tutorial panel and the result cards hidden until shown.
 		/// </summary>
 		static void JetpackRun(Component game, Type parallax)
 		{
+			ComparisonFlyButton fly = (game as ComparisonManager)?.flybutton ?? ((GameObject)FindField(game.GetType(), "flybutton").GetValue(game)).AddComponent<ComparisonFlyButton>();
+			fly.character = (Rigidbody2D)FindField(game.GetType(), "character").GetValue(game);
+			fly.characteranim = (Animator)FindField(game.GetType(), "characteranim").GetValue(game);
+			Wire(fly, 1, new List<Component>());
+			fly.pressed.SetActive(false);
 			if (game is ComparisonManager jones)
-			{
-				jones.flybutton.character = jones.character;
-				jones.flybutton.characteranim = jones.characteranim;
-				jones.flybutto = jones.flybutton.gameObject;
-			}
+				jones.flybutto = fly.gameObject;
 			foreach (string layer in new[] { "BG1", "BG2" })
 			{
 				GameObject background = FindField(game.GetType(), layer)?.GetValue(game) as GameObject ?? Child(layer, game.transform).gameObject;

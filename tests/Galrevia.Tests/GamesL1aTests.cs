@@ -98,19 +98,19 @@ namespace Galrevia.Tests
 		[Fact]
 		public void ComparisonJonesFliesThroughTheLaneOfTheSign()
 		{
-			L1Games.JetpackRun<ComparisonManager>("229", "15976");
+			L1Games.JetpackRun<ComparisonManager>("229", "15975");
 		}
 
 		[Fact]
 		public void ComparisonSeaRunFliesThroughTheLaneOfTheSign()
 		{
-			L1Games.JetpackRun<ComparisonManager2>("214", "16539");
+			L1Games.JetpackRun<ComparisonManager2>("214", "16537");
 		}
 
 		[Fact]
 		public void ComparisonMeteorRunFliesThroughTheLaneOfTheSign()
 		{
-			L1Games.JetpackRun<ComparisonManager3>("236", "16539");
+			L1Games.JetpackRun<ComparisonManager3>("236", "16537");
 		}
 
 		[Fact]

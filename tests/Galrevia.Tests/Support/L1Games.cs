@@ -48,8 +48,8 @@ namespace Galrevia.Tests.Support
 		}
 
 		/// <summary>
-		/// A jetpack run's five served questions (one path for the three runs): the tutorial declined, each submitted
-		/// where the mathling flies in unlifted, the lowest lane ("&lt;"): the first (123 &lt; 124) right, the rest (121 &gt; 112)
+		/// A jetpack run's five served questions (one path for the three runs): the tutorial declined, the fly button
+		/// pressed once (it pushes the mathling up), each submitted where the mathling flies in unlifted, the lowest lane ("&lt;"): the first (123 &lt; 124) right, the rest (121 &gt; 112)
 		/// wrong; gives the posted result once the result page shows the score at 20%.
 		/// </summary>
 		public static string JetpackRun<T>(string planetID, string score) where T : Component
@@ -69,6 +69,15 @@ namespace Galrevia.Tests.Support
 					// The mathling has flown in and falls: the controls are on.
 					Assert.True(EngineLoop.RunUntil(() => game.level == question && !Scene.Get<bool>(run, "enablegravity"), 10f));
 					Assert.Equal(question == 1 ? "124" : "112", (string)game.questionR.text);
+					if (question == 1)
+					{
+						// A press of the fly button pushes the mathling up (no physics moves it out of its lane).
+						GameObject flyButton = Scene.Get<GameObject>(run, run is ComparisonManager ? "flybutto" : "flybutton");
+						UICamera.Notify(flyButton, "OnPress", true);
+						EngineLoop.RunFrames(1);
+						UICamera.Notify(flyButton, "OnPress", false);
+						Assert.True(((Rigidbody2D)game.character).velocity.y > 0f);
+					}
 					game.Submit();
 					Assert.Equal("<", (string)game.SubmitString);
 					Assert.True(EngineLoop.RunUntil(() => (question == 1 ? game.wincard : game.losecard).activeSelf, 5f));
