@@ -42,10 +42,23 @@ namespace Galrevia.Player
 			&& AddScene(typeof(P01_Sushimetry_K_SushiScript_Proto), component => N2OwnLevelOnly(component, "sushimetry112ScriptManager"))
 			&& AddScene(typeof(P01_Sushimetry_K_503_ScriptManager_Proto), component =>
 			{
-				// The belt's sushi, which pulse now and then.
-				GameObject belt = ((P01_Sushimetry_K_503_ScriptManager_Proto)component).sushiObjectsParent;
+				// The belt's sushi, which pulse now and then; the sushi of each shape and the bowl.
+				P01_Sushimetry_K_503_ScriptManager_Proto game = (P01_Sushimetry_K_503_ScriptManager_Proto)component;
 				for (int i = 0; i < 4; i++)
-					Child("Sushi" + i, belt.transform).gameObject.AddComponent<Animator>();
+					Child("Sushi" + i, game.sushiObjectsParent.transform).gameObject.AddComponent<Animator>();
+				SushiBowl(game, "is503", (game.sushiCircleObjectArray, game.servedSushiCircleArray, P01_Sushimetry_K_SushiScript_Proto.ShapeType.CIRCLE),
+					(game.sushiTriangleObjectArray, game.servedSushiTriangleArray, P01_Sushimetry_K_SushiScript_Proto.ShapeType.TRIANGLE),
+					(game.sushiSquareObjectArray, game.servedSushiSquareArray, P01_Sushimetry_K_SushiScript_Proto.ShapeType.SQUARE),
+					(game.sushiRectangleObjectArray, game.servedSushiRectangleArray, P01_Sushimetry_K_SushiScript_Proto.ShapeType.RECTANGLE));
+			})
+			&& AddScene(typeof(P01_GameManager_112), component =>
+			{
+				// The sushi of each shape and the bowl.
+				P01_GameManager_112 game = (P01_GameManager_112)component;
+				SushiBowl(game, "isNew112", (game.sushiTriangleObjectArray, game.servedSushiTriangleArray, P01_Sushimetry_K_SushiScript.ShapeType.TRIANGLE),
+					(game.sushiQuadObjectArray, game.servedSushiQuadArray, P01_Sushimetry_K_SushiScript.ShapeType.QUADRILATERAL),
+					(game.sushiPentagonObjectArray, game.servedSushiPentagonArray, P01_Sushimetry_K_SushiScript.ShapeType.PENTAGON),
+					(game.sushiHexagonObjectArray, game.servedSushiHexagonArray, P01_Sushimetry_K_SushiScript.ShapeType.HEXAGON));
 			})
 			&& AddScene(typeof(GameManager_P300), component =>
 			{
@@ -447,6 +460,32 @@ namespace Galrevia.Player
 			if (manager.GetValue(owner) is Component other && other != null)
 				other.gameObject.SetActive(false);
 			manager.SetValue(owner, null);
+		}
+
+		/// <summary>
+		/// A sushi belt game's bowl (a collider tagged "Player") and its sushi of each shape: on the belt (tagged "One"), each
+		/// of its shape and reporting to this game (its flag) when it touches the bowl; served in the bowl (tagged "Two"),
+		/// each slot with the served sushi's script.
+		/// </summary>
+		static void SushiBowl(Component game, string flag, params (GameObject[] belt, GameObject[] served, Enum shape)[] shapes)
+		{
+			Child("Bowl", ((GameObject)FindField(game.GetType(), "sushiBowlParentObject").GetValue(game)).transform).gameObject.AddComponent<BoxCollider2D>().gameObject.tag = "Player";
+			foreach ((GameObject[] belt, GameObject[] served, Enum shape) in shapes)
+			{
+				foreach (GameObject sushi in belt)
+				{
+					Component piece = sushi.GetComponent(shape.GetType().DeclaringType);
+					FindField(piece.GetType(), "currentShapeType").SetValue(piece, shape);
+					FindField(piece.GetType(), flag).SetValue(piece, true);
+					sushi.tag = "One";
+				}
+				foreach (GameObject slot in served)
+				{
+					if (slot.GetComponent<P01_Sushimetry_K_ServedSushiScript>() == null)
+						Wire(slot.AddComponent<P01_Sushimetry_K_ServedSushiScript>(), 1, new List<Component>());
+					slot.tag = "Two";
+				}
+			}
 		}
 
 		/// <summary>The card games' example cards of each layout, whose picture gives the cards their size.</summary>

@@ -53,8 +53,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void Sushimetry503_LooseSushiOfTheAskedShapeServed()
 		{
-			// A loose piece that reaches the bowl is served as its shape, through the 503 game's own handler.
-			GamesN2Tests.ServeCircles<P01_Sushimetry_K_503_ScriptManager>(game => game.GenerateSushiInBowl(P01_Sushimetry_K_SushiScript.ShapeType.CIRCLE, 0));
+			GamesN2Tests.ServeAskedShape<P01_Sushimetry_K_503_ScriptManager>();
 		}
 
 		[Fact]

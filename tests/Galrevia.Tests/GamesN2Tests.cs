@@ -315,10 +315,8 @@ namespace Galrevia.Tests
 				void Serve(int triangles, int quadrilaterals)
 				{
 					EngineLoop.Run(2f);
-					for (int i = 0; i < triangles; i++)
-						game.GenerateSushiInBowl(P01_Sushimetry_K_SushiScript.ShapeType.TRIANGLE);
-					for (int i = 0; i < quadrilaterals; i++)
-						game.GenerateSushiInBowl(P01_Sushimetry_K_SushiScript.ShapeType.QUADRILATERAL);
+					ToBowl(game.sushiBowlParentObject, game.sushiTriangleObjectArray, triangles);
+					ToBowl(game.sushiBowlParentObject, game.sushiQuadObjectArray, quadrilaterals);
 					game.OnClickSubmitButton();
 				}
 				GamesN1.Answer(game, true, () => Serve(3, 1));
@@ -329,23 +327,42 @@ namespace Galrevia.Tests
 			}
 		}
 
+		/// <summary>Takes sushi on the belt to the bowl: each touches the bowl's collider (its own trigger handler).</summary>
+		static void ToBowl(GameObject bowl, GameObject[] belt, int count)
+		{
+			Collider2D collider = bowl.transform.Find("Bowl").GetComponent<Collider2D>();
+			foreach (GameObject sushi in belt.Where(sushi => sushi.activeSelf).Take(count).ToList())
+				sushi.SendMessage("OnTriggerEnter2D", collider);
+		}
+
 		[Fact]
 		public void Sushimetry503Proto_AllSushiOfTheAskedShapeServed()
 		{
-			ServeCircles<P01_Sushimetry_K_503_ScriptManager_Proto>(game => game.GenerateSushiInBowl(P01_Sushimetry_K_SushiScript_Proto.ShapeType.CIRCLE, 0));
+			ServeAskedShape<P01_Sushimetry_K_503_ScriptManager_Proto>();
 		}
 
-		/// <summary>Sushimetry 503 (and its prototype): all five circles asked, each served to the bowl as the game's handler takes it.</summary>
-		internal static void ServeCircles<T>(System.Action<T> circle) where T : P01_Sushimetry_K_503_ScriptManager_Proto
+		/// <summary>
+		/// Sushimetry 503 (and its prototype): circles, triangles, squares, rectangles and circles asked; all five of the
+		/// shape taken to the bowl, then four, then one, each showing in the bowl.
+		/// </summary>
+		internal static void ServeAskedShape<T>() where T : P01_Sushimetry_K_503_ScriptManager_Proto
 		{
-			using (GamesN1.ServeFiveTimes("503", "id", "1", "difficulty", "1", "question", "Circles", "answer", ""))
+			string Asking(string shape) => GamesN1.Question("id", "1", "difficulty", "1", "question", shape, "answer", "");
+			using (GamesN1.Serve("503", "[" + string.Join(",", Asking("Circles"), Asking("Triangles"), Asking("Squares"), Asking("Rectangles"), Asking("Circles")) + "]"))
 			{
 				T game = GamesN1.Start<T>(true);
-				void Serve(int circles)
+				System.Collections.Generic.HashSet<string> asked = new System.Collections.Generic.HashSet<string>();
+				GameObject[][] belts = { game.sushiCircleObjectArray, game.sushiTriangleObjectArray, game.sushiSquareObjectArray, game.sushiRectangleObjectArray };
+				GameObject[][] bowl = { game.servedSushiCircleArray, game.servedSushiTriangleArray, game.servedSushiSquareArray, game.servedSushiRectangleArray };
+				void Serve(int count)
 				{
-					EngineLoop.Run(2f);
-					for (int i = 0; i < circles; i++)
-						circle(game);
+					// The question's ten sushi are on the belt: five of the asked shape, five of another.
+					Assert.True(EngineLoop.RunUntil(() => belts.Sum(belt => belt.Count(sushi => sushi.activeSelf)) == 10, 10f));
+					EngineLoop.Run(1f);
+					asked.Add(game.questionSushiID);
+					int shape = System.Array.IndexOf(new[] { "Circles", "Triangles", "Squares", "Rectangles" }, game.questionSushiID);
+					ToBowl(game.sushiBowlParentObject, belts[shape], count);
+					Assert.All(bowl[shape].Take(count), slot => Assert.True(slot.activeSelf && slot.transform.parent == game.activatedServedSushiParent.transform));
 					game.OnClickSubmitButton();
 				}
 				GamesN1.Answer(game, true, () => Serve(5));
@@ -353,6 +370,7 @@ namespace Galrevia.Tests
 				GamesN1.Answer(game, false, () => Serve(4));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
 				GamesN1.Finish(game, () => Serve(1));
+				Assert.Equal(4, asked.Count);
 			}
 		}
 
