@@ -77,11 +77,8 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(P22_TetraLot_ManagerScript), component =>
 			{
-				// The puzzle of planet 195 without its airships; the pieces found by their tag; the feedback cards and the
-				// red alarm hidden.
+				// The puzzle of planet 195 without its airships; the feedback cards and the red alarm hidden.
 				TetraPuzzle(component, "isOld");
-				foreach (TetraPuzzlePiecesScript piece in component.GetComponentsInChildren<TetraPuzzlePiecesScript>(true))
-					piece.gameObject.tag = "Three";
 				Furnish(component);
 				HiddenUntilShown(component, "pFeedbackObject", "nFeedbackObject", "emergencyRedLayer");
 			})
@@ -102,12 +99,14 @@ namespace Galrevia.Player
 
 		/// <summary>
 		/// The puzzle of planet 195 (P22_GameManager_195 and the Tetralot manager): each puzzle piece is of the shape its
-		/// name gives, of as many cells; it and the twelve grid cells (found by their tag) carry the colliders their
-		/// triggers meet, and are of the game's kind (isNew: with airships; isOld) and report to P22_GameManager_195 only in its
-		/// own scene (to no other game's manager).
+		/// name gives, of as many cells; it (tagged "Three": both managers find the pieces so, the cells' triggers meet
+		/// it) and the twelve grid cells (tagged "Five") carry the colliders their triggers meet, and are of the game's
+		/// kind (isNew: with airships; isOld) and report to P22_GameManager_195 only in its own scene (to no other game's
+		/// manager). The pause panel waits folded away: while it is open the code keeps the pieces' colliders off.
 		/// </summary>
 		static void TetraPuzzle(Component game, string kind)
 		{
+			((GameObject)FindField(game.GetType(), "pauseGamePanel").GetValue(game)).transform.localScale = Vector3.zero;
 			List<Component> built = new List<Component> { game };
 			object[] reportTo = { "gameManager195", game is P22_GameManager_195 ? game : None, "gameManager195AL", None };
 			foreach (FieldInfo field in game.GetType().GetFields())
@@ -119,7 +118,7 @@ namespace Galrevia.Player
 					FindField(typeof(TetraPuzzlePiecesScript), kind).SetValue(script, true);
 					script.currentPuzzleType = (TetraPuzzlePiecesScript.PuzzleType)System.Enum.Parse(typeof(TetraPuzzlePiecesScript.PuzzleType), field.Name.Substring(6, 1));
 					script.pieceActiveNumber = "ABE".Contains(field.Name[6]) ? field.Name[6] == 'A' ? 1 : 2 : "CFHIM".Contains(field.Name[6]) ? 3 : 4;
-					piece.AddComponent<BoxCollider2D>();
+					Carries(piece, "Three");
 				}
 			GameObject[] grid = (GameObject[])FindField(game.GetType(), "gridArray").GetValue(game);
 			for (int i = 0; i < grid.Length; i++)

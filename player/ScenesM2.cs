@@ -65,6 +65,12 @@ namespace Galrevia.Player
 						script.sixSlidePiecesArray = scene.Pieces("Piece", 6, script.sixSlideParent.transform, typeof(UI2DSprite));
 						script.eightSlidePiecesArray = scene.Pieces("Piece", 8, script.eightSlideParent.transform, typeof(UI2DSprite));
 					}
+					// The cards share one answer spot, the scale's pan above their places, which their triggers meet (tagged
+					// "Player").
+					GameObject pan = Carries(game.optionObjectArray[0].GetComponent<P34_SlideObjectScript>().answerPositionObject, "Player");
+					pan.transform.localPosition = new Vector3(0f, 300f, 0f);
+					foreach (GameObject option in game.optionObjectArray)
+						option.GetComponent<P34_SlideObjectScript>().answerPositionObject = pan;
 				}) },
 			{ typeof(P37_GameManager_216), Of<P37_GameManager_216>((game, scene) =>
 				{
@@ -173,12 +179,16 @@ namespace Galrevia.Player
 					foreach (GameObject fakeBall in fakeBalls)
 						fakeBall.GetComponent<P17_IndividualBallController_MagicMix>().isFakeBall = true;
 					game.Question_BallObjDefaultPOS = scene.Pieces("QuestionBallPosition", 6);
-					game.AnswerSlot = scene.Pieces("AnswerSlot", 2, typeof(P17_CustomDropSurface_MagicMix), typeof(UI2DSprite));
+					game.AnswerSlot = scene.Pieces("AnswerSlot", 2, typeof(P17_CustomDropSurface_MagicMix), typeof(UI2DSprite), typeof(BoxCollider2D));
 					foreach (P17_CustomDropSurface_MagicMix slot in game.AnswerSlot.Select(slot => slot.GetComponent<P17_CustomDropSurface_MagicMix>()))
 					{
 						slot.isAnswerSlot = true;
 						slot.MaxSlotCount = 1;
 					}
+					// The question's six balls stand in a row above the pool; the two slots take two of their places, and NGUI
+					// drops a ball let go over a slot on the slot's collider.
+					for (int i = 0; i < 6; i++)
+						game.Question_BallObjDefaultPOS[i].transform.localPosition = new Vector3(200f * i - 500f, 300f, 0f);
 					game.AnswerSequence = new GameObject[6];
 					game.Question_ColorCode = new string[6];
 					game.Q_BallValue = new int[6];

@@ -207,11 +207,10 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.PlayToGameOver(game, () => OrderCards(game, false), "Order numbers");
 		}
 
-		/// <summary>Clears the sand off every cell, then slides the area to the fossils' total (plus the given number) and submits.</summary>
+		/// <summary>Clears the sand off every cell (the pointer held over each), then slides the area to the fossils' total (plus the given number) and submits.</summary>
 		static void DigAndMeasure(P35_GameManager_210_AL game, int off)
 		{
-			foreach (P35_SandGrid_210_AL cell in game.sandGridParent.GetComponentsInChildren<P35_SandGrid_210_AL>())
-				cell.OnClickSandGrid();
+			GameScene.HoldOver(game, "draggedObject", game.sandGridParent.GetComponentsInChildren<P35_SandGrid_210_AL>().Select(cell => cell.gameObject).ToList());
 			Assert.True(EngineLoop.RunUntil(() => game.isAreaAmountSliderOn, 10f));
 			game.sliderControllerObject.GetComponent<UISlider>().value = (game.totalFossilGridArea + off + 0.5f) / 30f;
 			EngineLoop.RunFrames(2);
@@ -1003,11 +1002,9 @@ namespace Galrevia.Tests
 			foreach (System.ValueTuple<TetraPuzzlePiecesScript, int[]> step in plan)
 			{
 				Scene.Set(step.Item1, "collidedObjectList", new List<GameObject>());
-				step.Item1.OnPressPuzzlePiece();
-				foreach (int c in step.Item2)
-					step.Item1.SendMessage("OnTriggerEnter2D", game.gridArray[c].GetComponent<Collider2D>());
-				EngineLoop.RunFrames(2);
-				step.Item1.OnReleasePuzzlePiece();
+				GameObject[] cells = step.Item2.Select(c => game.gridArray[c]).ToArray();
+				GameScene.DragOver(step.Item1.gameObject, cells[0], cells);
+				Assert.Equal(step.Item1.gameObject, cells.Last().GetComponent<TetraPuzzleGridScript>().collidedObject);
 				EngineLoop.RunFrames(2);
 			}
 			game.OnClickSubmitButton();

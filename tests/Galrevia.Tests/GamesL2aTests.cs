@@ -83,19 +83,16 @@ namespace Galrevia.Tests
 			string question = "{\"id\":6,\"question\":\"3962+3433=7395\",\"difficulty\":3}";
 			using (LocalServer server = GamesL2a.Serve(195, 3, question, 6, out P22_TetraLot_ManagerScript game))
 			{
-				// Drags the piece holding each number onto the row of four cells given, then submits.
+				// Drags the piece holding each number onto the row of four cells given (each cell meets it), then submits.
 				void Fit(params string[] rows)
 				{
 					EngineLoop.Run(1f);
 					for (int row = 0; row < rows.Length; row++)
 					{
-						TetraPuzzlePiecesScript piece = game.activePuzzlePiecesList.Select(p => p.GetComponent<TetraPuzzlePiecesScript>())
-							.First(p => string.Concat(p.puzzleValueList) == rows[row]);
-						piece.OnPressPuzzlePiece();
-						for (int cell = 4 * row; cell < 4 * row + 4; cell++)
-							piece.SendMessage("OnTriggerEnter2D", game.gridArray[cell].GetComponent<Collider2D>());
-						EngineLoop.RunFrames(2);
-						piece.OnReleasePuzzlePiece();
+						GameObject piece = game.activePuzzlePiecesList.First(p => string.Concat(p.GetComponent<TetraPuzzlePiecesScript>().puzzleValueList) == rows[row]);
+						GameObject[] cells = game.gridArray.Skip(4 * row).Take(4).ToArray();
+						GameScene.DragOver(piece, cells[0], cells);
+						Assert.Equal(piece, cells[3].GetComponent<TetraPuzzleGridScript>().collidedObject);
 					}
 					game.OnClickSubmitButton();
 					EngineLoop.Run(4f);

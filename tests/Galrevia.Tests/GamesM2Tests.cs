@@ -168,16 +168,14 @@ namespace Galrevia.Tests
 				P34_SlideObjectScript[] options = game.optionObjectArray.Select(o => o.GetComponent<P34_SlideObjectScript>()).ToArray();
 				Assert.Equal("2", options[0].denomenatorLabelObject.GetComponent<UILabel>().text);
 
-				options[0].isPlaceable = true;
-				options[0].OnReleasingOption();
+				GameScene.DragOver(options[0].gameObject, options[0].answerPositionObject, options[0].answerPositionObject);
 				EngineLoop.Run(1f);
 				Assert.True(game.pFeedbackObject.activeSelf);
 				EngineLoop.Run(2f);
 				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
 				for (int question = 0; question < 4; question++)
 				{
-					options[1].isPlaceable = true;
-					options[1].OnReleasingOption();
+					GameScene.DragOver(options[1].gameObject, options[1].answerPositionObject, options[1].answerPositionObject);
 					EngineLoop.Run(1f);
 					Assert.True(game.nFeedbackObject.activeSelf);
 					EngineLoop.Run(2f);
@@ -491,8 +489,8 @@ namespace Galrevia.Tests
 
 				for (int question = 0; question < 5; question++)
 				{
-					game.AnswerSlot[0].GetComponent<P17_CustomDropSurface_MagicMix>().OnDrop(game.Question_BallObj[question == 0 ? 4 : 5]);
-					game.AnswerSlot[1].GetComponent<P17_CustomDropSurface_MagicMix>().OnDrop(game.Question_BallObj[question == 0 ? 5 : 4]);
+					GameScene.DragOver(game.Question_BallObj[question == 0 ? 4 : 5], game.AnswerSlot[0]);
+					GameScene.DragOver(game.Question_BallObj[question == 0 ? 5 : 4], game.AnswerSlot[1]);
 					EngineLoop.Run(0.5f);
 					Assert.Equal(Vector3.one, game.SubmitButton.transform.localScale);
 					game.SubmitAnsCheck();
@@ -583,15 +581,7 @@ namespace Galrevia.Tests
 				{
 					Assert.Equal(2, game.fossiledSandGridList.Count);
 					// The screen held at each fossil's cell: the pointer lands on that cell and digs it by its contact.
-					Input.SetMouseButton(0, true);
-					foreach (GameObject sand in game.fossiledSandGridList.ToList())
-					{
-						Input.SetMousePosition(UICamera.mainCamera.WorldToScreenPoint(sand.transform.position));
-						EngineLoop.RunFrames(2);
-						Assert.True(sand.GetComponent<Collider2D>().OverlapPoint(game.draggedObject.transform.position));
-						GameScene.Touch(game, sand, "draggedObject");
-					}
-					Input.SetMouseButton(0, false);
+					GameScene.HoldOver(game, "draggedObject", game.fossiledSandGridList.ToList());
 					Assert.True(game.isAreaAmountSliderOn);
 					game.sliderObject.GetComponent<UISlider>().value = question == 0 ? 2 / 30f : 1 / 30f;
 					EngineLoop.Run(0.5f);
@@ -667,13 +657,7 @@ namespace Galrevia.Tests
 						.Where(cell => cell.answerShapeTypeList.Contains(piece.currentShapeType)).ToArray()).ToArray();
 					bool decorate = !decorated && pieces.Length == 2 && cells.All(pair => pair.Length == 2);
 					for (int i = 0; decorate && i < 2; i++)
-					{
-						pieces[i].OnPressOptionShape();
-						foreach (P26_CakeGridScript cell in cells[i])
-							pieces[i].SendMessage("OnTriggerEnter2D", cell.wholeGridCollider.GetComponent<BoxCollider2D>());
-						EngineLoop.Step();
-						pieces[i].OnReleaseOptionShape();
-					}
+						GameScene.DragOver(pieces[i].gameObject, cells[i][0].wholeGridCollider, cells[i].Select(cell => cell.wholeGridCollider).ToArray());
 					game.OnClickSubmitButton();
 					EngineLoop.Run(1.5f);
 					Assert.Equal(decorate, game.pFeedbackObject.activeSelf);

@@ -1007,7 +1007,7 @@ namespace Galrevia.Tests
 
 		/// <summary>
 		/// Finds where the pieces on screen fit the two numbers of the sum on the grid's first eight cells (digit for
-		/// digit), then drags each there: pressed, over its cells (their triggers) and let go.
+		/// digit), then drags each there: pressed, over its cells (each meeting it) and let go.
 		/// </summary>
 		static void FitPieces(P22_GameManager_195 game)
 		{
@@ -1041,11 +1041,9 @@ namespace Galrevia.Tests
 			for (int i = 0; i < pieces.Count; i++)
 				if (placed[i] != null)
 				{
-					pieces[i].OnPressPuzzlePiece();
-					foreach (int offset in Shapes[pieces[i].currentPuzzleType.ToString()[0]])
-						pieces[i].SendMessage("OnTriggerEnter2D", game.gridArray[placed[i].Value + offset - 1].GetComponent<Collider2D>());
-					EngineLoop.RunFrames(2);
-					pieces[i].OnReleasePuzzlePiece();
+					GameObject[] cells = Shapes[pieces[i].currentPuzzleType.ToString()[0]].Select(offset => game.gridArray[placed[i].Value + offset - 1]).ToArray();
+					GameScene.DragOver(pieces[i].gameObject, cells[0], cells);
+					Assert.Equal(pieces[i].gameObject, cells.Last().GetComponent<TetraPuzzleGridScript>().collidedObject);
 					EngineLoop.RunFrames(2);
 				}
 		}

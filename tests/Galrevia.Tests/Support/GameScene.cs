@@ -93,5 +93,48 @@ namespace Galrevia.Tests.Support
 			EngineLoop.RunUntil(() => ResultPage<T>() != null, maxSeconds);
 			return ResultPage<T>();
 		}
+
+		/// <summary>
+		/// Drags the piece onto the place as NGUI sends a user's drag: pressed, drag started, dragged by the screen pixels that
+		/// take what it moves (its drag's target) to the place, drag ended, released. Once it is over the place's collider it
+		/// meets the parts given (no physics solver: each one's trigger handler called with the other's own collider) before
+		/// it is let go, and NGUI drops it on the place after the release.
+		/// </summary>
+		public static void DragOver(GameObject piece, GameObject place, params GameObject[] parts)
+		{
+			Transform moved = piece.GetComponent<UIDragObject>()?.target ?? piece.transform;
+			UICamera.Notify(piece, "OnPress", true);
+			UICamera.Notify(piece, "OnDragStart", null);
+			UICamera.Notify(piece, "OnDrag", (Vector2)(moved.parent.InverseTransformPoint(place.transform.position) - moved.localPosition) / UIRoot.GetPixelSizeAdjustment(piece));
+			bool over = place.GetComponent<Collider2D>()?.OverlapPoint(moved.position) == true;
+			foreach (GameObject part in over ? parts : new GameObject[0])
+			{
+				piece.SendMessage("OnTriggerEnter2D", part.GetComponent<Collider2D>(), SendMessageOptions.DontRequireReceiver);
+				if (piece.GetComponent<Collider2D>() is Collider2D own)
+					part.SendMessage("OnTriggerEnter2D", own, SendMessageOptions.DontRequireReceiver);
+			}
+			EngineLoop.RunFrames(2);
+			UICamera.Notify(piece, "OnDragEnd", null);
+			UICamera.Notify(piece, "OnPress", false);
+			if (over)
+				UICamera.Notify(place, "OnDrop", piece);
+		}
+
+		/// <summary>
+		/// The screen held over each part in turn: the game moves its pointer (in the field given) under the finger, onto the
+		/// part, which meets it (Touch); then let go.
+		/// </summary>
+		public static void HoldOver(Component game, string pointer, System.Collections.Generic.IEnumerable<GameObject> parts)
+		{
+			Input.SetMouseButton(0, true);
+			foreach (GameObject part in parts)
+			{
+				Input.SetMousePosition(UICamera.mainCamera.WorldToScreenPoint(part.transform.position));
+				EngineLoop.RunFrames(2);
+				Xunit.Assert.True(part.GetComponent<Collider2D>().OverlapPoint(Scene.Get<GameObject>(game, pointer).transform.position));
+				Touch(game, part, pointer);
+			}
+			Input.SetMouseButton(0, false);
+		}
 	}
 }
