@@ -136,19 +136,18 @@ namespace Galrevia.Tests.Support
 		public static void DragOver(GameObject piece, GameObject place, params GameObject[] parts)
 		{
 			Transform moved = piece.GetComponent<UIDragObject>()?.target ?? piece.transform;
-			UICamera.Notify(piece, "OnPress", true);
-			UICamera.Notify(piece, "OnDragStart", null);
-			UICamera.Notify(piece, "OnDrag", (Vector2)(moved.parent.InverseTransformPoint(place.transform.position) - moved.localPosition) / UIRoot.GetPixelSizeAdjustment(piece));
-			bool over = place.GetComponent<Collider2D>()?.OverlapPoint(moved.position) == true;
-			foreach (GameObject part in over ? parts : new GameObject[0])
+			bool over = false;
+			Drag(piece, () => (Vector2)(moved.parent.InverseTransformPoint(place.transform.position) - moved.localPosition) / UIRoot.GetPixelSizeAdjustment(piece), () =>
 			{
-				piece.SendMessage("OnTriggerEnter2D", part.GetComponent<Collider2D>(), SendMessageOptions.DontRequireReceiver);
-				if (piece.GetComponent<Collider2D>() is Collider2D own)
-					part.SendMessage("OnTriggerEnter2D", own, SendMessageOptions.DontRequireReceiver);
-			}
-			EngineLoop.RunFrames(2);
-			UICamera.Notify(piece, "OnDragEnd", null);
-			UICamera.Notify(piece, "OnPress", false);
+				over = place.GetComponent<Collider2D>()?.OverlapPoint(moved.position) == true;
+				foreach (GameObject part in over ? parts : new GameObject[0])
+				{
+					piece.SendMessage("OnTriggerEnter2D", part.GetComponent<Collider2D>(), SendMessageOptions.DontRequireReceiver);
+					if (piece.GetComponent<Collider2D>() is Collider2D own)
+						part.SendMessage("OnTriggerEnter2D", own, SendMessageOptions.DontRequireReceiver);
+				}
+				EngineLoop.RunFrames(2);
+			});
 			if (over)
 				UICamera.Notify(place, "OnDrop", piece);
 		}
