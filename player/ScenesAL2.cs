@@ -14,8 +14,16 @@ namespace Galrevia.Player
 			&& AddScene(typeof(P25_GameManager_302_AL), component => { Grid(6, 6)(component); AnswerGrid(component); Suspects(component); })
 			// A six by six grid of 100-unit squares and the correct-answer panel's.
 			&& AddScene(typeof(P57_GameManager_274_AL), component => { Grid(6, 6)(component); AnswerGrid(component); })
-			// A serialized text the scene leaves blank is empty, not null (P237's options and slots keep no unit).
-			&& AddScene(typeof(P44_OptionScript_231_AL), BlankTexts)
+			// A serialized text the scene leaves blank is empty, not null (P237's options and slots keep no unit); each
+			// option's sprite is the piece a slot's trigger meets, and its release goes to the scene's game, as in the normal mode's scene.
+			&& AddScene(typeof(P44_OptionScript_231_AL), component =>
+			{
+				P44_OptionScript_231_AL option = (P44_OptionScript_231_AL)component;
+				BlankTexts(option);
+				Carries(option.optionSpriteObject, "One");
+				option.is231 = option.gameManager231AL != null;
+				option.is237 = option.gameManager237AL != null;
+			})
 			&& AddScene(typeof(P44_QuestionSlotScript_231_AL), BlankTexts)
 			&& AddScene(typeof(P335_BoxPlotController), plot =>
 			{

@@ -53,6 +53,15 @@ namespace Galrevia.Player
 					piece.AddComponent<UI2DSprite>();
 			})
 			&& AddScene(typeof(P48_GameManager_243), Beaker)
+			// Each toy-factory option's sprite is the piece a slot's trigger meets (tagged "One", under the option its handler
+			// reads); its release goes to the scene's game.
+			&& AddScene(typeof(P44_OptionScript), component =>
+			{
+				P44_OptionScript option = (P44_OptionScript)component;
+				Carries(option.optionSpriteObject, "One");
+				option.is231 = option.scriptManager231 != null;
+				option.is237 = option.scriptManager237 != null;
+			})
 			// A six by six grid of 100-unit squares; the suspects' taps go to the game.
 			&& AddScene(typeof(P25_GameManager_302), component => { Grid(6, 6)(component); Suspects(component); })
 			// A seven by six grid of 100-unit squares.

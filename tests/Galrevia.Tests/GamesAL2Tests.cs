@@ -46,8 +46,14 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.PlayToGameOver(game, () => PickShapes(game, false), "Classify two-dimensional figures");
 		}
 	
-		/// <summary>Drops on each empty slot an option that fits it (or one that does not), as the option's drag does.</summary>
-		static void FillSlots(System.Action<GameObject, GameObject> drop, GameObject[] options, bool right, params GameObject[] slots)
+		/// <summary>Drags onto a slot an option: the slot meets the option's sprite.</summary>
+		static void Drop(GameObject option, GameObject slot)
+		{
+			GameScene.DragOver(option, slot, slot, option.GetComponent<P44_OptionScript_231_AL>().optionSpriteObject);
+		}
+
+		/// <summary>Drags onto each empty slot an option that fits it (or one that does not).</summary>
+		static void FillSlots(GameObject[] options, bool right, params GameObject[] slots)
 		{
 			List<GameObject> free = new List<GameObject>(options);
 			foreach (GameObject slot in slots)
@@ -56,7 +62,7 @@ namespace Galrevia.Tests
 				GameObject option = free.First(o => (o.GetComponent<P44_OptionScript_231_AL>().optionValue == wanted.optionValue
 					&& o.GetComponent<P44_OptionScript_231_AL>().optionSpriteType == wanted.optionSpriteType) == right);
 				free.Remove(option);
-				drop(option, slot);
+				Drop(option, slot);
 			}
 		}
 
@@ -64,8 +70,8 @@ namespace Galrevia.Tests
 		public void P231_FillsTheRatioTableWithEquivalentRatios()
 		{
 			P44_GameManager_231_AL game = AdaptiveLearningPlay.Start<P44_GameManager_231_AL>();
-			AdaptiveLearningPlay.AnswerRight(game, () => { FillSlots(game.PutOptionInSlotAndCheckIsCorrect, game.optionObjectArray, true, game.slot1Object, game.slot2Object); game.OnClickSubmitButton(); });
-			AdaptiveLearningPlay.PlayToGameOver(game, () => { FillSlots(game.PutOptionInSlotAndCheckIsCorrect, game.optionObjectArray, false, game.slot1Object, game.slot2Object); game.OnClickSubmitButton(); }, "Equivalent ratios");
+			AdaptiveLearningPlay.AnswerRight(game, () => { FillSlots(game.optionObjectArray, true, game.slot1Object, game.slot2Object); game.OnClickSubmitButton(); });
+			AdaptiveLearningPlay.PlayToGameOver(game, () => { FillSlots(game.optionObjectArray, false, game.slot1Object, game.slot2Object); game.OnClickSubmitButton(); }, "Equivalent ratios");
 		}
 
 	
@@ -665,11 +671,11 @@ namespace Galrevia.Tests
 				Assert.Equal(AnswerCell(game.answerGridParent, answers[i][0], answers[i][1]), game.answerAimingObjectArray[i].transform.localPosition);
 		}
 	
-		/// <summary>Drops the two options made for the empty slots on them, in order or swapped, as the options' drag does, then submit.</summary>
+		/// <summary>Drags the two options made for the empty slots onto them, in order or swapped, then submit.</summary>
 		static void Convert(P44_GameManager_237_AL game, bool right)
 		{
-			game.PutOptionInSlotAndCheckIsCorrect(game.optionObjectArray[right ? 0 : 1], game.slot1Object);
-			game.PutOptionInSlotAndCheckIsCorrect(game.optionObjectArray[right ? 1 : 0], game.slot2Object);
+			Drop(game.optionObjectArray[right ? 0 : 1], game.slot1Object);
+			Drop(game.optionObjectArray[right ? 1 : 0], game.slot2Object);
 			game.OnClickSubmitButton();
 		}
 

@@ -362,7 +362,7 @@ namespace Galrevia.Tests
 		{
 			using (GamesN3.Serve(out P44_GameManager_231_New game))
 			{
-				void Fill(bool right) => FillSlots(game.optionObjectArray, new[] { game.slot1Object, game.slot2Object }, right, game.PutOptionInSlotAndCheckIsCorrect);
+				void Fill(bool right) => FillSlots(game.optionObjectArray, new[] { game.slot1Object, game.slot2Object }, right);
 				GamesN1.Answer(game, true, () => { Fill(true); game.OnClickSubmitButton(); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 				GamesN1.Answer(game, false, () => { Fill(false); game.OnClickSubmitButton(); });
@@ -376,7 +376,7 @@ namespace Galrevia.Tests
 		{
 			using (GamesN3.Serve(out P44_GameManager_237_New game))
 			{
-				void Fill(bool right) => FillSlots(game.optionObjectArray, new[] { game.slot1Object, game.slot2Object }, right, game.PutOptionInSlotAndCheckIsCorrect);
+				void Fill(bool right) => FillSlots(game.optionObjectArray, new[] { game.slot1Object, game.slot2Object }, right);
 				GamesN1.Answer(game, true, () => { Fill(true); game.OnClickSubmitButton(); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 				GamesN1.Answer(game, false, () => { Fill(false); game.OnClickSubmitButton(); });
@@ -385,15 +385,16 @@ namespace Galrevia.Tests
 			}
 		}
 
-		/// <summary>Drops into each slot the option of its value and shape (or one of another, into the first slot only).</summary>
-		static void FillSlots(GameObject[] options, GameObject[] slots, bool right, System.Action<GameObject, GameObject> put)
+		/// <summary>Drags into each slot the option of its value and shape (or one of another, into the first slot only): the slot meets its sprite.</summary>
+		static void FillSlots(GameObject[] options, GameObject[] slots, bool right)
 		{
 			EngineLoop.Run(2f);
 			foreach (GameObject slot in right ? slots : new[] { slots[0] })
 			{
 				P44_QuestionSlotScript wanted = slot.GetComponent<P44_QuestionSlotScript>();
-				put(System.Array.Find(options, o => (o.GetComponent<P44_OptionScript>().optionValue == wanted.optionValue
-					&& o.GetComponent<P44_OptionScript>().optionSpriteType == wanted.optionSpriteType) == right), slot);
+				P44_OptionScript option = System.Array.Find(options, o => (o.GetComponent<P44_OptionScript>().optionValue == wanted.optionValue
+					&& o.GetComponent<P44_OptionScript>().optionSpriteType == wanted.optionSpriteType) == right).GetComponent<P44_OptionScript>();
+				GameScene.DragOver(option.gameObject, slot, slot, option.optionSpriteObject);
 			}
 		}
 
