@@ -303,7 +303,10 @@ namespace Galrevia.Player
 				belt.gearObjectArray = new GameObject[16];
 				for (int i = 0; i < 16; i++)
 					belt.gearObjectArray[i] = Child("Gear" + i, game.transform).gameObject.AddComponent<TweenRotation>().gameObject;
+				AnswerSlot(belt.answerSlotObject, typeof(P34_OptionScript_239_AL));
 			})
+			// Each option's sprite is the piece the slot's trigger meets, as in the normal mode's scene.
+			&& AddScene(typeof(P34_OptionScript_239_AL), option => Carries(((P34_OptionScript_239_AL)option).optionSpriteObject, "One"))
 			&& AddScene(typeof(P20_GameManager_125_AL), game =>
 			{
 				// The coin and bill templates are sprites.

@@ -76,11 +76,7 @@ namespace Galrevia.Player
 				{
 					game.optionObjectArray = scene.Pieces("Option", 4, typeof(P34_OptionScript));
 					game.optionPositionObjectArray = scene.Pieces("OptionPosition", 4);
-					foreach (GameObject option in game.optionObjectArray)
-					{
-						P34_OptionScript script = option.GetComponent<P34_OptionScript>();
-						script.isOld = true;
-					}
+					AnswerSlot(game.answerSlotObject, typeof(P34_OptionScript));
 					game.beltObjectArray = scene.Pieces("Belt", 3, typeof(UI2DSpriteAnimation));
 					game.smokeParticleArray = scene.Pieces("Smoke", 5, typeof(ParticleSystem));
 					game.lightIndicatorObjectArray = scene.Pieces("LightIndicator", 9, typeof(UI2DSprite));

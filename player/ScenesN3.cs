@@ -53,6 +53,15 @@ namespace Galrevia.Player
 					piece.AddComponent<UI2DSprite>();
 			})
 			&& AddScene(typeof(P48_GameManager_243), Beaker)
+			// Each ratio-belt option's sprite is the piece the slot's trigger meets; its release goes to the scene's game.
+			&& AddScene(typeof(P34_OptionScript), component =>
+			{
+				P34_OptionScript option = (P34_OptionScript)component;
+				Carries(option.optionSpriteObject, "One");
+				option.isOld = option.scriptManager != null;
+				option.isNew = option.gameManager239 != null;
+			})
+			&& AddScene(typeof(P34_GameManager_239_New), game => AnswerSlot(((P34_GameManager_239_New)game).answerSlotObject, typeof(P34_OptionScript)))
 			// Each toy-factory option's sprite is the piece a slot's trigger meets (tagged "One", under the option its handler
 			// reads); its release goes to the scene's game.
 			&& AddScene(typeof(P44_OptionScript), component =>
@@ -399,6 +408,16 @@ namespace Galrevia.Player
 			Get<GameObject>(game, "rightXObject").transform.localPosition = new Vector3(500f, 0f, 0f);
 			Get<GameObject>(game, "bottomYObject").transform.localPosition = new Vector3(0f, -500f, 0f);
 			Get<GameObject>(game, "topYObject").transform.localPosition = new Vector3(0f, 500f, 0f);
+		}
+
+		/// <summary>
+		/// The ratio belt's answer slot (planet 239, normal and AL): the option script on it is the slot's side of the
+		/// trigger pair, which tells the option dropped on it that it may be placed there.
+		/// </summary>
+		static void AnswerSlot(GameObject slot, Type option)
+		{
+			Wire(slot.AddComponent(option), 1, new List<Component>());
+			Need(slot, typeof(BoxCollider2D));
 		}
 
 		/// <summary>Each scroller's labels 0 to 9, one under another, 100 units apart.</summary>

@@ -401,6 +401,7 @@ public class P34_GameManager_239 : MonoBehaviour {
 	{
 		for (int n = 0; n < optionObjectArray.Length ; n++)
 		{
+			optionObjectArray[n].SetActive(true);
 			optionObjectArray[n].GetComponent<P34_OptionScript>().PutOptionInScreen();
 		}
 	}

@@ -591,9 +591,11 @@ namespace Galrevia.Tests
 		{
 			P34_GameManager_239_AL game = AdaptiveLearningPlay.Start<P34_GameManager_239_AL>();
 			Assert.Equal("1000:1", game.optionObjectArray[0].GetComponent<P34_OptionScript_239_AL>().optionValue);
-			// The option dragged into the slot hands itself on.
-			AdaptiveLearningPlay.AnswerRight(game, () => game.PutOptionInSlotAndCheckIsCorrect(game.optionObjectArray[0]));
-			AdaptiveLearningPlay.PlayToGameOver(game, () => game.PutOptionInSlotAndCheckIsCorrect(game.optionObjectArray[1]), "Convert units with ratios");
+			// The option dragged into the slot: the slot meets its sprite.
+			void Drop(int option) => GameScene.DragOver(game.optionObjectArray[option], game.answerSlotObject, game.answerSlotObject,
+				game.optionObjectArray[option].GetComponent<P34_OptionScript_239_AL>().optionSpriteObject);
+			AdaptiveLearningPlay.AnswerRight(game, () => Drop(0));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => Drop(1), "Convert units with ratios");
 		}
 
 		/// <summary>Taps money buttons one after another, each adding its coin or bill, then submit.</summary>

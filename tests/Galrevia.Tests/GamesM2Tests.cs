@@ -235,9 +235,7 @@ namespace Galrevia.Tests
 
 				foreach (int pick in new[] { 0, 1, 2, 3, 1 })
 				{
-					options[pick].isPlaceable = true;
-					options[pick].collidedObject = game.answerSlotObject;
-					options[pick].OnReleasingOption();
+					GameScene.DragOver(options[pick].gameObject, game.answerSlotObject, game.answerSlotObject, options[pick].optionSpriteObject);
 					EngineLoop.Run(2.5f);
 					Assert.True((pick == 0 ? game.pFeedbackObject : game.nFeedbackObject).activeSelf);
 					EngineLoop.Run(2.5f);

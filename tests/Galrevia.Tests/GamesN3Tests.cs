@@ -348,12 +348,18 @@ namespace Galrevia.Tests
 		{
 			using (GamesN3.Serve(out P34_GameManager_239_New game))
 			{
-				GameObject Option(bool right) => System.Array.Find(game.optionObjectArray, o => (o.GetComponent<P34_OptionScript>().optionValue == GamesN3.Answer(game)) == right);
-				GamesN1.Answer(game, true, () => { EngineLoop.Run(1f); game.PutOptionInSlotAndCheckIsCorrect(Option(true)); });
+				// The option of the answer (or another) dragged into the slot: the slot meets its sprite.
+				void Drop(bool right)
+				{
+					EngineLoop.Run(1f);
+					P34_OptionScript option = System.Array.Find(game.optionObjectArray, o => (o.GetComponent<P34_OptionScript>().optionValue == GamesN3.Answer(game)) == right).GetComponent<P34_OptionScript>();
+					GameScene.DragOver(option.gameObject, game.answerSlotObject, game.answerSlotObject, option.optionSpriteObject);
+				}
+				GamesN1.Answer(game, true, () => Drop(true));
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { EngineLoop.Run(1f); game.PutOptionInSlotAndCheckIsCorrect(Option(false)); });
+				GamesN1.Answer(game, false, () => Drop(false));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { EngineLoop.Run(1f); game.PutOptionInSlotAndCheckIsCorrect(Option(false)); });
+				GamesN1.Finish(game, () => Drop(false));
 			}
 		}
 
