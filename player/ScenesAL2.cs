@@ -307,6 +307,8 @@ namespace Galrevia.Player
 			})
 			// Each option's sprite is the piece the slot's trigger meets, as in the normal mode's scene.
 			&& AddScene(typeof(P34_OptionScript_239_AL), option => Carries(((P34_OptionScript_239_AL)option).optionSpriteObject, "One"))
+			// The bridge's answer slot meets the plank's trigger by its tag, as in the normal mode's scene.
+			&& AddScene(typeof(P09_GameManager_249_AL), game => Carries(((P09_GameManager_249_AL)game).answerSlotObject, "One"))
 			&& AddScene(typeof(P20_GameManager_125_AL), game =>
 			{
 				// The coin and bill templates are sprites.

@@ -62,6 +62,8 @@ namespace Galrevia.Player
 				option.isNew = option.gameManager239 != null;
 			})
 			&& AddScene(typeof(P34_GameManager_239_New), game => AnswerSlot(((P34_GameManager_239_New)game).answerSlotObject, typeof(P34_OptionScript)))
+			// The bridge's answer slot, where a plank is dropped, meets the plank's trigger by its tag.
+			&& AddScene(typeof(P09_GamaManager_249), game => Carries(((P09_GamaManager_249)game).answerSlotObject, "One"))
 			// Each toy-factory option's sprite is the piece a slot's trigger meets (tagged "One", under the option its handler
 			// reads); its release goes to the scene's game.
 			&& AddScene(typeof(P44_OptionScript), component =>

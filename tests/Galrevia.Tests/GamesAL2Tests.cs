@@ -19,8 +19,10 @@ namespace Galrevia.Tests
 		{
 			P09_GameManager_249_AL game = AdaptiveLearningPlay.Start<P09_GameManager_249_AL>();
 			Assert.Equal("+2", game.optionObjectArray[0].GetComponent<P09_OptionScript_249_AL>().optionValue);
-			AdaptiveLearningPlay.AnswerRight(game, () => game.OnClickSubmitButton(game.optionObjectArray[0]));
-			AdaptiveLearningPlay.PlayToGameOver(game, () => game.OnClickSubmitButton(game.optionObjectArray[1]), "Number patterns");
+			// A plank dragged onto the answer slot, which its trigger meets.
+			void Drop(int plank) => GameScene.DragOver(game.optionObjectArray[plank], game.answerSlotObject, game.optionObjectArray[plank], game.answerSlotObject);
+			AdaptiveLearningPlay.AnswerRight(game, () => Drop(0));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => Drop(1), "Number patterns");
 		}
 
 		/// <summary>Taps the options that belong to the category (or the first that does not) for the claw, then submit.</summary>

@@ -254,12 +254,17 @@ namespace Galrevia.Tests
 		{
 			using (GamesN3.Serve(out P09_GamaManager_249 game))
 			{
-				GameObject Option(bool right) => System.Array.Find(game.optionObjectArray, o => (o.GetComponent<P09_OptionScript>().optionValue == GamesN3.Answer(game)) == right);
-				GamesN1.Answer(game, true, () => game.OnClickSubmitButton(Option(true)));
+				// The plank of the answer (or another) dragged onto the answer slot, which its trigger meets.
+				void Drop(bool right)
+				{
+					GameObject plank = System.Array.Find(game.optionObjectArray, o => (o.GetComponent<P09_OptionScript>().optionValue == GamesN3.Answer(game)) == right);
+					GameScene.DragOver(plank, game.answerSlotObject, plank, game.answerSlotObject);
+				}
+				GamesN1.Answer(game, true, () => Drop(true));
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => game.OnClickSubmitButton(Option(false)));
+				GamesN1.Answer(game, false, () => Drop(false));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { EngineLoop.Run(1f); game.OnClickSubmitButton(Option(false)); });
+				GamesN1.Finish(game, () => { EngineLoop.Run(1f); Drop(false); });
 			}
 		}
 
