@@ -307,6 +307,8 @@ namespace Galrevia.Player
 			})
 			// Each option's sprite is the piece the slot's trigger meets, as in the normal mode's scene.
 			&& AddScene(typeof(P34_OptionScript_239_AL), option => Carries(((P34_OptionScript_239_AL)option).optionSpriteObject, "One"))
+			&& AddScene(typeof(P04_GameManager_250_AL), LinePoints)
+			&& AddScene(typeof(P37_GameManager_269_AL), LinePoints)
 			// The bridge's answer slot meets the plank's trigger by its tag, as in the normal mode's scene.
 			&& AddScene(typeof(P09_GameManager_249_AL), game => Carries(((P09_GameManager_249_AL)game).answerSlotObject, "One"))
 			&& AddScene(typeof(P20_GameManager_125_AL), game =>

@@ -62,6 +62,8 @@ namespace Galrevia.Player
 				option.isNew = option.gameManager239 != null;
 			})
 			&& AddScene(typeof(P34_GameManager_239_New), game => AnswerSlot(((P34_GameManager_239_New)game).answerSlotObject, typeof(P34_OptionScript)))
+			&& AddScene(typeof(P04_GameManager_250), LinePoints)
+			&& AddScene(typeof(P37_GameManager_269), LinePoints)
 			// The bridge's answer slot, where a plank is dropped, meets the plank's trigger by its tag.
 			&& AddScene(typeof(P09_GamaManager_249), game => Carries(((P09_GamaManager_249)game).answerSlotObject, "One"))
 			// Each toy-factory option's sprite is the piece a slot's trigger meets (tagged "One", under the option its handler
@@ -420,6 +422,13 @@ namespace Galrevia.Player
 		{
 			Wire(slot.AddComponent(option), 1, new List<Component>());
 			Need(slot, typeof(BoxCollider2D));
+		}
+
+		/// <summary>The eight points a line is drawn between (planets 250 and 269, normal and AL) meet the line's detector by their tag.</summary>
+		static void LinePoints(Component game)
+		{
+			foreach (char point in "ABCDEFGH")
+				Carries(Get<GameObject>(game, "point" + point + "Object"), "One");
 		}
 
 		/// <summary>Each scroller's labels 0 to 9, one under another, 100 units apart.</summary>

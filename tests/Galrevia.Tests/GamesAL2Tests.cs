@@ -98,15 +98,14 @@ namespace Galrevia.Tests
 		}
 	
 		/// <summary>
-		/// Presses the line's first point label, drags onto its second (the drag's detector reports the point it
+		/// Presses the line's first point label, drags onto its second (the drag's detector meets the point it
 		/// touches) and lets go.
 		/// </summary>
 		static void DrawLine(GameManager_ZapZapMath game, string line)
 		{
 			game.GetType().GetMethod("OnPressPoint" + line[0] + "Label").Invoke(game, null);
 			P04_DetectorScript_250_AL detector = Scene.Get<GameObject>(game, "draggedItemSpriteObject").GetComponent<P04_DetectorScript_250_AL>();
-			detector.collidedObject = Scene.Get<GameObject>(game, "point" + line[1] + "Object");
-			detector.isLinkable = true;
+			detector.SendMessage("OnTriggerEnter2D", Scene.Get<GameObject>(game, "point" + line[1] + "Object").GetComponent<Collider2D>());
 			game.GetType().GetMethod("OnReleasePointLabels").Invoke(game, null);
 		}
 
