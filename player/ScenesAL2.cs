@@ -443,9 +443,10 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(P53_SlotScript_259_AL), slot =>
 			{
-				// A slot of the area model holds two chips, one for each factor's part.
+				// A slot of the area model holds two chips, one for each factor's part; a chip's trigger meets it by its tag.
 				for (int i = 0; i < 2; i++)
 					((P53_SlotScript_259_AL)slot).slotObjectList.Add(Child("Holder" + i, slot.transform).gameObject);
+				Carries(slot.gameObject, "One");
 			})
 			&& AddScene(typeof(P53_GameManager_303_AL), component =>
 			{

@@ -369,7 +369,7 @@ namespace Galrevia.Tests
 
 		/// <summary>
 		/// Drops on each cell of the area model the chips of its two parts (red tens or ones, yellow tens or ones),
-		/// each chip's trigger reporting the cell it is over when the mouse lets go; then dials the product's digits
+		/// each chip's trigger meeting the cell it is over when the mouse lets go; then dials the product's digits
 		/// (plus the given number) and submits.
 		/// </summary>
 		static void MultiplyByParts(P53_GameManager_259_AL game, int off)
@@ -380,8 +380,7 @@ namespace Galrevia.Tests
 				{
 					game.OnPressOptionButton(game.optionButtonLabelClassArray[part].gameObject);
 					P53_ChipScript_259_AL chip = Scene.Get<GameObject>(game, "selectedShapeObject").GetComponent<P53_ChipScript_259_AL>();
-					chip.collidedObject = game.slotColliderObjectArray[cell];
-					chip.isCollided = true;
+					chip.SendMessage("OnTriggerEnter2D", game.slotColliderObjectArray[cell].GetComponent<Collider2D>());
 					Input.SetMouseButton(0, true);
 					EngineLoop.RunFrames(2);
 					Input.SetMouseButton(0, false);
