@@ -307,6 +307,12 @@ namespace Galrevia.Player
 			})
 			// Each option's sprite is the piece the slot's trigger meets, as in the normal mode's scene.
 			&& AddScene(typeof(P34_OptionScript_239_AL), option => Carries(((P34_OptionScript_239_AL)option).optionSpriteObject, "One"))
+			// The Venn diagram's two circles, whose tags a shape's trigger compares (over both, it sits in the middle).
+			&& AddScene(typeof(P55_GameManager_271_AL), game =>
+			{
+				foreach (string side in new[] { "Left", "Right" })
+					Carries(Child(side, ((P55_GameManager_271_AL)game).vennDiagramWidgetParent.transform).gameObject, side);
+			})
 			&& AddScene(typeof(P04_GameManager_250_AL), LinePoints)
 			&& AddScene(typeof(P37_GameManager_269_AL), LinePoints)
 			// The bridge's answer slot meets the plank's trigger by its tag, as in the normal mode's scene.

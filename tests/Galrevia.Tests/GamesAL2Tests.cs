@@ -118,21 +118,20 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.PlayToGameOver(game, () => { DrawLine(game, "AB"); game.OnClickSubmitButton(); }, "Partition shapes");
 		}
 	
-		/// <summary>Drops each shape in the part of the diagram it belongs to, leaving out what belongs to neither (or every shape in the middle), then submit.</summary>
+		/// <summary>Drags each shape into the part of the diagram it belongs to (its trigger meets that circle, or both for the middle), leaving out what belongs to neither (or every shape in the middle), then submit.</summary>
 		static void SortShapes(P55_GameManager_271_AL game, bool right)
 		{
-			int left = 0, rightSide = 0, center = 0;
+			GameObject Circle(string side) => game.vennDiagramWidgetParent.transform.Find(side).gameObject;
 			foreach (GameObject option in game.optionObjectArray)
 			{
 				string shape = option.GetComponent<P55_OptionScript_271_AL>().optionShapeString;
-				if (!right)
-					game.PlacingOptionAtCenter(option, shape, center++);
-				else if (game.leftAnswerList.Contains(shape))
-					game.PlacingOptionAtLeft(option, shape, left++);
-				else if (game.rightAnswerList.Contains(shape))
-					game.PlacingOptionAtRight(option, shape, rightSide++);
-				else if (game.centerAnswerList.Contains(shape) && Scene.Get<int>(game, "totalCenterAnswer") > 0)
-					game.PlacingOptionAtCenter(option, shape, center++);
+				if (!right || game.centerAnswerList.Contains(shape) && Scene.Get<int>(game, "totalCenterAnswer") > 0)
+					GameScene.DragOver(option, Circle("Left"), option, Circle("Left"), Circle("Right"));
+				else if (game.leftAnswerList.Contains(shape) || game.rightAnswerList.Contains(shape))
+				{
+					GameObject circle = Circle(game.leftAnswerList.Contains(shape) ? "Left" : "Right");
+					GameScene.DragOver(option, circle, option, circle);
+				}
 			}
 			game.OnClickSubmitButton();
 		}

@@ -65,17 +65,18 @@ namespace Galrevia.Tests.Support
 
 		/// <summary>
 		/// Drags the item over the place as NGUI sends it (pressed, drag started, moved by the place's offset from what it
-		/// drags, in screen pixels), makes the contact there (the handler's own trigger handler called with the partner's
+		/// drags, in screen pixels), makes the contacts there (the handler's own trigger handler called with each partner's
 		/// collider), then lets go.
 		/// </summary>
-		public static void DragOver(GameObject item, GameObject place, GameObject handler, GameObject partner)
+		public static void DragOver(GameObject item, GameObject place, GameObject handler, params GameObject[] partners)
 		{
 			Transform moved = item.GetComponent<UIDragObject>() != null ? item.GetComponent<UIDragObject>().target : item.transform;
 			Vector3 offset = (place.transform.localPosition - moved.localPosition) / UIRoot.GetPixelSizeAdjustment(item);
 			UICamera.Notify(item, "OnPress", true);
 			UICamera.Notify(item, "OnDragStart", null);
 			UICamera.Notify(item, "OnDrag", new Vector2(offset.x, offset.y));
-			handler.SendMessage("OnTriggerEnter2D", partner.GetComponent<Collider2D>());
+			foreach (GameObject partner in partners)
+				handler.SendMessage("OnTriggerEnter2D", partner.GetComponent<Collider2D>());
 			UICamera.Notify(item, "OnDragEnd", null);
 			UICamera.Notify(item, "OnPress", false);
 		}
