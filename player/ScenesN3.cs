@@ -62,6 +62,12 @@ namespace Galrevia.Player
 				option.isNew = option.gameManager239 != null;
 			})
 			&& AddScene(typeof(P34_GameManager_239_New), game => AnswerSlot(((P34_GameManager_239_New)game).answerSlotObject, typeof(P34_OptionScript)))
+			// The dial's five key points meet its trigger by their tag (planet 316, normal and AL).
+			&& AddScene(typeof(P33_DraggedDialScript_316), dial =>
+			{
+				foreach (GameObject point in ((P33_DraggedDialScript_316)dial).keyPointObjectArray)
+					Carries(point, "One");
+			})
 			&& AddScene(typeof(P04_GameManager_250), LinePoints)
 			&& AddScene(typeof(P37_GameManager_269), LinePoints)
 			// The bridge's answer slot, where a plank is dropped, meets the plank's trigger by its tag.

@@ -703,9 +703,8 @@ namespace Galrevia.Tests
 			for (int i = game.minAnswerNumerator; i < game.answerNumerator + off; i++)
 				game.OnClickNumeratorRightButton(game.userNumeratorLabelClass.gameObject);
 			P33_DraggedDialScript_316 dial = game.draggedDotSpriteObject.GetComponent<P33_DraggedDialScript_316>();
-			dial.OnPressDial();
-			dial.collidedObject = dial.keyPointObjectArray[game.answerDraggedKeyPoint];
-			dial.OnReleaseDial();
+			GameObject point = dial.keyPointObjectArray[game.answerDraggedKeyPoint];
+			GameScene.DragOver(dial.gameObject, point, dial.gameObject, point);
 			EngineLoop.Run(0.5f);
 			game.OnClickSubmitButton();
 		}
