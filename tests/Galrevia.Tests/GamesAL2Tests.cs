@@ -925,7 +925,7 @@ namespace Galrevia.Tests
 
 		/// <summary>
 		/// Plants every shape the buttons offer (or a single one) on the farm: each pressed shape is dragged over the
-		/// first free block of cells it fits, each cell reporting itself to the shape, and let go; then submit.
+		/// first free block of cells it fits, each cell meeting the shape's trigger, and the mouse let go; then submit.
 		/// </summary>
 		static void Plant(P12_GameManager_165_AL game, bool right)
 		{
@@ -935,6 +935,8 @@ namespace Galrevia.Tests
 				for (int n = right ? button.currentAmount : 1; n > 0; n--)
 				{
 					button.OnPressShapeButton();
+					Input.SetMouseButton(0, true);
+					EngineLoop.RunFrames(2);
 					P12_OptionShapeScript shape = game.selectedShapeObject.GetComponent<P12_OptionShapeScript>();
 					P12_GridScript corner = cells.First(c => Block(cells, c, button.scaleX, button.scaleY).All(b => b != null && !used.Contains(b)));
 					foreach (P12_GridScript cell in Block(cells, corner, button.scaleX, button.scaleY))
@@ -943,7 +945,7 @@ namespace Galrevia.Tests
 						shape.SendMessage("OnTriggerEnter2D", cell.GetComponent<Collider2D>());
 					}
 					EngineLoop.RunFrames(2);
-					shape.OnReleaseShape();
+					Input.SetMouseButton(0, false);
 					EngineLoop.RunFrames(2);
 				}
 			game.OnClickSubmitButton();
