@@ -313,6 +313,13 @@ namespace Galrevia.Player
 				foreach (string side in new[] { "Left", "Right" })
 					Carries(Child(side, ((P55_GameManager_271_AL)game).vennDiagramWidgetParent.transform).gameObject, side);
 			})
+			// The three places a battery is plugged in meet its trigger by their tag.
+			&& AddScene(typeof(P14_GameManager_142_AL), component =>
+			{
+				P14_GameManager_142_AL game = (P14_GameManager_142_AL)component;
+				foreach (GameObject point in new[] { game.leftBatteryColliderPoint, game.middleBatteryColliderPoint, game.rightBatteryColliderPoint })
+					Carries(point, "Player");
+			})
 			&& AddScene(typeof(P04_GameManager_250_AL), LinePoints)
 			&& AddScene(typeof(P37_GameManager_269_AL), LinePoints)
 			// The bridge's answer slot meets the plank's trigger by its tag, as in the normal mode's scene.

@@ -497,9 +497,16 @@ namespace Galrevia.Tests
 		{
 			P14_GameManager_142_AL game = AdaptiveLearningPlay.Start<P14_GameManager_142_AL>();
 			Assert.Equal(new[] { 1, 3 }, new[] { game.answerNumerator, game.answerDenominator });
-			// The battery dropped in the slot hands on its fraction.
-			AdaptiveLearningPlay.AnswerRight(game, () => game.SetAndCheckAnswer(2, 6));
-			AdaptiveLearningPlay.PlayToGameOver(game, () => game.SetAndCheckAnswer(game.answerNumerator + 1, game.answerDenominator), "Add and subtract fractions");
+			// The option battery of the missing fraction (or of another) dragged into the empty place, which its trigger meets.
+			void PlugIn(bool right)
+			{
+				GameObject battery = new[] { game.option1BatteryObject, game.option2BatteryObject, game.option3BatteryObject, game.option4BatteryObject }.First(option =>
+					(option.GetComponent<P14_BatteryScript_142_AL>().numeratorValue * game.answerDenominator == game.answerNumerator * option.GetComponent<P14_BatteryScript_142_AL>().denominatorValue) == right);
+				GameObject place = new[] { game.leftBatteryColliderPoint, game.middleBatteryColliderPoint, game.rightBatteryColliderPoint }.First(point => point.activeSelf);
+				GameScene.DragOver(battery, place, battery, place);
+			}
+			AdaptiveLearningPlay.AnswerRight(game, () => PlugIn(true));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => PlugIn(false), "Add and subtract fractions");
 		}
 	
 		/// <summary>Taps as many gifts as the order asks for, of its shape (or of another), then submit.</summary>
