@@ -774,7 +774,7 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.PlayToGameOver(game, () => Link(game, game.hexagonPiecesArray, 1, game.OnClickSubmitButton), "Add and subtract within 10000");
 		}
 
-		/// <summary>Drags each button's topping onto as many cake pieces as it asks for, one piece each, then submit.</summary>
+		/// <summary>Drags each button's topping by the pointer onto as many cake pieces as it asks for (the piece's collider meets its trigger), one piece each, then submit.</summary>
 		static void Top(P31_GameManager_207_AL game)
 		{
 			GameObject[] buttons = { game.orangeButtonObject, game.cherryButtonObject, game.kiwiButtonObject, game.peachButtonObject, game.blueBerryButtonObject, game.mangoButtonObject };
@@ -784,8 +784,9 @@ namespace Galrevia.Tests
 				for (int n = Scene.Get<int>(game, "answerTopping" + (i + 1)); n > 0 && types[i] != P31_GameManager_207_AL.ToppingType.NONE; n--)
 				{
 					game.OnPressingIngredientButton(System.Array.Find(buttons, b => b.GetComponent<P31_CakeScript_207_AL>().buttonToppyingType == types[i]));
-					game.draggedToppingSpriteObject.transform.localPosition = Vector3.zero;
-					game.draggedToppingSpriteObject.GetComponent<P31_CakeScript_207_AL>().collidedCakePieces = game.currentQuestionCakeSliceScriptList[piece++].gameObject;
+					Input.SetMousePosition(new Vector3(Screen.width / 2f, Screen.height / 2f, 0f));
+					EngineLoop.RunFrames(2);
+					game.draggedToppingSpriteObject.SendMessage("OnTriggerEnter2D", game.currentQuestionCakeSliceScriptList[piece++].colliderWidget.GetComponent<Collider2D>());
 					game.OnReleaseIngredientButton();
 					EngineLoop.RunFrames(2);
 				}
