@@ -14,8 +14,16 @@ namespace Galrevia.Player
 			&& AddScene(typeof(P25_GameManager_302_AL), component => { Grid(6, 6)(component); AnswerGrid(component); Suspects(component); })
 			// A six by six grid of 100-unit squares and the correct-answer panel's.
 			&& AddScene(typeof(P57_GameManager_274_AL), component => { Grid(6, 6)(component); AnswerGrid(component); })
-			// A serialized text the scene leaves blank is empty, not null (P237's options and slots keep no unit).
-			&& AddScene(typeof(P44_OptionScript_231_AL), BlankTexts)
+			// A serialized text the scene leaves blank is empty, not null (P237's options and slots keep no unit); each
+			// option's sprite is the piece a slot's trigger meets, and its release goes to the scene's game, as in the normal mode's scene.
+			&& AddScene(typeof(P44_OptionScript_231_AL), component =>
+			{
+				P44_OptionScript_231_AL option = (P44_OptionScript_231_AL)component;
+				BlankTexts(option);
+				Carries(option.optionSpriteObject, "One");
+				option.is231 = option.gameManager231AL != null;
+				option.is237 = option.gameManager237AL != null;
+			})
 			&& AddScene(typeof(P44_QuestionSlotScript_231_AL), BlankTexts)
 			&& AddScene(typeof(P335_BoxPlotController), plot =>
 			{
@@ -297,7 +305,27 @@ namespace Galrevia.Player
 				belt.gearObjectArray = new GameObject[16];
 				for (int i = 0; i < 16; i++)
 					belt.gearObjectArray[i] = Child("Gear" + i, game.transform).gameObject.AddComponent<TweenRotation>().gameObject;
+				AnswerSlot(belt.answerSlotObject, typeof(P34_OptionScript_239_AL));
 			})
+			// Each option's sprite is the piece the slot's trigger meets, as in the normal mode's scene.
+			&& AddScene(typeof(P34_OptionScript_239_AL), option => Carries(((P34_OptionScript_239_AL)option).optionSpriteObject, "One"))
+			// The Venn diagram's two circles, whose tags a shape's trigger compares (over both, it sits in the middle).
+			&& AddScene(typeof(P55_GameManager_271_AL), game =>
+			{
+				foreach (string side in new[] { "Left", "Right" })
+					Carries(Child(side, ((P55_GameManager_271_AL)game).vennDiagramWidgetParent.transform).gameObject, side);
+			})
+			// The three places a battery is plugged in meet its trigger by their tag.
+			&& AddScene(typeof(P14_GameManager_142_AL), component =>
+			{
+				P14_GameManager_142_AL game = (P14_GameManager_142_AL)component;
+				foreach (GameObject point in new[] { game.leftBatteryColliderPoint, game.middleBatteryColliderPoint, game.rightBatteryColliderPoint })
+					Carries(point, "Player");
+			})
+			&& AddScene(typeof(P04_GameManager_250_AL), LinePoints)
+			&& AddScene(typeof(P37_GameManager_269_AL), LinePoints)
+			// The bridge's answer slot meets the plank's trigger by its tag, as in the normal mode's scene.
+			&& AddScene(typeof(P09_GameManager_249_AL), game => Carries(((P09_GameManager_249_AL)game).answerSlotObject, "One"))
 			&& AddScene(typeof(P20_GameManager_125_AL), game =>
 			{
 				// The coin and bill templates are sprites.
@@ -438,9 +466,10 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(P53_SlotScript_259_AL), slot =>
 			{
-				// A slot of the area model holds two chips, one for each factor's part.
+				// A slot of the area model holds two chips, one for each factor's part; a chip's trigger meets it by its tag.
 				for (int i = 0; i < 2; i++)
 					((P53_SlotScript_259_AL)slot).slotObjectList.Add(Child("Holder" + i, slot.transform).gameObject);
+				Carries(slot.gameObject, "One");
 			})
 			&& AddScene(typeof(P53_GameManager_303_AL), component =>
 			{

@@ -55,6 +55,34 @@ namespace Galrevia.Player
 					piece.AddComponent<UI2DSprite>();
 			})
 			&& AddScene(typeof(P48_GameManager_243), Beaker)
+			// Each ratio-belt option's sprite is the piece the slot's trigger meets; its release goes to the scene's game.
+			&& AddScene(typeof(P34_OptionScript), component =>
+			{
+				P34_OptionScript option = (P34_OptionScript)component;
+				Carries(option.optionSpriteObject, "One");
+				option.isOld = option.scriptManager != null;
+				option.isNew = option.gameManager239 != null;
+			})
+			&& AddScene(typeof(P34_GameManager_239_New), game => AnswerSlot(((P34_GameManager_239_New)game).answerSlotObject, typeof(P34_OptionScript)))
+			// The dial's five key points meet its trigger by their tag (planet 316, normal and AL).
+			&& AddScene(typeof(P33_DraggedDialScript_316), dial =>
+			{
+				foreach (GameObject point in ((P33_DraggedDialScript_316)dial).keyPointObjectArray)
+					Carries(point, "One");
+			})
+			&& AddScene(typeof(P04_GameManager_250), LinePoints)
+			&& AddScene(typeof(P37_GameManager_269), LinePoints)
+			// The bridge's answer slot, where a plank is dropped, meets the plank's trigger by its tag.
+			&& AddScene(typeof(P09_GamaManager_249), game => Carries(((P09_GamaManager_249)game).answerSlotObject, "One"))
+			// Each toy-factory option's sprite is the piece a slot's trigger meets (tagged "One", under the option its handler
+			// reads); its release goes to the scene's game.
+			&& AddScene(typeof(P44_OptionScript), component =>
+			{
+				P44_OptionScript option = (P44_OptionScript)component;
+				Carries(option.optionSpriteObject, "One");
+				option.is231 = option.scriptManager231 != null;
+				option.is237 = option.scriptManager237 != null;
+			})
 			// A six by six grid of 100-unit squares; the suspects' taps go to the game.
 			&& AddScene(typeof(P25_GameManager_302), component => { Grid(6, 6)(component); Suspects(component); })
 			// A seven by six grid of 100-unit squares.
@@ -391,6 +419,23 @@ namespace Galrevia.Player
 			Get<GameObject>(game, "rightXObject").transform.localPosition = new Vector3(500f, 0f, 0f);
 			Get<GameObject>(game, "bottomYObject").transform.localPosition = new Vector3(0f, -500f, 0f);
 			Get<GameObject>(game, "topYObject").transform.localPosition = new Vector3(0f, 500f, 0f);
+		}
+
+		/// <summary>
+		/// The ratio belt's answer slot (planet 239, normal and AL): the option script on it is the slot's side of the
+		/// trigger pair, which tells the option dropped on it that it may be placed there.
+		/// </summary>
+		static void AnswerSlot(GameObject slot, Type option)
+		{
+			Wire(slot.AddComponent(option), 1, new List<Component>());
+			Need(slot, typeof(BoxCollider2D));
+		}
+
+		/// <summary>The eight points a line is drawn between (planets 250 and 269, normal and AL) meet the line's detector by their tag.</summary>
+		static void LinePoints(Component game)
+		{
+			foreach (char point in "ABCDEFGH")
+				Carries(Get<GameObject>(game, "point" + point + "Object"), "One");
 		}
 
 		/// <summary>Each scroller's labels 0 to 9, one under another, 100 units apart.</summary>

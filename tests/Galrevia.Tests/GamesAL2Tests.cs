@@ -19,8 +19,10 @@ namespace Galrevia.Tests
 		{
 			P09_GameManager_249_AL game = AdaptiveLearningPlay.Start<P09_GameManager_249_AL>();
 			Assert.Equal("+2", game.optionObjectArray[0].GetComponent<P09_OptionScript_249_AL>().optionValue);
-			AdaptiveLearningPlay.AnswerRight(game, () => game.OnClickSubmitButton(game.optionObjectArray[0]));
-			AdaptiveLearningPlay.PlayToGameOver(game, () => game.OnClickSubmitButton(game.optionObjectArray[1]), "Number patterns");
+			// A plank dragged onto the answer slot, which its trigger meets.
+			void Drop(int plank) => GameScene.DragInto(game.optionObjectArray[plank], game.answerSlotObject, game.optionObjectArray[plank], game.answerSlotObject);
+			AdaptiveLearningPlay.AnswerRight(game, () => Drop(0));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => Drop(1), "Number patterns");
 		}
 
 		/// <summary>Taps the options that belong to the category (or the first that does not) for the claw, then submit.</summary>
@@ -46,8 +48,14 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.PlayToGameOver(game, () => PickShapes(game, false), "Classify two-dimensional figures");
 		}
 	
-		/// <summary>Drops on each empty slot an option that fits it (or one that does not), as the option's drag does.</summary>
-		static void FillSlots(System.Action<GameObject, GameObject> drop, GameObject[] options, bool right, params GameObject[] slots)
+		/// <summary>Drags onto a slot an option: the slot meets the option's sprite.</summary>
+		static void Drop(GameObject option, GameObject slot)
+		{
+			GameScene.DragInto(option, slot, slot, option.GetComponent<P44_OptionScript_231_AL>().optionSpriteObject);
+		}
+
+		/// <summary>Drags onto each empty slot an option that fits it (or one that does not).</summary>
+		static void FillSlots(GameObject[] options, bool right, params GameObject[] slots)
 		{
 			List<GameObject> free = new List<GameObject>(options);
 			foreach (GameObject slot in slots)
@@ -56,7 +64,7 @@ namespace Galrevia.Tests
 				GameObject option = free.First(o => (o.GetComponent<P44_OptionScript_231_AL>().optionValue == wanted.optionValue
 					&& o.GetComponent<P44_OptionScript_231_AL>().optionSpriteType == wanted.optionSpriteType) == right);
 				free.Remove(option);
-				drop(option, slot);
+				Drop(option, slot);
 			}
 		}
 
@@ -64,8 +72,8 @@ namespace Galrevia.Tests
 		public void P231_FillsTheRatioTableWithEquivalentRatios()
 		{
 			P44_GameManager_231_AL game = AdaptiveLearningPlay.Start<P44_GameManager_231_AL>();
-			AdaptiveLearningPlay.AnswerRight(game, () => { FillSlots(game.PutOptionInSlotAndCheckIsCorrect, game.optionObjectArray, true, game.slot1Object, game.slot2Object); game.OnClickSubmitButton(); });
-			AdaptiveLearningPlay.PlayToGameOver(game, () => { FillSlots(game.PutOptionInSlotAndCheckIsCorrect, game.optionObjectArray, false, game.slot1Object, game.slot2Object); game.OnClickSubmitButton(); }, "Equivalent ratios");
+			AdaptiveLearningPlay.AnswerRight(game, () => { FillSlots(game.optionObjectArray, true, game.slot1Object, game.slot2Object); game.OnClickSubmitButton(); });
+			AdaptiveLearningPlay.PlayToGameOver(game, () => { FillSlots(game.optionObjectArray, false, game.slot1Object, game.slot2Object); game.OnClickSubmitButton(); }, "Equivalent ratios");
 		}
 
 	
@@ -90,15 +98,14 @@ namespace Galrevia.Tests
 		}
 	
 		/// <summary>
-		/// Presses the line's first point label, drags onto its second (the drag's detector reports the point it
+		/// Presses the line's first point label, drags onto its second (the drag's detector meets the point it
 		/// touches) and lets go.
 		/// </summary>
 		static void DrawLine(GameManager_ZapZapMath game, string line)
 		{
 			game.GetType().GetMethod("OnPressPoint" + line[0] + "Label").Invoke(game, null);
 			P04_DetectorScript_250_AL detector = Scene.Get<GameObject>(game, "draggedItemSpriteObject").GetComponent<P04_DetectorScript_250_AL>();
-			detector.collidedObject = Scene.Get<GameObject>(game, "point" + line[1] + "Object");
-			detector.isLinkable = true;
+			detector.SendMessage("OnTriggerEnter2D", Scene.Get<GameObject>(game, "point" + line[1] + "Object").GetComponent<Collider2D>());
 			game.GetType().GetMethod("OnReleasePointLabels").Invoke(game, null);
 		}
 
@@ -111,21 +118,20 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.PlayToGameOver(game, () => { DrawLine(game, "AB"); game.OnClickSubmitButton(); }, "Partition shapes");
 		}
 	
-		/// <summary>Drops each shape in the part of the diagram it belongs to, leaving out what belongs to neither (or every shape in the middle), then submit.</summary>
+		/// <summary>Drags each shape into the part of the diagram it belongs to (its trigger meets that circle, or both for the middle), leaving out what belongs to neither (or every shape in the middle), then submit.</summary>
 		static void SortShapes(P55_GameManager_271_AL game, bool right)
 		{
-			int left = 0, rightSide = 0, center = 0;
+			GameObject Circle(string side) => game.vennDiagramWidgetParent.transform.Find(side).gameObject;
 			foreach (GameObject option in game.optionObjectArray)
 			{
 				string shape = option.GetComponent<P55_OptionScript_271_AL>().optionShapeString;
-				if (!right)
-					game.PlacingOptionAtCenter(option, shape, center++);
-				else if (game.leftAnswerList.Contains(shape))
-					game.PlacingOptionAtLeft(option, shape, left++);
-				else if (game.rightAnswerList.Contains(shape))
-					game.PlacingOptionAtRight(option, shape, rightSide++);
-				else if (game.centerAnswerList.Contains(shape) && Scene.Get<int>(game, "totalCenterAnswer") > 0)
-					game.PlacingOptionAtCenter(option, shape, center++);
+				if (!right || game.centerAnswerList.Contains(shape) && Scene.Get<int>(game, "totalCenterAnswer") > 0)
+					GameScene.DragInto(option, Circle("Left"), option, Circle("Left"), Circle("Right"));
+				else if (game.leftAnswerList.Contains(shape) || game.rightAnswerList.Contains(shape))
+				{
+					GameObject circle = Circle(game.leftAnswerList.Contains(shape) ? "Left" : "Right");
+					GameScene.DragInto(option, circle, option, circle);
+				}
 			}
 			game.OnClickSubmitButton();
 		}
@@ -361,7 +367,7 @@ namespace Galrevia.Tests
 
 		/// <summary>
 		/// Drops on each cell of the area model the chips of its two parts (red tens or ones, yellow tens or ones),
-		/// each chip's trigger reporting the cell it is over when the mouse lets go; then dials the product's digits
+		/// each chip's trigger meeting the cell it is over when the mouse lets go; then dials the product's digits
 		/// (plus the given number) and submits.
 		/// </summary>
 		static void MultiplyByParts(P53_GameManager_259_AL game, int off)
@@ -372,8 +378,7 @@ namespace Galrevia.Tests
 				{
 					game.OnPressOptionButton(game.optionButtonLabelClassArray[part].gameObject);
 					P53_ChipScript_259_AL chip = Scene.Get<GameObject>(game, "selectedShapeObject").GetComponent<P53_ChipScript_259_AL>();
-					chip.collidedObject = game.slotColliderObjectArray[cell];
-					chip.isCollided = true;
+					chip.SendMessage("OnTriggerEnter2D", game.slotColliderObjectArray[cell].GetComponent<Collider2D>());
 					Input.SetMouseButton(0, true);
 					EngineLoop.RunFrames(2);
 					Input.SetMouseButton(0, false);
@@ -491,9 +496,16 @@ namespace Galrevia.Tests
 		{
 			P14_GameManager_142_AL game = AdaptiveLearningPlay.Start<P14_GameManager_142_AL>();
 			Assert.Equal(new[] { 1, 3 }, new[] { game.answerNumerator, game.answerDenominator });
-			// The battery dropped in the slot hands on its fraction.
-			AdaptiveLearningPlay.AnswerRight(game, () => game.SetAndCheckAnswer(2, 6));
-			AdaptiveLearningPlay.PlayToGameOver(game, () => game.SetAndCheckAnswer(game.answerNumerator + 1, game.answerDenominator), "Add and subtract fractions");
+			// The option battery of the missing fraction (or of another) dragged into the empty place, which its trigger meets.
+			void PlugIn(bool right)
+			{
+				GameObject battery = new[] { game.option1BatteryObject, game.option2BatteryObject, game.option3BatteryObject, game.option4BatteryObject }.First(option =>
+					(option.GetComponent<P14_BatteryScript_142_AL>().numeratorValue * game.answerDenominator == game.answerNumerator * option.GetComponent<P14_BatteryScript_142_AL>().denominatorValue) == right);
+				GameObject place = new[] { game.leftBatteryColliderPoint, game.middleBatteryColliderPoint, game.rightBatteryColliderPoint }.First(point => point.activeSelf);
+				GameScene.DragInto(battery, place, battery, place);
+			}
+			AdaptiveLearningPlay.AnswerRight(game, () => PlugIn(true));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => PlugIn(false), "Add and subtract fractions");
 		}
 	
 		/// <summary>Taps as many gifts as the order asks for, of its shape (or of another), then submit.</summary>
@@ -586,9 +598,11 @@ namespace Galrevia.Tests
 		{
 			P34_GameManager_239_AL game = AdaptiveLearningPlay.Start<P34_GameManager_239_AL>();
 			Assert.Equal("1000:1", game.optionObjectArray[0].GetComponent<P34_OptionScript_239_AL>().optionValue);
-			// The option dragged into the slot hands itself on.
-			AdaptiveLearningPlay.AnswerRight(game, () => game.PutOptionInSlotAndCheckIsCorrect(game.optionObjectArray[0]));
-			AdaptiveLearningPlay.PlayToGameOver(game, () => game.PutOptionInSlotAndCheckIsCorrect(game.optionObjectArray[1]), "Convert units with ratios");
+			// The option dragged into the slot: the slot meets its sprite.
+			void Drop(int option) => GameScene.DragInto(game.optionObjectArray[option], game.answerSlotObject, game.answerSlotObject,
+				game.optionObjectArray[option].GetComponent<P34_OptionScript_239_AL>().optionSpriteObject);
+			AdaptiveLearningPlay.AnswerRight(game, () => Drop(0));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => Drop(1), "Convert units with ratios");
 		}
 
 		/// <summary>Taps money buttons one after another, each adding its coin or bill, then submit.</summary>
@@ -666,11 +680,11 @@ namespace Galrevia.Tests
 				Assert.Equal(AnswerCell(game.answerGridParent, answers[i][0], answers[i][1]), game.answerAimingObjectArray[i].transform.localPosition);
 		}
 	
-		/// <summary>Drops the two options made for the empty slots on them, in order or swapped, as the options' drag does, then submit.</summary>
+		/// <summary>Drags the two options made for the empty slots onto them, in order or swapped, then submit.</summary>
 		static void Convert(P44_GameManager_237_AL game, bool right)
 		{
-			game.PutOptionInSlotAndCheckIsCorrect(game.optionObjectArray[right ? 0 : 1], game.slot1Object);
-			game.PutOptionInSlotAndCheckIsCorrect(game.optionObjectArray[right ? 1 : 0], game.slot2Object);
+			Drop(game.optionObjectArray[right ? 0 : 1], game.slot1Object);
+			Drop(game.optionObjectArray[right ? 1 : 0], game.slot2Object);
 			game.OnClickSubmitButton();
 		}
 
@@ -697,9 +711,8 @@ namespace Galrevia.Tests
 			for (int i = game.minAnswerNumerator; i < game.answerNumerator + off; i++)
 				game.OnClickNumeratorRightButton(game.userNumeratorLabelClass.gameObject);
 			P33_DraggedDialScript_316 dial = game.draggedDotSpriteObject.GetComponent<P33_DraggedDialScript_316>();
-			dial.OnPressDial();
-			dial.collidedObject = dial.keyPointObjectArray[game.answerDraggedKeyPoint];
-			dial.OnReleaseDial();
+			GameObject point = dial.keyPointObjectArray[game.answerDraggedKeyPoint];
+			GameScene.DragInto(dial.gameObject, point, dial.gameObject, point);
 			EngineLoop.Run(0.5f);
 			game.OnClickSubmitButton();
 		}
@@ -762,7 +775,7 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.PlayToGameOver(game, () => Link(game, game.hexagonPiecesArray, 1, game.OnClickSubmitButton), "Add and subtract within 10000");
 		}
 
-		/// <summary>Drags each button's topping onto as many cake pieces as it asks for, one piece each, then submit.</summary>
+		/// <summary>Drags each button's topping by the pointer onto as many cake pieces as it asks for (the piece's collider meets its trigger), one piece each, then submit.</summary>
 		static void Top(P31_GameManager_207_AL game)
 		{
 			GameObject[] buttons = { game.orangeButtonObject, game.cherryButtonObject, game.kiwiButtonObject, game.peachButtonObject, game.blueBerryButtonObject, game.mangoButtonObject };
@@ -772,8 +785,9 @@ namespace Galrevia.Tests
 				for (int n = Scene.Get<int>(game, "answerTopping" + (i + 1)); n > 0 && types[i] != P31_GameManager_207_AL.ToppingType.NONE; n--)
 				{
 					game.OnPressingIngredientButton(System.Array.Find(buttons, b => b.GetComponent<P31_CakeScript_207_AL>().buttonToppyingType == types[i]));
-					game.draggedToppingSpriteObject.transform.localPosition = Vector3.zero;
-					game.draggedToppingSpriteObject.GetComponent<P31_CakeScript_207_AL>().collidedCakePieces = game.currentQuestionCakeSliceScriptList[piece++].gameObject;
+					Input.SetMousePosition(new Vector3(Screen.width / 2f, Screen.height / 2f, 0f));
+					EngineLoop.RunFrames(2);
+					game.draggedToppingSpriteObject.SendMessage("OnTriggerEnter2D", game.currentQuestionCakeSliceScriptList[piece++].colliderWidget.GetComponent<Collider2D>());
 					game.OnReleaseIngredientButton();
 					EngineLoop.RunFrames(2);
 				}
@@ -920,7 +934,7 @@ namespace Galrevia.Tests
 
 		/// <summary>
 		/// Plants every shape the buttons offer (or a single one) on the farm: each pressed shape is dragged over the
-		/// first free block of cells it fits, each cell reporting itself to the shape, and let go; then submit.
+		/// first free block of cells it fits, each cell meeting the shape's trigger, and the mouse let go; then submit.
 		/// </summary>
 		static void Plant(P12_GameManager_165_AL game, bool right)
 		{
@@ -930,6 +944,8 @@ namespace Galrevia.Tests
 				for (int n = right ? button.currentAmount : 1; n > 0; n--)
 				{
 					button.OnPressShapeButton();
+					Input.SetMouseButton(0, true);
+					EngineLoop.RunFrames(2);
 					P12_OptionShapeScript shape = game.selectedShapeObject.GetComponent<P12_OptionShapeScript>();
 					P12_GridScript corner = cells.First(c => Block(cells, c, button.scaleX, button.scaleY).All(b => b != null && !used.Contains(b)));
 					foreach (P12_GridScript cell in Block(cells, corner, button.scaleX, button.scaleY))
@@ -938,7 +954,7 @@ namespace Galrevia.Tests
 						shape.SendMessage("OnTriggerEnter2D", cell.GetComponent<Collider2D>());
 					}
 					EngineLoop.RunFrames(2);
-					shape.OnReleaseShape();
+					Input.SetMouseButton(0, false);
 					EngineLoop.RunFrames(2);
 				}
 			game.OnClickSubmitButton();

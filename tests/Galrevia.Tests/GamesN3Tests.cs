@@ -169,9 +169,8 @@ namespace Galrevia.Tests
 			for (int i = game.minAnswerNumerator; i < game.answerNumerator + off; i++)
 				game.OnClickNumeratorRightButton(game.userNumeratorLabelClass.gameObject);
 			P33_DraggedDialScript_316 dial = game.draggedDotSpriteObject.GetComponent<P33_DraggedDialScript_316>();
-			dial.OnPressDial();
-			dial.collidedObject = dial.keyPointObjectArray[game.answerDraggedKeyPoint];
-			dial.OnReleaseDial();
+			GameObject point = dial.keyPointObjectArray[game.answerDraggedKeyPoint];
+			GameScene.DragInto(dial.gameObject, point, dial.gameObject, point);
 			EngineLoop.Run(0.5f);
 		}
 
@@ -254,12 +253,17 @@ namespace Galrevia.Tests
 		{
 			using (GamesN3.Serve(out P09_GamaManager_249 game))
 			{
-				GameObject Option(bool right) => System.Array.Find(game.optionObjectArray, o => (o.GetComponent<P09_OptionScript>().optionValue == GamesN3.Answer(game)) == right);
-				GamesN1.Answer(game, true, () => game.OnClickSubmitButton(Option(true)));
+				// The plank of the answer (or another) dragged onto the answer slot, which its trigger meets.
+				void Drop(bool right)
+				{
+					GameObject plank = System.Array.Find(game.optionObjectArray, o => (o.GetComponent<P09_OptionScript>().optionValue == GamesN3.Answer(game)) == right);
+					GameScene.DragInto(plank, game.answerSlotObject, plank, game.answerSlotObject);
+				}
+				GamesN1.Answer(game, true, () => Drop(true));
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => game.OnClickSubmitButton(Option(false)));
+				GamesN1.Answer(game, false, () => Drop(false));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { EngineLoop.Run(1f); game.OnClickSubmitButton(Option(false)); });
+				GamesN1.Finish(game, () => { EngineLoop.Run(1f); Drop(false); });
 			}
 		}
 
@@ -348,12 +352,18 @@ namespace Galrevia.Tests
 		{
 			using (GamesN3.Serve(out P34_GameManager_239_New game))
 			{
-				GameObject Option(bool right) => System.Array.Find(game.optionObjectArray, o => (o.GetComponent<P34_OptionScript>().optionValue == GamesN3.Answer(game)) == right);
-				GamesN1.Answer(game, true, () => { EngineLoop.Run(1f); game.PutOptionInSlotAndCheckIsCorrect(Option(true)); });
+				// The option of the answer (or another) dragged into the slot: the slot meets its sprite.
+				void Drop(bool right)
+				{
+					EngineLoop.Run(1f);
+					P34_OptionScript option = System.Array.Find(game.optionObjectArray, o => (o.GetComponent<P34_OptionScript>().optionValue == GamesN3.Answer(game)) == right).GetComponent<P34_OptionScript>();
+					GameScene.DragInto(option.gameObject, game.answerSlotObject, game.answerSlotObject, option.optionSpriteObject);
+				}
+				GamesN1.Answer(game, true, () => Drop(true));
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { EngineLoop.Run(1f); game.PutOptionInSlotAndCheckIsCorrect(Option(false)); });
+				GamesN1.Answer(game, false, () => Drop(false));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { EngineLoop.Run(1f); game.PutOptionInSlotAndCheckIsCorrect(Option(false)); });
+				GamesN1.Finish(game, () => Drop(false));
 			}
 		}
 
@@ -362,7 +372,7 @@ namespace Galrevia.Tests
 		{
 			using (GamesN3.Serve(out P44_GameManager_231_New game))
 			{
-				void Fill(bool right) => FillSlots(game.optionObjectArray, new[] { game.slot1Object, game.slot2Object }, right, game.PutOptionInSlotAndCheckIsCorrect);
+				void Fill(bool right) => FillSlots(game.optionObjectArray, new[] { game.slot1Object, game.slot2Object }, right);
 				GamesN1.Answer(game, true, () => { Fill(true); game.OnClickSubmitButton(); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 				GamesN1.Answer(game, false, () => { Fill(false); game.OnClickSubmitButton(); });
@@ -376,7 +386,7 @@ namespace Galrevia.Tests
 		{
 			using (GamesN3.Serve(out P44_GameManager_237_New game))
 			{
-				void Fill(bool right) => FillSlots(game.optionObjectArray, new[] { game.slot1Object, game.slot2Object }, right, game.PutOptionInSlotAndCheckIsCorrect);
+				void Fill(bool right) => FillSlots(game.optionObjectArray, new[] { game.slot1Object, game.slot2Object }, right);
 				GamesN1.Answer(game, true, () => { Fill(true); game.OnClickSubmitButton(); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 				GamesN1.Answer(game, false, () => { Fill(false); game.OnClickSubmitButton(); });
@@ -385,15 +395,16 @@ namespace Galrevia.Tests
 			}
 		}
 
-		/// <summary>Drops into each slot the option of its value and shape (or one of another, into the first slot only).</summary>
-		static void FillSlots(GameObject[] options, GameObject[] slots, bool right, System.Action<GameObject, GameObject> put)
+		/// <summary>Drags into each slot the option of its value and shape (or one of another, into the first slot only): the slot meets its sprite.</summary>
+		static void FillSlots(GameObject[] options, GameObject[] slots, bool right)
 		{
 			EngineLoop.Run(2f);
 			foreach (GameObject slot in right ? slots : new[] { slots[0] })
 			{
 				P44_QuestionSlotScript wanted = slot.GetComponent<P44_QuestionSlotScript>();
-				put(System.Array.Find(options, o => (o.GetComponent<P44_OptionScript>().optionValue == wanted.optionValue
-					&& o.GetComponent<P44_OptionScript>().optionSpriteType == wanted.optionSpriteType) == right), slot);
+				P44_OptionScript option = System.Array.Find(options, o => (o.GetComponent<P44_OptionScript>().optionValue == wanted.optionValue
+					&& o.GetComponent<P44_OptionScript>().optionSpriteType == wanted.optionSpriteType) == right).GetComponent<P44_OptionScript>();
+				GameScene.DragInto(option.gameObject, slot, slot, option.optionSpriteObject);
 			}
 		}
 
@@ -477,7 +488,7 @@ namespace Galrevia.Tests
 		}
 
 		/// <summary>
-		/// Presses the line's first point label, drags onto its second (the drag's detector reports the point it
+		/// Presses the line's first point label, drags onto its second (the drag's detector meets the point it
 		/// touches) and lets go.
 		/// </summary>
 		static void DrawLine(GameManager_ZapZapMath game, string line)
@@ -485,8 +496,7 @@ namespace Galrevia.Tests
 			EngineLoop.Run(1.5f);
 			game.GetType().GetMethod("OnPressPoint" + line[0] + "Label").Invoke(game, null);
 			P04_DetectorScript detector = Scene.Get<GameObject>(game, "draggedItemSpriteObject").GetComponent<P04_DetectorScript>();
-			detector.collidedObject = Scene.Get<GameObject>(game, "point" + line[1] + "Object");
-			detector.isLinkable = true;
+			detector.SendMessage("OnTriggerEnter2D", Scene.Get<GameObject>(game, "point" + line[1] + "Object").GetComponent<Collider2D>());
 			game.GetType().GetMethod("OnReleasePointLabels").Invoke(game, null);
 			EngineLoop.RunFrames(2);
 		}

@@ -63,6 +63,21 @@ namespace Galrevia.Tests.Support
 			UICamera.hoveredObject = null;
 		}
 
+		/// <summary>
+		/// Drags the item over the place (moved by the place's offset from what it drags, in screen pixels), makes the contacts
+		/// there (the handler's own trigger handler called with each partner's collider), then lets go.
+		/// </summary>
+		public static void DragInto(GameObject item, GameObject place, GameObject handler, params GameObject[] partners)
+		{
+			Transform moved = item.GetComponent<UIDragObject>() != null ? item.GetComponent<UIDragObject>().target : item.transform;
+			Vector3 offset = (place.transform.localPosition - moved.localPosition) / UIRoot.GetPixelSizeAdjustment(item);
+			DragBy(item, new Vector2(offset.x, offset.y), () =>
+			{
+				foreach (GameObject partner in partners)
+					handler.SendMessage("OnTriggerEnter2D", partner.GetComponent<Collider2D>());
+			});
+		}
+
 		/// <summary>The pointer the game moves while the screen is held (in the field given) touches the part: the part's
 		/// trigger handler called with the pointer's own collider.</summary>
 		public static void Touch(Component game, GameObject part, string pointer = "undraggableObject")
