@@ -64,18 +64,24 @@ namespace Galrevia.Tests.Support
 		}
 
 		/// <summary>
-		/// Drags the item over the place (moved by the place's offset from what it drags, in screen pixels), makes the contacts
-		/// there (the handler's own trigger handler called with each partner's collider), then lets go.
+		/// Drags the item by the screen pixels from where it starts to the place, makes the contacts there once what it moves is
+		/// over the place's collider (the handler's own trigger handler called with each partner's collider), then lets go.
 		/// </summary>
 		public static void DragInto(GameObject item, GameObject place, GameObject handler, params GameObject[] partners)
 		{
-			Transform moved = item.GetComponent<UIDragObject>() != null ? item.GetComponent<UIDragObject>().target : item.transform;
-			Vector3 offset = (place.transform.localPosition - moved.localPosition) / UIRoot.GetPixelSizeAdjustment(item);
-			DragBy(item, new Vector2(offset.x, offset.y), () =>
+			Transform moved = item.GetComponent<UIDragObject>()?.target ?? item.transform;
+			Drag(item, () => Towards(moved, place, item), () =>
 			{
-				foreach (GameObject partner in partners)
-					handler.SendMessage("OnTriggerEnter2D", partner.GetComponent<Collider2D>());
+				if (place.GetComponent<Collider2D>()?.OverlapPoint(moved.position) == true)
+					foreach (GameObject partner in partners)
+						handler.SendMessage("OnTriggerEnter2D", partner.GetComponent<Collider2D>());
 			});
+		}
+
+		/// <summary>The screen pixels that take what is moved onto the place.</summary>
+		static Vector2 Towards(Transform moved, GameObject place, GameObject item)
+		{
+			return (Vector2)(moved.parent.InverseTransformPoint(place.transform.position) - moved.localPosition) / UIRoot.GetPixelSizeAdjustment(item);
 		}
 
 		/// <summary>The pointer the game moves while the screen is held (in the field given) touches the part: the part's
@@ -152,7 +158,7 @@ namespace Galrevia.Tests.Support
 		{
 			Transform moved = piece.GetComponent<UIDragObject>()?.target ?? piece.transform;
 			bool over = false;
-			Drag(piece, () => (Vector2)(moved.parent.InverseTransformPoint(place.transform.position) - moved.localPosition) / UIRoot.GetPixelSizeAdjustment(piece), () =>
+			Drag(piece, () => Towards(moved, place, piece), () =>
 			{
 				over = place.GetComponent<Collider2D>()?.OverlapPoint(moved.position) == true;
 				foreach (GameObject part in over ? parts : new GameObject[0])
