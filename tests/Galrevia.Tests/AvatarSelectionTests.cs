@@ -22,8 +22,13 @@ namespace Galrevia.Tests
 			{
 				Scene.Fresh();
 				Student student = SignedIn.Student(server, "Ana", "1");
+				Program.Open(Program.LoginScene);
+				EngineLoop.Run(0.5f);
+				string loaded = null;
+				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
 				AvatarSelection_Manager avatars = (AvatarSelection_Manager)SceneBuilder.OpenScreen(typeof(AvatarSelection_Manager));
 				EngineLoop.Run(1f);
+				string[] first = { avatars.labelGradePrevious.text, avatars.labelGradeCurrent.text, avatars.labelGradeNext.text };
 				Tap(avatars.TapButton2);
 				Assert.Equal("6+", avatars.labelGradePrevious.text);
 				Tap(avatars.TapButton3);
@@ -41,14 +46,26 @@ namespace Galrevia.Tests
 				Assert.True(avatars.groupConfirmation.activeSelf);
 				Tap(avatars.TapButton2);
 				Assert.Equal("", student.Nickname1);
-				string loaded = null;
-				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
 				Tap(avatars.TapButton1);
 				Tap(avatars.TapButton3);
 				EngineLoop.Run(2f);
 				// The avatar centred in the carousel and the names centred in the two lists (by their place in the list).
 				Assert.Equal(new[] { "2", "3", "56", "21" }, new[] { student.Grade, student.AvatarId, student.Nickname1, student.Nickname2 });
 				Assert.Equal("3", PlayerPrefs.GetString("AvatarID"));
+				Assert.Equal("PlanetSelectionMenuV3.1", loaded);
+
+				// Opened again after the scene load, the screen is the only one and starts at its own first grades; a grade
+				// picked there is saved and its next scene loads.
+				loaded = null;
+				avatars = (AvatarSelection_Manager)SceneBuilder.OpenScreen(typeof(AvatarSelection_Manager));
+				EngineLoop.Run(1f);
+				Assert.Single(Object.FindObjectsOfType<AvatarSelection_Manager>());
+				Assert.Equal(first, new[] { avatars.labelGradePrevious.text, avatars.labelGradeCurrent.text, avatars.labelGradeNext.text });
+				foreach (System.Action button in new System.Action[] { avatars.TapButton3, avatars.TapButton3, avatars.TapButton1, avatars.TapButton3,
+					avatars.TapButton1, avatars.TapButton1, avatars.TapButton3 })
+					Tap(button);
+				EngineLoop.Run(2f);
+				Assert.Equal("3", student.Grade);
 				Assert.Equal("PlanetSelectionMenuV3.1", loaded);
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
