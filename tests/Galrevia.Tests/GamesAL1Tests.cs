@@ -143,11 +143,13 @@ namespace Galrevia.Tests
 			GameManager_P324_AL game = GamesAL1.Open<GameManager_P324_AL>();
 			P324_Ui gameUI = Scene.Get<P324_Ui>(game, "gameUI");
 			// The greatest number from 3 and 7, then the smallest from 8 and 5.
+			Assert.Equal("Arrange the digits of 37 to make the greatest number.", Scene.Get<UILabel>(gameUI, "questionLabel").text);
 			Assert.True(GamesAL1.Answer(() => Arrange(gameUI, "73")));
 			Assert.Equal("58", GamesAL1.Question(game).answer);
 			Assert.False(GamesAL1.Answer(() => Arrange(gameUI, "85")));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("85", GamesAL1.Answers[1].answer);
+			Assert.Equal("Arrange the digits of 85 to make the smallest number that does not start with 0.", Scene.Get<UILabel>(game, "questionLabel").text);
 			Assert.Equal("58", string.Concat(Scene.Get<System.Collections.Generic.List<P324_TileDragDrop>>(game, "tileSlots").Where(t => t.gameObject.activeSelf).Select(t => t.tileCharacter)));
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Arrange(gameUI, new string(((string)GamesAL1.Question(game).answer).ToCharArray().Reverse().ToArray()))), "Greatest and smallest numbers from given digits");
 			Assert.Equal(0, EngineLoop.ExceptionCount);

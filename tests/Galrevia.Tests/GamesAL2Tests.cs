@@ -458,6 +458,7 @@ namespace Galrevia.Tests
 		{
 			GameManager_P335_AL game = AdaptiveLearningPlay.Start<GameManager_P335_AL>();
 			P335_Ui ui = Scene.Get<P335_Ui>(game, "gameUI");
+			Assert.Equal("Drag the minimum and the maximum to their places on the box plot.", Scene.Get<UILabel>(ui, "questionLabel").text);
 			// On submit the plot's pips hand on their places: minimum, quartiles, median and maximum of 4,8,2,9,5,1,7,3,6.
 			AdaptiveLearningPlay.AnswerRight(game, () => ui.onSelectedAnswer.Invoke("1,2,5,7,9"));
 			AdaptiveLearningPlay.PlayToGameOver(game, () => ui.onSelectedAnswer.Invoke("0,2,5,7,9"), "Summarise data with a box plot");
@@ -583,6 +584,8 @@ namespace Galrevia.Tests
 			Assert.Equal("3 + 4", Scene.Get<UILabel>(Scene.Get<P327_Ui>(game, "gameUI"), "leftEquation").text);
 			AdaptiveLearningPlay.AnswerRight(game, () => TurnWheel(game, true));
 			AdaptiveLearningPlay.PlayToGameOver(game, () => TurnWheel(game, false), "Understand the meaning of the equal sign");
+			// After the last wrong answer the correct-answer window names in words whether its two sides are equal.
+			Assert.Equal(new[] { "2 + 8 = 5 + 5", "Equal" }, new[] { Scene.Get<UILabel>(game, "questionLabel").text, Scene.Get<UILabel>(game, "answerLabel").text });
 		}
 	
 		/// <summary>The template judges no answer right (its check is left for a game to fill in): each submit costs a life.</summary>
