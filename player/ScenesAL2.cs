@@ -146,8 +146,8 @@ namespace Galrevia.Player
 			&& AddScene(typeof(P02_NumberCardScript_AL), card => ((P02_NumberCardScript_AL)card).is157 = ((P02_NumberCardScript_AL)card).gameManager157AL != null)
 			&& AddScene(typeof(P01_GameManager_112_AL), component =>
 			{
-				// The belt's sushi of each shape (tagged "One") report to the game when they touch the bowl ("Player");
-				// the sushi served in the bowl are tagged "Two".
+				// The belt's sushi of each shape (tagged "One", dragged by NGUI's UIDragObject) report to the game when they
+				// touch the bowl ("Player"); the sushi served in the bowl are tagged "Two".
 				P01_GameManager_112_AL game = (P01_GameManager_112_AL)component;
 				Child("Bowl", game.sushiBowlParentObject.transform).gameObject.AddComponent<BoxCollider2D>().gameObject.tag = "Player";
 				foreach (System.ValueTuple<GameObject[], GameObject[], P01_SushiScript_112_AL.ShapeType> shape in new[] {
@@ -163,6 +163,7 @@ namespace Galrevia.Player
 						script.is112AL = true;
 						script.gameManager112AL = game;
 						sushi.tag = "One";
+						sushi.AddComponent<UIDragObject>();
 					}
 					foreach (GameObject served in shape.Item2)
 						served.tag = "Two";

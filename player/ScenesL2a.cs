@@ -27,9 +27,9 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(P01_SushimetryNoTimer_GameScript), component =>
 			{
-				// The belt's sushi of each shape (tagged "One") report to this game when they touch the bowl ("Player");
-				// the sushi served in the bowl are tagged "Two"; the bowl comes in from the left of the counter; the
-				// feedback cards hidden.
+				// The belt's sushi of each shape (tagged "One", dragged by NGUI's UIDragObject) report to this game when they
+				// touch the bowl ("Player"); the sushi served in the bowl are tagged "Two"; the bowl comes in from the left
+				// of the counter; the feedback cards hidden.
 				P01_SushimetryNoTimer_GameScript game = (P01_SushimetryNoTimer_GameScript)component;
 				Furnish(game);
 				Child("Bowl", game.sushiBowlParentObject.transform).gameObject.AddComponent<BoxCollider2D>().gameObject.tag = "Player";
@@ -46,7 +46,7 @@ namespace Galrevia.Player
 						script.currentShapeType = shape;
 						script.is112 = true;
 						script.sushimetry112ScriptManager = game;
-						Need(sushi, typeof(BoxCollider2D));
+						Need(sushi, typeof(BoxCollider2D), typeof(UIDragObject));
 						sushi.tag = "One";
 					}
 					foreach (GameObject sushi in served)

@@ -467,8 +467,8 @@ namespace Galrevia.Player
 
 		/// <summary>
 		/// A sushi belt game's bowl (a collider tagged "Player") and its sushi of each shape: on the belt (tagged "One"), each
-		/// of its shape and reporting to this game (its flag) when it touches the bowl; served in the bowl (tagged "Two"),
-		/// each slot with the served sushi's script.
+		/// of its shape, dragged by NGUI's UIDragObject and reporting to this game (its flag) when it touches the bowl; served
+		/// in the bowl (tagged "Two"), each slot with the served sushi's script.
 		/// </summary>
 		static void SushiBowl(Component game, string flag, params (GameObject[] belt, GameObject[] served, Enum shape)[] shapes)
 		{
@@ -481,6 +481,7 @@ namespace Galrevia.Player
 					FindField(piece.GetType(), "currentShapeType").SetValue(piece, shape);
 					FindField(piece.GetType(), flag).SetValue(piece, true);
 					sushi.tag = "One";
+					sushi.AddComponent<UIDragObject>();
 				}
 				foreach (GameObject slot in served)
 				{

@@ -879,21 +879,18 @@ namespace Galrevia.Tests
 		}
 
 		/// <summary>
-		/// Drags onto the bowl as many sushi of each shape as the order asks for (or one triangle alone), each
+		/// Drags into the bowl as many sushi of each shape as the order asks for (or one triangle alone), each
 		/// reporting the bowl it touches, then submit.
 		/// </summary>
 		static void ServeSushi(P01_GameManager_112_AL game, bool right)
 		{
-			Collider2D bowl = game.sushiBowlParentObject.transform.Find("Bowl").GetComponent<Collider2D>();
+			GameObject bowl = game.sushiBowlParentObject.transform.Find("Bowl").gameObject;
 			P01_GameManager_112_AL.ResponseQuestion_P112 order = Scene.Get<P01_GameManager_112_AL.ResponseQuestion_P112>(game, "currentQuestionClass");
 			GameObject[][] belt = { game.sushiTriangleObjectArray, game.sushiQuadObjectArray, game.sushiPentagonObjectArray, game.sushiHexagonObjectArray };
 			string[] amounts = right ? new[] { order.answer_angle3, order.answer_angle4, order.answer_angle5, order.answer_angle6 } : new[] { "1", "0", "0", "0" };
 			for (int shape = 0; shape < 4; shape++)
 				foreach (GameObject sushi in belt[shape].Take(int.Parse(amounts[shape])))
-				{
-					game.OnPressSushi();
-					sushi.SendMessage("OnTriggerEnter2D", bowl);
-				}
+					GameScene.DragOver(sushi, bowl, bowl);
 			game.OnClickSubmitButton();
 		}
 

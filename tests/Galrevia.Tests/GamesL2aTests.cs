@@ -39,13 +39,13 @@ namespace Galrevia.Tests
 				+ "\"questions\":{\"angle3\":4,\"angle4\":4,\"angle5\":4,\"angle6\":0},\"answers\":{\"angle3\":3,\"angle4\":1,\"angle5\":0,\"angle6\":0}}";
 			using (LocalServer server = GamesL2a.Serve(112, 1, question, 6, out P01_SushimetryNoTimer_GameScript game))
 			{
-				Collider2D bowl = game.sushiBowlParentObject.transform.Find("Bowl").GetComponent<Collider2D>();
-				// Drags sushi of each shape on the belt onto the bowl once it has stopped, then submits.
+				GameObject bowl = game.sushiBowlParentObject.transform.Find("Bowl").gameObject;
+				// Drags sushi of each shape on the belt into the bowl once it has stopped, then submits.
 				void Serve(int triangles, int quadrilaterals)
 				{
 					Assert.True(EngineLoop.RunUntil(() => game.submitButtonObject.activeSelf, 10f));
 					foreach (GameObject sushi in game.sushiTriangleObjectArray.Where(s => s.activeSelf).Take(triangles).Concat(game.sushiQuadObjectArray.Where(s => s.activeSelf).Take(quadrilaterals)).ToList())
-						sushi.SendMessage("OnTriggerEnter2D", bowl);
+						GameScene.DragOver(sushi, bowl, bowl);
 					game.OnClickSubmitButton();
 					EngineLoop.Run(3f);
 				}

@@ -318,7 +318,16 @@ namespace Galrevia.Tests
 					ToBowl(game.sushiBowlParentObject, game.sushiQuadObjectArray, quadrilaterals);
 					game.OnClickSubmitButton();
 				}
-				GamesN1.Answer(game, true, () => Serve(3, 1));
+				GamesN1.Answer(game, true, () =>
+				{
+					// Let go halfway to the bowl, a sushi stays out where it was let go; then the order is served.
+					EngineLoop.Run(2f);
+					GameObject sushi = game.sushiTriangleObjectArray.First(piece => piece.activeSelf);
+					Vector3 halfway = Vector3.Lerp(sushi.transform.position, game.sushiBowlParentObject.transform.Find("Bowl").position, 0.5f);
+					GameScene.DragOnto(sushi, halfway);
+					Assert.True(sushi.activeSelf && Vector3.Distance(sushi.transform.position, halfway) < 0.001f);
+					Serve(3, 1);
+				});
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 				GamesN1.Answer(game, false, () => Serve(2, 1));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
@@ -326,12 +335,12 @@ namespace Galrevia.Tests
 			}
 		}
 
-		/// <summary>Takes sushi on the belt to the bowl: each touches the bowl's collider (its own trigger handler).</summary>
+		/// <summary>Drags sushi on the belt into the bowl: each meets the bowl's collider once over it (its own trigger handler).</summary>
 		static void ToBowl(GameObject bowl, GameObject[] belt, int count)
 		{
-			Collider2D collider = bowl.transform.Find("Bowl").GetComponent<Collider2D>();
+			GameObject place = bowl.transform.Find("Bowl").gameObject;
 			foreach (GameObject sushi in belt.Where(sushi => sushi.activeSelf).Take(count).ToList())
-				sushi.SendMessage("OnTriggerEnter2D", collider);
+				GameScene.DragOver(sushi, place, place);
 		}
 
 		[Fact]
