@@ -290,7 +290,8 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManagerP10), component =>
 			{
 				// The manager the cells find by its tag, its ten score marks of each place, the pool of cells (ten of
-				// each place value, sharing one music player) and the tutorial animation's bridge to the game.
+				// each place value, each worth its place, with a pop and a charging sound, sharing one music player) and
+				// the tutorial animation's bridge to the game.
 				GameManagerP10 game = (GameManagerP10)component;
 				game.gameObject.tag = "GameManager";
 				Sized(game, 10, "scoreOne", "scoreTen", "scoreHund");
@@ -304,6 +305,9 @@ namespace Galrevia.Player
 						Need(cell, typeof(Rigidbody), typeof(SphereCollider), typeof(UISprite), typeof(AudioSource));
 						P10CellController controller = cell.AddComponent<P10CellController>();
 						controller.type = type;
+						controller.pointWorth = (int)Math.Pow(10, (int)P10CellController.Type.One - (int)type);
+						controller.s_popArr = new[] { new AudioClip() };
+						controller.s_chargeArr = new[] { new AudioClip() };
 						Wire(controller, 1, cells);
 						cell.SetActive(true);
 					}

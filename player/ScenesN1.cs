@@ -353,6 +353,10 @@ namespace Galrevia.Player
 					Child("Label" + place, rows.GetChild(1)).gameObject.AddComponent<UILabel>();
 				}
 				N1CellPool(component, typeof(P10_CellController_Proto));
+				// Its reset and submit buttons are enabled through their colliders, as NGUI's are (a cell takes a press only
+				// while submit is).
+				N1Need<BoxCollider>(((GameManager_P10_Proto)component).resetButton.gameObject);
+				N1Need<BoxCollider>(((GameManager_P10_Proto)component).submitButton.gameObject);
 			})
 			&& AddScene(typeof(ChooChooDelivery.Manager.GameManager_ChooChooDelivery), component =>
 			{
@@ -440,20 +444,38 @@ namespace Galrevia.Player
 		}
 
 		/// <summary>
-		/// The pool the cells are spawned from: a one, a ten, a hundred (breakable or not) and a thousand cell; and the
-		/// walls either side that a cell rolling off leaves the play through (known by their names, on colliders).
+		/// The pool the cells are spawned from into the game, under the UI root that scales them to the screen: a one, a
+		/// ten, a hundred (breakable or not) and a thousand cell, each of its type and worth, with a pop and a charging sound
+		/// and its sphere, the collider its code takes for its own (there before the script that asks for a collider); the
+		/// walls either side that a cell rolling off leaves the play through (known by their names, on colliders), and the
+		/// line at the screen's bottom that a cell falling past goes back to the pool at. A held cell is sought through the
+		/// UI camera that shows the cells.
 		/// </summary>
 		static void N1CellPool(Component game, Type cellController)
 		{
 			foreach (string wall in new[] { "Out_Left", "Out_Right" })
 				Child(wall, game.transform).gameObject.AddComponent<BoxCollider>();
+			System.Reflection.FieldInfo input = FindField(game.GetType(), "inputCamera");
+			UnityEngine.Object.DestroyImmediate(((Camera)input.GetValue(game)).gameObject);
+			input.SetValue(game, UICamera.mainCamera);
+			((Transform)FindField(game.GetType(), "bottomLine").GetValue(game)).localPosition = new Vector3(0f, -540f, 0f);
 			GameObject pool = EmptyPool();
-			foreach (string cell in new[] { "Cell_One", "Cell_Ten", "Cell_Hundred", "Cell_Hundred_Unbreakable", "Cell_Thousand" })
+			string[] cells = { "Cell_One", "Cell_Ten", "Cell_Hundred", "Cell_Hundred_Unbreakable", "Cell_Thousand" };
+			int[] worths = { 1, 10, 100, 100, 1000 };
+			for (int i = 0; i < cells.Length; i++)
 			{
-				GameObject original = Create(cellController, cell, pool.transform, new List<Component> { game }).gameObject;
-				Need(original, typeof(Rigidbody), typeof(SphereCollider));
+				string cell = cells[i];
+				GameObject original = Child(cell, pool.transform).gameObject;
 				original.SetActive(false);
-				PoolingSystem.Instance.Register(cell, original);
+				Need(original, typeof(Rigidbody), typeof(SphereCollider));
+				Component controller = original.AddComponent(cellController);
+				Wire(controller, 0, new List<Component> { game, controller });
+				Put(controller, "cellType", Enum.Parse(FindField(cellController, "cellType").FieldType, cell.Substring(5)));
+				Put(controller, "isBreakable", cell != "Cell_Hundred_Unbreakable");
+				Put(controller, "pointWorth", worths[i]);
+				Put(controller, "s_popArr", new[] { new AudioClip() });
+				Put(controller, "s_chargeArr", new[] { new AudioClip() });
+				PoolingSystem.Instance.Register(cell, original, game.transform);
 			}
 		}
 

@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UICamera (global namespace, plug-in not shipped): keeps the event state NGUI shares (current camera and touch, last hit, hovered and selected objects); no input is read, events come from callers.
+// Stand-in for NGUI's UICamera (global namespace, plug-in not shipped): keeps the event state NGUI shares (current camera and touch, last hit, hovered and selected objects); its input handling only casts the pointer's ray into lastHit each frame, events come from callers.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -118,6 +118,15 @@ public class UICamera : MonoBehaviour
 	protected virtual void OnDisable()
 	{
 		list.Remove(this);
+	}
+
+	/// NGUI's input handling: the first camera casts a ray through the pointer each frame; lastHit is what it hits, over
+	/// the camera's depth of view (empty when it hits nothing).
+	void Update()
+	{
+		if (list[0] != this) return;
+		Camera cam = cachedCamera;
+		Physics.Raycast(cam.ScreenPointToRay(Input.mousePosition), out lastHit, cam.farClipPlane - cam.nearClipPlane);
 	}
 
 	static int CompareFunc(UICamera a, UICamera b)

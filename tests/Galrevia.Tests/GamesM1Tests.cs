@@ -440,7 +440,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void TapTenAfterItsTutorialAnimationCountsTheCollectedCellsAgainstTheNumberAsked()
 		{
-			string questions = "[" + string.Join(",", Enumerable.Range(1, 5).Select(id => "{\"id\":\"" + id + "\",\"question\":\"Make 23\",\"option_generate\":\"1\",\"option_type\":\"ten\",\"answer\":23}")) + "]";
+			string questions = "[" + string.Join(",", Enumerable.Range(1, 5).Select(id => "{\"id\":\"" + id + "\",\"question\":\"Make 23\",\"option_generate\":\"3\",\"option_type\":\"ten\",\"answer\":23}")) + "]";
 			using (LocalServer server = M1Games.Serve("10", questions))
 			{
 				GameManagerP10 game = M1Games.Open<GameManagerP10>(false, 0f);
@@ -452,30 +452,46 @@ namespace Galrevia.Tests
 				bridge.tutorialAnimationRef.ClickToNextStep();
 				bridge.tutorialAnimationRef.ClickToExitTutorial();
 				Assert.Equal("Make 23", M1Games.Text(game.lblQuestion));
-				void Collect(params int[] points)
+				// Taps the three tens in play, or two and holds the third till it splits into ones, three of which are tapped.
+				void Collect(bool split)
 				{
-					foreach (int point in points)
-						game.collectedPoint(point);
+					P10CellController[] tens = InPlay(P10CellController.Type.Ten);
+					foreach (P10CellController ten in tens.Take(split ? 2 : 3))
+						GameScene.Tap(ten.gameObject);
+					if (split)
+					{
+						GameScene.Tap(tens[2].gameObject, 1f);
+						EngineLoop.Run(0.5f);
+						Assert.Equal(10, InPlay(P10CellController.Type.One).Length);
+						foreach (P10CellController one in InPlay(P10CellController.Type.One).Take(3))
+							GameScene.Tap(one.gameObject);
+					}
 					game.submit();
 				}
-				Collect(10, 10, 1, 1, 1);
+				Collect(true);
 				Assert.Equal(new[] { "0", "2", "3" }, new[] { game.lblHundred, game.lblTen, game.lblOne }.Select(M1Games.Text));
 				Assert.True(game.correctCard.activeSelf);
 				Assert.True(EngineLoop.RunUntil(() => M1Games.Text(game.lblUserScore) == "1000", 5f));
 				EngineLoop.Run(1f);
-				Collect(10, 10, 10);
+				Collect(false);
 				Assert.True(game.wrongCard.activeSelf);
 				for (int question = 3; question <= 5; question++)
 				{
 					EngineLoop.Run(4f);
-					Collect(10, 10, 3);
+					Collect(true);
 				}
 				string result = M1Games.PostedResult(server, "10", 10f);
 				Assert.Contains("\"answer\":\"30\",\"correct\":\"0\"", result);
-				M1Games.ResultPageShows("23618", "80%");
+				M1Games.ResultPageShows("23127", "80%");
 			}
 		}
 	
+		/// <summary>Tap Ten's cells of the type in play.</summary>
+		static P10CellController[] InPlay(P10CellController.Type type)
+		{
+			return Object.FindObjectsOfType<P10CellController>().Where(cell => cell.gameObject.activeInHierarchy && cell.type == type).ToArray();
+		}
+
 		[Fact]
 		public void JunkConverterTakesTheConvertedLengthDialledDigitByDigit()
 		{

@@ -243,29 +243,50 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P10New_CellsCollectedToTheNumber()
 		{
-			using (GamesN1.ServeFiveTimes("10", "id", "1", "question", "1", "answer", "1", "option_type", "one", "option_generate", "10"))
+			using (GamesN1.ServeFiveTimes("10", "id", "1", "question", "1", "answer", "1", "option_type", "ten", "option_generate", "1"))
 			{
 				GameManager_P10_New game = GamesN1.Start<GameManager_P10_New>(true);
 				RollsOut<P10_CellController_New>("Out_Left");
-				GamesN1.Answer(game, true, () => { EngineLoop.Run(1f); game.CollectPoint(1); game.ClickToSubmit(); });
+				GamesN1.Answer(game, true, () => { TapCell<P10_CellController_New>(1, 10); game.ClickToSubmit(); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { EngineLoop.Run(1f); game.CollectPoint(2); game.ClickToSubmit(); });
+				GamesN1.Answer(game, false, () => { TapCell<P10_CellController_New>(10); game.ClickToSubmit(); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { EngineLoop.Run(1f); game.CollectPoint(2); game.ClickToSubmit(); });
+				GamesN1.Finish(game, () => { TapCell<P10_CellController_New>(10); game.ClickToSubmit(); });
 			}
 		}
 
 		[Fact]
 		public void P10Proto_CellsCollectedToTheNumber()
 		{
-			using (GamesN1.ServeFiveTimes("10", "id", "1", "question", "1", "answer", "1", "option_type", "one", "option_generate", "10"))
+			using (GamesN1.ServeFiveTimes("10", "id", "1", "question", "10", "answer", "10", "option_type", "hundred", "option_generate", "1"))
 			{
-				GameManager_P10_Proto game = GamesN1.Start<GameManager_P10_Proto>(true);
+				// The tutorial's offer read a second before it is skipped, as a user does: the game locks its buttons the frame
+				// after its set-up, and a cell takes a press only while submit is on (again with the first question).
+				GameManager_P10_Proto game = GameScene.Open<GameManager_P10_Proto>(false, true);
+				EngineLoop.Run(1f);
+				GameScene.SkipTutorial();
 				RollsOut<P10_CellController_Proto>("Out_Right");
-				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => { EngineLoop.Run(1f); game.CollectPoint(1); game.ClickToSubmit(); },
-					() => { EngineLoop.Run(1f); game.CollectPoint(2); game.ClickToSubmit(); },
-					() => { EngineLoop.Run(1f); game.CollectPoint(2); game.ClickToSubmit(); }));
+				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => { TapCell<P10_CellController_Proto>(10, 100); game.ClickToSubmit(); },
+					() => { TapCell<P10_CellController_Proto>(100); game.ClickToSubmit(); },
+					() => { TapCell<P10_CellController_Proto>(100); game.ClickToSubmit(); }));
 			}
+		}
+
+		/// <summary>
+		/// Taps a cell in play worth the points given; with a larger worth given, a cell of that worth is held first till it
+		/// splits into ten of the next (all ten in play), one of which is tapped.
+		/// </summary>
+		static void TapCell<T>(int worth, int split = 0) where T : MonoBehaviour
+		{
+			EngineLoop.Run(1f);
+			System.Func<int, T[]> inPlay = points => Object.FindObjectsOfType<T>().Where(cell => cell.gameObject.activeInHierarchy && Scene.Get<int>(cell, "pointWorth") == points).ToArray();
+			if (split > 0)
+			{
+				GameScene.Tap(inPlay(split)[0].gameObject, 1f);
+				EngineLoop.Run(0.5f);
+				Assert.Equal(10, inPlay(worth).Length);
+			}
+			GameScene.Tap(inPlay(worth)[0].gameObject);
 		}
 
 		[Fact]

@@ -91,6 +91,21 @@ namespace Galrevia.Tests.Support
 			part.SendMessage("OnTriggerEnter2D", Scene.Get<GameObject>(game, pointer).GetComponent<Collider2D>());
 		}
 
+		/// <summary>
+		/// Taps the part as NGUI does: the pointer at its place on the screen, a frame for NGUI's ray through the pointer,
+		/// then pressed and, held the seconds given, released.
+		/// </summary>
+		public static void Tap(GameObject part, float hold = 0f)
+		{
+			Input.SetMousePosition(UICamera.mainCamera.WorldToScreenPoint(part.transform.position));
+			Input.SetMouseButton(0, true);
+			EngineLoop.RunFrames(1);
+			UICamera.Notify(part, "OnPress", true);
+			EngineLoop.Run(hold);
+			Input.SetMouseButton(0, false);
+			UICamera.Notify(part, "OnPress", false);
+		}
+
 		/// <summary>Drags the item by the screen pixels from its place to the given world place, as a user aims at a part they see.</summary>
 		public static void DragOnto(GameObject item, Vector3 place, Action over = null)
 		{
