@@ -24,7 +24,9 @@ namespace Galrevia.Player
 				option.is231 = option.gameManager231AL != null;
 				option.is237 = option.gameManager237AL != null;
 			})
-			&& AddScene(typeof(P44_QuestionSlotScript_231_AL), BlankTexts)
+			&& AddScene(typeof(P44_QuestionSlotScript_231_AL), slot => { BlankTexts(slot); SlotCollider(slot); })
+			&& AddScene(typeof(P44_GameManager_231_AL), ToyFactoryPlaces)
+			&& AddScene(typeof(P44_GameManager_237_AL), ToyFactoryPlaces)
 			&& AddScene(typeof(P335_BoxPlotController), plot =>
 			{
 				// The five pips of the box plot, minimum to maximum.
@@ -306,9 +308,15 @@ namespace Galrevia.Player
 				for (int i = 0; i < 16; i++)
 					belt.gearObjectArray[i] = Child("Gear" + i, game.transform).gameObject.AddComponent<TweenRotation>().gameObject;
 				AnswerSlot(belt.answerSlotObject, typeof(P34_OptionScript_239_AL));
+				StartRow(belt, "optionPositionObjectArray", "optionSpriteObject", belt.answerSlotObject);
 			})
-			// Each option's sprite is the piece the slot's trigger meets, as in the normal mode's scene.
-			&& AddScene(typeof(P34_OptionScript_239_AL), option => Carries(((P34_OptionScript_239_AL)option).optionSpriteObject, "One"))
+			// Each option's sprite is the piece the slot's trigger meets (not the slot's own), as in the normal mode's scene.
+			&& AddScene(typeof(P34_OptionScript_239_AL), component =>
+			{
+				P34_OptionScript_239_AL option = (P34_OptionScript_239_AL)component;
+				if (option.gameManager239AL != null)
+					Carries(option.optionSpriteObject, "One");
+			})
 			// The Venn diagram's two circles, whose tags a shape's trigger compares (over both, it sits in the middle).
 			&& AddScene(typeof(P55_GameManager_271_AL), game =>
 			{
@@ -325,7 +333,7 @@ namespace Galrevia.Player
 			&& AddScene(typeof(P04_GameManager_250_AL), LinePoints)
 			&& AddScene(typeof(P37_GameManager_269_AL), LinePoints)
 			// The bridge's answer slot meets the plank's trigger by its tag, as in the normal mode's scene.
-			&& AddScene(typeof(P09_GameManager_249_AL), game => Carries(((P09_GameManager_249_AL)game).answerSlotObject, "One"))
+			&& AddScene(typeof(P09_GameManager_249_AL), game => StartRow(game, "initialPositionObjectArray", "optionContainer", Carries(((P09_GameManager_249_AL)game).answerSlotObject, "One")))
 			&& AddScene(typeof(P20_GameManager_125_AL), game =>
 			{
 				// The coin and bill templates are sprites.

@@ -52,8 +52,6 @@ namespace Galrevia.Player
 				}) },
 			{ typeof(P34_ScriptManager_209), Of<P34_ScriptManager_209>((game, scene) =>
 				{
-					game.optionObjectArray = scene.Pieces("Option", 4);
-					game.optionPositionArray = scene.Pieces("OptionPosition", 4);
 					foreach (GameObject slide in game.optionObjectArray.Append(game.questionObject))
 					{
 						P34_SlideObjectScript script = scene.Add(slide, typeof(P34_SlideObjectScript)).GetComponent<P34_SlideObjectScript>();
@@ -71,6 +69,7 @@ namespace Galrevia.Player
 					pan.transform.localPosition = new Vector3(0f, 300f, 0f);
 					foreach (GameObject option in game.optionObjectArray)
 						option.GetComponent<P34_SlideObjectScript>().answerPositionObject = pan;
+					StartRow(game, "optionPositionArray", "optionColliderObject");
 				}) },
 			{ typeof(P37_GameManager_216), Of<P37_GameManager_216>((game, scene) =>
 				{
@@ -80,9 +79,8 @@ namespace Galrevia.Player
 				}) },
 			{ typeof(P34_GameManager_239), Of<P34_GameManager_239>((game, scene) =>
 				{
-					game.optionObjectArray = scene.Pieces("Option", 4, typeof(P34_OptionScript));
-					game.optionPositionObjectArray = scene.Pieces("OptionPosition", 4);
 					AnswerSlot(game.answerSlotObject, typeof(P34_OptionScript));
+					StartRow(game, "optionPositionObjectArray", "optionSpriteObject", game.answerSlotObject);
 					game.beltObjectArray = scene.Pieces("Belt", 3, typeof(UI2DSpriteAnimation));
 					game.smokeParticleArray = scene.Pieces("Smoke", 5, typeof(ParticleSystem));
 					game.lightIndicatorObjectArray = scene.Pieces("LightIndicator", 9, typeof(UI2DSprite));
@@ -219,8 +217,8 @@ namespace Galrevia.Player
 					foreach (GameObject food in new[] { game.food12Prefab, game.food13Prefab, game.food14Prefab, game.food15Prefab, game.food21Prefab, game.food31Prefab, game.food41Prefab, game.food51Prefab })
 						scene.Add(food, typeof(UI2DSprite));
 				}) },
-			{ typeof(P44_GameManager_231), Of<P44_GameManager_231>((game, scene) => scene.ToyFactory(game)) },
-			{ typeof(P44_GameManager_237), Of<P44_GameManager_237>((game, scene) => scene.ToyFactory(game)) },
+			{ typeof(P44_GameManager_231), Of<P44_GameManager_231>((game, scene) => ToyFactoryPlaces(game)) },
+			{ typeof(P44_GameManager_237), Of<P44_GameManager_237>((game, scene) => ToyFactoryPlaces(game)) },
 			{ typeof(P26_GameManager_210), Of<P26_GameManager_210>((game, scene) =>
 				{
 					// The sand's seven columns and rows a cell (100 pixels) apart, the pointer that digs the cells it passes (while
@@ -372,28 +370,6 @@ namespace Galrevia.Player
 					Pieces("Count", 1, arrow.transform, typeof(UILabel));
 					arrow.spawnPoint = spawnPoint;
 				}
-			}
-
-			/// <summary>
-			/// The scene of the toy factory games: the question and option slots on the belts, the options with their
-			/// places, the lights and the dolls that come out.
-			/// </summary>
-			public void ToyFactory(Component game)
-			{
-				GameObject[] dolls = Pieces("Doll", 5, typeof(P44_DollScript));
-				foreach (P44_DollScript doll in dolls.Select(doll => doll.GetComponent<P44_DollScript>()))
-				{
-					doll.wrongBodyPartObjectArray = Pieces("WrongPart", 5, doll.transform, typeof(UI2DSprite));
-					doll.correctBodyPartObjectArray = Pieces("CorrectPart", 5, doll.transform, typeof(UI2DSprite));
-				}
-				foreach (KeyValuePair<string, GameObject[]> pieces in new Dictionary<string, GameObject[]> {
-					{ "leftSlotObjectArray", Pieces("LeftSlot", 3, typeof(P44_QuestionSlotScript)) },
-					{ "rightSlotObjectArray", Pieces("RightSlot", 3, typeof(P44_QuestionSlotScript)) },
-					{ "optionObjectArray", Pieces("Option", 6, typeof(P44_OptionScript)) },
-					{ "optionPositionObjectArray", Pieces("OptionPosition", 6) },
-					{ "lightIndicatorObjectArray", Pieces("LightIndicator", 4, typeof(UI2DSprite)) },
-					{ "dollObjectArray", dolls } })
-					Put(game, pieces.Key, pieces.Value);
 			}
 
 			/// <summary>

@@ -55,15 +55,22 @@ namespace Galrevia.Player
 					piece.AddComponent<UI2DSprite>();
 			})
 			&& AddScene(typeof(P48_GameManager_243), Beaker)
-			// Each ratio-belt option's sprite is the piece the slot's trigger meets; its release goes to the scene's game.
+			// Each ratio-belt option's sprite is the piece the slot's trigger meets (the answer slot's own sprite, whose script
+			// reports to no game, is no such piece); its release goes to the scene's game.
 			&& AddScene(typeof(P34_OptionScript), component =>
 			{
 				P34_OptionScript option = (P34_OptionScript)component;
-				Carries(option.optionSpriteObject, "One");
 				option.isOld = option.scriptManager != null;
 				option.isNew = option.gameManager239 != null;
+				if (option.isOld || option.isNew)
+					Carries(option.optionSpriteObject, "One");
 			})
-			&& AddScene(typeof(P34_GameManager_239_New), game => AnswerSlot(((P34_GameManager_239_New)game).answerSlotObject, typeof(P34_OptionScript)))
+			&& AddScene(typeof(P34_GameManager_239_New), game =>
+			{
+				P34_GameManager_239_New belt = (P34_GameManager_239_New)game;
+				AnswerSlot(belt.answerSlotObject, typeof(P34_OptionScript));
+				StartRow(belt, "optionPositionObjectArray", "optionSpriteObject", belt.answerSlotObject);
+			})
 			// The dial's five key points meet its trigger by their tag (planet 316, normal and AL).
 			&& AddScene(typeof(P33_DraggedDialScript_316), dial =>
 			{
@@ -73,7 +80,7 @@ namespace Galrevia.Player
 			&& AddScene(typeof(P04_GameManager_250), LinePoints)
 			&& AddScene(typeof(P37_GameManager_269), LinePoints)
 			// The bridge's answer slot, where a plank is dropped, meets the plank's trigger by its tag.
-			&& AddScene(typeof(P09_GamaManager_249), game => Carries(((P09_GamaManager_249)game).answerSlotObject, "One"))
+			&& AddScene(typeof(P09_GamaManager_249), game => StartRow(game, "initialPositionObjectArray", "optionContainer", Carries(((P09_GamaManager_249)game).answerSlotObject, "One")))
 			// Each toy-factory option's sprite is the piece a slot's trigger meets (tagged "One", under the option its handler
 			// reads); its release goes to the scene's game.
 			&& AddScene(typeof(P44_OptionScript), component =>
@@ -83,6 +90,9 @@ namespace Galrevia.Player
 				option.is231 = option.scriptManager231 != null;
 				option.is237 = option.scriptManager237 != null;
 			})
+			&& AddScene(typeof(P44_QuestionSlotScript), SlotCollider)
+			&& AddScene(typeof(P44_GameManager_231_New), ToyFactoryPlaces)
+			&& AddScene(typeof(P44_GameManager_237_New), ToyFactoryPlaces)
 			// A six by six grid of 100-unit squares; the suspects' taps go to the game.
 			&& AddScene(typeof(P25_GameManager_302), component => { Grid(6, 6)(component); Suspects(component); })
 			// A seven by six grid of 100-unit squares.
@@ -429,6 +439,74 @@ namespace Galrevia.Player
 		{
 			Wire(slot.AddComponent(option), 1, new List<Component>());
 			Need(slot, typeof(BoxCollider2D));
+		}
+
+		/// <summary>
+		/// Where a game's code names no place for its target or for the places its options start from (the ratio belts' and
+		/// the bridges' answer slot, the weight lifter's and the toy factories' options): the target above the middle, the
+		/// options' places in a row 300 units apart below it, and what each option's code moves (sets to its place, snaps to
+		/// the target) starting on its own, apart from the target and the others. The options' own objects stay where the
+		/// target's parent is, as that snap to the target's local position needs.
+		/// </summary>
+		static void StartRow(Component game, string places, string moved, GameObject target = null)
+		{
+			if (target != null)
+				target.transform.localPosition = new Vector3(0f, 200f, 0f);
+			GameObject[] options = Get<GameObject[]>(game, "optionObjectArray"), starts = Get<GameObject[]>(game, places);
+			for (int i = 0; i < starts.Length; i++)
+			{
+				starts[i].transform.localPosition = new Vector3(300f * (i - (starts.Length - 1) / 2f), -400f, 0f);
+				MonoBehaviour option = Array.Find(options[i].GetComponents<MonoBehaviour>(), script => FindField(script.GetType(), moved) != null);
+				Get<GameObject>(option, moved).transform.localPosition = starts[i].transform.localPosition;
+			}
+		}
+
+		/// <summary>
+		/// The toy factory's places (planets 231 and 237, old, new and AL): its table, whose two slots of a question are two of
+		/// its own (the game points them at each question's), the options' row below it, and in the AL games the table's
+		/// mirror on the correct-answer panel.
+		/// </summary>
+		static void ToyFactoryPlaces(Component game)
+		{
+			GameObject[] right = Get<GameObject[]>(game, "rightSlotObjectArray");
+			Table(Get<GameObject>(game, "questionObject1"), Get<GameObject>(game, "questionObject2"), Get<GameObject[]>(game, "leftSlotObjectArray"), right);
+			for (int slot = 1; slot <= 2; slot++)
+			{
+				UnityEngine.Object.DestroyImmediate(Get<GameObject>(game, "slot" + slot + "Object"));
+				Put(game, "slot" + slot + "Object", right[slot]);
+			}
+			StartRow(game, "optionPositionObjectArray", "optionSpriteObject");
+			if (FindField(game.GetType(), "answerDisplayScript") is FieldInfo display)
+			{
+				Transform panel = ((CorrectAnswerDisplay)display.GetValue(game)).panel.transform;
+				GameObject OnPanel(Component cell) { cell.transform.parent = panel; return cell.gameObject; }
+				GameObject[] Column(string side) => Array.ConvertAll(Get<Component[]>(game, "answer" + side + "SlotScriptArray"), OnPanel);
+				Table(OnPanel(Get<Component>(game, "answerLeftOptionScript")), OnPanel(Get<Component>(game, "answerRightOptionScript")), Column("Left"), Column("Right"));
+			}
+		}
+
+		/// <summary>
+		/// A toy-factory table: its belt brings the two columns' rows of slots down from y 800 and takes them to y -70 at one
+		/// speed, row 0 in 1 s and out in 0.4 s, row 2 in 0.4 s and out in 1 s, so row i stands at 800 - 870 (1 - 0.3 i) / 1.4
+		/// (179, 365, 551); the question's pair heads it a row above.
+		/// </summary>
+		static void Table(GameObject question1, GameObject question2, GameObject[] left, GameObject[] right)
+		{
+			for (int row = 0; row < 4; row++)
+			{
+				float y = 800f - 870f * (1f - 0.3f * row) / 1.4f;
+				(row < 3 ? left[row] : question1).transform.localPosition = new Vector3(-200f, y, 0f);
+				(row < 3 ? right[row] : question2).transform.localPosition = new Vector3(200f, y, 0f);
+			}
+		}
+
+		/// <summary>A toy-factory slot's collider, which its code switches on the parent of its sprite, is on the slot's own
+		/// object, whose trigger meets an option's sprite there (planets 231 and 237, all modes).</summary>
+		static void SlotCollider(Component slot)
+		{
+			UnityEngine.Object.DestroyImmediate(Get<GameObject>(slot, "questionOptionParent"));
+			Need(slot.gameObject, typeof(BoxCollider2D));
+			Put(slot, "questionOptionParent", slot.gameObject);
 		}
 
 		/// <summary>The eight points a line is drawn between (planets 250 and 269, normal and AL) meet the line's detector by their tag.</summary>

@@ -259,6 +259,12 @@ namespace Galrevia.Tests
 					GameObject plank = System.Array.Find(game.optionObjectArray, o => (o.GetComponent<P09_OptionScript>().optionValue == GamesN3.Answer(game)) == right);
 					GameScene.DragInto(plank, game.answerSlotObject, plank, game.answerSlotObject);
 				}
+				// A plank let go halfway meets no slot.
+				EngineLoop.Run(2f);
+				P09_OptionScript first = game.optionObjectArray[0].GetComponent<P09_OptionScript>();
+				GameScene.DragHalfway(first.gameObject, game.answerSlotObject, first.gameObject, game.answerSlotObject);
+				EngineLoop.Run(1f);
+				Assert.NotSame(game.answerSlotObject, first.collidedObject);
 				GamesN1.Answer(game, true, () => Drop(true));
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 				GamesN1.Answer(game, false, () => Drop(false));
@@ -359,6 +365,12 @@ namespace Galrevia.Tests
 					P34_OptionScript option = System.Array.Find(game.optionObjectArray, o => (o.GetComponent<P34_OptionScript>().optionValue == GamesN3.Answer(game)) == right).GetComponent<P34_OptionScript>();
 					GameScene.DragInto(option.gameObject, game.answerSlotObject, game.answerSlotObject, option.optionSpriteObject);
 				}
+				// An option let go halfway meets no slot.
+				EngineLoop.Run(2f);
+				P34_OptionScript first = game.optionObjectArray[0].GetComponent<P34_OptionScript>();
+				GameScene.DragHalfway(first.gameObject, game.answerSlotObject, game.answerSlotObject, first.optionSpriteObject);
+				EngineLoop.Run(1f);
+				Assert.NotSame(game.answerSlotObject, first.collidedObject);
 				GamesN1.Answer(game, true, () => Drop(true));
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 				GamesN1.Answer(game, false, () => Drop(false));
@@ -373,6 +385,12 @@ namespace Galrevia.Tests
 			using (GamesN3.Serve(out P44_GameManager_231_New game))
 			{
 				void Fill(bool right) => FillSlots(game.optionObjectArray, new[] { game.slot1Object, game.slot2Object }, right);
+				// An option let go halfway to a slot meets none and fills none.
+				EngineLoop.Run(3f);
+				P44_OptionScript first = game.optionObjectArray[0].GetComponent<P44_OptionScript>();
+				GameScene.DragHalfway(first.gameObject, game.slot1Object, game.slot1Object, first.optionSpriteObject);
+				EngineLoop.Run(1f);
+				Assert.False(game.slot1Object.GetComponent<P44_QuestionSlotScript>().isFilled);
 				GamesN1.Answer(game, true, () => { Fill(true); game.OnClickSubmitButton(); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 				GamesN1.Answer(game, false, () => { Fill(false); game.OnClickSubmitButton(); });

@@ -78,6 +78,21 @@ namespace Galrevia.Tests.Support
 			});
 		}
 
+		/// <summary>
+		/// Drags the item by the screen pixels halfway from where it starts to the place and lets go there: the contacts are made
+		/// only if what it moves is then over the place's collider, as DragInto makes them at the end of the way.
+		/// </summary>
+		public static void DragHalfway(GameObject item, GameObject place, GameObject handler, params GameObject[] partners)
+		{
+			Transform moved = item.GetComponent<UIDragObject>()?.target ?? item.transform;
+			Drag(item, () => Towards(moved, place, item) / 2f, () =>
+			{
+				if (place.GetComponent<Collider2D>()?.OverlapPoint(moved.position) == true)
+					foreach (GameObject partner in partners)
+						handler.SendMessage("OnTriggerEnter2D", partner.GetComponent<Collider2D>());
+			});
+		}
+
 		/// <summary>The screen pixels that take what is moved onto the place.</summary>
 		static Vector2 Towards(Transform moved, GameObject place, GameObject item)
 		{
