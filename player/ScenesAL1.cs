@@ -40,7 +40,7 @@ namespace Galrevia.Player
 					game.list_Obstacles.Add(Child("obstacles" + i, game.transform).gameObject);
 				}
 			})
-			&& AddScene(typeof(GameManager_P110_AL), Orbs)
+			&& AddScene(typeof(GameManager_P110_AL), game => Orbs(game, P110Columns))
 			&& AddScene(typeof(GameManager_P120_AL), component =>
 			{
 				// The game found by its tag; twenty-five nests; twenty-five flies (a panel each); the question sets
@@ -87,7 +87,7 @@ namespace Galrevia.Player
 					game.oddsetnumber.Add(Child("oddsetnumber" + i, game.transform).gameObject.AddComponent<UILabel>());
 				}
 			})
-			&& AddScene(typeof(GameManager_P121_AL), Orbs)
+			&& AddScene(typeof(GameManager_P121_AL), game => Orbs(game, P121Columns))
 			&& AddScene(typeof(GameManager_P135_AL), component =>
 			{
 				// Each battery shows its fraction (numerator, denominator) over a charge bar; each answer battery
@@ -1118,9 +1118,9 @@ namespace Galrevia.Player
 		/// <summary>
 		/// The orb games' six of each: board orbs (sprite, glows, shadow, label, particle; each pops), choice orbs, the shown
 		/// question and answer rows, slot entries and the six palette colours; and six draggable orbs of their own,
-		/// each with its sprites, label, the six slot holders and the tray it is dragged from.
+		/// each with its sprites, label and the tray it is dragged from; and the row of slot holders.
 		/// </summary>
-		static void Orbs(Component game)
+		static void Orbs(Component game, float[] columns)
 		{
 			foreach (System.Reflection.FieldInfo field in game.GetType().GetFields())
 				for (int i = 0; i < 6 && field.Name != "tutorialStepObjectList" && field.Name != "chosenorb"; i++)
@@ -1154,6 +1154,7 @@ namespace Galrevia.Player
 				orb.gameObject.AddComponent<TweenPosition>();
 				orb.GetType().GetField("ball").SetValue(orb, ball++);
 			}
+			OrbRow(game, columns);
 		}
 
 		/// <summary>A grid point's fences, left, right, up and down.</summary>

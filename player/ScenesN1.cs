@@ -169,8 +169,8 @@ namespace Galrevia.Player
 				for (int i = 0; i < 3; i++)
 					game.listObjectHeights[i].objectHeight = i;
 			})
-			&& AddScene(typeof(GameManager_P110), component => N1Orbs(component, 6))
-			&& AddScene(typeof(GameManager_P121), component => N1Orbs(component, 6))
+			&& AddScene(typeof(GameManager_P110), component => N1Orbs(component, 6, P110Columns))
+			&& AddScene(typeof(GameManager_P121), component => N1Orbs(component, 6, P121Columns))
 			&& AddScene(typeof(Selector_P208), component =>
 			{
 				// The selector's line is a prefab, not one of the children its Awake clears.
@@ -474,15 +474,46 @@ namespace Galrevia.Player
 				Child("Row" + i, display.animStuff_Parent).gameObject.AddComponent<UILabel>();
 		}
 
-		/// <summary>The orb games: their orb lists, the six orb colours, and the answer's number, colour and code slots.</summary>
-		static void N1Orbs(Component game, int count)
+		/// <summary>The orb games: their orb lists, the six orb colours, the answer's number, colour and code slots, and the row.</summary>
+		static void N1Orbs(Component game, int count, float[] columns)
 		{
 			N1FillArrays(game, count);
+			OrbRow(game, columns);
 			foreach (string colours in new[] { "maincolor", "glowcolor", "touchglowcolor" })
 				((List<Color>)FindField(game.GetType(), colours).GetValue(game)).AddRange(new[] { Color.blue, Color.yellow, Color.green, Color.magenta, Color.red, Color.red });
 			foreach (string slots in new[] { "answerstring", "answercolor", "orbcolorcode" })
 				for (int i = 0; i < count; i++)
 					((List<string>)FindField(game.GetType(), slots).GetValue(game)).Add(string.Empty);
+		}
+
+		/// <summary>The middle of each x range in which an orb's release takes a slot (OrbDrag_110's a1 to a6, OrbDrag_121's a1 to a5).</summary>
+		static readonly float[] P110Columns = { -465f, -260f, -60f, 105f, 285f, 455f }, P121Columns = { -385f, -200f, 0f, 197.5f, 415f };
+
+		/// <summary>
+		/// The orb games' row (normal and adaptive modes): a release in the tray an orb is dragged in takes the slot whose x range
+		/// holds it, between local y -30 and 180, and puts the orb 154 above that slot's holder. So each slot's holder stands at
+		/// its range's middle in the tray, the one every orb names; the orbs wait in a row below the window, each apart, and a
+		/// missed one slides home on its own tween.
+		/// </summary>
+		static void OrbRow(Component game, float[] columns)
+		{
+			System.Collections.IList orbs = (System.Collections.IList)FindField(game.GetType(), "orblist").GetValue(game);
+			Transform tray = ((GameObject)FindField(orbs[0].GetType(), "defaultparent").GetValue(orbs[0])).transform;
+			for (int i = 0; i < columns.Length; i++)
+			{
+				Transform holder = Child("orbholder" + (i + 1), tray);
+				holder.localPosition = new Vector3(columns[i], 0f, 0f);
+				foreach (Component orb in orbs)
+					FindField(orb.GetType(), holder.name).SetValue(orb, holder.gameObject);
+			}
+			for (int i = 0; i < orbs.Count; i++)
+			{
+				Component orb = (Component)orbs[i];
+				orb.transform.localPosition = new Vector3(-450f + 180f * i, -250f, 0f);
+				TweenPosition slide = orb.GetComponent<TweenPosition>() ?? orb.gameObject.AddComponent<TweenPosition>();
+				slide.enabled = false;
+				FindField(orb.GetType(), "tweenpos").SetValue(orb, slide);
+			}
 		}
 
 		/// <summary>Gives each empty public array (or list) of objects or positions the count of entries the scene holds.</summary>

@@ -703,13 +703,20 @@ namespace Galrevia.Tests
 			Assert.Equal("2 3", game.showcorrectratio1.text + " " + game.showcorrectratio3.text);
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Stack(game, 0, 0, 1)), "Build burgers in a given ratio");
 		}
-			/// <summary>
-		/// Drags into each empty slot of the board the orb of the number and colour taken out of it (into the first, when wrong, a
-		/// decoy fitting no empty slot), each let go over its slot, then presses submit.
-		/// </summary>
-		static void FillOrbs(dynamic game, bool right, params float[] slotX)
+
+		/// <summary>Where an orb dropped into the slot sits: 154 above the slot's holder, as its drag puts it there.</summary>
+		internal static Vector3 OrbSlot(MonoBehaviour orb, int slot)
 		{
-			List<int> empty = Enumerable.Range(0, slotX.Length).Where(i => game.answerstring[i] == string.Empty).ToList();
+			return ((GameObject)orb.GetType().GetField("orbholder" + (slot + 1)).GetValue(orb)).transform.TransformPoint(0f, 154f, 0f);
+		}
+
+		/// <summary>
+		/// Drags into each empty slot of the board, from where it waits, the orb of the number and colour taken out of it (into the
+		/// first, when wrong, a decoy fitting no empty slot), each let go over its slot, then presses submit.
+		/// </summary>
+		static void FillOrbs(dynamic game, bool right, int slots)
+		{
+			List<int> empty = Enumerable.Range(0, slots).Where(i => game.answerstring[i] == string.Empty).ToList();
 			List<MonoBehaviour> used = new List<MonoBehaviour>();
 			foreach (int slot in empty)
 			{
@@ -717,12 +724,10 @@ namespace Galrevia.Tests
 				MonoBehaviour orb = ((IEnumerable<dynamic>)game.orblist).First(o => !used.Contains((MonoBehaviour)o)
 					&& (decoy ? empty : new List<int> { slot }).Any(i => o.ballnumber == game.mainorblabel[i].text && o.ballcolor == game.orbcolorcode[i]) != decoy);
 				used.Add(orb);
-				GameScene.DragTo(orb.gameObject, new Vector3(slotX[slot], 100f, 0f));
+				GameScene.DragOnto(orb.gameObject, OrbSlot(orb, slot));
 			}
 			game.SubmitAnswer();
 		}
-
-		static readonly float[] P110Slots = { -465f, -260f, -60f, 105f, 285f, 455f };
 
 		[Fact]
 		public void P110CompletesThePatternOfPairs()
@@ -730,24 +735,23 @@ namespace Galrevia.Tests
 			GameManager_P110_AL game = GamesAL1.Open<GameManager_P110_AL>();
 			// Yellow 1 2, red 3 4, orange 5 6 with two orbs taken out.
 			Assert.Equal("1 2 3 4 5 6", string.Join(" ", game.mainorblabel.Select(l => l.text)));
-			Assert.True(GamesAL1.Answer(() => FillOrbs(game, true, P110Slots)));
+			Assert.True(GamesAL1.Answer(() => FillOrbs(game, true, 6)));
 			Assert.Equal("2 4 6 8 10 12", string.Join(" ", game.mainorblabel.Select(l => l.text)));
-			Assert.False(GamesAL1.Answer(() => FillOrbs(game, false, P110Slots)));
+			Assert.False(GamesAL1.Answer(() => FillOrbs(game, false, 6)));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
-			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => FillOrbs(game, false, P110Slots)), "Continue a pattern of pairs");
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => FillOrbs(game, false, 6)), "Continue a pattern of pairs");
 		}
 			[Fact]
 		public void P121ContinuesTheRepeatingPattern()
 		{
 			GameManager_P121_AL game = GamesAL1.Open<GameManager_P121_AL>();
-			float[] slots = { -385f, -200f, 0f, 200f, 415f };
 			// Level 1 shows three orbs in the middle slots: blue 1, red 2, blue 1, one of them taken out.
 			Assert.Equal("1 2 1", string.Join(" ", game.mainorblabel.Skip(1).Take(3).Select(l => l.text)));
-			Assert.True(GamesAL1.Answer(() => FillOrbs(game, true, slots)));
+			Assert.True(GamesAL1.Answer(() => FillOrbs(game, true, 5)));
 			Assert.Equal("3 5 3", string.Join(" ", game.mainorblabel.Skip(1).Take(3).Select(l => l.text)));
-			Assert.False(GamesAL1.Answer(() => FillOrbs(game, false, slots)));
+			Assert.False(GamesAL1.Answer(() => FillOrbs(game, false, 5)));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
-			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => FillOrbs(game, false, slots)), "Continue a repeating pattern");
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => FillOrbs(game, false, 5)), "Continue a repeating pattern");
 		}
 			/// <summary>Drags the card of this number onto the machine's slot and lets go.</summary>
 		static void Feed(GameManager_P120_AL game, string number)

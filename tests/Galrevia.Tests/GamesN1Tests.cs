@@ -189,13 +189,13 @@ namespace Galrevia.Tests
 			}
 		}
 
-		/// <summary>Drags the orb of the missing number and colour (or another) onto the gap and submits.</summary>
+		/// <summary>Drags the orb of the missing number and colour (or another) from its place onto the gap's slot and submits.</summary>
 		static void DropOrb(GameManager_P121 game, bool right)
 		{
 			EngineLoop.Run(1f);
 			int gap = game.mainorb.FindIndex(orb => !orb.gameObject.activeSelf);
 			OrbDrag_121 orb = game.orblist.Find(o => (o.ballnumber == game.mainorblabel[gap].text && o.ballcolor == game.orbcolorcode[gap]) == right);
-			GameScene.DragTo(orb.gameObject, new Vector3(-200f + 200f * (gap - 1), 50f, 0f));
+			GameScene.DragOnto(orb.gameObject, GamesAL1Tests.OrbSlot(orb, gap));
 			EngineLoop.RunFrames(2);
 			game.SubmitAnswer();
 		}
@@ -213,11 +213,13 @@ namespace Galrevia.Tests
 			}
 		}
 
-		/// <summary>Drags the orbs of the missing numbers and colours onto the two gaps (or a wrong one onto the second) and submits.</summary>
+		/// <summary>
+		/// Drags the orbs of the missing numbers and colours from their places onto the two gaps' slots (or a wrong one onto the
+		/// second) and submits; the first of the right ones is let go halfway first: below the row, it is not taken and slides home.
+		/// </summary>
 		static void DropOrbs(GameManager_P110 game, bool right)
 		{
 			EngineLoop.Run(1f);
-			float[] slots = { -465f, -260f, -60f, 105f, 285f, 455f };
 			List<OrbDrag_110> unused = new List<OrbDrag_110>(game.orblist);
 			List<int> gaps = Enumerable.Range(0, 6).Where(i => !game.mainorb[i].gameObject.activeSelf).ToList();
 			for (int k = 0; k < gaps.Count; k++)
@@ -225,7 +227,15 @@ namespace Galrevia.Tests
 				int gap = gaps[k];
 				OrbDrag_110 orb = unused.Find(o => (o.ballnumber == game.mainorblabel[gap].text && o.ballcolor == game.orbcolorcode[gap]) == (right || k == 0));
 				unused.Remove(orb);
-				GameScene.DragTo(orb.gameObject, new Vector3(slots[gap], 50f, 0f));
+				if (right && k == 0)
+				{
+					Vector3 home = orb.transform.position;
+					GameScene.DragOnto(orb.gameObject, Vector3.Lerp(home, GamesAL1Tests.OrbSlot(orb, gap), 0.5f));
+					EngineLoop.Run(1.5f);
+					Assert.Equal(string.Empty, game.answerstring[gap]);
+					Assert.Equal(home, orb.transform.position);
+				}
+				GameScene.DragOnto(orb.gameObject, GamesAL1Tests.OrbSlot(orb, gap));
 			}
 			EngineLoop.RunFrames(2);
 			game.SubmitAnswer();
