@@ -198,10 +198,13 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManagerP120), component =>
 			{
 				// Five question sets, flies, fly slots, number choices and columns; the feedback cards hidden; the fence a
-				// fly dies on (known by its name, on a collider).
+				// fly dies on (known by its name, on a collider), below the spot the clones spawn at and the grid of slots
+				// above it they fly to.
 				Sized(component, 5, "questionSetArr", "fliesArr", "fliesSlotArr", "numberSelectionArr", "posColumnArr");
 				FeedbackHidden(component);
-				Child("dieFence", component.transform).gameObject.AddComponent<BoxCollider2D>();
+				Transform fence = Child("dieFence", component.transform);
+				fence.localPosition = new Vector3(0f, -400f, 0f);
+				fence.gameObject.AddComponent<BoxCollider2D>();
 			})
 			&& AddScene(typeof(GameManagerP18), component =>
 			{

@@ -225,7 +225,7 @@ namespace Galrevia.Player
 			{
 				// The scene's pool; the zapple it copies (its body, its fading puff and its shine); the animated art
 				// of the dispenser, oven, chef and counter, the counter's eleven digits; the container the zapples
-				// fall into, and the killbox that takes one falling past it.
+				// fall into, and below it the killbox that takes one falling past it.
 				GameManager_P286 game = (GameManager_P286)component;
 				Create(typeof(PoolingSystem), "PoolingSystem", game.transform.parent, new List<Component>(), "poolingObjectDataList", new PoolingSystem.PoolingObjectData[0]);
 				game.zapple.name = "Zapple";
@@ -239,7 +239,9 @@ namespace Galrevia.Player
 				Transform digits = Child("Digits", game.numbers.transform.GetChild(0));
 				Places(digits, "Digit", 11);
 				game.container.AddComponent<BoxCollider2D>().isTrigger = true;
-				Child("Killbox", game.transform).gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
+				Transform killbox = Child("Killbox", game.transform);
+				killbox.localPosition = new Vector3(0f, -500f, 0f);
+				killbox.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
 			})
 			&& AddScene(typeof(GameManager_P318), component =>
 			{

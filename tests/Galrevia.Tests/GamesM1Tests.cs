@@ -82,11 +82,11 @@ namespace Galrevia.Tests
 				EngineLoop.Run(2f);
 				PanelFeedbackScript feedback = game.panelFeedbackCard.GetComponent<PanelFeedbackScript>();
 				game.submitAnswer("2");
-				// A clone flying to its slot, dragged onto the fence, dies there.
+				// A clone flying to its slot, dragged from there onto the fence, dies there.
 				P120_FlieScript fly = game.fliesArr[0].GetComponentInChildren<P120_FlieScript>();
 				Assert.True(EngineLoop.RunUntil(() => fly.isPermissionToFly, 10f));
-				Collider2D fence = GameObject.Find("dieFence").GetComponent<Collider2D>();
-				GameScene.DragTo(fly.gameObject, fly.transform.parent.InverseTransformPoint(fence.transform.position), () => fly.SendMessage("OnTriggerEnter2D", fence));
+				GameObject fence = GameObject.Find("dieFence");
+				GameScene.DragOver(fly.gameObject, fence, fence);
 				Assert.True(fly.heavenRing.activeSelf && !fly.isPermissionToFly);
 				Assert.True(EngineLoop.RunUntil(() => M1Games.Text(game.lblUserScore) == "1000", 15f));
 				Assert.True(feedback.correctCard.activeSelf);

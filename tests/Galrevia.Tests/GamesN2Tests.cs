@@ -708,8 +708,9 @@ namespace Galrevia.Tests
 				void Bake(bool right)
 				{
 					// The starting zapple falls into the container, then (for the right answer) each dispensed one is
-					// dragged in (the first, let go on the rim, bounces out and falls past into the killbox: gone, and another
-					// comes) and the three are tapped to count them; the wrong answer is submitted before adding any.
+					// dragged in from the dispenser (the first, let go on the rim, bounces out and falls past into the killbox:
+					// gone, and another comes) and the three are tapped to count them; the wrong answer is submitted before
+					// adding any.
 					EngineLoop.RunUntil(() => game.zappleSpawn.transform.childCount > 0, 10f);
 					foreach (ZapplePie_Zapple fallen in game.zappleSpawn.GetComponentsInChildren<ZapplePie_Zapple>())
 						fallen.SendMessage("OnTriggerEnter2D", container);
@@ -718,7 +719,7 @@ namespace Galrevia.Tests
 						Assert.True(EngineLoop.RunUntil(() => game.dispenser.transform.childCount > 1, 10f), "no zapple was dispensed");
 						EngineLoop.RunFrames(2);
 						GameObject dragged = game.dispenser.transform.GetChild(1).gameObject;
-						GameScene.DragOnto(dragged, game.container.transform.position, () => dragged.SendMessage("OnTriggerEnter2D", container));
+						GameScene.DragOver(dragged, game.container, game.container);
 						if (i > 0)
 							continue;
 						dragged.SendMessage("OnTriggerExit2D", container);
