@@ -702,7 +702,8 @@ namespace Galrevia.Player
 				// The topping ball's own sprite and collider (the game's projectile collider); the splat a hit leaves,
 				// fading (the last one already under the pizza, which does not fade itself); the toppings' and filled
 				// slices' art by the names the code tells them by; each slice named for its pizza, as a hit tells it,
-				// with its collider; the eight slices of each of the manager's sample pizzas.
+				// with its collider, under the pizza the code shows for a question of that many slices, around its centre
+				// a slice apart (a hit fills the slice it meets); the eight slices of each of the manager's sample pizzas.
 				GameManager_P263_AL game = (GameManager_P263_AL)component;
 				foreach (List<UI2DSprite> sample in new[] { game.managerpizza2, game.managerpizza3, game.managerpizza4, game.managerpizza6, game.managerpizza8 })
 					for (int i = 0; i < 8; i++)
@@ -727,6 +728,9 @@ namespace Galrevia.Player
 					GameObject sliceObject = ((UI2DSprite)slice.GetValue(game)).gameObject;
 					sliceObject.name = "Pizza" + slice.Name[5];
 					sliceObject.AddComponent<PolygonCollider2D>();
+					sliceObject.transform.SetParent(Get<GameObject>(game, "pizza" + slice.Name[5]).transform, false);
+					float angle = Mathf.PI / 2f - 2f * Mathf.PI * (slice.Name[7] - '1' + 0.5f) / (slice.Name[5] - '0');
+					sliceObject.transform.localPosition = new Vector3(100f * Mathf.Cos(angle), 100f * Mathf.Sin(angle), 0f);
 				}
 			})
 			// The topping ball follows the pointer itself while held (its Update), as a slingshot's is pulled.

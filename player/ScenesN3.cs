@@ -322,10 +322,14 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(PlayerShip_SpaceInvader), component =>
 			{
-				// Two bullets.
+				// Two bullets side by side, each at the place it is put back at before a launch.
 				PlayerShip_SpaceInvader ship = (PlayerShip_SpaceInvader)component;
 				for (int i = 0; i < 2; i++)
-					ship.bullets.Add((Bullet_SpaceInvader)Create(typeof(Bullet_SpaceInvader), "Bullet" + i, ship.transform, new List<Component>()));
+				{
+					Bullet_SpaceInvader bullet = (Bullet_SpaceInvader)Create(typeof(Bullet_SpaceInvader), "Bullet" + i, ship.transform, new List<Component>());
+					bullet.transform.localPosition = bullet.resetPosition = new Vector3(-50f + 100f * i, 0f, 0f);
+					ship.bullets.Add(bullet);
+				}
 			})
 			&& AddScene(typeof(P53_GameManager_303), component =>
 			{
