@@ -309,18 +309,55 @@ namespace Galrevia.Player
 			})
 			// Each option's sprite is the piece the slot's trigger meets, as in the normal mode's scene.
 			&& AddScene(typeof(P34_OptionScript_239_AL), option => Carries(((P34_OptionScript_239_AL)option).optionSpriteObject, "One"))
-			// The Venn diagram's two circles, whose tags a shape's trigger compares (over both, it sits in the middle).
-			&& AddScene(typeof(P55_GameManager_271_AL), game =>
+			// The Venn diagram's two circles, whose tags a shape's trigger compares (over both, it sits in the middle): 250
+			// units round, 300 apart, so they overlap only in their middle part. The three points a shape is put at in each
+			// part stand in that part, one above another; the shapes start in a row below the diagram, and the answer window's
+			// copies of them in its panel.
+			&& AddScene(typeof(P55_GameManager_271_AL), component =>
 			{
+				P55_GameManager_271_AL game = (P55_GameManager_271_AL)component;
 				foreach (string side in new[] { "Left", "Right" })
-					Carries(Child(side, ((P55_GameManager_271_AL)game).vennDiagramWidgetParent.transform).gameObject, side);
+				{
+					GameObject circle = Carries(Child(side, game.vennDiagramWidgetParent.transform).gameObject, side, typeof(CircleCollider2D));
+					circle.GetComponent<CircleCollider2D>().radius = 250f;
+					circle.transform.localPosition = new Vector3(side == "Left" ? -150f : 150f, 100f, 0f);
+				}
+				for (int i = 0; i < 3; i++)
+				{
+					game.leftSidePointArray[i].transform.localPosition = new Vector3(-280f, 100f * i, 0f);
+					game.centerPointArray[i].transform.localPosition = new Vector3(0f, 100f * i, 0f);
+					game.rightSidePointArray[i].transform.localPosition = new Vector3(280f, 100f * i, 0f);
+					game.initialPositionObjectArray[i].transform.localPosition = game.optionObjectArray[i].transform.localPosition = new Vector3(-300f + 300f * i, -400f, 0f);
+				}
+				InAnswerWindow(game.answerDisplayScript, game.answerOptionScriptArray.Select(shape => shape.gameObject).ToArray());
 			})
-			// The three places a battery is plugged in meet its trigger by their tag.
+			// The three places a battery is plugged in meet its trigger by their tag: the places of the equation's three
+			// batteries (an option let go there sits at the place, in the empty battery's stead), in a row, 400 units apart;
+			// the four option batteries start in a row below them, and the answer window's battery in its panel.
 			&& AddScene(typeof(P14_GameManager_142_AL), component =>
 			{
 				P14_GameManager_142_AL game = (P14_GameManager_142_AL)component;
-				foreach (GameObject point in new[] { game.leftBatteryColliderPoint, game.middleBatteryColliderPoint, game.rightBatteryColliderPoint })
-					Carries(point, "Player");
+				GameObject[] points = { game.leftBatteryColliderPoint, game.middleBatteryColliderPoint, game.rightBatteryColliderPoint };
+				GameObject[] batteries = { game.leftBatteryObject, game.middleBatteryObject, game.rightBatteryObject };
+				for (int i = 0; i < 3; i++)
+				{
+					Carries(points[i], "Player").transform.localPosition = new Vector3(-400f + 400f * i, 150f, 0f);
+					batteries[i].transform.localPosition = points[i].transform.localPosition;
+				}
+				GameObject[] options = { game.option1BatteryObject, game.option2BatteryObject, game.option3BatteryObject, game.option4BatteryObject };
+				for (int i = 0; i < options.Length; i++)
+				{
+					Transform start = options[i].GetComponent<P14_BatteryScript_142_AL>().initialPointObject.transform;
+					start.SetParent(options[i].transform.parent, false);
+					start.localPosition = options[i].transform.localPosition = new Vector3(-300f + 200f * i, -300f, 0f);
+				}
+				InAnswerWindow(game.answerDisplayScript, game.answerOptionScript.gameObject);
+			})
+			// The correct-answer window's dial, on its own key points.
+			&& AddScene(typeof(P33_GameManager_316_AL), component =>
+			{
+				P33_DraggedDialScript_316 dial = ((P33_GameManager_316_AL)component).answerDraggedObjectScript;
+				InAnswerWindow(((P33_GameManager_316_AL)component).answerDisplayScript, dial.keyPointObjectArray.Append(dial.mainParent).ToArray());
 			})
 			&& AddScene(typeof(P04_GameManager_250_AL), LinePoints)
 			&& AddScene(typeof(P37_GameManager_269_AL), LinePoints)
@@ -371,11 +408,20 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(P31_GameManager_207_AL), component =>
 			{
-				// Each fruit's button carries its topping.
+				// Each fruit's button carries its topping. The places a round's one, two or three buttons go to stand in a row
+				// below the box a topping is let go in (OnReleaseIngredientButton), 200 units apart; they come in from its left.
 				P31_GameManager_207_AL game = (P31_GameManager_207_AL)component;
 				GameObject[] buttons = { game.orangeButtonObject, game.cherryButtonObject, game.kiwiButtonObject, game.peachButtonObject, game.blueBerryButtonObject, game.mangoButtonObject };
 				for (int i = 0; i < buttons.Length; i++)
 					buttons[i].AddComponent<P31_CakeScript_207_AL>().buttonToppyingType = (P31_GameManager_207_AL.ToppingType)(i + 1);
+				game.initialButtonPosition.transform.localPosition = new Vector3(-900f, -500f, 0f);
+				foreach (GameObject[] row in new[] { new[] { game.oneButtonPosition }, game.twoButtonPositionArray, game.threeButtonPositionArray })
+					for (int i = 0; i < row.Length; i++)
+						row[i].transform.localPosition = new Vector3(200f * i - 100f * (row.Length - 1), -500f, 0f);
+				// The dragged topping starts over no cake piece.
+				P31_CakeScript_207_AL topping = game.draggedToppingSpriteObject.GetComponent<P31_CakeScript_207_AL>();
+				Object.DestroyImmediate(topping.collidedCakePieces);
+				topping.collidedCakePieces = null;
 				// Each speech bubble holds its label and, found by tag, its topping icon ("One"), wrong ("Left") and correct ("Right") marks.
 				foreach (GameObject speech in game.questionSpeechObjectArray)
 				{
@@ -384,15 +430,21 @@ namespace Galrevia.Player
 					Child("Wrong", speech.transform).gameObject.tag = "Left";
 					Child("Correct", speech.transform).gameObject.tag = "Right";
 				}
-				// Each cake (its number of slices in its name) holds its slices ("Respawn"), each with its collider ("Ten") and topping parent ("Three").
+				// Each cake (its number of slices in its name) holds its slices ("Respawn"), each with its collider ("Ten") and topping parent ("Three"),
+				// round its middle, 120 units out; the answer's cakes (whose slices the game gathers at its start, so shown) stand
+				// above the box a topping is let go in.
 				foreach (System.Reflection.FieldInfo field in typeof(P31_GameManager_207_AL).GetFields())
 				{
 					System.Text.RegularExpressions.Match slices = System.Text.RegularExpressions.Regex.Match(field.Name, "\\d+");
 					if (!field.Name.EndsWith("Parent") || !slices.Success || !(field.GetValue(game) is GameObject cake) || IsNull(cake))
 						continue;
-					for (int i = 0; i < int.Parse(slices.Value); i++)
+					if (field.Name.StartsWith("answer"))
+						cake.transform.localPosition = new Vector3(0f, 700f, 0f);
+					for (int i = 0, count = int.Parse(slices.Value); i < count; i++)
 					{
 						Transform slice = Child("Slice" + i, cake.transform);
+						float angle = Mathf.PI * (0.5f - 2f * (i + 0.5f) / count);
+						slice.localPosition = new Vector3(Mathf.Cos(angle), Mathf.Sin(angle), 0f) * 120f;
 						slice.gameObject.tag = "Respawn";
 						slice.gameObject.AddComponent<P31_CakeScript_207_AL>();
 						Child("Collider", slice).gameObject.AddComponent<BoxCollider2D>().gameObject.tag = "Ten";
@@ -464,6 +516,22 @@ namespace Galrevia.Player
 				game.loadObjectPrefab.tag = "One";
 				game.loadObjectPrefab.AddComponent<BoxCollider2D>();
 			})
+			// The area model's four cells, two by two (a row for each part of the first number, a column for each part of the
+			// second), 200 units apart; the four parts' buttons a chip is pressed out of in a row below. No chip is held yet,
+			// and the chip that is copied is over no cell.
+			&& AddScene(typeof(P53_GameManager_259_AL), component =>
+			{
+				P53_GameManager_259_AL game = (P53_GameManager_259_AL)component;
+				for (int i = 0; i < 4; i++)
+				{
+					game.slotColliderObjectArray[i].transform.localPosition = new Vector3(-100f + 200f * (i % 2), 100f - 200f * (i / 2), 0f);
+					game.optionButtonLabelClassArray[i].transform.localPosition = new Vector3(-300f + 200f * i, -400f, 0f);
+				}
+				P53_ChipScript_259_AL chip = game.optionPrefab.GetComponent<P53_ChipScript_259_AL>();
+				Object.DestroyImmediate(chip.collidedObject);
+				Object.DestroyImmediate(game.selectedShapeObject);
+				chip.collidedObject = game.selectedShapeObject = null;
+			})
 			&& AddScene(typeof(P53_SlotScript_259_AL), slot =>
 			{
 				// A slot of the area model holds two chips, one for each factor's part; a chip's trigger meets it by its tag.
@@ -485,6 +553,7 @@ namespace Galrevia.Player
 						dot.rowY = (id - 1) / grid.Item2 + 1;
 						dot.gameObject.tag = "Two";
 						dot.gameObject.AddComponent<BoxCollider2D>();
+						dot.transform.localPosition = DotPlace(dot.columnX, dot.rowY, grid.Item2);
 					}
 			})
 			// The four scrollers' number labels (the tens and ones of the count, and of the equation's).
@@ -523,6 +592,14 @@ namespace Galrevia.Player
 			foreach (System.Reflection.FieldInfo field in owner.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public))
 				if (field.FieldType == typeof(string) && field.GetValue(owner) == null)
 					field.SetValue(owner, string.Empty);
+		}
+
+		/// <summary>The copies of a game's pieces that its correct-answer window shows stand in the window's panel, hidden with it
+		/// until the game shows the answer, not on the pieces a user drags.</summary>
+		static void InAnswerWindow(CorrectAnswerDisplay display, params GameObject[] parts)
+		{
+			foreach (GameObject part in parts)
+				part.transform.SetParent(display.panel.transform, false);
 		}
 
 		static Transform[] Places(Transform parent, string name, int count)

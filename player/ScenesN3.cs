@@ -64,11 +64,22 @@ namespace Galrevia.Player
 				option.isNew = option.gameManager239 != null;
 			})
 			&& AddScene(typeof(P34_GameManager_239_New), game => AnswerSlot(((P34_GameManager_239_New)game).answerSlotObject, typeof(P34_OptionScript)))
-			// The dial's five key points meet its trigger by their tag (planet 316, normal and AL).
-			&& AddScene(typeof(P33_DraggedDialScript_316), dial =>
+			// The dial's five key points meet its trigger by their tag (planet 316, normal and AL). The dial is dragged by its
+			// mainParent, which holds it, along the key points beside it, 200 units apart by rising x (its Update clamps the
+			// drag between the first and the last; ResetDial sets it on the first). It starts over no key point.
+			&& AddScene(typeof(P33_DraggedDialScript_316), component =>
 			{
-				foreach (GameObject point in ((P33_DraggedDialScript_316)dial).keyPointObjectArray)
-					Carries(point, "One");
+				P33_DraggedDialScript_316 dial = (P33_DraggedDialScript_316)component;
+				UnityEngine.Object.DestroyImmediate(dial.collidedObject);
+				dial.collidedObject = null;
+				Transform track = dial.transform.parent;
+				dial.mainParent.transform.SetParent(track, false);
+				dial.transform.SetParent(dial.mainParent.transform, false);
+				for (int i = 0; i < dial.keyPointObjectArray.Length; i++)
+				{
+					Carries(dial.keyPointObjectArray[i], "One").transform.SetParent(track, false);
+					dial.keyPointObjectArray[i].transform.localPosition = new Vector3(-400f + 200f * i, 0f, 0f);
+				}
 			})
 			&& AddScene(typeof(P04_GameManager_250), LinePoints)
 			&& AddScene(typeof(P37_GameManager_269), LinePoints)
@@ -342,6 +353,7 @@ namespace Galrevia.Player
 					dot.rowY = i / 3 + 1;
 					dot.gameObject.tag = "Two";
 					dot.gameObject.AddComponent<BoxCollider2D>();
+					dot.transform.localPosition = DotPlace(dot.columnX, dot.rowY, 3);
 					Need(dot.blinkSpriteClass.gameObject, typeof(TweenAlpha));
 				}
 			})
@@ -431,11 +443,23 @@ namespace Galrevia.Player
 			Need(slot, typeof(BoxCollider2D));
 		}
 
-		/// <summary>The eight points a line is drawn between (planets 250 and 269, normal and AL) meet the line's detector by their tag.</summary>
+		/// <summary>
+		/// The eight points a line is drawn between (planets 250 and 269, normal and AL) meet the line's detector by their tag.
+		/// They stand round the shape, A to H clockwise from its top left corner, 300 units out: opposite points make the lines
+		/// through its middle that the answers name (BF and DH a rectangle's, AE and CG besides for a square).
+		/// </summary>
 		static void LinePoints(Component game)
 		{
-			foreach (char point in "ABCDEFGH")
-				Carries(Get<GameObject>(game, "point" + point + "Object"), "One");
+			Vector2[] places = { new Vector2(-1f, 1f), new Vector2(0f, 1f), new Vector2(1f, 1f), new Vector2(1f, 0f), new Vector2(1f, -1f), new Vector2(0f, -1f), new Vector2(-1f, -1f), new Vector2(-1f, 0f) };
+			for (int i = 0; i < places.Length; i++)
+				Carries(Get<GameObject>(game, "point" + "ABCDEFGH"[i] + "Object"), "One").transform.localPosition = places[i] * 300f;
+		}
+
+		/// <summary>A dot of planet 303's board of size by size (normal and AL) by its column and row: 200 units apart, the board
+		/// centred on its object, so the 3x3 and 4x4 boards' dots never share a place.</summary>
+		static Vector3 DotPlace(int column, int row, int size)
+		{
+			return new Vector3((column - (size + 1) / 2f) * 200f, ((size + 1) / 2f - row) * 200f, 0f);
 		}
 
 		/// <summary>Each scroller's labels 0 to 9, one under another, 100 units apart.</summary>

@@ -98,14 +98,14 @@ namespace Galrevia.Tests
 		}
 	
 		/// <summary>
-		/// Presses the line's first point label, drags onto its second (the drag's detector meets the point it
-		/// touches) and lets go.
+		/// Presses the line's first point, moves the finger by the screen pixels to its second (the drag's detector under the
+		/// finger meets the point once over it) and lets go.
 		/// </summary>
 		static void DrawLine(GameManager_ZapZapMath game, string line)
 		{
+			GameScene.PointAt(Scene.Get<GameObject>(game, "point" + line[0] + "Object"));
 			game.GetType().GetMethod("OnPressPoint" + line[0] + "Label").Invoke(game, null);
-			P04_DetectorScript_250_AL detector = Scene.Get<GameObject>(game, "draggedItemSpriteObject").GetComponent<P04_DetectorScript_250_AL>();
-			detector.SendMessage("OnTriggerEnter2D", Scene.Get<GameObject>(game, "point" + line[1] + "Object").GetComponent<Collider2D>());
+			Assert.True(GameScene.MoveOver(Scene.Get<GameObject>(game, "draggedItemSpriteObject"), Scene.Get<GameObject>(game, "point" + line[1] + "Object")));
 			game.GetType().GetMethod("OnReleasePointLabels").Invoke(game, null);
 		}
 
@@ -118,20 +118,23 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.PlayToGameOver(game, () => { DrawLine(game, "AB"); game.OnClickSubmitButton(); }, "Partition shapes");
 		}
 	
-		/// <summary>Drags each shape into the part of the diagram it belongs to (its trigger meets that circle, or both for the middle), leaving out what belongs to neither (or every shape in the middle), then submit.</summary>
+		/// <summary>
+		/// Drags each shape by the screen pixels to a point of the part of the diagram it belongs to (or every shape to the
+		/// middle), where its trigger meets the circles it is then over, leaving out what belongs to neither; then submit.
+		/// </summary>
 		static void SortShapes(P55_GameManager_271_AL game, bool right)
 		{
-			GameObject Circle(string side) => game.vennDiagramWidgetParent.transform.Find(side).gameObject;
-			foreach (GameObject option in game.optionObjectArray)
+			GameObject[] circles = { game.vennDiagramWidgetParent.transform.Find("Left").gameObject, game.vennDiagramWidgetParent.transform.Find("Right").gameObject };
+			for (int i = 0; i < game.optionObjectArray.Length; i++)
 			{
-				string shape = option.GetComponent<P55_OptionScript_271_AL>().optionShapeString;
-				if (!right || game.centerAnswerList.Contains(shape) && Scene.Get<int>(game, "totalCenterAnswer") > 0)
-					GameScene.DragInto(option, Circle("Left"), option, Circle("Left"), Circle("Right"));
-				else if (game.leftAnswerList.Contains(shape) || game.rightAnswerList.Contains(shape))
-				{
-					GameObject circle = Circle(game.leftAnswerList.Contains(shape) ? "Left" : "Right");
-					GameScene.DragInto(option, circle, option, circle);
-				}
+				string shape = game.optionObjectArray[i].GetComponent<P55_OptionScript_271_AL>().optionShapeString;
+				GameObject[] part = !right || game.centerAnswerList.Contains(shape) && Scene.Get<int>(game, "totalCenterAnswer") > 0 ? game.centerPointArray
+					: game.leftAnswerList.Contains(shape) ? game.leftSidePointArray : game.rightAnswerList.Contains(shape) ? game.rightSidePointArray : null;
+				if (part == null)
+					continue;
+				Assert.True(GameScene.DragPart(game.optionObjectArray[i], part[i], 1f, circles));
+				// It counts in the part it was dropped in.
+				Assert.Contains(game.optionObjectArray[i], part == game.centerPointArray ? game.userCenterOptionList : part == game.leftSidePointArray ? game.userLeftOptionList : game.userRightOptionList);
 			}
 			game.OnClickSubmitButton();
 		}
@@ -140,7 +143,16 @@ namespace Galrevia.Tests
 		public void P271_SortsShapesIntoTheDiagram()
 		{
 			P55_GameManager_271_AL game = AdaptiveLearningPlay.Start<P55_GameManager_271_AL>();
-			AdaptiveLearningPlay.AnswerRight(game, () => SortShapes(game, true));
+			// A shape let go halfway to the diagram meets neither circle and goes back to its place.
+			AdaptiveLearningPlay.AnswerRight(game, () =>
+			{
+				GameObject shape = game.optionObjectArray[0];
+				Vector3 start = shape.transform.localPosition;
+				Assert.False(GameScene.DragPart(shape, game.centerPointArray[0], 0.5f, game.vennDiagramWidgetParent.transform.Find("Left").gameObject, game.vennDiagramWidgetParent.transform.Find("Right").gameObject));
+				EngineLoop.Run(0.5f);
+				Assert.Equal(start, shape.transform.localPosition);
+				SortShapes(game, true);
+			});
 			AdaptiveLearningPlay.PlayToGameOver(game, () => SortShapes(game, false), "Classify shapes in a hierarchy");
 		}
 	
@@ -375,15 +387,7 @@ namespace Galrevia.Tests
 			int[][] parts = { new[] { 0, 2 }, new[] { 0, 3 }, new[] { 1, 2 }, new[] { 1, 3 } };
 			for (int cell = 0; cell < 4; cell++)
 				foreach (int part in parts[cell])
-				{
-					game.OnPressOptionButton(game.optionButtonLabelClassArray[part].gameObject);
-					P53_ChipScript_259_AL chip = Scene.Get<GameObject>(game, "selectedShapeObject").GetComponent<P53_ChipScript_259_AL>();
-					chip.SendMessage("OnTriggerEnter2D", game.slotColliderObjectArray[cell].GetComponent<Collider2D>());
-					Input.SetMouseButton(0, true);
-					EngineLoop.RunFrames(2);
-					Input.SetMouseButton(0, false);
-					EngineLoop.Run(0.5f);
-				}
+					Assert.True(DropChip(game, part, cell));
 			// The four cells filled, the product's panel opens.
 			Assert.Equal(4, game.isCorrectSlotCount);
 			Assert.True(EngineLoop.RunUntil(() => game.submitButtonObject.transform.localScale == Vector3.one, 10f));
@@ -394,25 +398,41 @@ namespace Galrevia.Tests
 			game.OnClickSubmitButton();
 		}
 
+		/// <summary>
+		/// Presses the part's button, where the finger's chip comes out, and moves the finger by the screen pixels the share of
+		/// the way to the cell (the chip under it meets the cell once over it), then lets go. True if it met the cell.
+		/// </summary>
+		static bool DropChip(P53_GameManager_259_AL game, int part, int cell, float share = 1f)
+		{
+			GameScene.PointAt(game.optionButtonLabelClassArray[part].gameObject);
+			game.OnPressOptionButton(game.optionButtonLabelClassArray[part].gameObject);
+			Input.SetMouseButton(0, true);
+			EngineLoop.RunFrames(2);
+			bool met = GameScene.MoveOver(Scene.Get<GameObject>(game, "selectedShapeObject"), game.slotColliderObjectArray[cell], share);
+			Input.SetMouseButton(0, false);
+			EngineLoop.Run(0.5f);
+			return met;
+		}
+
 		[Fact]
 		public void P259_MultipliesWithTheAreaModel()
 		{
 			P53_GameManager_259_AL game = AdaptiveLearningPlay.Start<P53_GameManager_259_AL>();
 			Assert.Equal(196, Scene.Get<int>(game, "question2RealAnswer"));
-			AdaptiveLearningPlay.AnswerRight(game, () => MultiplyByParts(game, 0));
+			// A chip let go halfway to its cell meets none and is taken away.
+			AdaptiveLearningPlay.AnswerRight(game, () => { Assert.False(DropChip(game, 0, 0, 0.5f)); Assert.Equal(0, game.isCorrectSlotCount); MultiplyByParts(game, 0); });
 			AdaptiveLearningPlay.PlayToGameOver(game, () => MultiplyByParts(game, 1), "Multiply with an area model");
 		}
 
-		/// <summary>Presses the first dot and drags through the others, the drag's detector touching each, lets go and submits.</summary>
+		/// <summary>Presses the first dot and moves the finger by the screen pixels through the others (the drag's detector under it
+		/// meets each once over it), lets go and submits.</summary>
 		static void DrawThrough(P53_GameManager_303_AL game, params int[] dots)
 		{
 			P53_TriggerScript_303_AL[] grid = game.dotStyle3x3.GetComponentsInChildren<P53_TriggerScript_303_AL>();
+			GameScene.PointAt(grid.First(dot => dot.dotID == dots[0]).gameObject);
 			game.OnPressTriggerObject(grid.First(dot => dot.dotID == dots[0]).gameObject);
 			foreach (int id in dots.Skip(1))
-			{
-				EngineLoop.RunFrames(2);
-				game.draggedItemSpriteObject.SendMessage("OnTriggerEnter2D", grid.First(dot => dot.dotID == id).GetComponent<Collider2D>());
-			}
+				Assert.True(GameScene.MoveOver(game.draggedItemSpriteObject, grid.First(dot => dot.dotID == id).gameObject));
 			game.OnReleaseTriggerObject();
 			EngineLoop.Run(0.5f);
 			game.OnClickSubmitButton();
@@ -504,7 +524,15 @@ namespace Galrevia.Tests
 				GameObject place = new[] { game.leftBatteryColliderPoint, game.middleBatteryColliderPoint, game.rightBatteryColliderPoint }.First(point => point.activeSelf);
 				GameScene.DragInto(battery, place, battery, place);
 			}
-			AdaptiveLearningPlay.AnswerRight(game, () => PlugIn(true));
+			// A battery let go halfway to the empty place meets none and goes back to its start.
+			AdaptiveLearningPlay.AnswerRight(game, () =>
+			{
+				GameObject place = new[] { game.leftBatteryColliderPoint, game.middleBatteryColliderPoint, game.rightBatteryColliderPoint }.First(point => point.activeSelf);
+				Vector3 start = game.option1BatteryObject.transform.localPosition;
+				Assert.False(GameScene.DragPart(game.option1BatteryObject, place, 0.5f, place));
+				Assert.Equal(start, game.option1BatteryObject.transform.localPosition);
+				PlugIn(true);
+			});
 			AdaptiveLearningPlay.PlayToGameOver(game, () => PlugIn(false), "Add and subtract fractions");
 		}
 	
@@ -775,22 +803,30 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.PlayToGameOver(game, () => Link(game, game.hexagonPiecesArray, 1, game.OnClickSubmitButton), "Add and subtract within 10000");
 		}
 
-		/// <summary>Drags each button's topping by the pointer onto as many cake pieces as it asks for (the piece's collider meets its trigger), one piece each, then submit.</summary>
+		/// <summary>
+		/// Presses the topping's button and moves the finger by the screen pixels the share of the way to the cake piece (the
+		/// topping under it meets the piece's collider once over it), then lets go. True if it met the piece.
+		/// </summary>
+		static bool TopPiece(P31_GameManager_207_AL game, P31_GameManager_207_AL.ToppingType type, int piece, float share = 1f)
+		{
+			GameObject button = System.Array.Find(new[] { game.orangeButtonObject, game.cherryButtonObject, game.kiwiButtonObject, game.peachButtonObject, game.blueBerryButtonObject, game.mangoButtonObject },
+				b => b.GetComponent<P31_CakeScript_207_AL>().buttonToppyingType == type);
+			GameScene.PointAt(button);
+			game.OnPressingIngredientButton(button);
+			bool met = GameScene.MoveOver(game.draggedToppingSpriteObject, game.currentQuestionCakeSliceScriptList[piece].colliderWidget, share);
+			game.OnReleaseIngredientButton();
+			EngineLoop.RunFrames(2);
+			return met;
+		}
+
+		/// <summary>Drags each button's topping onto as many cake pieces as it asks for, one piece each, then submit.</summary>
 		static void Top(P31_GameManager_207_AL game)
 		{
-			GameObject[] buttons = { game.orangeButtonObject, game.cherryButtonObject, game.kiwiButtonObject, game.peachButtonObject, game.blueBerryButtonObject, game.mangoButtonObject };
 			P31_GameManager_207_AL.ToppingType[] types = { game.button1ToppingType, game.button2ToppingType, game.button3ToppingType };
 			int piece = 0;
 			for (int i = 0; i < 3; i++)
 				for (int n = Scene.Get<int>(game, "answerTopping" + (i + 1)); n > 0 && types[i] != P31_GameManager_207_AL.ToppingType.NONE; n--)
-				{
-					game.OnPressingIngredientButton(System.Array.Find(buttons, b => b.GetComponent<P31_CakeScript_207_AL>().buttonToppyingType == types[i]));
-					Input.SetMousePosition(new Vector3(Screen.width / 2f, Screen.height / 2f, 0f));
-					EngineLoop.RunFrames(2);
-					game.draggedToppingSpriteObject.SendMessage("OnTriggerEnter2D", game.currentQuestionCakeSliceScriptList[piece++].colliderWidget.GetComponent<Collider2D>());
-					game.OnReleaseIngredientButton();
-					EngineLoop.RunFrames(2);
-				}
+					Assert.True(TopPiece(game, types[i], piece++));
 			game.OnClickSubmitButton();
 		}
 
@@ -798,7 +834,13 @@ namespace Galrevia.Tests
 		public void P207_TopsTheCakePiecesAsRequested()
 		{
 			P31_GameManager_207_AL game = AdaptiveLearningPlay.Start<P31_GameManager_207_AL>();
-			AdaptiveLearningPlay.AnswerRight(game, () => Top(game));
+			// A topping let go halfway to the cake meets no piece and tops none.
+			AdaptiveLearningPlay.AnswerRight(game, () =>
+			{
+				Assert.False(TopPiece(game, game.button1ToppingType, 0, 0.5f));
+				Assert.False(game.currentQuestionCakeSliceScriptList[0].isOccupied);
+				Top(game);
+			});
 			// Wrong: the cake sent without its toppings.
 			AdaptiveLearningPlay.PlayToGameOver(game, game.OnClickSubmitButton, "Partition shapes into equal shares");
 		}

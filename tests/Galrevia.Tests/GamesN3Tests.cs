@@ -154,7 +154,17 @@ namespace Galrevia.Tests
 		{
 			using (GamesN3.Serve(out P33_GameManager_316 game))
 			{
-				GamesN1.Answer(game, true, () => { Dial(game, 0); game.OnClickSubmitButton(); });
+				// The dial let go halfway to the next key point meets none and goes back to the first.
+				GamesN1.Answer(game, true, () =>
+				{
+					EngineLoop.Run(2f);
+					P33_DraggedDialScript_316 dial = game.draggedDotSpriteObject.GetComponent<P33_DraggedDialScript_316>();
+					Assert.False(GameScene.DragPart(dial.gameObject, dial.keyPointObjectArray[1], 0.5f, dial.keyPointObjectArray));
+					EngineLoop.Run(0.5f);
+					Assert.Equal(dial.keyPointObjectArray[0].transform.position, dial.transform.position);
+					Dial(game, 0);
+					game.OnClickSubmitButton();
+				});
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 				GamesN1.Answer(game, false, () => { Dial(game, 1); game.OnClickSubmitButton(); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
@@ -466,7 +476,13 @@ namespace Galrevia.Tests
 		{
 			using (GamesN3.Serve(out P04_GameManager_250 game))
 			{
-				GamesN1.Answer(game, true, () => DrawLine(game, GamesN3.Answer(game, "answer_option_1")));
+				// A line let go halfway to its second point meets none and is not drawn.
+				GamesN1.Answer(game, true, () =>
+				{
+					Assert.False(DrawLine(game, GamesN3.Answer(game, "answer_option_1"), 0.5f));
+					Assert.False(game.isCompleteLine);
+					Assert.True(DrawLine(game, GamesN3.Answer(game, "answer_option_1")));
+				});
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 				GamesN1.Answer(game, false, () => DrawLine(game, OtherLine(GamesN3.Answer(game, "answer_option_1"))));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
@@ -488,17 +504,19 @@ namespace Galrevia.Tests
 		}
 
 		/// <summary>
-		/// Presses the line's first point label, drags onto its second (the drag's detector meets the point it
-		/// touches) and lets go.
+		/// Presses the line's first point, moves the finger by the screen pixels the share of the way to its second (the drag's
+		/// detector under the finger meets the point once over it) and lets go. True if it met the point.
 		/// </summary>
-		static void DrawLine(GameManager_ZapZapMath game, string line)
+		static bool DrawLine(GameManager_ZapZapMath game, string line, float share = 1f)
 		{
 			EngineLoop.Run(1.5f);
+			EngineLoop.RunUntil(() => Scene.Get<GameObject>(game, "point" + line[0] + "Object").activeInHierarchy, 5f);
+			GameScene.PointAt(Scene.Get<GameObject>(game, "point" + line[0] + "Object"));
 			game.GetType().GetMethod("OnPressPoint" + line[0] + "Label").Invoke(game, null);
-			P04_DetectorScript detector = Scene.Get<GameObject>(game, "draggedItemSpriteObject").GetComponent<P04_DetectorScript>();
-			detector.SendMessage("OnTriggerEnter2D", Scene.Get<GameObject>(game, "point" + line[1] + "Object").GetComponent<Collider2D>());
+			bool met = GameScene.MoveOver(Scene.Get<GameObject>(game, "draggedItemSpriteObject"), Scene.Get<GameObject>(game, "point" + line[1] + "Object"), share);
 			game.GetType().GetMethod("OnReleasePointLabels").Invoke(game, null);
 			EngineLoop.RunFrames(2);
+			return met;
 		}
 
 		/// <summary>A line between two points that no line of the answer touches (P04 submits a line once drawn).</summary>
@@ -937,17 +955,16 @@ namespace Galrevia.Tests
 			}
 		}
 
-		/// <summary>Presses the first dot and drags through the others (the detector meets each), then lets go.</summary>
+		/// <summary>Presses the first dot and moves the finger by the screen pixels through the others (the detector under it meets
+		/// each once over it), then lets go.</summary>
 		static void DrawThrough(P53_GameManager_303 game, params int[] dots)
 		{
 			EngineLoop.Run(3f);
 			Transform board = game.dotStyle3x3.transform;
+			GameScene.PointAt(board.Find("Dot" + dots[0]).gameObject);
 			game.OnPressTriggerObject(board.Find("Dot" + dots[0]).gameObject);
 			foreach (int dot in dots.Skip(1))
-			{
-				game.draggedItemSpriteObject.SendMessage("OnTriggerEnter2D", board.Find("Dot" + dot).GetComponent<Collider2D>());
-				EngineLoop.RunFrames(2);
-			}
+				Assert.True(GameScene.MoveOver(game.draggedItemSpriteObject, board.Find("Dot" + dot).gameObject));
 			game.OnReleaseTriggerObject();
 			EngineLoop.RunFrames(2);
 		}

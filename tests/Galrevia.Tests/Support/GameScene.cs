@@ -124,6 +124,50 @@ namespace Galrevia.Tests.Support
 			UICamera.Notify(item, "OnPress", false);
 		}
 
+		/// <summary>The finger put on the part where the screen shows it (Input.mousePosition), as a game that moves its piece
+		/// under the finger reads it.</summary>
+		public static void PointAt(GameObject part)
+		{
+			Input.SetMousePosition(UICamera.mainCamera.WorldToScreenPoint(part.transform.position));
+			EngineLoop.RunFrames(2);
+		}
+
+		/// <summary>
+		/// The finger moved by the screen pixels from where it is the share of the way to the place, the game moving its piece
+		/// under it; once the piece is over the place's collider, the piece's trigger handler meets it. True if it met.
+		/// </summary>
+		public static bool MoveOver(GameObject piece, GameObject place, float share = 1f)
+		{
+			Vector3 from = Input.mousePosition;
+			Input.SetMousePosition(from + (UICamera.mainCamera.WorldToScreenPoint(place.transform.position) - from) * share);
+			EngineLoop.RunFrames(2);
+			return Meet(piece, piece.transform, place);
+		}
+
+		/// <summary>The parts whose colliders what the piece moves is over meet the piece's trigger handler (each one's own
+		/// collider). True if any did.</summary>
+		public static bool Meet(GameObject piece, Transform moved, params GameObject[] parts)
+		{
+			bool met = false;
+			foreach (GameObject part in parts)
+				if (part.GetComponent<Collider2D>().OverlapPoint(moved.position))
+				{
+					piece.SendMessage("OnTriggerEnter2D", part.GetComponent<Collider2D>());
+					met = true;
+				}
+			return met;
+		}
+
+		/// <summary>Drags the piece by the screen pixels that take what it moves the share of the way to the place, and lets it
+		/// go there; the parts it is then over meet it first (Meet). True if any did.</summary>
+		public static bool DragPart(GameObject piece, GameObject place, float share, params GameObject[] parts)
+		{
+			Transform moved = piece.GetComponent<UIDragObject>()?.target ?? piece.transform;
+			bool met = false;
+			Drag(piece, () => Towards(moved, place, piece) * share, () => met = Meet(piece, moved, parts));
+			return met;
+		}
+
 		public static bool RunUntilStarted(GameManager_ZapZapMath game, float maxSeconds = 10f)
 		{
 			return EngineLoop.RunUntil(() => Status(game) == GameManager_ZapZapMath.GameStatus.GAME_STARTED, maxSeconds);
