@@ -208,14 +208,16 @@ namespace Galrevia.Player
 						grid.gridParent = cell.gameObject;
 						grid.plantSpriteObject = Child("Plant", cell).gameObject.AddComponent<UI2DSprite>();
 					}
+				FarmShapes(game);
 			})
 			// A shape button of planet 165 reports its presses to the adaptive-learning game.
 			&& AddScene(typeof(P12_OptionButtonScript), button => ((P12_OptionButtonScript)button).isAL = ((P12_OptionButtonScript)button).gameManager165AL != null)
 			&& AddScene(typeof(P22_GameManager_195_AL), component =>
 			{
 				// The board's twelve cells (tagged "Five") and the pieces (tagged "Three"), each piece of the shape its
-				// name's letter gives, covering as many cells as its shape; all report to the adaptive-learning game. The
-				// pause panel waits folded away: while it is open the code keeps the pieces' colliders off.
+				// name's letter gives, covering as many cells as its shape; all report to the adaptive-learning game, on the
+				// board as in the normal mode's scene. The pause panel waits folded away: while it is open the code keeps the
+				// pieces' colliders off.
 				P22_GameManager_195_AL game = (P22_GameManager_195_AL)component;
 				game.pauseGamePanel.transform.localScale = Vector3.zero;
 				foreach (GameObject cell in game.gridArray)
@@ -243,6 +245,7 @@ namespace Galrevia.Player
 					script.isAL = true;
 					script.gameManager195AL = game;
 				}
+				TetraBoard(game.gridArray, game.GetComponentsInChildren<TetraPuzzlePiecesScript>(true));
 			})
 			&& AddScene(typeof(P337_Ui), ui =>
 			{
@@ -422,11 +425,12 @@ namespace Galrevia.Player
 			&& AddScene(typeof(P35_GameManager_210_AL), component =>
 			{
 				// The fossils on the grid, in the list and in the correct-answer window are sprites; the window's area labels are labels;
-				// as in the fossil dig, the sand's seven columns and rows a cell (100 pixels) apart, the pointer that digs the cells
-				// it passes (while the pause panel is folded away).
+				// as in the fossil dig, the sand's seven columns and rows a cell (100 pixels) apart (the cell cloned from its prefab,
+				// out of the scene), the pointer that digs the cells it passes (while the pause panel is folded away).
 				P35_GameManager_210_AL game = (P35_GameManager_210_AL)component;
 				for (int i = 0; i < 7; i++)
 					game.gridPositionIndicatorArray[i].transform.localPosition = new Vector3(100f * (i - 3), 100f * (3 - i), 0f);
+				KeptAsPrefab(game, game.sandGridPrefab);
 				Pointer(game);
 				game.pauseMenuPanel.transform.localScale = Vector3.zero;
 				foreach (GameObject fossil in game.fossilObjectArray.Concat(game.displayFossilObjectArray).Concat(game.answerDisplay21ObjectArray).Concat(game.answerDisplay32ObjectArray).Append(game.answerDisplay42Object))

@@ -94,15 +94,40 @@ namespace Galrevia.Player
 				Need(game.farmGridPrefab, typeof(UI2DSprite), typeof(P12_FarmGridScript));
 				foreach (GameObject shape in new[] { game.quadShapePrefab, game.rightTrianglePrefab, game.isoTriangleShapePrefab, game.trapezoidShapePrefab, game.parallalogramShapePrefab })
 					Need(shape, typeof(UI2DSprite), typeof(BoxCollider2D), typeof(P12_ShapeObjectScript));
+				FarmShapes(game);
 				HiddenUntilShown(game, "PFeedbackObject", "NFeedbackObject");
 			});
+
+		/// <summary>
+		/// The farm games of planet 165: the shape held and the one placed before it are set by the code as a shape is made
+		/// (the scene leaves them empty); the farm cell and the five shapes it clones are prefabs, out of the scene.
+		/// </summary>
+		static void FarmShapes(Component game)
+		{
+			foreach (string held in new[] { "selectedShapeObject", "prefixShapeObject" })
+			{
+				Object.DestroyImmediate((GameObject)FindField(game.GetType(), held).GetValue(game));
+				FindField(game.GetType(), held).SetValue(game, null);
+			}
+			foreach (string prefab in new[] { "farmGridPrefab", "quadShapePrefab", "rightTrianglePrefab", "isoTriangleShapePrefab", "trapezoidShapePrefab", "parallalogramShapePrefab" })
+				KeptAsPrefab(game, (GameObject)FindField(game.GetType(), prefab).GetValue(game));
+		}
+
+		/// <summary>A prefab the game clones, kept under an inactive holder as an asset out of the scene: only its clones wake.</summary>
+		static void KeptAsPrefab(Component game, GameObject prefab)
+		{
+			Transform prefabs = game.transform.Find("Prefabs") ?? Child("Prefabs", game.transform);
+			prefabs.gameObject.SetActive(false);
+			prefab.transform.SetParent(prefabs, false);
+		}
 
 		/// <summary>
 		/// The puzzle of planet 195 (P22_GameManager_195 and the Tetralot manager): each puzzle piece is of the shape its
 		/// name gives, of as many cells; it (tagged "Three": both managers find the pieces so, the cells' triggers meet
 		/// it) and the twelve grid cells (tagged "Five") carry the colliders their triggers meet, and are of the game's
 		/// kind (isNew: with airships; isOld) and report to P22_GameManager_195 only in its own scene (to no other game's
-		/// manager). The pause panel waits folded away: while it is open the code keeps the pieces' colliders off.
+		/// manager), the cells in place of the bare ones wired, on the board (TetraBoard). The pause panel waits folded away:
+		/// while it is open the code keeps the pieces' colliders off.
 		/// </summary>
 		static void TetraPuzzle(Component game, string kind)
 		{
@@ -123,11 +148,33 @@ namespace Galrevia.Player
 			GameObject[] grid = (GameObject[])FindField(game.GetType(), "gridArray").GetValue(game);
 			for (int i = 0; i < grid.Length; i++)
 			{
+				Object.DestroyImmediate(grid[i]);
 				GameObject cell = grid[i] = Create(typeof(TetraPuzzleGridScript), "Grid" + i, game.transform, built, reportTo).gameObject;
 				FindField(typeof(TetraPuzzleGridScript), kind).SetValue(cell.GetComponent<TetraPuzzleGridScript>(), true);
 				cell.tag = "Five";
 				cell.AddComponent<BoxCollider2D>();
 				cell.AddComponent<UI2DSprite>();
+			}
+			TetraBoard(grid, game.GetComponentsInChildren<TetraPuzzlePiecesScript>(true));
+		}
+
+		/// <summary>
+		/// The board of planet 195's puzzle as the pieces' placement check reads it (TetraPuzzlePiecesScript.CheckIsSuitableLocation:
+		/// a cell's right neighbour has the next id, the one under it four more): the twelve cells (150 pixels) in three rows of
+		/// four; under it the tray the pieces are scattered around (their generatedPoint), and out of the screen the place each
+		/// piece waits at, its own (its initialPoint).
+		/// </summary>
+		static void TetraBoard(GameObject[] grid, TetraPuzzlePiecesScript[] pieces)
+		{
+			for (int i = 0; i < grid.Length; i++)
+			{
+				grid[i].transform.localPosition = new Vector3(150f * (i % 4) - 225f, 300f - 150f * (i / 4), 0f);
+				grid[i].GetComponent<BoxCollider2D>().size = new Vector2(150f, 150f);
+			}
+			for (int i = 0; i < pieces.Length; i++)
+			{
+				pieces[i].generatedPoint.transform.localPosition = new Vector3(0f, -450f, 0f);
+				pieces[i].transform.localPosition = pieces[i].initialPoint.transform.localPosition = new Vector3(200f * i - 2000f, -1500f, 0f);
 			}
 		}
 	}

@@ -33,14 +33,36 @@ namespace Galrevia.Player
 			});
 
 		/// <summary>A hexagon game's scene: its seven pieces (each holding its label) and decorations as its code gets them,
-		/// a sound for each piece of the equation, the feedback waiting hidden.</summary>
+		/// the pieces on the board as its code links them, a sound for each piece of the equation, the feedback waiting hidden.</summary>
 		static void Hexagons(Component game, P08_MusicManager music)
 		{
 			Furnish(game);
 			Pointer(game);
+			Honeycomb((GameObject[])FindField(game.GetType(), "hexagonPiecesArray").GetValue(game));
 			music.hexagonPiecesMusicalAudio = new AudioClip[7];
 			music.hexagonPiecesTickAudio = new AudioClip[7];
 			HiddenUntilShown(game, "PFeedbackObject", "NFeedbackObject");
+		}
+
+		/// <summary>
+		/// The board of a hexagon game's seven pieces as its code links them (CheckIsLinkable): piece 3 in the middle, the
+		/// others around it in the ring 1-2-5-6-7-4, a cell (200 pixels) from their neighbours, each piece's collider within
+		/// its own cell, so the pointer is over one piece at a time.
+		/// </summary>
+		static void Honeycomb(GameObject[] pieces)
+		{
+			int[] ring = { 1, 2, 5, 6, 7, 4 };
+			for (int i = 0; i < ring.Length; i++)
+			{
+				float angle = (150f + 60f * i) * Mathf.Deg2Rad;
+				pieces[ring[i] - 1].transform.localPosition = new Vector3(200f * Mathf.Cos(angle), 200f * Mathf.Sin(angle), 0f);
+			}
+			pieces[2].transform.localPosition = Vector3.zero;
+			foreach (GameObject piece in pieces)
+			{
+				Need(piece, typeof(BoxCollider2D));
+				piece.GetComponent<BoxCollider2D>().size = new Vector2(160f, 160f);
+			}
 		}
 
 		/// <summary>The object a game moves to the pointer while the screen is held (its undraggableObject, draggedObject):

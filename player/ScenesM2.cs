@@ -223,10 +223,13 @@ namespace Galrevia.Player
 			{ typeof(P44_GameManager_237), Of<P44_GameManager_237>((game, scene) => scene.ToyFactory(game)) },
 			{ typeof(P26_GameManager_210), Of<P26_GameManager_210>((game, scene) =>
 				{
-					// The sand's seven columns and rows a cell (100 pixels) apart, the pointer that digs the cells it passes (while
-					// the pause panel is folded away).
+					// The sand's seven columns and rows a cell (100 pixels) apart, whose 49 cells the code clones from their prefab
+					// (out of the scene) at its start, the pointer that digs the cells it passes (while the pause panel is folded away).
 					for (int i = 0; i < 7; i++)
 						game.gridPositionIndicatorArray[i].transform.localPosition = new Vector3(100f * (i - 3), 100f * (3 - i), 0f);
+					foreach (GameObject wired in game.sandGridObjectArray)
+						UnityEngine.Object.DestroyImmediate(wired);
+					KeptAsPrefab(game, game.sandGridPrefab);
 					Pointer(game);
 					game.pauseGamePanel.transform.localScale = Vector3.zero;
 					foreach (GameObject fossil in game.fossilObjectArray.Concat(game.displayFossilObjectArray))
@@ -249,18 +252,33 @@ namespace Galrevia.Player
 
 		static readonly bool ScenesM2CakeDeluxe = AddScene(typeof(P26_ScriptManager_CakeDeluxe), component =>
 		{
-			// Each piece (an option to drag, a shadow) is its own widget, shown, dragged and hit by its collider; each
-			// cell holds its drop triggers, the whole cell's and its halves'. The feedback waits hidden.
+			// Each piece (an option to drag, a shadow) is its own widget, shown, dragged and hit by its collider, placed on
+			// the cells a cell's width (150 pixels, as the icing is sized) apart, and waits out of the screen at its own
+			// initial place. The cake's 25 cells lie in five rows of five by their ids (a two-cell shape spreads right or
+			// down from its lowest), each holding its drop triggers: the whole cell's and its halves'. The feedback waits hidden.
 			P26_ScriptManager_CakeDeluxe cake = (P26_ScriptManager_CakeDeluxe)component;
-			foreach (GameObject piece in cake.optionShapeArray.Concat(cake.questionShapeArray))
+			GameObject[] pieces = cake.optionShapeArray.Concat(cake.questionShapeArray).ToArray();
+			for (int i = 0; i < pieces.Length; i++)
 			{
-				piece.GetComponent<P26_CakeDecoShapeScript>().optionWidget = piece;
-				piece.AddComponent<UIWidget>();
-				piece.AddComponent<BoxCollider2D>();
+				P26_CakeDecoShapeScript shape = pieces[i].GetComponent<P26_CakeDecoShapeScript>();
+				shape.optionWidget = pieces[i];
+				shape.gridWidth = 150;
+				pieces[i].transform.localPosition = shape.initialPosition.transform.localPosition = new Vector3(200f * (i % 10) - 900f, -1500f - 200f * (i / 10), 0f);
+				pieces[i].AddComponent<UIWidget>();
+				pieces[i].AddComponent<BoxCollider2D>();
 			}
-			foreach (P26_CakeGridScript cell in cake.gridObjectArray.Select(cell => cell.GetComponent<P26_CakeGridScript>()))
-				foreach (GameObject trigger in new[] { cell.wholeGridCollider, cell.halfGridTopCollider, cell.halfGridBottomCollider, cell.halfGridLeftCollider, cell.halfGridRightCollider })
-					trigger.AddComponent<BoxCollider2D>();
+			for (int i = 0; i < cake.gridObjectArray.Length; i++)
+			{
+				P26_CakeGridScript cell = cake.gridObjectArray[i].GetComponent<P26_CakeGridScript>();
+				cell.transform.localPosition = new Vector3(150f * (i % 5) - 300f, 450f - 150f * (i / 5), 0f);
+				foreach ((GameObject trigger, Vector2 centre, Vector2 size) in new[] { (cell.wholeGridCollider, Vector2.zero, new Vector2(150f, 150f)),
+					(cell.halfGridTopCollider, new Vector2(0f, 37.5f), new Vector2(150f, 75f)), (cell.halfGridBottomCollider, new Vector2(0f, -37.5f), new Vector2(150f, 75f)),
+					(cell.halfGridLeftCollider, new Vector2(-37.5f, 0f), new Vector2(75f, 150f)), (cell.halfGridRightCollider, new Vector2(37.5f, 0f), new Vector2(75f, 150f)) })
+				{
+					trigger.transform.localPosition = centre;
+					trigger.AddComponent<BoxCollider2D>().size = size;
+				}
+			}
 			cake.pFeedbackObject.SetActive(false);
 			cake.nFeedbackObject.SetActive(false);
 		});
@@ -398,13 +416,16 @@ namespace Galrevia.Player
 
 			/// <summary>
 			/// The scene of the hexcavation games: the seven hexagon pieces (each with its label; in the basic game's
-			/// scene they call its manager), the rocks, fossils, ores, ambers and light rays of the digging, and the
-			/// music manager's sources and piece sounds.
+			/// scene they call its manager) on the board as its code links them, in place of the bare ones wired, the
+			/// rocks, fossils, ores, ambers and light rays of the digging, and the music manager's sources and piece sounds.
 			/// </summary>
 			public void Hexcavation(Component game, P08_MusicManager music, bool isEmber)
 			{
 				Pointer(game);
+				foreach (GameObject wired in (GameObject[])game.GetType().GetField("hexagonPiecesArray").GetValue(game))
+					UnityEngine.Object.DestroyImmediate(wired);
 				GameObject[] hexagons = Pieces("Hexagon", 7, typeof(P08_HexagonPieces), typeof(UI2DSprite), typeof(BoxCollider2D));
+				Honeycomb(hexagons);
 				foreach (P08_HexagonPieces piece in hexagons.Select(hexagon => hexagon.GetComponent<P08_HexagonPieces>()))
 				{
 					piece.is_Ember_119 = isEmber;

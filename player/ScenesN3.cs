@@ -14,11 +14,13 @@ namespace Galrevia.Player
 		static readonly bool ScenesN3 =
 			AddScene(typeof(P08_GameManager_119), component =>
 			{
-				// The pointer, the round's time, a tick and a note for each of the seven pieces, which report to their game.
+				// The pointer, the round's time, a tick and a note for each of the seven pieces, which lie on the board as the code
+				// links them and report to their game.
 				Pointer(component);
 				((P08_GameManager_119)component).timerPerLvl = 180f;
 				((P08_GameManager_119)component).hexagonPiecesMusicalAudio = new AudioClip[7];
 				((P08_GameManager_119)component).hexagonPiecesTickAudio = new AudioClip[7];
+				Honeycomb(((P08_GameManager_119)component).hexagonPiecesArray);
 				foreach (GameObject piece in ((P08_GameManager_119)component).hexagonPiecesArray)
 				{
 					piece.GetComponent<P08_HexagonPieces>().is_119 = true;
@@ -31,6 +33,7 @@ namespace Galrevia.Player
 				((P08_GameManager_133)component).timerPerLvl = 180f;
 				((P08_GameManager_133)component).hexagonPiecesMusicalAudio = new AudioClip[7];
 				((P08_GameManager_133)component).hexagonPiecesTickAudio = new AudioClip[7];
+				Honeycomb(((P08_GameManager_133)component).hexagonPiecesArray);
 				foreach (GameObject piece in ((P08_GameManager_133)component).hexagonPiecesArray)
 				{
 					piece.GetComponent<P08_HexagonPieces>().is_133 = true;
@@ -353,6 +356,7 @@ namespace Galrevia.Player
 				game.farmGridPrefab.GetComponent<P12_GridScript>().gridParent = game.farmGridPrefab;
 				game.farmGridPrefab.AddComponent<UI2DSprite>();
 				game.farmGridPrefab.AddComponent<BoxCollider2D>();
+				FarmShapes(game);
 				UI2DSprite black = game.blackGridObject.GetComponent<UI2DSprite>();
 				black.width = 620;
 				black.height = 620;

@@ -91,6 +91,9 @@ namespace Galrevia.Tests
 					{
 						GameObject piece = game.activePuzzlePiecesList.First(p => string.Concat(p.GetComponent<TetraPuzzlePiecesScript>().puzzleValueList) == rows[row]);
 						GameObject[] cells = game.gridArray.Skip(4 * row).Take(4).ToArray();
+						// Let go halfway from the tray first, over no cell of its row: it meets none and is not placed.
+						GameScene.DragOverPartway(piece, cells[0], 0.5f, cells);
+						Assert.True(piece.activeSelf);
 						GameScene.DragOver(piece, cells[0], cells);
 						Assert.Equal(piece, cells[3].GetComponent<TetraPuzzleGridScript>().collidedObject);
 					}

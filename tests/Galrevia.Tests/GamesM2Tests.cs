@@ -654,6 +654,12 @@ namespace Galrevia.Tests
 					P26_CakeGridScript[][] cells = pieces.Select(piece => game.gridObjectArray.Select(cell => cell.GetComponent<P26_CakeGridScript>())
 						.Where(cell => cell.answerShapeTypeList.Contains(piece.currentShapeType)).ToArray()).ToArray();
 					bool decorate = !decorated && pieces.Length == 2 && cells.All(pair => pair.Length == 2);
+					if (decorate)
+					{
+						// Let go halfway from the tray, over no cell: it meets none and is not placed.
+						GameScene.DragOverPartway(pieces[0].gameObject, cells[0][0].wholeGridCollider, 0.5f, cells[0].Select(cell => cell.wholeGridCollider).ToArray());
+						Assert.Equal(0, game.totalUserAnswer);
+					}
 					for (int i = 0; decorate && i < 2; i++)
 						GameScene.DragOver(pieces[i].gameObject, cells[i][0].wholeGridCollider, cells[i].Select(cell => cell.wholeGridCollider).ToArray());
 					game.OnClickSubmitButton();

@@ -99,6 +99,11 @@ namespace Galrevia.Tests
 				Link(game, game.hexagonPiecesArray, 0, game.OnClickSubmitButton);
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 				Assert.Equal("1", game.questionCountLabelObject.GetComponent<UILabel>().text);
+				// The finger held between two pieces meets neither.
+				EngineLoop.Run(2f);
+				GameScene.HoldAcross(game, "undraggableObject", new[] { Vector3.Lerp(game.hexagonPiecesArray[0].transform.position, game.hexagonPiecesArray[1].transform.position, 0.5f) }, game.hexagonPiecesArray);
+				Assert.Empty(game.registeredPieceList);
+				Input.SetMouseButton(0, false);
 				Link(game, game.hexagonPiecesArray, 1, game.OnClickSubmitButton);
 				Assert.Equal(1, GamesN1.CorrectCount(game));
 				Assert.Equal("2X2=4", game.displayAnswerLabelObject.GetComponent<UILabel>().text);
@@ -206,19 +211,21 @@ namespace Galrevia.Tests
 				}
 		}
 
-		/// <summary>Drags over the pieces of the question's path in order, leaving off the given number of the last ones, submits and waits for the next question.</summary>
+		/// <summary>
+		/// Holds the screen and moves the finger across the places of the pieces of the question's path in order, leaving off
+		/// the given number of the last ones; a whole path is sent as the finger lifts, a part of one by the submit button while
+		/// the screen is held. Waits for the next question.
+		/// </summary>
 		static void Link(GameManager_ZapZapMath game, GameObject[] pieces, int leftOff, System.Action submit)
 		{
 			EngineLoop.Run(2f);
 			int[] path = Scene.Get<int[]>(game, "generatedArrangementArray");
 			int count = Scene.Get<int>(game, "totalPiecesAvailable");
-			foreach (int id in path.Take(count - leftOff))
-			{
-				GameScene.Touch(game, pieces[id - 1]);
-				EngineLoop.RunFrames(2);
-			}
+			GameScene.HoldAcross(game, "undraggableObject", path.Take(count - leftOff).Select(id => pieces[id - 1].transform.position), pieces);
 			int index = Scene.Get<int>(game, "currentQuestionIndex");
-			submit();
+			if (leftOff > 0)
+				submit();
+			Input.SetMouseButton(0, false);
 			EngineLoop.RunUntil(() => Scene.Get<int>(game, "currentQuestionIndex") > index || GameScene.Status(game) == GameManager_ZapZapMath.GameStatus.GAME_ENDED, 10f);
 		}
 

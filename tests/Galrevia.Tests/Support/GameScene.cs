@@ -189,5 +189,45 @@ namespace Galrevia.Tests.Support
 			}
 			Input.SetMouseButton(0, false);
 		}
+
+		/// <summary>
+		/// The screen held and the finger moved to each place in turn (world positions), as a user traces a path: the game moves
+		/// its pointer (in the field given) under the finger, and each of the parts then under the pointer meets it (Touch), met
+		/// hearing of it. The screen stays held.
+		/// </summary>
+		public static void HoldAcross(Component game, string pointer, System.Collections.Generic.IEnumerable<Vector3> places, GameObject[] parts, Action<GameObject> met = null)
+		{
+			Input.SetMouseButton(0, true);
+			foreach (Vector3 place in places)
+			{
+				Input.SetMousePosition(UICamera.mainCamera.WorldToScreenPoint(place));
+				EngineLoop.RunFrames(2);
+				Vector3 at = Scene.Get<GameObject>(game, pointer).transform.position;
+				foreach (GameObject part in Array.FindAll(parts, part => part.GetComponent<Collider2D>().OverlapPoint(at)))
+				{
+					Touch(game, part, pointer);
+					met?.Invoke(part);
+				}
+			}
+		}
+
+		/// <summary>
+		/// A drag let go partway: the piece dragged by that share of the screen pixels that take what it moves onto the place; as
+		/// in DragOver, it meets the parts given only if it is then over the place's collider.
+		/// </summary>
+		public static void DragOverPartway(GameObject piece, GameObject place, float share, params GameObject[] parts)
+		{
+			Transform moved = piece.GetComponent<UIDragObject>()?.target ?? piece.transform;
+			Drag(piece, () => Towards(moved, place, piece) * share, () =>
+			{
+				if (place.GetComponent<Collider2D>()?.OverlapPoint(moved.position) == true)
+					foreach (GameObject part in parts)
+					{
+						piece.SendMessage("OnTriggerEnter2D", part.GetComponent<Collider2D>(), SendMessageOptions.DontRequireReceiver);
+						part.SendMessage("OnTriggerEnter2D", piece.GetComponent<Collider2D>(), SendMessageOptions.DontRequireReceiver);
+					}
+				EngineLoop.RunFrames(2);
+			});
+		}
 	}
 }

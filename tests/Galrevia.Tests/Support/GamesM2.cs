@@ -42,9 +42,10 @@ namespace Galrevia.Tests.Support
 
 		/// <summary>
 		/// A hexagon game served three questions (the first of a reply is never played, so two are): asks for its planet's
-		/// questions only; skips the tutorial; draws an equation across the hexagons with the button held on each, pieces
-		/// 1, 2, 3, 4, 7 (the right one: shown, judged right) then 2, 1, 4, 3, 7 (the wrong one), each piece, of whichever
-		/// game's kind, also handed to the game's register where it has one; the posted result and the result page (scored
+		/// questions only; skips the tutorial; draws an equation across the hexagons with the button held and the finger
+		/// moved to each piece's place on the board in turn, pieces 1, 2, 3, 4, 7 (the right one: shown, judged right) then
+		/// 2, 1, 4, 3, 7 (the wrong one), each piece under the pointer, of whichever game's kind, met and also handed to the
+		/// game's register where it has one; the posted result and the result page (scored
 		/// on three questions at the least) show one right of three.
 		/// </summary>
 		public static void PlayHexagons<T>(int planet, string questions, string right, string wrong, Func<T, Action<GameObject>> register = null) where T : Component
@@ -58,12 +59,7 @@ namespace Galrevia.Tests.Support
 				GameObject[] pieces = Scene.Get<GameObject[]>(game, "hexagonPiecesArray");
 				foreach (int[] path in new[] { new[] { 1, 2, 3, 4, 7 }, new[] { 2, 1, 4, 3, 7 } })
 				{
-					Input.SetMouseButton(0, true);
-					foreach (int id in path)
-					{
-						GameScene.Touch(game, pieces[id - 1]);
-						register?.Invoke(game)(pieces[id - 1]);
-					}
+					GameScene.HoldAcross(game, "undraggableObject", path.Select(id => pieces[id - 1].transform.position), pieces, register?.Invoke(game));
 					EngineLoop.Step();
 					Xunit.Assert.Equal(path[0] == 1 ? right : wrong, M1Games.Text(Scene.Get<GameObject>(game, "userEquationLabelObject")));
 					Input.SetMouseButton(0, false);
