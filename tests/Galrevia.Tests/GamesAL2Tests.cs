@@ -933,8 +933,9 @@ namespace Galrevia.Tests
 		}
 
 		/// <summary>
-		/// Plants every shape the buttons offer (or a single one) on the farm: each pressed shape is dragged over the
-		/// first free block of cells it fits, each cell meeting the shape's trigger, and the mouse let go; then submit.
+		/// Plants every shape the buttons offer (or a single one) on the farm: each pressed shape is held by the pointer at the
+		/// middle of the first free block of cells it fits, the cells it covers meeting its trigger, and the mouse let go; then
+		/// submit.
 		/// </summary>
 		static void Plant(P12_GameManager_165_AL game, bool right)
 		{
@@ -944,18 +945,10 @@ namespace Galrevia.Tests
 				for (int n = right ? button.currentAmount : 1; n > 0; n--)
 				{
 					button.OnPressShapeButton();
-					Input.SetMouseButton(0, true);
-					EngineLoop.RunFrames(2);
-					P12_OptionShapeScript shape = game.selectedShapeObject.GetComponent<P12_OptionShapeScript>();
 					P12_GridScript corner = cells.First(c => Block(cells, c, button.scaleX, button.scaleY).All(b => b != null && !used.Contains(b)));
-					foreach (P12_GridScript cell in Block(cells, corner, button.scaleX, button.scaleY))
-					{
-						used.Add(cell);
-						shape.SendMessage("OnTriggerEnter2D", cell.GetComponent<Collider2D>());
-					}
-					EngineLoop.RunFrames(2);
-					Input.SetMouseButton(0, false);
-					EngineLoop.RunFrames(2);
+					P12_GridScript[] block = Block(cells, corner, button.scaleX, button.scaleY).ToArray();
+					used.UnionWith(block);
+					GameScene.HoldPieceOver(game, "selectedShapeObject", block.Aggregate(Vector3.zero, (sum, cell) => sum + cell.transform.position) / block.Length, cells.Select(cell => cell.gameObject));
 				}
 			game.OnClickSubmitButton();
 		}

@@ -976,22 +976,18 @@ namespace Galrevia.Tests
 		}
 
 		/// <summary>
-		/// Presses the button of a square shape, drags it over the top-left cells of the six by six farm it covers
-		/// (their triggers), lets go of the mouse, submits and waits for the next question (the harvest takes long).
+		/// Presses the button of a square shape, holds the screen at the middle of the top-left cells of the six by six farm it
+		/// is to cover (the shape under the finger meets the cells it covers), lets go of the mouse, submits and waits for the
+		/// next question (the harvest takes long).
 		/// </summary>
 		static void Place(P12_GameManager_165 game, string shape, int size)
 		{
 			EngineLoop.Run(3f);
 			System.Array.Find(game.shapeButtonObjectArray, b => b.GetComponent<P12_OptionButtonScript>().optionString == shape).GetComponent<P12_OptionButtonScript>().OnPressShapeButton();
-			Input.SetMouseButton(0, true);
-			EngineLoop.RunFrames(2);
-			GameObject dragged = Scene.Get<GameObject>(game, "selectedShapeObject");
-			foreach (GameObject cell in Scene.Get<System.Collections.Generic.List<GameObject>>(game, "grid6x6ObjectList"))
-				if (cell.GetComponent<P12_GridScript>().posXID < size && cell.GetComponent<P12_GridScript>().posYID < size)
-					dragged.SendMessage("OnTriggerEnter2D", cell.GetComponent<Collider2D>());
-			EngineLoop.RunFrames(2);
-			Input.SetMouseButton(0, false);
-			EngineLoop.RunFrames(2);
+			System.Collections.Generic.List<GameObject> cells = Scene.Get<System.Collections.Generic.List<GameObject>>(game, "grid6x6ObjectList");
+			GameObject[] covered = cells.Where(cell => cell.GetComponent<P12_GridScript>().posXID < size && cell.GetComponent<P12_GridScript>().posYID < size).ToArray();
+			Vector3 middle = covered.Aggregate(Vector3.zero, (sum, cell) => sum + cell.transform.position) / covered.Length;
+			GameScene.HoldPieceOver(game, "selectedShapeObject", middle, cells);
 			int index = Scene.Get<int>(game, "currentQuestionIndex");
 			game.OnClickSubmitButton();
 			EngineLoop.RunUntil(() => Scene.Get<int>(game, "currentQuestionIndex") > index || GameScene.Status(game) == GameManager_ZapZapMath.GameStatus.GAME_ENDED, 30f);

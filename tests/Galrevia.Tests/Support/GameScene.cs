@@ -212,6 +212,25 @@ namespace Galrevia.Tests.Support
 		}
 
 		/// <summary>
+		/// The screen held at the place (world position), where the game moves the piece it holds (in the field given) under the
+		/// finger as the piece grows to its size; each part whose place the piece's collider then covers meets it (the piece's
+		/// trigger handler called with the part's own collider); then let go.
+		/// </summary>
+		public static void HoldPieceOver(Component game, string piece, Vector3 place, System.Collections.Generic.IEnumerable<GameObject> parts)
+		{
+			Input.SetMousePosition(UICamera.mainCamera.WorldToScreenPoint(place));
+			Input.SetMouseButton(0, true);
+			EngineLoop.Run(0.2f);
+			GameObject held = Scene.Get<GameObject>(game, piece);
+			foreach (GameObject part in parts)
+				if (held.GetComponentInChildren<Collider2D>().OverlapPoint(part.transform.position))
+					held.SendMessage("OnTriggerEnter2D", part.GetComponent<Collider2D>());
+			EngineLoop.RunFrames(2);
+			Input.SetMouseButton(0, false);
+			EngineLoop.RunFrames(2);
+		}
+
+		/// <summary>
 		/// A drag let go partway: the piece dragged by that share of the screen pixels that take what it moves onto the place; as
 		/// in DragOver, it meets the parts given only if it is then over the place's collider.
 		/// </summary>
