@@ -99,6 +99,11 @@ namespace Galrevia.Tests
 				Link(game, game.hexagonPiecesArray, 0, game.OnClickSubmitButton);
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 				Assert.Equal("1", game.questionCountLabelObject.GetComponent<UILabel>().text);
+				// The finger held between two pieces meets neither.
+				EngineLoop.Run(2f);
+				GameScene.HoldAcross(game, "undraggableObject", new[] { Vector3.Lerp(game.hexagonPiecesArray[0].transform.position, game.hexagonPiecesArray[1].transform.position, 0.5f) }, game.hexagonPiecesArray);
+				Assert.Empty(game.registeredPieceList);
+				Input.SetMouseButton(0, false);
 				Link(game, game.hexagonPiecesArray, 1, game.OnClickSubmitButton);
 				Assert.Equal(1, GamesN1.CorrectCount(game));
 				Assert.Equal("2X2=4", game.displayAnswerLabelObject.GetComponent<UILabel>().text);
@@ -216,19 +221,21 @@ namespace Galrevia.Tests
 				}
 		}
 
-		/// <summary>Drags over the pieces of the question's path in order, leaving off the given number of the last ones, submits and waits for the next question.</summary>
+		/// <summary>
+		/// Holds the screen and moves the finger across the places of the pieces of the question's path in order, leaving off
+		/// the given number of the last ones; a whole path is sent as the finger lifts, a part of one by the submit button while
+		/// the screen is held. Waits for the next question.
+		/// </summary>
 		static void Link(GameManager_ZapZapMath game, GameObject[] pieces, int leftOff, System.Action submit)
 		{
 			EngineLoop.Run(2f);
 			int[] path = Scene.Get<int[]>(game, "generatedArrangementArray");
 			int count = Scene.Get<int>(game, "totalPiecesAvailable");
-			foreach (int id in path.Take(count - leftOff))
-			{
-				GameScene.Touch(game, pieces[id - 1]);
-				EngineLoop.RunFrames(2);
-			}
+			GameScene.HoldAcross(game, "undraggableObject", path.Take(count - leftOff).Select(id => pieces[id - 1].transform.position), pieces);
 			int index = Scene.Get<int>(game, "currentQuestionIndex");
-			submit();
+			if (leftOff > 0)
+				submit();
+			Input.SetMouseButton(0, false);
 			EngineLoop.RunUntil(() => Scene.Get<int>(game, "currentQuestionIndex") > index || GameScene.Status(game) == GameManager_ZapZapMath.GameStatus.GAME_ENDED, 10f);
 		}
 
@@ -1004,22 +1011,18 @@ namespace Galrevia.Tests
 		}
 
 		/// <summary>
-		/// Presses the button of a square shape, drags it over the top-left cells of the six by six farm it covers
-		/// (their triggers), lets go of the mouse, submits and waits for the next question (the harvest takes long).
+		/// Presses the button of a square shape, holds the screen at the middle of the top-left cells of the six by six farm it
+		/// is to cover (the shape under the finger meets the cells it covers), lets go of the mouse, submits and waits for the
+		/// next question (the harvest takes long).
 		/// </summary>
 		static void Place(P12_GameManager_165 game, string shape, int size)
 		{
 			EngineLoop.Run(3f);
 			System.Array.Find(game.shapeButtonObjectArray, b => b.GetComponent<P12_OptionButtonScript>().optionString == shape).GetComponent<P12_OptionButtonScript>().OnPressShapeButton();
-			Input.SetMouseButton(0, true);
-			EngineLoop.RunFrames(2);
-			GameObject dragged = Scene.Get<GameObject>(game, "selectedShapeObject");
-			foreach (GameObject cell in Scene.Get<System.Collections.Generic.List<GameObject>>(game, "grid6x6ObjectList"))
-				if (cell.GetComponent<P12_GridScript>().posXID < size && cell.GetComponent<P12_GridScript>().posYID < size)
-					dragged.SendMessage("OnTriggerEnter2D", cell.GetComponent<Collider2D>());
-			EngineLoop.RunFrames(2);
-			Input.SetMouseButton(0, false);
-			EngineLoop.RunFrames(2);
+			System.Collections.Generic.List<GameObject> cells = Scene.Get<System.Collections.Generic.List<GameObject>>(game, "grid6x6ObjectList");
+			GameObject[] covered = cells.Where(cell => cell.GetComponent<P12_GridScript>().posXID < size && cell.GetComponent<P12_GridScript>().posYID < size).ToArray();
+			Vector3 middle = covered.Aggregate(Vector3.zero, (sum, cell) => sum + cell.transform.position) / covered.Length;
+			GameScene.HoldPieceOver(game, "selectedShapeObject", middle, cells);
 			int index = Scene.Get<int>(game, "currentQuestionIndex");
 			game.OnClickSubmitButton();
 			EngineLoop.RunUntil(() => Scene.Get<int>(game, "currentQuestionIndex") > index || GameScene.Status(game) == GameManager_ZapZapMath.GameStatus.GAME_ENDED, 30f);

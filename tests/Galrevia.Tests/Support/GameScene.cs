@@ -263,5 +263,64 @@ namespace Galrevia.Tests.Support
 			}
 			Input.SetMouseButton(0, false);
 		}
+
+		/// <summary>
+		/// The screen held and the finger moved to each place in turn (world positions), as a user traces a path: the game moves
+		/// its pointer (in the field given) under the finger, and each of the parts then under the pointer meets it (Touch), met
+		/// hearing of it. The screen stays held.
+		/// </summary>
+		public static void HoldAcross(Component game, string pointer, System.Collections.Generic.IEnumerable<Vector3> places, GameObject[] parts, Action<GameObject> met = null)
+		{
+			Input.SetMouseButton(0, true);
+			foreach (Vector3 place in places)
+			{
+				Input.SetMousePosition(UICamera.mainCamera.WorldToScreenPoint(place));
+				EngineLoop.RunFrames(2);
+				Vector3 at = Scene.Get<GameObject>(game, pointer).transform.position;
+				foreach (GameObject part in Array.FindAll(parts, part => part.GetComponent<Collider2D>().OverlapPoint(at)))
+				{
+					Touch(game, part, pointer);
+					met?.Invoke(part);
+				}
+			}
+		}
+
+		/// <summary>
+		/// The screen held at the place (world position), where the game moves the piece it holds (in the field given) under the
+		/// finger as the piece grows to its size; each part whose place the piece's collider then covers meets it (the piece's
+		/// trigger handler called with the part's own collider); then let go.
+		/// </summary>
+		public static void HoldPieceOver(Component game, string piece, Vector3 place, System.Collections.Generic.IEnumerable<GameObject> parts)
+		{
+			Input.SetMousePosition(UICamera.mainCamera.WorldToScreenPoint(place));
+			Input.SetMouseButton(0, true);
+			EngineLoop.Run(0.2f);
+			GameObject held = Scene.Get<GameObject>(game, piece);
+			foreach (GameObject part in parts)
+				if (held.GetComponentInChildren<Collider2D>().OverlapPoint(part.transform.position))
+					held.SendMessage("OnTriggerEnter2D", part.GetComponent<Collider2D>());
+			EngineLoop.RunFrames(2);
+			Input.SetMouseButton(0, false);
+			EngineLoop.RunFrames(2);
+		}
+
+		/// <summary>
+		/// A drag let go partway: the piece dragged by that share of the screen pixels that take what it moves onto the place; as
+		/// in DragOver, it meets the parts given only if it is then over the place's collider.
+		/// </summary>
+		public static void DragOverPartway(GameObject piece, GameObject place, float share, params GameObject[] parts)
+		{
+			Transform moved = piece.GetComponent<UIDragObject>()?.target ?? piece.transform;
+			Drag(piece, () => Towards(moved, place, piece) * share, () =>
+			{
+				if (place.GetComponent<Collider2D>()?.OverlapPoint(moved.position) == true)
+					foreach (GameObject part in parts)
+					{
+						piece.SendMessage("OnTriggerEnter2D", part.GetComponent<Collider2D>(), SendMessageOptions.DontRequireReceiver);
+						part.SendMessage("OnTriggerEnter2D", piece.GetComponent<Collider2D>(), SendMessageOptions.DontRequireReceiver);
+					}
+				EngineLoop.RunFrames(2);
+			});
+		}
 	}
 }
