@@ -430,7 +430,7 @@ namespace Galrevia.Tests
 			}
 		}
 
-		/// <summary>Drags into each slot the option of its value and shape (or one of another, into the first slot only): the slot meets its sprite.</summary>
+		/// <summary>Drags into each slot the option of its value and shape (or one of another, into the first slot only): the slot, and no other, meets its sprite.</summary>
 		static void FillSlots(GameObject[] options, GameObject[] slots, bool right)
 		{
 			EngineLoop.Run(2f);
@@ -440,6 +440,8 @@ namespace Galrevia.Tests
 				P44_OptionScript option = System.Array.Find(options, o => (o.GetComponent<P44_OptionScript>().optionValue == wanted.optionValue
 					&& o.GetComponent<P44_OptionScript>().optionSpriteType == wanted.optionSpriteType) == right).GetComponent<P44_OptionScript>();
 				GameScene.DragInto(option.gameObject, slot, slot, option.optionSpriteObject);
+				// The two slots stand apart: the option dropped in one is over no other.
+				Assert.DoesNotContain(slots, other => other != slot && other.GetComponent<Collider2D>().OverlapPoint(option.optionSpriteObject.transform.position));
 			}
 		}
 
