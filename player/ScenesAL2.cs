@@ -393,12 +393,14 @@ namespace Galrevia.Player
 			&& AddScene(typeof(P13_GameManager_128_AL), game => NumberLabels(((P13_GameManager_128_AL)game).scrollerValue1Object, ((P13_GameManager_128_AL)game).scrollerValue10Object))
 			&& AddScene(typeof(P08_GameManager_119_AL), component =>
 			{
-				// The pointer, the round's time, a tick and a note for each of the seven pieces, which report to their game.
+				// The pointer, the round's time, a tick and a note for each of the seven pieces, which lie on the board as the code
+				// links them and report to their game.
 				P08_GameManager_119_AL game = (P08_GameManager_119_AL)component;
 				Pointer(game);
 				game.timerPerLvl = 180f;
 				game.hexagonPiecesMusicalAudio = new AudioClip[7];
 				game.hexagonPiecesTickAudio = new AudioClip[7];
+				Honeycomb(game.hexagonPiecesArray);
 				foreach (GameObject piece in game.hexagonPiecesArray)
 				{
 					piece.GetComponent<P08_PiecesScript_119_AL>().is_119AL = true;
@@ -412,6 +414,7 @@ namespace Galrevia.Player
 				game.timerPerLvl = 180f;
 				game.hexagonPiecesMusicalAudio = new AudioClip[7];
 				game.hexagonPiecesTickAudio = new AudioClip[7];
+				Honeycomb(game.hexagonPiecesArray);
 				foreach (GameObject piece in game.hexagonPiecesArray)
 				{
 					piece.GetComponent<P08_PiecesScript_119_AL>().is_133AL = true;

@@ -778,16 +778,16 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.PlayToGameOver(game, () => DialNumber(game, 4), "Equivalent fractions");
 		}
 
-		/// <summary>Drags over the pieces of the question's path in order, leaving off the given number of the last ones, then submit.</summary>
+		/// <summary>Holds the screen and moves the finger across the places of the pieces of the question's path in order, leaving
+		/// off the given number of the last ones; a whole path is sent as the finger lifts, a part of one by the submit button
+		/// while the screen is held.</summary>
 		static void Link(GameManager_ZapZapMath game, GameObject[] pieces, int leftOff, System.Action submit)
 		{
 			int[] path = Scene.Get<int[]>(game, "generatedArrangementArray");
-			foreach (int id in path.Take(Scene.Get<int>(game, "totalPiecesAvailable") - leftOff))
-			{
-				GameScene.Touch(game, pieces[id - 1]);
-				EngineLoop.RunFrames(2);
-			}
-			submit();
+			GameScene.HoldAcross(game, "undraggableObject", path.Take(Scene.Get<int>(game, "totalPiecesAvailable") - leftOff).Select(id => pieces[id - 1].transform.position), pieces);
+			if (leftOff > 0)
+				submit();
+			Input.SetMouseButton(0, false);
 		}
 
 		[Fact]

@@ -69,23 +69,19 @@ namespace Galrevia.Tests.Support
 		/// </summary>
 		public static void DragInto(GameObject item, GameObject place, GameObject handler, params GameObject[] partners)
 		{
-			Transform moved = item.GetComponent<UIDragObject>()?.target ?? item.transform;
-			Drag(item, () => Towards(moved, place, item), () =>
-			{
-				if (place.GetComponent<Collider2D>()?.OverlapPoint(moved.position) == true)
-					foreach (GameObject partner in partners)
-						handler.SendMessage("OnTriggerEnter2D", partner.GetComponent<Collider2D>());
-			});
+			DragInto(item, place, 1f, handler, partners);
 		}
 
-		/// <summary>
-		/// Drags the item by the screen pixels halfway from where it starts to the place and lets go there: the contacts are made
-		/// only if what it moves is then over the place's collider, as DragInto makes them at the end of the way.
-		/// </summary>
+		/// <summary>As DragInto, let go halfway: the contacts are made only if what it moves is then over the place's collider.</summary>
 		public static void DragHalfway(GameObject item, GameObject place, GameObject handler, params GameObject[] partners)
 		{
+			DragInto(item, place, 0.5f, handler, partners);
+		}
+
+		static void DragInto(GameObject item, GameObject place, float share, GameObject handler, GameObject[] partners)
+		{
 			Transform moved = item.GetComponent<UIDragObject>()?.target ?? item.transform;
-			Drag(item, () => Towards(moved, place, item) / 2f, () =>
+			Drag(item, () => Towards(moved, place, item) * share, () =>
 			{
 				if (place.GetComponent<Collider2D>()?.OverlapPoint(moved.position) == true)
 					foreach (GameObject partner in partners)
@@ -230,21 +226,7 @@ namespace Galrevia.Tests.Support
 		/// </summary>
 		public static void DragOver(GameObject piece, GameObject place, params GameObject[] parts)
 		{
-			Transform moved = piece.GetComponent<UIDragObject>()?.target ?? piece.transform;
-			bool over = false;
-			Drag(piece, () => Towards(moved, place, piece), () =>
-			{
-				over = place.GetComponent<Collider2D>()?.OverlapPoint(moved.position) == true;
-				foreach (GameObject part in over ? parts : new GameObject[0])
-				{
-					piece.SendMessage("OnTriggerEnter2D", part.GetComponent<Collider2D>(), SendMessageOptions.DontRequireReceiver);
-					if (piece.GetComponent<Collider2D>() is Collider2D own)
-						part.SendMessage("OnTriggerEnter2D", own, SendMessageOptions.DontRequireReceiver);
-				}
-				EngineLoop.RunFrames(2);
-			});
-			if (over)
-				UICamera.Notify(place, "OnDrop", piece);
+			DragOverPartway(piece, place, 1f, parts);
 		}
 
 		/// <summary>
@@ -304,23 +286,26 @@ namespace Galrevia.Tests.Support
 			EngineLoop.RunFrames(2);
 		}
 
-		/// <summary>
-		/// A drag let go partway: the piece dragged by that share of the screen pixels that take what it moves onto the place; as
-		/// in DragOver, it meets the parts given only if it is then over the place's collider.
-		/// </summary>
+		/// <summary>A drag let go partway: the piece dragged by that share of the screen pixels that take what it moves onto the
+		/// place; as in DragOver, it meets the parts given, and is dropped on the place, only if it is then over the place's
+		/// collider.</summary>
 		public static void DragOverPartway(GameObject piece, GameObject place, float share, params GameObject[] parts)
 		{
 			Transform moved = piece.GetComponent<UIDragObject>()?.target ?? piece.transform;
+			bool over = false;
 			Drag(piece, () => Towards(moved, place, piece) * share, () =>
 			{
-				if (place.GetComponent<Collider2D>()?.OverlapPoint(moved.position) == true)
-					foreach (GameObject part in parts)
-					{
-						piece.SendMessage("OnTriggerEnter2D", part.GetComponent<Collider2D>(), SendMessageOptions.DontRequireReceiver);
-						part.SendMessage("OnTriggerEnter2D", piece.GetComponent<Collider2D>(), SendMessageOptions.DontRequireReceiver);
-					}
+				over = place.GetComponent<Collider2D>()?.OverlapPoint(moved.position) == true;
+				foreach (GameObject part in over ? parts : new GameObject[0])
+				{
+					piece.SendMessage("OnTriggerEnter2D", part.GetComponent<Collider2D>(), SendMessageOptions.DontRequireReceiver);
+					if (piece.GetComponent<Collider2D>() is Collider2D own)
+						part.SendMessage("OnTriggerEnter2D", own, SendMessageOptions.DontRequireReceiver);
+				}
 				EngineLoop.RunFrames(2);
 			});
+			if (over)
+				UICamera.Notify(place, "OnDrop", piece);
 		}
 	}
 }
