@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UICamera (global namespace, plug-in not shipped): keeps the event state NGUI shares (current camera and touch, last hit, hovered and selected objects); its input handling only casts the pointer's ray into lastHit each frame, events come from callers.
+// Stand-in for NGUI's UICamera (global namespace, plug-in not shipped): keeps the event state NGUI shares (current camera and touch, last hit, hovered and selected objects); its input handling only casts the pointer's ray into lastHit on each frame it moves or is held, events come from callers.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -120,11 +120,15 @@ public class UICamera : MonoBehaviour
 		list.Remove(this);
 	}
 
-	/// NGUI's input handling: the first camera casts a ray through the pointer each frame; lastHit is what it hits, over
-	/// the camera's depth of view (empty when it hits nothing).
+	Vector3 mCastAt = new Vector3(float.NaN, 0f, 0f);
+
+	/// NGUI's input handling: the first camera casts a ray through the pointer on each frame the pointer moves or is held;
+	/// lastHit is what it hits, over the camera's depth of view (empty when it hits nothing). A pointer standing still and
+	/// unpressed keeps its last hit, and no frame pays for a ray it doesn't need.
 	void Update()
 	{
-		if (list[0] != this) return;
+		if (list[0] != this || Input.mousePosition == mCastAt && !Input.GetMouseButton(0)) return;
+		mCastAt = Input.mousePosition;
 		Camera cam = cachedCamera;
 		Physics.Raycast(cam.ScreenPointToRay(Input.mousePosition), out lastHit, cam.farClipPlane - cam.nearClipPlane);
 	}
