@@ -1221,5 +1221,14 @@ namespace Galrevia.Player
 		{
 			FindField(owner.GetType(), name).SetValue(owner, value);
 		}
+
+		/// <summary>The scene holds another object in the field, or none, than the one of its own the wiring gave it (the UI
+		/// camera for an input camera, a piece the code sets once held): that one is removed, the field holds the value.</summary>
+		static void InPlace(Component owner, string name, UnityEngine.Object value)
+		{
+			UnityEngine.Object wired = Get<UnityEngine.Object>(owner, name);
+			UnityEngine.Object.DestroyImmediate(wired is Component part ? part.gameObject : wired);
+			Put(owner, name, value);
+		}
 	}
 }

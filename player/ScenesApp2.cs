@@ -90,9 +90,7 @@ namespace Galrevia.Player
 			// it only past the marker a quarter of the way from the other side, where the UI camera puts the pointer.
 			&& AddScene(typeof(AudioSettingsUI), settings =>
 			{
-				FieldInfo input = FindField(typeof(AudioSettingsUI), "inputCamera");
-				UnityEngine.Object.DestroyImmediate(((Camera)input.GetValue(settings)).gameObject);
-				input.SetValue(settings, UICamera.mainCamera);
+				InPlace(settings, "inputCamera", UICamera.mainCamera);
 				foreach (string toggle in new[] { "BackgroundMusic", "SoundEffect" })
 				{
 					Place(settings, "positionOf" + toggle + "On", -50f);

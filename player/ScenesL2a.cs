@@ -105,10 +105,7 @@ namespace Galrevia.Player
 		static void FarmShapes(Component game)
 		{
 			foreach (string held in new[] { "selectedShapeObject", "prefixShapeObject" })
-			{
-				Object.DestroyImmediate((GameObject)FindField(game.GetType(), held).GetValue(game));
-				FindField(game.GetType(), held).SetValue(game, null);
-			}
+				InPlace(game, held, null);
 			foreach (string prefab in new[] { "farmGridPrefab", "quadShapePrefab", "rightTrianglePrefab", "isoTriangleShapePrefab", "trapezoidShapePrefab", "parallalogramShapePrefab" })
 				KeptAsPrefab(game, (GameObject)FindField(game.GetType(), prefab).GetValue(game));
 		}

@@ -351,8 +351,7 @@ namespace Galrevia.Player
 			public GameObject Clocks(Component game, Type manager, Type clock)
 			{
 				// The tapped clock is set when a clock is tapped: the scene leaves it empty.
-				UnityEngine.Object.DestroyImmediate(Get(game, "selectedClock"));
-				Put(game, "selectedClock", null);
+				InPlace(game, "selectedClock", null);
 				GameObject list = Get(game, "clockList");
 				Add(list, manager);
 				Put(list.GetComponent(manager), "clocksArr", new List<GameObject>(Pieces("Clock", 4, clock)));

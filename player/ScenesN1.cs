@@ -455,9 +455,7 @@ namespace Galrevia.Player
 		{
 			foreach (string wall in new[] { "Out_Left", "Out_Right" })
 				Child(wall, game.transform).gameObject.AddComponent<BoxCollider>();
-			System.Reflection.FieldInfo input = FindField(game.GetType(), "inputCamera");
-			UnityEngine.Object.DestroyImmediate(((Camera)input.GetValue(game)).gameObject);
-			input.SetValue(game, UICamera.mainCamera);
+			InPlace(game, "inputCamera", UICamera.mainCamera);
 			((Transform)FindField(game.GetType(), "bottomLine").GetValue(game)).localPosition = new Vector3(0f, -540f, 0f);
 			GameObject pool = EmptyPool();
 			string[] cells = { "Cell_One", "Cell_Ten", "Cell_Hundred", "Cell_Hundred_Unbreakable", "Cell_Thousand" };

@@ -491,10 +491,7 @@ namespace Galrevia.Player
 			GameObject[] right = Get<GameObject[]>(game, "rightSlotObjectArray");
 			Table(Get<GameObject>(game, "questionObject1"), Get<GameObject>(game, "questionObject2"), Get<GameObject[]>(game, "leftSlotObjectArray"), right);
 			for (int slot = 1; slot <= 2; slot++)
-			{
-				UnityEngine.Object.DestroyImmediate(Get<GameObject>(game, "slot" + slot + "Object"));
-				Put(game, "slot" + slot + "Object", right[slot]);
-			}
+				InPlace(game, "slot" + slot + "Object", right[slot]);
 			StartRow(game, "optionPositionObjectArray", "optionSpriteObject");
 			if (FindField(game.GetType(), "answerDisplayScript") is FieldInfo display)
 			{
@@ -524,9 +521,8 @@ namespace Galrevia.Player
 		/// object, whose trigger meets an option's sprite there (planets 231 and 237, all modes).</summary>
 		static void SlotCollider(Component slot)
 		{
-			UnityEngine.Object.DestroyImmediate(Get<GameObject>(slot, "questionOptionParent"));
+			InPlace(slot, "questionOptionParent", slot.gameObject);
 			Need(slot.gameObject, typeof(BoxCollider2D));
-			Put(slot, "questionOptionParent", slot.gameObject);
 		}
 
 		/// <summary>
