@@ -561,20 +561,10 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(P53_GameManager_303_AL), component =>
 			{
-				// Each grid's dots, numbered row by row from 1, tagged "Two" for the drag's detector.
+				// Each grid's dots, as the normal mode's.
 				P53_GameManager_303_AL game = (P53_GameManager_303_AL)component;
-				foreach (System.ValueTuple<GameObject, int> grid in new[] { (game.dotStyle3x3, 3), (game.dotStyle4x4, 4) })
-					for (int id = 1; id <= grid.Item2 * grid.Item2; id++)
-					{
-						P53_TriggerScript_303_AL dot = (P53_TriggerScript_303_AL)Create(typeof(P53_TriggerScript_303_AL), "Dot" + id, grid.Item1.transform, new List<Component>(), "gameManager303AL", game);
-						dot.isDot = true;
-						dot.dotID = id;
-						dot.columnX = (id - 1) % grid.Item2 + 1;
-						dot.rowY = (id - 1) / grid.Item2 + 1;
-						dot.gameObject.tag = "Two";
-						dot.gameObject.AddComponent<BoxCollider2D>();
-						dot.transform.localPosition = DotPlace(dot.columnX, dot.rowY, grid.Item2);
-					}
+				Dots(game, typeof(P53_TriggerScript_303_AL), game.dotStyle3x3, 3);
+				Dots(game, typeof(P53_TriggerScript_303_AL), game.dotStyle4x4, 4);
 			})
 			// The four scrollers' number labels (the tens and ones of the count, and of the equation's).
 			&& AddScene(typeof(P62_GameManager_309_AL), component =>

@@ -357,22 +357,11 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(P53_GameManager_303), component =>
 			{
-				// The three by three board's nine dots, numbered by row, each found by its tag and name; a line is a sprite.
+				// The three by three and four by four boards' dots; a line is a sprite.
 				P53_GameManager_303 game = (P53_GameManager_303)component;
-				List<Component> built = new List<Component> { game };
 				Need(game.lineObjectPrefab, typeof(UI2DSprite));
-				for (int i = 0; i < 9; i++)
-				{
-					P53_TriggerScript_303 dot = (P53_TriggerScript_303)Create(typeof(P53_TriggerScript_303), "Dot" + (i + 1), game.dotStyle3x3.transform, built);
-					dot.isDot = true;
-					dot.dotID = i + 1;
-					dot.columnX = i % 3 + 1;
-					dot.rowY = i / 3 + 1;
-					dot.gameObject.tag = "Two";
-					dot.gameObject.AddComponent<BoxCollider2D>();
-					dot.transform.localPosition = DotPlace(dot.columnX, dot.rowY, 3);
-					Need(dot.blinkSpriteClass.gameObject, typeof(TweenAlpha));
-				}
+				Dots(game, typeof(P53_TriggerScript_303), game.dotStyle3x3, 3);
+				Dots(game, typeof(P53_TriggerScript_303), game.dotStyle4x4, 4);
 			})
 			&& AddScene(typeof(P12_GameManager_165), component =>
 			{
@@ -537,11 +526,27 @@ namespace Galrevia.Player
 				Carries(Get<GameObject>(game, "point" + "ABCDEFGH"[i] + "Object"), "One").transform.localPosition = places[i] * 300f;
 		}
 
-		/// <summary>A dot of planet 303's board of size by size (normal and AL) by its column and row: 200 units apart, the board
-		/// centred on its object, so the 3x3 and 4x4 boards' dots never share a place.</summary>
-		static Vector3 DotPlace(int column, int row, int size)
+		/// <summary>
+		/// The dots of planet 303's board of size by size (normal and AL), numbered row by row from 1, each found by its tag
+		/// ("Two", for the drag's detector) and name and met over its sprite, blinking by its own tween. They stand 200 units
+		/// apart, the board centred on its object, so the 3x3 and 4x4 boards' dots never share a place.
+		/// </summary>
+		static void Dots(Component game, Type dotType, GameObject board, int size)
 		{
-			return new Vector3((column - (size + 1) / 2f) * 200f, ((size + 1) / 2f - row) * 200f, 0f);
+			List<Component> built = new List<Component> { game };
+			for (int id = 1; id <= size * size; id++)
+			{
+				Component dot = Create(dotType, "Dot" + id, board.transform, built);
+				int column = (id - 1) % size + 1, row = (id - 1) / size + 1;
+				Put(dot, "isDot", true);
+				Put(dot, "dotID", id);
+				Put(dot, "columnX", column);
+				Put(dot, "rowY", row);
+				UIWidget shown = Get<GameObject>(dot, "mainTriggerObject").GetComponent<UIWidget>();
+				Carries(dot.gameObject, "Two").GetComponent<BoxCollider2D>().size = new Vector2(shown.width, shown.height);
+				dot.transform.localPosition = new Vector3((column - (size + 1) / 2f) * 200f, ((size + 1) / 2f - row) * 200f, 0f);
+				Need(Get<UI2DSprite>(dot, "blinkSpriteClass").gameObject, typeof(TweenAlpha));
+			}
 		}
 
 		/// <summary>Each scroller's labels 0 to 9, one under another, 100 units apart.</summary>

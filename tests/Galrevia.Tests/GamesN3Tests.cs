@@ -970,24 +970,26 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P53_303_AngleDrawnBetweenTheDots()
 		{
-			string question = GamesN1.Question("id", "1", "difficulty", "1", "question", "Right Angle", "question_param_1", "3", "question_param_2", "An angle whose measure is exactly 90°");
-			using (GamesN3.Serve(GamesN1.FiveOf(question), out P53_GameManager_303 game))
+			// Two questions on the four by four board, then three on the three by three.
+			string[] grids = { "4", "4", "3", "3", "3" };
+			string questions = "[" + string.Join(",", grids.Select(grid => GamesN1.Question("id", "1", "difficulty", "1", "question", "Right Angle", "question_param_1", grid, "question_param_2", "An angle whose measure is exactly 90°"))) + "]";
+			using (GamesN3.Serve(questions, out P53_GameManager_303 game))
 			{
-				// Wrong: a straight line down the middle column.
-				GamesN1.Answer(game, true, () => { DrawThrough(game, 2, 5, 4); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, true, () => { DrawThrough(game, 2, 6, 7); game.OnClickSubmitButton(); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { DrawThrough(game, 2, 5, 8); game.OnClickSubmitButton(); });
+				// Wrong: a straight line down the second column.
+				GamesN1.Answer(game, false, () => { DrawThrough(game, 2, 6, 10); game.OnClickSubmitButton(); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { DrawThrough(game, 2, 5, 8); game.OnClickSubmitButton(); });
+				GamesN1.Finish(game, () => { DrawThrough(game, 2, 5, 4); game.OnClickSubmitButton(); });
 			}
 		}
 
-		/// <summary>Presses the first dot and moves the finger by the screen pixels through the others (the detector under it meets
-		/// each once over it), then lets go.</summary>
+		/// <summary>Presses the first dot of the board on show and moves the finger by the screen pixels through the others (the
+		/// detector under it meets each once over it), then lets go.</summary>
 		static void DrawThrough(P53_GameManager_303 game, params int[] dots)
 		{
 			EngineLoop.Run(3f);
-			Transform board = game.dotStyle3x3.transform;
+			Transform board = (game.dotStyle4x4.activeSelf ? game.dotStyle4x4 : game.dotStyle3x3).transform;
 			GameScene.PointAt(board.Find("Dot" + dots[0]).gameObject);
 			game.OnPressTriggerObject(board.Find("Dot" + dots[0]).gameObject);
 			foreach (int dot in dots.Skip(1))
