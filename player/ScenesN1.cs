@@ -512,8 +512,9 @@ namespace Galrevia.Player
 		/// <summary>
 		/// The orb games' row (normal and adaptive modes): a release in the tray an orb is dragged in takes the slot whose x range
 		/// holds it, between local y -30 and 180, and puts the orb 154 above that slot's holder. So each slot's holder stands at
-		/// its range's middle in the tray, the one every orb names; the orbs wait in a row below the window, each apart, and a
-		/// missed one slides home on its own tween.
+		/// its range's middle in the tray, the one every orb names, and the question's orb of that slot (its glow, touch glow,
+		/// shadow and label) 154 above it, where a dropped orb fills its gap; the orbs wait in a row below the window, each apart,
+		/// and a missed one slides home on its own tween.
 		/// </summary>
 		static void OrbRow(Component game, float[] columns)
 		{
@@ -525,6 +526,11 @@ namespace Galrevia.Player
 				holder.localPosition = new Vector3(columns[i], 0f, 0f);
 				foreach (Component orb in orbs)
 					FindField(orb.GetType(), holder.name).SetValue(orb, holder.gameObject);
+				foreach (string part in new[] { "mainorb", "mainorbglow", "mainorbtouchglow", "mainorbshadow", "mainorblabel" })
+				{
+					object shown = ((System.Collections.IList)FindField(game.GetType(), part).GetValue(game))[i];
+					(shown as GameObject ?? ((Component)shown).gameObject).transform.position = holder.TransformPoint(0f, 154f, 0f);
+				}
 			}
 			for (int i = 0; i < orbs.Count; i++)
 			{

@@ -706,15 +706,9 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Stack(game, 0, 0, 1)), "Build burgers in a given ratio");
 		}
 
-		/// <summary>Where an orb dropped into the slot sits: 154 above the slot's holder, as its drag puts it there.</summary>
-		internal static Vector3 OrbSlot(MonoBehaviour orb, int slot)
-		{
-			return ((GameObject)orb.GetType().GetField("orbholder" + (slot + 1)).GetValue(orb)).transform.TransformPoint(0f, 154f, 0f);
-		}
-
 		/// <summary>
 		/// Drags into each empty slot of the board, from where it waits, the orb of the number and colour taken out of it (into the
-		/// first, when wrong, a decoy fitting no empty slot), each let go over its slot, then presses submit.
+		/// first, when wrong, a decoy fitting no empty slot), each let go on its gap in the row, then presses submit.
 		/// </summary>
 		static void FillOrbs(dynamic game, bool right, int slots)
 		{
@@ -726,7 +720,7 @@ namespace Galrevia.Tests
 				MonoBehaviour orb = ((IEnumerable<dynamic>)game.orblist).First(o => !used.Contains((MonoBehaviour)o)
 					&& (decoy ? empty : new List<int> { slot }).Any(i => o.ballnumber == game.mainorblabel[i].text && o.ballcolor == game.orbcolorcode[i]) != decoy);
 				used.Add(orb);
-				GameScene.DragOnto(orb.gameObject, OrbSlot(orb, slot));
+				GameScene.DragOnto(orb.gameObject, ((UI2DSprite)game.mainorb[slot]).transform.position);
 			}
 			game.SubmitAnswer();
 		}

@@ -189,13 +189,13 @@ namespace Galrevia.Tests
 			}
 		}
 
-		/// <summary>Drags the orb of the missing number and colour (or another) from its place onto the gap's slot and submits.</summary>
+		/// <summary>Drags the orb of the missing number and colour (or another) from its place onto the row's gap and submits.</summary>
 		static void DropOrb(GameManager_P121 game, bool right)
 		{
 			EngineLoop.Run(1f);
 			int gap = game.mainorb.FindIndex(orb => !orb.gameObject.activeSelf);
 			OrbDrag_121 orb = game.orblist.Find(o => (o.ballnumber == game.mainorblabel[gap].text && o.ballcolor == game.orbcolorcode[gap]) == right);
-			GameScene.DragOnto(orb.gameObject, GamesAL1Tests.OrbSlot(orb, gap));
+			GameScene.DragOnto(orb.gameObject, game.mainorb[gap].transform.position);
 			EngineLoop.RunFrames(2);
 			game.SubmitAnswer();
 		}
@@ -214,8 +214,9 @@ namespace Galrevia.Tests
 		}
 
 		/// <summary>
-		/// Drags the orbs of the missing numbers and colours from their places onto the two gaps' slots (or a wrong one onto the
-		/// second) and submits; the first of the right ones is let go halfway first: below the row, it is not taken and slides home.
+		/// Drags the orbs of the missing numbers and colours from their places onto the row's two gaps (or a wrong one onto the
+		/// second) and submits; the first of the right ones is let go first between its gap and the next slot: it is not taken and
+		/// slides home.
 		/// </summary>
 		static void DropOrbs(GameManager_P110 game, bool right)
 		{
@@ -230,12 +231,12 @@ namespace Galrevia.Tests
 				if (right && k == 0)
 				{
 					Vector3 home = orb.transform.position;
-					GameScene.DragOnto(orb.gameObject, Vector3.Lerp(home, GamesAL1Tests.OrbSlot(orb, gap), 0.5f));
+					GameScene.DragOnto(orb.gameObject, Vector3.Lerp(game.mainorb[gap].transform.position, game.mainorb[gap + 1].transform.position, 0.5f));
 					EngineLoop.Run(1.5f);
 					Assert.Equal(string.Empty, game.answerstring[gap]);
 					Assert.Equal(home, orb.transform.position);
 				}
-				GameScene.DragOnto(orb.gameObject, GamesAL1Tests.OrbSlot(orb, gap));
+				GameScene.DragOnto(orb.gameObject, game.mainorb[gap].transform.position);
 			}
 			EngineLoop.RunFrames(2);
 			game.SubmitAnswer();
