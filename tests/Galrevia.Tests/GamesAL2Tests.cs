@@ -733,6 +733,13 @@ namespace Galrevia.Tests
 			P04_GameManager_250_AL game = AdaptiveLearningPlay.Start<P04_GameManager_250_AL>();
 			Assert.Equal("BF", Scene.Get<P04_GameManager_250_AL.ResponseQuestion_P250>(game, "currentQuestionClass").answer_option_1);
 			AdaptiveLearningPlay.AnswerRight(game, () => DrawLine(game, "BF"));
+			// A second right answer (the triangle turned a quarter, cut along DH) climbs to level 2, whose gems are its own:
+			// the diamond first.
+			float shownAt = AdaptiveLearningPlay.QuestionShownAt();
+			DrawLine(game, "DH");
+			AdaptiveLearningPlay.RunUntilNextQuestion(shownAt);
+			Assert.Equal(2, AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel());
+			Assert.True(game.diamondParent.activeSelf);
 			AdaptiveLearningPlay.PlayToGameOver(game, () => DrawLine(game, "AB"), "Lines of symmetry");
 		}
 
