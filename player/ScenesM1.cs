@@ -197,11 +197,27 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManagerP120), component =>
 			{
-				// Five question sets, flies, fly slots, number choices and columns; the feedback cards hidden; the fence a
+				// Five question sets, number choices and columns; the feedback cards hidden; the fence a
 				// fly dies on (known by its name, on a collider), below the spot the clones spawn at and the grid of slots
 				// above it they fly to.
-				Sized(component, 5, "questionSetArr", "fliesArr", "fliesSlotArr", "numberSelectionArr", "posColumnArr");
+				Sized(component, 5, "questionSetArr", "numberSelectionArr", "posColumnArr");
 				FeedbackHidden(component);
+				// As many flies and fly slots as a round can clone: an answer of the number choices (1 to 5) × the most
+				// boxes (5). Each fly's heaven ring is hidden until it dies on the fence. The slots lie in the panel the
+				// code moves to the place of its column count's grid (2 to 5 columns, 224, 220, 200 and 150 apart:
+				// centred over the spawn); those the grid leaves out wait below the screen, each at its own place, as
+				// the code leaves them between rounds.
+				GameManagerP120 game = (GameManagerP120)component;
+				Sized(game, 5 * 5, "fliesArr", "fliesSlotArr");
+				for (int i = 0; i < game.fliesArr.Length; i++)
+				{
+					game.fliesArr[i].GetComponentInChildren<P120_FlieScript>().heavenRing.SetActive(false);
+					game.fliesSlotArr[i].transform.SetParent(game.panelflieSlot.transform, false);
+					game.fliesSlotArr[i].transform.localPosition = new Vector3(-1000f + 50f * i, -2000f, 0f);
+				}
+				float[] columnsX = { -112f, -220f, -300f, -300f };
+				for (int i = 0; i < columnsX.Length; i++)
+					game.posColumnArr[i].transform.localPosition = new Vector3(columnsX[i], 20f, 0f);
 				Transform fence = Child("dieFence", component.transform);
 				fence.localPosition = new Vector3(0f, -400f, 0f);
 				fence.gameObject.AddComponent<BoxCollider2D>();

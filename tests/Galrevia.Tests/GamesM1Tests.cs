@@ -73,7 +73,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void CellCloningJudgesTheClonesAndPostsTheResult()
 		{
-			string question = "{\"id\":\"7\",\"answer\":\"2\",\"option_rows\":1,\"option_columns\":2,\"option_boxes\":2}";
+			string question = "{\"id\":\"7\",\"answer\":\"3\",\"option_rows\":3,\"option_columns\":3,\"option_boxes\":3}";
 			using (LocalServer server = M1Games.Serve("120", GamesN1.FiveOf(question)))
 			{
 				GameManagerP120 game = M1Games.Open<GameManagerP120>(false);
@@ -81,10 +81,13 @@ namespace Galrevia.Tests
 				game.Panel_ToGame();
 				EngineLoop.Run(2f);
 				PanelFeedbackScript feedback = game.panelFeedbackCard.GetComponent<PanelFeedbackScript>();
-				game.submitAnswer("2");
-				// A clone flying to its slot, dragged from there onto the fence, dies there.
-				P120_FlieScript fly = game.fliesArr[0].GetComponentInChildren<P120_FlieScript>();
-				Assert.True(EngineLoop.RunUntil(() => fly.isPermissionToFly, 10f));
+				game.submitAnswer("3");
+				// Nine clones, each flying to its own slot of the grid; the last, dragged from there onto the fence, dies there:
+				// its heaven ring shows only then.
+				Assert.True(EngineLoop.RunUntil(() => Enumerable.Range(0, 9).All(i => game.fliesArr[i].transform.position == game.fliesSlotArr[i].transform.position), 10f));
+				Assert.Equal(9, game.fliesArr.Take(9).Select(each => each.transform.position).Distinct().Count());
+				P120_FlieScript fly = game.fliesArr[8].GetComponentInChildren<P120_FlieScript>();
+				Assert.False(fly.heavenRing.activeSelf);
 				GameObject fence = GameObject.Find("dieFence");
 				GameScene.DragOver(fly.gameObject, fence, fence);
 				Assert.True(fly.heavenRing.activeSelf && !fly.isPermissionToFly);
@@ -93,17 +96,17 @@ namespace Galrevia.Tests
 				EngineLoop.Run(5f);
 				game.submitAnswer("1");
 				Assert.True(EngineLoop.RunUntil(() => feedback.wrongCard.activeSelf, 15f));
-				Assert.Equal("2", M1Games.Text(game.lblStepThreeCounter));
+				Assert.Equal("3", M1Games.Text(game.lblStepThreeCounter));
 				for (int i = 0; i < 3; i++)
 				{
 					EngineLoop.Run(i == 0 ? 7f : 15f);
-					game.submitAnswer("2");
+					game.submitAnswer("3");
 				}
 				string result = M1Games.PostedResult(server, "120", 30f);
-				Assert.Contains("\"score\":\"19247\"", result);
+				Assert.Contains("\"score\":\"19052\"", result);
 				Assert.Contains("\"answer\":\"1\",\"correct\":\"0\"", result);
 				Assert.False(game.panelGame.activeSelf);
-				M1Games.ResultPageShows("19247", "80%");
+				M1Games.ResultPageShows("19052", "80%");
 			}
 		}
 	
