@@ -481,6 +481,19 @@ namespace Galrevia.Tests
 			Assert.Equal("Drag the minimum and the maximum to their places on the box plot.", Scene.Get<UILabel>(ui, "questionLabel").text);
 			// On submit the plot's pips hand on their places: minimum, quartiles, median and maximum of 4,8,2,9,5,1,7,3,6.
 			AdaptiveLearningPlay.AnswerRight(game, () => ui.onSelectedAnswer.Invoke("1,2,5,7,9"));
+			// A second right answer (10 to 18) climbs to level 2: the median of 10 to 18 again, its pip dragged along the
+			// plot (42 of its units a place, the drag's pixels scaled to a 1920-high screen) to place 14, then submit.
+			float shownAt = AdaptiveLearningPlay.QuestionShownAt();
+			ui.onSelectedAnswer.Invoke("10,11,14,16,18");
+			AdaptiveLearningPlay.RunUntilNextQuestion(shownAt);
+			Assert.Equal("Drag the median to its place on the box plot.", Scene.Get<UILabel>(ui, "questionLabel").text);
+			P335_BoxPlotPip median = ui.boxPlotController.pips[2];
+			GameScene.DragBy(median.gameObject, new Vector2((14 - median.index) * 42f * Screen.height / 1920f, 0f));
+			Assert.Equal("10,11,14,16,18", ui.boxPlotController.GetPipValues());
+			shownAt = AdaptiveLearningPlay.QuestionShownAt();
+			AppScreen.Tap(Scene.Get<UIButton>(ui, "submitButton"));
+			AdaptiveLearningPlay.RunUntilNextQuestion(shownAt);
+			Assert.Equal(new[] { 2, 3 }, new[] { AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel(), Scene.Get<int>(game, "userCorrectCount") });
 			AdaptiveLearningPlay.PlayToGameOver(game, () => ui.onSelectedAnswer.Invoke("0,2,5,7,9"), "Summarise data with a box plot");
 		}
 
