@@ -561,10 +561,12 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(P53_GameManager_303_AL), component =>
 			{
-				// Each grid's dots, as the normal mode's.
+				// Each grid's dots and arrows, as the normal mode's.
 				P53_GameManager_303_AL game = (P53_GameManager_303_AL)component;
 				Dots(game, typeof(P53_TriggerScript_303_AL), game.dotStyle3x3, 3);
 				Dots(game, typeof(P53_TriggerScript_303_AL), game.dotStyle4x4, 4);
+				Arrows(game, typeof(P53_TriggerScript_303_AL), game.dotStyle3x3, game.dotStyle3x3ArrowParent, 3);
+				Arrows(game, typeof(P53_TriggerScript_303_AL), game.dotStyle4x4, game.dotStyle4x4ArrowParent, 4);
 			})
 			// The four scrollers' number labels (the tens and ones of the count, and of the equation's).
 			&& AddScene(typeof(P62_GameManager_309_AL), component =>

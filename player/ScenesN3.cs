@@ -357,11 +357,13 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(P53_GameManager_303), component =>
 			{
-				// The three by three and four by four boards' dots; a line is a sprite.
+				// The three by three and four by four boards' dots and arrows; a line is a sprite.
 				P53_GameManager_303 game = (P53_GameManager_303)component;
 				Need(game.lineObjectPrefab, typeof(UI2DSprite));
 				Dots(game, typeof(P53_TriggerScript_303), game.dotStyle3x3, 3);
 				Dots(game, typeof(P53_TriggerScript_303), game.dotStyle4x4, 4);
+				Arrows(game, typeof(P53_TriggerScript_303), game.dotStyle3x3, game.dotStyle3x3ArrowParent, 3);
+				Arrows(game, typeof(P53_TriggerScript_303), game.dotStyle4x4, game.dotStyle4x4ArrowParent, 4);
 			})
 			&& AddScene(typeof(P12_GameManager_165), component =>
 			{
@@ -547,6 +549,35 @@ namespace Galrevia.Player
 				dot.transform.localPosition = new Vector3((column - (size + 1) / 2f) * 200f, ((size + 1) / 2f - row) * 200f, 0f);
 				Need(Get<UI2DSprite>(dot, "blinkSpriteClass").gameObject, typeof(TweenAlpha));
 			}
+		}
+
+		/// <summary>
+		/// The arrows of planet 303's board of size by size (normal and AL): one by each dot on the board's edge, numbered row by
+		/// row from 1 as those dots (on the 3x3 board 1, 2, 3 by its top row, 4 and 5 by its middle row's ends, 6, 7, 8 by its
+		/// bottom row), in its dot's column and row (a dot and an arrow link in one cell), a dot's step (200 units) out of the
+		/// board from it, diagonally at a corner. Found and met as the dots are, under the board's arrow parent, which is shown
+		/// with the board.
+		/// </summary>
+		static void Arrows(Component game, Type arrowType, GameObject board, GameObject arrowParent, int size)
+		{
+			arrowParent.transform.SetParent(board.transform, false);
+			List<Component> built = new List<Component> { game };
+			int id = 0;
+			for (int row = 1; row <= size; row++)
+				for (int column = 1; column <= size; column++)
+				{
+					int outX = column == 1 ? -1 : column == size ? 1 : 0, outY = row == 1 ? 1 : row == size ? -1 : 0;
+					if (outX == 0 && outY == 0)
+						continue;
+					Component arrow = Create(arrowType, "Arrow" + ++id, arrowParent.transform, built);
+					Put(arrow, "isArrow", true);
+					Put(arrow, "arrowID", id);
+					Put(arrow, "columnX", column);
+					Put(arrow, "rowY", row);
+					UIWidget shown = Get<GameObject>(arrow, "mainTriggerObject").GetComponent<UIWidget>();
+					Carries(arrow.gameObject, "Two").GetComponent<BoxCollider2D>().size = new Vector2(shown.width, shown.height);
+					arrow.transform.localPosition = new Vector3((column - (size + 1) / 2f + outX) * 200f, ((size + 1) / 2f - row + outY) * 200f, 0f);
+				}
 		}
 
 		/// <summary>Each scroller's labels 0 to 9, one under another, 100 units apart.</summary>

@@ -970,30 +970,36 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P53_303_AngleDrawnBetweenTheDots()
 		{
-			// Two questions on the four by four board, then three on the three by three.
-			string[] grids = { "4", "4", "3", "3", "3" };
-			string questions = "[" + string.Join(",", grids.Select(grid => GamesN1.Question("id", "1", "difficulty", "1", "question", "Right Angle", "question_param_1", grid, "question_param_2", "An angle whose measure is exactly 90°"))) + "]";
+			// Two angles on the four by four board, a line on the three by three, a ray on the four by four, an angle on the three
+			// by three.
+			string[] grids = { "4", "4", "3", "4", "3" }, types = { "Right Angle", "Right Angle", "Line", "Ray", "Right Angle" };
+			string questions = "[" + string.Join(",", grids.Select((grid, i) => GamesN1.Question("id", "1", "difficulty", "1", "question", types[i], "question_param_1", grid, "question_param_2", "An angle whose measure is exactly 90°"))) + "]";
 			using (GamesN3.Serve(questions, out P53_GameManager_303 game))
 			{
-				GamesN1.Answer(game, true, () => { DrawThrough(game, 2, 6, 7); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, true, () => { DrawThrough(game, "Dot2", "Dot6", "Dot7"); game.OnClickSubmitButton(); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 				// Wrong: a straight line down the second column.
-				GamesN1.Answer(game, false, () => { DrawThrough(game, 2, 6, 10); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, false, () => { DrawThrough(game, "Dot2", "Dot6", "Dot10"); game.OnClickSubmitButton(); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { DrawThrough(game, 2, 5, 4); game.OnClickSubmitButton(); });
+				// A line runs from the arrow above the middle column to the one below it; a ray from a dot to the arrow right of
+				// the third row.
+				GamesN1.Answer(game, true, () => { DrawThrough(game, "Arrow2", "Dot2", "Dot5", "Dot8", "Arrow7"); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, true, () => { DrawThrough(game, "Dot11", "Dot12", "Arrow8"); game.OnClickSubmitButton(); });
+				GamesN1.Finish(game, () => { DrawThrough(game, "Dot2", "Dot5", "Dot4"); game.OnClickSubmitButton(); });
 			}
 		}
 
-		/// <summary>Presses the first dot of the board on show and moves the finger by the screen pixels through the others (the
-		/// detector under it meets each once over it), then lets go.</summary>
-		static void DrawThrough(P53_GameManager_303 game, params int[] dots)
+		/// <summary>Presses the first dot or arrow of the board on show and moves the finger by the screen pixels through the others
+		/// (the detector under it meets each once over it), then lets go.</summary>
+		static void DrawThrough(P53_GameManager_303 game, params string[] triggers)
 		{
 			EngineLoop.Run(3f);
-			Transform board = (game.dotStyle4x4.activeSelf ? game.dotStyle4x4 : game.dotStyle3x3).transform;
-			GameScene.PointAt(board.Find("Dot" + dots[0]).gameObject);
-			game.OnPressTriggerObject(board.Find("Dot" + dots[0]).gameObject);
-			foreach (int dot in dots.Skip(1))
-				Assert.True(GameScene.MoveOver(game.draggedItemSpriteObject, board.Find("Dot" + dot).gameObject));
+			P53_TriggerScript_303[] board = (game.dotStyle4x4.activeSelf ? game.dotStyle4x4 : game.dotStyle3x3).GetComponentsInChildren<P53_TriggerScript_303>();
+			GameObject first = board.First(trigger => trigger.name == triggers[0]).gameObject;
+			GameScene.PointAt(first);
+			game.OnPressTriggerObject(first);
+			foreach (string name in triggers.Skip(1))
+				Assert.True(GameScene.MoveOver(game.draggedItemSpriteObject, board.First(trigger => trigger.name == name).gameObject));
 			game.OnReleaseTriggerObject();
 			EngineLoop.RunFrames(2);
 		}
