@@ -59,6 +59,62 @@ namespace Galrevia.Player
 			return part;
 		}
 
+		/// <summary>The size of a new NGUI widget (UIWidget's width and height), as the scene draws a part.</summary>
+		static readonly Vector3 Drawn = new Vector3(100f, 100f, 0f);
+
+		/// <summary>
+		/// Each collider the scene gives a part spans what a user sees there, as NGUI sizes a widget's collider
+		/// (NGUITools.UpdateWidgetCollider): the widget on its object, which keeps resizing it as the code sizes the widget;
+		/// else the widgets under it; else, where nothing is drawn, the part it stands for as NGUI draws a new widget (Drawn);
+		/// a round one the circle in that rectangle. A collider the scene sized keeps its size.
+		/// </summary>
+		static void Fitted(IEnumerable<GameObject> roots)
+		{
+			foreach (Component collider in roots.SelectMany(root => root.GetComponentsInChildren<Component>(true)).Where(Unsized).ToList())
+			{
+				UIWidget widget = collider.GetComponent<UIWidget>();
+				Bounds seen = widget != null ? widget.CalculateBounds(null) : NGUIMath.CalculateRelativeWidgetBounds(collider.transform);
+				if (seen.size.x <= 0f || seen.size.y <= 0f)
+				{
+					if (collider is Collider)
+						continue;
+					seen = new Bounds(Vector3.zero, Drawn);
+				}
+				if (widget != null && (collider is BoxCollider || collider is BoxCollider2D))
+				{
+					widget.autoResizeBoxCollider = true;
+					widget.ResizeCollider();
+				}
+				else if (collider is BoxCollider box)
+				{
+					box.center = seen.center;
+					box.size = new Vector3(seen.size.x, seen.size.y, 0f);
+				}
+				else if (collider is BoxCollider2D box2D)
+				{
+					box2D.offset = seen.center;
+					box2D.size = seen.size;
+				}
+				else if (collider is SphereCollider sphere)
+				{
+					sphere.center = seen.center;
+					sphere.radius = Mathf.Min(seen.extents.x, seen.extents.y);
+				}
+				else if (collider is CircleCollider2D circle)
+				{
+					circle.offset = seen.center;
+					circle.radius = Mathf.Min(seen.extents.x, seen.extents.y);
+				}
+			}
+		}
+
+		/// <summary>A collider at the engine's default size (a unit box, a half-unit radius).</summary>
+		static bool Unsized(Component collider)
+		{
+			return collider is BoxCollider box && box.size == Vector3.one || collider is BoxCollider2D box2D && box2D.size == Vector2.one
+				|| collider is SphereCollider sphere && sphere.radius == 0.5f || collider is CircleCollider2D circle && circle.radius == 0.5f;
+		}
+
 		/// <summary>The class's own handler of that name (with those parameters), from its base classes of the game too.</summary>
 		static MethodInfo Handles(Type type, string name, params Type[] parameters)
 		{

@@ -447,14 +447,18 @@ namespace Galrevia.Player
 		/// The pool the cells are spawned from into the game, under the UI root that scales them to the screen: a one, a
 		/// ten, a hundred (breakable or not) and a thousand cell, each of its type and worth, with a pop and a charging sound
 		/// and its sphere, the collider its code takes for its own (there before the script that asks for a collider); the
-		/// walls either side that a cell rolling off leaves the play through (known by their names, on colliders), and the
-		/// line at the screen's bottom that a cell falling past goes back to the pool at. A held cell is sought through the
-		/// UI camera that shows the cells.
+		/// walls just past either side of the screen, as high as it, that a cell rolling off leaves the play through (known by
+		/// their names, on colliders), and the line at the screen's bottom that a cell falling past goes back to the pool at.
+		/// A held cell is sought through the UI camera that shows the cells.
 		/// </summary>
 		static void N1CellPool(Component game, Type cellController)
 		{
-			foreach (string wall in new[] { "Out_Left", "Out_Right" })
-				Child(wall, game.transform).gameObject.AddComponent<BoxCollider>();
+			foreach ((string wall, float side) in new[] { ("Out_Left", -1f), ("Out_Right", 1f) })
+			{
+				Transform edge = Child(wall, game.transform);
+				edge.localPosition = new Vector3(side * 1010f, 0f, 0f);
+				edge.gameObject.AddComponent<BoxCollider>().size = new Vector3(100f, 1080f, 1f);
+			}
 			InPlace(game, "inputCamera", UICamera.mainCamera);
 			((Transform)FindField(game.GetType(), "bottomLine").GetValue(game)).localPosition = new Vector3(0f, -540f, 0f);
 			GameObject pool = EmptyPool();
