@@ -84,13 +84,10 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(P12_AreaGameScript), component =>
 			{
-				// The black grid is 620 units wide and high; each farm cell cloned is a sprite holding its status; each shape
-				// cloned a sprite with the collider its triggers meet; the feedback cards hidden.
+				// Each farm cell cloned is a sprite holding its status; each shape cloned a sprite with the collider its
+				// triggers meet; the feedback cards hidden.
 				P12_AreaGameScript game = (P12_AreaGameScript)component;
 				Furnish(game);
-				UI2DSprite black = game.blackGridObject.GetComponent<UI2DSprite>();
-				black.width = 620;
-				black.height = 620;
 				Need(game.farmGridPrefab, typeof(UI2DSprite), typeof(P12_FarmGridScript));
 				foreach (GameObject shape in new[] { game.quadShapePrefab, game.rightTrianglePrefab, game.isoTriangleShapePrefab, game.trapezoidShapePrefab, game.parallalogramShapePrefab })
 					Need(shape, typeof(UI2DSprite), typeof(BoxCollider2D), typeof(P12_ShapeObjectScript));
@@ -99,11 +96,13 @@ namespace Galrevia.Player
 			});
 
 		/// <summary>
-		/// The farm games of planet 165: the shape held and the one placed before it are set by the code as a shape is made
-		/// (the scene leaves them empty); the farm cell and the five shapes it clones are prefabs, out of the scene.
+		/// The farm games of planet 165: the black grid the code lays the farm cells out in is 620 units wide and high; the
+		/// shape held and the one placed before it are set by the code as a shape is made (the scene leaves them empty); the
+		/// farm cell and the five shapes it clones are prefabs, out of the scene.
 		/// </summary>
 		static void FarmShapes(Component game)
 		{
+			((GameObject)FindField(game.GetType(), "blackGridObject").GetValue(game)).GetComponent<UI2DSprite>().SetDimensions(620, 620);
 			foreach (string held in new[] { "selectedShapeObject", "prefixShapeObject" })
 				InPlace(game, held, null);
 			foreach (string prefab in new[] { "farmGridPrefab", "quadShapePrefab", "rightTrianglePrefab", "isoTriangleShapePrefab", "trapezoidShapePrefab", "parallalogramShapePrefab" })

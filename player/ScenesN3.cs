@@ -376,16 +376,12 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(P12_GameManager_165), component =>
 			{
-				// A farm cell is its own parent, tagged by the game and met by the shapes' triggers through its collider;
-				// the black grid is 620 units wide and high.
+				// A farm cell is its own parent, tagged by the game and met by the shapes' triggers through its collider.
 				P12_GameManager_165 game = (P12_GameManager_165)component;
 				game.farmGridPrefab.GetComponent<P12_GridScript>().gridParent = game.farmGridPrefab;
 				game.farmGridPrefab.AddComponent<UI2DSprite>();
 				game.farmGridPrefab.AddComponent<BoxCollider2D>();
 				FarmShapes(game);
-				UI2DSprite black = game.blackGridObject.GetComponent<UI2DSprite>();
-				black.width = 620;
-				black.height = 620;
 			})
 			// The puzzle with its airships, each piece and cell reporting to this game.
 			&& AddScene(typeof(P22_GameManager_195), component => TetraPuzzle(component, "isNew"))

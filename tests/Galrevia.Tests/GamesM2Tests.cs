@@ -168,7 +168,7 @@ namespace Galrevia.Tests
 				P34_SlideObjectScript[] options = game.optionObjectArray.Select(o => o.GetComponent<P34_SlideObjectScript>()).ToArray();
 				Assert.Equal("2", options[0].denomenatorLabelObject.GetComponent<UILabel>().text);
 
-				GameScene.DragOver(options[0].gameObject, options[0].answerPositionObject, options[0].answerPositionObject);
+				GameScene.DragOver(options[0].gameObject, options[0].answerPositionObject, GameScene.OffCentre, options[0].answerPositionObject);
 				EngineLoop.Run(1f);
 				Assert.True(game.pFeedbackObject.activeSelf);
 				EngineLoop.Run(2f);

@@ -257,7 +257,7 @@ namespace Galrevia.Tests
 			{
 				GameManager_P10_New game = GamesN1.Start<GameManager_P10_New>(true);
 				RollsOut<P10_CellController_New>("Out_Left");
-				GamesN1.Answer(game, true, () => { TapCell<P10_CellController_New>(1, 10); game.ClickToSubmit(); });
+				GamesN1.Answer(game, true, () => { TapCell<P10_CellController_New>(1, 10, true); game.ClickToSubmit(); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 				GamesN1.Answer(game, false, () => { TapCell<P10_CellController_New>(10); game.ClickToSubmit(); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
@@ -284,9 +284,9 @@ namespace Galrevia.Tests
 
 		/// <summary>
 		/// Taps a cell in play worth the points given; with a larger worth given, a cell of that worth is held first till it
-		/// splits into ten of the next (all ten in play), one of which is tapped.
+		/// splits into ten of the next (all ten in play), one of which is tapped (aside: off its centre, GamesN1.TapCell).
 		/// </summary>
-		static void TapCell<T>(int worth, int split = 0) where T : MonoBehaviour
+		static void TapCell<T>(int worth, int split = 0, bool aside = false) where T : MonoBehaviour
 		{
 			EngineLoop.Run(1f);
 			System.Func<int, T[]> inPlay = points => Object.FindObjectsOfType<T>().Where(cell => cell.gameObject.activeInHierarchy && Scene.Get<int>(cell, "pointWorth") == points).ToArray();
@@ -296,7 +296,10 @@ namespace Galrevia.Tests
 				EngineLoop.Run(0.5f);
 				Assert.Equal(10, inPlay(worth).Length);
 			}
-			GameScene.Tap(inPlay(worth)[0].gameObject);
+			if (aside)
+				GamesN1.TapCell(inPlay(worth)[0], inPlay(worth));
+			else
+				GameScene.Tap(inPlay(worth)[0].gameObject);
 		}
 
 		[Fact]

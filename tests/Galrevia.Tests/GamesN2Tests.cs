@@ -340,7 +340,7 @@ namespace Galrevia.Tests
 		{
 			GameObject place = bowl.transform.Find("Bowl").gameObject;
 			foreach (GameObject sushi in belt.Where(sushi => sushi.activeSelf).Take(count).ToList())
-				GameScene.DragOver(sushi, place, place);
+				GameScene.DragOver(sushi, place, GameScene.OffCentre, place);
 		}
 
 		[Fact]

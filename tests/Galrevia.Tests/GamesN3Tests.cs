@@ -274,7 +274,7 @@ namespace Galrevia.Tests
 				void Drop(bool right)
 				{
 					GameObject plank = System.Array.Find(game.optionObjectArray, o => (o.GetComponent<P09_OptionScript>().optionValue == GamesN3.Answer(game)) == right);
-					GameScene.DragInto(plank, game.answerSlotObject, plank, game.answerSlotObject);
+					GameScene.DragInto(plank, game.answerSlotObject, GameScene.OffCentre, plank, game.answerSlotObject);
 				}
 				// A plank let go halfway meets no slot.
 				EngineLoop.Run(2f);
@@ -380,7 +380,7 @@ namespace Galrevia.Tests
 				{
 					EngineLoop.Run(1f);
 					P34_OptionScript option = System.Array.Find(game.optionObjectArray, o => (o.GetComponent<P34_OptionScript>().optionValue == GamesN3.Answer(game)) == right).GetComponent<P34_OptionScript>();
-					GameScene.DragInto(option.gameObject, game.answerSlotObject, game.answerSlotObject, option.optionSpriteObject);
+					GameScene.DragInto(option.gameObject, game.answerSlotObject, GameScene.OffCentre, game.answerSlotObject, option.optionSpriteObject);
 				}
 				// An option let go halfway meets no slot.
 				EngineLoop.Run(2f);
@@ -439,7 +439,7 @@ namespace Galrevia.Tests
 				P44_QuestionSlotScript wanted = slot.GetComponent<P44_QuestionSlotScript>();
 				P44_OptionScript option = System.Array.Find(options, o => (o.GetComponent<P44_OptionScript>().optionValue == wanted.optionValue
 					&& o.GetComponent<P44_OptionScript>().optionSpriteType == wanted.optionSpriteType) == right).GetComponent<P44_OptionScript>();
-				GameScene.DragInto(option.gameObject, slot, slot, option.optionSpriteObject);
+				GameScene.DragInto(option.gameObject, slot, GameScene.OffCentre, slot, option.optionSpriteObject);
 				// The two slots stand apart: the option dropped in one is over no other.
 				Assert.DoesNotContain(slots, other => other != slot && other.GetComponent<Collider2D>().OverlapPoint(option.optionSpriteObject.transform.position));
 			}

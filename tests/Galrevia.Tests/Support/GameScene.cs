@@ -72,16 +72,25 @@ namespace Galrevia.Tests.Support
 			DragInto(item, place, 1f, handler, partners);
 		}
 
+		/// <summary>As DragInto, let go off the place's centre by the screen pixels given, as a user's aim falls (OffCentre).</summary>
+		public static void DragInto(GameObject item, GameObject place, Vector2 off, GameObject handler, params GameObject[] partners)
+		{
+			DragInto(item, place, 1f, handler, partners, off);
+		}
+
 		/// <summary>As DragInto, let go halfway: the contacts are made only if what it moves is then over the place's collider.</summary>
 		public static void DragHalfway(GameObject item, GameObject place, GameObject handler, params GameObject[] partners)
 		{
 			DragInto(item, place, 0.5f, handler, partners);
 		}
 
-		static void DragInto(GameObject item, GameObject place, float share, GameObject handler, GameObject[] partners)
+		/// <summary>A user's aim at a part on the screen: 20 pixels off its centre.</summary>
+		public static readonly Vector2 OffCentre = new Vector2(12f, -16f);
+
+		static void DragInto(GameObject item, GameObject place, float share, GameObject handler, GameObject[] partners, Vector2 off = default)
 		{
 			Transform moved = item.GetComponent<UIDragObject>()?.target ?? item.transform;
-			Drag(item, () => Towards(moved, place, item) * share, () =>
+			Drag(item, () => Towards(moved, place, item) * share + off, () =>
 			{
 				if (place.GetComponent<Collider2D>()?.OverlapPoint(moved.position) == true)
 					foreach (GameObject partner in partners)
@@ -106,9 +115,9 @@ namespace Galrevia.Tests.Support
 		/// Taps the part as NGUI does: the pointer at its place on the screen, a frame for NGUI's ray through the pointer,
 		/// then pressed and, held the seconds given, released.
 		/// </summary>
-		public static void Tap(GameObject part, float hold = 0f)
+		public static void Tap(GameObject part, float hold = 0f, Vector2 off = default)
 		{
-			Input.SetMousePosition(UICamera.mainCamera.WorldToScreenPoint(part.transform.position));
+			Input.SetMousePosition(UICamera.mainCamera.WorldToScreenPoint(part.transform.position) + (Vector3)off);
 			Input.SetMouseButton(0, true);
 			EngineLoop.RunFrames(1);
 			UICamera.Notify(part, "OnPress", true);
@@ -229,6 +238,12 @@ namespace Galrevia.Tests.Support
 			DragOverPartway(piece, place, 1f, parts);
 		}
 
+		/// <summary>As DragOver, let go off the place's centre by the screen pixels given (OffCentre).</summary>
+		public static void DragOver(GameObject piece, GameObject place, Vector2 off, params GameObject[] parts)
+		{
+			DragOverPartway(piece, place, 1f, parts, off);
+		}
+
 		/// <summary>
 		/// The screen held over each part in turn: the game moves its pointer (in the field given) under the finger, onto the
 		/// part, which meets it (Touch); then let go.
@@ -291,9 +306,14 @@ namespace Galrevia.Tests.Support
 		/// collider.</summary>
 		public static void DragOverPartway(GameObject piece, GameObject place, float share, params GameObject[] parts)
 		{
+			DragOverPartway(piece, place, share, parts, Vector2.zero);
+		}
+
+		static void DragOverPartway(GameObject piece, GameObject place, float share, GameObject[] parts, Vector2 off)
+		{
 			Transform moved = piece.GetComponent<UIDragObject>()?.target ?? piece.transform;
 			bool over = false;
-			Drag(piece, () => Towards(moved, place, piece) * share, () =>
+			Drag(piece, () => Towards(moved, place, piece) * share + off, () =>
 			{
 				over = place.GetComponent<Collider2D>()?.OverlapPoint(moved.position) == true;
 				foreach (GameObject part in over ? parts : new GameObject[0])

@@ -11,6 +11,21 @@ namespace Galrevia.Tests.Support
 	/// </summary>
 	public static class GamesN1
 	{
+		/// <summary>A tap 20 screen pixels off a P10 cell's centre, on its side away from the others in play (the cells spawn in a
+		/// pile that no physics solver spreads, and the one nearest the pointer takes the tap).</summary>
+		public static void TapCell(Component cell, IEnumerable<Component> inPlay)
+		{
+			Vector3 pile = Vector3.zero;
+			int count = 0;
+			foreach (Component each in inPlay)
+			{
+				pile += each.transform.position;
+				count++;
+			}
+			Vector2 away = cell.transform.position - pile / count;
+			GameScene.Tap(cell.gameObject, 0f, away != Vector2.zero ? away.normalized * 20f : GameScene.OffCentre);
+		}
+
 		/// <summary>Serves the game's question request with these questions (JSON array) at difficulty 1 (or another) and points the game at it.</summary>
 		public static LocalServer Serve(string planetID, string questions, string difficulty = "1")
 		{
