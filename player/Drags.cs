@@ -65,8 +65,9 @@ namespace Galrevia.Player
 		/// <summary>
 		/// Each collider the scene gives a part spans what a user sees there, as NGUI sizes a widget's collider
 		/// (NGUITools.UpdateWidgetCollider): the widget on its object, which keeps resizing it as the code sizes the widget;
-		/// else the widgets under it; else, where nothing is drawn, the part it stands for as NGUI draws a new widget (Drawn);
-		/// a round one the circle in that rectangle. A collider the scene sized keeps its size.
+		/// else the widgets under it; else, where nothing is drawn, a 2D one (a part a trigger handler meets) the part it
+		/// stands for as NGUI draws a new widget (Drawn), while a 3D one (taking NGUI's touches, a button the scene leaves at
+		/// the middle) covers nothing else; a round one the circle in that rectangle. A collider the scene sized keeps its size.
 		/// </summary>
 		static void Fitted(IEnumerable<GameObject> roots)
 		{
