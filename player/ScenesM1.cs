@@ -215,6 +215,26 @@ namespace Galrevia.Player
 					game.fliesSlotArr[i].transform.SetParent(game.panelflieSlot.transform, false);
 					game.fliesSlotArr[i].transform.localPosition = new Vector3(-1000f + 50f * i, -2000f, 0f);
 				}
+				// The number choices 1 to 5, each named by the answer it submits (they find the game by its tag): a row 160
+				// apart in the tray the code slides away while a round clones (panelSlots), each dragged onto the machine's
+				// slot where the chosen number then shows (topSlot, hidden until then, its image in it) and taken within 80
+				// units of it, as the code measures them in one space: tray and slot lie in the game panel (shown while the
+				// game runs), the tray at its place.
+				game.gameObject.tag = "GameManager";
+				game.panelSlots.transform.SetParent(game.panelGame.transform, false);
+				game.topSlot.transform.SetParent(game.panelGame.transform, false);
+				game.topSlot.transform.localPosition = new Vector3(0f, -140f, 0f);
+				game.topSlotImg.transform.SetParent(game.topSlot.transform, false);
+				game.topSlot.SetActive(false);
+				game.questionSlotArr = new GameObject[5];
+				for (int i = 0; i < game.questionSlotArr.Length; i++)
+				{
+					P120SlotScript choice = (P120SlotScript)Create(typeof(P120SlotScript), (i + 1).ToString(), game.panelSlots.transform, new List<Component>(),
+						"target", game.topSlot, "parent", game.panelSlots);
+					choice.transform.localPosition = new Vector3(-320f + 160f * i, -290f, 0f);
+					choice.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(120f, 120f);
+					game.questionSlotArr[i] = choice.gameObject;
+				}
 				float[] columnsX = { -112f, -220f, -300f, -300f };
 				for (int i = 0; i < columnsX.Length; i++)
 					game.posColumnArr[i].transform.localPosition = new Vector3(columnsX[i], 20f, 0f);

@@ -81,7 +81,17 @@ namespace Galrevia.Tests
 				game.Panel_ToGame();
 				EngineLoop.Run(2f);
 				PanelFeedbackScript feedback = game.panelFeedbackCard.GetComponent<PanelFeedbackScript>();
-				game.submitAnswer("3");
+				// A number is chosen by dragging it from its row onto the machine's slot; let go short of it, it bounces
+				// back to its place, unchosen.
+				GameObject Choice(string number) => game.questionSlotArr.First(choice => choice.name == number);
+				void Choose(string number) => GameScene.DragOnto(Choice(number), game.topSlot.transform.position);
+				GameObject one = Choice("1");
+				Vector3 row = one.transform.localPosition;
+				GameScene.DragOnto(one, Vector3.Lerp(one.transform.position, game.topSlot.transform.position, 0.5f));
+				EngineLoop.Run(0.5f);
+				Assert.Equal(row, one.transform.localPosition);
+				Assert.False(game.topSlot.activeSelf);
+				Choose("3");
 				// Nine clones, each flying to its own slot of the grid; the last, dragged from there onto the fence, dies there:
 				// its heaven ring shows only then.
 				Assert.True(EngineLoop.RunUntil(() => Enumerable.Range(0, 9).All(i => game.fliesArr[i].transform.position == game.fliesSlotArr[i].transform.position), 10f));
@@ -94,19 +104,19 @@ namespace Galrevia.Tests
 				Assert.True(EngineLoop.RunUntil(() => M1Games.Text(game.lblUserScore) == "1000", 15f));
 				Assert.True(feedback.correctCard.activeSelf);
 				EngineLoop.Run(5f);
-				game.submitAnswer("1");
+				Choose("1");
 				Assert.True(EngineLoop.RunUntil(() => feedback.wrongCard.activeSelf, 15f));
 				Assert.Equal("3", M1Games.Text(game.lblStepThreeCounter));
 				for (int i = 0; i < 3; i++)
 				{
 					EngineLoop.Run(i == 0 ? 7f : 15f);
-					game.submitAnswer("3");
+					Choose("3");
 				}
 				string result = M1Games.PostedResult(server, "120", 30f);
-				Assert.Contains("\"score\":\"19052\"", result);
+				Assert.Contains("\"score\":\"19015\"", result);
 				Assert.Contains("\"answer\":\"1\",\"correct\":\"0\"", result);
 				Assert.False(game.panelGame.activeSelf);
-				M1Games.ResultPageShows("19052", "80%");
+				M1Games.ResultPageShows("19015", "80%");
 			}
 		}
 	
