@@ -534,15 +534,9 @@ namespace Galrevia.Player
 			List<Component> built = new List<Component> { game };
 			for (int id = 1; id <= size * size; id++)
 			{
-				Component dot = Create(dotType, "Dot" + id, board.transform, built);
 				int column = (id - 1) % size + 1, row = (id - 1) / size + 1;
-				Put(dot, "isDot", true);
-				Put(dot, "dotID", id);
-				Put(dot, "columnX", column);
-				Put(dot, "rowY", row);
-				UIWidget shown = Get<GameObject>(dot, "mainTriggerObject").GetComponent<UIWidget>();
-				Carries(dot.gameObject, "Two").GetComponent<BoxCollider2D>().size = new Vector2(shown.width, shown.height);
-				dot.transform.localPosition = new Vector3((column - (size + 1) / 2f) * 200f, ((size + 1) / 2f - row) * 200f, 0f);
+				Component dot = BoardTrigger(dotType, "Dot", id, board.transform, built, column, row,
+					new Vector3((column - (size + 1) / 2f) * 200f, ((size + 1) / 2f - row) * 200f, 0f));
 				Need(Get<UI2DSprite>(dot, "blinkSpriteClass").gameObject, typeof(TweenAlpha));
 			}
 		}
@@ -565,15 +559,24 @@ namespace Galrevia.Player
 					int outX = column == 1 ? -1 : column == size ? 1 : 0, outY = row == 1 ? 1 : row == size ? -1 : 0;
 					if (outX == 0 && outY == 0)
 						continue;
-					Component arrow = Create(arrowType, "Arrow" + ++id, arrowParent.transform, built);
-					Put(arrow, "isArrow", true);
-					Put(arrow, "arrowID", id);
-					Put(arrow, "columnX", column);
-					Put(arrow, "rowY", row);
-					UIWidget shown = Get<GameObject>(arrow, "mainTriggerObject").GetComponent<UIWidget>();
-					Carries(arrow.gameObject, "Two").GetComponent<BoxCollider2D>().size = new Vector2(shown.width, shown.height);
-					arrow.transform.localPosition = new Vector3((column - (size + 1) / 2f + outX) * 200f, ((size + 1) / 2f - row + outY) * 200f, 0f);
+					BoardTrigger(arrowType, "Arrow", ++id, arrowParent.transform, built, column, row,
+						new Vector3((column - (size + 1) / 2f + outX) * 200f, ((size + 1) / 2f - row + outY) * 200f, 0f));
 				}
+		}
+
+		/// <summary>A dot or an arrow of planet 303's board (kind "Dot" or "Arrow", its is… flag and id), in its column and row
+		/// at its place, found by its tag ("Two", for the drag's detector) and name and met over its sprite.</summary>
+		static Component BoardTrigger(Type type, string kind, int id, Transform parent, List<Component> built, int column, int row, Vector3 place)
+		{
+			Component trigger = Create(type, kind + id, parent, built);
+			Put(trigger, "is" + kind, true);
+			Put(trigger, kind.ToLower() + "ID", id);
+			Put(trigger, "columnX", column);
+			Put(trigger, "rowY", row);
+			UIWidget shown = Get<GameObject>(trigger, "mainTriggerObject").GetComponent<UIWidget>();
+			Carries(trigger.gameObject, "Two").GetComponent<BoxCollider2D>().size = new Vector2(shown.width, shown.height);
+			trigger.transform.localPosition = place;
+			return trigger;
 		}
 
 		/// <summary>Each scroller's labels 0 to 9, one under another, 100 units apart.</summary>
