@@ -442,8 +442,9 @@ namespace Galrevia.Player
 			{
 				// Six customers (each on a panel, with its figure); five pizzas (their slicing marker and its seven
 				// cut lines); the chef's and the submit button's animators; the speech bubble's and the correct
-				// answer window's question labels (a sentence, or the division with its two numbers); the correct
-				// answer window's five pizzas (a label and a marker each).
+				// answer window's question labels (a sentence, or the division: its lead, the fraction of its two numbers
+				// and the statement, children 1 and 2 as the code reads them); the correct answer window's five pizzas (a
+				// label and a marker each).
 				GameManager_P310_AL game = (GameManager_P310_AL)component;
 				for (int i = 0; i < 6; i++)
 				{
@@ -482,6 +483,7 @@ namespace Galrevia.Player
 				{
 					Child("sentence", question).gameObject.AddComponent<UILabel>();
 					Transform division = Child("division", question);
+					Child("lead", division);
 					Transform fraction = Child("fraction", division);
 					Child("numerator", fraction).gameObject.AddComponent<UILabel>();
 					Child("bar", fraction);
