@@ -573,8 +573,7 @@ namespace Galrevia.Player
 			Put(trigger, kind.ToLower() + "ID", id);
 			Put(trigger, "columnX", column);
 			Put(trigger, "rowY", row);
-			UIWidget shown = Get<GameObject>(trigger, "mainTriggerObject").GetComponent<UIWidget>();
-			Carries(trigger.gameObject, "Two").GetComponent<BoxCollider2D>().size = new Vector2(shown.width, shown.height);
+			Carries(trigger.gameObject, "Two");
 			trigger.transform.localPosition = place;
 			return trigger;
 		}
