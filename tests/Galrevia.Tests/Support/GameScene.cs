@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Galrevia.Player;
 using UnityEngine;
 
@@ -96,6 +97,82 @@ namespace Galrevia.Tests.Support
 					foreach (GameObject partner in partners)
 						handler.SendMessage("OnTriggerEnter2D", partner.GetComponent<Collider2D>());
 			});
+		}
+
+		/// <summary>
+		/// Drags the piece as NGUI sends a user's drag, a frame a step from where what it moves starts to the share of the way
+		/// to the place's centre, let go off it by the screen pixels given; on each step the engine's contacts are made as its
+		/// physics makes them, in the order the drag meets them (Contacts): the live colliders of what the piece moves (and of
+		/// the piece) against each part's own. True if any part was met.
+		/// </summary>
+		public static bool DragThrough(GameObject piece, GameObject place, float share, Vector2 off, params GameObject[] parts)
+		{
+			Transform moved = piece.GetComponent<UIDragObject>()?.target ?? piece.transform;
+			Vector2 pixels = Towards(moved, place, piece) * share + off;
+			Contacts contacts = new Contacts(moved.GetComponentsInChildren<Collider2D>().Concat(piece.GetComponents<Collider2D>()).Distinct(), parts);
+			const int steps = 12;
+			UICamera.Notify(piece, "OnPress", true);
+			UICamera.Notify(piece, "OnDragStart", null);
+			for (int step = 0; step < steps; step++)
+			{
+				UICamera.Notify(piece, "OnDrag", pixels / steps);
+				EngineLoop.RunFrames(1);
+				contacts.Step();
+			}
+			UICamera.Notify(piece, "OnDragEnd", null);
+			UICamera.Notify(piece, "OnPress", false);
+			return contacts.Met;
+		}
+
+		/// <summary>
+		/// The engine's contacts between moving colliders and parts' own, as its physics makes them (the stand-in has none):
+		/// two live colliders that come to overlap call OnTriggerEnter2D on both objects (and each one's rigidbody's), each with
+		/// the other's collider, OnTriggerStay2D while they overlap, and OnTriggerExit2D once they part. A collider turned off or
+		/// on a hidden object meets nothing.
+		/// </summary>
+		public sealed class Contacts
+		{
+			readonly Collider2D[] movers;
+			readonly Collider2D[] parts;
+			readonly System.Collections.Generic.HashSet<(Collider2D, Collider2D)> touching = new System.Collections.Generic.HashSet<(Collider2D, Collider2D)>();
+
+			public bool Met { get; private set; }
+
+			public Contacts(System.Collections.Generic.IEnumerable<Collider2D> movers, params GameObject[] parts)
+			{
+				this.movers = movers.ToArray();
+				this.parts = parts.Select(part => part.GetComponent<Collider2D>()).Where(collider => collider != null).ToArray();
+			}
+
+			/// <summary>Makes the contacts begun, held and ended since the last step.</summary>
+			public void Step()
+			{
+				foreach (Collider2D mover in movers)
+					foreach (Collider2D part in parts.Where(part => part != mover))
+					{
+						bool now = mover != null && part != null && mover.IsTouching(part), was = touching.Contains((mover, part));
+						if (now && !was)
+							touching.Add((mover, part));
+						else if (!now && was)
+							touching.Remove((mover, part));
+						if (now || was)
+						{
+							string message = now && was ? "OnTriggerStay2D" : now ? "OnTriggerEnter2D" : "OnTriggerExit2D";
+							Send(mover, message, part);
+							Send(part, message, mover);
+							Met |= now && !was;
+						}
+					}
+			}
+
+			static void Send(Collider2D to, string message, Collider2D other)
+			{
+				if (to == null)
+					return;
+				to.gameObject.SendMessage(message, other, SendMessageOptions.DontRequireReceiver);
+				if (to.attachedRigidbody != null && to.attachedRigidbody.gameObject != to.gameObject)
+					to.attachedRigidbody.gameObject.SendMessage(message, other, SendMessageOptions.DontRequireReceiver);
+			}
 		}
 
 		/// <summary>The screen pixels that take what is moved onto the place.</summary>
