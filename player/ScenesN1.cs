@@ -516,24 +516,44 @@ namespace Galrevia.Player
 		/// <summary>
 		/// The orb games' row (normal and adaptive modes): a release in the tray an orb is dragged in takes the slot whose x range
 		/// holds it, between local y -30 and 180, and puts the orb 154 above that slot's holder. So each slot's holder stands at
-		/// its range's middle in the tray, the one every orb names, and the question's orb of that slot (its glow, touch glow,
-		/// shadow and label) 154 above it, where a dropped orb fills its gap; the orbs wait in a row below the window, each apart,
-		/// and a missed one slides home on its own tween.
+		/// its range's middle in the tray, the one every orb names, and the question's orb of that slot 154 above it, where a
+		/// dropped orb fills its gap, one orb a slot (P121 has five). The code makes a gap by hiding its orb and shadow alone,
+		/// and a dropped orb shows the shadow: so the orb's glow, touch glow and label stand under the orb, the shadow beside it.
+		/// A slot whose pedestal the game names (pedestal1, pedestal5: P121 hides its short row's outer slots by them) holds its
+		/// orb and shadow. The orbs wait in a row below the window, each apart, and a missed one slides home on its own tween.
 		/// </summary>
 		static void OrbRow(Component game, float[] columns)
 		{
 			System.Collections.IList orbs = (System.Collections.IList)FindField(game.GetType(), "orblist").GetValue(game);
 			Transform tray = ((GameObject)FindField(orbs[0].GetType(), "defaultparent").GetValue(orbs[0])).transform;
+			foreach (string part in RowParts)
+			{
+				System.Collections.IList row = (System.Collections.IList)FindField(game.GetType(), part).GetValue(game);
+				for (int i = row.Count - 1; i >= columns.Length; i--)
+				{
+					UnityEngine.Object.DestroyImmediate(RowPart(game, part, i).gameObject);
+					row.RemoveAt(i);
+				}
+			}
 			for (int i = 0; i < columns.Length; i++)
 			{
 				Transform holder = Child("orbholder" + (i + 1), tray);
 				holder.localPosition = new Vector3(columns[i], 0f, 0f);
 				foreach (Component orb in orbs)
 					FindField(orb.GetType(), holder.name).SetValue(orb, holder.gameObject);
-				foreach (string part in new[] { "mainorb", "mainorbglow", "mainorbtouchglow", "mainorbshadow", "mainorblabel" })
+				Transform shown = RowPart(game, "mainorb", i), shadow = RowPart(game, "mainorbshadow", i);
+				if (FindField(game.GetType(), "pedestal" + (i + 1))?.GetValue(game) is GameObject pedestal)
 				{
-					object shown = ((System.Collections.IList)FindField(game.GetType(), part).GetValue(game))[i];
-					(shown as GameObject ?? ((Component)shown).gameObject).transform.position = holder.TransformPoint(0f, 154f, 0f);
+					pedestal.transform.position = holder.TransformPoint(0f, 154f, 0f);
+					shown.SetParent(pedestal.transform);
+					shadow.SetParent(pedestal.transform);
+				}
+				shown.position = shadow.position = holder.TransformPoint(0f, 154f, 0f);
+				foreach (string part in new[] { "mainorbglow", "mainorbtouchglow", "mainorblabel" })
+				{
+					Transform under = RowPart(game, part, i);
+					under.SetParent(shown);
+					under.localPosition = Vector3.zero;
 				}
 			}
 			for (int i = 0; i < orbs.Count; i++)
@@ -544,6 +564,16 @@ namespace Galrevia.Player
 				slide.enabled = false;
 				FindField(orb.GetType(), "tweenpos").SetValue(orb, slide);
 			}
+		}
+
+		/// <summary>The lists of the parts of the row's question orbs.</summary>
+		static readonly string[] RowParts = { "mainorb", "mainorbglow", "mainorbtouchglow", "mainorbshadow", "mainorblabel" };
+
+		/// <summary>The object of the row's part (an orb's sprite, glow, shadow or label) in that slot.</summary>
+		static Transform RowPart(Component game, string part, int slot)
+		{
+			object shown = ((System.Collections.IList)FindField(game.GetType(), part).GetValue(game))[slot];
+			return (shown as GameObject ?? ((Component)shown).gameObject).transform;
 		}
 
 		/// <summary>Gives each empty public array (or list) of objects or positions the count of entries the scene holds.</summary>

@@ -731,6 +731,7 @@ namespace Galrevia.Tests
 			GameManager_P110_AL game = GamesAL1.Open<GameManager_P110_AL>();
 			// Yellow 1 2, red 3 4, orange 5 6 with two orbs taken out.
 			Assert.Equal("1 2 3 4 5 6", string.Join(" ", game.mainorblabel.Select(l => l.text)));
+			GamesN1.AssertOrbRow(game, 0, 1, 2, 3, 4, 5);
 			Assert.True(GamesAL1.Answer(() => FillOrbs(game, true, 6)));
 			Assert.Equal("2 4 6 8 10 12", string.Join(" ", game.mainorblabel.Select(l => l.text)));
 			Assert.False(GamesAL1.Answer(() => FillOrbs(game, false, 6)));
@@ -743,6 +744,7 @@ namespace Galrevia.Tests
 			GameManager_P121_AL game = GamesAL1.Open<GameManager_P121_AL>();
 			// Level 1 shows three orbs in the middle slots: blue 1, red 2, blue 1, one of them taken out.
 			Assert.Equal("1 2 1", string.Join(" ", game.mainorblabel.Skip(1).Take(3).Select(l => l.text)));
+			GamesN1.AssertOrbRow(game, 1, 2, 3);
 			Assert.True(GamesAL1.Answer(() => FillOrbs(game, true, 5)));
 			Assert.Equal("3 5 3", string.Join(" ", game.mainorblabel.Skip(1).Take(3).Select(l => l.text)));
 			Assert.False(GamesAL1.Answer(() => FillOrbs(game, false, 5)));

@@ -179,8 +179,8 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P121_MissingOrbOfThePatternDropped()
 		{
-			using (GamesN1.ServeFiveTimes("121", "id", "1", "question", "Pattern", "number_1", "2", "number_2", "4", "number_3", "6", "number_4", "0", "number_5", "0",
-				"color_1", "B", "color_2", "Y", "color_3", "G", "color_4", "0", "color_5", "0"))
+			using (GamesN1.Serve("121", GamesN1.FiveOf(GamesN1.Question("id", "1", "question", "Pattern", "number_1", "2", "number_2", "4", "number_3", "6",
+				"number_4", "0", "number_5", "0", "color_1", "B", "color_2", "Y", "color_3", "G", "color_4", "0", "color_5", "0")), "2"))
 			{
 				GameManager_P121 game = GamesN1.Start<GameManager_P121>(true);
 				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => DropOrb(game, true),
@@ -189,13 +189,18 @@ namespace Galrevia.Tests
 			}
 		}
 
-		/// <summary>Drags the orb of the missing number and colour (or another) from its place onto the row's gap and submits.</summary>
+		/// <summary>
+		/// Drags the orb of the missing number and colour (or another) from its place onto the gap of the row's three orbs
+		/// (difficulty 2), which shows no number or glow, sets it there on the gap's shadow, and submits.
+		/// </summary>
 		static void DropOrb(GameManager_P121 game, bool right)
 		{
 			EngineLoop.Run(1f);
+			GamesN1.AssertOrbRow(game, 1, 2, 3);
 			int gap = game.mainorb.FindIndex(orb => !orb.gameObject.activeSelf);
 			OrbDrag_121 orb = game.orblist.Find(o => (o.ballnumber == game.mainorblabel[gap].text && o.ballcolor == game.orbcolorcode[gap]) == right);
 			GameScene.DragOnto(orb.gameObject, game.mainorb[gap].transform.position);
+			Assert.True(game.mainorbshadow[gap].activeInHierarchy);
 			EngineLoop.RunFrames(2);
 			game.SubmitAnswer();
 		}
@@ -214,13 +219,14 @@ namespace Galrevia.Tests
 		}
 
 		/// <summary>
-		/// Drags the orbs of the missing numbers and colours from their places onto the row's two gaps (or a wrong one onto the
-		/// second) and submits; the first of the right ones is let go first between its gap and the next slot: it is not taken and
-		/// slides home.
+		/// Drags the orbs of the missing numbers and colours from their places onto the row's two gaps, which show no number or
+		/// glow (or a wrong one onto the second) and submits; the first of the right ones is let go first between its gap and
+		/// the next slot: it is not taken and slides home.
 		/// </summary>
 		static void DropOrbs(GameManager_P110 game, bool right)
 		{
 			EngineLoop.Run(1f);
+			GamesN1.AssertOrbRow(game, 0, 1, 2, 3, 4, 5);
 			List<OrbDrag_110> unused = new List<OrbDrag_110>(game.orblist);
 			List<int> gaps = Enumerable.Range(0, 6).Where(i => !game.mainorb[i].gameObject.activeSelf).ToList();
 			for (int k = 0; k < gaps.Count; k++)

@@ -116,6 +116,20 @@ namespace Galrevia.Tests.Support
 			return Scene.Get<int>(game, "userCorrectCount");
 		}
 
+		/// <summary>
+		/// Asserts the orb row (P110, P121, their adaptive modes) shows the question's orb with its glow, touch glow and number in
+		/// these slots but at a gap (an empty answer), and nothing in the others.
+		/// </summary>
+		public static void AssertOrbRow(dynamic game, params int[] slots)
+		{
+			for (int i = 0; i < game.mainorb.Count; i++)
+			{
+				bool shown = Array.IndexOf(slots, i) >= 0 && game.answerstring[i] != string.Empty;
+				foreach (Component part in new Component[] { game.mainorb[i], game.mainorbglow[i], game.mainorbtouchglow[i], game.mainorblabel[i] })
+					Assert.True(shown == part.gameObject.activeInHierarchy, part.name + (shown ? " is hidden" : " shows"));
+			}
+		}
+
 		/// <summary>Gives an answer, waits for the progress bar to show it right or wrong, then for the next question.</summary>
 		public static void Answer(GameManager_ZapZapMath game, bool right, Action answer, float maxSeconds = 30f)
 		{
