@@ -219,7 +219,8 @@ namespace Galrevia.Player
 				// apart in the tray the code slides away while a round clones (panelSlots), each dragged onto the machine's
 				// slot where the chosen number then shows (topSlot, hidden until then, its image in it) and taken within 80
 				// units of it, as the code measures them in one space: tray and slot lie in the game panel (shown while the
-				// game runs), the tray at its place.
+				// game runs), the tray at its place. The row stands 200 below the slot, past twice that reach, so a choice
+				// let go halfway to it is not taken.
 				game.gameObject.tag = "GameManager";
 				game.panelSlots.transform.SetParent(game.panelGame.transform, false);
 				game.topSlot.transform.SetParent(game.panelGame.transform, false);
@@ -231,7 +232,7 @@ namespace Galrevia.Player
 				{
 					P120SlotScript choice = (P120SlotScript)Create(typeof(P120SlotScript), (i + 1).ToString(), game.panelSlots.transform, new List<Component>(),
 						"target", game.topSlot, "parent", game.panelSlots);
-					choice.transform.localPosition = new Vector3(-320f + 160f * i, -290f, 0f);
+					choice.transform.localPosition = new Vector3(-320f + 160f * i, -340f, 0f);
 					choice.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(120f, 120f);
 					game.questionSlotArr[i] = choice.gameObject;
 				}

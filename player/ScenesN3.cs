@@ -357,9 +357,10 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(P53_GameManager_303), component =>
 			{
-				// The three by three and four by four boards' dots and arrows; a line is a sprite.
+				// The three by three and four by four boards' dots and arrows; a line is a sprite, as is the detector.
 				P53_GameManager_303 game = (P53_GameManager_303)component;
 				Need(game.lineObjectPrefab, typeof(UI2DSprite));
+				Fingertip(game.draggedItemSpriteObject);
 				Dots(game, typeof(P53_TriggerScript_303), game.dotStyle3x3, 3);
 				Dots(game, typeof(P53_TriggerScript_303), game.dotStyle4x4, 4);
 				Arrows(game, typeof(P53_TriggerScript_303), game.dotStyle3x3, game.dotStyle3x3ArrowParent, 3);
@@ -562,6 +563,18 @@ namespace Galrevia.Player
 					BoardTrigger(arrowType, "Arrow", ++id, arrowParent.transform, built, column, row,
 						new Vector3((column - (size + 1) / 2f + outX) * 200f, ((size + 1) / 2f - row + outY) * 200f, 0f));
 				}
+		}
+
+		/// <summary>
+		/// Planet 303's detector (normal and AL): the pointer sprite its code moves under the finger from the press to the release,
+		/// drawn as large as a fingertip (NGUI's touch thresholds, 40 pixels), its collider with it. It meets the dots and arrows
+		/// the finger passes over, and, smaller than a dot, a diagonal drawn between two dots passes between their cell's other
+		/// two, as the code links diagonal neighbours.
+		/// </summary>
+		static void Fingertip(GameObject detector)
+		{
+			UI2DSprite sprite = detector.AddComponent<UI2DSprite>();
+			sprite.width = sprite.height = 40;
 		}
 
 		/// <summary>A dot or an arrow of planet 303's board (kind "Dot" or "Arrow", its is… flag and id), in its column and row

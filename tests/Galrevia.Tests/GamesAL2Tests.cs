@@ -424,15 +424,16 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.PlayToGameOver(game, () => MultiplyByParts(game, 1), "Multiply with an area model");
 		}
 
-		/// <summary>Presses the first dot and moves the finger by the screen pixels through the others (the drag's detector under it
-		/// meets each once over it), lets go and submits.</summary>
+		/// <summary>Presses the first dot and draws the finger through the others by hand (curved 15 screen pixels), the drag's
+		/// detector under it meeting the dots it passes over, lets go and submits.</summary>
 		static void DrawThrough(P53_GameManager_303_AL game, params int[] dots)
 		{
 			P53_TriggerScript_303_AL[] grid = game.dotStyle3x3.GetComponentsInChildren<P53_TriggerScript_303_AL>();
-			GameScene.PointAt(grid.First(dot => dot.dotID == dots[0]).gameObject);
-			game.OnPressTriggerObject(grid.First(dot => dot.dotID == dots[0]).gameObject);
-			foreach (int id in dots.Skip(1))
-				Assert.True(GameScene.MoveOver(game.draggedItemSpriteObject, grid.First(dot => dot.dotID == id).gameObject));
+			GameObject[] through = dots.Select(id => grid.First(dot => dot.dotID == id).gameObject).ToArray();
+			GameScene.PointAt(through[0]);
+			game.OnPressTriggerObject(through[0]);
+			GameScene.HoldAlong(game, "draggedItemSpriteObject", 15f, grid.Select(dot => dot.gameObject).ToArray(), through);
+			Input.SetMouseButton(0, false);
 			game.OnReleaseTriggerObject();
 			EngineLoop.Run(0.5f);
 			game.OnClickSubmitButton();
@@ -443,7 +444,8 @@ namespace Galrevia.Tests
 		{
 			P53_GameManager_303_AL game = AdaptiveLearningPlay.Start<P53_GameManager_303_AL>();
 			Assert.Equal("Right Angle", Scene.Get<GameManager_ZapZapMath.ResponseQuestion>(game, "currentQuestionClass").question);
-			AdaptiveLearningPlay.AnswerRight(game, () => DrawThrough(game, 2, 1, 4));
+			// A right angle of two diagonals, at the middle dot of the top corners.
+			AdaptiveLearningPlay.AnswerRight(game, () => DrawThrough(game, 1, 5, 3));
 			// Wrong: a straight line across the top row for an angle.
 			AdaptiveLearningPlay.PlayToGameOver(game, () => DrawThrough(game, 1, 2, 3), "Points, lines and angles");
 		}

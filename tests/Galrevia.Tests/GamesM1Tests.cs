@@ -81,15 +81,15 @@ namespace Galrevia.Tests
 				game.Panel_ToGame();
 				EngineLoop.Run(2f);
 				PanelFeedbackScript feedback = game.panelFeedbackCard.GetComponent<PanelFeedbackScript>();
-				// A number is chosen by dragging it from its row onto the machine's slot; let go short of it, it bounces
-				// back to its place, unchosen.
+				// A number is chosen by dragging it from its row onto the machine's slot; let go halfway (the nearest, the
+				// middle one), it bounces back to its place, unchosen.
 				GameObject Choice(string number) => game.questionSlotArr.First(choice => choice.name == number);
 				void Choose(string number) => GameScene.DragOnto(Choice(number), game.topSlot.transform.position);
-				GameObject one = Choice("1");
-				Vector3 row = one.transform.localPosition;
-				GameScene.DragOnto(one, Vector3.Lerp(one.transform.position, game.topSlot.transform.position, 0.5f));
+				GameObject three = Choice("3");
+				Vector3 row = three.transform.localPosition;
+				GameScene.DragOnto(three, Vector3.Lerp(three.transform.position, game.topSlot.transform.position, 0.5f));
 				EngineLoop.Run(0.5f);
-				Assert.Equal(row, one.transform.localPosition);
+				Assert.Equal(row, three.transform.localPosition);
 				Assert.False(game.topSlot.activeSelf);
 				Choose("3");
 				// Nine clones, each flying to its own slot of the grid; the last, dragged from there onto the fence, dies there:

@@ -976,7 +976,8 @@ namespace Galrevia.Tests
 			string questions = "[" + string.Join(",", grids.Select((grid, i) => GamesN1.Question("id", "1", "difficulty", "1", "question", types[i], "question_param_1", grid, "question_param_2", "An angle whose measure is exactly 90°"))) + "]";
 			using (GamesN3.Serve(questions, out P53_GameManager_303 game))
 			{
-				GamesN1.Answer(game, true, () => { DrawThrough(game, "Dot2", "Dot6", "Dot7"); game.OnClickSubmitButton(); });
+				// A right angle of two diagonals, at dot 11 of dots 6 and 8.
+				GamesN1.Answer(game, true, () => { DrawThrough(game, "Dot6", "Dot11", "Dot8"); game.OnClickSubmitButton(); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 				// Wrong: a straight line down the second column.
 				GamesN1.Answer(game, false, () => { DrawThrough(game, "Dot2", "Dot6", "Dot10"); game.OnClickSubmitButton(); });
@@ -989,17 +990,16 @@ namespace Galrevia.Tests
 			}
 		}
 
-		/// <summary>Presses the first dot or arrow of the board on show and moves the finger by the screen pixels through the others
-		/// (the detector under it meets each once over it), then lets go.</summary>
+		/// <summary>Presses the first dot or arrow of the board on show and draws the finger through the others by hand (curved
+		/// 15 screen pixels), the detector under it meeting the dots and arrows it passes over, then lets go.</summary>
 		static void DrawThrough(P53_GameManager_303 game, params string[] triggers)
 		{
 			EngineLoop.Run(3f);
-			P53_TriggerScript_303[] board = (game.dotStyle4x4.activeSelf ? game.dotStyle4x4 : game.dotStyle3x3).GetComponentsInChildren<P53_TriggerScript_303>();
-			GameObject first = board.First(trigger => trigger.name == triggers[0]).gameObject;
-			GameScene.PointAt(first);
-			game.OnPressTriggerObject(first);
-			foreach (string name in triggers.Skip(1))
-				Assert.True(GameScene.MoveOver(game.draggedItemSpriteObject, board.First(trigger => trigger.name == name).gameObject));
+			GameObject[] board = (game.dotStyle4x4.activeSelf ? game.dotStyle4x4 : game.dotStyle3x3).GetComponentsInChildren<P53_TriggerScript_303>().Select(trigger => trigger.gameObject).ToArray();
+			GameScene.PointAt(board.First(trigger => trigger.name == triggers[0]));
+			game.OnPressTriggerObject(board.First(trigger => trigger.name == triggers[0]));
+			GameScene.HoldAlong(game, "draggedItemSpriteObject", 15f, board, triggers.Select(name => board.First(trigger => trigger.name == name)).ToArray());
+			Input.SetMouseButton(0, false);
 			game.OnReleaseTriggerObject();
 			EngineLoop.RunFrames(2);
 		}

@@ -360,6 +360,30 @@ namespace Galrevia.Tests.Support
 		}
 
 		/// <summary>
+		/// The screen held and the finger drawn from part to part in turn (through) as a hand draws lines: a frame a step of 10
+		/// screen pixels along arcs bowed the pixels given to the left of the straight way; the game moves its pointer (in the
+		/// field given) under the finger, and the engine's contacts between the pointer's live collider and the parts' own are
+		/// made on the way (Contacts). The screen stays held.
+		/// </summary>
+		public static void HoldAlong(Component game, string pointer, float bow, GameObject[] parts, params GameObject[] through)
+		{
+			Contacts contacts = new Contacts(Scene.Get<GameObject>(game, pointer).GetComponents<Collider2D>(), parts);
+			Input.SetMouseButton(0, true);
+			for (int i = 1; i < through.Length; i++)
+			{
+				Vector2 start = UICamera.mainCamera.WorldToScreenPoint(through[i - 1].transform.position);
+				Vector2 way = (Vector2)UICamera.mainCamera.WorldToScreenPoint(through[i].transform.position) - start;
+				for (int step = 1, steps = Mathf.CeilToInt(way.magnitude / 10f); step <= steps; step++)
+				{
+					float share = (float)step / steps;
+					Input.SetMousePosition(start + way * share + new Vector2(-way.y, way.x).normalized * bow * Mathf.Sin(share * Mathf.PI));
+					EngineLoop.RunFrames(1);
+					contacts.Step();
+				}
+			}
+		}
+
+		/// <summary>
 		/// The screen held at the place (world position), where the game moves the piece it holds (in the field given) under the
 		/// finger as the piece grows to its size; each part whose place the piece's collider then covers meets it (the piece's
 		/// trigger handler called with the part's own collider); then let go.
