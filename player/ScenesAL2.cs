@@ -15,12 +15,12 @@ namespace Galrevia.Player
 			// A six by six grid of 100-unit squares and the correct-answer panel's.
 			&& AddScene(typeof(P57_GameManager_274_AL), component => { Grid(6, 6)(component); AnswerGrid(component); })
 			// A serialized text the scene leaves blank is empty, not null (P237's options and slots keep no unit); each
-			// option's sprite is the piece a slot's trigger meets, and its release goes to the scene's game, as in the normal mode's scene.
+			// option's sprite is the piece a slot's trigger meets (ToyPiece), and its release goes to the scene's game, as in the normal mode's scene.
 			&& AddScene(typeof(P44_OptionScript_231_AL), component =>
 			{
 				P44_OptionScript_231_AL option = (P44_OptionScript_231_AL)component;
 				BlankTexts(option);
-				Carries(option.optionSpriteObject, "One");
+				ToyPiece(option.optionSpriteObject);
 				option.is231 = option.gameManager231AL != null;
 				option.is237 = option.gameManager237AL != null;
 			})
@@ -149,8 +149,10 @@ namespace Galrevia.Player
 			&& AddScene(typeof(P01_GameManager_112_AL), component =>
 			{
 				// The belt's sushi of each shape (tagged "One", dragged by NGUI's UIDragObject) report to the game when they
-				// touch the bowl ("Player"); the sushi served in the bowl are tagged "Two".
+				// touch the bowl ("Player"), coming out around the game's sushi point (SushiPoint); the sushi served in the bowl
+				// are tagged "Two". The pause panel waits folded away: while it is open the code keeps the sushi's colliders off.
 				P01_GameManager_112_AL game = (P01_GameManager_112_AL)component;
+				game.pauseMenuPanel.transform.localScale = Vector3.zero;
 				Child("Bowl", game.sushiBowlParentObject.transform).gameObject.AddComponent<BoxCollider2D>().gameObject.tag = "Player";
 				foreach (System.ValueTuple<GameObject[], GameObject[], P01_SushiScript_112_AL.ShapeType> shape in new[] {
 					(game.sushiTriangleObjectArray, game.servedSushiTriangleArray, P01_SushiScript_112_AL.ShapeType.TRIANGLE),
@@ -161,6 +163,7 @@ namespace Galrevia.Player
 					foreach (GameObject sushi in shape.Item1)
 					{
 						P01_SushiScript_112_AL script = sushi.GetComponent<P01_SushiScript_112_AL>();
+						SushiPoint(game, script);
 						script.currentShapeType = shape.Item3;
 						script.is112AL = true;
 						script.gameManager112AL = game;

@@ -470,16 +470,21 @@ namespace Galrevia.Player
 		/// <summary>
 		/// A sushi belt game's bowl (a collider tagged "Player") and its sushi of each shape: on the belt (tagged "One"), each
 		/// of its shape, dragged by NGUI's UIDragObject and reporting to this game (its flag) when it touches the bowl; served
-		/// in the bowl (tagged "Two"), each slot with the served sushi's script.
+		/// in the bowl (tagged "Two"), each slot with the served sushi's script. The pause panel (and the tutorial's animation
+		/// panel, where the game has one) waits folded away: while it is open the code keeps the sushi's colliders off.
 		/// </summary>
 		static void SushiBowl(Component game, string flag, params (GameObject[] belt, GameObject[] served, Enum shape)[] shapes)
 		{
+			foreach (string panel in new[] { "pauseMenuPanel", "tutorialAnimationPanel" })
+				if (FindField(game.GetType(), panel)?.GetValue(game) is GameObject folded)
+					folded.transform.localScale = Vector3.zero;
 			Child("Bowl", ((GameObject)FindField(game.GetType(), "sushiBowlParentObject").GetValue(game)).transform).gameObject.AddComponent<BoxCollider2D>().gameObject.tag = "Player";
 			foreach ((GameObject[] belt, GameObject[] served, Enum shape) in shapes)
 			{
 				foreach (GameObject sushi in belt)
 				{
 					Component piece = sushi.GetComponent(shape.GetType().DeclaringType);
+					SushiPoint(game, piece);
 					FindField(piece.GetType(), "currentShapeType").SetValue(piece, shape);
 					FindField(piece.GetType(), flag).SetValue(piece, true);
 					sushi.tag = "One";
@@ -492,6 +497,18 @@ namespace Galrevia.Player
 					slot.tag = "Two";
 				}
 			}
+		}
+
+		/// <summary>
+		/// Where a sushi game's belt sushi come out (planets 503 and 112, all modes): around the game's sushi point, which each
+		/// sushi's code reads as its generatedPoint (within 350 across it, from 30 below to 100 above), standing 300 above the
+		/// middle, where the bowl stops; so a sushi meets the bowl only once dragged onto it.
+		/// </summary>
+		static void SushiPoint(Component game, Component sushi)
+		{
+			GameObject point = Get<GameObject>(game, "sushiObjectGeneratedPoint");
+			point.transform.localPosition = new Vector3(0f, 300f, 0f);
+			InPlace(sushi, "generatedPoint", point);
 		}
 
 		/// <summary>The card games' example cards of each layout, whose picture gives the cards their size.</summary>

@@ -95,12 +95,11 @@ namespace Galrevia.Player
 			&& AddScene(typeof(P37_GameManager_269), LinePoints)
 			// The bridge's answer slot, where a plank is dropped, meets the plank's trigger by its tag.
 			&& AddScene(typeof(P09_GamaManager_249), game => StartRow(game, "initialPositionObjectArray", "optionContainer", Carries(((P09_GamaManager_249)game).answerSlotObject, "One")))
-			// Each toy-factory option's sprite is the piece a slot's trigger meets (tagged "One", under the option its handler
-			// reads); its release goes to the scene's game.
+			// Each toy-factory option's sprite is the piece a slot's trigger meets (ToyPiece); its release goes to the scene's game.
 			&& AddScene(typeof(P44_OptionScript), component =>
 			{
 				P44_OptionScript option = (P44_OptionScript)component;
-				Carries(option.optionSpriteObject, "One");
+				ToyPiece(option.optionSpriteObject);
 				option.is231 = option.scriptManager231 != null;
 				option.is237 = option.scriptManager237 != null;
 			})
@@ -504,12 +503,29 @@ namespace Galrevia.Player
 			}
 		}
 
-		/// <summary>A toy-factory slot's collider, which its code switches on the parent of its sprite, is on the slot's own
-		/// object, whose trigger meets an option's sprite there (planets 231 and 237, all modes).</summary>
+		/// <summary>
+		/// A toy-factory slot's collider, which its code switches on the parent of its sprite, is on the slot's own object, whose
+		/// trigger meets an option's sprite there (planets 231 and 237, all modes). No widget sizes it (its widget is the sprite
+		/// under it): it spans the empty slot its code draws, 150 by 150, so that the rows' slots, 186 apart (Table), stand 36
+		/// apart.
+		/// </summary>
 		static void SlotCollider(Component slot)
 		{
 			InPlace(slot, "questionOptionParent", slot.gameObject);
 			Need(slot.gameObject, typeof(BoxCollider2D));
+			slot.GetComponent<BoxCollider2D>().size = new Vector2(150f, 150f);
+		}
+
+		/// <summary>
+		/// A toy-factory option's sprite (planets 231 and 237, all modes), the piece a slot's trigger meets: tagged "One", under
+		/// the option its handler reads. Its collider, which the code switches on the sprite, is a point at the sprite's middle,
+		/// no widget's size: the sprite (180 by 192, scaled 1.8 at rest and 2 held) is taller than the rows stand apart, so one
+		/// its size would meet two slots at once, and the slot entered last would take the piece. So the piece meets the slot
+		/// it is let go over, and none between two.
+		/// </summary>
+		static void ToyPiece(GameObject sprite)
+		{
+			Carries(sprite, "One").GetComponent<BoxCollider2D>().size = Vector2.zero;
 		}
 
 		/// <summary>

@@ -48,15 +48,30 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.PlayToGameOver(game, () => PickShapes(game, false), "Classify two-dimensional figures");
 		}
 	
-		/// <summary>Drags onto a slot an option: the slot meets the option's sprite.</summary>
-		static void Drop(GameObject option, GameObject slot)
+		/// <summary>
+		/// Drags an option from the tray onto a slot, let go 20 px off it: the slot takes it and judges it. Given the other slot,
+		/// the option is first let go halfway between the two empty slots, and fills neither.
+		/// </summary>
+		static void Drop(GameManager_ZapZapMath game, GameObject option, GameObject slot, bool right, GameObject other = null)
 		{
-			GameScene.DragInto(option, slot, slot, option.GetComponent<P44_OptionScript_231_AL>().optionSpriteObject);
+			P44_QuestionSlotScript_231_AL taker = slot.GetComponent<P44_QuestionSlotScript_231_AL>();
+			if (other != null)
+			{
+				GamesN3.DropOption(game, option, slot, other);
+				EngineLoop.Run(1f);
+				Assert.False(taker.isFilled || other.GetComponent<P44_QuestionSlotScript_231_AL>().isFilled);
+			}
+			GamesN3.DropOption(game, option, slot);
+			Assert.Same(slot, option.GetComponent<P44_OptionScript_231_AL>().collidedObject);
+			Assert.True(taker.isFilled);
+			Assert.Equal(right, taker.isCorrect);
 		}
 
-		/// <summary>Drags onto each empty slot an option that fits it (or one that does not).</summary>
-		static void FillSlots(GameObject[] options, bool right, params GameObject[] slots)
+		/// <summary>Drags into each empty slot, the lower then the upper, an option that fits it (or one that does not); a
+		/// right one is first let go between the two.</summary>
+		static void FillSlots(GameManager_ZapZapMath game, GameObject[] options, bool right, params GameObject[] slots)
 		{
+			EngineLoop.Run(2f);
 			List<GameObject> free = new List<GameObject>(options);
 			foreach (GameObject slot in slots)
 			{
@@ -64,7 +79,7 @@ namespace Galrevia.Tests
 				GameObject option = free.First(o => (o.GetComponent<P44_OptionScript_231_AL>().optionValue == wanted.optionValue
 					&& o.GetComponent<P44_OptionScript_231_AL>().optionSpriteType == wanted.optionSpriteType) == right);
 				free.Remove(option);
-				Drop(option, slot);
+				Drop(game, option, slot, right, right && slot == slots[0] ? slots[1] : null);
 			}
 		}
 
@@ -72,8 +87,8 @@ namespace Galrevia.Tests
 		public void P231_FillsTheRatioTableWithEquivalentRatios()
 		{
 			P44_GameManager_231_AL game = AdaptiveLearningPlay.Start<P44_GameManager_231_AL>();
-			AdaptiveLearningPlay.AnswerRight(game, () => { FillSlots(game.optionObjectArray, true, game.slot1Object, game.slot2Object); game.OnClickSubmitButton(); });
-			AdaptiveLearningPlay.PlayToGameOver(game, () => { FillSlots(game.optionObjectArray, false, game.slot1Object, game.slot2Object); game.OnClickSubmitButton(); }, "Equivalent ratios");
+			AdaptiveLearningPlay.AnswerRight(game, () => { FillSlots(game, game.optionObjectArray, true, game.slot1Object, game.slot2Object); game.OnClickSubmitButton(); });
+			AdaptiveLearningPlay.PlayToGameOver(game, () => { FillSlots(game, game.optionObjectArray, false, game.slot1Object, game.slot2Object); game.OnClickSubmitButton(); }, "Equivalent ratios");
 		}
 
 	
@@ -724,11 +739,13 @@ namespace Galrevia.Tests
 				Assert.Equal(AnswerCell(game.answerGridParent, answers[i][0], answers[i][1]), game.answerAimingObjectArray[i].transform.localPosition);
 		}
 	
-		/// <summary>Drags the two options made for the empty slots onto them, in order or swapped, then submit.</summary>
+		/// <summary>Drags the two options made for the empty slots onto them, the lower then the upper, in order (the first let
+		/// go between the two first) or swapped, then submit.</summary>
 		static void Convert(P44_GameManager_237_AL game, bool right)
 		{
-			Drop(game.optionObjectArray[right ? 0 : 1], game.slot1Object);
-			Drop(game.optionObjectArray[right ? 1 : 0], game.slot2Object);
+			EngineLoop.Run(2f);
+			Drop(game, game.optionObjectArray[right ? 0 : 1], game.slot1Object, right, right ? game.slot2Object : null);
+			Drop(game, game.optionObjectArray[right ? 1 : 0], game.slot2Object, right);
 			game.OnClickSubmitButton();
 		}
 
@@ -944,8 +961,8 @@ namespace Galrevia.Tests
 		}
 
 		/// <summary>
-		/// Drags into the bowl as many sushi of each shape as the order asks for (or one triangle alone), each
-		/// reporting the bowl it touches, then submit.
+		/// Drags into the bowl as many sushi of each shape as the order asks for (or one triangle alone), each let go 20 px off
+		/// it, its own live collider meeting the bowl's on the way, then submit.
 		/// </summary>
 		static void ServeSushi(P01_GameManager_112_AL game, bool right)
 		{
@@ -955,7 +972,7 @@ namespace Galrevia.Tests
 			string[] amounts = right ? new[] { order.answer_angle3, order.answer_angle4, order.answer_angle5, order.answer_angle6 } : new[] { "1", "0", "0", "0" };
 			for (int shape = 0; shape < 4; shape++)
 				foreach (GameObject sushi in belt[shape].Take(int.Parse(amounts[shape])))
-					GameScene.DragOver(sushi, bowl, bowl);
+					Assert.True(GameScene.DragThrough(sushi, bowl, 1f, GameScene.OffCentre, bowl));
 			game.OnClickSubmitButton();
 		}
 

@@ -323,8 +323,9 @@ namespace Galrevia.Tests
 					// Let go halfway to the bowl, a sushi stays out where it was let go; then the order is served.
 					EngineLoop.Run(2f);
 					GameObject sushi = game.sushiTriangleObjectArray.First(piece => piece.activeSelf);
-					Vector3 halfway = Vector3.Lerp(sushi.transform.position, game.sushiBowlParentObject.transform.Find("Bowl").position, 0.5f);
-					GameScene.DragOnto(sushi, halfway);
+					GameObject bowl = game.sushiBowlParentObject.transform.Find("Bowl").gameObject;
+					Vector3 halfway = Vector3.Lerp(sushi.transform.position, bowl.transform.position, 0.5f);
+					Assert.False(GameScene.DragThrough(sushi, bowl, 0.5f, Vector2.zero, bowl));
 					Assert.True(sushi.activeSelf && Vector3.Distance(sushi.transform.position, halfway) < 0.001f);
 					Serve(3, 1);
 				});
@@ -335,12 +336,12 @@ namespace Galrevia.Tests
 			}
 		}
 
-		/// <summary>Drags sushi on the belt into the bowl: each meets the bowl's collider once over it (its own trigger handler).</summary>
+		/// <summary>Drags sushi on the belt into the bowl, each let go 20 px off it: its own live collider meets the bowl's on the way.</summary>
 		static void ToBowl(GameObject bowl, GameObject[] belt, int count)
 		{
 			GameObject place = bowl.transform.Find("Bowl").gameObject;
 			foreach (GameObject sushi in belt.Where(sushi => sushi.activeSelf).Take(count).ToList())
-				GameScene.DragOver(sushi, place, GameScene.OffCentre, place);
+				Assert.True(GameScene.DragThrough(sushi, place, 1f, GameScene.OffCentre, place));
 		}
 
 		[Fact]

@@ -401,11 +401,11 @@ namespace Galrevia.Tests
 		{
 			using (GamesN3.Serve(out P44_GameManager_231_New game))
 			{
-				void Fill(bool right) => FillSlots(game.optionObjectArray, new[] { game.slot1Object, game.slot2Object }, right);
+				void Fill(bool right) => FillSlots(game, game.optionObjectArray, new[] { game.slot1Object, game.slot2Object }, right);
 				// An option let go halfway to a slot meets none and fills none.
 				EngineLoop.Run(3f);
 				P44_OptionScript first = game.optionObjectArray[0].GetComponent<P44_OptionScript>();
-				GameScene.DragHalfway(first.gameObject, game.slot1Object, game.slot1Object, first.optionSpriteObject);
+				GameScene.DragThrough(first.gameObject, game.slot1Object, 0.5f, Vector2.zero, game.slot1Object, game.slot2Object);
 				EngineLoop.Run(1f);
 				Assert.False(game.slot1Object.GetComponent<P44_QuestionSlotScript>().isFilled);
 				GamesN1.Answer(game, true, () => { Fill(true); game.OnClickSubmitButton(); });
@@ -421,7 +421,7 @@ namespace Galrevia.Tests
 		{
 			using (GamesN3.Serve(out P44_GameManager_237_New game))
 			{
-				void Fill(bool right) => FillSlots(game.optionObjectArray, new[] { game.slot1Object, game.slot2Object }, right);
+				void Fill(bool right) => FillSlots(game, game.optionObjectArray, new[] { game.slot1Object, game.slot2Object }, right);
 				GamesN1.Answer(game, true, () => { Fill(true); game.OnClickSubmitButton(); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 				GamesN1.Answer(game, false, () => { Fill(false); game.OnClickSubmitButton(); });
@@ -430,8 +430,12 @@ namespace Galrevia.Tests
 			}
 		}
 
-		/// <summary>Drags into each slot the option of its value and shape (or one of another, into the first slot only): the slot, and no other, meets its sprite.</summary>
-		static void FillSlots(GameObject[] options, GameObject[] slots, bool right)
+		/// <summary>
+		/// Drags into each slot, the lower then the upper, the option of its value and shape (or one of another, into the lower
+		/// slot only), let go 20 px off it: that slot takes it and judges it. When right, the lower slot's option is first let go
+		/// halfway between the two empty slots, and fills neither.
+		/// </summary>
+		static void FillSlots(GameManager_ZapZapMath game, GameObject[] options, GameObject[] slots, bool right)
 		{
 			EngineLoop.Run(2f);
 			foreach (GameObject slot in right ? slots : new[] { slots[0] })
@@ -439,9 +443,17 @@ namespace Galrevia.Tests
 				P44_QuestionSlotScript wanted = slot.GetComponent<P44_QuestionSlotScript>();
 				P44_OptionScript option = System.Array.Find(options, o => (o.GetComponent<P44_OptionScript>().optionValue == wanted.optionValue
 					&& o.GetComponent<P44_OptionScript>().optionSpriteType == wanted.optionSpriteType) == right).GetComponent<P44_OptionScript>();
-				GameScene.DragInto(option.gameObject, slot, GameScene.OffCentre, slot, option.optionSpriteObject);
-				// The two slots stand apart: the option dropped in one is over no other.
-				Assert.DoesNotContain(slots, other => other != slot && other.GetComponent<Collider2D>().OverlapPoint(option.optionSpriteObject.transform.position));
+				if (right && slot == slots[0])
+				{
+					GamesN3.DropOption(game, option.gameObject, slots[0], slots[1]);
+					EngineLoop.Run(1f);
+					Assert.False(option.isPlacedOnSlot);
+					Assert.DoesNotContain(slots, empty => empty.GetComponent<P44_QuestionSlotScript>().isFilled);
+				}
+				GamesN3.DropOption(game, option.gameObject, slot);
+				Assert.Same(slot, option.collidedObject);
+				Assert.True(wanted.isFilled);
+				Assert.Equal(right, wanted.isCorrect);
 			}
 		}
 
