@@ -1122,6 +1122,31 @@ namespace Galrevia.Player
 			});
 
 		/// <summary>
+		/// Every adaptive game's own screen parts (the adaptive-learning manager's, under the UI root): the pause and hint
+		/// buttons stand at their marks in the screen's top right corner, one below the other (the GUI slides them in from
+		/// its right edge), and open the pause menu, the instruction and the hint; the hint's close button is drawn on the
+		/// hint, shown only while one plays.
+		/// </summary>
+		static readonly bool AdaptiveFrame =
+			AddScene(typeof(AdaptiveLearningGUI), gui =>
+			{
+				string[] buttons = { "pauseButton", "hintButton", "hintButtonTwo" };
+				string[] handlers = { nameof(AdaptiveLearningGUI.ClickToPauseGame), nameof(AdaptiveLearningGUI.ClickToShowInstruction), nameof(AdaptiveLearningGUI.ClickToShowHint) };
+				for (int i = 0; i < buttons.Length; i++)
+				{
+					UIButton button = Get<UIButton>(gui, buttons[i]);
+					button.transform.localPosition = Get<Transform>(gui, buttons[i] + "Pos").localPosition = new Vector3(860f, 440f - 140f * i, 0f);
+					Tapped(button.gameObject, (MonoBehaviour)gui, handlers[i]);
+				}
+			})
+			&& AddScene(typeof(AdaptiveLearningHintController), hint =>
+			{
+				GameObject shown = Get<GameObject>(hint, "hintAnimatorObject");
+				Get<UIButton>(hint, "closeButton").transform.SetParent(shown.transform, false);
+				shown.SetActive(false);
+			});
+
+		/// <summary>
 		/// The orb games' six of each: board orbs (sprite, glows, shadow, label, particle; each pops), choice orbs, the shown
 		/// question and answer rows, slot entries and the six palette colours; and six draggable orbs of their own,
 		/// each with its sprites, label and the tray it is dragged from; and the row of slot holders.

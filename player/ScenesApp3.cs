@@ -85,6 +85,13 @@ namespace Galrevia.Player
 			// The feedback form stays shown where its screen holds it (its page opens with its tween): no window of its
 			// own that its toggle would close.
 			&& LeaveOut(typeof(FeedbackForm), typeof(IndividualWindow))
+			// Its cancel and send buttons are drawn on its page, shown with it.
+			&& AddScene(typeof(FeedbackForm), component =>
+			{
+				FeedbackForm form = (FeedbackForm)component;
+				foreach (UIButton button in new[] { form.leftButton, form.rightButton })
+					button.transform.SetParent(form.feedbackPageObject.transform, false);
+			})
 			// The planet menu the rating card hides while it is shown.
 			&& AddScene(typeof(RatingPageScript), page => ((RatingPageScript)page).ObjectDisables = new[] { Child("PlanetMenu", null).gameObject })
 			&& AddScene(typeof(Hub_Multiplayer), Lobby)

@@ -115,6 +115,16 @@ namespace Galrevia.Tests
 			GameScene.CloseHint();
 			Assert.True(GameScene.RunUntilStarted(game, 20f));
 			Assert.Equal(new[] { 3, 1 }, new[] { manager.GetNumberOfLives(), manager.GetCurrentDifficultyLevel() });
+			// The hint and pause buttons stand at the screen's top right, where a tap meets them: the hint plays the
+			// instruction again, pause opens the pause menu, which stops the game's time until it resumes.
+			AdaptiveLearningGUI gui = manager.GetGuiController();
+			GameScene.Tap(Scene.Get<UIButton>(gui, "hintButton").gameObject);
+			Assert.True(manager.GetHintController().GetIsPlayingHintAnimation());
+			GameScene.CloseHint();
+			Assert.True(EngineLoop.RunUntil(() => !manager.GetHintController().GetIsPlayingHintAnimation(), 5f));
+			GameScene.Tap(Scene.Get<UIButton>(gui, "pauseButton").gameObject);
+			Assert.Equal(0f, Time.timeScale);
+			Scene.Get<AdaptiveLearningPauseMenu>(gui, "pauseMenuPanel").ClickToResume();
 
 			Assert.Equal("16", game.questionlabel.text);
 			PullLever(game, true);

@@ -488,6 +488,9 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.RunUntilNextQuestion(shownAt);
 			Assert.Equal("Drag the median to its place on the box plot.", Scene.Get<UILabel>(ui, "questionLabel").text);
 			P335_BoxPlotPip median = ui.boxPlotController.pips[2];
+			// The UI camera's ray at the median's place in the middle of the screen meets it, no adaptive button over it.
+			GameScene.PointAt(median.gameObject);
+			Assert.Same(median.GetComponent<Collider>(), UICamera.lastHit.collider);
 			GameScene.DragBy(median.gameObject, new Vector2((14 - median.index) * 42f * Screen.height / 1920f, 0f));
 			Assert.Equal("10,11,14,16,18", ui.boxPlotController.GetPipValues());
 			shownAt = AdaptiveLearningPlay.QuestionShownAt();

@@ -190,17 +190,19 @@ namespace Galrevia.Tests.Support
 
 		/// <summary>
 		/// Taps the part as NGUI does: the pointer at its place on the screen, a frame for NGUI's ray through the pointer,
-		/// then pressed and, held the seconds given, released.
+		/// then what the ray meets pressed and, held the seconds given, released and clicked.
 		/// </summary>
 		public static void Tap(GameObject part, float hold = 0f, Vector2 off = default)
 		{
 			Input.SetMousePosition(UICamera.mainCamera.WorldToScreenPoint(part.transform.position) + (Vector3)off);
 			Input.SetMouseButton(0, true);
 			EngineLoop.RunFrames(1);
-			UICamera.Notify(part, "OnPress", true);
+			GameObject hit = UICamera.lastHit.collider?.gameObject;
+			UICamera.Notify(hit, "OnPress", true);
 			EngineLoop.Run(hold);
 			Input.SetMouseButton(0, false);
-			UICamera.Notify(part, "OnPress", false);
+			UICamera.Notify(hit, "OnPress", false);
+			UICamera.Notify(hit, "OnClick", null);
 		}
 
 		/// <summary>Drags the item by the screen pixels from its place to the given world place, as a user aims at a part they see.</summary>
