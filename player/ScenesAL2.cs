@@ -37,6 +37,12 @@ namespace Galrevia.Player
 					((P335_BoxPlotController)plot).pips.Add(pip);
 				}
 			})
+			// The grid of the question's nine numbers, each on a label of its own (the shuffle puts them in order and back).
+			&& AddScene(typeof(P335_Ui), ui =>
+			{
+				foreach (Transform number in Places(Get<UIGrid>(ui, "grid").transform, "Number", 9))
+					number.gameObject.AddComponent<UILabel>();
+			})
 			&& AddScene(typeof(GameManager_P335_AL), game =>
 			{
 				// The correct-answer window's grid holds five rows (minimum to maximum), each with its value label.

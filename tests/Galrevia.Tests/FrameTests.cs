@@ -90,6 +90,9 @@ namespace Galrevia.Tests
 				JObject result = JObject.Parse(form["game_result"]);
 				Assert.Equal("1075", (string)result["score"]);
 				Assert.Equal(new[] { "1", "0", "0", "0", "0" }, result["answers"].Select(a => (string)a["correct"]));
+				// The pause menu's Main Menu goes back to the planet menu.
+				pauseMenu.ClickToMainMenu();
+				Assert.True(EngineLoop.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == GameSetting.SCENE_OF_PLANET_SELECTION_MENU, 5f));
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}

@@ -479,6 +479,16 @@ namespace Galrevia.Tests
 			GameManager_P335_AL game = AdaptiveLearningPlay.Start<GameManager_P335_AL>();
 			P335_Ui ui = Scene.Get<P335_Ui>(game, "gameUI");
 			Assert.Equal("Drag the minimum and the maximum to their places on the box plot.", Scene.Get<UILabel>(ui, "questionLabel").text);
+			// Each question's intro ends by lighting its submit button; the grid shows its nine numbers, which the shuffle
+			// puts in order and back.
+			void Answerable() => Assert.True(EngineLoop.RunUntil(() => Scene.Get<Collider>(ui, "submitButtonCollider").enabled, 5f));
+			string Numbers() => string.Join(",", Scene.Get<UIGrid>(ui, "grid").GetComponentsInChildren<UILabel>().Select(label => label.text));
+			Answerable();
+			Assert.Equal("4,8,2,9,5,1,7,3,6", Numbers());
+			AppScreen.Tap(Scene.Get<UIButton>(ui, "shuffleButton"));
+			Assert.Equal("1,2,3,4,5,6,7,8,9", Numbers());
+			AppScreen.Tap(Scene.Get<UIButton>(ui, "shuffleButton"));
+			Assert.Equal("4,8,2,9,5,1,7,3,6", Numbers());
 			// On submit the plot's pips hand on their places: minimum, quartiles, median and maximum of 4,8,2,9,5,1,7,3,6.
 			AdaptiveLearningPlay.AnswerRight(game, () => ui.onSelectedAnswer.Invoke("1,2,5,7,9"));
 			// A second right answer (10 to 18) climbs to level 2: the median of 10 to 18 again, its pip dragged along the
@@ -488,13 +498,14 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.RunUntilNextQuestion(shownAt);
 			Assert.Equal("Drag the median to its place on the box plot.", Scene.Get<UILabel>(ui, "questionLabel").text);
 			P335_BoxPlotPip median = ui.boxPlotController.pips[2];
+			Answerable();
 			GameScene.DragBy(median.gameObject, new Vector2((14 - median.index) * 42f * Screen.height / 1920f, 0f));
 			Assert.Equal("10,11,14,16,18", ui.boxPlotController.GetPipValues());
 			shownAt = AdaptiveLearningPlay.QuestionShownAt();
 			AppScreen.Tap(Scene.Get<UIButton>(ui, "submitButton"));
 			AdaptiveLearningPlay.RunUntilNextQuestion(shownAt);
 			Assert.Equal(new[] { 2, 3 }, new[] { AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel(), Scene.Get<int>(game, "userCorrectCount") });
-			AdaptiveLearningPlay.PlayToGameOver(game, () => ui.onSelectedAnswer.Invoke("0,2,5,7,9"), "Summarise data with a box plot");
+			AdaptiveLearningPlay.PlayToGameOver(game, () => { Answerable(); ui.onSelectedAnswer.Invoke("0,2,5,7,9"); }, "Summarise data with a box plot");
 		}
 
 		[Fact]
