@@ -21,31 +21,80 @@ namespace Galrevia.Player
 		/// OnPress, or the OnPress…/OnRelease… pair of handlers an event trigger on it calls) and judges where it was let
 		/// go (or gets the UIDragObject that drags it), with no OnDrag of its own, is moved between the two by NGUI's
 		/// UIDragObject, on the object whose place its code sets (its own, or the sprite it moves: P44's
-		/// optionSpriteObject); the pair is its trigger's, on a collider.
+		/// optionSpriteObject); the pair is its trigger's. Each UIDragObject of the scene sits on a collider of its own.
 		/// </summary>
 		static void Draggable(IEnumerable<GameObject> roots)
 		{
 			foreach (MonoBehaviour piece in roots.SelectMany(root => root.GetComponentsInChildren<MonoBehaviour>(true)).ToList())
 			{
-				Type type = piece.GetType();
-				if (type.Assembly != typeof(GameSetup).Assembly || IsGame(type) || IsLeftOut(type, typeof(UIDragObject)) || Handles(type, "OnDrag") != null)
+				MethodInfo[] pair = Pressed(piece.GetType());
+				if (pair == null)
 					continue;
-				MethodInfo press = Handles(type, "OnPress", typeof(bool));
-				MethodInfo[] pair = new[] { "OnPress", "OnReleas" }.Select(name => type.GetMethods(BindingFlags.Instance | BindingFlags.Public)
-					.FirstOrDefault(m => m.Name.StartsWith(name) && m.GetParameters().Length == 0 && m.DeclaringType.Assembly == type.Assembly)).ToArray();
-				MethodInfo release = press ?? pair[1];
-				if (release == null || press == null && pair[0] == null || !Places(type) && !GetsDrag(type))
-					continue;
-				if (press == null && piece.GetComponent<UIEventTrigger>() == null)
+				if (pair.Length == 2 && piece.GetComponent<UIEventTrigger>() == null)
 				{
-					if (piece.GetComponent<Collider>() == null && piece.GetComponent<Collider2D>() == null)
-						piece.gameObject.AddComponent<BoxCollider>();
 					UIEventTrigger trigger = piece.gameObject.AddComponent<UIEventTrigger>();
 					trigger.onPress.Add(new EventDelegate(piece, pair[0].Name));
 					trigger.onRelease.Add(new EventDelegate(piece, pair[1].Name));
 				}
 				if (piece.GetComponent<UIDragObject>() == null)
-					piece.gameObject.AddComponent<UIDragObject>().target = Moved(piece, release) ?? piece.transform;
+					piece.gameObject.AddComponent<UIDragObject>().target = Moved(piece, pair.Last()) ?? piece.transform;
+			}
+			// NGUI sends a press and a drag only to the object whose collider its ray meets: a UIDragObject (a piece's, or one
+			// the wiring gave a field, as the clock games' listDragClock) with none there gets NGUI's box.
+			foreach (UIDragObject drag in roots.SelectMany(root => root.GetComponentsInChildren<UIDragObject>(true)))
+				if (drag.GetComponent<Collider>() == null && drag.GetComponent<Collider2D>() == null)
+					drag.gameObject.AddComponent<BoxCollider>();
+		}
+
+		/// <summary>The handlers a dragged piece's class (as Draggable finds it) is pressed and let go with: its OnPress(bool),
+		/// or its OnPress…/OnReleas… pair; null for a class that is no such piece.</summary>
+		static MethodInfo[] Pressed(Type type)
+		{
+			if (type.Assembly != typeof(GameSetup).Assembly || IsGame(type) || IsLeftOut(type, typeof(UIDragObject)) || Handles(type, "OnDrag") != null)
+				return null;
+			MethodInfo press = Handles(type, "OnPress", typeof(bool));
+			MethodInfo[] pair = new[] { "OnPress", "OnReleas" }.Select(name => type.GetMethods(BindingFlags.Instance | BindingFlags.Public)
+				.FirstOrDefault(m => m.Name.StartsWith(name) && m.GetParameters().Length == 0 && m.DeclaringType.Assembly == type.Assembly)).ToArray();
+			if ((press ?? pair[1]) == null || press == null && pair[0] == null || !Places(type) && !GetsDrag(type))
+				return null;
+			return press != null ? new[] { press } : pair;
+		}
+
+		/// <summary>A collider a dragged piece's code names (TimeMachineDrag_AL.selfcollider, turned off and on while it is
+		/// judged): the piece's own, the one NGUI's touch meets, not another object's; null for any other field.</summary>
+		static Component Own(Component owner, Type type)
+		{
+			if (!typeof(Collider).IsAssignableFrom(type) && !typeof(Collider2D).IsAssignableFrom(type) || type.IsAbstract || Pressed(owner.GetType()) == null)
+				return null;
+			return owner.GetComponent(type) ?? owner.gameObject.AddComponent(type);
+		}
+
+		/// <summary>
+		/// The engine sends a contact only to a collider's object and its rigidbody's: a part whose class handles one
+		/// (OnTriggerEnter2D, OnTriggerStay2D, OnCollisionEnter2D; OnTriggerEnter) and has no collider of its own gets one
+		/// of its handler's kind (a box, sized by Fitted), or, where colliders stand below it (those its code names:
+		/// P53_ChipScript_259_AL's mainParent, P31_CakeScript_207_AL's colliderWidget), a kinematic rigidbody over them.
+		/// </summary>
+		static void Meets(IEnumerable<GameObject> roots)
+		{
+			foreach (MonoBehaviour part in roots.SelectMany(root => root.GetComponentsInChildren<MonoBehaviour>(true)).ToList())
+			{
+				Type type = part.GetType();
+				bool is2D = new[] { "OnTriggerEnter2D", "OnTriggerStay2D", "OnCollisionEnter2D" }.Any(name => Handles(type, name) != null);
+				if (type.Assembly != typeof(GameSetup).Assembly || !is2D && Handles(type, "OnTriggerEnter") == null
+					|| part.GetComponent<Collider>() != null || part.GetComponent<Collider2D>() != null)
+					continue;
+				if (!is2D)
+				{
+					if (part.GetComponentInChildren<Collider>(true) == null)
+						part.gameObject.AddComponent<BoxCollider>();
+					else if (part.GetComponent<Rigidbody>() == null)
+						part.gameObject.AddComponent<Rigidbody>().isKinematic = true;
+				}
+				else if (part.GetComponentInChildren<Collider2D>(true) == null)
+					part.gameObject.AddComponent<BoxCollider2D>();
+				else if (part.GetComponent<Rigidbody2D>() == null)
+					part.gameObject.AddComponent<Rigidbody2D>().isKinematic = true;
 			}
 		}
 
@@ -64,10 +113,11 @@ namespace Galrevia.Player
 
 		/// <summary>
 		/// Each collider the scene gives a part spans what a user sees there, as NGUI sizes a widget's collider
-		/// (NGUITools.UpdateWidgetCollider): the widget on its object, which keeps resizing it as the code sizes the widget;
-		/// else the widgets under it; else, where nothing is drawn, a 2D one (a part a trigger handler meets) the part it
-		/// stands for as NGUI draws a new widget (Drawn), while a 3D one (taking NGUI's touches, a button the scene leaves at
-		/// the middle) covers nothing else; a round one the circle in that rectangle. A collider the scene sized keeps its size.
+		/// (NGUITools.UpdateWidgetCollider): the widget on its object, which keeps resizing it (the first box there) as the
+		/// code sizes the widget; else the widgets under it; else, where nothing is drawn, a 2D one (a part a trigger handler
+		/// meets) the part it stands for as NGUI draws a new widget (Drawn), while a 3D one (taking NGUI's touches, a button
+		/// the scene leaves at the middle) covers nothing else; a round one the circle in that rectangle. A collider the scene
+		/// sized keeps its size.
 		/// </summary>
 		static void Fitted(IEnumerable<GameObject> roots)
 		{
@@ -81,7 +131,7 @@ namespace Galrevia.Player
 						continue;
 					seen = new Bounds(Vector3.zero, Drawn);
 				}
-				if (widget != null && (collider is BoxCollider || collider is BoxCollider2D))
+				if (widget != null && collider == ((Component)widget.GetComponent<BoxCollider>() ?? widget.GetComponent<BoxCollider2D>()))
 				{
 					widget.autoResizeBoxCollider = true;
 					widget.ResizeCollider();

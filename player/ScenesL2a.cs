@@ -148,7 +148,6 @@ namespace Galrevia.Player
 				GameObject cell = grid[i] = Create(typeof(TetraPuzzleGridScript), "Grid" + i, game.transform, built, reportTo).gameObject;
 				FindField(typeof(TetraPuzzleGridScript), kind).SetValue(cell.GetComponent<TetraPuzzleGridScript>(), true);
 				cell.tag = "Five";
-				cell.AddComponent<BoxCollider2D>();
 				cell.AddComponent<UI2DSprite>();
 			}
 			TetraBoard(grid, game.GetComponentsInChildren<TetraPuzzlePiecesScript>(true));

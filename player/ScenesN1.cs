@@ -105,12 +105,15 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_DigitalTimeV2), component =>
 			{
 				// Three clocks to drag into the machine (animated, holding the submitted clock), which stands apart from
-				// them; the tray slides in.
+				// them, each drawn on the piece dragged with it; the tray slides in.
 				GameManager_DigitalTimeV2 game = (GameManager_DigitalTimeV2)component;
 				N1FillArrays(game, 3);
 				game.tweenerTray = Child("Tray", game.transform).gameObject.AddComponent<TweenPosition>();
 				for (int i = 0; i < 3; i++)
+				{
 					game.listDragClock[i].transform.localPosition = new Vector3(-300f + 300f * i, -400f, 0f);
+					game.listObjectClock[i].transform.SetParent(game.listDragClock[i].transform, false);
+				}
 				game.positionClockSubmit.localPosition = new Vector3(0f, 400f, 0f);
 				Transform machine = Child("Machine", game.transform);
 				machine.gameObject.AddComponent<Animator>();

@@ -321,6 +321,8 @@ namespace Galrevia.Player
 				// bubble; a boat of each level, the labels the question is shown on, ten spoken numbers a level; the
 				// hint shrunk away (the hook moves only while it is hidden).
 				GameManager_P279_Proto game = (GameManager_P279_Proto)component;
+				// The hook's collider the code turns off while the hook goes down (GameHookcoll) is the hook's own, which meets a fish.
+				InPlace(game, "GameHookcoll", game.GameHook.AddComponent<BoxCollider2D>());
 				Animator[] fish = { game.fish1anim, game.fish2anim, game.fish3anim, game.fish4anim, game.fish5anim };
 				for (int i = 0; i < fish.Length; i++)
 				{
@@ -429,16 +431,21 @@ namespace Galrevia.Player
 		}
 
 		/// <summary>
-		/// The clock games: the tray, which slides in, holding four clocks side by side, and the slot a clock is dragged
-		/// into above them, with its animator.
+		/// The clock games: the tray, which slides in, holding four clocks side by side (each drawn clock on the piece dragged
+		/// with it: the code hides the one whose piece is let go in the slot), and the slot a clock is dragged into above
+		/// them, with its animator.
 		/// </summary>
 		static void N2Clocks(Component game)
 		{
 			FindField(game.GetType(), "tweenerTray").SetValue(game, Child("Tray", game.transform).gameObject.AddComponent<TweenPosition>());
 			N1FillArrays(game, 4);
 			UIDragObject[] clocks = (UIDragObject[])FindField(game.GetType(), "listDragClock").GetValue(game);
+			ObjectClock_TellingTime[] drawn = (ObjectClock_TellingTime[])FindField(game.GetType(), "listObjectClock").GetValue(game);
 			for (int i = 0; i < clocks.Length; i++)
+			{
 				clocks[i].transform.localPosition = new Vector3(-450f + 300f * i, 0f, 0f);
+				drawn[i].transform.SetParent(clocks[i].transform, false);
+			}
 			((Transform)FindField(game.GetType(), "positionClockSubmit").GetValue(game)).localPosition = new Vector3(0f, 600f, 0f);
 			// The slot's clock sits in the animated holder that drops it on a wrong answer.
 			Transform holder = Child("ClockSlot", game.transform);

@@ -94,7 +94,8 @@ namespace Galrevia.Tests
 						// Let go halfway from the tray first, over no cell of its row: it meets none and is not placed.
 						GameScene.DragOverPartway(piece, cells[0], 0.5f, cells);
 						Assert.True(piece.activeSelf);
-						GameScene.DragOver(piece, cells[0], cells);
+						// Let go 60 units off the first cell's centre: still over that cell (150 across), it is placed.
+						GameScene.DragOver(piece, cells[0], new Vector2(60f, 0f) / UIRoot.GetPixelSizeAdjustment(piece), cells);
 						Assert.Equal(piece, cells[3].GetComponent<TetraPuzzleGridScript>().collidedObject);
 					}
 					game.OnClickSubmitButton();

@@ -92,14 +92,15 @@ namespace Galrevia.Tests
 				Assert.Equal(row, one.transform.localPosition);
 				Assert.False(game.topSlot.activeSelf);
 				Choose("3");
-				// Nine clones, each flying to its own slot of the grid; the last, dragged from there onto the fence, dies there:
-				// its heaven ring shows only then.
+				// Nine clones, each flying to its own slot of the grid; the last, dragged from there onto the fence (a little past
+				// it, as it keeps flying back to its slot while held), dies there when its own collider meets the fence's: its
+				// heaven ring shows only then.
 				Assert.True(EngineLoop.RunUntil(() => Enumerable.Range(0, 9).All(i => game.fliesArr[i].transform.position == game.fliesSlotArr[i].transform.position), 10f));
 				Assert.Equal(9, game.fliesArr.Take(9).Select(each => each.transform.position).Distinct().Count());
 				P120_FlieScript fly = game.fliesArr[8].GetComponentInChildren<P120_FlieScript>();
 				Assert.False(fly.heavenRing.activeSelf);
 				GameObject fence = GameObject.Find("dieFence");
-				GameScene.DragOver(fly.gameObject, fence, fence);
+				Assert.True(GameScene.DragThrough(fly.gameObject, fence, 1.2f, GameScene.OffCentre, fence));
 				Assert.True(fly.heavenRing.activeSelf && !fly.isPermissionToFly);
 				Assert.True(EngineLoop.RunUntil(() => M1Games.Text(game.lblUserScore) == "1000", 15f));
 				Assert.True(feedback.correctCard.activeSelf);
