@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UICamera (global namespace, plug-in not shipped): keeps the event state NGUI shares (current camera and touch, last hit, hovered and selected objects); its input handling only casts the pointer's ray into lastHit on each frame it moves or is held, events come from callers.
+// Stand-in for NGUI's UICamera (global namespace, plug-in not shipped): keeps the event state NGUI shares (current camera and touch, last hit, hovered and selected objects); its input handling only casts the pointer's ray into lastHit (and the object it meets, or a 2D collider's there, into hoveredObject) on each frame it moves or is held, events come from callers.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -123,14 +123,29 @@ public class UICamera : MonoBehaviour
 	Vector3 mCastAt = new Vector3(float.NaN, 0f, 0f);
 
 	/// NGUI's input handling: the first camera casts a ray through the pointer on each frame the pointer moves or is held;
-	/// lastHit is what it hits, over the camera's depth of view (empty when it hits nothing). A pointer standing still and
-	/// unpressed keeps its last hit, and no frame pays for a ray it doesn't need.
+	/// lastHit is what it hits, over the camera's depth of view (empty when it hits nothing), and hoveredObject the object
+	/// under the pointer: that collider's, else (as NGUI's 2D event types find them) a 2D collider's there. A pointer
+	/// standing still and unpressed keeps its last hit, and no frame pays for a ray it doesn't need.
 	void Update()
 	{
 		if (list[0] != this || Input.mousePosition == mCastAt && !Input.GetMouseButton(0)) return;
 		mCastAt = Input.mousePosition;
 		Camera cam = cachedCamera;
 		Physics.Raycast(cam.ScreenPointToRay(Input.mousePosition), out lastHit, cam.farClipPlane - cam.nearClipPlane);
+		Collider2D flat = null;
+		if (lastHit.collider == null)
+			foreach (Collider2D c in Physics2D.OverlapPointAll(cam.ScreenToWorldPoint(Input.mousePosition)))
+				if (flat == null || Depth(c.gameObject) > Depth(flat.gameObject)) flat = c;
+		hoveredObject = lastHit.collider != null ? lastHit.collider.gameObject : flat != null ? flat.gameObject : null;
+	}
+
+	/// The order NGUI's 2D event types take overlapping colliders in, topmost first: the panel's depth, then the widgets'.
+	static long Depth(GameObject go)
+	{
+		UIPanel panel = go.GetComponentInParent<UIPanel>();
+		int widget = int.MinValue;
+		foreach (UIWidget w in go.GetComponentsInChildren<UIWidget>()) widget = Mathf.Max(widget, w.depth);
+		return (long)(panel != null ? panel.depth : 0) * 100000L + widget;
 	}
 
 	static int CompareFunc(UICamera a, UICamera b)
