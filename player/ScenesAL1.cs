@@ -1125,7 +1125,7 @@ namespace Galrevia.Player
 		/// Every adaptive game's own screen parts (the adaptive-learning manager's, under the UI root): the pause and hint
 		/// buttons stand at their marks in the screen's top right corner, one below the other (the GUI slides them in from
 		/// its right edge), and open the pause menu, the instruction and the hint; the hint's close button is drawn on the
-		/// hint, shown only while one plays.
+		/// hint, shown only while one plays (as the frame's instruction's close button is on its instruction).
 		/// </summary>
 		static readonly bool AdaptiveFrame =
 			AddScene(typeof(AdaptiveLearningGUI), gui =>
@@ -1139,12 +1139,16 @@ namespace Galrevia.Player
 					Tapped(button.gameObject, (MonoBehaviour)gui, handlers[i]);
 				}
 			})
-			&& AddScene(typeof(AdaptiveLearningHintController), hint =>
-			{
-				GameObject shown = Get<GameObject>(hint, "hintAnimatorObject");
-				Get<UIButton>(hint, "closeButton").transform.SetParent(shown.transform, false);
-				shown.SetActive(false);
-			});
+			&& AddScene(typeof(AdaptiveLearningHintController), ClosedOnHint)
+			&& AddScene(typeof(GameInstructionAnimation), ClosedOnHint);
+
+		/// <summary>A hint's close button, drawn on the hint, which is shown only while one plays.</summary>
+		static void ClosedOnHint(Component hint)
+		{
+			GameObject shown = Get<GameObject>(hint, "hintAnimatorObject");
+			Get<UIButton>(hint, "closeButton").transform.SetParent(shown.transform, false);
+			shown.SetActive(false);
+		}
 
 		/// <summary>
 		/// The orb games' six of each: board orbs (sprite, glows, shadow, label, particle; each pops), choice orbs, the shown

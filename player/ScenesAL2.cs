@@ -29,11 +29,20 @@ namespace Galrevia.Player
 			&& AddScene(typeof(P44_GameManager_237_AL), ToyFactoryPlaces)
 			&& AddScene(typeof(P335_BoxPlotController), plot =>
 			{
-				// The five pips of the box plot, minimum to maximum.
+				// The five pips of the box plot, minimum to maximum: each drawn lit while it can be taken and dimmed while locked, a
+				// square as wide as a place of the plot, so its collider spans its own place and no neighbour's; its number shows
+				// in its bubble, which it scales to nothing until it is picked up.
+				int spacing = ((P335_BoxPlotController)plot).spacing;
 				for (int type = 1; type <= 5; type++)
 				{
 					P335_BoxPlotPip pip = (P335_BoxPlotPip)Create(typeof(P335_BoxPlotPip), "Pip" + type, plot.transform, new List<Component>());
 					pip.type = (P335_BoxPlotPip.P335_PipType)type;
+					foreach (GameObject look in new[] { pip.onPip, pip.offPip })
+					{
+						UISprite sprite = look.AddComponent<UISprite>();
+						sprite.width = sprite.height = spacing;
+					}
+					pip.label.transform.SetParent(pip.bubble.transform, false);
 					((P335_BoxPlotController)plot).pips.Add(pip);
 				}
 			})
@@ -42,6 +51,15 @@ namespace Galrevia.Player
 			{
 				foreach (Transform number in Places(Get<UIGrid>(ui, "grid").transform, "Number", 9))
 					number.gameObject.AddComponent<UILabel>();
+				// Its shuffle, reset and submit buttons stand in a row under the plot, each drawn as NGUI draws a new widget, none
+				// over a pip.
+				string[] buttons = { "shuffleButton", "resetButton", "submitButton" };
+				for (int i = 0; i < buttons.Length; i++)
+				{
+					UIButton button = Get<UIButton>(ui, buttons[i]);
+					button.transform.localPosition = new Vector3(-200f + 200f * i, -300f, 0f);
+					button.gameObject.AddComponent<UISprite>();
+				}
 			})
 			&& AddScene(typeof(GameManager_P335_AL), game =>
 			{

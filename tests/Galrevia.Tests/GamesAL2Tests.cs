@@ -500,7 +500,18 @@ namespace Galrevia.Tests
 			// puts in order and back.
 			void Answerable() => Assert.True(EngineLoop.RunUntil(() => Scene.Get<Collider>(ui, "submitButtonCollider").enabled, 5f));
 			string Numbers() => string.Join(",", Scene.Get<UIGrid>(ui, "grid").GetComponentsInChildren<UILabel>().Select(label => label.text));
+			// The UI camera's ray at each pip where it starts meets that pip if it can be taken, else (its collider off) nothing:
+			// no neighbour's collider nor a button lies over it.
+			void RayMeetsEachPip()
+			{
+				foreach (P335_BoxPlotPip pip in ui.boxPlotController.pips)
+				{
+					GameScene.PointAt(pip.gameObject);
+					Assert.Same(pip.interactable ? pip.GetComponent<Collider>() : null, UICamera.lastHit.collider);
+				}
+			}
 			Answerable();
+			RayMeetsEachPip();
 			Assert.Equal("4,8,2,9,5,1,7,3,6", Numbers());
 			AppScreen.Tap(Scene.Get<UIButton>(ui, "shuffleButton"));
 			Assert.Equal("1,2,3,4,5,6,7,8,9", Numbers());
@@ -516,13 +527,11 @@ namespace Galrevia.Tests
 			Assert.Equal("Drag the median to its place on the box plot.", Scene.Get<UILabel>(ui, "questionLabel").text);
 			P335_BoxPlotPip median = ui.boxPlotController.pips[2];
 			Answerable();
-			// The UI camera's ray at the median's place in the middle of the screen meets it, no adaptive button over it.
-			GameScene.PointAt(median.gameObject);
-			Assert.Same(median.GetComponent<Collider>(), UICamera.lastHit.collider);
+			RayMeetsEachPip();
 			GameScene.DragBy(median.gameObject, new Vector2((14 - median.index) * 42f * Screen.height / 1920f, 0f));
 			Assert.Equal("10,11,14,16,18", ui.boxPlotController.GetPipValues());
 			shownAt = AdaptiveLearningPlay.QuestionShownAt();
-			AppScreen.Tap(Scene.Get<UIButton>(ui, "submitButton"));
+			GameScene.Tap(Scene.Get<UIButton>(ui, "submitButton").gameObject);
 			AdaptiveLearningPlay.RunUntilNextQuestion(shownAt);
 			Assert.Equal(new[] { 2, 3 }, new[] { AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel(), Scene.Get<int>(game, "userCorrectCount") });
 			AdaptiveLearningPlay.PlayToGameOver(game, () => { Answerable(); ui.onSelectedAnswer.Invoke("0,2,5,7,9"); }, "Summarise data with a box plot");
