@@ -46,10 +46,15 @@ namespace Galrevia.Player
 					((P335_BoxPlotController)plot).pips.Add(pip);
 				}
 			})
-			// The grid of the question's nine numbers, each on a label of its own (the shuffle puts them in order and back).
+			// The grid of the question's nine numbers, each on a label of its own (the shuffle puts them in order and back), in a
+			// row above the plot, centred, a hundred apart, all on the screen.
 			&& AddScene(typeof(P335_Ui), ui =>
 			{
-				foreach (Transform number in Places(Get<UIGrid>(ui, "grid").transform, "Number", 9))
+				UIGrid grid = Get<UIGrid>(ui, "grid");
+				grid.cellWidth = 100f;
+				grid.pivot = UIWidget.Pivot.Center;
+				grid.transform.localPosition = new Vector3(0f, 300f, 0f);
+				foreach (Transform number in Places(grid.transform, "Number", 9))
 					number.gameObject.AddComponent<UILabel>();
 				// Its shuffle, reset and submit buttons stand in a row under the plot, each drawn as NGUI draws a new widget, none
 				// over a pip.

@@ -499,7 +499,10 @@ namespace Galrevia.Tests
 			// Each question's intro ends by lighting its submit button; the grid shows its nine numbers, which the shuffle
 			// puts in order and back.
 			void Answerable() => Assert.True(EngineLoop.RunUntil(() => Scene.Get<Collider>(ui, "submitButtonCollider").enabled, 5f));
-			string Numbers() => string.Join(",", Scene.Get<UIGrid>(ui, "grid").GetComponentsInChildren<UILabel>().Select(label => label.text));
+			// The numbers shown on the screen, left to right.
+			string Numbers() => string.Join(",", Scene.Get<UIGrid>(ui, "grid").GetComponentsInChildren<UILabel>()
+				.Select(label => (label.text, at: UICamera.mainCamera.WorldToScreenPoint(label.transform.position)))
+				.Where(label => label.at.x >= 0f && label.at.x <= Screen.width).OrderBy(label => label.at.x).Select(label => label.text));
 			// The UI camera's ray at each pip where it starts meets that pip if it can be taken, else (its collider off) nothing:
 			// no neighbour's collider nor a button lies over it.
 			void RayMeetsEachPip()
