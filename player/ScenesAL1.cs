@@ -1147,9 +1147,11 @@ namespace Galrevia.Player
 			});
 
 		/// <summary>
-		/// The orb games' six of each: board orbs (sprite, glows, shadow, label, particle; each pops), choice orbs, the shown
-		/// question and answer rows, slot entries and the six palette colours; and six draggable orbs of their own,
-		/// each with its sprites, label and the tray it is dragged from; and the row of slot holders.
+		/// The orb games' six of each: board orbs (sprite, glows, shadow, label, particle; each pops), the shown question and
+		/// answer rows, slot entries and the six palette colours; and six draggable orbs of their own, each with its sprites,
+		/// label and the tray it is dragged from, the choice orbs the manager deals (OrbRow); and the row of slot holders. The
+		/// shown rows are the correct-answer panel's, hidden with it until the game shows it: the question's row (its outer
+		/// slots on their pedestals, as the board's) above the answer's.
 		/// </summary>
 		static void Orbs(Component game, float[] columns)
 		{
@@ -1179,13 +1181,10 @@ namespace Galrevia.Player
 									part.SetValue(component, Child(part.Name, holder).gameObject.AddComponent(part.FieldType));
 					}
 				}
-			int ball = 0;
-			foreach (Component orb in (System.Collections.IEnumerable)game.GetType().GetField("orblist").GetValue(game))
-			{
-				orb.gameObject.AddComponent<TweenPosition>();
-				orb.GetType().GetField("ball").SetValue(orb, ball++);
-			}
 			OrbRow(game, columns);
+			Transform panel = Get<CorrectAnswerDisplay>(game, "correctAnsDisplay").panel.transform;
+			OrbRowSlots(game, new[] { "showquestionorb", "showquestionglow", "showquestiontouchglow", "showquestionlabel" }, "showquestionpedastel", panel, columns, 150f);
+			OrbRowSlots(game, new[] { "showanswerorb", "showanswerglow", "showanswertouchglow", "showanswerlabel" }, null, panel, columns, -150f);
 		}
 
 		/// <summary>A grid point's fences, left, right, up and down.</summary>

@@ -520,16 +520,58 @@ namespace Galrevia.Player
 		/// The orb games' row (normal and adaptive modes): a release in the tray an orb is dragged in takes the slot whose x range
 		/// holds it, between local y -30 and 180, and puts the orb 154 above that slot's holder. So each slot's holder stands at
 		/// its range's middle in the tray, the one every orb names, and the question's orb of that slot 154 above it, where a
-		/// dropped orb fills its gap, one orb a slot (P121 has five). The code makes a gap by hiding its orb and shadow alone,
-		/// and a dropped orb shows the shadow: so the orb's glow, touch glow and label stand under the orb, the shadow beside it.
-		/// A slot whose pedestal the game names (pedestal1, pedestal5: P121 hides its short row's outer slots by them) holds its
-		/// orb and shadow. The orbs wait in a row below the window, each apart, and a missed one slides home on its own tween.
+		/// dropped orb fills its gap, one orb a slot (P121 has five), as OrbRowSlots stands them. The orbs wait in a row below
+		/// the window, each apart, and a missed one slides home on its own tween. The choice orb the manager deals a number and
+		/// colour to is the orb its script drags (the manager's choice index is the orb's ball): its sprite, glow (glow2, drawn
+		/// under it), touch glow (glow, drawn over it and lit while held), shadow and label.
 		/// </summary>
 		static void OrbRow(Component game, float[] columns)
 		{
 			System.Collections.IList orbs = (System.Collections.IList)FindField(game.GetType(), "orblist").GetValue(game);
 			Transform tray = ((GameObject)FindField(orbs[0].GetType(), "defaultparent").GetValue(orbs[0])).transform;
-			foreach (string part in RowParts)
+			for (int i = 0; i < columns.Length; i++)
+			{
+				Transform holder = Child("orbholder" + (i + 1), tray);
+				holder.localPosition = new Vector3(columns[i], 0f, 0f);
+				foreach (Component orb in orbs)
+					FindField(orb.GetType(), holder.name).SetValue(orb, holder.gameObject);
+			}
+			OrbRowSlots(game, new[] { "mainorb", "mainorbglow", "mainorbtouchglow", "mainorblabel", "mainorbshadow" }, "pedestal", tray, columns, 154f);
+			for (int i = 0; i < orbs.Count; i++)
+			{
+				Component orb = (Component)orbs[i];
+				orb.transform.localPosition = new Vector3(-450f + 180f * i, -250f, 0f);
+				TweenPosition slide = orb.GetComponent<TweenPosition>() ?? orb.gameObject.AddComponent<TweenPosition>();
+				slide.enabled = false;
+				FindField(orb.GetType(), "tweenpos").SetValue(orb, slide);
+				FindField(orb.GetType(), "ball").SetValue(orb, i);
+				foreach (string[] names in ChoiceParts)
+				{
+					System.Collections.IList choice = (System.Collections.IList)FindField(game.GetType(), names[0]).GetValue(game);
+					Component own = (Component)FindField(orb.GetType(), names[1]).GetValue(orb);
+					UnityEngine.Object.DestroyImmediate(RowPart(game, names[0], i).gameObject);
+					choice[i] = choice is List<GameObject> ? own.gameObject : (object)own;
+				}
+			}
+		}
+
+		/// <summary>The manager's list of each part of its choice orbs, and the orb's own field for that part.</summary>
+		static readonly string[][] ChoiceParts =
+		{
+			new[] { "choiceorb", "selforb" }, new[] { "choiceorbglow", "glow2" }, new[] { "choiceorbtouchglow", "glow" },
+			new[] { "choiceorbshadow", "shadow" }, new[] { "choiceorblabel", "selflabel" }
+		};
+
+		/// <summary>
+		/// A row of orbs the code names by its lists (orb, glow, touch glow, label, and shadow where it has one), one a slot, at
+		/// the slots' columns and this height under the parent. The code makes a gap by hiding its orb (and shadow) alone, and a
+		/// dropped orb shows the shadow: so the orb's glow, touch glow and label stand under the orb, the shadow beside it. A
+		/// slot whose pedestal the game names (pedestal1, pedestal5: P121 hides its short row's outer slots by them) holds its
+		/// orb and shadow.
+		/// </summary>
+		static void OrbRowSlots(Component game, string[] parts, string pedestal, Transform parent, float[] columns, float y)
+		{
+			foreach (string part in parts)
 			{
 				System.Collections.IList row = (System.Collections.IList)FindField(game.GetType(), part).GetValue(game);
 				for (int i = row.Count - 1; i >= columns.Length; i--)
@@ -540,37 +582,25 @@ namespace Galrevia.Player
 			}
 			for (int i = 0; i < columns.Length; i++)
 			{
-				Transform holder = Child("orbholder" + (i + 1), tray);
-				holder.localPosition = new Vector3(columns[i], 0f, 0f);
-				foreach (Component orb in orbs)
-					FindField(orb.GetType(), holder.name).SetValue(orb, holder.gameObject);
-				Transform shown = RowPart(game, "mainorb", i), shadow = RowPart(game, "mainorbshadow", i);
-				if (FindField(game.GetType(), "pedestal" + (i + 1))?.GetValue(game) is GameObject pedestal)
+				Transform stand = parent, shown = RowPart(game, parts[0], i);
+				Vector3 place = new Vector3(columns[i], y, 0f);
+				if (pedestal != null && FindField(game.GetType(), pedestal + (i + 1))?.GetValue(game) is GameObject held)
 				{
-					pedestal.transform.position = holder.TransformPoint(0f, 154f, 0f);
-					shown.SetParent(pedestal.transform);
-					shadow.SetParent(pedestal.transform);
+					held.transform.SetParent(parent, false);
+					held.transform.localPosition = place;
+					stand = held.transform;
+					place = Vector3.zero;
 				}
-				shown.position = shadow.position = holder.TransformPoint(0f, 154f, 0f);
-				foreach (string part in new[] { "mainorbglow", "mainorbtouchglow", "mainorblabel" })
+				// The orb and its shadow (the fifth part) stand at the slot, the glows and label under the orb.
+				for (int k = 0; k < parts.Length; k++)
 				{
-					Transform under = RowPart(game, part, i);
-					under.SetParent(shown);
-					under.localPosition = Vector3.zero;
+					bool standing = k == 0 || k == 4;
+					Transform part = RowPart(game, parts[k], i);
+					part.SetParent(standing ? stand : shown, false);
+					part.localPosition = standing ? place : Vector3.zero;
 				}
-			}
-			for (int i = 0; i < orbs.Count; i++)
-			{
-				Component orb = (Component)orbs[i];
-				orb.transform.localPosition = new Vector3(-450f + 180f * i, -250f, 0f);
-				TweenPosition slide = orb.GetComponent<TweenPosition>() ?? orb.gameObject.AddComponent<TweenPosition>();
-				slide.enabled = false;
-				FindField(orb.GetType(), "tweenpos").SetValue(orb, slide);
 			}
 		}
-
-		/// <summary>The lists of the parts of the row's question orbs.</summary>
-		static readonly string[] RowParts = { "mainorb", "mainorbglow", "mainorbtouchglow", "mainorbshadow", "mainorblabel" };
 
 		/// <summary>The object of the row's part (an orb's sprite, glow, shadow or label) in that slot.</summary>
 		static Transform RowPart(Component game, string part, int slot)

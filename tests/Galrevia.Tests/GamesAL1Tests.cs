@@ -734,7 +734,7 @@ namespace Galrevia.Tests
 			GamesN1.AssertOrbRow(game, 0, 1, 2, 3, 4, 5);
 			Assert.True(GamesAL1.Answer(() => FillOrbs(game, true, 6)));
 			Assert.Equal("2 4 6 8 10 12", string.Join(" ", game.mainorblabel.Select(l => l.text)));
-			Assert.False(GamesAL1.Answer(() => FillOrbs(game, false, 6)));
+			Assert.False(GamesAL1.Answer(() => { FillOrbs(game, false, 6); GamesN1.AssertAnswerRow(game, "2 4 6 8 10 12", 0, 1, 2, 3, 4, 5); }));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => FillOrbs(game, false, 6)), "Continue a pattern of pairs");
 		}
@@ -747,7 +747,7 @@ namespace Galrevia.Tests
 			GamesN1.AssertOrbRow(game, 1, 2, 3);
 			Assert.True(GamesAL1.Answer(() => FillOrbs(game, true, 5)));
 			Assert.Equal("3 5 3", string.Join(" ", game.mainorblabel.Skip(1).Take(3).Select(l => l.text)));
-			Assert.False(GamesAL1.Answer(() => FillOrbs(game, false, 5)));
+			Assert.False(GamesAL1.Answer(() => { FillOrbs(game, false, 5); GamesN1.AssertAnswerRow(game, "3 5 3", 1, 2, 3); }));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => FillOrbs(game, false, 5)), "Continue a repeating pattern");
 		}

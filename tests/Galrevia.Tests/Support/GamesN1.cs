@@ -118,7 +118,8 @@ namespace Galrevia.Tests.Support
 
 		/// <summary>
 		/// Asserts the orb row (P110, P121, their adaptive modes) shows the question's orb with its glow, touch glow and number in
-		/// these slots but at a gap (an empty answer), and nothing in the others.
+		/// these slots but at a gap (an empty answer), and nothing in the others; and each orb a user drags shows the number it
+		/// puts in a slot.
 		/// </summary>
 		public static void AssertOrbRow(dynamic game, params int[] slots)
 		{
@@ -128,6 +129,30 @@ namespace Galrevia.Tests.Support
 				foreach (Component part in new Component[] { game.mainorb[i], game.mainorbglow[i], game.mainorbtouchglow[i], game.mainorblabel[i] })
 					Assert.True(shown == part.gameObject.activeInHierarchy, part.name + (shown ? " is hidden" : " shows"));
 			}
+			foreach (dynamic orb in game.orblist)
+				Assert.Equal((string)orb.ballnumber, (string)orb.selflabel.text);
+		}
+
+		/// <summary>
+		/// The orb games' adaptive modes, once a wrong answer is given: the correct-answer row stays hidden until its panel shows,
+		/// then shows in these slots the question's orbs but at its gaps (no glow or number there) above the answer's numbers.
+		/// </summary>
+		public static void AssertAnswerRow(dynamic game, string numbers, params int[] slots)
+		{
+			GameObject panel = ((CorrectAnswerDisplay)game.correctAnsDisplay).panel.gameObject;
+			Assert.False(((UILabel)game.showanswerlabel[slots[0]]).gameObject.activeInHierarchy, "the answer row shows without its panel");
+			Assert.True(EngineLoop.RunUntil(() => panel.activeSelf, 10f), "the correct answer was not shown");
+			int gaps = 0;
+			for (int i = 0; i < game.showanswerorb.Count; i++)
+			{
+				bool answered = Array.IndexOf(slots, i) >= 0, asked = answered && ((UI2DSprite)game.showquestionorb[i]).gameObject.activeSelf;
+				gaps += answered && !asked ? 1 : 0;
+				Assert.Equal(answered, ((UILabel)game.showanswerlabel[i]).gameObject.activeInHierarchy);
+				foreach (Component part in new Component[] { game.showquestionorb[i], game.showquestionglow[i], game.showquestiontouchglow[i], game.showquestionlabel[i] })
+					Assert.True(asked == part.gameObject.activeInHierarchy, part.name + (asked ? " is hidden" : " shows"));
+			}
+			Assert.NotEqual(0, gaps);
+			Assert.Equal(numbers, string.Join(" ", Array.ConvertAll(slots, i => (string)game.showanswerlabel[i].text)));
 		}
 
 		/// <summary>Gives an answer, waits for the progress bar to show it right or wrong, then for the next question.</summary>
