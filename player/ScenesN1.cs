@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace Galrevia.Player
@@ -504,7 +505,8 @@ namespace Galrevia.Player
 		/// <summary>The orb games: their orb lists, the six orb colours, the answer's number, colour and code slots, and the row.</summary>
 		static void N1Orbs(Component game, int count, float[] columns)
 		{
-			N1FillArrays(game, count);
+			// The orbs dropped in a round (chosenorb) are the code's own list, empty until a drop.
+			N1FillArrays(game, count, "chosenorb");
 			OrbRow(game, columns);
 			foreach (string colours in new[] { "maincolor", "glowcolor", "touchglowcolor" })
 				((List<Color>)FindField(game.GetType(), colours).GetValue(game)).AddRange(new[] { Color.blue, Color.yellow, Color.green, Color.magenta, Color.red, Color.red });
@@ -610,9 +612,9 @@ namespace Galrevia.Player
 		}
 
 		/// <summary>Gives each empty public array (or list) of objects or positions the count of entries the scene holds.</summary>
-		static void N1FillArrays(Component owner, int count)
+		static void N1FillArrays(Component owner, int count, params string[] runTime)
 		{
-			foreach (System.Reflection.FieldInfo field in owner.GetType().GetFields())
+			foreach (System.Reflection.FieldInfo field in owner.GetType().GetFields().Where(field => !runTime.Contains(field.Name)))
 			{
 				if (field.GetValue(owner) is System.Collections.IList list && !(list is Array) && list.Count == 0
 					&& typeof(UnityEngine.Object).IsAssignableFrom(field.FieldType.GetGenericArguments()[0]))

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -131,6 +132,14 @@ namespace Galrevia.Tests.Support
 			}
 			foreach (dynamic orb in game.orblist)
 				Assert.Equal((string)orb.ballnumber, (string)orb.selflabel.text);
+			// The orbs shown to take are the game's own, each met by a press where it is drawn.
+			List<Component> orbs = ((IEnumerable<object>)game.orblist).Cast<Component>().Where(orb => orb.gameObject.activeInHierarchy).ToList();
+			Assert.Equal(orbs.Count, UnityEngine.Object.FindObjectsOfType(orbs[0].GetType()).Count(orb => ((Component)orb).gameObject.activeInHierarchy));
+			foreach (Component orb in orbs)
+			{
+				GameScene.PointAt(orb.gameObject);
+				Assert.Same(orb.gameObject, UICamera.hoveredObject);
+			}
 		}
 
 		/// <summary>
