@@ -20,8 +20,10 @@ namespace Galrevia.Player
 		/// The pieces a user drags, as a game's scene holds them: a piece whose class takes a press and a release (NGUI's
 		/// OnPress, or the OnPress…/OnRelease… pair of handlers an event trigger on it calls) and judges where it was let
 		/// go (or gets the UIDragObject that drags it), with no OnDrag of its own, is moved between the two by NGUI's
-		/// UIDragObject, on the object whose place its code sets (its own, or the sprite it moves: P44's
-		/// optionSpriteObject); the pair is its trigger's. Each UIDragObject of the scene sits on a collider of its own.
+		/// UIDragObject, which drags the object whose place its code sets (its own, or the sprite it moves: P44's
+		/// optionSpriteObject). Where that object stands below the piece, the UIDragObject and the trigger (calling the
+		/// piece's pair) sit on it, so that a press is taken where it is drawn; else on the piece. Each UIDragObject of the
+		/// scene sits on a collider of its own.
 		/// </summary>
 		static void Draggable(IEnumerable<GameObject> roots)
 		{
@@ -30,14 +32,16 @@ namespace Galrevia.Player
 				MethodInfo[] pair = Pressed(piece.GetType());
 				if (pair == null)
 					continue;
-				if (pair.Length == 2 && piece.GetComponent<UIEventTrigger>() == null)
+				Transform moved = Moved(piece, pair.Last()) ?? piece.transform;
+				GameObject held = pair.Length == 2 && moved.IsChildOf(piece.transform) ? moved.gameObject : piece.gameObject;
+				if (pair.Length == 2 && held.GetComponent<UIEventTrigger>() == null)
 				{
-					UIEventTrigger trigger = piece.gameObject.AddComponent<UIEventTrigger>();
+					UIEventTrigger trigger = held.AddComponent<UIEventTrigger>();
 					trigger.onPress.Add(new EventDelegate(piece, pair[0].Name));
 					trigger.onRelease.Add(new EventDelegate(piece, pair[1].Name));
 				}
-				if (piece.GetComponent<UIDragObject>() == null)
-					piece.gameObject.AddComponent<UIDragObject>().target = Moved(piece, pair.Last()) ?? piece.transform;
+				if (held.GetComponent<UIDragObject>() == null)
+					held.AddComponent<UIDragObject>().target = moved;
 			}
 			// NGUI sends a press and a drag only to the object whose collider its ray meets: a UIDragObject (a piece's, or one
 			// the wiring gave a field, as the clock games' listDragClock) with none there gets NGUI's box.

@@ -519,14 +519,16 @@ namespace Galrevia.Player
 
 		/// <summary>
 		/// A toy-factory option's sprite (planets 231 and 237, all modes), the piece a slot's trigger meets: tagged "One", under
-		/// the option its handler reads. Its collider, which the code switches on the sprite, is a point at the sprite's middle,
-		/// no widget's size: the sprite (180 by 192, scaled 1.8 at rest and 2 held) is taller than the rows stand apart, so one
-		/// its size would meet two slots at once, and the slot entered last would take the piece. So the piece meets the slot
-		/// it is let go over, and none between two.
+		/// the option its handler reads. Its 2D collider, the contact one, which the code switches on the sprite, is a point at
+		/// the sprite's middle, no widget's size: the sprite (180 by 192, scaled 1.8 at rest and 2 held) is taller than the rows
+		/// stand apart, so one its size would meet two slots at once, and the slot entered last would take the piece. So the
+		/// piece meets the slot it is let go over, and none between two. NGUI's touch, which the sprite takes (it carries the
+		/// drag), meets NGUI's box there, the sprite's widget's (Fitted), which spans the sprite as drawn and makes no 2D contact.
 		/// </summary>
 		static void ToyPiece(GameObject sprite)
 		{
 			Carries(sprite, "One").GetComponent<BoxCollider2D>().size = Vector2.zero;
+			sprite.AddComponent<BoxCollider>();
 		}
 
 		/// <summary>

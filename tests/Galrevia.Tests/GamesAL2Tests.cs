@@ -19,8 +19,9 @@ namespace Galrevia.Tests
 		{
 			P09_GameManager_249_AL game = AdaptiveLearningPlay.Start<P09_GameManager_249_AL>();
 			Assert.Equal("+2", game.optionObjectArray[0].GetComponent<P09_OptionScript_249_AL>().optionValue);
-			// A plank dragged onto the answer slot, which its trigger meets.
-			void Drop(int plank) => GameScene.DragInto(game.optionObjectArray[plank], game.answerSlotObject, game.optionObjectArray[plank], game.answerSlotObject);
+			// A plank, pressed where it is drawn, dragged onto the answer slot, which its trigger meets.
+			void Drop(int plank) => GameScene.DragThrough(game.optionObjectArray[plank].GetComponent<P09_OptionScript_249_AL>().optionContainer, game.answerSlotObject, 1f,
+				GameScene.OffCentre, game.answerSlotObject);
 			AdaptiveLearningPlay.AnswerRight(game, () => Drop(0));
 			AdaptiveLearningPlay.PlayToGameOver(game, () => Drop(1), "Number patterns");
 		}
@@ -673,9 +674,13 @@ namespace Galrevia.Tests
 		{
 			P34_GameManager_239_AL game = AdaptiveLearningPlay.Start<P34_GameManager_239_AL>();
 			Assert.Equal("1000:1", game.optionObjectArray[0].GetComponent<P34_OptionScript_239_AL>().optionValue);
-			// The option dragged into the slot: the slot meets its sprite.
-			void Drop(int option) => GameScene.DragInto(game.optionObjectArray[option], game.answerSlotObject, game.answerSlotObject,
-				game.optionObjectArray[option].GetComponent<P34_OptionScript_239_AL>().optionSpriteObject);
+			// The option, pressed on its sprite once the options are up, dragged into the slot: the slot meets its sprite.
+			void Drop(int option)
+			{
+				EngineLoop.Run(1f);
+				GameScene.DragThrough(game.optionObjectArray[option].GetComponent<P34_OptionScript_239_AL>().optionSpriteObject,
+					game.answerSlotObject, 1f, GameScene.OffCentre, game.answerSlotObject);
+			}
 			AdaptiveLearningPlay.AnswerRight(game, () => Drop(0));
 			AdaptiveLearningPlay.PlayToGameOver(game, () => Drop(1), "Convert units with ratios");
 		}
@@ -977,8 +982,8 @@ namespace Galrevia.Tests
 		}
 
 		/// <summary>
-		/// Drags into the bowl as many sushi of each shape as the order asks for (or one triangle alone), each let go 20 px off
-		/// it, its own live collider meeting the bowl's on the way, then submit.
+		/// Drags into the bowl as many sushi of each shape as the order asks for (or one triangle alone), each one a user can
+		/// touch, let go 20 px off it, its own live collider meeting the bowl's on the way, then submit.
 		/// </summary>
 		static void ServeSushi(P01_GameManager_112_AL game, bool right)
 		{
@@ -987,8 +992,8 @@ namespace Galrevia.Tests
 			GameObject[][] belt = { game.sushiTriangleObjectArray, game.sushiQuadObjectArray, game.sushiPentagonObjectArray, game.sushiHexagonObjectArray };
 			string[] amounts = right ? new[] { order.answer_angle3, order.answer_angle4, order.answer_angle5, order.answer_angle6 } : new[] { "1", "0", "0", "0" };
 			for (int shape = 0; shape < 4; shape++)
-				foreach (GameObject sushi in belt[shape].Take(int.Parse(amounts[shape])))
-					Assert.True(GameScene.DragThrough(sushi, bowl, 1f, GameScene.OffCentre, bowl));
+				for (int i = 0; i < int.Parse(amounts[shape]); i++)
+					Assert.True(GameScene.DragThrough(GameScene.Reachable(belt[shape].Where(sushi => sushi.activeSelf)), bowl, 1f, GameScene.OffCentre, bowl));
 			game.OnClickSubmitButton();
 		}
 

@@ -168,14 +168,14 @@ namespace Galrevia.Tests
 				P34_SlideObjectScript[] options = game.optionObjectArray.Select(o => o.GetComponent<P34_SlideObjectScript>()).ToArray();
 				Assert.Equal("2", options[0].denomenatorLabelObject.GetComponent<UILabel>().text);
 
-				GameScene.DragOver(options[0].gameObject, options[0].answerPositionObject, GameScene.OffCentre, options[0].answerPositionObject);
+				GameScene.DragThrough(options[0].optionColliderObject, options[0].answerPositionObject, 1f, GameScene.OffCentre, options[0].answerPositionObject);
 				EngineLoop.Run(1f);
 				Assert.True(game.pFeedbackObject.activeSelf);
 				EngineLoop.Run(2f);
 				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
 				for (int question = 0; question < 4; question++)
 				{
-					GameScene.DragOver(options[1].gameObject, options[1].answerPositionObject, options[1].answerPositionObject);
+					GameScene.DragThrough(options[1].optionColliderObject, options[1].answerPositionObject, 1f, Vector2.zero, options[1].answerPositionObject);
 					EngineLoop.Run(1f);
 					Assert.True(game.nFeedbackObject.activeSelf);
 					EngineLoop.Run(2f);
@@ -233,7 +233,7 @@ namespace Galrevia.Tests
 
 				foreach (int pick in new[] { 0, 1, 2, 3, 1 })
 				{
-					GameScene.DragInto(options[pick].gameObject, game.answerSlotObject, game.answerSlotObject, options[pick].optionSpriteObject);
+					GameScene.DragThrough(options[pick].optionSpriteObject, game.answerSlotObject, 1f, Vector2.zero, game.answerSlotObject);
 					EngineLoop.Run(2.5f);
 					Assert.True((pick == 0 ? game.pFeedbackObject : game.nFeedbackObject).activeSelf);
 					EngineLoop.Run(2.5f);

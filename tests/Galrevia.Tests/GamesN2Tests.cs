@@ -322,7 +322,7 @@ namespace Galrevia.Tests
 				{
 					// Let go halfway to the bowl, a sushi stays out where it was let go; then the order is served.
 					EngineLoop.Run(2f);
-					GameObject sushi = game.sushiTriangleObjectArray.First(piece => piece.activeSelf);
+					GameObject sushi = GameScene.Reachable(game.sushiTriangleObjectArray.Where(piece => piece.activeSelf));
 					GameObject bowl = game.sushiBowlParentObject.transform.Find("Bowl").gameObject;
 					Vector3 halfway = Vector3.Lerp(sushi.transform.position, bowl.transform.position, 0.5f);
 					Assert.False(GameScene.DragThrough(sushi, bowl, 0.5f, Vector2.zero, bowl));
@@ -336,12 +336,15 @@ namespace Galrevia.Tests
 			}
 		}
 
-		/// <summary>Drags sushi on the belt into the bowl, each let go 20 px off it: its own live collider meets the bowl's on the way.</summary>
+		/// <summary>
+		/// Drags sushi on the belt into the bowl, each one a user can touch (the code lets them fall at random, one over
+		/// another), let go 20 px off it: its own live collider meets the bowl's on the way.
+		/// </summary>
 		static void ToBowl(GameObject bowl, GameObject[] belt, int count)
 		{
 			GameObject place = bowl.transform.Find("Bowl").gameObject;
-			foreach (GameObject sushi in belt.Where(sushi => sushi.activeSelf).Take(count).ToList())
-				Assert.True(GameScene.DragThrough(sushi, place, 1f, GameScene.OffCentre, place));
+			for (int i = 0; i < count; i++)
+				Assert.True(GameScene.DragThrough(GameScene.Reachable(belt.Where(sushi => sushi.activeSelf)), place, 1f, GameScene.OffCentre, place));
 		}
 
 		[Fact]

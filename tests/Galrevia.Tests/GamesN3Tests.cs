@@ -270,16 +270,16 @@ namespace Galrevia.Tests
 		{
 			using (GamesN3.Serve(out P09_GamaManager_249 game))
 			{
-				// The plank of the answer (or another) dragged onto the answer slot, which its trigger meets.
+				// The plank of the answer (or another), pressed where it is drawn, dragged onto the answer slot, which its trigger meets.
 				void Drop(bool right)
 				{
-					GameObject plank = System.Array.Find(game.optionObjectArray, o => (o.GetComponent<P09_OptionScript>().optionValue == GamesN3.Answer(game)) == right);
-					GameScene.DragInto(plank, game.answerSlotObject, GameScene.OffCentre, plank, game.answerSlotObject);
+					P09_OptionScript plank = System.Array.Find(game.optionObjectArray, o => (o.GetComponent<P09_OptionScript>().optionValue == GamesN3.Answer(game)) == right).GetComponent<P09_OptionScript>();
+					GameScene.DragThrough(plank.optionContainer, game.answerSlotObject, 1f, GameScene.OffCentre, game.answerSlotObject);
 				}
 				// A plank let go halfway meets no slot.
 				EngineLoop.Run(2f);
 				P09_OptionScript first = game.optionObjectArray[0].GetComponent<P09_OptionScript>();
-				GameScene.DragHalfway(first.gameObject, game.answerSlotObject, first.gameObject, game.answerSlotObject);
+				Assert.False(GameScene.DragThrough(first.optionContainer, game.answerSlotObject, 0.5f, Vector2.zero, game.answerSlotObject));
 				EngineLoop.Run(1f);
 				Assert.NotSame(game.answerSlotObject, first.collidedObject);
 				GamesN1.Answer(game, true, () => Drop(true));
@@ -375,17 +375,17 @@ namespace Galrevia.Tests
 		{
 			using (GamesN3.Serve(out P34_GameManager_239_New game))
 			{
-				// The option of the answer (or another) dragged into the slot: the slot meets its sprite.
+				// The option of the answer (or another), pressed on its sprite, dragged into the slot: the slot meets its sprite.
 				void Drop(bool right)
 				{
 					EngineLoop.Run(1f);
 					P34_OptionScript option = System.Array.Find(game.optionObjectArray, o => (o.GetComponent<P34_OptionScript>().optionValue == GamesN3.Answer(game)) == right).GetComponent<P34_OptionScript>();
-					GameScene.DragInto(option.gameObject, game.answerSlotObject, GameScene.OffCentre, game.answerSlotObject, option.optionSpriteObject);
+					GameScene.DragThrough(option.optionSpriteObject, game.answerSlotObject, 1f, GameScene.OffCentre, game.answerSlotObject);
 				}
 				// An option let go halfway meets no slot.
 				EngineLoop.Run(2f);
 				P34_OptionScript first = game.optionObjectArray[0].GetComponent<P34_OptionScript>();
-				GameScene.DragHalfway(first.gameObject, game.answerSlotObject, game.answerSlotObject, first.optionSpriteObject);
+				Assert.False(GameScene.DragThrough(first.optionSpriteObject, game.answerSlotObject, 0.5f, Vector2.zero, game.answerSlotObject));
 				EngineLoop.Run(1f);
 				Assert.NotSame(game.answerSlotObject, first.collidedObject);
 				GamesN1.Answer(game, true, () => Drop(true));
@@ -405,7 +405,7 @@ namespace Galrevia.Tests
 				// An option let go halfway to a slot meets none and fills none.
 				EngineLoop.Run(3f);
 				P44_OptionScript first = game.optionObjectArray[0].GetComponent<P44_OptionScript>();
-				GameScene.DragThrough(first.gameObject, game.slot1Object, 0.5f, Vector2.zero, game.slot1Object, game.slot2Object);
+				GameScene.DragThrough(first.optionSpriteObject, game.slot1Object, 0.5f, Vector2.zero, game.slot1Object, game.slot2Object);
 				EngineLoop.Run(1f);
 				Assert.False(game.slot1Object.GetComponent<P44_QuestionSlotScript>().isFilled);
 				GamesN1.Answer(game, true, () => { Fill(true); game.OnClickSubmitButton(); });

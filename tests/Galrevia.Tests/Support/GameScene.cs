@@ -100,14 +100,18 @@ namespace Galrevia.Tests.Support
 		}
 
 		/// <summary>
-		/// Drags the piece as NGUI sends a user's drag, a frame a step from where what it moves starts to the share of the way
-		/// to the place's centre, let go off it by the screen pixels given; on each step the engine's contacts are made as its
-		/// physics makes them, in the order the drag meets them (Contacts): the live colliders of what the piece moves (and of
-		/// the piece) against each part's own. True if any part was met.
+		/// Drags the piece as NGUI sends a user's drag: pressed where what it moves is drawn (the UI camera's ray there meets
+		/// the piece's collider), then a frame a step from there to the share of the way to the place's centre, let go off it
+		/// by the screen pixels given; on each step the engine's contacts are made as its physics makes them, in the order the
+		/// drag meets them (Contacts): the live colliders of what the piece moves (and of the piece) against each part's own.
+		/// True if any part was met.
 		/// </summary>
 		public static bool DragThrough(GameObject piece, GameObject place, float share, Vector2 off, params GameObject[] parts)
 		{
 			Transform moved = piece.GetComponent<UIDragObject>()?.target ?? piece.transform;
+			Input.SetMouseButton(0, true);
+			PointAt(moved.gameObject);
+			Xunit.Assert.Same(piece, UICamera.hoveredObject);
 			Vector2 pixels = Towards(moved, place, piece) * share + off;
 			Contacts contacts = new Contacts(moved.GetComponentsInChildren<Collider2D>().Concat(piece.GetComponents<Collider2D>()).Distinct(), parts);
 			const int steps = 12;
@@ -121,6 +125,7 @@ namespace Galrevia.Tests.Support
 			}
 			UICamera.Notify(piece, "OnDragEnd", null);
 			UICamera.Notify(piece, "OnPress", false);
+			Input.SetMouseButton(0, false);
 			return contacts.Met;
 		}
 
@@ -244,6 +249,24 @@ namespace Galrevia.Tests.Support
 		{
 			Input.SetMousePosition(UICamera.mainCamera.WorldToScreenPoint(part.transform.position));
 			EngineLoop.RunFrames(2);
+		}
+
+		/// <summary>
+		/// The first of the pieces a user can touch, as a user takes one: pressed where it is drawn, the UI camera's ray there
+		/// meets it (no other lies over it). Where others lie over them all, the one over the first (reached so in turn) is
+		/// dragged aside first, let go 150 px above it.
+		/// </summary>
+		public static GameObject Reachable(System.Collections.Generic.IEnumerable<GameObject> pieces)
+		{
+			GameObject[] all = pieces.ToArray();
+			GameObject over = null;
+			Input.SetMouseButton(0, true);
+			GameObject reached = all.FirstOrDefault(piece => { PointAt(piece); over = over ?? UICamera.hoveredObject; return UICamera.hoveredObject == piece; });
+			Input.SetMouseButton(0, false);
+			if (reached != null)
+				return reached;
+			DragThrough(Reachable(new[] { over }), all[0], 1f, new Vector2(0f, 150f));
+			return Reachable(all);
 		}
 
 		/// <summary>

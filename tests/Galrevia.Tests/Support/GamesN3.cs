@@ -41,16 +41,16 @@ namespace Galrevia.Tests.Support
 		}
 
 		/// <summary>
-		/// Drags a toy-factory option (planets 231 and 237, all modes) from the tray and lets it go 20 px off the slot's middle
-		/// (or, given another slot, halfway between the two); the table's cells meet the option's sprite as the drag reaches
-		/// them.
+		/// Drags a toy-factory option (planets 231 and 237, all modes) from the tray, pressed on its sprite where it is drawn,
+		/// and lets it go 20 px off the slot's middle (or, given another slot, halfway between the two); the table's cells meet
+		/// the option's sprite as the drag reaches them.
 		/// </summary>
 		public static void DropOption(GameManager_ZapZapMath game, GameObject option, GameObject slot, GameObject other = null)
 		{
 			Vector3 OnScreen(Vector3 place) => UICamera.mainCamera.WorldToScreenPoint(place);
 			Vector2 off = other == null ? GameScene.OffCentre
 				: (Vector2)(OnScreen(Vector3.Lerp(slot.transform.position, other.transform.position, 0.5f)) - OnScreen(slot.transform.position));
-			GameScene.DragThrough(option, slot, 1f, off, Scene.Get<GameObject[]>(game, "leftSlotObjectArray")
+			GameScene.DragThrough(option.GetComponentInChildren<UIDragObject>().gameObject, slot, 1f, off, Scene.Get<GameObject[]>(game, "leftSlotObjectArray")
 				.Concat(Scene.Get<GameObject[]>(game, "rightSlotObjectArray")).ToArray());
 		}
 
