@@ -12,8 +12,9 @@ namespace Galrevia.Player
 		const BindingFlags Declared = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
 		/// <summary>Pieces that take a tap or a hold and are not dragged (the animal tapped, the held button, the battery
-		/// tapped to charge or pick).</summary>
-		static readonly bool Taps = new[] { typeof(TapAnimal_Proto), typeof(longpress), typeof(BatteryChargeAndTransfer), typeof(BatteryChargeAndTransfer_AL) }
+		/// tapped to charge or pick, the cell held to split or tapped to collect, whose press the finger slid off ends).</summary>
+		static readonly bool Taps = new[] { typeof(TapAnimal_Proto), typeof(longpress), typeof(BatteryChargeAndTransfer), typeof(BatteryChargeAndTransfer_AL),
+			typeof(P10_CellController_New), typeof(P10_CellController_Proto) }
 			.All(type => LeaveOut(type, typeof(UIDragObject)));
 
 		/// <summary>

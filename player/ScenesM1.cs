@@ -203,15 +203,17 @@ namespace Galrevia.Player
 				Sized(component, 5, "questionSetArr", "numberSelectionArr", "posColumnArr");
 				FeedbackHidden(component);
 				// As many flies and fly slots as a round can clone: an answer of the number choices (1 to 5) × the most
-				// boxes (5). Each fly's heaven ring is hidden until it dies on the fence. The slots lie in the panel the
-				// code moves to the place of its column count's grid (2 to 5 columns, 224, 220, 200 and 150 apart:
-				// centred over the spawn); those the grid leaves out wait below the screen, each at its own place, as
-				// the code leaves them between rounds.
+				// boxes (5). Each fly's heaven ring is hidden until it dies on the fence. The flies wait above the screen, where
+				// the code leaves them between rounds (its reset brings a fly back to where it stood when enabled), until a
+				// round clones them at the spawn. The slots lie in the panel the code moves to the place of its column count's
+				// grid (2 to 5 columns, 224, 220, 200 and 150 apart: centred over the spawn); those the grid leaves out wait
+				// below the screen, each at its own place, as the code leaves them between rounds.
 				GameManagerP120 game = (GameManagerP120)component;
 				Sized(game, 5 * 5, "fliesArr", "fliesSlotArr");
 				for (int i = 0; i < game.fliesArr.Length; i++)
 				{
 					game.fliesArr[i].GetComponentInChildren<P120_FlieScript>().heavenRing.SetActive(false);
+					game.fliesArr[i].transform.localPosition = new Vector3(0f, 1400f, 0f);
 					game.fliesSlotArr[i].transform.SetParent(game.panelflieSlot.transform, false);
 					game.fliesSlotArr[i].transform.localPosition = new Vector3(-1000f + 50f * i, -2000f, 0f);
 				}
@@ -469,7 +471,9 @@ namespace Galrevia.Player
 				(FindField(bridge.GetType(), card)?.GetValue(bridge) as GameObject)?.SetActive(false);
 		}
 
-		/// <summary>The bridge's four answer tiles, each holding its label, under the game that judges what they are dropped on.</summary>
+		/// <summary>The bridge's four answer tiles, each holding its label, under the game that judges what they are dropped on,
+		/// in place of the bare ones wired (no fifth tile left at the screen's middle), in a row 200 apart across the screen
+		/// below the steps.</summary>
 		static void BridgeTiles(Component bridge, Type tileType)
 		{
 			for (int i = 1; i <= 4; i++)
@@ -479,10 +483,10 @@ namespace Galrevia.Player
 				FindField(tileType, "manager").SetValue(tile, bridge);
 				FindField(tileType, "childlabel").SetValue(tile, label);
 				FindField(tileType, "sprite").SetValue(tile, tile.gameObject.AddComponent<UI2DSprite>());
-				tile.transform.position = new Vector3(i - 2, -3f, 0f);
-				FindField(bridge.GetType(), "answer" + i).SetValue(bridge, tile);
-				FindField(bridge.GetType(), "ans" + i + "label").SetValue(bridge, label);
-				FindField(bridge.GetType(), "answerchoice" + i).SetValue(bridge, tile.gameObject);
+				tile.transform.localPosition = new Vector3(200f * i - 500f, -400f, 0f);
+				InPlace(bridge, "answer" + i, tile);
+				InPlace(bridge, "ans" + i + "label", label);
+				InPlace(bridge, "answerchoice" + i, tile.gameObject);
 			}
 		}
 

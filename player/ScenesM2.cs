@@ -161,8 +161,13 @@ namespace Galrevia.Player
 					game.planetID = "110";
 					Type[] ball = { typeof(P17_IndividualBallController_MagicMix) };
 					game.Question_BallObj = scene.Pieces("QuestionBall", 6, ball);
-					// The fake balls are found by name, Fake_Ball1 to Fake_Ball5.
-					GameObject[] fakeBalls = scene.Pieces("Fake_Ball", 6, ball).Skip(1).ToArray();
+					// The fake balls are found by name, Fake_Ball1 to Fake_Ball5; they wait below the screen until the code puts
+					// those its difficulty plays in the pool (never the fifth, nor the fourth above difficulty 3), whose grid lays
+					// its balls out in a row centred on its place.
+					GameObject[] fakeBalls = Enumerable.Range(1, 5).Select(i => scene.Add(Child("Fake_Ball" + i, game.transform).gameObject, ball)).ToArray();
+					for (int i = 0; i < fakeBalls.Length; i++)
+						fakeBalls[i].transform.localPosition = new Vector3(200f * i - 400f, -2000f, 0f);
+					game.AnswerPool.GetComponent<UIGrid>().pivot = UIWidget.Pivot.Center;
 					GameObject[] balls = game.Question_BallObj.Concat(fakeBalls).ToArray();
 					foreach (GameObject piece in balls)
 					{

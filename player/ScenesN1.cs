@@ -320,21 +320,18 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_P209_QuestionSolver), component =>
 			{
 				N1FillArrays(component, 8);
-				// Four weights of their own on the game, each with the scale it hangs on, the first the right one.
+				// Four weights of their own on the game (in place of the bare one wired), each with the scale it hangs on, the
+				// first the right one.
 				GameManager_P209_QuestionSolver game = (GameManager_P209_QuestionSolver)component;
-				P209_BalancingDrag[] weights = new P209_BalancingDrag[4];
 				for (int i = 0; i < 4; i++)
 				{
-					weights[i] = (P209_BalancingDrag)Create(typeof(P209_BalancingDrag), "drag" + (i + 1), game.transform, new List<Component> { game });
-					weights[i].manager = game;
-					weights[i].answer = i + 1;
-					weights[i].defaultparent = game.gameObject;
-					weights[i].destinationparent = Child("scale" + (i + 1), game.transform).gameObject;
+					P209_BalancingDrag weight = (P209_BalancingDrag)Create(typeof(P209_BalancingDrag), "drag" + (i + 1), game.transform, new List<Component> { game });
+					weight.manager = game;
+					weight.answer = i + 1;
+					weight.defaultparent = game.gameObject;
+					weight.destinationparent = Child("scale" + (i + 1), game.transform).gameObject;
+					InPlace(game, "drag" + (i + 1), weight);
 				}
-				game.drag1 = weights[0];
-				game.drag2 = weights[1];
-				game.drag3 = weights[2];
-				game.drag4 = weights[3];
 				// Its own revision bar, a star for each right answer of the streak that passes.
 				ProgressionBar_RevisionModule bar = (ProgressionBar_RevisionModule)Create(typeof(ProgressionBar_RevisionModule), "RevisionBar", component.transform, new List<Component> { component });
 				N1FillArrays(bar, DataStorage_QuestionSolver.howManyInARowToPass);

@@ -97,6 +97,8 @@ namespace Galrevia.Tests
 				// heaven ring shows only then.
 				Assert.True(EngineLoop.RunUntil(() => Enumerable.Range(0, 9).All(i => game.fliesArr[i].transform.position == game.fliesSlotArr[i].transform.position), 10f));
 				Assert.Equal(9, game.fliesArr.Take(9).Select(each => each.transform.position).Distinct().Count());
+				// The flies not cloned wait off the screen: each of the nine is pressed where it is drawn.
+				Assert.Equal(9, GameScene.PressedWhereDrawn());
 				P120_FlieScript fly = game.fliesArr[8].GetComponentInChildren<P120_FlieScript>();
 				Assert.False(fly.heavenRing.activeSelf);
 				GameObject fence = GameObject.Find("dieFence");
@@ -820,6 +822,7 @@ namespace Galrevia.Tests
 				{
 					EngineLoop.Run(6.5f);
 					Assert.Equal("3", game.step1num.text);
+					Assert.Equal(4, GameScene.PressedWhereDrawn());
 					BridgeDrag2 tile = tiles.First(each => (each.childlabel.text == "7") == right);
 					GameScene.DragTo(tile.gameObject, tile.transform.parent.InverseTransformPoint(game.step5num.transform.position));
 				}
@@ -835,9 +838,9 @@ namespace Galrevia.Tests
 				}
 				string result = M1Games.PostedResult(server, "197", 20f);
 				Assert.Matches("\"question_id\":\"1\",\"answer\":\"7\",\"correct\":\"1\"},\\{\"question_id\":\"2\",\"answer\":\"\\d+\",\"correct\":\"0\"", result);
-				Assert.Contains("\"score\":\"20746\"", result);
+				Assert.Contains("\"score\":\"20686\"", result);
 				Assert.Equal("4000", game.userscore.text);
-				M1Games.ResultPageShows("20746", "80%");
+				M1Games.ResultPageShows("20686", "80%");
 			}
 		}
 
@@ -856,6 +859,7 @@ namespace Galrevia.Tests
 				{
 					EngineLoop.Run(6.5f);
 					Assert.Equal("4", game.step2num.text);
+					Assert.Equal(4, GameScene.PressedWhereDrawn());
 					foreach ((string number, UILabel step) in new[] { (first, game.step1num), (third, game.step3num) })
 					{
 						BridgeDrag tile = tiles.First(each => each.childlabel.text == number);
@@ -891,6 +895,7 @@ namespace Galrevia.Tests
 				{
 					EngineLoop.Run(6.5f);
 					Assert.Equal("6", game.step3num.text);
+					Assert.Equal(4, GameScene.PressedWhereDrawn());
 					foreach ((string number, UILabel step) in new[] { (second, game.step2num), (fourth, game.step4num) })
 					{
 						GameP197_DragObjectItem tile = tiles.First(each => each.childlabel.text == number);
@@ -912,7 +917,7 @@ namespace Galrevia.Tests
 				Assert.Contains("{\"question_id\":\"2\",\"answer\":\"2,8,6,4,10\",\"correct\":\"0\"},{\"question_id\":\"3\"", result);
 				Assert.Contains("{\"question_id\":\"5\",\"answer\":\"2,4,6,8,10\",\"correct\":\"1\"}", result);
 				Assert.Equal("4000", game.userscore.text);
-				M1Games.ResultPageShows("19456", "80%");
+				M1Games.ResultPageShows("19396", "80%");
 			}
 		}
 

@@ -484,6 +484,8 @@ namespace Galrevia.Tests
 				Assert.True(game.Question_BallObj.All(ball => ball.transform.GetChild(4).gameObject.activeSelf) && game.GodManager.transform.GetChild(1).GetComponent<UI2DSprite>().sprite2D != null);
 				game.Panel_ToGame();
 				Assert.Equal("50", game.Question_BallObj[4].transform.GetChild(0).GetComponent<UILabel>().text);
+				// The pool's six balls, each pressed where it is drawn (no spare ball under them).
+				Assert.Equal(6, GameScene.PressedWhereDrawn());
 
 				for (int question = 0; question < 5; question++)
 				{

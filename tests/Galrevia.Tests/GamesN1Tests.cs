@@ -248,6 +248,25 @@ namespace Galrevia.Tests
 			game.SubmitAnswer();
 		}
 
+		/// <summary>A cell in play pressed where it is drawn, the finger slid 300 pixels off it (NGUI sending the drag) and let go
+		/// there: the cell is held or tapped, not dragged, so the press ends off it and it stays in play, uncollected.</summary>
+		static void SlidOff<T>() where T : MonoBehaviour
+		{
+			EngineLoop.Run(1f);
+			GameObject cell = Object.FindObjectsOfType<T>().First(each => each.gameObject.activeInHierarchy).gameObject;
+			GameScene.PointAt(cell);
+			Assert.Same(cell, UICamera.hoveredObject);
+			Input.SetMouseButton(0, true);
+			UICamera.Notify(cell, "OnPress", true);
+			Input.SetMousePosition(Input.mousePosition + new Vector3(300f, 0f, 0f));
+			UICamera.Notify(cell, "OnDrag", new Vector2(300f, 0f));
+			EngineLoop.RunFrames(2);
+			Input.SetMouseButton(0, false);
+			UICamera.Notify(cell, "OnPress", false);
+			EngineLoop.Run(1.5f);
+			Assert.True(cell.activeInHierarchy);
+		}
+
 		/// <summary>A cell in play that touches the wall on that side leaves the play's plane.</summary>
 		static void RollsOut<T>(string wall) where T : MonoBehaviour
 		{
@@ -263,6 +282,7 @@ namespace Galrevia.Tests
 			using (GamesN1.ServeFiveTimes("10", "id", "1", "question", "1", "answer", "1", "option_type", "ten", "option_generate", "1"))
 			{
 				GameManager_P10_New game = GamesN1.Start<GameManager_P10_New>(true);
+				SlidOff<P10_CellController_New>();
 				RollsOut<P10_CellController_New>("Out_Left");
 				GamesN1.Answer(game, true, () => { TapCell<P10_CellController_New>(1, 10, true); game.ClickToSubmit(); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
@@ -282,6 +302,7 @@ namespace Galrevia.Tests
 				GameManager_P10_Proto game = GameScene.Open<GameManager_P10_Proto>(false, true);
 				EngineLoop.Run(1f);
 				GameScene.SkipTutorial();
+				SlidOff<P10_CellController_Proto>();
 				RollsOut<P10_CellController_Proto>("Out_Right");
 				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => { TapCell<P10_CellController_Proto>(10, 100); game.ClickToSubmit(); },
 					() => { TapCell<P10_CellController_Proto>(100); game.ClickToSubmit(); },
@@ -824,6 +845,8 @@ namespace Galrevia.Tests
 		{
 			GameManager_P209_QuestionSolver game = GameScene.Open<GameManager_P209_QuestionSolver>();
 			Assert.True(GameScene.RunUntilStarted(game), "it starts once its questions are in, with no tutorial");
+			// Each weight the screen shows is pressed where it is drawn (no bare one left at its middle).
+			GameScene.PressedWhereDrawn();
 			ProgressionBar_RevisionModule bar = ProgressionBar_RevisionModule.Instance;
 			System.Action<P209_BalancingDrag> drop = weight =>
 			{

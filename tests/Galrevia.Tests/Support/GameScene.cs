@@ -100,14 +100,17 @@ namespace Galrevia.Tests.Support
 		}
 
 		/// <summary>
-		/// Drags the piece as NGUI sends a user's drag, a frame a step from where what it moves starts to the share of the way
-		/// to the place's centre, let go off it by the screen pixels given; on each step the engine's contacts are made as its
-		/// physics makes them, in the order the drag meets them (Contacts): the live colliders of what the piece moves (and of
-		/// the piece) against each part's own. True if any part was met.
+		/// Drags the piece as NGUI sends a user's drag: pressed where what it moves is drawn (the UI camera's ray there meets
+		/// the piece's collider), then a frame a step from there to the share of the way to the place's centre, let go off it
+		/// by the screen pixels given; on each step the engine's contacts are made as its physics makes them, in the order the
+		/// drag meets them (Contacts): the live colliders of what the piece moves (and of the piece) against each part's own.
+		/// True if any part was met.
 		/// </summary>
 		public static bool DragThrough(GameObject piece, GameObject place, float share, Vector2 off, params GameObject[] parts)
 		{
 			Transform moved = piece.GetComponent<UIDragObject>()?.target ?? piece.transform;
+			PointAt(moved.gameObject);
+			Xunit.Assert.Same(piece, UICamera.hoveredObject);
 			Vector2 pixels = Towards(moved, place, piece) * share + off;
 			Contacts contacts = new Contacts(moved.GetComponentsInChildren<Collider2D>().Concat(piece.GetComponents<Collider2D>()).Distinct(), parts);
 			const int steps = 12;
@@ -244,6 +247,26 @@ namespace Galrevia.Tests.Support
 		{
 			Input.SetMousePosition(UICamera.mainCamera.WorldToScreenPoint(part.transform.position));
 			EngineLoop.RunFrames(2);
+		}
+
+		/// <summary>
+		/// Every piece a user may drag now (an active UIDragObject on its live collider) whose target the screen shows is pressed
+		/// where it is drawn: the UI camera's ray there meets the piece (PointAt). Gives how many there are.
+		/// </summary>
+		public static int PressedWhereDrawn()
+		{
+			int pieces = 0;
+			foreach (UIDragObject drag in UnityEngine.Object.FindObjectsOfType<UIDragObject>())
+			{
+				Vector3 at = UICamera.mainCamera.WorldToScreenPoint(drag.target.position);
+				bool live = drag.GetComponent<Collider2D>() is Collider2D flat ? flat.enabled : drag.GetComponent<Collider>()?.enabled == true;
+				if (!drag.enabled || !live || drag.target.lossyScale.x < 1e-4f || at.x < 0f || at.y < 0f || at.x > Screen.width || at.y > Screen.height)
+					continue;
+				PointAt(drag.target.gameObject);
+				Xunit.Assert.True(UICamera.hoveredObject == drag.gameObject, drag.name + " is pressed as " + UICamera.hoveredObject?.name);
+				pieces++;
+			}
+			return pieces;
 		}
 
 		/// <summary>
