@@ -270,6 +270,26 @@ namespace Galrevia.Tests.Support
 		}
 
 		/// <summary>
+		/// Every piece a user may drag now (an active UIDragObject on its live collider) whose target the screen shows is pressed
+		/// where it is drawn: the UI camera's ray there meets the piece (PointAt). Gives how many there are.
+		/// </summary>
+		public static int PressedWhereDrawn()
+		{
+			int pieces = 0;
+			foreach (UIDragObject drag in UnityEngine.Object.FindObjectsOfType<UIDragObject>())
+			{
+				Vector3 at = UICamera.mainCamera.WorldToScreenPoint(drag.target.position);
+				bool live = drag.GetComponent<Collider2D>() is Collider2D flat ? flat.enabled : drag.GetComponent<Collider>()?.enabled == true;
+				if (!drag.enabled || !live || drag.target.lossyScale.x < 1e-4f || at.x < 0f || at.y < 0f || at.x > Screen.width || at.y > Screen.height)
+					continue;
+				PointAt(drag.target.gameObject);
+				Xunit.Assert.True(UICamera.hoveredObject == drag.gameObject, drag.name + " is pressed as " + UICamera.hoveredObject?.name);
+				pieces++;
+			}
+			return pieces;
+		}
+
+		/// <summary>
 		/// The finger moved by the screen pixels from where it is the share of the way to the place, the game moving its piece
 		/// under it; once the piece is over the place's collider, the piece's trigger handler meets it. True if it met.
 		/// </summary>
