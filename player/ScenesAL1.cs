@@ -44,9 +44,10 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_P120_AL), component =>
 			{
 				// The game found by its tag; twenty-five nests; twenty-five flies (a panel each); the question sets
-				// of two to five boxes (each a highlight and its number label); cards 1 to 9 (dropped on the
-				// machine's slot), the tray they slide in on, the machine's shake and steps, and the worked
-				// solution's number labels.
+				// of two to five boxes (each a highlight and its number label); cards 1 to 9 in a row 180 apart (dropped on
+				// the machine's slot; the code reads a card's place in the row), the tray they slide in on, the machine's
+				// shake and steps, and the worked solution's number labels. The card dropped is the one the code then holds
+				// (draggableHolder): none before.
 				GameManager_P120_AL game = (GameManager_P120_AL)component;
 				game.gameObject.tag = "GameManager";
 				for (int i = 0; i < 25; i++)
@@ -75,7 +76,9 @@ namespace Galrevia.Player
 					P120_DraggableCard_AL draggable = card.AddComponent<P120_DraggableCard_AL>();
 					draggable.answer = i.ToString();
 					draggable.target = slot.gameObject;
+					card.transform.localPosition = new Vector3(180f * (i - 5), 0f, 0f);
 				}
+				InPlace(game, "draggableHolder", null);
 				game.draggableParent.AddComponent<TweenPosition>();
 				game.machine.AddComponent<TweenRotation>();
 				game.machineStep = new[] { Child("step0", game.machine.transform).gameObject, Child("step1", game.machine.transform).gameObject };
@@ -179,6 +182,7 @@ namespace Galrevia.Player
 				P18_UFO_AL ufo = Get<P18_UFO_AL>(game, "ufo");
 				Put(ufo, "useLocalPosition", true);
 				Get<Transform>(ufo, "endPoint").localPosition = new Vector3(10f, 0f, 0f);
+				RulerUfo(game);
 			})
 			&& AddScene(typeof(GameManager_P197_AL), component =>
 			{
@@ -208,11 +212,22 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P201_AL), component =>
 			{
-				// Three dials of their own.
+				// Three dials of their own, each in the holder the code places (the dial at its first digit in it), drawn as its
+				// strip of digits 100 apart over the 1200 it turns through (the one in the holder shown), and touched on the
+				// collider the code turns on and off as it judges: a turned dial is pressed in its holder still.
 				GameManager_P201_AL game = (GameManager_P201_AL)component;
 				game.scrolltens = Child("scrolltens", game.transform).gameObject.AddComponent<recomposerscroll_AL>();
 				game.scrollones = Child("scrollones", game.transform).gameObject.AddComponent<recomposerscroll_AL>();
 				game.scrolltens.manager = game.scrollones.manager = game;
+				string[] places = { "hundred", "tens", "ones" };
+				GameObject[] holders = { game.ScrollHundredHolder, game.ScrollTensHolder, game.ScrollOnesHolder };
+				for (int i = 0; i < 3; i++)
+				{
+					recomposerscroll_AL dial = Get<recomposerscroll_AL>(game, "scroll" + places[i]);
+					dial.transform.SetParent(holders[i].transform, false);
+					Child("digits", dial.transform).gameObject.AddComponent<UIWidget>().height = 1300;
+					InPlace(game, "scroll" + places[i] + "collider", dial.gameObject.AddComponent<BoxCollider2D>());
+				}
 			})
 			&& AddScene(typeof(GameManager_P203_AL), component =>
 			{
@@ -513,20 +528,34 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P324_AL), component =>
 			{
-				// The correct-answer window's row of six letter tiles; the stage's intro (as long as the UI waits on
-				// it) fades the letters in and at its end opens the input; its submit plays the result.
+				// The correct-answer window's row of six letter tiles, in the grid the code lays them out in (in the window's
+				// panel, hidden with it); the stage's intro (as long as the UI waits on it) fades the letters in and at its
+				// end opens the input; its submit plays the result.
 				GameManager_P324_AL game = (GameManager_P324_AL)component;
 				List<P324_TileDragDrop> tiles = Get<List<P324_TileDragDrop>>(game, "tileSlots");
+				UIGrid row = Get<UIGrid>(game, "correctAnswerGrid");
+				InAnswerWindow(Get<CorrectAnswerDisplay>(game, "correctAnswerUI"), row.gameObject);
 				for (int i = 0; i < 6; i++)
 				{
-					P324_TileDragDrop tile = Child("tileSlot" + i, game.transform).gameObject.AddComponent<P324_TileDragDrop>();
+					P324_TileDragDrop tile = Child("tileSlot" + i, row.transform).gameObject.AddComponent<P324_TileDragDrop>();
 					Put(tile, "charLabel", tile.gameObject.AddComponent<UILabel>());
 					tiles.Add(tile);
 				}
 				Get<P324_StageAnimator>(Get<P324_Ui>(game, "gameUI"), "stage").GetComponent<Animator>().runtimeAnimatorController = Triggered("P324_Stage",
 					new AnimationClip("Intro", 3.67f, At(3f, "IntroFadeInGameplay"), At(3.67f, "SetGameReadyToPlay")), new AnimationClip("Submit", 6f));
 			})
-			&& AddScene(typeof(P324_Ui), component => Get<UIGrid>(component, "grid").hideInactive = true)
+			// The grid's tiles are cloned from the tile prefab (an asset, out of the scene) and put in the grid at its scale,
+			// each taking a press on NGUI's box over its tile sprite (sized here: a prefab out of the scene is not laid out);
+			// the submit button stands clear of them.
+			&& AddScene(typeof(P324_Ui), component =>
+			{
+				Get<UIGrid>(component, "grid").hideInactive = true;
+				P324_TileDragDrop tile = Get<P324_TileDragDrop>(component, "tilePrefab");
+				UIWidget drawn = Get<UI2DSprite>(tile, "tileUp");
+				tile.gameObject.AddComponent<BoxCollider>().size = new Vector3(drawn.width, drawn.height, 0f);
+				KeptAsPrefab(component, tile.gameObject, true);
+				SubmitApart(component);
+			})
 			&& AddScene(typeof(P325_Ui), component =>
 			{
 				// Six slots for the data set's values.
@@ -1124,8 +1153,8 @@ namespace Galrevia.Player
 		/// <summary>
 		/// Every adaptive game's own screen parts (the adaptive-learning manager's, under the UI root): the pause and hint
 		/// buttons stand at their marks in the screen's top right corner, one below the other (the GUI slides them in from
-		/// its right edge), and open the pause menu, the instruction and the hint; the hint's close button is drawn on the
-		/// hint, shown only while one plays.
+		/// its right edge), and open the pause menu, the instruction and the hint; the hint's close button (as the frame's
+		/// instruction animation's, in every game that has one) is drawn on the hint, shown only while one plays.
 		/// </summary>
 		static readonly bool AdaptiveFrame =
 			AddScene(typeof(AdaptiveLearningGUI), gui =>
@@ -1139,12 +1168,12 @@ namespace Galrevia.Player
 					Tapped(button.gameObject, (MonoBehaviour)gui, handlers[i]);
 				}
 			})
-			&& AddScene(typeof(AdaptiveLearningHintController), hint =>
+			&& new[] { typeof(AdaptiveLearningHintController), typeof(GameInstructionAnimation) }.All(type => AddScene(type, hint =>
 			{
 				GameObject shown = Get<GameObject>(hint, "hintAnimatorObject");
 				Get<UIButton>(hint, "closeButton").transform.SetParent(shown.transform, false);
 				shown.SetActive(false);
-			});
+			}));
 
 		/// <summary>
 		/// The orb games' six of each: board orbs (sprite, glows, shadow, label, particle; each pops), choice orbs, the shown
@@ -1247,6 +1276,26 @@ namespace Galrevia.Player
 		static void Put(Component owner, string name, object value)
 		{
 			FindField(owner.GetType(), name).SetValue(owner, value);
+		}
+
+		/// <summary>
+		/// The ruler games' UFO (P18_New and its adaptive mode) takes NGUI's press on its own collider, which its code turns
+		/// on and off with its drag: NGUI's box, not the shapeless one the engine gives its RequireComponent(Collider2D). It
+		/// starts at the screen's middle, clear of the submit button.
+		/// </summary>
+		static void RulerUfo(Component game)
+		{
+			Component ufo = Get<Component>(game, "ufo");
+			UnityEngine.Object.DestroyImmediate(ufo.GetComponent<Collider2D>());
+			ufo.gameObject.AddComponent<BoxCollider2D>();
+			SubmitApart(game);
+		}
+
+		/// <summary>A submit button its scene draws nothing for stands in the screen's lower right, clear of the pieces played
+		/// at its middle (its collider would take a press meant for one there).</summary>
+		static void SubmitApart(Component owner)
+		{
+			Get<UIButton>(owner, "submitButton").transform.localPosition = new Vector3(700f, -400f, 0f);
 		}
 
 		/// <summary>The scene holds another object in the field, or none, than the one of its own the wiring gave it (the UI

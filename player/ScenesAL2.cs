@@ -482,6 +482,8 @@ namespace Galrevia.Player
 					}
 				}
 			})
+			// Its UI is no piece a user drags: its press and release pairs are its rotate buttons' (OnPressRotateLeft...).
+			&& LeaveOut(typeof(P326_Ui), typeof(UIDragObject))
 			&& AddScene(typeof(P326_Ui), ui =>
 			{
 				// The places of the asteroids for three and for four choices.

@@ -109,10 +109,12 @@ namespace Galrevia.Player
 				KeptAsPrefab(game, (GameObject)FindField(game.GetType(), prefab).GetValue(game));
 		}
 
-		/// <summary>A prefab the game clones, kept under an inactive holder as an asset out of the scene: only its clones wake.</summary>
-		static void KeptAsPrefab(Component game, GameObject prefab)
+		/// <summary>A prefab the game clones, kept under an inactive holder as an asset out of the scene: only its clones wake.
+		/// One whose clones the code puts in place at their own scale (SetParent(parent, false)) is kept at the scene's top,
+		/// out of the UI root's scale, as an asset's root stands.</summary>
+		static void KeptAsPrefab(Component game, GameObject prefab, bool ownScale = false)
 		{
-			Transform prefabs = game.transform.Find("Prefabs") ?? Child("Prefabs", game.transform);
+			Transform prefabs = ownScale ? Child("Prefabs", null) : game.transform.Find("Prefabs") ?? Child("Prefabs", game.transform);
 			prefabs.gameObject.SetActive(false);
 			prefab.transform.SetParent(prefabs, false);
 		}

@@ -38,6 +38,7 @@ namespace Galrevia.Player
 				foreach (string end in new[] { "startPoint", "endPoint" })
 					((Transform)FindField(ufo.GetType(), end).GetValue(ufo)).SetParent(game.transform, false);
 				((Transform)FindField(ufo.GetType(), "endPoint").GetValue(ufo)).localPosition = new Vector3(1000f, 0f, 0f);
+				RulerUfo(game);
 			})
 			&& AddScene(typeof(GameManager_P197), component =>
 			{

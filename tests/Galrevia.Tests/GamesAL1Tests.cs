@@ -55,6 +55,9 @@ namespace Galrevia.Tests
 			{
 				int digit = number / (int)Mathf.Pow(10, 2 - i) % 10;
 				GameScene.DragTo(dials[i].gameObject, new Vector3(0f, digit <= 5 ? -100f * digit : 100f * (10 - digit), 0f));
+				// A dial shown, turned, is still pressed in its window.
+				if (dials[i].gameObject.activeInHierarchy)
+					GameScene.AssertPressable(dials[i].gameObject, dials[i].transform.parent.gameObject);
 			}
 			EngineLoop.Step();
 			game.SubmitAnswer();
@@ -73,10 +76,12 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Dial(game, 999)), "Add two-digit multiples with tens and ones");
 		}
 
-		/// <summary>Flies the UFO to a point of the ruler and presses submit.</summary>
+		/// <summary>Presses the UFO where it stands, flies it to a point of the ruler and presses submit.</summary>
 		static void Fly(GameManager_P18_New_AL game, int point)
 		{
-			Scene.Get<P18_UFO_AL>(game, "ufo").transform.localPosition = new Vector3(point, 0f, 0f);
+			P18_UFO_AL ufo = Scene.Get<P18_UFO_AL>(game, "ufo");
+			GameScene.AssertPressable(ufo.gameObject);
+			ufo.transform.localPosition = new Vector3(point, 0f, 0f);
 			game.CallToSubmitAnswer();
 		}
 
@@ -124,6 +129,9 @@ namespace Galrevia.Tests
 			UIButton submit = Scene.Get<UIButton>(ui, "submitButton");
 			Assert.True(EngineLoop.RunUntil(() => submit.isEnabled, 10f));
 			UIGrid grid = Scene.Get<UIGrid>(ui, "grid");
+			// Each tile dealt is pressed where the grid shows it.
+			foreach (Transform dealt in grid.GetChildList())
+				GameScene.AssertPressable(dealt.gameObject);
 			for (int i = 0; i < answer.Length; i++)
 				for (int j = i; j < grid.transform.childCount; j++)
 				{
@@ -755,6 +763,7 @@ namespace Galrevia.Tests
 		static void Feed(GameManager_P120_AL game, string number)
 		{
 			P120_DraggableCard_AL card = game.draggableParent.GetComponentsInChildren<P120_DraggableCard_AL>().First(c => c.answer == number);
+			GameScene.AssertPressable(card.gameObject);
 			GameScene.DragTo(card.gameObject, card.transform.parent.InverseTransformPoint(card.target.transform.position));
 		}
 
@@ -768,9 +777,9 @@ namespace Galrevia.Tests
 			// The machine counts out the flies the card gives the boxes.
 			Assert.Equal("8", game.displayAnswer.text);
 			Assert.Equal("3x2=6", GamesAL1.Question(game).question);
-			Assert.False(GamesAL1.Answer(() => Feed(game, "2")));
+			Assert.False(GamesAL1.Answer(() => Feed(game, "5")));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
-			Assert.Equal("4", game.displayAnswer.text);
+			Assert.Equal("10", game.displayAnswer.text);
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Feed(game, "9")), "Multiplication as equal rows and columns");
 		}
 				/// <summary>Once the pizzas are served, taps the first to slice it into more pieces, then presses submit.</summary>

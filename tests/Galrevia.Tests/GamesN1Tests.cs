@@ -74,6 +74,8 @@ namespace Galrevia.Tests
 			GameManager_P18_New game = GamesN1.Start<GameManager_P18_New>();
 			Transform ufo = Scene.Get<P18_UFO>(game, "ufo").transform;
 			EngineLoop.Run(3f);
+			// Pressed where it stands at the ruler's start.
+			GameScene.AssertPressable(ufo.gameObject);
 			AppScreen.Drag(ufo.gameObject, 690f - ufo.localPosition.x);
 			GamesN1.Answer(game, true, game.CallToSubmitAnswer);
 			Assert.Equal(1, GamesN1.CorrectCount(game));

@@ -100,14 +100,17 @@ namespace Galrevia.Tests.Support
 		}
 
 		/// <summary>
-		/// Drags the piece as NGUI sends a user's drag, a frame a step from where what it moves starts to the share of the way
-		/// to the place's centre, let go off it by the screen pixels given; on each step the engine's contacts are made as its
-		/// physics makes them, in the order the drag meets them (Contacts): the live colliders of what the piece moves (and of
-		/// the piece) against each part's own. True if any part was met.
+		/// Drags the piece as NGUI sends a user's drag: pressed where what it moves is drawn (the UI camera's ray there meets
+		/// the piece's collider), then a frame a step from there to the share of the way to the place's centre, let go off it
+		/// by the screen pixels given; on each step the engine's contacts are made as its physics makes them, in the order the
+		/// drag meets them (Contacts): the live colliders of what the piece moves (and of the piece) against each part's own.
+		/// True if any part was met.
 		/// </summary>
 		public static bool DragThrough(GameObject piece, GameObject place, float share, Vector2 off, params GameObject[] parts)
 		{
 			Transform moved = piece.GetComponent<UIDragObject>()?.target ?? piece.transform;
+			PointAt(moved.gameObject);
+			Xunit.Assert.Same(piece, UICamera.hoveredObject);
 			Vector2 pixels = Towards(moved, place, piece) * share + off;
 			Contacts contacts = new Contacts(moved.GetComponentsInChildren<Collider2D>().Concat(piece.GetComponents<Collider2D>()).Distinct(), parts);
 			const int steps = 12;
@@ -239,11 +242,22 @@ namespace Galrevia.Tests.Support
 		}
 
 		/// <summary>The finger put on the part where the screen shows it (Input.mousePosition), as a game that moves its piece
-		/// under the finger reads it.</summary>
-		public static void PointAt(GameObject part)
+		/// under the finger reads it; off its place by the screen pixels given (OffCentre).</summary>
+		public static void PointAt(GameObject part, Vector2 off = default)
 		{
-			Input.SetMousePosition(UICamera.mainCamera.WorldToScreenPoint(part.transform.position));
+			Input.SetMousePosition(UICamera.mainCamera.WorldToScreenPoint(part.transform.position) + (Vector3)off);
 			EngineLoop.RunFrames(2);
+		}
+
+		/// <summary>A press reaches the piece where the screen shows it (its place, or the part given: a dial's window): the UI
+		/// camera's ray there, and at a user's aim off it (OffCentre), meets the piece (UICamera.hoveredObject).</summary>
+		public static void AssertPressable(GameObject piece, GameObject shownAt = null)
+		{
+			foreach (Vector2 off in new[] { Vector2.zero, OffCentre })
+			{
+				PointAt(shownAt ?? piece, off);
+				Xunit.Assert.Same(piece, UICamera.hoveredObject);
+			}
 		}
 
 		/// <summary>
