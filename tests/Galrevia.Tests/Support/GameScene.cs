@@ -244,11 +244,22 @@ namespace Galrevia.Tests.Support
 		}
 
 		/// <summary>The finger put on the part where the screen shows it (Input.mousePosition), as a game that moves its piece
-		/// under the finger reads it.</summary>
-		public static void PointAt(GameObject part)
+		/// under the finger reads it; off its place by the screen pixels given (OffCentre).</summary>
+		public static void PointAt(GameObject part, Vector2 off = default)
 		{
-			Input.SetMousePosition(UICamera.mainCamera.WorldToScreenPoint(part.transform.position));
+			Input.SetMousePosition(UICamera.mainCamera.WorldToScreenPoint(part.transform.position) + (Vector3)off);
 			EngineLoop.RunFrames(2);
+		}
+
+		/// <summary>A press reaches the piece where the screen shows it (its place, or the part given: a dial's window): the UI
+		/// camera's ray there, and at a user's aim off it (OffCentre), meets the piece (UICamera.hoveredObject).</summary>
+		public static void AssertPressable(GameObject piece, GameObject shownAt = null)
+		{
+			foreach (Vector2 off in new[] { Vector2.zero, OffCentre })
+			{
+				PointAt(shownAt ?? piece, off);
+				Xunit.Assert.Same(piece, UICamera.hoveredObject);
+			}
 		}
 
 		/// <summary>

@@ -136,10 +136,7 @@ namespace Galrevia.Tests.Support
 			List<Component> orbs = ((IEnumerable<object>)game.orblist).Cast<Component>().Where(orb => orb.gameObject.activeInHierarchy).ToList();
 			Assert.Equal(orbs.Count, UnityEngine.Object.FindObjectsOfType(orbs[0].GetType()).Count(orb => ((Component)orb).gameObject.activeInHierarchy));
 			foreach (Component orb in orbs)
-			{
-				GameScene.PointAt(orb.gameObject);
-				Assert.Same(orb.gameObject, UICamera.hoveredObject);
-			}
+				GameScene.AssertPressable(orb.gameObject);
 		}
 
 		/// <summary>
