@@ -202,7 +202,7 @@ namespace Galrevia.Tests.Support
 			Input.SetMousePosition(UICamera.mainCamera.WorldToScreenPoint(part.transform.position) + (Vector3)off);
 			Input.SetMouseButton(0, true);
 			EngineLoop.RunFrames(1);
-			GameObject hit = UICamera.lastHit.collider?.gameObject;
+			GameObject hit = UICamera.hoveredObject;
 			UICamera.Notify(hit, "OnPress", true);
 			EngineLoop.Run(hold);
 			Input.SetMouseButton(0, false);
