@@ -79,12 +79,6 @@ namespace Galrevia.Tests.Support
 			DragInto(item, place, 1f, handler, partners, off);
 		}
 
-		/// <summary>As DragInto, let go halfway: the contacts are made only if what it moves is then over the place's collider.</summary>
-		public static void DragHalfway(GameObject item, GameObject place, GameObject handler, params GameObject[] partners)
-		{
-			DragInto(item, place, 0.5f, handler, partners);
-		}
-
 		/// <summary>A user's aim at a part on the screen: 20 pixels off its centre.</summary>
 		public static readonly Vector2 OffCentre = new Vector2(12f, -16f);
 
