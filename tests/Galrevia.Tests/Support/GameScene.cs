@@ -70,28 +70,23 @@ namespace Galrevia.Tests.Support
 		/// </summary>
 		public static void DragInto(GameObject item, GameObject place, GameObject handler, params GameObject[] partners)
 		{
-			DragInto(item, place, 1f, handler, partners);
+			DragInto(item, place, Vector2.zero, handler, partners);
 		}
 
 		/// <summary>As DragInto, let go off the place's centre by the screen pixels given, as a user's aim falls (OffCentre).</summary>
 		public static void DragInto(GameObject item, GameObject place, Vector2 off, GameObject handler, params GameObject[] partners)
 		{
-			DragInto(item, place, 1f, handler, partners, off);
-		}
-
-		/// <summary>A user's aim at a part on the screen: 20 pixels off its centre.</summary>
-		public static readonly Vector2 OffCentre = new Vector2(12f, -16f);
-
-		static void DragInto(GameObject item, GameObject place, float share, GameObject handler, GameObject[] partners, Vector2 off = default)
-		{
 			Transform moved = item.GetComponent<UIDragObject>()?.target ?? item.transform;
-			Drag(item, () => Towards(moved, place, item) * share + off, () =>
+			Drag(item, () => Towards(moved, place, item) + off, () =>
 			{
 				if (place.GetComponent<Collider2D>()?.OverlapPoint(moved.position) == true)
 					foreach (GameObject partner in partners)
 						handler.SendMessage("OnTriggerEnter2D", partner.GetComponent<Collider2D>());
 			});
 		}
+
+		/// <summary>A user's aim at a part on the screen: 20 pixels off its centre.</summary>
+		public static readonly Vector2 OffCentre = new Vector2(12f, -16f);
 
 		/// <summary>
 		/// Drags the piece as NGUI sends a user's drag: pressed where what it moves is drawn (the UI camera's ray there meets
