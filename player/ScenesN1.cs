@@ -294,7 +294,8 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_P209), component =>
 			{
 				// Each fraction bar's cells (as many as its name's denominator, eight for the first card's), and four
-				// weights of their own, the first the right one.
+				// weights of their own (in place of the bare one wired, each drawn), the first the right one, each hung on its
+				// scale in the drop zone the code takes a weight in (P209Scales).
 				GameManager_P209 game = (GameManager_P209)component;
 				foreach (System.Reflection.FieldInfo field in typeof(GameManager_P209).GetFields())
 					if (field.FieldType == typeof(List<UI2DSprite>))
@@ -313,11 +314,10 @@ namespace Galrevia.Player
 					weights[i].defaultparent = game.gameObject;
 					weights[i].destinationparent = Child("scale" + (i + 1), game.transform).gameObject;
 					weights[i].tw = weights[i].gameObject.AddComponent<TweenPosition>();
+					weights[i].gameObject.AddComponent<UI2DSprite>();
+					InPlace(game, "drag" + (i + 1), weights[i]);
 				}
-				game.drag1 = weights[0];
-				game.drag2 = weights[1];
-				game.drag3 = weights[2];
-				game.drag4 = weights[3];
+				P209Scales(game.transform);
 			})
 			&& AddScene(typeof(GameManager_P209_QuestionSolver), component =>
 			{
@@ -334,6 +334,7 @@ namespace Galrevia.Player
 					weight.destinationparent = Child("scale" + (i + 1), game.transform).gameObject;
 					InPlace(game, "drag" + (i + 1), weight);
 				}
+				P209Scales(game.transform);
 				// Its own revision bar, a star for each right answer of the streak that passes.
 				ProgressionBar_RevisionModule bar = (ProgressionBar_RevisionModule)Create(typeof(ProgressionBar_RevisionModule), "RevisionBar", component.transform, new List<Component> { component });
 				N1FillArrays(bar, DataStorage_QuestionSolver.howManyInARowToPass);
@@ -364,11 +365,16 @@ namespace Galrevia.Player
 			{
 				N1AnswerRows(((ChooChooDelivery.Manager.GameManager_ChooChooDelivery)component).correctAnsDisplay);
 				((ChooChooDelivery.Manager.GameManager_ChooChooDelivery)component).questionNumbers = N1WorkedAnswerLayouts(component.transform);
-				// Four answer boxes float by, 360 apart across the row below the train the drag hint starts from; the
-				// long train of levels 4 and 5 is a train of its own.
+				// Four answer boxes float by, 360 apart across the row below the train the drag hint starts from (the code's
+				// hint runs from (0, -700) to the train stopped at (0, 0)): the game's world stands 350 above the screen's
+				// middle, so the train and the row both show; the boxes stand in the row from the start, where the code's
+				// ResetObject puts them. The long train of levels 4 and 5 is a train of its own.
+				component.transform.localPosition = new Vector3(0f, 350f, 0f);
 				Transform boxes = (Transform)FindField(component.GetType(), "answerBoxGroup").GetValue(component);
 				while (boxes.GetComponentsInChildren<AnswerBox_ChooChooDelivery>(true).Length < 4)
 					Create(typeof(AnswerBox_ChooChooDelivery), "AnswerBox" + boxes.GetComponentsInChildren<AnswerBox_ChooChooDelivery>(true).Length, boxes, new List<Component> { component }).gameObject.SetActive(true);
+				for (int i = 0; i < 4; i++)
+					boxes.GetChild(i).localPosition = new Vector3(-900f + 360f * (i + 1), -700f, 0f);
 				Put(component, "answerBoxStartPos", new Vector3(-900f, -700f, 0f));
 				Put(component, "distanceBetweenAnswerBox", 360f);
 				Put(component, "longTrain", Create(typeof(LongTrain_ChooChooDelivery), "longTrain", component.transform, new List<Component>()));
@@ -607,6 +613,18 @@ namespace Galrevia.Player
 		{
 			object shown = ((System.Collections.IList)FindField(game.GetType(), part).GetValue(game))[slot];
 			return (shown as GameObject ?? ((Component)shown).gameObject).transform;
+		}
+
+		/// <summary>
+		/// P209's balance: each weight's scale stands in the drop zone its code takes a weight let go in (local x -119 to 58,
+		/// y 201 to 366), and the game is drawn at 0.7 of its size, so the code's places from the weights' row (y -661) to the
+		/// zone's top show on the 1080-high screen.
+		/// </summary>
+		static void P209Scales(Transform game)
+		{
+			for (int i = 1; i <= 4; i++)
+				game.Find("scale" + i).localPosition = new Vector3(-30f, 280f, 0f);
+			game.localScale = new Vector3(0.7f, 0.7f, 1f);
 		}
 
 		/// <summary>Gives each empty public array (or list) of objects or positions the count of entries the scene holds.</summary>

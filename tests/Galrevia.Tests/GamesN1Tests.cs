@@ -774,11 +774,14 @@ namespace Galrevia.Tests
 					Assert.Equal(power + " " + power, train.woodenBox.cargoGroup.ActiveBoxsInList().Count + " " + train.submitArea.Count);
 					string answer = Scene.Get<string>(game, "correct_answer");
 					AnswerBox_ChooChooDelivery box = Scene.Get<List<AnswerBox_ChooChooDelivery>>(game, "answerBoxList").First(b => (b.label.text == answer) == right);
-					// Let go halfway to the train, the box is not delivered; dragged onto the train's last box, it is.
-					Vector3 target = train.submitArea[power - 1].position;
-					GameScene.DragOnto(box.gameObject, Vector3.Lerp(box.transform.position, target, 0.5f));
+					// The four boxes are pressed where they are drawn; let go halfway to the train, the box is not delivered
+					// (it floats back to its row); dragged onto the train's last box, it is.
+					Assert.Equal(4, GameScene.PressedWhereDrawn());
+					GameObject target = train.submitArea[power - 1].gameObject;
+					GameScene.DragThrough(box.gameObject, target, 0.5f, Vector2.zero);
+					EngineLoop.RunFrames(1);
 					Assert.True(box.gameObject.activeSelf);
-					GameScene.DragOnto(box.gameObject, target);
+					GameScene.DragThrough(box.gameObject, target, 1f, GameScene.OffCentre);
 				};
 				GamesN1.Answer(game, true, () => deliver(true));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
@@ -832,7 +835,10 @@ namespace Galrevia.Tests
 			System.Action<BalancingDrag> drop = weight =>
 			{
 				EngineLoop.Run(3f);
-				GameScene.DragTo(weight.gameObject, new Vector3(0f, 300f, 0f));
+				// The four weights are pressed where they are drawn, at a user's aim too; one is dropped on its scale.
+				Assert.Equal(4, GameScene.PressedWhereDrawn());
+				GameScene.AssertPressable(weight.gameObject);
+				GameScene.DragThrough(weight.gameObject, weight.destinationparent, 1f, GameScene.OffCentre);
 			};
 			GamesN1.Answer(game, true, () => drop(game.drag1));
 			Assert.Equal(1, GamesN1.CorrectCount(game));
@@ -847,13 +853,13 @@ namespace Galrevia.Tests
 		{
 			GameManager_P209_QuestionSolver game = GameScene.Open<GameManager_P209_QuestionSolver>();
 			Assert.True(GameScene.RunUntilStarted(game), "it starts once its questions are in, with no tutorial");
-			// Each weight the screen shows is pressed where it is drawn (no bare one left at its middle).
-			GameScene.PressedWhereDrawn();
+			// The four weights are pressed where they are drawn (no bare one left at its middle).
+			Assert.Equal(4, GameScene.PressedWhereDrawn());
 			ProgressionBar_RevisionModule bar = ProgressionBar_RevisionModule.Instance;
 			System.Action<P209_BalancingDrag> drop = weight =>
 			{
 				EngineLoop.Run(3f);
-				GameScene.DragTo(weight.gameObject, new Vector3(0f, 300f, 0f));
+				GameScene.DragThrough(weight.gameObject, weight.destinationparent, 1f, GameScene.OffCentre);
 				EngineLoop.Run(8f);
 			};
 			drop(game.drag1);
