@@ -184,10 +184,11 @@ namespace Galrevia.Player
 						slot.isAnswerSlot = true;
 						slot.MaxSlotCount = 1;
 					}
-					// The question's six balls stand in a row above the pool; the two slots take two of their places, and NGUI
-					// drops a ball let go over a slot on the slot's collider.
+					// The question's six balls stand in a row above the pool (from the start, where the code's
+					// Reposition_AnswerBall puts them); the two slots take two of their places, and NGUI drops a ball let go
+					// over a slot on the slot's collider.
 					for (int i = 0; i < 6; i++)
-						game.Question_BallObjDefaultPOS[i].transform.localPosition = new Vector3(200f * i - 500f, 300f, 0f);
+						game.Question_BallObj[i].transform.localPosition = game.Question_BallObjDefaultPOS[i].transform.localPosition = new Vector3(200f * i - 500f, 300f, 0f);
 					game.AnswerSequence = new GameObject[6];
 					game.Question_ColorCode = new string[6];
 					game.Q_BallValue = new int[6];
