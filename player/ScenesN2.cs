@@ -63,8 +63,15 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_P300), component =>
 			{
 				// Ten slots on the table, one bun each; two ingredients; seven tutorial steps; the two boxes' insert points.
+				// The coin the code copies is kept out of play at the engine's scale, its press on a box of its own; the
+				// copies lie in a row on the panel of factor pairs, below the insert points.
 				GameManager_P300 game = (GameManager_P300)component;
 				P300InsertPoints(game.panelOneObject);
+				KeptAsPrefab(game, game.draggableChoiceRef.gameObject, true);
+				game.draggableChoiceRef.gameObject.AddComponent<BoxCollider>();
+				game.gridOfChoices.transform.SetParent(game.panelOneObject.transform, false);
+				game.gridOfChoices.transform.localPosition = new Vector3(0f, 350f, 0f);
+				game.gridOfChoices.pivot = UIWidget.Pivot.Center;
 				for (int i = 0; i < 10; i++)
 					game.tableSlotList.Add(Child("TableSlot" + i, game.transform));
 				for (int i = 0; i < 2; i++)
@@ -77,6 +84,8 @@ namespace Galrevia.Player
 				for (int i = 0; i < 7; i++)
 					game.tutorialStepObjectList.Add(Child("TutorialStep" + i, game.transform).gameObject);
 			})
+			// P300's coin is dragged by NGUI's UIDragDropItem, which drops it where the pointer is let go.
+			&& LeaveOut(typeof(DraggableFactorChoice), typeof(UIDragObject))
 			// A factor slot of either P300 scene: its red X hidden until a wrong coin shows it.
 			&& AddScene(typeof(FactorSlot), slot => HiddenUntilShown(slot, "warningObject"))
 			&& AddScene(typeof(GameManager_P7_New), component =>
@@ -223,34 +232,45 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P286), component =>
 			{
-				// The scene's pool; the zapple it copies (its body, its fading puff and its shine); the animated art
-				// of the dispenser, oven, chef and counter, the counter's eleven digits; the container the zapples
-				// fall into, and below it the killbox that takes one falling past it.
+				// The scene's pool; the zapple it copies (its body's sprite on a panel of its own, drawn over the container,
+				// its fading puff and its shine), kept out of play; the animated art of the dispenser, oven, chef and counter, the counter's eleven
+				// digits; the container the zapples fall into (a dish 400 wide), and below it the killbox that takes one falling past it.
 				GameManager_P286 game = (GameManager_P286)component;
 				Create(typeof(PoolingSystem), "PoolingSystem", game.transform.parent, new List<Component>(), "poolingObjectDataList", new PoolingSystem.PoolingObjectData[0]);
 				game.zapple.name = "Zapple";
-				Child("Body", game.zapple.transform);
+				Child("Body", game.zapple.transform).gameObject.AddComponent<UI2DSprite>();
+				game.zapple.AddComponent<UIPanel>().depth = 1;
 				GameObject puff = Child("Puff", game.zapple.transform).gameObject;
 				puff.AddComponent<TweenAlpha>();
 				puff.AddComponent<TweenScale>();
 				Child("Shine", game.zapple.transform).gameObject.AddComponent<TweenScale>();
+				KeptAsPrefab(game, game.zapple);
 				foreach (GameObject part in new[] { game.dispenser, game.oven, game.chef, game.numbers })
 					Child("Art", part.transform).gameObject.AddComponent<Animator>();
 				Transform digits = Child("Digits", game.numbers.transform.GetChild(0));
 				Places(digits, "Digit", 11);
-				game.container.AddComponent<BoxCollider2D>().isTrigger = true;
+				BoxCollider2D dish = game.container.AddComponent<BoxCollider2D>();
+				dish.isTrigger = true;
+				dish.size = new Vector2(400f, 150f);
 				Transform killbox = Child("Killbox", game.transform);
 				killbox.localPosition = new Vector3(0f, -500f, 0f);
 				killbox.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
 			})
 			&& AddScene(typeof(GameManager_P318), component =>
 			{
-				// The cube's net the pool copies (its animated art holding six faces) and the cube's five styles of
-				// six face sprites; the grid's 100-wide cell; a tutorial step with its button.
+				// The cube's net the pool copies (its animated art holding six faces; its tweens played by the code; its
+				// press starting its drag and its release ending it), kept out of play, and the cube's five styles of six
+				// face sprites; the grid's 100-wide cell; the nets offered in a row below the grid; a tutorial step with its
+				// button.
 				GameManager_P318 game = (GameManager_P318)component;
 				Transform shape = Child("Cube", game.transform);
 				foreach (Type part in new[] { typeof(BoxCollider2D), typeof(TweenScale), typeof(UIPanel), typeof(UIDragObject), typeof(TweenPosition), typeof(TweenRotation), typeof(ShapeManager_P318) })
-					shape.gameObject.AddComponent(part);
+					if (shape.gameObject.AddComponent(part) is UITweener tween)
+						tween.enabled = false;
+				ShapeManager_P318 net = shape.GetComponent<ShapeManager_P318>();
+				UIEventTrigger pressed = shape.gameObject.AddComponent<UIEventTrigger>();
+				pressed.onPress.Add(new EventDelegate(net, nameof(ShapeManager_P318.StartDrag)));
+				pressed.onRelease.Add(new EventDelegate(net, nameof(ShapeManager_P318.StopDrag)));
 				Transform faces = Child("Faces", Child("Art", shape).gameObject.AddComponent<Animator>().transform);
 				Transform styles = Child("Cube", game.sprites_Parent);
 				for (int i = 0; i < 6; i++)
@@ -262,6 +282,8 @@ namespace Galrevia.Player
 						Child("Face" + i, sprites).gameObject.AddComponent<UI2DSprite>();
 				}
 				game.list_Shapes.Add(shape);
+				KeptAsPrefab(game, shape.gameObject);
+				game.answers_Parent.localPosition = new Vector3(0f, -430f, 0f);
 				UIWidget node = game.grid_Node.gameObject.AddComponent<UIWidget>();
 				node.width = node.height = 100;
 				Child("Button", Child("Step0", game.tutorial_Objects.transform)).gameObject.AddComponent<UIEventTrigger>();
@@ -375,11 +397,21 @@ namespace Galrevia.Player
 			Put(card, "is157", !IsNull(Get<object>(card, "gameManager157")));
 		}
 
-		/// <summary>P300's two boxes' insert points on the panel of factor pairs: the drop targets its coins know by name.</summary>
+		/// <summary>P300's two boxes' insert points on the panel of factor pairs: the drop targets its coins know by name,
+		/// each the box's opening (a collider the pointer's ray meets), side by side near the panel's top, which stands
+		/// below the screen's bottom.</summary>
 		static void P300InsertPoints(GameObject panel)
 		{
 			foreach (string point in new[] { "LeftInsertPoint", "RightInsertPoint" })
-				Child(point, panel.transform).gameObject.AddComponent<UIDragDropContainer>();
+			{
+				Transform insert = Child(point, panel.transform);
+				insert.gameObject.AddComponent<UIDragDropContainer>();
+				insert.localPosition = new Vector3(point.StartsWith("Left") ? -450f : 450f, 650f, 0f);
+				UIWidget opening = insert.gameObject.AddComponent<UIWidget>();
+				opening.width = 300;
+				opening.height = 150;
+				insert.gameObject.AddComponent<BoxCollider>();
+			}
 		}
 
 		/// <summary>A Musical Cells worksheet's rows of digit cells (so many in each) and its own symbol cell, where it has one.</summary>

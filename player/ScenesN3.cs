@@ -191,10 +191,11 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(P48_GameManager_246), component =>
 			{
-				// A load is caught by the container's trigger by its tag.
+				// A load is caught by the container's trigger by its tag; the load the code copies waits off the screen.
 				GameObject load = ((P48_GameManager_246)component).loadObjectPrefab;
 				load.tag = "One";
 				load.AddComponent<BoxCollider2D>();
+				load.transform.localPosition = new Vector3(0f, 2000f, 0f);
 			})
 			&& AddScene(typeof(P51_GameManager_257), component =>
 			{

@@ -721,9 +721,9 @@ namespace Galrevia.Tests
 				void Bake(bool right)
 				{
 					// The starting zapple falls into the container, then (for the right answer) each dispensed one is
-					// dragged in from the dispenser (the first, let go on the rim, bounces out and falls past into the killbox:
-					// gone, and another comes) and the three are tapped to count them; the wrong answer is submitted before
-					// adding any.
+					// dragged in from the dispenser, side by side (the first, let go on the rim, bounces out and falls past
+					// into the killbox: gone, and another comes) and the three are tapped where they lie to count them; the
+					// wrong answer is submitted before adding any.
 					EngineLoop.RunUntil(() => game.zappleSpawn.transform.childCount > 0, 10f);
 					foreach (ZapplePie_Zapple fallen in game.zappleSpawn.GetComponentsInChildren<ZapplePie_Zapple>())
 						fallen.SendMessage("OnTriggerEnter2D", container);
@@ -732,7 +732,7 @@ namespace Galrevia.Tests
 						Assert.True(EngineLoop.RunUntil(() => game.dispenser.transform.childCount > 1, 10f), "no zapple was dispensed");
 						EngineLoop.RunFrames(2);
 						GameObject dragged = game.dispenser.transform.GetChild(1).gameObject;
-						GameScene.DragOver(dragged, game.container, game.container);
+						Assert.True(GameScene.DragThrough(dragged, game.container, 1f, new Vector2(i == 2 ? 120f : -120f, 0f), game.container));
 						if (i > 0)
 							continue;
 						dragged.SendMessage("OnTriggerExit2D", container);
@@ -742,10 +742,7 @@ namespace Galrevia.Tests
 					Assert.True(EngineLoop.RunUntil(() => !game.bool_Submitting && (game.isPart2 || !right), 15f), "the counting part did not start");
 					if (right)
 						foreach (ZapplePie_Zapple counted in game.container.GetComponentsInChildren<ZapplePie_Zapple>())
-						{
-							UICamera.Notify(counted.gameObject, "OnPress", true);
-							UICamera.Notify(counted.gameObject, "OnPress", false);
-						}
+							GameScene.Tap(counted.gameObject);
 					game.Button_Submit();
 				}
 				GamesN1.Answer(game, true, () => Bake(true));
@@ -767,9 +764,7 @@ namespace Galrevia.Tests
 					Assert.True(EngineLoop.RunUntil(() => !game.bool_Submitting, 30f), "the nets were not offered");
 					Transform building = game.questions_Parent.GetChild(0);
 					ShapeManager_P318 net = System.Array.Find(game.answers_Parent.GetComponentsInChildren<ShapeManager_P318>(), n => (n.name == building.name) == right);
-					net.StartDrag();
-					net.SendMessage("OnTriggerEnter2D", building.GetComponent<Collider2D>());
-					net.StopDrag();
+					Assert.True(GameScene.DragThrough(net.gameObject, building.gameObject, 1f, Vector2.zero, building.gameObject));
 				}
 				GamesN1.Answer(game, true, () => Drop(true));
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
