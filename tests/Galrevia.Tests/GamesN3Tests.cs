@@ -747,7 +747,8 @@ namespace Galrevia.Tests
 			}
 		}
 
-		/// <summary>Taps the left and right taps the given times; each load falls into the container (its trigger).</summary>
+		/// <summary>Taps the left and right taps the given times; each load falls into the container (its trigger); a press
+		/// where the first is drawn reaches it.</summary>
 		static void Load(P48_GameManager_246 game, int left, int right)
 		{
 			EngineLoop.Run(2f);
@@ -760,6 +761,8 @@ namespace Galrevia.Tests
 				Transform load = game.loadObjectParent.transform.GetChild(game.loadObjectParent.transform.childCount - 1);
 				game.containerObject.SendMessage("OnTriggerEnter2D", load.GetComponent<Collider2D>());
 				EngineLoop.Run(0.5f);
+				if (i == 0)
+					GameScene.AssertPressable(load.gameObject);
 			}
 		}
 

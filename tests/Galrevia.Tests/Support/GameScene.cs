@@ -91,7 +91,7 @@ namespace Galrevia.Tests.Support
 		/// <summary>
 		/// Drags the piece as NGUI sends a user's drag: pressed where what it moves is drawn (the UI camera's ray there meets
 		/// the piece's collider), then a frame a step from there to the share of the way to the place's centre, let go off it
-		/// by the screen pixels given; on each step the engine's contacts are made as its physics makes them, in the order the
+		/// by the screen pixels given, the pointer moving along (NGUI drops a dragged item where its ray then meets); on each step the engine's contacts are made as its physics makes them, in the order the
 		/// drag meets them (Contacts): the live colliders of what the piece moves (and of the piece) against each part's own.
 		/// True if any part was met.
 		/// </summary>
@@ -101,6 +101,7 @@ namespace Galrevia.Tests.Support
 			Input.SetMouseButton(0, true);
 			PointAt(moved.gameObject);
 			Xunit.Assert.Same(piece, UICamera.hoveredObject);
+			Vector3 start = Input.mousePosition;
 			Vector2 pixels = Towards(moved, place, piece) * share + off;
 			Contacts contacts = new Contacts(moved.GetComponentsInChildren<Collider2D>().Concat(piece.GetComponents<Collider2D>()).Distinct(), parts);
 			const int steps = 12;
@@ -109,6 +110,7 @@ namespace Galrevia.Tests.Support
 			for (int step = 0; step < steps; step++)
 			{
 				UICamera.Notify(piece, "OnDrag", pixels / steps);
+				Input.SetMousePosition(start + (Vector3)(pixels * (step + 1) / steps));
 				EngineLoop.RunFrames(1);
 				contacts.Step();
 			}
