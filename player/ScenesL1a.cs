@@ -148,6 +148,9 @@ namespace Galrevia.Player
 			}
 			Part(game.secondstagetens.gameObject, game.SecondStageTens, false);
 			Part(game.secondstageones.gameObject, game.SecondStageOnes, true);
+			// The second stage's two sums at their places above the final portal, where its code brings them.
+			game.secondstagetens.transform.localPosition = new Vector3(-223f, 175f, 0f);
+			game.secondstageones.transform.localPosition = new Vector3(254f, 175f, 0f);
 			HiddenUntilShown(game, "tutorialconfirm", "paneltutorial", "robotpanel", "panelfeedback", "wincard", "losecard");
 		}
 	}

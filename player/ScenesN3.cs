@@ -93,8 +93,15 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(P04_GameManager_250), LinePoints)
 			&& AddScene(typeof(P37_GameManager_269), LinePoints)
-			// The bridge's answer slot, where a plank is dropped, meets the plank's trigger by its tag.
-			&& AddScene(typeof(P09_GamaManager_249), game => StartRow(game, "initialPositionObjectArray", "optionContainer", Carries(((P09_GamaManager_249)game).answerSlotObject, "One")))
+			// The bridge's answer slot, where a plank is dropped, meets the plank's trigger by its tag; each plank's place out
+			// of the screen (ResetOptionOutScreen) below its own in the row.
+			&& AddScene(typeof(P09_GamaManager_249), component =>
+			{
+				P09_GamaManager_249 game = (P09_GamaManager_249)component;
+				StartRow(game, "initialPositionObjectArray", "optionContainer", Carries(game.answerSlotObject, "One"));
+				for (int i = 0; i < game.optionObjectArray.Length; i++)
+					game.optionObjectArray[i].GetComponent<P09_OptionScript>().initialPosition.transform.localPosition = new Vector3(300f * (i - 1.5f), -800f, 0f);
+			})
 			// Each toy-factory option's sprite is the piece a slot's trigger meets (ToyPiece); its release goes to the scene's game.
 			&& AddScene(typeof(P44_OptionScript), component =>
 			{

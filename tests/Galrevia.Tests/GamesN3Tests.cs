@@ -276,8 +276,11 @@ namespace Galrevia.Tests
 					P09_OptionScript plank = System.Array.Find(game.optionObjectArray, o => (o.GetComponent<P09_OptionScript>().optionValue == GamesN3.Answer(game)) == right).GetComponent<P09_OptionScript>();
 					GameScene.DragThrough(plank.optionContainer, game.answerSlotObject, 1f, GameScene.OffCentre, game.answerSlotObject);
 				}
+				// Each plank pressed where it is drawn: none on the screen until the row is shown, then the four.
+				Assert.Equal(0, GameScene.PressedWhereDrawn());
 				// A plank let go halfway meets no slot.
 				EngineLoop.Run(2f);
+				Assert.Equal(4, GameScene.PressedWhereDrawn());
 				P09_OptionScript first = game.optionObjectArray[0].GetComponent<P09_OptionScript>();
 				Assert.False(GameScene.DragThrough(first.optionContainer, game.answerSlotObject, 0.5f, Vector2.zero, game.answerSlotObject));
 				EngineLoop.Run(1f);
