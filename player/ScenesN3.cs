@@ -342,22 +342,40 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(SpaceInvader.Manager.GameManager_SpaceInvader), component =>
 			{
-				// Twenty seconds a question; the ships found by name by the shots that hit them.
+				// Twenty seconds a question; the ships found by name by the shots that hit them, each flying in a second to its
+				// place (the player's below, the enemy's above), bobbing there and shaking when hit; the enemy's laser, grown
+				// down from it, reaches the player's ship in about a second; TRUE and FALSE side by side below.
 				SpaceInvader.Manager.GameManager_SpaceInvader game = (SpaceInvader.Manager.GameManager_SpaceInvader)component;
 				game.countDown = 20f;
 				game.playerShip.playerObj.gameObject.name = "Player Spaceship";
 				game.playerShip.playerObj.gameObject.AddComponent<BoxCollider2D>();
 				game.enemyShip.enemyObj.gameObject.name = "Enemy Spaceship";
 				game.enemyShip.enemyObj.gameObject.AddComponent<BoxCollider2D>();
+				PlayerShip_SpaceInvader player = game.playerShip;
+				EnemyShip_SpaceInvader enemy = game.enemyShip;
+				(player.playerStartPos, player.playerEndPos, player.playerIdleMotionStart, player.playerIdleMotionEnd) = (new Vector3(0f, -800f), new Vector3(0f, -250f), new Vector3(0f, -250f), new Vector3(0f, -230f));
+				(player.playerShakeLeft, player.playerShakeRight, player.playerDuration, player.motionDuration, player.shakeDuration) = (new Vector3(-10f, -250f), new Vector3(10f, -250f), 1f, 1f, 0.1f);
+				(enemy.enemyStartPos, enemy.enemyEndPos, enemy.enemyIdleMotionStart, enemy.enemyIdleMotionEnd) = (new Vector3(0f, 800f), new Vector3(0f, 300f), new Vector3(0f, 300f), new Vector3(0f, 320f));
+				(enemy.enemyShakeLeft, enemy.enemyShakeRight, enemy.enemyDuration, enemy.motionDuration, enemy.shakeDuration) = (new Vector3(-10f, 300f), new Vector3(10f, 300f), 1f, 1f, 0.1f);
+				enemy.laser.transform.SetParent(enemy.enemyObj.transform, false);
+				enemy.laser.speed = new Vector3(0f, 6f, 0f);
+				BoxCollider2D beam = enemy.laser.gameObject.AddComponent<BoxCollider2D>();
+				(beam.size, beam.offset) = (new Vector2(20f, 100f), new Vector2(0f, -50f));
+				foreach ((UIButton button, float x) in new[] { (game.trueButton, -200f), (game.falseButton, 200f) })
+				{
+					button.transform.localPosition = new Vector3(x, -450f, 0f);
+					N1Need<UISprite>(button.gameObject).SetDimensions(300, 120);
+				}
 			})
 			&& AddScene(typeof(PlayerShip_SpaceInvader), component =>
 			{
-				// Two bullets side by side, each at the place it is put back at before a launch.
+				// Two bullets side by side on the ship, each at the place it is put back at before a launch, flying up.
 				PlayerShip_SpaceInvader ship = (PlayerShip_SpaceInvader)component;
 				for (int i = 0; i < 2; i++)
 				{
-					Bullet_SpaceInvader bullet = (Bullet_SpaceInvader)Create(typeof(Bullet_SpaceInvader), "Bullet" + i, ship.transform, new List<Component>());
-					bullet.transform.localPosition = bullet.resetPosition = new Vector3(-50f + 100f * i, 0f, 0f);
+					Bullet_SpaceInvader bullet = (Bullet_SpaceInvader)Create(typeof(Bullet_SpaceInvader), "Bullet" + i, ship.playerObj.transform, new List<Component>());
+					bullet.transform.localPosition = bullet.resetPosition = new Vector3(-30f + 60f * i, 0f, 0f);
+					bullet.speed = new Vector3(0f, 1000f, 0f);
 					ship.bullets.Add(bullet);
 				}
 			})

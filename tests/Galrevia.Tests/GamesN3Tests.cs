@@ -930,26 +930,28 @@ namespace Galrevia.Tests
 			string question = GamesN1.Question("id", "1", "question", "5 > 3", "answer", "TRUE");
 			using (GamesN3.Serve(GamesN1.FiveOf(question), out SpaceInvader.Manager.GameManager_SpaceInvader game))
 			{
-				GamesN1.Answer(game, true, () => Judge(game, game.SubmitTrueAnswer, true));
+				GamesN1.Answer(game, true, () => Judge(game, game.trueButton, game.SubmitTrueAnswer));
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => Judge(game, game.SubmitFalseAnswer, false));
+				GamesN1.Answer(game, false, () => Judge(game, game.falseButton, game.SubmitFalseAnswer));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
 				Assert.Equal("TRUE", game.correctAnswerLabel.text);
-				GamesN1.Finish(game, () => Judge(game, game.SubmitFalseAnswer, false));
+				GamesN1.Finish(game, () => Judge(game, game.falseButton, game.SubmitFalseAnswer));
 			}
 		}
 
-		/// <summary>Taps a button once it shows; the player's bullets then reach the enemy ship (a right answer) or its laser the player's.</summary>
-		static void Judge(SpaceInvader.Manager.GameManager_SpaceInvader game, System.Action tap, bool right)
+		/// <summary>Taps a button once it shows, pressed where it is drawn; the player's bullets, apart from the enemy ship until
+		/// then, fly to it (a right answer) or its laser grows down to the player's ship, meeting it as the engine does (Contacts).</summary>
+		static void Judge(SpaceInvader.Manager.GameManager_SpaceInvader game, UIButton button, System.Action tap)
 		{
 			EngineLoop.RunUntil(() => game.trueButton.gameObject.activeSelf, 10f);
+			GameScene.Contacts bullets = new GameScene.Contacts(game.playerShip.bullets.Select(bullet => bullet.GetComponent<Collider2D>()), game.enemyShip.enemyObj.gameObject);
+			GameScene.Contacts laser = new GameScene.Contacts(game.enemyShip.laser.GetComponents<Collider2D>(), game.playerShip.playerObj.gameObject);
+			bullets.Step();
+			laser.Step();
+			Assert.False(bullets.Met || laser.Met);
+			GameScene.AssertPressable(button.gameObject);
 			tap();
-			EngineLoop.Run(0.5f);
-			if (right)
-				foreach (Bullet_SpaceInvader bullet in game.playerShip.bullets)
-					bullet.SendMessage("OnTriggerEnter2D", game.enemyShip.enemyObj.GetComponent<Collider2D>());
-			else
-				game.enemyShip.laser.SendMessage("OnTriggerEnter2D", game.playerShip.playerObj.GetComponent<Collider2D>());
+			EngineLoop.RunUntil(() => { bullets.Step(); laser.Step(); return game.playerShip.isAllBulletsHit || game.enemyShip.isLaserHit; }, 5f);
 		}
 
 
