@@ -186,8 +186,8 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P279), component =>
 			{
-				// The fish the hook catches by name, each swimming and wiggling by its own tweens; the hook at its rest
-				// below the boat, the pause menu shrunk away.
+				// The fish the hook catches by name, each swimming its row (Shoal) and wiggling by its own tweens; the hook at
+				// its rest below the boat, the pause menu shrunk away.
 				GameManager_P279 game = (GameManager_P279)component;
 				UI2DSprite[] fish = { game.fish1, game.fish2, game.fish3, game.fish4, game.fish5 };
 				for (int i = 0; i < fish.Length; i++)
@@ -196,6 +196,7 @@ namespace Galrevia.Player
 					FindField(game.GetType(), "fish" + (i + 1) + "tweenpos").SetValue(game, fish[i].gameObject.AddComponent<TweenPosition>());
 					FindField(game.GetType(), "fish" + (i + 1) + "tweenrot").SetValue(game, fish[i].gameObject.AddComponent<TweenRotation>());
 				}
+				Shoal(fish);
 				game.GameHook.transform.localPosition = new Vector3(-10.3f, 216.8f, 0f);
 				game.pausemenu.transform.localScale = Vector3.zero;
 			})
@@ -317,8 +318,8 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P279_Proto), component =>
 			{
-				// The fish the hook catches by name, each its sprite, collider and tweens with its number label and
-				// bubble; a boat of each level, the labels the question is shown on, ten spoken numbers a level; the
+				// The fish the hook catches by name, each its sprite, collider and tweens (swimming its row: Shoal) with its
+				// number label and bubble; a boat of each level, the labels the question is shown on, ten spoken numbers a level; the
 				// hint shrunk away (the hook moves only while it is hidden).
 				GameManager_P279_Proto game = (GameManager_P279_Proto)component;
 				// The hook's collider the code turns off while the hook goes down (GameHookcoll) is the hook's own, which meets a fish.
@@ -331,6 +332,7 @@ namespace Galrevia.Player
 					Child("Label", fish[i].transform).gameObject.AddComponent<UILabel>();
 					Child("Bubble", fish[i].transform);
 				}
+				Shoal(fish);
 				N1FillArrays(game, 5);
 				N1FillArrays(game.questionAudioListScript, 10);
 				game.hint.transform.localScale = Vector3.zero;
@@ -524,6 +526,22 @@ namespace Galrevia.Player
 			foreach (System.Reflection.FieldInfo field in game.GetType().GetFields())
 				if (System.Text.RegularExpressions.Regex.IsMatch(field.Name, @"^card\dSizeObject$"))
 					((GameObject)field.GetValue(game)).AddComponent<UI2DSprite>();
+		}
+
+		/// <summary>
+		/// The fishing game's fish (P279 and its prototype), each in its row below the hook's rest, one under another down
+		/// to the deepest the hook goes for five, swimming across the screen to the edges where its code turns it (±1250),
+		/// back and forth, the odd ones from the left, the even ones from the right, each at its own pace.
+		/// </summary>
+		static void Shoal(Component[] fish)
+		{
+			for (int i = 0; i < fish.Length; i++)
+			{
+				TweenPosition swim = fish[i].GetComponent<TweenPosition>();
+				float side = i % 2 == 0 ? -1250f : 1250f, row = -200f - 420f * i;
+				(swim.from, swim.to, swim.style, swim.duration) = (new Vector3(side, row, 0f), new Vector3(-side, row, 0f), UITweener.Style.PingPong, 5f + i % 3);
+				fish[i].transform.localPosition = swim.from;
+			}
 		}
 	}
 }

@@ -640,21 +640,73 @@ namespace Galrevia.Tests
 			GamesN1.Finish(game, () => ReelIn(game, false));
 		}
 
-		/// <summary>
-		/// Holds the screen to let the hook down, has it touch the fish showing the number that makes the comparison
-		/// true (or another), then lets go so the hook reels it up.
-		/// </summary>
+		/// <summary>The fish showing the number that makes the comparison true (or another) caught as a user aims (Fish): the
+		/// hook let down from the surface, meeting fish on its way down and up.</summary>
 		static void ReelIn(GameManager_P279 game, bool right)
 		{
 			EngineLoop.RunUntil(() => game.input, 10f);
 			UILabel[] labels = { game.label1, game.label2, game.label3 };
-			UI2DSprite fish = new[] { game.fish1, game.fish2, game.fish3 }[System.Array.FindIndex(labels, l => (l.text == game.correctanswerlabel.text) == right)];
-			Input.SetMouseButton(0, true);
-			EngineLoop.RunFrames(10);
-			game.GameHook.SendMessage("OnCollisionEnter2D", new Collision2D(fish.GetComponent<BoxCollider2D>(), null));
-			Input.SetMouseButton(0, false);
+			UI2DSprite[] fish = { game.fish1, game.fish2, game.fish3 };
+			Fish(game.GameHook, fish, fish[System.Array.FindIndex(labels, l => (l.text == game.correctanswerlabel.text) == right)], -10f, () => game.GameHook.GetComponent<fishinghook>().hooked);
 		}
 
+		/// <summary>
+		/// Fishing as a user aims, watching the fish swim their rows: the screen held lets the hook down (the step given a frame,
+		/// down) from the surface at a moment its way meets the fish aimed at before any other, and let go at the floor; or (the
+		/// step up: a hook that meets fish only rising) held down to the floor and let go at such a moment. The user foresees
+		/// each fish going on at the pace it is seen at, turning at the edges (±1250), and the hook at its pace. On the way the
+		/// engine's contacts between the hook's collider and the fish's are made (Contacts), until one is caught.
+		/// </summary>
+		static void Fish(GameObject hook, Component[] fish, Component aimed, float step, System.Func<bool> caught)
+		{
+			Transform space = hook.transform.parent;
+			Collider2D line = hook.GetComponent<Collider2D>();
+			GameScene.Contacts contacts = new GameScene.Contacts(new[] { line }, fish.Select(f => f.gameObject).ToArray());
+			Rect Box(Collider2D c) { Vector3 min = space.InverseTransformPoint(c.bounds.min), max = space.InverseTransformPoint(c.bounds.max); return Rect.MinMaxRect(min.x, min.y, max.x, max.y); }
+			float Across(float x) { float folded = Mathf.Repeat(x + 1250f, 5000f); return (folded > 2500f ? 5000f - folded : folded) - 1250f; }
+			float[] seen = fish.Select(f => space.InverseTransformPoint(f.transform.position).x).ToArray();
+			float hookY = float.NaN;
+			bool held = false;
+			// Whether the hook, going its way from where it stands, meets the aimed fish (20 px into it) before any other comes
+			// within 40 px of it.
+			bool Foresee(float[] pace)
+			{
+				Rect from = Box(line);
+				float aimedRow = Box(aimed.GetComponent<Collider2D>()).center.y;
+				for (int frame = 1; frame < 400 && Mathf.Abs(from.center.y + step * frame - aimedRow) < Mathf.Abs(from.center.y - aimedRow) + 300f; frame++)
+				{
+					Rect way = new Rect(from.x, from.y + step * frame, from.width, from.height);
+					for (int i = 0; i < fish.Length; i++)
+					{
+						Rect box = Box(fish[i].GetComponent<Collider2D>());
+						box.x += Across(seen[i] + pace[i] * frame) - seen[i];
+						float margin = fish[i] == aimed ? -20f : 40f;
+						if (new Rect(box.x - margin, box.y - margin, box.width + 2f * margin, box.height + 2f * margin).Overlaps(way))
+							return fish[i] == aimed;
+					}
+				}
+				return false;
+			}
+			for (int frame = 0; frame < 5000 && !caught(); frame++)
+			{
+				float[] now = fish.Select(f => space.InverseTransformPoint(f.transform.position).x).ToArray();
+				float[] pace = now.Select((x, i) => x - seen[i]).ToArray();
+				seen = now;
+				float y = space.InverseTransformPoint(hook.transform.position).y;
+				bool still = y == hookY;
+				hookY = y;
+				// Standing still: at the surface (let go) or at the floor (held).
+				if (still && held == step < 0f)
+					held = !held;
+				else if (still && Foresee(pace))
+					held = !held;
+				Input.SetMouseButton(0, held);
+				EngineLoop.RunFrames(1);
+				contacts.Step();
+			}
+			Input.SetMouseButton(0, false);
+			Assert.True(caught(), "no fish was caught");
+		}
 		[Fact]
 		public void MazeEscape_SwipedTowardTheWayOfTheAnswer()
 		{
@@ -827,16 +879,12 @@ namespace Galrevia.Tests
 			GameManager_P279_Proto game = GamesN1.Start<GameManager_P279_Proto>();
 			void ReelIn(bool right)
 			{
-				// The hook let down while the screen is held; on the way up it touches the fish with the number that
-				// makes the comparison true (or another) and reels it in.
+				// The fish with the number that makes the comparison true (or another) caught as a user aims (Fish): the
+				// hook let down to the floor, meeting fish only on its way up.
 				EngineLoop.RunUntil(() => game.input, 10f);
 				UILabel[] labels = { game.label1, game.label2, game.label3 };
-				Animator fish = new[] { game.fish1anim, game.fish2anim, game.fish3anim }[System.Array.FindIndex(labels, l => (l.text == game.correctfishlabel.text) == right)];
-				Input.SetMouseButton(0, true);
-				EngineLoop.RunFrames(10);
-				Input.SetMouseButton(0, false);
-				EngineLoop.RunFrames(1);
-				game.GameHook.SendMessage("OnCollisionEnter2D", new Collision2D(fish.GetComponent<BoxCollider2D>(), null));
+				Animator[] fish = { game.fish1anim, game.fish2anim, game.fish3anim };
+				Fish(game.GameHook, fish, fish[System.Array.FindIndex(labels, l => (l.text == game.correctfishlabel.text) == right)], 13f, () => game.GameHook.GetComponent<fishinghook_proto>().hooked);
 			}
 			GamesN1.Answer(game, true, () => ReelIn(true));
 			Assert.Equal(1, GamesN1.CorrectCount(game));

@@ -121,8 +121,9 @@ namespace Galrevia.Tests.Support
 		/// <summary>
 		/// The engine's contacts between moving colliders and parts' own, as its physics makes them (the stand-in has none):
 		/// two live colliders that come to overlap call OnTriggerEnter2D on both objects (and each one's rigidbody's), each with
-		/// the other's collider, OnTriggerStay2D while they overlap, and OnTriggerExit2D once they part. A collider turned off or
-		/// on a hidden object meets nothing.
+		/// the other's collider, OnTriggerStay2D while they overlap, and OnTriggerExit2D once they part; where neither is a
+		/// trigger, OnCollisionEnter2D, Stay2D and Exit2D too, each with the collision (the other's collider). A collider turned
+		/// off or on a hidden object meets nothing.
 		/// </summary>
 		public sealed class Contacts
 		{
@@ -166,6 +167,8 @@ namespace Galrevia.Tests.Support
 				to.gameObject.SendMessage(message, other, SendMessageOptions.DontRequireReceiver);
 				if (to.attachedRigidbody != null && to.attachedRigidbody.gameObject != to.gameObject)
 					to.attachedRigidbody.gameObject.SendMessage(message, other, SendMessageOptions.DontRequireReceiver);
+				if (!to.isTrigger && !other.isTrigger)
+					to.gameObject.SendMessage(message.Replace("OnTrigger", "OnCollision"), new Collision2D(other, to), SendMessageOptions.DontRequireReceiver);
 			}
 		}
 
