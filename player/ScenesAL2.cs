@@ -572,19 +572,28 @@ namespace Galrevia.Player
 			})
 			// The area model's four cells, two by two (a row for each part of the first number, a column for each part of the
 			// second), 200 units apart; the four parts' buttons a chip is pressed out of in a row below. No chip is held yet,
-			// and the chip that is copied is over no cell.
+			// and the chip that is copied (a prefab, out of the scene) is over no cell. A cell's two holders, whose places the
+			// code tweens a placed chip to in the chips' parent, stand there on their cell, side by side.
 			&& AddScene(typeof(P53_GameManager_259_AL), component =>
 			{
 				P53_GameManager_259_AL game = (P53_GameManager_259_AL)component;
 				for (int i = 0; i < 4; i++)
 				{
-					game.slotColliderObjectArray[i].transform.localPosition = new Vector3(-100f + 200f * (i % 2), 100f - 200f * (i / 2), 0f);
+					Transform cell = game.slotColliderObjectArray[i].transform;
+					cell.localPosition = new Vector3(-100f + 200f * (i % 2), 100f - 200f * (i / 2), 0f);
 					game.optionButtonLabelClassArray[i].transform.localPosition = new Vector3(-300f + 200f * i, -400f, 0f);
+					List<GameObject> holders = cell.GetComponent<P53_SlotScript_259_AL>().slotObjectList;
+					for (int j = 0; j < holders.Count; j++)
+					{
+						holders[j].transform.SetParent(game.optionParent.transform, false);
+						holders[j].transform.localPosition = cell.localPosition + new Vector3(-25f + 50f * j, 0f, 0f);
+					}
 				}
 				P53_ChipScript_259_AL chip = game.optionPrefab.GetComponent<P53_ChipScript_259_AL>();
 				Object.DestroyImmediate(chip.collidedObject);
 				Object.DestroyImmediate(game.selectedShapeObject);
 				chip.collidedObject = game.selectedShapeObject = null;
+				KeptAsPrefab(game, game.optionPrefab);
 			})
 			&& AddScene(typeof(P53_SlotScript_259_AL), slot =>
 			{

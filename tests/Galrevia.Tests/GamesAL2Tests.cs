@@ -416,7 +416,8 @@ namespace Galrevia.Tests
 
 		/// <summary>
 		/// Presses the part's button, where the finger's chip comes out, and moves the finger by the screen pixels the share of
-		/// the way to the cell (the chip under it meets the cell once over it), then lets go. True if it met the cell.
+		/// the way to the cell (the chip under it meets the cell once over it), then lets go: a chip that met the cell is then
+		/// drawn on it. True if it met the cell.
 		/// </summary>
 		static bool DropChip(P53_GameManager_259_AL game, int part, int cell, float share = 1f)
 		{
@@ -424,9 +425,11 @@ namespace Galrevia.Tests
 			game.OnPressOptionButton(game.optionButtonLabelClassArray[part].gameObject);
 			Input.SetMouseButton(0, true);
 			EngineLoop.RunFrames(2);
-			bool met = GameScene.MoveOver(Scene.Get<GameObject>(game, "selectedShapeObject"), game.slotColliderObjectArray[cell], share);
+			GameObject chip = Scene.Get<GameObject>(game, "selectedShapeObject");
+			bool met = GameScene.MoveOver(chip, game.slotColliderObjectArray[cell], share);
 			Input.SetMouseButton(0, false);
 			EngineLoop.Run(0.5f);
+			Assert.True(!met || game.slotColliderObjectArray[cell].GetComponent<Collider2D>().OverlapPoint(chip.transform.position));
 			return met;
 		}
 
