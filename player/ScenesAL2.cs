@@ -284,14 +284,30 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(P337_Ui), ui =>
 			{
-				// Five rows of ice, one for each step a question takes and the last block.
-				FindField(typeof(P337_Ui), "iceRows").SetValue(ui, Enumerable.Range(0, 5).Select(i => (P337_IceBlockRow)Create(typeof(P337_IceBlockRow), "IceRow" + i, ui.transform, new List<Component>())).ToArray());
+				// Five rows of ice, one for each step a question takes and the last block, one below another, 100 units apart.
+				FindField(typeof(P337_Ui), "iceRows").SetValue(ui, Enumerable.Range(0, 5).Select(i =>
+				{
+					Component row = Create(typeof(P337_IceBlockRow), "IceRow" + i, ui.transform, new List<Component>());
+					row.transform.localPosition = new Vector3(0f, 200f - 100f * i, 0f);
+					return (P337_IceBlockRow)row;
+				}).ToArray());
 			})
-			// The row's ice block template carries the collider the highlighter touches.
-			&& AddScene(typeof(P337_IceBlockRow), row => ((Component)FindField(typeof(P337_IceBlockRow), "iceBlockPrefab").GetValue(row)).gameObject.AddComponent<BoxCollider>())
+			// The row's ice block template (an asset, out of the scene) carries the collider the highlighter touches and a press
+			// meets: a square of the highlighter's step (76 units), the row's cell, in which the row centres its blocks.
+			&& AddScene(typeof(P337_IceBlockRow), row =>
+			{
+				GameObject block = Get<P337_IceBlock>(row, "iceBlockPrefab").gameObject;
+				block.AddComponent<BoxCollider>().size = new Vector3(76f, 76f, 0f);
+				KeptAsPrefab(row, block);
+				UIGrid grid = row.GetComponent<UIGrid>();
+				grid.cellWidth = 76f;
+				grid.pivot = UIWidget.Pivot.Center;
+				grid.hideInactive = true;
+			})
 			&& AddScene(typeof(P337_Highlighter), highlighter =>
 			{
-				// Its collider child that gathers the blocks it covers, and the four solution buttons.
+				// Hidden until a block is pressed; its collider child that gathers the blocks it covers, and the four solution buttons.
+				highlighter.gameObject.SetActive(false);
 				Child("Collider", highlighter.transform).gameObject.AddComponent<P337_HighlightCollider>();
 				((P337_Highlighter)highlighter).lastSelection = new List<P337_IceBlock>();
 				FindField(typeof(P337_Highlighter), "solutionButtons").SetValue(highlighter, Enumerable.Range(0, 4).Select(i => (P337_SolutionButton)Create(typeof(P337_SolutionButton), "Solution" + i, highlighter.transform, new List<Component>())).ToArray());

@@ -1187,6 +1187,9 @@ namespace Galrevia.Tests
 		public void P337_BreaksTheIceInTheOrderOfOperations()
 		{
 			GameManager_P337_AL game = AdaptiveLearningPlay.Start<GameManager_P337_AL>();
+			// Each block of the five rows takes a press where it is drawn.
+			foreach (P337_IceBlock block in Scene.Get<P337_Ui>(game, "gameUI").iceRows.SelectMany(row => row.iceBlockList))
+				GameScene.AssertPressable(block.gameObject);
 			AdaptiveLearningPlay.AnswerRight(game, () => BreakTheIce(game, true));
 			// Three more right answers climb through level 2 (a product in brackets, a number by a bracketed one) to
 			// level 3; each wrong answer then shows the right step, going down a level every second one.
