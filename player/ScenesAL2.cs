@@ -139,6 +139,11 @@ namespace Galrevia.Player
 				new AnimationClip("Intro", 3f, At(1f, "ShowInitialBlocks"), At(3f, "StartGame"))))
 			// The board's four columns the blocks stack in.
 			&& AddScene(typeof(P334_GameBoard), board => ((P334_GameBoard)board).columns = Places(board.transform, "Column", 4))
+			// The pad a block is flung on (its code reads the touch itself) takes a press on a box over the board: its four
+			// columns (200 units each) wide, the screen high; not on the bare colliders its code's lookups would give it.
+			&& LeaveOut(typeof(P334_Controller), typeof(Collider))
+			&& LeaveOut(typeof(P334_Controller), typeof(Collider2D))
+			&& AddScene(typeof(P334_Controller), controller => controller.gameObject.AddComponent<BoxCollider>().size = new Vector3(800f, 1080f, 0f))
 			&& AddScene(typeof(P334_CorrectAnswer), window =>
 			{
 				// The correct-answer window's four columns, each a grid of up to eight blocks.

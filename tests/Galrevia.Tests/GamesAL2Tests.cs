@@ -935,12 +935,25 @@ namespace Galrevia.Tests
 				P334_ActiveBlock token = Scene.Get<P334_ActiveBlock>(ui.gameBoard, "token");
 				int column = ((token.value - 1) / 3 + (right ? 0 : 1)) % 4;
 				for (int step = token.position.x; step < column; step++)
-					controller.onFlingRight.Invoke();
+					Fling(controller, new Vector2(300f, 0f));
 				for (int step = token.position.x; step > column; step--)
-					controller.onFlingLeft.Invoke();
-				controller.onFlingDown.Invoke();
+					Fling(controller, new Vector2(-300f, 0f));
+				Fling(controller, new Vector2(0f, -300f));
 				EngineLoop.Run(0.5f);
 			}
+		}
+
+		/// <summary>A quick swipe by the screen pixels on the pad where it is drawn, as NGUI sends it: the press meets the pad
+		/// (the UI camera's ray there), dragged, let go, NGUI's touch telling how far and how long.</summary>
+		static void Fling(P334_Controller controller, Vector2 pixels)
+		{
+			GameScene.PointAt(controller.gameObject, GameScene.OffCentre);
+			Assert.Same(controller.gameObject, UICamera.hoveredObject);
+			UICamera.currentTouch = new UICamera.MouseOrTouch { pressTime = Time.unscaledTime, totalDelta = pixels };
+			UICamera.Notify(UICamera.hoveredObject, "OnPress", true);
+			UICamera.Notify(UICamera.hoveredObject, "OnDrag", pixels);
+			UICamera.Notify(UICamera.hoveredObject, "OnPress", false);
+			UICamera.currentTouch = null;
 		}
 
 		[Fact]
