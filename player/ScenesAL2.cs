@@ -336,9 +336,38 @@ namespace Galrevia.Player
 			// The rocket back at its idle gives the instruction, which lets the wheel turn.
 			&& AddScene(typeof(P327_Ui), ui => ((Animator)FindField(typeof(P327_Ui), "rocket").GetValue(ui)).runtimeAnimatorController = new RuntimeAnimatorController { name = "P327_Rocket" }
 				.State(new AnimationClip("Start", 1f)).State(new AnimationClip("Idle", 1f, At(1f, "OnPlayInstruction"))).Transition(null, "Idle", "Idle"))
-			// The table's intro shows the data discs and at its end lets them be dragged.
-			&& AddScene(typeof(P328_Ui), ui => ((Animator)FindField(typeof(P328_Ui), "anim").GetValue(ui)).runtimeAnimatorController = Triggered("P328_Table",
-				new AnimationClip("Intro", 1f, At(0.5f, "ShowDataDisc"), At(1f, "IntroEnd"))))
+			// A data disc is NGUI's drag-and-drop item, which moves itself on NGUI's drag.
+			&& LeaveOut(typeof(P328_DataDiscDragDrop), typeof(UIDragObject))
+			&& AddScene(typeof(P328_Ui), ui =>
+			{
+				// The table's intro shows the data discs and at its end lets them be dragged.
+				Get<Animator>(ui, "anim").runtimeAnimatorController = Triggered("P328_Table", new AnimationClip("Intro", 1f, At(0.5f, "ShowDataDisc"), At(1f, "IntroEnd")));
+				// The disc cloned at each of its eight spawns (an asset, out of the scene) takes a press on NGUI's box over it;
+				// the spawns stand in a row below the table, the three slots of the rule (y = _ _ _) in a row above it, each
+				// drawn with its box a disc is dropped on, all 200 units apart; the table at their left shows five red values and
+				// their blue ones, a row each.
+				GameObject disc = Get<P328_DataDiscDragDrop>(ui, "dataDiscPrefab").gameObject;
+				disc.AddComponent<BoxCollider>();
+				KeptAsPrefab(ui, disc);
+				Transform[] spawns = Places(ui.transform, "DataDiscSpawn", 8);
+				for (int i = 0; i < spawns.Length; i++)
+					spawns[i].localPosition = new Vector3(-700f + 200f * i, -350f, 0f);
+				Put(ui, "dataDiscSpawns", spawns);
+				Put(ui, "dropSlots", Enumerable.Range(0, 3).Select(i =>
+				{
+					Component slot = Create(typeof(P328_DataDiscDropContainer), "DropSlot" + i, ui.transform, new List<Component>());
+					slot.transform.localPosition = new Vector3(-200f + 200f * i, 150f, 0f);
+					slot.gameObject.AddComponent<UISprite>();
+					slot.gameObject.AddComponent<BoxCollider>();
+					return (P328_DataDiscDropContainer)slot;
+				}).ToArray());
+				foreach (string values in new[] { "redVars", "blueVars" })
+					Put(ui, values, Places(ui.transform, values, 5).Select((value, row) =>
+					{
+						value.localPosition = new Vector3(values == "redVars" ? -800f : -650f, 300f - 100f * row, 0f);
+						return value.gameObject.AddComponent<UILabel>();
+					}).ToArray());
+			})
 			// The stage's intro opens the valve at its end; the result (as long as ShowResult waits) drains the valve, then
 			// fills the shape once it is drained (1.1 s).
 			&& AddScene(typeof(P330_StageAnimator), stage => stage.GetComponent<Animator>().runtimeAnimatorController = Triggered("P330_Stage",

@@ -195,14 +195,54 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.PlayToGameOver(game, () => Aim(game, 3, 3), "Coordinate plane");
 		}
 	
+		/// <summary>
+		/// Once the table's intro lets the discs be dragged, drags the disc of each term to the rule's slots in turn as NGUI
+		/// sends a user's drag: pressed where the disc is drawn, the finger moved with it onto the slot, let go there (NGUI
+		/// drops it on what its ray then meets).
+		/// </summary>
+		static void SlotDiscs(P328_Ui ui, params string[] terms)
+		{
+			List<P328_DataDiscDragDrop> discs = Scene.Get<List<P328_DataDiscDragDrop>>(ui, "dataDiscs");
+			Assert.True(EngineLoop.RunUntil(() => discs.All(disc => disc.interactable && disc.transform.localScale == Vector3.one), 10f));
+			P328_DataDiscDropContainer[] slots = Scene.Get<P328_DataDiscDropContainer[]>(ui, "dropSlots");
+			for (int i = 0; i < terms.Length; i++)
+			{
+				GameObject disc = discs.First(d => d.variable == terms[i]).gameObject;
+				GameScene.PointAt(disc, GameScene.OffCentre);
+				Assert.Same(disc, UICamera.hoveredObject);
+				Vector2 from = Input.mousePosition, way = (Vector2)UICamera.mainCamera.WorldToScreenPoint(slots[i].transform.position) - (Vector2)UICamera.mainCamera.WorldToScreenPoint(disc.transform.position);
+				Input.SetMouseButton(0, true);
+				UICamera.Notify(disc, "OnPress", true);
+				UICamera.Notify(disc, "OnDragStart", null);
+				for (int step = 1; step <= 10; step++)
+				{
+					Input.SetMousePosition(from + way * step / 10f);
+					UICamera.Notify(disc, "OnDrag", way / 10f);
+					EngineLoop.RunFrames(1);
+				}
+				UICamera.Notify(disc, "OnDragEnd", null);
+				UICamera.Notify(disc, "OnPress", false);
+				Input.SetMouseButton(0, false);
+				Assert.Same(disc.GetComponent<P328_DataDiscDragDrop>(), slots[i].slottedDisc);
+			}
+		}
+
+		/// <summary>The terms of the rule with another operator's disc (a wrong rule).</summary>
+		static string[] WrongRule(GameManager_P328_AL game, P328_Ui ui)
+		{
+			List<string> terms = ((GameManager_P328_AL.ResponseQuestion_P328)typeof(GameManager_P328_AL).GetMethod("GetCurrentQuestion", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(game, null)).staticVars;
+			string other = Scene.Get<List<P328_DataDiscDragDrop>>(ui, "dataDiscs").Select(disc => disc.variable).First(v => "+-*/".Contains(v) && v != terms[2]);
+			return new[] { terms[1], other, terms[3] };
+		}
+
 		[Fact]
 		public void P328_SlotsTheDiscsOfTheTablesEquation()
 		{
 			GameManager_P328_AL game = AdaptiveLearningPlay.Start<GameManager_P328_AL>();
 			P328_Ui ui = Scene.Get<P328_Ui>(game, "gameUI");
 			// The discs slotted in order make the equation the table's panel hands on.
-			AdaptiveLearningPlay.AnswerRight(game, () => ui.onSelectedAnswer.Invoke("y=3+x"));
-			AdaptiveLearningPlay.PlayToGameOver(game, () => ui.onSelectedAnswer.Invoke("y=x-3"), "Write an equation for a table of values");
+			AdaptiveLearningPlay.AnswerRight(game, () => SlotDiscs(ui, "3", "+", "x"));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => SlotDiscs(ui, WrongRule(game, ui)), "Write an equation for a table of values");
 		}
 
 		[Fact]
