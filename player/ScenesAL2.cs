@@ -559,9 +559,46 @@ namespace Galrevia.Player
 			&& LeaveOut(typeof(P326_Ui), typeof(UIDragObject))
 			&& AddScene(typeof(P326_Ui), ui =>
 			{
-				// The places of the asteroids for three and for four choices.
-				FindField(typeof(P326_Ui), "asteroidPositions3").SetValue(ui, Places(ui.transform, "Asteroid3_", 3));
-				FindField(typeof(P326_Ui), "asteroidPositions4").SetValue(ui, Places(ui.transform, "Asteroid4_", 4));
+				// The turret at the bottom, its muzzle 100 units up its barrel, where the laser (a bolt, hidden until shot) flies
+				// from along the barrel; the places of the asteroids for three and for four choices on an arc 350 units before
+				// the muzzle, within the turret's turn (50 degrees either side), far enough apart that a shot meets one; each
+				// asteroid (cloned from its prefab, out of the scene) a rock the laser's trigger meets on its collider.
+				Transform gun = Get<Transform>(ui, "gun"), muzzle = Get<Transform>(ui, "muzzlePoint");
+				gun.localPosition = new Vector3(0f, -400f, 0f);
+				muzzle.SetParent(gun, false);
+				muzzle.localPosition = new Vector3(0f, 100f, 0f);
+				GameObject laser = Get<P326_Bullet>(ui, "bullet").gameObject;
+				laser.transform.SetParent(muzzle, false);
+				laser.AddComponent<UI2DSprite>().SetDimensions(40, 120);
+				laser.SetActive(false);
+				foreach (System.ValueTuple<string, float[]> arc in new[] { ("asteroidPositions3", new[] { 40f, 0f, -40f }), ("asteroidPositions4", new[] { 45f, 15f, -15f, -45f }) })
+				{
+					Transform[] places = Places(ui.transform, arc.Item1, arc.Item2.Length);
+					for (int i = 0; i < places.Length; i++)
+						places[i].localPosition = new Vector3(0f, -300f, 0f) + Quaternion.Euler(0f, 0f, arc.Item2[i]) * Vector3.up * 350f;
+					Put(ui, arc.Item1, places);
+				}
+				P326_Asteroid asteroid = Get<P326_Asteroid>(ui, "asteroidPrefab");
+				asteroid.rock.gameObject.AddComponent<SphereCollider>();
+				KeptAsPrefab(ui, asteroid.gameObject);
+				// Its shoot button and its two rotate buttons (whose press and release turn the turret) in a row below it, each
+				// drawn, on the collider the code turns on and off.
+				GameObject shoot = Get<UIEventTrigger>(ui, "shootButton").gameObject;
+				Object.DestroyImmediate(Get<Collider>(ui, "shootButtonCollider").gameObject);
+				shoot.transform.localPosition = new Vector3(0f, -480f, 0f);
+				shoot.AddComponent<UISprite>();
+				Put(ui, "shootButtonCollider", shoot.AddComponent<BoxCollider>());
+				foreach (System.ValueTuple<string, float> side in new[] { ("Left", -300f), ("Right", 300f) })
+				{
+					GameObject button = Get<Collider>(ui, "rotate" + side.Item1 + "ButtonCollider").gameObject;
+					Object.DestroyImmediate(button.GetComponent<Collider>());
+					button.transform.localPosition = new Vector3(side.Item2, -480f, 0f);
+					UIEventTrigger trigger = button.AddComponent<UIEventTrigger>();
+					trigger.onPress.Add(new EventDelegate((MonoBehaviour)ui, "OnPressRotate" + side.Item1));
+					trigger.onRelease.Add(new EventDelegate((MonoBehaviour)ui, "OnReleaseRotate" + side.Item1));
+					button.AddComponent<UISprite>();
+					Put(ui, "rotate" + side.Item1 + "ButtonCollider", button.AddComponent<BoxCollider>());
+				}
 			})
 			&& AddScene(typeof(P326_StageAnimator), stage =>
 			{

@@ -594,13 +594,43 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.PlayToGameOver(game, () => ui.onSelectedAnswer.Invoke(new List<string> { "<3" }), "Write and graph inequalities");
 		}
 
-		/// <summary>The laser hits the asteroid that carries the question's value (or one that does not).</summary>
+		/// <summary>
+		/// Once the asteroids' HUD opens the input, holds the rotate button (pressed where drawn) toward the asteroid that
+		/// carries the question's value (or one that does not) until the turret aims at it, taps shoot; the laser flies along
+		/// the barrel and meets the first rock its collider comes to overlap (the engine's contact: its trigger handler called
+		/// with the rock's collider), which must be the one aimed at.
+		/// </summary>
 		static void Shoot(GameManager_P326_AL game, bool right)
 		{
 			P326_Ui ui = Scene.Get<P326_Ui>(game, "gameUI");
+			Assert.True(EngineLoop.RunUntil(() => Scene.Get<bool>(ui, "interactable"), 10f));
 			string answer = Scene.Get<GameManager_P326_AL.ResponseQuestion_P326>(ui, "cachedQuestion").answer;
-			P326_Asteroid asteroid = Scene.Get<List<P326_Asteroid>>(ui, "currentAsteroidsPtr").First(a => (a.answerId == answer) == right);
-			Scene.Get<P326_Bullet>(ui, "bullet").onHitAsteroid.Invoke(asteroid);
+			List<P326_Asteroid> asteroids = Scene.Get<List<P326_Asteroid>>(ui, "currentAsteroidsPtr");
+			Collider aimed = asteroids.First(a => (a.answerId == answer) == right).rock.GetComponent<Collider>();
+			Transform muzzle = Scene.Get<Transform>(ui, "muzzlePoint");
+			System.Func<float> off = () => Vector2.SignedAngle(muzzle.up, aimed.bounds.center - muzzle.position);
+			GameObject rotate = Scene.Get<Collider>(ui, off() > 0f ? "rotateLeftButtonCollider" : "rotateRightButtonCollider").gameObject;
+			GameScene.PointAt(rotate, GameScene.OffCentre);
+			Assert.Same(rotate, UICamera.hoveredObject);
+			Input.SetMouseButton(0, true);
+			UICamera.Notify(rotate, "OnPress", true);
+			Assert.True(EngineLoop.RunUntil(() => Mathf.Abs(off()) < 2f, 5f));
+			Input.SetMouseButton(0, false);
+			UICamera.Notify(rotate, "OnPress", false);
+			GameObject shoot = Scene.Get<UIEventTrigger>(ui, "shootButton").gameObject;
+			GameScene.AssertPressable(shoot);
+			GameScene.Tap(shoot);
+			P326_Bullet laser = Scene.Get<P326_Bullet>(ui, "bullet");
+			Assert.True(EngineLoop.RunUntil(() => laser.gameObject.activeSelf, 2f));
+			Collider met = null;
+			while (met == null && laser.gameObject.activeSelf)
+			{
+				EngineLoop.RunFrames(1);
+				met = asteroids.Select(a => a.rock.GetComponent<Collider>())
+					.FirstOrDefault(rock => (laser.GetComponent<Collider>().ClosestPoint(rock.bounds.center) - rock.bounds.center).magnitude <= rock.bounds.extents.x);
+			}
+			Assert.Same(aimed, met);
+			laser.SendMessage("OnTriggerEnter", met);
 		}
 
 		[Fact]
