@@ -139,6 +139,11 @@ namespace Galrevia.Player
 				new AnimationClip("Intro", 3f, At(1f, "ShowInitialBlocks"), At(3f, "StartGame"))))
 			// The board's four columns the blocks stack in.
 			&& AddScene(typeof(P334_GameBoard), board => ((P334_GameBoard)board).columns = Places(board.transform, "Column", 4))
+			// The pad a block is flung on (its code reads the touch itself) takes a press on a box over the board: its four
+			// columns (200 units each) wide, the screen high; not on the bare colliders its code's lookups would give it.
+			&& LeaveOut(typeof(P334_Controller), typeof(Collider))
+			&& LeaveOut(typeof(P334_Controller), typeof(Collider2D))
+			&& AddScene(typeof(P334_Controller), controller => controller.gameObject.AddComponent<BoxCollider>().size = new Vector3(800f, 1080f, 0f))
 			&& AddScene(typeof(P334_CorrectAnswer), window =>
 			{
 				// The correct-answer window's four columns, each a grid of up to eight blocks.
@@ -284,14 +289,30 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(P337_Ui), ui =>
 			{
-				// Five rows of ice, one for each step a question takes and the last block.
-				FindField(typeof(P337_Ui), "iceRows").SetValue(ui, Enumerable.Range(0, 5).Select(i => (P337_IceBlockRow)Create(typeof(P337_IceBlockRow), "IceRow" + i, ui.transform, new List<Component>())).ToArray());
+				// Five rows of ice, one for each step a question takes and the last block, one below another, 100 units apart.
+				FindField(typeof(P337_Ui), "iceRows").SetValue(ui, Enumerable.Range(0, 5).Select(i =>
+				{
+					Component row = Create(typeof(P337_IceBlockRow), "IceRow" + i, ui.transform, new List<Component>());
+					row.transform.localPosition = new Vector3(0f, 200f - 100f * i, 0f);
+					return (P337_IceBlockRow)row;
+				}).ToArray());
 			})
-			// The row's ice block template carries the collider the highlighter touches.
-			&& AddScene(typeof(P337_IceBlockRow), row => ((Component)FindField(typeof(P337_IceBlockRow), "iceBlockPrefab").GetValue(row)).gameObject.AddComponent<BoxCollider>())
+			// The row's ice block template (an asset, out of the scene) carries the collider the highlighter touches and a press
+			// meets: a square of the highlighter's step (76 units), the row's cell, in which the row centres its blocks.
+			&& AddScene(typeof(P337_IceBlockRow), row =>
+			{
+				GameObject block = Get<P337_IceBlock>(row, "iceBlockPrefab").gameObject;
+				block.AddComponent<BoxCollider>().size = new Vector3(76f, 76f, 0f);
+				KeptAsPrefab(row, block);
+				UIGrid grid = row.GetComponent<UIGrid>();
+				grid.cellWidth = 76f;
+				grid.pivot = UIWidget.Pivot.Center;
+				grid.hideInactive = true;
+			})
 			&& AddScene(typeof(P337_Highlighter), highlighter =>
 			{
-				// Its collider child that gathers the blocks it covers, and the four solution buttons.
+				// Hidden until a block is pressed; its collider child that gathers the blocks it covers, and the four solution buttons.
+				highlighter.gameObject.SetActive(false);
 				Child("Collider", highlighter.transform).gameObject.AddComponent<P337_HighlightCollider>();
 				((P337_Highlighter)highlighter).lastSelection = new List<P337_IceBlock>();
 				FindField(typeof(P337_Highlighter), "solutionButtons").SetValue(highlighter, Enumerable.Range(0, 4).Select(i => (P337_SolutionButton)Create(typeof(P337_SolutionButton), "Solution" + i, highlighter.transform, new List<Component>())).ToArray());
@@ -315,9 +336,38 @@ namespace Galrevia.Player
 			// The rocket back at its idle gives the instruction, which lets the wheel turn.
 			&& AddScene(typeof(P327_Ui), ui => ((Animator)FindField(typeof(P327_Ui), "rocket").GetValue(ui)).runtimeAnimatorController = new RuntimeAnimatorController { name = "P327_Rocket" }
 				.State(new AnimationClip("Start", 1f)).State(new AnimationClip("Idle", 1f, At(1f, "OnPlayInstruction"))).Transition(null, "Idle", "Idle"))
-			// The table's intro shows the data discs and at its end lets them be dragged.
-			&& AddScene(typeof(P328_Ui), ui => ((Animator)FindField(typeof(P328_Ui), "anim").GetValue(ui)).runtimeAnimatorController = Triggered("P328_Table",
-				new AnimationClip("Intro", 1f, At(0.5f, "ShowDataDisc"), At(1f, "IntroEnd"))))
+			// A data disc is NGUI's drag-and-drop item, which moves itself on NGUI's drag.
+			&& LeaveOut(typeof(P328_DataDiscDragDrop), typeof(UIDragObject))
+			&& AddScene(typeof(P328_Ui), ui =>
+			{
+				// The table's intro shows the data discs and at its end lets them be dragged.
+				Get<Animator>(ui, "anim").runtimeAnimatorController = Triggered("P328_Table", new AnimationClip("Intro", 1f, At(0.5f, "ShowDataDisc"), At(1f, "IntroEnd")));
+				// The disc cloned at each of its eight spawns (an asset, out of the scene) takes a press on NGUI's box over it;
+				// the spawns stand in a row below the table, the three slots of the rule (y = _ _ _) in a row above it, each
+				// drawn with its box a disc is dropped on, all 200 units apart; the table at their left shows five red values and
+				// their blue ones, a row each.
+				GameObject disc = Get<P328_DataDiscDragDrop>(ui, "dataDiscPrefab").gameObject;
+				disc.AddComponent<BoxCollider>();
+				KeptAsPrefab(ui, disc);
+				Transform[] spawns = Places(ui.transform, "DataDiscSpawn", 8);
+				for (int i = 0; i < spawns.Length; i++)
+					spawns[i].localPosition = new Vector3(-700f + 200f * i, -350f, 0f);
+				Put(ui, "dataDiscSpawns", spawns);
+				Put(ui, "dropSlots", Enumerable.Range(0, 3).Select(i =>
+				{
+					Component slot = Create(typeof(P328_DataDiscDropContainer), "DropSlot" + i, ui.transform, new List<Component>());
+					slot.transform.localPosition = new Vector3(-200f + 200f * i, 150f, 0f);
+					slot.gameObject.AddComponent<UISprite>();
+					slot.gameObject.AddComponent<BoxCollider>();
+					return (P328_DataDiscDropContainer)slot;
+				}).ToArray());
+				foreach (string values in new[] { "redVars", "blueVars" })
+					Put(ui, values, Places(ui.transform, values, 5).Select((value, row) =>
+					{
+						value.localPosition = new Vector3(values == "redVars" ? -800f : -650f, 300f - 100f * row, 0f);
+						return value.gameObject.AddComponent<UILabel>();
+					}).ToArray());
+			})
 			// The stage's intro opens the valve at its end; the result (as long as ShowResult waits) drains the valve, then
 			// fills the shape once it is drained (1.1 s).
 			&& AddScene(typeof(P330_StageAnimator), stage => stage.GetComponent<Animator>().runtimeAnimatorController = Triggered("P330_Stage",
@@ -509,9 +559,46 @@ namespace Galrevia.Player
 			&& LeaveOut(typeof(P326_Ui), typeof(UIDragObject))
 			&& AddScene(typeof(P326_Ui), ui =>
 			{
-				// The places of the asteroids for three and for four choices.
-				FindField(typeof(P326_Ui), "asteroidPositions3").SetValue(ui, Places(ui.transform, "Asteroid3_", 3));
-				FindField(typeof(P326_Ui), "asteroidPositions4").SetValue(ui, Places(ui.transform, "Asteroid4_", 4));
+				// The turret at the bottom, its muzzle 100 units up its barrel, where the laser (a bolt, hidden until shot) flies
+				// from along the barrel; the places of the asteroids for three and for four choices on an arc 350 units before
+				// the muzzle, within the turret's turn (50 degrees either side), far enough apart that a shot meets one; each
+				// asteroid (cloned from its prefab, out of the scene) a rock the laser's trigger meets on its collider.
+				Transform gun = Get<Transform>(ui, "gun"), muzzle = Get<Transform>(ui, "muzzlePoint");
+				gun.localPosition = new Vector3(0f, -400f, 0f);
+				muzzle.SetParent(gun, false);
+				muzzle.localPosition = new Vector3(0f, 100f, 0f);
+				GameObject laser = Get<P326_Bullet>(ui, "bullet").gameObject;
+				laser.transform.SetParent(muzzle, false);
+				laser.AddComponent<UI2DSprite>().SetDimensions(40, 120);
+				laser.SetActive(false);
+				foreach (System.ValueTuple<string, float[]> arc in new[] { ("asteroidPositions3", new[] { 40f, 0f, -40f }), ("asteroidPositions4", new[] { 45f, 15f, -15f, -45f }) })
+				{
+					Transform[] places = Places(ui.transform, arc.Item1, arc.Item2.Length);
+					for (int i = 0; i < places.Length; i++)
+						places[i].localPosition = new Vector3(0f, -300f, 0f) + Quaternion.Euler(0f, 0f, arc.Item2[i]) * Vector3.up * 350f;
+					Put(ui, arc.Item1, places);
+				}
+				P326_Asteroid asteroid = Get<P326_Asteroid>(ui, "asteroidPrefab");
+				asteroid.rock.gameObject.AddComponent<SphereCollider>();
+				KeptAsPrefab(ui, asteroid.gameObject);
+				// Its shoot button and its two rotate buttons (whose press and release turn the turret) in a row below it, each
+				// drawn, on the collider the code turns on and off.
+				GameObject shoot = Get<UIEventTrigger>(ui, "shootButton").gameObject;
+				Object.DestroyImmediate(Get<Collider>(ui, "shootButtonCollider").gameObject);
+				shoot.transform.localPosition = new Vector3(0f, -480f, 0f);
+				shoot.AddComponent<UISprite>();
+				Put(ui, "shootButtonCollider", shoot.AddComponent<BoxCollider>());
+				foreach (System.ValueTuple<string, float> side in new[] { ("Left", -300f), ("Right", 300f) })
+				{
+					GameObject button = Get<Collider>(ui, "rotate" + side.Item1 + "ButtonCollider").gameObject;
+					Object.DestroyImmediate(button.GetComponent<Collider>());
+					button.transform.localPosition = new Vector3(side.Item2, -480f, 0f);
+					UIEventTrigger trigger = button.AddComponent<UIEventTrigger>();
+					trigger.onPress.Add(new EventDelegate((MonoBehaviour)ui, "OnPressRotate" + side.Item1));
+					trigger.onRelease.Add(new EventDelegate((MonoBehaviour)ui, "OnReleaseRotate" + side.Item1));
+					button.AddComponent<UISprite>();
+					Put(ui, "rotate" + side.Item1 + "ButtonCollider", button.AddComponent<BoxCollider>());
+				}
 			})
 			&& AddScene(typeof(P326_StageAnimator), stage =>
 			{
@@ -572,19 +659,28 @@ namespace Galrevia.Player
 			})
 			// The area model's four cells, two by two (a row for each part of the first number, a column for each part of the
 			// second), 200 units apart; the four parts' buttons a chip is pressed out of in a row below. No chip is held yet,
-			// and the chip that is copied is over no cell.
+			// and the chip that is copied (a prefab, out of the scene) is over no cell. A cell's two holders, whose places the
+			// code tweens a placed chip to in the chips' parent, stand there on their cell, side by side.
 			&& AddScene(typeof(P53_GameManager_259_AL), component =>
 			{
 				P53_GameManager_259_AL game = (P53_GameManager_259_AL)component;
 				for (int i = 0; i < 4; i++)
 				{
-					game.slotColliderObjectArray[i].transform.localPosition = new Vector3(-100f + 200f * (i % 2), 100f - 200f * (i / 2), 0f);
+					Transform cell = game.slotColliderObjectArray[i].transform;
+					cell.localPosition = new Vector3(-100f + 200f * (i % 2), 100f - 200f * (i / 2), 0f);
 					game.optionButtonLabelClassArray[i].transform.localPosition = new Vector3(-300f + 200f * i, -400f, 0f);
+					List<GameObject> holders = cell.GetComponent<P53_SlotScript_259_AL>().slotObjectList;
+					for (int j = 0; j < holders.Count; j++)
+					{
+						holders[j].transform.SetParent(game.optionParent.transform, false);
+						holders[j].transform.localPosition = cell.localPosition + new Vector3(-25f + 50f * j, 0f, 0f);
+					}
 				}
 				P53_ChipScript_259_AL chip = game.optionPrefab.GetComponent<P53_ChipScript_259_AL>();
 				Object.DestroyImmediate(chip.collidedObject);
 				Object.DestroyImmediate(game.selectedShapeObject);
 				chip.collidedObject = game.selectedShapeObject = null;
+				KeptAsPrefab(game, game.optionPrefab);
 			})
 			&& AddScene(typeof(P53_SlotScript_259_AL), slot =>
 			{

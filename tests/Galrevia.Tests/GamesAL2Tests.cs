@@ -195,14 +195,54 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.PlayToGameOver(game, () => Aim(game, 3, 3), "Coordinate plane");
 		}
 	
+		/// <summary>
+		/// Once the table's intro lets the discs be dragged, drags the disc of each term to the rule's slots in turn as NGUI
+		/// sends a user's drag: pressed where the disc is drawn, the finger moved with it onto the slot, let go there (NGUI
+		/// drops it on what its ray then meets).
+		/// </summary>
+		static void SlotDiscs(P328_Ui ui, params string[] terms)
+		{
+			List<P328_DataDiscDragDrop> discs = Scene.Get<List<P328_DataDiscDragDrop>>(ui, "dataDiscs");
+			Assert.True(EngineLoop.RunUntil(() => discs.All(disc => disc.interactable && disc.transform.localScale == Vector3.one), 10f));
+			P328_DataDiscDropContainer[] slots = Scene.Get<P328_DataDiscDropContainer[]>(ui, "dropSlots");
+			for (int i = 0; i < terms.Length; i++)
+			{
+				GameObject disc = discs.First(d => d.variable == terms[i]).gameObject;
+				GameScene.PointAt(disc, GameScene.OffCentre);
+				Assert.Same(disc, UICamera.hoveredObject);
+				Vector2 from = Input.mousePosition, way = (Vector2)UICamera.mainCamera.WorldToScreenPoint(slots[i].transform.position) - (Vector2)UICamera.mainCamera.WorldToScreenPoint(disc.transform.position);
+				Input.SetMouseButton(0, true);
+				UICamera.Notify(disc, "OnPress", true);
+				UICamera.Notify(disc, "OnDragStart", null);
+				for (int step = 1; step <= 10; step++)
+				{
+					Input.SetMousePosition(from + way * step / 10f);
+					UICamera.Notify(disc, "OnDrag", way / 10f);
+					EngineLoop.RunFrames(1);
+				}
+				UICamera.Notify(disc, "OnDragEnd", null);
+				UICamera.Notify(disc, "OnPress", false);
+				Input.SetMouseButton(0, false);
+				Assert.Same(disc.GetComponent<P328_DataDiscDragDrop>(), slots[i].slottedDisc);
+			}
+		}
+
+		/// <summary>The terms of the rule with another operator's disc (a wrong rule).</summary>
+		static string[] WrongRule(GameManager_P328_AL game, P328_Ui ui)
+		{
+			List<string> terms = ((GameManager_P328_AL.ResponseQuestion_P328)typeof(GameManager_P328_AL).GetMethod("GetCurrentQuestion", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(game, null)).staticVars;
+			string other = Scene.Get<List<P328_DataDiscDragDrop>>(ui, "dataDiscs").Select(disc => disc.variable).First(v => "+-*/".Contains(v) && v != terms[2]);
+			return new[] { terms[1], other, terms[3] };
+		}
+
 		[Fact]
 		public void P328_SlotsTheDiscsOfTheTablesEquation()
 		{
 			GameManager_P328_AL game = AdaptiveLearningPlay.Start<GameManager_P328_AL>();
 			P328_Ui ui = Scene.Get<P328_Ui>(game, "gameUI");
 			// The discs slotted in order make the equation the table's panel hands on.
-			AdaptiveLearningPlay.AnswerRight(game, () => ui.onSelectedAnswer.Invoke("y=3+x"));
-			AdaptiveLearningPlay.PlayToGameOver(game, () => ui.onSelectedAnswer.Invoke("y=x-3"), "Write an equation for a table of values");
+			AdaptiveLearningPlay.AnswerRight(game, () => SlotDiscs(ui, "3", "+", "x"));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => SlotDiscs(ui, WrongRule(game, ui)), "Write an equation for a table of values");
 		}
 
 		[Fact]
@@ -416,7 +456,8 @@ namespace Galrevia.Tests
 
 		/// <summary>
 		/// Presses the part's button, where the finger's chip comes out, and moves the finger by the screen pixels the share of
-		/// the way to the cell (the chip under it meets the cell once over it), then lets go. True if it met the cell.
+		/// the way to the cell (the chip under it meets the cell once over it), then lets go: a chip that met the cell is then
+		/// drawn on it. True if it met the cell.
 		/// </summary>
 		static bool DropChip(P53_GameManager_259_AL game, int part, int cell, float share = 1f)
 		{
@@ -424,9 +465,11 @@ namespace Galrevia.Tests
 			game.OnPressOptionButton(game.optionButtonLabelClassArray[part].gameObject);
 			Input.SetMouseButton(0, true);
 			EngineLoop.RunFrames(2);
-			bool met = GameScene.MoveOver(Scene.Get<GameObject>(game, "selectedShapeObject"), game.slotColliderObjectArray[cell], share);
+			GameObject chip = Scene.Get<GameObject>(game, "selectedShapeObject");
+			bool met = GameScene.MoveOver(chip, game.slotColliderObjectArray[cell], share);
 			Input.SetMouseButton(0, false);
 			EngineLoop.Run(0.5f);
+			Assert.True(!met || game.slotColliderObjectArray[cell].GetComponent<Collider2D>().OverlapPoint(chip.transform.position));
 			return met;
 		}
 
@@ -551,13 +594,43 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.PlayToGameOver(game, () => ui.onSelectedAnswer.Invoke(new List<string> { "<3" }), "Write and graph inequalities");
 		}
 
-		/// <summary>The laser hits the asteroid that carries the question's value (or one that does not).</summary>
+		/// <summary>
+		/// Once the asteroids' HUD opens the input, holds the rotate button (pressed where drawn) toward the asteroid that
+		/// carries the question's value (or one that does not) until the turret aims at it, taps shoot; the laser flies along
+		/// the barrel and meets the first rock its collider comes to overlap (the engine's contact: its trigger handler called
+		/// with the rock's collider), which must be the one aimed at.
+		/// </summary>
 		static void Shoot(GameManager_P326_AL game, bool right)
 		{
 			P326_Ui ui = Scene.Get<P326_Ui>(game, "gameUI");
+			Assert.True(EngineLoop.RunUntil(() => Scene.Get<bool>(ui, "interactable"), 10f));
 			string answer = Scene.Get<GameManager_P326_AL.ResponseQuestion_P326>(ui, "cachedQuestion").answer;
-			P326_Asteroid asteroid = Scene.Get<List<P326_Asteroid>>(ui, "currentAsteroidsPtr").First(a => (a.answerId == answer) == right);
-			Scene.Get<P326_Bullet>(ui, "bullet").onHitAsteroid.Invoke(asteroid);
+			List<P326_Asteroid> asteroids = Scene.Get<List<P326_Asteroid>>(ui, "currentAsteroidsPtr");
+			Collider aimed = asteroids.First(a => (a.answerId == answer) == right).rock.GetComponent<Collider>();
+			Transform muzzle = Scene.Get<Transform>(ui, "muzzlePoint");
+			System.Func<float> off = () => Vector2.SignedAngle(muzzle.up, aimed.bounds.center - muzzle.position);
+			GameObject rotate = Scene.Get<Collider>(ui, off() > 0f ? "rotateLeftButtonCollider" : "rotateRightButtonCollider").gameObject;
+			GameScene.PointAt(rotate, GameScene.OffCentre);
+			Assert.Same(rotate, UICamera.hoveredObject);
+			Input.SetMouseButton(0, true);
+			UICamera.Notify(rotate, "OnPress", true);
+			Assert.True(EngineLoop.RunUntil(() => Mathf.Abs(off()) < 2f, 5f));
+			Input.SetMouseButton(0, false);
+			UICamera.Notify(rotate, "OnPress", false);
+			GameObject shoot = Scene.Get<UIEventTrigger>(ui, "shootButton").gameObject;
+			GameScene.AssertPressable(shoot);
+			GameScene.Tap(shoot);
+			P326_Bullet laser = Scene.Get<P326_Bullet>(ui, "bullet");
+			Assert.True(EngineLoop.RunUntil(() => laser.gameObject.activeSelf, 2f));
+			Collider met = null;
+			while (met == null && laser.gameObject.activeSelf)
+			{
+				EngineLoop.RunFrames(1);
+				met = asteroids.Select(a => a.rock.GetComponent<Collider>())
+					.FirstOrDefault(rock => (laser.GetComponent<Collider>().ClosestPoint(rock.bounds.center) - rock.bounds.center).magnitude <= rock.bounds.extents.x);
+			}
+			Assert.Same(aimed, met);
+			laser.SendMessage("OnTriggerEnter", met);
 		}
 
 		[Fact]
@@ -932,12 +1005,25 @@ namespace Galrevia.Tests
 				P334_ActiveBlock token = Scene.Get<P334_ActiveBlock>(ui.gameBoard, "token");
 				int column = ((token.value - 1) / 3 + (right ? 0 : 1)) % 4;
 				for (int step = token.position.x; step < column; step++)
-					controller.onFlingRight.Invoke();
+					Fling(controller, new Vector2(300f, 0f));
 				for (int step = token.position.x; step > column; step--)
-					controller.onFlingLeft.Invoke();
-				controller.onFlingDown.Invoke();
+					Fling(controller, new Vector2(-300f, 0f));
+				Fling(controller, new Vector2(0f, -300f));
 				EngineLoop.Run(0.5f);
 			}
+		}
+
+		/// <summary>A quick swipe by the screen pixels on the pad where it is drawn, as NGUI sends it: the press meets the pad
+		/// (the UI camera's ray there), dragged, let go, NGUI's touch telling how far and how long.</summary>
+		static void Fling(P334_Controller controller, Vector2 pixels)
+		{
+			GameScene.PointAt(controller.gameObject, GameScene.OffCentre);
+			Assert.Same(controller.gameObject, UICamera.hoveredObject);
+			UICamera.currentTouch = new UICamera.MouseOrTouch { pressTime = Time.unscaledTime, totalDelta = pixels };
+			UICamera.Notify(UICamera.hoveredObject, "OnPress", true);
+			UICamera.Notify(UICamera.hoveredObject, "OnDrag", pixels);
+			UICamera.Notify(UICamera.hoveredObject, "OnPress", false);
+			UICamera.currentTouch = null;
 		}
 
 		[Fact]
@@ -1184,6 +1270,9 @@ namespace Galrevia.Tests
 		public void P337_BreaksTheIceInTheOrderOfOperations()
 		{
 			GameManager_P337_AL game = AdaptiveLearningPlay.Start<GameManager_P337_AL>();
+			// Each block of the five rows takes a press where it is drawn.
+			foreach (P337_IceBlock block in Scene.Get<P337_Ui>(game, "gameUI").iceRows.SelectMany(row => row.iceBlockList))
+				GameScene.AssertPressable(block.gameObject);
 			AdaptiveLearningPlay.AnswerRight(game, () => BreakTheIce(game, true));
 			// Three more right answers climb through level 2 (a product in brackets, a number by a bracketed one) to
 			// level 3; each wrong answer then shows the right step, going down a level every second one.
