@@ -250,20 +250,19 @@ namespace Galrevia.Player
 			&& AddScene(typeof(P22_GameManager_195_AL), component =>
 			{
 				// The board's twelve cells (tagged "Five") and the pieces (tagged "Three"), each piece of the shape its
-				// name's letter gives, covering as many cells as its shape; all report to the adaptive-learning game, on the
-				// board as in the normal mode's scene. The pause panel waits folded away: while it is open the code keeps the
-				// pieces' colliders off.
+				// name's letter gives; all report to the adaptive-learning game, on the board as in the normal mode's scene.
+				// The pieces wait hidden, as the code leaves them parked (ResetOutOfScreenPositionAndTurnOff), until a round
+				// puts its own on the screen. The pause panel waits folded away: while it is open the code keeps the pieces'
+				// colliders off.
 				P22_GameManager_195_AL game = (P22_GameManager_195_AL)component;
 				game.pauseGamePanel.transform.localScale = Vector3.zero;
 				foreach (GameObject cell in game.gridArray)
 				{
 					cell.tag = "Five";
-					cell.AddComponent<BoxCollider2D>();
 					TetraPuzzleGridScript grid = cell.GetComponent<TetraPuzzleGridScript>();
 					grid.isAL = true;
 					grid.gameManager195AL = game;
 				}
-				Dictionary<string, int> cells = new Dictionary<string, int> { { "A", 1 }, { "B", 2 }, { "C", 3 }, { "E", 2 }, { "F", 3 }, { "H", 3 }, { "I", 3 }, { "M", 3 } };
 				foreach (System.Reflection.FieldInfo field in typeof(P22_GameManager_195_AL).GetFields())
 				{
 					System.Text.RegularExpressions.Match shape = System.Text.RegularExpressions.Regex.Match(field.Name, "^puzzle([A-Z])Object\\d*$");
@@ -271,12 +270,11 @@ namespace Galrevia.Player
 						continue;
 					GameObject piece = (GameObject)field.GetValue(game);
 					piece.tag = "Three";
-					piece.AddComponent<BoxCollider2D>();
+					piece.SetActive(false);
 					TetraPuzzlePiecesScript script = piece.GetComponent<TetraPuzzlePiecesScript>();
 					if (script == null)
 						Wire(script = piece.AddComponent<TetraPuzzlePiecesScript>(), 1, new List<Component>());
 					script.currentPuzzleType = (TetraPuzzlePiecesScript.PuzzleType)System.Enum.Parse(typeof(TetraPuzzlePiecesScript.PuzzleType), shape.Groups[1].Value);
-					script.pieceActiveNumber = cells.TryGetValue(shape.Groups[1].Value, out int count) ? count : 4;
 					script.isAL = true;
 					script.gameManager195AL = game;
 				}

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
@@ -75,6 +76,8 @@ namespace Galrevia.Player
 					Need(placed, typeof(UI2DSprite));
 				HiddenUntilShown(game, "pFeedbackCardObject", "nFeedbackCardObject");
 			})
+			// A puzzle piece of planet 195 carries the one collider its shape takes (TetraBoard), not both that OnOffCollider asks for.
+			&& LeaveOut(typeof(TetraPuzzlePiecesScript), typeof(BoxCollider2D)) && LeaveOut(typeof(TetraPuzzlePiecesScript), typeof(PolygonCollider2D))
 			&& AddScene(typeof(P22_TetraLot_ManagerScript), component =>
 			{
 				// The puzzle of planet 195 without its airships; the feedback cards and the red alarm hidden.
@@ -140,7 +143,6 @@ namespace Galrevia.Player
 					field.SetValue(game, piece);
 					FindField(typeof(TetraPuzzlePiecesScript), kind).SetValue(script, true);
 					script.currentPuzzleType = (TetraPuzzlePiecesScript.PuzzleType)System.Enum.Parse(typeof(TetraPuzzlePiecesScript.PuzzleType), field.Name.Substring(6, 1));
-					script.pieceActiveNumber = "ABE".Contains(field.Name[6]) ? field.Name[6] == 'A' ? 1 : 2 : "CFHIM".Contains(field.Name[6]) ? 3 : 4;
 					Carries(piece, "Three");
 				}
 			GameObject[] grid = (GameObject[])FindField(game.GetType(), "gridArray").GetValue(game);
@@ -159,7 +161,10 @@ namespace Galrevia.Player
 		/// The board of planet 195's puzzle as the pieces' placement check reads it (TetraPuzzlePiecesScript.CheckIsSuitableLocation:
 		/// a cell's right neighbour has the next id, the one under it four more): the twelve cells (150 pixels) in three rows of
 		/// four; under it the tray the pieces are scattered around (their generatedPoint), and out of the screen the place each
-		/// piece waits at, its own (its initialPoint).
+		/// piece waits at, its own (its initialPoint). Each piece covers the cells of its shape (TetraShapes, by its letter), its
+		/// first at its place: dragged (at 0.9 of its size, OnPressPuzzlePiece) each of its cells, with its value and airship, is
+		/// drawn as one of the board's, the slots it leaves unused hidden; its one collider (a box for a straight piece, else a
+		/// polygon: OnOffCollider takes either) lies a sixth of a cell inside its cells' outline, so that it meets its own cells only.
 		/// </summary>
 		static void TetraBoard(GameObject[] grid, TetraPuzzlePiecesScript[] pieces)
 		{
@@ -167,12 +172,71 @@ namespace Galrevia.Player
 			{
 				grid[i].transform.localPosition = new Vector3(150f * (i % 4) - 225f, 300f - 150f * (i / 4), 0f);
 				grid[i].GetComponent<BoxCollider2D>().size = new Vector2(150f, 150f);
+				grid[i].GetComponent<UI2DSprite>().SetDimensions(150, 150);
 			}
-			for (int i = 0; i < pieces.Length; i++)
+			const float cell = 150f / 0.9f;
+			foreach (TetraPuzzlePiecesScript piece in pieces)
 			{
-				pieces[i].generatedPoint.transform.localPosition = new Vector3(0f, -450f, 0f);
-				pieces[i].transform.localPosition = pieces[i].initialPoint.transform.localPosition = new Vector3(200f * i - 2000f, -1500f, 0f);
+				piece.generatedPoint.transform.localPosition = new Vector3(0f, -300f, 0f);
+				piece.transform.localPosition = piece.initialPoint.transform.localPosition = new Vector3(200f * System.Array.IndexOf(pieces, piece) - 2000f, -1500f, 0f);
+				string ids = TetraShapes.Split(' ').First(shape => shape[0] == piece.currentPuzzleType.ToString()[0]).Substring(1);
+				// A cell whose id is one on from the one before's is its right neighbour; any other stands (id + 1) / 4 rows
+				// under the first, at most one column to its left.
+				List<(int x, int y)> cells = new List<(int x, int y)>();
+				for (int k = 0; k < ids.Length; k++)
+					cells.Add(k > 0 && ids[k] == ids[k - 1] + 1 ? (cells[k - 1].x + 1, cells[k - 1].y) : ((ids[k] - '0' + 1) % 4 - 1, -((ids[k] - '0' + 1) / 4)));
+				piece.pieceActiveNumber = cells.Count;
+				for (int k = 0; k < 4; k++)
+					foreach (GameObject slot in new[] { piece.puzzleObjectList[k], piece.puzzleLabelList[k], piece.airshipSpriteObjectArray[k] })
+						if (k < cells.Count)
+							slot.transform.localPosition = new Vector3(cells[k].x * cell, cells[k].y * cell, 0f);
+						else
+							slot.SetActive(false);
+				foreach (GameObject drawn in piece.puzzleObjectList)
+					drawn.GetComponent<UI2DSprite>().SetDimensions(Mathf.RoundToInt(cell), Mathf.RoundToInt(cell));
+				foreach (Collider2D own in piece.GetComponents<Collider2D>())
+					Object.DestroyImmediate(own);
+				Vector2[] outline = Outline(cells, 1f / 6f).Select(corner => (corner - new Vector2(0.5f, 0.5f)) * cell).ToArray();
+				if (cells.TrueForAll(c => c.x == cells[0].x) || cells.TrueForAll(c => c.y == cells[0].y))
+				{
+					BoxCollider2D box = piece.gameObject.AddComponent<BoxCollider2D>();
+					box.offset = (outline[0] + outline[2]) / 2f;
+					box.size = new Vector2(Mathf.Abs(outline[2].x - outline[0].x), Mathf.Abs(outline[2].y - outline[0].y));
+				}
+				else
+					piece.gameObject.AddComponent<PolygonCollider2D>().points = outline;
 			}
+		}
+
+		/// <summary>The cells of each puzzle piece's shape by its letter, as grid ids from its first (ascending), as
+		/// TetraPuzzlePiecesScript.CheckIsSuitableLocation reads them.</summary>
+		const string TetraShapes = "A0 B01 C012 D0123 E04 F048 G0145 H034 I045 J0456 M015 N0159 R0156 T0134 U0347 V0345 W0458 X0125 Y0348";
+
+		/// <summary>The outline of the cells (squares of side 1, each at its column and row, y up), walked with them on its left,
+		/// each corner moved the inset inside.</summary>
+		static List<Vector2> Outline(List<(int x, int y)> cells, float inset)
+		{
+			Dictionary<(int x, int y), (int x, int y)> next = new Dictionary<(int x, int y), (int x, int y)>();
+			(int x, int y)[] corners = { (0, 0), (1, 0), (1, 1), (0, 1) };
+			foreach ((int x, int y) at in cells)
+				for (int k = 0; k < 4; k++)
+				{
+					(int x, int y) from = corners[k], to = corners[(k + 1) % 4];
+					if (!cells.Contains((at.x + to.y - from.y, at.y - to.x + from.x)))
+						next[(at.x + from.x, at.y + from.y)] = (at.x + to.x, at.y + to.y);
+				}
+			List<(int x, int y)> walk = new List<(int x, int y)> { next.Keys.First() };
+			while (next[walk[walk.Count - 1]] != walk[0])
+				walk.Add(next[walk[walk.Count - 1]]);
+			List<Vector2> outline = new List<Vector2>();
+			for (int i = 0; i < walk.Count; i++)
+			{
+				(int x, int y) before = walk[(i + walk.Count - 1) % walk.Count], at = walk[i], after = walk[(i + 1) % walk.Count];
+				Vector2 into = new Vector2(at.x - before.x, at.y - before.y), onward = new Vector2(after.x - at.x, after.y - at.y);
+				if (into != onward)
+					outline.Add(new Vector2(at.x, at.y) + inset * (new Vector2(-into.y, into.x) + new Vector2(-onward.y, onward.x)));
+			}
+			return outline;
 		}
 	}
 }

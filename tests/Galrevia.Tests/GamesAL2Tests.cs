@@ -1114,8 +1114,8 @@ namespace Galrevia.Tests
 		}
 
 		/// <summary>
-		/// Drags the pieces onto the cells that make the question's sum (each cell it covers reporting the piece) and
-		/// lets go of each, or leaves the board empty, then submit.
+		/// Drags the pieces onto the cells that make the question's sum (the board's cells meeting each where it overlaps
+		/// them), one first let go over the filled answer row, which does not place it; or leaves the board empty; then submit.
 		/// </summary>
 		static void AssemblePuzzle(P22_GameManager_195_AL game, bool right)
 		{
@@ -1123,13 +1123,16 @@ namespace Galrevia.Tests
 			List<TetraPuzzlePiecesScript> pieces = game.activePuzzlePiecesList.Select(p => p.GetComponent<TetraPuzzlePiecesScript>()).ToList();
 			Assert.True(!right || Solve(game.gridArray, game.questionIntValueArray, pieces, new bool[8], plan));
 			foreach (System.ValueTuple<TetraPuzzlePiecesScript, int[]> step in plan)
-			{
 				Scene.Set(step.Item1, "collidedObjectList", new List<GameObject>());
-				GameObject[] cells = step.Item2.Select(c => game.gridArray[c]).ToArray();
-				GameScene.DragOver(step.Item1.gameObject, cells[0], cells);
-				Assert.Equal(step.Item1.gameObject, cells.Last().GetComponent<TetraPuzzleGridScript>().collidedObject);
-				EngineLoop.RunFrames(2);
+			if (right)
+			{
+				GameObject piece = GameScene.Reachable(plan.Select(step => step.Item1.gameObject));
+				GameScene.DragThrough(piece, game.gridArray[8], 1f, GameScene.OffCentre, game.gridArray);
+				Assert.True(piece.activeSelf);
 			}
+			GameScene.DragEach(plan.Select(step => (step.Item1.gameObject, game.gridArray[step.Item2[0]])), GameScene.OffCentre, game.gridArray);
+			foreach (System.ValueTuple<TetraPuzzlePiecesScript, int[]> step in plan)
+				Assert.Equal(step.Item1.gameObject, game.gridArray[step.Item2.Last()].GetComponent<TetraPuzzleGridScript>().collidedObject);
 			game.OnClickSubmitButton();
 		}
 

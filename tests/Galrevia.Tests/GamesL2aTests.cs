@@ -83,21 +83,21 @@ namespace Galrevia.Tests
 			string question = "{\"id\":6,\"question\":\"3962+3433=7395\",\"difficulty\":3}";
 			using (LocalServer server = GamesL2a.Serve(195, 3, question, 6, out P22_TetraLot_ManagerScript game))
 			{
-				// Drags the piece holding each number onto the row of four cells given (each cell meets it), then submits.
+				// Drags the piece holding each number onto its row of four cells (the board's cells meeting it where it
+				// overlaps them), then submits.
 				void Fit(params string[] rows)
 				{
 					EngineLoop.Run(1f);
-					for (int row = 0; row < rows.Length; row++)
+					GameObject[] pieces = rows.Select(row => game.activePuzzlePiecesList.First(p => string.Concat(p.GetComponent<TetraPuzzlePiecesScript>().puzzleValueList) == row)).ToArray();
+					if (rows.Length > 0)
 					{
-						GameObject piece = game.activePuzzlePiecesList.First(p => string.Concat(p.GetComponent<TetraPuzzlePiecesScript>().puzzleValueList) == rows[row]);
-						GameObject[] cells = game.gridArray.Skip(4 * row).Take(4).ToArray();
-						// Let go halfway from the tray first, over no cell of its row: it meets none and is not placed.
-						GameScene.DragOverPartway(piece, cells[0], 0.5f, cells);
-						Assert.True(piece.activeSelf);
-						// Let go 60 units off the first cell's centre: still over that cell (150 across), it is placed.
-						GameScene.DragOver(piece, cells[0], new Vector2(60f, 0f) / UIRoot.GetPixelSizeAdjustment(piece), cells);
-						Assert.Equal(piece, cells[3].GetComponent<TetraPuzzleGridScript>().collidedObject);
+						// Let go half over the board's left edge (two of its cells beyond it): it is not placed.
+						GameScene.DragThrough(GameScene.Reachable(pieces), game.gridArray[0], 1f, new Vector2(-300f, 0f), game.gridArray);
+						Assert.True(pieces.All(piece => piece.activeSelf));
 					}
+					GameScene.DragEach(pieces.Select((piece, row) => (piece, game.gridArray[4 * row])), GameScene.OffCentre, game.gridArray);
+					for (int row = 0; row < rows.Length; row++)
+						Assert.Equal(pieces[row], game.gridArray[4 * row + 3].GetComponent<TetraPuzzleGridScript>().collidedObject);
 					game.OnClickSubmitButton();
 					EngineLoop.Run(4f);
 				}

@@ -1077,7 +1077,8 @@ namespace Galrevia.Tests
 
 		/// <summary>
 		/// Finds where the pieces on screen fit the two numbers of the sum on the grid's first eight cells (digit for
-		/// digit), then drags each there: pressed, over its cells (each meeting it) and let go.
+		/// digit), then drags each there (the board's cells meeting it where it overlaps them), one first over the filled
+		/// answer row, which does not place it.
 		/// </summary>
 		static void FitPieces(P22_GameManager_195 game)
 		{
@@ -1108,14 +1109,14 @@ namespace Galrevia.Tests
 				return false;
 			}
 			Assert.True(Fit(1), "the pieces fit no way");
-			for (int i = 0; i < pieces.Count; i++)
-				if (placed[i] != null)
-				{
-					GameObject[] cells = Shapes[pieces[i].currentPuzzleType.ToString()[0]].Select(offset => game.gridArray[placed[i].Value + offset - 1]).ToArray();
-					GameScene.DragOver(pieces[i].gameObject, cells[0], cells);
-					Assert.Equal(pieces[i].gameObject, cells.Last().GetComponent<TetraPuzzleGridScript>().collidedObject);
-					EngineLoop.RunFrames(2);
-				}
+			int[] moved = Enumerable.Range(0, pieces.Count).Where(i => placed[i] != null).ToArray();
+			// Let go over the filled answer row first: it is not placed.
+			GameObject first = GameScene.Reachable(moved.Select(i => pieces[i].gameObject));
+			GameScene.DragThrough(first, game.gridArray[8], 1f, GameScene.OffCentre, game.gridArray);
+			Assert.True(first.activeSelf);
+			GameScene.DragEach(moved.Select(i => (pieces[i].gameObject, game.gridArray[placed[i].Value - 1])), GameScene.OffCentre, game.gridArray);
+			foreach (int i in moved)
+				Assert.Equal(pieces[i].gameObject, game.gridArray[placed[i].Value + Shapes[pieces[i].currentPuzzleType.ToString()[0]].Last() - 1].GetComponent<TetraPuzzleGridScript>().collidedObject);
 		}
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's 2D physics types (engine not rebuilt): bodies and joints keep what is set, no solver runs; colliders know their shape, so point and ray queries over boxes, circles and polygons are computed.
+// Stand-in for Unity's 2D physics types (engine not rebuilt): bodies and joints keep what is set, no solver runs; colliders know their shape, so point, ray and touch queries over boxes, circles and polygons are computed.
 using System;
 using System.Collections.Generic;
 
@@ -175,14 +175,35 @@ namespace UnityEngine
             return t >= 0f && u >= 0f && u <= 1f;
         }
 
+        // Each outline of the shape in world space on its own (a polygon's paths apart).
+        internal virtual IEnumerable<Vector2[]> WorldPaths() { yield return WorldOutline(); }
+
+        // The shapes overlap (or touch) where an edge of one meets an edge of the other, or one holds a corner of the other.
         public bool IsTouching(Collider2D collider)
         {
             if (collider == null || !IsQueryable || !collider.IsQueryable) return false;
-            Bounds a = bounds, b = collider.bounds;
-            a.extents += new Vector3(0f, 0f, 1f);
-            b.extents += new Vector3(0f, 0f, 1f);
-            return a.Intersects(b);
+            foreach (Vector2[] a in WorldPaths())
+                foreach (Vector2[] b in collider.WorldPaths())
+                {
+                    if (a == null || b == null || a.Length == 0 || b.Length == 0) continue;
+                    for (int i = 0; i < a.Length; i++)
+                        for (int j = 0; j < b.Length; j++)
+                            if (SegmentsMeet(a[i], a[(i + 1) % a.Length], b[j], b[(j + 1) % b.Length])) return true;
+                    if (collider.OverlapPoint(a[0]) || OverlapPoint(b[0])) return true;
+                }
+            return false;
         }
+
+        private static bool SegmentsMeet(Vector2 a, Vector2 b, Vector2 c, Vector2 d)
+        {
+            float d1 = Cross(b - a, c - a), d2 = Cross(b - a, d - a), d3 = Cross(d - c, a - c), d4 = Cross(d - c, b - c);
+            if (d1 == 0f && d2 == 0f)
+                return Math.Max(Math.Min(a.x, b.x), Math.Min(c.x, d.x)) <= Math.Min(Math.Max(a.x, b.x), Math.Max(c.x, d.x))
+                    && Math.Max(Math.Min(a.y, b.y), Math.Min(c.y, d.y)) <= Math.Min(Math.Max(a.y, b.y), Math.Max(c.y, d.y));
+            return d1 * d2 <= 0f && d3 * d4 <= 0f;
+        }
+
+        private static float Cross(Vector2 u, Vector2 v) { return u.x * v.y - u.y * v.x; }
 
         protected Vector2[] ToWorld(Vector2[] localPoints)
         {
@@ -307,6 +328,16 @@ namespace UnityEngine
                 }
             }
             return inside;
+        }
+
+        internal override IEnumerable<Vector2[]> WorldPaths()
+        {
+            foreach (Vector2[] path in m_Paths)
+            {
+                Vector2[] moved = new Vector2[path.Length];
+                for (int i = 0; i < path.Length; i++) moved[i] = path[i] + offset;
+                yield return ToWorld(moved);
+            }
         }
 
         internal override Vector2[] WorldOutline()

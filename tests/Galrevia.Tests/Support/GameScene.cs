@@ -90,8 +90,8 @@ namespace Galrevia.Tests.Support
 
 		/// <summary>
 		/// Drags the piece as NGUI sends a user's drag: pressed where what it moves is drawn (the UI camera's ray there meets
-		/// the piece's collider), then a frame a step from there to the share of the way to the place's centre, let go off it
-		/// by the screen pixels given; on each step the engine's contacts are made as its physics makes them, in the order the
+		/// the piece's collider), then a frame a step from there to the share of the way to the place's centre, held there a
+		/// frame and let go off it by the screen pixels given; on each step the engine's contacts are made as its physics makes them, in the order the
 		/// drag meets them (Contacts): the live colliders of what the piece moves (and of the piece) against each part's own.
 		/// True if any part was met.
 		/// </summary>
@@ -112,6 +112,8 @@ namespace Galrevia.Tests.Support
 				EngineLoop.RunFrames(1);
 				contacts.Step();
 			}
+			// Held there a frame before it is let go, as a hand stops before it lifts: the scripts' Update sees the last contacts.
+			EngineLoop.RunFrames(1);
 			UICamera.Notify(piece, "OnDragEnd", null);
 			UICamera.Notify(piece, "OnPress", false);
 			Input.SetMouseButton(0, false);
@@ -267,6 +269,22 @@ namespace Galrevia.Tests.Support
 				return reached;
 			DragThrough(Reachable(new[] { over }), all[0], 1f, new Vector2(0f, 150f));
 			return Reachable(all);
+		}
+
+		/// <summary>
+		/// Drags each piece onto its place (DragThrough, let go off it by the screen pixels given), the pieces in the order a user
+		/// reaches them (Reachable: the first pressed where it is drawn), the parts' contacts made from the colliders' overlap.
+		/// </summary>
+		public static void DragEach(System.Collections.Generic.IEnumerable<(GameObject piece, GameObject place)> moves, Vector2 off, params GameObject[] parts)
+		{
+			System.Collections.Generic.List<(GameObject piece, GameObject place)> left = moves.ToList();
+			while (left.Count > 0)
+			{
+				GameObject piece = Reachable(left.Select(move => move.piece));
+				DragThrough(piece, left.First(move => move.piece == piece).place, 1f, off, parts);
+				left.RemoveAll(move => move.piece == piece);
+				EngineLoop.RunFrames(2);
+			}
 		}
 
 		/// <summary>
