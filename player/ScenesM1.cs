@@ -30,13 +30,14 @@ namespace Galrevia.Player
 			&& AddScene(typeof(BridgeGameManager1), component =>
 			{
 				// Two numbers a question, eight walking frames, five steps side by side, four answer tiles
-				// each holding its label and dragged onto the steps.
-				Bridge(component, 2, -2f, typeof(BridgeDrag2));
+				// each holding its label and dragged onto the steps, in the row its tiles keep their home at (y 300).
+				Bridge(component, 2, typeof(BridgeDrag2), BridgeRow, 300f);
 			})
 			&& AddScene(typeof(GameMangerP197), component =>
 			{
-				// Five numbers a question, eight walking frames, steps apart (tiles are matched by distance from the origin).
-				Bridge(component, 5, 1f, typeof(GameP197_DragObjectItem));
+				// Five numbers a question, eight walking frames, steps up the middle where its tiles snap to them, one
+				// below (tiles are matched by distance from the origin).
+				Bridge(component, 5, typeof(GameP197_DragObjectItem), new[] { 4.57f, 4.77f, 4.9748f, 5.191f, 5.385f }.Select(y => new Vector3(0f, y, 0f)).ToArray());
 				// The jumps' sound player.
 				GameObject sound = Child("SoundManager", component.transform).gameObject;
 				sound.AddComponent<AudioSource>();
@@ -180,7 +181,7 @@ namespace Galrevia.Player
 				// a tutorial of difficulty 1 or 2 has three steps, the last two 0 as in a reply's question.
 				BridgeGameManager game = (BridgeGameManager)component;
 				game.planetID = "203";
-				Bridge(game, 5, -2f, typeof(BridgeDrag));
+				Bridge(game, 5, typeof(BridgeDrag), BridgeRow);
 				game.TutorialDiff1[3] = game.TutorialDiff1[4] = game.TutorialDiff2[3] = game.TutorialDiff2[4] = 0;
 			})
 			&& AddScene(typeof(GameManagerP_Hex), component =>
@@ -452,20 +453,28 @@ namespace Galrevia.Player
 			HiddenUntilShown(game, "objectTutorialStep", "panelFeedback");
 		}
 
+		/// <summary>The five steps of a bridge in a row, where its tiles snap to them (BridgeDrag's places from difficulty 3).</summary>
+		static readonly Vector3[] BridgeRow = { new Vector3(-0.2801f, 4.8323f, 0f), new Vector3(-0.1455f, 4.8319f, 0f),
+			new Vector3(-0.0108f, 4.8323f, 0f), new Vector3(0.1265f, 5.023f, 0f), new Vector3(0.2606f, 4.8323f, 0f) };
+
 		/// <summary>
 		/// A bridge game's scene: each list of numbers holds the count of a question's numbers (0 until the reply's
 		/// question fills it; the tutorial's a question of its own, steps 2 apart from 2), eight walking frames, five
-		/// steps one apart from the first's x, the four answer tiles of the tile type and the result cards, hidden.
+		/// steps (number and board) at the world places given, the four answer tiles of the tile type and the result cards,
+		/// hidden. The code places its parts in world units about (0, 4.8) (its mathling from y 4.48 to 5.59, its chest at
+		/// 5.55), so the UI root, with its camera, stands there.
 		/// </summary>
-		static void Bridge(Component bridge, int numbers, float firstStepX, Type tileType)
+		static void Bridge(Component bridge, int numbers, Type tileType, Vector3[] steps, float tilesY = -400f)
 		{
 			Furnish(bridge);
+			bridge.transform.root.position = new Vector3(0f, 4.8f, 0f);
 			foreach (System.Reflection.FieldInfo list in bridge.GetType().GetFields().Where(f => f.FieldType == typeof(System.Collections.Generic.List<int>)))
 				list.SetValue(bridge, new System.Collections.Generic.List<int>(Enumerable.Range(1, numbers).Select(step => list.Name.StartsWith("TutorialDiff") ? 2 * step : 0)));
 			N1FillArrays(bridge, 8);
 			for (int i = 0; i < 5; i++)
-				((UILabel)FindField(bridge.GetType(), "step" + (i + 1) + "num").GetValue(bridge)).transform.position = new Vector3(firstStepX + i, 0f, 0f);
-			BridgeTiles(bridge, tileType);
+				foreach (string part in new[] { "step" + (i + 1) + "num", "step" + (i + 1) })
+					((Component)FindField(bridge.GetType(), part).GetValue(bridge)).transform.position = steps[i];
+			BridgeTiles(bridge, tileType, tilesY);
 			// The result cards wait hidden until an answer is judged.
 			foreach (string card in new[] { "WinCard", "CorrectCard", "WrongCard" })
 				(FindField(bridge.GetType(), card)?.GetValue(bridge) as GameObject)?.SetActive(false);
@@ -473,8 +482,8 @@ namespace Galrevia.Player
 
 		/// <summary>The bridge's four answer tiles, each holding its label, under the game that judges what they are dropped on,
 		/// in place of the bare ones wired (no fifth tile left at the screen's middle), in a row 200 apart across the screen
-		/// below the steps.</summary>
-		static void BridgeTiles(Component bridge, Type tileType)
+		/// at the height given.</summary>
+		static void BridgeTiles(Component bridge, Type tileType, float y)
 		{
 			for (int i = 1; i <= 4; i++)
 			{
@@ -483,7 +492,7 @@ namespace Galrevia.Player
 				FindField(tileType, "manager").SetValue(tile, bridge);
 				FindField(tileType, "childlabel").SetValue(tile, label);
 				FindField(tileType, "sprite").SetValue(tile, tile.gameObject.AddComponent<UI2DSprite>());
-				tile.transform.localPosition = new Vector3(200f * i - 500f, -400f, 0f);
+				tile.transform.localPosition = new Vector3(200f * i - 500f, y, 0f);
 				InPlace(bridge, "answer" + i, tile);
 				InPlace(bridge, "ans" + i + "label", label);
 				InPlace(bridge, "answerchoice" + i, tile.gameObject);

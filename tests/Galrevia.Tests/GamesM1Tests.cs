@@ -823,8 +823,7 @@ namespace Galrevia.Tests
 					EngineLoop.Run(6.5f);
 					Assert.Equal("3", game.step1num.text);
 					Assert.Equal(4, GameScene.PressedWhereDrawn());
-					BridgeDrag2 tile = tiles.First(each => (each.childlabel.text == "7") == right);
-					GameScene.DragTo(tile.gameObject, tile.transform.parent.InverseTransformPoint(game.step5num.transform.position));
+					M1Games.Place(tiles.First(each => (each.childlabel.text == "7") == right), game.step5num);
 				}
 				Drag(true);
 				Assert.True(EngineLoop.RunUntil(() => game.WinCard.activeSelf, 5f));
@@ -838,9 +837,9 @@ namespace Galrevia.Tests
 				}
 				string result = M1Games.PostedResult(server, "197", 20f);
 				Assert.Matches("\"question_id\":\"1\",\"answer\":\"7\",\"correct\":\"1\"},\\{\"question_id\":\"2\",\"answer\":\"\\d+\",\"correct\":\"0\"", result);
-				Assert.Contains("\"score\":\"20686\"", result);
+				Assert.Contains("\"score\":\"20581\"", result);
 				Assert.Equal("4000", game.userscore.text);
-				M1Games.ResultPageShows("20686", "80%");
+				M1Games.ResultPageShows("20581", "80%");
 			}
 		}
 
@@ -861,10 +860,7 @@ namespace Galrevia.Tests
 					Assert.Equal("4", game.step2num.text);
 					Assert.Equal(4, GameScene.PressedWhereDrawn());
 					foreach ((string number, UILabel step) in new[] { (first, game.step1num), (third, game.step3num) })
-					{
-						BridgeDrag tile = tiles.First(each => each.childlabel.text == number);
-						GameScene.DragTo(tile.gameObject, tile.transform.parent.InverseTransformPoint(step.transform.position));
-					}
+						M1Games.Place(tiles.First(each => each.childlabel.text == number), step);
 				}
 				Drag("6", "2");
 				Assert.True(EngineLoop.RunUntil(() => game.WrongCard.activeSelf, 5f));
@@ -897,10 +893,7 @@ namespace Galrevia.Tests
 					Assert.Equal("6", game.step3num.text);
 					Assert.Equal(4, GameScene.PressedWhereDrawn());
 					foreach ((string number, UILabel step) in new[] { (second, game.step2num), (fourth, game.step4num) })
-					{
-						GameP197_DragObjectItem tile = tiles.First(each => each.childlabel.text == number);
-						GameScene.DragTo(tile.gameObject, tile.transform.parent.InverseTransformPoint(step.transform.position));
-					}
+						M1Games.Place(tiles.First(each => each.childlabel.text == number), step);
 				}
 				Drag("4", "8");
 				Assert.True(EngineLoop.RunUntil(() => game.CorrectCard.activeSelf, 10f));
@@ -917,7 +910,7 @@ namespace Galrevia.Tests
 				Assert.Contains("{\"question_id\":\"2\",\"answer\":\"2,8,6,4,10\",\"correct\":\"0\"},{\"question_id\":\"3\"", result);
 				Assert.Contains("{\"question_id\":\"5\",\"answer\":\"2,4,6,8,10\",\"correct\":\"1\"}", result);
 				Assert.Equal("4000", game.userscore.text);
-				M1Games.ResultPageShows("19396", "80%");
+				M1Games.ResultPageShows("19186", "80%");
 			}
 		}
 
