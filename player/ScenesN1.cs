@@ -43,24 +43,26 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P197), component =>
 			{
-				// Four number stones of their own, each carrying its answer label; the tutorial's success overlay hidden
-				// until shown.
+				// Four number stones of their own, each carrying its answer label, in place of the bare one wired; the
+				// tutorial's success overlay hidden until shown. The stones' panel stands 1150 below the bridge's (its slots'
+				// bands and places are its steps' and Jones's, 1150 up), the bridge 328 above the screen's middle, so the
+				// bridge from Jones to its top step and the stones' homes below it fill the screen.
 				GameManager_P197 game = (GameManager_P197)component;
 				HiddenUntilShown(game, "tutorialsuccess");
+				game.transform.localPosition = new Vector3(0f, 328f, 0f);
+				Transform stones = Child("Stones", game.transform);
+				stones.localPosition = new Vector3(0f, -1150f, 0f);
 				UILabel[] labels = { game.anslabel1, game.anslabel2, game.anslabel3, game.anslabel4 };
-				GameP197_Drag[] drags = new GameP197_Drag[4];
 				for (int i = 0; i < 4; i++)
 				{
-					drags[i] = Child("Drag" + (i + 1), game.transform).gameObject.AddComponent<GameP197_Drag>();
-					drags[i].manager = game;
-					drags[i].childlabel = labels[i];
-					drags[i].sprite = drags[i].gameObject.AddComponent<UI2DSprite>();
-					drags[i].highlight = Child("Highlight", drags[i].transform).gameObject;
+					GameP197_Drag drag = Child("Drag" + (i + 1), stones).gameObject.AddComponent<GameP197_Drag>();
+					drag.manager = game;
+					drag.childlabel = labels[i];
+					labels[i].transform.SetParent(drag.transform, false);
+					drag.sprite = drag.gameObject.AddComponent<UI2DSprite>();
+					drag.highlight = Child("Highlight", drag.transform).gameObject;
+					InPlace(game, "drag" + (i + 1), drag);
 				}
-				game.drag1 = drags[0];
-				game.drag2 = drags[1];
-				game.drag3 = drags[2];
-				game.drag4 = drags[3];
 			})
 			&& AddScene(typeof(GameManager_DatalienMissionV2), component =>
 			{

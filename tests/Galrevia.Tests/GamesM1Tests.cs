@@ -823,7 +823,7 @@ namespace Galrevia.Tests
 					EngineLoop.Run(6.5f);
 					Assert.Equal("3", game.step1num.text);
 					Assert.Equal(4, GameScene.PressedWhereDrawn());
-					M1Games.Place(tiles.First(each => (each.childlabel.text == "7") == right), game.step5num);
+					GameScene.Place(tiles.First(each => (each.childlabel.text == "7") == right), game.step5num);
 				}
 				Drag(true);
 				Assert.True(EngineLoop.RunUntil(() => game.WinCard.activeSelf, 5f));
@@ -860,7 +860,7 @@ namespace Galrevia.Tests
 					Assert.Equal("4", game.step2num.text);
 					Assert.Equal(4, GameScene.PressedWhereDrawn());
 					foreach ((string number, UILabel step) in new[] { (first, game.step1num), (third, game.step3num) })
-						M1Games.Place(tiles.First(each => each.childlabel.text == number), step);
+						GameScene.Place(tiles.First(each => each.childlabel.text == number), step);
 				}
 				Drag("6", "2");
 				Assert.True(EngineLoop.RunUntil(() => game.WrongCard.activeSelf, 5f));
@@ -893,7 +893,7 @@ namespace Galrevia.Tests
 					Assert.Equal("6", game.step3num.text);
 					Assert.Equal(4, GameScene.PressedWhereDrawn());
 					foreach ((string number, UILabel step) in new[] { (second, game.step2num), (fourth, game.step4num) })
-						M1Games.Place(tiles.First(each => each.childlabel.text == number), step);
+						GameScene.Place(tiles.First(each => each.childlabel.text == number), step);
 				}
 				Drag("4", "8");
 				Assert.True(EngineLoop.RunUntil(() => game.CorrectCard.activeSelf, 10f));

@@ -99,9 +99,10 @@ namespace Galrevia.Tests
 			}
 		}
 	
-		static void Drop(MonoBehaviour dragged, float x, float y)
+		/// <summary>P197's stone of the number dragged onto the step.</summary>
+		static void Drop(GameP197_Drag[] stones, string number, UI2DSprite step)
 		{
-			GameScene.DragTo(dragged.gameObject, new Vector3(x, y, 0f));
+			GameScene.Place(System.Array.Find(stones, d => d.childlabel.text == number), step);
 		}
 
 		static readonly string[] P197Pattern = { "id", "1", "question", "5", "question_option_1", "5", "question_option_2", "10", "question_option_3", "15", "question_option_4", "20", "question_option_5", "25" };
@@ -113,19 +114,15 @@ namespace Galrevia.Tests
 			{
 				GameManager_P197 game = GamesN1.Start<GameManager_P197>(true);
 				GameP197_Drag[] drags = { game.drag1, game.drag2, game.drag3, game.drag4 };
-				GameP197_Drag fifteen = System.Array.Find(drags, d => d.childlabel.text == "15");
-				GameP197_Drag twentyFive = System.Array.Find(drags, d => d.childlabel.text == "25");
-				GamesN1.Answer(game, true, () => { Drop(fifteen, 0f, 1000f); Drop(twentyFive, 0f, 700f); });
+				GamesN1.Answer(game, true, () => { Drop(drags, "15", game.step3); Drop(drags, "25", game.step5); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				fifteen = System.Array.Find(drags, d => d.childlabel.text == "15");
-				twentyFive = System.Array.Find(drags, d => d.childlabel.text == "25");
-				GamesN1.Answer(game, false, () => { Drop(twentyFive, 0f, 1000f); Drop(fifteen, 0f, 700f); });
+				GamesN1.Answer(game, false, () => { Drop(drags, "25", game.step3); Drop(drags, "15", game.step5); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
 				GamesN1.Finish(game, () =>
 				{
 					EngineLoop.Run(2f);
-					Drop(System.Array.Find(drags, d => d.childlabel.text == "25"), 0f, 1000f);
-					Drop(System.Array.Find(drags, d => d.childlabel.text == "15"), 0f, 700f);
+					Drop(drags, "25", game.step3);
+					Drop(drags, "15", game.step5);
 				});
 			}
 		}
@@ -144,8 +141,8 @@ namespace Galrevia.Tests
 				GameP197_Drag[] drags = { game.drag1, game.drag2, game.drag3, game.drag4 };
 				System.Action<bool> answer = right =>
 				{
-					Drop(System.Array.Find(drags, d => d.childlabel.text == "15"), 0f, right ? 1000f : 700f);
-					Drop(System.Array.Find(drags, d => d.childlabel.text == "25"), 0f, right ? 700f : 1000f);
+					Drop(drags, "15", right ? game.step3 : game.step5);
+					Drop(drags, "25", right ? game.step5 : game.step3);
 				};
 				answer(false);
 				Assert.True(EngineLoop.RunUntil(() => game.tutorialStepObjectList[1].activeSelf, 10f), "no step after a wrong answer");

@@ -118,6 +118,16 @@ namespace Galrevia.Tests.Support
 			return contacts.Met;
 		}
 
+		/// <summary>Drags the piece from where it is drawn onto the place as a user does (DragThrough), the finger lifted where
+		/// it let go; the piece then shows on the screen.</summary>
+		public static void Place(Component piece, Component place)
+		{
+			DragThrough(piece.gameObject, place.gameObject, 1f, Vector2.zero);
+			Input.SetMousePosition(UICamera.mainCamera.WorldToScreenPoint(place.transform.position));
+			Vector3 at = UICamera.mainCamera.WorldToScreenPoint(piece.transform.position);
+			Xunit.Assert.True(at.x >= 0f && at.y >= 0f && at.x <= Screen.width && at.y <= Screen.height, piece.name + " is placed at " + at);
+		}
+
 		/// <summary>
 		/// The engine's contacts between moving colliders and parts' own, as its physics makes them (the stand-in has none):
 		/// two live colliders that come to overlap call OnTriggerEnter2D on both objects (and each one's rigidbody's), each with

@@ -53,16 +53,6 @@ namespace Galrevia.Tests.Support
 			Xunit.Assert.Equal(accuracy, page.lblAccuracy.text);
 		}
 
-		/// <summary>Drags the bridge's tile from where it is drawn onto the step as a user does (GameScene.DragThrough), the
-		/// finger lifted where it let go; the tile then shows on the screen.</summary>
-		public static void Place(Component tile, Component step)
-		{
-			GameScene.DragThrough(tile.gameObject, step.gameObject, 1f, Vector2.zero);
-			Input.SetMousePosition(UICamera.mainCamera.WorldToScreenPoint(step.transform.position));
-			Vector3 at = UICamera.mainCamera.WorldToScreenPoint(tile.transform.position);
-			Xunit.Assert.True(at.x >= 0f && at.y >= 0f && at.x <= Screen.width && at.y <= Screen.height, tile.name + " is placed at " + at);
-		}
-
 		public static string Text(GameObject labelObject)
 		{
 			return labelObject.GetComponent<UILabel>().text;
