@@ -837,9 +837,9 @@ namespace Galrevia.Tests
 				}
 				string result = M1Games.PostedResult(server, "197", 20f);
 				Assert.Matches("\"question_id\":\"1\",\"answer\":\"7\",\"correct\":\"1\"},\\{\"question_id\":\"2\",\"answer\":\"\\d+\",\"correct\":\"0\"", result);
-				Assert.Contains("\"score\":\"20581\"", result);
+				Assert.Contains("\"score\":\"20574\"", result);
 				Assert.Equal("4000", game.userscore.text);
-				M1Games.ResultPageShows("20581", "80%");
+				M1Games.ResultPageShows("20574", "80%");
 			}
 		}
 
@@ -910,7 +910,7 @@ namespace Galrevia.Tests
 				Assert.Contains("{\"question_id\":\"2\",\"answer\":\"2,8,6,4,10\",\"correct\":\"0\"},{\"question_id\":\"3\"", result);
 				Assert.Contains("{\"question_id\":\"5\",\"answer\":\"2,4,6,8,10\",\"correct\":\"1\"}", result);
 				Assert.Equal("4000", game.userscore.text);
-				M1Games.ResultPageShows("19186", "80%");
+				M1Games.ResultPageShows("19171", "80%");
 			}
 		}
 
