@@ -1169,7 +1169,15 @@ namespace Galrevia.Player
 				}
 			})
 			&& AddScene(typeof(AdaptiveLearningHintController), ClosedOnHint)
-			&& AddScene(typeof(GameInstructionAnimation), ClosedOnHint);
+			&& AddScene(typeof(GameInstructionAnimation), ClosedOnHint)
+			&& AddScene(typeof(AdaptiveLearningPauseMenu), menu =>
+			{
+				// Folded away as its resume and its audio settings' close leave it, until PauseGame (or the audio button) grows it.
+				foreach (string part in new[] { "blockerObjectOne", "darkLayerObject", "pauseMenuPanelObject", "blockerObjectTwo", "audioSettingPanelObject", "audioSettingButtonPressed" })
+					Get<GameObject>(menu, part).SetActive(false);
+				foreach (string part in new[] { "darkLayerObject", "pauseMenuPanelObject", "audioSettingPanelObject" })
+					Get<GameObject>(menu, part).transform.localScale = Vector3.zero;
+			});
 
 		/// <summary>A hint's close button, drawn on the hint, which is shown only while one plays.</summary>
 		static void ClosedOnHint(Component hint)

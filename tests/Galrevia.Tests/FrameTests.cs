@@ -119,15 +119,23 @@ namespace Galrevia.Tests
 			Assert.True(GameScene.RunUntilStarted(game, 20f));
 			Assert.Equal(new[] { 3, 1 }, new[] { manager.GetNumberOfLives(), manager.GetCurrentDifficultyLevel() });
 			// The hint and pause buttons stand at the screen's top right, where a tap meets them: the hint plays the
-			// instruction again, pause opens the pause menu, which stops the game's time until it resumes.
+			// instruction again, pause opens the pause menu (its dark layer and panel, hidden till then), which stops the game's
+			// time until it resumes and folds away.
 			AdaptiveLearningGUI gui = manager.GetGuiController();
 			GameScene.Tap(Scene.Get<UIButton>(gui, "hintButton").gameObject);
 			Assert.True(manager.GetHintController().GetIsPlayingHintAnimation());
 			GameScene.CloseHint();
 			Assert.True(EngineLoop.RunUntil(() => !manager.GetHintController().GetIsPlayingHintAnimation(), 5f));
+			AdaptiveLearningPauseMenu pauseMenu = Scene.Get<AdaptiveLearningPauseMenu>(gui, "pauseMenuPanel");
+			GameObject[] shown = { Scene.Get<GameObject>(pauseMenu, "darkLayerObject"), Scene.Get<GameObject>(pauseMenu, "pauseMenuPanelObject") };
+			Assert.DoesNotContain(shown, part => part.activeInHierarchy);
 			GameScene.Tap(Scene.Get<UIButton>(gui, "pauseButton").gameObject);
 			Assert.Equal(0f, Time.timeScale);
-			Scene.Get<AdaptiveLearningPauseMenu>(gui, "pauseMenuPanel").ClickToResume();
+			EngineLoop.RunFrames(30);
+			Assert.All(shown, part => Assert.True(part.activeInHierarchy && part.transform.localScale == Vector3.one));
+			pauseMenu.ClickToResume();
+			EngineLoop.RunFrames(30);
+			Assert.DoesNotContain(shown, part => part.activeInHierarchy);
 
 			Assert.Equal("16", game.questionlabel.text);
 			PullLever(game, true);
