@@ -870,8 +870,8 @@ namespace Galrevia.Player
 		static readonly bool ScenesAL1P193ToP313 =
 			AddScene(typeof(GameManager_P313_AL), component =>
 			{
-				// The hand and the cut slice drawn as sprites; the arrows step the answer label by one a press (their
-				// long-press script); six customer slots (each animated, with its normal and its hidden sad look)
+				// The hand and the cut slice drawn as sprites; the arrows, above and below the answer label, step it by one
+				// a press (their long-press script); six customer slots (each animated, with its normal and its hidden sad look)
 				// and the six customers spawned on them.
 				GameManager_P313_AL game = (GameManager_P313_AL)component;
 				foreach (GameObject piece in new[] { game.stealhand, game.cutcake })
@@ -883,6 +883,7 @@ namespace Galrevia.Player
 					press.self = arrow.gameObject.AddComponent<UI2DSprite>();
 					press.increase = arrow == game.arrowupcollider;
 					press.targetmax = 99;
+					arrow.transform.localPosition = game.answerlabel.transform.localPosition + new Vector3(0f, press.increase ? 120f : -120f, 0f);
 				}
 				for (int i = 0; i < 6; i++)
 				{

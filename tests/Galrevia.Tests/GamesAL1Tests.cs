@@ -1076,15 +1076,18 @@ namespace Galrevia.Tests
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
-		/// <summary>Steps the answer with the up or down arrow (a press each) to this number, then presses submit.</summary>
-		static void Share(GameManager_P313_AL game, int answer)
+		/// <summary>Once the answer panel is in, steps the answer with the up or down arrow (a tap each where it is drawn) to each
+		/// number in turn, then presses submit.</summary>
+		static void Share(GameManager_P313_AL game, params int[] answers)
 		{
-			int steps = answer - int.Parse(game.answerlabel.text);
-			GameObject arrow = (steps > 0 ? game.arrowupcollider : game.arrowdowncollider).gameObject;
-			for (int i = 0; i < System.Math.Abs(steps); i++)
+			Assert.True(EngineLoop.RunUntil(() => game.arrowdowncollider.enabled, 30f));
+			foreach (int answer in answers)
 			{
-				arrow.SendMessage("OnPress", true);
-				arrow.SendMessage("OnPress", false);
+				int steps = answer - int.Parse(game.answerlabel.text);
+				GameObject arrow = (steps > 0 ? game.arrowupcollider : game.arrowdowncollider).gameObject;
+				for (int i = 0; i < System.Math.Abs(steps); i++)
+					GameScene.Tap(arrow);
+				Assert.Equal(answer.ToString(), game.answerlabel.text);
 			}
 			game.SubmitAnswer();
 		}
@@ -1096,9 +1099,9 @@ namespace Galrevia.Tests
 			// 1/2 of a cake shared by 2: each gets 1/4.
 			Assert.Equal("1/2 2 1", game.qnumer.text + "/" + game.qdenom.text + " " + game.qwhole.text + " " + game.answerlabel.text);
 			Assert.True(GamesAL1.Answer(() => Share(game, 4)));
-			// 1/3 shared by 2 is not 1/5.
+			// 1/3 shared by 2 is not 1/5 (raised past it to 7, lowered to 5).
 			Assert.Equal("1/3 2", game.qnumer.text + "/" + game.qdenom.text + " " + game.qwhole.text);
-			Assert.False(GamesAL1.Answer(() => Share(game, 5)));
+			Assert.False(GamesAL1.Answer(() => Share(game, 7, 5)));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("4 5", GamesAL1.Answers[0].answer + " " + GamesAL1.Answers[1].answer);
 			Assert.False(string.IsNullOrEmpty(GamesAL1.Answers[1].question_id));
