@@ -1112,7 +1112,10 @@ namespace Galrevia.Player
 				// glows) first and light second, its collider and width; a thruster's label first (it glows), its
 				// 100-wide sprite that fades, slides and turns, collider, drag, sound and script; the parent the
 				// thrusters wait in; the rocket's animated first child, the astronaut's hand; two explosions and
-				// two pulses; the correct-answer window's six thrusters and six ports.
+				// two pulses; the correct-answer window's six thrusters and six ports. The rocket (its ports where the
+				// code docks its thrusters, beside them), the astronaut and the thrusters it hands out (local y -800) stand
+				// in the world, which a round is played in at its tweens' start: at 0.75 (its other planets' scale), raised to
+				// show the thruster handed out and moved left to keep those waiting in the rocket (x -2000) off the screen.
 				GameManager_P220_AL game = (GameManager_P220_AL)component;
 				game.port.SetActive(false);
 				game.port = Child("Port", game.transform).gameObject;
@@ -1149,6 +1152,11 @@ namespace Galrevia.Player
 					for (int i = 0; i < 6; i++)
 						Child("label", Child(parts + i, shown)).gameObject.AddComponent<UILabel>();
 				}
+				foreach (GameObject part in new[] { game.rocket, game.astronaut, game.thrusters_Parent })
+					part.transform.SetParent(game.world.transform, false);
+				game.ports_Parent.transform.SetParent(game.rocket.transform, false);
+				game.world.GetComponent<TweenScale>().from = new Vector3(0.75f, 0.75f, 1f);
+				game.world.GetComponent<TweenPosition>().from = new Vector3(-150f, 150f, 0f);
 			});
 
 		/// <summary>

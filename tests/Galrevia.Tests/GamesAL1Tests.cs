@@ -1303,11 +1303,11 @@ namespace Galrevia.Tests
 			return GameManager_P220_AL.Evaluate(part.GetChild(0).GetComponent<UILabel>().text);
 		}
 
-		/// <summary>Drags the thruster onto the port (over it, it touches it) and lets go: it snaps in.</summary>
+		/// <summary>Drags the thruster from where the screen shows it onto the port (over it, it touches it) and lets go: it snaps in.</summary>
 		static void Plug(RocketEnginNear_Thruster_AL thruster, Transform port)
 		{
-			GameScene.DragTo(thruster.gameObject, thruster.transform.parent.InverseTransformPoint(port.position),
-				() => thruster.SendMessage("OnTriggerEnter2D", port.GetComponent<Collider2D>()));
+			Assert.True(new Rect(0f, 0f, Screen.width, Screen.height).Contains(UICamera.mainCamera.WorldToScreenPoint(thruster.transform.position)));
+			Assert.True(GameScene.DragThrough(thruster.gameObject, port.gameObject, 1f, GameScene.OffCentre, port.gameObject));
 			EngineLoop.Run(1f);
 		}
 
