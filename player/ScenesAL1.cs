@@ -232,20 +232,35 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_P203_AL), component =>
 			{
 				// Four planks of their own, each carrying its answer label; the correct-answer window's eight plank labels.
+				// The planks lie under the answer-in animator's object, which stands the bridge's gaps (local y 720 to 920)
+				// and the planks' start (y -150) on the screen at 0.9 (as the character's walks to the gaps put them); its
+				// AnswerIn lays them out from their start into a row, where each one set aside goes back (defaultpos). The
+				// bridge's steps stand in its gaps (of levels 1 and 2; 4 and 5 in those of levels 3 to 5).
 				GameManager_P203_AL game = (GameManager_P203_AL)component;
+				Transform answers = game.answerinanim.transform;
+				answers.localPosition = new Vector3(-270f, -300f, 0f);
+				answers.localScale = new Vector3(0.9f, 0.9f, 1f);
+				AnimationClip answerIn = new AnimationClip("AnswerIn", 1f);
+				game.answerinanim.runtimeAnimatorController = new RuntimeAnimatorController { name = "P203_Answers" }.State(new AnimationClip("Idle", 1f)).State(answerIn);
+				UI2DSprite[] steps = { game.step1, game.step2, game.step3, game.step4, game.step5 };
+				float[] gaps = { 50f, 290f, 520f, 420f, 555f };
+				for (int i = 0; i < steps.Length; i++)
+				{
+					steps[i].transform.SetParent(answers, false);
+					steps[i].transform.localPosition = new Vector3(gaps[i], 820f, 0f);
+				}
 				UILabel[] labels = { game.ans1label, game.ans2label, game.ans3label, game.ans4label };
 				NewBridgeDrag_AL[] planks = new NewBridgeDrag_AL[4];
 				for (int i = 0; i < 4; i++)
 				{
-					planks[i] = Child("answerchoice" + (i + 1), game.transform).gameObject.AddComponent<NewBridgeDrag_AL>();
+					planks[i] = Child("answerchoice" + (i + 1), answers).gameObject.AddComponent<NewBridgeDrag_AL>();
 					planks[i].manager = game;
 					planks[i].childlabel = labels[i];
 					labels[i].transform.SetParent(planks[i].transform, false);
+					planks[i].defaultpos = new Vector3(220f * i - 330f, -150f, 0f);
+					answerIn.SetCurve(planks[i].name, typeof(Transform), "localPosition.x", AnimationCurve.Linear(0f, 0f, 1f, planks[i].defaultpos.x));
+					InPlace(game, planks[i].name, planks[i]);
 				}
-				game.answerchoice1 = planks[0];
-				game.answerchoice2 = planks[1];
-				game.answerchoice3 = planks[2];
-				game.answerchoice4 = planks[3];
 				for (int i = 0; i < 8; i++)
 					game.showcorrectplanklabel.Add(Child("showcorrectplanklabel" + i, game.transform).gameObject.AddComponent<UILabel>());
 			})

@@ -274,14 +274,16 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Shoot(game, GamesAL1.Question(game).answer == ">" ? "<" : ">")), "Compare decimals, fractions and place values");
 		}
 
-		/// <summary>Drops the dealt planks showing these numbers onto the first and third gaps of the bridge.</summary>
+		/// <summary>Once the planks are dealt (laid out by the answer-in), drops those showing these numbers onto the first and
+		/// third gaps of the bridge.</summary>
 		static void Bridge(GameManager_P203_AL game, string first, string third)
 		{
+			Assert.True(EngineLoop.RunUntil(() => game.submit, 10f));
 			NewBridgeDrag_AL[] planks = { game.answerchoice1, game.answerchoice2, game.answerchoice3, game.answerchoice4 };
 			NewBridgeDrag_AL firstPlank = planks.First(p => p.childlabel.text == first);
 			NewBridgeDrag_AL thirdPlank = planks.First(p => p.childlabel.text == third && p != firstPlank);
-			Drop(firstPlank, 50f);
-			Drop(thirdPlank, 500f);
+			Drop(firstPlank, game.step1);
+			Drop(thirdPlank, game.step3);
 		}
 
 		/// <summary>A dealt plank that is neither end of the pattern.</summary>
@@ -292,9 +294,11 @@ namespace Galrevia.Tests
 				.First(n => n != question.question_option_1 && n != question.question_option_3);
 		}
 
-		static void Drop(NewBridgeDrag_AL plank, float x)
+		/// <summary>Drags the plank from where it is drawn to the gap, let go at a user's aim there.</summary>
+		static void Drop(NewBridgeDrag_AL plank, UI2DSprite gap)
 		{
-			GameScene.DragTo(plank.gameObject, new Vector3(x, 800f, 0f));
+			GameScene.DragThrough(plank.gameObject, gap.gameObject, 1f, GameScene.OffCentre);
+			Assert.Equal(gap.transform.position, plank.transform.position);
 		}
 
 		[Fact]

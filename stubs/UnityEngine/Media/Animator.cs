@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Animator, animation clips and controllers (engine not rebuilt): keeps parameters and the state last played; with a controller, plays its states' clips on the engine's frames, takes its transitions and calls the clips' animation events. No pose is animated.
+// Stand-in for Unity's UnityEngine.Animator, animation clips and controllers (engine not rebuilt): keeps parameters and the state last played; with a controller, plays its states' clips on the engine's frames, takes its transitions, calls the clips' animation events and poses the local positions their curves animate (no other pose).
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -65,6 +65,28 @@ namespace UnityEngine
         {
             if (evt == null) throw new ArgumentNullException("evt");
             m_Events.Add(evt);
+        }
+
+        private readonly List<(string path, string property, AnimationCurve curve)> m_Curves = new List<(string, string, AnimationCurve)>();
+
+        // A curve of a transform's local position (localPosition.x, .y or .z) at the path below the animator's object.
+        public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve)
+        {
+            if (type == typeof(Transform) && propertyName.StartsWith("localPosition.", StringComparison.Ordinal))
+                m_Curves.Add((relativePath, propertyName, curve));
+        }
+
+        // The pose at the time: each curve's value set on its transform.
+        internal void Pose(Transform root, float time)
+        {
+            foreach ((string path, string property, AnimationCurve curve) in m_Curves)
+            {
+                Transform t = path.Length == 0 ? root : root.Find(path);
+                if (t == null) continue;
+                Vector3 p = t.localPosition;
+                p["xyz".IndexOf(property[property.Length - 1])] = curve.Evaluate(time);
+                t.localPosition = p;
+            }
         }
     }
 
@@ -483,7 +505,8 @@ namespace UnityEngine
         }
 
         // Plays on by deltaTime at the animator's speed (as the engine does each frame): the transitions first, then each
-        // playing state's time, calling the events its clip passes (those at the start time too on its first frame).
+        // playing state's time, posing its clip there and calling the events it passes (those at the start time too on its
+        // first frame).
         public void Update(float deltaTime)
         {
             Transit(Layer(0));
@@ -504,6 +527,7 @@ namespace UnityEngine
                 s.normalizedTime = to / length;
                 AnimationClip clip = ClipFor(name);
                 if (clip == null) continue;
+                clip.Pose(transform, clip.isLooping ? Mathf.Repeat(to, length) : Mathf.Clamp(to, 0f, length));
                 foreach (AnimationEvent e in clip.events)
                 {
                     float at = e.time;
