@@ -234,8 +234,9 @@ namespace Galrevia.Player
 				// Four planks of their own, each carrying its answer label; the correct-answer window's eight plank labels.
 				// The planks lie under the answer-in animator's object, which stands the bridge's gaps (local y 720 to 920)
 				// and the planks' start (y -150) on the screen at 0.9 (as the character's walks to the gaps put them); its
-				// AnswerIn lays them out from their start into a row, where each one set aside goes back (defaultpos). The
-				// bridge's steps stand in its gaps (of levels 1 and 2; 4 and 5 in those of levels 3 to 5).
+				// AnswerIn lays them out from their start into the row the scene holds them in, where each one set aside
+				// goes back (defaultpos). The bridge's steps stand in its gaps (of levels 1 and 2; 4 and 5 in those of
+				// levels 3 to 5).
 				GameManager_P203_AL game = (GameManager_P203_AL)component;
 				Transform answers = game.answerinanim.transform;
 				answers.localPosition = new Vector3(-270f, -300f, 0f);
@@ -257,7 +258,7 @@ namespace Galrevia.Player
 					planks[i].manager = game;
 					planks[i].childlabel = labels[i];
 					labels[i].transform.SetParent(planks[i].transform, false);
-					planks[i].defaultpos = new Vector3(220f * i - 330f, -150f, 0f);
+					planks[i].transform.localPosition = planks[i].defaultpos = new Vector3(220f * i - 330f, -150f, 0f);
 					answerIn.SetCurve(planks[i].name, typeof(Transform), "localPosition.x", AnimationCurve.Linear(0f, 0f, 1f, planks[i].defaultpos.x));
 					InPlace(game, planks[i].name, planks[i]);
 				}
