@@ -232,20 +232,36 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_P203_AL), component =>
 			{
 				// Four planks of their own, each carrying its answer label; the correct-answer window's eight plank labels.
+				// The planks lie under the answer-in animator's object, which stands the bridge's gaps (local y 720 to 920)
+				// and the planks' start (y -150) on the screen at 0.9 (as the character's walks to the gaps put them); its
+				// AnswerIn lays them out from their start into the row the scene holds them in, where each one set aside
+				// goes back (defaultpos). The bridge's steps stand in its gaps (of levels 1 and 2; 4 and 5 in those of
+				// levels 3 to 5).
 				GameManager_P203_AL game = (GameManager_P203_AL)component;
+				Transform answers = game.answerinanim.transform;
+				answers.localPosition = new Vector3(-270f, -300f, 0f);
+				answers.localScale = new Vector3(0.9f, 0.9f, 1f);
+				AnimationClip answerIn = new AnimationClip("AnswerIn", 1f);
+				game.answerinanim.runtimeAnimatorController = new RuntimeAnimatorController { name = "P203_Answers" }.State(new AnimationClip("Idle", 1f)).State(answerIn);
+				UI2DSprite[] steps = { game.step1, game.step2, game.step3, game.step4, game.step5 };
+				float[] gaps = { 50f, 290f, 520f, 420f, 555f };
+				for (int i = 0; i < steps.Length; i++)
+				{
+					steps[i].transform.SetParent(answers, false);
+					steps[i].transform.localPosition = new Vector3(gaps[i], 820f, 0f);
+				}
 				UILabel[] labels = { game.ans1label, game.ans2label, game.ans3label, game.ans4label };
 				NewBridgeDrag_AL[] planks = new NewBridgeDrag_AL[4];
 				for (int i = 0; i < 4; i++)
 				{
-					planks[i] = Child("answerchoice" + (i + 1), game.transform).gameObject.AddComponent<NewBridgeDrag_AL>();
+					planks[i] = Child("answerchoice" + (i + 1), answers).gameObject.AddComponent<NewBridgeDrag_AL>();
 					planks[i].manager = game;
 					planks[i].childlabel = labels[i];
 					labels[i].transform.SetParent(planks[i].transform, false);
+					planks[i].transform.localPosition = planks[i].defaultpos = new Vector3(220f * i - 330f, -150f, 0f);
+					answerIn.SetCurve(planks[i].name, typeof(Transform), "localPosition.x", AnimationCurve.Linear(0f, 0f, 1f, planks[i].defaultpos.x));
+					InPlace(game, planks[i].name, planks[i]);
 				}
-				game.answerchoice1 = planks[0];
-				game.answerchoice2 = planks[1];
-				game.answerchoice3 = planks[2];
-				game.answerchoice4 = planks[3];
 				for (int i = 0; i < 8; i++)
 					game.showcorrectplanklabel.Add(Child("showcorrectplanklabel" + i, game.transform).gameObject.AddComponent<UILabel>());
 			})
@@ -870,8 +886,8 @@ namespace Galrevia.Player
 		static readonly bool ScenesAL1P193ToP313 =
 			AddScene(typeof(GameManager_P313_AL), component =>
 			{
-				// The hand and the cut slice drawn as sprites; the arrows step the answer label by one a press (their
-				// long-press script); six customer slots (each animated, with its normal and its hidden sad look)
+				// The hand and the cut slice drawn as sprites; the arrows, above and below the answer label, step it by one
+				// a press (their long-press script); six customer slots (each animated, with its normal and its hidden sad look)
 				// and the six customers spawned on them.
 				GameManager_P313_AL game = (GameManager_P313_AL)component;
 				foreach (GameObject piece in new[] { game.stealhand, game.cutcake })
@@ -883,6 +899,7 @@ namespace Galrevia.Player
 					press.self = arrow.gameObject.AddComponent<UI2DSprite>();
 					press.increase = arrow == game.arrowupcollider;
 					press.targetmax = 99;
+					arrow.transform.localPosition = game.answerlabel.transform.localPosition + new Vector3(0f, press.increase ? 120f : -120f, 0f);
 				}
 				for (int i = 0; i < 6; i++)
 				{
@@ -1111,7 +1128,10 @@ namespace Galrevia.Player
 				// glows) first and light second, its collider and width; a thruster's label first (it glows), its
 				// 100-wide sprite that fades, slides and turns, collider, drag, sound and script; the parent the
 				// thrusters wait in; the rocket's animated first child, the astronaut's hand; two explosions and
-				// two pulses; the correct-answer window's six thrusters and six ports.
+				// two pulses; the correct-answer window's six thrusters and six ports. The rocket (its ports where the
+				// code docks its thrusters, beside them), the astronaut and the thrusters it hands out (local y -800) stand
+				// in the world, which a round is played in at its tweens' start: at 0.75 (its other planets' scale), raised to
+				// show the thruster handed out and moved left to keep those waiting in the rocket (x -2000) off the screen.
 				GameManager_P220_AL game = (GameManager_P220_AL)component;
 				game.port.SetActive(false);
 				game.port = Child("Port", game.transform).gameObject;
@@ -1148,6 +1168,11 @@ namespace Galrevia.Player
 					for (int i = 0; i < 6; i++)
 						Child("label", Child(parts + i, shown)).gameObject.AddComponent<UILabel>();
 				}
+				foreach (GameObject part in new[] { game.rocket, game.astronaut, game.thrusters_Parent })
+					part.transform.SetParent(game.world.transform, false);
+				game.ports_Parent.transform.SetParent(game.rocket.transform, false);
+				game.world.GetComponent<TweenScale>().from = new Vector3(0.75f, 0.75f, 1f);
+				game.world.GetComponent<TweenPosition>().from = new Vector3(-150f, 150f, 0f);
 			});
 
 		/// <summary>
@@ -1169,7 +1194,15 @@ namespace Galrevia.Player
 				}
 			})
 			&& AddScene(typeof(AdaptiveLearningHintController), ClosedOnHint)
-			&& AddScene(typeof(GameInstructionAnimation), ClosedOnHint);
+			&& AddScene(typeof(GameInstructionAnimation), ClosedOnHint)
+			&& AddScene(typeof(AdaptiveLearningPauseMenu), menu =>
+			{
+				// Folded away as its resume and its audio settings' close leave it, until PauseGame (or the audio button) grows it.
+				foreach (string part in new[] { "blockerObjectOne", "darkLayerObject", "pauseMenuPanelObject", "blockerObjectTwo", "audioSettingPanelObject", "audioSettingButtonPressed" })
+					Get<GameObject>(menu, part).SetActive(false);
+				foreach (string part in new[] { "darkLayerObject", "pauseMenuPanelObject", "audioSettingPanelObject" })
+					Get<GameObject>(menu, part).transform.localScale = Vector3.zero;
+			});
 
 		/// <summary>A hint's close button, drawn on the hint, which is shown only while one plays.</summary>
 		static void ClosedOnHint(Component hint)

@@ -274,14 +274,16 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Shoot(game, GamesAL1.Question(game).answer == ">" ? "<" : ">")), "Compare decimals, fractions and place values");
 		}
 
-		/// <summary>Drops the dealt planks showing these numbers onto the first and third gaps of the bridge.</summary>
+		/// <summary>Once the planks are dealt (laid out by the answer-in), drops those showing these numbers onto the first and
+		/// third gaps of the bridge.</summary>
 		static void Bridge(GameManager_P203_AL game, string first, string third)
 		{
+			Assert.True(EngineLoop.RunUntil(() => game.submit, 10f));
 			NewBridgeDrag_AL[] planks = { game.answerchoice1, game.answerchoice2, game.answerchoice3, game.answerchoice4 };
 			NewBridgeDrag_AL firstPlank = planks.First(p => p.childlabel.text == first);
 			NewBridgeDrag_AL thirdPlank = planks.First(p => p.childlabel.text == third && p != firstPlank);
-			Drop(firstPlank, 50f);
-			Drop(thirdPlank, 500f);
+			Drop(firstPlank, game.step1);
+			Drop(thirdPlank, game.step3);
 		}
 
 		/// <summary>A dealt plank that is neither end of the pattern.</summary>
@@ -292,9 +294,11 @@ namespace Galrevia.Tests
 				.First(n => n != question.question_option_1 && n != question.question_option_3);
 		}
 
-		static void Drop(NewBridgeDrag_AL plank, float x)
+		/// <summary>Drags the plank from where it is drawn to the gap, let go at a user's aim there.</summary>
+		static void Drop(NewBridgeDrag_AL plank, UI2DSprite gap)
 		{
-			GameScene.DragTo(plank.gameObject, new Vector3(x, 800f, 0f));
+			GameScene.DragThrough(plank.gameObject, gap.gameObject, 1f, GameScene.OffCentre);
+			Assert.Equal(gap.transform.position, plank.transform.position);
 		}
 
 		[Fact]
@@ -1076,15 +1080,18 @@ namespace Galrevia.Tests
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
-		/// <summary>Steps the answer with the up or down arrow (a press each) to this number, then presses submit.</summary>
-		static void Share(GameManager_P313_AL game, int answer)
+		/// <summary>Once the answer panel is in, steps the answer with the up or down arrow (a tap each where it is drawn) to each
+		/// number in turn, then presses submit.</summary>
+		static void Share(GameManager_P313_AL game, params int[] answers)
 		{
-			int steps = answer - int.Parse(game.answerlabel.text);
-			GameObject arrow = (steps > 0 ? game.arrowupcollider : game.arrowdowncollider).gameObject;
-			for (int i = 0; i < System.Math.Abs(steps); i++)
+			Assert.True(EngineLoop.RunUntil(() => game.arrowdowncollider.enabled, 30f));
+			foreach (int answer in answers)
 			{
-				arrow.SendMessage("OnPress", true);
-				arrow.SendMessage("OnPress", false);
+				int steps = answer - int.Parse(game.answerlabel.text);
+				GameObject arrow = (steps > 0 ? game.arrowupcollider : game.arrowdowncollider).gameObject;
+				for (int i = 0; i < System.Math.Abs(steps); i++)
+					GameScene.Tap(arrow);
+				Assert.Equal(answer.ToString(), game.answerlabel.text);
 			}
 			game.SubmitAnswer();
 		}
@@ -1096,9 +1103,9 @@ namespace Galrevia.Tests
 			// 1/2 of a cake shared by 2: each gets 1/4.
 			Assert.Equal("1/2 2 1", game.qnumer.text + "/" + game.qdenom.text + " " + game.qwhole.text + " " + game.answerlabel.text);
 			Assert.True(GamesAL1.Answer(() => Share(game, 4)));
-			// 1/3 shared by 2 is not 1/5.
+			// 1/3 shared by 2 is not 1/5 (raised past it to 7, lowered to 5).
 			Assert.Equal("1/3 2", game.qnumer.text + "/" + game.qdenom.text + " " + game.qwhole.text);
-			Assert.False(GamesAL1.Answer(() => Share(game, 5)));
+			Assert.False(GamesAL1.Answer(() => Share(game, 7, 5)));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("4 5", GamesAL1.Answers[0].answer + " " + GamesAL1.Answers[1].answer);
 			Assert.False(string.IsNullOrEmpty(GamesAL1.Answers[1].question_id));
@@ -1300,11 +1307,11 @@ namespace Galrevia.Tests
 			return GameManager_P220_AL.Evaluate(part.GetChild(0).GetComponent<UILabel>().text);
 		}
 
-		/// <summary>Drags the thruster onto the port (over it, it touches it) and lets go: it snaps in.</summary>
+		/// <summary>Drags the thruster from where the screen shows it onto the port (over it, it touches it) and lets go: it snaps in.</summary>
 		static void Plug(RocketEnginNear_Thruster_AL thruster, Transform port)
 		{
-			GameScene.DragTo(thruster.gameObject, thruster.transform.parent.InverseTransformPoint(port.position),
-				() => thruster.SendMessage("OnTriggerEnter2D", port.GetComponent<Collider2D>()));
+			Assert.True(new Rect(0f, 0f, Screen.width, Screen.height).Contains(UICamera.mainCamera.WorldToScreenPoint(thruster.transform.position)));
+			Assert.True(GameScene.DragThrough(thruster.gameObject, port.gameObject, 1f, GameScene.OffCentre, port.gameObject));
 			EngineLoop.Run(1f);
 		}
 
