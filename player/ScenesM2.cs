@@ -162,11 +162,12 @@ namespace Galrevia.Player
 					Type[] ball = { typeof(P17_IndividualBallController_MagicMix) };
 					game.Question_BallObj = scene.Pieces("QuestionBall", 6, ball);
 					// The fake balls are found by name (only while active), Fake_Ball1 to Fake_Ball5; the code puts those its
-					// difficulty plays in the pool, whose grid lays its balls out in a row centred on its place: the first four
-					// stand in that row until then, the fifth, which the code never plays, is hidden.
+					// difficulty plays in the pool, whose grid lays its balls out in a row centred on its place: the three every
+					// difficulty plays stand in that row until then, the fourth (left out above difficulty 3) waits below the
+					// screen, the fifth, which the code never plays, is hidden.
 					GameObject[] fakeBalls = Enumerable.Range(1, 5).Select(i => scene.Add(Child("Fake_Ball" + i, game.transform).gameObject, ball)).ToArray();
 					for (int i = 0; i < 4; i++)
-						fakeBalls[i].transform.localPosition = game.AnswerPool.transform.localPosition + new Vector3(200f * i - 300f, 0f, 0f);
+						fakeBalls[i].transform.localPosition = game.AnswerPool.transform.localPosition + new Vector3(200f * i - 300f, i < 3 ? 0f : -2000f, 0f);
 					fakeBalls[4].SetActive(false);
 					game.AnswerPool.GetComponent<UIGrid>().pivot = UIWidget.Pivot.Center;
 					GameObject[] balls = game.Question_BallObj.Concat(fakeBalls).ToArray();

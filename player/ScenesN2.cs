@@ -316,6 +316,8 @@ namespace Galrevia.Player
 				BatteryMachines(game.character.transform, game.machine1.transform, game.machine1_100Indicator.transform, game.machine2.transform, game.button_Submit.transform);
 				game.machine1.AddComponent<BoxCollider2D>().isTrigger = true;
 				Child("Button", Child("Step0", game.tutorial_Objects.transform)).gameObject.AddComponent<UIEventTrigger>();
+				// The battery each of the three is copied from (NGUITools.AddChild) is an asset, out of the scene.
+				KeptAsPrefab(game, game.battery);
 			})
 			&& AddScene(typeof(GameManager_P275_Proto), component =>
 			{

@@ -837,9 +837,8 @@ namespace Galrevia.Tests
 					Assert.True(EngineLoop.RunUntil(() => !game.bool_Submitting, 30f), "the batteries were not offered");
 					BatteryFactor_Battery battery = System.Array.Find(game.battery_Parent.GetComponentsInChildren<BatteryFactor_Battery>(),
 						b => (b.transform.GetChild(3).GetChild(0).GetComponent<UILabel>().text + "/" + b.transform.GetChild(3).GetChild(1).GetComponent<UILabel>().text == "30/100") == right);
-					// The three batteries are pressed where they are drawn (as is the one they are copied from, at the middle);
-					// one is dragged onto the first machine and let go there.
-					Assert.Equal(4, GameScene.PressedWhereDrawn());
+					// The three batteries are pressed where they are drawn; one is dragged onto the first machine and let go there.
+					Assert.Equal(3, GameScene.PressedWhereDrawn());
 					Assert.True(GameScene.DragThrough(battery.gameObject, game.machine1, 1f, GameScene.OffCentre, game.machine1));
 				}
 				GamesN1.Answer(game, true, () => Plug(true));
