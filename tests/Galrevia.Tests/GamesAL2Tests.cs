@@ -1201,10 +1201,13 @@ namespace Galrevia.Tests
 
 		/// <summary>
 		/// Drags the pieces onto the cells that make the question's sum (the board's cells meeting each where it overlaps
-		/// them), one first let go over the filled answer row, which does not place it; or leaves the board empty; then submit.
+		/// them), one first let go over the filled answer row, which does not place it; or leaves the board empty, or with the
+		/// dealt piece of two cells alone placed (pair); then submit.
 		/// </summary>
-		static void AssemblePuzzle(P22_GameManager_195_AL game, bool right)
+		static void AssemblePuzzle(P22_GameManager_195_AL game, bool right, bool pair = false)
 		{
+			if (pair)
+				TetraPuzzle.PlacePair(game.gridArray, game.activePuzzlePiecesList);
 			List<System.ValueTuple<TetraPuzzlePiecesScript, int[]>> plan = new List<System.ValueTuple<TetraPuzzlePiecesScript, int[]>>();
 			List<TetraPuzzlePiecesScript> pieces = game.activePuzzlePiecesList.Select(p => p.GetComponent<TetraPuzzlePiecesScript>()).ToList();
 			Assert.True(!right || Solve(game.gridArray, game.questionIntValueArray, pieces, new bool[8], plan));
@@ -1227,7 +1230,9 @@ namespace Galrevia.Tests
 		{
 			P22_GameManager_195_AL game = AdaptiveLearningPlay.Start<P22_GameManager_195_AL>();
 			AdaptiveLearningPlay.AnswerRight(game, () => AssemblePuzzle(game, true));
-			AdaptiveLearningPlay.PlayToGameOver(game, () => AssemblePuzzle(game, false), "Add within 10000");
+			// The first wrong answer: a piece of two cells placed where it fits, the board left unfinished.
+			int wrong = 0;
+			AdaptiveLearningPlay.PlayToGameOver(game, () => AssemblePuzzle(game, false, wrong++ == 0), "Add within 10000");
 		}
 
 		/// <summary>

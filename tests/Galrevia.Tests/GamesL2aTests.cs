@@ -81,8 +81,15 @@ namespace Galrevia.Tests
 		{
 			// Difficulty 3: four pieces of four cells, one for each number of the sum and one more.
 			string question = "{\"id\":6,\"question\":\"3962+3433=7395\",\"difficulty\":3}";
-			using (LocalServer server = GamesL2a.Serve(195, 3, question, 6, out P22_TetraLot_ManagerScript game))
+			using (LocalServer server = GamesL2a.Serve(195, 3, question, 6, out P22_TetraLot_ManagerScript game, tutorial: true))
 			{
+				// The tutorial's sum on the pieces of the first levels, bent ones among them, fitted on the grid: praised, it goes on.
+				EngineLoop.Run(1f);
+				Assert.Contains(TetraPuzzle.FitPieces(game.gridArray, game.activePuzzlePiecesList, Scene.Get<int[]>(game, "questionIntValueArray")), TetraPuzzle.Bent);
+				game.OnClickSubmitButton();
+				EngineLoop.Run(0.5f);
+				Assert.True(game.tutorialObjectsScript.continueGamePanel.activeSelf);
+				game.OnClickContinueGameButton();
 				// Drags the piece holding each number onto its row of four cells (the board's cells meeting it where it
 				// overlaps them), then submits.
 				void Fit(params string[] rows)

@@ -1065,66 +1065,13 @@ namespace Galrevia.Tests
 			string question = GamesN1.Question("id", "1", "difficulty", "1", "question", "3962+3433=7395");
 			using (GamesN3.Serve(GamesN1.FiveOf(question), out P22_GameManager_195 game))
 			{
-				// Wrong: submitted with the pieces left aside.
-				GamesN1.Answer(game, true, () => { FitPieces(game); game.OnClickSubmitButton(); });
+				// Right: the pieces fitted to the sum. Wrong: a piece of two cells placed where it fits, the board left unfinished.
+				GamesN1.Answer(game, true, () => { EngineLoop.Run(3f); TetraPuzzle.FitPieces(game.gridArray, game.activePuzzlePiecesList, Scene.Get<int[]>(game, "questionIntValueArray")); game.OnClickSubmitButton(); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { EngineLoop.Run(3f); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, false, () => { EngineLoop.Run(3f); TetraPuzzle.PlacePair(game.gridArray, game.activePuzzlePiecesList); game.OnClickSubmitButton(); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
 				GamesN1.Finish(game, () => { EngineLoop.Run(3f); game.OnClickSubmitButton(); });
 			}
-		}
-
-		/// <summary>Cells (grid ids from a piece's first) each shape covers, in ascending order, as the pieces' placement check reads them.</summary>
-		static readonly System.Collections.Generic.Dictionary<char, int[]> Shapes = new System.Collections.Generic.Dictionary<char, int[]>
-		{
-			{ 'A', new[] { 0 } }, { 'B', new[] { 0, 1 } }, { 'C', new[] { 0, 1, 2 } }, { 'D', new[] { 0, 1, 2, 3 } }, { 'E', new[] { 0, 4 } },
-			{ 'F', new[] { 0, 4, 8 } }, { 'G', new[] { 0, 1, 4, 5 } }, { 'H', new[] { 0, 3, 4 } }, { 'I', new[] { 0, 4, 5 } }, { 'J', new[] { 0, 4, 5, 6 } },
-			{ 'M', new[] { 0, 1, 5 } }, { 'N', new[] { 0, 1, 5, 9 } }, { 'R', new[] { 0, 1, 5, 6 } }, { 'T', new[] { 0, 1, 3, 4 } }, { 'U', new[] { 0, 3, 4, 7 } },
-			{ 'V', new[] { 0, 3, 4, 5 } }, { 'W', new[] { 0, 4, 5, 8 } }, { 'X', new[] { 0, 1, 2, 5 } }, { 'Y', new[] { 0, 3, 4, 8 } }
-		};
-
-		/// <summary>
-		/// Finds where the pieces on screen fit the two numbers of the sum on the grid's first eight cells (digit for
-		/// digit), then drags each there (the board's cells meeting it where it overlaps them), one first over the filled
-		/// answer row, which does not place it.
-		/// </summary>
-		static void FitPieces(P22_GameManager_195 game)
-		{
-			EngineLoop.Run(3f);
-			int[] digits = Scene.Get<int[]>(game, "questionIntValueArray");
-			System.Collections.Generic.List<TetraPuzzlePiecesScript> pieces = game.activePuzzlePiecesList.Select(p => p.GetComponent<TetraPuzzlePiecesScript>()).ToList();
-			int?[] placed = new int?[pieces.Count];
-			bool[] used = new bool[13];
-			bool Fit(int cell)
-			{
-				for (; cell <= 8 && used[cell]; cell++) { }
-				if (cell > 8)
-					return true;
-				for (int i = 0; i < pieces.Count; i++)
-				{
-					int[] cells = Shapes[pieces[i].currentPuzzleType.ToString()[0]].Select(offset => cell + offset).ToArray();
-					if (placed[i] != null || cells.Any(c => c > 8 || used[c]) || cells.Where((c, k) => digits[c - 1] != pieces[i].puzzleValueList[k]).Any())
-						continue;
-					placed[i] = cell;
-					foreach (int c in cells)
-						used[c] = true;
-					if (Fit(cell))
-						return true;
-					placed[i] = null;
-					foreach (int c in cells)
-						used[c] = false;
-				}
-				return false;
-			}
-			Assert.True(Fit(1), "the pieces fit no way");
-			int[] moved = Enumerable.Range(0, pieces.Count).Where(i => placed[i] != null).ToArray();
-			// Let go over the filled answer row first: it is not placed.
-			GameObject first = GameScene.Reachable(moved.Select(i => pieces[i].gameObject));
-			GameScene.DragThrough(first, game.gridArray[8], 1f, GameScene.OffCentre, game.gridArray);
-			Assert.True(first.activeSelf);
-			GameScene.DragEach(moved.Select(i => (pieces[i].gameObject, game.gridArray[placed[i].Value - 1])), GameScene.OffCentre, game.gridArray);
-			foreach (int i in moved)
-				Assert.Equal(pieces[i].gameObject, game.gridArray[placed[i].Value + Shapes[pieces[i].currentPuzzleType.ToString()[0]].Last() - 1].GetComponent<TetraPuzzleGridScript>().collidedObject);
 		}
 	}
 }

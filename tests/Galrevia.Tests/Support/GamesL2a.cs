@@ -11,13 +11,14 @@ namespace Galrevia.Tests.Support
 	/// </summary>
 	public static class GamesL2a
 	{
-		/// <summary>Serves the question the given times over at this difficulty, opens the game and answers its tutorial prompt No.</summary>
-		public static LocalServer Serve<T>(int planet, int difficulty, string question, int count, out T game) where T : Component
+		/// <summary>Serves the question the given times over at this difficulty, opens the game and answers its tutorial prompt No
+		/// (Yes with tutorial).</summary>
+		public static LocalServer Serve<T>(int planet, int difficulty, string question, int count, out T game, bool tutorial = false) where T : Component
 		{
 			LocalServer server = GamesM2.Serve(GamesM2.Questions(planet, difficulty, string.Join(",", Enumerable.Repeat(question, count))));
 			game = GamesM2.Open<T>(server);
 			Assert.True(Scene.Get<GameObject>(game, "tutorialConfirmationPanel").activeSelf);
-			game.SendMessage("OnClickNoTutorialButton");
+			game.SendMessage(tutorial ? "OnClickYesTutorialButton" : "OnClickNoTutorialButton");
 			return server;
 		}
 
