@@ -251,16 +251,15 @@ namespace Galrevia.Player
 					steps[i].transform.localPosition = new Vector3(gaps[i], 820f, 0f);
 				}
 				UILabel[] labels = { game.ans1label, game.ans2label, game.ans3label, game.ans4label };
-				NewBridgeDrag_AL[] planks = new NewBridgeDrag_AL[4];
 				for (int i = 0; i < 4; i++)
 				{
-					planks[i] = Child("answerchoice" + (i + 1), answers).gameObject.AddComponent<NewBridgeDrag_AL>();
-					planks[i].manager = game;
-					planks[i].childlabel = labels[i];
-					labels[i].transform.SetParent(planks[i].transform, false);
-					planks[i].transform.localPosition = planks[i].defaultpos = new Vector3(220f * i - 330f, -150f, 0f);
-					answerIn.SetCurve(planks[i].name, typeof(Transform), "localPosition.x", AnimationCurve.Linear(0f, 0f, 1f, planks[i].defaultpos.x));
-					InPlace(game, planks[i].name, planks[i]);
+					NewBridgeDrag_AL plank = Child("answerchoice" + (i + 1), answers).gameObject.AddComponent<NewBridgeDrag_AL>();
+					plank.manager = game;
+					plank.childlabel = labels[i];
+					labels[i].transform.SetParent(plank.transform, false);
+					plank.transform.localPosition = plank.defaultpos = new Vector3(220f * i - 330f, -150f, 0f);
+					answerIn.SetCurve(plank.name, typeof(Transform), "localPosition.x", AnimationCurve.Linear(0f, 0f, 1f, plank.defaultpos.x));
+					InPlace(game, plank.name, plank);
 				}
 				for (int i = 0; i < 8; i++)
 					game.showcorrectplanklabel.Add(Child("showcorrectplanklabel" + i, game.transform).gameObject.AddComponent<UILabel>());

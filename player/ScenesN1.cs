@@ -372,13 +372,15 @@ namespace Galrevia.Player
 				// middle, so the train and the row both show; the boxes stand in the row from the start, where the code's
 				// ResetObject puts them. The long train of levels 4 and 5 is a train of its own.
 				component.transform.localPosition = new Vector3(0f, 350f, 0f);
+				Vector3 start = new Vector3(-900f, -700f, 0f);
+				const float apart = 360f;
 				Transform boxes = (Transform)FindField(component.GetType(), "answerBoxGroup").GetValue(component);
 				while (boxes.GetComponentsInChildren<AnswerBox_ChooChooDelivery>(true).Length < 4)
 					Create(typeof(AnswerBox_ChooChooDelivery), "AnswerBox" + boxes.GetComponentsInChildren<AnswerBox_ChooChooDelivery>(true).Length, boxes, new List<Component> { component }).gameObject.SetActive(true);
 				for (int i = 0; i < 4; i++)
-					boxes.GetChild(i).localPosition = new Vector3(-900f + 360f * (i + 1), -700f, 0f);
-				Put(component, "answerBoxStartPos", new Vector3(-900f, -700f, 0f));
-				Put(component, "distanceBetweenAnswerBox", 360f);
+					boxes.GetChild(i).localPosition = start + new Vector3(apart * (i + 1), 0f, 0f);
+				Put(component, "answerBoxStartPos", start);
+				Put(component, "distanceBetweenAnswerBox", apart);
 				Put(component, "longTrain", Create(typeof(LongTrain_ChooChooDelivery), "longTrain", component.transform, new List<Component>()));
 			})
 			// A train's head and cargo boxes, each its own; a cargo box's own numbers, its animated body first, and the
