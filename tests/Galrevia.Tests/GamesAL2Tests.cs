@@ -197,8 +197,8 @@ namespace Galrevia.Tests
 	
 		/// <summary>
 		/// Once the table's intro lets the discs be dragged, drags the disc of each term to the rule's slots in turn as NGUI
-		/// sends a user's drag: pressed where the disc is drawn, the finger moved with it onto the slot, let go there (NGUI
-		/// drops it on what its ray then meets).
+		/// sends a user's drag (DragThrough: pressed where the disc is drawn, the finger moved with it onto the slot, let go
+		/// there; NGUI drops it on what its ray then meets).
 		/// </summary>
 		static void SlotDiscs(P328_Ui ui, params string[] terms)
 		{
@@ -208,21 +208,7 @@ namespace Galrevia.Tests
 			for (int i = 0; i < terms.Length; i++)
 			{
 				GameObject disc = discs.First(d => d.variable == terms[i]).gameObject;
-				GameScene.PointAt(disc, GameScene.OffCentre);
-				Assert.Same(disc, UICamera.hoveredObject);
-				Vector2 from = Input.mousePosition, way = (Vector2)UICamera.mainCamera.WorldToScreenPoint(slots[i].transform.position) - (Vector2)UICamera.mainCamera.WorldToScreenPoint(disc.transform.position);
-				Input.SetMouseButton(0, true);
-				UICamera.Notify(disc, "OnPress", true);
-				UICamera.Notify(disc, "OnDragStart", null);
-				for (int step = 1; step <= 10; step++)
-				{
-					Input.SetMousePosition(from + way * step / 10f);
-					UICamera.Notify(disc, "OnDrag", way / 10f);
-					EngineLoop.RunFrames(1);
-				}
-				UICamera.Notify(disc, "OnDragEnd", null);
-				UICamera.Notify(disc, "OnPress", false);
-				Input.SetMouseButton(0, false);
+				GameScene.DragThrough(disc, slots[i].gameObject, 1f, GameScene.OffCentre);
 				Assert.Same(disc.GetComponent<P328_DataDiscDragDrop>(), slots[i].slottedDisc);
 			}
 		}
