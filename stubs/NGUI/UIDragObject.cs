@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UIDragObject (global namespace, plug-in not shipped): moves its target by the drag deltas it is sent, scaled per axis by dragMovement.
+// Stand-in for NGUI's UIDragObject (global namespace, plug-in not shipped): moves its target by the drag deltas it is sent, as far as the pointer moves on the screen, scaled per axis by dragMovement.
 using UnityEngine;
 
 public class UIDragObject : MonoBehaviour
@@ -46,14 +46,17 @@ public class UIDragObject : MonoBehaviour
 		}
 	}
 
-	/// The delta is in screen pixels; it is turned into the target's parent space by the UI root's scale.
+	/// The delta is in screen pixels: turned into world space through the UI root, then into the target's parent space,
+	/// so the point under the pointer stays under it whatever the scale of the parents between.
 	void OnDrag(Vector2 delta)
 	{
 		if (!mPressed || !enabled || !gameObject.activeInHierarchy || target == null) return;
 		mStarted = true;
-		float adjust = UIRoot.GetPixelSizeAdjustment(gameObject);
-		Vector3 offset = new Vector3(delta.x * adjust * scale.x, delta.y * adjust * scale.y, 0f);
-		target.localPosition += offset;
+		Vector3 move = new Vector3(delta.x, delta.y, 0f) * UIRoot.GetPixelSizeAdjustment(gameObject);
+		UIRoot root = NGUITools.FindInParents<UIRoot>(gameObject);
+		if (root != null) move = root.transform.TransformPoint(move) - root.transform.position;
+		if (target.parent != null) move = target.parent.InverseTransformVector(move);
+		target.localPosition += Vector3.Scale(move, scale);
 	}
 
 	void OnDragEnd()

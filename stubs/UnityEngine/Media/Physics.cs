@@ -193,6 +193,9 @@ namespace UnityEngine
 
         internal override float IntersectRay(Vector3 origin, Vector3 direction)
         {
+            // A box drawn with no width or height (scaled to zero) is met by no ray.
+            Vector3 drawn = Vector3.Scale(transform.lossyScale, size);
+            if (drawn.x == 0f || drawn.y == 0f) return -1f;
             // The map to local space is affine, so the ray parameter carries over unchanged.
             Vector3 lo = transform.InverseTransformPoint(origin);
             Vector3 ld = transform.InverseTransformPoint(origin + direction) - lo;

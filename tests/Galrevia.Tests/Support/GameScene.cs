@@ -190,7 +190,13 @@ namespace Galrevia.Tests.Support
 		/// <summary>The screen pixels that take what is moved onto the place.</summary>
 		static Vector2 Towards(Transform moved, GameObject place, GameObject item)
 		{
-			return (Vector2)(moved.parent.InverseTransformPoint(place.transform.position) - moved.localPosition) / UIRoot.GetPixelSizeAdjustment(item);
+			return OnScreen(place.transform.position) - OnScreen(moved.position);
+		}
+
+		/// <summary>Where the world place is drawn on the screen, in pixels.</summary>
+		static Vector2 OnScreen(Vector3 place)
+		{
+			return UICamera.mainCamera.WorldToScreenPoint(place);
 		}
 
 		/// <summary>The pointer the game moves while the screen is held (in the field given) touches the part: the part's
@@ -220,15 +226,14 @@ namespace Galrevia.Tests.Support
 		/// <summary>Drags the item by the screen pixels from its place to the given world place, as a user aims at a part they see.</summary>
 		public static void DragOnto(GameObject item, Vector3 place, Action over = null)
 		{
-			Vector3 local = item.transform.parent.InverseTransformPoint(place) - item.transform.localPosition;
-			DragBy(item, local / UIRoot.GetPixelSizeAdjustment(item), over);
+			DragBy(item, OnScreen(place) - OnScreen(item.transform.position), over);
 		}
 
 		/// <summary>Drags the piece by the screen distance that takes it to that local place (in its parent once pressed; its
 		/// press may put it under another).</summary>
 		public static void DragTo(GameObject piece, Vector3 place, Action over = null)
 		{
-			Drag(piece, () => (place - piece.transform.localPosition) / UIRoot.GetPixelSizeAdjustment(piece), over);
+			Drag(piece, () => OnScreen(piece.transform.parent.TransformPoint(place)) - OnScreen(piece.transform.position), over);
 		}
 
 		public static void DragBy(GameObject item, Vector2 pixels, Action over = null)
