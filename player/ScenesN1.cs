@@ -43,10 +43,11 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P197), component =>
 			{
-				// Four number stones of their own, each carrying its answer label, in place of the bare one wired; the
-				// tutorial's success overlay hidden until shown. The stones' panel stands 1150 below the bridge's (its slots'
-				// bands and places are its steps' and Jones's, 1150 up), the bridge 328 above the screen's middle, so the
-				// bridge from Jones to its top step and the stones' homes below it fill the screen.
+				// Four number stones of their own, each carrying its answer label, in place of the bare one wired, each at
+				// its home in the stones' rows (where the round puts it), which its Start keeps to go back to when let go
+				// off a step; the tutorial's success overlay hidden until shown. The stones' panel stands 1150 below the
+				// bridge's (its slots' bands and places are its steps' and Jones's, 1150 up), the bridge 328 above the
+				// screen's middle, so the bridge from Jones to its top step and the stones' homes below it fill the screen.
 				GameManager_P197 game = (GameManager_P197)component;
 				HiddenUntilShown(game, "tutorialsuccess");
 				game.transform.localPosition = new Vector3(0f, 328f, 0f);
@@ -61,6 +62,7 @@ namespace Galrevia.Player
 					labels[i].transform.SetParent(drag.transform, false);
 					drag.sprite = drag.gameObject.AddComponent<UI2DSprite>();
 					drag.highlight = Child("Highlight", drag.transform).gameObject;
+					drag.transform.localPosition = new Vector3(i % 2 == 0 ? -175f : 175f, i < 2 ? 539f : 368f, 0f);
 					InPlace(game, "drag" + (i + 1), drag);
 				}
 			})
@@ -297,8 +299,14 @@ namespace Galrevia.Player
 			{
 				// Each fraction bar's cells (as many as its name's denominator, eight for the first card's), and four
 				// weights of their own (in place of the bare one wired, each drawn), the first the right one, each hung on its
-				// scale in the drop zone the code takes a weight in (P209Scales).
+				// scale in the drop zone the code takes a weight in (P209Scales). A weight's tween takes it back to its row
+				// when it is let go off the scale: it stands still until the code plays it. Each weight shows its fraction
+				// (the numbers the code puts 24 above the middle, or at it for a whole number), the line and the denominator
+				// under it.
 				GameManager_P209 game = (GameManager_P209)component;
+				UILabel[] numerators = { game.answer1numer, game.answer2numer, game.answer3numer, game.answer4numer };
+				UILabel[] denominators = { game.answer1denom, game.answer2denom, game.answer3denom, game.answer4denom };
+				GameObject[] lines = { game.divline1, game.divline2, game.divline3, game.divline4 };
 				foreach (System.Reflection.FieldInfo field in typeof(GameManager_P209).GetFields())
 					if (field.FieldType == typeof(List<UI2DSprite>))
 					{
@@ -316,7 +324,14 @@ namespace Galrevia.Player
 					weights[i].defaultparent = game.gameObject;
 					weights[i].destinationparent = Child("scale" + (i + 1), game.transform).gameObject;
 					weights[i].tw = weights[i].gameObject.AddComponent<TweenPosition>();
+					weights[i].tw.enabled = false;
 					weights[i].gameObject.AddComponent<UI2DSprite>();
+					numerators[i].transform.SetParent(weights[i].transform, false);
+					numerators[i].transform.localPosition = new Vector3(0f, 24f, 0f);
+					lines[i].transform.SetParent(weights[i].transform, false);
+					lines[i].transform.localPosition = new Vector3(0f, -7f, 0f);
+					denominators[i].transform.SetParent(weights[i].transform, false);
+					denominators[i].transform.localPosition = new Vector3(0f, -38f, 0f);
 					InPlace(game, "drag" + (i + 1), weights[i]);
 				}
 				P209Scales(game.transform);
@@ -325,11 +340,15 @@ namespace Galrevia.Player
 			{
 				N1FillArrays(component, 8);
 				// Four weights of their own on the game (in place of the bare one wired), each with the scale it hangs on, the
-				// first the right one.
+				// first the right one; a weight's tween, on the weight itself, takes it back to its row when it is let go off
+				// the scale, and stands still until the code plays it.
 				GameManager_P209_QuestionSolver game = (GameManager_P209_QuestionSolver)component;
 				for (int i = 0; i < 4; i++)
 				{
 					P209_BalancingDrag weight = (P209_BalancingDrag)Create(typeof(P209_BalancingDrag), "drag" + (i + 1), game.transform, new List<Component> { game });
+					TweenPosition back = weight.gameObject.AddComponent<TweenPosition>();
+					back.enabled = false;
+					InPlace(weight, "tw", back);
 					weight.manager = game;
 					weight.answer = i + 1;
 					weight.defaultparent = game.gameObject;
@@ -337,13 +356,15 @@ namespace Galrevia.Player
 					InPlace(game, "drag" + (i + 1), weight);
 				}
 				P209Scales(game.transform);
-				// Its own revision bar, a star for each right answer of the streak that passes.
+				// Its own revision bar, a star for each right answer of the streak that passes: each star grows by its tween
+				// when the code plays it, empty until then.
 				ProgressionBar_RevisionModule bar = (ProgressionBar_RevisionModule)Create(typeof(ProgressionBar_RevisionModule), "RevisionBar", component.transform, new List<Component> { component });
 				N1FillArrays(bar, DataStorage_QuestionSolver.howManyInARowToPass);
 				foreach (TweenScale star in bar.starArr)
 				{
 					star.from = Vector3.zero;
 					star.to = Vector3.one;
+					star.enabled = false;
 				}
 			})
 			&& AddScene(typeof(GameManager_P10_New), component => N1CellPool(component, typeof(P10_CellController_New)))

@@ -114,7 +114,17 @@ namespace Galrevia.Tests
 			{
 				GameManager_P197 game = GamesN1.Start<GameManager_P197>(true);
 				GameP197_Drag[] drags = { game.drag1, game.drag2, game.drag3, game.drag4 };
-				GamesN1.Answer(game, true, () => { Drop(drags, "15", game.step3); Drop(drags, "25", game.step5); });
+				GamesN1.Answer(game, true, () =>
+				{
+					// Let go halfway to the top step (shown, no slot), a stone goes back to its home in the stones' rows on the
+					// screen, where it is pressed again and placed.
+					GameP197_Drag stone = System.Array.Find(drags, d => d.childlabel.text == "15");
+					Vector3 home = stone.transform.position;
+					GameScene.DragThrough(stone.gameObject, game.step1.gameObject, 0.5f, Vector2.zero);
+					Assert.Equal(home, stone.transform.position);
+					Drop(drags, "15", game.step3);
+					Drop(drags, "25", game.step5);
+				});
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 				GamesN1.Answer(game, false, () => { Drop(drags, "25", game.step3); Drop(drags, "15", game.step5); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
@@ -828,20 +838,26 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P209_EquivalentFractionWeightDroppedOnTheScale()
 		{
-			GameManager_P209 game = GamesN1.Start<GameManager_P209>();
-			System.Action<BalancingDrag> drop = weight =>
+			using (GamesN1.Serve("209", GamesN1.FiveOf(GamesN1.Question("id", "1", "question", "1/2", "answer", "2/4", "answer_option_1", "1/3", "answer_option_2", "3/4", "answer_option_3", "2/3")), "4"))
 			{
-				EngineLoop.Run(3f);
-				// The four weights are pressed where they are drawn, at a user's aim too; one is dropped on its scale.
-				Assert.Equal(4, GameScene.PressedWhereDrawn());
-				GameScene.AssertPressable(weight.gameObject);
-				GameScene.DragThrough(weight.gameObject, weight.destinationparent, 1f, GameScene.OffCentre);
-			};
-			GamesN1.Answer(game, true, () => drop(game.drag1));
-			Assert.Equal(1, GamesN1.CorrectCount(game));
-			GamesN1.Answer(game, false, () => drop(game.drag2));
-			Assert.Equal(1, GamesN1.CorrectCount(game));
-			GamesN1.Finish(game, () => drop(game.drag3));
+				GameManager_P209 game = GamesN1.Start<GameManager_P209>(true);
+				BalancingDrag[] weights = { game.drag1, game.drag2, game.drag3, game.drag4 };
+				System.Action<BalancingDrag> drop = weight =>
+				{
+					// From the first question the four weights stand apart, each pressed where it is drawn (at a user's aim
+					// too) and showing its fraction on it; one is dropped on its scale.
+					Assert.Equal(4, GameScene.PressedWhereDrawn());
+					Assert.Equal("2/4 1/3 3/4 2/3", string.Join(" ", weights.Select(w => string.Join("/", w.GetComponentsInChildren<UILabel>()
+						.OrderByDescending(label => label.transform.localPosition.y).Select(label => label.text)))));
+					GameScene.AssertPressable(weight.gameObject);
+					GameScene.DragThrough(weight.gameObject, weight.destinationparent, 1f, GameScene.OffCentre);
+				};
+				GamesN1.Answer(game, true, () => drop(game.drag1));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Answer(game, false, () => drop(game.drag2));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => drop(game.drag3));
+			}
 		}
 
 		/// <summary>The question solver keeps its own revision bar: a star per right answer in a row, all lost on a wrong one, its result card at the streak.</summary>
@@ -853,22 +869,28 @@ namespace Galrevia.Tests
 			// The four weights are pressed where they are drawn (no bare one left at its middle).
 			Assert.Equal(4, GameScene.PressedWhereDrawn());
 			ProgressionBar_RevisionModule bar = ProgressionBar_RevisionModule.Instance;
+			System.Func<string> stars = () => string.Concat(bar.starArr.Select(star => star.transform.localScale == Vector3.one ? "*" : "-"));
 			System.Action<P209_BalancingDrag> drop = weight =>
 			{
 				EngineLoop.Run(3f);
 				GameScene.DragThrough(weight.gameObject, weight.destinationparent, 1f, GameScene.OffCentre);
 				EngineLoop.Run(8f);
 			};
+			// A weight let go beside the scale goes back to its row (it is pressed there again for the wrong answer).
+			EngineLoop.Run(3f);
+			GameScene.DragThrough(game.drag2.gameObject, game.drag2.destinationparent, 1f, new Vector2(250f, 0f));
+			EngineLoop.Run(2f);
+			Assert.Equal(game.drag2.defaultpos, game.drag2.transform.localPosition);
 			drop(game.drag1);
 			Assert.Equal(1, GamesN1.CorrectCount(game));
-			Assert.Equal(Vector3.one, bar.starArr[0].transform.localScale);
+			Assert.Equal("*----", stars());
 			drop(game.drag2);
 			Assert.Equal(1, GamesN1.CorrectCount(game));
-			Assert.Equal(Vector3.zero, bar.starArr[0].transform.localScale);
+			Assert.Equal("-----", stars());
 			for (int i = 0; i < 10 && !game.QS_ResultCard.activeSelf; i++)
 				drop(game.drag1);
 			Assert.True(game.QS_ResultCard.activeSelf);
-			Assert.Equal(Vector3.one, bar.starArr[bar.starArr.Length - 1].transform.localScale);
+			Assert.Equal("*****", stars());
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 	}
