@@ -586,7 +586,8 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_P300_AL), component =>
 			{
 				// The tray's ten table slots, two ingredients (each a sprite with its offset), the correct-answer window's
-				// factor label (the third piece of its first child), and the two boxes' insert points the coins are dropped on.
+				// factor label (the third piece of its first child), the two boxes' insert points the coins are dropped on,
+				// the coin the code copies and the row of its copies.
 				GameManager_P300_AL game = (GameManager_P300_AL)component;
 				for (int i = 0; i < 10; i++)
 					game.tableSlotList.Add(Child("tableSlot" + i, game.burgerTrayObject.transform));
@@ -597,7 +598,10 @@ namespace Galrevia.Player
 				Child("right", answer);
 				Child("factor", answer).gameObject.AddComponent<UILabel>();
 				P300InsertPoints(game.panelOneObject);
+				P300Coins(game.draggableChoiceRef, game.gridOfChoices, game.panelOneObject);
 			})
+			// P300_AL's coin is dragged by NGUI's UIDragDropItem, which drops it where the pointer is let go.
+			&& LeaveOut(typeof(DraggableFactorChoice_AL), typeof(UIDragObject))
 			&& AddScene(typeof(GameManager_P268_AL), component =>
 			{
 				// Node, knob and arm sized; a node with its number label second, in a row whose frame they spread over; the spy's animated

@@ -62,16 +62,11 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P300), component =>
 			{
-				// Ten slots on the table, one bun each; two ingredients; seven tutorial steps; the two boxes' insert points.
-				// The coin the code copies is kept out of play at the engine's scale, its press on a box of its own; the
-				// copies lie in a row on the panel of factor pairs, below the insert points.
+				// Ten slots on the table, one bun each; two ingredients; seven tutorial steps; the two boxes' insert points;
+				// the coin the code copies and the row of its copies.
 				GameManager_P300 game = (GameManager_P300)component;
 				P300InsertPoints(game.panelOneObject);
-				KeptAsPrefab(game, game.draggableChoiceRef.gameObject, true);
-				game.draggableChoiceRef.gameObject.AddComponent<BoxCollider>();
-				game.gridOfChoices.transform.SetParent(game.panelOneObject.transform, false);
-				game.gridOfChoices.transform.localPosition = new Vector3(0f, 350f, 0f);
-				game.gridOfChoices.pivot = UIWidget.Pivot.Center;
+				P300Coins(game.draggableChoiceRef, game.gridOfChoices, game.panelOneObject);
 				for (int i = 0; i < 10; i++)
 					game.tableSlotList.Add(Child("TableSlot" + i, game.transform));
 				for (int i = 0; i < 2; i++)
@@ -425,6 +420,18 @@ namespace Galrevia.Player
 				opening.height = 150;
 				insert.gameObject.AddComponent<BoxCollider>();
 			}
+		}
+
+		/// <summary>P300's coin the code copies (in either P300 scene), kept out of play at the engine's scale, its press on a
+		/// box its sprite's size; the copies lie in a row on the panel of factor pairs, below the insert points.</summary>
+		static void P300Coins(Component coin, UIGrid row, GameObject panel)
+		{
+			UIWidget drawn = Get<UI2DSprite>(coin, "choiceImage");
+			KeptAsPrefab(coin, coin.gameObject, true);
+			coin.gameObject.AddComponent<BoxCollider>().size = new Vector3(drawn.width, drawn.height, 0f);
+			row.transform.SetParent(panel.transform, false);
+			row.transform.localPosition = new Vector3(0f, 350f, 0f);
+			row.pivot = UIWidget.Pivot.Center;
 		}
 
 		/// <summary>A Musical Cells worksheet's rows of digit cells (so many in each) and its own symbol cell, where it has one.</summary>

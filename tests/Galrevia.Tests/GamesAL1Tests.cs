@@ -839,8 +839,8 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Release(game, GamesAL1.Question(game).answer != "TRUE")), "Recognise 2D shapes and their sides and corners");
 		}
 
-		/// <summary>Drags the coins of each number's factor pairs onto its box's insert point (pressed, dragged, dropped
-		/// and released as NGUI sends it), then picks the factor with the arrow and submits it.</summary>
+		/// <summary>Drags the coins of each number's factor pairs from where they are drawn onto its box's insert point
+		/// (pressed, dragged and let go there as NGUI sends it), then picks the factor with the arrow and submits it.</summary>
 		static void Serve(GameManager_P300_AL game, int factor)
 		{
 			dynamic question = GamesAL1.Question(game);
@@ -848,7 +848,7 @@ namespace Galrevia.Tests
 				foreach (string pair in (point == "LeftInsertPoint" ? (string)question.answer_number1 : (string)question.answer_number2).Split(','))
 				{
 					GameObject coin = Scene.Get<List<DraggableFactorChoice_AL>>(game, "draggableFactorChoiceList").First(choice => choice.GetChoiceLabel() == pair).gameObject;
-					GameScene.DragOnto(coin, game.panelOneObject.transform.Find(point).gameObject);
+					GameScene.DragThrough(coin, game.panelOneObject.transform.Find(point).gameObject, 1f, GameScene.OffCentre);
 					EngineLoop.Run(1f);
 				}
 			Assert.True(EngineLoop.RunUntil(() => game.submitButtonObject.activeSelf, 10f));

@@ -438,10 +438,12 @@ namespace Galrevia.Tests
 			game.ClickToSubmitAnswer();
 		}
 
-		/// <summary>Drags the coin of this pair from the grid onto the insert point, where it is pressed and let go, and lets it drop in.</summary>
+		/// <summary>Drags the coin of this pair from the grid (a press on it, or off its centre, meets it) onto the insert point,
+		/// where it is let go, and lets it drop in.</summary>
 		static void DropCoin(GameManager_P300 game, string pair, string point)
 		{
 			DraggableFactorChoice coin = game.gridOfChoices.GetComponentsInChildren<DraggableFactorChoice>().First(choice => choice.GetChoiceLabel() == pair);
+			GameScene.AssertPressable(coin.gameObject);
 			GameScene.DragThrough(coin.gameObject, game.panelOneObject.transform.Find(point).gameObject, 1f, GameScene.OffCentre);
 			EngineLoop.Run(1f);
 		}
