@@ -636,7 +636,8 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_P318_AL), component =>
 			{
 				// The grid's node is a 100-wide cell. The cube's net, the one shape the pool is cloned from (a dragged
-				// panel with its collider and tweens, its folding net of six squares), and the look of its eight nets.
+				// panel with its collider and tweens, its press starting its drag and its release ending it, its folding net
+				// of six squares), and the look of its eight nets; the nets offered in a row below the grid, off the building.
 				GameManager_P318_AL game = (GameManager_P318_AL)component;
 				UIWidget node = game.grid_Node.gameObject.AddComponent<UIWidget>();
 				node.width = node.height = 100;
@@ -649,12 +650,16 @@ namespace Galrevia.Player
 				shape.AddComponent<TweenScale>().enabled = false;
 				shape.AddComponent<TweenRotation>().enabled = false;
 				shape.AddComponent<TweenPosition>().enabled = false;
-				shape.AddComponent<ShapeManager_P318_AL>();
+				ShapeManager_P318_AL net = shape.AddComponent<ShapeManager_P318_AL>();
+				UIEventTrigger pressed = shape.AddComponent<UIEventTrigger>();
+				pressed.onPress.Add(new EventDelegate(net, nameof(ShapeManager_P318_AL.StartDrag)));
+				pressed.onRelease.Add(new EventDelegate(net, nameof(ShapeManager_P318_AL.StopDrag)));
 				Squares(Child("pieces", Child("net", shape.transform).gameObject.AddComponent<Animator>().transform));
 				game.list_Shapes.Add(shape.transform);
 				Transform nets = Child("Cube", game.sprites_Parent);
 				for (int i = 0; i < 8; i++)
 					Squares(Child("net" + i, nets));
+				game.answers_Parent.localPosition = new Vector3(0f, -430f, 0f);
 			})
 			&& AddScene(typeof(GameManager_P296_AL), component =>
 			{

@@ -1002,16 +1002,16 @@ namespace Galrevia.Tests
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
-		/// <summary>Once the nets are dealt, drags the one for the building (or another) onto the building and lets go.</summary>
+		/// <summary>Once the nets are dealt (none on the building, where one sent home would land), drags the one for the
+		/// building (or another) from where it is drawn onto the building and lets go there (NGUI's press, drag and release,
+		/// the contact from the colliders' overlap).</summary>
 		static void PickNet(GameManager_P318_AL game, bool right)
 		{
 			Assert.True(EngineLoop.RunUntil(() => !game.bool_Submitting, 30f));
 			Transform building = game.questions_Parent.GetChild(0);
+			Assert.DoesNotContain(game.answers_Parent.Cast<Transform>(), n => n.GetComponent<Collider2D>().IsTouching(building.GetComponent<Collider2D>()));
 			Transform net = game.answers_Parent.Cast<Transform>().First(n => (n.name == building.name) == right);
-			ShapeManager_P318_AL drag = net.GetComponent<ShapeManager_P318_AL>();
-			drag.StartDrag();
-			net.SendMessage("OnTriggerEnter2D", building.GetComponent<Collider2D>());
-			drag.StopDrag();
+			Assert.True(GameScene.DragThrough(net.gameObject, building.gameObject, 1f, Vector2.zero, building.gameObject));
 		}
 
 		[Fact]
