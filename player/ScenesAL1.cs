@@ -586,7 +586,8 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_P300_AL), component =>
 			{
 				// The tray's ten table slots, two ingredients (each a sprite with its offset), the correct-answer window's
-				// factor label (the third piece of its first child), and the two boxes' insert points the coins are dropped on.
+				// factor label (the third piece of its first child), the two boxes' insert points the coins are dropped on,
+				// the coin the code copies and the row of its copies.
 				GameManager_P300_AL game = (GameManager_P300_AL)component;
 				for (int i = 0; i < 10; i++)
 					game.tableSlotList.Add(Child("tableSlot" + i, game.burgerTrayObject.transform));
@@ -597,7 +598,10 @@ namespace Galrevia.Player
 				Child("right", answer);
 				Child("factor", answer).gameObject.AddComponent<UILabel>();
 				P300InsertPoints(game.panelOneObject);
+				P300Coins(game.draggableChoiceRef, game.gridOfChoices, game.panelOneObject);
 			})
+			// P300_AL's coin is dragged by NGUI's UIDragDropItem, which drops it where the pointer is let go.
+			&& LeaveOut(typeof(DraggableFactorChoice_AL), typeof(UIDragObject))
 			&& AddScene(typeof(GameManager_P268_AL), component =>
 			{
 				// Node, knob and arm sized; a node with its number label second, in a row whose frame they spread over; the spy's animated
@@ -632,7 +636,8 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_P318_AL), component =>
 			{
 				// The grid's node is a 100-wide cell. The cube's net, the one shape the pool is cloned from (a dragged
-				// panel with its collider and tweens, its folding net of six squares), and the look of its eight nets.
+				// panel with its collider and tweens, its press starting its drag and its release ending it, its folding net
+				// of six squares), and the look of its eight nets; the nets offered in a row below the grid, off the building.
 				GameManager_P318_AL game = (GameManager_P318_AL)component;
 				UIWidget node = game.grid_Node.gameObject.AddComponent<UIWidget>();
 				node.width = node.height = 100;
@@ -645,12 +650,16 @@ namespace Galrevia.Player
 				shape.AddComponent<TweenScale>().enabled = false;
 				shape.AddComponent<TweenRotation>().enabled = false;
 				shape.AddComponent<TweenPosition>().enabled = false;
-				shape.AddComponent<ShapeManager_P318_AL>();
+				ShapeManager_P318_AL net = shape.AddComponent<ShapeManager_P318_AL>();
+				UIEventTrigger pressed = shape.AddComponent<UIEventTrigger>();
+				pressed.onPress.Add(new EventDelegate(net, nameof(ShapeManager_P318_AL.StartDrag)));
+				pressed.onRelease.Add(new EventDelegate(net, nameof(ShapeManager_P318_AL.StopDrag)));
 				Squares(Child("pieces", Child("net", shape.transform).gameObject.AddComponent<Animator>().transform));
 				game.list_Shapes.Add(shape.transform);
 				Transform nets = Child("Cube", game.sprites_Parent);
 				for (int i = 0; i < 8; i++)
 					Squares(Child("net" + i, nets));
+				game.answers_Parent.localPosition = new Vector3(0f, -430f, 0f);
 			})
 			&& AddScene(typeof(GameManager_P296_AL), component =>
 			{
