@@ -177,11 +177,14 @@ namespace Galrevia.Player
 			AddScene(typeof(BridgeGameManager), component =>
 			{
 				// Planet 203 (the planet its result is scored and shown for): five numbers a question, eight
-				// walking frames, five steps side by side, four answer tiles each holding its label and dragged onto the steps;
+				// walking frames, five steps side by side, four answer tiles each holding its label and dragged onto the steps,
+				// each going back to its place in the row (its defaultpos) when let go off a free step;
 				// a tutorial of difficulty 1 or 2 has three steps, the last two 0 as in a reply's question.
 				BridgeGameManager game = (BridgeGameManager)component;
 				game.planetID = "203";
 				Bridge(game, 5, typeof(BridgeDrag), BridgeRow);
+				foreach (BridgeDrag tile in new[] { game.answer1, game.answer2, game.answer3, game.answer4 })
+					tile.defaultpos = tile.transform.localPosition;
 				game.TutorialDiff1[3] = game.TutorialDiff1[4] = game.TutorialDiff2[3] = game.TutorialDiff2[4] = 0;
 			})
 			&& AddScene(typeof(GameManagerP_Hex), component =>

@@ -844,7 +844,7 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
-		public void HoloBridgeTutorialRetriesAWrongBoardThenStartsTheRound()
+		public void HoloBridgeTutorialRetriesAWrongBoardThenPlaysTheRoundToTheResult()
 		{
 			string questions = "[" + string.Join(",", Enumerable.Range(1, 5).Select(id => "{\"id\":\"" + id + "\",\"difficulty\":\"1\""
 				+ string.Concat(Enumerable.Range(1, 3).Select(step => ",\"question_option_" + step + "\":\"" + 3 * step + "\"")) + "}")) + "]";
@@ -854,25 +854,37 @@ namespace Galrevia.Tests
 				M1Games.Loaded(game.panel_Loading);
 				game.tutorialconfirm();
 				BridgeDrag[] tiles = { game.answer1, game.answer2, game.answer3, game.answer4 };
-				void Drag(string first, string third)
+				void Drag(string second, string first, string third)
 				{
 					EngineLoop.Run(6.5f);
-					Assert.Equal("4", game.step2num.text);
+					Assert.Equal(second, game.step2num.text);
 					Assert.Equal(4, GameScene.PressedWhereDrawn());
 					foreach ((string number, UILabel step) in new[] { (first, game.step1num), (third, game.step3num) })
 						GameScene.Place(tiles.First(each => each.childlabel.text == number), step);
 				}
-				Drag("6", "2");
+				// A tile (the 6) let go halfway to a step goes back to its row, where it is pressed and placed again.
+				EngineLoop.Run(6.5f);
+				Vector3 row = game.answer4.transform.position;
+				GameScene.DragThrough(game.answer4.gameObject, game.step1num.gameObject, 0.5f, Vector2.zero);
+				Assert.Equal(row, game.answer4.transform.position);
+				Drag("4", "6", "2");
 				Assert.True(EngineLoop.RunUntil(() => game.WrongCard.activeSelf, 5f));
 				Assert.True(EngineLoop.RunUntil(() => !game.WrongCard.activeSelf, 5f));
-				Drag("2", "6");
+				Drag("4", "2", "6");
 				Assert.True(EngineLoop.RunUntil(() => game.Diamond.activeSelf, 10f));
 				Input.SetKey(KeyCode.Space, true);
 				EngineLoop.RunFrames(1);
 				Input.SetKey(KeyCode.Space, false);
 				Assert.False(game.tutorial);
-				Assert.Equal("6", game.step2num.text);
 				Assert.Equal("", game.userscore.text);
+				for (int question = 1; question <= 5; question++)
+				{
+					EngineLoop.RunUntil(() => game.Level == question, 15f);
+					Drag("6", "3", "9");
+				}
+				Assert.Contains("{\"question_id\":\"5\",\"answer\":\"3,6,9\",\"correct\":\"1\"}", M1Games.PostedResult(server, "203", 30f));
+				Assert.Equal("5000", game.userscore.text);
+				M1Games.ResultPageShows("19235", "100%");
 			}
 		}
 
