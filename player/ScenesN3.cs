@@ -358,6 +358,12 @@ namespace Galrevia.Player
 				(player.playerShakeLeft, player.playerShakeRight, player.playerDuration, player.motionDuration, player.shakeDuration) = (new Vector3(-10f, -250f), new Vector3(10f, -250f), 1f, 1f, 0.1f);
 				(enemy.enemyStartPos, enemy.enemyEndPos, enemy.enemyIdleMotionStart, enemy.enemyIdleMotionEnd) = (new Vector3(0f, 800f), new Vector3(0f, 300f), new Vector3(0f, 300f), new Vector3(0f, 320f));
 				(enemy.enemyShakeLeft, enemy.enemyShakeRight, enemy.enemyDuration, enemy.motionDuration, enemy.shakeDuration) = (new Vector3(-10f, 300f), new Vector3(10f, 300f), 1f, 1f, 0.1f);
+				// The curves the ships' tween plays: the move eased from start to end, the idle bob eased from its low to its high
+				// place (played there and back), the shake out to one side and back (looped).
+				AnimationCurve Eased() => AnimationCurve.EaseInOut(0f, 0f, 1f, 1f);
+				AnimationCurve Shake() => new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.5f, 1f), new Keyframe(1f, 0f));
+				(player.moveCurve, player.idleCurve, player.shakeCurve) = (Eased(), Eased(), Shake());
+				(enemy.moveCurve, enemy.idleCurve, enemy.shakeCurve) = (Eased(), Eased(), Shake());
 				enemy.laser.transform.SetParent(enemy.enemyObj.transform, false);
 				enemy.laser.speed = new Vector3(0f, 6f, 0f);
 				BoxCollider2D beam = enemy.laser.gameObject.AddComponent<BoxCollider2D>();

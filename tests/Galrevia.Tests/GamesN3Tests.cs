@@ -933,6 +933,19 @@ namespace Galrevia.Tests
 			string question = GamesN1.Question("id", "1", "question", "5 > 3", "answer", "TRUE");
 			using (GamesN3.Serve(GamesN1.FiveOf(question), out SpaceInvader.Manager.GameManager_SpaceInvader game))
 			{
+				// The ships fly in from off the screen (the enemy's above, the player's below) through the way to their stops,
+				// then bob there (the screen heights of the enemy's ship and the player's).
+				Vector2 At() => new Vector2(UICamera.mainCamera.WorldToScreenPoint(game.enemyShip.enemyObj.transform.position).y,
+					UICamera.mainCamera.WorldToScreenPoint(game.playerShip.playerObj.transform.position).y);
+				Vector2 start = At();
+				Assert.True(start.x > Screen.height && start.y < 0f);
+				EngineLoop.Run(0.5f);
+				Vector2 midway = At();
+				EngineLoop.RunUntil(() => game.trueButton.gameObject.activeSelf, 5f);
+				Vector2 stop = At();
+				Assert.True(midway.x < start.x && midway.x > stop.x && midway.y > start.y && midway.y < stop.y, "midway at " + midway);
+				EngineLoop.Run(0.5f);
+				Assert.True(At().x > stop.x && At().y > stop.y, "bobbing at " + At());
 				GamesN1.Answer(game, true, () => Judge(game, game.trueButton, game.SubmitTrueAnswer));
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 				GamesN1.Answer(game, false, () => Judge(game, game.falseButton, game.SubmitFalseAnswer));
