@@ -648,13 +648,7 @@ namespace Galrevia.Player
 				for (int i = 0; i < buttons.Length; i++)
 					buttons[i].AddComponent<P22_SlotColliderScript_315_AL>().answerShapeType = (P22_GameManager_315_AL.ShapeType)i;
 			})
-			&& AddScene(typeof(P48_GameManager_246_AL), component =>
-			{
-				// A load is a body tagged "One" that the container's trigger weighs.
-				P48_GameManager_246_AL game = (P48_GameManager_246_AL)component;
-				game.loadObjectPrefab.tag = "One";
-				game.loadObjectPrefab.AddComponent<BoxCollider2D>();
-			})
+			&& AddScene(typeof(P48_GameManager_246_AL), Loads)
 			// The area model's four cells, two by two (a row for each part of the first number, a column for each part of the
 			// second), 200 units apart; the four parts' buttons a chip is pressed out of in a row below. No chip is held yet,
 			// and the chip that is copied (a prefab, out of the scene) is over no cell. A cell's two holders, whose places the

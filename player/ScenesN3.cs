@@ -196,14 +196,7 @@ namespace Galrevia.Player
 				game.dragArea.cam = UICamera.mainCamera;
 				game.bigDevice.maximumValue = 10f;
 			})
-			&& AddScene(typeof(P48_GameManager_246), component =>
-			{
-				// A load is caught by the container's trigger by its tag; the load the code copies waits off the screen.
-				GameObject load = ((P48_GameManager_246)component).loadObjectPrefab;
-				load.tag = "One";
-				load.AddComponent<BoxCollider2D>();
-				load.transform.localPosition = new Vector3(0f, 2000f, 0f);
-			})
+			&& AddScene(typeof(P48_GameManager_246), Loads)
 			&& AddScene(typeof(P51_GameManager_257), component =>
 			{
 				// Each suspect meets the detector's trigger.
@@ -418,6 +411,21 @@ namespace Galrevia.Player
 		{
 			Put(game, "maxFillHeight", 750);
 			Put(game, "cooldownDuration", 0.5f);
+		}
+
+		/// <summary>
+		/// Planet 246's loads (normal and AL): a load is caught by the container's trigger by its tag; the load the code copies
+		/// waits off the screen. The left tap's (big) loads drop into the container's left half and the right tap's (small)
+		/// ones into its right half: the two taps' loads lie side by side, not one on the other.
+		/// </summary>
+		static void Loads(Component game)
+		{
+			GameObject load = Get<GameObject>(game, "loadObjectPrefab");
+			load.tag = "One";
+			load.AddComponent<BoxCollider2D>();
+			load.transform.localPosition = new Vector3(0f, 2000f, 0f);
+			Get<GameObject>(game, "leftLoadGeneratedPoint").transform.localPosition = new Vector3(-50f, 0f, 0f);
+			Get<GameObject>(game, "rightLoadGeneratedPoint").transform.localPosition = new Vector3(50f, 0f, 0f);
 		}
 
 		/// <summary>A grid of the given squares across and down, each 100 units (planets 302 and 274, normal and AL).</summary>

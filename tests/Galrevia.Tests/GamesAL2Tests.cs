@@ -362,7 +362,9 @@ namespace Galrevia.Tests
 			Assert.Equal("3 fuel", game.userAnswerString);
 		}
 
-		/// <summary>Taps the left and the right weight buttons the given times, each load falling into the container, then submit.</summary>
+		/// <summary>Taps the left and the right weight buttons the given times, each load falling into the container (the
+		/// contact where it overlaps the container's trigger), then submit; the first load of each button is pressed where it
+		/// is drawn.</summary>
 		static void Load(P48_GameManager_246_AL game, int left, int right)
 		{
 			for (int i = 0; i < left + right; i++)
@@ -372,8 +374,10 @@ namespace Galrevia.Tests
 				else
 					game.OnClickRightTapButton();
 				Transform load = game.loadObjectParent.transform.GetChild(game.loadObjectParent.transform.childCount - 1);
-				game.containerObject.SendMessage("OnTriggerEnter2D", load.GetComponent<Collider2D>());
+				new GameScene.Contacts(load.GetComponents<Collider2D>(), game.containerObject).Step();
 				EngineLoop.Run(0.5f);
+				if (i == 0 || i == left)
+					GameScene.AssertPressable(load.gameObject);
 			}
 			game.OnClickSubmitButton();
 		}

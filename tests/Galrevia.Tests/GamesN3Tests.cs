@@ -750,8 +750,8 @@ namespace Galrevia.Tests
 			}
 		}
 
-		/// <summary>Taps the left and right taps the given times; each load falls into the container (its trigger); a press
-		/// where the first is drawn reaches it.</summary>
+		/// <summary>Taps the left and right taps the given times; each load falls into the container (the contact where it
+		/// overlaps the container's trigger); a press where the first load of each tap is drawn reaches it.</summary>
 		static void Load(P48_GameManager_246 game, int left, int right)
 		{
 			EngineLoop.Run(2f);
@@ -762,9 +762,9 @@ namespace Galrevia.Tests
 				else
 					game.OnClickRightTapButton();
 				Transform load = game.loadObjectParent.transform.GetChild(game.loadObjectParent.transform.childCount - 1);
-				game.containerObject.SendMessage("OnTriggerEnter2D", load.GetComponent<Collider2D>());
+				new GameScene.Contacts(load.GetComponents<Collider2D>(), game.containerObject).Step();
 				EngineLoop.Run(0.5f);
-				if (i == 0)
+				if (i == 0 || i == left)
 					GameScene.AssertPressable(load.gameObject);
 			}
 		}
