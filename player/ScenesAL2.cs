@@ -137,8 +137,16 @@ namespace Galrevia.Player
 			// The Intro (as long as PrepareUI waits on it) grows the initial blocks in and at its end starts the falling.
 			&& AddScene(typeof(P334_Ui), ui => ui.GetComponent<Animator>().runtimeAnimatorController = Triggered("P334_Stage",
 				new AnimationClip("Intro", 3f, At(1f, "ShowInitialBlocks"), At(3f, "StartGame"))))
-			// The board's four columns the blocks stack in.
-			&& AddScene(typeof(P334_GameBoard), board => ((P334_GameBoard)board).columns = Places(board.transform, "Column", 4))
+			// The board's four columns the blocks stack in, side by side in the lanes the falling block moves along in the game
+			// area (200 units apart, its rows from 109 to 1117 up), under the pad: the lanes centred, the rows on the screen.
+			&& AddScene(typeof(P334_GameBoard), board =>
+			{
+				Transform area = Get<Transform>(board, "gameArea");
+				area.localPosition = new Vector3(-300f, -600f, 0f);
+				((P334_GameBoard)board).columns = Places(board.transform, "Column", 4);
+				for (int i = 0; i < 4; i++)
+					((P334_GameBoard)board).columns[i].localPosition = area.localPosition + new Vector3(200f * i, 0f, 0f);
+			})
 			// The pad a block is flung on (its code reads the touch itself) takes a press on a box over the board: its four
 			// columns (200 units each) wide, the screen high; not on the bare colliders its code's lookups would give it.
 			&& LeaveOut(typeof(P334_Controller), typeof(Collider))

@@ -983,12 +983,14 @@ namespace Galrevia.Tests
 
 		/// <summary>
 		/// Plays the board once the Intro animation has started it: each falling block is flung sideways to the column of
-		/// its number's band (or the next column) and flung down.
+		/// its number's band (or the next column) and flung down, and is then shown on the screen in its column, in the lane
+		/// it fell down.
 		/// </summary>
 		static void StackBlocks(GameManager_P334_AL game, bool right)
 		{
 			P334_Ui ui = Scene.Get<P334_Ui>(game, "gameUI");
 			P334_Controller controller = Scene.Get<P334_Controller>(ui, "controller");
+			Vector3 OnScreen(Component part) => UICamera.mainCamera.WorldToScreenPoint(part.transform.position);
 			Assert.True(EngineLoop.RunUntil(() => Scene.Get<bool>(ui.gameBoard, "gameRunning"), 10f));
 			while (Scene.Get<bool>(ui.gameBoard, "gameRunning"))
 			{
@@ -998,8 +1000,12 @@ namespace Galrevia.Tests
 					Fling(controller, new Vector2(300f, 0f));
 				for (int step = token.position.x; step > column; step--)
 					Fling(controller, new Vector2(-300f, 0f));
+				float lane = OnScreen(Scene.Get<P334_GameBlock>(ui.gameBoard, "tokenVisual")).x;
 				Fling(controller, new Vector2(0f, -300f));
 				EngineLoop.Run(0.5f);
+				Vector3 landed = OnScreen(Scene.Get<List<P334_GameBlock>>(ui.gameBoard, "blocks").Last());
+				Assert.Equal(lane, landed.x, 1f);
+				Assert.InRange(landed.y, 0f, Screen.height);
 			}
 		}
 
