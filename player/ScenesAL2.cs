@@ -317,11 +317,31 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(P337_Highlighter), highlighter =>
 			{
-				// Hidden until a block is pressed; its collider child that gathers the blocks it covers, and the four solution buttons.
+				// Hidden until a block is pressed; its collider child that gathers the blocks it covers. It stands on the pressed
+				// block and grows to the right over the blocks dragged across, as its width counts them (76 units for each block
+				// after the first): its place is its left edge.
 				highlighter.gameObject.SetActive(false);
+				highlighter.GetComponent<UIWidget>().pivot = UIWidget.Pivot.Left;
 				Child("Collider", highlighter.transform).gameObject.AddComponent<P337_HighlightCollider>();
 				((P337_Highlighter)highlighter).lastSelection = new List<P337_IceBlock>();
-				FindField(typeof(P337_Highlighter), "solutionButtons").SetValue(highlighter, Enumerable.Range(0, 4).Select(i => (P337_SolutionButton)Create(typeof(P337_SolutionButton), "Solution" + i, highlighter.transform, new List<Component>())).ToArray());
+				// The four solution buttons side by side in a row below the rows of ice, scaled to nothing until the highlighter
+				// shows them; each a button the size of its label that answers with the value it shows.
+				Transform choices = Get<TweenScale>(highlighter, "solutionChoiceTweenScale").transform;
+				choices.SetParent(highlighter.transform.parent, false);
+				choices.localPosition = new Vector3(0f, -360f, 0f);
+				choices.localScale = Vector3.zero;
+				P337_Ui ui = highlighter.transform.parent.GetComponent<P337_Ui>();
+				FindField(typeof(P337_Highlighter), "solutionButtons").SetValue(highlighter, Enumerable.Range(0, 4).Select(i =>
+				{
+					P337_SolutionButton button = (P337_SolutionButton)Create(typeof(P337_SolutionButton), "Solution" + i, choices, new List<Component>());
+					button.transform.localPosition = new Vector3(-225f + 150f * i, 0f, 0f);
+					EventDelegate pick = new EventDelegate(ui, nameof(P337_Ui.OnPressSolutionAnswer));
+					pick.parameters[0].obj = button;
+					pick.parameters[0].field = nameof(P337_SolutionButton.character);
+					button.gameObject.AddComponent<BoxCollider>().size = Drawn;
+					button.gameObject.AddComponent<UIButton>().onClick.Add(pick);
+					return button;
+				}).ToArray());
 			})
 			// The correct-answer window's twelve labels under the ice blocks.
 			&& AddScene(typeof(GameManager_P337_AL), game => FindField(typeof(GameManager_P337_AL), "iceBlockLabels").SetValue(game, Places(game.transform, "IceBlockLabel", 12).Select(label => label.gameObject.AddComponent<UILabel>()).ToArray()))

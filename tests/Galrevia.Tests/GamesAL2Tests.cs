@@ -1232,27 +1232,56 @@ namespace Galrevia.Tests
 		}
 
 		/// <summary>
-		/// Drags the highlighter across the blocks of the row's expected step (or across the first three, when that is
-		/// not the step) and lets go; a right step's result is then picked among the choices where the level offers them.
+		/// Selects the row's expected step (or the first three blocks, when that is not the step) as NGUI sends a user's touch:
+		/// its first block pressed where it is drawn, the finger dragged to the right until the highlighter's box covers the
+		/// step's last block (the blocks it comes to overlap meet its trigger), then let go. Where the level offers choices,
+		/// the step's result (or another value) is then tapped where it is drawn.
 		/// </summary>
-		static void Select(P337_Ui ui, bool right)
+		static void Select(P337_Ui ui, bool rightStep, bool rightChoice = true)
 		{
 			object[] move = { 0, null };
 			int start = (int)typeof(P337_Ui).GetMethod("GetStartIndexOfCorrectMove", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(ui, move);
-			if (!right)
+			if (!rightStep)
 				(start, move[0]) = (start == 0 ? 2 : 0, 3);
-			List<P337_IceBlock> blocks = ui.iceRows[ui.currentRow].GetBlocksWithData().Skip(start).Take((int)move[0]).ToList();
-			blocks[0].onPress.Invoke(blocks[0]);
-			foreach (P337_IceBlock block in blocks)
-				ui.GetComponentInChildren<P337_HighlightCollider>(true).SendMessage("OnTriggerEnter", block.GetComponent<Collider>());
-			blocks[0].onRelease.Invoke(blocks[0]);
-			if (right && !Scene.Get<bool>(ui, "disableSolutionChoice"))
-				ui.OnPressSolutionAnswer(((string)move[1]).Split("= ")[1]);
+			List<P337_IceBlock> row = ui.iceRows[ui.currentRow].GetBlocksWithData(), step = row.Skip(start).Take((int)move[0]).ToList();
+			P337_HighlightCollider highlight = ui.GetComponentInChildren<P337_HighlightCollider>(true);
+			List<Collider> met = new List<Collider>();
+			void Contacts()
+			{
+				foreach (Collider block in row.Select(b => b.GetComponent<Collider>()).Where(b => !met.Contains(b) && b.bounds.Intersects(highlight.GetComponent<Collider>().bounds)))
+				{
+					met.Add(block);
+					highlight.SendMessage("OnTriggerEnter", block);
+				}
+			}
+			GameObject pressed = step[0].gameObject;
+			GameScene.PointAt(pressed);
+			Assert.Same(pressed, UICamera.hoveredObject);
+			UICamera.currentCamera = UICamera.mainCamera;
+			UICamera.currentTouch = new UICamera.MouseOrTouch { pos = Input.mousePosition, pressed = pressed };
+			UICamera.Notify(pressed, "OnPress", true);
+			Contacts();
+			for (int pixels = 0; !met.Contains(step.Last().GetComponent<Collider>()) && pixels < 600; pixels += 4)
+			{
+				UICamera.Notify(pressed, "OnDrag", new Vector2(4f, 0f));
+				Contacts();
+			}
+			UICamera.Notify(pressed, "OnPress", false);
+			UICamera.currentTouch = null;
+			if (rightStep && !Scene.Get<bool>(ui, "disableSolutionChoice"))
+			{
+				string result = ((string)move[1]).Split("= ")[1];
+				P337_SolutionButton choice = Scene.Get<P337_SolutionButton[]>(Scene.Get<P337_Highlighter>(ui, "highlighter"), "solutionButtons")
+					.First(button => (button.character == result) == rightChoice);
+				GameScene.AssertPressable(choice.gameObject);
+				GameScene.Tap(choice.gameObject);
+			}
 		}
 
 		/// <summary>
 		/// Plays the question's rows as the stage's animation opens them (its intro the first, each shot the next): every
-		/// step right until one block is left, or the same wrong step twice; the end of the win or the game over answers.
+		/// step right until one block is left, or twice a mistake (the step's result not picked, then a wrong step); the end
+		/// of the win or the game over answers.
 		/// </summary>
 		static void BreakTheIce(GameManager_P337_AL game, bool right)
 		{
@@ -1264,7 +1293,7 @@ namespace Galrevia.Tests
 				Assert.True(EngineLoop.RunUntil(() => ui.currentRow == row && (P337_Ui.iceBlockInteractable || solved()), 10f));
 				if (solved())
 					return;
-				Select(ui, right);
+				Select(ui, right || step == 0, right);
 				if (right)
 					row++;
 			}
