@@ -137,8 +137,16 @@ namespace Galrevia.Player
 			// The Intro (as long as PrepareUI waits on it) grows the initial blocks in and at its end starts the falling.
 			&& AddScene(typeof(P334_Ui), ui => ui.GetComponent<Animator>().runtimeAnimatorController = Triggered("P334_Stage",
 				new AnimationClip("Intro", 3f, At(1f, "ShowInitialBlocks"), At(3f, "StartGame"))))
-			// The board's four columns the blocks stack in.
-			&& AddScene(typeof(P334_GameBoard), board => ((P334_GameBoard)board).columns = Places(board.transform, "Column", 4))
+			// The board's four columns the blocks stack in, side by side in the lanes the falling block moves along in the game
+			// area (200 units apart, its rows from 109 to 1117 up), under the pad: the lanes centred, the rows on the screen.
+			&& AddScene(typeof(P334_GameBoard), board =>
+			{
+				Transform area = Get<Transform>(board, "gameArea");
+				area.localPosition = new Vector3(-300f, -600f, 0f);
+				((P334_GameBoard)board).columns = Places(board.transform, "Column", 4);
+				for (int i = 0; i < 4; i++)
+					((P334_GameBoard)board).columns[i].localPosition = area.localPosition + new Vector3(200f * i, 0f, 0f);
+			})
 			// The pad a block is flung on (its code reads the touch itself) takes a press on a box over the board: its four
 			// columns (200 units each) wide, the screen high; not on the bare colliders its code's lookups would give it.
 			&& LeaveOut(typeof(P334_Controller), typeof(Collider))
@@ -309,11 +317,31 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(P337_Highlighter), highlighter =>
 			{
-				// Hidden until a block is pressed; its collider child that gathers the blocks it covers, and the four solution buttons.
+				// Hidden until a block is pressed; its collider child that gathers the blocks it covers. It stands on the pressed
+				// block and grows to the right over the blocks dragged across, as its width counts them (76 units for each block
+				// after the first): its place is its left edge.
 				highlighter.gameObject.SetActive(false);
+				highlighter.GetComponent<UIWidget>().pivot = UIWidget.Pivot.Left;
 				Child("Collider", highlighter.transform).gameObject.AddComponent<P337_HighlightCollider>();
 				((P337_Highlighter)highlighter).lastSelection = new List<P337_IceBlock>();
-				FindField(typeof(P337_Highlighter), "solutionButtons").SetValue(highlighter, Enumerable.Range(0, 4).Select(i => (P337_SolutionButton)Create(typeof(P337_SolutionButton), "Solution" + i, highlighter.transform, new List<Component>())).ToArray());
+				// The four solution buttons side by side in a row below the rows of ice, scaled to nothing until the highlighter
+				// shows them; each a button the size of its label that answers with the value it shows.
+				Transform choices = Get<TweenScale>(highlighter, "solutionChoiceTweenScale").transform;
+				choices.SetParent(highlighter.transform.parent, false);
+				choices.localPosition = new Vector3(0f, -360f, 0f);
+				choices.localScale = Vector3.zero;
+				P337_Ui ui = highlighter.transform.parent.GetComponent<P337_Ui>();
+				FindField(typeof(P337_Highlighter), "solutionButtons").SetValue(highlighter, Enumerable.Range(0, 4).Select(i =>
+				{
+					P337_SolutionButton button = (P337_SolutionButton)Create(typeof(P337_SolutionButton), "Solution" + i, choices, new List<Component>());
+					button.transform.localPosition = new Vector3(-225f + 150f * i, 0f, 0f);
+					EventDelegate pick = new EventDelegate(ui, nameof(P337_Ui.OnPressSolutionAnswer));
+					pick.parameters[0].obj = button;
+					pick.parameters[0].field = nameof(P337_SolutionButton.character);
+					button.gameObject.AddComponent<BoxCollider>().size = Drawn;
+					button.gameObject.AddComponent<UIButton>().onClick.Add(pick);
+					return button;
+				}).ToArray());
 			})
 			// The correct-answer window's twelve labels under the ice blocks.
 			&& AddScene(typeof(GameManager_P337_AL), game => FindField(typeof(GameManager_P337_AL), "iceBlockLabels").SetValue(game, Places(game.transform, "IceBlockLabel", 12).Select(label => label.gameObject.AddComponent<UILabel>()).ToArray()))
@@ -648,13 +676,7 @@ namespace Galrevia.Player
 				for (int i = 0; i < buttons.Length; i++)
 					buttons[i].AddComponent<P22_SlotColliderScript_315_AL>().answerShapeType = (P22_GameManager_315_AL.ShapeType)i;
 			})
-			&& AddScene(typeof(P48_GameManager_246_AL), component =>
-			{
-				// A load is a body tagged "One" that the container's trigger weighs.
-				P48_GameManager_246_AL game = (P48_GameManager_246_AL)component;
-				game.loadObjectPrefab.tag = "One";
-				game.loadObjectPrefab.AddComponent<BoxCollider2D>();
-			})
+			&& AddScene(typeof(P48_GameManager_246_AL), Loads)
 			// The area model's four cells, two by two (a row for each part of the first number, a column for each part of the
 			// second), 200 units apart; the four parts' buttons a chip is pressed out of in a row below. No chip is held yet,
 			// and the chip that is copied (a prefab, out of the scene) is over no cell. A cell's two holders, whose places the

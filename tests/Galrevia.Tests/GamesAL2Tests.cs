@@ -362,7 +362,9 @@ namespace Galrevia.Tests
 			Assert.Equal("3 fuel", game.userAnswerString);
 		}
 
-		/// <summary>Taps the left and the right weight buttons the given times, each load falling into the container, then submit.</summary>
+		/// <summary>Taps the left and the right weight buttons the given times, each load falling into the container (the
+		/// contact where it overlaps the container's trigger), then submit; the first load of each button is pressed where it
+		/// is drawn.</summary>
 		static void Load(P48_GameManager_246_AL game, int left, int right)
 		{
 			for (int i = 0; i < left + right; i++)
@@ -372,8 +374,10 @@ namespace Galrevia.Tests
 				else
 					game.OnClickRightTapButton();
 				Transform load = game.loadObjectParent.transform.GetChild(game.loadObjectParent.transform.childCount - 1);
-				game.containerObject.SendMessage("OnTriggerEnter2D", load.GetComponent<Collider2D>());
+				new GameScene.Contacts(load.GetComponents<Collider2D>(), game.containerObject).Step();
 				EngineLoop.Run(0.5f);
+				if (i == 0 || i == left)
+					GameScene.AssertPressable(load.gameObject);
 			}
 			game.OnClickSubmitButton();
 		}
@@ -979,12 +983,14 @@ namespace Galrevia.Tests
 
 		/// <summary>
 		/// Plays the board once the Intro animation has started it: each falling block is flung sideways to the column of
-		/// its number's band (or the next column) and flung down.
+		/// its number's band (or the next column) and flung down, and is then shown on the screen in its column, in the lane
+		/// it fell down.
 		/// </summary>
 		static void StackBlocks(GameManager_P334_AL game, bool right)
 		{
 			P334_Ui ui = Scene.Get<P334_Ui>(game, "gameUI");
 			P334_Controller controller = Scene.Get<P334_Controller>(ui, "controller");
+			Vector3 OnScreen(Component part) => UICamera.mainCamera.WorldToScreenPoint(part.transform.position);
 			Assert.True(EngineLoop.RunUntil(() => Scene.Get<bool>(ui.gameBoard, "gameRunning"), 10f));
 			while (Scene.Get<bool>(ui.gameBoard, "gameRunning"))
 			{
@@ -994,8 +1000,12 @@ namespace Galrevia.Tests
 					Fling(controller, new Vector2(300f, 0f));
 				for (int step = token.position.x; step > column; step--)
 					Fling(controller, new Vector2(-300f, 0f));
+				float lane = OnScreen(Scene.Get<P334_GameBlock>(ui.gameBoard, "tokenVisual")).x;
 				Fling(controller, new Vector2(0f, -300f));
 				EngineLoop.Run(0.5f);
+				Vector3 landed = OnScreen(Scene.Get<List<P334_GameBlock>>(ui.gameBoard, "blocks").Last());
+				Assert.Equal(lane, landed.x, 1f);
+				Assert.InRange(landed.y, 0f, Screen.height);
 			}
 		}
 
@@ -1222,27 +1232,56 @@ namespace Galrevia.Tests
 		}
 
 		/// <summary>
-		/// Drags the highlighter across the blocks of the row's expected step (or across the first three, when that is
-		/// not the step) and lets go; a right step's result is then picked among the choices where the level offers them.
+		/// Selects the row's expected step (or the first three blocks, when that is not the step) as NGUI sends a user's touch:
+		/// its first block pressed where it is drawn, the finger dragged to the right until the highlighter's box covers the
+		/// step's last block (the blocks it comes to overlap meet its trigger), then let go. Where the level offers choices,
+		/// the step's result (or another value) is then tapped where it is drawn.
 		/// </summary>
-		static void Select(P337_Ui ui, bool right)
+		static void Select(P337_Ui ui, bool rightStep, bool rightChoice = true)
 		{
 			object[] move = { 0, null };
 			int start = (int)typeof(P337_Ui).GetMethod("GetStartIndexOfCorrectMove", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(ui, move);
-			if (!right)
+			if (!rightStep)
 				(start, move[0]) = (start == 0 ? 2 : 0, 3);
-			List<P337_IceBlock> blocks = ui.iceRows[ui.currentRow].GetBlocksWithData().Skip(start).Take((int)move[0]).ToList();
-			blocks[0].onPress.Invoke(blocks[0]);
-			foreach (P337_IceBlock block in blocks)
-				ui.GetComponentInChildren<P337_HighlightCollider>(true).SendMessage("OnTriggerEnter", block.GetComponent<Collider>());
-			blocks[0].onRelease.Invoke(blocks[0]);
-			if (right && !Scene.Get<bool>(ui, "disableSolutionChoice"))
-				ui.OnPressSolutionAnswer(((string)move[1]).Split("= ")[1]);
+			List<P337_IceBlock> row = ui.iceRows[ui.currentRow].GetBlocksWithData(), step = row.Skip(start).Take((int)move[0]).ToList();
+			P337_HighlightCollider highlight = ui.GetComponentInChildren<P337_HighlightCollider>(true);
+			List<Collider> met = new List<Collider>();
+			void Contacts()
+			{
+				foreach (Collider block in row.Select(b => b.GetComponent<Collider>()).Where(b => !met.Contains(b) && b.bounds.Intersects(highlight.GetComponent<Collider>().bounds)))
+				{
+					met.Add(block);
+					highlight.SendMessage("OnTriggerEnter", block);
+				}
+			}
+			GameObject pressed = step[0].gameObject;
+			GameScene.PointAt(pressed);
+			Assert.Same(pressed, UICamera.hoveredObject);
+			UICamera.currentCamera = UICamera.mainCamera;
+			UICamera.currentTouch = new UICamera.MouseOrTouch { pos = Input.mousePosition, pressed = pressed };
+			UICamera.Notify(pressed, "OnPress", true);
+			Contacts();
+			for (int pixels = 0; !met.Contains(step.Last().GetComponent<Collider>()) && pixels < 600; pixels += 4)
+			{
+				UICamera.Notify(pressed, "OnDrag", new Vector2(4f, 0f));
+				Contacts();
+			}
+			UICamera.Notify(pressed, "OnPress", false);
+			UICamera.currentTouch = null;
+			if (rightStep && !Scene.Get<bool>(ui, "disableSolutionChoice"))
+			{
+				string result = ((string)move[1]).Split("= ")[1];
+				P337_SolutionButton choice = Scene.Get<P337_SolutionButton[]>(Scene.Get<P337_Highlighter>(ui, "highlighter"), "solutionButtons")
+					.First(button => (button.character == result) == rightChoice);
+				GameScene.AssertPressable(choice.gameObject);
+				GameScene.Tap(choice.gameObject);
+			}
 		}
 
 		/// <summary>
 		/// Plays the question's rows as the stage's animation opens them (its intro the first, each shot the next): every
-		/// step right until one block is left, or the same wrong step twice; the end of the win or the game over answers.
+		/// step right until one block is left, or twice a mistake (the step's result not picked, then a wrong step); the end
+		/// of the win or the game over answers.
 		/// </summary>
 		static void BreakTheIce(GameManager_P337_AL game, bool right)
 		{
@@ -1254,7 +1293,7 @@ namespace Galrevia.Tests
 				Assert.True(EngineLoop.RunUntil(() => ui.currentRow == row && (P337_Ui.iceBlockInteractable || solved()), 10f));
 				if (solved())
 					return;
-				Select(ui, right);
+				Select(ui, right || step == 0, right);
 				if (right)
 					row++;
 			}
