@@ -1307,11 +1307,15 @@ namespace Galrevia.Tests
 			return GameManager_P220_AL.Evaluate(part.GetChild(0).GetComponent<UILabel>().text);
 		}
 
-		/// <summary>Drags the thruster from where the screen shows it onto the port (over it, it touches it) and lets go: it snaps in.</summary>
-		static void Plug(RocketEnginNear_Thruster_AL thruster, Transform port)
+		/// <summary>Drags the thruster from where the screen shows it onto the port (it touches the ports it passes over), the
+		/// pointer kept on the screen, and lets go: it docks on the port in this one drag and snaps in.</summary>
+		static void Plug(RocketEnginNear_Thruster_AL thruster, Transform port, GameObject[] ports)
 		{
-			Assert.True(new Rect(0f, 0f, Screen.width, Screen.height).Contains(UICamera.mainCamera.WorldToScreenPoint(thruster.transform.position)));
-			Assert.True(GameScene.DragThrough(thruster.gameObject, port.gameObject, 1f, GameScene.OffCentre, port.gameObject));
+			Rect screen = new Rect(0f, 0f, Screen.width, Screen.height);
+			Assert.True(screen.Contains(UICamera.mainCamera.WorldToScreenPoint(thruster.transform.position)));
+			Assert.True(GameScene.DragThrough(thruster.gameObject, port.gameObject, 1f, GameScene.OffCentre, ports));
+			Assert.True(screen.Contains(Input.mousePosition));
+			Assert.Same(port, thruster.transform.parent);
 			EngineLoop.Run(1f);
 		}
 
@@ -1324,7 +1328,7 @@ namespace Galrevia.Tests
 				Transform thruster = null;
 				Assert.True(EngineLoop.RunUntil(() => !game.bool_Submitting && (thruster = game.thrusters_Parent.transform.Cast<Transform>().FirstOrDefault(t => t.gameObject.activeSelf)) != null, 30f));
 				Transform match = empty.FirstOrDefault(p => Value(p) == Value(thruster));
-				Plug(thruster.GetComponent<RocketEnginNear_Thruster_AL>(), right ? match : empty.FirstOrDefault(p => p != match) ?? match);
+				Plug(thruster.GetComponent<RocketEnginNear_Thruster_AL>(), right ? match : empty.FirstOrDefault(p => p != match) ?? match, game.list_Ports.Where(p => p.activeSelf).ToArray());
 			}
 		}
 
