@@ -342,8 +342,9 @@ namespace Galrevia.Player
 				Get<Animator>(ui, "anim").runtimeAnimatorController = Triggered("P328_Table", new AnimationClip("Intro", 1f, At(0.5f, "ShowDataDisc"), At(1f, "IntroEnd")));
 				// The disc cloned at each of its eight spawns (an asset, out of the scene) takes a press on NGUI's box over it;
 				// the spawns stand in a row below the table, the three slots of the rule (y = _ _ _) in a row above it, each
-				// drawn with its box a disc is dropped on, all 200 units apart; the table at their left shows five red values and
-				// their blue ones, a row each.
+				// drawn with its box a disc is dropped on, all 200 units apart, and holding the disc slotted in it in front of
+				// that box (its reparent target, nearer the camera), where a press meets the disc; the table at their left shows
+				// five red values and their blue ones, a row each.
 				GameObject disc = Get<P328_DataDiscDragDrop>(ui, "dataDiscPrefab").gameObject;
 				disc.AddComponent<BoxCollider>();
 				KeptAsPrefab(ui, disc);
@@ -357,6 +358,9 @@ namespace Galrevia.Player
 					slot.transform.localPosition = new Vector3(-200f + 200f * i, 150f, 0f);
 					slot.gameObject.AddComponent<UISprite>();
 					slot.gameObject.AddComponent<BoxCollider>();
+					Transform slotted = Child("Slotted", slot.transform);
+					slotted.localPosition = new Vector3(0f, 0f, -1f);
+					((P328_DataDiscDropContainer)slot).reparentTarget = slotted;
 					return (P328_DataDiscDropContainer)slot;
 				}).ToArray());
 				foreach (string values in new[] { "redVars", "blueVars" })

@@ -196,9 +196,9 @@ namespace Galrevia.Tests
 		}
 	
 		/// <summary>
-		/// Once the table's intro lets the discs be dragged, drags the disc of each term to the rule's slots in turn as NGUI
-		/// sends a user's drag (DragThrough: pressed where the disc is drawn, the finger moved with it onto the slot, let go
-		/// there; NGUI drops it on what its ray then meets).
+		/// Once the table's intro lets the discs be dragged, drags the disc of each term (none where null) to the rule's slots
+		/// in turn as NGUI sends a user's drag (DragThrough: pressed where the disc is drawn, in a slot too, the finger moved
+		/// with it onto the slot, let go there; NGUI drops it on what its ray then meets): that slot alone holds it.
 		/// </summary>
 		static void SlotDiscs(P328_Ui ui, params string[] terms)
 		{
@@ -206,11 +206,12 @@ namespace Galrevia.Tests
 			Assert.True(EngineLoop.RunUntil(() => discs.All(disc => disc.interactable && disc.transform.localScale == Vector3.one), 10f));
 			P328_DataDiscDropContainer[] slots = Scene.Get<P328_DataDiscDropContainer[]>(ui, "dropSlots");
 			for (int i = 0; i < terms.Length; i++)
-			{
-				GameObject disc = discs.First(d => d.variable == terms[i]).gameObject;
-				GameScene.DragThrough(disc, slots[i].gameObject, 1f, GameScene.OffCentre);
-				Assert.Same(disc.GetComponent<P328_DataDiscDragDrop>(), slots[i].slottedDisc);
-			}
+				if (terms[i] != null)
+				{
+					P328_DataDiscDragDrop disc = discs.First(d => d.variable == terms[i]);
+					GameScene.DragThrough(disc.gameObject, slots[i].gameObject, 1f, GameScene.OffCentre);
+					Assert.Equal(new[] { slots[i] }, slots.Where(slot => slot.slottedDisc == disc));
+				}
 		}
 
 		/// <summary>The terms of the rule with another operator's disc (a wrong rule).</summary>
@@ -224,10 +225,25 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P328_SlotsTheDiscsOfTheTablesEquation()
 		{
-			GameManager_P328_AL game = AdaptiveLearningPlay.Start<GameManager_P328_AL>();
+			Scene.Fresh();
+			GameManager_P328_AL game = GameScene.Open<GameManager_P328_AL>(adaptiveLearning: true);
 			P328_Ui ui = Scene.Get<P328_Ui>(game, "gameUI");
-			// The discs slotted in order make the equation the table's panel hands on.
-			AdaptiveLearningPlay.AnswerRight(game, () => SlotDiscs(ui, "3", "+", "x"));
+			// While the discs wait unseen (scale 0) for the table's intro, a tap where the instruction's close button is drawn
+			// meets the button and closes the instruction.
+			AdaptiveLearningHintController hint = AdaptiveLearningManager.Instance.GetHintController();
+			Assert.True(EngineLoop.RunUntil(hint.GetIsPlayingHintAnimation, 20f));
+			Assert.All(Scene.Get<List<P328_DataDiscDragDrop>>(ui, "dataDiscs"), disc => Assert.Equal(Vector3.zero, disc.transform.localScale));
+			GameScene.Tap(Scene.Get<UIButton>(hint, "closeButton").gameObject);
+			Assert.True(EngineLoop.RunUntil(() => !hint.GetIsPlayingHintAnimation(), 1f));
+			Assert.True(GameScene.RunUntilStarted(game, 20f));
+			Assert.True(EngineLoop.RunUntil(() => AdaptiveLearningPlay.QuestionShownAt() > 0f, 20f));
+			// The discs slotted in order make the equation the table's panel hands on; one slotted in the last slot first is
+			// moved on from there to the first.
+			AdaptiveLearningPlay.AnswerRight(game, () =>
+			{
+				SlotDiscs(ui, null, null, "3");
+				SlotDiscs(ui, "3", "+", "x");
+			});
 			AdaptiveLearningPlay.PlayToGameOver(game, () => SlotDiscs(ui, WrongRule(game, ui)), "Write an equation for a table of values");
 		}
 
