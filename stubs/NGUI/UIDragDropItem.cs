@@ -209,9 +209,14 @@ public class UIDragDropItem : MonoBehaviour
 		if (mGrid != null) mGrid.repositionNow = true;
 	}
 
+	/// The delta is in the UI root's units: turned into world space through the root, then into the item's parent space, so
+	/// the item stays under the pointer whatever the scale of the parents between.
 	protected virtual void OnDragDropMove(Vector2 delta)
 	{
-		mTrans.localPosition += new Vector3(delta.x, delta.y, 0f);
+		Vector3 move = new Vector3(delta.x, delta.y, 0f);
+		if (mRoot != null) move = mRoot.transform.TransformPoint(move) - mRoot.transform.position;
+		if (mTrans.parent != null) move = mTrans.parent.InverseTransformVector(move);
+		mTrans.localPosition += move;
 	}
 
 	/// Drops the item: into the container under the surface if there is one, else back to its parent.
