@@ -297,24 +297,11 @@ namespace Galrevia.Player
 				((GameManager_KnobTest)component).labelCurrentTime.gameObject.AddComponent<TweenScale>())
 			&& AddScene(typeof(GameManager_P209), component =>
 			{
-				// Each fraction bar's cells (as many as its name's denominator, eight for the first card's), and four
-				// weights of their own (in place of the bare one wired, each drawn), the first the right one, each hung on its
-				// scale in the drop zone the code takes a weight in (P209Scales). A weight's tween takes it back to its row
-				// when it is let go off the scale: it stands still until the code plays it. Each weight shows its fraction
-				// (the numbers the code puts 24 above the middle, or at it for a whole number), the line and the denominator
-				// under it.
+				// Four weights of their own (in place of the bare one wired, each drawn), the first the right one, each hung
+				// on its scale in the drop zone the code takes a weight in (P209Scales), each showing its value (P209Values).
+				// A weight's tween takes it back to its row when it is let go off the scale: it stands still until the code
+				// plays it.
 				GameManager_P209 game = (GameManager_P209)component;
-				UILabel[] numerators = { game.answer1numer, game.answer2numer, game.answer3numer, game.answer4numer };
-				UILabel[] denominators = { game.answer1denom, game.answer2denom, game.answer3denom, game.answer4denom };
-				GameObject[] lines = { game.divline1, game.divline2, game.divline3, game.divline4 };
-				foreach (System.Reflection.FieldInfo field in typeof(GameManager_P209).GetFields())
-					if (field.FieldType == typeof(List<UI2DSprite>))
-					{
-						List<UI2DSprite> cells = (List<UI2DSprite>)field.GetValue(game);
-						string digits = new string(Array.FindAll(field.Name.ToCharArray(), char.IsDigit));
-						for (int i = 0; i < (digits.Length > 0 ? int.Parse(digits) : 8); i++)
-							cells.Add(Child(field.Name + i, game.transform).gameObject.AddComponent<UI2DSprite>());
-					}
 				BalancingDrag[] weights = new BalancingDrag[4];
 				for (int i = 0; i < 4; i++)
 				{
@@ -326,22 +313,16 @@ namespace Galrevia.Player
 					weights[i].tw = weights[i].gameObject.AddComponent<TweenPosition>();
 					weights[i].tw.enabled = false;
 					weights[i].gameObject.AddComponent<UI2DSprite>();
-					numerators[i].transform.SetParent(weights[i].transform, false);
-					numerators[i].transform.localPosition = new Vector3(0f, 24f, 0f);
-					lines[i].transform.SetParent(weights[i].transform, false);
-					lines[i].transform.localPosition = new Vector3(0f, -7f, 0f);
-					denominators[i].transform.SetParent(weights[i].transform, false);
-					denominators[i].transform.localPosition = new Vector3(0f, -38f, 0f);
 					InPlace(game, "drag" + (i + 1), weights[i]);
 				}
+				game.drag1allfraction.AddRange(P209Values(game));
 				P209Scales(game.transform);
 			})
 			&& AddScene(typeof(GameManager_P209_QuestionSolver), component =>
 			{
-				N1FillArrays(component, 8);
 				// Four weights of their own on the game (in place of the bare one wired), each with the scale it hangs on, the
-				// first the right one; a weight's tween, on the weight itself, takes it back to its row when it is let go off
-				// the scale, and stands still until the code plays it.
+				// first the right one, each showing its value (P209Values); a weight's tween, on the weight itself, takes it
+				// back to its row when it is let go off the scale, and stands still until the code plays it.
 				GameManager_P209_QuestionSolver game = (GameManager_P209_QuestionSolver)component;
 				for (int i = 0; i < 4; i++)
 				{
@@ -355,13 +336,21 @@ namespace Galrevia.Player
 					weight.destinationparent = Child("scale" + (i + 1), game.transform).gameObject;
 					InPlace(game, "drag" + (i + 1), weight);
 				}
+				game.drag1allfraction.AddRange(P209Values(game));
+				N1FillArrays(component, 8);
 				P209Scales(game.transform);
 				// Its own revision bar, a star for each right answer of the streak that passes: each star grows by its tween
-				// when the code plays it, empty until then.
+				// when the code plays it, empty until then. The stars stand side by side where the code plays its particle
+				// for each (from particleStartPos, particlePosMultiplier apart), the line growing from the first to the right;
+				// the bar stands so that its row shows at the screen's top.
 				ProgressionBar_RevisionModule bar = (ProgressionBar_RevisionModule)Create(typeof(ProgressionBar_RevisionModule), "RevisionBar", component.transform, new List<Component> { component });
 				N1FillArrays(bar, DataStorage_QuestionSolver.howManyInARowToPass);
-				foreach (TweenScale star in bar.starArr)
+				bar.transform.localPosition = new Vector3(0f, -200f, 0f);
+				bar.progressLine.transform.localPosition = bar.particleStartPos;
+				for (int i = 0; i < bar.starArr.Length; i++)
 				{
+					TweenScale star = bar.starArr[i];
+					star.transform.localPosition = bar.particleStartPos + new Vector3(bar.particlePosMultiplier * i, 0f, 0f);
 					star.from = Vector3.zero;
 					star.to = Vector3.one;
 					star.enabled = false;
@@ -650,6 +639,55 @@ namespace Galrevia.Player
 			for (int i = 1; i <= 4; i++)
 				game.Find("scale" + i).localPosition = new Vector3(-30f, 280f, 0f);
 			game.localScale = new Vector3(0.7f, 0.7f, 1f);
+		}
+
+		/// <summary>
+		/// P209's values (both its games), on the weights drag1 to drag4 (the answer, then options 1 to 3) as the code shows
+		/// them by difficulty. From 3 up, numbers: a weight's numerator above its middle (where the code puts it at 4 and 5,
+		/// or at the middle for a whole number), its line and denominator under it, the line hidden until the code shows it.
+		/// At 1 and 2, shapes: each of One…, Two…, Three… and Four…DivisionN (the question's Question… stays at the game's
+		/// middle) holds its N pieces (…DivisionNlist) side by side as a bar across its weight; the code shades them (by
+		/// colour, or by showing the shaded ones) and shows the shape the denominator names, all hidden until then. Gives
+		/// drag1's pieces, the right answer's that its code tints.
+		/// </summary>
+		static List<UI2DSprite> P209Values(Component game)
+		{
+			List<UI2DSprite> answer = new List<UI2DSprite>();
+			string[] shapes = { "Question", "One", "Two", "Three", "Four" };
+			for (int which = 0; which < shapes.Length; which++)
+			{
+				Transform weight = which > 0 ? Get<Component>(game, "drag" + which).transform : game.transform;
+				if (which > 0)
+				{
+					foreach ((string part, float y) in new[] { ("answer" + which + "numer", 24f), ("divline" + which, -7f), ("answer" + which + "denom", -38f) })
+					{
+						object value = Get<object>(game, part);
+						Transform shown = value is GameObject line ? line.transform : ((Component)value).transform;
+						shown.SetParent(weight, false);
+						shown.localPosition = new Vector3(0f, y, 0f);
+					}
+					Get<GameObject>(game, "divline" + which).SetActive(false);
+				}
+				foreach (int count in new[] { 2, 3, 4, 6, 8 })
+				{
+					string name = shapes[which] + "Division" + count;
+					GameObject shape = Get<GameObject>(game, name);
+					shape.transform.SetParent(weight, false);
+					shape.SetActive(false);
+					System.Collections.IList pieces = Get<System.Collections.IList>(game, name + "list");
+					for (int i = 0; i < count; i++)
+					{
+						UI2DSprite piece = Child(name + "list" + i, shape.transform).gameObject.AddComponent<UI2DSprite>();
+						piece.width = 96 / count;
+						piece.height = 40;
+						piece.transform.localPosition = new Vector3(96f * (i + 0.5f) / count - 48f, 0f, 0f);
+						pieces.Add(pieces is List<GameObject> ? (object)piece.gameObject : piece);
+						if (which == 1)
+							answer.Add(piece);
+					}
+				}
+			}
+			return answer;
 		}
 
 		/// <summary>Gives each empty public array (or list) of objects or positions the count of entries the scene holds.</summary>

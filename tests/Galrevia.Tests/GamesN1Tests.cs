@@ -866,8 +866,16 @@ namespace Galrevia.Tests
 		{
 			GameManager_P209_QuestionSolver game = GameScene.Open<GameManager_P209_QuestionSolver>();
 			Assert.True(GameScene.RunUntilStarted(game), "it starts once its questions are in, with no tutorial");
-			// The four weights are pressed where they are drawn (no bare one left at its middle).
+			// The four weights are pressed where they are drawn (no bare one left at its middle). At its first difficulty each
+			// shows its fraction (2/4, 3/8, 5/6, 2/3) as a shape on it: its numerator's count of pieces shown, each drawn on it.
 			Assert.Equal(4, GameScene.PressedWhereDrawn());
+			foreach ((P209_BalancingDrag weight, List<GameObject> pieces, int shaded) in new[] { (game.drag1, game.OneDivision4list, 2),
+				(game.drag2, game.TwoDivision8list, 3), (game.drag3, game.ThreeDivision6list, 5), (game.drag4, game.FourDivision3list, 2) })
+			{
+				Assert.Equal(shaded, pieces.Count(piece => piece.activeInHierarchy));
+				foreach (GameObject piece in pieces.Where(piece => piece.activeInHierarchy))
+					GameScene.AssertPressable(weight.gameObject, piece);
+			}
 			ProgressionBar_RevisionModule bar = ProgressionBar_RevisionModule.Instance;
 			System.Func<string> stars = () => string.Concat(bar.starArr.Select(star => star.transform.localScale == Vector3.one ? "*" : "-"));
 			System.Action<P209_BalancingDrag> drop = weight =>
@@ -888,7 +896,11 @@ namespace Galrevia.Tests
 			Assert.Equal(1, GamesN1.CorrectCount(game));
 			Assert.Equal("-----", stars());
 			for (int i = 0; i < 10 && !game.QS_ResultCard.activeSelf; i++)
+			{
 				drop(game.drag1);
+				// Each star fills where the code plays its particle for it, beside the one before along the bar.
+				Assert.Equal(bar.progressParticle.transform.localPosition, bar.starArr[stars().LastIndexOf('*')].transform.localPosition);
+			}
 			Assert.True(game.QS_ResultCard.activeSelf);
 			Assert.Equal("*****", stars());
 			Assert.Equal(0, EngineLoop.ExceptionCount);
