@@ -154,8 +154,18 @@ namespace Galrevia.Player
 			&& AddScene(typeof(P334_Controller), controller => controller.gameObject.AddComponent<BoxCollider>().size = new Vector3(800f, 1080f, 0f))
 			&& AddScene(typeof(P334_CorrectAnswer), window =>
 			{
-				// The correct-answer window's four columns, each a grid of up to eight blocks.
+				// The correct-answer window's four columns, each a grid of up to eight blocks, side by side 200 units apart as
+				// the board's columns stand; each stacks the blocks it shows one above another (the board's 112-unit rows) up
+				// from a base that keeps a full column on the screen.
 				List<UIGrid> grids = Places(window.transform, "Column", 4).Select(column => column.gameObject.AddComponent<UIGrid>()).ToList();
+				for (int i = 0; i < 4; i++)
+				{
+					grids[i].transform.localPosition = new Vector3(-300f + 200f * i, -392f, 0f);
+					grids[i].arrangement = UIGrid.Arrangement.Vertical;
+					grids[i].cellHeight = 112f;
+					grids[i].pivot = UIWidget.Pivot.Bottom;
+					grids[i].hideInactive = true;
+				}
 				FindField(typeof(P334_CorrectAnswer), "columnGrids").SetValue(window, grids);
 				FindField(typeof(P334_CorrectAnswer), "columnBlocks").SetValue(window, grids.Select(grid => new p334_CorrectAnswerColumn { blocks = Places(grid.transform, "Block", 8).Select(block => block.gameObject).ToList() }).ToList());
 			})
@@ -317,9 +327,9 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(P337_Highlighter), highlighter =>
 			{
-				// Hidden until a block is pressed; its collider child that gathers the blocks it covers. It stands on the pressed
-				// block and grows to the right over the blocks dragged across, as its width counts them (76 units for each block
-				// after the first): its place is its left edge.
+				// Hidden until a block is pressed; its own HighlightCollider (the first its code finds) gathers the blocks its box
+				// covers. It stands on the pressed block and grows to the right over the blocks dragged across, as its width
+				// counts them (76 units for each block after the first): its place is its left edge.
 				highlighter.gameObject.SetActive(false);
 				highlighter.GetComponent<UIWidget>().pivot = UIWidget.Pivot.Left;
 				Child("Collider", highlighter.transform).gameObject.AddComponent<P337_HighlightCollider>();
@@ -343,8 +353,18 @@ namespace Galrevia.Player
 					return button;
 				}).ToArray());
 			})
-			// The correct-answer window's twelve labels under the ice blocks.
-			&& AddScene(typeof(GameManager_P337_AL), game => FindField(typeof(GameManager_P337_AL), "iceBlockLabels").SetValue(game, Places(game.transform, "IceBlockLabel", 12).Select(label => label.gameObject.AddComponent<UILabel>()).ToArray()))
+			&& AddScene(typeof(GameManager_P337_AL), game =>
+			{
+				// The correct-answer window's twelve labels under the ice blocks, a row of the blocks' 76-unit cells centred
+				// (label k at x -418 + 76k, where PrepareAnswer puts the window's highlighter on the step's first block); its
+				// highlighter grows to the right from there over the blocks its width counts after the first: its place is its
+				// left edge.
+				Transform[] labels = Places(game.transform, "IceBlockLabel", 12);
+				for (int k = 0; k < labels.Length; k++)
+					labels[k].localPosition = new Vector3(-418f + 76f * k, 0f, 0f);
+				FindField(typeof(GameManager_P337_AL), "iceBlockLabels").SetValue(game, labels.Select(label => label.gameObject.AddComponent<UILabel>()).ToArray());
+				Get<Transform>(game, "highlighter").GetComponent<UIWidget>().pivot = UIWidget.Pivot.Left;
+			})
 			// The stage's intro opens the first row at its end; a shot builds the next row at its shooting point; the win
 			// explodes the treasure and ends the question right, the game over ends it wrong.
 			&& AddScene(typeof(P337_StageAnimator), stage => stage.GetComponent<Animator>().runtimeAnimatorController = Triggered("P337_Stage",

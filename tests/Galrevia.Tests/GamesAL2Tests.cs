@@ -1028,6 +1028,14 @@ namespace Galrevia.Tests
 			GameManager_P334_AL game = AdaptiveLearningPlay.Start<GameManager_P334_AL>();
 			AdaptiveLearningPlay.AnswerRight(game, () => StackBlocks(game, true));
 			AdaptiveLearningPlay.PlayToGameOver(game, () => StackBlocks(game, false), "Add within 100 by place value");
+			// The correct-answer window shows each column's blocks in the lane of its board column.
+			Transform[] lanes = Scene.Get<P334_Ui>(game, "gameUI").gameBoard.columns;
+			List<p334_CorrectAnswerColumn> shown = Scene.Get<List<p334_CorrectAnswerColumn>>(Scene.Get<P334_CorrectAnswer>(game, "correctAnswerData"), "columnBlocks");
+			for (int i = 0; i < lanes.Length; i++)
+			{
+				List<Vector3> blocks = shown[i].blocks.Where(block => block.activeSelf).Select(block => UICamera.mainCamera.WorldToScreenPoint(block.transform.position)).ToList();
+				Assert.All(blocks, block => Assert.Equal(UICamera.mainCamera.WorldToScreenPoint(lanes[i].position).x, block.x, 1f));
+			}
 		}
 
 		/// <summary>The places of two or three of the values that add up to the total (or of the first alone, for a wrong answer).</summary>
@@ -1317,7 +1325,14 @@ namespace Galrevia.Tests
 			}
 			Assert.Equal(3, AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel());
 			AdaptiveLearningPlay.PlayToGameOver(game, () => BreakTheIce(game, false), "Order of operations");
-			Assert.Matches(@"^\d+ x \d+ = \d+$", Scene.Get<UILabel>(game, "answerEquationLabel").text);
+			string answer = Scene.Get<UILabel>(game, "answerEquationLabel").text;
+			Assert.Matches(@"^\d+ x \d+ = \d+$", answer);
+			// The correct-answer window's highlighter covers the labels of the step the answer names, from its first to its last.
+			float OnScreen(Vector3 place) => UICamera.mainCamera.WorldToScreenPoint(place).x;
+			Vector3[] span = Scene.Get<Transform>(game, "highlighter").GetComponent<UIWidget>().worldCorners;
+			IEnumerable<string> covered = Scene.Get<UILabel[]>(game, "iceBlockLabels")
+				.Where(label => OnScreen(label.transform.position) > OnScreen(span[0]) - 1f && OnScreen(label.transform.position) < OnScreen(span[2]) + 1f).Select(label => label.text);
+			Assert.Equal(answer.Split(" = ")[0], string.Join(" ", covered));
 		}
 	}
 }
