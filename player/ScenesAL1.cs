@@ -1212,10 +1212,13 @@ namespace Galrevia.Player
 					Get<GameObject>(menu, part).transform.localScale = Vector3.zero;
 			});
 
-		/// <summary>A hint's close button, drawn on the hint, which is shown only while one plays.</summary>
+		/// <summary>A hint's close button, drawn on the hint, which is shown only while one plays; the hint stands in its
+		/// container, which the code's Start brings before the game's parts (z -5.3, nearer the camera), so a press there
+		/// meets the button first.</summary>
 		static void ClosedOnHint(Component hint)
 		{
 			GameObject shown = Get<GameObject>(hint, "hintAnimatorObject");
+			shown.transform.SetParent(Get<GameObject>(hint, "containerObject").transform, false);
 			Get<UIButton>(hint, "closeButton").transform.SetParent(shown.transform, false);
 			shown.SetActive(false);
 		}

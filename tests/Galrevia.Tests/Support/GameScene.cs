@@ -43,25 +43,16 @@ namespace Galrevia.Tests.Support
 			return box;
 		}
 
-		/// <summary>Adaptive-learning mode: waits for the instruction or a hint animation and taps its close button.</summary>
+		/// <summary>Adaptive-learning mode: waits for the instruction or a hint animation and taps its close button where it is
+		/// drawn (Tap); the press must meet the button, so the hint stops playing.</summary>
 		public static void CloseHint(float maxSeconds = 20f)
 		{
 			AdaptiveLearningHintController hint = AdaptiveLearningManager.Instance.GetHintController();
 			if (!EngineLoop.RunUntil(() => hint.GetIsPlayingHintAnimation(), maxSeconds))
 				throw new TimeoutException("No instruction or hint animation was shown.");
-			Scene.Get<UIButton>(hint, "closeButton").SendMessage("OnClick");
-		}
-
-		/// <summary>Drags the item onto the target as NGUI sends it: pressed, drag started, dragged, let go over the target, released.</summary>
-		public static void DragOnto(GameObject item, GameObject target)
-		{
-			UICamera.Notify(item, "OnPress", true);
-			UICamera.Notify(item, "OnDragStart", null);
-			UICamera.Notify(item, "OnDrag", new Vector2(0f, -300f));
-			UICamera.hoveredObject = target;
-			UICamera.Notify(item, "OnDragEnd", null);
-			UICamera.Notify(item, "OnPress", false);
-			UICamera.hoveredObject = null;
+			Tap(Scene.Get<UIButton>(hint, "closeButton").gameObject);
+			GameObject met = UICamera.hoveredObject;
+			Xunit.Assert.True(EngineLoop.RunUntil(() => !hint.GetIsPlayingHintAnimation(), 1f), "The tap on the hint's close button met " + (met != null ? met.name : "nothing"));
 		}
 
 		/// <summary>
