@@ -43,10 +43,10 @@ namespace Galrevia.Tests.Support
 			return game;
 		}
 
-		/// <summary>Closes the instruction or hint on screen with its close button, as the player does.</summary>
+		/// <summary>Closes the instruction or hint on screen with a tap where its close button is drawn, as the player does.</summary>
 		static void CloseHint()
 		{
-			AppScreen.Tap(Scene.Get<UIButton>(Manager.GetHintController(), "closeButton"));
+			GameScene.CloseHint();
 		}
 
 		/// <summary>
