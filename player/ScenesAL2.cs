@@ -155,8 +155,8 @@ namespace Galrevia.Player
 			&& AddScene(typeof(P334_CorrectAnswer), window =>
 			{
 				// The correct-answer window's four columns, each a grid of up to eight blocks, side by side 200 units apart as
-				// the board's columns stand; each stacks the blocks it shows one above another (the board's 112-unit rows) up
-				// from a base that keeps a full column on the screen.
+				// the board's columns stand; each stacks the blocks it shows one above another (the board's 112-unit rows), the
+				// first on top, the stack standing on a base that keeps a full column on the screen.
 				List<UIGrid> grids = Places(window.transform, "Column", 4).Select(column => column.gameObject.AddComponent<UIGrid>()).ToList();
 				for (int i = 0; i < 4; i++)
 				{
@@ -169,6 +169,8 @@ namespace Galrevia.Player
 				FindField(typeof(P334_CorrectAnswer), "columnGrids").SetValue(window, grids);
 				FindField(typeof(P334_CorrectAnswer), "columnBlocks").SetValue(window, grids.Select(grid => new p334_CorrectAnswerColumn { blocks = Places(grid.transform, "Block", 8).Select(block => block.gameObject).ToList() }).ToList());
 			})
+			// The blocks the correct-answer window shows stand in its panel, hidden with it.
+			&& AddScene(typeof(GameManager_P334_AL), game => InAnswerWindow(Get<CorrectAnswerDisplay>(game, "correctAnswerUI"), Get<P334_CorrectAnswer>(game, "correctAnswerData").gameObject))
 			&& AddScene(typeof(P02_OptionScript_107_AL), component =>
 			{
 				// A tile of planet 107: the slots of its layouts for three to six tiles, and the flag of the game it reports to.
@@ -358,12 +360,17 @@ namespace Galrevia.Player
 				// The correct-answer window's twelve labels under the ice blocks, a row of the blocks' 76-unit cells centred
 				// (label k at x -418 + 76k, where PrepareAnswer puts the window's highlighter on the step's first block); its
 				// highlighter grows to the right from there over the blocks its width counts after the first: its place is its
-				// left edge.
+				// left edge. The step worked out (its answerEquationLabel) stands below the row, clear of the labels and the
+				// highlighter. All stand in the window's panel, hidden with it.
 				Transform[] labels = Places(game.transform, "IceBlockLabel", 12);
 				for (int k = 0; k < labels.Length; k++)
 					labels[k].localPosition = new Vector3(-418f + 76f * k, 0f, 0f);
 				FindField(typeof(GameManager_P337_AL), "iceBlockLabels").SetValue(game, labels.Select(label => label.gameObject.AddComponent<UILabel>()).ToArray());
-				Get<Transform>(game, "highlighter").GetComponent<UIWidget>().pivot = UIWidget.Pivot.Left;
+				Transform highlighter = Get<Transform>(game, "highlighter");
+				highlighter.GetComponent<UIWidget>().pivot = UIWidget.Pivot.Left;
+				Transform answer = Get<UILabel>(game, "answerEquationLabel").transform;
+				answer.localPosition = new Vector3(0f, -150f, 0f);
+				InAnswerWindow(Get<CorrectAnswerDisplay>(game, "correctAnswerUI"), labels.Select(label => label.gameObject).Append(highlighter.gameObject).Append(answer.gameObject).ToArray());
 			})
 			// The stage's intro opens the first row at its end; a shot builds the next row at its shooting point; the win
 			// explodes the treasure and ends the question right, the game over ends it wrong.

@@ -1343,6 +1343,9 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.PlayToGameOver(game, () => BreakTheIce(game, false), "Order of operations");
 			string answer = Scene.Get<UILabel>(game, "answerEquationLabel").text;
 			Assert.Matches(@"^\d+ x \d+ = \d+$", answer);
+			// The window's labels, highlighter and answer hide with it once it has closed: none is left on the play screen.
+			Assert.DoesNotContain(Scene.Get<UILabel[]>(game, "iceBlockLabels").Select(label => label.transform).Append(Scene.Get<Transform>(game, "highlighter"))
+				.Append(Scene.Get<UILabel>(game, "answerEquationLabel").transform), part => part.gameObject.activeInHierarchy);
 			// The correct-answer window's highlighter covers the labels of the step the answer names, from its first to its last.
 			float OnScreen(Vector3 place) => UICamera.mainCamera.WorldToScreenPoint(place).x;
 			Vector3[] span = Scene.Get<Transform>(game, "highlighter").GetComponent<UIWidget>().worldCorners;
