@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UICamera (global namespace, plug-in not shipped): keeps the event state NGUI shares (current camera and touch, last hit, hovered and selected objects); its input handling only casts the pointer's ray into lastHit (and the object it meets, or a 2D collider's there, into hoveredObject) on each frame it moves or is held, events come from callers.
+// Stand-in for NGUI's UICamera (global namespace, plug-in not shipped): keeps the event state NGUI shares (current camera and touch, last hit, hovered and selected objects); its input handling only casts the pointer's ray into lastHit (and the object it meets, or a 2D collider's there, into hoveredObject) on each frame, events come from callers.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -120,16 +120,13 @@ public class UICamera : MonoBehaviour
 		list.Remove(this);
 	}
 
-	Vector3 mCastAt = new Vector3(float.NaN, 0f, 0f);
-
-	/// NGUI's input handling: the first camera casts a ray through the pointer on each frame the pointer moves or is held;
-	/// lastHit is what it hits, over the camera's depth of view (empty when it hits nothing), and hoveredObject the object
-	/// under the pointer: that collider's, else (as NGUI's 2D event types find them) a 2D collider's there. A pointer
-	/// standing still and unpressed keeps its last hit, and no frame pays for a ray it doesn't need.
+	/// NGUI's input handling: the first camera casts a ray through the pointer on each frame (as NGUI does, so a part that
+	/// shows or hides under a still pointer is met or left); lastHit is what it hits, over the camera's depth of view (empty
+	/// when it hits nothing), and hoveredObject the object under the pointer: that collider's, else (as NGUI's 2D event types
+	/// find them) a 2D collider's there.
 	void Update()
 	{
-		if (list[0] != this || Input.mousePosition == mCastAt && !Input.GetMouseButton(0)) return;
-		mCastAt = Input.mousePosition;
+		if (list[0] != this) return;
 		Camera cam = cachedCamera;
 		Physics.Raycast(cam.ScreenPointToRay(Input.mousePosition), out lastHit, cam.farClipPlane - cam.nearClipPlane);
 		Collider2D flat = null;

@@ -124,9 +124,10 @@ namespace UnityEngine
             SetKey(MouseKey(button), pressed);
         }
 
+        // A pointer is a place on the screen: it has no depth (z 0).
         public static void SetMousePosition(Vector3 position)
         {
-            s_MousePosition = position;
+            s_MousePosition = new Vector3(position.x, position.y, 0f);
         }
 
         // Replaces the touches the screen holds now (none when called without arguments).
