@@ -205,7 +205,7 @@ namespace Galrevia.Player
 					FindField(game.GetType(), "fish" + (i + 1) + "tweenpos").SetValue(game, fish[i].gameObject.AddComponent<TweenPosition>());
 					FindField(game.GetType(), "fish" + (i + 1) + "tweenrot").SetValue(game, fish[i].gameObject.AddComponent<TweenRotation>());
 				}
-				Shoal(fish);
+				Shoal(game, fish);
 				game.GameHook.transform.localPosition = new Vector3(-10.3f, 216.8f, 0f);
 				game.pausemenu.transform.localScale = Vector3.zero;
 			})
@@ -353,8 +353,11 @@ namespace Galrevia.Player
 			{
 				// The fish the hook catches by name, each its sprite, collider and tweens (swimming its row: Shoal) with its
 				// number label and bubble; a boat of each level, the labels the question is shown on, ten spoken numbers a level; the
-				// hint shrunk away (the hook moves only while it is hidden).
+				// hint shrunk away (the hook moves only while it is hidden). The view's own tween, which the code plays as a question
+				// starts, takes it from the surface to its rest (-0.6), as P279's code does.
 				GameManager_P279_Proto game = (GameManager_P279_Proto)component;
+				TweenPosition dive = game.GetComponent<TweenPosition>();
+				(dive.from, dive.to, dive.duration, dive.enabled) = (Vector3.zero, new Vector3(0f, -0.6f, 0f), 1f, false);
 				// The hook's collider the code turns off while the hook goes down (GameHookcoll) is the hook's own, which meets a fish.
 				InPlace(game, "GameHookcoll", game.GameHook.AddComponent<BoxCollider2D>());
 				Animator[] fish = { game.fish1anim, game.fish2anim, game.fish3anim, game.fish4anim, game.fish5anim };
@@ -365,7 +368,7 @@ namespace Galrevia.Player
 					Child("Label", fish[i].transform).gameObject.AddComponent<UILabel>();
 					Child("Bubble", fish[i].transform);
 				}
-				Shoal(fish);
+				Shoal(game, fish);
 				N1FillArrays(game, 5);
 				N1FillArrays(game.questionAudioListScript, 10);
 				game.hint.transform.localScale = Vector3.zero;
@@ -572,16 +575,31 @@ namespace Galrevia.Player
 		}
 
 		/// <summary>
-		/// The fishing game's fish (P279 and its prototype), each in its row below the hook's rest, one under another down
-		/// to the deepest the hook goes for five, swimming across the screen to the edges where its code turns it (±1250),
-		/// back and forth, the odd ones from the left, the even ones from the right, each at its own pace.
+		/// The fishing game's sea (P279 and its prototype). Its code follows the hook by moving its own object in world
+		/// units (FixedUpdate), inte a step: from the rest it takes as a question starts (-0.6) down to -1.4 or -1.9
+		/// while the hook goes deep, and back. That object carries the view (the UI camera stands on it) and stands at
+		/// the scene's top, where its units are the world's; the frame's panels, seen by the same camera, go with the
+		/// view. What it looks at, the parts wired under it, stands under the UI root as the sea, in the code's pixels:
+		/// those of a screen 1440 high (a world unit 720 of them), whose edges are where its fish turn (±1250); so the
+		/// hook rests at the top of the view at its rest and is in view where the code starts to bring the view back up
+		/// (-1155, -1660), and the view follows the hook down at its pace (10 a step). The fish, each in its row below
+		/// the hook's rest, one under another, the first three in the view at its rest, the fourth and fifth in the
+		/// views it goes down to for four and five, swim across the screen to those edges, back and forth, the odd ones
+		/// from the left, the even ones from the right, each at its own pace.
 		/// </summary>
-		static void Shoal(Component[] fish)
+		static void Shoal(Component game, Component[] fish)
 		{
+			Transform root = game.transform.parent, sea = Child("Sea", root);
+			sea.localScale = Vector3.one / (720f * root.lossyScale.y);
+			while (game.transform.childCount > 0)
+				game.transform.GetChild(0).SetParent(sea, false);
+			root.GetComponentInChildren<Camera>(true).transform.SetParent(game.transform, false);
+			game.transform.SetParent(null, false);
+			FindField(game.GetType(), "inte").SetValue(game, 10f / 720f);
 			for (int i = 0; i < fish.Length; i++)
 			{
 				TweenPosition swim = fish[i].GetComponent<TweenPosition>();
-				float side = i % 2 == 0 ? -1250f : 1250f, row = -200f - 420f * i;
+				float side = i % 2 == 0 ? -1250f : 1250f, row = -60f - 380f * i;
 				(swim.from, swim.to, swim.style, swim.duration) = (new Vector3(side, row, 0f), new Vector3(-side, row, 0f), UITweener.Style.PingPong, 5f + i % 3);
 				fish[i].transform.localPosition = swim.from;
 			}

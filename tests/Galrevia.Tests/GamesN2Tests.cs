@@ -655,7 +655,8 @@ namespace Galrevia.Tests
 		/// down) from the surface at a moment its way meets the fish aimed at before any other, and let go at the floor; or (the
 		/// step up: a hook that meets fish only rising) held down to the floor and let go at such a moment. The user foresees
 		/// each fish going on at the pace it is seen at, turning at the edges (±1250), and the hook at its pace. On the way the
-		/// engine's contacts between the hook's collider and the fish's are made (Contacts), until one is caught.
+		/// engine's contacts between the hook's collider and the fish's are made (Contacts), until one is caught: that fish and
+		/// the hook drawn on the screen where they met.
 		/// </summary>
 		static void Fish(GameObject hook, Component[] fish, Component aimed, float step, System.Func<bool> caught)
 		{
@@ -667,6 +668,7 @@ namespace Galrevia.Tests
 			float[] seen = fish.Select(f => space.InverseTransformPoint(f.transform.position).x).ToArray();
 			float hookY = float.NaN;
 			bool held = false;
+			Vector2[] drawn = null;
 			// Whether the hook, going its way from where it stands, meets the aimed fish (20 px into it) before any other comes
 			// within 40 px of it.
 			bool Foresee(float[] pace)
@@ -702,10 +704,14 @@ namespace Galrevia.Tests
 					held = !held;
 				Input.SetMouseButton(0, held);
 				EngineLoop.RunFrames(1);
+				drawn = fish.Select(f => f.transform.position).Append(hook.transform.position).Select(p => (Vector2)UICamera.mainCamera.WorldToScreenPoint(p)).ToArray();
 				contacts.Step();
 			}
 			Input.SetMouseButton(0, false);
 			Assert.True(caught(), "no fish was caught");
+			int met = System.Array.FindIndex(fish, f => f.transform.IsChildOf(hook.transform));
+			Rect screen = new Rect(0f, 0f, Screen.width, Screen.height);
+			Assert.True(screen.Contains(drawn[met]) && screen.Contains(drawn[fish.Length]), fish[met].name + " met the hook drawn at " + drawn[met] + ", the hook at " + drawn[fish.Length]);
 		}
 		[Fact]
 		public void MazeEscape_SwipedTowardTheWayOfTheAnswer()
