@@ -585,14 +585,15 @@ namespace Galrevia.Player
 		/// The fishing game's sea (P279 and its prototype). Its code follows the hook by moving its own object in world
 		/// units (FixedUpdate), inte a step: from the rest it takes as a question starts (-0.6) down to -1.4 or -1.9
 		/// while the hook goes deep, and back. That object carries the view (the UI camera stands on it) and stands at
-		/// the scene's top, where its units are the world's; the frame's panels, seen by the same camera, go with the
-		/// view. What it looks at, the parts wired under it, stands under the UI root as the sea, in the code's pixels:
-		/// those of a screen 1440 high (a world unit 720 of them), whose edges are where its fish turn (±1250); so the
-		/// hook rests at the top of the view at its rest and is in view where the code starts to bring the view back up
-		/// (-1155, -1660), and the view follows the hook down at its pace (10 a step). The fish, each in its row below
-		/// the hook's rest, one under another, the first three in the view at its rest, the fourth and fifth in the
-		/// views it goes down to for four and five, swim across the screen to those edges, back and forth, the odd ones
-		/// from the left, the even ones from the right, each at its own pace.
+		/// the scene's top, where its units are the world's; the frame's panels (progress bar, GUI, pause menu, tutorial
+		/// dialog, feedback, result page ...) stand on the camera where it draws them, so they keep their places on the
+		/// screen while the view goes, as NGUI's anchors keep them. What it looks at, the parts wired under it, stands
+		/// under the UI root as the sea, in the code's pixels: those of a screen 1440 high (a world unit 720 of them),
+		/// whose edges are where its fish turn (±1250); so the hook rests at the top of the view at its rest and is in
+		/// view where the code starts to bring the view back up (-1155, -1660), and the view follows the hook down at its
+		/// pace (10 a step). The fish, each in its row below the hook's rest, one under another, the first three in the
+		/// view at its rest, the fourth and fifth in the views it goes down to for four and five, swim across the screen
+		/// to those edges, back and forth, the odd ones from the left, the even ones from the right, each at its own pace.
 		/// </summary>
 		static void Shoal(Component game, Component[] fish)
 		{
@@ -600,8 +601,14 @@ namespace Galrevia.Player
 			sea.localScale = Vector3.one / (720f * root.lossyScale.y);
 			while (game.transform.childCount > 0)
 				game.transform.GetChild(0).SetParent(sea, false);
-			root.GetComponentInChildren<Camera>(true).transform.SetParent(game.transform, false);
+			Transform view = root.GetComponentInChildren<Camera>(true).transform;
+			view.SetParent(game.transform, false);
 			game.transform.SetParent(null, false);
+			for (int i = 0; i < root.childCount; )
+				if (root.GetChild(i) == sea)
+					i++;
+				else
+					root.GetChild(i).SetParent(view, true);
 			FindField(game.GetType(), "inte").SetValue(game, 10f / 720f);
 			for (int i = 0; i < fish.Length; i++)
 			{

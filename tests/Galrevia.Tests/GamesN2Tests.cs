@@ -658,12 +658,14 @@ namespace Galrevia.Tests
 		/// step up: a hook that meets fish only rising) held down to the floor and let go at such a moment. The user foresees
 		/// each fish going on at the pace it is seen at, turning at the edges (±1250), and the hook at its pace. On the way the
 		/// engine's contacts between the hook's collider and the fish's are made (Contacts), until one is caught: that fish and
-		/// the hook drawn on the screen where they met.
+		/// the hook drawn on the screen where they met, and the frame's progress bar where the frame draws it (the screen's
+		/// centre) however far the view has gone.
 		/// </summary>
 		static void Fish(GameObject hook, Component[] fish, Component aimed, float step, System.Func<bool> caught)
 		{
 			Transform space = hook.transform.parent;
 			Collider2D line = hook.GetComponent<Collider2D>();
+			Transform bar = Scene.Get<ProgressBar>(UiManager_ZapZapMath.Instance, "progressBarPanel").transform;
 			GameScene.Contacts contacts = new GameScene.Contacts(new[] { line }, fish.Select(f => f.gameObject).ToArray());
 			Rect Box(Collider2D c) { Vector3 min = space.InverseTransformPoint(c.bounds.min), max = space.InverseTransformPoint(c.bounds.max); return Rect.MinMaxRect(min.x, min.y, max.x, max.y); }
 			float Across(float x) { float folded = Mathf.Repeat(x + 1250f, 5000f); return (folded > 2500f ? 5000f - folded : folded) - 1250f; }
@@ -706,7 +708,7 @@ namespace Galrevia.Tests
 					held = !held;
 				Input.SetMouseButton(0, held);
 				EngineLoop.RunFrames(1);
-				drawn = fish.Select(f => f.transform.position).Append(hook.transform.position).Select(p => (Vector2)UICamera.mainCamera.WorldToScreenPoint(p)).ToArray();
+				drawn = fish.Select(f => f.transform.position).Append(hook.transform.position).Append(bar.position).Select(p => (Vector2)UICamera.mainCamera.WorldToScreenPoint(p)).ToArray();
 				contacts.Step();
 			}
 			Input.SetMouseButton(0, false);
@@ -714,6 +716,7 @@ namespace Galrevia.Tests
 			int met = System.Array.FindIndex(fish, f => f.transform.IsChildOf(hook.transform));
 			Rect screen = new Rect(0f, 0f, Screen.width, Screen.height);
 			Assert.True(screen.Contains(drawn[met]) && screen.Contains(drawn[fish.Length]), fish[met].name + " met the hook drawn at " + drawn[met] + ", the hook at " + drawn[fish.Length]);
+			Assert.True((drawn[fish.Length + 1] - screen.center).magnitude < 1f, "the progress bar drawn at " + drawn[fish.Length + 1] + " with the view at " + UICamera.mainCamera.transform.position.y);
 		}
 		[Fact]
 		public void MazeEscape_SwipedTowardTheWayOfTheAnswer()
