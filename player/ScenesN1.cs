@@ -300,7 +300,7 @@ namespace Galrevia.Player
 				// Four weights of their own (in place of the bare one wired, each drawn), the first the right one, each hung
 				// on its scale in the drop zone the code takes a weight in (P209Scales), each showing its value (P209Values).
 				// A weight's tween takes it back to its row when it is let go off the scale: it stands still until the code
-				// plays it.
+				// plays it. Each weight pulses and the right one blinks by tweens of its own (P209Tweens).
 				GameManager_P209 game = (GameManager_P209)component;
 				BalancingDrag[] weights = new BalancingDrag[4];
 				for (int i = 0; i < 4; i++)
@@ -316,13 +316,15 @@ namespace Galrevia.Player
 					InPlace(game, "drag" + (i + 1), weights[i]);
 				}
 				game.drag1allfraction.AddRange(P209Values(game));
+				P209Tweens(game);
 				P209Scales(game.transform);
 			})
 			&& AddScene(typeof(GameManager_P209_QuestionSolver), component =>
 			{
 				// Four weights of their own on the game (in place of the bare one wired), each with the scale it hangs on, the
 				// first the right one, each showing its value (P209Values); a weight's tween, on the weight itself, takes it
-				// back to its row when it is let go off the scale, and stands still until the code plays it.
+				// back to its row when it is let go off the scale, and stands still until the code plays it. Each weight
+				// pulses and the right one blinks by tweens of its own (P209Tweens).
 				GameManager_P209_QuestionSolver game = (GameManager_P209_QuestionSolver)component;
 				for (int i = 0; i < 4; i++)
 				{
@@ -337,6 +339,7 @@ namespace Galrevia.Player
 					InPlace(game, "drag" + (i + 1), weight);
 				}
 				game.drag1allfraction.AddRange(P209Values(game));
+				P209Tweens(game);
 				N1FillArrays(component, 8);
 				P209Scales(game.transform);
 				// Its own revision bar, a star for each right answer of the streak that passes: each star grows by its tween
@@ -642,10 +645,33 @@ namespace Galrevia.Player
 		}
 
 		/// <summary>
+		/// P209's tweens (both its games), on the weights the code plays them for: twscale1 to twscale4 each weight's pulse
+		/// (drag1 to drag4), played while a question is asked and stopped on submit; correctanswerblink the right answer's
+		/// blink (drag1, which a wrong answer shows beside the ring leader's text), fading it out and back twice and leaving it
+		/// shown. Each stands still until the code plays it.
+		/// </summary>
+		static void P209Tweens(Component game)
+		{
+			for (int i = 1; i <= 4; i++)
+			{
+				TweenScale pulse = Get<Component>(game, "drag" + i).gameObject.AddComponent<TweenScale>();
+				(pulse.from, pulse.to, pulse.style, pulse.duration) = (Vector3.one, new Vector3(1.1f, 1.1f, 1f), UITweener.Style.PingPong, 0.5f);
+				pulse.enabled = false;
+				InPlace(game, "twscale" + i, pulse);
+			}
+			TweenAlpha blink = Get<Component>(game, "drag1").gameObject.AddComponent<TweenAlpha>();
+			(blink.from, blink.to, blink.duration) = (0f, 1f, 1.5f);
+			blink.animationCurve = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(0.25f, 0f), new Keyframe(0.5f, 1f), new Keyframe(0.75f, 0f), new Keyframe(1f, 1f));
+			blink.enabled = false;
+			InPlace(game, "correctanswerblink", blink);
+		}
+
+		/// <summary>
 		/// P209's values (both its games), on the weights drag1 to drag4 (the answer, then options 1 to 3) as the code shows
 		/// them by difficulty. From 3 up, numbers: a weight's numerator above its middle (where the code puts it at 4 and 5,
-		/// or at the middle for a whole number), its line and denominator under it, the line hidden until the code shows it.
-		/// At 1 and 2, shapes: each of One…, Two…, Three… and Four…DivisionN (the question's Question… stays at the game's
+		/// or at the middle for a whole number), its line and denominator under it, the line hidden until the code shows it;
+		/// the question's own (questionnumer, divlinequestion, questiondenom, shown at 4 and 5) stand so at the game's middle.
+		/// At 1 and 2, shapes: each of One…, Two…, Three… and Four…DivisionN (the question's Question… at the game's
 		/// middle) holds its N pieces (…DivisionNlist) side by side as a bar across its weight; the code shades them (by
 		/// colour, or by showing the shaded ones) and shows the shape the denominator names, all hidden until then. Gives
 		/// drag1's pieces, the right answer's that its code tints.
@@ -657,17 +683,17 @@ namespace Galrevia.Player
 			for (int which = 0; which < shapes.Length; which++)
 			{
 				Transform weight = which > 0 ? Get<Component>(game, "drag" + which).transform : game.transform;
-				if (which > 0)
+				string numer = which > 0 ? "answer" + which + "numer" : "questionnumer";
+				string divline = which > 0 ? "divline" + which : "divlinequestion";
+				string denom = which > 0 ? "answer" + which + "denom" : "questiondenom";
+				foreach ((string part, float y) in new[] { (numer, 24f), (divline, -7f), (denom, -38f) })
 				{
-					foreach ((string part, float y) in new[] { ("answer" + which + "numer", 24f), ("divline" + which, -7f), ("answer" + which + "denom", -38f) })
-					{
-						object value = Get<object>(game, part);
-						Transform shown = value is GameObject line ? line.transform : ((Component)value).transform;
-						shown.SetParent(weight, false);
-						shown.localPosition = new Vector3(0f, y, 0f);
-					}
-					Get<GameObject>(game, "divline" + which).SetActive(false);
+					object value = Get<object>(game, part);
+					Transform shown = value is GameObject line ? line.transform : ((Component)value).transform;
+					shown.SetParent(weight, false);
+					shown.localPosition = new Vector3(0f, y, 0f);
 				}
+				Get<GameObject>(game, divline).SetActive(false);
 				foreach (int count in new[] { 2, 3, 4, 6, 8 })
 				{
 					string name = shapes[which] + "Division" + count;

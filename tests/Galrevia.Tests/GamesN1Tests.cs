@@ -854,7 +854,12 @@ namespace Galrevia.Tests
 				};
 				GamesN1.Answer(game, true, () => drop(game.drag1));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Answer(game, false, () => drop(game.drag2));
+				// After a wrong one the right weight, shown beside the ring leader's text, blinks.
+				GamesN1.Answer(game, false, () =>
+				{
+					drop(game.drag2);
+					Assert.True(EngineLoop.RunUntil(() => game.drag1.transform.parent == game.ringleadertext.transform && game.drag1.GetComponent<UI2DSprite>().alpha < 0.5f, 5f));
+				});
 				Assert.Equal(1, GamesN1.CorrectCount(game));
 				GamesN1.Finish(game, () => drop(game.drag3));
 			}
