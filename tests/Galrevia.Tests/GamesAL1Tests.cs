@@ -935,7 +935,7 @@ namespace Galrevia.Tests
 			Assert.False(GamesAL1.Answer(() => Walk(game, 2)));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("100÷10=10 30÷10=3", GamesAL1.Answers[0].answer + " " + GamesAL1.Answers[1].answer);
-			Assert.Equal("x10", game.correctAnsDisplay.animStuff_Parent.GetChild(1).GetChild(0).GetComponentInChildren<UILabel>().text);
+			Assert.Equal("x10", game.correctAnsDisplay.animStuff_Parent.GetChild(1).GetChild(0).GetComponentInChildren<UILabel>(true).text);
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Walk(game, int.Parse(GamesAL1.Question(game).question) < int.Parse(GamesAL1.Question(game).answer) ? 2 : 1)), "Multiply and divide by 10, 100 and 1000");
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
@@ -1171,8 +1171,8 @@ namespace Galrevia.Tests
 			Assert.Equal("xxx21+xx34=xx55", GamesAL1.Question(game).question);
 			Assert.False(GamesAL1.Answer(() => Fill(game, false)));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
-			// The correct-answer window shows the sum's digits.
-			Assert.Equal("213455", string.Concat(game.correctAnsDisplay.animStuff_Parent.GetChild(0).GetComponentsInChildren<UILabel>().Select(l => l.text)));
+			// The correct-answer window (closed again, hidden) showed the sum's digits.
+			Assert.Equal("213455", string.Concat(game.correctAnsDisplay.animStuff_Parent.GetChild(0).GetComponentsInChildren<UILabel>(true).Select(l => l.text)));
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Fill(game, false)), "Add and subtract in columns");
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}

@@ -1038,20 +1038,37 @@ namespace Galrevia.Tests
 			UICamera.currentTouch = null;
 		}
 
+		/// <summary>
+		/// The correct-answer window, once shown, slides its blocks in from off the screen's right; once in, each column's
+		/// blocks are drawn on the screen in the lane of its board column.
+		/// </summary>
+		static void AssertAnswerWindowSlidesIn(GameManager_P334_AL game)
+		{
+			GameObject window = Scene.Get<CorrectAnswerDisplay>(game, "correctAnswerUI").panel.gameObject;
+			Transform[] lanes = Scene.Get<P334_Ui>(game, "gameUI").gameBoard.columns;
+			List<p334_CorrectAnswerColumn> shown = Scene.Get<List<p334_CorrectAnswerColumn>>(Scene.Get<P334_CorrectAnswer>(game, "correctAnswerData"), "columnBlocks");
+			Vector3 Drawn(Transform part) => UICamera.mainCamera.WorldToScreenPoint(part.position);
+			Assert.True(EngineLoop.RunUntil(() => window.activeSelf, 30f));
+			Transform first = shown.SelectMany(column => column.blocks).First(block => block.activeSelf).transform;
+			float start = Drawn(first).x;
+			EngineLoop.Run(0.5f);
+			float midway = Drawn(first).x;
+			EngineLoop.Run(0.75f);
+			Assert.True(start > Screen.width && start > midway && midway > Drawn(first).x, "the window's blocks do not slide in: " + start + ", " + midway);
+			for (int i = 0; i < lanes.Length; i++)
+				Assert.All(shown[i].blocks.Where(block => block.activeInHierarchy), block =>
+				{
+					Assert.Equal(Drawn(lanes[i]).x, Drawn(block.transform).x, 1f);
+					Assert.InRange(Drawn(block.transform).y, 0f, Screen.height);
+				});
+		}
+
 		[Fact]
 		public void P334_StacksTheBlocksInTheColumnsOfTheirBands()
 		{
 			GameManager_P334_AL game = AdaptiveLearningPlay.Start<GameManager_P334_AL>();
 			AdaptiveLearningPlay.AnswerRight(game, () => StackBlocks(game, true));
-			AdaptiveLearningPlay.PlayToGameOver(game, () => StackBlocks(game, false), "Add within 100 by place value");
-			// The correct-answer window shows each column's blocks in the lane of its board column.
-			Transform[] lanes = Scene.Get<P334_Ui>(game, "gameUI").gameBoard.columns;
-			List<p334_CorrectAnswerColumn> shown = Scene.Get<List<p334_CorrectAnswerColumn>>(Scene.Get<P334_CorrectAnswer>(game, "correctAnswerData"), "columnBlocks");
-			for (int i = 0; i < lanes.Length; i++)
-			{
-				List<Vector3> blocks = shown[i].blocks.Where(block => block.activeSelf).Select(block => UICamera.mainCamera.WorldToScreenPoint(block.transform.position)).ToList();
-				Assert.All(blocks, block => Assert.Equal(UICamera.mainCamera.WorldToScreenPoint(lanes[i].position).x, block.x, 1f));
-			}
+			AdaptiveLearningPlay.PlayToGameOver(game, () => StackBlocks(game, false), "Add within 100 by place value", () => AssertAnswerWindowSlidesIn(game));
 		}
 
 		/// <summary>The places of two or three of the values that add up to the total (or of the first alone, for a wrong answer).</summary>

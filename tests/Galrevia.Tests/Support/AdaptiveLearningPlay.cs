@@ -60,10 +60,11 @@ namespace Galrevia.Tests.Support
 		}
 
 		/// <summary>
-		/// Answers wrong until the lives run out: the wrong feedback shows, each answer costs a life, and the result
-		/// page says the game is over for the planet's skill.
+		/// Answers wrong until the lives run out: the wrong feedback shows (then what follows it is checked, if given:
+		/// the correct-answer window), each answer costs a life, and the result page says the game is over for the
+		/// planet's skill.
 		/// </summary>
-		public static AdaptiveLearningResultPageForEnterprise PlayToGameOver(GameManager_ZapZapMath game, Action wrongAnswer, string skillName)
+		public static AdaptiveLearningResultPageForEnterprise PlayToGameOver(GameManager_ZapZapMath game, Action wrongAnswer, string skillName, Action afterFeedback = null)
 		{
 			int rightAnswers = Scene.Get<int>(game, "userCorrectCount");
 			int startLives = Manager.GetNumberOfLives();
@@ -74,6 +75,7 @@ namespace Galrevia.Tests.Support
 				float shownAt = QuestionShownAt();
 				wrongAnswer();
 				Assert.True(EngineLoop.RunUntil(() => Feedback("wrongFeedbacks").activeSelf, 30f));
+				afterFeedback?.Invoke();
 				Assert.True(EngineLoop.RunUntil(() => Manager.GetNumberOfLives() == lives - 1, 30f));
 				Assert.Equal("0", Manager.GetUserAnswerDataList()[startLives - lives + rightAnswers].correct);
 				Assert.Equal(rightAnswers, Scene.Get<int>(game, "userCorrectCount"));
