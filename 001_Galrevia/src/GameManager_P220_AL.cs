@@ -915,7 +915,7 @@ public class GameManager_P220_AL : GameManager_ZapZapMath
                 if (planetID == "220")
                 {
                     // There are six pooled thrusters, and the ones beyond list_Answers.Count sit
-                    // parked on the rocket. What is left here is the number still loose under
+                    // hidden under thrusters_Parent. What is left here is the number still loose under
                     // thrusters_Parent. For example, with 3 answers, childCount 3 - (6 - 3) = 0
                     // means every answer thruster is either docked or with the astronaut.
                     int noOfActiveChild = thrusters_Parent.transform.childCount - (6 - list_Answers.Count);
@@ -1472,6 +1472,7 @@ public class GameManager_P220_AL : GameManager_ZapZapMath
         foreach (GameObject Go in list_Thrusters)
         {
             Go.SetActive(false);
+            Go.transform.parent = thrusters_Parent.transform;
             if (planetID != "220")
             {
                 Go.transform.parent = rocket.transform;

@@ -1339,9 +1339,16 @@ namespace Galrevia.Tests
 			Assert.Equal("2+3 3+3", string.Join(" ", game.list_Ports.Where(p => p.activeSelf).Select(p => p.transform.GetChild(0).GetComponent<UILabel>().text).OrderBy(t => t)));
 			Assert.True(GamesAL1.Answer(() => Fit(game, true)));
 			Assert.Equal("5+2 6+2", string.Join(" ", game.list_Ports.Where(p => p.activeSelf).Select(p => p.transform.GetChild(0).GetComponent<UILabel>().text).OrderBy(t => t)));
+			// Two right go up to three ports; that question lost goes back down to two, and the thruster docked in the third
+			// port, now hidden, is no spare: the next round still hands each thruster out.
+			Assert.True(GamesAL1.Answer(() => Fit(game, true)));
+			Assert.Equal(3, game.list_Ports.Count(p => p.activeSelf));
+			Assert.False(GamesAL1.Answer(() => Fit(game, false)));
+			Assert.Equal("Find The Equal Parts", game.correctAnsDisplay.corrAnsUi_qLabel().text);
 			Assert.False(GamesAL1.Answer(() => Fit(game, false)));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
-			Assert.Equal("Find The Equal Parts", game.correctAnsDisplay.corrAnsUi_qLabel().text);
+			Assert.Equal(2, game.list_Ports.Count(p => p.activeSelf));
+			Assert.True(GamesAL1.Answer(() => Fit(game, true)));
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Fit(game, false)), "Match expressions of equal value");
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
