@@ -191,8 +191,10 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_P279), component =>
 			{
 				// The fish the hook catches by name, each swimming its row (Shoal) and wiggling by its own tweens; the hook at
-				// its rest below the boat, the pause menu shrunk away.
+				// its rest below the boat, the pause menu shrunk away; the tutorial's steps (the generic furnishing's) on the
+				// screen.
 				GameManager_P279 game = (GameManager_P279)component;
+				Tutorial(game);
 				UI2DSprite[] fish = { game.fish1, game.fish2, game.fish3, game.fish4, game.fish5 };
 				for (int i = 0; i < fish.Length; i++)
 				{
@@ -200,7 +202,7 @@ namespace Galrevia.Player
 					FindField(game.GetType(), "fish" + (i + 1) + "tweenpos").SetValue(game, fish[i].gameObject.AddComponent<TweenPosition>());
 					FindField(game.GetType(), "fish" + (i + 1) + "tweenrot").SetValue(game, fish[i].gameObject.AddComponent<TweenRotation>());
 				}
-				Shoal(game, fish);
+				Shoal(game, fish, game.tutorialStepObjectList);
 				game.GameHook.transform.localPosition = new Vector3(-10.3f, 216.8f, 0f);
 				game.pausemenu.transform.localScale = Vector3.zero;
 			})
@@ -347,9 +349,10 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_P279_Proto), component =>
 			{
 				// The fish the hook catches by name, each its sprite, collider and tweens (swimming its row: Shoal) with its
-				// number label and bubble; a boat of each level, the labels the question is shown on, ten spoken numbers a level; the
-				// hint shrunk away (the hook moves only while it is hidden). The view's own tween, which the code plays as a question
-				// starts, takes it from the surface to its rest (-0.6), as P279's code does.
+				// number label and bubble; a boat of each level, the labels the question is shown on and the feedback (in the sea),
+				// the tutorial's steps (on the screen), ten spoken numbers a level; the hint shrunk away (the hook moves only while
+				// it is hidden). The view's own tween, which the code plays as a question starts, takes it from the surface to its
+				// rest (-0.6), as P279's code does.
 				GameManager_P279_Proto game = (GameManager_P279_Proto)component;
 				TweenPosition dive = game.GetComponent<TweenPosition>();
 				(dive.from, dive.to, dive.duration, dive.enabled) = (Vector3.zero, new Vector3(0f, -0.6f, 0f), 1f, false);
@@ -363,8 +366,8 @@ namespace Galrevia.Player
 					Child("Label", fish[i].transform).gameObject.AddComponent<UILabel>();
 					Child("Bubble", fish[i].transform);
 				}
-				Shoal(game, fish);
 				N1FillArrays(game, 5);
+				Shoal(game, fish, game.tutorialStepObjectList);
 				N1FillArrays(game.questionAudioListScript, 10);
 				game.hint.transform.localScale = Vector3.zero;
 			})
@@ -586,8 +589,9 @@ namespace Galrevia.Player
 		/// units (FixedUpdate), inte a step: from the rest it takes as a question starts (-0.6) down to -1.4 or -1.9
 		/// while the hook goes deep, and back. That object carries the view (the UI camera stands on it) and stands at
 		/// the scene's top, where its units are the world's; the frame's panels (progress bar, GUI, pause menu, tutorial
-		/// dialog, feedback, result page ...) stand on the camera where it draws them, so they keep their places on the
-		/// screen while the view goes, as NGUI's anchors keep them. What it looks at, the parts wired under it, stands
+		/// dialog, feedback, result page ...) and the game's own screen parts (its tutorial's steps) stand on the camera
+		/// where it draws them, so they keep their places on the screen while the view goes, as NGUI's anchors keep them.
+		/// What it looks at, the other parts wired under it (its boats, question labels, feedback), stands
 		/// under the UI root as the sea, in the code's pixels: those of a screen 1440 high (a world unit 720 of them),
 		/// whose edges are where its fish turn (±1250); so the hook rests at the top of the view at its rest and is in
 		/// view where the code starts to bring the view back up (-1155, -1660), and the view follows the hook down at its
@@ -595,12 +599,15 @@ namespace Galrevia.Player
 		/// view at its rest, the fourth and fifth in the views it goes down to for four and five, swim across the screen
 		/// to those edges, back and forth, the odd ones from the left, the even ones from the right, each at its own pace.
 		/// </summary>
-		static void Shoal(Component game, Component[] fish)
+		static void Shoal(Component game, Component[] fish, List<GameObject> screen)
 		{
 			Transform root = game.transform.parent, sea = Child("Sea", root);
 			sea.localScale = Vector3.one / (720f * root.lossyScale.y);
 			while (game.transform.childCount > 0)
-				game.transform.GetChild(0).SetParent(sea, false);
+			{
+				Transform part = game.transform.GetChild(0);
+				part.SetParent(screen.Contains(part.gameObject) ? root : sea, false);
+			}
 			Transform view = root.GetComponentInChildren<Camera>(true).transform;
 			view.SetParent(game.transform, false);
 			game.transform.SetParent(null, false);

@@ -649,7 +649,8 @@ namespace Galrevia.Tests
 			EngineLoop.RunUntil(() => game.input, 10f);
 			UILabel[] labels = { game.label1, game.label2, game.label3 };
 			UI2DSprite[] fish = { game.fish1, game.fish2, game.fish3 };
-			Fish(game.GameHook, fish, fish[System.Array.FindIndex(labels, l => (l.text == game.correctanswerlabel.text) == right)], -10f, () => game.GameHook.GetComponent<fishinghook>().hooked);
+			Fish(game.GameHook, fish, fish[System.Array.FindIndex(labels, l => (l.text == game.correctanswerlabel.text) == right)], -10f, () => game.GameHook.GetComponent<fishinghook>().hooked,
+				game.questionnumlabel, game.tutorialStepObjectList[0]);
 		}
 
 		/// <summary>
@@ -659,9 +660,10 @@ namespace Galrevia.Tests
 		/// each fish going on at the pace it is seen at, turning at the edges (±1250), and the hook at its pace. On the way the
 		/// engine's contacts between the hook's collider and the fish's are made (Contacts), until one is caught: that fish and
 		/// the hook drawn on the screen where they met, and the frame's progress bar where the frame draws it (the screen's
-		/// centre) however far the view has gone.
+		/// centre) however far the view has gone; the question's label drawn on the screen at the sea's scale, the tutorial's
+		/// step at the frame's.
 		/// </summary>
-		static void Fish(GameObject hook, Component[] fish, Component aimed, float step, System.Func<bool> caught)
+		static void Fish(GameObject hook, Component[] fish, Component aimed, float step, System.Func<bool> caught, Component question, GameObject tutorial)
 		{
 			Transform space = hook.transform.parent;
 			Collider2D line = hook.GetComponent<Collider2D>();
@@ -717,6 +719,8 @@ namespace Galrevia.Tests
 			Rect screen = new Rect(0f, 0f, Screen.width, Screen.height);
 			Assert.True(screen.Contains(drawn[met]) && screen.Contains(drawn[fish.Length]), fish[met].name + " met the hook drawn at " + drawn[met] + ", the hook at " + drawn[fish.Length]);
 			Assert.True((drawn[fish.Length + 1] - screen.center).magnitude < 1f, "the progress bar drawn at " + drawn[fish.Length + 1] + " with the view at " + UICamera.mainCamera.transform.position.y);
+			Assert.True(screen.Contains(UICamera.mainCamera.WorldToScreenPoint(question.transform.position)) && question.transform.lossyScale == hook.transform.lossyScale
+				&& tutorial.transform.lossyScale == bar.lossyScale, "the question drawn at a scale of " + question.transform.lossyScale.y + ", the tutorial at " + tutorial.transform.lossyScale.y);
 		}
 		[Fact]
 		public void MazeEscape_SwipedTowardTheWayOfTheAnswer()
@@ -892,7 +896,8 @@ namespace Galrevia.Tests
 				EngineLoop.RunUntil(() => game.input, 10f);
 				UILabel[] labels = { game.label1, game.label2, game.label3 };
 				Animator[] fish = { game.fish1anim, game.fish2anim, game.fish3anim };
-				Fish(game.GameHook, fish, fish[System.Array.FindIndex(labels, l => (l.text == game.correctfishlabel.text) == right)], 13f, () => game.GameHook.GetComponent<fishinghook_proto>().hooked);
+				Fish(game.GameHook, fish, fish[System.Array.FindIndex(labels, l => (l.text == game.correctfishlabel.text) == right)], 13f, () => game.GameHook.GetComponent<fishinghook_proto>().hooked,
+					game.questionnumlabel[1], game.tutorialStepObjectList[0]);
 			}
 			GamesN1.Answer(game, true, () => ReelIn(true));
 			Assert.Equal(1, GamesN1.CorrectCount(game));
