@@ -266,31 +266,28 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P209_AL), component =>
 			{
-				// Each fraction bar's cells (as many as its name's denominator, eight for the first card's), and four
-				// cards of their own on the rope, the first the right one.
+				// As P209's: four cards of their own (in place of the bare one wired, each drawn), the first the right one, each
+				// hung on its rope in the drop zone the code takes a card in (P209Scales), each showing its value (P209Values)
+				// and pulsing by a tween of its own (P209Tweens). The question's value stands on the question stick, which the
+				// code shows beside the right card after a wrong answer.
 				GameManager_P209_AL game = (GameManager_P209_AL)component;
-				foreach (System.Reflection.FieldInfo field in typeof(GameManager_P209_AL).GetFields())
-					if (field.FieldType == typeof(List<UI2DSprite>))
-					{
-						List<UI2DSprite> cells = (List<UI2DSprite>)field.GetValue(game);
-						string digits = new string(field.Name.Where(char.IsDigit).ToArray());
-						for (int i = 0; i < (digits.Length > 0 ? int.Parse(digits) : 8); i++)
-							cells.Add(Child(field.Name + i, game.transform).gameObject.AddComponent<UI2DSprite>());
-					}
-				BalancingDrag_AL[] cards = new BalancingDrag_AL[4];
 				for (int i = 0; i < 4; i++)
 				{
-					cards[i] = Child("drag" + (i + 1), game.transform).gameObject.AddComponent<BalancingDrag_AL>();
-					cards[i].manager = game;
-					cards[i].answer = i + 1;
-					cards[i].defaultparent = game.gameObject;
-					cards[i].destinationparent = Child("rope" + (i + 1), game.transform).gameObject;
-					cards[i].tw = cards[i].gameObject.AddComponent<TweenPosition>();
+					BalancingDrag_AL card = Child("drag" + (i + 1), game.transform).gameObject.AddComponent<BalancingDrag_AL>();
+					card.manager = game;
+					card.answer = i + 1;
+					card.defaultparent = game.gameObject;
+					card.destinationparent = Child("rope" + (i + 1), game.transform).gameObject;
+					card.tw = card.gameObject.AddComponent<TweenPosition>();
+					card.gameObject.AddComponent<UI2DSprite>();
+					InPlace(game, card.name, card);
 				}
-				game.drag1 = cards[0];
-				game.drag2 = cards[1];
-				game.drag3 = cards[2];
-				game.drag4 = cards[3];
+				game.drag1allfraction.AddRange(P209Values(game));
+				P209Tweens(game);
+				P209Scales(game);
+				foreach (Component part in new Component[] { game.questionnumer, game.divlinequestion.transform, game.questiondenom, game.QuestionDivision2.transform,
+					game.QuestionDivision3.transform, game.QuestionDivision4.transform, game.QuestionDivision6.transform, game.QuestionDivision8.transform })
+					part.transform.SetParent(game.stickquestion.transform, false);
 			})
 			&& AddScene(typeof(GameManager_P211_AL), component =>
 			{

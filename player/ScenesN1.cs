@@ -317,7 +317,7 @@ namespace Galrevia.Player
 				}
 				game.drag1allfraction.AddRange(P209Values(game));
 				P209Tweens(game);
-				P209Scales(game.transform);
+				P209Scales(game);
 			})
 			&& AddScene(typeof(GameManager_P209_QuestionSolver), component =>
 			{
@@ -341,7 +341,7 @@ namespace Galrevia.Player
 				game.drag1allfraction.AddRange(P209Values(game));
 				P209Tweens(game);
 				N1FillArrays(component, 8);
-				P209Scales(game.transform);
+				P209Scales(game);
 				// Its own revision bar, a star for each right answer of the streak that passes: each star grows by its tween
 				// when the code plays it, empty until then. The stars stand side by side where the code plays its particle
 				// for each (from particleStartPos, particlePosMultiplier apart), the line growing from the first to the right;
@@ -633,19 +633,20 @@ namespace Galrevia.Player
 		}
 
 		/// <summary>
-		/// P209's balance: each weight's scale stands in the drop zone its code takes a weight let go in (local x -119 to 58,
-		/// y 201 to 366), and the game is drawn at 0.7 of its size, so the code's places from the weights' row (y -661) to the
-		/// zone's top show on the 1080-high screen.
+		/// P209's balance (all its games): what each weight hangs on (its destinationparent: P209's scale, P209_AL's rope)
+		/// stands in the drop zone its code takes a weight let go in (local x -119 to 58, y 201 to 366), and the game is drawn
+		/// at 0.7 of its size, so the code's places from the weights' row (y -661) to the zone's top show on the 1080-high
+		/// screen.
 		/// </summary>
-		static void P209Scales(Transform game)
+		static void P209Scales(Component game)
 		{
 			for (int i = 1; i <= 4; i++)
-				game.Find("scale" + i).localPosition = new Vector3(-30f, 280f, 0f);
-			game.localScale = new Vector3(0.7f, 0.7f, 1f);
+				Get<GameObject>(Get<Component>(game, "drag" + i), "destinationparent").transform.localPosition = new Vector3(-30f, 280f, 0f);
+			game.transform.localScale = new Vector3(0.7f, 0.7f, 1f);
 		}
 
 		/// <summary>
-		/// P209's tweens (both its games), on the weights the code plays them for: twscale1 to twscale4 each weight's pulse
+		/// P209's tweens (all its games), on the weights the code plays them for: twscale1 to twscale4 each weight's pulse
 		/// (drag1 to drag4), played while a question is asked and stopped on submit; correctanswerblink the right answer's
 		/// blink (drag1, which a wrong answer shows beside the ring leader's text), fading it out and back twice and leaving it
 		/// shown. Each stands still until the code plays it.
@@ -667,7 +668,7 @@ namespace Galrevia.Player
 		}
 
 		/// <summary>
-		/// P209's values (both its games), on the weights drag1 to drag4 (the answer, then options 1 to 3) as the code shows
+		/// P209's values (all its games), on the weights drag1 to drag4 (the answer, then options 1 to 3) as the code shows
 		/// them by difficulty. From 3 up, numbers: a weight's numerator above its middle (where the code puts it at 4 and 5,
 		/// or at the middle for a whole number), its line and denominator under it, the line hidden until the code shows it;
 		/// the question's own (questionnumer, divlinequestion, questiondenom, shown at 4 and 5) stand so at the game's middle.

@@ -556,21 +556,37 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Plug(game, GamesAL1.Question(game).answer, true)), "Add fractions with unlike denominators");
 		}
 
-		/// <summary>Drags a card onto the rope's end and lets go.</summary>
+		/// <summary>The fraction a card (or the question stick) shows as a bar of pieces: its lit pieces of those shown.</summary>
+		static string Shown(Component card)
+		{
+			UI2DSprite[] pieces = card.GetComponentsInChildren<UI2DSprite>().Where(piece => piece.transform != card.transform).ToArray();
+			return pieces.Count(piece => piece.color == Color.white) + "/" + pieces.Length;
+		}
+
+		/// <summary>Drags a card from where it is drawn onto its rope and lets go there.</summary>
 		static void Hang(BalancingDrag_AL card)
 		{
-			GameScene.DragTo(card.gameObject, new Vector3(0f, 300f, 0f));
+			GameScene.DragThrough(card.gameObject, card.destinationparent, 1f, GameScene.OffCentre);
 		}
 
 		[Fact]
 		public void P209PicksTheEquivalentFraction()
 		{
 			GameManager_P209_AL game = GamesAL1.Open<GameManager_P209_AL>();
-			// 1/2: the card 2/4 is the equivalent one (the first card holds it).
+			// 1/2: the card 2/4 is the equivalent one (the first card holds it). The four cards stand apart, each pressed
+			// where it is drawn and showing its fraction as a bar of pieces, its numerator's count of them lit.
 			Assert.Equal("1/2", GamesAL1.Question(game).question);
+			Assert.Equal(4, GameScene.PressedWhereDrawn());
+			Assert.Equal("2/4 3/8 5/6 2/3", string.Join(" ", new[] { game.drag1, game.drag2, game.drag3, game.drag4 }.Select(Shown)));
 			Assert.True(GamesAL1.Answer(() => Hang(game.drag1)));
 			Assert.Equal("3/4", GamesAL1.Question(game).question);
-			Assert.False(GamesAL1.Answer(() => Hang(game.drag2)));
+			Assert.False(GamesAL1.Answer(() =>
+			{
+				// After a wrong card the right one is shown beside the question stick, each with its fraction.
+				Hang(game.drag2);
+				Assert.True(EngineLoop.RunUntil(() => game.drag1.transform.parent == game.showcorrectparent.transform, 5f));
+				Assert.Equal("3/4 6/8", Shown(game.stickquestion.transform) + " " + Shown(game.drag1));
+			}));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("2", GamesAL1.Answers[1].answer);
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Hang(game.drag3)), "Find equivalent fractions");
