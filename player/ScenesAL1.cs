@@ -268,7 +268,7 @@ namespace Galrevia.Player
 			{
 				// As P209's: four cards of their own (in place of the bare one wired, each drawn), the first the right one, each
 				// hung on its rope in the drop zone the code takes a card in (P209Scales), each showing its value (P209Values)
-				// and pulsing by a tween of its own (P209Tweens). The question's value stands on the question stick, which the
+				// and pulsing by a tween of its own (P209Tweens); its return tween waits for the code to play it. The question's value stands on the question stick, which the
 				// code shows beside the right card after a wrong answer.
 				GameManager_P209_AL game = (GameManager_P209_AL)component;
 				for (int i = 0; i < 4; i++)
@@ -279,6 +279,7 @@ namespace Galrevia.Player
 					card.defaultparent = game.gameObject;
 					card.destinationparent = Child("rope" + (i + 1), game.transform).gameObject;
 					card.tw = card.gameObject.AddComponent<TweenPosition>();
+					card.tw.enabled = false;
 					card.gameObject.AddComponent<UI2DSprite>();
 					InPlace(game, card.name, card);
 				}
