@@ -269,7 +269,7 @@ namespace Galrevia.Player
 				// As P209's: four cards of their own (in place of the bare one wired, each drawn), the first the right one, each
 				// hung on its rope in the drop zone the code takes a card in (P209Scales), each showing its value (P209Values)
 				// and pulsing by a tween of its own (P209Tweens); its return tween waits for the code to play it. The question's value stands on the question stick, which the
-				// code shows beside the right card after a wrong answer.
+				// code shows beside the right card in the correct-answer window after a wrong answer.
 				GameManager_P209_AL game = (GameManager_P209_AL)component;
 				for (int i = 0; i < 4; i++)
 				{
@@ -289,6 +289,7 @@ namespace Galrevia.Player
 				foreach (Component part in new Component[] { game.questionnumer, game.divlinequestion.transform, game.questiondenom, game.QuestionDivision2.transform,
 					game.QuestionDivision3.transform, game.QuestionDivision4.transform, game.QuestionDivision6.transform, game.QuestionDivision8.transform })
 					part.transform.SetParent(game.stickquestion.transform, false);
+				InAnswerWindow(game.correctAnsDisplay, game.showcorrectparent);
 			})
 			&& AddScene(typeof(GameManager_P211_AL), component =>
 			{

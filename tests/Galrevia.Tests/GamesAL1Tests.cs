@@ -582,9 +582,12 @@ namespace Galrevia.Tests
 			Assert.Equal("3/4", GamesAL1.Question(game).question);
 			Assert.False(GamesAL1.Answer(() =>
 			{
-				// After a wrong card the right one is shown beside the question stick, each with its fraction.
+				// After a wrong card the right one is shown beside the question stick in the correct-answer window, each with
+				// its fraction.
 				Hang(game.drag2);
 				Assert.True(EngineLoop.RunUntil(() => game.drag1.transform.parent == game.showcorrectparent.transform, 5f));
+				Assert.False(game.drag1.gameObject.activeInHierarchy);
+				Assert.True(EngineLoop.RunUntil(() => game.drag1.gameObject.activeInHierarchy, 5f));
 				Assert.Equal("3/4 6/8", Shown(game.stickquestion.transform) + " " + Shown(game.drag1));
 			}));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
