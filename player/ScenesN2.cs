@@ -589,8 +589,9 @@ namespace Galrevia.Player
 		/// units (FixedUpdate), inte a step: from the rest it takes as a question starts (-0.6) down to -1.4 or -1.9
 		/// while the hook goes deep, and back. That object carries the view (the UI camera stands on it) and stands at
 		/// the scene's top, where its units are the world's; the frame's panels (progress bar, GUI, pause menu, tutorial
-		/// dialog, feedback, result page ...) and the game's own screen parts (its tutorial's steps) stand on the camera
-		/// where it draws them, so they keep their places on the screen while the view goes, as NGUI's anchors keep them.
+		/// dialog, feedback, result page ...) and the game's own screen parts (its tutorial's steps) stand on the camera,
+		/// which takes the UI root's scale, at the places and scales the root gives them, so they keep their places and
+		/// sizes on the screen while the view goes, as NGUI's anchors keep them, however the frame's code scales them.
 		/// What it looks at, the other parts wired under it (its boats, question labels, feedback), stands
 		/// under the UI root as the sea, in the code's pixels: those of a screen 1440 high (a world unit 720 of them),
 		/// whose edges are where its fish turn (±1250); so the hook rests at the top of the view at its rest and is in
@@ -610,12 +611,13 @@ namespace Galrevia.Player
 			}
 			Transform view = root.GetComponentInChildren<Camera>(true).transform;
 			view.SetParent(game.transform, false);
+			view.localScale = root.lossyScale;
 			game.transform.SetParent(null, false);
 			for (int i = 0; i < root.childCount; )
 				if (root.GetChild(i) == sea)
 					i++;
 				else
-					root.GetChild(i).SetParent(view, true);
+					root.GetChild(i).SetParent(view, false);
 			FindField(game.GetType(), "inte").SetValue(game, 10f / 720f);
 			for (int i = 0; i < fish.Length; i++)
 			{

@@ -639,7 +639,9 @@ namespace Galrevia.Tests
 			Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 			GamesN1.Answer(game, false, () => ReelIn(game, false));
 			Assert.Equal(1, GamesN1.CorrectCount(game));
-			GamesN1.Finish(game, () => ReelIn(game, false));
+			Transform accuracy = GamesN1.Finish(game, () => ReelIn(game, false)).lblAccuracy.transform;
+			Assert.True(accuracy.lossyScale == Scene.Get<ProgressBar>(UiManager_ZapZapMath.Instance, "progressBarPanel").transform.lossyScale,
+				"the result page's accuracy drawn at a scale of " + accuracy.lossyScale.y);
 		}
 
 		/// <summary>The fish showing the number that makes the comparison true (or another) caught as a user aims (Fish): the
