@@ -546,13 +546,11 @@ namespace Galrevia.Player
 				Child("Popcorn" + i, popcorn).gameObject.AddComponent<TweenPosition>();
 		}
 
-		/// <summary>The factory's parts, which fall down the screen away from a point above them, one after another.</summary>
+		/// <summary>The factory's floor (N1FactoryFloor), its parts falling one after another.</summary>
 		static void FactoryFloor(Component game)
 		{
 			Furnish(game);
 			N1FactoryFloor(game);
-			foreach (ObjectPart_DatalienFactory part in (ObjectPart_DatalienFactory[])FindField(game.GetType(), "objectPartsPrefab").GetValue(game))
-				part.moveAwayFromThisPoint = new Vector3(0f, 5000f, 0f);
 			// Half a second between the parts; the feedback hidden.
 			FindField(game.GetType(), "objectPartsTimeBeforeMovePerPart").SetValue(game, 0.5f);
 			FeedbackHidden(game);

@@ -449,12 +449,24 @@ namespace Galrevia.Player
 				knob.dragRequirementToSwitch = 10f;
 		}
 
-		/// <summary>The factories: three kinds of part (each with its collider), their labels and gauges, the smoke's tweens.</summary>
+		/// <summary>
+		/// The factories: three kinds of part (each with its collider), their labels and gauges, the smoke's tweens. The parts
+		/// come in on the belt near the screen's top and fall down the screen away from a point high above it; the bin stands
+		/// on the floor near the bottom, clear of them until a drag takes it under one, drawn by its sprite (which its code
+		/// scales as a part lands), so NGUI's box on it spans what a user sees and presses.
+		/// </summary>
 		static void N1FactoryFloor(Component game)
 		{
 			N1FillArrays(game, 3);
 			foreach (ObjectPart_DatalienFactory part in (ObjectPart_DatalienFactory[])FindField(game.GetType(), "objectPartsPrefab").GetValue(game))
+			{
 				part.gameObject.AddComponent<BoxCollider2D>();
+				part.moveAwayFromThisPoint = new Vector3(0f, 5000f, 0f);
+			}
+			Put(game, "objectPartsSpawnPoint", new Vector3(0f, 400f, 0f));
+			Transform bin = Get<Component>(game, "draggableBin").transform;
+			bin.localPosition = new Vector3(0f, -380f, 0f);
+			Get<UI2DSprite>(game, "spriteDraggableBin").transform.SetParent(bin, false);
 			N1SmokeTweens(game);
 		}
 

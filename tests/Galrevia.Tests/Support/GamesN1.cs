@@ -82,21 +82,61 @@ namespace Galrevia.Tests.Support
 		}
 
 		/// <summary>
-		/// Drags the bin under each falling part until the parts are all caught, then pulls the lever when the rotating
-		/// answer shows 2 (or another number).
+		/// Drags the bin under each falling part until the parts are all caught (HoldBin), then pulls the lever when the
+		/// rotating answer shows 2 (or another number).
 		/// </summary>
-		public static void CatchAndPick(Component game, Transform bin, UILabel answer, Action lever, bool right)
+		public static void CatchAndPick(Component game, UILabel answer, Action lever, bool right)
 		{
-			EngineLoop.Run(1f);
-			for (int frame = 0; frame < 3000 && answer.text == string.Empty; frame++)
-			{
-				ObjectPart_DatalienFactory part = Array.Find(UnityEngine.Object.FindObjectsOfType<ObjectPart_DatalienFactory>(), p => p.transform.parent != bin && !p.stopMoving && p.gameObject.activeInHierarchy);
-				if (part != null)
-					bin.localPosition = bin.parent.InverseTransformPoint(part.transform.position);
-				EngineLoop.RunFrames(1);
-			}
+			Assert.True(EngineLoop.RunUntil(() => HoldBin(game), 10f), "the bin was never to be dragged");
 			EngineLoop.RunUntil(() => (answer.text == "2") == right && answer.text != string.Empty, 20f);
 			lever();
+		}
+
+		/// <summary>
+		/// A factory's bin held as a user holds it while its round's parts are on the belt and its drag is on (else nothing is
+		/// done): pressed where it is drawn (the UI camera's ray at a user's aim there meets it), then a frame at a time dragged
+		/// along the floor by the screen pixels (at most a swipe's 40 a frame, the finger kept on the screen) that take it under
+		/// the falling part lowest above it, or aside, away from it; let go once the catch is over (no part left on the belt,
+		/// or its drag off). Each part caught meanwhile fell from the belt into it (seen falling first). True if it was held.
+		/// </summary>
+		public static bool HoldBin(Component game, bool aside = false)
+		{
+			Transform bin = Scene.Get<Component>(game, "draggableBin").transform;
+			UIDragObject drag = bin.GetComponent<UIDragObject>();
+			Transform belt = Scene.Get<GameObject>(game, "gameObjectParent").transform;
+			Func<bool> catching = () => drag.enabled && belt.GetComponentInChildren<ObjectPart_DatalienFactory>() != null;
+			if (!catching())
+				return false;
+			HashSet<ObjectPart_DatalienFactory> fallen = new HashSet<ObjectPart_DatalienFactory>(bin.GetComponentsInChildren<ObjectPart_DatalienFactory>());
+			Input.SetMouseButton(0, true);
+			GameScene.PointAt(bin.gameObject, GameScene.OffCentre);
+			Assert.Same(bin.gameObject, UICamera.hoveredObject);
+			UICamera.Notify(bin.gameObject, "OnPress", true);
+			UICamera.Notify(bin.gameObject, "OnDragStart", null);
+			Assert.True(EngineLoop.RunUntil(() =>
+			{
+				Vector2 at = UICamera.mainCamera.WorldToScreenPoint(bin.position);
+				ObjectPart_DatalienFactory[] falling = belt.GetComponentsInChildren<ObjectPart_DatalienFactory>().Where(each => !each.stopMoving && each.delayBeforeMoving <= 0f).ToArray();
+				fallen.UnionWith(falling);
+				ObjectPart_DatalienFactory part = falling.Where(each => UICamera.mainCamera.WorldToScreenPoint(each.transform.position).y > at.y)
+					.OrderBy(each => each.transform.position.y).FirstOrDefault();
+				if (part != null)
+				{
+					float under = UICamera.mainCamera.WorldToScreenPoint(part.transform.position).x;
+					float to = aside ? (under > Screen.width / 2f ? 0f : Screen.width) : under;
+					float pointer = Mathf.Clamp(Input.mousePosition.x + Mathf.Clamp(to - at.x, -40f, 40f), 0f, Screen.width);
+					Vector2 pixels = new Vector2(pointer - Input.mousePosition.x, 0f);
+					UICamera.Notify(bin.gameObject, "OnDrag", pixels);
+					Input.SetMousePosition(Input.mousePosition + (Vector3)pixels);
+				}
+				return !catching();
+			}, 60f), "the catch did not end");
+			UICamera.Notify(bin.gameObject, "OnDragEnd", null);
+			UICamera.Notify(bin.gameObject, "OnPress", false);
+			Input.SetMouseButton(0, false);
+			foreach (ObjectPart_DatalienFactory caught in bin.GetComponentsInChildren<ObjectPart_DatalienFactory>())
+				Assert.True(fallen.Contains(caught), caught.name + " came into the bin without falling");
+			return true;
 		}
 
 		/// <summary>

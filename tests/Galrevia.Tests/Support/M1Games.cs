@@ -60,8 +60,8 @@ namespace Galrevia.Tests.Support
 
 		/// <summary>
 		/// A factory game, served five questions (parts 3|1|1, answer 2): skips the tutorial, catches the parts
-		/// with the dragged bin and pulls the lever on the turning answer 2, then on another; leaves the bin
-		/// aside the three last questions (two parts missed end each as wrong); the result page shows the score.
+		/// with the dragged bin (GamesN1.HoldBin) and pulls the lever on the turning answer 2, then on another; drags
+		/// the bin aside the three last questions (two parts missed end each as wrong); the result page shows the score.
 		/// </summary>
 		public static void PlayFactory<T>(string planetID, string score) where T : Component
 		{
@@ -72,21 +72,14 @@ namespace Galrevia.Tests.Support
 				T game = Open<T>(false);
 				Loaded(Scene.Get<GameObject>(game, "panelLoading"));
 				game.SendMessage("DisableTutorial");
-				Transform bin = Scene.Get<Component>(game, "draggableBin").transform;
 				UILabel answer = Scene.Get<UILabel>(game, "labelCurrentAnswer");
 				UILabel playerScore = Scene.Get<UILabel>(game, "labelPlayerScore");
 				P11_PanelFeedbackScript feedback = Scene.Get<P11_PanelFeedbackScript>(game, "panelFeedback");
 				void CatchAndPick(bool right)
 				{
 					Xunit.Assert.True(EngineLoop.RunUntil(() => answer.text == "", 10f));
-					Xunit.Assert.True(EngineLoop.RunUntil(() =>
-					{
-						ObjectPart_DatalienFactory falling = Object.FindObjectsOfType<ObjectPart_DatalienFactory>().FirstOrDefault(part => part.transform.parent != bin
-							&& !Scene.Get<ObjectPart_DatalienFactory[]>(game, "objectPartsPrefab").Contains(part) && !part.stopMoving && part.delayBeforeMoving <= 0);
-						if (falling != null)
-							bin.localPosition = bin.parent.InverseTransformPoint(falling.transform.position);
-						return answer.text != "";
-					}, 30f));
+					Xunit.Assert.True(EngineLoop.RunUntil(() => GamesN1.HoldBin(game), 10f));
+					Xunit.Assert.True(EngineLoop.RunUntil(() => answer.text != "", 30f));
 					Xunit.Assert.Equal("5/5", Scene.Get<UILabel>(game, "labelPartsCaughtAndTotal").text);
 					Xunit.Assert.True(EngineLoop.RunUntil(() => (answer.text == "2") == right && answer.text != "", 10f));
 					game.SendMessage("SubmitAnswer");
@@ -99,7 +92,7 @@ namespace Galrevia.Tests.Support
 				bool shownWrong = false;
 				EngineLoop.RunUntil(() =>
 				{
-					bin.localPosition = new Vector3(3000f, 0f, 0f);
+					GamesN1.HoldBin(game, true);
 					shownWrong |= feedback.nFeedback.activeSelf;
 					return server.Requests.Exists(request => request.Path.EndsWith(planetID + "/result"));
 				}, 150f);
