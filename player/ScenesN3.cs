@@ -422,13 +422,18 @@ namespace Galrevia.Player
 		/// <summary>
 		/// Planet 246's loads (normal and AL): a load is caught by the container's trigger by its tag; the load the code copies
 		/// waits off the screen. The left tap's (big) loads drop into the container's left half and the right tap's (small)
-		/// ones into its right half: the two taps' loads lie side by side, not one on the other.
+		/// ones into its right half: the two taps' loads lie side by side, not one on the other. A load is a button that calls
+		/// its script's OnClickLoadObject, so a tap on a load takes it out of the container.
 		/// </summary>
 		static void Loads(Component game)
 		{
 			GameObject load = Get<GameObject>(game, "loadObjectPrefab");
 			load.tag = "One";
 			load.AddComponent<BoxCollider2D>();
+			MonoBehaviour script = load.GetComponent<P48_LoadScript>();
+			if (script == null)
+				script = load.GetComponent<P48_LoadScript_246_AL>();
+			load.AddComponent<UIButton>().onClick.Add(new EventDelegate(script, nameof(P48_LoadScript.OnClickLoadObject)));
 			load.transform.localPosition = new Vector3(0f, 2000f, 0f);
 			Get<GameObject>(game, "leftLoadGeneratedPoint").transform.localPosition = new Vector3(-50f, 0f, 0f);
 			Get<GameObject>(game, "rightLoadGeneratedPoint").transform.localPosition = new Vector3(50f, 0f, 0f);

@@ -379,8 +379,7 @@ namespace Galrevia.Tests
 		}
 
 		/// <summary>Taps the left and the right weight buttons the given times, each load falling into the container (the
-		/// contact where it overlaps the container's trigger), then submit; the first load of each button is pressed where it
-		/// is drawn.</summary>
+		/// contact where it overlaps the container's trigger); the first load of each button is pressed where it is drawn.</summary>
 		static void Load(P48_GameManager_246_AL game, int left, int right)
 		{
 			for (int i = 0; i < left + right; i++)
@@ -395,7 +394,16 @@ namespace Galrevia.Tests
 				if (i == 0 || i == left)
 					GameScene.AssertPressable(load.gameObject);
 			}
-			game.OnClickSubmitButton();
+		}
+
+		/// <summary>Taps the last load where it is drawn: the container lets it go, its mass less the load's.</summary>
+		static void Unload(P48_GameManager_246_AL game)
+		{
+			P48_ContainerScript_246_AL container = game.containerObject.GetComponent<P48_ContainerScript_246_AL>();
+			int mass = container.currentLoadMass;
+			GameScene.Tap(game.loadObjectParent.transform.GetChild(game.loadObjectParent.transform.childCount - 1).gameObject);
+			EngineLoop.Run(0.5f);
+			Assert.Equal(mass - game.rightAddMass, container.currentLoadMass);
 		}
 
 		[Fact]
@@ -403,9 +411,9 @@ namespace Galrevia.Tests
 		{
 			P48_GameManager_246_AL game = AdaptiveLearningPlay.Start<P48_GameManager_246_AL>();
 			Assert.Equal(800, game.questionMassAmount);
-			// 800g is two 300g weights and two 100g ones.
-			AdaptiveLearningPlay.AnswerRight(game, () => Load(game, 2, 2));
-			AdaptiveLearningPlay.PlayToGameOver(game, () => Load(game, 1, 1), "Add masses");
+			// 800g is two 300g weights and two 100g ones; a fifth (100g) is tapped out again.
+			AdaptiveLearningPlay.AnswerRight(game, () => { Load(game, 2, 3); Unload(game); game.OnClickSubmitButton(); });
+			AdaptiveLearningPlay.PlayToGameOver(game, () => { Load(game, 1, 1); game.OnClickSubmitButton(); }, "Add masses");
 		}
 
 		/// <summary>Slides the line-up until the given suspect (0 the answer) stands in the detector, which reports it, then submit.</summary>

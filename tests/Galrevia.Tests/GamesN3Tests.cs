@@ -741,8 +741,8 @@ namespace Galrevia.Tests
 		{
 			using (GamesN3.Serve(out P48_GameManager_246 game))
 			{
-				// 800g from loads of 300g and 100g.
-				GamesN1.Answer(game, true, () => { Load(game, 2, 2); game.OnClickSubmitButton(); });
+				// 800g from loads of 300g and 100g, a fifth load (100g) tapped out again.
+				GamesN1.Answer(game, true, () => { Load(game, 2, 3); Unload(game); game.OnClickSubmitButton(); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 				GamesN1.Answer(game, false, () => { Load(game, 0, 1); game.OnClickSubmitButton(); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
@@ -767,6 +767,16 @@ namespace Galrevia.Tests
 				if (i == 0 || i == left)
 					GameScene.AssertPressable(load.gameObject);
 			}
+		}
+
+		/// <summary>Taps the last load where it is drawn: the container lets it go, its mass less the load's.</summary>
+		static void Unload(P48_GameManager_246 game)
+		{
+			P48_ContainerScript container = game.containerObject.GetComponent<P48_ContainerScript>();
+			int mass = container.currentLoadMass;
+			GameScene.Tap(game.loadObjectParent.transform.GetChild(game.loadObjectParent.transform.childCount - 1).gameObject);
+			EngineLoop.Run(0.5f);
+			Assert.Equal(mass - game.rightAddMass, container.currentLoadMass);
 		}
 
 
