@@ -136,6 +136,23 @@ namespace Galrevia.Player
 						scene.Pieces("Mark", 12, scene.Pieces("Marks", 3, level.transform)[2].transform);
 						scene.Pieces("Ruler", 2, battery.transform);
 					}
+					// The batteries stand in a row: the left (batteryA) and middle (batteryB) ones the scale buttons act on, the right
+					// one (batteryC) that shows the answer. Each of the two scaled batteries has its two buttons, each drawn, below it:
+					// the small one on its left, the high one on its right, as the code reads the side of its battery a button stands
+					// on (its place's x) for a step down or up; a click steps that battery's fraction (its base, multiplier and counter).
+					GameObject[] batteries = { game.batteryA, game.batteryB, game.batteryC };
+					for (int i = 0; i < batteries.Length; i++)
+						batteries[i].transform.localPosition = new Vector3(500f * (i - 1), -100f, 0f);
+					foreach ((GameObject button, GameObject battery, float side) in new[] { (game.leftScaleSmallButtonObject, game.batteryA, -1f),
+						(game.leftScaleHighButtonObject, game.batteryA, 1f), (game.middleScaleSmallButtonObject, game.batteryB, -1f), (game.middleScaleHighButtonObject, game.batteryB, 1f) })
+					{
+						scene.Add(button, typeof(UI2DSprite));
+						button.transform.SetParent(battery.transform, false);
+						button.transform.localPosition = new Vector3(100f * side, -300f, 0f);
+						bool left = battery == game.batteryA;
+						button.GetComponent<UIButton>().onClick.Add(new EventDelegate(() => game.AddMinusMultiplier(battery, left ? game.nomA : game.nomB,
+							left ? game.denomA : game.denomB, left ? game.Ax : game.Bx, left ? game.counterA : game.counterB, button)));
+					}
 					game.batteryLight = scene.Pieces("BatteryLight", 3, typeof(UI2DSprite));
 					game.numArr = scene.Pieces("Number", 2);
 					game.tint.AddComponent<TweenColor>();

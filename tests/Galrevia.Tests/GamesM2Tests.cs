@@ -369,12 +369,17 @@ namespace Galrevia.Tests
 		public void BatteryAdditionJudgesTheBatteryDroppedInTheSlotAndEndsAfterFiveQuestions()
 		{
 			string questions = string.Join(",", Enumerable.Range(0, 5).Select(i => "{\"id\":" + i + ",\"number1\":\"1/2\",\"number1_multiplier\":1,\"number2\":\"1/4\",\"number2_multiplier\":1,\"answer\":\"3/4\",\"answer_option_1\":\"3/4\",\"answer_option_2\":\"2/3\",\"answer_option_3\":\"1/2\",\"answer_option_4\":\"2/6\"}"));
-			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(135, 1, questions)))
+			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(135, 3, questions)))
 			{
 				P14_BatteryGameManager game = GamesM2.Open<P14_BatteryGameManager>(server);
 				Assert.True(game.panel_TutorialConfirm.activeSelf);
 				game.Panel_ToGame();
 				EngineLoop.Run(1.5f);
+				// Each battery's scale buttons tapped where drawn, up twice and down once: 1/2 shown as 2/4, 1/4 as 2/8.
+				foreach (GameObject button in new[] { game.leftScaleHighButtonObject, game.leftScaleHighButtonObject, game.leftScaleSmallButtonObject,
+					game.middleScaleHighButtonObject, game.middleScaleHighButtonObject, game.middleScaleSmallButtonObject })
+					GameScene.Tap(button);
+				Assert.Equal(new[] { "2", "4", "2", "8" }, new[] { game.batteryA, game.batteryB }.SelectMany(b => new[] { 0, 1 }.Select(i => b.transform.GetChild(i).GetChild(0).GetComponent<UILabel>().text)));
 
 				for (int question = 0; question < 5; question++)
 				{
