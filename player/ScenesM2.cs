@@ -390,7 +390,7 @@ namespace Galrevia.Player
 			}
 
 			/// <summary>
-			/// The scene of the burger games: the food buttons (the last one submits), question icons and number
+			/// The scene of the burger games: the food buttons and the submit button, question icons and number
 			/// indicators of the game panel, one art per food, the minion's food in hand, and the three arrows that
 			/// follow the stack from the spawn point.
 			/// </summary>
@@ -398,6 +398,23 @@ namespace Galrevia.Player
 			{
 				int foods = Enum.GetValues(typeof(FoodType)).Length;
 				GameObject[] buttons = Pieces("Button", 4, panel.transform, typeof(UI2DSprite), typeof(UIButton), typeof(BoxCollider2D));
+				// The three food buttons stand side by side at the screen's bottom left, each adding its food (button i shows the
+				// game's i-th food); with two foods the first two stand at greensPos and pattyPos, in the three's place. The last
+				// button, apart at the bottom right, submits: it is the game's submitObj, whose click the code sends at the time's
+				// end, and which stays pressable while the food buttons lock in the last second, and is locked with them once submitted.
+				string[] handlers = { nameof(P11_GameManagerScript.AddGreens), nameof(P11_GameManagerScript.AddPatty), nameof(P11_GameManagerScript.AddCheese),
+					nameof(P11_GameManagerScript.SubmitAnswer) };
+				for (int i = 0; i < buttons.Length; i++)
+				{
+					UIWidget drawn = buttons[i].GetComponent<UIWidget>();
+					drawn.width = i < 3 ? 160 : 240;
+					drawn.height = 160;
+					buttons[i].transform.localPosition = new Vector3(i < 3 ? 200f * i - 640f : 640f, -380f, 0f);
+					Tapped(buttons[i], (MonoBehaviour)controller, handlers[i]);
+				}
+				Get(panel, "greensPos").transform.localPosition = new Vector3(-540f, -380f, 0f);
+				Get(panel, "pattyPos").transform.localPosition = new Vector3(-340f, -380f, 0f);
+				InPlace(controller, "submitObj", buttons[3]);
 				GameObject[] numberIndicators = Pieces("NumberIndicator", 3, panel.transform, typeof(UI2DSprite));
 				foreach (GameObject piece in buttons.Concat(numberIndicators))
 					Pieces("Part", 2, piece.transform, typeof(UI2DSprite));

@@ -408,21 +408,23 @@ namespace Galrevia.Tests
 				EngineLoop.Run(1f);
 				Assert.Equal("2:1", game.questionObj.GetComponent<UILabel>().text);
 
-				game.AddGreens();
-				game.AddGreens();
-				game.AddPatty();
+				// The greens, patty and submit buttons tapped where each is drawn.
+				GameObject[] buttons = game.panelGame.GetComponent<P11_PanelGameScript>().buttons;
+				GameScene.Tap(buttons[0]);
+				GameScene.Tap(buttons[0]);
+				GameScene.Tap(buttons[1]);
 				EngineLoop.Run(0.5f);
 				Assert.Equal("2:1", game.ratio.GetComponent<UILabel>().text);
-				game.SubmitAnswer();
+				GameScene.Tap(buttons[3]);
 				EngineLoop.Run(1.5f);
 				Assert.True(game.panelFeedback.GetComponent<P11_PanelFeedbackScript>().pFeedback02.activeSelf);
 				EngineLoop.Run(2f);
 				Assert.Equal("1000", game.lblPlayerScore.GetComponent<UILabel>().text);
 				for (int question = 0; question < 4; question++)
 				{
-					game.AddPatty();
+					GameScene.Tap(buttons[1]);
 					EngineLoop.Run(0.5f);
-					game.SubmitAnswer();
+					GameScene.Tap(buttons[3]);
 					EngineLoop.Run(1.5f);
 					Assert.True(game.panelFeedback.GetComponent<P11_PanelFeedbackScript>().nFeedback.activeSelf);
 					EngineLoop.Run(2f);
@@ -440,22 +442,18 @@ namespace Galrevia.Tests
 			P11_Event_GameManagerScript game = GameScene.Open<P11_Event_GameManagerScript>();
 			EngineLoop.Run(0.5f);
 			game.SkipTut();
+			// The greens, patty and submit buttons tapped where each is drawn.
+			GameObject[] buttons = game.panelGame.GetComponent<P11_Event_PanelGameScript>().buttons;
 			for (int question = 0; question < 5; question++)
 			{
 				EngineLoop.Run(1f);
 				int[] ratio = game.questionObj.GetComponent<UILabel>().text.Split(':').Select(int.Parse).ToArray();
 				for (int greens = 0; greens < ratio[0] + (question == 0 ? 0 : 1); greens++)
-				{
-					game.AddGreens();
-					EngineLoop.Step();
-				}
+					GameScene.Tap(buttons[0]);
 				for (int patty = 0; patty < ratio[1]; patty++)
-				{
-					game.AddPatty();
-					EngineLoop.Step();
-				}
+					GameScene.Tap(buttons[1]);
 				EngineLoop.Run(0.5f);
-				game.SubmitAnswer();
+				GameScene.Tap(buttons[3]);
 				EngineLoop.Run(1.5f);
 				P11_PanelFeedbackScript feedback = game.panelFeedback.GetComponent<P11_PanelFeedbackScript>();
 				Assert.True((question == 0 ? feedback.pFeedback02 : feedback.nFeedback).activeSelf);
