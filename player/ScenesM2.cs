@@ -136,6 +136,23 @@ namespace Galrevia.Player
 						scene.Pieces("Mark", 12, scene.Pieces("Marks", 3, level.transform)[2].transform);
 						scene.Pieces("Ruler", 2, battery.transform);
 					}
+					// The batteries stand in a row: the left (batteryA) and middle (batteryB) ones the scale buttons act on, the right
+					// one (batteryC) that shows the answer. Each of the two scaled batteries has its two buttons, each drawn, below it:
+					// the small one on its left, the high one on its right, as the code reads the side of its battery a button stands
+					// on (its place's x) for a step down or up; a click steps that battery's fraction (its base, multiplier and counter).
+					GameObject[] batteries = { game.batteryA, game.batteryB, game.batteryC };
+					for (int i = 0; i < batteries.Length; i++)
+						batteries[i].transform.localPosition = new Vector3(500f * (i - 1), -100f, 0f);
+					foreach ((GameObject button, GameObject battery, float side) in new[] { (game.leftScaleSmallButtonObject, game.batteryA, -1f),
+						(game.leftScaleHighButtonObject, game.batteryA, 1f), (game.middleScaleSmallButtonObject, game.batteryB, -1f), (game.middleScaleHighButtonObject, game.batteryB, 1f) })
+					{
+						scene.Add(button, typeof(UI2DSprite));
+						button.transform.SetParent(battery.transform, false);
+						button.transform.localPosition = new Vector3(100f * side, -300f, 0f);
+						bool left = battery == game.batteryA;
+						button.GetComponent<UIButton>().onClick.Add(new EventDelegate(() => game.AddMinusMultiplier(battery, left ? game.nomA : game.nomB,
+							left ? game.denomA : game.denomB, left ? game.Ax : game.Bx, left ? game.counterA : game.counterB, button)));
+					}
 					game.batteryLight = scene.Pieces("BatteryLight", 3, typeof(UI2DSprite));
 					game.numArr = scene.Pieces("Number", 2);
 					game.tint.AddComponent<TweenColor>();
@@ -373,7 +390,7 @@ namespace Galrevia.Player
 			}
 
 			/// <summary>
-			/// The scene of the burger games: the food buttons (the last one submits), question icons and number
+			/// The scene of the burger games: the food buttons and the submit button, question icons and number
 			/// indicators of the game panel, one art per food, the minion's food in hand, and the three arrows that
 			/// follow the stack from the spawn point.
 			/// </summary>
@@ -381,6 +398,23 @@ namespace Galrevia.Player
 			{
 				int foods = Enum.GetValues(typeof(FoodType)).Length;
 				GameObject[] buttons = Pieces("Button", 4, panel.transform, typeof(UI2DSprite), typeof(UIButton), typeof(BoxCollider2D));
+				// The three food buttons stand side by side at the screen's bottom left, each adding its food (button i shows the
+				// game's i-th food); with two foods the first two stand at greensPos and pattyPos, in the three's place. The last
+				// button, apart at the bottom right, submits: it is the game's submitObj, whose click the code sends at the time's
+				// end, and which stays pressable while the food buttons lock in the last second, and is locked with them once submitted.
+				string[] handlers = { nameof(P11_GameManagerScript.AddGreens), nameof(P11_GameManagerScript.AddPatty), nameof(P11_GameManagerScript.AddCheese),
+					nameof(P11_GameManagerScript.SubmitAnswer) };
+				for (int i = 0; i < buttons.Length; i++)
+				{
+					UIWidget drawn = buttons[i].GetComponent<UIWidget>();
+					drawn.width = i < 3 ? 160 : 240;
+					drawn.height = 160;
+					buttons[i].transform.localPosition = new Vector3(i < 3 ? 200f * i - 640f : 640f, -380f, 0f);
+					Tapped(buttons[i], (MonoBehaviour)controller, handlers[i]);
+				}
+				Get(panel, "greensPos").transform.localPosition = new Vector3(-540f, -380f, 0f);
+				Get(panel, "pattyPos").transform.localPosition = new Vector3(-340f, -380f, 0f);
+				InPlace(controller, "submitObj", buttons[3]);
 				GameObject[] numberIndicators = Pieces("NumberIndicator", 3, panel.transform, typeof(UI2DSprite));
 				foreach (GameObject piece in buttons.Concat(numberIndicators))
 					Pieces("Part", 2, piece.transform, typeof(UI2DSprite));
