@@ -74,12 +74,30 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(P331_Ui), ui =>
 			{
-				// The two number scrollers, the second for a question with two inequalities, each ten numbers either side of zero.
+				// The two number scrollers, the second (for a question with two inequalities) below the first, each ten numbers
+				// either side of zero. A scroller's numbers line up in the grid in its scroll view, which centres the chosen one
+				// (NGUI's UICenterOnChild stands on the grid whose children it centres); above the row stand its question and the
+				// button that turns its arrow, drawn with the arrow on it (its TweenScale turns it left for "<", right for ">").
 				P331_NumberScroller[] scrollers = new P331_NumberScroller[2];
 				for (int i = 0; i < 2; i++)
 				{
 					scrollers[i] = (P331_NumberScroller)Create(typeof(P331_NumberScroller), "NumberScroller" + i, ui.transform, new List<Component>());
 					FindField(typeof(P331_NumberScroller), "rangeFromZero").SetValue(scrollers[i], 10);
+					scrollers[i].transform.localPosition = new Vector3(0f, 180f - 360f * i, 0f);
+					GameObject grid = Child("grid", scrollers[i].GetComponentInChildren<UIScrollView>(true).transform).gameObject;
+					foreach (System.Type part in new[] { typeof(UICenterOnChild), typeof(UIGrid) })
+					{
+						Object.DestroyImmediate(scrollers[i].GetComponent(part));
+						grid.AddComponent(part);
+					}
+					Get<UILabel>(scrollers[i], "questionLabel").transform.localPosition = new Vector3(-100f, 110f, 0f);
+					UIButton arrowToggler = Get<UIButton>(scrollers[i], "arrowToggler");
+					arrowToggler.transform.localPosition = new Vector3(100f, 110f, 0f);
+					arrowToggler.gameObject.AddComponent<UISprite>();
+					TweenScale arrow = Get<TweenScale>(scrollers[i], "arrowToggleTween");
+					arrow.transform.SetParent(arrowToggler.transform, false);
+					arrow.gameObject.AddComponent<UISprite>();
+					(arrow.from, arrow.to) = (new Vector3(-1f, 1f, 1f), Vector3.one);
 				}
 				FindField(typeof(P331_Ui), "numberScrollers").SetValue(ui, scrollers);
 			})

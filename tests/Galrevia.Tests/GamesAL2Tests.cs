@@ -595,6 +595,8 @@ namespace Galrevia.Tests
 		{
 			GameManager_P331_AL game = AdaptiveLearningPlay.Start<GameManager_P331_AL>();
 			P331_Ui ui = Scene.Get<P331_Ui>(game, "gameUI");
+			// The scroller's arrow button is pressed where it is drawn.
+			GameScene.AssertPressable(Scene.Get<UIButton>(Scene.Get<P331_NumberScroller[]>(ui, "numberScrollers")[0], "arrowToggler").gameObject);
 			// On submit the number scroller hands on its sign and number: "x > 3" is ">3".
 			AdaptiveLearningPlay.AnswerRight(game, () => ui.onSelectedAnswer.Invoke(new List<string> { ">3" }));
 			AdaptiveLearningPlay.PlayToGameOver(game, () => ui.onSelectedAnswer.Invoke(new List<string> { "<3" }), "Write and graph inequalities");
