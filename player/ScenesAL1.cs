@@ -1327,7 +1327,8 @@ namespace Galrevia.Player
 		/// <summary>
 		/// The ruler games' UFO (P18_New and its adaptive mode) takes NGUI's press on its own collider, which its code turns
 		/// on and off with its drag: NGUI's box, not the shapeless one the engine gives its RequireComponent(Collider2D). It
-		/// starts at the screen's middle, clear of the submit button.
+		/// starts at the screen's middle, clear of the submit button, which is drawn (its press taken on NGUI's box over its
+		/// sprite) and submits the UFO's place.
 		/// </summary>
 		static void RulerUfo(Component game)
 		{
@@ -1335,6 +1336,9 @@ namespace Galrevia.Player
 			UnityEngine.Object.DestroyImmediate(ufo.GetComponent<Collider2D>());
 			ufo.gameObject.AddComponent<BoxCollider2D>();
 			SubmitApart(game);
+			GameObject submit = Get<UIButton>(game, "submitButton").gameObject;
+			submit.AddComponent<UISprite>();
+			Tapped(submit, (MonoBehaviour)game, "CallToSubmitAnswer");
 		}
 
 		/// <summary>A submit button its scene draws nothing for stands in the screen's lower right, clear of the pieces played

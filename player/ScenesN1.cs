@@ -342,6 +342,14 @@ namespace Galrevia.Player
 				P209Tweens(game);
 				N1FillArrays(component, 8);
 				P209Scales(game);
+				// The hint button, drawn, marks the hint watched when tapped. After a wrong answer its tween slides it in from off
+				// the screen's right edge to the right of the scale, and back out after a right one; it waits off the screen
+				// until then.
+				TweenPosition hint = game.hintButton;
+				(hint.from, hint.to) = (new Vector3(1500f, 300f, 0f), new Vector3(1100f, 300f, 0f));
+				hint.transform.localPosition = hint.from;
+				hint.gameObject.AddComponent<UISprite>();
+				Tapped(hint.gameObject, game, nameof(GameManager_P209_QuestionSolver.clickOnHintButton));
 				// Its own revision bar, a star for each right answer of the streak that passes: each star grows by its tween
 				// when the code plays it, empty until then. The stars stand side by side where the code plays its particle
 				// for each (from particleStartPos, particlePosMultiplier apart), the line growing from the first to the right;

@@ -73,16 +73,19 @@ namespace Galrevia.Tests
 		{
 			GameManager_P18_New game = GamesN1.Start<GameManager_P18_New>();
 			Transform ufo = Scene.Get<P18_UFO>(game, "ufo").transform;
+			// Submit tapped where it is drawn.
+			System.Action submit = () => GameScene.Tap(Scene.Get<UIButton>(game, "submitButton").gameObject, 0f, GameScene.OffCentre);
 			EngineLoop.Run(3f);
 			// Pressed where it stands at the ruler's start.
 			GameScene.AssertPressable(ufo.gameObject);
 			AppScreen.Drag(ufo.gameObject, 690f - ufo.localPosition.x);
-			GamesN1.Answer(game, true, game.CallToSubmitAnswer);
+			GamesN1.Answer(game, true, submit);
 			Assert.Equal(1, GamesN1.CorrectCount(game));
+			EngineLoop.Run(3f);
 			AppScreen.Drag(ufo.gameObject, 690f - ufo.localPosition.x);
-			GamesN1.Answer(game, false, game.CallToSubmitAnswer);
+			GamesN1.Answer(game, false, submit);
 			Assert.Equal(1, GamesN1.CorrectCount(game));
-			GamesN1.Finish(game, () => { EngineLoop.Run(3f); game.CallToSubmitAnswer(); });
+			GamesN1.Finish(game, () => { EngineLoop.Run(3f); submit(); });
 		}
 	
 		[Fact]
@@ -900,6 +903,9 @@ namespace Galrevia.Tests
 			drop(game.drag2);
 			Assert.Equal(1, GamesN1.CorrectCount(game));
 			Assert.Equal("-----", stars());
+			// After the wrong answer the hint button has slid in, where a tap marks the hint watched.
+			GameScene.Tap(game.hintButton.gameObject, 0f, GameScene.OffCentre);
+			Assert.True(game.isWatchedHint);
 			for (int i = 0; i < 10 && !game.QS_ResultCard.activeSelf; i++)
 			{
 				drop(game.drag1);
