@@ -284,8 +284,8 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManagerP124), component =>
 			{
 				// The items on sale (an apple and milk: each its sprite and its script, by the name the price list
-				// gives), four ticks of the shopping list, the shelf's twelve places, the basket's trigger; the
-				// feedback hidden.
+				// gives; assets the code copies onto the shelf, out of the scene), four ticks of the shopping list, the
+				// shelf's twelve places, the basket's trigger; the feedback hidden.
 				GameManagerP124 game = (GameManagerP124)component;
 				Sized(game, 4, "buyItemTickArr");
 				Sized(game, 2, "prefabsArr");
@@ -294,6 +294,7 @@ namespace Galrevia.Player
 				{
 					game.prefabsArr[i].name = items[i];
 					Need(game.prefabsArr[i], typeof(UI2DSprite), typeof(SmartShopItemScript));
+					KeptAsPrefab(game, game.prefabsArr[i]);
 				}
 				Sized(game.parentBlock.GetComponent<BlockScriptP124>(), 12, "posArr");
 				Need(game.parentBucket, typeof(BoxCollider2D));

@@ -108,13 +108,15 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_TimesUpV2), N2Clocks)
 			&& AddScene(typeof(GameManager_SpaceHighway), component =>
 			{
-				// Three ship pictures; the ships bump with their colliders as they fly in and are pushed off by force.
+				// Three ship pictures; the ships bump with their colliders as they fly in and are pushed off by force. The ship of
+				// each side the code copies (Instantiate) is an asset, out of the scene.
 				GameManager_SpaceHighway game = (GameManager_SpaceHighway)component;
 				N1FillArrays(game, 3);
 				foreach (GameObject ship in new[] { game.prefabVehicleLeft, game.prefabVehicleRight })
 				{
 					ship.AddComponent<BoxCollider2D>();
 					ship.AddComponent<Rigidbody2D>();
+					KeptAsPrefab(game, ship);
 				}
 			})
 			&& AddScene(typeof(GameManager_TileConstructions), component => N2Construction(component, 3))

@@ -264,6 +264,8 @@ namespace Galrevia.Tests
 				M1Games.Loaded(game.panelLoading);
 				Assert.Equal("20", M1Games.Text(game.lblBudget));
 				Assert.Equal("0/1", M1Games.Text(game.buyItemLabelArr[0]));
+				// The items in play are the shelf's: the apple and milk they are copied from stand nowhere.
+				Assert.All(Object.FindObjectsOfType<SmartShopItemScript>(), item => Assert.Contains(item.gameObject, Scene.Get<List<GameObject>>(game, "shoppingItems")));
 
 				GameObject apple = Scene.Get<List<GameObject>>(game, "shoppingItems").Find(item => item.name == "Apple" && item.activeSelf);
 				apple.SendMessage("OnTriggerEnter2D", bucket);

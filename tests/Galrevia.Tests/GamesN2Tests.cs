@@ -206,6 +206,9 @@ namespace Galrevia.Tests
 			void Pick(bool right)
 			{
 				EngineLoop.Run(2f);
+				// The ships in play are the round's copies: the ship of each side they are copied from stands nowhere.
+				var ships = Scene.Get<System.Collections.Generic.List<GameObject>>(game, "listObjectVehicleLeft").Concat(Scene.Get<System.Collections.Generic.List<GameObject>>(game, "listObjectVehicleRight"));
+				Assert.All(Object.FindObjectsOfType<Rigidbody2D>(), body => Assert.Contains(body.gameObject, ships));
 				var question = Scene.Get<System.Collections.Generic.List<GameManager_SpaceHighway.ResponseQuestion_P288>>(game, "dummyQuestionList")[Scene.Get<int>(game, "currentQuestionIndex")];
 				int sign = System.Array.IndexOf(new[] { ">", "=", "<" }, question.answers.answer);
 				new System.Action[] { game.TapButtonAnswer1, game.TapButtonAnswer2, game.TapButtonAnswer3 }[right ? sign : (sign + 1) % 3]();
