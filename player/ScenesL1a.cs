@@ -107,7 +107,8 @@ namespace Galrevia.Player
 		/// <summary>
 		/// The recomposer: four robots (OnesTensChild 8 to 11), each breaking its box's number when tapped (its collider takes the touch) into its tens and
 		/// ones parts (0 to 7 in pairs, hidden until then), which are dragged into the tens or the ones portal (apart, their
-		/// sums on the adding labels); in the second stage the two sums are dragged into the final portal; the tutorial,
+		/// sums on the adding labels), then the tens and the ones are counted up and submitted with their buttons; in the second
+		/// stage the two sums are dragged into the final portal and the final answer dialled and submitted; the tutorial,
 		/// robot and result panels hidden until shown.
 		/// </summary>
 		static void Recomposer(Component component)
@@ -151,6 +152,37 @@ namespace Galrevia.Player
 			// The second stage's two sums at their places above the final portal, where its code brings them.
 			game.secondstagetens.transform.localPosition = new Vector3(-223f, 175f, 0f);
 			game.secondstageones.transform.localPosition = new Vector3(254f, 175f, 0f);
+			// The first stage's inputs slide away with its objects: the tens on the left, the ones on the right (the submit
+			// buttons at the code's x, -316 and 206, centred on the screen), each value between its - and + buttons, its submit
+			// under them (the code's y -961, sliding to -1056 as the portals open) near the screen's bottom, under the robots.
+			Transform inputs = Child("Inputs", game.Stage1Objects.transform);
+			inputs.localPosition = new Vector3(55f, 429f, 0f);
+			// The final answer's three digits in a row on the final input (brought in to y -650), each between its up and down
+			// buttons, the submit to their right, over the final portal.
+			Transform final = game.FinalInput.transform;
+			foreach ((UILabel digit, Transform on, float x, float y) in new[] { (game.Tens, inputs, -316f, -836f), (game.Ones, inputs, 206f, -836f),
+				(game.LastHundred, final, -200f, 400f), (game.LastTens, final, 0f, 400f), (game.LastOnes, final, 200f, 400f) })
+			{
+				digit.transform.SetParent(on, false);
+				digit.transform.localPosition = new Vector3(x, y, 0f);
+			}
+			// Each button drawn, taking presses on the collider its code turns on and off (not NGUI's box) and calling its handler.
+			foreach ((UIButton button, string handler, Transform on, float x, float y, int width) in new[] {
+				(game.tensminus, nameof(RecompManager.DecreaseTens), inputs, -436f, -836f, 100), (game.tensplus, nameof(RecompManager.IncreaseTens), inputs, -196f, -836f, 100),
+				(game.tenssubmit, nameof(RecompManager.SubmitTens), inputs, -316f, -961f, 200),
+				(game.Onesminus, nameof(RecompManager.DecreaseOnes), inputs, 86f, -836f, 100), (game.Onesplus, nameof(RecompManager.IncreaseOnes), inputs, 326f, -836f, 100),
+				(game.Onessubmit, nameof(RecompManager.SubmitOnes), inputs, 206f, -961f, 200),
+				(game.FinalHundredPlus, nameof(RecompManager.IncreaseLastHundred), final, -200f, 520f, 100), (game.FinalHundredMinus, nameof(RecompManager.DecreaseLastHundred), final, -200f, 280f, 100),
+				(game.Finaltensplus, nameof(RecompManager.IncreaseLastTens), final, 0f, 520f, 100), (game.Finaltensminus, nameof(RecompManager.DecreaseLastTens), final, 0f, 280f, 100),
+				(game.FinalOnesplus, nameof(RecompManager.IncreaseLastOnes), final, 200f, 520f, 100), (game.FinalOnesminus, nameof(RecompManager.DecreaseLastOnes), final, 200f, 280f, 100),
+				(game.finalsubmit, nameof(RecompManager.FinalSubmit), final, 420f, 400f, 200) })
+			{
+				button.transform.SetParent(on, false);
+				button.transform.localPosition = new Vector3(x, y, 0f);
+				UnityEngine.Object.DestroyImmediate(button.GetComponent<BoxCollider>());
+				N1Need<UISprite>(button.gameObject).SetDimensions(width, 100);
+				Tapped(button.gameObject, game, handler);
+			}
 			HiddenUntilShown(game, "tutorialconfirm", "paneltutorial", "robotpanel", "panelfeedback", "wincard", "losecard");
 		}
 	}

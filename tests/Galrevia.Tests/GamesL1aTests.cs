@@ -124,6 +124,13 @@ namespace Galrevia.Tests
 				Assert.True(game.tutorialconfirm.activeSelf);
 				game.Denytutorial();
 				void Drop(GameObject part, Component portal) => GameScene.DragOnto(part, portal.transform.position);
+				// Buttons tapped where they are drawn.
+				void Press(int times, params UIButton[] buttons)
+				{
+					for (int i = 0; i < times; i++)
+						foreach (UIButton button in buttons)
+							GameScene.Tap(button.gameObject);
+				}
 				// Each robot tapped, its parts dragged into their portals, the tens and the ones counted up and submitted.
 				void Split(int tens, int ones)
 				{
@@ -132,23 +139,19 @@ namespace Galrevia.Tests
 						UICamera.Notify(game.OnesTensChild[robot], "OnClick", null);
 					for (int part = 0; part < 8; part++)
 						Drop(game.OnesTensChild[part], part % 2 == 0 ? game.TensPortal : game.OnesPortal);
-					while (game.Tens.text != tens.ToString())
-						game.IncreaseTens();
-					while (game.Ones.text != ones.ToString())
-						game.IncreaseOnes();
-					game.SubmitTens();
-					game.SubmitOnes();
+					Press(tens / 10, game.tensplus);
+					Press(ones, game.Onesplus);
+					Assert.Equal(tens + " " + ones, game.Tens.text + " " + game.Ones.text);
+					Press(1, game.tenssubmit, game.Onessubmit);
 				}
 				Split(100, 10);
 				Assert.Equal("10+20+30+40", game.AddTens.text);
 				Assert.True(game.stage2);
-				EngineLoop.Run(3.5f);
+				EngineLoop.Run(5f);
 				Drop(game.secondstagetens.gameObject, game.FinalPortal);
 				Drop(game.secondstageones.gameObject, game.FinalPortal);
 				Assert.Equal("100+10", game.lastlabel.text);
-				game.IncreaseLastHundred();
-				game.IncreaseLastTens();
-				game.FinalSubmit();
+				Press(1, game.FinalHundredPlus, game.Finaltensplus, game.finalsubmit);
 				Assert.True(EngineLoop.RunUntil(() => game.wincard.activeSelf, 5f));
 				Assert.True(EngineLoop.RunUntil(() => game.userscore.text == "1000", 1f));
 				for (int level = 2; level <= 5; level++)
@@ -160,8 +163,8 @@ namespace Galrevia.Tests
 				}
 				string result = M1Games.PostedResult(server, "201", 10f);
 				Assert.Contains("{\"question_id\":\"5\",\"answer\":\"110\",\"correct\":\"1\"},{\"question_id\":\"5\",\"answer\":\"90+10\",\"correct\":\"0\"}", result);
-				Assert.Contains("\"score\":\"17409\"", result);
-				M1Games.ResultPageShows("17409", "20%");
+				Assert.Contains("\"score\":\"17133\"", result);
+				M1Games.ResultPageShows("17133", "20%");
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}
