@@ -95,6 +95,33 @@ namespace Galrevia.Player
 				foreach (GameObject shape in new[] { game.quadShapePrefab, game.rightTrianglePrefab, game.isoTriangleShapePrefab, game.trapezoidShapePrefab, game.parallalogramShapePrefab })
 					Need(shape, typeof(UI2DSprite), typeof(BoxCollider2D), typeof(P12_ShapeObjectScript));
 				FarmShapes(game);
+				// The four shape choices in a column right of the farm, each drawn with its icon (where the code centres it, at
+				// (0, -15) on it) and its width, height and count labels along its top: pressed, a choice makes its shape, which
+				// follows the finger held on to the farm and is planted where the finger lets go. Reset over Submit left of the farm.
+				for (int i = 0; i < game.shapeButtonObjectArray.Length; i++)
+				{
+					GameObject choice = game.shapeButtonObjectArray[i];
+					choice.transform.localPosition = new Vector3(620f, 270f - 180f * i, 0f);
+					choice.GetComponent<UI2DSprite>().SetDimensions(160, 160);
+					game.shapeButtonIconSpriteArray[i].transform.SetParent(choice.transform, false);
+					game.shapeButtonIconSpriteArray[i].transform.localPosition = new Vector3(0f, -15f, 0f);
+					GameObject[] labels = { game.shapeButtonWidthLabelArray[i], game.shapeButtonHeightLabelArray[i], game.shapeButtonAmountLabelArray[i] };
+					for (int k = 0; k < labels.Length; k++)
+					{
+						labels[k].transform.SetParent(choice.transform, false);
+						labels[k].transform.localPosition = new Vector3(50f * k - 50f, 60f, 0f);
+					}
+					UIEventTrigger press = N1Need<UIEventTrigger>(choice);
+					press.onPress.Add(new EventDelegate(game, "OnPressShapeButton" + (i + 1)));
+					press.onRelease.Add(new EventDelegate(game, nameof(P12_AreaGameScript.OnReleaseShapeButton)));
+				}
+				foreach ((GameObject button, string handler, float y) in new[] { (game.resetButtonObject, nameof(P12_AreaGameScript.OnClickResetButton), -100f),
+					(game.submitButtonObject, nameof(P12_AreaGameScript.OnClickSubmitButton), -280f) })
+				{
+					button.transform.localPosition = new Vector3(-620f, y, 0f);
+					button.GetComponent<UI2DSprite>().SetDimensions(240, 120);
+					Tapped(button, game, handler);
+				}
 				HiddenUntilShown(game, "PFeedbackObject", "NFeedbackObject");
 			});
 

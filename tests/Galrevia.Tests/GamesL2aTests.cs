@@ -120,22 +120,24 @@ namespace Galrevia.Tests
 				+ "\"option3\":\"A12\",\"option3_num\":1,\"option4\":\"A13\",\"option4_num\":1,\"difficulty\":1}";
 			using (LocalServer server = GamesL2a.Serve(165, 1, question, 5, out P12_AreaGameScript game))
 			{
-				// Presses a shape button, drags the shape by the pointer held over a farm cell (a later shape meeting the one
-				// planted before it there) and lets go: it is planted on that cell.
-				GameObject Plant(System.Action press, int column, int size, GameObject beside)
+				// Presses a shape button where it is drawn (nothing over it), drags the shape by the finger held over a farm cell
+				// (a later shape meeting the one planted before it there) and lets go: it is planted on that cell.
+				GameObject Plant(int choice, int column, int size, GameObject beside)
 				{
-					press();
+					GameObject button = game.shapeButtonObjectArray[choice];
+					GameScene.AssertPressable(button);
+					Input.SetMouseButton(0, true);
+					UICamera.Notify(button, "OnPress", true);
 					GameObject shape = game.selectedShapeObject;
 					Vector3 centre = game.farmGridsParent.transform.TransformPoint(new Vector3(-300f + 100f * column + 50f * size, 300f - 50f * size, 0f));
 					Input.SetMousePosition(UICamera.mainCamera.WorldToScreenPoint(centre));
-					Input.SetMouseButton(0, true);
 					EngineLoop.RunFrames(3);
 					if (beside != null)
 						foreach (string contact in new[] { "OnTriggerEnter2D", "OnTriggerStay2D" })
 							shape.SendMessage(contact, beside.GetComponent<Collider2D>());
 					EngineLoop.RunFrames(2);
 					Input.SetMouseButton(0, false);
-					game.OnReleaseShapeButton();
+					UICamera.Notify(button, "OnPress", false);
 					EngineLoop.RunFrames(2);
 					Assert.Equal(column, shape.GetComponent<P12_ShapeObjectScript>().locatePosX);
 					return shape;
@@ -144,11 +146,11 @@ namespace Galrevia.Tests
 				{
 					EngineLoop.Run(1f);
 					plant();
-					game.OnClickSubmitButton();
+					GameScene.Tap(game.submitButtonObject);
 					EngineLoop.Run(8f);
 				}
-				GamesL2a.RightWrongThenEnd(server, 165, game.userScoreLabelObject, () => Submit(() => Plant(game.OnPressShapeButton2, 1, 1, Plant(game.OnPressShapeButton2, 0, 1, null))),
-					() => Submit(() => Plant(game.OnPressShapeButton2, 0, 1, null)), () => Submit(() => { }), "\"answer\":\"1\",\"correct\":0");
+				GamesL2a.RightWrongThenEnd(server, 165, game.userScoreLabelObject, () => Submit(() => Plant(1, 1, 1, Plant(1, 0, 1, null))),
+					() => Submit(() => Plant(1, 0, 1, null)), () => Submit(() => { }), "\"answer\":\"1\",\"correct\":0");
 			}
 		}
 	}
