@@ -1015,6 +1015,7 @@ namespace Galrevia.Tests
 				MultiSelector_GameManager game = M1Games.Open<MultiSelector_GameManager>(false);
 				M1Games.Loaded(game.panel_Loading);
 				Assert.True(game.panel_TutorialConfirm.activeSelf);
+				Assert.Equal(1000f, game.train.transform.localPosition.x);   // off to the right until it drives in
 				game.Panel_ToGame();
 				Selector_P234_AL selector = game.selector.GetComponent<Selector_P234_AL>();
 				UILabel cart = game.train.transform.GetChild(1).GetChild(0).GetComponent<UILabel>();
