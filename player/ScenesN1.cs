@@ -281,6 +281,12 @@ namespace Galrevia.Player
 				// The two slots above the three power cells, each out of the others' reach.
 				game.objectQuestionSide1.transform.localPosition = new Vector3(-300f, 400f, 0f);
 				game.objectQuestionSide2.transform.localPosition = new Vector3(300f, 400f, 0f);
+				// The tween the code replays on a slot when a cell is slotted leaves it in its place.
+				foreach (GameObject side in new[] { game.objectQuestionSide1, game.objectQuestionSide2 })
+				{
+					TweenPosition settle = N1Need<TweenPosition>(side);
+					settle.from = settle.to = side.transform.localPosition;
+				}
 				game.objectAnswer1.transform.localPosition = new Vector3(-400f, -400f, 0f);
 				game.objectAnswer2.transform.localPosition = new Vector3(0f, -400f, 0f);
 				game.objectAnswer3.transform.localPosition = new Vector3(400f, -400f, 0f);

@@ -725,6 +725,8 @@ namespace Galrevia.Tests
 				System.Action<GameObject> slot = option =>
 				{
 					EngineLoop.RunUntil(() => game.submitButtonObject.transform.localScale == Vector3.one, 15f);
+					// The slot stands where the scene put it, at the start and after a cell was slotted into it.
+					Assert.Equal(new Vector3(300f, 400f, 0f), game.objectQuestionSide2.transform.localPosition);
 					game.DragOn();
 					option.transform.localPosition = game.objectQuestionSide2.transform.localPosition;
 					EngineLoop.RunFrames(2);
