@@ -78,6 +78,11 @@ namespace Galrevia.Player
 				// either side of zero. A scroller's numbers line up in the grid in its scroll view, which centres the chosen one
 				// (NGUI's UICenterOnChild stands on the grid whose children it centres); above the row stand its question and the
 				// button that turns its arrow, drawn with the arrow on it (its TweenScale turns it left for "<", right for ">").
+				// The scroll view's panel clips the row to five numbers about the scroller's centre (the clip stays put as the
+				// numbers are dragged, so the number nearest the centre is the one centred on release); the scroller, which
+				// holds the drag view and the scroll sounds that take NGUI's press and drag, carries the box over that
+				// window, its drag view moving the child scroll view (NGUI's field, as its inspector sets it). Its node
+				// template is an asset, out of play.
 				P331_NumberScroller[] scrollers = new P331_NumberScroller[2];
 				for (int i = 0; i < 2; i++)
 				{
@@ -90,6 +95,12 @@ namespace Galrevia.Player
 						Object.DestroyImmediate(scrollers[i].GetComponent(part));
 						grid.AddComponent(part);
 					}
+					UIScrollView scrollView = scrollers[i].GetComponentInChildren<UIScrollView>(true);
+					scrollView.panel.clipping = UIDrawCall.Clipping.SoftClip;
+					scrollView.panel.baseClipRegion = new Vector4(0f, 0f, 1000f, 100f);
+					scrollers[i].GetComponent<UIDragScrollView>().scrollView = scrollView;
+					scrollers[i].gameObject.AddComponent<BoxCollider>().size = new Vector3(1000f, 100f, 0f);
+					KeptAsPrefab(scrollers[i], Get<P331_NumberNode>(scrollers[i], "nodePrefab").gameObject);
 					Get<UILabel>(scrollers[i], "questionLabel").transform.localPosition = new Vector3(-100f, 110f, 0f);
 					UIButton arrowToggler = Get<UIButton>(scrollers[i], "arrowToggler");
 					arrowToggler.transform.localPosition = new Vector3(100f, 110f, 0f);
@@ -100,7 +111,14 @@ namespace Galrevia.Player
 					(arrow.from, arrow.to) = (new Vector3(-1f, 1f, 1f), Vector3.one);
 				}
 				FindField(typeof(P331_Ui), "numberScrollers").SetValue(ui, scrollers);
+				// The submit button stands below both scrollers, drawn as NGUI draws a new widget.
+				UIButton submit = Get<UIButton>(ui, "submitButton");
+				submit.transform.localPosition = new Vector3(0f, -400f, 0f);
+				submit.gameObject.AddComponent<UISprite>();
 			})
+			// The stage's intro (for one question or two) lets the scrollers and submit be used at its end.
+			&& AddScene(typeof(P331_StageAnimator), stage => stage.GetComponent<Animator>().runtimeAnimatorController = Triggered("P331_Stage",
+				new AnimationClip("IntroOne", 1f, At(1f, "ReachIntroEnd")), new AnimationClip("IntroTwo", 1f, At(1f, "ReachIntroEnd"))))
 			&& AddScene(typeof(GameManager_P331_AL), game =>
 			{
 				// The correct-answer window's two devices for a question with two inequalities.

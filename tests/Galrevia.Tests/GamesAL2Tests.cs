@@ -603,11 +603,41 @@ namespace Galrevia.Tests
 		{
 			GameManager_P331_AL game = AdaptiveLearningPlay.Start<GameManager_P331_AL>();
 			P331_Ui ui = Scene.Get<P331_Ui>(game, "gameUI");
-			// The scroller's arrow button is pressed where it is drawn.
-			GameScene.AssertPressable(Scene.Get<UIButton>(Scene.Get<P331_NumberScroller[]>(ui, "numberScrollers")[0], "arrowToggler").gameObject);
-			// On submit the number scroller hands on its sign and number: "x > 3" is ">3".
-			AdaptiveLearningPlay.AnswerRight(game, () => ui.onSelectedAnswer.Invoke(new List<string> { ">3" }));
-			AdaptiveLearningPlay.PlayToGameOver(game, () => ui.onSelectedAnswer.Invoke(new List<string> { "<3" }), "Write and graph inequalities");
+			// "x > 3" is the arrow turned to ">" and the strip dragged to 3.
+			AdaptiveLearningPlay.AnswerRight(game, () => Scroll(ui, ">", 3));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => Scroll(ui, "<", 3), "Write and graph inequalities");
+		}
+
+		/// <summary>
+		/// Once the stage's intro lets the first scroller be used: its arrow button tapped where it is drawn until it shows
+		/// the sign; its number strip pressed where it is drawn and dragged as NGUI sends it, a few pixels at a time, until
+		/// the number stands at the strip's centre, let go (the strip centres the nearest number); submit tapped where drawn.
+		/// </summary>
+		static void Scroll(P331_Ui ui, string sign, int number)
+		{
+			P331_NumberScroller scroller = Scene.Get<P331_NumberScroller[]>(ui, "numberScrollers")[0];
+			GameObject submit = Scene.Get<UIButton>(ui, "submitButton").gameObject;
+			Assert.True(EngineLoop.RunUntil(() => submit.GetComponent<Collider>().enabled, 5f));
+			GameObject arrow = Scene.Get<UIButton>(scroller, "arrowToggler").gameObject;
+			GameScene.AssertPressable(arrow);
+			if (scroller.getGreaterOrLessSymbol != sign)
+				GameScene.Tap(arrow);
+			Assert.Equal(sign, scroller.getGreaterOrLessSymbol);
+			Transform node = scroller.GetComponentsInChildren<P331_NumberNode>().First(n => n.number == number).transform;
+			float off() => UICamera.mainCamera.WorldToScreenPoint(scroller.transform.position).x - UICamera.mainCamera.WorldToScreenPoint(node.position).x;
+			GameScene.AssertPressable(scroller.gameObject);
+			UICamera.currentTouch = new UICamera.MouseOrTouch { pos = Input.mousePosition, pressed = scroller.gameObject };
+			UICamera.Notify(scroller.gameObject, "OnPress", true);
+			for (int steps = 0; Mathf.Abs(off()) > 10f && steps < 200; steps++)
+			{
+				UICamera.currentTouch.delta = new Vector2(Mathf.Sign(off()) * 20f, 0f);
+				UICamera.Notify(scroller.gameObject, "OnDrag", UICamera.currentTouch.delta);
+			}
+			UICamera.Notify(scroller.gameObject, "OnPress", false);
+			UICamera.currentTouch = null;
+			EngineLoop.Run(0.5f);
+			GameScene.AssertPressable(submit);
+			GameScene.Tap(submit);
 		}
 
 		/// <summary>
