@@ -195,6 +195,20 @@ namespace Galrevia.Player
 				UnityEngine.Object.DestroyImmediate(game.dragArea.cam.gameObject);
 				game.dragArea.cam = UICamera.mainCamera;
 				game.bigDevice.maximumValue = 10f;
+				// The answer devices slide in by their own tween (the one their Initialize adds) from their start off the screen
+				// to their end on it, and back when hidden: the small one from the right to the lower right, clear of the dice
+				// at the middle; the big one up from below the board, its - and + buttons either side of its value and its submit
+				// button under it. Each button is drawn at its own size.
+				(game.smallDevice.start, game.smallDevice.end, game.smallDevice.duration) = (new Vector3(1300f, -350f, 0f), new Vector3(700f, -350f, 0f), 0.5f);
+				(game.bigDevice.start, game.bigDevice.end, game.bigDevice.duration) = (new Vector3(0f, -900f, 0f), new Vector3(0f, -250f, 0f), 0.5f);
+				InPlace(game.smallDevice, "tweenPos", null);
+				InPlace(game.bigDevice, "tweenPos", null);
+				foreach ((UIButton button, Vector3 place, int width) in new[] { (game.smallDevice.button, Vector3.zero, 300), (game.bigDevice.decreaseButton, new Vector3(-250f, 0f, 0f), 120),
+					(game.bigDevice.increaseButton, new Vector3(250f, 0f, 0f), 120), (game.bigDevice.submitButton, new Vector3(0f, -170f, 0f), 300) })
+				{
+					button.transform.localPosition = place;
+					N1Need<UISprite>(button.gameObject).SetDimensions(width, 120);
+				}
 			})
 			&& AddScene(typeof(P48_GameManager_246), Loads)
 			&& AddScene(typeof(P51_GameManager_257), component =>

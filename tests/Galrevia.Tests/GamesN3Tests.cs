@@ -23,13 +23,13 @@ namespace Galrevia.Tests
 			string question = GamesN1.Question("id", "1", "question", "3,5,3,5", "answer1", "4", "answer2", "1");
 			using (GamesN3.Serve(GamesN1.FiveOf(question), out SnakesAndLadders.Manager.GameManager_SnakesAndLadders game))
 			{
-				// Wrong: the dice left unrolled.
-				GamesN1.Answer(game, true, () => { Draw(game, 4); Roll(game, 1); Dial(game.bigDevice, 10); game.bigDevice.SubmitAction(); }, 60f);
+				// Wrong: the line drawn one below the mean.
+				GamesN1.Answer(game, true, () => { Draw(game, 4); Roll(game, 1); Dial(game.bigDevice, 10); GameScene.Tap(game.bigDevice.submitButton.gameObject); }, 60f);
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { Draw(game, 4); Roll(game, 0); }, 60f);
+				GamesN1.Answer(game, false, () => { Draw(game, 3); Roll(game, 1); }, 60f);
 				Assert.Equal(1, GamesN1.CorrectCount(game));
 				Assert.Equal("Mean = 4", game.correctQuestionLabel.text);
-				GamesN1.Finish(game, () => { Draw(game, 4); Roll(game, 0); });
+				GamesN1.Finish(game, () => { Draw(game, 3); Roll(game, 1); });
 			}
 		}
 
@@ -48,20 +48,17 @@ namespace Galrevia.Tests
 			EngineLoop.Run(5f);
 		}
 
-		/// <summary>Taps the big device's increase button the given times.</summary>
+		/// <summary>Taps the big device's increase button where it is drawn the given times.</summary>
 		static void Dial(BigDevice_SnakesAndLadders device, int taps)
 		{
-			UIEventTrigger increase = device.increaseButton.GetComponent<UIEventTrigger>();
 			for (int i = 0; i < taps; i++)
 			{
-				EventDelegate.Execute(increase.onPress);
-				EngineLoop.RunFrames(1);
-				EventDelegate.Execute(increase.onRelease);
+				GameScene.Tap(device.increaseButton.gameObject);
 				EngineLoop.RunFrames(1);
 			}
 		}
 
-		/// <summary>Taps each die of a lane the given times, then submits the small device.</summary>
+		/// <summary>Taps each die of a lane the given times, then the small device's button where it is drawn.</summary>
 		static void Roll(SnakesAndLadders.Manager.GameManager_SnakesAndLadders game, int taps)
 		{
 			foreach (Dice_SnakesAndLadders dice in game.diceList.Where(d => d.gameObject.activeSelf))
@@ -70,7 +67,7 @@ namespace Galrevia.Tests
 					dice.SendMessage("OnPress", true);
 					EngineLoop.Run(1f);
 				}
-			game.smallDevice.SubmitAnswer();
+			GameScene.Tap(game.smallDevice.button.gameObject);
 			EngineLoop.Run(8f);
 		}
 
