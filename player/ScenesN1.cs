@@ -359,7 +359,11 @@ namespace Galrevia.Player
 					star.enabled = false;
 				}
 			})
-			&& AddScene(typeof(GameManager_P10_New), component => N1CellPool(component, typeof(P10_CellController_New)))
+			&& AddScene(typeof(GameManager_P10_New), component =>
+			{
+				N1CellPool(component, typeof(P10_CellController_New));
+				N1CellButtons(component);
+			})
 			&& AddScene(typeof(GameManager_P10_Proto), component =>
 			{
 				// Its correct answer shows a row of cells and a row of labels per place value (ones to thousands).
@@ -373,8 +377,7 @@ namespace Galrevia.Player
 				N1CellPool(component, typeof(P10_CellController_Proto));
 				// Its reset and submit buttons are enabled through their colliders, as NGUI's are (a cell takes a press only
 				// while submit is).
-				N1Need<BoxCollider>(((GameManager_P10_Proto)component).resetButton.gameObject);
-				N1Need<BoxCollider>(((GameManager_P10_Proto)component).submitButton.gameObject);
+				N1CellButtons(component);
 			})
 			&& AddScene(typeof(ChooChooDelivery.Manager.GameManager_ChooChooDelivery), component =>
 			{
@@ -515,6 +518,21 @@ namespace Galrevia.Player
 				Put(controller, "s_popArr", new[] { new AudioClip() });
 				Put(controller, "s_chargeArr", new[] { new AudioClip() });
 				PoolingSystem.Instance.Register(cell, original, game.transform);
+			}
+		}
+
+		/// <summary>
+		/// The cell games' reset and submit buttons (P10), each drawn at a button's size and tapped to its handler, in the
+		/// screen's lower corners clear of the cells played at its middle: reset on the left, submit on the right.
+		/// </summary>
+		static void N1CellButtons(Component game)
+		{
+			foreach ((string button, string handler, float x) in new[] { ("resetButton", "ClickToReset", -700f), ("submitButton", "ClickToSubmit", 700f) })
+			{
+				GameObject holder = ((UIButton)FindField(game.GetType(), button).GetValue(game)).gameObject;
+				Tapped(holder, (MonoBehaviour)game, handler);
+				holder.transform.localPosition = new Vector3(x, -400f, 0f);
+				N1Need<UISprite>(holder).SetDimensions(300, 120);
 			}
 		}
 

@@ -291,13 +291,14 @@ namespace Galrevia.Tests
 			using (GamesN1.ServeFiveTimes("10", "id", "1", "question", "1", "answer", "1", "option_type", "ten", "option_generate", "1"))
 			{
 				GameManager_P10_New game = GamesN1.Start<GameManager_P10_New>(true);
+				GameScene.AssertPressable(game.resetButton.gameObject);
 				SlidOff<P10_CellController_New>();
 				RollsOut<P10_CellController_New>("Out_Left");
-				GamesN1.Answer(game, true, () => { TapCell<P10_CellController_New>(1, 10, true); game.ClickToSubmit(); });
+				GamesN1.Answer(game, true, () => { TapCell<P10_CellController_New>(1, 10, true); GameScene.Tap(game.submitButton.gameObject); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { TapCell<P10_CellController_New>(10); game.ClickToSubmit(); });
+				GamesN1.Answer(game, false, () => { TapCell<P10_CellController_New>(10); GameScene.Tap(game.submitButton.gameObject); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { TapCell<P10_CellController_New>(10); game.ClickToSubmit(); });
+				GamesN1.Finish(game, () => { TapCell<P10_CellController_New>(10); GameScene.Tap(game.submitButton.gameObject); });
 			}
 		}
 
@@ -311,11 +312,12 @@ namespace Galrevia.Tests
 				GameManager_P10_Proto game = GameScene.Open<GameManager_P10_Proto>(false, true);
 				EngineLoop.Run(1f);
 				GameScene.SkipTutorial();
+				GameScene.AssertPressable(game.resetButton.gameObject);
 				SlidOff<P10_CellController_Proto>();
 				RollsOut<P10_CellController_Proto>("Out_Right");
-				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => { TapCell<P10_CellController_Proto>(10, 100); game.ClickToSubmit(); },
-					() => { TapCell<P10_CellController_Proto>(100); game.ClickToSubmit(); },
-					() => { TapCell<P10_CellController_Proto>(100); game.ClickToSubmit(); }));
+				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => { TapCell<P10_CellController_Proto>(10, 100); GameScene.Tap(game.submitButton.gameObject); },
+					() => { TapCell<P10_CellController_Proto>(100); GameScene.Tap(game.submitButton.gameObject); },
+					() => { TapCell<P10_CellController_Proto>(100); GameScene.Tap(game.submitButton.gameObject); }));
 			}
 		}
 
