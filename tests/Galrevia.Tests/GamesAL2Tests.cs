@@ -378,32 +378,14 @@ namespace Galrevia.Tests
 			Assert.Equal("3 fuel", game.userAnswerString);
 		}
 
-		/// <summary>Taps the left and the right weight buttons the given times, each load falling into the container (the
-		/// contact where it overlaps the container's trigger); the first load of each button is pressed where it is drawn.</summary>
 		static void Load(P48_GameManager_246_AL game, int left, int right)
 		{
-			for (int i = 0; i < left + right; i++)
-			{
-				if (i < left)
-					game.OnClickLeftTapButton();
-				else
-					game.OnClickRightTapButton();
-				Transform load = game.loadObjectParent.transform.GetChild(game.loadObjectParent.transform.childCount - 1);
-				new GameScene.Contacts(load.GetComponents<Collider2D>(), game.containerObject).Step();
-				EngineLoop.Run(0.5f);
-				if (i == 0 || i == left)
-					GameScene.AssertPressable(load.gameObject);
-			}
+			GamesN3Tests.Load(game.OnClickLeftTapButton, game.OnClickRightTapButton, game.loadObjectParent, game.containerObject, left, right);
 		}
 
-		/// <summary>Taps the last load where it is drawn: the container lets it go, its mass less the load's.</summary>
 		static void Unload(P48_GameManager_246_AL game)
 		{
-			P48_ContainerScript_246_AL container = game.containerObject.GetComponent<P48_ContainerScript_246_AL>();
-			int mass = container.currentLoadMass;
-			GameScene.Tap(game.loadObjectParent.transform.GetChild(game.loadObjectParent.transform.childCount - 1).gameObject);
-			EngineLoop.Run(0.5f);
-			Assert.Equal(mass - game.rightAddMass, container.currentLoadMass);
+			GamesN3Tests.Unload(game.loadObjectParent, () => game.containerObject.GetComponent<P48_ContainerScript_246_AL>().currentLoadMass, game.rightAddMass);
 		}
 
 		[Fact]

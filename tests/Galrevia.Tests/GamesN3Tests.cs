@@ -747,33 +747,40 @@ namespace Galrevia.Tests
 			}
 		}
 
-		/// <summary>Taps the left and right taps the given times; each load falls into the container (the contact where it
-		/// overlaps the container's trigger); a press where the first load of each tap is drawn reaches it.</summary>
 		static void Load(P48_GameManager_246 game, int left, int right)
 		{
 			EngineLoop.Run(2f);
+			Load(game.OnClickLeftTapButton, game.OnClickRightTapButton, game.loadObjectParent, game.containerObject, left, right);
+		}
+
+		static void Unload(P48_GameManager_246 game)
+		{
+			Unload(game.loadObjectParent, () => game.containerObject.GetComponent<P48_ContainerScript>().currentLoadMass, game.rightAddMass);
+		}
+
+		/// <summary>Planet 246 (both modes): taps the left and right taps the given times; each load falls into the container
+		/// (the contact where it overlaps the container's trigger); a press where the first load of each tap is drawn reaches it.</summary>
+		internal static void Load(System.Action leftTap, System.Action rightTap, GameObject loads, GameObject container, int left, int right)
+		{
 			for (int i = 0; i < left + right; i++)
 			{
-				if (i < left)
-					game.OnClickLeftTapButton();
-				else
-					game.OnClickRightTapButton();
-				Transform load = game.loadObjectParent.transform.GetChild(game.loadObjectParent.transform.childCount - 1);
-				new GameScene.Contacts(load.GetComponents<Collider2D>(), game.containerObject).Step();
+				(i < left ? leftTap : rightTap)();
+				Transform load = loads.transform.GetChild(loads.transform.childCount - 1);
+				new GameScene.Contacts(load.GetComponents<Collider2D>(), container).Step();
 				EngineLoop.Run(0.5f);
 				if (i == 0 || i == left)
 					GameScene.AssertPressable(load.gameObject);
 			}
 		}
 
-		/// <summary>Taps the last load where it is drawn: the container lets it go, its mass less the load's.</summary>
-		static void Unload(P48_GameManager_246 game)
+		/// <summary>Planet 246 (both modes): taps the last load where it is drawn; the container lets it go, its mass less the
+		/// load's.</summary>
+		internal static void Unload(GameObject loads, System.Func<int> mass, int load)
 		{
-			P48_ContainerScript container = game.containerObject.GetComponent<P48_ContainerScript>();
-			int mass = container.currentLoadMass;
-			GameScene.Tap(game.loadObjectParent.transform.GetChild(game.loadObjectParent.transform.childCount - 1).gameObject);
+			int before = mass();
+			GameScene.Tap(loads.transform.GetChild(loads.transform.childCount - 1).gameObject);
 			EngineLoop.Run(0.5f);
-			Assert.Equal(mass - game.rightAddMass, container.currentLoadMass);
+			Assert.Equal(before - load, mass());
 		}
 
 
