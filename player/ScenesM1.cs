@@ -285,7 +285,7 @@ namespace Galrevia.Player
 			{
 				// The items on sale (an apple and milk: each its sprite and its script, by the name the price list
 				// gives; assets the code copies onto the shelf, out of the scene), four ticks of the shopping list, the
-				// shelf's twelve places, the basket's trigger; the feedback hidden.
+				// shelf's twelve places (three rows of four, left of the basket), the basket's trigger; the feedback hidden.
 				GameManagerP124 game = (GameManagerP124)component;
 				Sized(game, 4, "buyItemTickArr");
 				Sized(game, 2, "prefabsArr");
@@ -296,7 +296,10 @@ namespace Galrevia.Player
 					Need(game.prefabsArr[i], typeof(UI2DSprite), typeof(SmartShopItemScript));
 					KeptAsPrefab(game, game.prefabsArr[i]);
 				}
-				Sized(game.parentBlock.GetComponent<BlockScriptP124>(), 12, "posArr");
+				BlockScriptP124 shelf = game.parentBlock.GetComponent<BlockScriptP124>();
+				Sized(shelf, 12, "posArr");
+				for (int i = 0; i < 12; i++)
+					shelf.posArr[i].transform.localPosition = new Vector3(-780f + 160f * (i % 4), 200f - 160f * (i / 4), 0f);
 				Need(game.parentBucket, typeof(BoxCollider2D));
 				FeedbackHidden(game);
 			})

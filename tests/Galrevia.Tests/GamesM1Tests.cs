@@ -266,6 +266,8 @@ namespace Galrevia.Tests
 				Assert.Equal("0/1", M1Games.Text(game.buyItemLabelArr[0]));
 				// The items in play are the shelf's: the apple and milk they are copied from stand nowhere.
 				Assert.All(Object.FindObjectsOfType<SmartShopItemScript>(), item => Assert.Contains(item.gameObject, Scene.Get<List<GameObject>>(game, "shoppingItems")));
+				// Each of the twelve on the shelf is pressed where it is drawn, none stacked on another.
+				Scene.Get<List<GameObject>>(game, "shoppingItems").ForEach(item => GameScene.AssertPressable(item));
 
 				GameObject apple = Scene.Get<List<GameObject>>(game, "shoppingItems").Find(item => item.name == "Apple" && item.activeSelf);
 				apple.SendMessage("OnTriggerEnter2D", bucket);
