@@ -181,9 +181,29 @@ namespace Galrevia.Player
 					Ladder_SnakesAndLadders ladder = (Ladder_SnakesAndLadders)Create(typeof(Ladder_SnakesAndLadders), "Ladder" + i, game.ladderGroup, built);
 					for (int rung = 0; rung < 9; rung++)
 						new GameObject("Rung" + rung).transform.parent = ladder.horizontalGroup;
-					((Dice_SnakesAndLadders)Create(typeof(Dice_SnakesAndLadders), "Dice" + i, game.diceGroup, built)).maxDiceNumber = 6;
-					game.firstStageCorrectAnswer.dice.Add((Dice_SnakesAndLadders)Create(typeof(Dice_SnakesAndLadders), "Dice" + i, game.firstStageCorrectAnswer.transform, built));
+					Dice_SnakesAndLadders dice = (Dice_SnakesAndLadders)Create(typeof(Dice_SnakesAndLadders), "Dice" + i, game.diceGroup, built);
+					dice.maxDiceNumber = 6;
+					Dice_SnakesAndLadders answer = (Dice_SnakesAndLadders)Create(typeof(Dice_SnakesAndLadders), "Dice" + i, game.firstStageCorrectAnswer.transform, built);
+					game.firstStageCorrectAnswer.dice.Add(answer);
+					// Each die, one a lane, stands in its row 200 units from the next, drawn 150 units square and pressed (its
+					// OnPress) on a collider of its own that size.
+					foreach (Dice_SnakesAndLadders die in new[] { dice, answer })
+					{
+						die.transform.localPosition = new Vector3(200f * (i - 2.5f), 0f, 0f);
+						N1Need<UISprite>(die.gameObject).SetDimensions(150, 150);
+						InPlace(die, "boxCollider", die.gameObject.AddComponent<BoxCollider2D>());
+						die.boxCollider.size = new Vector2(150f, 150f);
+					}
 				}
+				// The dice slide in by the group's own tween, still until the code plays it, from below the screen to their row
+				// above the small device, and back out before the big device comes up. The correct answers' dice and deviation
+				// are the game's pieces in the correct-answer window, hidden until it shows them.
+				(game.diceGroupStart, game.diceGroupEnd, game.diceGroupDuration) = (new Vector3(0f, -900f, 0f), new Vector3(0f, -100f, 0f), 0.5f);
+				TweenPosition slide = game.diceGroup.gameObject.AddComponent<TweenPosition>();
+				slide.enabled = false;
+				InPlace(game, "diceGroupTween", slide);
+				game.firstStageCorrectAnswer.transform.SetParent(game.correctAnsDisplay.animStuff_Parent, false);
+				game.secondStageCorrectAnswer.transform.SetParent(game.correctAnsDisplay.animStuff_Parent, false);
 				game.dragArea.dragPoints = new Transform[10];
 				for (int i = 0; i < 10; i++)
 				{

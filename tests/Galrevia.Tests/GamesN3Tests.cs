@@ -23,13 +23,13 @@ namespace Galrevia.Tests
 			string question = GamesN1.Question("id", "1", "question", "3,5,3,5", "answer1", "4", "answer2", "1");
 			using (GamesN3.Serve(GamesN1.FiveOf(question), out SnakesAndLadders.Manager.GameManager_SnakesAndLadders game))
 			{
-				// Wrong: the line drawn one below the mean.
 				GamesN1.Answer(game, true, () => { Draw(game, 4); Roll(game, 1); Dial(game.bigDevice, 10); GameScene.Tap(game.bigDevice.submitButton.gameObject); }, 60f);
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { Draw(game, 3); Roll(game, 1); }, 60f);
+				// Wrong: each die rolled one past its distance from the mean.
+				GamesN1.Answer(game, false, () => { Draw(game, 4); Roll(game, 2); }, 60f);
 				Assert.Equal(1, GamesN1.CorrectCount(game));
 				Assert.Equal("Mean = 4", game.correctQuestionLabel.text);
-				GamesN1.Finish(game, () => { Draw(game, 3); Roll(game, 1); });
+				GamesN1.Finish(game, () => { Draw(game, 4); Roll(game, 2); });
 			}
 		}
 
@@ -58,14 +58,14 @@ namespace Galrevia.Tests
 			}
 		}
 
-		/// <summary>Taps each die of a lane the given times, then the small device's button where it is drawn.</summary>
+		/// <summary>Taps each die of a lane where it is drawn the given times, then the small device's button where it is drawn.</summary>
 		static void Roll(SnakesAndLadders.Manager.GameManager_SnakesAndLadders game, int taps)
 		{
 			foreach (Dice_SnakesAndLadders dice in game.diceList.Where(d => d.gameObject.activeSelf))
 				for (int i = 0; i < taps; i++)
 				{
-					dice.SendMessage("OnPress", true);
-					EngineLoop.Run(1f);
+					GameScene.Tap(dice.gameObject);
+					EngineLoop.Run(2f);
 				}
 			GameScene.Tap(game.smallDevice.button.gameObject);
 			EngineLoop.Run(8f);
