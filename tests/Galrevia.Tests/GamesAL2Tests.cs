@@ -1227,60 +1227,16 @@ namespace Galrevia.Tests
 		}
 
 		/// <summary>
-		/// Fills the operand cells from the lowest empty one with pieces whose digits are the question's there, each
-		/// set of cells one its shape fits (the piece's own check says), and gives the pieces and their cells in order.
-		/// </summary>
-		static bool Solve(GameObject[] cells, int[] digits, List<TetraPuzzlePiecesScript> pieces, bool[] filled, List<System.ValueTuple<TetraPuzzlePiecesScript, int[]>> plan)
-		{
-			int lowest = System.Array.IndexOf(filled, false);
-			if (lowest < 0)
-				return true;
-			foreach (TetraPuzzlePiecesScript piece in pieces.Where(p => plan.All(step => step.Item1 != p)).ToList())
-			{
-				IEnumerable<int[]> sets = new[] { new[] { lowest } };
-				for (int n = 1; n < piece.pieceActiveNumber; n++)
-					sets = sets.SelectMany(set => Enumerable.Range(set.Last() + 1, 8 - set.Last() - 1).Where(c => !filled[c]).Select(c => set.Append(c).ToArray()));
-				foreach (int[] set in sets.Where(set => set.Select((c, k) => piece.puzzleValueList[k] == digits[c]).All(same => same)).ToList())
-				{
-					Scene.Set(piece, "collidedObjectList", set.Select(c => cells[c]).ToList());
-					if (!(bool)typeof(TetraPuzzlePiecesScript).GetMethod("CheckIsSuitableLocation", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(piece, null))
-						continue;
-					plan.Add((piece, set));
-					foreach (int c in set)
-						filled[c] = true;
-					if (Solve(cells, digits, pieces, filled, plan))
-						return true;
-					plan.RemoveAt(plan.Count - 1);
-					foreach (int c in set)
-						filled[c] = false;
-				}
-			}
-			return false;
-		}
-
-		/// <summary>
-		/// Drags the pieces onto the cells that make the question's sum (the board's cells meeting each where it overlaps
-		/// them), one first let go over the filled answer row, which does not place it; or leaves the board empty, or with the
-		/// dealt piece of two cells alone placed (pair); then submit.
+		/// Drags the pieces onto the cells that make the question's sum, one first let go over the filled answer row, which
+		/// does not place it (TetraPuzzle.FitPieces); or leaves the board empty, or with the dealt piece of two cells alone
+		/// placed (pair); then submit.
 		/// </summary>
 		static void AssemblePuzzle(P22_GameManager_195_AL game, bool right, bool pair = false)
 		{
 			if (pair)
 				TetraPuzzle.PlacePair(game.gridArray, game.activePuzzlePiecesList);
-			List<System.ValueTuple<TetraPuzzlePiecesScript, int[]>> plan = new List<System.ValueTuple<TetraPuzzlePiecesScript, int[]>>();
-			List<TetraPuzzlePiecesScript> pieces = game.activePuzzlePiecesList.Select(p => p.GetComponent<TetraPuzzlePiecesScript>()).ToList();
-			Assert.True(!right || Solve(game.gridArray, game.questionIntValueArray, pieces, new bool[8], plan));
-			foreach (System.ValueTuple<TetraPuzzlePiecesScript, int[]> step in plan)
-				Scene.Set(step.Item1, "collidedObjectList", new List<GameObject>());
 			if (right)
-			{
-				GameObject piece = GameScene.Reachable(plan.Select(step => step.Item1.gameObject));
-				GameScene.DragThrough(piece, game.gridArray[8], 1f, GameScene.OffCentre, game.gridArray);
-				Assert.True(piece.activeSelf);
-			}
-			GameScene.DragEach(plan.Select(step => (step.Item1.gameObject, game.gridArray[step.Item2[0]])), GameScene.OffCentre, game.gridArray);
-			foreach (System.ValueTuple<TetraPuzzlePiecesScript, int[]> step in plan)
-				Assert.Equal(step.Item1.gameObject, game.gridArray[step.Item2.Last()].GetComponent<TetraPuzzleGridScript>().collidedObject);
+				TetraPuzzle.FitPieces(game.gridArray, game.activePuzzlePiecesList, game.questionIntValueArray);
 			game.OnClickSubmitButton();
 		}
 
