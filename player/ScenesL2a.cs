@@ -237,7 +237,7 @@ namespace Galrevia.Player
 
 		/// <summary>The cells of each puzzle piece's shape by its letter, as grid ids from its first (ascending), as
 		/// TetraPuzzlePiecesScript.CheckIsSuitableLocation reads them.</summary>
-		const string TetraShapes = "A0 B01 C012 D0123 E04 F048 G0145 H034 I045 J0456 M015 N0159 R0156 T0134 U0347 V0345 W0458 X0125 Y0348";
+		public const string TetraShapes = "A0 B01 C012 D0123 E04 F048 G0145 H034 I045 J0456 M015 N0159 R0156 T0134 U0347 V0345 W0458 X0125 Y0348";
 
 		/// <summary>The outline of the cells (squares of side 1, each at its column and row, y up), walked with them on its left,
 		/// each corner moved the inset inside.</summary>

@@ -8,14 +8,10 @@ namespace Galrevia.Tests.Support
 	/// <summary>The puzzle of planet 195 (its games and the Tetralot): the dealt pieces put on the board by drags.</summary>
 	public static class TetraPuzzle
 	{
-		/// <summary>Cells (grid ids from a piece's first) each shape covers, in ascending order, as the pieces' placement check reads them.</summary>
-		public static readonly Dictionary<char, int[]> Shapes = new Dictionary<char, int[]>
-		{
-			{ 'A', new[] { 0 } }, { 'B', new[] { 0, 1 } }, { 'C', new[] { 0, 1, 2 } }, { 'D', new[] { 0, 1, 2, 3 } }, { 'E', new[] { 0, 4 } },
-			{ 'F', new[] { 0, 4, 8 } }, { 'G', new[] { 0, 1, 4, 5 } }, { 'H', new[] { 0, 3, 4 } }, { 'I', new[] { 0, 4, 5 } }, { 'J', new[] { 0, 4, 5, 6 } },
-			{ 'M', new[] { 0, 1, 5 } }, { 'N', new[] { 0, 1, 5, 9 } }, { 'R', new[] { 0, 1, 5, 6 } }, { 'T', new[] { 0, 1, 3, 4 } }, { 'U', new[] { 0, 3, 4, 7 } },
-			{ 'V', new[] { 0, 3, 4, 5 } }, { 'W', new[] { 0, 4, 5, 8 } }, { 'X', new[] { 0, 1, 2, 5 } }, { 'Y', new[] { 0, 3, 4, 8 } }
-		};
+		/// <summary>Cells (grid ids from a piece's first) each shape covers, in ascending order, as the pieces' placement check
+		/// reads them (the scene's table, SceneBuilder.TetraShapes).</summary>
+		public static readonly Dictionary<char, int[]> Shapes = Galrevia.Player.SceneBuilder.TetraShapes.Split(' ')
+			.ToDictionary(shape => shape[0], shape => shape.Substring(1).Select(id => id - '0').ToArray());
 
 		/// <summary>The cells the piece covers with its first on the given one.</summary>
 		public static int[] Cells(GameObject piece, int first)
