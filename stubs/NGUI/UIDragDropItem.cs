@@ -213,10 +213,7 @@ public class UIDragDropItem : MonoBehaviour
 	/// the item stays under the pointer whatever the scale of the parents between.
 	protected virtual void OnDragDropMove(Vector2 delta)
 	{
-		Vector3 move = new Vector3(delta.x, delta.y, 0f);
-		if (mRoot != null) move = mRoot.transform.TransformPoint(move) - mRoot.transform.position;
-		if (mTrans.parent != null) move = mTrans.parent.InverseTransformVector(move);
-		mTrans.localPosition += move;
+		mTrans.localPosition += UIRoot.MoveIn(mRoot, mTrans.parent, delta);
 	}
 
 	/// Drops the item: into the container under the surface if there is one, else back to its parent.

@@ -52,10 +52,8 @@ public class UIDragObject : MonoBehaviour
 	{
 		if (!mPressed || !enabled || !gameObject.activeInHierarchy || target == null) return;
 		mStarted = true;
-		Vector3 move = new Vector3(delta.x, delta.y, 0f) * UIRoot.GetPixelSizeAdjustment(gameObject);
 		UIRoot root = NGUITools.FindInParents<UIRoot>(gameObject);
-		if (root != null) move = root.transform.TransformPoint(move) - root.transform.position;
-		if (target.parent != null) move = target.parent.InverseTransformVector(move);
+		Vector3 move = UIRoot.MoveIn(root, target.parent, delta * (root != null ? root.pixelSizeAdjustment : 1f));
 		target.localPosition += Vector3.Scale(move, scale);
 	}
 

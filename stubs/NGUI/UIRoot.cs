@@ -61,6 +61,14 @@ public class UIRoot : MonoBehaviour
 		return root != null ? root.pixelSizeAdjustment : 1f;
 	}
 
+	/// A move in the root's units (screen pixels times its pixelSizeAdjustment) as the same move in the parent's space, turned
+	/// into world space through the root: what is moved so stays under the pointer whatever the scale of the parents between.
+	internal static Vector3 MoveIn(UIRoot root, Transform parent, Vector2 move)
+	{
+		Vector3 world = root != null ? root.transform.TransformPoint(move) - root.transform.position : (Vector3)move;
+		return parent != null ? parent.InverseTransformVector(world) : world;
+	}
+
 	protected virtual void OnEnable() { list.Add(this); }
 
 	protected virtual void OnDisable() { list.Remove(this); }
