@@ -515,14 +515,56 @@ namespace Galrevia.Player
 
 		/// <summary>
 		/// The construction games: their two digit dials, gates that slide open, hint hands and tutorial results (and
-		/// the rows of unit squares, ten by ten).
+		/// the rows of unit squares, ten by ten). The laptop that rises with the blueprint holds the answer row along the
+		/// screen's foot: the tens and ones dials at its left, each a vertical scroll view whose panel clips its labels to
+		/// the number in its window, the next number above it and the one before below; NGUI drags the dial over a box on
+		/// that window, its press and release calling the game's DragOn and DragOff (the code eases the dial back itself,
+		/// so the view is not held within its panel); submit at the row's right, tapped to TapButtonSubmit.
 		/// </summary>
 		static void N2Construction(Component game, int count)
 		{
-			N1FillArrays(game, count);
+			string[] dial = { "panelAnswerUnit", "labelAnswerUnitNext", "labelAnswerUnitCurrent", "labelAnswerUnitPrevious" };
+			N1FillArrays(game, count, dial);
+			N1FillArrays(game, 2);
 			UITweener[] gates = (UITweener[])FindField(game.GetType(), "tweenPositionGate").GetValue(game);
 			for (int i = 0; i < gates.Length; i++)
 				gates[i] = Child("Gate" + i, game.transform).gameObject.AddComponent<TweenPosition>();
+			Transform laptop = ((GameObject)FindField(game.GetType(), "panelLaptop").GetValue(game)).transform;
+			UIPanel[] dials = (UIPanel[])FindField(game.GetType(), dial[0]).GetValue(game);
+			for (int i = 0; i < dials.Length; i++)
+			{
+				GameObject holder = dials[i].gameObject;
+				holder.transform.SetParent(laptop, false);
+				holder.transform.localPosition = new Vector3(-660f + 120f * i, -380f, 0f);
+				dials[i].clipping = UIDrawCall.Clipping.SoftClip;
+				dials[i].baseClipRegion = new Vector4(0f, 0f, 100f, 200f);
+				UIScrollView view = holder.AddComponent<UIScrollView>();
+				view.movement = UIScrollView.Movement.Vertical;
+				view.restrictWithinPanel = false;
+				holder.AddComponent<BoxCollider>().size = new Vector3(100f, 200f, 0f);
+				holder.AddComponent<UIDragScrollView>().scrollView = view;
+				UIEventTrigger pressed = holder.AddComponent<UIEventTrigger>();
+				pressed.onPress.Add(new EventDelegate((MonoBehaviour)game, "DragOn"));
+				pressed.onRelease.Add(new EventDelegate((MonoBehaviour)game, "DragOff"));
+				for (int row = 1; row < dial.Length; row++)
+				{
+					Transform label = ((UILabel[])FindField(game.GetType(), dial[row]).GetValue(game))[i].transform;
+					label.SetParent(holder.transform, false);
+					label.localPosition = new Vector3(0f, 200f - 100f * row, 0f);
+				}
+			}
+			GameObject submit = FindField(game.GetType(), "objectButtonSubmit")?.GetValue(game) as GameObject;
+			N2LaptopButton(game, submit ?? Child("ButtonSubmit", game.transform).gameObject, "TapButtonSubmit", 660f, 300);
+		}
+
+		/// <summary>A button of a construction game's answer row, in its laptop, drawn at its place and width and tapped to the
+		/// game's handler.</summary>
+		static void N2LaptopButton(Component game, GameObject holder, string handler, float x, int width)
+		{
+			holder.transform.SetParent(((GameObject)FindField(game.GetType(), "panelLaptop").GetValue(game)).transform, false);
+			holder.transform.localPosition = new Vector3(x, -380f, 0f);
+			N1Need<UISprite>(holder).SetDimensions(width, 120);
+			Tapped(holder, (MonoBehaviour)game, handler);
 		}
 
 		/// <summary>A scene holds one game: the field naming another level's manager stays empty.</summary>

@@ -247,15 +247,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void TileConstructions_AreaDialledIn()
 		{
-			using (GamesN1.ServeFiveTimes("0", "id", "1", "difficulty", "1", "question", "What is the area?", "question_width_a", "3", "question_length_a", "4", "question_area_a", "0", "answer", "12"))
-			{
-				GameManager_TileConstructions game = GamesN1.Start<GameManager_TileConstructions>(true);
-				GamesN1.Answer(game, true, () => Dial(game.panelAnswerUnit, game.DragOn, game.DragOff, game.TapButtonSubmit, 12));
-				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => Dial(game.panelAnswerUnit, game.DragOn, game.DragOff, game.TapButtonSubmit, 13));
-				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => Dial(game.panelAnswerUnit, game.DragOn, game.DragOff, game.TapButtonSubmit, 1));
-			}
+			DialledIn<GameManager_TileConstructions>("question_width_a", "3", "question_length_a", "4", "question_area_a", "0");
 		}
 
 		[Fact]
@@ -282,28 +274,62 @@ namespace Galrevia.Tests
 		[Fact]
 		public void UnitSquareConstructions_SquaresCountedOnTheDials()
 		{
-			GameManager_UnitSquareConstructions game = GamesN1.Start<GameManager_UnitSquareConstructions>();
-			System.Action<bool> dial = right => Dial(game.panelAnswerUnit, game.DragOn, game.DragOff, game.TapButtonSubmit, int.Parse(GamesN2.DummyAnswer(game)) is int answer && (right || answer == 1) ? answer + (right ? 0 : 1) : answer - 1);
-			GamesN1.Answer(game, true, () => dial(true));
-			Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-			GamesN1.Answer(game, false, () => dial(false));
-			Assert.Equal(1, GamesN1.CorrectCount(game));
-			GamesN1.Finish(game, () => dial(false));
+			DialledIn<GameManager_UnitSquareConstructions>("question_object_1", "0", "question_object_2", "3,4");
 		}
 
-		/// <summary>Drags the tens dial, then the ones dial, up a notch at a time to the value, then submits.</summary>
-		static void Dial(UIPanel[] dials, System.Action dragOn, System.Action dragOff, System.Action submit, int value, float wait = 2f)
+		/// <summary>A construction game asked five times for an area of 12 (the question's shape in the fields given): 12 dialled
+		/// in is right, 19 wrong, then 1 to the end.</summary>
+		static void DialledIn<T>(params string[] shape) where T : GameManager_ZapZapMath
 		{
-			EngineLoop.Run(wait);
-			for (int i = 0; i < value / 10 + value % 10; i++)
+			using (GamesN1.ServeFiveTimes("0", new[] { "id", "1", "difficulty", "1", "question", "What is the area?", "answer", "12" }.Concat(shape).ToArray()))
 			{
-				dragOn();
-				dials[i < value / 10 ? 0 : 1].clipOffset = new Vector2(0f, 1f);
-				EngineLoop.RunFrames(1);
-				dragOff();
-				EngineLoop.RunFrames(2);
+				T game = GamesN1.Start<T>(true);
+				GamesN1.Answer(game, true, () => Dial(game, 12));
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => Dial(game, 19));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => Dial(game, 1));
 			}
-			submit();
+		}
+
+		/// <summary>The button in a construction game's laptop tapped to the game's handler of that name, once the laptop has
+		/// risen with the question.</summary>
+		static GameObject Laptop(Component game, string handler)
+		{
+			Transform laptop = Scene.Get<GameObject>(game, "panelLaptop").transform;
+			Assert.True(EngineLoop.RunUntil(() => laptop.localPosition.y == 0f, 10f), "the laptop did not rise");
+			return laptop.GetComponentsInChildren<UIButton>().Single(button => button.onClick.Any(call => call.methodName == handler)).gameObject;
+		}
+
+		/// <summary>
+		/// The tens dial, then the ones dial, turned to the value's digit the shorter way, a notch a drag: pressed where it is
+		/// drawn (where its number shows) and dragged 60 pixels as NGUI sends it (down rolls the number above into the window, up
+		/// the one below), held a frame, let go and left to settle; the digit shows in the window; then submit tapped where drawn.
+		/// </summary>
+		static void Dial(Component game, int value)
+		{
+			UIPanel[] dials = Scene.Get<UIPanel[]>(game, "panelAnswerUnit");
+			UILabel[] shown = Scene.Get<UILabel[]>(game, "labelAnswerUnitCurrent");
+			GameObject submit = Laptop(game, "TapButtonSubmit");
+			for (int i = 0; i < 2; i++)
+			{
+				int digit = i == 0 ? value / 10 : value % 10;
+				GameObject dial = dials[i].gameObject;
+				for (int notch = 0; notch < Mathf.Min(digit, 10 - digit); notch++)
+				{
+					GameScene.AssertPressable(dial, shown[i].gameObject);
+					UICamera.currentTouch = new UICamera.MouseOrTouch { pos = Input.mousePosition, pressed = dial, delta = new Vector2(0f, digit > 5 ? 60f : -60f) };
+					UICamera.Notify(dial, "OnPress", true);
+					UICamera.Notify(dial, "OnDrag", UICamera.currentTouch.delta);
+					EngineLoop.RunFrames(2);
+					UICamera.Notify(dial, "OnPress", false);
+					UICamera.currentTouch = null;
+					EngineLoop.Run(0.5f);
+				}
+				GameScene.AssertPressable(dial, shown[i].gameObject);
+				Assert.Equal(digit.ToString(), shown[i].text);
+			}
+			GameScene.Tap(submit);
 		}
 
 		[Fact]
