@@ -120,7 +120,13 @@ namespace Galrevia.Player
 				}
 			})
 			&& AddScene(typeof(GameManager_TileConstructions), component => N2Construction(component, 3))
-			&& AddScene(typeof(GameManager_ZapConstructions), component => N2Construction(component, 3))
+			&& AddScene(typeof(GameManager_ZapConstructions), component =>
+			{
+				// Its arrows, which step the answer down or up by five and by one, stand apart between the dials and submit.
+				N2Construction(component, 3);
+				foreach ((string handler, float x) in new[] { ("TapButtonLeft5", -340f), ("TapButtonLeft", -180f), ("TapButtonRight", 180f), ("TapButtonRight5", 340f) })
+					N2LaptopButton(component, Child(handler, component.transform).gameObject, handler, x, 120);
+			})
 			&& AddScene(typeof(GameManager_UnitSquareConstructions), component =>
 			{
 				// The shapes of unit squares hold one square more each.

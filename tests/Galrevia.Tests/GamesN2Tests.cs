@@ -253,22 +253,30 @@ namespace Galrevia.Tests
 		[Fact]
 		public void ZapConstructions_AreaCountedOnTheArrows()
 		{
-			GameManager_ZapConstructions game = GamesN1.Start<GameManager_ZapConstructions>();
-			void Tap(int offset)
+			using (GamesN1.ServeFiveTimes("0", "id", "1", "difficulty", "1", "question", "What is the area?", "question_length_a", "3", "question_width_a", "4", "question_area_a", "?", "answer", "12"))
 			{
-				EngineLoop.Run(2f);
-				for (int i = int.Parse(GamesN2.DummyAnswer(game)) + offset; i > 0; i--)
+				GameManager_ZapConstructions game = GamesN1.Start<GameManager_ZapConstructions>(true);
+				// Up by fives past the answer, then down by ones to it, each arrow tapped where drawn; the dials (set, they
+				// stand for the answer) take the wrong one.
+				void Arrows(int value)
 				{
-					game.TapButtonRight();
+					GameObject submit = Laptop(game, "TapButtonSubmit");
+					foreach (string arrow in new[] { "TapButtonLeft5", "TapButtonLeft", "TapButtonRight", "TapButtonRight5" })
+						GameScene.AssertPressable(Laptop(game, arrow));
+					for (int i = 0; i < (value + 4) / 5; i++)
+						GameScene.Tap(Laptop(game, "TapButtonRight5"));
+					for (int i = 0; i < 4 - (value + 4) % 5; i++)
+						GameScene.Tap(Laptop(game, "TapButtonLeft"));
 					EngineLoop.RunFrames(1);
+					Assert.Equal(value.ToString(), game.labelUserAnswer.text);
+					GameScene.Tap(submit);
 				}
-				game.TapButtonSubmit();
+				GamesN1.Answer(game, true, () => Arrows(12));
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => Dial(game, 19));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => Arrows(13));
 			}
-			GamesN1.Answer(game, true, () => Tap(0));
-			Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-			GamesN1.Answer(game, false, () => Tap(1));
-			Assert.Equal(1, GamesN1.CorrectCount(game));
-			GamesN1.Finish(game, () => Tap(1));
 		}
 
 		[Fact]
