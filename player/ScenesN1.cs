@@ -290,6 +290,21 @@ namespace Galrevia.Player
 				game.objectAnswer1.transform.localPosition = new Vector3(-400f, -400f, 0f);
 				game.objectAnswer2.transform.localPosition = new Vector3(0f, -400f, 0f);
 				game.objectAnswer3.transform.localPosition = new Vector3(400f, -400f, 0f);
+				// Each cell is drawn 200 units square by its sprite, its number on that; NGUI drags it, telling the manager.
+				GameObject[] cells = { game.objectAnswer1, game.objectAnswer2, game.objectAnswer3 };
+				UI2DSprite[] sprites = { game.answer1child, game.answer2child, game.answer3child };
+				UILabel[] numbers = { game.labelAnswer1, game.labelAnswer2, game.labelAnswer3 };
+				for (int i = 0; i < 3; i++)
+				{
+					sprites[i].transform.SetParent(cells[i].transform, false);
+					sprites[i].SetDimensions(200, 200);
+					numbers[i].transform.SetParent(sprites[i].transform, false);
+					N1DraggedForManager(cells[i], game);
+				}
+				// Submit, drawn at a button's size right of the cells, is tapped to TapButtonSubmit.
+				Tapped(game.submitButtonObject, game, nameof(GameManager_EngineSlotter_Proto.TapButtonSubmit));
+				game.submitButtonObject.transform.localPosition = new Vector3(750f, -400f, 0f);
+				N1Need<UISprite>(game.submitButtonObject).SetDimensions(300, 120);
 				// Each slot holds its number label and, next to it, the effect shown when a cell is slotted.
 				foreach (UILabel label in new[] { game.labelQuestionSide1, game.labelQuestionSide2 })
 				{
@@ -452,6 +467,16 @@ namespace Galrevia.Player
 				foreach (GameObject icon in game.listMachineResultIcon)
 					icon.AddComponent<TweenScale>();
 			});
+
+		/// <summary>A part the game's manager takes the drag of (the general drag rule leaves managers out): NGUI's UIDragObject
+		/// moves it, its press calling the manager's DragOn and its release DragOff.</summary>
+		static void N1DraggedForManager(GameObject part, MonoBehaviour game)
+		{
+			N1Need<UIDragObject>(part);
+			UIEventTrigger trigger = N1Need<UIEventTrigger>(part);
+			trigger.onPress.Add(new EventDelegate(game, "DragOn"));
+			trigger.onRelease.Add(new EventDelegate(game, "DragOff"));
+		}
 
 		/// <summary>
 		/// The junk machines: their arrays' entries, the tweens of the failure smoke, and knobs that turn a notch per

@@ -732,12 +732,13 @@ namespace Galrevia.Tests
 					EngineLoop.RunUntil(() => game.submitButtonObject.transform.localScale == Vector3.one, 15f);
 					// The slot stands where the scene put it, at the start and after a cell was slotted into it.
 					Assert.Equal(new Vector3(300f, 400f, 0f), game.objectQuestionSide2.transform.localPosition);
-					game.DragOn();
-					option.transform.localPosition = game.objectQuestionSide2.transform.localPosition;
+					// Each cell is pressed where it and its number are drawn; the one picked is dragged into the empty slot, then
+					// submit is tapped where it is drawn.
+					foreach ((GameObject cell, UILabel number) in new[] { (game.objectAnswer1, game.labelAnswer1), (game.objectAnswer2, game.labelAnswer2), (game.objectAnswer3, game.labelAnswer3) })
+						GameScene.AssertPressable(cell, number.gameObject);
+					GameScene.DragThrough(option, game.objectQuestionSide2, 1f, GameScene.OffCentre);
 					EngineLoop.RunFrames(2);
-					game.DragOff();
-					EngineLoop.RunFrames(2);
-					game.TapButtonSubmit();
+					GameScene.Tap(game.submitButtonObject, 0f, GameScene.OffCentre);
 				};
 				GamesN1.Answer(game, true, () => slot(game.objectAnswer1));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
