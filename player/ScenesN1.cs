@@ -449,16 +449,25 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_AirlineLuggage), component =>
 			{
-				// Four containers spread on the floor and the belt's empty one above them; seven labels.
+				// Four containers spread on the floor, 200 apart, and above them on the belt the question's two and the empty
+				// one it is answered in (the last), each standing at its rest place, drawn 160 units square with its label on
+				// it and its own collider (the code's); NGUI drags the four on the floor, telling the manager.
 				GameManager_AirlineLuggage game = (GameManager_AirlineLuggage)component;
-				N1FillArrays(game, 7);
-				game.objectContainer = new UITweener[5];
-				for (int i = 0; i < 5; i++)
+				game.objectContainer = new UITweener[7];
+				game.objectContainerCollider = new BoxCollider2D[7];
+				for (int i = 0; i < 7; i++)
 				{
 					TweenPosition container = Child("Container" + i, game.transform).gameObject.AddComponent<TweenPosition>();
-					container.from = container.to = i < 4 ? new Vector3(-300f + 200f * i, -400f, 0f) : new Vector3(0f, 400f, 0f);
+					container.from = container.to = container.transform.localPosition = i < 4 ? new Vector3(-300f + 200f * i, -400f, 0f) : new Vector3(-400f + 400f * (i - 4), 350f, 0f);
+					container.gameObject.AddComponent<UI2DSprite>().SetDimensions(160, 160);
 					game.objectContainer[i] = container;
+					game.objectContainerCollider[i] = container.gameObject.AddComponent<BoxCollider2D>();
+					if (i < 4)
+						N1DraggedForManager(container.gameObject, game);
 				}
+				N1FillArrays(game, 7);
+				for (int i = 0; i < 7; i++)
+					game.objectContainerLabel[i].transform.SetParent(game.objectContainer[i].transform, false);
 				foreach (GameObject sign in game.objectSign)
 				{
 					sign.AddComponent<TweenPosition>();

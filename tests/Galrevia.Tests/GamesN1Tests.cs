@@ -521,10 +521,13 @@ namespace Galrevia.Tests
 		[Fact]
 		public void AirlineLuggage_ContainerWithTheSumDroppedOnTheBelt()
 		{
-			GameManager_AirlineLuggage game = GamesN1.Start<GameManager_AirlineLuggage>();
-			Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => DropContainer(game, true),
-				() => DropContainer(game, false),
-				() => DropContainer(game, false)));
+			using (GamesN1.ServeFiveTimes("0", "id", "1", "question", "Solve this equation!", "question_number1", "20", "question_operator", "+", "question_number2", "10", "answer", "30"))
+			{
+				GameManager_AirlineLuggage game = GamesN1.Start<GameManager_AirlineLuggage>(true);
+				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => DropContainer(game, true),
+					() => DropContainer(game, false),
+					() => DropContainer(game, false)));
+			}
 		}
 
 		[Fact]
@@ -636,15 +639,18 @@ namespace Galrevia.Tests
 			}
 		}
 
-		/// <summary>Drags the container showing the answer (or another) onto the belt's empty one and lets go.</summary>
+		/// <summary>Once the four containers are pressed where each stands and its number is drawn, drags the one showing the
+		/// answer (or another) onto the belt's empty one and lets go; the others then take no press until the next round.</summary>
 		static void DropContainer(GameManager_AirlineLuggage game, bool right)
 		{
 			EngineLoop.Run(4f);
+			for (int i = 0; i < 4; i++)
+				GameScene.AssertPressable(game.objectContainer[i].gameObject, game.objectContainerLabel[i].gameObject);
 			int sum = int.Parse(game.objectContainerLabel[4].text) + (game.objectSignLabel[0].text == "+" ? 1 : -1) * int.Parse(game.objectContainerLabel[5].text);
 			int pick = System.Array.FindIndex(game.objectContainerLabel, 0, 4, label => (label.text == sum.ToString()) == right);
-			game.DragOn();
-			game.objectContainer[pick].transform.localPosition = game.objectContainer[4].transform.localPosition;
-			game.DragOff();
+			GameScene.DragThrough(game.objectContainer[pick].gameObject, game.objectContainer[6].gameObject, 1f, GameScene.OffCentre);
+			GameScene.PointAt(game.objectContainer[(pick + 1) % 4].gameObject);
+			Assert.Null(UICamera.hoveredObject);
 		}
 
 		[Fact]
