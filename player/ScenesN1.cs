@@ -290,6 +290,21 @@ namespace Galrevia.Player
 				game.objectAnswer1.transform.localPosition = new Vector3(-400f, -400f, 0f);
 				game.objectAnswer2.transform.localPosition = new Vector3(0f, -400f, 0f);
 				game.objectAnswer3.transform.localPosition = new Vector3(400f, -400f, 0f);
+				// Each cell is drawn 200 units square by its sprite, its number on that; NGUI drags it, telling the manager.
+				GameObject[] cells = { game.objectAnswer1, game.objectAnswer2, game.objectAnswer3 };
+				UI2DSprite[] sprites = { game.answer1child, game.answer2child, game.answer3child };
+				UILabel[] numbers = { game.labelAnswer1, game.labelAnswer2, game.labelAnswer3 };
+				for (int i = 0; i < 3; i++)
+				{
+					sprites[i].transform.SetParent(cells[i].transform, false);
+					sprites[i].SetDimensions(200, 200);
+					numbers[i].transform.SetParent(sprites[i].transform, false);
+					N1DraggedForManager(cells[i], game);
+				}
+				// Submit, drawn at a button's size right of the cells, is tapped to TapButtonSubmit.
+				Tapped(game.submitButtonObject, game, nameof(GameManager_EngineSlotter_Proto.TapButtonSubmit));
+				game.submitButtonObject.transform.localPosition = new Vector3(750f, -400f, 0f);
+				N1Need<UISprite>(game.submitButtonObject).SetDimensions(300, 120);
 				// Each slot holds its number label and, next to it, the effect shown when a cell is slotted.
 				foreach (UILabel label in new[] { game.labelQuestionSide1, game.labelQuestionSide2 })
 				{
@@ -434,16 +449,25 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_AirlineLuggage), component =>
 			{
-				// Four containers spread on the floor and the belt's empty one above them; seven labels.
+				// Four containers spread on the floor, 200 apart, and above them on the belt the question's two and the empty
+				// one it is answered in (the last), each standing at its rest place, drawn 160 units square with its label on
+				// it and its own collider (the code's); NGUI drags the four on the floor, telling the manager.
 				GameManager_AirlineLuggage game = (GameManager_AirlineLuggage)component;
-				N1FillArrays(game, 7);
-				game.objectContainer = new UITweener[5];
-				for (int i = 0; i < 5; i++)
+				game.objectContainer = new UITweener[7];
+				game.objectContainerCollider = new BoxCollider2D[7];
+				for (int i = 0; i < 7; i++)
 				{
 					TweenPosition container = Child("Container" + i, game.transform).gameObject.AddComponent<TweenPosition>();
-					container.from = container.to = i < 4 ? new Vector3(-300f + 200f * i, -400f, 0f) : new Vector3(0f, 400f, 0f);
+					container.from = container.to = container.transform.localPosition = i < 4 ? new Vector3(-300f + 200f * i, -400f, 0f) : new Vector3(-400f + 400f * (i - 4), 350f, 0f);
+					container.gameObject.AddComponent<UI2DSprite>().SetDimensions(160, 160);
 					game.objectContainer[i] = container;
+					game.objectContainerCollider[i] = container.gameObject.AddComponent<BoxCollider2D>();
+					if (i < 4)
+						N1DraggedForManager(container.gameObject, game);
 				}
+				N1FillArrays(game, 7);
+				for (int i = 0; i < 7; i++)
+					game.objectContainerLabel[i].transform.SetParent(game.objectContainer[i].transform, false);
 				foreach (GameObject sign in game.objectSign)
 				{
 					sign.AddComponent<TweenPosition>();
@@ -452,6 +476,16 @@ namespace Galrevia.Player
 				foreach (GameObject icon in game.listMachineResultIcon)
 					icon.AddComponent<TweenScale>();
 			});
+
+		/// <summary>A part the game's manager takes the drag of (the general drag rule leaves managers out): NGUI's UIDragObject
+		/// moves it, its press calling the manager's DragOn and its release DragOff.</summary>
+		static void N1DraggedForManager(GameObject part, MonoBehaviour game)
+		{
+			N1Need<UIDragObject>(part);
+			UIEventTrigger trigger = N1Need<UIEventTrigger>(part);
+			trigger.onPress.Add(new EventDelegate(game, "DragOn"));
+			trigger.onRelease.Add(new EventDelegate(game, "DragOff"));
+		}
 
 		/// <summary>
 		/// The junk machines: their arrays' entries, the tweens of the failure smoke, and knobs that turn a notch per

@@ -521,10 +521,13 @@ namespace Galrevia.Tests
 		[Fact]
 		public void AirlineLuggage_ContainerWithTheSumDroppedOnTheBelt()
 		{
-			GameManager_AirlineLuggage game = GamesN1.Start<GameManager_AirlineLuggage>();
-			Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => DropContainer(game, true),
-				() => DropContainer(game, false),
-				() => DropContainer(game, false)));
+			using (GamesN1.ServeFiveTimes("0", "id", "1", "question", "Solve this equation!", "question_number1", "20", "question_operator", "+", "question_number2", "10", "answer", "30"))
+			{
+				GameManager_AirlineLuggage game = GamesN1.Start<GameManager_AirlineLuggage>(true);
+				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => DropContainer(game, true),
+					() => DropContainer(game, false),
+					() => DropContainer(game, false)));
+			}
 		}
 
 		[Fact]
@@ -636,15 +639,18 @@ namespace Galrevia.Tests
 			}
 		}
 
-		/// <summary>Drags the container showing the answer (or another) onto the belt's empty one and lets go.</summary>
+		/// <summary>Once the four containers are pressed where each stands and its number is drawn, drags the one showing the
+		/// answer (or another) onto the belt's empty one and lets go; the others then take no press until the next round.</summary>
 		static void DropContainer(GameManager_AirlineLuggage game, bool right)
 		{
 			EngineLoop.Run(4f);
+			for (int i = 0; i < 4; i++)
+				GameScene.AssertPressable(game.objectContainer[i].gameObject, game.objectContainerLabel[i].gameObject);
 			int sum = int.Parse(game.objectContainerLabel[4].text) + (game.objectSignLabel[0].text == "+" ? 1 : -1) * int.Parse(game.objectContainerLabel[5].text);
 			int pick = System.Array.FindIndex(game.objectContainerLabel, 0, 4, label => (label.text == sum.ToString()) == right);
-			game.DragOn();
-			game.objectContainer[pick].transform.localPosition = game.objectContainer[4].transform.localPosition;
-			game.DragOff();
+			GameScene.DragThrough(game.objectContainer[pick].gameObject, game.objectContainer[6].gameObject, 1f, GameScene.OffCentre);
+			GameScene.PointAt(game.objectContainer[(pick + 1) % 4].gameObject);
+			Assert.Null(UICamera.hoveredObject);
 		}
 
 		[Fact]
@@ -732,12 +738,13 @@ namespace Galrevia.Tests
 					EngineLoop.RunUntil(() => game.submitButtonObject.transform.localScale == Vector3.one, 15f);
 					// The slot stands where the scene put it, at the start and after a cell was slotted into it.
 					Assert.Equal(new Vector3(300f, 400f, 0f), game.objectQuestionSide2.transform.localPosition);
-					game.DragOn();
-					option.transform.localPosition = game.objectQuestionSide2.transform.localPosition;
+					// Each cell is pressed where it and its number are drawn; the one picked is dragged into the empty slot, then
+					// submit is tapped where it is drawn.
+					foreach ((GameObject cell, UILabel number) in new[] { (game.objectAnswer1, game.labelAnswer1), (game.objectAnswer2, game.labelAnswer2), (game.objectAnswer3, game.labelAnswer3) })
+						GameScene.AssertPressable(cell, number.gameObject);
+					GameScene.DragThrough(option, game.objectQuestionSide2, 1f, GameScene.OffCentre);
 					EngineLoop.RunFrames(2);
-					game.DragOff();
-					EngineLoop.RunFrames(2);
-					game.TapButtonSubmit();
+					GameScene.Tap(game.submitButtonObject, 0f, GameScene.OffCentre);
 				};
 				GamesN1.Answer(game, true, () => slot(game.objectAnswer1));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
