@@ -171,8 +171,9 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(SnakesAndLadders.Manager.GameManager_SnakesAndLadders), component =>
 			{
-				// Six lanes of a pawn, a ladder of nine rungs and a six-sided die; ten board lines 100 units apart
-				// over the drag area, whose line (an NGUI sprite) reads the pointer through the UI camera, a deviation dial up to 10 and six dice for the correct answer.
+				// Six lanes of a pawn, a ladder of nine rungs and a six-sided die; ten board lines 100 units apart, from low to
+				// high about the drag area at the screen's centre, all on the screen, whose line (an NGUI sprite) reads the pointer
+				// through the UI camera, a deviation dial up to 10 and six dice for the correct answer.
 				SnakesAndLadders.Manager.GameManager_SnakesAndLadders game = (SnakesAndLadders.Manager.GameManager_SnakesAndLadders)component;
 				List<Component> built = new List<Component>();
 				for (int i = 0; i < 6; i++)
@@ -209,7 +210,7 @@ namespace Galrevia.Player
 				{
 					game.dragArea.dragPoints[i] = new GameObject("Line" + (i + 1)).transform;
 					game.dragArea.dragPoints[i].SetParent(game.dragArea.transform, false);
-					game.dragArea.dragPoints[i].localPosition = new Vector3(0f, 100f * i, 0f);
+					game.dragArea.dragPoints[i].localPosition = new Vector3(0f, 100f * i - 450f, 0f);
 				}
 				game.dragArea.boxCollider.size = new Vector2(5000f, 5000f);
 				UnityEngine.Object.DestroyImmediate(game.dragArea.cam.gameObject);

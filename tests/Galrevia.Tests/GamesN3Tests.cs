@@ -20,29 +20,33 @@ namespace Galrevia.Tests
 		[Fact]
 		public void SnakesAndLadders_MeanDrawnAndDeviationRolled()
 		{
-			string question = GamesN1.Question("id", "1", "question", "3,5,3,5", "answer1", "4", "answer2", "1");
+			string question = GamesN1.Question("id", "1", "question", "6,8,6,8", "answer1", "7", "answer2", "1");
 			using (GamesN3.Serve(GamesN1.FiveOf(question), out SnakesAndLadders.Manager.GameManager_SnakesAndLadders game))
 			{
-				GamesN1.Answer(game, true, () => { Draw(game, 4); Roll(game, 1); Dial(game.bigDevice, 10); GameScene.Tap(game.bigDevice.submitButton.gameObject); }, 60f);
+				GamesN1.Answer(game, true, () => { Draw(game, 7); Roll(game, 1); Dial(game.bigDevice, 10); GameScene.Tap(game.bigDevice.submitButton.gameObject); }, 60f);
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 				// Wrong: each die rolled one past its distance from the mean.
-				GamesN1.Answer(game, false, () => { Draw(game, 4); Roll(game, 2); }, 60f);
+				GamesN1.Answer(game, false, () => { Draw(game, 7); Roll(game, 2); }, 60f);
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				Assert.Equal("Mean = 4", game.correctQuestionLabel.text);
-				GamesN1.Finish(game, () => { Draw(game, 4); Roll(game, 2); });
+				Assert.Equal("Mean = 7", game.correctQuestionLabel.text);
+				GamesN1.Finish(game, () => { Draw(game, 7); Roll(game, 2); });
 			}
 		}
 
-		/// <summary>Draws a line with the mouse from the given board line across the board and waits for the dice.</summary>
+		/// <summary>Draws a line with the mouse from the given board line where it is drawn across the board (past the line's
+		/// full width), the pointer on the screen, and waits for the dice.</summary>
 		static void Draw(SnakesAndLadders.Manager.GameManager_SnakesAndLadders game, int line)
 		{
 			EngineLoop.Run(3f);
 			Camera camera = game.dragArea.cam;
 			Transform point = game.dragArea.dragPoints[line - 1];
-			Input.SetMousePosition(camera.WorldToScreenPoint(point.position));
+			Vector3 from = camera.WorldToScreenPoint(point.position), to = camera.WorldToScreenPoint(point.parent.TransformPoint(point.localPosition + new Vector3(game.dragArea.lineMaxWidth + 50f, 0f, 0f)));
+			Rect screen = new Rect(0f, 0f, Screen.width, Screen.height);
+			Assert.True(screen.Contains(from) && screen.Contains(to), "board line " + line + " drawn from " + from + " to " + to);
+			Input.SetMousePosition(from);
 			Input.SetMouseButton(0, true);
 			EngineLoop.RunFrames(2);
-			Input.SetMousePosition(camera.WorldToScreenPoint(point.parent.TransformPoint(point.localPosition + new Vector3(1000f, 0f, 0f))));
+			Input.SetMousePosition(to);
 			EngineLoop.RunFrames(2);
 			Input.SetMouseButton(0, false);
 			EngineLoop.Run(5f);
