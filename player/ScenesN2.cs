@@ -192,15 +192,20 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P279), component =>
 			{
-				// The fish the hook catches by name, each swimming its row (Shoal) and wiggling by its own tweens; the hook at
-				// its rest below the boat, the pause menu shrunk away; the tutorial's steps (the generic furnishing's) on the
-				// screen.
+				// The fish the hook catches by name, each swimming its row (Shoal) and wiggling by its own tweens, its number
+				// label on it (the code places and turns the label as the fish's child); the correct answer's label in the
+				// popup that shows it (showcorrect), hidden with it until the code plays the popup's tween; the hook at its
+				// rest below the boat, the pause menu shrunk away; the tutorial's steps (the generic furnishing's) on the screen.
 				GameManager_P279 game = (GameManager_P279)component;
 				Tutorial(game);
 				UI2DSprite[] fish = { game.fish1, game.fish2, game.fish3, game.fish4, game.fish5 };
+				UILabel[] labels = { game.label1, game.label2, game.label3, game.label4, game.label5 };
+				game.correctanswerlabel.transform.SetParent(game.showcorrect.transform, false);
+				(game.showcorrect.enabled, game.showcorrect.transform.localScale) = (false, Vector3.zero);
 				for (int i = 0; i < fish.Length; i++)
 				{
 					fish[i].gameObject.name = "Fish" + (i + 1);
+					labels[i].transform.SetParent(fish[i].transform, false);
 					FindField(game.GetType(), "fish" + (i + 1) + "tweenpos").SetValue(game, fish[i].gameObject.AddComponent<TweenPosition>());
 					FindField(game.GetType(), "fish" + (i + 1) + "tweenrot").SetValue(game, fish[i].gameObject.AddComponent<TweenRotation>());
 				}
@@ -353,9 +358,12 @@ namespace Galrevia.Player
 				// The fish the hook catches by name, each its sprite, collider and tweens (swimming its row: Shoal) with its
 				// number label and bubble; a boat of each level, the labels the question is shown on and the feedback (in the sea),
 				// the tutorial's steps (on the screen), ten spoken numbers a level; the hint shrunk away (the hook moves only while
-				// it is hidden). The view's own tween, which the code plays as a question starts, takes it from the surface to its
-				// rest (-0.6), as P279's code does.
+				// it is hidden); the correct fish's label in the popup that shows it (showcorrect), hidden with it until the code
+				// plays the popup's tween. The view's own tween, which the code plays as a question starts, takes it from the
+				// surface to its rest (-0.6), as P279's code does.
 				GameManager_P279_Proto game = (GameManager_P279_Proto)component;
+				game.correctfishlabel.transform.SetParent(game.showcorrect.transform, false);
+				(game.showcorrect.enabled, game.showcorrect.transform.localScale) = (false, Vector3.zero);
 				TweenPosition dive = game.GetComponent<TweenPosition>();
 				(dive.from, dive.to, dive.duration, dive.enabled) = (Vector3.zero, new Vector3(0f, -0.6f, 0f), 1f, false);
 				// The hook's collider the code turns off while the hook goes down (GameHookcoll) is the hook's own, which meets a fish.
@@ -596,7 +604,7 @@ namespace Galrevia.Player
 		/// sizes on the screen while the view goes, as NGUI's anchors keep them, however the frame's code scales them.
 		/// What it looks at, the other parts wired under it (its boats, question labels, feedback), stands
 		/// under the UI root as the sea, in the code's pixels: those of a screen 1440 high (a world unit 720 of them),
-		/// whose edges are where its fish turn (±1250); so the hook rests at the top of the view at its rest and is in
+		/// whose edges (±1280) lie a little past where its code turns its fish (±1250); so the hook rests at the top of the view at its rest and is in
 		/// view where the code starts to bring the view back up (-1155, -1660), and the view follows the hook down at its
 		/// pace (10 a step). The fish, each in its row below the hook's rest, one under another, the first three in the
 		/// view at its rest, the fourth and fifth in the views it goes down to for four and five, swim across the screen
@@ -624,7 +632,7 @@ namespace Galrevia.Player
 			for (int i = 0; i < fish.Length; i++)
 			{
 				TweenPosition swim = fish[i].GetComponent<TweenPosition>();
-				float side = i % 2 == 0 ? -1250f : 1250f, row = -60f - 380f * i;
+				float side = i % 2 == 0 ? -1280f : 1280f, row = -60f - 380f * i;
 				(swim.from, swim.to, swim.style, swim.duration) = (new Vector3(side, row, 0f), new Vector3(-side, row, 0f), UITweener.Style.PingPong, 5f + i % 3);
 				fish[i].transform.localPosition = swim.from;
 			}

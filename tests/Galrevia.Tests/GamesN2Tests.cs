@@ -637,14 +637,19 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P279_FishOfTheComparisonReeledIn()
 		{
-			GameManager_P279 game = GamesN1.Start<GameManager_P279>();
-			GamesN1.Answer(game, true, () => ReelIn(game, true));
-			Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-			GamesN1.Answer(game, false, () => ReelIn(game, false));
-			Assert.Equal(1, GamesN1.CorrectCount(game));
-			Transform accuracy = GamesN1.Finish(game, () => ReelIn(game, false)).lblAccuracy.transform;
-			Assert.True(accuracy.lossyScale == Scene.Get<ProgressBar>(UiManager_ZapZapMath.Instance, "progressBarPanel").transform.lossyScale,
-				"the result page's accuracy drawn at a scale of " + accuracy.lossyScale.y);
+			using (GamesN3.Serve(GamesN1.FiveOf(GamesN1.Question("id", "1", "question", "6", "answer", ">")), out GameManager_P279 game))
+			{
+				EngineLoop.RunUntil(() => game.input, 10f);
+				Watch(new[] { game.label1, game.label2, game.label3 }, new[] { game.fish1, game.fish2, game.fish3 }, game.correctanswerlabel);
+				GamesN1.Answer(game, true, () => ReelIn(game, true));
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				// Wrong: the popup shows the answer.
+				GamesN1.Answer(game, false, () => { ReelIn(game, false); Assert.True(EngineLoop.RunUntil(() => game.correctanswerlabel.transform.lossyScale.x > 0f, 10f), "the answer is not shown"); });
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				Transform accuracy = GamesN1.Finish(game, () => ReelIn(game, false)).lblAccuracy.transform;
+				Assert.True(accuracy.lossyScale == Scene.Get<ProgressBar>(UiManager_ZapZapMath.Instance, "progressBarPanel").transform.lossyScale,
+					"the result page's accuracy drawn at a scale of " + accuracy.lossyScale.y);
+			}
 		}
 
 		/// <summary>The fish showing the number that makes the comparison true (or another) caught as a user aims (Fish): the
@@ -658,11 +663,27 @@ namespace Galrevia.Tests
 				game.questionnumlabel, game.tutorialStepObjectList[0]);
 		}
 
+		/// <summary>As a question starts, each fish's number is drawn on the fish (its collider meets the label's place) and the
+		/// answer nowhere (its label drawn at no size); then each fish, watched swimming, turns at the edges to face its way back.</summary>
+		static void Watch(UILabel[] labels, Component[] fish, UILabel answer)
+		{
+			for (int i = 0; i < fish.Length; i++)
+				Assert.True(fish[i].GetComponent<Collider2D>().OverlapPoint(labels[i].transform.position), labels[i].text + " is drawn off " + fish[i].name);
+			Assert.True(answer.transform.lossyScale.x == 0f, "the answer " + answer.text + " is shown");
+			bool[] right = new bool[fish.Length], left = new bool[fish.Length];
+			Assert.True(EngineLoop.RunUntil(() =>
+			{
+				for (int i = 0; i < fish.Length; i++)
+					(fish[i].transform.right.x > 0f ? right : left)[i] = true;
+				return right.All(seen => seen) && left.All(seen => seen);
+			}, 16f), "a fish never turns at the edges");
+		}
+
 		/// <summary>
 		/// Fishing as a user aims, watching the fish swim their rows: the screen held lets the hook down (the step given a frame,
 		/// down) from the surface at a moment its way meets the fish aimed at before any other, and let go at the floor; or (the
 		/// step up: a hook that meets fish only rising) held down to the floor and let go at such a moment. The user foresees
-		/// each fish going on at the pace it is seen at, turning at the edges (±1250), and the hook at its pace. On the way the
+		/// each fish going on at the pace it is seen at, turning at the edges (±1280), and the hook at its pace. On the way the
 		/// engine's contacts between the hook's collider and the fish's are made (Contacts), until one is caught: that fish and
 		/// the hook drawn on the screen where they met, and the frame's progress bar where the frame draws it (the screen's
 		/// centre) however far the view has gone; the question's label drawn on the screen at the sea's scale, the tutorial's
@@ -675,7 +696,7 @@ namespace Galrevia.Tests
 			Transform bar = Scene.Get<ProgressBar>(UiManager_ZapZapMath.Instance, "progressBarPanel").transform;
 			GameScene.Contacts contacts = new GameScene.Contacts(new[] { line }, fish.Select(f => f.gameObject).ToArray());
 			Rect Box(Collider2D c) { Vector3 min = space.InverseTransformPoint(c.bounds.min), max = space.InverseTransformPoint(c.bounds.max); return Rect.MinMaxRect(min.x, min.y, max.x, max.y); }
-			float Across(float x) { float folded = Mathf.Repeat(x + 1250f, 5000f); return (folded > 2500f ? 5000f - folded : folded) - 1250f; }
+			float Across(float x) { float folded = Mathf.Repeat(x + 1280f, 5120f); return (folded > 2560f ? 5120f - folded : folded) - 1280f; }
 			float[] seen = fish.Select(f => space.InverseTransformPoint(f.transform.position).x).ToArray();
 			float hookY = float.NaN;
 			bool held = false;
@@ -893,22 +914,26 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P279Proto_FishOfTheComparisonReeledIn()
 		{
-			GameManager_P279_Proto game = GamesN1.Start<GameManager_P279_Proto>();
-			void ReelIn(bool right)
+			using (GamesN3.Serve(GamesN1.FiveOf(GamesN1.Question("id", "1", "question", "6", "answer", ">")), out GameManager_P279_Proto game))
 			{
-				// The fish with the number that makes the comparison true (or another) caught as a user aims (Fish): the
-				// hook let down to the floor, meeting fish only on its way up.
+				void ReelIn(bool right)
+				{
+					// The fish with the number that makes the comparison true (or another) caught as a user aims (Fish): the
+					// hook let down to the floor, meeting fish only on its way up.
+					EngineLoop.RunUntil(() => game.input, 10f);
+					UILabel[] labels = { game.label1, game.label2, game.label3 };
+					Animator[] fish = { game.fish1anim, game.fish2anim, game.fish3anim };
+					Fish(game.GameHook, fish, fish[System.Array.FindIndex(labels, l => (l.text == game.correctfishlabel.text) == right)], 13f, () => game.GameHook.GetComponent<fishinghook_proto>().hooked,
+						game.questionnumlabel[1], game.tutorialStepObjectList[0]);
+				}
 				EngineLoop.RunUntil(() => game.input, 10f);
-				UILabel[] labels = { game.label1, game.label2, game.label3 };
-				Animator[] fish = { game.fish1anim, game.fish2anim, game.fish3anim };
-				Fish(game.GameHook, fish, fish[System.Array.FindIndex(labels, l => (l.text == game.correctfishlabel.text) == right)], 13f, () => game.GameHook.GetComponent<fishinghook_proto>().hooked,
-					game.questionnumlabel[1], game.tutorialStepObjectList[0]);
+				Watch(new[] { game.label1, game.label2, game.label3 }, new[] { game.fish1anim, game.fish2anim, game.fish3anim }, game.correctfishlabel);
+				GamesN1.Answer(game, true, () => ReelIn(true));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Answer(game, false, () => ReelIn(false));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => ReelIn(false));
 			}
-			GamesN1.Answer(game, true, () => ReelIn(true));
-			Assert.Equal(1, GamesN1.CorrectCount(game));
-			GamesN1.Answer(game, false, () => ReelIn(false));
-			Assert.Equal(1, GamesN1.CorrectCount(game));
-			GamesN1.Finish(game, () => ReelIn(false));
 		}
 
 		[Fact]
