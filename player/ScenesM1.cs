@@ -316,8 +316,16 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager3_JunkRecycler), component =>
 				M1JunkMachine(component, 4, "listSpriteJunk", "spriteMeasureJunkArrow", "spriteMeasureJunkArrowPivot", "spriteResultCorrect"))
-			&& AddScene(typeof(GameManager_JunkConverter), component => M1JunkMachine(component, 4, "listSpriteJunk", "spriteResultCorrect"))
-			&& AddScene(typeof(GameManager_JunkUniter), component => M1JunkMachine(component, 4, "spriteMeasureJunk", "spriteResultCorrect"))
+			&& AddScene(typeof(GameManager_JunkConverter), component =>
+			{
+				M1JunkMachine(component, 4, "listSpriteJunk", "spriteResultCorrect");
+				JunkControls(component, nameof(GameManager_JunkConverter.TapSubmit));
+			})
+			&& AddScene(typeof(GameManager_JunkUniter), component =>
+			{
+				M1JunkMachine(component, 4, "spriteMeasureJunk", "spriteResultCorrect");
+				JunkControls(component, nameof(GameManager_JunkUniter.TapSubmit));
+			})
 			&& AddScene(typeof(GameManager_JunkRecycler), component => M1JunkMachine(component, 2, "spriteMeasureJunkSmall", "spriteMeasureJunkMedium",
 				"spriteMeasureJunkLarge", "spriteResultCorrectSmall", "spriteResultCorrectLarge"))
 			&& AddScene(typeof(GameManager2_JunkRecycler), component =>
@@ -326,6 +334,7 @@ namespace Galrevia.Player
 				Sized(component, 3, "listAnswerKnob");
 				((GameManager2_JunkRecycler)component).pixelPerUnitPerDifficulty = new[] { 10, 20, 30, 40, 50 };
 				M1JunkMachine(component, 4, "listSpriteJunk", "spriteResultCorrect");
+				JunkControls(component, nameof(GameManager2_JunkRecycler.TapSubmit));
 			})
 			&& AddScene(typeof(GameManager_CorrectCollector1), component =>
 			{
@@ -458,6 +467,26 @@ namespace Galrevia.Player
 			foreach (AnswerKnob_JunkRecycler knob in (AnswerKnob_JunkRecycler[])FindField(game.GetType(), "listAnswerKnob")?.GetValue(game) ?? new AnswerKnob_JunkRecycler[0])
 				knob.dragRequirementToSwitch = 100f;
 			HiddenUntilShown(game, "objectTutorialStep", "panelFeedback");
+		}
+
+		/// <summary>
+		/// A junk machine's controls as a user works them: its knobs in a row across the screen's lower half, 250 apart, each
+		/// turned by NGUI's drag of its box (UIDragObject: the knob reads the box's place each frame); its submit lever at the
+		/// lower right, the handle standing 200 high with its knob on top, tapped to the handler given.
+		/// </summary>
+		static void JunkControls(Component game, string submit)
+		{
+			AnswerKnob_JunkRecycler[] knobs = Get<AnswerKnob_JunkRecycler[]>(game, "listAnswerKnob");
+			for (int i = 0; i < knobs.Length; i++)
+			{
+				knobs[i].transform.localPosition = new Vector3(250f * (i - (knobs.Length - 1) / 2f), -300f, 0f);
+				knobs[i].draggableBox.gameObject.AddComponent<UIDragObject>();
+			}
+			UI2DSprite handle = Get<UI2DSprite>(game, "spriteLeverHandleSubmit"), knob = Get<UI2DSprite>(game, "spriteLeverKnobSubmit");
+			handle.transform.localPosition = new Vector3(750f, -450f, 0f);
+			handle.SetDimensions(40, 200);
+			knob.transform.localPosition = handle.transform.localPosition + Vector3.up * handle.height;
+			Tapped(knob.gameObject, (MonoBehaviour)game, submit);
 		}
 
 		/// <summary>The five steps of a bridge in a row, where its tiles snap to them (BridgeDrag's places from difficulty 3).</summary>

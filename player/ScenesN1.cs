@@ -102,6 +102,7 @@ namespace Galrevia.Player
 				GameManager_JunkComparatorV2 game = (GameManager_JunkComparatorV2)component;
 				N1JunkMachine(game, 3);
 				Array.Resize(ref game.spriteMeasureJunk, 2);
+				JunkControls(game, nameof(GameManager_JunkComparatorV2.TapButtonSubmit));
 			})
 			&& AddScene(typeof(GameManager_JunkEstimatorV2), component =>
 			{

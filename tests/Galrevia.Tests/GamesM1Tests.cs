@@ -524,19 +524,17 @@ namespace Galrevia.Tests
 				{
 					Assert.True(EngineLoop.RunUntil(() => game.spriteMeasureJunk.gameObject.activeSelf && game.labelCurrentValue[3].text == "0", 10f));
 					for (int knob = 0; knob < 4; knob++)
-						for (int turn = 0; turn < digits[knob]; turn++)
-						{
-							game.listAnswerKnob[knob].draggableBox.transform.localPosition = new Vector3(150f, 0f, 0f);
-							EngineLoop.RunFrames(2);
-						}
+						Assert.True(Knob.TurnUntil(game.listAnswerKnob[knob].draggableBox.gameObject, new Vector2(110f, 0f), () => game.labelCurrentValue[knob].text == digits[knob].ToString()));
 					Assert.Equal(digits.Select(digit => digit.ToString()), game.labelCurrentValue.Select(label => label.text));
-					game.TapSubmit();
+					GameScene.Tap(game.spriteLeverKnobSubmit.gameObject);
 				}
 				game.TutorialYes();
 				Dial(0, 0, 2, 4);
 				Assert.True(EngineLoop.RunUntil(() => game.objectTutorialStep[1].activeSelf, 10f));
-				game.TapSubmit();
+				GameScene.Tap(game.spriteLeverKnobSubmit.gameObject);
 
+				Assert.True(EngineLoop.RunUntil(() => game.labelCurrentValue[1].text == "0" && !game.objectTutorialStep[1].activeSelf, 10f));
+				Knob.LetGoHalfway(game.listAnswerKnob[1].draggableBox.gameObject, new Vector2(110f, 0f), () => game.labelCurrentValue[1].text);
 				Dial(0, 3, 0, 0);
 				Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[0].activeSelf, 10f));
 				Assert.Equal("3 m", game.labelCurrentQuestion.text);
@@ -549,7 +547,7 @@ namespace Galrevia.Tests
 				}
 				string result = M1Games.PostedResult(server, "230", 10f);
 				Assert.Contains("\"answer\":\"520 cm\",\"correct\":\"0\"", result);
-				M1Games.ResultPageShows("24906", "80%");
+				M1Games.ResultPageShows("24303", "80%");
 			}
 		}
 	
@@ -564,16 +562,13 @@ namespace Galrevia.Tests
 				void Dial(int first, int second)
 				{
 					Assert.True(EngineLoop.RunUntil(() => game.objectCurrentQuestionWindow.activeSelf && game.labelCurrentAnswer1.text == "0", 10f));
-					for (int knob = 0; knob < 2; knob++)
-						for (int turn = 0; turn < (knob == 0 ? first : second); turn++)
-						{
-							game.listAnswerKnob[knob].draggableBox.transform.localPosition = new Vector3(101f, 0f, 0f);
-							EngineLoop.RunFrames(2);
-						}
-					Assert.Equal(new[] { first.ToString(), second.ToString() }, new[] { game.labelCurrentAnswer1.text, game.labelCurrentAnswer2.text });
-					game.TapSubmit();
+					Assert.True(Knob.TurnUntil(game.listAnswerKnob[0].draggableBox.gameObject, new Vector2(110f, 0f), () => game.labelCurrentAnswer1.text == first.ToString()));
+					Assert.True(Knob.TurnUntil(game.listAnswerKnob[1].draggableBox.gameObject, new Vector2(110f, 0f), () => game.labelCurrentAnswer2.text == second.ToString()));
+					GameScene.Tap(game.spriteLeverKnobSubmit.gameObject);
 				}
 				game.TutorialNo();
+				Assert.True(EngineLoop.RunUntil(() => game.objectCurrentQuestionWindow.activeSelf, 10f));
+				Knob.LetGoHalfway(game.listAnswerKnob[0].draggableBox.gameObject, new Vector2(110f, 0f), () => game.labelCurrentAnswer1.text);
 				Dial(3, 4);
 				Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[0].activeSelf, 10f));
 				Dial(4, 3);
@@ -585,7 +580,7 @@ namespace Galrevia.Tests
 				}
 				string result = M1Games.PostedResult(server, "240", 10f);
 				Assert.Contains("\"answer\":\"4 ft + 3 in\",\"correct\":\"0\"", result);
-				M1Games.ResultPageShows("24879", "80%");
+				M1Games.ResultPageShows("24053", "80%");
 			}
 		}
 	
@@ -684,15 +679,12 @@ namespace Galrevia.Tests
 				void Dial(int difference)
 				{
 					Assert.True(EngineLoop.RunUntil(() => game.labelCurrentAnswer.text == "0 in", 10f));
-					for (int turn = 0; turn < difference; turn++)
-					{
-						game.listAnswerKnob[2].draggableBox.transform.localPosition = new Vector3(101f, 0f, 0f);
-						EngineLoop.RunFrames(2);
-					}
-					Assert.StartsWith(difference + " ", game.labelCurrentAnswer.text);
-					game.TapSubmit();
+					Assert.True(Knob.TurnUntil(game.listAnswerKnob[2].draggableBox.gameObject, new Vector2(110f, 0f), () => game.labelCurrentAnswer.text.StartsWith(difference + " ")));
+					GameScene.Tap(game.spriteLeverKnobSubmit.gameObject);
 				}
 				game.TutorialNo();
+				Assert.True(EngineLoop.RunUntil(() => game.labelCurrentAnswer.text == "0 in", 10f));
+				Knob.LetGoHalfway(game.listAnswerKnob[2].draggableBox.gameObject, new Vector2(110f, 0f), () => game.labelCurrentAnswer.text);
 				Dial(3);
 				Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[0].activeSelf, 10f));
 				Dial(2);
@@ -704,7 +696,7 @@ namespace Galrevia.Tests
 				}
 				string result = M1Games.PostedResult(server, "228", 10f);
 				Assert.Contains("\"correct\":\"0\"", result);
-				M1Games.ResultPageShows("24942", "80%");
+				M1Games.ResultPageShows("24588", "80%");
 			}
 		}
 	

@@ -655,9 +655,12 @@ namespace Galrevia.Tests
 				GameManager_JunkComparatorV2 game = GamesN1.Start<GameManager_JunkComparatorV2>(true);
 				System.Action<int> dial = value =>
 				{
-					TurnKnobTo(game.listAnswerKnob[2], game.labelCurrentAnswer, value);
-					game.TapButtonSubmit();
+					EngineLoop.Run(1f);
+					Assert.True(Knob.TurnUntil(game.listAnswerKnob[2].draggableBox.gameObject, new Vector2(11f, 0f), () => game.labelCurrentAnswer.text.Split(' ')[0] == value.ToString()));
+					GameScene.Tap(game.spriteLeverKnobSubmit.gameObject);
 				};
+				EngineLoop.Run(1f);
+				Knob.LetGoHalfway(game.listAnswerKnob[2].draggableBox.gameObject, new Vector2(11f, 0f), () => game.labelCurrentAnswer.text);
 				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => dial(3), () => dial(4), () => dial(1)));
 			}
 		}
