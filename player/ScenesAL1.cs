@@ -603,12 +603,16 @@ namespace Galrevia.Player
 			&& LeaveOut(typeof(DraggableFactorChoice_AL), typeof(UIDragObject))
 			&& AddScene(typeof(GameManager_P268_AL), component =>
 			{
-				// Node, knob and arm sized; a node with its number label second, in a row whose frame they spread over; the spy's animated
-				// body; the console's cover; the correct-answer window's five boxes, each with its label.
+				// Node and knob sized; a node with its number label second, in a row whose frame they spread over; the arm the knobs
+				// spread over 125 wider than the row (the code takes 175 off the arm and 50 off the row) and the knobs' row below the
+				// numbers, so each knob stands under its number; the spy's animated body; the console's cover; the correct-answer
+				// window's five boxes, each with its label.
 				GameManager_P268_AL game = (GameManager_P268_AL)component;
-				foreach (GameObject sized in new[] { game.node1, game.answer_Node, game.spy_Arm })
+				foreach (GameObject sized in new[] { game.node1, game.answer_Node })
 					if (sized.GetComponent<UIWidget>() == null)
 						sized.AddComponent<UIWidget>().width = 1000;
+				game.spy_Arm.GetComponent<UIWidget>().width = 1175;
+				game.answer_Parent.transform.localPosition = new Vector3(0f, -200f, 0f);
 				Child("back", game.node1.transform);
 				Child("label", game.node1.transform).gameObject.AddComponent<UILabel>();
 				Transform row = Child("row", game.transform);
@@ -618,9 +622,11 @@ namespace Galrevia.Player
 				Child("cover", game.controlPanel_Part1.transform);
 				for (int i = 0; i < 5; i++)
 					Child("label", Child("box" + i, game.correctAnsDisplay.animStuff_Parent).gameObject.AddComponent<UI2DSprite>().transform).gameObject.AddComponent<UILabel>();
-				// The knob's bar second, its wheel of three option labels fourth, the hint hand last; a full step
-				// of the dragged box turns it one option; the bar's two frames.
+				// The knob's bar second, its wheel of three option labels fourth, the hint hand last; its box dragged by NGUI (the
+				// knob reads the box's place), a full step of it turns the knob one option; the bar's two frames. The knob the
+				// code copies is kept out of play.
 				AnswerKnob_P268_AL knob = game.answer_Node.GetComponent<AnswerKnob_P268_AL>();
+				knob.draggableBox.gameObject.AddComponent<UIDragObject>();
 				Child("knob", knob.transform).SetSiblingIndex(0);
 				knob.spriteBar.transform.SetSiblingIndex(1);
 				Child("arrows", knob.transform).SetSiblingIndex(2);
@@ -631,6 +637,12 @@ namespace Galrevia.Player
 				Child("hand", knob.transform);
 				knob.dragRequirementToSwitch = 100f;
 				knob.spriteBarSpritesheet = new[] { new Sprite(), new Sprite() };
+				KeptAsPrefab(game, game.answer_Node);
+				// The submit button drawn at the lower right, clear of the knobs, tapped to SubmitAnswer.
+				GameObject submit = game.buttonSubmit_Animator.gameObject;
+				submit.AddComponent<UISprite>().SetDimensions(200, 100);
+				submit.transform.localPosition = new Vector3(700f, -400f, 0f);
+				Tapped(submit, game, nameof(GameManager_P268_AL.SubmitAnswer));
 			})
 			&& AddScene(typeof(GameManager_P318_AL), component =>
 			{

@@ -893,8 +893,8 @@ namespace Galrevia.Tests
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
-		/// <summary>Once the console is open, turns each blank's knob (its box dragged down a full step a frame)
-		/// until its wheel shows the missing number, or another, then presses submit.</summary>
+		/// <summary>Once the console is open, turns each blank's knob (its box dragged down from where it is drawn, stroke
+		/// after stroke) until its wheel shows the missing number, or another, then taps submit where it is drawn.</summary>
 		static void Crack(GameManager_P268_AL game, bool right)
 		{
 			Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 20f));
@@ -904,13 +904,10 @@ namespace Galrevia.Tests
 				AnswerKnob_P268_AL knob = game.answer_Parent.transform.GetChild(i).GetComponent<AnswerKnob_P268_AL>();
 				if (!knob.transform.GetChild(3).gameObject.activeSelf)
 					continue;
-				while ((knob.transform.GetChild(3).GetChild(1).GetComponent<UILabel>().text == numbers[i]) != right)
-				{
-					knob.draggableBox.transform.localPosition = new Vector3(0f, -knob.dragRequirementToSwitch, 0f);
-					EngineLoop.Step();
-				}
+				UILabel shown = knob.transform.GetChild(3).GetChild(1).GetComponent<UILabel>();
+				Assert.True(Knob.TurnUntil(knob.draggableBox.gameObject, new Vector2(0f, -60f), () => (shown.text == numbers[i]) == right));
 			}
-			game.SubmitAnswer();
+			GameScene.Tap(game.buttonSubmit_Animator.gameObject);
 		}
 
 		[Fact]
@@ -918,6 +915,13 @@ namespace Galrevia.Tests
 		{
 			GameManager_P268_AL game = GamesAL1.Open<GameManager_P268_AL>();
 			Assert.Equal("2,4,6,8,10", GamesAL1.Question(game).question);
+			Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 20f));
+			AnswerKnob_P268_AL blank = game.answer_Parent.GetComponentsInChildren<AnswerKnob_P268_AL>().First(knob => knob.transform.GetChild(3).gameObject.activeSelf);
+			Knob.LetGoHalfway(blank.draggableBox.gameObject, new Vector2(0f, -60f), () => blank.node_Label.text);
+			// Each of the five knobs is pressed where it is drawn, and no other; the blank's stands under its number.
+			Assert.Equal(5, GameScene.PressedWhereDrawn());
+			Vector3 under = UICamera.mainCamera.WorldToScreenPoint(blank.transform.position), number = UICamera.mainCamera.WorldToScreenPoint(blank.node_Label.transform.position);
+			Assert.True(Mathf.Abs(under.x - number.x) < 10f && under.y < number.y - 100f, "the knob is drawn at " + under + ", its number at " + number);
 			Assert.True(GamesAL1.Answer(() => Crack(game, true)));
 			Assert.Equal("5,10,15,20,25", GamesAL1.Question(game).question);
 			Assert.False(GamesAL1.Answer(() => Crack(game, false)));
