@@ -94,7 +94,8 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_P135_AL), component =>
 			{
 				// Each battery shows its fraction (numerator, denominator) over a charge bar; each answer battery
-				// can be dragged (one of its own).
+				// can be dragged (one of its own, its press stopping its own animator), in a row in the game panel
+				// (P135Batteries).
 				GameManager_P135_AL game = (GameManager_P135_AL)component;
 				GameObject[] answers = { game.option1battery, game.option2battery, game.option3battery, game.option4battery };
 				foreach (GameObject battery in new[] { game.q1battery, game.q2battery }.Concat(answers))
@@ -117,16 +118,14 @@ namespace Galrevia.Player
 					drags[i].numerlabel = answers[i].transform.GetChild(0).GetComponent<UILabel>();
 					drags[i].denomlabel = answers[i].transform.GetChild(1).GetComponent<UILabel>();
 					drags[i].twpos = answers[i].AddComponent<TweenPosition>();
+					answers[i].AddComponent<Animator>();
 				}
-				game.bat1 = drags[0];
-				game.bat2 = drags[1];
-				game.bat3 = drags[2];
-				game.bat4 = drags[3];
+				P135Batteries(game, game.panelgame, -625f, 150f, game.answerSlot, new Vector3(365f, 410f, 0f));
 			})
 			&& AddScene(typeof(GameManager_P135_reskin_AL), component =>
 			{
 				// Each battery shows its fraction (numerator, denominator) over a charge bar; each answer battery
-				// can be dragged (one of its own).
+				// can be dragged (one of its own), in a row in the battery panel (P135Batteries).
 				GameManager_P135_reskin_AL game = (GameManager_P135_reskin_AL)component;
 				GameObject[] answers = { game.option1battery, game.option2battery, game.option3battery, game.option4battery };
 				foreach (GameObject battery in new[] { game.q1battery, game.q2battery }.Concat(answers))
@@ -147,10 +146,7 @@ namespace Galrevia.Player
 					drags[i].twscale = drags[i].childtwscale = answers[i].GetComponentInChildren<TweenScale>();
 					drags[i].shadow = Child("shadow", answers[i].transform).gameObject;
 				}
-				game.bat1 = drags[0];
-				game.bat2 = drags[1];
-				game.bat3 = drags[2];
-				game.bat4 = drags[3];
+				P135Batteries(game, game.batteryparent, -777f, 300f, game.batteryholder, new Vector3(355f, 240f, 0f));
 			})
 			&& AddScene(typeof(GameManager_P153_AL), component =>
 			{
@@ -1291,6 +1287,32 @@ namespace Galrevia.Player
 			Transform fraction = Child("fraction", parent);
 			Child("numerator", fraction).gameObject.AddComponent<UILabel>();
 			Child("denominator", fraction).gameObject.AddComponent<UILabel>();
+		}
+
+		/// <summary>
+		/// P135's batteries (both skins): the two question batteries stand apart above; the four answer batteries in a row in
+		/// the panel the code puts them back in, at the height it sets there, the panel raised (rise) so that the row is drawn
+		/// at the screen's foot; the slot that takes a battery at its place over where the code takes one let go. The battery
+		/// the wiring gave the fields (bat1 to bat4) is out of play, the row's in its place.
+		/// </summary>
+		static void P135Batteries(Component game, GameObject panel, float height, float rise, GameObject slot, Vector3 at)
+		{
+			System.Type drag = FindField(game.GetType(), "bat1").FieldType;
+			Component[] drags = new Component[4];
+			for (int i = 0; i < 4; i++)
+			{
+				Transform battery = Get<GameObject>(game, "option" + (i + 1) + "battery").transform;
+				battery.SetParent(panel.transform, false);
+				battery.localPosition = new Vector3(300f * i - 450f, height, 0f);
+				drags[i] = battery.GetComponent(drag);
+			}
+			Get<GameObject>(game, "q1battery").transform.localPosition = new Vector3(-450f, 250f, 0f);
+			Get<GameObject>(game, "q2battery").transform.localPosition = new Vector3(-50f, 250f, 0f);
+			panel.transform.localPosition = new Vector3(0f, rise, 0f);
+			slot.transform.localPosition = at;
+			InPlace(game, "bat1", drags[0]);
+			for (int i = 1; i < 4; i++)
+				Put(game, "bat" + (i + 1), drags[i]);
 		}
 
 		/// <summary>

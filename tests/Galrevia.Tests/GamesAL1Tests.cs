@@ -509,13 +509,13 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Order(game, new string(((string)GamesAL1.Question(game).question).Split('=')[0].Reverse().ToArray()))), "Evaluate expressions with brackets");
 		}
 
-		/// <summary>Drags the answer battery showing this fraction (or another) into the holder and lets go.</summary>
+		/// <summary>Drags the answer battery showing this fraction (or another) from where it is drawn into the holder and lets
+		/// go.</summary>
 		static void Plug(GameManager_P135_reskin_AL game, string fraction, bool other = false)
 		{
 			ChargeUpDragReskin battery = new[] { game.bat1, game.bat2, game.bat3, game.bat4 }
 				.First(b => (b.numerlabel.text + "/" + b.denomlabel.text == fraction) != other);
-			battery.transform.localPosition = new Vector3(350f, 0f, 0f);
-			battery.OnPress(false);
+			GameScene.DragThrough(battery.gameObject, game.batteryholder, 1f, GameScene.OffCentre);
 		}
 
 		[Fact]
@@ -523,6 +523,13 @@ namespace Galrevia.Tests
 		{
 			GameManager_P135_reskin_AL game = GamesAL1.Open<GameManager_P135_reskin_AL>();
 			Assert.Equal("1/4 + 2/4", Fraction(game.q1battery) + " + " + Fraction(game.q2battery));
+			// The four answer batteries are pressed where they are drawn; one let go halfway to the holder goes back to its
+			// place in the row, nothing judged.
+			Assert.Equal(4, GameScene.PressedWhereDrawn());
+			Vector3 home = game.bat1.transform.position;
+			GameScene.DragThrough(game.bat1.gameObject, game.batteryholder, 0.5f, Vector2.zero);
+			Assert.Equal(home, game.bat1.transform.position);
+			Assert.Empty(GamesAL1.Answers);
 			Assert.True(GamesAL1.Answer(() => Plug(game, "3/4")));
 			Assert.Equal("1/3 + 1/3", Fraction(game.q1battery) + " + " + Fraction(game.q2battery));
 			Assert.False(GamesAL1.Answer(() => Plug(game, "2/3", true)));
@@ -535,13 +542,13 @@ namespace Galrevia.Tests
 			return battery.transform.GetChild(0).GetComponent<UILabel>().text + "/" + battery.transform.GetChild(1).GetComponent<UILabel>().text;
 		}
 
-		/// <summary>Drags the answer battery showing this fraction (or another) onto the answer slot and lets go.</summary>
+		/// <summary>Drags the answer battery showing this fraction (or another) from where it is drawn onto the answer slot and
+		/// lets go.</summary>
 		static void Plug(GameManager_P135_AL game, string fraction, bool other = false)
 		{
 			ChargeUpDrag battery = new[] { game.bat1, game.bat2, game.bat3, game.bat4 }
 				.First(b => (b.numerlabel.text + "/" + b.denomlabel.text == fraction) != other);
-			battery.transform.localPosition = new Vector3(350f, 100f, 0f);
-			battery.OnPress(false);
+			GameScene.DragThrough(battery.gameObject, game.answerSlot, 1f, GameScene.OffCentre);
 		}
 
 		[Fact]
@@ -549,6 +556,14 @@ namespace Galrevia.Tests
 		{
 			GameManager_P135_AL game = GamesAL1.Open<GameManager_P135_AL>();
 			Assert.Equal("1/4 + 2/4", Fraction(game.q1battery) + " + " + Fraction(game.q2battery));
+			// The four answer batteries are pressed where they are drawn (a press stops the battery's animation and throws
+			// nothing); one let go halfway to the slot goes back to its place in the row, nothing judged.
+			Assert.Equal(4, GameScene.PressedWhereDrawn());
+			Vector3 home = game.bat1.transform.position;
+			GameScene.DragThrough(game.bat1.gameObject, game.answerSlot, 0.5f, Vector2.zero);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+			Assert.Equal(home, game.bat1.transform.position);
+			Assert.Empty(GamesAL1.Answers);
 			Assert.True(GamesAL1.Answer(() => Plug(game, "3/4")));
 			Assert.Equal("1/3 + 1/3", Fraction(game.q1battery) + " + " + Fraction(game.q2battery));
 			Assert.False(GamesAL1.Answer(() => Plug(game, "2/3", true)));
