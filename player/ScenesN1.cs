@@ -111,7 +111,8 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_DigitalTimeV2), component =>
 			{
 				// Three clocks to drag into the machine (animated, holding the submitted clock), which stands apart from
-				// them, each drawn on the piece dragged with it; the tray slides in.
+				// them, each drawn on the piece dragged with it, whose press and release the game hears of
+				// (N1ClocksDragged); the tray slides in.
 				GameManager_DigitalTimeV2 game = (GameManager_DigitalTimeV2)component;
 				N1FillArrays(game, 3);
 				game.tweenerTray = Child("Tray", game.transform).gameObject.AddComponent<TweenPosition>();
@@ -124,6 +125,7 @@ namespace Galrevia.Player
 				Transform machine = Child("Machine", game.transform);
 				machine.gameObject.AddComponent<Animator>();
 				game.objectClockSubmit.transform.SetParent(machine, false);
+				N1ClocksDragged(game);
 			})
 			&& AddScene(typeof(GameManager_P218_2), component =>
 			{
@@ -494,6 +496,19 @@ namespace Galrevia.Player
 			{
 				smoke.gameObject.AddComponent<TweenAlpha>();
 				smoke.gameObject.AddComponent<TweenPosition>();
+			}
+		}
+
+		/// <summary>The clock games' clocks (DigitalTimeV2, TimesUpV2): a clock's press and release (an event trigger on it)
+		/// tell the game a clock is dragged (DragClockOn: it stays where the drag takes it) and let go (DragClockOff: it is
+		/// taken if let go at the slot, else it goes back to its place).</summary>
+		static void N1ClocksDragged(Component game)
+		{
+			foreach (UIDragObject clock in (UIDragObject[])FindField(game.GetType(), "listDragClock").GetValue(game))
+			{
+				UIEventTrigger trigger = clock.gameObject.AddComponent<UIEventTrigger>();
+				trigger.onPress.Add(new EventDelegate((MonoBehaviour)game, "DragClockOn"));
+				trigger.onRelease.Add(new EventDelegate((MonoBehaviour)game, "DragClockOff"));
 			}
 		}
 

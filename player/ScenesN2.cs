@@ -105,7 +105,17 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_TellingTimeV2), N2Clocks)
 			&& AddScene(typeof(GameManager_TickTockV2), N2Clocks)
 			&& AddScene(typeof(GameManager_TimeOutV2), N2Clocks)
-			&& AddScene(typeof(GameManager_TimesUpV2), N2Clocks)
+			&& AddScene(typeof(GameManager_TimesUpV2), component =>
+			{
+				// The slot stands on the screen, far enough above the clocks that one let go halfway is not taken, the answer
+				// slots and the slot's clock drawn there; the game hears of a clock's press and release (N1ClocksDragged).
+				N2Clocks(component);
+				GameManager_TimesUpV2 game = (GameManager_TimesUpV2)component;
+				game.positionClockSubmit.localPosition = new Vector3(0f, 450f, 0f);
+				foreach (GameObject slot in new[] { game.objectAnswerSlotDigital, game.objectAnswerSlotAnalog, game.objectClockSubmit.transform.parent.gameObject })
+					slot.transform.localPosition = game.positionClockSubmit.localPosition;
+				N1ClocksDragged(game);
+			})
 			&& AddScene(typeof(GameManager_SpaceHighway), component =>
 			{
 				// Three ship pictures; the ships bump with their colliders as they fly in and are pushed off by force. The ship of

@@ -533,7 +533,12 @@ namespace Galrevia.Tests
 			using (GamesN1.ServeFiveTimes("0", "id", "1", "question", "Find 3 o'clock", "option_hour", "3", "option_minute", "0", "answer", "3:00"))
 			{
 				GameManager_DigitalTimeV2 game = GamesN1.Start<GameManager_DigitalTimeV2>(true);
-				GamesN1.Answer(game, true, () => DragClock(game, true));
+				GamesN1.Answer(game, true, () =>
+				{
+					EngineLoop.Run(2f);
+					GamesN1.ClockLetGoHalfway(game.listDragClock[0], game.positionClockSubmit, game.listObjectClock[0]);
+					DragClock(game, true);
+				});
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 				// The tutorial's result cards show only on a tutorial answer.
 				Assert.DoesNotContain(game.objectTutorialResult, card => card.activeSelf);
@@ -543,14 +548,12 @@ namespace Galrevia.Tests
 			}
 		}
 
-		/// <summary>Drags the clock that reads 03:00 (or another) into the machine and lets go.</summary>
+		/// <summary>Drags the clock that reads 03:00 (or another) from where it is drawn into the machine's slot and lets go.</summary>
 		static void DragClock(GameManager_DigitalTimeV2 game, bool right)
 		{
 			EngineLoop.Run(2f);
 			int pick = System.Array.FindIndex(game.listObjectClock, clock => (clock.labelDigitalDisplay.text == "03:00") == right);
-			game.DragClockOn();
-			game.listDragClock[pick].transform.localPosition = game.positionClockSubmit.localPosition;
-			game.DragClockOff();
+			GameScene.Place(game.listDragClock[pick], game.positionClockSubmit);
 		}
 
 		[Fact]

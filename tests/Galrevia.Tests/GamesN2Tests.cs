@@ -173,19 +173,25 @@ namespace Galrevia.Tests
 		[Fact]
 		public void TimesUpV2_ClockShowingTheTimeLaterDraggedIntoTheSlot()
 		{
-			GameManager_TimesUpV2 game = GamesN1.Start<GameManager_TimesUpV2>();
-			void Drag(bool right)
+			using (GamesN1.ServeFiveTimes("0", "id", "1", "question", "3:15", "question_object_1", "1:30", "question_object_2", "pm", "answer", "4:45"))
 			{
-				EngineLoop.Run(1.5f);
-				int pick = System.Array.FindIndex(game.listObjectClock, c => c.labelDigitalDisplay.text.StartsWith("12:30") == right);
-				game.DragClockOn();
-				game.listDragClock[pick].transform.localPosition = new Vector3(0f, 600f, 0f);
-				game.DragClockOff();
+				GameManager_TimesUpV2 game = GamesN1.Start<GameManager_TimesUpV2>(true);
+				void Drag(bool right)
+				{
+					EngineLoop.Run(1.5f);
+					int pick = System.Array.FindIndex(game.listObjectClock, c => c.labelDigitalDisplay.text.StartsWith("04:45") == right);
+					GameScene.Place(game.listDragClock[pick], game.positionClockSubmit);
+				}
+				GamesN1.Answer(game, true, () =>
+				{
+					EngineLoop.Run(1.5f);
+					GamesN1.ClockLetGoHalfway(game.listDragClock[1], game.positionClockSubmit, game.listObjectClock[1]);
+					Drag(true);
+				});
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => Drag(false));
+				GamesN1.Finish(game, () => Drag(false));
 			}
-			GamesN1.Answer(game, true, () => Drag(true));
-			Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-			GamesN1.Answer(game, false, () => Drag(false));
-			GamesN1.Finish(game, () => Drag(false));
 		}
 
 		/// <summary>Drags the clock showing the time (by default 6 o'clock, the dummy questions' time), or another, into the slot above the tray.</summary>

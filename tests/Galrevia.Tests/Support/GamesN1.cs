@@ -139,6 +139,16 @@ namespace Galrevia.Tests.Support
 			return true;
 		}
 
+		/// <summary>A clock game's clock let go halfway to the slot: it goes back to its place, not taken (its face still
+		/// shown).</summary>
+		public static void ClockLetGoHalfway(UIDragObject clock, Transform slot, Component face)
+		{
+			Vector3 home = clock.transform.localPosition;
+			GameScene.DragThrough(clock.gameObject, slot.gameObject, 0.5f, Vector2.zero);
+			EngineLoop.Run(1f);
+			Assert.True(Vector3.Distance(home, clock.transform.localPosition) < 1f && face.gameObject.activeSelf, clock.name + " let go halfway was taken or stayed");
+		}
+
 		/// <summary>
 		/// Opens the game's scene in normal mode (dummy questions, or the served reply), skips the tutorial and lets the
 		/// first question come (games made for adaptive learning play on without StartGame after a skip).
