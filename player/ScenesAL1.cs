@@ -1291,9 +1291,10 @@ namespace Galrevia.Player
 
 		/// <summary>
 		/// P135's batteries (both skins): the two question batteries stand apart above; the four answer batteries in a row in
-		/// the panel the code puts them back in, at the height it sets there, the panel raised (rise) so that the row is drawn
-		/// at the screen's foot; the slot that takes a battery at its place over where the code takes one let go. The battery
-		/// the wiring gave the fields (bat1 to bat4) is out of play, the row's in its place.
+		/// the panel the code puts them back in, at the height it sets there (their tween, which slides one into the slot,
+		/// still until the code plays it), the panel raised (rise) so that the row is drawn at the screen's foot; the slot that
+		/// takes a battery at its place over where the code takes one let go. The battery the wiring gave the fields (bat1 to
+		/// bat4) is out of play, the row's in its place.
 		/// </summary>
 		static void P135Batteries(Component game, GameObject panel, float height, float rise, GameObject slot, Vector3 at)
 		{
@@ -1304,6 +1305,7 @@ namespace Galrevia.Player
 				Transform battery = Get<GameObject>(game, "option" + (i + 1) + "battery").transform;
 				battery.SetParent(panel.transform, false);
 				battery.localPosition = new Vector3(300f * i - 450f, height, 0f);
+				battery.GetComponent<TweenPosition>().enabled = false;
 				drags[i] = battery.GetComponent(drag);
 			}
 			Get<GameObject>(game, "q1battery").transform.localPosition = new Vector3(-450f, 250f, 0f);
