@@ -128,6 +128,21 @@ namespace Galrevia.Player
 						scene.Pieces("Part", 2, level.transform, typeof(UI2DSprite));
 						scene.Pieces("Blank", 1, option.transform, typeof(UILabel));
 					}
+					// The four options stand in a row above the batteries, 300 units apart. Each one's Animator shows it there (its
+					// default state, In, brings it up from below the screen, where RestartPos leaves it at local y -625) and its
+					// Reverse takes it back down; NGUI's UIDragDropItem drags it, and one let go on the answer zone is dropped into
+					// answerSlot.
+					for (int i = 0; i < game.optionArr.Length; i++)
+					{
+						AnimationClip shown = new AnimationClip("In", 0.25f), hidden = new AnimationClip("Reverse", 0.25f);
+						foreach ((AnimationClip clip, float from, float to) in new[] { (shown, -625f, 380f), (hidden, 380f, -625f) })
+						{
+							clip.SetCurve("", typeof(Transform), "localPosition.x", AnimationCurve.Constant(0f, 0.25f, 300f * i - 450f));
+							clip.SetCurve("", typeof(Transform), "localPosition.y", AnimationCurve.Linear(0f, from, 0.25f, to));
+						}
+						scene.Add(game.optionArr[i], typeof(UIDragDropItem)).GetComponent<Animator>().runtimeAnimatorController
+							= new RuntimeAnimatorController { name = "P14_Option" }.State(shown).State(hidden).Transition(null, "Reverse", "Reverse");
+					}
 					foreach (GameObject battery in new[] { game.batteryA, game.batteryB, game.batteryC })
 					{
 						foreach (GameObject part in scene.Pieces("Part", 2, battery.transform))
@@ -156,7 +171,8 @@ namespace Galrevia.Player
 					game.batteryLight = scene.Pieces("BatteryLight", 3, typeof(UI2DSprite));
 					game.numArr = scene.Pieces("Number", 2);
 					game.tint.AddComponent<TweenColor>();
-					Transform answerZone = scene.Add(Child("AnswerZone", game.transform).gameObject, typeof(BoxCollider2D)).transform;
+					Transform answerZone = scene.Add(Child("AnswerZone", game.transform).gameObject, typeof(BoxCollider2D), typeof(UIDragDropContainer)).transform;
+					answerZone.GetComponent<UIDragDropContainer>().reparentTarget = game.answerSlot.transform;
 					game.answerSlot.transform.SetParent(answerZone, false);
 				}) },
 			{ typeof(P11_GameManagerScript), Of<P11_GameManagerScript>((game, scene) =>
@@ -312,6 +328,9 @@ namespace Galrevia.Player
 		}
 
 		static readonly bool OwnScenesAdded = AddOwnScenes();
+
+		/// <summary>P14_BatteryGameManager's options are dragged by NGUI's UIDragDropItem, which drops one into the slot under it.</summary>
+		static readonly bool P14OptionsDropped = LeaveOut(typeof(P14_BatteryButton), typeof(UIDragObject));
 
 		static bool AddOwnScenes()
 		{

@@ -381,11 +381,17 @@ namespace Galrevia.Tests
 					GameScene.Tap(button);
 				Assert.Equal(new[] { "2", "4", "2", "8" }, new[] { game.batteryA, game.batteryB }.SelectMany(b => new[] { 0, 1 }.Select(i => b.transform.GetChild(i).GetChild(0).GetComponent<UILabel>().text)));
 
+				// At each question, once its options are shown in their row, the right one (first) or a wrong one is dragged from
+				// where it is drawn onto the answer zone and let go there.
+				GameObject zone = game.answerSlot.transform.parent.gameObject;
 				for (int question = 0; question < 5; question++)
 				{
+					Assert.True(EngineLoop.RunUntil(() => zone.GetComponent<Collider2D>().enabled, 5f));
+					EngineLoop.Run(0.5f);
 					GameObject pick = game.optionArr.First(o => o.transform.GetChild(1).GetComponent<UILabel>().text == (question == 0 ? "4" : "6"));
-					pick.transform.SetParent(game.answerSlot.transform, false);
-					pick.SendMessage("OnPress", false);
+					Assert.InRange(UICamera.mainCamera.WorldToScreenPoint(pick.transform.position).y, 0f, Screen.height);
+					GameScene.DragThrough(pick, zone, 1f, GameScene.OffCentre);
+					Assert.Same(game.answerSlot.transform, pick.transform.parent);
 					EngineLoop.Run(1f);
 					P11_PanelFeedbackScript feedback = game.panelFeedbackCard.GetComponent<P11_PanelFeedbackScript>();
 					Assert.True((question == 0 ? feedback.pFeedback02 : feedback.nFeedback).activeSelf);

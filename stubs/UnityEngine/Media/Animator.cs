@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Animator, animation clips and controllers (engine not rebuilt): keeps parameters and the state last played; with a controller, plays its states' clips on the engine's frames, takes its transitions, calls the clips' animation events and poses the local positions their curves animate (no other pose).
+// Stand-in for Unity's UnityEngine.Animator, animation clips and controllers (engine not rebuilt): keeps parameters and the state last played while enabled; with a controller, plays its states' clips on the engine's frames, takes its transitions, calls the clips' animation events and poses the local positions their curves animate (no other pose).
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -563,6 +563,13 @@ namespace UnityEngine
                 got = true;
             }
             if (!got) Debug.LogError("'" + e.functionName + "' AnimationEvent has no receiver! Are you missing a component?");
+        }
+
+        // As the engine does, a disabled animator (or one whose object goes inactive) starts again from its default state,
+        // its parameters cleared, unless it keeps its state on disable.
+        private void OnDisable()
+        {
+            if (!keepAnimatorControllerStateOnDisable) Rebind();
         }
 
         // Back to the default state with every parameter cleared.
