@@ -284,8 +284,10 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManagerP124), component =>
 			{
 				// The items on sale (an apple and milk: each its sprite and its script, by the name the price list
-				// gives; assets the code copies onto the shelf, out of the scene), four ticks of the shopping list, the
-				// shelf's twelve places (three rows of four, left of the basket), the basket's trigger; the feedback hidden.
+				// gives, dragged by NGUI's UIDragObject; assets the code copies onto the shelf, out of the scene), four ticks
+				// of the shopping list, the shelf's twelve places (three rows of four, left of the basket), the basket drawn
+				// at the middle under the items let go in it (its trigger that size), the submit button drawn apart from it,
+				// lower right, and tapped to submitAnswer; the feedback hidden.
 				GameManagerP124 game = (GameManagerP124)component;
 				Sized(game, 4, "buyItemTickArr");
 				Sized(game, 2, "prefabsArr");
@@ -293,14 +295,20 @@ namespace Galrevia.Player
 				for (int i = 0; i < 2; i++)
 				{
 					game.prefabsArr[i].name = items[i];
-					Need(game.prefabsArr[i], typeof(UI2DSprite), typeof(SmartShopItemScript));
+					Need(game.prefabsArr[i], typeof(UI2DSprite), typeof(SmartShopItemScript), typeof(UIDragObject));
 					KeptAsPrefab(game, game.prefabsArr[i]);
 				}
 				BlockScriptP124 shelf = game.parentBlock.GetComponent<BlockScriptP124>();
 				Sized(shelf, 12, "posArr");
 				for (int i = 0; i < 12; i++)
 					shelf.posArr[i].transform.localPosition = new Vector3(-780f + 160f * (i % 4), 200f - 160f * (i / 4), 0f);
-				Need(game.parentBucket, typeof(BoxCollider2D));
+				Need(game.parentBucket, typeof(BoxCollider2D), typeof(UI2DSprite));
+				game.parentBucket.GetComponent<UI2DSprite>().SetDimensions(360, 300);
+				game.parentBucket.GetComponent<UI2DSprite>().depth = -1;
+				Need(game.btnSubmit, typeof(BoxCollider2D), typeof(UI2DSprite));
+				Tapped(game.btnSubmit, game, nameof(GameManagerP124.submitAnswer));
+				game.btnSubmit.GetComponent<UI2DSprite>().SetDimensions(240, 100);
+				game.btnSubmit.transform.localPosition = new Vector3(600f, -380f, 0f);
 				FeedbackHidden(game);
 			})
 			&& AddScene(typeof(GameManager_DatalienMission), component =>

@@ -136,12 +136,15 @@ public class UICamera : MonoBehaviour
 		hoveredObject = lastHit.collider != null ? lastHit.collider.gameObject : flat != null ? flat.gameObject : null;
 	}
 
-	/// The order NGUI's 2D event types take overlapping colliders in, topmost first: the panel's depth, then the widgets'.
+	/// The order NGUI's 2D event types take overlapping colliders in, topmost first: the panel's depth, then the widget's on
+	/// the collider's object (as NGUI's raycast depth), else the widgets' under it.
 	static long Depth(GameObject go)
 	{
 		UIPanel panel = go.GetComponentInParent<UIPanel>();
+		UIWidget own = go.GetComponent<UIWidget>();
 		int widget = int.MinValue;
-		foreach (UIWidget w in go.GetComponentsInChildren<UIWidget>()) widget = Mathf.Max(widget, w.depth);
+		if (own != null) widget = own.depth;
+		else foreach (UIWidget w in go.GetComponentsInChildren<UIWidget>()) widget = Mathf.Max(widget, w.depth);
 		return (long)(panel != null ? panel.depth : 0) * 100000L + widget;
 	}
 

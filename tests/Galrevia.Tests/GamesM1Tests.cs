@@ -258,7 +258,6 @@ namespace Galrevia.Tests
 			using (LocalServer server = M1Games.Serve("124", questions))
 			{
 				GameManagerP124 game = M1Games.Open<GameManagerP124>(false);
-				Collider2D bucket = game.parentBucket.GetComponent<BoxCollider2D>();
 				P11_PanelFeedbackScript feedback = game.panelFeedbackCard.GetComponent<P11_PanelFeedbackScript>();
 				game.doneTutorial();
 				M1Games.Loaded(game.panelLoading);
@@ -269,19 +268,27 @@ namespace Galrevia.Tests
 				// Each of the twelve on the shelf is pressed where it is drawn, none stacked on another.
 				Scene.Get<List<GameObject>>(game, "shoppingItems").ForEach(item => GameScene.AssertPressable(item));
 
-				GameObject apple = Scene.Get<List<GameObject>>(game, "shoppingItems").Find(item => item.name == "Apple" && item.activeSelf);
-				apple.SendMessage("OnTriggerEnter2D", bucket);
-				apple.SendMessage("OnPress", false);
+				// An apple and another item dragged from the shelf into the basket (let go apart there), the other one dragged
+				// back to its place on the shelf; submit tapped where it is drawn.
+				List<GameObject> shelf = Scene.Get<List<GameObject>>(game, "shoppingItems").ToList();
+				GameObject apple = shelf.Find(item => item.name == "Apple"), other = shelf.Find(item => item != apple);
+				int[] prices = { apple.GetComponent<SmartShopItemScript>().price, other.GetComponent<SmartShopItemScript>().price };
+				GameScene.DragThrough(apple, game.parentBucket, 1f, new Vector2(-80f, 0f), game.parentBucket);
+				GameScene.DragThrough(other, game.parentBucket, 1f, new Vector2(80f, 0f), game.parentBucket);
+				Assert.All(new[] { apple, other }, item => Assert.Same(game.parentBucket.transform, item.transform.parent));
+				Assert.Equal((20 - prices[0] - prices[1]).ToString(), M1Games.Text(game.lblBalance));
+				GameScene.DragThrough(other, game.parentBlock.GetComponent<BlockScriptP124>().posArr[other.GetComponent<SmartShopItemScript>().index], 1f, Vector2.zero, game.parentBucket);
+				Assert.Same(game.parentBlock.transform, other.transform.parent);
 				Assert.Equal("1/1", M1Games.Text(game.buyItemLabelArr[0]));
-				Assert.Equal((20 - apple.GetComponent<SmartShopItemScript>().price).ToString(), M1Games.Text(game.lblBalance));
-				game.submitAnswer();
+				Assert.Equal((20 - prices[0]).ToString(), M1Games.Text(game.lblBalance));
+				GameScene.Tap(game.btnSubmit);
 				EngineLoop.Run(0.5f);
 				Assert.True(feedback.pFeedback02.activeSelf);
 				EngineLoop.Run(2f);
 				Assert.Equal("1000", M1Games.Text(game.lblUserScore));
 				for (int round = 1; round < 5; round++)
 				{
-					game.submitAnswer();
+					GameScene.Tap(game.btnSubmit);
 					EngineLoop.Run(0.5f);
 					Assert.True(feedback.nFeedback.activeSelf);
 					EngineLoop.Run(2f);
