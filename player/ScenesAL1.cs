@@ -1211,14 +1211,16 @@ namespace Galrevia.Player
 					Get<GameObject>(menu, part).transform.localScale = Vector3.zero;
 			});
 
-		/// <summary>A hint's close button, drawn on the hint, which is shown only while one plays; the hint stands in its
-		/// container, which the code's Start brings before the game's parts (z -5.3, nearer the camera), so a press there
-		/// meets the button first.</summary>
+		/// <summary>A hint's close button, drawn on the hint at a button's size (as NGUI draws a new widget, its collider
+		/// that size), which is shown only while one plays; the hint stands in its container, which the code's Start brings
+		/// before the game's parts (z -5.3, nearer the camera), so a press there meets the button first.</summary>
 		static void ClosedOnHint(Component hint)
 		{
 			GameObject shown = Get<GameObject>(hint, "hintAnimatorObject");
 			shown.transform.SetParent(Get<GameObject>(hint, "containerObject").transform, false);
-			Get<UIButton>(hint, "closeButton").transform.SetParent(shown.transform, false);
+			UIButton close = Get<UIButton>(hint, "closeButton");
+			close.transform.SetParent(shown.transform, false);
+			close.gameObject.AddComponent<UISprite>();
 			shown.SetActive(false);
 		}
 

@@ -44,13 +44,13 @@ namespace Galrevia.Tests.Support
 		}
 
 		/// <summary>Adaptive-learning mode: waits for the instruction or a hint animation and taps its close button where it is
-		/// drawn (Tap); the press must meet the button, so the hint stops playing.</summary>
+		/// drawn (Tap), at a user's aim off its centre (OffCentre); the press must meet the button, so the hint stops playing.</summary>
 		public static void CloseHint(float maxSeconds = 20f)
 		{
 			AdaptiveLearningHintController hint = AdaptiveLearningManager.Instance.GetHintController();
 			if (!EngineLoop.RunUntil(() => hint.GetIsPlayingHintAnimation(), maxSeconds))
 				throw new TimeoutException("No instruction or hint animation was shown.");
-			Tap(Scene.Get<UIButton>(hint, "closeButton").gameObject);
+			Tap(Scene.Get<UIButton>(hint, "closeButton").gameObject, off: OffCentre);
 			GameObject met = UICamera.hoveredObject;
 			Xunit.Assert.True(EngineLoop.RunUntil(() => !hint.GetIsPlayingHintAnimation(), 1f), "The tap on the hint's close button met " + (met != null ? met.name : "nothing"));
 		}
