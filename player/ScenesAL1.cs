@@ -953,7 +953,7 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P193_AL), component =>
 			{
-				// The grid cell and conveyor tile the game clones (a 100-wide sprite that slides, its collider,
+				// The grid cell and conveyor tile the game clones (a 100-wide sprite that slides once played, its collider,
 				// animator, sound and digit label); the grid's row lines, the answer lines; the ten ship sprites and
 				// three operator sprites; the belt left of centre; the correct-answer window's cells and lines.
 				GameManager_P193_AL game = (GameManager_P193_AL)component;
@@ -961,7 +961,9 @@ namespace Galrevia.Player
 				game.node = Child("node", game.transform);
 				UI2DSprite sprite = game.node.gameObject.AddComponent<UI2DSprite>();
 				sprite.width = sprite.height = 100;
-				game.node.gameObject.AddComponent<TweenPosition>().duration = 4f;
+				TweenPosition slide = game.node.gameObject.AddComponent<TweenPosition>();
+				slide.duration = 4f;
+				slide.enabled = false;
 				game.node.gameObject.AddComponent<BoxCollider2D>();
 				game.node.gameObject.AddComponent<Animator>();
 				game.node.gameObject.AddComponent<AudioSource>();

@@ -1185,6 +1185,11 @@ namespace Galrevia.Tests
 		{
 			GameManager_P193_AL game = GamesAL1.Open<GameManager_P193_AL>();
 			Assert.Equal("xxx12+xx15=xx27", GamesAL1.Question(game).question);
+			// The first question's shown cells stand apart, and a press where each blank is drawn meets it.
+			Transform[] cells = game.node_Parent.Cast<Transform>().Where(cell => cell.gameObject.activeSelf).ToArray();
+			Assert.Equal(cells.Length, cells.Select(cell => cell.localPosition).Distinct().Count());
+			foreach (Vector2 blank in game.list_Blanks)
+				GameScene.AssertPressable(game.node_Parent.Find("Node [" + blank.x + ", " + blank.y + "]").gameObject);
 			Assert.True(GamesAL1.Answer(() => Fill(game, true)));
 			Assert.Equal("12+15 = 27", GamesAL1.Answers[0].answer);
 			Assert.Equal("xxx21+xx34=xx55", GamesAL1.Question(game).question);
