@@ -121,9 +121,22 @@ namespace Galrevia.Player
 				new AnimationClip("IntroOne", 1f, At(1f, "ReachIntroEnd")), new AnimationClip("IntroTwo", 1f, At(1f, "ReachIntroEnd"))))
 			&& AddScene(typeof(GameManager_P331_AL), game =>
 			{
-				// The correct-answer window's two devices for a question with two inequalities.
-				FindField(typeof(GameManager_P331_AL), "twoDevices").SetValue(game, new[] { 0, 1 }
-					.Select(i => (P331_CorrectAnswerDisplayDevice)Create(typeof(P331_CorrectAnswerDisplayDevice), "Device" + i, game.transform, new List<Component>())).ToArray());
+				// The correct-answer window's device for a question with one inequality and its two, one above the other, for a
+				// question with two: in the window's panel, hidden and sliding with it; each shows its inequality above its
+				// arrow and number.
+				P331_CorrectAnswerDisplayDevice[] two = new[] { 0, 1 }
+					.Select(i => (P331_CorrectAnswerDisplayDevice)Create(typeof(P331_CorrectAnswerDisplayDevice), "Device" + i, game.transform, new List<Component>())).ToArray();
+				FindField(typeof(GameManager_P331_AL), "twoDevices").SetValue(game, two);
+				P331_CorrectAnswerDisplayDevice one = Get<P331_CorrectAnswerDisplayDevice>(game, "oneDevice");
+				InAnswerWindow(Get<CorrectAnswerDisplay>(game, "correctAnswerUI"), two.Append(one).Select(device => device.gameObject).ToArray());
+				for (int i = 0; i < two.Length; i++)
+					two[i].transform.localPosition = new Vector3(0f, 150f - 300f * i, 0f);
+				foreach (P331_CorrectAnswerDisplayDevice device in two.Append(one))
+				{
+					device.questionLabel.transform.localPosition = new Vector3(0f, 60f, 0f);
+					device.rightArrow.transform.localPosition = device.leftArrow.transform.localPosition = new Vector3(-60f, -60f, 0f);
+					device.correctNumberLabel.transform.localPosition = new Vector3(60f, -60f, 0f);
+				}
 			})
 			&& AddScene(typeof(P22_GameManager_343_AL), game =>
 			{

@@ -587,7 +587,33 @@ namespace Galrevia.Tests
 			P331_Ui ui = Scene.Get<P331_Ui>(game, "gameUI");
 			// "x > 3" is the arrow turned to ">" and the strip dragged to 3.
 			AdaptiveLearningPlay.AnswerRight(game, () => Scroll(ui, ">", 3));
-			AdaptiveLearningPlay.PlayToGameOver(game, () => Scroll(ui, "<", 3), "Write and graph inequalities");
+			AdaptiveLearningPlay.PlayToGameOver(game, () => Scroll(ui, "<", 3), "Write and graph inequalities", () => AnswerShown(game));
+		}
+
+		/// <summary>
+		/// No correct-answer device shows until the window slides in after a wrong answer; there the question's devices show,
+		/// in the window, each with its inequality, the sign's arrow alone and the number, all apart; they hide with the window.
+		/// </summary>
+		static void AnswerShown(GameManager_P331_AL game)
+		{
+			CorrectAnswerDisplay window = Scene.Get<CorrectAnswerDisplay>(game, "correctAnswerUI");
+			P331_CorrectAnswerDisplayDevice[] devices = Scene.Get<P331_CorrectAnswerDisplayDevice[]>(game, "twoDevices").Append(Scene.Get<P331_CorrectAnswerDisplayDevice>(game, "oneDevice")).ToArray();
+			Assert.DoesNotContain(devices, device => device.gameObject.activeInHierarchy);
+			Assert.True(EngineLoop.RunUntil(() => window.panel.gameObject.activeInHierarchy && window.panel.transform.localPosition == Vector3.zero, 10f));
+			var question = (GameManager_P331_AL.ResponseQuestion_P331)GamesAL1.Question(game);
+			P331_CorrectAnswerDisplayDevice[] shown = question.HasQuestion2() ? devices.Take(2).ToArray() : devices.Skip(2).ToArray();
+			Assert.Equal(devices.Where(device => device.gameObject.activeInHierarchy), shown);
+			for (int i = 0; i < shown.Length; i++)
+			{
+				Assert.True(shown[i].transform.IsChildOf(window.panel.transform));
+				Assert.Equal(question.questions[i].question + " " + question.questions[i].answerNumber, shown[i].questionLabel.text + " " + shown[i].correctNumberLabel.text);
+				Assert.Equal(question.questions[i].symbol == GameManager_P331_AL.ResponseQuestion_P331.P331_SymbolType.GREATER, shown[i].rightArrow.activeInHierarchy);
+				Assert.NotEqual(shown[i].rightArrow.activeInHierarchy, shown[i].leftArrow.activeInHierarchy);
+			}
+			Vector3[] parts = shown.SelectMany(device => new[] { device.questionLabel.transform, device.rightArrow.transform, device.correctNumberLabel.transform }).Select(part => part.position).ToArray();
+			Assert.Equal(parts.Length, parts.Distinct().Count());
+			Assert.True(EngineLoop.RunUntil(() => !window.panel.gameObject.activeInHierarchy, 10f));
+			Assert.DoesNotContain(devices, device => device.gameObject.activeInHierarchy);
 		}
 
 		/// <summary>
