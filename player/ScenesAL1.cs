@@ -724,7 +724,8 @@ namespace Galrevia.Player
 			{
 				// The two platforms the grid is cloned from (each tappable, rising into place: its marker, operation label,
 				// standing part raised when stepped on, and the left and right flags; their tweens wait to be played);
-				// the start and finish signs' labels; the bridge's widget; the example answer's line and five step labels.
+				// the start and finish signs' labels; the bridge's widget; the example answer's line and five step labels, on the
+				// line across the window's middle, and its question label above them.
 				GameManager_P247_AL game = (GameManager_P247_AL)component;
 				foreach (GameObject node in new[] { game.node1, game.node2 })
 				{
@@ -750,6 +751,7 @@ namespace Galrevia.Player
 				Transform steps = Child("steps", answers);
 				for (int i = 0; i < 5; i++)
 					Child("label", Child("step" + i, steps)).gameObject.AddComponent<UILabel>();
+				game.correctAnsDisplay.q_Label.localPosition = new Vector3(0f, 300f, 0f);
 			})
 			&& AddScene(typeof(GameManager_P263_AL), component =>
 			{

@@ -941,6 +941,22 @@ namespace Galrevia.Tests
 			}
 		}
 
+		/// <summary>Once the correct-answer window stands in the screen's middle: its question label shows the question, and it
+		/// and each step label shown are drawn apart.</summary>
+		static void AnswerWindowShown(GameManager_P247_AL game)
+		{
+			CorrectAnswerDisplay window = game.correctAnsDisplay;
+			Assert.True(EngineLoop.RunUntil(() => window.panel.gameObject.activeInHierarchy && window.panel.transform.localPosition == Vector3.zero, 20f));
+			Assert.Equal((string)GamesAL1.Question(game).question, window.corrAnsUi_qLabel().text);
+			Rect[] drawn = window.animStuff_Parent.GetChild(1).GetComponentsInChildren<UILabel>().Prepend(window.corrAnsUi_qLabel()).Select(label =>
+			{
+				Vector3[] corners = label.worldCorners;
+				return Rect.MinMaxRect(corners[0].x, corners[0].y, corners[2].x, corners[2].y);
+			}).ToArray();
+			Assert.True(drawn.Length > 1);
+			Assert.All(drawn, one => Assert.Single(drawn, other => other.Overlaps(one)));
+		}
+
 		[Fact]
 		public void P247WalksThePowerPathFromTheQuestionToTheAnswer()
 		{
@@ -951,7 +967,7 @@ namespace Galrevia.Tests
 			Assert.True(GamesAL1.Answer(() => Walk(game, 2)));
 			// 30 to 300 is not by dividing.
 			Assert.Equal("30 300", game.start.GetComponentInChildren<UILabel>().text + " " + game.finish.GetComponentInChildren<UILabel>().text);
-			Assert.False(GamesAL1.Answer(() => Walk(game, 2)));
+			Assert.False(GamesAL1.Answer(() => { Walk(game, 2); AnswerWindowShown(game); }));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("100÷10=10 30÷10=3", GamesAL1.Answers[0].answer + " " + GamesAL1.Answers[1].answer);
 			Assert.Equal("x10", game.correctAnsDisplay.animStuff_Parent.GetChild(1).GetChild(0).GetComponentInChildren<UILabel>(true).text);
