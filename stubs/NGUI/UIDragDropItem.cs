@@ -24,6 +24,14 @@ public class UIDragDropItem : MonoBehaviour
 
 	public static List<UIDragDropItem> draggedItems = new List<UIDragDropItem>();
 
+	/// Whether the object is an item being dragged now.
+	public static bool IsDragged(GameObject go)
+	{
+		foreach (UIDragDropItem drag in draggedItems)
+			if (drag.gameObject == go) return true;
+		return false;
+	}
+
 	public Restriction restriction = Restriction.None;
 	public bool cloneOnDrag = false;
 	public float pressAndHoldDelay = 1f;

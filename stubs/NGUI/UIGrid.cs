@@ -50,7 +50,7 @@ public class UIGrid : UIWidgetContainer
 		}
 	}
 
-	/// Children in layout order: inactive ones left out when hideInactive is set, then sorted.
+	/// Children in layout order: inactive ones left out when hideInactive is set, and an item being dragged, then sorted.
 	public List<Transform> GetChildList()
 	{
 		Transform myTrans = transform;
@@ -58,7 +58,7 @@ public class UIGrid : UIWidgetContainer
 		for (int i = 0; i < myTrans.childCount; ++i)
 		{
 			Transform t = myTrans.GetChild(i);
-			if (!hideInactive || (t != null && t.gameObject.activeSelf)) children.Add(t);
+			if ((!hideInactive || (t != null && t.gameObject.activeSelf)) && !UIDragDropItem.IsDragged(t.gameObject)) children.Add(t);
 		}
 		if (sorting != Sorting.None)
 		{

@@ -859,7 +859,7 @@ namespace Galrevia.Tests
 		}
 
 		/// <summary>Drags the coins of each number's factor pairs from where they are drawn onto its box's insert point
-		/// (pressed, dragged and let go there as NGUI sends it), then picks the factor with the arrow and submits it.</summary>
+		/// (pressed, dragged under the pointer and let go there as NGUI sends it), then picks the factor with the arrow and submits it.</summary>
 		static void Serve(GameManager_P300_AL game, int factor)
 		{
 			dynamic question = GamesAL1.Question(game);
@@ -867,7 +867,7 @@ namespace Galrevia.Tests
 				foreach (string pair in (point == "LeftInsertPoint" ? (string)question.answer_number1 : (string)question.answer_number2).Split(','))
 				{
 					GameObject coin = Scene.Get<List<DraggableFactorChoice_AL>>(game, "draggableFactorChoiceList").First(choice => choice.GetChoiceLabel() == pair).gameObject;
-					GameScene.DragThrough(coin, game.panelOneObject.transform.Find(point).gameObject, 1f, GameScene.OffCentre);
+					GameScene.DragUnderPointer(coin, game.panelOneObject.transform.Find(point).gameObject, GameScene.OffCentre);
 					EngineLoop.Run(1f);
 				}
 			Assert.True(EngineLoop.RunUntil(() => game.submitButtonObject.activeSelf, 10f));

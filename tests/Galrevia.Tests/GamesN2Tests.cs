@@ -442,12 +442,12 @@ namespace Galrevia.Tests
 		}
 
 		/// <summary>Drags the coin of this pair from the grid (a press on it, or off its centre, meets it) onto the insert point,
-		/// where it is let go, and lets it drop in.</summary>
+		/// under the pointer all the way, where it is let go, and lets it drop in.</summary>
 		static void DropCoin(GameManager_P300 game, string pair, string point)
 		{
 			DraggableFactorChoice coin = game.gridOfChoices.GetComponentsInChildren<DraggableFactorChoice>().First(choice => choice.GetChoiceLabel() == pair);
 			GameScene.AssertPressable(coin.gameObject);
-			GameScene.DragThrough(coin.gameObject, game.panelOneObject.transform.Find(point).gameObject, 1f, GameScene.OffCentre);
+			GameScene.DragUnderPointer(coin.gameObject, game.panelOneObject.transform.Find(point).gameObject, GameScene.OffCentre);
 			EngineLoop.Run(1f);
 		}
 

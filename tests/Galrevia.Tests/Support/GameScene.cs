@@ -89,6 +89,23 @@ namespace Galrevia.Tests.Support
 		/// </summary>
 		public static bool DragThrough(GameObject piece, GameObject place, float share, Vector2 off, params GameObject[] parts)
 		{
+			return DragSteps(piece, place, share, off, null, parts);
+		}
+
+		/// <summary>As DragThrough onto the place, what the piece moves kept under the pointer at every step (NGUI moves a
+		/// dragged item with the finger, its grid leaving it out of the layout until it is let go).</summary>
+		public static void DragUnderPointer(GameObject piece, GameObject place, Vector2 off)
+		{
+			DragSteps(piece, place, 1f, off, moved =>
+			{
+				Vector2 at = OnScreen(moved.position);
+				Xunit.Assert.True(Vector2.Distance(at, Input.mousePosition) < 1f, piece.name + " is drawn at " + at + ", the pointer at " + Input.mousePosition);
+			}, new GameObject[0]);
+		}
+
+		/// <summary>DragThrough, what the piece moves seen once each step's frame has run.</summary>
+		static bool DragSteps(GameObject piece, GameObject place, float share, Vector2 off, Action<Transform> held, GameObject[] parts)
+		{
 			Transform moved = piece.GetComponent<UIDragObject>()?.target ?? piece.transform;
 			Input.SetMouseButton(0, true);
 			PointAt(moved.gameObject);
@@ -105,6 +122,7 @@ namespace Galrevia.Tests.Support
 				Input.SetMousePosition(start + (Vector3)(pixels * (step + 1) / steps));
 				EngineLoop.RunFrames(1);
 				contacts.Step();
+				held?.Invoke(moved);
 			}
 			// Held there a frame before it is let go, as a hand stops before it lifts: the scripts' Update sees the last contacts.
 			EngineLoop.RunFrames(1);
