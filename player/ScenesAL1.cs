@@ -732,7 +732,8 @@ namespace Galrevia.Player
 			{
 				// The two platforms the grid is cloned from (each tappable, rising into place: its marker, operation label,
 				// standing part raised when stepped on, and the left and right flags; their tweens wait to be played);
-				// the start and finish signs' labels; the bridge's widget; the example answer's line and five step labels.
+				// the start and finish signs' labels; the bridge's widget; the example answer's line and five step labels, on the
+				// line across the window's middle, and its question label above them.
 				GameManager_P247_AL game = (GameManager_P247_AL)component;
 				foreach (GameObject node in new[] { game.node1, game.node2 })
 				{
@@ -758,6 +759,7 @@ namespace Galrevia.Player
 				Transform steps = Child("steps", answers);
 				for (int i = 0; i < 5; i++)
 					Child("label", Child("step" + i, steps)).gameObject.AddComponent<UILabel>();
+				game.correctAnsDisplay.q_Label.localPosition = new Vector3(0f, 300f, 0f);
 			})
 			&& AddScene(typeof(GameManager_P263_AL), component =>
 			{
@@ -961,7 +963,7 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P193_AL), component =>
 			{
-				// The grid cell and conveyor tile the game clones (a 100-wide sprite that slides, its collider,
+				// The grid cell and conveyor tile the game clones (a 100-wide sprite that slides once played, its collider,
 				// animator, sound and digit label); the grid's row lines, the answer lines; the ten ship sprites and
 				// three operator sprites; the belt left of centre; the correct-answer window's cells and lines.
 				GameManager_P193_AL game = (GameManager_P193_AL)component;
@@ -969,7 +971,9 @@ namespace Galrevia.Player
 				game.node = Child("node", game.transform);
 				UI2DSprite sprite = game.node.gameObject.AddComponent<UI2DSprite>();
 				sprite.width = sprite.height = 100;
-				game.node.gameObject.AddComponent<TweenPosition>().duration = 4f;
+				TweenPosition slide = game.node.gameObject.AddComponent<TweenPosition>();
+				slide.duration = 4f;
+				slide.enabled = false;
 				game.node.gameObject.AddComponent<BoxCollider2D>();
 				game.node.gameObject.AddComponent<Animator>();
 				game.node.gameObject.AddComponent<AudioSource>();
@@ -1219,14 +1223,16 @@ namespace Galrevia.Player
 					Get<GameObject>(menu, part).transform.localScale = Vector3.zero;
 			});
 
-		/// <summary>A hint's close button, drawn on the hint, which is shown only while one plays; the hint stands in its
-		/// container, which the code's Start brings before the game's parts (z -5.3, nearer the camera), so a press there
-		/// meets the button first.</summary>
+		/// <summary>A hint's close button, drawn on the hint at a button's size (as NGUI draws a new widget, its collider
+		/// that size), which is shown only while one plays; the hint stands in its container, which the code's Start brings
+		/// before the game's parts (z -5.3, nearer the camera), so a press there meets the button first.</summary>
 		static void ClosedOnHint(Component hint)
 		{
 			GameObject shown = Get<GameObject>(hint, "hintAnimatorObject");
 			shown.transform.SetParent(Get<GameObject>(hint, "containerObject").transform, false);
-			Get<UIButton>(hint, "closeButton").transform.SetParent(shown.transform, false);
+			UIButton close = Get<UIButton>(hint, "closeButton");
+			close.transform.SetParent(shown.transform, false);
+			close.gameObject.AddComponent<UISprite>();
 			shown.SetActive(false);
 		}
 

@@ -874,7 +874,7 @@ namespace Galrevia.Tests
 		}
 
 		/// <summary>Drags the coins of each number's factor pairs from where they are drawn onto its box's insert point
-		/// (pressed, dragged and let go there as NGUI sends it), then picks the factor with the arrow and submits it.</summary>
+		/// (pressed, dragged under the pointer and let go there as NGUI sends it), then picks the factor with the arrow and submits it.</summary>
 		static void Serve(GameManager_P300_AL game, int factor)
 		{
 			dynamic question = GamesAL1.Question(game);
@@ -882,7 +882,7 @@ namespace Galrevia.Tests
 				foreach (string pair in (point == "LeftInsertPoint" ? (string)question.answer_number1 : (string)question.answer_number2).Split(','))
 				{
 					GameObject coin = Scene.Get<List<DraggableFactorChoice_AL>>(game, "draggableFactorChoiceList").First(choice => choice.GetChoiceLabel() == pair).gameObject;
-					GameScene.DragThrough(coin, game.panelOneObject.transform.Find(point).gameObject, 1f, GameScene.OffCentre);
+					GameScene.DragUnderPointer(coin, game.panelOneObject.transform.Find(point).gameObject, GameScene.OffCentre);
 					EngineLoop.Run(1f);
 				}
 			Assert.True(EngineLoop.RunUntil(() => game.submitButtonObject.activeSelf, 10f));
@@ -960,6 +960,22 @@ namespace Galrevia.Tests
 			}
 		}
 
+		/// <summary>Once the correct-answer window stands in the screen's middle: its question label shows the question, and it
+		/// and each step label shown are drawn apart.</summary>
+		static void AnswerWindowShown(GameManager_P247_AL game)
+		{
+			CorrectAnswerDisplay window = game.correctAnsDisplay;
+			Assert.True(EngineLoop.RunUntil(() => window.panel.gameObject.activeInHierarchy && window.panel.transform.localPosition == Vector3.zero, 20f));
+			Assert.Equal((string)GamesAL1.Question(game).question, window.corrAnsUi_qLabel().text);
+			Rect[] drawn = window.animStuff_Parent.GetChild(1).GetComponentsInChildren<UILabel>().Prepend(window.corrAnsUi_qLabel()).Select(label =>
+			{
+				Vector3[] corners = label.worldCorners;
+				return Rect.MinMaxRect(corners[0].x, corners[0].y, corners[2].x, corners[2].y);
+			}).ToArray();
+			Assert.True(drawn.Length > 1);
+			Assert.All(drawn, one => Assert.Single(drawn, other => other.Overlaps(one)));
+		}
+
 		[Fact]
 		public void P247WalksThePowerPathFromTheQuestionToTheAnswer()
 		{
@@ -970,7 +986,7 @@ namespace Galrevia.Tests
 			Assert.True(GamesAL1.Answer(() => Walk(game, 2)));
 			// 30 to 300 is not by dividing.
 			Assert.Equal("30 300", game.start.GetComponentInChildren<UILabel>().text + " " + game.finish.GetComponentInChildren<UILabel>().text);
-			Assert.False(GamesAL1.Answer(() => Walk(game, 2)));
+			Assert.False(GamesAL1.Answer(() => { Walk(game, 2); AnswerWindowShown(game); }));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("100÷10=10 30÷10=3", GamesAL1.Answers[0].answer + " " + GamesAL1.Answers[1].answer);
 			Assert.Equal("x10", game.correctAnsDisplay.animStuff_Parent.GetChild(1).GetChild(0).GetComponentInChildren<UILabel>(true).text);
@@ -1204,6 +1220,11 @@ namespace Galrevia.Tests
 		{
 			GameManager_P193_AL game = GamesAL1.Open<GameManager_P193_AL>();
 			Assert.Equal("xxx12+xx15=xx27", GamesAL1.Question(game).question);
+			// The first question's shown cells stand apart, and a press where each blank is drawn meets it.
+			Transform[] cells = game.node_Parent.Cast<Transform>().Where(cell => cell.gameObject.activeSelf).ToArray();
+			Assert.Equal(cells.Length, cells.Select(cell => cell.localPosition).Distinct().Count());
+			foreach (Vector2 blank in game.list_Blanks)
+				GameScene.AssertPressable(game.node_Parent.Find("Node [" + blank.x + ", " + blank.y + "]").gameObject);
 			Assert.True(GamesAL1.Answer(() => Fill(game, true)));
 			Assert.Equal("12+15 = 27", GamesAL1.Answers[0].answer);
 			Assert.Equal("xxx21+xx34=xx55", GamesAL1.Question(game).question);
