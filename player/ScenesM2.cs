@@ -44,8 +44,7 @@ namespace Galrevia.Player
 				}) },
 			{ typeof(P32_ScriptManager), Of<P32_ScriptManager>((game, scene) =>
 				{
-					game.rightXObject.transform.localPosition = new Vector3(1000f, 0f, 0f);
-					game.topYObject.transform.localPosition = new Vector3(0f, 1000f, 0f);
+					Axes(game);
 					game.lightObjectArray = scene.Pieces("Light", 6, typeof(UI2DSprite));
 					game.cloudsObjectArray = scene.Pieces("Cloud", 5);
 					game.pFeedbackAlienArray = scene.Pieces("Alien", 5);

@@ -508,13 +508,47 @@ namespace Galrevia.Player
 				}
 		}
 
-		/// <summary>The grid's axes run from -500 to 500 (planet 225, normal and AL).</summary>
+		/// <summary>
+		/// Planet 225's grid (the old game, the new one in normal and AL modes): its axes run ten 80-unit steps right and up
+		/// from the origin at (-400, -400). Each laser is dragged by its handle (its sprites, 80 units square), the X laser's
+		/// below the x axis, the Y laser's left of the y axis, apart: NGUI's drag moves it along its axis only, and its press
+		/// and release go to the game's pair (OnPressingDraggableX, OnReleasingDraggableX...). The submit button, drawn 160 by
+		/// 80 and tapped to the game's handler, stands right of the grid: the new game puts it at (0, -830) under its parent
+		/// (300 units right of that in its tutorial), so it stands under a place 830 units above where it shows.
+		/// </summary>
 		static void Axes(Component game)
 		{
-			Get<GameObject>(game, "leftXObject").transform.localPosition = new Vector3(-500f, 0f, 0f);
-			Get<GameObject>(game, "rightXObject").transform.localPosition = new Vector3(500f, 0f, 0f);
-			Get<GameObject>(game, "bottomYObject").transform.localPosition = new Vector3(0f, -500f, 0f);
-			Get<GameObject>(game, "topYObject").transform.localPosition = new Vector3(0f, 500f, 0f);
+			Get<GameObject>(game, "leftXObject").transform.localPosition = new Vector3(-400f, -400f, 0f);
+			Get<GameObject>(game, "rightXObject").transform.localPosition = new Vector3(400f, -400f, 0f);
+			Get<GameObject>(game, "bottomYObject").transform.localPosition = new Vector3(-400f, -400f, 0f);
+			Get<GameObject>(game, "topYObject").transform.localPosition = new Vector3(-400f, 400f, 0f);
+			foreach ((string axis, Vector3 handle, Vector3 along) in new[] { ("X", new Vector3(-400f, -480f, 0f), Vector3.right), ("Y", new Vector3(-480f, -400f, 0f), Vector3.up) })
+			{
+				GameObject laser = Get<GameObject>(game, "draggable" + axis + "Object");
+				laser.transform.localPosition = handle;
+				laser.AddComponent<UIDragObject>().dragMovement = along;
+				UIEventTrigger trigger = laser.AddComponent<UIEventTrigger>();
+				trigger.onPress.Add(new EventDelegate((MonoBehaviour)game, "OnPressingDraggable" + axis));
+				trigger.onRelease.Add(new EventDelegate((MonoBehaviour)game, "OnReleasingDraggable" + axis));
+				// The old game's laser is its own sprite; the new game's sprites stand under it.
+				UIWidget drawn = laser.GetComponent<UIWidget>();
+				if (drawn == null)
+				{
+					drawn = Get<GameObject>(game, "drag" + axis + "SpritesParent").GetComponent<UIWidget>();
+					drawn.transform.SetParent(laser.transform, false);
+				}
+				drawn.SetDimensions(80, 80);
+			}
+			GameObject submit = Get<GameObject>(game, "submitButtonObject");
+			Tapped(submit, (MonoBehaviour)game, game is P32_ScriptManager ? nameof(P32_ScriptManager.OnPressingSubmitButton) : "OnClickSubmitButton");
+			submit.GetComponent<UI2DSprite>().SetDimensions(160, 80);
+			if (game is P32_ScriptManager)
+				submit.transform.localPosition = new Vector3(560f, -400f, 0f);
+			else
+			{
+				submit.transform.SetParent(Child("SubmitButtonPlace", game.transform), false);
+				submit.transform.parent.localPosition = new Vector3(560f, 430f, 0f);
+			}
 		}
 
 		/// <summary>

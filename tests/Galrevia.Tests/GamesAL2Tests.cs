@@ -172,27 +172,20 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.PlayToGameOver(game, () => SortShapes(game, false), "Classify shapes in a hierarchy");
 		}
 	
-		/// <summary>Drags the two sliders to the point (x, y) of the grid (its axes run from -500 to 500) and lets go of each, then submit.</summary>
-		static void Aim(P32_GameManager_225_AL game, int x, int y)
-		{
-			game.OnPressingDraggableX();
-			game.draggableXObject.transform.localPosition = new Vector3(-500f + x * 100f, 0f, 0f);
-			game.OnReleasingDraggableX();
-			game.OnPressingDraggableY();
-			game.draggableYObject.transform.localPosition = new Vector3(0f, -500f + y * 100f, 0f);
-			game.OnReleasingDraggableY();
-			EngineLoop.Run(0.5f);
-			game.OnClickSubmitButton();
-		}
-
 		[Fact]
 		public void P225_AimsAtThePlanetsCoordinates()
 		{
 			P32_GameManager_225_AL game = AdaptiveLearningPlay.Start<P32_GameManager_225_AL>();
 			P32_GameManager_225_AL.ResponseQuestion_P225 question = Scene.Get<P32_GameManager_225_AL.ResponseQuestion_P225>(game, "currentQuestionClass");
 			Assert.Equal("(7, 10)", question.question);
-			AdaptiveLearningPlay.AnswerRight(game, () => Aim(game, 7, 10));
-			AdaptiveLearningPlay.PlayToGameOver(game, () => Aim(game, 3, 3), "Coordinate plane");
+			// The X laser let go partway to 7, between lines 4 and 5, snaps onto line 4; nothing is judged.
+			GamesN3.Slide(game, "X", 7, 0.6f);
+			EngineLoop.Run(0.5f);
+			Assert.Equal(4f, game.nearestPointX);
+			Assert.Equal(game.keyPointXParent.transform.GetChild(3).position.x, game.draggableXObject.transform.position.x, 4);
+			Assert.Equal(string.Empty, game.userAnswerString);
+			AdaptiveLearningPlay.AnswerRight(game, () => GamesN3.Aim(game, 7, 10));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => GamesN3.Aim(game, 3, 3), "Coordinate plane");
 		}
 	
 		/// <summary>

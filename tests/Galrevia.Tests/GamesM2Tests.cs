@@ -125,33 +125,39 @@ namespace Galrevia.Tests
 		[Fact]
 		public void ComradinatesJudgeWhereTheLasersAreDraggedAndEndAfterFiveQuestions()
 		{
-			string questions = string.Join(",", Enumerable.Range(1, 5).Select(i => "{\"id\":" + i + ",\"question\":\"(3, 5)\",\"answer_x\":3,\"answer_y\":5,\"diff_x\":1,\"diff_y\":1,\"difficulty\":2}"));
+			string questions = string.Join(",", Enumerable.Range(1, 5).Select(i => "{\"id\":" + i + ",\"question\":\"(7, 8)\",\"answer_x\":7,\"answer_y\":8,\"diff_x\":1,\"diff_y\":1,\"difficulty\":2}"));
 			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(225, 2, questions)))
 			{
 				P32_ScriptManager game = GamesM2.Open<P32_ScriptManager>(server);
 				game.OnClickNoTutorialButton();
 				EngineLoop.Run(3.5f);
-				Assert.Equal("(3, 5)", game.questionLabelObject.GetComponent<UILabel>().text);
+				Assert.Equal("(7, 8)", game.questionLabelObject.GetComponent<UILabel>().text);
 
-				game.draggableXObject.transform.localPosition = new Vector3(290f, 0f, 0f);
-				game.OnReleasingDraggableX();
-				game.draggableYObject.transform.localPosition = new Vector3(0f, 520f, 0f);
-				game.OnReleasingDraggableY();
-				game.OnPressingSubmitButton();
+				// The X laser let go partway to 7, between lines 4 and 5, snaps onto line 4; nothing is judged.
+				GamesN3.Slide(game, "X", 7, 0.6f);
+				EngineLoop.Run(0.5f);
+				Assert.Equal(4f, game.nearestPointX);
+				Assert.Equal(game.keyPointXParent.transform.GetChild(3).position.x, game.draggableXObject.transform.position.x, 4);
+				Assert.False(game.feedbackPanel.activeSelf);
+				GamesN3.Aim(game, 7, 8);
 				EngineLoop.Run(0.5f);
 				Assert.True(game.pFeedbackObject.activeSelf);
 				EngineLoop.Run(3f);
 				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
 
-				for (int question = 0; question < 4; question++)
+				GamesN3.Aim(game, 6, 8);
+				EngineLoop.Run(0.5f);
+				Assert.True(game.nFeedbackObject.activeSelf);
+				EngineLoop.Run(3f);
+				for (int question = 0; question < 3; question++)
 				{
-					game.OnPressingSubmitButton();
+					GameScene.Tap(game.submitButtonObject);
 					EngineLoop.Run(0.5f);
 					Assert.True(game.nFeedbackObject.activeSelf);
 					EngineLoop.Run(3f);
 				}
 				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
-				Assert.Contains("\"correct\":0", GamesM2.PostedResult(server, 225));
+				Assert.Contains("\"answer_x\":\"6\",\"answer_y\":\"8\",\"correct\":0", GamesM2.PostedResult(server, 225));
 				Assert.Equal("20%", GamesM2.ShownAccuracy());
 			}
 		}

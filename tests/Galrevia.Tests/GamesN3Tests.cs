@@ -640,6 +640,13 @@ namespace Galrevia.Tests
 			{
 				int X() => int.Parse(GamesN3.Answer(game, "answer_x"));
 				int Y() => int.Parse(GamesN3.Answer(game, "answer_y"));
+				// The X laser let go partway to 7, between lines 4 and 5, snaps onto line 4; nothing is judged.
+				EngineLoop.Run(1.5f);
+				GamesN3.Slide(game, "X", X(), 0.6f);
+				EngineLoop.Run(0.5f);
+				Assert.Equal(4f, game.nearestPointX);
+				Assert.Equal(game.keyPointXParent.transform.GetChild(3).position.x, game.draggableXObject.transform.position.x, 4);
+				Assert.Equal(string.Empty, game.userAnswerString);
 				GamesN1.Answer(game, true, () => Aim(game, X(), Y()));
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 				GamesN1.Answer(game, false, () => Aim(game, X() + 1, Y()));
@@ -648,18 +655,11 @@ namespace Galrevia.Tests
 			}
 		}
 
-		/// <summary>Drags the two sliders to the point (x, y) of the grid (its axes run from -500 to 500) and lets go of each, then submit.</summary>
+		/// <summary>Once the lasers are shown, aims them at the point (x, y) of the grid and taps submit, each where drawn.</summary>
 		static void Aim(P32_GameManager_225 game, int x, int y)
 		{
 			EngineLoop.Run(1.5f);
-			game.OnPressingDraggableX();
-			game.draggableXObject.transform.localPosition = new Vector3(-500f + x * 100f, 0f, 0f);
-			game.OnReleasingDraggableX();
-			game.OnPressingDraggableY();
-			game.draggableYObject.transform.localPosition = new Vector3(0f, -500f + y * 100f, 0f);
-			game.OnReleasingDraggableY();
-			EngineLoop.Run(0.5f);
-			game.OnClickSubmitButton();
+			GamesN3.Aim(game, x, y);
 		}
 
 		[Fact]

@@ -54,6 +54,50 @@ namespace Galrevia.Tests.Support
 				.Concat(Scene.Get<GameObject[]>(game, "rightSlotObjectArray")).ToArray());
 		}
 
+		/// <summary>
+		/// Aims planet 225's lasers (the old game, the new one in both modes) at the grid's point (x, y) as a user does: each laser
+		/// a user can drag (its collider on; a locked one's is off) and submit are pressed where they are drawn, apart
+		/// (AssertPressable); each such laser is dragged onto its line (Slide), then submit tapped.
+		/// </summary>
+		public static void Aim(Component game, int x, int y)
+		{
+			GameObject submit = OnScreen(Scene.Get<GameObject>(game, "submitButtonObject"));
+			(string axis, int line)[] free = new (string axis, int line)[] { ("X", x), ("Y", y) }.Where(move => Laser(game, move.axis).GetComponent<Collider2D>().enabled).ToArray();
+			foreach (GameObject part in free.Select(move => Laser(game, move.axis)).Append(submit))
+				GameScene.AssertPressable(part);
+			foreach ((string axis, int line) in free)
+				Slide(game, axis, line, 1f);
+			EngineLoop.Run(0.5f);
+			GameScene.Tap(submit);
+		}
+
+		/// <summary>
+		/// Drags planet 225's laser of the axis ("X" or "Y") by its handle, pressed where it is drawn, the share of the way to the
+		/// grid's line (0 to 10: the origin, else the key point the code put on that line), the finger moved along the axis, and
+		/// lets it go (DragThrough).
+		/// </summary>
+		public static void Slide(Component game, string axis, int line, float share)
+		{
+			GameObject laser = Laser(game, axis);
+			GameObject place = line == 0 ? Scene.Get<GameObject>(game, axis == "X" ? "leftXObject" : "bottomYObject")
+				: Scene.Get<GameObject>(game, "keyPoint" + axis + "Parent").transform.GetChild(line - 1).gameObject;
+			Vector2 way = UICamera.mainCamera.WorldToScreenPoint(OnScreen(place).transform.position) - UICamera.mainCamera.WorldToScreenPoint(OnScreen(laser).transform.position);
+			GameScene.DragThrough(laser, place, share, axis == "X" ? new Vector2(0f, -way.y * share) : new Vector2(-way.x * share, 0f));
+		}
+
+		static GameObject Laser(Component game, string axis)
+		{
+			return Scene.Get<GameObject>(game, "draggable" + axis + "Object");
+		}
+
+		/// <summary>The part, which the screen shows: its place is drawn on the 1920x1080 screen.</summary>
+		static GameObject OnScreen(GameObject part)
+		{
+			Vector3 at = UICamera.mainCamera.WorldToScreenPoint(part.transform.position);
+			Xunit.Assert.True(at.x >= 0f && at.y >= 0f && at.x <= Screen.width && at.y <= Screen.height, part.name + " is drawn at " + at);
+			return part;
+		}
+
 		static string Reply(GameManager_ZapZapMath game)
 		{
 			IList dummies = Scene.Get<IList>(game, "dummyQuestionList");
