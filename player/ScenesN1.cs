@@ -75,10 +75,12 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_DatalienMissionV3), component => N1FillArrays(component, 3))
 			&& AddScene(typeof(GameManager_Example), component =>
 			{
-				// The number line's end stands apart from its start. The tutorial's two steps, hidden until shown: how to
-				// place the saucer, and the try again after a wrong answer (a right one skips it into the round).
+				// The number line runs 800 from its start at the screen's middle to its end, every mark on the screen; the
+				// saucer is dragged along it and submit tapped (SaucerOnTheLine). The tutorial's two steps, hidden until shown:
+				// how to place the saucer, and the try again after a wrong answer (a right one skips it into the round).
 				GameManager_Example game = (GameManager_Example)component;
 				game.endPoint.transform.localPosition = new Vector3(800f, 0f, 0f);
+				SaucerOnTheLine(game, game.ufo, game.distancePoint, game.btnSubmit, nameof(GameManager_Example.SubmitAnswer));
 				foreach (GameObject step in N1Objects("TutorialStep", game.transform, 2))
 				{
 					step.SetActive(false);
@@ -485,6 +487,26 @@ namespace Galrevia.Player
 			UIEventTrigger trigger = N1Need<UIEventTrigger>(part);
 			trigger.onPress.Add(new EventDelegate(game, "DragOn"));
 			trigger.onRelease.Add(new EventDelegate(game, "DragOff"));
+		}
+
+		/// <summary>
+		/// The number-line saucer (GameManager_Example, GameManagerP18): pressed on its own collider (which its code turns on
+		/// and off), NGUI drags it along the line, and with it its marker (distancePoint), whose place the code reads; let go,
+		/// it calls adjustUFO, which snaps both to the nearest mark. Submit, drawn at a button's size in the lower right clear
+		/// of the line, is tapped to the game's handler on the collider its code turns on and off.
+		/// </summary>
+		static void SaucerOnTheLine(MonoBehaviour game, GameObject ufo, GameObject marker, GameObject submit, string handler)
+		{
+			foreach (GameObject moved in new[] { ufo, marker })
+			{
+				UIDragObject drag = ufo.AddComponent<UIDragObject>();
+				drag.target = moved.transform;
+				drag.dragMovement = Vector3.right;
+			}
+			ufo.AddComponent<UIEventTrigger>().onRelease.Add(new EventDelegate(game, "adjustUFO"));
+			Tapped(submit, game, handler);
+			submit.transform.localPosition = new Vector3(700f, -400f, 0f);
+			N1Need<UISprite>(submit).SetDimensions(300, 120);
 		}
 
 		/// <summary>

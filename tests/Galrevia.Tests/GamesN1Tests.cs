@@ -347,15 +347,22 @@ namespace Galrevia.Tests
 		[Fact]
 		public void Example_UfoPlacedOnTheNumberLine()
 		{
-			GameManager_Example game = GamesN1.Start<GameManager_Example>();
-			MoveMarker(game, 7);
-			GamesN1.Answer(game, true, game.SubmitAnswer);
-			Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-			Assert.Equal("2 from 0", game.lblQuestion.GetComponent<UILabel>().text);
-			MoveMarker(game, 3);
-			GamesN1.Answer(game, false, game.SubmitAnswer);
-			Assert.Equal(1, GamesN1.CorrectCount(game));
-			GamesN1.Finish(game, () => { MoveMarker(game, 1); game.SubmitAnswer(); });
+			string questions = "[" + string.Join(",", new[] { "7", "2", "5", "3", "9" }.Select((mark, i) => GamesN1.Question("id", "q" + i, "question", mark,
+				"answer", mark, "option_from", "0", "option_until_total", "10", "ruler_type", "1"))) + "]";
+			using (GamesN1.Serve("0", questions))
+			{
+				GameManager_Example game = GamesN1.Start<GameManager_Example>(true);
+				// Submit tapped where it is drawn.
+				System.Action submit = () => GameScene.Tap(game.btnSubmit, 0f, GameScene.OffCentre);
+				MoveMarker(game, 7);
+				GamesN1.Answer(game, true, submit);
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				Assert.Equal("2 from 0", game.lblQuestion.GetComponent<UILabel>().text);
+				MoveMarker(game, 10);
+				GamesN1.Answer(game, false, submit);
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => { MoveMarker(game, 1); submit(); });
+			}
 		}
 
 		[Fact]
@@ -375,13 +382,13 @@ namespace Galrevia.Tests
 			game.checkResult();
 		}
 
-		/// <summary>Drags the marker to about the given step and lets go (the drag's release snaps it).</summary>
+		/// <summary>Flies the saucer to about the given step where it is drawn and lets go (the release snaps it and its marker there).</summary>
 		static void MoveMarker(GameManager_Example game, int step)
 		{
 			EngineLoop.Run(0.5f);
-			game.distancePoint.transform.localPosition = new Vector3(step * 80f + 10f, 0f, 0f);
-			game.adjustUFO();
+			GamesN1.FlyTo(game.ufo, game.startPoint.transform, game.endPoint.transform, step / game.total);
 			EngineLoop.Run(0.5f);
+			Assert.Equal(step * 80f, game.distancePoint.transform.localPosition.x);
 		}
 	
 		[Fact]
