@@ -251,11 +251,26 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManagerP18), component =>
 			{
-				// The ruler runs 1000 from its start to its end point; a minute of play; the feedback cards hidden; the
-				// tutorial's two steps, hidden until shown: how to fly the saucer, and the try again after a wrong answer.
+				// The ruler runs 1000 across the screen's middle from its start point (where the saucer and its marker stand) to
+				// its end point, every mark on the screen; the saucer is dragged along it and submit tapped (SaucerOnTheLine). The
+				// tutorial prompt, hidden until the questions are in, holds two buttons drawn apart: the tutorial (Panel_ToTutorial)
+				// and the game (Panel_ToGame). A minute of play; the feedback cards hidden; the tutorial's two steps, hidden until
+				// shown: how to fly the saucer, and the try again after a wrong answer.
 				GameManagerP18 game = (GameManagerP18)component;
 				Furnish(game);
-				game.endPoint.transform.localPosition = new Vector3(1000f, 0f, 0f);
+				game.startPoint.transform.localPosition = new Vector3(-500f, 0f, 0f);
+				game.endPoint.transform.localPosition = new Vector3(500f, 0f, 0f);
+				game.ufo.transform.localPosition = game.distancePoint.transform.localPosition = game.startPoint.transform.localPosition;
+				SaucerOnTheLine(game, game.ufo, game.distancePoint, game.btnSubmit, nameof(GameManagerP18.submitAnswer));
+				string[] choices = { nameof(GameManagerP18.Panel_ToTutorial), nameof(GameManagerP18.Panel_ToGame) };
+				for (int i = 0; i < 2; i++)
+				{
+					GameObject choice = Child(choices[i], game.panel_TutorialConfirm.transform).gameObject;
+					Tapped(choice, game, choices[i]);
+					choice.transform.localPosition = new Vector3(-250f + 500f * i, -200f, 0f);
+					choice.AddComponent<UISprite>().SetDimensions(300, 120);
+				}
+				game.panel_TutorialConfirm.SetActive(false);
 				game.totalGameTime = 60f;
 				FeedbackHidden(game);
 				game.list_TutorialSteps.AddRange(N1Objects("TutorialStep", game.transform, 2));

@@ -131,43 +131,45 @@ namespace Galrevia.Tests
 			{
 				GameManagerP18 game = M1Games.Open<GameManagerP18>(false, 0f);
 				M1Games.Loaded(game.panelLoading);
-				game.Panel_ToTutorial();
+				// The prompt's tutorial button tapped where it is drawn.
+				GameScene.Tap(game.panel_TutorialConfirm.GetComponentsInChildren<UIButton>().Single(button => button.onClick.Any(call => call.methodName == "Panel_ToTutorial")).gameObject, 0f, GameScene.OffCentre);
 				Assert.Equal("Fly 3 from 0", M1Games.Text(game.lblQuestion));
 				Assert.True(game.list_TutorialSteps[0].activeSelf);
 				PanelFeedbackScript feedback = game.panelFeedback2.GetComponent<PanelFeedbackScript>();
-				void Fly(float x)
+				// The saucer, back at the line's start, flown to the mark where it is drawn, submit tapped where it is drawn.
+				void Fly(int mark)
 				{
-					game.distancePoint.transform.localPosition = new Vector3(x, 0f, 0f);
-					game.adjustUFO();
+					EngineLoop.Run(0.5f);
+					GamesN1.FlyTo(game.ufo, game.startPoint.transform, game.endPoint.transform, mark / game.total);
 					EngineLoop.Run(0.3f);
-					game.submitAnswer();
+					GameScene.Tap(game.btnSubmit, 0f, GameScene.OffCentre);
 				}
 				// The tutorial's try again after a wrong answer, then a right one ends it unscored: the round's timer runs.
-				Fly(520f);
+				Fly(5);
 				Assert.True(EngineLoop.RunUntil(() => game.list_TutorialSteps[1].activeSelf, 10f));
-				Fly(310f);
+				Fly(3);
 				Assert.True(EngineLoop.RunUntil(() => feedback.correctCard.activeSelf, 10f));
 				UI2DSprite timer = game.fillTimer.GetComponent<UI2DSprite>();
 				Assert.True(EngineLoop.RunUntil(() => timer.fillAmount < 1f, 10f));
 				Assert.DoesNotContain(game.list_TutorialSteps, step => step.activeSelf);
 				Assert.Equal("", M1Games.Text(game.lblUserScore));
-				Fly(310f);
-				Assert.Equal(300f, game.ufo.transform.localPosition.x);
+				Fly(3);
+				Assert.Equal(-200f, game.ufo.transform.localPosition.x);
 				Assert.True(EngineLoop.RunUntil(() => feedback.correctCard.activeSelf, 10f));
 				Assert.True(EngineLoop.RunUntil(() => M1Games.Text(game.lblUserScore) == "1000", 5f));
 				EngineLoop.Run(1f);
-				Fly(520f);
+				Fly(10);
 				Assert.True(EngineLoop.RunUntil(() => feedback.wrongCard.activeSelf, 10f));
 				EngineLoop.Run(4f);
 				for (int i = 0; i < 2; i++)
 				{
-					Fly(290f);
+					Fly(3);
 					EngineLoop.Run(9f);
 				}
 				string result = M1Games.PostedResult(server, "18", 10f);
-				Assert.Contains("\"answer\":\"5\",\"correct\":\"0\"", result);
+				Assert.Contains("\"answer\":\"10\",\"correct\":\"0\"", result);
 				Assert.Equal("3000", M1Games.Text(game.lblUserScore));
-				M1Games.ResultPageShows("17096", "60%");
+				M1Games.ResultPageShows("16824", "60%");
 			}
 		}
 	
