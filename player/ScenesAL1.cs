@@ -175,13 +175,22 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_P18_New_AL), component =>
 			{
 				GameManager_P18_New_AL game = (GameManager_P18_New_AL)component;
-				// One ruler (ruler_type 1), creature and piece of trash; the UFO measures on the ruler's local units.
+				// One ruler (ruler_type 1), creature and piece of trash; the UFO measures on the ruler's local units: the ruler
+				// is drawn 1000 wide across the screen's middle, its ends (startPoint, endPoint) beside the UFO in the UFO's
+				// parent, where the code reads the UFO's place against theirs, the UFO at its start; its ten marks 100 apart.
 				foreach (string array in new[] { "rulerArray", "creatureArray", "trashArray" })
 					Put(game, array, new[] { Child(array, game.transform).gameObject });
 				game.showcorrectruler.Add(Child("showcorrectruler", game.transform).gameObject);
 				P18_UFO_AL ufo = Get<P18_UFO_AL>(game, "ufo");
 				Put(ufo, "useLocalPosition", true);
-				Get<Transform>(ufo, "endPoint").localPosition = new Vector3(10f, 0f, 0f);
+				Get<GameObject[]>(game, "rulerArray")[0].AddComponent<UISprite>().SetDimensions(1000, 80);
+				for (int end = 0; end < 2; end++)
+				{
+					Transform point = Get<Transform>(ufo, end == 0 ? "startPoint" : "endPoint");
+					point.SetParent(ufo.transform.parent, false);
+					point.localPosition = new Vector3(-500f + 1000f * end, 0f, 0f);
+				}
+				ufo.transform.localPosition = new Vector3(-500f, 0f, 0f);
 				RulerUfo(game);
 			})
 			&& AddScene(typeof(GameManager_P197_AL), component =>

@@ -76,12 +76,11 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Dial(game, 999)), "Add two-digit multiples with tens and ones");
 		}
 
-		/// <summary>Presses the UFO where it stands, flies it to a point of the ruler and taps submit where it is drawn.</summary>
+		/// <summary>Flies the UFO where it stands to a point of the ruler (of the question's units) and taps submit where it is drawn.</summary>
 		static void Fly(GameManager_P18_New_AL game, int point)
 		{
 			P18_UFO_AL ufo = Scene.Get<P18_UFO_AL>(game, "ufo");
-			GameScene.AssertPressable(ufo.gameObject);
-			ufo.transform.localPosition = new Vector3(point, 0f, 0f);
+			GamesN1.FlyTo(ufo.gameObject, Scene.Get<Transform>(ufo, "startPoint"), Scene.Get<Transform>(ufo, "endPoint"), point / float.Parse((string)GamesAL1.Question(game).option_until_total));
 			GameScene.Tap(Scene.Get<UIButton>(game, "submitButton").gameObject, 0f, GameScene.OffCentre);
 		}
 
