@@ -266,7 +266,8 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P7_New_AL), component =>
 			{
-				// As P7's normal-mode scene: the robot's five stops, the platform's stop on each of its three ways, a gear of each comparison.
+				// As P7's normal-mode scene: the robot's five stops, the platform's stop on each of its three ways, a gear of each
+				// comparison on the machine.
 				GameManager_P7_New_AL game = (GameManager_P7_New_AL)component;
 				FindField(typeof(P7_Robot), "movePointArray").SetValue(Get<P7_Robot>(game, "mainCharacter"), Places(game.transform, "RobotStop", 5));
 				foreach (string way in new[] { "Top", "Middle", "Bottom" })
@@ -274,12 +275,10 @@ namespace Galrevia.Player
 						new[] { new P7_MovingPlatform.MovePointData(Child("PlatformStop" + way, game.transform), 0.5f) });
 				P7_Gear_AL.GearType[] types = { P7_Gear_AL.GearType.MORE_THAN, P7_Gear_AL.GearType.EQUAL_TO, P7_Gear_AL.GearType.LESS_THAN };
 				P7_Gear_AL[] gears = new P7_Gear_AL[types.Length];
+				GameObject[] parts = P7Machine(game, gears.Length);
 				for (int i = 0; i < gears.Length; i++)
 				{
-					GameObject gear = Child("Gear" + i, game.transform).gameObject;
-					gear.AddComponent<UIDragDropItem>();
-					gear.AddComponent<BoxCollider2D>();
-					gears[i] = gear.AddComponent<P7_Gear_AL>();
+					gears[i] = parts[i].AddComponent<P7_Gear_AL>();
 					FindField(typeof(P7_Gear_AL), "selectedGearType").SetValue(gears[i], types[i]);
 					// Its spark, symbol label and press tween.
 					Wire(gears[i], 1, new List<Component>());

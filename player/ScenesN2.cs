@@ -85,7 +85,7 @@ namespace Galrevia.Player
 			&& AddScene(typeof(FactorSlot), slot => HiddenUntilShown(slot, "warningObject"))
 			&& AddScene(typeof(GameManager_P7_New), component =>
 			{
-				// The robot's five stops, the platform's stop on each of its three ways, a gear of each comparison.
+				// The robot's five stops, the platform's stop on each of its three ways, a gear of each comparison on the machine.
 				GameManager_P7_New game = (GameManager_P7_New)component;
 				FindField(typeof(P7_Robot), "movePointArray").SetValue(Get<P7_Robot>(game, "mainCharacter"), Places(game.transform, "RobotStop", 5));
 				foreach (string way in new[] { "Top", "Middle", "Bottom" })
@@ -93,11 +93,10 @@ namespace Galrevia.Player
 						new[] { new P7_MovingPlatform.MovePointData(Child("PlatformStop" + way, game.transform), 0.5f) });
 				P7_Gear.GearType[] types = { P7_Gear.GearType.MORE_THAN, P7_Gear.GearType.EQUAL_TO, P7_Gear.GearType.LESS_THAN };
 				P7_Gear[] gears = new P7_Gear[types.Length];
+				GameObject[] parts = P7Machine(game, gears.Length);
 				for (int i = 0; i < gears.Length; i++)
 				{
-					GameObject gear = Child("Gear" + i, game.transform).gameObject;
-					gear.AddComponent<UIDragDropItem>();
-					gears[i] = gear.AddComponent<P7_Gear>();
+					gears[i] = parts[i].AddComponent<P7_Gear>();
 					FindField(typeof(P7_Gear), "selectedGearType").SetValue(gears[i], types[i]);
 				}
 				FindField(typeof(GameManager_P7_New), "gears").SetValue(game, gears);
@@ -446,6 +445,45 @@ namespace Galrevia.Player
 			row.transform.SetParent(panel.transform, false);
 			row.transform.localPosition = new Vector3(0f, 350f, 0f);
 			row.pivot = UIWidget.Pivot.Center;
+		}
+
+		/// <summary>
+		/// P7's comparison machine (either mode): the gears in a row in the gear grid along the screen's foot, each drawn at its
+		/// size with its own collider and dragged by NGUI's UIDragDropItem; the answer slot above them, between the question's
+		/// sides, a container whose reparent target is the slot (its only child the gear let go on it), drawn a gear's size
+		/// with its collider, as NGUI drops an item where the pointer's ray meets. Each question display the game shows is its
+		/// own (the wiring gave them one), its left side's left of the slot, its right side's right of it. Gives the gears.
+		/// </summary>
+		static GameObject[] P7Machine(Component game, int count)
+		{
+			UIGrid row = Get<UIGrid>(game, "gearGrid");
+			row.transform.localPosition = new Vector3(0f, -380f, 0f);
+			row.pivot = UIWidget.Pivot.Center;
+			row.cellWidth = 250f;
+			GameObject[] gears = new GameObject[count];
+			for (int i = 0; i < count; i++)
+			{
+				gears[i] = Child("Gear" + i, row.transform).gameObject;
+				gears[i].AddComponent<UISprite>().SetDimensions(160, 160);
+				gears[i].AddComponent<BoxCollider2D>();
+				gears[i].AddComponent<UIDragDropItem>();
+			}
+			Transform slot = Get<Transform>(game, "answerSlotTransform");
+			slot.localPosition = new Vector3(0f, 60f, 0f);
+			slot.gameObject.AddComponent<UIWidget>().SetDimensions(200, 200);
+			slot.gameObject.AddComponent<BoxCollider2D>();
+			slot.gameObject.AddComponent<UIDragDropContainer>().reparentTarget = slot;
+			List<P7_Question> shown = new List<P7_Question>();
+			foreach (FieldInfo field in game.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+				if (field.FieldType == typeof(P7_Question))
+				{
+					P7_Question side = (P7_Question)field.GetValue(game);
+					if (shown.Contains(side))
+						field.SetValue(game, side = (P7_Question)Create(typeof(P7_Question), field.Name, game.transform, new List<Component>()));
+					shown.Add(side);
+					side.transform.localPosition = new Vector3(field.Name.ToLower().Contains("left") ? -300f : 300f, 60f, 0f);
+				}
+			return gears;
 		}
 
 		/// <summary>A Musical Cells worksheet's rows of digit cells (so many in each) and its own symbol cell, where it has one.</summary>

@@ -1169,15 +1169,15 @@ namespace Galrevia.Tests
 			Assert.True(EngineLoop.RunUntil(() => Scene.Get<P7_Gear_AL[]>(game, "gears")[0].GetComponent<UIDragDropItem>().interactable, 10f));
 		}
 
-		/// <summary>Drags the gear of the question's comparison (or of another) into the answer slot and lets it go.</summary>
+		/// <summary>Drags the gear of the question's comparison (or of another) from where it is drawn onto the answer slot and
+		/// lets it go there, as NGUI sends a user's drag.</summary>
 		static void DropGear(GameManager_P7_New_AL game, bool right)
 		{
 			string answer = ((GameManager_ZapZapMath.ResponseQuestion)GamesAL1.Question(game)).answer;
 			string[] symbols = { "", ">", "=", "<" };
 			P7_Gear_AL gear = System.Array.Find(Scene.Get<P7_Gear_AL[]>(game, "gears"), g => (symbols[(int)g.GetSelectedGearType()] == answer) == right);
 			RunUntilGearsEnabled(game);
-			gear.transform.SetParent(Scene.Get<Transform>(game, "answerSlotTransform"), false);
-			gear.SendMessage("OnPress", false);
+			GameScene.DragThrough(gear.gameObject, Scene.Get<Transform>(game, "answerSlotTransform").gameObject, 1f, GameScene.OffCentre);
 		}
 
 		[Fact]
@@ -1185,6 +1185,10 @@ namespace Galrevia.Tests
 		{
 			GameManager_P7_New_AL game = AdaptiveLearningPlay.Start<GameManager_P7_New_AL>();
 			RunUntilGearsEnabled(game);
+			// Each side of the comparison shows its own number (the first questions' have no third part).
+			dynamic question = GamesAL1.Question(game);
+			Assert.Equal(new[] { question.left_question_1 + question.left_question_2, question.right_question_1 + question.right_question_2 },
+				new[] { "leftQuestion", "rightQuestion" }.Select(side => Scene.Get<UILabel>(Scene.Get<P7_Question>(game, side), "questionLabel").text));
 			AdaptiveLearningPlay.AnswerRight(game, () => DropGear(game, true));
 			AdaptiveLearningPlay.PlayToGameOver(game, () => DropGear(game, false), "Compare numbers and expressions");
 		}

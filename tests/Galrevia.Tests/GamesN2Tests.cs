@@ -493,6 +493,10 @@ namespace Galrevia.Tests
 			using (GamesN1.Serve(Galrevia.Player.SceneBuilder.PlanetID(typeof(GameManager_P7_New)), GamesN1.FiveOf(question)))
 			{
 				GameManager_P7_New game = GamesN1.Start<GameManager_P7_New>(true);
+				// Each side of the comparison shows its own number, either side of the slot.
+				System.Func<string, string> side = name => Scene.Get<UILabel>(Scene.Get<P7_Question>(game, name), "questionLabel").text;
+				Assert.True(EngineLoop.RunUntil(() => side("rightQuestion") == "3", 5f));
+				Assert.Equal("7", side("leftQuestion"));
 				GamesN1.Answer(game, true, () => DropGear(game, P7_Gear.GearType.MORE_THAN));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
 				GamesN1.Answer(game, false, () => DropGear(game, P7_Gear.GearType.LESS_THAN));
@@ -501,13 +505,13 @@ namespace Galrevia.Tests
 			}
 		}
 
-		/// <summary>Drags the gear of this comparison into the answer slot and lets it go, once the gears are enabled.</summary>
+		/// <summary>Once the gears are enabled, drags the gear of this comparison from where it is drawn onto the answer slot and
+		/// lets it go there, as NGUI sends a user's drag.</summary>
 		static void DropGear(GameManager_P7_New game, P7_Gear.GearType type)
 		{
 			P7_Gear gear = System.Array.Find(Scene.Get<P7_Gear[]>(game, "gears"), g => g.GetSelectedGearType() == type);
 			EngineLoop.RunUntil(() => gear.GetComponent<UIDragDropItem>().interactable, 5f);
-			gear.transform.SetParent(Scene.Get<Transform>(game, "answerSlotTransform"), false);
-			gear.SendMessage("OnPress", false);
+			GameScene.DragThrough(gear.gameObject, Scene.Get<Transform>(game, "answerSlotTransform").gameObject, 1f, GameScene.OffCentre);
 		}
 
 		[Fact]
