@@ -365,7 +365,7 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManagerP07), component =>
 			{
-				// The three gears (more, equal, less) with their symbols; the answer slot starts empty.
+				// The three gears (more, equal, less) with their symbols, on the machine; the answer slot starts empty.
 				GameManagerP07 game = (GameManagerP07)component;
 				Sized(game, 3, "btnP07Arr", "lblSymbols");
 				string[] gears = { "btnMore", "btnEqual", "btnLess" };
@@ -373,6 +373,7 @@ namespace Galrevia.Player
 					game.btnP07Arr[i].name = gears[i];
 				while (game.userAnswerSlot.transform.childCount > 0)
 					UnityEngine.Object.DestroyImmediate(game.userAnswerSlot.transform.GetChild(0).gameObject);
+				SymbolGears(game, game.btnP07Arr, game.userAnswerSlot, game.userAnswerPanel, typeof(P07ButtonScript));
 			})
 			&& AddScene(typeof(GameManager_KPlanet1), component =>
 			{
@@ -422,6 +423,16 @@ namespace Galrevia.Player
 				field.SetValue(owner, Array.CreateInstance(field.FieldType.GetElementType(), count));
 			}
 			Furnish(owner);
+		}
+
+		/// <summary>The gear comparison games' (P07, Example2) symbol buttons: gears on the machine (GearMachine) in the answer
+		/// panel's row, each with its button script (finding the manager by its tag), whose release checks the answer.</summary>
+		static void SymbolGears(Component game, GameObject[] gears, GameObject slot, GameObject panel, Type script)
+		{
+			game.gameObject.tag = "GameManager";
+			GearMachine(panel.GetComponent<UIGrid>(), slot.transform, gears);
+			foreach (GameObject gear in gears)
+				Wire(gear.AddComponent(script), 1, new List<Component>());
 		}
 
 		/// <summary>Objects the scene holds hidden until the game shows them (tutorial steps, feedback panels, result

@@ -158,15 +158,15 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_Example2), component =>
 			{
-				// Six stops on the path, the three gears to drop in the slot (more, equal, less) and the entries of
-				// the scene's other arrays.
+				// Six stops on the path, the three gears to drop in the slot (more, equal, less) on the machine and the
+				// entries of the scene's other arrays.
 				GameManager_Example2 game = (GameManager_Example2)component;
-				N1FillArrays(game, 6);
-				Array.Resize(ref game.btnP07Arr, 3);
-				Array.Resize(ref game.lblSymbols, 3);
+				N1FillArrays(game, 6, "btnP07Arr", "lblSymbols");
+				N1FillArrays(game, 3);
 				game.btnP07Arr[0].name = "btnMore";
 				game.btnP07Arr[1].name = "btnEqual";
 				game.btnP07Arr[2].name = "btnLess";
+				SymbolGears(game, game.btnP07Arr, game.userAnswerSlot, game.userAnswerPanel, typeof(Example2_ButtonScript));
 			})
 			&& AddScene(typeof(GameManager_DatabarFactoryV2), component => N1FactoryFloor(component))
 			&& AddScene(typeof(GameManager_DatalienFactoryV2), component => N1FactoryFloor(component))

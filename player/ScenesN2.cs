@@ -448,31 +448,17 @@ namespace Galrevia.Player
 		}
 
 		/// <summary>
-		/// P7's comparison machine (either mode): the gears in a row in the gear grid along the screen's foot, each drawn at its
-		/// size with its own collider and dragged by NGUI's UIDragDropItem; the answer slot above them, between the question's
-		/// sides, a container whose reparent target is the slot (its only child the gear let go on it), drawn a gear's size
-		/// with its collider, as NGUI drops an item where the pointer's ray meets. Each question display the game shows is its
-		/// own (the wiring gave them one), its left side's left of the slot, its right side's right of it. Gives the gears.
+		/// P7's comparison machine (either mode): the gears in the gear grid and the answer slot (GearMachine). Each question
+		/// display the game shows is its own (the wiring gave them one), its left side's left of the slot, its right side's
+		/// right of it. Gives the gears.
 		/// </summary>
 		static GameObject[] P7Machine(Component game, int count)
 		{
 			UIGrid row = Get<UIGrid>(game, "gearGrid");
-			row.transform.localPosition = new Vector3(0f, -380f, 0f);
-			row.pivot = UIWidget.Pivot.Center;
-			row.cellWidth = 250f;
 			GameObject[] gears = new GameObject[count];
 			for (int i = 0; i < count; i++)
-			{
 				gears[i] = Child("Gear" + i, row.transform).gameObject;
-				gears[i].AddComponent<UISprite>().SetDimensions(160, 160);
-				gears[i].AddComponent<BoxCollider2D>();
-				gears[i].AddComponent<UIDragDropItem>();
-			}
-			Transform slot = Get<Transform>(game, "answerSlotTransform");
-			slot.localPosition = new Vector3(0f, 60f, 0f);
-			slot.gameObject.AddComponent<UIWidget>().SetDimensions(200, 200);
-			slot.gameObject.AddComponent<BoxCollider2D>();
-			slot.gameObject.AddComponent<UIDragDropContainer>().reparentTarget = slot;
+			GearMachine(row, Get<Transform>(game, "answerSlotTransform"), gears);
 			List<P7_Question> shown = new List<P7_Question>();
 			foreach (FieldInfo field in game.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
 				if (field.FieldType == typeof(P7_Question))
@@ -484,6 +470,30 @@ namespace Galrevia.Player
 					side.transform.localPosition = new Vector3(field.Name.ToLower().Contains("left") ? -300f : 300f, 60f, 0f);
 				}
 			return gears;
+		}
+
+		/// <summary>
+		/// A comparison machine's gears (P7's, P07's and Example2's symbol buttons) in a row in its grid along the screen's foot,
+		/// each drawn a gear's size with its own collider and dragged by NGUI's UIDragDropItem; the answer slot above them a
+		/// container whose reparent target is the slot (its only child the gear let go on it), drawn a gear's size with its
+		/// collider, as NGUI drops an item where the pointer's ray meets.
+		/// </summary>
+		static void GearMachine(UIGrid row, Transform slot, GameObject[] gears)
+		{
+			row.transform.localPosition = new Vector3(0f, -380f, 0f);
+			row.pivot = UIWidget.Pivot.Center;
+			row.cellWidth = 250f;
+			foreach (GameObject gear in gears)
+			{
+				gear.transform.SetParent(row.transform, false);
+				gear.AddComponent<UISprite>().SetDimensions(160, 160);
+				N1Need<BoxCollider2D>(gear);
+				gear.AddComponent<UIDragDropItem>();
+			}
+			slot.localPosition = new Vector3(0f, 60f, 0f);
+			slot.gameObject.AddComponent<UIWidget>().SetDimensions(200, 200);
+			slot.gameObject.AddComponent<BoxCollider2D>();
+			slot.gameObject.AddComponent<UIDragDropContainer>().reparentTarget = slot;
 		}
 
 		/// <summary>A Musical Cells worksheet's rows of digit cells (so many in each) and its own symbol cell, where it has one.</summary>

@@ -637,8 +637,7 @@ namespace Galrevia.Tests
 				void Drop(string gear)
 				{
 					Assert.True(EngineLoop.RunUntil(() => Scene.Get<bool>(game, "isNextQuestionReady"), 15f));
-					game.btnP07Arr[System.Array.IndexOf(gears, gear)].transform.SetParent(game.userAnswerSlot.transform, false);
-					game.checkResult();
+					GameScene.DragThrough(game.btnP07Arr[System.Array.IndexOf(gears, gear)], game.userAnswerSlot, 1f, GameScene.OffCentre);
 				}
 				Drop("btnMore");
 				Assert.True(EngineLoop.RunUntil(() => game.correctCard.activeSelf, 10f));
@@ -652,7 +651,7 @@ namespace Galrevia.Tests
 				}
 				string result = M1Games.PostedResult(server, "7", 15f);
 				Assert.Contains("\"answer\":\"<\",\"correct\":\"0\"", result);
-				M1Games.ResultPageShows("22528", "90%");
+				M1Games.ResultPageShows("22303", "90%");
 			}
 		}
 	

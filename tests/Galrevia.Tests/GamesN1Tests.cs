@@ -367,12 +367,12 @@ namespace Galrevia.Tests
 				() => DropGear(game, "btnMore")));
 		}
 
-		/// <summary>Drags the named gear into the answer slot and pulls the lever.</summary>
+		/// <summary>Drags the named gear from where it is drawn onto the answer slot and lets it go there, as NGUI sends a user's
+		/// drag; its release checks the answer.</summary>
 		static void DropGear(GameManager_Example2 game, string gear)
 		{
 			EngineLoop.Run(3f);
-			System.Array.Find(game.btnP07Arr, g => g.name == gear).transform.SetParent(game.userAnswerSlot.transform, false);
-			game.checkResult();
+			GameScene.DragThrough(System.Array.Find(game.btnP07Arr, g => g.name == gear), game.userAnswerSlot, 1f, GameScene.OffCentre);
 		}
 
 		/// <summary>Drags the marker to about the given step and lets go (the drag's release snaps it).</summary>
