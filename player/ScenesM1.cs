@@ -99,8 +99,8 @@ namespace Galrevia.Player
 		static readonly bool ScenesM1MultiSelector = AddScene(typeof(MultiSelector_GameManager), component =>
 		{
 			// The ore each cell is cloned from (found by its name: its highlight first, its sprite, the tweens that fade
-			// it and carry it to the cart, the trigger the selector meets), the cart's twelve ores, the train's cart
-			// with its count, the question's label second, the selector's border line, the ore sprites; the result
+			// it and carry it to the cart, the trigger the selector meets), the cart's ores (one for each of the grid's), the
+			// train's cart with its count, the question's label second, the selector's border line, the ore sprites; the result
 			// cards wait hidden and the game has no title of its own.
 			MultiSelector_GameManager game = (MultiSelector_GameManager)component;
 			Furnish(game);
@@ -108,9 +108,13 @@ namespace Galrevia.Player
 			GameObject ore = game.ore;
 			ore.name = "Ore";
 			Need(ore, typeof(UI2DSprite), typeof(TweenPosition), typeof(TweenAlpha), typeof(BoxCollider2D));
+			// Each ore drawn 50 units square, so the grid of 11 by 8 (spaced 1.1 ores) fits the screen under the train; its
+			// carry to the cart stays still until the code plays it.
+			ore.GetComponent<UIWidget>().SetDimensions(50, 50);
+			ore.GetComponent<TweenPosition>().enabled = false;
 			if (ore.transform.childCount == 0)
 				Child("Highlight", ore.transform).gameObject.AddComponent<UI2DSprite>();
-			for (int i = game.ore_Carriage.transform.childCount; i < 12; i++)
+			for (int i = game.ore_Carriage.transform.childCount; i < 88; i++)
 				Child("CartOre" + i, game.ore_Carriage.transform);
 			while (game.train.transform.childCount < 2)
 				Child("Cart", game.train.transform);
@@ -124,6 +128,9 @@ namespace Galrevia.Player
 			Need(question, typeof(UILabel), typeof(TweenScale), typeof(TweenColor));
 			foreach (GameObject widget in new[] { game.train, game.touchArea, game.selector.GetComponent<Selector_P234_AL>().line })
 				Need(widget, typeof(UIWidget));
+			// The touch area over the grid where the code puts it, pressed to draw the selector; reset and submit apart.
+			Selecting(game, game.touchArea, game.selector, game.selector.GetComponent<Selector_P234_AL>().line, new Vector3(0f, -315f, 0f), 640, 480);
+			ButtonsApart(game, (game.button_Reset, nameof(MultiSelector_GameManager.Game_QuestionReset)), (game.button_Submit, nameof(MultiSelector_GameManager.Game_QuestionSubmit)));
 			N1FillArrays(game, 3);
 			game.object_CardCorrect.SetActive(false);
 			game.object_CardWrong.SetActive(false);

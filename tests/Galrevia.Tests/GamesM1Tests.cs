@@ -1021,40 +1021,52 @@ namespace Galrevia.Tests
 				Assert.True(game.panel_TutorialConfirm.activeSelf);
 				Assert.Equal(1000f, game.train.transform.localPosition.x);   // off to the right until it drives in
 				game.Panel_ToGame();
-				Selector_P234_AL selector = game.selector.GetComponent<Selector_P234_AL>();
 				UILabel cart = game.train.transform.GetChild(1).GetChild(0).GetComponent<UILabel>();
-				// The selector dragged over so many ores of the grid (it meets each one's trigger), then let go.
-				void Select(int ores)
+				// The selector drawn over a block of the grid's ores (so many columns and rows from its top left corner), pressed
+				// on the touch area where the first is drawn and let go over the last; the ores its box comes over meet it.
+				void Select(int columns, int rows)
 				{
 					Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 20f));
-					game.selector_Start();
-					foreach (Transform ore in game.ore_Parent.transform.Cast<Transform>().Where(ore => ore.gameObject.activeSelf).Take(ores))
-						selector.SendMessage("OnTriggerEnter2D", ore.GetComponent<BoxCollider2D>());
-					game.selector_End();
+					GameObject[] ores = game.ore_Parent.transform.Cast<Transform>().Select(ore => ore.gameObject).ToArray();
+					Selecting.Draw(game.touchArea, game.selector, ores[0], ores[(rows - 1) * 11 + columns - 1], ores);
 					EngineLoop.Run(0.1f);
 				}
 				UILabel shown = game.question_Object.transform.GetChild(1).GetComponent<UILabel>();
-				Select(6);
+				// The ores stand apart in the grid, under the touch area; reset is drawn apart from submit.
+				Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 20f));
+				Assert.Equal(88, game.ore_Parent.transform.Cast<Transform>().Select(ore => ore.position).Distinct().Count());
+				GameScene.AssertPressable(game.button_Reset);
+				Select(3, 2);
 				Assert.True(EngineLoop.RunUntil(() => cart.text == "6", 5f));
-				Select(6);
+				Select(2, 3);
 				Assert.Equal("2x3=6, 3x2=?", shown.text);
 				Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 10f));
-				game.Game_QuestionSubmit();
+				GameScene.Tap(game.button_Submit);
 				Assert.True(EngineLoop.RunUntil(() => game.object_CardCorrect.activeSelf, 10f));
 				Assert.True(EngineLoop.RunUntil(() => M1Games.Text(game.label_UserScore) == "1000", 5f));
 				for (int round = 1; round < 5; round++)
 				{
-					Select(6);
-					Select(round == 1 ? 5 : 6);
+					// Round 2 takes 15 ores first (the cart shows each; the surplus goes back), then one short.
+					if (round == 1)
+					{
+						Select(5, 3);
+						Assert.True(EngineLoop.RunUntil(() => cart.text == "15", 5f));
+						Select(5, 1);
+					}
+					else
+					{
+						Select(3, 2);
+						Select(2, 3);
+					}
 					Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 10f));
-					game.Game_QuestionSubmit();
+					GameScene.Tap(game.button_Submit);
 					if (round == 1)
 						Assert.True(EngineLoop.RunUntil(() => game.object_CardWrong.activeSelf, 10f));
 				}
 				string result = M1Games.PostedResult(server, "0", 20f);
 				Assert.Contains("\"correct\":\"0\"", result);
 				Assert.Equal("4000", M1Games.Text(game.label_UserScore));
-				M1Games.ResultPageShows("17355", "80%");   // the time bonus ran down while the rounds were played
+				M1Games.ResultPageShows("16854", "80%");   // the time bonus ran down while the rounds were played
 			}
 		}
 
