@@ -984,17 +984,18 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P234_AL), component =>
 			{
-				// The selection box's edge line (a widget) and collider; the ore the grid is cloned from (named as the
-				// box looks for it: a 100-wide sprite that fades and slides, its collider, its selection mark first);
+				// The selection box's edge line (a widget) and its one collider; the ore the grid is cloned from (named as the
+				// box looks for it: a sprite that fades and slides, its collider, its selection mark first);
 				// the train's count label (flashing) in its second child; the question label second, popping and
 				// flashing; a carriage load for each ore; the correct-answer window's label and gems; the ore sprites.
 				GameManager_P234_AL game = (GameManager_P234_AL)component;
 				game.selector.GetComponent<Selector_P234_AL>().line.AddComponent<UIWidget>();
-				game.selector.AddComponent<BoxCollider2D>();
+				N1Need<BoxCollider2D>(game.selector);
 				game.ore.SetActive(false);
 				game.ore = Child("Ore", game.transform).gameObject;
+				// Each ore drawn 50 units square, so the grid of 11 by 8 (spaced 1.1 ores) fits the screen.
 				UI2DSprite sprite = game.ore.AddComponent<UI2DSprite>();
-				sprite.width = sprite.height = 100;
+				sprite.width = sprite.height = 50;
 				game.ore.AddComponent<TweenAlpha>();
 				game.ore.AddComponent<TweenPosition>();
 				game.ore.AddComponent<BoxCollider2D>();
@@ -1014,6 +1015,9 @@ namespace Galrevia.Player
 				Child("gems", game.correctAnsDisplay.animStuff_Parent);
 				for (int i = 0; i < 3; i++)
 					game.list_OreSprites.Add(new Sprite());
+				// The touch area over the grid where the code puts it, pressed to draw the selector; reset and submit apart.
+				Selecting(game, game.touchArea, game.selector, game.selector.GetComponent<Selector_P234_AL>().line, new Vector3(0f, -315f, 0f), 640, 480);
+				ButtonsApart(game, (game.button_Reset, nameof(GameManager_P234_AL.Game_QuestionReset)), (game.button_Submit, nameof(GameManager_P234_AL.Game_QuestionSubmit)));
 			
 			})
 			&& AddScene(typeof(GameManager_P208_AL), component =>

@@ -1196,23 +1196,24 @@ namespace Galrevia.Tests
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
-		/// <summary>Draws the selection box over this many ores on the grid (each touching the box) and lets go: they load into the train.</summary>
+		/// <summary>Draws the selection box over this many ores on the grid (a block of them from its top left corner, as many
+		/// rows as it takes), pressing the touch area where the first is drawn and letting go over the last: they load into
+		/// the train.</summary>
 		static void Select(GameManager_P234_AL game, int count)
 		{
 			Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 30f));
-			game.selector_Start();
-			foreach (Transform ore in game.ore_Parent.transform.Cast<Transform>().Where(o => o.gameObject.activeSelf).Take(count).ToList())
-				game.selector.SendMessage("OnTriggerEnter2D", ore.GetComponent<BoxCollider2D>());
-			game.selector_End();
+			int columns = Enumerable.Range(1, 11).Last(c => count % c == 0 && count / c <= 8);
+			GameObject[] ores = game.ore_Parent.transform.Cast<Transform>().Select(ore => ore.gameObject).ToArray();
+			Selecting.Draw(game.touchArea, game.selector, ores[0], ores[(count / columns - 1) * 11 + columns - 1], ores);
 		}
 
-		/// <summary>Loads the train for the first product, then for the second (the factors swapped), and presses submit.</summary>
+		/// <summary>Loads the train for the first product, then for the second (the factors swapped), and taps submit where drawn.</summary>
 		static void Load(GameManager_P234_AL game, int first, int second)
 		{
 			Select(game, first);
 			Select(game, second);
 			Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 30f));
-			game.Game_QuestionSubmit();
+			GameScene.Tap(game.button_Submit);
 		}
 
 		[Fact]
@@ -1221,6 +1222,7 @@ namespace Galrevia.Tests
 			GameManager_P234_AL game = GamesAL1.Open<GameManager_P234_AL>();
 			UILabel question = game.question_Object.transform.GetChild(1).GetComponent<UILabel>();
 			Assert.Equal("2x1=?", question.text);
+			GameScene.AssertPressable(game.button_Reset);
 			Assert.True(GamesAL1.Answer(() => Load(game, 2, 2)));
 			Assert.Equal("3x2=?", question.text);
 			// 3 x 2 loaded right, then 2 x 3 one short.
