@@ -198,9 +198,11 @@ namespace Galrevia.Player
 					Child("Mood", Child("Face" + i, game.passenger.transform)).gameObject.AddComponent<UI2DSprite>();
 					Child("Label" + i, game.question_Object.transform).gameObject.AddComponent<UILabel>().gameObject.AddComponent<TweenScale>();
 				}
-				// Passengers (named as the carriages and the selector look for them) drawn from one sprite.
+				// Passengers (named as the carriages and the selector look for them) drawn from one sprite, their selection mark
+				// (first) hidden until the selector selects them.
 				game.passenger.name = "Passenger";
 				Child("Mood", game.passenger.transform.GetChild(1)).SetSiblingIndex(0);
+				game.passenger.transform.GetChild(0).gameObject.SetActive(false);
 				N1Need<TweenPosition>(game.passenger);
 				N1Need<UI2DSprite>(game.passenger);
 				N1Need<BoxCollider2D>(game.passenger);
@@ -212,6 +214,11 @@ namespace Galrevia.Player
 				Child("Count", game.carriage.transform).gameObject.AddComponent<UILabel>().text = "0";
 				carriage.arr_PassengersSprites = N1Objects("Seat", game.carriage.transform, 6);
 				game.list_PassengerSprites.Add(new Sprite());
+				// A carriage is tapped to make it the target (or to let its last passenger off); the touch area over the
+				// passengers where the code puts them, pressed to draw the selector; submit apart.
+				Tapped(game.carriage, carriage, nameof(Carriage_P208.ResetTargetCarriage));
+				Selecting(game, Child("touchArea", game.transform).gameObject, game.selector, game.selector.GetComponent<Selector_P208>().line, new Vector3(0f, -360f, 0f), 1000, 500);
+				ButtonsApart(game, (game.button_Submit, nameof(GameManager_P208.Button_Submit)));
 			})
 			&& AddScene(typeof(GameManager_ChooChooDelivery_Old), component =>
 			{

@@ -694,30 +694,14 @@ namespace Galrevia.Tests
 			GamesN1.Finish(game, () => Board(game, 4, 0));
 		}
 
-		/// <summary>Once the trains are in, boxes passengers with the selector into each carriage in turn (a tap on a carriage makes it the target), then submits.</summary>
+		/// <summary>Once the trains are in, boxes passengers with the selector into each carriage in turn (a tap on a carriage makes it
+		/// the target; the selector drawn from the touch area over them), then taps submit where drawn.</summary>
 		static void Board(GameManager_P208 game, params int[] perCarriage)
 		{
-			EngineLoop.RunUntil(() => !game.bool_Submitting, 15f);
-			Selector_P208 selector = game.selector.GetComponent<Selector_P208>();
-			Queue<Transform> waiting = new Queue<Transform>(game.passenger_Parent.transform.Cast<Transform>());
-			for (int carriage = 0; carriage < perCarriage.Length; carriage++)
-			{
-				Carriage_P208 target = game.arr_Carriages[carriage].GetComponent<Carriage_P208>();
-				target.ResetTargetCarriage();
-				game.selector_Start();
-				List<Transform> boxed = new List<Transform>();
-				for (int i = 0; i < perCarriage[carriage]; i++)
-				{
-					boxed.Add(waiting.Dequeue());
-					selector.SendMessage("OnTriggerEnter2D", boxed[i].GetComponent<Collider2D>());
-				}
-				game.selector_End();
-				EngineLoop.RunFrames(2);
-				foreach (Transform passenger in boxed)
-					target.SendMessage("OnTriggerEnter2D", passenger.GetComponent<Collider2D>());
-				EngineLoop.RunUntil(() => !game.isPassengerMoving, 10f);
-			}
-			game.Button_Submit();
+			System.Func<bool> ready = () => !game.bool_Submitting && !game.isPassengerMoving;
+			Assert.True(EngineLoop.RunUntil(() => ready() && game.arr_Carriages.Any(carriage => carriage.transform.GetChild(0).gameObject.activeSelf), 15f));
+			Selecting.Board(game.transform.Find("touchArea").gameObject, game.selector, game.passenger_Parent.transform, game.arr_Carriages, ready, perCarriage);
+			GameScene.Tap(game.button_Submit);
 		}
 
 		[Fact]

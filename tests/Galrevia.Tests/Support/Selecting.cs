@@ -33,5 +33,34 @@ namespace Galrevia.Tests.Support
 			UICamera.Notify(touchArea, "OnPress", false);
 			Input.SetMouseButton(0, false);
 		}
+
+		/// <summary>
+		/// Boards so many of the waiting passengers into each carriage in turn, as a user does (the round's passengers and
+		/// carriages standing, the game ready for the selector): once the game is ready, taps
+		/// the carriage where it is drawn to make it the target (the first is the target at the start), then a row's run of
+		/// them at a time draws the selector over them (Draw) and runs while they walk to the carriage, meeting it where their
+		/// colliders come over its own (GameScene.Contacts), until they are in and the game is ready again.
+		/// </summary>
+		public static void Board(GameObject touchArea, GameObject selector, Transform passengers, GameObject[] carriages, System.Func<bool> ready, params int[] counts)
+		{
+			GameObject[] all = passengers.Cast<Transform>().Select(passenger => passenger.gameObject).ToArray();
+			for (int i = 0; i < counts.Length; i++)
+			{
+				Xunit.Assert.True(EngineLoop.RunUntil(ready, 30f));
+				if (i > 0)
+					GameScene.Tap(carriages[i]);
+				foreach (IGrouping<float, GameObject> row in all.Where(passenger => passenger.activeSelf).Take(counts[i]).GroupBy(passenger => passenger.transform.localPosition.y).ToList())
+				{
+					Xunit.Assert.True(EngineLoop.RunUntil(ready, 30f));
+					Draw(touchArea, selector, row.First(), row.Last(), all);
+					GameScene.Contacts contacts = new GameScene.Contacts(row.Select(passenger => passenger.GetComponent<Collider2D>()), carriages);
+					Xunit.Assert.True(EngineLoop.RunUntil(() =>
+					{
+						contacts.Step();
+						return ready() && row.All(passenger => !passenger.activeSelf || !passenger.GetComponent<TweenPosition>().enabled);
+					}, 30f));
+				}
+			}
+		}
 	}
 }
