@@ -1022,7 +1022,7 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P208_AL), component =>
 			{
-				// The selection box's edge line (a widget) and collider; the passenger the grid is filled with (named as
+				// The selection box's edge line (a widget) and its one collider; the passenger the grid is filled with (named as
 				// the box and carriages look for it: a sprite that slides, its collider, its hidden highlight first and
 				// eating bubble second, whose face is second); the carriage the trains are built of (a 180-wide sprite
 				// and collider, its hidden target mark first, its count second, six seats it shows); the question label
@@ -1030,7 +1030,7 @@ namespace Galrevia.Player
 				// passenger sprites.
 				GameManager_P208_AL game = (GameManager_P208_AL)component;
 				game.selector.GetComponent<Selector_P208_AL>().line.AddComponent<UIWidget>();
-				game.selector.AddComponent<BoxCollider2D>();
+				N1Need<BoxCollider2D>(game.selector);
 				game.passenger.SetActive(false);
 				game.passenger = Child("Passenger_AL", game.transform).gameObject;
 				UI2DSprite sprite = game.passenger.AddComponent<UI2DSprite>();
@@ -1069,6 +1069,11 @@ namespace Galrevia.Player
 				}
 				for (int i = 0; i < 3; i++)
 					game.list_PassengerSprites.Add(new Sprite());
+				// A carriage is tapped to make it the target (or to let its last passenger off); the touch area over the
+				// passengers where the code puts them, pressed to draw the selector; submit apart.
+				Tapped(game.carriage, carriage, nameof(Carriage_P208_AL.ResetTargetCarriage));
+				Selecting(game, Child("touchArea", game.transform).gameObject, game.selector, game.selector.GetComponent<Selector_P208_AL>().line, new Vector3(0f, -360f, 0f), 1000, 500);
+				ButtonsApart(game, (game.button_Submit, nameof(GameManager_P208_AL.Button_Submit)));
 			
 			})
 			&& AddScene(typeof(GameManager_P208_AL_New), component =>

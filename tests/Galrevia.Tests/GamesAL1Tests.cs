@@ -1234,28 +1234,16 @@ namespace Galrevia.Tests
 		}
 
 		/// <summary>
-		/// For each carriage in turn: taps it to make it the target, draws the selection box over this many passengers
-		/// still on the platform and lets go; they walk to the carriage and board it as each reaches it. Then presses submit.
+		/// For each carriage in turn: taps it where drawn to make it the target (the first is at the start), draws the selection
+		/// box from the touch area over this many passengers still on the platform and lets go; they walk to the carriage and
+		/// board it as each reaches it. Then taps submit where drawn.
 		/// </summary>
 		static void Board(GameManager_P208_AL game, params int[] counts)
 		{
-			for (int i = 0; i < counts.Length; i++)
-			{
-				Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting") && !game.isPassengerMoving, 30f));
-				GameObject carriage = game.arr_Carriages[i];
-				carriage.GetComponent<Carriage_P208_AL>().ResetTargetCarriage();
-				game.selector_Start();
-				List<Transform> passengers = game.passenger_Parent.transform.Cast<Transform>().Where(p => p.gameObject.activeSelf && !game.list_PassengerTweenSet.Contains(p.gameObject)).Take(counts[i]).ToList();
-				foreach (Transform passenger in passengers)
-					game.selector.SendMessage("OnTriggerEnter2D", passenger.GetComponent<BoxCollider2D>());
-				game.selector_End();
-				TweenPosition last = passengers[passengers.Count - 1].GetComponent<TweenPosition>();
-				Assert.True(EngineLoop.RunUntil(() => last.enabled, 10f) && EngineLoop.RunUntil(() => !last.enabled, 10f));
-				foreach (Transform passenger in passengers)
-					carriage.SendMessage("OnTriggerEnter2D", passenger.GetComponent<BoxCollider2D>());
-			}
-			Assert.True(EngineLoop.RunUntil(() => !game.isPassengerMoving, 30f));
-			game.Button_Submit();
+			System.Func<bool> ready = () => !Scene.Get<bool>(game, "bool_Submitting") && !game.isPassengerMoving;
+			Assert.True(EngineLoop.RunUntil(ready, 30f));
+			Selecting.Board(game.transform.Find("touchArea").gameObject, game.selector, game.passenger_Parent.transform, game.arr_Carriages, ready, counts);
+			GameScene.Tap(game.button_Submit);
 		}
 
 		[Fact]

@@ -36,10 +36,10 @@ namespace Galrevia.Tests.Support
 
 		/// <summary>
 		/// Boards so many of the waiting passengers into each carriage in turn, as a user does (the round's passengers and
-		/// carriages standing, the game ready for the selector): once the game is ready, taps
-		/// the carriage where it is drawn to make it the target (the first is the target at the start), then a row's run of
-		/// them at a time draws the selector over them (Draw) and runs while they walk to the carriage, meeting it where their
-		/// colliders come over its own (GameScene.Contacts), until they are in and the game is ready again.
+		/// carriages standing): once the game is ready, taps the carriage where it is drawn to make it the target (the first
+		/// is the target at the start), then a row's run of them at a time draws the selector over them (Draw) and runs while
+		/// they walk to the carriage, meeting it where their colliders come over its own (GameScene.Contacts), until they are
+		/// in and the game is ready again.
 		/// </summary>
 		public static void Board(GameObject touchArea, GameObject selector, Transform passengers, GameObject[] carriages, System.Func<bool> ready, params int[] counts)
 		{
