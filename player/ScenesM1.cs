@@ -172,6 +172,11 @@ namespace Galrevia.Player
 			Need(question, typeof(UILabel), typeof(TweenScale));
 			foreach (GameObject widget in new[] { game.node, game.train1, game.train2, game.selector.GetComponent<Seperator_Selector>().line })
 				Need(widget, typeof(UIWidget));
+			// A carriage is tapped to make it the target (or to let its last passenger off); the touch area over the
+			// passengers where the code puts them, pressed to draw the selector; submit apart.
+			Tapped(carriage, seats, nameof(Seperator_Carriage.ResetTargetCarriage));
+			Selecting(game, Child("touchArea", game.transform).gameObject, game.selector, game.selector.GetComponent<Seperator_Selector>().line, new Vector3(0f, -360f, 0f), 1000, 500);
+			ButtonsApart(game, (game.button_Submit, nameof(GameManager_Seperator.Game_QuestionSubmit)));
 			N1FillArrays(game, 3);
 			game.list_PassengerTweenSet.Clear();
 			game.object_CardCorrect.SetActive(false);

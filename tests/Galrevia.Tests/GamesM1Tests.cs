@@ -1080,42 +1080,33 @@ namespace Galrevia.Tests
 				M1Games.Loaded(game.panel_Loading);
 				Assert.True(game.panel_TutorialConfirm.activeSelf);
 				game.Panel_ToGame();
-				// The carriage tapped, the selector dragged over so many waiting passengers (it meets each one's
-				// trigger) and let go; they walk into the carriage (they meet its trigger).
-				void Board(Transform train, int riders)
+				// Each carriage in turn tapped where drawn (the first is the target at the start), the selector drawn from the
+				// touch area over so many waiting passengers and let go; they walk into the carriage (meeting it where their
+				// colliders come over its own). Then submit tapped where drawn.
+				void Board(params int[] riders)
 				{
-					Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting") && !game.isPassengerMoving, 20f));
-					Seperator_Carriage carriage = train.GetChild(0).GetComponent<Seperator_Carriage>();
-					carriage.ResetTargetCarriage();
-					game.selector_Start();
-					List<Transform> boarding = game.passenger_Parent.transform.Cast<Transform>().Where(rider => rider.gameObject.activeSelf).Take(riders).ToList();
-					foreach (Transform rider in boarding)
-						game.selector.SendMessage("OnTriggerEnter2D", rider.GetComponent<BoxCollider2D>());
-					game.selector_End();
-					EngineLoop.Run(1.5f);
-					foreach (Transform rider in boarding)
-						carriage.SendMessage("OnTriggerEnter2D", rider.GetComponent<BoxCollider2D>());
-					Assert.True(EngineLoop.RunUntil(() => !game.isPassengerMoving, 10f));
+					System.Func<bool> ready = () => !Scene.Get<bool>(game, "bool_Submitting") && !game.isPassengerMoving;
+					Assert.True(EngineLoop.RunUntil(ready, 20f));
+					Selecting.Board(game.transform.Find("touchArea").gameObject, game.selector, game.passenger_Parent.transform, game.arr_Carriages, ready, riders);
+					GameScene.Tap(game.button_Submit);
 				}
-				Board(game.train1.transform, 2);
-				Board(game.train2.transform, 2);
+				Board(2, 2);
 				Assert.Equal("2", M1Games.Text(game.train2.transform.GetChild(0).GetChild(1).gameObject));
-				game.Game_QuestionSubmit();
 				Assert.True(EngineLoop.RunUntil(() => game.object_CardCorrect.activeSelf, 1f));
 				Assert.True(EngineLoop.RunUntil(() => M1Games.Text(game.label_UserScore) == "1000", 5f));
 				for (int round = 1; round < 5; round++)
 				{
-					Board(game.train1.transform, round == 1 ? 4 : 2);
-					if (round > 1)
-						Board(game.train2.transform, 2);
-					game.Game_QuestionSubmit();
+					if (round == 1)
+						Board(4);
+					else
+						Board(2, 2);
 					if (round == 1)
 						Assert.True(EngineLoop.RunUntil(() => game.object_CardWrong.activeSelf, 1f));
 				}
 				string result = M1Games.PostedResult(server, "0", 20f);
 				Assert.Contains("\"correct\":\"0\"", result);
 				Assert.Equal("4000", M1Games.Text(game.label_UserScore));
-				M1Games.ResultPageShows("19508", "80%");   // the time bonus ran down while the rounds were played
+				M1Games.ResultPageShows("18992", "80%");   // the time bonus ran down while the rounds were played
 			}
 		}
 	}
