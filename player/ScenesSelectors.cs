@@ -9,9 +9,9 @@ namespace Galrevia.Player
 	public static partial class SceneBuilder
 	{
 		/// <summary>
-		/// The touch area drawn over the items (the place given, in the manager's space, the size given, above them), its collider
-		/// taking the press that shows the selector (selector_Start) and the release that ends it (selector_End); the
-		/// selector holds no children, as its Awake makes its four lines from the line template, which stands out of it.
+		/// The touch area drawn over the items (the place given, in the manager's space, the size given, above them), its
+		/// collider taking the press that shows the selector (selector_Start) and the release that ends it (selector_End);
+		/// the selector holds no children, as its Awake makes its four lines from the line template, which stands out of it.
 		/// </summary>
 		static void Selecting(MonoBehaviour game, GameObject touchArea, GameObject selector, GameObject line, Vector3 over, int width, int height)
 		{
