@@ -1005,17 +1005,18 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P234_AL), component =>
 			{
-				// The selection box's edge line (a widget) and collider; the ore the grid is cloned from (named as the
-				// box looks for it: a 100-wide sprite that fades and slides, its collider, its selection mark first);
+				// The selection box's edge line (a widget) and its one collider; the ore the grid is cloned from (named as the
+				// box looks for it: a sprite that fades and slides, its collider, its selection mark first);
 				// the train's count label (flashing) in its second child; the question label second, popping and
 				// flashing; a carriage load for each ore; the correct-answer window's label and gems; the ore sprites.
 				GameManager_P234_AL game = (GameManager_P234_AL)component;
 				game.selector.GetComponent<Selector_P234_AL>().line.AddComponent<UIWidget>();
-				game.selector.AddComponent<BoxCollider2D>();
+				N1Need<BoxCollider2D>(game.selector);
 				game.ore.SetActive(false);
 				game.ore = Child("Ore", game.transform).gameObject;
+				// Each ore drawn 50 units square, so the grid of 11 by 8 (spaced 1.1 ores) fits the screen.
 				UI2DSprite sprite = game.ore.AddComponent<UI2DSprite>();
-				sprite.width = sprite.height = 100;
+				sprite.width = sprite.height = 50;
 				game.ore.AddComponent<TweenAlpha>();
 				game.ore.AddComponent<TweenPosition>();
 				game.ore.AddComponent<BoxCollider2D>();
@@ -1035,11 +1036,14 @@ namespace Galrevia.Player
 				Child("gems", game.correctAnsDisplay.animStuff_Parent);
 				for (int i = 0; i < 3; i++)
 					game.list_OreSprites.Add(new Sprite());
+				// The touch area over the grid where the code puts it, pressed to draw the selector; reset and submit apart.
+				Selecting(game, game.touchArea, game.selector, game.selector.GetComponent<Selector_P234_AL>().line, new Vector3(0f, -315f, 0f), 640, 480);
+				ButtonsApart(game, (game.button_Reset, nameof(GameManager_P234_AL.Game_QuestionReset)), (game.button_Submit, nameof(GameManager_P234_AL.Game_QuestionSubmit)));
 			
 			})
 			&& AddScene(typeof(GameManager_P208_AL), component =>
 			{
-				// The selection box's edge line (a widget) and collider; the passenger the grid is filled with (named as
+				// The selection box's edge line (a widget) and its one collider; the passenger the grid is filled with (named as
 				// the box and carriages look for it: a sprite that slides, its collider, its hidden highlight first and
 				// eating bubble second, whose face is second); the carriage the trains are built of (a 180-wide sprite
 				// and collider, its hidden target mark first, its count second, six seats it shows); the question label
@@ -1047,7 +1051,7 @@ namespace Galrevia.Player
 				// passenger sprites.
 				GameManager_P208_AL game = (GameManager_P208_AL)component;
 				game.selector.GetComponent<Selector_P208_AL>().line.AddComponent<UIWidget>();
-				game.selector.AddComponent<BoxCollider2D>();
+				N1Need<BoxCollider2D>(game.selector);
 				game.passenger.SetActive(false);
 				game.passenger = Child("Passenger_AL", game.transform).gameObject;
 				UI2DSprite sprite = game.passenger.AddComponent<UI2DSprite>();
@@ -1086,6 +1090,11 @@ namespace Galrevia.Player
 				}
 				for (int i = 0; i < 3; i++)
 					game.list_PassengerSprites.Add(new Sprite());
+				// A carriage is tapped to make it the target (or to let its last passenger off); the touch area over the
+				// passengers where the code puts them, pressed to draw the selector; submit apart.
+				Tapped(game.carriage, carriage, nameof(Carriage_P208_AL.ResetTargetCarriage));
+				Selecting(game, Child("touchArea", game.transform).gameObject, game.selector, game.selector.GetComponent<Selector_P208_AL>().line, new Vector3(0f, -360f, 0f), 1000, 500);
+				ButtonsApart(game, (game.button_Submit, nameof(GameManager_P208_AL.Button_Submit)));
 			
 			})
 			&& AddScene(typeof(GameManager_P208_AL_New), component =>

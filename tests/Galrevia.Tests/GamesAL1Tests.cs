@@ -1235,23 +1235,24 @@ namespace Galrevia.Tests
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
-		/// <summary>Draws the selection box over this many ores on the grid (each touching the box) and lets go: they load into the train.</summary>
+		/// <summary>Draws the selection box over this many ores on the grid (a block of them from its top left corner, as many
+		/// rows as it takes), pressing the touch area where the first is drawn and letting go over the last: they load into
+		/// the train.</summary>
 		static void Select(GameManager_P234_AL game, int count)
 		{
 			Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 30f));
-			game.selector_Start();
-			foreach (Transform ore in game.ore_Parent.transform.Cast<Transform>().Where(o => o.gameObject.activeSelf).Take(count).ToList())
-				game.selector.SendMessage("OnTriggerEnter2D", ore.GetComponent<BoxCollider2D>());
-			game.selector_End();
+			int columns = Enumerable.Range(1, 11).Last(c => count % c == 0 && count / c <= 8);
+			GameObject[] ores = game.ore_Parent.transform.Cast<Transform>().Select(ore => ore.gameObject).ToArray();
+			Selecting.Draw(game.touchArea, game.selector, ores[0], ores[(count / columns - 1) * 11 + columns - 1], ores);
 		}
 
-		/// <summary>Loads the train for the first product, then for the second (the factors swapped), and presses submit.</summary>
+		/// <summary>Loads the train for the first product, then for the second (the factors swapped), and taps submit where drawn.</summary>
 		static void Load(GameManager_P234_AL game, int first, int second)
 		{
 			Select(game, first);
 			Select(game, second);
 			Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 30f));
-			game.Game_QuestionSubmit();
+			GameScene.Tap(game.button_Submit);
 		}
 
 		[Fact]
@@ -1260,6 +1261,7 @@ namespace Galrevia.Tests
 			GameManager_P234_AL game = GamesAL1.Open<GameManager_P234_AL>();
 			UILabel question = game.question_Object.transform.GetChild(1).GetComponent<UILabel>();
 			Assert.Equal("2x1=?", question.text);
+			GameScene.AssertPressable(game.button_Reset);
 			Assert.True(GamesAL1.Answer(() => Load(game, 2, 2)));
 			Assert.Equal("3x2=?", question.text);
 			// 3 x 2 loaded right, then 2 x 3 one short.
@@ -1271,28 +1273,16 @@ namespace Galrevia.Tests
 		}
 
 		/// <summary>
-		/// For each carriage in turn: taps it to make it the target, draws the selection box over this many passengers
-		/// still on the platform and lets go; they walk to the carriage and board it as each reaches it. Then presses submit.
+		/// For each carriage in turn: taps it where drawn to make it the target (the first is at the start), draws the selection
+		/// box from the touch area over this many passengers still on the platform and lets go; they walk to the carriage and
+		/// board it as each reaches it. Then taps submit where drawn.
 		/// </summary>
 		static void Board(GameManager_P208_AL game, params int[] counts)
 		{
-			for (int i = 0; i < counts.Length; i++)
-			{
-				Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting") && !game.isPassengerMoving, 30f));
-				GameObject carriage = game.arr_Carriages[i];
-				carriage.GetComponent<Carriage_P208_AL>().ResetTargetCarriage();
-				game.selector_Start();
-				List<Transform> passengers = game.passenger_Parent.transform.Cast<Transform>().Where(p => p.gameObject.activeSelf && !game.list_PassengerTweenSet.Contains(p.gameObject)).Take(counts[i]).ToList();
-				foreach (Transform passenger in passengers)
-					game.selector.SendMessage("OnTriggerEnter2D", passenger.GetComponent<BoxCollider2D>());
-				game.selector_End();
-				TweenPosition last = passengers[passengers.Count - 1].GetComponent<TweenPosition>();
-				Assert.True(EngineLoop.RunUntil(() => last.enabled, 10f) && EngineLoop.RunUntil(() => !last.enabled, 10f));
-				foreach (Transform passenger in passengers)
-					carriage.SendMessage("OnTriggerEnter2D", passenger.GetComponent<BoxCollider2D>());
-			}
-			Assert.True(EngineLoop.RunUntil(() => !game.isPassengerMoving, 30f));
-			game.Button_Submit();
+			System.Func<bool> ready = () => !Scene.Get<bool>(game, "bool_Submitting") && !game.isPassengerMoving;
+			Assert.True(EngineLoop.RunUntil(ready, 30f));
+			Selecting.Board(game.transform.Find("touchArea").gameObject, game.selector, game.passenger_Parent.transform, game.arr_Carriages, ready, counts);
+			GameScene.Tap(game.button_Submit);
 		}
 
 		[Fact]

@@ -1021,40 +1021,52 @@ namespace Galrevia.Tests
 				Assert.True(game.panel_TutorialConfirm.activeSelf);
 				Assert.Equal(1000f, game.train.transform.localPosition.x);   // off to the right until it drives in
 				game.Panel_ToGame();
-				Selector_P234_AL selector = game.selector.GetComponent<Selector_P234_AL>();
 				UILabel cart = game.train.transform.GetChild(1).GetChild(0).GetComponent<UILabel>();
-				// The selector dragged over so many ores of the grid (it meets each one's trigger), then let go.
-				void Select(int ores)
+				// The selector drawn over a block of the grid's ores (so many columns and rows from its top left corner), pressed
+				// on the touch area where the first is drawn and let go over the last; the ores its box comes over meet it.
+				void Select(int columns, int rows)
 				{
 					Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 20f));
-					game.selector_Start();
-					foreach (Transform ore in game.ore_Parent.transform.Cast<Transform>().Where(ore => ore.gameObject.activeSelf).Take(ores))
-						selector.SendMessage("OnTriggerEnter2D", ore.GetComponent<BoxCollider2D>());
-					game.selector_End();
+					GameObject[] ores = game.ore_Parent.transform.Cast<Transform>().Select(ore => ore.gameObject).ToArray();
+					Selecting.Draw(game.touchArea, game.selector, ores[0], ores[(rows - 1) * 11 + columns - 1], ores);
 					EngineLoop.Run(0.1f);
 				}
 				UILabel shown = game.question_Object.transform.GetChild(1).GetComponent<UILabel>();
-				Select(6);
+				// The ores stand apart in the grid, under the touch area; reset is drawn apart from submit.
+				Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 20f));
+				Assert.Equal(88, game.ore_Parent.transform.Cast<Transform>().Select(ore => ore.position).Distinct().Count());
+				GameScene.AssertPressable(game.button_Reset);
+				Select(3, 2);
 				Assert.True(EngineLoop.RunUntil(() => cart.text == "6", 5f));
-				Select(6);
+				Select(2, 3);
 				Assert.Equal("2x3=6, 3x2=?", shown.text);
 				Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 10f));
-				game.Game_QuestionSubmit();
+				GameScene.Tap(game.button_Submit);
 				Assert.True(EngineLoop.RunUntil(() => game.object_CardCorrect.activeSelf, 10f));
 				Assert.True(EngineLoop.RunUntil(() => M1Games.Text(game.label_UserScore) == "1000", 5f));
 				for (int round = 1; round < 5; round++)
 				{
-					Select(6);
-					Select(round == 1 ? 5 : 6);
+					// Round 2 takes 15 ores first (the cart shows each; the surplus goes back), then one short.
+					if (round == 1)
+					{
+						Select(5, 3);
+						Assert.True(EngineLoop.RunUntil(() => cart.text == "15", 5f));
+						Select(5, 1);
+					}
+					else
+					{
+						Select(3, 2);
+						Select(2, 3);
+					}
 					Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 10f));
-					game.Game_QuestionSubmit();
+					GameScene.Tap(game.button_Submit);
 					if (round == 1)
 						Assert.True(EngineLoop.RunUntil(() => game.object_CardWrong.activeSelf, 10f));
 				}
 				string result = M1Games.PostedResult(server, "0", 20f);
 				Assert.Contains("\"correct\":\"0\"", result);
 				Assert.Equal("4000", M1Games.Text(game.label_UserScore));
-				M1Games.ResultPageShows("17355", "80%");   // the time bonus ran down while the rounds were played
+				M1Games.ResultPageShows("16854", "80%");   // the time bonus ran down while the rounds were played
 			}
 		}
 
@@ -1068,42 +1080,33 @@ namespace Galrevia.Tests
 				M1Games.Loaded(game.panel_Loading);
 				Assert.True(game.panel_TutorialConfirm.activeSelf);
 				game.Panel_ToGame();
-				// The carriage tapped, the selector dragged over so many waiting passengers (it meets each one's
-				// trigger) and let go; they walk into the carriage (they meet its trigger).
-				void Board(Transform train, int riders)
+				// Each carriage in turn tapped where drawn (the first is the target at the start), the selector drawn from the
+				// touch area over so many waiting passengers and let go; they walk into the carriage (meeting it where their
+				// colliders come over its own). Then submit tapped where drawn.
+				void Board(params int[] riders)
 				{
-					Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting") && !game.isPassengerMoving, 20f));
-					Seperator_Carriage carriage = train.GetChild(0).GetComponent<Seperator_Carriage>();
-					carriage.ResetTargetCarriage();
-					game.selector_Start();
-					List<Transform> boarding = game.passenger_Parent.transform.Cast<Transform>().Where(rider => rider.gameObject.activeSelf).Take(riders).ToList();
-					foreach (Transform rider in boarding)
-						game.selector.SendMessage("OnTriggerEnter2D", rider.GetComponent<BoxCollider2D>());
-					game.selector_End();
-					EngineLoop.Run(1.5f);
-					foreach (Transform rider in boarding)
-						carriage.SendMessage("OnTriggerEnter2D", rider.GetComponent<BoxCollider2D>());
-					Assert.True(EngineLoop.RunUntil(() => !game.isPassengerMoving, 10f));
+					System.Func<bool> ready = () => !Scene.Get<bool>(game, "bool_Submitting") && !game.isPassengerMoving;
+					Assert.True(EngineLoop.RunUntil(ready, 20f));
+					Selecting.Board(game.transform.Find("touchArea").gameObject, game.selector, game.passenger_Parent.transform, game.arr_Carriages, ready, riders);
+					GameScene.Tap(game.button_Submit);
 				}
-				Board(game.train1.transform, 2);
-				Board(game.train2.transform, 2);
+				Board(2, 2);
 				Assert.Equal("2", M1Games.Text(game.train2.transform.GetChild(0).GetChild(1).gameObject));
-				game.Game_QuestionSubmit();
 				Assert.True(EngineLoop.RunUntil(() => game.object_CardCorrect.activeSelf, 1f));
 				Assert.True(EngineLoop.RunUntil(() => M1Games.Text(game.label_UserScore) == "1000", 5f));
 				for (int round = 1; round < 5; round++)
 				{
-					Board(game.train1.transform, round == 1 ? 4 : 2);
-					if (round > 1)
-						Board(game.train2.transform, 2);
-					game.Game_QuestionSubmit();
+					if (round == 1)
+						Board(4);
+					else
+						Board(2, 2);
 					if (round == 1)
 						Assert.True(EngineLoop.RunUntil(() => game.object_CardWrong.activeSelf, 1f));
 				}
 				string result = M1Games.PostedResult(server, "0", 20f);
 				Assert.Contains("\"correct\":\"0\"", result);
 				Assert.Equal("4000", M1Games.Text(game.label_UserScore));
-				M1Games.ResultPageShows("19508", "80%");   // the time bonus ran down while the rounds were played
+				M1Games.ResultPageShows("18992", "80%");   // the time bonus ran down while the rounds were played
 			}
 		}
 	}
