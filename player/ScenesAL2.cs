@@ -10,6 +10,7 @@ namespace Galrevia.Player
 		static readonly bool ScenesAL2 =
 			AddScene(typeof(P48_GameManager_243_AL), Beaker)
 			&& AddScene(typeof(P32_GameManager_225_AL), Axes)
+			&& AddScene(typeof(P23_GameManager_185_AL), component => { DishButton(component, new Vector3(-650f, -380f, 0f)); SubmitLowerRight(component); })
 			// A six by six grid of 100-unit squares and the correct-answer panel's; the suspects' taps go to the game.
 			&& AddScene(typeof(P25_GameManager_302_AL), component => { Grid(6, 6)(component); AnswerGrid(component); Suspects(component); })
 			// A six by six grid of 100-unit squares and the correct-answer panel's.

@@ -25,6 +25,15 @@ namespace Galrevia.Player
 					screen.SetActive(false);
 				}
 				HiddenUntilShown(game, "correctCardObject", "wrongCardObject");
+				// The dish's button in the screen's lower left (DishButton). Submit, drawn and tapped to ClickSubmitButton, stands
+				// in a row raised so that where the code brings it in once the dish is aligned (765 below the row) is the
+				// screen's foot, and where it puts it for each question (1200 below) is off the screen.
+				DishButton(game, new Vector3(-650f, -380f, 0f));
+				Transform row = Child("SubmitRow", game.transform);
+				row.localPosition = new Vector3(0f, 300f, 0f);
+				game.submitButtonObject.transform.SetParent(row, false);
+				game.submitButtonObject.GetComponent<UI2DSprite>().SetDimensions(240, 120);
+				Tapped(game.submitButtonObject, game, nameof(P23GameScript.ClickSubmitButton));
 			})
 			&& AddScene(typeof(P01_SushimetryNoTimer_GameScript), component =>
 			{

@@ -118,6 +118,7 @@ namespace Galrevia.Player
 			// A seven by six grid of 100-unit squares.
 			&& AddScene(typeof(P57_GameManager_274), Grid(7, 6))
 			&& AddScene(typeof(P32_GameManager_225), Axes)
+			&& AddScene(typeof(P23_GameManager_185), component => { DishButton(component, new Vector3(-650f, -380f, 0f)); SubmitLowerRight(component); })
 			&& AddScene(typeof(TeleporterZ.Manager.GameManager_TeleporterZ), component =>
 			{
 				// Three lands of five mathlings, a number line of five points, three answer buttons with their
@@ -507,6 +508,39 @@ namespace Galrevia.Player
 					cell.AddComponent<CoordinateGetSetScript>().SetCurrentCoordinate(x, y);
 					cell.transform.localPosition = new Vector3(x * size - across * size / 2, y * size - down * size / 2, 0f);
 				}
+		}
+
+		/// <summary>
+		/// The satellite dish's button (planet 185, all its games), drawn 240 units square at the place given: held, it turns
+		/// the dish (an event trigger on it, its press and release calling the game's OnPressingMovingSaterlliteButton and
+		/// OnReleasingMovingSaterlliteButton); its press is taken on the collider it has, else a box of its own.
+		/// </summary>
+		static void DishButton(Component game, Vector3 place)
+		{
+			GameObject button = Get<GameObject>(game, "rotateSaterlliteButtonObject");
+			button.transform.localPosition = place;
+			N1Need<UI2DSprite>(button).SetDimensions(240, 240);
+			if (button.GetComponent<Collider>() == null)
+				N1Need<BoxCollider2D>(button);
+			Held(button, game, "OnPressingMovingSaterlliteButton", "OnReleasingMovingSaterlliteButton");
+		}
+
+		/// <summary>A part held down: an event trigger on it calls the game's handlers of those names on its press and release.</summary>
+		static void Held(GameObject part, Component game, string press, string release)
+		{
+			UIEventTrigger held = N1Need<UIEventTrigger>(part);
+			held.onPress.Add(new EventDelegate((MonoBehaviour)game, press));
+			held.onRelease.Add(new EventDelegate((MonoBehaviour)game, release));
+		}
+
+		/// <summary>The submit button (submitButtonObject) drawn at a button's size in the screen's lower right, clear of what is
+		/// played at its middle, and tapped to OnClickSubmitButton (planet 185).</summary>
+		static void SubmitLowerRight(Component game)
+		{
+			GameObject submit = Get<GameObject>(game, "submitButtonObject");
+			submit.transform.localPosition = new Vector3(650f, -380f, 0f);
+			(submit.GetComponent<UIWidget>() ?? submit.AddComponent<UI2DSprite>()).SetDimensions(240, 120);
+			Tapped(submit, (MonoBehaviour)game, "OnClickSubmitButton");
 		}
 
 		/// <summary>The grid's axes run from -500 to 500 (planet 225, normal and AL).</summary>

@@ -817,15 +817,12 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.PlayToGameOver(game, () => Pay(game, game.OnClickCoin1Button), "Count money");
 		}
 	
-		/// <summary>Holds the satellite, turns it to the given angle from A, lets go so it snaps to its ten, then submit.</summary>
+		/// <summary>Holds the satellite's button where it is drawn until the dish is a little past the angle from A, lets go so it
+		/// snaps to its ten, then taps submit where it is drawn.</summary>
 		static void TurnSatellite(P23_GameManager_185_AL game, int degrees)
 		{
-			game.OnPressingMovingSaterlliteButton();
-			game.saterlliteSpriteObject.transform.localRotation = Quaternion.Euler(0f, 0f, 360f - degrees);
-			EngineLoop.RunFrames(2);
-			game.OnReleasingMovingSaterlliteButton();
-			EngineLoop.Run(3f);
-			game.OnClickSubmitButton();
+			GamesN3Tests.TurnDish(game.rotateSaterlliteButtonObject, () => Scene.Get<float>(game, "angleFromA"), () => game.isSnapping, degrees);
+			GameScene.Tap(game.submitButtonObject);
 		}
 
 		[Fact]

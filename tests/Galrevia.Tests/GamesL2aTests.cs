@@ -16,15 +16,16 @@ namespace Galrevia.Tests
 			string question = "{\"id\":3,\"question\":\"90° from A\",\"answer\":9,\"plane\":0,\"difficulty\":1}";
 			using (LocalServer server = GamesL2a.Serve(185, 1, question, 6, out P23GameScript game))
 			{
-				// Holds the button until the dish is a little past the angle, lets go (it snaps to the ten below) and submits.
+				// Holds the button where it is drawn until the dish is a little past the angle, lets go (it snaps to the ten below)
+				// and taps submit where it is drawn once it has come in.
 				void TurnTo(int angle)
 				{
 					EngineLoop.Run(1f);
-					game.OnPressingMovingSaterlliteButton();
-					Assert.True(EngineLoop.RunUntil(() => game.convertedZAngle > angle + 1f && game.convertedZAngle < angle + 6f, 30f));
-					game.OnReleasingMovingSaterlliteButton();
-					Assert.True(EngineLoop.RunUntil(() => !game.isSnapping, 20f));
-					game.ClickSubmitButton();
+					GamesN3Tests.TurnDish(game.rotateSaterlliteButtonObject, () => game.convertedZAngle, () => game.isSnapping, angle);
+					EngineLoop.Run(0.6f);
+					Assert.InRange(UICamera.mainCamera.WorldToScreenPoint(game.submitButtonObject.transform.position).y, 60f, Screen.height);
+					GameScene.AssertPressable(game.submitButtonObject);
+					GameScene.Tap(game.submitButtonObject);
 					EngineLoop.Run(3.5f);
 				}
 				GamesL2a.RightWrongThenEnd(server, 185, game.userScoreLabelObject, () => TurnTo(90), () => TurnTo(120), () => TurnTo(40),

@@ -703,22 +703,35 @@ namespace Galrevia.Tests
 			using (GamesN3.Serve(out P23_GameManager_185 game))
 			{
 				int Angle() => int.Parse(GamesN3.Answer(game)) * 10;
-				GamesN1.Answer(game, true, () => { TurnDish(game, Angle()); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, true, () => { TurnDish(game, Angle()); GameScene.Tap(game.submitButtonObject); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { TurnDish(game, Angle() == 90 ? 120 : 90); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, false, () => { TurnDish(game, Angle() == 90 ? 120 : 90); GameScene.Tap(game.submitButtonObject); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { TurnDish(game, Angle() == 90 ? 120 : 90); game.OnClickSubmitButton(); });
+				GamesN1.Finish(game, () => { TurnDish(game, Angle() == 90 ? 120 : 90); GameScene.Tap(game.submitButtonObject); });
 			}
 		}
 
-		/// <summary>Holds the satellite's button until the dish is near the angle, lets go (it snaps down to the ten degrees).</summary>
+		/// <summary>Turns the dish to a little past the angle once the question is shown (TurnDish).</summary>
 		static void TurnDish(P23_GameManager_185 game, int angle)
 		{
 			EngineLoop.Run(1.5f);
-			game.OnPressingMovingSaterlliteButton();
-			Assert.True(EngineLoop.RunUntil(() => Scene.Get<float>(game, "angleFromA") > angle + 1f && Scene.Get<float>(game, "angleFromA") < angle + 6f, 30f));
-			game.OnReleasingMovingSaterlliteButton();
-			Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "isSnapping"), 20f));
+			TurnDish(game.rotateSaterlliteButtonObject, () => Scene.Get<float>(game, "angleFromA"), () => game.isSnapping, angle);
+		}
+
+		/// <summary>
+		/// Holds the satellite's button (planet 185, all its games) where it is drawn (the UI camera's ray there meets it) until the
+		/// dish reads a little past the angle, lets go (it snaps down to the ten degrees) and waits for the snap.
+		/// </summary>
+		internal static void TurnDish(GameObject button, System.Func<float> reading, System.Func<bool> snapping, int angle)
+		{
+			GameScene.PointAt(button, GameScene.OffCentre);
+			Assert.True(EngineLoop.RunUntil(() => UICamera.hoveredObject == button, 10f), "the dish's button was pressed as " + UICamera.hoveredObject?.name);
+			Input.SetMouseButton(0, true);
+			UICamera.Notify(button, "OnPress", true);
+			Assert.True(EngineLoop.RunUntil(() => reading() > angle + 1f && reading() < angle + 6f, 30f));
+			Input.SetMouseButton(0, false);
+			UICamera.Notify(button, "OnPress", false);
+			Assert.True(EngineLoop.RunUntil(() => !snapping(), 20f));
 		}
 
 		/// <summary>Turns the option carousel with its arrows until the game's option of that index (0 the answer) is in front.</summary>
