@@ -11,6 +11,17 @@ namespace Galrevia.Player
 			AddScene(typeof(P48_GameManager_243_AL), Beaker)
 			&& AddScene(typeof(P32_GameManager_225_AL), Axes)
 			&& AddScene(typeof(P23_GameManager_185_AL), component => { DishButton(component, new Vector3(-650f, -380f, 0f)); SubmitLowerRight(component); })
+			&& AddScene(typeof(P24_GameManager_212_AL), component => { PressedKnob(component); SubmitLowerRight(component); })
+			&& AddScene(typeof(P37_GameManager_216_AL), component =>
+			{
+				// The fuel button, drawn in the screen's lower left, is tapped to pick the knob (OnClickFuelKnobButton).
+				P37_GameManager_216_AL game = (P37_GameManager_216_AL)component;
+				game.fuelButtonObject.transform.localPosition = new Vector3(-650f, -380f, 0f);
+				N1Need<UI2DSprite>(game.fuelButtonObject).SetDimensions(200, 200);
+				Tapped(game.fuelButtonObject, game, nameof(P37_GameManager_216_AL.OnClickFuelKnobButton));
+				PressedKnob(game);
+				SubmitLowerRight(game);
+			})
 			// A six by six grid of 100-unit squares and the correct-answer panel's; the suspects' taps go to the game.
 			&& AddScene(typeof(P25_GameManager_302_AL), component => { Grid(6, 6)(component); AnswerGrid(component); Suspects(component); })
 			// A six by six grid of 100-unit squares and the correct-answer panel's.

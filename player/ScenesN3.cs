@@ -119,6 +119,7 @@ namespace Galrevia.Player
 			&& AddScene(typeof(P57_GameManager_274), Grid(7, 6))
 			&& AddScene(typeof(P32_GameManager_225), Axes)
 			&& AddScene(typeof(P23_GameManager_185), component => { DishButton(component, new Vector3(-650f, -380f, 0f)); SubmitLowerRight(component); })
+			&& AddScene(typeof(P24_GameManager_212), component => { PressedKnob(component); SubmitLowerRight(component); })
 			&& AddScene(typeof(TeleporterZ.Manager.GameManager_TeleporterZ), component =>
 			{
 				// Three lands of five mathlings, a number line of five points, three answer buttons with their
@@ -525,6 +526,15 @@ namespace Galrevia.Player
 			Held(button, game, "OnPressingMovingSaterlliteButton", "OnReleasingMovingSaterlliteButton");
 		}
 
+		/// <summary>A knob the code turns after the finger while it is pressed (planets 212 and 216): drawn 300 units round, its
+		/// round collider that size, an event trigger on it calling the game's OnPressingKnobButton and OnReleasingKnobButton.</summary>
+		static void PressedKnob(Component game)
+		{
+			GameObject knob = Get<GameObject>(game, "knobObject");
+			N1Need<UI2DSprite>(knob).SetDimensions(300, 300);
+			Held(knob, game, "OnPressingKnobButton", "OnReleasingKnobButton");
+		}
+
 		/// <summary>A part held down: an event trigger on it calls the game's handlers of those names on its press and release.</summary>
 		static void Held(GameObject part, Component game, string press, string release)
 		{
@@ -534,7 +544,7 @@ namespace Galrevia.Player
 		}
 
 		/// <summary>The submit button (submitButtonObject) drawn at a button's size in the screen's lower right, clear of what is
-		/// played at its middle, and tapped to OnClickSubmitButton (planet 185).</summary>
+		/// played at its middle, and tapped to OnClickSubmitButton (planets 185, 212 and 216).</summary>
 		static void SubmitLowerRight(Component game)
 		{
 			GameObject submit = Get<GameObject>(game, "submitButtonObject");

@@ -303,26 +303,12 @@ namespace Galrevia.Tests
 			Assert.Equal("8", game.answerLabelClass.text);
 		}
 
-		/// <summary>Presses the knob, drags the mouse round it until it is turned to the given angle and lets go.</summary>
-		static void TurnKnob(GameObject knob, System.Action press, System.Action release, float degrees)
-		{
-			Vector3 centre = UICamera.mainCamera.WorldToScreenPoint(knob.transform.position);
-			press();
-			Input.SetMousePosition(centre + knob.transform.right * 100f);
-			Input.SetMouseButton(0, true);
-			EngineLoop.RunFrames(2);
-			Input.SetMousePosition(centre + new Vector3(Mathf.Cos(degrees * Mathf.Deg2Rad), Mathf.Sin(degrees * Mathf.Deg2Rad), 0f) * 100f);
-			EngineLoop.RunFrames(2);
-			Input.SetMouseButton(0, false);
-			release();
-			EngineLoop.RunFrames(2);
-		}
-
-		/// <summary>Turns the knob to the angle that reads the percentage (a full turn is 101 steps, clockwise), then submit.</summary>
+		/// <summary>Turns the knob to the angle that reads the percentage (a full turn is 101 steps, clockwise), then taps submit
+		/// where it is drawn.</summary>
 		static void TurnKnob(P24_GameManager_212_AL game, int percentage)
 		{
-			TurnKnob(game.knobObject, game.OnPressingKnobButton, game.OnReleasingKnobButton, (100 - percentage + 0.5f) * 360f / 101f);
-			game.OnClickSubmitButton();
+			GamesN3Tests.TurnKnob(game.knobObject, (100 - percentage + 0.5f) * 360f / 101f);
+			GameScene.Tap(game.submitButtonObject);
 		}
 
 		[Fact]
@@ -360,13 +346,14 @@ namespace Galrevia.Tests
 			Assert.Equal("Cube, ", game.userAnswerString);
 		}
 
-		/// <summary>Picks the fuel knob, turns it to the amount of fuel (a full turn is 31 steps, clockwise), then submit.</summary>
+		/// <summary>Picks the fuel knob, turns it to the amount of fuel (a full turn is 31 steps, clockwise), then submit, each
+		/// tapped or pressed where it is drawn.</summary>
 		static void Refuel(P37_GameManager_216_AL game, int fuel)
 		{
-			game.OnClickFuelKnobButton();
+			GameScene.Tap(game.fuelButtonObject);
 			EngineLoop.Run(1f);
-			TurnKnob(game.knobObject, game.OnPressingKnobButton, game.OnReleasingKnobButton, (30 - fuel + 0.5f) * 360f / 31f);
-			game.OnClickSubmitButton();
+			GamesN3Tests.TurnKnob(game.knobObject, (30 - fuel + 0.5f) * 360f / 31f);
+			GameScene.Tap(game.submitButtonObject);
 		}
 
 		[Fact]

@@ -672,28 +672,37 @@ namespace Galrevia.Tests
 			using (GamesN3.Serve(out P24_GameManager_212 game))
 			{
 				int Percentage() => Scene.Get<int>(game, "answerPercentage");
-				GamesN1.Answer(game, true, () => { TurnKnob(game, Percentage()); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, true, () => { TurnKnob(game, Percentage()); GameScene.Tap(game.submitButtonObject); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { TurnKnob(game, Percentage() + 3); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, false, () => { TurnKnob(game, Percentage() + 3); GameScene.Tap(game.submitButtonObject); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { TurnKnob(game, Percentage() + 3); game.OnClickSubmitButton(); });
+				GamesN1.Finish(game, () => { TurnKnob(game, Percentage() + 3); GameScene.Tap(game.submitButtonObject); });
 			}
 		}
 
-		/// <summary>Presses the knob, drags the mouse round it to the angle that reads the percentage and lets go.</summary>
+		/// <summary>Turns the knob to the angle that reads the percentage (a full turn is 101 steps, clockwise).</summary>
 		static void TurnKnob(P24_GameManager_212 game, int percentage)
 		{
-			EngineLoop.Run(1.5f);
-			Vector3 centre = UICamera.mainCamera.WorldToScreenPoint(game.knobObject.transform.position);
-			float angle = (100 - percentage + 0.5f) * 360f / 101f * Mathf.Deg2Rad;
-			game.OnPressingKnobButton();
-			Input.SetMousePosition(centre + game.knobObject.transform.right * 100f);
+			TurnKnob(game.knobObject, (100 - percentage + 0.5f) * 360f / 101f);
+		}
+
+		/// <summary>
+		/// Turns a knob the code turns after the finger while it is pressed (planets 212 and 216): presses it where it is drawn,
+		/// 100 px out from its middle along its facing, once the UI camera's ray there meets it (the game has turned its collider
+		/// on), drags the finger round it to the given angle and lets go.
+		/// </summary>
+		internal static void TurnKnob(GameObject knob, float degrees)
+		{
+			Vector3 centre = UICamera.mainCamera.WorldToScreenPoint(knob.transform.position);
+			GameScene.PointAt(knob, knob.transform.right * 100f);
+			Assert.True(EngineLoop.RunUntil(() => UICamera.hoveredObject == knob, 10f), "the knob was pressed as " + UICamera.hoveredObject?.name);
 			Input.SetMouseButton(0, true);
+			UICamera.Notify(knob, "OnPress", true);
 			EngineLoop.RunFrames(2);
-			Input.SetMousePosition(centre + new Vector3(Mathf.Cos(angle), Mathf.Sin(angle), 0f) * 100f);
+			Input.SetMousePosition(centre + new Vector3(Mathf.Cos(degrees * Mathf.Deg2Rad), Mathf.Sin(degrees * Mathf.Deg2Rad), 0f) * 100f);
 			EngineLoop.RunFrames(2);
 			Input.SetMouseButton(0, false);
-			game.OnReleasingKnobButton();
+			UICamera.Notify(knob, "OnPress", false);
 			EngineLoop.RunFrames(2);
 		}
 
