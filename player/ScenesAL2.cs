@@ -564,8 +564,8 @@ namespace Galrevia.Player
 					button.AddComponent<TweenAlpha>();
 				}
 			})
-			// The two scrollers' number labels, as in P128's normal-mode scene.
-			&& AddScene(typeof(P13_GameManager_128_AL), game => NumberLabels(((P13_GameManager_128_AL)game).scrollerValue1Object, ((P13_GameManager_128_AL)game).scrollerValue10Object))
+			// The two scrollers and submit, as in P128's normal-mode scene.
+			&& AddScene(typeof(P13_GameManager_128_AL), game => NumberScrollers((P13_GameManager_128_AL)game, ((P13_GameManager_128_AL)game).submitButtonObject, ((P13_GameManager_128_AL)game).scrollerValue10Object, ((P13_GameManager_128_AL)game).scrollerValue1Object))
 			&& AddScene(typeof(P08_GameManager_119_AL), component =>
 			{
 				// The pointer, the round's time, a tick and a note for each of the seven pieces, which lie on the board as the code
@@ -786,11 +786,11 @@ namespace Galrevia.Player
 				Arrows(game, typeof(P53_TriggerScript_303_AL), game.dotStyle3x3, game.dotStyle3x3ArrowParent, 3);
 				Arrows(game, typeof(P53_TriggerScript_303_AL), game.dotStyle4x4, game.dotStyle4x4ArrowParent, 4);
 			})
-			// The four scrollers' number labels (the tens and ones of the count, and of the equation's).
+			// The four scrollers (the tens and ones of the count, and of the equation's) and submit.
 			&& AddScene(typeof(P62_GameManager_309_AL), component =>
 			{
 				P62_GameManager_309_AL game = (P62_GameManager_309_AL)component;
-				NumberLabels(game.nullNumScrollValue1Object, game.nullNumScrollValue10Object, game.equationNumScrollValue1Object, game.equationNumScrollValue10Object);
+				NumberScrollers(game, game.submitButtonObject, game.nullNumScrollValue10Object, game.nullNumScrollValue1Object, game.equationNumScrollValue10Object, game.equationNumScrollValue1Object);
 				// The correct-answer window shows up to ten of each food, icons tagged "Eight".
 				foreach (GameObject foods in new[] { game.answerNullFoodObjectParent, game.answerEquationFood1ObjectParent, game.answerEquationFood2ObjectParent })
 					foreach (Transform food in Places(foods.transform, "Food", 10))

@@ -41,7 +41,7 @@ namespace Galrevia.Player
 				}
 			})
 			&& AddScene(typeof(P13_GameManager_128), component =>
-				NumberLabels(((P13_GameManager_128)component).scrollerValue1Object, ((P13_GameManager_128)component).scrollerValue10Object))
+				NumberScrollers((P13_GameManager_128)component, ((P13_GameManager_128)component).submitButtonObject, ((P13_GameManager_128)component).scrollerValue10Object, ((P13_GameManager_128)component).scrollerValue1Object))
 			&& AddScene(typeof(P31_GameManager_207_ver2), component =>
 			{
 				// Each fruit's button carries its topping.
@@ -247,7 +247,7 @@ namespace Galrevia.Player
 			&& AddScene(typeof(P62_GameManager_309), component =>
 			{
 				P62_GameManager_309 game = (P62_GameManager_309)component;
-				NumberLabels(game.nullNumScrollValue1Object, game.nullNumScrollValue10Object, game.equationNumScrollValue1Object, game.equationNumScrollValue10Object);
+				NumberScrollers(game, game.submitButtonObject, game.nullNumScrollValue10Object, game.nullNumScrollValue1Object, game.equationNumScrollValue10Object, game.equationNumScrollValue1Object);
 			})
 			&& AddScene(typeof(P22_GameManager_315), component =>
 			{
@@ -689,21 +689,49 @@ namespace Galrevia.Player
 			return trigger;
 		}
 
-		/// <summary>Each scroller's labels 0 to 9, one under another, 100 units apart.</summary>
-		static void NumberLabels(params GameObject[] scrollers)
+		/// <summary>
+		/// The number scrollers of planets 128 and 309, given in pairs (tens, units; a second pair above the first), at the
+		/// screen's lower right, the game's submit button right of them, drawn at a button's size and tapped to
+		/// OnClickSubmitButton. Each scroller's window (numberScrollerMainParent, which the code shows and hides by its scale)
+		/// holds its scroll view, whose panel clips the numbers 0 to 9, one under another 100 units apart in its grid, to three
+		/// about the window's middle; NGUI centres the nearest one on release (UICenterOnChild on the grid), so the number there
+		/// stands at the panel's clip offset the code reads. The window carries the box a user drags, its drag view moving the
+		/// scroll view, its press and release calling the game's OnDraggingScrollBar and OnReleaseScrollBar.
+		/// </summary>
+		static void NumberScrollers(MonoBehaviour game, GameObject submit, params GameObject[] scrollers)
 		{
-			foreach (GameObject scroller in scrollers)
+			for (int s = 0; s < scrollers.Length; s++)
 			{
-				P62_NumberScroller_309 numbers = scroller.GetComponent<P62_NumberScroller_309>();
+				P62_NumberScroller_309 numbers = scrollers[s].GetComponent<P62_NumberScroller_309>();
+				scrollers[s].transform.localPosition = new Vector3(500f + 140f * (s % 2), -300f + 400f * (s / 2), 0f);
+				GameObject window = numbers.numberScrollerMainParent;
+				numbers.scrollViewObject.transform.SetParent(window.transform, false);
+				numbers.numberLabelsParent.transform.SetParent(numbers.scrollViewObject.transform, false);
+				UIPanel panel = numbers.scrollViewObject.GetComponent<UIPanel>();
+				panel.clipping = UIDrawCall.Clipping.SoftClip;
+				panel.baseClipRegion = new Vector4(0f, 0f, 120f, 300f);
+				UIScrollView view = numbers.scrollViewObject.AddComponent<UIScrollView>();
+				view.movement = UIScrollView.Movement.Vertical;
+				UIGrid grid = numbers.numberLabelsParent.GetComponent<UIGrid>();
+				grid.arrangement = UIGrid.Arrangement.Vertical;
+				grid.cellHeight = 100f;
+				numbers.numberLabelsParent.AddComponent<UICenterOnChild>();
 				for (int i = 0; i < 10; i++)
 				{
-					GameObject label = new GameObject("Number" + i);
-					label.transform.parent = numbers.numberLabelsParent.transform;
+					GameObject label = Child("Number" + i, numbers.numberLabelsParent.transform).gameObject;
 					label.transform.localPosition = new Vector3(0f, -100f * i, 0f);
 					label.AddComponent<UILabel>().text = i.ToString();
 					numbers.numberLabelObjectList.Add(label);
 				}
+				window.AddComponent<BoxCollider>().size = new Vector3(120f, 300f, 0f);
+				window.AddComponent<UIDragScrollView>().scrollView = view;
+				UIEventTrigger pressed = window.AddComponent<UIEventTrigger>();
+				pressed.onPress.Add(new EventDelegate(game, "OnDraggingScrollBar"));
+				pressed.onRelease.Add(new EventDelegate(game, "OnReleaseScrollBar"));
 			}
+			submit.transform.localPosition = new Vector3(820f, -300f, 0f);
+			N1Need<UISprite>(submit).SetDimensions(200, 120);
+			Tapped(submit, game, "OnClickSubmitButton");
 		}
 	}
 }

@@ -505,28 +505,14 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.PlayToGameOver(game, () => DrawThrough(game, 1, 2, 3), "Points, lines and angles");
 		}
 
-		/// <summary>Drags the count's tens and ones scrollers until the value's digits sit at their panels' centres and lets go, then submit.</summary>
-		static void CountFood(P62_GameManager_309_AL game, int value)
-		{
-			foreach (System.ValueTuple<GameObject, int> dial in new[] { (game.nullNumScrollValue10Object, value / 10 % 10), (game.nullNumScrollValue1Object, value % 10) })
-			{
-				game.OnDraggingScrollBar();
-				P62_NumberScroller_309 scroller = dial.Item1.GetComponent<P62_NumberScroller_309>();
-				scroller.scrollViewObject.GetComponent<UIPanel>().clipOffset = scroller.numberLabelObjectList[dial.Item2].transform.localPosition;
-				game.OnReleaseScrollBar();
-				EngineLoop.Run(0.5f);
-			}
-			game.OnClickSubmitButton();
-		}
-
 		[Fact]
 		public void P309_CountsTheFoodOnTheTables()
 		{
 			P62_GameManager_309_AL game = AdaptiveLearningPlay.Start<P62_GameManager_309_AL>();
 			// The first table's one food is the count asked for.
 			Assert.Equal(1, Scene.Get<int>(game, "totalAnswer"));
-			AdaptiveLearningPlay.AnswerRight(game, () => CountFood(game, 1));
-			AdaptiveLearningPlay.PlayToGameOver(game, () => CountFood(game, 12), "Add and subtract to count");
+			AdaptiveLearningPlay.AnswerRight(game, () => GamesN3Tests.Dial(game.submitButtonObject, 1, game.nullNumScrollValue10Object, game.nullNumScrollValue1Object));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => GamesN3Tests.Dial(game.submitButtonObject, 12, game.nullNumScrollValue10Object, game.nullNumScrollValue1Object), "Add and subtract to count");
 			Assert.Equal("12", game.userAnswerString);
 		}
 
@@ -927,26 +913,12 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.PlayToGameOver(game, () => DialDecimal(game, 1), "Multiply decimals");
 		}
 
-		/// <summary>Drags each scroller until the digit's label of the value sits at its panel's centre and lets go, then submit.</summary>
-		static void DialNumber(P13_GameManager_128_AL game, int value)
-		{
-			foreach (System.ValueTuple<GameObject, int> dial in new[] { (game.scrollerValue10Object, value / 10 % 10), (game.scrollerValue1Object, value % 10) })
-			{
-				game.OnDraggingScrollBar();
-				P62_NumberScroller_309 scroller = dial.Item1.GetComponent<P62_NumberScroller_309>();
-				scroller.scrollViewObject.GetComponent<UIPanel>().clipOffset = scroller.numberLabelObjectList[dial.Item2].transform.localPosition;
-				game.OnReleaseScrollBar();
-				EngineLoop.Run(0.5f);
-			}
-			game.OnClickSubmitButton();
-		}
-
 		[Fact]
 		public void P128_DialsTheMissingNumberOfTheFractions()
 		{
 			P13_GameManager_128_AL game = AdaptiveLearningPlay.Start<P13_GameManager_128_AL>();
-			AdaptiveLearningPlay.AnswerRight(game, () => DialNumber(game, 3));
-			AdaptiveLearningPlay.PlayToGameOver(game, () => DialNumber(game, 4), "Equivalent fractions");
+			AdaptiveLearningPlay.AnswerRight(game, () => GamesN3Tests.Dial(game.submitButtonObject, 3, game.scrollerValue10Object, game.scrollerValue1Object));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => GamesN3Tests.Dial(game.submitButtonObject, 4, game.scrollerValue10Object, game.scrollerValue1Object), "Equivalent fractions");
 		}
 
 		/// <summary>Holds the screen and moves the finger across the places of the pieces of the question's path in order, leaving

@@ -133,26 +133,48 @@ namespace Galrevia.Tests
 			using (GamesN3.Serve(out P13_GameManager_128 game))
 			{
 				int Answer() => int.Parse(GamesN3.Answer(game));
-				GamesN1.Answer(game, true, () => { Dial(game, Answer()); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, true, () => Dial(game.submitButtonObject, Answer(), game.scrollerValue10Object, game.scrollerValue1Object));
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { Dial(game, Answer() + 1); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, false, () => Dial(game.submitButtonObject, Answer() + 1, game.scrollerValue10Object, game.scrollerValue1Object));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { Dial(game, Answer() + 1); game.OnClickSubmitButton(); });
+				GamesN1.Finish(game, () => Dial(game.submitButtonObject, Answer() + 1, game.scrollerValue10Object, game.scrollerValue1Object));
 			}
 		}
 
-		/// <summary>Drags each scroller until the digit's label sits at its panel's centre and lets go.</summary>
-		static void Dial(P13_GameManager_128 game, int value)
+		/// <summary>
+		/// The value dialed on the tens and units scrollers (planets 128 and 309), once they are shown: each pressed where its
+		/// window is drawn and dragged as NGUI sends it, 20 pixels at a time, until the digit is the number nearest the window's
+		/// middle, held there (submit hides while a scroller is held), let go (the scroller centres that number, the one the
+		/// code reads); submit tapped where drawn once it is back.
+		/// </summary>
+		public static void Dial(GameObject submit, int value, GameObject tens, GameObject units)
 		{
-			EngineLoop.Run(2f);
-			foreach (System.ValueTuple<GameObject, int> dial in new[] { (game.scrollerValue10Object, value / 10 % 10), (game.scrollerValue1Object, value % 10) })
+			foreach (System.ValueTuple<GameObject, int> dial in new[] { (tens, value / 10 % 10), (units, value % 10) })
 			{
-				game.OnDraggingScrollBar();
 				P62_NumberScroller_309 scroller = dial.Item1.GetComponent<P62_NumberScroller_309>();
-				scroller.scrollViewObject.GetComponent<UIPanel>().clipOffset = scroller.numberLabelObjectList[dial.Item2].transform.localPosition;
-				game.OnReleaseScrollBar();
-				EngineLoop.Run(0.5f);
+				GameObject window = scroller.numberScrollerMainParent;
+				GameObject number = scroller.numberLabelObjectList[dial.Item2];
+				Assert.True(EngineLoop.RunUntil(() => scroller.isActivated && window.transform.localScale == Vector3.one, 10f));
+				float off() => UICamera.mainCamera.WorldToScreenPoint(window.transform.position).y - UICamera.mainCamera.WorldToScreenPoint(number.transform.position).y;
+				GameScene.AssertPressable(window);
+				UICamera.currentTouch = new UICamera.MouseOrTouch { pos = Input.mousePosition, pressed = window };
+				UICamera.Notify(window, "OnPress", true);
+				for (int steps = 0; Mathf.Abs(off()) > 30f && steps < 100; steps++)
+				{
+					UICamera.currentTouch.delta = new Vector2(0f, Mathf.Sign(off()) * 20f);
+					UICamera.Notify(window, "OnDrag", UICamera.currentTouch.delta);
+				}
+				EngineLoop.Run(0.2f);
+				Assert.Equal(Vector3.zero, submit.transform.localScale);
+				UICamera.Notify(window, "OnPress", false);
+				UICamera.currentTouch = null;
+				EngineLoop.Run(1f);
+				Assert.InRange(off(), -1f, 1f);
+				GameScene.AssertPressable(window, number);
 			}
+			Assert.True(EngineLoop.RunUntil(() => submit.transform.localScale == Vector3.one, 2f));
+			GameScene.AssertPressable(submit);
+			GameScene.Tap(submit);
 		}
 
 		[Fact]
@@ -837,29 +859,22 @@ namespace Galrevia.Tests
 			using (GamesN3.Serve(out P62_GameManager_309 game))
 			{
 				int Total() => Scene.Get<int>(game, "totalAnswer");
-				GamesN1.Answer(game, true, () => { Dial(game, Total()); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, true, () => Dial(game, Total()));
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { Dial(game, Total() + 1); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, false, () => Dial(game, Total() + 1));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { Dial(game, Total() + 1); game.OnClickSubmitButton(); });
+				GamesN1.Finish(game, () => Dial(game, Total() + 1));
 			}
 		}
 
-		/// <summary>Drags the tens and units scrollers of the question's kind (a plain total at difficulty 1, else the equation's) to the value.</summary>
+		/// <summary>Dials the value on the tens and units scrollers of the question's kind (a plain total at difficulty 1, else the equation's) and submits.</summary>
 		static void Dial(P62_GameManager_309 game, int value)
 		{
-			EngineLoop.Run(2f);
 			bool plain = Scene.Get<P62_GameManager_309.ResponseQuestion_P309>(game, "currentQuestionClass").difficulty == "1";
-			GameObject[] scrollers = plain ? new[] { game.nullNumScrollValue10Object, game.nullNumScrollValue1Object } : new[] { game.equationNumScrollValue10Object, game.equationNumScrollValue1Object };
-			int[] digits = { value / 10 % 10, value % 10 };
-			for (int i = 0; i < 2; i++)
-			{
-				game.OnDraggingScrollBar();
-				P62_NumberScroller_309 scroller = scrollers[i].GetComponent<P62_NumberScroller_309>();
-				scroller.scrollViewObject.GetComponent<UIPanel>().clipOffset = scroller.numberLabelObjectList[digits[i]].transform.localPosition;
-				game.OnReleaseScrollBar();
-				EngineLoop.Run(0.5f);
-			}
+			if (plain)
+				Dial(game.submitButtonObject, value, game.nullNumScrollValue10Object, game.nullNumScrollValue1Object);
+			else
+				Dial(game.submitButtonObject, value, game.equationNumScrollValue10Object, game.equationNumScrollValue1Object);
 		}
 
 
