@@ -415,10 +415,30 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_P256_AL), component => ((GameManager_P256_AL)component).AmmoCount = 5)
 			&& AddScene(typeof(GameManager_P265_AL), component =>
 			{
-				// The pause menu waits shrunk away and the hint window hidden while the round plays.
+				// The pause menu waits shrunk away and the hint window hidden while the round plays. The three aliens float
+				// under alienmove, at half size so that every place the code sends them to (the jump of the one shot, the
+				// attack on the mathling) is on the screen; its AlienFloat clip takes each in turn to rest 1.5 s where the shot
+				// meets it (P265Aims: "=" right, ">" middle, "<" left), the other two resting then at the others' places.
 				GameManager_P265_AL game = (GameManager_P265_AL)component;
 				game.pausemenu.transform.localScale = Vector3.zero;
 				game.hintwindow.SetActive(false);
+				game.alienmove.transform.localScale = new Vector3(0.5f, 0.5f, 1f);
+				AnimationClip floating = new AnimationClip("AlienFloat", 6f) { wrapMode = WrapMode.Loop };
+				game.alienmove.runtimeAnimatorController = new RuntimeAnimatorController { name = "P265_Aliens" }.State(floating);
+				GameObject[] aliens = { game.sign1, game.sign2, game.sign3 };
+				for (int i = 0; i < 3; i++)
+				{
+					aliens[i].transform.SetParent(game.alienmove.transform, false);
+					AnimationCurve x = new AnimationCurve();
+					for (int turn = 0; turn <= 3; turn++)
+					{
+						x.AddKey(2f * turn, P265Aims[(6 + 2 * turn - i) % 3]);
+						if (turn < 3)
+							x.AddKey(2f * turn + 1.5f, P265Aims[(6 + 2 * turn - i) % 3]);
+					}
+					floating.SetCurve(aliens[i].name, typeof(Transform), "localPosition.x", x);
+					floating.SetCurve(aliens[i].name, typeof(Transform), "localPosition.y", AnimationCurve.Constant(0f, 6f, 500f));
+				}
 			})
 			&& AddScene(typeof(GameManager_P273_AL), component =>
 			{
@@ -1325,6 +1345,9 @@ namespace Galrevia.Player
 			Child("back", submit);
 			Child("answer", submit).gameObject.AddComponent<TweenAlpha>();
 		}
+
+		/// <summary>Where P265_AL's shot meets each alien ("=", "&gt;", "&lt;"): the middle of the band its code reads.</summary>
+		public static readonly float[] P265Aims = { 320f, 0f, -320f };
 
 		static T Get<T>(Component owner, string name)
 		{

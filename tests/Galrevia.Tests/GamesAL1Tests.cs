@@ -248,14 +248,16 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => game.Answering(GamesAL1.Question(game).answer == ">" ? "<" : ">")), "Compare products of fractions and whole numbers");
 		}
 
-		/// <summary>Taps the screen low down while the alien with the sign floats in its band (the others away).</summary>
+		/// <summary>Waits until the alien with the sign floats to rest where the shot meets it (SceneBuilder.P265Aims), drawn on the
+		/// screen's upper half, then taps the screen's lower half below it, as the player fires.</summary>
 		static void Shoot(GameManager_P265_AL game, string sign)
 		{
-			GameObject[] aliens = { game.sign1, game.sign2, game.sign3 };
 			int chosen = System.Array.IndexOf(new[] { "=", ">", "<" }, sign);
-			for (int i = 0; i < 3; i++)
-				aliens[i].transform.localPosition = new Vector3(i == chosen ? 300f - 300f * i : 2000f, 0f, 0f);
-			Input.SetMousePosition(new Vector3(0f, 100f, 0f));
+			GameObject alien = new[] { game.sign1, game.sign2, game.sign3 }[chosen];
+			Assert.True(EngineLoop.RunUntil(() => Mathf.Abs(alien.transform.localPosition.x - Galrevia.Player.SceneBuilder.P265Aims[chosen]) < 1f, 10f), sign + " never floats where the shot meets it");
+			Vector3 at = UICamera.mainCamera.WorldToScreenPoint(alien.transform.position);
+			Assert.True(at.x > 0f && at.x < Screen.width && at.y > Screen.height / 2 && at.y < Screen.height, sign + " is drawn at " + at);
+			Input.SetMousePosition(new Vector3(at.x, 100f, 0f));
 			Input.SetMouseButton(0, true);
 			EngineLoop.Step();
 			Input.SetMouseButton(0, false);
@@ -268,9 +270,9 @@ namespace Galrevia.Tests
 			Assert.Equal("0.5 0.45", game.q1basic.text + " " + game.q2basic.text);
 			Assert.True(GamesAL1.Answer(() => Shoot(game, ">")));
 			Assert.Equal("0.3 0.30", game.q1basic.text + " " + game.q2basic.text);
-			Assert.False(GamesAL1.Answer(() => Shoot(game, ">")));
+			Assert.False(GamesAL1.Answer(() => Shoot(game, "<")));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
-			Assert.Equal(">", GamesAL1.Answers[1].answer);
+			Assert.Equal("<", GamesAL1.Answers[1].answer);
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Shoot(game, GamesAL1.Question(game).answer == ">" ? "<" : ">")), "Compare decimals, fractions and place values");
 		}
 
