@@ -363,10 +363,23 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P229_AL), component =>
 			{
-				// The fly button takes touches on its two colliders.
+				// As the jetpack runs have it: the fly button lifts the game's own mathling (its body and animator) while held,
+				// its pressed look hidden until a press shows it; drawn at the lower left, it takes touches on its colliders (the
+				// two its code turns on and off, and flycollider). The submit button (submitcollider's) is drawn at the lower right
+				// and tapped to SubmitAnswer.
 				GameManager_P229_AL game = (GameManager_P229_AL)component;
-				game.flybutton.gameObject.AddComponent<BoxCollider2D>();
-				game.flybutton.gameObject.AddComponent<BoxCollider2D>();
+				ComparisonFlyButton_AL fly = game.flybutton;
+				InPlace(fly, "character", game.character);
+				InPlace(fly, "characteranim", game.characteranim);
+				fly.pressed.SetActive(false);
+				fly.transform.localPosition = new Vector3(-700f, -350f, 0f);
+				fly.gameObject.AddComponent<UI2DSprite>().SetDimensions(200, 200);
+				fly.gameObject.AddComponent<BoxCollider2D>();
+				InPlace(game, "flycollider", fly.gameObject.AddComponent<BoxCollider2D>());
+				GameObject submit = game.submitcollider.gameObject;
+				submit.transform.localPosition = new Vector3(700f, -350f, 0f);
+				submit.AddComponent<UI2DSprite>().SetDimensions(240, 120);
+				Tapped(submit, game, nameof(GameManager_P229_AL.SubmitAnswer));
 			})
 			&& AddScene(typeof(GameManager_P242_AL), component =>
 			{

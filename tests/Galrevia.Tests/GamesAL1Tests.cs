@@ -597,12 +597,15 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Hang(game.drag3)), "Find equivalent fractions");
 		}
 
-		/// <summary>Flies the jetpack to the lane of the sign (its height), then presses submit.</summary>
-		static void Fly(GameManager_P229_AL game, string sign)
+		/// <summary>Presses the fly button where it is drawn, which pushes the game's own mathling up (no physics lifts it out of
+		/// its lane, the lowest: "&lt;"), lets go, and taps submit where it is drawn.</summary>
+		static void Fly(GameManager_P229_AL game)
 		{
-			float height = sign == ">" ? 100f : sign == "=" ? -200f : -500f;
-			game.character.transform.localPosition = new Vector3(game.character.transform.localPosition.x, height, 0f);
-			game.SubmitAnswer();
+			GameScene.AssertPressable(game.flybutton.gameObject);
+			GameScene.Tap(game.flybutton.gameObject, 0.2f);
+			Assert.True(game.character.velocity.y > 0f);
+			GameScene.AssertPressable(game.submitcollider.gameObject);
+			GameScene.Tap(game.submitcollider.gameObject);
 		}
 
 		[Fact]
@@ -610,12 +613,12 @@ namespace Galrevia.Tests
 		{
 			GameManager_P229_AL game = GamesAL1.Open<GameManager_P229_AL>();
 			Assert.Equal("45 ? 54", game.leftpanellabel.text + " " + game.middlepanellabel.text + " " + game.rightpanellabel.text);
-			Assert.True(GamesAL1.Answer(() => Fly(game, "<")));
+			Assert.True(GamesAL1.Answer(() => Fly(game)));
 			Assert.Equal("80 ? 80", game.leftpanellabel.text + " " + game.middlepanellabel.text + " " + game.rightpanellabel.text);
-			Assert.False(GamesAL1.Answer(() => Fly(game, ">")));
+			Assert.False(GamesAL1.Answer(() => Fly(game)));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
-			Assert.Equal(">", GamesAL1.Answers[1].answer);
-			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Fly(game, GamesAL1.Question(game).answer == ">" ? "<" : ">")), "Compare numbers and expressions with <, = and >");
+			Assert.Equal("<", GamesAL1.Answers[1].answer);
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Fly(game)), "Compare numbers and expressions with <, = and >");
 		}
 
 		/// <summary>
