@@ -44,11 +44,47 @@ namespace Galrevia.Player
 				NumberLabels(((P13_GameManager_128)component).scrollerValue1Object, ((P13_GameManager_128)component).scrollerValue10Object))
 			&& AddScene(typeof(P31_GameManager_207_ver2), component =>
 			{
-				// Each fruit's button carries its topping.
+				// Each fruit's button carries its topping; pressed, its event trigger calls OnPressingIngredientButton with it,
+				// let go, OnReleaseIngredientButton. The places a round's one, two or three buttons go to stand in a row below the
+				// box a topping is let go in, 200 units apart; they come in from its left. Each cake's pieces stand under it (the
+				// cake under its shape) round the box's middle, 300 units out, their colliders ("Ten") apart; the dragged topping
+				// starts over no piece. The submit button is drawn at the lower right and tapped to OnClickSubmitButton.
 				P31_GameManager_207_ver2 game = (P31_GameManager_207_ver2)component;
 				GameObject[] buttons = { game.orangeButtonObject, game.cherryButtonObject, game.kiwiButtonObject, game.peachButtonObject, game.blueBerryButtonObject, game.mangoButtonObject };
 				for (int i = 0; i < buttons.Length; i++)
+				{
 					buttons[i].AddComponent<PartitionCakeScript>().buttonToppyingType = (P31_GameManager_207_ver2.ToppingType)(i + 1);
+					UIEventTrigger trigger = buttons[i].AddComponent<UIEventTrigger>();
+					EventDelegate press = new EventDelegate(game, nameof(P31_GameManager_207_ver2.OnPressingIngredientButton));
+					press.parameters[0].value = buttons[i];
+					trigger.onPress.Add(press);
+					trigger.onRelease.Add(new EventDelegate(game, nameof(P31_GameManager_207_ver2.OnReleaseIngredientButton)));
+				}
+				game.initialButtonPosition.transform.localPosition = new Vector3(-900f, -480f, 0f);
+				foreach (GameObject[] row in new[] { new[] { game.oneButtonPosition }, game.twoButtonPositionArray, game.threeButtonPositionArray })
+					for (int i = 0; i < row.Length; i++)
+						row[i].transform.localPosition = new Vector3(200f * i - 100f * (row.Length - 1), -480f, 0f);
+				foreach (FieldInfo field in typeof(P31_GameManager_207_ver2).GetFields())
+				{
+					if (!field.Name.EndsWith("PiecesArray") || !(field.GetValue(game) is GameObject[] pieces) || pieces.Length == 0)
+						continue;
+					string name = field.Name.Substring(0, field.Name.Length - "PiecesArray".Length);
+					Transform cake = ((GameObject)typeof(P31_GameManager_207_ver2).GetField(name + "Parent").GetValue(game)).transform;
+					cake.SetParent((name.StartsWith("rect") ? game.rectangleCakeParent : game.circleCakeParent).transform, false);
+					for (int i = 0; i < pieces.Length; i++)
+					{
+						float angle = Mathf.PI * (0.5f - 2f * (i + 0.5f) / pieces.Length);
+						pieces[i].transform.SetParent(cake, false);
+						pieces[i].transform.localPosition = new Vector3(Mathf.Cos(angle), Mathf.Sin(angle), 0f) * 300f;
+						Carries(pieces[i].GetComponent<PartitionCakeScript>().colliderWidget, "Ten");
+					}
+				}
+				PartitionCakeScript topping = game.draggedToppingSpriteObject.GetComponent<PartitionCakeScript>();
+				UnityEngine.Object.DestroyImmediate(topping.collidedCakePieces);
+				topping.collidedCakePieces = null;
+				game.submitButtonObject.transform.localPosition = new Vector3(700f, -400f, 0f);
+				game.submitButtonObject.AddComponent<UI2DSprite>().SetDimensions(240, 120);
+				Tapped(game.submitButtonObject, game, nameof(P31_GameManager_207_ver2.OnClickSubmitButton));
 			})
 			&& AddScene(typeof(P20_GameManager_125), component =>
 			{

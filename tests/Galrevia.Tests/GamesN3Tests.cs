@@ -195,31 +195,62 @@ namespace Galrevia.Tests
 		{
 			using (GamesN3.Serve(out P31_GameManager_207_ver2 game))
 			{
-				// Wrong: the cake sent without its toppings.
-				GamesN1.Answer(game, true, () => { Top(game); game.OnClickSubmitButton(); });
+				// A topping let go halfway to the cake meets no piece and tops none.
+				GamesN1.Answer(game, true, () =>
+				{
+					Assert.True(EngineLoop.RunUntil(() => Shown(game), 10f));
+					Assert.False(TopPiece(game, game.button1ToppingType, 0, 0.5f));
+					Assert.False(game.currentQuestionCakePiecesArray[0].GetComponent<PartitionCakeScript>().isOccupied);
+					Assert.Equal(0, EngineLoop.ExceptionCount);
+					Top(game);
+					Submit(game);
+				});
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { EngineLoop.Run(2f); game.OnClickSubmitButton(); });
+				// Wrong: the cake sent without its toppings.
+				GamesN1.Answer(game, false, () => Submit(game));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { EngineLoop.Run(2f); game.OnClickSubmitButton(); });
+				GamesN1.Finish(game, () => Submit(game));
 			}
 		}
 
-		/// <summary>Drags each button's topping onto as many cake pieces as it asks for, one piece each.</summary>
+		/// <summary>
+		/// Presses the topping's button where it is drawn and moves the finger the share of the way to the cake piece (the topping
+		/// under it meets each piece's collider it is then over), then lets go. True if it met any.
+		/// </summary>
+		static bool TopPiece(P31_GameManager_207_ver2 game, P31_GameManager_207_ver2.ToppingType type, int piece, float share = 1f)
+		{
+			GameObject button = System.Array.Find(new[] { game.orangeButtonObject, game.cherryButtonObject, game.kiwiButtonObject, game.peachButtonObject, game.blueBerryButtonObject, game.mangoButtonObject },
+				b => b.GetComponent<PartitionCakeScript>().buttonToppyingType == type);
+			GameObject[] pieces = game.currentQuestionCakePiecesArray.Select(p => p.GetComponent<PartitionCakeScript>().colliderWidget).ToArray();
+			bool met = GameScene.PressAndMoveOver(button, game.draggedToppingSpriteObject, pieces[piece], share, pieces);
+			EngineLoop.RunFrames(2);
+			return met;
+		}
+
+		/// <summary>Once the buttons are in (Shown), drags each button's topping onto as many cake pieces as it asks for, one piece
+		/// each.</summary>
 		static void Top(P31_GameManager_207_ver2 game)
 		{
-			EngineLoop.Run(2f);
-			GameObject[] buttons = { game.orangeButtonObject, game.cherryButtonObject, game.kiwiButtonObject, game.peachButtonObject, game.blueBerryButtonObject, game.mangoButtonObject };
+			Assert.True(EngineLoop.RunUntil(() => Shown(game), 10f));
 			P31_GameManager_207_ver2.ToppingType[] types = { game.button1ToppingType, game.button2ToppingType, game.button3ToppingType };
 			int piece = 0;
 			for (int i = 0; i < 3; i++)
 				for (int n = Scene.Get<int>(game, "answerTopping" + (i + 1)); n > 0 && types[i] != P31_GameManager_207_ver2.ToppingType.NONE; n--)
-				{
-					game.OnPressingIngredientButton(System.Array.Find(buttons, b => b.GetComponent<PartitionCakeScript>().buttonToppyingType == types[i]));
-					game.draggedToppingSpriteObject.transform.localPosition = Vector3.zero;
-					game.draggedToppingSpriteObject.GetComponent<PartitionCakeScript>().collidedCakePieces = game.currentQuestionCakePiecesArray[piece++];
-					game.OnReleaseIngredientButton();
-					EngineLoop.RunFrames(2);
-				}
+					Assert.True(TopPiece(game, types[i], piece++));
+		}
+
+		/// <summary>Taps submit where it is drawn once the game shows it (Shown).</summary>
+		static void Submit(P31_GameManager_207_ver2 game)
+		{
+			Assert.True(EngineLoop.RunUntil(() => Shown(game), 10f));
+			GameScene.AssertPressable(game.submitButtonObject);
+			GameScene.Tap(game.submitButtonObject);
+		}
+
+		/// <summary>The question is in: the black cover gone, the buttons landed and submit shown.</summary>
+		static bool Shown(P31_GameManager_207_ver2 game)
+		{
+			return !game.blackCoverSpriteObject.activeSelf && game.submitButtonObject.transform.localScale == Vector3.one;
 		}
 
 		/// <summary>

@@ -321,14 +321,32 @@ namespace Galrevia.Tests.Support
 
 		/// <summary>
 		/// The finger moved by the screen pixels from where it is the share of the way to the place, the game moving its piece
-		/// under it; once the piece is over the place's collider, the piece's trigger handler meets it. True if it met.
+		/// under it; once the piece is over the place's collider (or, given the parts, over each one's), the piece's trigger
+		/// handler meets it. True if it met.
 		/// </summary>
-		public static bool MoveOver(GameObject piece, GameObject place, float share = 1f)
+		public static bool MoveOver(GameObject piece, GameObject place, float share = 1f, params GameObject[] parts)
 		{
 			Vector3 from = Input.mousePosition;
 			Input.SetMousePosition(from + (UICamera.mainCamera.WorldToScreenPoint(place.transform.position) - from) * share);
 			EngineLoop.RunFrames(2);
-			return Meet(piece, piece.transform, place);
+			return Meet(piece, piece.transform, parts.Length > 0 ? parts : new[] { place });
+		}
+
+		/// <summary>
+		/// The button pressed where it is drawn (the UI camera's ray there meets it) and held while the finger moves the share of
+		/// the way to the place, the game moving its piece under it and the place (or the parts given) meeting it (MoveOver),
+		/// then let go. True if the piece met any.
+		/// </summary>
+		public static bool PressAndMoveOver(GameObject button, GameObject piece, GameObject place, float share = 1f, params GameObject[] parts)
+		{
+			Input.SetMouseButton(0, true);
+			PointAt(button);
+			Xunit.Assert.Same(button, UICamera.hoveredObject);
+			UICamera.Notify(button, "OnPress", true);
+			bool met = MoveOver(piece, place, share, parts);
+			UICamera.Notify(button, "OnPress", false);
+			Input.SetMouseButton(0, false);
+			return met;
 		}
 
 		/// <summary>The parts whose colliders what the piece moves is over meet the piece's trigger handler (each one's own
