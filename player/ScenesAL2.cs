@@ -600,7 +600,7 @@ namespace Galrevia.Player
 			{
 				// Each fruit's button carries its topping; the six wait in a row below the screen. The places a round's one, two
 				// or three buttons go to stand in a row below the box a topping is let go in (OnReleaseIngredientButton), 200
-				// units apart; they come in from its left.
+				// units apart; they come in from its left. The buttons are pressed and let go, and submit tapped, as P31_207_ver2's.
 				P31_GameManager_207_AL game = (P31_GameManager_207_AL)component;
 				GameObject[] buttons = { game.orangeButtonObject, game.cherryButtonObject, game.kiwiButtonObject, game.peachButtonObject, game.blueBerryButtonObject, game.mangoButtonObject };
 				for (int i = 0; i < buttons.Length; i++)
@@ -608,6 +608,7 @@ namespace Galrevia.Player
 					buttons[i].AddComponent<P31_CakeScript_207_AL>().buttonToppyingType = (P31_GameManager_207_AL.ToppingType)(i + 1);
 					buttons[i].transform.localPosition = new Vector3(-500f + 200f * i, -700f, 0f);
 				}
+				ToppingButtons(game, buttons, game.submitButtonObject);
 				game.initialButtonPosition.transform.localPosition = new Vector3(-900f, -500f, 0f);
 				foreach (GameObject[] row in new[] { new[] { game.oneButtonPosition }, game.twoButtonPositionArray, game.threeButtonPositionArray })
 					for (int i = 0; i < row.Length; i++)

@@ -52,14 +52,8 @@ namespace Galrevia.Player
 				P31_GameManager_207_ver2 game = (P31_GameManager_207_ver2)component;
 				GameObject[] buttons = { game.orangeButtonObject, game.cherryButtonObject, game.kiwiButtonObject, game.peachButtonObject, game.blueBerryButtonObject, game.mangoButtonObject };
 				for (int i = 0; i < buttons.Length; i++)
-				{
 					buttons[i].AddComponent<PartitionCakeScript>().buttonToppyingType = (P31_GameManager_207_ver2.ToppingType)(i + 1);
-					UIEventTrigger trigger = buttons[i].AddComponent<UIEventTrigger>();
-					EventDelegate press = new EventDelegate(game, nameof(P31_GameManager_207_ver2.OnPressingIngredientButton));
-					press.parameters[0].value = buttons[i];
-					trigger.onPress.Add(press);
-					trigger.onRelease.Add(new EventDelegate(game, nameof(P31_GameManager_207_ver2.OnReleaseIngredientButton)));
-				}
+				ToppingButtons(game, buttons, game.submitButtonObject);
 				game.initialButtonPosition.transform.localPosition = new Vector3(-900f, -480f, 0f);
 				foreach (GameObject[] row in new[] { new[] { game.oneButtonPosition }, game.twoButtonPositionArray, game.threeButtonPositionArray })
 					for (int i = 0; i < row.Length; i++)
@@ -82,9 +76,6 @@ namespace Galrevia.Player
 				PartitionCakeScript topping = game.draggedToppingSpriteObject.GetComponent<PartitionCakeScript>();
 				UnityEngine.Object.DestroyImmediate(topping.collidedCakePieces);
 				topping.collidedCakePieces = null;
-				game.submitButtonObject.transform.localPosition = new Vector3(700f, -400f, 0f);
-				game.submitButtonObject.AddComponent<UI2DSprite>().SetDimensions(240, 120);
-				Tapped(game.submitButtonObject, game, nameof(P31_GameManager_207_ver2.OnClickSubmitButton));
 			})
 			&& AddScene(typeof(P20_GameManager_125), component =>
 			{
@@ -582,6 +573,26 @@ namespace Galrevia.Player
 				MonoBehaviour option = Array.Find(options[i].GetComponents<MonoBehaviour>(), script => FindField(script.GetType(), moved) != null);
 				Get<GameObject>(option, moved).transform.localPosition = starts[i].transform.localPosition;
 			}
+		}
+
+		/// <summary>
+		/// The cake-topping games (P31_207_ver2, its adaptive mode): each fruit button's event trigger calls the game's
+		/// OnPressingIngredientButton with it when pressed and OnReleaseIngredientButton when let go; the submit button is drawn
+		/// at the lower right and tapped to OnClickSubmitButton.
+		/// </summary>
+		static void ToppingButtons(MonoBehaviour game, GameObject[] buttons, GameObject submit)
+		{
+			foreach (GameObject button in buttons)
+			{
+				UIEventTrigger trigger = button.AddComponent<UIEventTrigger>();
+				EventDelegate press = new EventDelegate(game, "OnPressingIngredientButton");
+				press.parameters[0].value = button;
+				trigger.onPress.Add(press);
+				trigger.onRelease.Add(new EventDelegate(game, "OnReleaseIngredientButton"));
+			}
+			submit.transform.localPosition = new Vector3(700f, -400f, 0f);
+			submit.AddComponent<UI2DSprite>().SetDimensions(240, 120);
+			Tapped(submit, game, "OnClickSubmitButton");
 		}
 
 		/// <summary>

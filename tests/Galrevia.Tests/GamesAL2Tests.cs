@@ -978,17 +978,14 @@ namespace Galrevia.Tests
 		}
 
 		/// <summary>
-		/// Presses the topping's button and moves the finger by the screen pixels the share of the way to the cake piece (the
-		/// topping under it meets the piece's collider once over it), then lets go. True if it met the piece.
+		/// Presses the topping's button where it is drawn and moves the finger by the screen pixels the share of the way to the
+		/// cake piece (the topping under it meets the piece's collider once over it), then lets go. True if it met the piece.
 		/// </summary>
 		static bool TopPiece(P31_GameManager_207_AL game, P31_GameManager_207_AL.ToppingType type, int piece, float share = 1f)
 		{
 			GameObject button = System.Array.Find(new[] { game.orangeButtonObject, game.cherryButtonObject, game.kiwiButtonObject, game.peachButtonObject, game.blueBerryButtonObject, game.mangoButtonObject },
 				b => b.GetComponent<P31_CakeScript_207_AL>().buttonToppyingType == type);
-			GameScene.PointAt(button);
-			game.OnPressingIngredientButton(button);
-			bool met = GameScene.MoveOver(game.draggedToppingSpriteObject, game.currentQuestionCakeSliceScriptList[piece].colliderWidget, share);
-			game.OnReleaseIngredientButton();
+			bool met = GameScene.PressAndMoveOver(button, game.draggedToppingSpriteObject, game.currentQuestionCakeSliceScriptList[piece].colliderWidget, share);
 			EngineLoop.RunFrames(2);
 			return met;
 		}
@@ -1001,7 +998,15 @@ namespace Galrevia.Tests
 			for (int i = 0; i < 3; i++)
 				for (int n = Scene.Get<int>(game, "answerTopping" + (i + 1)); n > 0 && types[i] != P31_GameManager_207_AL.ToppingType.NONE; n--)
 					Assert.True(TopPiece(game, types[i], piece++));
-			game.OnClickSubmitButton();
+			SubmitCake(game);
+		}
+
+		/// <summary>Taps submit where it is drawn once the game shows it.</summary>
+		static void SubmitCake(P31_GameManager_207_AL game)
+		{
+			Assert.True(EngineLoop.RunUntil(() => game.submitButtonObject.transform.localScale == Vector3.one, 10f));
+			GameScene.AssertPressable(game.submitButtonObject);
+			GameScene.Tap(game.submitButtonObject);
 		}
 
 		[Fact]
@@ -1016,7 +1021,7 @@ namespace Galrevia.Tests
 				Top(game);
 			});
 			// Wrong: the cake sent without its toppings.
-			AdaptiveLearningPlay.PlayToGameOver(game, game.OnClickSubmitButton, "Partition shapes into equal shares");
+			AdaptiveLearningPlay.PlayToGameOver(game, () => SubmitCake(game), "Partition shapes into equal shares");
 		}
 
 		/// <summary>
