@@ -1359,7 +1359,7 @@ namespace Galrevia.Player
 			Child("answer", submit).gameObject.AddComponent<TweenAlpha>();
 		}
 
-		/// <summary>Where P265_AL's shot meets each alien ("=", "&gt;", "&lt;"): the middle of the band its code reads.</summary>
+		/// <summary>Where P265_AL's shot meets each alien ("=", "&gt;", "&lt;"): in the band of x its code reads for that alien.</summary>
 		public static readonly float[] P265Aims = { 320f, 0f, -320f };
 
 		static T Get<T>(Component owner, string name)
