@@ -368,10 +368,23 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P229_AL), component =>
 			{
-				// The fly button takes touches on its two colliders.
+				// As the jetpack runs have it: the fly button lifts the game's own mathling (its body and animator) while held,
+				// its pressed look hidden until a press shows it; drawn at the lower left, it takes touches on its colliders (the
+				// two its code turns on and off, and flycollider). The submit button (submitcollider's) is drawn at the lower right
+				// and tapped to SubmitAnswer.
 				GameManager_P229_AL game = (GameManager_P229_AL)component;
-				game.flybutton.gameObject.AddComponent<BoxCollider2D>();
-				game.flybutton.gameObject.AddComponent<BoxCollider2D>();
+				ComparisonFlyButton_AL fly = game.flybutton;
+				InPlace(fly, "character", game.character);
+				InPlace(fly, "characteranim", game.characteranim);
+				fly.pressed.SetActive(false);
+				fly.transform.localPosition = new Vector3(-700f, -350f, 0f);
+				fly.gameObject.AddComponent<UI2DSprite>().SetDimensions(200, 200);
+				fly.gameObject.AddComponent<BoxCollider2D>();
+				InPlace(game, "flycollider", fly.gameObject.AddComponent<BoxCollider2D>());
+				GameObject submit = game.submitcollider.gameObject;
+				submit.transform.localPosition = new Vector3(700f, -350f, 0f);
+				submit.AddComponent<UI2DSprite>().SetDimensions(240, 120);
+				Tapped(submit, game, nameof(GameManager_P229_AL.SubmitAnswer));
 			})
 			&& AddScene(typeof(GameManager_P242_AL), component =>
 			{
@@ -420,10 +433,30 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_P256_AL), component => ((GameManager_P256_AL)component).AmmoCount = 5)
 			&& AddScene(typeof(GameManager_P265_AL), component =>
 			{
-				// The pause menu waits shrunk away and the hint window hidden while the round plays.
+				// The pause menu waits shrunk away and the hint window hidden while the round plays. The three aliens float
+				// under alienmove, at half size so that every place the code sends them to (the jump of the one shot, the
+				// attack on the mathling) is on the screen; its AlienFloat clip takes each in turn to rest 1.5 s where the shot
+				// meets it (P265Aims: "=" right, ">" middle, "<" left), the other two resting then at the others' places.
 				GameManager_P265_AL game = (GameManager_P265_AL)component;
 				game.pausemenu.transform.localScale = Vector3.zero;
 				game.hintwindow.SetActive(false);
+				game.alienmove.transform.localScale = new Vector3(0.5f, 0.5f, 1f);
+				AnimationClip floating = new AnimationClip("AlienFloat", 6f) { wrapMode = WrapMode.Loop };
+				game.alienmove.runtimeAnimatorController = new RuntimeAnimatorController { name = "P265_Aliens" }.State(floating);
+				GameObject[] aliens = { game.sign1, game.sign2, game.sign3 };
+				for (int i = 0; i < 3; i++)
+				{
+					aliens[i].transform.SetParent(game.alienmove.transform, false);
+					AnimationCurve x = new AnimationCurve();
+					for (int turn = 0; turn <= 3; turn++)
+					{
+						x.AddKey(2f * turn, P265Aims[(6 + 2 * turn - i) % 3]);
+						if (turn < 3)
+							x.AddKey(2f * turn + 1.5f, P265Aims[(6 + 2 * turn - i) % 3]);
+					}
+					floating.SetCurve(aliens[i].name, typeof(Transform), "localPosition.x", x);
+					floating.SetCurve(aliens[i].name, typeof(Transform), "localPosition.y", AnimationCurve.Constant(0f, 6f, 500f));
+				}
 			})
 			&& AddScene(typeof(GameManager_P273_AL), component =>
 			{
@@ -1373,6 +1406,9 @@ namespace Galrevia.Player
 			Child("back", submit);
 			Child("answer", submit).gameObject.AddComponent<TweenAlpha>();
 		}
+
+		/// <summary>Where P265_AL's shot meets each alien ("=", "&gt;", "&lt;"): in the band of x its code reads for that alien.</summary>
+		public static readonly float[] P265Aims = { 320f, 0f, -320f };
 
 		static T Get<T>(Component owner, string name)
 		{

@@ -247,14 +247,16 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => game.Answering(GamesAL1.Question(game).answer == ">" ? "<" : ">")), "Compare products of fractions and whole numbers");
 		}
 
-		/// <summary>Taps the screen low down while the alien with the sign floats in its band (the others away).</summary>
+		/// <summary>Waits until the alien with the sign floats to rest where the shot meets it (SceneBuilder.P265Aims), drawn on the
+		/// screen's upper half, then taps the screen's lower half below it, as the player fires.</summary>
 		static void Shoot(GameManager_P265_AL game, string sign)
 		{
-			GameObject[] aliens = { game.sign1, game.sign2, game.sign3 };
 			int chosen = System.Array.IndexOf(new[] { "=", ">", "<" }, sign);
-			for (int i = 0; i < 3; i++)
-				aliens[i].transform.localPosition = new Vector3(i == chosen ? 300f - 300f * i : 2000f, 0f, 0f);
-			Input.SetMousePosition(new Vector3(0f, 100f, 0f));
+			GameObject alien = new[] { game.sign1, game.sign2, game.sign3 }[chosen];
+			Assert.True(EngineLoop.RunUntil(() => Mathf.Abs(alien.transform.localPosition.x - Galrevia.Player.SceneBuilder.P265Aims[chosen]) < 1f, 10f), sign + " never floats where the shot meets it");
+			Vector3 at = UICamera.mainCamera.WorldToScreenPoint(alien.transform.position);
+			Assert.True(at.x > 0f && at.x < Screen.width && at.y > Screen.height / 2 && at.y < Screen.height, sign + " is drawn at " + at);
+			Input.SetMousePosition(new Vector3(at.x, 100f, 0f));
 			Input.SetMouseButton(0, true);
 			EngineLoop.Step();
 			Input.SetMouseButton(0, false);
@@ -267,9 +269,9 @@ namespace Galrevia.Tests
 			Assert.Equal("0.5 0.45", game.q1basic.text + " " + game.q2basic.text);
 			Assert.True(GamesAL1.Answer(() => Shoot(game, ">")));
 			Assert.Equal("0.3 0.30", game.q1basic.text + " " + game.q2basic.text);
-			Assert.False(GamesAL1.Answer(() => Shoot(game, ">")));
+			Assert.False(GamesAL1.Answer(() => Shoot(game, "<")));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
-			Assert.Equal(">", GamesAL1.Answers[1].answer);
+			Assert.Equal("<", GamesAL1.Answers[1].answer);
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Shoot(game, GamesAL1.Question(game).answer == ">" ? "<" : ">")), "Compare decimals, fractions and place values");
 		}
 
@@ -609,12 +611,15 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Hang(game.drag3)), "Find equivalent fractions");
 		}
 
-		/// <summary>Flies the jetpack to the lane of the sign (its height), then presses submit.</summary>
-		static void Fly(GameManager_P229_AL game, string sign)
+		/// <summary>Presses the fly button where it is drawn, which pushes the game's own mathling up (no physics lifts it out of
+		/// its lane, the lowest: "&lt;"), lets go, and taps submit where it is drawn.</summary>
+		static void Fly(GameManager_P229_AL game)
 		{
-			float height = sign == ">" ? 100f : sign == "=" ? -200f : -500f;
-			game.character.transform.localPosition = new Vector3(game.character.transform.localPosition.x, height, 0f);
-			game.SubmitAnswer();
+			GameScene.AssertPressable(game.flybutton.gameObject);
+			GameScene.Tap(game.flybutton.gameObject, 0.2f);
+			Assert.True(game.character.velocity.y > 0f);
+			GameScene.AssertPressable(game.submitcollider.gameObject);
+			GameScene.Tap(game.submitcollider.gameObject);
 		}
 
 		[Fact]
@@ -622,12 +627,12 @@ namespace Galrevia.Tests
 		{
 			GameManager_P229_AL game = GamesAL1.Open<GameManager_P229_AL>();
 			Assert.Equal("45 ? 54", game.leftpanellabel.text + " " + game.middlepanellabel.text + " " + game.rightpanellabel.text);
-			Assert.True(GamesAL1.Answer(() => Fly(game, "<")));
+			Assert.True(GamesAL1.Answer(() => Fly(game)));
 			Assert.Equal("80 ? 80", game.leftpanellabel.text + " " + game.middlepanellabel.text + " " + game.rightpanellabel.text);
-			Assert.False(GamesAL1.Answer(() => Fly(game, ">")));
+			Assert.False(GamesAL1.Answer(() => Fly(game)));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
-			Assert.Equal(">", GamesAL1.Answers[1].answer);
-			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Fly(game, GamesAL1.Question(game).answer == ">" ? "<" : ">")), "Compare numbers and expressions with <, = and >");
+			Assert.Equal("<", GamesAL1.Answers[1].answer);
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Fly(game)), "Compare numbers and expressions with <, = and >");
 		}
 
 		/// <summary>
