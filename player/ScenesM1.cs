@@ -493,13 +493,13 @@ namespace Galrevia.Player
 		}
 
 		/// <summary>
-		/// A junk machine's controls as a user works them: its knobs in a row across the screen's lower half, 250 apart, each
-		/// turned by NGUI's drag of its box (UIDragObject: the knob reads the box's place each frame); its submit lever at the
-		/// lower right, the handle standing 200 high with its knob on top, tapped to the handler given.
+		/// A junk machine's controls as a user works them: its knobs (if it has any) in a row across the screen's lower half, 250
+		/// apart, each turned by NGUI's drag of its box (UIDragObject: the knob reads the box's place each frame); its submit lever
+		/// at the lower right, the handle standing 200 high with its knob on top, tapped to the handler given.
 		/// </summary>
 		static void JunkControls(Component game, string submit)
 		{
-			AnswerKnob_JunkRecycler[] knobs = Get<AnswerKnob_JunkRecycler[]>(game, "listAnswerKnob");
+			AnswerKnob_JunkRecycler[] knobs = (AnswerKnob_JunkRecycler[])FindField(game.GetType(), "listAnswerKnob")?.GetValue(game) ?? new AnswerKnob_JunkRecycler[0];
 			for (int i = 0; i < knobs.Length; i++)
 			{
 				knobs[i].transform.localPosition = new Vector3(250f * (i - (knobs.Length - 1) / 2f), -300f, 0f);

@@ -104,7 +104,6 @@ namespace Galrevia.Player
 				GameManager_JunkComparatorV2 game = (GameManager_JunkComparatorV2)component;
 				N1JunkMachine(game, 3);
 				Array.Resize(ref game.spriteMeasureJunk, 2);
-				JunkControls(game, nameof(GameManager_JunkComparatorV2.TapButtonSubmit));
 			})
 			&& AddScene(typeof(GameManager_JunkEstimatorV2), component =>
 			{
@@ -513,8 +512,8 @@ namespace Galrevia.Player
 		}
 
 		/// <summary>
-		/// The junk machines: their arrays' entries, the tweens of the failure smoke, and knobs that turn a notch per
-		/// 10 pixels dragged.
+		/// The junk machines: their arrays' entries, the tweens of the failure smoke, knobs that turn a notch per 10 pixels
+		/// dragged, and their controls as a user works them (JunkControls; each submits by TapButtonSubmit).
 		/// </summary>
 		static void N1JunkMachine(Component game, int count)
 		{
@@ -523,6 +522,7 @@ namespace Galrevia.Player
 			AnswerKnob_JunkRecycler[] knobs = (AnswerKnob_JunkRecycler[])FindField(game.GetType(), "listAnswerKnob")?.GetValue(game);
 			foreach (AnswerKnob_JunkRecycler knob in knobs ?? new AnswerKnob_JunkRecycler[0])
 				knob.dragRequirementToSwitch = 10f;
+			JunkControls(game, "TapButtonSubmit");
 		}
 
 		/// <summary>

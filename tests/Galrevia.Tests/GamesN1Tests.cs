@@ -435,10 +435,8 @@ namespace Galrevia.Tests
 			using (GamesN1.ServeFiveTimes("0", "id", "1", "question", "300", "question_unit", "m", "answer_1", "3", "answer_1_unit", "m", "answer_2", "0", "answer_2_unit", "cm"))
 			{
 				GameManager_JunkConverterV2 game = GamesN1.Start<GameManager_JunkConverterV2>(true);
-				AnswerKnob_JunkRecycler ones = game.listAnswerKnob[3];
-				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => { TurnKnob(ones, 3); game.TapButtonSubmit(); },
-					() => { TurnKnob(ones, 4); game.TapButtonSubmit(); },
-					() => { TurnKnob(ones, 1); game.TapButtonSubmit(); }));
+				System.Action<int> dial = ones => Dial(game, (3, () => game.labelCurrentValue[3].text == ones.ToString()));
+				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => dial(3), () => dial(4), () => dial(1)));
 			}
 		}
 
@@ -449,9 +447,8 @@ namespace Galrevia.Tests
 				"answer_option_1", "1", "answer_option_2", "0", "answer_option_3", "1", "answer_option_4", "0", "answer_option_5", "0"))
 			{
 				GameManager_JunkPlot3 game = GamesN1.Start<GameManager_JunkPlot3>(true);
-				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => { EngineLoop.Run(1f); game.TapButtonAnswerChange1Up(); game.TapButtonAnswerChange3Up(); game.TapButtonSubmit(); },
-					() => { EngineLoop.Run(1f); game.TapButtonAnswerChange1Up(); game.TapButtonSubmit(); },
-					() => { EngineLoop.Run(1f); game.TapButtonAnswerChange2Up(); game.TapButtonSubmit(); }));
+				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => Plot(game, 1, 0, 1, 0, 0), () => Plot(game, 1, 0, 0, 0, 0),
+					() => Plot(game, 0, 1, 0, 0, 0)));
 			}
 		}
 
@@ -462,16 +459,8 @@ namespace Galrevia.Tests
 				"answer_option_1", "0", "answer_option_2", "2", "answer_option_3", "0", "answer_option_4", "1", "answer_option_5", "0"))
 			{
 				GameManager_JunkPlot2 game = GamesN1.Start<GameManager_JunkPlot2>(true);
-				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () =>
-				{
-					EngineLoop.Run(1f);
-					game.TapButtonAnswerChange2Up();
-					game.TapButtonAnswerChange2Up();
-					game.TapButtonAnswerChange4Up();
-					game.TapButtonSubmit();
-				},
-					() => { EngineLoop.Run(1f); game.TapButtonAnswerChange2Up(); game.TapButtonSubmit(); },
-					() => { EngineLoop.Run(1f); game.TapButtonAnswerChange1Up(); game.TapButtonSubmit(); }));
+				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => Plot(game, 0, 2, 0, 1, 0), () => Plot(game, 0, 1, 0, 0, 0),
+					() => Plot(game, 1, 0, 0, 0, 0)));
 			}
 		}
 
@@ -482,16 +471,8 @@ namespace Galrevia.Tests
 				"answer_option_1", "0", "answer_option_2", "0", "answer_option_3", "2", "answer_option_4", "0", "answer_option_5", "1"))
 			{
 				GameManager_JunkPlot game = GamesN1.Start<GameManager_JunkPlot>(true);
-				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () =>
-				{
-					EngineLoop.Run(1f);
-					game.TapButtonAnswerChange3Up();
-					game.TapButtonAnswerChange3Up();
-					game.TapButtonAnswerChange5Up();
-					game.TapButtonSubmit();
-				},
-					() => { EngineLoop.Run(1f); game.TapButtonAnswerChange5Up(); game.TapButtonSubmit(); },
-					() => { EngineLoop.Run(1f); game.TapButtonAnswerChange1Up(); game.TapButtonSubmit(); }));
+				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => Plot(game, 0, 0, 2, 0, 1), () => Plot(game, 0, 0, 0, 0, 1),
+					() => Plot(game, 1, 0, 0, 0, 0)));
 			}
 		}
 
@@ -515,12 +496,8 @@ namespace Galrevia.Tests
 			using (GamesN1.ServeFiveTimes("0", "id", "1", "question", "Measure both", "question_unit", "cm", "answer_1", "3", "answer_1_unit", "cm", "answer_2", "2", "answer_2_unit", "cm"))
 			{
 				GameManager_JunkDifferenceV2 game = GamesN1.Start<GameManager_JunkDifferenceV2>(true);
-				System.Action<int, int> dial = (first, second) =>
-				{
-					TurnKnobTo(game.listAnswerKnob[0], game.labelCurrentAnswer1, first);
-					TurnKnobTo(game.listAnswerKnob[1], game.labelCurrentAnswer2, second);
-					game.TapButtonSubmit();
-				};
+				System.Action<int, int> dial = (first, second) => Dial(game, (0, () => game.labelCurrentAnswer1.text == first.ToString()),
+					(1, () => game.labelCurrentAnswer2.text == second.ToString()));
 				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => dial(3, 2), () => dial(2, 2), () => dial(1, 1)));
 			}
 		}
@@ -681,25 +658,23 @@ namespace Galrevia.Tests
 			}
 		}
 
-		/// <summary>Turns a knob up until its label shows the value.</summary>
-		static void TurnKnobTo(AnswerKnob_JunkRecycler knob, UILabel label, int value)
+		/// <summary>
+		/// A junk machine's answer as a user dials it: once the question is in, each knob given turned by strokes dragged from
+		/// where its box is drawn until it shows what is wanted (Knob.TurnUntil), then the lever's knob tapped where drawn.
+		/// </summary>
+		static void Dial(Component game, params (int knob, System.Func<bool> shows)[] turns)
 		{
 			EngineLoop.Run(1f);
-			for (int i = 0; i < 50 && label.text.Split(' ')[0] != value.ToString(); i++)
-			{
-				knob.draggableBox.transform.localPosition = new Vector3(12f, 0f, 0f);
-				EngineLoop.RunFrames(3);
-			}
+			AnswerKnob_JunkRecycler[] knobs = Scene.Get<AnswerKnob_JunkRecycler[]>(game, "listAnswerKnob");
+			foreach ((int knob, System.Func<bool> shows) in turns)
+				Assert.True(Knob.TurnUntil(knobs[knob].draggableBox.gameObject, new Vector2(11f, 0f), shows));
+			GameScene.Tap(Scene.Get<UI2DSprite>(game, "spriteLeverKnobSubmit").gameObject);
 		}
 
-		/// <summary>Drags a knob one notch up at a time.</summary>
-		static void TurnKnob(AnswerKnob_JunkRecycler knob, int notches)
+		/// <summary>A junk plot's counts dialled, a knob for each point of the line plot (its count held by the game).</summary>
+		static void Plot(Component game, params int[] counts)
 		{
-			for (int i = 0; i < notches; i++)
-			{
-				knob.draggableBox.transform.localPosition = new Vector3(15f, 0f, 0f);
-				EngineLoop.RunFrames(3);
-			}
+			Dial(game, counts.Select((count, point) => (point, (System.Func<bool>)(() => Scene.Get<int[]>(game, "currentAnswer")[point] == count))).ToArray());
 		}
 
 		[Fact]
