@@ -338,7 +338,11 @@ namespace Galrevia.Player
 				HiddenUntilShown(component, "objectTutorialStep", "panelFeedback");
 			})
 			&& AddScene(typeof(GameManager3_JunkRecycler), component =>
-				M1JunkMachine(component, 4, "listSpriteJunk", "spriteMeasureJunkArrow", "spriteMeasureJunkArrowPivot", "spriteResultCorrect"))
+			{
+				M1JunkMachine(component, 4, "listSpriteJunk", "spriteMeasureJunkArrow", "spriteMeasureJunkArrowPivot", "spriteResultCorrect");
+				JunkToPick(component);
+				JunkControls(component, nameof(GameManager3_JunkRecycler.TapSubmit));
+			})
 			&& AddScene(typeof(GameManager_JunkConverter), component =>
 			{
 				M1JunkMachine(component, 4, "listSpriteJunk", "spriteResultCorrect");
@@ -510,6 +514,22 @@ namespace Galrevia.Player
 			handle.SetDimensions(40, 200);
 			knob.transform.localPosition = handle.transform.localPosition + Vector3.up * handle.height;
 			Tapped(knob.gameObject, (MonoBehaviour)game, submit);
+		}
+
+		/// <summary>
+		/// An estimator's junk as a user picks it: the pieces float in a row across the screen's upper half, 380 apart (the middle
+		/// ones 100 higher), the one picked brought below them, each tapped where drawn (its box the piece's drawn size) to its
+		/// TapObject handler.
+		/// </summary>
+		static void JunkToPick(Component game)
+		{
+			Put(game, "spriteMeasureJunkPositionInitial", new Vector3(0f, 150f, 0f));
+			Put(game, "spriteMeasureJunkPositionPerOther", new Vector3(380f, 0f, 0f));
+			Put(game, "spriteMeasureJunkPositionFloatTo", new Vector3(0f, 20f, 0f));
+			Put(game, "spriteMeasureJunkPositionSelected", new Vector3(0f, -150f, 0f));
+			UI2DSprite[] junk = Get<UI2DSprite[]>(game, "spriteMeasureJunk");
+			for (int i = 0; i < junk.Length; i++)
+				Tapped(junk[i].gameObject, (MonoBehaviour)game, "TapObject" + (i + 1));
 		}
 
 		/// <summary>The five steps of a bridge in a row, where its tiles snap to them (BridgeDrag's places from difficulty 3).</summary>

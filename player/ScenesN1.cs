@@ -109,6 +109,7 @@ namespace Galrevia.Player
 			{
 				N1JunkMachine(component, 4);
 				((GameManager_JunkEstimatorV2)component).pixelPerUnitPerDifficulty = new[] { 20, 20, 20, 20, 20 };
+				JunkToPick(component);
 			})
 			&& AddScene(typeof(GameManager_DigitalTimeV2), component =>
 			{

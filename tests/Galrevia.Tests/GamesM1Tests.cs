@@ -407,15 +407,16 @@ namespace Galrevia.Tests
 					Assert.True(EngineLoop.RunUntil(() => game.objectCurrentQuestionWindow.activeSelf && game.spriteReferenceObject.gameObject.activeSelf, 10f));
 					int length = int.Parse(game.labelCurrentQuestion.text.Split('\n')[1].Split(' ')[0]) * 20;
 					int junk = System.Array.FindIndex(game.spriteMeasureJunk, sprite => (sprite.width == length) == right);
-					typeof(GameManager3_JunkRecycler).GetMethod("TapObject" + (junk + 1)).Invoke(game, null);
+					EngineLoop.Run(1f);
+					GameScene.Tap(game.spriteMeasureJunk[junk].gameObject);
 					EngineLoop.RunFrames(1);
 					Assert.True(game.spriteLeverKnobGlow.gameObject.activeSelf);
-					game.TapSubmit();
+					GameScene.Tap(game.spriteLeverKnobSubmit.gameObject);
 				}
 				game.TutorialYes();
 				Pick(true);
 				Assert.True(EngineLoop.RunUntil(() => game.objectTutorialStep[2].activeSelf, 10f));
-				game.TapSubmit();
+				GameScene.Tap(game.spriteLeverKnobSubmit.gameObject);
 
 				Pick(true);
 				Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[0].activeSelf, 10f));
@@ -431,7 +432,7 @@ namespace Galrevia.Tests
 				string result = M1Games.PostedResult(server, "227", 20f);
 				Assert.Contains("\"correct\":\"0\"", result);
 				Assert.Equal("4000", game.labelPlayerScore.text);
-				M1Games.ResultPageShows("24972", "80%");
+				M1Games.ResultPageShows("24504", "80%");
 			}
 		}
 	

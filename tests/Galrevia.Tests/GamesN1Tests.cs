@@ -482,11 +482,15 @@ namespace Galrevia.Tests
 			using (GamesN1.ServeFiveTimes("0", "id", "1", "question", "Which junk is 6 units long?", "answer", "6", "answer_option", "3"))
 			{
 				GameManager_JunkEstimatorV2 game = GamesN1.Start<GameManager_JunkEstimatorV2>(true);
-				System.Action[] objects = { game.TapObject1, game.TapObject2, game.TapObject3, game.TapObject4 };
 				int Marked() => System.Array.FindIndex(game.spriteAnswerDisplayJunkArrow, arrow => arrow.gameObject.activeSelf);
-				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => { EngineLoop.Run(1.5f); objects[Marked()](); EngineLoop.RunFrames(2); game.TapButtonSubmit(); },
-					() => { EngineLoop.Run(1.5f); objects[(Marked() + 1) % 3](); EngineLoop.RunFrames(2); game.TapButtonSubmit(); },
-					() => { EngineLoop.Run(1.5f); objects[(Marked() + 1) % 3](); EngineLoop.RunFrames(2); game.TapButtonSubmit(); }));
+				System.Action<int> pick = shift =>
+				{
+					EngineLoop.Run(1.5f);
+					GameScene.Tap(game.spriteMeasureJunk[(Marked() + shift) % 3].gameObject);
+					EngineLoop.RunFrames(2);
+					GameScene.Tap(game.spriteLeverKnobSubmit.gameObject);
+				};
+				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => pick(0), () => pick(1), () => pick(1)));
 			}
 		}
 
