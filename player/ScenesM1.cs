@@ -519,10 +519,14 @@ namespace Galrevia.Player
 		/// <summary>
 		/// An estimator's junk as a user picks it: the pieces float in a row across the screen's upper half, 380 apart (the middle
 		/// ones 100 higher), the one picked brought below them, each tapped where drawn (its box the piece's drawn size) to its
-		/// TapObject handler.
+		/// TapObject handler; each junk sprite twice as long as it is wide (the code draws a piece its length long and as wide as
+		/// its sprite's shape gives).
 		/// </summary>
 		static void JunkToPick(Component game)
 		{
+			Sprite[] sprites = Get<Sprite[]>(game, "listSpriteJunk");
+			for (int i = 0; i < sprites.Length; i++)
+				sprites[i] = Sprite.Create(null, new Rect(0f, 0f, 200f, 100f), new Vector2(0.5f, 0.5f));
 			Put(game, "spriteMeasureJunkPositionInitial", new Vector3(0f, 150f, 0f));
 			Put(game, "spriteMeasureJunkPositionPerOther", new Vector3(380f, 0f, 0f));
 			Put(game, "spriteMeasureJunkPositionFloatTo", new Vector3(0f, 20f, 0f));

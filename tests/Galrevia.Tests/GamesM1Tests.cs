@@ -408,7 +408,7 @@ namespace Galrevia.Tests
 					int length = int.Parse(game.labelCurrentQuestion.text.Split('\n')[1].Split(' ')[0]) * 20;
 					int junk = System.Array.FindIndex(game.spriteMeasureJunk, sprite => (sprite.width == length) == right);
 					EngineLoop.Run(1f);
-					GameScene.Tap(game.spriteMeasureJunk[junk].gameObject);
+					GameScene.Tap(game.spriteMeasureJunk[junk].gameObject, 0f, right ? GameScene.OffCentre : Vector2.zero);
 					EngineLoop.RunFrames(1);
 					Assert.True(game.spriteLeverKnobGlow.gameObject.activeSelf);
 					GameScene.Tap(game.spriteLeverKnobSubmit.gameObject);

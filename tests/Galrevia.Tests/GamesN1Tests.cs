@@ -483,10 +483,11 @@ namespace Galrevia.Tests
 			{
 				GameManager_JunkEstimatorV2 game = GamesN1.Start<GameManager_JunkEstimatorV2>(true);
 				int Marked() => System.Array.FindIndex(game.spriteAnswerDisplayJunkArrow, arrow => arrow.gameObject.activeSelf);
+				// The junk of the given length (the longest) tapped at a user's aim off its centre, a short one at its centre.
 				System.Action<int> pick = shift =>
 				{
 					EngineLoop.Run(1.5f);
-					GameScene.Tap(game.spriteMeasureJunk[(Marked() + shift) % 3].gameObject);
+					GameScene.Tap(game.spriteMeasureJunk[(Marked() + shift) % 3].gameObject, 0f, shift == 0 ? GameScene.OffCentre : Vector2.zero);
 					EngineLoop.RunFrames(2);
 					GameScene.Tap(game.spriteLeverKnobSubmit.gameObject);
 				};
