@@ -350,7 +350,11 @@ namespace Galrevia.Player
 				HiddenUntilShown(component, "objectTutorialStep", "panelFeedback");
 			})
 			&& AddScene(typeof(GameManager3_JunkRecycler), component =>
-				M1JunkMachine(component, 4, "listSpriteJunk", "spriteMeasureJunkArrow", "spriteMeasureJunkArrowPivot", "spriteResultCorrect"))
+			{
+				M1JunkMachine(component, 4, "listSpriteJunk", "spriteMeasureJunkArrow", "spriteMeasureJunkArrowPivot", "spriteResultCorrect");
+				JunkToPick(component);
+				JunkControls(component, nameof(GameManager3_JunkRecycler.TapSubmit));
+			})
 			&& AddScene(typeof(GameManager_JunkConverter), component =>
 			{
 				M1JunkMachine(component, 4, "listSpriteJunk", "spriteResultCorrect");
@@ -516,13 +520,13 @@ namespace Galrevia.Player
 		}
 
 		/// <summary>
-		/// A junk machine's controls as a user works them: its knobs in a row across the screen's lower half, 250 apart, each
-		/// turned by NGUI's drag of its box (UIDragObject: the knob reads the box's place each frame); its submit lever at the
-		/// lower right, the handle standing 200 high with its knob on top, tapped to the handler given.
+		/// A junk machine's controls as a user works them: its knobs (if it has any) in a row across the screen's lower half, 250
+		/// apart, each turned by NGUI's drag of its box (UIDragObject: the knob reads the box's place each frame); its submit lever
+		/// at the lower right, the handle standing 200 high with its knob on top, tapped to the handler given.
 		/// </summary>
 		static void JunkControls(Component game, string submit)
 		{
-			AnswerKnob_JunkRecycler[] knobs = Get<AnswerKnob_JunkRecycler[]>(game, "listAnswerKnob");
+			AnswerKnob_JunkRecycler[] knobs = (AnswerKnob_JunkRecycler[])FindField(game.GetType(), "listAnswerKnob")?.GetValue(game) ?? new AnswerKnob_JunkRecycler[0];
 			for (int i = 0; i < knobs.Length; i++)
 			{
 				knobs[i].transform.localPosition = new Vector3(250f * (i - (knobs.Length - 1) / 2f), -300f, 0f);
@@ -533,6 +537,26 @@ namespace Galrevia.Player
 			handle.SetDimensions(40, 200);
 			knob.transform.localPosition = handle.transform.localPosition + Vector3.up * handle.height;
 			Tapped(knob.gameObject, (MonoBehaviour)game, submit);
+		}
+
+		/// <summary>
+		/// An estimator's junk as a user picks it: the pieces float in a row across the screen's upper half, 380 apart (the middle
+		/// ones 100 higher), the one picked brought below them, each tapped where drawn (its box the piece's drawn size) to its
+		/// TapObject handler; each junk sprite twice as long as it is wide (the code draws a piece its length long and as wide as
+		/// its sprite's shape gives).
+		/// </summary>
+		static void JunkToPick(Component game)
+		{
+			Sprite[] sprites = Get<Sprite[]>(game, "listSpriteJunk");
+			for (int i = 0; i < sprites.Length; i++)
+				sprites[i] = Sprite.Create(null, new Rect(0f, 0f, 200f, 100f), new Vector2(0.5f, 0.5f));
+			Put(game, "spriteMeasureJunkPositionInitial", new Vector3(0f, 150f, 0f));
+			Put(game, "spriteMeasureJunkPositionPerOther", new Vector3(380f, 0f, 0f));
+			Put(game, "spriteMeasureJunkPositionFloatTo", new Vector3(0f, 20f, 0f));
+			Put(game, "spriteMeasureJunkPositionSelected", new Vector3(0f, -150f, 0f));
+			UI2DSprite[] junk = Get<UI2DSprite[]>(game, "spriteMeasureJunk");
+			for (int i = 0; i < junk.Length; i++)
+				Tapped(junk[i].gameObject, (MonoBehaviour)game, "TapObject" + (i + 1));
 		}
 
 		/// <summary>The five steps of a bridge in a row, where its tiles snap to them (BridgeDrag's places from difficulty 3).</summary>
