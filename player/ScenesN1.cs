@@ -556,7 +556,7 @@ namespace Galrevia.Player
 			}
 		}
 
-		/// <summary>The clock games' clocks (DigitalTimeV2, TimesUpV2): a clock's press and release (an event trigger on it)
+		/// <summary>The clock games' clocks (DigitalTimeV2's, N2Clocks's): a clock's press and release (an event trigger on it)
 		/// tell the game a clock is dragged (DragClockOn: it stays where the drag takes it) and let go (DragClockOff: it is
 		/// taken if let go at the slot, else it goes back to its place).</summary>
 		static void N1ClocksDragged(Component game)

@@ -106,14 +106,11 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_TimeOutV2), N2Clocks)
 			&& AddScene(typeof(GameManager_TimesUpV2), component =>
 			{
-				// The slot stands on the screen, far enough above the clocks that one let go halfway is not taken, the answer
-				// slots and the slot's clock drawn there; the game hears of a clock's press and release (N1ClocksDragged).
+				// The answer slots are drawn at the slot, with the slot's clock.
 				N2Clocks(component);
 				GameManager_TimesUpV2 game = (GameManager_TimesUpV2)component;
-				game.positionClockSubmit.localPosition = new Vector3(0f, 450f, 0f);
-				foreach (GameObject slot in new[] { game.objectAnswerSlotDigital, game.objectAnswerSlotAnalog, game.objectClockSubmit.transform.parent.gameObject })
+				foreach (GameObject slot in new[] { game.objectAnswerSlotDigital, game.objectAnswerSlotAnalog })
 					slot.transform.localPosition = game.positionClockSubmit.localPosition;
-				N1ClocksDragged(game);
 			})
 			&& AddScene(typeof(GameManager_SpaceHighway), component =>
 			{
@@ -564,8 +561,9 @@ namespace Galrevia.Player
 
 		/// <summary>
 		/// The clock games: the tray, which slides in, holding four clocks side by side (each drawn clock on the piece dragged
-		/// with it: the code hides the one whose piece is let go in the slot), and the slot a clock is dragged into above
-		/// them, with its animator.
+		/// with it: the code hides the one whose piece is let go in the slot), whose press and release the game hears of
+		/// (N1ClocksDragged), and the slot a clock is dragged into above them on the screen, far enough that one let go halfway
+		/// is not taken, with its clock in its animator there.
 		/// </summary>
 		static void N2Clocks(Component game)
 		{
@@ -578,11 +576,14 @@ namespace Galrevia.Player
 				clocks[i].transform.localPosition = new Vector3(-450f + 300f * i, 0f, 0f);
 				drawn[i].transform.SetParent(clocks[i].transform, false);
 			}
-			((Transform)FindField(game.GetType(), "positionClockSubmit").GetValue(game)).localPosition = new Vector3(0f, 600f, 0f);
+			Transform slot = (Transform)FindField(game.GetType(), "positionClockSubmit").GetValue(game);
+			slot.localPosition = new Vector3(0f, 450f, 0f);
 			// The slot's clock sits in the animated holder that drops it on a wrong answer.
 			Transform holder = Child("ClockSlot", game.transform);
+			holder.localPosition = slot.localPosition;
 			holder.gameObject.AddComponent<Animator>();
 			((Component)FindField(game.GetType(), "objectClockSubmit").GetValue(game)).transform.SetParent(holder, false);
+			N1ClocksDragged(game);
 		}
 
 		/// <summary>

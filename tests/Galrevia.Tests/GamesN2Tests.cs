@@ -138,23 +138,29 @@ namespace Galrevia.Tests
 		[Fact]
 		public void TickTockV2_ClockShowingTheTimeDraggedIntoTheSlot()
 		{
-			GameManager_TickTockV2 game = GamesN1.Start<GameManager_TickTockV2>();
-			GamesN1.Answer(game, true, () => DragClock(game.listObjectClock, game.listDragClock, true, game.DragClockOn, game.DragClockOff));
-			Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-			// The tutorial's result cards show only on a tutorial answer.
-			Assert.DoesNotContain(game.objectTutorialResult, card => card.activeSelf);
-			GamesN1.Answer(game, false, () => DragClock(game.listObjectClock, game.listDragClock, false, game.DragClockOn, game.DragClockOff));
-			GamesN1.Finish(game, () => DragClock(game.listObjectClock, game.listDragClock, false, game.DragClockOn, game.DragClockOff));
+			using (GamesN1.ServeFiveTimes("0", "id", "1", "question", "9:30", "option_hour", "9", "option_minute", "30", "answer", ""))
+			{
+				GameManager_TickTockV2 game = GamesN1.Start<GameManager_TickTockV2>(true);
+				GamesN1.Answer(game, true, () => DragClock(game, true, 9, 30, true));
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				// The tutorial's result cards show only on a tutorial answer.
+				Assert.DoesNotContain(game.objectTutorialResult, card => card.activeSelf);
+				GamesN1.Answer(game, false, () => DragClock(game, false, 9, 30));
+				GamesN1.Finish(game, () => DragClock(game, false, 9, 30));
+			}
 		}
 
 		[Fact]
 		public void TellingTimeV2_ClockShowingTheTimeDraggedIntoTheSlot()
 		{
-			GameManager_TellingTimeV2 game = GamesN1.Start<GameManager_TellingTimeV2>();
-			GamesN1.Answer(game, true, () => DragClock(game.listObjectClock, game.listDragClock, true, game.DragClockOn, game.DragClockOff));
-			Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-			GamesN1.Answer(game, false, () => DragClock(game.listObjectClock, game.listDragClock, false, game.DragClockOn, game.DragClockOff));
-			GamesN1.Finish(game, () => DragClock(game.listObjectClock, game.listDragClock, false, game.DragClockOn, game.DragClockOff));
+			using (GamesN1.ServeFiveTimes("0", "id", "1", "question", "8 a.m.", "option_hour", "8", "option_minute", "0", "answer", ""))
+			{
+				GameManager_TellingTimeV2 game = GamesN1.Start<GameManager_TellingTimeV2>(true);
+				GamesN1.Answer(game, true, () => DragClock(game, true, 8, 0, true));
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				GamesN1.Answer(game, false, () => DragClock(game, false, 8, 0));
+				GamesN1.Finish(game, () => DragClock(game, false, 8, 0));
+			}
 		}
 
 		[Fact]
@@ -163,10 +169,10 @@ namespace Galrevia.Tests
 			using (GamesN1.ServeFiveTimes("0", "id", "1", "question", "3:30 p.m.", "option_hour", "3", "option_minute", "30", "answer", ""))
 			{
 				GameManager_TimeOutV2 game = GamesN1.Start<GameManager_TimeOutV2>(true);
-				GamesN1.Answer(game, true, () => DragClock(game.listObjectClock, game.listDragClock, true, game.DragClockOn, game.DragClockOff, 3, 30));
+				GamesN1.Answer(game, true, () => DragClock(game, true, 3, 30, true));
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => DragClock(game.listObjectClock, game.listDragClock, false, game.DragClockOn, game.DragClockOff, 3, 30));
-				GamesN1.Finish(game, () => DragClock(game.listObjectClock, game.listDragClock, false, game.DragClockOn, game.DragClockOff, 3, 30));
+				GamesN1.Answer(game, false, () => DragClock(game, false, 3, 30));
+				GamesN1.Finish(game, () => DragClock(game, false, 3, 30));
 			}
 		}
 
@@ -194,15 +200,23 @@ namespace Galrevia.Tests
 			}
 		}
 
-		/// <summary>Drags the clock showing the time (by default 6 o'clock, the dummy questions' time), or another, into the slot above the tray.</summary>
-		static void DragClock(ObjectClock_TellingTime[] clocks, UIDragObject[] drags, bool right, System.Action dragOn, System.Action dragOff, int hour = 6, int minute = 0)
+		/// <summary>Drags the clock showing the time, or another, from where it is drawn into the slot above the tray, where asked
+		/// let go halfway first (not taken); the slot's clock shows it there.</summary>
+		static void DragClock(dynamic game, bool right, int hour, int minute, bool halfwayFirst = false)
 		{
 			EngineLoop.Run(1.5f);
+			ObjectClock_TellingTime[] clocks = game.listObjectClock;
+			UIDragObject[] drags = game.listDragClock;
 			Quaternion hourHand = Quaternion.Euler(0f, 0f, hour * -30f - minute / 2f);
 			int pick = System.Array.FindIndex(clocks, c => (Quaternion.Angle(c.spriteAnalogHandHour.transform.localRotation, hourHand) < 1f) == right);
-			dragOn();
-			drags[pick].transform.localPosition = new Vector3(0f, 600f, 0f);
-			dragOff();
+			if (halfwayFirst)
+				GamesN1.ClockLetGoHalfway(drags[pick], game.positionClockSubmit, clocks[pick]);
+			GameScene.Place(drags[pick], game.positionClockSubmit);
+			// The time let go in the slot shows on the slot's clock, drawn there.
+			Component shown = game.objectClockSubmit;
+			Vector2 at = UICamera.mainCamera.WorldToScreenPoint(game.positionClockSubmit.position);
+			Assert.True(EngineLoop.RunUntil(() => shown.gameObject.activeInHierarchy, 2f), "the slot's clock did not show");
+			Assert.True(Vector2.Distance(at, UICamera.mainCamera.WorldToScreenPoint(shown.transform.position)) < 1f, "the slot's clock is drawn off the slot");
 		}
 
 		[Fact]
