@@ -447,11 +447,30 @@ namespace Galrevia.Player
 					}
 			});
 
-		/// <summary>The beaker's full height and the taps' pace (planet 243, normal and AL).</summary>
+		/// <summary>
+		/// The beaker's full height and the taps' pace (planet 243, normal and AL). Each tap's button, drawn 200 units square
+		/// left and right of the beaker, apart, is held to pour: its press and release go to the game's pair
+		/// (OnPressingLeftTapButton, OnReleaseLeftTapButton...). Submit, drawn 160 by 80 in the lower right, is tapped to the
+		/// game's handler.
+		/// </summary>
 		static void Beaker(Component game)
 		{
 			Put(game, "maxFillHeight", 750);
 			Put(game, "cooldownDuration", 0.5f);
+			foreach ((string side, float x) in new[] { ("Left", -600f), ("Right", 600f) })
+			{
+				GameObject tap = Get<GameObject>(game, side.ToLower() + "ButtonObject");
+				tap.transform.localPosition = new Vector3(x, 0f, 0f);
+				tap.AddComponent<UI2DSprite>().SetDimensions(200, 200);
+				tap.AddComponent<BoxCollider2D>();
+				UIEventTrigger trigger = tap.AddComponent<UIEventTrigger>();
+				trigger.onPress.Add(new EventDelegate((MonoBehaviour)game, "OnPressing" + side + "TapButton"));
+				trigger.onRelease.Add(new EventDelegate((MonoBehaviour)game, "OnRelease" + side + "TapButton"));
+			}
+			GameObject submit = Get<GameObject>(game, "submitButtonObject");
+			submit.transform.localPosition = new Vector3(700f, -400f, 0f);
+			submit.AddComponent<UI2DSprite>().SetDimensions(160, 80);
+			Tapped(submit, (MonoBehaviour)game, "OnClickSubmitButton");
 		}
 
 		/// <summary>

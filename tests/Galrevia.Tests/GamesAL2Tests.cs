@@ -93,24 +93,12 @@ namespace Galrevia.Tests
 		}
 
 	
-		/// <summary>Holds a tap until the beaker holds the given volume, then lets go.</summary>
-		static void Pour(P48_GameManager_243_AL game, bool left, int volume)
-		{
-			if (left)
-				game.OnPressingLeftTapButton();
-			else
-				game.OnPressingRightTapButton();
-			Assert.True(EngineLoop.RunUntil(() => game.currentVolumeAmount == volume, 30f));
-			game.OnReleaseLeftTapButton();
-			game.OnReleaseRightTapButton();
-		}
-
 		[Fact]
 		public void P243_PoursTheTwoTapsToTheAskedVolume()
 		{
 			P48_GameManager_243_AL game = AdaptiveLearningPlay.Start<P48_GameManager_243_AL>();
-			AdaptiveLearningPlay.AnswerRight(game, () => { Pour(game, true, 600); Pour(game, false, 800); game.OnClickSubmitButton(); });
-			AdaptiveLearningPlay.PlayToGameOver(game, () => { Pour(game, false, 100); game.OnClickSubmitButton(); }, "Add volumes");
+			AdaptiveLearningPlay.AnswerRight(game, () => { GamesN3.Pour(game, true, 600); GamesN3.Pour(game, false, 800); GameScene.Tap(game.submitButtonObject, off: GameScene.OffCentre); });
+			AdaptiveLearningPlay.PlayToGameOver(game, () => { GamesN3.Pour(game, false, 100); GameScene.Tap(game.submitButtonObject, off: GameScene.OffCentre); }, "Add volumes");
 		}
 	
 		/// <summary>

@@ -494,24 +494,12 @@ namespace Galrevia.Tests
 		{
 			using (GamesN3.Serve(out P48_GameManager_243 game))
 			{
-				GamesN1.Answer(game, true, () => { Pour(game, true, 600); Pour(game, false, 800); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, true, () => { GamesN3.Pour(game, true, 600); GamesN3.Pour(game, false, 800); GameScene.Tap(game.submitButtonObject, off: GameScene.OffCentre); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { Pour(game, false, 100); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, false, () => { GamesN3.Pour(game, false, 100); GameScene.Tap(game.submitButtonObject, off: GameScene.OffCentre); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { EngineLoop.Run(2f); Pour(game, false, 100); game.OnClickSubmitButton(); });
+				GamesN1.Finish(game, () => { EngineLoop.Run(2f); GamesN3.Pour(game, false, 100); GameScene.Tap(game.submitButtonObject, off: GameScene.OffCentre); });
 			}
-		}
-
-		/// <summary>Holds a tap until the beaker holds the given volume (of the question 800 from taps of 300 and 100), then lets go.</summary>
-		static void Pour(P48_GameManager_243 game, bool left, int volume)
-		{
-			if (left)
-				game.OnPressingLeftTapButton();
-			else
-				game.OnPressingRightTapButton();
-			Assert.True(EngineLoop.RunUntil(() => game.currentVolumeAmount == volume, 30f));
-			game.OnReleaseLeftTapButton();
-			game.OnReleaseRightTapButton();
 		}
 
 		[Fact]

@@ -85,6 +85,23 @@ namespace Galrevia.Tests.Support
 			GameScene.DragThrough(laser, place, share, axis == "X" ? new Vector2(0f, -way.y * share) : new Vector2(-way.x * share, 0f));
 		}
 
+		/// <summary>
+		/// Holds planet 243's tap (left or right; the game in both modes) as a user does: pressed where its button is drawn, at a
+		/// user's aim off its centre, once the UI camera's ray there meets it, held until the beaker holds the volume, then let go.
+		/// </summary>
+		public static void Pour(Component game, bool left, int volume)
+		{
+			GameObject tap = Scene.Get<GameObject>(game, (left ? "left" : "right") + "ButtonObject");
+			GameScene.PointAt(tap, GameScene.OffCentre);
+			Xunit.Assert.True(EngineLoop.RunUntil(() => UICamera.hoveredObject == tap, 10f), "the press met " + UICamera.hoveredObject?.name);
+			GameObject pressed = UICamera.hoveredObject;
+			Input.SetMouseButton(0, true);
+			UICamera.Notify(pressed, "OnPress", true);
+			Xunit.Assert.True(EngineLoop.RunUntil(() => Scene.Get<int>(game, "currentVolumeAmount") == volume, 30f));
+			Input.SetMouseButton(0, false);
+			UICamera.Notify(pressed, "OnPress", false);
+		}
+
 		static GameObject Laser(Component game, string axis)
 		{
 			return Scene.Get<GameObject>(game, "draggable" + axis + "Object");
