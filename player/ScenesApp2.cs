@@ -139,8 +139,12 @@ namespace Galrevia.Player
 			UnityEngine.Object.DestroyImmediate(hub.sceneCamera.gameObject);
 			hub.sceneCamera = UICamera.mainCamera.transform;
 			hub.sceneCamera.gameObject.AddComponent<TweenPosition>();
-			// The walk area over the hub's three rooms, as far as the bounds the scene gives the mathling.
+			// The walk area over the hub's three rooms, as far as the bounds the scene gives the mathling; held, it walks the
+			// mathling: its event trigger sends its press and release to the area's Button_OnPress and Button_OnRelease.
 			Hub_AreaManager area = (Hub_AreaManager)Create(typeof(Hub_AreaManager), null, hub.transform, scene, "maxXPos", 3000f);
+			UIEventTrigger held = area.GetComponent<UIEventTrigger>();
+			held.onPress.Add(new EventDelegate(area, nameof(Hub_AreaManager.Button_OnPress)));
+			held.onRelease.Add(new EventDelegate(area, nameof(Hub_AreaManager.Button_OnRelease)));
 			for (int i = 0; i < 3; i++)
 				area.list_Containers.Add(Child("Container" + i, area.transform));
 			// The interior's rooms are the walk area's containers: the exit, the start and the shop; the multiplayer door

@@ -173,12 +173,16 @@ namespace Galrevia.Tests
 				Hub_Noticeboard noticeboard = HubScene.Part<Hub_Noticeboard>();
 				Assert.True(noticeboard.noNotices.gameObject.activeSelf);
 
-				// Areas: held on the right of the screen, the mathling faces and walks right to the area's bound and the
-				// camera follows to its own; held on the left, it turns back and walks left.
+				// Areas: held on the right of the screen (a press there meets the walk area), the mathling faces and walks right
+				// to the area's bound and the camera follows to its own; held on the left, it turns back and walks left.
 				Hub_AreaManager area = HubScene.Part<Hub_AreaManager>();
 				Transform mathling = Hub_SceneManager.GetMathlingObj;
 				Input.SetMousePosition(new Vector3(Screen.width * 0.9f, Screen.height / 2f, 0f));
-				area.Button_OnPress();
+				Input.SetMouseButton(0, true);
+				EngineLoop.RunFrames(1);
+				GameObject held = UICamera.hoveredObject;
+				Assert.Same(area.gameObject, held);
+				UICamera.Notify(held, "OnPress", true);
 				EngineLoop.Run(6f);
 				float right = mathling.localPosition.x;
 				Assert.InRange(right, 2800f, 3000f);
@@ -186,9 +190,14 @@ namespace Galrevia.Tests
 				Assert.Equal(area.maxXCamPos, Hub_SceneManager.GetCameraObj.localPosition.x, 1f);
 				Input.SetMousePosition(new Vector3(Screen.width * 0.1f, Screen.height / 2f, 0f));
 				EngineLoop.Run(1f);
-				area.Button_OnRelease();
+				Input.SetMouseButton(0, false);
+				UICamera.Notify(held, "OnPress", false);
 				Assert.Equal(new Vector3(-1f, 1f, 1f), mathling.localScale);
 				Assert.True(mathling.localPosition.x < right - 500f);
+				// Let go, it no longer follows the pointer.
+				Input.SetMousePosition(new Vector3(Screen.width * 0.9f, Screen.height / 2f, 0f));
+				EngineLoop.Run(1f);
+				Assert.Equal(new Vector3(-1f, 1f, 1f), mathling.localScale);
 
 				// Fast travel: the floors the server keeps locked are greyed and cannot be tapped.
 				Hub_FastTravel travel = HubScene.Part<Hub_FastTravel>();
