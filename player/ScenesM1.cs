@@ -70,7 +70,7 @@ namespace Galrevia.Player
 		{
 			// The node each cell and passing digit is cloned from: its sprite (the ten digits, the blank, the three
 			// signs), the trigger it meets others with, the tween that carries it (at rest until played), its sound,
-			// its label first.
+			// its label first; a tap on a passing digit sends it up (Node_MoveUp) into the blank above it.
 			GameManager_StandardAlgorithm game = (GameManager_StandardAlgorithm)component;
 			Furnish(game);
 			// No title of its own: the result page names the planet.
@@ -79,6 +79,9 @@ namespace Galrevia.Player
 			Need(node, typeof(UI2DSprite), typeof(BoxCollider2D), typeof(TweenPosition), typeof(AudioSource), typeof(NodeManager));
 			node.GetComponent<TweenPosition>().enabled = false;
 			N1FillArrays(node.GetComponent<NodeManager>(), 14);
+			Tapped(node, node.GetComponent<NodeManager>(), nameof(NodeManager.Node_MoveUp));
+			// The digits pass along the bottom of the screen, under the grid, from its left to its right.
+			game.node_AnswerSpawner.transform.localPosition = new Vector3(-700f, -480f, 0f);
 			// The lines drawn along the rows are widgets, their lights sprites; the answer line and the arrows under
 			// the columns hold a label first, as the cells do (the game reads it from whatever stands in a column).
 			foreach (GameObject widget in new[] { game.ui_Line, game.node_Line })

@@ -972,22 +972,30 @@ namespace Galrevia.Tests
 				M1Games.Loaded(game.panel_Loading);
 				Assert.True(game.panel_TutorialConfirm.activeSelf);
 				game.Panel_ToGame();
-				// Each blank gets the digit the sum had there (once a wrong one): the passing digit is tapped, rises
-				// and meets the blank above it.
+				// Each blank gets the digit the sum had there (once a wrong one), the lower blanks first: the passing digit is
+				// tapped where it is drawn as it comes under the blank's column, rises, and meets the blank above it (the
+				// contacts made as its collider comes to overlap the cells').
 				void Fill(bool right)
 				{
-					foreach (Vector2 blank in game.grid_NodeBlank)
+					GameObject[] cells = game.grid_NodeArray.Cast<GameObject>().ToArray();
+					foreach (Vector2 blank in game.grid_NodeBlank.OrderByDescending(blank => blank.y))
 					{
 						GameObject cell = game.grid_NodeArray[(int)blank.x, (int)blank.y];
 						string digit = sum[(int)blank.y * 5 + (int)blank.x].ToString();
 						if (!right)
 							digit = digit == "1" ? "2" : "1";
+						float column = UICamera.mainCamera.WorldToScreenPoint(cell.transform.position).x;
 						Transform passing = null;
 						Assert.True(EngineLoop.RunUntil(() => (passing = game.node_AnswerSpawner.transform.Cast<Transform>()
-							.FirstOrDefault(answer => M1Games.Text(answer.GetChild(0).gameObject) == digit)) != null && passing.GetComponent<TweenPosition>().enabled, 15f));
-						passing.GetComponent<NodeManager>().Node_MoveUp();
-						passing.localPosition = new Vector3(passing.localPosition.x, cell.transform.localPosition.y + 1f, 0f);
-						passing.SendMessage("OnTriggerEnter2D", cell.GetComponent<BoxCollider2D>());
+							.FirstOrDefault(answer => M1Games.Text(answer.GetChild(0).gameObject) == digit)) != null && passing.GetComponent<TweenPosition>().enabled
+							&& Mathf.Abs(UICamera.mainCamera.WorldToScreenPoint(passing.position).x - column) < 10f, 30f));
+						GameScene.Tap(passing.gameObject, off: GameScene.OffCentre);
+						GameScene.Contacts contacts = new GameScene.Contacts(passing.GetComponents<Collider2D>(), cells);
+						for (int frame = 0; frame < 30 && passing.GetComponent<TweenPosition>().enabled; frame++)
+						{
+							EngineLoop.RunFrames(1);
+							contacts.Step();
+						}
 						Assert.Equal(digit, M1Games.Text(cell.transform.GetChild(0).gameObject));
 					}
 					game.Game_QuestionSubmit();
