@@ -986,7 +986,8 @@ namespace Galrevia.Player
 				game.node.gameObject.AddComponent<BoxCollider2D>();
 				game.node.gameObject.AddComponent<Animator>();
 				game.node.gameObject.AddComponent<AudioSource>();
-				game.node.gameObject.AddComponent<Node_P193_AL>();
+				// A tap on a conveyor tile sends it up (Node_MoveUp) into the blank above it.
+				Tapped(game.node.gameObject, game.node.gameObject.AddComponent<Node_P193_AL>(), nameof(Node_P193_AL.Node_MoveUp));
 				Child("label", game.node).gameObject.AddComponent<UILabel>();
 				for (int i = 0; i < 7; i++)
 					Child("line" + i, game.lineUI_Parent);

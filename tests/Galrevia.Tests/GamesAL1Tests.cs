@@ -1196,20 +1196,33 @@ namespace Galrevia.Tests
 		}
 
 		/// <summary>
-		/// Fills each blank of the grid with the conveyor tile of its digit (for the first, when wrong, the digit above): waits
-		/// for the tile on the belt, taps it up and lets it touch the blank; then presses submit.
+		/// Fills each blank of the grid, the lower first, with the conveyor tile of its digit (for the first, when wrong, the digit
+		/// above): waits for the tile to come along the belt under the blank's column, taps it where it is drawn, and lets it rise
+		/// into the blank (the contacts made as its collider comes to overlap the cells'); then presses submit.
 		/// </summary>
 		static void Fill(GameManager_P193_AL game, bool right)
 		{
 			string question = GamesAL1.Question(game).question;
-			for (int i = 0; i < game.list_Blanks.Count; i++)
+			GameObject[] cells = game.node_Parent.Cast<Transform>().Select(cell => cell.gameObject).ToArray();
+			bool wrong = !right;
+			foreach (Vector2 blank in game.list_Blanks.OrderByDescending(blank => blank.y))
 			{
-				int x = (int)game.list_Blanks[i].x, y = (int)game.list_Blanks[i].y;
-				Transform tile = game.answer_Parent.Find(((question[y * 5 + x] - '0' + (right || i > 0 ? 0 : 1)) % 10).ToString());
-				Assert.True(EngineLoop.RunUntil(() => tile.GetComponent<TweenPosition>().enabled, 30f));
-				tile.GetComponent<Node_P193_AL>().Node_MoveUp();
-				EngineLoop.Step();
-				tile.SendMessage("OnTriggerEnter2D", game.node_Parent.Find("Node [" + x + ", " + y + "]").GetComponent<BoxCollider2D>());
+				int x = (int)blank.x, y = (int)blank.y;
+				Transform cell = game.node_Parent.Find("Node [" + x + ", " + y + "]");
+				string digit = ((question[y * 5 + x] - '0' + (wrong ? 1 : 0)) % 10).ToString();
+				wrong = false;
+				Transform tile = game.answer_Parent.Find(digit);
+				float column = UICamera.mainCamera.WorldToScreenPoint(cell.position).x;
+				Assert.True(EngineLoop.RunUntil(() => tile.GetComponent<TweenPosition>().enabled
+					&& Mathf.Abs(UICamera.mainCamera.WorldToScreenPoint(tile.position).x - column) < 10f, 30f));
+				GameScene.Tap(tile.gameObject, off: GameScene.OffCentre);
+				GameScene.Contacts contacts = new GameScene.Contacts(tile.GetComponents<Collider2D>(), cells);
+				for (int frame = 0; frame < 30 && tile.GetComponent<TweenPosition>().enabled; frame++)
+				{
+					EngineLoop.RunFrames(1);
+					contacts.Step();
+				}
+				Assert.Equal(digit, cell.GetChild(0).GetComponent<UILabel>().text);
 			}
 			game.SubmitAnswer();
 		}
