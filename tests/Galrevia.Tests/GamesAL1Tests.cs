@@ -1211,17 +1211,7 @@ namespace Galrevia.Tests
 				Transform cell = game.node_Parent.Find("Node [" + x + ", " + y + "]");
 				string digit = ((question[y * 5 + x] - '0' + (wrong ? 1 : 0)) % 10).ToString();
 				wrong = false;
-				Transform tile = game.answer_Parent.Find(digit);
-				float column = UICamera.mainCamera.WorldToScreenPoint(cell.position).x;
-				Assert.True(EngineLoop.RunUntil(() => tile.GetComponent<TweenPosition>().enabled
-					&& Mathf.Abs(UICamera.mainCamera.WorldToScreenPoint(tile.position).x - column) < 10f, 30f));
-				GameScene.Tap(tile.gameObject, off: GameScene.OffCentre);
-				GameScene.Contacts contacts = new GameScene.Contacts(tile.GetComponents<Collider2D>(), cells);
-				for (int frame = 0; frame < 30 && tile.GetComponent<TweenPosition>().enabled; frame++)
-				{
-					EngineLoop.RunFrames(1);
-					contacts.Step();
-				}
+				M1Games.TapUnder(() => game.answer_Parent.Find(digit), cell.gameObject, cells);
 				Assert.Equal(digit, cell.GetChild(0).GetComponent<UILabel>().text);
 			}
 			game.SubmitAnswer();

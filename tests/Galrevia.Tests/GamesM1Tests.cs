@@ -984,18 +984,7 @@ namespace Galrevia.Tests
 						string digit = sum[(int)blank.y * 5 + (int)blank.x].ToString();
 						if (!right)
 							digit = digit == "1" ? "2" : "1";
-						float column = UICamera.mainCamera.WorldToScreenPoint(cell.transform.position).x;
-						Transform passing = null;
-						Assert.True(EngineLoop.RunUntil(() => (passing = game.node_AnswerSpawner.transform.Cast<Transform>()
-							.FirstOrDefault(answer => M1Games.Text(answer.GetChild(0).gameObject) == digit)) != null && passing.GetComponent<TweenPosition>().enabled
-							&& Mathf.Abs(UICamera.mainCamera.WorldToScreenPoint(passing.position).x - column) < 10f, 30f));
-						GameScene.Tap(passing.gameObject, off: GameScene.OffCentre);
-						GameScene.Contacts contacts = new GameScene.Contacts(passing.GetComponents<Collider2D>(), cells);
-						for (int frame = 0; frame < 30 && passing.GetComponent<TweenPosition>().enabled; frame++)
-						{
-							EngineLoop.RunFrames(1);
-							contacts.Step();
-						}
+						M1Games.TapUnder(() => game.node_AnswerSpawner.transform.Cast<Transform>().FirstOrDefault(answer => M1Games.Text(answer.GetChild(0).gameObject) == digit), cell, cells);
 						Assert.Equal(digit, M1Games.Text(cell.transform.GetChild(0).gameObject));
 					}
 					game.Game_QuestionSubmit();

@@ -15,6 +15,26 @@ namespace Galrevia.Tests.Support
 			return game;
 		}
 
+		/// <summary>
+		/// The column sums' passing digit (GameManager_StandardAlgorithm, GameManager_P193_AL): waits for the tile to come along
+		/// the belt (its tween playing) under the cell's column, taps it where it is drawn, and lets it rise, the contacts made as
+		/// its collider comes to overlap the cells'.
+		/// </summary>
+		public static void TapUnder(System.Func<Transform> tile, GameObject cell, GameObject[] cells)
+		{
+			float column = UICamera.mainCamera.WorldToScreenPoint(cell.transform.position).x;
+			Transform passing = null;
+			Xunit.Assert.True(EngineLoop.RunUntil(() => (passing = tile()) != null && passing.GetComponent<TweenPosition>().enabled
+				&& Mathf.Abs(UICamera.mainCamera.WorldToScreenPoint(passing.position).x - column) < 10f, 30f));
+			GameScene.Tap(passing.gameObject, off: GameScene.OffCentre);
+			GameScene.Contacts contacts = new GameScene.Contacts(passing.GetComponents<Collider2D>(), cells);
+			for (int frame = 0; frame < 30 && passing.GetComponent<TweenPosition>().enabled; frame++)
+			{
+				EngineLoop.RunFrames(1);
+				contacts.Step();
+			}
+		}
+
 		/// <summary>Runs until the game has its questions: its loading panel is gone.</summary>
 		public static void Loaded(GameObject panelLoading)
 		{
