@@ -736,25 +736,31 @@ namespace Galrevia.Player
 			&& AddScene(typeof(P22_QuestionScript_315_AL), component =>
 			{
 				// A layout holds as many slots as its difficulty (in its name) asks shapes: each a slot's collider
-				// (tagged "One", found by the dragged shape), the shape shown in it and its place.
+				// (tagged "One", found by the dragged shape), the shape shown in it and its place, the slots apart (ShapeSlots).
 				P22_QuestionScript_315_AL layout = (P22_QuestionScript_315_AL)component;
 				System.Text.RegularExpressions.Match slots = System.Text.RegularExpressions.Regex.Match(layout.name, "[dD]iff(\\d)");
 				for (int i = 0; slots.Success && i < int.Parse(slots.Groups[1].Value); i++)
 				{
 					GameObject slot = Create(typeof(P22_SlotColliderScript_315_AL), "Slot" + i, layout.transform, new List<Component>()).gameObject;
 					slot.tag = "One";
+					slot.AddComponent<BoxCollider2D>();
 					layout.colliderObjectList.Add(slot);
 					layout.displayObjectList.Add(Create(typeof(P22_DisplayObjectScript_315_AL), "Display" + i, layout.transform, new List<Component>()).gameObject);
 					layout.positionObjectList.Add(Child("Position" + i, layout.transform).gameObject);
 				}
+				ShapeSlots(layout, layout.positionObjectList);
 			})
 			&& AddScene(typeof(P22_GameManager_315_AL), component =>
 			{
-				// Each shape button carries the shape it drags.
+				// Each shape button carries the shape it drags, pressed and let go where drawn (ShapeFigure); the figure the
+				// correct answer shows (the answer… layouts) stands in the correct-answer window, not over the one played.
 				P22_GameManager_315_AL game = (P22_GameManager_315_AL)component;
 				GameObject[] buttons = { game.cubeButtonObject, game.cuboidButtonObject, game.cylinderButtonObject, game.coneButtonObject };
 				for (int i = 0; i < buttons.Length; i++)
 					buttons[i].AddComponent<P22_SlotColliderScript_315_AL>().answerShapeType = (P22_GameManager_315_AL.ShapeType)i;
+				ShapeFigure(game);
+				InAnswerWindow(game.answerDisplayScript, typeof(P22_GameManager_315_AL).GetFields().Where(field => field.Name.StartsWith("answerDiff"))
+					.Select(field => (GameObject)field.GetValue(game)).ToArray());
 			})
 			&& AddScene(typeof(P48_GameManager_246_AL), Loads)
 			// The area model's four cells, two by two (a row for each part of the first number, a column for each part of the

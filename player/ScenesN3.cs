@@ -251,8 +251,8 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(P22_GameManager_315), component =>
 			{
-				// Each layout holds as many slots as its difficulty asks shapes, a slot's collider found by its tag; each
-				// shape's button carries its shape.
+				// Each layout holds as many slots as its difficulty asks shapes, a slot's collider found by its tag, the slots
+				// apart (ShapeSlots); each shape's button carries its shape, pressed and let go where drawn (ShapeFigure).
 				P22_GameManager_315 game = (P22_GameManager_315)component;
 				List<Component> built = new List<Component>();
 				foreach (FieldInfo field in typeof(P22_GameManager_315).GetFields())
@@ -268,7 +268,9 @@ namespace Galrevia.Player
 							layout.displayObjectList.Add(Create(typeof(P22_DisplayObjectScript_315), "Display" + i, layout.transform, built).gameObject);
 							layout.positionObjectList.Add(Child("Position" + i, layout.transform).gameObject);
 						}
+						ShapeSlots(layout, layout.positionObjectList);
 					}
+				ShapeFigure(game);
 				game.cubeButtonObject.AddComponent<P22_SlotColliderScript_315>().answerShapeType = P22_GameManager_315.ShapeType.CUBE;
 				game.cuboidButtonObject.AddComponent<P22_SlotColliderScript_315>().answerShapeType = P22_GameManager_315.ShapeType.CUBOID;
 				game.cylinderButtonObject.AddComponent<P22_SlotColliderScript_315>().answerShapeType = P22_GameManager_315.ShapeType.CYLINDER;
@@ -655,6 +657,48 @@ namespace Galrevia.Player
 			Vector2[] places = { new Vector2(-1f, 1f), new Vector2(0f, 1f), new Vector2(1f, 1f), new Vector2(1f, 0f), new Vector2(1f, -1f), new Vector2(0f, -1f), new Vector2(-1f, -1f), new Vector2(-1f, 0f) };
 			for (int i = 0; i < places.Length; i++)
 				Carries(Get<GameObject>(game, "point" + "ABCDEFGH"[i] + "Object"), "One").transform.localPosition = places[i] * 300f;
+		}
+
+		/// <summary>
+		/// A layout of planet 315's figure (normal and AL): the layout is what its code shows (questionParent, the layout the game
+		/// sets at scale zero and PutQuestionInScreen grows back), its slots with it; the places its code puts the slots at stand
+		/// in a column 210 units apart at the figure's middle, so the dragged shape (100 by 100) is never over two slots
+		/// (100 by 100) at once.
+		/// </summary>
+		static void ShapeSlots(Component layout, List<GameObject> places)
+		{
+			InPlace(layout, "questionParent", layout.gameObject);
+			for (int i = 0; i < places.Count; i++)
+				places[i].transform.localPosition = new Vector3(0f, 210f * ((places.Count - 1) / 2f - i), 0f);
+		}
+
+		/// <summary>
+		/// Planet 315's scene (normal and AL): the four shape buttons (cube, cuboid, cylinder, cone) in a column left of the
+		/// figure, each drawn 140 by 140: pressed, a button calls the game's OnPressShapeButton with itself (its shape then
+		/// follows the finger), let go, OnReleaseOption (the shape fills the slot it is over). Submit, drawn 200 by 100 right of
+		/// the figure, is tapped to OnClickSubmitButton. The pause panel waits folded away: while it is open the code hides the
+		/// figure.
+		/// </summary>
+		static void ShapeFigure(MonoBehaviour game)
+		{
+			Get<GameObject>(game, "pauseMenuPanel").transform.localScale = Vector3.zero;
+			string[] shapes = { "cube", "cuboid", "cylinder", "cone" };
+			for (int i = 0; i < shapes.Length; i++)
+			{
+				GameObject button = Get<GameObject>(game, shapes[i] + "ButtonObject");
+				button.transform.localPosition = new Vector3(-600f, 240f - 160f * i, 0f);
+				N1Need<UI2DSprite>(button).SetDimensions(140, 140);
+				button.AddComponent<BoxCollider>();
+				UIEventTrigger trigger = button.AddComponent<UIEventTrigger>();
+				EventDelegate press = new EventDelegate(game, "OnPressShapeButton");
+				press.parameters[0].value = button;
+				trigger.onPress.Add(press);
+				trigger.onRelease.Add(new EventDelegate(game, "OnReleaseOption"));
+			}
+			GameObject submit = Get<GameObject>(game, "submitButtonObject");
+			submit.transform.localPosition = new Vector3(600f, -360f, 0f);
+			N1Need<UI2DSprite>(submit).SetDimensions(200, 100);
+			Tapped(submit, game, "OnClickSubmitButton");
 		}
 
 		/// <summary>

@@ -328,19 +328,23 @@ namespace Galrevia.Tests
 			Assert.Equal("3", Scene.Get<UILabel[]>(game, "rotatedAngleLabelClass")[0].text);
 		}
 
-		/// <summary>Drags onto each slot of the figure the button of its shape (or, for the first slot, a cone's or a cube's instead), then submit.</summary>
+		/// <summary>Onto each slot of the figure, presses the button of its shape (or, for the first slot, a cone's or a cube's
+		/// instead) where it is drawn and draws the finger to the slot, the shape under it meeting the slots it passes over, and
+		/// lets go: the slot takes that shape. Then taps submit where drawn.</summary>
 		static void BuildFigure(P22_GameManager_315_AL game, bool right)
 		{
+			EngineLoop.Run(0.5f);
 			GameObject[] buttons = { game.cubeButtonObject, game.cuboidButtonObject, game.cylinderButtonObject, game.coneButtonObject };
 			P22_QuestionScript_315_AL figure = game.currentQuestionParent.GetComponent<P22_QuestionScript_315_AL>();
+			GameObject[] slots = UnityEngine.Object.FindObjectsOfType<P22_SlotColliderScript_315_AL>().Select(slot => slot.gameObject).ToArray();
 			for (int i = 0; i < figure.totalSlotObject; i++)
 			{
-				P22_GameManager_315_AL.ShapeType shape = figure.colliderObjectList[i].GetComponent<P22_SlotColliderScript_315_AL>().answerShapeType;
-				game.OnPressShapeButton(buttons[right || i > 0 ? (int)shape : shape == P22_GameManager_315_AL.ShapeType.CONE ? 0 : 3]);
-				game.draggedShapeObject.GetComponent<P22_DraggedTriggerScript_315_AL>().collidedObject = figure.colliderObjectList[i];
-				game.OnReleaseOption();
+				P22_SlotColliderScript_315_AL slot = figure.colliderObjectList[i].GetComponent<P22_SlotColliderScript_315_AL>();
+				GameObject button = buttons[right || i > 0 ? (int)slot.answerShapeType : slot.answerShapeType == P22_GameManager_315_AL.ShapeType.CONE ? 0 : 3];
+				GamesN3.PressAndDraw(game, button, "draggedShapeObject", 0f, slots, slot.gameObject);
+				Assert.Equal(button.GetComponent<P22_SlotColliderScript_315_AL>().answerShapeType, slot.userShapeType);
 			}
-			game.OnClickSubmitButton();
+			GameScene.Tap(game.submitButtonObject);
 		}
 
 		[Fact]

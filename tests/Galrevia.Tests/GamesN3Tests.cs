@@ -868,28 +868,29 @@ namespace Galrevia.Tests
 		{
 			using (GamesN3.Serve(out P22_GameManager_315 game))
 			{
-				GamesN1.Answer(game, true, () => { FillShapes(game, true); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, true, () => FillShapes(game, true));
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { FillShapes(game, false); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, false, () => FillShapes(game, false));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { FillShapes(game, false); game.OnClickSubmitButton(); });
+				GamesN1.Finish(game, () => FillShapes(game, false));
 			}
 		}
 
-		/// <summary>Drags each slot's shape (or, into the first slot, another) from its button onto the slot (its trigger) and lets go.</summary>
+		/// <summary>Once the buttons are shown, presses each slot's shape's button (or, for the first slot, another's) where it is
+		/// drawn and draws the finger to the slot, the shape under it meeting the slots it passes over, and lets go: the slot
+		/// takes that shape. Then taps submit where drawn.</summary>
 		static void FillShapes(P22_GameManager_315 game, bool right)
 		{
-			EngineLoop.Run(2f);
+			EngineLoop.Run(3f);
 			GameObject[] buttons = { game.cubeButtonObject, game.cuboidButtonObject, game.cylinderButtonObject, game.coneButtonObject };
-			foreach (GameObject slot in game.currentQuestionParent.GetComponent<P22_QuestionScript_315>().colliderObjectList.Take(right ? 5 : 1))
+			GameObject[] slots = UnityEngine.Object.FindObjectsOfType<P22_SlotColliderScript_315>().Select(slot => slot.gameObject).ToArray();
+			foreach (P22_SlotColliderScript_315 slot in game.currentQuestionParent.GetComponent<P22_QuestionScript_315>().colliderObjectList.Take(right ? 5 : 1).Select(slot => slot.GetComponent<P22_SlotColliderScript_315>()))
 			{
-				P22_GameManager_315.ShapeType shape = slot.GetComponent<P22_SlotColliderScript_315>().answerShapeType;
-				game.OnPressShapeButton(buttons[((int)shape + (right ? 0 : 1)) % 4]);
-				EngineLoop.RunFrames(1);
-				game.draggedShapeObject.SendMessage("OnTriggerEnter2D", slot.GetComponent<Collider2D>());
-				game.OnReleaseOption();
-				EngineLoop.RunFrames(2);
+				GameObject button = buttons[((int)slot.answerShapeType + (right ? 0 : 1)) % 4];
+				GamesN3.PressAndDraw(game, button, "draggedShapeObject", 0f, slots, slot.gameObject);
+				Assert.Equal(button.GetComponent<P22_SlotColliderScript_315>().answerShapeType, slot.userShapeType);
 			}
+			GameScene.Tap(game.submitButtonObject);
 		}
 
 

@@ -90,6 +90,31 @@ namespace Galrevia.Tests.Support
 			return Scene.Get<GameObject>(game, "draggable" + axis + "Object");
 		}
 
+		/// <summary>The finger put down on the part where it is drawn, as NGUI takes a press: a frame for the UI camera's ray
+		/// there, which meets the part (UICamera.hoveredObject), then the part pressed; the screen stays held.</summary>
+		public static void Press(GameObject part)
+		{
+			Input.SetMousePosition(UICamera.mainCamera.WorldToScreenPoint(OnScreen(part).transform.position));
+			Input.SetMouseButton(0, true);
+			EngineLoop.RunFrames(1);
+			Xunit.Assert.True(UICamera.hoveredObject == part, "The press on " + part.name + " met " + (UICamera.hoveredObject != null ? UICamera.hoveredObject.name : "nothing"));
+			UICamera.Notify(part, "OnPress", true);
+		}
+
+		/// <summary>
+		/// Presses the part where it is drawn (Press) and draws the finger from it through the others in turn, the screen held
+		/// (GameScene.HoldAlong: the game's pointer in the field given moved under the finger, meeting the parts on its way),
+		/// then lifts it there: NGUI's release goes to the part pressed.
+		/// </summary>
+		public static void PressAndDraw(Component game, GameObject part, string pointer, float bow, GameObject[] parts, params GameObject[] through)
+		{
+			Press(part);
+			GameScene.HoldAlong(game, pointer, bow, parts, through.Prepend(part).ToArray());
+			Input.SetMouseButton(0, false);
+			UICamera.Notify(part, "OnPress", false);
+			EngineLoop.RunFrames(2);
+		}
+
 		/// <summary>The part, which the screen shows: its place is drawn on the 1920x1080 screen.</summary>
 		static GameObject OnScreen(GameObject part)
 		{
