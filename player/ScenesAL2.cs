@@ -797,9 +797,10 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(P53_GameManager_303_AL), component =>
 			{
-				// Each grid's dots and arrows and the detector, as the normal mode's.
+				// Each grid's dots and arrows, the detector and submit, as the normal mode's.
 				P53_GameManager_303_AL game = (P53_GameManager_303_AL)component;
 				Fingertip(game.draggedItemSpriteObject);
+				Submit(game, new Vector3(700f, -420f, 0f));
 				Dots(game, typeof(P53_TriggerScript_303_AL), game.dotStyle3x3, 3);
 				Dots(game, typeof(P53_TriggerScript_303_AL), game.dotStyle4x4, 4);
 				Arrows(game, typeof(P53_TriggerScript_303_AL), game.dotStyle3x3, game.dotStyle3x3ArrowParent, 3);

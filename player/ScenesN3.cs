@@ -418,10 +418,12 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(P53_GameManager_303), component =>
 			{
-				// The three by three and four by four boards' dots and arrows; a line is a sprite, as is the detector.
+				// The three by three and four by four boards' dots and arrows, a line drawn from each; a line is a sprite, as is
+				// the detector; submit apart, right of the boards.
 				P53_GameManager_303 game = (P53_GameManager_303)component;
 				Need(game.lineObjectPrefab, typeof(UI2DSprite));
 				Fingertip(game.draggedItemSpriteObject);
+				Submit(game, new Vector3(700f, -420f, 0f));
 				Dots(game, typeof(P53_TriggerScript_303), game.dotStyle3x3, 3);
 				Dots(game, typeof(P53_TriggerScript_303), game.dotStyle4x4, 4);
 				Arrows(game, typeof(P53_TriggerScript_303), game.dotStyle3x3, game.dotStyle3x3ArrowParent, 3);
@@ -695,8 +697,15 @@ namespace Galrevia.Player
 				trigger.onPress.Add(press);
 				trigger.onRelease.Add(new EventDelegate(game, "OnReleaseOption"));
 			}
+			Submit(game, new Vector3(600f, -360f, 0f));
+		}
+
+		/// <summary>The game's submit button (submitButtonObject) drawn 200 by 100 at the place, apart from the parts played, and
+		/// tapped to its OnClickSubmitButton.</summary>
+		static void Submit(MonoBehaviour game, Vector3 place)
+		{
 			GameObject submit = Get<GameObject>(game, "submitButtonObject");
-			submit.transform.localPosition = new Vector3(600f, -360f, 0f);
+			submit.transform.localPosition = place;
 			N1Need<UI2DSprite>(submit).SetDimensions(200, 100);
 			Tapped(submit, game, "OnClickSubmitButton");
 		}
@@ -712,7 +721,7 @@ namespace Galrevia.Player
 			for (int id = 1; id <= size * size; id++)
 			{
 				int column = (id - 1) % size + 1, row = (id - 1) / size + 1;
-				Component dot = BoardTrigger(dotType, "Dot", id, board.transform, built, column, row,
+				Component dot = BoardTrigger(game, dotType, "Dot", id, board.transform, built, column, row,
 					new Vector3((column - (size + 1) / 2f) * 200f, ((size + 1) / 2f - row) * 200f, 0f));
 				Need(Get<UI2DSprite>(dot, "blinkSpriteClass").gameObject, typeof(TweenAlpha));
 			}
@@ -736,7 +745,7 @@ namespace Galrevia.Player
 					int outX = column == 1 ? -1 : column == size ? 1 : 0, outY = row == 1 ? 1 : row == size ? -1 : 0;
 					if (outX == 0 && outY == 0)
 						continue;
-					BoardTrigger(arrowType, "Arrow", ++id, arrowParent.transform, built, column, row,
+					BoardTrigger(game, arrowType, "Arrow", ++id, arrowParent.transform, built, column, row,
 						new Vector3((column - (size + 1) / 2f + outX) * 200f, ((size + 1) / 2f - row + outY) * 200f, 0f));
 				}
 		}
@@ -754,8 +763,9 @@ namespace Galrevia.Player
 		}
 
 		/// <summary>A dot or an arrow of planet 303's board (kind "Dot" or "Arrow", its is… flag and id), in its column and row
-		/// at its place, found by its tag ("Two", for the drag's detector) and name and met over its sprite.</summary>
-		static Component BoardTrigger(Type type, string kind, int id, Transform parent, List<Component> built, int column, int row, Vector3 place)
+		/// at its place, found by its tag ("Two", for the drag's detector) and name and met over its sprite. A line is drawn
+		/// from it: pressed there, its event trigger calls the game's OnPressTriggerObject with it, let go, OnReleaseTriggerObject.</summary>
+		static Component BoardTrigger(Component game, Type type, string kind, int id, Transform parent, List<Component> built, int column, int row, Vector3 place)
 		{
 			Component trigger = Create(type, kind + id, parent, built);
 			Put(trigger, "is" + kind, true);
@@ -764,6 +774,11 @@ namespace Galrevia.Player
 			Put(trigger, "rowY", row);
 			Carries(trigger.gameObject, "Two");
 			trigger.transform.localPosition = place;
+			UIEventTrigger drawn = trigger.gameObject.AddComponent<UIEventTrigger>();
+			EventDelegate press = new EventDelegate((MonoBehaviour)game, "OnPressTriggerObject");
+			press.parameters[0].value = trigger.gameObject;
+			drawn.onPress.Add(press);
+			drawn.onRelease.Add(new EventDelegate((MonoBehaviour)game, "OnReleaseTriggerObject"));
 			return trigger;
 		}
 

@@ -476,19 +476,15 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.PlayToGameOver(game, () => MultiplyByParts(game, 1), "Multiply with an area model");
 		}
 
-		/// <summary>Presses the first dot and draws the finger through the others by hand (curved 15 screen pixels), the drag's
-		/// detector under it meeting the dots it passes over, lets go and submits.</summary>
+		/// <summary>Presses the first dot where it is drawn and draws the finger through the others by hand (curved 15 screen
+		/// pixels), the drag's detector under it meeting the dots it passes over, lets go and taps submit where drawn.</summary>
 		static void DrawThrough(P53_GameManager_303_AL game, params int[] dots)
 		{
 			P53_TriggerScript_303_AL[] grid = game.dotStyle3x3.GetComponentsInChildren<P53_TriggerScript_303_AL>();
 			GameObject[] through = dots.Select(id => grid.First(dot => dot.dotID == id).gameObject).ToArray();
-			GameScene.PointAt(through[0]);
-			game.OnPressTriggerObject(through[0]);
-			GameScene.HoldAlong(game, "draggedItemSpriteObject", 15f, grid.Select(dot => dot.gameObject).ToArray(), through);
-			Input.SetMouseButton(0, false);
-			game.OnReleaseTriggerObject();
+			GamesN3.PressAndDraw(game, through[0], "draggedItemSpriteObject", 15f, grid.Select(dot => dot.gameObject).ToArray(), through.Skip(1).ToArray());
 			EngineLoop.Run(0.5f);
-			game.OnClickSubmitButton();
+			GameScene.Tap(game.submitButtonObject);
 		}
 
 		[Fact]

@@ -1029,31 +1029,29 @@ namespace Galrevia.Tests
 			using (GamesN3.Serve(questions, out P53_GameManager_303 game))
 			{
 				// A right angle of two diagonals, at dot 11 of dots 6 and 8.
-				GamesN1.Answer(game, true, () => { DrawThrough(game, "Dot6", "Dot11", "Dot8"); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, true, () => DrawThrough(game, "Dot6", "Dot11", "Dot8"));
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 				// Wrong: a straight line down the second column.
-				GamesN1.Answer(game, false, () => { DrawThrough(game, "Dot2", "Dot6", "Dot10"); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, false, () => DrawThrough(game, "Dot2", "Dot6", "Dot10"));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
 				// A line runs from the arrow above the middle column to the one below it; a ray from a dot to the arrow right of
 				// the third row.
-				GamesN1.Answer(game, true, () => { DrawThrough(game, "Arrow2", "Dot2", "Dot5", "Dot8", "Arrow7"); game.OnClickSubmitButton(); });
-				GamesN1.Answer(game, true, () => { DrawThrough(game, "Dot11", "Dot12", "Arrow8"); game.OnClickSubmitButton(); });
-				GamesN1.Finish(game, () => { DrawThrough(game, "Dot2", "Dot5", "Dot4"); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, true, () => DrawThrough(game, "Arrow2", "Dot2", "Dot5", "Dot8", "Arrow7"));
+				GamesN1.Answer(game, true, () => DrawThrough(game, "Dot11", "Dot12", "Arrow8"));
+				GamesN1.Finish(game, () => DrawThrough(game, "Dot2", "Dot5", "Dot4"));
 			}
 		}
 
-		/// <summary>Presses the first dot or arrow of the board on show and draws the finger through the others by hand (curved
-		/// 15 screen pixels), the detector under it meeting the dots and arrows it passes over, then lets go.</summary>
+		/// <summary>Presses the first dot or arrow of the board on show where it is drawn and draws the finger through the others
+		/// by hand (curved 15 screen pixels), the detector under it meeting the dots and arrows it passes over, then lets go and
+		/// taps submit where drawn.</summary>
 		static void DrawThrough(P53_GameManager_303 game, params string[] triggers)
 		{
 			EngineLoop.Run(3f);
 			GameObject[] board = (game.dotStyle4x4.activeSelf ? game.dotStyle4x4 : game.dotStyle3x3).GetComponentsInChildren<P53_TriggerScript_303>().Select(trigger => trigger.gameObject).ToArray();
-			GameScene.PointAt(board.First(trigger => trigger.name == triggers[0]));
-			game.OnPressTriggerObject(board.First(trigger => trigger.name == triggers[0]));
-			GameScene.HoldAlong(game, "draggedItemSpriteObject", 15f, board, triggers.Select(name => board.First(trigger => trigger.name == name)).ToArray());
-			Input.SetMouseButton(0, false);
-			game.OnReleaseTriggerObject();
-			EngineLoop.RunFrames(2);
+			GameObject[] through = triggers.Select(name => board.First(trigger => trigger.name == name)).ToArray();
+			GamesN3.PressAndDraw(game, through[0], "draggedItemSpriteObject", 15f, board, through.Skip(1).ToArray());
+			GameScene.Tap(game.submitButtonObject);
 		}
 
 
