@@ -764,7 +764,9 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(P48_GameManager_246_AL), Loads)
 			// The area model's four cells, two by two (a row for each part of the first number, a column for each part of the
-			// second), 200 units apart; the four parts' buttons a chip is pressed out of in a row below. No chip is held yet,
+			// second), 200 units apart; the four parts' buttons a chip is pressed out of in a row below, each drawn 160 by 120
+			// with its part's label on it: pressed, its event trigger calls the game's OnPressOptionButton with the label (the
+			// chip then follows the finger). No chip is held yet,
 			// and the chip that is copied (a prefab, out of the scene) is over no cell. A cell's two holders, whose places the
 			// code tweens a placed chip to in the chips' parent, stand there on their cell, side by side.
 			&& AddScene(typeof(P53_GameManager_259_AL), component =>
@@ -774,7 +776,15 @@ namespace Galrevia.Player
 				{
 					Transform cell = game.slotColliderObjectArray[i].transform;
 					cell.localPosition = new Vector3(-100f + 200f * (i % 2), 100f - 200f * (i / 2), 0f);
-					game.optionButtonLabelClassArray[i].transform.localPosition = new Vector3(-300f + 200f * i, -400f, 0f);
+					GameObject button = game.optionButtonObjectArray[i];
+					button.transform.localPosition = new Vector3(-300f + 200f * i, -400f, 0f);
+					Need(button, typeof(UI2DSprite), typeof(BoxCollider));
+					button.GetComponent<UI2DSprite>().SetDimensions(160, 120);
+					game.optionButtonLabelClassArray[i].transform.SetParent(button.transform, false);
+					game.optionButtonLabelClassArray[i].transform.localPosition = Vector3.zero;
+					EventDelegate press = new EventDelegate(game, nameof(P53_GameManager_259_AL.OnPressOptionButton));
+					press.parameters[0].value = game.optionButtonLabelClassArray[i].gameObject;
+					button.AddComponent<UIEventTrigger>().onPress.Add(press);
 					List<GameObject> holders = cell.GetComponent<P53_SlotScript_259_AL>().slotObjectList;
 					for (int j = 0; j < holders.Count; j++)
 					{

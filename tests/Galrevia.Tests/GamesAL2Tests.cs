@@ -448,15 +448,14 @@ namespace Galrevia.Tests
 		}
 
 		/// <summary>
-		/// Presses the part's button, where the finger's chip comes out, and moves the finger by the screen pixels the share of
-		/// the way to the cell (the chip under it meets the cell once over it), then lets go: a chip that met the cell is then
-		/// drawn on it. True if it met the cell.
+		/// Once the part's button is shown, presses it where it is drawn, where the finger's chip comes out, and moves the finger
+		/// by the screen pixels the share of the way to the cell (the chip under it meets the cell once over it), then lets go: a
+		/// chip that met the cell is then drawn on it. True if it met the cell.
 		/// </summary>
 		static bool DropChip(P53_GameManager_259_AL game, int part, int cell, float share = 1f)
 		{
-			GameScene.PointAt(game.optionButtonLabelClassArray[part].gameObject);
-			game.OnPressOptionButton(game.optionButtonLabelClassArray[part].gameObject);
-			Input.SetMouseButton(0, true);
+			Assert.True(EngineLoop.RunUntil(() => game.optionButtonObjectArray[part].transform.localScale == new Vector3(0.8f, 0.8f, 1f), 5f));
+			GamesN3.Press(game.optionButtonObjectArray[part]);
 			EngineLoop.RunFrames(2);
 			GameObject chip = Scene.Get<GameObject>(game, "selectedShapeObject");
 			bool met = GameScene.MoveOver(chip, game.slotColliderObjectArray[cell], share);
