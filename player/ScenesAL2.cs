@@ -318,6 +318,7 @@ namespace Galrevia.Player
 						grid.plantSpriteObject = Child("Plant", cell).gameObject.AddComponent<UI2DSprite>();
 					}
 				FarmShapes(game);
+				FarmChoices(game);
 			})
 			// A shape button of planet 165 reports its presses to the adaptive-learning game.
 			&& AddScene(typeof(P12_OptionButtonScript), button => ((P12_OptionButtonScript)button).isAL = ((P12_OptionButtonScript)button).gameManager165AL != null)

@@ -437,6 +437,14 @@ namespace Galrevia.Player
 				game.farmGridPrefab.AddComponent<UI2DSprite>();
 				game.farmGridPrefab.AddComponent<BoxCollider2D>();
 				FarmShapes(game);
+				FarmChoices(game);
+			})
+			// A shape planted on the farm (planet 165, normal and AL) is the object its code moves and sizes (optionParent), with
+			// its collider and widget: the code sets its place among the farm's cells once planted.
+			&& AddScene(typeof(P12_OptionShapeScript), shape =>
+			{
+				InPlace(shape, "optionParent", shape.gameObject);
+				Need(shape.gameObject, typeof(UIWidget), typeof(BoxCollider2D));
 			})
 			// The puzzle with its airships, each piece and cell reporting to this game.
 			&& AddScene(typeof(P22_GameManager_195), component => TetraPuzzle(component, "isNew"))
@@ -708,6 +716,26 @@ namespace Galrevia.Player
 			submit.transform.localPosition = place;
 			N1Need<UI2DSprite>(submit).SetDimensions(200, 100);
 			Tapped(submit, game, "OnClickSubmitButton");
+		}
+
+		/// <summary>
+		/// Planet 165's farm (normal and AL): the four shape choices in a column right of the farm, each drawn 160 by 160 where it
+		/// takes the press (its mainParent, whose collider the code turns on and off): pressed, its event trigger calls the
+		/// choice's OnPressShapeButton, and the shape it makes follows the finger, planted where the finger lets go. Submit
+		/// stands left of the farm.
+		/// </summary>
+		static void FarmChoices(MonoBehaviour game)
+		{
+			GameObject[] choices = Get<GameObject[]>(game, "shapeButtonObjectArray");
+			for (int i = 0; i < choices.Length; i++)
+			{
+				P12_OptionButtonScript choice = choices[i].GetComponent<P12_OptionButtonScript>();
+				choice.transform.localPosition = new Vector3(620f, 270f - 180f * i, 0f);
+				foreach (UIWidget drawn in choice.mainParent.GetComponents<UIWidget>())
+					drawn.SetDimensions(160, 160);
+				N1Need<UIEventTrigger>(choice.mainParent).onPress.Add(new EventDelegate(choice, nameof(P12_OptionButtonScript.OnPressShapeButton)));
+			}
+			Submit(game, new Vector3(-620f, -280f, 0f));
 		}
 
 		/// <summary>

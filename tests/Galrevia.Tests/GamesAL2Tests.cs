@@ -1208,9 +1208,9 @@ namespace Galrevia.Tests
 		}
 
 		/// <summary>
-		/// Plants every shape the buttons offer (or a single one) on the farm: each pressed shape is held by the pointer at the
-		/// middle of the first free block of cells it fits, the cells it covers meeting its trigger, and the mouse let go; then
-		/// submit.
+		/// Plants every shape the buttons offer (or a single one) on the farm: each shape's button is pressed where it is drawn,
+		/// the shape held by the finger at the middle of the first free block of cells it fits, the cells it covers meeting its
+		/// trigger, and the finger lifted: the shape is planted, drawn over the block. Then taps submit where drawn.
 		/// </summary>
 		static void Plant(P12_GameManager_165_AL game, bool right)
 		{
@@ -1219,13 +1219,17 @@ namespace Galrevia.Tests
 			foreach (P12_OptionButtonScript button in Scene.Get<P12_OptionButtonScript[]>(game, "buttonScriptArray").Take(right ? 4 : 1))
 				for (int n = right ? button.currentAmount : 1; n > 0; n--)
 				{
-					button.OnPressShapeButton();
+					GamesN3.Press(button.mainParent);
+					P12_OptionShapeScript planted = game.selectedShapeObject.GetComponent<P12_OptionShapeScript>();
 					P12_GridScript corner = cells.First(c => Block(cells, c, button.scaleX, button.scaleY).All(b => b != null && !used.Contains(b)));
 					P12_GridScript[] block = Block(cells, corner, button.scaleX, button.scaleY).ToArray();
 					used.UnionWith(block);
-					GameScene.HoldPieceOver(game, "selectedShapeObject", block.Aggregate(Vector3.zero, (sum, cell) => sum + cell.transform.position) / block.Length, cells.Select(cell => cell.gameObject));
+					Vector3 middle = block.Aggregate(Vector3.zero, (sum, cell) => sum + cell.transform.position) / block.Length;
+					GameScene.HoldPieceOver(game, "selectedShapeObject", middle, cells.Select(cell => cell.gameObject));
+					UICamera.Notify(button.mainParent, "OnPress", false);
+					Assert.True(Vector3.Distance(UICamera.mainCamera.WorldToScreenPoint(middle), UICamera.mainCamera.WorldToScreenPoint(planted.optionParent.transform.position)) < 1f, "the shape is drawn off its cells");
 				}
-			game.OnClickSubmitButton();
+			GameScene.Tap(game.submitButtonObject);
 		}
 
 		/// <summary>The cells of a block of the given size from its top-left cell (null where it leaves the farm).</summary>

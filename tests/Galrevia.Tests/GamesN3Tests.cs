@@ -1071,20 +1071,24 @@ namespace Galrevia.Tests
 		}
 
 		/// <summary>
-		/// Presses the button of a square shape, holds the screen at the middle of the top-left cells of the six by six farm it
-		/// is to cover (the shape under the finger meets the cells it covers), lets go of the mouse, submits and waits for the
-		/// next question (the harvest takes long).
+		/// Presses the button of a square shape where it is drawn, holds the screen at the middle of the top-left cells of the six
+		/// by six farm it is to cover (the shape under the finger meets the cells it covers) and lets go: the shape is planted,
+		/// drawn over those cells. Then taps submit where drawn and waits for the next question (the harvest takes long).
 		/// </summary>
 		static void Place(P12_GameManager_165 game, string shape, int size)
 		{
 			EngineLoop.Run(3f);
-			System.Array.Find(game.shapeButtonObjectArray, b => b.GetComponent<P12_OptionButtonScript>().optionString == shape).GetComponent<P12_OptionButtonScript>().OnPressShapeButton();
+			GameObject button = System.Array.Find(game.shapeButtonObjectArray, b => b.GetComponent<P12_OptionButtonScript>().optionString == shape).GetComponent<P12_OptionButtonScript>().mainParent;
 			System.Collections.Generic.List<GameObject> cells = Scene.Get<System.Collections.Generic.List<GameObject>>(game, "grid6x6ObjectList");
 			GameObject[] covered = cells.Where(cell => cell.GetComponent<P12_GridScript>().posXID < size && cell.GetComponent<P12_GridScript>().posYID < size).ToArray();
 			Vector3 middle = covered.Aggregate(Vector3.zero, (sum, cell) => sum + cell.transform.position) / covered.Length;
+			GamesN3.Press(button);
+			P12_OptionShapeScript planted = game.selectedShapeObject.GetComponent<P12_OptionShapeScript>();
 			GameScene.HoldPieceOver(game, "selectedShapeObject", middle, cells);
+			UICamera.Notify(button, "OnPress", false);
+			Assert.True(Vector3.Distance(UICamera.mainCamera.WorldToScreenPoint(middle), UICamera.mainCamera.WorldToScreenPoint(planted.optionParent.transform.position)) < 1f, "the shape is drawn off its cells");
 			int index = Scene.Get<int>(game, "currentQuestionIndex");
-			game.OnClickSubmitButton();
+			GameScene.Tap(game.submitButtonObject);
 			EngineLoop.RunUntil(() => Scene.Get<int>(game, "currentQuestionIndex") > index || GameScene.Status(game) == GameManager_ZapZapMath.GameStatus.GAME_ENDED, 30f);
 		}
 
