@@ -429,7 +429,7 @@ namespace Galrevia.Tests
 		/// <summary>
 		/// Drops on each cell of the area model the chips of its two parts (red tens or ones, yellow tens or ones),
 		/// each chip's trigger meeting the cell it is over when the mouse lets go; then dials the product's digits
-		/// (plus the given number) and submits.
+		/// (plus the given number) by tapping each digit's button where drawn, and taps submit where drawn.
 		/// </summary>
 		static void MultiplyByParts(P53_GameManager_259_AL game, int off)
 		{
@@ -441,10 +441,11 @@ namespace Galrevia.Tests
 			Assert.Equal(4, game.isCorrectSlotCount);
 			Assert.True(EngineLoop.RunUntil(() => game.submitButtonObject.transform.localScale == Vector3.one, 10f));
 			int product = Scene.Get<int>(game, "question2RealAnswer") + off;
+			GameObject[] raise = { game.value1UpButtonObject, game.value10UpButtonObject, game.value100UpButtonObject, game.value1000UpButtonObject };
 			for (int digit = 0; digit < 4; digit++, product /= 10)
 				for (int i = 0; i < product % 10; i++)
-					game.OnClickIncreaseNumberButton(game.userAnswerLabelClassArray[digit].gameObject);
-			game.OnClickSubmitButton();
+					GameScene.Tap(raise[digit]);
+			GameScene.Tap(game.submitButtonObject);
 		}
 
 		/// <summary>
