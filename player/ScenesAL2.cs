@@ -329,6 +329,7 @@ namespace Galrevia.Player
 						grid.plantSpriteObject = Child("Plant", cell).gameObject.AddComponent<UI2DSprite>();
 					}
 				FarmShapes(game);
+				FarmChoices(game);
 			})
 			// A shape button of planet 165 reports its presses to the adaptive-learning game.
 			&& AddScene(typeof(P12_OptionButtonScript), button => ((P12_OptionButtonScript)button).isAL = ((P12_OptionButtonScript)button).gameManager165AL != null)
@@ -748,29 +749,37 @@ namespace Galrevia.Player
 			&& AddScene(typeof(P22_QuestionScript_315_AL), component =>
 			{
 				// A layout holds as many slots as its difficulty (in its name) asks shapes: each a slot's collider
-				// (tagged "One", found by the dragged shape), the shape shown in it and its place.
+				// (tagged "One", found by the dragged shape), the shape shown in it and its place, the slots apart (ShapeSlots).
 				P22_QuestionScript_315_AL layout = (P22_QuestionScript_315_AL)component;
 				System.Text.RegularExpressions.Match slots = System.Text.RegularExpressions.Regex.Match(layout.name, "[dD]iff(\\d)");
 				for (int i = 0; slots.Success && i < int.Parse(slots.Groups[1].Value); i++)
 				{
 					GameObject slot = Create(typeof(P22_SlotColliderScript_315_AL), "Slot" + i, layout.transform, new List<Component>()).gameObject;
 					slot.tag = "One";
+					slot.AddComponent<BoxCollider2D>();
 					layout.colliderObjectList.Add(slot);
 					layout.displayObjectList.Add(Create(typeof(P22_DisplayObjectScript_315_AL), "Display" + i, layout.transform, new List<Component>()).gameObject);
 					layout.positionObjectList.Add(Child("Position" + i, layout.transform).gameObject);
 				}
+				ShapeSlots(layout, layout.positionObjectList);
 			})
 			&& AddScene(typeof(P22_GameManager_315_AL), component =>
 			{
-				// Each shape button carries the shape it drags.
+				// Each shape button carries the shape it drags, pressed and let go where drawn (ShapeFigure); the figure the
+				// correct answer shows (the answer… layouts) stands in the correct-answer window, not over the one played.
 				P22_GameManager_315_AL game = (P22_GameManager_315_AL)component;
 				GameObject[] buttons = { game.cubeButtonObject, game.cuboidButtonObject, game.cylinderButtonObject, game.coneButtonObject };
 				for (int i = 0; i < buttons.Length; i++)
 					buttons[i].AddComponent<P22_SlotColliderScript_315_AL>().answerShapeType = (P22_GameManager_315_AL.ShapeType)i;
+				ShapeFigure(game);
+				InAnswerWindow(game.answerDisplayScript, typeof(P22_GameManager_315_AL).GetFields().Where(field => field.Name.StartsWith("answerDiff"))
+					.Select(field => (GameObject)field.GetValue(game)).ToArray());
 			})
 			&& AddScene(typeof(P48_GameManager_246_AL), Loads)
 			// The area model's four cells, two by two (a row for each part of the first number, a column for each part of the
-			// second), 200 units apart; the four parts' buttons a chip is pressed out of in a row below. No chip is held yet,
+			// second), 200 units apart; the four parts' buttons a chip is pressed out of in a row below, each drawn 160 by 120
+			// with its part's label on it: pressed, its event trigger calls the game's OnPressOptionButton with the label (the
+			// chip then follows the finger). No chip is held yet,
 			// and the chip that is copied (a prefab, out of the scene) is over no cell. A cell's two holders, whose places the
 			// code tweens a placed chip to in the chips' parent, stand there on their cell, side by side.
 			&& AddScene(typeof(P53_GameManager_259_AL), component =>
@@ -780,7 +789,15 @@ namespace Galrevia.Player
 				{
 					Transform cell = game.slotColliderObjectArray[i].transform;
 					cell.localPosition = new Vector3(-100f + 200f * (i % 2), 100f - 200f * (i / 2), 0f);
-					game.optionButtonLabelClassArray[i].transform.localPosition = new Vector3(-300f + 200f * i, -400f, 0f);
+					GameObject button = game.optionButtonObjectArray[i];
+					button.transform.localPosition = new Vector3(-300f + 200f * i, -400f, 0f);
+					Need(button, typeof(UI2DSprite), typeof(BoxCollider));
+					button.GetComponent<UI2DSprite>().SetDimensions(160, 120);
+					game.optionButtonLabelClassArray[i].transform.SetParent(button.transform, false);
+					game.optionButtonLabelClassArray[i].transform.localPosition = Vector3.zero;
+					EventDelegate press = new EventDelegate(game, nameof(P53_GameManager_259_AL.OnPressOptionButton));
+					press.parameters[0].value = game.optionButtonLabelClassArray[i].gameObject;
+					button.AddComponent<UIEventTrigger>().onPress.Add(press);
 					List<GameObject> holders = cell.GetComponent<P53_SlotScript_259_AL>().slotObjectList;
 					for (int j = 0; j < holders.Count; j++)
 					{
@@ -788,6 +805,22 @@ namespace Galrevia.Player
 						holders[j].transform.localPosition = cell.localPosition + new Vector3(-25f + 50f * j, 0f, 0f);
 					}
 				}
+				// The product's four digits in a row above the area model (the thousands at the left), each raised by the button
+				// drawn above it, tapped to OnClickIncreaseNumberButton with its label; submit apart, lower right.
+				string[] places = { "1", "10", "100", "1000" };
+				for (int k = 0; k < 4; k++)
+				{
+					UILabel digit = game.userAnswerLabelClassArray[k];
+					digit.transform.localPosition = new Vector3(300f - 200f * k, 250f, 0f);
+					GameObject up = Get<GameObject>(game, "value" + places[k] + "UpButtonObject");
+					up.transform.localPosition = digit.transform.localPosition + new Vector3(0f, 130f, 0f);
+					Need(up, typeof(UI2DSprite), typeof(BoxCollider), typeof(UIButton));
+					up.GetComponent<UI2DSprite>().SetDimensions(120, 80);
+					EventDelegate raise = new EventDelegate(game, nameof(P53_GameManager_259_AL.OnClickIncreaseNumberButton));
+					raise.parameters[0].value = digit.gameObject;
+					up.GetComponent<UIButton>().onClick.Add(raise);
+				}
+				Submit(game, new Vector3(650f, -400f, 0f));
 				P53_ChipScript_259_AL chip = game.optionPrefab.GetComponent<P53_ChipScript_259_AL>();
 				Object.DestroyImmediate(chip.collidedObject);
 				Object.DestroyImmediate(game.selectedShapeObject);
@@ -803,9 +836,10 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(P53_GameManager_303_AL), component =>
 			{
-				// Each grid's dots and arrows and the detector, as the normal mode's.
+				// Each grid's dots and arrows, the detector and submit, as the normal mode's.
 				P53_GameManager_303_AL game = (P53_GameManager_303_AL)component;
 				Fingertip(game.draggedItemSpriteObject);
+				Submit(game, new Vector3(700f, -420f, 0f));
 				Dots(game, typeof(P53_TriggerScript_303_AL), game.dotStyle3x3, 3);
 				Dots(game, typeof(P53_TriggerScript_303_AL), game.dotStyle4x4, 4);
 				Arrows(game, typeof(P53_TriggerScript_303_AL), game.dotStyle3x3, game.dotStyle3x3ArrowParent, 3);

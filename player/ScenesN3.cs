@@ -280,8 +280,8 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(P22_GameManager_315), component =>
 			{
-				// Each layout holds as many slots as its difficulty asks shapes, a slot's collider found by its tag; each
-				// shape's button carries its shape.
+				// Each layout holds as many slots as its difficulty asks shapes, a slot's collider found by its tag, the slots
+				// apart (ShapeSlots); each shape's button carries its shape, pressed and let go where drawn (ShapeFigure).
 				P22_GameManager_315 game = (P22_GameManager_315)component;
 				List<Component> built = new List<Component>();
 				foreach (FieldInfo field in typeof(P22_GameManager_315).GetFields())
@@ -297,7 +297,9 @@ namespace Galrevia.Player
 							layout.displayObjectList.Add(Create(typeof(P22_DisplayObjectScript_315), "Display" + i, layout.transform, built).gameObject);
 							layout.positionObjectList.Add(Child("Position" + i, layout.transform).gameObject);
 						}
+						ShapeSlots(layout, layout.positionObjectList);
 					}
+				ShapeFigure(game);
 				game.cubeButtonObject.AddComponent<P22_SlotColliderScript_315>().answerShapeType = P22_GameManager_315.ShapeType.CUBE;
 				game.cuboidButtonObject.AddComponent<P22_SlotColliderScript_315>().answerShapeType = P22_GameManager_315.ShapeType.CUBOID;
 				game.cylinderButtonObject.AddComponent<P22_SlotColliderScript_315>().answerShapeType = P22_GameManager_315.ShapeType.CYLINDER;
@@ -445,10 +447,12 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(P53_GameManager_303), component =>
 			{
-				// The three by three and four by four boards' dots and arrows; a line is a sprite, as is the detector.
+				// The three by three and four by four boards' dots and arrows, a line drawn from each; a line is a sprite, as is
+				// the detector; submit apart, right of the boards.
 				P53_GameManager_303 game = (P53_GameManager_303)component;
 				Need(game.lineObjectPrefab, typeof(UI2DSprite));
 				Fingertip(game.draggedItemSpriteObject);
+				Submit(game, new Vector3(700f, -420f, 0f));
 				Dots(game, typeof(P53_TriggerScript_303), game.dotStyle3x3, 3);
 				Dots(game, typeof(P53_TriggerScript_303), game.dotStyle4x4, 4);
 				Arrows(game, typeof(P53_TriggerScript_303), game.dotStyle3x3, game.dotStyle3x3ArrowParent, 3);
@@ -462,6 +466,14 @@ namespace Galrevia.Player
 				game.farmGridPrefab.AddComponent<UI2DSprite>();
 				game.farmGridPrefab.AddComponent<BoxCollider2D>();
 				FarmShapes(game);
+				FarmChoices(game);
+			})
+			// A shape planted on the farm (planet 165, normal and AL) is the object its code moves and sizes (optionParent), with
+			// its collider and widget: the code sets its place among the farm's cells once planted.
+			&& AddScene(typeof(P12_OptionShapeScript), shape =>
+			{
+				InPlace(shape, "optionParent", shape.gameObject);
+				Need(shape.gameObject, typeof(UIWidget), typeof(BoxCollider2D));
 			})
 			// The puzzle with its airships, each piece and cell reporting to this game.
 			&& AddScene(typeof(P22_GameManager_195), component => TetraPuzzle(component, "isNew"))
@@ -768,6 +780,75 @@ namespace Galrevia.Player
 		}
 
 		/// <summary>
+		/// A layout of planet 315's figure (normal and AL): the layout is what its code shows (questionParent, the layout the game
+		/// sets at scale zero and PutQuestionInScreen grows back), its slots with it; the places its code puts the slots at stand
+		/// in a column 210 units apart at the figure's middle, so the dragged shape (100 by 100) is never over two slots
+		/// (100 by 100) at once.
+		/// </summary>
+		static void ShapeSlots(Component layout, List<GameObject> places)
+		{
+			InPlace(layout, "questionParent", layout.gameObject);
+			for (int i = 0; i < places.Count; i++)
+				places[i].transform.localPosition = new Vector3(0f, 210f * ((places.Count - 1) / 2f - i), 0f);
+		}
+
+		/// <summary>
+		/// Planet 315's scene (normal and AL): the four shape buttons (cube, cuboid, cylinder, cone) in a column left of the
+		/// figure, each drawn 140 by 140: pressed, a button calls the game's OnPressShapeButton with itself (its shape then
+		/// follows the finger), let go, OnReleaseOption (the shape fills the slot it is over). Submit, drawn 200 by 100 right of
+		/// the figure, is tapped to OnClickSubmitButton. The pause panel waits folded away: while it is open the code hides the
+		/// figure.
+		/// </summary>
+		static void ShapeFigure(MonoBehaviour game)
+		{
+			Get<GameObject>(game, "pauseMenuPanel").transform.localScale = Vector3.zero;
+			string[] shapes = { "cube", "cuboid", "cylinder", "cone" };
+			for (int i = 0; i < shapes.Length; i++)
+			{
+				GameObject button = Get<GameObject>(game, shapes[i] + "ButtonObject");
+				button.transform.localPosition = new Vector3(-600f, 240f - 160f * i, 0f);
+				N1Need<UI2DSprite>(button).SetDimensions(140, 140);
+				button.AddComponent<BoxCollider>();
+				UIEventTrigger trigger = button.AddComponent<UIEventTrigger>();
+				EventDelegate press = new EventDelegate(game, "OnPressShapeButton");
+				press.parameters[0].value = button;
+				trigger.onPress.Add(press);
+				trigger.onRelease.Add(new EventDelegate(game, "OnReleaseOption"));
+			}
+			Submit(game, new Vector3(600f, -360f, 0f));
+		}
+
+		/// <summary>The game's submit button (submitButtonObject) drawn 200 by 100 at the place, apart from the parts played, and
+		/// tapped to its OnClickSubmitButton.</summary>
+		static void Submit(MonoBehaviour game, Vector3 place)
+		{
+			GameObject submit = Get<GameObject>(game, "submitButtonObject");
+			submit.transform.localPosition = place;
+			N1Need<UI2DSprite>(submit).SetDimensions(200, 100);
+			Tapped(submit, game, "OnClickSubmitButton");
+		}
+
+		/// <summary>
+		/// Planet 165's farm (normal and AL): the four shape choices in a column right of the farm, each drawn 160 by 160 where it
+		/// takes the press (its mainParent, whose collider the code turns on and off): pressed, its event trigger calls the
+		/// choice's OnPressShapeButton, and the shape it makes follows the finger, planted where the finger lets go. Submit
+		/// stands left of the farm.
+		/// </summary>
+		static void FarmChoices(MonoBehaviour game)
+		{
+			GameObject[] choices = Get<GameObject[]>(game, "shapeButtonObjectArray");
+			for (int i = 0; i < choices.Length; i++)
+			{
+				P12_OptionButtonScript choice = choices[i].GetComponent<P12_OptionButtonScript>();
+				choice.transform.localPosition = new Vector3(620f, 270f - 180f * i, 0f);
+				foreach (UIWidget drawn in choice.mainParent.GetComponents<UIWidget>())
+					drawn.SetDimensions(160, 160);
+				N1Need<UIEventTrigger>(choice.mainParent).onPress.Add(new EventDelegate(choice, nameof(P12_OptionButtonScript.OnPressShapeButton)));
+			}
+			Submit(game, new Vector3(-620f, -280f, 0f));
+		}
+
+		/// <summary>
 		/// The dots of planet 303's board of size by size (normal and AL), numbered row by row from 1, each found by its tag
 		/// ("Two", for the drag's detector) and name and met over its sprite, blinking by its own tween. They stand 200 units
 		/// apart, the board centred on its object, so the 3x3 and 4x4 boards' dots never share a place.
@@ -778,7 +859,7 @@ namespace Galrevia.Player
 			for (int id = 1; id <= size * size; id++)
 			{
 				int column = (id - 1) % size + 1, row = (id - 1) / size + 1;
-				Component dot = BoardTrigger(dotType, "Dot", id, board.transform, built, column, row,
+				Component dot = BoardTrigger(game, dotType, "Dot", id, board.transform, built, column, row,
 					new Vector3((column - (size + 1) / 2f) * 200f, ((size + 1) / 2f - row) * 200f, 0f));
 				Need(Get<UI2DSprite>(dot, "blinkSpriteClass").gameObject, typeof(TweenAlpha));
 			}
@@ -802,7 +883,7 @@ namespace Galrevia.Player
 					int outX = column == 1 ? -1 : column == size ? 1 : 0, outY = row == 1 ? 1 : row == size ? -1 : 0;
 					if (outX == 0 && outY == 0)
 						continue;
-					BoardTrigger(arrowType, "Arrow", ++id, arrowParent.transform, built, column, row,
+					BoardTrigger(game, arrowType, "Arrow", ++id, arrowParent.transform, built, column, row,
 						new Vector3((column - (size + 1) / 2f + outX) * 200f, ((size + 1) / 2f - row + outY) * 200f, 0f));
 				}
 		}
@@ -820,8 +901,9 @@ namespace Galrevia.Player
 		}
 
 		/// <summary>A dot or an arrow of planet 303's board (kind "Dot" or "Arrow", its is… flag and id), in its column and row
-		/// at its place, found by its tag ("Two", for the drag's detector) and name and met over its sprite.</summary>
-		static Component BoardTrigger(Type type, string kind, int id, Transform parent, List<Component> built, int column, int row, Vector3 place)
+		/// at its place, found by its tag ("Two", for the drag's detector) and name and met over its sprite. A line is drawn
+		/// from it: pressed there, its event trigger calls the game's OnPressTriggerObject with it, let go, OnReleaseTriggerObject.</summary>
+		static Component BoardTrigger(Component game, Type type, string kind, int id, Transform parent, List<Component> built, int column, int row, Vector3 place)
 		{
 			Component trigger = Create(type, kind + id, parent, built);
 			Put(trigger, "is" + kind, true);
@@ -830,6 +912,11 @@ namespace Galrevia.Player
 			Put(trigger, "rowY", row);
 			Carries(trigger.gameObject, "Two");
 			trigger.transform.localPosition = place;
+			UIEventTrigger drawn = trigger.gameObject.AddComponent<UIEventTrigger>();
+			EventDelegate press = new EventDelegate((MonoBehaviour)game, "OnPressTriggerObject");
+			press.parameters[0].value = trigger.gameObject;
+			drawn.onPress.Add(press);
+			drawn.onRelease.Add(new EventDelegate((MonoBehaviour)game, "OnReleaseTriggerObject"));
 			return trigger;
 		}
 

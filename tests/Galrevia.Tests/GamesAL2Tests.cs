@@ -302,19 +302,23 @@ namespace Galrevia.Tests
 			Assert.Equal("3", Scene.Get<UILabel[]>(game, "rotatedAngleLabelClass")[0].text);
 		}
 
-		/// <summary>Drags onto each slot of the figure the button of its shape (or, for the first slot, a cone's or a cube's instead), then submit.</summary>
+		/// <summary>Onto each slot of the figure, presses the button of its shape (or, for the first slot, a cone's or a cube's
+		/// instead) where it is drawn and draws the finger to the slot, the shape under it meeting the slots it passes over, and
+		/// lets go: the slot takes that shape. Then taps submit where drawn.</summary>
 		static void BuildFigure(P22_GameManager_315_AL game, bool right)
 		{
+			EngineLoop.Run(0.5f);
 			GameObject[] buttons = { game.cubeButtonObject, game.cuboidButtonObject, game.cylinderButtonObject, game.coneButtonObject };
 			P22_QuestionScript_315_AL figure = game.currentQuestionParent.GetComponent<P22_QuestionScript_315_AL>();
+			GameObject[] slots = UnityEngine.Object.FindObjectsOfType<P22_SlotColliderScript_315_AL>().Select(slot => slot.gameObject).ToArray();
 			for (int i = 0; i < figure.totalSlotObject; i++)
 			{
-				P22_GameManager_315_AL.ShapeType shape = figure.colliderObjectList[i].GetComponent<P22_SlotColliderScript_315_AL>().answerShapeType;
-				game.OnPressShapeButton(buttons[right || i > 0 ? (int)shape : shape == P22_GameManager_315_AL.ShapeType.CONE ? 0 : 3]);
-				game.draggedShapeObject.GetComponent<P22_DraggedTriggerScript_315_AL>().collidedObject = figure.colliderObjectList[i];
-				game.OnReleaseOption();
+				P22_SlotColliderScript_315_AL slot = figure.colliderObjectList[i].GetComponent<P22_SlotColliderScript_315_AL>();
+				GameObject button = buttons[right || i > 0 ? (int)slot.answerShapeType : slot.answerShapeType == P22_GameManager_315_AL.ShapeType.CONE ? 0 : 3];
+				GamesN3.PressAndDraw(game, button, "draggedShapeObject", 0f, slots, slot.gameObject);
+				Assert.Equal(button.GetComponent<P22_SlotColliderScript_315_AL>().answerShapeType, slot.userShapeType);
 			}
-			game.OnClickSubmitButton();
+			GameScene.Tap(game.submitButtonObject);
 		}
 
 		[Fact]
@@ -400,7 +404,7 @@ namespace Galrevia.Tests
 		/// <summary>
 		/// Drops on each cell of the area model the chips of its two parts (red tens or ones, yellow tens or ones),
 		/// each chip's trigger meeting the cell it is over when the mouse lets go; then dials the product's digits
-		/// (plus the given number) and submits.
+		/// (plus the given number) by tapping each digit's button where drawn, and taps submit where drawn.
 		/// </summary>
 		static void MultiplyByParts(P53_GameManager_259_AL game, int off)
 		{
@@ -412,22 +416,22 @@ namespace Galrevia.Tests
 			Assert.Equal(4, game.isCorrectSlotCount);
 			Assert.True(EngineLoop.RunUntil(() => game.submitButtonObject.transform.localScale == Vector3.one, 10f));
 			int product = Scene.Get<int>(game, "question2RealAnswer") + off;
+			GameObject[] raise = { game.value1UpButtonObject, game.value10UpButtonObject, game.value100UpButtonObject, game.value1000UpButtonObject };
 			for (int digit = 0; digit < 4; digit++, product /= 10)
 				for (int i = 0; i < product % 10; i++)
-					game.OnClickIncreaseNumberButton(game.userAnswerLabelClassArray[digit].gameObject);
-			game.OnClickSubmitButton();
+					GameScene.Tap(raise[digit]);
+			GameScene.Tap(game.submitButtonObject);
 		}
 
 		/// <summary>
-		/// Presses the part's button, where the finger's chip comes out, and moves the finger by the screen pixels the share of
-		/// the way to the cell (the chip under it meets the cell once over it), then lets go: a chip that met the cell is then
-		/// drawn on it. True if it met the cell.
+		/// Once the part's button is shown, presses it where it is drawn, where the finger's chip comes out, and moves the finger
+		/// by the screen pixels the share of the way to the cell (the chip under it meets the cell once over it), then lets go: a
+		/// chip that met the cell is then drawn on it. True if it met the cell.
 		/// </summary>
 		static bool DropChip(P53_GameManager_259_AL game, int part, int cell, float share = 1f)
 		{
-			GameScene.PointAt(game.optionButtonLabelClassArray[part].gameObject);
-			game.OnPressOptionButton(game.optionButtonLabelClassArray[part].gameObject);
-			Input.SetMouseButton(0, true);
+			Assert.True(EngineLoop.RunUntil(() => game.optionButtonObjectArray[part].transform.localScale == new Vector3(0.8f, 0.8f, 1f), 5f));
+			GamesN3.Press(game.optionButtonObjectArray[part]);
 			EngineLoop.RunFrames(2);
 			GameObject chip = Scene.Get<GameObject>(game, "selectedShapeObject");
 			bool met = GameScene.MoveOver(chip, game.slotColliderObjectArray[cell], share);
@@ -447,19 +451,15 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.PlayToGameOver(game, () => MultiplyByParts(game, 1), "Multiply with an area model");
 		}
 
-		/// <summary>Presses the first dot and draws the finger through the others by hand (curved 15 screen pixels), the drag's
-		/// detector under it meeting the dots it passes over, lets go and submits.</summary>
+		/// <summary>Presses the first dot where it is drawn and draws the finger through the others by hand (curved 15 screen
+		/// pixels), the drag's detector under it meeting the dots it passes over, lets go and taps submit where drawn.</summary>
 		static void DrawThrough(P53_GameManager_303_AL game, params int[] dots)
 		{
 			P53_TriggerScript_303_AL[] grid = game.dotStyle3x3.GetComponentsInChildren<P53_TriggerScript_303_AL>();
 			GameObject[] through = dots.Select(id => grid.First(dot => dot.dotID == id).gameObject).ToArray();
-			GameScene.PointAt(through[0]);
-			game.OnPressTriggerObject(through[0]);
-			GameScene.HoldAlong(game, "draggedItemSpriteObject", 15f, grid.Select(dot => dot.gameObject).ToArray(), through);
-			Input.SetMouseButton(0, false);
-			game.OnReleaseTriggerObject();
+			GamesN3.PressAndDraw(game, through[0], "draggedItemSpriteObject", 15f, grid.Select(dot => dot.gameObject).ToArray(), through.Skip(1).ToArray());
 			EngineLoop.Run(0.5f);
-			game.OnClickSubmitButton();
+			GameScene.Tap(game.submitButtonObject);
 		}
 
 		[Fact]
@@ -1162,9 +1162,9 @@ namespace Galrevia.Tests
 		}
 
 		/// <summary>
-		/// Plants every shape the buttons offer (or a single one) on the farm: each pressed shape is held by the pointer at the
-		/// middle of the first free block of cells it fits, the cells it covers meeting its trigger, and the mouse let go; then
-		/// submit.
+		/// Plants every shape the buttons offer (or a single one) on the farm: each shape's button is pressed where it is drawn,
+		/// the shape held by the finger at the middle of the first free block of cells it fits, the cells it covers meeting its
+		/// trigger, and the finger lifted: the shape is planted, drawn over the block. Then taps submit where drawn.
 		/// </summary>
 		static void Plant(P12_GameManager_165_AL game, bool right)
 		{
@@ -1173,13 +1173,17 @@ namespace Galrevia.Tests
 			foreach (P12_OptionButtonScript button in Scene.Get<P12_OptionButtonScript[]>(game, "buttonScriptArray").Take(right ? 4 : 1))
 				for (int n = right ? button.currentAmount : 1; n > 0; n--)
 				{
-					button.OnPressShapeButton();
+					GamesN3.Press(button.mainParent);
+					P12_OptionShapeScript planted = game.selectedShapeObject.GetComponent<P12_OptionShapeScript>();
 					P12_GridScript corner = cells.First(c => Block(cells, c, button.scaleX, button.scaleY).All(b => b != null && !used.Contains(b)));
 					P12_GridScript[] block = Block(cells, corner, button.scaleX, button.scaleY).ToArray();
 					used.UnionWith(block);
-					GameScene.HoldPieceOver(game, "selectedShapeObject", block.Aggregate(Vector3.zero, (sum, cell) => sum + cell.transform.position) / block.Length, cells.Select(cell => cell.gameObject));
+					Vector3 middle = block.Aggregate(Vector3.zero, (sum, cell) => sum + cell.transform.position) / block.Length;
+					GameScene.HoldPieceOver(game, "selectedShapeObject", middle, cells.Select(cell => cell.gameObject));
+					UICamera.Notify(button.mainParent, "OnPress", false);
+					Assert.True(Vector3.Distance(UICamera.mainCamera.WorldToScreenPoint(middle), UICamera.mainCamera.WorldToScreenPoint(planted.optionParent.transform.position)) < 1f, "the shape is drawn off its cells");
 				}
-			game.OnClickSubmitButton();
+			GameScene.Tap(game.submitButtonObject);
 		}
 
 		/// <summary>The cells of a block of the given size from its top-left cell (null where it leaves the farm).</summary>

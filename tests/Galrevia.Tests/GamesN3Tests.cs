@@ -924,28 +924,29 @@ namespace Galrevia.Tests
 		{
 			using (GamesN3.Serve(out P22_GameManager_315 game))
 			{
-				GamesN1.Answer(game, true, () => { FillShapes(game, true); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, true, () => FillShapes(game, true));
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { FillShapes(game, false); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, false, () => FillShapes(game, false));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { FillShapes(game, false); game.OnClickSubmitButton(); });
+				GamesN1.Finish(game, () => FillShapes(game, false));
 			}
 		}
 
-		/// <summary>Drags each slot's shape (or, into the first slot, another) from its button onto the slot (its trigger) and lets go.</summary>
+		/// <summary>Once the buttons are shown, presses each slot's shape's button (or, for the first slot, another's) where it is
+		/// drawn and draws the finger to the slot, the shape under it meeting the slots it passes over, and lets go: the slot
+		/// takes that shape. Then taps submit where drawn.</summary>
 		static void FillShapes(P22_GameManager_315 game, bool right)
 		{
-			EngineLoop.Run(2f);
+			EngineLoop.Run(3f);
 			GameObject[] buttons = { game.cubeButtonObject, game.cuboidButtonObject, game.cylinderButtonObject, game.coneButtonObject };
-			foreach (GameObject slot in game.currentQuestionParent.GetComponent<P22_QuestionScript_315>().colliderObjectList.Take(right ? 5 : 1))
+			GameObject[] slots = UnityEngine.Object.FindObjectsOfType<P22_SlotColliderScript_315>().Select(slot => slot.gameObject).ToArray();
+			foreach (P22_SlotColliderScript_315 slot in game.currentQuestionParent.GetComponent<P22_QuestionScript_315>().colliderObjectList.Take(right ? 5 : 1).Select(slot => slot.GetComponent<P22_SlotColliderScript_315>()))
 			{
-				P22_GameManager_315.ShapeType shape = slot.GetComponent<P22_SlotColliderScript_315>().answerShapeType;
-				game.OnPressShapeButton(buttons[((int)shape + (right ? 0 : 1)) % 4]);
-				EngineLoop.RunFrames(1);
-				game.draggedShapeObject.SendMessage("OnTriggerEnter2D", slot.GetComponent<Collider2D>());
-				game.OnReleaseOption();
-				EngineLoop.RunFrames(2);
+				GameObject button = buttons[((int)slot.answerShapeType + (right ? 0 : 1)) % 4];
+				GamesN3.PressAndDraw(game, button, "draggedShapeObject", 0f, slots, slot.gameObject);
+				Assert.Equal(button.GetComponent<P22_SlotColliderScript_315>().answerShapeType, slot.userShapeType);
 			}
+			GameScene.Tap(game.submitButtonObject);
 		}
 
 
@@ -1084,31 +1085,29 @@ namespace Galrevia.Tests
 			using (GamesN3.Serve(questions, out P53_GameManager_303 game))
 			{
 				// A right angle of two diagonals, at dot 11 of dots 6 and 8.
-				GamesN1.Answer(game, true, () => { DrawThrough(game, "Dot6", "Dot11", "Dot8"); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, true, () => DrawThrough(game, "Dot6", "Dot11", "Dot8"));
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 				// Wrong: a straight line down the second column.
-				GamesN1.Answer(game, false, () => { DrawThrough(game, "Dot2", "Dot6", "Dot10"); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, false, () => DrawThrough(game, "Dot2", "Dot6", "Dot10"));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
 				// A line runs from the arrow above the middle column to the one below it; a ray from a dot to the arrow right of
 				// the third row.
-				GamesN1.Answer(game, true, () => { DrawThrough(game, "Arrow2", "Dot2", "Dot5", "Dot8", "Arrow7"); game.OnClickSubmitButton(); });
-				GamesN1.Answer(game, true, () => { DrawThrough(game, "Dot11", "Dot12", "Arrow8"); game.OnClickSubmitButton(); });
-				GamesN1.Finish(game, () => { DrawThrough(game, "Dot2", "Dot5", "Dot4"); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, true, () => DrawThrough(game, "Arrow2", "Dot2", "Dot5", "Dot8", "Arrow7"));
+				GamesN1.Answer(game, true, () => DrawThrough(game, "Dot11", "Dot12", "Arrow8"));
+				GamesN1.Finish(game, () => DrawThrough(game, "Dot2", "Dot5", "Dot4"));
 			}
 		}
 
-		/// <summary>Presses the first dot or arrow of the board on show and draws the finger through the others by hand (curved
-		/// 15 screen pixels), the detector under it meeting the dots and arrows it passes over, then lets go.</summary>
+		/// <summary>Presses the first dot or arrow of the board on show where it is drawn and draws the finger through the others
+		/// by hand (curved 15 screen pixels), the detector under it meeting the dots and arrows it passes over, then lets go and
+		/// taps submit where drawn.</summary>
 		static void DrawThrough(P53_GameManager_303 game, params string[] triggers)
 		{
 			EngineLoop.Run(3f);
 			GameObject[] board = (game.dotStyle4x4.activeSelf ? game.dotStyle4x4 : game.dotStyle3x3).GetComponentsInChildren<P53_TriggerScript_303>().Select(trigger => trigger.gameObject).ToArray();
-			GameScene.PointAt(board.First(trigger => trigger.name == triggers[0]));
-			game.OnPressTriggerObject(board.First(trigger => trigger.name == triggers[0]));
-			GameScene.HoldAlong(game, "draggedItemSpriteObject", 15f, board, triggers.Select(name => board.First(trigger => trigger.name == name)).ToArray());
-			Input.SetMouseButton(0, false);
-			game.OnReleaseTriggerObject();
-			EngineLoop.RunFrames(2);
+			GameObject[] through = triggers.Select(name => board.First(trigger => trigger.name == name)).ToArray();
+			GamesN3.PressAndDraw(game, through[0], "draggedItemSpriteObject", 15f, board, through.Skip(1).ToArray());
+			GameScene.Tap(game.submitButtonObject);
 		}
 
 
@@ -1128,20 +1127,24 @@ namespace Galrevia.Tests
 		}
 
 		/// <summary>
-		/// Presses the button of a square shape, holds the screen at the middle of the top-left cells of the six by six farm it
-		/// is to cover (the shape under the finger meets the cells it covers), lets go of the mouse, submits and waits for the
-		/// next question (the harvest takes long).
+		/// Presses the button of a square shape where it is drawn, holds the screen at the middle of the top-left cells of the six
+		/// by six farm it is to cover (the shape under the finger meets the cells it covers) and lets go: the shape is planted,
+		/// drawn over those cells. Then taps submit where drawn and waits for the next question (the harvest takes long).
 		/// </summary>
 		static void Place(P12_GameManager_165 game, string shape, int size)
 		{
 			EngineLoop.Run(3f);
-			System.Array.Find(game.shapeButtonObjectArray, b => b.GetComponent<P12_OptionButtonScript>().optionString == shape).GetComponent<P12_OptionButtonScript>().OnPressShapeButton();
+			GameObject button = System.Array.Find(game.shapeButtonObjectArray, b => b.GetComponent<P12_OptionButtonScript>().optionString == shape).GetComponent<P12_OptionButtonScript>().mainParent;
 			System.Collections.Generic.List<GameObject> cells = Scene.Get<System.Collections.Generic.List<GameObject>>(game, "grid6x6ObjectList");
 			GameObject[] covered = cells.Where(cell => cell.GetComponent<P12_GridScript>().posXID < size && cell.GetComponent<P12_GridScript>().posYID < size).ToArray();
 			Vector3 middle = covered.Aggregate(Vector3.zero, (sum, cell) => sum + cell.transform.position) / covered.Length;
+			GamesN3.Press(button);
+			P12_OptionShapeScript planted = game.selectedShapeObject.GetComponent<P12_OptionShapeScript>();
 			GameScene.HoldPieceOver(game, "selectedShapeObject", middle, cells);
+			UICamera.Notify(button, "OnPress", false);
+			Assert.True(Vector3.Distance(UICamera.mainCamera.WorldToScreenPoint(middle), UICamera.mainCamera.WorldToScreenPoint(planted.optionParent.transform.position)) < 1f, "the shape is drawn off its cells");
 			int index = Scene.Get<int>(game, "currentQuestionIndex");
-			game.OnClickSubmitButton();
+			GameScene.Tap(game.submitButtonObject);
 			EngineLoop.RunUntil(() => Scene.Get<int>(game, "currentQuestionIndex") > index || GameScene.Status(game) == GameManager_ZapZapMath.GameStatus.GAME_ENDED, 30f);
 		}
 
