@@ -143,6 +143,9 @@ namespace UnityEngine
         public bool OverlapPoint(Vector2 point)
         {
             if (!IsQueryable) return false;
+            // A shape scaled to nothing (a hidden part's zero scale) holds no point.
+            Vector3 scale = transform.lossyScale;
+            if (scale.x == 0f || scale.y == 0f) return false;
             Vector3 local = transform.InverseTransformPoint(new Vector3(point.x, point.y, transform.position.z));
             return ContainsLocal(new Vector2(local.x, local.y));
         }
