@@ -22,10 +22,11 @@ namespace Galrevia.Player
 				PressedKnob(game);
 				SubmitLowerRight(game);
 			})
-			// A six by six grid of 100-unit squares and the correct-answer panel's; the suspects' taps go to the game.
-			&& AddScene(typeof(P25_GameManager_302_AL), component => { Grid(6, 6)(component); AnswerGrid(component); Suspects(component); })
-			// A six by six grid of 100-unit squares and the correct-answer panel's.
-			&& AddScene(typeof(P57_GameManager_274_AL), component => { Grid(6, 6)(component); AnswerGrid(component); })
+			// A six by six grid of 100-unit squares and the correct-answer panel's; the suspects' taps go to the game; submit in the
+			// lower right.
+			&& AddScene(typeof(P25_GameManager_302_AL), component => { Grid(6, 6)(component); AnswerGrid(component); Suspects(component); SubmitLowerRight(component); })
+			// A six by six grid of 100-unit squares and the correct-answer panel's; submit in the lower right.
+			&& AddScene(typeof(P57_GameManager_274_AL), component => { Grid(6, 6)(component); AnswerGrid(component); SubmitLowerRight(component); })
 			// A serialized text the scene leaves blank is empty, not null (P237's options and slots keep no unit); each
 			// option's sprite is the piece a slot's trigger meets (ToyPiece), and its release goes to the scene's game, as in the normal mode's scene.
 			&& AddScene(typeof(P44_OptionScript_231_AL), component =>
@@ -37,8 +38,11 @@ namespace Galrevia.Player
 				option.is237 = option.gameManager237AL != null;
 			})
 			&& AddScene(typeof(P44_QuestionSlotScript_231_AL), slot => { BlankTexts(slot); SlotCollider(slot); })
-			&& AddScene(typeof(P44_GameManager_231_AL), ToyFactoryPlaces)
-			&& AddScene(typeof(P44_GameManager_237_AL), ToyFactoryPlaces)
+			// Submit drawn in the lower right and tapped.
+			&& AddScene(typeof(P61_GameManager_297_AL), SubmitLowerRight)
+			&& AddScene(typeof(P26_GameManager_194_AL), SubmitLowerRight)
+			&& AddScene(typeof(P44_GameManager_231_AL), ToyFactorySubmit)
+			&& AddScene(typeof(P44_GameManager_237_AL), ToyFactorySubmit)
 			&& AddScene(typeof(P335_BoxPlotController), plot =>
 			{
 				// The five pips of the box plot, minimum to maximum: each drawn lit while it can be taken and dimmed while locked, a
@@ -245,6 +249,8 @@ namespace Galrevia.Player
 				}
 				option.is107 = option.gameManager107AL != null;
 			})
+			// Submit drawn in the lower right and tapped.
+			&& AddScene(typeof(P02_GameManager_107_AL), SubmitLowerRight)
 			// P157's card sizes, as in its normal-mode scene.
 			&& AddScene(typeof(P02_GameManager_157_AL), game =>
 			{
@@ -258,6 +264,7 @@ namespace Galrevia.Player
 								ship.gameObject.AddComponent<ParticleSystem>();
 							((List<GameObject>)field.GetValue(game)).Add(ship.gameObject);
 						}
+				SubmitLowerRight(game);
 			})
 			// A number card of planet 157 reports its taps to the game.
 			&& AddScene(typeof(P02_NumberCardScript_AL), card => ((P02_NumberCardScript_AL)card).is157 = ((P02_NumberCardScript_AL)card).gameManager157AL != null)
@@ -288,6 +295,7 @@ namespace Galrevia.Player
 					foreach (GameObject served in shape.Item2)
 						served.tag = "Two";
 				}
+				SubmitLowerRight(game);
 			})
 			&& AddScene(typeof(GameManager_P7_New_AL), component =>
 			{
@@ -364,6 +372,7 @@ namespace Galrevia.Player
 					script.gameManager195AL = game;
 				}
 				TetraBoard(game.gridArray, game.GetComponentsInChildren<TetraPuzzlePiecesScript>(true));
+				SubmitLowerRight(game);
 			})
 			&& AddScene(typeof(P337_Ui), ui =>
 			{
@@ -541,6 +550,7 @@ namespace Galrevia.Player
 					game.initialPositionObjectArray[i].transform.localPosition = game.optionObjectArray[i].transform.localPosition = new Vector3(-300f + 300f * i, -400f, 0f);
 				}
 				InAnswerWindow(game.answerDisplayScript, game.answerOptionScriptArray.Select(shape => shape.gameObject).ToArray());
+				SubmitLowerRight(game);
 			})
 			// The three places a battery is plugged in meet its trigger by their tag: the places of the equation's three
 			// batteries (an option let go there sits at the place, in the empty battery's stead), in a row, 400 units apart;
@@ -569,9 +579,10 @@ namespace Galrevia.Player
 			{
 				P33_DraggedDialScript_316 dial = ((P33_GameManager_316_AL)component).answerDraggedObjectScript;
 				InAnswerWindow(((P33_GameManager_316_AL)component).answerDisplayScript, dial.keyPointObjectArray.Append(dial.mainParent).ToArray());
+				SubmitLowerRight(component);
 			})
 			&& AddScene(typeof(P04_GameManager_250_AL), LinePoints)
-			&& AddScene(typeof(P37_GameManager_269_AL), LinePoints)
+			&& AddScene(typeof(P37_GameManager_269_AL), component => { LinePoints(component); SubmitLowerRight(component); })
 			// The bridge's answer slot meets the plank's trigger by its tag, as in the normal mode's scene.
 			&& AddScene(typeof(P09_GameManager_249_AL), game => StartRow(game, "initialPositionObjectArray", "optionContainer", Carries(((P09_GameManager_249_AL)game).answerSlotObject, "One")))
 			&& AddScene(typeof(P20_GameManager_125_AL), game =>
@@ -587,6 +598,7 @@ namespace Galrevia.Player
 					button.AddComponent<TweenRotation>();
 					button.AddComponent<TweenAlpha>();
 				}
+				SubmitLowerRight(money);
 			})
 			// The two scrollers and submit, as in P128's normal-mode scene.
 			&& AddScene(typeof(P13_GameManager_128_AL), game => NumberScrollers((P13_GameManager_128_AL)game, ((P13_GameManager_128_AL)game).submitButtonObject, ((P13_GameManager_128_AL)game).scrollerValue10Object, ((P13_GameManager_128_AL)game).scrollerValue1Object))
@@ -744,6 +756,7 @@ namespace Galrevia.Player
 					fossil.AddComponent<UI2DSprite>();
 				foreach (GameObject label in game.answerDisplay21LabelArray.Concat(game.answerDisplay32LabelArray).Append(game.answerDisplay42Label))
 					label.AddComponent<UILabel>();
+				SubmitLowerRight(game);
 			})
 			&& AddScene(typeof(P22_QuestionScript_315_AL), component =>
 			{
@@ -768,7 +781,7 @@ namespace Galrevia.Player
 				for (int i = 0; i < buttons.Length; i++)
 					buttons[i].AddComponent<P22_SlotColliderScript_315_AL>().answerShapeType = (P22_GameManager_315_AL.ShapeType)i;
 			})
-			&& AddScene(typeof(P48_GameManager_246_AL), Loads)
+			&& AddScene(typeof(P48_GameManager_246_AL), component => { Loads(component); SubmitLowerRight(component); })
 			// The area model's four cells, two by two (a row for each part of the first number, a column for each part of the
 			// second), 200 units apart; the four parts' buttons a chip is pressed out of in a row below. No chip is held yet,
 			// and the chip that is copied (a prefab, out of the scene) is over no cell. A cell's two holders, whose places the
@@ -834,6 +847,15 @@ namespace Galrevia.Player
 			// Each shape the screen shows for the suspect in the middle is a sprite.
 			&& AddScene(typeof(P51_GameManager_257_AL), DisplayShapeSprites)
 			&& AddScene(typeof(P51_GameManager_304_AL), DisplayShapeSprites);
+
+		/// <summary>The toy factory's places, and its submit button drawn and tapped as in the lower right but right of the table,
+		/// above the options' row, whose big sprites reach under the screen's lower right (planets 231 and 237, AL).</summary>
+		static void ToyFactorySubmit(Component game)
+		{
+			ToyFactoryPlaces(game);
+			SubmitLowerRight(game);
+			Get<GameObject>(game, "submitButtonObject").transform.localPosition = new Vector3(650f, 100f, 0f);
+		}
 
 		static void DisplayShapeSprites(Component game)
 		{

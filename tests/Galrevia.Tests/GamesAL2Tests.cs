@@ -26,6 +26,16 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.PlayToGameOver(game, () => Drop(1), "Number patterns");
 		}
 
+		/// <summary>Taps the game's submit button (submitButtonObject) where it is drawn, once the game has shown it.</summary>
+		static void TapSubmit(Component game)
+		{
+			GameObject submit = Scene.Get<GameObject>(game, "submitButtonObject");
+			Assert.True(EngineLoop.RunUntil(() => submit.activeInHierarchy && submit.transform.localScale != Vector3.zero
+				&& (submit.GetComponent<TweenScale>() == null || !submit.GetComponent<TweenScale>().enabled), 10f));
+			GameScene.AssertPressable(submit);
+			GameScene.Tap(submit);
+		}
+
 		/// <summary>Taps the options that belong to the category (or the first that does not) for the claw, then submit.</summary>
 		static void PickShapes(P61_GameManager_297_AL game, bool right)
 		{
@@ -37,7 +47,7 @@ namespace Galrevia.Tests
 					if (!right)
 						break;
 				}
-			game.OnClickSubmitButton();
+			TapSubmit(game);
 		}
 
 		[Fact]
@@ -88,8 +98,8 @@ namespace Galrevia.Tests
 		public void P231_FillsTheRatioTableWithEquivalentRatios()
 		{
 			P44_GameManager_231_AL game = AdaptiveLearningPlay.Start<P44_GameManager_231_AL>();
-			AdaptiveLearningPlay.AnswerRight(game, () => { FillSlots(game, game.optionObjectArray, true, game.slot1Object, game.slot2Object); game.OnClickSubmitButton(); });
-			AdaptiveLearningPlay.PlayToGameOver(game, () => { FillSlots(game, game.optionObjectArray, false, game.slot1Object, game.slot2Object); game.OnClickSubmitButton(); }, "Equivalent ratios");
+			AdaptiveLearningPlay.AnswerRight(game, () => { FillSlots(game, game.optionObjectArray, true, game.slot1Object, game.slot2Object); TapSubmit(game); });
+			AdaptiveLearningPlay.PlayToGameOver(game, () => { FillSlots(game, game.optionObjectArray, false, game.slot1Object, game.slot2Object); TapSubmit(game); }, "Equivalent ratios");
 		}
 
 	
@@ -130,8 +140,8 @@ namespace Galrevia.Tests
 		public void P269_CutsTheShapeIntoEqualParts()
 		{
 			P37_GameManager_269_AL game = AdaptiveLearningPlay.Start<P37_GameManager_269_AL>();
-			AdaptiveLearningPlay.AnswerRight(game, () => { DrawLine(game, "DH"); game.OnClickSubmitButton(); });
-			AdaptiveLearningPlay.PlayToGameOver(game, () => { DrawLine(game, "AB"); game.OnClickSubmitButton(); }, "Partition shapes");
+			AdaptiveLearningPlay.AnswerRight(game, () => { DrawLine(game, "DH"); TapSubmit(game); });
+			AdaptiveLearningPlay.PlayToGameOver(game, () => { DrawLine(game, "AB"); TapSubmit(game); }, "Partition shapes");
 		}
 	
 		/// <summary>
@@ -152,7 +162,7 @@ namespace Galrevia.Tests
 				// It counts in the part it was dropped in.
 				Assert.Contains(game.optionObjectArray[i], part == game.centerPointArray ? game.userCenterOptionList : part == game.leftSidePointArray ? game.userLeftOptionList : game.userRightOptionList);
 			}
-			game.OnClickSubmitButton();
+			TapSubmit(game);
 		}
 
 		[Fact]
@@ -283,7 +293,7 @@ namespace Galrevia.Tests
 			Assert.True(EngineLoop.RunUntil(() => game.isAreaAmountSliderOn, 10f));
 			game.sliderControllerObject.GetComponent<UISlider>().value = (game.totalFossilGridArea + off + 0.5f) / 30f;
 			EngineLoop.RunFrames(2);
-			game.OnClickSubmitButton();
+			TapSubmit(game);
 		}
 
 		[Fact]
@@ -374,8 +384,8 @@ namespace Galrevia.Tests
 			P48_GameManager_246_AL game = AdaptiveLearningPlay.Start<P48_GameManager_246_AL>();
 			Assert.Equal(800, game.questionMassAmount);
 			// 800g is two 300g weights and two 100g ones; a fifth (100g) is tapped out again.
-			AdaptiveLearningPlay.AnswerRight(game, () => { Load(game, 2, 3); Unload(game); game.OnClickSubmitButton(); });
-			AdaptiveLearningPlay.PlayToGameOver(game, () => { Load(game, 1, 1); game.OnClickSubmitButton(); }, "Add masses");
+			AdaptiveLearningPlay.AnswerRight(game, () => { Load(game, 2, 3); Unload(game); TapSubmit(game); });
+			AdaptiveLearningPlay.PlayToGameOver(game, () => { Load(game, 1, 1); TapSubmit(game); }, "Add masses");
 		}
 
 		/// <summary>Slides the line-up until the given suspect (0 the answer) stands in the detector, which reports it, then submit.</summary>
@@ -693,7 +703,7 @@ namespace Galrevia.Tests
 			foreach (GameObject option in game.optionObjectArray.Where(o => o.GetComponent<P26_OptionScript_194_AL>().isAnswer == right).Take(game.totalAnswerNumber).ToList())
 				game.OnClickOption(option, null);
 			EngineLoop.Run(1f);
-			game.OnClickSubmitButton();
+			TapSubmit(game);
 		}
 
 		[Fact]
@@ -723,7 +733,7 @@ namespace Galrevia.Tests
 			}
 			EngineLoop.Run(1f);
 			Assert.True(Scene.Get<bool>(game, "isAllSuspectsTapped"));
-			game.OnClickSubmitButton();
+			TapSubmit(game);
 		}
 
 		[Fact]
@@ -798,7 +808,7 @@ namespace Galrevia.Tests
 				tap();
 				EngineLoop.Run(1f);
 			}
-			game.OnClickSubmitButton();
+			TapSubmit(game);
 		}
 
 		[Fact]
@@ -848,7 +858,7 @@ namespace Galrevia.Tests
 					if (aim.currentY < y) game.SwipingToUp(); else game.SwipingToDown();
 				EngineLoop.Run(0.5f);
 			}
-			game.OnClickSubmitButton();
+			TapSubmit(game);
 		}
 
 		[Fact]
@@ -869,7 +879,7 @@ namespace Galrevia.Tests
 			EngineLoop.Run(2f);
 			Drop(game, game.optionObjectArray[right ? 0 : 1], game.slot1Object, right, right ? game.slot2Object : null);
 			Drop(game, game.optionObjectArray[right ? 1 : 0], game.slot2Object, right);
-			game.OnClickSubmitButton();
+			TapSubmit(game);
 		}
 
 		[Fact]
@@ -905,7 +915,7 @@ namespace Galrevia.Tests
 			GameObject point = dial.keyPointObjectArray[game.answerDraggedKeyPoint];
 			GameScene.DragInto(dial.gameObject, point, dial.gameObject, point);
 			EngineLoop.Run(0.5f);
-			game.OnClickSubmitButton();
+			TapSubmit(game);
 		}
 
 		[Fact]
@@ -1087,7 +1097,7 @@ namespace Galrevia.Tests
 			foreach (int k in Adding(Scene.Get<List<int>>(game, "optionValueList"), game.questionAnswer, right))
 				Scene.Get<P02_OptionScript_107_AL[]>(game, "optionScriptArray")[k].OnClickOption();
 			EngineLoop.Run(0.5f);
-			game.OnClickSubmitButton();
+			TapSubmit(game);
 		}
 
 		[Fact]
@@ -1106,7 +1116,7 @@ namespace Galrevia.Tests
 			foreach (int k in Adding(cards.Select(card => card.cardIntValue).ToList(), Scene.Get<int>(game, "questionAnswer"), right))
 				cards[k].OnClickCard();
 			EngineLoop.Run(0.5f);
-			game.OnClickSubmitButton();
+			TapSubmit(game);
 		}
 
 		[Fact]
@@ -1131,7 +1141,7 @@ namespace Galrevia.Tests
 			for (int shape = 0; shape < 4; shape++)
 				for (int i = 0; i < int.Parse(amounts[shape]); i++)
 					Assert.True(GameScene.DragThrough(GameScene.Reachable(belt[shape].Where(sushi => sushi.activeSelf)), bowl, 1f, GameScene.OffCentre, bowl));
-			game.OnClickSubmitButton();
+			TapSubmit(game);
 		}
 
 		[Fact]
@@ -1221,7 +1231,7 @@ namespace Galrevia.Tests
 				TetraPuzzle.PlacePair(game.gridArray, game.activePuzzlePiecesList);
 			if (right)
 				TetraPuzzle.FitPieces(game.gridArray, game.activePuzzlePiecesList, game.questionIntValueArray);
-			game.OnClickSubmitButton();
+			TapSubmit(game);
 		}
 
 		[Fact]
