@@ -844,9 +844,9 @@ namespace Galrevia.Player
 					table.foodObjectList.Add(Child("Food" + i, table.transform).gameObject.AddComponent<UI2DSprite>().gameObject);
 				}
 			})
-			// Each shape the screen shows for the suspect in the middle is a sprite.
-			&& AddScene(typeof(P51_GameManager_257_AL), DisplayShapeSprites)
-			&& AddScene(typeof(P51_GameManager_304_AL), DisplayShapeSprites);
+			// Each shape the screen shows for the suspect in the middle is a sprite; the line-up's arrows and submit are tapped.
+			&& AddScene(typeof(P51_GameManager_257_AL), LineUp)
+			&& AddScene(typeof(P51_GameManager_304_AL), LineUp);
 
 		/// <summary>The toy factory's places, and its submit button drawn and tapped as in the lower right but right of the table,
 		/// above the options' row, whose big sprites reach under the screen's lower right (planets 231 and 237, AL).</summary>
@@ -855,6 +855,33 @@ namespace Galrevia.Player
 			ToyFactoryPlaces(game);
 			SubmitLowerRight(game);
 			Get<GameObject>(game, "submitButtonObject").transform.localPosition = new Vector3(650f, 100f, 0f);
+		}
+
+		/// <summary>The suspects' line-up (planets 257 and 304, AL): the suspects stand in the line-up the code slides (optionParent)
+		/// at its three places, left, middle and right, 600 apart as its slides take them, and each meets the detector's trigger
+		/// in the middle, as in the normal mode's scene; the arrows that slide it stand at the screen's left and right edges
+		/// beside it, each drawn at a button's size and tapped to OnClickLeftButton or OnClickRightButton (on the collider the
+		/// code turns off with the arrow); submit stands in the lower right.</summary>
+		static void LineUp(Component game)
+		{
+			DisplayShapeSprites(game);
+			GameObject[] places = Get<GameObject[]>(game, "initialPositionObjectArray");
+			for (int i = 0; i < places.Length; i++)
+				places[i].transform.localPosition = new Vector3(-600f + 600f * i, 0f, 0f);
+			foreach (System.Reflection.FieldInfo field in game.GetType().GetFields())
+				if (field.GetValue(game) is GameObject suspect && suspect.GetComponent<P51_CriminalScript_257>() != null)
+				{
+					suspect.transform.SetParent(Get<GameObject>(game, "optionParent").transform, false);
+					Need(suspect, typeof(BoxCollider2D));
+				}
+			foreach ((string side, float x) in new[] { ("Left", -800f), ("Right", 800f) })
+			{
+				GameObject arrow = Get<GameObject>(game, side.ToLower() + "ButtonObject");
+				arrow.transform.localPosition = new Vector3(x, 0f, 0f);
+				arrow.GetComponent<UI2DSprite>().SetDimensions(160, 160);
+				Tapped(arrow, (MonoBehaviour)game, "OnClick" + side + "Button");
+			}
+			SubmitLowerRight(game);
 		}
 
 		static void DisplayShapeSprites(Component game)

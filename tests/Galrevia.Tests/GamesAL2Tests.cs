@@ -388,18 +388,24 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.PlayToGameOver(game, () => { Load(game, 1, 1); TapSubmit(game); }, "Add masses");
 		}
 
-		/// <summary>Slides the line-up until the given suspect (0 the answer) stands in the detector, which reports it, then submit.</summary>
+		/// <summary>Taps the arrow where it is drawn that slides the given suspect (0 the answer) into the detector, which reports it,
+		/// then submit.</summary>
 		static void Arrest(dynamic game, int suspect)
 		{
 			int place = game.randomArrangementArray[suspect];
-			if (place == 0)
-				game.OnClickLeftButton();
-			else if (place == 2)
-				game.OnClickRightButton();
-			if (place != 1)
-				((GameObject)game.detectorContainerObject).GetComponent<P51_DetectorScript>().collidedObject = game.optionObjectArray[suspect];
-			EngineLoop.Run(1f);
-			game.OnClickSubmitButton();
+			GameObject arrow = place == 0 ? game.leftButtonObject : place == 2 ? game.rightButtonObject : null;
+			if (arrow != null)
+			{
+				GameScene.AssertPressable(arrow);
+				GameScene.Tap(arrow);
+				EngineLoop.Run(1f);
+				// Slid in, the suspect (and no other) meets the detector's trigger.
+				GameObject detector = game.detectorContainerObject;
+				GameObject[] suspects = game.optionObjectArray;
+				Assert.True(GameScene.Meet(detector, detector.transform, suspects));
+				Assert.Same(suspects[suspect], detector.GetComponent<P51_DetectorScript>().collidedObject);
+			}
+			TapSubmit(game);
 		}
 
 		[Fact]
