@@ -25,8 +25,18 @@ namespace Galrevia.Player
 			// A six by six grid of 100-unit squares and the correct-answer panel's; the suspects' taps go to the game; submit in the
 			// lower right.
 			&& AddScene(typeof(P25_GameManager_302_AL), component => { Grid(6, 6)(component); AnswerGrid(component); Suspects(component); SubmitLowerRight(component); })
-			// A six by six grid of 100-unit squares and the correct-answer panel's; submit in the lower right.
-			&& AddScene(typeof(P57_GameManager_274_AL), component => { Grid(6, 6)(component); AnswerGrid(component); SubmitLowerRight(component); })
+			// A six by six grid of 100-unit squares and the correct-answer panel's; submit in the lower right. The suspect's details
+			// hold the right arrow, drawn left of the grid at a button's size and tapped to show the next suspect.
+			&& AddScene(typeof(P57_GameManager_274_AL), component =>
+			{
+				Grid(6, 6)(component);
+				AnswerGrid(component);
+				SubmitLowerRight(component);
+				GameObject arrow = Child("RightSuspectButton", Get<GameObject>(component, "screenDetailParent").transform).gameObject;
+				arrow.transform.localPosition = new Vector3(-650f, 100f, 0f);
+				N1Need<UI2DSprite>(arrow).SetDimensions(160, 160);
+				Tapped(arrow, (MonoBehaviour)component, nameof(P57_GameManager_274_AL.OnClickRightSuspectButton));
+			})
 			// A serialized text the scene leaves blank is empty, not null (P237's options and slots keep no unit); each
 			// option's sprite is the piece a slot's trigger meets (ToyPiece), and its release goes to the scene's game, as in the normal mode's scene.
 			&& AddScene(typeof(P44_OptionScript_231_AL), component =>

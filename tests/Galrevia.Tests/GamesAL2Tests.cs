@@ -843,19 +843,22 @@ namespace Galrevia.Tests
 		}
 	
 		/// <summary>
-		/// Goes through the suspects with the right arrow and swipes each one's aim onto its point of the pattern (the
-		/// first a step beside it for a wrong answer), then submit.
+		/// Goes through the suspects with the right arrow, tapped where drawn, and swipes each one's aim onto its point of the
+		/// pattern (the first a step beside it for a wrong answer), then submit.
 		/// </summary>
 		static void AimAtPattern(P57_GameManager_274_AL game, bool right)
 		{
 			int[][] answers = { game.answer1IntArray, game.answer2IntArray, game.answer3IntArray, game.answer4IntArray };
+			GameObject arrow = game.screenDetailParent.transform.Find("RightSuspectButton").gameObject;
 			for (int k = 0; k < game.totalAnswerAmount; k++)
 			{
 				for (int tap = 0; tap < 4 && game.currentAimingIndex != k; tap++)
 				{
-					game.OnClickRightSuspectButton();
+					GameScene.AssertPressable(arrow);
+					GameScene.Tap(arrow);
 					EngineLoop.Run(0.5f);
 				}
+				Assert.Equal(k, game.currentAimingIndex);
 				CoordinateGetSetScript aim = game.aimingObjectArray[k].GetComponent<CoordinateGetSetScript>();
 				int x = answers[k][0] + (right || k > 0 ? 0 : aim.currentX > 1 ? -1 : 1), y = answers[k][1];
 				for (int step = 0; step < 10 && aim.currentX != x; step++)
