@@ -26,6 +26,16 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.PlayToGameOver(game, () => Drop(1), "Number patterns");
 		}
 
+		/// <summary>Taps the game's submit button (submitButtonObject) where it is drawn, once the game has shown it.</summary>
+		static void TapSubmit(Component game)
+		{
+			GameObject submit = Scene.Get<GameObject>(game, "submitButtonObject");
+			Assert.True(EngineLoop.RunUntil(() => submit.activeInHierarchy && submit.transform.localScale != Vector3.zero
+				&& (submit.GetComponent<TweenScale>() == null || !submit.GetComponent<TweenScale>().enabled), 10f));
+			GameScene.AssertPressable(submit);
+			GameScene.Tap(submit);
+		}
+
 		/// <summary>Taps the options that belong to the category (or the first that does not) for the claw, then submit.</summary>
 		static void PickShapes(P61_GameManager_297_AL game, bool right)
 		{
@@ -37,7 +47,7 @@ namespace Galrevia.Tests
 					if (!right)
 						break;
 				}
-			game.OnClickSubmitButton();
+			TapSubmit(game);
 		}
 
 		[Fact]
@@ -88,8 +98,8 @@ namespace Galrevia.Tests
 		public void P231_FillsTheRatioTableWithEquivalentRatios()
 		{
 			P44_GameManager_231_AL game = AdaptiveLearningPlay.Start<P44_GameManager_231_AL>();
-			AdaptiveLearningPlay.AnswerRight(game, () => { FillSlots(game, game.optionObjectArray, true, game.slot1Object, game.slot2Object); game.OnClickSubmitButton(); });
-			AdaptiveLearningPlay.PlayToGameOver(game, () => { FillSlots(game, game.optionObjectArray, false, game.slot1Object, game.slot2Object); game.OnClickSubmitButton(); }, "Equivalent ratios");
+			AdaptiveLearningPlay.AnswerRight(game, () => { FillSlots(game, game.optionObjectArray, true, game.slot1Object, game.slot2Object); TapSubmit(game); });
+			AdaptiveLearningPlay.PlayToGameOver(game, () => { FillSlots(game, game.optionObjectArray, false, game.slot1Object, game.slot2Object); TapSubmit(game); }, "Equivalent ratios");
 		}
 
 	
@@ -118,8 +128,8 @@ namespace Galrevia.Tests
 		public void P269_CutsTheShapeIntoEqualParts()
 		{
 			P37_GameManager_269_AL game = AdaptiveLearningPlay.Start<P37_GameManager_269_AL>();
-			AdaptiveLearningPlay.AnswerRight(game, () => { DrawLine(game, "DH"); game.OnClickSubmitButton(); });
-			AdaptiveLearningPlay.PlayToGameOver(game, () => { DrawLine(game, "AB"); game.OnClickSubmitButton(); }, "Partition shapes");
+			AdaptiveLearningPlay.AnswerRight(game, () => { DrawLine(game, "DH"); TapSubmit(game); });
+			AdaptiveLearningPlay.PlayToGameOver(game, () => { DrawLine(game, "AB"); TapSubmit(game); }, "Partition shapes");
 		}
 	
 		/// <summary>
@@ -140,7 +150,7 @@ namespace Galrevia.Tests
 				// It counts in the part it was dropped in.
 				Assert.Contains(game.optionObjectArray[i], part == game.centerPointArray ? game.userCenterOptionList : part == game.leftSidePointArray ? game.userLeftOptionList : game.userRightOptionList);
 			}
-			game.OnClickSubmitButton();
+			TapSubmit(game);
 		}
 
 		[Fact]
@@ -271,7 +281,7 @@ namespace Galrevia.Tests
 			Assert.True(EngineLoop.RunUntil(() => game.isAreaAmountSliderOn, 10f));
 			game.sliderControllerObject.GetComponent<UISlider>().value = (game.totalFossilGridArea + off + 0.5f) / 30f;
 			EngineLoop.RunFrames(2);
-			game.OnClickSubmitButton();
+			TapSubmit(game);
 		}
 
 		[Fact]
@@ -366,22 +376,28 @@ namespace Galrevia.Tests
 			P48_GameManager_246_AL game = AdaptiveLearningPlay.Start<P48_GameManager_246_AL>();
 			Assert.Equal(800, game.questionMassAmount);
 			// 800g is two 300g weights and two 100g ones; a fifth (100g) is tapped out again.
-			AdaptiveLearningPlay.AnswerRight(game, () => { Load(game, 2, 3); Unload(game); game.OnClickSubmitButton(); });
-			AdaptiveLearningPlay.PlayToGameOver(game, () => { Load(game, 1, 1); game.OnClickSubmitButton(); }, "Add masses");
+			AdaptiveLearningPlay.AnswerRight(game, () => { Load(game, 2, 3); Unload(game); TapSubmit(game); });
+			AdaptiveLearningPlay.PlayToGameOver(game, () => { Load(game, 1, 1); TapSubmit(game); }, "Add masses");
 		}
 
-		/// <summary>Slides the line-up until the given suspect (0 the answer) stands in the detector, which reports it, then submit.</summary>
+		/// <summary>Taps the arrow where it is drawn that slides the given suspect (0 the answer) into the detector, which reports it,
+		/// then submit.</summary>
 		static void Arrest(dynamic game, int suspect)
 		{
 			int place = game.randomArrangementArray[suspect];
-			if (place == 0)
-				game.OnClickLeftButton();
-			else if (place == 2)
-				game.OnClickRightButton();
-			if (place != 1)
-				((GameObject)game.detectorContainerObject).GetComponent<P51_DetectorScript>().collidedObject = game.optionObjectArray[suspect];
-			EngineLoop.Run(1f);
-			game.OnClickSubmitButton();
+			GameObject arrow = place == 0 ? game.leftButtonObject : place == 2 ? game.rightButtonObject : null;
+			if (arrow != null)
+			{
+				GameScene.AssertPressable(arrow);
+				GameScene.Tap(arrow);
+				EngineLoop.Run(1f);
+				// Slid in, the suspect (and no other) meets the detector's trigger.
+				GameObject detector = game.detectorContainerObject;
+				GameObject[] suspects = game.optionObjectArray;
+				Assert.True(GameScene.Meet(detector, detector.transform, suspects));
+				Assert.Same(suspects[suspect], detector.GetComponent<P51_DetectorScript>().collidedObject);
+			}
+			TapSubmit(game);
 		}
 
 		[Fact]
@@ -681,7 +697,7 @@ namespace Galrevia.Tests
 			foreach (GameObject option in game.optionObjectArray.Where(o => o.GetComponent<P26_OptionScript_194_AL>().isAnswer == right).Take(game.totalAnswerNumber).ToList())
 				game.OnClickOption(option, null);
 			EngineLoop.Run(1f);
-			game.OnClickSubmitButton();
+			TapSubmit(game);
 		}
 
 		[Fact]
@@ -711,7 +727,7 @@ namespace Galrevia.Tests
 			}
 			EngineLoop.Run(1f);
 			Assert.True(Scene.Get<bool>(game, "isAllSuspectsTapped"));
-			game.OnClickSubmitButton();
+			TapSubmit(game);
 		}
 
 		[Fact]
@@ -786,7 +802,7 @@ namespace Galrevia.Tests
 				tap();
 				EngineLoop.Run(1f);
 			}
-			game.OnClickSubmitButton();
+			TapSubmit(game);
 		}
 
 		[Fact]
@@ -815,19 +831,22 @@ namespace Galrevia.Tests
 		}
 	
 		/// <summary>
-		/// Goes through the suspects with the right arrow and swipes each one's aim onto its point of the pattern (the
-		/// first a step beside it for a wrong answer), then submit.
+		/// Goes through the suspects with the right arrow, tapped where drawn, and swipes each one's aim onto its point of the
+		/// pattern (the first a step beside it for a wrong answer), then submit.
 		/// </summary>
 		static void AimAtPattern(P57_GameManager_274_AL game, bool right)
 		{
 			int[][] answers = { game.answer1IntArray, game.answer2IntArray, game.answer3IntArray, game.answer4IntArray };
+			GameObject arrow = game.screenDetailParent.transform.Find("RightSuspectButton").gameObject;
 			for (int k = 0; k < game.totalAnswerAmount; k++)
 			{
 				for (int tap = 0; tap < 4 && game.currentAimingIndex != k; tap++)
 				{
-					game.OnClickRightSuspectButton();
+					GameScene.AssertPressable(arrow);
+					GameScene.Tap(arrow);
 					EngineLoop.Run(0.5f);
 				}
+				Assert.Equal(k, game.currentAimingIndex);
 				CoordinateGetSetScript aim = game.aimingObjectArray[k].GetComponent<CoordinateGetSetScript>();
 				int x = answers[k][0] + (right || k > 0 ? 0 : aim.currentX > 1 ? -1 : 1), y = answers[k][1];
 				for (int step = 0; step < 10 && aim.currentX != x; step++)
@@ -836,7 +855,7 @@ namespace Galrevia.Tests
 					if (aim.currentY < y) game.SwipingToUp(); else game.SwipingToDown();
 				EngineLoop.Run(0.5f);
 			}
-			game.OnClickSubmitButton();
+			TapSubmit(game);
 		}
 
 		[Fact]
@@ -857,7 +876,7 @@ namespace Galrevia.Tests
 			EngineLoop.Run(2f);
 			Drop(game, game.optionObjectArray[right ? 0 : 1], game.slot1Object, right, right ? game.slot2Object : null);
 			Drop(game, game.optionObjectArray[right ? 1 : 0], game.slot2Object, right);
-			game.OnClickSubmitButton();
+			TapSubmit(game);
 		}
 
 		[Fact]
@@ -893,7 +912,7 @@ namespace Galrevia.Tests
 			GameObject point = dial.keyPointObjectArray[game.answerDraggedKeyPoint];
 			GameScene.DragInto(dial.gameObject, point, dial.gameObject, point);
 			EngineLoop.Run(0.5f);
-			game.OnClickSubmitButton();
+			TapSubmit(game);
 		}
 
 		[Fact]
@@ -1075,7 +1094,7 @@ namespace Galrevia.Tests
 			foreach (int k in Adding(Scene.Get<List<int>>(game, "optionValueList"), game.questionAnswer, right))
 				Scene.Get<P02_OptionScript_107_AL[]>(game, "optionScriptArray")[k].OnClickOption();
 			EngineLoop.Run(0.5f);
-			game.OnClickSubmitButton();
+			TapSubmit(game);
 		}
 
 		[Fact]
@@ -1094,7 +1113,7 @@ namespace Galrevia.Tests
 			foreach (int k in Adding(cards.Select(card => card.cardIntValue).ToList(), Scene.Get<int>(game, "questionAnswer"), right))
 				cards[k].OnClickCard();
 			EngineLoop.Run(0.5f);
-			game.OnClickSubmitButton();
+			TapSubmit(game);
 		}
 
 		[Fact]
@@ -1119,7 +1138,7 @@ namespace Galrevia.Tests
 			for (int shape = 0; shape < 4; shape++)
 				for (int i = 0; i < int.Parse(amounts[shape]); i++)
 					Assert.True(GameScene.DragThrough(GameScene.Reachable(belt[shape].Where(sushi => sushi.activeSelf)), bowl, 1f, GameScene.OffCentre, bowl));
-			game.OnClickSubmitButton();
+			TapSubmit(game);
 		}
 
 		[Fact]
@@ -1213,7 +1232,7 @@ namespace Galrevia.Tests
 				TetraPuzzle.PlacePair(game.gridArray, game.activePuzzlePiecesList);
 			if (right)
 				TetraPuzzle.FitPieces(game.gridArray, game.activePuzzlePiecesList, game.questionIntValueArray);
-			game.OnClickSubmitButton();
+			TapSubmit(game);
 		}
 
 		[Fact]
