@@ -151,7 +151,8 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_P153_AL), component =>
 			{
 				// The two shades (fill, outline) of each colour group, the three slots' indicator parts and
-				// ingredient sprites, and the icons' pop and button.
+				// ingredient sprites, and the icons' pop and button; submit (submitcoll's) drawn at the lower right and
+				// tapped to SubmitAnswer.
 				GameManager_P153_AL game = (GameManager_P153_AL)component;
 				foreach (List<Color> shades in new[] { game.redcolor, game.yellowcolor, game.greencolor, game.bluecolor })
 					shades.AddRange(new[] { Color.white, Color.black });
@@ -167,6 +168,7 @@ namespace Galrevia.Player
 					icon.AddComponent<UIButton>();
 					icon.AddComponent<BoxCollider2D>();
 				}
+				SubmitLowerRight(game, game.submitcoll.gameObject, nameof(GameManager_P153_AL.SubmitAnswer));
 			})
 			&& AddScene(typeof(GameManager_P18_New_AL), component =>
 			{
@@ -219,7 +221,9 @@ namespace Galrevia.Player
 			{
 				// Three dials of their own, each in the holder the code places (the dial at its first digit in it), drawn as its
 				// strip of digits 100 apart over the 1200 it turns through (the one in the holder shown), and touched on the
-				// collider the code turns on and off as it judges: a turned dial is pressed in its holder still.
+				// collider the code turns on and off as it judges: a turned dial is pressed in its holder still. The robots (breakrobotcollider's
+				// part) are drawn at the upper left and tapped to breakrobot; the lever (submitcollider's) at the lower right, tapped to
+				// SubmitAnswer.
 				GameManager_P201_AL game = (GameManager_P201_AL)component;
 				game.scrolltens = Child("scrolltens", game.transform).gameObject.AddComponent<recomposerscroll_AL>();
 				game.scrollones = Child("scrollones", game.transform).gameObject.AddComponent<recomposerscroll_AL>();
@@ -233,6 +237,11 @@ namespace Galrevia.Player
 					Child("digits", dial.transform).gameObject.AddComponent<UIWidget>().height = 1300;
 					InPlace(game, "scroll" + places[i] + "collider", dial.gameObject.AddComponent<BoxCollider2D>());
 				}
+				GameObject robots = game.breakrobotcollider.gameObject;
+				robots.transform.localPosition = new Vector3(-550f, 250f, 0f);
+				robots.AddComponent<UI2DSprite>().SetDimensions(300, 300);
+				Tapped(robots, game, nameof(GameManager_P201_AL.breakrobot));
+				SubmitLowerRight(game, game.submitcollider.gameObject, nameof(GameManager_P201_AL.SubmitAnswer));
 			})
 			&& AddScene(typeof(GameManager_P203_AL), component =>
 			{
@@ -418,7 +427,8 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_P245_AL), component =>
 			{
 				// The answer node the arm deals (a tappable back, its label), the submission plate's and the correct
-				// answer window's labels, the control panel's part.
+				// answer window's labels, the control panel's part; the submit button (buttonSubmit_Animator's) drawn at the
+				// lower right and tapped to SubmitAnswer.
 				GameManager_P245_AL game = (GameManager_P245_AL)component;
 				game.answer_Node.AddComponent<UIWidget>();
 				Child("back", game.answer_Node.transform);
@@ -429,6 +439,7 @@ namespace Galrevia.Player
 				Child("label", game.submission_Object.transform).gameObject.AddComponent<UILabel>();
 				Child("label", Child("answer", game.correctAnsDisplay.animStuff_Parent)).gameObject.AddComponent<UILabel>();
 				Child("part", game.controlPanel_Part1.transform);
+				SubmitLowerRight(game, game.buttonSubmit_Animator.gameObject, nameof(GameManager_P245_AL.SubmitAnswer));
 			})
 			&& AddScene(typeof(GameManager_P256_AL), component => ((GameManager_P256_AL)component).AmmoCount = 5)
 			&& AddScene(typeof(GameManager_P265_AL), component =>
@@ -460,7 +471,8 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P273_AL), component =>
 			{
-				// The four warning glows, and the counters' tap flash.
+				// The four warning glows, and the counters' tap flash; submit (submitcollider's) drawn at the lower right and tapped to
+				// SubmitAnswer.
 				GameManager_P273_AL game = (GameManager_P273_AL)component;
 				for (int i = 0; i < 4; i++)
 				{
@@ -470,6 +482,7 @@ namespace Galrevia.Player
 				}
 				foreach (UILabel counter in new[] { game.q1countlabel, game.q2countlabel, game.q3countlabel, game.q4countlabel, game.q5countlabel })
 					counter.gameObject.AddComponent<TweenAlpha>();
+				SubmitLowerRight(game, game.submitcollider.gameObject, nameof(GameManager_P273_AL.SubmitAnswer));
 			})
 			&& AddScene(typeof(GameManager_P306_AL), component =>
 			{
@@ -803,13 +816,17 @@ namespace Galrevia.Player
 					Child("label", Child("step" + i, steps)).gameObject.AddComponent<UILabel>();
 				game.correctAnsDisplay.q_Label.localPosition = new Vector3(0f, 300f, 0f);
 			})
+			// P260_AL's and P298_AL's submit (submitcollider's) drawn at the lower right and tapped to SubmitAnswer.
+			&& AddScene(typeof(GameManager_P260_AL), game => SubmitLowerRight(game, ((GameManager_P260_AL)game).submitcollider.gameObject, nameof(GameManager_P260_AL.SubmitAnswer)))
+			&& AddScene(typeof(GameManager_P298_AL), game => SubmitLowerRight(game, ((GameManager_P298_AL)game).submitcollider.gameObject, nameof(GameManager_P298_AL.SubmitAnswer)))
 			&& AddScene(typeof(GameManager_P263_AL), component =>
 			{
 				// The topping ball's own sprite and collider (the game's projectile collider); the splat a hit leaves,
 				// fading (the last one already under the pizza, which does not fade itself); the toppings' and filled
 				// slices' art by the names the code tells them by; each slice named for its pizza, as a hit tells it,
 				// with its collider, under the pizza the code shows for a question of that many slices, around its centre
-				// a slice apart (a hit fills the slice it meets); the eight slices of each of the manager's sample pizzas.
+				// a slice apart (a hit fills the slice it meets); the eight slices of each of the manager's sample pizzas;
+				// submit (submitcollider's) drawn at the lower right and tapped to SubmitAnswer.
 				GameManager_P263_AL game = (GameManager_P263_AL)component;
 				foreach (List<UI2DSprite> sample in new[] { game.managerpizza2, game.managerpizza3, game.managerpizza4, game.managerpizza6, game.managerpizza8 })
 					for (int i = 0; i < 8; i++)
@@ -838,6 +855,7 @@ namespace Galrevia.Player
 					float angle = Mathf.PI / 2f - 2f * Mathf.PI * (slice.Name[7] - '1' + 0.5f) / (slice.Name[5] - '0');
 					sliceObject.transform.localPosition = new Vector3(100f * Mathf.Cos(angle), 100f * Mathf.Sin(angle), 0f);
 				}
+				SubmitLowerRight(game, game.submitcollider.gameObject, nameof(GameManager_P263_AL.SubmitAnswer));
 			})
 			// The topping ball follows the pointer itself while held (its Update), as a slingshot's is pulled.
 			&& LeaveOut(typeof(projectile_AL), typeof(UIDragObject))
@@ -947,7 +965,7 @@ namespace Galrevia.Player
 			{
 				// The hand and the cut slice drawn as sprites; the arrows, above and below the answer label, step it by one
 				// a press (their long-press script); six customer slots (each animated, with its normal and its hidden sad look)
-				// and the six customers spawned on them.
+				// and the six customers spawned on them; submit (submitcollider's) drawn at the lower right and tapped to SubmitAnswer.
 				GameManager_P313_AL game = (GameManager_P313_AL)component;
 				foreach (GameObject piece in new[] { game.stealhand, game.cutcake })
 					Need(piece, typeof(UI2DSprite));
@@ -969,6 +987,7 @@ namespace Galrevia.Player
 					game.CakeEaterParent.Add(slot);
 					game.CakeEatersPrefab.Add(Child("customer" + i, game.transform).gameObject);
 				}
+				SubmitLowerRight(game, game.submitcollider.gameObject, nameof(GameManager_P313_AL.SubmitAnswer));
 			})
 			&& AddScene(typeof(GameManager_P204_AL), component =>
 			{
@@ -1292,7 +1311,8 @@ namespace Galrevia.Player
 		/// answer rows, slot entries and the six palette colours; and six draggable orbs of their own, each with its sprites,
 		/// label and the tray it is dragged from, the choice orbs the manager deals (OrbRow); and the row of slot holders. The
 		/// shown rows are the correct-answer panel's, hidden with it until the game shows it: the question's row (its outer
-		/// slots on their pedestals, as the board's) above the answer's.
+		/// slots on their pedestals, as the board's) above the answer's. The submit button (submitbutton, on the collider the
+		/// code turns on and off) is drawn at the lower right and tapped to SubmitAnswer.
 		/// </summary>
 		static void Orbs(Component game, float[] columns)
 		{
@@ -1326,6 +1346,10 @@ namespace Galrevia.Player
 			Transform panel = Get<CorrectAnswerDisplay>(game, "correctAnsDisplay").panel.transform;
 			OrbRowSlots(game, new[] { "showquestionorb", "showquestionglow", "showquestiontouchglow", "showquestionlabel" }, "showquestionpedastel", panel, columns, 150f);
 			OrbRowSlots(game, new[] { "showanswerorb", "showanswerglow", "showanswertouchglow", "showanswerlabel" }, null, panel, columns, -150f);
+			GameObject submit = Get<UI2DSprite>(game, "submitbutton").gameObject;
+			Object.DestroyImmediate(submit.GetComponent<BoxCollider>());
+			InPlace(game, "submitcollider", submit.AddComponent<BoxCollider2D>());
+			SubmitLowerRight(game, submit, "SubmitAnswer");
 		}
 
 		/// <summary>A grid point's fences, left, right, up and down.</summary>

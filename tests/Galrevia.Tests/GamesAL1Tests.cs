@@ -47,9 +47,16 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Release(game.answerdrag, float.Parse(game.rulerR.text) == float.Parse(GamesAL1.Question(game).answer) ? -250f : 250f)), "Round decimals to tens, hundreds, tenths, hundredths and thousandths");
 		}
 
-		/// <summary>Turns the dials to the digits of a number, as the player releases each on its digit, then pulls the lever.</summary>
+		/// <summary>Breaks the robots apart (a tap where they are drawn each, until the console is up), turns the dials to the digits of
+		/// a number, as the player releases each on its digit, then taps the lever where it is drawn.</summary>
 		static void Dial(GameManager_P201_AL game, int number)
 		{
+			for (int i = 0; i < 5 && !Scene.Get<bool>(game, "doneseperate"); i++)
+			{
+				GameScene.Tap(game.breakrobotcollider.gameObject);
+				EngineLoop.Run(1.5f);
+			}
+			Assert.True(EngineLoop.RunUntil(() => game.submitcollider.enabled, 15f));
 			recomposerscroll_AL[] dials = { game.scrollhundred, game.scrolltens, game.scrollones };
 			for (int i = 0; i < 3; i++)
 			{
@@ -60,7 +67,8 @@ namespace Galrevia.Tests
 					GameScene.AssertPressable(dials[i].gameObject, dials[i].transform.parent.gameObject);
 			}
 			EngineLoop.Step();
-			game.SubmitAnswer();
+			GameScene.AssertPressable(game.submitcollider.gameObject);
+			GameScene.Tap(game.submitcollider.gameObject);
 		}
 
 		[Fact]
@@ -162,14 +170,15 @@ namespace Galrevia.Tests
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
-		/// <summary>Taps the counters of the reactor's fractions (1/2 to 1/6) the given times, then presses submit.</summary>
+		/// <summary>Taps the counters of the reactor's fractions (1/2 to 1/6) the given times, then taps submit where it is drawn.</summary>
 		static void Charge(GameManager_P273_AL game, params int[] taps)
 		{
 			UILabel[] counters = { game.q1countlabel, game.q2countlabel, game.q3countlabel, game.q4countlabel, game.q5countlabel };
 			for (int i = 0; i < taps.Length; i++)
 				for (int tap = 0; tap < taps[i]; tap++)
 					game.increasecount(counters[i], counters[i].GetComponent<TweenAlpha>());
-			game.SubmitAnswer();
+			GameScene.AssertPressable(game.submitcollider.gameObject);
+			GameScene.Tap(game.submitcollider.gameObject);
 		}
 
 		[Fact]
@@ -188,12 +197,13 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Charge(game, 9)), "Multiply a unit fraction by a whole number");
 		}
 
-		/// <summary>Counts the product's denominator up with its + button from the 0 it starts at, then presses submit.</summary>
+		/// <summary>Counts the product's denominator up with its + button from the 0 it starts at, then taps submit where it is drawn.</summary>
 		static void Denominator(GameManager_P260_AL game, int denominator)
 		{
 			for (int i = 0; i < denominator; i++)
 				game.increasedenom();
-			game.SubmitAnswer();
+			GameScene.AssertPressable(game.submitcollider.gameObject);
+			GameScene.Tap(game.submitcollider.gameObject);
 		}
 
 		[Fact]
@@ -210,12 +220,13 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Denominator(game, 1)), "Multiply fractions with an area model");
 		}
 
-		/// <summary>Steps the charged battery's fraction up with its arrow (from 0 1/denominator), then presses submit.</summary>
+		/// <summary>Steps the charged battery's fraction up with its arrow (from 0 1/denominator), then taps submit where it is drawn.</summary>
 		internal static void ChargeBattery(GameManager_P298_AL game, int taps)
 		{
 			for (int i = 0; i < taps; i++)
 				game.lastincrease(game.finalnumer);
-			game.SubmitAnswer();
+			GameScene.AssertPressable(game.submitcollider.gameObject);
+			GameScene.Tap(game.submitcollider.gameObject);
 		}
 
 		[Fact]
@@ -319,14 +330,15 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Bridge(game, GamesAL1.Question(game).question_option_1, Distractor(game))), "Count on by tens, hundreds and thousands");
 		}
 
-		/// <summary>Taps the answer node the arm holds out with this number (or any other), then presses submit.</summary>
+		/// <summary>Taps the answer node the arm holds out with this number (or any other), then taps submit where it is drawn.</summary>
 		static void TapNode(GameManager_P245_AL game, string number, bool other = false)
 		{
 			EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
 			Transform node = game.answer_Parent.transform.Cast<Transform>().First(n => (n.GetChild(1).GetComponent<UILabel>().text == number) != other);
 			node.SendMessage("OnPress");
 			EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
-			game.SubmitAnswer();
+			GameScene.AssertPressable(game.buttonSubmit_Animator.gameObject);
+			GameScene.Tap(game.buttonSubmit_Animator.gameObject);
 		}
 
 		[Fact]
@@ -730,7 +742,7 @@ namespace Galrevia.Tests
 			// One column too many each time.
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Excavate(game, Numerator(GamesAL1.Question(game).question_param_1), Numerator(GamesAL1.Question(game).question_param_2) + 1, 0, 0)), "Multiply fractions and mixed numbers with an area model");
 		}
-			/// <summary>Taps the icon of each slot's ingredient the given times, then presses submit.</summary>
+			/// <summary>Taps the icon of each slot's ingredient the given times, then taps submit where it is drawn.</summary>
 		static void Stack(GameManager_P153_AL game, params int[] taps)
 		{
 			for (int slot = 0; slot < 3; slot++)
@@ -739,7 +751,8 @@ namespace Galrevia.Tests
 					EventDelegate.Execute(Scene.Get<List<GameObject>>(game, "displayicons")[slot].GetComponent<UIButton>().onClick);
 					EngineLoop.Run(0.3f);
 				}
-			game.SubmitAnswer();
+			GameScene.AssertPressable(game.submitcoll.gameObject);
+			GameScene.Tap(game.submitcoll.gameObject);
 		}
 
 		[Fact]
@@ -758,7 +771,7 @@ namespace Galrevia.Tests
 
 		/// <summary>
 		/// Drags into each empty slot of the board, from where it waits, the orb of the number and colour taken out of it (into the
-		/// first, when wrong, a decoy fitting no empty slot), each let go on its gap in the row, then presses submit.
+		/// first, when wrong, a decoy fitting no empty slot), each let go on its gap in the row, then taps submit where it is drawn.
 		/// </summary>
 		static void FillOrbs(dynamic game, bool right, int slots)
 		{
@@ -772,7 +785,8 @@ namespace Galrevia.Tests
 				used.Add(orb);
 				GameScene.DragOnto(orb.gameObject, ((UI2DSprite)game.mainorb[slot]).transform.position);
 			}
-			game.SubmitAnswer();
+			GameScene.AssertPressable(((UI2DSprite)game.submitbutton).gameObject);
+			GameScene.Tap(((UI2DSprite)game.submitbutton).gameObject);
 		}
 
 		[Fact]
@@ -998,7 +1012,7 @@ namespace Galrevia.Tests
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
-		/// <summary>Picks pickles and shoots one at each slice given (the hit the slingshot's flight ends in), then presses submit.</summary>
+		/// <summary>Picks pickles and shoots one at each slice given (the hit the slingshot's flight ends in), then taps submit where it is drawn.</summary>
 		static void Pickles(GameManager_P263_AL game, params UI2DSprite[] slices)
 		{
 			foreach (UI2DSprite slice in slices)
@@ -1007,7 +1021,8 @@ namespace Galrevia.Tests
 				game.ingredient.SendMessage("OnCollisionEnter2D", new Collision2D(slice.GetComponent<Collider2D>(), game.projectilecollider));
 				EngineLoop.Step();
 			}
-			game.SubmitAnswer();
+			GameScene.AssertPressable(game.submitcollider.gameObject);
+			GameScene.Tap(game.submitcollider.gameObject);
 		}
 
 		[Fact]
@@ -1139,7 +1154,7 @@ namespace Galrevia.Tests
 		}
 
 		/// <summary>Once the answer panel is in, steps the answer with the up or down arrow (a tap each where it is drawn) to each
-		/// number in turn, then presses submit.</summary>
+		/// number in turn, then taps submit where it is drawn.</summary>
 		static void Share(GameManager_P313_AL game, params int[] answers)
 		{
 			Assert.True(EngineLoop.RunUntil(() => game.arrowdowncollider.enabled, 30f));
@@ -1151,7 +1166,8 @@ namespace Galrevia.Tests
 					GameScene.Tap(arrow);
 				Assert.Equal(answer.ToString(), game.answerlabel.text);
 			}
-			game.SubmitAnswer();
+			GameScene.AssertPressable(game.submitcollider.gameObject);
+			GameScene.Tap(game.submitcollider.gameObject);
 		}
 
 		[Fact]
