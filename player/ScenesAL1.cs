@@ -488,7 +488,8 @@ namespace Galrevia.Player
 			{
 				// The quotient's four place-value slots: a wheel of multiples (its three labels, a fade, its drag
 				// sensitivity in world units), a lock, a hint (value, light, slide), a submit button, a hand and a
-				// label for each.
+				// label for each. The submit buttons stand in a row across the screen's lower part, 300 apart, each drawn
+				// at a button's size and tapped to Button_Submit.
 				GameManager_P306_AL game = (GameManager_P306_AL)component;
 				for (int i = 0; i < 4; i++)
 				{
@@ -510,7 +511,9 @@ namespace Galrevia.Player
 					game.list_Hints.Add(hint);
 					Transform button = Child("button", slot);
 					button.gameObject.AddComponent<BoxCollider2D>();
-					button.gameObject.AddComponent<UI2DSprite>();
+					button.gameObject.AddComponent<UI2DSprite>().SetDimensions(200, 100);
+					button.localPosition = new Vector3(-450f + 300f * i, -380f, 0f);
+					Tapped(button.gameObject, game, nameof(GameManager_P306_AL.Button_Submit));
 					game.list_Buttons.Add(button);
 					game.list_Hands.Add(Child("hand", slot).gameObject);
 					game.list_Label.Add(Child("label", slot).gameObject.AddComponent<UILabel>());
@@ -574,7 +577,9 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_P314_AL), component =>
 			{
 				// The cube the area is dug in (it slides), and the two drags of the rectangle's sides, each with its
-				// label and the fifteen grid lines it snaps to.
+				// label and the fifteen grid lines it snaps to. The first submit (firstsubmitcollider's) is drawn at the lower
+				// right and tapped to firstsubmit; the second (secondsubmitcollider, on the button submitbuttontween slides in
+				// from below the screen once the rectangle is dug) comes to stand above it, tapped to SubmitAnswer.
 				GameManager_P314_AL game = (GameManager_P314_AL)component;
 				game.cube.AddComponent<TweenPosition>();
 				game.cube.AddComponent<UI2DSprite>();
@@ -590,6 +595,13 @@ namespace Galrevia.Player
 						drag.lines4.Add(60 * i);
 					drag.limitmax = 900;
 				}
+				SubmitLowerRight(game, game.firstsubmitcollider.gameObject, nameof(GameManager_P314_AL.firstsubmit));
+				GameObject second = game.submitbuttontween.gameObject;
+				InPlace(game, "secondsubmitcollider", second.AddComponent<BoxCollider2D>());
+				SubmitLowerRight(game, second, nameof(GameManager_P314_AL.SubmitAnswer));
+				game.submitbuttontween.from = second.transform.localPosition = new Vector3(650f, -700f, 0f);
+				game.submitbuttontween.to = new Vector3(650f, -200f, 0f);
+				game.submitbuttontween.enabled = false;
 			})
 			&& AddScene(typeof(GameManager_P324_AL), component =>
 			{
@@ -637,7 +649,10 @@ namespace Galrevia.Player
 			{
 				// The tray's ten table slots, two ingredients (each a sprite with its offset), the correct-answer window's
 				// factor label (the third piece of its first child), the two boxes' insert points the coins are dropped on,
-				// the coin the code copies and the row of its copies.
+				// the coin the code copies and the row of its copies. The factor picked stands in the middle of the second
+				// panel (which stands at the screen's middle once slid in), its arrows left and right of it, each drawn and
+				// tapped to ClickToPreviousNumber and ClickToNextNumber; submit drawn at the lower right and tapped to
+				// ClickToSubmitAnswer.
 				GameManager_P300_AL game = (GameManager_P300_AL)component;
 				for (int i = 0; i < 10; i++)
 					game.tableSlotList.Add(Child("tableSlot" + i, game.burgerTrayObject.transform));
@@ -649,6 +664,17 @@ namespace Galrevia.Player
 				Child("factor", answer).gameObject.AddComponent<UILabel>();
 				P300InsertPoints(game.panelOneObject);
 				P300Coins(game.draggableChoiceRef, game.gridOfChoices, game.panelOneObject);
+				game.answerNumberLabel.transform.SetParent(game.panelTwoObject.transform, false);
+				game.answerNumberLabel.transform.localPosition = new Vector3(0f, 750f, 0f);
+				foreach ((GameObject arrow, float x, string handler) in new[] { (game.panelTwoButtonLeft, -250f, nameof(GameManager_P300_AL.ClickToPreviousNumber)),
+					(game.panelTwoButtonRight, 250f, nameof(GameManager_P300_AL.ClickToNextNumber)) })
+				{
+					arrow.transform.SetParent(game.panelTwoObject.transform, false);
+					arrow.transform.localPosition = new Vector3(x, 750f, 0f);
+					N1Need<UI2DSprite>(arrow).SetDimensions(150, 150);
+					Tapped(arrow, game, handler);
+				}
+				SubmitLowerRight(game, game.submitButtonObject, nameof(GameManager_P300_AL.ClickToSubmitAnswer));
 			})
 			// P300_AL's coin is dragged by NGUI's UIDragDropItem, which drops it where the pointer is let go.
 			&& LeaveOut(typeof(DraggableFactorChoice_AL), typeof(UIDragObject))
@@ -866,7 +892,8 @@ namespace Galrevia.Player
 				// from (its texture and fall, waiting) and three textures; the example block's and each dimension's
 				// fraction; each slider's thumb and number (from its full 6), which its moves update with the grid
 				// (the height's with the hook); the cannon holding its bottom, the labels' width, length and height
-				// among signs; the tower on its shaking ground, a sound for its collapse; the smoke's particles.
+				// among signs; the tower on its shaking ground, a sound for its collapse; the smoke's particles; the submit
+				// button (button_Submit_BoxCollider2D's) drawn at the lower right and tapped to Submit.
 				GameManager_P319_AL game = (GameManager_P319_AL)component;
 				Transform qLabel = game.correctAnsDisplay.corrAnsUi_qLabel().transform;
 				for (int i = 0; i < 5; i++)
@@ -917,6 +944,7 @@ namespace Galrevia.Player
 				game.block_Parent.SetParent(ground, false);
 				Child("particles", game.smoke.transform).gameObject.AddComponent<ParticleSystem>();
 				game.list_CollapseAudios.Add(new AudioClip());
+				SubmitLowerRight(game, game.button_Submit_BoxCollider2D.gameObject, nameof(GameManager_P319_AL.Submit));
 			})
 			&& AddScene(typeof(GameManager_CorrectCollector_AL), component =>
 			{

@@ -648,14 +648,14 @@ namespace Galrevia.Tests
 		}
 
 		/// <summary>
-		/// For each place of the quotient in turn, swipes its wheel left the given number of steps (each a drag
-		/// across the screen) and presses the slot's submit; stops at a slot the game turns down.
+		/// For each place of the quotient in turn, once its submit is lit, swipes its wheel left the given number of steps
+		/// (each a drag across the screen) and taps the slot's submit where it is drawn; stops at a slot the game turns down.
 		/// </summary>
 		static void Divide(GameManager_P306_AL game, params int[] steps)
 		{
 			for (int slot = 0; slot < steps.Length; slot++)
 			{
-				EngineLoop.RunUntil(() => !GameManager_P306_AL.bool_Submitting && Scene.Get<int>(game, "slotInt") == slot, 30f);
+				EngineLoop.RunUntil(() => !GameManager_P306_AL.bool_Submitting && Scene.Get<int>(game, "slotInt") == slot && game.list_Buttons[slot].GetComponent<Collider2D>().enabled, 30f);
 				if (Scene.Get<int>(game, "slotInt") != slot)
 					return;
 				AnswerWheel_P306_AL wheel = game.list_Slots[slot];
@@ -670,7 +670,8 @@ namespace Galrevia.Tests
 					wheel.OnDrag_End();
 					EngineLoop.RunUntil(() => !GameManager_P306_AL.bool_Submitting, 10f);
 				}
-				game.SubmitAnswer();
+				GameScene.AssertPressable(game.list_Buttons[slot].gameObject);
+				GameScene.Tap(game.list_Buttons[slot].gameObject);
 			}
 		}
 
@@ -688,15 +689,16 @@ namespace Galrevia.Tests
 		}
 
 		/// <summary>
-		/// Digs the rectangle of rows by columns (each side's drag let go where its label shows the count) and presses the
-		/// first submit; if it was the rectangle asked, sets the product's numerator and denominator with their arrows and
-		/// presses submit.
+		/// Digs the rectangle of rows by columns (each side's drag let go where its label shows the count) and taps the
+		/// first submit where it is drawn; if it was the rectangle asked, sets the product's numerator and denominator with
+		/// their arrows and taps the submit that has slid in where it is drawn.
 		/// </summary>
 		static void Excavate(GameManager_P314_AL game, int rows, int columns, int numerator, int denominator)
 		{
 			Slide(game.verdrag, rows);
 			Slide(game.hordrag, columns);
-			game.firstsubmit();
+			GameScene.AssertPressable(game.firstsubmitcollider.gameObject);
+			GameScene.Tap(game.firstsubmitcollider.gameObject);
 			if (Scene.Get<bool>(game, "wrong1"))
 				return;
 			EngineLoop.Run(5f);
@@ -704,7 +706,8 @@ namespace Galrevia.Tests
 				game.increaselabel(game.answernumer);
 			for (int i = 0; i < denominator; i++)
 				game.increaselabel(game.answerdenom);
-			game.SubmitAnswer();
+			GameScene.AssertPressable(game.secondsubmitcollider.gameObject);
+			GameScene.Tap(game.secondsubmitcollider.gameObject);
 		}
 
 		/// <summary>Holds a side's drag, slides it down to its end, then up a line at a time until its label shows the count, and lets go.</summary>
@@ -892,7 +895,8 @@ namespace Galrevia.Tests
 		}
 
 		/// <summary>Drags the coins of each number's factor pairs from where they are drawn onto its box's insert point
-		/// (pressed, dragged under the pointer and let go there as NGUI sends it), then picks the factor with the arrow and submits it.</summary>
+		/// (pressed, dragged under the pointer and let go there as NGUI sends it), then picks the factor with the arrow and submits it,
+		/// each tapped where it is drawn once the panel of the factor has slid in.</summary>
 		static void Serve(GameManager_P300_AL game, int factor)
 		{
 			dynamic question = GamesAL1.Question(game);
@@ -904,9 +908,13 @@ namespace Galrevia.Tests
 					EngineLoop.Run(1f);
 				}
 			Assert.True(EngineLoop.RunUntil(() => game.submitButtonObject.activeSelf, 10f));
+			Assert.True(EngineLoop.RunUntil(() => game.panelTwoButtonRight.activeSelf, 10f));
+			GameScene.AssertPressable(game.panelTwoButtonRight);
 			for (int i = 1; i < factor; i++)
-				game.ClickToNextNumber();
-			game.ClickToSubmitAnswer();
+				GameScene.Tap(game.panelTwoButtonRight);
+			Assert.Equal(factor.ToString(), game.answerNumberLabel.text);
+			GameScene.AssertPressable(game.submitButtonObject);
+			GameScene.Tap(game.submitButtonObject);
 		}
 
 		[Fact]
@@ -1041,14 +1049,15 @@ namespace Galrevia.Tests
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
-		/// <summary>Once the level is open, drags the width, length and height sliders to these numbers, then presses submit.</summary>
+		/// <summary>Once the level is open, drags the width, length and height sliders to these numbers, then taps submit where it is drawn.</summary>
 		static void Build(GameManager_P319_AL game, int width, int length, int height)
 		{
 			Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 20f));
 			game.sliderX.value = (width + 0.5f) / 6f;
 			game.sliderZ.value = (length + 0.5f) / 6f;
 			game.sliderY.value = (height + 0.5f) / 6f;
-			game.Submit();
+			GameScene.AssertPressable(game.button_Submit_BoxCollider2D.gameObject);
+			GameScene.Tap(game.button_Submit_BoxCollider2D.gameObject);
 		}
 
 		/// <summary>A fraction shown as its numerator and denominator labels.</summary>
