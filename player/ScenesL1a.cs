@@ -61,10 +61,12 @@ namespace Galrevia.Player
 			}
 		}
 
-		/// <summary>The driller's tutorial panel, its closing label and the result cards, hidden until shown.</summary>
+		/// <summary>The driller's tutorial panel, its closing label and the result cards, hidden until shown; its submit button
+		/// (no field of the code names it) drawn at the lower right and tapped to Submit.</summary>
 		static void Drill(Component game)
 		{
 			HiddenUntilShown(game, "paneltutorial", "endtutoriallabel", "panelfeedback", "wincard", "wrongcard");
+			SubmitLowerRight(game, Child("SubmitButton", game.transform).gameObject, nameof(DrillerManager.Submit));
 		}
 
 		/// <summary>
