@@ -39,7 +39,7 @@ namespace Galrevia.Player
 			{
 				// The belt's sushi of each shape (tagged "One", dragged by NGUI's UIDragObject) report to this game when they
 				// touch the bowl ("Player"); the sushi served in the bowl are tagged "Two"; the bowl comes in from the left
-				// of the counter; the feedback cards hidden.
+				// of the counter; the feedback cards hidden; submit drawn at the lower right and tapped to OnClickSubmitButton.
 				P01_SushimetryNoTimer_GameScript game = (P01_SushimetryNoTimer_GameScript)component;
 				Furnish(game);
 				Child("Bowl", game.sushiBowlParentObject.transform).gameObject.AddComponent<BoxCollider2D>().gameObject.tag = "Player";
@@ -66,11 +66,13 @@ namespace Galrevia.Player
 					}
 				}
 				HiddenUntilShown(game, "pFeedbackCardObject", "nFeedbackCardObject");
+				SubmitLowerRight(game);
 			})
 			&& AddScene(typeof(P02_SandBuilder_GameScript), component =>
 			{
 				// Mega Builder (planet 107, no timer): six bricks, each a sprite taking taps and reporting them to this
-				// game, and six places on the plate, each showing the sprite of the brick loaded there; the feedback cards hidden.
+				// game, and six places on the plate, each showing the sprite of the brick loaded there; the feedback cards hidden;
+				// submit drawn at the lower right and tapped to OnClickSubmitButton.
 				P02_SandBuilder_GameScript game = (P02_SandBuilder_GameScript)component;
 				game.is_NT999_107 = true;
 				Furnish(game);
@@ -84,15 +86,23 @@ namespace Galrevia.Player
 				foreach (GameObject placed in game.placedOptionSpriteObjectArray)
 					Need(placed, typeof(UI2DSprite));
 				HiddenUntilShown(game, "pFeedbackCardObject", "nFeedbackCardObject");
+				SubmitLowerRight(game);
 			})
 			// A puzzle piece of planet 195 carries the one collider its shape takes (TetraBoard), not both that OnOffCollider asks for.
 			&& LeaveOut(typeof(TetraPuzzlePiecesScript), typeof(BoxCollider2D)) && LeaveOut(typeof(TetraPuzzlePiecesScript), typeof(PolygonCollider2D))
 			&& AddScene(typeof(P22_TetraLot_ManagerScript), component =>
 			{
-				// The puzzle of planet 195 without its airships; the feedback cards and the red alarm hidden.
+				// The puzzle of planet 195 without its airships; the feedback cards and the red alarm hidden. Submit drawn at the
+				// lower right and tapped to OnClickSubmitButton; the continue-game panel's button (no field of the code names it)
+				// drawn under its label and tapped to OnClickContinueGameButton.
 				TetraPuzzle(component, "isOld");
 				Furnish(component);
 				HiddenUntilShown(component, "pFeedbackObject", "nFeedbackObject", "emergencyRedLayer");
+				SubmitLowerRight(component);
+				GameObject next = Child("ContinueButton", ((P22_TetraLot_ManagerScript)component).tutorialObjectsScript.continueGamePanel.transform).gameObject;
+				next.transform.localPosition = new Vector3(0f, -150f, 0f);
+				next.AddComponent<UI2DSprite>().SetDimensions(240, 120);
+				Tapped(next, (MonoBehaviour)component, nameof(P22_TetraLot_ManagerScript.OnClickContinueGameButton));
 			})
 			&& AddScene(typeof(P12_AreaGameScript), component =>
 			{

@@ -41,13 +41,14 @@ namespace Galrevia.Tests
 			using (LocalServer server = GamesL2a.Serve(112, 1, question, 6, out P01_SushimetryNoTimer_GameScript game))
 			{
 				GameObject bowl = game.sushiBowlParentObject.transform.Find("Bowl").gameObject;
-				// Drags sushi of each shape on the belt into the bowl once it has stopped, then submits.
+				// Drags sushi of each shape on the belt into the bowl once it has stopped, then taps submit where it is drawn.
 				void Serve(int triangles, int quadrilaterals)
 				{
 					Assert.True(EngineLoop.RunUntil(() => game.submitButtonObject.activeSelf, 10f));
 					foreach (GameObject sushi in game.sushiTriangleObjectArray.Where(s => s.activeSelf).Take(triangles).Concat(game.sushiQuadObjectArray.Where(s => s.activeSelf).Take(quadrilaterals)).ToList())
 						GameScene.DragOver(sushi, bowl, bowl);
-					game.OnClickSubmitButton();
+					GameScene.AssertPressable(game.submitButtonObject);
+					GameScene.Tap(game.submitButtonObject);
 					EngineLoop.Run(3f);
 				}
 				GamesL2a.RightWrongThenEnd(server, 112, game.userScoreLabelObject, () => Serve(3, 1), () => Serve(2, 1), () => Serve(0, 0),
@@ -62,13 +63,14 @@ namespace Galrevia.Tests
 				+ "\"answer_option_4\":\"\",\"answer_option_5\":\"\",\"answer_option_6\":\"\",\"difficulty\":1}";
 			using (LocalServer server = GamesL2a.Serve(107, 1, question, 6, out P02_SandBuilder_GameScript game))
 			{
-				// Taps the bricks of these values once they are on screen, then submits.
+				// Taps the bricks of these values once they are on screen, then taps submit where it is drawn.
 				void Load(params int[] values)
 				{
 					Assert.True(EngineLoop.RunUntil(() => game.submitButtonObject.activeSelf, 10f));
 					foreach (int value in values)
 						game.optionLoadObjectArray.Select(b => b.GetComponent<P02_BuilderLoadDataScript>()).First(b => b.gameObject.activeSelf && b.optionIntValue == value).OnClickSelectedOption();
-					game.OnClickSubmitButton();
+					GameScene.AssertPressable(game.submitButtonObject);
+					GameScene.Tap(game.submitButtonObject);
 					EngineLoop.Run(3.6f);
 				}
 				Assert.Equal("300+200", M1Games.Text(game.questionLabelObject));
@@ -84,15 +86,20 @@ namespace Galrevia.Tests
 			string question = "{\"id\":6,\"question\":\"3962+3433=7395\",\"difficulty\":3}";
 			using (LocalServer server = GamesL2a.Serve(195, 3, question, 6, out P22_TetraLot_ManagerScript game, tutorial: true))
 			{
-				// The tutorial's sum on the pieces of the first levels, bent ones among them, fitted on the grid: praised, it goes on.
+				// The tutorial's sum on the pieces of the first levels, bent ones among them, fitted on the grid: praised, it goes on
+				// (submit and the continue-game panel's button tapped where they are drawn).
 				EngineLoop.Run(1f);
 				Assert.Contains(TetraPuzzle.FitPieces(game.gridArray, game.activePuzzlePiecesList, Scene.Get<int[]>(game, "questionIntValueArray")), TetraPuzzle.Bent);
-				game.OnClickSubmitButton();
+				GameScene.AssertPressable(game.submitButtonObject);
+				GameScene.Tap(game.submitButtonObject);
 				EngineLoop.Run(0.5f);
 				Assert.True(game.tutorialObjectsScript.continueGamePanel.activeSelf);
-				game.OnClickContinueGameButton();
+				GameObject next = game.tutorialObjectsScript.continueGamePanel.transform.Find("ContinueButton").gameObject;
+				GameScene.AssertPressable(next);
+				GameScene.Tap(next);
+				Assert.False(game.tutorialObjectsScript.continueGamePanel.activeSelf);
 				// Drags the piece holding each number onto its row of four cells (the board's cells meeting it where it
-				// overlaps them), then submits.
+				// overlaps them), then taps submit where it is drawn.
 				void Fit(params string[] rows)
 				{
 					EngineLoop.Run(1f);
@@ -106,7 +113,8 @@ namespace Galrevia.Tests
 					GameScene.DragEach(pieces.Select((piece, row) => (piece, game.gridArray[4 * row])), GameScene.OffCentre, game.gridArray);
 					for (int row = 0; row < rows.Length; row++)
 						Assert.Equal(pieces[row], game.gridArray[4 * row + 3].GetComponent<TetraPuzzleGridScript>().collidedObject);
-					game.OnClickSubmitButton();
+					GameScene.AssertPressable(game.submitButtonObject);
+					GameScene.Tap(game.submitButtonObject);
 					EngineLoop.Run(4f);
 				}
 				GamesL2a.RightWrongThenEnd(server, 195, game.userScoreLabelObject, () => Fit("3962", "3433", "7395"), () => Fit("7395", "3433", "3962"), () => Fit(),
