@@ -49,8 +49,8 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(P44_QuestionSlotScript_231_AL), slot => { BlankTexts(slot); SlotCollider(slot); })
 			// Submit drawn in the lower right and tapped.
-			&& AddScene(typeof(P61_GameManager_297_AL), SubmitLowerRight)
-			&& AddScene(typeof(P26_GameManager_194_AL), SubmitLowerRight)
+			&& AddScene(typeof(P61_GameManager_297_AL), game => SubmitLowerRight(game))
+			&& AddScene(typeof(P26_GameManager_194_AL), game => SubmitLowerRight(game))
 			&& AddScene(typeof(P44_GameManager_231_AL), ToyFactorySubmit)
 			&& AddScene(typeof(P44_GameManager_237_AL), ToyFactorySubmit)
 			&& AddScene(typeof(P335_BoxPlotController), plot =>
@@ -260,7 +260,7 @@ namespace Galrevia.Player
 				option.is107 = option.gameManager107AL != null;
 			})
 			// Submit drawn in the lower right and tapped.
-			&& AddScene(typeof(P02_GameManager_107_AL), SubmitLowerRight)
+			&& AddScene(typeof(P02_GameManager_107_AL), game => SubmitLowerRight(game))
 			// P157's card sizes, as in its normal-mode scene.
 			&& AddScene(typeof(P02_GameManager_157_AL), game =>
 			{
