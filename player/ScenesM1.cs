@@ -24,6 +24,9 @@ namespace Galrevia.Player
 				for (int i = 0; i < 3; i++)
 					game.listObjectHeights[i].objectHeight = i;
 				HiddenUntilShown(game, "panelFeedback");
+				// The tutorial prompt's two buttons drawn apart; submit at the lower right.
+				TutorialPrompt(game, game.panelTutorial, nameof(GameManager_DatalienSpy.TutorialYes), nameof(GameManager_DatalienSpy.TutorialNo));
+				TappedAt(game.objectSubmitButton, new Vector3(650f, -380f, 0f), game, nameof(GameManager_DatalienSpy.SubmitAnswer));
 			})
 			&& AddScene(typeof(GameManager_AlienFeeder), AlienFeederPen)
 			&& AddScene(typeof(GameManager_AlienFeeder_AL), AlienFeederPen)
@@ -128,9 +131,12 @@ namespace Galrevia.Player
 			Need(question, typeof(UILabel), typeof(TweenScale), typeof(TweenColor));
 			foreach (GameObject widget in new[] { game.train, game.touchArea, game.selector.GetComponent<Selector_P234_AL>().line })
 				Need(widget, typeof(UIWidget));
-			// The touch area over the grid where the code puts it, pressed to draw the selector; reset and submit apart.
+			// The touch area over the grid where the code puts it, pressed to draw the selector; reset and submit apart; the
+			// tutorial prompt, hidden until the questions are in, with its two buttons drawn apart.
 			Selecting(game, game.touchArea, game.selector, game.selector.GetComponent<Selector_P234_AL>().line, new Vector3(0f, -315f, 0f), 640, 480);
 			ButtonsApart(game, (game.button_Reset, nameof(MultiSelector_GameManager.Game_QuestionReset)), (game.button_Submit, nameof(MultiSelector_GameManager.Game_QuestionSubmit)));
+			TutorialPrompt(game, game.panel_TutorialConfirm, nameof(MultiSelector_GameManager.Panel_ToTutorial), nameof(MultiSelector_GameManager.Panel_ToGame));
+			game.panel_TutorialConfirm.SetActive(false);
 			N1FillArrays(game, 3);
 			game.object_CardCorrect.SetActive(false);
 			game.object_CardWrong.SetActive(false);
@@ -173,10 +179,13 @@ namespace Galrevia.Player
 			foreach (GameObject widget in new[] { game.node, game.train1, game.train2, game.selector.GetComponent<Seperator_Selector>().line })
 				Need(widget, typeof(UIWidget));
 			// A carriage is tapped to make it the target (or to let its last passenger off); the touch area over the
-			// passengers where the code puts them, pressed to draw the selector; submit apart.
+			// passengers where the code puts them, pressed to draw the selector; submit apart; the tutorial prompt, hidden until
+			// the questions are in, with its two buttons drawn apart.
 			Tapped(carriage, seats, nameof(Seperator_Carriage.ResetTargetCarriage));
 			Selecting(game, Child("touchArea", game.transform).gameObject, game.selector, game.selector.GetComponent<Seperator_Selector>().line, new Vector3(0f, -360f, 0f), 1000, 500);
 			ButtonsApart(game, (game.button_Submit, nameof(GameManager_Seperator.Game_QuestionSubmit)));
+			TutorialPrompt(game, game.panel_TutorialConfirm, nameof(GameManager_Seperator.Panel_ToTutorial), nameof(GameManager_Seperator.Panel_ToGame));
+			game.panel_TutorialConfirm.SetActive(false);
 			N1FillArrays(game, 3);
 			game.list_PassengerTweenSet.Clear();
 			game.object_CardCorrect.SetActive(false);
@@ -210,7 +219,12 @@ namespace Galrevia.Player
 						"myName", symbol.ToString(), "gameManager", component);
 					hex.selectedObject.SetActive(false);
 				}
+				// Submit, which no field names, at the lower right.
+				TappedAt(Child("SubmitButton", component.transform).gameObject, new Vector3(650f, -380f, 0f), (MonoBehaviour)component, nameof(GameManagerP_Hex.submit));
 			})
+			// The template's submit at the lower right.
+			&& AddScene(typeof(GameManagerTemplate), component => TappedAt(((GameManagerTemplate)component).btnSubmit, new Vector3(650f, -380f, 0f), (MonoBehaviour)component,
+				nameof(GameManagerTemplate.submitAnswer)))
 			&& AddScene(typeof(GameManagerP120), component =>
 			{
 				// Five question sets, number choices and columns; the feedback cards hidden; the fence a
@@ -260,6 +274,9 @@ namespace Galrevia.Player
 				Transform fence = Child("dieFence", component.transform);
 				fence.localPosition = new Vector3(0f, -400f, 0f);
 				fence.gameObject.AddComponent<BoxCollider2D>();
+				// The tutorial prompt, hidden until the questions are in, holds its two buttons drawn apart.
+				TutorialPrompt(game, game.panel_TutorialConfirm, nameof(GameManagerP120.Panel_ToTutorial), nameof(GameManagerP120.Panel_ToGame));
+				game.panel_TutorialConfirm.SetActive(false);
 			})
 			&& AddScene(typeof(GameManagerP18), component =>
 			{
@@ -274,14 +291,7 @@ namespace Galrevia.Player
 				game.endPoint.transform.localPosition = new Vector3(500f, 0f, 0f);
 				game.ufo.transform.localPosition = game.distancePoint.transform.localPosition = game.startPoint.transform.localPosition;
 				SaucerOnTheLine(game, game.ufo, game.distancePoint, game.btnSubmit, nameof(GameManagerP18.submitAnswer));
-				string[] choices = { nameof(GameManagerP18.Panel_ToTutorial), nameof(GameManagerP18.Panel_ToGame) };
-				for (int i = 0; i < 2; i++)
-				{
-					GameObject choice = Child(choices[i], game.panel_TutorialConfirm.transform).gameObject;
-					Tapped(choice, game, choices[i]);
-					choice.transform.localPosition = new Vector3(-250f + 500f * i, -200f, 0f);
-					choice.AddComponent<UISprite>().SetDimensions(300, 120);
-				}
+				TutorialPrompt(game, game.panel_TutorialConfirm, nameof(GameManagerP18.Panel_ToTutorial), nameof(GameManagerP18.Panel_ToGame));
 				game.panel_TutorialConfirm.SetActive(false);
 				game.totalGameTime = 60f;
 				FeedbackHidden(game);
@@ -340,33 +350,56 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_DatalienMission), component =>
 			{
-				Furnish(component);
-				HiddenUntilShown(component, "objectTutorialStep", "panelFeedback");
+				// The tutorial prompt's two buttons drawn apart; in the question window, the button that lengthens the case
+				// (its right arrow) above submit at the lower right; the tutorial's last step goes on by its own button.
+				GameManager_DatalienMission game = (GameManager_DatalienMission)component;
+				Furnish(game);
+				HiddenUntilShown(game, "objectTutorialStep", "panelFeedback");
+				TutorialPrompt(game, game.panelTutorial, nameof(GameManager_DatalienMission.TutorialYes), nameof(GameManager_DatalienMission.TutorialNo));
+				TappedAt(Child("RightArrow", game.objectCurrentQuestionWindow.transform).gameObject, new Vector3(650f, -200f, 0f), game, nameof(GameManager_DatalienMission.TapOnRight));
+				TappedAt(game.objectAnswerSubmitButton, new Vector3(650f, -380f, 0f), game, nameof(GameManager_DatalienMission.SubmitAnswer));
+				StepsGoOn(game, nameof(GameManager_DatalienMission.SubmitAnswer), game.objectTutorialStep[3]);
 			})
 			&& AddScene(typeof(GameManager_TellingTime), component =>
 			{
-				// Four clocks to pick from.
-				Sized(component, 4, "objectClock");
-				HiddenUntilShown(component, "objectTutorialStep", "panelFeedback");
+				// Four clocks to pick from; the tutorial prompt's two buttons drawn apart; submit at the lower right, below the
+				// screen until the code raises it (300 up) to show it; the tutorial's steps that wait on it with submit down go on
+				// by their own buttons.
+				GameManager_TellingTime game = (GameManager_TellingTime)component;
+				Sized(game, 4, "objectClock");
+				HiddenUntilShown(game, "objectTutorialStep", "panelFeedback");
+				TutorialPrompt(game, game.panelTutorial, nameof(GameManager_TellingTime.TutorialYes), nameof(GameManager_TellingTime.TutorialNo));
+				TappedAt(game.objectButtonSubmit, new Vector3(650f, -680f, 0f), game, nameof(GameManager_TellingTime.TapSubmit));
+				StepsGoOn(game, nameof(GameManager_TellingTime.TapSubmit), game.objectTutorialStep[0], game.objectTutorialStep[2], game.objectTutorialStep[3]);
 			})
 			&& AddScene(typeof(GameManager3_JunkRecycler), component =>
 			{
 				M1JunkMachine(component, 4, "listSpriteJunk", "spriteMeasureJunkArrow", "spriteMeasureJunkArrowPivot", "spriteResultCorrect");
 				JunkToPick(component);
 				JunkControls(component, nameof(GameManager3_JunkRecycler.TapSubmit));
+				TutorialPrompt((MonoBehaviour)component, ((GameManager3_JunkRecycler)component).panelTutorial, nameof(GameManager3_JunkRecycler.TutorialYes), nameof(GameManager3_JunkRecycler.TutorialNo));
 			})
 			&& AddScene(typeof(GameManager_JunkConverter), component =>
 			{
 				M1JunkMachine(component, 4, "listSpriteJunk", "spriteResultCorrect");
 				JunkControls(component, nameof(GameManager_JunkConverter.TapSubmit));
+				TutorialPrompt((MonoBehaviour)component, ((GameManager_JunkConverter)component).panelTutorial, nameof(GameManager_JunkConverter.TutorialYes), nameof(GameManager_JunkConverter.TutorialNo));
 			})
 			&& AddScene(typeof(GameManager_JunkUniter), component =>
 			{
 				M1JunkMachine(component, 4, "spriteMeasureJunk", "spriteResultCorrect");
 				JunkControls(component, nameof(GameManager_JunkUniter.TapSubmit));
+				TutorialPrompt((MonoBehaviour)component, ((GameManager_JunkUniter)component).panelTutorial, nameof(GameManager_JunkUniter.TutorialYes), nameof(GameManager_JunkUniter.TutorialNo));
 			})
-			&& AddScene(typeof(GameManager_JunkRecycler), component => M1JunkMachine(component, 2, "spriteMeasureJunkSmall", "spriteMeasureJunkMedium",
-				"spriteMeasureJunkLarge", "spriteResultCorrectSmall", "spriteResultCorrectLarge"))
+			&& AddScene(typeof(GameManager_JunkRecycler), component =>
+			{
+				// The value's up button drawn above its knob; the lever; the tutorial prompt's two buttons drawn apart.
+				GameManager_JunkRecycler game = (GameManager_JunkRecycler)component;
+				M1JunkMachine(game, 2, "spriteMeasureJunkSmall", "spriteMeasureJunkMedium", "spriteMeasureJunkLarge", "spriteResultCorrectSmall", "spriteResultCorrectLarge");
+				JunkControls(game, nameof(GameManager_JunkRecycler.TapSubmit));
+				TappedAt(Child("ValueUpButton", game.listAnswerKnob[0].transform).gameObject, new Vector3(0f, 200f, 0f), game, nameof(GameManager_JunkRecycler.TapValueUp));
+				TutorialPrompt(game, game.panelTutorial, nameof(GameManager_JunkRecycler.TutorialYes), nameof(GameManager_JunkRecycler.TutorialNo));
+			})
 			&& AddScene(typeof(GameManager2_JunkRecycler), component =>
 			{
 				// Three answer knobs; the junk drawn 10 to 50 pixels a unit by difficulty.
@@ -374,12 +407,15 @@ namespace Galrevia.Player
 				((GameManager2_JunkRecycler)component).pixelPerUnitPerDifficulty = new[] { 10, 20, 30, 40, 50 };
 				M1JunkMachine(component, 4, "listSpriteJunk", "spriteResultCorrect");
 				JunkControls(component, nameof(GameManager2_JunkRecycler.TapSubmit));
+				TutorialPrompt((MonoBehaviour)component, ((GameManager2_JunkRecycler)component).panelTutorial, nameof(GameManager2_JunkRecycler.TutorialYes), nameof(GameManager2_JunkRecycler.TutorialNo));
 			})
 			&& AddScene(typeof(GameManager_CorrectCollector1), component =>
 			{
-				// Ten amber shapes, a minute on the speed timer; the result page hidden until shown.
+				// Ten amber shapes, a minute on the speed timer; the result page hidden until shown; the tutorial prompt's two
+				// buttons drawn apart.
 				GameManager_CorrectCollector1 game = (GameManager_CorrectCollector1)component;
 				Furnish(game);
+				TutorialPrompt(game, game.panel_TutorialConfirm, nameof(GameManager_CorrectCollector1.Panel_ToTutorial), nameof(GameManager_CorrectCollector1.Panel_ToGame));
 				while (game.list_AmberQuestionSprite.Count < 10)
 					game.list_AmberQuestionSprite.Add(new Sprite());
 				game.float_TimerDuration = 60f;
@@ -410,6 +446,8 @@ namespace Galrevia.Player
 						cell.SetActive(true);
 					}
 				Create(typeof(GameManagerP10_Bridge), null, game.transform, new List<Component> { game });
+				// Submit (OK) at the lower right, on the box the code turns off while a round is judged.
+				TappedAt(game.btnOK, new Vector3(650f, -380f, 0f), game, nameof(GameManagerP10.submit));
 			})
 			&& AddScene(typeof(GameManagerP07), component =>
 			{
@@ -422,6 +460,9 @@ namespace Galrevia.Player
 				while (game.userAnswerSlot.transform.childCount > 0)
 					UnityEngine.Object.DestroyImmediate(game.userAnswerSlot.transform.GetChild(0).gameObject);
 				SymbolGears(game, game.btnP07Arr, game.userAnswerSlot, game.userAnswerPanel, typeof(P07ButtonScript));
+				// The tutorial prompt, hidden until the questions are in, holds its two buttons drawn apart.
+				TutorialPrompt(game, game.panel_TutorialConfirm, nameof(GameManagerP07.Panel_ToTutorial), nameof(GameManagerP07.Panel_ToGame));
+				game.panel_TutorialConfirm.SetActive(false);
 			})
 			&& AddScene(typeof(GameManager_KPlanet1), component =>
 			{
@@ -493,6 +534,31 @@ namespace Galrevia.Player
 				foreach (GameObject hidden in value as GameObject[] ?? new[] { (GameObject)value })
 					hidden.SetActive(false);
 			}
+		}
+
+		/// <summary>A part a user taps (a button the code names, or one the scene holds for a handler no field names): drawn at a
+		/// button's size at the place given in its parent, tapped to the game's handler of that name.</summary>
+		static void TappedAt(GameObject button, Vector3 place, MonoBehaviour game, string handler)
+		{
+			Tapped(button, game, handler);
+			button.transform.localPosition = place;
+			(button.GetComponent<UIWidget>() ?? button.AddComponent<UISprite>()).SetDimensions(300, 120);
+		}
+
+		/// <summary>A tutorial prompt's two buttons in its panel, drawn apart below its middle: the tutorial's on the left, the
+		/// game's (the tutorial skipped) on the right, each tapped to its handler.</summary>
+		static void TutorialPrompt(MonoBehaviour game, GameObject panel, string tutorial, string skip)
+		{
+			TappedAt(Child(tutorial, panel.transform).gameObject, new Vector3(-250f, -200f, 0f), game, tutorial);
+			TappedAt(Child(skip, panel.transform).gameObject, new Vector3(250f, -200f, 0f), game, skip);
+		}
+
+		/// <summary>The tutorial steps that wait on a tap to go on, each with its button below the screen's middle tapped to the
+		/// handler the step waits on.</summary>
+		static void StepsGoOn(MonoBehaviour game, string handler, params GameObject[] steps)
+		{
+			foreach (GameObject step in steps)
+				TappedAt(Child("NextButton", step.transform).gameObject, new Vector3(0f, -300f, 0f), game, handler);
 		}
 
 		/// <summary>The game's feedback cards, hidden as the scene holds them until an answer is judged.</summary>

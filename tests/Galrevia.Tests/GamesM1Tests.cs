@@ -21,11 +21,11 @@ namespace Galrevia.Tests
 			}
 			Tap("2+3=5");
 			Assert.Equal("2+3=5", M1Games.Text(game.lblSumStr));
-			game.submit();
+			M1Games.TapButton(game.gameObject, nameof(GameManagerP_Hex.submit));
 			EngineLoop.Run(0.1f);
 			Assert.True(game.imgCorrect.activeSelf);
 			Tap("4=2*3");
-			game.submit();
+			M1Games.TapButton(game.gameObject, nameof(GameManagerP_Hex.submit));
 			EngineLoop.Run(0.1f);
 			Assert.True(game.imgWrong.activeSelf);
 			Assert.False(game.imgCorrect.activeSelf);
@@ -78,7 +78,7 @@ namespace Galrevia.Tests
 			{
 				GameManagerP120 game = M1Games.Open<GameManagerP120>(false);
 				M1Games.Loaded(game.panelLoading);
-				game.Panel_ToGame();
+				M1Games.TapButton(game.panel_TutorialConfirm, nameof(GameManagerP120.Panel_ToGame));
 				EngineLoop.Run(2f);
 				PanelFeedbackScript feedback = game.panelFeedbackCard.GetComponent<PanelFeedbackScript>();
 				// A number is chosen by dragging it from its row onto the machine's slot; let go halfway (the nearest, the
@@ -315,20 +315,20 @@ namespace Galrevia.Tests
 					Assert.True(EngineLoop.RunUntil(() => game.labelCurrentLength.text == "0" && game.objectCurrentQuestionWindow.activeSelf, 10f));
 					for (int tap = 0; tap < length; tap++)
 					{
-						game.TapOnRight();
+						M1Games.TapButton(game.objectCurrentQuestionWindow, nameof(GameManager_DatalienMission.TapOnRight));
 						EngineLoop.RunFrames(1);
 					}
 					Assert.Equal(length.ToString(), game.labelCurrentLength.text);
-					game.SubmitAnswer();
+					M1Games.TapButton(game.objectAnswerSubmitButton, nameof(GameManager_DatalienMission.SubmitAnswer));
 				}
-				game.TutorialYes();
+				M1Games.TapButton(game.panelTutorial, nameof(GameManager_DatalienMission.TutorialYes));
 				EngineLoop.Run(0.5f);
 				game.DragCaseOn();
 				EngineLoop.RunFrames(1);
 				game.DragCaseOff();
 				Answer(3);
 				Assert.True(EngineLoop.RunUntil(() => game.objectTutorialStep[3].activeSelf, 10f));
-				game.SubmitAnswer();
+				M1Games.TapButton(game.objectTutorialStep[3], nameof(GameManager_DatalienMission.SubmitAnswer));
 				EngineLoop.Run(1f);
 
 				Answer(3);
@@ -343,7 +343,7 @@ namespace Galrevia.Tests
 					Answer(3);
 				string result = M1Games.PostedResult(server, "215", 10f);
 				Assert.Contains("\"answer\":\"4\",\"correct\":\"0\"", result);
-				M1Games.ResultPageShows("20343", "80%");
+				M1Games.ResultPageShows("20306", "80%");
 			}
 		}
 	
@@ -355,6 +355,12 @@ namespace Galrevia.Tests
 			{
 				GameManager_TellingTime game = M1Games.Open<GameManager_TellingTime>(false);
 				M1Games.Loaded(game.panelLoading);
+				// Submit, once it has risen into view, tapped where drawn; a tutorial step goes on by its own button.
+				void Submit()
+				{
+					EngineLoop.Run(0.2f);
+					M1Games.TapButton(game.objectButtonSubmit, nameof(GameManager_TellingTime.TapSubmit));
+				}
 				void Pick(string time, bool right)
 				{
 					Assert.True(EngineLoop.RunUntil(() => game.objectClock.Any(clock => clock.labelDigitalDisplay.text.StartsWith(time)), 10f));
@@ -362,17 +368,17 @@ namespace Galrevia.Tests
 					typeof(GameManager_TellingTime).GetMethod("TapClock" + (clock + 1)).Invoke(game, null);
 					EngineLoop.RunFrames(1);
 					Assert.True(game.spriteClockGlow.gameObject.activeSelf);
-					game.TapSubmit();
+					Submit();
 				}
-				game.TutorialYes();
+				M1Games.TapButton(game.panelTutorial, nameof(GameManager_TellingTime.TutorialYes));
 				EngineLoop.RunFrames(2);
 				Assert.True(game.objectTutorialStep[0].activeSelf);
-				game.TapSubmit();
+				M1Games.TapButton(game.objectTutorialStep[0], nameof(GameManager_TellingTime.TapSubmit));
 				EngineLoop.RunFrames(2);
-				game.TapSubmit();
+				Submit();
 				Pick("12:30", true);
 				Assert.True(EngineLoop.RunUntil(() => game.objectTutorialStep[2].activeSelf, 10f));
-				game.TapSubmit();
+				M1Games.TapButton(game.objectTutorialStep[2], nameof(GameManager_TellingTime.TapSubmit));
 
 				Pick("11:45", true);
 				Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[0].activeSelf, 5f));
@@ -390,7 +396,7 @@ namespace Galrevia.Tests
 				string result = M1Games.PostedResult(server, "235", 10f);
 				Assert.Contains("\"correct\":\"0\"", result);
 				Assert.Equal("4000", game.labelPlayerScore.text);
-				M1Games.ResultPageShows("24941", "80%");
+				M1Games.ResultPageShows("24842", "80%");
 			}
 		}
 	
@@ -413,7 +419,7 @@ namespace Galrevia.Tests
 					Assert.True(game.spriteLeverKnobGlow.gameObject.activeSelf);
 					GameScene.Tap(game.spriteLeverKnobSubmit.gameObject);
 				}
-				game.TutorialYes();
+				M1Games.TapButton(game.panelTutorial, nameof(GameManager3_JunkRecycler.TutorialYes));
 				Pick(true);
 				Assert.True(EngineLoop.RunUntil(() => game.objectTutorialStep[2].activeSelf, 10f));
 				GameScene.Tap(game.spriteLeverKnobSubmit.gameObject);
@@ -444,7 +450,7 @@ namespace Galrevia.Tests
 			{
 				GameManager_CorrectCollector1 game = M1Games.Open<GameManager_CorrectCollector1>(false);
 				Assert.True(EngineLoop.RunUntil(() => game.panel_TutorialConfirm.activeSelf, 10f));
-				game.Panel_ToGame();
+				M1Games.TapButton(game.panel_TutorialConfirm, nameof(GameManager_CorrectCollector1.Panel_ToGame));
 				EngineLoop.Run(1f);
 				Assert.Equal("It has 4 sides", game.label_Question.GetComponent<UILabel>().text);
 				game.Answer_True();
@@ -463,7 +469,7 @@ namespace Galrevia.Tests
 				string result = M1Games.PostedResult(server, "111", 10f);
 				Assert.Contains("\"answer\":\"FALSE\",\"correct\":\"0\"", result);
 				Assert.Equal("4000", game.label_UserScore.GetComponent<UILabel>().text);
-				M1Games.ResultPageShows("24285", "80%");
+				M1Games.ResultPageShows("24284", "80%");
 			}
 		}
 	
@@ -496,7 +502,7 @@ namespace Galrevia.Tests
 						foreach (P10CellController one in InPlay(P10CellController.Type.One).Take(3))
 							GameScene.Tap(one.gameObject);
 					}
-					game.submit();
+					M1Games.TapButton(game.btnOK, nameof(GameManagerP10.submit));
 				}
 				Collect(true);
 				Assert.Equal(new[] { "0", "2", "3" }, new[] { game.lblHundred, game.lblTen, game.lblOne }.Select(M1Games.Text));
@@ -512,7 +518,7 @@ namespace Galrevia.Tests
 				}
 				string result = M1Games.PostedResult(server, "10", 10f);
 				Assert.Contains("\"answer\":\"30\",\"correct\":\"0\"", result);
-				M1Games.ResultPageShows("23127", "80%");
+				M1Games.ResultPageShows("23120", "80%");
 			}
 		}
 	
@@ -538,7 +544,7 @@ namespace Galrevia.Tests
 					Assert.Equal(digits.Select(digit => digit.ToString()), game.labelCurrentValue.Select(label => label.text));
 					GameScene.Tap(game.spriteLeverKnobSubmit.gameObject);
 				}
-				game.TutorialYes();
+				M1Games.TapButton(game.panelTutorial, nameof(GameManager_JunkConverter.TutorialYes));
 				Dial(0, 0, 2, 4);
 				Assert.True(EngineLoop.RunUntil(() => game.objectTutorialStep[1].activeSelf, 10f));
 				GameScene.Tap(game.spriteLeverKnobSubmit.gameObject);
@@ -576,7 +582,7 @@ namespace Galrevia.Tests
 					Assert.True(Knob.TurnUntil(game.listAnswerKnob[1].draggableBox.gameObject, new Vector2(110f, 0f), () => game.labelCurrentAnswer2.text == second.ToString()));
 					GameScene.Tap(game.spriteLeverKnobSubmit.gameObject);
 				}
-				game.TutorialNo();
+				M1Games.TapButton(game.panelTutorial, nameof(GameManager_JunkUniter.TutorialNo));
 				Assert.True(EngineLoop.RunUntil(() => game.objectCurrentQuestionWindow.activeSelf, 10f));
 				Knob.LetGoHalfway(game.listAnswerKnob[0].draggableBox.gameObject, new Vector2(110f, 0f), () => game.labelCurrentAnswer1.text);
 				Dial(3, 4);
@@ -607,13 +613,13 @@ namespace Galrevia.Tests
 					Assert.True(EngineLoop.RunUntil(() => game.objectCurrentQuestionWindow.activeSelf, 10f));
 					for (int tap = 0; tap < length; tap++)
 					{
-						game.TapValueUp();
+						M1Games.TapButton(game.listAnswerKnob[0].gameObject, nameof(GameManager_JunkRecycler.TapValueUp));
 						EngineLoop.RunFrames(1);
 					}
-					game.TapSubmit();
+					GameScene.Tap(game.spriteLeverKnobSubmit.gameObject);
 					EngineLoop.RunFrames(1);
 				}
-				game.TutorialNo();
+				M1Games.TapButton(game.panelTutorial, nameof(GameManager_JunkRecycler.TutorialNo));
 				Measure(5);
 				Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[0].activeSelf, 10f));
 				Measure(4);
@@ -625,7 +631,7 @@ namespace Galrevia.Tests
 				}
 				string result = M1Games.PostedResult(server, "219", 10f);
 				Assert.Contains("\"correct\":\"0\"", result);
-				M1Games.ResultPageShows("24948", "80%");
+				M1Games.ResultPageShows("24905", "80%");
 			}
 		}
 	
@@ -638,7 +644,7 @@ namespace Galrevia.Tests
 				GameManagerP07 game = M1Games.Open<GameManagerP07>(false);
 				string[] gears = { "btnMore", "btnEqual", "btnLess" };
 				Assert.True(EngineLoop.RunUntil(() => game.panel_TutorialConfirm.activeSelf && !game.panelLoading.activeSelf, 10f));
-				game.Panel_ToGame();
+				M1Games.TapButton(game.panel_TutorialConfirm, nameof(GameManagerP07.Panel_ToGame));
 				void Drop(string gear)
 				{
 					Assert.True(EngineLoop.RunUntil(() => Scene.Get<bool>(game, "isNextQuestionReady"), 15f));
@@ -656,7 +662,7 @@ namespace Galrevia.Tests
 				}
 				string result = M1Games.PostedResult(server, "7", 15f);
 				Assert.Contains("\"answer\":\"<\",\"correct\":\"0\"", result);
-				M1Games.ResultPageShows("22303", "90%");
+				M1Games.ResultPageShows("22301", "90%");
 			}
 		}
 	
@@ -691,7 +697,7 @@ namespace Galrevia.Tests
 					Assert.True(Knob.TurnUntil(game.listAnswerKnob[2].draggableBox.gameObject, new Vector2(110f, 0f), () => game.labelCurrentAnswer.text.StartsWith(difference + " ")));
 					GameScene.Tap(game.spriteLeverKnobSubmit.gameObject);
 				}
-				game.TutorialNo();
+				M1Games.TapButton(game.panelTutorial, nameof(GameManager2_JunkRecycler.TutorialNo));
 				Assert.True(EngineLoop.RunUntil(() => game.labelCurrentAnswer.text == "0 in", 10f));
 				Knob.LetGoHalfway(game.listAnswerKnob[2].draggableBox.gameObject, new Vector2(110f, 0f), () => game.labelCurrentAnswer.text);
 				Dial(3);
@@ -730,7 +736,7 @@ namespace Galrevia.Tests
 			{
 				GameManager_DatalienSpy game = M1Games.Open<GameManager_DatalienSpy>(false);
 				M1Games.Loaded(game.panelLoading);
-				game.TutorialNo();
+				M1Games.TapButton(game.panelTutorial, nameof(GameManager_DatalienSpy.TutorialNo));
 				System.Action[] taps = { game.TapOnHeight1, game.TapOnHeight2, game.TapOnHeight3 };
 				void LineUp(bool ascending)
 				{
@@ -747,7 +753,7 @@ namespace Galrevia.Tests
 						EngineLoop.RunFrames(1);
 					}
 					Assert.Equal(ascending ? new[] { 0, 1, 2 } : new[] { 2, 1, 0 }, game.listObjectHeights.Select(height => height.objectHeight));
-					game.SubmitAnswer();
+					M1Games.TapButton(game.objectSubmitButton, nameof(GameManager_DatalienSpy.SubmitAnswer));
 					Assert.True(EngineLoop.RunUntil(() => !game.objectSubmitButton.activeSelf, 5f));
 				}
 				LineUp(true);
@@ -758,7 +764,7 @@ namespace Galrevia.Tests
 					LineUp(true);
 				string result = M1Games.PostedResult(server, "213", 60f);
 				Assert.Contains("\"correct\":\"0\"", result);
-				M1Games.ResultPageShows("15790", "80%");
+				M1Games.ResultPageShows("15782", "80%");
 			}
 		}
 
@@ -779,7 +785,7 @@ namespace Galrevia.Tests
 			}
 			Assert.Equal("Offline", M1Games.Text(game.lblHighScore));
 			ProgressBar progress = game.panelProgressBar.GetComponent<ProgressBar>();
-			game.submitAnswer();
+			M1Games.TapButton(game.btnSubmit, nameof(GameManagerTemplate.submitAnswer));
 			EngineLoop.Run(2.5f);
 			Assert.Equal(progress.IncorrectAnsSprite, progress.resultObjSlots[0].GetComponent<UI2DSprite>().sprite2D);
 			Assert.Equal(0, EngineLoop.ExceptionCount);
@@ -1021,7 +1027,7 @@ namespace Galrevia.Tests
 				M1Games.Loaded(game.panel_Loading);
 				Assert.True(game.panel_TutorialConfirm.activeSelf);
 				Assert.Equal(1000f, game.train.transform.localPosition.x);   // off to the right until it drives in
-				game.Panel_ToGame();
+				M1Games.TapButton(game.panel_TutorialConfirm, nameof(MultiSelector_GameManager.Panel_ToGame));
 				UILabel cart = game.train.transform.GetChild(1).GetChild(0).GetComponent<UILabel>();
 				// The selector drawn over a block of the grid's ores (so many columns and rows from its top left corner), pressed
 				// on the touch area where the first is drawn and let go over the last; the ores its box comes over meet it.
@@ -1067,7 +1073,7 @@ namespace Galrevia.Tests
 				string result = M1Games.PostedResult(server, "0", 20f);
 				Assert.Contains("\"correct\":\"0\"", result);
 				Assert.Equal("4000", M1Games.Text(game.label_UserScore));
-				M1Games.ResultPageShows("16854", "80%");   // the time bonus ran down while the rounds were played
+				M1Games.ResultPageShows("16853", "80%");   // the time bonus ran down while the rounds were played
 			}
 		}
 
@@ -1080,7 +1086,7 @@ namespace Galrevia.Tests
 				GameManager_Seperator game = M1Games.Open<GameManager_Seperator>(false);
 				M1Games.Loaded(game.panel_Loading);
 				Assert.True(game.panel_TutorialConfirm.activeSelf);
-				game.Panel_ToGame();
+				M1Games.TapButton(game.panel_TutorialConfirm, nameof(GameManager_Seperator.Panel_ToGame));
 				// Each carriage in turn tapped where drawn (the first is the target at the start), the selector drawn from the
 				// touch area over so many waiting passengers and let go; they walk into the carriage (meeting it where their
 				// colliders come over its own). Then submit tapped where drawn.
@@ -1107,7 +1113,7 @@ namespace Galrevia.Tests
 				string result = M1Games.PostedResult(server, "0", 20f);
 				Assert.Contains("\"correct\":\"0\"", result);
 				Assert.Equal("4000", M1Games.Text(game.label_UserScore));
-				M1Games.ResultPageShows("18992", "80%");   // the time bonus ran down while the rounds were played
+				M1Games.ResultPageShows("18991", "80%");   // the time bonus ran down while the rounds were played
 			}
 		}
 	}

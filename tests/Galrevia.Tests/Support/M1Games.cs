@@ -53,6 +53,15 @@ namespace Galrevia.Tests.Support
 			Xunit.Assert.Equal(accuracy, page.lblAccuracy.text);
 		}
 
+		/// <summary>Taps, where it is drawn and at a user's aim off its centre, the button in the holder (a prompt's panel, a
+		/// window, the game) that the scene wires to the game's handler of that name; the tap must meet it.</summary>
+		public static void TapButton(GameObject holder, string handler)
+		{
+			GameObject button = holder.GetComponentsInChildren<UIButton>().Single(each => each.onClick.Any(call => call.methodName == handler)).gameObject;
+			GameScene.Tap(button, 0f, GameScene.OffCentre);
+			Xunit.Assert.Same(button, UICamera.hoveredObject);
+		}
+
 		public static string Text(GameObject labelObject)
 		{
 			return labelObject.GetComponent<UILabel>().text;
