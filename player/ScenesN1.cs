@@ -647,9 +647,17 @@ namespace Galrevia.Player
 				Child("Row" + i, display.animStuff_Parent).gameObject.AddComponent<UILabel>();
 		}
 
-		/// <summary>The orb games: their orb lists, the six orb colours, the answer's number, colour and code slots, and the row.</summary>
+		/// <summary>The orb games: their orb lists, the six orb colours, the answer's number, colour and code slots, the row, and
+		/// the submit button drawn at a button's size at the lower right, clear of the orbs, on the collider the code turns on once
+		/// every slot is filled (submitcollider), and tapped to SubmitAnswer.</summary>
 		static void N1Orbs(Component game, int count, float[] columns)
 		{
+			UI2DSprite submit = Get<UI2DSprite>(game, "submitbutton");
+			submit.transform.localPosition = new Vector3(700f, -400f, 0f);
+			submit.SetDimensions(240, 120);
+			UnityEngine.Object.DestroyImmediate(submit.GetComponent<BoxCollider>());
+			InPlace(game, "submitcollider", submit.gameObject.AddComponent<BoxCollider2D>());
+			Tapped(submit.gameObject, (MonoBehaviour)game, "SubmitAnswer");
 			// The orbs dropped in a round (chosenorb) are the code's own list, empty until a drop.
 			N1FillArrays(game, count, "chosenorb");
 			OrbRow(game, columns);

@@ -203,7 +203,7 @@ namespace Galrevia.Tests
 
 		/// <summary>
 		/// Drags the orb of the missing number and colour (or another) from its place onto the gap of the row's three orbs
-		/// (difficulty 2), which shows no number or glow, sets it there on the gap's shadow, and submits.
+		/// (difficulty 2), which shows no number or glow, sets it there on the gap's shadow, and taps submit where drawn.
 		/// </summary>
 		static void DropOrb(GameManager_P121 game, bool right)
 		{
@@ -214,7 +214,7 @@ namespace Galrevia.Tests
 			GameScene.DragOnto(orb.gameObject, game.mainorb[gap].transform.position);
 			Assert.True(game.mainorbshadow[gap].activeInHierarchy);
 			EngineLoop.RunFrames(2);
-			game.SubmitAnswer();
+			GameScene.Tap(game.submitbutton.gameObject);
 		}
 
 		[Fact]
@@ -232,7 +232,7 @@ namespace Galrevia.Tests
 
 		/// <summary>
 		/// Drags the orbs of the missing numbers and colours from their places onto the row's two gaps, which show no number or
-		/// glow (or a wrong one onto the second) and submits; the first of the right ones is let go first between its gap and
+		/// glow (or a wrong one onto the second) and taps submit where drawn; the first of the right ones is let go first between its gap and
 		/// the next slot: it is not taken and slides home.
 		/// </summary>
 		static void DropOrbs(GameManager_P110 game, bool right)
@@ -257,7 +257,7 @@ namespace Galrevia.Tests
 				GameScene.DragOnto(orb.gameObject, game.mainorb[gap].transform.position);
 			}
 			EngineLoop.RunFrames(2);
-			game.SubmitAnswer();
+			GameScene.Tap(game.submitbutton.gameObject);
 		}
 
 		/// <summary>A cell in play pressed where it is drawn, the finger slid 300 pixels off it (NGUI sending the drag) and let go
