@@ -87,7 +87,12 @@ namespace Galrevia.Player
 					game.list_TutorialSteps.Add(step);
 				}
 			})
-			&& AddScene(typeof(GameManager_FriendlyMuncher), component => N1FillArrays(component, 4))
+			&& AddScene(typeof(GameManager_FriendlyMuncher), component =>
+			{
+				N1FillArrays(component, 4);
+				// Its submit button, which the code names only by its handler, stands apart at the lower right.
+				ButtonsApart((MonoBehaviour)component, (Child("ButtonSubmit", component.transform).gameObject, nameof(GameManager_FriendlyMuncher.TapButtonSubmit)));
+			})
 			&& AddScene(typeof(GameManager_JunkConverterV2), component => N1JunkMachine(component, 4))
 			&& AddScene(typeof(GameManager_JunkPlot), component => N1JunkMachine(component, 5))
 			&& AddScene(typeof(GameManager_JunkPlot2), component => N1JunkMachine(component, 5))

@@ -402,7 +402,7 @@ namespace Galrevia.Tests
 			GamesN1.Finish(game, () => EatAndSubmit(game, false));
 		}
 
-		/// <summary>Taps the two fruits whose multipliers make the answer (or only the first fruit), then submit.</summary>
+		/// <summary>Taps the two fruits whose multipliers make the answer (or only the first fruit), then submit where drawn.</summary>
 		static void EatAndSubmit(GameManager_FriendlyMuncher game, bool right)
 		{
 			EngineLoop.Run(1.5f);
@@ -418,7 +418,7 @@ namespace Galrevia.Tests
 						Eat(taps[j]);
 						right = false;
 					}
-			game.TapButtonSubmit();
+			GameScene.Tap(game.transform.Find("ButtonSubmit").gameObject, 0f, GameScene.OffCentre);
 		}
 
 		static int Multiplier(GameManager_FriendlyMuncher game, int food) => int.Parse(game.objectFoodLabel[food].text.Substring(1));
