@@ -149,6 +149,8 @@ namespace Galrevia.Player
 					game.lingoparticle.Add(Child("Particle", food).gameObject.AddComponent<ParticleSystem>());
 					game.showcorrectlingo.Add(Child("ShowCorrectLingo" + i, game.transform).gameObject);
 				}
+				// The submit button, on the collider the code turns on once food is eaten, stands apart at the lower right.
+				ButtonsApart(game, (game.submitcollider.gameObject, nameof(GameManager_P218_2.SubmitAnswer)));
 			})
 			&& AddScene(typeof(FlashCardGameManager), component =>
 			{

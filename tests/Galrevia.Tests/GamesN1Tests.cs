@@ -559,7 +559,7 @@ namespace Galrevia.Tests
 					EngineLoop.Run(3f);
 					for (int i = 0; i < pieces; i++)
 						game.removefood(game.lingoanimator[i], game.lingoparticle[i], game.lingoanimator[i].GetComponentInChildren<UILabel>(true));
-					game.SubmitAnswer();
+					GameScene.Tap(game.submitcollider.gameObject, 0f, GameScene.OffCentre);
 				};
 				GamesN1.Answer(game, true, () => eat(1));
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
