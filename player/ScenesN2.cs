@@ -141,8 +141,8 @@ namespace Galrevia.Player
 				for (int i = 0; i < shapes.Length; i++)
 					N1FillArrays(shapes[i], i + 1);
 			})
-			&& AddScene(typeof(P02_GameManager_157), N2CardSizes)
-			&& AddScene(typeof(P02_GameManager_Proto), N2CardSizes)
+			&& AddScene(typeof(P02_GameManager_157), component => { N2CardSizes(component); SubmitLowerRight(component); })
+			&& AddScene(typeof(P02_GameManager_Proto), component => { N2CardSizes(component); SubmitLowerRight(component); })
 			&& AddScene(typeof(P02_SpaceShuttle_K_504_ScriptManager), N2CardSizes)
 			&& AddScene(typeof(P02_SpaceShuttle_K_504_Proto), component => N2ProtoCards(component, ((P02_SpaceShuttle_K_504_Proto)component).correctAnsDisplay))
 			&& AddScene(typeof(P02_SpaceShuttle_K_505_Proto), component => N2ProtoCards(component, ((P02_SpaceShuttle_K_505_Proto)component).correctAnsDisplay))

@@ -48,11 +48,11 @@ namespace Galrevia.Tests
 				"answer_option_4", "", "answer_option_5", "", "answer_option_6", ""))
 			{
 				P02_GameManager_157 game = GamesN1.Start<P02_GameManager_157>(true);
-				GamesN1.Answer(game, true, () => { TapCard(game.cardObjectArray, 1); TapCard(game.cardObjectArray, 6); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, true, () => Fly(game.cardObjectArray, game.submitButtonObject, 1, 6));
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { TapCard(game.cardObjectArray, 2); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, false, () => Fly(game.cardObjectArray, game.submitButtonObject, 2));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, game.OnClickSubmitButton);
+				GamesN1.Finish(game, () => Fly(game.cardObjectArray, game.submitButtonObject));
 			}
 		}
 
@@ -63,12 +63,22 @@ namespace Galrevia.Tests
 				"answer_option_4", "", "answer_option_5", "", "answer_option_6", ""))
 			{
 				P02_GameManager_Proto game = GamesN1.Start<P02_GameManager_Proto>(true);
-				GamesN1.Answer(game, true, () => { TapCard(game.cardObjectArray, 1); TapCard(game.cardObjectArray, 6); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, true, () => Fly(game.cardObjectArray, game.submitButtonObject, 1, 6));
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { TapCard(game.cardObjectArray, 2); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, false, () => Fly(game.cardObjectArray, game.submitButtonObject, 2));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, game.OnClickSubmitButton);
+				GamesN1.Finish(game, () => Fly(game.cardObjectArray, game.submitButtonObject));
 			}
+		}
+
+		/// <summary>A passenger game's round: once its Fly button shows with the cards, the cards of these values tapped, then Fly
+		/// tapped where drawn.</summary>
+		static void Fly(GameObject[] cards, GameObject submit, params int[] values)
+		{
+			Assert.True(EngineLoop.RunUntil(() => submit.activeInHierarchy, 10f), "Fly was not shown");
+			foreach (int value in values)
+				TapCard(cards, value);
+			GameScene.Tap(submit, 0f, GameScene.OffCentre);
 		}
 
 		[Fact]
