@@ -124,6 +124,8 @@ namespace Galrevia.Player
 					ship.AddComponent<Rigidbody2D>();
 					KeptAsPrefab(game, ship);
 				}
+				// Its submit button, which the code names only by its handler, stands apart at the lower right.
+				ButtonsApart(game, (Child("ButtonSubmit", game.transform).gameObject, nameof(GameManager_SpaceHighway.TapButtonSubmit)));
 			})
 			&& AddScene(typeof(GameManager_TileConstructions), component => N2Construction(component, 3))
 			&& AddScene(typeof(GameManager_ZapConstructions), component =>

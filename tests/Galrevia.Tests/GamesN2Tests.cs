@@ -242,7 +242,7 @@ namespace Galrevia.Tests
 				var question = Scene.Get<System.Collections.Generic.List<GameManager_SpaceHighway.ResponseQuestion_P288>>(game, "dummyQuestionList")[Scene.Get<int>(game, "currentQuestionIndex")];
 				int sign = System.Array.IndexOf(new[] { ">", "=", "<" }, question.answers.answer);
 				new System.Action[] { game.TapButtonAnswer1, game.TapButtonAnswer2, game.TapButtonAnswer3 }[right ? sign : (sign + 1) % 3]();
-				game.TapButtonSubmit();
+				GameScene.Tap(game.transform.Find("ButtonSubmit").gameObject, 0f, GameScene.OffCentre);
 			}
 			GamesN1.Answer(game, true, () => Pick(true));
 			Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
