@@ -127,6 +127,11 @@ namespace Galrevia.Player
 				// Its submit button, which the code names only by its handler, stands apart at the lower right.
 				ButtonsApart(game, (Child("ButtonSubmit", game.transform).gameObject, nameof(GameManager_SpaceHighway.TapButtonSubmit)));
 			})
+			&& AddScene(typeof(GameManager_VolumeCube), component =>
+			{
+				// Its submit button, which the code names only by its handler, stands apart at the lower right.
+				ButtonsApart((MonoBehaviour)component, (Child("ButtonSubmit", component.transform).gameObject, nameof(GameManager_VolumeCube.TapButtonSubmit)));
+			})
 			&& AddScene(typeof(GameManager_TileConstructions), component => N2Construction(component, 3))
 			&& AddScene(typeof(GameManager_ZapConstructions), component =>
 			{

@@ -265,7 +265,7 @@ namespace Galrevia.Tests
 					game.ButtonHoldOffValueUp();
 					EngineLoop.RunFrames(1);
 				}
-				game.TapButtonSubmit();
+				GameScene.Tap(game.transform.Find("ButtonSubmit").gameObject, 0f, GameScene.OffCentre);
 			}
 			GamesN1.Answer(game, true, () => Enter(0));
 			Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
