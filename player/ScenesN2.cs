@@ -42,7 +42,7 @@ namespace Galrevia.Player
 			&& AddScene(typeof(P01_Sushimetry_K_SushiScript_Proto), component => N2OwnLevelOnly(component, "sushimetry112ScriptManager"))
 			&& AddScene(typeof(P01_Sushimetry_K_503_ScriptManager_Proto), component =>
 			{
-				// The belt's sushi, which pulse now and then; the sushi of each shape and the bowl.
+				// The belt's sushi, which pulse now and then; the sushi of each shape and the bowl; submit at the lower right.
 				P01_Sushimetry_K_503_ScriptManager_Proto game = (P01_Sushimetry_K_503_ScriptManager_Proto)component;
 				for (int i = 0; i < 4; i++)
 					Child("Sushi" + i, game.sushiObjectsParent.transform).gameObject.AddComponent<Animator>();
@@ -50,15 +50,17 @@ namespace Galrevia.Player
 					(game.sushiTriangleObjectArray, game.servedSushiTriangleArray, P01_Sushimetry_K_SushiScript_Proto.ShapeType.TRIANGLE),
 					(game.sushiSquareObjectArray, game.servedSushiSquareArray, P01_Sushimetry_K_SushiScript_Proto.ShapeType.SQUARE),
 					(game.sushiRectangleObjectArray, game.servedSushiRectangleArray, P01_Sushimetry_K_SushiScript_Proto.ShapeType.RECTANGLE));
+				SubmitLowerRight(game);
 			})
 			&& AddScene(typeof(P01_GameManager_112), component =>
 			{
-				// The sushi of each shape and the bowl.
+				// The sushi of each shape and the bowl; submit at the lower right.
 				P01_GameManager_112 game = (P01_GameManager_112)component;
 				SushiBowl(game, "isNew112", (game.sushiTriangleObjectArray, game.servedSushiTriangleArray, P01_Sushimetry_K_SushiScript.ShapeType.TRIANGLE),
 					(game.sushiQuadObjectArray, game.servedSushiQuadArray, P01_Sushimetry_K_SushiScript.ShapeType.QUADRILATERAL),
 					(game.sushiPentagonObjectArray, game.servedSushiPentagonArray, P01_Sushimetry_K_SushiScript.ShapeType.PENTAGON),
 					(game.sushiHexagonObjectArray, game.servedSushiHexagonArray, P01_Sushimetry_K_SushiScript.ShapeType.HEXAGON));
+				SubmitLowerRight(game);
 			})
 			&& AddScene(typeof(GameManager_P300), component =>
 			{

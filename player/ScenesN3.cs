@@ -571,7 +571,7 @@ namespace Galrevia.Player
 		}
 
 		/// <summary>The submit button (submitButtonObject) drawn at a button's size in the screen's lower right, clear of what is
-		/// played at its middle, and tapped to OnClickSubmitButton (planets 157, 185, 212 and 216, P02's prototype).</summary>
+		/// played at its middle, and tapped to OnClickSubmitButton (planets 112, 157, 185, 212, 216 and 503, P02's prototype).</summary>
 		static void SubmitLowerRight(Component game)
 		{
 			GameObject submit = Get<GameObject>(game, "submitButtonObject");

@@ -383,7 +383,7 @@ namespace Galrevia.Tests
 					EngineLoop.Run(2f);
 					ToBowl(game.sushiBowlParentObject, game.sushiTriangleObjectArray, triangles);
 					ToBowl(game.sushiBowlParentObject, game.sushiQuadObjectArray, quadrilaterals);
-					game.OnClickSubmitButton();
+					GameScene.Tap(game.submitButtonObject, 0f, GameScene.OffCentre);
 				}
 				GamesN1.Answer(game, true, () =>
 				{
@@ -442,7 +442,7 @@ namespace Galrevia.Tests
 					int shape = System.Array.IndexOf(new[] { "Circles", "Triangles", "Squares", "Rectangles" }, game.questionSushiID);
 					ToBowl(game.sushiBowlParentObject, belts[shape], count);
 					Assert.All(bowl[shape].Take(count), slot => Assert.True(slot.activeSelf && slot.transform.parent == game.activatedServedSushiParent.transform));
-					game.OnClickSubmitButton();
+					GameScene.Tap(game.submitButtonObject, 0f, GameScene.OffCentre);
 				}
 				GamesN1.Answer(game, true, () => Serve(5));
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
