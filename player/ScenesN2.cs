@@ -80,6 +80,14 @@ namespace Galrevia.Player
 				}
 				for (int i = 0; i < 7; i++)
 					game.tutorialStepObjectList.Add(Child("TutorialStep" + i, game.transform).gameObject);
+				// The counter's arrow up stands on the panel of the greatest common factor (it slides in with it, hidden until
+				// shown there), and submit apart at the lower right, each drawn at a button's size and tapped to its handler.
+				HiddenUntilShown(game, "panelTwoButtonRight");
+				game.panelTwoButtonRight.transform.SetParent(game.panelTwoObject.transform, false);
+				game.panelTwoButtonRight.transform.localPosition = new Vector3(250f, 400f, 0f);
+				N1Need<UISprite>(game.panelTwoButtonRight).SetDimensions(120, 120);
+				Tapped(game.panelTwoButtonRight, game, nameof(GameManager_P300.ClickToNextNumber));
+				ButtonsApart(game, (game.submitButtonObject, nameof(GameManager_P300.ClickToSubmitAnswer)));
 			})
 			// P300's coin is dragged by NGUI's UIDragDropItem, which drops it where the pointer is let go.
 			&& LeaveOut(typeof(DraggableFactorChoice), typeof(UIDragObject))

@@ -489,7 +489,8 @@ namespace Galrevia.Tests
 
 		/// <summary>
 		/// Drags each factor pair of the two numbers onto its box's insert point; once the boxes are full the panel of
-		/// pairs goes and the counter comes: steps it to the number and submits.
+		/// pairs goes and the counter comes, its arrow up shown on the screen: taps it where drawn until it shows the number, then
+		/// submit where drawn.
 		/// </summary>
 		static void Serve(GameManager_P300 game, string number)
 		{
@@ -499,10 +500,13 @@ namespace Galrevia.Tests
 				DropCoin(game, pair, "LeftInsertPoint");
 			foreach (string pair in (string[])question.answer_number2)
 				DropCoin(game, pair, "RightInsertPoint");
-			Assert.True(EngineLoop.RunUntil(() => game.submitButtonObject.activeSelf, 5f), "the factor step was not reached");
-			while (game.answerNumberLabel.text != number)
-				game.ClickToNextNumber();
-			game.ClickToSubmitAnswer();
+			GameObject up = game.panelTwoButtonRight;
+			Assert.True(EngineLoop.RunUntil(() => up.activeInHierarchy && Mathf.Abs(UICamera.mainCamera.WorldToScreenPoint(up.transform.position).x - Screen.width / 2f) < Screen.width / 2f, 5f),
+				"the factor step was not reached");
+			for (int i = 0; i < 10 && game.answerNumberLabel.text != number; i++)
+				GameScene.Tap(up);
+			Assert.Equal(number, game.answerNumberLabel.text);
+			GameScene.Tap(game.submitButtonObject, 0f, GameScene.OffCentre);
 		}
 
 		/// <summary>Drags the coin of this pair from the grid (a press on it, or off its centre, meets it) onto the insert point,
