@@ -259,10 +259,18 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P273_2), component =>
 			{
-				// The core's four explosion glows (sprites that fade), its explosions and tutorial steps.
+				// The core's four explosion glows (sprites that fade), its explosions and tutorial steps; the submit button, on the
+				// collider the code turns on and off, apart at the lower right.
 				GameManager_P273_2 game = (GameManager_P273_2)component;
 				N1FillArrays(game, 4);
 				game.explodeglow.ForEach(glow => glow.gameObject.AddComponent<UI2DSprite>());
+				ButtonsApart(game, (game.submitcollider.gameObject, nameof(GameManager_P273_2.SubmitAnswer)));
+			})
+			&& AddScene(typeof(GameManager_P321), component =>
+			{
+				// The submit button, on the collider the code turns on and off, apart at the lower right.
+				GameManager_P321 game = (GameManager_P321)component;
+				ButtonsApart(game, (game.submitcollider.gameObject, nameof(GameManager_P321.SubmitAnswer)));
 			})
 			&& AddScene(typeof(GameManager_P286), component =>
 			{

@@ -648,11 +648,12 @@ namespace Galrevia.Tests
 			using (GamesN1.ServeFiveTimes("321", "id", "1", "difficulty", "1", "question", "12 x 34", "answer", "48/36"))
 			{
 				GameManager_P321 game = GamesN1.Start<GameManager_P321>(true);
-				GamesN1.Answer(game, true, () => { ArrangeProduct(game, true); game.SubmitAnswer(); });
+				System.Action submit = () => GameScene.Tap(game.submitcollider.gameObject, 0f, GameScene.OffCentre);
+				GamesN1.Answer(game, true, () => { ArrangeProduct(game, true); submit(); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { ArrangeProduct(game, false); game.SubmitAnswer(); });
+				GamesN1.Answer(game, false, () => { ArrangeProduct(game, false); submit(); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { ArrangeProduct(game, false); game.SubmitAnswer(); });
+				GamesN1.Finish(game, () => { ArrangeProduct(game, false); submit(); });
 			}
 		}
 
@@ -860,11 +861,12 @@ namespace Galrevia.Tests
 					EngineLoop.Run(1f);
 					for (int i = 0; i < quarters; i++)
 						game.increasecount(game.q3countlabel, game.glowgreen);
-					game.SubmitAnswer();
+					GameScene.Tap(game.submitcollider.gameObject, 0f, GameScene.OffCentre);
 				}
-				GamesN1.Answer(game, true, () => Count(3));
+				// Each tap on submit is judged then, well before the time runs out.
+				GamesN1.Answer(game, true, () => Count(3), 10f);
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Answer(game, false, () => Count(1));
+				GamesN1.Answer(game, false, () => Count(1), 10f);
 				Assert.Equal(1, GamesN1.CorrectCount(game));
 				GamesN1.Finish(game, () => { });
 			}
