@@ -421,7 +421,8 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_P299_Proto), component =>
 			{
 				// Each creature the field is filled with: its kind, its highlight third and two sound sources fifth
-				// and sixth; the field's twelve spots and the worked answer's eleven; the counter's eleven digits.
+				// and sixth; the field's twelve spots and the worked answer's eleven; the counter's eleven digits; the submit
+				// button, on the collider the code turns on and off, apart at the lower right.
 				GameManager_P299_Proto game = (GameManager_P299_Proto)component;
 				GameObject[] creatures = { game.bearprefab, game.alienprefab, game.rabbitprefab, game.lionprefab };
 				foreach (GameObject creature in creatures)
@@ -448,6 +449,7 @@ namespace Galrevia.Player
 				digits.gameObject.AddComponent<TweenScale>();
 				digits.gameObject.AddComponent<TweenAlpha>();
 				Places(digits, "Digit", 11);
+				ButtonsApart(game, (game.submitcollider.gameObject, nameof(GameManager_P299_Proto.SubmitAnswer)));
 			});
 
 		/// <summary>A number card (or its prototype's) reports its taps to the manager of its level.</summary>

@@ -1023,7 +1023,7 @@ namespace Galrevia.Tests
 					EngineLoop.Run(2f);
 					foreach (TapAnimal_Proto animal in game.animals.GetRange(0, count))
 						animal.SendMessage("OnPress", false);
-					game.SubmitAnswer();
+					GameScene.Tap(game.submitcollider.gameObject, 0f, GameScene.OffCentre);
 				}
 				GamesN1.Answer(game, true, () => Tap(3));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
