@@ -87,7 +87,12 @@ namespace Galrevia.Player
 					game.list_TutorialSteps.Add(step);
 				}
 			})
-			&& AddScene(typeof(GameManager_FriendlyMuncher), component => N1FillArrays(component, 4))
+			&& AddScene(typeof(GameManager_FriendlyMuncher), component =>
+			{
+				N1FillArrays(component, 4);
+				// Its submit button, which the code names only by its handler, stands apart at the lower right.
+				ButtonsApart((MonoBehaviour)component, (Child("ButtonSubmit", component.transform).gameObject, nameof(GameManager_FriendlyMuncher.TapButtonSubmit)));
+			})
 			&& AddScene(typeof(GameManager_JunkConverterV2), component => N1JunkMachine(component, 4))
 			&& AddScene(typeof(GameManager_JunkPlot), component => N1JunkMachine(component, 5))
 			&& AddScene(typeof(GameManager_JunkPlot2), component => N1JunkMachine(component, 5))
@@ -144,6 +149,8 @@ namespace Galrevia.Player
 					game.lingoparticle.Add(Child("Particle", food).gameObject.AddComponent<ParticleSystem>());
 					game.showcorrectlingo.Add(Child("ShowCorrectLingo" + i, game.transform).gameObject);
 				}
+				// The submit button, on the collider the code turns on once food is eaten, stands apart at the lower right.
+				ButtonsApart(game, (game.submitcollider.gameObject, nameof(GameManager_P218_2.SubmitAnswer)));
 			})
 			&& AddScene(typeof(FlashCardGameManager), component =>
 			{
@@ -647,9 +654,17 @@ namespace Galrevia.Player
 				Child("Row" + i, display.animStuff_Parent).gameObject.AddComponent<UILabel>();
 		}
 
-		/// <summary>The orb games: their orb lists, the six orb colours, the answer's number, colour and code slots, and the row.</summary>
+		/// <summary>The orb games: their orb lists, the six orb colours, the answer's number, colour and code slots, the row, and
+		/// the submit button drawn at a button's size at the lower right, clear of the orbs, on the collider the code turns on once
+		/// every slot is filled (submitcollider), and tapped to SubmitAnswer.</summary>
 		static void N1Orbs(Component game, int count, float[] columns)
 		{
+			UI2DSprite submit = Get<UI2DSprite>(game, "submitbutton");
+			submit.transform.localPosition = new Vector3(700f, -400f, 0f);
+			submit.SetDimensions(240, 120);
+			UnityEngine.Object.DestroyImmediate(submit.GetComponent<BoxCollider>());
+			InPlace(game, "submitcollider", submit.gameObject.AddComponent<BoxCollider2D>());
+			Tapped(submit.gameObject, (MonoBehaviour)game, "SubmitAnswer");
 			// The orbs dropped in a round (chosenorb) are the code's own list, empty until a drop.
 			N1FillArrays(game, count, "chosenorb");
 			OrbRow(game, columns);

@@ -42,7 +42,7 @@ namespace Galrevia.Player
 			&& AddScene(typeof(P01_Sushimetry_K_SushiScript_Proto), component => N2OwnLevelOnly(component, "sushimetry112ScriptManager"))
 			&& AddScene(typeof(P01_Sushimetry_K_503_ScriptManager_Proto), component =>
 			{
-				// The belt's sushi, which pulse now and then; the sushi of each shape and the bowl.
+				// The belt's sushi, which pulse now and then; the sushi of each shape and the bowl; submit at the lower right.
 				P01_Sushimetry_K_503_ScriptManager_Proto game = (P01_Sushimetry_K_503_ScriptManager_Proto)component;
 				for (int i = 0; i < 4; i++)
 					Child("Sushi" + i, game.sushiObjectsParent.transform).gameObject.AddComponent<Animator>();
@@ -50,15 +50,17 @@ namespace Galrevia.Player
 					(game.sushiTriangleObjectArray, game.servedSushiTriangleArray, P01_Sushimetry_K_SushiScript_Proto.ShapeType.TRIANGLE),
 					(game.sushiSquareObjectArray, game.servedSushiSquareArray, P01_Sushimetry_K_SushiScript_Proto.ShapeType.SQUARE),
 					(game.sushiRectangleObjectArray, game.servedSushiRectangleArray, P01_Sushimetry_K_SushiScript_Proto.ShapeType.RECTANGLE));
+				SubmitLowerRight(game);
 			})
 			&& AddScene(typeof(P01_GameManager_112), component =>
 			{
-				// The sushi of each shape and the bowl.
+				// The sushi of each shape and the bowl; submit at the lower right.
 				P01_GameManager_112 game = (P01_GameManager_112)component;
 				SushiBowl(game, "isNew112", (game.sushiTriangleObjectArray, game.servedSushiTriangleArray, P01_Sushimetry_K_SushiScript.ShapeType.TRIANGLE),
 					(game.sushiQuadObjectArray, game.servedSushiQuadArray, P01_Sushimetry_K_SushiScript.ShapeType.QUADRILATERAL),
 					(game.sushiPentagonObjectArray, game.servedSushiPentagonArray, P01_Sushimetry_K_SushiScript.ShapeType.PENTAGON),
 					(game.sushiHexagonObjectArray, game.servedSushiHexagonArray, P01_Sushimetry_K_SushiScript.ShapeType.HEXAGON));
+				SubmitLowerRight(game);
 			})
 			&& AddScene(typeof(GameManager_P300), component =>
 			{
@@ -78,6 +80,14 @@ namespace Galrevia.Player
 				}
 				for (int i = 0; i < 7; i++)
 					game.tutorialStepObjectList.Add(Child("TutorialStep" + i, game.transform).gameObject);
+				// The counter's arrow up stands on the panel of the greatest common factor (it slides in with it, hidden until
+				// shown there), and submit apart at the lower right, each drawn at a button's size and tapped to its handler.
+				HiddenUntilShown(game, "panelTwoButtonRight");
+				game.panelTwoButtonRight.transform.SetParent(game.panelTwoObject.transform, false);
+				game.panelTwoButtonRight.transform.localPosition = new Vector3(250f, 400f, 0f);
+				N1Need<UISprite>(game.panelTwoButtonRight).SetDimensions(120, 120);
+				Tapped(game.panelTwoButtonRight, game, nameof(GameManager_P300.ClickToNextNumber));
+				ButtonsApart(game, (game.submitButtonObject, nameof(GameManager_P300.ClickToSubmitAnswer)));
 			})
 			// P300's coin is dragged by NGUI's UIDragDropItem, which drops it where the pointer is let go.
 			&& LeaveOut(typeof(DraggableFactorChoice), typeof(UIDragObject))
@@ -124,6 +134,13 @@ namespace Galrevia.Player
 					ship.AddComponent<Rigidbody2D>();
 					KeptAsPrefab(game, ship);
 				}
+				// Its submit button, which the code names only by its handler, stands apart at the lower right.
+				ButtonsApart(game, (Child("ButtonSubmit", game.transform).gameObject, nameof(GameManager_SpaceHighway.TapButtonSubmit)));
+			})
+			&& AddScene(typeof(GameManager_VolumeCube), component =>
+			{
+				// Its submit button, which the code names only by its handler, stands apart at the lower right.
+				ButtonsApart((MonoBehaviour)component, (Child("ButtonSubmit", component.transform).gameObject, nameof(GameManager_VolumeCube.TapButtonSubmit)));
 			})
 			&& AddScene(typeof(GameManager_TileConstructions), component => N2Construction(component, 3))
 			&& AddScene(typeof(GameManager_ZapConstructions), component =>
@@ -141,8 +158,8 @@ namespace Galrevia.Player
 				for (int i = 0; i < shapes.Length; i++)
 					N1FillArrays(shapes[i], i + 1);
 			})
-			&& AddScene(typeof(P02_GameManager_157), N2CardSizes)
-			&& AddScene(typeof(P02_GameManager_Proto), N2CardSizes)
+			&& AddScene(typeof(P02_GameManager_157), component => { N2CardSizes(component); SubmitLowerRight(component); })
+			&& AddScene(typeof(P02_GameManager_Proto), component => { N2CardSizes(component); SubmitLowerRight(component); })
 			&& AddScene(typeof(P02_SpaceShuttle_K_504_ScriptManager), N2CardSizes)
 			&& AddScene(typeof(P02_SpaceShuttle_K_504_Proto), component => N2ProtoCards(component, ((P02_SpaceShuttle_K_504_Proto)component).correctAnsDisplay))
 			&& AddScene(typeof(P02_SpaceShuttle_K_505_Proto), component => N2ProtoCards(component, ((P02_SpaceShuttle_K_505_Proto)component).correctAnsDisplay))
@@ -242,10 +259,18 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P273_2), component =>
 			{
-				// The core's four explosion glows (sprites that fade), its explosions and tutorial steps.
+				// The core's four explosion glows (sprites that fade), its explosions and tutorial steps; the submit button, on the
+				// collider the code turns on and off, apart at the lower right.
 				GameManager_P273_2 game = (GameManager_P273_2)component;
 				N1FillArrays(game, 4);
 				game.explodeglow.ForEach(glow => glow.gameObject.AddComponent<UI2DSprite>());
+				ButtonsApart(game, (game.submitcollider.gameObject, nameof(GameManager_P273_2.SubmitAnswer)));
+			})
+			&& AddScene(typeof(GameManager_P321), component =>
+			{
+				// The submit button, on the collider the code turns on and off, apart at the lower right.
+				GameManager_P321 game = (GameManager_P321)component;
+				ButtonsApart(game, (game.submitcollider.gameObject, nameof(GameManager_P321.SubmitAnswer)));
 			})
 			&& AddScene(typeof(GameManager_P286), component =>
 			{
@@ -396,7 +421,8 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_P299_Proto), component =>
 			{
 				// Each creature the field is filled with: its kind, its highlight third and two sound sources fifth
-				// and sixth; the field's twelve spots and the worked answer's eleven; the counter's eleven digits.
+				// and sixth; the field's twelve spots and the worked answer's eleven; the counter's eleven digits; the submit
+				// button, on the collider the code turns on and off, apart at the lower right.
 				GameManager_P299_Proto game = (GameManager_P299_Proto)component;
 				GameObject[] creatures = { game.bearprefab, game.alienprefab, game.rabbitprefab, game.lionprefab };
 				foreach (GameObject creature in creatures)
@@ -423,6 +449,7 @@ namespace Galrevia.Player
 				digits.gameObject.AddComponent<TweenScale>();
 				digits.gameObject.AddComponent<TweenAlpha>();
 				Places(digits, "Digit", 11);
+				ButtonsApart(game, (game.submitcollider.gameObject, nameof(GameManager_P299_Proto.SubmitAnswer)));
 			});
 
 		/// <summary>A number card (or its prototype's) reports its taps to the manager of its level.</summary>

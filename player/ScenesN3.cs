@@ -602,7 +602,7 @@ namespace Galrevia.Player
 		}
 
 		/// <summary>The submit button (submitButtonObject, or the part given) drawn at a button's size in the screen's lower right,
-		/// clear of what is played at its middle, and tapped to OnClickSubmitButton (planets 185, 212 and 216), or the handler given.</summary>
+		/// clear of what is played at its middle, and tapped to OnClickSubmitButton, or the handler given.</summary>
 		static void SubmitLowerRight(Component game, GameObject submit = null, string handler = "OnClickSubmitButton")
 		{
 			submit = submit ?? Get<GameObject>(game, "submitButtonObject");

@@ -48,11 +48,11 @@ namespace Galrevia.Tests
 				"answer_option_4", "", "answer_option_5", "", "answer_option_6", ""))
 			{
 				P02_GameManager_157 game = GamesN1.Start<P02_GameManager_157>(true);
-				GamesN1.Answer(game, true, () => { TapCard(game.cardObjectArray, 1); TapCard(game.cardObjectArray, 6); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, true, () => Fly(game.cardObjectArray, game.submitButtonObject, 1, 6));
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { TapCard(game.cardObjectArray, 2); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, false, () => Fly(game.cardObjectArray, game.submitButtonObject, 2));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, game.OnClickSubmitButton);
+				GamesN1.Finish(game, () => Fly(game.cardObjectArray, game.submitButtonObject));
 			}
 		}
 
@@ -63,12 +63,22 @@ namespace Galrevia.Tests
 				"answer_option_4", "", "answer_option_5", "", "answer_option_6", ""))
 			{
 				P02_GameManager_Proto game = GamesN1.Start<P02_GameManager_Proto>(true);
-				GamesN1.Answer(game, true, () => { TapCard(game.cardObjectArray, 1); TapCard(game.cardObjectArray, 6); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, true, () => Fly(game.cardObjectArray, game.submitButtonObject, 1, 6));
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { TapCard(game.cardObjectArray, 2); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, false, () => Fly(game.cardObjectArray, game.submitButtonObject, 2));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, game.OnClickSubmitButton);
+				GamesN1.Finish(game, () => Fly(game.cardObjectArray, game.submitButtonObject));
 			}
+		}
+
+		/// <summary>A passenger game's round: once its Fly button shows with the cards, the cards of these values tapped, then Fly
+		/// tapped where drawn.</summary>
+		static void Fly(GameObject[] cards, GameObject submit, params int[] values)
+		{
+			Assert.True(EngineLoop.RunUntil(() => submit.activeInHierarchy, 10f), "Fly was not shown");
+			foreach (int value in values)
+				TapCard(cards, value);
+			GameScene.Tap(submit, 0f, GameScene.OffCentre);
 		}
 
 		[Fact]
@@ -232,7 +242,7 @@ namespace Galrevia.Tests
 				var question = Scene.Get<System.Collections.Generic.List<GameManager_SpaceHighway.ResponseQuestion_P288>>(game, "dummyQuestionList")[Scene.Get<int>(game, "currentQuestionIndex")];
 				int sign = System.Array.IndexOf(new[] { ">", "=", "<" }, question.answers.answer);
 				new System.Action[] { game.TapButtonAnswer1, game.TapButtonAnswer2, game.TapButtonAnswer3 }[right ? sign : (sign + 1) % 3]();
-				game.TapButtonSubmit();
+				GameScene.Tap(game.transform.Find("ButtonSubmit").gameObject, 0f, GameScene.OffCentre);
 			}
 			GamesN1.Answer(game, true, () => Pick(true));
 			Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
@@ -255,7 +265,7 @@ namespace Galrevia.Tests
 					game.ButtonHoldOffValueUp();
 					EngineLoop.RunFrames(1);
 				}
-				game.TapButtonSubmit();
+				GameScene.Tap(game.transform.Find("ButtonSubmit").gameObject, 0f, GameScene.OffCentre);
 			}
 			GamesN1.Answer(game, true, () => Enter(0));
 			Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
@@ -373,7 +383,7 @@ namespace Galrevia.Tests
 					EngineLoop.Run(2f);
 					ToBowl(game.sushiBowlParentObject, game.sushiTriangleObjectArray, triangles);
 					ToBowl(game.sushiBowlParentObject, game.sushiQuadObjectArray, quadrilaterals);
-					game.OnClickSubmitButton();
+					GameScene.Tap(game.submitButtonObject, 0f, GameScene.OffCentre);
 				}
 				GamesN1.Answer(game, true, () =>
 				{
@@ -432,7 +442,7 @@ namespace Galrevia.Tests
 					int shape = System.Array.IndexOf(new[] { "Circles", "Triangles", "Squares", "Rectangles" }, game.questionSushiID);
 					ToBowl(game.sushiBowlParentObject, belts[shape], count);
 					Assert.All(bowl[shape].Take(count), slot => Assert.True(slot.activeSelf && slot.transform.parent == game.activatedServedSushiParent.transform));
-					game.OnClickSubmitButton();
+					GameScene.Tap(game.submitButtonObject, 0f, GameScene.OffCentre);
 				}
 				GamesN1.Answer(game, true, () => Serve(5));
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
@@ -479,7 +489,8 @@ namespace Galrevia.Tests
 
 		/// <summary>
 		/// Drags each factor pair of the two numbers onto its box's insert point; once the boxes are full the panel of
-		/// pairs goes and the counter comes: steps it to the number and submits.
+		/// pairs goes and the counter comes, its arrow up shown on the screen: taps it where drawn until it shows the number, then
+		/// submit where drawn.
 		/// </summary>
 		static void Serve(GameManager_P300 game, string number)
 		{
@@ -489,10 +500,13 @@ namespace Galrevia.Tests
 				DropCoin(game, pair, "LeftInsertPoint");
 			foreach (string pair in (string[])question.answer_number2)
 				DropCoin(game, pair, "RightInsertPoint");
-			Assert.True(EngineLoop.RunUntil(() => game.submitButtonObject.activeSelf, 5f), "the factor step was not reached");
-			while (game.answerNumberLabel.text != number)
-				game.ClickToNextNumber();
-			game.ClickToSubmitAnswer();
+			GameObject up = game.panelTwoButtonRight;
+			Assert.True(EngineLoop.RunUntil(() => up.activeInHierarchy && Mathf.Abs(UICamera.mainCamera.WorldToScreenPoint(up.transform.position).x - Screen.width / 2f) < Screen.width / 2f, 5f),
+				"the factor step was not reached");
+			for (int i = 0; i < 10 && game.answerNumberLabel.text != number; i++)
+				GameScene.Tap(up);
+			Assert.Equal(number, game.answerNumberLabel.text);
+			GameScene.Tap(game.submitButtonObject, 0f, GameScene.OffCentre);
 		}
 
 		/// <summary>Drags the coin of this pair from the grid (a press on it, or off its centre, meets it) onto the insert point,
@@ -634,11 +648,12 @@ namespace Galrevia.Tests
 			using (GamesN1.ServeFiveTimes("321", "id", "1", "difficulty", "1", "question", "12 x 34", "answer", "48/36"))
 			{
 				GameManager_P321 game = GamesN1.Start<GameManager_P321>(true);
-				GamesN1.Answer(game, true, () => { ArrangeProduct(game, true); game.SubmitAnswer(); });
+				System.Action submit = () => GameScene.Tap(game.submitcollider.gameObject, 0f, GameScene.OffCentre);
+				GamesN1.Answer(game, true, () => { ArrangeProduct(game, true); submit(); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { ArrangeProduct(game, false); game.SubmitAnswer(); });
+				GamesN1.Answer(game, false, () => { ArrangeProduct(game, false); submit(); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { ArrangeProduct(game, false); game.SubmitAnswer(); });
+				GamesN1.Finish(game, () => { ArrangeProduct(game, false); submit(); });
 			}
 		}
 
@@ -846,11 +861,12 @@ namespace Galrevia.Tests
 					EngineLoop.Run(1f);
 					for (int i = 0; i < quarters; i++)
 						game.increasecount(game.q3countlabel, game.glowgreen);
-					game.SubmitAnswer();
+					GameScene.Tap(game.submitcollider.gameObject, 0f, GameScene.OffCentre);
 				}
-				GamesN1.Answer(game, true, () => Count(3));
+				// Each tap on submit is judged then, well before the time runs out.
+				GamesN1.Answer(game, true, () => Count(3), 10f);
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Answer(game, false, () => Count(1));
+				GamesN1.Answer(game, false, () => Count(1), 10f);
 				Assert.Equal(1, GamesN1.CorrectCount(game));
 				GamesN1.Finish(game, () => { });
 			}
@@ -1007,7 +1023,7 @@ namespace Galrevia.Tests
 					EngineLoop.Run(2f);
 					foreach (TapAnimal_Proto animal in game.animals.GetRange(0, count))
 						animal.SendMessage("OnPress", false);
-					game.SubmitAnswer();
+					GameScene.Tap(game.submitcollider.gameObject, 0f, GameScene.OffCentre);
 				}
 				GamesN1.Answer(game, true, () => Tap(3));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
