@@ -150,7 +150,9 @@ namespace Galrevia.Player
 			&& AddScene(typeof(TeleporterZ.Manager.GameManager_TeleporterZ), component =>
 			{
 				// Three lands of five mathlings, a number line of five points, three answer buttons with their
-				// indicators; each mathling and effect plays on the animator of its first child.
+				// indicators; each mathling and effect plays on the animator of its first child. The buttons stand in a row
+				// below the number line, 400 units apart, each drawn at a button's size and tapped on its box (its code
+				// wires its own UIButton).
 				TeleporterZ.Manager.GameManager_TeleporterZ game = (TeleporterZ.Manager.GameManager_TeleporterZ)component;
 				List<Component> built = new List<Component>();
 				GameObject Animated(GameObject holder)
@@ -182,6 +184,9 @@ namespace Galrevia.Player
 					new GameObject("Arrow").transform.parent = ui.indicators[i].transform;
 					new GameObject("Label").AddComponent<UILabel>().transform.parent = ui.indicators[i].transform;
 					(ui.buttons[i] = (Button_TeleporterZ)Create(typeof(Button_TeleporterZ), "Button" + i, ui.transform, built)).gameObject.AddComponent<TweenScale>();
+					ui.buttons[i].transform.localPosition = new Vector3(400f * (i - 1), -350f, 0f);
+					N1Need<UISprite>(ui.buttons[i].gameObject).SetDimensions(240, 120);
+					InPlace(ui.buttons[i], "button", N1Need<UIButton>(ui.buttons[i].gameObject));
 				}
 				CorrectAnswer_TeleporterZ correct = game.correctAnswerObject;
 				correct.type1Mathlings = new Transform[5];

@@ -81,13 +81,20 @@ namespace Galrevia.Tests
 			string question = GamesN1.Question("id", "1", "questionparam_1", "Which number is greater?", "questionparam_4", "1", "questionparam_5", "0,1,2,3,4", "question", "1,3", "answer", "3");
 			using (GamesN3.Serve(GamesN1.FiveOf(question), out TeleporterZ.Manager.GameManager_TeleporterZ game))
 			{
-				Button_TeleporterZ Button(string value) => System.Array.Find(game.questionUI.buttons, b => b.currentValue == value);
-				GamesN1.Answer(game, true, () => { EngineLoop.Run(2f); game.SubmitUserAnswer(Button("3")); });
+				// The answer button of the value tapped where it is drawn.
+				void Tap(string value)
+				{
+					EngineLoop.Run(2f);
+					GameObject button = System.Array.Find(game.questionUI.buttons, b => b.currentValue == value).gameObject;
+					GameScene.AssertPressable(button);
+					GameScene.Tap(button);
+				}
+				GamesN1.Answer(game, true, () => Tap("3"));
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { EngineLoop.Run(2f); game.SubmitUserAnswer(Button("1")); });
+				GamesN1.Answer(game, false, () => Tap("1"));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
 				Assert.Equal("3", game.correctAnswerLabel.text);
-				GamesN1.Finish(game, () => { EngineLoop.Run(2f); game.SubmitUserAnswer(Button("1")); });
+				GamesN1.Finish(game, () => Tap("1"));
 			}
 		}
 
