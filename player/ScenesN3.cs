@@ -118,6 +118,17 @@ namespace Galrevia.Player
 					dial.keyPointObjectArray[i].transform.localPosition = new Vector3(-400f + 200f * i, 0f, 0f);
 				}
 			})
+			// Planet 316's numerator arrow, which counts up the numerator label it is given, is drawn in the screen's lower left
+			// and tapped to OnClickNumeratorRightButton; submit in its lower right.
+			&& AddScene(typeof(P33_GameManager_316), component =>
+			{
+				P33_GameManager_316 game = (P33_GameManager_316)component;
+				game.numeratorRightButton.transform.localPosition = new Vector3(-650f, -380f, 0f);
+				N1Need<UI2DSprite>(game.numeratorRightButton).SetDimensions(160, 120);
+				Tapped(game.numeratorRightButton, game, nameof(P33_GameManager_316.OnClickNumeratorRightButton));
+				game.numeratorRightButton.GetComponent<UIButton>().onClick[0].parameters[0].value = game.userNumeratorLabelClass.gameObject;
+				SubmitLowerRight(game);
+			})
 			&& AddScene(typeof(P04_GameManager_250), LinePoints)
 			&& AddScene(typeof(P37_GameManager_269), LinePoints)
 			// The bridge's answer slot, where a plank is dropped, meets the plank's trigger by its tag; each plank's place out

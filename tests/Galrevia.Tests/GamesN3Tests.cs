@@ -198,25 +198,28 @@ namespace Galrevia.Tests
 					EngineLoop.Run(0.5f);
 					Assert.Equal(dial.keyPointObjectArray[0].transform.position, dial.transform.position);
 					Dial(game, 0);
-					game.OnClickSubmitButton();
+					GameScene.Tap(game.submitButtonObject);
 				});
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { Dial(game, 1); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, false, () => { Dial(game, 1); GameScene.Tap(game.submitButtonObject); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { Dial(game, 1); game.OnClickSubmitButton(); });
+				GamesN1.Finish(game, () => { Dial(game, 1); GameScene.Tap(game.submitButtonObject); });
 			}
 		}
 
-		/// <summary>Counts the numerator up to the answer's (and the given number past it), then drags the dot to its key point.</summary>
+		/// <summary>Once the arrows show, counts the numerator up to the answer's (and the given number past it) with its arrow,
+		/// tapped where drawn, then drags the dot to its key point; submit is then pressable where drawn.</summary>
 		static void Dial(P33_GameManager_316 game, int off)
 		{
-			EngineLoop.Run(2f);
+			Assert.True(EngineLoop.RunUntil(() => game.numeratorRightButton.transform.localScale == Vector3.one, 10f));
+			GameScene.AssertPressable(game.numeratorRightButton);
 			for (int i = game.minAnswerNumerator; i < game.answerNumerator + off; i++)
-				game.OnClickNumeratorRightButton(game.userNumeratorLabelClass.gameObject);
+				GameScene.Tap(game.numeratorRightButton);
 			P33_DraggedDialScript_316 dial = game.draggedDotSpriteObject.GetComponent<P33_DraggedDialScript_316>();
 			GameObject point = dial.keyPointObjectArray[game.answerDraggedKeyPoint];
 			GameScene.DragInto(dial.gameObject, point, dial.gameObject, point);
 			EngineLoop.Run(0.5f);
+			GameScene.AssertPressable(game.submitButtonObject);
 		}
 
 		[Fact]
