@@ -149,6 +149,7 @@ namespace Galrevia.Player
 				option.is237 = option.scriptManager237 != null;
 			})
 			&& AddScene(typeof(P44_QuestionSlotScript), SlotCollider)
+			&& AddScene(typeof(P44_GameManager_289), ArrowsAndSubmit)
 			&& AddScene(typeof(P44_GameManager_231_New), ToyFactoryPlaces)
 			&& AddScene(typeof(P44_GameManager_237_New), ToyFactoryPlaces)
 			// A six by six grid of 100-unit squares; the suspects' taps go to the game.
@@ -282,6 +283,7 @@ namespace Galrevia.Player
 				// Each suspect meets the detector's trigger.
 				foreach (GameObject suspect in ((P51_GameManager_257)component).optionObjectArray)
 					suspect.AddComponent<BoxCollider2D>();
+				ArrowsAndSubmit(component);
 			})
 			&& AddScene(typeof(P02_SpaceShuttle_K_505_ScriptManager), component =>
 			{
@@ -594,6 +596,20 @@ namespace Galrevia.Player
 			submit.transform.localPosition = new Vector3(650f, -380f, 0f);
 			(submit.GetComponent<UIWidget>() ?? submit.AddComponent<UI2DSprite>()).SetDimensions(240, 120);
 			Tapped(submit, (MonoBehaviour)game, "OnClickSubmitButton");
+		}
+
+		/// <summary>The option row's arrows and submit (planets 289 and 257), each drawn at a button's size and tapped to its
+		/// handler on the collider it has, along the screen's lower edge below the row: the left arrow (leftButtonObject) at the
+		/// left, submit at the middle, the right arrow at the right.</summary>
+		static void ArrowsAndSubmit(Component game)
+		{
+			foreach ((string button, string handler, float x) in new[] { ("left", "OnClickLeftButton", -700f), ("submit", "OnClickSubmitButton", 0f), ("right", "OnClickRightButton", 700f) })
+			{
+				GameObject part = Get<GameObject>(game, button + "ButtonObject");
+				part.transform.localPosition = new Vector3(x, -400f, 0f);
+				N1Need<UI2DSprite>(part).SetDimensions(240, 120);
+				Tapped(part, (MonoBehaviour)game, handler);
+			}
 		}
 
 		/// <summary>

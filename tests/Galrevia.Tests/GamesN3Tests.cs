@@ -321,11 +321,11 @@ namespace Galrevia.Tests
 		{
 			using (GamesN3.Serve(out P44_GameManager_289 game))
 			{
-				GamesN1.Answer(game, true, () => { TurnTo(game, 0); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, true, () => { TurnTo(game, 0); GameScene.Tap(game.submitButtonObject); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { TurnTo(game, 1); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, false, () => { TurnTo(game, 1); GameScene.Tap(game.submitButtonObject); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { TurnTo(game, 1); game.OnClickSubmitButton(); });
+				GamesN1.Finish(game, () => { TurnTo(game, 1); GameScene.Tap(game.submitButtonObject); });
 			}
 		}
 
@@ -806,20 +806,19 @@ namespace Galrevia.Tests
 			Assert.True(EngineLoop.RunUntil(() => !snapping(), 20f));
 		}
 
-		/// <summary>Turns the option carousel with its arrows until the game's option of that index (0 the answer) is in front.</summary>
+		/// <summary>Once the buttons are on, turns the option carousel with its arrows, tapped where drawn, until the game's
+		/// option of that index (0 the answer) is in front.</summary>
 		static void TurnTo(P44_GameManager_289 game, int option)
 		{
 			string[] positions = { "left", "middle", "right" };
 			string target = positions[game.optionObjectArray[option].GetComponent<P44_OptionScript_289>().optionPositionID];
-			EngineLoop.Run(1.5f);
+			Assert.True(EngineLoop.RunUntil(() => game.submitButtonObject.GetComponent<Collider2D>().enabled, 10f));
 			for (int i = 0; i < 3 && Scene.Get<string>(game, "optionParentPositionID") != target; i++)
 			{
-				if (target == "left" || Scene.Get<string>(game, "optionParentPositionID") == "right")
-					game.OnClickLeftButton();
-				else
-					game.OnClickRightButton();
+				GameScene.Tap(target == "left" || Scene.Get<string>(game, "optionParentPositionID") == "right" ? game.leftButtonObject : game.rightButtonObject);
 				EngineLoop.Run(1.5f);
 			}
+			Assert.Equal(target, Scene.Get<string>(game, "optionParentPositionID"));
 		}
 
 		[Fact]
@@ -878,31 +877,29 @@ namespace Galrevia.Tests
 		{
 			using (GamesN3.Serve(out P51_GameManager_257 game))
 			{
-				GamesN1.Answer(game, true, () => { Line(game, true); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, true, () => { Line(game, true); GameScene.Tap(game.submitButtonObject); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { Line(game, false); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, false, () => { Line(game, false); GameScene.Tap(game.submitButtonObject); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { Line(game, false); game.OnClickSubmitButton(); });
+				GamesN1.Finish(game, () => { Line(game, false); GameScene.Tap(game.submitButtonObject); });
 			}
 		}
 
 		/// <summary>
-		/// Turns the line-up with its arrows until the suspect of the answer (or another) stands in the middle, where
-		/// the detector's trigger meets it.
+		/// Once the buttons show, turns the line-up with its arrows, tapped where drawn, until the suspect of the answer (or
+		/// another) stands in the middle, where the detector's trigger meets it.
 		/// </summary>
 		static void Line(P51_GameManager_257 game, bool right)
 		{
-			EngineLoop.Run(3f);
+			Assert.True(EngineLoop.RunUntil(() => game.submitButtonObject.activeSelf, 10f));
 			float answerAt = Scene.Get<float>(game, "answerPosX");
 			float target = right ? answerAt : answerAt == 0f ? 600f : 0f;
 			for (int i = 0; i < 2 && game.optionParent.transform.localPosition.x != target; i++)
 			{
-				if (game.optionParent.transform.localPosition.x < target)
-					game.OnClickLeftButton();
-				else
-					game.OnClickRightButton();
+				GameScene.Tap(game.optionParent.transform.localPosition.x < target ? game.leftButtonObject : game.rightButtonObject);
 				EngineLoop.Run(1f);
 			}
+			Assert.Equal(target, game.optionParent.transform.localPosition.x);
 			int slot = (int)((600f - target) / 600f);
 			GameObject suspect = game.optionObjectArray[System.Array.IndexOf(game.randomArrangementArray, slot)];
 			game.detectorContainerObject.SendMessage("OnTriggerEnter2D", suspect.GetComponent<Collider2D>());
