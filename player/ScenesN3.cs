@@ -83,6 +83,7 @@ namespace Galrevia.Player
 				P20_GameManager_125 game = (P20_GameManager_125)component;
 				foreach (GameObject piece in new[] { game.bill1Prefab, game.bill5Prefab, game.coin1Prefab, game.coin5Prefab, game.coin10Prefab, game.coin50Prefab })
 					piece.AddComponent<UI2DSprite>();
+				SubmitLowerRight(game);
 			})
 			&& AddScene(typeof(P48_GameManager_243), Beaker)
 			// Each ratio-belt option's sprite is the piece the slot's trigger meets (the answer slot's own sprite, whose script
@@ -130,7 +131,7 @@ namespace Galrevia.Player
 				SubmitLowerRight(game);
 			})
 			&& AddScene(typeof(P04_GameManager_250), LinePoints)
-			&& AddScene(typeof(P37_GameManager_269), LinePoints)
+			&& AddScene(typeof(P37_GameManager_269), component => { LinePoints(component); SubmitLowerRight(component); })
 			// The bridge's answer slot, where a plank is dropped, meets the plank's trigger by its tag; each plank's place out
 			// of the screen (ResetOptionOutScreen) below its own in the row.
 			&& AddScene(typeof(P09_GamaManager_249), component =>
@@ -150,12 +151,13 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(P44_QuestionSlotScript), SlotCollider)
 			&& AddScene(typeof(P44_GameManager_289), ArrowsAndSubmit)
-			&& AddScene(typeof(P44_GameManager_231_New), ToyFactoryPlaces)
-			&& AddScene(typeof(P44_GameManager_237_New), ToyFactoryPlaces)
+			// The toy factories' submit stands above the options' row.
+			&& AddScene(typeof(P44_GameManager_231_New), component => { ToyFactoryPlaces(component); SubmitLowerRight(component, -150f); })
+			&& AddScene(typeof(P44_GameManager_237_New), component => { ToyFactoryPlaces(component); SubmitLowerRight(component, -150f); })
 			// A six by six grid of 100-unit squares; the suspects' taps go to the game.
-			&& AddScene(typeof(P25_GameManager_302), component => { Grid(6, 6)(component); Suspects(component); })
+			&& AddScene(typeof(P25_GameManager_302), component => { Grid(6, 6)(component); Suspects(component); SubmitLowerRight(component); })
 			// A seven by six grid of 100-unit squares.
-			&& AddScene(typeof(P57_GameManager_274), Grid(7, 6))
+			&& AddScene(typeof(P57_GameManager_274), component => { Grid(7, 6)(component); SubmitLowerRight(component); })
 			&& AddScene(typeof(P32_GameManager_225), Axes)
 			&& AddScene(typeof(P23_GameManager_185), component => { DishButton(component, new Vector3(-650f, -380f, 0f)); SubmitLowerRight(component); })
 			&& AddScene(typeof(P24_GameManager_212), component => { PressedKnob(component); SubmitLowerRight(component); })
@@ -277,7 +279,7 @@ namespace Galrevia.Player
 					N1Need<UISprite>(button.gameObject).SetDimensions(width, 120);
 				}
 			})
-			&& AddScene(typeof(P48_GameManager_246), Loads)
+			&& AddScene(typeof(P48_GameManager_246), component => { Loads(component); SubmitLowerRight(component); })
 			&& AddScene(typeof(P51_GameManager_257), component =>
 			{
 				// Each suspect meets the detector's trigger.
@@ -482,7 +484,9 @@ namespace Galrevia.Player
 				FarmShapes(game);
 			})
 			// The puzzle with its airships, each piece and cell reporting to this game.
-			&& AddScene(typeof(P22_GameManager_195), component => TetraPuzzle(component, "isNew"))
+			&& AddScene(typeof(P22_GameManager_195), component => { TetraPuzzle(component, "isNew"); SubmitLowerRight(component); })
+			&& AddScene(typeof(P26_GameManager_194), component => SubmitLowerRight(component))
+			&& AddScene(typeof(P61_GameManager_297_New), component => SubmitLowerRight(component))
 			&& AddScene(typeof(P04_GemScript), component =>
 			{
 				// Each cut of a gem is a separated gem of two pieces.
@@ -589,11 +593,12 @@ namespace Galrevia.Player
 		}
 
 		/// <summary>The submit button (submitButtonObject) drawn at a button's size in the screen's lower right, clear of what is
-		/// played at its middle, and tapped to OnClickSubmitButton (planets 185, 212 and 216).</summary>
-		static void SubmitLowerRight(Component game)
+		/// played at its middle (above a row of options along its lower edge, at the height given), and tapped to
+		/// OnClickSubmitButton.</summary>
+		static void SubmitLowerRight(Component game, float height = -380f)
 		{
 			GameObject submit = Get<GameObject>(game, "submitButtonObject");
-			submit.transform.localPosition = new Vector3(650f, -380f, 0f);
+			submit.transform.localPosition = new Vector3(650f, height, 0f);
 			(submit.GetComponent<UIWidget>() ?? submit.AddComponent<UI2DSprite>()).SetDimensions(240, 120);
 			Tapped(submit, (MonoBehaviour)game, "OnClickSubmitButton");
 		}

@@ -198,17 +198,17 @@ namespace Galrevia.Tests
 					EngineLoop.Run(0.5f);
 					Assert.Equal(dial.keyPointObjectArray[0].transform.position, dial.transform.position);
 					Dial(game, 0);
-					GameScene.Tap(game.submitButtonObject);
+					TapSubmit(game.submitButtonObject);
 				});
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { Dial(game, 1); GameScene.Tap(game.submitButtonObject); });
+				GamesN1.Answer(game, false, () => { Dial(game, 1); TapSubmit(game.submitButtonObject); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { Dial(game, 1); GameScene.Tap(game.submitButtonObject); });
+				GamesN1.Finish(game, () => { Dial(game, 1); TapSubmit(game.submitButtonObject); });
 			}
 		}
 
 		/// <summary>Once the arrows show, counts the numerator up to the answer's (and the given number past it) with its arrow,
-		/// tapped where drawn, then drags the dot to its key point; submit is then pressable where drawn.</summary>
+		/// tapped where drawn, then drags the dot to its key point.</summary>
 		static void Dial(P33_GameManager_316 game, int off)
 		{
 			Assert.True(EngineLoop.RunUntil(() => game.numeratorRightButton.transform.localScale == Vector3.one, 10f));
@@ -219,7 +219,14 @@ namespace Galrevia.Tests
 			GameObject point = dial.keyPointObjectArray[game.answerDraggedKeyPoint];
 			GameScene.DragInto(dial.gameObject, point, dial.gameObject, point);
 			EngineLoop.Run(0.5f);
-			GameScene.AssertPressable(game.submitButtonObject);
+		}
+
+		/// <summary>Taps submit where it is drawn once the game shows it (active at its full size).</summary>
+		static void TapSubmit(GameObject submit)
+		{
+			Assert.True(EngineLoop.RunUntil(() => submit.activeInHierarchy && submit.transform.localScale == Vector3.one, 10f));
+			GameScene.AssertPressable(submit);
+			GameScene.Tap(submit);
 		}
 
 		[Fact]
@@ -321,11 +328,11 @@ namespace Galrevia.Tests
 		{
 			using (GamesN3.Serve(out P44_GameManager_289 game))
 			{
-				GamesN1.Answer(game, true, () => { TurnTo(game, 0); GameScene.Tap(game.submitButtonObject); });
+				GamesN1.Answer(game, true, () => { TurnTo(game, 0); TapSubmit(game.submitButtonObject); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { TurnTo(game, 1); GameScene.Tap(game.submitButtonObject); });
+				GamesN1.Answer(game, false, () => { TurnTo(game, 1); TapSubmit(game.submitButtonObject); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { TurnTo(game, 1); GameScene.Tap(game.submitButtonObject); });
+				GamesN1.Finish(game, () => { TurnTo(game, 1); TapSubmit(game.submitButtonObject); });
 			}
 		}
 
@@ -362,11 +369,11 @@ namespace Galrevia.Tests
 		{
 			using (GamesN3.Serve(out P20_GameManager_125 game))
 			{
-				GamesN1.Answer(game, true, () => { Pay(game, game.questionAmount); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, true, () => { Pay(game, game.questionAmount); TapSubmit(game.submitButtonObject); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { Pay(game, game.questionAmount + 1); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, false, () => { Pay(game, game.questionAmount + 1); TapSubmit(game.submitButtonObject); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { Pay(game, 1); game.OnClickSubmitButton(); });
+				GamesN1.Finish(game, () => { Pay(game, 1); TapSubmit(game.submitButtonObject); });
 			}
 		}
 
@@ -389,11 +396,11 @@ namespace Galrevia.Tests
 		{
 			using (GamesN3.Serve(out P61_GameManager_297_New game))
 			{
-				GamesN1.Answer(game, true, () => { Pick(game, true); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, true, () => { Pick(game, true); TapSubmit(game.submitButtonObject); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { Pick(game, false); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, false, () => { Pick(game, false); TapSubmit(game.submitButtonObject); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { Pick(game, false); game.OnClickSubmitButton(); });
+				GamesN1.Finish(game, () => { Pick(game, false); TapSubmit(game.submitButtonObject); });
 			}
 		}
 
@@ -417,11 +424,11 @@ namespace Galrevia.Tests
 		{
 			using (GamesN3.Serve(out P26_GameManager_194 game))
 			{
-				GamesN1.Answer(game, true, () => { Box(game, true); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, true, () => { Box(game, true); TapSubmit(game.submitButtonObject); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { Box(game, false); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, false, () => { Box(game, false); TapSubmit(game.submitButtonObject); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { Box(game, false); game.OnClickSubmitButton(); });
+				GamesN1.Finish(game, () => { Box(game, false); TapSubmit(game.submitButtonObject); });
 			}
 		}
 
@@ -475,11 +482,11 @@ namespace Galrevia.Tests
 				GameScene.DragThrough(first.optionSpriteObject, game.slot1Object, 0.5f, Vector2.zero, game.slot1Object, game.slot2Object);
 				EngineLoop.Run(1f);
 				Assert.False(game.slot1Object.GetComponent<P44_QuestionSlotScript>().isFilled);
-				GamesN1.Answer(game, true, () => { Fill(true); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, true, () => { Fill(true); TapSubmit(game.submitButtonObject); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { Fill(false); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, false, () => { Fill(false); TapSubmit(game.submitButtonObject); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { Fill(false); game.OnClickSubmitButton(); });
+				GamesN1.Finish(game, () => { Fill(false); TapSubmit(game.submitButtonObject); });
 			}
 		}
 
@@ -489,11 +496,11 @@ namespace Galrevia.Tests
 			using (GamesN3.Serve(out P44_GameManager_237_New game))
 			{
 				void Fill(bool right) => FillSlots(game, game.optionObjectArray, new[] { game.slot1Object, game.slot2Object }, right);
-				GamesN1.Answer(game, true, () => { Fill(true); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, true, () => { Fill(true); TapSubmit(game.submitButtonObject); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { Fill(false); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, false, () => { Fill(false); TapSubmit(game.submitButtonObject); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { Fill(false); game.OnClickSubmitButton(); });
+				GamesN1.Finish(game, () => { Fill(false); TapSubmit(game.submitButtonObject); });
 			}
 		}
 
@@ -601,11 +608,11 @@ namespace Galrevia.Tests
 		{
 			using (GamesN3.Serve(out P37_GameManager_269 game))
 			{
-				GamesN1.Answer(game, true, () => { DrawLine(game, GamesN3.Answer(game).Split(',')[0]); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, true, () => { DrawLine(game, GamesN3.Answer(game).Split(',')[0]); TapSubmit(game.submitButtonObject); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { DrawLine(game, OtherLine(GamesN3.Answer(game))); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, false, () => { DrawLine(game, OtherLine(GamesN3.Answer(game))); TapSubmit(game.submitButtonObject); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { DrawLine(game, OtherLine(GamesN3.Answer(game))); game.OnClickSubmitButton(); });
+				GamesN1.Finish(game, () => { DrawLine(game, OtherLine(GamesN3.Answer(game))); TapSubmit(game.submitButtonObject); });
 			}
 		}
 
@@ -636,26 +643,28 @@ namespace Galrevia.Tests
 		{
 			using (GamesN3.Serve(out P25_GameManager_302 game))
 			{
-				GamesN1.Answer(game, true, () => { Aim(game, 0); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, true, () => { Aim(game, 0); TapSubmit(game.submitButtonObject); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { Aim(game, 1); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, false, () => { Aim(game, 1); TapSubmit(game.submitButtonObject); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { Aim(game, 1); game.OnClickSubmitButton(); });
+				GamesN1.Finish(game, () => { if (Aim(game, 1)) TapSubmit(game.submitButtonObject); });
 			}
 		}
 
 		/// <summary>
 		/// Taps each suspect (through the UI camera) for its aim and swipes it onto the suspect's coordinates (the first
 		/// one off by the given columns), once the question is set up; every suspect is then tapped, which the submit waits for.
+		/// False if no question was set up (the game ended).
 		/// </summary>
-		static void Aim(P25_GameManager_302 game, int off)
+		static bool Aim(P25_GameManager_302 game, int off)
 		{
 			if (!EngineLoop.RunUntil(() => Scene.Get<bool>(game, "isAbleSwiping"), 10f))
-				return;
+				return false;
 			int suspects = Scene.Get<int>(game, "totalAnswerAmount");
 			P25_ButtonScript_302[] buttons = Scene.Get<P25_ButtonScript_302[]>(game, "suspect" + suspects + "ButtonScriptArray");
 			Aim(game, suspects, game.aimingObjectArray, i => UICamera.Notify(buttons[i].gameObject, "OnClick", null), i => (Scene.Get<int>(buttons[i], "answerX") + (i == 0 ? off : 0), Scene.Get<int>(buttons[i], "answerY")));
 			Assert.True(Scene.Get<bool>(game, "isAllSuspectsTapped"));
+			return true;
 		}
 
 		static void Aim(GameManager_ZapZapMath game, int suspects, GameObject[] aims, System.Action<int> pick, System.Func<int, System.ValueTuple<int, int>> target)
@@ -692,11 +701,11 @@ namespace Galrevia.Tests
 				}
 				void Aim57(int off) => Aim(game, Scene.Get<int>(game, "totalAnswerAmount"), game.aimingObjectArray, Pick,
 					i => { int[] answer = Scene.Get<int[]>(game, "answer" + (i + 1) + "IntArray"); return (answer[0] + (i == 0 ? off : 0), answer[1]); });
-				GamesN1.Answer(game, true, () => { Aim57(0); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, true, () => { Aim57(0); TapSubmit(game.submitButtonObject); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { Aim57(1); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, false, () => { Aim57(1); TapSubmit(game.submitButtonObject); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { Aim57(1); game.OnClickSubmitButton(); });
+				GamesN1.Finish(game, () => { Aim57(1); TapSubmit(game.submitButtonObject); });
 			}
 		}
 
@@ -827,11 +836,11 @@ namespace Galrevia.Tests
 			using (GamesN3.Serve(out P48_GameManager_246 game))
 			{
 				// 800g from loads of 300g and 100g, a fifth load (100g) tapped out again.
-				GamesN1.Answer(game, true, () => { Load(game, 2, 3); Unload(game); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, true, () => { Load(game, 2, 3); Unload(game); TapSubmit(game.submitButtonObject); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { Load(game, 0, 1); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, false, () => { Load(game, 0, 1); TapSubmit(game.submitButtonObject); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { Load(game, 0, 1); game.OnClickSubmitButton(); });
+				GamesN1.Finish(game, () => { Load(game, 0, 1); TapSubmit(game.submitButtonObject); });
 			}
 		}
 
@@ -877,11 +886,11 @@ namespace Galrevia.Tests
 		{
 			using (GamesN3.Serve(out P51_GameManager_257 game))
 			{
-				GamesN1.Answer(game, true, () => { Line(game, true); GameScene.Tap(game.submitButtonObject); });
+				GamesN1.Answer(game, true, () => { Line(game, true); TapSubmit(game.submitButtonObject); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { Line(game, false); GameScene.Tap(game.submitButtonObject); });
+				GamesN1.Answer(game, false, () => { Line(game, false); TapSubmit(game.submitButtonObject); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { Line(game, false); GameScene.Tap(game.submitButtonObject); });
+				GamesN1.Finish(game, () => { Line(game, false); TapSubmit(game.submitButtonObject); });
 			}
 		}
 
@@ -1172,11 +1181,11 @@ namespace Galrevia.Tests
 			using (GamesN3.Serve(GamesN1.FiveOf(question), out P22_GameManager_195 game))
 			{
 				// Right: the pieces fitted to the sum. Wrong: a piece of two cells placed where it fits, the board left unfinished.
-				GamesN1.Answer(game, true, () => { EngineLoop.Run(3f); TetraPuzzle.FitPieces(game.gridArray, game.activePuzzlePiecesList, Scene.Get<int[]>(game, "questionIntValueArray")); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, true, () => { EngineLoop.Run(3f); TetraPuzzle.FitPieces(game.gridArray, game.activePuzzlePiecesList, Scene.Get<int[]>(game, "questionIntValueArray")); TapSubmit(game.submitButtonObject); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { EngineLoop.Run(3f); TetraPuzzle.PlacePair(game.gridArray, game.activePuzzlePiecesList); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, false, () => { EngineLoop.Run(3f); TetraPuzzle.PlacePair(game.gridArray, game.activePuzzlePiecesList); TapSubmit(game.submitButtonObject); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { EngineLoop.Run(3f); game.OnClickSubmitButton(); });
+				GamesN1.Finish(game, () => { EngineLoop.Run(3f); TapSubmit(game.submitButtonObject); });
 			}
 		}
 	}
