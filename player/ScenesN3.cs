@@ -156,8 +156,17 @@ namespace Galrevia.Player
 			&& AddScene(typeof(P44_GameManager_237_New), component => { ToyFactoryPlaces(component); SubmitLowerRight(component, -150f); })
 			// A six by six grid of 100-unit squares; the suspects' taps go to the game.
 			&& AddScene(typeof(P25_GameManager_302), component => { Grid(6, 6)(component); Suspects(component); SubmitLowerRight(component); })
-			// A seven by six grid of 100-unit squares.
-			&& AddScene(typeof(P57_GameManager_274), component => { Grid(7, 6)(component); SubmitLowerRight(component); })
+			&& AddScene(typeof(P57_GameManager_274), component =>
+			{
+				// A seven by six grid of 100-unit squares. The clue panel's arrow to the next suspect (a part the code names no
+				// field for) stands right of the grid, drawn at a button's size and tapped to OnClickRightSuspectButton.
+				Grid(7, 6)(component);
+				GameObject next = Child("RightSuspectButton", ((P57_GameManager_274)component).screenDetailParent.transform).gameObject;
+				next.transform.localPosition = new Vector3(650f, 0f, 0f);
+				N1Need<UI2DSprite>(next).SetDimensions(160, 120);
+				Tapped(next, (MonoBehaviour)component, nameof(P57_GameManager_274.OnClickRightSuspectButton));
+				SubmitLowerRight(component);
+			})
 			&& AddScene(typeof(P32_GameManager_225), Axes)
 			&& AddScene(typeof(P23_GameManager_185), component => { DishButton(component, new Vector3(-650f, -380f, 0f)); SubmitLowerRight(component); })
 			&& AddScene(typeof(P24_GameManager_212), component => { PressedKnob(component); SubmitLowerRight(component); })

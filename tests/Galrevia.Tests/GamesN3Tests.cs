@@ -691,13 +691,16 @@ namespace Galrevia.Tests
 		{
 			using (GamesN3.Serve(out P57_GameManager_274 game))
 			{
+				// The clue panel's arrow to the next suspect, tapped where drawn until it shows the suspect.
 				void Pick(int suspect)
 				{
+					GameObject next = game.screenDetailParent.transform.Find("RightSuspectButton").gameObject;
 					for (int i = 0; i < 4 && Scene.Get<int>(game, "currentAimingIndex") != suspect; i++)
 					{
-						game.OnClickRightSuspectButton();
+						GameScene.Tap(next);
 						EngineLoop.Run(1f);
 					}
+					Assert.Equal(suspect, Scene.Get<int>(game, "currentAimingIndex"));
 				}
 				void Aim57(int off) => Aim(game, Scene.Get<int>(game, "totalAnswerAmount"), game.aimingObjectArray, Pick,
 					i => { int[] answer = Scene.Get<int[]>(game, "answer" + (i + 1) + "IntArray"); return (answer[0] + (i == 0 ? off : 0), answer[1]); });
