@@ -495,7 +495,32 @@ namespace Galrevia.Player
 			// The puzzle with its airships, each piece and cell reporting to this game.
 			&& AddScene(typeof(P22_GameManager_195), component => { TetraPuzzle(component, "isNew"); SubmitLowerRight(component); })
 			&& AddScene(typeof(P26_GameManager_194), component => SubmitLowerRight(component))
-			&& AddScene(typeof(P61_GameManager_297_New), component => SubmitLowerRight(component))
+			&& AddScene(typeof(P61_GameManager_297_New), component =>
+			{
+				// The claw's five options stand in two rows across the screen's lower half, three then two, 400 units apart,
+				// and their slots in two rows above them; each option is its own main part (the code puts it at its place and
+				// turns its collider on and off), drawn 160 units square and tapped to OnClickOptionObject with itself.
+				P61_GameManager_297_New game = (P61_GameManager_297_New)component;
+				float[] rows = { -150f, -400f, 350f, 150f };
+				game.optionFirstRowYPoint.transform.localPosition = new Vector3(0f, rows[0], 0f);
+				game.optionSecondRowYPoint.transform.localPosition = new Vector3(0f, rows[1], 0f);
+				game.slotFirstRowYPoint.transform.localPosition = new Vector3(0f, rows[2], 0f);
+				game.slotSecondRowYPoint.transform.localPosition = new Vector3(0f, rows[3], 0f);
+				for (int i = 0; i < game.optionObjectArray.Length; i++)
+				{
+					float x = i < 3 ? 400f * (i - 1) : 400f * (i - 3.5f);
+					GameObject option = game.optionObjectArray[i];
+					P61_OptionScript_297 script = option.GetComponent<P61_OptionScript_297>();
+					option.transform.localPosition = new Vector3(x, rows[i < 3 ? 0 : 1], 0f);
+					game.slotObjectArray[i].transform.localPosition = new Vector3(x, rows[i < 3 ? 2 : 3], 0f);
+					InPlace(script, "mainParent", option);
+					script.optionSpriteClass.SetDimensions(160, 160);
+					N1Need<BoxCollider2D>(option);
+					Tapped(option, game, nameof(P61_GameManager_297_New.OnClickOptionObject));
+					option.GetComponent<UIButton>().onClick[0].parameters[0].value = option;
+				}
+				SubmitLowerRight(game);
+			})
 			&& AddScene(typeof(P04_GemScript), component =>
 			{
 				// Each cut of a gem is a separated gem of two pieces.

@@ -400,23 +400,29 @@ namespace Galrevia.Tests
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 				GamesN1.Answer(game, false, () => { Pick(game, false); TapSubmit(game.submitButtonObject); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { Pick(game, false); TapSubmit(game.submitButtonObject); });
+				GamesN1.Finish(game, () => { if (Pick(game, false)) TapSubmit(game.submitButtonObject); });
 			}
 		}
 
-		/// <summary>Taps the options of the answer with the claw (or one that is not), each move to its end.</summary>
-		static void Pick(P61_GameManager_297_New game, bool right)
+		/// <summary>Taps the options of the answer (or one that is not) where they are drawn, once the claw takes a tap; the claw
+		/// puts each in its slot, the move run to its end. False if the claw took no tap (the game ended).</summary>
+		static bool Pick(P61_GameManager_297_New game, bool right)
 		{
 			EngineLoop.Run(2f);
 			System.Collections.Generic.List<string> answer = Scene.Get<System.Collections.Generic.List<string>>(game, "answerStringList");
 			foreach (GameObject option in game.optionObjectArray)
 				if (option.activeInHierarchy && answer.Contains(option.GetComponent<P61_OptionScript_297>().optionValue) == right)
 				{
-					game.OnClickOptionObject(option);
+					if (!EngineLoop.RunUntil(() => option.GetComponent<Collider2D>().enabled, 10f))
+						return false;
+					GameScene.AssertPressable(option);
+					GameScene.Tap(option);
+					Assert.True(option.GetComponent<P61_OptionScript_297>().isLocatedSlot);
 					EngineLoop.Run(3f);
 					if (!right)
-						return;
+						return true;
 				}
+			return true;
 		}
 
 		[Fact]
