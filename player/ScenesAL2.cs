@@ -897,8 +897,7 @@ namespace Galrevia.Player
 		static void ToyFactorySubmit(Component game)
 		{
 			ToyFactoryPlaces(game);
-			SubmitLowerRight(game);
-			Get<GameObject>(game, "submitButtonObject").transform.localPosition = new Vector3(650f, 100f, 0f);
+			SubmitLowerRight(game, height: 100f);
 		}
 
 		/// <summary>The suspects' line-up (planets 257 and 304, AL): the suspects stand in the line-up the code slides (optionParent)

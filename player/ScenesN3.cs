@@ -83,6 +83,7 @@ namespace Galrevia.Player
 				P20_GameManager_125 game = (P20_GameManager_125)component;
 				foreach (GameObject piece in new[] { game.bill1Prefab, game.bill5Prefab, game.coin1Prefab, game.coin5Prefab, game.coin10Prefab, game.coin50Prefab })
 					piece.AddComponent<UI2DSprite>();
+				SubmitLowerRight(game);
 			})
 			&& AddScene(typeof(P48_GameManager_243), Beaker)
 			// Each ratio-belt option's sprite is the piece the slot's trigger meets (the answer slot's own sprite, whose script
@@ -118,8 +119,19 @@ namespace Galrevia.Player
 					dial.keyPointObjectArray[i].transform.localPosition = new Vector3(-400f + 200f * i, 0f, 0f);
 				}
 			})
+			// Planet 316's numerator arrow, which counts up the numerator label it is given, is drawn in the screen's lower left
+			// and tapped to OnClickNumeratorRightButton; submit in its lower right.
+			&& AddScene(typeof(P33_GameManager_316), component =>
+			{
+				P33_GameManager_316 game = (P33_GameManager_316)component;
+				game.numeratorRightButton.transform.localPosition = new Vector3(-650f, -380f, 0f);
+				N1Need<UI2DSprite>(game.numeratorRightButton).SetDimensions(160, 120);
+				Tapped(game.numeratorRightButton, game, nameof(P33_GameManager_316.OnClickNumeratorRightButton));
+				game.numeratorRightButton.GetComponent<UIButton>().onClick[0].parameters[0].value = game.userNumeratorLabelClass.gameObject;
+				SubmitLowerRight(game);
+			})
 			&& AddScene(typeof(P04_GameManager_250), LinePoints)
-			&& AddScene(typeof(P37_GameManager_269), LinePoints)
+			&& AddScene(typeof(P37_GameManager_269), component => { LinePoints(component); SubmitLowerRight(component); })
 			// The bridge's answer slot, where a plank is dropped, meets the plank's trigger by its tag; each plank's place out
 			// of the screen (ResetOptionOutScreen) below its own in the row.
 			&& AddScene(typeof(P09_GamaManager_249), component =>
@@ -138,19 +150,32 @@ namespace Galrevia.Player
 				option.is237 = option.scriptManager237 != null;
 			})
 			&& AddScene(typeof(P44_QuestionSlotScript), SlotCollider)
-			&& AddScene(typeof(P44_GameManager_231_New), ToyFactoryPlaces)
-			&& AddScene(typeof(P44_GameManager_237_New), ToyFactoryPlaces)
+			&& AddScene(typeof(P44_GameManager_289), ArrowsAndSubmit)
+			// The toy factories' submit stands above the options' row.
+			&& AddScene(typeof(P44_GameManager_231_New), component => { ToyFactoryPlaces(component); SubmitLowerRight(component, height: -150f); })
+			&& AddScene(typeof(P44_GameManager_237_New), component => { ToyFactoryPlaces(component); SubmitLowerRight(component, height: -150f); })
 			// A six by six grid of 100-unit squares; the suspects' taps go to the game.
-			&& AddScene(typeof(P25_GameManager_302), component => { Grid(6, 6)(component); Suspects(component); })
-			// A seven by six grid of 100-unit squares.
-			&& AddScene(typeof(P57_GameManager_274), Grid(7, 6))
+			&& AddScene(typeof(P25_GameManager_302), component => { Grid(6, 6)(component); Suspects(component); SubmitLowerRight(component); })
+			&& AddScene(typeof(P57_GameManager_274), component =>
+			{
+				// A seven by six grid of 100-unit squares. The clue panel's arrow to the next suspect (a part the code names no
+				// field for) stands right of the grid, drawn at a button's size and tapped to OnClickRightSuspectButton.
+				Grid(7, 6)(component);
+				GameObject next = Child("RightSuspectButton", ((P57_GameManager_274)component).screenDetailParent.transform).gameObject;
+				next.transform.localPosition = new Vector3(650f, 0f, 0f);
+				N1Need<UI2DSprite>(next).SetDimensions(160, 120);
+				Tapped(next, (MonoBehaviour)component, nameof(P57_GameManager_274.OnClickRightSuspectButton));
+				SubmitLowerRight(component);
+			})
 			&& AddScene(typeof(P32_GameManager_225), Axes)
 			&& AddScene(typeof(P23_GameManager_185), component => { DishButton(component, new Vector3(-650f, -380f, 0f)); SubmitLowerRight(component); })
 			&& AddScene(typeof(P24_GameManager_212), component => { PressedKnob(component); SubmitLowerRight(component); })
 			&& AddScene(typeof(TeleporterZ.Manager.GameManager_TeleporterZ), component =>
 			{
 				// Three lands of five mathlings, a number line of five points, three answer buttons with their
-				// indicators; each mathling and effect plays on the animator of its first child.
+				// indicators; each mathling and effect plays on the animator of its first child. The buttons stand in a row
+				// below the number line, 400 units apart, each drawn at a button's size and tapped on its box (its code
+				// wires its own UIButton).
 				TeleporterZ.Manager.GameManager_TeleporterZ game = (TeleporterZ.Manager.GameManager_TeleporterZ)component;
 				List<Component> built = new List<Component>();
 				GameObject Animated(GameObject holder)
@@ -182,6 +207,9 @@ namespace Galrevia.Player
 					new GameObject("Arrow").transform.parent = ui.indicators[i].transform;
 					new GameObject("Label").AddComponent<UILabel>().transform.parent = ui.indicators[i].transform;
 					(ui.buttons[i] = (Button_TeleporterZ)Create(typeof(Button_TeleporterZ), "Button" + i, ui.transform, built)).gameObject.AddComponent<TweenScale>();
+					ui.buttons[i].transform.localPosition = new Vector3(400f * (i - 1), -350f, 0f);
+					N1Need<UISprite>(ui.buttons[i].gameObject).SetDimensions(240, 120);
+					InPlace(ui.buttons[i], "button", N1Need<UIButton>(ui.buttons[i].gameObject));
 				}
 				CorrectAnswer_TeleporterZ correct = game.correctAnswerObject;
 				correct.type1Mathlings = new Transform[5];
@@ -260,12 +288,13 @@ namespace Galrevia.Player
 					N1Need<UISprite>(button.gameObject).SetDimensions(width, 120);
 				}
 			})
-			&& AddScene(typeof(P48_GameManager_246), Loads)
+			&& AddScene(typeof(P48_GameManager_246), component => { Loads(component); SubmitLowerRight(component); })
 			&& AddScene(typeof(P51_GameManager_257), component =>
 			{
 				// Each suspect meets the detector's trigger.
 				foreach (GameObject suspect in ((P51_GameManager_257)component).optionObjectArray)
 					suspect.AddComponent<BoxCollider2D>();
+				ArrowsAndSubmit(component);
 			})
 			&& AddScene(typeof(P02_SpaceShuttle_K_505_ScriptManager), component =>
 			{
@@ -476,7 +505,34 @@ namespace Galrevia.Player
 				Need(shape.gameObject, typeof(UIWidget), typeof(BoxCollider2D));
 			})
 			// The puzzle with its airships, each piece and cell reporting to this game.
-			&& AddScene(typeof(P22_GameManager_195), component => TetraPuzzle(component, "isNew"))
+			&& AddScene(typeof(P22_GameManager_195), component => { TetraPuzzle(component, "isNew"); SubmitLowerRight(component); })
+			&& AddScene(typeof(P26_GameManager_194), component => SubmitLowerRight(component))
+			&& AddScene(typeof(P61_GameManager_297_New), component =>
+			{
+				// The claw's five options stand in two rows across the screen's lower half, three then two, 400 units apart,
+				// and their slots in two rows above them; each option is its own main part (the code puts it at its place and
+				// turns its collider on and off), drawn 160 units square and tapped to OnClickOptionObject with itself.
+				P61_GameManager_297_New game = (P61_GameManager_297_New)component;
+				float[] rows = { -150f, -400f, 350f, 150f };
+				game.optionFirstRowYPoint.transform.localPosition = new Vector3(0f, rows[0], 0f);
+				game.optionSecondRowYPoint.transform.localPosition = new Vector3(0f, rows[1], 0f);
+				game.slotFirstRowYPoint.transform.localPosition = new Vector3(0f, rows[2], 0f);
+				game.slotSecondRowYPoint.transform.localPosition = new Vector3(0f, rows[3], 0f);
+				for (int i = 0; i < game.optionObjectArray.Length; i++)
+				{
+					float x = i < 3 ? 400f * (i - 1) : 400f * (i - 3.5f);
+					GameObject option = game.optionObjectArray[i];
+					P61_OptionScript_297 script = option.GetComponent<P61_OptionScript_297>();
+					option.transform.localPosition = new Vector3(x, rows[i < 3 ? 0 : 1], 0f);
+					game.slotObjectArray[i].transform.localPosition = new Vector3(x, rows[i < 3 ? 2 : 3], 0f);
+					InPlace(script, "mainParent", option);
+					script.optionSpriteClass.SetDimensions(160, 160);
+					N1Need<BoxCollider2D>(option);
+					Tapped(option, game, nameof(P61_GameManager_297_New.OnClickOptionObject));
+					option.GetComponent<UIButton>().onClick[0].parameters[0].value = option;
+				}
+				SubmitLowerRight(game);
+			})
 			&& AddScene(typeof(P04_GemScript), component =>
 			{
 				// Each cut of a gem is a separated gem of two pieces.
@@ -602,13 +658,28 @@ namespace Galrevia.Player
 		}
 
 		/// <summary>The submit button (submitButtonObject, or the part given) drawn at a button's size in the screen's lower right,
-		/// clear of what is played at its middle, and tapped to OnClickSubmitButton, or the handler given.</summary>
-		static void SubmitLowerRight(Component game, GameObject submit = null, string handler = "OnClickSubmitButton")
+		/// clear of what is played at its middle (above a row of options along its lower edge, at the height given), and tapped
+		/// to OnClickSubmitButton, or the handler given.</summary>
+		static void SubmitLowerRight(Component game, GameObject submit = null, string handler = "OnClickSubmitButton", float height = -380f)
 		{
 			submit = submit ?? Get<GameObject>(game, "submitButtonObject");
-			submit.transform.localPosition = new Vector3(650f, -380f, 0f);
+			submit.transform.localPosition = new Vector3(650f, height, 0f);
 			(submit.GetComponent<UIWidget>() ?? submit.AddComponent<UI2DSprite>()).SetDimensions(240, 120);
 			Tapped(submit, (MonoBehaviour)game, handler);
+		}
+
+		/// <summary>The option row's arrows and submit (planets 289 and 257), each drawn at a button's size and tapped to its
+		/// handler on the collider it has, along the screen's lower edge below the row: the left arrow (leftButtonObject) at the
+		/// left, submit at the middle, the right arrow at the right.</summary>
+		static void ArrowsAndSubmit(Component game)
+		{
+			foreach ((string button, string handler, float x) in new[] { ("left", "OnClickLeftButton", -700f), ("submit", "OnClickSubmitButton", 0f), ("right", "OnClickRightButton", 700f) })
+			{
+				GameObject part = Get<GameObject>(game, button + "ButtonObject");
+				part.transform.localPosition = new Vector3(x, -400f, 0f);
+				N1Need<UI2DSprite>(part).SetDimensions(240, 120);
+				Tapped(part, (MonoBehaviour)game, handler);
+			}
 		}
 
 		/// <summary>

@@ -81,13 +81,20 @@ namespace Galrevia.Tests
 			string question = GamesN1.Question("id", "1", "questionparam_1", "Which number is greater?", "questionparam_4", "1", "questionparam_5", "0,1,2,3,4", "question", "1,3", "answer", "3");
 			using (GamesN3.Serve(GamesN1.FiveOf(question), out TeleporterZ.Manager.GameManager_TeleporterZ game))
 			{
-				Button_TeleporterZ Button(string value) => System.Array.Find(game.questionUI.buttons, b => b.currentValue == value);
-				GamesN1.Answer(game, true, () => { EngineLoop.Run(2f); game.SubmitUserAnswer(Button("3")); });
+				// The answer button of the value tapped where it is drawn.
+				void Tap(string value)
+				{
+					EngineLoop.Run(2f);
+					GameObject button = System.Array.Find(game.questionUI.buttons, b => b.currentValue == value).gameObject;
+					GameScene.AssertPressable(button);
+					GameScene.Tap(button);
+				}
+				GamesN1.Answer(game, true, () => Tap("3"));
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { EngineLoop.Run(2f); game.SubmitUserAnswer(Button("1")); });
+				GamesN1.Answer(game, false, () => Tap("1"));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
 				Assert.Equal("3", game.correctAnswerLabel.text);
-				GamesN1.Finish(game, () => { EngineLoop.Run(2f); game.SubmitUserAnswer(Button("1")); });
+				GamesN1.Finish(game, () => Tap("1"));
 			}
 		}
 
@@ -191,25 +198,35 @@ namespace Galrevia.Tests
 					EngineLoop.Run(0.5f);
 					Assert.Equal(dial.keyPointObjectArray[0].transform.position, dial.transform.position);
 					Dial(game, 0);
-					game.OnClickSubmitButton();
+					TapSubmit(game.submitButtonObject);
 				});
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { Dial(game, 1); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, false, () => { Dial(game, 1); TapSubmit(game.submitButtonObject); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { Dial(game, 1); game.OnClickSubmitButton(); });
+				GamesN1.Finish(game, () => { Dial(game, 1); TapSubmit(game.submitButtonObject); });
 			}
 		}
 
-		/// <summary>Counts the numerator up to the answer's (and the given number past it), then drags the dot to its key point.</summary>
+		/// <summary>Once the arrows show, counts the numerator up to the answer's (and the given number past it) with its arrow,
+		/// tapped where drawn, then drags the dot to its key point.</summary>
 		static void Dial(P33_GameManager_316 game, int off)
 		{
-			EngineLoop.Run(2f);
+			Assert.True(EngineLoop.RunUntil(() => game.numeratorRightButton.transform.localScale == Vector3.one, 10f));
+			GameScene.AssertPressable(game.numeratorRightButton);
 			for (int i = game.minAnswerNumerator; i < game.answerNumerator + off; i++)
-				game.OnClickNumeratorRightButton(game.userNumeratorLabelClass.gameObject);
+				GameScene.Tap(game.numeratorRightButton);
 			P33_DraggedDialScript_316 dial = game.draggedDotSpriteObject.GetComponent<P33_DraggedDialScript_316>();
 			GameObject point = dial.keyPointObjectArray[game.answerDraggedKeyPoint];
 			GameScene.DragInto(dial.gameObject, point, dial.gameObject, point);
 			EngineLoop.Run(0.5f);
+		}
+
+		/// <summary>Taps submit where it is drawn once the game shows it (active at its full size).</summary>
+		static void TapSubmit(GameObject submit)
+		{
+			Assert.True(EngineLoop.RunUntil(() => submit.activeInHierarchy && submit.transform.localScale == Vector3.one, 10f));
+			GameScene.AssertPressable(submit);
+			GameScene.Tap(submit);
 		}
 
 		[Fact]
@@ -311,11 +328,11 @@ namespace Galrevia.Tests
 		{
 			using (GamesN3.Serve(out P44_GameManager_289 game))
 			{
-				GamesN1.Answer(game, true, () => { TurnTo(game, 0); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, true, () => { TurnTo(game, 0); TapSubmit(game.submitButtonObject); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { TurnTo(game, 1); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, false, () => { TurnTo(game, 1); TapSubmit(game.submitButtonObject); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { TurnTo(game, 1); game.OnClickSubmitButton(); });
+				GamesN1.Finish(game, () => { TurnTo(game, 1); TapSubmit(game.submitButtonObject); });
 			}
 		}
 
@@ -352,11 +369,11 @@ namespace Galrevia.Tests
 		{
 			using (GamesN3.Serve(out P20_GameManager_125 game))
 			{
-				GamesN1.Answer(game, true, () => { Pay(game, game.questionAmount); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, true, () => { Pay(game, game.questionAmount); TapSubmit(game.submitButtonObject); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { Pay(game, game.questionAmount + 1); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, false, () => { Pay(game, game.questionAmount + 1); TapSubmit(game.submitButtonObject); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { Pay(game, 1); game.OnClickSubmitButton(); });
+				GamesN1.Finish(game, () => { Pay(game, 1); TapSubmit(game.submitButtonObject); });
 			}
 		}
 
@@ -379,27 +396,33 @@ namespace Galrevia.Tests
 		{
 			using (GamesN3.Serve(out P61_GameManager_297_New game))
 			{
-				GamesN1.Answer(game, true, () => { Pick(game, true); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, true, () => { Pick(game, true); TapSubmit(game.submitButtonObject); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { Pick(game, false); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, false, () => { Pick(game, false); TapSubmit(game.submitButtonObject); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { Pick(game, false); game.OnClickSubmitButton(); });
+				GamesN1.Finish(game, () => { if (Pick(game, false)) TapSubmit(game.submitButtonObject); });
 			}
 		}
 
-		/// <summary>Taps the options of the answer with the claw (or one that is not), each move to its end.</summary>
-		static void Pick(P61_GameManager_297_New game, bool right)
+		/// <summary>Taps the options of the answer (or one that is not) where they are drawn, once the claw takes a tap; the claw
+		/// puts each in its slot, the move run to its end. False if the claw took no tap (the game ended).</summary>
+		static bool Pick(P61_GameManager_297_New game, bool right)
 		{
 			EngineLoop.Run(2f);
 			System.Collections.Generic.List<string> answer = Scene.Get<System.Collections.Generic.List<string>>(game, "answerStringList");
 			foreach (GameObject option in game.optionObjectArray)
 				if (option.activeInHierarchy && answer.Contains(option.GetComponent<P61_OptionScript_297>().optionValue) == right)
 				{
-					game.OnClickOptionObject(option);
+					if (!EngineLoop.RunUntil(() => option.GetComponent<Collider2D>().enabled, 10f))
+						return false;
+					GameScene.AssertPressable(option);
+					GameScene.Tap(option);
+					Assert.True(option.GetComponent<P61_OptionScript_297>().isLocatedSlot);
 					EngineLoop.Run(3f);
 					if (!right)
-						return;
+						return true;
 				}
+			return true;
 		}
 
 		[Fact]
@@ -407,11 +430,11 @@ namespace Galrevia.Tests
 		{
 			using (GamesN3.Serve(out P26_GameManager_194 game))
 			{
-				GamesN1.Answer(game, true, () => { Box(game, true); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, true, () => { Box(game, true); TapSubmit(game.submitButtonObject); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { Box(game, false); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, false, () => { Box(game, false); TapSubmit(game.submitButtonObject); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { Box(game, false); game.OnClickSubmitButton(); });
+				GamesN1.Finish(game, () => { Box(game, false); TapSubmit(game.submitButtonObject); });
 			}
 		}
 
@@ -465,11 +488,11 @@ namespace Galrevia.Tests
 				GameScene.DragThrough(first.optionSpriteObject, game.slot1Object, 0.5f, Vector2.zero, game.slot1Object, game.slot2Object);
 				EngineLoop.Run(1f);
 				Assert.False(game.slot1Object.GetComponent<P44_QuestionSlotScript>().isFilled);
-				GamesN1.Answer(game, true, () => { Fill(true); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, true, () => { Fill(true); TapSubmit(game.submitButtonObject); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { Fill(false); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, false, () => { Fill(false); TapSubmit(game.submitButtonObject); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { Fill(false); game.OnClickSubmitButton(); });
+				GamesN1.Finish(game, () => { Fill(false); TapSubmit(game.submitButtonObject); });
 			}
 		}
 
@@ -479,11 +502,11 @@ namespace Galrevia.Tests
 			using (GamesN3.Serve(out P44_GameManager_237_New game))
 			{
 				void Fill(bool right) => FillSlots(game, game.optionObjectArray, new[] { game.slot1Object, game.slot2Object }, right);
-				GamesN1.Answer(game, true, () => { Fill(true); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, true, () => { Fill(true); TapSubmit(game.submitButtonObject); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { Fill(false); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, false, () => { Fill(false); TapSubmit(game.submitButtonObject); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { Fill(false); game.OnClickSubmitButton(); });
+				GamesN1.Finish(game, () => { Fill(false); TapSubmit(game.submitButtonObject); });
 			}
 		}
 
@@ -579,11 +602,11 @@ namespace Galrevia.Tests
 		{
 			using (GamesN3.Serve(out P37_GameManager_269 game))
 			{
-				GamesN1.Answer(game, true, () => { DrawLine(game, GamesN3.Answer(game).Split(',')[0]); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, true, () => { DrawLine(game, GamesN3.Answer(game).Split(',')[0]); TapSubmit(game.submitButtonObject); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { DrawLine(game, OtherLine(GamesN3.Answer(game))); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, false, () => { DrawLine(game, OtherLine(GamesN3.Answer(game))); TapSubmit(game.submitButtonObject); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { DrawLine(game, OtherLine(GamesN3.Answer(game))); game.OnClickSubmitButton(); });
+				GamesN1.Finish(game, () => { DrawLine(game, OtherLine(GamesN3.Answer(game))); TapSubmit(game.submitButtonObject); });
 			}
 		}
 
@@ -614,26 +637,28 @@ namespace Galrevia.Tests
 		{
 			using (GamesN3.Serve(out P25_GameManager_302 game))
 			{
-				GamesN1.Answer(game, true, () => { Aim(game, 0); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, true, () => { Aim(game, 0); TapSubmit(game.submitButtonObject); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { Aim(game, 1); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, false, () => { Aim(game, 1); TapSubmit(game.submitButtonObject); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { Aim(game, 1); game.OnClickSubmitButton(); });
+				GamesN1.Finish(game, () => { if (Aim(game, 1)) TapSubmit(game.submitButtonObject); });
 			}
 		}
 
 		/// <summary>
 		/// Taps each suspect (through the UI camera) for its aim and swipes it onto the suspect's coordinates (the first
 		/// one off by the given columns), once the question is set up; every suspect is then tapped, which the submit waits for.
+		/// False if no question was set up (the game ended).
 		/// </summary>
-		static void Aim(P25_GameManager_302 game, int off)
+		static bool Aim(P25_GameManager_302 game, int off)
 		{
 			if (!EngineLoop.RunUntil(() => Scene.Get<bool>(game, "isAbleSwiping"), 10f))
-				return;
+				return false;
 			int suspects = Scene.Get<int>(game, "totalAnswerAmount");
 			P25_ButtonScript_302[] buttons = Scene.Get<P25_ButtonScript_302[]>(game, "suspect" + suspects + "ButtonScriptArray");
 			Aim(game, suspects, game.aimingObjectArray, i => UICamera.Notify(buttons[i].gameObject, "OnClick", null), i => (Scene.Get<int>(buttons[i], "answerX") + (i == 0 ? off : 0), Scene.Get<int>(buttons[i], "answerY")));
 			Assert.True(Scene.Get<bool>(game, "isAllSuspectsTapped"));
+			return true;
 		}
 
 		static void Aim(GameManager_ZapZapMath game, int suspects, GameObject[] aims, System.Action<int> pick, System.Func<int, System.ValueTuple<int, int>> target)
@@ -660,21 +685,24 @@ namespace Galrevia.Tests
 		{
 			using (GamesN3.Serve(out P57_GameManager_274 game))
 			{
+				// The clue panel's arrow to the next suspect, tapped where drawn until it shows the suspect.
 				void Pick(int suspect)
 				{
+					GameObject next = game.screenDetailParent.transform.Find("RightSuspectButton").gameObject;
 					for (int i = 0; i < 4 && Scene.Get<int>(game, "currentAimingIndex") != suspect; i++)
 					{
-						game.OnClickRightSuspectButton();
+						GameScene.Tap(next);
 						EngineLoop.Run(1f);
 					}
+					Assert.Equal(suspect, Scene.Get<int>(game, "currentAimingIndex"));
 				}
 				void Aim57(int off) => Aim(game, Scene.Get<int>(game, "totalAnswerAmount"), game.aimingObjectArray, Pick,
 					i => { int[] answer = Scene.Get<int[]>(game, "answer" + (i + 1) + "IntArray"); return (answer[0] + (i == 0 ? off : 0), answer[1]); });
-				GamesN1.Answer(game, true, () => { Aim57(0); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, true, () => { Aim57(0); TapSubmit(game.submitButtonObject); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { Aim57(1); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, false, () => { Aim57(1); TapSubmit(game.submitButtonObject); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { Aim57(1); game.OnClickSubmitButton(); });
+				GamesN1.Finish(game, () => { Aim57(1); TapSubmit(game.submitButtonObject); });
 			}
 		}
 
@@ -784,20 +812,19 @@ namespace Galrevia.Tests
 			Assert.True(EngineLoop.RunUntil(() => !snapping(), 20f));
 		}
 
-		/// <summary>Turns the option carousel with its arrows until the game's option of that index (0 the answer) is in front.</summary>
+		/// <summary>Once the buttons are on, turns the option carousel with its arrows, tapped where drawn, until the game's
+		/// option of that index (0 the answer) is in front.</summary>
 		static void TurnTo(P44_GameManager_289 game, int option)
 		{
 			string[] positions = { "left", "middle", "right" };
 			string target = positions[game.optionObjectArray[option].GetComponent<P44_OptionScript_289>().optionPositionID];
-			EngineLoop.Run(1.5f);
+			Assert.True(EngineLoop.RunUntil(() => game.submitButtonObject.GetComponent<Collider2D>().enabled, 10f));
 			for (int i = 0; i < 3 && Scene.Get<string>(game, "optionParentPositionID") != target; i++)
 			{
-				if (target == "left" || Scene.Get<string>(game, "optionParentPositionID") == "right")
-					game.OnClickLeftButton();
-				else
-					game.OnClickRightButton();
+				GameScene.Tap(target == "left" || Scene.Get<string>(game, "optionParentPositionID") == "right" ? game.leftButtonObject : game.rightButtonObject);
 				EngineLoop.Run(1.5f);
 			}
+			Assert.Equal(target, Scene.Get<string>(game, "optionParentPositionID"));
 		}
 
 		[Fact]
@@ -806,11 +833,11 @@ namespace Galrevia.Tests
 			using (GamesN3.Serve(out P48_GameManager_246 game))
 			{
 				// 800g from loads of 300g and 100g, a fifth load (100g) tapped out again.
-				GamesN1.Answer(game, true, () => { Load(game, 2, 3); Unload(game); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, true, () => { Load(game, 2, 3); Unload(game); TapSubmit(game.submitButtonObject); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { Load(game, 0, 1); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, false, () => { Load(game, 0, 1); TapSubmit(game.submitButtonObject); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { Load(game, 0, 1); game.OnClickSubmitButton(); });
+				GamesN1.Finish(game, () => { Load(game, 0, 1); TapSubmit(game.submitButtonObject); });
 			}
 		}
 
@@ -856,31 +883,29 @@ namespace Galrevia.Tests
 		{
 			using (GamesN3.Serve(out P51_GameManager_257 game))
 			{
-				GamesN1.Answer(game, true, () => { Line(game, true); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, true, () => { Line(game, true); TapSubmit(game.submitButtonObject); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { Line(game, false); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, false, () => { Line(game, false); TapSubmit(game.submitButtonObject); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { Line(game, false); game.OnClickSubmitButton(); });
+				GamesN1.Finish(game, () => { Line(game, false); TapSubmit(game.submitButtonObject); });
 			}
 		}
 
 		/// <summary>
-		/// Turns the line-up with its arrows until the suspect of the answer (or another) stands in the middle, where
-		/// the detector's trigger meets it.
+		/// Once the buttons show, turns the line-up with its arrows, tapped where drawn, until the suspect of the answer (or
+		/// another) stands in the middle, where the detector's trigger meets it.
 		/// </summary>
 		static void Line(P51_GameManager_257 game, bool right)
 		{
-			EngineLoop.Run(3f);
+			Assert.True(EngineLoop.RunUntil(() => game.submitButtonObject.activeSelf, 10f));
 			float answerAt = Scene.Get<float>(game, "answerPosX");
 			float target = right ? answerAt : answerAt == 0f ? 600f : 0f;
 			for (int i = 0; i < 2 && game.optionParent.transform.localPosition.x != target; i++)
 			{
-				if (game.optionParent.transform.localPosition.x < target)
-					game.OnClickLeftButton();
-				else
-					game.OnClickRightButton();
+				GameScene.Tap(game.optionParent.transform.localPosition.x < target ? game.leftButtonObject : game.rightButtonObject);
 				EngineLoop.Run(1f);
 			}
+			Assert.Equal(target, game.optionParent.transform.localPosition.x);
 			int slot = (int)((600f - target) / 600f);
 			GameObject suspect = game.optionObjectArray[System.Array.IndexOf(game.randomArrangementArray, slot)];
 			game.detectorContainerObject.SendMessage("OnTriggerEnter2D", suspect.GetComponent<Collider2D>());
@@ -1156,11 +1181,11 @@ namespace Galrevia.Tests
 			using (GamesN3.Serve(GamesN1.FiveOf(question), out P22_GameManager_195 game))
 			{
 				// Right: the pieces fitted to the sum. Wrong: a piece of two cells placed where it fits, the board left unfinished.
-				GamesN1.Answer(game, true, () => { EngineLoop.Run(3f); TetraPuzzle.FitPieces(game.gridArray, game.activePuzzlePiecesList, Scene.Get<int[]>(game, "questionIntValueArray")); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, true, () => { EngineLoop.Run(3f); TetraPuzzle.FitPieces(game.gridArray, game.activePuzzlePiecesList, Scene.Get<int[]>(game, "questionIntValueArray")); TapSubmit(game.submitButtonObject); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { EngineLoop.Run(3f); TetraPuzzle.PlacePair(game.gridArray, game.activePuzzlePiecesList); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, false, () => { EngineLoop.Run(3f); TetraPuzzle.PlacePair(game.gridArray, game.activePuzzlePiecesList); TapSubmit(game.submitButtonObject); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { EngineLoop.Run(3f); game.OnClickSubmitButton(); });
+				GamesN1.Finish(game, () => { EngineLoop.Run(3f); TapSubmit(game.submitButtonObject); });
 			}
 		}
 	}
