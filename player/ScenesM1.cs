@@ -274,14 +274,7 @@ namespace Galrevia.Player
 				game.endPoint.transform.localPosition = new Vector3(500f, 0f, 0f);
 				game.ufo.transform.localPosition = game.distancePoint.transform.localPosition = game.startPoint.transform.localPosition;
 				SaucerOnTheLine(game, game.ufo, game.distancePoint, game.btnSubmit, nameof(GameManagerP18.submitAnswer));
-				string[] choices = { nameof(GameManagerP18.Panel_ToTutorial), nameof(GameManagerP18.Panel_ToGame) };
-				for (int i = 0; i < 2; i++)
-				{
-					GameObject choice = Child(choices[i], game.panel_TutorialConfirm.transform).gameObject;
-					Tapped(choice, game, choices[i]);
-					choice.transform.localPosition = new Vector3(-250f + 500f * i, -200f, 0f);
-					choice.AddComponent<UISprite>().SetDimensions(300, 120);
-				}
+				PromptButtons(game, game.panel_TutorialConfirm, nameof(GameManagerP18.Panel_ToTutorial), nameof(GameManagerP18.Panel_ToGame));
 				game.panel_TutorialConfirm.SetActive(false);
 				game.totalGameTime = 60f;
 				FeedbackHidden(game);

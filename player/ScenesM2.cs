@@ -17,6 +17,7 @@ namespace Galrevia.Player
 			{ typeof(P15_DigitalGameManager), Of<P15_DigitalGameManager>((game, scene) =>
 				{
 					game.planetID = "146";
+					PromptButtons(game, game.panel_TutorialConfirm, nameof(P15_DigitalGameManager.Panel_ToTutorial), nameof(P15_DigitalGameManager.Panel_ToGame));
 					scene.Clocks(game, typeof(P15_DigitalClockManager), typeof(P15_DigitalClockScript));
 					foreach (GameObject clock in game.clockList.GetComponent<P15_DigitalClockManager>().clocksArr)
 						Child("Time", clock.transform).gameObject.AddComponent<UILabel>();
@@ -24,11 +25,13 @@ namespace Galrevia.Player
 			{ typeof(P15_TOGameManager), Of<P15_TOGameManager>((game, scene) =>
 				{
 					game.planetID = "151";
+					PromptButtons(game, game.panel_TutorialConfirm, nameof(P15_TOGameManager.Panel_ToTutorial), nameof(P15_TOGameManager.Panel_ToGame));
 					scene.Clocks(game, typeof(P15_TOClockManager), typeof(P15_TOClockScript));
 				}) },
 			{ typeof(P15_TTGameManager), Of<P15_TTGameManager>((game, scene) =>
 				{
 					game.planetID = "149";
+					PromptButtons(game, game.panel_TutorialConfirm, nameof(P15_TTGameManager.Panel_ToTutorial), nameof(P15_TTGameManager.Panel_ToGame));
 					P15_TTClockManager clocks = scene.Clocks(game, typeof(P15_TTClockManager), typeof(P15_TTClockScript)).GetComponent<P15_TTClockManager>();
 					clocks.harderArr = new List<GameObject>(scene.Pieces("HarderClock", 4, typeof(P15_TTClockScript)));
 					foreach (GameObject clock in clocks.clocksArr.Concat(clocks.harderArr))
@@ -44,6 +47,7 @@ namespace Galrevia.Player
 				}) },
 			{ typeof(P32_ScriptManager), Of<P32_ScriptManager>((game, scene) =>
 				{
+					PromptButtons(game, game.tutorialConfirmationPanel, nameof(P32_ScriptManager.OnClickYesTutorialButton), nameof(P32_ScriptManager.OnClickNoTutorialButton));
 					Axes(game);
 					game.lightObjectArray = scene.Pieces("Light", 6, typeof(UI2DSprite));
 					game.cloudsObjectArray = scene.Pieces("Cloud", 5);
@@ -51,6 +55,7 @@ namespace Galrevia.Player
 				}) },
 			{ typeof(P34_ScriptManager_209), Of<P34_ScriptManager_209>((game, scene) =>
 				{
+					PromptButtons(game, game.tutorialConfirmationPanel, nameof(P34_ScriptManager_209.OnClickYesTutorialButton), nameof(P34_ScriptManager_209.OnClickNoTutorialButton));
 					foreach (GameObject slide in game.optionObjectArray.Append(game.questionObject))
 					{
 						P34_SlideObjectScript script = scene.Add(slide, typeof(P34_SlideObjectScript)).GetComponent<P34_SlideObjectScript>();
@@ -72,12 +77,14 @@ namespace Galrevia.Player
 				}) },
 			{ typeof(P37_GameManager_216), Of<P37_GameManager_216>((game, scene) =>
 				{
+					PromptButtons(game, game.tutorialConfirmationPanel, nameof(P37_GameManager_216.OnClickYesTutorialButton), nameof(P37_GameManager_216.OnClickNoTutorialButton));
 					game.lightBulbObjectArray = scene.Pieces("LightBulb", 3, typeof(UI2DSprite));
 					game.normalSpeedParticleArray = scene.Pieces("NormalSpeed", 4, typeof(ParticleSystem));
 					game.highSpeedParticleArray = scene.Pieces("HighSpeed", 4, typeof(ParticleSystem));
 				}) },
 			{ typeof(P34_GameManager_239), Of<P34_GameManager_239>((game, scene) =>
 				{
+					PromptButtons(game, game.tutorialConfirmationPanel, nameof(P34_GameManager_239.OnClickYesTutorialButton), nameof(P34_GameManager_239.OnClickNoTutorialButton));
 					AnswerSlot(game.answerSlotObject, typeof(P34_OptionScript));
 					StartRow(game, "optionPositionObjectArray", "optionSpriteObject", game.answerSlotObject);
 					game.beltObjectArray = scene.Pieces("Belt", 3, typeof(UI2DSpriteAnimation));
@@ -86,6 +93,7 @@ namespace Galrevia.Player
 				}) },
 			{ typeof(P02_SpaceTaxiNoTimer_ScriptManager), Of<P02_SpaceTaxiNoTimer_ScriptManager>((game, scene) =>
 				{
+					PromptButtons(game, game.tutorialConfirmationPanel, nameof(P02_SpaceTaxiNoTimer_ScriptManager.OnClickYesTutorialButton), nameof(P02_SpaceTaxiNoTimer_ScriptManager.OnClickNoTutorialButton));
 					game.cardSpriteArray = new Sprite[10];
 					game.passangerSpriteArray = new Sprite[10];
 					game.cardObjectArray = scene.Pieces("Card", 6, typeof(P02_NumberCardScript));
@@ -104,12 +112,14 @@ namespace Galrevia.Player
 				}) },
 			{ typeof(P20_125_GameManager), Of<P20_125_GameManager>((game, scene) =>
 				{
+					PromptButtons(game, game.tutorialConfirmationPanel, nameof(P20_125_GameManager.OnClickYesTutorialButton), nameof(P20_125_GameManager.OnClickNoTutorialButton));
 					foreach (GameObject piece in new[] { game.bill1Prefab, game.bill5Prefab, game.coin1Prefab, game.coin5Prefab, game.coin10Prefab, game.coin50Prefab,
 						game.submitButtonObject, game.resetButtonObject })
 						scene.Add(piece, typeof(UI2DSprite));
 				}) },
 			{ typeof(P14_PowerUpDownScriptManager), Of<P14_PowerUpDownScriptManager>((game, scene) =>
 				{
+					PromptButtons(game, game.tutorialConfirmationPanel, nameof(P14_PowerUpDownScriptManager.OnClickYesTutorialButton), nameof(P14_PowerUpDownScriptManager.OnClickNoTutorialButton));
 					game.is_PBNT_171 = true;
 					foreach (GameObject battery in new[] { game.option1BatteryObject, game.option2BatteryObject, game.option3BatteryObject, game.option4BatteryObject })
 						battery.GetComponent<P14_BatteryScript>().isOld171 = true;
@@ -118,6 +128,7 @@ namespace Galrevia.Player
 			{ typeof(P14_BatteryGameManager), Of<P14_BatteryGameManager>((game, scene) =>
 				{
 					game.planetID = "135";
+					PromptButtons(game, game.panel_TutorialConfirm, nameof(P14_BatteryGameManager.Panel_ToTutorial), nameof(P14_BatteryGameManager.Panel_ToGame));
 					game.optionArr = new[] { game.optionA, game.optionB, game.optionC, game.optionD };
 					foreach (GameObject option in game.optionArr)
 					{
@@ -177,6 +188,7 @@ namespace Galrevia.Player
 			{ typeof(P11_GameManagerScript), Of<P11_GameManagerScript>((game, scene) =>
 				{
 					game.planetID = "153";
+					PromptButtons(game, game.panel_TutorialConfirm, nameof(P11_GameManagerScript.Panel_ToTutorial), nameof(P11_GameManagerScript.Panel_ToGame));
 					game.shuffleNumbers = new int[Enum.GetValues(typeof(FoodType)).Length];
 					scene.Burger(game.panelGame.GetComponent<P11_PanelGameScript>(), game.minion, game.spawnPoint, game.gIndicator, game.pIndicator, game.cIndicator);
 				}) },
@@ -191,6 +203,7 @@ namespace Galrevia.Player
 			{ typeof(P17_GameManager_MagicMix), Of<P17_GameManager_MagicMix>((game, scene) =>
 				{
 					game.planetID = "110";
+					PromptButtons(game, game.panel_TutorialConfirm, nameof(P17_GameManager_MagicMix.Panel_ToTutorial), nameof(P17_GameManager_MagicMix.Panel_ToGame));
 					Type[] ball = { typeof(P17_IndividualBallController_MagicMix) };
 					game.Question_BallObj = scene.Pieces("QuestionBall", 6, ball);
 					// The fake balls are found by name (only while active), Fake_Ball1 to Fake_Ball5; the code puts those its
@@ -257,10 +270,19 @@ namespace Galrevia.Player
 					foreach (GameObject food in new[] { game.food12Prefab, game.food13Prefab, game.food14Prefab, game.food15Prefab, game.food21Prefab, game.food31Prefab, game.food41Prefab, game.food51Prefab })
 						scene.Add(food, typeof(UI2DSprite));
 				}) },
-			{ typeof(P44_GameManager_231), Of<P44_GameManager_231>((game, scene) => ToyFactoryPlaces(game)) },
-			{ typeof(P44_GameManager_237), Of<P44_GameManager_237>((game, scene) => ToyFactoryPlaces(game)) },
+			{ typeof(P44_GameManager_231), Of<P44_GameManager_231>((game, scene) =>
+				{
+					ToyFactoryPlaces(game);
+					PromptButtons(game, game.tutorialConfirmationPanel, nameof(P44_GameManager_231.OnClickYesTutorialButton), nameof(P44_GameManager_231.OnClickNoTutorialButton));
+				}) },
+			{ typeof(P44_GameManager_237), Of<P44_GameManager_237>((game, scene) =>
+				{
+					ToyFactoryPlaces(game);
+					PromptButtons(game, game.tutorialConfirmationPanel, nameof(P44_GameManager_237.OnClickYesTutorialButton), nameof(P44_GameManager_237.OnClickNoTutorialButton));
+				}) },
 			{ typeof(P26_GameManager_210), Of<P26_GameManager_210>((game, scene) =>
 				{
+					PromptButtons(game, game.tutorialConfirmationPanel, nameof(P26_GameManager_210.OnClickYesTutorialButton), nameof(P26_GameManager_210.OnClickNoTutorialButton));
 					// The sand's seven columns and rows a cell (100 pixels) apart, whose 49 cells the code clones from their prefab
 					// (out of the scene) at its start, the pointer that digs the cells it passes (while the pause panel is folded away).
 					for (int i = 0; i < 7; i++)
@@ -285,7 +307,10 @@ namespace Galrevia.Player
 					game.timerPerLvl = 90f;
 					scene.Hexcavation(game, game.musicManagerScriptObject, false);
 				}) },
-			{ typeof(P31_GameManager_207), Of<P31_GameManager_207>((game, scene) => { }) },
+			{ typeof(P31_GameManager_207), Of<P31_GameManager_207>((game, scene) =>
+				{
+					PromptButtons(game, game.tutorialConfirmationPanel, nameof(P31_GameManager_207.OnClickYesTutorialButton), nameof(P31_GameManager_207.OnClickNoTutorialButton));
+				}) },
 		};
 
 		static readonly bool ScenesM2CakeDeluxe = AddScene(typeof(P26_ScriptManager_CakeDeluxe), component =>
@@ -295,6 +320,7 @@ namespace Galrevia.Player
 			// initial place. The cake's 25 cells lie in five rows of five by their ids (a two-cell shape spreads right or
 			// down from its lowest), each holding its drop triggers: the whole cell's and its halves'. The feedback waits hidden.
 			P26_ScriptManager_CakeDeluxe cake = (P26_ScriptManager_CakeDeluxe)component;
+			PromptButtons(cake, cake.tutorialConfirmationPanel, nameof(P26_ScriptManager_CakeDeluxe.OnClickYesTutorialButton), nameof(P26_ScriptManager_CakeDeluxe.OnClickNoTutorialButton));
 			GameObject[] pieces = cake.optionShapeArray.Concat(cake.questionShapeArray).ToArray();
 			for (int i = 0; i < pieces.Length; i++)
 			{
@@ -327,6 +353,18 @@ namespace Galrevia.Player
 		}
 
 		static readonly bool OwnScenesAdded = AddOwnScenes();
+
+		/// <summary>A tutorial prompt's buttons (the tutorial's, then the game's), drawn 300 by 120 side by side under it, 500 apart, each tapped to its handler.</summary>
+		static void PromptButtons(MonoBehaviour game, GameObject prompt, params string[] handlers)
+		{
+			for (int i = 0; i < handlers.Length; i++)
+			{
+				GameObject choice = Child(handlers[i], prompt.transform).gameObject;
+				Tapped(choice, game, handlers[i]);
+				choice.transform.localPosition = new Vector3(-250f + 500f * i, -200f, 0f);
+				choice.AddComponent<UISprite>().SetDimensions(300, 120);
+			}
+		}
 
 		/// <summary>P14_BatteryGameManager's options are dragged by NGUI's UIDragDropItem, which drops one into the slot under it.</summary>
 		static readonly bool P14OptionsDropped = LeaveOut(typeof(P14_BatteryButton), typeof(UIDragObject));

@@ -17,7 +17,7 @@ namespace Galrevia.Tests
 			{
 				P15_DigitalGameManager game = GamesM2.Open<P15_DigitalGameManager>(server);
 				Assert.True(game.panel_TutorialConfirm.activeSelf);
-				game.Panel_ToGame();
+				GamesM2.TapButton(game.panel_TutorialConfirm, "Panel_ToGame");
 				EngineLoop.Run(1f);
 				Assert.Equal("Half past three", game.lblQuestion.GetComponent<UILabel>().text);
 
@@ -47,7 +47,7 @@ namespace Galrevia.Tests
 			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(151, 2, string.Join(",", Enumerable.Repeat(question, 10)))))
 			{
 				P15_TOGameManager game = GamesM2.Open<P15_TOGameManager>(server);
-				game.Panel_ToGame();
+				GamesM2.TapButton(game.panel_TutorialConfirm, "Panel_ToGame");
 				EngineLoop.Run(0.5f);
 				Assert.Equal(new[] { "0", "3", "3", "0", "P", "M" }, game.questionObj.Select(o => o.GetComponent<UILabel>().text));
 
@@ -71,7 +71,7 @@ namespace Galrevia.Tests
 			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(149, 1, string.Join(",", Enumerable.Repeat(question, 10)))))
 			{
 				P15_TTGameManager game = GamesM2.Open<P15_TTGameManager>(server);
-				game.Panel_ToGame();
+				GamesM2.TapButton(game.panel_TutorialConfirm, "Panel_ToGame");
 				EngineLoop.Run(0.5f);
 				Assert.Equal(new[] { "0", "9", "0", "0", "a", "m" }, game.questionObj.Select(o => o.GetComponent<UILabel>().text));
 
@@ -129,7 +129,7 @@ namespace Galrevia.Tests
 			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(225, 2, questions)))
 			{
 				P32_ScriptManager game = GamesM2.Open<P32_ScriptManager>(server);
-				game.OnClickNoTutorialButton();
+				GamesM2.TapButton(game.tutorialConfirmationPanel, "OnClickNoTutorialButton");
 				EngineLoop.Run(3.5f);
 				Assert.Equal("(7, 8)", game.questionLabelObject.GetComponent<UILabel>().text);
 
@@ -170,7 +170,7 @@ namespace Galrevia.Tests
 			{
 				P34_ScriptManager_209 game = GamesM2.Open<P34_ScriptManager_209>(server);
 				Assert.True(game.tutorialConfirmationPanel.activeSelf);
-				game.OnClickNoTutorialButton();
+				GamesM2.TapButton(game.tutorialConfirmationPanel, "OnClickNoTutorialButton");
 				P34_SlideObjectScript[] options = game.optionObjectArray.Select(o => o.GetComponent<P34_SlideObjectScript>()).ToArray();
 				Assert.Equal("2", options[0].denomenatorLabelObject.GetComponent<UILabel>().text);
 
@@ -199,7 +199,7 @@ namespace Galrevia.Tests
 			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(216, 1, questions)))
 			{
 				P37_GameManager_216 game = GamesM2.Open<P37_GameManager_216>(server);
-				game.OnClickNoTutorialButton();
+				GamesM2.TapButton(game.tutorialConfirmationPanel, "OnClickNoTutorialButton");
 				Assert.Equal("180 zm", game.questionTargetLabelObject.GetComponent<UILabel>().text);
 
 				game.OnClickTimeMeterButton();
@@ -232,7 +232,7 @@ namespace Galrevia.Tests
 			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(239, 1, questions)))
 			{
 				P34_GameManager_239 game = GamesM2.Open<P34_GameManager_239>(server);
-				game.OnClickNoTutorialButton();
+				GamesM2.TapButton(game.tutorialConfirmationPanel, "OnClickNoTutorialButton");
 				Assert.Equal("1000g", game.questionRightLabelObject.GetComponent<UILabel>().text);
 				P34_OptionScript[] options = game.optionObjectArray.Select(o => o.GetComponent<P34_OptionScript>()).ToArray();
 				Assert.Equal("1:1000", options[0].valueLabelObject.GetComponent<UILabel>().text);
@@ -261,7 +261,7 @@ namespace Galrevia.Tests
 			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(157, 1, questions)))
 			{
 				P02_SpaceTaxiNoTimer_ScriptManager game = GamesM2.Open<P02_SpaceTaxiNoTimer_ScriptManager>(server);
-				game.OnClickNoTutorialButton();
+				GamesM2.TapButton(game.tutorialConfirmationPanel, "OnClickNoTutorialButton");
 				EngineLoop.Run(1f);
 				Assert.Equal("5", game.questionLabelObject.GetComponent<UILabel>().text);
 
@@ -297,7 +297,7 @@ namespace Galrevia.Tests
 			{
 				P20_125_GameManager game = GamesM2.Open<P20_125_GameManager>(server);
 				// The tutorial's own 0.90: 50 alone is told to try again, 50 and four 10s are praised and go on to the round.
-				game.OnClickYesTutorialButton();
+				GamesM2.TapButton(game.tutorialConfirmationPanel, "OnClickYesTutorialButton");
 				EngineLoop.Run(0.5f);
 				UILabel tutorialLabel = game.tutorialObjectsScript.tutorialLabelObject.GetComponent<UILabel>();
 				Assert.Equal(new[] { "0.90", "Read the question and form the correct amount of money." }, new[] { game.questionLabelObject.GetComponent<UILabel>().text, tutorialLabel.text });
@@ -349,7 +349,7 @@ namespace Galrevia.Tests
 			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(171, 1, questions)))
 			{
 				P14_PowerUpDownScriptManager game = GamesM2.Open<P14_PowerUpDownScriptManager>(server);
-				game.OnClickNoTutorialButton();
+				GamesM2.TapButton(game.tutorialConfirmationPanel, "OnClickNoTutorialButton");
 				EngineLoop.Run(1f);
 				P14_BatteryScript[] options = new[] { game.option1BatteryObject, game.option2BatteryObject, game.option3BatteryObject, game.option4BatteryObject }
 					.Select(o => o.GetComponent<P14_BatteryScript>()).ToArray();
@@ -379,7 +379,7 @@ namespace Galrevia.Tests
 			{
 				P14_BatteryGameManager game = GamesM2.Open<P14_BatteryGameManager>(server);
 				Assert.True(game.panel_TutorialConfirm.activeSelf);
-				game.Panel_ToGame();
+				GamesM2.TapButton(game.panel_TutorialConfirm, "Panel_ToGame");
 				EngineLoop.Run(1.5f);
 				// Each battery's scale buttons tapped where drawn, up twice and down once: 1/2 shown as 2/4, 1/4 as 2/8.
 				foreach (GameObject button in new[] { game.leftScaleHighButtonObject, game.leftScaleHighButtonObject, game.leftScaleSmallButtonObject,
@@ -416,7 +416,7 @@ namespace Galrevia.Tests
 			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(153, 1, questions)))
 			{
 				P11_GameManagerScript game = GamesM2.Open<P11_GameManagerScript>(server);
-				game.Panel_ToGame();
+				GamesM2.TapButton(game.panel_TutorialConfirm, "Panel_ToGame");
 				EngineLoop.Run(1f);
 				Assert.Equal("2:1", game.questionObj.GetComponent<UILabel>().text);
 
@@ -497,7 +497,7 @@ namespace Galrevia.Tests
 				Assert.True(game.panel_TutorialConfirm.activeSelf);
 				// Shared for the holidays: the balls wear their overlays and the god its Santa art.
 				Assert.True(game.Question_BallObj.All(ball => ball.transform.GetChild(4).gameObject.activeSelf) && game.GodManager.transform.GetChild(1).GetComponent<UI2DSprite>().sprite2D != null);
-				game.Panel_ToGame();
+				GamesM2.TapButton(game.panel_TutorialConfirm, "Panel_ToGame");
 				Assert.Equal("50", game.Question_BallObj[4].transform.GetChild(0).GetComponent<UILabel>().text);
 				// The pool's six balls, each pressed where it is drawn (no spare ball under them).
 				Assert.Equal(6, GameScene.PressedWhereDrawn());
@@ -551,7 +551,7 @@ namespace Galrevia.Tests
 			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(231, 1, questions)))
 			{
 				P44_GameManager_231 game = GamesM2.Open<P44_GameManager_231>(server);
-				game.OnClickNoTutorialButton();
+				GamesM2.TapButton(game.tutorialConfirmationPanel, "OnClickNoTutorialButton");
 				EngineLoop.Run(3f);
 				Assert.Equal("2", game.questionObject1.GetComponent<P44_QuestionSlotScript>().valueLabelObject.GetComponent<UILabel>().text);
 
@@ -570,7 +570,7 @@ namespace Galrevia.Tests
 			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(237, 1, questions)))
 			{
 				P44_GameManager_237 game = GamesM2.Open<P44_GameManager_237>(server);
-				game.OnClickNoTutorialButton();
+				GamesM2.TapButton(game.tutorialConfirmationPanel, "OnClickNoTutorialButton");
 				EngineLoop.Run(3f);
 				Assert.Equal("12 in", game.questionObject2.GetComponent<P44_QuestionSlotScript>().valueLabelObject.GetComponent<UILabel>().text);
 
@@ -589,7 +589,7 @@ namespace Galrevia.Tests
 			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(210, 1, questions)))
 			{
 				P26_GameManager_210 game = GamesM2.Open<P26_GameManager_210>(server);
-				game.OnClickNoTutorialButton();
+				GamesM2.TapButton(game.tutorialConfirmationPanel, "OnClickNoTutorialButton");
 				EngineLoop.Run(1f);
 
 				for (int question = 0; question < 5; question++)
@@ -637,7 +637,7 @@ namespace Galrevia.Tests
 			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(207, 1, questions)))
 			{
 				P31_GameManager_207 game = GamesM2.Open<P31_GameManager_207>(server);
-				game.OnClickNoTutorialButton();
+				GamesM2.TapButton(game.tutorialConfirmationPanel, "OnClickNoTutorialButton");
 				EngineLoop.Run(1f);
 
 				for (int question = 0; question < 5; question++)
@@ -661,7 +661,7 @@ namespace Galrevia.Tests
 			{
 				P26_ScriptManager_CakeDeluxe game = GamesM2.Open<P26_ScriptManager_CakeDeluxe>(server);
 				Assert.True(game.tutorialConfirmationPanel.activeSelf);
-				game.OnClickNoTutorialButton();
+				GamesM2.TapButton(game.tutorialConfirmationPanel, "OnClickNoTutorialButton");
 				EngineLoop.Run(0.5f);
 				bool decorated = false;
 				for (int cake = 0; cake < 5; cake++)

@@ -89,6 +89,12 @@ namespace Galrevia.Tests.Support
 			}
 		}
 
+		/// <summary>Taps, where it is drawn, the button under the panel whose click calls the handler.</summary>
+		public static void TapButton(GameObject panel, string handler)
+		{
+			GameScene.Tap(panel.GetComponentsInChildren<UIButton>().Single(button => button.onClick.Any(call => call.methodName == handler)).gameObject);
+		}
+
 		/// <param name="flag">A preference a launch left at 1 (the holiday flag), or none.</param>
 		public static T Open<T>(LocalServer server, string flag = null) where T : Component
 		{
