@@ -78,6 +78,34 @@ namespace Galrevia.Player
 			{ typeof(P37_GameManager_216), Of<P37_GameManager_216>((game, scene) =>
 				{
 					PromptButtons(game, game.tutorialConfirmationPanel, nameof(P37_GameManager_216.OnClickYesTutorialButton), nameof(P37_GameManager_216.OnClickNoTutorialButton));
+					// The energy, time and fuel buttons stand in a row in the screen's lower left, each drawn 200 units square and
+					// tapped to its handler (the code turns their colliders on and off); the time meter's four digits (minutes' tens
+					// and ones, seconds' tens and ones) stand in a row on its panel, each with its add button above and its minus
+					// button below it, drawn 120 by 80 and tapped to its handler; submit at the lower right.
+					(GameObject button, string handler)[] answers = { (game.energyButtonObject, nameof(P37_GameManager_216.OnClickEnergySliderButton)),
+						(game.timeButtonObject, nameof(P37_GameManager_216.OnClickTimeMeterButton)), (game.fuelButtonObject, nameof(P37_GameManager_216.OnClickFuelKnobButton)) };
+					for (int i = 0; i < answers.Length; i++)
+					{
+						answers[i].button.transform.localPosition = new Vector3(-800f + 250f * i, -380f, 0f);
+						N1Need<UI2DSprite>(answers[i].button).SetDimensions(200, 200);
+						Tapped(answers[i].button, game, answers[i].handler);
+					}
+					(GameObject label, string unit)[] digits = { (game.minute10ValueLabelObject, "Minute10"), (game.minute1ValueLabelObject, "Minute1"),
+						(game.second10ValueLabelObject, "Second10"), (game.second1ValueLabelObject, "Second1") };
+					for (int i = 0; i < digits.Length; i++)
+					{
+						float x = 200f * i - 300f;
+						digits[i].label.transform.localPosition = new Vector3(x, 0f, 0f);
+						foreach ((string step, float y) in new[] { ("Add", 120f), ("Minus", -120f) })
+						{
+							string handler = "OnClick" + step + digits[i].unit + "Button";
+							GameObject button = Child(handler, game.timeObjectsPanel.transform).gameObject;
+							button.transform.localPosition = new Vector3(x, y, 0f);
+							button.AddComponent<UI2DSprite>().SetDimensions(120, 80);
+							Tapped(button, game, handler);
+						}
+					}
+					SubmitLowerRight(game);
 					game.lightBulbObjectArray = scene.Pieces("LightBulb", 3, typeof(UI2DSprite));
 					game.normalSpeedParticleArray = scene.Pieces("NormalSpeed", 4, typeof(ParticleSystem));
 					game.highSpeedParticleArray = scene.Pieces("HighSpeed", 4, typeof(ParticleSystem));

@@ -202,19 +202,20 @@ namespace Galrevia.Tests
 				GamesM2.TapButton(game.tutorialConfirmationPanel, "OnClickNoTutorialButton");
 				Assert.Equal("180 zm", game.questionTargetLabelObject.GetComponent<UILabel>().text);
 
-				game.OnClickTimeMeterButton();
-				game.OnClickAddMinute1Button();
+				// The time button, the meter's add buttons and submit tapped where each is drawn.
+				GameScene.Tap(game.timeButtonObject);
+				GamesM2.TapButton(game.timeObjectsPanel, "OnClickAddMinute1Button");
 				for (int i = 0; i < 3; i++)
-					game.OnClickAddSecond10Button();
-				game.OnClickSubmitButton();
+					GamesM2.TapButton(game.timeObjectsPanel, "OnClickAddSecond10Button");
+				GameScene.Tap(game.submitButtonObject);
 				EngineLoop.Run(3.5f);
 				Assert.True(game.pFeedbackObject.activeSelf);
 				EngineLoop.Run(3f);
 				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
 				for (int question = 0; question < 4; question++)
 				{
-					game.OnClickTimeMeterButton();
-					game.OnClickSubmitButton();
+					GameScene.Tap(game.timeButtonObject);
+					GameScene.Tap(game.submitButtonObject);
 					EngineLoop.Run(3.5f);
 					Assert.True(game.nFeedbackObject.activeSelf);
 					EngineLoop.Run(3f);
