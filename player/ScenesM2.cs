@@ -137,6 +137,7 @@ namespace Galrevia.Player
 					game.passangerObjectArray = scene.Pieces("Passenger", 6, typeof(UI2DSprite));
 					game.spaceShipObjectArray = scene.Pieces("SpaceShip", 6);
 					game.shipFlameObjectArray = scene.Pieces("ShipFlame", 6);
+					SubmitLowerRight(game);
 				}) },
 			{ typeof(P20_125_GameManager), Of<P20_125_GameManager>((game, scene) =>
 				{
@@ -322,6 +323,7 @@ namespace Galrevia.Player
 					game.pauseGamePanel.transform.localScale = Vector3.zero;
 					foreach (GameObject fossil in game.fossilObjectArray.Concat(game.displayFossilObjectArray))
 						scene.Add(fossil, typeof(UI2DSprite));
+					SubmitLowerRight(game);
 				}) },
 			{ typeof(P08_ScriptManager), Of<P08_ScriptManager>((game, scene) =>
 				{
@@ -338,6 +340,7 @@ namespace Galrevia.Player
 			{ typeof(P31_GameManager_207), Of<P31_GameManager_207>((game, scene) =>
 				{
 					PromptButtons(game, game.tutorialConfirmationPanel, nameof(P31_GameManager_207.OnClickYesTutorialButton), nameof(P31_GameManager_207.OnClickNoTutorialButton));
+					SubmitLowerRight(game);
 				}) },
 		};
 
@@ -349,6 +352,7 @@ namespace Galrevia.Player
 			// down from its lowest), each holding its drop triggers: the whole cell's and its halves'. The feedback waits hidden.
 			P26_ScriptManager_CakeDeluxe cake = (P26_ScriptManager_CakeDeluxe)component;
 			PromptButtons(cake, cake.tutorialConfirmationPanel, nameof(P26_ScriptManager_CakeDeluxe.OnClickYesTutorialButton), nameof(P26_ScriptManager_CakeDeluxe.OnClickNoTutorialButton));
+			SubmitLowerRight(cake);
 			GameObject[] pieces = cake.optionShapeArray.Concat(cake.questionShapeArray).ToArray();
 			for (int i = 0; i < pieces.Length; i++)
 			{

@@ -269,7 +269,7 @@ namespace Galrevia.Tests
 				game.cardObjectArray[0].GetComponent<P02_NumberCardScript>().OnClickCard();
 				game.cardObjectArray[1].GetComponent<P02_NumberCardScript>().OnClickCard();
 				Assert.True(game.passangerObjectArray[1].activeSelf);
-				game.OnClickSubmitButton();
+				GameScene.Tap(game.submitButtonObject);
 				EngineLoop.Run(1f);
 				Assert.True(game.pFeedbackCardObject.activeSelf);
 				EngineLoop.Run(3f);
@@ -277,7 +277,7 @@ namespace Galrevia.Tests
 				for (int question = 0; question < 4; question++)
 				{
 					game.cardObjectArray[2].GetComponent<P02_NumberCardScript>().OnClickCard();
-					game.OnClickSubmitButton();
+					GameScene.Tap(game.submitButtonObject);
 					EngineLoop.Run(1f);
 					Assert.True(game.nFeedbackCardObject.activeSelf);
 					EngineLoop.Run(3f);
@@ -602,7 +602,7 @@ namespace Galrevia.Tests
 					game.sliderObject.GetComponent<UISlider>().value = question == 0 ? 2 / 30f : 1 / 30f;
 					EngineLoop.Run(0.5f);
 					Assert.Equal(question == 0 ? "2" : "1", game.userFossilAreaLabelObject.GetComponent<UILabel>().text);
-					game.OnClickSubmitButton();
+					GameScene.Tap(game.submitButtonObject);
 					EngineLoop.Run(5f);
 					Assert.True((question == 0 ? game.pFeedbackObject : game.nTooLessFeedbackObject).activeSelf);
 					EngineLoop.Run(3f);
@@ -643,7 +643,7 @@ namespace Galrevia.Tests
 
 				for (int question = 0; question < 5; question++)
 				{
-					game.OnClickSubmitButton();
+					GameScene.Tap(game.submitButtonObject);
 					EngineLoop.Run(1f);
 					Assert.True((question == 0 ? game.pFeedbackObject : game.nFeedbackObject).activeSelf);
 					EngineLoop.Run(2f);
@@ -680,7 +680,7 @@ namespace Galrevia.Tests
 					}
 					for (int i = 0; decorate && i < 2; i++)
 						GameScene.DragOver(pieces[i].gameObject, cells[i][0].wholeGridCollider, cells[i].Select(cell => cell.wholeGridCollider).ToArray());
-					game.OnClickSubmitButton();
+					GameScene.Tap(game.submitButtonObject);
 					EngineLoop.Run(1.5f);
 					Assert.Equal(decorate, game.pFeedbackObject.activeSelf);
 					Assert.Equal(!decorate, game.nFeedbackObject.activeSelf);
