@@ -98,11 +98,7 @@ namespace Galrevia.Player
 						digits[i].label.transform.localPosition = new Vector3(x, 0f, 0f);
 						foreach ((string step, float y) in new[] { ("Add", 120f), ("Minus", -120f) })
 						{
-							string handler = "OnClick" + step + digits[i].unit + "Button";
-							GameObject button = Child(handler, game.timeObjectsPanel.transform).gameObject;
-							button.transform.localPosition = new Vector3(x, y, 0f);
-							button.AddComponent<UI2DSprite>().SetDimensions(120, 80);
-							Tapped(button, game, handler);
+							HandlerButton(game, game.timeObjectsPanel.transform, "OnClick" + step + digits[i].unit + "Button", new Vector3(x, y, 0f), 120, 80);
 						}
 					}
 					SubmitLowerRight(game);
@@ -142,6 +138,15 @@ namespace Galrevia.Player
 			{ typeof(P20_125_GameManager), Of<P20_125_GameManager>((game, scene) =>
 				{
 					PromptButtons(game, game.tutorialConfirmationPanel, nameof(P20_125_GameManager.OnClickYesTutorialButton), nameof(P20_125_GameManager.OnClickNoTutorialButton));
+					// Each of the three money panels (bills and coins, bills only, coins only) holds its money's buttons in a row in the
+					// screen's lower left, 180 units apart, each drawn 160 units square and tapped to its handler; submit at the lower
+					// right; the tutorial's panel to go on to the game holds its button, tapped to OnClickContinueGameButton.
+					foreach ((GameObject panel, string[] money) in new[] { (game.billAndCoinButtonsParent, new[] { "Bill1", "Bill5", "Coin1", "Coin5", "Coin10", "Coin50" }),
+						(game.billOnlyButtonsParent, new[] { "Bill1", "Bill5" }), (game.coinOnlyButtonsParent, new[] { "Coin1", "Coin5", "Coin10", "Coin50" }) })
+						for (int i = 0; i < money.Length; i++)
+							HandlerButton(game, panel.transform, "OnClick" + money[i] + "Button", new Vector3(180f * i - 850f, -380f, 0f), 160, 160);
+					SubmitLowerRight(game);
+					PromptButtons(game, game.tutorialObjectsScript.continueGamePanel, nameof(P20_125_GameManager.OnClickContinueGameButton));
 					foreach (GameObject piece in new[] { game.bill1Prefab, game.bill5Prefab, game.coin1Prefab, game.coin5Prefab, game.coin10Prefab, game.coin50Prefab,
 						game.submitButtonObject, game.resetButtonObject })
 						scene.Add(piece, typeof(UI2DSprite));
@@ -386,16 +391,20 @@ namespace Galrevia.Player
 
 		static readonly bool OwnScenesAdded = AddOwnScenes();
 
-		/// <summary>A tutorial prompt's buttons (the tutorial's, then the game's), drawn 300 by 120 side by side under it, 500 apart, each tapped to its handler.</summary>
+		/// <summary>A panel's buttons (a tutorial prompt's: the tutorial's, then the game's), drawn 300 by 120 side by side under it, 500 apart, each tapped to its handler.</summary>
 		static void PromptButtons(MonoBehaviour game, GameObject prompt, params string[] handlers)
 		{
 			for (int i = 0; i < handlers.Length; i++)
-			{
-				GameObject choice = Child(handlers[i], prompt.transform).gameObject;
-				Tapped(choice, game, handlers[i]);
-				choice.transform.localPosition = new Vector3(-250f + 500f * i, -200f, 0f);
-				choice.AddComponent<UISprite>().SetDimensions(300, 120);
-			}
+				HandlerButton(game, prompt.transform, handlers[i], new Vector3(-250f + 500f * i, -200f, 0f), 300, 120);
+		}
+
+		/// <summary>A button under the parent, named for the game's handler it is tapped to, drawn at the place at its size.</summary>
+		static void HandlerButton(MonoBehaviour game, Transform parent, string handler, Vector3 place, int width, int height)
+		{
+			GameObject button = Child(handler, parent).gameObject;
+			Tapped(button, game, handler);
+			button.transform.localPosition = place;
+			button.AddComponent<UISprite>().SetDimensions(width, height);
 		}
 
 		/// <summary>P14_BatteryGameManager's options are dragged by NGUI's UIDragDropItem, which drops one into the slot under it.</summary>

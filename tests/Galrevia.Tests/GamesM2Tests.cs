@@ -300,39 +300,41 @@ namespace Galrevia.Tests
 				// The tutorial's own 0.90: 50 alone is told to try again, 50 and four 10s are praised and go on to the round.
 				GamesM2.TapButton(game.tutorialConfirmationPanel, "OnClickYesTutorialButton");
 				EngineLoop.Run(0.5f);
+				// The money's buttons, submit and the tutorial's continue button tapped where each is drawn.
+				void Pay(string money) => GamesM2.TapButton(game.billAndCoinButtonsParent, "OnClick" + money + "Button");
 				UILabel tutorialLabel = game.tutorialObjectsScript.tutorialLabelObject.GetComponent<UILabel>();
 				Assert.Equal(new[] { "0.90", "Read the question and form the correct amount of money." }, new[] { game.questionLabelObject.GetComponent<UILabel>().text, tutorialLabel.text });
-				game.OnClickCoin50Button();
-				game.OnClickSubmitButton();
+				Pay("Coin50");
+				GameScene.Tap(game.submitButtonObject);
 				EngineLoop.Run(0.5f);
 				Assert.Equal("That's not right. Try again.", tutorialLabel.text);
 				EngineLoop.Run(2f);
 				Assert.Equal("0", game.coin50IndicatorLabelObject.GetComponent<UILabel>().text);
-				game.OnClickCoin50Button();
+				Pay("Coin50");
 				for (int coin = 0; coin < 4; coin++)
-					game.OnClickCoin10Button();
-				game.OnClickSubmitButton();
+					Pay("Coin10");
+				GameScene.Tap(game.submitButtonObject);
 				EngineLoop.Run(0.5f);
 				Assert.True(game.tutorialObjectsScript.continueGamePanel.activeSelf);
 				Assert.StartsWith("Well done", game.tutorialObjectsScript.continueGameLabelObject.GetComponent<UILabel>().text);
-				game.OnClickContinueGameButton();
+				GamesM2.TapButton(game.tutorialObjectsScript.continueGamePanel, "OnClickContinueGameButton");
 				Assert.False(game.tutorialObjectsScript.mainParent.activeSelf);
 				Assert.Equal("$1.25", game.questionLabelObject.GetComponent<UILabel>().text);
 
-				game.OnClickBill1Button();
-				game.OnClickCoin10Button();
-				game.OnClickCoin10Button();
-				game.OnClickCoin5Button();
+				Pay("Bill1");
+				Pay("Coin10");
+				Pay("Coin10");
+				Pay("Coin5");
 				Assert.Equal("2", game.coin10IndicatorLabelObject.GetComponent<UILabel>().text);
-				game.OnClickSubmitButton();
+				GameScene.Tap(game.submitButtonObject);
 				EngineLoop.Run(2.5f);
 				Assert.True(game.pFeedbackCardObject.activeSelf);
 				EngineLoop.Run(2.5f);
 				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
 				for (int question = 0; question < 4; question++)
 				{
-					game.OnClickCoin50Button();
-					game.OnClickSubmitButton();
+					Pay("Coin50");
+					GameScene.Tap(game.submitButtonObject);
 					EngineLoop.Run(0.5f);
 					Assert.True(game.nFeedbackCardObject.activeSelf);
 					EngineLoop.Run(3f);
