@@ -44,6 +44,10 @@ namespace Galrevia.Player
 					game.answer = new List<int>(new int[5]);
 					game.MathlingBodyParts = scene.Pieces("BodyPart", 3, typeof(UI2DSprite)).Select(part => part.GetComponent<UI2DSprite>()).ToList();
 					scene.Pieces("TimeMachineSoundManager", 1, typeof(AudioSource), typeof(TimeMachineSoundManager));
+					// Submit is drawn at the lower right and tapped; the tutorial's panel, which any key closes (loading the question
+					// again), waits hidden until the tutorial shows it.
+					SubmitLowerRight(game, nameof(timemachineGameManager.Submitbutton), nameof(timemachineGameManager.SubmitAnswer));
+					game.TutorialPanel.SetActive(false);
 				}) },
 			{ typeof(P32_ScriptManager), Of<P32_ScriptManager>((game, scene) =>
 				{

@@ -570,14 +570,14 @@ namespace Galrevia.Player
 			held.onRelease.Add(new EventDelegate((MonoBehaviour)game, release));
 		}
 
-		/// <summary>The submit button (submitButtonObject) drawn at a button's size in the screen's lower right, clear of what is
-		/// played at its middle, and tapped to OnClickSubmitButton (planets 185, 212 and 216).</summary>
-		static void SubmitLowerRight(Component game)
+		/// <summary>The submit button (submitButtonObject, or the field named) drawn at a button's size in the screen's lower right,
+		/// clear of what is played at its middle, and tapped to OnClickSubmitButton (or the handler named).</summary>
+		static void SubmitLowerRight(Component game, string field = "submitButtonObject", string handler = "OnClickSubmitButton")
 		{
-			GameObject submit = Get<GameObject>(game, "submitButtonObject");
+			GameObject submit = Get<GameObject>(game, field);
 			submit.transform.localPosition = new Vector3(650f, -380f, 0f);
 			(submit.GetComponent<UIWidget>() ?? submit.AddComponent<UI2DSprite>()).SetDimensions(240, 120);
-			Tapped(submit, (MonoBehaviour)game, "OnClickSubmitButton");
+			Tapped(submit, (MonoBehaviour)game, handler);
 		}
 
 		/// <summary>

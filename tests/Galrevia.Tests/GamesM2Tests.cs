@@ -101,18 +101,18 @@ namespace Galrevia.Tests
 				game.IncreaseTens();
 				for (int i = 0; i < 4; i++)
 					game.IncreaseOnes();
-				game.SubmitAnswer();
+				GameScene.Tap(game.Submitbutton);
 				EngineLoop.Run(5f);
 				Assert.Equal("1000", game.userscore.text);
 				Assert.Equal("16", game.questionlabel.text);
-				game.SubmitAnswer();
+				GameScene.Tap(game.Submitbutton);
 				EngineLoop.Run(5.5f);
 				Assert.True(game.object_CardWrong.activeSelf);
 				Assert.Equal("20", game.Tens.text + game.Ones.text);
 				for (int question = 0; question < 3; question++)
 				{
 					EngineLoop.Run(1f);
-					game.SubmitAnswer();
+					GameScene.Tap(game.Submitbutton);
 					EngineLoop.Run(5.5f);
 				}
 				EngineLoop.Run(1f);
