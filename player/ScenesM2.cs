@@ -274,6 +274,8 @@ namespace Galrevia.Player
 					// over a slot on the slot's collider.
 					for (int i = 0; i < 6; i++)
 						game.Question_BallObj[i].transform.localPosition = game.Question_BallObjDefaultPOS[i].transform.localPosition = new Vector3(200f * i - 500f, 300f, 0f);
+					// Submit, shown by its scale once both slots hold a ball, is drawn at the lower right and tapped to SubmitAnsCheck.
+					SubmitLowerRight(game, nameof(P17_GameManager_MagicMix.SubmitButton), nameof(P17_GameManager_MagicMix.SubmitAnsCheck));
 					game.AnswerSequence = new GameObject[6];
 					game.Question_ColorCode = new string[6];
 					game.Q_BallValue = new int[6];

@@ -511,7 +511,7 @@ namespace Galrevia.Tests
 					GameScene.DragOver(game.Question_BallObj[question == 0 ? 5 : 4], game.AnswerSlot[1]);
 					EngineLoop.Run(0.5f);
 					Assert.Equal(Vector3.one, game.SubmitButton.transform.localScale);
-					game.SubmitAnsCheck();
+					GameScene.Tap(game.SubmitButton);
 					Assert.Equal(question == 0 ? 3 : 4, game.Special_Feedback.GetComponent<Animator>().GetInteger("FeedBackAnim"));
 					EngineLoop.Run(6f);
 				}
