@@ -309,6 +309,9 @@ namespace Galrevia.Player
 					game.feedbackAnimationSpriteArray = new Sprite[4];
 					foreach (GameObject food in new[] { game.food12Prefab, game.food13Prefab, game.food14Prefab, game.food15Prefab, game.food21Prefab, game.food31Prefab, game.food41Prefab, game.food51Prefab })
 						scene.Add(food, typeof(UI2DSprite));
+					// The story card's play button, and the tutorial's skip button on its panel, each drawn and tapped to its handler.
+					PromptButtons(game, game.storyCardPanel, nameof(P09_ScriptManager.OnClickStoryPlayGameButton));
+					PromptButtons(game, game.tutorialPanel, nameof(P09_ScriptManager.OnClickSkipTutorialButton));
 				}) },
 			{ typeof(P44_GameManager_231), Of<P44_GameManager_231>((game, scene) =>
 				{

@@ -527,8 +527,8 @@ namespace Galrevia.Tests
 			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(113, 1, questions)))
 			{
 				P09_ScriptManager game = GamesM2.Open<P09_ScriptManager>(server);
-				game.OnClickStoryPlayGameButton();
-				game.OnClickSkipTutorialButton();
+				GamesM2.TapButton(game.storyCardPanel, "OnClickStoryPlayGameButton");
+				GamesM2.TapButton(game.tutorialPanel, "OnClickSkipTutorialButton");
 				EngineLoop.Run(2.5f);
 				Assert.Equal(2, GameObject.FindGameObjectsWithTag("Ten").Length);
 				Assert.Equal(9, game.foodSlotsParent.transform.childCount);
