@@ -101,9 +101,7 @@ namespace Galrevia.Player
 						float x = 200f * i - 300f;
 						digits[i].label.transform.localPosition = new Vector3(x, 0f, 0f);
 						foreach ((string step, float y) in new[] { ("Add", 120f), ("Minus", -120f) })
-						{
 							HandlerButton(game, game.timeObjectsPanel.transform, "OnClick" + step + digits[i].unit + "Button", new Vector3(x, y, 0f), 120, 80);
-						}
 					}
 					SubmitLowerRight(game);
 					game.lightBulbObjectArray = scene.Pieces("LightBulb", 3, typeof(UI2DSprite));
