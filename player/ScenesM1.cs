@@ -25,7 +25,7 @@ namespace Galrevia.Player
 					game.listObjectHeights[i].objectHeight = i;
 				HiddenUntilShown(game, "panelFeedback");
 				// The tutorial prompt's two buttons drawn apart; submit at the lower right.
-				TutorialPrompt(game, game.panelTutorial, nameof(GameManager_DatalienSpy.TutorialYes), nameof(GameManager_DatalienSpy.TutorialNo));
+				PromptButtons(game, game.panelTutorial, nameof(GameManager_DatalienSpy.TutorialYes), nameof(GameManager_DatalienSpy.TutorialNo));
 				TappedAt(game.objectSubmitButton, new Vector3(650f, -380f, 0f), game, nameof(GameManager_DatalienSpy.SubmitAnswer));
 			})
 			&& AddScene(typeof(GameManager_AlienFeeder), AlienFeederPen)
@@ -138,7 +138,7 @@ namespace Galrevia.Player
 			// tutorial prompt, hidden until the questions are in, with its two buttons drawn apart.
 			Selecting(game, game.touchArea, game.selector, game.selector.GetComponent<Selector_P234_AL>().line, new Vector3(0f, -315f, 0f), 640, 480);
 			ButtonsApart(game, (game.button_Reset, nameof(MultiSelector_GameManager.Game_QuestionReset)), (game.button_Submit, nameof(MultiSelector_GameManager.Game_QuestionSubmit)));
-			TutorialPrompt(game, game.panel_TutorialConfirm, nameof(MultiSelector_GameManager.Panel_ToTutorial), nameof(MultiSelector_GameManager.Panel_ToGame));
+			PromptButtons(game, game.panel_TutorialConfirm, nameof(MultiSelector_GameManager.Panel_ToTutorial), nameof(MultiSelector_GameManager.Panel_ToGame));
 			game.panel_TutorialConfirm.SetActive(false);
 			N1FillArrays(game, 3);
 			game.object_CardCorrect.SetActive(false);
@@ -187,7 +187,7 @@ namespace Galrevia.Player
 			Tapped(carriage, seats, nameof(Seperator_Carriage.ResetTargetCarriage));
 			Selecting(game, Child("touchArea", game.transform).gameObject, game.selector, game.selector.GetComponent<Seperator_Selector>().line, new Vector3(0f, -360f, 0f), 1000, 500);
 			ButtonsApart(game, (game.button_Submit, nameof(GameManager_Seperator.Game_QuestionSubmit)));
-			TutorialPrompt(game, game.panel_TutorialConfirm, nameof(GameManager_Seperator.Panel_ToTutorial), nameof(GameManager_Seperator.Panel_ToGame));
+			PromptButtons(game, game.panel_TutorialConfirm, nameof(GameManager_Seperator.Panel_ToTutorial), nameof(GameManager_Seperator.Panel_ToGame));
 			game.panel_TutorialConfirm.SetActive(false);
 			N1FillArrays(game, 3);
 			game.list_PassengerTweenSet.Clear();
@@ -278,7 +278,7 @@ namespace Galrevia.Player
 				fence.localPosition = new Vector3(0f, -400f, 0f);
 				fence.gameObject.AddComponent<BoxCollider2D>();
 				// The tutorial prompt, hidden until the questions are in, holds its two buttons drawn apart.
-				TutorialPrompt(game, game.panel_TutorialConfirm, nameof(GameManagerP120.Panel_ToTutorial), nameof(GameManagerP120.Panel_ToGame));
+				PromptButtons(game, game.panel_TutorialConfirm, nameof(GameManagerP120.Panel_ToTutorial), nameof(GameManagerP120.Panel_ToGame));
 				game.panel_TutorialConfirm.SetActive(false);
 			})
 			&& AddScene(typeof(GameManagerP18), component =>
@@ -294,7 +294,7 @@ namespace Galrevia.Player
 				game.endPoint.transform.localPosition = new Vector3(500f, 0f, 0f);
 				game.ufo.transform.localPosition = game.distancePoint.transform.localPosition = game.startPoint.transform.localPosition;
 				SaucerOnTheLine(game, game.ufo, game.distancePoint, game.btnSubmit, nameof(GameManagerP18.submitAnswer));
-				TutorialPrompt(game, game.panel_TutorialConfirm, nameof(GameManagerP18.Panel_ToTutorial), nameof(GameManagerP18.Panel_ToGame));
+				PromptButtons(game, game.panel_TutorialConfirm, nameof(GameManagerP18.Panel_ToTutorial), nameof(GameManagerP18.Panel_ToGame));
 				game.panel_TutorialConfirm.SetActive(false);
 				game.totalGameTime = 60f;
 				FeedbackHidden(game);
@@ -358,7 +358,7 @@ namespace Galrevia.Player
 				GameManager_DatalienMission game = (GameManager_DatalienMission)component;
 				Furnish(game);
 				HiddenUntilShown(game, "objectTutorialStep", "panelFeedback");
-				TutorialPrompt(game, game.panelTutorial, nameof(GameManager_DatalienMission.TutorialYes), nameof(GameManager_DatalienMission.TutorialNo));
+				PromptButtons(game, game.panelTutorial, nameof(GameManager_DatalienMission.TutorialYes), nameof(GameManager_DatalienMission.TutorialNo));
 				TappedAt(Child("RightArrow", game.objectCurrentQuestionWindow.transform).gameObject, new Vector3(650f, -200f, 0f), game, nameof(GameManager_DatalienMission.TapOnRight));
 				TappedAt(game.objectAnswerSubmitButton, new Vector3(650f, -380f, 0f), game, nameof(GameManager_DatalienMission.SubmitAnswer));
 				StepsGoOn(game, nameof(GameManager_DatalienMission.SubmitAnswer), game.objectTutorialStep[3]);
@@ -371,7 +371,7 @@ namespace Galrevia.Player
 				GameManager_TellingTime game = (GameManager_TellingTime)component;
 				Sized(game, 4, "objectClock");
 				HiddenUntilShown(game, "objectTutorialStep", "panelFeedback");
-				TutorialPrompt(game, game.panelTutorial, nameof(GameManager_TellingTime.TutorialYes), nameof(GameManager_TellingTime.TutorialNo));
+				PromptButtons(game, game.panelTutorial, nameof(GameManager_TellingTime.TutorialYes), nameof(GameManager_TellingTime.TutorialNo));
 				TappedAt(game.objectButtonSubmit, new Vector3(650f, -680f, 0f), game, nameof(GameManager_TellingTime.TapSubmit));
 				StepsGoOn(game, nameof(GameManager_TellingTime.TapSubmit), game.objectTutorialStep[0], game.objectTutorialStep[2], game.objectTutorialStep[3]);
 			})
@@ -380,19 +380,19 @@ namespace Galrevia.Player
 				M1JunkMachine(component, 4, "listSpriteJunk", "spriteMeasureJunkArrow", "spriteMeasureJunkArrowPivot", "spriteResultCorrect");
 				JunkToPick(component);
 				JunkControls(component, nameof(GameManager3_JunkRecycler.TapSubmit));
-				TutorialPrompt((MonoBehaviour)component, ((GameManager3_JunkRecycler)component).panelTutorial, nameof(GameManager3_JunkRecycler.TutorialYes), nameof(GameManager3_JunkRecycler.TutorialNo));
+				PromptButtons((MonoBehaviour)component, ((GameManager3_JunkRecycler)component).panelTutorial, nameof(GameManager3_JunkRecycler.TutorialYes), nameof(GameManager3_JunkRecycler.TutorialNo));
 			})
 			&& AddScene(typeof(GameManager_JunkConverter), component =>
 			{
 				M1JunkMachine(component, 4, "listSpriteJunk", "spriteResultCorrect");
 				JunkControls(component, nameof(GameManager_JunkConverter.TapSubmit));
-				TutorialPrompt((MonoBehaviour)component, ((GameManager_JunkConverter)component).panelTutorial, nameof(GameManager_JunkConverter.TutorialYes), nameof(GameManager_JunkConverter.TutorialNo));
+				PromptButtons((MonoBehaviour)component, ((GameManager_JunkConverter)component).panelTutorial, nameof(GameManager_JunkConverter.TutorialYes), nameof(GameManager_JunkConverter.TutorialNo));
 			})
 			&& AddScene(typeof(GameManager_JunkUniter), component =>
 			{
 				M1JunkMachine(component, 4, "spriteMeasureJunk", "spriteResultCorrect");
 				JunkControls(component, nameof(GameManager_JunkUniter.TapSubmit));
-				TutorialPrompt((MonoBehaviour)component, ((GameManager_JunkUniter)component).panelTutorial, nameof(GameManager_JunkUniter.TutorialYes), nameof(GameManager_JunkUniter.TutorialNo));
+				PromptButtons((MonoBehaviour)component, ((GameManager_JunkUniter)component).panelTutorial, nameof(GameManager_JunkUniter.TutorialYes), nameof(GameManager_JunkUniter.TutorialNo));
 			})
 			&& AddScene(typeof(GameManager_JunkRecycler), component =>
 			{
@@ -401,7 +401,7 @@ namespace Galrevia.Player
 				M1JunkMachine(game, 2, "spriteMeasureJunkSmall", "spriteMeasureJunkMedium", "spriteMeasureJunkLarge", "spriteResultCorrectSmall", "spriteResultCorrectLarge");
 				JunkControls(game, nameof(GameManager_JunkRecycler.TapSubmit));
 				TappedAt(Child("ValueUpButton", game.listAnswerKnob[0].transform).gameObject, new Vector3(0f, 200f, 0f), game, nameof(GameManager_JunkRecycler.TapValueUp));
-				TutorialPrompt(game, game.panelTutorial, nameof(GameManager_JunkRecycler.TutorialYes), nameof(GameManager_JunkRecycler.TutorialNo));
+				PromptButtons(game, game.panelTutorial, nameof(GameManager_JunkRecycler.TutorialYes), nameof(GameManager_JunkRecycler.TutorialNo));
 			})
 			&& AddScene(typeof(GameManager2_JunkRecycler), component =>
 			{
@@ -410,7 +410,7 @@ namespace Galrevia.Player
 				((GameManager2_JunkRecycler)component).pixelPerUnitPerDifficulty = new[] { 10, 20, 30, 40, 50 };
 				M1JunkMachine(component, 4, "listSpriteJunk", "spriteResultCorrect");
 				JunkControls(component, nameof(GameManager2_JunkRecycler.TapSubmit));
-				TutorialPrompt((MonoBehaviour)component, ((GameManager2_JunkRecycler)component).panelTutorial, nameof(GameManager2_JunkRecycler.TutorialYes), nameof(GameManager2_JunkRecycler.TutorialNo));
+				PromptButtons((MonoBehaviour)component, ((GameManager2_JunkRecycler)component).panelTutorial, nameof(GameManager2_JunkRecycler.TutorialYes), nameof(GameManager2_JunkRecycler.TutorialNo));
 			})
 			&& AddScene(typeof(GameManager_CorrectCollector1), component =>
 			{
@@ -418,7 +418,7 @@ namespace Galrevia.Player
 				// buttons drawn apart.
 				GameManager_CorrectCollector1 game = (GameManager_CorrectCollector1)component;
 				Furnish(game);
-				TutorialPrompt(game, game.panel_TutorialConfirm, nameof(GameManager_CorrectCollector1.Panel_ToTutorial), nameof(GameManager_CorrectCollector1.Panel_ToGame));
+				PromptButtons(game, game.panel_TutorialConfirm, nameof(GameManager_CorrectCollector1.Panel_ToTutorial), nameof(GameManager_CorrectCollector1.Panel_ToGame));
 				while (game.list_AmberQuestionSprite.Count < 10)
 					game.list_AmberQuestionSprite.Add(new Sprite());
 				game.float_TimerDuration = 60f;
@@ -464,7 +464,7 @@ namespace Galrevia.Player
 					UnityEngine.Object.DestroyImmediate(game.userAnswerSlot.transform.GetChild(0).gameObject);
 				SymbolGears(game, game.btnP07Arr, game.userAnswerSlot, game.userAnswerPanel, typeof(P07ButtonScript));
 				// The tutorial prompt, hidden until the questions are in, holds its two buttons drawn apart.
-				TutorialPrompt(game, game.panel_TutorialConfirm, nameof(GameManagerP07.Panel_ToTutorial), nameof(GameManagerP07.Panel_ToGame));
+				PromptButtons(game, game.panel_TutorialConfirm, nameof(GameManagerP07.Panel_ToTutorial), nameof(GameManagerP07.Panel_ToGame));
 				game.panel_TutorialConfirm.SetActive(false);
 			})
 			&& AddScene(typeof(GameManager_KPlanet1), component =>
@@ -546,14 +546,6 @@ namespace Galrevia.Player
 			Tapped(button, game, handler);
 			button.transform.localPosition = place;
 			(button.GetComponent<UIWidget>() ?? button.AddComponent<UISprite>()).SetDimensions(300, 120);
-		}
-
-		/// <summary>A tutorial prompt's two buttons in its panel, drawn apart below its middle: the tutorial's on the left, the
-		/// game's (the tutorial skipped) on the right, each tapped to its handler.</summary>
-		static void TutorialPrompt(MonoBehaviour game, GameObject panel, string tutorial, string skip)
-		{
-			TappedAt(Child(tutorial, panel.transform).gameObject, new Vector3(-250f, -200f, 0f), game, tutorial);
-			TappedAt(Child(skip, panel.transform).gameObject, new Vector3(250f, -200f, 0f), game, skip);
 		}
 
 		/// <summary>The tutorial steps that wait on a tap to go on, each with its button below the screen's middle tapped to the

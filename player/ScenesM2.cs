@@ -17,6 +17,7 @@ namespace Galrevia.Player
 			{ typeof(P15_DigitalGameManager), Of<P15_DigitalGameManager>((game, scene) =>
 				{
 					game.planetID = "146";
+					PromptButtons(game, game.panel_TutorialConfirm, nameof(P15_DigitalGameManager.Panel_ToTutorial), nameof(P15_DigitalGameManager.Panel_ToGame));
 					scene.Clocks(game, typeof(P15_DigitalClockManager), typeof(P15_DigitalClockScript));
 					foreach (GameObject clock in game.clockList.GetComponent<P15_DigitalClockManager>().clocksArr)
 						Child("Time", clock.transform).gameObject.AddComponent<UILabel>();
@@ -24,11 +25,13 @@ namespace Galrevia.Player
 			{ typeof(P15_TOGameManager), Of<P15_TOGameManager>((game, scene) =>
 				{
 					game.planetID = "151";
+					PromptButtons(game, game.panel_TutorialConfirm, nameof(P15_TOGameManager.Panel_ToTutorial), nameof(P15_TOGameManager.Panel_ToGame));
 					scene.Clocks(game, typeof(P15_TOClockManager), typeof(P15_TOClockScript));
 				}) },
 			{ typeof(P15_TTGameManager), Of<P15_TTGameManager>((game, scene) =>
 				{
 					game.planetID = "149";
+					PromptButtons(game, game.panel_TutorialConfirm, nameof(P15_TTGameManager.Panel_ToTutorial), nameof(P15_TTGameManager.Panel_ToGame));
 					P15_TTClockManager clocks = scene.Clocks(game, typeof(P15_TTClockManager), typeof(P15_TTClockScript)).GetComponent<P15_TTClockManager>();
 					clocks.harderArr = new List<GameObject>(scene.Pieces("HarderClock", 4, typeof(P15_TTClockScript)));
 					foreach (GameObject clock in clocks.clocksArr.Concat(clocks.harderArr))
@@ -41,9 +44,14 @@ namespace Galrevia.Player
 					game.answer = new List<int>(new int[5]);
 					game.MathlingBodyParts = scene.Pieces("BodyPart", 3, typeof(UI2DSprite)).Select(part => part.GetComponent<UI2DSprite>()).ToList();
 					scene.Pieces("TimeMachineSoundManager", 1, typeof(AudioSource), typeof(TimeMachineSoundManager));
+					// Submit is drawn at the lower right and tapped; the tutorial's panel, which any key closes (loading the question
+					// again), waits hidden until the tutorial shows it.
+					SubmitLowerRight(game, game.Submitbutton, nameof(timemachineGameManager.SubmitAnswer));
+					game.TutorialPanel.SetActive(false);
 				}) },
 			{ typeof(P32_ScriptManager), Of<P32_ScriptManager>((game, scene) =>
 				{
+					PromptButtons(game, game.tutorialConfirmationPanel, nameof(P32_ScriptManager.OnClickYesTutorialButton), nameof(P32_ScriptManager.OnClickNoTutorialButton));
 					Axes(game);
 					game.lightObjectArray = scene.Pieces("Light", 6, typeof(UI2DSprite));
 					game.cloudsObjectArray = scene.Pieces("Cloud", 5);
@@ -51,6 +59,7 @@ namespace Galrevia.Player
 				}) },
 			{ typeof(P34_ScriptManager_209), Of<P34_ScriptManager_209>((game, scene) =>
 				{
+					PromptButtons(game, game.tutorialConfirmationPanel, nameof(P34_ScriptManager_209.OnClickYesTutorialButton), nameof(P34_ScriptManager_209.OnClickNoTutorialButton));
 					foreach (GameObject slide in game.optionObjectArray.Append(game.questionObject))
 					{
 						P34_SlideObjectScript script = scene.Add(slide, typeof(P34_SlideObjectScript)).GetComponent<P34_SlideObjectScript>();
@@ -72,12 +81,36 @@ namespace Galrevia.Player
 				}) },
 			{ typeof(P37_GameManager_216), Of<P37_GameManager_216>((game, scene) =>
 				{
+					PromptButtons(game, game.tutorialConfirmationPanel, nameof(P37_GameManager_216.OnClickYesTutorialButton), nameof(P37_GameManager_216.OnClickNoTutorialButton));
+					// The energy, time and fuel buttons stand in a row in the screen's lower left, each drawn 200 units square and
+					// tapped to its handler (the code turns their colliders on and off); the time meter's four digits (minutes' tens
+					// and ones, seconds' tens and ones) stand in a row on its panel, each with its add button above and its minus
+					// button below it, drawn 120 by 80 and tapped to its handler; submit at the lower right.
+					(GameObject button, string handler)[] answers = { (game.energyButtonObject, nameof(P37_GameManager_216.OnClickEnergySliderButton)),
+						(game.timeButtonObject, nameof(P37_GameManager_216.OnClickTimeMeterButton)), (game.fuelButtonObject, nameof(P37_GameManager_216.OnClickFuelKnobButton)) };
+					for (int i = 0; i < answers.Length; i++)
+					{
+						answers[i].button.transform.localPosition = new Vector3(-800f + 250f * i, -380f, 0f);
+						N1Need<UI2DSprite>(answers[i].button).SetDimensions(200, 200);
+						Tapped(answers[i].button, game, answers[i].handler);
+					}
+					(GameObject label, string unit)[] digits = { (game.minute10ValueLabelObject, "Minute10"), (game.minute1ValueLabelObject, "Minute1"),
+						(game.second10ValueLabelObject, "Second10"), (game.second1ValueLabelObject, "Second1") };
+					for (int i = 0; i < digits.Length; i++)
+					{
+						float x = 200f * i - 300f;
+						digits[i].label.transform.localPosition = new Vector3(x, 0f, 0f);
+						foreach ((string step, float y) in new[] { ("Add", 120f), ("Minus", -120f) })
+							HandlerButton(game, game.timeObjectsPanel.transform, "OnClick" + step + digits[i].unit + "Button", new Vector3(x, y, 0f), 120, 80);
+					}
+					SubmitLowerRight(game);
 					game.lightBulbObjectArray = scene.Pieces("LightBulb", 3, typeof(UI2DSprite));
 					game.normalSpeedParticleArray = scene.Pieces("NormalSpeed", 4, typeof(ParticleSystem));
 					game.highSpeedParticleArray = scene.Pieces("HighSpeed", 4, typeof(ParticleSystem));
 				}) },
 			{ typeof(P34_GameManager_239), Of<P34_GameManager_239>((game, scene) =>
 				{
+					PromptButtons(game, game.tutorialConfirmationPanel, nameof(P34_GameManager_239.OnClickYesTutorialButton), nameof(P34_GameManager_239.OnClickNoTutorialButton));
 					AnswerSlot(game.answerSlotObject, typeof(P34_OptionScript));
 					StartRow(game, "optionPositionObjectArray", "optionSpriteObject", game.answerSlotObject);
 					game.beltObjectArray = scene.Pieces("Belt", 3, typeof(UI2DSpriteAnimation));
@@ -86,6 +119,7 @@ namespace Galrevia.Player
 				}) },
 			{ typeof(P02_SpaceTaxiNoTimer_ScriptManager), Of<P02_SpaceTaxiNoTimer_ScriptManager>((game, scene) =>
 				{
+					PromptButtons(game, game.tutorialConfirmationPanel, nameof(P02_SpaceTaxiNoTimer_ScriptManager.OnClickYesTutorialButton), nameof(P02_SpaceTaxiNoTimer_ScriptManager.OnClickNoTutorialButton));
 					game.cardSpriteArray = new Sprite[10];
 					game.passangerSpriteArray = new Sprite[10];
 					game.cardObjectArray = scene.Pieces("Card", 6, typeof(P02_NumberCardScript));
@@ -101,15 +135,27 @@ namespace Galrevia.Player
 					game.passangerObjectArray = scene.Pieces("Passenger", 6, typeof(UI2DSprite));
 					game.spaceShipObjectArray = scene.Pieces("SpaceShip", 6);
 					game.shipFlameObjectArray = scene.Pieces("ShipFlame", 6);
+					SubmitLowerRight(game);
 				}) },
 			{ typeof(P20_125_GameManager), Of<P20_125_GameManager>((game, scene) =>
 				{
+					PromptButtons(game, game.tutorialConfirmationPanel, nameof(P20_125_GameManager.OnClickYesTutorialButton), nameof(P20_125_GameManager.OnClickNoTutorialButton));
+					// Each of the three money panels (bills and coins, bills only, coins only) holds its money's buttons in a row in the
+					// screen's lower left, 180 units apart, each drawn 160 units square and tapped to its handler; submit at the lower
+					// right; the tutorial's panel to go on to the game holds its button, tapped to OnClickContinueGameButton.
+					foreach ((GameObject panel, string[] money) in new[] { (game.billAndCoinButtonsParent, new[] { "Bill1", "Bill5", "Coin1", "Coin5", "Coin10", "Coin50" }),
+						(game.billOnlyButtonsParent, new[] { "Bill1", "Bill5" }), (game.coinOnlyButtonsParent, new[] { "Coin1", "Coin5", "Coin10", "Coin50" }) })
+						for (int i = 0; i < money.Length; i++)
+							HandlerButton(game, panel.transform, "OnClick" + money[i] + "Button", new Vector3(180f * i - 850f, -380f, 0f), 160, 160);
+					SubmitLowerRight(game);
+					PromptButtons(game, game.tutorialObjectsScript.continueGamePanel, nameof(P20_125_GameManager.OnClickContinueGameButton));
 					foreach (GameObject piece in new[] { game.bill1Prefab, game.bill5Prefab, game.coin1Prefab, game.coin5Prefab, game.coin10Prefab, game.coin50Prefab,
 						game.submitButtonObject, game.resetButtonObject })
 						scene.Add(piece, typeof(UI2DSprite));
 				}) },
 			{ typeof(P14_PowerUpDownScriptManager), Of<P14_PowerUpDownScriptManager>((game, scene) =>
 				{
+					PromptButtons(game, game.tutorialConfirmationPanel, nameof(P14_PowerUpDownScriptManager.OnClickYesTutorialButton), nameof(P14_PowerUpDownScriptManager.OnClickNoTutorialButton));
 					game.is_PBNT_171 = true;
 					foreach (GameObject battery in new[] { game.option1BatteryObject, game.option2BatteryObject, game.option3BatteryObject, game.option4BatteryObject })
 						battery.GetComponent<P14_BatteryScript>().isOld171 = true;
@@ -118,6 +164,7 @@ namespace Galrevia.Player
 			{ typeof(P14_BatteryGameManager), Of<P14_BatteryGameManager>((game, scene) =>
 				{
 					game.planetID = "135";
+					PromptButtons(game, game.panel_TutorialConfirm, nameof(P14_BatteryGameManager.Panel_ToTutorial), nameof(P14_BatteryGameManager.Panel_ToGame));
 					game.optionArr = new[] { game.optionA, game.optionB, game.optionC, game.optionD };
 					foreach (GameObject option in game.optionArr)
 					{
@@ -177,6 +224,7 @@ namespace Galrevia.Player
 			{ typeof(P11_GameManagerScript), Of<P11_GameManagerScript>((game, scene) =>
 				{
 					game.planetID = "153";
+					PromptButtons(game, game.panel_TutorialConfirm, nameof(P11_GameManagerScript.Panel_ToTutorial), nameof(P11_GameManagerScript.Panel_ToGame));
 					game.shuffleNumbers = new int[Enum.GetValues(typeof(FoodType)).Length];
 					scene.Burger(game.panelGame.GetComponent<P11_PanelGameScript>(), game.minion, game.spawnPoint, game.gIndicator, game.pIndicator, game.cIndicator);
 				}) },
@@ -191,6 +239,7 @@ namespace Galrevia.Player
 			{ typeof(P17_GameManager_MagicMix), Of<P17_GameManager_MagicMix>((game, scene) =>
 				{
 					game.planetID = "110";
+					PromptButtons(game, game.panel_TutorialConfirm, nameof(P17_GameManager_MagicMix.Panel_ToTutorial), nameof(P17_GameManager_MagicMix.Panel_ToGame));
 					Type[] ball = { typeof(P17_IndividualBallController_MagicMix) };
 					game.Question_BallObj = scene.Pieces("QuestionBall", 6, ball);
 					// The fake balls are found by name (only while active), Fake_Ball1 to Fake_Ball5; the code puts those its
@@ -223,6 +272,8 @@ namespace Galrevia.Player
 					// over a slot on the slot's collider.
 					for (int i = 0; i < 6; i++)
 						game.Question_BallObj[i].transform.localPosition = game.Question_BallObjDefaultPOS[i].transform.localPosition = new Vector3(200f * i - 500f, 300f, 0f);
+					// Submit, shown by its scale once both slots hold a ball, is drawn at the lower right and tapped to SubmitAnsCheck.
+					SubmitLowerRight(game, game.SubmitButton, nameof(P17_GameManager_MagicMix.SubmitAnsCheck));
 					game.AnswerSequence = new GameObject[6];
 					game.Question_ColorCode = new string[6];
 					game.Q_BallValue = new int[6];
@@ -256,11 +307,23 @@ namespace Galrevia.Player
 					game.feedbackAnimationSpriteArray = new Sprite[4];
 					foreach (GameObject food in new[] { game.food12Prefab, game.food13Prefab, game.food14Prefab, game.food15Prefab, game.food21Prefab, game.food31Prefab, game.food41Prefab, game.food51Prefab })
 						scene.Add(food, typeof(UI2DSprite));
+					// The story card's play button, and the tutorial's skip button on its panel, each drawn and tapped to its handler.
+					PromptButtons(game, game.storyCardPanel, nameof(P09_ScriptManager.OnClickStoryPlayGameButton));
+					PromptButtons(game, game.tutorialPanel, nameof(P09_ScriptManager.OnClickSkipTutorialButton));
 				}) },
-			{ typeof(P44_GameManager_231), Of<P44_GameManager_231>((game, scene) => ToyFactoryPlaces(game)) },
-			{ typeof(P44_GameManager_237), Of<P44_GameManager_237>((game, scene) => ToyFactoryPlaces(game)) },
+			{ typeof(P44_GameManager_231), Of<P44_GameManager_231>((game, scene) =>
+				{
+					ToyFactoryPlaces(game);
+					PromptButtons(game, game.tutorialConfirmationPanel, nameof(P44_GameManager_231.OnClickYesTutorialButton), nameof(P44_GameManager_231.OnClickNoTutorialButton));
+				}) },
+			{ typeof(P44_GameManager_237), Of<P44_GameManager_237>((game, scene) =>
+				{
+					ToyFactoryPlaces(game);
+					PromptButtons(game, game.tutorialConfirmationPanel, nameof(P44_GameManager_237.OnClickYesTutorialButton), nameof(P44_GameManager_237.OnClickNoTutorialButton));
+				}) },
 			{ typeof(P26_GameManager_210), Of<P26_GameManager_210>((game, scene) =>
 				{
+					PromptButtons(game, game.tutorialConfirmationPanel, nameof(P26_GameManager_210.OnClickYesTutorialButton), nameof(P26_GameManager_210.OnClickNoTutorialButton));
 					// The sand's seven columns and rows a cell (100 pixels) apart, whose 49 cells the code clones from their prefab
 					// (out of the scene) at its start, the pointer that digs the cells it passes (while the pause panel is folded away).
 					for (int i = 0; i < 7; i++)
@@ -272,6 +335,7 @@ namespace Galrevia.Player
 					game.pauseGamePanel.transform.localScale = Vector3.zero;
 					foreach (GameObject fossil in game.fossilObjectArray.Concat(game.displayFossilObjectArray))
 						scene.Add(fossil, typeof(UI2DSprite));
+					SubmitLowerRight(game);
 				}) },
 			{ typeof(P08_ScriptManager), Of<P08_ScriptManager>((game, scene) =>
 				{
@@ -285,7 +349,11 @@ namespace Galrevia.Player
 					game.timerPerLvl = 90f;
 					scene.Hexcavation(game, game.musicManagerScriptObject, false);
 				}) },
-			{ typeof(P31_GameManager_207), Of<P31_GameManager_207>((game, scene) => { }) },
+			{ typeof(P31_GameManager_207), Of<P31_GameManager_207>((game, scene) =>
+				{
+					PromptButtons(game, game.tutorialConfirmationPanel, nameof(P31_GameManager_207.OnClickYesTutorialButton), nameof(P31_GameManager_207.OnClickNoTutorialButton));
+					SubmitLowerRight(game);
+				}) },
 		};
 
 		static readonly bool ScenesM2CakeDeluxe = AddScene(typeof(P26_ScriptManager_CakeDeluxe), component =>
@@ -295,6 +363,8 @@ namespace Galrevia.Player
 			// initial place. The cake's 25 cells lie in five rows of five by their ids (a two-cell shape spreads right or
 			// down from its lowest), each holding its drop triggers: the whole cell's and its halves'. The feedback waits hidden.
 			P26_ScriptManager_CakeDeluxe cake = (P26_ScriptManager_CakeDeluxe)component;
+			PromptButtons(cake, cake.tutorialConfirmationPanel, nameof(P26_ScriptManager_CakeDeluxe.OnClickYesTutorialButton), nameof(P26_ScriptManager_CakeDeluxe.OnClickNoTutorialButton));
+			SubmitLowerRight(cake);
 			GameObject[] pieces = cake.optionShapeArray.Concat(cake.questionShapeArray).ToArray();
 			for (int i = 0; i < pieces.Length; i++)
 			{
@@ -327,6 +397,21 @@ namespace Galrevia.Player
 		}
 
 		static readonly bool OwnScenesAdded = AddOwnScenes();
+
+		/// <summary>A panel's buttons (a tutorial prompt's: the tutorial's, then the game's), drawn 300 by 120 side by side under it, 500 apart, each tapped to its handler.</summary>
+		static void PromptButtons(MonoBehaviour game, GameObject prompt, params string[] handlers)
+		{
+			for (int i = 0; i < handlers.Length; i++)
+				TappedAt(Child(handlers[i], prompt.transform).gameObject, new Vector3(-250f + 500f * i, -200f, 0f), game, handlers[i]);
+		}
+
+		/// <summary>A button under the parent, named for the game's handler it is tapped to, drawn at the place at its size.</summary>
+		static void HandlerButton(MonoBehaviour game, Transform parent, string handler, Vector3 place, int width, int height)
+		{
+			GameObject button = Child(handler, parent).gameObject;
+			TappedAt(button, place, game, handler);
+			button.GetComponent<UIWidget>().SetDimensions(width, height);
+		}
 
 		/// <summary>P14_BatteryGameManager's options are dragged by NGUI's UIDragDropItem, which drops one into the slot under it.</summary>
 		static readonly bool P14OptionsDropped = LeaveOut(typeof(P14_BatteryButton), typeof(UIDragObject));

@@ -17,7 +17,7 @@ namespace Galrevia.Tests
 			{
 				P15_DigitalGameManager game = GamesM2.Open<P15_DigitalGameManager>(server);
 				Assert.True(game.panel_TutorialConfirm.activeSelf);
-				game.Panel_ToGame();
+				M1Games.TapButton(game.panel_TutorialConfirm, "Panel_ToGame");
 				EngineLoop.Run(1f);
 				Assert.Equal("Half past three", game.lblQuestion.GetComponent<UILabel>().text);
 
@@ -47,7 +47,7 @@ namespace Galrevia.Tests
 			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(151, 2, string.Join(",", Enumerable.Repeat(question, 10)))))
 			{
 				P15_TOGameManager game = GamesM2.Open<P15_TOGameManager>(server);
-				game.Panel_ToGame();
+				M1Games.TapButton(game.panel_TutorialConfirm, "Panel_ToGame");
 				EngineLoop.Run(0.5f);
 				Assert.Equal(new[] { "0", "3", "3", "0", "P", "M" }, game.questionObj.Select(o => o.GetComponent<UILabel>().text));
 
@@ -71,7 +71,7 @@ namespace Galrevia.Tests
 			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(149, 1, string.Join(",", Enumerable.Repeat(question, 10)))))
 			{
 				P15_TTGameManager game = GamesM2.Open<P15_TTGameManager>(server);
-				game.Panel_ToGame();
+				M1Games.TapButton(game.panel_TutorialConfirm, "Panel_ToGame");
 				EngineLoop.Run(0.5f);
 				Assert.Equal(new[] { "0", "9", "0", "0", "a", "m" }, game.questionObj.Select(o => o.GetComponent<UILabel>().text));
 
@@ -101,18 +101,18 @@ namespace Galrevia.Tests
 				game.IncreaseTens();
 				for (int i = 0; i < 4; i++)
 					game.IncreaseOnes();
-				game.SubmitAnswer();
+				GameScene.Tap(game.Submitbutton);
 				EngineLoop.Run(5f);
 				Assert.Equal("1000", game.userscore.text);
 				Assert.Equal("16", game.questionlabel.text);
-				game.SubmitAnswer();
+				GameScene.Tap(game.Submitbutton);
 				EngineLoop.Run(5.5f);
 				Assert.True(game.object_CardWrong.activeSelf);
 				Assert.Equal("20", game.Tens.text + game.Ones.text);
 				for (int question = 0; question < 3; question++)
 				{
 					EngineLoop.Run(1f);
-					game.SubmitAnswer();
+					GameScene.Tap(game.Submitbutton);
 					EngineLoop.Run(5.5f);
 				}
 				EngineLoop.Run(1f);
@@ -129,7 +129,7 @@ namespace Galrevia.Tests
 			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(225, 2, questions)))
 			{
 				P32_ScriptManager game = GamesM2.Open<P32_ScriptManager>(server);
-				game.OnClickNoTutorialButton();
+				M1Games.TapButton(game.tutorialConfirmationPanel, "OnClickNoTutorialButton");
 				EngineLoop.Run(3.5f);
 				Assert.Equal("(7, 8)", game.questionLabelObject.GetComponent<UILabel>().text);
 
@@ -170,7 +170,7 @@ namespace Galrevia.Tests
 			{
 				P34_ScriptManager_209 game = GamesM2.Open<P34_ScriptManager_209>(server);
 				Assert.True(game.tutorialConfirmationPanel.activeSelf);
-				game.OnClickNoTutorialButton();
+				M1Games.TapButton(game.tutorialConfirmationPanel, "OnClickNoTutorialButton");
 				P34_SlideObjectScript[] options = game.optionObjectArray.Select(o => o.GetComponent<P34_SlideObjectScript>()).ToArray();
 				Assert.Equal("2", options[0].denomenatorLabelObject.GetComponent<UILabel>().text);
 
@@ -199,22 +199,23 @@ namespace Galrevia.Tests
 			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(216, 1, questions)))
 			{
 				P37_GameManager_216 game = GamesM2.Open<P37_GameManager_216>(server);
-				game.OnClickNoTutorialButton();
+				M1Games.TapButton(game.tutorialConfirmationPanel, "OnClickNoTutorialButton");
 				Assert.Equal("180 zm", game.questionTargetLabelObject.GetComponent<UILabel>().text);
 
-				game.OnClickTimeMeterButton();
-				game.OnClickAddMinute1Button();
+				// The time button, the meter's add buttons and submit tapped where each is drawn.
+				GameScene.Tap(game.timeButtonObject);
+				M1Games.TapButton(game.timeObjectsPanel, "OnClickAddMinute1Button");
 				for (int i = 0; i < 3; i++)
-					game.OnClickAddSecond10Button();
-				game.OnClickSubmitButton();
+					M1Games.TapButton(game.timeObjectsPanel, "OnClickAddSecond10Button");
+				GameScene.Tap(game.submitButtonObject);
 				EngineLoop.Run(3.5f);
 				Assert.True(game.pFeedbackObject.activeSelf);
 				EngineLoop.Run(3f);
 				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
 				for (int question = 0; question < 4; question++)
 				{
-					game.OnClickTimeMeterButton();
-					game.OnClickSubmitButton();
+					GameScene.Tap(game.timeButtonObject);
+					GameScene.Tap(game.submitButtonObject);
 					EngineLoop.Run(3.5f);
 					Assert.True(game.nFeedbackObject.activeSelf);
 					EngineLoop.Run(3f);
@@ -232,7 +233,7 @@ namespace Galrevia.Tests
 			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(239, 1, questions)))
 			{
 				P34_GameManager_239 game = GamesM2.Open<P34_GameManager_239>(server);
-				game.OnClickNoTutorialButton();
+				M1Games.TapButton(game.tutorialConfirmationPanel, "OnClickNoTutorialButton");
 				Assert.Equal("1000g", game.questionRightLabelObject.GetComponent<UILabel>().text);
 				P34_OptionScript[] options = game.optionObjectArray.Select(o => o.GetComponent<P34_OptionScript>()).ToArray();
 				Assert.Equal("1:1000", options[0].valueLabelObject.GetComponent<UILabel>().text);
@@ -261,14 +262,14 @@ namespace Galrevia.Tests
 			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(157, 1, questions)))
 			{
 				P02_SpaceTaxiNoTimer_ScriptManager game = GamesM2.Open<P02_SpaceTaxiNoTimer_ScriptManager>(server);
-				game.OnClickNoTutorialButton();
+				M1Games.TapButton(game.tutorialConfirmationPanel, "OnClickNoTutorialButton");
 				EngineLoop.Run(1f);
 				Assert.Equal("5", game.questionLabelObject.GetComponent<UILabel>().text);
 
 				game.cardObjectArray[0].GetComponent<P02_NumberCardScript>().OnClickCard();
 				game.cardObjectArray[1].GetComponent<P02_NumberCardScript>().OnClickCard();
 				Assert.True(game.passangerObjectArray[1].activeSelf);
-				game.OnClickSubmitButton();
+				GameScene.Tap(game.submitButtonObject);
 				EngineLoop.Run(1f);
 				Assert.True(game.pFeedbackCardObject.activeSelf);
 				EngineLoop.Run(3f);
@@ -276,7 +277,7 @@ namespace Galrevia.Tests
 				for (int question = 0; question < 4; question++)
 				{
 					game.cardObjectArray[2].GetComponent<P02_NumberCardScript>().OnClickCard();
-					game.OnClickSubmitButton();
+					GameScene.Tap(game.submitButtonObject);
 					EngineLoop.Run(1f);
 					Assert.True(game.nFeedbackCardObject.activeSelf);
 					EngineLoop.Run(3f);
@@ -297,41 +298,43 @@ namespace Galrevia.Tests
 			{
 				P20_125_GameManager game = GamesM2.Open<P20_125_GameManager>(server);
 				// The tutorial's own 0.90: 50 alone is told to try again, 50 and four 10s are praised and go on to the round.
-				game.OnClickYesTutorialButton();
+				M1Games.TapButton(game.tutorialConfirmationPanel, "OnClickYesTutorialButton");
 				EngineLoop.Run(0.5f);
+				// The money's buttons, submit and the tutorial's continue button tapped where each is drawn.
+				void Pay(string money) => M1Games.TapButton(game.billAndCoinButtonsParent, "OnClick" + money + "Button");
 				UILabel tutorialLabel = game.tutorialObjectsScript.tutorialLabelObject.GetComponent<UILabel>();
 				Assert.Equal(new[] { "0.90", "Read the question and form the correct amount of money." }, new[] { game.questionLabelObject.GetComponent<UILabel>().text, tutorialLabel.text });
-				game.OnClickCoin50Button();
-				game.OnClickSubmitButton();
+				Pay("Coin50");
+				GameScene.Tap(game.submitButtonObject);
 				EngineLoop.Run(0.5f);
 				Assert.Equal("That's not right. Try again.", tutorialLabel.text);
 				EngineLoop.Run(2f);
 				Assert.Equal("0", game.coin50IndicatorLabelObject.GetComponent<UILabel>().text);
-				game.OnClickCoin50Button();
+				Pay("Coin50");
 				for (int coin = 0; coin < 4; coin++)
-					game.OnClickCoin10Button();
-				game.OnClickSubmitButton();
+					Pay("Coin10");
+				GameScene.Tap(game.submitButtonObject);
 				EngineLoop.Run(0.5f);
 				Assert.True(game.tutorialObjectsScript.continueGamePanel.activeSelf);
 				Assert.StartsWith("Well done", game.tutorialObjectsScript.continueGameLabelObject.GetComponent<UILabel>().text);
-				game.OnClickContinueGameButton();
+				M1Games.TapButton(game.tutorialObjectsScript.continueGamePanel, "OnClickContinueGameButton");
 				Assert.False(game.tutorialObjectsScript.mainParent.activeSelf);
 				Assert.Equal("$1.25", game.questionLabelObject.GetComponent<UILabel>().text);
 
-				game.OnClickBill1Button();
-				game.OnClickCoin10Button();
-				game.OnClickCoin10Button();
-				game.OnClickCoin5Button();
+				Pay("Bill1");
+				Pay("Coin10");
+				Pay("Coin10");
+				Pay("Coin5");
 				Assert.Equal("2", game.coin10IndicatorLabelObject.GetComponent<UILabel>().text);
-				game.OnClickSubmitButton();
+				GameScene.Tap(game.submitButtonObject);
 				EngineLoop.Run(2.5f);
 				Assert.True(game.pFeedbackCardObject.activeSelf);
 				EngineLoop.Run(2.5f);
 				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
 				for (int question = 0; question < 4; question++)
 				{
-					game.OnClickCoin50Button();
-					game.OnClickSubmitButton();
+					Pay("Coin50");
+					GameScene.Tap(game.submitButtonObject);
 					EngineLoop.Run(0.5f);
 					Assert.True(game.nFeedbackCardObject.activeSelf);
 					EngineLoop.Run(3f);
@@ -349,7 +352,7 @@ namespace Galrevia.Tests
 			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(171, 1, questions)))
 			{
 				P14_PowerUpDownScriptManager game = GamesM2.Open<P14_PowerUpDownScriptManager>(server);
-				game.OnClickNoTutorialButton();
+				M1Games.TapButton(game.tutorialConfirmationPanel, "OnClickNoTutorialButton");
 				EngineLoop.Run(1f);
 				P14_BatteryScript[] options = new[] { game.option1BatteryObject, game.option2BatteryObject, game.option3BatteryObject, game.option4BatteryObject }
 					.Select(o => o.GetComponent<P14_BatteryScript>()).ToArray();
@@ -379,7 +382,7 @@ namespace Galrevia.Tests
 			{
 				P14_BatteryGameManager game = GamesM2.Open<P14_BatteryGameManager>(server);
 				Assert.True(game.panel_TutorialConfirm.activeSelf);
-				game.Panel_ToGame();
+				M1Games.TapButton(game.panel_TutorialConfirm, "Panel_ToGame");
 				EngineLoop.Run(1.5f);
 				// Each battery's scale buttons tapped where drawn, up twice and down once: 1/2 shown as 2/4, 1/4 as 2/8.
 				foreach (GameObject button in new[] { game.leftScaleHighButtonObject, game.leftScaleHighButtonObject, game.leftScaleSmallButtonObject,
@@ -416,7 +419,7 @@ namespace Galrevia.Tests
 			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(153, 1, questions)))
 			{
 				P11_GameManagerScript game = GamesM2.Open<P11_GameManagerScript>(server);
-				game.Panel_ToGame();
+				M1Games.TapButton(game.panel_TutorialConfirm, "Panel_ToGame");
 				EngineLoop.Run(1f);
 				Assert.Equal("2:1", game.questionObj.GetComponent<UILabel>().text);
 
@@ -497,7 +500,7 @@ namespace Galrevia.Tests
 				Assert.True(game.panel_TutorialConfirm.activeSelf);
 				// Shared for the holidays: the balls wear their overlays and the god its Santa art.
 				Assert.True(game.Question_BallObj.All(ball => ball.transform.GetChild(4).gameObject.activeSelf) && game.GodManager.transform.GetChild(1).GetComponent<UI2DSprite>().sprite2D != null);
-				game.Panel_ToGame();
+				M1Games.TapButton(game.panel_TutorialConfirm, "Panel_ToGame");
 				Assert.Equal("50", game.Question_BallObj[4].transform.GetChild(0).GetComponent<UILabel>().text);
 				// The pool's six balls, each pressed where it is drawn (no spare ball under them).
 				Assert.Equal(6, GameScene.PressedWhereDrawn());
@@ -508,7 +511,7 @@ namespace Galrevia.Tests
 					GameScene.DragOver(game.Question_BallObj[question == 0 ? 5 : 4], game.AnswerSlot[1]);
 					EngineLoop.Run(0.5f);
 					Assert.Equal(Vector3.one, game.SubmitButton.transform.localScale);
-					game.SubmitAnsCheck();
+					GameScene.Tap(game.SubmitButton);
 					Assert.Equal(question == 0 ? 3 : 4, game.Special_Feedback.GetComponent<Animator>().GetInteger("FeedBackAnim"));
 					EngineLoop.Run(6f);
 				}
@@ -524,8 +527,8 @@ namespace Galrevia.Tests
 			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(113, 1, questions)))
 			{
 				P09_ScriptManager game = GamesM2.Open<P09_ScriptManager>(server);
-				game.OnClickStoryPlayGameButton();
-				game.OnClickSkipTutorialButton();
+				M1Games.TapButton(game.storyCardPanel, "OnClickStoryPlayGameButton");
+				M1Games.TapButton(game.tutorialPanel, "OnClickSkipTutorialButton");
 				EngineLoop.Run(2.5f);
 				Assert.Equal(2, GameObject.FindGameObjectsWithTag("Ten").Length);
 				Assert.Equal(9, game.foodSlotsParent.transform.childCount);
@@ -551,7 +554,7 @@ namespace Galrevia.Tests
 			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(231, 1, questions)))
 			{
 				P44_GameManager_231 game = GamesM2.Open<P44_GameManager_231>(server);
-				game.OnClickNoTutorialButton();
+				M1Games.TapButton(game.tutorialConfirmationPanel, "OnClickNoTutorialButton");
 				EngineLoop.Run(3f);
 				Assert.Equal("2", game.questionObject1.GetComponent<P44_QuestionSlotScript>().valueLabelObject.GetComponent<UILabel>().text);
 
@@ -570,7 +573,7 @@ namespace Galrevia.Tests
 			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(237, 1, questions)))
 			{
 				P44_GameManager_237 game = GamesM2.Open<P44_GameManager_237>(server);
-				game.OnClickNoTutorialButton();
+				M1Games.TapButton(game.tutorialConfirmationPanel, "OnClickNoTutorialButton");
 				EngineLoop.Run(3f);
 				Assert.Equal("12 in", game.questionObject2.GetComponent<P44_QuestionSlotScript>().valueLabelObject.GetComponent<UILabel>().text);
 
@@ -589,7 +592,7 @@ namespace Galrevia.Tests
 			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(210, 1, questions)))
 			{
 				P26_GameManager_210 game = GamesM2.Open<P26_GameManager_210>(server);
-				game.OnClickNoTutorialButton();
+				M1Games.TapButton(game.tutorialConfirmationPanel, "OnClickNoTutorialButton");
 				EngineLoop.Run(1f);
 
 				for (int question = 0; question < 5; question++)
@@ -601,7 +604,7 @@ namespace Galrevia.Tests
 					game.sliderObject.GetComponent<UISlider>().value = question == 0 ? 2 / 30f : 1 / 30f;
 					EngineLoop.Run(0.5f);
 					Assert.Equal(question == 0 ? "2" : "1", game.userFossilAreaLabelObject.GetComponent<UILabel>().text);
-					game.OnClickSubmitButton();
+					GameScene.Tap(game.submitButtonObject);
 					EngineLoop.Run(5f);
 					Assert.True((question == 0 ? game.pFeedbackObject : game.nTooLessFeedbackObject).activeSelf);
 					EngineLoop.Run(3f);
@@ -637,12 +640,12 @@ namespace Galrevia.Tests
 			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(207, 1, questions)))
 			{
 				P31_GameManager_207 game = GamesM2.Open<P31_GameManager_207>(server);
-				game.OnClickNoTutorialButton();
+				M1Games.TapButton(game.tutorialConfirmationPanel, "OnClickNoTutorialButton");
 				EngineLoop.Run(1f);
 
 				for (int question = 0; question < 5; question++)
 				{
-					game.OnClickSubmitButton();
+					GameScene.Tap(game.submitButtonObject);
 					EngineLoop.Run(1f);
 					Assert.True((question == 0 ? game.pFeedbackObject : game.nFeedbackObject).activeSelf);
 					EngineLoop.Run(2f);
@@ -661,7 +664,7 @@ namespace Galrevia.Tests
 			{
 				P26_ScriptManager_CakeDeluxe game = GamesM2.Open<P26_ScriptManager_CakeDeluxe>(server);
 				Assert.True(game.tutorialConfirmationPanel.activeSelf);
-				game.OnClickNoTutorialButton();
+				M1Games.TapButton(game.tutorialConfirmationPanel, "OnClickNoTutorialButton");
 				EngineLoop.Run(0.5f);
 				bool decorated = false;
 				for (int cake = 0; cake < 5; cake++)
@@ -679,7 +682,7 @@ namespace Galrevia.Tests
 					}
 					for (int i = 0; decorate && i < 2; i++)
 						GameScene.DragOver(pieces[i].gameObject, cells[i][0].wholeGridCollider, cells[i].Select(cell => cell.wholeGridCollider).ToArray());
-					game.OnClickSubmitButton();
+					GameScene.Tap(game.submitButtonObject);
 					EngineLoop.Run(1.5f);
 					Assert.Equal(decorate, game.pFeedbackObject.activeSelf);
 					Assert.Equal(!decorate, game.nFeedbackObject.activeSelf);
