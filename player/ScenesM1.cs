@@ -213,14 +213,19 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManagerP_Hex), component =>
 			{
-				// The board: a hexagon for each digit, sign and "=", each handing its character to the game, its
-				// selection mark hidden until it is selected.
+				// The board: a hexagon for each digit, sign and "=", each handing its character to the game when pressed, its
+				// selection mark hidden until it is selected; five a row in three rows 220 apart, each drawn 180 across on
+				// its own collider.
 				Furnish(component);
-				foreach (char symbol in "0123456789+-*/=")
+				string symbols = "0123456789+-*/=";
+				for (int i = 0; i < symbols.Length; i++)
 				{
-					HexScript hex = (HexScript)Create(typeof(HexScript), "Hex" + symbol, component.transform, new List<Component> { component },
-						"myName", symbol.ToString(), "gameManager", component);
+					HexScript hex = (HexScript)Create(typeof(HexScript), "Hex" + symbols[i], component.transform, new List<Component> { component },
+						"myName", symbols[i].ToString(), "gameManager", component);
 					hex.selectedObject.SetActive(false);
+					hex.transform.localPosition = new Vector3(220f * (i % 5 - 2), 280f - 220f * (i / 5), 0f);
+					Need(hex.gameObject, typeof(UISprite), typeof(BoxCollider));
+					hex.GetComponent<UISprite>().SetDimensions(180, 180);
 				}
 				// Submit, which no field names, at the lower right.
 				TappedAt(Child("SubmitButton", component.transform).gameObject, new Vector3(650f, -380f, 0f), (MonoBehaviour)component, nameof(GameManagerP_Hex.submit));

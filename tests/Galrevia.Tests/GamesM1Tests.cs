@@ -14,10 +14,11 @@ namespace Galrevia.Tests
 		public void HexSumIsJudgedOnSubmit()
 		{
 			GameManagerP_Hex game = M1Games.Open<GameManagerP_Hex>();
+			// Each hexagon of the sum pressed where it is drawn, at a user's aim off its centre.
 			void Tap(string symbols)
 			{
 				foreach (char symbol in symbols)
-					game.GetComponentsInChildren<HexScript>().First(hex => hex.myName == symbol.ToString()).SendMessage("OnPress", true);
+					GameScene.Tap(game.GetComponentsInChildren<HexScript>().First(hex => hex.myName == symbol.ToString()).gameObject, 0f, GameScene.OffCentre);
 			}
 			Tap("2+3=5");
 			Assert.Equal("2+3=5", M1Games.Text(game.lblSumStr));
@@ -132,7 +133,7 @@ namespace Galrevia.Tests
 				GameManagerP18 game = M1Games.Open<GameManagerP18>(false, 0f);
 				M1Games.Loaded(game.panelLoading);
 				// The prompt's tutorial button tapped where it is drawn.
-				GameScene.Tap(game.panel_TutorialConfirm.GetComponentsInChildren<UIButton>().Single(button => button.onClick.Any(call => call.methodName == "Panel_ToTutorial")).gameObject, 0f, GameScene.OffCentre);
+				M1Games.TapButton(game.panel_TutorialConfirm, nameof(GameManagerP18.Panel_ToTutorial));
 				Assert.Equal("Fly 3 from 0", M1Games.Text(game.lblQuestion));
 				Assert.True(game.list_TutorialSteps[0].activeSelf);
 				PanelFeedbackScript feedback = game.panelFeedback2.GetComponent<PanelFeedbackScript>();
