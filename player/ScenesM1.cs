@@ -420,10 +420,12 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_CorrectCollector1), component =>
 			{
 				// Ten amber shapes, a minute on the speed timer; the result page hidden until shown; the tutorial prompt's two
-				// buttons drawn apart.
+				// buttons drawn apart; the true and false buttons apart at the bottom, tapped to answer.
 				GameManager_CorrectCollector1 game = (GameManager_CorrectCollector1)component;
 				Furnish(game);
 				TutorialPrompt(game, game.panel_TutorialConfirm, nameof(GameManager_CorrectCollector1.Panel_ToTutorial), nameof(GameManager_CorrectCollector1.Panel_ToGame));
+				TappedAt(game.object_ButtonTrue, new Vector3(-300f, -380f, 0f), game, nameof(GameManager_CorrectCollector1.Answer_True));
+				TappedAt(game.object_ButtonFalse, new Vector3(300f, -380f, 0f), game, nameof(GameManager_CorrectCollector1.Answer_False));
 				while (game.list_AmberQuestionSprite.Count < 10)
 					game.list_AmberQuestionSprite.Add(new Sprite());
 				game.float_TimerDuration = 60f;

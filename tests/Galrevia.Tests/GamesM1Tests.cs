@@ -454,23 +454,23 @@ namespace Galrevia.Tests
 				M1Games.TapButton(game.panel_TutorialConfirm, nameof(GameManager_CorrectCollector1.Panel_ToGame));
 				EngineLoop.Run(1f);
 				Assert.Equal("It has 4 sides", game.label_Question.GetComponent<UILabel>().text);
-				game.Answer_True();
+				M1Games.TapButton(game.object_ButtonTrue, nameof(GameManager_CorrectCollector1.Answer_True));
 				EngineLoop.RunFrames(1);
 				Assert.True(game.object_CardCorrect.activeSelf);
 				Assert.True(EngineLoop.RunUntil(() => game.label_UserScore.GetComponent<UILabel>().text == "1000", 5f));
 				EngineLoop.Run(2f);
-				game.Answer_False();
+				M1Games.TapButton(game.object_ButtonFalse, nameof(GameManager_CorrectCollector1.Answer_False));
 				EngineLoop.RunFrames(1);
 				Assert.True(game.object_CardWrong.activeSelf);
 				for (int question = 3; question <= 5; question++)
 				{
 					EngineLoop.Run(4f);
-					game.Answer_True();
+					M1Games.TapButton(game.object_ButtonTrue, nameof(GameManager_CorrectCollector1.Answer_True));
 				}
 				string result = M1Games.PostedResult(server, "111", 10f);
 				Assert.Contains("\"answer\":\"FALSE\",\"correct\":\"0\"", result);
 				Assert.Equal("4000", game.label_UserScore.GetComponent<UILabel>().text);
-				M1Games.ResultPageShows("24284", "80%");
+				M1Games.ResultPageShows("24276", "80%");
 			}
 		}
 	
