@@ -370,11 +370,20 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_TellingTime), component =>
 			{
-				// Four clocks to pick from; the tutorial prompt's two buttons drawn apart; submit at the lower right, below the
-				// screen until the code raises it (300 up) to show it; the tutorial's steps that wait on it with submit down go on
-				// by their own buttons.
+				// Four clocks to pick from, in a row 440 apart across the screen's middle, above the tutorial prompt's buttons,
+				// each drawn 200 across and tapped to its TapClock handler, the one picked brought up above them; the tutorial
+				// prompt's two buttons drawn apart; submit at the lower right, below the screen until the code raises it (300 up)
+				// to show it; the tutorial's steps that wait on it with submit down go on by their own buttons.
 				GameManager_TellingTime game = (GameManager_TellingTime)component;
 				Sized(game, 4, "objectClock");
+				for (int i = 0; i < game.objectClock.Length; i++)
+				{
+					ObjectClock_TellingTime clock = game.objectClock[i];
+					clock.transform.localPosition = new Vector3(440f * i - 660f, -20f, 0f);
+					clock.moveToPositionOnSelect = new Vector3(0f, 330f, 0f);
+					N1Need<UISprite>(clock.gameObject).SetDimensions(200, 200);
+					Tapped(clock.gameObject, game, "TapClock" + (i + 1));
+				}
 				HiddenUntilShown(game, "objectTutorialStep", "panelFeedback");
 				TutorialPrompt(game, game.panelTutorial, nameof(GameManager_TellingTime.TutorialYes), nameof(GameManager_TellingTime.TutorialNo));
 				TappedAt(game.objectButtonSubmit, new Vector3(650f, -680f, 0f), game, nameof(GameManager_TellingTime.TapSubmit));

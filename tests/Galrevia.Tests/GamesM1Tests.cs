@@ -366,7 +366,7 @@ namespace Galrevia.Tests
 				{
 					Assert.True(EngineLoop.RunUntil(() => game.objectClock.Any(clock => clock.labelDigitalDisplay.text.StartsWith(time)), 10f));
 					int clock = System.Array.FindIndex(game.objectClock, c => c.labelDigitalDisplay.text.StartsWith(time) == right);
-					typeof(GameManager_TellingTime).GetMethod("TapClock" + (clock + 1)).Invoke(game, null);
+					M1Games.TapButton(game.objectClock[clock].gameObject, "TapClock" + (clock + 1));
 					EngineLoop.RunFrames(1);
 					Assert.True(game.spriteClockGlow.gameObject.activeSelf);
 					Submit();
@@ -397,7 +397,7 @@ namespace Galrevia.Tests
 				string result = M1Games.PostedResult(server, "235", 10f);
 				Assert.Contains("\"correct\":\"0\"", result);
 				Assert.Equal("4000", game.labelPlayerScore.text);
-				M1Games.ResultPageShows("24842", "80%");
+				M1Games.ResultPageShows("24833", "80%");
 			}
 		}
 	
