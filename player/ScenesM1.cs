@@ -17,12 +17,22 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_DatalienFactory), FactoryFloor)
 			&& AddScene(typeof(GameManager_DatalienSpy), component =>
 			{
-				// Three guards of heights 0 to 2 with their highlights and shapes.
+				// Three guards of heights 0 to 2 with their highlights and shapes; the guards line up in three places 400 apart
+				// above the screen's middle, each place's selectable highlight drawn there at a guard's size, tapped to its
+				// TapOnHeight handler.
 				Furnish(component);
 				GameManager_DatalienSpy game = (GameManager_DatalienSpy)component;
 				N1FillArrays(game, 3);
+				game.objectHeightsFirstPosition = new Vector3(-400f, 150f, 0f);
+				game.objectHeightsOtherPositionOffset = new Vector3(400f, 0f, 0f);
 				for (int i = 0; i < 3; i++)
+				{
 					game.listObjectHeights[i].objectHeight = i;
+					UI2DSprite place = game.listObjectHeightsHighlightSelectable[i];
+					place.transform.localPosition = game.objectHeightsFirstPosition + game.objectHeightsOtherPositionOffset * i;
+					place.SetDimensions(300, 300);
+					Tapped(place.gameObject, game, "TapOnHeight" + (i + 1));
+				}
 				HiddenUntilShown(game, "panelFeedback");
 				// The tutorial prompt's two buttons drawn apart; submit at the lower right.
 				TutorialPrompt(game, game.panelTutorial, nameof(GameManager_DatalienSpy.TutorialYes), nameof(GameManager_DatalienSpy.TutorialNo));

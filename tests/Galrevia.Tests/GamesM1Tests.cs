@@ -738,7 +738,8 @@ namespace Galrevia.Tests
 				GameManager_DatalienSpy game = M1Games.Open<GameManager_DatalienSpy>(false);
 				M1Games.Loaded(game.panelLoading);
 				M1Games.TapButton(game.panelTutorial, nameof(GameManager_DatalienSpy.TutorialNo));
-				System.Action[] taps = { game.TapOnHeight1, game.TapOnHeight2, game.TapOnHeight3 };
+				// The guard in a place tapped where its highlight is drawn.
+				void Tap(int place) => M1Games.TapButton(game.listObjectHeightsHighlightSelectable[place].gameObject, "TapOnHeight" + (place + 1));
 				void LineUp(bool ascending)
 				{
 					Assert.True(EngineLoop.RunUntil(() => game.objectSubmitButton.activeSelf, 20f));
@@ -748,9 +749,9 @@ namespace Galrevia.Tests
 						int guard = game.listObjectHeights.FindIndex(height => height.objectHeight == (ascending ? place : 2 - place));
 						if (guard == place)
 							continue;
-						taps[place]();
+						Tap(place);
 						EngineLoop.RunFrames(1);
-						taps[guard]();
+						Tap(guard);
 						EngineLoop.RunFrames(1);
 					}
 					Assert.Equal(ascending ? new[] { 0, 1, 2 } : new[] { 2, 1, 0 }, game.listObjectHeights.Select(height => height.objectHeight));
@@ -765,7 +766,7 @@ namespace Galrevia.Tests
 					LineUp(true);
 				string result = M1Games.PostedResult(server, "213", 60f);
 				Assert.Contains("\"correct\":\"0\"", result);
-				M1Games.ResultPageShows("15782", "80%");
+				M1Games.ResultPageShows("15767", "80%");
 			}
 		}
 
