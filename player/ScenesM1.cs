@@ -369,9 +369,20 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_DatalienMission), component =>
 			{
 				// The tutorial prompt's two buttons drawn apart; in the question window, the button that lengthens the case
-				// (its right arrow) above submit at the lower right; the tutorial's last step goes on by its own button.
+				// (its right arrow) above submit at the lower right; the tutorial's last step goes on by its own button. The
+				// case is dragged by NGUI's drag of its collision part (drawn at the case's size; the code turns it off once the
+				// answer is in), whose press and release go to the game's DragCaseOn and DragCaseOff; the agent hangs at the
+				// screen's top (each round lowers it from 500 above there, past where its climb back up ends), the objective
+				// the answer's steps of 60 below the case at the middle.
 				GameManager_DatalienMission game = (GameManager_DatalienMission)component;
 				Furnish(game);
+				game.objectCharacter.transform.localPosition = new Vector3(0f, 520f, 0f);
+				game.objectCaseSnapInitial = new Vector3(0f, -60f, 0f);
+				game.objectCaseSnapPerOther = new Vector3(0f, -60f, 0f);
+				GameObject collision = game.objectCase.collision;
+				collision.AddComponent<BoxCollider>().size = new Vector3(game.objectCase.spriteRenderer.width, game.objectCase.spriteRenderer.height, 0f);
+				collision.AddComponent<UIDragObject>().target = game.objectCase.transform;
+				Held(collision, game, nameof(GameManager_DatalienMission.DragCaseOn), nameof(GameManager_DatalienMission.DragCaseOff));
 				HiddenUntilShown(game, "objectTutorialStep", "panelFeedback");
 				TutorialPrompt(game, game.panelTutorial, nameof(GameManager_DatalienMission.TutorialYes), nameof(GameManager_DatalienMission.TutorialNo));
 				TappedAt(Child("RightArrow", game.objectCurrentQuestionWindow.transform).gameObject, new Vector3(650f, -200f, 0f), game, nameof(GameManager_DatalienMission.TapOnRight));

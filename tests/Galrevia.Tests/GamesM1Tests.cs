@@ -324,9 +324,10 @@ namespace Galrevia.Tests
 				}
 				M1Games.TapButton(game.panelTutorial, nameof(GameManager_DatalienMission.TutorialYes));
 				EngineLoop.Run(0.5f);
-				game.DragCaseOn();
-				EngineLoop.RunFrames(1);
-				game.DragCaseOff();
+				// The tutorial's first step: the case pressed where it is drawn and dragged halfway down to the objective.
+				Assert.True(game.objectTutorialStep[0].activeSelf);
+				GameScene.DragThrough(game.objectCase.collision, game.spriteObjective.gameObject, 0.5f, Vector2.zero);
+				Assert.True(game.objectTutorialStep[1].activeSelf);
 				Answer(3);
 				Assert.True(EngineLoop.RunUntil(() => game.objectTutorialStep[3].activeSelf, 10f));
 				M1Games.TapButton(game.objectTutorialStep[3], nameof(GameManager_DatalienMission.SubmitAnswer));
@@ -344,7 +345,7 @@ namespace Galrevia.Tests
 					Answer(3);
 				string result = M1Games.PostedResult(server, "215", 10f);
 				Assert.Contains("\"answer\":\"4\",\"correct\":\"0\"", result);
-				M1Games.ResultPageShows("20306", "80%");
+				M1Games.ResultPageShows("20285", "80%");
 			}
 		}
 	
