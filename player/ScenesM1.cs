@@ -485,9 +485,20 @@ namespace Galrevia.Player
 						Wire(controller, 1, cells);
 						cell.SetActive(true);
 					}
-				Create(typeof(GameManagerP10_Bridge), null, game.transform, new List<Component> { game });
+				GameManagerP10_Bridge bridge = (GameManagerP10_Bridge)Create(typeof(GameManagerP10_Bridge), null, game.transform, new List<Component> { game });
 				// Submit (OK) at the lower right, on the box the code turns off while a round is judged.
 				TappedAt(game.btnOK, new Vector3(650f, -380f, 0f), game, nameof(GameManagerP10.submit));
+				// The tutorial prompt, hidden until the questions are in, holds its two buttons drawn apart: the tutorial animation's
+				// (through the bridge) and the game's. The animation's next, replay and exit buttons (the sprites its code makes
+				// buttons of, with colliders sized to them) are drawn in a row below its middle.
+				TutorialPrompt(game, game.panel_TutorialConfirm, nameof(GameManagerP10_Bridge.ShowTutorialAnimation), nameof(GameManagerP10.Panel_ToGame), bridge);
+				game.panel_TutorialConfirm.SetActive(false);
+				Transform[] buttons = bridge.tutorialAnimationRef.GetComponentsInChildren<Transform>(true).Where(part => part.name.EndsWith("(Sprite)")).ToArray();
+				for (int i = 0; i < buttons.Length; i++)
+				{
+					buttons[i].localPosition = new Vector3(400f * i - 400f, -300f, 0f);
+					N1Need<UISprite>(buttons[i].gameObject).SetDimensions(240, 120);
+				}
 			})
 			&& AddScene(typeof(GameManagerP07), component =>
 			{
@@ -586,10 +597,10 @@ namespace Galrevia.Player
 		}
 
 		/// <summary>A tutorial prompt's two buttons in its panel, drawn apart below its middle: the tutorial's on the left, the
-		/// game's (the tutorial skipped) on the right, each tapped to its handler.</summary>
-		static void TutorialPrompt(MonoBehaviour game, GameObject panel, string tutorial, string skip)
+		/// game's (the tutorial skipped) on the right, each tapped to its handler (the tutorial's on the part given, else the game).</summary>
+		static void TutorialPrompt(MonoBehaviour game, GameObject panel, string tutorial, string skip, MonoBehaviour tutorialPart = null)
 		{
-			TappedAt(Child(tutorial, panel.transform).gameObject, new Vector3(-250f, -200f, 0f), game, tutorial);
+			TappedAt(Child(tutorial, panel.transform).gameObject, new Vector3(-250f, -200f, 0f), tutorialPart ?? game, tutorial);
 			TappedAt(Child(skip, panel.transform).gameObject, new Vector3(250f, -200f, 0f), game, skip);
 		}
 

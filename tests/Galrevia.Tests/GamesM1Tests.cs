@@ -485,10 +485,11 @@ namespace Galrevia.Tests
 				GameManagerP10_Bridge bridge = game.GetComponentInChildren<GameManagerP10_Bridge>();
 				M1Games.Loaded(game.panelLoading);
 				Assert.True(game.panel_TutorialConfirm.activeSelf);
-				bridge.ShowTutorialAnimation();
+				// The prompt's tutorial button, then the animation's next and exit buttons, tapped where they are drawn.
+				M1Games.TapButton(game.panel_TutorialConfirm, nameof(GameManagerP10_Bridge.ShowTutorialAnimation));
 				Assert.False(game.panel_TutorialConfirm.activeSelf);
-				bridge.tutorialAnimationRef.ClickToNextStep();
-				bridge.tutorialAnimationRef.ClickToExitTutorial();
+				M1Games.TapButton(bridge.tutorialAnimationRef.gameObject, nameof(GameTutorialAnimation.ClickToNextStep));
+				M1Games.TapButton(bridge.tutorialAnimationRef.gameObject, nameof(GameTutorialAnimation.ClickToExitTutorial));
 				Assert.Equal("Make 23", M1Games.Text(game.lblQuestion));
 				// Taps the three tens in play, or two and holds the third till it splits into ones, three of which are tapped.
 				void Collect(bool split)
@@ -520,7 +521,7 @@ namespace Galrevia.Tests
 				}
 				string result = M1Games.PostedResult(server, "10", 10f);
 				Assert.Contains("\"answer\":\"30\",\"correct\":\"0\"", result);
-				M1Games.ResultPageShows("23120", "80%");
+				M1Games.ResultPageShows("23115", "80%");
 			}
 		}
 	
