@@ -17,12 +17,22 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_DatalienFactory), FactoryFloor)
 			&& AddScene(typeof(GameManager_DatalienSpy), component =>
 			{
-				// Three guards of heights 0 to 2 with their highlights and shapes.
+				// Three guards of heights 0 to 2 with their highlights and shapes; the guards line up in three places 400 apart
+				// above the screen's middle, each place's selectable highlight drawn there at a guard's size, tapped to its
+				// TapOnHeight handler.
 				Furnish(component);
 				GameManager_DatalienSpy game = (GameManager_DatalienSpy)component;
 				N1FillArrays(game, 3);
+				game.objectHeightsFirstPosition = new Vector3(-400f, 150f, 0f);
+				game.objectHeightsOtherPositionOffset = new Vector3(400f, 0f, 0f);
 				for (int i = 0; i < 3; i++)
+				{
 					game.listObjectHeights[i].objectHeight = i;
+					UI2DSprite place = game.listObjectHeightsHighlightSelectable[i];
+					place.transform.localPosition = game.objectHeightsFirstPosition + game.objectHeightsOtherPositionOffset * i;
+					place.SetDimensions(300, 300);
+					Tapped(place.gameObject, game, "TapOnHeight" + (i + 1));
+				}
 				HiddenUntilShown(game, "panelFeedback");
 				// The tutorial prompt's two buttons drawn apart; submit at the lower right.
 				PromptButtons(game, game.panelTutorial, nameof(GameManager_DatalienSpy.TutorialYes), nameof(GameManager_DatalienSpy.TutorialNo));
@@ -213,14 +223,19 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManagerP_Hex), component =>
 			{
-				// The board: a hexagon for each digit, sign and "=", each handing its character to the game, its
-				// selection mark hidden until it is selected.
+				// The board: a hexagon for each digit, sign and "=", each handing its character to the game when pressed, its
+				// selection mark hidden until it is selected; five a row in three rows 220 apart, each drawn 180 across on
+				// its own collider.
 				Furnish(component);
-				foreach (char symbol in "0123456789+-*/=")
+				string symbols = "0123456789+-*/=";
+				for (int i = 0; i < symbols.Length; i++)
 				{
-					HexScript hex = (HexScript)Create(typeof(HexScript), "Hex" + symbol, component.transform, new List<Component> { component },
-						"myName", symbol.ToString(), "gameManager", component);
+					HexScript hex = (HexScript)Create(typeof(HexScript), "Hex" + symbols[i], component.transform, new List<Component> { component },
+						"myName", symbols[i].ToString(), "gameManager", component);
 					hex.selectedObject.SetActive(false);
+					hex.transform.localPosition = new Vector3(220f * (i % 5 - 2), 280f - 220f * (i / 5), 0f);
+					Need(hex.gameObject, typeof(UISprite), typeof(BoxCollider));
+					hex.GetComponent<UISprite>().SetDimensions(180, 180);
 				}
 				// Submit, which no field names, at the lower right.
 				TappedAt(Child("SubmitButton", component.transform).gameObject, new Vector3(650f, -380f, 0f), (MonoBehaviour)component, nameof(GameManagerP_Hex.submit));
@@ -354,9 +369,20 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_DatalienMission), component =>
 			{
 				// The tutorial prompt's two buttons drawn apart; in the question window, the button that lengthens the case
-				// (its right arrow) above submit at the lower right; the tutorial's last step goes on by its own button.
+				// (its right arrow) above submit at the lower right; the tutorial's last step goes on by its own button. The
+				// case is dragged by NGUI's drag of its collision part (drawn at the case's size; the code turns it off once the
+				// answer is in), whose press and release go to the game's DragCaseOn and DragCaseOff; the agent hangs at the
+				// screen's top (each round lowers it from 500 above there, past where its climb back up ends), the objective
+				// the answer's steps of 60 below the case at the middle.
 				GameManager_DatalienMission game = (GameManager_DatalienMission)component;
 				Furnish(game);
+				game.objectCharacter.transform.localPosition = new Vector3(0f, 520f, 0f);
+				game.objectCaseSnapInitial = new Vector3(0f, -60f, 0f);
+				game.objectCaseSnapPerOther = new Vector3(0f, -60f, 0f);
+				GameObject collision = game.objectCase.collision;
+				collision.AddComponent<BoxCollider>().size = new Vector3(game.objectCase.spriteRenderer.width, game.objectCase.spriteRenderer.height, 0f);
+				collision.AddComponent<UIDragObject>().target = game.objectCase.transform;
+				Held(collision, game, nameof(GameManager_DatalienMission.DragCaseOn), nameof(GameManager_DatalienMission.DragCaseOff));
 				HiddenUntilShown(game, "objectTutorialStep", "panelFeedback");
 				PromptButtons(game, game.panelTutorial, nameof(GameManager_DatalienMission.TutorialYes), nameof(GameManager_DatalienMission.TutorialNo));
 				TappedAt(Child("RightArrow", game.objectCurrentQuestionWindow.transform).gameObject, new Vector3(650f, -200f, 0f), game, nameof(GameManager_DatalienMission.TapOnRight));
@@ -365,11 +391,20 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_TellingTime), component =>
 			{
-				// Four clocks to pick from; the tutorial prompt's two buttons drawn apart; submit at the lower right, below the
-				// screen until the code raises it (300 up) to show it; the tutorial's steps that wait on it with submit down go on
-				// by their own buttons.
+				// Four clocks to pick from, in a row 440 apart across the screen's middle, above the tutorial prompt's buttons,
+				// each drawn 200 across and tapped to its TapClock handler, the one picked brought up above them; the tutorial
+				// prompt's two buttons drawn apart; submit at the lower right, below the screen until the code raises it (300 up)
+				// to show it; the tutorial's steps that wait on it with submit down go on by their own buttons.
 				GameManager_TellingTime game = (GameManager_TellingTime)component;
 				Sized(game, 4, "objectClock");
+				for (int i = 0; i < game.objectClock.Length; i++)
+				{
+					ObjectClock_TellingTime clock = game.objectClock[i];
+					clock.transform.localPosition = new Vector3(440f * i - 660f, -20f, 0f);
+					clock.moveToPositionOnSelect = new Vector3(0f, 330f, 0f);
+					N1Need<UISprite>(clock.gameObject).SetDimensions(200, 200);
+					Tapped(clock.gameObject, game, "TapClock" + (i + 1));
+				}
 				HiddenUntilShown(game, "objectTutorialStep", "panelFeedback");
 				PromptButtons(game, game.panelTutorial, nameof(GameManager_TellingTime.TutorialYes), nameof(GameManager_TellingTime.TutorialNo));
 				TappedAt(game.objectButtonSubmit, new Vector3(650f, -680f, 0f), game, nameof(GameManager_TellingTime.TapSubmit));
@@ -415,10 +450,12 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_CorrectCollector1), component =>
 			{
 				// Ten amber shapes, a minute on the speed timer; the result page hidden until shown; the tutorial prompt's two
-				// buttons drawn apart.
+				// buttons drawn apart; the true and false buttons apart at the bottom, tapped to answer.
 				GameManager_CorrectCollector1 game = (GameManager_CorrectCollector1)component;
 				Furnish(game);
 				PromptButtons(game, game.panel_TutorialConfirm, nameof(GameManager_CorrectCollector1.Panel_ToTutorial), nameof(GameManager_CorrectCollector1.Panel_ToGame));
+				TappedAt(game.object_ButtonTrue, new Vector3(-300f, -380f, 0f), game, nameof(GameManager_CorrectCollector1.Answer_True));
+				TappedAt(game.object_ButtonFalse, new Vector3(300f, -380f, 0f), game, nameof(GameManager_CorrectCollector1.Answer_False));
 				while (game.list_AmberQuestionSprite.Count < 10)
 					game.list_AmberQuestionSprite.Add(new Sprite());
 				game.float_TimerDuration = 60f;
@@ -448,9 +485,21 @@ namespace Galrevia.Player
 						Wire(controller, 1, cells);
 						cell.SetActive(true);
 					}
-				Create(typeof(GameManagerP10_Bridge), null, game.transform, new List<Component> { game });
+				GameManagerP10_Bridge bridge = (GameManagerP10_Bridge)Create(typeof(GameManagerP10_Bridge), null, game.transform, new List<Component> { game });
 				// Submit (OK) at the lower right, on the box the code turns off while a round is judged.
 				TappedAt(game.btnOK, new Vector3(650f, -380f, 0f), game, nameof(GameManagerP10.submit));
+				// The tutorial prompt, hidden until the questions are in, holds its two buttons drawn apart: the tutorial animation's
+				// (through the bridge) and the game's. The animation's next, replay and exit buttons (the sprites its code makes
+				// buttons of, with colliders sized to them) are drawn in a row below its middle.
+				PromptButtons(bridge, game.panel_TutorialConfirm, nameof(GameManagerP10_Bridge.ShowTutorialAnimation));
+				TappedAt(Child(nameof(GameManagerP10.Panel_ToGame), game.panel_TutorialConfirm.transform).gameObject, new Vector3(250f, -200f, 0f), game, nameof(GameManagerP10.Panel_ToGame));
+				game.panel_TutorialConfirm.SetActive(false);
+				Transform[] buttons = bridge.tutorialAnimationRef.GetComponentsInChildren<Transform>(true).Where(part => part.name.EndsWith("(Sprite)")).ToArray();
+				for (int i = 0; i < buttons.Length; i++)
+				{
+					buttons[i].localPosition = new Vector3(400f * i - 400f, -300f, 0f);
+					N1Need<UISprite>(buttons[i].gameObject).SetDimensions(240, 120);
+				}
 			})
 			&& AddScene(typeof(GameManagerP07), component =>
 			{

@@ -14,10 +14,11 @@ namespace Galrevia.Tests
 		public void HexSumIsJudgedOnSubmit()
 		{
 			GameManagerP_Hex game = M1Games.Open<GameManagerP_Hex>();
+			// Each hexagon of the sum pressed where it is drawn, at a user's aim off its centre.
 			void Tap(string symbols)
 			{
 				foreach (char symbol in symbols)
-					game.GetComponentsInChildren<HexScript>().First(hex => hex.myName == symbol.ToString()).SendMessage("OnPress", true);
+					GameScene.Tap(game.GetComponentsInChildren<HexScript>().First(hex => hex.myName == symbol.ToString()).gameObject, 0f, GameScene.OffCentre);
 			}
 			Tap("2+3=5");
 			Assert.Equal("2+3=5", M1Games.Text(game.lblSumStr));
@@ -132,7 +133,7 @@ namespace Galrevia.Tests
 				GameManagerP18 game = M1Games.Open<GameManagerP18>(false, 0f);
 				M1Games.Loaded(game.panelLoading);
 				// The prompt's tutorial button tapped where it is drawn.
-				GameScene.Tap(game.panel_TutorialConfirm.GetComponentsInChildren<UIButton>().Single(button => button.onClick.Any(call => call.methodName == "Panel_ToTutorial")).gameObject, 0f, GameScene.OffCentre);
+				M1Games.TapButton(game.panel_TutorialConfirm, nameof(GameManagerP18.Panel_ToTutorial));
 				Assert.Equal("Fly 3 from 0", M1Games.Text(game.lblQuestion));
 				Assert.True(game.list_TutorialSteps[0].activeSelf);
 				PanelFeedbackScript feedback = game.panelFeedback2.GetComponent<PanelFeedbackScript>();
@@ -323,9 +324,10 @@ namespace Galrevia.Tests
 				}
 				M1Games.TapButton(game.panelTutorial, nameof(GameManager_DatalienMission.TutorialYes));
 				EngineLoop.Run(0.5f);
-				game.DragCaseOn();
-				EngineLoop.RunFrames(1);
-				game.DragCaseOff();
+				// The tutorial's first step: the case pressed where it is drawn and dragged halfway down to the objective.
+				Assert.True(game.objectTutorialStep[0].activeSelf);
+				GameScene.DragThrough(game.objectCase.collision, game.spriteObjective.gameObject, 0.5f, Vector2.zero);
+				Assert.True(game.objectTutorialStep[1].activeSelf);
 				Answer(3);
 				Assert.True(EngineLoop.RunUntil(() => game.objectTutorialStep[3].activeSelf, 10f));
 				M1Games.TapButton(game.objectTutorialStep[3], nameof(GameManager_DatalienMission.SubmitAnswer));
@@ -343,7 +345,7 @@ namespace Galrevia.Tests
 					Answer(3);
 				string result = M1Games.PostedResult(server, "215", 10f);
 				Assert.Contains("\"answer\":\"4\",\"correct\":\"0\"", result);
-				M1Games.ResultPageShows("20306", "80%");
+				M1Games.ResultPageShows("20285", "80%");
 			}
 		}
 	
@@ -365,7 +367,7 @@ namespace Galrevia.Tests
 				{
 					Assert.True(EngineLoop.RunUntil(() => game.objectClock.Any(clock => clock.labelDigitalDisplay.text.StartsWith(time)), 10f));
 					int clock = System.Array.FindIndex(game.objectClock, c => c.labelDigitalDisplay.text.StartsWith(time) == right);
-					typeof(GameManager_TellingTime).GetMethod("TapClock" + (clock + 1)).Invoke(game, null);
+					M1Games.TapButton(game.objectClock[clock].gameObject, "TapClock" + (clock + 1));
 					EngineLoop.RunFrames(1);
 					Assert.True(game.spriteClockGlow.gameObject.activeSelf);
 					Submit();
@@ -396,7 +398,7 @@ namespace Galrevia.Tests
 				string result = M1Games.PostedResult(server, "235", 10f);
 				Assert.Contains("\"correct\":\"0\"", result);
 				Assert.Equal("4000", game.labelPlayerScore.text);
-				M1Games.ResultPageShows("24842", "80%");
+				M1Games.ResultPageShows("24833", "80%");
 			}
 		}
 	
@@ -453,23 +455,23 @@ namespace Galrevia.Tests
 				M1Games.TapButton(game.panel_TutorialConfirm, nameof(GameManager_CorrectCollector1.Panel_ToGame));
 				EngineLoop.Run(1f);
 				Assert.Equal("It has 4 sides", game.label_Question.GetComponent<UILabel>().text);
-				game.Answer_True();
+				M1Games.TapButton(game.object_ButtonTrue, nameof(GameManager_CorrectCollector1.Answer_True));
 				EngineLoop.RunFrames(1);
 				Assert.True(game.object_CardCorrect.activeSelf);
 				Assert.True(EngineLoop.RunUntil(() => game.label_UserScore.GetComponent<UILabel>().text == "1000", 5f));
 				EngineLoop.Run(2f);
-				game.Answer_False();
+				M1Games.TapButton(game.object_ButtonFalse, nameof(GameManager_CorrectCollector1.Answer_False));
 				EngineLoop.RunFrames(1);
 				Assert.True(game.object_CardWrong.activeSelf);
 				for (int question = 3; question <= 5; question++)
 				{
 					EngineLoop.Run(4f);
-					game.Answer_True();
+					M1Games.TapButton(game.object_ButtonTrue, nameof(GameManager_CorrectCollector1.Answer_True));
 				}
 				string result = M1Games.PostedResult(server, "111", 10f);
 				Assert.Contains("\"answer\":\"FALSE\",\"correct\":\"0\"", result);
 				Assert.Equal("4000", game.label_UserScore.GetComponent<UILabel>().text);
-				M1Games.ResultPageShows("24284", "80%");
+				M1Games.ResultPageShows("24276", "80%");
 			}
 		}
 	
@@ -483,10 +485,11 @@ namespace Galrevia.Tests
 				GameManagerP10_Bridge bridge = game.GetComponentInChildren<GameManagerP10_Bridge>();
 				M1Games.Loaded(game.panelLoading);
 				Assert.True(game.panel_TutorialConfirm.activeSelf);
-				bridge.ShowTutorialAnimation();
+				// The prompt's tutorial button, then the animation's next and exit buttons, tapped where they are drawn.
+				M1Games.TapButton(game.panel_TutorialConfirm, nameof(GameManagerP10_Bridge.ShowTutorialAnimation));
 				Assert.False(game.panel_TutorialConfirm.activeSelf);
-				bridge.tutorialAnimationRef.ClickToNextStep();
-				bridge.tutorialAnimationRef.ClickToExitTutorial();
+				M1Games.TapButton(bridge.tutorialAnimationRef.gameObject, nameof(GameTutorialAnimation.ClickToNextStep));
+				M1Games.TapButton(bridge.tutorialAnimationRef.gameObject, nameof(GameTutorialAnimation.ClickToExitTutorial));
 				Assert.Equal("Make 23", M1Games.Text(game.lblQuestion));
 				// Taps the three tens in play, or two and holds the third till it splits into ones, three of which are tapped.
 				void Collect(bool split)
@@ -518,7 +521,7 @@ namespace Galrevia.Tests
 				}
 				string result = M1Games.PostedResult(server, "10", 10f);
 				Assert.Contains("\"answer\":\"30\",\"correct\":\"0\"", result);
-				M1Games.ResultPageShows("23120", "80%");
+				M1Games.ResultPageShows("23115", "80%");
 			}
 		}
 	
@@ -737,7 +740,8 @@ namespace Galrevia.Tests
 				GameManager_DatalienSpy game = M1Games.Open<GameManager_DatalienSpy>(false);
 				M1Games.Loaded(game.panelLoading);
 				M1Games.TapButton(game.panelTutorial, nameof(GameManager_DatalienSpy.TutorialNo));
-				System.Action[] taps = { game.TapOnHeight1, game.TapOnHeight2, game.TapOnHeight3 };
+				// The guard in a place tapped where its highlight is drawn.
+				void Tap(int place) => M1Games.TapButton(game.listObjectHeightsHighlightSelectable[place].gameObject, "TapOnHeight" + (place + 1));
 				void LineUp(bool ascending)
 				{
 					Assert.True(EngineLoop.RunUntil(() => game.objectSubmitButton.activeSelf, 20f));
@@ -747,9 +751,9 @@ namespace Galrevia.Tests
 						int guard = game.listObjectHeights.FindIndex(height => height.objectHeight == (ascending ? place : 2 - place));
 						if (guard == place)
 							continue;
-						taps[place]();
+						Tap(place);
 						EngineLoop.RunFrames(1);
-						taps[guard]();
+						Tap(guard);
 						EngineLoop.RunFrames(1);
 					}
 					Assert.Equal(ascending ? new[] { 0, 1, 2 } : new[] { 2, 1, 0 }, game.listObjectHeights.Select(height => height.objectHeight));
@@ -764,7 +768,7 @@ namespace Galrevia.Tests
 					LineUp(true);
 				string result = M1Games.PostedResult(server, "213", 60f);
 				Assert.Contains("\"correct\":\"0\"", result);
-				M1Games.ResultPageShows("15782", "80%");
+				M1Games.ResultPageShows("15767", "80%");
 			}
 		}
 
