@@ -20,12 +20,20 @@ namespace Galrevia.Player
 				panel.SetParent(battery.transform.parent, false);
 				battery.transform.SetParent(panel, false);
 			})
-			// Its four answer options, each telling it which was chosen.
+			// Its four answer options, each telling it which was chosen: in a row below the question, 400 apart, each the
+			// object its code places (mainParent) for a slot, its button (the collider the code turns on and off) drawn at
+			// a button's size and tapped to OnClickOption.
 			&& AddScene(typeof(PrePostTest_Manager), screen =>
 			{
 				PrePostTest_Manager test = (PrePostTest_Manager)screen;
 				for (int i = test.optionObjectList.Count; i < 4; i++)
-					test.optionObjectList.Add(Create(typeof(PrePostTest_OptionScript), "Option" + i, test.optionParent.transform, new List<Component> { test }).gameObject);
+				{
+					PrePostTest_OptionScript option = (PrePostTest_OptionScript)Create(typeof(PrePostTest_OptionScript), "Option" + i, test.optionParent.transform, new List<Component> { test });
+					option.transform.localPosition = new Vector3(-600f + 400f * i, -250f, 0f);
+					option.mainParent = option.gameObject;
+					TappedAt(option.optionCollider.gameObject, Vector3.zero, option, nameof(PrePostTest_OptionScript.OnClickOption));
+					test.optionObjectList.Add(option.gameObject);
+				}
 			})
 			// The older lesson player: each grade's animator has a controller holding the grade's clip, named as its code
 			// names it (art: a blank placeholder, 2 s long).

@@ -540,12 +540,16 @@ namespace Galrevia.Player
 		}
 
 		/// <summary>A part a user taps (a button the code names, or one the scene holds for a handler no field names): drawn at a
-		/// button's size at the place given in its parent, tapped to the game's handler of that name.</summary>
+		/// button's size at the place given in its parent, its collider that size (as NGUI fits a widget's), tapped to the game's
+		/// handler of that name.</summary>
 		static void TappedAt(GameObject button, Vector3 place, MonoBehaviour game, string handler)
 		{
 			Tapped(button, game, handler);
 			button.transform.localPosition = place;
-			(button.GetComponent<UIWidget>() ?? button.AddComponent<UISprite>()).SetDimensions(300, 120);
+			UIWidget drawn = button.GetComponent<UIWidget>() ?? button.AddComponent<UISprite>();
+			drawn.SetDimensions(300, 120);
+			drawn.autoResizeBoxCollider = true;
+			drawn.ResizeCollider();
 		}
 
 		/// <summary>A tutorial prompt's two buttons in its panel, drawn apart below its middle: the tutorial's on the left, the

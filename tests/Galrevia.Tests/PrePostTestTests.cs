@@ -32,9 +32,9 @@ namespace Galrevia.Tests
 				PrePostTest_Manager test = (PrePostTest_Manager)SceneBuilder.OpenScreen(typeof(PrePostTest_Manager));
 
 				Assert.True(EngineLoop.RunUntil(() => test.lineTypeLabelClass.text == "7 tens and 3 ones?" && Option(test, "73").optionCollider.enabled, 20f));
-				Option(test, "37").OnClickOption();
+				GameScene.Tap(Option(test, "37").optionCollider.gameObject, off: GameScene.OffCentre);
 				Assert.True(EngineLoop.RunUntil(() => test.lineTypeLabelClass.text == "5 hundreds?" && Option(test, "500").optionCollider.enabled, 20f));
-				Option(test, "500").OnClickOption();
+				GameScene.Tap(Option(test, "500").optionCollider.gameObject, off: GameScene.OffCentre);
 				Assert.True(EngineLoop.RunUntil(() => test.resultPanel.activeSelf, 20f));
 				EngineLoop.Run(1f);
 
