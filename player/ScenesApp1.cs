@@ -96,7 +96,8 @@ namespace Galrevia.Player
 					panel.SetActive(false);
 			})
 			// The planet menu's sign-up button of the free grade K (a free student of that grade has none), in its own group;
-			// the sign-up panel shows on a click.
+			// the sign-up panel shows on a click: the button is drawn at a button's size in the screen's upper right, on its
+			// collider, which takes the tap its own OnClick answers.
 			&& AddScene(typeof(ShowSignUp), component =>
 			{
 				ShowSignUp button = (ShowSignUp)component;
@@ -105,6 +106,11 @@ namespace Galrevia.Player
 				button.gradeLevel = "K";
 				button.signUpPanel.SetActive(false);
 				button.transform.SetParent(new GameObject("SignUp").transform, false);
+				button.transform.localPosition = new Vector3(700f, 400f, 0f);
+				button.gameObject.AddComponent<BoxCollider>();
+				UIWidget drawn = button.gameObject.AddComponent<UISprite>();
+				drawn.autoResizeBoxCollider = true;
+				drawn.SetDimensions(300, 120);
 			})
 			&& AddScene(typeof(SelfRegistrar), label =>
 			{

@@ -131,7 +131,7 @@ namespace Galrevia.Tests
 				ThanksForSginingUp thanks = (ThanksForSginingUp)SceneBuilder.OpenScreen(typeof(ThanksForSginingUp));
 				EngineLoop.RunFrames(2);
 				Assert.True(button.transform.parent.gameObject.activeSelf);
-				button.gameObject.SendMessage("OnClick");
+				GameScene.Tap(button.gameObject, off: GameScene.OffCentre);
 				Assert.True(button.signUpPanel.activeSelf);
 				Assert.False(button.mainUIRoot.activeSelf);
 				Assert.False(recorder.PlanetsRing.gameObject.activeSelf);
