@@ -162,13 +162,21 @@ namespace Galrevia.Player
 				if (UnityEngine.Object.FindObjectOfType<SoundManager_ZapZapMath>() == null)
 					Create(typeof(SoundManager_ZapZapMath));
 			})
-			// The parental gate: its answer panels fade in; a right answer opens the parents' dashboard.
+			// The parental gate: its answer panels fade in; a right answer opens the parents' dashboard. The dashboard's
+			// button, drawn below the gate's middle, is tapped to OnClickVisitParentDashboardButton and opens the answer panel
+			// (onOffPanel with it); the panel's submit button, below the answer field, is tapped to VerifyTheAnswer.
 			&& AddScene(typeof(ParentalGateManager), component =>
 			{
 				ParentalGateManager gate = (ParentalGateManager)component;
 				gate.verifyPanel.AddComponent<UIPanel>();
 				gate.verificationNegativeFeedback.AddComponent<UIPanel>();
 				gate.parentDashBoardURL = "https://www.mathgame.example/parents/dashboard";
+				GameObject dashboard = Child("VisitDashboardButton", gate.transform).gameObject;
+				TappedAt(dashboard, new Vector3(0f, -400f, 0f), gate, nameof(ParentalGateManager.OnClickVisitParentDashboardButton));
+				EventDelegate open = new EventDelegate(gate, nameof(ParentalGateManager.onOffPanel));
+				open.parameters[0].value = gate.verifyPanel;
+				dashboard.GetComponent<UIButton>().onClick.Add(open);
+				TappedAt(Child("SubmitButton", gate.verifyPanel.transform).gameObject, new Vector3(0f, -200f, 0f), gate, nameof(ParentalGateManager.VerifyTheAnswer));
 			});
 
 		/// <summary>

@@ -118,7 +118,6 @@ namespace Galrevia.Player
 				Object.DestroyImmediate(christmas.parentalVerifyPanel);
 				christmas.parentalVerifyPanel = gate.verifyPanel;
 				Tapped(christmas.christmasBoxClosedObject, christmas, nameof(ChristmasSetting.OnClickShareIconButton));
-				Tapped(Child("SubmitButton", gate.verifyPanel.transform).gameObject, gate, nameof(ParentalGateManager.VerifyTheAnswer));
 				christmas.shareButtonObject.transform.SetParent(christmas.shareCardPanel.transform, false);
 				christmas.afterShareGiftButtonObject.transform.SetParent(christmas.afterSharePanel.transform, false);
 				christmas.continueButtonObject.transform.SetParent(christmas.continueCardPanel.transform, false);

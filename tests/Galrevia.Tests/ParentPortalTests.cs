@@ -100,16 +100,18 @@ namespace Galrevia.Tests
 				// The parental gate before the dashboard: a wrong answer shows the feedback and asks another question.
 				ParentalGateManager gate = (ParentalGateManager)SceneBuilder.OpenScreen(typeof(ParentalGateManager));
 				EngineLoop.RunFrames(1);
-				gate.OnClickVisitParentDashboardButton();
+				GameScene.Tap(gate.transform.Find("VisitDashboardButton").gameObject, off: GameScene.OffCentre);
+				Assert.True(gate.verifyPanel.activeSelf);
+				GameObject submit = gate.verifyPanel.transform.Find("SubmitButton").gameObject;
 				int asked = System.Array.IndexOf(gate.verificationQuestions, gate.verificationQuestionTXT.text);
 				gate.VerificationAnswerTxt.text = (int.Parse(gate.verificationAnswers[asked]) + 1).ToString();
-				gate.VerifyTheAnswer();
+				GameScene.Tap(submit, off: GameScene.OffCentre);
 				Assert.True(gate.verificationNegativeFeedback.activeSelf);
 				Assert.Empty(Application.OpenedURLs);
 				Assert.Equal(" 0 ", gate.VerificationAnswerTxt.text);
 				asked = System.Array.IndexOf(gate.verificationQuestions, gate.verificationQuestionTXT.text);
 				gate.VerificationAnswerTxt.text = gate.verificationAnswers[asked];
-				gate.VerifyTheAnswer();
+				GameScene.Tap(submit, off: GameScene.OffCentre);
 				Assert.Equal(new[] { gate.parentDashBoardURL }, Application.OpenedURLs);
 				Assert.StartsWith("https://", gate.parentDashBoardURL);
 				Assert.Equal(1, PlayerPrefs.GetInt("isKnowDashboard"));
