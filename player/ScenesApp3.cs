@@ -81,8 +81,16 @@ namespace Galrevia.Player
 					(badges[i] = Child("Badge" + i, container).gameObject).SetActive(false);
 				FindField(typeof(WorldPercentilePopUpPage), "badgeObjects").SetValue(page, badges);
 			})
-			// Its quiz server is the game's own (the address its admin panel keeps is used only without one).
-			&& AddScene(typeof(DemoMenuScript), menu => ((DemoMenuScript)menu).domainName = GameSetting.DOMAIN_NAME_NO_VERSION.TrimEnd('/'))
+			// Its quiz server is the game's own (the address its admin panel keeps is used only without one). Its start button
+			// is drawn below the logo, tapped to OnClickStartButton; the offline warning holds the button that tells it the
+			// internet is back, below its middle, tapped to OnClickGotInternetButton.
+			&& AddScene(typeof(DemoMenuScript), screen =>
+			{
+				DemoMenuScript menu = (DemoMenuScript)screen;
+				menu.domainName = GameSetting.DOMAIN_NAME_NO_VERSION.TrimEnd('/');
+				TappedAt(menu.startButtonObject, new Vector3(0f, -300f, 0f), menu, nameof(DemoMenuScript.OnClickStartButton));
+				TappedAt(Child("GotInternetButton", menu.offlineWarningPanel.transform).gameObject, new Vector3(0f, -150f, 0f), menu, nameof(DemoMenuScript.OnClickGotInternetButton));
+			})
 			// The formulas the demo writes.
 			&& AddScene(typeof(DemoManager), demo =>
 			{

@@ -18,12 +18,12 @@ namespace Galrevia.Tests
 				DemoMenuScript menu = (DemoMenuScript)SceneBuilder.OpenScreen(typeof(DemoMenuScript));
 				EngineLoop.Run(0.5f);
 
-				menu.OnClickStartButton();
+				GameScene.Tap(menu.startButtonObject, off: GameScene.OffCentre);
 				EngineLoop.Run(2f);
 				Assert.Contains("GET quiz/load/3", server.Store.Requests);
 				Assert.Equal(Vector3.one, menu.offlineWarningPanel.transform.localScale);
 				Assert.False(menu.startButtonObject.activeSelf);
-				menu.OnClickGotInternetButton();
+				GameScene.Tap(menu.offlineWarningPanel.transform.Find("GotInternetButton").gameObject, off: GameScene.OffCentre);
 				EngineLoop.Run(0.5f);
 				Assert.True(menu.startButtonObject.activeSelf);
 				// The LAN address the menu keeps is only a preference: nothing was asked of it.
