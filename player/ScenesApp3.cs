@@ -36,7 +36,7 @@ namespace Galrevia.Player
 				}
 			})
 			// The older lesson player: each grade's animator has a controller holding the grade's clip, named as its code
-			// names it (art: a blank placeholder, 2 s long).
+			// names it (art: a blank placeholder, 2 s long); its buttons are drawn where a user taps them (LessonButtons).
 			&& AddScene(typeof(AnimatedLessonManager), lessons =>
 			{
 				foreach (string grade in new[] { "K", "1", "2", "3", "4", "5", "6" })
@@ -44,6 +44,7 @@ namespace Galrevia.Player
 					AnimationClip clip = new AnimationClip((string)FindField(typeof(AnimatedLessonManager), "grade" + grade + "ClipName").GetValue(lessons), 2f);
 					((Animator)FindField(typeof(AnimatedLessonManager), "grade" + grade + "Animator").GetValue(lessons)).runtimeAnimatorController = new RuntimeAnimatorController { name = "Grade" + grade }.State(clip);
 				}
+				LessonButtons((AnimatedLessonManager)lessons);
 			})
 			// The newer lesson player: the lesson's animator has a controller whose state (named as the player names it)
 			// plays the lesson's clip (art: a blank placeholder, 2 s long) at the speed the player sets; the notifier that
@@ -127,6 +128,29 @@ namespace Galrevia.Player
 		/// (each with its collider), the leaderboard's dimmer and panel with ten rows of name, score and rank; the
 		/// panels it shows on an event hidden.
 		/// </summary>
+		/// <summary>
+		/// The older lesson player's buttons, each drawn at a button's size and tapped to its handler: the menu's play button
+		/// below its middle; the lesson's large play button at the middle of the lesson's panels; the back button at the left
+		/// of the top button panel, which stands at the screen's top when in; the rating's yes and no below its middle, and
+		/// the back-to-menu confirmation's yes and no, apart above them.
+		/// </summary>
+		static void LessonButtons(AnimatedLessonManager lessons)
+		{
+			TappedAt(Child("PlayAnimationButton", lessons.menuPanelsParent.transform).gameObject, new Vector3(0f, -300f, 0f), lessons, nameof(AnimatedLessonManager.OnClickPlayAnimationButton));
+			lessons.largePlayButton.transform.SetParent(lessons.animatedPanelsParent.transform, false);
+			TappedAt(lessons.largePlayButton, Vector3.zero, lessons, nameof(AnimatedLessonManager.OnClickPlayButton));
+			lessons.buttonTopPanel.transform.localPosition = new Vector3(0f, 440f, 0f);
+			TappedAt(Child("BackButton", lessons.buttonTopPanel.transform).gameObject, new Vector3(-700f, 0f, 0f), lessons, nameof(AnimatedLessonManager.OnClickBackVideoMenuButton));
+			foreach ((GameObject button, float x, string handler) in new[] { (lessons.ratingYesButtonObject, -250f, nameof(AnimatedLessonManager.OnClickRatingYesButton)),
+				(lessons.ratingNoButtonObject, 250f, nameof(AnimatedLessonManager.OnClickRatingNoButton)) })
+			{
+				button.transform.SetParent(lessons.ratingPanel.transform, false);
+				TappedAt(button, new Vector3(x, -350f, 0f), lessons, handler);
+			}
+			TappedAt(Child("YesButton", lessons.confirmBackMenuPanel.transform).gameObject, new Vector3(-250f, -100f, 0f), lessons, nameof(AnimatedLessonManager.OnClickYesBackMenuButton));
+			TappedAt(Child("NoButton", lessons.confirmBackMenuPanel.transform).gameObject, new Vector3(250f, -100f, 0f), lessons, nameof(AnimatedLessonManager.OnClickNoBackMenuButton));
+		}
+
 		static void Lobby(Component screen)
 		{
 			Hub_Multiplayer lobby = (Hub_Multiplayer)screen;

@@ -52,17 +52,19 @@ namespace Galrevia.Tests
 				for (int i = 0; i < grades.Length; i++)
 				{
 					AnimatedLessonManager.SetCurrentGrade(grades[i]);
-					lessons.OnClickPlayAnimationButton();
+					GameScene.Tap(lessons.menuPanelsParent.transform.Find("PlayAnimationButton").gameObject, off: GameScene.OffCentre);
 					EngineLoop.Run(1f);
-					lessons.OnClickPlayButton();
+					GameScene.Tap(lessons.largePlayButton, off: GameScene.OffCentre);
 					EngineLoop.Run(1f);
 					Assert.True(lessons.isPlaying);
 					EngineLoop.Run(lessons.currentClipLength);
 					Assert.False(lessons.isPlaying);
 					Assert.Equal(i < 2, lessons.ratingPanel.activeSelf);
-					if (lessons.ratingPanel.activeSelf)
-						lessons.OnClickRatingNoButton();
-					lessons.OnClickYesBackMenuButton();
+					// Rated, or (watched) from its controls' back button, the lesson asks to go back to the menu.
+					GameScene.Tap(lessons.ratingPanel.activeSelf ? lessons.ratingNoButtonObject : lessons.buttonTopPanel.transform.Find("BackButton").gameObject, off: GameScene.OffCentre);
+					EngineLoop.Run(0.5f);
+					GameScene.Tap(lessons.confirmBackMenuPanel.transform.Find("YesButton").gameObject, off: GameScene.OffCentre);
+					Assert.True(lessons.menuPanelsParent.activeSelf);
 				}
 				Assert.Equal(1, PlayerPrefs.GetInt("IsWatchedGrade3"));
 				Assert.Equal(1, PlayerPrefs.GetInt("IsWatchedGrade2"));
