@@ -182,7 +182,10 @@ namespace Galrevia.Player
 
 		/// <summary>
 		/// The match the lobby loads (WhackAMole_Demo): the avatar parts, nine moles on the game panel, each with its
-		/// antenna points; the players' flags are the ones the network manager spawns.
+		/// antenna points; the players' flags are the ones the network manager spawns. The moles stand in three rows of three,
+		/// 400 apart across and 300 down, each the object its code places and scales (mainOptionParent), on the collider the
+		/// code turns on and off, drawn at a button's size and tapped to OnClickOption; the ready panel's button, below its
+		/// middle, is tapped to OnClickReadyMultiplayerButton.
 		/// </summary>
 		static void Match(Component game)
 		{
@@ -194,10 +197,15 @@ namespace Galrevia.Player
 			List<Component> scene = new List<Component> { match };
 			for (int i = match.optionObjectList.Count; i < 9; i++)
 			{
-				match.optionObjectList.Add(Create(typeof(OptionScript_Multiplayer), "Mole" + i, match.gamePanel.transform, scene).gameObject);
+				OptionScript_Multiplayer mole = (OptionScript_Multiplayer)Create(typeof(OptionScript_Multiplayer), "Mole" + i, match.gamePanel.transform, scene);
+				mole.mainOptionParent = mole.gameObject;
+				mole.gameObject.AddComponent<BoxCollider2D>();
+				TappedAt(mole.gameObject, new Vector3(-400f + 400f * (i % 3), 250f - 300f * (i / 3), 0f), mole, nameof(OptionScript_Multiplayer.OnClickOption));
+				match.optionObjectList.Add(mole.gameObject);
 				match.leftAntennaPointList.Add(Child("LeftAntenna" + i, match.gamePanel.transform).gameObject);
 				match.rightAntennaPointList.Add(Child("RightAntenna" + i, match.gamePanel.transform).gameObject);
 			}
+			TappedAt(Child("ReadyButton", match.readyPanel.transform).gameObject, new Vector3(0f, -200f, 0f), match, nameof(WhackAMoleGameManager.OnClickReadyMultiplayerButton));
 		}
 	}
 }

@@ -88,16 +88,16 @@ namespace Galrevia.Tests
 				// The match against the bot: ready, a three-second countdown, nine moles of which the first holds the sum.
 				WhackAMoleGameManager match = (WhackAMoleGameManager)SceneBuilder.OpenScreen(typeof(WhackAMoleGameManager));
 				EngineLoop.Run(1f);
-				match.OnClickReadyMultiplayerButton();
+				GameScene.Tap(match.readyPanel.transform.Find("ReadyButton").gameObject, off: GameScene.OffCentre);
 				EngineLoop.Run(4f);
 				Assert.True(match.isSinglePlayerMode);
 				Assert.Equal(match.value1 + "+" + match.value2 + "=?", match.question1LineLabelClass.text);
 				List<OptionScript_Multiplayer> moles = match.optionObjectList.ConvertAll(mole => mole.GetComponent<OptionScript_Multiplayer>());
 				OptionAndFlagScript player = match.flagPlayerObject.GetComponent<OptionAndFlagScript>();
-				moles[0].OnClickOption();
+				GameScene.Tap(moles[0].gameObject, off: GameScene.OffCentre);
 				EngineLoop.Run(5f);
 				Assert.Equal(new[] { 10, 1 }, new[] { player.totalScore, match.currentUserCorrectCount });
-				moles.Find(mole => mole.optionValue != match.answerValue.ToString()).OnClickOption();
+				GameScene.Tap(moles.Find(mole => mole.optionValue != match.answerValue.ToString()).gameObject, off: GameScene.OffCentre);
 				EngineLoop.Run(6.5f);
 				Assert.Equal(new[] { 10, 1 }, new[] { player.totalScore, match.currentUserCorrectCount });
 				Assert.False(match.resultPanel.activeSelf);
@@ -107,7 +107,7 @@ namespace Galrevia.Tests
 				int coins = student.Coins;
 				for (int i = 0; i < 9; i++)
 				{
-					moles[0].OnClickOption();
+					GameScene.Tap(moles[0].gameObject, off: GameScene.OffCentre);
 					EngineLoop.Run(5f);
 				}
 				Assert.True(match.resultPanel.activeSelf);
