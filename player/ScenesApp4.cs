@@ -100,8 +100,9 @@ namespace Galrevia.Player
 		/// The mathling wardrobe as its code reads it by child index: the wallet's label, the shop window (its tween, the
 		/// previews of each part, the price, the yes and no cards), the locked pop-up's tween, and the four part pickers
 		/// beside the gender buttons M and F, each a strip (its tween) of five slots: a mark, a lock, the part's sprites
-		/// and its price; a tap on a slot whose collider is on (a locked part) opens the shop. The multiplayer profile
-		/// that the menu keeps across scenes, where none came with it.
+		/// and its price; a tap on a slot whose collider is on (a locked part) opens the shop. The pickers stand one above
+		/// another, 200 apart, their slots in a row 212.5 apart (the step the code slides a strip by), each drawn 200 by 180
+		/// on its collider. The multiplayer profile that the menu keeps across scenes, where none came with it.
 		/// </summary>
 		static void Wardrobe(Component screen)
 		{
@@ -124,16 +125,19 @@ namespace Galrevia.Player
 				Need(Child("Mark", button).gameObject, typeof(UI2DSprite));
 				button.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(() => wardrobe.Button_SetGender(button)));
 			}
-			foreach ((Transform picker, int pieces) in new[] { (wardrobe.selection_Hat, 0), (wardrobe.selection_Eye, 2), (wardrobe.selection_Skin, 4), (wardrobe.selection_Clothes, 7) })
+			foreach ((Transform picker, int pieces, float y) in new[] { (wardrobe.selection_Hat, 0, 300f), (wardrobe.selection_Eye, 2, 100f), (wardrobe.selection_Skin, 4, -100f), (wardrobe.selection_Clothes, 7, -300f) })
 			{
 				picker.SetParent(pickers, false);
+				picker.localPosition = new Vector3(0f, y, 0f);
 				Transform strip = At(picker, 2, 0);
 				strip.gameObject.AddComponent<TweenPosition>();
 				for (int i = 0; i < 5; i++)
 				{
 					Transform slot = Child("Slot" + i, strip);
-					slot.gameObject.AddComponent<BoxCollider2D>();
+					slot.localPosition = new Vector3((i - 2) * 212.5f, 0f, 0f);
+					slot.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(200f, 180f);
 					Need(Child("Mark", slot).gameObject, typeof(UI2DSprite));
+					slot.Find("Mark").GetComponent<UI2DSprite>().SetDimensions(200, 180);
 					Child("Lock", slot);
 					Sprites(Child("Part", slot), pieces);
 					Need(Child("Price", slot).gameObject, typeof(UILabel));

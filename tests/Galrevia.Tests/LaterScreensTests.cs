@@ -74,10 +74,10 @@ namespace Galrevia.Tests
 				Assert.Equal("150", wallet.text);
 				// The hat strip around the worn H_1: H_2, H_3, H_1, H_2, H_3; a tap on the worn (owned) one opens no shop.
 				Transform strip = wardrobe.selection_Hat.GetChild(2).GetChild(0);
-				UICamera.Notify(strip.GetChild(2).gameObject, "OnClick", null);
+				GameScene.Tap(strip.GetChild(2).gameObject, off: GameScene.OffCentre);
 				EngineLoop.Run(2f);
 				Assert.False(wardrobe.shop.gameObject.activeSelf);
-				UICamera.Notify(strip.GetChild(3).gameObject, "OnClick", null);
+				GameScene.Tap(strip.GetChild(3).gameObject, off: GameScene.OffCentre);
 				EngineLoop.Run(2f);
 				Assert.Equal("100", Scene.Get<UILabel>(wardrobe, "price").text);
 				Assert.True(Scene.Get<GameObject>(wardrobe, "shop_Yay").activeSelf);
@@ -87,7 +87,7 @@ namespace Galrevia.Tests
 				Assert.Equal("50", wallet.text);
 				Assert.False(strip.GetChild(3).GetChild(1).gameObject.activeSelf);
 
-				UICamera.Notify(strip.GetChild(4).gameObject, "OnClick", null);
+				GameScene.Tap(strip.GetChild(4).gameObject, off: GameScene.OffCentre);
 				EngineLoop.Run(2f);
 				GameObject refused = Scene.Get<GameObject>(wardrobe, "shop_Nay");
 				Assert.True(refused.activeSelf);
