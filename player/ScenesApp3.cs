@@ -46,6 +46,10 @@ namespace Galrevia.Player
 				}
 				LessonButtons((AnimatedLessonManager)lessons);
 			})
+			// The older lesson menu: a row of grade buttons, each tapped to its grade's handler, 275 apart (a page shows three,
+			// the code sliding the row 550 a page and scaling the others to nothing), between the arrows that page it; the
+			// topic button below, tapped to OnClickVideoButton with its label's topic; the video panel's play button.
+			&& AddScene(typeof(AnimatedLessonMenuScript), LessonMenu)
 			// The newer lesson player: the lesson's animator has a controller whose state (named as the player names it)
 			// plays the lesson's clip (art: a blank placeholder, 2 s long) at the speed the player sets; the notifier that
 			// the player's end event calls sits on the animator's object.
@@ -149,6 +153,33 @@ namespace Galrevia.Player
 			}
 			TappedAt(Child("YesButton", lessons.confirmBackMenuPanel.transform).gameObject, new Vector3(-250f, -100f, 0f), lessons, nameof(AnimatedLessonManager.OnClickYesBackMenuButton));
 			TappedAt(Child("NoButton", lessons.confirmBackMenuPanel.transform).gameObject, new Vector3(250f, -100f, 0f), lessons, nameof(AnimatedLessonManager.OnClickNoBackMenuButton));
+		}
+
+		/// <summary>
+		/// The older lesson menu's buttons, each drawn at a button's size and tapped to its handler: the grade buttons (each
+		/// grade's button parent, which the code scales) in a row above the middle, K at -275 and each next grade 275 on, the
+		/// left and right arrows at the row's ends, the topic button (its label on it) below the row, and the play button
+		/// low on the video panel.
+		/// </summary>
+		static void LessonMenu(Component screen)
+		{
+			AnimatedLessonMenuScript menu = (AnimatedLessonMenuScript)screen;
+			string[] grades = { "K", "1", "2", "3", "4", "5", "6" };
+			for (int i = 0; i < grades.Length; i++)
+			{
+				GameObject grade = (GameObject)FindField(typeof(AnimatedLessonMenuScript), "grade" + grades[i] + "VideoMenuButtonParent").GetValue(menu);
+				grade.transform.SetParent(menu.gradeButtonsParent.transform, false);
+				TappedAt(grade, new Vector3(275f * (i - 1), 200f, 0f), menu, "OnClickGrade" + grades[i] + "Button");
+				grade.GetComponent<UIWidget>().SetDimensions(240, 120);
+			}
+			TappedAt(menu.gradeLeftButtonObject, new Vector3(-600f, 200f, 0f), menu, nameof(AnimatedLessonMenuScript.OnClickLeftButton));
+			TappedAt(menu.gradeRightButtonObject, new Vector3(600f, 200f, 0f), menu, nameof(AnimatedLessonMenuScript.OnClickRightButton));
+			TappedAt(menu.topicButton1, new Vector3(0f, -150f, 0f), menu, nameof(AnimatedLessonMenuScript.OnClickVideoButton));
+			EventDelegate.Parameter topic = menu.topicButton1.GetComponent<UIButton>().onClick[0].parameters[0];
+			(topic.obj, topic.field) = (menu.topicButtonLabelClass, nameof(UILabel.text));
+			menu.topicButtonLabelClass.transform.SetParent(menu.topicButton1.transform, false);
+			TappedAt(menu.playVideoButtonObject, new Vector3(0f, -350f, 0f), menu, nameof(AnimatedLessonMenuScript.OnClickPlayVideoButton));
+			menu.playVideoButtonObject.transform.SetParent(menu.displayVideoPanel.transform, false);
 		}
 
 		static void Lobby(Component screen)
