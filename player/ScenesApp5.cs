@@ -47,7 +47,10 @@ namespace Galrevia.Player
 				Tapped(tryAgain.noButton, tryAgain, nameof(TryAgainScript.loadEnd));
 			})
 			// The quest's result page: the ring fills in 2 s; the chest (on the collider its code turns on once delivered)
-			// opens on a tap, OK goes back to the map, yes and no of the try-again card restart the quest or end it.
+			// opens on a tap, OK goes back to the map, yes and no of the try-again card restart the quest or end it. The chest
+			// stands in the treasure panel, whose delivery clip brings it in from where the code parks it, off the screen's
+			// left at nothing's size, to the middle at its own (its opening clip blank); OK stands below it, yes and no apart
+			// above OK; each drawn at a button's size.
 			&& AddScene(typeof(ResultPage_Prototype_YN), component =>
 			{
 				ResultPage_Prototype_YN page = (ResultPage_Prototype_YN)component;
@@ -55,10 +58,17 @@ namespace Galrevia.Player
 				page.gameMenuSceneName = "Prototype_Navigation";
 				page.restartQuestGameSceneName = "P30_CountingSnake_300_AL";
 				page.finishGameSceneName = "Prototype_End";
-				Tapped(page.chestParent, page, nameof(ResultPage_Prototype_YN.OnClickTreasureChest));
-				Tapped(page.okButton, page, nameof(ResultPage_Prototype_YN.OnClickBackGameMenu));
-				Tapped(page.yesButton, page, nameof(ResultPage_Prototype_YN.OnClickYesButton));
-				Tapped(page.noButton, page, nameof(ResultPage_Prototype_YN.OnClickNoButton));
+				Transform chest = page.chestParent.transform;
+				chest.SetParent(page.treasurePanel.transform, false);
+				AnimationClip delivery = new AnimationClip("TreasureGiftDelivery", 1f);
+				delivery.SetCurve(chest.name, typeof(Transform), "localPosition.x", AnimationCurve.Linear(0f, -1500f, 1f, 0f));
+				foreach (string axis in new[] { "x", "y", "z" })
+					delivery.SetCurve(chest.name, typeof(Transform), "localScale." + axis, AnimationCurve.Linear(0f, 0f, 1f, 1f));
+				page.treasurePanel.GetComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController { name = "Treasure" }.State(delivery).State(new AnimationClip("SpaceShip LootBoxOpenUp", 2.5f));
+				TappedAt(page.chestParent, Vector3.zero, page, nameof(ResultPage_Prototype_YN.OnClickTreasureChest));
+				TappedAt(page.okButton, new Vector3(0f, -380f, 0f), page, nameof(ResultPage_Prototype_YN.OnClickBackGameMenu));
+				TappedAt(page.yesButton, new Vector3(-250f, -200f, 0f), page, nameof(ResultPage_Prototype_YN.OnClickYesButton));
+				TappedAt(page.noButton, new Vector3(250f, -200f, 0f), page, nameof(ResultPage_Prototype_YN.OnClickNoButton));
 			})
 			// The Question Solver's system menu: the ship, held, flies up to the planet above it; the planet's message enters
 			// its level, the Question Solver's map.
@@ -81,9 +91,10 @@ namespace Galrevia.Player
 			// The Question Solver's map: its lesson, its game and the lesson after, then a stop still to come.
 			&& AddScene(typeof(Navigator_QuestionSolver), map => QuestMap((MonoBehaviour)map, "QuestionSolver_Lesson1", "P209_QuestionSolver", "QuestionSolver_Lesson2", ""))
 			&& AddScene(typeof(PathNode_QuestionSolver), typeof(Navigator_QuestionSolver))
-			// The lesson: a 2 s clip played at the speed its AnimationSpeed sets; its buttons pause (the one shown while it
-			// plays), play, rewind (shown: the scene turns rewind on), fast-forward and restart it; the end panel's buttons
-			// finish it or watch it again.
+			// The lesson: a 2 s clip played at the speed its AnimationSpeed sets; its buttons, in a row along the screen's
+			// foot, each drawn at a button's size, pause (the one shown while it plays, where play shows while it holds), play,
+			// rewind (shown: the scene turns rewind on), fast-forward and restart it; the end panel's buttons, apart below its
+			// middle, finish it or watch it again.
 			&& AddScene(typeof(Animation_QuestionSolver), component =>
 			{
 				Animation_QuestionSolver lesson = (Animation_QuestionSolver)component;
@@ -93,13 +104,13 @@ namespace Galrevia.Player
 				lesson.forwardSpeed = lesson.rewindSpeed = 2f;
 				lesson.enableRewind = true;
 				lesson.nextSceneName = "QuestionSolver_Navigation";
-				Tapped(lesson.resumeButton, lesson, nameof(Animation_QuestionSolver.pauseAnimation));
-				Tapped(lesson.playButton, lesson, nameof(Animation_QuestionSolver.resumeNormalAnimation));
-				Tapped(lesson.rewindButton, lesson, nameof(Animation_QuestionSolver.rewindingAnimation));
-				Tapped(lesson.forwardButton, lesson, nameof(Animation_QuestionSolver.forwardingAnimation));
-				Tapped(lesson.resetButton, lesson, nameof(Animation_QuestionSolver.resetAnimation));
-				Tapped(Child("FinishButton", lesson.endPanel.transform).gameObject, lesson, nameof(Animation_QuestionSolver.FinishLesson));
-				Tapped(Child("LearnAgainButton", lesson.endPanel.transform).gameObject, lesson, nameof(Animation_QuestionSolver.LearnAgain));
+				TappedAt(lesson.resumeButton, new Vector3(0f, -400f, 0f), lesson, nameof(Animation_QuestionSolver.pauseAnimation));
+				TappedAt(lesson.playButton, new Vector3(0f, -400f, 0f), lesson, nameof(Animation_QuestionSolver.resumeNormalAnimation));
+				TappedAt(lesson.rewindButton, new Vector3(-400f, -400f, 0f), lesson, nameof(Animation_QuestionSolver.rewindingAnimation));
+				TappedAt(lesson.forwardButton, new Vector3(400f, -400f, 0f), lesson, nameof(Animation_QuestionSolver.forwardingAnimation));
+				TappedAt(lesson.resetButton, new Vector3(780f, -400f, 0f), lesson, nameof(Animation_QuestionSolver.resetAnimation));
+				TappedAt(Child("FinishButton", lesson.endPanel.transform).gameObject, new Vector3(-250f, -150f, 0f), lesson, nameof(Animation_QuestionSolver.FinishLesson));
+				TappedAt(Child("LearnAgainButton", lesson.endPanel.transform).gameObject, new Vector3(250f, -150f, 0f), lesson, nameof(Animation_QuestionSolver.LearnAgain));
 			})
 			// A hint dims the scene's music while it speaks.
 			&& AddScene(typeof(Hint_QuestionSolver), hint =>

@@ -20,7 +20,7 @@ namespace Galrevia.Tests
 
 		static void Tap(GameObject part)
 		{
-			UICamera.Notify(part, "OnClick", null);
+			GameScene.Tap(part);
 		}
 
 		[Fact]

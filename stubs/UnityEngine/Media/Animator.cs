@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Animator, animation clips and controllers (engine not rebuilt): keeps parameters and the state last played while enabled; with a controller, plays its states' clips on the engine's frames, takes its transitions, calls the clips' animation events and poses the local positions their curves animate (no other pose).
+// Stand-in for Unity's UnityEngine.Animator, animation clips and controllers (engine not rebuilt): keeps parameters and the state last played while enabled; with a controller, plays its states' clips on the engine's frames, takes its transitions, calls the clips' animation events and poses the local positions and scales their curves animate (no other pose).
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -69,10 +69,11 @@ namespace UnityEngine
 
         private readonly List<(string path, string property, AnimationCurve curve)> m_Curves = new List<(string, string, AnimationCurve)>();
 
-        // A curve of a transform's local position (localPosition.x, .y or .z) at the path below the animator's object.
+        // A curve of a transform's local position or scale (localPosition.x, .y or .z; localScale.x, .y or .z) at the path
+        // below the animator's object.
         public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve)
         {
-            if (type == typeof(Transform) && propertyName.StartsWith("localPosition.", StringComparison.Ordinal))
+            if (type == typeof(Transform) && (propertyName.StartsWith("localPosition.", StringComparison.Ordinal) || propertyName.StartsWith("localScale.", StringComparison.Ordinal)))
                 m_Curves.Add((relativePath, propertyName, curve));
         }
 
@@ -83,9 +84,11 @@ namespace UnityEngine
             {
                 Transform t = path.Length == 0 ? root : root.Find(path);
                 if (t == null) continue;
-                Vector3 p = t.localPosition;
+                bool scale = property.StartsWith("localScale.", StringComparison.Ordinal);
+                Vector3 p = scale ? t.localScale : t.localPosition;
                 p["xyz".IndexOf(property[property.Length - 1])] = curve.Evaluate(time);
-                t.localPosition = p;
+                if (scale) t.localScale = p;
+                else t.localPosition = p;
             }
         }
     }
