@@ -27,7 +27,8 @@ namespace Galrevia.Player
 				Tapped(Child("CancelButton", credits.creditsPanel.transform).gameObject, credits, nameof(CreditsScript.OnClickCancelButton));
 			})
 			&& AddScene(typeof(CustomizeMathlingScript), Wardrobe)
-			// Three mock sign-in panels, the first shown; the loading animation shows when the game loads.
+			// Three mock sign-in panels, the first shown; the loading animation shows when the game loads. The first panel's
+			// next button and the second's play button, below their middle, are tapped to nextmocksignin and loadgame.
 			&& AddScene(typeof(SignInMockScript), screen =>
 			{
 				SignInMockScript signIn = (SignInMockScript)screen;
@@ -36,6 +37,8 @@ namespace Galrevia.Player
 					signIn.mocksignin.Add(Child("SignInPanel" + i, signIn.transform).gameObject);
 					signIn.mocksignin[i].SetActive(i == 0);
 				}
+				TappedAt(Child("NextButton", signIn.mocksignin[0].transform).gameObject, new Vector3(0f, -300f, 0f), signIn, nameof(SignInMockScript.nextmocksignin));
+				TappedAt(Child("PlayButton", signIn.mocksignin[1].transform).gameObject, new Vector3(0f, -300f, 0f), signIn, nameof(SignInMockScript.loadgame));
 				signIn.loadinganim.gameObject.SetActive(false);
 			})
 			&& AddScene(typeof(IntroManager), screen => Intro((IntroManager)screen))
@@ -102,7 +105,9 @@ namespace Galrevia.Player
 		/// beside the gender buttons M and F, each a strip (its tween) of five slots: a mark, a lock, the part's sprites
 		/// and its price; a tap on a slot whose collider is on (a locked part) opens the shop. The pickers stand one above
 		/// another, 200 apart, their slots in a row 212.5 apart (the step the code slides a strip by), each drawn 200 by 180
-		/// on its collider. The multiplayer profile that the menu keeps across scenes, where none came with it.
+		/// on its collider, its arrows at the row's ends; the shop's yes card holds its buy button, its no card its close
+		/// button, apart below its middle; the confirm button stands at the lower right. The multiplayer profile that the
+		/// menu keeps across scenes, where none came with it.
 		/// </summary>
 		static void Wardrobe(Component screen)
 		{
@@ -116,6 +121,8 @@ namespace Galrevia.Player
 				Sprites(At(window, 1, item), pieces);
 			Need(At(window, 2, 1, 0).gameObject, typeof(UILabel));
 			Need(At(window, 4, 0).gameObject, typeof(UILabel));
+			TappedAt(Child("BuyButton", At(window, 3)).gameObject, new Vector3(-200f, -250f, 0f), wardrobe, nameof(CustomizeMathlingScript.BuySprite));
+			TappedAt(Child("CloseButton", At(window, 4)).gameObject, new Vector3(200f, -250f, 0f), wardrobe, nameof(CustomizeMathlingScript.Shop_Close));
 			Need(At(wardrobe.popUp_StillLocked, 1).gameObject, typeof(TweenScale));
 			Transform pickers = Child("Pickers", wardrobe.transform);
 			Transform genders = Child("Gender", pickers);
@@ -125,10 +132,14 @@ namespace Galrevia.Player
 				Need(Child("Mark", button).gameObject, typeof(UI2DSprite));
 				button.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(() => wardrobe.Button_SetGender(button)));
 			}
-			foreach ((Transform picker, int pieces, float y) in new[] { (wardrobe.selection_Hat, 0, 300f), (wardrobe.selection_Eye, 2, 100f), (wardrobe.selection_Skin, 4, -100f), (wardrobe.selection_Clothes, 7, -300f) })
+			TappedAt(Child("ConfirmButton", pickers).gameObject, new Vector3(700f, -470f, 0f), wardrobe, nameof(CustomizeMathlingScript.Button_ConfirmMathling));
+			foreach ((Transform picker, int pieces, float y, string part) in new[] { (wardrobe.selection_Hat, 0, 300f, "Hat"), (wardrobe.selection_Eye, 2, 100f, "Eye"),
+				(wardrobe.selection_Skin, 4, -100f, "Skin"), (wardrobe.selection_Clothes, 7, -300f, "Clothes") })
 			{
 				picker.SetParent(pickers, false);
 				picker.localPosition = new Vector3(0f, y, 0f);
+				TappedAt(Child("Decrease", picker).gameObject, new Vector3(-700f, 0f, 0f), wardrobe, "Button_" + part + "Decrease");
+				TappedAt(Child("Increase", picker).gameObject, new Vector3(700f, 0f, 0f), wardrobe, "Button_" + part + "Increase");
 				Transform strip = At(picker, 2, 0);
 				strip.gameObject.AddComponent<TweenPosition>();
 				for (int i = 0; i < 5; i++)

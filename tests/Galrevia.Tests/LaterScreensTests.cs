@@ -61,9 +61,9 @@ namespace Galrevia.Tests
 				Student student = SignedIn.Student(server, "Ana", "1", 150);
 				SignInMockScript signIn = (SignInMockScript)SceneBuilder.OpenScreen(typeof(SignInMockScript));
 				Loads();
-				signIn.nextmocksignin();
+				GameScene.Tap(signIn.mocksignin[0].transform.Find("NextButton").gameObject, off: GameScene.OffCentre);
 				Assert.Equal(new[] { false, true }, new[] { signIn.mocksignin[0].activeSelf, signIn.mocksignin[1].activeSelf });
-				signIn.loadgame();
+				GameScene.Tap(signIn.mocksignin[1].transform.Find("PlayButton").gameObject, off: GameScene.OffCentre);
 				EngineLoop.Run(1.5f);
 				Assert.Equal("CustomizeMathling", loaded);
 
@@ -81,7 +81,7 @@ namespace Galrevia.Tests
 				EngineLoop.Run(2f);
 				Assert.Equal("100", Scene.Get<UILabel>(wardrobe, "price").text);
 				Assert.True(Scene.Get<GameObject>(wardrobe, "shop_Yay").activeSelf);
-				wardrobe.BuySprite();
+				GameScene.Tap(Scene.Get<GameObject>(wardrobe, "shop_Yay").transform.Find("BuyButton").gameObject, off: GameScene.OffCentre);
 				EngineLoop.Run(3f);
 				Assert.Equal(50, student.Coins);
 				Assert.Equal("50", wallet.text);
@@ -92,13 +92,13 @@ namespace Galrevia.Tests
 				GameObject refused = Scene.Get<GameObject>(wardrobe, "shop_Nay");
 				Assert.True(refused.activeSelf);
 				Assert.Equal("You need 50 more coins to purchase this part.", refused.transform.GetChild(0).GetComponent<UILabel>().text);
-				wardrobe.Shop_Close();
+				GameScene.Tap(refused.transform.Find("CloseButton").gameObject, off: GameScene.OffCentre);
 				EngineLoop.Run(2f);
 
 				// The next hat, the bought one, is worn and saved; the wardrobe goes back to the multiplayer menu.
-				wardrobe.Button_HatIncrease();
+				GameScene.Tap(wardrobe.selection_Hat.Find("Increase").gameObject, off: GameScene.OffCentre);
 				EngineLoop.Run(2f);
-				wardrobe.Button_ConfirmMathling();
+				GameScene.Tap(wardrobe.selection_Hat.parent.Find("ConfirmButton").gameObject, off: GameScene.OffCentre);
 				EngineLoop.Run(2f);
 				Assert.Equal("H_2", student.CurrentOutfit[0]);
 				Assert.Equal("ZapZapMulti_MainMenu", loaded);
