@@ -128,11 +128,6 @@ namespace Galrevia.Player
 			&& AddScene(typeof(WhackAMoleGameManager), Match);
 
 		/// <summary>
-		/// The multiplayer lobby: its sound first among its children, the avatar parts, its three buttons sliding in
-		/// (each with its collider), the leaderboard's dimmer and panel with ten rows of name, score and rank; the
-		/// panels it shows on an event hidden.
-		/// </summary>
-		/// <summary>
 		/// The older lesson player's buttons, each drawn at a button's size and tapped to its handler: the menu's play button
 		/// below its middle; the lesson's large play button at the middle of the lesson's panels; the back button at the left
 		/// of the top button panel, which stands at the screen's top when in; the rating's yes and no below its middle, and
@@ -182,6 +177,11 @@ namespace Galrevia.Player
 			menu.playVideoButtonObject.transform.SetParent(menu.displayVideoPanel.transform, false);
 		}
 
+		/// <summary>
+		/// The multiplayer lobby: its sound first among its children, the avatar parts, its three buttons sliding in
+		/// (each with its collider), the leaderboard's dimmer and panel with ten rows of name, score and rank; the
+		/// panels it shows on an event hidden.
+		/// </summary>
 		static void Lobby(Component screen)
 		{
 			Hub_Multiplayer lobby = (Hub_Multiplayer)screen;
