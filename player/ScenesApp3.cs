@@ -179,8 +179,9 @@ namespace Galrevia.Player
 
 		/// <summary>
 		/// The multiplayer lobby: its sound first among its children, the avatar parts, its three buttons sliding in
-		/// (each with its collider), the leaderboard's dimmer and panel with ten rows of name, score and rank; the
-		/// panels it shows on an event hidden.
+		/// (each with its collider) and its play button, sliding up from below the screen to above its foot, drawn at a
+		/// button's size and tapped to Connect; the leaderboard's dimmer and panel with ten rows of name, score and rank;
+		/// the panels it shows on an event hidden.
 		/// </summary>
 		static void Lobby(Component screen)
 		{
@@ -195,6 +196,11 @@ namespace Galrevia.Player
 				button.gameObject.AddComponent<BoxCollider2D>();
 				button.gameObject.AddComponent<TweenPosition>();
 			}
+			GameObject play = Child("PlayButton", lobby.button_Parent).gameObject;
+			play.AddComponent<BoxCollider2D>();
+			TweenPosition slide = play.AddComponent<TweenPosition>();
+			(slide.from, slide.to, slide.enabled) = (new Vector3(0f, -700f, 0f), new Vector3(0f, -380f, 0f), false);
+			TappedAt(play, slide.to, lobby, nameof(Hub_Multiplayer.Connect));
 			for (int i = 0; i < 2; i++)
 				Child("Portrait", Child("Frame", Child("Slot" + i, lobby.slot_Parent))).gameObject.AddComponent<TweenAlpha>();
 			Child("Dim", lobby.leaderboard_TweenAlpha.transform);

@@ -67,7 +67,7 @@ namespace Galrevia.Tests
 				Assert.Equal(new Vector3(0, 345 - 5 * 90, 0), lobby.leaderboardhighlight.transform.localPosition);
 
 				// Not connected: the search panel stays, no room is joined and no match is loaded.
-				lobby.Connect();
+				GameScene.Tap(lobby.button_Parent.Find("PlayButton").gameObject, off: GameScene.OffCentre);
 				EngineLoop.Run(35f);
 				Assert.False(PhotonNetwork.connected);
 				Assert.True(lobby.findplayerloading.activeSelf);
