@@ -88,13 +88,15 @@ namespace Galrevia.Player
 			})
 			// Its quiz server is the game's own (the address its admin panel keeps is used only without one). Its start button
 			// is drawn below the logo, tapped to OnClickStartButton; the offline warning holds the button that tells it the
-			// internet is back, below its middle, tapped to OnClickGotInternetButton.
+			// internet is back, below its middle, tapped to OnClickGotInternetButton; the admin panel holds its submit button at
+			// the lower right, tapped to ChangeIPAddress.
 			&& AddScene(typeof(DemoMenuScript), screen =>
 			{
 				DemoMenuScript menu = (DemoMenuScript)screen;
 				menu.domainName = GameSetting.DOMAIN_NAME_NO_VERSION.TrimEnd('/');
 				TappedAt(menu.startButtonObject, new Vector3(0f, -300f, 0f), menu, nameof(DemoMenuScript.OnClickStartButton));
 				TappedAt(Child("GotInternetButton", menu.offlineWarningPanel.transform).gameObject, new Vector3(0f, -150f, 0f), menu, nameof(DemoMenuScript.OnClickGotInternetButton));
+				TappedAt(Child("SubmitButton", menu.PanelAdmin.transform).gameObject, new Vector3(650f, -380f, 0f), menu, nameof(DemoMenuScript.ChangeIPAddress));
 			})
 			// The formulas the demo writes.
 			&& AddScene(typeof(DemoManager), demo =>

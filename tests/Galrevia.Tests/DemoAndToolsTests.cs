@@ -34,7 +34,7 @@ namespace Galrevia.Tests
 				string loaded = null;
 				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
 				menu.txtPassword.value = "guess";
-				menu.ChangeIPAddress();
+				GameScene.Tap(menu.PanelAdmin.transform.Find("SubmitButton").gameObject, off: GameScene.OffCentre);
 				Assert.Equal("Access Denied", menu.lblMessage.GetComponent<UILabel>().text);
 				// The admin panel folds away and the menu starts again.
 				EngineLoop.Run(2f);
