@@ -96,7 +96,8 @@ namespace Galrevia.Player
 					panel.SetActive(false);
 			})
 			// The planet menu's sign-up button of the free grade K (a free student of that grade has none), in its own group;
-			// the sign-up panel shows on a click.
+			// the sign-up panel shows on a click: the button is drawn at a button's size in the screen's upper right, on its
+			// collider, which takes the tap its own OnClick answers.
 			&& AddScene(typeof(ShowSignUp), component =>
 			{
 				ShowSignUp button = (ShowSignUp)component;
@@ -105,6 +106,11 @@ namespace Galrevia.Player
 				button.gradeLevel = "K";
 				button.signUpPanel.SetActive(false);
 				button.transform.SetParent(new GameObject("SignUp").transform, false);
+				button.transform.localPosition = new Vector3(700f, 400f, 0f);
+				button.gameObject.AddComponent<BoxCollider>();
+				UIWidget drawn = button.gameObject.AddComponent<UISprite>();
+				drawn.autoResizeBoxCollider = true;
+				drawn.SetDimensions(300, 120);
 			})
 			&& AddScene(typeof(SelfRegistrar), label =>
 			{
@@ -156,13 +162,21 @@ namespace Galrevia.Player
 				if (UnityEngine.Object.FindObjectOfType<SoundManager_ZapZapMath>() == null)
 					Create(typeof(SoundManager_ZapZapMath));
 			})
-			// The parental gate: its answer panels fade in; a right answer opens the parents' dashboard.
+			// The parental gate: its answer panels fade in; a right answer opens the parents' dashboard. The dashboard's
+			// button, drawn below the gate's middle, is tapped to OnClickVisitParentDashboardButton and opens the answer panel
+			// (onOffPanel with it); the panel's submit button, below the answer field, is tapped to VerifyTheAnswer.
 			&& AddScene(typeof(ParentalGateManager), component =>
 			{
 				ParentalGateManager gate = (ParentalGateManager)component;
 				gate.verifyPanel.AddComponent<UIPanel>();
 				gate.verificationNegativeFeedback.AddComponent<UIPanel>();
 				gate.parentDashBoardURL = "https://www.mathgame.example/parents/dashboard";
+				GameObject dashboard = Child("VisitDashboardButton", gate.transform).gameObject;
+				TappedAt(dashboard, new Vector3(0f, -400f, 0f), gate, nameof(ParentalGateManager.OnClickVisitParentDashboardButton));
+				EventDelegate open = new EventDelegate(gate, nameof(ParentalGateManager.onOffPanel));
+				open.parameters[0].value = gate.verifyPanel;
+				dashboard.GetComponent<UIButton>().onClick.Add(open);
+				TappedAt(Child("SubmitButton", gate.verifyPanel.transform).gameObject, new Vector3(0f, -200f, 0f), gate, nameof(ParentalGateManager.VerifyTheAnswer));
 			});
 
 		/// <summary>

@@ -20,15 +20,23 @@ namespace Galrevia.Player
 				panel.SetParent(battery.transform.parent, false);
 				battery.transform.SetParent(panel, false);
 			})
-			// Its four answer options, each telling it which was chosen.
+			// Its four answer options, each telling it which was chosen: in a row below the question, 400 apart, each the
+			// object its code places (mainParent) for a slot, its button (the collider the code turns on and off) drawn at
+			// a button's size and tapped to OnClickOption.
 			&& AddScene(typeof(PrePostTest_Manager), screen =>
 			{
 				PrePostTest_Manager test = (PrePostTest_Manager)screen;
 				for (int i = test.optionObjectList.Count; i < 4; i++)
-					test.optionObjectList.Add(Create(typeof(PrePostTest_OptionScript), "Option" + i, test.optionParent.transform, new List<Component> { test }).gameObject);
+				{
+					PrePostTest_OptionScript option = (PrePostTest_OptionScript)Create(typeof(PrePostTest_OptionScript), "Option" + i, test.optionParent.transform, new List<Component> { test });
+					option.transform.localPosition = new Vector3(-600f + 400f * i, -250f, 0f);
+					option.mainParent = option.gameObject;
+					TappedAt(option.optionCollider.gameObject, Vector3.zero, option, nameof(PrePostTest_OptionScript.OnClickOption));
+					test.optionObjectList.Add(option.gameObject);
+				}
 			})
 			// The older lesson player: each grade's animator has a controller holding the grade's clip, named as its code
-			// names it (art: a blank placeholder, 2 s long).
+			// names it (art: a blank placeholder, 2 s long); its buttons are drawn where a user taps them (LessonButtons).
 			&& AddScene(typeof(AnimatedLessonManager), lessons =>
 			{
 				foreach (string grade in new[] { "K", "1", "2", "3", "4", "5", "6" })
@@ -36,7 +44,12 @@ namespace Galrevia.Player
 					AnimationClip clip = new AnimationClip((string)FindField(typeof(AnimatedLessonManager), "grade" + grade + "ClipName").GetValue(lessons), 2f);
 					((Animator)FindField(typeof(AnimatedLessonManager), "grade" + grade + "Animator").GetValue(lessons)).runtimeAnimatorController = new RuntimeAnimatorController { name = "Grade" + grade }.State(clip);
 				}
+				LessonButtons((AnimatedLessonManager)lessons);
 			})
+			// The older lesson menu: a row of grade buttons, each tapped to its grade's handler, 275 apart (a page shows three,
+			// the code sliding the row 550 a page and scaling the others to nothing), between the arrows that page it; the
+			// topic button below, tapped to OnClickVideoButton with its label's topic; the video panel's play button.
+			&& AddScene(typeof(AnimatedLessonMenuScript), LessonMenu)
 			// The newer lesson player: the lesson's animator has a controller whose state (named as the player names it)
 			// plays the lesson's clip (art: a blank placeholder, 2 s long) at the speed the player sets; the notifier that
 			// the player's end event calls sits on the animator's object.
@@ -73,8 +86,18 @@ namespace Galrevia.Player
 					(badges[i] = Child("Badge" + i, container).gameObject).SetActive(false);
 				FindField(typeof(WorldPercentilePopUpPage), "badgeObjects").SetValue(page, badges);
 			})
-			// Its quiz server is the game's own (the address its admin panel keeps is used only without one).
-			&& AddScene(typeof(DemoMenuScript), menu => ((DemoMenuScript)menu).domainName = GameSetting.DOMAIN_NAME_NO_VERSION.TrimEnd('/'))
+			// Its quiz server is the game's own (the address its admin panel keeps is used only without one). Its start button
+			// is drawn below the logo, tapped to OnClickStartButton; the offline warning holds the button that tells it the
+			// internet is back, below its middle, tapped to OnClickGotInternetButton; the admin panel holds its submit button at
+			// the lower right, tapped to ChangeIPAddress.
+			&& AddScene(typeof(DemoMenuScript), screen =>
+			{
+				DemoMenuScript menu = (DemoMenuScript)screen;
+				menu.domainName = GameSetting.DOMAIN_NAME_NO_VERSION.TrimEnd('/');
+				TappedAt(menu.startButtonObject, new Vector3(0f, -300f, 0f), menu, nameof(DemoMenuScript.OnClickStartButton));
+				TappedAt(Child("GotInternetButton", menu.offlineWarningPanel.transform).gameObject, new Vector3(0f, -150f, 0f), menu, nameof(DemoMenuScript.OnClickGotInternetButton));
+				TappedAt(Child("SubmitButton", menu.PanelAdmin.transform).gameObject, new Vector3(650f, -380f, 0f), menu, nameof(DemoMenuScript.ChangeIPAddress));
+			})
 			// The formulas the demo writes.
 			&& AddScene(typeof(DemoManager), demo =>
 			{
@@ -107,9 +130,60 @@ namespace Galrevia.Player
 			&& AddScene(typeof(WhackAMoleGameManager), Match);
 
 		/// <summary>
+		/// The older lesson player's buttons, each drawn at a button's size and tapped to its handler: the menu's play button
+		/// below its middle; the lesson's large play button at the middle of the lesson's panels; the back button at the left
+		/// of the top button panel, which stands at the screen's top when in; the rating's yes and no below its middle, and
+		/// the back-to-menu confirmation's yes and no, apart above them.
+		/// </summary>
+		static void LessonButtons(AnimatedLessonManager lessons)
+		{
+			TappedAt(Child("PlayAnimationButton", lessons.menuPanelsParent.transform).gameObject, new Vector3(0f, -300f, 0f), lessons, nameof(AnimatedLessonManager.OnClickPlayAnimationButton));
+			lessons.largePlayButton.transform.SetParent(lessons.animatedPanelsParent.transform, false);
+			TappedAt(lessons.largePlayButton, Vector3.zero, lessons, nameof(AnimatedLessonManager.OnClickPlayButton));
+			lessons.buttonTopPanel.transform.localPosition = new Vector3(0f, 440f, 0f);
+			TappedAt(Child("BackButton", lessons.buttonTopPanel.transform).gameObject, new Vector3(-700f, 0f, 0f), lessons, nameof(AnimatedLessonManager.OnClickBackVideoMenuButton));
+			foreach ((GameObject button, float x, string handler) in new[] { (lessons.ratingYesButtonObject, -250f, nameof(AnimatedLessonManager.OnClickRatingYesButton)),
+				(lessons.ratingNoButtonObject, 250f, nameof(AnimatedLessonManager.OnClickRatingNoButton)) })
+			{
+				button.transform.SetParent(lessons.ratingPanel.transform, false);
+				TappedAt(button, new Vector3(x, -350f, 0f), lessons, handler);
+			}
+			TappedAt(Child("YesButton", lessons.confirmBackMenuPanel.transform).gameObject, new Vector3(-250f, -100f, 0f), lessons, nameof(AnimatedLessonManager.OnClickYesBackMenuButton));
+			TappedAt(Child("NoButton", lessons.confirmBackMenuPanel.transform).gameObject, new Vector3(250f, -100f, 0f), lessons, nameof(AnimatedLessonManager.OnClickNoBackMenuButton));
+		}
+
+		/// <summary>
+		/// The older lesson menu's buttons, each drawn at a button's size and tapped to its handler: the grade buttons (each
+		/// grade's button parent, which the code scales) in a row above the middle, K at -275 and each next grade 275 on, the
+		/// left and right arrows at the row's ends, the topic button (its label on it) below the row, and the play button
+		/// low on the video panel.
+		/// </summary>
+		static void LessonMenu(Component screen)
+		{
+			AnimatedLessonMenuScript menu = (AnimatedLessonMenuScript)screen;
+			string[] grades = { "K", "1", "2", "3", "4", "5", "6" };
+			for (int i = 0; i < grades.Length; i++)
+			{
+				GameObject grade = (GameObject)FindField(typeof(AnimatedLessonMenuScript), "grade" + grades[i] + "VideoMenuButtonParent").GetValue(menu);
+				grade.transform.SetParent(menu.gradeButtonsParent.transform, false);
+				TappedAt(grade, new Vector3(275f * (i - 1), 200f, 0f), menu, "OnClickGrade" + grades[i] + "Button");
+				grade.GetComponent<UIWidget>().SetDimensions(240, 120);
+			}
+			TappedAt(menu.gradeLeftButtonObject, new Vector3(-600f, 200f, 0f), menu, nameof(AnimatedLessonMenuScript.OnClickLeftButton));
+			TappedAt(menu.gradeRightButtonObject, new Vector3(600f, 200f, 0f), menu, nameof(AnimatedLessonMenuScript.OnClickRightButton));
+			TappedAt(menu.topicButton1, new Vector3(0f, -150f, 0f), menu, nameof(AnimatedLessonMenuScript.OnClickVideoButton));
+			EventDelegate.Parameter topic = menu.topicButton1.GetComponent<UIButton>().onClick[0].parameters[0];
+			(topic.obj, topic.field) = (menu.topicButtonLabelClass, nameof(UILabel.text));
+			menu.topicButtonLabelClass.transform.SetParent(menu.topicButton1.transform, false);
+			TappedAt(menu.playVideoButtonObject, new Vector3(0f, -350f, 0f), menu, nameof(AnimatedLessonMenuScript.OnClickPlayVideoButton));
+			menu.playVideoButtonObject.transform.SetParent(menu.displayVideoPanel.transform, false);
+		}
+
+		/// <summary>
 		/// The multiplayer lobby: its sound first among its children, the avatar parts, its three buttons sliding in
-		/// (each with its collider), the leaderboard's dimmer and panel with ten rows of name, score and rank; the
-		/// panels it shows on an event hidden.
+		/// (each with its collider) and its play button, sliding up from below the screen to above its foot, drawn at a
+		/// button's size and tapped to Connect; the leaderboard's dimmer and panel with ten rows of name, score and rank;
+		/// the panels it shows on an event hidden.
 		/// </summary>
 		static void Lobby(Component screen)
 		{
@@ -124,6 +198,11 @@ namespace Galrevia.Player
 				button.gameObject.AddComponent<BoxCollider2D>();
 				button.gameObject.AddComponent<TweenPosition>();
 			}
+			GameObject play = Child("PlayButton", lobby.button_Parent).gameObject;
+			play.AddComponent<BoxCollider2D>();
+			TweenPosition slide = play.AddComponent<TweenPosition>();
+			(slide.from, slide.to, slide.enabled) = (new Vector3(0f, -700f, 0f), new Vector3(0f, -380f, 0f), false);
+			TappedAt(play, slide.to, lobby, nameof(Hub_Multiplayer.Connect));
 			for (int i = 0; i < 2; i++)
 				Child("Portrait", Child("Frame", Child("Slot" + i, lobby.slot_Parent))).gameObject.AddComponent<TweenAlpha>();
 			Child("Dim", lobby.leaderboard_TweenAlpha.transform);
@@ -142,7 +221,10 @@ namespace Galrevia.Player
 
 		/// <summary>
 		/// The match the lobby loads (WhackAMole_Demo): the avatar parts, nine moles on the game panel, each with its
-		/// antenna points; the players' flags are the ones the network manager spawns.
+		/// antenna points; the players' flags are the ones the network manager spawns. The moles stand in three rows of three,
+		/// 400 apart across and 300 down, each the object its code places and scales (mainOptionParent), on the collider the
+		/// code turns on and off, drawn at a button's size and tapped to OnClickOption; the ready panel's button, below its
+		/// middle, is tapped to OnClickReadyMultiplayerButton.
 		/// </summary>
 		static void Match(Component game)
 		{
@@ -154,10 +236,15 @@ namespace Galrevia.Player
 			List<Component> scene = new List<Component> { match };
 			for (int i = match.optionObjectList.Count; i < 9; i++)
 			{
-				match.optionObjectList.Add(Create(typeof(OptionScript_Multiplayer), "Mole" + i, match.gamePanel.transform, scene).gameObject);
+				OptionScript_Multiplayer mole = (OptionScript_Multiplayer)Create(typeof(OptionScript_Multiplayer), "Mole" + i, match.gamePanel.transform, scene);
+				mole.mainOptionParent = mole.gameObject;
+				mole.gameObject.AddComponent<BoxCollider2D>();
+				TappedAt(mole.gameObject, new Vector3(-400f + 400f * (i % 3), 250f - 300f * (i / 3), 0f), mole, nameof(OptionScript_Multiplayer.OnClickOption));
+				match.optionObjectList.Add(mole.gameObject);
 				match.leftAntennaPointList.Add(Child("LeftAntenna" + i, match.gamePanel.transform).gameObject);
 				match.rightAntennaPointList.Add(Child("RightAntenna" + i, match.gamePanel.transform).gameObject);
 			}
+			TappedAt(Child("ReadyButton", match.readyPanel.transform).gameObject, new Vector3(0f, -200f, 0f), match, nameof(WhackAMoleGameManager.OnClickReadyMultiplayerButton));
 		}
 	}
 }

@@ -61,9 +61,9 @@ namespace Galrevia.Tests
 				Student student = SignedIn.Student(server, "Ana", "1", 150);
 				SignInMockScript signIn = (SignInMockScript)SceneBuilder.OpenScreen(typeof(SignInMockScript));
 				Loads();
-				signIn.nextmocksignin();
+				GameScene.Tap(signIn.mocksignin[0].transform.Find("NextButton").gameObject, off: GameScene.OffCentre);
 				Assert.Equal(new[] { false, true }, new[] { signIn.mocksignin[0].activeSelf, signIn.mocksignin[1].activeSelf });
-				signIn.loadgame();
+				GameScene.Tap(signIn.mocksignin[1].transform.Find("PlayButton").gameObject, off: GameScene.OffCentre);
 				EngineLoop.Run(1.5f);
 				Assert.Equal("CustomizeMathling", loaded);
 
@@ -74,31 +74,31 @@ namespace Galrevia.Tests
 				Assert.Equal("150", wallet.text);
 				// The hat strip around the worn H_1: H_2, H_3, H_1, H_2, H_3; a tap on the worn (owned) one opens no shop.
 				Transform strip = wardrobe.selection_Hat.GetChild(2).GetChild(0);
-				UICamera.Notify(strip.GetChild(2).gameObject, "OnClick", null);
+				GameScene.Tap(strip.GetChild(2).gameObject, off: GameScene.OffCentre);
 				EngineLoop.Run(2f);
 				Assert.False(wardrobe.shop.gameObject.activeSelf);
-				UICamera.Notify(strip.GetChild(3).gameObject, "OnClick", null);
+				GameScene.Tap(strip.GetChild(3).gameObject, off: GameScene.OffCentre);
 				EngineLoop.Run(2f);
 				Assert.Equal("100", Scene.Get<UILabel>(wardrobe, "price").text);
 				Assert.True(Scene.Get<GameObject>(wardrobe, "shop_Yay").activeSelf);
-				wardrobe.BuySprite();
+				GameScene.Tap(Scene.Get<GameObject>(wardrobe, "shop_Yay").transform.Find("BuyButton").gameObject, off: GameScene.OffCentre);
 				EngineLoop.Run(3f);
 				Assert.Equal(50, student.Coins);
 				Assert.Equal("50", wallet.text);
 				Assert.False(strip.GetChild(3).GetChild(1).gameObject.activeSelf);
 
-				UICamera.Notify(strip.GetChild(4).gameObject, "OnClick", null);
+				GameScene.Tap(strip.GetChild(4).gameObject, off: GameScene.OffCentre);
 				EngineLoop.Run(2f);
 				GameObject refused = Scene.Get<GameObject>(wardrobe, "shop_Nay");
 				Assert.True(refused.activeSelf);
 				Assert.Equal("You need 50 more coins to purchase this part.", refused.transform.GetChild(0).GetComponent<UILabel>().text);
-				wardrobe.Shop_Close();
+				GameScene.Tap(refused.transform.Find("CloseButton").gameObject, off: GameScene.OffCentre);
 				EngineLoop.Run(2f);
 
 				// The next hat, the bought one, is worn and saved; the wardrobe goes back to the multiplayer menu.
-				wardrobe.Button_HatIncrease();
+				GameScene.Tap(wardrobe.selection_Hat.Find("Increase").gameObject, off: GameScene.OffCentre);
 				EngineLoop.Run(2f);
-				wardrobe.Button_ConfirmMathling();
+				GameScene.Tap(wardrobe.selection_Hat.parent.Find("ConfirmButton").gameObject, off: GameScene.OffCentre);
 				EngineLoop.Run(2f);
 				Assert.Equal("H_2", student.CurrentOutfit[0]);
 				Assert.Equal("ZapZapMulti_MainMenu", loaded);
@@ -219,29 +219,30 @@ namespace Galrevia.Tests
 			Scene.Fresh();
 			AnimatedLessonMenuScript menu = (AnimatedLessonMenuScript)SceneBuilder.OpenScreen(typeof(AnimatedLessonMenuScript));
 			EngineLoop.Run(0.5f);
-			menu.OnClickGrade1Button();
+			GameScene.Tap(menu.grade1VideoMenuButtonParent, off: GameScene.OffCentre);
 			EngineLoop.Run(1f);
 			Assert.Equal(new[] { "1", "Meaning Of The Equal Sign" }, new[] { menu.currentVideoListGrade, menu.topicButtonLabelClass.text });
 			Assert.Equal(575, menu.videoListMiddleBGSpriteClass.height);
-			menu.OnClickRightButton();
+			GameScene.Tap(menu.gradeRightButtonObject, off: GameScene.OffCentre);
 			EngineLoop.Run(1f);
-			menu.OnClickRightButton();
+			GameScene.Tap(menu.gradeRightButtonObject, off: GameScene.OffCentre);
 			EngineLoop.Run(1f);
 			Assert.Equal(3, menu.currentGradeButtonsParentPosID);
 			Assert.Equal(-1100f, menu.gradeButtonsParent.transform.localPosition.x, 1);
-			// Grade 2 is on no slot of the third page: its list does not open.
-			menu.OnClickGrade2Button();
+			// Grade 2 is on no slot of the third page (scaled to nothing): a tap where it stood takes no grade.
+			GameScene.Tap(menu.grade2VideoMenuButtonParent, off: GameScene.OffCentre);
 			EngineLoop.Run(1f);
 			Assert.Equal("0", menu.currentVideoListGrade);
-			menu.OnClickGrade4Button();
+			Assert.Null(UICamera.hoveredObject);
+			GameScene.Tap(menu.grade4VideoMenuButtonParent, off: GameScene.OffCentre);
 			EngineLoop.Run(1f);
 			Assert.Equal(new[] { "4", "Multiplication of Two Two Digit Numbers" }, new[] { menu.currentVideoListGrade, menu.topicButtonLabelClass.text });
 			Assert.Equal(575, menu.videoListLeftBGSpriteClass.height);
-			menu.OnClickVideoButton("Multiplication");
+			GameScene.Tap(menu.topicButton1, off: GameScene.OffCentre);
 			EngineLoop.Run(1f);
-			Assert.Equal(new[] { "4", "Multiplication" }, new[] { menu.gradeDisplayLabelClass.text, menu.topicLabelClass.text });
+			Assert.Equal(new[] { "4", "Multiplication of Two Two Digit Numbers" }, new[] { menu.gradeDisplayLabelClass.text, menu.topicLabelClass.text });
 			Assert.Equal(Vector3.one, menu.displayVideoPanel.transform.localScale);
-			menu.OnClickPlayVideoButton();
+			GameScene.Tap(menu.playVideoButtonObject, off: GameScene.OffCentre);
 			EngineLoop.Run(1f);
 			Assert.Equal("4", AnimatedLessonManager.currentGrade);
 			Assert.Equal(0, EngineLoop.ExceptionCount);
