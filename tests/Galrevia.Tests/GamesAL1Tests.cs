@@ -149,7 +149,8 @@ namespace Galrevia.Tests
 						break;
 					}
 				}
-			submit.SendMessage("OnClick");
+			GameScene.AssertPressable(submit.gameObject);
+			GameScene.Tap(submit.gameObject);
 		}
 
 		[Fact]
@@ -335,7 +336,8 @@ namespace Galrevia.Tests
 		{
 			EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
 			Transform node = game.answer_Parent.transform.Cast<Transform>().First(n => (n.GetChild(1).GetComponent<UILabel>().text == number) != other);
-			node.SendMessage("OnPress");
+			GameScene.AssertPressable(node.gameObject);
+			GameScene.Tap(node.gameObject);
 			EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
 			GameScene.AssertPressable(game.buttonSubmit_Animator.gameObject);
 			GameScene.Tap(game.buttonSubmit_Animator.gameObject);

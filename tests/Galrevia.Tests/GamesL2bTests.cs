@@ -55,12 +55,13 @@ namespace Galrevia.Tests
 			Assert.Equal(Number(0) + Number(5), Number(1) + Number(4));
 			Assert.Equal(Number(10) + Number(15), Number(11) + Number(14));
 
-			UICamera.Notify(puzzle.box[1], "OnClick", null);
-			UICamera.Notify(puzzle.box[2], "OnClick", null);
+			GameScene.AssertPressable(puzzle.box[1]);
+			GameScene.Tap(puzzle.box[1]);
+			GameScene.Tap(puzzle.box[2]);
 			Assert.Same(puzzle.box[1], puzzle.chosen1);
 			Assert.Null(puzzle.chosen2);
 			foreach (int box in new[] { 4, 11, 14 })
-				UICamera.Notify(puzzle.box[box], "OnClick", null);
+				GameScene.Tap(puzzle.box[box], 0f, GameScene.OffCentre);
 			Assert.Equal(new[] { puzzle.box[1], puzzle.box[4], puzzle.box[11], puzzle.box[14] }, new[] { puzzle.chosen1, puzzle.chosen2, puzzle.chosen3, puzzle.chosen4 });
 			Assert.Equal(2018, new[] { 1, 4, 11, 14 }.Sum(Number));
 			Assert.False(puzzle.End.activeSelf);
