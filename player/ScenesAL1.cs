@@ -623,7 +623,7 @@ namespace Galrevia.Player
 			})
 			// The grid's tiles are cloned from the tile prefab (an asset, out of the scene) and put in the grid at its scale,
 			// each taking a press on NGUI's box over its tile sprite (sized here: a prefab out of the scene is not laid out);
-			// the submit button stands clear of them.
+			// the submit button is drawn at a button's size clear of them, tapped to OnSubmitButtonClick.
 			&& AddScene(typeof(P324_Ui), component =>
 			{
 				Get<UIGrid>(component, "grid").hideInactive = true;
@@ -631,7 +631,7 @@ namespace Galrevia.Player
 				UIWidget drawn = Get<UI2DSprite>(tile, "tileUp");
 				tile.gameObject.AddComponent<BoxCollider>().size = new Vector3(drawn.width, drawn.height, 0f);
 				KeptAsPrefab(component, tile.gameObject, true);
-				SubmitApart(component);
+				SubmitLowerRight(component, Get<UIButton>(component, "submitButton").gameObject, "OnSubmitButtonClick");
 			})
 			&& AddScene(typeof(P325_Ui), component =>
 			{
