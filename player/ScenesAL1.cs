@@ -426,11 +426,14 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P245_AL), component =>
 			{
-				// The answer node the arm deals (a tappable back, its label), the submission plate's and the correct
-				// answer window's labels, the control panel's part; the submit button (buttonSubmit_Animator's) drawn at the
-				// lower right and tapped to SubmitAnswer.
+				// The answer node the arm deals (a back tapped where drawn, its collider sized with it, its label), the arm
+				// 665 wide (its nodes 100 wide, 110 apart), the submission plate's and the correct answer window's labels, the
+				// control panel's part; the submit button (buttonSubmit_Animator's) drawn at the lower right and tapped to
+				// SubmitAnswer.
 				GameManager_P245_AL game = (GameManager_P245_AL)component;
-				game.answer_Node.AddComponent<UIWidget>();
+				game.answer_Node.AddComponent<BoxCollider>();
+				game.answer_Node.AddComponent<UIWidget>().autoResizeBoxCollider = true;
+				N1Need<UIWidget>(game.spy_Arm).width = 665;
 				Child("back", game.answer_Node.transform);
 				Transform label = Child("label", game.answer_Node.transform);
 				label.gameObject.AddComponent<Animator>();
