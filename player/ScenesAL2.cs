@@ -50,7 +50,12 @@ namespace Galrevia.Player
 			&& AddScene(typeof(P44_QuestionSlotScript_231_AL), slot => { BlankTexts(slot); SlotCollider(slot); })
 			// Submit drawn in the lower right and tapped.
 			&& AddScene(typeof(P61_GameManager_297_AL), game => SubmitLowerRight(game))
-			&& AddScene(typeof(P26_GameManager_194_AL), game => SubmitLowerRight(game))
+			// The gifts a user picks stand in a row (the places the code deals them to), each tapped to its OnClickedOption.
+			&& AddScene(typeof(P26_GameManager_194_AL), game =>
+			{
+				OptionsInRow(((P26_GameManager_194_AL)game).optionObjectArray.Select(option => option.GetComponent<P26_OptionScript_194_AL>()), nameof(P26_OptionScript_194_AL.OnClickedOption));
+				SubmitLowerRight(game);
+			})
 			&& AddScene(typeof(P44_GameManager_231_AL), ToyFactorySubmit)
 			&& AddScene(typeof(P44_GameManager_237_AL), ToyFactorySubmit)
 			&& AddScene(typeof(P335_BoxPlotController), plot =>
@@ -926,6 +931,18 @@ namespace Galrevia.Player
 				Tapped(arrow, (MonoBehaviour)game, "OnClick" + side + "Button");
 			}
 			SubmitLowerRight(game);
+		}
+
+		/// <summary>The options a user picks, in a row across the screen's middle 300 apart (the places the code reads from them,
+		/// at the y given), each tapped on its own collider to its script's handler of that name.</summary>
+		static void OptionsInRow(IEnumerable<MonoBehaviour> options, string handler, float y = 0f)
+		{
+			MonoBehaviour[] row = options.ToArray();
+			for (int i = 0; i < row.Length; i++)
+			{
+				row[i].transform.localPosition = new Vector3((i - (row.Length - 1) / 2f) * 300f, y, 0f);
+				Tapped(row[i].gameObject, row[i], handler);
+			}
 		}
 
 		static void DisplayShapeSprites(Component game)

@@ -695,7 +695,10 @@ namespace Galrevia.Tests
 		static void PackGifts(P26_GameManager_194_AL game, bool right)
 		{
 			foreach (GameObject option in game.optionObjectArray.Where(o => o.GetComponent<P26_OptionScript_194_AL>().isAnswer == right).Take(game.totalAnswerNumber).ToList())
-				game.OnClickOption(option, null);
+			{
+				GameScene.AssertPressable(option);
+				GameScene.Tap(option);
+			}
 			EngineLoop.Run(1f);
 			TapSubmit(game);
 		}
