@@ -1095,7 +1095,11 @@ namespace Galrevia.Tests
 		static void LoadPlate(P02_GameManager_107_AL game, bool right)
 		{
 			foreach (int k in Adding(Scene.Get<List<int>>(game, "optionValueList"), game.questionAnswer, right))
-				Scene.Get<P02_OptionScript_107_AL[]>(game, "optionScriptArray")[k].OnClickOption();
+			{
+				GameObject tile = Scene.Get<P02_OptionScript_107_AL[]>(game, "optionScriptArray")[k].mainParent;
+				GameScene.AssertPressable(tile);
+				GameScene.Tap(tile);
+			}
 			EngineLoop.Run(0.5f);
 			TapSubmit(game);
 		}
