@@ -273,10 +273,17 @@ namespace Galrevia.Player
 			})
 			// Submit drawn in the lower right and tapped.
 			&& AddScene(typeof(P02_GameManager_107_AL), game => SubmitLowerRight(game))
-			// P157's card sizes, as in its normal-mode scene.
+			// P157's card sizes, as in its normal-mode scene; the places each layout's cards (two to six) fly to stand in a
+			// row below the screen's middle, 300 apart, and each card is tapped to its OnClickCard.
 			&& AddScene(typeof(P02_GameManager_157_AL), game =>
 			{
 				N2CardSizes(game);
+				P02_GameManager_157_AL rocket = (P02_GameManager_157_AL)game;
+				foreach (GameObject[] places in new[] { rocket.card2PositionArray, rocket.card3PositionArray, rocket.card4PositionArray, rocket.card5PositionArray, rocket.card6PositionArray })
+					for (int i = 0; i < places.Length; i++)
+						places[i].transform.localPosition = new Vector3((i - (places.Length - 1) / 2f) * 300f, -150f, 0f);
+				foreach (GameObject card in rocket.cardObjectArray)
+					Tapped(card, card.GetComponent<P02_NumberCardScript_AL>(), nameof(P02_NumberCardScript_AL.OnClickCard));
 				// The five rockets of each difficulty a question picks from, with their flames and particles.
 				foreach (System.Reflection.FieldInfo field in typeof(P02_GameManager_157_AL).GetFields())
 					if (System.Text.RegularExpressions.Regex.IsMatch(field.Name, @"^diff\dShip\w*ObjectArray$"))

@@ -1118,7 +1118,12 @@ namespace Galrevia.Tests
 		{
 			P02_NumberCardScript_AL[] cards = Scene.Get<P02_NumberCardScript_AL[]>(game, "cardScriptArray").Take(Scene.Get<int>(game, "totalCardAmount")).ToArray();
 			foreach (int k in Adding(cards.Select(card => card.cardIntValue).ToList(), Scene.Get<int>(game, "questionAnswer"), right))
-				cards[k].OnClickCard();
+			{
+				// Tapped where it stands once it has flown to its place (the code flies it there again every half second).
+				Assert.True(EngineLoop.RunUntil(() => cards[k].GetComponent<Collider2D>().enabled && cards[k].transform.localPosition == cards[k].targetPosition.transform.localPosition, 5f));
+				GameScene.AssertPressable(cards[k].gameObject);
+				GameScene.Tap(cards[k].gameObject);
+			}
 			EngineLoop.Run(0.5f);
 			TapSubmit(game);
 		}
