@@ -171,9 +171,16 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(P22_GameManager_343_AL), game =>
 			{
-				// In P343's scene the cards hand their taps to the adaptive-learning game.
-				foreach (GameObject option in ((P22_GameManager_343_AL)game).optionObjectArray)
-					option.GetComponent<P22_OptionScript_343>().isAL = true;
+				// In P343's scene the cards hand their taps to the adaptive-learning game. Each card is its own main parent,
+				// which the code moves to the card's place (the places it reads from the cards, in a row below the screen's
+				// middle, 300 apart), and is tapped on its collider to its OnClickOption.
+				P22_OptionScript_343[] cards = ((P22_GameManager_343_AL)game).optionObjectArray.Select(option => option.GetComponent<P22_OptionScript_343>()).ToArray();
+				foreach (P22_OptionScript_343 card in cards)
+				{
+					card.isAL = true;
+					InPlace(card, "optionMainParent", card.gameObject);
+				}
+				OptionsInRow(cards, nameof(P22_OptionScript_343.OnClickOption), -150f, card => card.optionColliderObject);
 			})
 			&& AddScene(typeof(P22_OptionScript_343), option =>
 			{
@@ -948,14 +955,14 @@ namespace Galrevia.Player
 		}
 
 		/// <summary>The options a user picks, in a row across the screen's middle 300 apart (the places the code reads from them,
-		/// at the y given), each tapped on its own collider to its script's handler of that name.</summary>
-		static void OptionsInRow(IEnumerable<MonoBehaviour> options, string handler, float y = 0f)
+		/// at the y given), each tapped on its own collider (or on the part given) to its script's handler of that name.</summary>
+		static void OptionsInRow<T>(IEnumerable<T> options, string handler, float y = 0f, System.Func<T, GameObject> tappedOn = null) where T : MonoBehaviour
 		{
-			MonoBehaviour[] row = options.ToArray();
+			T[] row = options.ToArray();
 			for (int i = 0; i < row.Length; i++)
 			{
 				row[i].transform.localPosition = new Vector3((i - (row.Length - 1) / 2f) * 300f, y, 0f);
-				Tapped(row[i].gameObject, row[i], handler);
+				Tapped(tappedOn?.Invoke(row[i]) ?? row[i].gameObject, row[i], handler);
 			}
 		}
 

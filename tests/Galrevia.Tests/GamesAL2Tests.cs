@@ -255,13 +255,14 @@ namespace Galrevia.Tests
 		/// </summary>
 		static void OrderCards(P22_GameManager_343_AL game, bool right)
 		{
-			List<P22_OptionScript_343> cards = game.optionObjectArray.Select(o => o.GetComponent<P22_OptionScript_343>()).OrderBy(o => int.Parse(o.optionValue)).ToList();
+			List<GameObject> cards = game.optionObjectArray.Select(o => o.GetComponent<P22_OptionScript_343>()).OrderBy(o => int.Parse(o.optionValue)).Select(o => o.optionColliderObject).ToList();
+			cards.ForEach(card => GameScene.AssertPressable(card));
 			if (right)
-				cards.ForEach(card => card.OnClickOption());
+				cards.ForEach(card => GameScene.Tap(card));
 			for (int chance = 0; !right && chance < 3; chance++)
 			{
-				cards[3].OnClickOption();
-				cards[0].OnClickOption();
+				GameScene.Tap(cards[3]);
+				GameScene.Tap(cards[0]);
 				EngineLoop.Run(1f);
 			}
 		}
