@@ -49,7 +49,27 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(P44_QuestionSlotScript_231_AL), slot => { BlankTexts(slot); SlotCollider(slot); })
 			// Submit drawn in the lower right and tapped.
-			&& AddScene(typeof(P61_GameManager_297_AL), game => SubmitLowerRight(game))
+			// The shapes stand in two rows, three and two (the places the code deals them to, their rows' heights the claw's),
+			// the slots the claw puts them in a row above; each shape is its own main parent (moved to its place, its collider
+			// turned on and off), tapped to OnClickOptionObject with itself.
+			&& AddScene(typeof(P61_GameManager_297_AL), component =>
+			{
+				P61_GameManager_297_AL game = (P61_GameManager_297_AL)component;
+				for (int i = 0; i < game.optionObjectArray.Length; i++)
+				{
+					GameObject option = game.optionObjectArray[i];
+					option.transform.localPosition = i < 3 ? new Vector3((i - 1) * 300f, 0f, 0f) : new Vector3((i - 3.5f) * 300f, -250f, 0f);
+					game.slotObjectArray[i].transform.localPosition = new Vector3((i - 2) * 300f, 300f, 0f);
+					InPlace(option.GetComponent<P61_OptionScript_297_AL>(), "mainParent", option);
+					Need(option, typeof(BoxCollider2D), typeof(UIButton));
+					EventDelegate pick = new EventDelegate(game, nameof(P61_GameManager_297_AL.OnClickOptionObject));
+					pick.parameters[0].value = option;
+					option.GetComponent<UIButton>().onClick.Add(pick);
+				}
+				game.optionSecondRowYPoint.transform.localPosition = new Vector3(0f, -250f, 0f);
+				game.slotFirstRowYPoint.transform.localPosition = game.slotSecondRowYPoint.transform.localPosition = new Vector3(0f, 300f, 0f);
+				SubmitLowerRight(game);
+			})
 			// The gifts a user picks stand in a row (the places the code deals them to), each tapped to its OnClickedOption.
 			&& AddScene(typeof(P26_GameManager_194_AL), game =>
 			{

@@ -42,7 +42,8 @@ namespace Galrevia.Tests
 			foreach (GameObject option in game.optionObjectArray)
 				if (option.GetComponent<P61_OptionScript_297_AL>().isCorrectAnswer == right)
 				{
-					game.OnClickOptionObject(option);
+					GameScene.AssertPressable(option);
+					GameScene.Tap(option);
 					EngineLoop.Run(3f);
 					if (!right)
 						break;
