@@ -22,9 +22,27 @@ namespace Galrevia.Player
 				PressedKnob(game);
 				SubmitLowerRight(game);
 			})
-			// A six by six grid of 100-unit squares and the correct-answer panel's; the suspects' taps go to the game; submit in the
-			// lower right.
-			&& AddScene(typeof(P25_GameManager_302_AL), component => { Grid(6, 6)(component); AnswerGrid(component); Suspects(component); SubmitLowerRight(component); })
+			// A six by six grid of 100-unit squares and the correct-answer panel's; the suspects' taps go to the game, each
+			// question's suspects (two to five) in their graph's panel, which the code shows, in a column left of the grid, each
+			// drawn at a button's size and taking NGUI's click on its collider; submit in the lower right.
+			&& AddScene(typeof(P25_GameManager_302_AL), component =>
+			{
+				Grid(6, 6)(component);
+				AnswerGrid(component);
+				Suspects(component);
+				for (int count = 2; count <= 5; count++)
+				{
+					P25_ButtonScript_302[] suspects = Get<P25_ButtonScript_302[]>(component, "suspect" + count + "ButtonScriptArray");
+					for (int i = 0; i < count; i++)
+					{
+						suspects[i].transform.SetParent(Get<GameObject>(component, "suspectGraphParent" + count).transform, false);
+						suspects[i].transform.localPosition = new Vector3(-700f, 320f - 160f * i, 0f);
+						N1Need<UI2DSprite>(suspects[i].gameObject).SetDimensions(240, 120);
+						N1Need<BoxCollider2D>(suspects[i].gameObject);
+					}
+				}
+				SubmitLowerRight(component);
+			})
 			// A six by six grid of 100-unit squares and the correct-answer panel's; submit in the lower right. The suspect's details
 			// hold the right arrow, drawn left of the grid at a button's size and tapped to show the next suspect.
 			&& AddScene(typeof(P57_GameManager_274_AL), component =>

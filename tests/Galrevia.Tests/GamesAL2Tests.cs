@@ -714,7 +714,7 @@ namespace Galrevia.Tests
 		}
 	
 		/// <summary>
-		/// Taps each suspect (through the UI camera) and swipes its aim onto the suspect's point (the first one a step
+		/// Taps each suspect where it is drawn and swipes its aim onto the suspect's point (the first one a step
 		/// beside it for a wrong answer), then submit.
 		/// </summary>
 		static void AimAtSuspects(P25_GameManager_302_AL game, bool right)
@@ -722,7 +722,8 @@ namespace Galrevia.Tests
 			P25_ButtonScript_302[] suspects = Scene.Get<P25_ButtonScript_302[]>(game, "suspect" + game.totalAnswerAmount + "ButtonScriptArray");
 			for (int i = 0; i < game.totalAnswerAmount; i++)
 			{
-				UICamera.Notify(suspects[i].gameObject, "OnClick", null);
+				GameScene.AssertPressable(suspects[i].gameObject);
+				GameScene.Tap(suspects[i].gameObject);
 				CoordinateGetSetScript aim = game.aimingObjectArray[i].GetComponent<CoordinateGetSetScript>();
 				int x = Scene.Get<int>(suspects[i], "answerX") + (right || i > 0 ? 0 : aim.currentX > 1 ? -1 : 1), y = Scene.Get<int>(suspects[i], "answerY");
 				for (int step = 0; step < 10 && aim.currentX != x; step++)
