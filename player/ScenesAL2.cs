@@ -649,11 +649,18 @@ namespace Galrevia.Player
 				}
 				InAnswerWindow(game.answerDisplayScript, game.answerOptionScript.gameObject);
 			})
-			// The correct-answer window's dial, on its own key points.
+			// The correct-answer window's dial, on its own key points. The numerator's label stands above the dial, the arrow
+			// right of it drawn at a button's size and tapped to OnClickNumeratorRightButton with the label.
 			&& AddScene(typeof(P33_GameManager_316_AL), component =>
 			{
-				P33_DraggedDialScript_316 dial = ((P33_GameManager_316_AL)component).answerDraggedObjectScript;
-				InAnswerWindow(((P33_GameManager_316_AL)component).answerDisplayScript, dial.keyPointObjectArray.Append(dial.mainParent).ToArray());
+				P33_GameManager_316_AL game = (P33_GameManager_316_AL)component;
+				P33_DraggedDialScript_316 dial = game.answerDraggedObjectScript;
+				InAnswerWindow(game.answerDisplayScript, dial.keyPointObjectArray.Append(dial.mainParent).ToArray());
+				game.userNumeratorLabelClass.transform.localPosition = new Vector3(0f, 350f, 0f);
+				Tapped(game.numeratorRightButton, game, nameof(P33_GameManager_316_AL.OnClickNumeratorRightButton));
+				game.numeratorRightButton.GetComponent<UIButton>().onClick[0].parameters[0].value = game.userNumeratorLabelClass.gameObject;
+				game.numeratorRightButton.transform.localPosition = new Vector3(250f, 350f, 0f);
+				N1Need<UI2DSprite>(game.numeratorRightButton).SetDimensions(160, 160);
 				SubmitLowerRight(component);
 			})
 			&& AddScene(typeof(P04_GameManager_250_AL), LinePoints)

@@ -909,11 +909,15 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.PlayToGameOver(game, () => DrawLine(game, "AB"), "Lines of symmetry");
 		}
 
-		/// <summary>Counts the numerator up to the answer's (and the given number past it), then drags the dot to its key point, then submit.</summary>
+		/// <summary>Counts the numerator up to the answer's (and the given number past it) with taps on its arrow, then drags the dot to its key point, then submit.</summary>
 		static void DialDecimal(P33_GameManager_316_AL game, int off)
 		{
+			Assert.True(EngineLoop.RunUntil(() => game.numeratorRightButton.transform.localScale == Vector3.one, 5f));
 			for (int i = game.minAnswerNumerator; i < game.answerNumerator + off; i++)
-				game.OnClickNumeratorRightButton(game.userNumeratorLabelClass.gameObject);
+			{
+				GameScene.AssertPressable(game.numeratorRightButton);
+				GameScene.Tap(game.numeratorRightButton);
+			}
 			P33_DraggedDialScript_316 dial = game.draggedDotSpriteObject.GetComponent<P33_DraggedDialScript_316>();
 			GameObject point = dial.keyPointObjectArray[game.answerDraggedKeyPoint];
 			GameScene.DragInto(dial.gameObject, point, dial.gameObject, point);
