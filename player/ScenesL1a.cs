@@ -185,6 +185,8 @@ namespace Galrevia.Player
 				N1Need<UISprite>(button.gameObject).SetDimensions(width, 100);
 				Tapped(button.gameObject, game, handler);
 			}
+			// The tutorial prompt's two buttons: play the tutorial, or skip it.
+			TutorialPrompt(game, game.tutorialconfirm, nameof(RecompManager.Confirmtutorial), nameof(RecompManager.Denytutorial));
 			HiddenUntilShown(game, "tutorialconfirm", "paneltutorial", "robotpanel", "panelfeedback", "wincard", "losecard");
 		}
 	}

@@ -124,7 +124,7 @@ namespace Galrevia.Tests
 				RecompManager game = M1Games.Open<RecompManager>(false);
 				M1Games.Loaded(game.panel_Loading);
 				Assert.True(game.tutorialconfirm.activeSelf);
-				game.Denytutorial();
+				M1Games.TapButton(game.tutorialconfirm, nameof(RecompManager.Denytutorial));
 				void Drop(GameObject part, Component portal) => GameScene.DragOnto(part, portal.transform.position);
 				// Buttons tapped where they are drawn.
 				void Press(int times, params UIButton[] buttons)
@@ -138,7 +138,10 @@ namespace Galrevia.Tests
 				{
 					EngineLoop.Run(1f);
 					for (int robot = 8; robot < 12; robot++)
-						UICamera.Notify(game.OnesTensChild[robot], "OnClick", null);
+					{
+						GameScene.AssertPressable(game.OnesTensChild[robot]);
+						GameScene.Tap(game.OnesTensChild[robot]);
+					}
 					for (int part = 0; part < 8; part++)
 						Drop(game.OnesTensChild[part], part % 2 == 0 ? game.TensPortal : game.OnesPortal);
 					Press(tens / 10, game.tensplus);
@@ -165,8 +168,8 @@ namespace Galrevia.Tests
 				}
 				string result = M1Games.PostedResult(server, "201", 10f);
 				Assert.Contains("{\"question_id\":\"5\",\"answer\":\"110\",\"correct\":\"1\"},{\"question_id\":\"5\",\"answer\":\"90+10\",\"correct\":\"0\"}", result);
-				Assert.Contains("\"score\":\"17133\"", result);
-				M1Games.ResultPageShows("17133", "20%");
+				Assert.Contains("\"score\":\"16982\"", result);
+				M1Games.ResultPageShows("16982", "20%");
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}
