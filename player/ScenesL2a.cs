@@ -70,9 +70,10 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(P02_SandBuilder_GameScript), component =>
 			{
-				// Mega Builder (planet 107, no timer): six bricks, each a sprite taking taps and reporting them to this
-				// game, and six places on the plate, each showing the sprite of the brick loaded there; the feedback cards hidden;
-				// submit drawn at the lower right and tapped to OnClickSubmitButton.
+				// Mega Builder (planet 107, no timer): six bricks, each a sprite taking taps (on its collider, tapped to the
+				// brick's OnClickSelectedOption) and reporting them to this game, dealt to the places of their layout (three to
+				// six bricks) in a row below the screen's middle, 310 apart; six places on the plate, each showing the sprite of
+				// the brick loaded there; the feedback cards hidden; submit drawn at the lower right and tapped to OnClickSubmitButton.
 				P02_SandBuilder_GameScript game = (P02_SandBuilder_GameScript)component;
 				game.is_NT999_107 = true;
 				Furnish(game);
@@ -82,7 +83,11 @@ namespace Galrevia.Player
 					script.isSCNT = true;
 					script.p02_SBScriptObject = game;
 					Need(script.optionLoadSpriteObject, typeof(UI2DSprite), typeof(BoxCollider2D));
+					Tapped(script.optionLoadSpriteObject, script, nameof(P02_BuilderLoadDataScript.OnClickSelectedOption));
 				}
+				foreach (GameObject[] places in new[] { game.option3PiecesPositionArray, game.option4PiecesPositionArray, game.option5PiecesPositionArray, game.option6PiecesPositionArray })
+					for (int i = 0; i < places.Length; i++)
+						places[i].transform.localPosition = new Vector3((i - (places.Length - 1) / 2f) * 310f, -200f, 0f);
 				foreach (GameObject placed in game.placedOptionSpriteObjectArray)
 					Need(placed, typeof(UI2DSprite));
 				HiddenUntilShown(game, "pFeedbackCardObject", "nFeedbackCardObject");

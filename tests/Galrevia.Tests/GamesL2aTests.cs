@@ -68,7 +68,12 @@ namespace Galrevia.Tests
 				{
 					Assert.True(EngineLoop.RunUntil(() => game.submitButtonObject.activeSelf, 10f));
 					foreach (int value in values)
-						game.optionLoadObjectArray.Select(b => b.GetComponent<P02_BuilderLoadDataScript>()).First(b => b.gameObject.activeSelf && b.optionIntValue == value).OnClickSelectedOption();
+					{
+						GameObject brick = game.optionLoadObjectArray.Select(b => b.GetComponent<P02_BuilderLoadDataScript>()).First(b => b.gameObject.activeSelf && b.optionIntValue == value).optionLoadSpriteObject;
+						Assert.True(EngineLoop.RunUntil(() => brick.GetComponent<Collider2D>().enabled, 5f));
+						GameScene.AssertPressable(brick);
+						GameScene.Tap(brick);
+					}
 					GameScene.AssertPressable(game.submitButtonObject);
 					GameScene.Tap(game.submitButtonObject);
 					EngineLoop.Run(3.6f);
