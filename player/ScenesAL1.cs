@@ -483,8 +483,15 @@ namespace Galrevia.Player
 					glow.AddComponent<UI2DSprite>();
 					game.explodeglow.Add(glow.AddComponent<TweenAlpha>());
 				}
-				foreach (UILabel counter in new[] { game.q1countlabel, game.q2countlabel, game.q3countlabel, game.q4countlabel, game.q5countlabel })
-					counter.gameObject.AddComponent<TweenAlpha>();
+				// The counters of the fractions 1/2 to 1/6 in a row below the screen's middle, 320 apart, each with a button
+				// under it tapped to increasecount with the counter and its flash.
+				UILabel[] counters = { game.q1countlabel, game.q2countlabel, game.q3countlabel, game.q4countlabel, game.q5countlabel };
+				for (int i = 0; i < counters.Length; i++)
+				{
+					TweenAlpha flash = counters[i].gameObject.AddComponent<TweenAlpha>();
+					counters[i].transform.localPosition = new Vector3((i - 2) * 320f, -100f, 0f);
+					TappedWith(counters[i].transform, new Vector3(0f, -140f, 0f), game, nameof(GameManager_P273_AL.increasecount), counters[i], flash);
+				}
 				SubmitLowerRight(game, game.submitcollider.gameObject, nameof(GameManager_P273_AL.SubmitAnswer));
 			})
 			&& AddScene(typeof(GameManager_P306_AL), component =>
@@ -604,6 +611,13 @@ namespace Galrevia.Player
 				SubmitLowerRight(game, second, nameof(GameManager_P314_AL.SubmitAnswer));
 				game.submitbuttontween.from = second.transform.localPosition = new Vector3(650f, -700f, 0f);
 				game.submitbuttontween.to = new Vector3(650f, -200f, 0f);
+				// The product's numerator and denominator stand left of the screen's middle, one above the other, each with
+				// its arrow up beside it, tapped to increaselabel with the label.
+				foreach ((UILabel label, float y) in new[] { (game.answernumer, 100f), (game.answerdenom, -100f) })
+				{
+					label.transform.localPosition = new Vector3(-500f, y, 0f);
+					TappedWith(label.transform, new Vector3(-250f, 0f, 0f), game, nameof(GameManager_P314_AL.increaselabel), label);
+				}
 				game.submitbuttontween.enabled = false;
 			})
 			&& AddScene(typeof(GameManager_P324_AL), component =>
@@ -845,9 +859,24 @@ namespace Galrevia.Player
 					Child("label", Child("step" + i, steps)).gameObject.AddComponent<UILabel>();
 				game.correctAnsDisplay.q_Label.localPosition = new Vector3(0f, 300f, 0f);
 			})
-			// P260_AL's and P298_AL's submit (submitcollider's) drawn at the lower right and tapped to SubmitAnswer.
-			&& AddScene(typeof(GameManager_P260_AL), game => SubmitLowerRight(game, ((GameManager_P260_AL)game).submitcollider.gameObject, nameof(GameManager_P260_AL.SubmitAnswer)))
-			&& AddScene(typeof(GameManager_P298_AL), game => SubmitLowerRight(game, ((GameManager_P298_AL)game).submitcollider.gameObject, nameof(GameManager_P298_AL.SubmitAnswer)))
+			// P260_AL's and P298_AL's submit (submitcollider's) drawn at the lower right and tapped to SubmitAnswer. P260_AL's
+			// denominator + button (denomplus) stands at the lower left, drawn at a button's size on the collider its code
+			// turns on and off, tapped to increasedenom; P298_AL's final numerator has an arrow up above it, tapped to
+			// lastincrease with the label.
+			&& AddScene(typeof(GameManager_P260_AL), component =>
+			{
+				GameManager_P260_AL game = (GameManager_P260_AL)component;
+				UnityEngine.Object.DestroyImmediate(game.denomplus.GetComponent<BoxCollider>());
+				InPlace(game, "denompluscollider", game.denomplus.gameObject.AddComponent<BoxCollider2D>());
+				TappedAt(game.denomplus.gameObject, new Vector3(-650f, -380f, 0f), game, nameof(GameManager_P260_AL.increasedenom));
+				SubmitLowerRight(game, game.submitcollider.gameObject, nameof(GameManager_P260_AL.SubmitAnswer));
+			})
+			&& AddScene(typeof(GameManager_P298_AL), component =>
+			{
+				GameManager_P298_AL game = (GameManager_P298_AL)component;
+				TappedWith(game.finalnumer.transform, new Vector3(0f, 150f, 0f), game, nameof(GameManager_P298_AL.lastincrease), game.finalnumer);
+				SubmitLowerRight(game, game.submitcollider.gameObject, nameof(GameManager_P298_AL.SubmitAnswer));
+			})
 			&& AddScene(typeof(GameManager_P263_AL), component =>
 			{
 				// The topping ball's own sprite and collider (the game's projectile collider); the splat a hit leaves,
@@ -1491,6 +1520,18 @@ namespace Galrevia.Player
 			GameObject submit = Get<UIButton>(game, "submitButton").gameObject;
 			submit.AddComponent<UISprite>();
 			Tapped(submit, (MonoBehaviour)game, "CallToSubmitAnswer");
+		}
+
+		/// <summary>A button the scene holds in the part given for a handler taking what it changes (no field names the button):
+		/// drawn at a button's size at the place given in the part, tapped to the game's handler with the values given as
+		/// NGUI's parameters.</summary>
+		static void TappedWith(Transform part, Vector3 place, MonoBehaviour game, string handler, params object[] values)
+		{
+			GameObject button = Child(handler, part).gameObject;
+			TappedAt(button, place, game, handler);
+			EventDelegate call = button.GetComponent<UIButton>().onClick[0];
+			for (int i = 0; i < values.Length; i++)
+				call.parameters[i].value = values[i];
 		}
 
 		/// <summary>A submit button its scene draws nothing for stands in the screen's lower right, clear of the pieces played

@@ -177,7 +177,7 @@ namespace Galrevia.Tests
 			UILabel[] counters = { game.q1countlabel, game.q2countlabel, game.q3countlabel, game.q4countlabel, game.q5countlabel };
 			for (int i = 0; i < taps.Length; i++)
 				for (int tap = 0; tap < taps[i]; tap++)
-					game.increasecount(counters[i], counters[i].GetComponent<TweenAlpha>());
+					M1Games.TapButton(counters[i].gameObject, nameof(GameManager_P273_AL.increasecount));
 			GameScene.AssertPressable(game.submitcollider.gameObject);
 			GameScene.Tap(game.submitcollider.gameObject);
 		}
@@ -202,7 +202,7 @@ namespace Galrevia.Tests
 		static void Denominator(GameManager_P260_AL game, int denominator)
 		{
 			for (int i = 0; i < denominator; i++)
-				game.increasedenom();
+				M1Games.TapButton(game.gameObject, nameof(GameManager_P260_AL.increasedenom));
 			GameScene.AssertPressable(game.submitcollider.gameObject);
 			GameScene.Tap(game.submitcollider.gameObject);
 		}
@@ -225,7 +225,7 @@ namespace Galrevia.Tests
 		internal static void ChargeBattery(GameManager_P298_AL game, int taps)
 		{
 			for (int i = 0; i < taps; i++)
-				game.lastincrease(game.finalnumer);
+				M1Games.TapButton(game.finalnumer.gameObject, nameof(GameManager_P298_AL.lastincrease));
 			GameScene.AssertPressable(game.submitcollider.gameObject);
 			GameScene.Tap(game.submitcollider.gameObject);
 		}
@@ -705,9 +705,9 @@ namespace Galrevia.Tests
 				return;
 			EngineLoop.Run(5f);
 			for (int i = 0; i < numerator; i++)
-				game.increaselabel(game.answernumer);
+				M1Games.TapButton(game.answernumer.gameObject, nameof(GameManager_P314_AL.increaselabel));
 			for (int i = 0; i < denominator; i++)
-				game.increaselabel(game.answerdenom);
+				M1Games.TapButton(game.answerdenom.gameObject, nameof(GameManager_P314_AL.increaselabel));
 			GameScene.AssertPressable(game.secondsubmitcollider.gameObject);
 			GameScene.Tap(game.secondsubmitcollider.gameObject);
 		}
