@@ -673,12 +673,20 @@ namespace Galrevia.Player
 				P20_GameManager_125_AL money = (P20_GameManager_125_AL)game;
 				foreach (GameObject template in new[] { money.bill1Prefab, money.bill5Prefab, money.coin1Prefab, money.coin10Prefab, money.coin5Prefab, money.coin50Prefab })
 					template.AddComponent<UI2DSprite>();
-				// Each money button bounces with its own tweens when tapped.
-				foreach (GameObject button in new[] { money.bill1ButtonObject, money.bill5ButtonObject, money.coin1ButtonObject, money.coin10ButtonObject, money.coin5ButtonObject, money.coin50ButtonObject })
+				// Each money button bounces with its own tweens when tapped (a hop of 20 up from its place); they stand in a row
+				// below the screen's middle, 310 apart, each drawn at a button's size on the collider its code turns on and off
+				// and tapped to its handler.
+				GameObject[] buttons = { money.bill1ButtonObject, money.bill5ButtonObject, money.coin1ButtonObject, money.coin10ButtonObject, money.coin5ButtonObject, money.coin50ButtonObject };
+				string[] handlers = { nameof(money.OnClickBill1Button), nameof(money.OnClickBill5Button), nameof(money.OnClickCoin1Button), nameof(money.OnClickCoin10Button), nameof(money.OnClickCoin5Button), nameof(money.OnClickCoin50Button) };
+				for (int i = 0; i < buttons.Length; i++)
 				{
-					button.AddComponent<TweenPosition>();
-					button.AddComponent<TweenRotation>();
-					button.AddComponent<TweenAlpha>();
+					TappedAt(buttons[i], new Vector3((i - 2.5f) * 310f, -200f, 0f), money, handlers[i]);
+					TweenPosition hop = buttons[i].AddComponent<TweenPosition>();
+					hop.from = buttons[i].transform.localPosition;
+					hop.to = hop.from + new Vector3(0f, 20f, 0f);
+					hop.enabled = false;
+					buttons[i].AddComponent<TweenRotation>();
+					buttons[i].AddComponent<TweenAlpha>();
 				}
 				SubmitLowerRight(money);
 			})

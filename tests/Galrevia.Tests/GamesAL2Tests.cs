@@ -800,12 +800,14 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.PlayToGameOver(game, () => Drop(1), "Convert units with ratios");
 		}
 
-		/// <summary>Taps money buttons one after another, each adding its coin or bill, then submit.</summary>
-		static void Pay(P20_GameManager_125_AL game, params System.Action[] taps)
+		/// <summary>Once the coin buttons have grown in, taps money buttons where they are drawn one after another, each adding its
+		/// coin or bill, then submit.</summary>
+		static void Pay(P20_GameManager_125_AL game, params string[] handlers)
 		{
-			foreach (System.Action tap in taps)
+			Assert.True(EngineLoop.RunUntil(() => game.coin1ButtonObject.transform.localScale == Vector3.one, 5f));
+			foreach (string handler in handlers)
 			{
-				tap();
+				M1Games.TapButton(game.gameObject, handler);
 				EngineLoop.Run(1f);
 			}
 			TapSubmit(game);
@@ -815,8 +817,8 @@ namespace Galrevia.Tests
 		public void P125_PaysTheAskedAmount()
 		{
 			P20_GameManager_125_AL game = AdaptiveLearningPlay.Start<P20_GameManager_125_AL>();
-			AdaptiveLearningPlay.AnswerRight(game, () => Pay(game, game.OnClickCoin50Button, game.OnClickCoin10Button, game.OnClickCoin10Button, game.OnClickCoin10Button, game.OnClickCoin10Button));
-			AdaptiveLearningPlay.PlayToGameOver(game, () => Pay(game, game.OnClickCoin1Button), "Count money");
+			AdaptiveLearningPlay.AnswerRight(game, () => Pay(game, nameof(game.OnClickCoin50Button), nameof(game.OnClickCoin10Button), nameof(game.OnClickCoin10Button), nameof(game.OnClickCoin10Button), nameof(game.OnClickCoin10Button)));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => Pay(game, nameof(game.OnClickCoin1Button)), "Count money");
 		}
 	
 		/// <summary>Holds the satellite's button where it is drawn until the dish is a little past the angle from A, lets go so it
