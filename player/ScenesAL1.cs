@@ -498,18 +498,26 @@ namespace Galrevia.Player
 			{
 				// The quotient's four place-value slots: a wheel of multiples (its three labels, a fade, its drag
 				// sensitivity in world units), a lock, a hint (value, light, slide), a submit button, a hand and a
-				// label for each. The submit buttons stand in a row across the screen's lower part, 300 apart, each drawn
-				// at a button's size and tapped to Button_Submit.
+				// label for each. The slots stand in a row, 300 apart: each wheel (its multiples left, middle and right, 90
+				// apart) drawn 280 by 150, swiped on its collider (an event trigger calling its OnDrag_Start on the press and
+				// OnDrag_End on the release), its submit button below it across the screen's lower part, drawn at a button's
+				// size and tapped to Button_Submit.
 				GameManager_P306_AL game = (GameManager_P306_AL)component;
 				for (int i = 0; i < 4; i++)
 				{
 					Transform slot = Child("slot" + i, game.transform);
+					slot.localPosition = new Vector3(-450f + 300f * i, 100f, 0f);
 					AnswerWheel_P306_AL wheel = Child("wheel", slot).gameObject.AddComponent<AnswerWheel_P306_AL>();
 					wheel.gameObject.AddComponent<TweenPosition>();
 					wheel.gameObject.AddComponent<AudioSource>();
+					wheel.gameObject.AddComponent<UIWidget>().SetDimensions(280, 150);
+					wheel.gameObject.AddComponent<BoxCollider2D>();
+					Held(wheel.gameObject, wheel, nameof(AnswerWheel_P306_AL.OnDrag_Start), nameof(AnswerWheel_P306_AL.OnDrag_End));
 					wheel.labelL = Child("left", wheel.transform).gameObject.AddComponent<UILabel>();
 					wheel.labelM = Child("middle", wheel.transform).gameObject.AddComponent<UILabel>();
 					wheel.labelR = Child("right", wheel.transform).gameObject.AddComponent<UILabel>();
+					wheel.labelL.transform.localPosition = new Vector3(-90f, 0f, 0f);
+					wheel.labelR.transform.localPosition = new Vector3(90f, 0f, 0f);
 					wheel.tweenAlpha = wheel.gameObject.AddComponent<TweenAlpha>();
 					wheel.valueOffsetMax = 0.01f;
 					game.list_Slots.Add(wheel);
@@ -522,7 +530,7 @@ namespace Galrevia.Player
 					Transform button = Child("button", slot);
 					button.gameObject.AddComponent<BoxCollider2D>();
 					button.gameObject.AddComponent<UI2DSprite>().SetDimensions(200, 100);
-					button.localPosition = new Vector3(-450f + 300f * i, -380f, 0f);
+					button.localPosition = new Vector3(0f, -480f, 0f);
 					Tapped(button.gameObject, game, nameof(GameManager_P306_AL.Button_Submit));
 					game.list_Buttons.Add(button);
 					game.list_Hands.Add(Child("hand", slot).gameObject);

@@ -651,7 +651,8 @@ namespace Galrevia.Tests
 
 		/// <summary>
 		/// For each place of the quotient in turn, once its submit is lit, swipes its wheel left the given number of steps
-		/// (each a drag across the screen) and taps the slot's submit where it is drawn; stops at a slot the game turns down.
+		/// (each NGUI's drag of the wheel from where it is drawn onto its left multiple) and taps the slot's submit where it is
+		/// drawn; stops at a slot the game turns down.
 		/// </summary>
 		static void Divide(GameManager_P306_AL game, params int[] steps)
 		{
@@ -663,13 +664,7 @@ namespace Galrevia.Tests
 				AnswerWheel_P306_AL wheel = game.list_Slots[slot];
 				for (int step = 0; step < steps[slot]; step++)
 				{
-					Input.SetMousePosition(new Vector3(600f, 300f, 0f));
-					wheel.OnDrag_Start();
-					Input.SetMousePosition(new Vector3(200f, 300f, 0f));
-					Input.SetMouseButton(0, true);
-					EngineLoop.Step();
-					Input.SetMouseButton(0, false);
-					wheel.OnDrag_End();
+					GameScene.DragThrough(wheel.gameObject, wheel.labelL.gameObject, 1f, Vector2.zero);
 					EngineLoop.RunUntil(() => !GameManager_P306_AL.bool_Submitting, 10f);
 				}
 				GameScene.AssertPressable(game.list_Buttons[slot].gameObject);
