@@ -426,11 +426,14 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P245_AL), component =>
 			{
-				// The answer node the arm deals (a tappable back, its label), the submission plate's and the correct
-				// answer window's labels, the control panel's part; the submit button (buttonSubmit_Animator's) drawn at the
-				// lower right and tapped to SubmitAnswer.
+				// The answer node the arm deals (a back tapped where drawn, its collider sized with it, its label), the arm
+				// 665 wide (its nodes 100 wide, 110 apart), the submission plate's and the correct answer window's labels, the
+				// control panel's part; the submit button (buttonSubmit_Animator's) drawn at the lower right and tapped to
+				// SubmitAnswer.
 				GameManager_P245_AL game = (GameManager_P245_AL)component;
-				game.answer_Node.AddComponent<UIWidget>();
+				game.answer_Node.AddComponent<BoxCollider>();
+				game.answer_Node.AddComponent<UIWidget>().autoResizeBoxCollider = true;
+				N1Need<UIWidget>(game.spy_Arm).width = 665;
 				Child("back", game.answer_Node.transform);
 				Transform label = Child("label", game.answer_Node.transform);
 				label.gameObject.AddComponent<Animator>();
@@ -480,26 +483,41 @@ namespace Galrevia.Player
 					glow.AddComponent<UI2DSprite>();
 					game.explodeglow.Add(glow.AddComponent<TweenAlpha>());
 				}
-				foreach (UILabel counter in new[] { game.q1countlabel, game.q2countlabel, game.q3countlabel, game.q4countlabel, game.q5countlabel })
-					counter.gameObject.AddComponent<TweenAlpha>();
+				// The counters of the fractions 1/2 to 1/6 in a row below the screen's middle, 320 apart, each with a button
+				// under it tapped to increasecount with the counter and its flash.
+				UILabel[] counters = { game.q1countlabel, game.q2countlabel, game.q3countlabel, game.q4countlabel, game.q5countlabel };
+				for (int i = 0; i < counters.Length; i++)
+				{
+					TweenAlpha flash = counters[i].gameObject.AddComponent<TweenAlpha>();
+					counters[i].transform.localPosition = new Vector3((i - 2) * 320f, -100f, 0f);
+					TappedWith(counters[i].transform, new Vector3(0f, -140f, 0f), game, nameof(GameManager_P273_AL.increasecount), counters[i], flash);
+				}
 				SubmitLowerRight(game, game.submitcollider.gameObject, nameof(GameManager_P273_AL.SubmitAnswer));
 			})
 			&& AddScene(typeof(GameManager_P306_AL), component =>
 			{
 				// The quotient's four place-value slots: a wheel of multiples (its three labels, a fade, its drag
 				// sensitivity in world units), a lock, a hint (value, light, slide), a submit button, a hand and a
-				// label for each. The submit buttons stand in a row across the screen's lower part, 300 apart, each drawn
-				// at a button's size and tapped to Button_Submit.
+				// label for each. The slots stand in a row, 300 apart: each wheel (its multiples left, middle and right, 90
+				// apart) drawn 280 by 150, swiped on its collider (an event trigger calling its OnDrag_Start on the press and
+				// OnDrag_End on the release), its submit button below it across the screen's lower part, drawn at a button's
+				// size and tapped to Button_Submit.
 				GameManager_P306_AL game = (GameManager_P306_AL)component;
 				for (int i = 0; i < 4; i++)
 				{
 					Transform slot = Child("slot" + i, game.transform);
+					slot.localPosition = new Vector3(-450f + 300f * i, 100f, 0f);
 					AnswerWheel_P306_AL wheel = Child("wheel", slot).gameObject.AddComponent<AnswerWheel_P306_AL>();
 					wheel.gameObject.AddComponent<TweenPosition>();
 					wheel.gameObject.AddComponent<AudioSource>();
+					wheel.gameObject.AddComponent<UIWidget>().SetDimensions(280, 150);
+					wheel.gameObject.AddComponent<BoxCollider2D>();
+					Held(wheel.gameObject, wheel, nameof(AnswerWheel_P306_AL.OnDrag_Start), nameof(AnswerWheel_P306_AL.OnDrag_End));
 					wheel.labelL = Child("left", wheel.transform).gameObject.AddComponent<UILabel>();
 					wheel.labelM = Child("middle", wheel.transform).gameObject.AddComponent<UILabel>();
 					wheel.labelR = Child("right", wheel.transform).gameObject.AddComponent<UILabel>();
+					wheel.labelL.transform.localPosition = new Vector3(-90f, 0f, 0f);
+					wheel.labelR.transform.localPosition = new Vector3(90f, 0f, 0f);
 					wheel.tweenAlpha = wheel.gameObject.AddComponent<TweenAlpha>();
 					wheel.valueOffsetMax = 0.01f;
 					game.list_Slots.Add(wheel);
@@ -512,7 +530,7 @@ namespace Galrevia.Player
 					Transform button = Child("button", slot);
 					button.gameObject.AddComponent<BoxCollider2D>();
 					button.gameObject.AddComponent<UI2DSprite>().SetDimensions(200, 100);
-					button.localPosition = new Vector3(-450f + 300f * i, -380f, 0f);
+					button.localPosition = new Vector3(0f, -480f, 0f);
 					Tapped(button.gameObject, game, nameof(GameManager_P306_AL.Button_Submit));
 					game.list_Buttons.Add(button);
 					game.list_Hands.Add(Child("hand", slot).gameObject);
@@ -601,6 +619,13 @@ namespace Galrevia.Player
 				SubmitLowerRight(game, second, nameof(GameManager_P314_AL.SubmitAnswer));
 				game.submitbuttontween.from = second.transform.localPosition = new Vector3(650f, -700f, 0f);
 				game.submitbuttontween.to = new Vector3(650f, -200f, 0f);
+				// The product's numerator and denominator stand left of the screen's middle, one above the other, each with
+				// its arrow up beside it, tapped to increaselabel with the label.
+				foreach ((UILabel label, float y) in new[] { (game.answernumer, 100f), (game.answerdenom, -100f) })
+				{
+					label.transform.localPosition = new Vector3(-500f, y, 0f);
+					TappedWith(label.transform, new Vector3(-250f, 0f, 0f), game, nameof(GameManager_P314_AL.increaselabel), label);
+				}
 				game.submitbuttontween.enabled = false;
 			})
 			&& AddScene(typeof(GameManager_P324_AL), component =>
@@ -623,7 +648,7 @@ namespace Galrevia.Player
 			})
 			// The grid's tiles are cloned from the tile prefab (an asset, out of the scene) and put in the grid at its scale,
 			// each taking a press on NGUI's box over its tile sprite (sized here: a prefab out of the scene is not laid out);
-			// the submit button stands clear of them.
+			// the submit button is drawn at a button's size clear of them, tapped to OnSubmitButtonClick.
 			&& AddScene(typeof(P324_Ui), component =>
 			{
 				Get<UIGrid>(component, "grid").hideInactive = true;
@@ -631,7 +656,7 @@ namespace Galrevia.Player
 				UIWidget drawn = Get<UI2DSprite>(tile, "tileUp");
 				tile.gameObject.AddComponent<BoxCollider>().size = new Vector3(drawn.width, drawn.height, 0f);
 				KeptAsPrefab(component, tile.gameObject, true);
-				SubmitApart(component);
+				SubmitLowerRight(component, Get<UIButton>(component, "submitButton").gameObject, "OnSubmitButtonClick");
 			})
 			&& AddScene(typeof(P325_Ui), component =>
 			{
@@ -842,9 +867,24 @@ namespace Galrevia.Player
 					Child("label", Child("step" + i, steps)).gameObject.AddComponent<UILabel>();
 				game.correctAnsDisplay.q_Label.localPosition = new Vector3(0f, 300f, 0f);
 			})
-			// P260_AL's and P298_AL's submit (submitcollider's) drawn at the lower right and tapped to SubmitAnswer.
-			&& AddScene(typeof(GameManager_P260_AL), game => SubmitLowerRight(game, ((GameManager_P260_AL)game).submitcollider.gameObject, nameof(GameManager_P260_AL.SubmitAnswer)))
-			&& AddScene(typeof(GameManager_P298_AL), game => SubmitLowerRight(game, ((GameManager_P298_AL)game).submitcollider.gameObject, nameof(GameManager_P298_AL.SubmitAnswer)))
+			// P260_AL's and P298_AL's submit (submitcollider's) drawn at the lower right and tapped to SubmitAnswer. P260_AL's
+			// denominator + button (denomplus) stands at the lower left, drawn at a button's size on the collider its code
+			// turns on and off, tapped to increasedenom; P298_AL's final numerator has an arrow up above it, tapped to
+			// lastincrease with the label.
+			&& AddScene(typeof(GameManager_P260_AL), component =>
+			{
+				GameManager_P260_AL game = (GameManager_P260_AL)component;
+				UnityEngine.Object.DestroyImmediate(game.denomplus.GetComponent<BoxCollider>());
+				InPlace(game, "denompluscollider", game.denomplus.gameObject.AddComponent<BoxCollider2D>());
+				TappedAt(game.denomplus.gameObject, new Vector3(-650f, -380f, 0f), game, nameof(GameManager_P260_AL.increasedenom));
+				SubmitLowerRight(game, game.submitcollider.gameObject, nameof(GameManager_P260_AL.SubmitAnswer));
+			})
+			&& AddScene(typeof(GameManager_P298_AL), component =>
+			{
+				GameManager_P298_AL game = (GameManager_P298_AL)component;
+				TappedWith(game.finalnumer.transform, new Vector3(0f, 150f, 0f), game, nameof(GameManager_P298_AL.lastincrease), game.finalnumer);
+				SubmitLowerRight(game, game.submitcollider.gameObject, nameof(GameManager_P298_AL.SubmitAnswer));
+			})
 			&& AddScene(typeof(GameManager_P263_AL), component =>
 			{
 				// The topping ball's own sprite and collider (the game's projectile collider); the splat a hit leaves,
@@ -1488,6 +1528,18 @@ namespace Galrevia.Player
 			GameObject submit = Get<UIButton>(game, "submitButton").gameObject;
 			submit.AddComponent<UISprite>();
 			Tapped(submit, (MonoBehaviour)game, "CallToSubmitAnswer");
+		}
+
+		/// <summary>A button the scene holds in the part given for a handler taking what it changes (no field names the button):
+		/// drawn at a button's size at the place given in the part, tapped to the game's handler with the values given as
+		/// NGUI's parameters.</summary>
+		static void TappedWith(Transform part, Vector3 place, MonoBehaviour game, string handler, params object[] values)
+		{
+			GameObject button = Child(handler, part).gameObject;
+			TappedAt(button, place, game, handler);
+			EventDelegate call = button.GetComponent<UIButton>().onClick[0];
+			for (int i = 0; i < values.Length; i++)
+				call.parameters[i].value = values[i];
 		}
 
 		/// <summary>A submit button its scene draws nothing for stands in the screen's lower right, clear of the pieces played

@@ -22,9 +22,27 @@ namespace Galrevia.Player
 				PressedKnob(game);
 				SubmitLowerRight(game);
 			})
-			// A six by six grid of 100-unit squares and the correct-answer panel's; the suspects' taps go to the game; submit in the
-			// lower right.
-			&& AddScene(typeof(P25_GameManager_302_AL), component => { Grid(6, 6)(component); AnswerGrid(component); Suspects(component); SubmitLowerRight(component); })
+			// A six by six grid of 100-unit squares and the correct-answer panel's; the suspects' taps go to the game, each
+			// question's suspects (two to five) in their graph's panel, which the code shows, in a column left of the grid, each
+			// drawn at a button's size and taking NGUI's click on its collider; submit in the lower right.
+			&& AddScene(typeof(P25_GameManager_302_AL), component =>
+			{
+				Grid(6, 6)(component);
+				AnswerGrid(component);
+				Suspects(component);
+				for (int count = 2; count <= 5; count++)
+				{
+					P25_ButtonScript_302[] suspects = Get<P25_ButtonScript_302[]>(component, "suspect" + count + "ButtonScriptArray");
+					for (int i = 0; i < count; i++)
+					{
+						suspects[i].transform.SetParent(Get<GameObject>(component, "suspectGraphParent" + count).transform, false);
+						suspects[i].transform.localPosition = new Vector3(-700f, 320f - 160f * i, 0f);
+						N1Need<UI2DSprite>(suspects[i].gameObject).SetDimensions(240, 120);
+						N1Need<BoxCollider2D>(suspects[i].gameObject);
+					}
+				}
+				SubmitLowerRight(component);
+			})
 			// A six by six grid of 100-unit squares and the correct-answer panel's; submit in the lower right. The suspect's details
 			// hold the right arrow, drawn left of the grid at a button's size and tapped to show the next suspect.
 			&& AddScene(typeof(P57_GameManager_274_AL), component =>
@@ -49,8 +67,33 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(P44_QuestionSlotScript_231_AL), slot => { BlankTexts(slot); SlotCollider(slot); })
 			// Submit drawn in the lower right and tapped.
-			&& AddScene(typeof(P61_GameManager_297_AL), game => SubmitLowerRight(game))
-			&& AddScene(typeof(P26_GameManager_194_AL), game => SubmitLowerRight(game))
+			// The shapes stand in two rows, three and two (the places the code deals them to, their rows' heights the claw's),
+			// the slots the claw puts them in a row above; each shape is its own main parent (moved to its place, its collider
+			// turned on and off), tapped to OnClickOptionObject with itself.
+			&& AddScene(typeof(P61_GameManager_297_AL), component =>
+			{
+				P61_GameManager_297_AL game = (P61_GameManager_297_AL)component;
+				for (int i = 0; i < game.optionObjectArray.Length; i++)
+				{
+					GameObject option = game.optionObjectArray[i];
+					option.transform.localPosition = i < 3 ? new Vector3((i - 1) * 300f, 0f, 0f) : new Vector3((i - 3.5f) * 300f, -250f, 0f);
+					game.slotObjectArray[i].transform.localPosition = new Vector3((i - 2) * 300f, 300f, 0f);
+					InPlace(option.GetComponent<P61_OptionScript_297_AL>(), "mainParent", option);
+					Need(option, typeof(BoxCollider2D), typeof(UIButton));
+					EventDelegate pick = new EventDelegate(game, nameof(P61_GameManager_297_AL.OnClickOptionObject));
+					pick.parameters[0].value = option;
+					option.GetComponent<UIButton>().onClick.Add(pick);
+				}
+				game.optionSecondRowYPoint.transform.localPosition = new Vector3(0f, -250f, 0f);
+				game.slotFirstRowYPoint.transform.localPosition = game.slotSecondRowYPoint.transform.localPosition = new Vector3(0f, 300f, 0f);
+				SubmitLowerRight(game);
+			})
+			// The gifts a user picks stand in a row (the places the code deals them to), each tapped to its OnClickedOption.
+			&& AddScene(typeof(P26_GameManager_194_AL), game =>
+			{
+				OptionsInRow(((P26_GameManager_194_AL)game).optionObjectArray.Select(option => option.GetComponent<P26_OptionScript_194_AL>()), nameof(P26_OptionScript_194_AL.OnClickedOption));
+				SubmitLowerRight(game);
+			})
 			&& AddScene(typeof(P44_GameManager_231_AL), ToyFactorySubmit)
 			&& AddScene(typeof(P44_GameManager_237_AL), ToyFactorySubmit)
 			&& AddScene(typeof(P335_BoxPlotController), plot =>
@@ -166,9 +209,16 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(P22_GameManager_343_AL), game =>
 			{
-				// In P343's scene the cards hand their taps to the adaptive-learning game.
-				foreach (GameObject option in ((P22_GameManager_343_AL)game).optionObjectArray)
-					option.GetComponent<P22_OptionScript_343>().isAL = true;
+				// In P343's scene the cards hand their taps to the adaptive-learning game. Each card is its own main parent,
+				// which the code moves to the card's place (the places it reads from the cards, in a row below the screen's
+				// middle, 300 apart), and is tapped on its collider to its OnClickOption.
+				P22_OptionScript_343[] cards = ((P22_GameManager_343_AL)game).optionObjectArray.Select(option => option.GetComponent<P22_OptionScript_343>()).ToArray();
+				foreach (P22_OptionScript_343 card in cards)
+				{
+					card.isAL = true;
+					InPlace(card, "optionMainParent", card.gameObject);
+				}
+				OptionsInRow(cards, nameof(P22_OptionScript_343.OnClickOption), -150f, card => card.optionColliderObject);
 			})
 			&& AddScene(typeof(P22_OptionScript_343), option =>
 			{
@@ -248,7 +298,9 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_P334_AL), game => InAnswerWindow(Get<CorrectAnswerDisplay>(game, "correctAnswerUI"), Get<P334_CorrectAnswer>(game, "correctAnswerData").gameObject))
 			&& AddScene(typeof(P02_OptionScript_107_AL), component =>
 			{
-				// A tile of planet 107: the slots of its layouts for three to six tiles, and the flag of the game it reports to.
+				// A tile of planet 107: the slots of its layouts for three to six tiles, in a row below the screen's middle 300
+				// apart, and the flag of the game it reports to; the tile (mainParent, which the code puts in a slot) is drawn
+				// 200 square and tapped to its OnClickOption.
 				P02_OptionScript_107_AL option = (P02_OptionScript_107_AL)component;
 				for (int i = 0; i < 6; i++)
 				{
@@ -257,14 +309,26 @@ namespace Galrevia.Player
 					option.initialPosition5.Add(Child("Position5_" + i, option.transform).gameObject);
 					option.initialPosition6.Add(Child("Position6_" + i, option.transform).gameObject);
 				}
+				foreach ((List<GameObject> slots, int count) in new[] { (option.initialPosition3, 3), (option.initialPosition4, 4), (option.initialPosition5, 5), (option.initialPosition6, 6) })
+					for (int i = 0; i < count; i++)
+						slots[i].transform.localPosition = new Vector3((i - (count - 1) / 2f) * 300f, -150f, 0f);
+				N1Need<UI2DSprite>(option.mainParent).SetDimensions(200, 200);
+				Tapped(option.mainParent, option, nameof(P02_OptionScript_107_AL.OnClickOption));
 				option.is107 = option.gameManager107AL != null;
 			})
 			// Submit drawn in the lower right and tapped.
 			&& AddScene(typeof(P02_GameManager_107_AL), game => SubmitLowerRight(game))
-			// P157's card sizes, as in its normal-mode scene.
+			// P157's card sizes, as in its normal-mode scene; the places each layout's cards (two to six) fly to stand in a
+			// row below the screen's middle, 300 apart, and each card is tapped to its OnClickCard.
 			&& AddScene(typeof(P02_GameManager_157_AL), game =>
 			{
 				N2CardSizes(game);
+				P02_GameManager_157_AL rocket = (P02_GameManager_157_AL)game;
+				foreach (GameObject[] places in new[] { rocket.card2PositionArray, rocket.card3PositionArray, rocket.card4PositionArray, rocket.card5PositionArray, rocket.card6PositionArray })
+					for (int i = 0; i < places.Length; i++)
+						places[i].transform.localPosition = new Vector3((i - (places.Length - 1) / 2f) * 300f, -150f, 0f);
+				foreach (GameObject card in rocket.cardObjectArray)
+					Tapped(card, card.GetComponent<P02_NumberCardScript_AL>(), nameof(P02_NumberCardScript_AL.OnClickCard));
 				// The five rockets of each difficulty a question picks from, with their flames and particles.
 				foreach (System.Reflection.FieldInfo field in typeof(P02_GameManager_157_AL).GetFields())
 					if (System.Text.RegularExpressions.Regex.IsMatch(field.Name, @"^diff\dShip\w*ObjectArray$"))
@@ -585,11 +649,18 @@ namespace Galrevia.Player
 				}
 				InAnswerWindow(game.answerDisplayScript, game.answerOptionScript.gameObject);
 			})
-			// The correct-answer window's dial, on its own key points.
+			// The correct-answer window's dial, on its own key points. The numerator's label stands above the dial, the arrow
+			// right of it drawn at a button's size and tapped to OnClickNumeratorRightButton with the label.
 			&& AddScene(typeof(P33_GameManager_316_AL), component =>
 			{
-				P33_DraggedDialScript_316 dial = ((P33_GameManager_316_AL)component).answerDraggedObjectScript;
-				InAnswerWindow(((P33_GameManager_316_AL)component).answerDisplayScript, dial.keyPointObjectArray.Append(dial.mainParent).ToArray());
+				P33_GameManager_316_AL game = (P33_GameManager_316_AL)component;
+				P33_DraggedDialScript_316 dial = game.answerDraggedObjectScript;
+				InAnswerWindow(game.answerDisplayScript, dial.keyPointObjectArray.Append(dial.mainParent).ToArray());
+				game.userNumeratorLabelClass.transform.localPosition = new Vector3(0f, 350f, 0f);
+				Tapped(game.numeratorRightButton, game, nameof(P33_GameManager_316_AL.OnClickNumeratorRightButton));
+				game.numeratorRightButton.GetComponent<UIButton>().onClick[0].parameters[0].value = game.userNumeratorLabelClass.gameObject;
+				game.numeratorRightButton.transform.localPosition = new Vector3(250f, 350f, 0f);
+				N1Need<UI2DSprite>(game.numeratorRightButton).SetDimensions(160, 160);
 				SubmitLowerRight(component);
 			})
 			&& AddScene(typeof(P04_GameManager_250_AL), LinePoints)
@@ -602,12 +673,20 @@ namespace Galrevia.Player
 				P20_GameManager_125_AL money = (P20_GameManager_125_AL)game;
 				foreach (GameObject template in new[] { money.bill1Prefab, money.bill5Prefab, money.coin1Prefab, money.coin10Prefab, money.coin5Prefab, money.coin50Prefab })
 					template.AddComponent<UI2DSprite>();
-				// Each money button bounces with its own tweens when tapped.
-				foreach (GameObject button in new[] { money.bill1ButtonObject, money.bill5ButtonObject, money.coin1ButtonObject, money.coin10ButtonObject, money.coin5ButtonObject, money.coin50ButtonObject })
+				// Each money button bounces with its own tweens when tapped (a hop of 20 up from its place); they stand in a row
+				// below the screen's middle, 310 apart, each drawn at a button's size on the collider its code turns on and off
+				// and tapped to its handler.
+				GameObject[] buttons = { money.bill1ButtonObject, money.bill5ButtonObject, money.coin1ButtonObject, money.coin10ButtonObject, money.coin5ButtonObject, money.coin50ButtonObject };
+				string[] handlers = { nameof(money.OnClickBill1Button), nameof(money.OnClickBill5Button), nameof(money.OnClickCoin1Button), nameof(money.OnClickCoin10Button), nameof(money.OnClickCoin5Button), nameof(money.OnClickCoin50Button) };
+				for (int i = 0; i < buttons.Length; i++)
 				{
-					button.AddComponent<TweenPosition>();
-					button.AddComponent<TweenRotation>();
-					button.AddComponent<TweenAlpha>();
+					TappedAt(buttons[i], new Vector3((i - 2.5f) * 310f, -200f, 0f), money, handlers[i]);
+					TweenPosition hop = buttons[i].AddComponent<TweenPosition>();
+					hop.from = buttons[i].transform.localPosition;
+					hop.to = hop.from + new Vector3(0f, 20f, 0f);
+					hop.enabled = false;
+					buttons[i].AddComponent<TweenRotation>();
+					buttons[i].AddComponent<TweenAlpha>();
 				}
 				SubmitLowerRight(money);
 			})
@@ -925,6 +1004,18 @@ namespace Galrevia.Player
 				Tapped(arrow, (MonoBehaviour)game, "OnClick" + side + "Button");
 			}
 			SubmitLowerRight(game);
+		}
+
+		/// <summary>The options a user picks, in a row across the screen's middle 300 apart (the places the code reads from them,
+		/// at the y given), each tapped on its own collider (or on the part given) to its script's handler of that name.</summary>
+		static void OptionsInRow<T>(IEnumerable<T> options, string handler, float y = 0f, System.Func<T, GameObject> tappedOn = null) where T : MonoBehaviour
+		{
+			T[] row = options.ToArray();
+			for (int i = 0; i < row.Length; i++)
+			{
+				row[i].transform.localPosition = new Vector3((i - (row.Length - 1) / 2f) * 300f, y, 0f);
+				Tapped(tappedOn?.Invoke(row[i]) ?? row[i].gameObject, row[i], handler);
+			}
 		}
 
 		static void DisplayShapeSprites(Component game)

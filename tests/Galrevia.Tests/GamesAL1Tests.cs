@@ -149,7 +149,8 @@ namespace Galrevia.Tests
 						break;
 					}
 				}
-			submit.SendMessage("OnClick");
+			GameScene.AssertPressable(submit.gameObject);
+			GameScene.Tap(submit.gameObject);
 		}
 
 		[Fact]
@@ -176,7 +177,7 @@ namespace Galrevia.Tests
 			UILabel[] counters = { game.q1countlabel, game.q2countlabel, game.q3countlabel, game.q4countlabel, game.q5countlabel };
 			for (int i = 0; i < taps.Length; i++)
 				for (int tap = 0; tap < taps[i]; tap++)
-					game.increasecount(counters[i], counters[i].GetComponent<TweenAlpha>());
+					M1Games.TapButton(counters[i].gameObject, nameof(GameManager_P273_AL.increasecount));
 			GameScene.AssertPressable(game.submitcollider.gameObject);
 			GameScene.Tap(game.submitcollider.gameObject);
 		}
@@ -201,7 +202,7 @@ namespace Galrevia.Tests
 		static void Denominator(GameManager_P260_AL game, int denominator)
 		{
 			for (int i = 0; i < denominator; i++)
-				game.increasedenom();
+				M1Games.TapButton(game.gameObject, nameof(GameManager_P260_AL.increasedenom));
 			GameScene.AssertPressable(game.submitcollider.gameObject);
 			GameScene.Tap(game.submitcollider.gameObject);
 		}
@@ -224,7 +225,7 @@ namespace Galrevia.Tests
 		internal static void ChargeBattery(GameManager_P298_AL game, int taps)
 		{
 			for (int i = 0; i < taps; i++)
-				game.lastincrease(game.finalnumer);
+				M1Games.TapButton(game.finalnumer.gameObject, nameof(GameManager_P298_AL.lastincrease));
 			GameScene.AssertPressable(game.submitcollider.gameObject);
 			GameScene.Tap(game.submitcollider.gameObject);
 		}
@@ -335,7 +336,8 @@ namespace Galrevia.Tests
 		{
 			EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
 			Transform node = game.answer_Parent.transform.Cast<Transform>().First(n => (n.GetChild(1).GetComponent<UILabel>().text == number) != other);
-			node.SendMessage("OnPress");
+			GameScene.AssertPressable(node.gameObject);
+			GameScene.Tap(node.gameObject);
 			EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
 			GameScene.AssertPressable(game.buttonSubmit_Animator.gameObject);
 			GameScene.Tap(game.buttonSubmit_Animator.gameObject);
@@ -649,7 +651,8 @@ namespace Galrevia.Tests
 
 		/// <summary>
 		/// For each place of the quotient in turn, once its submit is lit, swipes its wheel left the given number of steps
-		/// (each a drag across the screen) and taps the slot's submit where it is drawn; stops at a slot the game turns down.
+		/// (each NGUI's drag of the wheel from where it is drawn onto its left multiple) and taps the slot's submit where it is
+		/// drawn; stops at a slot the game turns down.
 		/// </summary>
 		static void Divide(GameManager_P306_AL game, params int[] steps)
 		{
@@ -661,13 +664,7 @@ namespace Galrevia.Tests
 				AnswerWheel_P306_AL wheel = game.list_Slots[slot];
 				for (int step = 0; step < steps[slot]; step++)
 				{
-					Input.SetMousePosition(new Vector3(600f, 300f, 0f));
-					wheel.OnDrag_Start();
-					Input.SetMousePosition(new Vector3(200f, 300f, 0f));
-					Input.SetMouseButton(0, true);
-					EngineLoop.Step();
-					Input.SetMouseButton(0, false);
-					wheel.OnDrag_End();
+					GameScene.DragThrough(wheel.gameObject, wheel.labelL.gameObject, 1f, Vector2.zero);
 					EngineLoop.RunUntil(() => !GameManager_P306_AL.bool_Submitting, 10f);
 				}
 				GameScene.AssertPressable(game.list_Buttons[slot].gameObject);
@@ -703,9 +700,9 @@ namespace Galrevia.Tests
 				return;
 			EngineLoop.Run(5f);
 			for (int i = 0; i < numerator; i++)
-				game.increaselabel(game.answernumer);
+				M1Games.TapButton(game.answernumer.gameObject, nameof(GameManager_P314_AL.increaselabel));
 			for (int i = 0; i < denominator; i++)
-				game.increaselabel(game.answerdenom);
+				M1Games.TapButton(game.answerdenom.gameObject, nameof(GameManager_P314_AL.increaselabel));
 			GameScene.AssertPressable(game.secondsubmitcollider.gameObject);
 			GameScene.Tap(game.secondsubmitcollider.gameObject);
 		}

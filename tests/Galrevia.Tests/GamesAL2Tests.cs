@@ -42,7 +42,8 @@ namespace Galrevia.Tests
 			foreach (GameObject option in game.optionObjectArray)
 				if (option.GetComponent<P61_OptionScript_297_AL>().isCorrectAnswer == right)
 				{
-					game.OnClickOptionObject(option);
+					GameScene.AssertPressable(option);
+					GameScene.Tap(option);
 					EngineLoop.Run(3f);
 					if (!right)
 						break;
@@ -255,13 +256,14 @@ namespace Galrevia.Tests
 		/// </summary>
 		static void OrderCards(P22_GameManager_343_AL game, bool right)
 		{
-			List<P22_OptionScript_343> cards = game.optionObjectArray.Select(o => o.GetComponent<P22_OptionScript_343>()).OrderBy(o => int.Parse(o.optionValue)).ToList();
+			List<GameObject> cards = game.optionObjectArray.Select(o => o.GetComponent<P22_OptionScript_343>()).OrderBy(o => int.Parse(o.optionValue)).Select(o => o.optionColliderObject).ToList();
+			cards.ForEach(card => GameScene.AssertPressable(card));
 			if (right)
-				cards.ForEach(card => card.OnClickOption());
+				cards.ForEach(card => GameScene.Tap(card));
 			for (int chance = 0; !right && chance < 3; chance++)
 			{
-				cards[3].OnClickOption();
-				cards[0].OnClickOption();
+				GameScene.Tap(cards[3]);
+				GameScene.Tap(cards[0]);
 				EngineLoop.Run(1f);
 			}
 		}
@@ -695,7 +697,10 @@ namespace Galrevia.Tests
 		static void PackGifts(P26_GameManager_194_AL game, bool right)
 		{
 			foreach (GameObject option in game.optionObjectArray.Where(o => o.GetComponent<P26_OptionScript_194_AL>().isAnswer == right).Take(game.totalAnswerNumber).ToList())
-				game.OnClickOption(option, null);
+			{
+				GameScene.AssertPressable(option);
+				GameScene.Tap(option);
+			}
 			EngineLoop.Run(1f);
 			TapSubmit(game);
 		}
@@ -709,7 +714,7 @@ namespace Galrevia.Tests
 		}
 	
 		/// <summary>
-		/// Taps each suspect (through the UI camera) and swipes its aim onto the suspect's point (the first one a step
+		/// Taps each suspect where it is drawn and swipes its aim onto the suspect's point (the first one a step
 		/// beside it for a wrong answer), then submit.
 		/// </summary>
 		static void AimAtSuspects(P25_GameManager_302_AL game, bool right)
@@ -717,7 +722,8 @@ namespace Galrevia.Tests
 			P25_ButtonScript_302[] suspects = Scene.Get<P25_ButtonScript_302[]>(game, "suspect" + game.totalAnswerAmount + "ButtonScriptArray");
 			for (int i = 0; i < game.totalAnswerAmount; i++)
 			{
-				UICamera.Notify(suspects[i].gameObject, "OnClick", null);
+				GameScene.AssertPressable(suspects[i].gameObject);
+				GameScene.Tap(suspects[i].gameObject);
 				CoordinateGetSetScript aim = game.aimingObjectArray[i].GetComponent<CoordinateGetSetScript>();
 				int x = Scene.Get<int>(suspects[i], "answerX") + (right || i > 0 ? 0 : aim.currentX > 1 ? -1 : 1), y = Scene.Get<int>(suspects[i], "answerY");
 				for (int step = 0; step < 10 && aim.currentX != x; step++)
@@ -794,12 +800,14 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.PlayToGameOver(game, () => Drop(1), "Convert units with ratios");
 		}
 
-		/// <summary>Taps money buttons one after another, each adding its coin or bill, then submit.</summary>
-		static void Pay(P20_GameManager_125_AL game, params System.Action[] taps)
+		/// <summary>Once the coin buttons have grown in, taps money buttons where they are drawn one after another, each adding its
+		/// coin or bill, then submit.</summary>
+		static void Pay(P20_GameManager_125_AL game, params string[] handlers)
 		{
-			foreach (System.Action tap in taps)
+			Assert.True(EngineLoop.RunUntil(() => game.coin1ButtonObject.transform.localScale == Vector3.one, 5f));
+			foreach (string handler in handlers)
 			{
-				tap();
+				M1Games.TapButton(game.gameObject, handler);
 				EngineLoop.Run(1f);
 			}
 			TapSubmit(game);
@@ -809,8 +817,8 @@ namespace Galrevia.Tests
 		public void P125_PaysTheAskedAmount()
 		{
 			P20_GameManager_125_AL game = AdaptiveLearningPlay.Start<P20_GameManager_125_AL>();
-			AdaptiveLearningPlay.AnswerRight(game, () => Pay(game, game.OnClickCoin50Button, game.OnClickCoin10Button, game.OnClickCoin10Button, game.OnClickCoin10Button, game.OnClickCoin10Button));
-			AdaptiveLearningPlay.PlayToGameOver(game, () => Pay(game, game.OnClickCoin1Button), "Count money");
+			AdaptiveLearningPlay.AnswerRight(game, () => Pay(game, nameof(game.OnClickCoin50Button), nameof(game.OnClickCoin10Button), nameof(game.OnClickCoin10Button), nameof(game.OnClickCoin10Button), nameof(game.OnClickCoin10Button)));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => Pay(game, nameof(game.OnClickCoin1Button)), "Count money");
 		}
 	
 		/// <summary>Holds the satellite's button where it is drawn until the dish is a little past the angle from A, lets go so it
@@ -903,11 +911,15 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.PlayToGameOver(game, () => DrawLine(game, "AB"), "Lines of symmetry");
 		}
 
-		/// <summary>Counts the numerator up to the answer's (and the given number past it), then drags the dot to its key point, then submit.</summary>
+		/// <summary>Counts the numerator up to the answer's (and the given number past it) with taps on its arrow, then drags the dot to its key point, then submit.</summary>
 		static void DialDecimal(P33_GameManager_316_AL game, int off)
 		{
+			Assert.True(EngineLoop.RunUntil(() => game.numeratorRightButton.transform.localScale == Vector3.one, 5f));
 			for (int i = game.minAnswerNumerator; i < game.answerNumerator + off; i++)
-				game.OnClickNumeratorRightButton(game.userNumeratorLabelClass.gameObject);
+			{
+				GameScene.AssertPressable(game.numeratorRightButton);
+				GameScene.Tap(game.numeratorRightButton);
+			}
 			P33_DraggedDialScript_316 dial = game.draggedDotSpriteObject.GetComponent<P33_DraggedDialScript_316>();
 			GameObject point = dial.keyPointObjectArray[game.answerDraggedKeyPoint];
 			GameScene.DragInto(dial.gameObject, point, dial.gameObject, point);
@@ -1092,7 +1104,11 @@ namespace Galrevia.Tests
 		static void LoadPlate(P02_GameManager_107_AL game, bool right)
 		{
 			foreach (int k in Adding(Scene.Get<List<int>>(game, "optionValueList"), game.questionAnswer, right))
-				Scene.Get<P02_OptionScript_107_AL[]>(game, "optionScriptArray")[k].OnClickOption();
+			{
+				GameObject tile = Scene.Get<P02_OptionScript_107_AL[]>(game, "optionScriptArray")[k].mainParent;
+				GameScene.AssertPressable(tile);
+				GameScene.Tap(tile);
+			}
 			EngineLoop.Run(0.5f);
 			TapSubmit(game);
 		}
@@ -1111,7 +1127,12 @@ namespace Galrevia.Tests
 		{
 			P02_NumberCardScript_AL[] cards = Scene.Get<P02_NumberCardScript_AL[]>(game, "cardScriptArray").Take(Scene.Get<int>(game, "totalCardAmount")).ToArray();
 			foreach (int k in Adding(cards.Select(card => card.cardIntValue).ToList(), Scene.Get<int>(game, "questionAnswer"), right))
-				cards[k].OnClickCard();
+			{
+				// Tapped where it stands once it has flown to its place (the code flies it there again every half second).
+				Assert.True(EngineLoop.RunUntil(() => cards[k].GetComponent<Collider2D>().enabled && cards[k].transform.localPosition == cards[k].targetPosition.transform.localPosition, 5f));
+				GameScene.AssertPressable(cards[k].gameObject);
+				GameScene.Tap(cards[k].gameObject);
+			}
 			EngineLoop.Run(0.5f);
 			TapSubmit(game);
 		}
