@@ -123,15 +123,27 @@ namespace Galrevia.Player
 					game.cardSpriteArray = new Sprite[10];
 					game.passangerSpriteArray = new Sprite[10];
 					game.cardObjectArray = scene.Pieces("Card", 6, typeof(P02_NumberCardScript));
+					// The cards come up from below the screen to their layout's places, a row across the screen's middle 250 units
+					// apart, each drawn at its layout's card size (200 by 260) and tapped to its OnClickCard.
 					foreach (GameObject card in game.cardObjectArray)
-						card.GetComponent<P02_NumberCardScript>().is103Testing = true;
+					{
+						P02_NumberCardScript script = card.GetComponent<P02_NumberCardScript>();
+						script.is103Testing = true;
+						script.initialPosition.transform.localPosition = new Vector3(0f, -800f, 0f);
+						Tapped(card, script, nameof(P02_NumberCardScript.OnClickCard));
+					}
 					game.card2PositionArray = scene.Pieces("Card2Position", 2);
 					game.card3PositionArray = scene.Pieces("Card3Position", 3);
 					game.card4PositionArray = scene.Pieces("Card4Position", 4);
 					game.card5PositionArray = scene.Pieces("Card5Position", 5);
 					game.card6PositionArray = scene.Pieces("Card6Position", 6);
+					foreach (GameObject[] layout in new[] { game.card2PositionArray, game.card3PositionArray, game.card4PositionArray, game.card5PositionArray, game.card6PositionArray })
+						for (int i = 0; i < layout.Length; i++)
+							layout[i].transform.localPosition = new Vector3(250f * (i - (layout.Length - 1) / 2f), -150f, 0f);
 					foreach (GameObject size in new[] { game.card2SizeObject, game.card3SizeObject, game.card4SizeObject, game.card5SizeObject, game.card6SizeObject, game.submitButtonObject, game.resetButtonObject })
 						scene.Add(size, typeof(UI2DSprite));
+					foreach (GameObject size in new[] { game.card2SizeObject, game.card3SizeObject, game.card4SizeObject, game.card5SizeObject, game.card6SizeObject })
+						size.GetComponent<UI2DSprite>().SetDimensions(200, 260);
 					game.passangerObjectArray = scene.Pieces("Passenger", 6, typeof(UI2DSprite));
 					game.spaceShipObjectArray = scene.Pieces("SpaceShip", 6);
 					game.shipFlameObjectArray = scene.Pieces("ShipFlame", 6);

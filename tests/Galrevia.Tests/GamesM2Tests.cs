@@ -266,8 +266,8 @@ namespace Galrevia.Tests
 				EngineLoop.Run(1f);
 				Assert.Equal("5", game.questionLabelObject.GetComponent<UILabel>().text);
 
-				game.cardObjectArray[0].GetComponent<P02_NumberCardScript>().OnClickCard();
-				game.cardObjectArray[1].GetComponent<P02_NumberCardScript>().OnClickCard();
+				M1Games.TapButton(game.cardObjectArray[0], nameof(P02_NumberCardScript.OnClickCard));
+				M1Games.TapButton(game.cardObjectArray[1], nameof(P02_NumberCardScript.OnClickCard));
 				Assert.True(game.passangerObjectArray[1].activeSelf);
 				GameScene.Tap(game.submitButtonObject);
 				EngineLoop.Run(1f);
@@ -276,7 +276,7 @@ namespace Galrevia.Tests
 				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
 				for (int question = 0; question < 4; question++)
 				{
-					game.cardObjectArray[2].GetComponent<P02_NumberCardScript>().OnClickCard();
+					M1Games.TapButton(game.cardObjectArray[2], nameof(P02_NumberCardScript.OnClickCard));
 					GameScene.Tap(game.submitButtonObject);
 					EngineLoop.Run(1f);
 					Assert.True(game.nFeedbackCardObject.activeSelf);
