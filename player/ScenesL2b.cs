@@ -17,6 +17,7 @@ namespace Galrevia.Player
 			{
 				// Hexcavation X on planet 172 (its scene's flag; the other is 241).
 				P08_Hexagon2GameScript game = (P08_Hexagon2GameScript)component;
+				PromptButtons(game, game.tutorialConfirmationPanel, nameof(P08_Hexagon2GameScript.OnClickYesTutorialButton), nameof(P08_Hexagon2GameScript.OnClickNoTutorialButton));
 				game.is172 = true;
 				Hexagons(game, game.musicManagerScriptObject);
 			})
@@ -25,6 +26,7 @@ namespace Galrevia.Player
 				// Number Hive on planet 133 (its scene's flag; the other is 191), three minutes a level (the time its result
 				// is scored on); its pieces hand themselves to it.
 				P08_NumberHive_GameScript game = (P08_NumberHive_GameScript)component;
+				PromptButtons(game, game.tutorialConfirmationPanel, nameof(P08_NumberHive_GameScript.OnClickYesTutorialButton), nameof(P08_NumberHive_GameScript.OnClickNoTutorialButton));
 				game.is_133 = true;
 				game.timerPerLvl = 180f;
 				Hexagons(game, game.musicManagerScriptObject);

@@ -351,12 +351,14 @@ namespace Galrevia.Player
 				}) },
 			{ typeof(P08_ScriptManager), Of<P08_ScriptManager>((game, scene) =>
 				{
+					PromptButtons(game, game.tutorialConfirmationPanel, nameof(P08_ScriptManager.OnClickYesTutorialButton), nameof(P08_ScriptManager.OnClickNoTutorialButton));
 					game.isHexcavationBasic_119 = true;
 					game.timerPerLvl = 90f;
 					scene.Hexcavation(game, game.musicManagerScriptObject, true);
 				}) },
 			{ typeof(P999_ScriptManager), Of<P999_ScriptManager>((game, scene) =>
 				{
+					PromptButtons(game, game.tutorialConfirmationPanel, nameof(P999_ScriptManager.OnClickYesTutorialButton), nameof(P999_ScriptManager.OnClickNoTutorialButton));
 					game.isHexcavationBasic_119 = true;
 					game.timerPerLvl = 90f;
 					scene.Hexcavation(game, game.musicManagerScriptObject, false);

@@ -42,11 +42,11 @@ namespace Galrevia.Tests.Support
 
 		/// <summary>
 		/// A hexagon game served three questions (the first of a reply is never played, so two are): asks for its planet's
-		/// questions only; skips the tutorial; draws an equation across the hexagons with the button held and the finger
-		/// moved to each piece's place on the board in turn, pieces 1, 2, 3, 4, 7 (the right one: shown, judged right) then
-		/// 2, 1, 4, 3, 7 (the wrong one), each piece under the pointer, of whichever game's kind, met and also handed to the
-		/// game's register where it has one; the posted result and the result page (scored
-		/// on three questions at the least) show one right of three.
+		/// questions only; skips the tutorial by its prompt's button, tapped where drawn; draws an equation across the hexagons
+		/// with the button held and the finger moved to each piece's place on the board in turn, pieces 1, 2, 3, 4, 7 (the
+		/// right one: shown, judged right) then 2, 1, 4, 3, 7 (the wrong one), each piece under the pointer, of whichever
+		/// game's kind, met and also handed to the game's register where it has one; the posted result and the result page
+		/// (scored on three questions at the least) show one right of three.
 		/// </summary>
 		public static void PlayHexagons<T>(int planet, string questions, string right, string wrong, Func<T, Action<GameObject>> register = null) where T : Component
 		{
@@ -54,7 +54,7 @@ namespace Galrevia.Tests.Support
 			{
 				T game = Open<T>(server);
 				Xunit.Assert.Equal(new[] { planet.ToString() }, server.Requests.Where(r => r.Method == "GET" && r.Path.Contains("/game/play/")).Select(r => r.Path.Substring(r.Path.LastIndexOf('/') + 1)));
-				game.SendMessage("OnClickNoTutorialButton");
+				M1Games.TapButton(Scene.Get<GameObject>(game, "tutorialConfirmationPanel"), "OnClickNoTutorialButton");
 				EngineLoop.Run(2f);
 				GameObject[] pieces = Scene.Get<GameObject[]>(game, "hexagonPiecesArray");
 				foreach (int[] path in new[] { new[] { 1, 2, 3, 4, 7 }, new[] { 2, 1, 4, 3, 7 } })
