@@ -314,6 +314,15 @@ namespace Galrevia.Player
 					game.customersNumberPad = scene.Pieces("NumberPad", 4, typeof(UI2DSprite), typeof(BoxCollider2D));
 					foreach (GameObject pad in game.customersNumberPad)
 						scene.Pieces("Number", 1, pad.transform, typeof(UILabel));
+					// The four customers stand in a row across the screen, 400 units apart (the code brings each up from below to its
+					// own x), each with its number pad above it, drawn 200 by 150 and tapped to its OnClickCustomer1Button to 4Button.
+					for (int i = 0; i < 4; i++)
+					{
+						game.customersObjectArray[i].transform.localPosition = new Vector3(400f * i - 600f, -1200f, 0f);
+						game.customersNumberPad[i].transform.localPosition = new Vector3(400f * i - 600f, -250f, 0f);
+						game.customersNumberPad[i].GetComponent<UI2DSprite>().SetDimensions(200, 150);
+						Tapped(game.customersNumberPad[i], game, "OnClickCustomer" + (i + 1) + "Button");
+					}
 					game.tutorial12MeatObject = scene.Pieces("TutorialMeat", 3, typeof(UI2DSprite), typeof(TweenAlpha));
 					game.customerSpriteArray = new Sprite[8];
 					game.feedbackAnimationSpriteArray = new Sprite[4];

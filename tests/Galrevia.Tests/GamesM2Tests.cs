@@ -536,7 +536,9 @@ namespace Galrevia.Tests
 				for (int question = 0; question < 5; question++)
 				{
 					int pad = System.Array.FindIndex(game.customersNumberPad, p => (p.GetComponentInChildren<UILabel>().text == "5") == (question == 0));
-					new System.Action[] { game.OnClickCustomer1Button, game.OnClickCustomer2Button, game.OnClickCustomer3Button, game.OnClickCustomer4Button }[pad]();
+					// The customer's pad is tapped where drawn once the pads take taps (the customers have come in).
+					Assert.True(EngineLoop.RunUntil(() => game.customersNumberPad[pad].GetComponent<BoxCollider2D>().enabled, 5f));
+					M1Games.TapButton(game.customersNumberPad[pad], "OnClickCustomer" + (pad + 1) + "Button");
 					EngineLoop.Run(1.5f);
 					Assert.True((question == 0 ? game.pFeedbackObject : game.nFeedbackObject).activeSelf);
 					EngineLoop.Run(4f);
