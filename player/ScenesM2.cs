@@ -48,6 +48,18 @@ namespace Galrevia.Player
 					// again), waits hidden until the tutorial shows it.
 					SubmitLowerRight(game, game.Submitbutton, nameof(timemachineGameManager.SubmitAnswer));
 					game.TutorialPanel.SetActive(false);
+					PromptButtons(game, game.ConfirmTutorial, nameof(timemachineGameManager.AcceptTutorial), nameof(timemachineGameManager.DenyTutorial));
+					// The dial's five digits (ten thousands to ones) stand in a row across the screen's middle, 200 units apart, each
+					// with its up button above it and its down button below it, drawn 120 by 80 and tapped to its handler.
+					(UILabel label, string unit)[] digits = { (game.TenThousands, "TenThousand"), (game.Thousands, "Thousand"), (game.Hundreds, "Hundreds"),
+						(game.Tens, "Tens"), (game.Ones, "Ones") };
+					for (int i = 0; i < digits.Length; i++)
+					{
+						float x = 200f * i - 400f;
+						digits[i].label.transform.localPosition = new Vector3(x, 0f, 0f);
+						foreach ((string step, float y) in new[] { ("Increase", 120f), ("Decrease", -120f) })
+							HandlerButton(game, game.transform, step + digits[i].unit, new Vector3(x, y, 0f), 120, 80);
+					}
 				}) },
 			{ typeof(P32_ScriptManager), Of<P32_ScriptManager>((game, scene) =>
 				{

@@ -94,13 +94,13 @@ namespace Galrevia.Tests
 			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(198, 1, questions)))
 			{
 				timemachineGameManager game = GamesM2.Open<timemachineGameManager>(server);
-				game.DenyTutorial();
+				M1Games.TapButton(game.ConfirmTutorial, nameof(timemachineGameManager.DenyTutorial));
 				Assert.Equal("16", game.questionlabel.text);
 				Assert.Equal("6", game.Ones.text);
 
-				game.IncreaseTens();
+				M1Games.TapButton(game.gameObject, nameof(timemachineGameManager.IncreaseTens));
 				for (int i = 0; i < 4; i++)
-					game.IncreaseOnes();
+					M1Games.TapButton(game.gameObject, nameof(timemachineGameManager.IncreaseOnes));
 				GameScene.Tap(game.Submitbutton);
 				EngineLoop.Run(5f);
 				Assert.Equal("1000", game.userscore.text);
