@@ -348,11 +348,13 @@ namespace Galrevia.Player
 				{
 					ToyFactoryPlaces(game);
 					PromptButtons(game, game.tutorialConfirmationPanel, nameof(P44_GameManager_231.OnClickYesTutorialButton), nameof(P44_GameManager_231.OnClickNoTutorialButton));
+					SubmitLowerRight(game, height: -150f);
 				}) },
 			{ typeof(P44_GameManager_237), Of<P44_GameManager_237>((game, scene) =>
 				{
 					ToyFactoryPlaces(game);
 					PromptButtons(game, game.tutorialConfirmationPanel, nameof(P44_GameManager_237.OnClickYesTutorialButton), nameof(P44_GameManager_237.OnClickNoTutorialButton));
+					SubmitLowerRight(game, height: -150f);
 				}) },
 			{ typeof(P26_GameManager_210), Of<P26_GameManager_210>((game, scene) =>
 				{

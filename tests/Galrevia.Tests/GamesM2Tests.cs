@@ -560,7 +560,7 @@ namespace Galrevia.Tests
 				EngineLoop.Run(3f);
 				Assert.Equal("2", game.questionObject1.GetComponent<P44_QuestionSlotScript>().valueLabelObject.GetComponent<UILabel>().text);
 
-				GamesM2.PutOptionsInSlots(game.PutOptionInSlotAndCheckIsCorrect, game.optionObjectArray, game.slot1Object, game.slot2Object, game.OnClickSubmitButton,
+				GamesM2.PutOptionsInSlots(game.PutOptionInSlotAndCheckIsCorrect, game.optionObjectArray, game.slot1Object, game.slot2Object, game.submitButtonObject,
 					question => Assert.True((question == 0 ? game.pFeedbackObject : game.nFeedbackObject).activeSelf));
 				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
 				Assert.Contains("\"correct\":1", GamesM2.PostedResult(server, 231));
@@ -579,7 +579,7 @@ namespace Galrevia.Tests
 				EngineLoop.Run(3f);
 				Assert.Equal("12 in", game.questionObject2.GetComponent<P44_QuestionSlotScript>().valueLabelObject.GetComponent<UILabel>().text);
 
-				GamesM2.PutOptionsInSlots(game.PutOptionInSlotAndCheckIsCorrect, game.optionObjectArray, game.slot1Object, game.slot2Object, game.OnClickSubmitButton,
+				GamesM2.PutOptionsInSlots(game.PutOptionInSlotAndCheckIsCorrect, game.optionObjectArray, game.slot1Object, game.slot2Object, game.submitButtonObject,
 					question => Assert.True((question == 0 ? game.pFeedbackObject : game.nFeedbackObject).activeSelf));
 				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
 				Assert.Contains("\"correct\":1", GamesM2.PostedResult(server, 237));

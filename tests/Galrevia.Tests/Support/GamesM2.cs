@@ -74,15 +74,16 @@ namespace Galrevia.Tests.Support
 
 		/// <summary>
 		/// Five Toy Factory questions: the first two options put in the two slots (the right way round the first time,
-		/// swapped after) and submitted; shown runs once the question's feedback is up.
+		/// swapped after) and submitted by the submit button tapped where drawn; shown runs once the question's feedback is up.
+		/// The options are put by the manager's handler: their script reports a drop only to the new games' managers.
 		/// </summary>
-		public static void PutOptionsInSlots(Action<GameObject, GameObject> put, GameObject[] options, GameObject slot1, GameObject slot2, Action submit, Action<int> shown)
+		public static void PutOptionsInSlots(Action<GameObject, GameObject> put, GameObject[] options, GameObject slot1, GameObject slot2, GameObject submit, Action<int> shown)
 		{
 			for (int question = 0; question < 5; question++)
 			{
 				put(options[question == 0 ? 0 : 1], slot1);
 				put(options[question == 0 ? 1 : 0], slot2);
-				submit();
+				M1Games.TapButton(submit, "OnClickSubmitButton");
 				EngineLoop.Run(question == 0 ? 8f : 6f);
 				shown(question);
 				EngineLoop.Run(question == 0 ? 5f : 7f);
