@@ -361,9 +361,8 @@ namespace Galrevia.Tests
 				for (int question = 0; question < 5; question++)
 				{
 					P14_BatteryScript pick = options.First(o => (o.denominatorValue == 12) == (question == 0));
-					pick.isCollidingContainer = true;
-					pick.collidedObject = game.middleBatteryColliderPoint;
-					pick.OnReleasing();
+					// Pressed where it is drawn and dragged into the slot, whose collider its trigger meets there.
+					Assert.True(GameScene.DragThrough(pick.gameObject, game.middleBatteryColliderPoint, 1f, GameScene.OffCentre, game.middleBatteryColliderPoint));
 					EngineLoop.Run(1f);
 					Assert.True((question == 0 ? game.pFeedbackCardObject : game.nFeedbackCardObject).activeSelf);
 					EngineLoop.Run(2.5f);
