@@ -386,6 +386,20 @@ namespace Galrevia.Player
 					foreach (GameObject fossil in game.fossilObjectArray.Concat(game.displayFossilObjectArray))
 						scene.Add(fossil, typeof(UI2DSprite));
 					SubmitLowerRight(game);
+					// The area's slider stands below the sand on the panel the code shows once the fossils are dug: its foreground runs
+					// the 470 units between the thumb's ends (-420 and 50, where the code keeps it), and its thumb, drawn 80 units
+					// square, is dragged along it by NGUI's slider, the value the share of the way.
+					UISlider slider = game.sliderObject.GetComponent<UISlider>();
+					slider.transform.SetParent(game.fossilAreaInputPanel.transform, false);
+					slider.transform.localPosition = new Vector3(0f, -450f, 0f);
+					UI2DSprite track = Child("Foreground", slider.transform).gameObject.AddComponent<UI2DSprite>();
+					track.pivot = UIWidget.Pivot.Left;
+					track.transform.localPosition = new Vector3(-420f, 0f, 0f);
+					track.SetDimensions(470, 40);
+					slider.foregroundWidget = track;
+					slider.thumb = game.sliderThumbObject.transform;
+					slider.thumb.SetParent(slider.transform, false);
+					game.sliderThumbObject.AddComponent<UI2DSprite>().SetDimensions(80, 80);
 				}) },
 			{ typeof(P08_ScriptManager), Of<P08_ScriptManager>((game, scene) =>
 				{

@@ -602,7 +602,10 @@ namespace Galrevia.Tests
 					// The screen held at each fossil's cell: the pointer lands on that cell and digs it by its contact.
 					GameScene.HoldOver(game, "draggedObject", game.fossiledSandGridList.ToList());
 					Assert.True(game.isAreaAmountSliderOn);
-					game.sliderObject.GetComponent<UISlider>().value = question == 0 ? 2 / 30f : 1 / 30f;
+					// The slider's thumb pressed where it is drawn and dragged along the slider to the area's step (its middle).
+					GameScene.AssertPressable(game.sliderThumbObject);
+					Vector3[] track = game.sliderObject.GetComponent<UISlider>().foregroundWidget.worldCorners;
+					GameScene.DragOnto(game.sliderThumbObject, Vector3.Lerp((track[0] + track[1]) / 2f, (track[2] + track[3]) / 2f, (question == 0 ? 2.5f : 1.5f) / 30f));
 					EngineLoop.Run(0.5f);
 					Assert.Equal(question == 0 ? "2" : "1", game.userFossilAreaLabelObject.GetComponent<UILabel>().text);
 					GameScene.Tap(game.submitButtonObject);
