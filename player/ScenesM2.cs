@@ -48,6 +48,18 @@ namespace Galrevia.Player
 					// again), waits hidden until the tutorial shows it.
 					SubmitLowerRight(game, game.Submitbutton, nameof(timemachineGameManager.SubmitAnswer));
 					game.TutorialPanel.SetActive(false);
+					PromptButtons(game, game.ConfirmTutorial, nameof(timemachineGameManager.AcceptTutorial), nameof(timemachineGameManager.DenyTutorial));
+					// The dial's five digits (ten thousands to ones) stand in a row across the screen's middle, 200 units apart, each
+					// with its up button above it and its down button below it, drawn 120 by 80 and tapped to its handler.
+					(UILabel label, string unit)[] digits = { (game.TenThousands, "TenThousand"), (game.Thousands, "Thousand"), (game.Hundreds, "Hundreds"),
+						(game.Tens, "Tens"), (game.Ones, "Ones") };
+					for (int i = 0; i < digits.Length; i++)
+					{
+						float x = 200f * i - 400f;
+						digits[i].label.transform.localPosition = new Vector3(x, 0f, 0f);
+						foreach ((string step, float y) in new[] { ("Increase", 120f), ("Decrease", -120f) })
+							HandlerButton(game, game.transform, step + digits[i].unit, new Vector3(x, y, 0f), 120, 80);
+					}
 				}) },
 			{ typeof(P32_ScriptManager), Of<P32_ScriptManager>((game, scene) =>
 				{
@@ -123,15 +135,27 @@ namespace Galrevia.Player
 					game.cardSpriteArray = new Sprite[10];
 					game.passangerSpriteArray = new Sprite[10];
 					game.cardObjectArray = scene.Pieces("Card", 6, typeof(P02_NumberCardScript));
+					// The cards come up from below the screen to their layout's places, a row across the screen's middle 250 units
+					// apart, each drawn at its layout's card size (200 by 260) and tapped to its OnClickCard.
 					foreach (GameObject card in game.cardObjectArray)
-						card.GetComponent<P02_NumberCardScript>().is103Testing = true;
+					{
+						P02_NumberCardScript script = card.GetComponent<P02_NumberCardScript>();
+						script.is103Testing = true;
+						script.initialPosition.transform.localPosition = new Vector3(0f, -800f, 0f);
+						Tapped(card, script, nameof(P02_NumberCardScript.OnClickCard));
+					}
 					game.card2PositionArray = scene.Pieces("Card2Position", 2);
 					game.card3PositionArray = scene.Pieces("Card3Position", 3);
 					game.card4PositionArray = scene.Pieces("Card4Position", 4);
 					game.card5PositionArray = scene.Pieces("Card5Position", 5);
 					game.card6PositionArray = scene.Pieces("Card6Position", 6);
+					foreach (GameObject[] layout in new[] { game.card2PositionArray, game.card3PositionArray, game.card4PositionArray, game.card5PositionArray, game.card6PositionArray })
+						for (int i = 0; i < layout.Length; i++)
+							layout[i].transform.localPosition = new Vector3(250f * (i - (layout.Length - 1) / 2f), -150f, 0f);
 					foreach (GameObject size in new[] { game.card2SizeObject, game.card3SizeObject, game.card4SizeObject, game.card5SizeObject, game.card6SizeObject, game.submitButtonObject, game.resetButtonObject })
 						scene.Add(size, typeof(UI2DSprite));
+					foreach (GameObject size in new[] { game.card2SizeObject, game.card3SizeObject, game.card4SizeObject, game.card5SizeObject, game.card6SizeObject })
+						size.GetComponent<UI2DSprite>().SetDimensions(200, 260);
 					game.passangerObjectArray = scene.Pieces("Passenger", 6, typeof(UI2DSprite));
 					game.spaceShipObjectArray = scene.Pieces("SpaceShip", 6);
 					game.shipFlameObjectArray = scene.Pieces("ShipFlame", 6);
@@ -160,6 +184,21 @@ namespace Galrevia.Player
 					foreach (GameObject battery in new[] { game.option1BatteryObject, game.option2BatteryObject, game.option3BatteryObject, game.option4BatteryObject })
 						battery.GetComponent<P14_BatteryScript>().isOld171 = true;
 					game.topLightObjectArray = scene.Pieces("TopLight", 3, typeof(UI2DSprite));
+					// The equation's three batteries stand in a row, 400 units apart, each on its place, which meets an option's trigger
+					// by its tag (the empty one's place is shown in its stead); the four options start in a row below them, each
+					// dragged by NGUI's UIDragObject, its event trigger calling OnClicking on its press and OnReleasing on its release.
+					GameObject[] points = { game.leftBatteryColliderPoint, game.middleBatteryColliderPoint, game.rightBatteryColliderPoint };
+					GameObject[] batteries = { game.leftBatteryObject, game.middleBatteryObject, game.rightBatteryObject };
+					for (int i = 0; i < 3; i++)
+						batteries[i].transform.localPosition = Carries(points[i], "Player").transform.localPosition = new Vector3(400f * i - 400f, 150f, 0f);
+					GameObject[] options = { game.option1BatteryObject, game.option2BatteryObject, game.option3BatteryObject, game.option4BatteryObject };
+					for (int i = 0; i < options.Length; i++)
+					{
+						P14_BatteryScript option = options[i].GetComponent<P14_BatteryScript>();
+						option.initialPointObject.transform.localPosition = options[i].transform.localPosition = new Vector3(200f * i - 300f, -300f, 0f);
+						options[i].AddComponent<UIDragObject>().target = options[i].transform;
+						Held(options[i], option, nameof(P14_BatteryScript.OnClicking), nameof(P14_BatteryScript.OnReleasing));
+					}
 				}) },
 			{ typeof(P14_BatteryGameManager), Of<P14_BatteryGameManager>((game, scene) =>
 				{
@@ -302,6 +341,15 @@ namespace Galrevia.Player
 					game.customersNumberPad = scene.Pieces("NumberPad", 4, typeof(UI2DSprite), typeof(BoxCollider2D));
 					foreach (GameObject pad in game.customersNumberPad)
 						scene.Pieces("Number", 1, pad.transform, typeof(UILabel));
+					// The four customers stand in a row across the screen, 400 units apart (the code brings each up from below to its
+					// own x), each with its number pad above it, drawn 200 by 150 and tapped to its OnClickCustomer1Button to 4Button.
+					for (int i = 0; i < 4; i++)
+					{
+						game.customersObjectArray[i].transform.localPosition = new Vector3(400f * i - 600f, -1200f, 0f);
+						game.customersNumberPad[i].transform.localPosition = new Vector3(400f * i - 600f, -250f, 0f);
+						game.customersNumberPad[i].GetComponent<UI2DSprite>().SetDimensions(200, 150);
+						Tapped(game.customersNumberPad[i], game, "OnClickCustomer" + (i + 1) + "Button");
+					}
 					game.tutorial12MeatObject = scene.Pieces("TutorialMeat", 3, typeof(UI2DSprite), typeof(TweenAlpha));
 					game.customerSpriteArray = new Sprite[8];
 					game.feedbackAnimationSpriteArray = new Sprite[4];
@@ -315,11 +363,13 @@ namespace Galrevia.Player
 				{
 					ToyFactoryPlaces(game);
 					PromptButtons(game, game.tutorialConfirmationPanel, nameof(P44_GameManager_231.OnClickYesTutorialButton), nameof(P44_GameManager_231.OnClickNoTutorialButton));
+					SubmitLowerRight(game, height: -150f);
 				}) },
 			{ typeof(P44_GameManager_237), Of<P44_GameManager_237>((game, scene) =>
 				{
 					ToyFactoryPlaces(game);
 					PromptButtons(game, game.tutorialConfirmationPanel, nameof(P44_GameManager_237.OnClickYesTutorialButton), nameof(P44_GameManager_237.OnClickNoTutorialButton));
+					SubmitLowerRight(game, height: -150f);
 				}) },
 			{ typeof(P26_GameManager_210), Of<P26_GameManager_210>((game, scene) =>
 				{
@@ -336,15 +386,31 @@ namespace Galrevia.Player
 					foreach (GameObject fossil in game.fossilObjectArray.Concat(game.displayFossilObjectArray))
 						scene.Add(fossil, typeof(UI2DSprite));
 					SubmitLowerRight(game);
+					// The area's slider stands below the sand on the panel the code shows once the fossils are dug: its foreground runs
+					// the 470 units between the thumb's ends (-420 and 50, where the code keeps it), and its thumb, drawn 80 units
+					// square, is dragged along it by NGUI's slider, the value the share of the way.
+					UISlider slider = game.sliderObject.GetComponent<UISlider>();
+					slider.transform.SetParent(game.fossilAreaInputPanel.transform, false);
+					slider.transform.localPosition = new Vector3(0f, -450f, 0f);
+					UI2DSprite track = Child("Foreground", slider.transform).gameObject.AddComponent<UI2DSprite>();
+					track.pivot = UIWidget.Pivot.Left;
+					track.transform.localPosition = new Vector3(-420f, 0f, 0f);
+					track.SetDimensions(470, 40);
+					slider.foregroundWidget = track;
+					slider.thumb = game.sliderThumbObject.transform;
+					slider.thumb.SetParent(slider.transform, false);
+					game.sliderThumbObject.AddComponent<UI2DSprite>().SetDimensions(80, 80);
 				}) },
 			{ typeof(P08_ScriptManager), Of<P08_ScriptManager>((game, scene) =>
 				{
+					PromptButtons(game, game.tutorialConfirmationPanel, nameof(P08_ScriptManager.OnClickYesTutorialButton), nameof(P08_ScriptManager.OnClickNoTutorialButton));
 					game.isHexcavationBasic_119 = true;
 					game.timerPerLvl = 90f;
 					scene.Hexcavation(game, game.musicManagerScriptObject, true);
 				}) },
 			{ typeof(P999_ScriptManager), Of<P999_ScriptManager>((game, scene) =>
 				{
+					PromptButtons(game, game.tutorialConfirmationPanel, nameof(P999_ScriptManager.OnClickYesTutorialButton), nameof(P999_ScriptManager.OnClickNoTutorialButton));
 					game.isHexcavationBasic_119 = true;
 					game.timerPerLvl = 90f;
 					scene.Hexcavation(game, game.musicManagerScriptObject, false);

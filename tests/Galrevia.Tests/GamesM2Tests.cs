@@ -94,13 +94,13 @@ namespace Galrevia.Tests
 			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(198, 1, questions)))
 			{
 				timemachineGameManager game = GamesM2.Open<timemachineGameManager>(server);
-				game.DenyTutorial();
+				M1Games.TapButton(game.ConfirmTutorial, nameof(timemachineGameManager.DenyTutorial));
 				Assert.Equal("16", game.questionlabel.text);
 				Assert.Equal("6", game.Ones.text);
 
-				game.IncreaseTens();
+				M1Games.TapButton(game.gameObject, nameof(timemachineGameManager.IncreaseTens));
 				for (int i = 0; i < 4; i++)
-					game.IncreaseOnes();
+					M1Games.TapButton(game.gameObject, nameof(timemachineGameManager.IncreaseOnes));
 				GameScene.Tap(game.Submitbutton);
 				EngineLoop.Run(5f);
 				Assert.Equal("1000", game.userscore.text);
@@ -266,8 +266,8 @@ namespace Galrevia.Tests
 				EngineLoop.Run(1f);
 				Assert.Equal("5", game.questionLabelObject.GetComponent<UILabel>().text);
 
-				game.cardObjectArray[0].GetComponent<P02_NumberCardScript>().OnClickCard();
-				game.cardObjectArray[1].GetComponent<P02_NumberCardScript>().OnClickCard();
+				M1Games.TapButton(game.cardObjectArray[0], nameof(P02_NumberCardScript.OnClickCard));
+				M1Games.TapButton(game.cardObjectArray[1], nameof(P02_NumberCardScript.OnClickCard));
 				Assert.True(game.passangerObjectArray[1].activeSelf);
 				GameScene.Tap(game.submitButtonObject);
 				EngineLoop.Run(1f);
@@ -276,7 +276,7 @@ namespace Galrevia.Tests
 				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
 				for (int question = 0; question < 4; question++)
 				{
-					game.cardObjectArray[2].GetComponent<P02_NumberCardScript>().OnClickCard();
+					M1Games.TapButton(game.cardObjectArray[2], nameof(P02_NumberCardScript.OnClickCard));
 					GameScene.Tap(game.submitButtonObject);
 					EngineLoop.Run(1f);
 					Assert.True(game.nFeedbackCardObject.activeSelf);
@@ -361,9 +361,8 @@ namespace Galrevia.Tests
 				for (int question = 0; question < 5; question++)
 				{
 					P14_BatteryScript pick = options.First(o => (o.denominatorValue == 12) == (question == 0));
-					pick.isCollidingContainer = true;
-					pick.collidedObject = game.middleBatteryColliderPoint;
-					pick.OnReleasing();
+					// Pressed where it is drawn and dragged into the slot, whose collider its trigger meets there.
+					Assert.True(GameScene.DragThrough(pick.gameObject, game.middleBatteryColliderPoint, 1f, GameScene.OffCentre, game.middleBatteryColliderPoint));
 					EngineLoop.Run(1f);
 					Assert.True((question == 0 ? game.pFeedbackCardObject : game.nFeedbackCardObject).activeSelf);
 					EngineLoop.Run(2.5f);
@@ -536,7 +535,9 @@ namespace Galrevia.Tests
 				for (int question = 0; question < 5; question++)
 				{
 					int pad = System.Array.FindIndex(game.customersNumberPad, p => (p.GetComponentInChildren<UILabel>().text == "5") == (question == 0));
-					new System.Action[] { game.OnClickCustomer1Button, game.OnClickCustomer2Button, game.OnClickCustomer3Button, game.OnClickCustomer4Button }[pad]();
+					// The customer's pad is tapped where drawn once the pads take taps (the customers have come in).
+					Assert.True(EngineLoop.RunUntil(() => game.customersNumberPad[pad].GetComponent<BoxCollider2D>().enabled, 5f));
+					M1Games.TapButton(game.customersNumberPad[pad], "OnClickCustomer" + (pad + 1) + "Button");
 					EngineLoop.Run(1.5f);
 					Assert.True((question == 0 ? game.pFeedbackObject : game.nFeedbackObject).activeSelf);
 					EngineLoop.Run(4f);
@@ -558,7 +559,7 @@ namespace Galrevia.Tests
 				EngineLoop.Run(3f);
 				Assert.Equal("2", game.questionObject1.GetComponent<P44_QuestionSlotScript>().valueLabelObject.GetComponent<UILabel>().text);
 
-				GamesM2.PutOptionsInSlots(game.PutOptionInSlotAndCheckIsCorrect, game.optionObjectArray, game.slot1Object, game.slot2Object, game.OnClickSubmitButton,
+				GamesM2.PutOptionsInSlots(game.PutOptionInSlotAndCheckIsCorrect, game.optionObjectArray, game.slot1Object, game.slot2Object, game.submitButtonObject,
 					question => Assert.True((question == 0 ? game.pFeedbackObject : game.nFeedbackObject).activeSelf));
 				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
 				Assert.Contains("\"correct\":1", GamesM2.PostedResult(server, 231));
@@ -577,7 +578,7 @@ namespace Galrevia.Tests
 				EngineLoop.Run(3f);
 				Assert.Equal("12 in", game.questionObject2.GetComponent<P44_QuestionSlotScript>().valueLabelObject.GetComponent<UILabel>().text);
 
-				GamesM2.PutOptionsInSlots(game.PutOptionInSlotAndCheckIsCorrect, game.optionObjectArray, game.slot1Object, game.slot2Object, game.OnClickSubmitButton,
+				GamesM2.PutOptionsInSlots(game.PutOptionInSlotAndCheckIsCorrect, game.optionObjectArray, game.slot1Object, game.slot2Object, game.submitButtonObject,
 					question => Assert.True((question == 0 ? game.pFeedbackObject : game.nFeedbackObject).activeSelf));
 				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
 				Assert.Contains("\"correct\":1", GamesM2.PostedResult(server, 237));
@@ -601,7 +602,10 @@ namespace Galrevia.Tests
 					// The screen held at each fossil's cell: the pointer lands on that cell and digs it by its contact.
 					GameScene.HoldOver(game, "draggedObject", game.fossiledSandGridList.ToList());
 					Assert.True(game.isAreaAmountSliderOn);
-					game.sliderObject.GetComponent<UISlider>().value = question == 0 ? 2 / 30f : 1 / 30f;
+					// The slider's thumb pressed where it is drawn and dragged along the slider to the area's step (its middle).
+					GameScene.AssertPressable(game.sliderThumbObject);
+					Vector3[] track = game.sliderObject.GetComponent<UISlider>().foregroundWidget.worldCorners;
+					GameScene.DragOnto(game.sliderThumbObject, Vector3.Lerp((track[0] + track[1]) / 2f, (track[2] + track[3]) / 2f, (question == 0 ? 2.5f : 1.5f) / 30f));
 					EngineLoop.Run(0.5f);
 					Assert.Equal(question == 0 ? "2" : "1", game.userFossilAreaLabelObject.GetComponent<UILabel>().text);
 					GameScene.Tap(game.submitButtonObject);

@@ -42,11 +42,11 @@ namespace Galrevia.Tests.Support
 
 		/// <summary>
 		/// A hexagon game served three questions (the first of a reply is never played, so two are): asks for its planet's
-		/// questions only; skips the tutorial; draws an equation across the hexagons with the button held and the finger
-		/// moved to each piece's place on the board in turn, pieces 1, 2, 3, 4, 7 (the right one: shown, judged right) then
-		/// 2, 1, 4, 3, 7 (the wrong one), each piece under the pointer, of whichever game's kind, met and also handed to the
-		/// game's register where it has one; the posted result and the result page (scored
-		/// on three questions at the least) show one right of three.
+		/// questions only; skips the tutorial by its prompt's button, tapped where drawn; draws an equation across the hexagons
+		/// with the button held and the finger moved to each piece's place on the board in turn, pieces 1, 2, 3, 4, 7 (the
+		/// right one: shown, judged right) then 2, 1, 4, 3, 7 (the wrong one), each piece under the pointer, of whichever
+		/// game's kind, met and also handed to the game's register where it has one; the posted result and the result page
+		/// (scored on three questions at the least) show one right of three.
 		/// </summary>
 		public static void PlayHexagons<T>(int planet, string questions, string right, string wrong, Func<T, Action<GameObject>> register = null) where T : Component
 		{
@@ -54,7 +54,7 @@ namespace Galrevia.Tests.Support
 			{
 				T game = Open<T>(server);
 				Xunit.Assert.Equal(new[] { planet.ToString() }, server.Requests.Where(r => r.Method == "GET" && r.Path.Contains("/game/play/")).Select(r => r.Path.Substring(r.Path.LastIndexOf('/') + 1)));
-				game.SendMessage("OnClickNoTutorialButton");
+				M1Games.TapButton(Scene.Get<GameObject>(game, "tutorialConfirmationPanel"), "OnClickNoTutorialButton");
 				EngineLoop.Run(2f);
 				GameObject[] pieces = Scene.Get<GameObject[]>(game, "hexagonPiecesArray");
 				foreach (int[] path in new[] { new[] { 1, 2, 3, 4, 7 }, new[] { 2, 1, 4, 3, 7 } })
@@ -74,15 +74,16 @@ namespace Galrevia.Tests.Support
 
 		/// <summary>
 		/// Five Toy Factory questions: the first two options put in the two slots (the right way round the first time,
-		/// swapped after) and submitted; shown runs once the question's feedback is up.
+		/// swapped after) and submitted by the submit button tapped where drawn; shown runs once the question's feedback is up.
+		/// The options are put by the manager's handler: their script reports a drop only to the new games' managers.
 		/// </summary>
-		public static void PutOptionsInSlots(Action<GameObject, GameObject> put, GameObject[] options, GameObject slot1, GameObject slot2, Action submit, Action<int> shown)
+		public static void PutOptionsInSlots(Action<GameObject, GameObject> put, GameObject[] options, GameObject slot1, GameObject slot2, GameObject submit, Action<int> shown)
 		{
 			for (int question = 0; question < 5; question++)
 			{
 				put(options[question == 0 ? 0 : 1], slot1);
 				put(options[question == 0 ? 1 : 0], slot2);
-				submit();
+				M1Games.TapButton(submit, "OnClickSubmitButton");
 				EngineLoop.Run(question == 0 ? 8f : 6f);
 				shown(question);
 				EngineLoop.Run(question == 0 ? 5f : 7f);
