@@ -351,12 +351,13 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(Teleporter.Manager.GameManager_Teleporter), component =>
 			{
-				// The swipes' input manager; a scale of five floors 600 units apart, each with its label, light and
-				// character in each of the three buildings, and a mathling (on the animator of its first child) of each
-				// type for the correct answer.
+				// The swipes' input manager (a swipe is 50 pixels or more within half a second); a scale of five floors 600
+				// units apart, each with its label, light and character in each of the three buildings, and a mathling (on the
+				// animator of its first child) of each type for the correct answer.
 				Teleporter.Manager.GameManager_Teleporter game = (Teleporter.Manager.GameManager_Teleporter)component;
 				List<Component> built = new List<Component>();
-				Create(typeof(InputManager));
+				InputManager swipes = (InputManager)Create(typeof(InputManager));
+				(swipes.minimumSwipeDistance, swipes.maximumSwipeTime) = (50f, 0.5f);
 				game.teleportCam.floorHeights = new float[] { 0f, 600f, 1200f, 1800f, 2400f };
 				QuestionUI_Teleporter ui = game.questionUI;
 				ui.scaleLabels = new UILabel[5];
@@ -364,6 +365,9 @@ namespace Galrevia.Player
 				ui.questionObjectPosition = new Vector3[5];
 				for (int i = 0; i < 5; i++)
 					ui.scaleLabels[i] = Child("Scale" + i, ui.transform).gameObject.AddComponent<UILabel>();
+				// Submit, which the code wires to its handler on each question, is drawn at a button's size at the lower right.
+				ui.submitButton.transform.localPosition = new Vector3(650f, -380f, 0f);
+				N1Need<UISprite>(ui.submitButton.gameObject).SetDimensions(240, 120);
 				game.buildingArr = new BuildingCharacterType_Teleporter[3];
 				for (int type = 0; type < 3; type++)
 				{
@@ -392,7 +396,9 @@ namespace Galrevia.Player
 			{
 				// The swipes' input manager; four buildings (one a difficulty, the last two's), each with a door and
 				// a window at each point of its ten by ten grid, 100 units apart; two thieves and their icons, two
-				// aims; the console's increase and decrease buttons, counting up to 20.
+				// aims; the console's increase and decrease buttons, counting up to 20, held where drawn at its lower left
+				// (their press and release the code wires), and its submit (the code wires its tap) at its lower right, each
+				// at a button's size.
 				WindowSpotterIII.Manager.GameManager_WindowSpotterIII game = (WindowSpotterIII.Manager.GameManager_WindowSpotterIII)component;
 				List<Component> built = new List<Component>();
 				Create(typeof(InputManager));
@@ -427,7 +433,12 @@ namespace Galrevia.Player
 					console.valueButtons[i] = Child(names[i], console.transform).gameObject.AddComponent<UIButton>();
 					console.valueButtons[i].gameObject.AddComponent<UIEventTrigger>();
 					console.valueButtons[i].gameObject.AddComponent<TweenScale>();
+					console.valueButtons[i].transform.localPosition = new Vector3(-450f - 300f * i, -380f, 0f);
+					console.valueButtons[i].gameObject.AddComponent<UISprite>().SetDimensions(240, 120);
+					console.valueButtons[i].gameObject.AddComponent<BoxCollider>();
 				}
+				console.submitButtons.transform.localPosition = new Vector3(650f, -380f, 0f);
+				N1Need<UISprite>(console.submitButtons.gameObject).SetDimensions(240, 120);
 			})
 			&& AddScene(typeof(SpaceInvader.Manager.GameManager_SpaceInvader), component =>
 			{

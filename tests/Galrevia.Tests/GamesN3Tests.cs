@@ -1012,10 +1012,11 @@ namespace Galrevia.Tests
 					EngineLoop.Run(1f);
 					for (int i = 0; i < floors; i++)
 					{
-						InputManager.Instance.OnSwipeUp();
+						SwipeUp();
 						EngineLoop.Run(2f);
 					}
-					game.questionUI.submitButton.SendMessage("OnClick");
+					GameScene.AssertPressable(game.questionUI.submitButton.gameObject);
+					GameScene.Tap(game.questionUI.submitButton.gameObject);
 				}
 				GamesN1.Answer(game, true, () => Teleport(2));
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
@@ -1024,6 +1025,24 @@ namespace Galrevia.Tests
 				Assert.Equal("3", game.correctAnswerLabel.text);
 				GamesN1.Finish(game, () => Teleport(0));
 			}
+		}
+
+
+		/// <summary>A swipe up the screen's middle with the mouse, as a hand makes it: pressed, moved 300 pixels up over a few
+		/// frames and let go.</summary>
+		static void SwipeUp()
+		{
+			Vector3 middle = new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
+			Input.SetMousePosition(middle);
+			Input.SetMouseButton(0, true);
+			EngineLoop.RunFrames(1);
+			for (int step = 1; step <= 3; step++)
+			{
+				Input.SetMousePosition(middle + new Vector3(0f, 100f * step, 0f));
+				EngineLoop.RunFrames(1);
+			}
+			Input.SetMouseButton(0, false);
+			EngineLoop.RunFrames(1);
 		}
 
 
@@ -1080,15 +1099,15 @@ namespace Galrevia.Tests
 				void Count(int taps)
 				{
 					EngineLoop.RunUntil(() => game.console.submitButtons.gameObject.activeSelf, 20f);
-					UIEventTrigger increase = game.console.valueButtons[0].GetComponent<UIEventTrigger>();
+					GameObject increase = game.console.valueButtons[0].gameObject;
+					GameScene.AssertPressable(increase);
 					for (int i = 0; i < taps; i++)
 					{
-						EventDelegate.Execute(increase.onPress);
-						EngineLoop.RunFrames(1);
-						EventDelegate.Execute(increase.onRelease);
+						GameScene.Tap(increase);
 						EngineLoop.RunFrames(1);
 					}
-					game.console.submitButtons.SendMessage("OnClick");
+					GameScene.AssertPressable(game.console.submitButtons.gameObject);
+					GameScene.Tap(game.console.submitButtons.gameObject);
 				}
 				GamesN1.Answer(game, true, () => Count(5));
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
