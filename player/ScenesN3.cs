@@ -518,6 +518,7 @@ namespace Galrevia.Player
 			// The puzzle with its airships, each piece and cell reporting to this game.
 			&& AddScene(typeof(P22_GameManager_195), component => { TetraPuzzle(component, "isNew"); SubmitLowerRight(component); })
 			&& AddScene(typeof(P26_GameManager_194), component => SubmitLowerRight(component))
+			&& AddScene(typeof(P53_GameManager_259), component => SubmitLowerRight(component))
 			&& AddScene(typeof(P61_GameManager_297_New), component =>
 			{
 				// The claw's five options stand in two rows across the screen's lower half, three then two, 400 units apart,

@@ -544,9 +544,9 @@ namespace Galrevia.Tests
 			{
 				GamesN1.Answer(game, true, () => PlaceProducts(game, 4));
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { PlaceProducts(game, 3); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, false, () => { PlaceProducts(game, 3); TapSubmit(game.submitButtonObject); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { PlaceProducts(game, 1); game.OnClickSubmitButton(); });
+				GamesN1.Finish(game, () => { PlaceProducts(game, 1); TapSubmit(game.submitButtonObject); });
 			}
 		}
 
