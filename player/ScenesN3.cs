@@ -517,7 +517,21 @@ namespace Galrevia.Player
 			})
 			// The puzzle with its airships, each piece and cell reporting to this game.
 			&& AddScene(typeof(P22_GameManager_195), component => { TetraPuzzle(component, "isNew"); SubmitLowerRight(component); })
-			&& AddScene(typeof(P26_GameManager_194), component => SubmitLowerRight(component))
+			&& AddScene(typeof(P26_GameManager_194), component =>
+			{
+				// The six gifts stand in two rows of three, 400 units apart (the code reads their places as the places it deals
+				// them to), each drawn 200 units square and tapped, on the collider the code turns on and off, to its
+				// OnClickedOption.
+				P26_GameManager_194 game = (P26_GameManager_194)component;
+				for (int i = 0; i < game.optionObjectArray.Length; i++)
+				{
+					GameObject gift = game.optionObjectArray[i];
+					gift.transform.localPosition = new Vector3(400f * (i % 3 - 1), i < 3 ? 200f : -150f, 0f);
+					N1Need<UI2DSprite>(gift).SetDimensions(200, 200);
+					Tapped(gift, gift.GetComponent<P26_OptionScript_194>(), nameof(P26_OptionScript_194.OnClickedOption));
+				}
+				SubmitLowerRight(game);
+			})
 			&& AddScene(typeof(P53_GameManager_259), component => SubmitLowerRight(component))
 			&& AddScene(typeof(P61_GameManager_297_New), component =>
 			{
@@ -613,11 +627,24 @@ namespace Galrevia.Player
 			};
 		}
 
-		/// <summary>Planet 302's suspects (normal and AL) send their taps to the game's own object.</summary>
+		/// <summary>Planet 302's suspects (normal and AL) send their taps to the game's own object. The buttons of each count
+		/// of suspects stand under the panel the code shows for it, in a column left of the grid, 150 units apart, each drawn
+		/// 300 by 120 and tapped (NGUI's click, which its script takes) on a collider that size.</summary>
 		static void Suspects(Component game)
 		{
 			foreach (P25_ButtonScript_302 suspect in game.GetComponentsInChildren<P25_ButtonScript_302>(true))
 				suspect.gameManagerObject = game.gameObject;
+			for (int count = 2; count <= 5; count++)
+			{
+				P25_ButtonScript_302[] buttons = Get<P25_ButtonScript_302[]>(game, "suspect" + count + "ButtonScriptArray");
+				for (int i = 0; i < buttons.Length; i++)
+				{
+					buttons[i].transform.SetParent(Get<GameObject>(game, "suspectGraphParent" + count).transform, false);
+					buttons[i].transform.localPosition = new Vector3(-700f, 300f - 150f * i, 0f);
+					N1Need<UIWidget>(buttons[i].gameObject).SetDimensions(300, 120);
+					N1Need<BoxCollider>(buttons[i].gameObject);
+				}
+			}
 		}
 
 		/// <summary>

@@ -445,7 +445,8 @@ namespace Galrevia.Tests
 			foreach (GameObject option in game.optionObjectArray)
 				if (option.GetComponent<P26_OptionScript_194>().isAnswer == right)
 				{
-					option.GetComponent<P26_OptionScript_194>().OnClickedOption();
+					GameScene.AssertPressable(option);
+					GameScene.Tap(option);
 					EngineLoop.Run(1f);
 				}
 		}
@@ -646,7 +647,7 @@ namespace Galrevia.Tests
 		}
 
 		/// <summary>
-		/// Taps each suspect (through the UI camera) for its aim and swipes it onto the suspect's coordinates (the first
+		/// Taps each suspect where drawn for its aim and swipes it onto the suspect's coordinates (the first
 		/// one off by the given columns), once the question is set up; every suspect is then tapped, which the submit waits for.
 		/// False if no question was set up (the game ended).
 		/// </summary>
@@ -656,7 +657,7 @@ namespace Galrevia.Tests
 				return false;
 			int suspects = Scene.Get<int>(game, "totalAnswerAmount");
 			P25_ButtonScript_302[] buttons = Scene.Get<P25_ButtonScript_302[]>(game, "suspect" + suspects + "ButtonScriptArray");
-			Aim(game, suspects, game.aimingObjectArray, i => UICamera.Notify(buttons[i].gameObject, "OnClick", null), i => (Scene.Get<int>(buttons[i], "answerX") + (i == 0 ? off : 0), Scene.Get<int>(buttons[i], "answerY")));
+			Aim(game, suspects, game.aimingObjectArray, i => { GameScene.AssertPressable(buttons[i].gameObject); GameScene.Tap(buttons[i].gameObject); }, i => (Scene.Get<int>(buttons[i], "answerX") + (i == 0 ? off : 0), Scene.Get<int>(buttons[i], "answerY")));
 			Assert.True(Scene.Get<bool>(game, "isAllSuspectsTapped"));
 			return true;
 		}
