@@ -79,10 +79,19 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(P20_GameManager_125), component =>
 			{
-				// The money pieces are sprites.
+				// The money pieces are sprites. The money's buttons (which the code shows and hides by their scale) stand in a row
+				// at the screen's lower left, 180 units apart, each drawn 160 units square and tapped to its OnClickBill.../
+				// OnClickCoin... handler.
 				P20_GameManager_125 game = (P20_GameManager_125)component;
 				foreach (GameObject piece in new[] { game.bill1Prefab, game.bill5Prefab, game.coin1Prefab, game.coin5Prefab, game.coin10Prefab, game.coin50Prefab })
 					piece.AddComponent<UI2DSprite>();
+				string[] money = { "Bill1", "Bill5", "Coin1", "Coin5", "Coin10", "Coin50" };
+				for (int i = 0; i < money.Length; i++)
+				{
+					GameObject button = Get<GameObject>(game, char.ToLower(money[i][0]) + money[i].Substring(1) + "ButtonObject");
+					TappedAt(button, new Vector3(180f * i - 850f, -380f, 0f), game, "OnClick" + money[i] + "Button");
+					button.GetComponent<UIWidget>().SetDimensions(160, 160);
+				}
 				SubmitLowerRight(game);
 			})
 			&& AddScene(typeof(P48_GameManager_243), Beaker)

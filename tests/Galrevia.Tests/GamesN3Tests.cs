@@ -369,26 +369,32 @@ namespace Galrevia.Tests
 		{
 			using (GamesN3.Serve(out P20_GameManager_125 game))
 			{
-				GamesN1.Answer(game, true, () => { Pay(game, game.questionAmount); TapSubmit(game.submitButtonObject); });
+				GamesN1.Answer(game, true, () => { Pay(game, true); TapSubmit(game.submitButtonObject); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { Pay(game, game.questionAmount + 1); TapSubmit(game.submitButtonObject); });
+				GamesN1.Answer(game, false, () => { Pay(game, false); TapSubmit(game.submitButtonObject); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { Pay(game, 1); TapSubmit(game.submitButtonObject); });
+				GamesN1.Finish(game, () => { Pay(game, false); TapSubmit(game.submitButtonObject); });
 			}
 		}
 
-		/// <summary>Taps the money buttons, largest first, to make up the amount in cents.</summary>
-		static void Pay(P20_GameManager_125 game, int cents)
+		/// <summary>Once the round's money buttons and submit are shown, taps those shown where they are drawn, largest first, to
+		/// make up the price (or, wrong, the price and the smallest money shown).</summary>
+		static void Pay(P20_GameManager_125 game, bool right)
 		{
-			EngineLoop.Run(1f);
 			int[] values = { 500, 100, 50, 10, 5, 1 };
-			System.Action[] taps = { game.OnClickBill5Button, game.OnClickBill1Button, game.OnClickCoin50Button, game.OnClickCoin10Button, game.OnClickCoin5Button, game.OnClickCoin1Button };
+			GameObject[] buttons = { game.bill5ButtonObject, game.bill1ButtonObject, game.coin50ButtonObject, game.coin10ButtonObject, game.coin5ButtonObject, game.coin1ButtonObject };
+			bool Shown(GameObject button) => button.transform.localScale == Vector3.one;
+			EngineLoop.Run(1f);
+			Assert.True(EngineLoop.RunUntil(() => Shown(game.submitButtonObject) && buttons.Any(Shown), 10f));
+			int cents = game.questionAmount + (right ? 0 : values[System.Array.FindLastIndex(buttons, Shown)]);
 			for (int i = 0; i < values.Length; i++)
-				for (; cents >= values[i]; cents -= values[i])
+				for (; Shown(buttons[i]) && cents >= values[i]; cents -= values[i])
 				{
-					taps[i]();
+					GameScene.AssertPressable(buttons[i]);
+					GameScene.Tap(buttons[i]);
 					EngineLoop.RunFrames(2);
 				}
+			Assert.Equal(0, cents);
 		}
 
 		[Fact]
