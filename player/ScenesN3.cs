@@ -889,13 +889,19 @@ namespace Galrevia.Player
 		/// <summary>
 		/// The eight points a line is drawn between (planets 250 and 269, normal and AL) meet the line's detector by their tag.
 		/// They stand round the shape, A to H clockwise from its top left corner, 300 units out: opposite points make the lines
-		/// through its middle that the answers name (BF and DH a rectangle's, AE and CG besides for a square).
+		/// through its middle that the answers name (BF and DH a rectangle's, AE and CG besides for a square). A line is drawn
+		/// from a point pressed where it is drawn: its event trigger calls the game's OnPressPoint…Label of that point, and let
+		/// go, OnReleasePointLabels.
 		/// </summary>
 		static void LinePoints(Component game)
 		{
 			Vector2[] places = { new Vector2(-1f, 1f), new Vector2(0f, 1f), new Vector2(1f, 1f), new Vector2(1f, 0f), new Vector2(1f, -1f), new Vector2(0f, -1f), new Vector2(-1f, -1f), new Vector2(-1f, 0f) };
 			for (int i = 0; i < places.Length; i++)
-				Carries(Get<GameObject>(game, "point" + "ABCDEFGH"[i] + "Object"), "One").transform.localPosition = places[i] * 300f;
+			{
+				GameObject point = Carries(Get<GameObject>(game, "point" + "ABCDEFGH"[i] + "Object"), "One");
+				point.transform.localPosition = places[i] * 300f;
+				Held(point, game, "OnPressPoint" + "ABCDEFGH"[i] + "Label", "OnReleasePointLabels");
+			}
 		}
 
 		/// <summary>

@@ -618,17 +618,16 @@ namespace Galrevia.Tests
 		}
 
 		/// <summary>
-		/// Presses the line's first point, moves the finger by the screen pixels the share of the way to its second (the drag's
-		/// detector under the finger meets the point once over it) and lets go. True if it met the point.
+		/// Presses the line's first point where it is drawn, moves the finger by the screen pixels the share of the way to its
+		/// second (the drag's detector under the finger meets the point once over it) and lets go (GameScene.PressAndMoveOver).
+		/// True if it met the point.
 		/// </summary>
 		static bool DrawLine(GameManager_ZapZapMath game, string line, float share = 1f)
 		{
 			EngineLoop.Run(1.5f);
-			EngineLoop.RunUntil(() => Scene.Get<GameObject>(game, "point" + line[0] + "Object").activeInHierarchy, 5f);
-			GameScene.PointAt(Scene.Get<GameObject>(game, "point" + line[0] + "Object"));
-			game.GetType().GetMethod("OnPressPoint" + line[0] + "Label").Invoke(game, null);
-			bool met = GameScene.MoveOver(Scene.Get<GameObject>(game, "draggedItemSpriteObject"), Scene.Get<GameObject>(game, "point" + line[1] + "Object"), share);
-			game.GetType().GetMethod("OnReleasePointLabels").Invoke(game, null);
+			GameObject first = Scene.Get<GameObject>(game, "point" + line[0] + "Object");
+			EngineLoop.RunUntil(() => first.activeInHierarchy, 5f);
+			bool met = GameScene.PressAndMoveOver(first, Scene.Get<GameObject>(game, "draggedItemSpriteObject"), Scene.Get<GameObject>(game, "point" + line[1] + "Object"), share);
 			EngineLoop.RunFrames(2);
 			return met;
 		}
