@@ -609,10 +609,14 @@ namespace Galrevia.Player
 		/// Planet 246's loads (normal and AL): a load is caught by the container's trigger by its tag; the load the code copies
 		/// waits off the screen. The left tap's (big) loads drop into the container's left half and the right tap's (small)
 		/// ones into its right half: the two taps' loads lie side by side, not one on the other. A load is a button that calls
-		/// its script's OnClickLoadObject, so a tap on a load takes it out of the container.
+		/// its script's OnClickLoadObject, so a tap on a load takes it out of the container. The taps' buttons (which the code
+		/// shows and hides by their scale) stand left and right of the container, each tapped to the game's OnClickLeftTapButton
+		/// or OnClickRightTapButton.
 		/// </summary>
 		static void Loads(Component game)
 		{
+			TappedAt(Get<GameObject>(game, "leftButtonObject"), new Vector3(-600f, 0f, 0f), (MonoBehaviour)game, "OnClickLeftTapButton");
+			TappedAt(Get<GameObject>(game, "rightButtonObject"), new Vector3(600f, 0f, 0f), (MonoBehaviour)game, "OnClickRightTapButton");
 			GameObject load = Get<GameObject>(game, "loadObjectPrefab");
 			load.tag = "One";
 			load.AddComponent<BoxCollider2D>();

@@ -847,10 +847,16 @@ namespace Galrevia.Tests
 			}
 		}
 
+		/// <summary>Taps the left and right taps' buttons where drawn the given times (Load).</summary>
 		static void Load(P48_GameManager_246 game, int left, int right)
 		{
 			EngineLoop.Run(2f);
-			Load(game.OnClickLeftTapButton, game.OnClickRightTapButton, game.loadObjectParent, game.containerObject, left, right);
+			void Tap(GameObject button)
+			{
+				GameScene.Tap(button, 0f, GameScene.OffCentre);
+				Assert.Same(button, UICamera.hoveredObject);
+			}
+			Load(() => Tap(game.leftButtonObject), () => Tap(game.rightButtonObject), game.loadObjectParent, game.containerObject, left, right);
 		}
 
 		static void Unload(P48_GameManager_246 game)
