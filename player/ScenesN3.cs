@@ -300,9 +300,20 @@ namespace Galrevia.Player
 			&& AddScene(typeof(P48_GameManager_246), component => { Loads(component); SubmitLowerRight(component); })
 			&& AddScene(typeof(P51_GameManager_257), component =>
 			{
-				// Each suspect meets the detector's trigger.
-				foreach (GameObject suspect in ((P51_GameManager_257)component).optionObjectArray)
+				// Each suspect meets the detector's trigger. The suspects stand in the line-up the arrows move (optionParent), at the
+				// three places the code puts them (600 units apart, the middle one at the line-up's middle), and the detector at the
+				// screen's middle takes the one the line-up brings there, on a box of its own (the engine's shapeless Collider2D
+				// meets nothing).
+				P51_GameManager_257 game = (P51_GameManager_257)component;
+				foreach (GameObject suspect in game.optionObjectArray)
+				{
 					suspect.AddComponent<BoxCollider2D>();
+					suspect.transform.SetParent(game.optionParent.transform, false);
+				}
+				for (int i = 0; i < game.initialPositionObjectArray.Length; i++)
+					game.initialPositionObjectArray[i].transform.localPosition = new Vector3(600f * (i - 1), 0f, 0f);
+				UnityEngine.Object.DestroyImmediate(game.detectorContainerObject.GetComponent<Collider2D>());
+				Put(game.detectorContainerObject.GetComponent<P51_DetectorScript>(), "detectorCollider", game.detectorContainerObject.AddComponent<BoxCollider2D>());
 				ArrowsAndSubmit(component);
 			})
 			&& AddScene(typeof(P02_SpaceShuttle_K_505_ScriptManager), component =>

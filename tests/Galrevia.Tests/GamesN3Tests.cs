@@ -905,7 +905,7 @@ namespace Galrevia.Tests
 
 		/// <summary>
 		/// Once the buttons show, turns the line-up with its arrows, tapped where drawn, until the suspect of the answer (or
-		/// another) stands in the middle, where the detector's trigger meets it.
+		/// another) stands in the middle, where the detector's trigger meets it (the contacts made from the colliders' overlap).
 		/// </summary>
 		static void Line(P51_GameManager_257 game, bool right)
 		{
@@ -920,7 +920,10 @@ namespace Galrevia.Tests
 			Assert.Equal(target, game.optionParent.transform.localPosition.x);
 			int slot = (int)((600f - target) / 600f);
 			GameObject suspect = game.optionObjectArray[System.Array.IndexOf(game.randomArrangementArray, slot)];
-			game.detectorContainerObject.SendMessage("OnTriggerEnter2D", suspect.GetComponent<Collider2D>());
+			GameScene.Contacts detector = new GameScene.Contacts(game.detectorContainerObject.GetComponents<Collider2D>(), game.optionObjectArray);
+			detector.Step();
+			Assert.True(detector.Met);
+			Assert.Same(suspect, game.detectorContainerObject.GetComponent<P51_DetectorScript>().collidedObject);
 		}
 
 
