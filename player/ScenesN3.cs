@@ -552,7 +552,22 @@ namespace Galrevia.Player
 				}
 				SubmitLowerRight(game);
 			})
-			&& AddScene(typeof(P53_GameManager_259), component => SubmitLowerRight(component))
+			&& AddScene(typeof(P53_GameManager_259), component =>
+			{
+				// The area model spans 600 by 500 units at the screen's middle (the code cuts it into the four cells, their
+				// colliders sized as it sizes their widgets, met by an option's trigger by their tag); the six options' places
+				// stand in two columns right of it, 250 apart, each option drawn 160 by 120 where it is pressed and dragged.
+				P53_GameManager_259 game = (P53_GameManager_259)component;
+				N1Need<UIWidget>(game.spaceAreaContainer).SetDimensions(600, 500);
+				foreach (GameObject cell in game.colliderObjectArray)
+					Carries(cell, "One");
+				for (int i = 0; i < game.initialPositionObjectArray.Length; i++)
+				{
+					game.initialPositionObjectArray[i].transform.localPosition = new Vector3(i < 3 ? 450f : 700f, 250f - 200f * (i % 3), 0f);
+					N1Need<UI2DSprite>(game.optionObjectArray[i]).SetDimensions(160, 120);
+				}
+				SubmitLowerRight(game);
+			})
 			&& AddScene(typeof(P61_GameManager_297_New), component =>
 			{
 				// The claw's five options stand in two rows across the screen's lower half, three then two, 400 units apart,

@@ -557,18 +557,21 @@ namespace Galrevia.Tests
 			}
 		}
 
-		/// <summary>Drops the options holding the cells' products on the first cells of the area model (the fourth submits).</summary>
+		/// <summary>Once the options are shown, drags those holding the cells' products from where they are drawn onto the first
+		/// cells of the area model, let go off their middle, the cells meeting them on the way (the fourth submits): each cell
+		/// takes its option.</summary>
 		static void PlaceProducts(P53_GameManager_259 game, int cells)
 		{
-			EngineLoop.Run(2f);
+			Assert.True(EngineLoop.RunUntil(() => game.optionObjectArray.All(o => o.activeInHierarchy), 10f));
 			System.Collections.Generic.List<GameObject> used = new System.Collections.Generic.List<GameObject>();
 			for (int i = 0; i < cells; i++)
 			{
 				int product = Scene.Get<int>(game, "answerValue" + (i + 1));
 				GameObject option = System.Array.Find(game.optionObjectArray, o => !used.Contains(o) && o.GetComponent<P53_OptionScript>().optionValue == product);
 				used.Add(option);
-				game.PlacingOption(option, product, game.colliderObjectArray[i]);
+				GameScene.DragThrough(option, game.colliderObjectArray[i], 1f, GameScene.OffCentre, game.colliderObjectArray);
 				EngineLoop.RunFrames(2);
+				Assert.False(option.activeSelf);
 			}
 		}
 
