@@ -556,7 +556,8 @@ namespace Galrevia.Player
 			{
 				// The area model spans 600 by 500 units at the screen's middle (the code cuts it into the four cells, their
 				// colliders sized as it sizes their widgets, met by an option's trigger by their tag); the six options' places
-				// stand in two columns right of it, 250 apart, each option drawn 160 by 120 where it is pressed and dragged.
+				// stand in two columns of three right of it, 250 units apart and 200 down each, each option drawn 160 by 120 where
+				// it is pressed and dragged.
 				P53_GameManager_259 game = (P53_GameManager_259)component;
 				N1Need<UIWidget>(game.spaceAreaContainer).SetDimensions(600, 500);
 				foreach (GameObject cell in game.colliderObjectArray)
