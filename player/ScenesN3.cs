@@ -79,10 +79,19 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(P20_GameManager_125), component =>
 			{
-				// The money pieces are sprites.
+				// The money pieces are sprites. The money's buttons (which the code shows and hides by their scale) stand in a row
+				// at the screen's lower left, 180 units apart, each drawn 160 units square and tapped to its OnClickBill.../
+				// OnClickCoin... handler.
 				P20_GameManager_125 game = (P20_GameManager_125)component;
 				foreach (GameObject piece in new[] { game.bill1Prefab, game.bill5Prefab, game.coin1Prefab, game.coin5Prefab, game.coin10Prefab, game.coin50Prefab })
 					piece.AddComponent<UI2DSprite>();
+				string[] money = { "Bill1", "Bill5", "Coin1", "Coin5", "Coin10", "Coin50" };
+				for (int i = 0; i < money.Length; i++)
+				{
+					GameObject button = Get<GameObject>(game, char.ToLower(money[i][0]) + money[i].Substring(1) + "ButtonObject");
+					TappedAt(button, new Vector3(180f * i - 850f, -380f, 0f), game, "OnClick" + money[i] + "Button");
+					button.GetComponent<UIWidget>().SetDimensions(160, 160);
+				}
 				SubmitLowerRight(game);
 			})
 			&& AddScene(typeof(P48_GameManager_243), Beaker)
@@ -291,9 +300,20 @@ namespace Galrevia.Player
 			&& AddScene(typeof(P48_GameManager_246), component => { Loads(component); SubmitLowerRight(component); })
 			&& AddScene(typeof(P51_GameManager_257), component =>
 			{
-				// Each suspect meets the detector's trigger.
-				foreach (GameObject suspect in ((P51_GameManager_257)component).optionObjectArray)
+				// Each suspect meets the detector's trigger. The suspects stand in the line-up the arrows move (optionParent), at the
+				// three places the code puts them (600 units apart, the middle one at the line-up's middle), and the detector at the
+				// screen's middle takes the one the line-up brings there, on a box of its own (the engine's shapeless Collider2D
+				// meets nothing).
+				P51_GameManager_257 game = (P51_GameManager_257)component;
+				foreach (GameObject suspect in game.optionObjectArray)
+				{
 					suspect.AddComponent<BoxCollider2D>();
+					suspect.transform.SetParent(game.optionParent.transform, false);
+				}
+				for (int i = 0; i < game.initialPositionObjectArray.Length; i++)
+					game.initialPositionObjectArray[i].transform.localPosition = new Vector3(600f * (i - 1), 0f, 0f);
+				UnityEngine.Object.DestroyImmediate(game.detectorContainerObject.GetComponent<Collider2D>());
+				Put(game.detectorContainerObject.GetComponent<P51_DetectorScript>(), "detectorCollider", game.detectorContainerObject.AddComponent<BoxCollider2D>());
 				ArrowsAndSubmit(component);
 			})
 			&& AddScene(typeof(P02_SpaceShuttle_K_505_ScriptManager), component =>
@@ -351,12 +371,13 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(Teleporter.Manager.GameManager_Teleporter), component =>
 			{
-				// The swipes' input manager; a scale of five floors 600 units apart, each with its label, light and
-				// character in each of the three buildings, and a mathling (on the animator of its first child) of each
-				// type for the correct answer.
+				// The swipes' input manager (a swipe is 50 pixels or more within half a second); a scale of five floors 600
+				// units apart, each with its label, light and character in each of the three buildings, and a mathling (on the
+				// animator of its first child) of each type for the correct answer.
 				Teleporter.Manager.GameManager_Teleporter game = (Teleporter.Manager.GameManager_Teleporter)component;
 				List<Component> built = new List<Component>();
-				Create(typeof(InputManager));
+				InputManager swipes = (InputManager)Create(typeof(InputManager));
+				(swipes.minimumSwipeDistance, swipes.maximumSwipeTime) = (50f, 0.5f);
 				game.teleportCam.floorHeights = new float[] { 0f, 600f, 1200f, 1800f, 2400f };
 				QuestionUI_Teleporter ui = game.questionUI;
 				ui.scaleLabels = new UILabel[5];
@@ -364,6 +385,9 @@ namespace Galrevia.Player
 				ui.questionObjectPosition = new Vector3[5];
 				for (int i = 0; i < 5; i++)
 					ui.scaleLabels[i] = Child("Scale" + i, ui.transform).gameObject.AddComponent<UILabel>();
+				// Submit, which the code wires to its handler on each question, is drawn at a button's size at the lower right.
+				ui.submitButton.transform.localPosition = new Vector3(650f, -380f, 0f);
+				N1Need<UISprite>(ui.submitButton.gameObject).SetDimensions(240, 120);
 				game.buildingArr = new BuildingCharacterType_Teleporter[3];
 				for (int type = 0; type < 3; type++)
 				{
@@ -392,7 +416,9 @@ namespace Galrevia.Player
 			{
 				// The swipes' input manager; four buildings (one a difficulty, the last two's), each with a door and
 				// a window at each point of its ten by ten grid, 100 units apart; two thieves and their icons, two
-				// aims; the console's increase and decrease buttons, counting up to 20.
+				// aims; the console's increase and decrease buttons, counting up to 20, held where drawn at its lower left
+				// (their press and release the code wires), and its submit (the code wires its tap) at its lower right, each
+				// at a button's size.
 				WindowSpotterIII.Manager.GameManager_WindowSpotterIII game = (WindowSpotterIII.Manager.GameManager_WindowSpotterIII)component;
 				List<Component> built = new List<Component>();
 				Create(typeof(InputManager));
@@ -427,7 +453,12 @@ namespace Galrevia.Player
 					console.valueButtons[i] = Child(names[i], console.transform).gameObject.AddComponent<UIButton>();
 					console.valueButtons[i].gameObject.AddComponent<UIEventTrigger>();
 					console.valueButtons[i].gameObject.AddComponent<TweenScale>();
+					console.valueButtons[i].transform.localPosition = new Vector3(-450f - 300f * i, -380f, 0f);
+					console.valueButtons[i].gameObject.AddComponent<UISprite>().SetDimensions(240, 120);
+					console.valueButtons[i].gameObject.AddComponent<BoxCollider>();
 				}
+				console.submitButtons.transform.localPosition = new Vector3(650f, -380f, 0f);
+				N1Need<UISprite>(console.submitButtons.gameObject).SetDimensions(240, 120);
 			})
 			&& AddScene(typeof(SpaceInvader.Manager.GameManager_SpaceInvader), component =>
 			{
@@ -506,7 +537,38 @@ namespace Galrevia.Player
 			})
 			// The puzzle with its airships, each piece and cell reporting to this game.
 			&& AddScene(typeof(P22_GameManager_195), component => { TetraPuzzle(component, "isNew"); SubmitLowerRight(component); })
-			&& AddScene(typeof(P26_GameManager_194), component => SubmitLowerRight(component))
+			&& AddScene(typeof(P26_GameManager_194), component =>
+			{
+				// The six gifts stand in two rows of three, 400 units apart (the code reads their places as the places it deals
+				// them to), each drawn 200 units square and tapped, on the collider the code turns on and off, to its
+				// OnClickedOption.
+				P26_GameManager_194 game = (P26_GameManager_194)component;
+				for (int i = 0; i < game.optionObjectArray.Length; i++)
+				{
+					GameObject gift = game.optionObjectArray[i];
+					gift.transform.localPosition = new Vector3(400f * (i % 3 - 1), i < 3 ? 200f : -150f, 0f);
+					N1Need<UI2DSprite>(gift).SetDimensions(200, 200);
+					Tapped(gift, gift.GetComponent<P26_OptionScript_194>(), nameof(P26_OptionScript_194.OnClickedOption));
+				}
+				SubmitLowerRight(game);
+			})
+			&& AddScene(typeof(P53_GameManager_259), component =>
+			{
+				// The area model spans 600 by 500 units at the screen's middle (the code cuts it into the four cells, their
+				// colliders sized as it sizes their widgets, met by an option's trigger by their tag); the six options' places
+				// stand in two columns of three right of it, 250 units apart and 200 down each, each option drawn 160 by 120 where
+				// it is pressed and dragged.
+				P53_GameManager_259 game = (P53_GameManager_259)component;
+				N1Need<UIWidget>(game.spaceAreaContainer).SetDimensions(600, 500);
+				foreach (GameObject cell in game.colliderObjectArray)
+					Carries(cell, "One");
+				for (int i = 0; i < game.initialPositionObjectArray.Length; i++)
+				{
+					game.initialPositionObjectArray[i].transform.localPosition = new Vector3(i < 3 ? 450f : 700f, 250f - 200f * (i % 3), 0f);
+					N1Need<UI2DSprite>(game.optionObjectArray[i]).SetDimensions(160, 120);
+				}
+				SubmitLowerRight(game);
+			})
 			&& AddScene(typeof(P61_GameManager_297_New), component =>
 			{
 				// The claw's five options stand in two rows across the screen's lower half, three then two, 400 units apart,
@@ -574,10 +636,14 @@ namespace Galrevia.Player
 		/// Planet 246's loads (normal and AL): a load is caught by the container's trigger by its tag; the load the code copies
 		/// waits off the screen. The left tap's (big) loads drop into the container's left half and the right tap's (small)
 		/// ones into its right half: the two taps' loads lie side by side, not one on the other. A load is a button that calls
-		/// its script's OnClickLoadObject, so a tap on a load takes it out of the container.
+		/// its script's OnClickLoadObject, so a tap on a load takes it out of the container. The taps' buttons (which the code
+		/// shows and hides by their scale) stand left and right of the container, each tapped to the game's OnClickLeftTapButton
+		/// or OnClickRightTapButton.
 		/// </summary>
 		static void Loads(Component game)
 		{
+			TappedAt(Get<GameObject>(game, "leftButtonObject"), new Vector3(-600f, 0f, 0f), (MonoBehaviour)game, "OnClickLeftTapButton");
+			TappedAt(Get<GameObject>(game, "rightButtonObject"), new Vector3(600f, 0f, 0f), (MonoBehaviour)game, "OnClickRightTapButton");
 			GameObject load = Get<GameObject>(game, "loadObjectPrefab");
 			load.tag = "One";
 			load.AddComponent<BoxCollider2D>();
@@ -601,11 +667,24 @@ namespace Galrevia.Player
 			};
 		}
 
-		/// <summary>Planet 302's suspects (normal and AL) send their taps to the game's own object.</summary>
+		/// <summary>Planet 302's suspects (normal and AL) send their taps to the game's own object. The buttons of each count
+		/// of suspects stand under the panel the code shows for it, in a column left of the grid, 150 units apart, each drawn
+		/// 300 by 120 and tapped (NGUI's click, which its script takes) on a collider that size.</summary>
 		static void Suspects(Component game)
 		{
 			foreach (P25_ButtonScript_302 suspect in game.GetComponentsInChildren<P25_ButtonScript_302>(true))
 				suspect.gameManagerObject = game.gameObject;
+			for (int count = 2; count <= 5; count++)
+			{
+				P25_ButtonScript_302[] buttons = Get<P25_ButtonScript_302[]>(game, "suspect" + count + "ButtonScriptArray");
+				for (int i = 0; i < buttons.Length; i++)
+				{
+					buttons[i].transform.SetParent(Get<GameObject>(game, "suspectGraphParent" + count).transform, false);
+					buttons[i].transform.localPosition = new Vector3(-700f, 300f - 150f * i, 0f);
+					N1Need<UIWidget>(buttons[i].gameObject).SetDimensions(300, 120);
+					N1Need<BoxCollider>(buttons[i].gameObject);
+				}
+			}
 		}
 
 		/// <summary>
@@ -841,13 +920,19 @@ namespace Galrevia.Player
 		/// <summary>
 		/// The eight points a line is drawn between (planets 250 and 269, normal and AL) meet the line's detector by their tag.
 		/// They stand round the shape, A to H clockwise from its top left corner, 300 units out: opposite points make the lines
-		/// through its middle that the answers name (BF and DH a rectangle's, AE and CG besides for a square).
+		/// through its middle that the answers name (BF and DH a rectangle's, AE and CG besides for a square). A line is drawn
+		/// from a point pressed where it is drawn: its event trigger calls the game's OnPressPoint…Label of that point, and let
+		/// go, OnReleasePointLabels.
 		/// </summary>
 		static void LinePoints(Component game)
 		{
 			Vector2[] places = { new Vector2(-1f, 1f), new Vector2(0f, 1f), new Vector2(1f, 1f), new Vector2(1f, 0f), new Vector2(1f, -1f), new Vector2(0f, -1f), new Vector2(-1f, -1f), new Vector2(-1f, 0f) };
 			for (int i = 0; i < places.Length; i++)
-				Carries(Get<GameObject>(game, "point" + "ABCDEFGH"[i] + "Object"), "One").transform.localPosition = places[i] * 300f;
+			{
+				GameObject point = Carries(Get<GameObject>(game, "point" + "ABCDEFGH"[i] + "Object"), "One");
+				point.transform.localPosition = places[i] * 300f;
+				Held(point, game, "OnPressPoint" + "ABCDEFGH"[i] + "Label", "OnReleasePointLabels");
+			}
 		}
 
 		/// <summary>

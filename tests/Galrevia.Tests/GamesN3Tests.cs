@@ -369,26 +369,32 @@ namespace Galrevia.Tests
 		{
 			using (GamesN3.Serve(out P20_GameManager_125 game))
 			{
-				GamesN1.Answer(game, true, () => { Pay(game, game.questionAmount); TapSubmit(game.submitButtonObject); });
+				GamesN1.Answer(game, true, () => { Pay(game, true); TapSubmit(game.submitButtonObject); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { Pay(game, game.questionAmount + 1); TapSubmit(game.submitButtonObject); });
+				GamesN1.Answer(game, false, () => { Pay(game, false); TapSubmit(game.submitButtonObject); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { Pay(game, 1); TapSubmit(game.submitButtonObject); });
+				GamesN1.Finish(game, () => { Pay(game, false); TapSubmit(game.submitButtonObject); });
 			}
 		}
 
-		/// <summary>Taps the money buttons, largest first, to make up the amount in cents.</summary>
-		static void Pay(P20_GameManager_125 game, int cents)
+		/// <summary>Once the round's money buttons and submit are shown, taps those shown where they are drawn, largest first, to
+		/// make up the price (or, wrong, the price and the smallest money shown).</summary>
+		static void Pay(P20_GameManager_125 game, bool right)
 		{
-			EngineLoop.Run(1f);
 			int[] values = { 500, 100, 50, 10, 5, 1 };
-			System.Action[] taps = { game.OnClickBill5Button, game.OnClickBill1Button, game.OnClickCoin50Button, game.OnClickCoin10Button, game.OnClickCoin5Button, game.OnClickCoin1Button };
+			GameObject[] buttons = { game.bill5ButtonObject, game.bill1ButtonObject, game.coin50ButtonObject, game.coin10ButtonObject, game.coin5ButtonObject, game.coin1ButtonObject };
+			bool Shown(GameObject button) => button.transform.localScale == Vector3.one;
+			EngineLoop.Run(1f);
+			Assert.True(EngineLoop.RunUntil(() => Shown(game.submitButtonObject) && buttons.Any(Shown), 10f));
+			int cents = game.questionAmount + (right ? 0 : values[System.Array.FindLastIndex(buttons, Shown)]);
 			for (int i = 0; i < values.Length; i++)
-				for (; cents >= values[i]; cents -= values[i])
+				for (; Shown(buttons[i]) && cents >= values[i]; cents -= values[i])
 				{
-					taps[i]();
+					GameScene.AssertPressable(buttons[i]);
+					GameScene.Tap(buttons[i]);
 					EngineLoop.RunFrames(2);
 				}
+			Assert.Equal(0, cents);
 		}
 
 		[Fact]
@@ -445,7 +451,8 @@ namespace Galrevia.Tests
 			foreach (GameObject option in game.optionObjectArray)
 				if (option.GetComponent<P26_OptionScript_194>().isAnswer == right)
 				{
-					option.GetComponent<P26_OptionScript_194>().OnClickedOption();
+					GameScene.AssertPressable(option);
+					GameScene.Tap(option);
 					EngineLoop.Run(1f);
 				}
 		}
@@ -544,24 +551,27 @@ namespace Galrevia.Tests
 			{
 				GamesN1.Answer(game, true, () => PlaceProducts(game, 4));
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { PlaceProducts(game, 3); game.OnClickSubmitButton(); });
+				GamesN1.Answer(game, false, () => { PlaceProducts(game, 3); TapSubmit(game.submitButtonObject); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { PlaceProducts(game, 1); game.OnClickSubmitButton(); });
+				GamesN1.Finish(game, () => { PlaceProducts(game, 1); TapSubmit(game.submitButtonObject); });
 			}
 		}
 
-		/// <summary>Drops the options holding the cells' products on the first cells of the area model (the fourth submits).</summary>
+		/// <summary>Once the options are shown, drags those holding the cells' products from where they are drawn onto the first
+		/// cells of the area model, let go off their middle, the cells meeting them on the way (the fourth submits): each cell
+		/// takes its option.</summary>
 		static void PlaceProducts(P53_GameManager_259 game, int cells)
 		{
-			EngineLoop.Run(2f);
+			Assert.True(EngineLoop.RunUntil(() => game.optionObjectArray.All(o => o.activeInHierarchy), 10f));
 			System.Collections.Generic.List<GameObject> used = new System.Collections.Generic.List<GameObject>();
 			for (int i = 0; i < cells; i++)
 			{
 				int product = Scene.Get<int>(game, "answerValue" + (i + 1));
 				GameObject option = System.Array.Find(game.optionObjectArray, o => !used.Contains(o) && o.GetComponent<P53_OptionScript>().optionValue == product);
 				used.Add(option);
-				game.PlacingOption(option, product, game.colliderObjectArray[i]);
+				GameScene.DragThrough(option, game.colliderObjectArray[i], 1f, GameScene.OffCentre, game.colliderObjectArray);
 				EngineLoop.RunFrames(2);
+				Assert.False(option.activeSelf);
 			}
 		}
 
@@ -611,17 +621,16 @@ namespace Galrevia.Tests
 		}
 
 		/// <summary>
-		/// Presses the line's first point, moves the finger by the screen pixels the share of the way to its second (the drag's
-		/// detector under the finger meets the point once over it) and lets go. True if it met the point.
+		/// Presses the line's first point where it is drawn, moves the finger by the screen pixels the share of the way to its
+		/// second (the drag's detector under the finger meets the point once over it) and lets go (GameScene.PressAndMoveOver).
+		/// True if it met the point.
 		/// </summary>
 		static bool DrawLine(GameManager_ZapZapMath game, string line, float share = 1f)
 		{
 			EngineLoop.Run(1.5f);
-			EngineLoop.RunUntil(() => Scene.Get<GameObject>(game, "point" + line[0] + "Object").activeInHierarchy, 5f);
-			GameScene.PointAt(Scene.Get<GameObject>(game, "point" + line[0] + "Object"));
-			game.GetType().GetMethod("OnPressPoint" + line[0] + "Label").Invoke(game, null);
-			bool met = GameScene.MoveOver(Scene.Get<GameObject>(game, "draggedItemSpriteObject"), Scene.Get<GameObject>(game, "point" + line[1] + "Object"), share);
-			game.GetType().GetMethod("OnReleasePointLabels").Invoke(game, null);
+			GameObject first = Scene.Get<GameObject>(game, "point" + line[0] + "Object");
+			EngineLoop.RunUntil(() => first.activeInHierarchy, 5f);
+			bool met = GameScene.PressAndMoveOver(first, Scene.Get<GameObject>(game, "draggedItemSpriteObject"), Scene.Get<GameObject>(game, "point" + line[1] + "Object"), share);
 			EngineLoop.RunFrames(2);
 			return met;
 		}
@@ -646,7 +655,7 @@ namespace Galrevia.Tests
 		}
 
 		/// <summary>
-		/// Taps each suspect (through the UI camera) for its aim and swipes it onto the suspect's coordinates (the first
+		/// Taps each suspect where drawn for its aim and swipes it onto the suspect's coordinates (the first
 		/// one off by the given columns), once the question is set up; every suspect is then tapped, which the submit waits for.
 		/// False if no question was set up (the game ended).
 		/// </summary>
@@ -656,7 +665,7 @@ namespace Galrevia.Tests
 				return false;
 			int suspects = Scene.Get<int>(game, "totalAnswerAmount");
 			P25_ButtonScript_302[] buttons = Scene.Get<P25_ButtonScript_302[]>(game, "suspect" + suspects + "ButtonScriptArray");
-			Aim(game, suspects, game.aimingObjectArray, i => UICamera.Notify(buttons[i].gameObject, "OnClick", null), i => (Scene.Get<int>(buttons[i], "answerX") + (i == 0 ? off : 0), Scene.Get<int>(buttons[i], "answerY")));
+			Aim(game, suspects, game.aimingObjectArray, i => { GameScene.AssertPressable(buttons[i].gameObject); GameScene.Tap(buttons[i].gameObject); }, i => (Scene.Get<int>(buttons[i], "answerX") + (i == 0 ? off : 0), Scene.Get<int>(buttons[i], "answerY")));
 			Assert.True(Scene.Get<bool>(game, "isAllSuspectsTapped"));
 			return true;
 		}
@@ -841,10 +850,16 @@ namespace Galrevia.Tests
 			}
 		}
 
+		/// <summary>Taps the left and right taps' buttons where drawn the given times (Load).</summary>
 		static void Load(P48_GameManager_246 game, int left, int right)
 		{
 			EngineLoop.Run(2f);
-			Load(game.OnClickLeftTapButton, game.OnClickRightTapButton, game.loadObjectParent, game.containerObject, left, right);
+			void Tap(GameObject button)
+			{
+				GameScene.Tap(button, 0f, GameScene.OffCentre);
+				Assert.Same(button, UICamera.hoveredObject);
+			}
+			Load(() => Tap(game.leftButtonObject), () => Tap(game.rightButtonObject), game.loadObjectParent, game.containerObject, left, right);
 		}
 
 		static void Unload(P48_GameManager_246 game)
@@ -893,7 +908,7 @@ namespace Galrevia.Tests
 
 		/// <summary>
 		/// Once the buttons show, turns the line-up with its arrows, tapped where drawn, until the suspect of the answer (or
-		/// another) stands in the middle, where the detector's trigger meets it.
+		/// another) stands in the middle, where the detector's trigger meets it (the contacts made from the colliders' overlap).
 		/// </summary>
 		static void Line(P51_GameManager_257 game, bool right)
 		{
@@ -908,7 +923,10 @@ namespace Galrevia.Tests
 			Assert.Equal(target, game.optionParent.transform.localPosition.x);
 			int slot = (int)((600f - target) / 600f);
 			GameObject suspect = game.optionObjectArray[System.Array.IndexOf(game.randomArrangementArray, slot)];
-			game.detectorContainerObject.SendMessage("OnTriggerEnter2D", suspect.GetComponent<Collider2D>());
+			GameScene.Contacts detector = new GameScene.Contacts(game.detectorContainerObject.GetComponents<Collider2D>(), game.optionObjectArray);
+			detector.Step();
+			Assert.True(detector.Met);
+			Assert.Same(suspect, game.detectorContainerObject.GetComponent<P51_DetectorScript>().collidedObject);
 		}
 
 
@@ -1012,10 +1030,11 @@ namespace Galrevia.Tests
 					EngineLoop.Run(1f);
 					for (int i = 0; i < floors; i++)
 					{
-						InputManager.Instance.OnSwipeUp();
+						SwipeUp();
 						EngineLoop.Run(2f);
 					}
-					game.questionUI.submitButton.SendMessage("OnClick");
+					GameScene.AssertPressable(game.questionUI.submitButton.gameObject);
+					GameScene.Tap(game.questionUI.submitButton.gameObject);
 				}
 				GamesN1.Answer(game, true, () => Teleport(2));
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
@@ -1024,6 +1043,24 @@ namespace Galrevia.Tests
 				Assert.Equal("3", game.correctAnswerLabel.text);
 				GamesN1.Finish(game, () => Teleport(0));
 			}
+		}
+
+
+		/// <summary>A swipe up the screen's middle with the mouse, as a hand makes it: pressed, moved 300 pixels up over a few
+		/// frames and let go.</summary>
+		static void SwipeUp()
+		{
+			Vector3 middle = new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
+			Input.SetMousePosition(middle);
+			Input.SetMouseButton(0, true);
+			EngineLoop.RunFrames(1);
+			for (int step = 1; step <= 3; step++)
+			{
+				Input.SetMousePosition(middle + new Vector3(0f, 100f * step, 0f));
+				EngineLoop.RunFrames(1);
+			}
+			Input.SetMouseButton(0, false);
+			EngineLoop.RunFrames(1);
 		}
 
 
@@ -1080,15 +1117,15 @@ namespace Galrevia.Tests
 				void Count(int taps)
 				{
 					EngineLoop.RunUntil(() => game.console.submitButtons.gameObject.activeSelf, 20f);
-					UIEventTrigger increase = game.console.valueButtons[0].GetComponent<UIEventTrigger>();
+					GameObject increase = game.console.valueButtons[0].gameObject;
+					GameScene.AssertPressable(increase);
 					for (int i = 0; i < taps; i++)
 					{
-						EventDelegate.Execute(increase.onPress);
-						EngineLoop.RunFrames(1);
-						EventDelegate.Execute(increase.onRelease);
+						GameScene.Tap(increase);
 						EngineLoop.RunFrames(1);
 					}
-					game.console.submitButtons.SendMessage("OnClick");
+					GameScene.AssertPressable(game.console.submitButtons.gameObject);
+					GameScene.Tap(game.console.submitButtons.gameObject);
 				}
 				GamesN1.Answer(game, true, () => Count(5));
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
