@@ -68,11 +68,17 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_DatalienMissionV2), component =>
 			{
-				// Two guards and their calm and laughing sprites.
+				// Two guards and their calm and laughing sprites; the case's arrow and submit tapped where drawn.
 				GameManager_DatalienMissionV2 game = (GameManager_DatalienMissionV2)component;
 				N1FillArrays(game, 2);
+				CaseButtons(game, game.objectCurrentQuestionWindow, game.objectAnswerSubmitButton);
 			})
-			&& AddScene(typeof(GameManager_DatalienMissionV3), component => N1FillArrays(component, 3))
+			&& AddScene(typeof(GameManager_DatalienMissionV3), component =>
+			{
+				GameManager_DatalienMissionV3 game = (GameManager_DatalienMissionV3)component;
+				N1FillArrays(game, 3);
+				CaseButtons(game, game.objectCurrentQuestionWindow, game.objectAnswerSubmitButton);
+			})
 			&& AddScene(typeof(GameManager_Example), component =>
 			{
 				// The number line runs 800 from its start at the screen's middle to its end, every mark on the screen; the
@@ -854,6 +860,14 @@ namespace Galrevia.Player
 				}
 			}
 			return answer;
+		}
+
+		/// <summary>A Datalien Mission's buttons: in the question window, the right arrow that lengthens the case, above submit
+		/// at the lower right, each tapped to the game's handler (TapOnRight, TapButtonSubmit).</summary>
+		static void CaseButtons(MonoBehaviour game, GameObject window, GameObject submit)
+		{
+			TappedAt(Child("RightArrow", window.transform).gameObject, new Vector3(650f, -200f, 0f), game, "TapOnRight");
+			TappedAt(submit, new Vector3(650f, -380f, 0f), game, "TapButtonSubmit");
 		}
 
 		/// <summary>Gives each empty public array (or list) of objects or positions the count of entries the scene holds.</summary>

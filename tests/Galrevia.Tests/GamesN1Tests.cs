@@ -173,9 +173,9 @@ namespace Galrevia.Tests
 		{
 			GameManager_DatalienMissionV2 game = GamesN1.Start<GameManager_DatalienMissionV2>();
 			EngineLoop.Run(1.5f);
-			Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, GamesN1.TapThenSubmit(1, game.TapOnRight, game.TapButtonSubmit),
-				GamesN1.TapThenSubmit(2, game.TapOnRight, game.TapButtonSubmit),
-				() => { EngineLoop.Run(1.5f); GamesN1.TapThenSubmit(2, game.TapOnRight, game.TapButtonSubmit)(); }));
+			Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, GamesN1.TapThenSubmit(1, game.objectCurrentQuestionWindow, game.objectAnswerSubmitButton),
+				GamesN1.TapThenSubmit(2, game.objectCurrentQuestionWindow, game.objectAnswerSubmitButton),
+				() => { EngineLoop.Run(1.5f); GamesN1.TapThenSubmit(2, game.objectCurrentQuestionWindow, game.objectAnswerSubmitButton)(); }));
 		}
 	
 		[Fact]
@@ -183,9 +183,9 @@ namespace Galrevia.Tests
 		{
 			GameManager_DatalienMissionV3 game = GamesN1.Start<GameManager_DatalienMissionV3>();
 			EngineLoop.Run(1.5f);
-			Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, GamesN1.TapThenSubmit(1, game.TapOnRight, game.TapButtonSubmit),
-				GamesN1.TapThenSubmit(2, game.TapOnRight, game.TapButtonSubmit),
-				() => { EngineLoop.Run(1.5f); GamesN1.TapThenSubmit(2, game.TapOnRight, game.TapButtonSubmit)(); }));
+			Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, GamesN1.TapThenSubmit(1, game.objectCurrentQuestionWindow, game.objectAnswerSubmitButton),
+				GamesN1.TapThenSubmit(2, game.objectCurrentQuestionWindow, game.objectAnswerSubmitButton),
+				() => { EngineLoop.Run(1.5f); GamesN1.TapThenSubmit(2, game.objectCurrentQuestionWindow, game.objectAnswerSubmitButton)(); }));
 		}
 
 		[Fact]

@@ -67,17 +67,18 @@ namespace Galrevia.Tests.Support
 			return Serve(planetID, FiveOf(Question(fieldValuePairs)));
 		}
 
-		/// <summary>Taps an arrow the given times (two frames apart), then submits.</summary>
-		public static Action TapThenSubmit(int taps, Action tap, Action submit)
+		/// <summary>Taps the question window's right arrow where it is drawn the given times (two frames apart), then submit
+		/// (M1Games.TapButton: each tap meets its button).</summary>
+		public static Action TapThenSubmit(int taps, GameObject window, GameObject submit)
 		{
 			return () =>
 			{
 				for (int i = 0; i < taps; i++)
 				{
-					tap();
+					M1Games.TapButton(window, "TapOnRight");
 					EngineLoop.RunFrames(2);
 				}
-				submit();
+				M1Games.TapButton(submit, "TapButtonSubmit");
 			};
 		}
 
