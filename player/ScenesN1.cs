@@ -96,8 +96,16 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_FriendlyMuncher), component =>
 			{
 				N1FillArrays(component, 4);
-				// Its submit button, which the code names only by its handler, stands apart at the lower right.
+				// Its submit button, which the code names only by its handler, stands apart at the lower right; the four
+				// fruits in a row apart above it, each drawn and tapped to its TapFood handler.
 				ButtonsApart((MonoBehaviour)component, (Child("ButtonSubmit", component.transform).gameObject, nameof(GameManager_FriendlyMuncher.TapButtonSubmit)));
+				GameObject[] food = ((GameManager_FriendlyMuncher)component).objectFood;
+				for (int i = 0; i < food.Length; i++)
+				{
+					food[i].transform.localPosition = new Vector3(-675f + 450f * i, -150f, 0f);
+					N1Need<UI2DSprite>(food[i]).SetDimensions(200, 200);
+					Tapped(food[i], (MonoBehaviour)component, "TapFood" + (i + 1));
+				}
 			})
 			&& AddScene(typeof(GameManager_JunkConverterV2), component => N1JunkMachine(component, 4))
 			&& AddScene(typeof(GameManager_JunkPlot), component => N1JunkMachine(component, 5))

@@ -402,12 +402,13 @@ namespace Galrevia.Tests
 			GamesN1.Finish(game, () => EatAndSubmit(game, false));
 		}
 
-		/// <summary>Taps the two fruits whose multipliers make the answer (or only the first fruit), then submit where drawn.</summary>
+		/// <summary>Taps the two fruits whose multipliers make the answer (or only the first fruit), then submit, each where it is
+		/// drawn.</summary>
 		static void EatAndSubmit(GameManager_FriendlyMuncher game, bool right)
 		{
 			EngineLoop.Run(1.5f);
 			int number = int.Parse(game.objectCharacterPlayerLabel.text), answer = int.Parse(game.objectCharacterAnswerLabel.text);
-			System.Action[] taps = { game.TapFood1, game.TapFood2, game.TapFood3, game.TapFood4 };
+			GameObject[] taps = game.objectFood;
 			if (!right)
 				Eat(taps[0]);
 			for (int i = 0; i < 4 && right; i++)
@@ -423,9 +424,10 @@ namespace Galrevia.Tests
 
 		static int Multiplier(GameManager_FriendlyMuncher game, int food) => int.Parse(game.objectFoodLabel[food].text.Substring(1));
 
-		static void Eat(System.Action tap)
+		static void Eat(GameObject food)
 		{
-			tap();
+			GameScene.Tap(food, 0f, GameScene.OffCentre);
+			Assert.Same(food, UICamera.hoveredObject);
 			EngineLoop.Run(2f);
 		}
 	
