@@ -168,11 +168,16 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(FlashCardGameManager), component =>
 			{
-				// Each of the four gems shows a value as a number, a word or that many animated objects (1 to 10).
+				// Each of the four gems shows a value as a number, a word or that many animated objects (1 to 10); the gems
+				// stand in a row apart (the places the rounds shuffle them among), each tapped on its collider's object to
+				// its OnClickOption.
 				FlashCardGameManager game = (FlashCardGameManager)component;
 				foreach (GameObject option in game.optionObjectArray)
 				{
 					P22_OptionScript_343 script = option.GetComponent<P22_OptionScript_343>();
+					option.transform.localPosition = new Vector3(-600f + 400f * Array.IndexOf(game.optionObjectArray, option), -100f, 0f);
+					N1Need<UI2DSprite>(script.optionColliderObject).SetDimensions(300, 300);
+					Tapped(script.optionColliderObject, script, nameof(P22_OptionScript_343.OnClickOption));
 					for (int value = 1; value <= 10; value++)
 					{
 						Transform objects = Child("Objects" + value, option.transform);

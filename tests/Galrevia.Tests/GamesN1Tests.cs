@@ -580,21 +580,29 @@ namespace Galrevia.Tests
 				() => TapGems(game, false)));
 		}
 
-		/// <summary>Taps the four gems from the smallest value up, or three times the smallest then the largest (a chance lost each time).</summary>
+		/// <summary>Taps the four gems where drawn from the smallest value up, or three times the smallest then the largest (a chance
+		/// lost each time).</summary>
 		static void TapGems(FlashCardGameManager game, bool right)
 		{
 			EngineLoop.Run(1f);
 			P22_OptionScript_343[] gems = game.optionObjectArray.Select(o => o.GetComponent<P22_OptionScript_343>()).OrderBy(g => int.Parse(g.optionValue)).ToArray();
 			if (right)
 				foreach (P22_OptionScript_343 gem in gems)
-					gem.OnClickOption();
+					TapGem(gem);
 			else
 				for (int i = 0; i < 3; i++)
 				{
-					gems[0].OnClickOption();
-					gems[3].OnClickOption();
+					TapGem(gems[0]);
+					TapGem(gems[3]);
 					EngineLoop.Run(0.6f);
 				}
+		}
+
+		/// <summary>Taps the gem where it is drawn, at a user's aim off its centre: the tap meets its collider.</summary>
+		static void TapGem(P22_OptionScript_343 gem)
+		{
+			GameScene.Tap(gem.optionColliderObject, 0f, GameScene.OffCentre);
+			Assert.Same(gem.optionColliderObject, UICamera.hoveredObject);
 		}
 
 		[Fact]
