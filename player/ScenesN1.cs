@@ -303,10 +303,12 @@ namespace Galrevia.Player
 					number("Answer", train, Number_ChooChooDelivery.NumberType.Answer, 600f);
 				}
 				FindField(game.GetType(), "questionNumbers").SetValue(game, N1WorkedAnswerLayouts(game.transform));
-				// Four boxes float by, 300 apart along the row below the train, from the screen's middle (their reset border).
+				// Four boxes float by, 300 apart along the row below the train, from the screen's middle (their reset border);
+				// the answer box the scene names is one of them, not a box of its own over the train's cargo.
 				Put(game, "boxStartPosition", new Vector3(0f, -350f, 0f));
 				Put(game, "intervalBetweenBoxes", new Vector3(300f, 0f, 0f));
 				Transform boxes = (Transform)FindField(game.GetType(), "boxGroup").GetValue(game);
+				game.AnswerBox.transform.SetParent(boxes, false);
 				while (boxes.GetComponentsInChildren<Box_ChooChooDelivery>(true).Length < 4)
 					Create(typeof(Box_ChooChooDelivery), "Box" + boxes.GetComponentsInChildren<Box_ChooChooDelivery>(true).Length, boxes, new List<Component> { game }).gameObject.SetActive(true);
 			})
@@ -466,9 +468,13 @@ namespace Galrevia.Player
 				Put(component, "distanceBetweenAnswerBox", apart);
 				Put(component, "longTrain", Create(typeof(LongTrain_ChooChooDelivery), "longTrain", component.transform, new List<Component>()));
 			})
-			// A train's head and cargo boxes, each its own; a cargo box's own numbers, its animated body first, and the
-			// group it breaks into: five small boxes with the four signs between them.
-			&& AddScene(typeof(Train_ChooChooDelivery), train => Own(train, "head", "woodenBox", "metalBox"))
+			// A train's head and cargo boxes, each its own, the head in front of the box a user taps; a cargo box's own
+			// numbers, its animated body first, and the group it breaks into: five small boxes with the four signs between them.
+			&& AddScene(typeof(Train_ChooChooDelivery), train =>
+			{
+				Own(train, "head", "woodenBox", "metalBox");
+				((Train_ChooChooDelivery)train).head.transform.localPosition = new Vector3(400f, 0f, 0f);
+			})
 			&& AddScene(typeof(LongTrain_ChooChooDelivery), train => Own(train, "head", "woodenBox", "metalBox", "woodenTailBox", "metalTailBox"))
 			&& AddScene(typeof(CargoBase_ChooChooDelivery), cargo => Own(cargo, "wholeNumber"))
 			&& AddScene(typeof(CargoBox_ChooChooDelivery), component =>

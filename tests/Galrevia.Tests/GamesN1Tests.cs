@@ -776,7 +776,8 @@ namespace Galrevia.Tests
 				{
 					EngineLoop.Run(6f);
 					Train_ChooChooDelivery train = Scene.Get<Train_ChooChooDelivery>(game, "currentTrain");
-					UICamera.Notify(train.woodenBox.gameObject, "OnClick", null);
+					GameScene.Tap(train.woodenBox.gameObject, 0f, GameScene.OffCentre);
+					Assert.Same(train.woodenBox.gameObject, UICamera.hoveredObject);
 					EngineLoop.Run(3f);
 					int power = int.Parse(Scene.Get<string>(game, "current_question").Split('^')[1]);
 					Assert.Equal(power + " " + power, train.woodenBox.cargoGroup.ActiveBoxsInList().Count + " " + train.submitArea.Count);
@@ -818,7 +819,9 @@ namespace Galrevia.Tests
 						.OrderBy(n => n.transform.position.x).Select(n => (n.GetNumberType() == Number_ChooChooDelivery.NumberType.Power ? "^" : "") + n.GetValue())));
 					Number_ChooChooDelivery asked = numbers.First(n => n.GetNumberType() == Number_ChooChooDelivery.NumberType.Question);
 					int power = int.Parse(numbers.First(n => n.GetNumberType() == Number_ChooChooDelivery.NumberType.Power).GetValue());
-					UICamera.Notify(Scene.Get<List<Cargo_ChooChooDelivery>>(game, "cargoObjects").First(c => c.isClickable).gameObject, "OnClick", null);
+					GameObject cargo = Scene.Get<List<Cargo_ChooChooDelivery>>(game, "cargoObjects").First(c => c.isClickable).gameObject;
+					GameScene.Tap(cargo, 0f, GameScene.OffCentre);
+					Assert.Same(cargo, UICamera.hoveredObject);
 					EngineLoop.RunUntil(() => game.cargoList.Count(c => c.gameObject.activeSelf) == power, 10f);
 					Assert.Equal(Enumerable.Repeat("?", power), game.cargoList.Where(c => c.gameObject.activeSelf).Select(c => c.GetComponentInChildren<UILabel>().text));
 					Assert.Equal(power - 1, game.multiplyList.Count(sign => sign.gameObject.activeSelf));
