@@ -151,17 +151,28 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P218_2), component =>
 			{
-				// Nine food pieces (sprite and number label), each with its collider, particle and answer picture.
+				// Nine food pieces (sprite and number label), each with its collider, particle and answer picture, drawn apart
+				// in a pile of three rows left of the middle: its entry (LingoIn) brings it there from the pipe, where the code
+				// puts it (484, -199). Each is tapped to removefood with its animator, particle and label.
 				GameManager_P218_2 game = (GameManager_P218_2)component;
 				for (int i = 0; i < 9; i++)
 				{
 					Transform food = Child("Lingo" + i, game.transform);
-					food.gameObject.AddComponent<UI2DSprite>();
-					Child("Label", food).gameObject.AddComponent<UILabel>();
+					food.gameObject.AddComponent<UI2DSprite>().SetDimensions(160, 160);
+					UILabel label = Child("Label", food).gameObject.AddComponent<UILabel>();
+					AnimationClip enter = new AnimationClip("LingoIn", 1.333f);
+					enter.SetCurve("", typeof(Transform), "localPosition.x", AnimationCurve.Linear(0f, 484f, 1.333f, -500f + 200f * (i % 3)));
+					enter.SetCurve("", typeof(Transform), "localPosition.y", AnimationCurve.Linear(0f, -199f, 1.333f, 200f - 200f * (i / 3)));
 					game.lingoanimator.Add(food.gameObject.AddComponent<Animator>());
+					game.lingoanimator[i].runtimeAnimatorController = new RuntimeAnimatorController { name = "Lingo" }.State(enter);
 					game.lingocoll.Add(food.gameObject.AddComponent<BoxCollider2D>());
 					game.lingoparticle.Add(Child("Particle", food).gameObject.AddComponent<ParticleSystem>());
 					game.showcorrectlingo.Add(Child("ShowCorrectLingo" + i, game.transform).gameObject);
+					EventDelegate eat = new EventDelegate(game, nameof(GameManager_P218_2.removefood));
+					eat.parameters[0].value = game.lingoanimator[i];
+					eat.parameters[1].value = game.lingoparticle[i];
+					eat.parameters[2].value = label;
+					N1Need<UIButton>(food.gameObject).onClick.Add(eat);
 				}
 				// The submit button, on the collider the code turns on once food is eaten, stands apart at the lower right.
 				ButtonsApart(game, (game.submitcollider.gameObject, nameof(GameManager_P218_2.SubmitAnswer)));

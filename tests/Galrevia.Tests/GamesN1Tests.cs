@@ -560,7 +560,10 @@ namespace Galrevia.Tests
 				{
 					EngineLoop.Run(3f);
 					for (int i = 0; i < pieces; i++)
-						game.removefood(game.lingoanimator[i], game.lingoparticle[i], game.lingoanimator[i].GetComponentInChildren<UILabel>(true));
+					{
+						GameScene.Tap(game.lingoanimator[i].gameObject, 0f, GameScene.OffCentre);
+						Assert.Same(game.lingoanimator[i].gameObject, UICamera.hoveredObject);
+					}
 					GameScene.Tap(game.submitcollider.gameObject, 0f, GameScene.OffCentre);
 				};
 				GamesN1.Answer(game, true, () => eat(1));
