@@ -452,9 +452,10 @@ namespace Galrevia.Player
 				ButtonsApart(game, (game.submitcollider.gameObject, nameof(GameManager_P299_Proto.SubmitAnswer)));
 			});
 
-		/// <summary>A number card (or its prototype's) reports its taps to the manager of its level.</summary>
+		/// <summary>A number card (or its prototype's), tapped to its OnClickCard, reports its taps to the manager of its level.</summary>
 		static void NumberCardLevel(Component card)
 		{
+			Tapped(card.gameObject, (MonoBehaviour)card, "OnClickCard");
 			Put(card, "is504", !IsNull(Get<object>(card, "ss504ScriptManager")));
 			Put(card, "is505", !IsNull(Get<object>(card, "ss505ScriptManager")));
 			Put(card, "is157", !IsNull(Get<object>(card, "gameManager157")));
@@ -720,12 +721,19 @@ namespace Galrevia.Player
 			InPlace(sushi, "generatedPoint", point);
 		}
 
-		/// <summary>The card games' example cards of each layout, whose picture gives the cards their size.</summary>
+		/// <summary>The card games' example cards of each layout, whose picture gives the cards their size (a card's, 180 by 240),
+		/// and the places of each layout the cards fly to, in a row 260 apart above submit.</summary>
 		static void N2CardSizes(Component game)
 		{
 			foreach (System.Reflection.FieldInfo field in game.GetType().GetFields())
 				if (System.Text.RegularExpressions.Regex.IsMatch(field.Name, @"^card\dSizeObject$"))
-					((GameObject)field.GetValue(game)).AddComponent<UI2DSprite>();
+					((GameObject)field.GetValue(game)).AddComponent<UI2DSprite>().SetDimensions(180, 240);
+				else if (System.Text.RegularExpressions.Regex.IsMatch(field.Name, @"^card\dPositionArray$"))
+				{
+					GameObject[] places = (GameObject[])field.GetValue(game);
+					for (int i = 0; i < places.Length; i++)
+						places[i].transform.localPosition = new Vector3(260f * (i - (places.Length - 1) / 2f), -150f, 0f);
+				}
 		}
 
 		/// <summary>

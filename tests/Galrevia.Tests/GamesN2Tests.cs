@@ -114,14 +114,16 @@ namespace Galrevia.Tests
 			}
 		}
 
-		/// <summary>Taps (as its button does) the number card of this value once the cards are on screen.</summary>
+		/// <summary>Taps the number card of this value where it is drawn, once the cards are on screen and take taps (their
+		/// colliders on), at a user's aim off its centre: the tap meets the card.</summary>
 		static void TapCard(GameObject[] cards, int value)
 		{
 			MonoBehaviour Script(GameObject card) => System.Array.Find(card.GetComponents<MonoBehaviour>(), m => m.GetType().Name.StartsWith("P02_NumberCardScript"));
 			GameObject found = null;
-			EngineLoop.RunUntil(() => (found = System.Array.Find(cards, c => c.activeSelf && Scene.Get<bool>(Script(c), "isActive")
+			EngineLoop.RunUntil(() => (found = System.Array.Find(cards, c => c.activeSelf && Scene.Get<bool>(Script(c), "isActive") && c.GetComponent<Collider2D>().enabled
 				&& Scene.Get<int>(Script(c), "cardIntValue") == value)) != null, 5f);
-			found.SendMessage("OnClickCard");
+			GameScene.Tap(found, 0f, GameScene.OffCentre);
+			Assert.Same(found, UICamera.hoveredObject);
 		}
 
 		[Fact]
