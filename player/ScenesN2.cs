@@ -170,7 +170,8 @@ namespace Galrevia.Player
 				// three-digit numbers and an answer with a carry; a two-digit by two-digit product's partial products;
 				// a long division's three-digit dividend, divisor, answer (a two-digit one from its second cell) and
 				// five working rows; a decimal one's "dd.d" and "0.d" exactly, as its swaps of the point take them.
-				// The five tunes played on a right answer.
+				// The five tunes played on a right answer. Its submit button, which the code names only by its handler, stands
+				// apart at the lower right.
 				foreach (string sheet in new[] { "decimalDivisionType", "correctPlusMinusType", "correctMultiplicationType", "correctDivisionType", "correctDecimalDivisionType" })
 				{
 					FieldInfo field = FindField(component.GetType(), sheet);
@@ -186,6 +187,7 @@ namespace Galrevia.Player
 				foreach (Division_MusicalCells sheet in new[] { game.decimalDivisionType, game.correctDecimalDivisionType })
 					N2Cells(sheet, N2DivisionRows(sheet), 4, 3, 4, 4, 4, 4, 4, 4);
 				N1FillArrays(component, 5);
+				ButtonsApart(game, (Child("ButtonSubmit", game.transform).gameObject, nameof(MusicalCells.Manager.GameManager_MusicalCells.CheckUserAnswer)));
 			})
 			&& AddScene(typeof(GameManager_P320), component =>
 			{
@@ -539,12 +541,23 @@ namespace Galrevia.Player
 			slot.gameObject.AddComponent<UIDragDropContainer>().reparentTarget = slot;
 		}
 
-		/// <summary>A Musical Cells worksheet's rows of digit cells (so many in each) and its own symbol cell, where it has one.</summary>
+		/// <summary>A Musical Cells worksheet's rows of digit cells (so many in each), the rows 110 apart down the screen and each
+		/// row's cells 110 apart across it, each drawn 90 square on its own collider (the one the code turns on and off), which
+		/// takes its taps; and its own symbol cell, where it has one.</summary>
 		static void N2Cells(QuestionSetup_MusicalCells sheet, Transform[] rows, params int[] counts)
 		{
 			for (int row = 0; row < rows.Length; row++)
+			{
+				rows[row].localPosition = new Vector3(0f, 330f - 110f * row, 0f);
 				for (int i = 0; i < counts[row]; i++)
-					Create(typeof(Cell_MusicalCells), "Cell" + i, rows[row], new List<Component>());
+				{
+					Cell_MusicalCells cell = (Cell_MusicalCells)Create(typeof(Cell_MusicalCells), "Cell" + i, rows[row], new List<Component>());
+					cell.transform.localPosition = new Vector3(110f * (i - (counts[row] - 1) / 2f), 0f, 0f);
+					UnityEngine.Object.DestroyImmediate(cell.boxCollider.gameObject);
+					N1Need<UI2DSprite>(cell.gameObject).SetDimensions(90, 90);
+					cell.boxCollider = N1Need<BoxCollider2D>(cell.gameObject);
+				}
+			}
 			if (!(sheet is Division_MusicalCells))
 				Own(sheet, "symbolCell");
 		}

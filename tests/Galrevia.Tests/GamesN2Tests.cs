@@ -592,10 +592,10 @@ namespace Galrevia.Tests
 					Assert.True(EngineLoop.RunUntil(() => cells[0].boxCollider.enabled, 15f), "the question was not set up");
 					if ((game.plusMinusType.GetUserInputAnswer() == "46") != right)
 					{
-						cells[0].SendMessage("OnClick");
-						cells[1].SendMessage("OnClick");
+						TapCell(cells[0]);
+						TapCell(cells[1]);
 					}
-					game.CheckUserAnswer();
+					M1Games.TapButton(game.gameObject, nameof(game.CheckUserAnswer));
 				}
 				GamesN1.Answer(game, true, () => Swap(true));
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
@@ -620,7 +620,7 @@ namespace Galrevia.Tests
 					System.Collections.Generic.List<Cell_MusicalCells> cells = new[] { sheet.answerList, sheet.option1List, sheet.option2List, sheet.option3List, sheet.option4List, sheet.option5List }
 						.SelectMany(row => row.Where(cell => cell.gameObject.activeSelf)).ToList();
 					SwapInto(cells, right ? "1312336360" : "3112336360");
-					game.CheckUserAnswer();
+					M1Games.TapButton(game.gameObject, nameof(game.CheckUserAnswer));
 				}
 				GamesN1.Answer(game, true, () => Work(true));
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
@@ -631,17 +631,24 @@ namespace Galrevia.Tests
 			}
 		}
 
-		/// <summary>Swaps the cells' digits (two taps a swap, through the UI camera) until they read these, cell by cell.</summary>
+		/// <summary>Swaps the cells' digits (two taps a swap, each where the cell is drawn) until they read these, cell by cell.</summary>
 		static void SwapInto(System.Collections.Generic.List<Cell_MusicalCells> cells, string digits)
 		{
 			for (int i = 0; i < cells.Count; i++)
 				if (cells[i].currentValue != digits[i].ToString())
 				{
 					Cell_MusicalCells other = cells.Skip(i + 1).First(cell => cell.currentValue == digits[i].ToString());
-					UICamera.Notify(cells[i].gameObject, "OnClick", null);
-					UICamera.Notify(other.gameObject, "OnClick", null);
+					TapCell(cells[i]);
+					TapCell(other);
 				}
 			Assert.Equal(digits, string.Concat(cells.Select(cell => cell.currentValue)));
+		}
+
+		/// <summary>Taps the worksheet's cell where it is drawn, at a user's aim off its centre: the tap meets the cell.</summary>
+		static void TapCell(Cell_MusicalCells cell)
+		{
+			GameScene.Tap(cell.gameObject, 0f, GameScene.OffCentre);
+			Assert.Same(cell.gameObject, UICamera.hoveredObject);
 		}
 
 		[Fact]
