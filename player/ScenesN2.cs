@@ -364,13 +364,15 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P275_Proto), component =>
 			{
-				// The star the sky is filled with (100 wide, its glow and ring), the sky's size; the worked answer's
+				// The star the sky is filled with (100 wide, its glow and ring), the sky's size (its stars clear of submit,
+				// which no field of the code names, apart at the lower right, tapped to Button_Submit); the worked answer's
 				// count label and twenty stars; the animated mathling, the speech bubble, the counter's eleven digits;
 				// the spawner three levels deep in Santa's sleigh.
 				GameManager_P275_Proto game = (GameManager_P275_Proto)component;
-				UIWidget sky = game.star_Parent.AddComponent<UIWidget>();
+				UIWidget sky = N1Need<UIWidget>(game.star_Parent);
 				sky.width = 1600;
-				sky.height = 800;
+				sky.height = 600;
+				ButtonsApart(game, (Child("ButtonSubmit", game.transform).gameObject, nameof(GameManager_P275_Proto.Button_Submit)));
 				N2Star(game.star);
 				Child("Count", game.correctAnsDisplay.animStuff_Parent).gameObject.AddComponent<UILabel>();
 				Transform stars = Child("Stars", game.correctAnsDisplay.animStuff_Parent);

@@ -981,10 +981,17 @@ namespace Galrevia.Tests
 				GameManager_P275_Proto game = GamesN1.Start<GameManager_P275_Proto>(true);
 				void Count(int stars)
 				{
-					EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 30f);
+					// Once the stars take taps; the game's time may run out first.
+					EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting") || GameScene.Status(game) == GameManager_ZapZapMath.GameStatus.GAME_ENDED, 30f);
+					if (GameScene.Status(game) == GameManager_ZapZapMath.GameStatus.GAME_ENDED)
+						return;
 					for (int i = 0; i < stars; i++)
-						game.star_Parent.transform.GetChild(i).GetComponent<CountingStars_StarOnClick_Proto>().OnClick();
-					game.Button_Submit();
+					{
+						GameObject star = game.star_Parent.transform.GetChild(i).gameObject;
+						GameScene.Tap(star, 0f, GameScene.OffCentre);
+						Assert.Same(star, UICamera.hoveredObject);
+					}
+					M1Games.TapButton(game.gameObject, nameof(game.Button_Submit));
 				}
 				GamesN1.Answer(game, true, () => Count(7));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
