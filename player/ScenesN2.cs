@@ -424,14 +424,17 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P299_Proto), component =>
 			{
-				// Each creature the field is filled with: its kind, its highlight third and two sound sources fifth
-				// and sixth; the field's twelve spots and the worked answer's eleven; the counter's eleven digits; the submit
+				// Each creature the field is filled with: its kind, drawn 150 square on its own collider, which takes the
+				// taps it hears of (OnPress), its highlight third and two sound sources fifth and sixth; the field's twelve
+				// spots, in three rows of four apart, and the worked answer's eleven; the counter's eleven digits; the submit
 				// button, on the collider the code turns on and off, apart at the lower right.
 				GameManager_P299_Proto game = (GameManager_P299_Proto)component;
 				GameObject[] creatures = { game.bearprefab, game.alienprefab, game.rabbitprefab, game.lionprefab };
 				foreach (GameObject creature in creatures)
 				{
 					TapAnimal_Proto animal = N1Need<TapAnimal_Proto>(creature);
+					N1Need<UI2DSprite>(creature).SetDimensions(150, 150);
+					N1Need<BoxCollider2D>(creature);
 					animal.bear = creature == game.bearprefab;
 					animal.alien = creature == game.alienprefab;
 					animal.rabbit = creature == game.rabbitprefab;
@@ -446,7 +449,10 @@ namespace Galrevia.Player
 					creature.transform.GetChild(2).gameObject.SetActive(false);
 				}
 				for (int i = 0; i < 12; i++)
+				{
 					game.aliens.Add(Child("Spot" + i, game.transform).gameObject);
+					game.aliens[i].transform.localPosition = new Vector3(-600f + 400f * (i % 4), 250f - 250f * (i / 4), 0f);
+				}
 				for (int i = 0; i < 11; i++)
 					game.showcorrectanimalsparent.Add(Child("AnswerSpot" + i, game.transform).gameObject);
 				Transform digits = Child("Digits", Child("Counter", game.numbers_Obj));

@@ -1038,7 +1038,10 @@ namespace Galrevia.Tests
 					EngineLoop.RunUntil(() => game.animals.Count == 3, 10f);
 					EngineLoop.Run(2f);
 					foreach (TapAnimal_Proto animal in game.animals.GetRange(0, count))
-						animal.SendMessage("OnPress", false);
+					{
+						GameScene.Tap(animal.gameObject, 0f, GameScene.OffCentre);
+						Assert.Same(animal.gameObject, UICamera.hoveredObject);
+					}
 					GameScene.Tap(game.submitcollider.gameObject, 0f, GameScene.OffCentre);
 				}
 				GamesN1.Answer(game, true, () => Tap(3));
