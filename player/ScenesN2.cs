@@ -134,13 +134,22 @@ namespace Galrevia.Player
 					ship.AddComponent<Rigidbody2D>();
 					KeptAsPrefab(game, ship);
 				}
-				// Its submit button, which the code names only by its handler, stands apart at the lower right.
+				// Its submit button, which the code names only by its handler, stands apart at the lower right; its three sign
+				// buttons (>, =, <, named so too) in a row apart left of it.
 				ButtonsApart(game, (Child("ButtonSubmit", game.transform).gameObject, nameof(GameManager_SpaceHighway.TapButtonSubmit)));
+				for (int i = 1; i <= 3; i++)
+					TappedAt(Child("TapButtonAnswer" + i, game.transform).gameObject, new Vector3(-700f + 350f * i, -400f, 0f), game, "TapButtonAnswer" + i);
 			})
 			&& AddScene(typeof(GameManager_VolumeCube), component =>
 			{
-				// Its submit button, which the code names only by its handler, stands apart at the lower right.
+				// Its submit button, which the code names only by its handler, stands apart at the lower right; above it the
+				// button held to count the volume up (named so too), drawn at a button's size, its press and release heard.
 				ButtonsApart((MonoBehaviour)component, (Child("ButtonSubmit", component.transform).gameObject, nameof(GameManager_VolumeCube.TapButtonSubmit)));
+				GameObject up = Child("ButtonValueUp", component.transform).gameObject;
+				up.transform.localPosition = new Vector3(700f, -200f, 0f);
+				N1Need<UISprite>(up).SetDimensions(300, 120);
+				N1Need<BoxCollider2D>(up);
+				Held(up, component, nameof(GameManager_VolumeCube.ButtonHoldOnValueUp), nameof(GameManager_VolumeCube.ButtonHoldOffValueUp));
 			})
 			&& AddScene(typeof(GameManager_TileConstructions), component => N2Construction(component, 3))
 			&& AddScene(typeof(GameManager_ZapConstructions), component =>

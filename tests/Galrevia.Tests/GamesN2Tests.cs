@@ -243,7 +243,7 @@ namespace Galrevia.Tests
 				Assert.All(Object.FindObjectsOfType<Rigidbody2D>(), body => Assert.Contains(body.gameObject, ships));
 				var question = Scene.Get<System.Collections.Generic.List<GameManager_SpaceHighway.ResponseQuestion_P288>>(game, "dummyQuestionList")[Scene.Get<int>(game, "currentQuestionIndex")];
 				int sign = System.Array.IndexOf(new[] { ">", "=", "<" }, question.answers.answer);
-				new System.Action[] { game.TapButtonAnswer1, game.TapButtonAnswer2, game.TapButtonAnswer3 }[right ? sign : (sign + 1) % 3]();
+				M1Games.TapButton(game.gameObject, "TapButtonAnswer" + ((right ? sign : (sign + 1) % 3) + 1));
 				GameScene.Tap(game.transform.Find("ButtonSubmit").gameObject, 0f, GameScene.OffCentre);
 			}
 			GamesN1.Answer(game, true, () => Pick(true));
@@ -260,12 +260,12 @@ namespace Galrevia.Tests
 			void Enter(int offset)
 			{
 				EngineLoop.Run(2f);
+				// The value-up button pressed where it is drawn and let go a moment later, once a count.
+				GameObject up = game.transform.Find("ButtonValueUp").gameObject;
 				for (int i = int.Parse(GamesN2.DummyAnswer(game)) + offset; i > 0; i--)
 				{
-					game.ButtonHoldOnValueUp();
-					EngineLoop.RunFrames(1);
-					game.ButtonHoldOffValueUp();
-					EngineLoop.RunFrames(1);
+					GameScene.Tap(up, 0.05f, GameScene.OffCentre);
+					Assert.Same(up, UICamera.hoveredObject);
 				}
 				GameScene.Tap(game.transform.Find("ButtonSubmit").gameObject, 0f, GameScene.OffCentre);
 			}
