@@ -88,6 +88,12 @@ namespace Galrevia.Player
 				N1Need<UISprite>(game.panelTwoButtonRight).SetDimensions(120, 120);
 				Tapped(game.panelTwoButtonRight, game, nameof(GameManager_P300.ClickToNextNumber));
 				ButtonsApart(game, (game.submitButtonObject, nameof(GameManager_P300.ClickToSubmitAnswer)));
+				// The button that pushes the last coin out of the left box (no field of the code names it) stands left of
+				// the box's opening on the panel of factor pairs, drawn at a button's size and tapped to PushCoinFromLeftBox.
+				GameObject push = Child("PushLeftBox", game.panelOneObject.transform).gameObject;
+				push.transform.localPosition = new Vector3(-750f, 650f, 0f);
+				N1Need<UISprite>(push).SetDimensions(200, 120);
+				Tapped(push, game, nameof(GameManager_P300.PushCoinFromLeftBox));
 			})
 			// P300's coin is dragged by NGUI's UIDragDropItem, which drops it where the pointer is let go.
 			&& LeaveOut(typeof(DraggableFactorChoice), typeof(UIDragObject))

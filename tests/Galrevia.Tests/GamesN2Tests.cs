@@ -482,8 +482,9 @@ namespace Galrevia.Tests
 			System.Collections.Generic.List<FactorSlot> slots = Scene.Get<System.Collections.Generic.List<FactorSlot>>(game, "leftFactorSlotList")
 				.Concat(Scene.Get<System.Collections.Generic.List<FactorSlot>>(game, "rightFactorSlotList")).ToList();
 			Assert.Equal("3 x 3 True, False, False", string.Join(", ", slots.Select(slot => (slot.GetSlotLabel() + " " + slot.IsShowingWarning()).Trim())));
-			game.PushCoinFromLeftBox();
+			M1Games.TapButton(game.panelOneObject, nameof(game.PushCoinFromLeftBox));
 			EngineLoop.Run(1f);
+			Assert.DoesNotContain(slots, slot => slot.GetSlotLabel() != string.Empty || slot.IsShowingWarning());
 			GamesN1.Answer(game, false, () => Serve(game, "1"));
 			Assert.Equal(1, GamesN1.CorrectCount(game));
 			GamesN1.Finish(game, () => Serve(game, GamesN2.DummyAnswer(game)));
