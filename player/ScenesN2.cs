@@ -285,9 +285,27 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P321), component =>
 			{
-				// The submit button, on the collider the code turns on and off, apart at the lower right.
+				// The submit button, on the collider the code turns on and off, apart at the lower right. The working's digits
+				// (rows 3 to 5, each from its units up) stand in rows 130 apart down the screen, right to left 110 apart, each
+				// drawn 100 square on a button of its own (its sprite and shadow) tapped to exchange with the three.
 				GameManager_P321 game = (GameManager_P321)component;
 				ButtonsApart(game, (game.submitcollider.gameObject, nameof(GameManager_P321.SubmitAnswer)));
+				UILabel[][] rows = { new[] { game.row3_1, game.row3_2, game.row3_3, game.row3_4, game.row3_5 },
+					new[] { game.row4_1, game.row4_2, game.row4_3, game.row4_4, game.row4_5 },
+					new[] { game.row5_1, game.row5_2, game.row5_3, game.row5_4, game.row5_5, game.row5_6 } };
+				for (int row = 0; row < rows.Length; row++)
+					for (int i = 0; i < rows[row].Length; i++)
+					{
+						UILabel digit = rows[row][i];
+						digit.transform.localPosition = new Vector3(300f - 110f * i, 200f - 130f * row, 0f);
+						digit.SetDimensions(100, 100);
+						N1Need<BoxCollider2D>(digit.gameObject);
+						EventDelegate swap = new EventDelegate(game, nameof(GameManager_P321.exchange));
+						swap.parameters[0].value = digit;
+						swap.parameters[1].value = Child("Button", digit.transform).gameObject.AddComponent<UI2DSprite>();
+						swap.parameters[2].value = Child("Shadow", digit.transform).gameObject.AddComponent<UI2DSprite>();
+						N1Need<UIButton>(digit.gameObject).onClick.Add(swap);
+					}
 			})
 			&& AddScene(typeof(GameManager_P286), component =>
 			{

@@ -668,25 +668,29 @@ namespace Galrevia.Tests
 		}
 
 		/// <summary>
-		/// Swaps (as its buttons do, two taps a swap) the shuffled digits of 12 x 34's working into the places the
-		/// correct-answer display shows, then, for a wrong answer, an 8 of the first row with the product's 0.
+		/// Swaps (two taps a swap, each on a digit where it is drawn) the shuffled digits of 12 x 34's working into the places
+		/// the correct-answer display shows, then, for a wrong answer, an 8 of the first row with the product's 0.
 		/// </summary>
 		static void ArrangeProduct(GameManager_P321 game, bool right)
 		{
 			EngineLoop.Run(1f);
 			UILabel[] board = { game.row3_1, game.row3_2, game.row4_1, game.row4_2, game.row5_1, game.row5_2, game.row5_3 };
 			UILabel[] places = { game.crow3_1, game.crow3_2, game.crow4_1, game.crow4_2, game.crow5_1, game.crow5_2, game.crow5_3 };
-			UI2DSprite button = game.floor2;
+			void Tap(UILabel digit)
+			{
+				GameScene.Tap(digit.gameObject, 0f, GameScene.OffCentre);
+				Assert.Same(digit.gameObject, UICamera.hoveredObject);
+			}
 			for (int i = 0; i < board.Length; i++)
 				if (board[i].text != places[i].text)
 				{
-					game.exchange(board[i], button, button);
-					game.exchange(System.Array.Find(board, l => System.Array.IndexOf(board, l) > i && l.text == places[i].text), button, button);
+					Tap(board[i]);
+					Tap(System.Array.Find(board, l => System.Array.IndexOf(board, l) > i && l.text == places[i].text));
 				}
 			if (!right)
 			{
-				game.exchange(game.row3_1, button, button);
-				game.exchange(game.row5_2, button, button);
+				Tap(game.row3_1);
+				Tap(game.row5_2);
 			}
 		}
 
