@@ -874,7 +874,10 @@ namespace Galrevia.Tests
 				{
 					EngineLoop.Run(1f);
 					for (int i = 0; i < quarters; i++)
-						game.increasecount(game.q3countlabel, game.glowgreen);
+					{
+						GameScene.Tap(game.count3plus.gameObject, 0f, GameScene.OffCentre);
+						Assert.Same(game.count3plus.gameObject, UICamera.hoveredObject);
+					}
 					GameScene.Tap(game.submitcollider.gameObject, 0f, GameScene.OffCentre);
 				}
 				// Each tap on submit is judged then, well before the time runs out.
