@@ -175,9 +175,17 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(P02_GameManager_157), component => { N2CardSizes(component); SubmitLowerRight(component); })
 			&& AddScene(typeof(P02_GameManager_Proto), component => { N2CardSizes(component); SubmitLowerRight(component); })
-			&& AddScene(typeof(P02_SpaceShuttle_K_504_ScriptManager), N2CardSizes)
-			&& AddScene(typeof(P02_SpaceShuttle_K_504_Proto), component => N2ProtoCards(component, ((P02_SpaceShuttle_K_504_Proto)component).correctAnsDisplay))
-			&& AddScene(typeof(P02_SpaceShuttle_K_505_Proto), component => N2ProtoCards(component, ((P02_SpaceShuttle_K_505_Proto)component).correctAnsDisplay))
+			&& AddScene(typeof(P02_SpaceShuttle_K_504_ScriptManager), component => { N2CardSizes(component); SubmitLowerRight(component); })
+			&& AddScene(typeof(P02_SpaceShuttle_K_504_Proto), component =>
+			{
+				N2ProtoCards(component, ((P02_SpaceShuttle_K_504_Proto)component).correctAnsDisplay);
+				SubmitLowerRight(component);
+			})
+			&& AddScene(typeof(P02_SpaceShuttle_K_505_Proto), component =>
+			{
+				N2ProtoCards(component, ((P02_SpaceShuttle_K_505_Proto)component).correctAnsDisplay);
+				SubmitLowerRight(component);
+			})
 			&& AddScene(typeof(MusicalCells.Manager.GameManager_MusicalCells), component =>
 			{
 				// A worksheet of each kind to play and another to show the right answer on (the decimal division one

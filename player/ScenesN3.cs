@@ -269,9 +269,10 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(P02_SpaceShuttle_K_505_ScriptManager), component =>
 			{
-				// Twenty seconds a question.
+				// Twenty seconds a question; submit drawn at the lower right and tapped.
 				N2CardSizes(component);
 				((P02_SpaceShuttle_K_505_ScriptManager)component).gameTimer = 20f;
+				SubmitLowerRight(component);
 			})
 			&& AddScene(typeof(P62_GameManager_309), component =>
 			{

@@ -84,33 +84,46 @@ namespace Galrevia.Tests
 		[Fact]
 		public void SpaceShuttle504_EveryCardOfTheNumberBoarded()
 		{
-			BoardShuttle<P02_SpaceShuttle_K_504_ScriptManager>("504", game => game.cardObjectArray, game => game.OnClickSubmitButton);
+			BoardShuttle<P02_SpaceShuttle_K_504_ScriptManager>("504", game => game.cardObjectArray, game => game.submitButtonObject);
 		}
 
 		[Fact]
 		public void SpaceShuttle504Proto_EveryCardOfTheNumberBoarded()
 		{
-			BoardShuttle<P02_SpaceShuttle_K_504_Proto>("504", game => game.cardObjectArray, game => game.OnClickSubmitButton);
+			BoardShuttle<P02_SpaceShuttle_K_504_Proto>("504", game => game.cardObjectArray, game => game.submitButtonObject);
 		}
 
 		[Fact]
 		public void SpaceShuttle505Proto_EveryCardOfTheNumberBoarded()
 		{
-			BoardShuttle<P02_SpaceShuttle_K_505_Proto>("505", game => game.cardObjectArray, game => game.OnClickSubmitButton);
+			BoardShuttle<P02_SpaceShuttle_K_505_Proto>("505", game => game.cardObjectArray, game => game.submitButtonObject);
 		}
 
-		/// <summary>The space shuttles: each card tapped must show the number asked, 4 (of the cards 4 and 3).</summary>
-		internal static void BoardShuttle<T>(string planetID, System.Func<T, GameObject[]> cards, System.Func<T, System.Action> submit) where T : GameManager_ZapZapMath
+		/// <summary>The space shuttles: each card tapped must show the number asked, 4 (of the cards 4 and 3), then submit tapped
+		/// where drawn, at a user's aim off its centre (the tap meets it).</summary>
+		internal static void BoardShuttle<T>(string planetID, System.Func<T, GameObject[]> cards, System.Func<T, GameObject> submit) where T : GameManager_ZapZapMath
 		{
 			using (GamesN1.ServeFiveTimes(planetID, "id", "1", "difficulty", "1", "question", "4", "answer_option_1", "4", "answer_option_2", "3", "answer_option_3", "",
 				"answer_option_4", "", "answer_option_5", "", "answer_option_6", ""))
 			{
 				T game = GamesN1.Start<T>(true);
-				GamesN1.Answer(game, true, () => { TapCard(cards(game), 4); submit(game)(); });
+				void Board(int value)
+				{
+					TapCard(cards(game), value);
+					GameScene.Tap(submit(game), 0f, GameScene.OffCentre);
+					Assert.Same(submit(game), UICamera.hoveredObject);
+				}
+				GamesN1.Answer(game, true, () => Board(4));
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { TapCard(cards(game), 3); submit(game)(); });
+				GamesN1.Answer(game, false, () => Board(3));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, submit(game));
+				// The rest while cards come (the game may end first, its last submit judged).
+				GamesN1.Finish(game, () =>
+				{
+					if (EngineLoop.RunUntil(() => GameScene.Status(game) == GameManager_ZapZapMath.GameStatus.GAME_ENDED
+						|| System.Array.Exists(cards(game), c => c.activeSelf && c.GetComponent<Collider2D>().enabled), 10f) && GameScene.Status(game) != GameManager_ZapZapMath.GameStatus.GAME_ENDED)
+						Board(3);
+				});
 			}
 		}
 

@@ -890,7 +890,7 @@ namespace Galrevia.Tests
 		[Fact]
 		public void SpaceShuttle505_EveryCardOfTheNumberBoarded()
 		{
-			GamesN2Tests.BoardShuttle<P02_SpaceShuttle_K_505_ScriptManager>("505", game => game.cardObjectArray, game => game.OnClickSubmitButton);
+			GamesN2Tests.BoardShuttle<P02_SpaceShuttle_K_505_ScriptManager>("505", game => game.cardObjectArray, game => game.submitButtonObject);
 		}
 
 
