@@ -136,13 +136,12 @@ namespace Galrevia.Player
 					game.passangerSpriteArray = new Sprite[10];
 					game.cardObjectArray = scene.Pieces("Card", 6, typeof(P02_NumberCardScript));
 					// The cards come up from below the screen to their layout's places, a row across the screen's middle 250 units
-					// apart, each drawn at its layout's card size (200 by 260) and tapped to its OnClickCard.
+					// apart, each drawn at its layout's card size (200 by 260) and tapped to its OnClickCard (as every number card is).
 					foreach (GameObject card in game.cardObjectArray)
 					{
 						P02_NumberCardScript script = card.GetComponent<P02_NumberCardScript>();
 						script.is103Testing = true;
 						script.initialPosition.transform.localPosition = new Vector3(0f, -800f, 0f);
-						Tapped(card, script, nameof(P02_NumberCardScript.OnClickCard));
 					}
 					game.card2PositionArray = scene.Pieces("Card2Position", 2);
 					game.card3PositionArray = scene.Pieces("Card3Position", 3);

@@ -68,11 +68,17 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_DatalienMissionV2), component =>
 			{
-				// Two guards and their calm and laughing sprites.
+				// Two guards and their calm and laughing sprites; the case's arrow and submit tapped where drawn.
 				GameManager_DatalienMissionV2 game = (GameManager_DatalienMissionV2)component;
 				N1FillArrays(game, 2);
+				CaseButtons(game, game.objectCurrentQuestionWindow, game.objectAnswerSubmitButton);
 			})
-			&& AddScene(typeof(GameManager_DatalienMissionV3), component => N1FillArrays(component, 3))
+			&& AddScene(typeof(GameManager_DatalienMissionV3), component =>
+			{
+				GameManager_DatalienMissionV3 game = (GameManager_DatalienMissionV3)component;
+				N1FillArrays(game, 3);
+				CaseButtons(game, game.objectCurrentQuestionWindow, game.objectAnswerSubmitButton);
+			})
 			&& AddScene(typeof(GameManager_Example), component =>
 			{
 				// The number line runs 800 from its start at the screen's middle to its end, every mark on the screen; the
@@ -90,8 +96,16 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_FriendlyMuncher), component =>
 			{
 				N1FillArrays(component, 4);
-				// Its submit button, which the code names only by its handler, stands apart at the lower right.
+				// Its submit button, which the code names only by its handler, stands apart at the lower right; the four
+				// fruits in a row apart above it, each drawn and tapped to its TapFood handler.
 				ButtonsApart((MonoBehaviour)component, (Child("ButtonSubmit", component.transform).gameObject, nameof(GameManager_FriendlyMuncher.TapButtonSubmit)));
+				GameObject[] food = ((GameManager_FriendlyMuncher)component).objectFood;
+				for (int i = 0; i < food.Length; i++)
+				{
+					food[i].transform.localPosition = new Vector3(-675f + 450f * i, -150f, 0f);
+					N1Need<UI2DSprite>(food[i]).SetDimensions(200, 200);
+					Tapped(food[i], (MonoBehaviour)component, "TapFood" + (i + 1));
+				}
 			})
 			&& AddScene(typeof(GameManager_JunkConverterV2), component => N1JunkMachine(component, 4))
 			&& AddScene(typeof(GameManager_JunkPlot), component => N1JunkMachine(component, 5))
@@ -137,28 +151,44 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P218_2), component =>
 			{
-				// Nine food pieces (sprite and number label), each with its collider, particle and answer picture.
+				// Nine food pieces (sprite and number label), each with its collider, particle and answer picture, drawn apart
+				// in a pile of three rows left of the middle: its entry (LingoIn) brings it there from the pipe, where the code
+				// puts it (484, -199). Each is tapped to removefood with its animator, particle and label.
 				GameManager_P218_2 game = (GameManager_P218_2)component;
 				for (int i = 0; i < 9; i++)
 				{
 					Transform food = Child("Lingo" + i, game.transform);
-					food.gameObject.AddComponent<UI2DSprite>();
-					Child("Label", food).gameObject.AddComponent<UILabel>();
+					food.gameObject.AddComponent<UI2DSprite>().SetDimensions(160, 160);
+					UILabel label = Child("Label", food).gameObject.AddComponent<UILabel>();
+					AnimationClip enter = new AnimationClip("LingoIn", 1.333f);
+					enter.SetCurve("", typeof(Transform), "localPosition.x", AnimationCurve.Linear(0f, 484f, 1.333f, -500f + 200f * (i % 3)));
+					enter.SetCurve("", typeof(Transform), "localPosition.y", AnimationCurve.Linear(0f, -199f, 1.333f, 200f - 200f * (i / 3)));
 					game.lingoanimator.Add(food.gameObject.AddComponent<Animator>());
+					game.lingoanimator[i].runtimeAnimatorController = new RuntimeAnimatorController { name = "Lingo" }.State(enter);
 					game.lingocoll.Add(food.gameObject.AddComponent<BoxCollider2D>());
 					game.lingoparticle.Add(Child("Particle", food).gameObject.AddComponent<ParticleSystem>());
 					game.showcorrectlingo.Add(Child("ShowCorrectLingo" + i, game.transform).gameObject);
+					EventDelegate eat = new EventDelegate(game, nameof(GameManager_P218_2.removefood));
+					eat.parameters[0].value = game.lingoanimator[i];
+					eat.parameters[1].value = game.lingoparticle[i];
+					eat.parameters[2].value = label;
+					N1Need<UIButton>(food.gameObject).onClick.Add(eat);
 				}
 				// The submit button, on the collider the code turns on once food is eaten, stands apart at the lower right.
 				ButtonsApart(game, (game.submitcollider.gameObject, nameof(GameManager_P218_2.SubmitAnswer)));
 			})
 			&& AddScene(typeof(FlashCardGameManager), component =>
 			{
-				// Each of the four gems shows a value as a number, a word or that many animated objects (1 to 10).
+				// Each of the four gems shows a value as a number, a word or that many animated objects (1 to 10); the gems
+				// stand in a row apart (the places the rounds shuffle them among), each tapped on its collider's object to
+				// its OnClickOption.
 				FlashCardGameManager game = (FlashCardGameManager)component;
 				foreach (GameObject option in game.optionObjectArray)
 				{
 					P22_OptionScript_343 script = option.GetComponent<P22_OptionScript_343>();
+					option.transform.localPosition = new Vector3(-600f + 400f * Array.IndexOf(game.optionObjectArray, option), -100f, 0f);
+					N1Need<UI2DSprite>(script.optionColliderObject).SetDimensions(300, 300);
+					Tapped(script.optionColliderObject, script, nameof(P22_OptionScript_343.OnClickOption));
 					for (int value = 1; value <= 10; value++)
 					{
 						Transform objects = Child("Objects" + value, option.transform);
@@ -284,10 +314,12 @@ namespace Galrevia.Player
 					number("Answer", train, Number_ChooChooDelivery.NumberType.Answer, 600f);
 				}
 				FindField(game.GetType(), "questionNumbers").SetValue(game, N1WorkedAnswerLayouts(game.transform));
-				// Four boxes float by, 300 apart along the row below the train, from the screen's middle (their reset border).
+				// Four boxes float by, 300 apart along the row below the train, from the screen's middle (their reset border);
+				// the answer box the scene names is one of them, not a box of its own over the train's cargo.
 				Put(game, "boxStartPosition", new Vector3(0f, -350f, 0f));
 				Put(game, "intervalBetweenBoxes", new Vector3(300f, 0f, 0f));
 				Transform boxes = (Transform)FindField(game.GetType(), "boxGroup").GetValue(game);
+				game.AnswerBox.transform.SetParent(boxes, false);
 				while (boxes.GetComponentsInChildren<Box_ChooChooDelivery>(true).Length < 4)
 					Create(typeof(Box_ChooChooDelivery), "Box" + boxes.GetComponentsInChildren<Box_ChooChooDelivery>(true).Length, boxes, new List<Component> { game }).gameObject.SetActive(true);
 			})
@@ -447,9 +479,13 @@ namespace Galrevia.Player
 				Put(component, "distanceBetweenAnswerBox", apart);
 				Put(component, "longTrain", Create(typeof(LongTrain_ChooChooDelivery), "longTrain", component.transform, new List<Component>()));
 			})
-			// A train's head and cargo boxes, each its own; a cargo box's own numbers, its animated body first, and the
-			// group it breaks into: five small boxes with the four signs between them.
-			&& AddScene(typeof(Train_ChooChooDelivery), train => Own(train, "head", "woodenBox", "metalBox"))
+			// A train's head and cargo boxes, each its own, the head in front of the box a user taps; a cargo box's own
+			// numbers, its animated body first, and the group it breaks into: five small boxes with the four signs between them.
+			&& AddScene(typeof(Train_ChooChooDelivery), train =>
+			{
+				Own(train, "head", "woodenBox", "metalBox");
+				((Train_ChooChooDelivery)train).head.transform.localPosition = new Vector3(400f, 0f, 0f);
+			})
 			&& AddScene(typeof(LongTrain_ChooChooDelivery), train => Own(train, "head", "woodenBox", "metalBox", "woodenTailBox", "metalTailBox"))
 			&& AddScene(typeof(CargoBase_ChooChooDelivery), cargo => Own(cargo, "wholeNumber"))
 			&& AddScene(typeof(CargoBox_ChooChooDelivery), component =>
@@ -854,6 +890,14 @@ namespace Galrevia.Player
 				}
 			}
 			return answer;
+		}
+
+		/// <summary>A Datalien Mission's buttons: in the question window, the right arrow that lengthens the case, above submit
+		/// at the lower right, each tapped to the game's handler (TapOnRight, TapButtonSubmit).</summary>
+		static void CaseButtons(MonoBehaviour game, GameObject window, GameObject submit)
+		{
+			TappedAt(Child("RightArrow", window.transform).gameObject, new Vector3(650f, -200f, 0f), game, "TapOnRight");
+			TappedAt(submit, new Vector3(650f, -380f, 0f), game, "TapButtonSubmit");
 		}
 
 		/// <summary>Gives each empty public array (or list) of objects or positions the count of entries the scene holds.</summary>

@@ -88,6 +88,12 @@ namespace Galrevia.Player
 				N1Need<UISprite>(game.panelTwoButtonRight).SetDimensions(120, 120);
 				Tapped(game.panelTwoButtonRight, game, nameof(GameManager_P300.ClickToNextNumber));
 				ButtonsApart(game, (game.submitButtonObject, nameof(GameManager_P300.ClickToSubmitAnswer)));
+				// The button that pushes the last coin out of the left box (no field of the code names it) stands left of
+				// the box's opening on the panel of factor pairs, drawn at a button's size and tapped to PushCoinFromLeftBox.
+				GameObject push = Child("PushLeftBox", game.panelOneObject.transform).gameObject;
+				push.transform.localPosition = new Vector3(-750f, 650f, 0f);
+				N1Need<UISprite>(push).SetDimensions(200, 120);
+				Tapped(push, game, nameof(GameManager_P300.PushCoinFromLeftBox));
 			})
 			// P300's coin is dragged by NGUI's UIDragDropItem, which drops it where the pointer is let go.
 			&& LeaveOut(typeof(DraggableFactorChoice), typeof(UIDragObject))
@@ -134,13 +140,22 @@ namespace Galrevia.Player
 					ship.AddComponent<Rigidbody2D>();
 					KeptAsPrefab(game, ship);
 				}
-				// Its submit button, which the code names only by its handler, stands apart at the lower right.
+				// Its submit button, which the code names only by its handler, stands apart at the lower right; its three sign
+				// buttons (>, =, <, named so too) in a row apart left of it.
 				ButtonsApart(game, (Child("ButtonSubmit", game.transform).gameObject, nameof(GameManager_SpaceHighway.TapButtonSubmit)));
+				for (int i = 1; i <= 3; i++)
+					TappedAt(Child("TapButtonAnswer" + i, game.transform).gameObject, new Vector3(-700f + 350f * i, -400f, 0f), game, "TapButtonAnswer" + i);
 			})
 			&& AddScene(typeof(GameManager_VolumeCube), component =>
 			{
-				// Its submit button, which the code names only by its handler, stands apart at the lower right.
+				// Its submit button, which the code names only by its handler, stands apart at the lower right; above it the
+				// button held to count the volume up (named so too), drawn at a button's size, its press and release heard.
 				ButtonsApart((MonoBehaviour)component, (Child("ButtonSubmit", component.transform).gameObject, nameof(GameManager_VolumeCube.TapButtonSubmit)));
+				GameObject up = Child("ButtonValueUp", component.transform).gameObject;
+				up.transform.localPosition = new Vector3(700f, -200f, 0f);
+				N1Need<UISprite>(up).SetDimensions(300, 120);
+				N1Need<BoxCollider2D>(up);
+				Held(up, component, nameof(GameManager_VolumeCube.ButtonHoldOnValueUp), nameof(GameManager_VolumeCube.ButtonHoldOffValueUp));
 			})
 			&& AddScene(typeof(GameManager_TileConstructions), component => N2Construction(component, 3))
 			&& AddScene(typeof(GameManager_ZapConstructions), component =>
@@ -160,9 +175,17 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(P02_GameManager_157), component => { N2CardSizes(component); SubmitLowerRight(component); })
 			&& AddScene(typeof(P02_GameManager_Proto), component => { N2CardSizes(component); SubmitLowerRight(component); })
-			&& AddScene(typeof(P02_SpaceShuttle_K_504_ScriptManager), N2CardSizes)
-			&& AddScene(typeof(P02_SpaceShuttle_K_504_Proto), component => N2ProtoCards(component, ((P02_SpaceShuttle_K_504_Proto)component).correctAnsDisplay))
-			&& AddScene(typeof(P02_SpaceShuttle_K_505_Proto), component => N2ProtoCards(component, ((P02_SpaceShuttle_K_505_Proto)component).correctAnsDisplay))
+			&& AddScene(typeof(P02_SpaceShuttle_K_504_ScriptManager), component => { N2CardSizes(component); SubmitLowerRight(component); })
+			&& AddScene(typeof(P02_SpaceShuttle_K_504_Proto), component =>
+			{
+				N2ProtoCards(component, ((P02_SpaceShuttle_K_504_Proto)component).correctAnsDisplay);
+				SubmitLowerRight(component);
+			})
+			&& AddScene(typeof(P02_SpaceShuttle_K_505_Proto), component =>
+			{
+				N2ProtoCards(component, ((P02_SpaceShuttle_K_505_Proto)component).correctAnsDisplay);
+				SubmitLowerRight(component);
+			})
 			&& AddScene(typeof(MusicalCells.Manager.GameManager_MusicalCells), component =>
 			{
 				// A worksheet of each kind to play and another to show the right answer on (the decimal division one
@@ -170,7 +193,8 @@ namespace Galrevia.Player
 				// three-digit numbers and an answer with a carry; a two-digit by two-digit product's partial products;
 				// a long division's three-digit dividend, divisor, answer (a two-digit one from its second cell) and
 				// five working rows; a decimal one's "dd.d" and "0.d" exactly, as its swaps of the point take them.
-				// The five tunes played on a right answer.
+				// The five tunes played on a right answer. Its submit button, which the code names only by its handler, stands
+				// apart at the lower right.
 				foreach (string sheet in new[] { "decimalDivisionType", "correctPlusMinusType", "correctMultiplicationType", "correctDivisionType", "correctDecimalDivisionType" })
 				{
 					FieldInfo field = FindField(component.GetType(), sheet);
@@ -186,6 +210,7 @@ namespace Galrevia.Player
 				foreach (Division_MusicalCells sheet in new[] { game.decimalDivisionType, game.correctDecimalDivisionType })
 					N2Cells(sheet, N2DivisionRows(sheet), 4, 3, 4, 4, 4, 4, 4, 4);
 				N1FillArrays(component, 5);
+				ButtonsApart(game, (Child("ButtonSubmit", game.transform).gameObject, nameof(MusicalCells.Manager.GameManager_MusicalCells.CheckUserAnswer)));
 			})
 			&& AddScene(typeof(GameManager_P320), component =>
 			{
@@ -260,17 +285,50 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_P273_2), component =>
 			{
 				// The core's four explosion glows (sprites that fade), its explosions and tutorial steps; the submit button, on the
-				// collider the code turns on and off, apart at the lower right.
+				// collider the code turns on and off, apart at the lower right. Each fraction's plus button (on the collider the
+				// code turns on and off) in a row apart above it, drawn at a button's size, tapped to increasecount with the
+				// fraction's count label and the button's own flash (a fading sprite).
 				GameManager_P273_2 game = (GameManager_P273_2)component;
 				N1FillArrays(game, 4);
 				game.explodeglow.ForEach(glow => glow.gameObject.AddComponent<UI2DSprite>());
 				ButtonsApart(game, (game.submitcollider.gameObject, nameof(GameManager_P273_2.SubmitAnswer)));
+				BoxCollider2D[] plus = { game.count1plus, game.count2plus, game.count3plus, game.count4plus, game.count5plus };
+				UILabel[] counts = { game.q1countlabel, game.q2countlabel, game.q3countlabel, game.q4countlabel, game.q5countlabel };
+				for (int i = 0; i < plus.Length; i++)
+				{
+					plus[i].transform.localPosition = new Vector3(-600f + 300f * i, -200f, 0f);
+					N1Need<UISprite>(plus[i].gameObject).SetDimensions(160, 120);
+					Transform flash = Child("Flash", plus[i].transform);
+					flash.gameObject.AddComponent<UI2DSprite>();
+					EventDelegate count = new EventDelegate(game, nameof(GameManager_P273_2.increasecount));
+					count.parameters[0].value = counts[i];
+					count.parameters[1].value = flash.gameObject.AddComponent<TweenAlpha>();
+					N1Need<UIButton>(plus[i].gameObject).onClick.Add(count);
+				}
 			})
 			&& AddScene(typeof(GameManager_P321), component =>
 			{
-				// The submit button, on the collider the code turns on and off, apart at the lower right.
+				// The submit button, on the collider the code turns on and off, apart at the lower right. The working's digits
+				// (rows 3 to 5, each from its units up) stand in rows 130 apart down the screen, right to left 110 apart, each
+				// drawn 100 square on a button of its own (its sprite and shadow) tapped to exchange with the three.
 				GameManager_P321 game = (GameManager_P321)component;
 				ButtonsApart(game, (game.submitcollider.gameObject, nameof(GameManager_P321.SubmitAnswer)));
+				UILabel[][] rows = { new[] { game.row3_1, game.row3_2, game.row3_3, game.row3_4, game.row3_5 },
+					new[] { game.row4_1, game.row4_2, game.row4_3, game.row4_4, game.row4_5 },
+					new[] { game.row5_1, game.row5_2, game.row5_3, game.row5_4, game.row5_5, game.row5_6 } };
+				for (int row = 0; row < rows.Length; row++)
+					for (int i = 0; i < rows[row].Length; i++)
+					{
+						UILabel digit = rows[row][i];
+						digit.transform.localPosition = new Vector3(300f - 110f * i, 200f - 130f * row, 0f);
+						digit.SetDimensions(100, 100);
+						N1Need<BoxCollider2D>(digit.gameObject);
+						EventDelegate swap = new EventDelegate(game, nameof(GameManager_P321.exchange));
+						swap.parameters[0].value = digit;
+						swap.parameters[1].value = Child("Button", digit.transform).gameObject.AddComponent<UI2DSprite>();
+						swap.parameters[2].value = Child("Shadow", digit.transform).gameObject.AddComponent<UI2DSprite>();
+						N1Need<UIButton>(digit.gameObject).onClick.Add(swap);
+					}
 			})
 			&& AddScene(typeof(GameManager_P286), component =>
 			{
@@ -362,13 +420,15 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P275_Proto), component =>
 			{
-				// The star the sky is filled with (100 wide, its glow and ring), the sky's size; the worked answer's
+				// The star the sky is filled with (100 wide, its glow and ring), the sky's size (its stars clear of submit,
+				// which no field of the code names, apart at the lower right, tapped to Button_Submit); the worked answer's
 				// count label and twenty stars; the animated mathling, the speech bubble, the counter's eleven digits;
 				// the spawner three levels deep in Santa's sleigh.
 				GameManager_P275_Proto game = (GameManager_P275_Proto)component;
-				UIWidget sky = game.star_Parent.AddComponent<UIWidget>();
+				UIWidget sky = N1Need<UIWidget>(game.star_Parent);
 				sky.width = 1600;
-				sky.height = 800;
+				sky.height = 600;
+				ButtonsApart(game, (Child("ButtonSubmit", game.transform).gameObject, nameof(GameManager_P275_Proto.Button_Submit)));
 				N2Star(game.star);
 				Child("Count", game.correctAnsDisplay.animStuff_Parent).gameObject.AddComponent<UILabel>();
 				Transform stars = Child("Stars", game.correctAnsDisplay.animStuff_Parent);
@@ -420,14 +480,17 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P299_Proto), component =>
 			{
-				// Each creature the field is filled with: its kind, its highlight third and two sound sources fifth
-				// and sixth; the field's twelve spots and the worked answer's eleven; the counter's eleven digits; the submit
+				// Each creature the field is filled with: its kind, drawn 150 square on its own collider, which takes the
+				// taps it hears of (OnPress), its highlight third and two sound sources fifth and sixth; the field's twelve
+				// spots, in three rows of four apart, and the worked answer's eleven; the counter's eleven digits; the submit
 				// button, on the collider the code turns on and off, apart at the lower right.
 				GameManager_P299_Proto game = (GameManager_P299_Proto)component;
 				GameObject[] creatures = { game.bearprefab, game.alienprefab, game.rabbitprefab, game.lionprefab };
 				foreach (GameObject creature in creatures)
 				{
 					TapAnimal_Proto animal = N1Need<TapAnimal_Proto>(creature);
+					N1Need<UI2DSprite>(creature).SetDimensions(150, 150);
+					N1Need<BoxCollider2D>(creature);
 					animal.bear = creature == game.bearprefab;
 					animal.alien = creature == game.alienprefab;
 					animal.rabbit = creature == game.rabbitprefab;
@@ -442,7 +505,10 @@ namespace Galrevia.Player
 					creature.transform.GetChild(2).gameObject.SetActive(false);
 				}
 				for (int i = 0; i < 12; i++)
+				{
 					game.aliens.Add(Child("Spot" + i, game.transform).gameObject);
+					game.aliens[i].transform.localPosition = new Vector3(-600f + 400f * (i % 4), 250f - 250f * (i / 4), 0f);
+				}
 				for (int i = 0; i < 11; i++)
 					game.showcorrectanimalsparent.Add(Child("AnswerSpot" + i, game.transform).gameObject);
 				Transform digits = Child("Digits", Child("Counter", game.numbers_Obj));
@@ -452,9 +518,10 @@ namespace Galrevia.Player
 				ButtonsApart(game, (game.submitcollider.gameObject, nameof(GameManager_P299_Proto.SubmitAnswer)));
 			});
 
-		/// <summary>A number card (or its prototype's) reports its taps to the manager of its level.</summary>
+		/// <summary>A number card (or its prototype's), tapped to its OnClickCard, reports its taps to the manager of its level.</summary>
 		static void NumberCardLevel(Component card)
 		{
+			Tapped(card.gameObject, (MonoBehaviour)card, "OnClickCard");
 			Put(card, "is504", !IsNull(Get<object>(card, "ss504ScriptManager")));
 			Put(card, "is505", !IsNull(Get<object>(card, "ss505ScriptManager")));
 			Put(card, "is157", !IsNull(Get<object>(card, "gameManager157")));
@@ -538,12 +605,23 @@ namespace Galrevia.Player
 			slot.gameObject.AddComponent<UIDragDropContainer>().reparentTarget = slot;
 		}
 
-		/// <summary>A Musical Cells worksheet's rows of digit cells (so many in each) and its own symbol cell, where it has one.</summary>
+		/// <summary>A Musical Cells worksheet's rows of digit cells (so many in each), the rows 110 apart down the screen and each
+		/// row's cells 110 apart across it, each drawn 90 square on its own collider (the one the code turns on and off), which
+		/// takes its taps; and its own symbol cell, where it has one.</summary>
 		static void N2Cells(QuestionSetup_MusicalCells sheet, Transform[] rows, params int[] counts)
 		{
 			for (int row = 0; row < rows.Length; row++)
+			{
+				rows[row].localPosition = new Vector3(0f, 330f - 110f * row, 0f);
 				for (int i = 0; i < counts[row]; i++)
-					Create(typeof(Cell_MusicalCells), "Cell" + i, rows[row], new List<Component>());
+				{
+					Cell_MusicalCells cell = (Cell_MusicalCells)Create(typeof(Cell_MusicalCells), "Cell" + i, rows[row], new List<Component>());
+					cell.transform.localPosition = new Vector3(110f * (i - (counts[row] - 1) / 2f), 0f, 0f);
+					UnityEngine.Object.DestroyImmediate(cell.boxCollider.gameObject);
+					N1Need<UI2DSprite>(cell.gameObject).SetDimensions(90, 90);
+					cell.boxCollider = N1Need<BoxCollider2D>(cell.gameObject);
+				}
+			}
 			if (!(sheet is Division_MusicalCells))
 				Own(sheet, "symbolCell");
 		}
@@ -720,12 +798,19 @@ namespace Galrevia.Player
 			InPlace(sushi, "generatedPoint", point);
 		}
 
-		/// <summary>The card games' example cards of each layout, whose picture gives the cards their size.</summary>
+		/// <summary>The card games' example cards of each layout, whose picture gives the cards their size (a card's, 180 by 240),
+		/// and the places of each layout the cards fly to, in a row 260 apart above submit.</summary>
 		static void N2CardSizes(Component game)
 		{
 			foreach (System.Reflection.FieldInfo field in game.GetType().GetFields())
 				if (System.Text.RegularExpressions.Regex.IsMatch(field.Name, @"^card\dSizeObject$"))
-					((GameObject)field.GetValue(game)).AddComponent<UI2DSprite>();
+					((GameObject)field.GetValue(game)).AddComponent<UI2DSprite>().SetDimensions(180, 240);
+				else if (System.Text.RegularExpressions.Regex.IsMatch(field.Name, @"^card\dPositionArray$"))
+				{
+					GameObject[] places = (GameObject[])field.GetValue(game);
+					for (int i = 0; i < places.Length; i++)
+						places[i].transform.localPosition = new Vector3(260f * (i - (places.Length - 1) / 2f), -150f, 0f);
+				}
 		}
 
 		/// <summary>

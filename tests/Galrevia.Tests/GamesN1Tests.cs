@@ -173,9 +173,9 @@ namespace Galrevia.Tests
 		{
 			GameManager_DatalienMissionV2 game = GamesN1.Start<GameManager_DatalienMissionV2>();
 			EngineLoop.Run(1.5f);
-			Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, GamesN1.TapThenSubmit(1, game.TapOnRight, game.TapButtonSubmit),
-				GamesN1.TapThenSubmit(2, game.TapOnRight, game.TapButtonSubmit),
-				() => { EngineLoop.Run(1.5f); GamesN1.TapThenSubmit(2, game.TapOnRight, game.TapButtonSubmit)(); }));
+			Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, GamesN1.TapThenSubmit(1, game.objectCurrentQuestionWindow, game.objectAnswerSubmitButton),
+				GamesN1.TapThenSubmit(2, game.objectCurrentQuestionWindow, game.objectAnswerSubmitButton),
+				() => { EngineLoop.Run(1.5f); GamesN1.TapThenSubmit(2, game.objectCurrentQuestionWindow, game.objectAnswerSubmitButton)(); }));
 		}
 	
 		[Fact]
@@ -183,9 +183,9 @@ namespace Galrevia.Tests
 		{
 			GameManager_DatalienMissionV3 game = GamesN1.Start<GameManager_DatalienMissionV3>();
 			EngineLoop.Run(1.5f);
-			Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, GamesN1.TapThenSubmit(1, game.TapOnRight, game.TapButtonSubmit),
-				GamesN1.TapThenSubmit(2, game.TapOnRight, game.TapButtonSubmit),
-				() => { EngineLoop.Run(1.5f); GamesN1.TapThenSubmit(2, game.TapOnRight, game.TapButtonSubmit)(); }));
+			Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, GamesN1.TapThenSubmit(1, game.objectCurrentQuestionWindow, game.objectAnswerSubmitButton),
+				GamesN1.TapThenSubmit(2, game.objectCurrentQuestionWindow, game.objectAnswerSubmitButton),
+				() => { EngineLoop.Run(1.5f); GamesN1.TapThenSubmit(2, game.objectCurrentQuestionWindow, game.objectAnswerSubmitButton)(); }));
 		}
 
 		[Fact]
@@ -402,12 +402,13 @@ namespace Galrevia.Tests
 			GamesN1.Finish(game, () => EatAndSubmit(game, false));
 		}
 
-		/// <summary>Taps the two fruits whose multipliers make the answer (or only the first fruit), then submit where drawn.</summary>
+		/// <summary>Taps the two fruits whose multipliers make the answer (or only the first fruit), then submit, each where it is
+		/// drawn.</summary>
 		static void EatAndSubmit(GameManager_FriendlyMuncher game, bool right)
 		{
 			EngineLoop.Run(1.5f);
 			int number = int.Parse(game.objectCharacterPlayerLabel.text), answer = int.Parse(game.objectCharacterAnswerLabel.text);
-			System.Action[] taps = { game.TapFood1, game.TapFood2, game.TapFood3, game.TapFood4 };
+			GameObject[] taps = game.objectFood;
 			if (!right)
 				Eat(taps[0]);
 			for (int i = 0; i < 4 && right; i++)
@@ -423,9 +424,10 @@ namespace Galrevia.Tests
 
 		static int Multiplier(GameManager_FriendlyMuncher game, int food) => int.Parse(game.objectFoodLabel[food].text.Substring(1));
 
-		static void Eat(System.Action tap)
+		static void Eat(GameObject food)
 		{
-			tap();
+			GameScene.Tap(food, 0f, GameScene.OffCentre);
+			Assert.Same(food, UICamera.hoveredObject);
 			EngineLoop.Run(2f);
 		}
 	
@@ -558,7 +560,10 @@ namespace Galrevia.Tests
 				{
 					EngineLoop.Run(3f);
 					for (int i = 0; i < pieces; i++)
-						game.removefood(game.lingoanimator[i], game.lingoparticle[i], game.lingoanimator[i].GetComponentInChildren<UILabel>(true));
+					{
+						GameScene.Tap(game.lingoanimator[i].gameObject, 0f, GameScene.OffCentre);
+						Assert.Same(game.lingoanimator[i].gameObject, UICamera.hoveredObject);
+					}
 					GameScene.Tap(game.submitcollider.gameObject, 0f, GameScene.OffCentre);
 				};
 				GamesN1.Answer(game, true, () => eat(1));
@@ -578,21 +583,29 @@ namespace Galrevia.Tests
 				() => TapGems(game, false)));
 		}
 
-		/// <summary>Taps the four gems from the smallest value up, or three times the smallest then the largest (a chance lost each time).</summary>
+		/// <summary>Taps the four gems where drawn from the smallest value up, or three times the smallest then the largest (a chance
+		/// lost each time).</summary>
 		static void TapGems(FlashCardGameManager game, bool right)
 		{
 			EngineLoop.Run(1f);
 			P22_OptionScript_343[] gems = game.optionObjectArray.Select(o => o.GetComponent<P22_OptionScript_343>()).OrderBy(g => int.Parse(g.optionValue)).ToArray();
 			if (right)
 				foreach (P22_OptionScript_343 gem in gems)
-					gem.OnClickOption();
+					TapGem(gem);
 			else
 				for (int i = 0; i < 3; i++)
 				{
-					gems[0].OnClickOption();
-					gems[3].OnClickOption();
+					TapGem(gems[0]);
+					TapGem(gems[3]);
 					EngineLoop.Run(0.6f);
 				}
+		}
+
+		/// <summary>Taps the gem where it is drawn, at a user's aim off its centre: the tap meets its collider.</summary>
+		static void TapGem(P22_OptionScript_343 gem)
+		{
+			GameScene.Tap(gem.optionColliderObject, 0f, GameScene.OffCentre);
+			Assert.Same(gem.optionColliderObject, UICamera.hoveredObject);
 		}
 
 		[Fact]
@@ -766,7 +779,8 @@ namespace Galrevia.Tests
 				{
 					EngineLoop.Run(6f);
 					Train_ChooChooDelivery train = Scene.Get<Train_ChooChooDelivery>(game, "currentTrain");
-					UICamera.Notify(train.woodenBox.gameObject, "OnClick", null);
+					GameScene.Tap(train.woodenBox.gameObject, 0f, GameScene.OffCentre);
+					Assert.Same(train.woodenBox.gameObject, UICamera.hoveredObject);
 					EngineLoop.Run(3f);
 					int power = int.Parse(Scene.Get<string>(game, "current_question").Split('^')[1]);
 					Assert.Equal(power + " " + power, train.woodenBox.cargoGroup.ActiveBoxsInList().Count + " " + train.submitArea.Count);
@@ -808,7 +822,9 @@ namespace Galrevia.Tests
 						.OrderBy(n => n.transform.position.x).Select(n => (n.GetNumberType() == Number_ChooChooDelivery.NumberType.Power ? "^" : "") + n.GetValue())));
 					Number_ChooChooDelivery asked = numbers.First(n => n.GetNumberType() == Number_ChooChooDelivery.NumberType.Question);
 					int power = int.Parse(numbers.First(n => n.GetNumberType() == Number_ChooChooDelivery.NumberType.Power).GetValue());
-					UICamera.Notify(Scene.Get<List<Cargo_ChooChooDelivery>>(game, "cargoObjects").First(c => c.isClickable).gameObject, "OnClick", null);
+					GameObject cargo = Scene.Get<List<Cargo_ChooChooDelivery>>(game, "cargoObjects").First(c => c.isClickable).gameObject;
+					GameScene.Tap(cargo, 0f, GameScene.OffCentre);
+					Assert.Same(cargo, UICamera.hoveredObject);
 					EngineLoop.RunUntil(() => game.cargoList.Count(c => c.gameObject.activeSelf) == power, 10f);
 					Assert.Equal(Enumerable.Repeat("?", power), game.cargoList.Where(c => c.gameObject.activeSelf).Select(c => c.GetComponentInChildren<UILabel>().text));
 					Assert.Equal(power - 1, game.multiplyList.Count(sign => sign.gameObject.activeSelf));

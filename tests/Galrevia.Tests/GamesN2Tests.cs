@@ -84,44 +84,59 @@ namespace Galrevia.Tests
 		[Fact]
 		public void SpaceShuttle504_EveryCardOfTheNumberBoarded()
 		{
-			BoardShuttle<P02_SpaceShuttle_K_504_ScriptManager>("504", game => game.cardObjectArray, game => game.OnClickSubmitButton);
+			BoardShuttle<P02_SpaceShuttle_K_504_ScriptManager>("504", game => game.cardObjectArray, game => game.submitButtonObject);
 		}
 
 		[Fact]
 		public void SpaceShuttle504Proto_EveryCardOfTheNumberBoarded()
 		{
-			BoardShuttle<P02_SpaceShuttle_K_504_Proto>("504", game => game.cardObjectArray, game => game.OnClickSubmitButton);
+			BoardShuttle<P02_SpaceShuttle_K_504_Proto>("504", game => game.cardObjectArray, game => game.submitButtonObject);
 		}
 
 		[Fact]
 		public void SpaceShuttle505Proto_EveryCardOfTheNumberBoarded()
 		{
-			BoardShuttle<P02_SpaceShuttle_K_505_Proto>("505", game => game.cardObjectArray, game => game.OnClickSubmitButton);
+			BoardShuttle<P02_SpaceShuttle_K_505_Proto>("505", game => game.cardObjectArray, game => game.submitButtonObject);
 		}
 
-		/// <summary>The space shuttles: each card tapped must show the number asked, 4 (of the cards 4 and 3).</summary>
-		internal static void BoardShuttle<T>(string planetID, System.Func<T, GameObject[]> cards, System.Func<T, System.Action> submit) where T : GameManager_ZapZapMath
+		/// <summary>The space shuttles: each card tapped must show the number asked, 4 (of the cards 4 and 3), then submit tapped
+		/// where drawn, at a user's aim off its centre (the tap meets it).</summary>
+		internal static void BoardShuttle<T>(string planetID, System.Func<T, GameObject[]> cards, System.Func<T, GameObject> submit) where T : GameManager_ZapZapMath
 		{
 			using (GamesN1.ServeFiveTimes(planetID, "id", "1", "difficulty", "1", "question", "4", "answer_option_1", "4", "answer_option_2", "3", "answer_option_3", "",
 				"answer_option_4", "", "answer_option_5", "", "answer_option_6", ""))
 			{
 				T game = GamesN1.Start<T>(true);
-				GamesN1.Answer(game, true, () => { TapCard(cards(game), 4); submit(game)(); });
+				void Board(int value)
+				{
+					TapCard(cards(game), value);
+					GameScene.Tap(submit(game), 0f, GameScene.OffCentre);
+					Assert.Same(submit(game), UICamera.hoveredObject);
+				}
+				GamesN1.Answer(game, true, () => Board(4));
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { TapCard(cards(game), 3); submit(game)(); });
+				GamesN1.Answer(game, false, () => Board(3));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, submit(game));
+				// The rest while cards come (the game may end first, its last submit judged).
+				GamesN1.Finish(game, () =>
+				{
+					if (EngineLoop.RunUntil(() => GameScene.Status(game) == GameManager_ZapZapMath.GameStatus.GAME_ENDED
+						|| System.Array.Exists(cards(game), c => c.activeSelf && c.GetComponent<Collider2D>().enabled), 10f) && GameScene.Status(game) != GameManager_ZapZapMath.GameStatus.GAME_ENDED)
+						Board(3);
+				});
 			}
 		}
 
-		/// <summary>Taps (as its button does) the number card of this value once the cards are on screen.</summary>
+		/// <summary>Taps the number card of this value where it is drawn, once the cards are on screen and take taps (their
+		/// colliders on), at a user's aim off its centre: the tap meets the card.</summary>
 		static void TapCard(GameObject[] cards, int value)
 		{
 			MonoBehaviour Script(GameObject card) => System.Array.Find(card.GetComponents<MonoBehaviour>(), m => m.GetType().Name.StartsWith("P02_NumberCardScript"));
 			GameObject found = null;
-			EngineLoop.RunUntil(() => (found = System.Array.Find(cards, c => c.activeSelf && Scene.Get<bool>(Script(c), "isActive")
+			EngineLoop.RunUntil(() => (found = System.Array.Find(cards, c => c.activeSelf && Scene.Get<bool>(Script(c), "isActive") && c.GetComponent<Collider2D>().enabled
 				&& Scene.Get<int>(Script(c), "cardIntValue") == value)) != null, 5f);
-			found.SendMessage("OnClickCard");
+			GameScene.Tap(found, 0f, GameScene.OffCentre);
+			Assert.Same(found, UICamera.hoveredObject);
 		}
 
 		[Fact]
@@ -241,7 +256,7 @@ namespace Galrevia.Tests
 				Assert.All(Object.FindObjectsOfType<Rigidbody2D>(), body => Assert.Contains(body.gameObject, ships));
 				var question = Scene.Get<System.Collections.Generic.List<GameManager_SpaceHighway.ResponseQuestion_P288>>(game, "dummyQuestionList")[Scene.Get<int>(game, "currentQuestionIndex")];
 				int sign = System.Array.IndexOf(new[] { ">", "=", "<" }, question.answers.answer);
-				new System.Action[] { game.TapButtonAnswer1, game.TapButtonAnswer2, game.TapButtonAnswer3 }[right ? sign : (sign + 1) % 3]();
+				M1Games.TapButton(game.gameObject, "TapButtonAnswer" + ((right ? sign : (sign + 1) % 3) + 1));
 				GameScene.Tap(game.transform.Find("ButtonSubmit").gameObject, 0f, GameScene.OffCentre);
 			}
 			GamesN1.Answer(game, true, () => Pick(true));
@@ -258,12 +273,12 @@ namespace Galrevia.Tests
 			void Enter(int offset)
 			{
 				EngineLoop.Run(2f);
+				// The value-up button pressed where it is drawn and let go a moment later, once a count.
+				GameObject up = game.transform.Find("ButtonValueUp").gameObject;
 				for (int i = int.Parse(GamesN2.DummyAnswer(game)) + offset; i > 0; i--)
 				{
-					game.ButtonHoldOnValueUp();
-					EngineLoop.RunFrames(1);
-					game.ButtonHoldOffValueUp();
-					EngineLoop.RunFrames(1);
+					GameScene.Tap(up, 0.05f, GameScene.OffCentre);
+					Assert.Same(up, UICamera.hoveredObject);
 				}
 				GameScene.Tap(game.transform.Find("ButtonSubmit").gameObject, 0f, GameScene.OffCentre);
 			}
@@ -480,8 +495,9 @@ namespace Galrevia.Tests
 			System.Collections.Generic.List<FactorSlot> slots = Scene.Get<System.Collections.Generic.List<FactorSlot>>(game, "leftFactorSlotList")
 				.Concat(Scene.Get<System.Collections.Generic.List<FactorSlot>>(game, "rightFactorSlotList")).ToList();
 			Assert.Equal("3 x 3 True, False, False", string.Join(", ", slots.Select(slot => (slot.GetSlotLabel() + " " + slot.IsShowingWarning()).Trim())));
-			game.PushCoinFromLeftBox();
+			M1Games.TapButton(game.panelOneObject, nameof(game.PushCoinFromLeftBox));
 			EngineLoop.Run(1f);
+			Assert.DoesNotContain(slots, slot => slot.GetSlotLabel() != string.Empty || slot.IsShowingWarning());
 			GamesN1.Answer(game, false, () => Serve(game, "1"));
 			Assert.Equal(1, GamesN1.CorrectCount(game));
 			GamesN1.Finish(game, () => Serve(game, GamesN2.DummyAnswer(game)));
@@ -590,10 +606,10 @@ namespace Galrevia.Tests
 					Assert.True(EngineLoop.RunUntil(() => cells[0].boxCollider.enabled, 15f), "the question was not set up");
 					if ((game.plusMinusType.GetUserInputAnswer() == "46") != right)
 					{
-						cells[0].SendMessage("OnClick");
-						cells[1].SendMessage("OnClick");
+						TapCell(cells[0]);
+						TapCell(cells[1]);
 					}
-					game.CheckUserAnswer();
+					M1Games.TapButton(game.gameObject, nameof(game.CheckUserAnswer));
 				}
 				GamesN1.Answer(game, true, () => Swap(true));
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
@@ -618,7 +634,7 @@ namespace Galrevia.Tests
 					System.Collections.Generic.List<Cell_MusicalCells> cells = new[] { sheet.answerList, sheet.option1List, sheet.option2List, sheet.option3List, sheet.option4List, sheet.option5List }
 						.SelectMany(row => row.Where(cell => cell.gameObject.activeSelf)).ToList();
 					SwapInto(cells, right ? "1312336360" : "3112336360");
-					game.CheckUserAnswer();
+					M1Games.TapButton(game.gameObject, nameof(game.CheckUserAnswer));
 				}
 				GamesN1.Answer(game, true, () => Work(true));
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
@@ -629,17 +645,24 @@ namespace Galrevia.Tests
 			}
 		}
 
-		/// <summary>Swaps the cells' digits (two taps a swap, through the UI camera) until they read these, cell by cell.</summary>
+		/// <summary>Swaps the cells' digits (two taps a swap, each where the cell is drawn) until they read these, cell by cell.</summary>
 		static void SwapInto(System.Collections.Generic.List<Cell_MusicalCells> cells, string digits)
 		{
 			for (int i = 0; i < cells.Count; i++)
 				if (cells[i].currentValue != digits[i].ToString())
 				{
 					Cell_MusicalCells other = cells.Skip(i + 1).First(cell => cell.currentValue == digits[i].ToString());
-					UICamera.Notify(cells[i].gameObject, "OnClick", null);
-					UICamera.Notify(other.gameObject, "OnClick", null);
+					TapCell(cells[i]);
+					TapCell(other);
 				}
 			Assert.Equal(digits, string.Concat(cells.Select(cell => cell.currentValue)));
+		}
+
+		/// <summary>Taps the worksheet's cell where it is drawn, at a user's aim off its centre: the tap meets the cell.</summary>
+		static void TapCell(Cell_MusicalCells cell)
+		{
+			GameScene.Tap(cell.gameObject, 0f, GameScene.OffCentre);
+			Assert.Same(cell.gameObject, UICamera.hoveredObject);
 		}
 
 		[Fact]
@@ -658,25 +681,29 @@ namespace Galrevia.Tests
 		}
 
 		/// <summary>
-		/// Swaps (as its buttons do, two taps a swap) the shuffled digits of 12 x 34's working into the places the
-		/// correct-answer display shows, then, for a wrong answer, an 8 of the first row with the product's 0.
+		/// Swaps (two taps a swap, each on a digit where it is drawn) the shuffled digits of 12 x 34's working into the places
+		/// the correct-answer display shows, then, for a wrong answer, an 8 of the first row with the product's 0.
 		/// </summary>
 		static void ArrangeProduct(GameManager_P321 game, bool right)
 		{
 			EngineLoop.Run(1f);
 			UILabel[] board = { game.row3_1, game.row3_2, game.row4_1, game.row4_2, game.row5_1, game.row5_2, game.row5_3 };
 			UILabel[] places = { game.crow3_1, game.crow3_2, game.crow4_1, game.crow4_2, game.crow5_1, game.crow5_2, game.crow5_3 };
-			UI2DSprite button = game.floor2;
+			void Tap(UILabel digit)
+			{
+				GameScene.Tap(digit.gameObject, 0f, GameScene.OffCentre);
+				Assert.Same(digit.gameObject, UICamera.hoveredObject);
+			}
 			for (int i = 0; i < board.Length; i++)
 				if (board[i].text != places[i].text)
 				{
-					game.exchange(board[i], button, button);
-					game.exchange(System.Array.Find(board, l => System.Array.IndexOf(board, l) > i && l.text == places[i].text), button, button);
+					Tap(board[i]);
+					Tap(System.Array.Find(board, l => System.Array.IndexOf(board, l) > i && l.text == places[i].text));
 				}
 			if (!right)
 			{
-				game.exchange(game.row3_1, button, button);
-				game.exchange(game.row5_2, button, button);
+				Tap(game.row3_1);
+				Tap(game.row5_2);
 			}
 		}
 
@@ -860,7 +887,10 @@ namespace Galrevia.Tests
 				{
 					EngineLoop.Run(1f);
 					for (int i = 0; i < quarters; i++)
-						game.increasecount(game.q3countlabel, game.glowgreen);
+					{
+						GameScene.Tap(game.count3plus.gameObject, 0f, GameScene.OffCentre);
+						Assert.Same(game.count3plus.gameObject, UICamera.hoveredObject);
+					}
 					GameScene.Tap(game.submitcollider.gameObject, 0f, GameScene.OffCentre);
 				}
 				// Each tap on submit is judged then, well before the time runs out.
@@ -972,10 +1002,17 @@ namespace Galrevia.Tests
 				GameManager_P275_Proto game = GamesN1.Start<GameManager_P275_Proto>(true);
 				void Count(int stars)
 				{
-					EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 30f);
+					// Once the stars take taps; the game's time may run out first.
+					EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting") || GameScene.Status(game) == GameManager_ZapZapMath.GameStatus.GAME_ENDED, 30f);
+					if (GameScene.Status(game) == GameManager_ZapZapMath.GameStatus.GAME_ENDED)
+						return;
 					for (int i = 0; i < stars; i++)
-						game.star_Parent.transform.GetChild(i).GetComponent<CountingStars_StarOnClick_Proto>().OnClick();
-					game.Button_Submit();
+					{
+						GameObject star = game.star_Parent.transform.GetChild(i).gameObject;
+						GameScene.Tap(star, 0f, GameScene.OffCentre);
+						Assert.Same(star, UICamera.hoveredObject);
+					}
+					M1Games.TapButton(game.gameObject, nameof(game.Button_Submit));
 				}
 				GamesN1.Answer(game, true, () => Count(7));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
@@ -1022,7 +1059,10 @@ namespace Galrevia.Tests
 					EngineLoop.RunUntil(() => game.animals.Count == 3, 10f);
 					EngineLoop.Run(2f);
 					foreach (TapAnimal_Proto animal in game.animals.GetRange(0, count))
-						animal.SendMessage("OnPress", false);
+					{
+						GameScene.Tap(animal.gameObject, 0f, GameScene.OffCentre);
+						Assert.Same(animal.gameObject, UICamera.hoveredObject);
+					}
 					GameScene.Tap(game.submitcollider.gameObject, 0f, GameScene.OffCentre);
 				}
 				GamesN1.Answer(game, true, () => Tap(3));
