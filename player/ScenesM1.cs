@@ -38,6 +38,25 @@ namespace Galrevia.Player
 				PromptButtons(game, game.panelTutorial, nameof(GameManager_DatalienSpy.TutorialYes), nameof(GameManager_DatalienSpy.TutorialNo));
 				TappedAt(game.objectSubmitButton, new Vector3(650f, -380f, 0f), game, nameof(GameManager_DatalienSpy.SubmitAnswer));
 			})
+			&& AddScene(typeof(GameManagerP00), component =>
+			{
+				// The start button (no field names it) at the middle of the game panel, tapped to start the countdown; the true
+				// and false buttons apart below it, tapped to answer.
+				GameManagerP00 game = (GameManagerP00)component;
+				Furnish(game);
+				TappedAt(Child("StartButton", game.panelGame.transform).gameObject, new Vector3(0f, -100f, 0f), game, nameof(GameManagerP00.startGame));
+				TappedAt(game.btnTrue, new Vector3(-300f, -380f, 0f), game, nameof(GameManagerP00.pressedTrue));
+				TappedAt(game.btnFalse, new Vector3(300f, -380f, 0f), game, nameof(GameManagerP00.pressedFalse));
+			})
+			&& AddScene(typeof(EscapeRoomScriptManager), component =>
+			{
+				// The menu's credits button, and the credits' back button at their upper left (no field names them), each tapped
+				// to its handler.
+				EscapeRoomScriptManager game = (EscapeRoomScriptManager)component;
+				Furnish(game);
+				TappedAt(Child("CreditButton", game.menuPanel.transform).gameObject, new Vector3(0f, -200f, 0f), game, nameof(EscapeRoomScriptManager.CreditButtonFunction));
+				TappedAt(Child("BackButton", game.creditPanel.transform).gameObject, new Vector3(-700f, 400f, 0f), game, nameof(EscapeRoomScriptManager.BackMenuFromCreditFunction));
+			})
 			&& AddScene(typeof(GameManager_AlienFeeder), AlienFeederPen)
 			&& AddScene(typeof(GameManager_AlienFeeder_AL), AlienFeederPen)
 			&& AddScene(typeof(BridgeGameManager1), component =>

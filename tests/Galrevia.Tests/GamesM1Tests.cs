@@ -37,15 +37,15 @@ namespace Galrevia.Tests
 		public void TrueOrFalseRaceScoresAndEndsWhenTheTimeIsUp()
 		{
 			GameManagerP00 game = M1Games.Open<GameManagerP00>();
-			game.startGame();
+			M1Games.TapButton(game.gameObject, nameof(GameManagerP00.startGame));
 			EngineLoop.Run(9.1f);
 			Assert.Equal("1 + 2 = 2 + 1", M1Games.Text(game.lblQuestion));
-			game.pressedTrue();
+			M1Games.TapButton(game.btnTrue, nameof(GameManagerP00.pressedTrue));
 			Assert.Equal("1", M1Games.Text(game.lblScoreFriendly));
 			Assert.True(game.imgCorrect.activeSelf);
 			EngineLoop.Run(1f);
 			Assert.Equal("3 + 4 = 4 - 3", M1Games.Text(game.lblQuestion));
-			game.pressedTrue();
+			M1Games.TapButton(game.btnTrue, nameof(GameManagerP00.pressedTrue));
 			Assert.Equal("0", M1Games.Text(game.lblScoreFriendly));
 			Assert.True(game.imgWrong.activeSelf);
 			EngineLoop.Run(30f);
@@ -61,12 +61,12 @@ namespace Galrevia.Tests
 			EscapeRoomScriptManager game = M1Games.Open<EscapeRoomScriptManager>();
 			Assert.True(game.menuPanel.activeSelf);
 			Assert.False(game.gamePanel.activeSelf);
-			game.CreditButtonFunction();
+			M1Games.TapButton(game.menuPanel, nameof(EscapeRoomScriptManager.CreditButtonFunction));
 			EngineLoop.Run(1.1f);
 			Assert.True(game.creditPanel.activeSelf);
 			Assert.False(game.menuPanel.activeSelf);
 			Assert.Equal(Vector3.zero, game.creditPanel.transform.localPosition);
-			game.BackMenuFromCreditFunction();
+			M1Games.TapButton(game.creditPanel, nameof(EscapeRoomScriptManager.BackMenuFromCreditFunction));
 			Assert.True(game.menuPanel.activeSelf);
 			Assert.False(game.creditPanel.activeSelf);
 		}
