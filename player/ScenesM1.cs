@@ -57,6 +57,14 @@ namespace Galrevia.Player
 				TappedAt(Child("CreditButton", game.menuPanel.transform).gameObject, new Vector3(0f, -200f, 0f), game, nameof(EscapeRoomScriptManager.CreditButtonFunction));
 				TappedAt(Child("BackButton", game.creditPanel.transform).gameObject, new Vector3(-700f, 400f, 0f), game, nameof(EscapeRoomScriptManager.BackMenuFromCreditFunction));
 			})
+			&& AddScene(typeof(GameManagerP03_1), component =>
+			{
+				// The true and false buttons apart below the card, tapped to answer.
+				GameManagerP03_1 game = (GameManagerP03_1)component;
+				Furnish(game);
+				TappedAt(game.btnTrue, new Vector3(-300f, -380f, 0f), game, nameof(GameManagerP03_1.answerTrue));
+				TappedAt(game.btnFalse, new Vector3(300f, -380f, 0f), game, nameof(GameManagerP03_1.asnwerFalse));
+			})
 			&& AddScene(typeof(GameManager_AlienFeeder), AlienFeederPen)
 			&& AddScene(typeof(GameManager_AlienFeeder_AL), AlienFeederPen)
 			&& AddScene(typeof(BridgeGameManager1), component =>
@@ -337,11 +345,14 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManagerP03_i), component =>
 			{
-				// The high score reads 0 until the server's is shown; the feedback cards hidden.
+				// The high score reads 0 until the server's is shown; the feedback cards hidden; the true and false buttons apart
+				// below the picture, tapped to answer.
 				GameManagerP03_i game = (GameManagerP03_i)component;
 				Furnish(game);
 				game.lblHighScore.GetComponent<UILabel>().text = "0";
 				FeedbackHidden(game);
+				TappedAt(game.btnTrue, new Vector3(-300f, -380f, 0f), game, nameof(GameManagerP03_i.selectTrue));
+				TappedAt(game.btnFalse, new Vector3(300f, -380f, 0f), game, nameof(GameManagerP03_i.selectFalse));
 			})
 			&& AddScene(typeof(GameManagerPlanetMenu), component =>
 			{

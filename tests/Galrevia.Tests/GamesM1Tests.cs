@@ -190,9 +190,9 @@ namespace Galrevia.Tests
 						"This triangle has 4 corners.", "One third of the bar is shaded.", "The clock shows 3 o'clock." });
 					bool cardIsTrue = Scene.Get<string>(game, "currentAnswer") == "TRUE";
 					if (cardIsTrue != (answer != 1))
-						game.asnwerFalse();
+						M1Games.TapButton(game.btnFalse, nameof(GameManagerP03_1.asnwerFalse));
 					else
-						game.answerTrue();
+						M1Games.TapButton(game.btnTrue, nameof(GameManagerP03_1.answerTrue));
 					EngineLoop.Run(1f);
 				}
 				Assert.Equal(new[] { "Right", "Wrong", "Right", "Right", "Right" }, judged);
@@ -222,9 +222,9 @@ namespace Galrevia.Tests
 				EngineLoop.Run(1f);
 				Assert.Equal(questions.data.questions[i].question, M1Games.Text(game.lblQuestion));
 				if ((questions.data.questions[i].answer == "TRUE") == (i != 1))
-					game.selectTrue();
+					M1Games.TapButton(game.btnTrue, nameof(GameManagerP03_i.selectTrue));
 				else
-					game.selectFalse();
+					M1Games.TapButton(game.btnFalse, nameof(GameManagerP03_i.selectFalse));
 				EngineLoop.Run(0.5f);
 				Assert.True(i == 1 ? feedback.wrongCard.activeSelf : feedback.correctCard.activeSelf);
 				EngineLoop.Run(1.6f);
