@@ -372,7 +372,7 @@ namespace Galrevia.Player
 				// gives, dragged by NGUI's UIDragObject; assets the code copies onto the shelf, out of the scene), four ticks
 				// of the shopping list, the shelf's twelve places (three rows of four, left of the basket), the basket drawn
 				// at the middle under the items let go in it (its trigger that size), the submit button drawn apart from it,
-				// lower right, and tapped to submitAnswer; the feedback hidden.
+				// lower right, and tapped to submitAnswer; the feedback hidden; the tutorial's panel goes on to the game by a tap.
 				GameManagerP124 game = (GameManagerP124)component;
 				Sized(game, 4, "buyItemTickArr");
 				Sized(game, 2, "prefabsArr");
@@ -395,6 +395,7 @@ namespace Galrevia.Player
 				game.btnSubmit.GetComponent<UI2DSprite>().SetDimensions(240, 100);
 				game.btnSubmit.transform.localPosition = new Vector3(600f, -380f, 0f);
 				FeedbackHidden(game);
+				StepsGoOn(game, nameof(GameManagerP124.doneTutorial), game.panelTutorial);
 			})
 			&& AddScene(typeof(GameManager_DatalienMission), component =>
 			{

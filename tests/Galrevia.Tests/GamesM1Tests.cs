@@ -262,7 +262,7 @@ namespace Galrevia.Tests
 			{
 				GameManagerP124 game = M1Games.Open<GameManagerP124>(false);
 				P11_PanelFeedbackScript feedback = game.panelFeedbackCard.GetComponent<P11_PanelFeedbackScript>();
-				game.doneTutorial();
+				M1Games.TapButton(game.panelTutorial, nameof(GameManagerP124.doneTutorial));
 				M1Games.Loaded(game.panelLoading);
 				Assert.Equal("20", M1Games.Text(game.lblBudget));
 				Assert.Equal("0/1", M1Games.Text(game.buyItemLabelArr[0]));
