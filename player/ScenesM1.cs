@@ -555,13 +555,18 @@ namespace Galrevia.Player
 				if (map.path.Length < 2)
 					map.path = new[] { Child("PathStart", map.transform), Child("PathEnd", map.transform) };
 				// Three stages named by their index at 0, 50% and 80% of the walk's path, the first two open; a
-				// second's walk between them.
+				// second's walk between them. Each stands apart across the screen's middle at its share of the way, drawn 160
+				// units square and tapped to walkToPercentage with itself (its onClick's parameter).
 				map.speedWalk = 1f;
 				map.stagesPercentage = new[] { 0f, 0.5f, 0.8f };
 				Sized(map, 3, "stages");
 				for (int stage = 0; stage < 3; stage++)
 				{
 					map.stages[stage].name = stage.ToString();
+					map.stages[stage].transform.localPosition = new Vector3(-600f + 1200f * map.stagesPercentage[stage], 0f, 0f);
+					N1Need<UISprite>(map.stages[stage]).SetDimensions(160, 160);
+					Tapped(map.stages[stage], map, nameof(GameManager_KPlanet1.walkToPercentage));
+					map.stages[stage].GetComponent<UIButton>().onClick[0].parameters[0].value = map.stages[stage];
 					PlanetStageScript detail = map.stages[stage].GetComponent<PlanetStageScript>();
 					detail.stage_id = stage.ToString();
 					detail.stage_isAvailableToPlay = stage < 2;

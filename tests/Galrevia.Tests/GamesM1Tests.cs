@@ -675,11 +675,11 @@ namespace Galrevia.Tests
 			Scene.Fresh();
 			PlayerPrefs.SetString("isIntroPlanet1Played", "played");
 			GameManager_KPlanet1 map = M1Games.Open<GameManager_KPlanet1>(false);
-			map.walkToPercentage(map.stages[1]);
+			M1Games.TapButton(map.stages[1], nameof(GameManager_KPlanet1.walkToPercentage));
 			EngineLoop.Run(1.5f);
 			Assert.Equal(0.5f, PlayerPrefs.GetFloat("_LastPos"));
 			Assert.Equal(map.stages[1].transform, map.PanelStageDetail.transform.parent);
-			map.walkToPercentage(map.stages[2]);
+			M1Games.TapButton(map.stages[2], nameof(GameManager_KPlanet1.walkToPercentage));
 			EngineLoop.Run(1.5f);
 			Assert.Equal(0.5f, PlayerPrefs.GetFloat("_LastPos"));
 			Assert.Equal(map.stages[1].transform, map.PanelStageDetail.transform.parent);
