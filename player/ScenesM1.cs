@@ -713,7 +713,7 @@ namespace Galrevia.Player
 		/// A bridge game's scene: each list of numbers holds the count of a question's numbers (0 until the reply's
 		/// question fills it; the tutorial's a question of its own, steps 2 apart from 2), eight walking frames, five
 		/// steps (number and board) at the world places given, the four answer tiles of the tile type and the result cards,
-		/// hidden. The code places its parts in world units about (0, 4.8) (its mathling from y 4.48 to 5.59, its chest at
+		/// hidden; the tutorial prompt, hidden until the questions are in, holds its two buttons drawn apart. The code places its parts in world units about (0, 4.8) (its mathling from y 4.48 to 5.59, its chest at
 		/// 5.55), so the UI root, with its camera, stands there.
 		/// </summary>
 		static void Bridge(Component bridge, int numbers, Type tileType, Vector3[] steps, float tilesY = -400f)
@@ -730,6 +730,9 @@ namespace Galrevia.Player
 			// The result cards wait hidden until an answer is judged.
 			foreach (string card in new[] { "WinCard", "CorrectCard", "WrongCard" })
 				(FindField(bridge.GetType(), card)?.GetValue(bridge) as GameObject)?.SetActive(false);
+			GameObject prompt = (GameObject)FindField(bridge.GetType(), "panelTutorialConfirm").GetValue(bridge);
+			PromptButtons((MonoBehaviour)bridge, prompt, "tutorialconfirm", "tutorialdeny");
+			prompt.SetActive(false);
 		}
 
 		/// <summary>The bridge's four answer tiles, each holding its label, under the game that judges what they are dropped on,

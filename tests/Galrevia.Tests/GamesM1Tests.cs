@@ -831,7 +831,7 @@ namespace Galrevia.Tests
 			{
 				BridgeGameManager1 game = M1Games.Open<BridgeGameManager1>(false);
 				M1Games.Loaded(game.panel_Loading);
-				game.tutorialdeny();
+				M1Games.TapButton(game.panelTutorialConfirm, nameof(BridgeGameManager1.tutorialdeny));
 				BridgeDrag2[] tiles = { game.answer1, game.answer2, game.answer3, game.answer4 };
 				void Drag(bool right)
 				{
@@ -852,9 +852,9 @@ namespace Galrevia.Tests
 				}
 				string result = M1Games.PostedResult(server, "197", 20f);
 				Assert.Matches("\"question_id\":\"1\",\"answer\":\"7\",\"correct\":\"1\"},\\{\"question_id\":\"2\",\"answer\":\"\\d+\",\"correct\":\"0\"", result);
-				Assert.Contains("\"score\":\"20574\"", result);
+				Assert.Contains("\"score\":\"20572\"", result);
 				Assert.Equal("4000", game.userscore.text);
-				M1Games.ResultPageShows("20574", "80%");
+				M1Games.ResultPageShows("20572", "80%");
 			}
 		}
 
@@ -867,7 +867,7 @@ namespace Galrevia.Tests
 			{
 				BridgeGameManager game = M1Games.Open<BridgeGameManager>(false);
 				M1Games.Loaded(game.panel_Loading);
-				game.tutorialconfirm();
+				M1Games.TapButton(game.panelTutorialConfirm, nameof(BridgeGameManager.tutorialconfirm));
 				BridgeDrag[] tiles = { game.answer1, game.answer2, game.answer3, game.answer4 };
 				void Drag(string second, string first, string third)
 				{
@@ -899,7 +899,7 @@ namespace Galrevia.Tests
 				}
 				Assert.Contains("{\"question_id\":\"5\",\"answer\":\"3,6,9\",\"correct\":\"1\"}", M1Games.PostedResult(server, "203", 30f));
 				Assert.Equal("5000", game.userscore.text);
-				M1Games.ResultPageShows("19235", "100%");
+				M1Games.ResultPageShows("19233", "100%");
 			}
 		}
 
@@ -912,7 +912,7 @@ namespace Galrevia.Tests
 			{
 				GameMangerP197 game = M1Games.Open<GameMangerP197>(false);
 				M1Games.Loaded(game.panel_Loading);
-				game.tutorialdeny();
+				M1Games.TapButton(game.panelTutorialConfirm, nameof(GameMangerP197.tutorialdeny));
 				GameP197_DragObjectItem[] tiles = { game.answer1, game.answer2, game.answer3, game.answer4 };
 				void Drag(string second, string fourth)
 				{
@@ -937,7 +937,7 @@ namespace Galrevia.Tests
 				Assert.Contains("{\"question_id\":\"2\",\"answer\":\"2,8,6,4,10\",\"correct\":\"0\"},{\"question_id\":\"3\"", result);
 				Assert.Contains("{\"question_id\":\"5\",\"answer\":\"2,4,6,8,10\",\"correct\":\"1\"}", result);
 				Assert.Equal("4000", game.userscore.text);
-				M1Games.ResultPageShows("19171", "80%");
+				M1Games.ResultPageShows("19169", "80%");
 			}
 		}
 
