@@ -104,6 +104,19 @@ namespace Galrevia.Player
 			Furnish(race);
 			foreach (GameObject bot in race.botArr)
 				bot.GetComponent<GhostScriptP00_Vertical>().jsonStr = "[]";
+			// The selection panel's three buttons (no field names them) in a row across its middle, each tapped to
+			// ClickToSelectNumberOfPlayers with its count (its onClick's parameter); the four answer buttons in a row along the
+			// bottom, tapped to their handlers.
+			P00PanelSelection selection = race.panelSelection.GetComponent<P00PanelSelection>();
+			for (int players = 1; players <= 3; players++)
+			{
+				GameObject button = Child("Players" + players, race.panelSelection.transform).gameObject;
+				TappedAt(button, new Vector3(400f * (players - 2), 0f, 0f), selection, nameof(P00PanelSelection.ClickToSelectNumberOfPlayers));
+				button.GetComponent<UIButton>().onClick[0].parameters[0].value = players;
+			}
+			string[] options = { "A", "B", "C", "D" };
+			for (int i = 0; i < options.Length; i++)
+				TappedAt(Get<GameObject>(race, "btn" + options[i]), new Vector3(-600f + 400f * i, -380f, 0f), race, "pressedButton" + options[i]);
 		});
 
 		static readonly bool ScenesM1StandardAlgorithm = AddScene(typeof(GameManager_StandardAlgorithm), component =>
