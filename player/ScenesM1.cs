@@ -150,6 +150,10 @@ namespace Galrevia.Player
 			game.object_CardWrong.SetActive(false);
 			if (node.transform.childCount == 0 || node.transform.GetChild(0).GetComponent<UILabel>() == null)
 				Child("Number", node.transform).gameObject.AddComponent<UILabel>().transform.SetAsFirstSibling();
+			// The tutorial prompt holds its two buttons drawn apart; submit (no field names it) at the lower right, above the belt
+			// the digits pass along.
+			PromptButtons(game, game.panel_TutorialConfirm, nameof(GameManager_StandardAlgorithm.Panel_ToTutorial), nameof(GameManager_StandardAlgorithm.Panel_ToGame));
+			SubmitLowerRight(game, Child("SubmitButton", game.panel_Game.transform).gameObject, nameof(GameManager_StandardAlgorithm.Game_QuestionSubmit), -300f);
 		});
 
 		static readonly bool ScenesM1MultiSelector = AddScene(typeof(MultiSelector_GameManager), component =>
@@ -726,8 +730,8 @@ namespace Galrevia.Player
 		/// A bridge game's scene: each list of numbers holds the count of a question's numbers (0 until the reply's
 		/// question fills it; the tutorial's a question of its own, steps 2 apart from 2), eight walking frames, five
 		/// steps (number and board) at the world places given, the four answer tiles of the tile type and the result cards,
-		/// hidden; the tutorial prompt, hidden until the questions are in, holds its two buttons drawn apart. The code places its parts in world units about (0, 4.8) (its mathling from y 4.48 to 5.59, its chest at
-		/// 5.55), so the UI root, with its camera, stands there.
+		/// hidden, and the tutorial prompt's two buttons drawn apart. The code places its parts in world units about (0, 4.8)
+		/// (its mathling from y 4.48 to 5.59, its chest at 5.55), so the UI root, with its camera, stands there.
 		/// </summary>
 		static void Bridge(Component bridge, int numbers, Type tileType, Vector3[] steps, float tilesY = -400f)
 		{
@@ -745,7 +749,6 @@ namespace Galrevia.Player
 				(FindField(bridge.GetType(), card)?.GetValue(bridge) as GameObject)?.SetActive(false);
 			GameObject prompt = (GameObject)FindField(bridge.GetType(), "panelTutorialConfirm").GetValue(bridge);
 			PromptButtons((MonoBehaviour)bridge, prompt, "tutorialconfirm", "tutorialdeny");
-			prompt.SetActive(false);
 		}
 
 		/// <summary>The bridge's four answer tiles, each holding its label, under the game that judges what they are dropped on,

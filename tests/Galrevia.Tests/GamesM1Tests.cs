@@ -983,7 +983,7 @@ namespace Galrevia.Tests
 				GameManager_StandardAlgorithm game = M1Games.Open<GameManager_StandardAlgorithm>(false);
 				M1Games.Loaded(game.panel_Loading);
 				Assert.True(game.panel_TutorialConfirm.activeSelf);
-				game.Panel_ToGame();
+				M1Games.TapButton(game.panel_TutorialConfirm, nameof(GameManager_StandardAlgorithm.Panel_ToGame));
 				// Each blank gets the digit the sum had there (once a wrong one), the lower blanks first: the passing digit is
 				// tapped where it is drawn as it comes under the blank's column, rises, and meets the blank above it (the
 				// contacts made as its collider comes to overlap the cells').
@@ -999,7 +999,7 @@ namespace Galrevia.Tests
 						M1Games.TapUnder(() => game.node_AnswerSpawner.transform.Cast<Transform>().FirstOrDefault(answer => M1Games.Text(answer.GetChild(0).gameObject) == digit), cell, cells);
 						Assert.Equal(digit, M1Games.Text(cell.transform.GetChild(0).gameObject));
 					}
-					game.Game_QuestionSubmit();
+					M1Games.TapButton(game.panel_Game, nameof(GameManager_StandardAlgorithm.Game_QuestionSubmit));
 				}
 				Fill(true);
 				Assert.True(EngineLoop.RunUntil(() => game.object_CardCorrect.activeSelf, 1f));
@@ -1010,7 +1010,7 @@ namespace Galrevia.Tests
 				for (int i = 0; i < 3; i++)
 				{
 					EngineLoop.Run(3f);
-					game.Game_QuestionSubmit();
+					M1Games.TapButton(game.panel_Game, nameof(GameManager_StandardAlgorithm.Game_QuestionSubmit));
 				}
 				string result = M1Games.PostedResult(server, "0", 10f);
 				Assert.Contains(";1234+1234=2468\",\"correct\":\"1\"},{\"question_id\":\"8\"", result);
