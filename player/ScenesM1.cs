@@ -797,6 +797,10 @@ namespace Galrevia.Player
 				Need(each.gameObject, typeof(Animator));
 			GameObject token = (GameObject)FindField(game.GetType(), "answerObject").GetValue(game);
 			Need(token, typeof(UILabel), typeof(AudioSource), typeof(BoxCollider2D));
+			// The token's collider spans the popcorn it shows (placed from 90 left to 90 right, 130 below to 45 above its
+			// middle), not its label, which the code shrinks to nothing.
+			token.GetComponent<BoxCollider2D>().size = new Vector2(240f, 240f);
+			token.GetComponent<BoxCollider2D>().offset = new Vector2(0f, -40f);
 			token.AddComponent<TweenPosition>();
 			token.AddComponent<TweenScale>();
 			// The manager's AnsSpawn hands the feeder's curve tween its bowl, manager and alien; the adaptive pack's
@@ -812,6 +816,8 @@ namespace Galrevia.Player
 			Transform popcorn = Child("Popcorn", token.transform);
 			for (int i = 0; i < 20; i++)
 				Child("Popcorn" + i, popcorn).gameObject.AddComponent<TweenPosition>();
+			// The tutorial prompt's two buttons drawn apart.
+			PromptButtons((MonoBehaviour)game, (GameObject)FindField(game.GetType(), "panel_TutorialConfirm").GetValue(game), "Panel_ToTutorial", "Panel_ToGame");
 		}
 
 		/// <summary>The factory's floor (N1FactoryFloor), its parts falling one after another.</summary>

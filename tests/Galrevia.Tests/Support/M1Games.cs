@@ -148,7 +148,7 @@ namespace Galrevia.Tests.Support
 			{
 				T game = Open<T>(false);
 				Loaded(Scene.Get<GameObject>(game, "panel_Loading"));
-				game.SendMessage("Panel_ToGame");
+				TapButton(game.gameObject, "Panel_ToGame");
 				Transform spawner = Scene.Get<GameObject>(game, "answerSpawner").transform;
 				// Taps the first token crossing the lane whose number is even (or odd); gives its number.
 				string Tap(bool even)
@@ -156,7 +156,8 @@ namespace Galrevia.Tests.Support
 					Transform token = null;
 					Xunit.Assert.True(EngineLoop.RunUntil(() => (token = spawner.Cast<Transform>().FirstOrDefault(each => each.gameObject.activeSelf
 						&& each.GetComponent<TweenPosition>().enabled && each.localPosition.x > 0f && int.Parse(Text(each.gameObject)) % 2 == 0 == even)) != null, 40f));
-					UICamera.Notify(token.gameObject, "OnClick", null);
+					GameScene.Tap(token.gameObject, 0f, GameScene.OffCentre);
+					Xunit.Assert.Same(token.gameObject, UICamera.hoveredObject);
 					return Text(token.gameObject);
 				}
 				Tap(true);
@@ -174,9 +175,9 @@ namespace Galrevia.Tests.Support
 				}
 				string result = PostedResult(server, "204", 10f);
 				Xunit.Assert.Contains("\"answer\":\"" + odd + "\",\"correct\":\"0\"", result);
-				Xunit.Assert.Contains("\"score\":\"21526\"", result);
+				Xunit.Assert.Contains("\"score\":\"21517\"", result);
 				Xunit.Assert.Equal("4000", Text(score));
-				ResultPageShows("21526", "80%");
+				ResultPageShows("21517", "80%");
 			}
 		}
 	}
