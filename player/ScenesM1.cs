@@ -683,7 +683,7 @@ namespace Galrevia.Player
 		}
 
 		/// <summary>
-		/// A junk machine's controls as a user works them: its knobs (if it has any) in a row across the screen's lower half, 250
+		/// A junk machine's or factory's controls as a user works them: its knobs (if it has any) in a row across the screen's lower half, 250
 		/// apart, each turned by NGUI's drag of its box (UIDragObject: the knob reads the box's place each frame); its submit lever
 		/// at the lower right, the handle standing 200 high with its knob on top, tapped to the handler given.
 		/// </summary>
@@ -828,6 +828,9 @@ namespace Galrevia.Player
 			// Half a second between the parts; the feedback hidden.
 			FindField(game.GetType(), "objectPartsTimeBeforeMovePerPart").SetValue(game, 0.5f);
 			FeedbackHidden(game);
+			// The tutorial prompt's two buttons drawn apart; the lever at the lower right, tapped to submit.
+			PromptButtons((MonoBehaviour)game, Get<GameObject>(game, "panelTutorial"), "EnableTutorial", "DisableTutorial");
+			JunkControls(game, "SubmitAnswer");
 		}
 	}
 }

@@ -721,13 +721,13 @@ namespace Galrevia.Tests
 		[Fact]
 		public void DatabarFactoryTakesTheDifferenceOfThePartsCaughtInTheBin()
 		{
-			M1Games.PlayFactory<GameManager_DatabarFactory>("264", "8546");
+			M1Games.PlayFactory<GameManager_DatabarFactory>("264", "8543");
 		}
 
 		[Fact]
 		public void DatalienFactoryTakesTheDifferenceOfThePartsCaughtInTheBin()
 		{
-			M1Games.PlayFactory<GameManager_DatalienFactory>("202", "8546");
+			M1Games.PlayFactory<GameManager_DatalienFactory>("202", "8543");
 		}
 
 		[Fact]

@@ -100,7 +100,7 @@ namespace Galrevia.Tests.Support
 			{
 				T game = Open<T>(false);
 				Loaded(Scene.Get<GameObject>(game, "panelLoading"));
-				game.SendMessage("DisableTutorial");
+				TapButton(game.gameObject, "DisableTutorial");
 				UILabel answer = Scene.Get<UILabel>(game, "labelCurrentAnswer");
 				UILabel playerScore = Scene.Get<UILabel>(game, "labelPlayerScore");
 				P11_PanelFeedbackScript feedback = Scene.Get<P11_PanelFeedbackScript>(game, "panelFeedback");
@@ -111,7 +111,7 @@ namespace Galrevia.Tests.Support
 					Xunit.Assert.True(EngineLoop.RunUntil(() => answer.text != "", 30f));
 					Xunit.Assert.Equal("5/5", Scene.Get<UILabel>(game, "labelPartsCaughtAndTotal").text);
 					Xunit.Assert.True(EngineLoop.RunUntil(() => (answer.text == "2") == right && answer.text != "", 10f));
-					game.SendMessage("SubmitAnswer");
+					TapButton(game.gameObject, "SubmitAnswer");
 				}
 				CatchAndPick(true);
 				Xunit.Assert.True(EngineLoop.RunUntil(() => feedback.pFeedback02.activeSelf, 10f));
