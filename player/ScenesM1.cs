@@ -683,9 +683,9 @@ namespace Galrevia.Player
 		}
 
 		/// <summary>
-		/// A junk machine's or factory's controls as a user works them: its knobs (if it has any) in a row across the screen's lower half, 250
-		/// apart, each turned by NGUI's drag of its box (UIDragObject: the knob reads the box's place each frame); its submit lever
-		/// at the lower right, the handle standing 200 high with its knob on top, tapped to the handler given.
+		/// A junk machine's or factory's controls as a user works them: its knobs (if it has any) in a row across the screen's lower
+		/// half, 250 apart, each turned by NGUI's drag of its box (UIDragObject: the knob reads the box's place each frame); its
+		/// submit lever at the lower right, the handle standing 200 high with its knob on top, tapped to the handler given.
 		/// </summary>
 		static void JunkControls(Component game, string submit)
 		{
