@@ -38,6 +38,33 @@ namespace Galrevia.Player
 				PromptButtons(game, game.panelTutorial, nameof(GameManager_DatalienSpy.TutorialYes), nameof(GameManager_DatalienSpy.TutorialNo));
 				TappedAt(game.objectSubmitButton, new Vector3(650f, -380f, 0f), game, nameof(GameManager_DatalienSpy.SubmitAnswer));
 			})
+			&& AddScene(typeof(GameManagerP00), component =>
+			{
+				// The start button (no field names it) at the middle of the game panel, tapped to start the countdown; the true
+				// and false buttons apart below it, tapped to answer.
+				GameManagerP00 game = (GameManagerP00)component;
+				Furnish(game);
+				TappedAt(Child("StartButton", game.panelGame.transform).gameObject, new Vector3(0f, -100f, 0f), game, nameof(GameManagerP00.startGame));
+				TappedAt(game.btnTrue, new Vector3(-300f, -380f, 0f), game, nameof(GameManagerP00.pressedTrue));
+				TappedAt(game.btnFalse, new Vector3(300f, -380f, 0f), game, nameof(GameManagerP00.pressedFalse));
+			})
+			&& AddScene(typeof(EscapeRoomScriptManager), component =>
+			{
+				// The menu's credits button, and the credits' back button at their upper left (no field names them), each tapped
+				// to its handler.
+				EscapeRoomScriptManager game = (EscapeRoomScriptManager)component;
+				Furnish(game);
+				TappedAt(Child("CreditButton", game.menuPanel.transform).gameObject, new Vector3(0f, -200f, 0f), game, nameof(EscapeRoomScriptManager.CreditButtonFunction));
+				TappedAt(Child("BackButton", game.creditPanel.transform).gameObject, new Vector3(-700f, 400f, 0f), game, nameof(EscapeRoomScriptManager.BackMenuFromCreditFunction));
+			})
+			&& AddScene(typeof(GameManagerP03_1), component =>
+			{
+				// The true and false buttons apart below the card, tapped to answer.
+				GameManagerP03_1 game = (GameManagerP03_1)component;
+				Furnish(game);
+				TappedAt(game.btnTrue, new Vector3(-300f, -380f, 0f), game, nameof(GameManagerP03_1.answerTrue));
+				TappedAt(game.btnFalse, new Vector3(300f, -380f, 0f), game, nameof(GameManagerP03_1.asnwerFalse));
+			})
 			&& AddScene(typeof(GameManager_AlienFeeder), AlienFeederPen)
 			&& AddScene(typeof(GameManager_AlienFeeder_AL), AlienFeederPen)
 			&& AddScene(typeof(BridgeGameManager1), component =>
@@ -77,6 +104,19 @@ namespace Galrevia.Player
 			Furnish(race);
 			foreach (GameObject bot in race.botArr)
 				bot.GetComponent<GhostScriptP00_Vertical>().jsonStr = "[]";
+			// The selection panel's three buttons (no field names them) in a row across its middle, each tapped to
+			// ClickToSelectNumberOfPlayers with its count (its onClick's parameter); the four answer buttons in a row along the
+			// bottom, tapped to their handlers.
+			P00PanelSelection selection = race.panelSelection.GetComponent<P00PanelSelection>();
+			for (int players = 1; players <= 3; players++)
+			{
+				GameObject button = Child("Players" + players, race.panelSelection.transform).gameObject;
+				TappedAt(button, new Vector3(400f * (players - 2), 0f, 0f), selection, nameof(P00PanelSelection.ClickToSelectNumberOfPlayers));
+				button.GetComponent<UIButton>().onClick[0].parameters[0].value = players;
+			}
+			string[] options = { "A", "B", "C", "D" };
+			for (int i = 0; i < options.Length; i++)
+				TappedAt(Get<GameObject>(race, "btn" + options[i]), new Vector3(-600f + 400f * i, -380f, 0f), race, "pressedButton" + options[i]);
 		});
 
 		static readonly bool ScenesM1StandardAlgorithm = AddScene(typeof(GameManager_StandardAlgorithm), component =>
@@ -110,6 +150,10 @@ namespace Galrevia.Player
 			game.object_CardWrong.SetActive(false);
 			if (node.transform.childCount == 0 || node.transform.GetChild(0).GetComponent<UILabel>() == null)
 				Child("Number", node.transform).gameObject.AddComponent<UILabel>().transform.SetAsFirstSibling();
+			// The tutorial prompt holds its two buttons drawn apart; submit (no field names it) at the lower right, above the belt
+			// the digits pass along.
+			PromptButtons(game, game.panel_TutorialConfirm, nameof(GameManager_StandardAlgorithm.Panel_ToTutorial), nameof(GameManager_StandardAlgorithm.Panel_ToGame));
+			SubmitLowerRight(game, Child("SubmitButton", game.panel_Game.transform).gameObject, nameof(GameManager_StandardAlgorithm.Game_QuestionSubmit), -300f);
 		});
 
 		static readonly bool ScenesM1MultiSelector = AddScene(typeof(MultiSelector_GameManager), component =>
@@ -318,11 +362,14 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManagerP03_i), component =>
 			{
-				// The high score reads 0 until the server's is shown; the feedback cards hidden.
+				// The high score reads 0 until the server's is shown; the feedback cards hidden; the true and false buttons apart
+				// below the picture, tapped to answer.
 				GameManagerP03_i game = (GameManagerP03_i)component;
 				Furnish(game);
 				game.lblHighScore.GetComponent<UILabel>().text = "0";
 				FeedbackHidden(game);
+				TappedAt(game.btnTrue, new Vector3(-300f, -380f, 0f), game, nameof(GameManagerP03_i.selectTrue));
+				TappedAt(game.btnFalse, new Vector3(300f, -380f, 0f), game, nameof(GameManagerP03_i.selectFalse));
 			})
 			&& AddScene(typeof(GameManagerPlanetMenu), component =>
 			{
@@ -342,7 +389,7 @@ namespace Galrevia.Player
 				// gives, dragged by NGUI's UIDragObject; assets the code copies onto the shelf, out of the scene), four ticks
 				// of the shopping list, the shelf's twelve places (three rows of four, left of the basket), the basket drawn
 				// at the middle under the items let go in it (its trigger that size), the submit button drawn apart from it,
-				// lower right, and tapped to submitAnswer; the feedback hidden.
+				// lower right, and tapped to submitAnswer; the feedback hidden; the tutorial's panel goes on to the game by a tap.
 				GameManagerP124 game = (GameManagerP124)component;
 				Sized(game, 4, "buyItemTickArr");
 				Sized(game, 2, "prefabsArr");
@@ -365,6 +412,7 @@ namespace Galrevia.Player
 				game.btnSubmit.GetComponent<UI2DSprite>().SetDimensions(240, 100);
 				game.btnSubmit.transform.localPosition = new Vector3(600f, -380f, 0f);
 				FeedbackHidden(game);
+				StepsGoOn(game, nameof(GameManagerP124.doneTutorial), game.panelTutorial);
 			})
 			&& AddScene(typeof(GameManager_DatalienMission), component =>
 			{
@@ -524,13 +572,18 @@ namespace Galrevia.Player
 				if (map.path.Length < 2)
 					map.path = new[] { Child("PathStart", map.transform), Child("PathEnd", map.transform) };
 				// Three stages named by their index at 0, 50% and 80% of the walk's path, the first two open; a
-				// second's walk between them.
+				// second's walk between them. Each stands apart across the screen's middle at its share of the way, drawn 160
+				// units square and tapped to walkToPercentage with itself (its onClick's parameter).
 				map.speedWalk = 1f;
 				map.stagesPercentage = new[] { 0f, 0.5f, 0.8f };
 				Sized(map, 3, "stages");
 				for (int stage = 0; stage < 3; stage++)
 				{
 					map.stages[stage].name = stage.ToString();
+					map.stages[stage].transform.localPosition = new Vector3(-600f + 1200f * map.stagesPercentage[stage], 0f, 0f);
+					N1Need<UISprite>(map.stages[stage]).SetDimensions(160, 160);
+					Tapped(map.stages[stage], map, nameof(GameManager_KPlanet1.walkToPercentage));
+					map.stages[stage].GetComponent<UIButton>().onClick[0].parameters[0].value = map.stages[stage];
 					PlanetStageScript detail = map.stages[stage].GetComponent<PlanetStageScript>();
 					detail.stage_id = stage.ToString();
 					detail.stage_isAvailableToPlay = stage < 2;
@@ -634,9 +687,9 @@ namespace Galrevia.Player
 		}
 
 		/// <summary>
-		/// A junk machine's controls as a user works them: its knobs (if it has any) in a row across the screen's lower half, 250
-		/// apart, each turned by NGUI's drag of its box (UIDragObject: the knob reads the box's place each frame); its submit lever
-		/// at the lower right, the handle standing 200 high with its knob on top, tapped to the handler given.
+		/// A junk machine's or factory's controls as a user works them: its knobs (if it has any) in a row across the screen's lower
+		/// half, 250 apart, each turned by NGUI's drag of its box (UIDragObject: the knob reads the box's place each frame); its
+		/// submit lever at the lower right, the handle standing 200 high with its knob on top, tapped to the handler given.
 		/// </summary>
 		static void JunkControls(Component game, string submit)
 		{
@@ -681,8 +734,8 @@ namespace Galrevia.Player
 		/// A bridge game's scene: each list of numbers holds the count of a question's numbers (0 until the reply's
 		/// question fills it; the tutorial's a question of its own, steps 2 apart from 2), eight walking frames, five
 		/// steps (number and board) at the world places given, the four answer tiles of the tile type and the result cards,
-		/// hidden. The code places its parts in world units about (0, 4.8) (its mathling from y 4.48 to 5.59, its chest at
-		/// 5.55), so the UI root, with its camera, stands there.
+		/// hidden, and the tutorial prompt's two buttons drawn apart. The code places its parts in world units about (0, 4.8)
+		/// (its mathling from y 4.48 to 5.59, its chest at 5.55), so the UI root, with its camera, stands there.
 		/// </summary>
 		static void Bridge(Component bridge, int numbers, Type tileType, Vector3[] steps, float tilesY = -400f)
 		{
@@ -698,6 +751,8 @@ namespace Galrevia.Player
 			// The result cards wait hidden until an answer is judged.
 			foreach (string card in new[] { "WinCard", "CorrectCard", "WrongCard" })
 				(FindField(bridge.GetType(), card)?.GetValue(bridge) as GameObject)?.SetActive(false);
+			GameObject prompt = (GameObject)FindField(bridge.GetType(), "panelTutorialConfirm").GetValue(bridge);
+			PromptButtons((MonoBehaviour)bridge, prompt, "tutorialconfirm", "tutorialdeny");
 		}
 
 		/// <summary>The bridge's four answer tiles, each holding its label, under the game that judges what they are dropped on,
@@ -746,6 +801,10 @@ namespace Galrevia.Player
 				Need(each.gameObject, typeof(Animator));
 			GameObject token = (GameObject)FindField(game.GetType(), "answerObject").GetValue(game);
 			Need(token, typeof(UILabel), typeof(AudioSource), typeof(BoxCollider2D));
+			// The token's collider spans the popcorn it shows (placed from 90 left to 90 right, 130 below to 45 above its
+			// middle), not its label, which the code shrinks to nothing.
+			token.GetComponent<BoxCollider2D>().size = new Vector2(240f, 240f);
+			token.GetComponent<BoxCollider2D>().offset = new Vector2(0f, -40f);
 			token.AddComponent<TweenPosition>();
 			token.AddComponent<TweenScale>();
 			// The manager's AnsSpawn hands the feeder's curve tween its bowl, manager and alien; the adaptive pack's
@@ -761,6 +820,8 @@ namespace Galrevia.Player
 			Transform popcorn = Child("Popcorn", token.transform);
 			for (int i = 0; i < 20; i++)
 				Child("Popcorn" + i, popcorn).gameObject.AddComponent<TweenPosition>();
+			// The tutorial prompt's two buttons drawn apart.
+			PromptButtons((MonoBehaviour)game, (GameObject)FindField(game.GetType(), "panel_TutorialConfirm").GetValue(game), "Panel_ToTutorial", "Panel_ToGame");
 		}
 
 		/// <summary>The factory's floor (N1FactoryFloor), its parts falling one after another.</summary>
@@ -771,6 +832,9 @@ namespace Galrevia.Player
 			// Half a second between the parts; the feedback hidden.
 			FindField(game.GetType(), "objectPartsTimeBeforeMovePerPart").SetValue(game, 0.5f);
 			FeedbackHidden(game);
+			// The tutorial prompt's two buttons drawn apart; the lever at the lower right, tapped to submit.
+			PromptButtons((MonoBehaviour)game, Get<GameObject>(game, "panelTutorial"), "EnableTutorial", "DisableTutorial");
+			JunkControls(game, "SubmitAnswer");
 		}
 	}
 }

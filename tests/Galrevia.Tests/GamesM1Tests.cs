@@ -37,15 +37,15 @@ namespace Galrevia.Tests
 		public void TrueOrFalseRaceScoresAndEndsWhenTheTimeIsUp()
 		{
 			GameManagerP00 game = M1Games.Open<GameManagerP00>();
-			game.startGame();
+			M1Games.TapButton(game.gameObject, nameof(GameManagerP00.startGame));
 			EngineLoop.Run(9.1f);
 			Assert.Equal("1 + 2 = 2 + 1", M1Games.Text(game.lblQuestion));
-			game.pressedTrue();
+			M1Games.TapButton(game.btnTrue, nameof(GameManagerP00.pressedTrue));
 			Assert.Equal("1", M1Games.Text(game.lblScoreFriendly));
 			Assert.True(game.imgCorrect.activeSelf);
 			EngineLoop.Run(1f);
 			Assert.Equal("3 + 4 = 4 - 3", M1Games.Text(game.lblQuestion));
-			game.pressedTrue();
+			M1Games.TapButton(game.btnTrue, nameof(GameManagerP00.pressedTrue));
 			Assert.Equal("0", M1Games.Text(game.lblScoreFriendly));
 			Assert.True(game.imgWrong.activeSelf);
 			EngineLoop.Run(30f);
@@ -61,12 +61,12 @@ namespace Galrevia.Tests
 			EscapeRoomScriptManager game = M1Games.Open<EscapeRoomScriptManager>();
 			Assert.True(game.menuPanel.activeSelf);
 			Assert.False(game.gamePanel.activeSelf);
-			game.CreditButtonFunction();
+			M1Games.TapButton(game.menuPanel, nameof(EscapeRoomScriptManager.CreditButtonFunction));
 			EngineLoop.Run(1.1f);
 			Assert.True(game.creditPanel.activeSelf);
 			Assert.False(game.menuPanel.activeSelf);
 			Assert.Equal(Vector3.zero, game.creditPanel.transform.localPosition);
-			game.BackMenuFromCreditFunction();
+			M1Games.TapButton(game.creditPanel, nameof(EscapeRoomScriptManager.BackMenuFromCreditFunction));
 			Assert.True(game.menuPanel.activeSelf);
 			Assert.False(game.creditPanel.activeSelf);
 		}
@@ -190,9 +190,9 @@ namespace Galrevia.Tests
 						"This triangle has 4 corners.", "One third of the bar is shaded.", "The clock shows 3 o'clock." });
 					bool cardIsTrue = Scene.Get<string>(game, "currentAnswer") == "TRUE";
 					if (cardIsTrue != (answer != 1))
-						game.asnwerFalse();
+						M1Games.TapButton(game.btnFalse, nameof(GameManagerP03_1.asnwerFalse));
 					else
-						game.answerTrue();
+						M1Games.TapButton(game.btnTrue, nameof(GameManagerP03_1.answerTrue));
 					EngineLoop.Run(1f);
 				}
 				Assert.Equal(new[] { "Right", "Wrong", "Right", "Right", "Right" }, judged);
@@ -222,9 +222,9 @@ namespace Galrevia.Tests
 				EngineLoop.Run(1f);
 				Assert.Equal(questions.data.questions[i].question, M1Games.Text(game.lblQuestion));
 				if ((questions.data.questions[i].answer == "TRUE") == (i != 1))
-					game.selectTrue();
+					M1Games.TapButton(game.btnTrue, nameof(GameManagerP03_i.selectTrue));
 				else
-					game.selectFalse();
+					M1Games.TapButton(game.btnFalse, nameof(GameManagerP03_i.selectFalse));
 				EngineLoop.Run(0.5f);
 				Assert.True(i == 1 ? feedback.wrongCard.activeSelf : feedback.correctCard.activeSelf);
 				EngineLoop.Run(1.6f);
@@ -262,7 +262,7 @@ namespace Galrevia.Tests
 			{
 				GameManagerP124 game = M1Games.Open<GameManagerP124>(false);
 				P11_PanelFeedbackScript feedback = game.panelFeedbackCard.GetComponent<P11_PanelFeedbackScript>();
-				game.doneTutorial();
+				M1Games.TapButton(game.panelTutorial, nameof(GameManagerP124.doneTutorial));
 				M1Games.Loaded(game.panelLoading);
 				Assert.Equal("20", M1Games.Text(game.lblBudget));
 				Assert.Equal("0/1", M1Games.Text(game.buyItemLabelArr[0]));
@@ -675,11 +675,11 @@ namespace Galrevia.Tests
 			Scene.Fresh();
 			PlayerPrefs.SetString("isIntroPlanet1Played", "played");
 			GameManager_KPlanet1 map = M1Games.Open<GameManager_KPlanet1>(false);
-			map.walkToPercentage(map.stages[1]);
+			M1Games.TapButton(map.stages[1], nameof(GameManager_KPlanet1.walkToPercentage));
 			EngineLoop.Run(1.5f);
 			Assert.Equal(0.5f, PlayerPrefs.GetFloat("_LastPos"));
 			Assert.Equal(map.stages[1].transform, map.PanelStageDetail.transform.parent);
-			map.walkToPercentage(map.stages[2]);
+			M1Games.TapButton(map.stages[2], nameof(GameManager_KPlanet1.walkToPercentage));
 			EngineLoop.Run(1.5f);
 			Assert.Equal(0.5f, PlayerPrefs.GetFloat("_LastPos"));
 			Assert.Equal(map.stages[1].transform, map.PanelStageDetail.transform.parent);
@@ -721,13 +721,13 @@ namespace Galrevia.Tests
 		[Fact]
 		public void DatabarFactoryTakesTheDifferenceOfThePartsCaughtInTheBin()
 		{
-			M1Games.PlayFactory<GameManager_DatabarFactory>("264", "8546");
+			M1Games.PlayFactory<GameManager_DatabarFactory>("264", "8543");
 		}
 
 		[Fact]
 		public void DatalienFactoryTakesTheDifferenceOfThePartsCaughtInTheBin()
 		{
-			M1Games.PlayFactory<GameManager_DatalienFactory>("202", "8546");
+			M1Games.PlayFactory<GameManager_DatalienFactory>("202", "8543");
 		}
 
 		[Fact]
@@ -831,7 +831,7 @@ namespace Galrevia.Tests
 			{
 				BridgeGameManager1 game = M1Games.Open<BridgeGameManager1>(false);
 				M1Games.Loaded(game.panel_Loading);
-				game.tutorialdeny();
+				M1Games.TapButton(game.panelTutorialConfirm, nameof(BridgeGameManager1.tutorialdeny));
 				BridgeDrag2[] tiles = { game.answer1, game.answer2, game.answer3, game.answer4 };
 				void Drag(bool right)
 				{
@@ -852,9 +852,9 @@ namespace Galrevia.Tests
 				}
 				string result = M1Games.PostedResult(server, "197", 20f);
 				Assert.Matches("\"question_id\":\"1\",\"answer\":\"7\",\"correct\":\"1\"},\\{\"question_id\":\"2\",\"answer\":\"\\d+\",\"correct\":\"0\"", result);
-				Assert.Contains("\"score\":\"20574\"", result);
+				Assert.Contains("\"score\":\"20572\"", result);
 				Assert.Equal("4000", game.userscore.text);
-				M1Games.ResultPageShows("20574", "80%");
+				M1Games.ResultPageShows("20572", "80%");
 			}
 		}
 
@@ -867,7 +867,7 @@ namespace Galrevia.Tests
 			{
 				BridgeGameManager game = M1Games.Open<BridgeGameManager>(false);
 				M1Games.Loaded(game.panel_Loading);
-				game.tutorialconfirm();
+				M1Games.TapButton(game.panelTutorialConfirm, nameof(BridgeGameManager.tutorialconfirm));
 				BridgeDrag[] tiles = { game.answer1, game.answer2, game.answer3, game.answer4 };
 				void Drag(string second, string first, string third)
 				{
@@ -899,7 +899,7 @@ namespace Galrevia.Tests
 				}
 				Assert.Contains("{\"question_id\":\"5\",\"answer\":\"3,6,9\",\"correct\":\"1\"}", M1Games.PostedResult(server, "203", 30f));
 				Assert.Equal("5000", game.userscore.text);
-				M1Games.ResultPageShows("19235", "100%");
+				M1Games.ResultPageShows("19233", "100%");
 			}
 		}
 
@@ -912,7 +912,7 @@ namespace Galrevia.Tests
 			{
 				GameMangerP197 game = M1Games.Open<GameMangerP197>(false);
 				M1Games.Loaded(game.panel_Loading);
-				game.tutorialdeny();
+				M1Games.TapButton(game.panelTutorialConfirm, nameof(GameMangerP197.tutorialdeny));
 				GameP197_DragObjectItem[] tiles = { game.answer1, game.answer2, game.answer3, game.answer4 };
 				void Drag(string second, string fourth)
 				{
@@ -937,7 +937,7 @@ namespace Galrevia.Tests
 				Assert.Contains("{\"question_id\":\"2\",\"answer\":\"2,8,6,4,10\",\"correct\":\"0\"},{\"question_id\":\"3\"", result);
 				Assert.Contains("{\"question_id\":\"5\",\"answer\":\"2,4,6,8,10\",\"correct\":\"1\"}", result);
 				Assert.Equal("4000", game.userscore.text);
-				M1Games.ResultPageShows("19171", "80%");
+				M1Games.ResultPageShows("19169", "80%");
 			}
 		}
 
@@ -950,15 +950,17 @@ namespace Galrevia.Tests
 				Scene.Fresh();
 				GameSetting.ChangeDomainName(server.Url);
 				GameManagerP00_Vertical game = M1Games.Open<GameManagerP00_Vertical>(false);
-				game.panelSelection.GetComponent<P00PanelSelection>().ClickToSelectNumberOfPlayers(1);
+				GameObject onePlayer = game.panelSelection.transform.Find("Players1").gameObject;
+				GameScene.Tap(onePlayer, 0f, GameScene.OffCentre);
+				Assert.Same(onePlayer, UICamera.hoveredObject);
 				Assert.True(EngineLoop.RunUntil(() => game.currentGameState == GameManagerP00_Vertical.gameState.start, 15f));
 				Assert.Equal("3 + 4", M1Games.Text(game.lblQuestion));
-				game.pressedButtonC();
+				M1Games.TapButton(game.btnC, nameof(GameManagerP00_Vertical.pressedButtonC));
 				Assert.True(game.imgCorrect.activeSelf);
 				EngineLoop.Run(1f);
 				Assert.Equal("1000", M1Games.Text(game.lblScoreFriendly));
 				Assert.Equal("8 - 5", M1Games.Text(game.lblQuestion));
-				game.pressedButtonA();
+				M1Games.TapButton(game.btnA, nameof(GameManagerP00_Vertical.pressedButtonA));
 				Assert.True(game.imgWrong.activeSelf);
 				EngineLoop.Run(1f);
 				Assert.Equal("750", M1Games.Text(game.lblScoreFriendly));
@@ -981,7 +983,7 @@ namespace Galrevia.Tests
 				GameManager_StandardAlgorithm game = M1Games.Open<GameManager_StandardAlgorithm>(false);
 				M1Games.Loaded(game.panel_Loading);
 				Assert.True(game.panel_TutorialConfirm.activeSelf);
-				game.Panel_ToGame();
+				M1Games.TapButton(game.panel_TutorialConfirm, nameof(GameManager_StandardAlgorithm.Panel_ToGame));
 				// Each blank gets the digit the sum had there (once a wrong one), the lower blanks first: the passing digit is
 				// tapped where it is drawn as it comes under the blank's column, rises, and meets the blank above it (the
 				// contacts made as its collider comes to overlap the cells').
@@ -997,7 +999,7 @@ namespace Galrevia.Tests
 						M1Games.TapUnder(() => game.node_AnswerSpawner.transform.Cast<Transform>().FirstOrDefault(answer => M1Games.Text(answer.GetChild(0).gameObject) == digit), cell, cells);
 						Assert.Equal(digit, M1Games.Text(cell.transform.GetChild(0).gameObject));
 					}
-					game.Game_QuestionSubmit();
+					M1Games.TapButton(game.panel_Game, nameof(GameManager_StandardAlgorithm.Game_QuestionSubmit));
 				}
 				Fill(true);
 				Assert.True(EngineLoop.RunUntil(() => game.object_CardCorrect.activeSelf, 1f));
@@ -1008,7 +1010,7 @@ namespace Galrevia.Tests
 				for (int i = 0; i < 3; i++)
 				{
 					EngineLoop.Run(3f);
-					game.Game_QuestionSubmit();
+					M1Games.TapButton(game.panel_Game, nameof(GameManager_StandardAlgorithm.Game_QuestionSubmit));
 				}
 				string result = M1Games.PostedResult(server, "0", 10f);
 				Assert.Contains(";1234+1234=2468\",\"correct\":\"1\"},{\"question_id\":\"8\"", result);
