@@ -537,9 +537,7 @@ namespace Galrevia.Player
 		static void N1DraggedForManager(GameObject part, MonoBehaviour game)
 		{
 			N1Need<UIDragObject>(part);
-			UIEventTrigger trigger = N1Need<UIEventTrigger>(part);
-			trigger.onPress.Add(new EventDelegate(game, "DragOn"));
-			trigger.onRelease.Add(new EventDelegate(game, "DragOff"));
+			Held(part, game, "DragOn", "DragOff");
 		}
 
 		/// <summary>
@@ -613,11 +611,7 @@ namespace Galrevia.Player
 		static void N1ClocksDragged(Component game)
 		{
 			foreach (UIDragObject clock in (UIDragObject[])FindField(game.GetType(), "listDragClock").GetValue(game))
-			{
-				UIEventTrigger trigger = clock.gameObject.AddComponent<UIEventTrigger>();
-				trigger.onPress.Add(new EventDelegate((MonoBehaviour)game, "DragClockOn"));
-				trigger.onRelease.Add(new EventDelegate((MonoBehaviour)game, "DragClockOff"));
-			}
+				Held(clock.gameObject, game, "DragClockOn", "DragClockOff");
 		}
 
 		/// <summary>

@@ -721,9 +721,7 @@ namespace Galrevia.Player
 				view.restrictWithinPanel = false;
 				holder.AddComponent<BoxCollider>().size = new Vector3(100f, 200f, 0f);
 				holder.AddComponent<UIDragScrollView>().scrollView = view;
-				UIEventTrigger pressed = holder.AddComponent<UIEventTrigger>();
-				pressed.onPress.Add(new EventDelegate((MonoBehaviour)game, "DragOn"));
-				pressed.onRelease.Add(new EventDelegate((MonoBehaviour)game, "DragOff"));
+				Held(holder, game, "DragOn", "DragOff");
 				for (int row = 1; row < dial.Length; row++)
 				{
 					Transform label = ((UILabel[])FindField(game.GetType(), dial[row]).GetValue(game))[i].transform;

@@ -20,9 +20,7 @@ namespace Galrevia.Player
 			drawn.SetDimensions(width, height);
 			drawn.depth = 16;
 			N1Need<BoxCollider2D>(touchArea);
-			UIEventTrigger press = N1Need<UIEventTrigger>(touchArea);
-			press.onPress.Add(new EventDelegate(game, "selector_Start"));
-			press.onRelease.Add(new EventDelegate(game, "selector_End"));
+			Held(touchArea, game, "selector_Start", "selector_End");
 			line.transform.SetParent(null, false);
 			while (selector.transform.childCount > 0)
 				Object.DestroyImmediate(selector.transform.GetChild(0).gameObject);
