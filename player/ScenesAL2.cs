@@ -835,7 +835,9 @@ namespace Galrevia.Player
 			{
 				// The fossils on the grid, in the list and in the correct-answer window are sprites; the window's area labels are labels;
 				// as in the fossil dig, the sand's seven columns and rows a cell (100 pixels) apart (the cell cloned from its prefab,
-				// out of the scene), the pointer that digs the cells it passes (while the pause panel is folded away).
+				// out of the scene), the pointer that digs the cells it passes (while the pause panel is folded away); the area's slider
+				// below the sand on the panel the code shows once the fossils are dug, its foreground running the 890 units between
+				// the thumb's ends (-445 and 445, where the code keeps it).
 				P35_GameManager_210_AL game = (P35_GameManager_210_AL)component;
 				for (int i = 0; i < 7; i++)
 					game.gridPositionIndicatorArray[i].transform.localPosition = new Vector3(100f * (i - 3), 100f * (3 - i), 0f);
@@ -847,6 +849,8 @@ namespace Galrevia.Player
 				foreach (GameObject label in game.answerDisplay21LabelArray.Concat(game.answerDisplay32LabelArray).Append(game.answerDisplay42Label))
 					label.AddComponent<UILabel>();
 				SubmitLowerRight(game);
+				UISlider slider = game.sliderControllerObject.GetComponent<UISlider>();
+				SliderAlong(slider, game.fossilAreaInputPanel.transform, new Vector3(0f, -450f, 0f), Child("Foreground", slider.transform), -445f, 890, game.sliderThumbObject.transform);
 			})
 			&& AddScene(typeof(P22_QuestionScript_315_AL), component =>
 			{

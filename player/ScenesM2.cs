@@ -386,20 +386,10 @@ namespace Galrevia.Player
 					foreach (GameObject fossil in game.fossilObjectArray.Concat(game.displayFossilObjectArray))
 						scene.Add(fossil, typeof(UI2DSprite));
 					SubmitLowerRight(game);
-					// The area's slider stands below the sand on the panel the code shows once the fossils are dug: its foreground runs
-					// the 470 units between the thumb's ends (-420 and 50, where the code keeps it), and its thumb, drawn 80 units
-					// square, is dragged along it by NGUI's slider, the value the share of the way.
+					// The area's slider stands below the sand on the panel the code shows once the fossils are dug, its foreground
+					// running the 470 units between the thumb's ends (-420 and 50, where the code keeps it).
 					UISlider slider = game.sliderObject.GetComponent<UISlider>();
-					slider.transform.SetParent(game.fossilAreaInputPanel.transform, false);
-					slider.transform.localPosition = new Vector3(0f, -450f, 0f);
-					UI2DSprite track = Child("Foreground", slider.transform).gameObject.AddComponent<UI2DSprite>();
-					track.pivot = UIWidget.Pivot.Left;
-					track.transform.localPosition = new Vector3(-420f, 0f, 0f);
-					track.SetDimensions(470, 40);
-					slider.foregroundWidget = track;
-					slider.thumb = game.sliderThumbObject.transform;
-					slider.thumb.SetParent(slider.transform, false);
-					game.sliderThumbObject.AddComponent<UI2DSprite>().SetDimensions(80, 80);
+					SliderAlong(slider, game.fossilAreaInputPanel.transform, new Vector3(0f, -450f, 0f), Child("Foreground", slider.transform), -420f, 470, game.sliderThumbObject.transform);
 				}) },
 			{ typeof(P08_ScriptManager), Of<P08_ScriptManager>((game, scene) =>
 				{
@@ -477,6 +467,23 @@ namespace Galrevia.Player
 			GameObject button = Child(handler, parent).gameObject;
 			TappedAt(button, place, game, handler);
 			button.GetComponent<UIWidget>().SetDimensions(width, height);
+		}
+
+		/// <summary>A slider standing at its place under the parent: its foreground (the part given) runs the length given right
+		/// from the thumb's left end, and its thumb, drawn 80 units square, is dragged along it by NGUI's slider, the value the
+		/// share of the way.</summary>
+		static void SliderAlong(UISlider slider, Transform parent, Vector3 place, Transform foreground, float left, int length, Transform thumb)
+		{
+			slider.transform.SetParent(parent, false);
+			slider.transform.localPosition = place;
+			UI2DSprite track = foreground.gameObject.AddComponent<UI2DSprite>();
+			track.pivot = UIWidget.Pivot.Left;
+			track.transform.localPosition = new Vector3(left, 0f, 0f);
+			track.SetDimensions(length, 40);
+			slider.foregroundWidget = track;
+			slider.thumb = thumb;
+			thumb.SetParent(slider.transform, false);
+			thumb.gameObject.AddComponent<UI2DSprite>().SetDimensions(80, 80);
 		}
 
 		/// <summary>P14_BatteryGameManager's options are dragged by NGUI's UIDragDropItem, which drops one into the slot under it.</summary>

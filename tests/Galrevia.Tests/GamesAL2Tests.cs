@@ -276,12 +276,13 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.PlayToGameOver(game, () => OrderCards(game, false), "Order numbers");
 		}
 
-		/// <summary>Clears the sand off every cell (the pointer held over each), then slides the area to the fossils' total (plus the given number) and submits.</summary>
+		/// <summary>Clears the sand off every cell (the pointer held over each), then drags the slider's thumb from where it is drawn to
+		/// the area of the fossils' total (plus the given number) and submits.</summary>
 		static void DigAndMeasure(P35_GameManager_210_AL game, int off)
 		{
 			GameScene.HoldOver(game, "draggedObject", game.sandGridParent.GetComponentsInChildren<P35_SandGrid_210_AL>().Select(cell => cell.gameObject).ToList());
 			Assert.True(EngineLoop.RunUntil(() => game.isAreaAmountSliderOn, 10f));
-			game.sliderControllerObject.GetComponent<UISlider>().value = (game.totalFossilGridArea + off + 0.5f) / 30f;
+			GameScene.Slide(game.sliderControllerObject.GetComponent<UISlider>(), (game.totalFossilGridArea + off + 0.5f) / 30f);
 			EngineLoop.RunFrames(2);
 			TapSubmit(game);
 		}

@@ -603,9 +603,7 @@ namespace Galrevia.Tests
 					GameScene.HoldOver(game, "draggedObject", game.fossiledSandGridList.ToList());
 					Assert.True(game.isAreaAmountSliderOn);
 					// The slider's thumb pressed where it is drawn and dragged along the slider to the area's step (its middle).
-					GameScene.AssertPressable(game.sliderThumbObject);
-					Vector3[] track = game.sliderObject.GetComponent<UISlider>().foregroundWidget.worldCorners;
-					GameScene.DragOnto(game.sliderThumbObject, Vector3.Lerp((track[0] + track[1]) / 2f, (track[2] + track[3]) / 2f, (question == 0 ? 2.5f : 1.5f) / 30f));
+					GameScene.Slide(game.sliderObject.GetComponent<UISlider>(), (question == 0 ? 2.5f : 1.5f) / 30f);
 					EngineLoop.Run(0.5f);
 					Assert.Equal(question == 0 ? "2" : "1", game.userFossilAreaLabelObject.GetComponent<UILabel>().text);
 					GameScene.Tap(game.submitButtonObject);

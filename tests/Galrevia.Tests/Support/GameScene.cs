@@ -232,6 +232,14 @@ namespace Galrevia.Tests.Support
 			UICamera.Notify(hit, "OnClick", null);
 		}
 
+		/// <summary>Drags the slider's thumb, pressed where it is drawn, along the slider's foreground to the share of the way given.</summary>
+		public static void Slide(UISlider slider, float share)
+		{
+			AssertPressable(slider.thumb.gameObject);
+			Vector3[] track = slider.foregroundWidget.worldCorners;
+			DragOnto(slider.thumb.gameObject, Vector3.Lerp((track[0] + track[1]) / 2f, (track[2] + track[3]) / 2f, share));
+		}
+
 		/// <summary>Drags the item by the screen pixels from its place to the given world place, as a user aims at a part they see.</summary>
 		public static void DragOnto(GameObject item, Vector3 place, Action over = null)
 		{
