@@ -931,9 +931,11 @@ namespace Galrevia.Player
 				// between two signs, and its three answer boxes (among signs) fourth; the block the tower is cloned
 				// from (its texture and fall, waiting) and three textures; the example block's and each dimension's
 				// fraction; each slider's thumb and number (from its full 6), which its moves update with the grid
-				// (the height's with the hook); the cannon holding its bottom, the labels' width, length and height
-				// among signs; the tower on its shaking ground, a sound for its collapse; the smoke's particles; the submit
-				// button (button_Submit_BoxCollider2D's) drawn at the lower right and tapped to Submit.
+				// (the height's with the hook), the width's, length's and height's one above another at the screen's
+				// left, 150 apart, each dragged by its thumb along its foreground's 600 units (SliderAlong); the cannon
+				// holding its bottom, the labels' width, length and height among signs; the tower on its shaking ground,
+				// a sound for its collapse; the smoke's particles; the submit button (button_Submit_BoxCollider2D's)
+				// drawn at the lower right and tapped to Submit.
 				GameManager_P319_AL game = (GameManager_P319_AL)component;
 				Transform qLabel = game.correctAnsDisplay.corrAnsUi_qLabel().transform;
 				for (int i = 0; i < 5; i++)
@@ -955,12 +957,13 @@ namespace Galrevia.Player
 				Fraction(game.block_Example);
 				foreach (Transform fraction in new[] { game.frac_X, game.frac_Y, game.frac_Z })
 					WholeAndFraction(fraction);
-				foreach (UISlider slider in new[] { game.sliderX, game.sliderY, game.sliderZ })
+				UISlider[] sliders = { game.sliderX, game.sliderZ, game.sliderY };
+				foreach (UISlider slider in sliders)
 				{
-					slider.thumb = Child("thumb", slider.transform);
-					slider.thumb.gameObject.AddComponent<BoxCollider2D>();
+					Transform thumb = Child("thumb", slider.transform);
+					thumb.gameObject.AddComponent<BoxCollider2D>();
 					Child("background", slider.transform);
-					Child("foreground", slider.transform);
+					SliderAlong(slider, slider.transform.parent, new Vector3(-500f, 300f - 150f * System.Array.IndexOf(sliders, slider), 0f), Child("foreground", slider.transform), -300f, 600, thumb);
 					Transform number = Child("number", slider.transform);
 					number.gameObject.AddComponent<UILabel>().text = "6";
 					slider.onChange.Add(new EventDelegate(() => game.Slider_AdjustNumber(number)));

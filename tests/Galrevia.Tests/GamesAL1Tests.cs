@@ -1046,13 +1046,14 @@ namespace Galrevia.Tests
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
-		/// <summary>Once the level is open, drags the width, length and height sliders to these numbers, then taps submit where it is drawn.</summary>
+		/// <summary>Once the level is open, drags the width, length and height sliders' thumbs from where they are drawn to these
+		/// numbers, then taps submit where it is drawn.</summary>
 		static void Build(GameManager_P319_AL game, int width, int length, int height)
 		{
 			Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 20f));
-			game.sliderX.value = (width + 0.5f) / 6f;
-			game.sliderZ.value = (length + 0.5f) / 6f;
-			game.sliderY.value = (height + 0.5f) / 6f;
+			GameScene.Slide(game.sliderX, (width + 0.5f) / 6f);
+			GameScene.Slide(game.sliderZ, (length + 0.5f) / 6f);
+			GameScene.Slide(game.sliderY, (height + 0.5f) / 6f);
 			GameScene.AssertPressable(game.button_Submit_BoxCollider2D.gameObject);
 			GameScene.Tap(game.button_Submit_BoxCollider2D.gameObject);
 		}
