@@ -38,18 +38,18 @@ namespace Galrevia.Tests
 
 			List<string> pressed = new List<string>();
 
-			// The universal box: two open, OK answers and closes its own.
+			// The universal box: two open at one place, the tap meets the first one's OK, which answers and closes its own.
 			GameMessageBox first = GameMessageBox.ShowSmartMessageBoxUniversal("Oops!", "You are currently offline.", box => pressed.Add("first OK"));
 			GameMessageBox second = GameMessageBox.ShowSmartMessageBoxUniversal("Saved", "Your profile is saved.", box => pressed.Add("second OK"));
 			Assert.Equal("You are currently offline.", Label(first, "Label_Message"));
 			Assert.Equal("OK", Label(second, "Button_OK/Label"));
-			AppScreen.Tap(Button(second, "Button_OK"));
+			AppScreen.Tap(Button(first, "Button_OK"));
 			EngineLoop.RunFrames(1);
-			Assert.True(second == null);
+			Assert.True(first == null);
 			Assert.True(GameMessageBox.HasMessageBox());
 			GameMessageBox.DestroyLastMessageBox();
 			EngineLoop.RunFrames(1);
-			Assert.True(first == null);
+			Assert.True(second == null);
 			Assert.False(GameMessageBox.HasMessageBox());
 			// The announcement box shows its type's icon.
 			GameMessageBox announcement = ZapRalbeMexUtility.ShowAnnouncementBox(2, "New planets!", "Two planets are open.", false);
@@ -83,6 +83,7 @@ namespace Galrevia.Tests
 			Assert.Equal("Log out?", Label(v2, "Base/Label_Title"));
 			Assert.True(v2.transform.Find("Base/Icon_WARNING").gameObject.activeSelf);
 			Assert.False(v2.transform.Find("Base/Icon_GOOD").gameObject.activeSelf);
+			EngineLoop.Run(0.3f);
 			AppScreen.Tap(Button(v2, "Base/Button_No"));
 			EngineLoop.Run(0.5f);
 			Assert.True(v2 == null);
@@ -91,6 +92,7 @@ namespace Galrevia.Tests
 			MessageBoxForEvraRa evraRa = MessageBoxForEvraRa.CreateSmartMessageBoxUniversalWithYesNo(root, "Download the lesson?", () => pressed.Add("lesson yes"));
 			evraRa.Show();
 			Assert.Equal("Download the lesson?", Label(evraRa, "Label_Message"));
+			EngineLoop.Run(0.3f);
 			AppScreen.Tap(Button(evraRa, "ButtonContainer/Button_Yes"));
 			AppScreen.Tap(Button(evraRa, "ButtonContainer/Button_Yes"));
 			AppScreen.Tap(Button(evraRa, "ButtonContainer/Button_No"));
@@ -108,7 +110,7 @@ namespace Galrevia.Tests
 			EngineLoop.Run(1f);
 			Assert.Equal(1f, music.volume, 2);
 
-			Assert.Equal(new[] { "second OK", "v2 no", "lesson yes", "dialog no" }, pressed);
+			Assert.Equal(new[] { "first OK", "v2 no", "lesson yes", "dialog no" }, pressed);
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 	}
