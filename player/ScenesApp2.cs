@@ -185,15 +185,20 @@ namespace Galrevia.Player
 
 		/// <summary>
 		/// The spaceship's four floors, each with four gift boxes over four item groups of four items, and the shop's
-		/// sixteen slots, the items of a floor; its back button, and the intro panel in front that a tap closes.
+		/// sixteen slots, the items of a floor; its back button at the upper left, and the intro panel in front, drawn over the
+		/// whole screen, that a tap closes.
 		/// </summary>
 		static void SpaceshipFloors(Spaceship spaceship)
 		{
-			((UIButton)FindField(typeof(Spaceship), "backButton").GetValue(spaceship)).onClick.Add(new EventDelegate(spaceship, nameof(Spaceship.ClickToClose)));
+			TappedAt(((UIButton)FindField(typeof(Spaceship), "backButton").GetValue(spaceship)).gameObject, new Vector3(-750f, 420f, 0f), spaceship, nameof(Spaceship.ClickToClose));
 			MonoBehaviour intro = (MonoBehaviour)Create(typeof(SpaceshipIntroduction), "Panel_Introduction", spaceship.transform.parent, new List<Component> { spaceship });
 			intro.gameObject.AddComponent<UIPanel>();
 			intro.gameObject.AddComponent<BoxCollider>();
 			intro.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(intro, nameof(SpaceshipIntroduction.ClickToClose)));
+			UIWidget cover = intro.gameObject.AddComponent<UIWidget>();
+			cover.SetDimensions(1920, 1080);
+			cover.autoResizeBoxCollider = true;
+			cover.ResizeCollider();
 			List<SpaceshipFloor> floors = (List<SpaceshipFloor>)FindField(typeof(Spaceship), "floorList").GetValue(spaceship);
 			for (int f = 1; f <= 4; f++)
 			{
