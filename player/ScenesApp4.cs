@@ -14,8 +14,9 @@ namespace Galrevia.Player
 	public static partial class SceneBuilder
 	{
 		static readonly bool ScenesApp4 =
-			// The credits button, and the cancel button on the credits panel; the labels' tween scrolls them up from their
-			// start below the view to as far above it over the 30 s the panel shows.
+			// The credits button below the screen's middle, and the cancel button at the credits panel's upper right, each
+			// drawn at a button's size; the labels' tween scrolls them up from their start below the view to as far above it
+			// over the 30 s the panel shows.
 			AddScene(typeof(CreditsScript), screen =>
 			{
 				CreditsScript credits = (CreditsScript)screen;
@@ -23,8 +24,8 @@ namespace Galrevia.Player
 				scroll.from = new Vector3(0f, -2300f, 0f);
 				scroll.to = new Vector3(0f, 2300f, 0f);
 				scroll.duration = 30f;
-				Tapped(credits.creditsButtonObject, credits, nameof(CreditsScript.OnClickCreditsButton));
-				Tapped(Child("CancelButton", credits.creditsPanel.transform).gameObject, credits, nameof(CreditsScript.OnClickCancelButton));
+				TappedAt(credits.creditsButtonObject, new Vector3(0f, -300f, 0f), credits, nameof(CreditsScript.OnClickCreditsButton));
+				TappedAt(Child("CancelButton", credits.creditsPanel.transform).gameObject, new Vector3(700f, 400f, 0f), credits, nameof(CreditsScript.OnClickCancelButton));
 			})
 			&& AddScene(typeof(CustomizeMathlingScript), Wardrobe)
 			// Three mock sign-in panels, the first shown; the loading animation shows when the game loads. The first panel's
@@ -44,11 +45,12 @@ namespace Galrevia.Player
 			&& AddScene(typeof(IntroManager), screen => Intro((IntroManager)screen))
 			// The prototypes' intro story goes on to the prototype games' menu.
 			&& AddScene(typeof(PrototypeIntroScript), intro => ((PrototypeIntroScript)intro).nextSceneString = "protoNavigation")
-			// A button for each game the menu loads, named as its handler.
+			// A button for each game the menu loads, named as its handler, drawn at a button's size in rows of four.
 			&& AddScene(typeof(ProtoNavigate), menu =>
 			{
-				foreach (MethodInfo game in typeof(ProtoNavigate).GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
-					Tapped(Child(game.Name, menu.transform).gameObject, (MonoBehaviour)menu, game.Name);
+				MethodInfo[] games = typeof(ProtoNavigate).GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly);
+				for (int i = 0; i < games.Length; i++)
+					TappedAt(Child(games[i].Name, menu.transform).gameObject, new Vector3(-600f + i % 4 * 400f, 420f - i / 4 * 140f, 0f), (MonoBehaviour)menu, games[i].Name);
 			})
 			&& AddScene(typeof(DailyMissionv2), mission => MissionPlanets(mission, mission.transform))
 			// Its planet chain moves only when the panel plays it.
@@ -186,9 +188,10 @@ namespace Galrevia.Player
 		}
 
 		/// <summary>
-		/// The intro slides, the whole of their scene (closing removes it): three pages on the movable panel, the box a drag
-		/// moves (its drag start and end told to it), the skip button on the close label, arrows to the next and the
-		/// previous page, and on the last page the button going on to the login.
+		/// The intro slides, the whole of their scene (closing removes it): three pages side by side a page's width apart on
+		/// the movable panel, the box a drag moves (its drag start and end told to it), the skip button on the close label,
+		/// arrows to the next and the previous page at the screen's right and left, and on the last page the button going on
+		/// to the login below its middle; the arrows and that button drawn at a button's size.
 		/// </summary>
 		static void Intro(IntroManager intro)
 		{
@@ -196,8 +199,8 @@ namespace Galrevia.Player
 			intro.panelIntroPanelRoot = intro.gameObject;
 			intro.sceneNameNext = GameSetting.SCENE_OF_PLAYER_LOGIN;
 			for (int i = 0; i < intro.numberOfPages; i++)
-				Child("Page" + i, intro.panelMovable.transform);
-			Tapped(Child("StartButton", intro.panelMovable.transform.GetChild(intro.numberOfPages - 1)).gameObject, intro, nameof(IntroManager.GoToNextScene));
+				Child("Page" + i, intro.panelMovable.transform).localPosition = new Vector3(i * intro.pageWidth, 0f, 0f);
+			TappedAt(Child("StartButton", intro.panelMovable.transform.GetChild(intro.numberOfPages - 1)).gameObject, new Vector3(0f, -300f, 0f), intro, nameof(IntroManager.GoToNextScene));
 			Tapped(intro.labelCloseButton.gameObject, intro, nameof(IntroManager.ClosePanel));
 			GameObject box = intro.draggableBox.gameObject;
 			box.AddComponent<BoxCollider>();
@@ -205,11 +208,11 @@ namespace Galrevia.Player
 			UIEventTrigger drag = box.AddComponent<UIEventTrigger>();
 			drag.onDragStart.Add(new EventDelegate(intro.draggableBox, nameof(DraggableBox.IsDraggingOn)));
 			drag.onDragEnd.Add(new EventDelegate(intro.draggableBox, nameof(DraggableBox.IsDraggingOff)));
-			foreach ((string name, CurrentPageScaleAdjust.InteractType kind, int page) in new[] { ("Next", CurrentPageScaleAdjust.InteractType.moveToNextPage, intro.numberOfPages - 1),
-				("Previous", CurrentPageScaleAdjust.InteractType.moveToPreviousPage, 0) })
+			foreach ((string name, CurrentPageScaleAdjust.InteractType kind, int page, float x) in new[] { ("Next", CurrentPageScaleAdjust.InteractType.moveToNextPage, intro.numberOfPages - 1, 750f),
+				("Previous", CurrentPageScaleAdjust.InteractType.moveToPreviousPage, 0, -750f) })
 			{
 				CurrentPageScaleAdjust arrow = (CurrentPageScaleAdjust)Create(typeof(CurrentPageScaleAdjust), name, intro.transform, new List<Component> { intro }, "buttonType", kind, "pageNumber", page);
-				Tapped(arrow.gameObject, arrow, nameof(CurrentPageScaleAdjust.TappedOn));
+				TappedAt(arrow.gameObject, new Vector3(x, 0f, 0f), arrow, nameof(CurrentPageScaleAdjust.TappedOn));
 			}
 		}
 
