@@ -386,10 +386,17 @@ namespace Galrevia.Player
 				daily.tick.Add(Child("Tick" + day, daily.transform).gameObject.AddComponent<TweenScale>());
 			}
 			daily.todayenergybooster.AddComponent<UI2DSprite>();
-			// A tap anywhere on the panel (its tap collider's button) opens the chest and hides the tap-anywhere label.
+			// A tap anywhere on the panel (its tap collider's button on the main panel, drawn over the whole screen in front of
+			// the hub's, its panel's depth above theirs) opens the chest and hides the tap-anywhere label.
+			(daily.GetComponent<UIPanel>() ?? daily.gameObject.AddComponent<UIPanel>()).depth = 10;
+			daily.tapcoll.transform.SetParent(daily.mainpanel.transform, false);
 			EventDelegate open = new EventDelegate(daily, nameof(DailyLoginRewardSystem.openchest));
 			open.parameters[0].value = Child("Label_TapAnywhere", daily.tapcoll.transform).gameObject;
 			daily.tapcoll.gameObject.AddComponent<UIButton>().onClick.Add(open);
+			UIWidget anywhere = daily.tapcoll.gameObject.AddComponent<UIWidget>();
+			anywhere.SetDimensions(1920, 1080);
+			anywhere.autoResizeBoxCollider = true;
+			anywhere.ResizeCollider();
 		}
 
 		/// <summary>The spaceship's four floors in the hub, each a building and a gift box over the sixteen items the server numbers on it.</summary>
