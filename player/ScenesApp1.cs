@@ -36,9 +36,16 @@ namespace Galrevia.Player
 			{
 				ProfileLogin screen = (ProfileLogin)component;
 				Pages(screen, "ParentEmail", "Name", "AgeGrade", "Country");
-				// The profile tiles are cloned into the scroll view from the tile prefab, a button.
+				// The profile tiles are cloned into the scroll view from the tile prefab, a button drawn at a tile's size (the code
+				// stands them 400 apart), its collider that size.
 				Need((GameObject)FindField(typeof(ProfileLogin), "ProfileScrollView").GetValue(screen), typeof(UIScrollView));
-				Add(Prefab(screen, "ProfilePrefab").gameObject, typeof(UIButton));
+				GameObject tile = Prefab(screen, "ProfilePrefab").gameObject;
+				Add(tile, typeof(UIButton));
+				if (tile.GetComponent<Collider>() == null)
+					tile.AddComponent<BoxCollider>();
+				UIWidget drawn = tile.GetComponent<UIWidget>() ?? tile.AddComponent<UISprite>();
+				drawn.autoResizeBoxCollider = true;
+				drawn.SetDimensions(600, 300);
 				// The language panel's back button follows its anchor.
 				GameObject back = (GameObject)FindField(typeof(ProfileLogin), "BtnLanguageBack").GetValue(screen);
 				AnchorFollower follower = back.GetComponent<AnchorFollower>() ?? back.AddComponent<AnchorFollower>();
