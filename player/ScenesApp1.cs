@@ -32,6 +32,17 @@ namespace Galrevia.Player
 			})
 			// The sign-up pages, one a step.
 			&& AddScene(typeof(LoginManagerStudent), login => Pages(login, "ParentEmail", "Name", "AgeGrade", "Country"))
+			// The quick forms' sign-up and sign-in buttons (their code wires their taps) stand apart at the lower left and
+			// right, each drawn at a button's size, its collider that size.
+			&& AddScene(typeof(QuickDemoManager), quick =>
+			{
+				foreach ((string form, string name, float x) in new[] { ("signUpForm", "signUpButton", -400f), ("signInForm", "signInButton", 400f) })
+				{
+					GameObject button = Get<UIButton>(Get<Component>(quick, form), name).gameObject;
+					button.transform.localPosition = new Vector3(x, -380f, 0f);
+					DrawnTappable(button, 300, 120);
+				}
+			})
 			&& AddScene(typeof(ProfileLogin), component =>
 			{
 				ProfileLogin screen = (ProfileLogin)component;
@@ -41,11 +52,7 @@ namespace Galrevia.Player
 				Need((GameObject)FindField(typeof(ProfileLogin), "ProfileScrollView").GetValue(screen), typeof(UIScrollView));
 				GameObject tile = Prefab(screen, "ProfilePrefab").gameObject;
 				Add(tile, typeof(UIButton));
-				if (tile.GetComponent<Collider>() == null)
-					tile.AddComponent<BoxCollider>();
-				UIWidget drawn = tile.GetComponent<UIWidget>() ?? tile.AddComponent<UISprite>();
-				drawn.autoResizeBoxCollider = true;
-				drawn.SetDimensions(600, 300);
+				DrawnTappable(tile, 600, 300);
 				// The language panel's back button follows its anchor.
 				GameObject back = (GameObject)FindField(typeof(ProfileLogin), "BtnLanguageBack").GetValue(screen);
 				AnchorFollower follower = back.GetComponent<AnchorFollower>() ?? back.AddComponent<AnchorFollower>();
@@ -244,6 +251,16 @@ namespace Galrevia.Player
 			prefabs.gameObject.SetActive(false);
 			prefab.transform.SetParent(prefabs, false);
 			return prefab;
+		}
+
+		/// <summary>A part a user taps, drawn at the size given, its collider that size (as NGUI fits a widget's).</summary>
+		static void DrawnTappable(GameObject part, int width, int height)
+		{
+			if (part.GetComponent<Collider>() == null)
+				part.AddComponent<BoxCollider>();
+			UIWidget drawn = part.GetComponent<UIWidget>() ?? part.AddComponent<UISprite>();
+			drawn.autoResizeBoxCollider = true;
+			drawn.SetDimensions(width, height);
 		}
 
 		/// <summary>A PIN keypad: the keys Key, Key (1) ... Key (8), which the demo logins read by name.</summary>
