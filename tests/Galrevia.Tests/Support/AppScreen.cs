@@ -2,12 +2,18 @@ using UnityEngine;
 
 namespace Galrevia.Tests.Support
 {
-	/// <summary>What the app's screens share in a test: a button's onClick, the general message panel's and message boxes' text.</summary>
+	/// <summary>What the app's screens share in a test: a tap on a button, the general message panel's and message boxes' text.</summary>
 	public static class AppScreen
 	{
+		/// <summary>Taps the button where it is drawn on the screen, at a user's aim off its centre (GameScene.Tap: NGUI's ray
+		/// there picks what it meets); the tap must meet the button.</summary>
 		public static void Tap(UIButton button)
 		{
-			EventDelegate.Execute(button.onClick);
+			Vector3 at = UICamera.mainCamera.WorldToScreenPoint(button.transform.position) + (Vector3)GameScene.OffCentre;
+			Xunit.Assert.True(at.x >= 0f && at.y >= 0f && at.x <= Screen.width && at.y <= Screen.height, button.name + " is drawn at " + at);
+			GameScene.Tap(button.gameObject, off: GameScene.OffCentre);
+			GameObject met = UICamera.hoveredObject;
+			Xunit.Assert.True(met == button.gameObject, "The tap on " + button.name + " met " + (met != null ? met.name : "nothing"));
 		}
 
 		public static string Title(PanelGeneralMessageScript panel)
