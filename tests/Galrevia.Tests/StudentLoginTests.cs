@@ -252,8 +252,10 @@ namespace Galrevia.Tests
 			Assert.Equal(new[] { false, true, false, false }, kids.sandygeorgetimmylist.Select(p => p.activeSelf));
 			Assert.Equal(0f, kids.sandygeorgetimmylist[1].transform.localPosition.y);
 			Assert.Equal(0, EngineLoop.ExceptionCount);
-			// The login mode is the process's own: the next test starts as a new launch, with none chosen.
+			// The login mode is the process's own: the next test starts as a new launch, with none chosen; and the saved
+			// profiles the device's: it starts with none saved (their tiles would stand over the login scene's other screens).
 			UserProfileManager.SetCurrentPlayerLoginMode(UserProfileManager.PlayerLoginMode.Invalid);
+			System.IO.File.Delete(savedProfiles);
 		}
 	}
 }
