@@ -185,15 +185,20 @@ namespace Galrevia.Player
 
 		/// <summary>
 		/// The spaceship's four floors, each with four gift boxes over four item groups of four items, and the shop's
-		/// sixteen slots, the items of a floor; its back button, and the intro panel in front that a tap closes.
+		/// sixteen slots, the items of a floor; its back button at the upper left, and the intro panel in front, drawn over the
+		/// whole screen, that a tap closes.
 		/// </summary>
 		static void SpaceshipFloors(Spaceship spaceship)
 		{
-			((UIButton)FindField(typeof(Spaceship), "backButton").GetValue(spaceship)).onClick.Add(new EventDelegate(spaceship, nameof(Spaceship.ClickToClose)));
+			TappedAt(((UIButton)FindField(typeof(Spaceship), "backButton").GetValue(spaceship)).gameObject, new Vector3(-750f, 420f, 0f), spaceship, nameof(Spaceship.ClickToClose));
 			MonoBehaviour intro = (MonoBehaviour)Create(typeof(SpaceshipIntroduction), "Panel_Introduction", spaceship.transform.parent, new List<Component> { spaceship });
 			intro.gameObject.AddComponent<UIPanel>();
 			intro.gameObject.AddComponent<BoxCollider>();
 			intro.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(intro, nameof(SpaceshipIntroduction.ClickToClose)));
+			UIWidget cover = intro.gameObject.AddComponent<UIWidget>();
+			cover.SetDimensions(1920, 1080);
+			cover.autoResizeBoxCollider = true;
+			cover.ResizeCollider();
 			List<SpaceshipFloor> floors = (List<SpaceshipFloor>)FindField(typeof(Spaceship), "floorList").GetValue(spaceship);
 			for (int f = 1; f <= 4; f++)
 			{
@@ -381,10 +386,17 @@ namespace Galrevia.Player
 				daily.tick.Add(Child("Tick" + day, daily.transform).gameObject.AddComponent<TweenScale>());
 			}
 			daily.todayenergybooster.AddComponent<UI2DSprite>();
-			// A tap anywhere on the panel (its tap collider's button) opens the chest and hides the tap-anywhere label.
+			// A tap anywhere on the panel (its tap collider's button on the main panel, drawn over the whole screen in front of
+			// the hub's, its panel's depth above theirs) opens the chest and hides the tap-anywhere label.
+			(daily.GetComponent<UIPanel>() ?? daily.gameObject.AddComponent<UIPanel>()).depth = 10;
+			daily.tapcoll.transform.SetParent(daily.mainpanel.transform, false);
 			EventDelegate open = new EventDelegate(daily, nameof(DailyLoginRewardSystem.openchest));
 			open.parameters[0].value = Child("Label_TapAnywhere", daily.tapcoll.transform).gameObject;
 			daily.tapcoll.gameObject.AddComponent<UIButton>().onClick.Add(open);
+			UIWidget anywhere = daily.tapcoll.gameObject.AddComponent<UIWidget>();
+			anywhere.SetDimensions(1920, 1080);
+			anywhere.autoResizeBoxCollider = true;
+			anywhere.ResizeCollider();
 		}
 
 		/// <summary>The spaceship's four floors in the hub, each a building and a gift box over the sixteen items the server numbers on it.</summary>
