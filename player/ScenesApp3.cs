@@ -181,9 +181,11 @@ namespace Galrevia.Player
 
 		/// <summary>
 		/// The multiplayer lobby: its sound first among its children, the avatar parts, its three buttons sliding in
-		/// (each with its collider) and its play button, sliding up from below the screen to above its foot, drawn at a
-		/// button's size and tapped to Connect; the leaderboard's dimmer and panel with ten rows of name, score and rank;
-		/// the panels it shows on an event hidden.
+		/// (each with its collider: back into the upper left, leaderboard and wardrobe above the foot's left and right, tapped
+		/// to quitmulti, Button_LeaderboardOpen and loadwardrobe) and its play button, sliding up from below the screen to
+		/// above its foot, tapped to Connect, each drawn at a button's size; the leaderboard's dimmer and panel with ten rows
+		/// of name, score and rank; the panels it shows on an event hidden, the no-leaderboard note with its close button
+		/// below its middle, tapped to closenoleaderboard.
 		/// </summary>
 		static void Lobby(Component screen)
 		{
@@ -192,11 +194,14 @@ namespace Galrevia.Player
 			sound.gameObject.AddComponent<AudioSource>();
 			sound.SetAsFirstSibling();
 			lobby.partsList = HubPartsList();
-			foreach (UIButton button in new[] { lobby.backbutton, lobby.leaderboardbutton, lobby.wardrobebutton })
+			foreach ((UIButton button, Vector3 place, string handler) in new[] { (lobby.backbutton, new Vector3(-750f, 420f, 0f), nameof(Hub_Multiplayer.quitmulti)),
+				(lobby.leaderboardbutton, new Vector3(-600f, -380f, 0f), nameof(Hub_Multiplayer.Button_LeaderboardOpen)), (lobby.wardrobebutton, new Vector3(600f, -380f, 0f), nameof(Hub_Multiplayer.loadwardrobe)) })
 			{
 				button.transform.SetParent(lobby.button_Parent, false);
 				button.gameObject.AddComponent<BoxCollider2D>();
-				button.gameObject.AddComponent<TweenPosition>();
+				TweenPosition slid = button.gameObject.AddComponent<TweenPosition>();
+				(slid.from, slid.to, slid.enabled) = (place + new Vector3(0f, place.y > 0f ? 300f : -300f, 0f), place, false);
+				TappedAt(button.gameObject, place, lobby, handler);
 			}
 			GameObject play = Child("PlayButton", lobby.button_Parent).gameObject;
 			play.AddComponent<BoxCollider2D>();
@@ -215,6 +220,7 @@ namespace Galrevia.Player
 				lobby.leaderboardscore.Add(Child("Score", row).gameObject.AddComponent<UILabel>());
 				lobby.leaderboardrank.Add(Child("Rank", row).gameObject.AddComponent<UILabel>());
 			}
+			TappedAt(Child("CloseButton", lobby.noleaderboard.transform).gameObject, new Vector3(0f, -200f, 0f), lobby, nameof(Hub_Multiplayer.closenoleaderboard));
 			foreach (GameObject shown in new[] { lobby.failgetapipanel, lobby.noleaderboard, lobby.findplayerloading, lobby.loadingscreenship })
 				shown.SetActive(false);
 		}

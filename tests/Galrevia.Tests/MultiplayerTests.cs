@@ -25,11 +25,12 @@ namespace Galrevia.Tests
 				Assert.True(lobby.lobbymathling.gameObject.activeSelf);
 				Assert.True(lobby.backbutton.enabled && lobby.leaderboardbutton.enabled && lobby.wardrobebutton.enabled);
 				// No board until ten students fill its rows: the leaderboard button tells so; the back button leaves.
-				lobby.Button_LeaderboardOpen();
+				GameScene.Tap(lobby.leaderboardbutton.gameObject, off: GameScene.OffCentre);
 				EngineLoop.Run(1f);
 				Assert.True(lobby.noleaderboard.activeSelf);
-				lobby.closenoleaderboard();
-				lobby.quitmulti();
+				GameScene.Tap(lobby.noleaderboard.transform.Find("CloseButton").gameObject, off: GameScene.OffCentre);
+				Assert.False(lobby.noleaderboard.activeSelf);
+				GameScene.Tap(lobby.backbutton.gameObject, off: GameScene.OffCentre);
 				EngineLoop.Run(2f);
 				Assert.Equal("Hub", loaded);
 				Assert.Equal(0, EngineLoop.ExceptionCount);
