@@ -52,7 +52,9 @@ namespace Galrevia.Player
 			&& AddScene(typeof(AnimatedLessonMenuScript), LessonMenu)
 			// The newer lesson player: the lesson's animator has a controller whose state (named as the player names it)
 			// plays the lesson's clip (art: a blank placeholder, 2 s long) at the speed the player sets; the notifier that
-			// the player's end event calls sits on the animator's object.
+			// the player's end event calls sits on the animator's object. Its pause and play buttons (one shown at a time) stand
+			// at the screen's foot, the fast-forward button right of them, each drawn at a button's size and tapped to Pause,
+			// Play and FastForward.
 			&& AddScene(typeof(AnimatedLessonPlayerManager), manager =>
 			{
 				Animator animator = (Animator)FindField(typeof(AnimatedLessonPlayerManager), "animator").GetValue(manager);
@@ -61,6 +63,9 @@ namespace Galrevia.Player
 				AnimationClip clip = new AnimationClip((string)FindField(typeof(AnimatedLessonPlayer), "animatedState").GetValue(player), 2f);
 				FindField(typeof(AnimatedLessonPlayerManager), "animationClip").SetValue(manager, clip);
 				animator.runtimeAnimatorController = new RuntimeAnimatorController { name = "Lesson" }.State(clip, (string)FindField(typeof(AnimatedLessonPlayer), "ANIMATOR_SPEED").GetValue(player));
+				foreach ((string button, float x, string handler) in new[] { ("pauseButton", 0f, nameof(AnimatedLessonPlayer.Pause)), ("playButton", 0f, nameof(AnimatedLessonPlayer.Play)),
+					("fastForwardReleaseButton", 300f, nameof(AnimatedLessonPlayer.FastForward)) })
+					TappedAt((GameObject)FindField(typeof(AnimatedLessonPlayer), button).GetValue(player), new Vector3(x, -420f, 0f), player, handler);
 			})
 			// Outside a game's frame (where the game's own speakers are listed): a robot whose intro says hello and bye.
 			&& AddScene(typeof(VoiceOverAssetBundleManager), manager =>

@@ -80,14 +80,14 @@ namespace Galrevia.Tests
 			string loaded = null;
 			UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
 			EngineLoop.Run(1f);
-			player.Pause();
+			GameScene.Tap(Scene.Get<GameObject>(player, "pauseButton"), off: GameScene.OffCentre);
 			EngineLoop.Run(5f);
 			Assert.Null(loaded);
-			player.Play();
+			GameScene.Tap(Scene.Get<GameObject>(player, "playButton"), off: GameScene.OffCentre);
 			EngineLoop.Run(0.5f);
 			Assert.Null(loaded);
 			// Half a second of the 2 s lesson is left: at twice the speed it reaches its last frame (which pauses it) in a quarter.
-			player.FastForward();
+			GameScene.Tap(Scene.Get<GameObject>(player, "fastForwardReleaseButton"), off: GameScene.OffCentre);
 			EngineLoop.Run(0.3f);
 			Assert.Equal(0f, player.CurrentSpeed);
 			EngineLoop.Run(4f);
