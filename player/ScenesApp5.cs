@@ -71,7 +71,9 @@ namespace Galrevia.Player
 				TappedAt(page.noButton, new Vector3(250f, -200f, 0f), page, nameof(ResultPage_Prototype_YN.OnClickNoButton));
 			})
 			// The Question Solver's system menu: the ship, held, flies up to the planet above it; the planet's message enters
-			// its level, the Question Solver's map.
+			// its level, the Question Solver's map. The camera that follows the ship is the UI camera, which the press is cast
+			// through; the ship is drawn 200 by 200 on its collider, the message at a button's size where the camera comes to
+			// rest above the planet.
 			&& AddScene(typeof(SystemMenu_QuestionSolver), component =>
 			{
 				SystemMenu_QuestionSolver menu = (SystemMenu_QuestionSolver)component;
@@ -83,10 +85,16 @@ namespace Galrevia.Player
 				menu.planet.planetInfoHeader = "Planet Balance";
 				menu.planet.planetInfoBody = "Solve for the missing weight.";
 				menu.planet.planetSceneName = "QuestionSolver_Navigation";
+				UnityEngine.Object.DestroyImmediate(menu.ui_Camera);
+				menu.ui_Camera = UICamera.mainCamera.gameObject;
+				UIWidget drawn = menu.playerShip.GetComponent<UIWidget>() ?? menu.playerShip.AddComponent<UISprite>();
+				drawn.SetDimensions(200, 200);
+				drawn.autoResizeBoxCollider = true;
+				drawn.ResizeCollider();
 				UIEventTrigger ship = menu.playerShip.AddComponent<UIEventTrigger>();
 				ship.onPress.Add(new EventDelegate(menu, nameof(SystemMenu_QuestionSolver.movingShip)));
 				ship.onRelease.Add(new EventDelegate(menu, nameof(SystemMenu_QuestionSolver.stopShip)));
-				Tapped(menu.planetMessage, menu, nameof(SystemMenu_QuestionSolver.EnterSelectedPlanet));
+				TappedAt(menu.planetMessage, new Vector3(0f, 522f, 0f), menu, nameof(SystemMenu_QuestionSolver.EnterSelectedPlanet));
 			})
 			// The Question Solver's map: its lesson, its game and the lesson after, then a stop still to come.
 			&& AddScene(typeof(Navigator_QuestionSolver), map => QuestMap((MonoBehaviour)map, "QuestionSolver_Lesson1", "P209_QuestionSolver", "QuestionSolver_Lesson2", ""))

@@ -99,18 +99,17 @@ namespace Galrevia.Tests
 		{
 			Scene.Fresh();
 			SystemMenu_QuestionSolver menu = Open<SystemMenu_QuestionSolver>(out System.Func<string> loaded);
-			EngineLoop.RunFrames(1);
+			// The camera comes down to the ship, which it then follows; the ship is held where it is drawn.
+			EngineLoop.Run(2f);
 			// Let go too soon, the ship stops short of the planet.
-			UICamera.Notify(menu.playerShip, "OnPress", true);
-			EngineLoop.Run(0.5f);
-			UICamera.Notify(menu.playerShip, "OnPress", false);
+			GameScene.Tap(menu.playerShip, 0.5f, GameScene.OffCentre);
 			float stopped = menu.playerShip.transform.localPosition.y;
+			Assert.True(stopped > -1700f);
 			EngineLoop.Run(1f);
 			Assert.Equal(stopped, menu.playerShip.transform.localPosition.y);
 			Assert.False(menu.planetMessage.activeSelf);
 
-			UICamera.Notify(menu.playerShip, "OnPress", true);
-			EngineLoop.Run(3f);
+			GameScene.Tap(menu.playerShip, 3f, GameScene.OffCentre);
 			Assert.True(menu.planetMessage.activeSelf);
 			Assert.Equal(menu.planet.planetInfoHeader, menu.planetLabelHeader.text);
 			Tap(menu.planetMessage);
