@@ -181,6 +181,15 @@ namespace Galrevia.Player
 				button.gameObject.AddComponent<UI2DSprite>();
 				button.gameObject.AddComponent<BoxCollider2D>();
 			}
+			// The portal button and the fast-travel panel stay on the screen as the camera follows the mathling: the portal in
+			// its lower left, over the walk area, tapped to FastTravel_Open with itself; the panel's close button in its upper
+			// right, tapped to FastTravel_Close.
+			travel.portalButton.transform.SetParent(hub.sceneCamera, false);
+			TappedAt(travel.portalButton, new Vector3(-750f, -400f, 0f), travel, nameof(Hub_FastTravel.FastTravel_Open));
+			travel.portalButton.GetComponent<UIButton>().onClick[0].parameters[0].value = travel.portalButton;
+			travel.portalButton.GetComponent<UIWidget>().depth = 10;
+			travel.fastTravel.transform.SetParent(hub.sceneCamera, false);
+			TappedAt(Child("CloseButton", travel.fastTravel.transform).gameObject, new Vector3(750f, 400f, 0f), travel, nameof(Hub_FastTravel.FastTravel_Close));
 		}
 
 		/// <summary>

@@ -201,13 +201,14 @@ namespace Galrevia.Tests
 
 				// Fast travel: the floors the server keeps locked are greyed and cannot be tapped.
 				Hub_FastTravel travel = HubScene.Part<Hub_FastTravel>();
-				travel.FastTravel_Open(travel.portalButton);
+				GameScene.Tap(travel.portalButton, off: GameScene.OffCentre);
 				EngineLoop.Run(2f);
 				Assert.True(travel.fastTravel.activeSelf);
 				Assert.Equal(Color.grey, travel.button_RewardSystem1.GetComponent<UI2DSprite>().color);
 				Assert.False(travel.button_RewardSystem1.GetComponent<BoxCollider2D>().enabled);
-				travel.FastTravel_Close();
+				GameScene.Tap(travel.fastTravel.transform.Find("CloseButton").gameObject, off: GameScene.OffCentre);
 				EngineLoop.Run(2f);
+				Assert.False(travel.fastTravel.activeSelf);
 
 				// Join a class: an empty code is asked for, a class code joins the class on the server.
 				Hub_JoinClass joinClass = HubScene.Part<Hub_JoinClass>();
