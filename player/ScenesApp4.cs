@@ -214,8 +214,8 @@ namespace Galrevia.Player
 		}
 
 		/// <summary>
-		/// The carousel: four planets on it (each with its sprite, a tap on it picks it), and the area a drag moves, its
-		/// press and release told to the carousel.
+		/// The carousel: four planets on it (each with its sprite, a tap on it picks it), and the area a drag moves, drawn
+		/// 1600 by 240 across the screen below the planets on its collider, its press and release told to the carousel.
 		/// </summary>
 		static void Carousel(Component screen)
 		{
@@ -232,6 +232,11 @@ namespace Galrevia.Player
 			}
 			GameObject area = carousel.objectDraggableArea;
 			area.AddComponent<BoxCollider>();
+			area.transform.localPosition = new Vector3(0f, -380f, 0f);
+			UIWidget drawn = area.AddComponent<UIWidget>();
+			drawn.SetDimensions(1600, 240);
+			drawn.autoResizeBoxCollider = true;
+			drawn.ResizeCollider();
 			area.AddComponent<UIDragObject>();
 			UIEventTrigger press = area.AddComponent<UIEventTrigger>();
 			press.onPress.Add(new EventDelegate(carousel, nameof(PlanetController.onPressTrue)));

@@ -248,6 +248,14 @@ namespace Galrevia.Tests
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
+		/// <summary>NGUI's drag of the carousel's area, pressed where it is drawn, across by the screen pixels given, then a
+		/// frame for its snap back.</summary>
+		static void Swipe(PlanetController carousel, float dx)
+		{
+			GameScene.DragThrough(carousel.objectDraggableArea, carousel.objectDraggableArea, 0f, new Vector2(dx, 0f));
+			EngineLoop.RunFrames(2);
+		}
+
 		[Fact]
 		public void TheCarouselPicksATappedPlanetAndTheNextOnALongDragWrappingRoundButNotOnAShortOne()
 		{
@@ -257,14 +265,15 @@ namespace Galrevia.Tests
 			UICamera.Notify(carousel.objectPlanetList[2].gameObject, "OnClick", null);
 			Assert.Equal(2, PlanetController.currentSelectedPlanetID);
 			Assert.Equal(112, PlanetController.planetTouchedID);
-			AppScreen.Drag(carousel.objectDraggableArea, -300f);
+			GameScene.AssertPressable(carousel.objectDraggableArea);
+			Swipe(carousel, -300f);
 			Assert.Equal(3, PlanetController.currentSelectedPlanetID);
 			Assert.Equal(85f, carousel.planetCameraPivot.transform.eulerAngles.y, 1);
-			AppScreen.Drag(carousel.objectDraggableArea, -100f);
+			Swipe(carousel, -100f);
 			Assert.Equal(3, PlanetController.currentSelectedPlanetID);
-			AppScreen.Drag(carousel.objectDraggableArea, -300f);
+			Swipe(carousel, -300f);
 			Assert.Equal(0, PlanetController.currentSelectedPlanetID);
-			AppScreen.Drag(carousel.objectDraggableArea, 300f);
+			Swipe(carousel, 300f);
 			Assert.Equal(3, PlanetController.currentSelectedPlanetID);
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
