@@ -67,10 +67,17 @@ namespace Galrevia.Player
 				Keypad(kids.transform);
 				kids.successpanel.SetActive(false);
 			})
+			// The parent login: its sign-in and sign-up buttons apart below its middle, tapped to submitLoginParent and
+			// clickedSignUp; the sign-up panel, shown on a click, its pages in a row (PagesInRow).
 			&& AddScene(typeof(LoginManagerParent), login =>
 			{
 				Pages(login, "Country", "Name", "Email", "Password");
 				ForgotPassword(login);
+				Transform panel = ((GameObject)FindField(typeof(LoginManagerParent), "panelParentLogin").GetValue(login)).transform;
+				TappedAt(Child("SignInButton", panel).gameObject, new Vector3(-250f, -200f, 0f), (MonoBehaviour)login, nameof(LoginManagerParent.submitLoginParent));
+				TappedAt(Child("SignUpButton", panel).gameObject, new Vector3(250f, -200f, 0f), (MonoBehaviour)login, nameof(LoginManagerParent.clickedSignUp));
+				PagesInRow(login, (GameObject)FindField(typeof(LoginManagerParent), "panelSignUpForParent").GetValue(login), nameof(LoginManagerParent.clickedSubmitCountry),
+					nameof(LoginManagerParent.clickedSubmitName), nameof(LoginManagerParent.clickedSubmitEmail), nameof(LoginManagerParent.clickedSubmitPassword));
 			})
 			&& AddScene(typeof(ParentManager), login =>
 			{
@@ -204,6 +211,28 @@ namespace Galrevia.Player
 			foreach (string name in names)
 				pages.Add(Child(name, screen.transform).gameObject);
 			FindField(screen.GetType(), "pages").SetValue(screen, pages.ToArray());
+		}
+
+		/// <summary>
+		/// The sign-up panel (hidden until shown) holds the screen's sign-up pages in a row 1920 apart, in the grid its code
+		/// centres (gridAsCenter) in a scroll view that NGUI springs to the page centred, so each page shows on the screen in
+		/// turn; each page's submit button, below its middle, is tapped to the screen's handler given, in the pages' order.
+		/// </summary>
+		static void PagesInRow(Component screen, GameObject panel, params string[] submits)
+		{
+			GameObject view = Child("ScrollView", panel.transform).gameObject;
+			view.AddComponent<UIPanel>();
+			view.AddComponent<UIScrollView>();
+			Transform grid = ((UICenterOnChild)FindField(screen.GetType(), "gridAsCenter").GetValue(screen)).transform;
+			grid.SetParent(view.transform, false);
+			GameObject[] pages = (GameObject[])FindField(screen.GetType(), "pages").GetValue(screen);
+			for (int i = 0; i < pages.Length; i++)
+			{
+				pages[i].transform.SetParent(grid, false);
+				pages[i].transform.localPosition = new Vector3(1920f * i, 0f, 0f);
+				TappedAt(Child("SubmitButton", pages[i].transform).gameObject, new Vector3(0f, -400f, 0f), (MonoBehaviour)screen, submits[i]);
+			}
+			panel.SetActive(false);
 		}
 
 		/// <summary>The pages whose UITweener the screen plays: they slide.</summary>

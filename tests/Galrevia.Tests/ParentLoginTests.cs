@@ -20,6 +20,18 @@ namespace Galrevia.Tests
 			Scene.Get<UILabel>(form, label).text = text;
 		}
 
+		static GameObject LoginPart(LoginManagerParent login, string button)
+		{
+			return Scene.Get<GameObject>(login, "panelParentLogin").transform.Find(button).gameObject;
+		}
+
+		/// <summary>Taps the submit button of the sign-up page given where it is drawn, once NGUI has centred the page.</summary>
+		static void Submit(LoginManagerParent login, int page)
+		{
+			EngineLoop.Run(1f);
+			GameScene.Tap(login.pages[page].transform.Find("SubmitButton").gameObject, off: GameScene.OffCentre);
+		}
+
 		[Fact]
 		public void ParentSignsUpPageByPageAndSignsInAndTheQuickFormsTheDemoWalkthroughAndThePlanetMenuSignUpPartsWork()
 		{
@@ -32,38 +44,39 @@ namespace Galrevia.Tests
 				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
 				EngineLoop.Run(0.2f);
 
-				// Sign-up, a page at a time; an email without a dot is refused on its page.
-				login.clickedSignUp();
+				// Sign-up, a page at a time, each page's submit tapped where it is drawn once the page is centred; an email
+				// without a dot is refused on its page.
+				GameScene.Tap(LoginPart(login, "SignUpButton"), off: GameScene.OffCentre);
 				Scene.Get<UILabel>(login, "lblDropDownCountry").text = "Malaysia";
-				login.clickedSubmitCountry();
+				Submit(login, 0);
 				Type(login, "inputParentName", "Mei Tan");
-				login.clickedSubmitName();
+				Submit(login, 1);
 				Type(login, "inputParentEmail", "mei@home");
-				login.clickedSubmitEmail();
+				Submit(login, 2);
 				Assert.Equal("Please provide a valid email address.", AppScreen.Message(message));
 				Type(login, "inputParentEmail", "mei@home.example");
-				login.clickedSubmitEmail();
+				Submit(login, 2);
 				Type(login, "inputParentPassword", "sunny42");
 				Type(login, "inputParentConfirmPassword", "sunny42");
-				login.clickedSubmitPassword();
+				Submit(login, 3);
 				EngineLoop.Run(1f);
 				Parent parent = Assert.Single(server.Store.Parents);
 				Assert.Equal(new[] { "Mei Tan", "mei@home.example", "sunny42", "Malaysia", "app", "parent" },
 					new[] { parent.Name, parent.Email, parent.Password, parent.Country, parent.RegisterFrom, parent.Role });
 				Assert.Equal("Your account is ready!", AppScreen.Title(message));
-				login.clickedSubmitPassword();
+				Submit(login, 3);
 				EngineLoop.Run(1f);
 				Assert.StartsWith("That email address has already been used.", AppScreen.Message(message));
 
 				// The login fields hold the new account; a wrong password is refused, the right one opens the portal.
 				Assert.Equal("mei@home.example", Scene.Get<UIInput>(login, "inputUsername_Parent").value);
 				Type(login, "inputPassword_Parent", "sunny24");
-				login.submitLoginParent();
+				GameScene.Tap(LoginPart(login, "SignInButton"), off: GameScene.OffCentre);
 				EngineLoop.Run(1f);
 				Assert.Equal("We can't find that email address in our records.", AppScreen.Message(message));
 				Assert.Null(loaded);
 				Type(login, "inputPassword_Parent", "sunny42");
-				login.submitLoginParent();
+				GameScene.Tap(LoginPart(login, "SignInButton"), off: GameScene.OffCentre);
 				EngineLoop.Run(1f);
 				Assert.Equal(parent.Id, PlayerPrefs.GetString("X-Parent-Id"));
 				Assert.Equal("ParentPortal", loaded);
