@@ -67,22 +67,23 @@ namespace Galrevia.Player
 				Keypad(kids.transform);
 				kids.successpanel.SetActive(false);
 			})
-			// The parent login: its sign-in and sign-up buttons apart below its middle, tapped to submitLoginParent and
-			// clickedSignUp; the sign-up panel, shown on a click, its pages in a row (PagesInRow).
+			// The parent login: its sign-in and sign-up buttons (LoginButtons); the sign-up panel, shown on a click, its pages
+			// in a row (PagesInRow).
 			&& AddScene(typeof(LoginManagerParent), login =>
 			{
 				Pages(login, "Country", "Name", "Email", "Password");
 				ForgotPassword(login);
-				Transform panel = ((GameObject)FindField(typeof(LoginManagerParent), "panelParentLogin").GetValue(login)).transform;
-				TappedAt(Child("SignInButton", panel).gameObject, new Vector3(-250f, -200f, 0f), (MonoBehaviour)login, nameof(LoginManagerParent.submitLoginParent));
-				TappedAt(Child("SignUpButton", panel).gameObject, new Vector3(250f, -200f, 0f), (MonoBehaviour)login, nameof(LoginManagerParent.clickedSignUp));
-				PagesInRow(login, (GameObject)FindField(typeof(LoginManagerParent), "panelSignUpForParent").GetValue(login), nameof(LoginManagerParent.clickedSubmitCountry),
-					nameof(LoginManagerParent.clickedSubmitName), nameof(LoginManagerParent.clickedSubmitEmail), nameof(LoginManagerParent.clickedSubmitPassword));
+				LoginButtons(login, nameof(LoginManagerParent.clickedSignUp));
+				PagesInRow(login, nameof(LoginManagerParent.clickedSubmitCountry), nameof(LoginManagerParent.clickedSubmitName), nameof(LoginManagerParent.clickedSubmitEmail),
+					nameof(LoginManagerParent.clickedSubmitPassword));
 			})
+			// The parent portal's login, as the parent login's, its sign-up button tapped to ParentSignUpOnOff.
 			&& AddScene(typeof(ParentManager), login =>
 			{
 				Pages(login, "Name", "Email");
 				ForgotPassword(login);
+				LoginButtons(login, nameof(ParentManager.ParentSignUpOnOff));
+				PagesInRow(login, nameof(ParentManager.clickedSubmitName), nameof(ParentManager.clickedSubmitEmail));
 			})
 			// The parents' and teachers' demo walkthrough: the pupils' tiles and the PIN keypad; each step's panel shows
 			// when reached, the welcome pages first.
@@ -143,10 +144,15 @@ namespace Galrevia.Player
 				((UILabel)FindField(typeof(NewParentPortalManager), "popupListGrade_Quick").GetValue(component)).text = "Grade";
 				((GameObject)FindField(typeof(NewParentPortalManager), "ParentAddProfile").GetValue(component)).AddComponent<UI2DSprite>();
 				Slides(component, "panelCreateProfilePage1", "panelCreateProfilePage2", "panelCreateProfilePage1_Quick", "panelCreateProfilePage2_Quick");
+				CreateProfilePages(component);
 				// Also where a card's scene finds it by its tag: it holds what its code looks up.
 				Furnish(component, false);
 			})
-			&& AddScene(typeof(ParentPortalManager), portal => Slides(portal, "panelCreateProfilePage1", "panelCreateProfilePage2"))
+			&& AddScene(typeof(ParentPortalManager), portal =>
+			{
+				Slides(portal, "panelCreateProfilePage1", "panelCreateProfilePage2");
+				CreateProfilePages(portal);
+			})
 			// A how-to-play label of a fractions game: its term and what its symbols stand for.
 			&& AddScene(typeof(HowToPlayTextLocalize), label =>
 			{
@@ -213,13 +219,24 @@ namespace Galrevia.Player
 			FindField(screen.GetType(), "pages").SetValue(screen, pages.ToArray());
 		}
 
-		/// <summary>
-		/// The sign-up panel (hidden until shown) holds the screen's sign-up pages in a row 1920 apart, in the grid its code
-		/// centres (gridAsCenter) in a scroll view that NGUI springs to the page centred, so each page shows on the screen in
-		/// turn; each page's submit button, below its middle, is tapped to the screen's handler given, in the pages' order.
-		/// </summary>
-		static void PagesInRow(Component screen, GameObject panel, params string[] submits)
+		/// <summary>The login panel's sign-in and sign-up buttons, apart below its middle, drawn at a button's size and tapped
+		/// to submitLoginParent and the sign-up handler given.</summary>
+		static void LoginButtons(Component login, string signUp)
 		{
+			Transform panel = ((GameObject)FindField(login.GetType(), "panelParentLogin").GetValue(login)).transform;
+			TappedAt(Child("SignInButton", panel).gameObject, new Vector3(-400f, -200f, 0f), (MonoBehaviour)login, "submitLoginParent");
+			TappedAt(Child("SignUpButton", panel).gameObject, new Vector3(400f, -200f, 0f), (MonoBehaviour)login, signUp);
+		}
+
+		/// <summary>
+		/// The sign-up panel (panelSignUpForParent, hidden until shown) holds the screen's sign-up pages in a row 1920 apart,
+		/// in the grid its code centres (gridAsCenter) in a scroll view that NGUI springs to the page centred, so each page
+		/// shows on the screen in turn; each page's submit button, below its middle, is tapped to the screen's handler given,
+		/// in the pages' order.
+		/// </summary>
+		static void PagesInRow(Component screen, params string[] submits)
+		{
+			GameObject panel = (GameObject)FindField(screen.GetType(), "panelSignUpForParent").GetValue(screen);
 			GameObject view = Child("ScrollView", panel.transform).gameObject;
 			view.AddComponent<UIPanel>();
 			view.AddComponent<UIScrollView>();
@@ -233,6 +250,27 @@ namespace Galrevia.Player
 				TappedAt(Child("SubmitButton", pages[i].transform).gameObject, new Vector3(0f, -400f, 0f), (MonoBehaviour)screen, submits[i]);
 			}
 			panel.SetActive(false);
+		}
+
+		/// <summary>
+		/// The portal's create-profile pages: the first (names) at the middle slides off to the left as the second (age and
+		/// grade) slides in from the right; the first's next button and the second's create button (btnCreateProfile) below
+		/// their middle, tapped to checkIsInputEmpty and clickCreateProfile; the created profile's message holds its OK button
+		/// above them, tapped to clickedCreatedNewStudent. Each drawn at a button's size.
+		/// </summary>
+		static void CreateProfilePages(Component portal)
+		{
+			MonoBehaviour screen = (MonoBehaviour)portal;
+			TweenPosition names = (TweenPosition)FindField(portal.GetType(), "panelCreateProfilePage1").GetValue(portal);
+			TweenPosition ageGrade = (TweenPosition)FindField(portal.GetType(), "panelCreateProfilePage2").GetValue(portal);
+			(names.from, names.to, ageGrade.from, ageGrade.to) = (Vector3.zero, new Vector3(-1920f, 0f, 0f), new Vector3(1920f, 0f, 0f), Vector3.zero);
+			ageGrade.transform.localPosition = ageGrade.from;
+			TappedAt(Child("NextButton", names.transform).gameObject, new Vector3(0f, -280f, 0f), screen, "checkIsInputEmpty");
+			GameObject create = (GameObject)FindField(portal.GetType(), "btnCreateProfile").GetValue(portal);
+			create.transform.SetParent(ageGrade.transform, false);
+			TappedAt(create, new Vector3(0f, -280f, 0f), screen, "clickCreateProfile");
+			Component created = (Component)FindField(portal.GetType(), "panelCreatedProfile").GetValue(portal);
+			TappedAt(Child("OkButton", created.transform).gameObject, new Vector3(0f, -120f, 0f), screen, "clickedCreatedNewStudent");
 		}
 
 		/// <summary>The pages whose UITweener the screen plays: they slide.</summary>

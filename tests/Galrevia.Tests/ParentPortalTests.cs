@@ -15,17 +15,47 @@ namespace Galrevia.Tests
 			Scene.Get<UIInput>(screen, input).value = text;
 		}
 
-		/// <summary>Types the player's name, picks the age (unless null) and grade, and submits each page the way the portal's buttons do.</summary>
-		static void CreateProfile(object portal, System.Action submitNames, System.Action submitAgeGrade, string name, string initial, string age, string grade)
+		/// <summary>Types the player's name and taps the names page's next button where it is drawn, then picks the age (unless
+		/// null) and grade and taps the create button once its page has slid in.</summary>
+		static void CreateProfile(Component portal, string name, string initial, string age, string grade)
 		{
 			Type(portal, "inputStudentName", name);
 			Type(portal, "inputStudentInitial", initial);
-			submitNames();
+			Tap(Scene.Get<UITweener>(portal, "panelCreateProfilePage1").transform.Find("NextButton").gameObject);
+			EngineLoop.Run(1f);
+			PickAndCreate(portal, age, grade);
+		}
+
+		static void PickAndCreate(Component portal, string age, string grade)
+		{
 			if (age != null)
 				Scene.Get<UIPopupList>(portal, "popupListAge").value = age;
 			Scene.Get<UIPopupList>(portal, "popupListGrade").value = grade;
-			submitAgeGrade();
+			Tap(Scene.Get<GameObject>(portal, "btnCreateProfile"));
 			EngineLoop.Run(1f);
+		}
+
+		static void Tap(GameObject button)
+		{
+			GameScene.Tap(button, off: GameScene.OffCentre);
+		}
+
+		/// <summary>Taps the submit button of the portal's sign-up page given where it is drawn, once NGUI has centred the page.</summary>
+		static void Submit(ParentManager login, int page)
+		{
+			EngineLoop.Run(1f);
+			Tap(login.pages[page].transform.Find("SubmitButton").gameObject);
+		}
+
+		static GameObject LoginPart(ParentManager login, string button)
+		{
+			return Scene.Get<GameObject>(login, "panelParentLogin").transform.Find(button).gameObject;
+		}
+
+		/// <summary>Taps the OK button of the created profile's message where it is drawn.</summary>
+		static void CloseCreated(Component portal)
+		{
+			Tap(Scene.Get<Component>(portal, "panelCreatedProfile").transform.Find("OkButton").gameObject);
 		}
 
 		[Fact]
@@ -40,18 +70,19 @@ namespace Galrevia.Tests
 				EngineLoop.Run(0.2f);
 
 				// Sign-up in the portal: a five-letter password is refused, then the account is made and signed in.
+				Tap(LoginPart(parentLogin, "SignUpButton"));
 				Scene.Get<UILabel>(parentLogin, "lblDropDownCountry").text = "Malaysia";
 				Type(parentLogin, "inputParentName", "Siti Aziz");
-				parentLogin.clickedSubmitName();
+				Submit(parentLogin, 0);
 				Type(parentLogin, "inputParentEmail", "siti@home.example");
 				Type(parentLogin, "inputParentPassword", "abc12");
 				Type(parentLogin, "inputParentConfirmPassword", "abc12");
-				parentLogin.clickedSubmitEmail();
+				Submit(parentLogin, 1);
 				Assert.Equal("Please enter a password at least 6 characters long", AppScreen.Message(message));
 				Assert.Empty(server.Store.Parents);
 				Type(parentLogin, "inputParentPassword", "abc123");
 				Type(parentLogin, "inputParentConfirmPassword", "abc123");
-				parentLogin.clickedSubmitEmail();
+				Submit(parentLogin, 1);
 				EngineLoop.Run(2f);
 				Parent parent = Assert.Single(server.Store.Parents);
 				Assert.Equal(parent.Id, PlayerPrefs.GetString("X-Parent-Id"));
@@ -60,16 +91,16 @@ namespace Galrevia.Tests
 				Assert.Equal("Create Profile", Scene.Get<UILabel>(portal, "addProfileLabel").text);
 				Type(parentLogin, "inputUsername_Parent", "siti@home.example");
 				Type(parentLogin, "inputPassword_Parent", "abc124");
-				parentLogin.submitLoginParent();
+				Tap(LoginPart(parentLogin, "SignInButton"));
 				EngineLoop.Run(1f);
 				Assert.StartsWith("We can't find that username or password in our records.", AppScreen.Message(message));
 
 				// A player added: it is listed with its game code and password.
-				CreateProfile(portal, portal.checkIsInputEmpty, portal.clickCreateProfile, "Adam", "Lee", "7", "2");
+				CreateProfile(portal, "Adam", "Lee", "7", "2");
 				Student adam = Assert.Single(server.Store.Students);
 				Assert.Equal(new[] { parent.Id, "Adam", "L", "2", "7" }, new[] { adam.ParentId, adam.FirstName, adam.Initial, adam.Grade, adam.Age });
 				Assert.Equal(adam.GameCode, Scene.Get<StudentCard>(portal, "createdSingleStudentCard").username);
-				portal.clickedCreatedNewStudent();
+				CloseCreated(portal);
 				EngineLoop.Run(2f);
 				StudentCard card = Assert.Single(portal.gridListOfStudent.GetComponentsInChildren<StudentCard>());
 				Assert.Equal(new[] { adam.GameCode, adam.Password, adam.Id }, new[] { card.username, card.password, card.id });
@@ -85,13 +116,13 @@ namespace Galrevia.Tests
 				EngineLoop.Run(2f);
 				GameObject grid = Scene.Get<GameObject>(parentPortal, "gridListOfStudent");
 				Assert.Equal(new[] { adam.GameCode }, grid.GetComponentsInChildren<SingleStudentCardScript>().Select(c => c.username));
-				CreateProfile(parentPortal, parentPortal.checkIsInputEmpty, parentPortal.clickCreateProfile, "Bella", "Lee", null, "K");
+				CreateProfile(parentPortal, "Bella", "Lee", null, "K");
 				Assert.Equal("Please select your age.", AppScreen.Message(portalMessage));
 				Assert.Single(server.Store.Students);
-				CreateProfile(parentPortal, parentPortal.checkIsInputEmpty, parentPortal.clickCreateProfile, "Bella", "Lee", "5", "K");
+				PickAndCreate(parentPortal, "5", "K");
 				Student bella = server.Store.Students.Last();
 				Assert.Equal(new[] { parent.Id, "Bella", "K" }, new[] { bella.ParentId, bella.FirstName, bella.Grade });
-				parentPortal.clickedCreatedNewStudent();
+				CloseCreated(parentPortal);
 				EngineLoop.Run(2f);
 				SingleStudentCardScript[] cards = grid.GetComponentsInChildren<SingleStudentCardScript>();
 				Assert.Equal(new[] { adam.GameCode, bella.GameCode }, cards.Select(c => c.username));
