@@ -85,8 +85,12 @@ namespace Galrevia.Player
 				LoginButtons(login, nameof(ParentManager.ParentSignUpOnOff));
 				PagesInRow(login, nameof(ParentManager.clickedSubmitName), nameof(ParentManager.clickedSubmitEmail));
 			})
+			// The quick demo's button that opens its sign-in form, in the screen's upper left, drawn at a button's size and tapped
+			// to OpenSignInPanel.
+			&& AddScene(typeof(QuickDemoManager), quick =>
+				TappedAt(Child("SignInPanelButton", quick.transform).gameObject, new Vector3(-700f, 400f, 0f), (MonoBehaviour)quick, nameof(QuickDemoManager.OpenSignInPanel)))
 			// The parents' and teachers' demo walkthrough: the pupils' tiles and the PIN keypad; each step's panel shows
-			// when reached, the welcome pages first.
+			// when reached, the welcome pages first; its buttons drawn and tapped (WalkthroughButtons).
 			&& AddScene(typeof(ParentTeacherLogin), component =>
 			{
 				ParentTeacherLogin walkthrough = (ParentTeacherLogin)component;
@@ -102,6 +106,7 @@ namespace Galrevia.Player
 				foreach (GameObject panel in new[] { walkthrough.previousclasspanel, walkthrough.successpanel, walkthrough.previoususerpanel,
 					walkthrough.classloginpanel, walkthrough.emailloginpanel, walkthrough.choosenprofilepanel })
 					panel.SetActive(false);
+				WalkthroughButtons(walkthrough);
 			})
 			// The planet menu's sign-up button of the free grade K (a free student of that grade has none), in its own group;
 			// the sign-up panel shows on a click: the button is drawn at a button's size in the screen's upper right, on its
@@ -304,6 +309,54 @@ namespace Galrevia.Player
 			prefabs.gameObject.SetActive(false);
 			prefab.transform.SetParent(prefabs, false);
 			return prefab;
+		}
+
+		/// <summary>
+		/// The walkthrough's buttons, each drawn at a button's size: the welcome panel's finish button at its lower right, tapped
+		/// to finishwelcome; the email panel's login button below its middle, tapped to emaillogin with the email label; the
+		/// class panel's class button at its middle, tapped to selectedclass; the pupils' tiles in a row across the upper half
+		/// of the pupils' panel, each tapped to selectprofile with its avatar, name and grade; on the chosen profile's panel,
+		/// the keypad's keys three a row below its middle, each tapped to enterpassword with the PIN label and itself, and its
+		/// login button at the lower right, tapped to loginprofile.
+		/// </summary>
+		static void WalkthroughButtons(ParentTeacherLogin walkthrough)
+		{
+			TappedAt(Child("FinishButton", walkthrough.welcomepanel.transform).gameObject, new Vector3(700f, -400f, 0f), walkthrough, nameof(ParentTeacherLogin.finishwelcome));
+			Parameters(TappedButton(walkthrough.emailloginpanel, "LoginButton", new Vector3(0f, -300f, 0f), walkthrough, nameof(ParentTeacherLogin.emaillogin)), walkthrough.emaillabel);
+			TappedButton(walkthrough.previousclasspanel, "ClassButton", Vector3.zero, walkthrough, nameof(ParentTeacherLogin.selectedclass));
+			Transform pupils = walkthrough.transform.Find("Pupils");
+			pupils.SetParent(walkthrough.previoususerpanel.transform, false);
+			for (int i = 0; i < pupils.childCount; i++)
+			{
+				Transform pupil = pupils.GetChild(i);
+				TappedAt(pupil.gameObject, new Vector3(-600f + 400f * i, 300f, 0f), walkthrough, nameof(ParentTeacherLogin.selectprofile));
+				Parameters(pupil.gameObject, pupil.Find("Avatar").GetComponent<UISprite>(), pupil.Find("Name").GetComponent<UILabel>(), pupil.Find("Grade").GetComponent<UILabel>());
+			}
+			Transform keypad = walkthrough.transform.Find("Keypad");
+			keypad.SetParent(walkthrough.choosenprofilepanel.transform, false);
+			for (int k = 0; k < keypad.childCount; k++)
+			{
+				GameObject key = keypad.GetChild(k).gameObject;
+				TappedAt(key, new Vector3(-320f + 320f * (k % 3), 100f - 150f * (k / 3), 0f), walkthrough, nameof(ParentTeacherLogin.enterpassword));
+				Parameters(key, walkthrough.choosenprofilepasswordlabel, key);
+			}
+			TappedButton(walkthrough.choosenprofilepanel, "LoginButton", new Vector3(700f, -400f, 0f), walkthrough, nameof(ParentTeacherLogin.loginprofile));
+		}
+
+		/// <summary>A button the panel holds by that name, drawn and tapped to the handler (TappedAt).</summary>
+		static GameObject TappedButton(GameObject panel, string name, Vector3 place, MonoBehaviour target, string handler)
+		{
+			GameObject button = Child(name, panel.transform).gameObject;
+			TappedAt(button, place, target, handler);
+			return button;
+		}
+
+		/// <summary>The values the button's tap hands its handler, as NGUI's parameters.</summary>
+		static void Parameters(GameObject button, params object[] values)
+		{
+			EventDelegate call = button.GetComponent<UIButton>().onClick[0];
+			for (int i = 0; i < values.Length; i++)
+				call.parameters[i].value = values[i];
 		}
 
 		/// <summary>A PIN keypad: the keys Key, Key (1) ... Key (8), which the demo logins read by name.</summary>

@@ -104,7 +104,7 @@ namespace Galrevia.Tests
 				Assert.Equal(new[] { "Sign In", "Sign In failed" }, AppScreen.LastMessageBox());
 				Assert.False(signIn.gameObject.activeSelf);
 				GameMessageBox.DestroyLastMessageBox();
-				quick.OpenSignInPanel();
+				GameScene.Tap(quick.transform.Find("SignInPanelButton").gameObject, off: GameScene.OffCentre);
 				Write(signIn, "emailLabel", "raj@home.example");
 				Write(signIn, "passwordLabel", "kite77");
 				AppScreen.Tap(Scene.Get<UIButton>(signIn, "signInButton"));
@@ -115,19 +115,20 @@ namespace Galrevia.Tests
 				// The parent/teacher demo walkthrough: an unknown email is cleared, the teacher's leads to the class and a pupil's keypad code.
 				ParentTeacherLogin walkthrough = (ParentTeacherLogin)SceneBuilder.OpenScreen(typeof(ParentTeacherLogin));
 				EngineLoop.RunFrames(1);
+				GameScene.Tap(walkthrough.welcomepanel.transform.Find("FinishButton").gameObject, off: GameScene.OffCentre);
+				GameObject emailLogin = walkthrough.emailloginpanel.transform.Find("LoginButton").gameObject;
 				walkthrough.emaillabel.text = "someone@mail.example";
-				walkthrough.emaillogin(walkthrough.emaillabel);
+				GameScene.Tap(emailLogin, off: GameScene.OffCentre);
 				Assert.Equal("", walkthrough.emaillabel.text);
 				Assert.False(walkthrough.previousclasspanel.activeSelf);
 				walkthrough.emaillabel.text = "teacher@mail.example";
-				walkthrough.emaillogin(walkthrough.emaillabel);
+				GameScene.Tap(emailLogin, off: GameScene.OffCentre);
 				Assert.True(walkthrough.previousclasspanel.activeSelf);
-				walkthrough.selectedclass();
-				Transform pupil = walkthrough.transform.Find("Pupils/PupilA72");
-				walkthrough.selectprofile(pupil.Find("Avatar").GetComponent<UISprite>(), pupil.Find("Name").GetComponent<UILabel>(), pupil.Find("Grade").GetComponent<UILabel>());
+				GameScene.Tap(walkthrough.previousclasspanel.transform.Find("ClassButton").gameObject, off: GameScene.OffCentre);
+				GameScene.Tap(walkthrough.previoususerpanel.transform.Find("Pupils/PupilA72").gameObject, off: GameScene.OffCentre);
 				foreach (string key in new[] { "Key (1)", "Key (4)", "Key", "Key (7)" })
-					walkthrough.enterpassword(walkthrough.choosenprofilepasswordlabel, walkthrough.transform.Find("Keypad/" + key).gameObject);
-				walkthrough.loginprofile();
+					GameScene.Tap(walkthrough.choosenprofilepanel.transform.Find("Keypad/" + key).gameObject, off: GameScene.OffCentre);
+				GameScene.Tap(walkthrough.choosenprofilepanel.transform.Find("LoginButton").gameObject, off: GameScene.OffCentre);
 				Assert.True(walkthrough.successpanel.activeSelf);
 				Assert.Equal("T", PlayerPrefs.GetString("_testTorP"));
 
