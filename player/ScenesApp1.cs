@@ -33,7 +33,8 @@ namespace Galrevia.Player
 			// The sign-up pages, one a step.
 			&& AddScene(typeof(LoginManagerStudent), login => Pages(login, "ParentEmail", "Name", "AgeGrade", "Country"))
 			// The quick forms' sign-up and sign-in buttons (their code wires their taps) stand apart at the lower left and
-			// right, each drawn at a button's size, its collider that size.
+			// right, each drawn at a button's size, its collider that size; the quick demo's button that opens its sign-in form
+			// stands in the screen's upper left, drawn at a button's size and tapped to OpenSignInPanel.
 			&& AddScene(typeof(QuickDemoManager), quick =>
 			{
 				foreach ((string form, string name, float x) in new[] { ("signUpForm", "signUpButton", -400f), ("signInForm", "signInButton", 400f) })
@@ -42,6 +43,7 @@ namespace Galrevia.Player
 					button.transform.localPosition = new Vector3(x, -380f, 0f);
 					DrawnTappable(button, 300, 120);
 				}
+				TappedAt(Child("SignInPanelButton", quick.transform).gameObject, new Vector3(-700f, 400f, 0f), (MonoBehaviour)quick, nameof(QuickDemoManager.OpenSignInPanel));
 			})
 			&& AddScene(typeof(ProfileLogin), component =>
 			{
@@ -81,18 +83,26 @@ namespace Galrevia.Player
 				Keypad(kids.transform);
 				kids.successpanel.SetActive(false);
 			})
+			// The parent login: its sign-in and sign-up buttons (LoginButtons); the sign-up panel, shown on a click, its pages
+			// in a row (PagesInRow).
 			&& AddScene(typeof(LoginManagerParent), login =>
 			{
 				Pages(login, "Country", "Name", "Email", "Password");
 				ForgotPassword(login);
+				LoginButtons(login, nameof(LoginManagerParent.clickedSignUp));
+				PagesInRow(login, nameof(LoginManagerParent.clickedSubmitCountry), nameof(LoginManagerParent.clickedSubmitName), nameof(LoginManagerParent.clickedSubmitEmail),
+					nameof(LoginManagerParent.clickedSubmitPassword));
 			})
+			// The parent portal's login, as the parent login's, its sign-up button tapped to ParentSignUpOnOff.
 			&& AddScene(typeof(ParentManager), login =>
 			{
 				Pages(login, "Name", "Email");
 				ForgotPassword(login);
+				LoginButtons(login, nameof(ParentManager.ParentSignUpOnOff));
+				PagesInRow(login, nameof(ParentManager.clickedSubmitName), nameof(ParentManager.clickedSubmitEmail));
 			})
 			// The parents' and teachers' demo walkthrough: the pupils' tiles and the PIN keypad; each step's panel shows
-			// when reached, the welcome pages first.
+			// when reached, the welcome pages first; its buttons drawn and tapped (WalkthroughButtons).
 			&& AddScene(typeof(ParentTeacherLogin), component =>
 			{
 				ParentTeacherLogin walkthrough = (ParentTeacherLogin)component;
@@ -108,6 +118,7 @@ namespace Galrevia.Player
 				foreach (GameObject panel in new[] { walkthrough.previousclasspanel, walkthrough.successpanel, walkthrough.previoususerpanel,
 					walkthrough.classloginpanel, walkthrough.emailloginpanel, walkthrough.choosenprofilepanel })
 					panel.SetActive(false);
+				WalkthroughButtons(walkthrough);
 			})
 			// The planet menu's sign-up button of the free grade K (a free student of that grade has none), in its own group;
 			// the sign-up panel shows on a click: the button is drawn at a button's size in the screen's upper right, on its
@@ -150,10 +161,15 @@ namespace Galrevia.Player
 				((UILabel)FindField(typeof(NewParentPortalManager), "popupListGrade_Quick").GetValue(component)).text = "Grade";
 				((GameObject)FindField(typeof(NewParentPortalManager), "ParentAddProfile").GetValue(component)).AddComponent<UI2DSprite>();
 				Slides(component, "panelCreateProfilePage1", "panelCreateProfilePage2", "panelCreateProfilePage1_Quick", "panelCreateProfilePage2_Quick");
+				CreateProfilePages(component);
 				// Also where a card's scene finds it by its tag: it holds what its code looks up.
 				Furnish(component, false);
 			})
-			&& AddScene(typeof(ParentPortalManager), portal => Slides(portal, "panelCreateProfilePage1", "panelCreateProfilePage2"))
+			&& AddScene(typeof(ParentPortalManager), portal =>
+			{
+				Slides(portal, "panelCreateProfilePage1", "panelCreateProfilePage2");
+				CreateProfilePages(portal);
+			})
 			// A how-to-play label of a fractions game: its term and what its symbols stand for.
 			&& AddScene(typeof(HowToPlayTextLocalize), label =>
 			{
@@ -220,6 +236,60 @@ namespace Galrevia.Player
 			FindField(screen.GetType(), "pages").SetValue(screen, pages.ToArray());
 		}
 
+		/// <summary>The login panel's sign-in and sign-up buttons, apart below its middle, drawn at a button's size and tapped
+		/// to submitLoginParent and the sign-up handler given.</summary>
+		static void LoginButtons(Component login, string signUp)
+		{
+			Transform panel = ((GameObject)FindField(login.GetType(), "panelParentLogin").GetValue(login)).transform;
+			TappedAt(Child("SignInButton", panel).gameObject, new Vector3(-400f, -200f, 0f), (MonoBehaviour)login, "submitLoginParent");
+			TappedAt(Child("SignUpButton", panel).gameObject, new Vector3(400f, -200f, 0f), (MonoBehaviour)login, signUp);
+		}
+
+		/// <summary>
+		/// The sign-up panel (panelSignUpForParent, hidden until shown) holds the screen's sign-up pages in a row 1920 apart,
+		/// in the grid its code centres (gridAsCenter) in a scroll view that NGUI springs to the page centred, so each page
+		/// shows on the screen in turn; each page's submit button, below its middle, is tapped to the screen's handler given,
+		/// in the pages' order.
+		/// </summary>
+		static void PagesInRow(Component screen, params string[] submits)
+		{
+			GameObject panel = (GameObject)FindField(screen.GetType(), "panelSignUpForParent").GetValue(screen);
+			GameObject view = Child("ScrollView", panel.transform).gameObject;
+			view.AddComponent<UIPanel>();
+			view.AddComponent<UIScrollView>();
+			Transform grid = ((UICenterOnChild)FindField(screen.GetType(), "gridAsCenter").GetValue(screen)).transform;
+			grid.SetParent(view.transform, false);
+			GameObject[] pages = (GameObject[])FindField(screen.GetType(), "pages").GetValue(screen);
+			for (int i = 0; i < pages.Length; i++)
+			{
+				pages[i].transform.SetParent(grid, false);
+				pages[i].transform.localPosition = new Vector3(1920f * i, 0f, 0f);
+				TappedAt(Child("SubmitButton", pages[i].transform).gameObject, new Vector3(0f, -400f, 0f), (MonoBehaviour)screen, submits[i]);
+			}
+			panel.SetActive(false);
+		}
+
+		/// <summary>
+		/// The portal's create-profile pages: the first (names) at the middle slides off to the left as the second (age and
+		/// grade) slides in from the right; the first's next button and the second's create button (btnCreateProfile) below
+		/// their middle, tapped to checkIsInputEmpty and clickCreateProfile; the created profile's message holds its OK button
+		/// above them, tapped to clickedCreatedNewStudent. Each drawn at a button's size.
+		/// </summary>
+		static void CreateProfilePages(Component portal)
+		{
+			MonoBehaviour screen = (MonoBehaviour)portal;
+			TweenPosition names = (TweenPosition)FindField(portal.GetType(), "panelCreateProfilePage1").GetValue(portal);
+			TweenPosition ageGrade = (TweenPosition)FindField(portal.GetType(), "panelCreateProfilePage2").GetValue(portal);
+			(names.from, names.to, ageGrade.from, ageGrade.to) = (Vector3.zero, new Vector3(-1920f, 0f, 0f), new Vector3(1920f, 0f, 0f), Vector3.zero);
+			ageGrade.transform.localPosition = ageGrade.from;
+			TappedAt(Child("NextButton", names.transform).gameObject, new Vector3(0f, -280f, 0f), screen, "checkIsInputEmpty");
+			GameObject create = (GameObject)FindField(portal.GetType(), "btnCreateProfile").GetValue(portal);
+			create.transform.SetParent(ageGrade.transform, false);
+			TappedAt(create, new Vector3(0f, -280f, 0f), screen, "clickCreateProfile");
+			Component created = (Component)FindField(portal.GetType(), "panelCreatedProfile").GetValue(portal);
+			TappedAt(Child("OkButton", created.transform).gameObject, new Vector3(0f, -120f, 0f), screen, "clickedCreatedNewStudent");
+		}
+
 		/// <summary>The pages whose UITweener the screen plays: they slide.</summary>
 		static void Slides(Component screen, params string[] pages)
 		{
@@ -261,6 +331,54 @@ namespace Galrevia.Player
 			UIWidget drawn = part.GetComponent<UIWidget>() ?? part.AddComponent<UISprite>();
 			drawn.autoResizeBoxCollider = true;
 			drawn.SetDimensions(width, height);
+		}
+
+		/// <summary>
+		/// The walkthrough's buttons, each drawn at a button's size: the welcome panel's finish button at its lower right, tapped
+		/// to finishwelcome; the email panel's login button below its middle, tapped to emaillogin with the email label; the
+		/// class panel's class button at its middle, tapped to selectedclass; the pupils' tiles in a row across the upper half
+		/// of the pupils' panel, each tapped to selectprofile with its avatar, name and grade; on the chosen profile's panel,
+		/// the keypad's keys three a row below its middle, each tapped to enterpassword with the PIN label and itself, and its
+		/// login button at the lower right, tapped to loginprofile.
+		/// </summary>
+		static void WalkthroughButtons(ParentTeacherLogin walkthrough)
+		{
+			TappedAt(Child("FinishButton", walkthrough.welcomepanel.transform).gameObject, new Vector3(700f, -400f, 0f), walkthrough, nameof(ParentTeacherLogin.finishwelcome));
+			Parameters(TappedButton(walkthrough.emailloginpanel, "LoginButton", new Vector3(0f, -300f, 0f), walkthrough, nameof(ParentTeacherLogin.emaillogin)), walkthrough.emaillabel);
+			TappedButton(walkthrough.previousclasspanel, "ClassButton", Vector3.zero, walkthrough, nameof(ParentTeacherLogin.selectedclass));
+			Transform pupils = walkthrough.transform.Find("Pupils");
+			pupils.SetParent(walkthrough.previoususerpanel.transform, false);
+			for (int i = 0; i < pupils.childCount; i++)
+			{
+				Transform pupil = pupils.GetChild(i);
+				TappedAt(pupil.gameObject, new Vector3(-600f + 400f * i, 300f, 0f), walkthrough, nameof(ParentTeacherLogin.selectprofile));
+				Parameters(pupil.gameObject, pupil.Find("Avatar").GetComponent<UISprite>(), pupil.Find("Name").GetComponent<UILabel>(), pupil.Find("Grade").GetComponent<UILabel>());
+			}
+			Transform keypad = walkthrough.transform.Find("Keypad");
+			keypad.SetParent(walkthrough.choosenprofilepanel.transform, false);
+			for (int k = 0; k < keypad.childCount; k++)
+			{
+				GameObject key = keypad.GetChild(k).gameObject;
+				TappedAt(key, new Vector3(-320f + 320f * (k % 3), 100f - 150f * (k / 3), 0f), walkthrough, nameof(ParentTeacherLogin.enterpassword));
+				Parameters(key, walkthrough.choosenprofilepasswordlabel, key);
+			}
+			TappedButton(walkthrough.choosenprofilepanel, "LoginButton", new Vector3(700f, -400f, 0f), walkthrough, nameof(ParentTeacherLogin.loginprofile));
+		}
+
+		/// <summary>A button the panel holds by that name, drawn and tapped to the handler (TappedAt).</summary>
+		static GameObject TappedButton(GameObject panel, string name, Vector3 place, MonoBehaviour target, string handler)
+		{
+			GameObject button = Child(name, panel.transform).gameObject;
+			TappedAt(button, place, target, handler);
+			return button;
+		}
+
+		/// <summary>The values the button's tap hands its handler, as NGUI's parameters.</summary>
+		static void Parameters(GameObject button, params object[] values)
+		{
+			EventDelegate call = button.GetComponent<UIButton>().onClick[0];
+			for (int i = 0; i < values.Length; i++)
+				call.parameters[i].value = values[i];
 		}
 
 		/// <summary>A PIN keypad: the keys Key, Key (1) ... Key (8), which the demo logins read by name.</summary>
