@@ -75,20 +75,37 @@ namespace Galrevia.Player
 
 		/// <summary>
 		/// A Franken lab: the tutorial question its loaded questions show is the one its choice hides (one panel), hidden
-		/// until then with the tutorial panel, its closing label and the result cards.
+		/// until then with the tutorial panel, its closing label and the result cards; the prompt's two buttons, to play the
+		/// tutorial or skip it; submit (Submitbutton) at the lower right; the digits' dials in a row across the screen, highest
+		/// place first, each with its arrows above and below it, tapped to turn it up and down (Increase and Decrease with its
+		/// place's name, Thousand for Thousands).
 		/// </summary>
 		static void FrankenLab(Component game)
 		{
 			FindField(game.GetType(), "ConfirmTutorial").SetValue(game, FindField(game.GetType(), "panel_TutorialConfirm").GetValue(game));
 			((UILabel)FindField(game.GetType(), "FinishTutorial").GetValue(game)).gameObject.SetActive(false);
 			HiddenUntilShown(game, "panel_TutorialConfirm", "TutorialPanel", "PanelFeedback", "wincard", "wrongcard");
+			MonoBehaviour lab = (MonoBehaviour)game;
+			PromptButtons(lab, Get<GameObject>(game, "ConfirmTutorial"), "AcceptTutorial", "DenyTutorial");
+			SubmitLowerRight(game, Get<GameObject>(game, "Submitbutton"), "SubmitAnswer");
+			string[] dials = game is FrankenLabManager ? new[] { "TenThousands", "Thousands", "Hundreds", "Tens", "Ones" }
+				: new[] { "Hundreds", "Tens", "Ones", "Tenth", "Hundredth", "Thousandth", "TenThousandth" };
+			for (int i = 0; i < dials.Length; i++)
+			{
+				Transform dial = Get<UILabel>(game, dials[i]).transform;
+				dial.localPosition = new Vector3(200f * (i - (dials.Length - 1) / 2f), 100f, 0f);
+				string place = game.GetType().GetMethod("Increase" + dials[i]) != null ? dials[i] : dials[i].TrimEnd('s');
+				HandlerButton(lab, dial, "Increase" + place, new Vector3(0f, 130f, 0f), 160, 100);
+				HandlerButton(lab, dial, "Decrease" + place, new Vector3(0f, -130f, 0f), 160, 100);
+			}
 		}
 
 		/// <summary>
 		/// A jetpack run: the fly button (Comparison Jones's script, on the other runs' button object too) lifts the game's
 		/// own mathling (its body and animator) while held, its pressed look hidden until a press shows it; two background layers
 		/// scroll under it (their parallax script follows the game, wrapping from 2000 to -2000, 5 a frame, 20 boosted),
-		/// the tutorial panel and the result cards hidden until shown.
+		/// the tutorial panel and the result cards hidden until shown; the prompt's two buttons, to play the tutorial or skip
+		/// it; submit (the object of submitcollider, which the code turns off and on) at the lower right.
 		/// </summary>
 		static void JetpackRun(Component game, Type parallax)
 		{
@@ -108,6 +125,8 @@ namespace Galrevia.Player
 					FindField(parallax, field).SetValue(scroll, value);
 			}
 			HiddenUntilShown(game, "paneltutorial", "wincard", "losecard");
+			PromptButtons((MonoBehaviour)game, Get<GameObject>(game, "paneltutorialconfirm"), "AcceptTutorial", "DenyTutorial");
+			SubmitLowerRight(game, Get<BoxCollider2D>(game, "submitcollider").gameObject, "Submit");
 		}
 
 		/// <summary>

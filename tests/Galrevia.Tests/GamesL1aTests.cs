@@ -63,7 +63,7 @@ namespace Galrevia.Tests
 					Assert.Equal("Round to nearest Tens", game.RoundLabel.text);
 					Assert.Equal("00347", game.TenThousands.text + game.Thousands.text + game.Hundreds.text + game.Tens.text + game.Ones.text);
 					L1Games.Dial(game, "50", "Tens", "Ones");
-				}, "17627");
+				}, "17612");
 				Assert.Contains("{\"question_id\":\"3\",\"answer\":\"350\",\"correct\":\"1\"},{\"question_id\":\"3\",\"answer\":\"347\",\"correct\":\"0\"}", result);
 			}
 		}
@@ -92,7 +92,7 @@ namespace Galrevia.Tests
 				{
 					Assert.Equal("123.4560", shown.Hundreds.text + shown.Tens.text + shown.Ones.text + "." + shown.Tenth.text + shown.Hundredth.text + shown.Thousandth.text + shown.TenThousandth.text);
 					L1Games.Dial(game, "0000", "Ones", "Tenth", "Hundredth", "Thousandth");
-				}, "17627");
+				}, "17585");
 				Assert.Contains("{\"question_id\":\"4\",\"answer\":\"120.0000\",\"correct\":\"1\"},{\"question_id\":\"4\",\"answer\":\"123.4560\",\"correct\":\"0\"}", result);
 			}
 		}
@@ -100,19 +100,19 @@ namespace Galrevia.Tests
 		[Fact]
 		public void ComparisonJonesFliesThroughTheLaneOfTheSign()
 		{
-			L1Games.JetpackRun<ComparisonManager>("229", "15975");
+			L1Games.JetpackRun<ComparisonManager>("229", "15966");
 		}
 
 		[Fact]
 		public void ComparisonSeaRunFliesThroughTheLaneOfTheSign()
 		{
-			L1Games.JetpackRun<ComparisonManager2>("214", "16537");
+			L1Games.JetpackRun<ComparisonManager2>("214", "16528");
 		}
 
 		[Fact]
 		public void ComparisonMeteorRunFliesThroughTheLaneOfTheSign()
 		{
-			L1Games.JetpackRun<ComparisonManager3>("236", "16537");
+			L1Games.JetpackRun<ComparisonManager3>("236", "16528");
 		}
 
 		[Fact]

@@ -8,13 +8,13 @@ namespace Galrevia.Tests.Support
 	/// <summary>What the tests of group L1's own managers share: the Franken labs' five rounds on their dials, the jetpack runs'.</summary>
 	public static class L1Games
 	{
-		/// <summary>Turns each dial (by its label's field) up with its arrow (Increase and its name) until it shows the
-		/// digit of the number at its place.</summary>
+		/// <summary>Turns each dial (by its label's field) up with its arrow (Increase and its name), tapped where drawn, until
+		/// it shows the digit of the number at its place.</summary>
 		public static void Dial(Component game, string digits, params string[] dials)
 		{
 			for (int i = 0; i < dials.Length; i++)
 				while (Scene.Get<UILabel>(game, dials[i]).text != digits[i].ToString())
-					game.SendMessage("Increase" + dials[i]);
+					M1Games.TapButton(Scene.Get<UILabel>(game, dials[i]).gameObject, "Increase" + dials[i]);
 		}
 
 		/// <summary>
@@ -26,16 +26,16 @@ namespace Galrevia.Tests.Support
 		{
 			M1Games.Loaded(game.panel_Loading);
 			Assert.True(game.ConfirmTutorial.activeSelf);
-			game.DenyTutorial();
+			M1Games.TapButton(game.ConfirmTutorial, "DenyTutorial");
 			dialRight();
-			game.SubmitAnswer();
+			GameScene.Tap(game.Submitbutton);
 			Assert.True(EngineLoop.RunUntil(() => game.wincard.activeSelf, 5f));
 			Assert.True(EngineLoop.RunUntil(() => game.userscore.text == "1000", 1f));
 			for (int question = 2; question <= 5; question++)
 			{
 				Assert.True(EngineLoop.RunUntil(() => !game.submitRestrict, 10f));
 				Assert.Equal(question, (int)game.level);
-				game.SubmitAnswer();
+				GameScene.Tap(game.Submitbutton);
 				if (question == 2)
 					Assert.True(EngineLoop.RunUntil(() => game.wrongcard.activeSelf, 5f));
 			}
@@ -63,7 +63,7 @@ namespace Galrevia.Tests.Support
 				T run = M1Games.Open<T>(false);
 				dynamic game = run;
 				M1Games.Loaded(game.panel_Loading);
-				game.DenyTutorial();
+				M1Games.TapButton(game.paneltutorialconfirm, "DenyTutorial");
 				for (int question = 1; question <= 5; question++)
 				{
 					// The mathling has flown in and falls: the controls are on.
@@ -78,7 +78,7 @@ namespace Galrevia.Tests.Support
 						UICamera.Notify(flyButton, "OnPress", false);
 						Assert.True(((Rigidbody2D)game.character).velocity.y > 0f);
 					}
-					game.Submit();
+					GameScene.Tap(((BoxCollider2D)game.submitcollider).gameObject);
 					Assert.Equal("<", (string)game.SubmitString);
 					Assert.True(EngineLoop.RunUntil(() => (question == 1 ? game.wincard : game.losecard).activeSelf, 5f));
 					Assert.True(EngineLoop.RunUntil(() => game.userscore.text == "1000", 1f));
