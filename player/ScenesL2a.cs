@@ -34,6 +34,7 @@ namespace Galrevia.Player
 				game.submitButtonObject.transform.SetParent(row, false);
 				game.submitButtonObject.GetComponent<UI2DSprite>().SetDimensions(240, 120);
 				Tapped(game.submitButtonObject, game, nameof(P23GameScript.ClickSubmitButton));
+				YesNoPrompt(game);
 			})
 			&& AddScene(typeof(P01_SushimetryNoTimer_GameScript), component =>
 			{
@@ -67,6 +68,7 @@ namespace Galrevia.Player
 				}
 				HiddenUntilShown(game, "pFeedbackCardObject", "nFeedbackCardObject");
 				SubmitLowerRight(game);
+				YesNoPrompt(game);
 			})
 			&& AddScene(typeof(P02_SandBuilder_GameScript), component =>
 			{
@@ -92,6 +94,7 @@ namespace Galrevia.Player
 					Need(placed, typeof(UI2DSprite));
 				HiddenUntilShown(game, "pFeedbackCardObject", "nFeedbackCardObject");
 				SubmitLowerRight(game);
+				YesNoPrompt(game);
 			})
 			// A puzzle piece of planet 195 carries the one collider its shape takes (TetraBoard), not both that OnOffCollider asks for.
 			&& LeaveOut(typeof(TetraPuzzlePiecesScript), typeof(BoxCollider2D)) && LeaveOut(typeof(TetraPuzzlePiecesScript), typeof(PolygonCollider2D))
@@ -108,6 +111,7 @@ namespace Galrevia.Player
 				next.transform.localPosition = new Vector3(0f, -150f, 0f);
 				next.AddComponent<UI2DSprite>().SetDimensions(240, 120);
 				Tapped(next, (MonoBehaviour)component, nameof(P22_TetraLot_ManagerScript.OnClickContinueGameButton));
+				YesNoPrompt((MonoBehaviour)component);
 			})
 			&& AddScene(typeof(P12_AreaGameScript), component =>
 			{
@@ -147,7 +151,15 @@ namespace Galrevia.Player
 					Tapped(button, game, handler);
 				}
 				HiddenUntilShown(game, "PFeedbackObject", "NFeedbackObject");
+				YesNoPrompt(game);
 			});
+
+		/// <summary>The tutorial prompt (tutorialConfirmationPanel) of a game of group L2: its two buttons drawn apart, tapped to
+		/// OnClickYesTutorialButton and OnClickNoTutorialButton.</summary>
+		static void YesNoPrompt(MonoBehaviour game)
+		{
+			PromptButtons(game, Get<GameObject>(game, "tutorialConfirmationPanel"), "OnClickYesTutorialButton", "OnClickNoTutorialButton");
+		}
 
 		/// <summary>
 		/// The farm games of planet 165: the black grid the code lays the farm cells out in is 620 units wide and high; the

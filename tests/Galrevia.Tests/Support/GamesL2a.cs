@@ -11,14 +11,15 @@ namespace Galrevia.Tests.Support
 	/// </summary>
 	public static class GamesL2a
 	{
-		/// <summary>Serves the question the given times over at this difficulty, opens the game and answers its tutorial prompt No
-		/// (Yes with tutorial).</summary>
+		/// <summary>Serves the question the given times over at this difficulty, opens the game and taps its tutorial prompt's No
+		/// (Yes with tutorial) where drawn.</summary>
 		public static LocalServer Serve<T>(int planet, int difficulty, string question, int count, out T game, bool tutorial = false) where T : Component
 		{
 			LocalServer server = GamesM2.Serve(GamesM2.Questions(planet, difficulty, string.Join(",", Enumerable.Repeat(question, count))));
 			game = GamesM2.Open<T>(server);
-			Assert.True(Scene.Get<GameObject>(game, "tutorialConfirmationPanel").activeSelf);
-			game.SendMessage(tutorial ? "OnClickYesTutorialButton" : "OnClickNoTutorialButton");
+			GameObject prompt = Scene.Get<GameObject>(game, "tutorialConfirmationPanel");
+			Assert.True(prompt.activeSelf);
+			M1Games.TapButton(prompt, tutorial ? "OnClickYesTutorialButton" : "OnClickNoTutorialButton");
 			return server;
 		}
 
