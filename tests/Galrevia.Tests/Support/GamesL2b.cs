@@ -21,7 +21,7 @@ namespace Galrevia.Tests.Support
 			{
 				T game = GamesM2.Open<T>(server);
 				Xunit.Assert.EndsWith("/game/play/" + planet, server.Requests[0].Path);
-				game.SendMessage("Panel_ToGame");
+				M1Games.TapButton(Scene.Get<GameObject>(game, "panel_TutorialConfirm"), "Panel_ToGame");
 				EngineLoop.Run(0.5f);
 				Xunit.Assert.Equal(new[] { "3", "4", "6", "8", "?", "2", "3", "4" }, Scene.Get<GameObject[]>(game, "UpperLabels").Concat(Scene.Get<GameObject[]>(game, "LowerLabels")).Select(M1Games.Text));
 				Transform triangle = Object.FindObjectsOfType<Transform>().First(shape => shape.name == "Shape3(Clone)");
