@@ -101,8 +101,9 @@ namespace Galrevia.Player
 		}
 
 		/// <summary>
-		/// A jetpack run: the fly button (Comparison Jones's script, on the other runs' button object too) lifts the game's
-		/// own mathling (its body and animator) while held, its pressed look hidden until a press shows it; two background layers
+		/// A jetpack run: the fly button (Comparison Jones's script, on the other runs' button object too), drawn at the lower
+		/// left on the collider the code turns off and on (flycollider), lifts the game's own mathling (its body and animator)
+		/// while held, its pressed look hidden until a press shows it; two background layers
 		/// scroll under it (their parallax script follows the game, wrapping from 2000 to -2000, 5 a frame, 20 boosted),
 		/// the tutorial panel and the result cards hidden until shown; the prompt's two buttons, to play the tutorial or skip
 		/// it; submit (the object of submitcollider, which the code turns off and on) at the lower right.
@@ -114,6 +115,11 @@ namespace Galrevia.Player
 			fly.characteranim = (Animator)FindField(game.GetType(), "characteranim").GetValue(game);
 			Wire(fly, 1, new List<Component>());
 			fly.pressed.SetActive(false);
+			FieldInfo flyCollider = FindField(game.GetType(), "flycollider");
+			UnityEngine.Object.DestroyImmediate(((Component)flyCollider.GetValue(game)).gameObject);
+			flyCollider.SetValue(game, N1Need<BoxCollider2D>(fly.gameObject));
+			fly.transform.localPosition = new Vector3(-650f, -380f, 0f);
+			N1Need<UI2DSprite>(fly.gameObject).SetDimensions(240, 240);
 			if (game is ComparisonManager jones)
 				jones.flybutto = fly.gameObject;
 			foreach (string layer in new[] { "BG1", "BG2" })

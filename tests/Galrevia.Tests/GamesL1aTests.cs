@@ -100,19 +100,19 @@ namespace Galrevia.Tests
 		[Fact]
 		public void ComparisonJonesFliesThroughTheLaneOfTheSign()
 		{
-			L1Games.JetpackRun<ComparisonManager>("229", "15966");
+			L1Games.JetpackRun<ComparisonManager>("229", "15964");
 		}
 
 		[Fact]
 		public void ComparisonSeaRunFliesThroughTheLaneOfTheSign()
 		{
-			L1Games.JetpackRun<ComparisonManager2>("214", "16528");
+			L1Games.JetpackRun<ComparisonManager2>("214", "16527");
 		}
 
 		[Fact]
 		public void ComparisonMeteorRunFliesThroughTheLaneOfTheSign()
 		{
-			L1Games.JetpackRun<ComparisonManager3>("236", "16528");
+			L1Games.JetpackRun<ComparisonManager3>("236", "16527");
 		}
 
 		[Fact]

@@ -71,11 +71,10 @@ namespace Galrevia.Tests.Support
 					Assert.Equal(question == 1 ? "124" : "112", (string)game.questionR.text);
 					if (question == 1)
 					{
-						// A press of the fly button pushes the mathling up (no physics moves it out of its lane).
+						// A press of the fly button where drawn pushes the mathling up (no physics moves it out of its lane).
 						GameObject flyButton = Scene.Get<GameObject>(run, run is ComparisonManager ? "flybutto" : "flybutton");
-						UICamera.Notify(flyButton, "OnPress", true);
-						EngineLoop.RunFrames(1);
-						UICamera.Notify(flyButton, "OnPress", false);
+						GameScene.Tap(flyButton, Time.fixedDeltaTime);
+						Assert.Same(flyButton, UICamera.hoveredObject);
 						Assert.True(((Rigidbody2D)game.character).velocity.y > 0f);
 					}
 					GameScene.Tap(((BoxCollider2D)game.submitcollider).gameObject);
