@@ -87,7 +87,8 @@ namespace Galrevia.Player
 		/// triangle, a square, a hexagon and an octagon: each its outline first, then its sides, unlit until a question
 		/// lights them, tagged One to be cleared after it) kept as prefabs, three tutorial steps hidden, the feedback with
 		/// its sprite and label; its two dials (tens, then units) apart on the screen, each with its collider (400 pixels
-		/// square) and label; the tutorial prompt's two buttons, to play the tutorial or go to the game.
+		/// square) and label, and their submit (SubmitButton, whose collider the code turns off and on) at the lower right;
+		/// the tutorial prompt's two buttons, to play the tutorial or go to the game.
 		/// </summary>
 		static void ShapeScanner(Component game, string planetID)
 		{
@@ -129,6 +130,7 @@ namespace Galrevia.Player
 				Need(knobs[i], typeof(BoxCollider));
 				knobs[i].GetComponent<BoxCollider>().size = new Vector3(400f, 400f, 1f);
 			}
+			SubmitLowerRight(dials, Get<GameObject>(dials, "SubmitButton"), "SubmitAnswer");
 			PromptButtons((MonoBehaviour)game, (GameObject)FindField(type, "panel_TutorialConfirm").GetValue(game), "Panel_ToTutorial", "Panel_ToGame");
 		}
 

@@ -28,10 +28,12 @@ namespace Galrevia.Tests.Support
 				Xunit.Assert.Equal(2, triangle.Cast<Transform>().Count(side => side.gameObject.activeSelf && side.name.StartsWith("Side")));
 				Component dials = Scene.Get<Component>(game, "knobRotationScript");
 				GameObject score = Scene.Get<GameObject>(game, "PlayerScore");
+				GameObject submit = Scene.Get<GameObject>(dials, "SubmitButton");
 				foreach (int digit in new[] { 2, 5, 0, 0, 0 })
 				{
 					Dial(dials, digit);
-					dials.SendMessage("SubmitAnswer");
+					GameScene.AssertPressable(submit);
+					GameScene.Tap(submit);
 					Xunit.Assert.Same(Scene.Get<Sprite>(game, digit == 2 ? "CorrectSprite" : "WrongSprite"), Scene.Get<GameObject>(game, "FeedBackAnimation").GetComponent<UI2DSprite>().sprite2D);
 					EngineLoop.Run(3f);
 					Xunit.Assert.Equal("1000", M1Games.Text(score));
