@@ -21,17 +21,19 @@ namespace Galrevia.Tests.Support
 			{
 				T game = GamesM2.Open<T>(server);
 				Xunit.Assert.EndsWith("/game/play/" + planet, server.Requests[0].Path);
-				game.SendMessage("Panel_ToGame");
+				M1Games.TapButton(Scene.Get<GameObject>(game, "panel_TutorialConfirm"), "Panel_ToGame");
 				EngineLoop.Run(0.5f);
 				Xunit.Assert.Equal(new[] { "3", "4", "6", "8", "?", "2", "3", "4" }, Scene.Get<GameObject[]>(game, "UpperLabels").Concat(Scene.Get<GameObject[]>(game, "LowerLabels")).Select(M1Games.Text));
 				Transform triangle = Object.FindObjectsOfType<Transform>().First(shape => shape.name == "Shape3(Clone)");
 				Xunit.Assert.Equal(2, triangle.Cast<Transform>().Count(side => side.gameObject.activeSelf && side.name.StartsWith("Side")));
 				Component dials = Scene.Get<Component>(game, "knobRotationScript");
 				GameObject score = Scene.Get<GameObject>(game, "PlayerScore");
+				GameObject submit = Scene.Get<GameObject>(dials, "SubmitButton");
 				foreach (int digit in new[] { 2, 5, 0, 0, 0 })
 				{
 					Dial(dials, digit);
-					dials.SendMessage("SubmitAnswer");
+					GameScene.AssertPressable(submit);
+					GameScene.Tap(submit);
 					Xunit.Assert.Same(Scene.Get<Sprite>(game, digit == 2 ? "CorrectSprite" : "WrongSprite"), Scene.Get<GameObject>(game, "FeedBackAnimation").GetComponent<UI2DSprite>().sprite2D);
 					EngineLoop.Run(3f);
 					Xunit.Assert.Equal("1000", M1Games.Text(score));
