@@ -695,9 +695,11 @@ namespace Galrevia.Player
 			&& AddScene(typeof(P08_GameManager_119_AL), component =>
 			{
 				// The pointer, the round's time, a tick and a note for each of the seven pieces, which lie on the board as the code
-				// links them and report to their game.
+				// links them and report to their game; the submit button (no field of the code names it) drawn at the lower right
+				// and tapped to OnClickSubmitButton.
 				P08_GameManager_119_AL game = (P08_GameManager_119_AL)component;
 				Pointer(game);
+				SubmitLowerRight(game, Child("SubmitButton", game.transform).gameObject);
 				game.timerPerLvl = 180f;
 				game.hexagonPiecesMusicalAudio = new AudioClip[7];
 				game.hexagonPiecesTickAudio = new AudioClip[7];
@@ -712,6 +714,7 @@ namespace Galrevia.Player
 			{
 				P08_GameManager_133_AL game = (P08_GameManager_133_AL)component;
 				Pointer(game);
+				SubmitLowerRight(game, Child("SubmitButton", game.transform).gameObject);
 				game.timerPerLvl = 180f;
 				game.hexagonPiecesMusicalAudio = new AudioClip[7];
 				game.hexagonPiecesTickAudio = new AudioClip[7];

@@ -15,8 +15,10 @@ namespace Galrevia.Player
 			AddScene(typeof(P08_GameManager_119), component =>
 			{
 				// The pointer, the round's time, a tick and a note for each of the seven pieces, which lie on the board as the code
-				// links them and report to their game.
+				// links them and report to their game; the submit button (no field of the code names it) drawn at the lower right
+				// and tapped to OnClickSubmitButton.
 				Pointer(component);
+				SubmitLowerRight(component, Child("SubmitButton", component.transform).gameObject);
 				((P08_GameManager_119)component).timerPerLvl = 180f;
 				((P08_GameManager_119)component).hexagonPiecesMusicalAudio = new AudioClip[7];
 				((P08_GameManager_119)component).hexagonPiecesTickAudio = new AudioClip[7];
@@ -30,6 +32,7 @@ namespace Galrevia.Player
 			&& AddScene(typeof(P08_GameManager_133), component =>
 			{
 				Pointer(component);
+				SubmitLowerRight(component, Child("SubmitButton", component.transform).gameObject);
 				((P08_GameManager_133)component).timerPerLvl = 180f;
 				((P08_GameManager_133)component).hexagonPiecesMusicalAudio = new AudioClip[7];
 				((P08_GameManager_133)component).hexagonPiecesTickAudio = new AudioClip[7];

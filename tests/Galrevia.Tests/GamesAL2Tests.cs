@@ -944,14 +944,14 @@ namespace Galrevia.Tests
 		}
 
 		/// <summary>Holds the screen and moves the finger across the places of the pieces of the question's path in order, leaving
-		/// off the given number of the last ones; a whole path is sent as the finger lifts, a part of one by the submit button
-		/// while the screen is held.</summary>
-		static void Link(GameManager_ZapZapMath game, GameObject[] pieces, int leftOff, System.Action submit)
+		/// off the given number of the last ones; a whole path is sent as the finger lifts, a part of one by a tap where the submit
+		/// button is drawn while the screen is held.</summary>
+		static void Link(GameManager_ZapZapMath game, GameObject[] pieces, int leftOff)
 		{
 			int[] path = Scene.Get<int[]>(game, "generatedArrangementArray");
 			GameScene.HoldAcross(game, "undraggableObject", path.Take(Scene.Get<int>(game, "totalPiecesAvailable") - leftOff).Select(id => pieces[id - 1].transform.position), pieces);
 			if (leftOff > 0)
-				submit();
+				GameScene.Tap(game.transform.Find("SubmitButton").gameObject);
 			Input.SetMouseButton(0, false);
 		}
 
@@ -959,16 +959,16 @@ namespace Galrevia.Tests
 		public void P119_LinksTheEquationAcrossTheHexagons()
 		{
 			P08_GameManager_119_AL game = AdaptiveLearningPlay.Start<P08_GameManager_119_AL>();
-			AdaptiveLearningPlay.AnswerRight(game, () => Link(game, game.hexagonPiecesArray, 0, game.OnClickSubmitButton));
-			AdaptiveLearningPlay.PlayToGameOver(game, () => Link(game, game.hexagonPiecesArray, 1, game.OnClickSubmitButton), "Add and subtract within 20");
+			AdaptiveLearningPlay.AnswerRight(game, () => Link(game, game.hexagonPiecesArray, 0));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => Link(game, game.hexagonPiecesArray, 1), "Add and subtract within 20");
 		}
 
 		[Fact]
 		public void P133_LinksTheEquationOfTheHive()
 		{
 			P08_GameManager_133_AL game = AdaptiveLearningPlay.Start<P08_GameManager_133_AL>();
-			AdaptiveLearningPlay.AnswerRight(game, () => Link(game, game.hexagonPiecesArray, 0, game.OnClickSubmitButton));
-			AdaptiveLearningPlay.PlayToGameOver(game, () => Link(game, game.hexagonPiecesArray, 1, game.OnClickSubmitButton), "Add and subtract within 10000");
+			AdaptiveLearningPlay.AnswerRight(game, () => Link(game, game.hexagonPiecesArray, 0));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => Link(game, game.hexagonPiecesArray, 1), "Add and subtract within 10000");
 		}
 
 		/// <summary>

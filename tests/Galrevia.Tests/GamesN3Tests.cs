@@ -104,7 +104,7 @@ namespace Galrevia.Tests
 			using (GamesN3.Serve(out P08_GameManager_119 game))
 			{
 				// The game keeps no progress bar: its label counts the right answers, a wrong one shows the equation.
-				Link(game, game.hexagonPiecesArray, 0, game.OnClickSubmitButton);
+				Link(game, game.hexagonPiecesArray, 0);
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 				Assert.Equal("1", game.questionCountLabelObject.GetComponent<UILabel>().text);
 				// The finger held between two pieces meets neither.
@@ -112,10 +112,10 @@ namespace Galrevia.Tests
 				GameScene.HoldAcross(game, "undraggableObject", new[] { Vector3.Lerp(game.hexagonPiecesArray[0].transform.position, game.hexagonPiecesArray[1].transform.position, 0.5f) }, game.hexagonPiecesArray);
 				Assert.Empty(game.registeredPieceList);
 				Input.SetMouseButton(0, false);
-				Link(game, game.hexagonPiecesArray, 1, game.OnClickSubmitButton);
+				Link(game, game.hexagonPiecesArray, 1);
 				Assert.Equal(1, GamesN1.CorrectCount(game));
 				Assert.Equal("2X2=4", game.displayAnswerLabelObject.GetComponent<UILabel>().text);
-				GamesN1.Finish(game, () => Link(game, game.hexagonPiecesArray, 1, game.OnClickSubmitButton));
+				GamesN1.Finish(game, () => Link(game, game.hexagonPiecesArray, 1));
 			}
 		}
 
@@ -124,13 +124,13 @@ namespace Galrevia.Tests
 		{
 			using (GamesN3.Serve(out P08_GameManager_133 game))
 			{
-				Link(game, game.hexagonPiecesArray, 0, game.OnClickSubmitButton);
+				Link(game, game.hexagonPiecesArray, 0);
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 				Assert.Equal("1", game.questionCountLabelObject.GetComponent<UILabel>().text);
-				Link(game, game.hexagonPiecesArray, 1, game.OnClickSubmitButton);
+				Link(game, game.hexagonPiecesArray, 1);
 				Assert.Equal(1, GamesN1.CorrectCount(game));
 				Assert.Equal("8+4=12", game.displayAnswerLabelObject.GetComponent<UILabel>().text);
-				GamesN1.Finish(game, () => Link(game, game.hexagonPiecesArray, 1, game.OnClickSubmitButton));
+				GamesN1.Finish(game, () => Link(game, game.hexagonPiecesArray, 1));
 			}
 		}
 
@@ -294,10 +294,10 @@ namespace Galrevia.Tests
 
 		/// <summary>
 		/// Holds the screen and moves the finger across the places of the pieces of the question's path in order, leaving off
-		/// the given number of the last ones; a whole path is sent as the finger lifts, a part of one by the submit button while
-		/// the screen is held. Waits for the next question.
+		/// the given number of the last ones; a whole path is sent as the finger lifts, a part of one by a tap where the submit
+		/// button is drawn while the screen is held. Waits for the next question.
 		/// </summary>
-		static void Link(GameManager_ZapZapMath game, GameObject[] pieces, int leftOff, System.Action submit)
+		static void Link(GameManager_ZapZapMath game, GameObject[] pieces, int leftOff)
 		{
 			EngineLoop.Run(2f);
 			int[] path = Scene.Get<int[]>(game, "generatedArrangementArray");
@@ -305,7 +305,7 @@ namespace Galrevia.Tests
 			GameScene.HoldAcross(game, "undraggableObject", path.Take(count - leftOff).Select(id => pieces[id - 1].transform.position), pieces);
 			int index = Scene.Get<int>(game, "currentQuestionIndex");
 			if (leftOff > 0)
-				submit();
+				GameScene.Tap(game.transform.Find("SubmitButton").gameObject);
 			Input.SetMouseButton(0, false);
 			EngineLoop.RunUntil(() => Scene.Get<int>(game, "currentQuestionIndex") > index || GameScene.Status(game) == GameManager_ZapZapMath.GameStatus.GAME_ENDED, 10f);
 		}
