@@ -364,7 +364,7 @@ namespace Galrevia.Tests
 
 		static void Load(P48_GameManager_246_AL game, int left, int right)
 		{
-			GamesN3Tests.Load(game.OnClickLeftTapButton, game.OnClickRightTapButton, game.loadObjectParent, game.containerObject, left, right);
+			GamesN3Tests.Load(game.leftButtonObject, game.rightButtonObject, game.loadObjectParent, game.containerObject, left, right);
 		}
 
 		static void Unload(P48_GameManager_246_AL game)

@@ -850,16 +850,9 @@ namespace Galrevia.Tests
 			}
 		}
 
-		/// <summary>Taps the left and right taps' buttons where drawn the given times (Load).</summary>
 		static void Load(P48_GameManager_246 game, int left, int right)
 		{
-			EngineLoop.Run(2f);
-			void Tap(GameObject button)
-			{
-				GameScene.Tap(button, 0f, GameScene.OffCentre);
-				Assert.Same(button, UICamera.hoveredObject);
-			}
-			Load(() => Tap(game.leftButtonObject), () => Tap(game.rightButtonObject), game.loadObjectParent, game.containerObject, left, right);
+			Load(game.leftButtonObject, game.rightButtonObject, game.loadObjectParent, game.containerObject, left, right);
 		}
 
 		static void Unload(P48_GameManager_246 game)
@@ -867,13 +860,17 @@ namespace Galrevia.Tests
 			Unload(game.loadObjectParent, () => game.containerObject.GetComponent<P48_ContainerScript>().currentLoadMass, game.rightAddMass);
 		}
 
-		/// <summary>Planet 246 (both modes): taps the left and right taps the given times; each load falls into the container
-		/// (the contact where it overlaps the container's trigger); a press where the first load of each tap is drawn reaches it.</summary>
-		internal static void Load(System.Action leftTap, System.Action rightTap, GameObject loads, GameObject container, int left, int right)
+		/// <summary>Planet 246 (both modes): once the taps' buttons have grown in, taps the left and right ones where drawn, at a
+		/// user's aim off their centre, the given times; each load falls into the container (the contact where it overlaps the
+		/// container's trigger); a press where the first load of each tap is drawn reaches it.</summary>
+		internal static void Load(GameObject leftButton, GameObject rightButton, GameObject loads, GameObject container, int left, int right)
 		{
+			EngineLoop.Run(2f);
 			for (int i = 0; i < left + right; i++)
 			{
-				(i < left ? leftTap : rightTap)();
+				GameObject button = i < left ? leftButton : rightButton;
+				GameScene.Tap(button, 0f, GameScene.OffCentre);
+				Assert.Same(button, UICamera.hoveredObject);
 				Transform load = loads.transform.GetChild(loads.transform.childCount - 1);
 				new GameScene.Contacts(load.GetComponents<Collider2D>(), container).Step();
 				EngineLoop.Run(0.5f);
