@@ -184,21 +184,7 @@ namespace Galrevia.Player
 					foreach (GameObject battery in new[] { game.option1BatteryObject, game.option2BatteryObject, game.option3BatteryObject, game.option4BatteryObject })
 						battery.GetComponent<P14_BatteryScript>().isOld171 = true;
 					game.topLightObjectArray = scene.Pieces("TopLight", 3, typeof(UI2DSprite));
-					// The equation's three batteries stand in a row, 400 units apart, each on its place, which meets an option's trigger
-					// by its tag (the empty one's place is shown in its stead); the four options start in a row below them, each
-					// dragged by NGUI's UIDragObject, its event trigger calling OnClicking on its press and OnReleasing on its release.
-					GameObject[] points = { game.leftBatteryColliderPoint, game.middleBatteryColliderPoint, game.rightBatteryColliderPoint };
-					GameObject[] batteries = { game.leftBatteryObject, game.middleBatteryObject, game.rightBatteryObject };
-					for (int i = 0; i < 3; i++)
-						batteries[i].transform.localPosition = Carries(points[i], "Player").transform.localPosition = new Vector3(400f * i - 400f, 150f, 0f);
-					GameObject[] options = { game.option1BatteryObject, game.option2BatteryObject, game.option3BatteryObject, game.option4BatteryObject };
-					for (int i = 0; i < options.Length; i++)
-					{
-						P14_BatteryScript option = options[i].GetComponent<P14_BatteryScript>();
-						option.initialPointObject.transform.localPosition = options[i].transform.localPosition = new Vector3(200f * i - 300f, -300f, 0f);
-						options[i].AddComponent<UIDragObject>().target = options[i].transform;
-						Held(options[i], option, nameof(P14_BatteryScript.OnClicking), nameof(P14_BatteryScript.OnReleasing));
-					}
+					BatteryPlaces(game);
 				}) },
 			{ typeof(P14_BatteryGameManager), Of<P14_BatteryGameManager>((game, scene) =>
 				{

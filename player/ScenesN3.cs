@@ -45,6 +45,16 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(P13_GameManager_128), component =>
 				NumberScrollers((P13_GameManager_128)component, ((P13_GameManager_128)component).submitButtonObject, ((P13_GameManager_128)component).scrollerValue10Object, ((P13_GameManager_128)component).scrollerValue1Object))
+			&& AddScene(typeof(P14_GameManager_142), component =>
+			{
+				// The batteries stand on their places, the options report to their game.
+				BatteryPlaces(component);
+				foreach (GameObject battery in new[] { ((P14_GameManager_142)component).option1BatteryObject, ((P14_GameManager_142)component).option2BatteryObject, ((P14_GameManager_142)component).option3BatteryObject, ((P14_GameManager_142)component).option4BatteryObject })
+				{
+					battery.GetComponent<P14_BatteryScript>().is142 = true;
+					battery.GetComponent<P14_BatteryScript>().gameManager142 = (P14_GameManager_142)component;
+				}
+			})
 			&& AddScene(typeof(P31_GameManager_207_ver2), component =>
 			{
 				// Each fruit's button carries its topping; pressed, its event trigger calls OnPressingIngredientButton with it,
@@ -737,6 +747,25 @@ namespace Galrevia.Player
 			UIEventTrigger held = N1Need<UIEventTrigger>(part);
 			held.onPress.Add(new EventDelegate((MonoBehaviour)game, press));
 			held.onRelease.Add(new EventDelegate((MonoBehaviour)game, release));
+		}
+
+		/// <summary>Planets 142's and 171's batteries: the equation's three stand in a row, 400 units apart, each on its place,
+		/// which meets an option's trigger by its tag (the empty one's place is shown in its stead); the four options start in a
+		/// row below them, each dragged by NGUI's UIDragObject, its event trigger calling OnClicking on its press and
+		/// OnReleasing on its release.</summary>
+		static void BatteryPlaces(Component game)
+		{
+			string[] places = { "left", "middle", "right" };
+			for (int i = 0; i < places.Length; i++)
+				Get<GameObject>(game, places[i] + "BatteryObject").transform.localPosition = Carries(Get<GameObject>(game, places[i] + "BatteryColliderPoint"), "Player").transform.localPosition = new Vector3(400f * i - 400f, 150f, 0f);
+			for (int i = 0; i < 4; i++)
+			{
+				GameObject battery = Get<GameObject>(game, "option" + (i + 1) + "BatteryObject");
+				P14_BatteryScript option = battery.GetComponent<P14_BatteryScript>();
+				option.initialPointObject.transform.localPosition = battery.transform.localPosition = new Vector3(200f * i - 300f, -300f, 0f);
+				battery.AddComponent<UIDragObject>().target = battery.transform;
+				Held(battery, option, nameof(P14_BatteryScript.OnClicking), nameof(P14_BatteryScript.OnReleasing));
+			}
 		}
 
 		/// <summary>The submit button (submitButtonObject, or the part given) drawn at a button's size in the screen's lower right,

@@ -315,12 +315,23 @@ namespace Galrevia.Tests
 		{
 			using (GamesN3.Serve(out P14_GameManager_142 game))
 			{
-				GamesN1.Answer(game, true, () => { string[] answer = GamesN3.Answer(game).Split('/'); game.SetAndCheckAnswer(int.Parse(answer[0]) * 2, int.Parse(answer[1]) * 2); });
+				GamesN1.Answer(game, true, () => PlugIn(game, true));
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => game.SetAndCheckAnswer(0, 0));
+				GamesN1.Answer(game, false, () => PlugIn(game, false));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => game.SetAndCheckAnswer(0, 0));
+				GamesN1.Finish(game, () => PlugIn(game, false));
 			}
+		}
+
+		/// <summary>Drags the option battery of the missing fraction (or one of another value) from where it is drawn into the
+		/// empty place, let go off its centre, the place meeting its trigger there.</summary>
+		static void PlugIn(P14_GameManager_142 game, bool right)
+		{
+			EngineLoop.Run(2f);
+			GameObject battery = new[] { game.option1BatteryObject, game.option2BatteryObject, game.option3BatteryObject, game.option4BatteryObject }.First(option =>
+				(option.GetComponent<P14_BatteryScript>().numeratorValue * game.answerDenominator == game.answerNumerator * option.GetComponent<P14_BatteryScript>().denominatorValue) == right);
+			GameObject place = new[] { game.leftBatteryColliderPoint, game.middleBatteryColliderPoint, game.rightBatteryColliderPoint }.First(point => point.activeSelf);
+			Assert.True(GameScene.DragThrough(battery, place, 1f, GameScene.OffCentre, place));
 		}
 
 		[Fact]
