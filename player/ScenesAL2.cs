@@ -246,6 +246,13 @@ namespace Galrevia.Player
 					FindField(typeof(P330_Shape), "labels").SetValue(shapes[i], Places(shapes[i].transform, "Label", 4).Select(label => label.gameObject.AddComponent<UILabel>()).ToArray());
 				}
 				FindField(typeof(P330_Ui), "shapes").SetValue(ui, shapes);
+				// The valve, turned by NGUI's drag round it, stands at the lower left; the submit lever, pulled down by NGUI's drag,
+				// at the lower right, drawn 200 by 300 on a collider that size.
+				WheelDrawn(Get<P330_Valve>(ui, "valveController").gameObject, new Vector3(-600f, -250f, 0f));
+				GameObject lever = Get<P330_SubmitButton>(ui, "submitButton").gameObject;
+				lever.transform.localPosition = new Vector3(650f, -250f, 0f);
+				lever.GetComponent<UIWidget>().SetDimensions(200, 300);
+				lever.AddComponent<BoxCollider>();
 			})
 			&& AddScene(typeof(P334_GameBlock), block =>
 			{
@@ -530,9 +537,13 @@ namespace Galrevia.Player
 					if (field.Name.EndsWith("CutParent") && field.GetValue(gem) is GameObject cut && cut.GetComponent<P04_SeperatedGemScript_250_AL>() == null)
 						Wire(cut.AddComponent<P04_SeperatedGemScript_250_AL>(), 1, new List<Component>());
 			})
-			// The rocket back at its idle gives the instruction, which lets the wheel turn.
-			&& AddScene(typeof(P327_Ui), ui => ((Animator)FindField(typeof(P327_Ui), "rocket").GetValue(ui)).runtimeAnimatorController = new RuntimeAnimatorController { name = "P327_Rocket" }
-				.State(new AnimationClip("Start", 1f)).State(new AnimationClip("Idle", 1f, At(1f, "OnPlayInstruction"))).Transition(null, "Idle", "Idle"))
+			// The rocket back at its idle gives the instruction, which lets the wheel turn; the wheel stands below the rocket.
+			&& AddScene(typeof(P327_Ui), ui =>
+			{
+				((Animator)FindField(typeof(P327_Ui), "rocket").GetValue(ui)).runtimeAnimatorController = new RuntimeAnimatorController { name = "P327_Rocket" }
+					.State(new AnimationClip("Start", 1f)).State(new AnimationClip("Idle", 1f, At(1f, "OnPlayInstruction"))).Transition(null, "Idle", "Idle");
+				WheelDrawn(Get<P327_Knob>(ui, "wheel").gameObject, new Vector3(0f, -300f, 0f));
+			})
 			// A data disc is NGUI's drag-and-drop item, which moves itself on NGUI's drag.
 			&& LeaveOut(typeof(P328_DataDiscDragDrop), typeof(UIDragObject))
 			&& AddScene(typeof(P328_Ui), ui =>
@@ -1049,6 +1060,15 @@ namespace Galrevia.Player
 			for (int i = 0; i < count; i++)
 				places[i] = Child(name + i, parent);
 			return places;
+		}
+
+		/// <summary>A wheel NGUI's drag turns round its middle (WheelRotateBase: planets 327 and 330) at its place, drawn 300 units
+		/// across on a collider that size, which takes the press and the drag.</summary>
+		static void WheelDrawn(GameObject wheel, Vector3 place)
+		{
+			wheel.transform.localPosition = place;
+			N1Need<UI2DSprite>(wheel).SetDimensions(300, 300);
+			wheel.AddComponent<BoxCollider>();
 		}
 	}
 }

@@ -239,14 +239,26 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.PlayToGameOver(game, () => SlotDiscs(ui, WrongRule(game, ui)), "Write an equation for a table of values");
 		}
 
+		/// <summary>Once the valve opens, turns it where it is drawn until its label shows the area, then pulls the submit lever
+		/// down its height from where it is drawn.</summary>
+		static void Fill(P330_Ui ui, int area)
+		{
+			P330_Valve valve = Scene.Get<P330_Valve>(ui, "valveController");
+			Assert.True(EngineLoop.RunUntil(() => valve.interactable, 5f));
+			Turn(valve.gameObject, 3600f, () => Scene.Get<UILabel>(valve, "currentFillLabel").text == area + " cm[sup]2[/sup]");
+			GameObject lever = Scene.Get<P330_SubmitButton>(ui, "submitButton").gameObject;
+			GameScene.AssertPressable(lever);
+			GameScene.DragBy(lever, new Vector2(0f, -lever.GetComponent<UIWidget>().height));
+		}
+
 		[Fact]
 		public void P330_FillsTheShapeWithItsArea()
 		{
 			GameManager_P330_AL game = AdaptiveLearningPlay.Start<GameManager_P330_AL>();
 			P330_Ui ui = Scene.Get<P330_Ui>(game, "gameUI");
 			// The valve's fill on submit hands on the area; a wrong one shows the last question's area in the correct-answer window.
-			AdaptiveLearningPlay.AnswerRight(game, () => ui.onSelectedAnswer.Invoke(24));
-			AdaptiveLearningPlay.PlayToGameOver(game, () => ui.onSelectedAnswer.Invoke(25), "Area of polygons");
+			AdaptiveLearningPlay.AnswerRight(game, () => Fill(ui, 24));
+			AdaptiveLearningPlay.PlayToGameOver(game, () => Fill(ui, 25), "Area of polygons");
 			Assert.Equal("18 cm[sup]2[/sup]", Scene.Get<UILabel>(game, "answerLabel").text);
 		}
 
@@ -757,12 +769,45 @@ namespace Galrevia.Tests
 		}
 	
 	
-		/// <summary>Turns the wheel all the way to "equal" or to "not equal": the right way for the question or the other.</summary>
+		/// <summary>Turns the wheel its three turns to "equal" (clockwise) or to "not equal": the right way for the question or
+		/// the other.</summary>
 		static void TurnWheel(GameManager_P327_AL game, bool right)
 		{
 			GameManager_P327_AL.ResponseQuestion_P327 question = (GameManager_P327_AL.ResponseQuestion_P327)GamesAL1.Question(game);
 			P327_Knob wheel = Scene.Get<P327_Knob>(Scene.Get<P327_Ui>(game, "gameUI"), "wheel");
-			((question.answer == "TRUE") == right ? wheel.onReachMaxRevolution : wheel.onReachMinRevolution).Invoke();
+			EngineLoop.RunUntil(() => wheel.interactable, 5f);
+			Turn(wheel.gameObject, ((question.answer == "TRUE") == right ? 1f : -1f) * (3 * 360f + 20f));
+		}
+
+		/// <summary>
+		/// Turns a wheel NGUI's drag turns round its middle (planets 327 and 330) as NGUI sends a user's drag: pressed where it is
+		/// drawn, 100 px right of its middle (the UI camera's ray there meets it), the finger drawn round it 10 degrees a frame,
+		/// clockwise for a positive turn, each step NGUI's drag with the touch where the finger is, until the degrees are turned
+		/// or what the user turns for shows (done), then let go.
+		/// </summary>
+		static void Turn(GameObject wheel, float degrees, System.Func<bool> done = null)
+		{
+			Vector3 centre = UICamera.mainCamera.WorldToScreenPoint(wheel.transform.position);
+			Vector3 At(float turned) => centre + new Vector3(Mathf.Cos(-turned * Mathf.Deg2Rad), Mathf.Sin(-turned * Mathf.Deg2Rad), 0f) * 100f;
+			Input.SetMousePosition(At(0f));
+			Input.SetMouseButton(0, true);
+			EngineLoop.RunFrames(1);
+			Assert.Same(wheel, UICamera.hoveredObject);
+			UICamera.currentCamera = UICamera.mainCamera;
+			UICamera.currentTouch = new UICamera.MouseOrTouch { pos = Input.mousePosition, pressed = wheel };
+			UICamera.Notify(wheel, "OnPress", true);
+			for (float turned = 10f; turned <= Mathf.Abs(degrees) && done?.Invoke() != true; turned += 10f)
+			{
+				Vector2 from = Input.mousePosition;
+				Input.SetMousePosition(At(turned * Mathf.Sign(degrees)));
+				UICamera.currentTouch.pos = Input.mousePosition;
+				UICamera.currentTouch.delta = UICamera.currentTouch.pos - from;
+				UICamera.Notify(wheel, "OnDrag", UICamera.currentTouch.delta);
+				EngineLoop.RunFrames(1);
+			}
+			UICamera.Notify(wheel, "OnPress", false);
+			Input.SetMouseButton(0, false);
+			UICamera.currentTouch = null;
 		}
 
 		[Fact]
