@@ -669,6 +669,30 @@ namespace Galrevia.Player
 					Put(slot, "label", slot.gameObject.AddComponent<UILabel>());
 					slots.Add(slot);
 				}
+				// The tray slides up from below the screen to its lower part, holding the mean, median and mode tiles in a row, 300
+				// apart, each NGUI's drag-and-drop item drawn 200 by 120 on its collider, its tray the container above it that it
+				// springs back to (the wiring gave the tile one of its own); the sphinx's mouth above the tray, drawn 300 by 200 on
+				// its collider, is the container a tile is dropped in.
+				TweenPosition tray = Get<TweenPosition>(component, "tray");
+				tray.from = new Vector3(0f, -800f, 0f);
+				tray.to = new Vector3(0f, -350f, 0f);
+				tray.gameObject.AddComponent<UIDragDropContainer>();
+				List<P325_DragDropAnswer> tiles = Get<List<P325_DragDropAnswer>>(component, "answerButtons");
+				for (int i = 0; i < 3; i++)
+				{
+					P325_DragDropAnswer tile = (P325_DragDropAnswer)Create(typeof(P325_DragDropAnswer), "answer" + i, tray.transform, new List<Component>());
+					tile.transform.localPosition = new Vector3(300f * i - 300f, 0f, 0f);
+					N1Need<UI2DSprite>(tile.gameObject).SetDimensions(200, 120);
+					tile.gameObject.AddComponent<BoxCollider>();
+					tile.gameObject.AddComponent<TweenScale>();
+					Object.DestroyImmediate(tile.GetComponent<UIDragDropContainer>());
+					tiles.Add(tile);
+				}
+				GameObject mouth = Get<GameObject>(Get<P325_Sphinx>(component, "sphinx"), "mouth");
+				mouth.transform.localPosition = new Vector3(0f, 150f, 0f);
+				N1Need<UI2DSprite>(mouth).SetDimensions(300, 200);
+				mouth.AddComponent<BoxCollider>();
+				mouth.AddComponent<UIDragDropContainer>();
 			})
 			&& AddScene(typeof(GameManager_P300_AL), component =>
 			{

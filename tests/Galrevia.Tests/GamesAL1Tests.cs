@@ -105,10 +105,13 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Fly(game, 10)), "Measure length on a ruler");
 		}
 
-		/// <summary>Drops the mean (0), median (1) or mode (2) tile into the sphinx's mouth.</summary>
+		/// <summary>Once the tray has slid in, drags the mean (0), median (1) or mode (2) tile from where it is drawn into the
+		/// sphinx's mouth (NGUI drops it in the container its ray then meets).</summary>
 		static void Drop(P325_Ui ui, int tile)
 		{
-			ui.SendMessage("OnSubmitAnswer", tile);
+			Transform tray = Scene.Get<TweenPosition>(ui, "tray").transform;
+			Assert.True(EngineLoop.RunUntil(() => tray.localPosition == tray.GetComponent<TweenPosition>().to, 5f));
+			GameScene.DragThrough(Scene.Get<List<P325_DragDropAnswer>>(ui, "answerButtons")[tile].gameObject, Scene.Get<GameObject>(Scene.Get<P325_Sphinx>(ui, "sphinx"), "mouth"), 1f, GameScene.OffCentre);
 		}
 
 		[Fact]
