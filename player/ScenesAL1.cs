@@ -648,10 +648,12 @@ namespace Galrevia.Player
 			})
 			// The grid's tiles are cloned from the tile prefab (an asset, out of the scene) and put in the grid at its scale,
 			// each taking a press on NGUI's box over its tile sprite (sized here: a prefab out of the scene is not laid out);
-			// the submit button is drawn at a button's size clear of them, tapped to OnSubmitButtonClick.
+			// the grid lays them out in the order of their places along it (a dragged tile let go takes its place there); the
+			// submit button is drawn at a button's size clear of them, tapped to OnSubmitButtonClick.
 			&& AddScene(typeof(P324_Ui), component =>
 			{
 				Get<UIGrid>(component, "grid").hideInactive = true;
+				Get<UIGrid>(component, "grid").sorting = UIGrid.Sorting.Horizontal;
 				P324_TileDragDrop tile = Get<P324_TileDragDrop>(component, "tilePrefab");
 				UIWidget drawn = Get<UI2DSprite>(tile, "tileUp");
 				tile.gameObject.AddComponent<BoxCollider>().size = new Vector3(drawn.width, drawn.height, 0f);

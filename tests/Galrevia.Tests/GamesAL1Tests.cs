@@ -133,7 +133,8 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Drop(gameUI, (int.Parse(GamesAL1.Question(game).answer) + 1) % 3)), "Mean, median and mode of a data set");
 		}
 
-		/// <summary>Once the stage's intro opens the input, orders the dealt letter tiles in the grid as the player drags them, then taps submit.</summary>
+		/// <summary>Once the stage's intro opens the input, orders the dealt letter tiles in the grid as the player drags them: each
+		/// letter in turn dragged from where it is drawn onto the tile in its place, the grid making room; then taps submit.</summary>
 		static void Arrange(P324_Ui ui, string answer)
 		{
 			UIButton submit = Scene.Get<UIButton>(ui, "submitButton");
@@ -143,15 +144,14 @@ namespace Galrevia.Tests
 			foreach (Transform dealt in grid.GetChildList())
 				GameScene.AssertPressable(dealt.gameObject);
 			for (int i = 0; i < answer.Length; i++)
-				for (int j = i; j < grid.transform.childCount; j++)
-				{
-					Transform tile = grid.transform.GetChild(j);
-					if (tile.gameObject.activeSelf && tile.GetComponent<P324_TileDragDrop>().tileCharacter == answer[i].ToString())
-					{
-						tile.SetSiblingIndex(i);
-						break;
-					}
-				}
+			{
+				System.Collections.Generic.List<Transform> tiles = grid.GetChildList();
+				Transform tile = tiles.Skip(i).First(t => t.GetComponent<P324_TileDragDrop>().tileCharacter == answer[i].ToString());
+				if (tile != tiles[i])
+					GameScene.DragThrough(tile.gameObject, tiles[i].gameObject, 1f, GameScene.OffCentre);
+				EngineLoop.RunFrames(2);
+			}
+			Assert.Equal(answer, string.Concat(grid.GetChildList().Select(t => t.GetComponent<P324_TileDragDrop>().tileCharacter)));
 			GameScene.AssertPressable(submit.gameObject);
 			GameScene.Tap(submit.gameObject);
 		}
