@@ -105,10 +105,13 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Fly(game, 10)), "Measure length on a ruler");
 		}
 
-		/// <summary>Drops the mean (0), median (1) or mode (2) tile into the sphinx's mouth.</summary>
+		/// <summary>Once the tray has slid in, drags the mean (0), median (1) or mode (2) tile from where it is drawn into the
+		/// sphinx's mouth (NGUI drops it in the container its ray then meets).</summary>
 		static void Drop(P325_Ui ui, int tile)
 		{
-			ui.SendMessage("OnSubmitAnswer", tile);
+			Transform tray = Scene.Get<TweenPosition>(ui, "tray").transform;
+			Assert.True(EngineLoop.RunUntil(() => tray.localPosition == tray.GetComponent<TweenPosition>().to, 5f));
+			GameScene.DragThrough(Scene.Get<List<P325_DragDropAnswer>>(ui, "answerButtons")[tile].gameObject, Scene.Get<GameObject>(Scene.Get<P325_Sphinx>(ui, "sphinx"), "mouth"), 1f, GameScene.OffCentre);
 		}
 
 		[Fact]
@@ -130,7 +133,8 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Drop(gameUI, (int.Parse(GamesAL1.Question(game).answer) + 1) % 3)), "Mean, median and mode of a data set");
 		}
 
-		/// <summary>Once the stage's intro opens the input, orders the dealt letter tiles in the grid as the player drags them, then taps submit.</summary>
+		/// <summary>Once the stage's intro opens the input, orders the dealt letter tiles in the grid as the player drags them: each
+		/// letter in turn dragged from where it is drawn onto the tile in its place, the grid making room; then taps submit.</summary>
 		static void Arrange(P324_Ui ui, string answer)
 		{
 			UIButton submit = Scene.Get<UIButton>(ui, "submitButton");
@@ -140,15 +144,14 @@ namespace Galrevia.Tests
 			foreach (Transform dealt in grid.GetChildList())
 				GameScene.AssertPressable(dealt.gameObject);
 			for (int i = 0; i < answer.Length; i++)
-				for (int j = i; j < grid.transform.childCount; j++)
-				{
-					Transform tile = grid.transform.GetChild(j);
-					if (tile.gameObject.activeSelf && tile.GetComponent<P324_TileDragDrop>().tileCharacter == answer[i].ToString())
-					{
-						tile.SetSiblingIndex(i);
-						break;
-					}
-				}
+			{
+				System.Collections.Generic.List<Transform> tiles = grid.GetChildList();
+				Transform tile = tiles.Skip(i).First(t => t.GetComponent<P324_TileDragDrop>().tileCharacter == answer[i].ToString());
+				if (tile != tiles[i])
+					GameScene.DragThrough(tile.gameObject, tiles[i].gameObject, 1f, GameScene.OffCentre);
+				EngineLoop.RunFrames(2);
+			}
+			Assert.Equal(answer, string.Concat(grid.GetChildList().Select(t => t.GetComponent<P324_TileDragDrop>().tileCharacter)));
 			GameScene.AssertPressable(submit.gameObject);
 			GameScene.Tap(submit.gameObject);
 		}

@@ -104,7 +104,7 @@ namespace Galrevia.Tests
 			using (GamesN3.Serve(out P08_GameManager_119 game))
 			{
 				// The game keeps no progress bar: its label counts the right answers, a wrong one shows the equation.
-				Link(game, game.hexagonPiecesArray, 0, game.OnClickSubmitButton);
+				Link(game, game.hexagonPiecesArray, 0);
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 				Assert.Equal("1", game.questionCountLabelObject.GetComponent<UILabel>().text);
 				// The finger held between two pieces meets neither.
@@ -112,10 +112,10 @@ namespace Galrevia.Tests
 				GameScene.HoldAcross(game, "undraggableObject", new[] { Vector3.Lerp(game.hexagonPiecesArray[0].transform.position, game.hexagonPiecesArray[1].transform.position, 0.5f) }, game.hexagonPiecesArray);
 				Assert.Empty(game.registeredPieceList);
 				Input.SetMouseButton(0, false);
-				Link(game, game.hexagonPiecesArray, 1, game.OnClickSubmitButton);
+				Link(game, game.hexagonPiecesArray, 1);
 				Assert.Equal(1, GamesN1.CorrectCount(game));
 				Assert.Equal("2X2=4", game.displayAnswerLabelObject.GetComponent<UILabel>().text);
-				GamesN1.Finish(game, () => Link(game, game.hexagonPiecesArray, 1, game.OnClickSubmitButton));
+				GamesN1.Finish(game, () => Link(game, game.hexagonPiecesArray, 1));
 			}
 		}
 
@@ -124,13 +124,13 @@ namespace Galrevia.Tests
 		{
 			using (GamesN3.Serve(out P08_GameManager_133 game))
 			{
-				Link(game, game.hexagonPiecesArray, 0, game.OnClickSubmitButton);
+				Link(game, game.hexagonPiecesArray, 0);
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 				Assert.Equal("1", game.questionCountLabelObject.GetComponent<UILabel>().text);
-				Link(game, game.hexagonPiecesArray, 1, game.OnClickSubmitButton);
+				Link(game, game.hexagonPiecesArray, 1);
 				Assert.Equal(1, GamesN1.CorrectCount(game));
 				Assert.Equal("8+4=12", game.displayAnswerLabelObject.GetComponent<UILabel>().text);
-				GamesN1.Finish(game, () => Link(game, game.hexagonPiecesArray, 1, game.OnClickSubmitButton));
+				GamesN1.Finish(game, () => Link(game, game.hexagonPiecesArray, 1));
 			}
 		}
 
@@ -294,10 +294,10 @@ namespace Galrevia.Tests
 
 		/// <summary>
 		/// Holds the screen and moves the finger across the places of the pieces of the question's path in order, leaving off
-		/// the given number of the last ones; a whole path is sent as the finger lifts, a part of one by the submit button while
-		/// the screen is held. Waits for the next question.
+		/// the given number of the last ones; a whole path is sent as the finger lifts, a part of one by a tap where the submit
+		/// button is drawn while the screen is held. Waits for the next question.
 		/// </summary>
-		static void Link(GameManager_ZapZapMath game, GameObject[] pieces, int leftOff, System.Action submit)
+		static void Link(GameManager_ZapZapMath game, GameObject[] pieces, int leftOff)
 		{
 			EngineLoop.Run(2f);
 			int[] path = Scene.Get<int[]>(game, "generatedArrangementArray");
@@ -305,7 +305,7 @@ namespace Galrevia.Tests
 			GameScene.HoldAcross(game, "undraggableObject", path.Take(count - leftOff).Select(id => pieces[id - 1].transform.position), pieces);
 			int index = Scene.Get<int>(game, "currentQuestionIndex");
 			if (leftOff > 0)
-				submit();
+				GameScene.Tap(game.transform.Find("SubmitButton").gameObject);
 			Input.SetMouseButton(0, false);
 			EngineLoop.RunUntil(() => Scene.Get<int>(game, "currentQuestionIndex") > index || GameScene.Status(game) == GameManager_ZapZapMath.GameStatus.GAME_ENDED, 10f);
 		}
@@ -315,12 +315,23 @@ namespace Galrevia.Tests
 		{
 			using (GamesN3.Serve(out P14_GameManager_142 game))
 			{
-				GamesN1.Answer(game, true, () => { string[] answer = GamesN3.Answer(game).Split('/'); game.SetAndCheckAnswer(int.Parse(answer[0]) * 2, int.Parse(answer[1]) * 2); });
+				GamesN1.Answer(game, true, () => PlugIn(game, true));
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => game.SetAndCheckAnswer(0, 0));
+				GamesN1.Answer(game, false, () => PlugIn(game, false));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => game.SetAndCheckAnswer(0, 0));
+				GamesN1.Finish(game, () => PlugIn(game, false));
 			}
+		}
+
+		/// <summary>Drags the option battery of the missing fraction (or one of another value) from where it is drawn into the
+		/// empty place, let go off its centre, the place meeting its trigger there.</summary>
+		static void PlugIn(P14_GameManager_142 game, bool right)
+		{
+			EngineLoop.Run(2f);
+			GameObject battery = new[] { game.option1BatteryObject, game.option2BatteryObject, game.option3BatteryObject, game.option4BatteryObject }.First(option =>
+				(option.GetComponent<P14_BatteryScript>().numeratorValue * game.answerDenominator == game.answerNumerator * option.GetComponent<P14_BatteryScript>().denominatorValue) == right);
+			GameObject place = new[] { game.leftBatteryColliderPoint, game.middleBatteryColliderPoint, game.rightBatteryColliderPoint }.First(point => point.activeSelf);
+			Assert.True(GameScene.DragThrough(battery, place, 1f, GameScene.OffCentre, place));
 		}
 
 		[Fact]
@@ -850,16 +861,9 @@ namespace Galrevia.Tests
 			}
 		}
 
-		/// <summary>Taps the left and right taps' buttons where drawn the given times (Load).</summary>
 		static void Load(P48_GameManager_246 game, int left, int right)
 		{
-			EngineLoop.Run(2f);
-			void Tap(GameObject button)
-			{
-				GameScene.Tap(button, 0f, GameScene.OffCentre);
-				Assert.Same(button, UICamera.hoveredObject);
-			}
-			Load(() => Tap(game.leftButtonObject), () => Tap(game.rightButtonObject), game.loadObjectParent, game.containerObject, left, right);
+			Load(game.leftButtonObject, game.rightButtonObject, game.loadObjectParent, game.containerObject, left, right);
 		}
 
 		static void Unload(P48_GameManager_246 game)
@@ -867,13 +871,17 @@ namespace Galrevia.Tests
 			Unload(game.loadObjectParent, () => game.containerObject.GetComponent<P48_ContainerScript>().currentLoadMass, game.rightAddMass);
 		}
 
-		/// <summary>Planet 246 (both modes): taps the left and right taps the given times; each load falls into the container
-		/// (the contact where it overlaps the container's trigger); a press where the first load of each tap is drawn reaches it.</summary>
-		internal static void Load(System.Action leftTap, System.Action rightTap, GameObject loads, GameObject container, int left, int right)
+		/// <summary>Planet 246 (both modes): once the taps' buttons have grown in, taps the left and right ones where drawn, at a
+		/// user's aim off their centre, the given times; each load falls into the container (the contact where it overlaps the
+		/// container's trigger); a press where the first load of each tap is drawn reaches it.</summary>
+		internal static void Load(GameObject leftButton, GameObject rightButton, GameObject loads, GameObject container, int left, int right)
 		{
+			EngineLoop.Run(2f);
 			for (int i = 0; i < left + right; i++)
 			{
-				(i < left ? leftTap : rightTap)();
+				GameObject button = i < left ? leftButton : rightButton;
+				GameScene.Tap(button, 0f, GameScene.OffCentre);
+				Assert.Same(button, UICamera.hoveredObject);
 				Transform load = loads.transform.GetChild(loads.transform.childCount - 1);
 				new GameScene.Contacts(load.GetComponents<Collider2D>(), container).Step();
 				EngineLoop.Run(0.5f);
