@@ -154,7 +154,7 @@ namespace Galrevia.Tests
 		/// middle, held there (submit hides while a scroller is held), let go (the scroller centres that number, the one the
 		/// code reads); submit tapped where drawn once it is back.
 		/// </summary>
-		public static void Dial(GameObject submit, int value, GameObject tens, GameObject units)
+		internal static void Dial(GameObject submit, int value, GameObject tens, GameObject units)
 		{
 			foreach (System.ValueTuple<GameObject, int> dial in new[] { (tens, value / 10 % 10), (units, value % 10) })
 			{
@@ -325,7 +325,7 @@ namespace Galrevia.Tests
 
 		/// <summary>Drags the option battery of the missing fraction (or one of another value) from where it is drawn into the
 		/// empty place, let go off its centre, the place meeting its trigger there.</summary>
-		static void PlugIn(P14_GameManager_142 game, bool right)
+		internal static void PlugIn(P14_GameManager_142 game, bool right)
 		{
 			EngineLoop.Run(2f);
 			GameObject battery = new[] { game.option1BatteryObject, game.option2BatteryObject, game.option3BatteryObject, game.option4BatteryObject }.First(option =>

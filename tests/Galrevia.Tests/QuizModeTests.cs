@@ -37,11 +37,11 @@ namespace Galrevia.Tests
 					using (QuestionsBeforeStandIn.Start(server, "/game/play/", Questions))
 					{
 						P14_GameManager_142 game = GamesN1.Start<P14_GameManager_142>(true);
-						GamesN1.Answer(game, true, () => { string[] answer = GamesN3.Answer(game).Split('/'); game.SetAndCheckAnswer(int.Parse(answer[0]) * 2, int.Parse(answer[1]) * 2); });
-						GamesN1.Answer(game, false, () => game.SetAndCheckAnswer(0, 0));
+						GamesN1.Answer(game, true, () => GamesN3Tests.PlugIn(game, true));
+						GamesN1.Answer(game, false, () => GamesN3Tests.PlugIn(game, false));
 						for (int i = 0; i < 20 && GameScene.Status(game) != GameManager_ZapZapMath.GameStatus.GAME_ENDED; i++)
 						{
-							game.SetAndCheckAnswer(0, 0);
+							GamesN3Tests.PlugIn(game, false);
 							EngineLoop.RunUntil(() => GameScene.Status(game) == GameManager_ZapZapMath.GameStatus.GAME_ENDED, 12f);
 						}
 						ResultPageScript_Quiz page = null;
