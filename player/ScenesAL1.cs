@@ -308,7 +308,8 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_P211_AL), component =>
 			{
 				// No tablet picked yet; the tablet the row is dealt from (its label and selection mark), the
-				// correct-answer window's row of twelve tiles, the animated figures and door.
+				// correct-answer window's row of twelve tiles, the animated figures and door; submit (button_Submit)
+				// drawn at the lower right and tapped to Button_Submit.
 				GameManager_P211_AL game = (GameManager_P211_AL)component;
 				game.tabletToSwap1 = game.tabletToSwap2 = null;
 				game.tablet.AddComponent<UIWidget>();
@@ -330,11 +331,12 @@ namespace Galrevia.Player
 				Child("animator", game.mainChar.transform).gameObject.AddComponent<TreasureDoor_CharAnimEvents_AL>().gameObject.AddComponent<Animator>();
 				Child("animator", game.monster.transform).gameObject.AddComponent<TreasureDoor_MonsterAnimEvents_AL>().gameObject.AddComponent<Animator>();
 				Child("animator", game.door.transform).gameObject.AddComponent<Animator>();
+				SubmitLowerRight(game, game.button_Submit, nameof(GameManager_P211_AL.Button_Submit));
 			})
 			&& AddScene(typeof(GameManager_P223_AL), component =>
 			{
 				// Four answer tablets, the two rows of five equation tablets (each a label that fades), the
-				// animated figures and the correct-answer label.
+				// animated figures and the correct-answer label; submit drawn at the lower right and tapped to Button_Submit.
 				GameManager_P223_AL game = (GameManager_P223_AL)component;
 				foreach (GameObject row in new[] { game.tablet_Parent, game.tablet_Parent1, game.tablet_Parent2 })
 					for (int i = 0; i < (row == game.tablet_Parent ? 4 : 5); i++)
@@ -356,10 +358,12 @@ namespace Galrevia.Player
 				Child("animator", game.treasure.transform).gameObject.AddComponent<Animator>();
 				Child("animator", game.gate.transform).gameObject.AddComponent<Animator>();
 				Child("label", Child("answer", game.correctAnsDisplay.animStuff_Parent)).gameObject.AddComponent<UILabel>();
+				SubmitLowerRight(game, game.button_Submit, nameof(GameManager_P223_AL.Button_Submit));
 			})
 			&& AddScene(typeof(GameManager_P226_AL), component =>
 			{
-				// Four answer tablets, the animated figures and gate, and the correct-answer label.
+				// Four answer tablets, the animated figures and gate, and the correct-answer label; submit drawn at the
+				// lower right and tapped to Button_Submit.
 				GameManager_P226_AL game = (GameManager_P226_AL)component;
 				for (int i = 0; i < 4; i++)
 				{
@@ -374,6 +378,7 @@ namespace Galrevia.Player
 				Child("animator", game.monster.transform).gameObject.AddComponent<SpaceDoor_MonsterAnimEvents_AL>().gameObject.AddComponent<Animator>();
 				Child("animator", game.gate.transform).gameObject.AddComponent<SpaceDoor_GateAnimEvent_AL>().gameObject.AddComponent<Animator>();
 				Child("label", Child("answer", game.correctAnsDisplay.animStuff_Parent)).gameObject.AddComponent<UILabel>();
+				SubmitLowerRight(game, game.button_Submit, nameof(GameManager_P226_AL.Button_Submit));
 			})
 			&& AddScene(typeof(GameManager_P229_AL), component =>
 			{
@@ -399,7 +404,7 @@ namespace Galrevia.Player
 			{
 				// Five meal buttons on the arm (a face and a hidden side, each with its label) beside the hand
 				// hologram, one door, the spy inside a fading holder, the submit button's face and the correct-answer
-				// window's two labels.
+				// window's two labels; submit drawn at the lower right and tapped to Button_Submit.
 				GameManager_P242_AL game = (GameManager_P242_AL)component;
 				Transform arm = Child("arm", game.transform);
 				game.answer_Parent.SetParent(arm, false);
@@ -423,6 +428,7 @@ namespace Galrevia.Player
 				Transform answer = Child("answer", game.correctAnsDisplay.animStuff_Parent);
 				Child("label1", answer).gameObject.AddComponent<UILabel>();
 				Child("label2", answer).gameObject.AddComponent<UILabel>();
+				SubmitLowerRight(game, game.button_Submit.gameObject, nameof(GameManager_P242_AL.Button_Submit));
 			})
 			&& AddScene(typeof(GameManager_P245_AL), component =>
 			{
@@ -545,7 +551,8 @@ namespace Galrevia.Player
 				// cut lines); the chef's and the submit button's animators; the speech bubble's and the correct
 				// answer window's question labels (a sentence, or the division: its lead, the fraction of its two numbers
 				// and the statement, children 1 and 2 as the code reads them); the correct answer window's five pizzas (a
-				// label and a marker each).
+				// label and a marker each). Submit's face (the collider the code turns on and off) is drawn at the lower right
+				// and tapped to Button_Submit.
 				GameManager_P310_AL game = (GameManager_P310_AL)component;
 				for (int i = 0; i < 6; i++)
 				{
@@ -576,7 +583,7 @@ namespace Galrevia.Player
 				}
 				game.pizza.gameObject.AddComponent<Animator>();
 				game.button_Submit.gameObject.AddComponent<Animator>();
-				Child("face", game.button_Submit).gameObject.AddComponent<BoxCollider2D>();
+				SubmitLowerRight(game, Child("face", game.button_Submit).gameObject.AddComponent<BoxCollider2D>().gameObject, nameof(GameManager_P310_AL.Button_Submit));
 				game.chefScript.gameObject.AddComponent<Animator>();
 				Transform bubble = Child("bubble", game.speechBubble);
 				bubble.gameObject.AddComponent<TweenScale>();
@@ -778,7 +785,8 @@ namespace Galrevia.Player
 			{
 				// The grid point's dot, its picked dot, its fences (left, right, up, down), the sheep and the slime (each
 				// with its animated body); the grass and dug ground sprites; the question box's and the farmer's animated
-				// first child; the example answer's 7 by 5 points (each its ground, dug ground and fences).
+				// first child; the example answer's 7 by 5 points (each its ground, dug ground and fences); submit (no field
+				// names it) drawn at the lower right and tapped to Button_Submit.
 				GameManager_P296_AL game = (GameManager_P296_AL)component;
 				Transform point = game.grid_Point.transform;
 				point.gameObject.AddComponent<FenceBuilder_Point_AL>();
@@ -800,6 +808,7 @@ namespace Galrevia.Player
 				}
 				// The pool the grid points are spawned from.
 				EmptyPool();
+				SubmitLowerRight(game, Child("submit", game.transform).gameObject, nameof(GameManager_P296_AL.Button_Submit));
 			})
 			&& AddScene(typeof(GameManager_P301_AL), component =>
 			{
@@ -1226,7 +1235,8 @@ namespace Galrevia.Player
 				// The selection box that follows the finger (its edge line a widget, its collider); the two trains side
 				// by side, each an engine and four carriages (a count label, an animated mark, two parts, then eight
 				// passenger seats and a frame); two kinds of passenger (a hidden highlight, a collider on the second
-				// child, an animated body third); the correct-answer window's two trains (a count, eight seats each).
+				// child, an animated body third); the correct-answer window's two trains (a count, eight seats each); submit
+				// (submit_TweenRot's) drawn at the lower right and tapped to Button_Submit.
 				GameManager_P208_AL_New game = (GameManager_P208_AL_New)component;
 				Selector_P208_AL_New selector = game.selector.AddComponent<Selector_P208_AL_New>();
 				selector.line = Child("line", game.transform).gameObject;
@@ -1281,7 +1291,7 @@ namespace Galrevia.Player
 							Child("seat" + seat, seats);
 					}
 				}
-			
+				SubmitLowerRight(game, game.submit_TweenRot.gameObject, nameof(GameManager_P208_AL_New.Button_Submit));
 			})
 			&& AddScene(typeof(GameManager_P220_AL), component =>
 			{

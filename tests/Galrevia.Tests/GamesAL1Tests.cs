@@ -363,7 +363,7 @@ namespace Galrevia.Tests
 			Transform tablet = game.tablet_Parent.transform.Cast<Transform>().First(t => (t.GetChild(0).GetComponent<UILabel>().text == number) != other);
 			tablet.GetComponent<UnderwaterDoor_Tablet_AL>().Tablet_Pressed();
 			EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
-			game.Button_Submit();
+			M1Games.TapButton(game.gameObject, "Button_Submit");
 		}
 
 		static string Row(GameObject row)
@@ -391,7 +391,7 @@ namespace Galrevia.Tests
 			Transform tablet = game.tablet_Parent.transform.Cast<Transform>().First(t => (t.GetChild(0).GetComponent<UILabel>().text == number) != other);
 			tablet.GetComponent<SpaceDoor_Tablet_AL>().Tablet_Pressed();
 			EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
-			game.Button_Submit();
+			M1Games.TapButton(game.gameObject, "Button_Submit");
 		}
 
 		[Fact]
@@ -414,7 +414,7 @@ namespace Galrevia.Tests
 			Transform meal = game.answer_Parent.Cast<Transform>().First(b => (b.GetChild(0).GetChild(0).GetComponent<UILabel>().text == number) != other);
 			meal.GetComponent<AnswerButton_P242_AL>().Button_Pressed();
 			EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 30f);
-			game.Button_Submit();
+			M1Games.TapButton(game.gameObject, "Button_Submit");
 		}
 
 		[Fact]
@@ -505,7 +505,7 @@ namespace Galrevia.Tests
 				other.GetComponent<TreasureDoor_TabletSwapAnim_AL>().SwapSetUp();
 			}
 			EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
-			game.Button_Submit();
+			M1Games.TapButton(game.gameObject, "Button_Submit");
 		}
 
 		[Fact]
@@ -847,7 +847,7 @@ namespace Galrevia.Tests
 				Scene.Get<List<TweenPosition>>(game, "list_PizzaTweenPos")[0].GetComponent<Pizza_P310_AL>().Pizza_Pressed();
 				EngineLoop.Run(0.7f);
 			}
-			game.Button_Submit();
+			M1Games.TapButton(game.gameObject, "Button_Submit");
 		}
 
 		[Fact]
@@ -1115,7 +1115,7 @@ namespace Galrevia.Tests
 			Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 20f));
 			foreach ((int column, int row) in cells)
 				game.selector.SendMessage("OnTriggerEnter2D", Scene.Get<GameObject[,]>(game, "arr_GridPoints")[column, row].GetComponent<Collider2D>());
-			game.Button_Submit();
+			M1Games.TapButton(game.gameObject, "Button_Submit");
 		}
 
 		[Fact]
@@ -1361,7 +1361,7 @@ namespace Galrevia.Tests
 					carriages[i].SendMessage("OnTriggerEnter2D", passenger.GetChild(1).GetComponent<BoxCollider2D>());
 			}
 			Assert.True(EngineLoop.RunUntil(() => !GameManager_P208_AL_New.GetBoolSubmitting(), 30f));
-			game.Button_Submit();
+			M1Games.TapButton(game.gameObject, "Button_Submit");
 		}
 
 		[Fact]
