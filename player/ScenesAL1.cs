@@ -1003,7 +1003,8 @@ namespace Galrevia.Player
 				// The correct-answer window's answer label and shape (with its hidden child); the backgrounds of the
 				// magnifying glass, the scanner and the clocks, each with its timer last; the amber and its shadow;
 				// the true and false buttons, each sliding on its first child and marked right or wrong by its fifth
-				// and sixth; nine shape sprites.
+				// and sixth, drawn at a button's size apart at the bottom, their press and release heard (Held: True_Pressed,
+				// True_Released...); nine shape sprites.
 				GameManager_CorrectCollector_AL game = (GameManager_CorrectCollector_AL)component;
 				Transform answers = game.correctAnsDisplay.animStuff_Parent;
 				Child("label", answers).gameObject.AddComponent<UILabel>();
@@ -1026,6 +1027,11 @@ namespace Galrevia.Player
 				}
 				foreach (Transform button in new[] { game.button_True, game.button_False })
 				{
+					string answer = button == game.button_True ? "True" : "False";
+					button.localPosition = new Vector3(answer == "True" ? -300f : 300f, -400f, 0f);
+					N1Need<UISprite>(button.gameObject).SetDimensions(300, 120);
+					N1Need<BoxCollider2D>(button.gameObject);
+					Held(button.gameObject, game, answer + "_Pressed", answer + "_Released");
 					button.gameObject.AddComponent<TweenScale>();
 					button.gameObject.AddComponent<Animator>();
 					Child("face", button).gameObject.AddComponent<TweenPosition>();

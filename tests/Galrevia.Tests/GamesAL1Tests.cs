@@ -867,14 +867,14 @@ namespace Galrevia.Tests
 		}
 	
 
-		/// <summary>Once the shape, the scanner and the question have come in, releases the true or false button.</summary>
+		/// <summary>Once the shape, the scanner and the question have come in, presses the true or false button where it is
+		/// drawn and lets it go.</summary>
 		static void Release(GameManager_CorrectCollector_AL game, bool pressTrue)
 		{
 			Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 10f));
-			if (pressTrue)
-				game.True_Released();
-			else
-				game.False_Released();
+			GameObject button = (pressTrue ? game.button_True : game.button_False).gameObject;
+			GameScene.AssertPressable(button);
+			GameScene.Tap(button, 0.1f);
 		}
 
 		[Fact]
