@@ -450,7 +450,11 @@ namespace Galrevia.Player
 				Child("part", game.controlPanel_Part1.transform);
 				SubmitLowerRight(game, game.buttonSubmit_Animator.gameObject, nameof(GameManager_P245_AL.SubmitAnswer));
 			})
-			&& AddScene(typeof(GameManager_P256_AL), component => ((GameManager_P256_AL)component).AmmoCount = 5)
+			&& AddScene(typeof(GameManager_P256_AL), component =>
+			{
+				((GameManager_P256_AL)component).AmmoCount = 5;
+				Targets((MonoBehaviour)component);
+			})
 			&& AddScene(typeof(GameManager_P265_AL), component =>
 			{
 				// The pause menu waits shrunk away and the hint window hidden while the round plays. The three aliens float

@@ -22,11 +22,13 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P256), component =>
 			{
-				// Five shots a round; the score label starts at 0; the tutorial's success overlay hidden until shown.
+				// Five shots a round; the score label starts at 0; the tutorial's success overlay hidden until shown; the
+				// three targets shot (Targets).
 				GameManager_P256 game = (GameManager_P256)component;
 				game.AmmoCount = 5;
 				game.myscore.text = "0";
 				HiddenUntilShown(game, "tutorialsucess");
+				Targets(game);
 			})
 			&& AddScene(typeof(GameManager_P198), component => HiddenUntilShown(component, "tutorialsuccess"))
 			&& AddScene(typeof(GameManager_P18_New), component =>
@@ -935,6 +937,19 @@ namespace Galrevia.Player
 				System.Reflection.FieldInfo field = FindField(owner.GetType(), name);
 				if (!(field.GetValue(owner) is Component part && part != null && part.name == name && part.transform.parent == owner.transform))
 					field.SetValue(owner, Create(field.FieldType, name, owner.transform, new List<Component>()));
+			}
+		}
+
+		/// <summary>Planet 256's three targets (target1 to target3, for "&lt;", "=" and "&gt;" as the code explodes them) in a row
+		/// below the screen's middle, where a shot counts, each drawn at a button's size and tapped to Answering with its sign
+		/// (its onClick's parameter).</summary>
+		static void Targets(MonoBehaviour game)
+		{
+			for (int i = 0; i < 3; i++)
+			{
+				GameObject target = Get<UI2DSprite>(game, "target" + (i + 1)).gameObject;
+				TappedAt(target, new Vector3(500f * i - 500f, -200f, 0f), game, "Answering");
+				target.GetComponent<UIButton>().onClick[0].parameters[0].value = "<=>"[i].ToString();
 			}
 		}
 

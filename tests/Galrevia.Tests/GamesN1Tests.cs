@@ -61,11 +61,11 @@ namespace Galrevia.Tests
 		public void P256_ComparisonShotAtTheMonster()
 		{
 			GameManager_P256 game = GamesN1.Start<GameManager_P256>();
-			GamesN1.Answer(game, true, () => game.Answering("<"));
+			GamesN1.Answer(game, true, () => GamesN1.Shoot(game, "<"));
 			Assert.Equal("1000", game.myscore.text);
-			GamesN1.Answer(game, false, () => game.Answering("<"));
+			GamesN1.Answer(game, false, () => GamesN1.Shoot(game, "<"));
 			Assert.Equal(1, GamesN1.CorrectCount(game));
-			GamesN1.Finish(game, () => game.Answering("="));
+			GamesN1.Finish(game, () => GamesN1.Shoot(game, "="));
 		}
 	
 		[Fact]

@@ -213,6 +213,14 @@ namespace Galrevia.Tests.Support
 		}
 
 		/// <summary>Gives an answer, waits for the progress bar to show it right or wrong, then for the next question.</summary>
+		/// <summary>Shoots planet 256's target of the sign: taps it where drawn, at a user's aim off its centre.</summary>
+		public static void Shoot(MonoBehaviour game, string sign)
+		{
+			GameObject target = game.GetComponentsInChildren<UIButton>().Single(button => button.onClick.Any(call => call.methodName == "Answering" && (string)call.parameters[0].value == sign)).gameObject;
+			GameScene.Tap(target, 0f, GameScene.OffCentre);
+			Assert.Same(target, UICamera.hoveredObject);
+		}
+
 		public static void Answer(GameManager_ZapZapMath game, bool right, Action answer, float maxSeconds = 30f)
 		{
 			int index = Scene.Get<int>(game, "currentQuestionIndex");
