@@ -1116,7 +1116,8 @@ namespace Galrevia.Player
 			{
 				// The grid cell and conveyor tile the game clones (a 100-wide sprite that slides once played, its collider,
 				// animator, sound and digit label); the grid's row lines, the answer lines; the ten ship sprites and
-				// three operator sprites; the belt left of centre; the correct-answer window's cells and lines.
+				// three operator sprites; the belt left of centre; the correct-answer window's cells and lines; submit (no
+				// field names it) drawn at the lower right and tapped to SubmitAnswer.
 				GameManager_P193_AL game = (GameManager_P193_AL)component;
 				game.node.gameObject.SetActive(false);
 				game.node = Child("node", game.transform);
@@ -1145,6 +1146,7 @@ namespace Galrevia.Player
 					Child("line" + i, game.lineAns_Parent);
 					Child("line" + i, lines);
 				}
+				SubmitLowerRight(game, Child("submit", game.transform).gameObject, nameof(GameManager_P193_AL.SubmitAnswer));
 			})
 			&& AddScene(typeof(GameManager_P234_AL), component =>
 			{

@@ -1242,7 +1242,7 @@ namespace Galrevia.Tests
 				M1Games.TapUnder(() => game.answer_Parent.Find(digit), cell.gameObject, cells);
 				Assert.Equal(digit, cell.GetChild(0).GetComponent<UILabel>().text);
 			}
-			game.SubmitAnswer();
+			M1Games.TapButton(game.gameObject, nameof(GameManager_P193_AL.SubmitAnswer));
 		}
 
 		[Fact]
