@@ -15,10 +15,16 @@ namespace Galrevia.Player
 		static readonly bool ScenesN1 =
 			AddScene(typeof(GameManager_P273), component =>
 			{
-				// The twenty explosion sprites of a wrong answer.
+				// The twenty explosion sprites of a wrong answer; the submit button, on the collider the code turns on and off,
+				// apart at the lower right; each fraction's plus button tapped to increasecount with the fraction's count label
+				// and power line (PlusButtons).
 				GameManager_P273 game = (GameManager_P273)component;
 				for (int i = 0; i < 20; i++)
 					game.explosions.Add(Child("Explosion" + i, game.transform).gameObject);
+				ButtonsApart(game, (game.submitcollider.gameObject, nameof(GameManager_P273.SubmitAnswer)));
+				Animator[] lines = { game.powerline1, game.powerline2, game.powerline3, game.powerline4, game.powerline5 };
+				PlusButtons(game, new Component[] { game.count1plus, game.count2plus, game.count3plus, game.count4plus, game.count5plus },
+					new[] { game.q1countlabel, game.q2countlabel, game.q3countlabel, game.q4countlabel, game.q5countlabel }, i => lines[i]);
 			})
 			&& AddScene(typeof(GameManager_P256), component =>
 			{
@@ -950,6 +956,22 @@ namespace Galrevia.Player
 				GameObject target = Get<UI2DSprite>(game, "target" + (i + 1)).gameObject;
 				TappedAt(target, new Vector3(500f * i - 500f, -200f, 0f), game, "Answering");
 				target.GetComponent<UIButton>().onClick[0].parameters[0].value = "<=>"[i].ToString();
+			}
+		}
+
+		/// <summary>Planet 273's plus buttons, one a fraction (on the collider the code turns on and off), in a row apart above
+		/// submit, each drawn at a button's size and tapped to increasecount with the fraction's count label and what the code
+		/// plays on the count (an EventDelegate with its parameters).</summary>
+		static void PlusButtons(MonoBehaviour game, Component[] plus, UILabel[] counts, Func<int, Component> played)
+		{
+			for (int i = 0; i < plus.Length; i++)
+			{
+				plus[i].transform.localPosition = new Vector3(-600f + 300f * i, -200f, 0f);
+				N1Need<UISprite>(plus[i].gameObject).SetDimensions(160, 120);
+				EventDelegate count = new EventDelegate(game, "increasecount");
+				count.parameters[0].value = counts[i];
+				count.parameters[1].value = played(i);
+				N1Need<UIButton>(plus[i].gameObject).onClick.Add(count);
 			}
 		}
 

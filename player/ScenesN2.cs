@@ -286,25 +286,15 @@ namespace Galrevia.Player
 			{
 				// The core's four explosion glows (sprites that fade), its explosions and tutorial steps; the submit button, on the
 				// collider the code turns on and off, apart at the lower right. Each fraction's plus button (on the collider the
-				// code turns on and off) in a row apart above it, drawn at a button's size, tapped to increasecount with the
-				// fraction's count label and the button's own flash (a fading sprite).
+				// code turns on and off) tapped to increasecount with the fraction's count label and the button's own flash (a
+				// fading sprite; PlusButtons).
 				GameManager_P273_2 game = (GameManager_P273_2)component;
 				N1FillArrays(game, 4);
 				game.explodeglow.ForEach(glow => glow.gameObject.AddComponent<UI2DSprite>());
 				ButtonsApart(game, (game.submitcollider.gameObject, nameof(GameManager_P273_2.SubmitAnswer)));
 				BoxCollider2D[] plus = { game.count1plus, game.count2plus, game.count3plus, game.count4plus, game.count5plus };
-				UILabel[] counts = { game.q1countlabel, game.q2countlabel, game.q3countlabel, game.q4countlabel, game.q5countlabel };
-				for (int i = 0; i < plus.Length; i++)
-				{
-					plus[i].transform.localPosition = new Vector3(-600f + 300f * i, -200f, 0f);
-					N1Need<UISprite>(plus[i].gameObject).SetDimensions(160, 120);
-					Transform flash = Child("Flash", plus[i].transform);
-					flash.gameObject.AddComponent<UI2DSprite>();
-					EventDelegate count = new EventDelegate(game, nameof(GameManager_P273_2.increasecount));
-					count.parameters[0].value = counts[i];
-					count.parameters[1].value = flash.gameObject.AddComponent<TweenAlpha>();
-					N1Need<UIButton>(plus[i].gameObject).onClick.Add(count);
-				}
+				PlusButtons(game, plus, new[] { game.q1countlabel, game.q2countlabel, game.q3countlabel, game.q4countlabel, game.q5countlabel },
+					i => Child("Flash", plus[i].transform).gameObject.AddComponent<UI2DSprite>().gameObject.AddComponent<TweenAlpha>());
 			})
 			&& AddScene(typeof(GameManager_P321), component =>
 			{

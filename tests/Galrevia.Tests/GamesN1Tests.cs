@@ -23,8 +23,10 @@ namespace Galrevia.Tests
 		{
 			GameManager_P273 game = GamesN1.Start<GameManager_P273>();
 			for (int i = 0; i < 4; i++)
-				game.increasecount(game.q1countlabel, game.powerline1);
-			Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, game.SubmitAnswer, game.SubmitAnswer, game.SubmitAnswer));
+				M1Games.TapButton(game.count1plus.gameObject, nameof(GameManager_P273.increasecount));
+			Assert.Equal("4", game.q1countlabel.text);
+			void Submit() => M1Games.TapButton(game.submitcollider.gameObject, nameof(GameManager_P273.SubmitAnswer));
+			Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, Submit, Submit, Submit));
 		}
 
 		[Fact]
