@@ -36,7 +36,25 @@ namespace Galrevia.Player
 				HiddenUntilShown(game, "tutorialsucess");
 				Targets(game);
 			})
-			&& AddScene(typeof(GameManager_P198), component => HiddenUntilShown(component, "tutorialsuccess"))
+			&& AddScene(typeof(GameManager_P198), component =>
+			{
+				// The tutorial's success overlay hidden until shown; submit (submitcollider's) apart at the lower right, tapped
+				// to SubmitAnswer; each digit's up and down buttons (the colliders the code turns on and off, buttoncollider)
+				// tapped to increasenumber and decreasenumber with the digit (DigitButtons).
+				GameManager_P198 game = (GameManager_P198)component;
+				HiddenUntilShown(game, "tutorialsuccess");
+				ButtonsApart(game, (game.submitcollider.gameObject, nameof(GameManager_P198.SubmitAnswer)));
+				game.buttoncollider.AddRange(DigitButtons(game, nameof(GameManager_P198.increasenumber), nameof(GameManager_P198.decreasenumber), game.hundred, game.tens, game.ones));
+			})
+			&& AddScene(typeof(GameManager_P222), component =>
+			{
+				// Submit (submitcollider's) apart at the lower right, tapped to SubmitAnswer; each digit wheel's up and down
+				// buttons tapped to increase and decrease with the digit (DigitButtons).
+				GameManager_P222 game = (GameManager_P222)component;
+				ButtonsApart(game, (game.submitcollider.gameObject, nameof(GameManager_P222.SubmitAnswer)));
+				DigitButtons(game, nameof(GameManager_P222.increase), nameof(GameManager_P222.decrease), game.hundred, game.tens, game.ones, game.tenths,
+					game.hundredths, game.thousandths, game.tenthousandths);
+			})
 			&& AddScene(typeof(GameManager_P18_New), component =>
 			{
 				// A ruler, two creatures and two pieces of trash; the ruler's ends stand apart from the UFO that moves along it.
@@ -973,6 +991,25 @@ namespace Galrevia.Player
 				count.parameters[1].value = played(i);
 				N1Need<UIButton>(plus[i].gameObject).onClick.Add(count);
 			}
+		}
+
+		/// <summary>A digit wheel's buttons (no field names them): for each digit, left to right 200 apart across the screen's
+		/// middle, its up button above and its down button below, each drawn at a button's size on a collider of its own and
+		/// tapped to the game's handler with the digit's label (its onClick's parameter). Gives their colliders.</summary>
+		static IEnumerable<BoxCollider2D> DigitButtons(MonoBehaviour game, string up, string down, params UILabel[] digits)
+		{
+			List<BoxCollider2D> colliders = new List<BoxCollider2D>();
+			for (int i = 0; i < digits.Length; i++)
+				foreach ((string handler, float y) in new[] { (up, 150f), (down, -150f) })
+				{
+					GameObject button = Child(digits[i].name + handler, game.transform).gameObject;
+					colliders.Add(button.AddComponent<BoxCollider2D>());
+					TappedAt(button, new Vector3(200f * i - 100f * (digits.Length - 1), y, 0f), game, handler);
+					button.GetComponent<UISprite>().SetDimensions(160, 120);
+					button.GetComponent<UISprite>().ResizeCollider();
+					button.GetComponent<UIButton>().onClick[0].parameters[0].value = digits[i];
+				}
+			return colliders;
 		}
 
 		static T N1Need<T>(GameObject holder) where T : Component

@@ -250,13 +250,13 @@ namespace Galrevia.Tests
 		{
 			GameManager_P256_AL game = GamesAL1.Open<GameManager_P256_AL>();
 			// 1/3 x 2 < 4 x 2/3: the "<" target is hit.
-			Assert.True(GamesAL1.Answer(() => GamesN1.Shoot(game, "<")));
+			Assert.True(GamesAL1.Answer(() => GamesN1.TapWith(game, "Answering", "<")));
 			// 2/3 x 3 = 4 x 2/4, not ">".
 			Assert.Equal("2/3x3 4x2/4", GamesAL1.Question(game).left_question_1 + " " + GamesAL1.Question(game).right_question_1);
-			Assert.False(GamesAL1.Answer(() => GamesN1.Shoot(game, ">")));
+			Assert.False(GamesAL1.Answer(() => GamesN1.TapWith(game, "Answering", ">")));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("=", game.ctarget.text);
-			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => GamesN1.Shoot(game, GamesAL1.Question(game).answer == ">" ? "<" : ">")), "Compare products of fractions and whole numbers");
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => GamesN1.TapWith(game, "Answering", GamesAL1.Question(game).answer == ">" ? "<" : ">")), "Compare products of fractions and whole numbers");
 		}
 
 		/// <summary>Waits until the alien with the sign floats to rest where the shot meets it (SceneBuilder.P265Aims), drawn on the

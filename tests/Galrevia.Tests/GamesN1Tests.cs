@@ -35,12 +35,13 @@ namespace Galrevia.Tests
 			using (GamesN1.Serve("222", GamesN1.Questions("220.0001", "220.0000", "215.3201", "220.0000", "215.3201", "220.0000", "215.3201", "220.0000", "215.3201", "220.0000")))
 			{
 				GameManager_P222 game = GamesN1.Start<GameManager_P222>(true);
-				game.decrease(game.tenthousandths);
-				GamesN1.Answer(game, true, game.SubmitAnswer);
+				GamesN1.TapWith(game, nameof(GameManager_P222.decrease), game.tenthousandths);
+				void Submit() => M1Games.TapButton(game.submitcollider.gameObject, nameof(GameManager_P222.SubmitAnswer));
+				GamesN1.Answer(game, true, Submit);
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, game.SubmitAnswer);
+				GamesN1.Answer(game, false, Submit);
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, game.SubmitAnswer);
+				GamesN1.Finish(game, Submit);
 			}
 		}
 
@@ -50,12 +51,13 @@ namespace Galrevia.Tests
 			using (GamesN1.Serve("198", GamesN1.Questions("21", "20", "16", "20", "34", "30", "45", "50", "57", "60")))
 			{
 				GameManager_P198 game = GamesN1.Start<GameManager_P198>(true);
-				game.decreasenumber(game.ones);
-				GamesN1.Answer(game, true, game.SubmitAnswer);
+				GamesN1.TapWith(game, nameof(GameManager_P198.decreasenumber), game.ones);
+				void Submit() => M1Games.TapButton(game.submitcollider.gameObject, nameof(GameManager_P198.SubmitAnswer));
+				GamesN1.Answer(game, true, Submit);
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, game.SubmitAnswer);
+				GamesN1.Answer(game, false, Submit);
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, game.SubmitAnswer);
+				GamesN1.Finish(game, Submit);
 			}
 		}
 
@@ -63,11 +65,11 @@ namespace Galrevia.Tests
 		public void P256_ComparisonShotAtTheMonster()
 		{
 			GameManager_P256 game = GamesN1.Start<GameManager_P256>();
-			GamesN1.Answer(game, true, () => GamesN1.Shoot(game, "<"));
+			GamesN1.Answer(game, true, () => GamesN1.TapWith(game, "Answering", "<"));
 			Assert.Equal("1000", game.myscore.text);
-			GamesN1.Answer(game, false, () => GamesN1.Shoot(game, "<"));
+			GamesN1.Answer(game, false, () => GamesN1.TapWith(game, "Answering", "<"));
 			Assert.Equal(1, GamesN1.CorrectCount(game));
-			GamesN1.Finish(game, () => GamesN1.Shoot(game, "="));
+			GamesN1.Finish(game, () => GamesN1.TapWith(game, "Answering", "="));
 		}
 	
 		[Fact]

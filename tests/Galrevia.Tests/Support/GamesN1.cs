@@ -213,12 +213,13 @@ namespace Galrevia.Tests.Support
 		}
 
 		/// <summary>Gives an answer, waits for the progress bar to show it right or wrong, then for the next question.</summary>
-		/// <summary>Shoots planet 256's target of the sign: taps it where drawn, at a user's aim off its centre.</summary>
-		public static void Shoot(MonoBehaviour game, string sign)
+		/// <summary>Taps, where it is drawn and at a user's aim off its centre, the button the scene wires to the game's handler
+		/// with that value (a digit's label, a target's sign).</summary>
+		public static void TapWith(MonoBehaviour game, string handler, object value)
 		{
-			GameObject target = game.GetComponentsInChildren<UIButton>().Single(button => button.onClick.Any(call => call.methodName == "Answering" && (string)call.parameters[0].value == sign)).gameObject;
-			GameScene.Tap(target, 0f, GameScene.OffCentre);
-			Assert.Same(target, UICamera.hoveredObject);
+			GameObject button = game.GetComponentsInChildren<UIButton>().Single(each => each.onClick.Any(call => call.methodName == handler && Equals(call.parameters[0].value, value))).gameObject;
+			GameScene.Tap(button, 0f, GameScene.OffCentre);
+			Assert.Same(button, UICamera.hoveredObject);
 		}
 
 		public static void Answer(GameManager_ZapZapMath game, bool right, Action answer, float maxSeconds = 30f)
