@@ -216,7 +216,8 @@ namespace Galrevia.Player
 			{
 				// The grid's points from (-6,-6) to (6,6), 60 apart; five draggable points; the eight shapes, each with
 				// its box of five corner labels, its width and height (each its own label); five lines; eight tutorial
-				// steps, hidden until shown.
+				// steps, hidden until shown; the unlock button (on the collider the code turns on and off) apart at the lower
+				// right, tapped to checkAnswer.
 				GameManager_P320 game = (GameManager_P320)component;
 				game.gameObject.tag = "GameManager";
 				for (int x = -6; x <= 6; x++)
@@ -243,6 +244,7 @@ namespace Galrevia.Player
 				}
 				for (int i = 0; i < 5; i++)
 					Child("Line" + i, game.lineParent).gameObject.AddComponent<UI2DSprite>();
+				ButtonsApart(game, (game.unlockButton, nameof(GameManager_P320.checkAnswer)));
 			})
 			&& AddScene(typeof(GameManager_P279), component =>
 			{
@@ -324,7 +326,8 @@ namespace Galrevia.Player
 			{
 				// The scene's pool; the zapple it copies (its body's sprite on a panel of its own, drawn over the container,
 				// its fading puff and its shine), kept out of play; the animated art of the dispenser, oven, chef and counter, the counter's eleven
-				// digits; the container the zapples fall into (a dish 400 wide), and below it the killbox that takes one falling past it.
+				// digits; the container the zapples fall into (a dish 400 wide), and below it the killbox that takes one falling past it;
+				// submit (no field names it) apart at the lower right, tapped to Button_Submit.
 				GameManager_P286 game = (GameManager_P286)component;
 				Create(typeof(PoolingSystem), "PoolingSystem", game.transform.parent, new List<Component>(), "poolingObjectDataList", new PoolingSystem.PoolingObjectData[0]);
 				game.zapple.name = "Zapple";
@@ -345,6 +348,7 @@ namespace Galrevia.Player
 				Transform killbox = Child("Killbox", game.transform);
 				killbox.localPosition = new Vector3(0f, -500f, 0f);
 				killbox.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
+				ButtonsApart(game, (Child("ButtonSubmit", game.transform).gameObject, nameof(GameManager_P286.Button_Submit)));
 			})
 			&& AddScene(typeof(GameManager_P318), component =>
 			{

@@ -724,7 +724,7 @@ namespace Galrevia.Tests
 						GameScene.DragOnto(game.draggablePointList[i].gameObject, game.coordinatePointList.First(point => point.coordinate == corner).transform.position, () => EngineLoop.RunFrames(1));
 						EngineLoop.RunFrames(1);
 					}
-					game.checkAnswer();
+					M1Games.TapButton(game.unlockButton, nameof(GameManager_P320.checkAnswer));
 				}
 				GamesN1.Answer(game, true, () => Drag(true));
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
@@ -940,7 +940,7 @@ namespace Galrevia.Tests
 					if (right)
 						foreach (ZapplePie_Zapple counted in game.container.GetComponentsInChildren<ZapplePie_Zapple>())
 							GameScene.Tap(counted.gameObject);
-					game.Button_Submit();
+					M1Games.TapButton(game.gameObject, nameof(GameManager_P286.Button_Submit));
 				}
 				GamesN1.Answer(game, true, () => Bake(true));
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
