@@ -298,22 +298,11 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_P334_AL), game => InAnswerWindow(Get<CorrectAnswerDisplay>(game, "correctAnswerUI"), Get<P334_CorrectAnswer>(game, "correctAnswerData").gameObject))
 			&& AddScene(typeof(P02_OptionScript_107_AL), component =>
 			{
-				// A tile of planet 107: the slots of its layouts for three to six tiles, in a row below the screen's middle 300
-				// apart, and the flag of the game it reports to; the tile (mainParent, which the code puts in a slot) is drawn
-				// 200 square and tapped to its OnClickOption.
+				// A tile of planet 107: the slots of its layouts and the tile (mainParent) tapped to its OnClickOption
+				// (PlateTile), and the flag of the game it reports to.
 				P02_OptionScript_107_AL option = (P02_OptionScript_107_AL)component;
-				for (int i = 0; i < 6; i++)
-				{
-					option.initialPosition3.Add(Child("Position3_" + i, option.transform).gameObject);
-					option.initialPosition4.Add(Child("Position4_" + i, option.transform).gameObject);
-					option.initialPosition5.Add(Child("Position5_" + i, option.transform).gameObject);
-					option.initialPosition6.Add(Child("Position6_" + i, option.transform).gameObject);
-				}
-				foreach ((List<GameObject> slots, int count) in new[] { (option.initialPosition3, 3), (option.initialPosition4, 4), (option.initialPosition5, 5), (option.initialPosition6, 6) })
-					for (int i = 0; i < count; i++)
-						slots[i].transform.localPosition = new Vector3((i - (count - 1) / 2f) * 300f, -150f, 0f);
-				N1Need<UI2DSprite>(option.mainParent).SetDimensions(200, 200);
-				Tapped(option.mainParent, option, nameof(P02_OptionScript_107_AL.OnClickOption));
+				PlateTile(option, option.mainParent, nameof(P02_OptionScript_107_AL.OnClickOption), option.initialPosition3, option.initialPosition4,
+					option.initialPosition5, option.initialPosition6);
 				option.is107 = option.gameManager107AL != null;
 			})
 			// Submit drawn in the lower right and tapped.

@@ -14,21 +14,21 @@ namespace Galrevia.Player
 		static readonly bool ScenesN2 =
 			AddScene(typeof(P02_OptionScript_107), component =>
 			{
-				// A card of planet 107, 108, 130 or 156: the slots of its layouts for three to six cards, and the flag
+				// A card of planet 107, 108, 130 or 156: the slots of its layouts for three to six cards (PlateTile), and the flag
 				// of the level whose manager it reports to.
 				P02_OptionScript_107 option = (P02_OptionScript_107)component;
-				for (int i = 0; i < 6; i++)
-				{
-					option.initialPosition3.Add(Child("Position3_" + i, option.transform).gameObject);
-					option.initialPosition4.Add(Child("Position4_" + i, option.transform).gameObject);
-					option.initialPosition5.Add(Child("Position5_" + i, option.transform).gameObject);
-					option.initialPosition6.Add(Child("Position6_" + i, option.transform).gameObject);
-				}
+				PlateTile(option, option.mainParent, nameof(P02_OptionScript_107.OnClickOption), option.initialPosition3, option.initialPosition4,
+					option.initialPosition5, option.initialPosition6);
 				option.is107 = option.gameManager107 != null;
 				option.is108 = option.gameManager108 != null;
 				option.is130 = option.gameManager130 != null;
 				option.is156 = option.gameManager156 != null;
 			})
+			// Submit drawn in the lower right and tapped.
+			&& AddScene(typeof(P02_GameManager_107), game => SubmitLowerRight(game))
+			&& AddScene(typeof(P02_GameManager_108), game => SubmitLowerRight(game))
+			&& AddScene(typeof(P02_GameManager_130), game => SubmitLowerRight(game))
+			&& AddScene(typeof(P02_GameManager_156), game => SubmitLowerRight(game))
 			&& AddScene(typeof(P02_NumberCardScript), NumberCardLevel)
 			&& AddScene(typeof(P02_NumberCardScript_Proto), NumberCardLevel)
 			&& AddScene(typeof(GameManager_P511), component =>
@@ -847,6 +847,23 @@ namespace Galrevia.Player
 				(swim.from, swim.to, swim.style, swim.duration) = (new Vector3(side, row, 0f), new Vector3(-side, row, 0f), UITweener.Style.PingPong, 5f + i % 3);
 				fish[i].transform.localPosition = swim.from;
 			}
+		}
+
+		/// <summary>A tile of the plate games (planets 107, 108, 130 and 156, normal and AL): the slots of its layouts for three
+		/// to six tiles, in a row below the screen's middle 300 apart; the tile (which the code puts in a slot) drawn 200 square
+		/// and tapped to its handler.</summary>
+		static void PlateTile(MonoBehaviour option, GameObject tile, string handler, params List<GameObject>[] layouts)
+		{
+			for (int i = 0; i < 6; i++)
+				for (int layout = 0; layout < layouts.Length; layout++)
+				{
+					int count = layout + 3;
+					layouts[layout].Add(Child("Position" + count + "_" + i, option.transform).gameObject);
+					if (i < count)
+						layouts[layout][i].transform.localPosition = new Vector3((i - (count - 1) / 2f) * 300f, -150f, 0f);
+				}
+			N1Need<UI2DSprite>(tile).SetDimensions(200, 200);
+			Tapped(tile, option, handler);
 		}
 	}
 }

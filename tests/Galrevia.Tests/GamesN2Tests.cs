@@ -20,25 +20,25 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P107_CardsLoadedOnThePlateMakeTheAmount()
 		{
-			LoadPlate<P02_GameManager_107>("107", game => game.OnClickOption, game => game.OnClickSubmitButton);
+			LoadPlate<P02_GameManager_107>("107");
 		}
 
 		[Fact]
 		public void P108_CardsLoadedOnThePlateMakeTheAmount()
 		{
-			LoadPlate<P02_GameManager_108>("108", game => game.OnClickOption, game => game.OnClickSubmitButton);
+			LoadPlate<P02_GameManager_108>("108");
 		}
 
 		[Fact]
 		public void P130_CardsLoadedOnThePlateMakeTheAmount()
 		{
-			LoadPlate<P02_GameManager_130>("130", game => game.OnClickOption, game => game.OnClickSubmitButton);
+			LoadPlate<P02_GameManager_130>("130");
 		}
 
 		[Fact]
 		public void P156_CardsLoadedOnThePlateMakeTheAmount()
 		{
-			LoadPlate<P02_GameManager_156>("156", game => game.OnClickOption, game => game.OnClickSubmitButton);
+			LoadPlate<P02_GameManager_156>("156");
 		}
 
 		[Fact]
@@ -468,18 +468,29 @@ namespace Galrevia.Tests
 			}
 		}
 
-		/// <summary>The plate games: the cards tapped (their value and picture) add up to the amount asked, 350.</summary>
-		static void LoadPlate<T>(string planetID, System.Func<T, System.Action<int, int>> option, System.Func<T, System.Action> submit) where T : GameManager_ZapZapMath
+		/// <summary>The plate games: the cards tapped where drawn add up to the amount asked, 350; then submit is tapped where drawn.</summary>
+		static void LoadPlate<T>(string planetID) where T : GameManager_ZapZapMath
 		{
 			using (GamesN1.ServeFiveTimes(planetID, "id", "1", "question", "350", "answer_option_1", "260", "answer_option_2", "90", "answer_option_3", "10",
 				"answer_option_4", "", "answer_option_5", "", "answer_option_6", ""))
 			{
 				T game = GamesN1.Start<T>(true);
-				GamesN1.Answer(game, true, () => { option(game)(90, 1); option(game)(260, 2); submit(game)(); });
+				void Load(params int[] values)
+				{
+					foreach (int value in values)
+					{
+						GameObject card = Scene.Get<P02_OptionScript_107[]>(game, "optionScriptArray").First(option => option.optionIntValue == value).mainParent;
+						Assert.True(EngineLoop.RunUntil(() => card.transform.localScale == Vector3.one, 10f), "the card was not shown");
+						GameScene.AssertPressable(card);
+						GameScene.Tap(card);
+					}
+					M1Games.TapButton(game.gameObject, "OnClickSubmitButton");
+				}
+				GamesN1.Answer(game, true, () => Load(90, 260));
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { option(game)(10, 0); submit(game)(); });
+				GamesN1.Answer(game, false, () => Load(10));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, submit(game));
+				GamesN1.Finish(game, () => Load());
 			}
 		}
 
