@@ -236,8 +236,17 @@ namespace Galrevia.Player
 				game.btnP07Arr[2].name = "btnLess";
 				SymbolGears(game, game.btnP07Arr, game.userAnswerSlot, game.userAnswerPanel, typeof(Example2_ButtonScript));
 			})
-			&& AddScene(typeof(GameManager_DatabarFactoryV2), component => N1FactoryFloor(component))
-			&& AddScene(typeof(GameManager_DatalienFactoryV2), component => N1FactoryFloor(component))
+			// The factory's floor; the lever at the lower right, its knob tapped to TapButtonSubmit (JunkControls).
+			&& AddScene(typeof(GameManager_DatabarFactoryV2), component =>
+			{
+				N1FactoryFloor(component);
+				JunkControls(component, nameof(GameManager_DatabarFactoryV2.TapButtonSubmit));
+			})
+			&& AddScene(typeof(GameManager_DatalienFactoryV2), component =>
+			{
+				N1FactoryFloor(component);
+				JunkControls(component, nameof(GameManager_DatalienFactoryV2.TapButtonSubmit));
+			})
 			&& AddScene(typeof(GameManager_DatalienSpyV3), component =>
 			{
 				// Three buildings of heights 0 to 2 with their highlights, shapes and guards.

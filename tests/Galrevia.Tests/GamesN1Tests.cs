@@ -618,9 +618,10 @@ namespace Galrevia.Tests
 			using (GamesN1.ServeFiveTimes("0", "id", "1", "question", "How many blue parts?", "question_param_1", "2", "question_param_2", "1", "question_param_3", "0", "answer", "2"))
 			{
 				GameManager_DatabarFactoryV2 game = GamesN1.Start<GameManager_DatabarFactoryV2>(true);
-				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => GamesN1.CatchAndPick(game, game.labelCurrentAnswer, game.TapButtonSubmit, true),
-					() => GamesN1.CatchAndPick(game, game.labelCurrentAnswer, game.TapButtonSubmit, false),
-					() => GamesN1.CatchAndPick(game, game.labelCurrentAnswer, game.TapButtonSubmit, false)));
+				void Lever() => M1Games.TapButton(game.gameObject, nameof(GameManager_DatabarFactoryV2.TapButtonSubmit));
+				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => GamesN1.CatchAndPick(game, game.labelCurrentAnswer, Lever, true),
+					() => GamesN1.CatchAndPick(game, game.labelCurrentAnswer, Lever, false),
+					() => GamesN1.CatchAndPick(game, game.labelCurrentAnswer, Lever, false)));
 			}
 		}
 
@@ -630,9 +631,10 @@ namespace Galrevia.Tests
 			using (GamesN1.ServeFiveTimes("0", "id", "1", "question", "How many parts?", "question_param_1", "1", "question_param_2", "1", "question_param_3", "0", "answer", "2"))
 			{
 				GameManager_DatalienFactoryV2 game = GamesN1.Start<GameManager_DatalienFactoryV2>(true);
-				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => GamesN1.CatchAndPick(game, game.labelCurrentAnswer, game.TapButtonSubmit, true),
-					() => GamesN1.CatchAndPick(game, game.labelCurrentAnswer, game.TapButtonSubmit, false),
-					() => GamesN1.CatchAndPick(game, game.labelCurrentAnswer, game.TapButtonSubmit, false)));
+				void Lever() => M1Games.TapButton(game.gameObject, nameof(GameManager_DatalienFactoryV2.TapButtonSubmit));
+				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => GamesN1.CatchAndPick(game, game.labelCurrentAnswer, Lever, true),
+					() => GamesN1.CatchAndPick(game, game.labelCurrentAnswer, Lever, false),
+					() => GamesN1.CatchAndPick(game, game.labelCurrentAnswer, Lever, false)));
 			}
 		}
 
