@@ -30,6 +30,8 @@ namespace Galrevia.Player
 			&& AddScene(typeof(P02_GameManager_130), game => SubmitLowerRight(game))
 			&& AddScene(typeof(P02_GameManager_156), game => SubmitLowerRight(game))
 			&& AddScene(typeof(P02_NumberCardScript), NumberCardLevel)
+			// The template's submit (no field names it) drawn in the lower right and tapped to SubmitAnswer.
+			&& AddScene(typeof(GameManager_Template2), game => SubmitLowerRight(game, Child("Submit", game.transform).gameObject, nameof(GameManager_Template2.SubmitAnswer)))
 			&& AddScene(typeof(P02_NumberCardScript_Proto), NumberCardLevel)
 			&& AddScene(typeof(GameManager_P511), component =>
 			{

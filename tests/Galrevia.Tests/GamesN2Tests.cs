@@ -597,10 +597,11 @@ namespace Galrevia.Tests
 			using (GamesN1.Serve(Galrevia.Player.SceneBuilder.PlanetID(typeof(GameManager_Template2)), GamesN1.Questions("1", "1", "2", "2", "3", "3", "4", "4", "5", "5")))
 			{
 				GameManager_Template2 game = GamesN1.Start<GameManager_Template2>(true);
-				GamesN1.Answer(game, false, game.SubmitAnswer);
-				GamesN1.Answer(game, false, game.SubmitAnswer);
+				void Submit() => M1Games.TapButton(game.gameObject, nameof(GameManager_Template2.SubmitAnswer));
+				GamesN1.Answer(game, false, Submit);
+				GamesN1.Answer(game, false, Submit);
 				Assert.Equal(0, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, game.SubmitAnswer);
+				GamesN1.Finish(game, Submit);
 			}
 		}
 
