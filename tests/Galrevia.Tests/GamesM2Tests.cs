@@ -455,7 +455,6 @@ namespace Galrevia.Tests
 			Scene.Fresh();
 			P11_Event_GameManagerScript game = GameScene.Open<P11_Event_GameManagerScript>();
 			EngineLoop.Run(0.5f);
-			game.SkipTut();
 			// The greens, patty and submit buttons tapped where each is drawn.
 			GameObject[] buttons = game.panelGame.GetComponent<P11_Event_PanelGameScript>().buttons;
 			for (int question = 0; question < 5; question++)
