@@ -21,13 +21,15 @@ namespace Galrevia.Tests
 			+ "{\"id\":\"q4\",\"question\":\"3\",\"answer\":\"3\",\"option_from\":\"0\",\"option_until_total\":10,\"ruler_type\":\"1\",\"difficulty\":\"2\"},"
 			+ "{\"id\":\"q5\",\"question\":\"9\",\"answer\":\"9\",\"option_from\":\"0\",\"option_until_total\":10,\"ruler_type\":\"1\",\"difficulty\":\"2\"}]}}";
 
-		/// <summary>Drags the saucer to a mark of the scene's number line, 0 to 800 (the drag's end calls adjustUFO), and taps submit.</summary>
+		/// <summary>Drags the saucer where it is drawn to a mark of the scene's number line (its release snaps it there), and
+		/// taps submit where it is drawn.</summary>
 		static void AnswerWith(GameManager_Example game, int mark)
 		{
-			game.distancePoint.transform.localPosition = new Vector3(mark * 80f, 0f, 0f);
-			game.adjustUFO();
 			EngineLoop.Run(0.5f);
-			game.SubmitAnswer();
+			Assert.True(EngineLoop.RunUntil(() => game.ufo.GetComponent<BoxCollider2D>().enabled, 10f));
+			GamesN1.FlyTo(game.ufo, game.startPoint.transform, game.endPoint.transform, mark / game.total);
+			EngineLoop.Run(0.5f);
+			M1Games.TapButton(game.btnSubmit, nameof(GameManager_Example.SubmitAnswer));
 		}
 
 		[Fact]
