@@ -335,7 +335,8 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P223_AL), component =>
 			{
-				// Four answer tablets, the two rows of five equation tablets (each a label that fades), the
+				// Four answer tablets (in a row below the screen's middle, 320 apart, each drawn at a button's size on the collider
+				// the code turns on and off and tapped to its Tablet_Pressed), the two rows of five equation tablets (each a label that fades), the
 				// animated figures and the correct-answer label; submit drawn at the lower right and tapped to Button_Submit.
 				GameManager_P223_AL game = (GameManager_P223_AL)component;
 				foreach (GameObject row in new[] { game.tablet_Parent, game.tablet_Parent1, game.tablet_Parent2 })
@@ -348,9 +349,9 @@ namespace Galrevia.Player
 						label.gameObject.AddComponent<TweenScale>();
 						if (row == game.tablet_Parent)
 						{
-							tablet.gameObject.AddComponent<UnderwaterDoor_Tablet_AL>();
 							tablet.gameObject.AddComponent<Animator>();
 							tablet.gameObject.AddComponent<BoxCollider2D>();
+							TappedAt(tablet.gameObject, new Vector3(320f * i - 480f, -150f, 0f), tablet.gameObject.AddComponent<UnderwaterDoor_Tablet_AL>(), nameof(UnderwaterDoor_Tablet_AL.Tablet_Pressed));
 						}
 					}
 				Child("animator", game.mainChar.transform).gameObject.AddComponent<UnderwaterDoor_CharAnimEvents_AL>().gameObject.AddComponent<Animator>();
@@ -362,13 +363,14 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P226_AL), component =>
 			{
-				// Four answer tablets, the animated figures and gate, and the correct-answer label; submit drawn at the
+				// Four answer tablets (in a row below the screen's middle, 320 apart, each drawn at a button's size and tapped to
+				// its Tablet_Pressed), the animated figures and gate, and the correct-answer label; submit drawn at the
 				// lower right and tapped to Button_Submit.
 				GameManager_P226_AL game = (GameManager_P226_AL)component;
 				for (int i = 0; i < 4; i++)
 				{
 					Transform tablet = Child("tablet" + i, game.tablet_Parent.transform);
-					tablet.gameObject.AddComponent<SpaceDoor_Tablet_AL>();
+					TappedAt(tablet.gameObject, new Vector3(320f * i - 480f, -150f, 0f), tablet.gameObject.AddComponent<SpaceDoor_Tablet_AL>(), nameof(SpaceDoor_Tablet_AL.Tablet_Pressed));
 					tablet.gameObject.AddComponent<Animator>();
 					Transform label = Child("label", tablet);
 					label.gameObject.AddComponent<UILabel>();

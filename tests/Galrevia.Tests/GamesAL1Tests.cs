@@ -361,7 +361,7 @@ namespace Galrevia.Tests
 		{
 			EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
 			Transform tablet = game.tablet_Parent.transform.Cast<Transform>().First(t => (t.GetChild(0).GetComponent<UILabel>().text == number) != other);
-			tablet.GetComponent<UnderwaterDoor_Tablet_AL>().Tablet_Pressed();
+			M1Games.TapButton(tablet.gameObject, nameof(UnderwaterDoor_Tablet_AL.Tablet_Pressed));
 			EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
 			M1Games.TapButton(game.gameObject, "Button_Submit");
 		}
@@ -389,7 +389,7 @@ namespace Galrevia.Tests
 		{
 			EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
 			Transform tablet = game.tablet_Parent.transform.Cast<Transform>().First(t => (t.GetChild(0).GetComponent<UILabel>().text == number) != other);
-			tablet.GetComponent<SpaceDoor_Tablet_AL>().Tablet_Pressed();
+			M1Games.TapButton(tablet.gameObject, nameof(SpaceDoor_Tablet_AL.Tablet_Pressed));
 			EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
 			M1Games.TapButton(game.gameObject, "Button_Submit");
 		}
