@@ -404,7 +404,8 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P242_AL), component =>
 			{
-				// Five meal buttons on the arm (a face and a hidden side, each with its label) beside the hand
+				// Five meal buttons on the arm (a face and a hidden side, each with its label; in a row below the screen's
+				// middle, 320 apart, each drawn at a button's size and tapped to its Button_Pressed) beside the hand
 				// hologram, one door, the spy inside a fading holder, the submit button's face and the correct-answer
 				// window's two labels; submit drawn at the lower right and tapped to Button_Submit.
 				GameManager_P242_AL game = (GameManager_P242_AL)component;
@@ -417,7 +418,9 @@ namespace Galrevia.Player
 				for (int i = 0; i < 5; i++)
 				{
 					Transform button = Child("meal" + i, game.answer_Parent);
-					button.gameObject.AddComponent<AnswerButton_P242_AL>().gameManager = game;
+					AnswerButton_P242_AL meal = button.gameObject.AddComponent<AnswerButton_P242_AL>();
+					meal.gameManager = game;
+					TappedAt(button.gameObject, new Vector3(320f * i - 640f, -150f, 0f), meal, nameof(AnswerButton_P242_AL.Button_Pressed));
 					button.gameObject.AddComponent<Animator>();
 					Child("label", Child("face", button)).gameObject.AddComponent<UILabel>();
 					Child("label", Child("hidden", button)).gameObject.AddComponent<UILabel>();

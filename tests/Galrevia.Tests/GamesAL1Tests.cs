@@ -412,7 +412,7 @@ namespace Galrevia.Tests
 		{
 			EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 30f);
 			Transform meal = game.answer_Parent.Cast<Transform>().First(b => (b.GetChild(0).GetChild(0).GetComponent<UILabel>().text == number) != other);
-			meal.GetComponent<AnswerButton_P242_AL>().Button_Pressed();
+			M1Games.TapButton(meal.gameObject, nameof(AnswerButton_P242_AL.Button_Pressed));
 			EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 30f);
 			M1Games.TapButton(game.gameObject, "Button_Submit");
 		}
