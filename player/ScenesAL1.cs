@@ -308,7 +308,8 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_P211_AL), component =>
 			{
 				// No tablet picked yet; the tablet the row is dealt from (its label and selection mark), the
-				// correct-answer window's row of twelve tiles, the animated figures and door.
+				// correct-answer window's row of twelve tiles, the animated figures and door; submit (button_Submit)
+				// drawn at the lower right and tapped to Button_Submit.
 				GameManager_P211_AL game = (GameManager_P211_AL)component;
 				game.tabletToSwap1 = game.tabletToSwap2 = null;
 				game.tablet.AddComponent<UIWidget>();
@@ -330,11 +331,13 @@ namespace Galrevia.Player
 				Child("animator", game.mainChar.transform).gameObject.AddComponent<TreasureDoor_CharAnimEvents_AL>().gameObject.AddComponent<Animator>();
 				Child("animator", game.monster.transform).gameObject.AddComponent<TreasureDoor_MonsterAnimEvents_AL>().gameObject.AddComponent<Animator>();
 				Child("animator", game.door.transform).gameObject.AddComponent<Animator>();
+				SubmitLowerRight(game, game.button_Submit, nameof(GameManager_P211_AL.Button_Submit));
 			})
 			&& AddScene(typeof(GameManager_P223_AL), component =>
 			{
-				// Four answer tablets, the two rows of five equation tablets (each a label that fades), the
-				// animated figures and the correct-answer label.
+				// Four answer tablets (in a row below the screen's middle, 320 apart, each drawn at a button's size on the collider
+				// the code turns on and off and tapped to its Tablet_Pressed), the two rows of five equation tablets (each a label that fades), the
+				// animated figures and the correct-answer label; submit drawn at the lower right and tapped to Button_Submit.
 				GameManager_P223_AL game = (GameManager_P223_AL)component;
 				foreach (GameObject row in new[] { game.tablet_Parent, game.tablet_Parent1, game.tablet_Parent2 })
 					for (int i = 0; i < (row == game.tablet_Parent ? 4 : 5); i++)
@@ -346,9 +349,9 @@ namespace Galrevia.Player
 						label.gameObject.AddComponent<TweenScale>();
 						if (row == game.tablet_Parent)
 						{
-							tablet.gameObject.AddComponent<UnderwaterDoor_Tablet_AL>();
 							tablet.gameObject.AddComponent<Animator>();
 							tablet.gameObject.AddComponent<BoxCollider2D>();
+							TappedAt(tablet.gameObject, new Vector3(320f * i - 480f, -150f, 0f), tablet.gameObject.AddComponent<UnderwaterDoor_Tablet_AL>(), nameof(UnderwaterDoor_Tablet_AL.Tablet_Pressed));
 						}
 					}
 				Child("animator", game.mainChar.transform).gameObject.AddComponent<UnderwaterDoor_CharAnimEvents_AL>().gameObject.AddComponent<Animator>();
@@ -356,15 +359,18 @@ namespace Galrevia.Player
 				Child("animator", game.treasure.transform).gameObject.AddComponent<Animator>();
 				Child("animator", game.gate.transform).gameObject.AddComponent<Animator>();
 				Child("label", Child("answer", game.correctAnsDisplay.animStuff_Parent)).gameObject.AddComponent<UILabel>();
+				SubmitLowerRight(game, game.button_Submit, nameof(GameManager_P223_AL.Button_Submit));
 			})
 			&& AddScene(typeof(GameManager_P226_AL), component =>
 			{
-				// Four answer tablets, the animated figures and gate, and the correct-answer label.
+				// Four answer tablets (in a row below the screen's middle, 320 apart, each drawn at a button's size and tapped to
+				// its Tablet_Pressed), the animated figures and gate, and the correct-answer label; submit drawn at the
+				// lower right and tapped to Button_Submit.
 				GameManager_P226_AL game = (GameManager_P226_AL)component;
 				for (int i = 0; i < 4; i++)
 				{
 					Transform tablet = Child("tablet" + i, game.tablet_Parent.transform);
-					tablet.gameObject.AddComponent<SpaceDoor_Tablet_AL>();
+					TappedAt(tablet.gameObject, new Vector3(320f * i - 480f, -150f, 0f), tablet.gameObject.AddComponent<SpaceDoor_Tablet_AL>(), nameof(SpaceDoor_Tablet_AL.Tablet_Pressed));
 					tablet.gameObject.AddComponent<Animator>();
 					Transform label = Child("label", tablet);
 					label.gameObject.AddComponent<UILabel>();
@@ -374,6 +380,7 @@ namespace Galrevia.Player
 				Child("animator", game.monster.transform).gameObject.AddComponent<SpaceDoor_MonsterAnimEvents_AL>().gameObject.AddComponent<Animator>();
 				Child("animator", game.gate.transform).gameObject.AddComponent<SpaceDoor_GateAnimEvent_AL>().gameObject.AddComponent<Animator>();
 				Child("label", Child("answer", game.correctAnsDisplay.animStuff_Parent)).gameObject.AddComponent<UILabel>();
+				SubmitLowerRight(game, game.button_Submit, nameof(GameManager_P226_AL.Button_Submit));
 			})
 			&& AddScene(typeof(GameManager_P229_AL), component =>
 			{
@@ -397,9 +404,10 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P242_AL), component =>
 			{
-				// Five meal buttons on the arm (a face and a hidden side, each with its label) beside the hand
+				// Five meal buttons on the arm (a face and a hidden side, each with its label; in a row below the screen's
+				// middle, 320 apart, each drawn at a button's size and tapped to its Button_Pressed) beside the hand
 				// hologram, one door, the spy inside a fading holder, the submit button's face and the correct-answer
-				// window's two labels.
+				// window's two labels; submit drawn at the lower right and tapped to Button_Submit.
 				GameManager_P242_AL game = (GameManager_P242_AL)component;
 				Transform arm = Child("arm", game.transform);
 				game.answer_Parent.SetParent(arm, false);
@@ -410,7 +418,9 @@ namespace Galrevia.Player
 				for (int i = 0; i < 5; i++)
 				{
 					Transform button = Child("meal" + i, game.answer_Parent);
-					button.gameObject.AddComponent<AnswerButton_P242_AL>().gameManager = game;
+					AnswerButton_P242_AL meal = button.gameObject.AddComponent<AnswerButton_P242_AL>();
+					meal.gameManager = game;
+					TappedAt(button.gameObject, new Vector3(320f * i - 640f, -150f, 0f), meal, nameof(AnswerButton_P242_AL.Button_Pressed));
 					button.gameObject.AddComponent<Animator>();
 					Child("label", Child("face", button)).gameObject.AddComponent<UILabel>();
 					Child("label", Child("hidden", button)).gameObject.AddComponent<UILabel>();
@@ -423,6 +433,7 @@ namespace Galrevia.Player
 				Transform answer = Child("answer", game.correctAnsDisplay.animStuff_Parent);
 				Child("label1", answer).gameObject.AddComponent<UILabel>();
 				Child("label2", answer).gameObject.AddComponent<UILabel>();
+				SubmitLowerRight(game, game.button_Submit.gameObject, nameof(GameManager_P242_AL.Button_Submit));
 			})
 			&& AddScene(typeof(GameManager_P245_AL), component =>
 			{
@@ -444,7 +455,11 @@ namespace Galrevia.Player
 				Child("part", game.controlPanel_Part1.transform);
 				SubmitLowerRight(game, game.buttonSubmit_Animator.gameObject, nameof(GameManager_P245_AL.SubmitAnswer));
 			})
-			&& AddScene(typeof(GameManager_P256_AL), component => ((GameManager_P256_AL)component).AmmoCount = 5)
+			&& AddScene(typeof(GameManager_P256_AL), component =>
+			{
+				((GameManager_P256_AL)component).AmmoCount = 5;
+				Targets((MonoBehaviour)component);
+			})
 			&& AddScene(typeof(GameManager_P265_AL), component =>
 			{
 				// The pause menu waits shrunk away and the hint window hidden while the round plays. The three aliens float
@@ -545,7 +560,8 @@ namespace Galrevia.Player
 				// cut lines); the chef's and the submit button's animators; the speech bubble's and the correct
 				// answer window's question labels (a sentence, or the division: its lead, the fraction of its two numbers
 				// and the statement, children 1 and 2 as the code reads them); the correct answer window's five pizzas (a
-				// label and a marker each).
+				// label and a marker each). Submit's face (the collider the code turns on and off) is drawn at the lower right
+				// and tapped to Button_Submit.
 				GameManager_P310_AL game = (GameManager_P310_AL)component;
 				for (int i = 0; i < 6; i++)
 				{
@@ -576,7 +592,7 @@ namespace Galrevia.Player
 				}
 				game.pizza.gameObject.AddComponent<Animator>();
 				game.button_Submit.gameObject.AddComponent<Animator>();
-				Child("face", game.button_Submit).gameObject.AddComponent<BoxCollider2D>();
+				SubmitLowerRight(game, Child("face", game.button_Submit).gameObject.AddComponent<BoxCollider2D>().gameObject, nameof(GameManager_P310_AL.Button_Submit));
 				game.chefScript.gameObject.AddComponent<Animator>();
 				Transform bubble = Child("bubble", game.speechBubble);
 				bubble.gameObject.AddComponent<TweenScale>();
@@ -804,7 +820,8 @@ namespace Galrevia.Player
 			{
 				// The grid point's dot, its picked dot, its fences (left, right, up, down), the sheep and the slime (each
 				// with its animated body); the grass and dug ground sprites; the question box's and the farmer's animated
-				// first child; the example answer's 7 by 5 points (each its ground, dug ground and fences).
+				// first child; the example answer's 7 by 5 points (each its ground, dug ground and fences); submit (no field
+				// names it) drawn at the lower right and tapped to Button_Submit.
 				GameManager_P296_AL game = (GameManager_P296_AL)component;
 				Transform point = game.grid_Point.transform;
 				point.gameObject.AddComponent<FenceBuilder_Point_AL>();
@@ -826,6 +843,7 @@ namespace Galrevia.Player
 				}
 				// The pool the grid points are spawned from.
 				EmptyPool();
+				SubmitLowerRight(game, Child("submit", game.transform).gameObject, nameof(GameManager_P296_AL.Button_Submit));
 			})
 			&& AddScene(typeof(GameManager_P301_AL), component =>
 			{
@@ -1020,7 +1038,8 @@ namespace Galrevia.Player
 				// The correct-answer window's answer label and shape (with its hidden child); the backgrounds of the
 				// magnifying glass, the scanner and the clocks, each with its timer last; the amber and its shadow;
 				// the true and false buttons, each sliding on its first child and marked right or wrong by its fifth
-				// and sixth; nine shape sprites.
+				// and sixth, drawn at a button's size apart at the bottom, their press and release heard (Held: True_Pressed,
+				// True_Released...); nine shape sprites.
 				GameManager_CorrectCollector_AL game = (GameManager_CorrectCollector_AL)component;
 				Transform answers = game.correctAnsDisplay.animStuff_Parent;
 				Child("label", answers).gameObject.AddComponent<UILabel>();
@@ -1043,6 +1062,11 @@ namespace Galrevia.Player
 				}
 				foreach (Transform button in new[] { game.button_True, game.button_False })
 				{
+					string answer = button == game.button_True ? "True" : "False";
+					button.localPosition = new Vector3(answer == "True" ? -300f : 300f, -400f, 0f);
+					N1Need<UISprite>(button.gameObject).SetDimensions(300, 120);
+					N1Need<BoxCollider2D>(button.gameObject);
+					Held(button.gameObject, game, answer + "_Pressed", answer + "_Released");
 					button.gameObject.AddComponent<TweenScale>();
 					button.gameObject.AddComponent<Animator>();
 					Child("face", button).gameObject.AddComponent<TweenPosition>();
@@ -1123,7 +1147,8 @@ namespace Galrevia.Player
 			{
 				// The grid cell and conveyor tile the game clones (a 100-wide sprite that slides once played, its collider,
 				// animator, sound and digit label); the grid's row lines, the answer lines; the ten ship sprites and
-				// three operator sprites; the belt left of centre; the correct-answer window's cells and lines.
+				// three operator sprites; the belt left of centre; the correct-answer window's cells and lines; submit (no
+				// field names it) drawn at the lower right and tapped to SubmitAnswer.
 				GameManager_P193_AL game = (GameManager_P193_AL)component;
 				game.node.gameObject.SetActive(false);
 				game.node = Child("node", game.transform);
@@ -1152,6 +1177,7 @@ namespace Galrevia.Player
 					Child("line" + i, game.lineAns_Parent);
 					Child("line" + i, lines);
 				}
+				SubmitLowerRight(game, Child("submit", game.transform).gameObject, nameof(GameManager_P193_AL.SubmitAnswer));
 			})
 			&& AddScene(typeof(GameManager_P234_AL), component =>
 			{
@@ -1252,7 +1278,8 @@ namespace Galrevia.Player
 				// The selection box that follows the finger (its edge line a widget, its collider); the two trains side
 				// by side, each an engine and four carriages (a count label, an animated mark, two parts, then eight
 				// passenger seats and a frame); two kinds of passenger (a hidden highlight, a collider on the second
-				// child, an animated body third); the correct-answer window's two trains (a count, eight seats each).
+				// child, an animated body third); the correct-answer window's two trains (a count, eight seats each); submit
+				// (submit_TweenRot's) drawn at the lower right and tapped to Button_Submit.
 				GameManager_P208_AL_New game = (GameManager_P208_AL_New)component;
 				Selector_P208_AL_New selector = game.selector.AddComponent<Selector_P208_AL_New>();
 				selector.line = Child("line", game.transform).gameObject;
@@ -1307,7 +1334,7 @@ namespace Galrevia.Player
 							Child("seat" + seat, seats);
 					}
 				}
-			
+				SubmitLowerRight(game, game.submit_TweenRot.gameObject, nameof(GameManager_P208_AL_New.Button_Submit));
 			})
 			&& AddScene(typeof(GameManager_P220_AL), component =>
 			{

@@ -15,20 +15,46 @@ namespace Galrevia.Player
 		static readonly bool ScenesN1 =
 			AddScene(typeof(GameManager_P273), component =>
 			{
-				// The twenty explosion sprites of a wrong answer.
+				// The twenty explosion sprites of a wrong answer; the submit button, on the collider the code turns on and off,
+				// apart at the lower right; each fraction's plus button tapped to increasecount with the fraction's count label
+				// and power line (PlusButtons).
 				GameManager_P273 game = (GameManager_P273)component;
 				for (int i = 0; i < 20; i++)
 					game.explosions.Add(Child("Explosion" + i, game.transform).gameObject);
+				ButtonsApart(game, (game.submitcollider.gameObject, nameof(GameManager_P273.SubmitAnswer)));
+				Animator[] lines = { game.powerline1, game.powerline2, game.powerline3, game.powerline4, game.powerline5 };
+				PlusButtons(game, new Component[] { game.count1plus, game.count2plus, game.count3plus, game.count4plus, game.count5plus },
+					new[] { game.q1countlabel, game.q2countlabel, game.q3countlabel, game.q4countlabel, game.q5countlabel }, i => lines[i]);
 			})
 			&& AddScene(typeof(GameManager_P256), component =>
 			{
-				// Five shots a round; the score label starts at 0; the tutorial's success overlay hidden until shown.
+				// Five shots a round; the score label starts at 0; the tutorial's success overlay hidden until shown; the
+				// three targets shot (Targets).
 				GameManager_P256 game = (GameManager_P256)component;
 				game.AmmoCount = 5;
 				game.myscore.text = "0";
 				HiddenUntilShown(game, "tutorialsucess");
+				Targets(game);
 			})
-			&& AddScene(typeof(GameManager_P198), component => HiddenUntilShown(component, "tutorialsuccess"))
+			&& AddScene(typeof(GameManager_P198), component =>
+			{
+				// The tutorial's success overlay hidden until shown; submit (submitcollider's) apart at the lower right, tapped
+				// to SubmitAnswer; each digit's up and down buttons (the colliders the code turns on and off, buttoncollider)
+				// tapped to increasenumber and decreasenumber with the digit (DigitButtons).
+				GameManager_P198 game = (GameManager_P198)component;
+				HiddenUntilShown(game, "tutorialsuccess");
+				ButtonsApart(game, (game.submitcollider.gameObject, nameof(GameManager_P198.SubmitAnswer)));
+				game.buttoncollider.AddRange(DigitButtons(game, nameof(GameManager_P198.increasenumber), nameof(GameManager_P198.decreasenumber), game.hundred, game.tens, game.ones));
+			})
+			&& AddScene(typeof(GameManager_P222), component =>
+			{
+				// Submit (submitcollider's) apart at the lower right, tapped to SubmitAnswer; each digit wheel's up and down
+				// buttons tapped to increase and decrease with the digit (DigitButtons).
+				GameManager_P222 game = (GameManager_P222)component;
+				ButtonsApart(game, (game.submitcollider.gameObject, nameof(GameManager_P222.SubmitAnswer)));
+				DigitButtons(game, nameof(GameManager_P222.increase), nameof(GameManager_P222.decrease), game.hundred, game.tens, game.ones, game.tenths,
+					game.hundredths, game.thousandths, game.tenthousandths);
+			})
 			&& AddScene(typeof(GameManager_P18_New), component =>
 			{
 				// A ruler, two creatures and two pieces of trash; the ruler's ends stand apart from the UFO that moves along it.
@@ -210,8 +236,17 @@ namespace Galrevia.Player
 				game.btnP07Arr[2].name = "btnLess";
 				SymbolGears(game, game.btnP07Arr, game.userAnswerSlot, game.userAnswerPanel, typeof(Example2_ButtonScript));
 			})
-			&& AddScene(typeof(GameManager_DatabarFactoryV2), component => N1FactoryFloor(component))
-			&& AddScene(typeof(GameManager_DatalienFactoryV2), component => N1FactoryFloor(component))
+			// The factory's floor; the lever at the lower right, its knob tapped to TapButtonSubmit (JunkControls).
+			&& AddScene(typeof(GameManager_DatabarFactoryV2), component =>
+			{
+				N1FactoryFloor(component);
+				JunkControls(component, nameof(GameManager_DatabarFactoryV2.TapButtonSubmit));
+			})
+			&& AddScene(typeof(GameManager_DatalienFactoryV2), component =>
+			{
+				N1FactoryFloor(component);
+				JunkControls(component, nameof(GameManager_DatalienFactoryV2.TapButtonSubmit));
+			})
 			&& AddScene(typeof(GameManager_DatalienSpyV3), component =>
 			{
 				// Three buildings of heights 0 to 2 with their highlights, shapes and guards.
@@ -936,6 +971,54 @@ namespace Galrevia.Player
 				if (!(field.GetValue(owner) is Component part && part != null && part.name == name && part.transform.parent == owner.transform))
 					field.SetValue(owner, Create(field.FieldType, name, owner.transform, new List<Component>()));
 			}
+		}
+
+		/// <summary>Planet 256's three targets (target1 to target3, for "&lt;", "=" and "&gt;" as the code explodes them) in a row
+		/// below the screen's middle, where a shot counts, each drawn at a button's size and tapped to Answering with its sign
+		/// (its onClick's parameter).</summary>
+		static void Targets(MonoBehaviour game)
+		{
+			for (int i = 0; i < 3; i++)
+			{
+				GameObject target = Get<UI2DSprite>(game, "target" + (i + 1)).gameObject;
+				TappedAt(target, new Vector3(500f * i - 500f, -200f, 0f), game, "Answering");
+				target.GetComponent<UIButton>().onClick[0].parameters[0].value = "<=>"[i].ToString();
+			}
+		}
+
+		/// <summary>Planet 273's plus buttons, one a fraction (on the collider the code turns on and off), in a row apart above
+		/// submit, each drawn at a button's size and tapped to increasecount with the fraction's count label and what the code
+		/// plays on the count (an EventDelegate with its parameters).</summary>
+		static void PlusButtons(MonoBehaviour game, Component[] plus, UILabel[] counts, Func<int, Component> played)
+		{
+			for (int i = 0; i < plus.Length; i++)
+			{
+				plus[i].transform.localPosition = new Vector3(-600f + 300f * i, -200f, 0f);
+				N1Need<UISprite>(plus[i].gameObject).SetDimensions(160, 120);
+				EventDelegate count = new EventDelegate(game, "increasecount");
+				count.parameters[0].value = counts[i];
+				count.parameters[1].value = played(i);
+				N1Need<UIButton>(plus[i].gameObject).onClick.Add(count);
+			}
+		}
+
+		/// <summary>A digit wheel's buttons (no field names them): for each digit, left to right 200 apart across the screen's
+		/// middle, its up button above and its down button below, each drawn at a button's size on a collider of its own and
+		/// tapped to the game's handler with the digit's label (its onClick's parameter). Gives their colliders.</summary>
+		static IEnumerable<BoxCollider2D> DigitButtons(MonoBehaviour game, string up, string down, params UILabel[] digits)
+		{
+			List<BoxCollider2D> colliders = new List<BoxCollider2D>();
+			for (int i = 0; i < digits.Length; i++)
+				foreach ((string handler, float y) in new[] { (up, 150f), (down, -150f) })
+				{
+					GameObject button = Child(digits[i].name + handler, game.transform).gameObject;
+					colliders.Add(button.AddComponent<BoxCollider2D>());
+					TappedAt(button, new Vector3(200f * i - 100f * (digits.Length - 1), y, 0f), game, handler);
+					button.GetComponent<UISprite>().SetDimensions(160, 120);
+					button.GetComponent<UISprite>().ResizeCollider();
+					button.GetComponent<UIButton>().onClick[0].parameters[0].value = digits[i];
+				}
+			return colliders;
 		}
 
 		static T N1Need<T>(GameObject holder) where T : Component

@@ -14,22 +14,24 @@ namespace Galrevia.Player
 		static readonly bool ScenesN2 =
 			AddScene(typeof(P02_OptionScript_107), component =>
 			{
-				// A card of planet 107, 108, 130 or 156: the slots of its layouts for three to six cards, and the flag
+				// A card of planet 107, 108, 130 or 156: the slots of its layouts for three to six cards (PlateTile), and the flag
 				// of the level whose manager it reports to.
 				P02_OptionScript_107 option = (P02_OptionScript_107)component;
-				for (int i = 0; i < 6; i++)
-				{
-					option.initialPosition3.Add(Child("Position3_" + i, option.transform).gameObject);
-					option.initialPosition4.Add(Child("Position4_" + i, option.transform).gameObject);
-					option.initialPosition5.Add(Child("Position5_" + i, option.transform).gameObject);
-					option.initialPosition6.Add(Child("Position6_" + i, option.transform).gameObject);
-				}
+				PlateTile(option, option.mainParent, nameof(P02_OptionScript_107.OnClickOption), option.initialPosition3, option.initialPosition4,
+					option.initialPosition5, option.initialPosition6);
 				option.is107 = option.gameManager107 != null;
 				option.is108 = option.gameManager108 != null;
 				option.is130 = option.gameManager130 != null;
 				option.is156 = option.gameManager156 != null;
 			})
+			// Submit drawn in the lower right and tapped.
+			&& AddScene(typeof(P02_GameManager_107), game => SubmitLowerRight(game))
+			&& AddScene(typeof(P02_GameManager_108), game => SubmitLowerRight(game))
+			&& AddScene(typeof(P02_GameManager_130), game => SubmitLowerRight(game))
+			&& AddScene(typeof(P02_GameManager_156), game => SubmitLowerRight(game))
 			&& AddScene(typeof(P02_NumberCardScript), NumberCardLevel)
+			// The template's submit (no field names it) drawn in the lower right and tapped to SubmitAnswer.
+			&& AddScene(typeof(GameManager_Template2), game => SubmitLowerRight(game, Child("Submit", game.transform).gameObject, nameof(GameManager_Template2.SubmitAnswer)))
 			&& AddScene(typeof(P02_NumberCardScript_Proto), NumberCardLevel)
 			&& AddScene(typeof(GameManager_P511), component =>
 			{
@@ -216,7 +218,8 @@ namespace Galrevia.Player
 			{
 				// The grid's points from (-6,-6) to (6,6), 60 apart; five draggable points; the eight shapes, each with
 				// its box of five corner labels, its width and height (each its own label); five lines; eight tutorial
-				// steps, hidden until shown.
+				// steps, hidden until shown; the unlock button (on the collider the code turns on and off) apart at the lower
+				// right, tapped to checkAnswer.
 				GameManager_P320 game = (GameManager_P320)component;
 				game.gameObject.tag = "GameManager";
 				for (int x = -6; x <= 6; x++)
@@ -243,6 +246,7 @@ namespace Galrevia.Player
 				}
 				for (int i = 0; i < 5; i++)
 					Child("Line" + i, game.lineParent).gameObject.AddComponent<UI2DSprite>();
+				ButtonsApart(game, (game.unlockButton, nameof(GameManager_P320.checkAnswer)));
 			})
 			&& AddScene(typeof(GameManager_P279), component =>
 			{
@@ -286,25 +290,15 @@ namespace Galrevia.Player
 			{
 				// The core's four explosion glows (sprites that fade), its explosions and tutorial steps; the submit button, on the
 				// collider the code turns on and off, apart at the lower right. Each fraction's plus button (on the collider the
-				// code turns on and off) in a row apart above it, drawn at a button's size, tapped to increasecount with the
-				// fraction's count label and the button's own flash (a fading sprite).
+				// code turns on and off) tapped to increasecount with the fraction's count label and the button's own flash (a
+				// fading sprite; PlusButtons).
 				GameManager_P273_2 game = (GameManager_P273_2)component;
 				N1FillArrays(game, 4);
 				game.explodeglow.ForEach(glow => glow.gameObject.AddComponent<UI2DSprite>());
 				ButtonsApart(game, (game.submitcollider.gameObject, nameof(GameManager_P273_2.SubmitAnswer)));
 				BoxCollider2D[] plus = { game.count1plus, game.count2plus, game.count3plus, game.count4plus, game.count5plus };
-				UILabel[] counts = { game.q1countlabel, game.q2countlabel, game.q3countlabel, game.q4countlabel, game.q5countlabel };
-				for (int i = 0; i < plus.Length; i++)
-				{
-					plus[i].transform.localPosition = new Vector3(-600f + 300f * i, -200f, 0f);
-					N1Need<UISprite>(plus[i].gameObject).SetDimensions(160, 120);
-					Transform flash = Child("Flash", plus[i].transform);
-					flash.gameObject.AddComponent<UI2DSprite>();
-					EventDelegate count = new EventDelegate(game, nameof(GameManager_P273_2.increasecount));
-					count.parameters[0].value = counts[i];
-					count.parameters[1].value = flash.gameObject.AddComponent<TweenAlpha>();
-					N1Need<UIButton>(plus[i].gameObject).onClick.Add(count);
-				}
+				PlusButtons(game, plus, new[] { game.q1countlabel, game.q2countlabel, game.q3countlabel, game.q4countlabel, game.q5countlabel },
+					i => Child("Flash", plus[i].transform).gameObject.AddComponent<UI2DSprite>().gameObject.AddComponent<TweenAlpha>());
 			})
 			&& AddScene(typeof(GameManager_P321), component =>
 			{
@@ -334,7 +328,8 @@ namespace Galrevia.Player
 			{
 				// The scene's pool; the zapple it copies (its body's sprite on a panel of its own, drawn over the container,
 				// its fading puff and its shine), kept out of play; the animated art of the dispenser, oven, chef and counter, the counter's eleven
-				// digits; the container the zapples fall into (a dish 400 wide), and below it the killbox that takes one falling past it.
+				// digits; the container the zapples fall into (a dish 400 wide), and below it the killbox that takes one falling past it;
+				// submit (no field names it) apart at the lower right, tapped to Button_Submit.
 				GameManager_P286 game = (GameManager_P286)component;
 				Create(typeof(PoolingSystem), "PoolingSystem", game.transform.parent, new List<Component>(), "poolingObjectDataList", new PoolingSystem.PoolingObjectData[0]);
 				game.zapple.name = "Zapple";
@@ -355,6 +350,7 @@ namespace Galrevia.Player
 				Transform killbox = Child("Killbox", game.transform);
 				killbox.localPosition = new Vector3(0f, -500f, 0f);
 				killbox.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
+				ButtonsApart(game, (Child("ButtonSubmit", game.transform).gameObject, nameof(GameManager_P286.Button_Submit)));
 			})
 			&& AddScene(typeof(GameManager_P318), component =>
 			{
@@ -853,6 +849,23 @@ namespace Galrevia.Player
 				(swim.from, swim.to, swim.style, swim.duration) = (new Vector3(side, row, 0f), new Vector3(-side, row, 0f), UITweener.Style.PingPong, 5f + i % 3);
 				fish[i].transform.localPosition = swim.from;
 			}
+		}
+
+		/// <summary>A tile of the plate games (planets 107, 108, 130 and 156, normal and AL): the slots of its layouts for three
+		/// to six tiles, in a row below the screen's middle 300 apart; the tile (which the code puts in a slot) drawn 200 square
+		/// and tapped to its handler.</summary>
+		static void PlateTile(MonoBehaviour option, GameObject tile, string handler, params List<GameObject>[] layouts)
+		{
+			for (int i = 0; i < 6; i++)
+				for (int layout = 0; layout < layouts.Length; layout++)
+				{
+					int count = layout + 3;
+					layouts[layout].Add(Child("Position" + count + "_" + i, option.transform).gameObject);
+					if (i < count)
+						layouts[layout][i].transform.localPosition = new Vector3((i - (count - 1) / 2f) * 300f, -150f, 0f);
+				}
+			N1Need<UI2DSprite>(tile).SetDimensions(200, 200);
+			Tapped(tile, option, handler);
 		}
 	}
 }

@@ -253,13 +253,13 @@ namespace Galrevia.Tests
 		{
 			GameManager_P256_AL game = GamesAL1.Open<GameManager_P256_AL>();
 			// 1/3 x 2 < 4 x 2/3: the "<" target is hit.
-			Assert.True(GamesAL1.Answer(() => game.Answering("<")));
+			Assert.True(GamesAL1.Answer(() => GamesN1.TapWith(game, "Answering", "<")));
 			// 2/3 x 3 = 4 x 2/4, not ">".
 			Assert.Equal("2/3x3 4x2/4", GamesAL1.Question(game).left_question_1 + " " + GamesAL1.Question(game).right_question_1);
-			Assert.False(GamesAL1.Answer(() => game.Answering(">")));
+			Assert.False(GamesAL1.Answer(() => GamesN1.TapWith(game, "Answering", ">")));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("=", game.ctarget.text);
-			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => game.Answering(GamesAL1.Question(game).answer == ">" ? "<" : ">")), "Compare products of fractions and whole numbers");
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => GamesN1.TapWith(game, "Answering", GamesAL1.Question(game).answer == ">" ? "<" : ">")), "Compare products of fractions and whole numbers");
 		}
 
 		/// <summary>Waits until the alien with the sign floats to rest where the shot meets it (SceneBuilder.P265Aims), drawn on the
@@ -364,9 +364,9 @@ namespace Galrevia.Tests
 		{
 			EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
 			Transform tablet = game.tablet_Parent.transform.Cast<Transform>().First(t => (t.GetChild(0).GetComponent<UILabel>().text == number) != other);
-			tablet.GetComponent<UnderwaterDoor_Tablet_AL>().Tablet_Pressed();
+			M1Games.TapButton(tablet.gameObject, nameof(UnderwaterDoor_Tablet_AL.Tablet_Pressed));
 			EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
-			game.Button_Submit();
+			M1Games.TapButton(game.gameObject, "Button_Submit");
 		}
 
 		static string Row(GameObject row)
@@ -392,9 +392,9 @@ namespace Galrevia.Tests
 		{
 			EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
 			Transform tablet = game.tablet_Parent.transform.Cast<Transform>().First(t => (t.GetChild(0).GetComponent<UILabel>().text == number) != other);
-			tablet.GetComponent<SpaceDoor_Tablet_AL>().Tablet_Pressed();
+			M1Games.TapButton(tablet.gameObject, nameof(SpaceDoor_Tablet_AL.Tablet_Pressed));
 			EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
-			game.Button_Submit();
+			M1Games.TapButton(game.gameObject, "Button_Submit");
 		}
 
 		[Fact]
@@ -415,9 +415,9 @@ namespace Galrevia.Tests
 		{
 			EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 30f);
 			Transform meal = game.answer_Parent.Cast<Transform>().First(b => (b.GetChild(0).GetChild(0).GetComponent<UILabel>().text == number) != other);
-			meal.GetComponent<AnswerButton_P242_AL>().Button_Pressed();
+			M1Games.TapButton(meal.gameObject, nameof(AnswerButton_P242_AL.Button_Pressed));
 			EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 30f);
-			game.Button_Submit();
+			M1Games.TapButton(game.gameObject, "Button_Submit");
 		}
 
 		[Fact]
@@ -508,7 +508,7 @@ namespace Galrevia.Tests
 				other.GetComponent<TreasureDoor_TabletSwapAnim_AL>().SwapSetUp();
 			}
 			EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
-			game.Button_Submit();
+			M1Games.TapButton(game.gameObject, "Button_Submit");
 		}
 
 		[Fact]
@@ -850,7 +850,7 @@ namespace Galrevia.Tests
 				Scene.Get<List<TweenPosition>>(game, "list_PizzaTweenPos")[0].GetComponent<Pizza_P310_AL>().Pizza_Pressed();
 				EngineLoop.Run(0.7f);
 			}
-			game.Button_Submit();
+			M1Games.TapButton(game.gameObject, "Button_Submit");
 		}
 
 		[Fact]
@@ -870,14 +870,14 @@ namespace Galrevia.Tests
 		}
 	
 
-		/// <summary>Once the shape, the scanner and the question have come in, releases the true or false button.</summary>
+		/// <summary>Once the shape, the scanner and the question have come in, presses the true or false button where it is
+		/// drawn and lets it go.</summary>
 		static void Release(GameManager_CorrectCollector_AL game, bool pressTrue)
 		{
 			Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 10f));
-			if (pressTrue)
-				game.True_Released();
-			else
-				game.False_Released();
+			GameObject button = (pressTrue ? game.button_True : game.button_False).gameObject;
+			GameScene.AssertPressable(button);
+			GameScene.Tap(button, 0.1f);
 		}
 
 		[Fact]
@@ -1118,7 +1118,7 @@ namespace Galrevia.Tests
 			Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 20f));
 			foreach ((int column, int row) in cells)
 				game.selector.SendMessage("OnTriggerEnter2D", Scene.Get<GameObject[,]>(game, "arr_GridPoints")[column, row].GetComponent<Collider2D>());
-			game.Button_Submit();
+			M1Games.TapButton(game.gameObject, "Button_Submit");
 		}
 
 		[Fact]
@@ -1245,7 +1245,7 @@ namespace Galrevia.Tests
 				M1Games.TapUnder(() => game.answer_Parent.Find(digit), cell.gameObject, cells);
 				Assert.Equal(digit, cell.GetChild(0).GetComponent<UILabel>().text);
 			}
-			game.SubmitAnswer();
+			M1Games.TapButton(game.gameObject, nameof(GameManager_P193_AL.SubmitAnswer));
 		}
 
 		[Fact]
@@ -1364,7 +1364,7 @@ namespace Galrevia.Tests
 					carriages[i].SendMessage("OnTriggerEnter2D", passenger.GetChild(1).GetComponent<BoxCollider2D>());
 			}
 			Assert.True(EngineLoop.RunUntil(() => !GameManager_P208_AL_New.GetBoolSubmitting(), 30f));
-			game.Button_Submit();
+			M1Games.TapButton(game.gameObject, "Button_Submit");
 		}
 
 		[Fact]

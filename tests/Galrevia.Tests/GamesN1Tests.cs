@@ -23,8 +23,10 @@ namespace Galrevia.Tests
 		{
 			GameManager_P273 game = GamesN1.Start<GameManager_P273>();
 			for (int i = 0; i < 4; i++)
-				game.increasecount(game.q1countlabel, game.powerline1);
-			Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, game.SubmitAnswer, game.SubmitAnswer, game.SubmitAnswer));
+				M1Games.TapButton(game.count1plus.gameObject, nameof(GameManager_P273.increasecount));
+			Assert.Equal("4", game.q1countlabel.text);
+			void Submit() => M1Games.TapButton(game.submitcollider.gameObject, nameof(GameManager_P273.SubmitAnswer));
+			Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, Submit, Submit, Submit));
 		}
 
 		[Fact]
@@ -33,12 +35,13 @@ namespace Galrevia.Tests
 			using (GamesN1.Serve("222", GamesN1.Questions("220.0001", "220.0000", "215.3201", "220.0000", "215.3201", "220.0000", "215.3201", "220.0000", "215.3201", "220.0000")))
 			{
 				GameManager_P222 game = GamesN1.Start<GameManager_P222>(true);
-				game.decrease(game.tenthousandths);
-				GamesN1.Answer(game, true, game.SubmitAnswer);
+				GamesN1.TapWith(game, nameof(GameManager_P222.decrease), game.tenthousandths);
+				void Submit() => M1Games.TapButton(game.submitcollider.gameObject, nameof(GameManager_P222.SubmitAnswer));
+				GamesN1.Answer(game, true, Submit);
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, game.SubmitAnswer);
+				GamesN1.Answer(game, false, Submit);
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, game.SubmitAnswer);
+				GamesN1.Finish(game, Submit);
 			}
 		}
 
@@ -48,12 +51,13 @@ namespace Galrevia.Tests
 			using (GamesN1.Serve("198", GamesN1.Questions("21", "20", "16", "20", "34", "30", "45", "50", "57", "60")))
 			{
 				GameManager_P198 game = GamesN1.Start<GameManager_P198>(true);
-				game.decreasenumber(game.ones);
-				GamesN1.Answer(game, true, game.SubmitAnswer);
+				GamesN1.TapWith(game, nameof(GameManager_P198.decreasenumber), game.ones);
+				void Submit() => M1Games.TapButton(game.submitcollider.gameObject, nameof(GameManager_P198.SubmitAnswer));
+				GamesN1.Answer(game, true, Submit);
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, game.SubmitAnswer);
+				GamesN1.Answer(game, false, Submit);
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, game.SubmitAnswer);
+				GamesN1.Finish(game, Submit);
 			}
 		}
 
@@ -61,11 +65,11 @@ namespace Galrevia.Tests
 		public void P256_ComparisonShotAtTheMonster()
 		{
 			GameManager_P256 game = GamesN1.Start<GameManager_P256>();
-			GamesN1.Answer(game, true, () => game.Answering("<"));
+			GamesN1.Answer(game, true, () => GamesN1.TapWith(game, "Answering", "<"));
 			Assert.Equal("1000", game.myscore.text);
-			GamesN1.Answer(game, false, () => game.Answering("<"));
+			GamesN1.Answer(game, false, () => GamesN1.TapWith(game, "Answering", "<"));
 			Assert.Equal(1, GamesN1.CorrectCount(game));
-			GamesN1.Finish(game, () => game.Answering("="));
+			GamesN1.Finish(game, () => GamesN1.TapWith(game, "Answering", "="));
 		}
 	
 		[Fact]
@@ -614,9 +618,10 @@ namespace Galrevia.Tests
 			using (GamesN1.ServeFiveTimes("0", "id", "1", "question", "How many blue parts?", "question_param_1", "2", "question_param_2", "1", "question_param_3", "0", "answer", "2"))
 			{
 				GameManager_DatabarFactoryV2 game = GamesN1.Start<GameManager_DatabarFactoryV2>(true);
-				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => GamesN1.CatchAndPick(game, game.labelCurrentAnswer, game.TapButtonSubmit, true),
-					() => GamesN1.CatchAndPick(game, game.labelCurrentAnswer, game.TapButtonSubmit, false),
-					() => GamesN1.CatchAndPick(game, game.labelCurrentAnswer, game.TapButtonSubmit, false)));
+				void Lever() => M1Games.TapButton(game.gameObject, nameof(GameManager_DatabarFactoryV2.TapButtonSubmit));
+				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => GamesN1.CatchAndPick(game, game.labelCurrentAnswer, Lever, true),
+					() => GamesN1.CatchAndPick(game, game.labelCurrentAnswer, Lever, false),
+					() => GamesN1.CatchAndPick(game, game.labelCurrentAnswer, Lever, false)));
 			}
 		}
 
@@ -626,9 +631,10 @@ namespace Galrevia.Tests
 			using (GamesN1.ServeFiveTimes("0", "id", "1", "question", "How many parts?", "question_param_1", "1", "question_param_2", "1", "question_param_3", "0", "answer", "2"))
 			{
 				GameManager_DatalienFactoryV2 game = GamesN1.Start<GameManager_DatalienFactoryV2>(true);
-				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => GamesN1.CatchAndPick(game, game.labelCurrentAnswer, game.TapButtonSubmit, true),
-					() => GamesN1.CatchAndPick(game, game.labelCurrentAnswer, game.TapButtonSubmit, false),
-					() => GamesN1.CatchAndPick(game, game.labelCurrentAnswer, game.TapButtonSubmit, false)));
+				void Lever() => M1Games.TapButton(game.gameObject, nameof(GameManager_DatalienFactoryV2.TapButtonSubmit));
+				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => GamesN1.CatchAndPick(game, game.labelCurrentAnswer, Lever, true),
+					() => GamesN1.CatchAndPick(game, game.labelCurrentAnswer, Lever, false),
+					() => GamesN1.CatchAndPick(game, game.labelCurrentAnswer, Lever, false)));
 			}
 		}
 

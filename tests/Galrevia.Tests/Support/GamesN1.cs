@@ -213,6 +213,15 @@ namespace Galrevia.Tests.Support
 		}
 
 		/// <summary>Gives an answer, waits for the progress bar to show it right or wrong, then for the next question.</summary>
+		/// <summary>Taps, where it is drawn and at a user's aim off its centre, the button the scene wires to the game's handler
+		/// with that value (a digit's label, a target's sign).</summary>
+		public static void TapWith(MonoBehaviour game, string handler, object value)
+		{
+			GameObject button = game.GetComponentsInChildren<UIButton>().Single(each => each.onClick.Any(call => call.methodName == handler && Equals(call.parameters[0].value, value))).gameObject;
+			GameScene.Tap(button, 0f, GameScene.OffCentre);
+			Assert.Same(button, UICamera.hoveredObject);
+		}
+
 		public static void Answer(GameManager_ZapZapMath game, bool right, Action answer, float maxSeconds = 30f)
 		{
 			int index = Scene.Get<int>(game, "currentQuestionIndex");
