@@ -560,7 +560,8 @@ namespace Galrevia.Player
 				// cut lines); the chef's and the submit button's animators; the speech bubble's and the correct
 				// answer window's question labels (a sentence, or the division: its lead, the fraction of its two numbers
 				// and the statement, children 1 and 2 as the code reads them); the correct answer window's five pizzas (a
-				// label and a marker each). Submit's face (the collider the code turns on and off) is drawn at the lower right
+				// label and a marker each). Each pizza is drawn 250 square where its tween serves it and tapped to its
+				// Pizza_Pressed. Submit's face (the collider the code turns on and off) is drawn at the lower right
 				// and tapped to Button_Submit.
 				GameManager_P310_AL game = (GameManager_P310_AL)component;
 				for (int i = 0; i < 6; i++)
@@ -579,7 +580,11 @@ namespace Galrevia.Player
 					pizza.gameObject.AddComponent<TweenScale>();
 					pizza.gameObject.AddComponent<Animator>();
 					pizza.gameObject.AddComponent<BoxCollider2D>();
-					pizza.gameObject.AddComponent<Pizza_P310_AL>();
+					Tapped(pizza.gameObject, pizza.gameObject.AddComponent<Pizza_P310_AL>(), nameof(Pizza_P310_AL.Pizza_Pressed));
+					UISprite drawn = pizza.gameObject.AddComponent<UISprite>();
+					drawn.SetDimensions(250, 250);
+					drawn.autoResizeBoxCollider = true;
+					drawn.ResizeCollider();
 					Transform marker = Child("marker", pizza);
 					marker.gameObject.AddComponent<Animator>();
 					marker.gameObject.AddComponent<PizzaAnimEvents_P310_AL>();

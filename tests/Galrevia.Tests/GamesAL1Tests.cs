@@ -847,7 +847,7 @@ namespace Galrevia.Tests
 			EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
 			for (int i = 0; i < taps; i++)
 			{
-				Scene.Get<List<TweenPosition>>(game, "list_PizzaTweenPos")[0].GetComponent<Pizza_P310_AL>().Pizza_Pressed();
+				M1Games.TapButton(Scene.Get<List<TweenPosition>>(game, "list_PizzaTweenPos")[0].gameObject, "Pizza_Pressed");
 				EngineLoop.Run(0.7f);
 			}
 			M1Games.TapButton(game.gameObject, "Button_Submit");
