@@ -307,17 +307,24 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P211_AL), component =>
 			{
-				// No tablet picked yet; the tablet the row is dealt from (its label and selection mark), the
+				// No tablet picked yet; the tablet the row is dealt from (apart, above the row; its label and selection mark; 150 high, each
+				// as wide as the code makes it in the row's 1400 and tapped to its SwapSetUp; its swap slides, when the code
+				// plays it, a quarter second, so the slide has ended when the code sets it back in its place), the
 				// correct-answer window's row of twelve tiles, the animated figures and door; submit (button_Submit)
 				// drawn at the lower right and tapped to Button_Submit.
 				GameManager_P211_AL game = (GameManager_P211_AL)component;
 				game.tabletToSwap1 = game.tabletToSwap2 = null;
-				game.tablet.AddComponent<UIWidget>();
-				game.tablet.AddComponent<TweenPosition>();
+				UIWidget drawn = game.tablet.AddComponent<UIWidget>();
+				drawn.height = 150;
+				drawn.autoResizeBoxCollider = true;
+				TweenPosition swap = game.tablet.AddComponent<TweenPosition>();
+				swap.duration = 0.25f;
+				swap.enabled = false;
 				game.tablet.AddComponent<TweenAlpha>();
 				game.tablet.AddComponent<Animator>();
-				game.tablet.AddComponent<TreasureDoor_TabletSwapAnim_AL>();
-				game.tablet.AddComponent<UIButton>();
+				Tapped(game.tablet, game.tablet.GetComponent<TreasureDoor_TabletSwapAnim_AL>(), nameof(TreasureDoor_TabletSwapAnim_AL.SwapSetUp));
+				game.tablet.transform.localPosition = new Vector3(0f, 400f, 0f);
+				game.tablet_Parent.GetComponent<UIWidget>().width = 1400;
 				Child("label", game.tablet.transform).gameObject.AddComponent<UILabel>();
 				Child("selected", game.tablet.transform);
 				game.correctAnsDisplay.animStuff_Parent.gameObject.AddComponent<UIWidget>().width = 1100;

@@ -504,8 +504,8 @@ namespace Galrevia.Tests
 				if (tablets[i].GetChild(0).GetComponent<UILabel>().text == expression[i].ToString())
 					continue;
 				Transform other = tablets.Skip(i + 1).First(t => t.GetChild(0).GetComponent<UILabel>().text == expression[i].ToString());
-				tablets[i].GetComponent<TreasureDoor_TabletSwapAnim_AL>().SwapSetUp();
-				other.GetComponent<TreasureDoor_TabletSwapAnim_AL>().SwapSetUp();
+				M1Games.TapButton(tablets[i].gameObject, "SwapSetUp");
+				M1Games.TapButton(other.gameObject, "SwapSetUp");
 			}
 			EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
 			M1Games.TapButton(game.gameObject, "Button_Submit");
