@@ -1144,7 +1144,7 @@ namespace Galrevia.Tests
 			Assert.True(EngineLoop.RunUntil(() => !game.bool_Submitting, 20f));
 			string asked = GamesAL1.Question(game).question_param_1;
 			Transform battery = game.battery_Parent.transform.Cast<Transform>().First(b => (Fraction(b.GetChild(3)) == asked) == right);
-			GameScene.DragOnto(battery.gameObject, game.machine1.transform.position, () => battery.SendMessage("OnTriggerEnter2D", game.machine1.GetComponent<Collider2D>()));
+			Assert.True(GameScene.DragThrough(battery.gameObject, game.machine1, 1f, GameScene.OffCentre, game.machine1));
 		}
 
 		[Fact]
