@@ -1116,8 +1116,11 @@ namespace Galrevia.Tests
 		static void Dig(GameManager_P296_AL game, params (int column, int row)[] cells)
 		{
 			Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 20f));
+			// The finger held down on the field, the selector following it over each cell.
+			Input.SetMouseButton(0, true);
 			foreach ((int column, int row) in cells)
-				game.selector.SendMessage("OnTriggerEnter2D", Scene.Get<GameObject[,]>(game, "arr_GridPoints")[column, row].GetComponent<Collider2D>());
+				Assert.True(GameScene.MoveOver(game.selector, Scene.Get<GameObject[,]>(game, "arr_GridPoints")[column, row]));
+			Input.SetMouseButton(0, false);
 			M1Games.TapButton(game.gameObject, "Button_Submit");
 		}
 
