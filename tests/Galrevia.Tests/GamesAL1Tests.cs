@@ -504,8 +504,8 @@ namespace Galrevia.Tests
 				if (tablets[i].GetChild(0).GetComponent<UILabel>().text == expression[i].ToString())
 					continue;
 				Transform other = tablets.Skip(i + 1).First(t => t.GetChild(0).GetComponent<UILabel>().text == expression[i].ToString());
-				tablets[i].GetComponent<TreasureDoor_TabletSwapAnim_AL>().SwapSetUp();
-				other.GetComponent<TreasureDoor_TabletSwapAnim_AL>().SwapSetUp();
+				M1Games.TapButton(tablets[i].gameObject, "SwapSetUp");
+				M1Games.TapButton(other.gameObject, "SwapSetUp");
 			}
 			EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
 			M1Games.TapButton(game.gameObject, "Button_Submit");
@@ -847,7 +847,7 @@ namespace Galrevia.Tests
 			EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
 			for (int i = 0; i < taps; i++)
 			{
-				Scene.Get<List<TweenPosition>>(game, "list_PizzaTweenPos")[0].GetComponent<Pizza_P310_AL>().Pizza_Pressed();
+				M1Games.TapButton(Scene.Get<List<TweenPosition>>(game, "list_PizzaTweenPos")[0].gameObject, "Pizza_Pressed");
 				EngineLoop.Run(0.7f);
 			}
 			M1Games.TapButton(game.gameObject, "Button_Submit");
@@ -1116,8 +1116,11 @@ namespace Galrevia.Tests
 		static void Dig(GameManager_P296_AL game, params (int column, int row)[] cells)
 		{
 			Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 20f));
+			// The finger held down on the field, the selector following it over each cell.
+			Input.SetMouseButton(0, true);
 			foreach ((int column, int row) in cells)
-				game.selector.SendMessage("OnTriggerEnter2D", Scene.Get<GameObject[,]>(game, "arr_GridPoints")[column, row].GetComponent<Collider2D>());
+				Assert.True(GameScene.MoveOver(game.selector, Scene.Get<GameObject[,]>(game, "arr_GridPoints")[column, row]));
+			Input.SetMouseButton(0, false);
 			M1Games.TapButton(game.gameObject, "Button_Submit");
 		}
 
@@ -1144,7 +1147,7 @@ namespace Galrevia.Tests
 			Assert.True(EngineLoop.RunUntil(() => !game.bool_Submitting, 20f));
 			string asked = GamesAL1.Question(game).question_param_1;
 			Transform battery = game.battery_Parent.transform.Cast<Transform>().First(b => (Fraction(b.GetChild(3)) == asked) == right);
-			GameScene.DragOnto(battery.gameObject, game.machine1.transform.position, () => battery.SendMessage("OnTriggerEnter2D", game.machine1.GetComponent<Collider2D>()));
+			Assert.True(GameScene.DragThrough(battery.gameObject, game.machine1, 1f, GameScene.OffCentre, game.machine1));
 		}
 
 		[Fact]
