@@ -105,6 +105,8 @@ namespace Galrevia.Player
 				N1FillArrays(game, 3);
 				CaseButtons(game, game.objectCurrentQuestionWindow, game.objectAnswerSubmitButton);
 			})
+			// The template's submit (no field names it) drawn in the lower right and tapped to TapButtonSubmit.
+			&& AddScene(typeof(GameManager_NewGameAlt), game => SubmitLowerRight(game, Child("Submit", game.transform).gameObject, nameof(GameManager_NewGameAlt.TapButtonSubmit)))
 			&& AddScene(typeof(GameManager_Example), component =>
 			{
 				// The number line runs 800 from its start at the screen's middle to its end, every mark on the screen; the

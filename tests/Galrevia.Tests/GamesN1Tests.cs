@@ -98,11 +98,12 @@ namespace Galrevia.Tests
 			using (GamesN1.Serve("0", "[{\"id\":\"1\",\"question\":\"1 + 0\",\"answer\":\"\"}," + GamesN1.Questions("1 + 0", "1", "2 + 0", "2", "3 + 0", "3", "4 + 0", "4").Substring(1)))
 			{
 				GameManager_NewGameAlt game = GamesN1.Start<GameManager_NewGameAlt>(true);
-				GamesN1.Answer(game, true, game.TapButtonSubmit);
+				void Submit() => M1Games.TapButton(game.gameObject, nameof(GameManager_NewGameAlt.TapButtonSubmit));
+				GamesN1.Answer(game, true, Submit);
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, game.TapButtonSubmit);
+				GamesN1.Answer(game, false, Submit);
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, game.TapButtonSubmit);
+				GamesN1.Finish(game, Submit);
 			}
 		}
 	
