@@ -135,8 +135,9 @@ namespace Galrevia.Tests
 			using (LocalServer server = GamesL2a.Serve(165, 1, question, 5, out P12_AreaGameScript game))
 			{
 				// Presses a shape button where it is drawn (nothing over it), drags the shape by the finger held over a farm cell
-				// (a later shape meeting the one planted before it there) and lets go: it is planted on that cell.
-				GameObject Plant(int choice, int column, int size, GameObject beside)
+				// (the shapes planted before meeting it where their colliders come to overlap, as the engine's physics makes
+				// them) and lets go: it is planted on that cell.
+				void Plant(int choice, int column, int size)
 				{
 					GameObject button = game.shapeButtonObjectArray[choice];
 					GameScene.AssertPressable(button);
@@ -145,16 +146,16 @@ namespace Galrevia.Tests
 					GameObject shape = game.selectedShapeObject;
 					Vector3 centre = game.farmGridsParent.transform.TransformPoint(new Vector3(-300f + 100f * column + 50f * size, 300f - 50f * size, 0f));
 					Input.SetMousePosition(UICamera.mainCamera.WorldToScreenPoint(centre));
-					EngineLoop.RunFrames(3);
-					if (beside != null)
-						foreach (string contact in new[] { "OnTriggerEnter2D", "OnTriggerStay2D" })
-							shape.SendMessage(contact, beside.GetComponent<Collider2D>());
-					EngineLoop.RunFrames(2);
+					GameScene.Contacts contacts = new GameScene.Contacts(shape.GetComponents<Collider2D>(), GameObject.FindGameObjectsWithTag("Three"));
+					for (int frame = 0; frame < 5; frame++)
+					{
+						EngineLoop.RunFrames(1);
+						contacts.Step();
+					}
 					Input.SetMouseButton(0, false);
 					UICamera.Notify(button, "OnPress", false);
 					EngineLoop.RunFrames(2);
 					Assert.Equal(column, shape.GetComponent<P12_ShapeObjectScript>().locatePosX);
-					return shape;
 				}
 				void Submit(System.Action plant)
 				{
@@ -163,8 +164,8 @@ namespace Galrevia.Tests
 					GameScene.Tap(game.submitButtonObject);
 					EngineLoop.Run(8f);
 				}
-				GamesL2a.RightWrongThenEnd(server, 165, game.userScoreLabelObject, () => Submit(() => Plant(1, 1, 1, Plant(1, 0, 1, null))),
-					() => Submit(() => Plant(1, 0, 1, null)), () => Submit(() => { }), "\"answer\":\"1\",\"correct\":0");
+				GamesL2a.RightWrongThenEnd(server, 165, game.userScoreLabelObject, () => Submit(() => { Plant(1, 0, 1); Plant(1, 1, 1); }),
+					() => Submit(() => Plant(1, 0, 1)), () => Submit(() => { }), "\"answer\":\"1\",\"correct\":0");
 			}
 		}
 	}
