@@ -661,15 +661,13 @@ namespace Galrevia.Tests
 			GameScene.Tap(shoot);
 			P326_Bullet laser = Scene.Get<P326_Bullet>(ui, "bullet");
 			Assert.True(EngineLoop.RunUntil(() => laser.gameObject.activeSelf, 2f));
-			Collider met = null;
-			while (met == null && laser.gameObject.activeSelf)
+			GameScene.Contacts3D contacts = new GameScene.Contacts3D(laser.GetComponents<Collider>(), asteroids.Select(a => a.rock.GetComponent<Collider>()));
+			while (contacts.First == null && laser.gameObject.activeSelf)
 			{
 				EngineLoop.RunFrames(1);
-				met = asteroids.Select(a => a.rock.GetComponent<Collider>())
-					.FirstOrDefault(rock => (laser.GetComponent<Collider>().ClosestPoint(rock.bounds.center) - rock.bounds.center).magnitude <= rock.bounds.extents.x);
+				contacts.Step();
 			}
-			Assert.Same(aimed, met);
-			laser.SendMessage("OnTriggerEnter", met);
+			Assert.Same(aimed, contacts.First);
 		}
 
 		[Fact]
@@ -1326,26 +1324,18 @@ namespace Galrevia.Tests
 				(start, move[0]) = (start == 0 ? 2 : 0, 3);
 			List<P337_IceBlock> row = ui.iceRows[ui.currentRow].GetBlocksWithData(), step = row.Skip(start).Take((int)move[0]).ToList();
 			P337_HighlightCollider highlight = ui.GetComponentInChildren<P337_HighlightCollider>(true);
-			List<Collider> met = new List<Collider>();
-			void Contacts()
-			{
-				foreach (Collider block in row.Select(b => b.GetComponent<Collider>()).Where(b => !met.Contains(b) && b.bounds.Intersects(highlight.GetComponent<Collider>().bounds)))
-				{
-					met.Add(block);
-					highlight.SendMessage("OnTriggerEnter", block);
-				}
-			}
+			GameScene.Contacts3D contacts = new GameScene.Contacts3D(highlight.GetComponents<Collider>(), row.Select(b => b.GetComponent<Collider>()));
 			GameObject pressed = step[0].gameObject;
 			GameScene.PointAt(pressed);
 			Assert.Same(pressed, UICamera.hoveredObject);
 			UICamera.currentCamera = UICamera.mainCamera;
 			UICamera.currentTouch = new UICamera.MouseOrTouch { pos = Input.mousePosition, pressed = pressed };
 			UICamera.Notify(pressed, "OnPress", true);
-			Contacts();
-			for (int pixels = 0; !met.Contains(step.Last().GetComponent<Collider>()) && pixels < 600; pixels += 4)
+			contacts.Step();
+			for (int pixels = 0; !contacts.Touches(step.Last().GetComponent<Collider>()) && pixels < 600; pixels += 4)
 			{
 				UICamera.Notify(pressed, "OnDrag", new Vector2(4f, 0f));
-				Contacts();
+				contacts.Step();
 			}
 			UICamera.Notify(pressed, "OnPress", false);
 			UICamera.currentTouch = null;

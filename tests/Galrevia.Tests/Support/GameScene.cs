@@ -196,6 +196,64 @@ namespace Galrevia.Tests.Support
 			}
 		}
 
+		/// <summary>
+		/// Contacts' 3D counterpart: a moving collider and a part's own that come to overlap (the point of one nearest the
+		/// other's centre lies in the other) call OnTriggerEnter on both objects, each with the other's collider, and
+		/// OnTriggerExit once they part. A collider turned off or on a hidden object meets nothing. First is the first part met.
+		/// </summary>
+		public sealed class Contacts3D
+		{
+			readonly Collider[] movers;
+			readonly Collider[] parts;
+			readonly System.Collections.Generic.HashSet<(Collider, Collider)> touching = new System.Collections.Generic.HashSet<(Collider, Collider)>();
+
+			public Collider First { get; private set; }
+
+			/// <summary>True while the part touches a mover.</summary>
+			public bool Touches(Collider part)
+			{
+				return touching.Any(pair => pair.Item2 == part);
+			}
+
+			public Contacts3D(System.Collections.Generic.IEnumerable<Collider> movers, System.Collections.Generic.IEnumerable<Collider> parts)
+			{
+				this.movers = movers.ToArray();
+				this.parts = parts.ToArray();
+			}
+
+			/// <summary>Makes the contacts begun and ended since the last step.</summary>
+			public void Step()
+			{
+				foreach (Collider mover in movers)
+					foreach (Collider part in parts.Where(part => part != mover))
+					{
+						bool now = Live(mover) && Live(part) && (In(mover, part) || In(part, mover)), was = touching.Contains((mover, part));
+						if (now == was)
+							continue;
+						if (now)
+							touching.Add((mover, part));
+						else
+							touching.Remove((mover, part));
+						First = First ?? (now ? part : null);
+						if (mover != null)
+							mover.gameObject.SendMessage(now ? "OnTriggerEnter" : "OnTriggerExit", part, SendMessageOptions.DontRequireReceiver);
+						if (part != null)
+							part.gameObject.SendMessage(now ? "OnTriggerEnter" : "OnTriggerExit", mover, SendMessageOptions.DontRequireReceiver);
+					}
+			}
+
+			static bool Live(Collider collider)
+			{
+				return collider != null && collider.enabled && collider.gameObject.activeInHierarchy;
+			}
+
+			static bool In(Collider one, Collider other)
+			{
+				Vector3 nearest = one.ClosestPoint(other.bounds.center);
+				return (other.ClosestPoint(nearest) - nearest).sqrMagnitude < 1e-8f;
+			}
+		}
+
 		/// <summary>The screen pixels that take what is moved onto the place.</summary>
 		static Vector2 Towards(Transform moved, GameObject place, GameObject item)
 		{
