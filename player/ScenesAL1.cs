@@ -1605,9 +1605,7 @@ namespace Galrevia.Player
 		{
 			GameObject button = Child(handler, part).gameObject;
 			TappedAt(button, place, game, handler);
-			EventDelegate call = button.GetComponent<UIButton>().onClick[0];
-			for (int i = 0; i < values.Length; i++)
-				call.parameters[i].value = values[i];
+			Parameters(button, values);
 		}
 
 		/// <summary>A submit button its scene draws nothing for stands in the screen's lower right, clear of the pieces played
