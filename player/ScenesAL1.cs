@@ -1603,9 +1603,7 @@ namespace Galrevia.Player
 		/// NGUI's parameters.</summary>
 		static void TappedWith(Transform part, Vector3 place, MonoBehaviour game, string handler, params object[] values)
 		{
-			GameObject button = Child(handler, part).gameObject;
-			TappedAt(button, place, game, handler);
-			Parameters(button, values);
+			Parameters(TappedButton(part.gameObject, handler, place, game, handler), values);
 		}
 
 		/// <summary>A submit button its scene draws nothing for stands in the screen's lower right, clear of the pieces played

@@ -449,9 +449,7 @@ namespace Galrevia.Player
 		/// <summary>A button under the parent, named for the game's handler it is tapped to, drawn at the place at its size.</summary>
 		static void HandlerButton(MonoBehaviour game, Transform parent, string handler, Vector3 place, int width, int height)
 		{
-			GameObject button = Child(handler, parent).gameObject;
-			TappedAt(button, place, game, handler);
-			button.GetComponent<UIWidget>().SetDimensions(width, height);
+			TappedButton(parent.gameObject, handler, place, game, handler).GetComponent<UIWidget>().SetDimensions(width, height);
 		}
 
 		/// <summary>A slider standing at its place under the parent: its foreground (the part given) runs the length given right
