@@ -386,7 +386,8 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManagerP124), component =>
 			{
 				// The items on sale (an apple and milk: each its sprite and its script, by the name the price list
-				// gives, dragged by NGUI's UIDragObject; assets the code copies onto the shelf, out of the scene), four ticks
+				// gives, dragged by NGUI's UIDragObject, tagged "One" as the code finds the shelf's to clear them between
+				// questions; assets the code copies onto the shelf, out of the scene), four ticks
 				// of the shopping list, the shelf's twelve places (three rows of four, left of the basket), the basket drawn
 				// at the middle under the items let go in it (its trigger that size), the submit button drawn apart from it,
 				// lower right, and tapped to submitAnswer; the feedback hidden; the tutorial's panel goes on to the game by a tap.
@@ -397,6 +398,7 @@ namespace Galrevia.Player
 				for (int i = 0; i < 2; i++)
 				{
 					game.prefabsArr[i].name = items[i];
+					game.prefabsArr[i].tag = "One";
 					Need(game.prefabsArr[i], typeof(UI2DSprite), typeof(SmartShopItemScript), typeof(UIDragObject));
 					KeptAsPrefab(game, game.prefabsArr[i]);
 				}

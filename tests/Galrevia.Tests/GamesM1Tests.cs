@@ -291,6 +291,8 @@ namespace Galrevia.Tests
 				Assert.Equal("1000", M1Games.Text(game.lblUserScore));
 				for (int round = 1; round < 5; round++)
 				{
+					// Each new shelf's twelve are pressed where drawn: the last question's are gone from under them.
+					Scene.Get<List<GameObject>>(game, "shoppingItems").ForEach(item => GameScene.AssertPressable(item));
 					GameScene.Tap(game.btnSubmit);
 					EngineLoop.Run(0.5f);
 					Assert.True(feedback.nFeedback.activeSelf);
