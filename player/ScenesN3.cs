@@ -250,7 +250,7 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(SnakesAndLadders.Manager.GameManager_SnakesAndLadders), component =>
 			{
-				// Six lanes of a pawn, a ladder of nine rungs and a six-sided die; ten board lines 100 units apart, from low to
+				// Six lanes of a pawn, a ladder of ten rungs and a six-sided die; ten board lines 100 units apart, from low to
 				// high about the drag area at the screen's centre, all on the screen, whose line (an NGUI sprite) reads the pointer
 				// through the UI camera, a deviation dial up to 10 and six dice for the correct answer.
 				SnakesAndLadders.Manager.GameManager_SnakesAndLadders game = (SnakesAndLadders.Manager.GameManager_SnakesAndLadders)component;
@@ -259,7 +259,7 @@ namespace Galrevia.Player
 				{
 					Create(typeof(Pawn_SnakesAndLadders), "Pawn" + i, game.pawnGroup, built);
 					Ladder_SnakesAndLadders ladder = (Ladder_SnakesAndLadders)Create(typeof(Ladder_SnakesAndLadders), "Ladder" + i, game.ladderGroup, built);
-					for (int rung = 0; rung < 9; rung++)
+					for (int rung = 0; rung < 10; rung++)
 						new GameObject("Rung" + rung).transform.parent = ladder.horizontalGroup;
 					Dice_SnakesAndLadders dice = (Dice_SnakesAndLadders)Create(typeof(Dice_SnakesAndLadders), "Dice" + i, game.diceGroup, built);
 					dice.maxDiceNumber = 6;

@@ -20,16 +20,16 @@ namespace Galrevia.Tests
 		[Fact]
 		public void SnakesAndLadders_MeanDrawnAndDeviationRolled()
 		{
-			string question = GamesN1.Question("id", "1", "question", "6,8,6,8", "answer1", "7", "answer2", "1");
+			string question = GamesN1.Question("id", "1", "question", "10,8,10,8", "answer1", "9", "answer2", "1");
 			using (GamesN3.Serve(GamesN1.FiveOf(question), out SnakesAndLadders.Manager.GameManager_SnakesAndLadders game))
 			{
-				GamesN1.Answer(game, true, () => { Draw(game, 7); Roll(game, 1); Dial(game.bigDevice, 10); GameScene.Tap(game.bigDevice.submitButton.gameObject); }, 60f);
+				GamesN1.Answer(game, true, () => { Draw(game, 9); Roll(game, 1); Dial(game.bigDevice, 10); GameScene.Tap(game.bigDevice.submitButton.gameObject); }, 60f);
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 				// Wrong: each die rolled one past its distance from the mean.
-				GamesN1.Answer(game, false, () => { Draw(game, 7); Roll(game, 2); }, 60f);
+				GamesN1.Answer(game, false, () => { Draw(game, 9); Roll(game, 2); }, 60f);
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				Assert.Equal("Mean = 7", game.correctQuestionLabel.text);
-				GamesN1.Finish(game, () => { Draw(game, 7); Roll(game, 2); });
+				Assert.Equal("Mean = 9", game.correctQuestionLabel.text);
+				GamesN1.Finish(game, () => { Draw(game, 9); Roll(game, 2); });
 			}
 		}
 
