@@ -198,14 +198,15 @@ namespace Galrevia.Player
 						scene.Pieces("Part", 2, level.transform, typeof(UI2DSprite));
 						scene.Pieces("Blank", 1, option.transform, typeof(UILabel));
 					}
-					// The four options stand in a row above the batteries, 300 units apart. Each one's Animator shows it there (its
-					// default state, In, brings it up from below the screen, where RestartPos leaves it at local y -625) and its
-					// Reverse takes it back down; NGUI's UIDragDropItem drags it, and one let go on the answer zone is dropped into
-					// answerSlot.
+					// The four options stand in a row above the batteries, 300 units apart, where RestartPos puts one let go off the
+					// zone (local y -625 in panelGame, which stands 1005 above the screen's centre). Each one's Animator shows it there
+					// (its default state, In, brings it up from below the screen) and its Reverse takes it back down; NGUI's
+					// UIDragDropItem drags it, and one let go on the answer zone is dropped into answerSlot.
+					game.panelGame.transform.localPosition = new Vector3(0f, 1005f, 0f);
 					for (int i = 0; i < game.optionArr.Length; i++)
 					{
 						AnimationClip shown = new AnimationClip("In", 0.25f), hidden = new AnimationClip("Reverse", 0.25f);
-						foreach ((AnimationClip clip, float from, float to) in new[] { (shown, -625f, 380f), (hidden, 380f, -625f) })
+						foreach ((AnimationClip clip, float from, float to) in new[] { (shown, -1600f, -625f), (hidden, -625f, -1600f) })
 						{
 							clip.SetCurve("", typeof(Transform), "localPosition.x", AnimationCurve.Constant(0f, 0.25f, 300f * i - 450f));
 							clip.SetCurve("", typeof(Transform), "localPosition.y", AnimationCurve.Linear(0f, from, 0.25f, to));

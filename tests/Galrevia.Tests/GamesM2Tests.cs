@@ -390,13 +390,16 @@ namespace Galrevia.Tests
 				Assert.Equal(new[] { "2", "4", "2", "8" }, new[] { game.batteryA, game.batteryB }.SelectMany(b => new[] { 0, 1 }.Select(i => b.transform.GetChild(i).GetChild(0).GetComponent<UILabel>().text)));
 
 				// At each question, once its options are shown in their row, the right one (first) or a wrong one is dragged from
-				// where it is drawn onto the answer zone and let go there.
+				// where it is drawn onto the answer zone and let go there; at the first, it is let go short of the zone first, and
+				// dragged again from where it is then drawn.
 				GameObject zone = game.answerSlot.transform.parent.gameObject;
 				for (int question = 0; question < 5; question++)
 				{
 					Assert.True(EngineLoop.RunUntil(() => zone.GetComponent<Collider2D>().enabled, 5f));
 					EngineLoop.Run(0.5f);
 					GameObject pick = game.optionArr.First(o => o.transform.GetChild(1).GetComponent<UILabel>().text == (question == 0 ? "4" : "6"));
+					if (question == 0)
+						GameScene.DragThrough(pick, zone, 0.5f, GameScene.OffCentre);
 					Assert.InRange(UICamera.mainCamera.WorldToScreenPoint(pick.transform.position).y, 0f, Screen.height);
 					GameScene.DragThrough(pick, zone, 1f, GameScene.OffCentre);
 					Assert.Same(game.answerSlot.transform, pick.transform.parent);
