@@ -147,6 +147,9 @@ namespace Galrevia.Player
 					drags[i].shadow = Child("shadow", answers[i].transform).gameObject;
 				}
 				P135Batteries(game, game.batteryparent, -777f, 300f, game.batteryholder, new Vector3(355f, 240f, 0f));
+				// The correct-answer window copies the question's fractions from the question batteries' labels, which the code writes.
+				for (int i = 0; i < 4; i++)
+					InPlace(game, "bat" + (i / 2 + 1) + (i % 2 == 0 ? "numer" : "denom"), (i < 2 ? game.q1battery : game.q2battery).transform.GetChild(i % 2).GetComponent<UILabel>());
 			})
 			&& AddScene(typeof(GameManager_P153_AL), component =>
 			{
@@ -1523,7 +1526,8 @@ namespace Galrevia.Player
 		/// P135's batteries (both skins): the two question batteries stand apart above; the four answer batteries in a row in
 		/// the panel the code puts them back in, at the height it sets there (their tween, which slides one into the slot,
 		/// still until the code plays it), the panel raised (rise) so that the row is drawn at the screen's foot; the slot that
-		/// takes a battery at its place over where the code takes one let go. The battery the wiring gave the fields (bat1 to
+		/// takes a battery at its place over where the code takes one let go, drawn there (a blank placeholder, a battery wide,
+		/// within that zone) under the batteries. The battery the wiring gave the fields (bat1 to
 		/// bat4) is out of play, the row's in its place.
 		/// </summary>
 		static void P135Batteries(Component game, GameObject panel, float height, float rise, GameObject slot, Vector3 at)
@@ -1542,6 +1546,9 @@ namespace Galrevia.Player
 			Get<GameObject>(game, "q2battery").transform.localPosition = new Vector3(-50f, 250f, 0f);
 			panel.transform.localPosition = new Vector3(0f, rise, 0f);
 			slot.transform.localPosition = at;
+			UI2DSprite drawn = slot.AddComponent<UI2DSprite>();
+			drawn.SetDimensions(100, 200);
+			drawn.depth = -1;
 			InPlace(game, "bat1", drags[0]);
 			for (int i = 1; i < 4; i++)
 				Put(game, "bat" + (i + 1), drags[i]);

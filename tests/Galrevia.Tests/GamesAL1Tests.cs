@@ -527,12 +527,13 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Order(game, new string(((string)GamesAL1.Question(game).question).Split('=')[0].Reverse().ToArray()))), "Evaluate expressions with brackets");
 		}
 
-		/// <summary>Drags the answer battery showing this fraction (or another) from where it is drawn into the holder and lets
-		/// go.</summary>
+		/// <summary>Drags the answer battery showing this fraction (or another) from where it is drawn into the holder, drawn on
+		/// the screen, and lets go.</summary>
 		static void Plug(GameManager_P135_reskin_AL game, string fraction, bool other = false)
 		{
 			ChargeUpDragReskin battery = new[] { game.bat1, game.bat2, game.bat3, game.bat4 }
 				.First(b => (b.numerlabel.text + "/" + b.denomlabel.text == fraction) != other);
+			GameScene.AssertDrawn(game.batteryholder);
 			GameScene.DragThrough(battery.gameObject, game.batteryholder, 1f, GameScene.OffCentre);
 		}
 
@@ -552,6 +553,8 @@ namespace Galrevia.Tests
 			Assert.Equal("1/3 + 1/3", Fraction(game.q1battery) + " + " + Fraction(game.q2battery));
 			Assert.False(GamesAL1.Answer(() => Plug(game, "2/3", true)));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			// The correct-answer window showed the question's two fractions.
+			Assert.Equal("1/3 + 1/3", game.numer1.text + "/" + game.denom1.text + " + " + game.numer2.text + "/" + game.denom2.text);
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Plug(game, GamesAL1.Question(game).answer, true)), "Add fractions with unlike denominators");
 		}
 
@@ -560,12 +563,13 @@ namespace Galrevia.Tests
 			return battery.transform.GetChild(0).GetComponent<UILabel>().text + "/" + battery.transform.GetChild(1).GetComponent<UILabel>().text;
 		}
 
-		/// <summary>Drags the answer battery showing this fraction (or another) from where it is drawn onto the answer slot and
-		/// lets go.</summary>
+		/// <summary>Drags the answer battery showing this fraction (or another) from where it is drawn onto the answer slot, drawn
+		/// on the screen, and lets go.</summary>
 		static void Plug(GameManager_P135_AL game, string fraction, bool other = false)
 		{
 			ChargeUpDrag battery = new[] { game.bat1, game.bat2, game.bat3, game.bat4 }
 				.First(b => (b.numerlabel.text + "/" + b.denomlabel.text == fraction) != other);
+			GameScene.AssertDrawn(game.answerSlot);
 			GameScene.DragThrough(battery.gameObject, game.answerSlot, 1f, GameScene.OffCentre);
 		}
 
