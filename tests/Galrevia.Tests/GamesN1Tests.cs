@@ -739,6 +739,9 @@ namespace Galrevia.Tests
 					// submit is tapped where it is drawn.
 					foreach ((GameObject cell, UILabel number) in new[] { (game.objectAnswer1, game.labelAnswer1), (game.objectAnswer2, game.labelAnswer2), (game.objectAnswer3, game.labelAnswer3) })
 						GameScene.AssertPressable(cell, number.gameObject);
+					// The empty slot is drawn and met where the cell is let go.
+					GameScene.PointAt(game.objectQuestionSide2, GameScene.OffCentre);
+					GameScene.AssertDrawn(UICamera.hoveredObject);
 					GameScene.DragThrough(option, game.objectQuestionSide2, 1f, GameScene.OffCentre);
 					EngineLoop.RunFrames(2);
 					GameScene.Tap(game.submitButtonObject, 0f, GameScene.OffCentre);

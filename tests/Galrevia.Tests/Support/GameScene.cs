@@ -352,6 +352,7 @@ namespace Galrevia.Tests.Support
 		/// <summary>The part is drawn on the 1920x1080 screen: shown, its widget of a size and wholly on the screen.</summary>
 		public static void AssertDrawn(GameObject part)
 		{
+			Xunit.Assert.NotNull(part);
 			UIWidget widget = part.GetComponent<UIWidget>();
 			Xunit.Assert.True(part.activeInHierarchy && widget != null && widget.enabled && widget.width > 1 && widget.height > 1, part.name + " is not drawn");
 			Xunit.Assert.All(widget.worldCorners.Select(OnScreen), at => Xunit.Assert.True(new Rect(0f, 0f, Screen.width, Screen.height).Contains(at), part.name + " is drawn at " + at));
