@@ -475,10 +475,14 @@ namespace Galrevia.Player
 				// The pause menu waits shrunk away and the hint window hidden while the round plays. The three aliens float
 				// under alienmove, at half size so that every place the code sends them to (the jump of the one shot, the
 				// attack on the mathling) is on the screen; its AlienFloat clip takes each in turn to rest 1.5 s where the shot
-				// meets it (P265Aims: "=" right, ">" middle, "<" left), the other two resting then at the others' places.
+				// meets it (P265Aims: "=" right, ">" middle, "<" left), the other two resting then at the others' places. The
+				// mathling stands in mathlingjump (the tween a shot plays, which leaves it in place), 500 above the centre, so
+				// that the place the code gives it (y -756) is at the screen's foot, where the aliens attack it.
 				GameManager_P265_AL game = (GameManager_P265_AL)component;
 				game.pausemenu.transform.localScale = Vector3.zero;
 				game.hintwindow.SetActive(false);
+				game.mathling.transform.SetParent(game.mathlingjump.transform, false);
+				game.mathlingjump.from = game.mathlingjump.to = game.mathlingjump.transform.localPosition = new Vector3(0f, 500f, 0f);
 				game.alienmove.transform.localScale = new Vector3(0.5f, 0.5f, 1f);
 				AnimationClip floating = new AnimationClip("AlienFloat", 6f) { wrapMode = WrapMode.Loop };
 				game.alienmove.runtimeAnimatorController = new RuntimeAnimatorController { name = "P265_Aliens" }.State(floating);

@@ -263,9 +263,10 @@ namespace Galrevia.Tests
 		}
 
 		/// <summary>Waits until the alien with the sign floats to rest where the shot meets it (SceneBuilder.P265Aims), drawn on the
-		/// screen's upper half, then taps the screen's lower half below it, as the player fires.</summary>
+		/// screen's upper half, then taps the screen's lower half below it, as the player fires the mathling drawn there.</summary>
 		static void Shoot(GameManager_P265_AL game, string sign)
 		{
+			GameScene.AssertDrawn(game.mathling.gameObject);
 			int chosen = System.Array.IndexOf(new[] { "=", ">", "<" }, sign);
 			GameObject alien = new[] { game.sign1, game.sign2, game.sign3 }[chosen];
 			Assert.True(EngineLoop.RunUntil(() => Mathf.Abs(alien.transform.localPosition.x - Galrevia.Player.SceneBuilder.P265Aims[chosen]) < 1f, 10f), sign + " never floats where the shot meets it");
