@@ -145,9 +145,11 @@ namespace Galrevia.Player
 			game.ui_Line.name = "UI_Line(Clone)";
 			game.ui_Arrow.name = "Arrow(Clone)";
 			Need(game.ui_LineLight, typeof(UI2DSprite));
-			// The result cards wait hidden until an answer is judged.
+			// The result cards wait hidden until an answer is judged, the result page until the game ends (the time bonus runs
+			// down until then).
 			game.object_CardCorrect.SetActive(false);
 			game.object_CardWrong.SetActive(false);
+			game.panel_Results.SetActive(false);
 			if (node.transform.childCount == 0 || node.transform.GetChild(0).GetComponent<UILabel>() == null)
 				Child("Number", node.transform).gameObject.AddComponent<UILabel>().transform.SetAsFirstSibling();
 			// The tutorial prompt holds its two buttons drawn apart; submit (no field names it) at the lower right, above the belt

@@ -1018,7 +1018,8 @@ namespace Galrevia.Tests
 				Assert.Contains(";1234+1234=2468\",\"correct\":\"1\"},{\"question_id\":\"8\"", result);
 				Assert.Contains("\"correct\":\"0\"", result);
 				Assert.Equal("1000", M1Games.Text(game.label_UserScore));
-				M1Games.ResultPageShows("19000", "20%");
+				// The time bonus ran down while the answers were made: 1000 + 75 for each second of its 240 left (182.76).
+				M1Games.ResultPageShows("14707", "20%");
 			}
 		}
 
