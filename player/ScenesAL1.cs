@@ -147,6 +147,9 @@ namespace Galrevia.Player
 					drags[i].shadow = Child("shadow", answers[i].transform).gameObject;
 				}
 				P135Batteries(game, game.batteryparent, -777f, 300f, game.batteryholder, new Vector3(355f, 240f, 0f));
+				// The correct-answer window copies the question's fractions from the question batteries' labels, which the code writes.
+				for (int i = 0; i < 4; i++)
+					InPlace(game, "bat" + (i / 2 + 1) + (i % 2 == 0 ? "numer" : "denom"), (i < 2 ? game.q1battery : game.q2battery).transform.GetChild(i % 2).GetComponent<UILabel>());
 			})
 			&& AddScene(typeof(GameManager_P153_AL), component =>
 			{
@@ -472,10 +475,14 @@ namespace Galrevia.Player
 				// The pause menu waits shrunk away and the hint window hidden while the round plays. The three aliens float
 				// under alienmove, at half size so that every place the code sends them to (the jump of the one shot, the
 				// attack on the mathling) is on the screen; its AlienFloat clip takes each in turn to rest 1.5 s where the shot
-				// meets it (P265Aims: "=" right, ">" middle, "<" left), the other two resting then at the others' places.
+				// meets it (P265Aims: "=" right, ">" middle, "<" left), the other two resting then at the others' places. The
+				// mathling stands in mathlingjump (the tween a shot plays, which leaves it in place), 500 above the centre, so
+				// that the place the code gives it (y -756) is at the screen's foot, where the aliens attack it.
 				GameManager_P265_AL game = (GameManager_P265_AL)component;
 				game.pausemenu.transform.localScale = Vector3.zero;
 				game.hintwindow.SetActive(false);
+				game.mathling.transform.SetParent(game.mathlingjump.transform, false);
+				game.mathlingjump.from = game.mathlingjump.to = game.mathlingjump.transform.localPosition = new Vector3(0f, 500f, 0f);
 				game.alienmove.transform.localScale = new Vector3(0.5f, 0.5f, 1f);
 				AnimationClip floating = new AnimationClip("AlienFloat", 6f) { wrapMode = WrapMode.Loop };
 				game.alienmove.runtimeAnimatorController = new RuntimeAnimatorController { name = "P265_Aliens" }.State(floating);
@@ -1523,7 +1530,8 @@ namespace Galrevia.Player
 		/// P135's batteries (both skins): the two question batteries stand apart above; the four answer batteries in a row in
 		/// the panel the code puts them back in, at the height it sets there (their tween, which slides one into the slot,
 		/// still until the code plays it), the panel raised (rise) so that the row is drawn at the screen's foot; the slot that
-		/// takes a battery at its place over where the code takes one let go. The battery the wiring gave the fields (bat1 to
+		/// takes a battery at its place over where the code takes one let go, drawn there (a blank placeholder, a battery wide,
+		/// within that zone) under the batteries. The battery the wiring gave the fields (bat1 to
 		/// bat4) is out of play, the row's in its place.
 		/// </summary>
 		static void P135Batteries(Component game, GameObject panel, float height, float rise, GameObject slot, Vector3 at)
@@ -1542,6 +1550,9 @@ namespace Galrevia.Player
 			Get<GameObject>(game, "q2battery").transform.localPosition = new Vector3(-50f, 250f, 0f);
 			panel.transform.localPosition = new Vector3(0f, rise, 0f);
 			slot.transform.localPosition = at;
+			UI2DSprite drawn = slot.AddComponent<UI2DSprite>();
+			drawn.SetDimensions(100, 200);
+			drawn.depth = -1;
 			InPlace(game, "bat1", drags[0]);
 			for (int i = 1; i < 4; i++)
 				Put(game, "bat" + (i + 1), drags[i]);

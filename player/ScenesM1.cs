@@ -145,9 +145,11 @@ namespace Galrevia.Player
 			game.ui_Line.name = "UI_Line(Clone)";
 			game.ui_Arrow.name = "Arrow(Clone)";
 			Need(game.ui_LineLight, typeof(UI2DSprite));
-			// The result cards wait hidden until an answer is judged.
+			// The result cards wait hidden until an answer is judged, the result page until the game ends (the time bonus runs
+			// down until then).
 			game.object_CardCorrect.SetActive(false);
 			game.object_CardWrong.SetActive(false);
+			game.panel_Results.SetActive(false);
 			if (node.transform.childCount == 0 || node.transform.GetChild(0).GetComponent<UILabel>() == null)
 				Child("Number", node.transform).gameObject.AddComponent<UILabel>().transform.SetAsFirstSibling();
 			// The tutorial prompt holds its two buttons drawn apart; submit (no field names it) at the lower right, above the belt
@@ -386,7 +388,8 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManagerP124), component =>
 			{
 				// The items on sale (an apple and milk: each its sprite and its script, by the name the price list
-				// gives, dragged by NGUI's UIDragObject; assets the code copies onto the shelf, out of the scene), four ticks
+				// gives, dragged by NGUI's UIDragObject, tagged "One" as the code finds the shelf's to clear them between
+				// questions; assets the code copies onto the shelf, out of the scene), four ticks
 				// of the shopping list, the shelf's twelve places (three rows of four, left of the basket), the basket drawn
 				// at the middle under the items let go in it (its trigger that size), the submit button drawn apart from it,
 				// lower right, and tapped to submitAnswer; the feedback hidden; the tutorial's panel goes on to the game by a tap.
@@ -397,6 +400,7 @@ namespace Galrevia.Player
 				for (int i = 0; i < 2; i++)
 				{
 					game.prefabsArr[i].name = items[i];
+					game.prefabsArr[i].tag = "One";
 					Need(game.prefabsArr[i], typeof(UI2DSprite), typeof(SmartShopItemScript), typeof(UIDragObject));
 					KeptAsPrefab(game, game.prefabsArr[i]);
 				}

@@ -263,9 +263,10 @@ namespace Galrevia.Tests
 		}
 
 		/// <summary>Waits until the alien with the sign floats to rest where the shot meets it (SceneBuilder.P265Aims), drawn on the
-		/// screen's upper half, then taps the screen's lower half below it, as the player fires.</summary>
+		/// screen's upper half, then taps the screen's lower half below it, as the player fires the mathling drawn there.</summary>
 		static void Shoot(GameManager_P265_AL game, string sign)
 		{
+			GameScene.AssertDrawn(game.mathling.gameObject);
 			int chosen = System.Array.IndexOf(new[] { "=", ">", "<" }, sign);
 			GameObject alien = new[] { game.sign1, game.sign2, game.sign3 }[chosen];
 			Assert.True(EngineLoop.RunUntil(() => Mathf.Abs(alien.transform.localPosition.x - Galrevia.Player.SceneBuilder.P265Aims[chosen]) < 1f, 10f), sign + " never floats where the shot meets it");
@@ -527,12 +528,13 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Order(game, new string(((string)GamesAL1.Question(game).question).Split('=')[0].Reverse().ToArray()))), "Evaluate expressions with brackets");
 		}
 
-		/// <summary>Drags the answer battery showing this fraction (or another) from where it is drawn into the holder and lets
-		/// go.</summary>
+		/// <summary>Drags the answer battery showing this fraction (or another) from where it is drawn into the holder, drawn on
+		/// the screen, and lets go.</summary>
 		static void Plug(GameManager_P135_reskin_AL game, string fraction, bool other = false)
 		{
 			ChargeUpDragReskin battery = new[] { game.bat1, game.bat2, game.bat3, game.bat4 }
 				.First(b => (b.numerlabel.text + "/" + b.denomlabel.text == fraction) != other);
+			GameScene.AssertDrawn(game.batteryholder);
 			GameScene.DragThrough(battery.gameObject, game.batteryholder, 1f, GameScene.OffCentre);
 		}
 
@@ -552,6 +554,8 @@ namespace Galrevia.Tests
 			Assert.Equal("1/3 + 1/3", Fraction(game.q1battery) + " + " + Fraction(game.q2battery));
 			Assert.False(GamesAL1.Answer(() => Plug(game, "2/3", true)));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+			// The correct-answer window showed the question's two fractions.
+			Assert.Equal("1/3 + 1/3", game.numer1.text + "/" + game.denom1.text + " + " + game.numer2.text + "/" + game.denom2.text);
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Plug(game, GamesAL1.Question(game).answer, true)), "Add fractions with unlike denominators");
 		}
 
@@ -560,12 +564,13 @@ namespace Galrevia.Tests
 			return battery.transform.GetChild(0).GetComponent<UILabel>().text + "/" + battery.transform.GetChild(1).GetComponent<UILabel>().text;
 		}
 
-		/// <summary>Drags the answer battery showing this fraction (or another) from where it is drawn onto the answer slot and
-		/// lets go.</summary>
+		/// <summary>Drags the answer battery showing this fraction (or another) from where it is drawn onto the answer slot, drawn
+		/// on the screen, and lets go.</summary>
 		static void Plug(GameManager_P135_AL game, string fraction, bool other = false)
 		{
 			ChargeUpDrag battery = new[] { game.bat1, game.bat2, game.bat3, game.bat4 }
 				.First(b => (b.numerlabel.text + "/" + b.denomlabel.text == fraction) != other);
+			GameScene.AssertDrawn(game.answerSlot);
 			GameScene.DragThrough(battery.gameObject, game.answerSlot, 1f, GameScene.OffCentre);
 		}
 

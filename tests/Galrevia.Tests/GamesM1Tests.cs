@@ -291,6 +291,8 @@ namespace Galrevia.Tests
 				Assert.Equal("1000", M1Games.Text(game.lblUserScore));
 				for (int round = 1; round < 5; round++)
 				{
+					// Each new shelf's twelve are pressed where drawn: the last question's are gone from under them.
+					Scene.Get<List<GameObject>>(game, "shoppingItems").ForEach(item => GameScene.AssertPressable(item));
 					GameScene.Tap(game.btnSubmit);
 					EngineLoop.Run(0.5f);
 					Assert.True(feedback.nFeedback.activeSelf);
@@ -1016,7 +1018,8 @@ namespace Galrevia.Tests
 				Assert.Contains(";1234+1234=2468\",\"correct\":\"1\"},{\"question_id\":\"8\"", result);
 				Assert.Contains("\"correct\":\"0\"", result);
 				Assert.Equal("1000", M1Games.Text(game.label_UserScore));
-				M1Games.ResultPageShows("19000", "20%");
+				// The time bonus ran down while the answers were made: 1000 + 75 for each second of its 240 left (182.76).
+				M1Games.ResultPageShows("14707", "20%");
 			}
 		}
 
