@@ -736,11 +736,7 @@ namespace Galrevia.Tests
 				GameScene.AssertPressable(suspects[i].gameObject);
 				GameScene.Tap(suspects[i].gameObject);
 				CoordinateGetSetScript aim = game.aimingObjectArray[i].GetComponent<CoordinateGetSetScript>();
-				int x = Scene.Get<int>(suspects[i], "answerX") + (right || i > 0 ? 0 : aim.currentX > 1 ? -1 : 1), y = Scene.Get<int>(suspects[i], "answerY");
-				for (int step = 0; step < 10 && aim.currentX != x; step++)
-					if (aim.currentX < x) game.SwipingToRight(); else game.SwipingToLeft();
-				for (int step = 0; step < 10 && aim.currentY != y; step++)
-					if (aim.currentY < y) game.SwipingToUp(); else game.SwipingToDown();
+				GamesN3.SwipeAim(aim, Scene.Get<int>(suspects[i], "answerX") + (right || i > 0 ? 0 : aim.currentX > 1 ? -1 : 1), Scene.Get<int>(suspects[i], "answerY"));
 			}
 			EngineLoop.Run(1f);
 			Assert.True(Scene.Get<bool>(game, "isAllSuspectsTapped"));
@@ -900,11 +896,7 @@ namespace Galrevia.Tests
 				}
 				Assert.Equal(k, game.currentAimingIndex);
 				CoordinateGetSetScript aim = game.aimingObjectArray[k].GetComponent<CoordinateGetSetScript>();
-				int x = answers[k][0] + (right || k > 0 ? 0 : aim.currentX > 1 ? -1 : 1), y = answers[k][1];
-				for (int step = 0; step < 10 && aim.currentX != x; step++)
-					if (aim.currentX < x) game.SwipingToRight(); else game.SwipingToLeft();
-				for (int step = 0; step < 10 && aim.currentY != y; step++)
-					if (aim.currentY < y) game.SwipingToUp(); else game.SwipingToDown();
+				GamesN3.SwipeAim(aim, answers[k][0] + (right || k > 0 ? 0 : aim.currentX > 1 ? -1 : 1), answers[k][1]);
 				EngineLoop.Run(0.5f);
 			}
 			TapSubmit(game);

@@ -339,11 +339,11 @@ namespace Galrevia.Tests
 		{
 			using (GamesN3.Serve(out P44_GameManager_289 game))
 			{
-				GamesN1.Answer(game, true, () => { TurnTo(game, 0); TapSubmit(game.submitButtonObject); });
+				GamesN1.Answer(game, true, () => { TurnTo(game, 0, true); TapSubmit(game.submitButtonObject); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { TurnTo(game, 1); TapSubmit(game.submitButtonObject); });
+				GamesN1.Answer(game, false, () => { TurnTo(game, 1, true); TapSubmit(game.submitButtonObject); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { TurnTo(game, 1); TapSubmit(game.submitButtonObject); });
+				GamesN1.Finish(game, () => { TurnTo(game, 1, false); TapSubmit(game.submitButtonObject); });
 			}
 		}
 
@@ -683,20 +683,13 @@ namespace Galrevia.Tests
 
 		static void Aim(GameManager_ZapZapMath game, int suspects, GameObject[] aims, System.Action<int> pick, System.Func<int, System.ValueTuple<int, int>> target)
 		{
-			EngineLoop.Run(2f);
-			System.Action left = () => game.GetType().GetMethod("SwipingToLeft").Invoke(game, null), right = () => game.GetType().GetMethod("SwipingToRight").Invoke(game, null);
-			System.Action up = () => game.GetType().GetMethod("SwipingToUp").Invoke(game, null), down = () => game.GetType().GetMethod("SwipingToDown").Invoke(game, null);
+			EngineLoop.RunUntil(() => Scene.Get<bool>(game, "isAbleSwiping"), 10f);
 			for (int i = 0; i < suspects; i++)
 			{
 				pick(i);
 				EngineLoop.Run(1f);
-				CoordinateGetSetScript aim = aims[i].GetComponent<CoordinateGetSetScript>();
 				System.ValueTuple<int, int> place = target(i);
-				for (int step = 0; step < 40 && (aim.currentX != place.Item1 || aim.currentY != place.Item2); step++)
-				{
-					(aim.currentX < place.Item1 ? right : aim.currentX > place.Item1 ? left : aim.currentY < place.Item2 ? up : down)();
-					EngineLoop.Run(0.5f);
-				}
+				GamesN3.SwipeAim(aims[i].GetComponent<CoordinateGetSetScript>(), place.Item1, place.Item2);
 			}
 		}
 
@@ -832,19 +825,29 @@ namespace Galrevia.Tests
 			Assert.True(EngineLoop.RunUntil(() => !snapping(), 20f));
 		}
 
-		/// <summary>Once the buttons are on, turns the option carousel with its arrows, tapped where drawn, until the game's
-		/// option of that index (0 the answer) is in front.</summary>
-		static void TurnTo(P44_GameManager_289 game, int option)
+		/// <summary>Once the buttons are on, turns the option carousel by a finger swiped across the screen (the way it turns),
+		/// or with its arrows, tapped where drawn, until the game's option of that index (0 the answer) is in front.</summary>
+		static void TurnTo(P44_GameManager_289 game, int option, bool swipe)
 		{
 			string[] positions = { "left", "middle", "right" };
 			string target = positions[game.optionObjectArray[option].GetComponent<P44_OptionScript_289>().optionPositionID];
 			Assert.True(EngineLoop.RunUntil(() => game.submitButtonObject.GetComponent<Collider2D>().enabled, 10f));
 			for (int i = 0; i < 3 && Scene.Get<string>(game, "optionParentPositionID") != target; i++)
 			{
-				GameScene.Tap(target == "left" || Scene.Get<string>(game, "optionParentPositionID") == "right" ? game.leftButtonObject : game.rightButtonObject);
+				Turn(game, target == "left" || Scene.Get<string>(game, "optionParentPositionID") == "right", swipe);
 				EngineLoop.Run(1.5f);
 			}
 			Assert.Equal(target, Scene.Get<string>(game, "optionParentPositionID"));
+		}
+
+		/// <summary>A line-up (P44's options, P51's suspects) turned a step: by a finger swiped across the screen, to the right
+		/// for the left arrow's step, or by that arrow (else the right one) tapped where drawn.</summary>
+		static void Turn(GameManager_ZapZapMath game, bool left, bool swipe)
+		{
+			if (swipe)
+				GameScene.Swipe(left ? Vector2.right : Vector2.left);
+			else
+				GameScene.Tap(Scene.Get<GameObject>(game, left ? "leftButtonObject" : "rightButtonObject"));
 		}
 
 		[Fact]
@@ -906,26 +909,27 @@ namespace Galrevia.Tests
 		{
 			using (GamesN3.Serve(out P51_GameManager_257 game))
 			{
-				GamesN1.Answer(game, true, () => { Line(game, true); TapSubmit(game.submitButtonObject); });
+				GamesN1.Answer(game, true, () => { Line(game, true, true); TapSubmit(game.submitButtonObject); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { Line(game, false); TapSubmit(game.submitButtonObject); });
+				GamesN1.Answer(game, false, () => { Line(game, false, true); TapSubmit(game.submitButtonObject); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { Line(game, false); TapSubmit(game.submitButtonObject); });
+				GamesN1.Finish(game, () => { Line(game, false, false); TapSubmit(game.submitButtonObject); });
 			}
 		}
 
 		/// <summary>
-		/// Once the buttons show, turns the line-up with its arrows, tapped where drawn, until the suspect of the answer (or
-		/// another) stands in the middle, where the detector's trigger meets it (the contacts made from the colliders' overlap).
+		/// Once the buttons show, turns the line-up by a finger swiped across the screen (the way it moves), or with its arrows,
+		/// tapped where drawn, until the suspect of the answer (or another) stands in the middle, where the detector's trigger
+		/// meets it (the contacts made from the colliders' overlap).
 		/// </summary>
-		static void Line(P51_GameManager_257 game, bool right)
+		static void Line(P51_GameManager_257 game, bool right, bool swipe)
 		{
 			Assert.True(EngineLoop.RunUntil(() => game.submitButtonObject.activeSelf, 10f));
 			float answerAt = Scene.Get<float>(game, "answerPosX");
 			float target = right ? answerAt : answerAt == 0f ? 600f : 0f;
 			for (int i = 0; i < 2 && game.optionParent.transform.localPosition.x != target; i++)
 			{
-				GameScene.Tap(game.optionParent.transform.localPosition.x < target ? game.leftButtonObject : game.rightButtonObject);
+				Turn(game, game.optionParent.transform.localPosition.x < target, swipe);
 				EngineLoop.Run(1f);
 			}
 			Assert.Equal(target, game.optionParent.transform.localPosition.x);
@@ -1014,16 +1018,46 @@ namespace Galrevia.Tests
 			}
 		}
 
-		/// <summary>The snake reaches the eggs' cells in counting order (or first the egg after next, which it eats wrong).</summary>
+		/// <summary>The snake steered to the eggs' cells in counting order (or first to the egg after next, which it eats wrong): a
+		/// finger swiped across the screen the way of its next step (Way) where it heads elsewhere, before each of its steps.</summary>
 		static void Eat(P30_GameManager_300 game, bool right)
 		{
 			EngineLoop.Run(3f);
+			P30_SnakeScript_300 snake = game.GetComponent<P30_SnakeScript_300>();
 			int[] eggs = System.Linq.Enumerable.Range(0, 4).OrderBy(i => game.eggValueList[i + 1]).ToArray();
 			foreach (int egg in right ? eggs : eggs.Skip(1).Take(1))
+				for (int step = 0; step < 60 && game.eggObjectArray[egg].activeSelf; step++)
+				{
+					Vector2 way = Way(game, snake, game.eggGridIDList[egg]);
+					if (way != (snake.isMoveUp ? Vector2.up : snake.isMoveDown ? Vector2.down : snake.isMoveLeft ? Vector2.left : snake.isMoveRight ? Vector2.right : Vector2.zero))
+						GameScene.Swipe(way);
+					int x = snake.currentHeadX, y = snake.currentHeadY;
+					EngineLoop.RunUntil(() => snake.currentHeadX != x || snake.currentHeadY != y, 2f);
+				}
+		}
+
+		/// <summary>The way of the snake's next step on a shortest way to the cell (its grid id), searched back from the cell over the
+		/// 9 by 10 grid round the obstacles, the other eggs left and the snake's body but its tail (which moves on).</summary>
+		static Vector2 Way(P30_GameManager_300 game, P30_SnakeScript_300 snake, int target)
+		{
+			Vector2[] ways = { Vector2.up, Vector2.down, Vector2.left, Vector2.right };
+			int Id(Vector2 cell) => game.ReturnGridIDAccordingXY((int)cell.x, (int)cell.y);
+			System.Collections.Generic.HashSet<int> blocked = new System.Collections.Generic.HashSet<int>(game.prefixGridIDList.Concat(snake.bodyGridIDList.Take(snake.bodyGridIDList.Count - 1))
+				.Concat(game.eggGridIDList.Where((id, i) => id != target && game.eggObjectArray[i].activeSelf)));
+			bool Free(Vector2 cell) => cell.x >= 1 && cell.x <= 9 && cell.y >= 1 && cell.y <= 10 && !blocked.Contains(Id(cell));
+			System.Collections.Generic.Dictionary<int, int> far = new System.Collections.Generic.Dictionary<int, int> { [target] = 0 };
+			System.Collections.Generic.Queue<Vector2> next = new System.Collections.Generic.Queue<Vector2>(new[] { new Vector2(target % 9 + 1, target / 9 + 1) });
+			while (next.Count > 0)
 			{
-				game.EatingEgg(game.eggGridIDList[egg]);
-				EngineLoop.RunFrames(2);
+				Vector2 cell = next.Dequeue();
+				foreach (Vector2 to in ways.Select(way => cell + way).Where(to => Free(to) && !far.ContainsKey(Id(to))))
+				{
+					far[Id(to)] = far[Id(cell)] + 1;
+					next.Enqueue(to);
+				}
 			}
+			Vector2 head = new Vector2(snake.currentHeadX, snake.currentHeadY);
+			return ways.Where(way => Free(head + way) && far.ContainsKey(Id(head + way))).OrderBy(way => far[Id(head + way)]).First();
 		}
 
 
@@ -1038,7 +1072,7 @@ namespace Galrevia.Tests
 					EngineLoop.Run(1f);
 					for (int i = 0; i < floors; i++)
 					{
-						SwipeUp();
+						GameScene.Swipe(Vector2.up);
 						EngineLoop.Run(2f);
 					}
 					GameScene.AssertPressable(game.questionUI.submitButton.gameObject);
@@ -1051,24 +1085,6 @@ namespace Galrevia.Tests
 				Assert.Equal("3", game.correctAnswerLabel.text);
 				GamesN1.Finish(game, () => Teleport(0));
 			}
-		}
-
-
-		/// <summary>A swipe up the screen's middle with the mouse, as a hand makes it: pressed, moved 300 pixels up over a few
-		/// frames and let go.</summary>
-		static void SwipeUp()
-		{
-			Vector3 middle = new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
-			Input.SetMousePosition(middle);
-			Input.SetMouseButton(0, true);
-			EngineLoop.RunFrames(1);
-			for (int step = 1; step <= 3; step++)
-			{
-				Input.SetMousePosition(middle + new Vector3(0f, 100f * step, 0f));
-				EngineLoop.RunFrames(1);
-			}
-			Input.SetMouseButton(0, false);
-			EngineLoop.RunFrames(1);
 		}
 
 

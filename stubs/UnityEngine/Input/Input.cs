@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Input (engine not rebuilt): no device; a test sets the state through the stand-in-only Set* methods below, and "Down"/"Up" hold until the end of the frame that follows the change.
+// Stand-in for Unity's UnityEngine.Input (engine not rebuilt): no device; a test sets the state through the stand-in-only Set* methods below (the first touch also drives the mouse), and "Down"/"Up" hold until the end of the frame that follows the change.
 using System;
 using System.Collections.Generic;
 
@@ -130,10 +130,16 @@ namespace UnityEngine
             s_MousePosition = new Vector3(position.x, position.y, 0f);
         }
 
-        // Replaces the touches the screen holds now (none when called without arguments).
+        // Replaces the touches the screen holds now (none when called without arguments). The first also
+        // drives the mouse, as Unity's player on a phone does (simulateMouseWithTouches): its place, and
+        // button 0 held until it ends.
         public static void SetTouches(params Touch[] touches)
         {
             s_Touches = touches == null ? new Touch[0] : (Touch[])touches.Clone();
+            if (s_Touches.Length == 0)
+                return;
+            SetMousePosition(s_Touches[0].position);
+            SetMouseButton(0, s_Touches[0].phase < TouchPhase.Ended);
         }
 
         public static void SetAxis(string axisName, float value)

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.AndroidJavaObject and AndroidJavaClass (engine not rebuilt): plain; no Java VM here, so every call does nothing and answers the default value.
+// Stand-in for Unity's UnityEngine.AndroidJavaObject and AndroidJavaClass (engine not rebuilt): plain; no Java VM here, so every call does nothing and answers the default value, or a plain object where one is asked for.
 using System;
 
 namespace UnityEngine
@@ -9,9 +9,11 @@ namespace UnityEngine
 
         public void Call(string methodName, params object[] args) { }
 
-        public ReturnType Call<ReturnType>(string methodName, params object[] args) { return default(ReturnType); }
+        public ReturnType Call<ReturnType>(string methodName, params object[] args) { return Plain<ReturnType>(); }
 
-        public FieldType GetStatic<FieldType>(string fieldName) { return default(FieldType); }
+        public FieldType GetStatic<FieldType>(string fieldName) { return Plain<FieldType>(); }
+
+        static T Plain<T>() { return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(null) : default(T); }
 
         public void Dispose() { }
     }

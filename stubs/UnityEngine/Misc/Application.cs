@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Application and its enums (engine not rebuilt): a standalone Linux player; Quit and OpenURL are recorded, nothing leaves the process.
+// Stand-in for Unity's UnityEngine.Application and its enums (engine not rebuilt): the player on an Android phone; Quit and OpenURL are recorded, nothing leaves the process.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -89,9 +89,9 @@ namespace UnityEngine
         private static bool s_LogHooked;
         private static readonly List<string> s_OpenedURLs = new List<string>();
 
-        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
+        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
         public static bool isEditor { get { return false; } }
-        public static bool isMobilePlatform { get { return false; } }
+        public static bool isMobilePlatform { get { return true; } }
         public static bool isPlaying { get { return true; } }
 
         // Settable by a test (stand-in only); the player starts on a local network.

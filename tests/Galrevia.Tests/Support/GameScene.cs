@@ -290,6 +290,25 @@ namespace Galrevia.Tests.Support
 			UICamera.Notify(hit, "OnClick", null);
 		}
 
+		/// <summary>A finger swiped 200 pixels the way given from the screen's middle, as a hand makes it: put down, moved over a few
+		/// frames and lifted, then a frame with the screen untouched.</summary>
+		public static void Swipe(Vector2 way)
+		{
+			Vector2 middle = new Vector2(Screen.width / 2f, Screen.height / 2f);
+			for (int step = 0; step <= 3; step++)
+				Finger(middle + way * (200f * step / 3f), step == 0 ? TouchPhase.Began : step < 3 ? TouchPhase.Moved : TouchPhase.Ended);
+			Input.SetTouches();
+			EngineLoop.RunFrames(1);
+		}
+
+		/// <summary>A finger on the screen at the point, in the phase given, for a frame (Input's touches; the first drives the
+		/// mouse, so NGUI's ray follows it).</summary>
+		public static void Finger(Vector2 at, TouchPhase phase)
+		{
+			Input.SetTouches(new Touch { position = at, phase = phase });
+			EngineLoop.RunFrames(1);
+		}
+
 		/// <summary>Drags the slider's thumb, pressed where it is drawn, along the slider's foreground to the share of the way given.</summary>
 		public static void Slide(UISlider slider, float share)
 		{

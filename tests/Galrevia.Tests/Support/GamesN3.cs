@@ -71,6 +71,17 @@ namespace Galrevia.Tests.Support
 			GameScene.Tap(submit);
 		}
 
+		/// <summary>Swipes the aim (P25's and P57's, both modes) a cell at a time, a finger across the screen each, until it stands
+		/// on the grid's point (x, y).</summary>
+		public static void SwipeAim(CoordinateGetSetScript aim, int x, int y)
+		{
+			for (int step = 0; step < 40 && (aim.currentX != x || aim.currentY != y); step++)
+			{
+				GameScene.Swipe(aim.currentX < x ? Vector2.right : aim.currentX > x ? Vector2.left : aim.currentY < y ? Vector2.up : Vector2.down);
+				EngineLoop.Run(0.5f);
+			}
+		}
+
 		/// <summary>
 		/// Drags planet 225's laser of the axis ("X" or "Y") by its handle, pressed where it is drawn, the share of the way to the
 		/// grid's line (0 to 10: the origin, else the key point the code put on that line), the finger moved along the axis, and
