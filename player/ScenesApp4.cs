@@ -217,15 +217,28 @@ namespace Galrevia.Player
 		}
 
 		/// <summary>
-		/// The carousel: four planets on it (each with its sprite, a tap on it picks it), and the area a drag moves, drawn
-		/// 1600 by 240 across the screen below the planets on its collider, its press and release told to the carousel.
+		/// The carousel: four planets laid round its pivot as its code lays them (each with its sprite, a tap where it is drawn
+		/// picks it), seen by the planet camera 6 behind the pivot that turns it. That camera carries a UICamera after the UI's
+		/// (drawn under it); the pivot stands at the scene's top, 50 beyond the UI's plane, out of the UI camera's view. And the
+		/// area a drag moves, drawn 1600 by 240 across the screen below the planets on its collider, its press and release told
+		/// to the carousel.
 		/// </summary>
 		static void Carousel(Component screen)
 		{
 			PlanetController carousel = (PlanetController)screen;
+			Transform pivot = carousel.planetCameraPivot.transform;
+			pivot.SetParent(null, false);
+			pivot.position = new Vector3(0f, 0f, 50f);
+			carousel.planetCamera.transform.SetParent(pivot, false);
+			carousel.planetCamera.transform.localPosition = new Vector3(0f, 0f, -6f);
+			carousel.planetCamera.depth = -1f;
+			carousel.planetCamera.gameObject.AddComponent<UICamera>();
 			for (int i = 0; i < 4; i++)
 			{
-				GameObject planet = Child("Planet" + i, carousel.transform).gameObject;
+				GameObject planet = Child("Planet" + i, null).gameObject;
+				planet.transform.rotation = Quaternion.Euler(0f, -90f * i, 0f);
+				planet.transform.position = pivot.position;
+				planet.transform.Translate(0f, 0f, -carousel.planetDistanceFromPivot);
 				planet.AddComponent<SpriteRenderer>();
 				planet.AddComponent<BoxCollider>();
 				PlanetController.PlanetInfo info = planet.AddComponent<PlanetController.PlanetInfo>();

@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UICamera (global namespace, plug-in not shipped): keeps the event state NGUI shares (current camera and touch, last hit, hovered and selected objects); its input handling only casts the pointer's ray into lastHit (and the object it meets, or a 2D collider's there, into hoveredObject) on each frame, events come from callers.
+// Stand-in for NGUI's UICamera (global namespace, plug-in not shipped): keeps the event state NGUI shares (current camera and touch, last hit, hovered and selected objects); its input handling only casts the pointer's ray, through each UICamera's camera in turn until one meets something, into lastHit (and the object it meets, or a 2D collider's there, into hoveredObject) on each frame, events come from callers.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -120,20 +120,26 @@ public class UICamera : MonoBehaviour
 		list.Remove(this);
 	}
 
-	/// NGUI's input handling: the first camera casts a ray through the pointer on each frame (as NGUI does, so a part that
-	/// shows or hides under a still pointer is met or left); lastHit is what it hits, over the camera's depth of view (empty
-	/// when it hits nothing), and hoveredObject the object under the pointer: that collider's, else (as NGUI's 2D event types
-	/// find them) a 2D collider's there.
+	/// NGUI's input handling: on each frame (as NGUI does, so a part that shows or hides under a still pointer is met or left)
+	/// each camera carrying a UICamera, in their order, casts a ray through the pointer until one meets something; lastHit is
+	/// what it hits, over the camera's depth of view (empty when none hits), and hoveredObject the object under the pointer:
+	/// that collider's, else (as NGUI's 2D event types find them) a 2D collider's there.
 	void Update()
 	{
 		if (list[0] != this) return;
-		Camera cam = cachedCamera;
+		foreach (UICamera camera in list)
+			if (Cast(camera.cachedCamera)) return;
+	}
+
+	static bool Cast(Camera cam)
+	{
 		Physics.Raycast(cam.ScreenPointToRay(Input.mousePosition), out lastHit, cam.farClipPlane - cam.nearClipPlane);
 		Collider2D flat = null;
 		if (lastHit.collider == null)
 			foreach (Collider2D c in Physics2D.OverlapPointAll(cam.ScreenToWorldPoint(Input.mousePosition)))
 				if (flat == null || Depth(c.gameObject) > Depth(flat.gameObject)) flat = c;
 		hoveredObject = lastHit.collider != null ? lastHit.collider.gameObject : flat != null ? flat.gameObject : null;
+		return hoveredObject != null;
 	}
 
 	/// The order NGUI's 2D event types take overlapping colliders in, topmost first: the panel's depth, then the widget's on

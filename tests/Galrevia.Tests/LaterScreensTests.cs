@@ -262,7 +262,12 @@ namespace Galrevia.Tests
 			Scene.Fresh();
 			PlanetController carousel = (PlanetController)SceneBuilder.OpenScreen(typeof(PlanetController));
 			EngineLoop.RunFrames(2);
-			UICamera.Notify(carousel.objectPlanetList[2].gameObject, "OnClick", null);
+			// A finger put down where the planet camera draws the third planet: NGUI's ray, following it, meets the planet through
+			// that camera, and the tap picks it.
+			Vector2 at = carousel.planetCamera.WorldToScreenPoint(carousel.objectPlanetList[2].transform.position);
+			GameScene.Finger(at, TouchPhase.Began);
+			UICamera.Notify(UICamera.hoveredObject, "OnClick", null);
+			GameScene.Finger(at, TouchPhase.Ended);
 			Assert.Equal(2, PlanetController.currentSelectedPlanetID);
 			Assert.Equal(112, PlanetController.planetTouchedID);
 			GameScene.AssertPressable(carousel.objectDraggableArea);
