@@ -395,16 +395,16 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.PlayToGameOver(game, () => { Load(game, 1, 1); TapSubmit(game); }, "Add masses");
 		}
 
-		/// <summary>Taps the arrow where it is drawn that slides the given suspect (0 the answer) into the detector, which reports it,
-		/// then submit.</summary>
+		/// <summary>Once the buttons show, swipes a finger across the screen the way that slides the given suspect (0 the answer)
+		/// into the detector, which reports it (to the right for the left arrow's step), then submit.</summary>
 		static void Arrest(dynamic game, int suspect)
 		{
 			int place = game.randomArrangementArray[suspect];
-			GameObject arrow = place == 0 ? game.leftButtonObject : place == 2 ? game.rightButtonObject : null;
-			if (arrow != null)
+			GameObject submit = game.submitButtonObject;
+			Assert.True(EngineLoop.RunUntil(() => submit.activeSelf, 10f));
+			if (place != 1)
 			{
-				GameScene.AssertPressable(arrow);
-				GameScene.Tap(arrow);
+				GameScene.Swipe(place == 0 ? Vector2.right : Vector2.left);
 				EngineLoop.Run(1f);
 				// Slid in, the suspect (and no other) meets the detector's trigger.
 				GameObject detector = game.detectorContainerObject;
