@@ -68,15 +68,16 @@ namespace Galrevia.Tests
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 				Assert.Same(progressBar.IncorrectAnsSprite, progressBar.resultObjSlots[1].GetComponent<UI2DSprite>().sprite2D);
 
+				// The pause button, tapped where it is drawn, stops the game's time and grows the pause menu; its Resume goes on.
 				PanelPauseMenuScript pauseMenu = UiManager_ZapZapMath.Instance.GetPauseMenuPanel();
 				UI2DSprite timer = game.fillTimer.GetComponent<UI2DSprite>();
-				pauseMenu.PauseGame();
+				Pause();
 				float fill = timer.fillAmount;
 				EngineLoop.RunFrames(100);
 				Assert.Equal(0f, Time.timeScale);
 				Assert.Equal(fill, timer.fillAmount);
 				Assert.Equal(Vector3.one, pauseMenu.transform.localScale);
-				pauseMenu.ClickToResume();
+				M1Games.TapButton(pauseMenu.gameObject, nameof(PanelPauseMenuScript.ClickToResume));
 				EngineLoop.Run(1f);
 				Assert.True(timer.fillAmount < fill);
 
@@ -92,11 +93,34 @@ namespace Galrevia.Tests
 				JObject result = JObject.Parse(form["game_result"]);
 				Assert.Equal("1075", (string)result["score"]);
 				Assert.Equal(new[] { "1", "0", "0", "0", "0" }, result["answers"].Select(a => (string)a["correct"]));
-				// The pause menu's Main Menu goes back to the planet menu.
-				pauseMenu.ClickToMainMenu();
+				// The result page's OK, shown once it has counted up, goes back to the planet menu.
+				Assert.True(EngineLoop.RunUntil(() => page.okButtonObject.activeInHierarchy, 10f));
+				M1Games.TapButton(page.gameObject, nameof(ResultPageScript_Normal.OnClickBackMenu));
 				Assert.True(EngineLoop.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == GameSetting.SCENE_OF_PLANET_SELECTION_MENU, 5f));
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
+		}
+
+		/// <summary>Taps the frame's pause button where it is drawn, at a user's aim off its centre; the tap must meet it.</summary>
+		static void Pause()
+		{
+			GameObject pause = Object.FindObjectOfType<PauseButtonScript>().gameObject;
+			GameScene.Tap(pause, off: GameScene.OffCentre);
+			Assert.Same(pause, UICamera.hoveredObject);
+		}
+
+		[Fact]
+		public void APausedGameIsLeftByThePauseMenusMainMenu()
+		{
+			Scene.Fresh();
+			GameManager_Example game = GameScene.Open<GameManager_Example>();
+			GameScene.SkipTutorial();
+			Assert.True(GameScene.RunUntilStarted(game));
+			Pause();
+			EngineLoop.RunFrames(30);
+			M1Games.TapButton(UiManager_ZapZapMath.Instance.GetPauseMenuPanel().gameObject, nameof(PanelPauseMenuScript.ClickToMainMenu));
+			Assert.True(EngineLoop.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == GameSetting.SCENE_OF_PLANET_SELECTION_MENU, 5f));
+			Assert.Equal(1f, Time.timeScale);
 		}
 
 		/// <summary>

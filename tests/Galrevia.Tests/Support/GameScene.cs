@@ -22,25 +22,25 @@ namespace Galrevia.Tests.Support
 			return Scene.Get<GameManager_ZapZapMath.GameStatus>(game, "currentGameStatus");
 		}
 
-		/// <summary>Waits for the tutorial dialog box, then answers it with its No button (skip the tutorial).</summary>
+		/// <summary>Waits for the tutorial dialog box, then taps its No button where it is drawn (skip the tutorial).</summary>
 		public static void SkipTutorial(float maxSeconds = 10f)
 		{
-			TutorialDialog(maxSeconds).ClickNo();
+			M1Games.TapButton(TutorialDialog(maxSeconds), nameof(ConfirmationDialogBox.ClickNo));
 		}
 
-		/// <summary>Waits for the tutorial dialog box, then answers it with its Yes button (play the tutorial).</summary>
+		/// <summary>Waits for the tutorial dialog box, then taps its Yes button where it is drawn (play the tutorial).</summary>
 		public static void PlayTutorial(float maxSeconds = 10f)
 		{
-			TutorialDialog(maxSeconds).ClickYes();
+			M1Games.TapButton(TutorialDialog(maxSeconds), nameof(ConfirmationDialogBox.ClickYes));
 		}
 
-		static ConfirmationDialogBox TutorialDialog(float maxSeconds)
+		static GameObject TutorialDialog(float maxSeconds)
 		{
 			GameObject dialog = UiManager_ZapZapMath.Instance.GetTutorialDialogBox();
 			ConfirmationDialogBox box = dialog.GetComponent<ConfirmationDialogBox>();
 			if (!EngineLoop.RunUntil(() => dialog.activeSelf && box.onNoCallback != null, maxSeconds))
 				throw new TimeoutException("The tutorial dialog box was not shown.");
-			return box;
+			return dialog;
 		}
 
 		/// <summary>Adaptive-learning mode: waits for the instruction or a hint animation and taps its close button where it is
