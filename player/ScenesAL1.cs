@@ -1403,8 +1403,9 @@ namespace Galrevia.Player
 
 		/// <summary>
 		/// Every adaptive game's own screen parts (the adaptive-learning manager's, under the UI root): the pause and hint
-		/// buttons stand at their marks in the screen's top right corner, one below the other (the GUI slides them in from
-		/// its right edge), and open the pause menu, the instruction and the hint; the hint's close button is drawn on the
+		/// buttons, drawn at a button's size, stand at their marks in the screen's top right corner, one below the other (the
+		/// GUI slides them in from its right edge), and open the pause menu, the instruction and the hint; the pause menu's
+		/// Resume, Restart and Main Menu are drawn on its panel (MenuButtons); the hint's close button is drawn on the
 		/// hint, shown only while one plays (as the frame's instruction's close button is on its instruction).
 		/// </summary>
 		static readonly bool AdaptiveFrame =
@@ -1416,6 +1417,7 @@ namespace Galrevia.Player
 				{
 					UIButton button = Get<UIButton>(gui, buttons[i]);
 					button.transform.localPosition = Get<Transform>(gui, buttons[i] + "Pos").localPosition = new Vector3(860f, 440f - 140f * i, 0f);
+					DrawnTappable(button.gameObject, 120, 120);
 					Tapped(button.gameObject, (MonoBehaviour)gui, handlers[i]);
 				}
 			})
@@ -1428,6 +1430,8 @@ namespace Galrevia.Player
 					Get<GameObject>(menu, part).SetActive(false);
 				foreach (string part in new[] { "darkLayerObject", "pauseMenuPanelObject", "audioSettingPanelObject" })
 					Get<GameObject>(menu, part).transform.localScale = Vector3.zero;
+				MenuButtons((MonoBehaviour)menu, Get<GameObject>(menu, "pauseMenuPanelObject").transform, Get<GameObject>(menu, "resumeButtonObject"),
+					Get<GameObject>(menu, "restartButtonObject"), Get<GameObject>(menu, "menuButtonObject"));
 			});
 
 		/// <summary>A hint's close button, drawn on the hint at a button's size (as NGUI draws a new widget, its collider

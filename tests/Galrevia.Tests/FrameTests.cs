@@ -148,18 +148,18 @@ namespace Galrevia.Tests
 			// instruction again, pause opens the pause menu (its dark layer and panel, hidden till then), which stops the game's
 			// time until it resumes and folds away.
 			AdaptiveLearningGUI gui = manager.GetGuiController();
-			GameScene.Tap(Scene.Get<UIButton>(gui, "hintButton").gameObject);
+			AppScreen.Tap(Scene.Get<UIButton>(gui, "hintButton"));
 			Assert.True(manager.GetHintController().GetIsPlayingHintAnimation());
 			GameScene.CloseHint();
 			Assert.True(EngineLoop.RunUntil(() => !manager.GetHintController().GetIsPlayingHintAnimation(), 5f));
 			AdaptiveLearningPauseMenu pauseMenu = Scene.Get<AdaptiveLearningPauseMenu>(gui, "pauseMenuPanel");
 			GameObject[] shown = { Scene.Get<GameObject>(pauseMenu, "darkLayerObject"), Scene.Get<GameObject>(pauseMenu, "pauseMenuPanelObject") };
 			Assert.DoesNotContain(shown, part => part.activeInHierarchy);
-			GameScene.Tap(Scene.Get<UIButton>(gui, "pauseButton").gameObject);
+			AppScreen.Tap(Scene.Get<UIButton>(gui, "pauseButton"));
 			Assert.Equal(0f, Time.timeScale);
 			EngineLoop.RunFrames(30);
 			Assert.All(shown, part => Assert.True(part.activeInHierarchy && part.transform.localScale == Vector3.one));
-			pauseMenu.ClickToResume();
+			M1Games.TapButton(pauseMenu.gameObject, nameof(AdaptiveLearningPauseMenu.ClickToResume));
 			EngineLoop.RunFrames(30);
 			Assert.DoesNotContain(shown, part => part.activeInHierarchy);
 
