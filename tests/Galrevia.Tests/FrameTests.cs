@@ -81,18 +81,24 @@ namespace Galrevia.Tests
 				EngineLoop.Run(1f);
 				Assert.True(timer.fillAmount < fill);
 
+				// Two more right and the last timed out pass the game: its result page shows a new star, its button tapped to close it.
+				GamesN1.Answer(game, true, () => AnswerWith(game, 5));
+				GamesN1.Answer(game, true, () => AnswerWith(game, 3));
 				Assert.True(GameScene.RunToEnd(game));
 				ResultPageScript_Normal page = GameScene.RunUntilResultPage<ResultPageScript_Normal>();
-				Assert.True(EngineLoop.RunUntil(() => page.lblScore.text == "1075", 10f));
-				Assert.Equal("20%", page.lblAccuracy.text);
-				Assert.Equal("Beginner", page.lblRank.text);
+				Assert.True(EngineLoop.RunUntil(() => page.lblRank.text == "Captain", 10f));
+				Assert.Equal("3075", page.lblScore.text);
+				Assert.Equal("60%", page.lblAccuracy.text);
+				Assert.True(EngineLoop.RunUntil(() => page.panelYouGotAStar.activeSelf, 10f));
+				M1Games.TapButton(page.panelYouGotAStar, nameof(ResultPageScript_Normal.OnClickGetStarButton));
+				Assert.False(page.panelYouGotAStar.activeSelf);
 
 				LocalServer.Request post = server.Requests.Single(r => r.Path.EndsWith("/game/play/18/result"));
 				NameValueCollection form = HttpUtility.ParseQueryString(post.Body);
 				Assert.Equal(GameUtilZap.GetPostResultHash(form["game_result"], form["random"]), form["hash"]);
 				JObject result = JObject.Parse(form["game_result"]);
-				Assert.Equal("1075", (string)result["score"]);
-				Assert.Equal(new[] { "1", "0", "0", "0", "0" }, result["answers"].Select(a => (string)a["correct"]));
+				Assert.Equal("3075", (string)result["score"]);
+				Assert.Equal(new[] { "1", "0", "1", "1", "0" }, result["answers"].Select(a => (string)a["correct"]));
 				// The result page's OK, shown once it has counted up, goes back to the planet menu.
 				Assert.True(EngineLoop.RunUntil(() => page.okButtonObject.activeInHierarchy, 10f));
 				M1Games.TapButton(page.gameObject, nameof(ResultPageScript_Normal.OnClickBackMenu));
