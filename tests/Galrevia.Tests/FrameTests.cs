@@ -68,35 +68,65 @@ namespace Galrevia.Tests
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 				Assert.Same(progressBar.IncorrectAnsSprite, progressBar.resultObjSlots[1].GetComponent<UI2DSprite>().sprite2D);
 
+				// The pause button, tapped where it is drawn, stops the game's time and grows the pause menu; its Resume goes on.
 				PanelPauseMenuScript pauseMenu = UiManager_ZapZapMath.Instance.GetPauseMenuPanel();
 				UI2DSprite timer = game.fillTimer.GetComponent<UI2DSprite>();
-				pauseMenu.PauseGame();
+				Pause();
 				float fill = timer.fillAmount;
 				EngineLoop.RunFrames(100);
 				Assert.Equal(0f, Time.timeScale);
 				Assert.Equal(fill, timer.fillAmount);
 				Assert.Equal(Vector3.one, pauseMenu.transform.localScale);
-				pauseMenu.ClickToResume();
+				M1Games.TapButton(pauseMenu.gameObject, nameof(PanelPauseMenuScript.ClickToResume));
 				EngineLoop.Run(1f);
 				Assert.True(timer.fillAmount < fill);
 
+				// Two more right and the last timed out pass the game: its result page shows a new star, its button tapped to close it.
+				GamesN1.Answer(game, true, () => AnswerWith(game, 5));
+				GamesN1.Answer(game, true, () => AnswerWith(game, 3));
 				Assert.True(GameScene.RunToEnd(game));
 				ResultPageScript_Normal page = GameScene.RunUntilResultPage<ResultPageScript_Normal>();
-				Assert.True(EngineLoop.RunUntil(() => page.lblScore.text == "1075", 10f));
-				Assert.Equal("20%", page.lblAccuracy.text);
-				Assert.Equal("Beginner", page.lblRank.text);
+				Assert.True(EngineLoop.RunUntil(() => page.lblRank.text == "Captain", 10f));
+				Assert.Equal("3075", page.lblScore.text);
+				Assert.Equal("60%", page.lblAccuracy.text);
+				Assert.True(EngineLoop.RunUntil(() => page.panelYouGotAStar.activeSelf, 10f));
+				M1Games.TapButton(page.panelYouGotAStar, nameof(ResultPageScript_Normal.OnClickGetStarButton));
+				Assert.False(page.panelYouGotAStar.activeSelf);
 
 				LocalServer.Request post = server.Requests.Single(r => r.Path.EndsWith("/game/play/18/result"));
 				NameValueCollection form = HttpUtility.ParseQueryString(post.Body);
 				Assert.Equal(GameUtilZap.GetPostResultHash(form["game_result"], form["random"]), form["hash"]);
 				JObject result = JObject.Parse(form["game_result"]);
-				Assert.Equal("1075", (string)result["score"]);
-				Assert.Equal(new[] { "1", "0", "0", "0", "0" }, result["answers"].Select(a => (string)a["correct"]));
-				// The pause menu's Main Menu goes back to the planet menu.
-				pauseMenu.ClickToMainMenu();
+				Assert.Equal("3075", (string)result["score"]);
+				Assert.Equal(new[] { "1", "0", "1", "1", "0" }, result["answers"].Select(a => (string)a["correct"]));
+				// The result page's OK, shown once it has counted up, goes back to the planet menu.
+				Assert.True(EngineLoop.RunUntil(() => page.okButtonObject.activeInHierarchy, 10f));
+				M1Games.TapButton(page.gameObject, nameof(ResultPageScript_Normal.OnClickBackMenu));
 				Assert.True(EngineLoop.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == GameSetting.SCENE_OF_PLANET_SELECTION_MENU, 5f));
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
+		}
+
+		/// <summary>Taps the frame's pause button where it is drawn, at a user's aim off its centre; the tap must meet it.</summary>
+		static void Pause()
+		{
+			GameObject pause = Object.FindObjectOfType<PauseButtonScript>().gameObject;
+			GameScene.Tap(pause, off: GameScene.OffCentre);
+			Assert.Same(pause, UICamera.hoveredObject);
+		}
+
+		[Fact]
+		public void APausedGameIsLeftByThePauseMenusMainMenu()
+		{
+			Scene.Fresh();
+			GameManager_Example game = GameScene.Open<GameManager_Example>();
+			GameScene.SkipTutorial();
+			Assert.True(GameScene.RunUntilStarted(game));
+			Pause();
+			EngineLoop.RunFrames(30);
+			M1Games.TapButton(UiManager_ZapZapMath.Instance.GetPauseMenuPanel().gameObject, nameof(PanelPauseMenuScript.ClickToMainMenu));
+			Assert.True(EngineLoop.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == GameSetting.SCENE_OF_PLANET_SELECTION_MENU, 5f));
+			Assert.Equal(1f, Time.timeScale);
 		}
 
 		/// <summary>
@@ -124,18 +154,18 @@ namespace Galrevia.Tests
 			// instruction again, pause opens the pause menu (its dark layer and panel, hidden till then), which stops the game's
 			// time until it resumes and folds away.
 			AdaptiveLearningGUI gui = manager.GetGuiController();
-			GameScene.Tap(Scene.Get<UIButton>(gui, "hintButton").gameObject);
+			AppScreen.Tap(Scene.Get<UIButton>(gui, "hintButton"));
 			Assert.True(manager.GetHintController().GetIsPlayingHintAnimation());
 			GameScene.CloseHint();
 			Assert.True(EngineLoop.RunUntil(() => !manager.GetHintController().GetIsPlayingHintAnimation(), 5f));
 			AdaptiveLearningPauseMenu pauseMenu = Scene.Get<AdaptiveLearningPauseMenu>(gui, "pauseMenuPanel");
 			GameObject[] shown = { Scene.Get<GameObject>(pauseMenu, "darkLayerObject"), Scene.Get<GameObject>(pauseMenu, "pauseMenuPanelObject") };
 			Assert.DoesNotContain(shown, part => part.activeInHierarchy);
-			GameScene.Tap(Scene.Get<UIButton>(gui, "pauseButton").gameObject);
+			AppScreen.Tap(Scene.Get<UIButton>(gui, "pauseButton"));
 			Assert.Equal(0f, Time.timeScale);
 			EngineLoop.RunFrames(30);
 			Assert.All(shown, part => Assert.True(part.activeInHierarchy && part.transform.localScale == Vector3.one));
-			pauseMenu.ClickToResume();
+			M1Games.TapButton(pauseMenu.gameObject, nameof(AdaptiveLearningPauseMenu.ClickToResume));
 			EngineLoop.RunFrames(30);
 			Assert.DoesNotContain(shown, part => part.activeInHierarchy);
 
