@@ -892,8 +892,8 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P247_AL), component =>
 			{
-				// The two platforms the grid is cloned from (each tappable, rising into place: its marker, operation label,
-				// standing part raised when stepped on, and the left and right flags; their tweens wait to be played);
+				// The two platforms the grid is cloned from (each tapped to its Pressed, rising into place: its marker, operation
+				// label, standing part raised when stepped on, and the left and right flags; their tweens wait to be played);
 				// the start and finish signs' labels; the bridge's widget; the example answer's line and five step labels, on the
 				// line across the window's middle, and its question label above them.
 				GameManager_P247_AL game = (GameManager_P247_AL)component;
@@ -901,6 +901,7 @@ namespace Galrevia.Player
 				{
 					node.AddComponent<UIWidget>();
 					node.AddComponent<BoxCollider2D>();
+					Tapped(node, node.GetComponent<Node_P247_AL>(), nameof(Node_P247_AL.Pressed));
 					node.AddComponent<TweenPosition>().enabled = false;
 					node.AddComponent<Animator>();
 					Child("marker", node.transform);

@@ -974,14 +974,16 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Crack(game, false)), "Complete skip-counting sequences");
 		}
 
-		/// <summary>Once the platforms have risen, taps the platform at each grid index along the path, then the finish.</summary>
+		/// <summary>Once the platforms have risen, taps the platform at each grid index along the path, then the finish, each where
+		/// it is drawn (the tap meets it).</summary>
 		static void Walk(GameManager_P247_AL game, params int[] path)
 		{
 			Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 20f));
 			foreach (int index in path.Append(game.grid_Parent.transform.childCount - 1))
 			{
 				GameObject platform = game.grid_Parent.transform.GetChild(index).gameObject;
-				platform.GetComponent<Node_P247_AL>().Pressed();
+				GameScene.Tap(platform, 0f, GameScene.OffCentre);
+				Assert.Same(platform, UICamera.hoveredObject);
 				EngineLoop.RunUntil(() => game.node_Current == platform, 10f);
 			}
 		}
