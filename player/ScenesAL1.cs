@@ -731,7 +731,7 @@ namespace Galrevia.Player
 				// the coin the code copies and the row of its copies. The factor picked stands in the middle of the second
 				// panel (which stands at the screen's middle once slid in), its arrows left and right of it, each drawn and
 				// tapped to ClickToPreviousNumber and ClickToNextNumber; submit drawn at the lower right and tapped to
-				// ClickToSubmitAnswer.
+				// ClickToSubmitAnswer; each box's push and reset drawn (P300Buttons).
 				GameManager_P300_AL game = (GameManager_P300_AL)component;
 				for (int i = 0; i < 10; i++)
 					game.tableSlotList.Add(Child("tableSlot" + i, game.burgerTrayObject.transform));
@@ -754,6 +754,7 @@ namespace Galrevia.Player
 					Tapped(arrow, game, handler);
 				}
 				SubmitLowerRight(game, game.submitButtonObject, nameof(GameManager_P300_AL.ClickToSubmitAnswer));
+				P300Buttons(game, game.panelOneObject);
 			})
 			// P300_AL's coin is dragged by NGUI's UIDragDropItem, which drops it where the pointer is let go.
 			&& LeaveOut(typeof(DraggableFactorChoice_AL), typeof(UIDragObject))

@@ -67,7 +67,7 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_P300), component =>
 			{
 				// Ten slots on the table, one bun each; two ingredients; seven tutorial steps; the two boxes' insert points;
-				// the coin the code copies and the row of its copies.
+				// the coin the code copies and the row of its copies; each box's push and reset (P300Buttons).
 				GameManager_P300 game = (GameManager_P300)component;
 				P300InsertPoints(game.panelOneObject);
 				P300Coins(game.draggableChoiceRef, game.gridOfChoices, game.panelOneObject);
@@ -90,12 +90,7 @@ namespace Galrevia.Player
 				N1Need<UISprite>(game.panelTwoButtonRight).SetDimensions(120, 120);
 				Tapped(game.panelTwoButtonRight, game, nameof(GameManager_P300.ClickToNextNumber));
 				ButtonsApart(game, (game.submitButtonObject, nameof(GameManager_P300.ClickToSubmitAnswer)));
-				// The button that pushes the last coin out of the left box (no field of the code names it) stands left of
-				// the box's opening on the panel of factor pairs, drawn at a button's size and tapped to PushCoinFromLeftBox.
-				GameObject push = Child("PushLeftBox", game.panelOneObject.transform).gameObject;
-				push.transform.localPosition = new Vector3(-750f, 650f, 0f);
-				N1Need<UISprite>(push).SetDimensions(200, 120);
-				Tapped(push, game, nameof(GameManager_P300.PushCoinFromLeftBox));
+				P300Buttons(game, game.panelOneObject);
 			})
 			// P300's coin is dragged by NGUI's UIDragDropItem, which drops it where the pointer is let go.
 			&& LeaveOut(typeof(DraggableFactorChoice), typeof(UIDragObject))
@@ -538,6 +533,16 @@ namespace Galrevia.Player
 				opening.height = 150;
 				insert.gameObject.AddComponent<BoxCollider>();
 			}
+		}
+
+		/// <summary>P300's buttons no field of its code names (in either P300 scene), each drawn at a button's size and tapped to
+		/// the game's handler it is named for: beside each box's opening on the panel of factor pairs, outside it, the one that
+		/// pushes the box's last coin out; at the screen's lower left, clear of the coins' row, reset.</summary>
+		static void P300Buttons(MonoBehaviour game, GameObject panel)
+		{
+			foreach (string side in new[] { "Left", "Right" })
+				HandlerButton(game, panel.transform, "PushCoinFrom" + side + "Box", new Vector3(side == "Left" ? -750f : 750f, 650f, 0f), 200, 120);
+			HandlerButton(game, game.transform, "ClickToResetAll", new Vector3(-700f, -400f, 0f), 300, 120);
 		}
 
 		/// <summary>P300's coin the code copies (in either P300 scene), kept out of play at the engine's scale, its press on a

@@ -895,24 +895,22 @@ namespace Galrevia.Tests
 		}
 
 		/// <summary>Drags the coins of each number's factor pairs from where they are drawn onto its box's insert point
-		/// (pressed, dragged under the pointer and let go there as NGUI sends it), then picks the factor with the arrow and submits it,
-		/// each tapped where it is drawn once the panel of the factor has slid in.</summary>
-		static void Serve(GameManager_P300_AL game, int factor)
+		/// (GamesN2.DropCoin), then picks the factor with the arrow (then, to reset, taps reset) and submits it, each tapped
+		/// where it is drawn once the panel of the factor has slid in.</summary>
+		static void Serve(GameManager_P300_AL game, int factor, bool reset = false)
 		{
 			dynamic question = GamesAL1.Question(game);
 			foreach (string point in new[] { "LeftInsertPoint", "RightInsertPoint" })
 				foreach (string pair in (point == "LeftInsertPoint" ? (string)question.answer_number1 : (string)question.answer_number2).Split(','))
-				{
-					GameObject coin = Scene.Get<List<DraggableFactorChoice_AL>>(game, "draggableFactorChoiceList").First(choice => choice.GetChoiceLabel() == pair).gameObject;
-					GameScene.DragUnderPointer(coin, game.panelOneObject.transform.Find(point).gameObject, GameScene.OffCentre);
-					EngineLoop.Run(1f);
-				}
+					GamesN2.DropCoin(game, pair, point);
 			Assert.True(EngineLoop.RunUntil(() => game.submitButtonObject.activeSelf, 10f));
 			Assert.True(EngineLoop.RunUntil(() => game.panelTwoButtonRight.activeSelf, 10f));
 			GameScene.AssertPressable(game.panelTwoButtonRight);
 			for (int i = 1; i < factor; i++)
 				GameScene.Tap(game.panelTwoButtonRight);
 			Assert.Equal(factor.ToString(), game.answerNumberLabel.text);
+			if (reset)
+				GamesN2.Reset(game);
 			GameScene.AssertPressable(game.submitButtonObject);
 			GameScene.Tap(game.submitButtonObject);
 		}
@@ -926,7 +924,8 @@ namespace Galrevia.Tests
 			// The game deals 3 / 3 pieces of one ingredient and 9 / 3 of the other over the whole tray, then tops each of the three burgers.
 			Assert.Equal(1 + 3 + 3, Scene.Get<List<GameObject>>(game, "ingredientObjectList").Count);
 			Assert.Equal("2 4", game.leftBoxLabel.text + " " + game.rightBoxLabel.text);
-			Assert.False(GamesAL1.Answer(() => Serve(game, 1)));
+			GamesN2.PushOutOfEachBox(game, "5 x 3", "3 x 4");
+			Assert.False(GamesAL1.Answer(() => Serve(game, 3, true)));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("3 1", GamesAL1.Answers[0].answer + " " + GamesAL1.Answers[1].answer);
 			Assert.Equal("2", game.correctAnsDisplay.animStuff_Parent.GetChild(0).GetChild(2).GetComponent<UILabel>().text);

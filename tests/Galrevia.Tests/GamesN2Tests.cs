@@ -500,50 +500,36 @@ namespace Galrevia.Tests
 			GameManager_P300 game = GamesN1.Start<GameManager_P300>();
 			GamesN1.Answer(game, true, () => Serve(game, GamesN2.DummyAnswer(game)));
 			Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-			// 2 and 4: a coin that is no factor pair of 2 gets its slot's red X, the other slots none, until pushed out.
+			// 2 and 4: a coin that is no factor pair of its box's number gets its slot's red X until pushed out.
 			EngineLoop.Run(1f);
-			DropCoin(game, "3 x 3", "LeftInsertPoint");
-			System.Collections.Generic.List<FactorSlot> slots = Scene.Get<System.Collections.Generic.List<FactorSlot>>(game, "leftFactorSlotList")
-				.Concat(Scene.Get<System.Collections.Generic.List<FactorSlot>>(game, "rightFactorSlotList")).ToList();
-			Assert.Equal("3 x 3 True, False, False", string.Join(", ", slots.Select(slot => (slot.GetSlotLabel() + " " + slot.IsShowingWarning()).Trim())));
-			M1Games.TapButton(game.panelOneObject, nameof(game.PushCoinFromLeftBox));
-			EngineLoop.Run(1f);
-			Assert.DoesNotContain(slots, slot => slot.GetSlotLabel() != string.Empty || slot.IsShowingWarning());
-			GamesN1.Answer(game, false, () => Serve(game, "1"));
+			GamesN2.PushOutOfEachBox(game, "3 x 3", "1 x 5");
+			GamesN1.Answer(game, false, () => Serve(game, "3", true));
 			Assert.Equal(1, GamesN1.CorrectCount(game));
 			GamesN1.Finish(game, () => Serve(game, GamesN2.DummyAnswer(game)));
 		}
 
 		/// <summary>
 		/// Drags each factor pair of the two numbers onto its box's insert point; once the boxes are full the panel of
-		/// pairs goes and the counter comes, its arrow up shown on the screen: taps it where drawn until it shows the number, then
-		/// submit where drawn.
+		/// pairs goes and the counter comes, its arrow up shown on the screen: taps it where drawn until it shows the number
+		/// (then, to reset, reset where drawn), then submit where drawn.
 		/// </summary>
-		static void Serve(GameManager_P300 game, string number)
+		static void Serve(GameManager_P300 game, string number, bool reset = false)
 		{
 			EngineLoop.Run(1f);
 			dynamic question = Scene.Get<System.Collections.IList>(game, "dummyQuestionList")[Scene.Get<int>(game, "currentQuestionIndex")];
 			foreach (string pair in (string[])question.answer_number1)
-				DropCoin(game, pair, "LeftInsertPoint");
+				GamesN2.DropCoin(game, pair, "LeftInsertPoint");
 			foreach (string pair in (string[])question.answer_number2)
-				DropCoin(game, pair, "RightInsertPoint");
+				GamesN2.DropCoin(game, pair, "RightInsertPoint");
 			GameObject up = game.panelTwoButtonRight;
 			Assert.True(EngineLoop.RunUntil(() => up.activeInHierarchy && Mathf.Abs(UICamera.mainCamera.WorldToScreenPoint(up.transform.position).x - Screen.width / 2f) < Screen.width / 2f, 5f),
 				"the factor step was not reached");
 			for (int i = 0; i < 10 && game.answerNumberLabel.text != number; i++)
 				GameScene.Tap(up);
 			Assert.Equal(number, game.answerNumberLabel.text);
+			if (reset)
+				GamesN2.Reset(game);
 			GameScene.Tap(game.submitButtonObject, 0f, GameScene.OffCentre);
-		}
-
-		/// <summary>Drags the coin of this pair from the grid (a press on it, or off its centre, meets it) onto the insert point,
-		/// under the pointer all the way, where it is let go, and lets it drop in.</summary>
-		static void DropCoin(GameManager_P300 game, string pair, string point)
-		{
-			DraggableFactorChoice coin = game.gridOfChoices.GetComponentsInChildren<DraggableFactorChoice>().First(choice => choice.GetChoiceLabel() == pair);
-			GameScene.AssertPressable(coin.gameObject);
-			GameScene.DragUnderPointer(coin.gameObject, game.panelOneObject.transform.Find(point).gameObject, GameScene.OffCentre);
-			EngineLoop.Run(1f);
 		}
 
 		[Fact]
