@@ -416,12 +416,12 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_DatalienMission), component =>
 			{
-				// The tutorial prompt's two buttons drawn apart; in the question window, the button that lengthens the case
-				// (its right arrow) above submit at the lower right; the tutorial's last step goes on by its own button. The
-				// case is dragged by NGUI's drag of its collision part (drawn at the case's size; the code turns it off once the
-				// answer is in), whose press and release go to the game's DragCaseOn and DragCaseOff; the agent hangs at the
-				// screen's top (each round lowers it from 500 above there, past where its climb back up ends), the objective
-				// the answer's steps of 60 below the case at the middle.
+				// The tutorial prompt's two buttons drawn apart; in the question window, the buttons that shorten and lengthen
+				// the case (its left and right arrows) side by side above submit at the lower right; the tutorial's last step
+				// goes on by its own button. The case is dragged by NGUI's drag of its collision part (drawn at the case's size;
+				// the code turns it off once the answer is in), whose press and release go to the game's DragCaseOn and
+				// DragCaseOff; the agent hangs at the screen's top (each round lowers it from 500 above there, past where its
+				// climb back up ends), the objective the answer's steps of 60 below the case at the middle.
 				GameManager_DatalienMission game = (GameManager_DatalienMission)component;
 				Furnish(game);
 				game.objectCharacter.transform.localPosition = new Vector3(0f, 520f, 0f);
@@ -433,7 +433,8 @@ namespace Galrevia.Player
 				Held(collision, game, nameof(GameManager_DatalienMission.DragCaseOn), nameof(GameManager_DatalienMission.DragCaseOff));
 				HiddenUntilShown(game, "objectTutorialStep", "panelFeedback");
 				PromptButtons(game, game.panelTutorial, nameof(GameManager_DatalienMission.TutorialYes), nameof(GameManager_DatalienMission.TutorialNo));
-				TappedAt(Child("RightArrow", game.objectCurrentQuestionWindow.transform).gameObject, new Vector3(650f, -200f, 0f), game, nameof(GameManager_DatalienMission.TapOnRight));
+				TappedButton(game.objectCurrentQuestionWindow, "LeftArrow", new Vector3(300f, -200f, 0f), game, nameof(GameManager_DatalienMission.TapOnLeft));
+				TappedButton(game.objectCurrentQuestionWindow, "RightArrow", new Vector3(650f, -200f, 0f), game, nameof(GameManager_DatalienMission.TapOnRight));
 				TappedAt(game.objectAnswerSubmitButton, new Vector3(650f, -380f, 0f), game, nameof(GameManager_DatalienMission.SubmitAnswer));
 				StepsGoOn(game, nameof(GameManager_DatalienMission.SubmitAnswer), game.objectTutorialStep[3]);
 			})

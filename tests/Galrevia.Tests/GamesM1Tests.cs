@@ -311,12 +311,13 @@ namespace Galrevia.Tests
 			{
 				GameManager_DatalienMission game = M1Games.Open<GameManager_DatalienMission>(false);
 				M1Games.Loaded(game.panelLoading);
-				void Answer(int length)
+				// The length set by the right arrow, past it by the overshoot given and back by the left arrow.
+				void Answer(int length, int over = 0)
 				{
 					Assert.True(EngineLoop.RunUntil(() => game.labelCurrentLength.text == "0" && game.objectCurrentQuestionWindow.activeSelf, 10f));
-					for (int tap = 0; tap < length; tap++)
+					for (int tap = 0; tap < length + 2 * over; tap++)
 					{
-						M1Games.TapButton(game.objectCurrentQuestionWindow, nameof(GameManager_DatalienMission.TapOnRight));
+						M1Games.TapButton(game.objectCurrentQuestionWindow, tap < length + over ? nameof(GameManager_DatalienMission.TapOnRight) : nameof(GameManager_DatalienMission.TapOnLeft));
 						EngineLoop.RunFrames(1);
 					}
 					Assert.Equal(length.ToString(), game.labelCurrentLength.text);
@@ -328,12 +329,12 @@ namespace Galrevia.Tests
 				Assert.True(game.objectTutorialStep[0].activeSelf);
 				GameScene.DragThrough(game.objectCase.collision, game.spriteObjective.gameObject, 0.5f, Vector2.zero);
 				Assert.True(game.objectTutorialStep[1].activeSelf);
-				Answer(3);
+				Answer(3, 1);
 				Assert.True(EngineLoop.RunUntil(() => game.objectTutorialStep[3].activeSelf, 10f));
 				M1Games.TapButton(game.objectTutorialStep[3], nameof(GameManager_DatalienMission.SubmitAnswer));
 				EngineLoop.Run(1f);
 
-				Answer(3);
+				Answer(3, 2);
 				Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[0].activeSelf, 10f));
 				Answer(4);
 				Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[1].activeSelf, 10f));
@@ -345,7 +346,7 @@ namespace Galrevia.Tests
 					Answer(3);
 				string result = M1Games.PostedResult(server, "215", 10f);
 				Assert.Contains("\"answer\":\"4\",\"correct\":\"0\"", result);
-				M1Games.ResultPageShows("20285", "80%");
+				M1Games.ResultPageShows("20267", "80%");
 			}
 		}
 	
