@@ -84,11 +84,16 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Dial(game, 999)), "Add two-digit multiples with tens and ones");
 		}
 
-		/// <summary>Flies the UFO where it stands to a point of the ruler (of the question's units) and taps submit where it is drawn.</summary>
+		/// <summary>Flies the UFO where it stands to a point of the ruler (of the question's units); let go off it, it settles on
+		/// the ruler at that point's mark (past an end, the end's); then taps submit where it is drawn.</summary>
 		static void Fly(GameManager_P18_New_AL game, int point)
 		{
 			P18_UFO_AL ufo = Scene.Get<P18_UFO_AL>(game, "ufo");
-			GamesN1.FlyTo(ufo.gameObject, Scene.Get<Transform>(ufo, "startPoint"), Scene.Get<Transform>(ufo, "endPoint"), point / float.Parse((string)GamesAL1.Question(game).option_until_total));
+			Transform start = Scene.Get<Transform>(ufo, "startPoint"), end = Scene.Get<Transform>(ufo, "endPoint");
+			float share = point / float.Parse((string)GamesAL1.Question(game).option_until_total);
+			GamesN1.FlyTo(ufo.gameObject, start, end, share);
+			Vector3 mark = Vector3.Lerp(start.localPosition, end.localPosition, share);
+			Assert.True(EngineLoop.RunUntil(() => Vector3.Distance(ufo.transform.localPosition, mark) < 0.5f, 1f), "the UFO rests at " + ufo.transform.localPosition);
 			GameScene.Tap(Scene.Get<UIButton>(game, "submitButton").gameObject, 0f, GameScene.OffCentre);
 		}
 
@@ -102,7 +107,8 @@ namespace Galrevia.Tests
 			Assert.False(GamesAL1.Answer(() => Fly(game, 6)));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("6", GamesAL1.Answers[1].answer);
-			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Fly(game, 10)), "Measure length on a ruler");
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Fly(game, 11)), "Measure length on a ruler");
+			Assert.Equal("10", GamesAL1.Answers.Last().answer);
 		}
 
 		/// <summary>Once the tray has slid in, drags the mean (0), median (1) or mode (2) tile from where it is drawn into the

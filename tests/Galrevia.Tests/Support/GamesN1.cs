@@ -253,12 +253,12 @@ namespace Galrevia.Tests.Support
 
 		/// <summary>
 		/// The saucer of a number-line game flown as a user flies it to the mark at the share of its line (from its start to its
-		/// end point): pressed where it is drawn (the UI camera's ray there, and at a user's aim off it, meets it), then NGUI's
+		/// end point, or past it): pressed where it is drawn (the UI camera's ray there, and at a user's aim off it, meets it), then NGUI's
 		/// drag by the screen pixels to that mark, let go at a user's aim off it (OffCentre); the mark is drawn on the screen.
 		/// </summary>
 		public static void FlyTo(GameObject ufo, Transform start, Transform end, float share)
 		{
-			Vector2 mark = UICamera.mainCamera.WorldToScreenPoint(Vector3.Lerp(start.position, end.position, share));
+			Vector2 mark = UICamera.mainCamera.WorldToScreenPoint(Vector3.LerpUnclamped(start.position, end.position, share));
 			Assert.True(mark.x >= 0f && mark.y >= 0f && mark.x <= Screen.width && mark.y <= Screen.height, "the mark is drawn at " + mark);
 			GameScene.AssertPressable(ufo);
 			GameScene.DragBy(ufo, mark - (Vector2)UICamera.mainCamera.WorldToScreenPoint(ufo.transform.position) + GameScene.OffCentre);
