@@ -1292,11 +1292,15 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P208_AL_New), component =>
 			{
-				// The selection box that follows the finger (its edge line a widget, its collider); the two trains side
-				// by side, each an engine and four carriages (a count label, an animated mark, two parts, then eight
-				// passenger seats and a frame); two kinds of passenger (a hidden highlight, a collider on the second
-				// child, an animated body third); the correct-answer window's two trains (a count, eight seats each); submit
-				// (submit_TweenRot's) drawn at the lower right and tapped to Button_Submit.
+				// The selection box that follows the finger (its edge line a widget, its collider); the two trains, each an
+				// engine and four carriages (a count label, an animated mark, two parts, then eight passenger seats and a
+				// frame), on two tracks below the passengers' platform: the code stops both trains at the middle and walks
+				// the passengers to a carriage's place in its train, so each carriage stands in its train's row at its own
+				// place, drawn 200 by 120 over the selection box (which follows any press) and tapped to its
+				// Carriage_OnPress; two kinds of passenger (a hidden highlight, a collider on the second child, an animated
+				// body third) at the scale the code gives their copies (it spaces the copies 300 by 400 of it), the platform
+				// they stand on (passenger_Parent) 200 above the middle; the correct-answer window's two trains (a count,
+				// eight seats each); submit (submit_TweenRot's) drawn at the lower right and tapped to Button_Submit.
 				GameManager_P208_AL_New game = (GameManager_P208_AL_New)component;
 				Selector_P208_AL_New selector = game.selector.AddComponent<Selector_P208_AL_New>();
 				selector.line = Child("line", game.transform).gameObject;
@@ -1311,7 +1315,11 @@ namespace Galrevia.Player
 					for (int i = 1; i < 5; i++)
 					{
 						Transform carriage = Child("carriage" + i, train);
-						carriage.gameObject.AddComponent<Carriage_P208_AL_New>();
+						Carriage_P208_AL_New wagon = carriage.gameObject.AddComponent<Carriage_P208_AL_New>();
+						carriage.gameObject.AddComponent<BoxCollider2D>();
+						TappedAt(carriage.gameObject, new Vector3(220f * i - 550f, train == game.train1 ? -230f : -400f, 0f), wagon, nameof(Carriage_P208_AL_New.Carriage_OnPress));
+						carriage.GetComponent<UIWidget>().SetDimensions(200, 120);
+						carriage.GetComponent<UIWidget>().depth = 1;
 						Child("count", carriage).gameObject.AddComponent<UILabel>();
 						Child("mark", carriage).gameObject.AddComponent<Animator>();
 						Child("body", carriage);
@@ -1330,12 +1338,14 @@ namespace Galrevia.Player
 				for (int i = 0; i < 2; i++)
 				{
 					GameObject passenger = Child("passenger" + i, game.transform).gameObject;
+					passenger.transform.localScale = new Vector3(0.3f, 0.3f, 1f);
 					passenger.AddComponent<TweenPosition>().duration = 0.3f;
 					Child("highlight", passenger.transform).gameObject.SetActive(false);
 					Child("collider", passenger.transform).gameObject.AddComponent<BoxCollider2D>();
 					Child("body", passenger.transform).gameObject.AddComponent<Animator>();
 					game.list_PassengerTypes.Add(passenger);
 				}
+				game.passenger_Parent.localPosition = new Vector3(0f, 200f, 0f);
 				for (int train = 0; train < 2; train++)
 				{
 					Transform shown = Child("train" + train, game.correctAnsDisplay.animStuff_Parent);

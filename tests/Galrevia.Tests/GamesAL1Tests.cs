@@ -1349,31 +1349,16 @@ namespace Galrevia.Tests
 		}
 
 		/// <summary>
-		/// For each carriage in turn: taps it (unless picked), drags the finger over this many passengers on the platform
-		/// (each touching the selection box) and lifts it; they walk to the carriage and board it as each reaches it. Then
-		/// presses submit.
+		/// Boards this many passengers into each carriage in turn as a user does (Selecting.Board: each carriage but the first
+		/// tapped where drawn, the selection box, which takes the press anywhere, drawn over the passengers, who walk into the
+		/// carriage), then taps submit where drawn.
 		/// </summary>
 		static void Board(GameManager_P208_AL_New game, params int[] counts)
 		{
-			List<Transform> carriages = new[] { game.train1, game.train2 }.SelectMany(train => train.Cast<Transform>().Skip(1)).Where(c => c.gameObject.activeSelf).ToList();
-			for (int i = 0; i < counts.Length; i++)
-			{
-				Assert.True(EngineLoop.RunUntil(() => !GameManager_P208_AL_New.GetBoolSubmitting(), 30f));
-				if (GameManager_P208_AL_New.selectedCarriage != carriages[i])
-					carriages[i].GetComponent<Carriage_P208_AL_New>().Carriage_OnPress();
-				Input.SetMousePosition(new Vector3(300f, 300f, 0f));
-				Input.SetMouseButton(0, true);
-				EngineLoop.Step();
-				List<Transform> passengers = game.passenger_Parent.Cast<Transform>().Where(p => p.gameObject.activeSelf && p.localScale != Vector3.zero).Take(counts[i]).ToList();
-				foreach (Transform passenger in passengers)
-					game.selector.SendMessage("OnTriggerEnter2D", passenger.GetChild(1).GetComponent<BoxCollider2D>());
-				Input.SetMouseButton(0, false);
-				TweenPosition last = passengers[passengers.Count - 1].GetComponent<TweenPosition>();
-				Assert.True(EngineLoop.RunUntil(() => last.enabled, 10f) && EngineLoop.RunUntil(() => !last.enabled, 10f));
-				foreach (Transform passenger in passengers)
-					carriages[i].SendMessage("OnTriggerEnter2D", passenger.GetChild(1).GetComponent<BoxCollider2D>());
-			}
-			Assert.True(EngineLoop.RunUntil(() => !GameManager_P208_AL_New.GetBoolSubmitting(), 30f));
+			GameObject[] carriages = new[] { game.train1, game.train2 }.SelectMany(train => train.Cast<Transform>().Skip(1)).Where(c => c.gameObject.activeSelf).Select(c => c.gameObject).ToArray();
+			System.Func<bool> ready = () => !GameManager_P208_AL_New.GetBoolSubmitting();
+			Selecting.Board(null, game.selector, game.passenger_Parent, carriages, ready, counts);
+			Assert.True(EngineLoop.RunUntil(ready, 30f));
 			M1Games.TapButton(game.gameObject, "Button_Submit");
 		}
 
