@@ -112,16 +112,10 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.PlayToGameOver(game, () => { GamesN3.Pour(game, false, 100); GameScene.Tap(game.submitButtonObject, off: GameScene.OffCentre); }, "Add volumes");
 		}
 	
-		/// <summary>
-		/// Presses the line's first point, moves the finger by the screen pixels to its second (the drag's detector under the
-		/// finger meets the point once over it) and lets go.
-		/// </summary>
+		/// <summary>Draws the line from its first point, pressed where it is drawn, to its second (GamesN3.DrawLine), which it meets.</summary>
 		static void DrawLine(GameManager_ZapZapMath game, string line)
 		{
-			GameScene.PointAt(Scene.Get<GameObject>(game, "point" + line[0] + "Object"));
-			game.GetType().GetMethod("OnPressPoint" + line[0] + "Label").Invoke(game, null);
-			Assert.True(GameScene.MoveOver(Scene.Get<GameObject>(game, "draggedItemSpriteObject"), Scene.Get<GameObject>(game, "point" + line[1] + "Object")));
-			game.GetType().GetMethod("OnReleasePointLabels").Invoke(game, null);
+			Assert.True(GamesN3.DrawLine(game, line));
 		}
 
 

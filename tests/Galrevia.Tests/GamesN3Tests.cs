@@ -607,14 +607,14 @@ namespace Galrevia.Tests
 				// A line let go halfway to its second point meets none and is not drawn.
 				GamesN1.Answer(game, true, () =>
 				{
-					Assert.False(DrawLine(game, GamesN3.Answer(game, "answer_option_1"), 0.5f));
+					Assert.False(GamesN3.DrawLine(game, GamesN3.Answer(game, "answer_option_1"), 0.5f));
 					Assert.False(game.isCompleteLine);
-					Assert.True(DrawLine(game, GamesN3.Answer(game, "answer_option_1")));
+					Assert.True(GamesN3.DrawLine(game, GamesN3.Answer(game, "answer_option_1")));
 				});
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => DrawLine(game, OtherLine(GamesN3.Answer(game, "answer_option_1"))));
+				GamesN1.Answer(game, false, () => GamesN3.DrawLine(game, OtherLine(GamesN3.Answer(game, "answer_option_1"))));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => DrawLine(game, OtherLine(GamesN3.Answer(game, "answer_option_1"))));
+				GamesN1.Finish(game, () => GamesN3.DrawLine(game, OtherLine(GamesN3.Answer(game, "answer_option_1"))));
 			}
 		}
 
@@ -623,27 +623,12 @@ namespace Galrevia.Tests
 		{
 			using (GamesN3.Serve(out P37_GameManager_269 game))
 			{
-				GamesN1.Answer(game, true, () => { DrawLine(game, GamesN3.Answer(game).Split(',')[0]); TapSubmit(game.submitButtonObject); });
+				GamesN1.Answer(game, true, () => { GamesN3.DrawLine(game, GamesN3.Answer(game).Split(',')[0]); TapSubmit(game.submitButtonObject); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { DrawLine(game, OtherLine(GamesN3.Answer(game))); TapSubmit(game.submitButtonObject); });
+				GamesN1.Answer(game, false, () => { GamesN3.DrawLine(game, OtherLine(GamesN3.Answer(game))); TapSubmit(game.submitButtonObject); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { DrawLine(game, OtherLine(GamesN3.Answer(game))); TapSubmit(game.submitButtonObject); });
+				GamesN1.Finish(game, () => { GamesN3.DrawLine(game, OtherLine(GamesN3.Answer(game))); TapSubmit(game.submitButtonObject); });
 			}
-		}
-
-		/// <summary>
-		/// Presses the line's first point where it is drawn, moves the finger by the screen pixels the share of the way to its
-		/// second (the drag's detector under the finger meets the point once over it) and lets go (GameScene.PressAndMoveOver).
-		/// True if it met the point.
-		/// </summary>
-		static bool DrawLine(GameManager_ZapZapMath game, string line, float share = 1f)
-		{
-			EngineLoop.Run(1.5f);
-			GameObject first = Scene.Get<GameObject>(game, "point" + line[0] + "Object");
-			EngineLoop.RunUntil(() => first.activeInHierarchy, 5f);
-			bool met = GameScene.PressAndMoveOver(first, Scene.Get<GameObject>(game, "draggedItemSpriteObject"), Scene.Get<GameObject>(game, "point" + line[1] + "Object"), share);
-			EngineLoop.RunFrames(2);
-			return met;
 		}
 
 		/// <summary>A line between two points that no line of the answer touches (P04 submits a line once drawn).</summary>

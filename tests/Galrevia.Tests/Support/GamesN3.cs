@@ -132,6 +132,21 @@ namespace Galrevia.Tests.Support
 			EngineLoop.RunFrames(2);
 		}
 
+		/// <summary>
+		/// The line-drawing games (planets 250 and 269): presses the line's first point where it is drawn, moves the finger by
+		/// the screen pixels the share of the way to its second (the drag's detector under the finger meets the point once over
+		/// it) and lets go (GameScene.PressAndMoveOver). True if it met the point.
+		/// </summary>
+		public static bool DrawLine(GameManager_ZapZapMath game, string line, float share = 1f)
+		{
+			EngineLoop.Run(1.5f);
+			GameObject first = Scene.Get<GameObject>(game, "point" + line[0] + "Object");
+			EngineLoop.RunUntil(() => first.activeInHierarchy, 5f);
+			bool met = GameScene.PressAndMoveOver(first, Scene.Get<GameObject>(game, "draggedItemSpriteObject"), Scene.Get<GameObject>(game, "point" + line[1] + "Object"), share);
+			EngineLoop.RunFrames(2);
+			return met;
+		}
+
 		/// <summary>The part, which the screen shows: its place is drawn on the 1920x1080 screen.</summary>
 		static GameObject OnScreen(GameObject part)
 		{
