@@ -179,11 +179,14 @@ namespace Galrevia.Player
 				// One ruler (ruler_type 1), creature and piece of trash; the UFO measures on the ruler's local units: the ruler
 				// is drawn 1000 wide across the screen's middle, its ends (startPoint, endPoint) beside the UFO in the UFO's
 				// parent, where the code reads the UFO's place against theirs, the UFO at its start; its ten marks 100 apart.
+				// NGUI drags the UFO along the ruler only; let go, it snaps to the nearest mark (AdjustPosition).
 				foreach (string array in new[] { "rulerArray", "creatureArray", "trashArray" })
 					Put(game, array, new[] { Child(array, game.transform).gameObject });
 				game.showcorrectruler.Add(Child("showcorrectruler", game.transform).gameObject);
 				P18_UFO_AL ufo = Get<P18_UFO_AL>(game, "ufo");
 				Put(ufo, "useLocalPosition", true);
+				ufo.GetComponent<UIDragObject>().dragMovement = Vector3.right;
+				ufo.gameObject.AddComponent<UIEventTrigger>().onRelease.Add(new EventDelegate(ufo, nameof(P18_UFO_AL.AdjustPosition)));
 				Get<GameObject[]>(game, "rulerArray")[0].AddComponent<UISprite>().SetDimensions(1000, 80);
 				for (int end = 0; end < 2; end++)
 				{
@@ -738,7 +741,7 @@ namespace Galrevia.Player
 				// the coin the code copies and the row of its copies. The factor picked stands in the middle of the second
 				// panel (which stands at the screen's middle once slid in), its arrows left and right of it, each drawn and
 				// tapped to ClickToPreviousNumber and ClickToNextNumber; submit drawn at the lower right and tapped to
-				// ClickToSubmitAnswer.
+				// ClickToSubmitAnswer; each box's push and reset drawn (P300Buttons).
 				GameManager_P300_AL game = (GameManager_P300_AL)component;
 				for (int i = 0; i < 10; i++)
 					game.tableSlotList.Add(Child("tableSlot" + i, game.burgerTrayObject.transform));
@@ -761,6 +764,7 @@ namespace Galrevia.Player
 					Tapped(arrow, game, handler);
 				}
 				SubmitLowerRight(game, game.submitButtonObject, nameof(GameManager_P300_AL.ClickToSubmitAnswer));
+				P300Buttons(game, game.panelOneObject);
 			})
 			// P300_AL's coin is dragged by NGUI's UIDragDropItem, which drops it where the pointer is let go.
 			&& LeaveOut(typeof(DraggableFactorChoice_AL), typeof(UIDragObject))
@@ -899,8 +903,8 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P247_AL), component =>
 			{
-				// The two platforms the grid is cloned from (each tappable, rising into place: its marker, operation label,
-				// standing part raised when stepped on, and the left and right flags; their tweens wait to be played);
+				// The two platforms the grid is cloned from (each tapped to its Pressed, rising into place: its marker, operation
+				// label, standing part raised when stepped on, and the left and right flags; their tweens wait to be played);
 				// the start and finish signs' labels; the bridge's widget; the example answer's line and five step labels, on the
 				// line across the window's middle, and its question label above them.
 				GameManager_P247_AL game = (GameManager_P247_AL)component;
@@ -908,6 +912,7 @@ namespace Galrevia.Player
 				{
 					node.AddComponent<UIWidget>();
 					node.AddComponent<BoxCollider2D>();
+					Tapped(node, node.GetComponent<Node_P247_AL>(), nameof(Node_P247_AL.Pressed));
 					node.AddComponent<TweenPosition>().enabled = false;
 					node.AddComponent<Animator>();
 					Child("marker", node.transform);
@@ -1294,11 +1299,15 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P208_AL_New), component =>
 			{
-				// The selection box that follows the finger (its edge line a widget, its collider); the two trains side
-				// by side, each an engine and four carriages (a count label, an animated mark, two parts, then eight
-				// passenger seats and a frame); two kinds of passenger (a hidden highlight, a collider on the second
-				// child, an animated body third); the correct-answer window's two trains (a count, eight seats each); submit
-				// (submit_TweenRot's) drawn at the lower right and tapped to Button_Submit.
+				// The selection box that follows the finger (its edge line a widget, its collider); the two trains, each an
+				// engine and four carriages (a count label, an animated mark, two parts, then eight passenger seats and a
+				// frame), on two tracks below the passengers' platform: the code stops both trains at the middle and walks
+				// the passengers to a carriage's place in its train, so each carriage stands in its train's row at its own
+				// place, drawn 200 by 120 over the selection box (which follows any press) and tapped to its
+				// Carriage_OnPress; two kinds of passenger (a hidden highlight, a collider on the second child, an animated
+				// body third) at the scale the code gives their copies (it spaces the copies 300 by 400 of it), the platform
+				// they stand on (passenger_Parent) 200 above the middle; the correct-answer window's two trains (a count,
+				// eight seats each); submit (submit_TweenRot's) drawn at the lower right and tapped to Button_Submit.
 				GameManager_P208_AL_New game = (GameManager_P208_AL_New)component;
 				Selector_P208_AL_New selector = game.selector.AddComponent<Selector_P208_AL_New>();
 				selector.line = Child("line", game.transform).gameObject;
@@ -1313,7 +1322,11 @@ namespace Galrevia.Player
 					for (int i = 1; i < 5; i++)
 					{
 						Transform carriage = Child("carriage" + i, train);
-						carriage.gameObject.AddComponent<Carriage_P208_AL_New>();
+						Carriage_P208_AL_New wagon = carriage.gameObject.AddComponent<Carriage_P208_AL_New>();
+						carriage.gameObject.AddComponent<BoxCollider2D>();
+						TappedAt(carriage.gameObject, new Vector3(220f * i - 550f, train == game.train1 ? -230f : -400f, 0f), wagon, nameof(Carriage_P208_AL_New.Carriage_OnPress));
+						carriage.GetComponent<UIWidget>().SetDimensions(200, 120);
+						carriage.GetComponent<UIWidget>().depth = 1;
 						Child("count", carriage).gameObject.AddComponent<UILabel>();
 						Child("mark", carriage).gameObject.AddComponent<Animator>();
 						Child("body", carriage);
@@ -1332,12 +1345,14 @@ namespace Galrevia.Player
 				for (int i = 0; i < 2; i++)
 				{
 					GameObject passenger = Child("passenger" + i, game.transform).gameObject;
+					passenger.transform.localScale = new Vector3(0.3f, 0.3f, 1f);
 					passenger.AddComponent<TweenPosition>().duration = 0.3f;
 					Child("highlight", passenger.transform).gameObject.SetActive(false);
 					Child("collider", passenger.transform).gameObject.AddComponent<BoxCollider2D>();
 					Child("body", passenger.transform).gameObject.AddComponent<Animator>();
 					game.list_PassengerTypes.Add(passenger);
 				}
+				game.passenger_Parent.localPosition = new Vector3(0f, 200f, 0f);
 				for (int train = 0; train < 2; train++)
 				{
 					Transform shown = Child("train" + train, game.correctAnsDisplay.animStuff_Parent);

@@ -84,11 +84,16 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Dial(game, 999)), "Add two-digit multiples with tens and ones");
 		}
 
-		/// <summary>Flies the UFO where it stands to a point of the ruler (of the question's units) and taps submit where it is drawn.</summary>
+		/// <summary>Flies the UFO where it stands to a point of the ruler (of the question's units); let go off it, it settles on
+		/// the ruler at that point's mark (past an end, the end's); then taps submit where it is drawn.</summary>
 		static void Fly(GameManager_P18_New_AL game, int point)
 		{
 			P18_UFO_AL ufo = Scene.Get<P18_UFO_AL>(game, "ufo");
-			GamesN1.FlyTo(ufo.gameObject, Scene.Get<Transform>(ufo, "startPoint"), Scene.Get<Transform>(ufo, "endPoint"), point / float.Parse((string)GamesAL1.Question(game).option_until_total));
+			Transform start = Scene.Get<Transform>(ufo, "startPoint"), end = Scene.Get<Transform>(ufo, "endPoint");
+			float share = point / float.Parse((string)GamesAL1.Question(game).option_until_total);
+			GamesN1.FlyTo(ufo.gameObject, start, end, share);
+			Vector3 mark = Vector3.Lerp(start.localPosition, end.localPosition, share);
+			Assert.True(EngineLoop.RunUntil(() => Vector3.Distance(ufo.transform.localPosition, mark) < 0.5f, 1f), "the UFO rests at " + ufo.transform.localPosition);
 			GameScene.Tap(Scene.Get<UIButton>(game, "submitButton").gameObject, 0f, GameScene.OffCentre);
 		}
 
@@ -102,7 +107,8 @@ namespace Galrevia.Tests
 			Assert.False(GamesAL1.Answer(() => Fly(game, 6)));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("6", GamesAL1.Answers[1].answer);
-			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Fly(game, 10)), "Measure length on a ruler");
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Fly(game, 11)), "Measure length on a ruler");
+			Assert.Equal("10", GamesAL1.Answers.Last().answer);
 		}
 
 		/// <summary>Once the tray has slid in, drags the mean (0), median (1) or mode (2) tile from where it is drawn into the
@@ -900,24 +906,22 @@ namespace Galrevia.Tests
 		}
 
 		/// <summary>Drags the coins of each number's factor pairs from where they are drawn onto its box's insert point
-		/// (pressed, dragged under the pointer and let go there as NGUI sends it), then picks the factor with the arrow and submits it,
-		/// each tapped where it is drawn once the panel of the factor has slid in.</summary>
-		static void Serve(GameManager_P300_AL game, int factor)
+		/// (GamesN2.DropCoin), then picks the factor with the arrow (then, to reset, taps reset) and submits it, each tapped
+		/// where it is drawn once the panel of the factor has slid in.</summary>
+		static void Serve(GameManager_P300_AL game, int factor, bool reset = false)
 		{
 			dynamic question = GamesAL1.Question(game);
 			foreach (string point in new[] { "LeftInsertPoint", "RightInsertPoint" })
 				foreach (string pair in (point == "LeftInsertPoint" ? (string)question.answer_number1 : (string)question.answer_number2).Split(','))
-				{
-					GameObject coin = Scene.Get<List<DraggableFactorChoice_AL>>(game, "draggableFactorChoiceList").First(choice => choice.GetChoiceLabel() == pair).gameObject;
-					GameScene.DragUnderPointer(coin, game.panelOneObject.transform.Find(point).gameObject, GameScene.OffCentre);
-					EngineLoop.Run(1f);
-				}
+					GamesN2.DropCoin(game, pair, point);
 			Assert.True(EngineLoop.RunUntil(() => game.submitButtonObject.activeSelf, 10f));
 			Assert.True(EngineLoop.RunUntil(() => game.panelTwoButtonRight.activeSelf, 10f));
 			GameScene.AssertPressable(game.panelTwoButtonRight);
 			for (int i = 1; i < factor; i++)
 				GameScene.Tap(game.panelTwoButtonRight);
 			Assert.Equal(factor.ToString(), game.answerNumberLabel.text);
+			if (reset)
+				GamesN2.Reset(game);
 			GameScene.AssertPressable(game.submitButtonObject);
 			GameScene.Tap(game.submitButtonObject);
 		}
@@ -931,7 +935,8 @@ namespace Galrevia.Tests
 			// The game deals 3 / 3 pieces of one ingredient and 9 / 3 of the other over the whole tray, then tops each of the three burgers.
 			Assert.Equal(1 + 3 + 3, Scene.Get<List<GameObject>>(game, "ingredientObjectList").Count);
 			Assert.Equal("2 4", game.leftBoxLabel.text + " " + game.rightBoxLabel.text);
-			Assert.False(GamesAL1.Answer(() => Serve(game, 1)));
+			GamesN2.PushOutOfEachBox(game, "5 x 3", "3 x 4");
+			Assert.False(GamesAL1.Answer(() => Serve(game, 3, true)));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("3 1", GamesAL1.Answers[0].answer + " " + GamesAL1.Answers[1].answer);
 			Assert.Equal("2", game.correctAnsDisplay.animStuff_Parent.GetChild(0).GetChild(2).GetComponent<UILabel>().text);
@@ -979,14 +984,16 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Crack(game, false)), "Complete skip-counting sequences");
 		}
 
-		/// <summary>Once the platforms have risen, taps the platform at each grid index along the path, then the finish.</summary>
+		/// <summary>Once the platforms have risen, taps the platform at each grid index along the path, then the finish, each where
+		/// it is drawn (the tap meets it).</summary>
 		static void Walk(GameManager_P247_AL game, params int[] path)
 		{
 			Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 20f));
 			foreach (int index in path.Append(game.grid_Parent.transform.childCount - 1))
 			{
 				GameObject platform = game.grid_Parent.transform.GetChild(index).gameObject;
-				platform.GetComponent<Node_P247_AL>().Pressed();
+				GameScene.Tap(platform, 0f, GameScene.OffCentre);
+				Assert.Same(platform, UICamera.hoveredObject);
 				EngineLoop.RunUntil(() => game.node_Current == platform, 10f);
 			}
 		}
@@ -1347,31 +1354,16 @@ namespace Galrevia.Tests
 		}
 
 		/// <summary>
-		/// For each carriage in turn: taps it (unless picked), drags the finger over this many passengers on the platform
-		/// (each touching the selection box) and lifts it; they walk to the carriage and board it as each reaches it. Then
-		/// presses submit.
+		/// Boards this many passengers into each carriage in turn as a user does (Selecting.Board: each carriage but the first
+		/// tapped where drawn, the selection box, which takes the press anywhere, drawn over the passengers, who walk into the
+		/// carriage), then taps submit where drawn.
 		/// </summary>
 		static void Board(GameManager_P208_AL_New game, params int[] counts)
 		{
-			List<Transform> carriages = new[] { game.train1, game.train2 }.SelectMany(train => train.Cast<Transform>().Skip(1)).Where(c => c.gameObject.activeSelf).ToList();
-			for (int i = 0; i < counts.Length; i++)
-			{
-				Assert.True(EngineLoop.RunUntil(() => !GameManager_P208_AL_New.GetBoolSubmitting(), 30f));
-				if (GameManager_P208_AL_New.selectedCarriage != carriages[i])
-					carriages[i].GetComponent<Carriage_P208_AL_New>().Carriage_OnPress();
-				Input.SetMousePosition(new Vector3(300f, 300f, 0f));
-				Input.SetMouseButton(0, true);
-				EngineLoop.Step();
-				List<Transform> passengers = game.passenger_Parent.Cast<Transform>().Where(p => p.gameObject.activeSelf && p.localScale != Vector3.zero).Take(counts[i]).ToList();
-				foreach (Transform passenger in passengers)
-					game.selector.SendMessage("OnTriggerEnter2D", passenger.GetChild(1).GetComponent<BoxCollider2D>());
-				Input.SetMouseButton(0, false);
-				TweenPosition last = passengers[passengers.Count - 1].GetComponent<TweenPosition>();
-				Assert.True(EngineLoop.RunUntil(() => last.enabled, 10f) && EngineLoop.RunUntil(() => !last.enabled, 10f));
-				foreach (Transform passenger in passengers)
-					carriages[i].SendMessage("OnTriggerEnter2D", passenger.GetChild(1).GetComponent<BoxCollider2D>());
-			}
-			Assert.True(EngineLoop.RunUntil(() => !GameManager_P208_AL_New.GetBoolSubmitting(), 30f));
+			GameObject[] carriages = new[] { game.train1, game.train2 }.SelectMany(train => train.Cast<Transform>().Skip(1)).Where(c => c.gameObject.activeSelf).Select(c => c.gameObject).ToArray();
+			System.Func<bool> ready = () => !GameManager_P208_AL_New.GetBoolSubmitting();
+			Selecting.Board(null, game.selector, game.passenger_Parent, carriages, ready, counts);
+			Assert.True(EngineLoop.RunUntil(ready, 30f));
 			M1Games.TapButton(game.gameObject, "Button_Submit");
 		}
 
