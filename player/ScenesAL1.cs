@@ -179,14 +179,11 @@ namespace Galrevia.Player
 				// One ruler (ruler_type 1), creature and piece of trash; the UFO measures on the ruler's local units: the ruler
 				// is drawn 1000 wide across the screen's middle, its ends (startPoint, endPoint) beside the UFO in the UFO's
 				// parent, where the code reads the UFO's place against theirs, the UFO at its start; its ten marks 100 apart.
-				// NGUI drags the UFO along the ruler only; let go, it snaps to the nearest mark (AdjustPosition).
 				foreach (string array in new[] { "rulerArray", "creatureArray", "trashArray" })
 					Put(game, array, new[] { Child(array, game.transform).gameObject });
 				game.showcorrectruler.Add(Child("showcorrectruler", game.transform).gameObject);
 				P18_UFO_AL ufo = Get<P18_UFO_AL>(game, "ufo");
 				Put(ufo, "useLocalPosition", true);
-				ufo.GetComponent<UIDragObject>().dragMovement = Vector3.right;
-				ufo.gameObject.AddComponent<UIEventTrigger>().onRelease.Add(new EventDelegate(ufo, nameof(P18_UFO_AL.AdjustPosition)));
 				Get<GameObject[]>(game, "rulerArray")[0].AddComponent<UISprite>().SetDimensions(1000, 80);
 				for (int end = 0; end < 2; end++)
 				{
@@ -1615,11 +1612,14 @@ namespace Galrevia.Player
 		/// The ruler games' UFO (P18_New and its adaptive mode) takes NGUI's press on its own collider, which its code turns
 		/// on and off with its drag: NGUI's box, not the shapeless one the engine gives its RequireComponent(Collider2D). It
 		/// starts at the screen's middle, clear of the submit button, which is drawn (its press taken on NGUI's box over its
-		/// sprite) and submits the UFO's place.
+		/// sprite) and submits the UFO's place. NGUI drags the UFO along the ruler only; let go, it snaps to the nearest mark
+		/// (AdjustPosition).
 		/// </summary>
 		static void RulerUfo(Component game)
 		{
 			Component ufo = Get<Component>(game, "ufo");
+			ufo.GetComponent<UIDragObject>().dragMovement = Vector3.right;
+			ufo.gameObject.AddComponent<UIEventTrigger>().onRelease.Add(new EventDelegate((MonoBehaviour)ufo, "AdjustPosition"));
 			UnityEngine.Object.DestroyImmediate(ufo.GetComponent<Collider2D>());
 			ufo.gameObject.AddComponent<BoxCollider2D>();
 			SubmitApart(game);

@@ -80,9 +80,13 @@ namespace Galrevia.Tests
 			// Submit tapped where it is drawn.
 			System.Action submit = () => GameScene.Tap(Scene.Get<UIButton>(game, "submitButton").gameObject, 0f, GameScene.OffCentre);
 			EngineLoop.Run(3f);
-			// Pressed where it stands at the ruler's start.
+			// Pressed where it stands at the ruler's start, dragged aslant: it moves along the ruler only and, let go, snaps to
+			// its nearest mark.
 			GameScene.AssertPressable(ufo.gameObject);
-			AppScreen.Drag(ufo.gameObject, 690f - ufo.localPosition.x);
+			float along = ufo.localPosition.y;
+			AppScreen.Drag(ufo.gameObject, 690f - ufo.localPosition.x, 40f);
+			EngineLoop.Run(0.5f);
+			Assert.Equal(new Vector2(700f, along), (Vector2)ufo.localPosition);
 			GamesN1.Answer(game, true, submit);
 			Assert.Equal(1, GamesN1.CorrectCount(game));
 			EngineLoop.Run(3f);
