@@ -12,14 +12,21 @@ namespace Galrevia.Player
 	public static partial class SceneBuilder
 	{
 		static readonly bool ScenesApp1 =
-			// The student/parent switch turns its pivot half round.
-			AddScene(typeof(LoginManagerGeneral), login =>
+			// The student/parent switch turns its pivot half round; its two buttons stand apart at the screen's foot (its code
+			// slides them 500 further apart), the Chinese language button at the upper right and the developer console's
+			// trigger at the upper left, each drawn at a button's size and tapped to its handler.
+			AddScene(typeof(LoginManagerGeneral), component =>
 			{
-				TweenRotation turn = ((GameObject)FindField(typeof(LoginManagerGeneral), "pivot").GetValue(login)).AddComponent<TweenRotation>();
+				LoginManagerGeneral login = (LoginManagerGeneral)component;
+				TweenRotation turn = Get<GameObject>(login, "pivot").AddComponent<TweenRotation>();
 				turn.to = new Vector3(0f, 180f, 0f);
 				turn.enabled = false;
 				// The debug panel shows once the developer console's password is right.
-				((LoginManagerGeneral)login).DebugPanel.SetActive(false);
+				login.DebugPanel.SetActive(false);
+				TappedAt(Get<GameObject>(login, "btnSwitchToStudent"), new Vector3(-250f, -470f, 0f), login, nameof(LoginManagerGeneral.switchToStudent));
+				TappedAt(Get<GameObject>(login, "btnSwtichToParent"), new Vector3(250f, -470f, 0f), login, nameof(LoginManagerGeneral.switchToParent));
+				TappedButton(login.gameObject, "ChineseButton", new Vector3(800f, 470f, 0f), login, nameof(LoginManagerGeneral.ClickToSelectLanguageOfChinese));
+				TappedButton(login.gameObject, "DeveloperConsoleTrigger", new Vector3(-800f, 470f, 0f), login, nameof(LoginManagerGeneral.clickedTriggerDeveloperConsole));
 			})
 			// The message panel, hidden until shown, with an icon per category (in the order of Category).
 			&& AddScene(typeof(PanelGeneralMessageScript), panel =>

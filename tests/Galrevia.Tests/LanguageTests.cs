@@ -24,7 +24,7 @@ namespace Galrevia.Tests
 					Assert.Equal("en-us", PlayerPrefs.GetString("selectedLanguage"));
 					Assert.Equal("2 half + 4 quarter = a whole inside the bag.", howToPlay.localizeLabel.text);
 
-					Object.FindObjectOfType<LoginManagerGeneral>().ClickToSelectLanguageOfChinese();
+					AppScreen.Tap(Object.FindObjectOfType<LoginManagerGeneral>().transform.Find("ChineseButton").gameObject);
 					howToPlay.Localize();
 					Assert.Equal("zh-CN", GameUtilZap.GetSelectedLanguageCode());
 					Assert.Equal("确定", GameSetting.GetLocalizedString("OK"));

@@ -55,10 +55,11 @@ namespace Galrevia.Tests
 			LoginManagerGeneral login = Object.FindObjectOfType<LoginManagerGeneral>();
 			UILabel message = login.lblDomainNameChanged.GetComponent<UILabel>();
 
+			GameObject trigger = login.transform.Find("DeveloperConsoleTrigger").gameObject;
 			for (int tap = 1; tap <= 25; tap++)
-				login.clickedTriggerDeveloperConsole();
+				AppScreen.Tap(trigger);
 			Assert.Equal("", message.text);
-			login.clickedTriggerDeveloperConsole();
+			AppScreen.Tap(trigger);
 			Assert.StartsWith("http://staging.", message.text);
 
 			login.txtDomainName.value = "http://127.0.0.1:8/developers/api/";
@@ -87,14 +88,14 @@ namespace Galrevia.Tests
 				GameObject toStudent = Scene.Get<GameObject>(login, "btnSwitchToStudent"), toParent = Scene.Get<GameObject>(login, "btnSwtichToParent");
 				TweenRotation pivot = Scene.Get<GameObject>(login, "pivot").GetComponent<TweenRotation>();
 
-				login.switchToParent();
+				AppScreen.Tap(toParent);
 				EngineLoop.Run(1.1f);
-				Assert.Equal(new Vector3(-500, 0, 0), toStudent.transform.localPosition);
-				Assert.Equal(new Vector3(500, 0, 0), toParent.transform.localPosition);
+				Assert.Equal(new Vector3(-750, -470, 0), toStudent.transform.localPosition);
+				Assert.Equal(new Vector3(750, -470, 0), toParent.transform.localPosition);
 				Assert.Equal(180f, pivot.transform.localEulerAngles.y, 1);
-				login.switchToStudent();
+				AppScreen.Tap(toStudent);
 				EngineLoop.Run(1.1f);
-				Assert.Equal(Vector3.zero, toStudent.transform.localPosition);
+				Assert.Equal(new Vector3(-250, -470, 0), toStudent.transform.localPosition);
 				Assert.Equal(0f, pivot.transform.localEulerAngles.y, 1);
 
 				GameMessageBox box = Object.FindObjectOfType<GameMessageBox>();

@@ -9,11 +9,17 @@ namespace Galrevia.Tests.Support
 		/// there picks what it meets); the tap must meet the button.</summary>
 		public static void Tap(UIButton button)
 		{
-			Vector3 at = UICamera.mainCamera.WorldToScreenPoint(button.transform.position) + (Vector3)GameScene.OffCentre;
-			Xunit.Assert.True(at.x >= 0f && at.y >= 0f && at.x <= Screen.width && at.y <= Screen.height, button.name + " is drawn at " + at);
-			GameScene.Tap(button.gameObject, off: GameScene.OffCentre);
+			Tap(button.gameObject);
+		}
+
+		/// <summary>Taps the part (a button, a field, a picker) as Tap(UIButton) does; the tap must meet it.</summary>
+		public static void Tap(GameObject part)
+		{
+			Vector3 at = UICamera.mainCamera.WorldToScreenPoint(part.transform.position) + (Vector3)GameScene.OffCentre;
+			Xunit.Assert.True(at.x >= 0f && at.y >= 0f && at.x <= Screen.width && at.y <= Screen.height, part.name + " is drawn at " + at);
+			GameScene.Tap(part, off: GameScene.OffCentre);
 			GameObject met = UICamera.hoveredObject;
-			Xunit.Assert.True(met == button.gameObject, "The tap on " + button.name + " met " + (met != null ? met.name : "nothing"));
+			Xunit.Assert.True(met == part, "The tap on " + part.name + " met " + (met != null ? met.name : "nothing"));
 		}
 
 		public static string Title(PanelGeneralMessageScript panel)
