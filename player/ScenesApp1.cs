@@ -28,6 +28,8 @@ namespace Galrevia.Player
 				TappedButton(login.gameObject, "ChineseButton", new Vector3(800f, 470f, 0f), login, nameof(LoginManagerGeneral.ClickToSelectLanguageOfChinese));
 				TappedButton(login.gameObject, "DeveloperConsoleTrigger", new Vector3(-800f, 470f, 0f), login, nameof(LoginManagerGeneral.clickedTriggerDeveloperConsole));
 			})
+			// The pop-up box's close button below its middle on its base (which scales in), tapped to Close.
+			&& AddScene(typeof(PopUpMessageBox), box => TappedButton(Get<GameObject>(box, "panelBase"), "CloseButton", new Vector3(0f, -300f, 0f), (MonoBehaviour)box, nameof(PopUpMessageBox.Close)))
 			// The message panel, hidden until shown, with an icon per category (in the order of Category).
 			&& AddScene(typeof(PanelGeneralMessageScript), panel =>
 			{
@@ -190,12 +192,13 @@ namespace Galrevia.Player
 				};
 			})
 			// A confirmation dialog of its own (a game's tutorial dialog is the game's scene's) speaks its question over the
-			// scene's music.
+			// scene's music; its yes and no buttons stand apart below its middle, tapped to ClickYes and ClickNo (PromptButtons).
 			&& AddScene(typeof(ConfirmationDialogBox), dialog =>
 			{
 				if (dialog.transform.parent != null)
 					return;
 				((ConfirmationDialogBox)dialog).speechAudioClips = new[] { AudioClip.Create("speech", 441000, 1, 44100, false) };
+				PromptButtons((MonoBehaviour)dialog, dialog.gameObject, nameof(ConfirmationDialogBox.ClickYes), nameof(ConfirmationDialogBox.ClickNo));
 				if (UnityEngine.Object.FindObjectOfType<SoundManager_ZapZapMath>() == null)
 					Create(typeof(SoundManager_ZapZapMath));
 			})

@@ -25,14 +25,17 @@ namespace Galrevia.Tests
 			Scene.Fresh();
 			// Boxes an earlier test's scene held are gone with it, as after a scene load.
 			typeof(GameMessageBox).GetField("gameMessageBoxList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
-			// The pop-up box, the first over the scene: a close while it still opens is ignored, a later one hides it.
+			// The pop-up box, the first over the scene: a close while it still opens (once it is drawn whole) is ignored, a later
+			// one hides it.
 			PopUpMessageBox popUp = (PopUpMessageBox)SceneBuilder.OpenScreen(typeof(PopUpMessageBox));
 			UIRoot root = Object.FindObjectOfType<UIRoot>();
-			popUp.Close();
+			GameObject close = Scene.Get<GameObject>(popUp, "panelBase").transform.Find("CloseButton").gameObject;
+			EngineLoop.Run(0.27f);
+			AppScreen.Tap(close);
 			EngineLoop.Run(0.5f);
 			Assert.True(popUp.gameObject.activeSelf);
 			Assert.Equal(Vector3.one, Scene.Get<GameObject>(popUp, "panelBase").transform.localScale);
-			popUp.Close();
+			AppScreen.Tap(close);
 			EngineLoop.Run(0.5f);
 			Assert.False(popUp.gameObject.activeSelf);
 
@@ -106,7 +109,7 @@ namespace Galrevia.Tests
 			dialog.SetUp(() => pressed.Add("dialog yes"), () => pressed.Add("dialog no"));
 			EngineLoop.Run(1f);
 			Assert.Equal(0.5f, music.volume, 2);
-			dialog.ClickNo();
+			AppScreen.Tap(dialog.transform.Find(nameof(ConfirmationDialogBox.ClickNo)).gameObject);
 			EngineLoop.Run(1f);
 			Assert.Equal(1f, music.volume, 2);
 
