@@ -93,21 +93,26 @@ namespace Galrevia.Player
 				kids.successpanel.SetActive(false);
 			})
 			// The parent login: its sign-in and sign-up buttons (LoginButtons); the sign-up panel, shown on a click, its pages
-			// in a row (PagesInRow).
+			// in a row (PagesInRow), each with its fields: the country's drop-down (its label on it), the name, the email, the
+			// password and its confirmation.
 			&& AddScene(typeof(LoginManagerParent), login =>
 			{
 				Pages(login, "Country", "Name", "Email", "Password");
 				ForgotPassword(login);
 				LoginButtons(login, nameof(LoginManagerParent.clickedSignUp));
+				Get<UILabel>(login, "lblDropDownCountry").transform.SetParent(Get<Component>(login, "dropDownCountry").transform, false);
+				OnPages(login, new[] { "dropDownCountry" }, new[] { "inputParentName" }, new[] { "inputParentEmail" }, new[] { "inputParentPassword", "inputParentConfirmPassword" });
 				PagesInRow(login, nameof(LoginManagerParent.clickedSubmitCountry), nameof(LoginManagerParent.clickedSubmitName), nameof(LoginManagerParent.clickedSubmitEmail),
 					nameof(LoginManagerParent.clickedSubmitPassword));
 			})
-			// The parent portal's login, as the parent login's, its sign-up button tapped to ParentSignUpOnOff.
+			// The parent portal's login, as the parent login's, its sign-up button tapped to ParentSignUpOnOff; its pages' fields
+			// the name, then the email, the password and its confirmation.
 			&& AddScene(typeof(ParentManager), login =>
 			{
 				Pages(login, "Name", "Email");
 				ForgotPassword(login);
 				LoginButtons(login, nameof(ParentManager.ParentSignUpOnOff));
+				OnPages(login, new[] { "inputParentName" }, new[] { "inputParentEmail", "inputParentPassword", "inputParentConfirmPassword" });
 				PagesInRow(login, nameof(ParentManager.clickedSubmitName), nameof(ParentManager.clickedSubmitEmail));
 			})
 			// The parents' and teachers' demo walkthrough: the pupils' tiles and the PIN keypad; each step's panel shows
@@ -246,26 +251,36 @@ namespace Galrevia.Player
 			FindField(screen.GetType(), "pages").SetValue(screen, pages.ToArray());
 		}
 
-		/// <summary>The login panel's sign-in and sign-up buttons, apart below its middle, drawn at a button's size and tapped
-		/// to submitLoginParent and the sign-up handler given.</summary>
+		/// <summary>The login panel's email and password fields in a row above its middle (Fields), its sign-in and sign-up
+		/// buttons apart below it, drawn at a button's size and tapped to submitLoginParent and the sign-up handler given.</summary>
 		static void LoginButtons(Component login, string signUp)
 		{
 			Transform panel = ((GameObject)FindField(login.GetType(), "panelParentLogin").GetValue(login)).transform;
+			Fields(login, panel, 250f, "inputUsername_Parent", "inputPassword_Parent");
 			TappedAt(Child("SignInButton", panel).gameObject, new Vector3(-400f, -200f, 0f), (MonoBehaviour)login, "submitLoginParent");
 			TappedAt(Child("SignUpButton", panel).gameObject, new Vector3(400f, -200f, 0f), (MonoBehaviour)login, signUp);
 		}
 
-		/// <summary>
-		/// The sign-up panel (panelSignUpForParent, hidden until shown) holds the screen's sign-up pages in a row 1920 apart,
-		/// in the grid its code centres (gridAsCenter) in a scroll view that NGUI springs to the page centred, so each page
-		/// shows on the screen in turn; each page's submit button, below its middle, is tapped to the screen's handler given,
-		/// in the pages' order.
-		/// </summary>
+		/// <summary>The sign-up panel (panelSignUpForParent, hidden until shown) holds the screen's sign-up pages in a row (Row).</summary>
 		static void PagesInRow(Component screen, params string[] submits)
 		{
 			GameObject panel = (GameObject)FindField(screen.GetType(), "panelSignUpForParent").GetValue(screen);
-			GameObject view = Child("ScrollView", panel.transform).gameObject;
-			view.AddComponent<UIPanel>();
+			Row(screen, panel.transform, submits);
+			panel.SetActive(false);
+		}
+
+		/// <summary>
+		/// The holder holds the screen's sign-up pages in a row 1920 apart, in the grid its code centres (gridAsCenter) in a
+		/// scroll view clipped to the screen's size, that NGUI springs to the page centred at the holder's middle (its clip
+		/// region's centre stays there as it moves), so each page shows on the screen in turn; each page's submit button,
+		/// below its middle, is tapped to the screen's handler given, in the pages' order.
+		/// </summary>
+		static void Row(Component screen, Transform holder, params string[] submits)
+		{
+			GameObject view = Child("ScrollView", holder).gameObject;
+			UIPanel clipped = view.AddComponent<UIPanel>();
+			clipped.clipping = UIDrawCall.Clipping.SoftClip;
+			clipped.baseClipRegion = new Vector4(0f, 0f, 1920f, 1080f);
 			view.AddComponent<UIScrollView>();
 			Transform grid = ((UICenterOnChild)FindField(screen.GetType(), "gridAsCenter").GetValue(screen)).transform;
 			grid.SetParent(view.transform, false);
@@ -276,14 +291,35 @@ namespace Galrevia.Player
 				pages[i].transform.localPosition = new Vector3(1920f * i, 0f, 0f);
 				TappedAt(Child("SubmitButton", pages[i].transform).gameObject, new Vector3(0f, -400f, 0f), (MonoBehaviour)screen, submits[i]);
 			}
-			panel.SetActive(false);
+		}
+
+		/// <summary>Each sign-up page's fields (Fields, across its middle), the pages in their order.</summary>
+		static void OnPages(Component screen, params string[][] fields)
+		{
+			GameObject[] pages = (GameObject[])FindField(screen.GetType(), "pages").GetValue(screen);
+			for (int i = 0; i < fields.Length; i++)
+				Fields(screen, pages[i].transform, 0f, fields[i]);
+		}
+
+		/// <summary>The screen's fields a user types in or picks from (inputs, pickers), in a row across the holder at the
+		/// height given, 620 apart, each drawn at a field's size, its collider that size.</summary>
+		static void Fields(Component screen, Transform holder, float y, params string[] fields)
+		{
+			for (int i = 0; i < fields.Length; i++)
+			{
+				Component field = Get<Component>(screen, fields[i]);
+				field.transform.SetParent(holder, false);
+				field.transform.localPosition = new Vector3(620f * (i - (fields.Length - 1) / 2f), y, 0f);
+				DrawnTappable(field.gameObject, 560, 100);
+			}
 		}
 
 		/// <summary>
 		/// The portal's create-profile pages: the first (names) at the middle slides off to the left as the second (age and
-		/// grade) slides in from the right; the first's next button and the second's create button (btnCreateProfile) below
-		/// their middle, tapped to checkIsInputEmpty and clickCreateProfile; the created profile's message holds its OK button
-		/// above them, tapped to clickedCreatedNewStudent. Each drawn at a button's size.
+		/// grade) slides in from the right; the first's name and initial fields and the second's age and grade pickers in a row
+		/// above their middle (Fields), their next button and create button (btnCreateProfile) below it, tapped to
+		/// checkIsInputEmpty and clickCreateProfile; the created profile's message holds its OK button above them, tapped to
+		/// clickedCreatedNewStudent. Each drawn at a button's size.
 		/// </summary>
 		static void CreateProfilePages(Component portal)
 		{
@@ -292,6 +328,8 @@ namespace Galrevia.Player
 			TweenPosition ageGrade = (TweenPosition)FindField(portal.GetType(), "panelCreateProfilePage2").GetValue(portal);
 			(names.from, names.to, ageGrade.from, ageGrade.to) = (Vector3.zero, new Vector3(-1920f, 0f, 0f), new Vector3(1920f, 0f, 0f), Vector3.zero);
 			ageGrade.transform.localPosition = ageGrade.from;
+			Fields(portal, names.transform, 120f, "inputStudentName", "inputStudentInitial");
+			Fields(portal, ageGrade.transform, 120f, "popupListAge", "popupListGrade");
 			TappedAt(Child("NextButton", names.transform).gameObject, new Vector3(0f, -280f, 0f), screen, "checkIsInputEmpty");
 			GameObject create = (GameObject)FindField(portal.GetType(), "btnCreateProfile").GetValue(portal);
 			create.transform.SetParent(ageGrade.transform, false);
@@ -300,11 +338,15 @@ namespace Galrevia.Player
 			TappedAt(Child("OkButton", created.transform).gameObject, new Vector3(0f, -120f, 0f), screen, "clickedCreatedNewStudent");
 		}
 
-		/// <summary>The pages whose UITweener the screen plays: they slide.</summary>
+		/// <summary>The pages whose UITweener the screen plays: they slide when it plays them.</summary>
 		static void Slides(Component screen, params string[] pages)
 		{
 			foreach (string page in pages)
-				FindField(screen.GetType(), page).SetValue(screen, Child(page, screen.transform).gameObject.AddComponent<TweenPosition>());
+			{
+				TweenPosition slide = Child(page, screen.transform).gameObject.AddComponent<TweenPosition>();
+				slide.enabled = false;
+				FindField(screen.GetType(), page).SetValue(screen, slide);
+			}
 		}
 
 		/// <summary>The forgot-password panel, shown on a click: its email field sits in a box that shakes when sent empty.</summary>

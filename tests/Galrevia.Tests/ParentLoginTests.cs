@@ -12,7 +12,7 @@ namespace Galrevia.Tests
 	{
 		static void Type(object screen, string input, string text)
 		{
-			Scene.Get<UIInput>(screen, input).value = text;
+			AppScreen.Type(Scene.Get<UIInput>(screen, input), text);
 		}
 
 		static void Write(object form, string label, string text)
@@ -25,11 +25,11 @@ namespace Galrevia.Tests
 			return Scene.Get<GameObject>(login, "panelParentLogin").transform.Find(button).gameObject;
 		}
 
-		/// <summary>Taps the submit button of the sign-up page given where it is drawn, once NGUI has centred the page.</summary>
+		/// <summary>Taps the submit button of the sign-up page given where it is drawn, then waits for NGUI to centre the next.</summary>
 		static void Submit(LoginManagerParent login, int page)
 		{
+			AppScreen.Tap(login.pages[page].transform.Find("SubmitButton").gameObject);
 			EngineLoop.Run(1f);
-			GameScene.Tap(login.pages[page].transform.Find("SubmitButton").gameObject, off: GameScene.OffCentre);
 		}
 
 		[Fact]
@@ -44,9 +44,11 @@ namespace Galrevia.Tests
 				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
 				EngineLoop.Run(0.2f);
 
-				// Sign-up, a page at a time, each page's submit tapped where it is drawn once the page is centred; an email
-				// without a dot is refused on its page.
-				GameScene.Tap(LoginPart(login, "SignUpButton"), off: GameScene.OffCentre);
+				// Sign-up, a page at a time, each page's fields typed and its submit tapped where drawn once the page is centred;
+				// an email without a dot is refused on its page. The country drop-down shows the country picked on its label.
+				AppScreen.Tap(LoginPart(login, "SignUpButton"));
+				EngineLoop.Run(1f);
+				AppScreen.Tap(Scene.Get<UIPopupList>(login, "dropDownCountry").gameObject);
 				Scene.Get<UILabel>(login, "lblDropDownCountry").text = "Malaysia";
 				Submit(login, 0);
 				Type(login, "inputParentName", "Mei Tan");
@@ -65,18 +67,17 @@ namespace Galrevia.Tests
 					new[] { parent.Name, parent.Email, parent.Password, parent.Country, parent.RegisterFrom, parent.Role });
 				Assert.Equal("Your account is ready!", AppScreen.Title(message));
 				Submit(login, 3);
-				EngineLoop.Run(1f);
 				Assert.StartsWith("That email address has already been used.", AppScreen.Message(message));
 
 				// The login fields hold the new account; a wrong password is refused, the right one opens the portal.
 				Assert.Equal("mei@home.example", Scene.Get<UIInput>(login, "inputUsername_Parent").value);
 				Type(login, "inputPassword_Parent", "sunny24");
-				GameScene.Tap(LoginPart(login, "SignInButton"), off: GameScene.OffCentre);
+				AppScreen.Tap(LoginPart(login, "SignInButton"));
 				EngineLoop.Run(1f);
 				Assert.Equal("We can't find that email address in our records.", AppScreen.Message(message));
 				Assert.Null(loaded);
 				Type(login, "inputPassword_Parent", "sunny42");
-				GameScene.Tap(LoginPart(login, "SignInButton"), off: GameScene.OffCentre);
+				AppScreen.Tap(LoginPart(login, "SignInButton"));
 				EngineLoop.Run(1f);
 				Assert.Equal(parent.Id, PlayerPrefs.GetString("X-Parent-Id"));
 				Assert.Equal("ParentPortal", loaded);

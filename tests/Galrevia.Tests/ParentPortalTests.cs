@@ -12,7 +12,7 @@ namespace Galrevia.Tests
 	{
 		static void Type(object screen, string input, string text)
 		{
-			Scene.Get<UIInput>(screen, input).value = text;
+			AppScreen.Type(Scene.Get<UIInput>(screen, input), text);
 		}
 
 		/// <summary>Types the player's name and taps the names page's next button where it is drawn, then picks the age (unless
@@ -29,22 +29,22 @@ namespace Galrevia.Tests
 		static void PickAndCreate(Component portal, string age, string grade)
 		{
 			if (age != null)
-				Scene.Get<UIPopupList>(portal, "popupListAge").value = age;
-			Scene.Get<UIPopupList>(portal, "popupListGrade").value = grade;
+				AppScreen.Pick(Scene.Get<UIPopupList>(portal, "popupListAge"), age);
+			AppScreen.Pick(Scene.Get<UIPopupList>(portal, "popupListGrade"), grade);
 			Tap(Scene.Get<GameObject>(portal, "btnCreateProfile"));
 			EngineLoop.Run(1f);
 		}
 
 		static void Tap(GameObject button)
 		{
-			GameScene.Tap(button, off: GameScene.OffCentre);
+			AppScreen.Tap(button);
 		}
 
-		/// <summary>Taps the submit button of the portal's sign-up page given where it is drawn, once NGUI has centred the page.</summary>
+		/// <summary>Taps the submit button of the portal's sign-up page given where it is drawn, then waits for NGUI to centre the next.</summary>
 		static void Submit(ParentManager login, int page)
 		{
-			EngineLoop.Run(1f);
 			Tap(login.pages[page].transform.Find("SubmitButton").gameObject);
+			EngineLoop.Run(1f);
 		}
 
 		static GameObject LoginPart(ParentManager login, string button)
@@ -71,6 +71,7 @@ namespace Galrevia.Tests
 
 				// Sign-up in the portal: a five-letter password is refused, then the account is made and signed in.
 				Tap(LoginPart(parentLogin, "SignUpButton"));
+				EngineLoop.Run(1f);
 				Scene.Get<UILabel>(parentLogin, "lblDropDownCountry").text = "Malaysia";
 				Type(parentLogin, "inputParentName", "Siti Aziz");
 				Submit(parentLogin, 0);

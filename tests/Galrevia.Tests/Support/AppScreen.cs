@@ -22,6 +22,22 @@ namespace Galrevia.Tests.Support
 			Xunit.Assert.True(met == part, "The tap on " + part.name + " met " + (met != null ? met.name : "nothing"));
 		}
 
+		/// <summary>Types the text into the field as a user does: a tap where it is drawn (Tap) selects it, as NGUI selects what
+		/// it presses, then the text typed is its value.</summary>
+		public static void Type(UIInput field, string text)
+		{
+			Tap(field.gameObject);
+			UICamera.selectedObject = field.gameObject;
+			field.value = text;
+		}
+
+		/// <summary>Picks the value from the drop-down as a user does: a tap where it is drawn (Tap) opens it, the value is chosen.</summary>
+		public static void Pick(UIPopupList list, string value)
+		{
+			Tap(list.gameObject);
+			list.value = value;
+		}
+
 		public static string Title(PanelGeneralMessageScript panel)
 		{
 			return Scene.Get<UILabel>(panel, "lblTitle").text;
