@@ -39,8 +39,26 @@ namespace Galrevia.Player
 				FindField(typeof(PanelGeneralMessageScript), "iconTypes").SetValue(panel, icons.ToArray());
 				panel.gameObject.SetActive(false);
 			})
-			// The sign-up pages, one a step.
-			&& AddScene(typeof(LoginManagerStudent), login => Pages(login, "ParentEmail", "Name", "AgeGrade", "Country"))
+			// The sign-in's name and password fields in a row across the top, its Login button below them, tapped to
+			// submitLoginStudent; choosing the password field calls selectingPassword (its event trigger's onSelect). Below
+			// them the sign-up pages, one a step, in a row (Row) centred there, each with its fields: the class code, the first
+			// name and initial, the age and grade pickers, the country's drop-down (its label on it).
+			&& AddScene(typeof(LoginManagerStudent), component =>
+			{
+				LoginManagerStudent login = (LoginManagerStudent)component;
+				Fields(login, login.transform, 400f, "inputUsername_Student", "inputPassword_Student");
+				TappedButton(login.gameObject, "LoginButton", new Vector3(0f, 250f, 0f), login, nameof(LoginManagerStudent.submitLoginStudent));
+				UIEventTrigger chosen = Get<UIInput>(login, "inputPassword_Student").gameObject.AddComponent<UIEventTrigger>();
+				chosen.onSelect.Add(new EventDelegate(login, nameof(LoginManagerStudent.selectingPassword)));
+				Warnings(login);
+				Pages(login, "ParentEmail", "Name", "AgeGrade", "Country");
+				Transform signUp = Child("SignUp", login.transform);
+				signUp.localPosition = new Vector3(0f, 80f, 0f);
+				Row(login, signUp, nameof(LoginManagerStudent.submitParentEmail), nameof(LoginManagerStudent.submitFirstLastName), nameof(LoginManagerStudent.submitAgeGrade),
+					nameof(LoginManagerStudent.submitCountry));
+				Get<UILabel>(login, "lblDropDownCountry").transform.SetParent(Get<Component>(login, "dropDownCountry").transform, false);
+				OnPages(login, new[] { "inputParentEmail" }, new[] { "inputFirstName", "inputLastInitial" }, new[] { "popupListAge", "popupListGrade" }, new[] { "dropDownCountry" });
+			})
 			// The quick forms' sign-up and sign-in buttons (their code wires their taps) stand apart at the lower left and
 			// right, each drawn at a button's size, its collider that size; the quick demo's button that opens its sign-in form
 			// stands in the screen's upper left, drawn at a button's size and tapped to OpenSignInPanel.
@@ -59,17 +77,34 @@ namespace Galrevia.Player
 				ProfileLogin screen = (ProfileLogin)component;
 				Pages(screen, "ParentEmail", "Name", "AgeGrade", "Country");
 				// The profile tiles are cloned into the scroll view from the tile prefab, a button drawn at a tile's size (the code
-				// stands them 400 apart), its collider that size.
+				// stands them 400 apart), its collider that size, tapped to the tile's OpenProfile (its code adds its own handler).
+				// The tile's login panel, right of them, holds its password field above its Login button, tapped to LoginProfile.
 				Need((GameObject)FindField(typeof(ProfileLogin), "ProfileScrollView").GetValue(screen), typeof(UIScrollView));
 				GameObject tile = Prefab(screen, "ProfilePrefab").gameObject;
-				Add(tile, typeof(UIButton));
+				Tapped(tile, tile.GetComponent<Profile>(), nameof(Profile.OpenProfile));
 				DrawnTappable(tile, 600, 300);
+				screen.panelProfileLogin.transform.localPosition = new Vector3(600f, 0f, 0f);
+				Fields(screen, screen.panelProfileLogin.transform, 200f, nameof(ProfileLogin.ProfileLoginInputPassword));
+				TappedButton(screen.panelProfileLogin, "LoginButton", new Vector3(0f, 50f, 0f), screen, nameof(ProfileLogin.LoginProfile));
+				// The add-player button, in the tiles' first place (the code stands it 400 below the last), shows the sign-in panel
+				// (ActiveObjectOnClick with it); the panel, below the tile's, holds the name and password fields above its Login
+				// button, tapped to submitLoginStudent.
+				GameObject signIn = Get<GameObject>(screen, "panelStudentLogin"), add = Get<GameObject>(screen, "AddPlayerbtn");
+				TappedAt(add, new Vector3(-75f, 300f, 0f), screen, nameof(ProfileLogin.ActiveObjectOnClick));
+				Parameters(add, signIn);
+				signIn.transform.localPosition = new Vector3(600f, 0f, 0f);
+				Fields(screen, signIn.transform, -150f, "inputUsername_Student");
+				Fields(screen, signIn.transform, -270f, "inputPassword_Student");
+				TappedButton(signIn, "LoginButton", new Vector3(0f, -400f, 0f), screen, nameof(ProfileLogin.submitLoginStudent));
+				Warnings(screen);
 				// The language panel's back button follows its anchor.
 				GameObject back = (GameObject)FindField(typeof(ProfileLogin), "BtnLanguageBack").GetValue(screen);
 				AnchorFollower follower = back.GetComponent<AnchorFollower>() ?? back.AddComponent<AnchorFollower>();
 				follower.anchor = follower.anchor ?? Child("LanguageBackAnchor", screen.transform);
 			})
-			// Four slots of its own: the three profiles and the selected one, each telling its manager its number.
+			// Four slots of its own: the three profiles and the selected one, each telling its manager its number; the three in
+			// a row across the upper half, each drawn at a tile's size and tapped to tell it, the select button below them
+			// tapped to SelectProfile.
 			&& AddScene(typeof(SappLogin), component =>
 			{
 				SappLogin sapp = (SappLogin)component;
@@ -80,7 +115,13 @@ namespace Galrevia.Player
 					profile.profiledetails.avatar = new ParentProfileResponse_Data_Profile_Avatar();
 					profile.profilenum = slot == "selectedprofile" ? 0 : slot[7] - '0';
 					FindField(typeof(SappLogin), slot).SetValue(sapp, profile);
+					if (profile.profilenum > 0)
+					{
+						TappedAt(profile.gameObject, new Vector3(-1200f + 600f * profile.profilenum, 200f, 0f), profile, nameof(SappProfile.TellManagerWhichProfileClicked));
+						DrawnTappable(profile.gameObject, 400, 300);
+					}
 				}
+				TappedButton(sapp.gameObject, "SelectButton", new Vector3(0f, -200f, 0f), sapp, nameof(SappLogin.SelectProfile));
 				// The terms and marketing ticks start unticked.
 				sapp.Tick1.SetActive(false);
 				sapp.Tick2.SetActive(false);
@@ -163,11 +204,13 @@ namespace Galrevia.Player
 				((ThanksForSginingUp)component).topicIcons.transform.SetParent(null, false);
 				Child("Label_Thanks", component.transform).gameObject.SetActive(false);
 			})
-			// The parent portal of the login scene (the object tagged GameController that the student cards find): the
-			// student card prefab (cloned into the list, where the add-profile button joins the cards), the create-profile
-			// pages sliding in.
+			// The parent portal (the object tagged GameController that the student cards find): the student card prefab (cloned
+			// into the list, where the add-profile button joins the cards), the create-profile pages sliding in. The one the
+			// login scene holds for its cards (made tagged at the scene's top) stands under the UI root, its parts hidden: no
+			// code of the login shows them.
 			&& AddScene(typeof(NewParentPortalManager), component =>
 			{
+				bool ofLogin = component.gameObject.CompareTag("GameController");
 				component.gameObject.tag = "GameController";
 				Prefab(component, "StudentCardPrefab").gameObject.AddComponent<UI2DSprite>();
 				// The quick create form's pickers show their prompts until picked.
@@ -178,6 +221,11 @@ namespace Galrevia.Player
 				CreateProfilePages(component);
 				// Also where a card's scene finds it by its tag: it holds what its code looks up.
 				Furnish(component, false);
+				if (!ofLogin)
+					return;
+				component.transform.SetParent(UnityEngine.Object.FindObjectOfType<UIRoot>().transform, false);
+				foreach (Transform part in component.transform)
+					part.gameObject.SetActive(false);
 			})
 			&& AddScene(typeof(ParentPortalManager), portal =>
 			{
@@ -240,6 +288,13 @@ namespace Galrevia.Player
 				recorder.gameObject.AddComponent<UI2SFX>();
 				recorder.gameObject.AddComponent<UserMapAPI_SM2>();
 			}, new object[0]).gameObject;
+		}
+
+		/// <summary>The student sign-in's warnings, shown when its code finds a field empty.</summary>
+		static void Warnings(Component login)
+		{
+			foreach (string warning in new[] { "lblWarningUserName_Student", "lblWarningPassword_Student" })
+				Get<UILabel>(login, warning).gameObject.SetActive(false);
 		}
 
 		/// <summary>The screen's sign-up pages, in their order.</summary>
@@ -378,7 +433,7 @@ namespace Galrevia.Player
 		/// <summary>A part a user taps, drawn at the size given, its collider that size (as NGUI fits a widget's).</summary>
 		static void DrawnTappable(GameObject part, int width, int height)
 		{
-			if (part.GetComponent<Collider>() == null)
+			if (part.GetComponent<Collider>() == null && part.GetComponent<Collider2D>() == null)
 				part.AddComponent<BoxCollider>();
 			UIWidget drawn = part.GetComponent<UIWidget>() ?? part.AddComponent<UISprite>();
 			drawn.autoResizeBoxCollider = true;

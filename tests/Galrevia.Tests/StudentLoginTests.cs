@@ -24,29 +24,43 @@ namespace Galrevia.Tests
 			return Scene.Get<UILabel>(owner, label).text;
 		}
 
+		static void Type(Component screen, string field, string text)
+		{
+			AppScreen.Type(Scene.Get<UIInput>(screen, field), text);
+		}
+
+		/// <summary>Types the name and password where their fields are drawn and taps Login.</summary>
 		static void SignIn(LoginManagerStudent login, string username, string password)
 		{
-			Scene.Get<UIInput>(login, "inputUsername_Student").value = username;
-			login.selectingPassword();
-			Scene.Get<UIInput>(login, "inputPassword_Student").value = password;
-			login.submitLoginStudent();
+			Type(login, "inputUsername_Student", username);
+			Type(login, "inputPassword_Student", password);
+			AppScreen.Tap(login.transform.Find("LoginButton").gameObject);
 			EngineLoop.Run(1f);
 		}
 
-		/// <summary>Makes a student with the class code CLS042, page by page, the way the sign-up panel takes it.</summary>
+		/// <summary>Taps the submit button of the sign-up page where it is drawn, then waits for NGUI to centre the next.</summary>
+		static void Submit(LoginManagerStudent login, int page)
+		{
+			AppScreen.Tap(login.pages[page].transform.Find("SubmitButton").gameObject);
+			EngineLoop.Run(1f);
+		}
+
+		/// <summary>Makes a student with the class code CLS042, page by page as the sign-up panel shows them, each page's fields
+		/// typed or picked where drawn.</summary>
 		static void CreateStudent(LoginManagerStudent login, string firstName, string initial)
 		{
-			Scene.Get<UIInput>(login, "inputParentEmail").value = "CLS042";
-			login.submitParentEmail();
-			Scene.Get<UIInput>(login, "inputFirstName").value = firstName;
-			Scene.Get<UIInput>(login, "inputLastInitial").value = initial;
-			login.submitFirstLastName();
-			Scene.Get<UIPopupList>(login, "popupListAge").value = "8";
-			Scene.Get<UIPopupList>(login, "popupListGrade").value = "3";
-			login.submitAgeGrade();
+			Type(login, "inputParentEmail", "CLS042");
+			Submit(login, 0);
+			Type(login, "inputFirstName", firstName);
+			Type(login, "inputLastInitial", initial);
+			Submit(login, 1);
+			AppScreen.Pick(Scene.Get<UIPopupList>(login, "popupListAge"), "8");
+			AppScreen.Pick(Scene.Get<UIPopupList>(login, "popupListGrade"), "3");
+			Submit(login, 2);
+			// The country drop-down shows the country picked on its label.
+			AppScreen.Tap(Scene.Get<UIPopupList>(login, "dropDownCountry").gameObject);
 			Scene.Get<UILabel>(login, "lblDropDownCountry").text = "Malaysia";
-			login.submitCountry();
-			EngineLoop.Run(1f);
+			Submit(login, 3);
 		}
 
 		[Fact]
@@ -56,19 +70,27 @@ namespace Galrevia.Tests
 			{
 				Scene.Fresh();
 				LoginManagerStudent login = OpenStudentLogin();
+				PanelGeneralMessageScript message = Scene.Get<PanelGeneralMessageScript>(login, "panelGeneralMessage");
+				// A class code sent empty is refused on its page.
+				Submit(login, 0);
+				Assert.Equal("That's not right. Make sure you've spelled it correctly!", Shown(message, "lblMessage"));
 				CreateStudent(login, "Esmé", "B");
 
 				Student student = Assert.Single(server.Store.Students);
 				Assert.Equal(new[] { "Esmé", "B", "3", "CLS042" }, new[] { student.FirstName, student.Initial, student.Grade, student.ClassCode });
 				// A game code a request header can carry.
 				Assert.Equal("esme" + student.Id, student.GameCode);
-				PanelGeneralMessageScript message = Scene.Get<PanelGeneralMessageScript>(login, "panelGeneralMessage");
 				Assert.Equal("Player Profile Created!", Shown(message, "lblTitle"));
 				SingleStudentCardScript card = Scene.Get<SingleStudentCardScript>(login, "createdSingleStudentCard");
 				Assert.Equal(student.GameCode, Shown(card, "lblUserName"));
 				Assert.Equal(student.Password, Shown(card, "lblPassword"));
 
+				// Choosing the password field before the name is typed warns for the name; with the name, for the password left empty.
+				Type(login, "inputPassword_Student", "");
+				Assert.True(Scene.Get<UILabel>(login, "lblWarningUserName_Student").gameObject.activeSelf);
+				Assert.False(Scene.Get<UILabel>(login, "lblWarningPassword_Student").gameObject.activeSelf);
 				SignIn(login, student.GameCode, "");
+				Assert.False(Scene.Get<UILabel>(login, "lblWarningUserName_Student").gameObject.activeSelf);
 				Assert.True(Scene.Get<UILabel>(login, "lblWarningPassword_Student").gameObject.activeSelf);
 				SignIn(login, student.GameCode, student.Password + "1");
 				Assert.Equal("We can't find that username or password in our records. Make sure you've put it in correctly!", Shown(message, "lblMessage"));
@@ -109,14 +131,13 @@ namespace Galrevia.Tests
 			return Scene.Get<GameObject>(screen, "ProfileScrollView").GetComponentsInChildren<Profile>();
 		}
 
-		/// <summary>Taps a profile tile (its button opens the login panel, the scene's second handler fills it) and plays with the password given.</summary>
+		/// <summary>Taps a profile tile (its button fills and opens the login panel), types the password given there and taps Login.</summary>
 		static void PlayProfile(ProfileLogin screen, Profile tile, string password)
 		{
 			AppScreen.Tap(tile.GetComponent<UIButton>());
-			tile.OpenProfile();
 			if (password != null)
-				screen.ProfileLoginInputPassword.value = password;
-			screen.LoginProfile();
+				AppScreen.Type(screen.ProfileLoginInputPassword, password);
+			AppScreen.Tap(screen.panelProfileLogin.transform.Find("LoginButton").gameObject);
 			EngineLoop.Run(1f);
 		}
 
@@ -145,6 +166,9 @@ namespace Galrevia.Tests
 				System.IO.File.Delete(savedProfiles);
 			LoginManagerStudent login = OpenStudentLogin();
 			CreateStudent(login, "Ana", "B");
+			// The sign-up pages start again at the next launch.
+			EngineLoop.Reset();
+			login = OpenStudentLogin();
 			CreateStudent(login, "Ben", "C");
 			Student ana = server.Store.Students[0], ben = server.Store.Students[1];
 			SignIn(login, ben.GameCode, ben.Password);
@@ -155,12 +179,15 @@ namespace Galrevia.Tests
 			UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
 			ProfileLogin screen = OpenProfileLogin();
 			Assert.Equal(new[] { ben.GameCode }, Tiles(screen).Select(t => Shown(t, "Usernamelbl")));
-			Scene.Get<UIInput>(screen, "inputUsername_Student").value = ana.GameCode;
-			screen.submitLoginStudent();
+			AppScreen.Tap(Scene.Get<GameObject>(screen, "AddPlayerbtn"));
+			Assert.False(Scene.Get<UILabel>(screen, "lblWarningPassword_Student").gameObject.activeSelf);
+			GameObject signIn = Scene.Get<GameObject>(screen, "panelStudentLogin").transform.Find("LoginButton").gameObject;
+			Type(screen, "inputUsername_Student", ana.GameCode);
+			AppScreen.Tap(signIn);
 			Assert.True(Scene.Get<UILabel>(screen, "lblWarningPassword_Student").gameObject.activeSelf);
 			Assert.Equal(0, ana.SignIns);
-			Scene.Get<UIInput>(screen, "inputPassword_Student").value = ana.Password;
-			screen.submitLoginStudent();
+			Type(screen, "inputPassword_Student", ana.Password);
+			AppScreen.Tap(signIn);
 			EngineLoop.Run(1f);
 			Assert.Equal(1, ana.SignIns);
 			Assert.Equal(new[] { ben.GameCode, ana.GameCode }, Tiles(screen).Select(t => Shown(t, "Usernamelbl")));
@@ -204,8 +231,8 @@ namespace Galrevia.Tests
 			AddPlayer(sapp, "Leo");
 			Assert.Equal(new[] { "Mia", "Leo", "" }, new[] { sapp.profile1, sapp.profile2, sapp.profile3 }.Select(p => p.LblName.text));
 			Assert.Equal(new[] { "Mia", "Leo" }, server.Store.Students.Where(x => x.ParentId == nora.Id).Select(x => x.FirstName));
-			sapp.profile2.TellManagerWhichProfileClicked();
-			sapp.SelectProfile();
+			AppScreen.Tap(sapp.profile2.gameObject);
+			AppScreen.Tap(sapp.transform.Find("SelectButton").gameObject);
 			Assert.Equal("Leo", sapp.selectedprofile.LblName.text);
 			sapp.http_ProfileCheckIn();
 			EngineLoop.Run(1f);
