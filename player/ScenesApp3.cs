@@ -113,12 +113,19 @@ namespace Galrevia.Player
 			// The feedback form stays shown where its screen holds it (its page opens with its tween): no window of its
 			// own that its toggle would close.
 			&& LeaveOut(typeof(FeedbackForm), typeof(IndividualWindow))
-			// Its cancel and send buttons are drawn on its page, shown with it.
+			// Its cancel and send buttons are drawn on its page, shown with it, the send button at its foot right of its middle
+			// (its code stands it inside its point, 600 right of it), tapped to SubmitForm; its subject and message fields in a
+			// row above its middle (Fields); the button that opens it in its container at the screen's upper right, tapped to
+			// ToggleWindow.
 			&& AddScene(typeof(FeedbackForm), component =>
 			{
 				FeedbackForm form = (FeedbackForm)component;
 				foreach (UIButton button in new[] { form.leftButton, form.rightButton })
 					button.transform.SetParent(form.feedbackPageObject.transform, false);
+				form.rightButtonPoint.localPosition = new Vector3(600f, 0f, 0f);
+				TappedAt(form.rightButton.gameObject, new Vector3(0f, -350f, 0f), form, nameof(FeedbackForm.SubmitForm));
+				Fields(form, form.feedbackPageObject.transform, 150f, nameof(FeedbackForm.inputHeader), nameof(FeedbackForm.inputBody));
+				TappedButton(form.Container, "FeedbackButton", new Vector3(800f, 450f, 0f), form, nameof(FeedbackForm.ToggleWindow));
 			})
 			// The planet menu the rating card hides while it is shown.
 			&& AddScene(typeof(RatingPageScript), page => ((RatingPageScript)page).ObjectDisables = new[] { Child("PlanetMenu", null).gameObject })

@@ -17,17 +17,18 @@ namespace Galrevia.Tests
 				Scene.Fresh();
 				SignedIn.Student(server, "Fay", "2");
 				FeedbackForm form = (FeedbackForm)SceneBuilder.OpenScreen(typeof(FeedbackForm));
+				GameObject open = form.Container.transform.Find("FeedbackButton").gameObject;
 				EngineLoop.Run(0.5f);
-				form.ToggleWindow();
+				AppScreen.Tap(open);
 				EngineLoop.Run(0.5f);
 
-				form.inputHeader.value = "Stuck on planet 7";
-				form.SubmitForm();
+				AppScreen.Type(form.inputHeader, "Stuck on planet 7");
+				AppScreen.Tap(form.rightButton);
 				Assert.Equal("Please fill the message of this form.", form.labelNotificationBody.text);
 				Assert.Empty(server.Store.Feedback);
 
-				form.inputBody.value = "The rocket would not take off.";
-				form.SubmitForm();
+				AppScreen.Type(form.inputBody, "The rocket would not take off.");
+				AppScreen.Tap(form.rightButton);
 				EngineLoop.Run(2f);
 				Assert.Equal("Success", form.labelNotificationHeader.text);
 				Galrevia.GameServer.Record feedback = Assert.Single(server.Store.Feedback);
@@ -37,9 +38,11 @@ namespace Galrevia.Tests
 				Assert.Equal("", form.inputBody.value);
 				Assert.False(form.feedbackPageObject.activeSelf);
 
-				form.inputHeader.value = "Again";
-				form.inputBody.value = "Once more.";
-				form.SubmitForm();
+				AppScreen.Tap(open);
+				EngineLoop.Run(0.5f);
+				AppScreen.Type(form.inputHeader, "Again");
+				AppScreen.Type(form.inputBody, "Once more.");
+				AppScreen.Tap(form.rightButton);
 				Assert.Equal("You must wait for 60 seconds before you can submit another form.", form.labelNotificationBody.text);
 				Assert.Single(server.Store.Feedback);
 			}
