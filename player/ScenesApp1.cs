@@ -12,15 +12,24 @@ namespace Galrevia.Player
 	public static partial class SceneBuilder
 	{
 		static readonly bool ScenesApp1 =
-			// The student/parent switch turns its pivot half round.
-			AddScene(typeof(LoginManagerGeneral), login =>
+			// The student/parent switch turns its pivot half round; its two buttons stand apart at the screen's foot (its code
+			// slides them 500 further apart), the Chinese language button at the upper right and the developer console's
+			// trigger at the upper left, each drawn at a button's size and tapped to its handler.
+			AddScene(typeof(LoginManagerGeneral), component =>
 			{
-				TweenRotation turn = ((GameObject)FindField(typeof(LoginManagerGeneral), "pivot").GetValue(login)).AddComponent<TweenRotation>();
+				LoginManagerGeneral login = (LoginManagerGeneral)component;
+				TweenRotation turn = Get<GameObject>(login, "pivot").AddComponent<TweenRotation>();
 				turn.to = new Vector3(0f, 180f, 0f);
 				turn.enabled = false;
 				// The debug panel shows once the developer console's password is right.
-				((LoginManagerGeneral)login).DebugPanel.SetActive(false);
+				login.DebugPanel.SetActive(false);
+				TappedAt(Get<GameObject>(login, "btnSwitchToStudent"), new Vector3(-250f, -470f, 0f), login, nameof(LoginManagerGeneral.switchToStudent));
+				TappedAt(Get<GameObject>(login, "btnSwtichToParent"), new Vector3(250f, -470f, 0f), login, nameof(LoginManagerGeneral.switchToParent));
+				TappedButton(login.gameObject, "ChineseButton", new Vector3(800f, 470f, 0f), login, nameof(LoginManagerGeneral.ClickToSelectLanguageOfChinese));
+				TappedButton(login.gameObject, "DeveloperConsoleTrigger", new Vector3(-800f, 470f, 0f), login, nameof(LoginManagerGeneral.clickedTriggerDeveloperConsole));
 			})
+			// The pop-up box's close button below its middle on its base (which scales in), tapped to Close.
+			&& AddScene(typeof(PopUpMessageBox), box => TappedButton(Get<GameObject>(box, "panelBase"), "CloseButton", new Vector3(0f, -300f, 0f), (MonoBehaviour)box, nameof(PopUpMessageBox.Close)))
 			// The message panel, hidden until shown, with an icon per category (in the order of Category).
 			&& AddScene(typeof(PanelGeneralMessageScript), panel =>
 			{
@@ -30,8 +39,26 @@ namespace Galrevia.Player
 				FindField(typeof(PanelGeneralMessageScript), "iconTypes").SetValue(panel, icons.ToArray());
 				panel.gameObject.SetActive(false);
 			})
-			// The sign-up pages, one a step.
-			&& AddScene(typeof(LoginManagerStudent), login => Pages(login, "ParentEmail", "Name", "AgeGrade", "Country"))
+			// The sign-in's name and password fields in a row across the top, its Login button below them, tapped to
+			// submitLoginStudent; choosing the password field calls selectingPassword (its event trigger's onSelect). Below
+			// them the sign-up pages, one a step, in a row (Row) centred there, each with its fields: the class code, the first
+			// name and initial, the age and grade pickers, the country's drop-down (its label on it).
+			&& AddScene(typeof(LoginManagerStudent), component =>
+			{
+				LoginManagerStudent login = (LoginManagerStudent)component;
+				Fields(login, login.transform, 400f, "inputUsername_Student", "inputPassword_Student");
+				TappedButton(login.gameObject, "LoginButton", new Vector3(0f, 250f, 0f), login, nameof(LoginManagerStudent.submitLoginStudent));
+				UIEventTrigger chosen = Get<UIInput>(login, "inputPassword_Student").gameObject.AddComponent<UIEventTrigger>();
+				chosen.onSelect.Add(new EventDelegate(login, nameof(LoginManagerStudent.selectingPassword)));
+				Warnings(login);
+				Pages(login, "ParentEmail", "Name", "AgeGrade", "Country");
+				Transform signUp = Child("SignUp", login.transform);
+				signUp.localPosition = new Vector3(0f, 80f, 0f);
+				Row(login, signUp, nameof(LoginManagerStudent.submitParentEmail), nameof(LoginManagerStudent.submitFirstLastName), nameof(LoginManagerStudent.submitAgeGrade),
+					nameof(LoginManagerStudent.submitCountry));
+				Get<UILabel>(login, "lblDropDownCountry").transform.SetParent(Get<Component>(login, "dropDownCountry").transform, false);
+				OnPages(login, new[] { "inputParentEmail" }, new[] { "inputFirstName", "inputLastInitial" }, new[] { "popupListAge", "popupListGrade" }, new[] { "dropDownCountry" });
+			})
 			// The quick forms' sign-up and sign-in buttons (their code wires their taps) stand apart at the lower left and
 			// right, each drawn at a button's size, its collider that size; the quick demo's button that opens its sign-in form
 			// stands in the screen's upper left, drawn at a button's size and tapped to OpenSignInPanel.
@@ -50,17 +77,34 @@ namespace Galrevia.Player
 				ProfileLogin screen = (ProfileLogin)component;
 				Pages(screen, "ParentEmail", "Name", "AgeGrade", "Country");
 				// The profile tiles are cloned into the scroll view from the tile prefab, a button drawn at a tile's size (the code
-				// stands them 400 apart), its collider that size.
+				// stands them 400 apart), its collider that size, tapped to the tile's OpenProfile (its code adds its own handler).
+				// The tile's login panel, right of them, holds its password field above its Login button, tapped to LoginProfile.
 				Need((GameObject)FindField(typeof(ProfileLogin), "ProfileScrollView").GetValue(screen), typeof(UIScrollView));
 				GameObject tile = Prefab(screen, "ProfilePrefab").gameObject;
-				Add(tile, typeof(UIButton));
+				Tapped(tile, tile.GetComponent<Profile>(), nameof(Profile.OpenProfile));
 				DrawnTappable(tile, 600, 300);
+				screen.panelProfileLogin.transform.localPosition = new Vector3(600f, 0f, 0f);
+				Fields(screen, screen.panelProfileLogin.transform, 200f, nameof(ProfileLogin.ProfileLoginInputPassword));
+				TappedButton(screen.panelProfileLogin, "LoginButton", new Vector3(0f, 50f, 0f), screen, nameof(ProfileLogin.LoginProfile));
+				// The add-player button, in the tiles' first place (the code stands it 400 below the last), shows the sign-in panel
+				// (ActiveObjectOnClick with it); the panel, below the tile's, holds the name and password fields above its Login
+				// button, tapped to submitLoginStudent.
+				GameObject signIn = Get<GameObject>(screen, "panelStudentLogin"), add = Get<GameObject>(screen, "AddPlayerbtn");
+				TappedAt(add, new Vector3(-75f, 300f, 0f), screen, nameof(ProfileLogin.ActiveObjectOnClick));
+				Parameters(add, signIn);
+				signIn.transform.localPosition = new Vector3(600f, 0f, 0f);
+				Fields(screen, signIn.transform, -150f, "inputUsername_Student");
+				Fields(screen, signIn.transform, -270f, "inputPassword_Student");
+				TappedButton(signIn, "LoginButton", new Vector3(0f, -400f, 0f), screen, nameof(ProfileLogin.submitLoginStudent));
+				Warnings(screen);
 				// The language panel's back button follows its anchor.
 				GameObject back = (GameObject)FindField(typeof(ProfileLogin), "BtnLanguageBack").GetValue(screen);
 				AnchorFollower follower = back.GetComponent<AnchorFollower>() ?? back.AddComponent<AnchorFollower>();
 				follower.anchor = follower.anchor ?? Child("LanguageBackAnchor", screen.transform);
 			})
-			// Four slots of its own: the three profiles and the selected one, each telling its manager its number.
+			// Four slots of its own: the three profiles and the selected one, each telling its manager its number; the three in
+			// a row across the upper half, each drawn at a tile's size and tapped to tell it, the select button below them
+			// tapped to SelectProfile.
 			&& AddScene(typeof(SappLogin), component =>
 			{
 				SappLogin sapp = (SappLogin)component;
@@ -71,7 +115,13 @@ namespace Galrevia.Player
 					profile.profiledetails.avatar = new ParentProfileResponse_Data_Profile_Avatar();
 					profile.profilenum = slot == "selectedprofile" ? 0 : slot[7] - '0';
 					FindField(typeof(SappLogin), slot).SetValue(sapp, profile);
+					if (profile.profilenum > 0)
+					{
+						TappedAt(profile.gameObject, new Vector3(-1200f + 600f * profile.profilenum, 200f, 0f), profile, nameof(SappProfile.TellManagerWhichProfileClicked));
+						DrawnTappable(profile.gameObject, 400, 300);
+					}
 				}
+				TappedButton(sapp.gameObject, "SelectButton", new Vector3(0f, -200f, 0f), sapp, nameof(SappLogin.SelectProfile));
 				// The terms and marketing ticks start unticked.
 				sapp.Tick1.SetActive(false);
 				sapp.Tick2.SetActive(false);
@@ -84,21 +134,26 @@ namespace Galrevia.Player
 				kids.successpanel.SetActive(false);
 			})
 			// The parent login: its sign-in and sign-up buttons (LoginButtons); the sign-up panel, shown on a click, its pages
-			// in a row (PagesInRow).
+			// in a row (PagesInRow), each with its fields: the country's drop-down (its label on it), the name, the email, the
+			// password and its confirmation.
 			&& AddScene(typeof(LoginManagerParent), login =>
 			{
 				Pages(login, "Country", "Name", "Email", "Password");
 				ForgotPassword(login);
 				LoginButtons(login, nameof(LoginManagerParent.clickedSignUp));
+				Get<UILabel>(login, "lblDropDownCountry").transform.SetParent(Get<Component>(login, "dropDownCountry").transform, false);
+				OnPages(login, new[] { "dropDownCountry" }, new[] { "inputParentName" }, new[] { "inputParentEmail" }, new[] { "inputParentPassword", "inputParentConfirmPassword" });
 				PagesInRow(login, nameof(LoginManagerParent.clickedSubmitCountry), nameof(LoginManagerParent.clickedSubmitName), nameof(LoginManagerParent.clickedSubmitEmail),
 					nameof(LoginManagerParent.clickedSubmitPassword));
 			})
-			// The parent portal's login, as the parent login's, its sign-up button tapped to ParentSignUpOnOff.
+			// The parent portal's login, as the parent login's, its sign-up button tapped to ParentSignUpOnOff; its pages' fields
+			// the name, then the email, the password and its confirmation.
 			&& AddScene(typeof(ParentManager), login =>
 			{
 				Pages(login, "Name", "Email");
 				ForgotPassword(login);
 				LoginButtons(login, nameof(ParentManager.ParentSignUpOnOff));
+				OnPages(login, new[] { "inputParentName" }, new[] { "inputParentEmail", "inputParentPassword", "inputParentConfirmPassword" });
 				PagesInRow(login, nameof(ParentManager.clickedSubmitName), nameof(ParentManager.clickedSubmitEmail));
 			})
 			// The parents' and teachers' demo walkthrough: the pupils' tiles and the PIN keypad; each step's panel shows
@@ -149,11 +204,13 @@ namespace Galrevia.Player
 				((ThanksForSginingUp)component).topicIcons.transform.SetParent(null, false);
 				Child("Label_Thanks", component.transform).gameObject.SetActive(false);
 			})
-			// The parent portal of the login scene (the object tagged GameController that the student cards find): the
-			// student card prefab (cloned into the list, where the add-profile button joins the cards), the create-profile
-			// pages sliding in.
+			// The parent portal (the object tagged GameController that the student cards find): the student card prefab (cloned
+			// into the list, where the add-profile button joins the cards), the create-profile pages sliding in. The one the
+			// login scene holds for its cards (made tagged at the scene's top) stands under the UI root, its parts hidden: no
+			// code of the login shows them.
 			&& AddScene(typeof(NewParentPortalManager), component =>
 			{
+				bool ofLogin = component.gameObject.CompareTag("GameController");
 				component.gameObject.tag = "GameController";
 				Prefab(component, "StudentCardPrefab").gameObject.AddComponent<UI2DSprite>();
 				// The quick create form's pickers show their prompts until picked.
@@ -164,6 +221,11 @@ namespace Galrevia.Player
 				CreateProfilePages(component);
 				// Also where a card's scene finds it by its tag: it holds what its code looks up.
 				Furnish(component, false);
+				if (!ofLogin)
+					return;
+				component.transform.SetParent(UnityEngine.Object.FindObjectOfType<UIRoot>().transform, false);
+				foreach (Transform part in component.transform)
+					part.gameObject.SetActive(false);
 			})
 			&& AddScene(typeof(ParentPortalManager), portal =>
 			{
@@ -183,12 +245,13 @@ namespace Galrevia.Player
 				};
 			})
 			// A confirmation dialog of its own (a game's tutorial dialog is the game's scene's) speaks its question over the
-			// scene's music.
+			// scene's music; its yes and no buttons stand apart below its middle, tapped to ClickYes and ClickNo (PromptButtons).
 			&& AddScene(typeof(ConfirmationDialogBox), dialog =>
 			{
 				if (dialog.transform.parent != null)
 					return;
 				((ConfirmationDialogBox)dialog).speechAudioClips = new[] { AudioClip.Create("speech", 441000, 1, 44100, false) };
+				PromptButtons((MonoBehaviour)dialog, dialog.gameObject, nameof(ConfirmationDialogBox.ClickYes), nameof(ConfirmationDialogBox.ClickNo));
 				if (UnityEngine.Object.FindObjectOfType<SoundManager_ZapZapMath>() == null)
 					Create(typeof(SoundManager_ZapZapMath));
 			})
@@ -227,6 +290,13 @@ namespace Galrevia.Player
 			}, new object[0]).gameObject;
 		}
 
+		/// <summary>The student sign-in's warnings, shown when its code finds a field empty.</summary>
+		static void Warnings(Component login)
+		{
+			foreach (string warning in new[] { "lblWarningUserName_Student", "lblWarningPassword_Student" })
+				Get<UILabel>(login, warning).gameObject.SetActive(false);
+		}
+
 		/// <summary>The screen's sign-up pages, in their order.</summary>
 		static void Pages(Component screen, params string[] names)
 		{
@@ -236,26 +306,36 @@ namespace Galrevia.Player
 			FindField(screen.GetType(), "pages").SetValue(screen, pages.ToArray());
 		}
 
-		/// <summary>The login panel's sign-in and sign-up buttons, apart below its middle, drawn at a button's size and tapped
-		/// to submitLoginParent and the sign-up handler given.</summary>
+		/// <summary>The login panel's email and password fields in a row above its middle (Fields), its sign-in and sign-up
+		/// buttons apart below it, drawn at a button's size and tapped to submitLoginParent and the sign-up handler given.</summary>
 		static void LoginButtons(Component login, string signUp)
 		{
 			Transform panel = ((GameObject)FindField(login.GetType(), "panelParentLogin").GetValue(login)).transform;
+			Fields(login, panel, 250f, "inputUsername_Parent", "inputPassword_Parent");
 			TappedAt(Child("SignInButton", panel).gameObject, new Vector3(-400f, -200f, 0f), (MonoBehaviour)login, "submitLoginParent");
 			TappedAt(Child("SignUpButton", panel).gameObject, new Vector3(400f, -200f, 0f), (MonoBehaviour)login, signUp);
 		}
 
-		/// <summary>
-		/// The sign-up panel (panelSignUpForParent, hidden until shown) holds the screen's sign-up pages in a row 1920 apart,
-		/// in the grid its code centres (gridAsCenter) in a scroll view that NGUI springs to the page centred, so each page
-		/// shows on the screen in turn; each page's submit button, below its middle, is tapped to the screen's handler given,
-		/// in the pages' order.
-		/// </summary>
+		/// <summary>The sign-up panel (panelSignUpForParent, hidden until shown) holds the screen's sign-up pages in a row (Row).</summary>
 		static void PagesInRow(Component screen, params string[] submits)
 		{
 			GameObject panel = (GameObject)FindField(screen.GetType(), "panelSignUpForParent").GetValue(screen);
-			GameObject view = Child("ScrollView", panel.transform).gameObject;
-			view.AddComponent<UIPanel>();
+			Row(screen, panel.transform, submits);
+			panel.SetActive(false);
+		}
+
+		/// <summary>
+		/// The holder holds the screen's sign-up pages in a row 1920 apart, in the grid its code centres (gridAsCenter) in a
+		/// scroll view clipped to the screen's size, that NGUI springs to the page centred at the holder's middle (its clip
+		/// region's centre stays there as it moves), so each page shows on the screen in turn; each page's submit button,
+		/// below its middle, is tapped to the screen's handler given, in the pages' order.
+		/// </summary>
+		static void Row(Component screen, Transform holder, params string[] submits)
+		{
+			GameObject view = Child("ScrollView", holder).gameObject;
+			UIPanel clipped = view.AddComponent<UIPanel>();
+			clipped.clipping = UIDrawCall.Clipping.SoftClip;
+			clipped.baseClipRegion = new Vector4(0f, 0f, 1920f, 1080f);
 			view.AddComponent<UIScrollView>();
 			Transform grid = ((UICenterOnChild)FindField(screen.GetType(), "gridAsCenter").GetValue(screen)).transform;
 			grid.SetParent(view.transform, false);
@@ -266,14 +346,35 @@ namespace Galrevia.Player
 				pages[i].transform.localPosition = new Vector3(1920f * i, 0f, 0f);
 				TappedAt(Child("SubmitButton", pages[i].transform).gameObject, new Vector3(0f, -400f, 0f), (MonoBehaviour)screen, submits[i]);
 			}
-			panel.SetActive(false);
+		}
+
+		/// <summary>Each sign-up page's fields (Fields, across its middle), the pages in their order.</summary>
+		static void OnPages(Component screen, params string[][] fields)
+		{
+			GameObject[] pages = (GameObject[])FindField(screen.GetType(), "pages").GetValue(screen);
+			for (int i = 0; i < fields.Length; i++)
+				Fields(screen, pages[i].transform, 0f, fields[i]);
+		}
+
+		/// <summary>The screen's fields a user types in or picks from (inputs, pickers), in a row across the holder at the
+		/// height given, 620 apart, each drawn at a field's size, its collider that size.</summary>
+		static void Fields(Component screen, Transform holder, float y, params string[] fields)
+		{
+			for (int i = 0; i < fields.Length; i++)
+			{
+				Component field = Get<Component>(screen, fields[i]);
+				field.transform.SetParent(holder, false);
+				field.transform.localPosition = new Vector3(620f * (i - (fields.Length - 1) / 2f), y, 0f);
+				DrawnTappable(field.gameObject, 560, 100);
+			}
 		}
 
 		/// <summary>
 		/// The portal's create-profile pages: the first (names) at the middle slides off to the left as the second (age and
-		/// grade) slides in from the right; the first's next button and the second's create button (btnCreateProfile) below
-		/// their middle, tapped to checkIsInputEmpty and clickCreateProfile; the created profile's message holds its OK button
-		/// above them, tapped to clickedCreatedNewStudent. Each drawn at a button's size.
+		/// grade) slides in from the right; the first's name and initial fields and the second's age and grade pickers in a row
+		/// above their middle (Fields), their next button and create button (btnCreateProfile) below it, tapped to
+		/// checkIsInputEmpty and clickCreateProfile; the created profile's message holds its OK button above them, tapped to
+		/// clickedCreatedNewStudent. Each drawn at a button's size.
 		/// </summary>
 		static void CreateProfilePages(Component portal)
 		{
@@ -282,6 +383,8 @@ namespace Galrevia.Player
 			TweenPosition ageGrade = (TweenPosition)FindField(portal.GetType(), "panelCreateProfilePage2").GetValue(portal);
 			(names.from, names.to, ageGrade.from, ageGrade.to) = (Vector3.zero, new Vector3(-1920f, 0f, 0f), new Vector3(1920f, 0f, 0f), Vector3.zero);
 			ageGrade.transform.localPosition = ageGrade.from;
+			Fields(portal, names.transform, 120f, "inputStudentName", "inputStudentInitial");
+			Fields(portal, ageGrade.transform, 120f, "popupListAge", "popupListGrade");
 			TappedAt(Child("NextButton", names.transform).gameObject, new Vector3(0f, -280f, 0f), screen, "checkIsInputEmpty");
 			GameObject create = (GameObject)FindField(portal.GetType(), "btnCreateProfile").GetValue(portal);
 			create.transform.SetParent(ageGrade.transform, false);
@@ -290,11 +393,15 @@ namespace Galrevia.Player
 			TappedAt(Child("OkButton", created.transform).gameObject, new Vector3(0f, -120f, 0f), screen, "clickedCreatedNewStudent");
 		}
 
-		/// <summary>The pages whose UITweener the screen plays: they slide.</summary>
+		/// <summary>The pages whose UITweener the screen plays: they slide when it plays them.</summary>
 		static void Slides(Component screen, params string[] pages)
 		{
 			foreach (string page in pages)
-				FindField(screen.GetType(), page).SetValue(screen, Child(page, screen.transform).gameObject.AddComponent<TweenPosition>());
+			{
+				TweenPosition slide = Child(page, screen.transform).gameObject.AddComponent<TweenPosition>();
+				slide.enabled = false;
+				FindField(screen.GetType(), page).SetValue(screen, slide);
+			}
 		}
 
 		/// <summary>The forgot-password panel, shown on a click: its email field sits in a box that shakes when sent empty.</summary>
@@ -326,7 +433,7 @@ namespace Galrevia.Player
 		/// <summary>A part a user taps, drawn at the size given, its collider that size (as NGUI fits a widget's).</summary>
 		static void DrawnTappable(GameObject part, int width, int height)
 		{
-			if (part.GetComponent<Collider>() == null)
+			if (part.GetComponent<Collider>() == null && part.GetComponent<Collider2D>() == null)
 				part.AddComponent<BoxCollider>();
 			UIWidget drawn = part.GetComponent<UIWidget>() ?? part.AddComponent<UISprite>();
 			drawn.autoResizeBoxCollider = true;

@@ -9,11 +9,33 @@ namespace Galrevia.Tests.Support
 		/// there picks what it meets); the tap must meet the button.</summary>
 		public static void Tap(UIButton button)
 		{
-			Vector3 at = UICamera.mainCamera.WorldToScreenPoint(button.transform.position) + (Vector3)GameScene.OffCentre;
-			Xunit.Assert.True(at.x >= 0f && at.y >= 0f && at.x <= Screen.width && at.y <= Screen.height, button.name + " is drawn at " + at);
-			GameScene.Tap(button.gameObject, off: GameScene.OffCentre);
+			Tap(button.gameObject);
+		}
+
+		/// <summary>Taps the part (a button, a field, a picker) as Tap(UIButton) does; the tap must meet it.</summary>
+		public static void Tap(GameObject part)
+		{
+			Vector3 at = UICamera.mainCamera.WorldToScreenPoint(part.transform.position) + (Vector3)GameScene.OffCentre;
+			Xunit.Assert.True(at.x >= 0f && at.y >= 0f && at.x <= Screen.width && at.y <= Screen.height, part.name + " is drawn at " + at);
+			GameScene.Tap(part, off: GameScene.OffCentre);
 			GameObject met = UICamera.hoveredObject;
-			Xunit.Assert.True(met == button.gameObject, "The tap on " + button.name + " met " + (met != null ? met.name : "nothing"));
+			Xunit.Assert.True(met == part, "The tap on " + part.name + " met " + (met != null ? met.name : "nothing"));
+		}
+
+		/// <summary>Types the text into the field as a user does: a tap where it is drawn (Tap) selects it, as NGUI selects what
+		/// it presses, then the text typed is its value.</summary>
+		public static void Type(UIInput field, string text)
+		{
+			Tap(field.gameObject);
+			UICamera.selectedObject = field.gameObject;
+			field.value = text;
+		}
+
+		/// <summary>Picks the value from the drop-down as a user does: a tap where it is drawn (Tap) opens it, the value is chosen.</summary>
+		public static void Pick(UIPopupList list, string value)
+		{
+			Tap(list.gameObject);
+			list.value = value;
 		}
 
 		public static string Title(PanelGeneralMessageScript panel)
