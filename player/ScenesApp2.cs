@@ -109,7 +109,11 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(SystemMenuV4), menu => SystemMenu((SystemMenuV4)menu))
 			&& AddScene(typeof(UserInformationWindow), window => PlanetWindow((UserInformationWindow)window))
-			// The planet display's art, work-in-progress marks, and the stars and circles of the five difficulties.
+			// The planet display's art, work-in-progress marks, and the stars and circles of the five difficulties. The planet's
+			// window stands low on the screen (the play button the code keeps 405 above it comes below the planets); its circles
+			// in a row under the play button, 125 apart (the avatar's step between them), each drawn 120 square and tapped to its
+			// difficultyChange. The area over the planets, drawn 1200 by 300 on its collider, is dragged across to turn the ring
+			// (its press and release told to the display) and tapped to PlanetTouch, the planet at the front.
 			&& AddScene(typeof(PlanetDisplayAndSelect), display =>
 			{
 				PlanetDisplayAndSelect planets = (PlanetDisplayAndSelect)display;
@@ -118,8 +122,23 @@ namespace Galrevia.Player
 				planets.spriteWIP = new[] { Child("WIP0", planets.transform).gameObject, Child("WIP1", planets.transform).gameObject };
 				planets.spriteStarSelectBack = new UI2DSprite[5];
 				planets.spriteStarSelectBackBtm = new UI2DSprite[5];
-				planets.spriteCircleDifficulty = Enumerable.Range(0, 5).Select(i => Child("Difficulty" + i, planets.transform).gameObject.AddComponent<UI2DSprite>()).ToArray();
+				planets.windowPlanetMain.transform.localPosition = new Vector3(0f, -700f, 0f);
+				Transform circles = Child("Difficulties", planets.windowPlanetMain.transform);
+				circles.localPosition = new Vector3(0f, 250f, 0f);
+				planets.spriteCircleDifficulty = Enumerable.Range(0, 5).Select(i => Child("Difficulty" + i, circles).gameObject.AddComponent<UI2DSprite>()).ToArray();
+				for (int i = 0; i < 5; i++)
+				{
+					TappedAt(planets.spriteCircleDifficulty[i].gameObject, new Vector3(-250f + 125f * i, 0f, 0f), planets, "difficultyChange" + (i + 1));
+					planets.spriteCircleDifficulty[i].SetDimensions(120, 120);
+				}
 				planets.planetPrefab.sRenderer = planets.planetPrefab.gameObject.AddComponent<SpriteRenderer>();
+				GameObject area = planets.objectDraggableArea;
+				TappedAt(area, new Vector3(0f, 30f, 0f), planets, nameof(PlanetDisplayAndSelect.PlanetTouch));
+				area.GetComponent<UIWidget>().SetDimensions(1200, 300);
+				area.AddComponent<UIDragObject>().dragMovement = Vector3.right;
+				UIEventTrigger press = area.AddComponent<UIEventTrigger>();
+				press.onPress.Add(new EventDelegate(planets, nameof(PlanetDisplayAndSelect.onPressTrue)));
+				press.onRelease.Add(new EventDelegate(planets, nameof(PlanetDisplayAndSelect.onPressFalse)));
 			});
 
 		/// <summary>
@@ -295,13 +314,19 @@ namespace Galrevia.Player
 
 		/// <summary>
 		/// The planet selection's user window: a colour for each grade K to 6, the planet listings, and its system box
-		/// (the prefab the code makes a box a system of, in slot 1; it slides into place), with its four subsystem
-		/// buttons, sign-up gift boxes and free-play marks.
+		/// (the prefab the code makes a box a system of, in slot 1; it slides into place, the first box across the top of the
+		/// screen, the next ones 1200 apart to its right), with its four subsystem buttons (subsystems 1 to 4 of the user map),
+		/// in a row 320 apart, each drawn at a button's size, sign-up gift boxes and free-play marks; the planets' play button,
+		/// tapped to SceneTransferButtonPlay.
 		/// </summary>
 		static void PlanetWindow(UserInformationWindow window)
 		{
 			window.systemBoxGradeColor = Enumerable.Repeat(Color.white, 7).ToArray();
 			window.planetList = PlanetListings();
+			window.systemBoxSpawnPointInitial = new Vector3(0f, 320f, 0f);
+			window.systemBoxSpawnPointPerOther = new Vector3(1200f, 0f, 0f);
+			TappedAt(window.planetManager.buttonPlay.gameObject, Vector3.zero, window, nameof(UserInformationWindow.SceneTransferButtonPlay));
+			window.planetManager.buttonPlay.transform.SetParent(window.planetManager.windowPlanetMain.transform, false);
 			SubsystemSelectModifier box = (SubsystemSelectModifier)Create(typeof(SubsystemSelectModifier), "SystemBoxPrefab", window.transform, new List<Component>());
 			box.gameObject.SetActive(false);
 			box.gameObject.AddComponent<UIWidget>();
@@ -313,7 +338,10 @@ namespace Galrevia.Player
 			for (int i = 0; i < 4; i++)
 			{
 				box.subsystemButtonList[i] = Child("Subsystem" + i, box.transform).gameObject.AddComponent<SubsystemSelect>();
+				box.subsystemButtonList[i].subsystemNumber = i + 1;
+				box.subsystemButtonList[i].transform.localPosition = new Vector3(-480f + 320f * i, 0f, 0f);
 				box.subsystemButtonList[i].gameObject.AddComponent<UI2DSprite>();
+				DrawnTappable(box.subsystemButtonList[i].gameObject, 300, 120);
 				box.subsystemButtonList[i].dragScrollView = box.subsystemButtonList[i].gameObject.AddComponent<UIDragScrollView>();
 				box.signUpGiftBoxList[i] = Child("GiftBox" + i, box.transform).gameObject.AddComponent<GiftBoxClick>();
 				box.signUpGiftBoxList[i].gameObject.AddComponent<UIDragScrollView>();

@@ -615,15 +615,26 @@ namespace Galrevia.GameServer
 			return Failed("Unknown action.");
 		}
 
-		/// <summary>The planet map of the student's grade: one system a grade (system id = grade x 100), the planets that have
-		/// progress, with stars and best score from the posted results.</summary>
+		/// <summary>The planet map of the student's grade, as the planet menu reads it: each system of the grade that game planets
+		/// are bundled for (BundledPlanets), its subsystems 1-4 (the list's entry 0 holds none: the menu counts them from 1) sharing
+		/// its planets in order of id, each planet played or not, with stars and best score from the posted results.</summary>
 		object UserMap(Student s)
 		{
 			int grade = int.TryParse(s.Grade, out int g) ? g : 0;
-			var planets = s.Planets.OrderBy(x => x.Key).Select(x => new
+			var systems = BundledPlanets.Where(x => (int)x["system_id"] / 100 == grade).GroupBy(x => (string)x["system_id"]).OrderBy(x => x.Key).Select(system => new
 			{
-				planet_id = x.Key, name = "Planet " + x.Key, description = "", star = x.Value.Stars.ToString(), enable = 1, playable = 1,
-				is_premium_game = 0, result_progress = new { best_stars = x.Value.Stars, best_score = x.Value.TopScore },
+				system_id = system.Key, name = "System " + system.Key, subsystem = Enumerable.Range(0, 5).Select(n => new
+				{
+					subsystem_id = n.ToString(), subsystem_name = n.ToString(), planet = system.Where((x, i) => n == 1 + i * 4 / system.Count()).Select(x =>
+					{
+						Progress progress = s.Planets.TryGetValue((string)x["id"], out Progress played) ? played : new Progress();
+						return new
+						{
+							planet_id = (string)x["id"], name = (string)x["name"], description = (string)x["skill_name"], star = progress.Stars.ToString(), enable = 1, playable = 1,
+							is_premium_game = 0, result_progress = new { best_stars = progress.Stars, best_score = progress.TopScore },
+						};
+					}).ToArray(),
+				}).ToArray(),
 			}).ToArray();
 			return new
 			{
@@ -637,10 +648,7 @@ namespace Galrevia.GameServer
 					subscriptions = new object[0], daily_missions = DailyMissions(s),
 				},
 				percentile_for_all_games = WorldPercentiles(),
-				system_planet = new[]
-				{
-					new { system_id = (grade * 100).ToString(), name = "Grade " + s.Grade, subsystem = new[] { new { subsystem_id = "1", subsystem_name = "1", planet = planets } } },
-				},
+				system_planet = systems,
 			};
 		}
 
@@ -659,6 +667,10 @@ namespace Galrevia.GameServer
 			? Directory.GetDirectories(Path.Combine(AppContext.BaseDirectory, "Resources", "AdaptiveLearningQuestions"))
 				.Select(d => int.TryParse(Path.GetFileName(d), out int id) ? id : 0).Where(id => id >= 100).OrderBy(id => id).ToArray()
 			: new int[0];
+
+		/// <summary>The game planets as their bundled questions name them: id, system (grade x 100 + its number), name and skill.</summary>
+		static readonly JToken[] BundledPlanets = GamePlanets.Select(id => JObject.Parse(File.ReadAllText(Directory.GetFiles(Path.Combine(AppContext.BaseDirectory,
+			"Resources", "AdaptiveLearningQuestions", id.ToString()), "*.json").Min()))["data"]["planet"]).ToArray();
 
 		/// <summary>The daily missions' planets: the first two game planets.</summary>
 		static readonly string[] MissionPlanets = GamePlanets.Take(2).Select(id => id.ToString()).ToArray();

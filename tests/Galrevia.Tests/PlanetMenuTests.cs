@@ -56,26 +56,39 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
-		public void PlanetOfTheUserMapShowsItsStarsKeepsHigherDifficultiesLockedAndPlayLoadsItsGamesScene()
+		public void ANewStudentPicksASubsystemOfTheGradesSystemAndAPlanetItListsKeepsHigherDifficultiesLockedAndPlayLoadsItsScene()
 		{
 			using (Server server = ServerStandIn.Start())
 			{
 				Scene.Fresh();
-				SignedIn.Student(server, "Ana", "1", 300);
-				HubScene.PostResult("110", true, 2);
+				SignedIn.SignedUp(server, "Ana", "1");
 				UserInformationWindow window = UserInformationWindowTests.Open();
-				window.SubsystemSelected(0, 0);
+				SubsystemSelectModifier system = window.systemBoxScrollViewPanel.transform.Find("SystemBox0").GetComponent<SubsystemSelectModifier>();
+				Assert.Equal("System 101", system.labelSystemName.text);
+				GameObject first = system.subsystemButtonList[0].gameObject;
+				GameScene.Tap(first, off: GameScene.OffCentre);
+				Assert.Same(first, UICamera.hoveredObject);
 				EngineLoop.Run(3f);
+				// Its first subsystem's planets, the grade's first three, none played.
 				PlanetDisplayAndSelect planets = window.planetManager;
-				Assert.Equal(110, Assert.Single(planets.objectPlanetList).planetID);
-				Assert.Equal(new[] { "2", "3" }, new[] { planets.selectedPlanetStar, planets.currentStar.ToString() });
-				// Difficulty 4 stays locked with two stars; difficulty 1 is chosen and played.
-				planets.difficultyChange4();
-				Assert.Equal(3, planets.currentStar);
-				planets.difficultyChange1();
+				Assert.Equal(new[] { 110, 111, 119 }, planets.objectPlanetList.ConvertAll(planet => planet.planetID));
+				Assert.Equal("0", planets.selectedPlanetStar);
+
+				// A drag across the planets turns the ring to the next one, back again, and a tap picks the one in front.
+				GameScene.DragThrough(planets.objectDraggableArea, planets.objectDraggableArea, 0f, new Vector2(-300f, 0f));
+				EngineLoop.Run(2f);
+				Assert.Equal("Shape Collector", planets.labelPlanetName.text);
+				GameScene.DragThrough(planets.objectDraggableArea, planets.objectDraggableArea, 0f, new Vector2(300f, 0f));
+				EngineLoop.Run(2f);
+				M1Games.TapButton(planets.gameObject, nameof(PlanetDisplayAndSelect.PlanetTouch));
+				EngineLoop.Run(1f);
+				Assert.Equal(110, PlanetDisplayAndSelect.planetTouchedID);
+				// Difficulty 2 stays locked with no star; difficulty 1 is played.
+				M1Games.TapButton(planets.windowPlanetMain, "difficultyChange2");
+				Assert.Equal(1, planets.currentStar);
 				string loaded = null;
 				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
-				window.SceneTransferButtonPlay();
+				M1Games.TapButton(planets.windowPlanetMain, nameof(UserInformationWindow.SceneTransferButtonPlay));
 				EngineLoop.RunUntil(() => loaded != null, 10f);
 				Assert.Equal("P110_NumberBridge", loaded);
 				Assert.Equal("1", PlayerPrefs.GetString("playerSelectedDiff"));

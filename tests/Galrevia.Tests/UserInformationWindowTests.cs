@@ -9,9 +9,11 @@ namespace Galrevia.Tests
 	[Collection("engine")]
 	public class UserInformationWindowTests
 	{
-		/// <summary>The planet selection scene's window, as the player opens it.</summary>
+		/// <summary>The planet menu's window, as the app loads its scene (PlanetSelectionMenuV3.1) and the player opens it.</summary>
 		public static UserInformationWindow Open()
 		{
+			UnityEngine.SceneManagement.SceneManager.LoadScene("PlanetSelectionMenuV3.1");
+			EngineLoop.Step();
 			UserInformationWindow window = (UserInformationWindow)SceneBuilder.OpenScreen(typeof(UserInformationWindow));
 			EngineLoop.Run(3f);
 			return window;
@@ -38,7 +40,7 @@ namespace Galrevia.Tests
 					new[] { Shown(window, "labelUserName"), Shown(window, "labelUserInfo1"), Shown(window, "labelUserInfo2"), Shown(window, "labelUserInfo3"), Shown(window, "labelUserInfo4") });
 				// Grades: the student's grade lists its system of the map; grade 2 has none.
 				UIPanel systems = Scene.Get<UIPanel>(window, "systemBoxScrollViewPanel");
-				Assert.Equal("Grade 1", systems.transform.Find("SystemBox0").GetComponent<SubsystemSelectModifier>().labelSystemName.text);
+				Assert.Equal("System 101", systems.transform.Find("SystemBox0").GetComponent<SubsystemSelectModifier>().labelSystemName.text);
 				window.CreateTopicListGrade2();
 				Assert.False(systems.transform.Find("SystemBox0").gameObject.activeSelf);
 

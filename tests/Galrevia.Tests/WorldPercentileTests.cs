@@ -44,8 +44,8 @@ namespace Galrevia.Tests
 				for (int i = 1; i <= 10; i++)
 				{
 					Student student = SignedIn.Student(server, "Kid" + i, "2");
-					student.Planets["7"] = new Progress { TopScore = i * 1000, Stars = 1 };
-					student.Planets["12"] = new Progress { TopScore = i * 100, Stars = 1 };
+					student.Planets["125"] = new Progress { TopScore = i * 1000, Stars = 1 };
+					student.Planets["107"] = new Progress { TopScore = i * 100, Stars = 1 };
 					students.Add(student);
 				}
 
@@ -53,7 +53,7 @@ namespace Galrevia.Tests
 				// The best of ten is the top 10%, the eighth the top 30%.
 				Assert.Equal("World Top 10%", Label(best, "worldTopPercentageLabel"));
 				Assert.Equal("You are the TOP 10% among the mathlings in the world.", Label(best, "worldPercentileDescription"));
-				Assert.Equal("Planet 7", Label(best, "bestGameLabel"));
+				Assert.Equal("Coins and Bills", Label(best, "bestGameLabel"));
 				Assert.True(Scene.Get<GameObject[]>(best, "badgeObjects")[1].activeSelf);
 
 				WorldPercentilePopUpPage middle = ShowFor(students[7]);
