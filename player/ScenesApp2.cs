@@ -274,10 +274,16 @@ namespace Galrevia.Player
 
 		/// <summary>
 		/// The system menu's ship (the one its names give: the default), with its map icon and sprite, and the planets
-		/// of the map: the ship starts between Number Bridge and the locked Shape Lab.
+		/// of the map: the ship starts between Number Bridge and the locked Shape Lab, 250 either side of it. The ship and the
+		/// planets are on the navigation group the code moves to keep the ship (or the planet chosen) in view; each planet is
+		/// drawn at a button's size and tapped to PlanetTouch with itself, the enter button below them to EnterSelectedPlanet,
+		/// and the intro's skip button at its upper right to SkipCutscene.
 		/// </summary>
 		static void SystemMenu(SystemMenuV4 menu)
 		{
+			menu.objectPlayerShip.transform.SetParent(menu.objectGroupNavigation.transform, false);
+			TappedAt(menu.objectButtonEnterPlanet, new Vector3(0f, -400f, 0f), menu, nameof(SystemMenuV4.EnterSelectedPlanet));
+			TappedButton(menu.objectPanelIntroCutscene, "SkipButton", new Vector3(750f, 420f, 0f), menu, nameof(SystemMenuV4.SkipCutscene));
 			// The title menu opens the system menu with its intro for a save that has not seen it.
 			GameSystemDataManagement.Load();
 			SystemMenuV4.showIntroCutscenes = !GameSystemDataManagement_Data.data.seenIntro;
@@ -285,14 +291,15 @@ namespace Galrevia.Player
 			menu.objectPlayerShipType = Enumerable.Range(0, ships).Select(i => Child("Ship" + i, menu.transform).gameObject).ToArray();
 			menu.objectMapIconPlayerShipType = Enumerable.Range(0, ships).Select(i => Child("ShipIcon" + i, menu.transform).gameObject).ToArray();
 			menu.spritePlayerShipList = Enumerable.Range(0, ships).Select(i => new Sprite()).ToArray();
-			foreach (object[] planet in new[] { new object[] { "Number Bridge", "P110_NumberBridge", false, 30f }, new object[] { "Shape Lab", "P120_ShapeLab", true, -30f } })
+			foreach (object[] planet in new[] { new object[] { "Number Bridge", "P110_NumberBridge", false, 250f }, new object[] { "Shape Lab", "P120_ShapeLab", true, -250f } })
 			{
 				SystemMenuV4_PlanetInfo info = Child((string)planet[0], menu.objectPlayerShip.transform.parent).gameObject.AddComponent<SystemMenuV4_PlanetInfo>();
 				info.gameObject.AddComponent<UI2DSprite>().sprite2D = new Sprite();
 				info.planetInfoHeader = (string)planet[0];
 				info.planetSceneName = (string)planet[1];
 				info.isLocked = (bool)planet[2];
-				info.transform.localPosition = GameSystemDataManagement_Data.data.playerShipLastPos + new Vector3((float)planet[3], 0f, 0f);
+				TappedAt(info.gameObject, GameSystemDataManagement_Data.data.playerShipLastPos + new Vector3((float)planet[3], 0f, 0f), menu, nameof(SystemMenuV4.PlanetTouch));
+				Parameters(info.gameObject, info);
 			}
 		}
 

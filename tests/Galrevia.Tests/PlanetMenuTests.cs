@@ -30,7 +30,7 @@ namespace Galrevia.Tests
 				SystemMenuV4 system = (SystemMenuV4)SceneBuilder.OpenScreen(typeof(SystemMenuV4));
 				EngineLoop.Run(1f);
 				Assert.True(system.objectPanelIntroCutscene.activeSelf);
-				system.SkipCutscene();
+				M1Games.TapButton(system.objectPanelIntroCutscene, nameof(SystemMenuV4.SkipCutscene));
 				EngineLoop.Run(5f);
 				GameSystemDataManagement.Load();
 				Assert.Equal(new object[] { true, 1 }, new object[] { GameSystemDataManagement_Data.data.seenIntro, GameSystemDataManagement_Data.data.playerGender });
@@ -39,16 +39,16 @@ namespace Galrevia.Tests
 				SystemMenuV4_PlanetInfo open = System.Array.Find(planets, planet => !planet.isLocked), locked = System.Array.Find(planets, planet => planet.isLocked);
 				string loaded = null;
 				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
-				system.PlanetTouch(locked);
+				AppScreen.Tap(locked.GetComponent<UIButton>());
 				EngineLoop.Run(2f);
 				Assert.False(system.objectButtonEnterPlanet.activeSelf);
 				Assert.Null(loaded);
 
-				system.PlanetTouch(open);
+				AppScreen.Tap(open.GetComponent<UIButton>());
 				EngineLoop.Run(2f);
 				Assert.True(system.objectButtonEnterPlanet.activeSelf);
 				Assert.Equal(open.planetInfoHeader, system.labelPlanetInfoHeader.text);
-				system.EnterSelectedPlanet();
+				M1Games.TapButton(system.gameObject, nameof(SystemMenuV4.EnterSelectedPlanet));
 				EngineLoop.RunUntil(() => loaded != null, 20f);
 				Assert.Equal(open.planetSceneName, loaded);
 				Assert.Equal(0, EngineLoop.ExceptionCount);
