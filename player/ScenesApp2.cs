@@ -324,10 +324,18 @@ namespace Galrevia.Player
 		/// (the prefab the code makes a box a system of, in slot 1; it slides into place, the first box across the top of the
 		/// screen, the next ones 1200 apart to its right), with its four subsystem buttons (subsystems 1 to 4 of the user map),
 		/// in a row 320 apart, each drawn at a button's size, sign-up gift boxes and free-play marks; the planets' play button,
-		/// tapped to SceneTransferButtonPlay.
+		/// tapped to SceneTransferButtonPlay. Along the screen's top, each drawn at a button's size: the profile's button, which
+		/// opens the user window (ShowUserFeatures), where the pre/post test's button below its middle is tapped to
+		/// TogglePrePost; the spaceship's (ClickToCoinRewardSystem) and the log-out button (SceneTransferButtonBack).
 		/// </summary>
 		static void PlanetWindow(UserInformationWindow window)
 		{
+			TappedButton(window.gameObject, nameof(UserInformationWindow.ShowUserFeatures), new Vector3(-750f, 470f, 0f), window, nameof(UserInformationWindow.ShowUserFeatures));
+			TappedButton(window.gameObject, nameof(UserInformationWindow.ClickToCoinRewardSystem), new Vector3(-400f, 470f, 0f), window, nameof(UserInformationWindow.ClickToCoinRewardSystem));
+			TappedAt(window.button_LogOut, new Vector3(750f, 470f, 0f), window, nameof(UserInformationWindow.SceneTransferButtonBack));
+			GameObject prePost = Get<UIButton>(window, "buttonButton").gameObject;
+			prePost.transform.SetParent(window.panelUserFeatures.transform, false);
+			TappedAt(prePost, new Vector3(0f, -200f, 0f), window, nameof(UserInformationWindow.TogglePrePost));
 			window.systemBoxGradeColor = Enumerable.Repeat(Color.white, 7).ToArray();
 			window.planetList = PlanetListings();
 			window.systemBoxSpawnPointInitial = new Vector3(0f, 320f, 0f);

@@ -25,7 +25,7 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
-		public void UserInformationShowsTheProfileTheGradesTopicsKeepsASettingAndSavesAClassCodeAfterTwoWrongOnes()
+		public void UserInformationShowsTheProfileTheGradesTopicsKeepsASettingAndSavesAClassCodeAfterTwoWrongOnesLogsOutAndGoesToTheSpaceship()
 		{
 			using (Server server = ServerStandIn.Start())
 			{
@@ -44,8 +44,10 @@ namespace Galrevia.Tests
 				window.CreateTopicListGrade2();
 				Assert.False(systems.transform.Find("SystemBox0").gameObject.activeSelf);
 
-				// A setting: the pre/post test is switched on for this student and kept.
-				window.TogglePrePost();
+				// A setting: the user window, opened from the profile, switches the pre/post test on for this student and keeps it.
+				M1Games.TapButton(window.gameObject, nameof(UserInformationWindow.ShowUserFeatures));
+				EngineLoop.Run(1f);
+				M1Games.TapButton(window.panelUserFeatures, nameof(UserInformationWindow.TogglePrePost));
 				Assert.Equal(1, PlayerPrefs.GetInt(student.ParentId + " PrePostToggleBool"));
 
 				window.inputClassCode.value = " ";
@@ -60,6 +62,16 @@ namespace Galrevia.Tests
 				EngineLoop.Run(1f);
 				Assert.Equal("You've successfully joined the class", window.labelWindowMessageBody.text);
 				Assert.Equal("CLS042", student.ClassCode);
+
+				// Log out goes to the login; the spaceship's button, on the menu opened again, to the spaceship.
+				string loaded = null;
+				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
+				M1Games.TapButton(window.gameObject, nameof(UserInformationWindow.SceneTransferButtonBack));
+				EngineLoop.RunUntil(() => loaded == "#newlogin", 5f);
+				Assert.Equal("#newlogin", loaded);
+				M1Games.TapButton(Open().gameObject, nameof(UserInformationWindow.ClickToCoinRewardSystem));
+				EngineLoop.RunUntil(() => loaded == "CoinRewardSystem", 5f);
+				Assert.Equal("CoinRewardSystem", loaded);
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}
