@@ -87,18 +87,27 @@ namespace Galrevia.Player
 							parts.list_Skins[i].id, (gender == "M" ? parts.list_ClothesM : parts.list_ClothesF)[i].id } });
 			})
 			// Each audio toggle's knob slides between its On place on the left and its Off place on the right; a drag turns
-			// it only past the marker a quarter of the way from the other side, where the UI camera puts the pointer.
+			// it only past the marker a quarter of the way from the other side, where the UI camera puts the pointer. The music's
+			// toggle stands above the effects', 200 apart, each side's trigger drawn 100 by 120 on its place; the save button
+			// below them is tapped to ClickToSave.
 			&& AddScene(typeof(AudioSettingsUI), settings =>
 			{
 				InPlace(settings, "inputCamera", UICamera.mainCamera);
-				foreach (string toggle in new[] { "BackgroundMusic", "SoundEffect" })
+				foreach ((string toggle, float y) in new[] { ("BackgroundMusic", 150f), ("SoundEffect", -50f) })
 				{
-					Place(settings, "positionOf" + toggle + "On", -50f);
-					Place(settings, "positionOf" + toggle + "Off", 50f);
-					Place(settings, "slidePosOf" + toggle + "On", -25f);
-					Place(settings, "slidePosOf" + toggle + "Off", 25f);
-					((GameObject)FindField(typeof(AudioSettingsUI), char.ToLower(toggle[0]) + toggle.Substring(1) + "ButtonObject").GetValue(settings)).transform.localPosition = new Vector3(-50f, 0f, 0f);
+					Place(settings, "positionOf" + toggle + "On", -50f, y);
+					Place(settings, "positionOf" + toggle + "Off", 50f, y);
+					Place(settings, "slidePosOf" + toggle + "On", -25f, y);
+					Place(settings, "slidePosOf" + toggle + "Off", 25f, y);
+					((GameObject)FindField(typeof(AudioSettingsUI), char.ToLower(toggle[0]) + toggle.Substring(1) + "ButtonObject").GetValue(settings)).transform.localPosition = new Vector3(-50f, y, 0f);
+					foreach ((string side, float x) in new[] { ("On", -50f), ("Off", 50f) })
+					{
+						GameObject trigger = Get<UIEventTrigger>(settings, "triggerOf" + toggle + side).gameObject;
+						trigger.transform.localPosition = new Vector3(x, y, 0f);
+						DrawnTappable(trigger, 100, 120);
+					}
 				}
+				TappedButton(settings.gameObject, "SaveButton", new Vector3(0f, -300f, 0f), (MonoBehaviour)settings, nameof(AudioSettingsUI.ClickToSave));
 				// The scene's sounds the settings mute by their tags: its music and a click.
 				Transform music = Child("Music", settings.transform);
 				music.tag = AudioSettingManager.BACKGROUND_MUSIC_TAG;
@@ -365,10 +374,10 @@ namespace Galrevia.Player
 			window.systemBoxPrefab = new[] { null, box };
 		}
 
-		/// <summary>Puts the object a field of the owner holds at the x given, in the owner's space.</summary>
-		static void Place(Component owner, string field, float x)
+		/// <summary>Puts the object a field of the owner holds at the x and y given, in the owner's space.</summary>
+		static void Place(Component owner, string field, float x, float y)
 		{
-			((Transform)FindField(owner.GetType(), field).GetValue(owner)).localPosition = new Vector3(x, 0f, 0f);
+			((Transform)FindField(owner.GetType(), field).GetValue(owner)).localPosition = new Vector3(x, y, 0f);
 		}
 
 		static T Part<T>(List<Component> scene) where T : Component

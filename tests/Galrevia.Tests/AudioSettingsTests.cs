@@ -9,15 +9,18 @@ namespace Galrevia.Tests
 	[Collection("engine")]
 	public class AudioSettingsTests
 	{
-		/// <summary>Presses the effects knob with the pointer at a share of the screen's width, slides it to another and lets go.</summary>
-		static void Slide(AudioSettingsUI settings, float from, float to)
+		/// <summary>Presses the effects knob where it is drawn, slides the pointer across by the screen pixels given and lets go.</summary>
+		static void Slide(AudioSettingsUI settings, float dx)
 		{
-			Input.SetMousePosition(new Vector3(Screen.width * from, Screen.height / 2f, 0f));
-			EventDelegate.Execute(Scene.Get<UIEventTrigger>(settings, "triggerOfSoundEffectOn").onPress);
+			GameObject knob = Scene.Get<UIEventTrigger>(settings, "triggerOfSoundEffectOn").gameObject;
 			Input.SetMouseButton(0, true);
+			GameScene.PointAt(knob, GameScene.OffCentre);
+			Assert.Same(knob, UICamera.hoveredObject);
+			UICamera.Notify(knob, "OnPress", true);
 			EngineLoop.Run(0.1f);
-			Input.SetMousePosition(new Vector3(Screen.width * to, Screen.height / 2f, 0f));
+			Input.SetMousePosition(Input.mousePosition + new Vector3(dx, 0f, 0f));
 			Input.SetMouseButton(0, false);
+			UICamera.Notify(knob, "OnPress", false);
 			EngineLoop.Run(0.5f);
 		}
 
@@ -35,20 +38,20 @@ namespace Galrevia.Tests
 				Assert.Equal("ON", Scene.Get<UILabel>(settings, "backgroundMusicButtonLabel").text);
 
 				// A press on the effects knob released short of the Off marker changes nothing.
-				Slide(settings, 0.45f, 0.45f);
+				Slide(settings, 0f);
 				Assert.Equal("ON", Scene.Get<UILabel>(settings, "soundEffectButtonLabel").text);
 				Assert.False(click.mute);
 
-				EventDelegate.Execute(Scene.Get<UIEventTrigger>(settings, "triggerOfBackgroundMusicOff").onClick);
+				GameScene.Tap(Scene.Get<UIEventTrigger>(settings, "triggerOfBackgroundMusicOff").gameObject, off: GameScene.OffCentre);
 				EngineLoop.Run(0.5f);
 				Assert.Equal("OFF", Scene.Get<UILabel>(settings, "backgroundMusicButtonLabel").text);
 				Assert.True(music.mute);
 				Assert.False(click.mute);
 				// Slid past it, the effects go off.
-				Slide(settings, 0.45f, 0.9f);
+				Slide(settings, 150f);
 				Assert.Equal("OFF", Scene.Get<UILabel>(settings, "soundEffectButtonLabel").text);
 				Assert.True(click.mute);
-				settings.ClickToSave();
+				M1Games.TapButton(settings.gameObject, nameof(AudioSettingsUI.ClickToSave));
 
 				// The next scene's sound manager starts muted, and the settings panel shows both off.
 				EngineLoop.Reset();
