@@ -126,9 +126,10 @@ namespace Galrevia.Player
 				if (Object.FindObjectOfType<SoundManager_ZapZapMath>() == null)
 					Create(typeof(SoundManager_ZapZapMath));
 			})
-			// The holiday share flow: the closed gift box opens the parental gate (the gate's own panel, its answer sent by its
-			// button, a right one opening the share card); the share card's buttons share or cancel, the gift opens on a tap
-			// and the continue card's button keeps the theme, each button in its card. With the theme on, snow falls (four
+			// The holiday share flow: the closed gift box above the middle opens the parental gate (the gate's own panel, its
+			// answer sent by its button, a right one opening the share card); the share card's buttons share or cancel, the gift
+			// opens on a tap and the continue card's button keeps the theme, each button in its card below its middle (clear of
+			// the gate's answer field there), each drawn at a button's size. With the theme on, snow falls (four
 			// groups of flakes under the generator, each given its size, place and life from its ranges) and Santa flies.
 			&& AddScene(typeof(ChristmasSetting), component =>
 			{
@@ -136,14 +137,14 @@ namespace Galrevia.Player
 				ParentalGateManager gate = christmas.parentalGateScript;
 				Object.DestroyImmediate(christmas.parentalVerifyPanel);
 				christmas.parentalVerifyPanel = gate.verifyPanel;
-				Tapped(christmas.christmasBoxClosedObject, christmas, nameof(ChristmasSetting.OnClickShareIconButton));
+				TappedAt(christmas.christmasBoxClosedObject, new Vector3(0f, 250f, 0f), christmas, nameof(ChristmasSetting.OnClickShareIconButton));
 				christmas.shareButtonObject.transform.SetParent(christmas.shareCardPanel.transform, false);
 				christmas.afterShareGiftButtonObject.transform.SetParent(christmas.afterSharePanel.transform, false);
 				christmas.continueButtonObject.transform.SetParent(christmas.continueCardPanel.transform, false);
-				Tapped(christmas.shareButtonObject, christmas, nameof(ChristmasSetting.OnClickCommonShareButton));
-				Tapped(Child("CancelButton", christmas.shareCardPanel.transform).gameObject, christmas, nameof(ChristmasSetting.OnClickCancelShareCardButton));
-				Tapped(christmas.afterShareGiftButtonObject, christmas, nameof(ChristmasSetting.OnClickChristmasGift));
-				Tapped(christmas.continueButtonObject, christmas, nameof(ChristmasSetting.OnClickContinueButton));
+				TappedAt(christmas.shareButtonObject, new Vector3(-250f, -250f, 0f), christmas, nameof(ChristmasSetting.OnClickCommonShareButton));
+				TappedButton(christmas.shareCardPanel, "CancelButton", new Vector3(250f, -250f, 0f), christmas, nameof(ChristmasSetting.OnClickCancelShareCardButton));
+				TappedAt(christmas.afterShareGiftButtonObject, new Vector3(0f, -150f, 0f), christmas, nameof(ChristmasSetting.OnClickChristmasGift));
+				TappedAt(christmas.continueButtonObject, new Vector3(0f, -250f, 0f), christmas, nameof(ChristmasSetting.OnClickContinueButton));
 				SnowGenerator snow = christmas.snowGeneratorObject.GetComponent<SnowGenerator>();
 				snow.minGenerateSnowPosX = -600f;
 				snow.maxGenerateSnowPosX = 600f;
@@ -172,10 +173,13 @@ namespace Galrevia.Player
 		/// <summary>
 		/// A quest map's path: a plain start, then each game stop (a scene's name; "" a stop still to come) after a plain
 		/// path point, as children of the path object in the order the map walks them (its Start lists them), zigzagging up
-		/// the map. The first two game stops are zone 1, the rest zone 2. A game stop's tile takes taps on the collider its
-		/// zone lock turns off, its play button loads its scene. The map's back button and dialogue reach its handlers; the
-		/// map, dragged up or down on its collider, moves and tells its handlers it is held; its opening clip lasts 2 s,
-		/// and the stops' description audio plays on the map's own AudioSource. Returns the plain points.
+		/// the map. The first two game stops are zone 1, the rest zone 2, under the zone's cover (drawn over them, the width
+		/// of the path, taking their taps). A game stop's tile, drawn at a button's size in front of the map, takes taps on the
+		/// collider its zone lock turns off, its play button beside it loads its scene. The map's back button and dialogue
+		/// reach its handlers; the map (drawn 1920 by 3100 on its collider, behind the stops) carries the path and the
+		/// character, the path's start near the screen's foot when the map is at its top and its end near the top when at its
+		/// bottom; dragged up or down, it moves and tells its handlers it is held; its opening clip lasts 2 s, and the stops'
+		/// description audio plays on the map's own AudioSource. Returns the plain points.
 		/// </summary>
 		static List<Component> QuestMap(MonoBehaviour map, params string[] games)
 		{
@@ -185,13 +189,22 @@ namespace Galrevia.Player
 			Tapped((GameObject)FindField(map.GetType(), "backRocketButtonObject").GetValue(map), map, "OnClickBackRocketButton");
 			Tapped((GameObject)FindField(map.GetType(), "dialogueObject").GetValue(map), map, "OnClickOffDialogue");
 			GameObject dragged = (GameObject)FindField(map.GetType(), "draggedMapObject").GetValue(map);
-			dragged.AddComponent<BoxCollider>();
+			dragged.AddComponent<BoxCollider2D>();
+			DrawnAt(dragged, 1920, 3100, 0);
 			dragged.AddComponent<UIDragObject>().dragMovement = Vector3.up;
 			UIEventTrigger drag = dragged.AddComponent<UIEventTrigger>();
 			drag.onPress.Add(new EventDelegate(map, "OnPressDragMap"));
 			drag.onRelease.Add(new EventDelegate(map, "OnReleaseDragMap"));
 			System.Type nodeType = FindField(map.GetType(), "pathNodeScriptList").FieldType.GetGenericArguments()[0];
 			Transform path = ((GameObject)FindField(map.GetType(), "pathObject").GetValue(map)).transform;
+			path.SetParent(dragged.transform, false);
+			path.localPosition = new Vector3(0f, -1440f, 0f);
+			((GameObject)FindField(map.GetType(), "characterObjectParent").GetValue(map)).transform.SetParent(path, false);
+			GameObject cover = (GameObject)FindField(map.GetType(), "zoneCoverPanel").GetValue(map);
+			cover.transform.SetParent(path, false);
+			cover.transform.localPosition = new Vector3(0f, 1500f, 0f);
+			cover.AddComponent<BoxCollider2D>();
+			DrawnAt(cover, 600, 1200, 1);
 			List<Component> points = new List<Component>();
 			for (int i = 0; i <= 2 * games.Length; i++)
 			{
@@ -206,10 +219,23 @@ namespace Galrevia.Player
 				Set(node, scene == "" && FindField(nodeType, "isPlaceHolder") != null ? "isPlaceHolder" : "isGame", true);
 				Set(node, "zoneIndex", i < 4 ? 1 : 2);
 				Set(node, "linkedGameSceneName", scene);
-				Tapped((GameObject)FindField(nodeType, "containerObject").GetValue(node), node, "OnClickGameButton");
-				Tapped((GameObject)FindField(nodeType, "playButtonObject").GetValue(node), node, "OnClickPlayButton");
+				GameObject tile = (GameObject)FindField(nodeType, "containerObject").GetValue(node);
+				TappedAt(tile, Vector3.zero, node, "OnClickGameButton");
+				tile.GetComponent<UIWidget>().depth = 2;
+				TappedAt((GameObject)FindField(nodeType, "playButtonObject").GetValue(node), new Vector3(330f, 0f, 0f), node, "OnClickPlayButton");
 			}
 			return points;
+		}
+
+		/// <summary>A part drawn at the size and depth given on its collider (sized as NGUI fits a widget's): the topmost of
+		/// those that overlap takes a press.</summary>
+		static void DrawnAt(GameObject part, int width, int height, int depth)
+		{
+			UIWidget drawn = part.AddComponent<UIWidget>();
+			drawn.depth = depth;
+			drawn.SetDimensions(width, height);
+			drawn.autoResizeBoxCollider = true;
+			drawn.ResizeCollider();
 		}
 	}
 }

@@ -23,6 +23,14 @@ namespace Galrevia.Tests
 			GameScene.Tap(part);
 		}
 
+		/// <summary>A stroke on the map beside its path, down (or up) the screen by the pixels given, centred on the screen's
+		/// middle: NGUI's drag, pressed where the map is drawn.</summary>
+		static void Stroke(Navigator map, float dy)
+		{
+			GameScene.DragFrom(map.draggedMapObject, new Vector2(1700f, 540f - dy / 2f), new Vector2(0f, dy));
+			EngineLoop.RunFrames(2);
+		}
+
 		[Fact]
 		public void APressOnAGameStopWalksTheCharacterThereAndItsPlayButtonLoadsItsGameWhileAStopOfTheCoveredZoneTakesNoTap()
 		{
@@ -36,14 +44,20 @@ namespace Galrevia.Tests
 			Assert.Equal(map.pathObject.GetComponentsInChildren<PathNode_YN>(), map.pathNodeScriptList);
 			Assert.Equal(map.pathNodeScriptList.FindAll(node => node.isGame), map.gameNodeScriptList);
 
-			// Dragged down far past its range, the map stops at its bottom (y -200), dragged up, at its top (1000).
-			AppScreen.Drag(map.draggedMapObject, 0f, -5000f);
+			// Dragged down past its range in strokes down the screen beside the path, the map stops at its bottom (y -200),
+			// dragged up, at its top (1000); then down to show the second game stop and the covered one above it.
+			Stroke(map, -800f);
+			Stroke(map, -800f);
 			Assert.Equal(-200f, map.draggedMapObject.transform.localPosition.y);
-			AppScreen.Drag(map.draggedMapObject, 0f, 5000f);
+			Stroke(map, 800f);
+			Stroke(map, 800f);
 			Assert.Equal(1000f, map.draggedMapObject.transform.localPosition.y);
+			Stroke(map, -400f);
 
 			PathNode_YN covered = map.gameNodeScriptList[2];
+			Assert.InRange(UICamera.mainCamera.WorldToScreenPoint(covered.containerObject.transform.position).y, 0f, Screen.height);
 			Tap(covered.containerObject);
+			Assert.Same(map.zoneCoverPanel, UICamera.hoveredObject);
 			EngineLoop.Run(2f);
 			Assert.True(covered.isLocked && map.zoneCoverPanel.activeSelf);
 			Assert.False(map.isMoving);
@@ -51,12 +65,12 @@ namespace Galrevia.Tests
 
 			// The second game stop: the character runs past the first one and stops there, where its play button shows.
 			PathNode_YN stop = map.gameNodeScriptList[1];
-			Tap(stop.containerObject);
+			AppScreen.Tap(stop.containerObject.GetComponent<UIButton>());
 			EngineLoop.Run(3f);
 			Assert.Equal(stop.transform.localPosition, map.characterObjectParent.transform.localPosition);
 			Assert.Equal(stop.pathIndex, Quest_Prototype_YN.currentCharLocationIndex);
 			Assert.Equal(Vector3.one, stop.playButtonObject.transform.localScale);
-			Tap(stop.playButtonObject);
+			AppScreen.Tap(stop.playButtonObject.GetComponent<UIButton>());
 			EngineLoop.Run(0.5f);
 			Assert.Equal("P22_CountingStars_275_AL", loaded());
 			Assert.Equal(0, EngineLoop.ExceptionCount);
@@ -166,6 +180,7 @@ namespace Galrevia.Tests
 			// The card's buttons take no tap while their cards are hidden.
 			Tap(christmas.shareButtonObject);
 			Tap(christmas.continueButtonObject);
+			Assert.Null(UICamera.hoveredObject);
 			EngineLoop.Run(0.5f);
 			Assert.False(christmas.afterSharePanel.activeSelf);
 			Assert.Equal(0, PlayerPrefs.GetInt("dataIsSharedForChristmas"));

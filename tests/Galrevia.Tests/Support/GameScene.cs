@@ -103,15 +103,29 @@ namespace Galrevia.Tests.Support
 			}, new GameObject[0]);
 		}
 
-		/// <summary>DragThrough, what the piece moves seen once each step's frame has run.</summary>
-		static bool DragSteps(GameObject piece, GameObject place, float share, Vector2 off, Action<Transform> held, GameObject[] parts)
+		/// <summary>As DragThrough by the screen pixels given, pressed at the screen point given where the piece is drawn (a part
+		/// larger than the screen, its middle off it).</summary>
+		public static void DragFrom(GameObject piece, Vector2 at, Vector2 pixels)
+		{
+			DragSteps(piece, null, 0f, pixels, null, new GameObject[0], at);
+		}
+
+		/// <summary>DragThrough, what the piece moves seen once each step's frame has run; pressed at its place or the screen point
+		/// given.</summary>
+		static bool DragSteps(GameObject piece, GameObject place, float share, Vector2 off, Action<Transform> held, GameObject[] parts, Vector2? at = null)
 		{
 			Transform moved = piece.GetComponent<UIDragObject>()?.target ?? piece.transform;
 			Input.SetMouseButton(0, true);
-			PointAt(moved.gameObject);
+			if (at == null)
+				PointAt(moved.gameObject);
+			else
+			{
+				Input.SetMousePosition(at.Value);
+				EngineLoop.RunFrames(2);
+			}
 			Xunit.Assert.Same(piece, UICamera.hoveredObject);
 			Vector3 start = Input.mousePosition;
-			Vector2 pixels = Towards(moved, place, piece) * share + off;
+			Vector2 pixels = place == null ? off : Towards(moved, place, piece) * share + off;
 			Contacts contacts = new Contacts(moved.GetComponentsInChildren<Collider2D>().Concat(piece.GetComponents<Collider2D>()).Distinct(), parts);
 			const int steps = 12;
 			UICamera.Notify(piece, "OnPress", true);
