@@ -189,9 +189,10 @@ namespace Galrevia.Player
 
 		/// <summary>
 		/// The intro slides, the whole of their scene (closing removes it): three pages side by side a page's width apart on
-		/// the movable panel, the box a drag moves (its drag start and end told to it), the skip button on the close label,
-		/// arrows to the next and the previous page at the screen's right and left, and on the last page the button going on
-		/// to the login below its middle; the arrows and that button drawn at a button's size.
+		/// the movable panel, the box a drag moves (its drag start and end told to it), drawn 1100 by 600 over the page between
+		/// the arrows, the skip button on the close label at the upper right, arrows to the next and the previous page at the
+		/// screen's right and left, and on the last page the button going on to the login below its middle; the skip button,
+		/// the arrows and that button drawn at a button's size.
 		/// </summary>
 		static void Intro(IntroManager intro)
 		{
@@ -201,9 +202,11 @@ namespace Galrevia.Player
 			for (int i = 0; i < intro.numberOfPages; i++)
 				Child("Page" + i, intro.panelMovable.transform).localPosition = new Vector3(i * intro.pageWidth, 0f, 0f);
 			TappedAt(Child("StartButton", intro.panelMovable.transform.GetChild(intro.numberOfPages - 1)).gameObject, new Vector3(0f, -300f, 0f), intro, nameof(IntroManager.GoToNextScene));
-			Tapped(intro.labelCloseButton.gameObject, intro, nameof(IntroManager.ClosePanel));
+			TappedAt(intro.labelCloseButton.gameObject, new Vector3(750f, 450f, 0f), intro, nameof(IntroManager.ClosePanel));
 			GameObject box = intro.draggableBox.gameObject;
+			box.transform.localPosition = new Vector3(0f, 100f, 0f);
 			box.AddComponent<BoxCollider>();
+			DrawnAt(box, 1100, 600, 0);
 			box.AddComponent<UIDragObject>();
 			UIEventTrigger drag = box.AddComponent<UIEventTrigger>();
 			drag.onDragStart.Add(new EventDelegate(intro.draggableBox, nameof(DraggableBox.IsDraggingOn)));

@@ -122,10 +122,13 @@ namespace Galrevia.Tests
 			Loads();
 			EngineLoop.Run(1f);
 			Assert.Equal("[SKIP]", intro.labelCloseButton.text);
-			AppScreen.Drag(intro.draggableBox.gameObject, -300f);
+			GameScene.AssertPressable(intro.draggableBox.gameObject);
+			GameScene.DragThrough(intro.draggableBox.gameObject, intro.draggableBox.gameObject, 0f, new Vector2(-300f, 0f));
+			EngineLoop.RunFrames(2);
 			Assert.Equal(1, intro.currentPage);
 			// A drag too short turns no page.
-			AppScreen.Drag(intro.draggableBox.gameObject, -100f);
+			GameScene.DragThrough(intro.draggableBox.gameObject, intro.draggableBox.gameObject, 0f, new Vector2(-100f, 0f));
+			EngineLoop.RunFrames(2);
 			Assert.Equal(1, intro.currentPage);
 			AppScreen.Tap(intro.transform.Find("Next").GetComponent<UIButton>());
 			EngineLoop.Run(2f);
