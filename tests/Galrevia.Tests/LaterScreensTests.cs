@@ -72,9 +72,11 @@ namespace Galrevia.Tests
 				Assert.Equal(1, PlayerPrefs.GetInt("PlayedMulti"));
 				UILabel wallet = Scene.Get<UILabel>(wardrobe, "wallet_UiLabel");
 				Assert.Equal("150", wallet.text);
-				// The hat strip around the worn H_1: H_2, H_3, H_1, H_2, H_3; a tap on the worn (owned) one opens no shop.
+				// The hat strip around the worn H_1: H_2, H_3, H_1, H_2, H_3; a tap on the worn (owned) one, whose collider the code
+				// turns off, meets nothing and opens no shop.
 				Transform strip = wardrobe.selection_Hat.GetChild(2).GetChild(0);
 				GameScene.Tap(strip.GetChild(2).gameObject, off: GameScene.OffCentre);
+				Assert.Null(UICamera.hoveredObject);
 				EngineLoop.Run(2f);
 				Assert.False(wardrobe.shop.gameObject.activeSelf);
 				GameScene.Tap(strip.GetChild(3).gameObject, off: GameScene.OffCentre);
