@@ -93,16 +93,29 @@ namespace Galrevia.Player
 			})
 			// Its quiz server is the game's own (the address its admin panel keeps is used only without one). Its start button
 			// is drawn below the logo, tapped to OnClickStartButton; the offline warning holds the button that tells it the
-			// internet is back, below its middle, tapped to OnClickGotInternetButton; the admin panel holds its submit button at
-			// the lower right, tapped to ChangeIPAddress.
+			// internet is back, below its middle, tapped to OnClickGotInternetButton; the register panel its play button below
+			// its middle, tapped to OnClickPlayButton with the name, email, state, school and phone typed in its fields; the
+			// admin panel holds its submit button at the lower right, tapped to ChangeIPAddress.
 			&& AddScene(typeof(DemoMenuScript), screen =>
 			{
 				DemoMenuScript menu = (DemoMenuScript)screen;
 				menu.domainName = GameSetting.DOMAIN_NAME_NO_VERSION.TrimEnd('/');
 				TappedAt(menu.startButtonObject, new Vector3(0f, -300f, 0f), menu, nameof(DemoMenuScript.OnClickStartButton));
 				TappedAt(Child("GotInternetButton", menu.offlineWarningPanel.transform).gameObject, new Vector3(0f, -150f, 0f), menu, nameof(DemoMenuScript.OnClickGotInternetButton));
+				menu.playButtonObject.transform.SetParent(menu.userRegisterPanel.transform, false);
+				TappedAt(menu.playButtonObject, new Vector3(0f, -300f, 0f), menu, nameof(DemoMenuScript.OnClickPlayButton));
+				EventDelegate.Parameter[] typed = menu.playButtonObject.GetComponent<UIButton>().onClick[0].parameters;
+				GameObject[] fields = { menu.txtName, menu.txtEmail, menu.txtState, menu.txtSchool, menu.txtPhone };
+				for (int i = 0; i < fields.Length; i++)
+				{
+					Need(fields[i], typeof(UIInput));
+					(typed[i].obj, typed[i].field) = (fields[i].GetComponent<UIInput>(), nameof(UIInput.value));
+				}
 				TappedAt(Child("SubmitButton", menu.PanelAdmin.transform).gameObject, new Vector3(650f, -380f, 0f), menu, nameof(DemoMenuScript.ChangeIPAddress));
 			})
+			// The quick tool's button below its profile field, tapped to ClickToSetCurrentSelectedProfile.
+			&& AddScene(typeof(B2C_QuickTool), tool => TappedButton(tool.gameObject, "SetProfileButton", new Vector3(0f, -200f, 0f), (MonoBehaviour)tool,
+				nameof(B2C_QuickTool.ClickToSetCurrentSelectedProfile)))
 			// The formulas the demo writes.
 			&& AddScene(typeof(DemoManager), demo =>
 			{

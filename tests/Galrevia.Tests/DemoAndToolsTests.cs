@@ -1,4 +1,3 @@
-using Galrevia.GameServer;
 using Galrevia.Player;
 using Galrevia.Tests.Support;
 using UnityEngine;
@@ -10,17 +9,21 @@ namespace Galrevia.Tests
 	public class DemoAndToolsTests
 	{
 		[Fact]
-		public void TheDemoMenuAsksTheServerForItsQuizAndWithNoQuestionBankShowsTheOfflinePanelAndChecksTheNameAndAdminPassword()
+		public void TheDemoMenuAsksTheServerForItsQuizAndWithNoQuestionBankShowsTheOfflinePanelAndChecksTheEmailAndAdminPassword()
 		{
-			using (Server server = ServerStandIn.Start())
+			// The first ask meets no question bank (as the server stand-in answers), the next one is served the demo's quiz.
+			int asked = 0;
+			string quiz = Resources.Load<TextAsset>("Hexcavation_Demo_119_Questions/3").text;
+			using (LocalServer server = new LocalServer(request => asked++ == 0 ? "{\"status\":\"failed\",\"message\":\"No question bank.\"}" : quiz))
 			{
 				Scene.Fresh();
+				GameSetting.ChangeDomainName(server.Url);
 				DemoMenuScript menu = (DemoMenuScript)SceneBuilder.OpenScreen(typeof(DemoMenuScript));
 				EngineLoop.Run(0.5f);
 
 				GameScene.Tap(menu.startButtonObject, off: GameScene.OffCentre);
 				EngineLoop.Run(2f);
-				Assert.Contains("GET quiz/load/3", server.Store.Requests);
+				Assert.EndsWith("quiz/load/3", server.Requests[0].Path);
 				Assert.Equal(Vector3.one, menu.offlineWarningPanel.transform.localScale);
 				Assert.False(menu.startButtonObject.activeSelf);
 				GameScene.Tap(menu.offlineWarningPanel.transform.Find("GotInternetButton").gameObject, off: GameScene.OffCentre);
@@ -29,8 +32,14 @@ namespace Galrevia.Tests
 				// The LAN address the menu keeps is only a preference: nothing was asked of it.
 				Assert.Equal("http://192.168.1.101", PlayerPrefs.GetString("quiz_Ip_Address"));
 
-				menu.OnClickPlayButton(" ", "kid@example.com", "", "", "");
-				Assert.Equal("Please enter a name.", menu.warningUILabelClass.text);
+				// Served, the register panel shows; the name and email typed there are played, an email without an @ refused.
+				GameScene.Tap(menu.startButtonObject, off: GameScene.OffCentre);
+				EngineLoop.Run(2f);
+				Assert.Equal(Vector3.one, menu.userRegisterPanel.transform.localScale);
+				menu.txtName.GetComponent<UIInput>().value = "Kid";
+				menu.txtEmail.GetComponent<UIInput>().value = "kid.example.com";
+				M1Games.TapButton(menu.userRegisterPanel, nameof(DemoMenuScript.OnClickPlayButton));
+				Assert.Equal("Please enter a valid email.", menu.warningUILabelClass.text);
 				string loaded = null;
 				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
 				menu.txtPassword.value = "guess";
@@ -50,10 +59,10 @@ namespace Galrevia.Tests
 			B2C_QuickTool tool = (B2C_QuickTool)SceneBuilder.OpenScreen(typeof(B2C_QuickTool));
 			UnityEngine.UI.InputField input = Scene.Get<UnityEngine.UI.InputField>(tool, "inputForSettingCurrentSelectedProfile");
 			input.text = "{not a profile";
-			tool.ClickToSetCurrentSelectedProfile();
+			M1Games.TapButton(tool.gameObject, nameof(B2C_QuickTool.ClickToSetCurrentSelectedProfile));
 			Assert.Null(B2C_SeparatedAppsManager.GetCurrentSelectedProfile());
 			input.text = "{\"id\":\"kid42\",\"first_name\":\"Lee\"}";
-			tool.ClickToSetCurrentSelectedProfile();
+			M1Games.TapButton(tool.gameObject, nameof(B2C_QuickTool.ClickToSetCurrentSelectedProfile));
 			Assert.Equal("kid42", B2C_SeparatedAppsManager.GetCurrentSelectedProfile().id);
 			Assert.Equal("kid42", UserProfileManager.GetCurrentLoggedInGameCode());
 			B2C_SeparatedAppsManager.SetCurrentSelectedProfile(null);
