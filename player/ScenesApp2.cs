@@ -335,12 +335,14 @@ namespace Galrevia.Player
 		/// in a row 320 apart, each drawn at a button's size, sign-up gift boxes and free-play marks; the planets' play button,
 		/// tapped to SceneTransferButtonPlay. Along the screen's top, each drawn at a button's size: the profile's button, which
 		/// opens the user window (ShowUserFeatures), where the pre/post test's button below its middle is tapped to
-		/// TogglePrePost; the spaceship's (ClickToCoinRewardSystem) and the log-out button (SceneTransferButtonBack).
+		/// TogglePrePost; the spaceship's (ClickToCoinRewardSystem), the table of contents' (ShowTableOfContents) and the log-out
+		/// button (SceneTransferButtonBack).
 		/// </summary>
 		static void PlanetWindow(UserInformationWindow window)
 		{
 			TappedButton(window.gameObject, nameof(UserInformationWindow.ShowUserFeatures), new Vector3(-750f, 470f, 0f), window, nameof(UserInformationWindow.ShowUserFeatures));
 			TappedButton(window.gameObject, nameof(UserInformationWindow.ClickToCoinRewardSystem), new Vector3(-400f, 470f, 0f), window, nameof(UserInformationWindow.ClickToCoinRewardSystem));
+			TappedAt(window.button_TOC, new Vector3(400f, 470f, 0f), window, nameof(UserInformationWindow.ShowTableOfContents));
 			TappedAt(window.button_LogOut, new Vector3(750f, 470f, 0f), window, nameof(UserInformationWindow.SceneTransferButtonBack));
 			GameObject prePost = Get<UIButton>(window, "buttonButton").gameObject;
 			prePost.transform.SetParent(window.panelUserFeatures.transform, false);

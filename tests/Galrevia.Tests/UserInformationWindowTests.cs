@@ -25,7 +25,7 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
-		public void UserInformationShowsTheProfileTheGradesTopicsKeepsASettingAndSavesAClassCodeAfterTwoWrongOnesLogsOutAndGoesToTheSpaceship()
+		public void UserInformationShowsTheProfileTheGradesTopicsKeepsASettingSavesAClassCodeAfterTwoWrongOnesShowsTheContentsLogsOutAndGoesToTheSpaceship()
 		{
 			using (Server server = ServerStandIn.Start())
 			{
@@ -63,7 +63,11 @@ namespace Galrevia.Tests
 				Assert.Equal("You've successfully joined the class", window.labelWindowMessageBody.text);
 				Assert.Equal("CLS042", student.ClassCode);
 
-				// Log out goes to the login; the spaceship's button, on the menu opened again, to the spaceship.
+				// The table of contents shows; log out goes to the login; the spaceship's button, on the menu opened again, to the
+				// spaceship.
+				M1Games.TapButton(window.gameObject, nameof(UserInformationWindow.ShowTableOfContents));
+				EngineLoop.Run(1f);
+				Assert.True(window.panelTableOfContents.activeSelf);
 				string loaded = null;
 				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
 				M1Games.TapButton(window.gameObject, nameof(UserInformationWindow.SceneTransferButtonBack));
