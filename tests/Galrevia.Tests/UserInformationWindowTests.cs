@@ -10,7 +10,7 @@ namespace Galrevia.Tests
 	public class UserInformationWindowTests
 	{
 		/// <summary>The planet menu's window, as the app loads its scene (PlanetSelectionMenuV3.1) and the player opens it.</summary>
-		public static UserInformationWindow Open()
+		internal static UserInformationWindow Open()
 		{
 			UnityEngine.SceneManagement.SceneManager.LoadScene("PlanetSelectionMenuV3.1");
 			EngineLoop.Step();
