@@ -87,18 +87,27 @@ namespace Galrevia.Player
 							parts.list_Skins[i].id, (gender == "M" ? parts.list_ClothesM : parts.list_ClothesF)[i].id } });
 			})
 			// Each audio toggle's knob slides between its On place on the left and its Off place on the right; a drag turns
-			// it only past the marker a quarter of the way from the other side, where the UI camera puts the pointer.
+			// it only past the marker a quarter of the way from the other side, where the UI camera puts the pointer. The music's
+			// toggle stands above the effects', 200 apart, each side's trigger drawn 100 by 120 on its place; the save button
+			// below them is tapped to ClickToSave.
 			&& AddScene(typeof(AudioSettingsUI), settings =>
 			{
 				InPlace(settings, "inputCamera", UICamera.mainCamera);
-				foreach (string toggle in new[] { "BackgroundMusic", "SoundEffect" })
+				foreach ((string toggle, float y) in new[] { ("BackgroundMusic", 150f), ("SoundEffect", -50f) })
 				{
-					Place(settings, "positionOf" + toggle + "On", -50f);
-					Place(settings, "positionOf" + toggle + "Off", 50f);
-					Place(settings, "slidePosOf" + toggle + "On", -25f);
-					Place(settings, "slidePosOf" + toggle + "Off", 25f);
-					((GameObject)FindField(typeof(AudioSettingsUI), char.ToLower(toggle[0]) + toggle.Substring(1) + "ButtonObject").GetValue(settings)).transform.localPosition = new Vector3(-50f, 0f, 0f);
+					Place(settings, "positionOf" + toggle + "On", -50f, y);
+					Place(settings, "positionOf" + toggle + "Off", 50f, y);
+					Place(settings, "slidePosOf" + toggle + "On", -25f, y);
+					Place(settings, "slidePosOf" + toggle + "Off", 25f, y);
+					((GameObject)FindField(typeof(AudioSettingsUI), char.ToLower(toggle[0]) + toggle.Substring(1) + "ButtonObject").GetValue(settings)).transform.localPosition = new Vector3(-50f, y, 0f);
+					foreach ((string side, float x) in new[] { ("On", -50f), ("Off", 50f) })
+					{
+						GameObject trigger = Get<UIEventTrigger>(settings, "triggerOf" + toggle + side).gameObject;
+						trigger.transform.localPosition = new Vector3(x, y, 0f);
+						DrawnTappable(trigger, 100, 120);
+					}
 				}
+				TappedButton(settings.gameObject, "SaveButton", new Vector3(0f, -300f, 0f), (MonoBehaviour)settings, nameof(AudioSettingsUI.ClickToSave));
 				// The scene's sounds the settings mute by their tags: its music and a click.
 				Transform music = Child("Music", settings.transform);
 				music.tag = AudioSettingManager.BACKGROUND_MUSIC_TAG;
@@ -109,7 +118,11 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(SystemMenuV4), menu => SystemMenu((SystemMenuV4)menu))
 			&& AddScene(typeof(UserInformationWindow), window => PlanetWindow((UserInformationWindow)window))
-			// The planet display's art, work-in-progress marks, and the stars and circles of the five difficulties.
+			// The planet display's art, work-in-progress marks, and the stars and circles of the five difficulties. The planet's
+			// window stands low on the screen (the play button the code keeps 405 above it comes below the planets); its circles
+			// in a row under the play button, 125 apart (the avatar's step between them), each drawn 120 square and tapped to its
+			// difficultyChange. The area over the planets, drawn 1200 by 300 on its collider, is dragged across to turn the ring
+			// (its press and release told to the display) and tapped to PlanetTouch, the planet at the front.
 			&& AddScene(typeof(PlanetDisplayAndSelect), display =>
 			{
 				PlanetDisplayAndSelect planets = (PlanetDisplayAndSelect)display;
@@ -118,8 +131,23 @@ namespace Galrevia.Player
 				planets.spriteWIP = new[] { Child("WIP0", planets.transform).gameObject, Child("WIP1", planets.transform).gameObject };
 				planets.spriteStarSelectBack = new UI2DSprite[5];
 				planets.spriteStarSelectBackBtm = new UI2DSprite[5];
-				planets.spriteCircleDifficulty = Enumerable.Range(0, 5).Select(i => Child("Difficulty" + i, planets.transform).gameObject.AddComponent<UI2DSprite>()).ToArray();
+				planets.windowPlanetMain.transform.localPosition = new Vector3(0f, -700f, 0f);
+				Transform circles = Child("Difficulties", planets.windowPlanetMain.transform);
+				circles.localPosition = new Vector3(0f, 250f, 0f);
+				planets.spriteCircleDifficulty = Enumerable.Range(0, 5).Select(i => Child("Difficulty" + i, circles).gameObject.AddComponent<UI2DSprite>()).ToArray();
+				for (int i = 0; i < 5; i++)
+				{
+					TappedAt(planets.spriteCircleDifficulty[i].gameObject, new Vector3(-250f + 125f * i, 0f, 0f), planets, "difficultyChange" + (i + 1));
+					planets.spriteCircleDifficulty[i].SetDimensions(120, 120);
+				}
 				planets.planetPrefab.sRenderer = planets.planetPrefab.gameObject.AddComponent<SpriteRenderer>();
+				GameObject area = planets.objectDraggableArea;
+				TappedAt(area, new Vector3(0f, 30f, 0f), planets, nameof(PlanetDisplayAndSelect.PlanetTouch));
+				area.GetComponent<UIWidget>().SetDimensions(1200, 300);
+				area.AddComponent<UIDragObject>().dragMovement = Vector3.right;
+				UIEventTrigger press = area.AddComponent<UIEventTrigger>();
+				press.onPress.Add(new EventDelegate(planets, nameof(PlanetDisplayAndSelect.onPressTrue)));
+				press.onRelease.Add(new EventDelegate(planets, nameof(PlanetDisplayAndSelect.onPressFalse)));
 			});
 
 		/// <summary>
@@ -255,10 +283,16 @@ namespace Galrevia.Player
 
 		/// <summary>
 		/// The system menu's ship (the one its names give: the default), with its map icon and sprite, and the planets
-		/// of the map: the ship starts between Number Bridge and the locked Shape Lab.
+		/// of the map: the ship starts between Number Bridge and the locked Shape Lab, 250 either side of it. The ship and the
+		/// planets are on the navigation group the code moves to keep the ship (or the planet chosen) in view; each planet is
+		/// drawn at a button's size and tapped to PlanetTouch with itself, the enter button below them to EnterSelectedPlanet,
+		/// and the intro's skip button at its upper right to SkipCutscene.
 		/// </summary>
 		static void SystemMenu(SystemMenuV4 menu)
 		{
+			menu.objectPlayerShip.transform.SetParent(menu.objectGroupNavigation.transform, false);
+			TappedAt(menu.objectButtonEnterPlanet, new Vector3(0f, -400f, 0f), menu, nameof(SystemMenuV4.EnterSelectedPlanet));
+			TappedButton(menu.objectPanelIntroCutscene, "SkipButton", new Vector3(750f, 420f, 0f), menu, nameof(SystemMenuV4.SkipCutscene));
 			// The title menu opens the system menu with its intro for a save that has not seen it.
 			GameSystemDataManagement.Load();
 			SystemMenuV4.showIntroCutscenes = !GameSystemDataManagement_Data.data.seenIntro;
@@ -266,14 +300,15 @@ namespace Galrevia.Player
 			menu.objectPlayerShipType = Enumerable.Range(0, ships).Select(i => Child("Ship" + i, menu.transform).gameObject).ToArray();
 			menu.objectMapIconPlayerShipType = Enumerable.Range(0, ships).Select(i => Child("ShipIcon" + i, menu.transform).gameObject).ToArray();
 			menu.spritePlayerShipList = Enumerable.Range(0, ships).Select(i => new Sprite()).ToArray();
-			foreach (object[] planet in new[] { new object[] { "Number Bridge", "P110_NumberBridge", false, 30f }, new object[] { "Shape Lab", "P120_ShapeLab", true, -30f } })
+			foreach (object[] planet in new[] { new object[] { "Number Bridge", "P110_NumberBridge", false, 250f }, new object[] { "Shape Lab", "P120_ShapeLab", true, -250f } })
 			{
 				SystemMenuV4_PlanetInfo info = Child((string)planet[0], menu.objectPlayerShip.transform.parent).gameObject.AddComponent<SystemMenuV4_PlanetInfo>();
 				info.gameObject.AddComponent<UI2DSprite>().sprite2D = new Sprite();
 				info.planetInfoHeader = (string)planet[0];
 				info.planetSceneName = (string)planet[1];
 				info.isLocked = (bool)planet[2];
-				info.transform.localPosition = GameSystemDataManagement_Data.data.playerShipLastPos + new Vector3((float)planet[3], 0f, 0f);
+				TappedAt(info.gameObject, GameSystemDataManagement_Data.data.playerShipLastPos + new Vector3((float)planet[3], 0f, 0f), menu, nameof(SystemMenuV4.PlanetTouch));
+				Parameters(info.gameObject, info);
 			}
 		}
 
@@ -295,13 +330,29 @@ namespace Galrevia.Player
 
 		/// <summary>
 		/// The planet selection's user window: a colour for each grade K to 6, the planet listings, and its system box
-		/// (the prefab the code makes a box a system of, in slot 1; it slides into place), with its four subsystem
-		/// buttons, sign-up gift boxes and free-play marks.
+		/// (the prefab the code makes a box a system of, in slot 1; it slides into place, the first box across the top of the
+		/// screen, the next ones 1200 apart to its right), with its four subsystem buttons (subsystems 1 to 4 of the user map),
+		/// in a row 320 apart, each drawn at a button's size, sign-up gift boxes and free-play marks; the planets' play button,
+		/// tapped to SceneTransferButtonPlay. Along the screen's top, each drawn at a button's size: the profile's button, which
+		/// opens the user window (ShowUserFeatures), where the pre/post test's button below its middle is tapped to
+		/// TogglePrePost; the spaceship's (ClickToCoinRewardSystem), the table of contents' (ShowTableOfContents) and the log-out
+		/// button (SceneTransferButtonBack).
 		/// </summary>
 		static void PlanetWindow(UserInformationWindow window)
 		{
+			TappedButton(window.gameObject, nameof(UserInformationWindow.ShowUserFeatures), new Vector3(-750f, 470f, 0f), window, nameof(UserInformationWindow.ShowUserFeatures));
+			TappedButton(window.gameObject, nameof(UserInformationWindow.ClickToCoinRewardSystem), new Vector3(-400f, 470f, 0f), window, nameof(UserInformationWindow.ClickToCoinRewardSystem));
+			TappedAt(window.button_TOC, new Vector3(400f, 470f, 0f), window, nameof(UserInformationWindow.ShowTableOfContents));
+			TappedAt(window.button_LogOut, new Vector3(750f, 470f, 0f), window, nameof(UserInformationWindow.SceneTransferButtonBack));
+			GameObject prePost = Get<UIButton>(window, "buttonButton").gameObject;
+			prePost.transform.SetParent(window.panelUserFeatures.transform, false);
+			TappedAt(prePost, new Vector3(0f, -200f, 0f), window, nameof(UserInformationWindow.TogglePrePost));
 			window.systemBoxGradeColor = Enumerable.Repeat(Color.white, 7).ToArray();
 			window.planetList = PlanetListings();
+			window.systemBoxSpawnPointInitial = new Vector3(0f, 320f, 0f);
+			window.systemBoxSpawnPointPerOther = new Vector3(1200f, 0f, 0f);
+			TappedAt(window.planetManager.buttonPlay.gameObject, Vector3.zero, window, nameof(UserInformationWindow.SceneTransferButtonPlay));
+			window.planetManager.buttonPlay.transform.SetParent(window.planetManager.windowPlanetMain.transform, false);
 			SubsystemSelectModifier box = (SubsystemSelectModifier)Create(typeof(SubsystemSelectModifier), "SystemBoxPrefab", window.transform, new List<Component>());
 			box.gameObject.SetActive(false);
 			box.gameObject.AddComponent<UIWidget>();
@@ -313,7 +364,10 @@ namespace Galrevia.Player
 			for (int i = 0; i < 4; i++)
 			{
 				box.subsystemButtonList[i] = Child("Subsystem" + i, box.transform).gameObject.AddComponent<SubsystemSelect>();
+				box.subsystemButtonList[i].subsystemNumber = i + 1;
+				box.subsystemButtonList[i].transform.localPosition = new Vector3(-480f + 320f * i, 0f, 0f);
 				box.subsystemButtonList[i].gameObject.AddComponent<UI2DSprite>();
+				DrawnTappable(box.subsystemButtonList[i].gameObject, 300, 120);
 				box.subsystemButtonList[i].dragScrollView = box.subsystemButtonList[i].gameObject.AddComponent<UIDragScrollView>();
 				box.signUpGiftBoxList[i] = Child("GiftBox" + i, box.transform).gameObject.AddComponent<GiftBoxClick>();
 				box.signUpGiftBoxList[i].gameObject.AddComponent<UIDragScrollView>();
@@ -322,10 +376,10 @@ namespace Galrevia.Player
 			window.systemBoxPrefab = new[] { null, box };
 		}
 
-		/// <summary>Puts the object a field of the owner holds at the x given, in the owner's space.</summary>
-		static void Place(Component owner, string field, float x)
+		/// <summary>Puts the object a field of the owner holds at the x and y given, in the owner's space.</summary>
+		static void Place(Component owner, string field, float x, float y)
 		{
-			((Transform)FindField(owner.GetType(), field).GetValue(owner)).localPosition = new Vector3(x, 0f, 0f);
+			((Transform)FindField(owner.GetType(), field).GetValue(owner)).localPosition = new Vector3(x, y, 0f);
 		}
 
 		static T Part<T>(List<Component> scene) where T : Component

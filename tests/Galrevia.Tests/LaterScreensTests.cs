@@ -72,9 +72,11 @@ namespace Galrevia.Tests
 				Assert.Equal(1, PlayerPrefs.GetInt("PlayedMulti"));
 				UILabel wallet = Scene.Get<UILabel>(wardrobe, "wallet_UiLabel");
 				Assert.Equal("150", wallet.text);
-				// The hat strip around the worn H_1: H_2, H_3, H_1, H_2, H_3; a tap on the worn (owned) one opens no shop.
+				// The hat strip around the worn H_1: H_2, H_3, H_1, H_2, H_3; a tap on the worn (owned) one, whose collider the code
+				// turns off, meets nothing and opens no shop.
 				Transform strip = wardrobe.selection_Hat.GetChild(2).GetChild(0);
 				GameScene.Tap(strip.GetChild(2).gameObject, off: GameScene.OffCentre);
+				Assert.Null(UICamera.hoveredObject);
 				EngineLoop.Run(2f);
 				Assert.False(wardrobe.shop.gameObject.activeSelf);
 				GameScene.Tap(strip.GetChild(3).gameObject, off: GameScene.OffCentre);
@@ -122,10 +124,13 @@ namespace Galrevia.Tests
 			Loads();
 			EngineLoop.Run(1f);
 			Assert.Equal("[SKIP]", intro.labelCloseButton.text);
-			AppScreen.Drag(intro.draggableBox.gameObject, -300f);
+			GameScene.AssertPressable(intro.draggableBox.gameObject);
+			GameScene.DragThrough(intro.draggableBox.gameObject, intro.draggableBox.gameObject, 0f, new Vector2(-300f, 0f));
+			EngineLoop.RunFrames(2);
 			Assert.Equal(1, intro.currentPage);
 			// A drag too short turns no page.
-			AppScreen.Drag(intro.draggableBox.gameObject, -100f);
+			GameScene.DragThrough(intro.draggableBox.gameObject, intro.draggableBox.gameObject, 0f, new Vector2(-100f, 0f));
+			EngineLoop.RunFrames(2);
 			Assert.Equal(1, intro.currentPage);
 			AppScreen.Tap(intro.transform.Find("Next").GetComponent<UIButton>());
 			EngineLoop.Run(2f);

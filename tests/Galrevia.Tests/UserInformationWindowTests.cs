@@ -9,9 +9,11 @@ namespace Galrevia.Tests
 	[Collection("engine")]
 	public class UserInformationWindowTests
 	{
-		/// <summary>The planet selection scene's window, as the player opens it.</summary>
-		public static UserInformationWindow Open()
+		/// <summary>The planet menu's window, as the app loads its scene (PlanetSelectionMenuV3.1) and the player opens it.</summary>
+		internal static UserInformationWindow Open()
 		{
+			UnityEngine.SceneManagement.SceneManager.LoadScene("PlanetSelectionMenuV3.1");
+			EngineLoop.Step();
 			UserInformationWindow window = (UserInformationWindow)SceneBuilder.OpenScreen(typeof(UserInformationWindow));
 			EngineLoop.Run(3f);
 			return window;
@@ -23,7 +25,7 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
-		public void UserInformationShowsTheProfileTheGradesTopicsKeepsASettingAndSavesAClassCodeAfterTwoWrongOnes()
+		public void UserInformationShowsTheProfileTheGradesTopicsKeepsASettingSavesAClassCodeAfterTwoWrongOnesShowsTheContentsLogsOutAndGoesToTheSpaceship()
 		{
 			using (Server server = ServerStandIn.Start())
 			{
@@ -38,12 +40,14 @@ namespace Galrevia.Tests
 					new[] { Shown(window, "labelUserName"), Shown(window, "labelUserInfo1"), Shown(window, "labelUserInfo2"), Shown(window, "labelUserInfo3"), Shown(window, "labelUserInfo4") });
 				// Grades: the student's grade lists its system of the map; grade 2 has none.
 				UIPanel systems = Scene.Get<UIPanel>(window, "systemBoxScrollViewPanel");
-				Assert.Equal("Grade 1", systems.transform.Find("SystemBox0").GetComponent<SubsystemSelectModifier>().labelSystemName.text);
+				Assert.Equal("System 101", systems.transform.Find("SystemBox0").GetComponent<SubsystemSelectModifier>().labelSystemName.text);
 				window.CreateTopicListGrade2();
 				Assert.False(systems.transform.Find("SystemBox0").gameObject.activeSelf);
 
-				// A setting: the pre/post test is switched on for this student and kept.
-				window.TogglePrePost();
+				// A setting: the user window, opened from the profile, switches the pre/post test on for this student and keeps it.
+				M1Games.TapButton(window.gameObject, nameof(UserInformationWindow.ShowUserFeatures));
+				EngineLoop.Run(1f);
+				M1Games.TapButton(window.panelUserFeatures, nameof(UserInformationWindow.TogglePrePost));
 				Assert.Equal(1, PlayerPrefs.GetInt(student.ParentId + " PrePostToggleBool"));
 
 				window.inputClassCode.value = " ";
@@ -58,6 +62,20 @@ namespace Galrevia.Tests
 				EngineLoop.Run(1f);
 				Assert.Equal("You've successfully joined the class", window.labelWindowMessageBody.text);
 				Assert.Equal("CLS042", student.ClassCode);
+
+				// The table of contents shows; log out goes to the login; the spaceship's button, on the menu opened again, to the
+				// spaceship.
+				M1Games.TapButton(window.gameObject, nameof(UserInformationWindow.ShowTableOfContents));
+				EngineLoop.Run(1f);
+				Assert.True(window.panelTableOfContents.activeSelf);
+				string loaded = null;
+				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
+				M1Games.TapButton(window.gameObject, nameof(UserInformationWindow.SceneTransferButtonBack));
+				EngineLoop.RunUntil(() => loaded == "#newlogin", 5f);
+				Assert.Equal("#newlogin", loaded);
+				M1Games.TapButton(Open().gameObject, nameof(UserInformationWindow.ClickToCoinRewardSystem));
+				EngineLoop.RunUntil(() => loaded == "CoinRewardSystem", 5f);
+				Assert.Equal("CoinRewardSystem", loaded);
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}
