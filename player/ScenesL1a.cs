@@ -76,9 +76,10 @@ namespace Galrevia.Player
 		/// <summary>
 		/// A Franken lab: the tutorial question its loaded questions show is the one its choice hides (one panel), hidden
 		/// until then with the tutorial panel, its closing label and the result cards; the prompt's two buttons, to play the
-		/// tutorial or skip it; submit (Submitbutton) at the lower right; the digits' dials in a row across the screen, highest
-		/// place first, each with its arrows above and below it, tapped to turn it up and down (Increase and Decrease with its
-		/// place's name, Thousand for Thousands).
+		/// tutorial or skip it; submit (Submitbutton) at the lower right (FrankenWifeManager's in a holder of its own 880 above
+		/// it, where the code's places for it, (0,-880) and (0,-975.2) once pressed, show); the digits' dials in a row across
+		/// the screen, highest place first, each with its arrows above and below it, tapped to turn it up and down (Increase
+		/// and Decrease with its place's name, Thousand for Thousands).
 		/// </summary>
 		static void FrankenLab(Component game)
 		{
@@ -88,6 +89,12 @@ namespace Galrevia.Player
 			MonoBehaviour lab = (MonoBehaviour)game;
 			PromptButtons(lab, Get<GameObject>(game, "ConfirmTutorial"), "AcceptTutorial", "DenyTutorial");
 			SubmitLowerRight(game, Get<GameObject>(game, "Submitbutton"), "SubmitAnswer");
+			if (game is FrankenWifeManager)
+			{
+				Transform holder = Child("SubmitHolder", game.transform);
+				holder.localPosition = new Vector3(650f, 500f, 0f);
+				Get<GameObject>(game, "Submitbutton").transform.SetParent(holder, true);
+			}
 			string[] dials = game is FrankenLabManager ? new[] { "TenThousands", "Thousands", "Hundreds", "Tens", "Ones" }
 				: new[] { "Hundreds", "Tens", "Ones", "Tenth", "Hundredth", "Thousandth", "TenThousandth" };
 			for (int i = 0; i < dials.Length; i++)

@@ -79,6 +79,13 @@ namespace Galrevia.Tests.Support
 		/// <summary>A user's aim at a part on the screen: 20 pixels off its centre.</summary>
 		public static readonly Vector2 OffCentre = new Vector2(12f, -16f);
 
+		/// <summary>A user can aim at the part: its place (off it by the screen pixels given) is drawn on the 1920x1080 screen.</summary>
+		public static void AssertOnScreen(GameObject part, Vector2 off = default)
+		{
+			Vector2 at = OnScreen(part.transform.position) + off;
+			Xunit.Assert.True(at.x >= 0f && at.y >= 0f && at.x <= Screen.width && at.y <= Screen.height, part.name + " is drawn at " + at);
+		}
+
 		/// <summary>
 		/// Drags the piece as NGUI sends a user's drag: pressed where what it moves is drawn (the UI camera's ray there meets
 		/// the piece's collider), then a frame a step from there to the share of the way to the place's centre, held there a

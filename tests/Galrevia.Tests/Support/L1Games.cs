@@ -28,14 +28,14 @@ namespace Galrevia.Tests.Support
 			Assert.True(game.ConfirmTutorial.activeSelf);
 			M1Games.TapButton(game.ConfirmTutorial, "DenyTutorial");
 			dialRight();
-			GameScene.Tap(game.Submitbutton);
+			Submit(game);
 			Assert.True(EngineLoop.RunUntil(() => game.wincard.activeSelf, 5f));
 			Assert.True(EngineLoop.RunUntil(() => game.userscore.text == "1000", 1f));
 			for (int question = 2; question <= 5; question++)
 			{
 				Assert.True(EngineLoop.RunUntil(() => !game.submitRestrict, 10f));
 				Assert.Equal(question, (int)game.level);
-				GameScene.Tap(game.Submitbutton);
+				Submit(game);
 				if (question == 2)
 					Assert.True(EngineLoop.RunUntil(() => game.wrongcard.activeSelf, 5f));
 			}
@@ -45,6 +45,13 @@ namespace Galrevia.Tests.Support
 			M1Games.ResultPageShows(score, "20%");
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 			return result;
+		}
+
+		/// <summary>Taps submit where it is drawn, on the screen.</summary>
+		static void Submit(dynamic game)
+		{
+			GameScene.AssertOnScreen(game.Submitbutton, GameScene.OffCentre);
+			M1Games.TapButton(game.Submitbutton, "SubmitAnswer");
 		}
 
 		/// <summary>
