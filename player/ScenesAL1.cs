@@ -47,9 +47,13 @@ namespace Galrevia.Player
 				// of two to five boxes (each a highlight and its number label); cards 1 to 9 in a row 180 apart (dropped on
 				// the machine's slot; the code reads a card's place in the row), the tray they slide in on, the machine's
 				// shake and steps, and the worked solution's number labels. The card dropped is the one the code then holds
-				// (draggableHolder): none before.
+				// (draggableHolder): none before. The machine stands in a holder of its own 650 below the game's middle, so
+				// the code's places for it, y 1900 (out of the screen) and 1000 (brought down), show its slot above the row.
 				GameManager_P120_AL game = (GameManager_P120_AL)component;
 				game.gameObject.tag = "GameManager";
+				Transform holder = Child("machineHolder", game.transform);
+				holder.localPosition = new Vector3(0f, -650f, 0f);
+				game.machine.transform.SetParent(holder, false);
 				for (int i = 0; i < 25; i++)
 				{
 					Child("nest" + i, game.nestParent.transform);
@@ -193,13 +197,20 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P197_AL), component =>
 			{
-				// Four planks of their own, each carrying its answer label; the correct bridge's five planks.
+				// Four planks of their own, each carrying its answer label; the correct bridge's five planks. The planks lie
+				// under an object of their own 1150 below the bridge's steps, so the gaps the code takes a plank in (local y
+				// 610 to 1470) are the steps' places (y -375 to 126); the game is drawn at 0.7 of its size, 150 up, so the
+				// planks' rows (y 368 and 539) and the gaps show on the screen.
 				GameManager_P197_AL game = (GameManager_P197_AL)component;
+				game.transform.localPosition = new Vector3(0f, 150f, 0f);
+				game.transform.localScale = new Vector3(0.7f, 0.7f, 1f);
+				Transform row = Child("planks", game.transform);
+				row.localPosition = new Vector3(0f, -1150f, 0f);
 				UILabel[] labels = { game.anslabel1, game.anslabel2, game.anslabel3, game.anslabel4 };
 				GameP197_Drag_AL[] planks = new GameP197_Drag_AL[4];
 				for (int i = 0; i < 4; i++)
 				{
-					planks[i] = Child("drag" + (i + 1), game.transform).gameObject.AddComponent<GameP197_Drag_AL>();
+					planks[i] = Child("drag" + (i + 1), row).gameObject.AddComponent<GameP197_Drag_AL>();
 					planks[i].manager = game;
 					planks[i].childlabel = labels[i];
 					labels[i].transform.SetParent(planks[i].transform, false);
@@ -886,9 +897,11 @@ namespace Galrevia.Player
 				Fraction(qLabel);
 				BatteryMachines(game.character.transform, game.machine1.transform, game.machine1_100Indicator.transform, game.machine2.transform, game.button_Submit.transform);
 				// The batteries' holder by the name a released battery's code tells it by; the first machine takes
-				// a battery dropped on its collider.
+				// a battery dropped on its collider. As P301's, the holder and the first machine stand in the game's panel,
+				// which the code slides to x 775 and the scene draws at 0.7 of its size (P301Panel).
 				game.battery_Parent.name = "Battery_Parent";
 				game.machine1.AddComponent<BoxCollider2D>();
+				P301Panel(game.panel_Game, game.battery_Parent, game.machine1);
 			})
 			&& AddScene(typeof(GameManager_P247_AL), component =>
 			{
@@ -1545,6 +1558,21 @@ namespace Galrevia.Player
 			InPlace(game, "bat1", drags[0]);
 			for (int i = 1; i < 4; i++)
 				Put(game, "bat" + (i + 1), drags[i]);
+		}
+
+		/// <summary>
+		/// Planet 301's panel (all its games): the batteries' holder and the first machine stand in the game's panel, which the
+		/// code slides to x 775, drawn at 0.7 of its size: the holder's three places (x -1150, y 395 to -675) show left of the
+		/// machine and their start (x -2000) off the screen's left; a battery let go on the machine stands 715 below it.
+		/// </summary>
+		static void P301Panel(GameObject panel, GameObject batteries, GameObject machine1)
+		{
+			TweenScale zoom = panel.GetComponent<TweenScale>();
+			zoom.from = zoom.to = new Vector3(0.7f, 0.7f, 1f);
+			batteries.transform.SetParent(panel.transform, false);
+			batteries.transform.localPosition = new Vector3(-600f, 140f, 0f);
+			machine1.transform.SetParent(panel.transform, false);
+			machine1.transform.localPosition = new Vector3(-500f, 450f, 0f);
 		}
 
 		/// <summary>

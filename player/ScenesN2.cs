@@ -389,18 +389,10 @@ namespace Galrevia.Player
 				// Planet 301's layout: each battery a fill, two parts and its fraction (two labels) fourth; the animated
 				// character, machines (the first's fill and labels, and the box a battery is plugged into) and the 100
 				// indicator's two bars; the submit button's sprite and its fading answer third; a tutorial step with
-				// its button. The batteries' holder and the first machine stand in the game's panel, which the code slides
-				// to x 775 and the scene draws at 0.7 of its size: the holder's three places (x -1150, y 395 to -675) show
-				// left of the machine and their start (x -2000) off the screen's left; a battery let go on the machine
-				// stands 715 below it.
+				// its button. The batteries' holder and the first machine stand in the game's panel (P301Panel).
 				GameManager_P301 game = (GameManager_P301)component;
 				game.battery_Parent.name = "Battery_Parent";
-				TweenScale zoom = game.panel_Game.GetComponent<TweenScale>();
-				zoom.from = zoom.to = new Vector3(0.7f, 0.7f, 1f);
-				game.battery_Parent.transform.SetParent(game.panel_Game.transform, false);
-				game.battery_Parent.transform.localPosition = new Vector3(-600f, 140f, 0f);
-				game.machine1.transform.SetParent(game.panel_Game.transform, false);
-				game.machine1.transform.localPosition = new Vector3(-500f, 450f, 0f);
+				P301Panel(game.panel_Game, game.battery_Parent, game.machine1);
 				foreach (Transform battery in new[] { game.battery.transform, game.battery_Part2.transform })
 				{
 					Child("fill", battery).gameObject.AddComponent<TweenScale>();

@@ -435,14 +435,19 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => PressMeal(game, GamesAL1.Question(game).answer, true)), "Solve one- and two-step word problems");
 		}
 
-		/// <summary>Drops the planks showing these numbers onto the bridge's third and fifth gaps.</summary>
+		/// <summary>Drags the planks showing these numbers, pressed where drawn, onto the bridge's third and fifth gaps (its faded
+		/// steps) where drawn, and lets go there.</summary>
 		static void Build(GameManager_P197_AL game, string third, string fifth)
 		{
 			GameP197_Drag_AL[] planks = { game.drag1, game.drag2, game.drag3, game.drag4 };
 			GameP197_Drag_AL thirdPlank = planks.First(p => p.childlabel.text == third);
 			GameP197_Drag_AL fifthPlank = planks.First(p => p.childlabel.text == fifth && p != thirdPlank);
-			foreach (var (plank, y) in new[] { (thirdPlank, 1031f), (fifthPlank, 775f) })
-				GameScene.DragTo(plank.gameObject, new Vector3(0f, y, 0f));
+			foreach (var (plank, gap) in new[] { (thirdPlank, game.step3), (fifthPlank, game.step5) })
+			{
+				GameScene.AssertOnScreen(plank.gameObject);
+				GameScene.AssertOnScreen(gap.gameObject);
+				GameScene.DragThrough(plank.gameObject, gap.gameObject, 1f, Vector2.zero);
+			}
 		}
 
 		/// <summary>A dealt plank that goes in neither gap.</summary>
@@ -818,12 +823,13 @@ namespace Galrevia.Tests
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => FillOrbs(game, false, 5)), "Continue a repeating pattern");
 		}
-			/// <summary>Drags the card of this number onto the machine's slot and lets go.</summary>
+			/// <summary>Drags the card of this number, pressed where drawn, onto the machine's slot where drawn and lets go.</summary>
 		static void Feed(GameManager_P120_AL game, string number)
 		{
 			P120_DraggableCard_AL card = game.draggableParent.GetComponentsInChildren<P120_DraggableCard_AL>().First(c => c.answer == number);
 			GameScene.AssertPressable(card.gameObject);
-			GameScene.DragTo(card.gameObject, card.transform.parent.InverseTransformPoint(card.target.transform.position));
+			GameScene.AssertOnScreen(card.target, GameScene.OffCentre);
+			GameScene.DragThrough(card.gameObject, card.target, 1f, GameScene.OffCentre);
 		}
 
 		[Fact]
@@ -1147,6 +1153,8 @@ namespace Galrevia.Tests
 			Assert.True(EngineLoop.RunUntil(() => !game.bool_Submitting, 20f));
 			string asked = GamesAL1.Question(game).question_param_1;
 			Transform battery = game.battery_Parent.transform.Cast<Transform>().First(b => (Fraction(b.GetChild(3)) == asked) == right);
+			GameScene.AssertOnScreen(battery.gameObject);
+			GameScene.AssertOnScreen(game.machine1, GameScene.OffCentre);
 			Assert.True(GameScene.DragThrough(battery.gameObject, game.machine1, 1f, GameScene.OffCentre, game.machine1));
 		}
 
