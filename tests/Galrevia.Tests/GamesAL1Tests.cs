@@ -47,8 +47,9 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Release(game.answerdrag, float.Parse(game.rulerR.text) == float.Parse(GamesAL1.Question(game).answer) ? -250f : 250f)), "Round decimals to tens, hundreds, tenths, hundredths and thousandths");
 		}
 
-		/// <summary>Breaks the robots apart (a tap where they are drawn each, until the console is up), turns the dials to the digits of
-		/// a number, as the player releases each on its digit, then taps the lever where it is drawn.</summary>
+		/// <summary>Breaks the robots apart (a tap where they are drawn each, until the console is up), turns each dial shown to its
+		/// digit of a number, pressed where drawn and dragged up by 100 a digit below its 0 (past 5 it comes round again, as the
+		/// code wraps it), the finger on the screen, then taps the lever where it is drawn.</summary>
 		static void Dial(GameManager_P201_AL game, int number)
 		{
 			for (int i = 0; i < 5 && !Scene.Get<bool>(game, "doneseperate"); i++)
@@ -61,10 +62,11 @@ namespace Galrevia.Tests
 			for (int i = 0; i < 3; i++)
 			{
 				int digit = number / (int)Mathf.Pow(10, 2 - i) % 10;
-				GameScene.DragTo(dials[i].gameObject, new Vector3(0f, digit <= 5 ? -100f * digit : 100f * (10 - digit), 0f));
+				if (!dials[i].gameObject.activeInHierarchy)
+					continue;
+				GameScene.DragThrough(dials[i].gameObject, dials[i].gameObject, 0f, new Vector2(0f, 100f * ((10 - digit) % 10)));
 				// A dial shown, turned, is still pressed in its window.
-				if (dials[i].gameObject.activeInHierarchy)
-					GameScene.AssertPressable(dials[i].gameObject, dials[i].transform.parent.gameObject);
+				GameScene.AssertPressable(dials[i].gameObject, dials[i].transform.parent.gameObject);
 			}
 			EngineLoop.Step();
 			GameScene.AssertPressable(game.submitcollider.gameObject);
