@@ -41,12 +41,15 @@ namespace Galrevia.Tests
 			using (LocalServer server = GamesL2a.Serve(112, 1, question, 6, out P01_SushimetryNoTimer_GameScript game))
 			{
 				GameObject bowl = game.sushiBowlParentObject.transform.Find("Bowl").gameObject;
-				// Drags sushi of each shape on the belt into the bowl once it has stopped, then taps submit where it is drawn.
+				// Drags sushi of each shape on the belt into the bowl once it has stopped, each one a user reaches (pressed where it
+				// lies on top: GameScene.Reachable), its contact with the bowl made from their colliders' overlap, then taps submit
+				// where it is drawn.
 				void Serve(int triangles, int quadrilaterals)
 				{
 					Assert.True(EngineLoop.RunUntil(() => game.submitButtonObject.activeSelf, 10f));
-					foreach (GameObject sushi in game.sushiTriangleObjectArray.Where(s => s.activeSelf).Take(triangles).Concat(game.sushiQuadObjectArray.Where(s => s.activeSelf).Take(quadrilaterals)).ToList())
-						GameScene.DragOver(sushi, bowl, bowl);
+					foreach ((GameObject[] belt, int count) in new[] { (game.sushiTriangleObjectArray, triangles), (game.sushiQuadObjectArray, quadrilaterals) })
+						for (int i = 0; i < count; i++)
+							GameScene.DragThrough(GameScene.Reachable(belt.Where(s => s.activeSelf)), bowl, 1f, Vector2.zero, bowl);
 					GameScene.AssertPressable(game.submitButtonObject);
 					GameScene.Tap(game.submitButtonObject);
 					EngineLoop.Run(3f);
