@@ -717,20 +717,28 @@ namespace Galrevia.Tests
 			GameScene.Tap(game.secondsubmitcollider.gameObject);
 		}
 
-		/// <summary>Holds a side's drag, slides it down to its end, then up a line at a time until its label shows the count, and lets go.</summary>
+		/// <summary>Presses a side's drag where it is drawn, slides it down to its end, then up half a line at a time until its label
+		/// shows the count, the finger on it and on the screen all the way, and lets go.</summary>
 		static void Slide(MixedMineralDrag_AL side, int count)
 		{
+			void Move(float pixels)
+			{
+				UICamera.Notify(side.gameObject, "OnDrag", new Vector2(0f, pixels));
+				Input.SetMousePosition(Input.mousePosition + new Vector3(0f, pixels, 0f));
+				EngineLoop.Step();
+				GameScene.AssertOnScreen(side.gameObject);
+			}
+			Input.SetMouseButton(0, true);
+			GameScene.PointAt(side.gameObject);
+			Assert.Same(side.gameObject, UICamera.hoveredObject);
 			UICamera.Notify(side.gameObject, "OnPress", true);
 			UICamera.Notify(side.gameObject, "OnDragStart", null);
-			UICamera.Notify(side.gameObject, "OnDrag", new Vector2(0f, -1000f));
-			EngineLoop.Step();
+			Move(-side.transform.localPosition.y);
 			for (int i = 0; i < 40 && side.targetlabel.text != count.ToString(); i++)
-			{
-				UICamera.Notify(side.gameObject, "OnDrag", new Vector2(0f, 30f));
-				EngineLoop.Step();
-			}
+				Move(30f);
 			UICamera.Notify(side.gameObject, "OnDragEnd", null);
 			UICamera.Notify(side.gameObject, "OnPress", false);
+			Input.SetMouseButton(0, false);
 		}
 
 		static int Numerator(string fraction)
