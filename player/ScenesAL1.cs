@@ -155,9 +155,12 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_P153_AL), component =>
 			{
 				// The two shades (fill, outline) of each colour group, the three slots' indicator parts and
-				// ingredient sprites, and the icons' pop and button; submit (submitcoll's) drawn at the lower right and
-				// tapped to SubmitAnswer.
+				// ingredient sprites, and the icons' pop and button, in a row of their own 200 above the game's middle, so
+				// the code's places for the icons dealt (y -595) show at the screen's foot; submit (submitcoll's) drawn at
+				// the lower right and tapped to SubmitAnswer.
 				GameManager_P153_AL game = (GameManager_P153_AL)component;
+				Transform row = Child("icons", game.transform);
+				row.localPosition = new Vector3(0f, 200f, 0f);
 				foreach (List<Color> shades in new[] { game.redcolor, game.yellowcolor, game.greencolor, game.bluecolor })
 					shades.AddRange(new[] { Color.white, Color.black });
 				for (int i = 0; i < 3; i++)
@@ -168,6 +171,7 @@ namespace Galrevia.Player
 				}
 				foreach (GameObject icon in new[] { game.eggicon, game.majerinicon, game.baconicon, game.grillicon, game.ketchupicon, game.meaticon, game.onionicon, game.tomatoicon, game.vegeicon })
 				{
+					icon.transform.SetParent(row, false);
 					icon.AddComponent<TweenScale>();
 					icon.AddComponent<UIButton>();
 					icon.AddComponent<BoxCollider2D>();

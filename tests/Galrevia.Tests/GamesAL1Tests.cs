@@ -760,13 +760,15 @@ namespace Galrevia.Tests
 			// One column too many each time.
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Excavate(game, Numerator(GamesAL1.Question(game).question_param_1), Numerator(GamesAL1.Question(game).question_param_2) + 1, 0, 0)), "Multiply fractions and mixed numbers with an area model");
 		}
-			/// <summary>Taps the icon of each slot's ingredient the given times, then taps submit where it is drawn.</summary>
+			/// <summary>Taps the icon of each slot's ingredient where it is drawn the given times, then taps submit where it is drawn.</summary>
 		static void Stack(GameManager_P153_AL game, params int[] taps)
 		{
 			for (int slot = 0; slot < 3; slot++)
 				for (int i = 0; i < taps[slot]; i++)
 				{
-					EventDelegate.Execute(Scene.Get<List<GameObject>>(game, "displayicons")[slot].GetComponent<UIButton>().onClick);
+					GameObject icon = Scene.Get<List<GameObject>>(game, "displayicons")[slot];
+					GameScene.AssertOnScreen(icon, GameScene.OffCentre);
+					M1Games.TapButton(icon, "ingredient" + (slot + 1) + "select");
 					EngineLoop.Run(0.3f);
 				}
 			GameScene.AssertPressable(game.submitcoll.gameObject);
