@@ -538,6 +538,19 @@ namespace Galrevia.Tests
 					Assert.Same(pip.interactable ? pip.GetComponent<Collider>() : null, UICamera.lastHit.collider);
 				}
 			}
+			// Drags each pip given (its place in the plot's list) to its place, pressed where it is drawn and moved along the plot (42
+			// of its units a place, the drag's pixels scaled to a 1920-high screen) with the finger on the screen, then taps submit
+			// where it is drawn.
+			void Answer(params (int pip, int place)[] moves)
+			{
+				Answerable();
+				foreach ((int pip, int place) in moves)
+				{
+					P335_BoxPlotPip moved = ui.boxPlotController.pips[pip];
+					GameScene.DragThrough(moved.gameObject, moved.gameObject, 0f, new Vector2((place - moved.index) * 42f * Screen.height / 1920f, 0f));
+				}
+				AppScreen.Tap(Scene.Get<UIButton>(ui, "submitButton"));
+			}
 			Answerable();
 			RayMeetsEachPip();
 			Assert.Equal("4,8,2,9,5,1,7,3,6", Numbers());
@@ -545,24 +558,23 @@ namespace Galrevia.Tests
 			Assert.Equal("1,2,3,4,5,6,7,8,9", Numbers());
 			AppScreen.Tap(Scene.Get<UIButton>(ui, "shuffleButton"));
 			Assert.Equal("4,8,2,9,5,1,7,3,6", Numbers());
-			// On submit the plot's pips hand on their places: minimum, quartiles, median and maximum of 4,8,2,9,5,1,7,3,6.
-			AdaptiveLearningPlay.AnswerRight(game, () => ui.onSelectedAnswer.Invoke("1,2,5,7,9"));
-			// A second right answer (10 to 18) climbs to level 2: the median of 10 to 18 again, its pip dragged along the
-			// plot (42 of its units a place, the drag's pixels scaled to a 1920-high screen) to place 14, then submit.
+			// On submit the plot's pips hand on their places: minimum, quartiles, median and maximum of 4,8,2,9,5,1,7,3,6, the
+			// minimum and maximum dragged there.
+			AdaptiveLearningPlay.AnswerRight(game, () => Answer((0, 1), (4, 9)));
+			// A second right answer (10 to 18) climbs to level 2: the median of 10 to 18 again, its pip dragged to place 14.
 			float shownAt = AdaptiveLearningPlay.QuestionShownAt();
-			ui.onSelectedAnswer.Invoke("10,11,14,16,18");
+			Answer((0, 10), (4, 18));
 			AdaptiveLearningPlay.RunUntilNextQuestion(shownAt);
 			Assert.Equal("Drag the median to its place on the box plot.", Scene.Get<UILabel>(ui, "questionLabel").text);
-			P335_BoxPlotPip median = ui.boxPlotController.pips[2];
 			Answerable();
 			RayMeetsEachPip();
-			GameScene.DragBy(median.gameObject, new Vector2((14 - median.index) * 42f * Screen.height / 1920f, 0f));
-			Assert.Equal("10,11,14,16,18", ui.boxPlotController.GetPipValues());
 			shownAt = AdaptiveLearningPlay.QuestionShownAt();
-			GameScene.Tap(Scene.Get<UIButton>(ui, "submitButton").gameObject);
+			Answer((2, 14));
+			Assert.Equal("10,11,14,16,18", ui.boxPlotController.GetPipValues());
 			AdaptiveLearningPlay.RunUntilNextQuestion(shownAt);
 			Assert.Equal(new[] { 2, 3 }, new[] { AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel(), Scene.Get<int>(game, "userCorrectCount") });
-			AdaptiveLearningPlay.PlayToGameOver(game, () => { Answerable(); ui.onSelectedAnswer.Invoke("0,2,5,7,9"); }, "Summarise data with a box plot");
+			// Submitted with the pips where the question scatters them.
+			AdaptiveLearningPlay.PlayToGameOver(game, () => Answer(), "Summarise data with a box plot");
 		}
 
 		[Fact]
