@@ -541,6 +541,9 @@ namespace Galrevia.Tests
 				P44_QuestionSlotScript wanted = slot.GetComponent<P44_QuestionSlotScript>();
 				P44_OptionScript option = System.Array.Find(options, o => (o.GetComponent<P44_OptionScript>().optionValue == wanted.optionValue
 					&& o.GetComponent<P44_OptionScript>().optionSpriteType == wanted.optionSpriteType) == right).GetComponent<P44_OptionScript>();
+				// The options show once the code has brought them in, out of the screen until then.
+				Assert.True(EngineLoop.RunUntil(() => UICamera.mainCamera.WorldToScreenPoint(option.optionSpriteObject.transform.position).x > 0f, 10f));
+				GameScene.AssertOnScreen(option.optionSpriteObject);
 				if (right && slot == slots[0])
 				{
 					GamesN3.DropOption(game, option.gameObject, slots[0], slots[1]);
