@@ -204,7 +204,8 @@ namespace Galrevia.Player
 				// Four planks of their own, each carrying its answer label; the correct bridge's five planks. The planks lie
 				// under an object of their own 1150 below the bridge's steps, so the gaps the code takes a plank in (local y
 				// 610 to 1470) are the steps' places (y -375 to 126); the game is drawn at 0.7 of its size, 150 up, so the
-				// planks' rows (y 368 and 539) and the gaps show on the screen.
+				// planks' rows (y 368 and 539, where each stands from the start and goes back to off a gap) and the gaps
+				// show on the screen.
 				GameManager_P197_AL game = (GameManager_P197_AL)component;
 				game.transform.localPosition = new Vector3(0f, 150f, 0f);
 				game.transform.localScale = new Vector3(0.7f, 0.7f, 1f);
@@ -215,6 +216,7 @@ namespace Galrevia.Player
 				for (int i = 0; i < 4; i++)
 				{
 					planks[i] = Child("drag" + (i + 1), row).gameObject.AddComponent<GameP197_Drag_AL>();
+					planks[i].transform.localPosition = new Vector3(i % 2 == 0 ? -175f : 175f, i < 2 ? 539f : 368f, 0f);
 					planks[i].manager = game;
 					planks[i].childlabel = labels[i];
 					labels[i].transform.SetParent(planks[i].transform, false);

@@ -464,6 +464,11 @@ namespace Galrevia.Tests
 		public void P197BuildsTheSkipCountingBridge()
 		{
 			GameManager_P197_AL game = GamesAL1.Open<GameManager_P197_AL>();
+			// A plank let go short of the gaps (halfway to its neighbour in the row) goes back to its place there.
+			Vector3 dealt = game.drag1.transform.localPosition;
+			GameScene.DragThrough(game.drag1.gameObject, game.drag2.gameObject, 0.5f, Vector2.zero);
+			Assert.Equal(dealt, game.drag1.transform.localPosition);
+			GameScene.AssertOnScreen(game.drag1.gameObject);
 			// 5, 10, _, 20, _
 			Assert.Equal("5 10 20", game.label1.text + " " + game.label2.text + " " + game.label4.text);
 			Assert.True(GamesAL1.Answer(() => Build(game, "15", "25")));
