@@ -47,8 +47,9 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Release(game.answerdrag, float.Parse(game.rulerR.text) == float.Parse(GamesAL1.Question(game).answer) ? -250f : 250f)), "Round decimals to tens, hundreds, tenths, hundredths and thousandths");
 		}
 
-		/// <summary>Breaks the robots apart (a tap where they are drawn each, until the console is up), turns the dials to the digits of
-		/// a number, as the player releases each on its digit, then taps the lever where it is drawn.</summary>
+		/// <summary>Breaks the robots apart (a tap where they are drawn each, until the console is up), turns each dial shown to its
+		/// digit of a number, pressed where drawn and dragged up by 100 a digit below its 0 (past 5 it comes round again, as the
+		/// code wraps it), the finger on the screen, then taps the lever where it is drawn.</summary>
 		static void Dial(GameManager_P201_AL game, int number)
 		{
 			for (int i = 0; i < 5 && !Scene.Get<bool>(game, "doneseperate"); i++)
@@ -61,10 +62,11 @@ namespace Galrevia.Tests
 			for (int i = 0; i < 3; i++)
 			{
 				int digit = number / (int)Mathf.Pow(10, 2 - i) % 10;
-				GameScene.DragTo(dials[i].gameObject, new Vector3(0f, digit <= 5 ? -100f * digit : 100f * (10 - digit), 0f));
+				if (!dials[i].gameObject.activeInHierarchy)
+					continue;
+				GameScene.DragThrough(dials[i].gameObject, dials[i].gameObject, 0f, new Vector2(0f, 100f * ((10 - digit) % 10)));
 				// A dial shown, turned, is still pressed in its window.
-				if (dials[i].gameObject.activeInHierarchy)
-					GameScene.AssertPressable(dials[i].gameObject, dials[i].transform.parent.gameObject);
+				GameScene.AssertPressable(dials[i].gameObject, dials[i].transform.parent.gameObject);
 			}
 			EngineLoop.Step();
 			GameScene.AssertPressable(game.submitcollider.gameObject);
@@ -442,14 +444,19 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => PressMeal(game, GamesAL1.Question(game).answer, true)), "Solve one- and two-step word problems");
 		}
 
-		/// <summary>Drops the planks showing these numbers onto the bridge's third and fifth gaps.</summary>
+		/// <summary>Drags the planks showing these numbers, pressed where drawn, onto the bridge's third and fifth gaps (its faded
+		/// steps) where drawn, and lets go there.</summary>
 		static void Build(GameManager_P197_AL game, string third, string fifth)
 		{
 			GameP197_Drag_AL[] planks = { game.drag1, game.drag2, game.drag3, game.drag4 };
 			GameP197_Drag_AL thirdPlank = planks.First(p => p.childlabel.text == third);
 			GameP197_Drag_AL fifthPlank = planks.First(p => p.childlabel.text == fifth && p != thirdPlank);
-			foreach (var (plank, y) in new[] { (thirdPlank, 1031f), (fifthPlank, 775f) })
-				GameScene.DragTo(plank.gameObject, new Vector3(0f, y, 0f));
+			foreach (var (plank, gap) in new[] { (thirdPlank, game.step3), (fifthPlank, game.step5) })
+			{
+				GameScene.AssertOnScreen(plank.gameObject);
+				GameScene.AssertOnScreen(gap.gameObject);
+				GameScene.DragThrough(plank.gameObject, gap.gameObject, 1f, Vector2.zero);
+			}
 		}
 
 		/// <summary>A dealt plank that goes in neither gap.</summary>
@@ -464,6 +471,11 @@ namespace Galrevia.Tests
 		public void P197BuildsTheSkipCountingBridge()
 		{
 			GameManager_P197_AL game = GamesAL1.Open<GameManager_P197_AL>();
+			// A plank let go short of the gaps (halfway to its neighbour in the row) goes back to its place there.
+			Vector3 dealt = game.drag1.transform.localPosition;
+			GameScene.DragThrough(game.drag1.gameObject, game.drag2.gameObject, 0.5f, Vector2.zero);
+			Assert.Equal(dealt, game.drag1.transform.localPosition);
+			GameScene.AssertOnScreen(game.drag1.gameObject);
 			// 5, 10, _, 20, _
 			Assert.Equal("5 10 20", game.label1.text + " " + game.label2.text + " " + game.label4.text);
 			Assert.True(GamesAL1.Answer(() => Build(game, "15", "25")));
@@ -721,20 +733,28 @@ namespace Galrevia.Tests
 			GameScene.Tap(game.secondsubmitcollider.gameObject);
 		}
 
-		/// <summary>Holds a side's drag, slides it down to its end, then up a line at a time until its label shows the count, and lets go.</summary>
+		/// <summary>Presses a side's drag where it is drawn, slides it down to its end, then up half a line at a time until its label
+		/// shows the count, the finger on it and on the screen all the way, and lets go.</summary>
 		static void Slide(MixedMineralDrag_AL side, int count)
 		{
+			void Move(float pixels)
+			{
+				UICamera.Notify(side.gameObject, "OnDrag", new Vector2(0f, pixels));
+				Input.SetMousePosition(Input.mousePosition + new Vector3(0f, pixels, 0f));
+				EngineLoop.Step();
+				GameScene.AssertOnScreen(side.gameObject);
+			}
+			Input.SetMouseButton(0, true);
+			GameScene.PointAt(side.gameObject);
+			Assert.Same(side.gameObject, UICamera.hoveredObject);
 			UICamera.Notify(side.gameObject, "OnPress", true);
 			UICamera.Notify(side.gameObject, "OnDragStart", null);
-			UICamera.Notify(side.gameObject, "OnDrag", new Vector2(0f, -1000f));
-			EngineLoop.Step();
+			Move(-side.transform.localPosition.y);
 			for (int i = 0; i < 40 && side.targetlabel.text != count.ToString(); i++)
-			{
-				UICamera.Notify(side.gameObject, "OnDrag", new Vector2(0f, 30f));
-				EngineLoop.Step();
-			}
+				Move(30f);
 			UICamera.Notify(side.gameObject, "OnDragEnd", null);
 			UICamera.Notify(side.gameObject, "OnPress", false);
+			Input.SetMouseButton(0, false);
 		}
 
 		static int Numerator(string fraction)
@@ -756,13 +776,15 @@ namespace Galrevia.Tests
 			// One column too many each time.
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Excavate(game, Numerator(GamesAL1.Question(game).question_param_1), Numerator(GamesAL1.Question(game).question_param_2) + 1, 0, 0)), "Multiply fractions and mixed numbers with an area model");
 		}
-			/// <summary>Taps the icon of each slot's ingredient the given times, then taps submit where it is drawn.</summary>
+			/// <summary>Taps the icon of each slot's ingredient where it is drawn the given times, then taps submit where it is drawn.</summary>
 		static void Stack(GameManager_P153_AL game, params int[] taps)
 		{
 			for (int slot = 0; slot < 3; slot++)
 				for (int i = 0; i < taps[slot]; i++)
 				{
-					EventDelegate.Execute(Scene.Get<List<GameObject>>(game, "displayicons")[slot].GetComponent<UIButton>().onClick);
+					GameObject icon = Scene.Get<List<GameObject>>(game, "displayicons")[slot];
+					GameScene.AssertOnScreen(icon, GameScene.OffCentre);
+					M1Games.TapButton(icon, "ingredient" + (slot + 1) + "select");
 					EngineLoop.Run(0.3f);
 				}
 			GameScene.AssertPressable(game.submitcoll.gameObject);
@@ -829,12 +851,13 @@ namespace Galrevia.Tests
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => FillOrbs(game, false, 5)), "Continue a repeating pattern");
 		}
-			/// <summary>Drags the card of this number onto the machine's slot and lets go.</summary>
+			/// <summary>Drags the card of this number, pressed where drawn, onto the machine's slot where drawn and lets go.</summary>
 		static void Feed(GameManager_P120_AL game, string number)
 		{
 			P120_DraggableCard_AL card = game.draggableParent.GetComponentsInChildren<P120_DraggableCard_AL>().First(c => c.answer == number);
 			GameScene.AssertPressable(card.gameObject);
-			GameScene.DragTo(card.gameObject, card.transform.parent.InverseTransformPoint(card.target.transform.position));
+			GameScene.AssertOnScreen(card.target, GameScene.OffCentre);
+			GameScene.DragThrough(card.gameObject, card.target, 1f, GameScene.OffCentre);
 		}
 
 		[Fact]
@@ -1159,6 +1182,8 @@ namespace Galrevia.Tests
 			Assert.True(EngineLoop.RunUntil(() => !game.bool_Submitting, 20f));
 			string asked = GamesAL1.Question(game).question_param_1;
 			Transform battery = game.battery_Parent.transform.Cast<Transform>().First(b => (Fraction(b.GetChild(3)) == asked) == right);
+			GameScene.AssertOnScreen(battery.gameObject);
+			GameScene.AssertOnScreen(game.machine1, GameScene.OffCentre);
 			Assert.True(GameScene.DragThrough(battery.gameObject, game.machine1, 1f, GameScene.OffCentre, game.machine1));
 		}
 
