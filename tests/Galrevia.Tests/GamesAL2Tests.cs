@@ -240,7 +240,8 @@ namespace Galrevia.Tests
 		}
 
 		/// <summary>Once the valve opens, turns it where it is drawn until its label shows the area, then pulls the submit lever
-		/// down its height from where it is drawn.</summary>
+		/// from where it is drawn down to its lower edge, on the screen (the code takes a drag at 1920 / the screen's height
+		/// the pixel, so half the lever's height pulls it past its half).</summary>
 		static void Fill(P330_Ui ui, int area)
 		{
 			P330_Valve valve = Scene.Get<P330_Valve>(ui, "valveController");
@@ -248,7 +249,7 @@ namespace Galrevia.Tests
 			Turn(valve.gameObject, 3600f, () => Scene.Get<UILabel>(valve, "currentFillLabel").text == area + " cm[sup]2[/sup]");
 			GameObject lever = Scene.Get<P330_SubmitButton>(ui, "submitButton").gameObject;
 			GameScene.AssertPressable(lever);
-			GameScene.DragBy(lever, new Vector2(0f, -lever.GetComponent<UIWidget>().height));
+			GameScene.DragBy(lever, new Vector2(0f, -lever.GetComponent<UIWidget>().height / 2f));
 		}
 
 		[Fact]

@@ -9,8 +9,6 @@ namespace Galrevia.Tests.Support
 		/// there picks what it meets); the tap must meet the button.</summary>
 		public static void Tap(UIButton button)
 		{
-			Vector3 at = UICamera.mainCamera.WorldToScreenPoint(button.transform.position) + (Vector3)GameScene.OffCentre;
-			Xunit.Assert.True(at.x >= 0f && at.y >= 0f && at.x <= Screen.width && at.y <= Screen.height, button.name + " is drawn at " + at);
 			GameScene.Tap(button.gameObject, off: GameScene.OffCentre);
 			GameObject met = UICamera.hoveredObject;
 			Xunit.Assert.True(met == button.gameObject, "The tap on " + button.name + " met " + (met != null ? met.name : "nothing"));
@@ -26,9 +24,12 @@ namespace Galrevia.Tests.Support
 			return Scene.Get<UILabel>(panel, "lblMessage").text;
 		}
 
-		/// <summary>A drag on the object as the UI camera sends it: press, drag start, a move by (dx, dy), then drag end and release.</summary>
+		/// <summary>A drag on the object as the UI camera sends it: press (where it is drawn), drag start, a move by (dx, dy), then
+		/// drag end and release; both points on the screen.</summary>
 		public static void Drag(GameObject dragged, float dx, float dy = 0f)
 		{
+			Vector3 press = GameScene.Aimed(UICamera.mainCamera.WorldToScreenPoint(dragged.transform.position), dragged.name);
+			GameScene.Aimed(press + new Vector3(dx, dy, 0f), dragged.name + "'s release");
 			UICamera.Notify(dragged, "OnPress", true);
 			UICamera.Notify(dragged, "OnDragStart", null);
 			UICamera.Notify(dragged, "OnDrag", new Vector2(dx, dy));

@@ -119,7 +119,7 @@ namespace Galrevia.Tests.Support
 			for (int step = 0; step < steps; step++)
 			{
 				UICamera.Notify(piece, "OnDrag", pixels / steps);
-				Input.SetMousePosition(start + (Vector3)(pixels * (step + 1) / steps));
+				Input.SetMousePosition(Aimed(start + (Vector3)(pixels * (step + 1) / steps), piece.name));
 				EngineLoop.RunFrames(1);
 				contacts.Step();
 				held?.Invoke(moved);
@@ -137,7 +137,7 @@ namespace Galrevia.Tests.Support
 		public static void Place(Component piece, Component place)
 		{
 			DragThrough(piece.gameObject, place.gameObject, 1f, Vector2.zero);
-			Input.SetMousePosition(UICamera.mainCamera.WorldToScreenPoint(place.transform.position));
+			Input.SetMousePosition(Aimed(UICamera.mainCamera.WorldToScreenPoint(place.transform.position), place.name));
 			Vector3 at = UICamera.mainCamera.WorldToScreenPoint(piece.transform.position);
 			Xunit.Assert.True(at.x >= 0f && at.y >= 0f && at.x <= Screen.width && at.y <= Screen.height, piece.name + " is placed at " + at);
 		}
@@ -266,6 +266,14 @@ namespace Galrevia.Tests.Support
 			return UICamera.mainCamera.WorldToScreenPoint(place);
 		}
 
+		/// <summary>The screen point a user's finger aims at (a tap, a press, a drag's way and release), which must lie on the
+		/// 1920x1080 screen: the stand-in's ray meets a part off it, where no finger reaches.</summary>
+		public static Vector3 Aimed(Vector3 at, string aim)
+		{
+			Xunit.Assert.True(at.x >= 0f && at.y >= 0f && at.x <= Screen.width && at.y <= Screen.height, aim + " is aimed at " + at + ", off the screen");
+			return at;
+		}
+
 		/// <summary>The pointer the game moves while the screen is held (in the field given) touches the part: the part's
 		/// trigger handler called with the pointer's own collider.</summary>
 		public static void Touch(Component game, GameObject part, string pointer = "undraggableObject")
@@ -279,7 +287,7 @@ namespace Galrevia.Tests.Support
 		/// </summary>
 		public static void Tap(GameObject part, float hold = 0f, Vector2 off = default)
 		{
-			Input.SetMousePosition(UICamera.mainCamera.WorldToScreenPoint(part.transform.position) + (Vector3)off);
+			Input.SetMousePosition(Aimed(UICamera.mainCamera.WorldToScreenPoint(part.transform.position) + (Vector3)off, part.name));
 			Input.SetMouseButton(0, true);
 			EngineLoop.RunFrames(1);
 			GameObject hit = UICamera.hoveredObject;
@@ -322,9 +330,12 @@ namespace Galrevia.Tests.Support
 		/// </summary>
 		static void Drag(GameObject item, Func<Vector2> pixels, Action over)
 		{
+			Vector2 press = Aimed(OnScreen(item.transform.position), item.name);
 			UICamera.Notify(item, "OnPress", true);
 			UICamera.Notify(item, "OnDragStart", null);
-			UICamera.Notify(item, "OnDrag", pixels());
+			Vector2 by = pixels();
+			Aimed(press + by, item.name + "'s release");
+			UICamera.Notify(item, "OnDrag", by);
 			over?.Invoke();
 			UICamera.Notify(item, "OnDragEnd", null);
 			UICamera.Notify(item, "OnPress", false);
@@ -334,7 +345,7 @@ namespace Galrevia.Tests.Support
 		/// under the finger reads it; off its place by the screen pixels given (OffCentre).</summary>
 		public static void PointAt(GameObject part, Vector2 off = default)
 		{
-			Input.SetMousePosition(UICamera.mainCamera.WorldToScreenPoint(part.transform.position) + (Vector3)off);
+			Input.SetMousePosition(Aimed(UICamera.mainCamera.WorldToScreenPoint(part.transform.position) + (Vector3)off, part.name));
 			EngineLoop.RunFrames(2);
 		}
 
@@ -411,7 +422,7 @@ namespace Galrevia.Tests.Support
 		public static bool MoveOver(GameObject piece, GameObject place, float share = 1f, params GameObject[] parts)
 		{
 			Vector3 from = Input.mousePosition;
-			Input.SetMousePosition(from + (UICamera.mainCamera.WorldToScreenPoint(place.transform.position) - from) * share);
+			Input.SetMousePosition(Aimed(from + (UICamera.mainCamera.WorldToScreenPoint(place.transform.position) - from) * share, piece.name));
 			EngineLoop.RunFrames(2);
 			return Meet(piece, piece.transform, parts.Length > 0 ? parts : new[] { place });
 		}
@@ -507,7 +518,7 @@ namespace Galrevia.Tests.Support
 			Input.SetMouseButton(0, true);
 			foreach (GameObject part in parts)
 			{
-				Input.SetMousePosition(UICamera.mainCamera.WorldToScreenPoint(part.transform.position));
+				Input.SetMousePosition(Aimed(UICamera.mainCamera.WorldToScreenPoint(part.transform.position), part.name));
 				EngineLoop.RunFrames(2);
 				Xunit.Assert.True(part.GetComponent<Collider2D>().OverlapPoint(Scene.Get<GameObject>(game, pointer).transform.position));
 				Touch(game, part, pointer);
@@ -525,7 +536,7 @@ namespace Galrevia.Tests.Support
 			Input.SetMouseButton(0, true);
 			foreach (Vector3 place in places)
 			{
-				Input.SetMousePosition(UICamera.mainCamera.WorldToScreenPoint(place));
+				Input.SetMousePosition(Aimed(UICamera.mainCamera.WorldToScreenPoint(place), pointer));
 				EngineLoop.RunFrames(2);
 				Vector3 at = Scene.Get<GameObject>(game, pointer).transform.position;
 				foreach (GameObject part in Array.FindAll(parts, part => part.GetComponent<Collider2D>().OverlapPoint(at)))
@@ -553,7 +564,7 @@ namespace Galrevia.Tests.Support
 				for (int step = 1, steps = Mathf.CeilToInt(way.magnitude / 10f); step <= steps; step++)
 				{
 					float share = (float)step / steps;
-					Input.SetMousePosition(start + way * share + new Vector2(-way.y, way.x).normalized * bow * Mathf.Sin(share * Mathf.PI));
+					Input.SetMousePosition(Aimed(start + way * share + new Vector2(-way.y, way.x).normalized * bow * Mathf.Sin(share * Mathf.PI), pointer));
 					EngineLoop.RunFrames(1);
 					contacts.Step();
 				}
@@ -567,7 +578,7 @@ namespace Galrevia.Tests.Support
 		/// </summary>
 		public static void HoldPieceOver(Component game, string piece, Vector3 place, System.Collections.Generic.IEnumerable<GameObject> parts)
 		{
-			Input.SetMousePosition(UICamera.mainCamera.WorldToScreenPoint(place));
+			Input.SetMousePosition(Aimed(UICamera.mainCamera.WorldToScreenPoint(place), piece));
 			Input.SetMouseButton(0, true);
 			EngineLoop.Run(0.2f);
 			GameObject held = Scene.Get<GameObject>(game, piece);

@@ -54,11 +54,11 @@ namespace Galrevia.Tests.Support
 			Camera camera = UICamera.mainCamera;
 			Vector3 centre = camera.WorldToScreenPoint(knob.position);
 			float radius = (camera.WorldToScreenPoint(knob.position + Vector3.right * 0.3f) - centre).x;
-			Input.SetMousePosition(centre + knob.right * radius);
+			Input.SetMousePosition(GameScene.Aimed(centre + knob.right * radius, knob.name));
 			Input.SetMouseButton(0, true);
 			EngineLoop.RunFrames(2);
 			float angle = (36f * (9 - digit) + 18f) * Mathf.Deg2Rad;
-			Input.SetMousePosition(centre + new Vector3(Mathf.Cos(angle), Mathf.Sin(angle), 0f) * radius);
+			Input.SetMousePosition(GameScene.Aimed(centre + new Vector3(Mathf.Cos(angle), Mathf.Sin(angle), 0f) * radius, knob.name));
 			EngineLoop.RunFrames(2);
 			Input.SetMouseButton(0, false);
 			EngineLoop.RunFrames(2);

@@ -128,7 +128,7 @@ namespace Galrevia.Tests.Support
 					float pointer = Mathf.Clamp(Input.mousePosition.x + Mathf.Clamp(to - at.x, -40f, 40f), 0f, Screen.width);
 					Vector2 pixels = new Vector2(pointer - Input.mousePosition.x, 0f);
 					UICamera.Notify(bin.gameObject, "OnDrag", pixels);
-					Input.SetMousePosition(Input.mousePosition + (Vector3)pixels);
+					Input.SetMousePosition(GameScene.Aimed(Input.mousePosition + (Vector3)pixels, bin.name));
 				}
 				return !catching();
 			}, 60f), "the catch did not end");

@@ -24,7 +24,7 @@ namespace Galrevia.Tests.Support
 			const int steps = 12;
 			for (int step = 1; step <= steps; step++)
 			{
-				Input.SetMousePosition(start + way * step / steps);
+				Input.SetMousePosition(GameScene.Aimed(start + way * step / steps, touchArea.name));
 				EngineLoop.RunFrames(1);
 				contacts.Step();
 			}

@@ -20,11 +20,11 @@ namespace Galrevia.Tests.Support
 		{
 			RotatingGesture wheel = Scene.Get<RotatingGesture>(holder, "rotator");
 			Vector3 centre = new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
-			Input.SetMousePosition(centre + Vector3.right * 100f);
+			Input.SetMousePosition(GameScene.Aimed(centre + Vector3.right * 100f, wheel.name));
 			EventDelegate.Execute(wheel.GetComponent<UIEventTrigger>().onPress);
 			for (float turned = 0f; turned <= degrees + 30f; turned += 30f)
 			{
-				Input.SetMousePosition(centre + new Vector3(Mathf.Cos(-turned * Mathf.Deg2Rad), Mathf.Sin(-turned * Mathf.Deg2Rad), 0f) * 100f);
+				Input.SetMousePosition(GameScene.Aimed(centre + new Vector3(Mathf.Cos(-turned * Mathf.Deg2Rad), Mathf.Sin(-turned * Mathf.Deg2Rad), 0f) * 100f, wheel.name));
 				EngineLoop.Step();
 			}
 			EventDelegate.Execute(wheel.GetComponent<UIEventTrigger>().onRelease);
