@@ -25,7 +25,7 @@ namespace Galrevia.Tests.Support
 			const int steps = 12;
 			for (int step = 1; step <= steps; step++)
 			{
-				Input.SetMousePosition(start + way * step / steps);
+				Input.SetMousePosition(GameScene.Aimed(start + way * step / steps, selector.name));
 				EngineLoop.RunFrames(1);
 				contacts.Step();
 			}
