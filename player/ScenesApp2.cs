@@ -170,8 +170,6 @@ namespace Galrevia.Player
 			Hub_EngineRoom engineRoom = Part<Hub_EngineRoom>(scene);
 			engineRoom.list_BodyText = new[] { "K", "1", "2", "3", "4", "5", "6", "All" };
 			engineRoom.list_Prices = new[] { "$1", "$1", "$2", "$3", "$4", "$5", "$6", "$9" };
-			// The guided tutorial's first step says hello.
-			Part<Hub_GuidedTutorial>(scene).list_TutorialSteps.Add(new TutorialTextList { list_TutorialTexts = { new TutorialText { text = "Hello!" } } });
 			Hub_FastTravel travel = Part<Hub_FastTravel>(scene);
 			travel.room_NotUnlocked = Color.grey;
 			travel.list_Areas.Add(area.gameObject);
@@ -190,6 +188,19 @@ namespace Galrevia.Player
 			travel.portalButton.GetComponent<UIWidget>().depth = 10;
 			travel.fastTravel.transform.SetParent(hub.sceneCamera, false);
 			TappedAt(Child("CloseButton", travel.fastTravel.transform).gameObject, new Vector3(750f, 400f, 0f), travel, nameof(Hub_FastTravel.FastTravel_Close));
+			// Across its middle, 400 apart, the panel's ways on: the shop, the planet menu, the settings and the login.
+			MonoBehaviour[] ways = { travel, travel, Part<Hub_Settings>(scene), travel };
+			string[] handlers = { nameof(Hub_FastTravel.GoToShop), nameof(Hub_FastTravel.GoToPlanetSelect), nameof(Hub_Settings.PopUp_Open), nameof(Hub_FastTravel.GoToLogin) };
+			for (int i = 0; i < ways.Length; i++)
+				TappedButton(travel.fastTravel, handlers[i], new Vector3(-600f + 400f * i, 0f, 0f), ways[i], handlers[i]);
+			// The guided tutorial's first step says hello, then points to the portal. Its text box slides up into the screen's lower
+			// middle, above the portal's row, as the camera follows the mathling; a tap on it goes on with the text.
+			Hub_GuidedTutorial tour = Part<Hub_GuidedTutorial>(scene);
+			tour.list_TutorialSteps.Add(new TutorialTextList { list_TutorialTexts = { new TutorialText { text = "Hello!" }, new TutorialText { text = "Tap the portal to travel." } } });
+			tour.guidedTutorial_TextBox.transform.SetParent(hub.sceneCamera, false);
+			tour.guidedTutorial_TextBox.from = new Vector3(0f, -700f, 0f);
+			tour.guidedTutorial_TextBox.to = new Vector3(0f, -250f, 0f);
+			TappedAt(tour.guidedTutorial_TextBox.gameObject, tour.guidedTutorial_TextBox.to, tour, nameof(Hub_GuidedTutorial.ContinueText));
 		}
 
 		/// <summary>

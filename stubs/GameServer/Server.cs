@@ -753,14 +753,19 @@ namespace Galrevia.GameServer
 					return Failed("floor already unlocked");
 				if (!int.TryParse(c["floor_id"], out int floor) || floor < 1 || floor > Floors)
 					return Failed("No such floor.");
-				if (s.Coins < FloorPrice)
+				bool tour = TourFloor(s);
+				if (s.Coins < (tour ? 0 : FloorPrice))
 					return Failed("Not enough coins.");
-				s.Coins -= FloorPrice;
+				s.Coins -= tour ? 0 : FloorPrice;
 				s.UnlockedFloors.Add(c["floor_id"]);
-				// A new floor holds its first item, unlocked and placed: the gate shows it, the hub's tutorial builds on it.
+				// A new floor holds its first item, unlocked and placed: the gate and the hub's build show it. The tour's floor holds
+				// none: the tour's end, finding the first item alone, would post an item its gacha gave, and a tour may hold no gacha.
 				string firstItem = FloorItems(c["floor_id"]).First();
-				s.UnlockedItems.Add(firstItem);
-				s.SelectedItems[c["floor_id"]] = new List<string> { firstItem };
+				if (!tour)
+				{
+					s.UnlockedItems.Add(firstItem);
+					s.SelectedItems[c["floor_id"]] = new List<string> { firstItem };
+				}
 			}
 			else if (p.Length == 4 && p[2] == "unlock" && p[3] == "item")
 			{
@@ -791,7 +796,7 @@ namespace Galrevia.GameServer
 					new
 					{
 						spaceship_id = "1", spaceship_name = "Noah", locked = s.UnlockedFloors.Count == 0 ? "1" : "0",
-						next_floor_coin = FloorPrice.ToString(),
+						next_floor_coin = (TourFloor(s) ? 0 : FloorPrice).ToString(),
 						floor = Enumerable.Range(1, Floors).Select(f => f.ToString()).Select(f => new
 						{
 							floor_id = f, floor_name = "Floor " + f, locked = s.UnlockedFloors.Contains(f) ? "0" : "1",
@@ -806,6 +811,12 @@ namespace Galrevia.GameServer
 					},
 				},
 			});
+		}
+
+		/// <summary>The next floor is the hub's guided tour's, free: the first, while the tour is not done (its flag posted).</summary>
+		static bool TourFloor(Student s)
+		{
+			return s.UnlockedFloors.Count == 0 && s.GuidedTutorial["hub"] != "1";
 		}
 
 		static IEnumerable<string> FloorItems(string floor)

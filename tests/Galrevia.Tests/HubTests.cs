@@ -301,26 +301,45 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
-		public void HubIntroLoadsTheUserMapAndANewPlayersHubStartsItsGuidedTutorialWithNoStarsShown()
+		public void HubIntroLoadsTheUserMapAndANewStudentTakesTheHubsGuidedTutorialToItsEndWhichUnlocksTheFirstFloorThenGoesToThePlanetMenu()
 		{
 			using (Server server = ServerStandIn.Start())
 			{
 				Scene.Fresh();
 				server.Store.AnnouncementVersion = null;
-				SignedIn.Student(server, "Ana", "1", 300);
+				Student student = SignedIn.SignedUp(server, "Ana", "1");
 				HubScene.PostResult("110", true);
 				Hub_Intro intro = (Hub_Intro)SceneBuilder.OpenScreen(typeof(Hub_Intro));
 				EngineLoop.Run(0.1f);
 				Assert.False(intro.animator.enabled);
 				EngineLoop.Run(3f);
 				Assert.True(intro.animator.enabled);
-				Assert.Equal("ana123", UserMap.currentUserMapResponse.data.profile.username);
+				Assert.Equal(student.GameCode, UserMap.currentUserMapResponse.data.profile.username);
 
 				EngineLoop.Reset();
 				Hub_SceneManager hub = HubScene.Open();
 				Assert.True(Hub_SceneManager.isGuidedTutorial);
 				Assert.Equal(0, Hub_GuidedTutorial.currStep);
 				Assert.Equal("0", hub.stars_Label.text);
+				// A tap on the tour's text box goes on to its next text; the portal, tapped during the tour, ends it: the tour's first
+				// floor is unlocked whatever the coins (which the tour then sets to 100), the tour is done and fast travel opens.
+				Hub_GuidedTutorial tour = HubScene.Part<Hub_GuidedTutorial>();
+				AppScreen.Tap(tour.guidedTutorial_TextBox.GetComponent<UIButton>());
+				EngineLoop.Run(1f);
+				Assert.Equal("Tap the portal to travel.", tour.guidedTutorial_Label.text);
+				Hub_FastTravel travel = HubScene.Part<Hub_FastTravel>();
+				AppScreen.Tap(travel.portalButton.GetComponent<UIButton>());
+				EngineLoop.RunUntil(() => travel.fastTravel.activeSelf && !Hub_SceneManager.isAnimating, 20f);
+				Assert.False(Hub_SceneManager.isGuidedTutorial);
+				Assert.Equal(new[] { "1" }, student.UnlockedFloors);
+				Assert.Equal(new[] { "1", "100" }, new[] { student.GuidedTutorial["hub"], student.Coins.ToString() });
+
+				// Fast travel's planet menu: the mathling boards the ship, which leaves for the planet menu.
+				string loaded = null;
+				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
+				M1Games.TapButton(travel.fastTravel, nameof(Hub_FastTravel.GoToPlanetSelect));
+				EngineLoop.RunUntil(() => loaded != null, 20f);
+				Assert.Equal("PlanetSelectionMenuV3.1", loaded);
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}

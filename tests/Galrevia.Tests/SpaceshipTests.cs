@@ -17,6 +17,7 @@ namespace Galrevia.Tests
 				Scene.Fresh();
 				server.Store.AnnouncementVersion = null;
 				Student student = SignedIn.Student(server, "Ana", "1", 700);
+				HubScene.Regular(student);
 				Spaceship spaceship = SpaceshipScene.Open();
 				CoinRewardSystem system = Object.FindObjectOfType<CoinRewardSystem>();
 				List<SpaceshipFloor> floors = Scene.Get<List<SpaceshipFloor>>(spaceship, "floorList");

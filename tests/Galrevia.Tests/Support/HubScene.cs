@@ -9,9 +9,10 @@ namespace Galrevia.Tests.Support
 		/// <summary>Opens the hub and runs it until its server calls are answered and its parts set up.</summary>
 		public static Hub_SceneManager Open()
 		{
-			// As the app launches: no guided tutorial of an earlier hub is running, no scene was left for the hub.
+			// As the app launches: no guided tutorial of an earlier hub is running, no scene was left for the hub, no floor picked to build.
 			Hub_SceneManager.isGuidedTutorial = false;
 			Hub_FastTravel.lastScene = null;
+			Hub_RewardSystem.buildingToBuildInt = 0;
 			Hub_SceneManager hub = (Hub_SceneManager)SceneBuilder.OpenScreen(typeof(Hub_SceneManager));
 			EngineLoop.Step();
 			EngineLoop.RunUntil(() => Hub_GetAPI.isApiReady && !Hub_SceneManager.isAnimating, 20f);
