@@ -163,7 +163,7 @@ namespace Galrevia.Player
 					Create(part, null, hub.transform, scene, settings.TryGetValue(part, out object[] set) ? set : new object[0]);
 			Floors(Part<Hub_RewardSystem>(scene));
 			Chests(Part<DailyLoginRewardSystem>(scene));
-			Shop(Part<Hub_Shop>(scene));
+			Shop(Part<Hub_Shop>(scene), hub.sceneCamera);
 			DailyMission mission = Part<DailyMission>(scene);
 			MissionPlanets(mission, mission.Display.transform);
 			// The engine room's grades, K to 6 and all, with their keys' prices.
@@ -386,12 +386,20 @@ namespace Galrevia.Player
 			return picker;
 		}
 
-		/// <summary>The purchase pop-up's item windows, one for each of the four parts a basket holds, and its shortfall label.</summary>
-		static void Shop(Hub_Shop shop)
+		/// <summary>
+		/// The purchase pop-up's item windows, one for each of the four parts a basket holds, and its shortfall label. The shop's
+		/// pop-up stands on the screen as the camera comes to the shop, its submit button at its lower right; the purchase window
+		/// in it holds its buy button below its middle.
+		/// </summary>
+		static void Shop(Hub_Shop shop, Transform camera)
 		{
 			for (int i = 0; i < 4; i++)
 				shop.list_ItemWindows.Add((Hub_ItemWindow)Create(typeof(Hub_ItemWindow), "ItemWindow" + i, shop.transform, new List<Component>()));
 			Child("Label", shop.purchase_NotEnough.transform).gameObject.AddComponent<UILabel>();
+			shop.popUp.SetParent(camera, false);
+			shop.purchase_Confirm.transform.SetParent(shop.popUp, false);
+			TappedButton(shop.popUp.gameObject, nameof(Hub_Shop.Submit_Char), new Vector3(700f, -400f, 0f), shop, nameof(Hub_Shop.Submit_Char));
+			TappedButton(shop.purchase_Confirm, nameof(Hub_Shop.BuySprite), new Vector3(0f, -300f, 0f), shop, nameof(Hub_Shop.BuySprite));
 		}
 
 		/// <summary>The daily login panel's seven chests, one a day, each with its lid, body, reward animation and tick, and its tap.</summary>

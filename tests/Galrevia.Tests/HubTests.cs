@@ -206,6 +206,15 @@ namespace Galrevia.Tests
 				Assert.True(travel.fastTravel.activeSelf);
 				Assert.Equal(Color.grey, travel.button_RewardSystem1.GetComponent<UI2DSprite>().color);
 				Assert.False(travel.button_RewardSystem1.GetComponent<BoxCollider2D>().enabled);
+				// Its settings button opens the settings on the main tab, then the audio tab.
+				Hub_Settings settings = HubScene.Part<Hub_Settings>();
+				AppScreen.Tap(travel.fastTravel, nameof(Hub_Settings.PopUp_Open));
+				EngineLoop.Run(1f);
+				Assert.True(settings.settings_Main.activeSelf);
+				settings.PopUp_ChangeTab(settings.settings_Audio);
+				Assert.Equal(new[] { false, true }, new[] { settings.settings_Main.activeSelf, settings.settings_Audio.activeSelf });
+				settings.PopUp_Close();
+				EngineLoop.Run(1f);
 				GameScene.Tap(travel.fastTravel.transform.Find("CloseButton").gameObject, off: GameScene.OffCentre);
 				EngineLoop.Run(2f);
 				Assert.False(travel.fastTravel.activeSelf);
@@ -226,16 +235,6 @@ namespace Galrevia.Tests
 				Assert.Equal("You've successfully joined the class", joinClass.labelWindowMessageBody.text);
 				Assert.False(joinClass.popUp.activeSelf);
 
-				// Settings: opened on the main tab, then the audio tab.
-				Hub_Settings settings = HubScene.Part<Hub_Settings>();
-				settings.PopUp_Open();
-				EngineLoop.Run(1f);
-				Assert.True(settings.settings_Main.activeSelf);
-				settings.PopUp_ChangeTab(settings.settings_Audio);
-				Assert.Equal(new[] { false, true }, new[] { settings.settings_Main.activeSelf, settings.settings_Audio.activeSelf });
-				settings.PopUp_Close();
-				EngineLoop.Run(1f);
-
 				// Engine room: a grade's key shown with its price; buying it goes to the store, which takes no payment.
 				Hub_EngineRoom engineRoom = HubScene.Part<Hub_EngineRoom>();
 				engineRoom.PopUp_Open();
@@ -247,6 +246,13 @@ namespace Galrevia.Tests
 				EngineLoop.Run(2f);
 				Assert.Equal("PaymentDeclined", Scene.Get<UILabel>(engineRoom, "purchase_Failed_UiLabel").text);
 				Assert.DoesNotContain(server.Store.Requests, request => request.Contains("subscription"));
+
+				// Fast travel's login button leaves for the login.
+				string loaded = null;
+				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
+				HubScene.Travel(nameof(Hub_FastTravel.GoToLogin));
+				EngineLoop.RunUntil(() => loaded != null, 5f);
+				Assert.Equal("#newlogin", loaded);
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}
@@ -262,7 +268,7 @@ namespace Galrevia.Tests
 				HubScene.Regular(student);
 				Hub_SceneManager hub = HubScene.Open();
 				Hub_Shop shop = HubScene.Part<Hub_Shop>();
-				HubScene.Part<Hub_FastTravel>().GoToShop();
+				HubScene.Travel(nameof(Hub_FastTravel.GoToShop));
 				EngineLoop.Run(10f);
 				Assert.True(shop.popUp.gameObject.activeSelf);
 				// The hat worn is in the centre, unlocked; the next one is locked at the server's price.
@@ -275,12 +281,12 @@ namespace Galrevia.Tests
 				hats.MoveRight();
 				EngineLoop.Run(4f);
 				Assert.Equal("H_2", Hub_Shop.arr_CurrClothes[0]);
-				shop.Submit_Char();
+				AppScreen.Tap(shop.popUp.gameObject, nameof(Hub_Shop.Submit_Char));
 				EngineLoop.Run(4f);
 				Assert.True(shop.purchase_Confirm.activeSelf);
 				Assert.Equal(new[] { "H_2" }, shop.list_ItemIdsToBuy);
 				Assert.Equal("100", shop.list_ItemWindows[0].price.text);
-				shop.BuySprite();
+				AppScreen.Tap(shop.purchase_Confirm, nameof(Hub_Shop.BuySprite));
 				EngineLoop.Run(5f);
 				Assert.Equal(50, student.Coins);
 				Assert.Contains("H_2", student.OutfitItems);
@@ -289,7 +295,7 @@ namespace Galrevia.Tests
 				// An eye costs 100 more coins than the 50 left: the pop-up says so and nothing is bought.
 				shop.selection_Eye.MoveRight();
 				EngineLoop.Run(4f);
-				shop.Submit_Char();
+				AppScreen.Tap(shop.popUp.gameObject, nameof(Hub_Shop.Submit_Char));
 				EngineLoop.Run(4f);
 				Assert.True(shop.purchase_NotEnough.activeSelf);
 				Assert.False(shop.purchase_Confirm.activeSelf);
@@ -337,7 +343,7 @@ namespace Galrevia.Tests
 				// Fast travel's planet menu: the mathling boards the ship, which leaves for the planet menu.
 				string loaded = null;
 				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
-				M1Games.TapButton(travel.fastTravel, nameof(Hub_FastTravel.GoToPlanetSelect));
+				AppScreen.Tap(travel.fastTravel, nameof(Hub_FastTravel.GoToPlanetSelect));
 				EngineLoop.RunUntil(() => loaded != null, 20f);
 				Assert.Equal("PlanetSelectionMenuV3.1", loaded);
 				Assert.Equal(0, EngineLoop.ExceptionCount);

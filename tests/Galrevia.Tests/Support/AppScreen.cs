@@ -16,6 +16,12 @@ namespace Galrevia.Tests.Support
 			Xunit.Assert.True(met == button.gameObject, "The tap on " + button.name + " met " + (met != null ? met.name : "nothing"));
 		}
 
+		/// <summary>Taps, where it is drawn (Tap), the button in the holder that the scene wires to the handler of that name.</summary>
+		public static void Tap(GameObject holder, string handler)
+		{
+			Tap(System.Array.Find(holder.GetComponentsInChildren<UIButton>(), button => button.onClick.Exists(call => call.methodName == handler)));
+		}
+
 		public static string Title(PanelGeneralMessageScript panel)
 		{
 			return Scene.Get<UILabel>(panel, "lblTitle").text;

@@ -28,6 +28,15 @@ namespace Galrevia.Tests.Support
 			EngineLoop.RunUntil(() => !Hub_SceneManager.isAnimating, 20f);
 		}
 
+		/// <summary>Opens fast travel by a tap on the portal where it is drawn, then taps its button to the handler given.</summary>
+		public static void Travel(string handler)
+		{
+			Hub_FastTravel travel = Part<Hub_FastTravel>();
+			AppScreen.Tap(travel.portalButton.GetComponent<UIButton>());
+			EngineLoop.Run(2f);
+			AppScreen.Tap(travel.fastTravel, handler);
+		}
+
 		/// <summary>A part of the open hub.</summary>
 		public static T Part<T>() where T : Component
 		{
