@@ -164,6 +164,11 @@ namespace Galrevia.Player
 			Floors(Part<Hub_RewardSystem>(scene));
 			Chests(Part<DailyLoginRewardSystem>(scene));
 			Shop(Part<Hub_Shop>(scene), hub.sceneCamera);
+			// The gacha machine, shown while it is called, stands on the screen; its play button below its middle.
+			GachaManager gacha = Part<GachaManager>(scene);
+			gacha.gachabody.transform.SetParent(hub.sceneCamera, false);
+			gacha.gachabody.SetActive(false);
+			TappedButton(gacha.gachabody, nameof(GachaManager.ClickPlayGacha), new Vector3(0f, -400f, 0f), gacha, nameof(GachaManager.ClickPlayGacha));
 			DailyMission mission = Part<DailyMission>(scene);
 			MissionPlanets(mission, mission.Display.transform);
 			// The engine room's grades, K to 6 and all, with their keys' prices.

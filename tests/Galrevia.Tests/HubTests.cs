@@ -145,7 +145,7 @@ namespace Galrevia.Tests
 				gacha.CallGacha();
 				EngineLoop.Run(3f);
 				Assert.Equal(" 100", gacha.price_Label.text);
-				gacha.ClickPlayGacha();
+				AppScreen.Tap(gacha.gachabody, nameof(GachaManager.ClickPlayGacha));
 				EngineLoop.Run(8f);
 				// The floor came with its first item; the gacha gives one more.
 				string item = Assert.Single(student.UnlockedItems, unlocked => unlocked != "1");
