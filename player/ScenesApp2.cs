@@ -430,6 +430,11 @@ namespace Galrevia.Player
 			anywhere.SetDimensions(1920, 1080);
 			anywhere.autoResizeBoxCollider = true;
 			anywhere.ResizeCollider();
+			// The tap that collects the reward folds the main panel flat by its own scale tween (openpanel unfolds it).
+			TweenScale fold = daily.mainpanel.AddComponent<TweenScale>();
+			fold.to = new Vector3(1f, 0f, 1f);
+			fold.enabled = false;
+			InPlace(daily, "selftweenscale", fold);
 		}
 
 		/// <summary>The spaceship's four floors in the hub, each a building and a gift box over the sixteen items the server numbers on it.</summary>

@@ -42,6 +42,11 @@ namespace Galrevia.Tests
 				EngineLoop.Run(3.5f);
 				Assert.Equal("1000", daily.fakecoinlabel.text);
 				Assert.Equal(0, PlayerPrefs.GetInt("ana123loginreward"));
+				// The next tap collects it: the panel folds away, and a press there meets the hub's walk area.
+				AppScreen.Tap(daily.tapcoll.GetComponent<UIButton>());
+				EngineLoop.Run(1f);
+				GameScene.PointAt(daily.tapcoll.gameObject);
+				Assert.Same(HubScene.Part<Hub_AreaManager>().gameObject, UICamera.hoveredObject);
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}
