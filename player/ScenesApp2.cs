@@ -171,6 +171,7 @@ namespace Galrevia.Player
 			TappedButton(gacha.gachabody, nameof(GachaManager.ClickPlayGacha), new Vector3(0f, -400f, 0f), gacha, nameof(GachaManager.ClickPlayGacha));
 			DailyMission mission = Part<DailyMission>(scene);
 			MissionPlanets(mission, mission.Display.transform);
+			MissionButtons(mission, new Vector3(-600f, 300f, 0f));
 			// The engine room's grades, K to 6 and all, with their keys' prices.
 			Hub_EngineRoom engineRoom = Part<Hub_EngineRoom>(scene);
 			engineRoom.list_BodyText = new[] { "K", "1", "2", "3", "4", "5", "6", "All" };
@@ -435,6 +436,28 @@ namespace Galrevia.Player
 			fold.to = new Vector3(1f, 0f, 1f);
 			fold.enabled = false;
 			InPlace(daily, "selftweenscale", fold);
+		}
+
+		/// <summary>
+		/// A daily mission panel's buttons: its open button at the place given; its pop-up grows from nothing by its own scale
+		/// tween, its next button at its lower right and its close button at its upper right, over the hub's walk area.
+		/// </summary>
+		static void MissionButtons(MonoBehaviour mission, Vector3 open)
+		{
+			TappedButton(mission.gameObject, "openpanel", open, mission, "openpanel");
+			Transform popUp = Get<Transform>(mission, "popUp");
+			TweenScale grow = popUp.gameObject.AddComponent<TweenScale>();
+			grow.from = Vector3.zero;
+			grow.enabled = false;
+			InPlace(mission, "wholepanelscale", grow);
+			string[] buttons = { "nextbuttoncoll", "closebuttoncoll" }, handlers = { "nextplanet", "closepanel" };
+			for (int i = 0; i < buttons.Length; i++)
+			{
+				GameObject button = Get<BoxCollider2D>(mission, buttons[i]).gameObject;
+				button.transform.SetParent(popUp, false);
+				TappedAt(button, new Vector3(500f + 100f * i, -300f + 650f * i, 0f), mission, handlers[i]);
+				button.GetComponent<UIWidget>().depth = 10;
+			}
 		}
 
 		/// <summary>The spaceship's four floors in the hub, each a building and a gift box over the sixteen items the server numbers on it.</summary>

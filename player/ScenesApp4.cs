@@ -52,11 +52,16 @@ namespace Galrevia.Player
 				for (int i = 0; i < games.Length; i++)
 					TappedAt(Child(games[i].Name, menu.transform).gameObject, new Vector3(-600f + i % 4 * 400f, 420f - i / 4 * 140f, 0f), (MonoBehaviour)menu, games[i].Name);
 			})
-			&& AddScene(typeof(DailyMissionv2), mission => MissionPlanets(mission, mission.transform))
+			&& AddScene(typeof(DailyMissionv2), mission =>
+			{
+				MissionPlanets(mission, mission.transform);
+				MissionButtons((MonoBehaviour)mission, new Vector3(-300f, -300f, 0f));
+			})
 			// Its planet chain moves only when the panel plays it.
 			&& AddScene(typeof(DailyMissiondup), mission =>
 			{
 				MissionPlanets(mission, mission.transform);
+				MissionButtons((MonoBehaviour)mission, new Vector3(-300f, -300f, 0f));
 				((DailyMissiondup)mission).planetchainmove.enabled = false;
 			})
 			&& AddScene(typeof(PlanetController), Carousel);

@@ -65,11 +65,11 @@ namespace Galrevia.Tests
 				Assert.Equal(new[] { "Planet " + first, "Planet " + second }, new[] { missions.planetgamename1.text, missions.planetgamename2.text });
 				// The panel opens on the missions' planets as the planet listings hold them (the second is Number Bridge's);
 				// next, with no mission done, goes to the first mission's game.
-				missions.openpanel();
+				AppScreen.Tap(missions.gameObject, nameof(DailyMission.openpanel));
 				EngineLoop.Run(2f);
 				Assert.NotNull(missions.planetA.sprite2D);
 				Assert.NotNull(missions.planetB.sprite2D);
-				missions.nextplanet();
+				AppScreen.Tap(missions.popUp.gameObject, nameof(DailyMission.nextplanet));
 				EngineLoop.RunFrames(2);
 				Assert.Equal("P107_MegaBuilder", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 				HubScene.PostResult(first, false);
@@ -87,7 +87,7 @@ namespace Galrevia.Tests
 				Assert.Equal("1050", hub.list_CoinLabels[0].text);
 				HubScene.OpenMissions(hub);
 				Assert.Equal("1", PlayerPrefs.GetString("ana123mission1_id&completed"));
-				hub.dailyMission.nextplanet();
+				AppScreen.Tap(hub.dailyMission.popUp.gameObject, nameof(DailyMission.nextplanet));
 				EngineLoop.RunFrames(2);
 				Assert.Equal("P110_NumberBridge", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 

@@ -169,15 +169,15 @@ namespace Galrevia.Tests
 				Assert.True(missions.planet2glow.activeSelf);
 				Assert.Equal(Vector3.zero, missions.reward2scale.transform.localScale);
 				Loads();
-				missions.openpanel();
+				AppScreen.Tap(missions.gameObject, nameof(DailyMissionv2.openpanel));
 				EngineLoop.Run(1f);
-				// Next while the route fills is ignored.
-				missions.nextplanet();
+				// Next while the route fills is ignored (its collider off: the tap meets the hub's walk area behind).
+				GameScene.Tap(missions.nextbuttoncoll.gameObject, off: GameScene.OffCentre);
 				EngineLoop.RunUntil(() => !Hub_SceneManager.isAnimating, 10f);
 				Assert.Null(loaded);
 				Assert.NotNull(missions.planetB.sprite2D);
 				Assert.Equal(Vector3.one, missions.reward2scale.transform.localScale);
-				missions.nextplanet();
+				AppScreen.Tap(missions.popUp.gameObject, nameof(DailyMissionv2.nextplanet));
 				EngineLoop.RunFrames(2);
 				Assert.Equal("P110_NumberBridge", loaded);
 				Assert.Equal("Hub", DataManager.GetFromSceneInDailyMission());
@@ -198,15 +198,15 @@ namespace Galrevia.Tests
 				Assert.Equal("Planet " + daily[0].planet_id, missions.planetgamename.text);
 				Assert.Equal(860f, missions.planetchainmove.transform.localPosition.y);
 				Loads();
-				missions.openpanel();
+				AppScreen.Tap(missions.gameObject, nameof(DailyMissiondup.openpanel));
 				EngineLoop.Run(1f);
-				// Closing while the chain moves is ignored.
-				missions.closepanel();
+				// Closing while the chain moves is ignored (its collider off: the tap meets the hub's walk area behind).
+				GameScene.Tap(missions.closebuttoncoll.gameObject, off: GameScene.OffCentre);
 				EngineLoop.RunUntil(() => !Hub_SceneManager.isAnimating, 10f);
 				Assert.True(missions.blocker.activeSelf);
 				Assert.Equal("Planet 110", missions.planetgamename.text);
 				Assert.Equal(140f, missions.planetchainmove.transform.localPosition.y, 1);
-				missions.nextplanet();
+				AppScreen.Tap(missions.popUp.gameObject, nameof(DailyMissiondup.nextplanet));
 				EngineLoop.RunFrames(2);
 				Assert.Equal("P110_NumberBridge", loaded);
 				Assert.Equal(0, EngineLoop.ExceptionCount);

@@ -20,10 +20,10 @@ namespace Galrevia.Tests.Support
 			return hub;
 		}
 
-		/// <summary>Opens the open hub's daily-mission panel, as its button does, and runs the panel's sequence to its end.</summary>
+		/// <summary>Opens the open hub's daily-mission panel by a tap on its button where it is drawn, and runs the panel's sequence to its end.</summary>
 		public static void OpenMissions(Hub_SceneManager hub)
 		{
-			hub.dailyMission.openpanel();
+			AppScreen.Tap(hub.dailyMission.gameObject, nameof(DailyMission.openpanel));
 			EngineLoop.Step();
 			EngineLoop.RunUntil(() => !Hub_SceneManager.isAnimating, 20f);
 		}
