@@ -212,11 +212,28 @@ namespace Galrevia.Player
 		/// <summary>
 		/// The spaceship's four floors, each with four gift boxes over four item groups of four items, and the shop's
 		/// sixteen slots, the items of a floor; its back button at the upper left, and the intro panel in front, drawn over the
-		/// whole screen, that a tap closes.
+		/// whole screen, that a tap closes. A tap on the ship's middle zooms in; the floors stand one above another on the
+		/// floor grid the code moves, 200 apart, each with its gate's wheel in its middle, its gift boxes in a row, 240 apart,
+		/// and its edit button (ClickToSelectFloor) at its right, shown once the ship zooms in; a selected floor moves up to
+		/// stand over its shop, whose slots lie in four rows of four below the middle, each tapped to its ClickToSelect. The
+		/// gachapon slides in from below the screen to the right of the slots; the preview board's close button stands at
+		/// its upper right.
 		/// </summary>
 		static void SpaceshipFloors(Spaceship spaceship)
 		{
 			TappedAt(((UIButton)FindField(typeof(Spaceship), "backButton").GetValue(spaceship)).gameObject, new Vector3(-750f, 420f, 0f), spaceship, nameof(Spaceship.ClickToClose));
+			TappedAt(Get<BoxCollider2D>(spaceship, "zoomInCollider").gameObject, Vector3.zero, spaceship, nameof(Spaceship.ClickToZoomIn));
+			Get<Transform>(spaceship, "floorMoveToPoint").localPosition = new Vector3(0f, 300f, 0f);
+			SpaceshipGachapon gachapon = spaceship.GetGachapon();
+			gachapon.transform.localPosition = new Vector3(620f, -900f, 0f);
+			Get<Transform>(gachapon, "moveToPoint").localPosition = new Vector3(0f, 900f, 0f);
+			Wheel(gachapon, "twisterCollider");
+			SpaceshipItemPreviewBoard preview = spaceship.GetItemPreviewBoard();
+			GameObject board = Get<GameObject>(preview, "boardObject");
+			TweenScale shown = board.AddComponent<TweenScale>();
+			shown.enabled = false;
+			InPlace(preview, "boardTweenScale", shown);
+			TappedButton(board, "CloseButton", new Vector3(600f, 300f, 0f), preview, nameof(SpaceshipItemPreviewBoard.ClickToClose));
 			MonoBehaviour intro = (MonoBehaviour)Create(typeof(SpaceshipIntroduction), "Panel_Introduction", spaceship.transform.parent, new List<Component> { spaceship });
 			intro.gameObject.AddComponent<UIPanel>();
 			intro.gameObject.AddComponent<BoxCollider>();
@@ -228,7 +245,12 @@ namespace Galrevia.Player
 			List<SpaceshipFloor> floors = (List<SpaceshipFloor>)FindField(typeof(Spaceship), "floorList").GetValue(spaceship);
 			for (int f = 1; f <= 4; f++)
 			{
-				SpaceshipFloor floor = (SpaceshipFloor)Create(typeof(SpaceshipFloor), "Floor" + f, spaceship.transform, new List<Component>());
+				SpaceshipFloor floor = (SpaceshipFloor)Create(typeof(SpaceshipFloor), "Floor" + f, Get<Transform>(spaceship, "floorGrid"), new List<Component>());
+				floor.transform.localPosition = new Vector3(0f, 200f * f - 500f, 0f);
+				Wheel(floor.GetGate(), "doorVaultCollider");
+				GameObject edit = Get<GameObject>(floor, "editButtonObject");
+				edit.SetActive(false);
+				TappedAt(edit, new Vector3(600f, 0f, 0f), floor, nameof(SpaceshipFloor.ClickToSelectFloor));
 				// The gate stands closed until its GateOpen plays, whose last frame tells the gate it is open.
 				floor.GetGate().GetComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController { name = "FloorGate" }.State(new AnimationClip("GateIdle", 1f))
 					.State(new AnimationClip("GateOpen", 1f, At(1f, nameof(SpaceshipFloorGate.OnGateOpeningComplete))));
@@ -243,7 +265,8 @@ namespace Galrevia.Player
 					box.AddComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController { name = "GiftBox" }
 						.State(new AnimationClip("Appearing_Scale_Anim", 1f, At(1f, nameof(SpaceshipGiftBox.OnShowingBoxComplete))))
 						.State(new AnimationClip("GiftBox_OpenBox", 1f, At(1f, nameof(SpaceshipGiftBox.OnOpeningBoxComplete))));
-					box.AddComponent<BoxCollider2D>();
+					box.AddComponent<BoxCollider2D>().size = new Vector2(120f, 120f);
+					box.transform.localPosition = new Vector3(240f * g - 360f, 0f, 0f);
 					boxes[g] = box.AddComponent<SpaceshipGiftBox>();
 					box.AddComponent<UIEventTrigger>().onClick.Add(new EventDelegate(boxes[g], nameof(SpaceshipGiftBox.OpenBox)));
 					FindField(typeof(SpaceshipGiftBox), "particlePoint").SetValue(boxes[g], box.transform);
@@ -266,8 +289,13 @@ namespace Galrevia.Player
 			}
 			SpaceshipShop shop = (SpaceshipShop)FindField(typeof(Spaceship), "itemShop").GetValue(spaceship);
 			shop.shopItems = new SpaceshipShopItem[16];
+			shop.gameObject.SetActive(false);
 			for (int i = 0; i < 16; i++)
+			{
 				shop.shopItems[i] = (SpaceshipShopItem)Create(typeof(SpaceshipShopItem), "ShopItem" + i, shop.transform, new List<Component> { spaceship });
+				TappedAt(shop.shopItems[i].gameObject, new Vector3(240f * (i % 4) - 360f, 100f - 150f * (i / 4), 0f), shop.shopItems[i], nameof(SpaceshipShopItem.ClickToSelect));
+				shop.shopItems[i].GetComponent<UIWidget>().SetDimensions(200, 100);
+			}
 		}
 
 		/// <summary>
@@ -436,6 +464,18 @@ namespace Galrevia.Player
 			fold.to = new Vector3(1f, 0f, 1f);
 			fold.enabled = false;
 			InPlace(daily, "selftweenscale", fold);
+		}
+
+		/// <summary>A wheel (the owner's rotating gesture) pressed where it is drawn, 200 across on the collider its owner turns on and
+		/// off by the field given, and turned about its place on the screen as the UI camera shows it.</summary>
+		static void Wheel(Component owner, string collider)
+		{
+			RotatingGesture wheel = Get<RotatingGesture>(owner, "rotator");
+			UnityEngine.Object.DestroyImmediate(wheel.GetComponent<Collider2D>());
+			CircleCollider2D round = wheel.gameObject.AddComponent<CircleCollider2D>();
+			round.radius = 100f;
+			InPlace(owner, collider, round);
+			InPlace(wheel, "mainCamera", UICamera.mainCamera);
 		}
 
 		/// <summary>

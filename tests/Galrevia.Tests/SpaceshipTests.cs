@@ -28,7 +28,7 @@ namespace Galrevia.Tests
 
 				// The gate: zoom in, focus the first floor and turn its wheel until the bar is full. The floor comes with its
 				// first item, shown once its gift box is opened.
-				spaceship.ClickToZoomIn();
+				AppScreen.Tap(Scene.Get<BoxCollider2D>(spaceship, "zoomInCollider"));
 				EngineLoop.Run(1f);
 				floors[0].Focus();
 				EngineLoop.Run(1f);
@@ -45,7 +45,7 @@ namespace Galrevia.Tests
 
 				// The shop: the first item is there, placed; a bought item is previewed, then placed at once in its group's
 				// place, or in a new gift box for a group that had none.
-				floors[0].ClickToSelectFloor();
+				AppScreen.Tap(Scene.Get<GameObject>(floors[0], "editButtonObject").transform);
 				EngineLoop.Run(1f);
 				SpaceshipShop shop = Scene.Get<SpaceshipShop>(spaceship, "itemShop");
 				Assert.True(shop.shopItems[0].GetIsSelected());
@@ -55,11 +55,11 @@ namespace Galrevia.Tests
 				Assert.Same(shop.shopItems[3].itemImage, Scene.Get<UI2DSprite>(preview, "imageUiSprite").sprite2D);
 				SpaceshipScene.PressBack();
 				Assert.Equal(Spaceship.TransitionModes.FLOOR_SELECTED, spaceship.GetCurrentTransitionMode());
-				preview.ClickToClose();
+				AppScreen.Tap(preview.gameObject, nameof(SpaceshipItemPreviewBoard.ClickToClose));
 				EngineLoop.Run(1f);
 				Assert.Equal(new[] { 3, -1, -1, -1 }, SpaceshipScene.Shown(floors[0]));
 				SpaceshipScene.Buy(spaceship, shop.shopItems[9]);
-				preview.ClickToClose();
+				AppScreen.Tap(preview.gameObject, nameof(SpaceshipItemPreviewBoard.ClickToClose));
 				EngineLoop.Run(1f);
 				Assert.True(boxes[2].gameObject.activeSelf);
 				Assert.False(boxes[1].gameObject.activeSelf);
@@ -70,7 +70,7 @@ namespace Galrevia.Tests
 
 				// No coins left: the gachapon is refused with a message; once it is closed, Back takes the gachapon away
 				// and again closes the shop, which saves the floor's placed items.
-				shop.shopItems[12].ClickToSelect();
+				AppScreen.Tap(shop.shopItems[12]);
 				EngineLoop.Run(1f);
 				Assert.Equal(new[] { "Whoops!", "Not enough coins! Play games to get more coins!" }, AppScreen.LastMessageBox());
 				AppScreen.Tap(Scene.Get<UIButton[]>(Object.FindObjectOfType<GameMessageBox>(), "buttonList")[0]);

@@ -5,9 +5,9 @@ namespace Galrevia.Tests.Support
 	/// <summary>What the app's screens share in a test: a tap on a button, the general message panel's and message boxes' text.</summary>
 	public static class AppScreen
 	{
-		/// <summary>Taps the button where it is drawn on the screen, at a user's aim off its centre (GameScene.Tap: NGUI's ray
-		/// there picks what it meets); the tap must meet the button.</summary>
-		public static void Tap(UIButton button)
+		/// <summary>Taps the button (or another part a tap acts on) where it is drawn on the screen, at a user's aim off its centre
+		/// (GameScene.Tap: NGUI's ray there picks what it meets); the tap must meet it.</summary>
+		public static void Tap(Component button)
 		{
 			Vector3 at = UICamera.mainCamera.WorldToScreenPoint(button.transform.position) + (Vector3)GameScene.OffCentre;
 			Xunit.Assert.True(at.x >= 0f && at.y >= 0f && at.x <= Screen.width && at.y <= Screen.height, button.name + " is drawn at " + at);

@@ -15,37 +15,42 @@ namespace Galrevia.Tests.Support
 			return spaceship;
 		}
 
-		/// <summary>Presses the wheel of a gate or gachapon, drags clockwise around it the given degrees a little each frame, and lets go.</summary>
+		/// <summary>Presses the wheel of a gate or gachapon where it is drawn, 100 px right of its middle (the UI camera's ray there
+		/// meets it), drags clockwise around it the given degrees a little each frame, and lets go.</summary>
 		public static void Turn(Component holder, float degrees)
 		{
-			RotatingGesture wheel = Scene.Get<RotatingGesture>(holder, "rotator");
-			Vector3 centre = new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
+			GameObject wheel = Scene.Get<RotatingGesture>(holder, "rotator").gameObject;
+			Vector3 centre = UICamera.mainCamera.WorldToScreenPoint(wheel.transform.position);
 			Input.SetMousePosition(centre + Vector3.right * 100f);
-			EventDelegate.Execute(wheel.GetComponent<UIEventTrigger>().onPress);
+			Input.SetMouseButton(0, true);
+			EngineLoop.Step();
+			Xunit.Assert.Same(wheel, UICamera.hoveredObject);
+			UICamera.Notify(wheel, "OnPress", true);
 			for (float turned = 0f; turned <= degrees + 30f; turned += 30f)
 			{
 				Input.SetMousePosition(centre + new Vector3(Mathf.Cos(-turned * Mathf.Deg2Rad), Mathf.Sin(-turned * Mathf.Deg2Rad), 0f) * 100f);
 				EngineLoop.Step();
 			}
-			EventDelegate.Execute(wheel.GetComponent<UIEventTrigger>().onRelease);
+			Input.SetMouseButton(0, false);
+			UICamera.Notify(wheel, "OnPress", false);
 			EngineLoop.Step();
 		}
 
-		/// <summary>Taps an item of the shop and turns the gachapon all the way: the item bought is shown on the preview board.</summary>
+		/// <summary>Taps an item of the shop where it is drawn and turns the gachapon all the way: the item bought is shown on the preview board.</summary>
 		public static void Buy(Spaceship spaceship, SpaceshipShopItem item)
 		{
-			item.ClickToSelect();
+			AppScreen.Tap(item);
 			EngineLoop.Run(1f);
 			Turn(spaceship.GetGachapon(), 271 * 45f);
 			EngineLoop.Run(1f);
 		}
 
-		/// <summary>Waits for a gift box to show and play in, taps it and lets it play open.</summary>
+		/// <summary>Waits for a gift box to show and play in, taps it where it is drawn and lets it play open.</summary>
 		public static void OpenBox(SpaceshipGiftBox box)
 		{
 			EngineLoop.RunUntil(() => box.gameObject.activeInHierarchy, 5f);
 			EngineLoop.Run(1f);
-			UICamera.Notify(box.gameObject, "OnClick", null);
+			AppScreen.Tap(box);
 			EngineLoop.Run(1.5f);
 		}
 
