@@ -754,15 +754,16 @@ namespace Galrevia.GameServer
 				if (!int.TryParse(c["floor_id"], out int floor) || floor < 1 || floor > Floors)
 					return Failed("No such floor.");
 				bool tour = TourFloor(s);
-				if (s.Coins < (tour ? 0 : FloorPrice))
+				if (!tour && s.Coins < FloorPrice)
 					return Failed("Not enough coins.");
-				s.Coins -= tour ? 0 : FloorPrice;
 				s.UnlockedFloors.Add(c["floor_id"]);
-				// A new floor holds its first item, unlocked and placed: the gate and the hub's build show it. The tour's floor holds
-				// none: the tour's end, finding the first item alone, would post an item its gacha gave, and a tour may hold no gacha.
-				string firstItem = FloorItems(c["floor_id"]).First();
+				// A new floor holds its first item, unlocked and placed: the gate and the hub's build show it. The tour's floor is free
+				// and holds none: the tour's end, finding the first item alone, would post an item its gacha gave, and a tour may hold
+				// no gacha.
 				if (!tour)
 				{
+					s.Coins -= FloorPrice;
+					string firstItem = FloorItems(c["floor_id"]).First();
 					s.UnlockedItems.Add(firstItem);
 					s.SelectedItems[c["floor_id"]] = new List<string> { firstItem };
 				}
