@@ -191,15 +191,19 @@ namespace Galrevia.Player
 					Create(part, null, hub.transform, scene, settings.TryGetValue(part, out object[] set) ? set : new object[0]);
 			Floors(Part<Hub_RewardSystem>(scene));
 			Chests(Part<DailyLoginRewardSystem>(scene));
-			Shop(Part<Hub_Shop>(scene));
+			Shop(Part<Hub_Shop>(scene), hub.sceneCamera);
+			// The gacha machine, shown while it is called, stands on the screen; its play button below its middle.
+			GachaManager gacha = Part<GachaManager>(scene);
+			gacha.gachabody.transform.SetParent(hub.sceneCamera, false);
+			gacha.gachabody.SetActive(false);
+			TappedButton(gacha.gachabody, nameof(GachaManager.ClickPlayGacha), new Vector3(0f, -400f, 0f), gacha, nameof(GachaManager.ClickPlayGacha));
 			DailyMission mission = Part<DailyMission>(scene);
 			MissionPlanets(mission, mission.Display.transform);
+			MissionButtons(mission, new Vector3(-600f, 300f, 0f));
 			// The engine room's grades, K to 6 and all, with their keys' prices.
 			Hub_EngineRoom engineRoom = Part<Hub_EngineRoom>(scene);
 			engineRoom.list_BodyText = new[] { "K", "1", "2", "3", "4", "5", "6", "All" };
 			engineRoom.list_Prices = new[] { "$1", "$1", "$2", "$3", "$4", "$5", "$6", "$9" };
-			// The guided tutorial's first step says hello.
-			Part<Hub_GuidedTutorial>(scene).list_TutorialSteps.Add(new TutorialTextList { list_TutorialTexts = { new TutorialText { text = "Hello!" } } });
 			Hub_FastTravel travel = Part<Hub_FastTravel>(scene);
 			travel.room_NotUnlocked = Color.grey;
 			travel.list_Areas.Add(area.gameObject);
@@ -218,16 +222,46 @@ namespace Galrevia.Player
 			travel.portalButton.GetComponent<UIWidget>().depth = 10;
 			travel.fastTravel.transform.SetParent(hub.sceneCamera, false);
 			TappedAt(Child("CloseButton", travel.fastTravel.transform).gameObject, new Vector3(750f, 400f, 0f), travel, nameof(Hub_FastTravel.FastTravel_Close));
+			// Across its middle, 400 apart, the panel's ways on: the shop, the planet menu, the settings and the login.
+			MonoBehaviour[] ways = { travel, travel, Part<Hub_Settings>(scene), travel };
+			string[] handlers = { nameof(Hub_FastTravel.GoToShop), nameof(Hub_FastTravel.GoToPlanetSelect), nameof(Hub_Settings.PopUp_Open), nameof(Hub_FastTravel.GoToLogin) };
+			for (int i = 0; i < ways.Length; i++)
+				TappedButton(travel.fastTravel, handlers[i], new Vector3(-600f + 400f * i, 0f, 0f), ways[i], handlers[i]);
+			// The guided tutorial's first step says hello, then points to the portal. Its text box slides up into the screen's lower
+			// middle, above the portal's row, as the camera follows the mathling; a tap on it goes on with the text.
+			Hub_GuidedTutorial tour = Part<Hub_GuidedTutorial>(scene);
+			tour.list_TutorialSteps.Add(new TutorialTextList { list_TutorialTexts = { new TutorialText { text = "Hello!" }, new TutorialText { text = "Tap the portal to travel." } } });
+			tour.guidedTutorial_TextBox.transform.SetParent(hub.sceneCamera, false);
+			tour.guidedTutorial_TextBox.from = new Vector3(0f, -700f, 0f);
+			tour.guidedTutorial_TextBox.to = new Vector3(0f, -250f, 0f);
+			TappedAt(tour.guidedTutorial_TextBox.gameObject, tour.guidedTutorial_TextBox.to, tour, nameof(Hub_GuidedTutorial.ContinueText));
 		}
 
 		/// <summary>
 		/// The spaceship's four floors, each with four gift boxes over four item groups of four items, and the shop's
 		/// sixteen slots, the items of a floor; its back button at the upper left, and the intro panel in front, drawn over the
-		/// whole screen, that a tap closes.
+		/// whole screen, that a tap closes. A tap on the ship's middle zooms in; the floors stand one above another on the
+		/// floor grid the code moves, 200 apart, each with its gate's wheel in its middle, its gift boxes in a row, 240 apart,
+		/// and its edit button (ClickToSelectFloor) at its right, shown once the ship zooms in; a selected floor moves up to
+		/// stand over its shop, whose slots lie in four rows of four below the middle, each tapped to its ClickToSelect. The
+		/// gachapon slides in from below the screen to the right of the slots; the preview board's close button stands at
+		/// its upper right.
 		/// </summary>
 		static void SpaceshipFloors(Spaceship spaceship)
 		{
 			TappedAt(((UIButton)FindField(typeof(Spaceship), "backButton").GetValue(spaceship)).gameObject, new Vector3(-750f, 420f, 0f), spaceship, nameof(Spaceship.ClickToClose));
+			TappedAt(Get<BoxCollider2D>(spaceship, "zoomInCollider").gameObject, Vector3.zero, spaceship, nameof(Spaceship.ClickToZoomIn));
+			Get<Transform>(spaceship, "floorMoveToPoint").localPosition = new Vector3(0f, 300f, 0f);
+			SpaceshipGachapon gachapon = spaceship.GetGachapon();
+			gachapon.transform.localPosition = new Vector3(620f, -900f, 0f);
+			Get<Transform>(gachapon, "moveToPoint").localPosition = new Vector3(0f, 900f, 0f);
+			Wheel(gachapon, "twisterCollider");
+			SpaceshipItemPreviewBoard preview = spaceship.GetItemPreviewBoard();
+			GameObject board = Get<GameObject>(preview, "boardObject");
+			TweenScale shown = board.AddComponent<TweenScale>();
+			shown.enabled = false;
+			InPlace(preview, "boardTweenScale", shown);
+			TappedButton(board, "CloseButton", new Vector3(600f, 300f, 0f), preview, nameof(SpaceshipItemPreviewBoard.ClickToClose));
 			MonoBehaviour intro = (MonoBehaviour)Create(typeof(SpaceshipIntroduction), "Panel_Introduction", spaceship.transform.parent, new List<Component> { spaceship });
 			intro.gameObject.AddComponent<UIPanel>();
 			intro.gameObject.AddComponent<BoxCollider>();
@@ -239,7 +273,12 @@ namespace Galrevia.Player
 			List<SpaceshipFloor> floors = (List<SpaceshipFloor>)FindField(typeof(Spaceship), "floorList").GetValue(spaceship);
 			for (int f = 1; f <= 4; f++)
 			{
-				SpaceshipFloor floor = (SpaceshipFloor)Create(typeof(SpaceshipFloor), "Floor" + f, spaceship.transform, new List<Component>());
+				SpaceshipFloor floor = (SpaceshipFloor)Create(typeof(SpaceshipFloor), "Floor" + f, Get<Transform>(spaceship, "floorGrid"), new List<Component>());
+				floor.transform.localPosition = new Vector3(0f, 200f * f - 500f, 0f);
+				Wheel(floor.GetGate(), "doorVaultCollider");
+				GameObject edit = Get<GameObject>(floor, "editButtonObject");
+				edit.SetActive(false);
+				TappedAt(edit, new Vector3(600f, 0f, 0f), floor, nameof(SpaceshipFloor.ClickToSelectFloor));
 				// The gate stands closed until its GateOpen plays, whose last frame tells the gate it is open.
 				floor.GetGate().GetComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController { name = "FloorGate" }.State(new AnimationClip("GateIdle", 1f))
 					.State(new AnimationClip("GateOpen", 1f, At(1f, nameof(SpaceshipFloorGate.OnGateOpeningComplete))));
@@ -254,7 +293,8 @@ namespace Galrevia.Player
 					box.AddComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController { name = "GiftBox" }
 						.State(new AnimationClip("Appearing_Scale_Anim", 1f, At(1f, nameof(SpaceshipGiftBox.OnShowingBoxComplete))))
 						.State(new AnimationClip("GiftBox_OpenBox", 1f, At(1f, nameof(SpaceshipGiftBox.OnOpeningBoxComplete))));
-					box.AddComponent<BoxCollider2D>();
+					box.AddComponent<BoxCollider2D>().size = new Vector2(120f, 120f);
+					box.transform.localPosition = new Vector3(240f * g - 360f, 0f, 0f);
 					boxes[g] = box.AddComponent<SpaceshipGiftBox>();
 					box.AddComponent<UIEventTrigger>().onClick.Add(new EventDelegate(boxes[g], nameof(SpaceshipGiftBox.OpenBox)));
 					FindField(typeof(SpaceshipGiftBox), "particlePoint").SetValue(boxes[g], box.transform);
@@ -277,8 +317,13 @@ namespace Galrevia.Player
 			}
 			SpaceshipShop shop = (SpaceshipShop)FindField(typeof(Spaceship), "itemShop").GetValue(spaceship);
 			shop.shopItems = new SpaceshipShopItem[16];
+			shop.gameObject.SetActive(false);
 			for (int i = 0; i < 16; i++)
+			{
 				shop.shopItems[i] = (SpaceshipShopItem)Create(typeof(SpaceshipShopItem), "ShopItem" + i, shop.transform, new List<Component> { spaceship });
+				TappedAt(shop.shopItems[i].gameObject, new Vector3(240f * (i % 4) - 360f, 100f - 150f * (i / 4), 0f), shop.shopItems[i], nameof(SpaceshipShopItem.ClickToSelect));
+				shop.shopItems[i].GetComponent<UIWidget>().SetDimensions(200, 100);
+			}
 		}
 
 		/// <summary>
@@ -429,12 +474,20 @@ namespace Galrevia.Player
 			return picker;
 		}
 
-		/// <summary>The purchase pop-up's item windows, one for each of the four parts a basket holds, and its shortfall label.</summary>
-		static void Shop(Hub_Shop shop)
+		/// <summary>
+		/// The purchase pop-up's item windows, one for each of the four parts a basket holds, and its shortfall label. The shop's
+		/// pop-up stands on the screen as the camera comes to the shop, its submit button at its lower right; the purchase window
+		/// in it holds its buy button below its middle.
+		/// </summary>
+		static void Shop(Hub_Shop shop, Transform camera)
 		{
 			for (int i = 0; i < 4; i++)
 				shop.list_ItemWindows.Add((Hub_ItemWindow)Create(typeof(Hub_ItemWindow), "ItemWindow" + i, shop.transform, new List<Component>()));
 			Child("Label", shop.purchase_NotEnough.transform).gameObject.AddComponent<UILabel>();
+			shop.popUp.SetParent(camera, false);
+			shop.purchase_Confirm.transform.SetParent(shop.popUp, false);
+			TappedButton(shop.popUp.gameObject, nameof(Hub_Shop.Submit_Char), new Vector3(700f, -400f, 0f), shop, nameof(Hub_Shop.Submit_Char));
+			TappedButton(shop.purchase_Confirm, nameof(Hub_Shop.BuySprite), new Vector3(0f, -300f, 0f), shop, nameof(Hub_Shop.BuySprite));
 		}
 
 		/// <summary>The daily login panel's seven chests, one a day, each with its lid, body, reward animation and tick, and its tap.</summary>
@@ -460,6 +513,45 @@ namespace Galrevia.Player
 			anywhere.SetDimensions(1920, 1080);
 			anywhere.autoResizeBoxCollider = true;
 			anywhere.ResizeCollider();
+			// The tap that collects the reward folds the main panel flat by its own scale tween (openpanel unfolds it).
+			TweenScale fold = daily.mainpanel.AddComponent<TweenScale>();
+			fold.to = new Vector3(1f, 0f, 1f);
+			fold.enabled = false;
+			InPlace(daily, "selftweenscale", fold);
+		}
+
+		/// <summary>A wheel (the owner's rotating gesture) pressed where it is drawn, 200 across on the collider its owner turns on and
+		/// off by the field given, and turned about its place on the screen as the UI camera shows it.</summary>
+		static void Wheel(Component owner, string collider)
+		{
+			RotatingGesture wheel = Get<RotatingGesture>(owner, "rotator");
+			UnityEngine.Object.DestroyImmediate(wheel.GetComponent<Collider2D>());
+			CircleCollider2D round = wheel.gameObject.AddComponent<CircleCollider2D>();
+			round.radius = 100f;
+			InPlace(owner, collider, round);
+			InPlace(wheel, "mainCamera", UICamera.mainCamera);
+		}
+
+		/// <summary>
+		/// A daily mission panel's buttons: its open button at the place given; its pop-up grows from nothing by its own scale
+		/// tween, its next button at its lower right and its close button at its upper right, over the hub's walk area.
+		/// </summary>
+		static void MissionButtons(MonoBehaviour mission, Vector3 open)
+		{
+			TappedButton(mission.gameObject, "openpanel", open, mission, "openpanel");
+			Transform popUp = Get<Transform>(mission, "popUp");
+			TweenScale grow = popUp.gameObject.AddComponent<TweenScale>();
+			grow.from = Vector3.zero;
+			grow.enabled = false;
+			InPlace(mission, "wholepanelscale", grow);
+			string[] buttons = { "nextbuttoncoll", "closebuttoncoll" }, handlers = { "nextplanet", "closepanel" };
+			for (int i = 0; i < buttons.Length; i++)
+			{
+				GameObject button = Get<BoxCollider2D>(mission, buttons[i]).gameObject;
+				button.transform.SetParent(popUp, false);
+				TappedAt(button, new Vector3(500f + 100f * i, -300f + 650f * i, 0f), mission, handlers[i]);
+				button.GetComponent<UIWidget>().depth = 10;
+			}
 		}
 
 		/// <summary>The spaceship's four floors in the hub, each a building and a gift box over the sixteen items the server numbers on it.</summary>

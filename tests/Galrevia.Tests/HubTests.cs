@@ -42,6 +42,11 @@ namespace Galrevia.Tests
 				EngineLoop.Run(3.5f);
 				Assert.Equal("1000", daily.fakecoinlabel.text);
 				Assert.Equal(0, PlayerPrefs.GetInt("ana123loginreward"));
+				// The next tap collects it: the panel folds away, and a press there meets the hub's walk area.
+				AppScreen.Tap(daily.tapcoll.GetComponent<UIButton>());
+				EngineLoop.Run(1f);
+				GameScene.PointAt(daily.tapcoll.gameObject);
+				Assert.Same(HubScene.Part<Hub_AreaManager>().gameObject, UICamera.hoveredObject);
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}
@@ -60,11 +65,11 @@ namespace Galrevia.Tests
 				Assert.Equal(new[] { "Planet " + first, "Planet " + second }, new[] { missions.planetgamename1.text, missions.planetgamename2.text });
 				// The panel opens on the missions' planets as the planet listings hold them (the second is Number Bridge's);
 				// next, with no mission done, goes to the first mission's game.
-				missions.openpanel();
+				AppScreen.Tap(missions.gameObject, nameof(DailyMission.openpanel));
 				EngineLoop.Run(2f);
 				Assert.NotNull(missions.planetA.sprite2D);
 				Assert.NotNull(missions.planetB.sprite2D);
-				missions.nextplanet();
+				AppScreen.Tap(missions.popUp.gameObject, nameof(DailyMission.nextplanet));
 				EngineLoop.RunFrames(2);
 				Assert.Equal("P107_MegaBuilder", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 				HubScene.PostResult(first, false);
@@ -82,7 +87,7 @@ namespace Galrevia.Tests
 				Assert.Equal("1050", hub.list_CoinLabels[0].text);
 				HubScene.OpenMissions(hub);
 				Assert.Equal("1", PlayerPrefs.GetString("ana123mission1_id&completed"));
-				hub.dailyMission.nextplanet();
+				AppScreen.Tap(hub.dailyMission.popUp.gameObject, nameof(DailyMission.nextplanet));
 				EngineLoop.RunFrames(2);
 				Assert.Equal("P110_NumberBridge", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 
@@ -145,7 +150,7 @@ namespace Galrevia.Tests
 				gacha.CallGacha();
 				EngineLoop.Run(3f);
 				Assert.Equal(" 100", gacha.price_Label.text);
-				gacha.ClickPlayGacha();
+				AppScreen.Tap(gacha.gachabody, nameof(GachaManager.ClickPlayGacha));
 				EngineLoop.Run(8f);
 				// The floor came with its first item; the gacha gives one more.
 				string item = Assert.Single(student.UnlockedItems, unlocked => unlocked != "1");
@@ -206,6 +211,15 @@ namespace Galrevia.Tests
 				Assert.True(travel.fastTravel.activeSelf);
 				Assert.Equal(Color.grey, travel.button_RewardSystem1.GetComponent<UI2DSprite>().color);
 				Assert.False(travel.button_RewardSystem1.GetComponent<BoxCollider2D>().enabled);
+				// Its settings button opens the settings on the main tab, then the audio tab.
+				Hub_Settings settings = HubScene.Part<Hub_Settings>();
+				AppScreen.Tap(travel.fastTravel, nameof(Hub_Settings.PopUp_Open));
+				EngineLoop.Run(1f);
+				Assert.True(settings.settings_Main.activeSelf);
+				settings.PopUp_ChangeTab(settings.settings_Audio);
+				Assert.Equal(new[] { false, true }, new[] { settings.settings_Main.activeSelf, settings.settings_Audio.activeSelf });
+				settings.PopUp_Close();
+				EngineLoop.Run(1f);
 				GameScene.Tap(travel.fastTravel.transform.Find("CloseButton").gameObject, off: GameScene.OffCentre);
 				EngineLoop.Run(2f);
 				Assert.False(travel.fastTravel.activeSelf);
@@ -226,16 +240,6 @@ namespace Galrevia.Tests
 				Assert.Equal("You've successfully joined the class", joinClass.labelWindowMessageBody.text);
 				Assert.False(joinClass.popUp.activeSelf);
 
-				// Settings: opened on the main tab, then the audio tab.
-				Hub_Settings settings = HubScene.Part<Hub_Settings>();
-				settings.PopUp_Open();
-				EngineLoop.Run(1f);
-				Assert.True(settings.settings_Main.activeSelf);
-				settings.PopUp_ChangeTab(settings.settings_Audio);
-				Assert.Equal(new[] { false, true }, new[] { settings.settings_Main.activeSelf, settings.settings_Audio.activeSelf });
-				settings.PopUp_Close();
-				EngineLoop.Run(1f);
-
 				// Engine room: a grade's key shown with its price; buying it goes to the store, which takes no payment.
 				Hub_EngineRoom engineRoom = HubScene.Part<Hub_EngineRoom>();
 				engineRoom.PopUp_Open();
@@ -247,6 +251,13 @@ namespace Galrevia.Tests
 				EngineLoop.Run(2f);
 				Assert.Equal("PaymentDeclined", Scene.Get<UILabel>(engineRoom, "purchase_Failed_UiLabel").text);
 				Assert.DoesNotContain(server.Store.Requests, request => request.Contains("subscription"));
+
+				// Fast travel's login button leaves for the login.
+				string loaded = null;
+				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
+				HubScene.Travel(nameof(Hub_FastTravel.GoToLogin));
+				EngineLoop.RunUntil(() => loaded != null, 5f);
+				Assert.Equal("#newlogin", loaded);
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}
@@ -262,7 +273,7 @@ namespace Galrevia.Tests
 				HubScene.Regular(student);
 				Hub_SceneManager hub = HubScene.Open();
 				Hub_Shop shop = HubScene.Part<Hub_Shop>();
-				HubScene.Part<Hub_FastTravel>().GoToShop();
+				HubScene.Travel(nameof(Hub_FastTravel.GoToShop));
 				EngineLoop.Run(10f);
 				Assert.True(shop.popUp.gameObject.activeSelf);
 				// The hat worn is in the centre, unlocked; the next one is locked at the server's price.
@@ -275,12 +286,12 @@ namespace Galrevia.Tests
 				hats.MoveRight();
 				EngineLoop.Run(4f);
 				Assert.Equal("H_2", Hub_Shop.arr_CurrClothes[0]);
-				shop.Submit_Char();
+				AppScreen.Tap(shop.popUp.gameObject, nameof(Hub_Shop.Submit_Char));
 				EngineLoop.Run(4f);
 				Assert.True(shop.purchase_Confirm.activeSelf);
 				Assert.Equal(new[] { "H_2" }, shop.list_ItemIdsToBuy);
 				Assert.Equal("100", shop.list_ItemWindows[0].price.text);
-				shop.BuySprite();
+				AppScreen.Tap(shop.purchase_Confirm, nameof(Hub_Shop.BuySprite));
 				EngineLoop.Run(5f);
 				Assert.Equal(50, student.Coins);
 				Assert.Contains("H_2", student.OutfitItems);
@@ -289,7 +300,7 @@ namespace Galrevia.Tests
 				// An eye costs 100 more coins than the 50 left: the pop-up says so and nothing is bought.
 				shop.selection_Eye.MoveRight();
 				EngineLoop.Run(4f);
-				shop.Submit_Char();
+				AppScreen.Tap(shop.popUp.gameObject, nameof(Hub_Shop.Submit_Char));
 				EngineLoop.Run(4f);
 				Assert.True(shop.purchase_NotEnough.activeSelf);
 				Assert.False(shop.purchase_Confirm.activeSelf);
@@ -301,26 +312,45 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
-		public void HubIntroLoadsTheUserMapAndANewPlayersHubStartsItsGuidedTutorialWithNoStarsShown()
+		public void HubIntroLoadsTheUserMapAndANewStudentTakesTheHubsGuidedTutorialToItsEndWhichUnlocksTheFirstFloorThenGoesToThePlanetMenu()
 		{
 			using (Server server = ServerStandIn.Start())
 			{
 				Scene.Fresh();
 				server.Store.AnnouncementVersion = null;
-				SignedIn.Student(server, "Ana", "1", 300);
+				Student student = SignedIn.SignedUp(server, "Ana", "1");
 				HubScene.PostResult("110", true);
 				Hub_Intro intro = (Hub_Intro)SceneBuilder.OpenScreen(typeof(Hub_Intro));
 				EngineLoop.Run(0.1f);
 				Assert.False(intro.animator.enabled);
 				EngineLoop.Run(3f);
 				Assert.True(intro.animator.enabled);
-				Assert.Equal("ana123", UserMap.currentUserMapResponse.data.profile.username);
+				Assert.Equal(student.GameCode, UserMap.currentUserMapResponse.data.profile.username);
 
 				EngineLoop.Reset();
 				Hub_SceneManager hub = HubScene.Open();
 				Assert.True(Hub_SceneManager.isGuidedTutorial);
 				Assert.Equal(0, Hub_GuidedTutorial.currStep);
 				Assert.Equal("0", hub.stars_Label.text);
+				// A tap on the tour's text box goes on to its next text; the portal, tapped during the tour, ends it: the tour's first
+				// floor is unlocked whatever the coins (which the tour then sets to 100), the tour is done and fast travel opens.
+				Hub_GuidedTutorial tour = HubScene.Part<Hub_GuidedTutorial>();
+				AppScreen.Tap(tour.guidedTutorial_TextBox.GetComponent<UIButton>());
+				EngineLoop.Run(1f);
+				Assert.Equal("Tap the portal to travel.", tour.guidedTutorial_Label.text);
+				Hub_FastTravel travel = HubScene.Part<Hub_FastTravel>();
+				AppScreen.Tap(travel.portalButton.GetComponent<UIButton>());
+				EngineLoop.RunUntil(() => travel.fastTravel.activeSelf && !Hub_SceneManager.isAnimating, 20f);
+				Assert.False(Hub_SceneManager.isGuidedTutorial);
+				Assert.Equal(new[] { "1" }, student.UnlockedFloors);
+				Assert.Equal(new[] { "1", "100" }, new[] { student.GuidedTutorial["hub"], student.Coins.ToString() });
+
+				// Fast travel's planet menu: the mathling boards the ship, which leaves for the planet menu.
+				string loaded = null;
+				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
+				AppScreen.Tap(travel.fastTravel, nameof(Hub_FastTravel.GoToPlanetSelect));
+				EngineLoop.RunUntil(() => loaded != null, 20f);
+				Assert.Equal("PlanetSelectionMenuV3.1", loaded);
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}

@@ -5,9 +5,9 @@ namespace Galrevia.Tests.Support
 	/// <summary>What the app's screens share in a test: a tap on a button, the general message panel's and message boxes' text.</summary>
 	public static class AppScreen
 	{
-		/// <summary>Taps the button where it is drawn on the screen, at a user's aim off its centre (GameScene.Tap: NGUI's ray
-		/// there picks what it meets); the tap must meet the button.</summary>
-		public static void Tap(UIButton button)
+		/// <summary>Taps the button (or another part a tap acts on) where it is drawn on the screen, at a user's aim off its centre
+		/// (GameScene.Tap: NGUI's ray there picks what it meets); the tap must meet it.</summary>
+		public static void Tap(Component button)
 		{
 			Tap(button.gameObject);
 		}
@@ -34,6 +34,12 @@ namespace Galrevia.Tests.Support
 		{
 			Tap(list.gameObject);
 			list.value = value;
+		}
+
+		/// <summary>Taps, where it is drawn (Tap), the button in the holder that the scene wires to the handler of that name.</summary>
+		public static void Tap(GameObject holder, string handler)
+		{
+			Tap(System.Array.Find(holder.GetComponentsInChildren<UIButton>(), button => button.onClick.Exists(call => call.methodName == handler)));
 		}
 
 		public static string Title(PanelGeneralMessageScript panel)

@@ -9,9 +9,10 @@ namespace Galrevia.Tests.Support
 		/// <summary>Opens the hub and runs it until its server calls are answered and its parts set up.</summary>
 		public static Hub_SceneManager Open()
 		{
-			// As the app launches: no guided tutorial of an earlier hub is running, no scene was left for the hub.
+			// As the app launches: no guided tutorial of an earlier hub is running, no scene was left for the hub, no floor picked to build.
 			Hub_SceneManager.isGuidedTutorial = false;
 			Hub_FastTravel.lastScene = null;
+			Hub_RewardSystem.buildingToBuildInt = 0;
 			Hub_SceneManager hub = (Hub_SceneManager)SceneBuilder.OpenScreen(typeof(Hub_SceneManager));
 			EngineLoop.Step();
 			EngineLoop.RunUntil(() => Hub_GetAPI.isApiReady && !Hub_SceneManager.isAnimating, 20f);
@@ -19,12 +20,21 @@ namespace Galrevia.Tests.Support
 			return hub;
 		}
 
-		/// <summary>Opens the open hub's daily-mission panel, as its button does, and runs the panel's sequence to its end.</summary>
+		/// <summary>Opens the open hub's daily-mission panel by a tap on its button where it is drawn, and runs the panel's sequence to its end.</summary>
 		public static void OpenMissions(Hub_SceneManager hub)
 		{
-			hub.dailyMission.openpanel();
+			AppScreen.Tap(hub.dailyMission.gameObject, nameof(DailyMission.openpanel));
 			EngineLoop.Step();
 			EngineLoop.RunUntil(() => !Hub_SceneManager.isAnimating, 20f);
+		}
+
+		/// <summary>Opens fast travel by a tap on the portal where it is drawn, then taps its button to the handler given.</summary>
+		public static void Travel(string handler)
+		{
+			Hub_FastTravel travel = Part<Hub_FastTravel>();
+			AppScreen.Tap(travel.portalButton.GetComponent<UIButton>());
+			EngineLoop.Run(2f);
+			AppScreen.Tap(travel.fastTravel, handler);
 		}
 
 		/// <summary>A part of the open hub.</summary>
