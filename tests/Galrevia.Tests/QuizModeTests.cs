@@ -45,8 +45,8 @@ namespace Galrevia.Tests
 							EngineLoop.RunUntil(() => GameScene.Status(game) == GameManager_ZapZapMath.GameStatus.GAME_ENDED, 12f);
 						}
 						ResultPageScript_Quiz page = null;
-						EngineLoop.RunUntil(() => (page = Object.FindObjectOfType<ResultPageScript_Quiz>()) != null && Scene.Get<UIButton>(page, "okButton").isEnabled, 20f);
-						Assert.NotNull(page);
+						// Shown, it comes from off the screen, its OK turned off until the scores have counted up.
+						Assert.True(EngineLoop.RunUntil(() => (page = GameScene.ResultPage<ResultPageScript_Quiz>()) != null && page.transform.localPosition == Vector3.zero && Scene.Get<UIButton>(page, "okButton").isEnabled, 20f));
 						Assert.Null(GameScene.ResultPage<ResultPageScript_Normal>());
 
 						Galrevia.GameServer.Record posted = server.Store.Results.Find(r => r.Path.EndsWith("multi-player-quiz/result"));
@@ -61,6 +61,9 @@ namespace Galrevia.Tests
 						Assert.Equal("1", Scene.Get<UILabel>(page, "totalCorrectLabel").text);
 						Assert.Equal(bonus.ToString(), Scene.Get<UILabel>(page, "timeBonusLabel").text);
 						Assert.Equal(score.ToString(), Scene.Get<UILabel>(page, "totalScoreLabel").text);
+						// Its OK, tapped where it is drawn once the scores have counted up, goes back to the quiz menu.
+						M1Games.TapButton(page.gameObject, nameof(ResultPageScript_Quiz.ClickToClose));
+						Assert.True(EngineLoop.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == GameSetting.SCENE_OF_QUIZ_MENU, 5f));
 						Assert.Equal(0, EngineLoop.ExceptionCount);
 					}
 				}
