@@ -52,7 +52,7 @@ namespace Galrevia.Tests
 		/// code wraps it), the finger on the screen, then taps the lever where it is drawn.</summary>
 		static void Dial(GameManager_P201_AL game, int number)
 		{
-			for (int i = 0; i < 5 && !Scene.Get<bool>(game, "doneseperate"); i++)
+			for (int i = 0; i < 8 && !Scene.Get<bool>(game, "doneseperate"); i++)
 			{
 				GameScene.Tap(game.breakrobotcollider.gameObject);
 				EngineLoop.Run(1.5f);
@@ -80,10 +80,20 @@ namespace Galrevia.Tests
 			Assert.Equal("11 + 22", game.machinebody1.text + " + " + game.machinebody2.text);
 			Assert.True(GamesAL1.Answer(() => Dial(game, 33)));
 			Assert.Equal("21 + 42", game.machinebody1.text + " + " + game.machinebody2.text);
-			Assert.False(GamesAL1.Answer(() => Dial(game, 64)));
-			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
-			Assert.Equal("64", GamesAL1.Answers[1].answer);
-			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Dial(game, 999)), "Add two-digit multiples with tens and ones");
+			Assert.True(GamesAL1.Answer(() => Dial(game, 63)));
+			// Level 2 adds three machines, level 3 four, whose sum shows the hundreds dial beside the tens and ones.
+			Assert.Equal("12 + 24 + 36", game.machinebody1.text + " + " + game.machinebody2.text + " + " + game.machinebody3.text);
+			Assert.True(GamesAL1.Answer(() => Dial(game, 72)));
+			Assert.True(GamesAL1.Answer(() => Dial(game, 77)));
+			Assert.Equal("31 + 62 + 93 + 12", game.machinebody1.text + " + " + game.machinebody2.text + " + " + game.machinebody3.text + " + " + game.machinebody4.text);
+			Assert.True(game.ScrollHundredHolder.activeInHierarchy);
+			Assert.False(GamesAL1.Answer(() => Dial(game, 134)));
+			Assert.Equal(4, GamesAL1.Manager.GetNumberOfLives());
+			// Asked again and answered right, the fifth right answer fills the bar: the game ends, short of the three stars a pass takes.
+			Dial(game, 198);
+			AdaptiveLearningResultPageForEnterprise page = GameScene.RunUntilResultPage<AdaptiveLearningResultPageForEnterprise>(30f);
+			Assert.Equal("134 198", GamesAL1.Answers[4].answer + " " + GamesAL1.Answers[5].answer);
+			AdaptiveLearningPlay.AssertGameOver(page, "Add two-digit multiples with tens and ones");
 		}
 
 		/// <summary>Flies the UFO where it stands to a point of the ruler (of the question's units); let go off it, it settles on
