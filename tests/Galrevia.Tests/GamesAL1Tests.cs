@@ -94,6 +94,15 @@ namespace Galrevia.Tests
 			AdaptiveLearningResultPageForEnterprise page = GameScene.RunUntilResultPage<AdaptiveLearningResultPageForEnterprise>(30f);
 			Assert.Equal("134 198", GamesAL1.Answers[4].answer + " " + GamesAL1.Answers[5].answer);
 			AdaptiveLearningPlay.AssertGameOver(page, "Add two-digit multiples with tens and ones");
+			// A tap on the screen goes on past its scores (its code takes any) to the next page: its Retry is pressed where it is
+			// drawn, its Home tapped there goes back to the planet menu.
+			GameObject tapToContinue = Scene.Get<GameObject>(page, "tapToContinueObject");
+			Assert.True(EngineLoop.RunUntil(() => tapToContinue.activeInHierarchy, 30f));
+			GameScene.Tap(tapToContinue);
+			Assert.True(EngineLoop.RunUntil(() => Scene.Get<GameObject>(page, "nextGameAnimatorObject").activeInHierarchy, 10f));
+			GameScene.AssertPressable(Scene.Get<UIButton>(page, "playButton").gameObject);
+			AppScreen.Tap(page.gameObject, nameof(AdaptiveLearningResultPageForEnterprise.ClickToMainMenu));
+			Assert.True(EngineLoop.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == GameSetting.SCENE_OF_PLANET_SELECTION_MENU, 5f));
 		}
 
 		/// <summary>Flies the UFO where it stands to a point of the ruler (of the question's units); let go off it, it settles on
