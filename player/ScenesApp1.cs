@@ -438,6 +438,7 @@ namespace Galrevia.Player
 			UIWidget drawn = part.GetComponent<UIWidget>() ?? part.AddComponent<UISprite>();
 			drawn.autoResizeBoxCollider = true;
 			drawn.SetDimensions(width, height);
+			drawn.ResizeCollider();
 		}
 
 		/// <summary>

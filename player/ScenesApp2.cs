@@ -380,8 +380,16 @@ namespace Galrevia.Player
 		/// in a row 320 apart, each drawn at a button's size, sign-up gift boxes and free-play marks; the planets' play button,
 		/// tapped to SceneTransferButtonPlay. Along the screen's top, each drawn at a button's size: the profile's button, which
 		/// opens the user window (ShowUserFeatures), where the pre/post test's button below its middle is tapped to
-		/// TogglePrePost; the spaceship's (ClickToCoinRewardSystem), the table of contents' (ShowTableOfContents) and the log-out
-		/// button (SceneTransferButtonBack).
+		/// TogglePrePost and the class code's button below it opens the class code's window, which holds its field right of the
+		/// middle above its submit button, tapped to ClassQuizSubmit; the spaceship's (ClickToCoinRewardSystem), the table of
+		/// contents' (ShowTableOfContents) and the log-out button (SceneTransferButtonBack). The grade buttons K to 6 in a column
+		/// at the left, each drawn 100 square and tapped to its CreateTopicListGrade. The practice coins' claim button (shown in
+		/// the normal mode while practice results wait) and the reconnect button (shown in practice mode), hidden until the code
+		/// brings one in to its place at the right, tapped to ClickToClaimAccumulatedCoinsInPracticeMode and
+		/// ClickToShowInternetReconnectionInPracticeMode; the pop-up box its code shows then (one its pop-ups share) is hidden
+		/// until shown. The table of contents' three kinds (CCSS's two, KSSR) have two pages each, as their contents; it holds
+		/// its toggles (CCSS, the list's default, above KSSR) at its right, each tapped to its TableOfContentsChangeType and to
+		/// select itself in the list. The systems' scroll view is dragged on its collider across the screen behind the boxes' row.
 		/// </summary>
 		static void PlanetWindow(UserInformationWindow window)
 		{
@@ -392,6 +400,42 @@ namespace Galrevia.Player
 			GameObject prePost = Get<UIButton>(window, "buttonButton").gameObject;
 			prePost.transform.SetParent(window.panelUserFeatures.transform, false);
 			TappedAt(prePost, new Vector3(0f, -200f, 0f), window, nameof(UserInformationWindow.TogglePrePost));
+			TappedButton(window.panelUserFeatures, "ClassCodeButton", new Vector3(0f, -350f, 0f), window.panelClassCode, nameof(IndividualWindow.OpenWindow));
+			window.panelClassCode.transform.localPosition = new Vector3(480f, 0f, 0f);
+			Fields(window, window.panelClassCode.transform, -200f, nameof(UserInformationWindow.inputClassCode));
+			TappedButton(window.panelClassCode.gameObject, "SubmitButton", new Vector3(0f, -350f, 0f), window, nameof(UserInformationWindow.ClassQuizSubmit));
+			for (int grade = 0; grade <= 6; grade++)
+			{
+				GameObject button = Child("Grade" + grade, window.quickScrollGradeButtons.transform).gameObject;
+				Tapped(button, window, "CreateTopicListGrade" + grade);
+				button.transform.localPosition = new Vector3(-860f, 330f - 110f * grade, 0f);
+				DrawnTappable(button, 100, 100);
+			}
+			Get<PopUpMessageBox>(window, "panelEnterNormalModePopUp").gameObject.SetActive(false);
+			Place(window, "claimCoinButtonPos", 800f, -300f);
+			foreach ((string button, string handler) in new[] { ("claimCoinButton", nameof(UserInformationWindow.ClickToClaimAccumulatedCoinsInPracticeMode)),
+				("reconnectButton", nameof(UserInformationWindow.ClickToShowInternetReconnectionInPracticeMode)) })
+			{
+				GameObject shown = Get<UIButton>(window, button).gameObject;
+				TappedAt(shown, Vector3.zero, window, handler);
+				shown.SetActive(false);
+			}
+			window.panelTableOfContentsPageQuantity = new[] { 2, 2, 2 };
+			UIButtonToggleList toggles = Get<UIButtonToggleList>(window, "tocButtonToggleListRef");
+			toggles.transform.SetParent(window.panelTableOfContents.transform, false);
+			GameObject[] types = { Get<UIButton>(toggles, "defaultSelectedButton").gameObject, Get<GameObject>(window, "kssrButtonObject") };
+			for (int i = 0; i < types.Length; i++)
+			{
+				types[i].transform.SetParent(toggles.transform, false);
+				TappedAt(types[i], new Vector3(800f, 150f - 200f * i, 0f), window, "TableOfContentsChangeType" + 2 * i);
+				EventDelegate select = new EventDelegate(toggles, nameof(UIButtonToggleList.SelectButton));
+				select.parameters[0].value = types[i].GetComponent<UIButton>();
+				types[i].GetComponent<UIButton>().onClick.Add(select);
+			}
+			BoxCollider strip = window.systemBoxScrollViewPanel.GetComponent<BoxCollider>();
+			strip.center = new Vector3(0f, 320f, 1f);
+			strip.size = new Vector3(1920f, 240f, 0f);
+			window.systemBoxScrollViewPanel.gameObject.AddComponent<UIDragScrollView>();
 			window.systemBoxGradeColor = Enumerable.Repeat(Color.white, 7).ToArray();
 			window.planetList = PlanetListings();
 			window.systemBoxSpawnPointInitial = new Vector3(0f, 320f, 0f);

@@ -73,6 +73,14 @@ namespace Galrevia.Tests
 				PlanetDisplayAndSelect planets = window.planetManager;
 				Assert.Equal(new[] { 110, 111, 119 }, planets.objectPlanetList.ConvertAll(planet => planet.planetID));
 				Assert.Equal("0", planets.selectedPlanetStar);
+				// A drag across the systems, pressed where their scroll view is drawn beside the subsystems, puts the planets away; the
+				// subsystem, tapped again, lists them.
+				DragAcross(window.systemBoxScrollViewPanel.gameObject, new Vector2(1750f, 860f), -300f);
+				EngineLoop.Run(2f);
+				Assert.Empty(planets.objectPlanetList);
+				GameScene.Tap(first, off: GameScene.OffCentre);
+				EngineLoop.Run(3f);
+				Assert.Equal(3, planets.objectPlanetList.Count);
 
 				// A drag across the planets turns the ring to the next one, back again, and a tap picks the one in front.
 				GameScene.DragThrough(planets.objectDraggableArea, planets.objectDraggableArea, 0f, new Vector2(-300f, 0f));
@@ -94,6 +102,24 @@ namespace Galrevia.Tests
 				Assert.Equal("1", PlayerPrefs.GetString("playerSelectedDiff"));
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
+		}
+
+		/// <summary>NGUI's drag of the part by a finger, put down at the screen point (where the ray meets the part) and moved
+		/// across by the screen pixels given in 15 steps, NGUI's touch carrying each step's move, then lifted.</summary>
+		static void DragAcross(GameObject part, Vector2 at, float dx)
+		{
+			GameScene.Finger(GameScene.Aimed(at, part.name), TouchPhase.Began);
+			Assert.Same(part, UICamera.hoveredObject);
+			UICamera.currentTouch = new UICamera.MouseOrTouch { pressed = part, delta = new Vector2(dx / 15f, 0f) };
+			UICamera.Notify(part, "OnPress", true);
+			for (int step = 1; step <= 15; step++)
+			{
+				UICamera.Notify(part, "OnDrag", UICamera.currentTouch.delta);
+				GameScene.Finger(GameScene.Aimed(at + UICamera.currentTouch.delta * step, part.name), TouchPhase.Moved);
+			}
+			UICamera.Notify(part, "OnPress", false);
+			UICamera.currentTouch = null;
+			Input.SetTouches();
 		}
 	}
 }

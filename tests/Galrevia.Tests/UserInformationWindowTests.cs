@@ -33,15 +33,24 @@ namespace Galrevia.Tests
 				Student student = SignedIn.Student(server, "Ana", "1", 300);
 				student.Nickname1 = "Brave";
 				student.Nickname2 = "Aki";
-				// The pass earns its coins and its daily mission's (110 is one).
+				// The pass earns its coins and its daily mission's (110 is one); a game passed in practice mode on this device waits to
+				// be claimed.
 				HubScene.PostResult("110", true, 2);
+				UserProfileManager.AddPracticeModeGameResultForCurrentPlayer("111", new AdaptiveLearningManager.EnterprisePostResultData
+					{ result_progress = new AdaptiveLearningManager.EnterprisePostResultData_ResultProgress { is_passed = 1 } });
+				UserProfileManager.AddCoinsInPractiseModeForCurrentPlayer(50);
 				UserInformationWindow window = Open();
 				Assert.Equal(new[] { "Ana", "Brave Aki", "GRADE 1", "2", "450" },
 					new[] { Shown(window, "labelUserName"), Shown(window, "labelUserInfo1"), Shown(window, "labelUserInfo2"), Shown(window, "labelUserInfo3"), Shown(window, "labelUserInfo4") });
-				// Grades: the student's grade lists its system of the map; grade 2 has none.
+				// The claim button, come in at its place, claims them: the server adds the pass's coins.
+				AppScreen.Tap(Scene.Get<UIButton>(window, "claimCoinButton"));
+				EngineLoop.Run(1f);
+				Assert.Equal("You have collected 50 coins earned during Practice Mode.", Shown(window, "panelCollectCoinPopUpLabel"));
+				Assert.Equal(500, student.Coins);
+				// Grades: the student's grade lists its system of the map; grade 2's button lists none.
 				UIPanel systems = Scene.Get<UIPanel>(window, "systemBoxScrollViewPanel");
 				Assert.Equal("System 101", systems.transform.Find("SystemBox0").GetComponent<SubsystemSelectModifier>().labelSystemName.text);
-				window.CreateTopicListGrade2();
+				AppScreen.Tap(window.quickScrollGradeButtons, nameof(UserInformationWindow.CreateTopicListGrade2));
 				Assert.False(systems.transform.Find("SystemBox0").gameObject.activeSelf);
 
 				// A setting: the user window, opened from the profile, switches the pre/post test on for this student and keeps it.
@@ -50,30 +59,48 @@ namespace Galrevia.Tests
 				M1Games.TapButton(window.panelUserFeatures, nameof(UserInformationWindow.TogglePrePost));
 				Assert.Equal(1, PlayerPrefs.GetInt(student.ParentId + " PrePostToggleBool"));
 
-				window.inputClassCode.value = " ";
-				window.ClassQuizSubmit();
+				// Its class code's button opens the class code's window, where a code is typed and submitted.
+				AppScreen.Tap(window.panelUserFeatures, nameof(IndividualWindow.OpenWindow));
+				void Submit(string code)
+				{
+					AppScreen.Type(window.inputClassCode, code);
+					AppScreen.Tap(window.panelClassCode.gameObject, nameof(UserInformationWindow.ClassQuizSubmit));
+					EngineLoop.Run(1f);
+				}
+				Submit(" ");
 				Assert.Equal("Please put in your class code to continue.", window.labelWindowMessageBody.text);
-				window.inputClassCode.value = "CLS";
-				window.ClassQuizSubmit();
-				EngineLoop.Run(1f);
+				Submit("CLS");
 				Assert.Equal("Please put in a valid class code to continue.", window.labelWindowMessageBody.text);
-				window.inputClassCode.value = "CLS042";
-				window.ClassQuizSubmit();
-				EngineLoop.Run(1f);
+				Submit("CLS042");
 				Assert.Equal("You've successfully joined the class", window.labelWindowMessageBody.text);
 				Assert.Equal("CLS042", student.ClassCode);
 
-				// The table of contents shows; log out goes to the login; the spaceship's button, on the menu opened again, to the
-				// spaceship.
+				// The table of contents shows; its KSSR toggle shows the KSSR contents, its CCSS toggle (the list's default) the CCSS
+				// ones again; log out goes to the login.
 				M1Games.TapButton(window.gameObject, nameof(UserInformationWindow.ShowTableOfContents));
 				EngineLoop.Run(1f);
 				Assert.True(window.panelTableOfContents.activeSelf);
+				Transform kssr = Scene.Get<Transform>(window, "kssrTocContainer");
+				AppScreen.Tap(Scene.Get<GameObject>(window, "kssrButtonObject"));
+				EngineLoop.Run(1f);
+				Assert.True(kssr.GetChild(0).gameObject.activeSelf);
+				AppScreen.Tap(Scene.Get<UIButton>(Scene.Get<UIButtonToggleList>(window, "tocButtonToggleListRef"), "defaultSelectedButton"));
+				EngineLoop.Run(1f);
+				Assert.False(kssr.GetChild(0).gameObject.activeSelf);
 				string loaded = null;
 				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
 				M1Games.TapButton(window.gameObject, nameof(UserInformationWindow.SceneTransferButtonBack));
 				EngineLoop.RunUntil(() => loaded == "#newlogin", 5f);
 				Assert.Equal("#newlogin", loaded);
-				M1Games.TapButton(Open().gameObject, nameof(UserInformationWindow.ClickToCoinRewardSystem));
+				// In practice mode (as the profile login enters it) the menu, opened again, brings in the reconnect button, which offers
+				// to reconnect; its spaceship button goes to the spaceship.
+				UserProfileManager.SetCurrentPlayerLoginMode(UserProfileManager.PlayerLoginMode.PRACTICE);
+				window = Open();
+				PopUpMessageBox reconnect = Scene.Get<PopUpMessageBox>(window, "panelEnterNormalModePopUp");
+				Assert.False(reconnect.gameObject.activeSelf);
+				AppScreen.Tap(Scene.Get<UIButton>(window, "reconnectButton"));
+				Assert.True(reconnect.gameObject.activeSelf);
+				M1Games.TapButton(window.gameObject, nameof(UserInformationWindow.ClickToCoinRewardSystem));
 				EngineLoop.RunUntil(() => loaded == "CoinRewardSystem", 5f);
 				Assert.Equal("CoinRewardSystem", loaded);
 				Assert.Equal(0, EngineLoop.ExceptionCount);
