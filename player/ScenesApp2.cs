@@ -328,16 +328,25 @@ namespace Galrevia.Player
 
 		/// <summary>
 		/// The system menu's ship (the one its names give: the default), with its map icon and sprite, and the planets
-		/// of the map: the ship starts between Number Bridge and the locked Shape Lab, 250 either side of it. The ship and the
-		/// planets are on the navigation group the code moves to keep the ship (or the planet chosen) in view; each planet is
-		/// drawn at a button's size and tapped to PlanetTouch with itself, the enter button below them to EnterSelectedPlanet,
-		/// and the intro's skip button at its upper right to SkipCutscene.
+		/// of the map: the ship starts within reach of the locked Shape Lab, 250 to its left, Number Bridge 650 to its right. The
+		/// ship and the planets are on the navigation group the code moves to keep the ship (or the planet chosen) in view; each
+		/// planet is drawn at a button's size and tapped to PlanetTouch with itself, the enter button below them to
+		/// EnterSelectedPlanet, and the intro's skip button at its upper right to SkipCutscene. The screen, held behind them,
+		/// fires the ship's thruster (EnableShipThruster, DisableShipThruster once let go); the records' category progress
+		/// shows when its code opens it.
 		/// </summary>
 		static void SystemMenu(SystemMenuV4 menu)
 		{
 			menu.objectPlayerShip.transform.SetParent(menu.objectGroupNavigation.transform, false);
 			TappedAt(menu.objectButtonEnterPlanet, new Vector3(0f, -400f, 0f), menu, nameof(SystemMenuV4.EnterSelectedPlanet));
 			TappedButton(menu.objectPanelIntroCutscene, "SkipButton", new Vector3(750f, 420f, 0f), menu, nameof(SystemMenuV4.SkipCutscene));
+			menu.objectPanelPlayerRecordsCategoryProgressDisplay.SetActive(false);
+			GameObject screen = Child("Thruster", menu.transform).gameObject;
+			screen.AddComponent<BoxCollider2D>();
+			DrawnAt(screen, 1920, 1080, 0);
+			UIEventTrigger held = screen.AddComponent<UIEventTrigger>();
+			held.onPress.Add(new EventDelegate(menu, nameof(SystemMenuV4.EnableShipThruster)));
+			held.onRelease.Add(new EventDelegate(menu, nameof(SystemMenuV4.DisableShipThruster)));
 			// The title menu opens the system menu with its intro for a save that has not seen it.
 			GameSystemDataManagement.Load();
 			SystemMenuV4.showIntroCutscenes = !GameSystemDataManagement_Data.data.seenIntro;
@@ -345,7 +354,7 @@ namespace Galrevia.Player
 			menu.objectPlayerShipType = Enumerable.Range(0, ships).Select(i => Child("Ship" + i, menu.transform).gameObject).ToArray();
 			menu.objectMapIconPlayerShipType = Enumerable.Range(0, ships).Select(i => Child("ShipIcon" + i, menu.transform).gameObject).ToArray();
 			menu.spritePlayerShipList = Enumerable.Range(0, ships).Select(i => new Sprite()).ToArray();
-			foreach (object[] planet in new[] { new object[] { "Number Bridge", "P110_NumberBridge", false, 250f }, new object[] { "Shape Lab", "P120_ShapeLab", true, -250f } })
+			foreach (object[] planet in new[] { new object[] { "Number Bridge", "P110_NumberBridge", false, 650f }, new object[] { "Shape Lab", "P120_ShapeLab", true, -250f } })
 			{
 				SystemMenuV4_PlanetInfo info = Child((string)planet[0], menu.objectPlayerShip.transform.parent).gameObject.AddComponent<SystemMenuV4_PlanetInfo>();
 				info.gameObject.AddComponent<UI2DSprite>().sprite2D = new Sprite();

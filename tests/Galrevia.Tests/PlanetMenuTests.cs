@@ -34,7 +34,7 @@ namespace Galrevia.Tests
 				EngineLoop.Run(5f);
 				GameSystemDataManagement.Load();
 				Assert.Equal(new object[] { true, 1 }, new object[] { GameSystemDataManagement_Data.data.seenIntro, GameSystemDataManagement_Data.data.playerGender });
-				// The ship starts within reach of an open planet and a locked one.
+				// The ship starts within reach of a locked planet, an open one further right.
 				SystemMenuV4_PlanetInfo[] planets = Object.FindObjectsOfType<SystemMenuV4_PlanetInfo>();
 				SystemMenuV4_PlanetInfo open = System.Array.Find(planets, planet => !planet.isLocked), locked = System.Array.Find(planets, planet => planet.isLocked);
 				string loaded = null;
@@ -44,8 +44,11 @@ namespace Galrevia.Tests
 				Assert.False(system.objectButtonEnterPlanet.activeSelf);
 				Assert.Null(loaded);
 
-				AppScreen.Tap(open.GetComponent<UIButton>());
+				// A finger held on the screen right of the ship fires its thruster and steers it there, within reach of the open planet.
+				float start = system.objectPlayerShip.transform.localPosition.x;
+				Hold(new Vector2(Screen.width / 2f + 400f, Screen.height / 2f), 4f);
 				EngineLoop.Run(2f);
+				Assert.InRange(system.objectPlayerShip.transform.localPosition.x - start, 250f, 650f);
 				Assert.True(system.objectButtonEnterPlanet.activeSelf);
 				Assert.Equal(open.planetInfoHeader, system.labelPlanetInfoHeader.text);
 				M1Games.TapButton(system.gameObject, nameof(SystemMenuV4.EnterSelectedPlanet));
@@ -102,6 +105,20 @@ namespace Galrevia.Tests
 				Assert.Equal("1", PlayerPrefs.GetString("playerSelectedDiff"));
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
+		}
+
+		/// <summary>A finger held on the screen at the point for the seconds given, as NGUI sends it: what its ray meets there
+		/// pressed as it goes down, released as it lifts.</summary>
+		static void Hold(Vector2 at, float seconds)
+		{
+			GameScene.Finger(GameScene.Aimed(at, "the finger"), TouchPhase.Began);
+			GameObject pressed = UICamera.hoveredObject;
+			UICamera.Notify(pressed, "OnPress", true);
+			GameScene.Finger(at, TouchPhase.Stationary);
+			EngineLoop.Run(seconds);
+			GameScene.Finger(at, TouchPhase.Ended);
+			UICamera.Notify(pressed, "OnPress", false);
+			Input.SetTouches();
 		}
 
 		/// <summary>NGUI's drag of the part by a finger, put down at the screen point (where the ray meets the part) and moved
