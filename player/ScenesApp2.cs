@@ -328,16 +328,25 @@ namespace Galrevia.Player
 
 		/// <summary>
 		/// The system menu's ship (the one its names give: the default), with its map icon and sprite, and the planets
-		/// of the map: the ship starts between Number Bridge and the locked Shape Lab, 250 either side of it. The ship and the
-		/// planets are on the navigation group the code moves to keep the ship (or the planet chosen) in view; each planet is
-		/// drawn at a button's size and tapped to PlanetTouch with itself, the enter button below them to EnterSelectedPlanet,
-		/// and the intro's skip button at its upper right to SkipCutscene.
+		/// of the map: the ship starts within reach of the locked Shape Lab, 250 to its left, Number Bridge 650 to its right. The
+		/// ship and the planets are on the navigation group the code moves to keep the ship (or the planet chosen) in view; each
+		/// planet is drawn at a button's size and tapped to PlanetTouch with itself, the enter button below them to
+		/// EnterSelectedPlanet, and the intro's skip button at its upper right to SkipCutscene. The screen, held behind them,
+		/// fires the ship's thruster (EnableShipThruster, DisableShipThruster once let go); the records' category progress
+		/// shows when its code opens it.
 		/// </summary>
 		static void SystemMenu(SystemMenuV4 menu)
 		{
 			menu.objectPlayerShip.transform.SetParent(menu.objectGroupNavigation.transform, false);
 			TappedAt(menu.objectButtonEnterPlanet, new Vector3(0f, -400f, 0f), menu, nameof(SystemMenuV4.EnterSelectedPlanet));
 			TappedButton(menu.objectPanelIntroCutscene, "SkipButton", new Vector3(750f, 420f, 0f), menu, nameof(SystemMenuV4.SkipCutscene));
+			menu.objectPanelPlayerRecordsCategoryProgressDisplay.SetActive(false);
+			GameObject screen = Child("Thruster", menu.transform).gameObject;
+			screen.AddComponent<BoxCollider2D>();
+			DrawnAt(screen, 1920, 1080, 0);
+			UIEventTrigger held = screen.AddComponent<UIEventTrigger>();
+			held.onPress.Add(new EventDelegate(menu, nameof(SystemMenuV4.EnableShipThruster)));
+			held.onRelease.Add(new EventDelegate(menu, nameof(SystemMenuV4.DisableShipThruster)));
 			// The title menu opens the system menu with its intro for a save that has not seen it.
 			GameSystemDataManagement.Load();
 			SystemMenuV4.showIntroCutscenes = !GameSystemDataManagement_Data.data.seenIntro;
@@ -345,7 +354,7 @@ namespace Galrevia.Player
 			menu.objectPlayerShipType = Enumerable.Range(0, ships).Select(i => Child("Ship" + i, menu.transform).gameObject).ToArray();
 			menu.objectMapIconPlayerShipType = Enumerable.Range(0, ships).Select(i => Child("ShipIcon" + i, menu.transform).gameObject).ToArray();
 			menu.spritePlayerShipList = Enumerable.Range(0, ships).Select(i => new Sprite()).ToArray();
-			foreach (object[] planet in new[] { new object[] { "Number Bridge", "P110_NumberBridge", false, 250f }, new object[] { "Shape Lab", "P120_ShapeLab", true, -250f } })
+			foreach (object[] planet in new[] { new object[] { "Number Bridge", "P110_NumberBridge", false, 650f }, new object[] { "Shape Lab", "P120_ShapeLab", true, -250f } })
 			{
 				SystemMenuV4_PlanetInfo info = Child((string)planet[0], menu.objectPlayerShip.transform.parent).gameObject.AddComponent<SystemMenuV4_PlanetInfo>();
 				info.gameObject.AddComponent<UI2DSprite>().sprite2D = new Sprite();
@@ -380,8 +389,16 @@ namespace Galrevia.Player
 		/// in a row 320 apart, each drawn at a button's size, sign-up gift boxes and free-play marks; the planets' play button,
 		/// tapped to SceneTransferButtonPlay. Along the screen's top, each drawn at a button's size: the profile's button, which
 		/// opens the user window (ShowUserFeatures), where the pre/post test's button below its middle is tapped to
-		/// TogglePrePost; the spaceship's (ClickToCoinRewardSystem), the table of contents' (ShowTableOfContents) and the log-out
-		/// button (SceneTransferButtonBack).
+		/// TogglePrePost and the class code's button below it opens the class code's window, which holds its field right of the
+		/// middle above its submit button, tapped to ClassQuizSubmit; the spaceship's (ClickToCoinRewardSystem), the table of
+		/// contents' (ShowTableOfContents) and the log-out button (SceneTransferButtonBack). The grade buttons K to 6 in a column
+		/// at the left, each drawn 100 square and tapped to its CreateTopicListGrade. The practice coins' claim button (shown in
+		/// the normal mode while practice results wait) and the reconnect button (shown in practice mode), hidden until the code
+		/// brings one in to its place at the right, tapped to ClickToClaimAccumulatedCoinsInPracticeMode and
+		/// ClickToShowInternetReconnectionInPracticeMode; the pop-up box its code shows then (one its pop-ups share) is hidden
+		/// until shown. The table of contents' three kinds (CCSS's two, KSSR) have two pages each, as their contents; it holds
+		/// its toggles (CCSS, the list's default, above KSSR) at its right, each tapped to its TableOfContentsChangeType and to
+		/// select itself in the list. The systems' scroll view is dragged on its collider across the screen behind the boxes' row.
 		/// </summary>
 		static void PlanetWindow(UserInformationWindow window)
 		{
@@ -392,6 +409,42 @@ namespace Galrevia.Player
 			GameObject prePost = Get<UIButton>(window, "buttonButton").gameObject;
 			prePost.transform.SetParent(window.panelUserFeatures.transform, false);
 			TappedAt(prePost, new Vector3(0f, -200f, 0f), window, nameof(UserInformationWindow.TogglePrePost));
+			TappedButton(window.panelUserFeatures, "ClassCodeButton", new Vector3(0f, -350f, 0f), window.panelClassCode, nameof(IndividualWindow.OpenWindow));
+			window.panelClassCode.transform.localPosition = new Vector3(480f, 0f, 0f);
+			Fields(window, window.panelClassCode.transform, -200f, nameof(UserInformationWindow.inputClassCode));
+			TappedButton(window.panelClassCode.gameObject, "SubmitButton", new Vector3(0f, -350f, 0f), window, nameof(UserInformationWindow.ClassQuizSubmit));
+			for (int grade = 0; grade <= 6; grade++)
+			{
+				GameObject button = Child("Grade" + grade, window.quickScrollGradeButtons.transform).gameObject;
+				Tapped(button, window, "CreateTopicListGrade" + grade);
+				button.transform.localPosition = new Vector3(-860f, 330f - 110f * grade, 0f);
+				DrawnTappable(button, 100, 100);
+			}
+			Get<PopUpMessageBox>(window, "panelEnterNormalModePopUp").gameObject.SetActive(false);
+			Place(window, "claimCoinButtonPos", 800f, -300f);
+			foreach ((string button, string handler) in new[] { ("claimCoinButton", nameof(UserInformationWindow.ClickToClaimAccumulatedCoinsInPracticeMode)),
+				("reconnectButton", nameof(UserInformationWindow.ClickToShowInternetReconnectionInPracticeMode)) })
+			{
+				GameObject shown = Get<UIButton>(window, button).gameObject;
+				TappedAt(shown, Vector3.zero, window, handler);
+				shown.SetActive(false);
+			}
+			window.panelTableOfContentsPageQuantity = new[] { 2, 2, 2 };
+			UIButtonToggleList toggles = Get<UIButtonToggleList>(window, "tocButtonToggleListRef");
+			toggles.transform.SetParent(window.panelTableOfContents.transform, false);
+			GameObject[] types = { Get<UIButton>(toggles, "defaultSelectedButton").gameObject, Get<GameObject>(window, "kssrButtonObject") };
+			for (int i = 0; i < types.Length; i++)
+			{
+				types[i].transform.SetParent(toggles.transform, false);
+				TappedAt(types[i], new Vector3(800f, 150f - 200f * i, 0f), window, "TableOfContentsChangeType" + 2 * i);
+				EventDelegate select = new EventDelegate(toggles, nameof(UIButtonToggleList.SelectButton));
+				select.parameters[0].value = types[i].GetComponent<UIButton>();
+				types[i].GetComponent<UIButton>().onClick.Add(select);
+			}
+			BoxCollider strip = window.systemBoxScrollViewPanel.GetComponent<BoxCollider>();
+			strip.center = new Vector3(0f, 320f, 1f);
+			strip.size = new Vector3(1920f, 240f, 0f);
+			window.systemBoxScrollViewPanel.gameObject.AddComponent<UIDragScrollView>();
 			window.systemBoxGradeColor = Enumerable.Repeat(Color.white, 7).ToArray();
 			window.planetList = PlanetListings();
 			window.systemBoxSpawnPointInitial = new Vector3(0f, 320f, 0f);

@@ -34,7 +34,7 @@ namespace Galrevia.Tests
 				EngineLoop.Run(5f);
 				GameSystemDataManagement.Load();
 				Assert.Equal(new object[] { true, 1 }, new object[] { GameSystemDataManagement_Data.data.seenIntro, GameSystemDataManagement_Data.data.playerGender });
-				// The ship starts within reach of an open planet and a locked one.
+				// The ship starts within reach of a locked planet, an open one further right.
 				SystemMenuV4_PlanetInfo[] planets = Object.FindObjectsOfType<SystemMenuV4_PlanetInfo>();
 				SystemMenuV4_PlanetInfo open = System.Array.Find(planets, planet => !planet.isLocked), locked = System.Array.Find(planets, planet => planet.isLocked);
 				string loaded = null;
@@ -44,8 +44,11 @@ namespace Galrevia.Tests
 				Assert.False(system.objectButtonEnterPlanet.activeSelf);
 				Assert.Null(loaded);
 
-				AppScreen.Tap(open.GetComponent<UIButton>());
+				// A finger held on the screen right of the ship fires its thruster and steers it there, within reach of the open planet.
+				float start = system.objectPlayerShip.transform.localPosition.x;
+				Hold(new Vector2(Screen.width / 2f + 400f, Screen.height / 2f), 4f);
 				EngineLoop.Run(2f);
+				Assert.InRange(system.objectPlayerShip.transform.localPosition.x - start, 250f, 650f);
 				Assert.True(system.objectButtonEnterPlanet.activeSelf);
 				Assert.Equal(open.planetInfoHeader, system.labelPlanetInfoHeader.text);
 				M1Games.TapButton(system.gameObject, nameof(SystemMenuV4.EnterSelectedPlanet));
@@ -73,6 +76,14 @@ namespace Galrevia.Tests
 				PlanetDisplayAndSelect planets = window.planetManager;
 				Assert.Equal(new[] { 110, 111, 119 }, planets.objectPlanetList.ConvertAll(planet => planet.planetID));
 				Assert.Equal("0", planets.selectedPlanetStar);
+				// A drag across the systems, pressed where their scroll view is drawn beside the subsystems, puts the planets away; the
+				// subsystem, tapped again, lists them.
+				DragAcross(window.systemBoxScrollViewPanel.gameObject, new Vector2(1750f, 860f), -300f);
+				EngineLoop.Run(2f);
+				Assert.Empty(planets.objectPlanetList);
+				GameScene.Tap(first, off: GameScene.OffCentre);
+				EngineLoop.Run(3f);
+				Assert.Equal(3, planets.objectPlanetList.Count);
 
 				// A drag across the planets turns the ring to the next one, back again, and a tap picks the one in front.
 				GameScene.DragThrough(planets.objectDraggableArea, planets.objectDraggableArea, 0f, new Vector2(-300f, 0f));
@@ -94,6 +105,38 @@ namespace Galrevia.Tests
 				Assert.Equal("1", PlayerPrefs.GetString("playerSelectedDiff"));
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
+		}
+
+		/// <summary>A finger held on the screen at the point for the seconds given, as NGUI sends it: what its ray meets there
+		/// pressed as it goes down, released as it lifts.</summary>
+		static void Hold(Vector2 at, float seconds)
+		{
+			GameScene.Finger(GameScene.Aimed(at, "the finger"), TouchPhase.Began);
+			GameObject pressed = UICamera.hoveredObject;
+			UICamera.Notify(pressed, "OnPress", true);
+			GameScene.Finger(at, TouchPhase.Stationary);
+			EngineLoop.Run(seconds);
+			GameScene.Finger(at, TouchPhase.Ended);
+			UICamera.Notify(pressed, "OnPress", false);
+			Input.SetTouches();
+		}
+
+		/// <summary>NGUI's drag of the part by a finger, put down at the screen point (where the ray meets the part) and moved
+		/// across by the screen pixels given in 15 steps, NGUI's touch carrying each step's move, then lifted.</summary>
+		static void DragAcross(GameObject part, Vector2 at, float dx)
+		{
+			GameScene.Finger(GameScene.Aimed(at, part.name), TouchPhase.Began);
+			Assert.Same(part, UICamera.hoveredObject);
+			UICamera.currentTouch = new UICamera.MouseOrTouch { pressed = part, delta = new Vector2(dx / 15f, 0f) };
+			UICamera.Notify(part, "OnPress", true);
+			for (int step = 1; step <= 15; step++)
+			{
+				UICamera.Notify(part, "OnDrag", UICamera.currentTouch.delta);
+				GameScene.Finger(GameScene.Aimed(at + UICamera.currentTouch.delta * step, part.name), TouchPhase.Moved);
+			}
+			UICamera.Notify(part, "OnPress", false);
+			UICamera.currentTouch = null;
+			Input.SetTouches();
 		}
 	}
 }
