@@ -30,6 +30,29 @@ namespace Galrevia.Player
 			})
 			// The pop-up box's close button below its middle on its base (which scales in), tapped to Close.
 			&& AddScene(typeof(PopUpMessageBox), box => TappedButton(Get<GameObject>(box, "panelBase"), "CloseButton", new Vector3(0f, -300f, 0f), (MonoBehaviour)box, nameof(PopUpMessageBox.Close)))
+			// The message boxes' test screens draw their title and message fields and their submit button on a canvas (MessageTester).
+			&& AddScene(typeof(TestAnnouncementBox), screen => MessageTester(screen, nameof(TestAnnouncementBox.SubmitAnnouncement)))
+			&& AddScene(typeof(TestGameMessageBox2), screen => MessageTester(screen, nameof(TestGameMessageBox2.SubmitMessage)))
+			&& AddScene(typeof(TestGameMessageBox3), screen => MessageTester(screen, nameof(TestGameMessageBox3.SubmitMessage)))
+			// The offline indicator's canvas spans the screen (Screen Space Overlay) and its container over it (the one the code
+			// fits to it) holds the indicator, tapped to ClickToShowMessage, and the offline message box, 800 by 500 at the middle,
+			// whose close button below its middle is tapped to ClickToHideMessage.
+			&& AddScene(typeof(OfflineWarningIndicator), component =>
+			{
+				OfflineWarningIndicator indicator = (OfflineWarningIndicator)component;
+				UiCanvas(indicator.gameObject, true);
+				RectTransform container = Get<RectTransform>(indicator, "containerRectTransform");
+				(container.anchorMin, container.anchorMax) = (Vector2.zero, Vector2.one);
+				UnityEngine.Object.Destroy(Get<GameObject>(indicator, "containerObject"));
+				Put(indicator, "containerObject", container.gameObject);
+				RectTransform warning = Get<RectTransform>(indicator, "warningIndicatorRect");
+				warning.SetParent(container, false);
+				UiTapped(warning.gameObject, Vector3.zero, 100f, indicator, nameof(OfflineWarningIndicator.ClickToShowMessage));
+				GameObject box = Get<CanvasGroup>(indicator, "offlineMessageBox").gameObject;
+				box.transform.SetParent(container, false);
+				UiDrawn(box, Vector3.zero, 800f, 500f);
+				UiTapped(Child("Button_Close", box.transform).gameObject, new Vector3(0f, -150f, 0f), 300f, indicator, nameof(OfflineWarningIndicator.ClickToHideMessage));
+			})
 			// The message panel, hidden until shown, with an icon per category (in the order of Category).
 			&& AddScene(typeof(PanelGeneralMessageScript), panel =>
 			{
@@ -428,6 +451,52 @@ namespace Galrevia.Player
 			prefabs.gameObject.SetActive(false);
 			prefab.transform.SetParent(prefabs, false);
 			return prefab;
+		}
+
+		/// <summary>A message box's test screen: on a canvas of its own (UiCanvas), its container holds the title and message fields
+		/// in a row above its middle, 620 apart, each 560 by 100, and its submit button below them, tapped to the handler given.</summary>
+		static void MessageTester(Component screen, string submit)
+		{
+			Transform container = Get<GameObject>(screen, "containerObject").transform;
+			UiCanvas(screen.gameObject, false);
+			foreach ((string field, float x) in new[] { ("titleInput", -310f), ("messageInput", 310f) })
+			{
+				GameObject input = Get<Component>(screen, field).gameObject;
+				input.transform.SetParent(container, false);
+				UiDrawn(input, new Vector3(x, 150f, 0f), 560f, 100f);
+			}
+			UiTapped(Child("SubmitButton", container).gameObject, new Vector3(0f, -150f, 0f), 300f, (MonoBehaviour)screen, submit);
+		}
+
+		/// <summary>
+		/// The holder is a uGUI canvas: over the whole screen (Screen Space Overlay), else seen through the UI camera where its
+		/// scene puts it (Screen Space Camera: under the UI root, a unit a pixel); its GraphicRaycaster meets its graphics for the
+		/// scene's event system, made if the scene has none.
+		/// </summary>
+		static void UiCanvas(GameObject holder, bool overlay)
+		{
+			Canvas canvas = holder.AddComponent<Canvas>();
+			if (!overlay)
+				(canvas.renderMode, canvas.worldCamera) = (RenderMode.ScreenSpaceCamera, GameObject.FindWithTag("NGUICamera").GetComponent<Camera>());
+			holder.AddComponent<UnityEngine.UI.GraphicRaycaster>();
+			if (UnityEngine.Object.FindObjectOfType<UnityEngine.EventSystems.EventSystem>() == null)
+				new GameObject("EventSystem").AddComponent<UnityEngine.EventSystems.EventSystem>();
+		}
+
+		/// <summary>A uGUI part drawn at the place given in its parent: its image, the graphic a ray meets, of the size given.</summary>
+		static void UiDrawn(GameObject part, Vector3 place, float width, float height)
+		{
+			Need(part, typeof(UnityEngine.UI.Image));
+			((RectTransform)part.transform).sizeDelta = new Vector2(width, height);
+			part.transform.localPosition = place;
+		}
+
+		/// <summary>A uGUI button drawn (UiDrawn) the width given and 120 high, its click calling the target's handler of that name.</summary>
+		static void UiTapped(GameObject button, Vector3 place, float width, MonoBehaviour target, string handler)
+		{
+			UiDrawn(button, place, width, 120f);
+			Need(button, typeof(UnityEngine.UI.Button));
+			button.GetComponent<UnityEngine.UI.Button>().onClick.AddListener((UnityEngine.Events.UnityAction)Delegate.CreateDelegate(typeof(UnityEngine.Events.UnityAction), target, handler));
 		}
 
 		/// <summary>A part a user taps, drawn at the size given, its collider that size (as NGUI fits a widget's).</summary>

@@ -113,9 +113,14 @@ namespace Galrevia.Player
 				}
 				TappedAt(Child("SubmitButton", menu.PanelAdmin.transform).gameObject, new Vector3(650f, -380f, 0f), menu, nameof(DemoMenuScript.ChangeIPAddress));
 			})
-			// The quick tool's button below its profile field, tapped to ClickToSetCurrentSelectedProfile.
-			&& AddScene(typeof(B2C_QuickTool), tool => TappedButton(tool.gameObject, "SetProfileButton", new Vector3(0f, -200f, 0f), (MonoBehaviour)tool,
-				nameof(B2C_QuickTool.ClickToSetCurrentSelectedProfile)))
+			// The quick tool's canvas (UiCanvas) holds its profile field, 1200 by 100 above the middle, and its button below it,
+			// tapped to ClickToSetCurrentSelectedProfile.
+			&& AddScene(typeof(B2C_QuickTool), tool =>
+			{
+				UiCanvas(tool.gameObject, false);
+				UiDrawn(Get<Component>(tool, "inputForSettingCurrentSelectedProfile").gameObject, new Vector3(0f, 100f, 0f), 1200f, 100f);
+				UiTapped(Child("SetProfileButton", tool.transform).gameObject, new Vector3(0f, -100f, 0f), 300f, (MonoBehaviour)tool, nameof(B2C_QuickTool.ClickToSetCurrentSelectedProfile));
+			})
 			// The formulas the demo writes.
 			&& AddScene(typeof(DemoManager), demo =>
 			{

@@ -58,11 +58,12 @@ namespace Galrevia.Tests
 			Scene.Fresh();
 			B2C_QuickTool tool = (B2C_QuickTool)SceneBuilder.OpenScreen(typeof(B2C_QuickTool));
 			UnityEngine.UI.InputField input = Scene.Get<UnityEngine.UI.InputField>(tool, "inputForSettingCurrentSelectedProfile");
-			input.text = "{not a profile";
-			M1Games.TapButton(tool.gameObject, nameof(B2C_QuickTool.ClickToSetCurrentSelectedProfile));
+			UnityEngine.UI.Button set = tool.transform.Find("SetProfileButton").GetComponent<UnityEngine.UI.Button>();
+			AppScreen.Type(input, "{not a profile");
+			AppScreen.Tap(set);
 			Assert.Null(B2C_SeparatedAppsManager.GetCurrentSelectedProfile());
-			input.text = "{\"id\":\"kid42\",\"first_name\":\"Lee\"}";
-			M1Games.TapButton(tool.gameObject, nameof(B2C_QuickTool.ClickToSetCurrentSelectedProfile));
+			AppScreen.Type(input, "{\"id\":\"kid42\",\"first_name\":\"Lee\"}");
+			AppScreen.Tap(set);
 			Assert.Equal("kid42", B2C_SeparatedAppsManager.GetCurrentSelectedProfile().id);
 			Assert.Equal("kid42", UserProfileManager.GetCurrentLoggedInGameCode());
 			B2C_SeparatedAppsManager.SetCurrentSelectedProfile(null);

@@ -19,6 +19,11 @@ namespace Galrevia.Tests
 			return box.transform.Find(path).GetComponent<UIButton>();
 		}
 
+		static UnityEngine.UI.Button Submit(GameObject container)
+		{
+			return container.transform.Find("SubmitButton").GetComponent<UnityEngine.UI.Button>();
+		}
+
 		[Fact]
 		public void EachBoxShowsItsTextAndCallsBackThePressedButtonOnce()
 		{
@@ -28,7 +33,6 @@ namespace Galrevia.Tests
 			// The pop-up box, the first over the scene: a close while it still opens (once it is drawn whole) is ignored, a later
 			// one hides it.
 			PopUpMessageBox popUp = (PopUpMessageBox)SceneBuilder.OpenScreen(typeof(PopUpMessageBox));
-			UIRoot root = Object.FindObjectOfType<UIRoot>();
 			GameObject close = Scene.Get<GameObject>(popUp, "panelBase").transform.Find("CloseButton").gameObject;
 			EngineLoop.Run(0.27f);
 			AppScreen.Tap(close);
@@ -62,17 +66,20 @@ namespace Galrevia.Tests
 
 			// The 2D boxes of the test screens: typed text shown, the screen hidden until the box's OK shows it again.
 			TestAnnouncementBox announcer = (TestAnnouncementBox)SceneBuilder.OpenScreen(typeof(TestAnnouncementBox));
-			announcer.titleInput.text = "Quiz time";
-			announcer.messageInput.text = "Ten questions.";
-			announcer.SubmitAnnouncement();
+			AppScreen.Type(announcer.titleInput, "Quiz time");
+			AppScreen.Type(announcer.messageInput, "Ten questions.");
+			AppScreen.Tap(Submit(announcer.containerObject));
 			Assert.False(announcer.containerObject.activeSelf);
 			Assert.Equal(new[] { "Quiz time", "Ten questions." }, AppScreen.LastMessageBox());
 			AppScreen.Tap(Button(Object.FindObjectOfType<GameMessageBox>(), "Button_OK"));
 			EngineLoop.RunFrames(1);
 			Assert.True(announcer.containerObject.activeSelf);
+			// Each test screen is a scene of its own.
+			UnityEngine.SceneManagement.SceneManager.LoadScene("TestGameMessageBox2");
+			EngineLoop.RunFrames(1);
 			TestGameMessageBox2 smart = (TestGameMessageBox2)SceneBuilder.OpenScreen(typeof(TestGameMessageBox2));
-			smart.messageInput.text = "A short note.";
-			smart.SubmitMessage();
+			AppScreen.Type(smart.messageInput, "A short note.");
+			AppScreen.Tap(Submit(smart.containerObject));
 			// A box under the full height has no side bars.
 			Assert.False(Object.FindObjectOfType<GameMessageBox>().transform.Find("Bar_Left").gameObject.activeSelf);
 			AppScreen.Tap(Button(Object.FindObjectOfType<GameMessageBox>(), "Button_OK"));
@@ -92,7 +99,7 @@ namespace Galrevia.Tests
 			Assert.True(v2 == null);
 
 			// The box of the lessons: Yes answers once however often it is pressed; No's default closes it.
-			MessageBoxForEvraRa evraRa = MessageBoxForEvraRa.CreateSmartMessageBoxUniversalWithYesNo(root, "Download the lesson?", () => pressed.Add("lesson yes"));
+			MessageBoxForEvraRa evraRa = MessageBoxForEvraRa.CreateSmartMessageBoxUniversalWithYesNo(Object.FindObjectOfType<UIRoot>(), "Download the lesson?", () => pressed.Add("lesson yes"));
 			evraRa.Show();
 			Assert.Equal("Download the lesson?", Label(evraRa, "Label_Message"));
 			EngineLoop.Run(0.3f);

@@ -40,7 +40,7 @@ namespace Galrevia.Tests
 				InGameOfflineMessageBox box = Object.FindObjectOfType<InGameOfflineMessageBox>();
 				Assert.True(OfflineChecker.Instance.HasOfflineMessageObject());
 				Assert.StartsWith("Log-out (", Scene.Get<UILabel>(box, "logOutButtonLabel").text);
-				indicator.ClickToHideMessage();
+				AppScreen.Tap(message.transform.Find("Button_Close").GetComponent<UnityEngine.UI.Button>());
 				Assert.False(message.activeSelf);
 				AppScreen.Tap(Button(box, "Button_Reconnect"));
 				EngineLoop.Run(1f);

@@ -33,6 +33,8 @@ namespace UnityEngine
             m_LocalPosition = from.m_LocalPosition;
             m_LocalRotation = from.m_LocalRotation;
             m_LocalScale = from.m_LocalScale;
+            if (this is RectTransform rect && from is RectTransform fromRect)
+                rect.CopyRect(fromRect);
         }
 
         // ---- hierarchy ----

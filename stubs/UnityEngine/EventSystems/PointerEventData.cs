@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.EventSystems event data and pointer handler interfaces (engine not rebuilt): a test calls the handlers itself with a PointerEventData.
+// Stand-in for Unity's UnityEngine.EventSystems event data and pointer handler interfaces (engine not rebuilt): the EventSystem sends a press, release and click to the components that take them.
 namespace UnityEngine.EventSystems
 {
     public interface IEventSystemHandler
@@ -13,6 +13,11 @@ namespace UnityEngine.EventSystems
     public interface IPointerUpHandler : IEventSystemHandler
     {
         void OnPointerUp(PointerEventData eventData);
+    }
+
+    public interface IPointerClickHandler : IEventSystemHandler
+    {
+        void OnPointerClick(PointerEventData eventData);
     }
 
     public abstract class AbstractEventData

@@ -18,6 +18,15 @@ namespace UnityEngine
         {
         }
 
+        // A clone's rectangle is its original's, as Instantiate copies it.
+        internal void CopyRect(RectTransform from)
+        {
+            m_AnchorMin = from.m_AnchorMin;
+            m_AnchorMax = from.m_AnchorMax;
+            m_Pivot = from.m_Pivot;
+            m_SizeDelta = from.m_SizeDelta;
+        }
+
         // The parent's rectangle in the parent's local space (empty when the parent has none).
         Rect ParentRect
         {

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.UI.Graphic, MaskableGraphic, Text and Image (engine not rebuilt): nothing is drawn; the components keep what is set on them.
+// Stand-in for Unity's UnityEngine.UI.Graphic, MaskableGraphic, Text and Image (engine not rebuilt): nothing is drawn; the components keep what is set on them, a graphic its RectTransform's rectangle, where its Canvas's GraphicRaycaster meets it if it takes rays (raycastTarget).
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
@@ -7,6 +7,8 @@ namespace UnityEngine.UI
     public abstract class Graphic : UIBehaviour
     {
         public virtual Color color { get; set; } = Color.white;
+
+        public bool raycastTarget { get; set; } = true;
     }
 
     public abstract class MaskableGraphic : Graphic

@@ -29,6 +29,31 @@ namespace Galrevia.Tests.Support
 			field.value = text;
 		}
 
+		/// <summary>Taps the uGUI part where its rectangle is drawn on the screen (through its canvas's camera; an overlay canvas's
+		/// units are the screen's pixels), at a user's aim off its middle (GameScene.OffCentre): the pointer pressed a frame, as the
+		/// EventSystem takes it, then released a frame; the press must select the part.</summary>
+		public static void Tap(UnityEngine.UI.Selectable part)
+		{
+			RectTransform rect = (RectTransform)part.transform;
+			Canvas canvas = part.GetComponentInParent<Canvas>();
+			Vector2 at = RectTransformUtility.WorldToScreenPoint(canvas.renderMode == RenderMode.ScreenSpaceOverlay ? null : canvas.worldCamera, rect.TransformPoint(rect.rect.center));
+			Input.SetMousePosition(GameScene.Aimed(at + GameScene.OffCentre, part.name));
+			Input.SetMouseButton(0, true);
+			EngineLoop.RunFrames(1);
+			GameObject met = UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject;
+			Input.SetMouseButton(0, false);
+			EngineLoop.RunFrames(1);
+			Xunit.Assert.True(met == part.gameObject, "The tap on " + part.name + " selected " + (met != null ? met.name : "nothing"));
+		}
+
+		/// <summary>Types the text into the uGUI field as a user does: a tap where it is drawn (Tap) selects it, then the text typed
+		/// is its text.</summary>
+		public static void Type(UnityEngine.UI.InputField field, string text)
+		{
+			Tap(field);
+			field.text = text;
+		}
+
 		/// <summary>Picks the value from the drop-down as a user does: a tap where it is drawn (Tap) opens it, the value is chosen.</summary>
 		public static void Pick(UIPopupList list, string value)
 		{
