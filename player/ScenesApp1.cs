@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
@@ -120,17 +121,24 @@ namespace Galrevia.Player
 				Fields(screen, signIn.transform, -270f, "inputPassword_Student");
 				TappedButton(signIn, "LoginButton", new Vector3(0f, -400f, 0f), screen, nameof(ProfileLogin.submitLoginStudent));
 				Warnings(screen);
+				// The practice-mode offer, hidden until the code shows it, holds its button below its middle, tapped to
+				// EnterPracticeMode.
+				GameObject practice = Get<GameObject>(screen, "panelEnterPracticeMode");
+				TappedButton(practice, "EnterButton", new Vector3(0f, -400f, 0f), screen, nameof(ProfileLogin.EnterPracticeMode));
+				practice.SetActive(false);
 				// The language panel's back button follows its anchor.
 				GameObject back = (GameObject)FindField(typeof(ProfileLogin), "BtnLanguageBack").GetValue(screen);
 				AnchorFollower follower = back.GetComponent<AnchorFollower>() ?? back.AddComponent<AnchorFollower>();
 				follower.anchor = follower.anchor ?? Child("LanguageBackAnchor", screen.transform);
 			})
 			// Four slots of its own: the three profiles and the selected one, each telling its manager its number; the three in
-			// a row across the upper half, each drawn at a tile's size and tapped to tell it, the select button below them
-			// tapped to SelectProfile.
+			// a row across the middle, each drawn at a tile's size and tapped to tell it, the select button below them tapped to
+			// SelectProfile and the play button right of it to http_ProfileCheckIn; the create-profile panel's name field and
+			// its button, tapped to CreateProfile, along the foot. The parent's sign-up pages along the top (SappSignUp).
 			&& AddScene(typeof(SappLogin), component =>
 			{
 				SappLogin sapp = (SappLogin)component;
+				SappSignUp(sapp);
 				foreach (string slot in new[] { "profile1", "profile2", "profile3", "selectedprofile" })
 				{
 					SappProfile profile = (SappProfile)Create(typeof(SappProfile), slot, sapp.transform, new List<Component> { sapp });
@@ -140,21 +148,35 @@ namespace Galrevia.Player
 					FindField(typeof(SappLogin), slot).SetValue(sapp, profile);
 					if (profile.profilenum > 0)
 					{
-						TappedAt(profile.gameObject, new Vector3(-1200f + 600f * profile.profilenum, 200f, 0f), profile, nameof(SappProfile.TellManagerWhichProfileClicked));
+						TappedAt(profile.gameObject, new Vector3(-1200f + 600f * profile.profilenum, 50f, 0f), profile, nameof(SappProfile.TellManagerWhichProfileClicked));
 						DrawnTappable(profile.gameObject, 400, 300);
 					}
 				}
 				TappedButton(sapp.gameObject, "SelectButton", new Vector3(0f, -200f, 0f), sapp, nameof(SappLogin.SelectProfile));
+				TappedButton(sapp.gameObject, "PlayButton", new Vector3(700f, -200f, 0f), sapp, nameof(SappLogin.http_ProfileCheckIn));
+				Fields(sapp, sapp.PanelCreateProfile.transform, -400f, nameof(SappLogin.InputCreateProfileName));
+				TappedButton(sapp.PanelCreateProfile.gameObject, "CreateButton", new Vector3(700f, -400f, 0f), sapp, nameof(SappLogin.CreateProfile));
 				// The terms and marketing ticks start unticked.
 				sapp.Tick1.SetActive(false);
 				sapp.Tick2.SetActive(false);
 			})
-			// The pupils' demo login: its PIN keypad; the success panel shows on a right PIN.
+			// The pupils' demo login: the success panel shows on a right PIN. The welcome panel's finish button at its lower right,
+			// tapped to finishwelcome; on the login panel the username's field (its label the one the code reads) at the top, the
+			// PIN keypad (Keys) tapped to enterpassword with the PIN's two labels, and the login button at the lower right, tapped
+			// to login.
 			&& AddScene(typeof(KidLogin), component =>
 			{
 				KidLogin kids = (KidLogin)component;
 				Keypad(kids.transform);
 				kids.successpanel.SetActive(false);
+				TappedAt(Child("FinishButton", kids.welcomepanel.transform).gameObject, new Vector3(700f, -400f, 0f), kids, nameof(KidLogin.finishwelcome));
+				GameObject username = Child("UsernameInput", kids.loginpanel.transform).gameObject;
+				username.AddComponent<UIInput>().label = kids.usernamelabel;
+				kids.usernamelabel.transform.SetParent(username.transform, false);
+				username.transform.localPosition = new Vector3(0f, 300f, 0f);
+				DrawnTappable(username, 560, 100);
+				Keys(kids.transform.Find("Keypad"), kids.loginpanel, kids, nameof(KidLogin.enterpassword), kids.playerloginpasswordlabel, kids.choosenprofilepasswordlabel);
+				TappedButton(kids.loginpanel, "LoginButton", new Vector3(700f, -400f, 0f), kids, nameof(KidLogin.login));
 			})
 			// The parent login: its sign-in and sign-up buttons (LoginButtons); the sign-up panel, shown on a click, its pages
 			// in a row (PagesInRow), each with its fields: the country's drop-down (its label on it), the name, the email, the
@@ -311,6 +333,31 @@ namespace Galrevia.Player
 				recorder.gameObject.AddComponent<UI2SFX>();
 				recorder.gameObject.AddComponent<UserMapAPI_SM2>();
 			}, new object[0]).gameObject;
+		}
+
+		/// <summary>
+		/// The separated app's parent sign-up: the first page (name and country) at the top, sliding off to the left as the second
+		/// (email and passwords) slides in from the right; the first holds the name field above the country's drop-down (its label
+		/// on it) and its next button at the right, tapped to ParentSignUpStep1; the second its three fields in a row (Fields),
+		/// below them the terms' box, tapped to checkbox with its tick (in the box), and the submit button, tapped to
+		/// ParentSignUpStep2.
+		/// </summary>
+		static void SappSignUp(SappLogin sapp)
+		{
+			(sapp.SignUpPage1.from, sapp.SignUpPage1.to, sapp.SignUpPage1.enabled) = (new Vector3(-1920f, 0f, 0f), Vector3.zero, false);
+			(sapp.SignUpPage2.from, sapp.SignUpPage2.to, sapp.SignUpPage2.enabled) = (new Vector3(1920f, 0f, 0f), Vector3.zero, false);
+			sapp.SignUpPage2.transform.localPosition = sapp.SignUpPage2.from;
+			Fields(sapp, sapp.SignUpPage1.transform, 430f, nameof(SappLogin.ParentSignUpName));
+			sapp.dropdowncountry.transform.SetParent(sapp.SignUpPage1.transform, false);
+			sapp.dropdowncountry.transform.localPosition = new Vector3(0f, 310f, 0f);
+			DrawnTappable(sapp.dropdowncountry, 560, 100);
+			sapp.ParentlblDropDownCountry.transform.SetParent(sapp.dropdowncountry.transform, false);
+			TappedButton(sapp.SignUpPage1.gameObject, "NextButton", new Vector3(700f, 370f, 0f), sapp, nameof(SappLogin.ParentSignUpStep1));
+			Fields(sapp, sapp.SignUpPage2.transform, 430f, nameof(SappLogin.ParentSignUpEmail), nameof(SappLogin.ParentSignUpPassword), nameof(SappLogin.ParentSignUpConfirmPassword));
+			GameObject terms = TappedButton(sapp.SignUpPage2.gameObject, "TermsBox", new Vector3(-300f, 300f, 0f), sapp, nameof(SappLogin.checkbox));
+			Parameters(terms, sapp.Tick1);
+			sapp.Tick1.transform.SetParent(terms.transform, false);
+			TappedButton(sapp.SignUpPage2.gameObject, "SubmitButton", new Vector3(300f, 300f, 0f), sapp, nameof(SappLogin.ParentSignUpStep2));
 		}
 
 		/// <summary>The student sign-in's warnings, shown when its code finds a field empty.</summary>
@@ -530,15 +577,21 @@ namespace Galrevia.Player
 				TappedAt(pupil.gameObject, new Vector3(-600f + 400f * i, 300f, 0f), walkthrough, nameof(ParentTeacherLogin.selectprofile));
 				Parameters(pupil.gameObject, pupil.Find("Avatar").GetComponent<UISprite>(), pupil.Find("Name").GetComponent<UILabel>(), pupil.Find("Grade").GetComponent<UILabel>());
 			}
-			Transform keypad = walkthrough.transform.Find("Keypad");
-			keypad.SetParent(walkthrough.choosenprofilepanel.transform, false);
+			Keys(walkthrough.transform.Find("Keypad"), walkthrough.choosenprofilepanel, walkthrough, nameof(ParentTeacherLogin.enterpassword), walkthrough.choosenprofilepasswordlabel);
+			TappedButton(walkthrough.choosenprofilepanel, "LoginButton", new Vector3(700f, -400f, 0f), walkthrough, nameof(ParentTeacherLogin.loginprofile));
+		}
+
+		/// <summary>The PIN keypad on the panel: its keys three a row below its middle, each tapped to the handler with the labels
+		/// given and itself.</summary>
+		static void Keys(Transform keypad, GameObject panel, MonoBehaviour target, string handler, params object[] labels)
+		{
+			keypad.SetParent(panel.transform, false);
 			for (int k = 0; k < keypad.childCount; k++)
 			{
 				GameObject key = keypad.GetChild(k).gameObject;
-				TappedAt(key, new Vector3(-320f + 320f * (k % 3), 100f - 150f * (k / 3), 0f), walkthrough, nameof(ParentTeacherLogin.enterpassword));
-				Parameters(key, walkthrough.choosenprofilepasswordlabel, key);
+				TappedAt(key, new Vector3(-320f + 320f * (k % 3), 100f - 150f * (k / 3), 0f), target, handler);
+				Parameters(key, labels.Append(key).ToArray());
 			}
-			TappedButton(walkthrough.choosenprofilepanel, "LoginButton", new Vector3(700f, -400f, 0f), walkthrough, nameof(ParentTeacherLogin.loginprofile));
 		}
 
 		/// <summary>A button the panel holds by that name, drawn and tapped to the handler (TappedAt).</summary>

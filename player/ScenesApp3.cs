@@ -145,8 +145,15 @@ namespace Galrevia.Player
 				Fields(form, form.feedbackPageObject.transform, 150f, nameof(FeedbackForm.inputHeader), nameof(FeedbackForm.inputBody));
 				TappedButton(form.Container, "FeedbackButton", new Vector3(800f, 450f, 0f), form, nameof(FeedbackForm.ToggleWindow));
 			})
-			// The planet menu the rating card hides while it is shown.
-			&& AddScene(typeof(RatingPageScript), page => ((RatingPageScript)page).ObjectDisables = new[] { Child("PlanetMenu", null).gameObject })
+			// The planet menu the rating card hides while it is shown; the card's feedback and no-thanks buttons apart below its
+			// middle, tapped to FeedbackRedirectLink and NoThanksDisable.
+			&& AddScene(typeof(RatingPageScript), component =>
+			{
+				RatingPageScript page = (RatingPageScript)component;
+				page.ObjectDisables = new[] { Child("PlanetMenu", null).gameObject };
+				TappedButton(page.RatingCard, "FeedbackButton", new Vector3(-300f, -300f, 0f), page, nameof(RatingPageScript.FeedbackRedirectLink));
+				TappedButton(page.RatingCard, "NoThanksButton", new Vector3(300f, -300f, 0f), page, nameof(RatingPageScript.NoThanksDisable));
+			})
 			&& AddScene(typeof(Hub_Multiplayer), Lobby)
 			&& AddScene(typeof(Com.PelneLia.MyGame.networkmanager), network =>
 			{

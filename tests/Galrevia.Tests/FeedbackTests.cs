@@ -68,9 +68,9 @@ namespace Galrevia.Tests
 			Assert.True(page.RatingCard.activeSelf);
 			Assert.False(page.ObjectDisables[0].activeSelf);
 
-			page.FeedbackRedirectLink();
+			AppScreen.Tap(page.RatingCard.transform.Find("FeedbackButton").gameObject);
 			Assert.Equal("https://feedback.example/beta-feedback", page.Weblink);
-			page.NoThanksDisable();
+			AppScreen.Tap(page.RatingCard.transform.Find("NoThanksButton").gameObject);
 			EngineLoop.Run(1f);
 			Assert.False(page.RatingCard.activeSelf);
 			Assert.True(page.ObjectDisables[0].activeSelf);

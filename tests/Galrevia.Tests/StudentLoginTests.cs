@@ -149,10 +149,11 @@ namespace Galrevia.Tests
 			return sapp;
 		}
 
+		/// <summary>Types the player's name in the create-profile panel's field and taps its button where drawn.</summary>
 		static void AddPlayer(SappLogin sapp, string name)
 		{
-			sapp.InputCreateProfileName.value = name;
-			sapp.CreateProfile();
+			AppScreen.Type(sapp.InputCreateProfileName, name);
+			AppScreen.Tap(sapp.PanelCreateProfile.transform.Find("CreateButton").gameObject);
 			EngineLoop.Run(1f);
 		}
 
@@ -214,16 +215,20 @@ namespace Galrevia.Tests
 			loaded = null;
 			UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
 			SappLogin sapp = OpenSappLogin();
-			sapp.ParentSignUpName.value = "Nora Lim";
+			AppScreen.Type(sapp.ParentSignUpName, "Nora Lim");
+			// The country drop-down shows the country picked on its label.
+			AppScreen.Tap(sapp.dropdowncountry);
 			sapp.ParentlblDropDownCountry.text = "Singapore";
-			sapp.ParentSignUpStep1();
-			sapp.ParentSignUpEmail.value = "nora@home.example";
-			sapp.ParentSignUpPassword.value = "tulip55";
-			sapp.ParentSignUpConfirmPassword.value = "tulip55";
-			sapp.ParentSignUpStep2();
+			AppScreen.Tap(sapp.SignUpPage1.transform.Find("NextButton").gameObject);
+			EngineLoop.Run(1f);
+			AppScreen.Type(sapp.ParentSignUpEmail, "nora@home.example");
+			AppScreen.Type(sapp.ParentSignUpPassword, "tulip55");
+			AppScreen.Type(sapp.ParentSignUpConfirmPassword, "tulip55");
+			GameObject submit = sapp.SignUpPage2.transform.Find("SubmitButton").gameObject;
+			AppScreen.Tap(submit);
 			Assert.Equal("You must agree to the terms of service and privacy policy to continue", AppScreen.Message(Scene.Get<PanelGeneralMessageScript>(sapp, "panelGeneralMessage")));
-			sapp.checkbox(sapp.Tick1);
-			sapp.ParentSignUpStep2();
+			AppScreen.Tap(sapp.SignUpPage2.transform.Find("TermsBox").gameObject);
+			AppScreen.Tap(submit);
 			EngineLoop.Run(2f);
 			Parent nora = Assert.Single(server.Store.Parents);
 			Assert.Equal(new[] { "Nora Lim", "Singapore", "app-grade-1" }, new[] { nora.Name, nora.Country, nora.RegisterFrom });
@@ -234,7 +239,7 @@ namespace Galrevia.Tests
 			AppScreen.Tap(sapp.profile2.gameObject);
 			AppScreen.Tap(sapp.transform.Find("SelectButton").gameObject);
 			Assert.Equal("Leo", sapp.selectedprofile.LblName.text);
-			sapp.http_ProfileCheckIn();
+			AppScreen.Tap(sapp.transform.Find("PlayButton").gameObject);
 			EngineLoop.Run(1f);
 			Student leo = server.Store.Students.Single(x => x.FirstName == "Leo");
 			Assert.Equal(new[] { 1, 50 }, new[] { leo.LoginDay, leo.Coins });
@@ -251,11 +256,12 @@ namespace Galrevia.Tests
 			Assert.Equal(new[] { ben.GameCode, ana.GameCode }, Tiles(screen).Select(t => Shown(t, "Usernamelbl")));
 			PlayProfile(screen, Tiles(screen)[0], null);
 			Assert.Equal(ben.Password, screen.ProfileLoginInputPassword.value);
-			Assert.True(Scene.Get<GameObject>(screen, "panelEnterPracticeMode").activeSelf);
-			screen.EnterPracticeMode();
+			GameObject practice = Scene.Get<GameObject>(screen, "panelEnterPracticeMode");
+			Assert.True(practice.activeSelf);
+			AppScreen.Tap(practice.transform.Find("EnterButton").gameObject);
 			Assert.Null(loaded);
 			PlayProfile(screen, Tiles(screen)[1], ana.Password);
-			screen.EnterPracticeMode();
+			AppScreen.Tap(practice.transform.Find("EnterButton").gameObject);
 			EngineLoop.Run(0.5f);
 			Assert.Equal(UserProfileManager.PlayerLoginMode.PRACTISE_MODE, UserProfileManager.GetCurrentPlayerLoginMode());
 			Assert.Equal("PlanetSelectionMenuV3.1", loaded);
@@ -267,12 +273,13 @@ namespace Galrevia.Tests
 			EngineLoop.RunFrames(1);
 			Assert.True(kids.welcomepanel.activeSelf);
 			Assert.False(kids.successpanel.activeSelf);
-			kids.usernamelabel.text = "pupilb98";
+			AppScreen.Tap(kids.welcomepanel.transform.Find("FinishButton").gameObject);
+			AppScreen.Type(kids.loginpanel.transform.Find("UsernameInput").GetComponent<UIInput>(), "pupilb98");
 			foreach (string[] keys in new[] { new[] { "Key (1)", "Key", "Key (4)", "Key (4)" }, new[] { "Key (1)", "Key", "Key (4)", "Key (3)" } })
 			{
 				foreach (string key in keys)
-					kids.enterpassword(kids.playerloginpasswordlabel, kids.choosenprofilepasswordlabel, kids.transform.Find("Keypad/" + key).gameObject);
-				kids.login();
+					AppScreen.Tap(kids.loginpanel.transform.Find("Keypad/" + key).gameObject);
+				AppScreen.Tap(kids.loginpanel.transform.Find("LoginButton").gameObject);
 			}
 			Assert.True(kids.successpanel.activeSelf);
 			Assert.Equal("****", kids.playerloginpasswordlabel.text);
