@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
@@ -30,6 +31,29 @@ namespace Galrevia.Player
 			})
 			// The pop-up box's close button below its middle on its base (which scales in), tapped to Close.
 			&& AddScene(typeof(PopUpMessageBox), box => TappedButton(Get<GameObject>(box, "panelBase"), "CloseButton", new Vector3(0f, -300f, 0f), (MonoBehaviour)box, nameof(PopUpMessageBox.Close)))
+			// The message boxes' test screens draw their title and message fields and their submit button on a canvas (MessageTester).
+			&& AddScene(typeof(TestAnnouncementBox), screen => MessageTester(screen, nameof(TestAnnouncementBox.SubmitAnnouncement)))
+			&& AddScene(typeof(TestGameMessageBox2), screen => MessageTester(screen, nameof(TestGameMessageBox2.SubmitMessage)))
+			&& AddScene(typeof(TestGameMessageBox3), screen => MessageTester(screen, nameof(TestGameMessageBox3.SubmitMessage)))
+			// The offline indicator's canvas spans the screen (Screen Space Overlay) and its container over it (the one the code
+			// fits to it) holds the indicator, tapped to ClickToShowMessage, and the offline message box, 800 by 500 at the middle,
+			// whose close button below its middle is tapped to ClickToHideMessage.
+			&& AddScene(typeof(OfflineWarningIndicator), component =>
+			{
+				OfflineWarningIndicator indicator = (OfflineWarningIndicator)component;
+				UiCanvas(indicator.gameObject, true);
+				RectTransform container = Get<RectTransform>(indicator, "containerRectTransform");
+				(container.anchorMin, container.anchorMax) = (Vector2.zero, Vector2.one);
+				UnityEngine.Object.Destroy(Get<GameObject>(indicator, "containerObject"));
+				Put(indicator, "containerObject", container.gameObject);
+				RectTransform warning = Get<RectTransform>(indicator, "warningIndicatorRect");
+				warning.SetParent(container, false);
+				UiTapped(warning.gameObject, Vector3.zero, 100f, indicator, nameof(OfflineWarningIndicator.ClickToShowMessage));
+				GameObject box = Get<CanvasGroup>(indicator, "offlineMessageBox").gameObject;
+				box.transform.SetParent(container, false);
+				UiDrawn(box, Vector3.zero, 800f, 500f);
+				UiTapped(Child("Button_Close", box.transform).gameObject, new Vector3(0f, -150f, 0f), 300f, indicator, nameof(OfflineWarningIndicator.ClickToHideMessage));
+			})
 			// The message panel, hidden until shown, with an icon per category (in the order of Category).
 			&& AddScene(typeof(PanelGeneralMessageScript), panel =>
 			{
@@ -97,17 +121,24 @@ namespace Galrevia.Player
 				Fields(screen, signIn.transform, -270f, "inputPassword_Student");
 				TappedButton(signIn, "LoginButton", new Vector3(0f, -400f, 0f), screen, nameof(ProfileLogin.submitLoginStudent));
 				Warnings(screen);
+				// The practice-mode offer, hidden until the code shows it, holds its button below its middle, tapped to
+				// EnterPracticeMode.
+				GameObject practice = Get<GameObject>(screen, "panelEnterPracticeMode");
+				TappedButton(practice, "EnterButton", new Vector3(0f, -400f, 0f), screen, nameof(ProfileLogin.EnterPracticeMode));
+				practice.SetActive(false);
 				// The language panel's back button follows its anchor.
 				GameObject back = (GameObject)FindField(typeof(ProfileLogin), "BtnLanguageBack").GetValue(screen);
 				AnchorFollower follower = back.GetComponent<AnchorFollower>() ?? back.AddComponent<AnchorFollower>();
 				follower.anchor = follower.anchor ?? Child("LanguageBackAnchor", screen.transform);
 			})
 			// Four slots of its own: the three profiles and the selected one, each telling its manager its number; the three in
-			// a row across the upper half, each drawn at a tile's size and tapped to tell it, the select button below them
-			// tapped to SelectProfile.
+			// a row across the middle, each drawn at a tile's size and tapped to tell it, the select button below them tapped to
+			// SelectProfile and the play button right of it to http_ProfileCheckIn; the create-profile panel's name field and
+			// its button, tapped to CreateProfile, along the foot. The parent's sign-up pages along the top (SappSignUp).
 			&& AddScene(typeof(SappLogin), component =>
 			{
 				SappLogin sapp = (SappLogin)component;
+				SappSignUp(sapp);
 				foreach (string slot in new[] { "profile1", "profile2", "profile3", "selectedprofile" })
 				{
 					SappProfile profile = (SappProfile)Create(typeof(SappProfile), slot, sapp.transform, new List<Component> { sapp });
@@ -117,21 +148,35 @@ namespace Galrevia.Player
 					FindField(typeof(SappLogin), slot).SetValue(sapp, profile);
 					if (profile.profilenum > 0)
 					{
-						TappedAt(profile.gameObject, new Vector3(-1200f + 600f * profile.profilenum, 200f, 0f), profile, nameof(SappProfile.TellManagerWhichProfileClicked));
+						TappedAt(profile.gameObject, new Vector3(-1200f + 600f * profile.profilenum, 50f, 0f), profile, nameof(SappProfile.TellManagerWhichProfileClicked));
 						DrawnTappable(profile.gameObject, 400, 300);
 					}
 				}
 				TappedButton(sapp.gameObject, "SelectButton", new Vector3(0f, -200f, 0f), sapp, nameof(SappLogin.SelectProfile));
+				TappedButton(sapp.gameObject, "PlayButton", new Vector3(700f, -200f, 0f), sapp, nameof(SappLogin.http_ProfileCheckIn));
+				Fields(sapp, sapp.PanelCreateProfile.transform, -400f, nameof(SappLogin.InputCreateProfileName));
+				TappedButton(sapp.PanelCreateProfile.gameObject, "CreateButton", new Vector3(700f, -400f, 0f), sapp, nameof(SappLogin.CreateProfile));
 				// The terms and marketing ticks start unticked.
 				sapp.Tick1.SetActive(false);
 				sapp.Tick2.SetActive(false);
 			})
-			// The pupils' demo login: its PIN keypad; the success panel shows on a right PIN.
+			// The pupils' demo login: the success panel shows on a right PIN. The welcome panel's finish button at its lower right,
+			// tapped to finishwelcome; on the login panel the username's field (its label the one the code reads) at the top, the
+			// PIN keypad (Keys) tapped to enterpassword with the PIN's two labels, and the login button at the lower right, tapped
+			// to login.
 			&& AddScene(typeof(KidLogin), component =>
 			{
 				KidLogin kids = (KidLogin)component;
 				Keypad(kids.transform);
 				kids.successpanel.SetActive(false);
+				TappedAt(Child("FinishButton", kids.welcomepanel.transform).gameObject, new Vector3(700f, -400f, 0f), kids, nameof(KidLogin.finishwelcome));
+				GameObject username = Child("UsernameInput", kids.loginpanel.transform).gameObject;
+				username.AddComponent<UIInput>().label = kids.usernamelabel;
+				kids.usernamelabel.transform.SetParent(username.transform, false);
+				username.transform.localPosition = new Vector3(0f, 300f, 0f);
+				DrawnTappable(username, 560, 100);
+				Keys(kids.transform.Find("Keypad"), kids.loginpanel, kids, nameof(KidLogin.enterpassword), kids.playerloginpasswordlabel, kids.choosenprofilepasswordlabel);
+				TappedButton(kids.loginpanel, "LoginButton", new Vector3(700f, -400f, 0f), kids, nameof(KidLogin.login));
 			})
 			// The parent login: its sign-in and sign-up buttons (LoginButtons); the sign-up panel, shown on a click, its pages
 			// in a row (PagesInRow), each with its fields: the country's drop-down (its label on it), the name, the email, the
@@ -290,6 +335,31 @@ namespace Galrevia.Player
 			}, new object[0]).gameObject;
 		}
 
+		/// <summary>
+		/// The separated app's parent sign-up: the first page (name and country) at the top, sliding off to the left as the second
+		/// (email and passwords) slides in from the right; the first holds the name field above the country's drop-down (its label
+		/// on it) and its next button at the right, tapped to ParentSignUpStep1; the second its three fields in a row (Fields),
+		/// below them the terms' box, tapped to checkbox with its tick (in the box), and the submit button, tapped to
+		/// ParentSignUpStep2.
+		/// </summary>
+		static void SappSignUp(SappLogin sapp)
+		{
+			(sapp.SignUpPage1.from, sapp.SignUpPage1.to, sapp.SignUpPage1.enabled) = (new Vector3(-1920f, 0f, 0f), Vector3.zero, false);
+			(sapp.SignUpPage2.from, sapp.SignUpPage2.to, sapp.SignUpPage2.enabled) = (new Vector3(1920f, 0f, 0f), Vector3.zero, false);
+			sapp.SignUpPage2.transform.localPosition = sapp.SignUpPage2.from;
+			Fields(sapp, sapp.SignUpPage1.transform, 430f, nameof(SappLogin.ParentSignUpName));
+			sapp.dropdowncountry.transform.SetParent(sapp.SignUpPage1.transform, false);
+			sapp.dropdowncountry.transform.localPosition = new Vector3(0f, 310f, 0f);
+			DrawnTappable(sapp.dropdowncountry, 560, 100);
+			sapp.ParentlblDropDownCountry.transform.SetParent(sapp.dropdowncountry.transform, false);
+			TappedButton(sapp.SignUpPage1.gameObject, "NextButton", new Vector3(700f, 370f, 0f), sapp, nameof(SappLogin.ParentSignUpStep1));
+			Fields(sapp, sapp.SignUpPage2.transform, 430f, nameof(SappLogin.ParentSignUpEmail), nameof(SappLogin.ParentSignUpPassword), nameof(SappLogin.ParentSignUpConfirmPassword));
+			GameObject terms = TappedButton(sapp.SignUpPage2.gameObject, "TermsBox", new Vector3(-300f, 300f, 0f), sapp, nameof(SappLogin.checkbox));
+			Parameters(terms, sapp.Tick1);
+			sapp.Tick1.transform.SetParent(terms.transform, false);
+			TappedButton(sapp.SignUpPage2.gameObject, "SubmitButton", new Vector3(300f, 300f, 0f), sapp, nameof(SappLogin.ParentSignUpStep2));
+		}
+
 		/// <summary>The student sign-in's warnings, shown when its code finds a field empty.</summary>
 		static void Warnings(Component login)
 		{
@@ -430,6 +500,52 @@ namespace Galrevia.Player
 			return prefab;
 		}
 
+		/// <summary>A message box's test screen: on a canvas of its own (UiCanvas), its container holds the title and message fields
+		/// in a row above its middle, 620 apart, each 560 by 100, and its submit button below them, tapped to the handler given.</summary>
+		static void MessageTester(Component screen, string submit)
+		{
+			Transform container = Get<GameObject>(screen, "containerObject").transform;
+			UiCanvas(screen.gameObject, false);
+			foreach ((string field, float x) in new[] { ("titleInput", -310f), ("messageInput", 310f) })
+			{
+				GameObject input = Get<Component>(screen, field).gameObject;
+				input.transform.SetParent(container, false);
+				UiDrawn(input, new Vector3(x, 150f, 0f), 560f, 100f);
+			}
+			UiTapped(Child("SubmitButton", container).gameObject, new Vector3(0f, -150f, 0f), 300f, (MonoBehaviour)screen, submit);
+		}
+
+		/// <summary>
+		/// The holder is a uGUI canvas: over the whole screen (Screen Space Overlay), else seen through the UI camera where its
+		/// scene puts it (Screen Space Camera: under the UI root, a unit a pixel); its GraphicRaycaster meets its graphics for the
+		/// scene's event system, made if the scene has none.
+		/// </summary>
+		static void UiCanvas(GameObject holder, bool overlay)
+		{
+			Canvas canvas = holder.AddComponent<Canvas>();
+			if (!overlay)
+				(canvas.renderMode, canvas.worldCamera) = (RenderMode.ScreenSpaceCamera, GameObject.FindWithTag("NGUICamera").GetComponent<Camera>());
+			holder.AddComponent<UnityEngine.UI.GraphicRaycaster>();
+			if (UnityEngine.Object.FindObjectOfType<UnityEngine.EventSystems.EventSystem>() == null)
+				new GameObject("EventSystem").AddComponent<UnityEngine.EventSystems.EventSystem>();
+		}
+
+		/// <summary>A uGUI part drawn at the place given in its parent: its image, the graphic a ray meets, of the size given.</summary>
+		static void UiDrawn(GameObject part, Vector3 place, float width, float height)
+		{
+			Need(part, typeof(UnityEngine.UI.Image));
+			((RectTransform)part.transform).sizeDelta = new Vector2(width, height);
+			part.transform.localPosition = place;
+		}
+
+		/// <summary>A uGUI button drawn (UiDrawn) the width given and 120 high, its click calling the target's handler of that name.</summary>
+		static void UiTapped(GameObject button, Vector3 place, float width, MonoBehaviour target, string handler)
+		{
+			UiDrawn(button, place, width, 120f);
+			Need(button, typeof(UnityEngine.UI.Button));
+			button.GetComponent<UnityEngine.UI.Button>().onClick.AddListener((UnityEngine.Events.UnityAction)Delegate.CreateDelegate(typeof(UnityEngine.Events.UnityAction), target, handler));
+		}
+
 		/// <summary>A part a user taps, drawn at the size given, its collider that size (as NGUI fits a widget's).</summary>
 		static void DrawnTappable(GameObject part, int width, int height)
 		{
@@ -462,15 +578,21 @@ namespace Galrevia.Player
 				TappedAt(pupil.gameObject, new Vector3(-600f + 400f * i, 300f, 0f), walkthrough, nameof(ParentTeacherLogin.selectprofile));
 				Parameters(pupil.gameObject, pupil.Find("Avatar").GetComponent<UISprite>(), pupil.Find("Name").GetComponent<UILabel>(), pupil.Find("Grade").GetComponent<UILabel>());
 			}
-			Transform keypad = walkthrough.transform.Find("Keypad");
-			keypad.SetParent(walkthrough.choosenprofilepanel.transform, false);
+			Keys(walkthrough.transform.Find("Keypad"), walkthrough.choosenprofilepanel, walkthrough, nameof(ParentTeacherLogin.enterpassword), walkthrough.choosenprofilepasswordlabel);
+			TappedButton(walkthrough.choosenprofilepanel, "LoginButton", new Vector3(700f, -400f, 0f), walkthrough, nameof(ParentTeacherLogin.loginprofile));
+		}
+
+		/// <summary>The PIN keypad on the panel: its keys three a row below its middle, each tapped to the handler with the labels
+		/// given and itself.</summary>
+		static void Keys(Transform keypad, GameObject panel, MonoBehaviour target, string handler, params object[] labels)
+		{
+			keypad.SetParent(panel.transform, false);
 			for (int k = 0; k < keypad.childCount; k++)
 			{
 				GameObject key = keypad.GetChild(k).gameObject;
-				TappedAt(key, new Vector3(-320f + 320f * (k % 3), 100f - 150f * (k / 3), 0f), walkthrough, nameof(ParentTeacherLogin.enterpassword));
-				Parameters(key, walkthrough.choosenprofilepasswordlabel, key);
+				TappedAt(key, new Vector3(-320f + 320f * (k % 3), 100f - 150f * (k / 3), 0f), target, handler);
+				Parameters(key, labels.Append(key).ToArray());
 			}
-			TappedButton(walkthrough.choosenprofilepanel, "LoginButton", new Vector3(700f, -400f, 0f), walkthrough, nameof(ParentTeacherLogin.loginprofile));
 		}
 
 		/// <summary>A button the panel holds by that name, drawn and tapped to the handler (TappedAt).</summary>

@@ -113,9 +113,14 @@ namespace Galrevia.Player
 				}
 				TappedAt(Child("SubmitButton", menu.PanelAdmin.transform).gameObject, new Vector3(650f, -380f, 0f), menu, nameof(DemoMenuScript.ChangeIPAddress));
 			})
-			// The quick tool's button below its profile field, tapped to ClickToSetCurrentSelectedProfile.
-			&& AddScene(typeof(B2C_QuickTool), tool => TappedButton(tool.gameObject, "SetProfileButton", new Vector3(0f, -200f, 0f), (MonoBehaviour)tool,
-				nameof(B2C_QuickTool.ClickToSetCurrentSelectedProfile)))
+			// The quick tool's canvas (UiCanvas) holds its profile field, 1200 by 100 above the middle, and its button below it,
+			// tapped to ClickToSetCurrentSelectedProfile.
+			&& AddScene(typeof(B2C_QuickTool), tool =>
+			{
+				UiCanvas(tool.gameObject, false);
+				UiDrawn(Get<Component>(tool, "inputForSettingCurrentSelectedProfile").gameObject, new Vector3(0f, 100f, 0f), 1200f, 100f);
+				UiTapped(Child("SetProfileButton", tool.transform).gameObject, new Vector3(0f, -100f, 0f), 300f, (MonoBehaviour)tool, nameof(B2C_QuickTool.ClickToSetCurrentSelectedProfile));
+			})
 			// The formulas the demo writes.
 			&& AddScene(typeof(DemoManager), demo =>
 			{
@@ -140,8 +145,15 @@ namespace Galrevia.Player
 				Fields(form, form.feedbackPageObject.transform, 150f, nameof(FeedbackForm.inputHeader), nameof(FeedbackForm.inputBody));
 				TappedButton(form.Container, "FeedbackButton", new Vector3(800f, 450f, 0f), form, nameof(FeedbackForm.ToggleWindow));
 			})
-			// The planet menu the rating card hides while it is shown.
-			&& AddScene(typeof(RatingPageScript), page => ((RatingPageScript)page).ObjectDisables = new[] { Child("PlanetMenu", null).gameObject })
+			// The planet menu the rating card hides while it is shown; the card's feedback and no-thanks buttons apart below its
+			// middle, tapped to FeedbackRedirectLink and NoThanksDisable.
+			&& AddScene(typeof(RatingPageScript), component =>
+			{
+				RatingPageScript page = (RatingPageScript)component;
+				page.ObjectDisables = new[] { Child("PlanetMenu", null).gameObject };
+				TappedButton(page.RatingCard, "FeedbackButton", new Vector3(-300f, -300f, 0f), page, nameof(RatingPageScript.FeedbackRedirectLink));
+				TappedButton(page.RatingCard, "NoThanksButton", new Vector3(300f, -300f, 0f), page, nameof(RatingPageScript.NoThanksDisable));
+			})
 			&& AddScene(typeof(Hub_Multiplayer), Lobby)
 			&& AddScene(typeof(Com.PelneLia.MyGame.networkmanager), network =>
 			{
