@@ -175,13 +175,13 @@ namespace Galrevia.Player
 			held.onRelease.Add(new EventDelegate(area, nameof(Hub_AreaManager.Button_OnRelease)));
 			for (int i = 0; i < 3; i++)
 				area.list_Containers.Add(Child("Container" + i, area.transform));
-			// The interior's rooms are the walk area's containers: the exit, the start and the shop; the multiplayer door
-			// leads to the lobby's scene (Hub_Multiplayer). The shop's four part pickers are pickers of their own kinds.
+			// The interior's rooms are the walk area's containers: the exit, the start (with the noticeboard) and the shop; the
+			// multiplayer door leads to the lobby's scene (Hub_Multiplayer). The shop's four part pickers are pickers of their own kinds.
 			Dictionary<Type, object[]> settings = new Dictionary<Type, object[]>
 			{
 				[typeof(Hub_ChangeClothes)] = new object[] { "partsList", HubPartsList() },
 				[typeof(Hub_FastTravel)] = new object[] { "room_Start", area.list_Containers[1].gameObject, "room_ExitToInterior", area.list_Containers[0].gameObject,
-					"room_Shop", area.list_Containers[2].gameObject, "multiplayer", "Hub_Multiplayer" },
+					"room_Shop", area.list_Containers[2].gameObject, "room_Noticeboard", area.list_Containers[1].gameObject, "multiplayer", "Hub_Multiplayer" },
 				[typeof(Hub_Shop)] = new object[] { "selection_Hat", Picker(Hub_PartSelection.PartType.Hat, hub), "selection_Eye", Picker(Hub_PartSelection.PartType.Eye, hub),
 					"selection_Skin", Picker(Hub_PartSelection.PartType.Skin, hub), "selection_Clothes", Picker(Hub_PartSelection.PartType.Clothes, hub) },
 			};
@@ -189,21 +189,51 @@ namespace Galrevia.Player
 			foreach (Type part in HubParts)
 				if (!scene.Exists(part.IsInstanceOfType))
 					Create(part, null, hub.transform, scene, settings.TryGetValue(part, out object[] set) ? set : new object[0]);
-			Floors(Part<Hub_RewardSystem>(scene));
+			// The pop-ups the hub's parts put in its holder stay on the screen as the camera follows the mathling.
+			hub.forPopUps.SetParent(hub.sceneCamera, false);
+			Floors(Part<Hub_RewardSystem>(scene), area.list_Containers[1], hub.sceneCamera);
 			Chests(Part<DailyLoginRewardSystem>(scene));
+			// The daily login's button stands at the screen's top, tapped to openpanel.
+			TappedButton(hub.sceneCamera.gameObject, "DailyLoginButton", new Vector3(0f, 450f, 0f), Part<DailyLoginRewardSystem>(scene), nameof(DailyLoginRewardSystem.openpanel));
 			Shop(Part<Hub_Shop>(scene), hub.sceneCamera);
-			// The gacha machine, shown while it is called, stands on the screen; its play button below its middle.
+			// The gacha machine, shown while it is called, stands on the screen; its play button below its middle. Its caller, shown
+			// while a floor is edited, stands at the screen's right, tapped to CallGacha.
 			GachaManager gacha = Part<GachaManager>(scene);
 			gacha.gachabody.transform.SetParent(hub.sceneCamera, false);
 			gacha.gachabody.SetActive(false);
 			TappedButton(gacha.gachabody, nameof(GachaManager.ClickPlayGacha), new Vector3(0f, -400f, 0f), gacha, nameof(GachaManager.ClickPlayGacha));
+			GameObject caller = hub.hub_RewardSystem.gachaanim.gameObject;
+			caller.transform.SetParent(hub.sceneCamera, false);
+			caller.SetActive(false);
+			TappedAt(caller, new Vector3(750f, 200f, 0f), gacha, nameof(GachaManager.CallGacha));
 			DailyMission mission = Part<DailyMission>(scene);
 			MissionPlanets(mission, mission.Display.transform);
 			MissionButtons(mission, new Vector3(-600f, 300f, 0f));
-			// The engine room's grades, K to 6 and all, with their keys' prices.
+			// The engine room's grades, K to 6 and all, with their keys' prices. Its door stands in the start room, tapped to PopUp_Open;
+			// its pop-up, in the hub's holder of pop-ups, slides up from below the screen to the middle, holding the grades' keys in
+			// two rows of four above its middle, each tapped to OpenGradeInfo, and among its panels a key's info, which grows from
+			// nothing, its buy button below its middle tapped to PurchaseGrade.
 			Hub_EngineRoom engineRoom = Part<Hub_EngineRoom>(scene);
 			engineRoom.list_BodyText = new[] { "K", "1", "2", "3", "4", "5", "6", "All" };
 			engineRoom.list_Prices = new[] { "$1", "$1", "$2", "$3", "$4", "$5", "$6", "$9" };
+			TappedButton(area.list_Containers[1].gameObject, "EngineRoomDoor", new Vector3(0f, -450f, 0f), engineRoom, nameof(Hub_EngineRoom.PopUp_Open));
+			Transform engine = engineRoom.popUp_TweenPos.transform;
+			engine.SetParent(hub.forPopUps, false);
+			engineRoom.popUp_TweenPos.from = engine.localPosition = new Vector3(0f, -1200f, 0f);
+			engineRoom.popUp_TweenPos.enabled = false;
+			engineRoom.purchaseGradeList.SetParent(engine, false);
+			string[] grades = { "K", "1", "2", "3", "4", "5", "6", "all" };
+			for (int i = 0; i < grades.Length; i++)
+			{
+				Hub_GradeButton key = (Hub_GradeButton)Create(typeof(Hub_GradeButton), "Grade" + grades[i], engineRoom.purchaseGradeList, new List<Component>());
+				key.grade = grades[i];
+				TappedAt(key.gameObject, new Vector3(360f * (i % 4) - 540f, 275f - 150f * (i / 4), 0f), key, nameof(Hub_GradeButton.OpenGradeInfo));
+			}
+			engineRoom.panels.SetParent(engine, false);
+			engineRoom.gradeInfo_TweenScale.transform.SetParent(engineRoom.panels, false);
+			engineRoom.gradeInfo_TweenScale.from = Vector3.zero;
+			engineRoom.gradeInfo_TweenScale.enabled = false;
+			TappedButton(engineRoom.gradeInfo_TweenScale.gameObject, "BuyButton", new Vector3(0f, -200f, 0f), engineRoom, nameof(Hub_EngineRoom.PurchaseGrade));
 			Hub_FastTravel travel = Part<Hub_FastTravel>(scene);
 			travel.room_NotUnlocked = Color.grey;
 			travel.list_Areas.Add(area.gameObject);
@@ -227,6 +257,23 @@ namespace Galrevia.Player
 			string[] handlers = { nameof(Hub_FastTravel.GoToShop), nameof(Hub_FastTravel.GoToPlanetSelect), nameof(Hub_Settings.PopUp_Open), nameof(Hub_FastTravel.GoToLogin) };
 			for (int i = 0; i < ways.Length; i++)
 				TappedButton(travel.fastTravel, handlers[i], new Vector3(-600f + 400f * i, 0f, 0f), ways[i], handlers[i]);
+			// The settings grow from nothing on the screen by their own scale tween; along their top the audio tab's button, tapped to
+			// PopUp_ChangeTab with the audio tab, and their close button, tapped to PopUp_Close.
+			Hub_Settings hubSettings = Part<Hub_Settings>(scene);
+			GameObject panel = hubSettings.settings_TweenScale.gameObject;
+			panel.transform.SetParent(hub.sceneCamera, false);
+			hubSettings.settings_TweenScale.from = Vector3.zero;
+			hubSettings.settings_TweenScale.enabled = false;
+			Parameters(TappedButton(panel, "AudioTab", new Vector3(-400f, 420f, 0f), hubSettings, nameof(Hub_Settings.PopUp_ChangeTab)), hubSettings.settings_Audio);
+			TappedButton(panel, "CloseButton", new Vector3(400f, 420f, 0f), hubSettings, nameof(Hub_Settings.PopUp_Close));
+			// The join-a-class terminal stands in the start room, tapped to PopUp_Open; the pop-up stands on the screen, its class code
+			// field above its middle (Fields) and its submit button below, tapped to ClassQuizSubmit.
+			Hub_JoinClass joinClass = Part<Hub_JoinClass>(scene);
+			travel.obj_JoinAClassTerminal.transform.SetParent(area.list_Containers[1], false);
+			TappedAt(travel.obj_JoinAClassTerminal, new Vector3(-350f, -450f, 0f), joinClass, nameof(Hub_JoinClass.PopUp_Open));
+			joinClass.popUp.transform.SetParent(hub.sceneCamera, false);
+			Fields(joinClass, joinClass.popUp.transform, 100f, nameof(Hub_JoinClass.inputClassCode));
+			TappedButton(joinClass.popUp, "SubmitButton", new Vector3(0f, -300f, 0f), joinClass, nameof(Hub_JoinClass.ClassQuizSubmit));
 			// The guided tutorial's first step says hello, then points to the portal. Its text box slides up into the screen's lower
 			// middle, above the portal's row, as the camera follows the mathling; a tap on it goes on with the text.
 			Hub_GuidedTutorial tour = Part<Hub_GuidedTutorial>(scene);
@@ -476,8 +523,9 @@ namespace Galrevia.Player
 
 		/// <summary>
 		/// The purchase pop-up's item windows, one for each of the four parts a basket holds, and its shortfall label. The shop's
-		/// pop-up stands on the screen as the camera comes to the shop, its submit button at its lower right; the purchase window
-		/// in it holds its buy button below its middle.
+		/// pop-up stands on the screen as the camera comes to the shop, its submit button at its lower right and each part picker's
+		/// button to its next part (MoveRight) in a square about its middle; the purchase window in it holds its buy button below
+		/// its middle.
 		/// </summary>
 		static void Shop(Hub_Shop shop, Transform camera)
 		{
@@ -488,6 +536,9 @@ namespace Galrevia.Player
 			shop.purchase_Confirm.transform.SetParent(shop.popUp, false);
 			TappedButton(shop.popUp.gameObject, nameof(Hub_Shop.Submit_Char), new Vector3(700f, -400f, 0f), shop, nameof(Hub_Shop.Submit_Char));
 			TappedButton(shop.purchase_Confirm, nameof(Hub_Shop.BuySprite), new Vector3(0f, -300f, 0f), shop, nameof(Hub_Shop.BuySprite));
+			Hub_PartSelection[] pickers = { shop.selection_Hat, shop.selection_Eye, shop.selection_Skin, shop.selection_Clothes };
+			for (int i = 0; i < pickers.Length; i++)
+				TappedButton(shop.popUp.gameObject, pickers[i].name + "Right", new Vector3(700f * (i % 2) - 350f, 150f - 300f * (i / 2), 0f), pickers[i], nameof(Hub_PartSelection.MoveRight));
 		}
 
 		/// <summary>The daily login panel's seven chests, one a day, each with its lid, body, reward animation and tick, and its tap.</summary>
@@ -554,18 +605,36 @@ namespace Galrevia.Player
 			}
 		}
 
-		/// <summary>The spaceship's four floors in the hub, each a building and a gift box over the sixteen items the server numbers on it.</summary>
-		static void Floors(Hub_RewardSystem rewards)
+		/// <summary>
+		/// The spaceship's four floors in the hub, rooms in a row across the start room, 480 apart, each with its building (locked,
+		/// then built) above its middle and its gift box below, drawn at a button's size, over the sixteen items the server numbers
+		/// on it: the locked building tapped to PopUp_Open with its room and to SetBuildingToBuild with its two buildings, the built
+		/// one to BeginEdit with its room, the gift box to GiftBox_Open. The build pop-up stands on the screen, its build button below
+		/// its middle, tapped to BuildBuildingToBuild.
+		/// </summary>
+		static void Floors(Hub_RewardSystem rewards, Transform start, Transform camera)
 		{
+			rewards.popUp_ConfirmBuild.transform.SetParent(camera, false);
+			TappedButton(rewards.popUp_ConfirmBuild, "BuildButton", new Vector3(0f, -300f, 0f), rewards, nameof(Hub_RewardSystem.BuildBuildingToBuild));
 			for (int f = 1; f <= 4; f++)
 			{
-				Floor floor = new Floor { id = f.ToString(), room = Child("Room" + f, rewards.transform).gameObject, unlockedObj = Child("Unlocked" + f, rewards.transform).gameObject,
-					building_Locked = Child("Locked" + f, rewards.transform).gameObject, building_Unlocked = Child("Built" + f, rewards.transform).gameObject };
+				Transform room = Child("Room" + f, start);
+				room.localPosition = new Vector3(480f * f - 1200f, 0f, 0f);
+				Floor floor = new Floor { id = f.ToString(), room = room.gameObject, unlockedObj = Child("Unlocked" + f, rewards.transform).gameObject,
+					building_Locked = Child("Locked" + f, room).gameObject, building_Unlocked = Child("Built" + f, room).gameObject };
 				floor.building_Unlocked.AddComponent<TweenScale>();
-				GameObject giftbox = Child("GiftBox" + f, rewards.transform).gameObject;
+				TappedAt(floor.building_Locked, new Vector3(0f, 100f, 0f), rewards, nameof(Hub_RewardSystem.PopUp_Open));
+				Parameters(floor.building_Locked, room);
+				EventDelegate build = new EventDelegate(rewards, nameof(Hub_RewardSystem.SetBuildingToBuild));
+				build.parameters[0].value = floor.building_Locked;
+				build.parameters[1].value = floor.building_Unlocked;
+				floor.building_Locked.GetComponent<UIButton>().onClick.Add(build);
+				TappedAt(floor.building_Unlocked, new Vector3(0f, 100f, 0f), rewards, nameof(Hub_RewardSystem.BeginEdit));
+				Parameters(floor.building_Unlocked, room);
+				GameObject giftbox = Child("GiftBox" + f, room).gameObject;
 				giftbox.AddComponent<AudioSource>();
 				giftbox.AddComponent<Animator>();
-				giftbox.AddComponent<Hub_GiftBox>();
+				TappedAt(giftbox, new Vector3(0f, -150f, 0f), giftbox.AddComponent<Hub_GiftBox>(), nameof(Hub_GiftBox.GiftBox_Open));
 				ItemType items = new ItemType { giftbox = giftbox };
 				for (int i = 1; i <= 16; i++)
 					items.list_Items.Add(new Item { id = ((f - 1) * 16 + i).ToString(), icon = new Sprite(), obj = Child("Item" + ((f - 1) * 16 + i), rewards.transform).gameObject });

@@ -47,6 +47,10 @@ namespace Galrevia.Tests
 				EngineLoop.Run(1f);
 				GameScene.PointAt(daily.tapcoll.gameObject);
 				Assert.Same(HubScene.Part<Hub_AreaManager>().gameObject, UICamera.hoveredObject);
+				// Its button at the screen's top opens the panel again, and a tap there folds it.
+				AppScreen.Tap(UICamera.mainCamera.gameObject, nameof(DailyLoginRewardSystem.openpanel));
+				EngineLoop.Run(1f);
+				AppScreen.Tap(daily.tapcoll.GetComponent<UIButton>());
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}
@@ -122,11 +126,10 @@ namespace Galrevia.Tests
 				GachaManager gacha = HubScene.Part<GachaManager>();
 				Hub_RewardSystem rewards = hub.hub_RewardSystem;
 				Floor first = rewards.list_Floors[0], second = rewards.list_Floors[1];
-				rewards.PopUp_Open(first.room.transform);
+				AppScreen.Tap(first.building_Locked);
 				EngineLoop.Run(2f);
 				Assert.Equal(" 500", rewards.popUp_Label.text);
-				rewards.SetBuildingToBuild(first.building_Locked, first.building_Unlocked);
-				rewards.BuildBuildingToBuild();
+				AppScreen.Tap(rewards.popUp_ConfirmBuild, nameof(Hub_RewardSystem.BuildBuildingToBuild));
 				EngineLoop.Run(10f);
 				Assert.Equal(new[] { "1" }, student.UnlockedFloors);
 				Assert.Equal(150, student.Coins);
@@ -134,20 +137,21 @@ namespace Galrevia.Tests
 				Assert.Equal("150", hub.list_CoinLabels[0].text);
 
 				// The gift box of the new floor gives its first item; the second floor costs more than is left.
-				first.list_ItemTypes[0].giftbox.GetComponent<Hub_GiftBox>().GiftBox_Open();
+				AppScreen.Tap(first.list_ItemTypes[0].giftbox);
 				EngineLoop.Run(1f);
 				Assert.True(first.list_ItemTypes[0].list_Items[0].obj.activeSelf);
-				rewards.PopUp_Open(second.room.transform);
+				AppScreen.Tap(second.building_Locked);
 				EngineLoop.Run(2f);
-				rewards.SetBuildingToBuild(second.building_Locked, second.building_Unlocked);
-				rewards.BuildBuildingToBuild();
+				Assert.Equal(1, Hub_RewardSystem.buildingToBuildInt);
+				AppScreen.Tap(rewards.popUp_ConfirmBuild, nameof(Hub_RewardSystem.BuildBuildingToBuild));
 				EngineLoop.Run(3f);
 				Assert.True(hub.notEnoughCoins.activeSelf);
 				Assert.Equal(new[] { "1" }, student.UnlockedFloors);
 
-				rewards.BeginEdit(first.room.transform);
+				// The built floor is edited, and the gacha called there.
+				AppScreen.Tap(first.building_Unlocked);
 				EngineLoop.Run(3f);
-				gacha.CallGacha();
+				AppScreen.Tap(rewards.gachaanim);
 				EngineLoop.Run(3f);
 				Assert.Equal(" 100", gacha.price_Label.text);
 				AppScreen.Tap(gacha.gachabody, nameof(GachaManager.ClickPlayGacha));
@@ -177,6 +181,36 @@ namespace Galrevia.Tests
 				Assert.Same(HubScene.Part<Hub_ChangeClothes>().partsList.list_Hats[0].hat, manager.mathling.GetComponent<ZapZapMulti_MathlingParts>().hat.sprite2D);
 				Hub_Noticeboard noticeboard = HubScene.Part<Hub_Noticeboard>();
 				Assert.True(noticeboard.noNotices.gameObject.activeSelf);
+
+				// Join a class: its terminal in the start room opens it; an empty code is asked for, a class code joins the class on the
+				// server, and the pop-up closes on the terminal.
+				Hub_JoinClass joinClass = HubScene.Part<Hub_JoinClass>();
+				AppScreen.Tap(HubScene.Part<Hub_FastTravel>().obj_JoinAClassTerminal);
+				EngineLoop.Run(3f);
+				Assert.True(joinClass.popUp.activeSelf);
+				AppScreen.Type(joinClass.inputClassCode, " ");
+				AppScreen.Tap(joinClass.popUp, nameof(Hub_JoinClass.ClassQuizSubmit));
+				EngineLoop.Run(1f);
+				Assert.Equal("Please put in your class code to continue.", joinClass.labelWindowMessageBody.text);
+				AppScreen.Type(joinClass.inputClassCode, "CLS 042");
+				AppScreen.Tap(joinClass.popUp, nameof(Hub_JoinClass.ClassQuizSubmit));
+				EngineLoop.Run(6f);
+				Assert.Equal("CLS042", student.ClassCode);
+				Assert.Equal("You've successfully joined the class", joinClass.labelWindowMessageBody.text);
+				Assert.False(joinClass.popUp.activeSelf);
+
+				// Engine room: its door beside the terminal opens it; a grade's key shown with its price; buying it goes to the store,
+				// which takes no payment.
+				Hub_EngineRoom engineRoom = HubScene.Part<Hub_EngineRoom>();
+				AppScreen.Tap(HubScene.Part<Hub_AreaManager>().list_Containers[1].Find("EngineRoomDoor"));
+				EngineLoop.Run(2f);
+				AppScreen.Tap(System.Array.Find(engineRoom.purchaseGradeList.GetComponentsInChildren<Hub_GradeButton>(), key => key.grade == "2"));
+				EngineLoop.Run(2f);
+				Assert.Equal(new[] { "GRADE 2", "$2" }, new[] { Scene.Get<UILabel>(engineRoom, "gradeInfo_Title").text, Scene.Get<UILabel>(engineRoom, "gradeInfo_Price").text });
+				AppScreen.Tap(engineRoom.gradeInfo_TweenScale.gameObject, nameof(Hub_EngineRoom.PurchaseGrade));
+				EngineLoop.Run(2f);
+				Assert.Equal("PaymentDeclined", Scene.Get<UILabel>(engineRoom, "purchase_Failed_UiLabel").text);
+				Assert.DoesNotContain(server.Store.Requests, request => request.Contains("subscription"));
 
 				// Areas: held on the right of the screen (a press there meets the walk area), the mathling faces and walks right
 				// to the area's bound and the camera follows to its own; held on the left, it turns back and walks left.
@@ -216,41 +250,13 @@ namespace Galrevia.Tests
 				AppScreen.Tap(travel.fastTravel, nameof(Hub_Settings.PopUp_Open));
 				EngineLoop.Run(1f);
 				Assert.True(settings.settings_Main.activeSelf);
-				settings.PopUp_ChangeTab(settings.settings_Audio);
+				AppScreen.Tap(settings.settings_TweenScale.gameObject, nameof(Hub_Settings.PopUp_ChangeTab));
 				Assert.Equal(new[] { false, true }, new[] { settings.settings_Main.activeSelf, settings.settings_Audio.activeSelf });
-				settings.PopUp_Close();
+				AppScreen.Tap(settings.settings_TweenScale.gameObject, nameof(Hub_Settings.PopUp_Close));
 				EngineLoop.Run(1f);
 				GameScene.Tap(travel.fastTravel.transform.Find("CloseButton").gameObject, off: GameScene.OffCentre);
 				EngineLoop.Run(2f);
 				Assert.False(travel.fastTravel.activeSelf);
-
-				// Join a class: an empty code is asked for, a class code joins the class on the server.
-				Hub_JoinClass joinClass = HubScene.Part<Hub_JoinClass>();
-				joinClass.PopUp_Open();
-				EngineLoop.Run(3f);
-				Assert.True(joinClass.popUp.activeSelf);
-				joinClass.inputClassCode.value = " ";
-				joinClass.ClassQuizSubmit();
-				EngineLoop.Run(1f);
-				Assert.Equal("Please put in your class code to continue.", joinClass.labelWindowMessageBody.text);
-				joinClass.inputClassCode.value = "CLS 042";
-				joinClass.ClassQuizSubmit();
-				EngineLoop.Run(4f);
-				Assert.Equal("CLS042", student.ClassCode);
-				Assert.Equal("You've successfully joined the class", joinClass.labelWindowMessageBody.text);
-				Assert.False(joinClass.popUp.activeSelf);
-
-				// Engine room: a grade's key shown with its price; buying it goes to the store, which takes no payment.
-				Hub_EngineRoom engineRoom = HubScene.Part<Hub_EngineRoom>();
-				engineRoom.PopUp_Open();
-				EngineLoop.Run(2f);
-				Hub_EngineRoom.GradeInfo_Open("2");
-				EngineLoop.Run(2f);
-				Assert.Equal(new[] { "GRADE 2", "$2" }, new[] { Scene.Get<UILabel>(engineRoom, "gradeInfo_Title").text, Scene.Get<UILabel>(engineRoom, "gradeInfo_Price").text });
-				engineRoom.PurchaseGrade();
-				EngineLoop.Run(2f);
-				Assert.Equal("PaymentDeclined", Scene.Get<UILabel>(engineRoom, "purchase_Failed_UiLabel").text);
-				Assert.DoesNotContain(server.Store.Requests, request => request.Contains("subscription"));
 
 				// Fast travel's login button leaves for the login.
 				string loaded = null;
@@ -283,7 +289,7 @@ namespace Galrevia.Tests
 				Assert.True(hats.list_ItemParents[3].lock_Obj.activeSelf);
 				Assert.Equal("100", hats.list_ItemParents[3].price.text);
 
-				hats.MoveRight();
+				AppScreen.Tap(shop.popUp.Find(hats.name + "Right"));
 				EngineLoop.Run(4f);
 				Assert.Equal("H_2", Hub_Shop.arr_CurrClothes[0]);
 				AppScreen.Tap(shop.popUp.gameObject, nameof(Hub_Shop.Submit_Char));
@@ -298,7 +304,7 @@ namespace Galrevia.Tests
 				Assert.Equal("50", hub.list_CoinLabels[0].text);
 
 				// An eye costs 100 more coins than the 50 left: the pop-up says so and nothing is bought.
-				shop.selection_Eye.MoveRight();
+				AppScreen.Tap(shop.popUp.Find(shop.selection_Eye.name + "Right"));
 				EngineLoop.Run(4f);
 				AppScreen.Tap(shop.popUp.gameObject, nameof(Hub_Shop.Submit_Char));
 				EngineLoop.Run(4f);
