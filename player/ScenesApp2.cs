@@ -286,17 +286,20 @@ namespace Galrevia.Player
 
 		/// <summary>
 		/// The spaceship's four floors, each with four gift boxes over four item groups of four items, and the shop's
-		/// sixteen slots, the items of a floor; its back button at the upper left, and the intro panel in front, drawn over the
-		/// whole screen, that a tap closes. A tap on the ship's middle zooms in; the floors stand one above another on the
-		/// floor grid the code moves, 200 apart, each with its gate's wheel in its middle, its gift boxes in a row, 240 apart,
-		/// and its edit button (ClickToSelectFloor) at its right, shown once the ship zooms in; a selected floor moves up to
+		/// sixteen slots, the items of a floor; its back button at the screen's upper left (beside the ship, which zooms), and the
+		/// intro panel in front, drawn over the whole screen, that a tap closes. A tap on the ship's middle zooms in; the floors
+		/// stand one above another on the floor grid the code moves, 200 apart, each with its gate's wheel in its middle, over it
+		/// the gate's collider at a button's size (tapped to Focus), its gift boxes in a row, 240 apart, and its edit button
+		/// (ClickToSelectFloor) at its right, shown once the ship zooms in; a selected floor moves up to
 		/// stand over its shop, whose slots lie in four rows of four below the middle, each tapped to its ClickToSelect. The
 		/// gachapon slides in from below the screen to the right of the slots; the preview board's close button stands at
 		/// its upper right.
 		/// </summary>
 		static void SpaceshipFloors(Spaceship spaceship)
 		{
-			TappedAt(((UIButton)FindField(typeof(Spaceship), "backButton").GetValue(spaceship)).gameObject, new Vector3(-750f, 420f, 0f), spaceship, nameof(Spaceship.ClickToClose));
+			GameObject back = ((UIButton)FindField(typeof(Spaceship), "backButton").GetValue(spaceship)).gameObject;
+			back.transform.SetParent(spaceship.transform.parent, false);
+			TappedAt(back, new Vector3(-750f, 420f, 0f), spaceship, nameof(Spaceship.ClickToClose));
 			TappedAt(Get<BoxCollider2D>(spaceship, "zoomInCollider").gameObject, Vector3.zero, spaceship, nameof(Spaceship.ClickToZoomIn));
 			Get<Transform>(spaceship, "floorMoveToPoint").localPosition = new Vector3(0f, 300f, 0f);
 			SpaceshipGachapon gachapon = spaceship.GetGachapon();
@@ -323,6 +326,9 @@ namespace Galrevia.Player
 				SpaceshipFloor floor = (SpaceshipFloor)Create(typeof(SpaceshipFloor), "Floor" + f, Get<Transform>(spaceship, "floorGrid"), new List<Component>());
 				floor.transform.localPosition = new Vector3(0f, 200f * f - 500f, 0f);
 				Wheel(floor.GetGate(), "doorVaultCollider");
+				BoxCollider2D gate = Child("Gate", floor.GetGate().transform).gameObject.AddComponent<BoxCollider2D>();
+				InPlace(floor.GetGate(), "gateCollider", gate);
+				TappedAt(gate.gameObject, Vector3.zero, floor, nameof(SpaceshipFloor.Focus));
 				GameObject edit = Get<GameObject>(floor, "editButtonObject");
 				edit.SetActive(false);
 				TappedAt(edit, new Vector3(600f, 0f, 0f), floor, nameof(SpaceshipFloor.ClickToSelectFloor));

@@ -26,11 +26,12 @@ namespace Galrevia.Tests
 				EngineLoop.Step();
 				Assert.Null(Object.FindObjectOfType<SpaceshipIntroduction>());
 
-				// The gate: zoom in, focus the first floor and turn its wheel until the bar is full. The floor comes with its
-				// first item, shown once its gift box is opened.
+				// The gate: zoom in (the back button stays on the screen), focus the first floor and turn its wheel until the bar is
+				// full. The floor comes with its first item, shown once its gift box is opened.
 				AppScreen.Tap(Scene.Get<BoxCollider2D>(spaceship, "zoomInCollider"));
 				EngineLoop.Run(1f);
-				floors[0].Focus();
+				GameScene.AssertDrawn(Scene.Get<UIButton>(spaceship, "backButton").gameObject);
+				AppScreen.Tap(Scene.Get<Collider2D>(floors[0].GetGate(), "gateCollider"));
 				EngineLoop.Run(1f);
 				SpaceshipScene.Turn(floors[0].GetGate(), 500 * 45f);
 				EngineLoop.Run(1f);
@@ -83,7 +84,7 @@ namespace Galrevia.Tests
 				Assert.Equal(Spaceship.TransitionModes.ZOOM_IN, spaceship.GetCurrentTransitionMode());
 
 				// The second floor's gate turns only as far as the coins go: it stops there with a message, the floor locked.
-				floors[1].Focus();
+				AppScreen.Tap(Scene.Get<Collider2D>(floors[1].GetGate(), "gateCollider"));
 				EngineLoop.Run(1f);
 				SpaceshipScene.Turn(floors[1].GetGate(), 360f);
 				EngineLoop.Run(1f);
