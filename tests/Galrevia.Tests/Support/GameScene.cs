@@ -82,8 +82,7 @@ namespace Galrevia.Tests.Support
 		/// <summary>A user can aim at the part: its place (off it by the screen pixels given) is drawn on the 1920x1080 screen.</summary>
 		public static void AssertOnScreen(GameObject part, Vector2 off = default)
 		{
-			Vector2 at = OnScreen(part.transform.position) + off;
-			Xunit.Assert.True(at.x >= 0f && at.y >= 0f && at.x <= Screen.width && at.y <= Screen.height, part.name + " is drawn at " + at);
+			Aimed((Vector3)(OnScreen(part.transform.position) + off), part.name);
 		}
 
 		/// <summary>
@@ -159,8 +158,7 @@ namespace Galrevia.Tests.Support
 		{
 			DragThrough(piece.gameObject, place.gameObject, 1f, Vector2.zero);
 			Input.SetMousePosition(Aimed(UICamera.mainCamera.WorldToScreenPoint(place.transform.position), place.name));
-			Vector3 at = UICamera.mainCamera.WorldToScreenPoint(piece.transform.position);
-			Xunit.Assert.True(at.x >= 0f && at.y >= 0f && at.x <= Screen.width && at.y <= Screen.height, piece.name + " is placed at " + at);
+			Aimed(UICamera.mainCamera.WorldToScreenPoint(piece.transform.position), piece.name + " placed");
 		}
 
 		/// <summary>

@@ -259,7 +259,7 @@ namespace Galrevia.Tests.Support
 		public static void FlyTo(GameObject ufo, Transform start, Transform end, float share)
 		{
 			Vector2 mark = UICamera.mainCamera.WorldToScreenPoint(Vector3.LerpUnclamped(start.position, end.position, share));
-			Assert.True(mark.x >= 0f && mark.y >= 0f && mark.x <= Screen.width && mark.y <= Screen.height, "the mark is drawn at " + mark);
+			GameScene.Aimed(mark, "the mark");
 			GameScene.AssertPressable(ufo);
 			GameScene.DragBy(ufo, mark - (Vector2)UICamera.mainCamera.WorldToScreenPoint(ufo.transform.position) + GameScene.OffCentre);
 		}

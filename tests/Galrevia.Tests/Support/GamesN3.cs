@@ -161,8 +161,7 @@ namespace Galrevia.Tests.Support
 		/// <summary>The part, which the screen shows: its place is drawn on the 1920x1080 screen.</summary>
 		static GameObject OnScreen(GameObject part)
 		{
-			Vector3 at = UICamera.mainCamera.WorldToScreenPoint(part.transform.position);
-			Xunit.Assert.True(at.x >= 0f && at.y >= 0f && at.x <= Screen.width && at.y <= Screen.height, part.name + " is drawn at " + at);
+			GameScene.AssertOnScreen(part);
 			return part;
 		}
 
