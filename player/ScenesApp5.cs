@@ -227,15 +227,12 @@ namespace Galrevia.Player
 			return points;
 		}
 
-		/// <summary>A part drawn at the size and depth given on its collider (sized as NGUI fits a widget's): the topmost of
-		/// those that overlap takes a press.</summary>
+		/// <summary>A part drawn at the size and depth given on its collider (DrawnTappable): the topmost of those that overlap
+		/// takes a press.</summary>
 		static void DrawnAt(GameObject part, int width, int height, int depth)
 		{
-			UIWidget drawn = part.AddComponent<UIWidget>();
-			drawn.depth = depth;
-			drawn.SetDimensions(width, height);
-			drawn.autoResizeBoxCollider = true;
-			drawn.ResizeCollider();
+			DrawnTappable(part, width, height);
+			part.GetComponent<UIWidget>().depth = depth;
 		}
 	}
 }
