@@ -37,15 +37,16 @@ namespace UnityEngine.EventSystems
         {
             if (current != this)
                 return;
-            PointerEventData pointer = new PointerEventData(this);
             if (Input.GetMouseButtonDown(0))
             {
+                PointerEventData pointer = new PointerEventData(this);
                 GameObject met = Raycast(Input.mousePosition);
                 m_Selected = null;
                 m_Pressed = Execute<IPointerDownHandler>(met, handler => handler.OnPointerDown(pointer)) ?? Handler<IPointerClickHandler>(met);
             }
             else if (Input.GetMouseButtonUp(0) && m_Pressed != null)
             {
+                PointerEventData pointer = new PointerEventData(this);
                 GameObject pressed = m_Pressed;
                 m_Pressed = null;
                 Execute<IPointerUpHandler>(pressed, handler => handler.OnPointerUp(pointer));
