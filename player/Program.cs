@@ -18,7 +18,7 @@ namespace Galrevia.Player
 		/// </summary>
 		public static readonly string[] LoginScene = { "EventSystem", "GameSetup", "OfflineWarningIndicator", "OfflineChecker", "LoginManagerGeneral" };
 
-		/// <summary>Creates the named controllers as the scene holding them would.</summary>
+		/// <summary>Creates the named controllers (a game by its class or its scene's name) as the scene holding them would.</summary>
 		public static void Open(IEnumerable<string> controllers)
 		{
 			foreach (string name in controllers)

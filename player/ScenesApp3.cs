@@ -133,8 +133,8 @@ namespace Galrevia.Player
 			&& LeaveOut(typeof(FeedbackForm), typeof(IndividualWindow))
 			// Its cancel and send buttons are drawn on its page, shown with it, the send button at its foot right of its middle
 			// (its code stands it inside its point, 600 right of it), tapped to SubmitForm; its subject and message fields in a
-			// row above its middle (Fields); the button that opens it in its container at the screen's upper right, tapped to
-			// ToggleWindow.
+			// row above its middle (Fields); the button that opens it in its container at the screen's upper right, clear of the
+			// adaptive GUI's pause button at its right, tapped to ToggleWindow.
 			&& AddScene(typeof(FeedbackForm), component =>
 			{
 				FeedbackForm form = (FeedbackForm)component;
@@ -143,7 +143,7 @@ namespace Galrevia.Player
 				form.rightButtonPoint.localPosition = new Vector3(600f, 0f, 0f);
 				TappedAt(form.rightButton.gameObject, new Vector3(0f, -350f, 0f), form, nameof(FeedbackForm.SubmitForm));
 				Fields(form, form.feedbackPageObject.transform, 150f, nameof(FeedbackForm.inputHeader), nameof(FeedbackForm.inputBody));
-				TappedButton(form.Container, "FeedbackButton", new Vector3(800f, 450f, 0f), form, nameof(FeedbackForm.ToggleWindow));
+				TappedButton(form.Container, "FeedbackButton", new Vector3(620f, 450f, 0f), form, nameof(FeedbackForm.ToggleWindow));
 			})
 			// The planet menu the rating card hides while it is shown; the card's feedback and no-thanks buttons apart below its
 			// middle, tapped to FeedbackRedirectLink and NoThanksDisable.

@@ -116,10 +116,17 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
-		public void APausedGameIsLeftByThePauseMenusMainMenu()
+		public void APausedGameIsRestartedInItsOwnSceneAndLeftByThePauseMenusMainMenu()
 		{
 			Scene.Fresh();
 			GameManager_Example game = GameScene.Open<GameManager_Example>();
+			GameScene.SkipTutorial();
+			Assert.True(GameScene.RunUntilStarted(game));
+			// Restart reloads the game's own scene, named by its class: that name opens the game again.
+			Pause();
+			EngineLoop.RunFrames(30);
+			game = GameScene.Reopened<GameManager_Example>(() => M1Games.TapButton(UiManager_ZapZapMath.Instance.GetPauseMenuPanel().gameObject, nameof(PanelPauseMenuScript.ClickToRestart)));
+			Assert.Equal(nameof(GameManager_Example), UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 			GameScene.SkipTutorial();
 			Assert.True(GameScene.RunUntilStarted(game));
 			Pause();
@@ -127,6 +134,7 @@ namespace Galrevia.Tests
 			M1Games.TapButton(UiManager_ZapZapMath.Instance.GetPauseMenuPanel().gameObject, nameof(PanelPauseMenuScript.ClickToMainMenu));
 			Assert.True(EngineLoop.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == GameSetting.SCENE_OF_PLANET_SELECTION_MENU, 5f));
 			Assert.Equal(1f, Time.timeScale);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
 		/// <summary>
@@ -145,6 +153,8 @@ namespace Galrevia.Tests
 		public void AdaptiveLearningOfflineStepsLivesAndLevelsAndEndsOnItsResultPage()
 		{
 			Scene.Fresh();
+			// A new launch, no player signed in (a practice player, as other tests leave, is offered no feedback form).
+			UserProfileManager.SetCurrentPlayerLoginMode(UserProfileManager.PlayerLoginMode.Invalid);
 			GameManager_P198_AL game = GameScene.Open<GameManager_P198_AL>(adaptiveLearning: true);
 			AdaptiveLearningManager manager = AdaptiveLearningManager.Instance;
 			GameScene.CloseHint();
@@ -168,6 +178,19 @@ namespace Galrevia.Tests
 			M1Games.TapButton(pauseMenu.gameObject, nameof(AdaptiveLearningPauseMenu.ClickToResume));
 			EngineLoop.RunFrames(30);
 			Assert.DoesNotContain(shown, part => part.activeInHierarchy);
+			// The feedback form's button stands clear of the pause button: a press at each one's centre, or a user's aim off it,
+			// meets that one. The pause button, tapped, opens the pause menu, whose Restart reloads the game's own scene, named by
+			// its class: that name opens the game again, in adaptive-learning mode.
+			GameObject pause = Scene.Get<UIButton>(gui, "pauseButton").gameObject;
+			GameScene.AssertPressable(manager.GetFeedbackFormRef().Container.transform.Find("FeedbackButton").gameObject);
+			GameScene.AssertPressable(pause);
+			AppScreen.Tap(pause);
+			EngineLoop.RunFrames(30);
+			game = GameScene.Reopened<GameManager_P198_AL>(() => M1Games.TapButton(pauseMenu.gameObject, nameof(AdaptiveLearningPauseMenu.ClickToRestart)));
+			Assert.Equal(nameof(GameManager_P198_AL), UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+			manager = AdaptiveLearningManager.Instance;
+			GameScene.CloseHint();
+			Assert.True(GameScene.RunUntilStarted(game, 20f));
 
 			Assert.Equal("16", game.questionlabel.text);
 			PullLever(game, true);

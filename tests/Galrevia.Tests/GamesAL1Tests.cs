@@ -94,12 +94,14 @@ namespace Galrevia.Tests
 			AdaptiveLearningResultPageForEnterprise page = GameScene.RunUntilResultPage<AdaptiveLearningResultPageForEnterprise>(30f);
 			Assert.Equal("134 198", GamesAL1.Answers[4].answer + " " + GamesAL1.Answers[5].answer);
 			AdaptiveLearningPlay.AssertGameOver(page, "Add two-digit multiples with tens and ones");
-			// A tap on the screen goes on past its scores (its code takes any) to the next page: its Retry is pressed where it is
-			// drawn, its Home tapped there goes back to the planet menu.
-			GameObject tapToContinue = Scene.Get<GameObject>(page, "tapToContinueObject");
-			Assert.True(EngineLoop.RunUntil(() => tapToContinue.activeInHierarchy, 30f));
-			GameScene.Tap(tapToContinue);
-			Assert.True(EngineLoop.RunUntil(() => Scene.Get<GameObject>(page, "nextGameAnimatorObject").activeInHierarchy, 10f));
+			// The board under the result page takes no press: where its submit button and robot are drawn, a press meets neither.
+			foreach (Collider2D part in new[] { game.submitcollider, game.breakrobotcollider })
+			{
+				GameScene.PointAt(part.gameObject);
+				Assert.NotSame(part.gameObject, UICamera.hoveredObject);
+			}
+			// On its next page, its Retry is pressed where it is drawn, its Home tapped there goes back to the planet menu.
+			GamesAL1.NextPage(page);
 			GameScene.AssertPressable(Scene.Get<UIButton>(page, "playButton").gameObject);
 			AppScreen.Tap(page.gameObject, nameof(AdaptiveLearningResultPageForEnterprise.ClickToMainMenu));
 			Assert.True(EngineLoop.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == GameSetting.SCENE_OF_PLANET_SELECTION_MENU, 5f));
@@ -128,8 +130,14 @@ namespace Galrevia.Tests
 			Assert.False(GamesAL1.Answer(() => Fly(game, 6)));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("6", GamesAL1.Answers[1].answer);
-			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Fly(game, 11)), "Measure length on a ruler");
+			AdaptiveLearningResultPageForEnterprise page = GamesAL1.RunToEnd(() => Fly(game, 11));
+			AdaptiveLearningPlay.AssertGameOver(page, "Measure length on a ruler");
 			Assert.Equal("10", GamesAL1.Answers.Last().answer);
+			// The next page's Retry reloads the game's own scene, named by its class: that name opens the game again.
+			GamesAL1.NextPage(page);
+			GameScene.Reopened<GameManager_P18_New_AL>(() => AppScreen.Tap(Scene.Get<UIButton>(page, "playButton")));
+			Assert.Equal(nameof(GameManager_P18_New_AL), UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+			Assert.NotNull(AdaptiveLearningManager.Instance);
 		}
 
 		/// <summary>Once the tray has slid in, drags the mean (0), median (1) or mode (2) tile from where it is drawn into the

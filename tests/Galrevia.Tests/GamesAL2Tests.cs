@@ -764,10 +764,10 @@ namespace Galrevia.Tests
 				Assert.Equal(AnswerCell(game.answerGridParent, Scene.Get<int>(suspects[i], "answerX"), Scene.Get<int>(suspects[i], "answerY")), game.answerAimingObjectArray[i].transform.localPosition);
 		}
 
-		/// <summary>Where the cell of the correct-answer panel's grid at these coordinates sits.</summary>
+		/// <summary>Where the cell of the correct-answer panel's grid at these coordinates sits (hidden with the game's panel once the result page shows).</summary>
 		static Vector3 AnswerCell(GameObject grid, int x, int y)
 		{
-			return grid.GetComponentsInChildren<CoordinateGetSetScript>().Single(cell => cell.currentX == x && cell.currentY == y).transform.localPosition;
+			return grid.GetComponentsInChildren<CoordinateGetSetScript>(true).Single(cell => cell.currentX == x && cell.currentY == y).transform.localPosition;
 		}
 	
 	

@@ -103,6 +103,9 @@ namespace Galrevia.Tests
 				EngineLoop.RunUntil(() => loaded != null, 10f);
 				Assert.Equal("P110_NumberBridge", loaded);
 				Assert.Equal("1", PlayerPrefs.GetString("playerSelectedDiff"));
+				// The player opens the planet's game by the scene's name.
+				Program.Open(new[] { loaded });
+				Assert.Equal("110", Scene.Get<string>(Object.FindObjectOfType<GameManager_P110>(), "planetID"));
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}

@@ -132,6 +132,26 @@ namespace UnityEngine.SceneManagement
             return s_Loaded.Contains(name) ? new Scene(name) : default(Scene);
         }
 
+        // An empty scene made at run time, opened beside those loaded; its name must be new.
+        public static Scene CreateScene(string sceneName)
+        {
+            if (string.IsNullOrEmpty(sceneName) || s_Loaded.Contains(sceneName))
+                throw new ArgumentException("A scene named '" + sceneName + "' is already loaded or the name is empty");
+            s_Loaded.Add(sceneName);
+            IndexOf(sceneName);
+            return new Scene(sceneName);
+        }
+
+        // The scene new objects are made in, if loaded.
+        public static bool SetActiveScene(Scene scene)
+        {
+            if (!scene.isLoaded) return false;
+            Scene old = GetActiveScene();
+            Engine.ActiveSceneName = scene.name;
+            if (old != scene && activeSceneChanged != null) Engine.SafeCall(() => activeSceneChanged(old, scene));
+            return true;
+        }
+
         public static void LoadScene(string sceneName)
         {
             LoadScene(sceneName, LoadSceneMode.Single);

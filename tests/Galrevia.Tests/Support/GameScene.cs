@@ -17,6 +17,21 @@ namespace Galrevia.Tests.Support
 			return (T)SceneBuilder.OpenGame(typeof(T), adaptiveLearning, questionsServed);
 		}
 
+		/// <summary>The tap (a Restart, a Retry) reloads the game's scene: runs until a scene loads, which leaves no game, and opens
+		/// what the player opens by the loaded scene's name (Program.Open), which must be a game of the same class.</summary>
+		public static T Reopened<T>(Action tap) where T : Component
+		{
+			string loaded = null;
+			UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
+			tap();
+			Xunit.Assert.True(EngineLoop.RunUntil(() => loaded != null, 10f), "No scene was loaded");
+			Xunit.Assert.Null(UnityEngine.Object.FindObjectOfType<T>());
+			Program.Open(new[] { loaded });
+			T game = UnityEngine.Object.FindObjectOfType<T>();
+			Xunit.Assert.True(game != null, "The scene '" + loaded + "' opens no " + typeof(T).Name);
+			return game;
+		}
+
 		public static GameManager_ZapZapMath.GameStatus Status(GameManager_ZapZapMath game)
 		{
 			return Scene.Get<GameManager_ZapZapMath.GameStatus>(game, "currentGameStatus");

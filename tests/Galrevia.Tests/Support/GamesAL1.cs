@@ -88,6 +88,16 @@ namespace Galrevia.Tests.Support
 		}
 
 		/// <summary>Answers wrong until the lives run out, then runs until the result page shows.</summary>
+		/// <summary>A tap on the result page, where it is drawn once it asks for one, goes on past its scores (its code takes any)
+		/// to its next page, with its Retry (playButton) and Home.</summary>
+		public static void NextPage(AdaptiveLearningResultPageForEnterprise page)
+		{
+			GameObject tapToContinue = Scene.Get<GameObject>(page, "tapToContinueObject");
+			Assert.True(EngineLoop.RunUntil(() => tapToContinue.activeInHierarchy, 30f));
+			GameScene.Tap(tapToContinue);
+			Assert.True(EngineLoop.RunUntil(() => Scene.Get<GameObject>(page, "nextGameAnimatorObject").activeInHierarchy, 10f));
+		}
+
 		public static AdaptiveLearningResultPageForEnterprise RunToEnd(Action wrongInput)
 		{
 			while (Manager.GetNumberOfLives() > 0)
