@@ -38,6 +38,20 @@ namespace Galrevia.Tests
 			}
 		}
 
+		/// <summary>The grades' video selections are built by the lesson menu from the members' lesson bundle, which the server
+		/// refuses a player who is no member: the selection is opened alone, and a finger's swipe across its swipe area, as the
+		/// phone's touches give it, is measured (the distance its swipes step its previews by).</summary>
+		[Fact]
+		public void TheVideoSelectionsSwipeAreaMeasuresAFingersSwipe()
+		{
+			Scene.Fresh();
+			Component selection = SceneBuilder.OpenScreen(typeof(AnimatedLesson_VideoSelection));
+			EngineLoop.Run(1f);
+			GameScene.Swipe(Vector2.right);
+			Assert.Equal(200f, Scene.Get<SwipeDetection>(selection, "swipeDetection").GetSwipeDistance(), 1);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
 		[Fact]
 		public void TheOlderLessonPlayerPlaysAGradesLessonToItsEndAndAsksForARatingUntilItIsWatched()
 		{
