@@ -14,6 +14,47 @@ namespace Galrevia.Tests
 			return box.transform.Find(path).GetComponent<UIButton>();
 		}
 
+		/// <summary>
+		/// The login screens as the player starts them alone (`-- LoginManagerGeneral LoginManagerStudent`), whose scene holds no
+		/// offline indicator: the login's code makes it from its prefab. A student signs in where the fields and button are drawn
+		/// and the hub's intro scene loads, then the hub's, the indicator kept across the loads; offline in the hub, its message
+		/// shows and a tap on its close button where it is drawn closes it.
+		/// </summary>
+		[Fact]
+		public void AfterASignInTheOfflineMessageShownInTheNextSceneIsClosedByATapWhereItIsDrawn()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				// Nothing published on the hub's noticeboard (whose pictures the hub's code keeps for the process's life).
+				server.Store.AnnouncementVersion = null;
+				server.Store.Students.Add(new Student { Id = "70", StudentId = "S70", GameCode = "ana123", Password = "1234", FirstName = "Ana", Initial = "B", Grade = "1" });
+				Program.Open(new[] { "GameSetup", nameof(LoginManagerGeneral), nameof(LoginManagerStudent) });
+				EngineLoop.Run(0.5f);
+				LoginManagerStudent login = Object.FindObjectOfType<LoginManagerStudent>();
+				AppScreen.Type(Scene.Get<UIInput>(login, "inputUsername_Student"), "ana123");
+				AppScreen.Type(Scene.Get<UIInput>(login, "inputPassword_Student"), "1234");
+				string loaded = null;
+				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
+				AppScreen.Tap(login.transform.Find("LoginButton").gameObject);
+				Assert.True(EngineLoop.RunUntil(() => loaded != null, 5f));
+				Assert.Equal("AnimationHub_IntroAnimation", loaded);
+				SceneBuilder.OpenScreen(typeof(Hub_Intro));
+				Assert.True(EngineLoop.RunUntil(() => loaded == "Hub", 30f));
+				HubScene.Open();
+
+				GameObject message = Scene.Get<CanvasGroup>(OfflineWarningIndicator.Instance, "offlineMessageBox").gameObject;
+				Application.internetReachability = NetworkReachability.NotReachable;
+				EngineLoop.Run(6f);
+				Assert.True(message.activeSelf);
+				AppScreen.Tap(message.transform.Find("Button_Close").GetComponent<UnityEngine.UI.Button>());
+				Assert.False(message.activeSelf);
+				Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+			UserProfileManager.SetCurrentPlayerLoginMode(UserProfileManager.PlayerLoginMode.Invalid);
+		}
+
 		[Fact]
 		public void OfflineWarningsComeForAPlayerSignedInOnTheScreensAndInARunningRoundAndGoWhenTheConnectionIsBack()
 		{

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.SceneManagement (engine not rebuilt): scenes are names; a load destroys the scene's objects at the end of the frame.
+// Stand-in for Unity's UnityEngine.SceneManagement (engine not rebuilt): scenes are names; a load destroys the scene's objects at the end of the frame and sends OnLevelWasLoaded to those kept across it.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -261,6 +261,10 @@ namespace UnityEngine.SceneManagement
                 if (sceneUnloaded != null) Engine.SafeCall(() => sceneUnloaded(new Scene(u)));
             Scene scene = new Scene(name);
             if (activeSceneChanged != null) Engine.SafeCall(() => activeSceneChanged(old, scene));
+            // The engine's message to the scripts kept across the load (DontDestroyOnLoad), with the scene's build index.
+            foreach (GameObject g in Engine.s_Objects.ToArray())
+                if (!g.m_Destroyed && g.m_DontDestroy && g.m_Transform.m_Parent == null)
+                    Engine.SafeCall(() => g.BroadcastMessage("OnLevelWasLoaded", scene.buildIndex, SendMessageOptions.DontRequireReceiver));
             if (sceneLoaded != null) Engine.SafeCall(() => sceneLoaded(scene, LoadSceneMode.Single));
         }
 
