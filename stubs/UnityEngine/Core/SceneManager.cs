@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.SceneManagement (engine not rebuilt): scenes are names; a load destroys the scene's objects at the end of the frame.
+// Stand-in for Unity's UnityEngine.SceneManagement (engine not rebuilt): scenes are names; a load destroys the scene's objects at the end of the frame and sends OnLevelWasLoaded to those kept across it.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -132,6 +132,26 @@ namespace UnityEngine.SceneManagement
             return s_Loaded.Contains(name) ? new Scene(name) : default(Scene);
         }
 
+        // An empty scene made at run time, opened beside those loaded; its name must be new.
+        public static Scene CreateScene(string sceneName)
+        {
+            if (string.IsNullOrEmpty(sceneName) || s_Loaded.Contains(sceneName))
+                throw new ArgumentException("A scene named '" + sceneName + "' is already loaded or the name is empty");
+            s_Loaded.Add(sceneName);
+            IndexOf(sceneName);
+            return new Scene(sceneName);
+        }
+
+        // The scene new objects are made in, if loaded.
+        public static bool SetActiveScene(Scene scene)
+        {
+            if (!scene.isLoaded) return false;
+            Scene old = GetActiveScene();
+            Engine.ActiveSceneName = scene.name;
+            if (old != scene && activeSceneChanged != null) Engine.SafeCall(() => activeSceneChanged(old, scene));
+            return true;
+        }
+
         public static void LoadScene(string sceneName)
         {
             LoadScene(sceneName, LoadSceneMode.Single);
@@ -241,6 +261,10 @@ namespace UnityEngine.SceneManagement
                 if (sceneUnloaded != null) Engine.SafeCall(() => sceneUnloaded(new Scene(u)));
             Scene scene = new Scene(name);
             if (activeSceneChanged != null) Engine.SafeCall(() => activeSceneChanged(old, scene));
+            // The engine's message to the scripts kept across the load (DontDestroyOnLoad), with the scene's build index.
+            foreach (GameObject g in Engine.s_Objects.ToArray())
+                if (!g.m_Destroyed && g.m_DontDestroy && g.m_Transform.m_Parent == null)
+                    Engine.SafeCall(() => g.BroadcastMessage("OnLevelWasLoaded", scene.buildIndex, SendMessageOptions.DontRequireReceiver));
             if (sceneLoaded != null) Engine.SafeCall(() => sceneLoaded(scene, LoadSceneMode.Single));
         }
 
