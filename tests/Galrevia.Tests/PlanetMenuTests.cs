@@ -94,16 +94,29 @@ namespace Galrevia.Tests
 				M1Games.TapButton(planets.gameObject, nameof(PlanetDisplayAndSelect.PlanetTouch));
 				EngineLoop.Run(1f);
 				Assert.Equal(110, PlanetDisplayAndSelect.planetTouchedID);
-				// Difficulty 2 stays locked with no star; difficulty 1 is played.
-				M1Games.TapButton(planets.windowPlanetMain, "difficultyChange2");
+				// Difficulty 2, its circle tapped, stays locked with no star; difficulty 1 is played by Play, which stands still where
+				// the avatar stopped, frame after frame.
+				AppScreen.Tap(planets.spriteCircleDifficulty[1]);
 				Assert.Equal(1, planets.currentStar);
 				string loaded = null;
 				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
-				M1Games.TapButton(planets.windowPlanetMain, nameof(UserInformationWindow.SceneTransferButtonPlay));
+				PlayStandsStill(planets);
+				AppScreen.Tap(planets.buttonPlay);
 				EngineLoop.RunUntil(() => loaded != null, 10f);
 				Assert.Equal("P110_NumberBridge", loaded);
 				Assert.Equal("1", PlayerPrefs.GetString("playerSelectedDiff"));
 				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+
+		/// <summary>The planets' Play stands at one place on the screen, frame after frame.</summary>
+		internal static void PlayStandsStill(PlanetDisplayAndSelect planets)
+		{
+			Vector3 drawn = planets.buttonPlay.transform.position;
+			for (int frame = 0; frame < 3; frame++)
+			{
+				EngineLoop.RunFrames(1);
+				Assert.Equal(drawn, planets.buttonPlay.transform.position);
 			}
 		}
 
