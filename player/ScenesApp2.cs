@@ -431,7 +431,7 @@ namespace Galrevia.Player
 			{
 				listings[grade] = ScriptableObject.CreateInstance<PlanetListing>();
 				listings[grade].planetGrade = GameSetup.GameGrade.KINDERGARTEN + grade;
-				listings[grade].listPlanetData = new List<PlanetData>();
+				listings[grade].listPlanetData = GamePlanetsOfGrade(grade);
 			}
 			listings[1].listPlanetData.Add(new PlanetData { planetID = 110, planetSceneName = "P110_NumberBridge", planetSpriteFileName = "P110_NumberBridge" });
 			listings[2].listPlanetData.Add(new PlanetData { planetID = 107, planetSceneName = "P107_MegaBuilder", planetSpriteFileName = "P107_MegaBuilder" });

@@ -63,11 +63,7 @@ namespace Galrevia.Tests
 		{
 			using (Server server = ServerStandIn.Start())
 			{
-				Scene.Fresh();
-				SignedIn.SignedUp(server, "Ana", "1");
-				UserInformationWindow window = UserInformationWindowTests.Open();
-				SubsystemSelectModifier system = window.systemBoxScrollViewPanel.transform.Find("SystemBox0").GetComponent<SubsystemSelectModifier>();
-				Assert.Equal("System 101", system.labelSystemName.text);
+				SubsystemSelectModifier system = GradesSystem(server, "Ana", "1", out UserInformationWindow window);
 				GameObject first = system.subsystemButtonList[0].gameObject;
 				GameScene.Tap(first, off: GameScene.OffCentre);
 				Assert.Same(first, UICamera.hoveredObject);
@@ -98,26 +94,63 @@ namespace Galrevia.Tests
 				// the avatar stopped, frame after frame.
 				AppScreen.Tap(planets.spriteCircleDifficulty[1]);
 				Assert.Equal(1, planets.currentStar);
-				string loaded = null;
-				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
-				PlayStandsStill(planets);
-				AppScreen.Tap(planets.buttonPlay);
-				EngineLoop.RunUntil(() => loaded != null, 10f);
+				string loaded = Play(planets);
 				Assert.Equal("P110_NumberBridge", loaded);
 				Assert.Equal("1", PlayerPrefs.GetString("playerSelectedDiff"));
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}
 
-		/// <summary>The planets' Play stands at one place on the screen, frame after frame.</summary>
-		internal static void PlayStandsStill(PlanetDisplayAndSelect planets)
+		[Fact]
+		public void AGradeFourStudentsPlanetPickedByTapsPlaysItsGame()
 		{
+			using (Server server = ServerStandIn.Start())
+			{
+				SubsystemSelectModifier system = GradesSystem(server, "Ben", "4", out UserInformationWindow window);
+				AppScreen.Tap(system.subsystemButtonList[0]);
+				EngineLoop.Run(3f);
+				PlanetDisplayAndSelect planets = window.planetManager;
+				Assert.Equal(new[] { 135, 142, 185, 210 }, planets.objectPlanetList.ConvertAll(planet => planet.planetID));
+				// The ring turned to the next planet, Battery Fractions (142), which a tap picks; Play, tapped where drawn, loads its game.
+				GameScene.DragThrough(planets.objectDraggableArea, planets.objectDraggableArea, 0f, new Vector2(-300f, 0f));
+				EngineLoop.Run(2f);
+				Assert.Equal("Battery Fractions", planets.labelPlanetName.text);
+				AppScreen.Tap(planets.objectDraggableArea);
+				EngineLoop.Run(1f);
+				Assert.Equal(142, PlanetDisplayAndSelect.planetTouchedID);
+				string loaded = Play(planets);
+				Assert.Equal(nameof(P14_GameManager_142), loaded);
+				Assert.Same(typeof(P14_GameManager_142), SceneBuilder.FindType(loaded));
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+
+		/// <summary>A new student of the grade on the planet menu: its first system's box, the grade's (System N01).</summary>
+		static SubsystemSelectModifier GradesSystem(Server server, string name, string grade, out UserInformationWindow window)
+		{
+			Scene.Fresh();
+			SignedIn.SignedUp(server, name, grade);
+			window = UserInformationWindowTests.Open();
+			SubsystemSelectModifier system = window.systemBoxScrollViewPanel.transform.Find("SystemBox0").GetComponent<SubsystemSelectModifier>();
+			Assert.Equal("System " + grade + "01", system.labelSystemName.text);
+			return system;
+		}
+
+		/// <summary>The planets' Play, which stands at one place on the screen frame after frame, tapped where drawn: the scene it
+		/// loads.</summary>
+		static string Play(PlanetDisplayAndSelect planets)
+		{
+			string loaded = null;
+			UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
 			Vector3 drawn = planets.buttonPlay.transform.position;
 			for (int frame = 0; frame < 3; frame++)
 			{
 				EngineLoop.RunFrames(1);
 				Assert.Equal(drawn, planets.buttonPlay.transform.position);
 			}
+			AppScreen.Tap(planets.buttonPlay);
+			EngineLoop.RunUntil(() => loaded != null, 10f);
+			return loaded;
 		}
 
 		/// <summary>A finger held on the screen at the point for the seconds given, as NGUI sends it: what its ray meets there
