@@ -528,6 +528,7 @@ namespace Galrevia.Player
 				box.objectFreeIndicatorBack[i] = Child("Free" + i, box.transform).gameObject;
 			}
 			window.systemBoxPrefab = new[] { null, box };
+			PlanetWindowParts(window);
 		}
 
 		/// <summary>Puts the object a field of the owner holds at the x and y given, in the owner's space.</summary>

@@ -25,7 +25,7 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
-		public void UserInformationShowsTheProfileTheGradesTopicsKeepsASettingSavesAClassCodeAfterTwoWrongOnesShowsTheContentsLogsOutAndGoesToTheSpaceship()
+		public void UserInformationShowsTheProfileTheGradesTopicsKeepsASettingSavesAClassCodeAfterTwoWrongOnesShowsTurnsAndClosesTheContentsLogsOutAndGoesToTheSpaceship()
 		{
 			using (Server server = ServerStandIn.Start())
 			{
@@ -87,6 +87,23 @@ namespace Galrevia.Tests
 				AppScreen.Tap(Scene.Get<UIButton>(Scene.Get<UIButtonToggleList>(window, "tocButtonToggleListRef"), "defaultSelectedButton"));
 				EngineLoop.Run(1f);
 				Assert.False(kssr.GetChild(0).gameObject.activeSelf);
+				// Its page arrows turn its pages, the right one on from the first, the left one back; a finger held on its pages
+				// drags them until it lifts; its close button puts it away.
+				AppScreen.Tap(window.panelTableOfContentsButton, nameof(UserInformationWindow.TableOfContentsSwitchPageRight));
+				EngineLoop.Run(1f);
+				Assert.Equal(1, Scene.Get<int>(window, "panelTableOfContentsCurrentPage"));
+				AppScreen.Tap(window.panelTableOfContentsButton, nameof(UserInformationWindow.TableOfContentsSwitchPageLeft));
+				EngineLoop.Run(1f);
+				Assert.Equal(0, Scene.Get<int>(window, "panelTableOfContentsCurrentPage"));
+				GameObject pages = window.panelTableOfContents.transform.Find("Pages").gameObject;
+				GameScene.AssertPressable(pages);
+				UICamera.Notify(UICamera.hoveredObject, "OnPress", true);
+				Assert.True(Scene.Get<bool>(window, "panelTableOfContentsIsDragging"));
+				UICamera.Notify(UICamera.hoveredObject, "OnPress", false);
+				Assert.False(Scene.Get<bool>(window, "panelTableOfContentsIsDragging"));
+				AppScreen.Tap(window.panelTableOfContentsButton, nameof(UserInformationWindow.HideTableOfContents));
+				EngineLoop.Run(1f);
+				Assert.False(window.panelTableOfContents.activeSelf);
 				string loaded = null;
 				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
 				M1Games.TapButton(window.gameObject, nameof(UserInformationWindow.SceneTransferButtonBack));
