@@ -420,6 +420,7 @@ namespace Galrevia.Player
 				TappedAt(info.gameObject, GameSystemDataManagement_Data.data.playerShipLastPos + new Vector3((float)planet[3], 0f, 0f), menu, nameof(SystemMenuV4.PlanetTouch));
 				Parameters(info.gameObject, info);
 			}
+			SystemMenuParts(menu);
 		}
 
 		/// <summary>The game's planet listings (assets), one a grade K to 6: grade 1 holds Number Bridge, grade 2 Mega Builder

@@ -41,6 +41,78 @@ namespace Galrevia.Player
 		}
 
 		/// <summary>
+		/// The system menu's windows and their buttons, each drawn at a button's size where the menu shows it (its code
+		/// hides each window at its start and shows it on its button; the records hold three tab pages, the ships' the
+		/// three ships it shows in a row, 300 apart, the one before, the chosen one and the one after, and its two use
+		/// buttons, a locked ship's and an unlocked one's): along the screen's bottom, beside the enter button, the
+		/// records' (PanelRecordsOpen) and the jigsaw pieces' (PanelJigsawPuzzlePiecesOpen) buttons at the left and the
+		/// settings' button (PanelSettingsOpen) at the right. Each window stands in front of the map's planets; the
+		/// records hold their three tabs along their top (PanelRecordsSwitchTab0 to 2) and their cancel button at the
+		/// upper right (PanelRecordsCloseNoShipChange); the ships' tab its arrows either side of the ship
+		/// (PanelRecordsChangeShipPrev, PanelRecordsChangeShipNext) and, below it, the use button an unlocked ship
+		/// shows (PanelRecordsClose). The jigsaw pieces hold their back button at the upper left
+		/// (PanelJigsawPuzzlePiecesClose), their page arrows at the left and right (PanelJigsawPuzzlePiecesPagePrev,
+		/// PanelJigsawPuzzlePiecesPageNext) and the puzzle between them, tapped to zoom in and out
+		/// (PanelJigsawPuzzlePiecesZoom). The settings hold in a column the name change's
+		/// (PanelSettingsNameChangeOpen), the language's (PanelSettingsLanguageSelectionOpen), the reset's
+		/// (PanelResetConfirmOpen) and the credits' (GoToCreditsScene) buttons, and their close button at the upper
+		/// right (PanelSettingsClose). In front of them the name change holds its name field (Fields) above its OK
+		/// (PanelSettingsNameChangeClose) and cancel (PanelSettingsNameChangeCloseNoAlter) buttons; the reset's
+		/// confirmation (growing by its scale tween) its yes (PerformGameReset) and no (PanelResetConfirmClose)
+		/// buttons; in front of that, the parent gate its answer field above its submit (SubmitParentGateAnswer) and
+		/// cancel (ParentGateCancel) buttons.
+		/// </summary>
+		static void SystemMenuParts(SystemMenuV4 menu)
+		{
+			string[] hud = { nameof(SystemMenuV4.PanelRecordsOpen), nameof(SystemMenuV4.PanelJigsawPuzzlePiecesOpen), nameof(SystemMenuV4.PanelSettingsOpen) };
+			float[] across = { -750f, -400f, 750f };
+			for (int i = 0; i < hud.Length; i++)
+				TappedButton(menu.gameObject, hud[i], new Vector3(across[i], -470f, 0f), menu, hud[i]);
+			GameObject records = menu.objectPanelPlayerRecords, jigsaw = menu.panelJigsawPuzzlePieces.gameObject, settings = menu.panelSettings.gameObject;
+			foreach (GameObject window in new[] { records, jigsaw, settings })
+				window.transform.localPosition = new Vector3(0f, 0f, -1f);
+			menu.objectPanelPlayerRecordsTab = Enumerable.Range(0, 3).Select(tab => Child("TabPage" + tab, records.transform).gameObject).ToArray();
+			menu.objectPanelPlayerRecordsShipType = Enumerable.Range(0, 3).Select(ship => Child("Ship" + ship, menu.objectPanelPlayerRecordsTab[1].transform).gameObject.AddComponent<UI2DSprite>()).ToArray();
+			for (int ship = 0; ship < 3; ship++)
+				menu.objectPanelPlayerRecordsShipType[ship].transform.localPosition = new Vector3(300f * ship - 300f, 0f, 0f);
+			menu.objectPlayerShipUseButton = new[] { Child("ShipLocked", menu.objectPanelPlayerRecordsTab[1].transform).gameObject, Child("UseShip", menu.objectPanelPlayerRecordsTab[1].transform).gameObject };
+			for (int tab = 0; tab < 3; tab++)
+				TappedButton(records, "Tab" + tab, new Vector3(400f * tab - 600f, 400f, 0f), menu, "PanelRecordsSwitchTab" + tab);
+			TappedButton(records, nameof(SystemMenuV4.PanelRecordsCloseNoShipChange), new Vector3(700f, 400f, 0f), menu, nameof(SystemMenuV4.PanelRecordsCloseNoShipChange));
+			GameObject ships = menu.objectPanelPlayerRecordsTab[1];
+			TappedButton(ships, nameof(SystemMenuV4.PanelRecordsChangeShipPrev), new Vector3(-500f, 0f, 0f), menu, nameof(SystemMenuV4.PanelRecordsChangeShipPrev));
+			TappedButton(ships, nameof(SystemMenuV4.PanelRecordsChangeShipNext), new Vector3(500f, 0f, 0f), menu, nameof(SystemMenuV4.PanelRecordsChangeShipNext));
+			TappedAt(menu.objectPlayerShipUseButton[1], new Vector3(0f, -300f, 0f), menu, nameof(SystemMenuV4.PanelRecordsClose));
+			menu.objectJigsawPuzzleButtonBack.transform.SetParent(jigsaw.transform, false);
+			TappedAt(menu.objectJigsawPuzzleButtonBack, new Vector3(-700f, 400f, 0f), menu, nameof(SystemMenuV4.PanelJigsawPuzzlePiecesClose));
+			TappedButton(jigsaw, nameof(SystemMenuV4.PanelJigsawPuzzlePiecesPagePrev), new Vector3(-800f, 0f, 0f), menu, nameof(SystemMenuV4.PanelJigsawPuzzlePiecesPagePrev));
+			TappedButton(jigsaw, nameof(SystemMenuV4.PanelJigsawPuzzlePiecesPageNext), new Vector3(800f, 0f, 0f), menu, nameof(SystemMenuV4.PanelJigsawPuzzlePiecesPageNext));
+			DrawnTappable(TappedButton(jigsaw, "Puzzle", Vector3.zero, menu, nameof(SystemMenuV4.PanelJigsawPuzzlePiecesZoom)), 1000, 600);
+			string[] column = { nameof(SystemMenuV4.PanelSettingsNameChangeOpen), nameof(SystemMenuV4.PanelSettingsLanguageSelectionOpen),
+				nameof(SystemMenuV4.PanelResetConfirmOpen), nameof(SystemMenuV4.GoToCreditsScene) };
+			for (int i = 0; i < column.Length; i++)
+				TappedButton(settings, column[i], new Vector3(0f, 250f - 150f * i, 0f), menu, column[i]);
+			TappedButton(settings, nameof(SystemMenuV4.PanelSettingsClose), new Vector3(700f, 400f, 0f), menu, nameof(SystemMenuV4.PanelSettingsClose));
+			Window(menu, menu.panelSettingsNameChange.gameObject, -2f, nameof(SystemMenuV4.inputSettingsNameChange),
+				nameof(SystemMenuV4.PanelSettingsNameChangeClose), nameof(SystemMenuV4.PanelSettingsNameChangeCloseNoAlter));
+			menu.tweenerWindowResetConfirm = Child("WindowResetConfirm", menu.transform).gameObject.AddComponent<TweenScale>();
+			Window(menu, menu.tweenerWindowResetConfirm.gameObject, -2f, null, nameof(SystemMenuV4.PerformGameReset), nameof(SystemMenuV4.PanelResetConfirmClose));
+			Window(menu, menu.objectWindowResetParentGate, -3f, nameof(SystemMenuV4.inputWindowParentGateAnswer),
+				nameof(SystemMenuV4.SubmitParentGateAnswer), nameof(SystemMenuV4.ParentGateCancel));
+		}
+
+		/// <summary>A window that stands in front of the one it opens from (nearer the camera by the depth given): its field (if any)
+		/// above its middle (Fields) and its two buttons side by side below it, tapped to their handlers.</summary>
+		static void Window(MonoBehaviour screen, GameObject window, float z, string field, params string[] buttons)
+		{
+			window.transform.localPosition = new Vector3(0f, 0f, z);
+			if (field != null)
+				Fields(screen, window.transform, 100f, field);
+			for (int i = 0; i < buttons.Length; i++)
+				TappedButton(window, buttons[i], new Vector3(500f * i - 250f, -200f, 0f), screen, buttons[i]);
+		}
+
+		/// <summary>
 		/// The planets a grade's listing holds besides Number Bridge and Mega Builder: every game planet the server's map lists
 		/// (the game bundles questions for it, ids from 100), at the grade the code's own planet table (WebGLPlanetAssetBundle) gives
 		/// it, or, for one the table lacks, its bundled questions' grade (its system's hundreds). Each is named, as its scene and

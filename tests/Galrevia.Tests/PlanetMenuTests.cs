@@ -125,6 +125,86 @@ namespace Galrevia.Tests
 			}
 		}
 
+		[Fact]
+		public void TheSystemMenusRecordsJigsawPiecesAndSettingsAreOpenedTurnedAndClosedByTaps()
+		{
+			Scene.Fresh();
+			SystemMenuV4 menu = (SystemMenuV4)SceneBuilder.OpenScreen(typeof(SystemMenuV4));
+			EngineLoop.Run(1f);
+			M1Games.TapButton(menu.objectPanelIntroCutscene, nameof(SystemMenuV4.SkipCutscene));
+			EngineLoop.Run(5f);
+			// The records: each tab shows its page; on the ships' one the next ship slides in from the right, the one before from the
+			// left (the one ship there is); cancel puts the records away.
+			GameObject records = menu.objectPanelPlayerRecords;
+			AppScreen.Tap(menu.gameObject, nameof(SystemMenuV4.PanelRecordsOpen));
+			EngineLoop.Run(1f);
+			Assert.True(records.activeSelf);
+			for (int tab = 2; tab >= 0; tab--)
+			{
+				AppScreen.Tap(records, "PanelRecordsSwitchTab" + tab);
+				Assert.Equal(new[] { tab == 0, tab == 1, tab == 2 }, System.Array.ConvertAll(menu.objectPanelPlayerRecordsTab, page => page.activeSelf));
+			}
+			AppScreen.Tap(records, "PanelRecordsSwitchTab1");
+			AppScreen.Tap(records, nameof(SystemMenuV4.PanelRecordsChangeShipNext));
+			Assert.Equal(300f, menu.panelScrollViewPlayerShip.transform.localPosition.x);
+			EngineLoop.Run(1f);
+			AppScreen.Tap(records, nameof(SystemMenuV4.PanelRecordsChangeShipPrev));
+			Assert.Equal(-300f, menu.panelScrollViewPlayerShip.transform.localPosition.x);
+			Assert.Equal("Default", menu.labelPlayerShipName.text);
+			AppScreen.Tap(records, nameof(SystemMenuV4.PanelRecordsCloseNoShipChange));
+			Assert.False(records.activeSelf);
+
+			// The jigsaw pieces: a page on and back, the puzzle zoomed in (its back button hides) and out, then put away.
+			GameObject jigsaw = menu.panelJigsawPuzzlePieces.gameObject;
+			AppScreen.Tap(menu.gameObject, nameof(SystemMenuV4.PanelJigsawPuzzlePiecesOpen));
+			EngineLoop.Run(1f);
+			AppScreen.Tap(jigsaw, nameof(SystemMenuV4.PanelJigsawPuzzlePiecesPageNext));
+			Assert.Equal(1, GameSystemDataManagement_Data.data.jigsawPuzzlePiecesPageCurrent);
+			AppScreen.Tap(jigsaw, nameof(SystemMenuV4.PanelJigsawPuzzlePiecesPagePrev));
+			Assert.Equal(0, GameSystemDataManagement_Data.data.jigsawPuzzlePiecesPageCurrent);
+			AppScreen.Tap(jigsaw, nameof(SystemMenuV4.PanelJigsawPuzzlePiecesZoom));
+			EngineLoop.Run(1f);
+			Assert.False(menu.objectJigsawPuzzleButtonBack.activeSelf);
+			AppScreen.Tap(jigsaw, nameof(SystemMenuV4.PanelJigsawPuzzlePiecesZoom));
+			EngineLoop.Run(1f);
+			AppScreen.Tap(menu.objectJigsawPuzzleButtonBack);
+			Assert.False(jigsaw.activeSelf);
+
+			// The settings: the name change keeps an empty name's window open and takes a name; the reset asks a parent, who answers
+			// wrong and cancels; the language's pop-up comes; the credits load their scene.
+			GameObject settings = menu.panelSettings.gameObject;
+			AppScreen.Tap(menu.gameObject, nameof(SystemMenuV4.PanelSettingsOpen));
+			EngineLoop.Run(1f);
+			AppScreen.Tap(settings, nameof(SystemMenuV4.PanelSettingsNameChangeOpen));
+			GameObject nameChange = menu.panelSettingsNameChange.gameObject;
+			AppScreen.Type(menu.inputSettingsNameChange, "");
+			AppScreen.Tap(nameChange, nameof(SystemMenuV4.PanelSettingsNameChangeClose));
+			Assert.True(nameChange.activeSelf);
+			AppScreen.Type(menu.inputSettingsNameChange, "Zed");
+			AppScreen.Tap(nameChange, nameof(SystemMenuV4.PanelSettingsNameChangeClose));
+			Assert.False(nameChange.activeSelf);
+			Assert.Equal("Zed", PlayerPrefs.GetString("title_username"));
+			AppScreen.Tap(settings, nameof(SystemMenuV4.PanelResetConfirmOpen));
+			AppScreen.Tap(menu.tweenerWindowResetConfirm.gameObject, nameof(SystemMenuV4.PerformGameReset));
+			EngineLoop.Run(1f);
+			Assert.True(menu.objectWindowResetParentGate.activeSelf);
+			AppScreen.Type(menu.inputWindowParentGateAnswer, "1");
+			AppScreen.Tap(menu.objectWindowResetParentGate, nameof(SystemMenuV4.SubmitParentGateAnswer));
+			EngineLoop.Run(1f);
+			Assert.Equal("Incorrect answer.", menu.labelNotificationWindow.text);
+			AppScreen.Tap(menu.objectWindowResetParentGate, nameof(SystemMenuV4.ParentGateCancel));
+			Assert.False(menu.objectWindowResetParentGate.activeSelf);
+			AppScreen.Tap(menu.tweenerWindowResetConfirm.gameObject, nameof(SystemMenuV4.PanelResetConfirmClose));
+			AppScreen.Tap(settings, nameof(SystemMenuV4.PanelSettingsLanguageSelectionOpen));
+			Assert.NotNull(Object.FindObjectOfType<EvraRa_LanguagePopUp>());
+			string loaded = null;
+			UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
+			AppScreen.Tap(settings, nameof(SystemMenuV4.GoToCreditsScene));
+			EngineLoop.RunUntil(() => loaded != null, 10f);
+			Assert.Equal(menu.creditsSceneName, loaded);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
 		/// <summary>A new student of the grade on the planet menu: its first system's box, the grade's (System N01).</summary>
 		static SubsystemSelectModifier GradesSystem(Server server, string name, string grade, out UserInformationWindow window)
 		{
