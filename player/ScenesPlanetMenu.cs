@@ -22,7 +22,8 @@ namespace Galrevia.Player
 		/// of contents (its buttons' holder, which its code shows with it), its close button at its upper right below the top
 		/// bar, tapped to HideTableOfContents, and its page arrows at its lower corners, tapped to TableOfContentsSwitchPageLeft and
 		/// TableOfContentsSwitchPageRight; its pages, drawn over its middle in front of the planets (behind the scroll view the
-		/// code moves), held (TableOfContentsDragOn) and let go (TableOfContentsDragOff).
+		/// code moves), held (TableOfContentsDragOn) and let go (TableOfContentsDragOff). The profile's, the tray's, the
+		/// multiplayer pop-up's and the practice mode's buttons below.
 		/// </summary>
 		static void PlanetWindowParts(UserInformationWindow window)
 		{
@@ -38,6 +39,50 @@ namespace Galrevia.Player
 			UIEventTrigger held = scroll.AddComponent<UIEventTrigger>();
 			held.onPress.Add(new EventDelegate(window, nameof(UserInformationWindow.TableOfContentsDragOn)));
 			held.onRelease.Add(new EventDelegate(window, nameof(UserInformationWindow.TableOfContentsDragOff)));
+			// The profile's two windows, unpaid and paid, show with the user window (their code picks the one for an unpaid profile or a paid one), in
+			// front of the planets: the unpaid one holds in a row above its middle the link-profile button (ClickToLogInToLinkProfile),
+			// the subscription's (ClickToPurchaseSubscription) and its terms and pricing's (ShowSubscriptionMoreInfo); those stand in
+			// front of it, their privacy policy's (ViewPrivacyPolicy) and terms of use's (ViewTermsOfUse) buttons below their
+			// middle and their close button at their upper right (HideSubscriptionMoreInfo).
+			window.windowUserFeatures = new[] { "Unpaid", "Paid" }.Select(profile => Child(profile + "Features", window.panelUserFeatures.transform).gameObject).ToArray();
+			foreach (GameObject features in window.windowUserFeatures)
+				features.transform.localPosition = new Vector3(0f, 0f, -1f);
+			string[] unpaid = { nameof(UserInformationWindow.ClickToLogInToLinkProfile), nameof(UserInformationWindow.ClickToPurchaseSubscription),
+				nameof(UserInformationWindow.ShowSubscriptionMoreInfo) };
+			for (int i = 0; i < unpaid.Length; i++)
+				TappedButton(window.windowUserFeatures[0], unpaid[i], new Vector3(400f * i - 400f, 100f, 0f), window, unpaid[i]);
+			Window(window, window.panelUserTermsAndPricingInfo, -2f, null, nameof(UserInformationWindow.ViewPrivacyPolicy), nameof(UserInformationWindow.ViewTermsOfUse));
+			TappedButton(window.panelUserTermsAndPricingInfo, nameof(UserInformationWindow.HideSubscriptionMoreInfo), new Vector3(700f, 400f, 0f), window,
+				nameof(UserInformationWindow.HideSubscriptionMoreInfo));
+			// The tray's sign-up button at the top's middle, tapped to ShowSignUpPanel, and the sign-up form's close button at its upper
+			// right below the top bar, in front of the screen's parts, tapped to ClickToClose (the sign-up and log-in forms hidden until
+			// shown); the multiplayer pop-up, which grows by its scale
+			// tween (shown to a student the first time), holds its button left of the planets, in front of them, tapped to
+			// SceneTransferButtonMultiplayer.
+			TappedAt(window.panelButtonTraySignUpButtonObject, new Vector3(0f, 470f, 0f), window, nameof(UserInformationWindow.ShowSignUpPanel));
+			TappedButton(window.signUpFormRef.gameObject, nameof(SignUpForm.ClickToClose), new Vector3(700f, 300f, -1f), window.signUpFormRef, nameof(SignUpForm.ClickToClose));
+			window.signUpFormRef.gameObject.SetActive(false);
+			window.logInFormRef.gameObject.SetActive(false);
+			window.tweenerMultiplayerPopup = Child("MultiplayerPopUp", window.transform).gameObject.AddComponent<TweenScale>();
+			TappedButton(window.tweenerMultiplayerPopup.gameObject, nameof(UserInformationWindow.SceneTransferButtonMultiplayer), new Vector3(-600f, -100f, -1f), window,
+				nameof(UserInformationWindow.SceneTransferButtonMultiplayer));
+			// Practice mode's information button above the reconnect button (shown with it), tapped to ClickToShowPracticeModeInformation.
+			// The pop-up boxes of the practice mode's description and of its reconnection are boxes of their own, hidden until shown,
+			// each growing in its base in front of the screen's parts with its close button at its upper right (Close); the
+			// reconnection's holds its reconnect button below its middle (ClickToReconnectToInternetInPracticeMode).
+			TappedButton(Get<UIButton>(window, "reconnectButton").gameObject, nameof(UserInformationWindow.ClickToShowPracticeModeInformation), new Vector3(0f, 150f, 0f), window,
+				nameof(UserInformationWindow.ClickToShowPracticeModeInformation));
+			foreach (string popUp in new[] { nameof(UserInformationWindow.PanelPracticeModeDescription), "panelEnterNormalModePopUp" })
+			{
+				PopUpMessageBox box = (PopUpMessageBox)Create(typeof(PopUpMessageBox), popUp, window.transform, new List<Component>());
+				box.gameObject.SetActive(false);
+				Put(window, popUp, box);
+				GameObject boxBase = Get<GameObject>(box, "panelBase");
+				TappedButton(boxBase, nameof(PopUpMessageBox.Close), new Vector3(600f, 300f, -2f), box, nameof(PopUpMessageBox.Close));
+				if (popUp != nameof(UserInformationWindow.PanelPracticeModeDescription))
+					TappedButton(boxBase, nameof(UserInformationWindow.ClickToReconnectToInternetInPracticeMode), new Vector3(0f, -200f, -2f), window,
+						nameof(UserInformationWindow.ClickToReconnectToInternetInPracticeMode));
+			}
 		}
 
 		/// <summary>

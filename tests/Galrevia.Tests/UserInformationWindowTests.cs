@@ -115,11 +115,59 @@ namespace Galrevia.Tests
 				window = Open();
 				PopUpMessageBox reconnect = Scene.Get<PopUpMessageBox>(window, "panelEnterNormalModePopUp");
 				Assert.False(reconnect.gameObject.activeSelf);
+				// Its information button above it shows practice mode's description, whose close button puts it away.
+				AppScreen.Tap(Scene.Get<UIButton>(window, "reconnectButton").gameObject, nameof(UserInformationWindow.ClickToShowPracticeModeInformation));
+				EngineLoop.Run(1f);
+				Assert.True(window.PanelPracticeModeDescription.gameObject.activeSelf);
+				AppScreen.Tap(window.PanelPracticeModeDescription.gameObject, nameof(PopUpMessageBox.Close));
+				EngineLoop.Run(1f);
+				Assert.False(window.PanelPracticeModeDescription.gameObject.activeSelf);
 				AppScreen.Tap(Scene.Get<UIButton>(window, "reconnectButton"));
 				Assert.True(reconnect.gameObject.activeSelf);
 				M1Games.TapButton(window.gameObject, nameof(UserInformationWindow.ClickToCoinRewardSystem));
 				EngineLoop.RunUntil(() => loaded == "CoinRewardSystem", 5f);
 				Assert.Equal("CoinRewardSystem", loaded);
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+
+		[Fact]
+		public void TheProfileWindowLinksAProfileRefusesAPurchaseShowsTheTermsTheTraySignsUpAndTheMultiplayerPopUpLoadsTheLobby()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				SignedIn.Student(server, "Ana", "1", 300);
+				UserInformationWindow window = Open();
+				// The profile's window, for an unpaid profile: its link-profile button shows the log-in form; its subscription's asks the
+				// store, which refuses; its terms and pricing show, with the privacy policy's and the terms of use's pages, and close.
+				M1Games.TapButton(window.gameObject, nameof(UserInformationWindow.ShowUserFeatures));
+				EngineLoop.Run(1f);
+				GameObject unpaid = window.windowUserFeatures[0];
+				AppScreen.Tap(unpaid, nameof(UserInformationWindow.ClickToLogInToLinkProfile));
+				Assert.True(window.logInFormRef.GetIsShowing());
+				AppScreen.Tap(unpaid, nameof(UserInformationWindow.ClickToPurchaseSubscription));
+				EngineLoop.Run(2f);
+				Assert.Equal("Subscription Error", AppScreen.LastMessageBox()[0]);
+				AppScreen.Tap(unpaid, nameof(UserInformationWindow.ShowSubscriptionMoreInfo));
+				AppScreen.Tap(window.panelUserTermsAndPricingInfo, nameof(UserInformationWindow.ViewPrivacyPolicy));
+				AppScreen.Tap(window.panelUserTermsAndPricingInfo, nameof(UserInformationWindow.ViewTermsOfUse));
+				Assert.Equal(new[] { "https://www.mathgame.example/privacy", "https://www.mathgame.example/terms" }, Application.OpenedURLs);
+				AppScreen.Tap(window.panelUserTermsAndPricingInfo, nameof(UserInformationWindow.HideSubscriptionMoreInfo));
+				Assert.False(window.panelUserTermsAndPricingInfo.activeSelf);
+				// The tray's sign-up button shows the sign-up form, its close button puts it away; the multiplayer pop-up's button loads
+				// the multiplayer lobby.
+				AppScreen.Tap(window.panelButtonTraySignUpButtonObject);
+				Assert.True(window.signUpFormRef.GetIsShowing());
+				AppScreen.Tap(window.signUpFormRef.gameObject, nameof(SignUpForm.ClickToClose));
+				EngineLoop.Run(2f);
+				Assert.False(window.signUpFormRef.GetIsShowing());
+				Assert.False(UserInformationWindow.displaySignUpPanel);
+				string loaded = null;
+				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
+				AppScreen.Tap(window.tweenerMultiplayerPopup.gameObject, nameof(UserInformationWindow.SceneTransferButtonMultiplayer));
+				EngineLoop.RunUntil(() => loaded != null, 10f);
+				Assert.Equal("ZapZapMulti_MainMenu", loaded);
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}
