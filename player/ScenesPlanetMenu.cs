@@ -43,7 +43,8 @@ namespace Galrevia.Player
 			// front of the planets: the unpaid one holds in a row above its middle the link-profile button (ClickToLogInToLinkProfile),
 			// the subscription's (ClickToPurchaseSubscription) and its terms and pricing's (ShowSubscriptionMoreInfo); those stand in
 			// front of it, their privacy policy's (ViewPrivacyPolicy) and terms of use's (ViewTermsOfUse) buttons below their
-			// middle and their close button at their upper right (HideSubscriptionMoreInfo).
+			// middle and their close button at their upper right (HideSubscriptionMoreInfo). The user window's close button at its
+			// upper right below the top bar, in front of the screen's parts, tapped to HideUserFeatures.
 			window.windowUserFeatures = new[] { "Unpaid", "Paid" }.Select(profile => Child(profile + "Features", window.panelUserFeatures.transform).gameObject).ToArray();
 			foreach (GameObject features in window.windowUserFeatures)
 				features.transform.localPosition = new Vector3(0f, 0f, -1f);
@@ -51,6 +52,7 @@ namespace Galrevia.Player
 				nameof(UserInformationWindow.ShowSubscriptionMoreInfo) };
 			for (int i = 0; i < unpaid.Length; i++)
 				TappedButton(window.windowUserFeatures[0], unpaid[i], new Vector3(400f * i - 400f, 100f, 0f), window, unpaid[i]);
+			TappedButton(window.panelUserFeatures, nameof(UserInformationWindow.HideUserFeatures), new Vector3(700f, 400f, -1f), window, nameof(UserInformationWindow.HideUserFeatures));
 			Window(window, window.panelUserTermsAndPricingInfo, -2f, null, nameof(UserInformationWindow.ViewPrivacyPolicy), nameof(UserInformationWindow.ViewTermsOfUse));
 			TappedButton(window.panelUserTermsAndPricingInfo, nameof(UserInformationWindow.HideSubscriptionMoreInfo), new Vector3(700f, 400f, 0f), window,
 				nameof(UserInformationWindow.HideSubscriptionMoreInfo));

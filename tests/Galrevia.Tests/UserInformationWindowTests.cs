@@ -74,6 +74,8 @@ namespace Galrevia.Tests
 				Submit("CLS042");
 				Assert.Equal("You've successfully joined the class", window.labelWindowMessageBody.text);
 				Assert.Equal("CLS042", student.ClassCode);
+				AppScreen.Tap(window.panelUserFeatures, nameof(UserInformationWindow.HideUserFeatures));
+				EngineLoop.Run(1f);
 
 				// The table of contents shows; its KSSR toggle shows the KSSR contents, its CCSS toggle (the list's default) the CCSS
 				// ones again; log out goes to the login.
@@ -140,7 +142,7 @@ namespace Galrevia.Tests
 				SignedIn.Student(server, "Ana", "1", 300);
 				UserInformationWindow window = Open();
 				// The profile's window, for an unpaid profile: its link-profile button shows the log-in form; its subscription's asks the
-				// store, which refuses; its terms and pricing show, with the privacy policy's and the terms of use's pages, and close.
+				// store, which refuses; its terms and pricing show, with the privacy policy's and the terms of use's pages, and close; the window closes.
 				M1Games.TapButton(window.gameObject, nameof(UserInformationWindow.ShowUserFeatures));
 				EngineLoop.Run(1f);
 				GameObject unpaid = window.windowUserFeatures[0];
@@ -149,12 +151,17 @@ namespace Galrevia.Tests
 				AppScreen.Tap(unpaid, nameof(UserInformationWindow.ClickToPurchaseSubscription));
 				EngineLoop.Run(2f);
 				Assert.Equal("Subscription Error", AppScreen.LastMessageBox()[0]);
+				AppScreen.Tap(Scene.Get<UIButton[]>(Object.FindObjectOfType<GameMessageBox>(), "buttonList")[0]);
+				EngineLoop.Run(1f);
 				AppScreen.Tap(unpaid, nameof(UserInformationWindow.ShowSubscriptionMoreInfo));
 				AppScreen.Tap(window.panelUserTermsAndPricingInfo, nameof(UserInformationWindow.ViewPrivacyPolicy));
 				AppScreen.Tap(window.panelUserTermsAndPricingInfo, nameof(UserInformationWindow.ViewTermsOfUse));
 				Assert.Equal(new[] { "https://www.mathgame.example/privacy", "https://www.mathgame.example/terms" }, Application.OpenedURLs);
 				AppScreen.Tap(window.panelUserTermsAndPricingInfo, nameof(UserInformationWindow.HideSubscriptionMoreInfo));
 				Assert.False(window.panelUserTermsAndPricingInfo.activeSelf);
+				AppScreen.Tap(window.panelUserFeatures, nameof(UserInformationWindow.HideUserFeatures));
+				EngineLoop.Run(1f);
+				Assert.False(window.panelUserFeatures.activeSelf);
 				// The tray's sign-up button shows the sign-up form, its close button puts it away; the multiplayer pop-up's button loads
 				// the multiplayer lobby.
 				AppScreen.Tap(window.panelButtonTraySignUpButtonObject);
