@@ -63,11 +63,7 @@ namespace Galrevia.Tests
 		{
 			using (Server server = ServerStandIn.Start())
 			{
-				Scene.Fresh();
-				SignedIn.SignedUp(server, "Ana", "1");
-				UserInformationWindow window = UserInformationWindowTests.Open();
-				SubsystemSelectModifier system = window.systemBoxScrollViewPanel.transform.Find("SystemBox0").GetComponent<SubsystemSelectModifier>();
-				Assert.Equal("System 101", system.labelSystemName.text);
+				SubsystemSelectModifier system = GradesSystem(server, "Ana", "1", out UserInformationWindow window);
 				GameObject first = system.subsystemButtonList[0].gameObject;
 				GameScene.Tap(first, off: GameScene.OffCentre);
 				Assert.Same(first, UICamera.hoveredObject);
@@ -94,13 +90,11 @@ namespace Galrevia.Tests
 				M1Games.TapButton(planets.gameObject, nameof(PlanetDisplayAndSelect.PlanetTouch));
 				EngineLoop.Run(1f);
 				Assert.Equal(110, PlanetDisplayAndSelect.planetTouchedID);
-				// Difficulty 2 stays locked with no star; difficulty 1 is played.
-				M1Games.TapButton(planets.windowPlanetMain, "difficultyChange2");
+				// Difficulty 2, its circle tapped, stays locked with no star; difficulty 1 is played by Play, which stands still where
+				// the avatar stopped, frame after frame.
+				AppScreen.Tap(planets.spriteCircleDifficulty[1]);
 				Assert.Equal(1, planets.currentStar);
-				string loaded = null;
-				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
-				M1Games.TapButton(planets.windowPlanetMain, nameof(UserInformationWindow.SceneTransferButtonPlay));
-				EngineLoop.RunUntil(() => loaded != null, 10f);
+				string loaded = Play(planets);
 				Assert.Equal("P110_NumberBridge", loaded);
 				Assert.Equal("1", PlayerPrefs.GetString("playerSelectedDiff"));
 				// The player opens the planet's game by the scene's name.
@@ -108,6 +102,138 @@ namespace Galrevia.Tests
 				Assert.Equal("110", Scene.Get<string>(Object.FindObjectOfType<GameManager_P110>(), "planetID"));
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
+		}
+
+		[Fact]
+		public void AGradeFourStudentsPlanetPickedByTapsPlaysItsGame()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				SubsystemSelectModifier system = GradesSystem(server, "Ben", "4", out UserInformationWindow window);
+				AppScreen.Tap(system.subsystemButtonList[0]);
+				EngineLoop.Run(3f);
+				PlanetDisplayAndSelect planets = window.planetManager;
+				Assert.Equal(new[] { 135, 142, 185, 210 }, planets.objectPlanetList.ConvertAll(planet => planet.planetID));
+				// The ring turned to the next planet, Battery Fractions (142), which a tap picks; Play, tapped where drawn, loads its game.
+				GameScene.DragThrough(planets.objectDraggableArea, planets.objectDraggableArea, 0f, new Vector2(-300f, 0f));
+				EngineLoop.Run(2f);
+				Assert.Equal("Battery Fractions", planets.labelPlanetName.text);
+				AppScreen.Tap(planets.objectDraggableArea);
+				EngineLoop.Run(1f);
+				Assert.Equal(142, PlanetDisplayAndSelect.planetTouchedID);
+				string loaded = Play(planets);
+				Assert.Equal(nameof(P14_GameManager_142), loaded);
+				Assert.Same(typeof(P14_GameManager_142), SceneBuilder.FindType(loaded));
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+
+		[Fact]
+		public void TheSystemMenusRecordsJigsawPiecesAndSettingsAreOpenedTurnedAndClosedByTaps()
+		{
+			Scene.Fresh();
+			SystemMenuV4 menu = (SystemMenuV4)SceneBuilder.OpenScreen(typeof(SystemMenuV4));
+			EngineLoop.Run(1f);
+			M1Games.TapButton(menu.objectPanelIntroCutscene, nameof(SystemMenuV4.SkipCutscene));
+			EngineLoop.Run(5f);
+			// The records: each tab shows its page; on the ships' one the next ship slides in from the right, the one before from the
+			// left (the one ship there is); cancel puts the records away.
+			GameObject records = menu.objectPanelPlayerRecords;
+			AppScreen.Tap(menu.gameObject, nameof(SystemMenuV4.PanelRecordsOpen));
+			EngineLoop.Run(1f);
+			Assert.True(records.activeSelf);
+			for (int tab = 2; tab >= 0; tab--)
+			{
+				AppScreen.Tap(records, "PanelRecordsSwitchTab" + tab);
+				Assert.Equal(new[] { tab == 0, tab == 1, tab == 2 }, System.Array.ConvertAll(menu.objectPanelPlayerRecordsTab, page => page.activeSelf));
+			}
+			AppScreen.Tap(records, "PanelRecordsSwitchTab1");
+			AppScreen.Tap(records, nameof(SystemMenuV4.PanelRecordsChangeShipNext));
+			Assert.Equal(300f, menu.panelScrollViewPlayerShip.transform.localPosition.x);
+			EngineLoop.Run(1f);
+			AppScreen.Tap(records, nameof(SystemMenuV4.PanelRecordsChangeShipPrev));
+			Assert.Equal(-300f, menu.panelScrollViewPlayerShip.transform.localPosition.x);
+			Assert.Equal("Default", menu.labelPlayerShipName.text);
+			AppScreen.Tap(records, nameof(SystemMenuV4.PanelRecordsCloseNoShipChange));
+			Assert.False(records.activeSelf);
+
+			// The jigsaw pieces: a page on and back, the puzzle zoomed in (its back button hides) and out, then put away.
+			GameObject jigsaw = menu.panelJigsawPuzzlePieces.gameObject;
+			AppScreen.Tap(menu.gameObject, nameof(SystemMenuV4.PanelJigsawPuzzlePiecesOpen));
+			EngineLoop.Run(1f);
+			AppScreen.Tap(jigsaw, nameof(SystemMenuV4.PanelJigsawPuzzlePiecesPageNext));
+			Assert.Equal(1, GameSystemDataManagement_Data.data.jigsawPuzzlePiecesPageCurrent);
+			AppScreen.Tap(jigsaw, nameof(SystemMenuV4.PanelJigsawPuzzlePiecesPagePrev));
+			Assert.Equal(0, GameSystemDataManagement_Data.data.jigsawPuzzlePiecesPageCurrent);
+			AppScreen.Tap(jigsaw, nameof(SystemMenuV4.PanelJigsawPuzzlePiecesZoom));
+			EngineLoop.Run(1f);
+			Assert.False(menu.objectJigsawPuzzleButtonBack.activeSelf);
+			AppScreen.Tap(jigsaw, nameof(SystemMenuV4.PanelJigsawPuzzlePiecesZoom));
+			EngineLoop.Run(1f);
+			AppScreen.Tap(menu.objectJigsawPuzzleButtonBack);
+			Assert.False(jigsaw.activeSelf);
+
+			// The settings: the name change keeps an empty name's window open and takes a name; the reset asks a parent, who answers
+			// wrong and cancels; the language's pop-up comes; the credits load their scene.
+			GameObject settings = menu.panelSettings.gameObject;
+			AppScreen.Tap(menu.gameObject, nameof(SystemMenuV4.PanelSettingsOpen));
+			EngineLoop.Run(1f);
+			AppScreen.Tap(settings, nameof(SystemMenuV4.PanelSettingsNameChangeOpen));
+			GameObject nameChange = menu.panelSettingsNameChange.gameObject;
+			AppScreen.Type(menu.inputSettingsNameChange, "");
+			AppScreen.Tap(nameChange, nameof(SystemMenuV4.PanelSettingsNameChangeClose));
+			Assert.True(nameChange.activeSelf);
+			AppScreen.Type(menu.inputSettingsNameChange, "Zed");
+			AppScreen.Tap(nameChange, nameof(SystemMenuV4.PanelSettingsNameChangeClose));
+			Assert.False(nameChange.activeSelf);
+			Assert.Equal("Zed", PlayerPrefs.GetString("title_username"));
+			AppScreen.Tap(settings, nameof(SystemMenuV4.PanelResetConfirmOpen));
+			AppScreen.Tap(menu.tweenerWindowResetConfirm.gameObject, nameof(SystemMenuV4.PerformGameReset));
+			EngineLoop.Run(1f);
+			Assert.True(menu.objectWindowResetParentGate.activeSelf);
+			AppScreen.Type(menu.inputWindowParentGateAnswer, "1");
+			AppScreen.Tap(menu.objectWindowResetParentGate, nameof(SystemMenuV4.SubmitParentGateAnswer));
+			EngineLoop.Run(1f);
+			Assert.Equal("Incorrect answer.", menu.labelNotificationWindow.text);
+			AppScreen.Tap(menu.objectWindowResetParentGate, nameof(SystemMenuV4.ParentGateCancel));
+			Assert.False(menu.objectWindowResetParentGate.activeSelf);
+			AppScreen.Tap(menu.tweenerWindowResetConfirm.gameObject, nameof(SystemMenuV4.PanelResetConfirmClose));
+			AppScreen.Tap(settings, nameof(SystemMenuV4.PanelSettingsLanguageSelectionOpen));
+			Assert.NotNull(Object.FindObjectOfType<EvraRa_LanguagePopUp>());
+			string loaded = null;
+			UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
+			AppScreen.Tap(settings, nameof(SystemMenuV4.GoToCreditsScene));
+			EngineLoop.RunUntil(() => loaded != null, 10f);
+			Assert.Equal(menu.creditsSceneName, loaded);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
+		/// <summary>A new student of the grade on the planet menu: its first system's box, the grade's (System N01).</summary>
+		static SubsystemSelectModifier GradesSystem(Server server, string name, string grade, out UserInformationWindow window)
+		{
+			Scene.Fresh();
+			SignedIn.SignedUp(server, name, grade);
+			window = UserInformationWindowTests.Open();
+			SubsystemSelectModifier system = window.systemBoxScrollViewPanel.transform.Find("SystemBox0").GetComponent<SubsystemSelectModifier>();
+			Assert.Equal("System " + grade + "01", system.labelSystemName.text);
+			return system;
+		}
+
+		/// <summary>The planets' Play, which stands at one place on the screen frame after frame, tapped where drawn: the scene it
+		/// loads.</summary>
+		static string Play(PlanetDisplayAndSelect planets)
+		{
+			string loaded = null;
+			UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
+			Vector3 drawn = planets.buttonPlay.transform.position;
+			for (int frame = 0; frame < 3; frame++)
+			{
+				EngineLoop.RunFrames(1);
+				Assert.Equal(drawn, planets.buttonPlay.transform.position);
+			}
+			AppScreen.Tap(planets.buttonPlay);
+			EngineLoop.RunUntil(() => loaded != null, 10f);
+			return loaded;
 		}
 
 		/// <summary>A finger held on the screen at the point for the seconds given, as NGUI sends it: what its ray meets there

@@ -25,7 +25,7 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
-		public void UserInformationShowsTheProfileTheGradesTopicsKeepsASettingSavesAClassCodeAfterTwoWrongOnesShowsTheContentsLogsOutAndGoesToTheSpaceship()
+		public void UserInformationShowsTheProfileTheGradesTopicsKeepsASettingSavesAClassCodeAfterTwoWrongOnesShowsTurnsAndClosesTheContentsLogsOutAndGoesToTheSpaceship()
 		{
 			using (Server server = ServerStandIn.Start())
 			{
@@ -74,6 +74,8 @@ namespace Galrevia.Tests
 				Submit("CLS042");
 				Assert.Equal("You've successfully joined the class", window.labelWindowMessageBody.text);
 				Assert.Equal("CLS042", student.ClassCode);
+				AppScreen.Tap(window.panelUserFeatures, nameof(UserInformationWindow.HideUserFeatures));
+				EngineLoop.Run(1f);
 
 				// The table of contents shows; its KSSR toggle shows the KSSR contents, its CCSS toggle (the list's default) the CCSS
 				// ones again; log out goes to the login.
@@ -87,6 +89,23 @@ namespace Galrevia.Tests
 				AppScreen.Tap(Scene.Get<UIButton>(Scene.Get<UIButtonToggleList>(window, "tocButtonToggleListRef"), "defaultSelectedButton"));
 				EngineLoop.Run(1f);
 				Assert.False(kssr.GetChild(0).gameObject.activeSelf);
+				// Its page arrows turn its pages, the right one on from the first, the left one back; a finger held on its pages
+				// drags them until it lifts; its close button puts it away.
+				AppScreen.Tap(window.panelTableOfContentsButton, nameof(UserInformationWindow.TableOfContentsSwitchPageRight));
+				EngineLoop.Run(1f);
+				Assert.Equal(1, Scene.Get<int>(window, "panelTableOfContentsCurrentPage"));
+				AppScreen.Tap(window.panelTableOfContentsButton, nameof(UserInformationWindow.TableOfContentsSwitchPageLeft));
+				EngineLoop.Run(1f);
+				Assert.Equal(0, Scene.Get<int>(window, "panelTableOfContentsCurrentPage"));
+				GameObject pages = window.panelTableOfContents.transform.Find("Pages").gameObject;
+				GameScene.AssertPressable(pages);
+				UICamera.Notify(UICamera.hoveredObject, "OnPress", true);
+				Assert.True(Scene.Get<bool>(window, "panelTableOfContentsIsDragging"));
+				UICamera.Notify(UICamera.hoveredObject, "OnPress", false);
+				Assert.False(Scene.Get<bool>(window, "panelTableOfContentsIsDragging"));
+				AppScreen.Tap(window.panelTableOfContentsButton, nameof(UserInformationWindow.HideTableOfContents));
+				EngineLoop.Run(1f);
+				Assert.False(window.panelTableOfContents.activeSelf);
 				string loaded = null;
 				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
 				M1Games.TapButton(window.gameObject, nameof(UserInformationWindow.SceneTransferButtonBack));
@@ -98,11 +117,64 @@ namespace Galrevia.Tests
 				window = Open();
 				PopUpMessageBox reconnect = Scene.Get<PopUpMessageBox>(window, "panelEnterNormalModePopUp");
 				Assert.False(reconnect.gameObject.activeSelf);
+				// Its information button above it shows practice mode's description, whose close button puts it away.
+				AppScreen.Tap(Scene.Get<UIButton>(window, "reconnectButton").gameObject, nameof(UserInformationWindow.ClickToShowPracticeModeInformation));
+				EngineLoop.Run(1f);
+				Assert.True(window.PanelPracticeModeDescription.gameObject.activeSelf);
+				AppScreen.Tap(window.PanelPracticeModeDescription.gameObject, nameof(PopUpMessageBox.Close));
+				EngineLoop.Run(1f);
+				Assert.False(window.PanelPracticeModeDescription.gameObject.activeSelf);
 				AppScreen.Tap(Scene.Get<UIButton>(window, "reconnectButton"));
 				Assert.True(reconnect.gameObject.activeSelf);
 				M1Games.TapButton(window.gameObject, nameof(UserInformationWindow.ClickToCoinRewardSystem));
 				EngineLoop.RunUntil(() => loaded == "CoinRewardSystem", 5f);
 				Assert.Equal("CoinRewardSystem", loaded);
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+
+		[Fact]
+		public void TheProfileWindowLinksAProfileRefusesAPurchaseShowsTheTermsTheTraySignsUpAndTheMultiplayerPopUpLoadsTheLobby()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				SignedIn.Student(server, "Ana", "1", 300);
+				UserInformationWindow window = Open();
+				// The profile's window, for an unpaid profile: its link-profile button shows the log-in form; its subscription's asks the
+				// store, which refuses; its terms and pricing show, with the privacy policy's and the terms of use's pages, and close; the window closes.
+				M1Games.TapButton(window.gameObject, nameof(UserInformationWindow.ShowUserFeatures));
+				EngineLoop.Run(1f);
+				GameObject unpaid = window.windowUserFeatures[0];
+				AppScreen.Tap(unpaid, nameof(UserInformationWindow.ClickToLogInToLinkProfile));
+				Assert.True(window.logInFormRef.GetIsShowing());
+				AppScreen.Tap(unpaid, nameof(UserInformationWindow.ClickToPurchaseSubscription));
+				EngineLoop.Run(2f);
+				Assert.Equal("Subscription Error", AppScreen.LastMessageBox()[0]);
+				AppScreen.Tap(Scene.Get<UIButton[]>(Object.FindObjectOfType<GameMessageBox>(), "buttonList")[0]);
+				EngineLoop.Run(1f);
+				AppScreen.Tap(unpaid, nameof(UserInformationWindow.ShowSubscriptionMoreInfo));
+				AppScreen.Tap(window.panelUserTermsAndPricingInfo, nameof(UserInformationWindow.ViewPrivacyPolicy));
+				AppScreen.Tap(window.panelUserTermsAndPricingInfo, nameof(UserInformationWindow.ViewTermsOfUse));
+				Assert.Equal(new[] { "https://www.mathgame.example/privacy", "https://www.mathgame.example/terms" }, Application.OpenedURLs);
+				AppScreen.Tap(window.panelUserTermsAndPricingInfo, nameof(UserInformationWindow.HideSubscriptionMoreInfo));
+				Assert.False(window.panelUserTermsAndPricingInfo.activeSelf);
+				AppScreen.Tap(window.panelUserFeatures, nameof(UserInformationWindow.HideUserFeatures));
+				EngineLoop.Run(1f);
+				Assert.False(window.panelUserFeatures.activeSelf);
+				// The tray's sign-up button shows the sign-up form, its close button puts it away; the multiplayer pop-up's button loads
+				// the multiplayer lobby.
+				AppScreen.Tap(window.panelButtonTraySignUpButtonObject);
+				Assert.True(window.signUpFormRef.GetIsShowing());
+				AppScreen.Tap(window.signUpFormRef.gameObject, nameof(SignUpForm.ClickToClose));
+				EngineLoop.Run(2f);
+				Assert.False(window.signUpFormRef.GetIsShowing());
+				Assert.False(UserInformationWindow.displaySignUpPanel);
+				string loaded = null;
+				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
+				AppScreen.Tap(window.tweenerMultiplayerPopup.gameObject, nameof(UserInformationWindow.SceneTransferButtonMultiplayer));
+				EngineLoop.RunUntil(() => loaded != null, 10f);
+				Assert.Equal("ZapZapMulti_MainMenu", loaded);
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}
