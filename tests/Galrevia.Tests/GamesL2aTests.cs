@@ -66,8 +66,8 @@ namespace Galrevia.Tests
 				+ "\"answer_option_4\":\"\",\"answer_option_5\":\"\",\"answer_option_6\":\"\",\"difficulty\":1}";
 			using (LocalServer server = GamesL2a.Serve(107, 1, question, 6, out P02_SandBuilder_GameScript game))
 			{
-				// Taps the bricks of these values once they are on screen, then taps submit where it is drawn.
-				void Load(params int[] values)
+				// Taps the bricks of these values once they are on screen.
+				void Pick(params int[] values)
 				{
 					Assert.True(EngineLoop.RunUntil(() => game.submitButtonObject.activeSelf, 10f));
 					foreach (int value in values)
@@ -77,12 +77,27 @@ namespace Galrevia.Tests
 						GameScene.AssertPressable(brick);
 						GameScene.Tap(brick);
 					}
+				}
+				// Picks those bricks, then taps submit where it is drawn.
+				void Load(params int[] values)
+				{
+					Pick(values);
 					GameScene.AssertPressable(game.submitButtonObject);
 					GameScene.Tap(game.submitButtonObject);
 					EngineLoop.Run(3.6f);
 				}
+				// The wrong answer's 200 first loaded, then taken off with the reset button tapped where drawn (the plate empty, the
+				// brick back): only 300 and 100 are sent.
+				void Reloaded()
+				{
+					Pick(200);
+					Assert.Contains(game.placedOptionObjectArray, placed => placed.activeSelf);
+					M1Games.TapButton(game.resetButtonObject.transform.parent.gameObject, nameof(P02_SandBuilder_GameScript.OnClickResetButton));
+					Assert.DoesNotContain(game.placedOptionObjectArray, placed => placed.activeSelf);
+					Load(300, 100);
+				}
 				Assert.Equal("300+200", M1Games.Text(game.questionLabelObject));
-				GamesL2a.RightWrongThenEnd(server, 107, game.userScoreLabelObject, () => Load(300, 200), () => Load(300, 100), () => Load(100),
+				GamesL2a.RightWrongThenEnd(server, 107, game.userScoreLabelObject, () => Load(300, 200), Reloaded, () => Load(100),
 					"\"answer\":\"300, 100, \",\"correct\":0");
 			}
 		}

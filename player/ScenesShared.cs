@@ -1,0 +1,77 @@
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+namespace Galrevia.Player
+{
+	/// <summary>
+	/// The buttons many games share, each given by one rule to every game whose class holds its handler and whose own scene
+	/// rule taps nothing to it (SharedButtons, once the game's scene is built): the reset button.
+	/// </summary>
+	public static partial class SceneBuilder
+	{
+		/// <param name="root">What the screen shows stands under (the UI camera, at the screen's middle: a place in it is in pixels
+		/// from there): a button the scene holds is put under it.</param>
+		static void SharedButtons(Component game, Transform root)
+		{
+			ResetButton(game, root);
+		}
+
+		/// <summary>The reset button: the game's own (resetButtonObject, which its code shows and hides), else one the scene holds
+		/// for the handler under the UI camera; drawn 240 by 120 at the screen's lower left (as submit stands at its lower right),
+		/// or, where the game's parts are drawn there, at the first place clear of them of: the right edge, the left edge, the
+		/// upper left, the top; tapped to OnClickResetButton.</summary>
+		static void ResetButton(Component game, Transform root)
+		{
+			const string handler = "OnClickResetButton";
+			if (!Unwired(game, handler))
+				return;
+			GameObject button = FindField(game.GetType(), "resetButtonObject")?.GetValue(game) as GameObject ?? Child("ResetButton", root).gameObject;
+			Vector3[] places = { new Vector3(-650f, -380f, 0f), new Vector3(800f, 120f, 0f), new Vector3(-750f, -140f, 0f), new Vector3(-750f, 440f, 0f), new Vector3(0f, 440f, 0f) };
+			Vector3 place = places.Where(at => Clear(root, new Bounds(at, new Vector3(240f, 120f, 0f)), button)).DefaultIfEmpty(places[0]).First();
+			SharedAt(button, root.TransformPoint(place), 240, 120, game, handler);
+		}
+
+		/// <summary>A shared button drawn at the size given at its place in the world, tapped to the game's handler.</summary>
+		static void SharedAt(GameObject button, Vector3 place, int width, int height, Component game, string handler)
+		{
+			Tapped(button, (MonoBehaviour)game, handler);
+			button.transform.position = place;
+			DrawnTappable(button, width, height);
+		}
+
+		/// <summary>Whether no part the scene draws (a widget or a collider, but the button's own and those spanning the screen) lies
+		/// on the place (in pixels from the screen's middle, under the UI camera).</summary>
+		static bool Clear(Transform root, Bounds place, GameObject button)
+		{
+			foreach (Component part in UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects().SelectMany(top => top.GetComponentsInChildren<Component>())
+				.Where(c => c is UIWidget || c is Collider || c is Collider2D))
+			{
+				if (part.transform.IsChildOf(button.transform) || part is UIWidget { isVisible: false })
+					continue;
+				Bounds seen = part is Collider solid ? solid.bounds : part is Collider2D flat ? flat.bounds : default;
+				Vector3[] corners = part is UIWidget widget ? widget.worldCorners : new[] { seen.min, seen.max };
+				Bounds met = new Bounds(root.InverseTransformPoint(corners[0]), Vector3.zero);
+				foreach (Vector3 corner in corners)
+					met.Encapsulate(root.InverseTransformPoint(corner));
+				met.extents = new Vector3(met.extents.x, met.extents.y, 1f);
+				if (met.size.x > 0f && met.size.x < 1800f && met.size.y < 1000f && met.Intersects(new Bounds(place.center, new Vector3(place.size.x, place.size.y, 2f))))
+					return false;
+			}
+			return true;
+		}
+
+		/// <summary>Whether the game's class holds the public handler (taking nothing) and no button or event trigger of its
+		/// scene calls it.</summary>
+		static bool Unwired(Component game, string handler)
+		{
+			MethodInfo method = game.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.Public, null, System.Type.EmptyTypes, null);
+			if (method == null)
+				return false;
+			return !UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects()
+				.SelectMany(root => root.GetComponentsInChildren<UIButton>(true).SelectMany(button => button.onClick)
+					.Concat(root.GetComponentsInChildren<UIEventTrigger>(true).SelectMany(trigger => trigger.onClick.Concat(trigger.onPress).Concat(trigger.onRelease))))
+				.Any(call => call.target == game && call.methodName == handler);
+		}
+	}
+}
