@@ -6,7 +6,8 @@ namespace Galrevia.Player
 {
 	/// <summary>
 	/// The buttons many games share, each given by one rule to every game whose class holds its handler and whose own scene
-	/// rule taps nothing to it (SharedButtons, once the game's scene is built): the reset button.
+	/// rule taps nothing to it (SharedButtons, once the game's scene is built): the reset button and the question's and the
+	/// intro's audio buttons.
 	/// </summary>
 	public static partial class SceneBuilder
 	{
@@ -15,6 +16,7 @@ namespace Galrevia.Player
 		static void SharedButtons(Component game, Transform root)
 		{
 			ResetButton(game, root);
+			AudioButtons(game, root);
 		}
 
 		/// <summary>The reset button: the game's own (resetButtonObject, which its code shows and hides), else one the scene holds
@@ -30,6 +32,17 @@ namespace Galrevia.Player
 			Vector3[] places = { new Vector3(-650f, -380f, 0f), new Vector3(800f, 120f, 0f), new Vector3(-750f, -140f, 0f), new Vector3(-750f, 440f, 0f), new Vector3(0f, 440f, 0f) };
 			Vector3 place = places.Where(at => Clear(root, new Bounds(at, new Vector3(240f, 120f, 0f)), button)).DefaultIfEmpty(places[0]).First();
 			SharedAt(button, root.TransformPoint(place), 240, 120, game, handler);
+		}
+
+		/// <summary>The audio buttons (no field of the code names them: the scene holds them under the UI camera): the intro's, the
+		/// question's and the second question's, each drawn 120 square one below the other down the screen's left edge from its
+		/// top (as pause stands at its top right), tapped to OnClickIntroAudio, OnClickQuestionAudio and OnClickQuestionAudio2.</summary>
+		static void AudioButtons(Component game, Transform root)
+		{
+			string[] handlers = { "OnClickIntroAudio", "OnClickQuestionAudio", "OnClickQuestionAudio2" };
+			for (int i = 0; i < handlers.Length; i++)
+				if (Unwired(game, handlers[i]))
+					SharedAt(Child(handlers[i], root).gameObject, root.TransformPoint(new Vector3(-860f, 440f - 140f * i, 0f)), 120, 120, game, handlers[i]);
 		}
 
 		/// <summary>A shared button drawn at the size given at its place in the world, tapped to the game's handler.</summary>

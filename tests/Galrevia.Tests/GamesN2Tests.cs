@@ -445,6 +445,14 @@ namespace Galrevia.Tests
 			using (GamesN1.Serve("503", "[" + string.Join(",", Asking("Circles"), Asking("Triangles"), Asking("Squares"), Asking("Rectangles"), Asking("Circles")) + "]"))
 			{
 				T game = GamesN1.Start<T>(true);
+				// The intro's audio button, tapped where drawn on the first question, plays the intro (once).
+				Assert.True(Scene.Get<bool>(game, "isIntro"));
+				M1Games.TapButton(UICamera.mainCamera.gameObject, "OnClickIntroAudio");
+				Assert.False(Scene.Get<bool>(game, "isIntro"));
+				// Once the intro is over and the question's sushi are out, the question's audio button, tapped where drawn, reads it.
+				Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "isPlayingQuestionAudio") && Scene.Get<bool>(game, "isAbleQuestionAudio"), 10f));
+				M1Games.TapButton(UICamera.mainCamera.gameObject, "OnClickQuestionAudio");
+				Assert.True(Scene.Get<bool>(game, "isPlayingQuestionAudio"));
 				System.Collections.Generic.HashSet<string> asked = new System.Collections.Generic.HashSet<string>();
 				GameObject[][] belts = { game.sushiCircleObjectArray, game.sushiTriangleObjectArray, game.sushiSquareObjectArray, game.sushiRectangleObjectArray };
 				GameObject[][] bowl = { game.servedSushiCircleArray, game.servedSushiTriangleArray, game.servedSushiSquareArray, game.servedSushiRectangleArray };
