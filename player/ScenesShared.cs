@@ -6,8 +6,8 @@ namespace Galrevia.Player
 {
 	/// <summary>
 	/// The buttons many games share, each given by one rule to every game whose class holds its handler and whose own scene
-	/// rule taps nothing to it (SharedButtons, once the game's scene is built): the reset button and the question's and the
-	/// intro's audio buttons.
+	/// rule taps nothing to it (SharedButtons, once the game's scene is built): the reset button, the question's and the
+	/// intro's audio buttons, and the story card's play button.
 	/// </summary>
 	public static partial class SceneBuilder
 	{
@@ -17,6 +17,7 @@ namespace Galrevia.Player
 		{
 			ResetButton(game, root);
 			AudioButtons(game, root);
+			StoryButton(game);
 		}
 
 		/// <summary>The reset button: the game's own (resetButtonObject, which its code shows and hides), else one the scene holds
@@ -43,6 +44,17 @@ namespace Galrevia.Player
 			for (int i = 0; i < handlers.Length; i++)
 				if (Unwired(game, handlers[i]))
 					SharedAt(Child(handlers[i], root).gameObject, root.TransformPoint(new Vector3(-860f, 440f - 140f * i, 0f)), 120, 120, game, handlers[i]);
+		}
+
+		/// <summary>The story card's play button, on the card its handler hides (storyCardPanel, panelStory, panelStoryCard; the
+		/// black cover that P08's game button shrinks away), drawn at a button's size below its middle and tapped to its handler;
+		/// only where the game's code shows the card.</summary>
+		static void StoryButton(Component game)
+		{
+			foreach (string handler in new[] { "OnClickStoryPlayGameButton", "OnClickStoryButton", "OnClickStoryPlayButton", "OnClickGameButton" })
+				foreach (string panel in new[] { "storyCardPanel", "panelStory", "panelStoryCard", "blackCoverSpriteObject" })
+					if (Unwired(game, handler) && FindField(game.GetType(), panel)?.GetValue(game) is GameObject card && card != null && Shows(game.GetType(), panel))
+						TappedAt(Child(handler, card.transform).gameObject, new Vector3(0f, -300f, 0f), (MonoBehaviour)game, handler);
 		}
 
 		/// <summary>A shared button drawn at the size given at its place in the world, tapped to the game's handler.</summary>
@@ -85,6 +97,23 @@ namespace Galrevia.Player
 				.SelectMany(root => root.GetComponentsInChildren<UIButton>(true).SelectMany(button => button.onClick)
 					.Concat(root.GetComponentsInChildren<UIEventTrigger>(true).SelectMany(trigger => trigger.onClick.Concat(trigger.onPress).Concat(trigger.onRelease))))
 				.Any(call => call.target == game && call.methodName == handler);
+		}
+
+		/// <summary>Whether the class's own code shows the object a field holds (field.SetActive(true)) in a method that runs:
+		/// one the engine calls (Awake, Start, OnEnable), one its base class calls (an override: the frame's OnStart) or one its
+		/// code calls.</summary>
+		static bool Shows(System.Type type, string field)
+		{
+			foreach (MethodInfo method in type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			{
+				CodeLookups.Instruction[] code = CodeLookups.Read(method).ToArray();
+				for (int i = 0; i + 2 < code.Length; i++)
+					if (code[i].Member is FieldInfo shown && shown.Name == field && code[i + 1].Constant == 1
+						&& code[i + 2].Member is MethodInfo { Name: nameof(GameObject.SetActive) }
+						&& (new[] { "Awake", "Start", "OnEnable" }.Contains(method.Name) || method.GetBaseDefinition() != method || Calls(type, method.Name, true)))
+						return true;
+			}
+			return false;
 		}
 	}
 }

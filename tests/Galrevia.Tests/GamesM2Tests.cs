@@ -458,6 +458,10 @@ namespace Galrevia.Tests
 			Scene.Fresh();
 			P11_Event_GameManagerScript game = GameScene.Open<P11_Event_GameManagerScript>();
 			EngineLoop.Run(0.5f);
+			// Its bundled questions come with its story card, put away by its play button tapped where drawn.
+			Assert.True(game.panelStory.activeSelf);
+			M1Games.TapButton(game.panelStory, nameof(P11_Event_GameManagerScript.OnClickStoryPlayButton));
+			Assert.False(game.panelStory.activeSelf);
 			// The greens, patty and submit buttons tapped where each is drawn.
 			GameObject[] buttons = game.panelGame.GetComponent<P11_Event_PanelGameScript>().buttons;
 			for (int question = 0; question < 5; question++)

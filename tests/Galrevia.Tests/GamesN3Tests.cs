@@ -103,6 +103,10 @@ namespace Galrevia.Tests
 		{
 			using (GamesN3.Serve(out P08_GameManager_119 game))
 			{
+				// The black cover over the game shrinks away by its game button, tapped where drawn.
+				Assert.Equal(Vector3.one, game.blackCoverSpriteObject.transform.localScale);
+				M1Games.TapButton(game.blackCoverSpriteObject, nameof(P08_GameManager_119.OnClickGameButton));
+				Assert.True(EngineLoop.RunUntil(() => game.blackCoverSpriteObject.transform.localScale == Vector3.zero, 1f));
 				// The game keeps no progress bar: its label counts the right answers, a wrong one shows the equation.
 				Link(game, game.hexagonPiecesArray, 0);
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
