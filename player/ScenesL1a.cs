@@ -62,14 +62,16 @@ namespace Galrevia.Player
 		}
 
 		/// <summary>The driller's tutorial panel, its closing label and the result cards, hidden until shown; its submit button
-		/// (no field of the code names it) drawn at the lower right and tapped to Submit; the input box's arrow down (no field
-		/// names it either) below it, tapped to DecreaseInput; the tutorial prompt's two buttons, to play it or skip it.</summary>
+		/// (no field of the code names it) drawn at the lower right and tapped to Submit; the input box's arrows (no field names
+		/// them either) below it, as the box stands at the screen's top: up nearer it, tapped to IncreaseInput, down below that,
+		/// tapped to DecreaseInput; the tutorial prompt's two buttons, to play it or skip it.</summary>
 		static void Drill(Component game)
 		{
 			HiddenUntilShown(game, "paneltutorial", "endtutoriallabel", "panelfeedback", "wincard", "wrongcard");
 			SubmitLowerRight(game, Child("SubmitButton", game.transform).gameObject, nameof(DrillerManager.Submit));
 			DrillerManager driller = (DrillerManager)game;
-			TappedWith(driller.InputBox.transform, new Vector3(0f, -200f, 0f), driller, nameof(DrillerManager.DecreaseInput));
+			TappedWith(driller.InputBox.transform, new Vector3(0f, -200f, 0f), driller, nameof(DrillerManager.IncreaseInput));
+			TappedWith(driller.InputBox.transform, new Vector3(0f, -340f, 0f), driller, nameof(DrillerManager.DecreaseInput));
 			PromptButtons(driller, driller.paneltutorialconfirm, nameof(DrillerManager.AcceptTutorial), nameof(DrillerManager.Denytutorial));
 		}
 

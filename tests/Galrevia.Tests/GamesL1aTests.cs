@@ -18,14 +18,15 @@ namespace Galrevia.Tests
 				DrillerManager game = M1Games.Open<DrillerManager>(false);
 				M1Games.Loaded(game.panel_Loading);
 				M1Games.TapButton(game.paneltutorialconfirm, nameof(DrillerManager.Denytutorial));
-				// A digit dialled down with the arrow (from 1, the remainder's from 0) and submitted, submit tapped where it is drawn.
+				// A digit dialled with the arrows (from 1, the remainder's from 0: up to a higher digit, down to a lower one) and
+				// submitted, submit tapped where it is drawn.
 				GameObject submit = game.transform.Find("SubmitButton").gameObject;
 				void Dial(int digit)
 				{
 					EngineLoop.RunFrames(1);
 					Assert.True(EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "disableinput"), 10f));
 					while (game.InputLabel.text != digit.ToString())
-						M1Games.TapButton(game.InputBox, nameof(DrillerManager.DecreaseInput));
+						M1Games.TapButton(game.InputBox, int.Parse(game.InputLabel.text) < digit ? nameof(DrillerManager.IncreaseInput) : nameof(DrillerManager.DecreaseInput));
 					GameScene.AssertPressable(submit);
 					GameScene.Tap(submit);
 				}
@@ -45,8 +46,8 @@ namespace Galrevia.Tests
 				string result = M1Games.PostedResult(server, "224", 10f);
 				Assert.Contains("{\"question_id\":\"7\",\"answer\":\"remainder1\",\"correct\":\"1\"},{\"question_id\":\"7\",\"answer\":\"thousands answered wrong 2\",\"correct\":\"0\"}", result);
 				Assert.Equal("1000", game.userscore.text);
-				Assert.Contains("\"score\":\"16688\"", result);
-				M1Games.ResultPageShows("16688", "20%");
+				Assert.Contains("\"score\":\"16748\"", result);
+				M1Games.ResultPageShows("16748", "20%");
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}
