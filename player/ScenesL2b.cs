@@ -138,7 +138,8 @@ namespace Galrevia.Player
 		{
 			// The grid's sixteen boxes row by row, each holding its label, tapped through its button: it hands the manager
 			// the box and the six sharing its row and column (which close); none is chosen yet; the end panel waits hidden,
-			// and the year label moves a second after it shows.
+			// and the year label moves a second after it shows; it holds the button that plays again (no field names it),
+			// below its middle, tapped to restartscene.
 			CNY_Dog_Manager puzzle = (CNY_Dog_Manager)component;
 			Transform grid = Child("Grid", puzzle.transform);
 			for (int i = 0; i < 16; i++)
@@ -161,6 +162,7 @@ namespace Galrevia.Player
 				UnityEngine.Object.DestroyImmediate(chosen);
 			puzzle.chosen1 = puzzle.chosen2 = puzzle.chosen3 = puzzle.chosen4 = null;
 			puzzle.End.SetActive(false);
+			TappedButton(puzzle.End, "RestartButton", new Vector3(0f, -300f, 0f), puzzle, nameof(CNY_Dog_Manager.restartscene));
 			puzzle.tweaknum = 1f;
 		});
 	}

@@ -66,6 +66,10 @@ namespace Galrevia.Tests
 			Assert.Equal(2018, new[] { 1, 4, 11, 14 }.Sum(Number));
 			Assert.False(puzzle.End.activeSelf);
 			Assert.True(EngineLoop.RunUntil(() => puzzle.End.activeSelf, 15f));
+			// Its end panel's button, tapped where drawn, plays again: the scene is loaded anew.
+			M1Games.TapButton(puzzle.End, nameof(CNY_Dog_Manager.restartscene));
+			EngineLoop.RunFrames(2);
+			Assert.True(puzzle == null);
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 	}
