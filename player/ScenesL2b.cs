@@ -87,7 +87,8 @@ namespace Galrevia.Player
 		/// triangle, a square, a hexagon and an octagon: each its outline first, then its sides, unlit until a question
 		/// lights them, tagged One to be cleared after it) kept as prefabs, three tutorial steps hidden, the feedback with
 		/// its sprite and label; its two dials (tens, then units) apart on the screen, each with its collider (400 pixels
-		/// square) and label, and their submit (SubmitButton, whose collider the code turns off and on) at the lower right;
+		/// square) and label, and their submit (SubmitButton, whose collider the code turns off and on) at the lower right, its
+		/// tap also playing the scan's sound (PlaySFXScanButton, a second's clip);
 		/// the tutorial prompt's two buttons, to play the tutorial or go to the game.
 		/// </summary>
 		static void ShapeScanner(Component game, string planetID)
@@ -131,6 +132,8 @@ namespace Galrevia.Player
 				knobs[i].GetComponent<BoxCollider>().size = new Vector3(400f, 400f, 1f);
 			}
 			SubmitLowerRight(dials, Get<GameObject>(dials, "SubmitButton"), "SubmitAnswer");
+			Get<GameObject>(dials, "SubmitButton").GetComponent<UIButton>().onClick.Add(new EventDelegate((MonoBehaviour)dials, "PlaySFXScanButton"));
+			Get<AudioSource>(dials, "Scan_SFX").clip = AudioClip.Create("Scan", 44100, 1, 44100, false);
 			PromptButtons((MonoBehaviour)game, (GameObject)FindField(type, "panel_TutorialConfirm").GetValue(game), "Panel_ToTutorial", "Panel_ToGame");
 		}
 

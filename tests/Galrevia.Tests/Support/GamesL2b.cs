@@ -34,6 +34,7 @@ namespace Galrevia.Tests.Support
 					Dial(dials, digit);
 					GameScene.AssertPressable(submit);
 					GameScene.Tap(submit);
+					Xunit.Assert.True(Scene.Get<AudioSource>(dials, "Scan_SFX").isPlaying);
 					Xunit.Assert.Same(Scene.Get<Sprite>(game, digit == 2 ? "CorrectSprite" : "WrongSprite"), Scene.Get<GameObject>(game, "FeedBackAnimation").GetComponent<UI2DSprite>().sprite2D);
 					EngineLoop.Run(3f);
 					Xunit.Assert.Equal("1000", M1Games.Text(score));
