@@ -7,7 +7,7 @@ namespace Galrevia.Player
 	/// <summary>
 	/// The buttons many games share, each given by one rule to every game whose class holds its handler and whose own scene
 	/// rule taps nothing to it (SharedButtons, once the game's scene is built): the reset button, the question's and the
-	/// intro's audio buttons, and the story card's play button.
+	/// intro's audio buttons, and the story card's play button; and the adaptive frame's audio settings.
 	/// </summary>
 	public static partial class SceneBuilder
 	{
@@ -18,6 +18,7 @@ namespace Galrevia.Player
 			ResetButton(game, root);
 			AudioButtons(game, root);
 			StoryButton(game);
+			AudioSettings();
 		}
 
 		/// <summary>The reset button: the game's own (resetButtonObject, which its code shows and hides), else one the scene holds
@@ -55,6 +56,25 @@ namespace Galrevia.Player
 				foreach (string panel in new[] { "storyCardPanel", "panelStory", "panelStoryCard", "blackCoverSpriteObject" })
 					if (Unwired(game, handler) && FindField(game.GetType(), panel)?.GetValue(game) is GameObject card && card != null && Shows(game.GetType(), panel))
 						TappedAt(Child(handler, card.transform).gameObject, new Vector3(0f, -300f, 0f), (MonoBehaviour)game, handler);
+		}
+
+		/// <summary>The adaptive frame's pause menu (in adaptive-learning mode): its audio settings button, below Resume, Restart
+		/// and Main Menu on its panel, tapped to ClickToOpenAudioSettings, its pressed look (taking no taps) drawn in its place; the audio settings
+		/// panel's save button (no field names it) below its middle, tapped to ClickToSaveAndCloseAudioSettings.</summary>
+		static void AudioSettings()
+		{
+			AdaptiveLearningPauseMenu menu = UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects()
+				.SelectMany(top => top.GetComponentsInChildren<AdaptiveLearningPauseMenu>(true)).FirstOrDefault();
+			if (menu == null || !Unwired(menu, nameof(AdaptiveLearningPauseMenu.ClickToOpenAudioSettings)))
+				return;
+			Transform panel = Get<GameObject>(menu, "pauseMenuPanelObject").transform;
+			foreach (string look in new[] { "audioSettingButtonPressed", "audioSettingButtonClickable" })
+				Get<GameObject>(menu, look).transform.SetParent(panel, false);
+			GameObject pressed = Get<GameObject>(menu, "audioSettingButtonPressed");
+			pressed.transform.localPosition = new Vector3(0f, -300f, 0f);
+			(pressed.GetComponent<UIWidget>() ?? pressed.AddComponent<UISprite>()).SetDimensions(300, 120);
+			TappedAt(Get<GameObject>(menu, "audioSettingButtonClickable"), new Vector3(0f, -300f, 0f), menu, nameof(AdaptiveLearningPauseMenu.ClickToOpenAudioSettings));
+			TappedButton(Get<GameObject>(menu, "audioSettingPanelObject"), "SaveButton", new Vector3(0f, -300f, 0f), menu, nameof(AdaptiveLearningPauseMenu.ClickToSaveAndCloseAudioSettings));
 		}
 
 		/// <summary>A shared button drawn at the size given at its place in the world, tapped to the game's handler.</summary>

@@ -165,6 +165,14 @@ namespace Galrevia.Tests
 			Assert.Equal(0f, Time.timeScale);
 			EngineLoop.RunFrames(30);
 			Assert.All(shown, part => Assert.True(part.activeInHierarchy && part.transform.localScale == Vector3.one));
+			// Its audio settings open from their button on the menu and close by their save button, each tapped where drawn.
+			GameObject settings = Scene.Get<GameObject>(pauseMenu, "audioSettingPanelObject");
+			M1Games.TapButton(pauseMenu.gameObject, nameof(AdaptiveLearningPauseMenu.ClickToOpenAudioSettings));
+			EngineLoop.RunFrames(30);
+			Assert.True(settings.activeInHierarchy && settings.transform.localScale == Vector3.one);
+			M1Games.TapButton(settings, nameof(AdaptiveLearningPauseMenu.ClickToSaveAndCloseAudioSettings));
+			EngineLoop.RunFrames(30);
+			Assert.False(settings.activeInHierarchy);
 			M1Games.TapButton(pauseMenu.gameObject, nameof(AdaptiveLearningPauseMenu.ClickToResume));
 			EngineLoop.RunFrames(30);
 			Assert.DoesNotContain(shown, part => part.activeInHierarchy);
