@@ -94,8 +94,12 @@ namespace Galrevia.Player
 			// Its quiz server is the game's own (the address its admin panel keeps is used only without one). Its start button
 			// is drawn below the logo, tapped to OnClickStartButton; the offline warning holds the button that tells it the
 			// internet is back, below its middle, tapped to OnClickGotInternetButton; the register panel its play button below
-			// its middle, tapped to OnClickPlayButton with the name, email, state, school and phone typed in its fields; the
-			// admin panel holds its submit button at the lower right, tapped to ChangeIPAddress.
+			// its middle, tapped to OnClickPlayButton with the name, email, state, school and phone typed in its fields, and its
+			// skip button right of it, tapped to OnClickSkipButton; the invalid-email warning its edit button below its middle,
+			// tapped to OnClickEditEmailButton; the admin panel holds its submit button at the lower right, tapped to
+			// ChangeIPAddress, and the business mode's switch at the lower left, showing the mode's label, tapped to
+			// OnClickSetIsBusiness. The start button's label, above its middle, goes down while the button is pressed
+			// (OnPressButton) and back on its release (OnReleaseButton).
 			&& AddScene(typeof(DemoMenuScript), screen =>
 			{
 				DemoMenuScript menu = (DemoMenuScript)screen;
@@ -112,6 +116,16 @@ namespace Galrevia.Player
 					(typed[i].obj, typed[i].field) = (fields[i].GetComponent<UIInput>(), nameof(UIInput.value));
 				}
 				TappedAt(Child("SubmitButton", menu.PanelAdmin.transform).gameObject, new Vector3(650f, -380f, 0f), menu, nameof(DemoMenuScript.ChangeIPAddress));
+				TappedButton(menu.userRegisterPanel, "SkipButton", new Vector3(400f, -300f, 0f), menu, nameof(DemoMenuScript.OnClickSkipButton));
+				TappedButton(menu.invalidEmailWarningPanel, "EditEmailButton", new Vector3(0f, -150f, 0f), menu, nameof(DemoMenuScript.OnClickEditEmailButton));
+				GameObject business = TappedButton(menu.PanelAdmin, "BusinessButton", new Vector3(-650f, -380f, 0f), menu, nameof(DemoMenuScript.OnClickSetIsBusiness));
+				menu.businessModeLabelClass.transform.SetParent(business.transform, false);
+				Transform label = Child("Label", menu.startButtonObject.transform);
+				label.gameObject.AddComponent<UILabel>().transform.localPosition = new Vector3(0f, 50f, 0f);
+				UIEventTrigger press = menu.startButtonObject.AddComponent<UIEventTrigger>();
+				(press.onPress, press.onRelease) = (new List<EventDelegate> { new EventDelegate(menu, nameof(DemoMenuScript.OnPressButton)) },
+					new List<EventDelegate> { new EventDelegate(menu, nameof(DemoMenuScript.OnReleaseButton)) });
+				press.onPress[0].parameters[0].value = press.onRelease[0].parameters[0].value = label.gameObject;
 			})
 			// The quick tool's canvas (UiCanvas) holds its profile field, 1200 by 100 above the middle, and its button below it,
 			// tapped to ClickToSetCurrentSelectedProfile.

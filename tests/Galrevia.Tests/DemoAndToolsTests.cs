@@ -21,7 +21,10 @@ namespace Galrevia.Tests
 				DemoMenuScript menu = (DemoMenuScript)SceneBuilder.OpenScreen(typeof(DemoMenuScript));
 				EngineLoop.Run(0.5f);
 
-				GameScene.Tap(menu.startButtonObject, off: GameScene.OffCentre);
+				// The start button's label goes down while it is held and back once it is let go.
+				Transform label = menu.startButtonObject.transform.Find("Label");
+				GameScene.Tap(menu.startButtonObject, 0.1f, GameScene.OffCentre, () => Assert.Equal(25f, label.localPosition.y));
+				Assert.Equal(50f, label.localPosition.y);
 				EngineLoop.Run(2f);
 				Assert.EndsWith("quiz/load/3", server.Requests[0].Path);
 				Assert.Equal(Vector3.one, menu.offlineWarningPanel.transform.localScale);
@@ -40,6 +43,19 @@ namespace Galrevia.Tests
 				menu.txtEmail.GetComponent<UIInput>().value = "kid.example.com";
 				M1Games.TapButton(menu.userRegisterPanel, nameof(DemoMenuScript.OnClickPlayButton));
 				Assert.Equal("Please enter a valid email.", menu.warningUILabelClass.text);
+				// The warning's edit button puts it away and brings play back; skip plays with a name of the menu's making.
+				EngineLoop.Run(0.5f);
+				M1Games.TapButton(menu.invalidEmailWarningPanel, nameof(DemoMenuScript.OnClickEditEmailButton));
+				EngineLoop.Run(0.5f);
+				Assert.Equal(Vector3.zero, menu.invalidEmailWarningPanel.transform.localScale);
+				Assert.True(menu.playButtonObject.activeSelf);
+				M1Games.TapButton(menu.userRegisterPanel, nameof(DemoMenuScript.OnClickSkipButton));
+				Assert.True(menu.gamePanelsParent.activeSelf);
+				Assert.False(menu.menuPanelsParent.activeSelf);
+				Assert.Equal("False", PlayerPrefs.GetString("CurrentIsRegistered"));
+				// The admin panel's switch turns the business mode on.
+				M1Games.TapButton(menu.PanelAdmin, nameof(DemoMenuScript.OnClickSetIsBusiness));
+				Assert.Equal("Is Business", menu.businessModeLabelClass.text);
 				string loaded = null;
 				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
 				menu.txtPassword.value = "guess";

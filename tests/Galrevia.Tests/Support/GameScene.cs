@@ -302,9 +302,9 @@ namespace Galrevia.Tests.Support
 
 		/// <summary>
 		/// Taps the part as NGUI does: the pointer at its place on the screen, a frame for NGUI's ray through the pointer,
-		/// then what the ray meets pressed and, held the seconds given, released and clicked.
+		/// then what the ray meets pressed and, held the seconds given (held: what is seen meanwhile), released and clicked.
 		/// </summary>
-		public static void Tap(GameObject part, float hold = 0f, Vector2 off = default)
+		public static void Tap(GameObject part, float hold = 0f, Vector2 off = default, Action held = null)
 		{
 			Input.SetMousePosition(Aimed(UICamera.mainCamera.WorldToScreenPoint(part.transform.position) + (Vector3)off, part.name));
 			Input.SetMouseButton(0, true);
@@ -312,6 +312,7 @@ namespace Galrevia.Tests.Support
 			GameObject hit = UICamera.hoveredObject;
 			UICamera.Notify(hit, "OnPress", true);
 			EngineLoop.Run(hold);
+			held?.Invoke();
 			Input.SetMouseButton(0, false);
 			UICamera.Notify(hit, "OnPress", false);
 			UICamera.Notify(hit, "OnClick", null);
