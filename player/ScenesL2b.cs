@@ -87,7 +87,8 @@ namespace Galrevia.Player
 		/// triangle, a square, a hexagon and an octagon: each its outline first, then its sides, unlit until a question
 		/// lights them, tagged One to be cleared after it) kept as prefabs, three tutorial steps hidden, the feedback with
 		/// its sprite and label; its two dials (tens, then units) apart on the screen, each with its collider (400 pixels
-		/// square) and label, and their submit (SubmitButton, whose collider the code turns off and on) at the lower right;
+		/// square) and label, and their submit (SubmitButton, whose collider the code turns off and on) at the lower right, its
+		/// tap also playing the scan's sound (PlaySFXScanButton, a second's clip);
 		/// the tutorial prompt's two buttons, to play the tutorial or go to the game.
 		/// </summary>
 		static void ShapeScanner(Component game, string planetID)
@@ -131,6 +132,8 @@ namespace Galrevia.Player
 				knobs[i].GetComponent<BoxCollider>().size = new Vector3(400f, 400f, 1f);
 			}
 			SubmitLowerRight(dials, Get<GameObject>(dials, "SubmitButton"), "SubmitAnswer");
+			Get<GameObject>(dials, "SubmitButton").GetComponent<UIButton>().onClick.Add(new EventDelegate((MonoBehaviour)dials, "PlaySFXScanButton"));
+			Get<AudioSource>(dials, "Scan_SFX").clip = AudioClip.Create("Scan", 44100, 1, 44100, false);
 			PromptButtons((MonoBehaviour)game, (GameObject)FindField(type, "panel_TutorialConfirm").GetValue(game), "Panel_ToTutorial", "Panel_ToGame");
 		}
 
@@ -138,7 +141,8 @@ namespace Galrevia.Player
 		{
 			// The grid's sixteen boxes row by row, each holding its label, tapped through its button: it hands the manager
 			// the box and the six sharing its row and column (which close); none is chosen yet; the end panel waits hidden,
-			// and the year label moves a second after it shows.
+			// and the year label moves a second after it shows; it holds the button that plays again (no field names it),
+			// below its middle, tapped to restartscene.
 			CNY_Dog_Manager puzzle = (CNY_Dog_Manager)component;
 			Transform grid = Child("Grid", puzzle.transform);
 			for (int i = 0; i < 16; i++)
@@ -161,6 +165,7 @@ namespace Galrevia.Player
 				UnityEngine.Object.DestroyImmediate(chosen);
 			puzzle.chosen1 = puzzle.chosen2 = puzzle.chosen3 = puzzle.chosen4 = null;
 			puzzle.End.SetActive(false);
+			TappedButton(puzzle.End, "RestartButton", new Vector3(0f, -300f, 0f), puzzle, nameof(CNY_Dog_Manager.restartscene));
 			puzzle.tweaknum = 1f;
 		});
 	}
