@@ -172,7 +172,17 @@ namespace Galrevia.Player
 				option.is237 = option.scriptManager237 != null;
 			})
 			&& AddScene(typeof(P44_QuestionSlotScript), SlotCollider)
-			&& AddScene(typeof(P44_GameManager_289), ArrowsAndSubmit)
+			// Each of the eight shapes' options carries its shape as the question's codes name it (the code's SetUpOptionDetail
+			// maps each code to its option: BX the cube, LBX the cuboid, PR the pyramid, CL the cylinder, S the square, R the
+			// rectangle, T the triangle, C the circle); arrows and submit along the lower edge.
+			&& AddScene(typeof(P44_GameManager_289), component =>
+			{
+				foreach ((string shape, P44_OptionScript_289.ShapeType type) in new[] { ("cube", P44_OptionScript_289.ShapeType.BX), ("cuboid", P44_OptionScript_289.ShapeType.LBX),
+					("pyramid", P44_OptionScript_289.ShapeType.PR), ("cylinder", P44_OptionScript_289.ShapeType.CL), ("square", P44_OptionScript_289.ShapeType.S),
+					("rectangle", P44_OptionScript_289.ShapeType.R), ("triangle", P44_OptionScript_289.ShapeType.T), ("circle", P44_OptionScript_289.ShapeType.C) })
+					Get<GameObject>(component, shape + "OptionObject").GetComponent<P44_OptionScript_289>().optionShapeType = type;
+				ArrowsAndSubmit(component);
+			})
 			// The toy factories' submit stands above the options' row.
 			&& AddScene(typeof(P44_GameManager_231_New), component => { ToyFactoryPlaces(component); SubmitLowerRight(component, height: -150f); })
 			&& AddScene(typeof(P44_GameManager_237_New), component => { ToyFactoryPlaces(component); SubmitLowerRight(component, height: -150f); })

@@ -337,7 +337,9 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P44_289_ShapeOfTheClueTurnedToTheMiddle()
 		{
-			using (GamesN3.Serve(out P44_GameManager_289 game))
+			// The circle asked of a circle, a triangle and a pyramid (no question's answer a cube): the circle right, the triangle wrong.
+			string circle = GamesN1.Question("id", "1", "question", "It's a circle.", "answer_option_1", "C", "answer_option_2", "T", "answer_option_3", "PR", "difficulty", "1");
+			using (GamesN3.Serve(GamesN1.FiveOf(circle), out P44_GameManager_289 game))
 			{
 				GamesN1.Answer(game, true, () => { TurnTo(game, 0, true); TapSubmit(game.submitButtonObject); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
