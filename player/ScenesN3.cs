@@ -190,13 +190,17 @@ namespace Galrevia.Player
 			&& AddScene(typeof(P25_GameManager_302), component => { Grid(6, 6)(component); Suspects(component); SubmitLowerRight(component); })
 			&& AddScene(typeof(P57_GameManager_274), component =>
 			{
-				// A seven by six grid of 100-unit squares. The clue panel's arrow to the next suspect (a part the code names no
-				// field for) stands right of the grid, drawn at a button's size and tapped to OnClickRightSuspectButton.
+				// A seven by six grid of 100-unit squares. The clue panel's arrows to the next and the previous suspect (parts the
+				// code names no field for) stand right and left of the grid, each drawn at a button's size and tapped to
+				// OnClickRightSuspectButton or OnClickLeftSuspectButton.
 				Grid(7, 6)(component);
-				GameObject next = Child("RightSuspectButton", ((P57_GameManager_274)component).screenDetailParent.transform).gameObject;
-				next.transform.localPosition = new Vector3(650f, 0f, 0f);
-				N1Need<UI2DSprite>(next).SetDimensions(160, 120);
-				Tapped(next, (MonoBehaviour)component, nameof(P57_GameManager_274.OnClickRightSuspectButton));
+				foreach ((string side, float x) in new[] { ("Right", 650f), ("Left", -650f) })
+				{
+					GameObject arrow = Child(side + "SuspectButton", ((P57_GameManager_274)component).screenDetailParent.transform).gameObject;
+					arrow.transform.localPosition = new Vector3(x, 0f, 0f);
+					N1Need<UI2DSprite>(arrow).SetDimensions(160, 120);
+					Tapped(arrow, (MonoBehaviour)component, "OnClick" + side + "SuspectButton");
+				}
 				SubmitLowerRight(component);
 			})
 			&& AddScene(typeof(P32_GameManager_225), Axes)

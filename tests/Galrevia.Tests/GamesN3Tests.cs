@@ -688,10 +688,11 @@ namespace Galrevia.Tests
 		{
 			using (GamesN3.Serve(out P57_GameManager_274 game))
 			{
-				// The clue panel's arrow to the next suspect, tapped where drawn until it shows the suspect.
+				// The clue panel's arrow to the next suspect (or the previous one), tapped where drawn until it shows the suspect.
+				string arrow = "RightSuspectButton";
 				void Pick(int suspect)
 				{
-					GameObject next = game.screenDetailParent.transform.Find("RightSuspectButton").gameObject;
+					GameObject next = game.screenDetailParent.transform.Find(arrow).gameObject;
 					for (int i = 0; i < 4 && Scene.Get<int>(game, "currentAimingIndex") != suspect; i++)
 					{
 						GameScene.Tap(next);
@@ -701,7 +702,10 @@ namespace Galrevia.Tests
 				}
 				void Aim57(int off) => Aim(game, Scene.Get<int>(game, "totalAnswerAmount"), game.aimingObjectArray, Pick,
 					i => { int[] answer = Scene.Get<int[]>(game, "answer" + (i + 1) + "IntArray"); return (answer[0] + (i == 0 ? off : 0), answer[1]); });
+				// The right answer's line-up turned back by the left arrow (from the first suspect round to the last, then down).
+				arrow = "LeftSuspectButton";
 				GamesN1.Answer(game, true, () => { Aim57(0); TapSubmit(game.submitButtonObject); });
+				arrow = "RightSuspectButton";
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 				GamesN1.Answer(game, false, () => { Aim57(1); TapSubmit(game.submitButtonObject); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
