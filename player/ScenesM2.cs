@@ -34,6 +34,7 @@ namespace Galrevia.Player
 					PromptButtons(game, game.panel_TutorialConfirm, nameof(P15_TTGameManager.Panel_ToTutorial), nameof(P15_TTGameManager.Panel_ToGame));
 					P15_TTClockManager clocks = scene.Clocks(game, typeof(P15_TTClockManager), typeof(P15_TTClockScript)).GetComponent<P15_TTClockManager>();
 					clocks.harderArr = new List<GameObject>(scene.Pieces("HarderClock", 4, typeof(P15_TTClockScript)));
+					scene.ClocksTapped(clocks.harderArr, typeof(P15_TTClockScript));
 					foreach (GameObject clock in clocks.clocksArr.Concat(clocks.harderArr))
 						scene.Add(Child("Face", clock.transform).gameObject, typeof(UI2DSprite)).GetComponent<UI2DSprite>().sprite2D = new Sprite();
 				}) },
@@ -530,8 +531,9 @@ namespace Galrevia.Player
 
 			/// <summary>
 			/// The scene of the clock games: the clock pool on the clock list (four clocks with the game's clock
-			/// script and what it gets), the spawn points, the background stripes, the camera, the white flash
-			/// and the six labels of the question's time.
+			/// script and what it gets, each tapped where drawn: ClocksTapped), the spawn points (each set's in a row
+			/// across the screen below its middle, 400 units apart, where the code puts a round's clocks), the
+			/// background stripes, the camera, the white flash and the six labels of the question's time.
 			/// </summary>
 			public GameObject Clocks(Component game, Type manager, Type clock)
 			{
@@ -539,14 +541,28 @@ namespace Galrevia.Player
 				InPlace(game, "selectedClock", null);
 				GameObject list = Get(game, "clockList");
 				Add(list, manager);
-				Put(list.GetComponent(manager), "clocksArr", new List<GameObject>(Pieces("Clock", 4, clock)));
-				Pieces("Point", 2, Get(game, "spawnPoints02").transform);
-				if (Get(game, "spawnPoints03") != null)
-					Pieces("Point", 3, Get(game, "spawnPoints03").transform);
-				Pieces("Point", 4, Get(game, "spawnPoints04").transform);
+				GameObject[] clocks = Pieces("Clock", 4, clock);
+				Put(list.GetComponent(manager), "clocksArr", new List<GameObject>(clocks));
+				ClocksTapped(clocks, clock);
+				foreach (int count in new[] { 2, 3, 4 })
+					if (Get(game, "spawnPoints0" + count) != null)
+						foreach (GameObject point in Pieces("Point", count, Get(game, "spawnPoints0" + count).transform))
+							point.transform.localPosition = new Vector3(400f * (point.transform.GetSiblingIndex() - (count - 1) / 2f), -150f, 0f);
 				Put(game, "bgStripes", Pieces("Stripe", 2, typeof(UI2DSprite)));
 				Put(game, "questionObj", Pieces("Digit", 6, typeof(UILabel)));
 				return list;
+			}
+
+			/// <summary>The clocks (of the clock script given), each drawn 280 units round, its round collider that size, a
+			/// tap on it (NGUI's click) calling its script's SetAnswer, which picks it and turns that collider off.</summary>
+			public void ClocksTapped(IEnumerable<GameObject> clocks, Type clock)
+			{
+				foreach (GameObject face in clocks)
+				{
+					N1Need<UI2DSprite>(face).SetDimensions(280, 280);
+					N1Need<CircleCollider2D>(face).radius = 140f;
+					Tapped(face, (MonoBehaviour)face.GetComponent(clock), "SetAnswer");
+				}
 			}
 
 			/// <summary>

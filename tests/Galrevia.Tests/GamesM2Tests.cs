@@ -21,17 +21,17 @@ namespace Galrevia.Tests
 				EngineLoop.Run(1f);
 				Assert.Equal("Half past three", game.lblQuestion.GetComponent<UILabel>().text);
 
-				game.activeClocks.First(c => c.GetComponent<P15_DigitalClockScript>().hour == 3).GetComponent<P15_DigitalClockScript>().SetAnswer();
+				TapClock(() => game.activeClocks, c => c.GetComponent<P15_DigitalClockScript>().hour == 3);
 				EngineLoop.Run(4f);
 				Assert.Equal("1000", game.lblUserScore.GetComponent<UILabel>().text);
 				Assert.True(game.panelFeedback.GetComponent<P11_PanelFeedbackScript>().pFeedback02.activeSelf);
 
-				game.activeClocks.First(c => c.GetComponent<P15_DigitalClockScript>().hour != 3).GetComponent<P15_DigitalClockScript>().SetAnswer();
+				TapClock(() => game.activeClocks, c => c.GetComponent<P15_DigitalClockScript>().hour != 3);
 				EngineLoop.Run(4f);
 				Assert.Equal("1000", game.lblUserScore.GetComponent<UILabel>().text);
 				for (int i = 0; i < 3; i++)
 				{
-					game.activeClocks[0].GetComponent<P15_DigitalClockScript>().SetAnswer();
+					TapClock(() => game.activeClocks, c => true);
 					EngineLoop.Run(4f);
 				}
 				Assert.False(game.panelGUI.activeSelf);
@@ -51,15 +51,17 @@ namespace Galrevia.Tests
 				EngineLoop.Run(0.5f);
 				Assert.Equal(new[] { "0", "3", "3", "0", "P", "M" }, game.questionObj.Select(o => o.GetComponent<UILabel>().text));
 
-				game.activeClocks.First(c => c.GetComponent<P15_TOClockScript>().hour == 3).GetComponent<P15_TOClockScript>().SetAnswer();
-				EngineLoop.Run(3.7f);
-				Assert.Equal("1000", game.lblUserScore.GetComponent<UILabel>().text);
-				game.activeClocks.First(c => c.GetComponent<P15_TOClockScript>().hour != 3).GetComponent<P15_TOClockScript>().SetAnswer();
+				// The battery's five seconds hold a wrong answer's short feedback and the next round's right answer.
+				TapClock(() => game.activeClocks, c => c.GetComponent<P15_TOClockScript>().hour != 3);
 				EngineLoop.Run(0.3f);
 				Assert.True(game.panelFeedback.GetComponent<P11_PanelFeedbackScript>().nFeedback.activeSelf);
+				TapClock(() => game.activeClocks, c => c.GetComponent<P15_TOClockScript>().hour == 3);
+				EngineLoop.Run(1.2f);
+				Assert.Equal("1000", game.lblUserScore.GetComponent<UILabel>().text);
 				EngineLoop.Run(4f);
 				Assert.Equal(0f, game.battery.fillAmount, 1);
 				Assert.Contains("\"correct\":\"0\"", GamesM2.PostedResult(server, 151));
+				Assert.Contains("\"correct\":\"1\"", GamesM2.PostedResult(server, 151));
 				Assert.Equal("50%", GamesM2.ShownAccuracy());
 			}
 		}
@@ -75,16 +77,28 @@ namespace Galrevia.Tests
 				EngineLoop.Run(0.5f);
 				Assert.Equal(new[] { "0", "9", "0", "0", "a", "m" }, game.questionObj.Select(o => o.GetComponent<UILabel>().text));
 
-				game.activeClocks.First(c => c.GetComponent<P15_TTClockScript>().hour == 9).GetComponent<P15_TTClockScript>().SetAnswer();
-				EngineLoop.Run(3.7f);
-				Assert.Equal("1000", game.lblUserScore.GetComponent<UILabel>().text);
-				game.activeClocks.First(c => c.GetComponent<P15_TTClockScript>().hour != 9).GetComponent<P15_TTClockScript>().SetAnswer();
+				// The battery's five seconds hold a wrong answer's short feedback and the next round's right answer.
+				TapClock(() => game.activeClocks, c => c.GetComponent<P15_TTClockScript>().hour != 9);
 				EngineLoop.Run(0.3f);
 				Assert.True(game.panelFeedback.GetComponent<P11_PanelFeedbackScript>().nFeedback.activeSelf);
+				TapClock(() => game.activeClocks, c => c.GetComponent<P15_TTClockScript>().hour == 9);
+				EngineLoop.Run(1.2f);
+				Assert.Equal("1000", game.lblUserScore.GetComponent<UILabel>().text);
 				EngineLoop.Run(4f);
 				Assert.Contains("\"correct\":\"0\"", GamesM2.PostedResult(server, 149));
+				Assert.Contains("\"correct\":\"1\"", GamesM2.PostedResult(server, 149));
 				Assert.Equal("50%", GamesM2.ShownAccuracy());
 			}
+		}
+
+		/// <summary>Once a round's clocks of the P15 games are up (each takes taps), the first the pick takes is tapped where it
+		/// is drawn, at a user's aim off its centre: the tap meets it.</summary>
+		static void TapClock(System.Func<System.Collections.Generic.List<GameObject>> clocks, System.Func<GameObject, bool> pick)
+		{
+			Assert.True(EngineLoop.RunUntil(() => clocks().Count > 0 && clocks().All(c => c.GetComponent<Collider2D>().enabled), 10f), "no round's clocks up");
+			GameObject clock = clocks().First(pick);
+			GameScene.Tap(clock, 0f, GameScene.OffCentre);
+			Assert.Same(clock, UICamera.hoveredObject);
 		}
 
 		[Fact]
