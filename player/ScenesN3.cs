@@ -662,11 +662,14 @@ namespace Galrevia.Player
 
 		/// <summary>
 		/// Planet 246's loads (normal and AL): a load is caught by the container's trigger by its tag; the load the code copies
-		/// waits off the screen. The left tap's (big) loads drop into the container's left half and the right tap's (small)
-		/// ones into its right half: the two taps' loads lie side by side, not one on the other. A load is a button that calls
-		/// its script's OnClickLoadObject, so a tap on a load takes it out of the container. The taps' buttons (which the code
-		/// shows and hides by their scale) stand left and right of the container, each tapped to the game's OnClickLeftTapButton
-		/// or OnClickRightTapButton.
+		/// waits off the screen. The loads lie in the 2D world the code spreads them in (its offsets of up to 3 units about a
+		/// tap's point): the loads' parent is drawn at that world's scale (a unit 108 screen units, the camera's 5 units half the
+		/// screen's height), each load a button 1.2 units square. The left tap's (big) loads drop into the container's left
+		/// half and the right tap's (small) ones into its right half, below the taps, 3.6 units out from its middle, so the
+		/// loads of a tap lie spread apart and the two taps' side by side; the container's trigger spans them. A load is a
+		/// button that calls its script's OnClickLoadObject, so a tap on a load takes it out of the container. The taps'
+		/// buttons (which the code shows and hides by their scale) stand left and right of the container, each tapped to the
+		/// game's OnClickLeftTapButton or OnClickRightTapButton.
 		/// </summary>
 		static void Loads(Component game)
 		{
@@ -674,14 +677,18 @@ namespace Galrevia.Player
 			TappedAt(Get<GameObject>(game, "rightButtonObject"), new Vector3(600f, 0f, 0f), (MonoBehaviour)game, "OnClickRightTapButton");
 			GameObject load = Get<GameObject>(game, "loadObjectPrefab");
 			load.tag = "One";
-			load.AddComponent<BoxCollider2D>();
+			load.AddComponent<BoxCollider2D>().size = new Vector2(1.2f, 1.2f);
 			MonoBehaviour script = load.GetComponent<P48_LoadScript>();
 			if (script == null)
 				script = load.GetComponent<P48_LoadScript_246_AL>();
 			load.AddComponent<UIButton>().onClick.Add(new EventDelegate(script, nameof(P48_LoadScript.OnClickLoadObject)));
 			load.transform.localPosition = new Vector3(0f, 2000f, 0f);
-			Get<GameObject>(game, "leftLoadGeneratedPoint").transform.localPosition = new Vector3(-50f, 0f, 0f);
-			Get<GameObject>(game, "rightLoadGeneratedPoint").transform.localPosition = new Vector3(50f, 0f, 0f);
+			Get<GameObject>(game, "loadObjectParent").transform.localScale = new Vector3(108f, 108f, 1f);
+			Get<GameObject>(game, "leftLoadGeneratedPoint").transform.localPosition = new Vector3(-3.6f, -2.5f, 0f);
+			Get<GameObject>(game, "rightLoadGeneratedPoint").transform.localPosition = new Vector3(3.6f, -2.5f, 0f);
+			BoxCollider2D trigger = N1Need<BoxCollider2D>(Get<GameObject>(game, "containerObject"));
+			trigger.offset = new Vector2(0f, -270f);
+			trigger.size = new Vector2(1700f, 200f);
 		}
 
 		/// <summary>A grid of the given squares across and down, each 100 units (planets 302 and 274, normal and AL).</summary>

@@ -887,14 +887,18 @@ namespace Galrevia.Tests
 			}
 		}
 
-		/// <summary>Planet 246 (both modes): taps the last load where it is drawn; the container lets it go, its mass less the
-		/// load's.</summary>
+		/// <summary>Planet 246 (both modes): taps the last load made that no other covers at its middle (one a user sees whole)
+		/// where it is drawn; the tap meets that load, the container lets it go, its mass less the load's, and it is gone.</summary>
 		internal static void Unload(GameObject loads, System.Func<int> mass, int load)
 		{
+			Transform[] all = loads.transform.Cast<Transform>().ToArray();
+			Transform tapped = all.Last(one => all.All(other => other == one || !other.GetComponent<Collider2D>().OverlapPoint(one.position)));
 			int before = mass();
-			GameScene.Tap(loads.transform.GetChild(loads.transform.childCount - 1).gameObject);
+			GameScene.Tap(tapped.gameObject);
+			Assert.Same(tapped.gameObject, UICamera.hoveredObject);
 			EngineLoop.Run(0.5f);
 			Assert.Equal(before - load, mass());
+			Assert.True(tapped == null, "the tapped load stays");
 		}
 
 
