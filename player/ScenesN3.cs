@@ -492,7 +492,8 @@ namespace Galrevia.Player
 			{
 				// Twenty seconds a question; the ships found by name by the shots that hit them, each flying in a second to its
 				// place (the player's below, the enemy's above), bobbing there and shaking when hit; the enemy's laser, grown
-				// down from it, reaches the player's ship in about a second; TRUE and FALSE side by side below.
+				// down from it, reaches the player's ship in about a second; TRUE and FALSE side by side below, each tapped to
+				// SubmitTrueAnswer or SubmitFalseAnswer.
 				SpaceInvader.Manager.GameManager_SpaceInvader game = (SpaceInvader.Manager.GameManager_SpaceInvader)component;
 				game.countDown = 20f;
 				game.playerShip.playerObj.gameObject.name = "Player Spaceship";
@@ -515,10 +516,11 @@ namespace Galrevia.Player
 				enemy.laser.speed = new Vector3(0f, 6f, 0f);
 				BoxCollider2D beam = enemy.laser.gameObject.AddComponent<BoxCollider2D>();
 				(beam.size, beam.offset) = (new Vector2(20f, 100f), new Vector2(0f, -50f));
-				foreach ((UIButton button, float x) in new[] { (game.trueButton, -200f), (game.falseButton, 200f) })
+				foreach ((UIButton button, float x, string handler) in new[] { (game.trueButton, -200f, "SubmitTrueAnswer"), (game.falseButton, 200f, "SubmitFalseAnswer") })
 				{
 					button.transform.localPosition = new Vector3(x, -450f, 0f);
 					N1Need<UISprite>(button.gameObject).SetDimensions(300, 120);
+					Tapped(button.gameObject, game, handler);
 				}
 			})
 			&& AddScene(typeof(PlayerShip_SpaceInvader), component =>

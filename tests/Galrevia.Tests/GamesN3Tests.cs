@@ -1105,18 +1105,19 @@ namespace Galrevia.Tests
 				Assert.True(midway.x < start.x && midway.x > stop.x && midway.y > start.y && midway.y < stop.y, "midway at " + midway);
 				EngineLoop.Run(0.5f);
 				Assert.True(At().x > stop.x && At().y > stop.y, "bobbing at " + At());
-				GamesN1.Answer(game, true, () => Judge(game, game.trueButton, game.SubmitTrueAnswer));
+				GamesN1.Answer(game, true, () => Judge(game, game.trueButton));
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => Judge(game, game.falseButton, game.SubmitFalseAnswer));
+				GamesN1.Answer(game, false, () => Judge(game, game.falseButton));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
 				Assert.Equal("TRUE", game.correctAnswerLabel.text);
-				GamesN1.Finish(game, () => Judge(game, game.falseButton, game.SubmitFalseAnswer));
+				GamesN1.Finish(game, () => Judge(game, game.falseButton));
 			}
 		}
 
-		/// <summary>Taps a button once it shows, pressed where it is drawn; the player's bullets, apart from the enemy ship until
-		/// then, fly to it (a right answer) or its laser grows down to the player's ship, meeting it as the engine does (Contacts).</summary>
-		static void Judge(SpaceInvader.Manager.GameManager_SpaceInvader game, UIButton button, System.Action tap)
+		/// <summary>Taps a button once it shows, where it is drawn (the tap meets it); the player's bullets, apart from the enemy
+		/// ship until then, fly to it (a right answer) or its laser grows down to the player's ship, meeting it as the engine
+		/// does (Contacts).</summary>
+		static void Judge(SpaceInvader.Manager.GameManager_SpaceInvader game, UIButton button)
 		{
 			EngineLoop.RunUntil(() => game.trueButton.gameObject.activeSelf, 10f);
 			GameScene.Contacts bullets = new GameScene.Contacts(game.playerShip.bullets.Select(bullet => bullet.GetComponent<Collider2D>()), game.enemyShip.enemyObj.gameObject);
@@ -1124,8 +1125,8 @@ namespace Galrevia.Tests
 			bullets.Step();
 			laser.Step();
 			Assert.False(bullets.Met || laser.Met);
-			GameScene.AssertPressable(button.gameObject);
-			tap();
+			GameScene.Tap(button.gameObject, 0f, GameScene.OffCentre);
+			Assert.Same(button.gameObject, UICamera.hoveredObject);
 			EngineLoop.RunUntil(() => { bullets.Step(); laser.Step(); return game.playerShip.isAllBulletsHit || game.enemyShip.isLaserHit; }, 5f);
 		}
 
