@@ -480,15 +480,26 @@ namespace Galrevia.Player
 			{
 				M1JunkMachine(component, 4, "spriteMeasureJunk", "spriteResultCorrect");
 				JunkControls(component, nameof(GameManager_JunkUniter.TapSubmit));
+				MeasuringToolIcons(component, 2, "objectMeasuringToolIconRuler", "objectMeasuringToolIconAlt1", "objectMeasuringToolIconAlt2", "objectMeasuringToolCustom1Sprite",
+					"objectMeasuringToolCustom1Shadow1Sprite", "objectMeasuringToolCustom1Shadow2Sprite", "objectMeasuringToolCustom2Sprite", "objectMeasuringToolCustom2Shadow1Sprite",
+					"objectMeasuringToolCustom2Shadow2Sprite");
 				PromptButtons((MonoBehaviour)component, ((GameManager_JunkUniter)component).panelTutorial, nameof(GameManager_JunkUniter.TutorialYes), nameof(GameManager_JunkUniter.TutorialNo));
 			})
 			&& AddScene(typeof(GameManager_JunkRecycler), component =>
 			{
-				// The value's up button drawn above its knob; the lever; the tutorial prompt's two buttons drawn apart.
+				// The value's up and down buttons drawn above and below its knob, the unit's above and below the unit's knob, each
+				// 200 by 120 and tapped to its handler (TapValueUp, TapValueDown, TapTypeUp, TapTypeDown); the measuring tools'
+				// icons; the lever; the tutorial prompt's two buttons drawn apart.
 				GameManager_JunkRecycler game = (GameManager_JunkRecycler)component;
 				M1JunkMachine(game, 2, "spriteMeasureJunkSmall", "spriteMeasureJunkMedium", "spriteMeasureJunkLarge", "spriteResultCorrectSmall", "spriteResultCorrectLarge");
 				JunkControls(game, nameof(GameManager_JunkRecycler.TapSubmit));
-				TappedAt(Child("ValueUpButton", game.listAnswerKnob[0].transform).gameObject, new Vector3(0f, 200f, 0f), game, nameof(GameManager_JunkRecycler.TapValueUp));
+				foreach ((int knob, string handler, float y) in new[] { (0, "TapValueUp", 200f), (0, "TapValueDown", -200f), (1, "TapTypeUp", 200f), (1, "TapTypeDown", -200f) })
+				{
+					GameObject button = Child(handler.Substring(3) + "Button", game.listAnswerKnob[knob].transform).gameObject;
+					TappedAt(button, new Vector3(0f, y, 0f), game, handler);
+					button.GetComponent<UIWidget>().SetDimensions(200, 120);
+				}
+				MeasuringToolIcons(game, 3);
 				PromptButtons(game, game.panelTutorial, nameof(GameManager_JunkRecycler.TutorialYes), nameof(GameManager_JunkRecycler.TutorialNo));
 			})
 			&& AddScene(typeof(GameManager2_JunkRecycler), component =>
@@ -709,6 +720,24 @@ namespace Galrevia.Player
 			handle.SetDimensions(40, 200);
 			knob.transform.localPosition = handle.transform.localPosition + Vector3.up * handle.height;
 			Tapped(knob.gameObject, (MonoBehaviour)game, submit);
+		}
+
+		/// <summary>The measuring tools of a junk machine (GameManager_JunkRecycler, GameManager_JunkUniter), the count given, each
+		/// with its sprite, its icon and the other parts of the arrays given; each icon slides in (its TweenPosition) from off the
+		/// screen's left to its place in a column at the screen's left, 160 apart, drawn 160 by 120 and tapped to
+		/// TapIconMeasurement1, 2 or 3, which shows its tool.</summary>
+		static void MeasuringToolIcons(Component game, int count, params string[] parts)
+		{
+			Sized(game, count, parts.Concat(new[] { "objectMeasuringTool", "objectMeasuringToolSprite", "objectMeasuringToolIcon" }).ToArray());
+			GameObject[] icons = Get<GameObject[]>(game, "objectMeasuringToolIcon");
+			for (int i = 0; i < icons.Length; i++)
+			{
+				TweenPosition slide = N1Need<TweenPosition>(icons[i]);
+				slide.to = new Vector3(-800f, 250f - 160f * i, 0f);
+				slide.from = slide.to + Vector3.left * 600f;
+				TappedAt(icons[i], slide.to, (MonoBehaviour)game, "TapIconMeasurement" + (i + 1));
+				icons[i].GetComponent<UIWidget>().SetDimensions(160, 120);
+			}
 		}
 
 		/// <summary>

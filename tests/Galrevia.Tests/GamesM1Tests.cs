@@ -614,21 +614,29 @@ namespace Galrevia.Tests
 			{
 				GameManager_JunkRecycler game = M1Games.Open<GameManager_JunkRecycler>(false);
 				M1Games.Loaded(game.panelLoading);
-				void Measure(int length)
+				// The value's buttons tapped where drawn (up the given times, then down the given times) and, given, the unit's up
+				// and down again; then the lever.
+				void Measure(int up, int down = 0, bool unit = false)
 				{
 					Assert.True(EngineLoop.RunUntil(() => game.objectCurrentQuestionWindow.activeSelf, 10f));
-					for (int tap = 0; tap < length; tap++)
+					foreach ((int knob, string handler) in Enumerable.Repeat((0, "TapValueUp"), up).Concat(Enumerable.Repeat((0, "TapValueDown"), down))
+						.Concat(unit ? new[] { (1, "TapTypeUp"), (1, "TapTypeDown") } : new (int, string)[0]))
 					{
-						M1Games.TapButton(game.listAnswerKnob[0].gameObject, nameof(GameManager_JunkRecycler.TapValueUp));
+						M1Games.TapButton(game.listAnswerKnob[knob].gameObject, handler);
 						EngineLoop.RunFrames(1);
 					}
 					GameScene.Tap(game.spriteLeverKnobSubmit.gameObject);
 					EngineLoop.RunFrames(1);
 				}
 				M1Games.TapButton(game.panelTutorial, nameof(GameManager_JunkRecycler.TutorialNo));
-				Measure(5);
+				// The ruler's icon, slid in, tapped where drawn: the ruler shows.
+				Assert.True(EngineLoop.RunUntil(() => game.objectCurrentQuestionWindow.activeSelf, 10f));
+				EngineLoop.Run(1f);
+				M1Games.TapButton(game.objectMeasuringToolIcon[0], nameof(GameManager_JunkRecycler.TapIconMeasurement1));
+				Assert.True(game.objectMeasuringToolSprite[0].gameObject.activeSelf);
+				Measure(5, unit: true);
 				Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[0].activeSelf, 10f));
-				Measure(4);
+				Measure(5, 1);
 				Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[1].activeSelf, 10f));
 				for (int question = 3; question <= 5; question++)
 				{
@@ -637,7 +645,7 @@ namespace Galrevia.Tests
 				}
 				string result = M1Games.PostedResult(server, "219", 10f);
 				Assert.Contains("\"correct\":\"0\"", result);
-				M1Games.ResultPageShows("24905", "80%");
+				M1Games.ResultPageShows("24816", "80%");
 			}
 		}
 	
