@@ -571,7 +571,9 @@ namespace Galrevia.Player
 			{
 				// The six gifts stand in two rows of three, 400 units apart (the code reads their places as the places it deals
 				// them to), each drawn 200 units square and tapped, on the collider the code turns on and off, to its
-				// OnClickedOption.
+				// OnClickedOption. The two boxes stand below them, 400 units apart, each holding its chosen gift at the same place
+				// in it (where the code drops a gift in), tapped on a box 200 units square to OnClickChosenOption1 or 2, which
+				// takes the gift out again.
 				P26_GameManager_194 game = (P26_GameManager_194)component;
 				for (int i = 0; i < game.optionObjectArray.Length; i++)
 				{
@@ -579,6 +581,16 @@ namespace Galrevia.Player
 					gift.transform.localPosition = new Vector3(400f * (i % 3 - 1), i < 3 ? 200f : -150f, 0f);
 					N1Need<UI2DSprite>(gift).SetDimensions(200, 200);
 					Tapped(gift, gift.GetComponent<P26_OptionScript_194>(), nameof(P26_OptionScript_194.OnClickedOption));
+				}
+				for (int i = 0; i < game.chosenGiftSpriteObjectArray.Length; i++)
+				{
+					GameObject chosen = game.chosenGiftSpriteObjectArray[i];
+					Transform box = Child("Box" + (i + 1), game.transform);
+					box.localPosition = new Vector3(400f * i - 200f, -420f, 0f);
+					chosen.transform.SetParent(box, false);
+					chosen.transform.localPosition = Vector3.zero;
+					N1Need<BoxCollider2D>(chosen).size = new Vector2(200f, 200f);
+					Tapped(chosen, game, "OnClickChosenOption" + (i + 1));
 				}
 				SubmitLowerRight(game);
 			})

@@ -449,7 +449,20 @@ namespace Galrevia.Tests
 		{
 			using (GamesN3.Serve(out P26_GameManager_194 game))
 			{
-				GamesN1.Answer(game, true, () => { Box(game, true); TapSubmit(game.submitButtonObject); });
+				// A gift that is no answer boxed first, then taken out again by a tap on it in its box where drawn.
+				GamesN1.Answer(game, true, () =>
+				{
+					EngineLoop.Run(2f);
+					GameObject wrong = game.optionObjectArray.First(option => !option.GetComponent<P26_OptionScript_194>().isAnswer);
+					GameScene.Tap(wrong);
+					EngineLoop.Run(1f);
+					GameScene.Tap(game.chosenGiftSpriteObjectArray[0], 0f, GameScene.OffCentre);
+					Assert.Same(game.chosenGiftSpriteObjectArray[0], UICamera.hoveredObject);
+					EngineLoop.Run(0.5f);
+					Assert.False(game.chosenGiftSpriteObjectArray[0].activeSelf);
+					Box(game, true);
+					TapSubmit(game.submitButtonObject);
+				});
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 				GamesN1.Answer(game, false, () => { Box(game, false); TapSubmit(game.submitButtonObject); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
