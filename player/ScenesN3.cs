@@ -141,15 +141,20 @@ namespace Galrevia.Player
 					dial.keyPointObjectArray[i].transform.localPosition = new Vector3(-400f + 200f * i, 0f, 0f);
 				}
 			})
-			// Planet 316's numerator arrow, which counts up the numerator label it is given, is drawn in the screen's lower left
-			// and tapped to OnClickNumeratorRightButton; submit in its lower right.
+			// Planet 316's numerator arrows, which count the numerator label they are given up and down, are drawn side by side in
+			// the screen's lower left (down left of up) and tapped to OnClickNumeratorRightButton and OnClickNumeratorLeftButton;
+			// submit in its lower right.
 			&& AddScene(typeof(P33_GameManager_316), component =>
 			{
 				P33_GameManager_316 game = (P33_GameManager_316)component;
-				game.numeratorRightButton.transform.localPosition = new Vector3(-650f, -380f, 0f);
-				N1Need<UI2DSprite>(game.numeratorRightButton).SetDimensions(160, 120);
-				Tapped(game.numeratorRightButton, game, nameof(P33_GameManager_316.OnClickNumeratorRightButton));
-				game.numeratorRightButton.GetComponent<UIButton>().onClick[0].parameters[0].value = game.userNumeratorLabelClass.gameObject;
+				foreach ((GameObject arrow, float x, string handler) in new[] { (game.numeratorRightButton, -650f, nameof(P33_GameManager_316.OnClickNumeratorRightButton)),
+					(game.numeratorLeftButton, -840f, nameof(P33_GameManager_316.OnClickNumeratorLeftButton)) })
+				{
+					arrow.transform.localPosition = new Vector3(x, -380f, 0f);
+					N1Need<UI2DSprite>(arrow).SetDimensions(160, 120);
+					Tapped(arrow, game, handler);
+					arrow.GetComponent<UIButton>().onClick[0].parameters[0].value = game.userNumeratorLabelClass.gameObject;
+				}
 				SubmitLowerRight(game);
 			})
 			&& AddScene(typeof(P04_GameManager_250), LinePoints)

@@ -197,24 +197,27 @@ namespace Galrevia.Tests
 					Assert.False(GameScene.DragPart(dial.gameObject, dial.keyPointObjectArray[1], 0.5f, dial.keyPointObjectArray));
 					EngineLoop.Run(0.5f);
 					Assert.Equal(dial.keyPointObjectArray[0].transform.position, dial.transform.position);
-					Dial(game, 0);
+					Dial(game, 1, 1);
 					TapSubmit(game.submitButtonObject);
 				});
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { Dial(game, 1); TapSubmit(game.submitButtonObject); });
+				GamesN1.Answer(game, false, () => { Dial(game, 0, 1); TapSubmit(game.submitButtonObject); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { Dial(game, 1); TapSubmit(game.submitButtonObject); });
+				GamesN1.Finish(game, () => { Dial(game, 1, 0); TapSubmit(game.submitButtonObject); });
 			}
 		}
 
-		/// <summary>Once the arrows show, counts the numerator up to the answer's (and the given number past it) with its arrow,
-		/// tapped where drawn, then drags the dot to its key point.</summary>
-		static void Dial(P33_GameManager_316 game, int off)
+		/// <summary>Once the arrows show, counts the numerator up to the given number past the answer's with its up arrow, then
+		/// down the given times with its down arrow, each tapped where drawn, then drags the dot to its key point.</summary>
+		static void Dial(P33_GameManager_316 game, int up, int down)
 		{
 			Assert.True(EngineLoop.RunUntil(() => game.numeratorRightButton.transform.localScale == Vector3.one, 10f));
 			GameScene.AssertPressable(game.numeratorRightButton);
-			for (int i = game.minAnswerNumerator; i < game.answerNumerator + off; i++)
+			GameScene.AssertPressable(game.numeratorLeftButton);
+			for (int i = game.minAnswerNumerator; i < game.answerNumerator + up; i++)
 				GameScene.Tap(game.numeratorRightButton);
+			for (int i = 0; i < down; i++)
+				GameScene.Tap(game.numeratorLeftButton);
 			P33_DraggedDialScript_316 dial = game.draggedDotSpriteObject.GetComponent<P33_DraggedDialScript_316>();
 			GameObject point = dial.keyPointObjectArray[game.answerDraggedKeyPoint];
 			GameScene.DragInto(dial.gameObject, point, dial.gameObject, point);
