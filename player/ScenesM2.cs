@@ -396,6 +396,16 @@ namespace Galrevia.Player
 				{
 					PromptButtons(game, game.tutorialConfirmationPanel, nameof(P31_GameManager_207.OnClickYesTutorialButton), nameof(P31_GameManager_207.OnClickNoTutorialButton));
 					SubmitLowerRight(game);
+					// The fruit buttons, each drawn 160 units square, come in from the left of the row below the cake to their
+					// places there (one, two or three a round, 200 units apart), each pressed and let go (IngredientButtons).
+					GameObject[] fruits = { game.orangeButtonObject, game.cherryButtonObject, game.kiwiButtonObject, game.peachButtonObject, game.blueBerryButtonObject, game.mangoButtonObject };
+					foreach (GameObject fruit in fruits)
+						N1Need<UI2DSprite>(fruit).SetDimensions(160, 160);
+					IngredientButtons(game, fruits);
+					game.initialButtonPosition.transform.localPosition = new Vector3(-900f, -480f, 0f);
+					foreach (GameObject[] row in new[] { new[] { game.oneButtonPosition }, game.twoButtonPositionArray, game.threeButtonPositionArray })
+						for (int i = 0; i < row.Length; i++)
+							row[i].transform.localPosition = new Vector3(200f * i - 100f * (row.Length - 1), -480f, 0f);
 				}) },
 		};
 

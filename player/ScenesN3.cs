@@ -908,11 +908,20 @@ namespace Galrevia.Player
 		}
 
 		/// <summary>
-		/// The cake-topping games (P31_207_ver2, its adaptive mode): each fruit button's event trigger calls the game's
-		/// OnPressingIngredientButton with it when pressed and OnReleaseIngredientButton when let go; the submit button is drawn
-		/// at the lower right and tapped to OnClickSubmitButton.
+		/// The cake-topping games (P31_207_ver2, its adaptive mode): the fruit buttons (IngredientButtons); the submit button is
+		/// drawn at the lower right and tapped to OnClickSubmitButton.
 		/// </summary>
 		static void ToppingButtons(MonoBehaviour game, GameObject[] buttons, GameObject submit)
+		{
+			IngredientButtons(game, buttons);
+			submit.transform.localPosition = new Vector3(700f, -400f, 0f);
+			submit.AddComponent<UI2DSprite>().SetDimensions(240, 120);
+			Tapped(submit, game, "OnClickSubmitButton");
+		}
+
+		/// <summary>The cake-topping games' fruit buttons (P31_207 old and ver2, its adaptive mode): each button's event trigger
+		/// calls the game's OnPressingIngredientButton with it when pressed and OnReleaseIngredientButton when let go.</summary>
+		static void IngredientButtons(MonoBehaviour game, GameObject[] buttons)
 		{
 			foreach (GameObject button in buttons)
 			{
@@ -922,9 +931,6 @@ namespace Galrevia.Player
 				trigger.onPress.Add(press);
 				trigger.onRelease.Add(new EventDelegate(game, "OnReleaseIngredientButton"));
 			}
-			submit.transform.localPosition = new Vector3(700f, -400f, 0f);
-			submit.AddComponent<UI2DSprite>().SetDimensions(240, 120);
-			Tapped(submit, game, "OnClickSubmitButton");
 		}
 
 		/// <summary>
