@@ -116,6 +116,10 @@ namespace Galrevia.Player
 						foreach ((string step, float y) in new[] { ("Add", 120f), ("Minus", -120f) })
 							HandlerButton(game, game.timeObjectsPanel.transform, "OnClick" + step + digits[i].unit + "Button", new Vector3(x, y, 0f), 120, 80);
 					}
+					// The fuel knob stands at the middle of its panel, on a round collider its size, held and turned (PressedKnob).
+					game.knobObject.transform.SetParent(game.knobObjectsPanel.transform, false);
+					N1Need<CircleCollider2D>(game.knobObject).radius = 150f;
+					PressedKnob(game);
 					SubmitLowerRight(game);
 					game.lightBulbObjectArray = scene.Pieces("LightBulb", 3, typeof(UI2DSprite));
 					game.normalSpeedParticleArray = scene.Pieces("NormalSpeed", 4, typeof(ParticleSystem));

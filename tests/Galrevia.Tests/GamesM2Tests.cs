@@ -209,7 +209,8 @@ namespace Galrevia.Tests
 		[Fact]
 		public void HyperRateDriveJudgesTheTimeSetOnTheMeterAndEndsAfterFiveQuestions()
 		{
-			string questions = string.Join(",", Enumerable.Range(0, 6).Select(i => "{\"id\":" + i + ",\"question_rate\":\"2 zm/s\",\"question_target\":\"180 zm\",\"answer_type\":\"T\",\"answer\":\"90\",\"difficulty\":1}"));
+			// The second and third questions ask for 2 fuel.
+			string questions = string.Join(",", Enumerable.Range(0, 6).Select(i => "{\"id\":" + i + ",\"question_rate\":\"2 zm/s\",\"question_target\":\"180 zm\",\"answer_type\":\"" + (i == 2 || i == 3 ? "F\",\"answer\":\"2" : "T\",\"answer\":\"90") + "\",\"difficulty\":1}"));
 			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(216, 1, questions)))
 			{
 				P37_GameManager_216 game = GamesM2.Open<P37_GameManager_216>(server);
@@ -226,7 +227,20 @@ namespace Galrevia.Tests
 				Assert.True(game.pFeedbackObject.activeSelf);
 				EngineLoop.Run(3f);
 				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
-				for (int question = 0; question < 4; question++)
+				// The fuel button, then the knob held where drawn and turned to 2 fuel (right), then to 3 (wrong).
+				foreach (int fuel in new[] { 2, 3 })
+				{
+					GameScene.Tap(game.fuelButtonObject);
+					EngineLoop.Run(1f);
+					GamesN3Tests.TurnKnob(game.knobObject, (30 - fuel + 0.5f) * 360f / 31f);
+					Assert.Equal(fuel.ToString(), game.knobValueLabelObject.GetComponent<UILabel>().text);
+					GameScene.Tap(game.submitButtonObject);
+					EngineLoop.Run(3.5f);
+					Assert.True((fuel == 2 ? game.pFeedbackObject : game.nFeedbackObject).activeSelf);
+					EngineLoop.Run(3f);
+				}
+				Assert.Equal("2000", game.userScoreLabelObject.GetComponent<UILabel>().text);
+				for (int question = 0; question < 2; question++)
 				{
 					GameScene.Tap(game.timeButtonObject);
 					GameScene.Tap(game.submitButtonObject);
@@ -234,9 +248,10 @@ namespace Galrevia.Tests
 					Assert.True(game.nFeedbackObject.activeSelf);
 					EngineLoop.Run(3f);
 				}
-				Assert.Equal("1000", game.userScoreLabelObject.GetComponent<UILabel>().text);
+				Assert.Equal("2000", game.userScoreLabelObject.GetComponent<UILabel>().text);
 				Assert.Contains("\"answer\":\"00min and 00sec\"", GamesM2.PostedResult(server, 216));
-				Assert.Equal("20%", GamesM2.ShownAccuracy());
+				Assert.Contains("\"answer\":\"3fuel\"", GamesM2.PostedResult(server, 216));
+				Assert.Equal("40%", GamesM2.ShownAccuracy());
 			}
 		}
 
