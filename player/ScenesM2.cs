@@ -304,6 +304,11 @@ namespace Galrevia.Player
 						game.Question_BallObj[i].transform.localPosition = game.Question_BallObjDefaultPOS[i].transform.localPosition = new Vector3(200f * i - 500f, 300f, 0f);
 					// Submit, shown by its scale once both slots hold a ball, is drawn at the lower right and tapped to SubmitAnsCheck.
 					SubmitLowerRight(game, game.SubmitButton, nameof(P17_GameManager_MagicMix.SubmitAnsCheck));
+					// The hint button, which the god's hint brings in by its scale (after its idle wait), drawn at the upper right at
+					// a button's size and tapped to TriggerHint, which shows the hint card of the difficulty (five cards).
+					TappedAt(game.HintButton, new Vector3(700f, 400f, 0f), game, nameof(P17_GameManager_MagicMix.TriggerHint));
+					game.HintButton.transform.localScale = Vector3.zero;
+					game.HintCard_Img = Enumerable.Range(0, 5).Select(card => new Sprite()).ToArray();
 					game.AnswerSequence = new GameObject[6];
 					game.Question_ColorCode = new string[6];
 					game.Q_BallValue = new int[6];
