@@ -791,14 +791,26 @@ namespace Galrevia.Player
 		}
 
 		/// <summary>Planets 142's and 171's batteries: the equation's three stand in a row, 400 units apart, each on its place,
-		/// which meets an option's trigger by its tag (the empty one's place is shown in its stead); the four options start in a
-		/// row below them, each dragged by NGUI's UIDragObject, its event trigger calling OnClicking on its press and
-		/// OnReleasing on its release.</summary>
+		/// which meets an option's trigger by its tag (the empty one's place is shown in its stead), each with its add button
+		/// above it and its minus button below it, drawn 120 by 80 and tapped to its OnClickAddValue or OnClickMinusValue (which
+		/// show its fraction scaled up or down); the four options start in a row below them, each dragged by NGUI's
+		/// UIDragObject, its event trigger calling OnClicking on its press and OnReleasing on its release.</summary>
 		static void BatteryPlaces(Component game)
 		{
 			string[] places = { "left", "middle", "right" };
 			for (int i = 0; i < places.Length; i++)
-				Get<GameObject>(game, places[i] + "BatteryObject").transform.localPosition = Carries(Get<GameObject>(game, places[i] + "BatteryColliderPoint"), "Player").transform.localPosition = new Vector3(400f * i - 400f, 150f, 0f);
+			{
+				GameObject battery = Get<GameObject>(game, places[i] + "BatteryObject");
+				battery.transform.localPosition = Carries(Get<GameObject>(game, places[i] + "BatteryColliderPoint"), "Player").transform.localPosition = new Vector3(400f * i - 400f, 150f, 0f);
+				P14_BatteryScript script = battery.GetComponent<P14_BatteryScript>();
+				foreach ((GameObject button, float y, string handler) in new[] { (script.addValueButtonObject, 170f, nameof(P14_BatteryScript.OnClickAddValue)),
+					(script.minusValueButtonObject, -170f, nameof(P14_BatteryScript.OnClickMinusValue)) })
+				{
+					button.transform.SetParent(battery.transform, false);
+					TappedAt(button, new Vector3(0f, y, 0f), script, handler);
+					button.GetComponent<UIWidget>().SetDimensions(120, 80);
+				}
+			}
 			for (int i = 0; i < 4; i++)
 			{
 				GameObject battery = Get<GameObject>(game, "option" + (i + 1) + "BatteryObject");

@@ -318,7 +318,21 @@ namespace Galrevia.Tests
 		{
 			using (GamesN3.Serve(out P14_GameManager_142 game))
 			{
-				GamesN1.Answer(game, true, () => PlugIn(game, true));
+				// A shown battery's fraction scaled up by its add button and back by its minus button, each tapped where drawn;
+				// the answer stays the battery plugged in.
+				GamesN1.Answer(game, true, () =>
+				{
+					EngineLoop.Run(2f);
+					GameObject shown = new[] { game.leftBatteryObject, game.middleBatteryObject, game.rightBatteryObject }
+						.First(battery => battery.activeInHierarchy && battery.GetComponent<P14_BatteryScript>().addValueButtonObject.activeSelf);
+					P14_BatteryScript script = shown.GetComponent<P14_BatteryScript>();
+					string numerator = M1Games.Text(script.numeratorLabelObject);
+					M1Games.TapButton(shown, nameof(P14_BatteryScript.OnClickAddValue));
+					Assert.NotEqual(numerator, M1Games.Text(script.numeratorLabelObject));
+					M1Games.TapButton(shown, nameof(P14_BatteryScript.OnClickMinusValue));
+					Assert.Equal(numerator, M1Games.Text(script.numeratorLabelObject));
+					PlugIn(game, true);
+				});
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 				GamesN1.Answer(game, false, () => PlugIn(game, false));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
