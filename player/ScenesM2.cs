@@ -34,6 +34,7 @@ namespace Galrevia.Player
 					PromptButtons(game, game.panel_TutorialConfirm, nameof(P15_TTGameManager.Panel_ToTutorial), nameof(P15_TTGameManager.Panel_ToGame));
 					P15_TTClockManager clocks = scene.Clocks(game, typeof(P15_TTClockManager), typeof(P15_TTClockScript)).GetComponent<P15_TTClockManager>();
 					clocks.harderArr = new List<GameObject>(scene.Pieces("HarderClock", 4, typeof(P15_TTClockScript)));
+					scene.ClocksTapped(clocks.harderArr, typeof(P15_TTClockScript));
 					foreach (GameObject clock in clocks.clocksArr.Concat(clocks.harderArr))
 						scene.Add(Child("Face", clock.transform).gameObject, typeof(UI2DSprite)).GetComponent<UI2DSprite>().sprite2D = new Sprite();
 				}) },
@@ -115,6 +116,10 @@ namespace Galrevia.Player
 						foreach ((string step, float y) in new[] { ("Add", 120f), ("Minus", -120f) })
 							HandlerButton(game, game.timeObjectsPanel.transform, "OnClick" + step + digits[i].unit + "Button", new Vector3(x, y, 0f), 120, 80);
 					}
+					// The fuel knob stands at the middle of its panel, on a round collider its size, held and turned (PressedKnob).
+					game.knobObject.transform.SetParent(game.knobObjectsPanel.transform, false);
+					N1Need<CircleCollider2D>(game.knobObject).radius = 150f;
+					PressedKnob(game);
 					SubmitLowerRight(game);
 					game.lightBulbObjectArray = scene.Pieces("LightBulb", 3, typeof(UI2DSprite));
 					game.normalSpeedParticleArray = scene.Pieces("NormalSpeed", 4, typeof(ParticleSystem));
@@ -299,6 +304,11 @@ namespace Galrevia.Player
 						game.Question_BallObj[i].transform.localPosition = game.Question_BallObjDefaultPOS[i].transform.localPosition = new Vector3(200f * i - 500f, 300f, 0f);
 					// Submit, shown by its scale once both slots hold a ball, is drawn at the lower right and tapped to SubmitAnsCheck.
 					SubmitLowerRight(game, game.SubmitButton, nameof(P17_GameManager_MagicMix.SubmitAnsCheck));
+					// The hint button, which the god's hint brings in by its scale (after its idle wait), drawn at the upper right at
+					// a button's size and tapped to TriggerHint, which shows the hint card of the difficulty (five cards).
+					TappedAt(game.HintButton, new Vector3(700f, 400f, 0f), game, nameof(P17_GameManager_MagicMix.TriggerHint));
+					game.HintButton.transform.localScale = Vector3.zero;
+					game.HintCard_Img = Enumerable.Range(0, 5).Select(card => new Sprite()).ToArray();
 					game.AnswerSequence = new GameObject[6];
 					game.Question_ColorCode = new string[6];
 					game.Q_BallValue = new int[6];
@@ -383,6 +393,16 @@ namespace Galrevia.Player
 					game.isHexcavationBasic_119 = true;
 					game.timerPerLvl = 90f;
 					scene.Hexcavation(game, game.musicManagerScriptObject, true);
+					// The demo's ready panels (shown in demo mode only): each ready button (the first one and the one the code shows
+					// in its stead after five seconds; the business panel's) stands below its panel's middle, at a button's size,
+					// tapped to OnClickReadyGameButton or OnClickReadyGameBusinessButton.
+					foreach ((GameObject button, GameObject panel, string handler) in new[] { (game.readyButtonObject, game.readyGamePanel, nameof(P08_ScriptManager.OnClickReadyGameButton)),
+						(game.readyButtonObjectToShow, game.readyGamePanel, nameof(P08_ScriptManager.OnClickReadyGameButton)),
+						(game.readyButtonObjectBusiness, game.readyGamePanelBusiness, nameof(P08_ScriptManager.OnClickReadyGameBusinessButton)) })
+					{
+						button.transform.SetParent(panel.transform, false);
+						TappedAt(button, new Vector3(0f, -300f, 0f), game, handler);
+					}
 				}) },
 			{ typeof(P999_ScriptManager), Of<P999_ScriptManager>((game, scene) =>
 				{
@@ -395,6 +415,16 @@ namespace Galrevia.Player
 				{
 					PromptButtons(game, game.tutorialConfirmationPanel, nameof(P31_GameManager_207.OnClickYesTutorialButton), nameof(P31_GameManager_207.OnClickNoTutorialButton));
 					SubmitLowerRight(game);
+					// The fruit buttons, each drawn 160 units square, come in from the left of the row below the cake to their
+					// places there (one, two or three a round, 200 units apart), each pressed and let go (IngredientButtons).
+					GameObject[] fruits = { game.orangeButtonObject, game.cherryButtonObject, game.kiwiButtonObject, game.peachButtonObject, game.blueBerryButtonObject, game.mangoButtonObject };
+					foreach (GameObject fruit in fruits)
+						N1Need<UI2DSprite>(fruit).SetDimensions(160, 160);
+					IngredientButtons(game, fruits);
+					game.initialButtonPosition.transform.localPosition = new Vector3(-900f, -480f, 0f);
+					foreach (GameObject[] row in new[] { new[] { game.oneButtonPosition }, game.twoButtonPositionArray, game.threeButtonPositionArray })
+						for (int i = 0; i < row.Length; i++)
+							row[i].transform.localPosition = new Vector3(200f * i - 100f * (row.Length - 1), -480f, 0f);
 				}) },
 		};
 
@@ -530,8 +560,9 @@ namespace Galrevia.Player
 
 			/// <summary>
 			/// The scene of the clock games: the clock pool on the clock list (four clocks with the game's clock
-			/// script and what it gets), the spawn points, the background stripes, the camera, the white flash
-			/// and the six labels of the question's time.
+			/// script and what it gets, each tapped where drawn: ClocksTapped), the spawn points (each set's in a row
+			/// across the screen below its middle, 400 units apart, where the code puts a round's clocks), the
+			/// background stripes, the camera, the white flash and the six labels of the question's time.
 			/// </summary>
 			public GameObject Clocks(Component game, Type manager, Type clock)
 			{
@@ -539,14 +570,28 @@ namespace Galrevia.Player
 				InPlace(game, "selectedClock", null);
 				GameObject list = Get(game, "clockList");
 				Add(list, manager);
-				Put(list.GetComponent(manager), "clocksArr", new List<GameObject>(Pieces("Clock", 4, clock)));
-				Pieces("Point", 2, Get(game, "spawnPoints02").transform);
-				if (Get(game, "spawnPoints03") != null)
-					Pieces("Point", 3, Get(game, "spawnPoints03").transform);
-				Pieces("Point", 4, Get(game, "spawnPoints04").transform);
+				GameObject[] clocks = Pieces("Clock", 4, clock);
+				Put(list.GetComponent(manager), "clocksArr", new List<GameObject>(clocks));
+				ClocksTapped(clocks, clock);
+				foreach (int count in new[] { 2, 3, 4 })
+					if (Get(game, "spawnPoints0" + count) != null)
+						foreach (GameObject point in Pieces("Point", count, Get(game, "spawnPoints0" + count).transform))
+							point.transform.localPosition = new Vector3(400f * (point.transform.GetSiblingIndex() - (count - 1) / 2f), -150f, 0f);
 				Put(game, "bgStripes", Pieces("Stripe", 2, typeof(UI2DSprite)));
 				Put(game, "questionObj", Pieces("Digit", 6, typeof(UILabel)));
 				return list;
+			}
+
+			/// <summary>The clocks (of the clock script given), each drawn 280 units round, its round collider that size, a
+			/// tap on it (NGUI's click) calling its script's SetAnswer, which picks it and turns that collider off.</summary>
+			public void ClocksTapped(IEnumerable<GameObject> clocks, Type clock)
+			{
+				foreach (GameObject face in clocks)
+				{
+					N1Need<UI2DSprite>(face).SetDimensions(280, 280);
+					N1Need<CircleCollider2D>(face).radius = 140f;
+					Tapped(face, (MonoBehaviour)face.GetComponent(clock), "SetAnswer");
+				}
 			}
 
 			/// <summary>

@@ -141,15 +141,20 @@ namespace Galrevia.Player
 					dial.keyPointObjectArray[i].transform.localPosition = new Vector3(-400f + 200f * i, 0f, 0f);
 				}
 			})
-			// Planet 316's numerator arrow, which counts up the numerator label it is given, is drawn in the screen's lower left
-			// and tapped to OnClickNumeratorRightButton; submit in its lower right.
+			// Planet 316's numerator arrows, which count the numerator label they are given up and down, are drawn side by side in
+			// the screen's lower left (down left of up) and tapped to OnClickNumeratorRightButton and OnClickNumeratorLeftButton;
+			// submit in its lower right.
 			&& AddScene(typeof(P33_GameManager_316), component =>
 			{
 				P33_GameManager_316 game = (P33_GameManager_316)component;
-				game.numeratorRightButton.transform.localPosition = new Vector3(-650f, -380f, 0f);
-				N1Need<UI2DSprite>(game.numeratorRightButton).SetDimensions(160, 120);
-				Tapped(game.numeratorRightButton, game, nameof(P33_GameManager_316.OnClickNumeratorRightButton));
-				game.numeratorRightButton.GetComponent<UIButton>().onClick[0].parameters[0].value = game.userNumeratorLabelClass.gameObject;
+				foreach ((GameObject arrow, float x, string handler) in new[] { (game.numeratorRightButton, -650f, nameof(P33_GameManager_316.OnClickNumeratorRightButton)),
+					(game.numeratorLeftButton, -840f, nameof(P33_GameManager_316.OnClickNumeratorLeftButton)) })
+				{
+					arrow.transform.localPosition = new Vector3(x, -380f, 0f);
+					N1Need<UI2DSprite>(arrow).SetDimensions(160, 120);
+					Tapped(arrow, game, handler);
+					arrow.GetComponent<UIButton>().onClick[0].parameters[0].value = game.userNumeratorLabelClass.gameObject;
+				}
 				SubmitLowerRight(game);
 			})
 			&& AddScene(typeof(P04_GameManager_250), LinePoints)
@@ -172,7 +177,17 @@ namespace Galrevia.Player
 				option.is237 = option.scriptManager237 != null;
 			})
 			&& AddScene(typeof(P44_QuestionSlotScript), SlotCollider)
-			&& AddScene(typeof(P44_GameManager_289), ArrowsAndSubmit)
+			// Each of the eight shapes' options carries its shape as the question's codes name it (the code's SetUpOptionDetail
+			// maps each code to its option: BX the cube, LBX the cuboid, PR the pyramid, CL the cylinder, S the square, R the
+			// rectangle, T the triangle, C the circle); arrows and submit along the lower edge.
+			&& AddScene(typeof(P44_GameManager_289), component =>
+			{
+				foreach ((string shape, P44_OptionScript_289.ShapeType type) in new[] { ("cube", P44_OptionScript_289.ShapeType.BX), ("cuboid", P44_OptionScript_289.ShapeType.LBX),
+					("pyramid", P44_OptionScript_289.ShapeType.PR), ("cylinder", P44_OptionScript_289.ShapeType.CL), ("square", P44_OptionScript_289.ShapeType.S),
+					("rectangle", P44_OptionScript_289.ShapeType.R), ("triangle", P44_OptionScript_289.ShapeType.T), ("circle", P44_OptionScript_289.ShapeType.C) })
+					Get<GameObject>(component, shape + "OptionObject").GetComponent<P44_OptionScript_289>().optionShapeType = type;
+				ArrowsAndSubmit(component);
+			})
 			// The toy factories' submit stands above the options' row.
 			&& AddScene(typeof(P44_GameManager_231_New), component => { ToyFactoryPlaces(component); SubmitLowerRight(component, height: -150f); })
 			&& AddScene(typeof(P44_GameManager_237_New), component => { ToyFactoryPlaces(component); SubmitLowerRight(component, height: -150f); })
@@ -180,13 +195,17 @@ namespace Galrevia.Player
 			&& AddScene(typeof(P25_GameManager_302), component => { Grid(6, 6)(component); Suspects(component); SubmitLowerRight(component); })
 			&& AddScene(typeof(P57_GameManager_274), component =>
 			{
-				// A seven by six grid of 100-unit squares. The clue panel's arrow to the next suspect (a part the code names no
-				// field for) stands right of the grid, drawn at a button's size and tapped to OnClickRightSuspectButton.
+				// A seven by six grid of 100-unit squares. The clue panel's arrows to the next and the previous suspect (parts the
+				// code names no field for) stand right and left of the grid, each drawn at a button's size and tapped to
+				// OnClickRightSuspectButton or OnClickLeftSuspectButton.
 				Grid(7, 6)(component);
-				GameObject next = Child("RightSuspectButton", ((P57_GameManager_274)component).screenDetailParent.transform).gameObject;
-				next.transform.localPosition = new Vector3(650f, 0f, 0f);
-				N1Need<UI2DSprite>(next).SetDimensions(160, 120);
-				Tapped(next, (MonoBehaviour)component, nameof(P57_GameManager_274.OnClickRightSuspectButton));
+				foreach ((string side, float x) in new[] { ("Right", 650f), ("Left", -650f) })
+				{
+					GameObject arrow = Child(side + "SuspectButton", ((P57_GameManager_274)component).screenDetailParent.transform).gameObject;
+					arrow.transform.localPosition = new Vector3(x, 0f, 0f);
+					N1Need<UI2DSprite>(arrow).SetDimensions(160, 120);
+					Tapped(arrow, (MonoBehaviour)component, "OnClick" + side + "SuspectButton");
+				}
 				SubmitLowerRight(component);
 			})
 			&& AddScene(typeof(P32_GameManager_225), Axes)
@@ -478,7 +497,8 @@ namespace Galrevia.Player
 			{
 				// Twenty seconds a question; the ships found by name by the shots that hit them, each flying in a second to its
 				// place (the player's below, the enemy's above), bobbing there and shaking when hit; the enemy's laser, grown
-				// down from it, reaches the player's ship in about a second; TRUE and FALSE side by side below.
+				// down from it, reaches the player's ship in about a second; TRUE and FALSE side by side below, each tapped to
+				// SubmitTrueAnswer or SubmitFalseAnswer.
 				SpaceInvader.Manager.GameManager_SpaceInvader game = (SpaceInvader.Manager.GameManager_SpaceInvader)component;
 				game.countDown = 20f;
 				game.playerShip.playerObj.gameObject.name = "Player Spaceship";
@@ -501,10 +521,11 @@ namespace Galrevia.Player
 				enemy.laser.speed = new Vector3(0f, 6f, 0f);
 				BoxCollider2D beam = enemy.laser.gameObject.AddComponent<BoxCollider2D>();
 				(beam.size, beam.offset) = (new Vector2(20f, 100f), new Vector2(0f, -50f));
-				foreach ((UIButton button, float x) in new[] { (game.trueButton, -200f), (game.falseButton, 200f) })
+				foreach ((UIButton button, float x, string handler) in new[] { (game.trueButton, -200f, "SubmitTrueAnswer"), (game.falseButton, 200f, "SubmitFalseAnswer") })
 				{
 					button.transform.localPosition = new Vector3(x, -450f, 0f);
 					N1Need<UISprite>(button.gameObject).SetDimensions(300, 120);
+					Tapped(button.gameObject, game, handler);
 				}
 			})
 			&& AddScene(typeof(PlayerShip_SpaceInvader), component =>
@@ -555,7 +576,9 @@ namespace Galrevia.Player
 			{
 				// The six gifts stand in two rows of three, 400 units apart (the code reads their places as the places it deals
 				// them to), each drawn 200 units square and tapped, on the collider the code turns on and off, to its
-				// OnClickedOption.
+				// OnClickedOption. The two boxes stand below them, 400 units apart, each holding its chosen gift at the same place
+				// in it (where the code drops a gift in), tapped on a box 200 units square to OnClickChosenOption1 or 2, which
+				// takes the gift out again.
 				P26_GameManager_194 game = (P26_GameManager_194)component;
 				for (int i = 0; i < game.optionObjectArray.Length; i++)
 				{
@@ -563,6 +586,16 @@ namespace Galrevia.Player
 					gift.transform.localPosition = new Vector3(400f * (i % 3 - 1), i < 3 ? 200f : -150f, 0f);
 					N1Need<UI2DSprite>(gift).SetDimensions(200, 200);
 					Tapped(gift, gift.GetComponent<P26_OptionScript_194>(), nameof(P26_OptionScript_194.OnClickedOption));
+				}
+				for (int i = 0; i < game.chosenGiftSpriteObjectArray.Length; i++)
+				{
+					GameObject chosen = game.chosenGiftSpriteObjectArray[i];
+					Transform box = Child("Box" + (i + 1), game.transform);
+					box.localPosition = new Vector3(400f * i - 200f, -420f, 0f);
+					chosen.transform.SetParent(box, false);
+					chosen.transform.localPosition = Vector3.zero;
+					N1Need<BoxCollider2D>(chosen).size = new Vector2(200f, 200f);
+					Tapped(chosen, game, "OnClickChosenOption" + (i + 1));
 				}
 				SubmitLowerRight(game);
 			})
@@ -648,11 +681,14 @@ namespace Galrevia.Player
 
 		/// <summary>
 		/// Planet 246's loads (normal and AL): a load is caught by the container's trigger by its tag; the load the code copies
-		/// waits off the screen. The left tap's (big) loads drop into the container's left half and the right tap's (small)
-		/// ones into its right half: the two taps' loads lie side by side, not one on the other. A load is a button that calls
-		/// its script's OnClickLoadObject, so a tap on a load takes it out of the container. The taps' buttons (which the code
-		/// shows and hides by their scale) stand left and right of the container, each tapped to the game's OnClickLeftTapButton
-		/// or OnClickRightTapButton.
+		/// waits off the screen. The loads lie in the 2D world the code spreads them in (its offsets of up to 3 units about a
+		/// tap's point): the loads' parent is drawn at that world's scale (a unit 108 screen units, the camera's 5 units half the
+		/// screen's height), each load a button 1.2 units square. The left tap's (big) loads drop into the container's left
+		/// half and the right tap's (small) ones into its right half, below the taps, 3.6 units out from its middle, so the
+		/// loads of a tap lie spread apart and the two taps' side by side; the container's trigger spans them. A load is a
+		/// button that calls its script's OnClickLoadObject, so a tap on a load takes it out of the container. The taps'
+		/// buttons (which the code shows and hides by their scale) stand left and right of the container, each tapped to the
+		/// game's OnClickLeftTapButton or OnClickRightTapButton.
 		/// </summary>
 		static void Loads(Component game)
 		{
@@ -660,14 +696,18 @@ namespace Galrevia.Player
 			TappedAt(Get<GameObject>(game, "rightButtonObject"), new Vector3(600f, 0f, 0f), (MonoBehaviour)game, "OnClickRightTapButton");
 			GameObject load = Get<GameObject>(game, "loadObjectPrefab");
 			load.tag = "One";
-			load.AddComponent<BoxCollider2D>();
+			load.AddComponent<BoxCollider2D>().size = new Vector2(1.2f, 1.2f);
 			MonoBehaviour script = load.GetComponent<P48_LoadScript>();
 			if (script == null)
 				script = load.GetComponent<P48_LoadScript_246_AL>();
 			load.AddComponent<UIButton>().onClick.Add(new EventDelegate(script, nameof(P48_LoadScript.OnClickLoadObject)));
 			load.transform.localPosition = new Vector3(0f, 2000f, 0f);
-			Get<GameObject>(game, "leftLoadGeneratedPoint").transform.localPosition = new Vector3(-50f, 0f, 0f);
-			Get<GameObject>(game, "rightLoadGeneratedPoint").transform.localPosition = new Vector3(50f, 0f, 0f);
+			Get<GameObject>(game, "loadObjectParent").transform.localScale = new Vector3(108f, 108f, 1f);
+			Get<GameObject>(game, "leftLoadGeneratedPoint").transform.localPosition = new Vector3(-3.6f, -2.5f, 0f);
+			Get<GameObject>(game, "rightLoadGeneratedPoint").transform.localPosition = new Vector3(3.6f, -2.5f, 0f);
+			BoxCollider2D trigger = N1Need<BoxCollider2D>(Get<GameObject>(game, "containerObject"));
+			trigger.offset = new Vector2(0f, -270f);
+			trigger.size = new Vector2(1700f, 200f);
 		}
 
 		/// <summary>A grid of the given squares across and down, each 100 units (planets 302 and 274, normal and AL).</summary>
@@ -751,14 +791,26 @@ namespace Galrevia.Player
 		}
 
 		/// <summary>Planets 142's and 171's batteries: the equation's three stand in a row, 400 units apart, each on its place,
-		/// which meets an option's trigger by its tag (the empty one's place is shown in its stead); the four options start in a
-		/// row below them, each dragged by NGUI's UIDragObject, its event trigger calling OnClicking on its press and
-		/// OnReleasing on its release.</summary>
+		/// which meets an option's trigger by its tag (the empty one's place is shown in its stead), each with its add button
+		/// above it and its minus button below it, drawn 120 by 80 and tapped to its OnClickAddValue or OnClickMinusValue (which
+		/// show its fraction scaled up or down); the four options start in a row below them, each dragged by NGUI's
+		/// UIDragObject, its event trigger calling OnClicking on its press and OnReleasing on its release.</summary>
 		static void BatteryPlaces(Component game)
 		{
 			string[] places = { "left", "middle", "right" };
 			for (int i = 0; i < places.Length; i++)
-				Get<GameObject>(game, places[i] + "BatteryObject").transform.localPosition = Carries(Get<GameObject>(game, places[i] + "BatteryColliderPoint"), "Player").transform.localPosition = new Vector3(400f * i - 400f, 150f, 0f);
+			{
+				GameObject battery = Get<GameObject>(game, places[i] + "BatteryObject");
+				battery.transform.localPosition = Carries(Get<GameObject>(game, places[i] + "BatteryColliderPoint"), "Player").transform.localPosition = new Vector3(400f * i - 400f, 150f, 0f);
+				P14_BatteryScript script = battery.GetComponent<P14_BatteryScript>();
+				foreach ((GameObject button, float y, string handler) in new[] { (script.addValueButtonObject, 170f, nameof(P14_BatteryScript.OnClickAddValue)),
+					(script.minusValueButtonObject, -170f, nameof(P14_BatteryScript.OnClickMinusValue)) })
+				{
+					button.transform.SetParent(battery.transform, false);
+					TappedAt(button, new Vector3(0f, y, 0f), script, handler);
+					button.GetComponent<UIWidget>().SetDimensions(120, 80);
+				}
+			}
 			for (int i = 0; i < 4; i++)
 			{
 				GameObject battery = Get<GameObject>(game, "option" + (i + 1) + "BatteryObject");
@@ -868,11 +920,20 @@ namespace Galrevia.Player
 		}
 
 		/// <summary>
-		/// The cake-topping games (P31_207_ver2, its adaptive mode): each fruit button's event trigger calls the game's
-		/// OnPressingIngredientButton with it when pressed and OnReleaseIngredientButton when let go; the submit button is drawn
-		/// at the lower right and tapped to OnClickSubmitButton.
+		/// The cake-topping games (P31_207_ver2, its adaptive mode): the fruit buttons (IngredientButtons); the submit button is
+		/// drawn at the lower right and tapped to OnClickSubmitButton.
 		/// </summary>
 		static void ToppingButtons(MonoBehaviour game, GameObject[] buttons, GameObject submit)
+		{
+			IngredientButtons(game, buttons);
+			submit.transform.localPosition = new Vector3(700f, -400f, 0f);
+			submit.AddComponent<UI2DSprite>().SetDimensions(240, 120);
+			Tapped(submit, game, "OnClickSubmitButton");
+		}
+
+		/// <summary>The cake-topping games' fruit buttons (P31_207 old and ver2, its adaptive mode): each button's event trigger
+		/// calls the game's OnPressingIngredientButton with it when pressed and OnReleaseIngredientButton when let go.</summary>
+		static void IngredientButtons(MonoBehaviour game, GameObject[] buttons)
 		{
 			foreach (GameObject button in buttons)
 			{
@@ -882,9 +943,6 @@ namespace Galrevia.Player
 				trigger.onPress.Add(press);
 				trigger.onRelease.Add(new EventDelegate(game, "OnReleaseIngredientButton"));
 			}
-			submit.transform.localPosition = new Vector3(700f, -400f, 0f);
-			submit.AddComponent<UI2DSprite>().SetDimensions(240, 120);
-			Tapped(submit, game, "OnClickSubmitButton");
 		}
 
 		/// <summary>

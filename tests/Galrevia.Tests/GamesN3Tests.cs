@@ -201,24 +201,27 @@ namespace Galrevia.Tests
 					Assert.False(GameScene.DragPart(dial.gameObject, dial.keyPointObjectArray[1], 0.5f, dial.keyPointObjectArray));
 					EngineLoop.Run(0.5f);
 					Assert.Equal(dial.keyPointObjectArray[0].transform.position, dial.transform.position);
-					Dial(game, 0);
+					Dial(game, 1, 1);
 					TapSubmit(game.submitButtonObject);
 				});
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => { Dial(game, 1); TapSubmit(game.submitButtonObject); });
+				GamesN1.Answer(game, false, () => { Dial(game, 0, 1); TapSubmit(game.submitButtonObject); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => { Dial(game, 1); TapSubmit(game.submitButtonObject); });
+				GamesN1.Finish(game, () => { Dial(game, 1, 0); TapSubmit(game.submitButtonObject); });
 			}
 		}
 
-		/// <summary>Once the arrows show, counts the numerator up to the answer's (and the given number past it) with its arrow,
-		/// tapped where drawn, then drags the dot to its key point.</summary>
-		static void Dial(P33_GameManager_316 game, int off)
+		/// <summary>Once the arrows show, counts the numerator up to the given number past the answer's with its up arrow, then
+		/// down the given times with its down arrow, each tapped where drawn, then drags the dot to its key point.</summary>
+		static void Dial(P33_GameManager_316 game, int up, int down)
 		{
 			Assert.True(EngineLoop.RunUntil(() => game.numeratorRightButton.transform.localScale == Vector3.one, 10f));
 			GameScene.AssertPressable(game.numeratorRightButton);
-			for (int i = game.minAnswerNumerator; i < game.answerNumerator + off; i++)
+			GameScene.AssertPressable(game.numeratorLeftButton);
+			for (int i = game.minAnswerNumerator; i < game.answerNumerator + up; i++)
 				GameScene.Tap(game.numeratorRightButton);
+			for (int i = 0; i < down; i++)
+				GameScene.Tap(game.numeratorLeftButton);
 			P33_DraggedDialScript_316 dial = game.draggedDotSpriteObject.GetComponent<P33_DraggedDialScript_316>();
 			GameObject point = dial.keyPointObjectArray[game.answerDraggedKeyPoint];
 			GameScene.DragInto(dial.gameObject, point, dial.gameObject, point);
@@ -319,7 +322,21 @@ namespace Galrevia.Tests
 		{
 			using (GamesN3.Serve(out P14_GameManager_142 game))
 			{
-				GamesN1.Answer(game, true, () => PlugIn(game, true));
+				// A shown battery's fraction scaled up by its add button and back by its minus button, each tapped where drawn;
+				// the answer stays the battery plugged in.
+				GamesN1.Answer(game, true, () =>
+				{
+					EngineLoop.Run(2f);
+					GameObject shown = new[] { game.leftBatteryObject, game.middleBatteryObject, game.rightBatteryObject }
+						.First(battery => battery.activeInHierarchy && battery.GetComponent<P14_BatteryScript>().addValueButtonObject.activeSelf);
+					P14_BatteryScript script = shown.GetComponent<P14_BatteryScript>();
+					string numerator = M1Games.Text(script.numeratorLabelObject);
+					M1Games.TapButton(shown, nameof(P14_BatteryScript.OnClickAddValue));
+					Assert.NotEqual(numerator, M1Games.Text(script.numeratorLabelObject));
+					M1Games.TapButton(shown, nameof(P14_BatteryScript.OnClickMinusValue));
+					Assert.Equal(numerator, M1Games.Text(script.numeratorLabelObject));
+					PlugIn(game, true);
+				});
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 				GamesN1.Answer(game, false, () => PlugIn(game, false));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
@@ -341,7 +358,9 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P44_289_ShapeOfTheClueTurnedToTheMiddle()
 		{
-			using (GamesN3.Serve(out P44_GameManager_289 game))
+			// The circle asked of a circle, a triangle and a pyramid (no question's answer a cube): the circle right, the triangle wrong.
+			string circle = GamesN1.Question("id", "1", "question", "It's a circle.", "answer_option_1", "C", "answer_option_2", "T", "answer_option_3", "PR", "difficulty", "1");
+			using (GamesN3.Serve(GamesN1.FiveOf(circle), out P44_GameManager_289 game))
 			{
 				GamesN1.Answer(game, true, () => { TurnTo(game, 0, true); TapSubmit(game.submitButtonObject); });
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
@@ -451,7 +470,20 @@ namespace Galrevia.Tests
 		{
 			using (GamesN3.Serve(out P26_GameManager_194 game))
 			{
-				GamesN1.Answer(game, true, () => { Box(game, true); TapSubmit(game.submitButtonObject); });
+				// A gift that is no answer boxed first, then taken out again by a tap on it in its box where drawn.
+				GamesN1.Answer(game, true, () =>
+				{
+					EngineLoop.Run(2f);
+					GameObject wrong = game.optionObjectArray.First(option => !option.GetComponent<P26_OptionScript_194>().isAnswer);
+					GameScene.Tap(wrong);
+					EngineLoop.Run(1f);
+					GameScene.Tap(game.chosenGiftSpriteObjectArray[0], 0f, GameScene.OffCentre);
+					Assert.Same(game.chosenGiftSpriteObjectArray[0], UICamera.hoveredObject);
+					EngineLoop.Run(0.5f);
+					Assert.False(game.chosenGiftSpriteObjectArray[0].activeSelf);
+					Box(game, true);
+					TapSubmit(game.submitButtonObject);
+				});
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 				GamesN1.Answer(game, false, () => { Box(game, false); TapSubmit(game.submitButtonObject); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
@@ -690,10 +722,11 @@ namespace Galrevia.Tests
 		{
 			using (GamesN3.Serve(out P57_GameManager_274 game))
 			{
-				// The clue panel's arrow to the next suspect, tapped where drawn until it shows the suspect.
+				// The clue panel's arrow to the next suspect (or the previous one), tapped where drawn until it shows the suspect.
+				string arrow = "RightSuspectButton";
 				void Pick(int suspect)
 				{
-					GameObject next = game.screenDetailParent.transform.Find("RightSuspectButton").gameObject;
+					GameObject next = game.screenDetailParent.transform.Find(arrow).gameObject;
 					for (int i = 0; i < 4 && Scene.Get<int>(game, "currentAimingIndex") != suspect; i++)
 					{
 						GameScene.Tap(next);
@@ -703,7 +736,10 @@ namespace Galrevia.Tests
 				}
 				void Aim57(int off) => Aim(game, Scene.Get<int>(game, "totalAnswerAmount"), game.aimingObjectArray, Pick,
 					i => { int[] answer = Scene.Get<int[]>(game, "answer" + (i + 1) + "IntArray"); return (answer[0] + (i == 0 ? off : 0), answer[1]); });
+				// The right answer's line-up turned back by the left arrow (from the first suspect round to the last, then down).
+				arrow = "LeftSuspectButton";
 				GamesN1.Answer(game, true, () => { Aim57(0); TapSubmit(game.submitButtonObject); });
+				arrow = "RightSuspectButton";
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 				GamesN1.Answer(game, false, () => { Aim57(1); TapSubmit(game.submitButtonObject); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
@@ -885,14 +921,18 @@ namespace Galrevia.Tests
 			}
 		}
 
-		/// <summary>Planet 246 (both modes): taps the last load where it is drawn; the container lets it go, its mass less the
-		/// load's.</summary>
+		/// <summary>Planet 246 (both modes): taps the last load made that no other covers at its middle (one a user sees whole)
+		/// where it is drawn; the tap meets that load, the container lets it go, its mass less the load's, and it is gone.</summary>
 		internal static void Unload(GameObject loads, System.Func<int> mass, int load)
 		{
+			Transform[] all = loads.transform.Cast<Transform>().ToArray();
+			Transform tapped = all.Last(one => all.All(other => other == one || !other.GetComponent<Collider2D>().OverlapPoint(one.position)));
 			int before = mass();
-			GameScene.Tap(loads.transform.GetChild(loads.transform.childCount - 1).gameObject);
+			GameScene.Tap(tapped.gameObject);
+			Assert.Same(tapped.gameObject, UICamera.hoveredObject);
 			EngineLoop.Run(0.5f);
 			Assert.Equal(before - load, mass());
+			Assert.True(tapped == null, "the tapped load stays");
 		}
 
 
@@ -1099,18 +1139,19 @@ namespace Galrevia.Tests
 				Assert.True(midway.x < start.x && midway.x > stop.x && midway.y > start.y && midway.y < stop.y, "midway at " + midway);
 				EngineLoop.Run(0.5f);
 				Assert.True(At().x > stop.x && At().y > stop.y, "bobbing at " + At());
-				GamesN1.Answer(game, true, () => Judge(game, game.trueButton, game.SubmitTrueAnswer));
+				GamesN1.Answer(game, true, () => Judge(game, game.trueButton));
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => Judge(game, game.falseButton, game.SubmitFalseAnswer));
+				GamesN1.Answer(game, false, () => Judge(game, game.falseButton));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
 				Assert.Equal("TRUE", game.correctAnswerLabel.text);
-				GamesN1.Finish(game, () => Judge(game, game.falseButton, game.SubmitFalseAnswer));
+				GamesN1.Finish(game, () => Judge(game, game.falseButton));
 			}
 		}
 
-		/// <summary>Taps a button once it shows, pressed where it is drawn; the player's bullets, apart from the enemy ship until
-		/// then, fly to it (a right answer) or its laser grows down to the player's ship, meeting it as the engine does (Contacts).</summary>
-		static void Judge(SpaceInvader.Manager.GameManager_SpaceInvader game, UIButton button, System.Action tap)
+		/// <summary>Taps a button once it shows, where it is drawn (the tap meets it); the player's bullets, apart from the enemy
+		/// ship until then, fly to it (a right answer) or its laser grows down to the player's ship, meeting it as the engine
+		/// does (Contacts).</summary>
+		static void Judge(SpaceInvader.Manager.GameManager_SpaceInvader game, UIButton button)
 		{
 			EngineLoop.RunUntil(() => game.trueButton.gameObject.activeSelf, 10f);
 			GameScene.Contacts bullets = new GameScene.Contacts(game.playerShip.bullets.Select(bullet => bullet.GetComponent<Collider2D>()), game.enemyShip.enemyObj.gameObject);
@@ -1118,8 +1159,8 @@ namespace Galrevia.Tests
 			bullets.Step();
 			laser.Step();
 			Assert.False(bullets.Met || laser.Met);
-			GameScene.AssertPressable(button.gameObject);
-			tap();
+			GameScene.Tap(button.gameObject, 0f, GameScene.OffCentre);
+			Assert.Same(button.gameObject, UICamera.hoveredObject);
 			EngineLoop.RunUntil(() => { bullets.Step(); laser.Step(); return game.playerShip.isAllBulletsHit || game.enemyShip.isLaserHit; }, 5f);
 		}
 
