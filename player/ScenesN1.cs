@@ -57,14 +57,18 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P18_New), component =>
 			{
-				// A ruler, two creatures and two pieces of trash; the ruler's ends stand apart from the UFO that moves along it.
+				// A ruler, two creatures and two pieces of trash; the ruler's ends stand apart from the UFO that moves along it,
+				// 1000 apart about the screen's middle, so the whole ruler, its last mark too, is on the screen.
 				GameManager_P18_New game = (GameManager_P18_New)component;
 				foreach (string array in new[] { "rulerArray", "creatureArray", "trashArray" })
 					FindField(game.GetType(), array).SetValue(game, N1Objects(array, game.transform, 3));
 				P18_UFO ufo = (P18_UFO)FindField(game.GetType(), "ufo").GetValue(game);
-				foreach (string end in new[] { "startPoint", "endPoint" })
-					((Transform)FindField(ufo.GetType(), end).GetValue(ufo)).SetParent(game.transform, false);
-				((Transform)FindField(ufo.GetType(), "endPoint").GetValue(ufo)).localPosition = new Vector3(1000f, 0f, 0f);
+				foreach ((string end, float x) in new[] { ("startPoint", -500f), ("endPoint", 500f) })
+				{
+					Transform point = (Transform)FindField(ufo.GetType(), end).GetValue(ufo);
+					point.SetParent(game.transform, false);
+					point.localPosition = new Vector3(x, 0f, 0f);
+				}
 				RulerUfo(game);
 			})
 			&& AddScene(typeof(GameManager_P197), component =>
@@ -408,8 +412,15 @@ namespace Galrevia.Player
 				}
 			})
 			&& AddScene(typeof(GameManager_KnobTest), component =>
+			{
 				// The timer label pops at each count of the countdown.
-				((GameManager_KnobTest)component).labelCurrentTime.gameObject.AddComponent<TweenScale>())
+				GameManager_KnobTest game = (GameManager_KnobTest)component;
+				game.labelCurrentTime.gameObject.AddComponent<TweenScale>();
+				// The knob, drawn 300 units square at the screen's middle, turns only while touched: its press enables it
+				// (KnobEnable) and its release disables it (KnobDisable).
+				DrawnTappable(game.objectKnob.gameObject, 300, 300);
+				Held(game.objectKnob.gameObject, game.objectKnob, nameof(AnswerManipulation_KnobRotation.KnobEnable), nameof(AnswerManipulation_KnobRotation.KnobDisable));
+			})
 			&& AddScene(typeof(GameManager_P209), component =>
 			{
 				// Four weights of their own (in place of the bare one wired, each drawn), the first the right one, each hung

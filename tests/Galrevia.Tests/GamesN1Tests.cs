@@ -76,7 +76,8 @@ namespace Galrevia.Tests
 		public void P18New_UfoDraggedToTheNumberOnTheRuler()
 		{
 			GameManager_P18_New game = GamesN1.Start<GameManager_P18_New>();
-			Transform ufo = Scene.Get<P18_UFO>(game, "ufo").transform;
+			P18_UFO saucer = Scene.Get<P18_UFO>(game, "ufo");
+			Transform ufo = saucer.transform, start = Scene.Get<Transform>(saucer, "startPoint"), end = Scene.Get<Transform>(saucer, "endPoint");
 			// Submit tapped where it is drawn.
 			System.Action submit = () => GameScene.Tap(Scene.Get<UIButton>(game, "submitButton").gameObject, 0f, GameScene.OffCentre);
 			EngineLoop.Run(3f);
@@ -84,13 +85,17 @@ namespace Galrevia.Tests
 			// its nearest mark.
 			GameScene.AssertPressable(ufo.gameObject);
 			float along = ufo.localPosition.y;
-			AppScreen.Drag(ufo.gameObject, 690f - ufo.localPosition.x, 40f);
+			AppScreen.Drag(ufo.gameObject, start.localPosition.x + 690f - ufo.localPosition.x, 40f);
 			EngineLoop.Run(0.5f);
-			Assert.Equal(new Vector2(700f, along), (Vector2)ufo.localPosition);
+			Assert.Equal(start.localPosition.x + 700f, ufo.localPosition.x, 3);
+			Assert.Equal(along, ufo.localPosition.y);
 			GamesN1.Answer(game, true, submit);
 			Assert.Equal(1, GamesN1.CorrectCount(game));
 			EngineLoop.Run(3f);
-			AppScreen.Drag(ufo.gameObject, 690f - ufo.localPosition.x);
+			// The ruler's last mark, 10, is drawn on the screen: the saucer is flown there (a wrong answer to 2).
+			GamesN1.FlyTo(ufo.gameObject, start, end, 1f);
+			EngineLoop.Run(0.5f);
+			Assert.Equal(10, saucer.GetCurrentPoint());
 			GamesN1.Answer(game, false, submit);
 			Assert.Equal(1, GamesN1.CorrectCount(game));
 			GamesN1.Finish(game, () => { EngineLoop.Run(3f); submit(); });
@@ -769,16 +774,25 @@ namespace Galrevia.Tests
 			GameManager_KnobTest game = GamesN1.Start<GameManager_KnobTest>(true);
 			EngineLoop.Run(3.6f);
 			Vector3 centre = game.objectKnob.mainCamera.WorldToScreenPoint(game.objectKnob.transform.position);
-			game.objectKnob.KnobEnable();
-			for (int frame = 0; frame < 400 && game.labelSpinRate.text?.EndsWith("RPM") != true; frame++)
-			{
-				float angle = frame * 30f * Mathf.Deg2Rad;
-				Input.SetTouches(new Touch { position = new Vector2(centre.x + 100f * Mathf.Cos(angle), centre.y + 100f * Mathf.Sin(angle)), phase = TouchPhase.Moved });
-				EngineLoop.RunFrames(1);
-			}
-			Input.ResetStandIn();
+			// A finger put on the knob where it is drawn presses it (NGUI's press on what the ray meets), then circles the
+			// knob's middle until the count is done, and is lifted: the knob, let go, stays still however the screen is touched.
+			System.Func<int, Vector2> around = frame => (Vector2)centre + 100f * new Vector2(Mathf.Cos(frame * 30f * Mathf.Deg2Rad), Mathf.Sin(frame * 30f * Mathf.Deg2Rad));
+			GameScene.Finger(GameScene.Aimed(around(0), "the knob"), TouchPhase.Began);
+			GameObject knob = UICamera.hoveredObject;
+			Assert.Same(game.objectKnob.gameObject, knob);
+			UICamera.Notify(knob, "OnPress", true);
+			int turned = 0;
+			for (; turned < 400 && game.labelSpinRate.text?.EndsWith("RPM") != true; turned++)
+				GameScene.Finger(around(turned), TouchPhase.Moved);
 			Assert.Equal("200", game.labelCurrentAnswer.text);
 			Assert.EndsWith(" RPM", game.labelSpinRate.text);
+			GameScene.Finger(around(turned), TouchPhase.Ended);
+			UICamera.Notify(knob, "OnPress", false);
+			Quaternion letGo = game.objectKnob.transform.rotation;
+			for (int frame = turned; frame < turned + 6; frame++)
+				GameScene.Finger(around(frame), TouchPhase.Moved);
+			Input.ResetStandIn();
+			Assert.Equal(letGo, game.objectKnob.transform.rotation);
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
