@@ -140,9 +140,9 @@ namespace Galrevia.Player
 				}
 			})
 			&& AddScene(typeof(GameManager_JunkConverterV2), component => N1JunkMachine(component, 4))
-			&& AddScene(typeof(GameManager_JunkPlot), component => N1JunkMachine(component, 5))
-			&& AddScene(typeof(GameManager_JunkPlot2), component => N1JunkMachine(component, 5))
-			&& AddScene(typeof(GameManager_JunkPlot3), component => N1JunkMachine(component, 5))
+			&& AddScene(typeof(GameManager_JunkPlot), PlotArrows)
+			&& AddScene(typeof(GameManager_JunkPlot2), PlotArrows)
+			&& AddScene(typeof(GameManager_JunkPlot3), PlotArrows)
 			&& AddScene(typeof(GameManager_JunkDifferenceV2), component =>
 			{
 				// The phone and transistor measuring tools show four icons each (the last two their units).
@@ -626,6 +626,25 @@ namespace Galrevia.Player
 			foreach (AnswerKnob_JunkRecycler knob in knobs ?? new AnswerKnob_JunkRecycler[0])
 				knob.dragRequirementToSwitch = 10f;
 			JunkControls(game, "TapButtonSubmit");
+		}
+
+		/// <summary>
+		/// The junk plots (JunkPlot, JunkPlot2, JunkPlot3): a junk machine of five knobs, one a point of the line plot, and each
+		/// point's arrows (no field names them): its up arrow above its knob and its down arrow below it, each drawn 200 by 100
+		/// on a collider of its own and tapped to the game's TapButtonAnswerChange of that point (1Up, 1Dn ... 5Dn).
+		/// </summary>
+		static void PlotArrows(Component game)
+		{
+			N1JunkMachine(game, 5);
+			AnswerKnob_JunkRecycler[] knobs = Get<AnswerKnob_JunkRecycler[]>(game, "listAnswerKnob");
+			for (int i = 0; i < knobs.Length; i++)
+				foreach ((string way, float y) in new[] { ("Up", 130f), ("Dn", -130f) })
+				{
+					GameObject arrow = Child("Arrow" + way, knobs[i].transform).gameObject;
+					TappedAt(arrow, new Vector3(0f, y, 0f), (MonoBehaviour)game, "TapButtonAnswerChange" + (i + 1) + way);
+					arrow.GetComponent<UIWidget>().SetDimensions(200, 100);
+					arrow.GetComponent<UIWidget>().ResizeCollider();
+				}
 		}
 
 		/// <summary>

@@ -463,7 +463,7 @@ namespace Galrevia.Tests
 				"answer_option_1", "1", "answer_option_2", "0", "answer_option_3", "1", "answer_option_4", "0", "answer_option_5", "0"))
 			{
 				GameManager_JunkPlot3 game = GamesN1.Start<GameManager_JunkPlot3>(true);
-				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => Plot(game, 1, 0, 1, 0, 0), () => Plot(game, 1, 0, 0, 0, 0),
+				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => PlotByArrows(game, 1, 0, 1, 0, 0), () => PlotByArrows(game, 1, 0, 0, 0, 0),
 					() => Plot(game, 0, 1, 0, 0, 0)));
 			}
 		}
@@ -475,7 +475,7 @@ namespace Galrevia.Tests
 				"answer_option_1", "0", "answer_option_2", "2", "answer_option_3", "0", "answer_option_4", "1", "answer_option_5", "0"))
 			{
 				GameManager_JunkPlot2 game = GamesN1.Start<GameManager_JunkPlot2>(true);
-				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => Plot(game, 0, 2, 0, 1, 0), () => Plot(game, 0, 1, 0, 0, 0),
+				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => PlotByArrows(game, 0, 2, 0, 1, 0), () => PlotByArrows(game, 0, 1, 0, 0, 0),
 					() => Plot(game, 1, 0, 0, 0, 0)));
 			}
 		}
@@ -487,7 +487,7 @@ namespace Galrevia.Tests
 				"answer_option_1", "0", "answer_option_2", "0", "answer_option_3", "2", "answer_option_4", "0", "answer_option_5", "1"))
 			{
 				GameManager_JunkPlot game = GamesN1.Start<GameManager_JunkPlot>(true);
-				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => Plot(game, 0, 0, 2, 0, 1), () => Plot(game, 0, 0, 0, 0, 1),
+				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => PlotByArrows(game, 0, 0, 2, 0, 1), () => PlotByArrows(game, 0, 0, 0, 0, 1),
 					() => Plot(game, 1, 0, 0, 0, 0)));
 			}
 		}
@@ -709,6 +709,19 @@ namespace Galrevia.Tests
 		static void Plot(Component game, params int[] counts)
 		{
 			Dial(game, counts.Select((count, point) => (point, (System.Func<bool>)(() => Scene.Get<int[]>(game, "currentAnswer")[point] == count))).ToArray());
+		}
+
+		/// <summary>A junk plot's counts set by its arrows, each tapped where drawn at a user's aim off its centre: a point's up
+		/// arrow once past its count, then its down arrow once; then the lever's knob.</summary>
+		static void PlotByArrows(Component game, params int[] counts)
+		{
+			EngineLoop.Run(1f);
+			for (int point = 0; point < counts.Length; point++)
+				foreach ((string way, int taps) in new[] { ("Up", counts[point] + 1), ("Dn", 1) })
+					for (int tap = 0; tap < taps; tap++)
+						M1Games.TapButton(game.gameObject, "TapButtonAnswerChange" + (point + 1) + way);
+			Assert.Equal(counts, Scene.Get<int[]>(game, "currentAnswer"));
+			GameScene.Tap(Scene.Get<UI2DSprite>(game, "spriteLeverKnobSubmit").gameObject);
 		}
 
 		[Fact]
