@@ -255,11 +255,21 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_DatalienSpyV3), component =>
 			{
-				// Three buildings of heights 0 to 2 with their highlights, shapes and guards.
+				// Three buildings of heights 0 to 2 with their highlights, shapes and guards. The buildings line up in three
+				// places 400 apart above the screen's middle (where the round puts the first, second and third), each place's
+				// selectable highlight drawn there at a building's size, tapped to its TapOnHeight handler.
 				GameManager_DatalienSpyV3 game = (GameManager_DatalienSpyV3)component;
 				N1FillArrays(game, 3);
+				game.objectHeightsFirstPosition = new Vector3(-400f, 150f, 0f);
+				game.objectHeightsOtherPositionOffset = new Vector3(400f, 0f, 0f);
 				for (int i = 0; i < 3; i++)
+				{
 					game.listObjectHeights[i].objectHeight = i;
+					UI2DSprite place = game.listObjectHeightsHighlightSelectable[i];
+					place.transform.localPosition = game.objectHeightsFirstPosition + game.objectHeightsOtherPositionOffset * i;
+					DrawnTappable(place.gameObject, 300, 300);
+					Tapped(place.gameObject, game, "TapOnHeight" + (i + 1));
+				}
 			})
 			&& AddScene(typeof(GameManager_P110), component => N1Orbs(component, 6, P110Columns))
 			&& AddScene(typeof(GameManager_P121), component => N1Orbs(component, 6, P121Columns))

@@ -654,8 +654,14 @@ namespace Galrevia.Tests
 			using (GamesN1.ServeFiveTimes("0", "id", "1", "question", "Spy", "question_1", "Which is the tallest?", "question_2", "Go", "question_shapes", "0", "answer_option_1", "3", "answer_option_2", "0"))
 			{
 				GameManager_DatalienSpyV3 game = GamesN1.Start<GameManager_DatalienSpyV3>(true);
-				System.Action[] taps = { game.TapOnHeight1, game.TapOnHeight2, game.TapOnHeight3 };
-				System.Action<int> tap = height => { EngineLoop.Run(3f); taps[game.listObjectHeights.FindIndex(b => b.objectHeight == height)](); };
+				// The place of the building of that height tapped where drawn, at a user's aim off its centre.
+				System.Action<int> tap = height =>
+				{
+					EngineLoop.Run(3f);
+					GameObject place = game.listObjectHeightsHighlightSelectable[game.listObjectHeights.FindIndex(b => b.objectHeight == height)].gameObject;
+					GameScene.Tap(place, 0f, GameScene.OffCentre);
+					Assert.Same(place, UICamera.hoveredObject);
+				};
 				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => tap(2), () => tap(0), () => tap(0)));
 			}
 		}
