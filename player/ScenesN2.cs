@@ -124,6 +124,14 @@ namespace Galrevia.Player
 				GameManager_TimesUpV2 game = (GameManager_TimesUpV2)component;
 				foreach (GameObject slot in new[] { game.objectAnswerSlotDigital, game.objectAnswerSlotAnalog })
 					slot.transform.localPosition = game.positionClockSubmit.localPosition;
+				// A clock pressed grows (its press calls its TapClock1..4, which plays its tween to 1.2 of its size) until the
+				// code shrinks it back once it is let go off the slot.
+				for (int i = 0; i < game.listDragClock.Length; i++)
+				{
+					GameObject clock = game.listDragClock[i].gameObject;
+					N1Need<TweenScale>(clock).to = new Vector3(1.2f, 1.2f, 1f);
+					clock.GetComponent<UIEventTrigger>().onPress.Add(new EventDelegate(game, "TapClock" + (i + 1)));
+				}
 			})
 			&& AddScene(typeof(GameManager_SpaceHighway), component =>
 			{

@@ -216,6 +216,13 @@ namespace Galrevia.Tests
 				GamesN1.Answer(game, true, () =>
 				{
 					EngineLoop.Run(1.5f);
+					// A clock pressed where drawn grows while held, and shrinks back once let go.
+					Transform clock = game.listDragClock[2].transform;
+					GameScene.Tap(clock.gameObject, 1f);
+					Assert.Same(clock.gameObject, UICamera.hoveredObject);
+					Assert.True(clock.localScale.x > 1.1f, "the pressed clock did not grow");
+					EngineLoop.Run(1f);
+					Assert.Equal(Vector3.one, clock.localScale);
 					GamesN1.ClockLetGoHalfway(game.listDragClock[1], game.positionClockSubmit, game.listObjectClock[1]);
 					Drag(true);
 				});
