@@ -969,10 +969,12 @@ namespace Galrevia.Player
 			return answer;
 		}
 
-		/// <summary>A Datalien Mission's buttons: in the question window, the right arrow that lengthens the case, above submit
-		/// at the lower right, each tapped to the game's handler (TapOnRight, TapButtonSubmit).</summary>
+		/// <summary>A Datalien Mission's buttons: in the question window, the left arrow that shortens the case and, right of
+		/// it, the right arrow that lengthens it, above submit at the lower right, each tapped to the game's handler (TapOnLeft,
+		/// TapOnRight, TapButtonSubmit).</summary>
 		static void CaseButtons(MonoBehaviour game, GameObject window, GameObject submit)
 		{
+			TappedAt(Child("LeftArrow", window.transform).gameObject, new Vector3(300f, -200f, 0f), game, "TapOnLeft");
 			TappedAt(Child("RightArrow", window.transform).gameObject, new Vector3(650f, -200f, 0f), game, "TapOnRight");
 			TappedAt(submit, new Vector3(650f, -380f, 0f), game, "TapButtonSubmit");
 		}

@@ -187,7 +187,7 @@ namespace Galrevia.Tests
 		{
 			GameManager_DatalienMissionV2 game = GamesN1.Start<GameManager_DatalienMissionV2>();
 			EngineLoop.Run(1.5f);
-			Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, GamesN1.TapThenSubmit(1, game.objectCurrentQuestionWindow, game.objectAnswerSubmitButton),
+			Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, GamesN1.TapThenSubmit(2, game.objectCurrentQuestionWindow, game.objectAnswerSubmitButton, 1),
 				GamesN1.TapThenSubmit(2, game.objectCurrentQuestionWindow, game.objectAnswerSubmitButton),
 				() => { EngineLoop.Run(1.5f); GamesN1.TapThenSubmit(2, game.objectCurrentQuestionWindow, game.objectAnswerSubmitButton)(); }));
 		}
@@ -197,7 +197,7 @@ namespace Galrevia.Tests
 		{
 			GameManager_DatalienMissionV3 game = GamesN1.Start<GameManager_DatalienMissionV3>();
 			EngineLoop.Run(1.5f);
-			Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, GamesN1.TapThenSubmit(1, game.objectCurrentQuestionWindow, game.objectAnswerSubmitButton),
+			Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, GamesN1.TapThenSubmit(2, game.objectCurrentQuestionWindow, game.objectAnswerSubmitButton, 1),
 				GamesN1.TapThenSubmit(2, game.objectCurrentQuestionWindow, game.objectAnswerSubmitButton),
 				() => { EngineLoop.Run(1.5f); GamesN1.TapThenSubmit(2, game.objectCurrentQuestionWindow, game.objectAnswerSubmitButton)(); }));
 		}

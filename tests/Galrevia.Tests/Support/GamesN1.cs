@@ -67,15 +67,15 @@ namespace Galrevia.Tests.Support
 			return Serve(planetID, FiveOf(Question(fieldValuePairs)));
 		}
 
-		/// <summary>Taps the question window's right arrow where it is drawn the given times (two frames apart), then submit
-		/// (M1Games.TapButton: each tap meets its button).</summary>
-		public static Action TapThenSubmit(int taps, GameObject window, GameObject submit)
+		/// <summary>Taps the question window's right arrow where it is drawn the given times, then its left arrow the times given
+		/// back (each two frames apart), then submit (M1Games.TapButton: each tap meets its button).</summary>
+		public static Action TapThenSubmit(int taps, GameObject window, GameObject submit, int back = 0)
 		{
 			return () =>
 			{
-				for (int i = 0; i < taps; i++)
+				for (int i = 0; i < taps + back; i++)
 				{
-					M1Games.TapButton(window, "TapOnRight");
+					M1Games.TapButton(window, i < taps ? "TapOnRight" : "TapOnLeft");
 					EngineLoop.RunFrames(2);
 				}
 				M1Games.TapButton(submit, "TapButtonSubmit");
