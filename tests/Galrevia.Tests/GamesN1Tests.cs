@@ -519,7 +519,15 @@ namespace Galrevia.Tests
 				GameManager_JunkDifferenceV2 game = GamesN1.Start<GameManager_JunkDifferenceV2>(true);
 				System.Action<int, int> dial = (first, second) => Dial(game, (0, () => game.labelCurrentAnswer1.text == first.ToString()),
 					(1, () => game.labelCurrentAnswer2.text == second.ToString()));
-				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => dial(3, 2), () => dial(2, 2), () => dial(1, 1)));
+				// The first tool's icon tapped where drawn: the icon fades and its tool shows over the junk.
+				System.Action measure = () =>
+				{
+					EngineLoop.Run(1f);
+					M1Games.TapButton(game.gameObject, nameof(GameManager_JunkDifferenceV2.TapIconMeasurement1));
+					Assert.Equal(0f, game.objectMeasuringToolIcon[0].GetComponent<UIWidget>().alpha);
+					Assert.True(game.objectMeasuringToolCustom1Sprite[0].gameObject.activeSelf || game.objectMeasuringToolSprite[0].gameObject.activeSelf, "the first tool is not shown");
+				};
+				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => { measure(); dial(3, 2); }, () => dial(2, 2), () => dial(1, 1)));
 			}
 		}
 
