@@ -35,6 +35,19 @@ namespace Galrevia.Player
 				game.myscore.text = "0";
 				HiddenUntilShown(game, "tutorialsucess");
 				Targets(game);
+				// The monster's eyes above the targets, each drawn 200 square with its lid on it (where the code closes the lid
+				// and opens it again) and tapped to close it: the left and right eyes 178 above the screen's middle, the middle
+				// eye above them.
+				foreach ((GameObject eye, GameObject lid, Vector3 place, string handler) in new[] {
+					(game.EyeL, game.EyeCloseL, new Vector3(-266f, 178f, 0f), nameof(GameManager_P256.CloseEyeL)),
+					(game.Eyemid, game.EyeCloseLid, new Vector3(0f, 330f, 0f), nameof(GameManager_P256.CloseEyeMid)),
+					(game.EyeR, game.EyeCloseR, new Vector3(265f, 178f, 0f), nameof(GameManager_P256.CloseEyeR)) })
+				{
+					lid.transform.localPosition = place;
+					TappedAt(eye, place, game, handler);
+					eye.GetComponent<UIWidget>().SetDimensions(200, 200);
+					eye.GetComponent<UIWidget>().ResizeCollider();
+				}
 			})
 			&& AddScene(typeof(GameManager_P198), component =>
 			{

@@ -65,6 +65,15 @@ namespace Galrevia.Tests
 		public void P256_ComparisonShotAtTheMonster()
 		{
 			GameManager_P256 game = GamesN1.Start<GameManager_P256>();
+			// Each of the monster's eyes tapped where drawn shuts its lid, which opens again after a while.
+			EngineLoop.Run(1f);
+			GameObject[] lids = { game.EyeCloseL, game.EyeCloseLid, game.EyeCloseR };
+			foreach (string eye in new[] { nameof(GameManager_P256.CloseEyeL), nameof(GameManager_P256.CloseEyeMid), nameof(GameManager_P256.CloseEyeR) })
+				M1Games.TapButton(game.gameObject, eye);
+			EngineLoop.Run(0.5f);
+			Assert.All(lids, lid => Assert.True(lid.transform.localScale.y > 2f, lid.name + " is open"));
+			EngineLoop.Run(3.5f);
+			Assert.All(lids, lid => Assert.Equal(1f, lid.transform.localScale.y, 2));
 			GamesN1.Answer(game, true, () => GamesN1.TapWith(game, "Answering", "<"));
 			Assert.Equal("1000", game.myscore.text);
 			GamesN1.Answer(game, false, () => GamesN1.TapWith(game, "Answering", "<"));
