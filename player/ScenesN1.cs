@@ -15,13 +15,14 @@ namespace Galrevia.Player
 		static readonly bool ScenesN1 =
 			AddScene(typeof(GameManager_P273), component =>
 			{
-				// The twenty explosion sprites of a wrong answer; the submit button, on the collider the code turns on and off,
-				// apart at the lower right; each fraction's plus button tapped to increasecount with the fraction's count label
+				// The twenty explosion sprites of a wrong answer; the reset and submit buttons, on the colliders the code turns on
+				// and off, apart at the lower left and right (PressedTexts); each fraction's plus button tapped to increasecount with the fraction's count label
 				// and power line (PlusButtons).
 				GameManager_P273 game = (GameManager_P273)component;
 				for (int i = 0; i < 20; i++)
 					game.explosions.Add(Child("Explosion" + i, game.transform).gameObject);
-				ButtonsApart(game, (game.submitcollider.gameObject, nameof(GameManager_P273.SubmitAnswer)));
+				ButtonsApart(game, (game.resetcollider.gameObject, nameof(GameManager_P273.resetcount)), (game.submitcollider.gameObject, nameof(GameManager_P273.SubmitAnswer)));
+				PressedTexts(game, game.submitcollider, game.resetcollider);
 				Animator[] lines = { game.powerline1, game.powerline2, game.powerline3, game.powerline4, game.powerline5 };
 				PlusButtons(game, new Component[] { game.count1plus, game.count2plus, game.count3plus, game.count4plus, game.count5plus },
 					new[] { game.q1countlabel, game.q2countlabel, game.q3countlabel, game.q4countlabel, game.q5countlabel }, i => lines[i]);
@@ -1071,6 +1072,21 @@ namespace Galrevia.Player
 				count.parameters[0].value = counts[i];
 				count.parameters[1].value = played(i);
 				N1Need<UIButton>(plus[i].gameObject).onClick.Add(count);
+			}
+		}
+
+		/// <summary>Planet 273's reset (at the lower left, tapped to resetcount) and submit buttons (its games', ButtonsApart):
+		/// each shows its text a little above its middle, which its press takes down (submitpressed, resetpressed with the
+		/// text: an event trigger's press).</summary>
+		static void PressedTexts(MonoBehaviour game, Component submit, Component reset)
+		{
+			foreach ((Component button, string handler) in new[] { (submit, "submitpressed"), (reset, "resetpressed") })
+			{
+				UILabel text = Child("Text", button.transform).gameObject.AddComponent<UILabel>();
+				text.transform.localPosition = new Vector3(0f, 8f, 0f);
+				EventDelegate pressed = new EventDelegate(game, handler);
+				pressed.parameters[0].value = text.gameObject;
+				N1Need<UIEventTrigger>(button.gameObject).onPress.Add(pressed);
 			}
 		}
 

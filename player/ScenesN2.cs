@@ -291,14 +291,15 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P273_2), component =>
 			{
-				// The core's four explosion glows (sprites that fade), its explosions and tutorial steps; the submit button, on the
-				// collider the code turns on and off, apart at the lower right. Each fraction's plus button (on the collider the
+				// The core's four explosion glows (sprites that fade), its explosions and tutorial steps; the reset and submit
+				// buttons, on the colliders the code turns on and off, apart at the lower left and right (PressedTexts). Each fraction's plus button (on the collider the
 				// code turns on and off) tapped to increasecount with the fraction's count label and the button's own flash (a
 				// fading sprite; PlusButtons).
 				GameManager_P273_2 game = (GameManager_P273_2)component;
 				N1FillArrays(game, 4);
 				game.explodeglow.ForEach(glow => glow.gameObject.AddComponent<UI2DSprite>());
-				ButtonsApart(game, (game.submitcollider.gameObject, nameof(GameManager_P273_2.SubmitAnswer)));
+				ButtonsApart(game, (game.resetcollider.gameObject, nameof(GameManager_P273_2.resetcount)), (game.submitcollider.gameObject, nameof(GameManager_P273_2.SubmitAnswer)));
+				PressedTexts(game, game.submitcollider, game.resetcollider);
 				BoxCollider2D[] plus = { game.count1plus, game.count2plus, game.count3plus, game.count4plus, game.count5plus };
 				PlusButtons(game, plus, new[] { game.q1countlabel, game.q2countlabel, game.q3countlabel, game.q4countlabel, game.q5countlabel },
 					i => Child("Flash", plus[i].transform).gameObject.AddComponent<UI2DSprite>().gameObject.AddComponent<TweenAlpha>());

@@ -22,6 +22,12 @@ namespace Galrevia.Tests
 		public void P273_FractionPowerLinesAddUpToTheProduct()
 		{
 			GameManager_P273 game = GamesN1.Start<GameManager_P273>();
+			// Two taps counted, then reset (tapped where drawn, its text taken down by the press) clears them.
+			for (int i = 0; i < 2; i++)
+				M1Games.TapButton(game.count1plus.gameObject, nameof(GameManager_P273.increasecount));
+			M1Games.TapButton(game.resetcollider.gameObject, nameof(GameManager_P273.resetcount));
+			Assert.Equal("0", game.q1countlabel.text);
+			Assert.Equal(Vector3.zero, game.resetcollider.transform.Find("Text").localPosition);
 			for (int i = 0; i < 4; i++)
 				M1Games.TapButton(game.count1plus.gameObject, nameof(GameManager_P273.increasecount));
 			Assert.Equal("4", game.q1countlabel.text);

@@ -888,18 +888,22 @@ namespace Galrevia.Tests
 				"question_param_3", "1/4", "question_param_4", "1/5", "question_param_5", "1/6", "answer", "3/4 - 0,0,3,0,0"))
 			{
 				GameManager_P273_2 game = GamesN1.Start<GameManager_P273_2>(true);
-				void Count(int quarters)
+				// The quarters counted, each tap on the plus button where drawn; where asked, some counted first and cleared by
+				// reset (tapped where drawn); then submit tapped.
+				void Count(int quarters, int cleared = 0)
 				{
 					EngineLoop.Run(1f);
-					for (int i = 0; i < quarters; i++)
+					for (int i = 0; i < cleared + quarters; i++)
 					{
+						if (i == cleared && cleared > 0)
+							M1Games.TapButton(game.resetcollider.gameObject, nameof(GameManager_P273_2.resetcount));
 						GameScene.Tap(game.count3plus.gameObject, 0f, GameScene.OffCentre);
 						Assert.Same(game.count3plus.gameObject, UICamera.hoveredObject);
 					}
 					GameScene.Tap(game.submitcollider.gameObject, 0f, GameScene.OffCentre);
 				}
 				// Each tap on submit is judged then, well before the time runs out.
-				GamesN1.Answer(game, true, () => Count(3), 10f);
+				GamesN1.Answer(game, true, () => Count(3, 2), 10f);
 				Assert.Equal(1, GamesN1.CorrectCount(game));
 				GamesN1.Answer(game, false, () => Count(1), 10f);
 				Assert.Equal(1, GamesN1.CorrectCount(game));
