@@ -530,6 +530,7 @@ namespace Galrevia.Player
 			{
 				N1CellPool(component, typeof(P10_CellController_New));
 				N1CellButtons(component);
+				RemovalBar(component, nameof(GameManager_P10_New.ClickToRemoveTens), nameof(GameManager_P10_New.ClickToRemoveOnes));
 			})
 			&& AddScene(typeof(GameManager_P10_Proto), component =>
 			{
@@ -545,6 +546,7 @@ namespace Galrevia.Player
 				// Its reset and submit buttons are enabled through their colliders, as NGUI's are (a cell takes a press only
 				// while submit is).
 				N1CellButtons(component);
+				RemovalBar(component, nameof(GameManager_P10_Proto.ClickToRemoveHundreds), nameof(GameManager_P10_Proto.ClickToRemoveTens), nameof(GameManager_P10_Proto.ClickToRemoveOnes));
 			})
 			&& AddScene(typeof(ChooChooDelivery.Manager.GameManager_ChooChooDelivery), component =>
 			{
@@ -770,6 +772,21 @@ namespace Galrevia.Player
 				Tapped(holder, (MonoBehaviour)game, handler);
 				holder.transform.localPosition = new Vector3(x, -400f, 0f);
 				N1Need<UISprite>(holder).SetDimensions(300, 120);
+			}
+		}
+
+		/// <summary>The cell games' removal bar (P10; no field names its buttons): a button for each place value given, from the
+		/// largest, in a row between reset and submit at the screen's foot, each drawn 200 by 120 and tapped to its handler,
+		/// which takes that much off the points collected.</summary>
+		static void RemovalBar(Component game, params string[] handlers)
+		{
+			Transform bar = Child("RemovalBar", game.transform);
+			for (int i = 0; i < handlers.Length; i++)
+			{
+				GameObject button = Child(handlers[i], bar).gameObject;
+				TappedAt(button, new Vector3(250f * (i - (handlers.Length - 1) / 2f), -400f, 0f), (MonoBehaviour)game, handlers[i]);
+				button.GetComponent<UIWidget>().SetDimensions(200, 120);
+				button.GetComponent<UIWidget>().ResizeCollider();
 			}
 		}
 

@@ -326,7 +326,15 @@ namespace Galrevia.Tests
 				GameScene.AssertPressable(game.resetButton.gameObject);
 				SlidOff<P10_CellController_New>();
 				RollsOut<P10_CellController_New>("Out_Left");
-				GamesN1.Answer(game, true, () => { TapCell<P10_CellController_New>(1, 10, true); GameScene.Tap(game.submitButton.gameObject); });
+				// A ten collected and taken off again by the removal bar's tens button (tapped where drawn), then a one.
+				GamesN1.Answer(game, true, () =>
+				{
+					TapCell<P10_CellController_New>(10);
+					EngineLoop.Run(1f);
+					M1Games.TapButton(game.gameObject, nameof(GameManager_P10_New.ClickToRemoveTens));
+					TapCell<P10_CellController_New>(1, 10, true);
+					GameScene.Tap(game.submitButton.gameObject);
+				});
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 				GamesN1.Answer(game, false, () => { TapCell<P10_CellController_New>(10); GameScene.Tap(game.submitButton.gameObject); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
@@ -347,7 +355,15 @@ namespace Galrevia.Tests
 				GameScene.AssertPressable(game.resetButton.gameObject);
 				SlidOff<P10_CellController_Proto>();
 				RollsOut<P10_CellController_Proto>("Out_Right");
-				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => { TapCell<P10_CellController_Proto>(10, 100); GameScene.Tap(game.submitButton.gameObject); },
+				// Eleven collected, then a one taken off by the removal bar's ones button (tapped where drawn).
+				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () =>
+					{
+						TapCell<P10_CellController_Proto>(10, 100);
+						TapCell<P10_CellController_Proto>(1, 10);
+						EngineLoop.Run(1f);
+						M1Games.TapButton(game.gameObject, nameof(GameManager_P10_Proto.ClickToRemoveOnes));
+						GameScene.Tap(game.submitButton.gameObject);
+					},
 					() => { TapCell<P10_CellController_Proto>(100); GameScene.Tap(game.submitButton.gameObject); },
 					() => { TapCell<P10_CellController_Proto>(100); GameScene.Tap(game.submitButton.gameObject); }));
 			}
