@@ -142,9 +142,12 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_FriendlyMuncher), component =>
 			{
 				N1FillArrays(component, 4);
-				// Its submit button, which the code names only by its handler, stands apart at the lower right; the four
-				// fruits in a row apart above it, each drawn and tapped to its TapFood handler.
-				ButtonsApart((MonoBehaviour)component, (Child("ButtonSubmit", component.transform).gameObject, nameof(GameManager_FriendlyMuncher.TapButtonSubmit)));
+				// Its reset and submit buttons, which the code names only by their handlers, stand apart at the lower left and
+				// right, its help button at the upper right; the four fruits in a row apart above them, each drawn and tapped to
+				// its TapFood handler.
+				ButtonsApart((MonoBehaviour)component, (Child("ButtonReset", component.transform).gameObject, nameof(GameManager_FriendlyMuncher.TapButtonReset)),
+					(Child("ButtonSubmit", component.transform).gameObject, nameof(GameManager_FriendlyMuncher.TapButtonSubmit)));
+				TappedAt(Child("ButtonHelp", component.transform).gameObject, new Vector3(700f, 400f, 0f), (MonoBehaviour)component, nameof(GameManager_FriendlyMuncher.TapButtonHelp));
 				GameObject[] food = ((GameManager_FriendlyMuncher)component).objectFood;
 				for (int i = 0; i < food.Length; i++)
 				{

@@ -440,6 +440,20 @@ namespace Galrevia.Tests
 		public void FriendlyMuncher_FruitsEatenMultiplyTheNumber()
 		{
 			GameManager_FriendlyMuncher game = GamesN1.Start<GameManager_FriendlyMuncher>();
+			// The help window, opened by itself on the first question, is closed by help tapped where drawn; a fruit eaten,
+			// then reset tapped where drawn brings the fruits and the number back before the right two are eaten.
+			EngineLoop.Run(1.5f);
+			string number = game.objectCharacterPlayerLabel.text;
+			Assert.True(game.animatorWindowHelp.GetBool("help"));
+			M1Games.TapButton(game.gameObject, nameof(GameManager_FriendlyMuncher.TapButtonHelp));
+			EngineLoop.RunFrames(2);
+			Assert.False(game.animatorWindowHelp.GetBool("help"));
+			Eat(game.objectFood[0]);
+			Assert.NotEqual(number, game.objectCharacterPlayerLabel.text);
+			M1Games.TapButton(game.gameObject, nameof(GameManager_FriendlyMuncher.TapButtonReset));
+			EngineLoop.Run(2f);
+			Assert.Equal(number, game.objectCharacterPlayerLabel.text);
+			Assert.All(game.objectFood, food => Assert.True(food.activeSelf));
 			GamesN1.Answer(game, true, () => EatAndSubmit(game, true));
 			Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 			GamesN1.Answer(game, false, () => EatAndSubmit(game, false));
