@@ -420,7 +420,21 @@ namespace Galrevia.Player
 				UIWidget sky = N1Need<UIWidget>(game.star_Parent);
 				sky.width = 1600;
 				sky.height = 600;
-				ButtonsApart(game, (Child("ButtonSubmit", game.transform).gameObject, nameof(GameManager_P275_Proto.Button_Submit)));
+				// Its minus button (no field names it either) at the lower left, tapped to Button_DecreaseAnswer; each of the two
+				// grows while pressed (its press and release call Button_Pressed and Button_Released with it).
+				GameObject minus = Child("ButtonDecrease", game.transform).gameObject, submit = Child("ButtonSubmit", game.transform).gameObject;
+				ButtonsApart(game, (minus, nameof(GameManager_P275_Proto.Button_DecreaseAnswer)), (submit, nameof(GameManager_P275_Proto.Button_Submit)));
+				foreach (GameObject button in new[] { minus, submit })
+				{
+					button.AddComponent<TweenScale>().enabled = false;
+					UIEventTrigger held = button.AddComponent<UIEventTrigger>();
+					foreach ((List<EventDelegate> on, string handler) in new[] { (held.onPress, nameof(GameManager_P275_Proto.Button_Pressed)), (held.onRelease, nameof(GameManager_P275_Proto.Button_Released)) })
+					{
+						EventDelegate call = new EventDelegate(game, handler);
+						call.parameters[0].value = button.transform;
+						on.Add(call);
+					}
+				}
 				N2Star(game.star);
 				Child("Count", game.correctAnsDisplay.animStuff_Parent).gameObject.AddComponent<UILabel>();
 				Transform stars = Child("Stars", game.correctAnsDisplay.animStuff_Parent);

@@ -1009,21 +1009,29 @@ namespace Galrevia.Tests
 			using (GamesN1.ServeFiveTimes("275", "id", "1", "difficulty", "1", "question", "7", "answer", "7"))
 			{
 				GameManager_P275_Proto game = GamesN1.Start<GameManager_P275_Proto>(true);
-				void Count(int stars)
+				void Count(int stars, int back = 0)
 				{
 					// Once the stars take taps; the game's time may run out first.
 					EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting") || GameScene.Status(game) == GameManager_ZapZapMath.GameStatus.GAME_ENDED, 30f);
 					if (GameScene.Status(game) == GameManager_ZapZapMath.GameStatus.GAME_ENDED)
 						return;
-					for (int i = 0; i < stars; i++)
+					// Where asked, the first stars tapped again once they have taken their taps, counting past the answer.
+					for (int i = 0; i < stars + back; i++)
 					{
-						GameObject star = game.star_Parent.transform.GetChild(i).gameObject;
+						if (i == stars)
+							EngineLoop.Run(1.5f);
+						GameObject star = game.star_Parent.transform.GetChild(i % stars).gameObject;
 						GameScene.Tap(star, 0f, GameScene.OffCentre);
 						Assert.Same(star, UICamera.hoveredObject);
 					}
+					Assert.Equal((stars + back).ToString(), game.a_Label.text);
+					// The count taken back by the minus button, tapped where drawn.
+					for (int i = 0; i < back; i++)
+						M1Games.TapButton(game.gameObject, nameof(game.Button_DecreaseAnswer));
+					Assert.Equal(stars.ToString(), game.a_Label.text);
 					M1Games.TapButton(game.gameObject, nameof(game.Button_Submit));
 				}
-				GamesN1.Answer(game, true, () => Count(7));
+				GamesN1.Answer(game, true, () => Count(7, 1));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
 				GamesN1.Answer(game, false, () => Count(6));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
