@@ -66,7 +66,7 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P300), component =>
 			{
-				// Ten slots on the table, one bun each; two ingredients; seven tutorial steps; the two boxes' insert points;
+				// Ten slots on the table, one bun each; two ingredients; seven tutorial steps, hidden until shown; the two boxes' insert points;
 				// the coin the code copies and the row of its copies; each box's push and reset (P300Buttons).
 				GameManager_P300 game = (GameManager_P300)component;
 				P300InsertPoints(game.panelOneObject);
@@ -81,14 +81,25 @@ namespace Galrevia.Player
 					game.burgerIngredientRefList.Add(ingredient);
 				}
 				for (int i = 0; i < 7; i++)
+				{
 					game.tutorialStepObjectList.Add(Child("TutorialStep" + i, game.transform).gameObject);
+					game.tutorialStepObjectList[i].SetActive(false);
+				}
 				// The counter's arrow up stands on the panel of the greatest common factor (it slides in with it, hidden until
-				// shown there), and submit apart at the lower right, each drawn at a button's size and tapped to its handler.
+				// shown there; its arrow down below), and submit apart at the lower right, each drawn at a button's size and tapped to its handler.
 				HiddenUntilShown(game, "panelTwoButtonRight");
 				game.panelTwoButtonRight.transform.SetParent(game.panelTwoObject.transform, false);
 				game.panelTwoButtonRight.transform.localPosition = new Vector3(250f, 400f, 0f);
 				N1Need<UISprite>(game.panelTwoButtonRight).SetDimensions(120, 120);
 				Tapped(game.panelTwoButtonRight, game, nameof(GameManager_P300.ClickToNextNumber));
+				// Its arrow down the same on the panel's other side, tapped to ClickToPreviousNumber.
+				HiddenUntilShown(game, "panelTwoButtonLeft");
+				game.panelTwoButtonLeft.transform.SetParent(game.panelTwoObject.transform, false);
+				game.panelTwoButtonLeft.transform.localPosition = new Vector3(-250f, 400f, 0f);
+				N1Need<UISprite>(game.panelTwoButtonLeft).SetDimensions(120, 120);
+				Tapped(game.panelTwoButtonLeft, game, nameof(GameManager_P300.ClickToPreviousNumber));
+				// The tutorial's first step goes on to the next by its button (StepsGoOn).
+				StepsGoOn(game, nameof(GameManager_P300.GoToTutorialStepOne), game.tutorialStepObjectList[0]);
 				ButtonsApart(game, (game.submitButtonObject, nameof(GameManager_P300.ClickToSubmitAnswer)));
 				P300Buttons(game, game.panelOneObject);
 			})

@@ -505,7 +505,7 @@ namespace Galrevia.Tests
 		public void P300_FactorPairsDroppedInTheBoxesThenTheGreatestCommonFactor()
 		{
 			GameManager_P300 game = GamesN1.Start<GameManager_P300>();
-			GamesN1.Answer(game, true, () => Serve(game, GamesN2.DummyAnswer(game)));
+			GamesN1.Answer(game, true, () => Serve(game, GamesN2.DummyAnswer(game), down: true));
 			Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 			// 2 and 4: a coin that is no factor pair of its box's number gets its slot's red X until pushed out.
 			EngineLoop.Run(1f);
@@ -515,12 +515,24 @@ namespace Galrevia.Tests
 			GamesN1.Finish(game, () => Serve(game, GamesN2.DummyAnswer(game)));
 		}
 
+		[Fact]
+		public void P300_TutorialsFirstStepGoesOnByItsButton()
+		{
+			GameManager_P300 game = GameScene.Open<GameManager_P300>();
+			GameScene.PlayTutorial();
+			Assert.True(EngineLoop.RunUntil(() => game.tutorialStepObjectList[0].activeInHierarchy, 5f));
+			M1Games.TapButton(game.tutorialStepObjectList[0], nameof(GameManager_P300.GoToTutorialStepOne));
+			Assert.False(game.tutorialStepObjectList[0].activeSelf);
+			Assert.True(game.tutorialStepObjectList[1].activeSelf);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
 		/// <summary>
 		/// Drags each factor pair of the two numbers onto its box's insert point; once the boxes are full the panel of
 		/// pairs goes and the counter comes, its arrow up shown on the screen: taps it where drawn until it shows the number
 		/// (then, to reset, reset where drawn), then submit where drawn.
 		/// </summary>
-		static void Serve(GameManager_P300 game, string number, bool reset = false)
+		static void Serve(GameManager_P300 game, string number, bool reset = false, bool down = false)
 		{
 			EngineLoop.Run(1f);
 			dynamic question = Scene.Get<System.Collections.IList>(game, "dummyQuestionList")[Scene.Get<int>(game, "currentQuestionIndex")];
@@ -531,8 +543,13 @@ namespace Galrevia.Tests
 			GameObject up = game.panelTwoButtonRight;
 			Assert.True(EngineLoop.RunUntil(() => up.activeInHierarchy && Mathf.Abs(UICamera.mainCamera.WorldToScreenPoint(up.transform.position).x - Screen.width / 2f) < Screen.width / 2f, 5f),
 				"the factor step was not reached");
+			// Where asked, the number is reached by the arrow down (from 1 it wraps to 10), tapped where drawn.
+			GameObject arrow = down ? game.panelTwoButtonLeft : up;
 			for (int i = 0; i < 10 && game.answerNumberLabel.text != number; i++)
-				GameScene.Tap(up);
+			{
+				GameScene.Tap(arrow);
+				Assert.Same(arrow, UICamera.hoveredObject);
+			}
 			Assert.Equal(number, game.answerNumberLabel.text);
 			if (reset)
 				GamesN2.Reset(game);
