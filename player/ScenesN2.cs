@@ -418,6 +418,11 @@ namespace Galrevia.Player
 				BatteryMachines(game.character.transform, game.machine1.transform, game.machine1_100Indicator.transform, game.machine2.transform, game.button_Submit.transform);
 				game.machine1.AddComponent<BoxCollider2D>().isTrigger = true;
 				Child("Button", Child("Step0", game.tutorial_Objects.transform)).gameObject.AddComponent<UIEventTrigger>();
+				// The submit button drawn at a button's size at the lower right, held down by its press (Button_Pressed: its
+				// sprite hidden, its answer raised) until its release (Button_Released).
+				game.button_Submit.transform.localPosition = new Vector3(700f, -400f, 0f);
+				DrawnTappable(game.button_Submit, 300, 120);
+				Held(game.button_Submit, game, nameof(GameManager_P301.Button_Pressed), nameof(GameManager_P301.Button_Released));
 				// The battery each of the three is copied from (NGUITools.AddChild) is an asset, out of the scene.
 				KeptAsPrefab(game, game.battery);
 			})

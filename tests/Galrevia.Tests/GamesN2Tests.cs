@@ -1012,6 +1012,19 @@ namespace Galrevia.Tests
 					Assert.Equal(3, GameScene.PressedWhereDrawn());
 					Assert.True(GameScene.DragThrough(battery.gameObject, game.machine1, 1f, GameScene.OffCentre, game.machine1));
 				}
+				// The submit button pressed where drawn shows itself held down (its sprite hidden, its answer raised) until
+				// let go.
+				Assert.True(EngineLoop.RunUntil(() => !game.bool_Submitting, 30f));
+				GameObject sprite = game.button_Submit.transform.GetChild(0).gameObject;
+				Transform answer = game.button_Submit.transform.GetChild(2);
+				GameScene.PointAt(game.button_Submit, GameScene.OffCentre);
+				Assert.Same(game.button_Submit, UICamera.hoveredObject);
+				UICamera.Notify(game.button_Submit, "OnPress", true);
+				Assert.False(sprite.activeSelf);
+				Assert.Equal(15f, answer.localPosition.y);
+				UICamera.Notify(game.button_Submit, "OnPress", false);
+				Assert.True(sprite.activeSelf);
+				Assert.Equal(0f, answer.localPosition.y);
 				GamesN1.Answer(game, true, () => Plug(true));
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 				GamesN1.Answer(game, false, () => Plug(false));
