@@ -161,17 +161,28 @@ namespace Galrevia.Player
 				ButtonsApart(game, (Child("ButtonSubmit", game.transform).gameObject, nameof(GameManager_SpaceHighway.TapButtonSubmit)));
 				for (int i = 1; i <= 3; i++)
 					TappedAt(Child("TapButtonAnswer" + i, game.transform).gameObject, new Vector3(-700f + 350f * i, -400f, 0f), game, "TapButtonAnswer" + i);
+				// The patrol character above the fleets (its tween keeps it there), drawn 200 square and tapped to
+				// TapCharacterOrganizeShips, which lines the ships up to be counted.
+				TweenPosition patrol = game.tweenPositionCharacterPatrol;
+				patrol.from = patrol.to = new Vector3(0f, 380f, 0f);
+				TappedAt(patrol.gameObject, patrol.from, game, nameof(GameManager_SpaceHighway.TapCharacterOrganizeShips));
+				patrol.GetComponent<UIWidget>().SetDimensions(200, 200);
+				patrol.GetComponent<UIWidget>().ResizeCollider();
 			})
 			&& AddScene(typeof(GameManager_VolumeCube), component =>
 			{
 				// Its submit button, which the code names only by its handler, stands apart at the lower right; above it the
-				// button held to count the volume up (named so too), drawn at a button's size, its press and release heard.
+				// buttons held to count the volume up and, above that, down (named so too), each drawn at a button's size, its
+				// press and release heard.
 				ButtonsApart((MonoBehaviour)component, (Child("ButtonSubmit", component.transform).gameObject, nameof(GameManager_VolumeCube.TapButtonSubmit)));
-				GameObject up = Child("ButtonValueUp", component.transform).gameObject;
-				up.transform.localPosition = new Vector3(700f, -200f, 0f);
-				N1Need<UISprite>(up).SetDimensions(300, 120);
-				N1Need<BoxCollider2D>(up);
-				Held(up, component, nameof(GameManager_VolumeCube.ButtonHoldOnValueUp), nameof(GameManager_VolumeCube.ButtonHoldOffValueUp));
+				foreach ((string way, float y) in new[] { ("Up", -200f), ("Down", 0f) })
+				{
+					GameObject held = Child("ButtonValue" + way, component.transform).gameObject;
+					held.transform.localPosition = new Vector3(700f, y, 0f);
+					N1Need<UISprite>(held).SetDimensions(300, 120);
+					N1Need<BoxCollider2D>(held);
+					Held(held, component, "ButtonHoldOnValue" + way, "ButtonHoldOffValue" + way);
+				}
 			})
 			&& AddScene(typeof(GameManager_TileConstructions), component => N2Construction(component, 3))
 			&& AddScene(typeof(GameManager_ZapConstructions), component =>

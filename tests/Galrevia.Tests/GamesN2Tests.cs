@@ -258,6 +258,14 @@ namespace Galrevia.Tests
 			void Pick(bool right)
 			{
 				EngineLoop.Run(2f);
+				// Where asked, the patrol character tapped where drawn lines the ships up.
+				if (right)
+				{
+					Assert.False(Scene.Get<bool>(game, "hasOrganizedShips"));
+					M1Games.TapButton(game.gameObject, nameof(GameManager_SpaceHighway.TapCharacterOrganizeShips));
+					Assert.True(Scene.Get<bool>(game, "hasOrganizedShips"));
+					EngineLoop.Run(2f);
+				}
 				// The ships in play are the round's copies: the ship of each side they are copied from stands nowhere.
 				var ships = Scene.Get<System.Collections.Generic.List<GameObject>>(game, "listObjectVehicleLeft").Concat(Scene.Get<System.Collections.Generic.List<GameObject>>(game, "listObjectVehicleRight"));
 				Assert.All(Object.FindObjectsOfType<Rigidbody2D>(), body => Assert.Contains(body.gameObject, ships));
@@ -277,19 +285,21 @@ namespace Galrevia.Tests
 		public void VolumeCube_VolumeCountedUpOnTheButtons()
 		{
 			GameManager_VolumeCube game = GamesN1.Start<GameManager_VolumeCube>();
-			void Enter(int offset)
+			void Enter(int offset, int back = 0)
 			{
 				EngineLoop.Run(2f);
-				// The value-up button pressed where it is drawn and let go a moment later, once a count.
-				GameObject up = game.transform.Find("ButtonValueUp").gameObject;
-				for (int i = int.Parse(GamesN2.DummyAnswer(game)) + offset; i > 0; i--)
+				// The value-up button pressed where it is drawn and let go a moment later, once a count; where asked, then the
+				// value-down button so, once a count back.
+				GameObject up = game.transform.Find("ButtonValueUp").gameObject, down = game.transform.Find("ButtonValueDown").gameObject;
+				for (int i = int.Parse(GamesN2.DummyAnswer(game)) + offset + back; i > -back; i--)
 				{
-					GameScene.Tap(up, 0.05f, GameScene.OffCentre);
-					Assert.Same(up, UICamera.hoveredObject);
+					GameObject button = i > 0 ? up : down;
+					GameScene.Tap(button, 0.05f, GameScene.OffCentre);
+					Assert.Same(button, UICamera.hoveredObject);
 				}
 				GameScene.Tap(game.transform.Find("ButtonSubmit").gameObject, 0f, GameScene.OffCentre);
 			}
-			GamesN1.Answer(game, true, () => Enter(0));
+			GamesN1.Answer(game, true, () => Enter(0, 2));
 			Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 			GamesN1.Answer(game, false, () => Enter(1));
 			Assert.Equal(1, GamesN1.CorrectCount(game));
