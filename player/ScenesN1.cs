@@ -409,12 +409,16 @@ namespace Galrevia.Player
 				// The two slots above the three power cells, each out of the others' reach.
 				game.objectQuestionSide1.transform.localPosition = new Vector3(-300f, 400f, 0f);
 				game.objectQuestionSide2.transform.localPosition = new Vector3(300f, 400f, 0f);
-				// The tween the code replays on a slot when a cell is slotted leaves it in its place. Under each slot its empty
-				// slot is drawn a cell's size (a blank placeholder on its collider), seen while the code hides the slot reading "0".
+				// The tween the code replays on a slot when a cell is slotted leaves it in its place; once played, it sounds the
+				// slotted power (PlaySoundSlotPower with the slot's label). Under each slot its empty slot is drawn a cell's size (a
+				// blank placeholder on its collider), seen while the code hides the slot reading "0".
 				foreach (GameObject side in new[] { game.objectQuestionSide1, game.objectQuestionSide2 })
 				{
 					TweenPosition settle = N1Need<TweenPosition>(side);
 					settle.from = settle.to = side.transform.localPosition;
+					EventDelegate sounded = new EventDelegate(game, nameof(GameManager_EngineSlotter_Proto.PlaySoundSlotPower));
+					sounded.parameters[0].value = (side == game.objectQuestionSide1 ? game.labelQuestionSide1 : game.labelQuestionSide2).gameObject;
+					settle.onFinished.Add(sounded);
 					UI2DSprite empty = Child("Empty" + side.name, game.transform).gameObject.AddComponent<UI2DSprite>();
 					empty.transform.localPosition = side.transform.localPosition;
 					empty.SetDimensions(200, 200);
