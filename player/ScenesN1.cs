@@ -232,8 +232,13 @@ namespace Galrevia.Player
 					eat.parameters[2].value = label;
 					N1Need<UIButton>(food.gameObject).onClick.Add(eat);
 				}
-				// The submit button, on the collider the code turns on once food is eaten, stands apart at the lower right.
+				// The submit button, on the collider the code turns on once food is eaten, stands apart at the lower right; the pipe
+				// the food comes from (shootfoodanim's), where the code starts each piece's entry, drawn 200 square and tapped to
+				// addfood, which shoots an eaten piece back onto the pile.
 				ButtonsApart(game, (game.submitcollider.gameObject, nameof(GameManager_P218_2.SubmitAnswer)));
+				TappedAt(game.shootfoodanim.gameObject, new Vector3(484f, -199f, 0f), game, nameof(GameManager_P218_2.addfood));
+				game.shootfoodanim.GetComponent<UIWidget>().SetDimensions(200, 200);
+				game.shootfoodanim.GetComponent<UIWidget>().ResizeCollider();
 			})
 			&& AddScene(typeof(FlashCardGameManager), component =>
 			{

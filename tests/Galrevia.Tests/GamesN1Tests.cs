@@ -623,7 +623,8 @@ namespace Galrevia.Tests
 			using (GamesN1.ServeFiveTimes("218", "id", "1", "question", "30 - 10", "question_option_1", "30", "question_option_2", "10", "answer", "20"))
 			{
 				GameManager_P218_2 game = GamesN1.Start<GameManager_P218_2>(true);
-				System.Action<int> eat = pieces =>
+				// Where asked, pieces shot back onto the pile by the pipe, tapped where drawn, once they are eaten.
+				System.Action<int, int> eat = (pieces, back) =>
 				{
 					EngineLoop.Run(3f);
 					for (int i = 0; i < pieces; i++)
@@ -631,13 +632,18 @@ namespace Galrevia.Tests
 						GameScene.Tap(game.lingoanimator[i].gameObject, 0f, GameScene.OffCentre);
 						Assert.Same(game.lingoanimator[i].gameObject, UICamera.hoveredObject);
 					}
+					for (int i = 0; i < back; i++)
+					{
+						M1Games.TapButton(game.gameObject, nameof(GameManager_P218_2.addfood));
+						EngineLoop.Run(1.5f);
+					}
 					GameScene.Tap(game.submitcollider.gameObject, 0f, GameScene.OffCentre);
 				};
-				GamesN1.Answer(game, true, () => eat(1));
+				GamesN1.Answer(game, true, () => eat(2, 1));
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => eat(2));
+				GamesN1.Answer(game, false, () => eat(2, 0));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => eat(2));
+				GamesN1.Finish(game, () => eat(2, 0));
 			}
 		}
 
