@@ -521,6 +521,9 @@ namespace Galrevia.Player
 				hint.transform.localPosition = hint.from;
 				hint.gameObject.AddComponent<UISprite>();
 				Tapped(hint.gameObject, game, nameof(GameManager_P209_QuestionSolver.clickOnHintButton));
+				// The result card's next button below its middle, tapped to ToNextScene: on to the question solver's menu.
+				game.toNextSceneName = nameof(SystemMenu_QuestionSolver);
+				TappedAt(Child("NextButton", game.QS_ResultCard.transform).gameObject, new Vector3(0f, -250f, 0f), game, nameof(GameManager_P209_QuestionSolver.ToNextScene));
 				// Its own revision bar, a star for each right answer of the streak that passes: each star grows by its tween
 				// when the code plays it, empty until then. The stars stand side by side where the code plays its particle
 				// for each (from particleStartPos, particlePosMultiplier apart), the line growing from the first to the right;

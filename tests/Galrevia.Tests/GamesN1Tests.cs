@@ -1025,6 +1025,9 @@ namespace Galrevia.Tests
 			Assert.True(game.QS_ResultCard.activeSelf);
 			Assert.Equal("*****", stars());
 			Assert.Equal(0, EngineLoop.ExceptionCount);
+			// The result card's next button, tapped where drawn, goes on to the question solver's menu.
+			M1Games.TapButton(game.QS_ResultCard, nameof(GameManager_P209_QuestionSolver.ToNextScene));
+			Assert.True(EngineLoop.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == nameof(SystemMenu_QuestionSolver), 2f));
 		}
 	}
 }
