@@ -110,8 +110,17 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_P7_New), component =>
 			{
 				// The robot's five stops, the platform's stop on each of its three ways, a gear of each comparison on the machine.
+				// The robot, at its stops at the screen's upper left clear of the machine, is drawn 200 square and tapped to its
+				// PlayTapped.
 				GameManager_P7_New game = (GameManager_P7_New)component;
-				FindField(typeof(P7_Robot), "movePointArray").SetValue(Get<P7_Robot>(game, "mainCharacter"), Places(game.transform, "RobotStop", 5));
+				P7_Robot robot = Get<P7_Robot>(game, "mainCharacter");
+				Transform[] stops = Places(game.transform, "RobotStop", 5);
+				foreach (Transform stop in stops)
+					stop.localPosition = new Vector3(-700f, 250f, 0f);
+				FindField(typeof(P7_Robot), "movePointArray").SetValue(robot, stops);
+				TappedAt(robot.gameObject, stops[0].localPosition, robot, nameof(P7_Robot.PlayTapped));
+				robot.GetComponent<UIWidget>().SetDimensions(200, 200);
+				robot.GetComponent<UIWidget>().ResizeCollider();
 				foreach (string way in new[] { "Top", "Middle", "Bottom" })
 					FindField(typeof(P7_MovingPlatform), "movePointArrayFor" + way).SetValue(Get<P7_MovingPlatform>(game, "movingPlatform"),
 						new[] { new P7_MovingPlatform.MovePointData(Child("PlatformStop" + way, game.transform), 0.5f) });

@@ -578,6 +578,10 @@ namespace Galrevia.Tests
 				System.Func<string, string> side = name => Scene.Get<UILabel>(Scene.Get<P7_Question>(game, name), "questionLabel").text;
 				Assert.True(EngineLoop.RunUntil(() => side("rightQuestion") == "3", 5f));
 				Assert.Equal("7", side("leftQuestion"));
+				// The robot tapped where drawn plays its tapped look.
+				P7_Robot robot = Scene.Get<P7_Robot>(game, "mainCharacter");
+				M1Games.TapButton(robot.gameObject, nameof(P7_Robot.PlayTapped));
+				Assert.True(robot.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("RobotCharacter Tapped"));
 				GamesN1.Answer(game, true, () => DropGear(game, P7_Gear.GearType.MORE_THAN));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
 				GamesN1.Answer(game, false, () => DropGear(game, P7_Gear.GearType.LESS_THAN));
