@@ -276,7 +276,11 @@ namespace Galrevia.Player
 						Child("Corner" + corner, box).gameObject.AddComponent<UILabel>();
 					Child("Width" + i, game.AllWidthParent).gameObject.AddComponent<UILabel>();
 					Child("Height" + i, game.AllHeightParent).gameObject.AddComponent<UILabel>();
-					Child("Step" + i, game.tutorialObject).gameObject.SetActive(false);
+					// Each tutorial step shows its button to start the tutorial again at the screen's upper left, tapped to
+					// ResetTutorial.
+					Transform step = Child("Step" + i, game.tutorialObject);
+					TappedAt(Child("AgainButton", step).gameObject, new Vector3(-700f, 400f, 0f), game, nameof(GameManager_P320.ResetTutorial));
+					step.gameObject.SetActive(false);
 				}
 				for (int i = 0; i < 5; i++)
 					Child("Line" + i, game.lineParent).gameObject.AddComponent<UI2DSprite>();

@@ -744,6 +744,24 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
+		public void P320_TutorialStartedAgainByItsButton()
+		{
+			// The tutorial's first point dragged onto its corner takes it to its next step, whose button, tapped where drawn,
+			// starts it again at the first, that point to be dragged again.
+			GameManager_P320 game = GameScene.Open<GameManager_P320>();
+			GameScene.PlayTutorial();
+			Assert.True(EngineLoop.RunUntil(() => game.tutorialStep[0].activeInHierarchy && game.draggablePointList[0].GetComponent<BoxCollider2D>().enabled, 10f));
+			GameScene.DragOnto(game.draggablePointList[0].gameObject, game.coordinatePointList.First(point => point.coordinate == game.currentQuestionVector[0]).transform.position, () => EngineLoop.RunFrames(1));
+			EngineLoop.RunFrames(2);
+			Assert.True(game.tutorialStep[1].activeSelf);
+			M1Games.TapButton(game.tutorialStep[1], nameof(GameManager_P320.ResetTutorial));
+			Assert.True(game.tutorialStep[0].activeSelf);
+			Assert.False(game.tutorialStep[1].activeSelf);
+			Assert.True(game.draggablePointList[0].GetComponent<BoxCollider2D>().enabled);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
+		[Fact]
 		public void P320_PointsDraggedOntoTheSquaresCorners()
 		{
 			// Level 3: the square's width and height are shown, and one of its corners.
