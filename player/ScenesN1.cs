@@ -15,13 +15,14 @@ namespace Galrevia.Player
 		static readonly bool ScenesN1 =
 			AddScene(typeof(GameManager_P273), component =>
 			{
-				// The twenty explosion sprites of a wrong answer; the submit button, on the collider the code turns on and off,
-				// apart at the lower right; each fraction's plus button tapped to increasecount with the fraction's count label
+				// The twenty explosion sprites of a wrong answer; the reset and submit buttons, on the colliders the code turns on
+				// and off, apart at the lower left and right (PressedTexts); each fraction's plus button tapped to increasecount with the fraction's count label
 				// and power line (PlusButtons).
 				GameManager_P273 game = (GameManager_P273)component;
 				for (int i = 0; i < 20; i++)
 					game.explosions.Add(Child("Explosion" + i, game.transform).gameObject);
-				ButtonsApart(game, (game.submitcollider.gameObject, nameof(GameManager_P273.SubmitAnswer)));
+				ButtonsApart(game, (game.resetcollider.gameObject, nameof(GameManager_P273.resetcount)), (game.submitcollider.gameObject, nameof(GameManager_P273.SubmitAnswer)));
+				PressedTexts(game, game.submitcollider, game.resetcollider);
 				Animator[] lines = { game.powerline1, game.powerline2, game.powerline3, game.powerline4, game.powerline5 };
 				PlusButtons(game, new Component[] { game.count1plus, game.count2plus, game.count3plus, game.count4plus, game.count5plus },
 					new[] { game.q1countlabel, game.q2countlabel, game.q3countlabel, game.q4countlabel, game.q5countlabel }, i => lines[i]);
@@ -35,6 +36,19 @@ namespace Galrevia.Player
 				game.myscore.text = "0";
 				HiddenUntilShown(game, "tutorialsucess");
 				Targets(game);
+				// The monster's eyes above the targets, each drawn 200 square with its lid on it (where the code closes the lid
+				// and opens it again) and tapped to close it: the left and right eyes 178 above the screen's middle, the middle
+				// eye above them.
+				foreach ((GameObject eye, GameObject lid, Vector3 place, string handler) in new[] {
+					(game.EyeL, game.EyeCloseL, new Vector3(-266f, 178f, 0f), nameof(GameManager_P256.CloseEyeL)),
+					(game.Eyemid, game.EyeCloseLid, new Vector3(0f, 330f, 0f), nameof(GameManager_P256.CloseEyeMid)),
+					(game.EyeR, game.EyeCloseR, new Vector3(265f, 178f, 0f), nameof(GameManager_P256.CloseEyeR)) })
+				{
+					lid.transform.localPosition = place;
+					TappedAt(eye, place, game, handler);
+					eye.GetComponent<UIWidget>().SetDimensions(200, 200);
+					eye.GetComponent<UIWidget>().ResizeCollider();
+				}
 			})
 			&& AddScene(typeof(GameManager_P198), component =>
 			{
@@ -57,14 +71,18 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P18_New), component =>
 			{
-				// A ruler, two creatures and two pieces of trash; the ruler's ends stand apart from the UFO that moves along it.
+				// A ruler, two creatures and two pieces of trash; the ruler's ends stand apart from the UFO that moves along it,
+				// 1000 apart about the screen's middle, so the whole ruler, its last mark too, is on the screen.
 				GameManager_P18_New game = (GameManager_P18_New)component;
 				foreach (string array in new[] { "rulerArray", "creatureArray", "trashArray" })
 					FindField(game.GetType(), array).SetValue(game, N1Objects(array, game.transform, 3));
 				P18_UFO ufo = (P18_UFO)FindField(game.GetType(), "ufo").GetValue(game);
-				foreach (string end in new[] { "startPoint", "endPoint" })
-					((Transform)FindField(ufo.GetType(), end).GetValue(ufo)).SetParent(game.transform, false);
-				((Transform)FindField(ufo.GetType(), "endPoint").GetValue(ufo)).localPosition = new Vector3(1000f, 0f, 0f);
+				foreach ((string end, float x) in new[] { ("startPoint", -500f), ("endPoint", 500f) })
+				{
+					Transform point = (Transform)FindField(ufo.GetType(), end).GetValue(ufo);
+					point.SetParent(game.transform, false);
+					point.localPosition = new Vector3(x, 0f, 0f);
+				}
 				RulerUfo(game);
 			})
 			&& AddScene(typeof(GameManager_P197), component =>
@@ -124,9 +142,12 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_FriendlyMuncher), component =>
 			{
 				N1FillArrays(component, 4);
-				// Its submit button, which the code names only by its handler, stands apart at the lower right; the four
-				// fruits in a row apart above it, each drawn and tapped to its TapFood handler.
-				ButtonsApart((MonoBehaviour)component, (Child("ButtonSubmit", component.transform).gameObject, nameof(GameManager_FriendlyMuncher.TapButtonSubmit)));
+				// Its reset and submit buttons, which the code names only by their handlers, stand apart at the lower left and
+				// right, its help button at the upper right; the four fruits in a row apart above them, each drawn and tapped to
+				// its TapFood handler.
+				ButtonsApart((MonoBehaviour)component, (Child("ButtonReset", component.transform).gameObject, nameof(GameManager_FriendlyMuncher.TapButtonReset)),
+					(Child("ButtonSubmit", component.transform).gameObject, nameof(GameManager_FriendlyMuncher.TapButtonSubmit)));
+				TappedAt(Child("ButtonHelp", component.transform).gameObject, new Vector3(700f, 400f, 0f), (MonoBehaviour)component, nameof(GameManager_FriendlyMuncher.TapButtonHelp));
 				GameObject[] food = ((GameManager_FriendlyMuncher)component).objectFood;
 				for (int i = 0; i < food.Length; i++)
 				{
@@ -136,14 +157,23 @@ namespace Galrevia.Player
 				}
 			})
 			&& AddScene(typeof(GameManager_JunkConverterV2), component => N1JunkMachine(component, 4))
-			&& AddScene(typeof(GameManager_JunkPlot), component => N1JunkMachine(component, 5))
-			&& AddScene(typeof(GameManager_JunkPlot2), component => N1JunkMachine(component, 5))
-			&& AddScene(typeof(GameManager_JunkPlot3), component => N1JunkMachine(component, 5))
+			&& AddScene(typeof(GameManager_JunkPlot), PlotArrows)
+			&& AddScene(typeof(GameManager_JunkPlot2), PlotArrows)
+			&& AddScene(typeof(GameManager_JunkPlot3), PlotArrows)
 			&& AddScene(typeof(GameManager_JunkDifferenceV2), component =>
 			{
 				// The phone and transistor measuring tools show four icons each (the last two their units).
 				N1JunkMachine(component, 3);
 				Size(component, field => field.Name.StartsWith("objectMeasuringToolIconAlt"));
+				// Each measuring tool's icon in a column at the screen's left, 250 apart (its tween, which the round plays,
+				// brings it there), drawn at a button's size and tapped to its TapIconMeasurement1..3, which shows the tool.
+				GameObject[] icons = ((GameManager_JunkDifferenceV2)component).objectMeasuringToolIcon;
+				for (int i = 0; i < icons.Length; i++)
+				{
+					TweenPosition slide = N1Need<TweenPosition>(icons[i]);
+					slide.from = slide.to = new Vector3(-750f, 300f - 250f * i, 0f);
+					TappedAt(icons[i], slide.to, (MonoBehaviour)component, "TapIconMeasurement" + (i + 1));
+				}
 			})
 			&& AddScene(typeof(GameManager_JunkComparatorV2), component =>
 			{
@@ -202,8 +232,13 @@ namespace Galrevia.Player
 					eat.parameters[2].value = label;
 					N1Need<UIButton>(food.gameObject).onClick.Add(eat);
 				}
-				// The submit button, on the collider the code turns on once food is eaten, stands apart at the lower right.
+				// The submit button, on the collider the code turns on once food is eaten, stands apart at the lower right; the pipe
+				// the food comes from (shootfoodanim's), where the code starts each piece's entry, drawn 200 square and tapped to
+				// addfood, which shoots an eaten piece back onto the pile.
 				ButtonsApart(game, (game.submitcollider.gameObject, nameof(GameManager_P218_2.SubmitAnswer)));
+				TappedAt(game.shootfoodanim.gameObject, new Vector3(484f, -199f, 0f), game, nameof(GameManager_P218_2.addfood));
+				game.shootfoodanim.GetComponent<UIWidget>().SetDimensions(200, 200);
+				game.shootfoodanim.GetComponent<UIWidget>().ResizeCollider();
 			})
 			&& AddScene(typeof(FlashCardGameManager), component =>
 			{
@@ -251,11 +286,21 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_DatalienSpyV3), component =>
 			{
-				// Three buildings of heights 0 to 2 with their highlights, shapes and guards.
+				// Three buildings of heights 0 to 2 with their highlights, shapes and guards. The buildings line up in three
+				// places 400 apart above the screen's middle (where the round puts the first, second and third), each place's
+				// selectable highlight drawn there at a building's size, tapped to its TapOnHeight handler.
 				GameManager_DatalienSpyV3 game = (GameManager_DatalienSpyV3)component;
 				N1FillArrays(game, 3);
+				game.objectHeightsFirstPosition = new Vector3(-400f, 150f, 0f);
+				game.objectHeightsOtherPositionOffset = new Vector3(400f, 0f, 0f);
 				for (int i = 0; i < 3; i++)
+				{
 					game.listObjectHeights[i].objectHeight = i;
+					UI2DSprite place = game.listObjectHeightsHighlightSelectable[i];
+					place.transform.localPosition = game.objectHeightsFirstPosition + game.objectHeightsOtherPositionOffset * i;
+					DrawnTappable(place.gameObject, 300, 300);
+					Tapped(place.gameObject, game, "TapOnHeight" + (i + 1));
+				}
 			})
 			&& AddScene(typeof(GameManager_P110), component => N1Orbs(component, 6, P110Columns))
 			&& AddScene(typeof(GameManager_P121), component => N1Orbs(component, 6, P121Columns))
@@ -369,12 +414,16 @@ namespace Galrevia.Player
 				// The two slots above the three power cells, each out of the others' reach.
 				game.objectQuestionSide1.transform.localPosition = new Vector3(-300f, 400f, 0f);
 				game.objectQuestionSide2.transform.localPosition = new Vector3(300f, 400f, 0f);
-				// The tween the code replays on a slot when a cell is slotted leaves it in its place. Under each slot its empty
-				// slot is drawn a cell's size (a blank placeholder on its collider), seen while the code hides the slot reading "0".
+				// The tween the code replays on a slot when a cell is slotted leaves it in its place; once played, it sounds the
+				// slotted power (PlaySoundSlotPower with the slot's label). Under each slot its empty slot is drawn a cell's size (a
+				// blank placeholder on its collider), seen while the code hides the slot reading "0".
 				foreach (GameObject side in new[] { game.objectQuestionSide1, game.objectQuestionSide2 })
 				{
 					TweenPosition settle = N1Need<TweenPosition>(side);
 					settle.from = settle.to = side.transform.localPosition;
+					EventDelegate sounded = new EventDelegate(game, nameof(GameManager_EngineSlotter_Proto.PlaySoundSlotPower));
+					sounded.parameters[0].value = (side == game.objectQuestionSide1 ? game.labelQuestionSide1 : game.labelQuestionSide2).gameObject;
+					settle.onFinished.Add(sounded);
 					UI2DSprite empty = Child("Empty" + side.name, game.transform).gameObject.AddComponent<UI2DSprite>();
 					empty.transform.localPosition = side.transform.localPosition;
 					empty.SetDimensions(200, 200);
@@ -408,8 +457,15 @@ namespace Galrevia.Player
 				}
 			})
 			&& AddScene(typeof(GameManager_KnobTest), component =>
+			{
 				// The timer label pops at each count of the countdown.
-				((GameManager_KnobTest)component).labelCurrentTime.gameObject.AddComponent<TweenScale>())
+				GameManager_KnobTest game = (GameManager_KnobTest)component;
+				game.labelCurrentTime.gameObject.AddComponent<TweenScale>();
+				// The knob, drawn 300 units square at the screen's middle, turns only while touched: its press enables it
+				// (KnobEnable) and its release disables it (KnobDisable).
+				DrawnTappable(game.objectKnob.gameObject, 300, 300);
+				Held(game.objectKnob.gameObject, game.objectKnob, nameof(AnswerManipulation_KnobRotation.KnobEnable), nameof(AnswerManipulation_KnobRotation.KnobDisable));
+			})
 			&& AddScene(typeof(GameManager_P209), component =>
 			{
 				// Four weights of their own (in place of the bare one wired, each drawn), the first the right one, each hung
@@ -465,6 +521,9 @@ namespace Galrevia.Player
 				hint.transform.localPosition = hint.from;
 				hint.gameObject.AddComponent<UISprite>();
 				Tapped(hint.gameObject, game, nameof(GameManager_P209_QuestionSolver.clickOnHintButton));
+				// The result card's next button below its middle, tapped to ToNextScene: on to the question solver's menu.
+				game.toNextSceneName = nameof(SystemMenu_QuestionSolver);
+				TappedAt(Child("NextButton", game.QS_ResultCard.transform).gameObject, new Vector3(0f, -250f, 0f), game, nameof(GameManager_P209_QuestionSolver.ToNextScene));
 				// Its own revision bar, a star for each right answer of the streak that passes: each star grows by its tween
 				// when the code plays it, empty until then. The stars stand side by side where the code plays its particle
 				// for each (from particleStartPos, particlePosMultiplier apart), the line growing from the first to the right;
@@ -486,6 +545,7 @@ namespace Galrevia.Player
 			{
 				N1CellPool(component, typeof(P10_CellController_New));
 				N1CellButtons(component);
+				RemovalBar(component, nameof(GameManager_P10_New.ClickToRemoveTens), nameof(GameManager_P10_New.ClickToRemoveOnes));
 			})
 			&& AddScene(typeof(GameManager_P10_Proto), component =>
 			{
@@ -501,6 +561,7 @@ namespace Galrevia.Player
 				// Its reset and submit buttons are enabled through their colliders, as NGUI's are (a cell takes a press only
 				// while submit is).
 				N1CellButtons(component);
+				RemovalBar(component, nameof(GameManager_P10_Proto.ClickToRemoveHundreds), nameof(GameManager_P10_Proto.ClickToRemoveTens), nameof(GameManager_P10_Proto.ClickToRemoveOnes));
 			})
 			&& AddScene(typeof(ChooChooDelivery.Manager.GameManager_ChooChooDelivery), component =>
 			{
@@ -618,6 +679,25 @@ namespace Galrevia.Player
 		}
 
 		/// <summary>
+		/// The junk plots (JunkPlot, JunkPlot2, JunkPlot3): a junk machine of five knobs, one a point of the line plot, and each
+		/// point's arrows (no field names them): its up arrow above its knob and its down arrow below it, each drawn 200 by 100
+		/// on a collider of its own and tapped to the game's TapButtonAnswerChange of that point (1Up, 1Dn ... 5Dn).
+		/// </summary>
+		static void PlotArrows(Component game)
+		{
+			N1JunkMachine(game, 5);
+			AnswerKnob_JunkRecycler[] knobs = Get<AnswerKnob_JunkRecycler[]>(game, "listAnswerKnob");
+			for (int i = 0; i < knobs.Length; i++)
+				foreach ((string way, float y) in new[] { ("Up", 130f), ("Dn", -130f) })
+				{
+					GameObject arrow = Child("Arrow" + way, knobs[i].transform).gameObject;
+					TappedAt(arrow, new Vector3(0f, y, 0f), (MonoBehaviour)game, "TapButtonAnswerChange" + (i + 1) + way);
+					arrow.GetComponent<UIWidget>().SetDimensions(200, 100);
+					arrow.GetComponent<UIWidget>().ResizeCollider();
+				}
+		}
+
+		/// <summary>
 		/// The factories: three kinds of part (each with its collider), their labels and gauges, the smoke's tweens. The parts
 		/// come in on the belt near the screen's top and fall down the screen away from a point high above it; the bin stands
 		/// on the floor near the bottom, clear of them until a drag takes it under one, drawn by its sprite (which its code
@@ -707,6 +787,21 @@ namespace Galrevia.Player
 				Tapped(holder, (MonoBehaviour)game, handler);
 				holder.transform.localPosition = new Vector3(x, -400f, 0f);
 				N1Need<UISprite>(holder).SetDimensions(300, 120);
+			}
+		}
+
+		/// <summary>The cell games' removal bar (P10; no field names its buttons): a button for each place value given, from the
+		/// largest, in a row between reset and submit at the screen's foot, each drawn 200 by 120 and tapped to its handler,
+		/// which takes that much off the points collected.</summary>
+		static void RemovalBar(Component game, params string[] handlers)
+		{
+			Transform bar = Child("RemovalBar", game.transform);
+			for (int i = 0; i < handlers.Length; i++)
+			{
+				GameObject button = Child(handlers[i], bar).gameObject;
+				TappedAt(button, new Vector3(250f * (i - (handlers.Length - 1) / 2f), -400f, 0f), (MonoBehaviour)game, handlers[i]);
+				button.GetComponent<UIWidget>().SetDimensions(200, 120);
+				button.GetComponent<UIWidget>().ResizeCollider();
 			}
 		}
 
@@ -929,10 +1024,12 @@ namespace Galrevia.Player
 			return answer;
 		}
 
-		/// <summary>A Datalien Mission's buttons: in the question window, the right arrow that lengthens the case, above submit
-		/// at the lower right, each tapped to the game's handler (TapOnRight, TapButtonSubmit).</summary>
+		/// <summary>A Datalien Mission's buttons: in the question window, the left arrow that shortens the case and, right of
+		/// it, the right arrow that lengthens it, above submit at the lower right, each tapped to the game's handler (TapOnLeft,
+		/// TapOnRight, TapButtonSubmit).</summary>
 		static void CaseButtons(MonoBehaviour game, GameObject window, GameObject submit)
 		{
+			TappedAt(Child("LeftArrow", window.transform).gameObject, new Vector3(300f, -200f, 0f), game, "TapOnLeft");
 			TappedAt(Child("RightArrow", window.transform).gameObject, new Vector3(650f, -200f, 0f), game, "TapOnRight");
 			TappedAt(submit, new Vector3(650f, -380f, 0f), game, "TapButtonSubmit");
 		}
@@ -1007,6 +1104,21 @@ namespace Galrevia.Player
 				count.parameters[0].value = counts[i];
 				count.parameters[1].value = played(i);
 				N1Need<UIButton>(plus[i].gameObject).onClick.Add(count);
+			}
+		}
+
+		/// <summary>Planet 273's reset (at the lower left, tapped to resetcount) and submit buttons (its games', ButtonsApart):
+		/// each shows its text a little above its middle, which its press takes down (submitpressed, resetpressed with the
+		/// text: an event trigger's press).</summary>
+		static void PressedTexts(MonoBehaviour game, Component submit, Component reset)
+		{
+			foreach ((Component button, string handler) in new[] { (submit, "submitpressed"), (reset, "resetpressed") })
+			{
+				UILabel text = Child("Text", button.transform).gameObject.AddComponent<UILabel>();
+				text.transform.localPosition = new Vector3(0f, 8f, 0f);
+				EventDelegate pressed = new EventDelegate(game, handler);
+				pressed.parameters[0].value = text.gameObject;
+				N1Need<UIEventTrigger>(button.gameObject).onPress.Add(pressed);
 			}
 		}
 

@@ -66,7 +66,7 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P300), component =>
 			{
-				// Ten slots on the table, one bun each; two ingredients; seven tutorial steps; the two boxes' insert points;
+				// Ten slots on the table, one bun each; two ingredients; seven tutorial steps, hidden until shown; the two boxes' insert points;
 				// the coin the code copies and the row of its copies; each box's push and reset (P300Buttons).
 				GameManager_P300 game = (GameManager_P300)component;
 				P300InsertPoints(game.panelOneObject);
@@ -81,14 +81,25 @@ namespace Galrevia.Player
 					game.burgerIngredientRefList.Add(ingredient);
 				}
 				for (int i = 0; i < 7; i++)
+				{
 					game.tutorialStepObjectList.Add(Child("TutorialStep" + i, game.transform).gameObject);
+					game.tutorialStepObjectList[i].SetActive(false);
+				}
 				// The counter's arrow up stands on the panel of the greatest common factor (it slides in with it, hidden until
-				// shown there), and submit apart at the lower right, each drawn at a button's size and tapped to its handler.
+				// shown there; its arrow down below), and submit apart at the lower right, each drawn at a button's size and tapped to its handler.
 				HiddenUntilShown(game, "panelTwoButtonRight");
 				game.panelTwoButtonRight.transform.SetParent(game.panelTwoObject.transform, false);
 				game.panelTwoButtonRight.transform.localPosition = new Vector3(250f, 400f, 0f);
 				N1Need<UISprite>(game.panelTwoButtonRight).SetDimensions(120, 120);
 				Tapped(game.panelTwoButtonRight, game, nameof(GameManager_P300.ClickToNextNumber));
+				// Its arrow down the same on the panel's other side, tapped to ClickToPreviousNumber.
+				HiddenUntilShown(game, "panelTwoButtonLeft");
+				game.panelTwoButtonLeft.transform.SetParent(game.panelTwoObject.transform, false);
+				game.panelTwoButtonLeft.transform.localPosition = new Vector3(-250f, 400f, 0f);
+				N1Need<UISprite>(game.panelTwoButtonLeft).SetDimensions(120, 120);
+				Tapped(game.panelTwoButtonLeft, game, nameof(GameManager_P300.ClickToPreviousNumber));
+				// The tutorial's first step goes on to the next by its button (StepsGoOn).
+				StepsGoOn(game, nameof(GameManager_P300.GoToTutorialStepOne), game.tutorialStepObjectList[0]);
 				ButtonsApart(game, (game.submitButtonObject, nameof(GameManager_P300.ClickToSubmitAnswer)));
 				P300Buttons(game, game.panelOneObject);
 			})
@@ -99,8 +110,17 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_P7_New), component =>
 			{
 				// The robot's five stops, the platform's stop on each of its three ways, a gear of each comparison on the machine.
+				// The robot, at its stops at the screen's upper left clear of the machine, is drawn 200 square and tapped to its
+				// PlayTapped.
 				GameManager_P7_New game = (GameManager_P7_New)component;
-				FindField(typeof(P7_Robot), "movePointArray").SetValue(Get<P7_Robot>(game, "mainCharacter"), Places(game.transform, "RobotStop", 5));
+				P7_Robot robot = Get<P7_Robot>(game, "mainCharacter");
+				Transform[] stops = Places(game.transform, "RobotStop", 5);
+				foreach (Transform stop in stops)
+					stop.localPosition = new Vector3(-700f, 250f, 0f);
+				FindField(typeof(P7_Robot), "movePointArray").SetValue(robot, stops);
+				TappedAt(robot.gameObject, stops[0].localPosition, robot, nameof(P7_Robot.PlayTapped));
+				robot.GetComponent<UIWidget>().SetDimensions(200, 200);
+				robot.GetComponent<UIWidget>().ResizeCollider();
 				foreach (string way in new[] { "Top", "Middle", "Bottom" })
 					FindField(typeof(P7_MovingPlatform), "movePointArrayFor" + way).SetValue(Get<P7_MovingPlatform>(game, "movingPlatform"),
 						new[] { new P7_MovingPlatform.MovePointData(Child("PlatformStop" + way, game.transform), 0.5f) });
@@ -124,6 +144,14 @@ namespace Galrevia.Player
 				GameManager_TimesUpV2 game = (GameManager_TimesUpV2)component;
 				foreach (GameObject slot in new[] { game.objectAnswerSlotDigital, game.objectAnswerSlotAnalog })
 					slot.transform.localPosition = game.positionClockSubmit.localPosition;
+				// A clock pressed grows (its press calls its TapClock1..4, which plays its tween to 1.2 of its size) until the
+				// code shrinks it back once it is let go off the slot.
+				for (int i = 0; i < game.listDragClock.Length; i++)
+				{
+					GameObject clock = game.listDragClock[i].gameObject;
+					N1Need<TweenScale>(clock).to = new Vector3(1.2f, 1.2f, 1f);
+					clock.GetComponent<UIEventTrigger>().onPress.Add(new EventDelegate(game, "TapClock" + (i + 1)));
+				}
 			})
 			&& AddScene(typeof(GameManager_SpaceHighway), component =>
 			{
@@ -142,17 +170,28 @@ namespace Galrevia.Player
 				ButtonsApart(game, (Child("ButtonSubmit", game.transform).gameObject, nameof(GameManager_SpaceHighway.TapButtonSubmit)));
 				for (int i = 1; i <= 3; i++)
 					TappedAt(Child("TapButtonAnswer" + i, game.transform).gameObject, new Vector3(-700f + 350f * i, -400f, 0f), game, "TapButtonAnswer" + i);
+				// The patrol character above the fleets (its tween keeps it there), drawn 200 square and tapped to
+				// TapCharacterOrganizeShips, which lines the ships up to be counted.
+				TweenPosition patrol = game.tweenPositionCharacterPatrol;
+				patrol.from = patrol.to = new Vector3(0f, 380f, 0f);
+				TappedAt(patrol.gameObject, patrol.from, game, nameof(GameManager_SpaceHighway.TapCharacterOrganizeShips));
+				patrol.GetComponent<UIWidget>().SetDimensions(200, 200);
+				patrol.GetComponent<UIWidget>().ResizeCollider();
 			})
 			&& AddScene(typeof(GameManager_VolumeCube), component =>
 			{
 				// Its submit button, which the code names only by its handler, stands apart at the lower right; above it the
-				// button held to count the volume up (named so too), drawn at a button's size, its press and release heard.
+				// buttons held to count the volume up and, above that, down (named so too), each drawn at a button's size, its
+				// press and release heard.
 				ButtonsApart((MonoBehaviour)component, (Child("ButtonSubmit", component.transform).gameObject, nameof(GameManager_VolumeCube.TapButtonSubmit)));
-				GameObject up = Child("ButtonValueUp", component.transform).gameObject;
-				up.transform.localPosition = new Vector3(700f, -200f, 0f);
-				N1Need<UISprite>(up).SetDimensions(300, 120);
-				N1Need<BoxCollider2D>(up);
-				Held(up, component, nameof(GameManager_VolumeCube.ButtonHoldOnValueUp), nameof(GameManager_VolumeCube.ButtonHoldOffValueUp));
+				foreach ((string way, float y) in new[] { ("Up", -200f), ("Down", 0f) })
+				{
+					GameObject held = Child("ButtonValue" + way, component.transform).gameObject;
+					held.transform.localPosition = new Vector3(700f, y, 0f);
+					N1Need<UISprite>(held).SetDimensions(300, 120);
+					N1Need<BoxCollider2D>(held);
+					Held(held, component, "ButtonHoldOnValue" + way, "ButtonHoldOffValue" + way);
+				}
 			})
 			&& AddScene(typeof(GameManager_TileConstructions), component => N2Construction(component, 3))
 			&& AddScene(typeof(GameManager_ZapConstructions), component =>
@@ -237,7 +276,11 @@ namespace Galrevia.Player
 						Child("Corner" + corner, box).gameObject.AddComponent<UILabel>();
 					Child("Width" + i, game.AllWidthParent).gameObject.AddComponent<UILabel>();
 					Child("Height" + i, game.AllHeightParent).gameObject.AddComponent<UILabel>();
-					Child("Step" + i, game.tutorialObject).gameObject.SetActive(false);
+					// Each tutorial step shows its button to start the tutorial again at the screen's upper left, tapped to
+					// ResetTutorial.
+					Transform step = Child("Step" + i, game.tutorialObject);
+					TappedAt(Child("AgainButton", step).gameObject, new Vector3(-700f, 400f, 0f), game, nameof(GameManager_P320.ResetTutorial));
+					step.gameObject.SetActive(false);
 				}
 				for (int i = 0; i < 5; i++)
 					Child("Line" + i, game.lineParent).gameObject.AddComponent<UI2DSprite>();
@@ -283,14 +326,15 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P273_2), component =>
 			{
-				// The core's four explosion glows (sprites that fade), its explosions and tutorial steps; the submit button, on the
-				// collider the code turns on and off, apart at the lower right. Each fraction's plus button (on the collider the
+				// The core's four explosion glows (sprites that fade), its explosions and tutorial steps; the reset and submit
+				// buttons, on the colliders the code turns on and off, apart at the lower left and right (PressedTexts). Each fraction's plus button (on the collider the
 				// code turns on and off) tapped to increasecount with the fraction's count label and the button's own flash (a
 				// fading sprite; PlusButtons).
 				GameManager_P273_2 game = (GameManager_P273_2)component;
 				N1FillArrays(game, 4);
 				game.explodeglow.ForEach(glow => glow.gameObject.AddComponent<UI2DSprite>());
-				ButtonsApart(game, (game.submitcollider.gameObject, nameof(GameManager_P273_2.SubmitAnswer)));
+				ButtonsApart(game, (game.resetcollider.gameObject, nameof(GameManager_P273_2.resetcount)), (game.submitcollider.gameObject, nameof(GameManager_P273_2.SubmitAnswer)));
+				PressedTexts(game, game.submitcollider, game.resetcollider);
 				BoxCollider2D[] plus = { game.count1plus, game.count2plus, game.count3plus, game.count4plus, game.count5plus };
 				PlusButtons(game, plus, new[] { game.q1countlabel, game.q2countlabel, game.q3countlabel, game.q4countlabel, game.q5countlabel },
 					i => Child("Flash", plus[i].transform).gameObject.AddComponent<UI2DSprite>().gameObject.AddComponent<TweenAlpha>());
@@ -398,6 +442,11 @@ namespace Galrevia.Player
 				BatteryMachines(game.character.transform, game.machine1.transform, game.machine1_100Indicator.transform, game.machine2.transform, game.button_Submit.transform);
 				game.machine1.AddComponent<BoxCollider2D>().isTrigger = true;
 				Child("Button", Child("Step0", game.tutorial_Objects.transform)).gameObject.AddComponent<UIEventTrigger>();
+				// The submit button drawn at a button's size at the lower right, held down by its press (Button_Pressed: its
+				// sprite hidden, its answer raised) until its release (Button_Released).
+				game.button_Submit.transform.localPosition = new Vector3(700f, -400f, 0f);
+				DrawnTappable(game.button_Submit, 300, 120);
+				Held(game.button_Submit, game, nameof(GameManager_P301.Button_Pressed), nameof(GameManager_P301.Button_Released));
 				// The battery each of the three is copied from (NGUITools.AddChild) is an asset, out of the scene.
 				KeptAsPrefab(game, game.battery);
 			})
@@ -411,7 +460,21 @@ namespace Galrevia.Player
 				UIWidget sky = N1Need<UIWidget>(game.star_Parent);
 				sky.width = 1600;
 				sky.height = 600;
-				ButtonsApart(game, (Child("ButtonSubmit", game.transform).gameObject, nameof(GameManager_P275_Proto.Button_Submit)));
+				// Its minus button (no field names it either) at the lower left, tapped to Button_DecreaseAnswer; each of the two
+				// grows while pressed (its press and release call Button_Pressed and Button_Released with it).
+				GameObject minus = Child("ButtonDecrease", game.transform).gameObject, submit = Child("ButtonSubmit", game.transform).gameObject;
+				ButtonsApart(game, (minus, nameof(GameManager_P275_Proto.Button_DecreaseAnswer)), (submit, nameof(GameManager_P275_Proto.Button_Submit)));
+				foreach (GameObject button in new[] { minus, submit })
+				{
+					button.AddComponent<TweenScale>().enabled = false;
+					UIEventTrigger held = button.AddComponent<UIEventTrigger>();
+					foreach ((List<EventDelegate> on, string handler) in new[] { (held.onPress, nameof(GameManager_P275_Proto.Button_Pressed)), (held.onRelease, nameof(GameManager_P275_Proto.Button_Released)) })
+					{
+						EventDelegate call = new EventDelegate(game, handler);
+						call.parameters[0].value = button.transform;
+						on.Add(call);
+					}
+				}
 				N2Star(game.star);
 				Child("Count", game.correctAnsDisplay.animStuff_Parent).gameObject.AddComponent<UILabel>();
 				Transform stars = Child("Stars", game.correctAnsDisplay.animStuff_Parent);

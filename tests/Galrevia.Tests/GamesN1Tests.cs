@@ -22,6 +22,12 @@ namespace Galrevia.Tests
 		public void P273_FractionPowerLinesAddUpToTheProduct()
 		{
 			GameManager_P273 game = GamesN1.Start<GameManager_P273>();
+			// Two taps counted, then reset (tapped where drawn, its text taken down by the press) clears them.
+			for (int i = 0; i < 2; i++)
+				M1Games.TapButton(game.count1plus.gameObject, nameof(GameManager_P273.increasecount));
+			M1Games.TapButton(game.resetcollider.gameObject, nameof(GameManager_P273.resetcount));
+			Assert.Equal("0", game.q1countlabel.text);
+			Assert.Equal(Vector3.zero, game.resetcollider.transform.Find("Text").localPosition);
 			for (int i = 0; i < 4; i++)
 				M1Games.TapButton(game.count1plus.gameObject, nameof(GameManager_P273.increasecount));
 			Assert.Equal("4", game.q1countlabel.text);
@@ -65,6 +71,15 @@ namespace Galrevia.Tests
 		public void P256_ComparisonShotAtTheMonster()
 		{
 			GameManager_P256 game = GamesN1.Start<GameManager_P256>();
+			// Each of the monster's eyes tapped where drawn shuts its lid, which opens again after a while.
+			EngineLoop.Run(1f);
+			GameObject[] lids = { game.EyeCloseL, game.EyeCloseLid, game.EyeCloseR };
+			foreach (string eye in new[] { nameof(GameManager_P256.CloseEyeL), nameof(GameManager_P256.CloseEyeMid), nameof(GameManager_P256.CloseEyeR) })
+				M1Games.TapButton(game.gameObject, eye);
+			EngineLoop.Run(0.5f);
+			Assert.All(lids, lid => Assert.True(lid.transform.localScale.y > 2f, lid.name + " is open"));
+			EngineLoop.Run(3.5f);
+			Assert.All(lids, lid => Assert.Equal(1f, lid.transform.localScale.y, 2));
 			GamesN1.Answer(game, true, () => GamesN1.TapWith(game, "Answering", "<"));
 			Assert.Equal("1000", game.myscore.text);
 			GamesN1.Answer(game, false, () => GamesN1.TapWith(game, "Answering", "<"));
@@ -76,7 +91,8 @@ namespace Galrevia.Tests
 		public void P18New_UfoDraggedToTheNumberOnTheRuler()
 		{
 			GameManager_P18_New game = GamesN1.Start<GameManager_P18_New>();
-			Transform ufo = Scene.Get<P18_UFO>(game, "ufo").transform;
+			P18_UFO saucer = Scene.Get<P18_UFO>(game, "ufo");
+			Transform ufo = saucer.transform, start = Scene.Get<Transform>(saucer, "startPoint"), end = Scene.Get<Transform>(saucer, "endPoint");
 			// Submit tapped where it is drawn.
 			System.Action submit = () => GameScene.Tap(Scene.Get<UIButton>(game, "submitButton").gameObject, 0f, GameScene.OffCentre);
 			EngineLoop.Run(3f);
@@ -84,13 +100,17 @@ namespace Galrevia.Tests
 			// its nearest mark.
 			GameScene.AssertPressable(ufo.gameObject);
 			float along = ufo.localPosition.y;
-			AppScreen.Drag(ufo.gameObject, 690f - ufo.localPosition.x, 40f);
+			AppScreen.Drag(ufo.gameObject, start.localPosition.x + 690f - ufo.localPosition.x, 40f);
 			EngineLoop.Run(0.5f);
-			Assert.Equal(new Vector2(700f, along), (Vector2)ufo.localPosition);
+			Assert.Equal(start.localPosition.x + 700f, ufo.localPosition.x, 3);
+			Assert.Equal(along, ufo.localPosition.y);
 			GamesN1.Answer(game, true, submit);
 			Assert.Equal(1, GamesN1.CorrectCount(game));
 			EngineLoop.Run(3f);
-			AppScreen.Drag(ufo.gameObject, 690f - ufo.localPosition.x);
+			// The ruler's last mark, 10, is drawn on the screen: the saucer is flown there (a wrong answer to 2).
+			GamesN1.FlyTo(ufo.gameObject, start, end, 1f);
+			EngineLoop.Run(0.5f);
+			Assert.Equal(10, saucer.GetCurrentPoint());
 			GamesN1.Answer(game, false, submit);
 			Assert.Equal(1, GamesN1.CorrectCount(game));
 			GamesN1.Finish(game, () => { EngineLoop.Run(3f); submit(); });
@@ -182,7 +202,7 @@ namespace Galrevia.Tests
 		{
 			GameManager_DatalienMissionV2 game = GamesN1.Start<GameManager_DatalienMissionV2>();
 			EngineLoop.Run(1.5f);
-			Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, GamesN1.TapThenSubmit(1, game.objectCurrentQuestionWindow, game.objectAnswerSubmitButton),
+			Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, GamesN1.TapThenSubmit(2, game.objectCurrentQuestionWindow, game.objectAnswerSubmitButton, 1),
 				GamesN1.TapThenSubmit(2, game.objectCurrentQuestionWindow, game.objectAnswerSubmitButton),
 				() => { EngineLoop.Run(1.5f); GamesN1.TapThenSubmit(2, game.objectCurrentQuestionWindow, game.objectAnswerSubmitButton)(); }));
 		}
@@ -192,7 +212,7 @@ namespace Galrevia.Tests
 		{
 			GameManager_DatalienMissionV3 game = GamesN1.Start<GameManager_DatalienMissionV3>();
 			EngineLoop.Run(1.5f);
-			Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, GamesN1.TapThenSubmit(1, game.objectCurrentQuestionWindow, game.objectAnswerSubmitButton),
+			Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, GamesN1.TapThenSubmit(2, game.objectCurrentQuestionWindow, game.objectAnswerSubmitButton, 1),
 				GamesN1.TapThenSubmit(2, game.objectCurrentQuestionWindow, game.objectAnswerSubmitButton),
 				() => { EngineLoop.Run(1.5f); GamesN1.TapThenSubmit(2, game.objectCurrentQuestionWindow, game.objectAnswerSubmitButton)(); }));
 		}
@@ -306,7 +326,15 @@ namespace Galrevia.Tests
 				GameScene.AssertPressable(game.resetButton.gameObject);
 				SlidOff<P10_CellController_New>();
 				RollsOut<P10_CellController_New>("Out_Left");
-				GamesN1.Answer(game, true, () => { TapCell<P10_CellController_New>(1, 10, true); GameScene.Tap(game.submitButton.gameObject); });
+				// A ten collected and taken off again by the removal bar's tens button (tapped where drawn), then a one.
+				GamesN1.Answer(game, true, () =>
+				{
+					TapCell<P10_CellController_New>(10);
+					EngineLoop.Run(1f);
+					M1Games.TapButton(game.gameObject, nameof(GameManager_P10_New.ClickToRemoveTens));
+					TapCell<P10_CellController_New>(1, 10, true);
+					GameScene.Tap(game.submitButton.gameObject);
+				});
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 				GamesN1.Answer(game, false, () => { TapCell<P10_CellController_New>(10); GameScene.Tap(game.submitButton.gameObject); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
@@ -327,7 +355,15 @@ namespace Galrevia.Tests
 				GameScene.AssertPressable(game.resetButton.gameObject);
 				SlidOff<P10_CellController_Proto>();
 				RollsOut<P10_CellController_Proto>("Out_Right");
-				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => { TapCell<P10_CellController_Proto>(10, 100); GameScene.Tap(game.submitButton.gameObject); },
+				// Eleven collected, then a one taken off by the removal bar's ones button (tapped where drawn).
+				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () =>
+					{
+						TapCell<P10_CellController_Proto>(10, 100);
+						TapCell<P10_CellController_Proto>(1, 10);
+						EngineLoop.Run(1f);
+						M1Games.TapButton(game.gameObject, nameof(GameManager_P10_Proto.ClickToRemoveOnes));
+						GameScene.Tap(game.submitButton.gameObject);
+					},
 					() => { TapCell<P10_CellController_Proto>(100); GameScene.Tap(game.submitButton.gameObject); },
 					() => { TapCell<P10_CellController_Proto>(100); GameScene.Tap(game.submitButton.gameObject); }));
 			}
@@ -404,6 +440,20 @@ namespace Galrevia.Tests
 		public void FriendlyMuncher_FruitsEatenMultiplyTheNumber()
 		{
 			GameManager_FriendlyMuncher game = GamesN1.Start<GameManager_FriendlyMuncher>();
+			// The help window, opened by itself on the first question, is closed by help tapped where drawn; a fruit eaten,
+			// then reset tapped where drawn brings the fruits and the number back before the right two are eaten.
+			EngineLoop.Run(1.5f);
+			string number = game.objectCharacterPlayerLabel.text;
+			Assert.True(game.animatorWindowHelp.GetBool("help"));
+			M1Games.TapButton(game.gameObject, nameof(GameManager_FriendlyMuncher.TapButtonHelp));
+			EngineLoop.RunFrames(2);
+			Assert.False(game.animatorWindowHelp.GetBool("help"));
+			Eat(game.objectFood[0]);
+			Assert.NotEqual(number, game.objectCharacterPlayerLabel.text);
+			M1Games.TapButton(game.gameObject, nameof(GameManager_FriendlyMuncher.TapButtonReset));
+			EngineLoop.Run(2f);
+			Assert.Equal(number, game.objectCharacterPlayerLabel.text);
+			Assert.All(game.objectFood, food => Assert.True(food.activeSelf));
 			GamesN1.Answer(game, true, () => EatAndSubmit(game, true));
 			Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 			GamesN1.Answer(game, false, () => EatAndSubmit(game, false));
@@ -458,7 +508,7 @@ namespace Galrevia.Tests
 				"answer_option_1", "1", "answer_option_2", "0", "answer_option_3", "1", "answer_option_4", "0", "answer_option_5", "0"))
 			{
 				GameManager_JunkPlot3 game = GamesN1.Start<GameManager_JunkPlot3>(true);
-				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => Plot(game, 1, 0, 1, 0, 0), () => Plot(game, 1, 0, 0, 0, 0),
+				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => PlotByArrows(game, 1, 0, 1, 0, 0), () => PlotByArrows(game, 1, 0, 0, 0, 0),
 					() => Plot(game, 0, 1, 0, 0, 0)));
 			}
 		}
@@ -470,7 +520,7 @@ namespace Galrevia.Tests
 				"answer_option_1", "0", "answer_option_2", "2", "answer_option_3", "0", "answer_option_4", "1", "answer_option_5", "0"))
 			{
 				GameManager_JunkPlot2 game = GamesN1.Start<GameManager_JunkPlot2>(true);
-				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => Plot(game, 0, 2, 0, 1, 0), () => Plot(game, 0, 1, 0, 0, 0),
+				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => PlotByArrows(game, 0, 2, 0, 1, 0), () => PlotByArrows(game, 0, 1, 0, 0, 0),
 					() => Plot(game, 1, 0, 0, 0, 0)));
 			}
 		}
@@ -482,7 +532,7 @@ namespace Galrevia.Tests
 				"answer_option_1", "0", "answer_option_2", "0", "answer_option_3", "2", "answer_option_4", "0", "answer_option_5", "1"))
 			{
 				GameManager_JunkPlot game = GamesN1.Start<GameManager_JunkPlot>(true);
-				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => Plot(game, 0, 0, 2, 0, 1), () => Plot(game, 0, 0, 0, 0, 1),
+				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => PlotByArrows(game, 0, 0, 2, 0, 1), () => PlotByArrows(game, 0, 0, 0, 0, 1),
 					() => Plot(game, 1, 0, 0, 0, 0)));
 			}
 		}
@@ -514,7 +564,15 @@ namespace Galrevia.Tests
 				GameManager_JunkDifferenceV2 game = GamesN1.Start<GameManager_JunkDifferenceV2>(true);
 				System.Action<int, int> dial = (first, second) => Dial(game, (0, () => game.labelCurrentAnswer1.text == first.ToString()),
 					(1, () => game.labelCurrentAnswer2.text == second.ToString()));
-				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => dial(3, 2), () => dial(2, 2), () => dial(1, 1)));
+				// The first tool's icon tapped where drawn: the icon fades and its tool shows over the junk.
+				System.Action measure = () =>
+				{
+					EngineLoop.Run(1f);
+					M1Games.TapButton(game.gameObject, nameof(GameManager_JunkDifferenceV2.TapIconMeasurement1));
+					Assert.Equal(0f, game.objectMeasuringToolIcon[0].GetComponent<UIWidget>().alpha);
+					Assert.True(game.objectMeasuringToolCustom1Sprite[0].gameObject.activeSelf || game.objectMeasuringToolSprite[0].gameObject.activeSelf, "the first tool is not shown");
+				};
+				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => { measure(); dial(3, 2); }, () => dial(2, 2), () => dial(1, 1)));
 			}
 		}
 
@@ -565,7 +623,8 @@ namespace Galrevia.Tests
 			using (GamesN1.ServeFiveTimes("218", "id", "1", "question", "30 - 10", "question_option_1", "30", "question_option_2", "10", "answer", "20"))
 			{
 				GameManager_P218_2 game = GamesN1.Start<GameManager_P218_2>(true);
-				System.Action<int> eat = pieces =>
+				// Where asked, pieces shot back onto the pile by the pipe, tapped where drawn, once they are eaten.
+				System.Action<int, int> eat = (pieces, back) =>
 				{
 					EngineLoop.Run(3f);
 					for (int i = 0; i < pieces; i++)
@@ -573,13 +632,18 @@ namespace Galrevia.Tests
 						GameScene.Tap(game.lingoanimator[i].gameObject, 0f, GameScene.OffCentre);
 						Assert.Same(game.lingoanimator[i].gameObject, UICamera.hoveredObject);
 					}
+					for (int i = 0; i < back; i++)
+					{
+						M1Games.TapButton(game.gameObject, nameof(GameManager_P218_2.addfood));
+						EngineLoop.Run(1.5f);
+					}
 					GameScene.Tap(game.submitcollider.gameObject, 0f, GameScene.OffCentre);
 				};
-				GamesN1.Answer(game, true, () => eat(1));
+				GamesN1.Answer(game, true, () => eat(2, 1));
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
-				GamesN1.Answer(game, false, () => eat(2));
+				GamesN1.Answer(game, false, () => eat(2, 0));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
-				GamesN1.Finish(game, () => eat(2));
+				GamesN1.Finish(game, () => eat(2, 0));
 			}
 		}
 
@@ -649,8 +713,14 @@ namespace Galrevia.Tests
 			using (GamesN1.ServeFiveTimes("0", "id", "1", "question", "Spy", "question_1", "Which is the tallest?", "question_2", "Go", "question_shapes", "0", "answer_option_1", "3", "answer_option_2", "0"))
 			{
 				GameManager_DatalienSpyV3 game = GamesN1.Start<GameManager_DatalienSpyV3>(true);
-				System.Action[] taps = { game.TapOnHeight1, game.TapOnHeight2, game.TapOnHeight3 };
-				System.Action<int> tap = height => { EngineLoop.Run(3f); taps[game.listObjectHeights.FindIndex(b => b.objectHeight == height)](); };
+				// The place of the building of that height tapped where drawn, at a user's aim off its centre.
+				System.Action<int> tap = height =>
+				{
+					EngineLoop.Run(3f);
+					GameObject place = game.listObjectHeightsHighlightSelectable[game.listObjectHeights.FindIndex(b => b.objectHeight == height)].gameObject;
+					GameScene.Tap(place, 0f, GameScene.OffCentre);
+					Assert.Same(place, UICamera.hoveredObject);
+				};
 				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => tap(2), () => tap(0), () => tap(0)));
 			}
 		}
@@ -704,6 +774,19 @@ namespace Galrevia.Tests
 		static void Plot(Component game, params int[] counts)
 		{
 			Dial(game, counts.Select((count, point) => (point, (System.Func<bool>)(() => Scene.Get<int[]>(game, "currentAnswer")[point] == count))).ToArray());
+		}
+
+		/// <summary>A junk plot's counts set by its arrows, each tapped where drawn at a user's aim off its centre: a point's up
+		/// arrow once past its count, then its down arrow once; then the lever's knob.</summary>
+		static void PlotByArrows(Component game, params int[] counts)
+		{
+			EngineLoop.Run(1f);
+			for (int point = 0; point < counts.Length; point++)
+				foreach ((string way, int taps) in new[] { ("Up", counts[point] + 1), ("Dn", 1) })
+					for (int tap = 0; tap < taps; tap++)
+						M1Games.TapButton(game.gameObject, "TapButtonAnswerChange" + (point + 1) + way);
+			Assert.Equal(counts, Scene.Get<int[]>(game, "currentAnswer"));
+			GameScene.Tap(Scene.Get<UI2DSprite>(game, "spriteLeverKnobSubmit").gameObject);
 		}
 
 		[Fact]
@@ -769,16 +852,25 @@ namespace Galrevia.Tests
 			GameManager_KnobTest game = GamesN1.Start<GameManager_KnobTest>(true);
 			EngineLoop.Run(3.6f);
 			Vector3 centre = game.objectKnob.mainCamera.WorldToScreenPoint(game.objectKnob.transform.position);
-			game.objectKnob.KnobEnable();
-			for (int frame = 0; frame < 400 && game.labelSpinRate.text?.EndsWith("RPM") != true; frame++)
-			{
-				float angle = frame * 30f * Mathf.Deg2Rad;
-				Input.SetTouches(new Touch { position = new Vector2(centre.x + 100f * Mathf.Cos(angle), centre.y + 100f * Mathf.Sin(angle)), phase = TouchPhase.Moved });
-				EngineLoop.RunFrames(1);
-			}
-			Input.ResetStandIn();
+			// A finger put on the knob where it is drawn presses it (NGUI's press on what the ray meets), then circles the
+			// knob's middle until the count is done, and is lifted: the knob, let go, stays still however the screen is touched.
+			System.Func<int, Vector2> around = frame => (Vector2)centre + 100f * new Vector2(Mathf.Cos(frame * 30f * Mathf.Deg2Rad), Mathf.Sin(frame * 30f * Mathf.Deg2Rad));
+			GameScene.Finger(GameScene.Aimed(around(0), "the knob"), TouchPhase.Began);
+			GameObject knob = UICamera.hoveredObject;
+			Assert.Same(game.objectKnob.gameObject, knob);
+			UICamera.Notify(knob, "OnPress", true);
+			int turned = 0;
+			for (; turned < 400 && game.labelSpinRate.text?.EndsWith("RPM") != true; turned++)
+				GameScene.Finger(around(turned), TouchPhase.Moved);
 			Assert.Equal("200", game.labelCurrentAnswer.text);
 			Assert.EndsWith(" RPM", game.labelSpinRate.text);
+			GameScene.Finger(around(turned), TouchPhase.Ended);
+			UICamera.Notify(knob, "OnPress", false);
+			Quaternion letGo = game.objectKnob.transform.rotation;
+			for (int frame = turned; frame < turned + 6; frame++)
+				GameScene.Finger(around(frame), TouchPhase.Moved);
+			Input.ResetStandIn();
+			Assert.Equal(letGo, game.objectKnob.transform.rotation);
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
@@ -933,6 +1025,9 @@ namespace Galrevia.Tests
 			Assert.True(game.QS_ResultCard.activeSelf);
 			Assert.Equal("*****", stars());
 			Assert.Equal(0, EngineLoop.ExceptionCount);
+			// The result card's next button, tapped where drawn, goes on to the question solver's menu.
+			M1Games.TapButton(game.QS_ResultCard, nameof(GameManager_P209_QuestionSolver.ToNextScene));
+			Assert.True(EngineLoop.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == nameof(SystemMenu_QuestionSolver), 2f));
 		}
 	}
 }

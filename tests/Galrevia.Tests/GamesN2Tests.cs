@@ -216,6 +216,13 @@ namespace Galrevia.Tests
 				GamesN1.Answer(game, true, () =>
 				{
 					EngineLoop.Run(1.5f);
+					// A clock pressed where drawn grows while held, and shrinks back once let go.
+					Transform clock = game.listDragClock[2].transform;
+					GameScene.Tap(clock.gameObject, 1f);
+					Assert.Same(clock.gameObject, UICamera.hoveredObject);
+					Assert.True(clock.localScale.x > 1.1f, "the pressed clock did not grow");
+					EngineLoop.Run(1f);
+					Assert.Equal(Vector3.one, clock.localScale);
 					GamesN1.ClockLetGoHalfway(game.listDragClock[1], game.positionClockSubmit, game.listObjectClock[1]);
 					Drag(true);
 				});
@@ -251,6 +258,14 @@ namespace Galrevia.Tests
 			void Pick(bool right)
 			{
 				EngineLoop.Run(2f);
+				// Where asked, the patrol character tapped where drawn lines the ships up.
+				if (right)
+				{
+					Assert.False(Scene.Get<bool>(game, "hasOrganizedShips"));
+					M1Games.TapButton(game.gameObject, nameof(GameManager_SpaceHighway.TapCharacterOrganizeShips));
+					Assert.True(Scene.Get<bool>(game, "hasOrganizedShips"));
+					EngineLoop.Run(2f);
+				}
 				// The ships in play are the round's copies: the ship of each side they are copied from stands nowhere.
 				var ships = Scene.Get<System.Collections.Generic.List<GameObject>>(game, "listObjectVehicleLeft").Concat(Scene.Get<System.Collections.Generic.List<GameObject>>(game, "listObjectVehicleRight"));
 				Assert.All(Object.FindObjectsOfType<Rigidbody2D>(), body => Assert.Contains(body.gameObject, ships));
@@ -270,19 +285,21 @@ namespace Galrevia.Tests
 		public void VolumeCube_VolumeCountedUpOnTheButtons()
 		{
 			GameManager_VolumeCube game = GamesN1.Start<GameManager_VolumeCube>();
-			void Enter(int offset)
+			void Enter(int offset, int back = 0)
 			{
 				EngineLoop.Run(2f);
-				// The value-up button pressed where it is drawn and let go a moment later, once a count.
-				GameObject up = game.transform.Find("ButtonValueUp").gameObject;
-				for (int i = int.Parse(GamesN2.DummyAnswer(game)) + offset; i > 0; i--)
+				// The value-up button pressed where it is drawn and let go a moment later, once a count; where asked, then the
+				// value-down button so, once a count back.
+				GameObject up = game.transform.Find("ButtonValueUp").gameObject, down = game.transform.Find("ButtonValueDown").gameObject;
+				for (int i = int.Parse(GamesN2.DummyAnswer(game)) + offset + back; i > -back; i--)
 				{
-					GameScene.Tap(up, 0.05f, GameScene.OffCentre);
-					Assert.Same(up, UICamera.hoveredObject);
+					GameObject button = i > 0 ? up : down;
+					GameScene.Tap(button, 0.05f, GameScene.OffCentre);
+					Assert.Same(button, UICamera.hoveredObject);
 				}
 				GameScene.Tap(game.transform.Find("ButtonSubmit").gameObject, 0f, GameScene.OffCentre);
 			}
-			GamesN1.Answer(game, true, () => Enter(0));
+			GamesN1.Answer(game, true, () => Enter(0, 2));
 			Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 			GamesN1.Answer(game, false, () => Enter(1));
 			Assert.Equal(1, GamesN1.CorrectCount(game));
@@ -506,7 +523,7 @@ namespace Galrevia.Tests
 		public void P300_FactorPairsDroppedInTheBoxesThenTheGreatestCommonFactor()
 		{
 			GameManager_P300 game = GamesN1.Start<GameManager_P300>();
-			GamesN1.Answer(game, true, () => Serve(game, GamesN2.DummyAnswer(game)));
+			GamesN1.Answer(game, true, () => Serve(game, GamesN2.DummyAnswer(game), down: true));
 			Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 			// 2 and 4: a coin that is no factor pair of its box's number gets its slot's red X until pushed out.
 			EngineLoop.Run(1f);
@@ -516,12 +533,24 @@ namespace Galrevia.Tests
 			GamesN1.Finish(game, () => Serve(game, GamesN2.DummyAnswer(game)));
 		}
 
+		[Fact]
+		public void P300_TutorialsFirstStepGoesOnByItsButton()
+		{
+			GameManager_P300 game = GameScene.Open<GameManager_P300>();
+			GameScene.PlayTutorial();
+			Assert.True(EngineLoop.RunUntil(() => game.tutorialStepObjectList[0].activeInHierarchy, 5f));
+			M1Games.TapButton(game.tutorialStepObjectList[0], nameof(GameManager_P300.GoToTutorialStepOne));
+			Assert.False(game.tutorialStepObjectList[0].activeSelf);
+			Assert.True(game.tutorialStepObjectList[1].activeSelf);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
 		/// <summary>
 		/// Drags each factor pair of the two numbers onto its box's insert point; once the boxes are full the panel of
 		/// pairs goes and the counter comes, its arrow up shown on the screen: taps it where drawn until it shows the number
 		/// (then, to reset, reset where drawn), then submit where drawn.
 		/// </summary>
-		static void Serve(GameManager_P300 game, string number, bool reset = false)
+		static void Serve(GameManager_P300 game, string number, bool reset = false, bool down = false)
 		{
 			EngineLoop.Run(1f);
 			dynamic question = Scene.Get<System.Collections.IList>(game, "dummyQuestionList")[Scene.Get<int>(game, "currentQuestionIndex")];
@@ -532,8 +561,13 @@ namespace Galrevia.Tests
 			GameObject up = game.panelTwoButtonRight;
 			Assert.True(EngineLoop.RunUntil(() => up.activeInHierarchy && Mathf.Abs(UICamera.mainCamera.WorldToScreenPoint(up.transform.position).x - Screen.width / 2f) < Screen.width / 2f, 5f),
 				"the factor step was not reached");
+			// Where asked, the number is reached by the arrow down (from 1 it wraps to 10), tapped where drawn.
+			GameObject arrow = down ? game.panelTwoButtonLeft : up;
 			for (int i = 0; i < 10 && game.answerNumberLabel.text != number; i++)
-				GameScene.Tap(up);
+			{
+				GameScene.Tap(arrow);
+				Assert.Same(arrow, UICamera.hoveredObject);
+			}
 			Assert.Equal(number, game.answerNumberLabel.text);
 			if (reset)
 				GamesN2.Reset(game);
@@ -552,6 +586,10 @@ namespace Galrevia.Tests
 				System.Func<string, string> side = name => Scene.Get<UILabel>(Scene.Get<P7_Question>(game, name), "questionLabel").text;
 				Assert.True(EngineLoop.RunUntil(() => side("rightQuestion") == "3", 5f));
 				Assert.Equal("7", side("leftQuestion"));
+				// The robot tapped where drawn plays its tapped look.
+				P7_Robot robot = Scene.Get<P7_Robot>(game, "mainCharacter");
+				M1Games.TapButton(robot.gameObject, nameof(P7_Robot.PlayTapped));
+				Assert.True(robot.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("RobotCharacter Tapped"));
 				GamesN1.Answer(game, true, () => DropGear(game, P7_Gear.GearType.MORE_THAN));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
 				GamesN1.Answer(game, false, () => DropGear(game, P7_Gear.GearType.LESS_THAN));
@@ -711,6 +749,24 @@ namespace Galrevia.Tests
 				Tap(game.row3_1);
 				Tap(game.row5_2);
 			}
+		}
+
+		[Fact]
+		public void P320_TutorialStartedAgainByItsButton()
+		{
+			// The tutorial's first point dragged onto its corner takes it to its next step, whose button, tapped where drawn,
+			// starts it again at the first, that point to be dragged again.
+			GameManager_P320 game = GameScene.Open<GameManager_P320>();
+			GameScene.PlayTutorial();
+			Assert.True(EngineLoop.RunUntil(() => game.tutorialStep[0].activeInHierarchy && game.draggablePointList[0].GetComponent<BoxCollider2D>().enabled, 10f));
+			GameScene.DragOnto(game.draggablePointList[0].gameObject, game.coordinatePointList.First(point => point.coordinate == game.currentQuestionVector[0]).transform.position, () => EngineLoop.RunFrames(1));
+			EngineLoop.RunFrames(2);
+			Assert.True(game.tutorialStep[1].activeSelf);
+			M1Games.TapButton(game.tutorialStep[1], nameof(GameManager_P320.ResetTutorial));
+			Assert.True(game.tutorialStep[0].activeSelf);
+			Assert.False(game.tutorialStep[1].activeSelf);
+			Assert.True(game.draggablePointList[0].GetComponent<BoxCollider2D>().enabled);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
 		[Fact]
@@ -889,18 +945,22 @@ namespace Galrevia.Tests
 				"question_param_3", "1/4", "question_param_4", "1/5", "question_param_5", "1/6", "answer", "3/4 - 0,0,3,0,0"))
 			{
 				GameManager_P273_2 game = GamesN1.Start<GameManager_P273_2>(true);
-				void Count(int quarters)
+				// The quarters counted, each tap on the plus button where drawn; where asked, some counted first and cleared by
+				// reset (tapped where drawn); then submit tapped.
+				void Count(int quarters, int cleared = 0)
 				{
 					EngineLoop.Run(1f);
-					for (int i = 0; i < quarters; i++)
+					for (int i = 0; i < cleared + quarters; i++)
 					{
+						if (i == cleared && cleared > 0)
+							M1Games.TapButton(game.resetcollider.gameObject, nameof(GameManager_P273_2.resetcount));
 						GameScene.Tap(game.count3plus.gameObject, 0f, GameScene.OffCentre);
 						Assert.Same(game.count3plus.gameObject, UICamera.hoveredObject);
 					}
 					GameScene.Tap(game.submitcollider.gameObject, 0f, GameScene.OffCentre);
 				}
 				// Each tap on submit is judged then, well before the time runs out.
-				GamesN1.Answer(game, true, () => Count(3), 10f);
+				GamesN1.Answer(game, true, () => Count(3, 2), 10f);
 				Assert.Equal(1, GamesN1.CorrectCount(game));
 				GamesN1.Answer(game, false, () => Count(1), 10f);
 				Assert.Equal(1, GamesN1.CorrectCount(game));
@@ -992,6 +1052,19 @@ namespace Galrevia.Tests
 					Assert.Equal(3, GameScene.PressedWhereDrawn());
 					Assert.True(GameScene.DragThrough(battery.gameObject, game.machine1, 1f, GameScene.OffCentre, game.machine1));
 				}
+				// The submit button pressed where drawn shows itself held down (its sprite hidden, its answer raised) until
+				// let go.
+				Assert.True(EngineLoop.RunUntil(() => !game.bool_Submitting, 30f));
+				GameObject sprite = game.button_Submit.transform.GetChild(0).gameObject;
+				Transform answer = game.button_Submit.transform.GetChild(2);
+				GameScene.PointAt(game.button_Submit, GameScene.OffCentre);
+				Assert.Same(game.button_Submit, UICamera.hoveredObject);
+				UICamera.Notify(game.button_Submit, "OnPress", true);
+				Assert.False(sprite.activeSelf);
+				Assert.Equal(15f, answer.localPosition.y);
+				UICamera.Notify(game.button_Submit, "OnPress", false);
+				Assert.True(sprite.activeSelf);
+				Assert.Equal(0f, answer.localPosition.y);
 				GamesN1.Answer(game, true, () => Plug(true));
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 				GamesN1.Answer(game, false, () => Plug(false));
@@ -1006,21 +1079,29 @@ namespace Galrevia.Tests
 			using (GamesN1.ServeFiveTimes("275", "id", "1", "difficulty", "1", "question", "7", "answer", "7"))
 			{
 				GameManager_P275_Proto game = GamesN1.Start<GameManager_P275_Proto>(true);
-				void Count(int stars)
+				void Count(int stars, int back = 0)
 				{
 					// Once the stars take taps; the game's time may run out first.
 					EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting") || GameScene.Status(game) == GameManager_ZapZapMath.GameStatus.GAME_ENDED, 30f);
 					if (GameScene.Status(game) == GameManager_ZapZapMath.GameStatus.GAME_ENDED)
 						return;
-					for (int i = 0; i < stars; i++)
+					// Where asked, the first stars tapped again once they have taken their taps, counting past the answer.
+					for (int i = 0; i < stars + back; i++)
 					{
-						GameObject star = game.star_Parent.transform.GetChild(i).gameObject;
+						if (i == stars)
+							EngineLoop.Run(1.5f);
+						GameObject star = game.star_Parent.transform.GetChild(i % stars).gameObject;
 						GameScene.Tap(star, 0f, GameScene.OffCentre);
 						Assert.Same(star, UICamera.hoveredObject);
 					}
+					Assert.Equal((stars + back).ToString(), game.a_Label.text);
+					// The count taken back by the minus button, tapped where drawn.
+					for (int i = 0; i < back; i++)
+						M1Games.TapButton(game.gameObject, nameof(game.Button_DecreaseAnswer));
+					Assert.Equal(stars.ToString(), game.a_Label.text);
 					M1Games.TapButton(game.gameObject, nameof(game.Button_Submit));
 				}
-				GamesN1.Answer(game, true, () => Count(7));
+				GamesN1.Answer(game, true, () => Count(7, 1));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
 				GamesN1.Answer(game, false, () => Count(6));
 				Assert.Equal(1, GamesN1.CorrectCount(game));
