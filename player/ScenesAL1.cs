@@ -1153,10 +1153,13 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_P204_AL), component =>
 			{
 				// The scientist's text box sixth (a label that pops), the question's popping box; the food (it fades
-				// as it is eaten): its sprite, its twenty countable pieces second, two groups, its number label last;
-				// the belt starts right and runs left; five aliens (animated first child); the correct-answer
-				// window's food.
+				// as it is eaten): its sprite, its twenty countable pieces second, two groups, its number label last,
+				// drawn at a button's size and tapped to its curve tween, which throws it to the alien (each food the
+				// belt carries a copy); the belt starts right and runs left; five aliens (animated first child); the
+				// correct-answer window's food.
 				GameManager_P204_AL game = (GameManager_P204_AL)component;
+				DrawnTappable(game.food, 200, 200);
+				Tapped(game.food, game.food.GetComponent<AlienFeeder_CurveTween_AL>(), nameof(AlienFeeder_CurveTween_AL.StartCurveTween));
 				for (int i = 0; i < 5; i++)
 					Child("part" + i, game.scientist.transform);
 				Child("label", Child("textBox", game.scientist.transform).gameObject.AddComponent<TweenScale>().transform).gameObject.AddComponent<UILabel>();

@@ -1263,12 +1263,13 @@ namespace Galrevia.Tests
 			return food.GetChild(0).GetChild(4).GetComponent<UILabel>().text.Split('+').Sum(int.Parse);
 		}
 
-		/// <summary>Waits for a food with an odd (or even) number to come along the belt and taps it to throw it to the alien.</summary>
+		/// <summary>Waits for a food with an odd (or even) number to come along the belt and taps it where it is drawn, which
+		/// throws it to the alien.</summary>
 		internal static void Feed(GameManager_P204_AL game, bool odd)
 		{
 			Transform food = null;
 			Assert.True(EngineLoop.RunUntil(() => (food = game.food_Spawner.transform.Cast<Transform>().FirstOrDefault(f => f.gameObject.activeSelf && FoodNumber(f) % 2 == (odd ? 1 : 0))) != null, 120f));
-			food.GetComponent<AlienFeeder_CurveTween_AL>().StartCurveTween();
+			GameScene.Tap(food.gameObject);
 		}
 
 		[Fact]
