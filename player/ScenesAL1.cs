@@ -976,8 +976,31 @@ namespace Galrevia.Player
 				// slices' art by the names the code tells them by; each slice named for its pizza, as a hit tells it,
 				// with its collider, under the pizza the code shows for a question of that many slices, around its centre
 				// a slice apart (a hit fills the slice it meets); the eight slices of each of the manager's sample pizzas;
-				// submit (submitcollider's) drawn at the lower right and tapped to SubmitAnswer.
+				// submit (submitcollider's) drawn at the lower right and tapped to SubmitAnswer. The toppings' buttons
+				// (chooseIng1 pepperoni, chooseIng2 pickle, chooseIng3 mushroom) on the ingredient panel at the lower
+				// left, a slice's width apart as the code puts them, each drawn 120 square and tapped to its
+				// projectile's switch; above it the slingshot, the topping ball resting in it (its own body, kinematic
+				// until let go) over its release point, pressed, pulled and released where drawn; the slingshot and ball
+				// read the pointer through the UI camera.
 				GameManager_P263_AL game = (GameManager_P263_AL)component;
+				game.ingredientselecttwpos.from = game.ingredientselecttwpos.to = new Vector3(-600f, -420f, 0f);
+				GameObject[] toppings = { game.chooseIng1, game.chooseIng2, game.chooseIng3 };
+				string[] switches = { nameof(projectile_AL.SwitchToPepperoni), nameof(projectile_AL.SwitchToPickle), nameof(projectile_AL.SwitchToMushroom) };
+				for (int i = 0; i < 3; i++)
+				{
+					toppings[i].transform.SetParent(game.ingredientselecttwpos.transform, false);
+					toppings[i].transform.localPosition = new Vector3(-126f + 126f * i, -9.5f, 0f);
+					DrawnTappable(toppings[i], 120, 120);
+					Tapped(toppings[i], game.ingredient, switches[i]);
+				}
+				game.slingshottwpos.from = game.slingshottwpos.to = new Vector3(-600f, -150f, 0f);
+				game.slingshot.transform.SetParent(game.slingshottwpos.transform, false);
+				game.ingredient.transform.SetParent(game.slingshot.transform, false);
+				game.ingredient.releasepoint.transform.SetParent(game.slingshot.transform, false);
+				InPlace(game.ingredient, "ball", game.ingredient.gameObject.AddComponent<Rigidbody2D>());
+				game.ingredient.ball.isKinematic = true;
+				InPlace(game, "cam", UICamera.mainCamera);
+				InPlace(game.ingredient, "cam", UICamera.mainCamera);
 				foreach (List<UI2DSprite> sample in new[] { game.managerpizza2, game.managerpizza3, game.managerpizza4, game.managerpizza6, game.managerpizza8 })
 					for (int i = 0; i < 8; i++)
 						sample.Add(Child("slice" + i, game.manageranim.transform).gameObject.AddComponent<UI2DSprite>());

@@ -1074,12 +1074,20 @@ namespace Galrevia.Tests
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
-		/// <summary>Picks pickles and shoots one at each slice given (the hit the slingshot's flight ends in), then taps submit where it is drawn.</summary>
+		/// <summary>For each slice given, taps the pickles' button where it is drawn, presses the topping ball in the slingshot,
+		/// pulls it back from the slice and lets it go (the ball under the pointer while held, the spring on once released), and
+		/// the flight, followed through the code, ends in the slice's hit; then taps submit where it is drawn.</summary>
 		static void Pickles(GameManager_P263_AL game, params UI2DSprite[] slices)
 		{
 			foreach (UI2DSprite slice in slices)
 			{
-				game.ingredient.SwitchToPickle();
+				GameScene.AssertPressable(game.chooseIng2);
+				GameScene.Tap(game.chooseIng2);
+				GameObject ball = game.ingredient.gameObject;
+				Assert.True(ball.activeInHierarchy);
+				Vector2 pull = (Vector2)(ball.transform.position - slice.transform.position).normalized * 150f;
+				GameScene.DragFrom(ball, UICamera.mainCamera.WorldToScreenPoint(ball.transform.position), pull);
+				Assert.True(game.ingredient.spring.enabled && !game.ingredient.ball.isKinematic);
 				game.ingredient.SendMessage("OnCollisionEnter2D", new Collision2D(slice.GetComponent<Collider2D>(), game.projectilecollider));
 				EngineLoop.Step();
 			}
