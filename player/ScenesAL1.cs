@@ -14,24 +14,32 @@ namespace Galrevia.Player
 		static readonly bool ScenesAL1 =
 			AddScene(typeof(GameManager_CountingSnake_AL), component =>
 			{
-				// The snake's five number labels, the five counting labels, four fruits (a label and a sprite) on
-				// four spawn points, an arrow pointing at each, and the obstacle sets of levels 2 to 5.
+				// The snake's five number labels (riding on its body), the five counting labels, four fruits (a label and
+				// a sprite, a collider a fruit's size) under the fruits' parent on four spawn points at the screen's
+				// corners, an arrow pointing at each, and the obstacle sets of levels 2 to 5. The snake's head (its
+				// script, which swallows a fruit it meets, a fruit's size, its collider turned on once the snake has come
+				// in) on its body; the floor drawn over the whole screen behind them, held to steer the snake (its press
+				// and release start and end its move); the snake's camera sees as the UI camera does.
 				GameManager_CountingSnake_AL game = (GameManager_CountingSnake_AL)component;
+				Transform fruits = Child("fruits", game.transform);
+				CountingSnake_Snake snake = SnakeHead(game, fruits);
 				for (int i = 0; i < 5; i++)
 				{
-					UILabel snakeLabel = Child("snakeLabel" + i, game.transform).gameObject.AddComponent<UILabel>();
+					UILabel snakeLabel = Child("snakeLabel" + i, game.snake_Obj).gameObject.AddComponent<UILabel>();
+					snake.list_Labels.Add(snakeLabel.transform);
 					snakeLabel.gameObject.AddComponent<TweenScale>();
 					game.list_SnakeLabels.Add(snakeLabel);
 					game.list_Labels.Add(Child("label" + i, game.transform).gameObject.AddComponent<UILabel>());
 				}
 				for (int i = 0; i < 4; i++)
 				{
-					CountingSnake_Fruit fruit = Child("fruit" + i, game.transform).gameObject.AddComponent<CountingSnake_Fruit>();
+					CountingSnake_Fruit fruit = Child("fruit" + i, fruits).gameObject.AddComponent<CountingSnake_Fruit>();
 					fruit.label = Child("label", fruit.transform).gameObject.AddComponent<UILabel>();
 					Child("sprite", fruit.transform).gameObject.AddComponent<UI2DSprite>();
+					fruit.gameObject.AddComponent<CircleCollider2D>().radius = 60f;
 					game.list_Fruits.Add(fruit);
-					Transform spawnPoint = Child("spawnPoint" + i, game.transform);
-					spawnPoint.localPosition = new Vector3(200f * i, 0f, 0f);
+					Transform spawnPoint = Child("spawnPoint" + i, fruits);
+					spawnPoint.localPosition = new Vector3(i % 2 == 0 ? -600f : 600f, i < 2 ? 300f : -300f, 0f);
 					game.list_SpawnPoints.Add(spawnPoint);
 					CountingSnake_ArrowIndicator arrow = Child("arrow" + i, game.transform).gameObject.AddComponent<CountingSnake_ArrowIndicator>();
 					arrow.fruits_Parent = Child("fruits", arrow.transform);
@@ -1501,6 +1509,36 @@ namespace Galrevia.Player
 		/// <summary>A hint's close button, drawn on the hint at a button's size (as NGUI draws a new widget, its collider
 		/// that size), which is shown only while one plays; the hint stands in its container, which the code's Start brings
 		/// before the game's parts (z -5.3, nearer the camera), so a press there meets the button first.</summary>
+		/// <summary>Counting Snake's head on the snake's body: its script (the manager's, the fruits' parent, the fruit it
+		/// swallows, its tongue, its sound, the width it swells by), drawn and met a fruit's size, its collider one the
+		/// manager turns on once the snake has come in; the floor held to steer it; the snake's camera set as the UI camera.</summary>
+		static CountingSnake_Snake SnakeHead(GameManager_CountingSnake_AL game, Transform fruits)
+		{
+			game.snake_Head.SetParent(game.snake_Obj, false);
+			GameObject head = game.snake_Head.gameObject;
+			head.AddComponent<UI2DSprite>().SetDimensions(120, 120);
+			head.AddComponent<TweenWidth>();
+			head.AddComponent<AudioSource>();
+			CircleCollider2D mouth = head.AddComponent<CircleCollider2D>();
+			mouth.radius = 60f;
+			game.list_SnakeColliders.Add(mouth);
+			CountingSnake_Snake snake = head.AddComponent<CountingSnake_Snake>();
+			snake.manager = game;
+			snake.fruits_Parent = fruits;
+			snake.walls_Parent = Child("walls", game.transform);
+			snake.snake_Fruit = Child("swallowed", head.transform);
+			Need(snake.snake_Fruit.gameObject, typeof(UI2DSprite), typeof(TweenScale), typeof(TweenAlpha));
+			snake.tongue = Child("tongue", head.transform).gameObject.AddComponent<UI2DSprite>();
+			snake.snake_Animator = game.snake_Animator;
+			snake.camera_Animator = game.snake_Camera.gameObject.AddComponent<Animator>();
+			snake.list_SnakeColliders.Add(mouth);
+			game.snake_Camera.orthographic = true;
+			game.snake_Camera.orthographicSize = UICamera.mainCamera.orthographicSize;
+			DrawnAt(game.floor.gameObject, 1920, 1080, -10);
+			Held(game.floor.gameObject, game, nameof(GameManager_CountingSnake_AL.StartSnakeMove), nameof(GameManager_CountingSnake_AL.EndSnakeMove));
+			return snake;
+		}
+
 		static void ClosedOnHint(Component hint)
 		{
 			GameObject shown = Get<GameObject>(hint, "hintAnimatorObject");

@@ -506,11 +506,33 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Build(game, GamesAL1.Question(game).question_option_3, Distractor(game))), "Skip counting to complete a sequence");
 		}
 
-		/// <summary>The snake eats the fruits with these numbers, in order.</summary>
+		/// <summary>
+		/// Once the snake has come in, it eats the fruits with these numbers, in order: for each, the floor is held where it is drawn halfway between
+		/// the snake's head and the fruit, the finger moved onto the fruit, and held there while the snake (its head, under the
+		/// pointer's pull) crawls over, the engine's contacts between the head's collider and the fruits' made on the way
+		/// (Contacts); let go once the fruit is swallowed.
+		/// </summary>
 		static void Eat(GameManager_CountingSnake_AL game, params string[] numbers)
 		{
+			GameObject head = game.snake_Head.gameObject;
+			GameObject floor = game.floor.gameObject;
+			// The snake has come in and its mouth is open.
+			Assert.True(EngineLoop.RunUntil(() => !GameManager_CountingSnake_AL.bool_Submitting && head.GetComponent<Collider2D>().enabled, 20f));
 			foreach (string number in numbers)
-				game.Submit(game.list_Fruits.First(f => f.label.text == number).label.text);
+			{
+				GameObject fruit = game.list_Fruits.First(f => f.label.text == number).gameObject;
+				GameScene.Contacts contacts = new GameScene.Contacts(head.GetComponents<Collider2D>(), game.list_Fruits.Select(f => f.gameObject).ToArray());
+				Input.SetMouseButton(0, true);
+				Input.SetMousePosition(GameScene.Aimed(UICamera.mainCamera.WorldToScreenPoint((head.transform.position + fruit.transform.position) / 2f), "the floor"));
+				EngineLoop.RunFrames(2);
+				Assert.Same(floor, UICamera.hoveredObject);
+				UICamera.Notify(floor, "OnPress", true);
+				GameScene.PointAt(fruit);
+				Assert.True(EngineLoop.RunUntil(() => { contacts.Step(); return !fruit.activeSelf; }, 20f));
+				UICamera.Notify(floor, "OnPress", false);
+				Input.SetMouseButton(0, false);
+				EngineLoop.Run(2f);
+			}
 		}
 
 		[Fact]
