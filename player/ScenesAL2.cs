@@ -44,16 +44,21 @@ namespace Galrevia.Player
 				SubmitLowerRight(component);
 			})
 			// A six by six grid of 100-unit squares and the correct-answer panel's; submit in the lower right. The suspect's details
-			// hold the right arrow, drawn left of the grid at a button's size and tapped to show the next suspect.
+			// hold the left and right arrows, drawn side by side left of the grid at a button's size and tapped to show the
+			// previous and the next suspect.
 			&& AddScene(typeof(P57_GameManager_274_AL), component =>
 			{
 				Grid(6, 6)(component);
 				AnswerGrid(component);
 				SubmitLowerRight(component);
-				GameObject arrow = Child("RightSuspectButton", Get<GameObject>(component, "screenDetailParent").transform).gameObject;
-				arrow.transform.localPosition = new Vector3(-650f, 100f, 0f);
-				N1Need<UI2DSprite>(arrow).SetDimensions(160, 160);
-				Tapped(arrow, (MonoBehaviour)component, nameof(P57_GameManager_274_AL.OnClickRightSuspectButton));
+				string[] arrows = { nameof(P57_GameManager_274_AL.OnClickLeftSuspectButton), nameof(P57_GameManager_274_AL.OnClickRightSuspectButton) };
+				for (int i = 0; i < arrows.Length; i++)
+				{
+					GameObject arrow = Child(arrows[i].Replace("OnClick", ""), Get<GameObject>(component, "screenDetailParent").transform).gameObject;
+					arrow.transform.localPosition = new Vector3(-850f + 200f * i, 100f, 0f);
+					N1Need<UI2DSprite>(arrow).SetDimensions(160, 160);
+					Tapped(arrow, (MonoBehaviour)component, arrows[i]);
+				}
 			})
 			// A serialized text the scene leaves blank is empty, not null (P237's options and slots keep no unit); each
 			// option's sprite is the piece a slot's trigger meets (ToyPiece), and its release goes to the scene's game, as in the normal mode's scene.

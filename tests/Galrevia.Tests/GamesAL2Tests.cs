@@ -886,13 +886,14 @@ namespace Galrevia.Tests
 		}
 	
 		/// <summary>
-		/// Goes through the suspects with the right arrow, tapped where drawn, and swipes each one's aim onto its point of the
-		/// pattern (the first a step beside it for a wrong answer), then submit.
+		/// Goes through the suspects with the right arrow (for a wrong answer, round the other way with the left arrow), tapped
+		/// where drawn, and swipes each one's aim onto its point of the pattern (the first a step beside it for a wrong answer),
+		/// then submit.
 		/// </summary>
 		static void AimAtPattern(P57_GameManager_274_AL game, bool right)
 		{
 			int[][] answers = { game.answer1IntArray, game.answer2IntArray, game.answer3IntArray, game.answer4IntArray };
-			GameObject arrow = game.screenDetailParent.transform.Find("RightSuspectButton").gameObject;
+			GameObject arrow = game.screenDetailParent.transform.Find(right ? "RightSuspectButton" : "LeftSuspectButton").gameObject;
 			for (int k = 0; k < game.totalAnswerAmount; k++)
 			{
 				for (int tap = 0; tap < 4 && game.currentAimingIndex != k; tap++)
