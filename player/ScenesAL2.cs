@@ -14,11 +14,37 @@ namespace Galrevia.Player
 			&& AddScene(typeof(P24_GameManager_212_AL), component => { PressedKnob(component); SubmitLowerRight(component); })
 			&& AddScene(typeof(P37_GameManager_216_AL), component =>
 			{
-				// The fuel button, drawn in the screen's lower left, is tapped to pick the knob (OnClickFuelKnobButton).
+				// The fuel, energy and time buttons, drawn side by side in the screen's lower left, are tapped to pick the knob
+				// (OnClickFuelKnobButton), the slider (OnClickEnergySliderButton) and the time meter (OnClickTimeMeterButton).
+				// The slider's panel holds the slider across the screen's middle, its thumb dragged along 740 units; the time
+				// meter's panel its four digits (minutes' tens and ones, seconds' tens and ones) in a row across the middle,
+				// each with its up button above and its down button below, drawn at a button's size and tapped to its handler.
 				P37_GameManager_216_AL game = (P37_GameManager_216_AL)component;
-				game.fuelButtonObject.transform.localPosition = new Vector3(-650f, -380f, 0f);
-				N1Need<UI2DSprite>(game.fuelButtonObject).SetDimensions(200, 200);
-				Tapped(game.fuelButtonObject, game, nameof(P37_GameManager_216_AL.OnClickFuelKnobButton));
+				GameObject[] pick = { game.fuelButtonObject, game.energyButtonObject, game.timeButtonObject };
+				string[] picked = { nameof(P37_GameManager_216_AL.OnClickFuelKnobButton), nameof(P37_GameManager_216_AL.OnClickEnergySliderButton), nameof(P37_GameManager_216_AL.OnClickTimeMeterButton) };
+				for (int i = 0; i < pick.Length; i++)
+				{
+					pick[i].transform.localPosition = new Vector3(-650f + 230f * i, -380f, 0f);
+					N1Need<UI2DSprite>(pick[i]).SetDimensions(200, 200);
+					Tapped(pick[i], game, picked[i]);
+				}
+				SliderAlong(game.sliderObject.GetComponent<UISlider>(), game.sliderObjectsPanel.transform, Vector3.zero, Child("Foreground", game.sliderObject.transform), -370f, 740, game.sliderThumbObject.transform);
+				GameObject[] digits = { game.minute10ValueLabelObject, game.minute1ValueLabelObject, game.second10ValueLabelObject, game.second1ValueLabelObject };
+				GameObject[] ups = { game.minute10UpButtonObject, game.minute1UpButtonObject, game.second10UpButtonObject, game.second1UpButtonObject };
+				GameObject[] downs = { game.minute10DownButtonObject, game.minute1DownButtonObject, game.second10DownButtonObject, game.second1DownButtonObject };
+				string[] units = { "Minute10", "Minute1", "Second10", "Second1" };
+				for (int i = 0; i < digits.Length; i++)
+				{
+					float x = i < 2 ? -450f + 150f * i : 150f + 150f * (i - 2);
+					digits[i].transform.SetParent(game.timeObjectsPanel.transform, false);
+					digits[i].transform.localPosition = new Vector3(x, 0f, 0f);
+					ups[i].transform.SetParent(game.timeObjectsPanel.transform, false);
+					downs[i].transform.SetParent(game.timeObjectsPanel.transform, false);
+					TappedAt(ups[i], new Vector3(x, 150f, 0f), game, "OnClickAdd" + units[i] + "Button");
+					TappedAt(downs[i], new Vector3(x, -150f, 0f), game, "OnClickMinus" + units[i] + "Button");
+					ups[i].GetComponent<UIWidget>().SetDimensions(120, 120);
+					downs[i].GetComponent<UIWidget>().SetDimensions(120, 120);
+				}
 				PressedKnob(game);
 				SubmitLowerRight(game);
 			})

@@ -361,13 +361,73 @@ namespace Galrevia.Tests
 			GameScene.Tap(game.submitButtonObject);
 		}
 
+		/// <summary>Picks the slider with the energy button, drags its thumb to the amount of energy (of 30), then submit, each
+		/// tapped or dragged where it is drawn.</summary>
+		static void Energize(P37_GameManager_216_AL game, int energy)
+		{
+			GameScene.Tap(game.energyButtonObject);
+			EngineLoop.Run(1f);
+			GameScene.Slide(game.sliderObject.GetComponent<UISlider>(), (energy + 0.5f) / 30f);
+			EngineLoop.Run(0.5f);
+			GameScene.Tap(game.submitButtonObject);
+		}
+
+		/// <summary>Picks the time meter with the time button, sets each of its digits (from 0) by taps on its up button, or on its
+		/// down button where that way is shorter, then submit, each tapped where it is drawn.</summary>
+		static void SetTime(P37_GameManager_216_AL game, int minutes, int seconds)
+		{
+			GameScene.Tap(game.timeButtonObject);
+			EngineLoop.Run(1f);
+			(GameObject up, GameObject down, int value, int count)[] digits = { (game.minute10UpButtonObject, game.minute10DownButtonObject, minutes / 10, 6),
+				(game.minute1UpButtonObject, game.minute1DownButtonObject, minutes % 10, 10), (game.second10UpButtonObject, game.second10DownButtonObject, seconds / 10, 6),
+				(game.second1UpButtonObject, game.second1DownButtonObject, seconds % 10, 10) };
+			foreach ((GameObject up, GameObject down, int value, int count) in digits)
+			{
+				bool upward = value <= count - value;
+				for (int i = 0; i < (upward ? value : count - value); i++)
+				{
+					GameScene.AssertPressable(upward ? up : down);
+					GameScene.Tap(upward ? up : down);
+				}
+			}
+			Assert.Equal(minutes.ToString("00") + seconds.ToString("00"), game.minute10ValueLabelObject.GetComponent<UILabel>().text + game.minute1ValueLabelObject.GetComponent<UILabel>().text
+				+ game.second10ValueLabelObject.GetComponent<UILabel>().text + game.second1ValueLabelObject.GetComponent<UILabel>().text);
+			GameScene.Tap(game.submitButtonObject);
+		}
+
+		/// <summary>Answers the question with the control it asks for: the answer, or (wrong) one more, 14:48 for a time.</summary>
+		static void Power(P37_GameManager_216_AL game, bool right)
+		{
+			int more = right ? 0 : 1;
+			if (game.answerType == "F")
+				Refuel(game, game.answerKnobValue + more);
+			else if (game.answerType == "E")
+				Energize(game, game.answerSliderValue + more);
+			else
+				SetTime(game, right ? game.answerMinuteValue : 14, right ? game.answerSecondValue : 48);
+		}
+
 		[Fact]
 		public void P216_FillsTheFuelTheRateAsksFor()
 		{
 			P37_GameManager_216_AL game = AdaptiveLearningPlay.Start<P37_GameManager_216_AL>();
 			AdaptiveLearningPlay.AnswerRight(game, () => Refuel(game, 2));
-			AdaptiveLearningPlay.PlayToGameOver(game, () => Refuel(game, 3), "Unit rate problems");
-			Assert.Equal("3 fuel", game.userAnswerString);
+			// Two right at a level raise it: the energy question, then the time question.
+			foreach (string asked in new[] { "F", "E", "E" })
+			{
+				Assert.Equal(asked, game.answerType);
+				float shownAt = AdaptiveLearningPlay.QuestionShownAt();
+				int was = Scene.Get<int>(game, "userCorrectCount");
+				Power(game, true);
+				Assert.True(EngineLoop.RunUntil(() => Scene.Get<int>(game, "userCorrectCount") == was + 1, 30f));
+				AdaptiveLearningPlay.RunUntilNextQuestion(shownAt);
+			}
+			Assert.Equal("14 energy", GamesAL1.Answers[3].answer);
+			Assert.Equal("T", game.answerType);
+			// Wrong answers lower the level: the time, then the energy, then the fuel asked.
+			List<string> given = new List<string>();
+			AdaptiveLearningPlay.PlayToGameOver(game, () => { Power(game, false); given.Add(game.userAnswerString); }, "Unit rate problems");
+			Assert.Equal(new[] { "14 minute and 48 second", "15 energy", "3 fuel" }, given.Distinct());
 		}
 
 		static void Load(P48_GameManager_246_AL game, int left, int right)
