@@ -660,7 +660,8 @@ namespace Galrevia.Player
 			})
 			// The three places a battery is plugged in meet its trigger by their tag: the places of the equation's three
 			// batteries (an option let go there sits at the place, in the empty battery's stead), in a row, 400 units apart;
-			// the four option batteries start in a row below them, and the answer window's battery in its panel.
+			// the four option batteries start in a row below them, and the answer window's battery in its panel. Each equation
+			// battery's buttons that show its fraction in higher and lower terms stand above and below it, tapped to its handlers.
 			&& AddScene(typeof(P14_GameManager_142_AL), component =>
 			{
 				P14_GameManager_142_AL game = (P14_GameManager_142_AL)component;
@@ -670,6 +671,9 @@ namespace Galrevia.Player
 				{
 					Carries(points[i], "Player").transform.localPosition = new Vector3(-400f + 400f * i, 150f, 0f);
 					batteries[i].transform.localPosition = points[i].transform.localPosition;
+					P14_BatteryScript_142_AL battery = batteries[i].GetComponent<P14_BatteryScript_142_AL>();
+					TappedAt(battery.addValueButtonObject, new Vector3(0f, 200f, 0f), battery, nameof(P14_BatteryScript_142_AL.OnClickAddValue));
+					TappedAt(battery.minusValueButtonObject, new Vector3(0f, -200f, 0f), battery, nameof(P14_BatteryScript_142_AL.OnClickMinusValue));
 				}
 				GameObject[] options = { game.option1BatteryObject, game.option2BatteryObject, game.option3BatteryObject, game.option4BatteryObject };
 				for (int i = 0; i < options.Length; i++)

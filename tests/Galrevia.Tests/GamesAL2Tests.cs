@@ -759,6 +759,17 @@ namespace Galrevia.Tests
 				GameObject place = new[] { game.leftBatteryColliderPoint, game.middleBatteryColliderPoint, game.rightBatteryColliderPoint }.First(point => point.activeSelf);
 				GameScene.DragInto(battery, place, battery, place);
 			}
+			// An equation battery's add and minus buttons, tapped where drawn, show its fraction in higher terms and back.
+			P14_BatteryScript_142_AL shown = new[] { game.leftBatteryObject, game.middleBatteryObject, game.rightBatteryObject }
+				.Select(battery => battery.GetComponent<P14_BatteryScript_142_AL>()).First(battery => battery.addValueButtonObject.activeInHierarchy);
+			string Fraction() => shown.numeratorLabelObject.GetComponent<UILabel>().text + "/" + shown.denominatorLabelObject.GetComponent<UILabel>().text;
+			string terms = Fraction();
+			GameScene.AssertPressable(shown.addValueButtonObject);
+			GameScene.Tap(shown.addValueButtonObject);
+			Assert.Equal((shown.numeratorValue * (shown.multiplierValue + 1)) + "/" + (shown.denominatorValue * (shown.multiplierValue + 1)), Fraction());
+			GameScene.AssertPressable(shown.minusValueButtonObject);
+			GameScene.Tap(shown.minusValueButtonObject);
+			Assert.Equal(terms, Fraction());
 			// A battery let go halfway to the empty place meets none and goes back to its start.
 			AdaptiveLearningPlay.AnswerRight(game, () =>
 			{
