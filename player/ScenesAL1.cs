@@ -490,10 +490,16 @@ namespace Galrevia.Player
 				Child("part", game.controlPanel_Part1.transform);
 				SubmitLowerRight(game, game.buttonSubmit_Animator.gameObject, nameof(GameManager_P245_AL.SubmitAnswer));
 			})
+			// The three targets; the monster's eyes above them, each lid (left, middle, right, where the code opens it again)
+			// drawn at a button's size and tapped to close its eye.
 			&& AddScene(typeof(GameManager_P256_AL), component =>
 			{
-				((GameManager_P256_AL)component).AmmoCount = 5;
-				Targets((MonoBehaviour)component);
+				GameManager_P256_AL game = (GameManager_P256_AL)component;
+				game.AmmoCount = 5;
+				Targets(game);
+				TappedAt(game.EyeCloseL, new Vector3(-267.7f, 178.9f, 0f), game, nameof(GameManager_P256_AL.CloseEyeL));
+				TappedAt(game.EyeCloseLid, new Vector3(0f, 300f, 0f), game, nameof(GameManager_P256_AL.CloseEyeMid));
+				TappedAt(game.EyeCloseR, new Vector3(265f, 178.9f, 0f), game, nameof(GameManager_P256_AL.CloseEyeR));
 			})
 			&& AddScene(typeof(GameManager_P265_AL), component =>
 			{

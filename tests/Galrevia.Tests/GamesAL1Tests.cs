@@ -279,6 +279,17 @@ namespace Galrevia.Tests
 		public void P256ShootsTheSignComparingTheProducts()
 		{
 			GameManager_P256_AL game = GamesAL1.Open<GameManager_P256_AL>();
+			// The monster's eyes, tapped where drawn, close (their lids stretched), and open again two seconds later.
+			GameObject[] lids = { game.EyeCloseL, game.EyeCloseLid, game.EyeCloseR };
+			foreach (GameObject lid in lids)
+			{
+				GameScene.AssertPressable(lid);
+				GameScene.Tap(lid);
+			}
+			EngineLoop.Run(0.5f);
+			Assert.All(lids, lid => Assert.True(lid.transform.localScale.y > 2f));
+			EngineLoop.Run(3f);
+			Assert.All(lids, lid => Assert.Equal(1f, lid.transform.localScale.y, 3));
 			// 1/3 x 2 < 4 x 2/3: the "<" target is hit.
 			Assert.True(GamesAL1.Answer(() => GamesN1.TapWith(game, "Answering", "<")));
 			// 2/3 x 3 = 4 x 2/4, not ">".
