@@ -966,15 +966,21 @@ namespace Galrevia.Player
 				game.correctAnsDisplay.q_Label.localPosition = new Vector3(0f, 300f, 0f);
 			})
 			// P260_AL's and P298_AL's submit (submitcollider's) drawn at the lower right and tapped to SubmitAnswer. P260_AL's
-			// denominator + button (denomplus) stands at the lower left, drawn at a button's size on the collider its code
-			// turns on and off, tapped to increasedenom; P298_AL's final numerator has an arrow up above it, tapped to
+			// numerator's - and + buttons (numerminus, numerplus) and the denominator's below them stand at the lower left,
+			// each drawn at a button's size on the collider its code turns on and off, tapped to its decrease or increase; P298_AL's final numerator has an arrow up above it, tapped to
 			// lastincrease with the label.
 			&& AddScene(typeof(GameManager_P260_AL), component =>
 			{
 				GameManager_P260_AL game = (GameManager_P260_AL)component;
-				UnityEngine.Object.DestroyImmediate(game.denomplus.GetComponent<BoxCollider>());
-				InPlace(game, "denompluscollider", game.denomplus.gameObject.AddComponent<BoxCollider2D>());
-				TappedAt(game.denomplus.gameObject, new Vector3(-650f, -380f, 0f), game, nameof(GameManager_P260_AL.increasedenom));
+				UIButton[] buttons = { game.numerminus, game.numerplus, game.denomminus, game.denomplus };
+				string[] colliders = { "numerminuscollider", "numerpluscollider", "denomminuscollider", "denompluscollider" };
+				string[] handlers = { nameof(GameManager_P260_AL.decreasenumer), nameof(GameManager_P260_AL.increasenumer), nameof(GameManager_P260_AL.decreasedenom), nameof(GameManager_P260_AL.increasedenom) };
+				for (int i = 0; i < buttons.Length; i++)
+				{
+					UnityEngine.Object.DestroyImmediate(buttons[i].GetComponent<BoxCollider>());
+					InPlace(game, colliders[i], buttons[i].gameObject.AddComponent<BoxCollider2D>());
+					TappedAt(buttons[i].gameObject, new Vector3(i % 2 == 0 ? -790f : -470f, i < 2 ? -250f : -380f, 0f), game, handlers[i]);
+				}
 				SubmitLowerRight(game, game.submitcollider.gameObject, nameof(GameManager_P260_AL.SubmitAnswer));
 			})
 			&& AddScene(typeof(GameManager_P298_AL), component =>

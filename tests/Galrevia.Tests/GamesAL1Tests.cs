@@ -228,11 +228,16 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Charge(game, 9)), "Multiply a unit fraction by a whole number");
 		}
 
-		/// <summary>Counts the product's denominator up with its + button from the 0 it starts at, then taps submit where it is drawn.</summary>
-		static void Denominator(GameManager_P260_AL game, int denominator)
+		/// <summary>Counts the product's part the game asks for (the one whose buttons are live: the denominator, or the numerator)
+		/// up with its + button from the 0 it starts at, one past the number, and back with its - button, then taps submit,
+		/// each where it is drawn.</summary>
+		static void Product(GameManager_P260_AL game, int number)
 		{
-			for (int i = 0; i < denominator; i++)
-				M1Games.TapButton(game.gameObject, nameof(GameManager_P260_AL.increasedenom));
+			bool numerator = game.numerpluscollider.enabled;
+			for (int i = 0; i <= number; i++)
+				M1Games.TapButton(game.gameObject, numerator ? nameof(GameManager_P260_AL.increasenumer) : nameof(GameManager_P260_AL.increasedenom));
+			M1Games.TapButton(game.gameObject, numerator ? nameof(GameManager_P260_AL.decreasenumer) : nameof(GameManager_P260_AL.decreasedenom));
+			Assert.Equal(number.ToString(), (numerator ? game.answernumer : game.answerdenom).text);
 			GameScene.AssertPressable(game.submitcollider.gameObject);
 			GameScene.Tap(game.submitcollider.gameObject);
 		}
@@ -243,12 +248,16 @@ namespace Galrevia.Tests
 			GameManager_P260_AL game = GamesAL1.Open<GameManager_P260_AL>();
 			// 1/2 x 1/2: the numerator 1 is given, the denominator is asked.
 			Assert.Equal("1/2 x 1/2 = 1/0", game.q1toplabel.text + "/" + game.q1botlabel.text + " x " + game.q2toplabel.text + "/" + game.q2botlabel.text + " = " + game.answernumer.text + "/" + game.answerdenom.text);
-			Assert.True(GamesAL1.Answer(() => Denominator(game, 4)));
+			Assert.True(GamesAL1.Answer(() => Product(game, 4)));
 			Assert.Equal("1/2 x 1/3", game.q1toplabel.text + "/" + game.q1botlabel.text + " x " + game.q2toplabel.text + "/" + game.q2botlabel.text);
-			Assert.False(GamesAL1.Answer(() => Denominator(game, 5)));
-			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
-			Assert.Equal("1/5", GamesAL1.Answers[1].answer);
-			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Denominator(game, 1)), "Multiply fractions with an area model");
+			Assert.True(GamesAL1.Answer(() => Product(game, 6)));
+			// Two right raise the level: the denominator given, the numerator asked (answered one too many).
+			string[] product = ((string)GamesAL1.Question(game).answer).Split('/');
+			Assert.Equal("0/" + product[1], game.answernumer.text + "/" + game.answerdenom.text);
+			Assert.False(GamesAL1.Answer(() => Product(game, int.Parse(product[0]) + 1)));
+			Assert.Equal(3, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal((int.Parse(product[0]) + 1) + "/" + product[1], GamesAL1.Answers[2].answer);
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Product(game, 1)), "Multiply fractions with an area model");
 		}
 
 		/// <summary>Steps the charged battery's fraction up with its arrow (from 0 1/denominator), then taps submit where it is drawn.</summary>
