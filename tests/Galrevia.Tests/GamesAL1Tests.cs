@@ -201,15 +201,21 @@ namespace Galrevia.Tests
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
-		/// <summary>Taps the counters of the reactor's fractions (1/2 to 1/6) the given times, then taps submit where it is drawn.</summary>
+		/// <summary>Taps the counters of the reactor's fractions (1/2 to 1/6) the given times (Count), then taps submit where it is
+		/// drawn.</summary>
 		static void Charge(GameManager_P273_AL game, params int[] taps)
+		{
+			Count(game, taps);
+			GameScene.AssertPressable(game.submitcollider.gameObject);
+			GameScene.Tap(game.submitcollider.gameObject);
+		}
+
+		static void Count(GameManager_P273_AL game, params int[] taps)
 		{
 			UILabel[] counters = { game.q1countlabel, game.q2countlabel, game.q3countlabel, game.q4countlabel, game.q5countlabel };
 			for (int i = 0; i < taps.Length; i++)
 				for (int tap = 0; tap < taps[i]; tap++)
 					M1Games.TapButton(counters[i].gameObject, nameof(GameManager_P273_AL.increasecount));
-			GameScene.AssertPressable(game.submitcollider.gameObject);
-			GameScene.Tap(game.submitcollider.gameObject);
 		}
 
 		[Fact]
@@ -219,9 +225,16 @@ namespace Galrevia.Tests
 			// 2 x 1/3: two taps on the 1/3 counter.
 			Assert.Equal("2 1 3", game.q0basiclabel.text + " " + game.q0toplabel.text + " " + game.q0botlabel.text);
 			Assert.True(GamesAL1.Answer(() => Charge(game, 0, 2)));
-			// 3 x 1/4 is not one half.
+			// 3 x 1/4 is not one half (the counters first tapped otherwise and reset, tapped where drawn).
 			Assert.Equal("3 1 4", game.q0basiclabel.text + " " + game.q0toplabel.text + " " + game.q0botlabel.text);
-			Assert.False(GamesAL1.Answer(() => Charge(game, 1)));
+			Assert.False(GamesAL1.Answer(() =>
+			{
+				Count(game, 0, 0, 2);
+				GameScene.AssertPressable(game.resetcollider.gameObject);
+				GameScene.Tap(game.resetcollider.gameObject);
+				Assert.Equal("0 0 0 0 0", string.Join(" ", game.q1countlabel.text, game.q2countlabel.text, game.q3countlabel.text, game.q4countlabel.text, game.q5countlabel.text));
+				Charge(game, 1);
+			}));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			// The correct answer shown: three taps on 1/4.
 			Assert.Equal("0 0 3 0 0", string.Join(" ", game.cq1countlabel.text, game.cq2countlabel.text, game.cq3countlabel.text, game.cq4countlabel.text, game.cq5countlabel.text));
