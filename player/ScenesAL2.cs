@@ -120,9 +120,18 @@ namespace Galrevia.Player
 				SubmitLowerRight(game);
 			})
 			// The gifts a user picks stand in a row (the places the code deals them to), each tapped to its OnClickedOption.
-			&& AddScene(typeof(P26_GameManager_194_AL), game =>
+			// The options in a row across the middle; the two gift boxes above them, each with its button (shown with its box)
+			// drawn at a button's size on the collider the code turns on and off, tapped to take its gift back out.
+			&& AddScene(typeof(P26_GameManager_194_AL), component =>
 			{
-				OptionsInRow(((P26_GameManager_194_AL)game).optionObjectArray.Select(option => option.GetComponent<P26_OptionScript_194_AL>()), nameof(P26_OptionScript_194_AL.OnClickedOption));
+				P26_GameManager_194_AL game = (P26_GameManager_194_AL)component;
+				OptionsInRow(game.optionObjectArray.Select(option => option.GetComponent<P26_OptionScript_194_AL>()), nameof(P26_OptionScript_194_AL.OnClickedOption));
+				for (int i = 0; i < 2; i++)
+				{
+					game.chosenGiftParentArray[i].transform.localPosition = new Vector3(-200f + 400f * i, 320f, 0f);
+					game.chosenGiftButtonArray[i].transform.SetParent(game.chosenGiftParentArray[i].transform, false);
+					TappedAt(game.chosenGiftButtonArray[i], Vector3.zero, game, i == 0 ? nameof(P26_GameManager_194_AL.OnClickChosenOption1) : nameof(P26_GameManager_194_AL.OnClickChosenOption2));
+				}
 				SubmitLowerRight(game);
 			})
 			&& AddScene(typeof(P44_GameManager_231_AL), ToyFactorySubmit)

@@ -782,9 +782,21 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.PlayToGameOver(game, () => PlugIn(false), "Add and subtract fractions");
 		}
 	
-		/// <summary>Taps as many gifts as the order asks for, of its shape (or of another), then submit.</summary>
+		/// <summary>Taps as many gifts as the order asks for, of its shape (or, once one of its shape is packed and taken back out,
+		/// of another), then submit.</summary>
 		static void PackGifts(P26_GameManager_194_AL game, bool right)
 		{
+			if (!right)
+			{
+				// A right gift packed first is taken back out of its box by a tap on the box's button where drawn.
+				GameObject packed = game.optionObjectArray.First(o => o.GetComponent<P26_OptionScript_194_AL>().isAnswer);
+				GameScene.Tap(packed);
+				EngineLoop.Run(1f);
+				Assert.True(game.chosenGiftSpriteObjectArray[0].activeSelf);
+				GameScene.AssertPressable(game.chosenGiftButtonArray[0]);
+				GameScene.Tap(game.chosenGiftButtonArray[0]);
+				Assert.False(game.chosenGiftSpriteObjectArray[0].activeSelf);
+			}
 			foreach (GameObject option in game.optionObjectArray.Where(o => o.GetComponent<P26_OptionScript_194_AL>().isAnswer == right).Take(game.totalAnswerNumber).ToList())
 			{
 				GameScene.AssertPressable(option);
