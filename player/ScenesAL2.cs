@@ -693,18 +693,24 @@ namespace Galrevia.Player
 				}
 				InAnswerWindow(game.answerDisplayScript, game.answerOptionScript.gameObject);
 			})
-			// The correct-answer window's dial, on its own key points. The numerator's label stands above the dial, the arrow
-			// right of it drawn at a button's size and tapped to OnClickNumeratorRightButton with the label.
+			// The correct-answer window's dial, on its own key points. The numerator's label stands above the dial, the arrows
+			// left and right of it drawn at a button's size and tapped to OnClickNumeratorLeftButton and
+			// OnClickNumeratorRightButton with the label.
 			&& AddScene(typeof(P33_GameManager_316_AL), component =>
 			{
 				P33_GameManager_316_AL game = (P33_GameManager_316_AL)component;
 				P33_DraggedDialScript_316 dial = game.answerDraggedObjectScript;
 				InAnswerWindow(game.answerDisplayScript, dial.keyPointObjectArray.Append(dial.mainParent).ToArray());
 				game.userNumeratorLabelClass.transform.localPosition = new Vector3(0f, 350f, 0f);
-				Tapped(game.numeratorRightButton, game, nameof(P33_GameManager_316_AL.OnClickNumeratorRightButton));
-				game.numeratorRightButton.GetComponent<UIButton>().onClick[0].parameters[0].value = game.userNumeratorLabelClass.gameObject;
-				game.numeratorRightButton.transform.localPosition = new Vector3(250f, 350f, 0f);
-				N1Need<UI2DSprite>(game.numeratorRightButton).SetDimensions(160, 160);
+				GameObject[] arrows = { game.numeratorLeftButton, game.numeratorRightButton };
+				string[] handlers = { nameof(P33_GameManager_316_AL.OnClickNumeratorLeftButton), nameof(P33_GameManager_316_AL.OnClickNumeratorRightButton) };
+				for (int i = 0; i < arrows.Length; i++)
+				{
+					Tapped(arrows[i], game, handlers[i]);
+					arrows[i].GetComponent<UIButton>().onClick[0].parameters[0].value = game.userNumeratorLabelClass.gameObject;
+					arrows[i].transform.localPosition = new Vector3(i == 0 ? -250f : 250f, 350f, 0f);
+					N1Need<UI2DSprite>(arrows[i]).SetDimensions(160, 160);
+				}
 				SubmitLowerRight(component);
 			})
 			&& AddScene(typeof(P04_GameManager_250_AL), LinePoints)

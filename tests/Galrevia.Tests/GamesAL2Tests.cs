@@ -1038,14 +1038,17 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.PlayToGameOver(game, () => DrawLine(game, "AB"), "Lines of symmetry");
 		}
 
-		/// <summary>Counts the numerator up to the answer's (and the given number past it) with taps on its arrow, then drags the dot to its key point, then submit.</summary>
+		/// <summary>Counts the numerator to the answer's (and the given number past it) with taps on its right arrow (with an
+		/// answer off it, down with its left arrow, round past the lowest), then drags the dot to its key point, then submit.</summary>
 		static void DialDecimal(P33_GameManager_316_AL game, int off)
 		{
 			Assert.True(EngineLoop.RunUntil(() => game.numeratorRightButton.transform.localScale == Vector3.one, 5f));
-			for (int i = game.minAnswerNumerator; i < game.answerNumerator + off; i++)
+			GameObject arrow = off == 0 ? game.numeratorRightButton : game.numeratorLeftButton;
+			for (int taps = 0; game.userNumeratorLabelClass.text != (game.answerNumerator + off).ToString(); taps++)
 			{
-				GameScene.AssertPressable(game.numeratorRightButton);
-				GameScene.Tap(game.numeratorRightButton);
+				Assert.True(taps <= game.maxAnswerNumerator - game.minAnswerNumerator);
+				GameScene.AssertPressable(arrow);
+				GameScene.Tap(arrow);
 			}
 			P33_DraggedDialScript_316 dial = game.draggedDotSpriteObject.GetComponent<P33_DraggedDialScript_316>();
 			GameObject point = dial.keyPointObjectArray[game.answerDraggedKeyPoint];
