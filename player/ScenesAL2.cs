@@ -965,19 +965,23 @@ namespace Galrevia.Player
 					}
 				}
 				// The product's four digits in a row above the area model (the thousands at the left), each raised by the button
-				// drawn above it, tapped to OnClickIncreaseNumberButton with its label; submit apart, lower right.
+				// drawn above it and lowered by the one below it, tapped to OnClickIncreaseNumberButton and
+				// OnClickMinusNumberButton with its label; submit apart, lower right.
 				string[] places = { "1", "10", "100", "1000" };
 				for (int k = 0; k < 4; k++)
 				{
 					UILabel digit = game.userAnswerLabelClassArray[k];
 					digit.transform.localPosition = new Vector3(300f - 200f * k, 250f, 0f);
-					GameObject up = Get<GameObject>(game, "value" + places[k] + "UpButtonObject");
-					up.transform.localPosition = digit.transform.localPosition + new Vector3(0f, 130f, 0f);
-					Need(up, typeof(UI2DSprite), typeof(BoxCollider), typeof(UIButton));
-					up.GetComponent<UI2DSprite>().SetDimensions(120, 80);
-					EventDelegate raise = new EventDelegate(game, nameof(P53_GameManager_259_AL.OnClickIncreaseNumberButton));
-					raise.parameters[0].value = digit.gameObject;
-					up.GetComponent<UIButton>().onClick.Add(raise);
+					foreach (bool raises in new[] { true, false })
+					{
+						GameObject button = Get<GameObject>(game, "value" + places[k] + (raises ? "Up" : "Down") + "ButtonObject");
+						button.transform.localPosition = digit.transform.localPosition + new Vector3(0f, raises ? 130f : -130f, 0f);
+						Need(button, typeof(UI2DSprite), typeof(BoxCollider), typeof(UIButton));
+						button.GetComponent<UI2DSprite>().SetDimensions(120, 80);
+						EventDelegate step = new EventDelegate(game, raises ? nameof(P53_GameManager_259_AL.OnClickIncreaseNumberButton) : nameof(P53_GameManager_259_AL.OnClickMinusNumberButton));
+						step.parameters[0].value = digit.gameObject;
+						button.GetComponent<UIButton>().onClick.Add(step);
+					}
 				}
 				Submit(game, new Vector3(650f, -400f, 0f));
 				P53_ChipScript_259_AL chip = game.optionPrefab.GetComponent<P53_ChipScript_259_AL>();

@@ -490,7 +490,7 @@ namespace Galrevia.Tests
 		/// <summary>
 		/// Drops on each cell of the area model the chips of its two parts (red tens or ones, yellow tens or ones),
 		/// each chip's trigger meeting the cell it is over when the mouse lets go; then dials the product's digits
-		/// (plus the given number) by tapping each digit's button where drawn, and taps submit where drawn.
+		/// (plus the given number) by tapping each digit's up or down button where drawn, and taps submit where drawn.
 		/// </summary>
 		static void MultiplyByParts(P53_GameManager_259_AL game, int off)
 		{
@@ -503,9 +503,18 @@ namespace Galrevia.Tests
 			Assert.True(EngineLoop.RunUntil(() => game.submitButtonObject.transform.localScale == Vector3.one, 10f));
 			int product = Scene.Get<int>(game, "question2RealAnswer") + off;
 			GameObject[] raise = { game.value1UpButtonObject, game.value10UpButtonObject, game.value100UpButtonObject, game.value1000UpButtonObject };
+			GameObject[] lower = { game.value1DownButtonObject, game.value10DownButtonObject, game.value100DownButtonObject, game.value1000DownButtonObject };
 			for (int digit = 0; digit < 4; digit++, product /= 10)
-				for (int i = 0; i < product % 10; i++)
-					GameScene.Tap(raise[digit]);
+			{
+				// Up from 0 to a digit up to 5, down (round past 0) to one above.
+				bool up = product % 10 <= 5;
+				for (int i = 0; i < (up ? product % 10 : 10 - product % 10); i++)
+				{
+					GameScene.AssertPressable(up ? raise[digit] : lower[digit]);
+					GameScene.Tap(up ? raise[digit] : lower[digit]);
+				}
+				Assert.Equal((product % 10).ToString(), game.userAnswerLabelClassArray[digit].text);
+			}
 			GameScene.Tap(game.submitButtonObject);
 		}
 
