@@ -688,11 +688,12 @@ namespace Galrevia.Player
 				game.submitbuttontween.from = second.transform.localPosition = new Vector3(650f, -700f, 0f);
 				game.submitbuttontween.to = new Vector3(650f, -200f, 0f);
 				// The product's numerator and denominator stand left of the screen's middle, one above the other, each with
-				// its arrow up beside it, tapped to increaselabel with the label.
+				// its arrow up left of it and its arrow down right of it, tapped to increaselabel and decreaselabel with the label.
 				foreach ((UILabel label, float y) in new[] { (game.answernumer, 100f), (game.answerdenom, -100f) })
 				{
 					label.transform.localPosition = new Vector3(-500f, y, 0f);
 					TappedWith(label.transform, new Vector3(-250f, 0f, 0f), game, nameof(GameManager_P314_AL.increaselabel), label);
+					TappedWith(label.transform, new Vector3(250f, 0f, 0f), game, nameof(GameManager_P314_AL.decreaselabel), label);
 				}
 				game.submitbuttontween.enabled = false;
 			})
@@ -989,6 +990,7 @@ namespace Galrevia.Player
 			{
 				GameManager_P298_AL game = (GameManager_P298_AL)component;
 				TappedWith(game.finalnumer.transform, new Vector3(0f, 150f, 0f), game, nameof(GameManager_P298_AL.lastincrease), game.finalnumer);
+				TappedWith(game.finalnumer.transform, new Vector3(0f, -150f, 0f), game, nameof(GameManager_P298_AL.lastdecrease), game.finalnumer);
 				SubmitLowerRight(game, game.submitcollider.gameObject, nameof(GameManager_P298_AL.SubmitAnswer));
 			})
 			&& AddScene(typeof(GameManager_P263_AL), component =>

@@ -273,11 +273,14 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Product(game, 1)), "Multiply fractions with an area model");
 		}
 
-		/// <summary>Steps the charged battery's fraction up with its arrow (from 0 1/denominator), then taps submit where it is drawn.</summary>
+		/// <summary>Steps the charged battery's fraction up with its arrow (from 0 1/denominator) one past and back with its arrow
+		/// down, then taps submit where it is drawn.</summary>
 		internal static void ChargeBattery(GameManager_P298_AL game, int taps)
 		{
-			for (int i = 0; i < taps; i++)
+			// A step too many taken back with the arrow down.
+			for (int i = 0; i <= taps; i++)
 				M1Games.TapButton(game.finalnumer.gameObject, nameof(GameManager_P298_AL.lastincrease));
+			M1Games.TapButton(game.finalnumer.gameObject, nameof(GameManager_P298_AL.lastdecrease));
 			GameScene.AssertPressable(game.submitcollider.gameObject);
 			GameScene.Tap(game.submitcollider.gameObject);
 		}
@@ -799,10 +802,14 @@ namespace Galrevia.Tests
 			if (Scene.Get<bool>(game, "wrong1"))
 				return;
 			EngineLoop.Run(5f);
-			for (int i = 0; i < numerator; i++)
-				M1Games.TapButton(game.answernumer.gameObject, nameof(GameManager_P314_AL.increaselabel));
-			for (int i = 0; i < denominator; i++)
-				M1Games.TapButton(game.answerdenom.gameObject, nameof(GameManager_P314_AL.increaselabel));
+			// Each counted one past and back with its arrow down.
+			foreach ((UILabel label, int count) in new[] { (game.answernumer, numerator), (game.answerdenom, denominator) })
+			{
+				for (int i = 0; i <= count; i++)
+					M1Games.TapButton(label.gameObject, nameof(GameManager_P314_AL.increaselabel));
+				M1Games.TapButton(label.gameObject, nameof(GameManager_P314_AL.decreaselabel));
+				Assert.Equal(count.ToString(), label.text);
+			}
 			GameScene.AssertPressable(game.secondsubmitcollider.gameObject);
 			GameScene.Tap(game.secondsubmitcollider.gameObject);
 		}
