@@ -469,6 +469,8 @@ namespace Galrevia.Player
 				Child("label1", answer).gameObject.AddComponent<UILabel>();
 				Child("label2", answer).gameObject.AddComponent<UILabel>();
 				SubmitLowerRight(game, game.button_Submit.gameObject, nameof(GameManager_P242_AL.Button_Submit));
+				// Its face sinks while it is held: its press and release go to Button_Pressed and Button_Released.
+				Held(game.button_Submit.gameObject, game, nameof(GameManager_P242_AL.Button_Pressed), nameof(GameManager_P242_AL.Button_Released));
 			})
 			&& AddScene(typeof(GameManager_P245_AL), component =>
 			{

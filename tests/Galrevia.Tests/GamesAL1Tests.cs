@@ -474,14 +474,21 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => TapTablet(game, GamesAL1.Question(game).answer, true)), "Find the missing factor in multiplication and division");
 		}
 
-		/// <summary>Presses the meal button with this number (or any other), then submit.</summary>
+		/// <summary>Presses the meal button with this number (or any other), then submit, pressed where drawn: its face sinks
+		/// (hidden) while it is held and shows again once it is let go, which submits.</summary>
 		static void PressMeal(GameManager_P242_AL game, string number, bool other = false)
 		{
 			EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 30f);
 			Transform meal = game.answer_Parent.Cast<Transform>().First(b => (b.GetChild(0).GetChild(0).GetComponent<UILabel>().text == number) != other);
 			M1Games.TapButton(meal.gameObject, nameof(AnswerButton_P242_AL.Button_Pressed));
 			EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 30f);
-			M1Games.TapButton(game.gameObject, "Button_Submit");
+			GameObject submit = game.button_Submit.gameObject, face = game.button_Submit.GetChild(0).gameObject;
+			GamesN3.Press(submit);
+			Assert.False(face.activeSelf);
+			UICamera.Notify(submit, "OnPress", false);
+			Input.SetMouseButton(0, false);
+			Assert.True(face.activeSelf);
+			UICamera.Notify(submit, "OnClick", null);
 		}
 
 		[Fact]
