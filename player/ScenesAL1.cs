@@ -371,7 +371,8 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_P223_AL), component =>
 			{
 				// Four answer tablets (in a row below the screen's middle, 320 apart, each drawn at a button's size on the collider
-				// the code turns on and off and tapped to its Tablet_Pressed), the two rows of five equation tablets (each a label that fades), the
+				// the code turns on and off and tapped to its Tablet_Pressed, its label growing a fifth while it is held: its press
+				// and release go to Tablet_HoverOver and Tablet_HoverRelease), the two rows of five equation tablets (each a label that fades), the
 				// animated figures and the correct-answer label; submit drawn at the lower right and tapped to Button_Submit.
 				GameManager_P223_AL game = (GameManager_P223_AL)component;
 				foreach (GameObject row in new[] { game.tablet_Parent, game.tablet_Parent1, game.tablet_Parent2 })
@@ -381,12 +382,16 @@ namespace Galrevia.Player
 						Transform label = Child("label", tablet);
 						label.gameObject.AddComponent<UILabel>();
 						label.gameObject.AddComponent<TweenAlpha>();
-						label.gameObject.AddComponent<TweenScale>();
+						TweenScale grows = label.gameObject.AddComponent<TweenScale>();
 						if (row == game.tablet_Parent)
 						{
 							tablet.gameObject.AddComponent<Animator>();
 							tablet.gameObject.AddComponent<BoxCollider2D>();
-							TappedAt(tablet.gameObject, new Vector3(320f * i - 480f, -150f, 0f), tablet.gameObject.AddComponent<UnderwaterDoor_Tablet_AL>(), nameof(UnderwaterDoor_Tablet_AL.Tablet_Pressed));
+							UnderwaterDoor_Tablet_AL pressed = tablet.gameObject.AddComponent<UnderwaterDoor_Tablet_AL>();
+							TappedAt(tablet.gameObject, new Vector3(320f * i - 480f, -150f, 0f), pressed, nameof(UnderwaterDoor_Tablet_AL.Tablet_Pressed));
+							grows.to = new Vector3(1.2f, 1.2f, 1f);
+							grows.enabled = false;
+							Held(tablet.gameObject, pressed, nameof(UnderwaterDoor_Tablet_AL.Tablet_HoverOver), nameof(UnderwaterDoor_Tablet_AL.Tablet_HoverRelease));
 						}
 					}
 				Child("animator", game.mainChar.transform).gameObject.AddComponent<UnderwaterDoor_CharAnimEvents_AL>().gameObject.AddComponent<Animator>();

@@ -423,11 +423,20 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => TapNode(game, GamesAL1.Question(game).answer, true)), "Find the missing number in addition and subtraction");
 		}
 
-		/// <summary>Taps the answer tablet with this number (or any other), then presses submit.</summary>
+		/// <summary>Holds the answer tablet with this number (or any other) where drawn, its label growing, lets it go, then taps it
+		/// and presses submit.</summary>
 		static void TapTablet(GameManager_P223_AL game, string number, bool other = false)
 		{
 			EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
 			Transform tablet = game.tablet_Parent.transform.Cast<Transform>().First(t => (t.GetChild(0).GetComponent<UILabel>().text == number) != other);
+			// Its label grows while it is held, and shrinks back once it is let go.
+			GamesN3.Press(tablet.gameObject);
+			EngineLoop.Run(1f);
+			Assert.True(tablet.GetChild(0).localScale.x > 1.1f);
+			UICamera.Notify(tablet.gameObject, "OnPress", false);
+			Input.SetMouseButton(0, false);
+			EngineLoop.Run(1f);
+			Assert.Equal(1f, tablet.GetChild(0).localScale.x, 3);
 			M1Games.TapButton(tablet.gameObject, nameof(UnderwaterDoor_Tablet_AL.Tablet_Pressed));
 			EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
 			M1Games.TapButton(game.gameObject, "Button_Submit");
