@@ -14,24 +14,32 @@ namespace Galrevia.Player
 		static readonly bool ScenesAL1 =
 			AddScene(typeof(GameManager_CountingSnake_AL), component =>
 			{
-				// The snake's five number labels, the five counting labels, four fruits (a label and a sprite) on
-				// four spawn points, an arrow pointing at each, and the obstacle sets of levels 2 to 5.
+				// The snake's five number labels (riding on its body), the five counting labels, four fruits (a label and
+				// a sprite, a collider a fruit's size) under the fruits' parent on four spawn points at the screen's
+				// corners, an arrow pointing at each, and the obstacle sets of levels 2 to 5. The snake's head (its
+				// script, which swallows a fruit it meets, a fruit's size, its collider turned on once the snake has come
+				// in) on its body; the floor drawn over the whole screen behind them, held to steer the snake (its press
+				// and release start and end its move); the snake's camera sees as the UI camera does.
 				GameManager_CountingSnake_AL game = (GameManager_CountingSnake_AL)component;
+				Transform fruits = Child("fruits", game.transform);
+				CountingSnake_Snake snake = SnakeHead(game, fruits);
 				for (int i = 0; i < 5; i++)
 				{
-					UILabel snakeLabel = Child("snakeLabel" + i, game.transform).gameObject.AddComponent<UILabel>();
+					UILabel snakeLabel = Child("snakeLabel" + i, game.snake_Obj).gameObject.AddComponent<UILabel>();
+					snake.list_Labels.Add(snakeLabel.transform);
 					snakeLabel.gameObject.AddComponent<TweenScale>();
 					game.list_SnakeLabels.Add(snakeLabel);
 					game.list_Labels.Add(Child("label" + i, game.transform).gameObject.AddComponent<UILabel>());
 				}
 				for (int i = 0; i < 4; i++)
 				{
-					CountingSnake_Fruit fruit = Child("fruit" + i, game.transform).gameObject.AddComponent<CountingSnake_Fruit>();
+					CountingSnake_Fruit fruit = Child("fruit" + i, fruits).gameObject.AddComponent<CountingSnake_Fruit>();
 					fruit.label = Child("label", fruit.transform).gameObject.AddComponent<UILabel>();
 					Child("sprite", fruit.transform).gameObject.AddComponent<UI2DSprite>();
+					fruit.gameObject.AddComponent<CircleCollider2D>().radius = 60f;
 					game.list_Fruits.Add(fruit);
-					Transform spawnPoint = Child("spawnPoint" + i, game.transform);
-					spawnPoint.localPosition = new Vector3(200f * i, 0f, 0f);
+					Transform spawnPoint = Child("spawnPoint" + i, fruits);
+					spawnPoint.localPosition = new Vector3(i % 2 == 0 ? -600f : 600f, i < 2 ? 300f : -300f, 0f);
 					game.list_SpawnPoints.Add(spawnPoint);
 					CountingSnake_ArrowIndicator arrow = Child("arrow" + i, game.transform).gameObject.AddComponent<CountingSnake_ArrowIndicator>();
 					arrow.fruits_Parent = Child("fruits", arrow.transform);
@@ -363,7 +371,8 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_P223_AL), component =>
 			{
 				// Four answer tablets (in a row below the screen's middle, 320 apart, each drawn at a button's size on the collider
-				// the code turns on and off and tapped to its Tablet_Pressed), the two rows of five equation tablets (each a label that fades), the
+				// the code turns on and off and tapped to its Tablet_Pressed, its label growing a fifth while it is held: its press
+				// and release go to Tablet_HoverOver and Tablet_HoverRelease), the two rows of five equation tablets (each a label that fades), the
 				// animated figures and the correct-answer label; submit drawn at the lower right and tapped to Button_Submit.
 				GameManager_P223_AL game = (GameManager_P223_AL)component;
 				foreach (GameObject row in new[] { game.tablet_Parent, game.tablet_Parent1, game.tablet_Parent2 })
@@ -373,12 +382,16 @@ namespace Galrevia.Player
 						Transform label = Child("label", tablet);
 						label.gameObject.AddComponent<UILabel>();
 						label.gameObject.AddComponent<TweenAlpha>();
-						label.gameObject.AddComponent<TweenScale>();
+						TweenScale grows = label.gameObject.AddComponent<TweenScale>();
 						if (row == game.tablet_Parent)
 						{
 							tablet.gameObject.AddComponent<Animator>();
 							tablet.gameObject.AddComponent<BoxCollider2D>();
-							TappedAt(tablet.gameObject, new Vector3(320f * i - 480f, -150f, 0f), tablet.gameObject.AddComponent<UnderwaterDoor_Tablet_AL>(), nameof(UnderwaterDoor_Tablet_AL.Tablet_Pressed));
+							UnderwaterDoor_Tablet_AL pressed = tablet.gameObject.AddComponent<UnderwaterDoor_Tablet_AL>();
+							TappedAt(tablet.gameObject, new Vector3(320f * i - 480f, -150f, 0f), pressed, nameof(UnderwaterDoor_Tablet_AL.Tablet_Pressed));
+							grows.to = new Vector3(1.2f, 1.2f, 1f);
+							grows.enabled = false;
+							Held(tablet.gameObject, pressed, nameof(UnderwaterDoor_Tablet_AL.Tablet_HoverOver), nameof(UnderwaterDoor_Tablet_AL.Tablet_HoverRelease));
 						}
 					}
 				Child("animator", game.mainChar.transform).gameObject.AddComponent<UnderwaterDoor_CharAnimEvents_AL>().gameObject.AddComponent<Animator>();
@@ -461,6 +474,8 @@ namespace Galrevia.Player
 				Child("label1", answer).gameObject.AddComponent<UILabel>();
 				Child("label2", answer).gameObject.AddComponent<UILabel>();
 				SubmitLowerRight(game, game.button_Submit.gameObject, nameof(GameManager_P242_AL.Button_Submit));
+				// Its face sinks while it is held: its press and release go to Button_Pressed and Button_Released.
+				Held(game.button_Submit.gameObject, game, nameof(GameManager_P242_AL.Button_Pressed), nameof(GameManager_P242_AL.Button_Released));
 			})
 			&& AddScene(typeof(GameManager_P245_AL), component =>
 			{
@@ -482,10 +497,16 @@ namespace Galrevia.Player
 				Child("part", game.controlPanel_Part1.transform);
 				SubmitLowerRight(game, game.buttonSubmit_Animator.gameObject, nameof(GameManager_P245_AL.SubmitAnswer));
 			})
+			// The three targets; the monster's eyes above them, each lid (left, middle, right, where the code opens it again)
+			// drawn at a button's size and tapped to close its eye.
 			&& AddScene(typeof(GameManager_P256_AL), component =>
 			{
-				((GameManager_P256_AL)component).AmmoCount = 5;
-				Targets((MonoBehaviour)component);
+				GameManager_P256_AL game = (GameManager_P256_AL)component;
+				game.AmmoCount = 5;
+				Targets(game);
+				TappedAt(game.EyeCloseL, new Vector3(-267.7f, 178.9f, 0f), game, nameof(GameManager_P256_AL.CloseEyeL));
+				TappedAt(game.EyeCloseLid, new Vector3(0f, 300f, 0f), game, nameof(GameManager_P256_AL.CloseEyeMid));
+				TappedAt(game.EyeCloseR, new Vector3(265f, 178.9f, 0f), game, nameof(GameManager_P256_AL.CloseEyeR));
 			})
 			&& AddScene(typeof(GameManager_P265_AL), component =>
 			{
@@ -539,6 +560,8 @@ namespace Galrevia.Player
 					TappedWith(counters[i].transform, new Vector3(0f, -140f, 0f), game, nameof(GameManager_P273_AL.increasecount), counters[i], flash);
 				}
 				SubmitLowerRight(game, game.submitcollider.gameObject, nameof(GameManager_P273_AL.SubmitAnswer));
+				// Reset (resetcollider's, which the code turns on and off) at the lower left, tapped to resetcount.
+				TappedAt(game.resetcollider.gameObject, new Vector3(-650f, -380f, 0f), game, nameof(GameManager_P273_AL.resetcount));
 			})
 			&& AddScene(typeof(GameManager_P306_AL), component =>
 			{
@@ -672,11 +695,12 @@ namespace Galrevia.Player
 				game.submitbuttontween.from = second.transform.localPosition = new Vector3(650f, -700f, 0f);
 				game.submitbuttontween.to = new Vector3(650f, -200f, 0f);
 				// The product's numerator and denominator stand left of the screen's middle, one above the other, each with
-				// its arrow up beside it, tapped to increaselabel with the label.
+				// its arrow up left of it and its arrow down right of it, tapped to increaselabel and decreaselabel with the label.
 				foreach ((UILabel label, float y) in new[] { (game.answernumer, 100f), (game.answerdenom, -100f) })
 				{
 					label.transform.localPosition = new Vector3(-500f, y, 0f);
 					TappedWith(label.transform, new Vector3(-250f, 0f, 0f), game, nameof(GameManager_P314_AL.increaselabel), label);
+					TappedWith(label.transform, new Vector3(250f, 0f, 0f), game, nameof(GameManager_P314_AL.decreaselabel), label);
 				}
 				game.submitbuttontween.enabled = false;
 			})
@@ -952,21 +976,28 @@ namespace Galrevia.Player
 				game.correctAnsDisplay.q_Label.localPosition = new Vector3(0f, 300f, 0f);
 			})
 			// P260_AL's and P298_AL's submit (submitcollider's) drawn at the lower right and tapped to SubmitAnswer. P260_AL's
-			// denominator + button (denomplus) stands at the lower left, drawn at a button's size on the collider its code
-			// turns on and off, tapped to increasedenom; P298_AL's final numerator has an arrow up above it, tapped to
+			// numerator's - and + buttons (numerminus, numerplus) and the denominator's below them stand at the lower left,
+			// each drawn at a button's size on the collider its code turns on and off, tapped to its decrease or increase; P298_AL's final numerator has an arrow up above it, tapped to
 			// lastincrease with the label.
 			&& AddScene(typeof(GameManager_P260_AL), component =>
 			{
 				GameManager_P260_AL game = (GameManager_P260_AL)component;
-				UnityEngine.Object.DestroyImmediate(game.denomplus.GetComponent<BoxCollider>());
-				InPlace(game, "denompluscollider", game.denomplus.gameObject.AddComponent<BoxCollider2D>());
-				TappedAt(game.denomplus.gameObject, new Vector3(-650f, -380f, 0f), game, nameof(GameManager_P260_AL.increasedenom));
+				UIButton[] buttons = { game.numerminus, game.numerplus, game.denomminus, game.denomplus };
+				string[] colliders = { "numerminuscollider", "numerpluscollider", "denomminuscollider", "denompluscollider" };
+				string[] handlers = { nameof(GameManager_P260_AL.decreasenumer), nameof(GameManager_P260_AL.increasenumer), nameof(GameManager_P260_AL.decreasedenom), nameof(GameManager_P260_AL.increasedenom) };
+				for (int i = 0; i < buttons.Length; i++)
+				{
+					UnityEngine.Object.DestroyImmediate(buttons[i].GetComponent<BoxCollider>());
+					InPlace(game, colliders[i], buttons[i].gameObject.AddComponent<BoxCollider2D>());
+					TappedAt(buttons[i].gameObject, new Vector3(i % 2 == 0 ? -790f : -470f, i < 2 ? -250f : -380f, 0f), game, handlers[i]);
+				}
 				SubmitLowerRight(game, game.submitcollider.gameObject, nameof(GameManager_P260_AL.SubmitAnswer));
 			})
 			&& AddScene(typeof(GameManager_P298_AL), component =>
 			{
 				GameManager_P298_AL game = (GameManager_P298_AL)component;
 				TappedWith(game.finalnumer.transform, new Vector3(0f, 150f, 0f), game, nameof(GameManager_P298_AL.lastincrease), game.finalnumer);
+				TappedWith(game.finalnumer.transform, new Vector3(0f, -150f, 0f), game, nameof(GameManager_P298_AL.lastdecrease), game.finalnumer);
 				SubmitLowerRight(game, game.submitcollider.gameObject, nameof(GameManager_P298_AL.SubmitAnswer));
 			})
 			&& AddScene(typeof(GameManager_P263_AL), component =>
@@ -976,8 +1007,31 @@ namespace Galrevia.Player
 				// slices' art by the names the code tells them by; each slice named for its pizza, as a hit tells it,
 				// with its collider, under the pizza the code shows for a question of that many slices, around its centre
 				// a slice apart (a hit fills the slice it meets); the eight slices of each of the manager's sample pizzas;
-				// submit (submitcollider's) drawn at the lower right and tapped to SubmitAnswer.
+				// submit (submitcollider's) drawn at the lower right and tapped to SubmitAnswer. The toppings' buttons
+				// (chooseIng1 pepperoni, chooseIng2 pickle, chooseIng3 mushroom) on the ingredient panel at the lower
+				// left, a slice's width apart as the code puts them, each drawn 120 square and tapped to its
+				// projectile's switch; above it the slingshot, the topping ball resting in it (its own body, kinematic
+				// until let go) over its release point, pressed, pulled and released where drawn; the slingshot and ball
+				// read the pointer through the UI camera.
 				GameManager_P263_AL game = (GameManager_P263_AL)component;
+				game.ingredientselecttwpos.from = game.ingredientselecttwpos.to = new Vector3(-600f, -420f, 0f);
+				GameObject[] toppings = { game.chooseIng1, game.chooseIng2, game.chooseIng3 };
+				string[] switches = { nameof(projectile_AL.SwitchToPepperoni), nameof(projectile_AL.SwitchToPickle), nameof(projectile_AL.SwitchToMushroom) };
+				for (int i = 0; i < 3; i++)
+				{
+					toppings[i].transform.SetParent(game.ingredientselecttwpos.transform, false);
+					toppings[i].transform.localPosition = new Vector3(-126f + 126f * i, -9.5f, 0f);
+					DrawnTappable(toppings[i], 120, 120);
+					Tapped(toppings[i], game.ingredient, switches[i]);
+				}
+				game.slingshottwpos.from = game.slingshottwpos.to = new Vector3(-600f, -150f, 0f);
+				game.slingshot.transform.SetParent(game.slingshottwpos.transform, false);
+				game.ingredient.transform.SetParent(game.slingshot.transform, false);
+				game.ingredient.releasepoint.transform.SetParent(game.slingshot.transform, false);
+				InPlace(game.ingredient, "ball", game.ingredient.gameObject.AddComponent<Rigidbody2D>());
+				game.ingredient.ball.isKinematic = true;
+				InPlace(game, "cam", UICamera.mainCamera);
+				InPlace(game.ingredient, "cam", UICamera.mainCamera);
 				foreach (List<UI2DSprite> sample in new[] { game.managerpizza2, game.managerpizza3, game.managerpizza4, game.managerpizza6, game.managerpizza8 })
 					for (int i = 0; i < 8; i++)
 						sample.Add(Child("slice" + i, game.manageranim.transform).gameObject.AddComponent<UI2DSprite>());
@@ -1153,10 +1207,13 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_P204_AL), component =>
 			{
 				// The scientist's text box sixth (a label that pops), the question's popping box; the food (it fades
-				// as it is eaten): its sprite, its twenty countable pieces second, two groups, its number label last;
-				// the belt starts right and runs left; five aliens (animated first child); the correct-answer
-				// window's food.
+				// as it is eaten): its sprite, its twenty countable pieces second, two groups, its number label last,
+				// drawn at a button's size and tapped to its curve tween, which throws it to the alien (each food the
+				// belt carries a copy); the belt starts right and runs left; five aliens (animated first child); the
+				// correct-answer window's food.
 				GameManager_P204_AL game = (GameManager_P204_AL)component;
+				DrawnTappable(game.food, 200, 200);
+				Tapped(game.food, game.food.GetComponent<AlienFeeder_CurveTween_AL>(), nameof(AlienFeeder_CurveTween_AL.StartCurveTween));
 				for (int i = 0; i < 5; i++)
 					Child("part" + i, game.scientist.transform);
 				Child("label", Child("textBox", game.scientist.transform).gameObject.AddComponent<TweenScale>().transform).gameObject.AddComponent<UILabel>();
@@ -1475,6 +1532,36 @@ namespace Galrevia.Player
 		/// <summary>A hint's close button, drawn on the hint at a button's size (as NGUI draws a new widget, its collider
 		/// that size), which is shown only while one plays; the hint stands in its container, which the code's Start brings
 		/// before the game's parts (z -5.3, nearer the camera), so a press there meets the button first.</summary>
+		/// <summary>Counting Snake's head on the snake's body: its script (the manager's, the fruits' parent, the fruit it
+		/// swallows, its tongue, its sound, the width it swells by), drawn and met a fruit's size, its collider one the
+		/// manager turns on once the snake has come in; the floor held to steer it; the snake's camera set as the UI camera.</summary>
+		static CountingSnake_Snake SnakeHead(GameManager_CountingSnake_AL game, Transform fruits)
+		{
+			game.snake_Head.SetParent(game.snake_Obj, false);
+			GameObject head = game.snake_Head.gameObject;
+			head.AddComponent<UI2DSprite>().SetDimensions(120, 120);
+			head.AddComponent<TweenWidth>();
+			head.AddComponent<AudioSource>();
+			CircleCollider2D mouth = head.AddComponent<CircleCollider2D>();
+			mouth.radius = 60f;
+			game.list_SnakeColliders.Add(mouth);
+			CountingSnake_Snake snake = head.AddComponent<CountingSnake_Snake>();
+			snake.manager = game;
+			snake.fruits_Parent = fruits;
+			snake.walls_Parent = Child("walls", game.transform);
+			snake.snake_Fruit = Child("swallowed", head.transform);
+			Need(snake.snake_Fruit.gameObject, typeof(UI2DSprite), typeof(TweenScale), typeof(TweenAlpha));
+			snake.tongue = Child("tongue", head.transform).gameObject.AddComponent<UI2DSprite>();
+			snake.snake_Animator = game.snake_Animator;
+			snake.camera_Animator = game.snake_Camera.gameObject.AddComponent<Animator>();
+			snake.list_SnakeColliders.Add(mouth);
+			game.snake_Camera.orthographic = true;
+			game.snake_Camera.orthographicSize = UICamera.mainCamera.orthographicSize;
+			DrawnAt(game.floor.gameObject, 1920, 1080, -10);
+			Held(game.floor.gameObject, game, nameof(GameManager_CountingSnake_AL.StartSnakeMove), nameof(GameManager_CountingSnake_AL.EndSnakeMove));
+			return snake;
+		}
+
 		static void ClosedOnHint(Component hint)
 		{
 			GameObject shown = Get<GameObject>(hint, "hintAnimatorObject");

@@ -14,11 +14,37 @@ namespace Galrevia.Player
 			&& AddScene(typeof(P24_GameManager_212_AL), component => { PressedKnob(component); SubmitLowerRight(component); })
 			&& AddScene(typeof(P37_GameManager_216_AL), component =>
 			{
-				// The fuel button, drawn in the screen's lower left, is tapped to pick the knob (OnClickFuelKnobButton).
+				// The fuel, energy and time buttons, drawn side by side in the screen's lower left, are tapped to pick the knob
+				// (OnClickFuelKnobButton), the slider (OnClickEnergySliderButton) and the time meter (OnClickTimeMeterButton).
+				// The slider's panel holds the slider across the screen's middle, its thumb dragged along 740 units; the time
+				// meter's panel its four digits (minutes' tens and ones, seconds' tens and ones) in a row across the middle,
+				// each with its up button above and its down button below, drawn at a button's size and tapped to its handler.
 				P37_GameManager_216_AL game = (P37_GameManager_216_AL)component;
-				game.fuelButtonObject.transform.localPosition = new Vector3(-650f, -380f, 0f);
-				N1Need<UI2DSprite>(game.fuelButtonObject).SetDimensions(200, 200);
-				Tapped(game.fuelButtonObject, game, nameof(P37_GameManager_216_AL.OnClickFuelKnobButton));
+				GameObject[] pick = { game.fuelButtonObject, game.energyButtonObject, game.timeButtonObject };
+				string[] picked = { nameof(P37_GameManager_216_AL.OnClickFuelKnobButton), nameof(P37_GameManager_216_AL.OnClickEnergySliderButton), nameof(P37_GameManager_216_AL.OnClickTimeMeterButton) };
+				for (int i = 0; i < pick.Length; i++)
+				{
+					pick[i].transform.localPosition = new Vector3(-650f + 230f * i, -380f, 0f);
+					N1Need<UI2DSprite>(pick[i]).SetDimensions(200, 200);
+					Tapped(pick[i], game, picked[i]);
+				}
+				SliderAlong(game.sliderObject.GetComponent<UISlider>(), game.sliderObjectsPanel.transform, Vector3.zero, Child("Foreground", game.sliderObject.transform), -370f, 740, game.sliderThumbObject.transform);
+				GameObject[] digits = { game.minute10ValueLabelObject, game.minute1ValueLabelObject, game.second10ValueLabelObject, game.second1ValueLabelObject };
+				GameObject[] ups = { game.minute10UpButtonObject, game.minute1UpButtonObject, game.second10UpButtonObject, game.second1UpButtonObject };
+				GameObject[] downs = { game.minute10DownButtonObject, game.minute1DownButtonObject, game.second10DownButtonObject, game.second1DownButtonObject };
+				string[] units = { "Minute10", "Minute1", "Second10", "Second1" };
+				for (int i = 0; i < digits.Length; i++)
+				{
+					float x = i < 2 ? -450f + 150f * i : 150f + 150f * (i - 2);
+					digits[i].transform.SetParent(game.timeObjectsPanel.transform, false);
+					digits[i].transform.localPosition = new Vector3(x, 0f, 0f);
+					ups[i].transform.SetParent(game.timeObjectsPanel.transform, false);
+					downs[i].transform.SetParent(game.timeObjectsPanel.transform, false);
+					TappedAt(ups[i], new Vector3(x, 150f, 0f), game, "OnClickAdd" + units[i] + "Button");
+					TappedAt(downs[i], new Vector3(x, -150f, 0f), game, "OnClickMinus" + units[i] + "Button");
+					ups[i].GetComponent<UIWidget>().SetDimensions(120, 120);
+					downs[i].GetComponent<UIWidget>().SetDimensions(120, 120);
+				}
 				PressedKnob(game);
 				SubmitLowerRight(game);
 			})
@@ -44,16 +70,21 @@ namespace Galrevia.Player
 				SubmitLowerRight(component);
 			})
 			// A six by six grid of 100-unit squares and the correct-answer panel's; submit in the lower right. The suspect's details
-			// hold the right arrow, drawn left of the grid at a button's size and tapped to show the next suspect.
+			// hold the left and right arrows, drawn side by side left of the grid at a button's size and tapped to show the
+			// previous and the next suspect.
 			&& AddScene(typeof(P57_GameManager_274_AL), component =>
 			{
 				Grid(6, 6)(component);
 				AnswerGrid(component);
 				SubmitLowerRight(component);
-				GameObject arrow = Child("RightSuspectButton", Get<GameObject>(component, "screenDetailParent").transform).gameObject;
-				arrow.transform.localPosition = new Vector3(-650f, 100f, 0f);
-				N1Need<UI2DSprite>(arrow).SetDimensions(160, 160);
-				Tapped(arrow, (MonoBehaviour)component, nameof(P57_GameManager_274_AL.OnClickRightSuspectButton));
+				string[] arrows = { nameof(P57_GameManager_274_AL.OnClickLeftSuspectButton), nameof(P57_GameManager_274_AL.OnClickRightSuspectButton) };
+				for (int i = 0; i < arrows.Length; i++)
+				{
+					GameObject arrow = Child(arrows[i].Replace("OnClick", ""), Get<GameObject>(component, "screenDetailParent").transform).gameObject;
+					arrow.transform.localPosition = new Vector3(-850f + 200f * i, 100f, 0f);
+					N1Need<UI2DSprite>(arrow).SetDimensions(160, 160);
+					Tapped(arrow, (MonoBehaviour)component, arrows[i]);
+				}
 			})
 			// A serialized text the scene leaves blank is empty, not null (P237's options and slots keep no unit); each
 			// option's sprite is the piece a slot's trigger meets (ToyPiece), and its release goes to the scene's game, as in the normal mode's scene.
@@ -89,9 +120,18 @@ namespace Galrevia.Player
 				SubmitLowerRight(game);
 			})
 			// The gifts a user picks stand in a row (the places the code deals them to), each tapped to its OnClickedOption.
-			&& AddScene(typeof(P26_GameManager_194_AL), game =>
+			// The options in a row across the middle; the two gift boxes above them, each with its button (shown with its box)
+			// drawn at a button's size on the collider the code turns on and off, tapped to take its gift back out.
+			&& AddScene(typeof(P26_GameManager_194_AL), component =>
 			{
-				OptionsInRow(((P26_GameManager_194_AL)game).optionObjectArray.Select(option => option.GetComponent<P26_OptionScript_194_AL>()), nameof(P26_OptionScript_194_AL.OnClickedOption));
+				P26_GameManager_194_AL game = (P26_GameManager_194_AL)component;
+				OptionsInRow(game.optionObjectArray.Select(option => option.GetComponent<P26_OptionScript_194_AL>()), nameof(P26_OptionScript_194_AL.OnClickedOption));
+				for (int i = 0; i < 2; i++)
+				{
+					game.chosenGiftParentArray[i].transform.localPosition = new Vector3(-200f + 400f * i, 320f, 0f);
+					game.chosenGiftButtonArray[i].transform.SetParent(game.chosenGiftParentArray[i].transform, false);
+					TappedAt(game.chosenGiftButtonArray[i], Vector3.zero, game, i == 0 ? nameof(P26_GameManager_194_AL.OnClickChosenOption1) : nameof(P26_GameManager_194_AL.OnClickChosenOption2));
+				}
 				SubmitLowerRight(game);
 			})
 			&& AddScene(typeof(P44_GameManager_231_AL), ToyFactorySubmit)
@@ -629,7 +669,8 @@ namespace Galrevia.Player
 			})
 			// The three places a battery is plugged in meet its trigger by their tag: the places of the equation's three
 			// batteries (an option let go there sits at the place, in the empty battery's stead), in a row, 400 units apart;
-			// the four option batteries start in a row below them, and the answer window's battery in its panel.
+			// the four option batteries start in a row below them, and the answer window's battery in its panel. Each equation
+			// battery's buttons that show its fraction in higher and lower terms stand above and below it, tapped to its handlers.
 			&& AddScene(typeof(P14_GameManager_142_AL), component =>
 			{
 				P14_GameManager_142_AL game = (P14_GameManager_142_AL)component;
@@ -639,6 +680,9 @@ namespace Galrevia.Player
 				{
 					Carries(points[i], "Player").transform.localPosition = new Vector3(-400f + 400f * i, 150f, 0f);
 					batteries[i].transform.localPosition = points[i].transform.localPosition;
+					P14_BatteryScript_142_AL battery = batteries[i].GetComponent<P14_BatteryScript_142_AL>();
+					TappedAt(battery.addValueButtonObject, new Vector3(0f, 200f, 0f), battery, nameof(P14_BatteryScript_142_AL.OnClickAddValue));
+					TappedAt(battery.minusValueButtonObject, new Vector3(0f, -200f, 0f), battery, nameof(P14_BatteryScript_142_AL.OnClickMinusValue));
 				}
 				GameObject[] options = { game.option1BatteryObject, game.option2BatteryObject, game.option3BatteryObject, game.option4BatteryObject };
 				for (int i = 0; i < options.Length; i++)
@@ -649,18 +693,24 @@ namespace Galrevia.Player
 				}
 				InAnswerWindow(game.answerDisplayScript, game.answerOptionScript.gameObject);
 			})
-			// The correct-answer window's dial, on its own key points. The numerator's label stands above the dial, the arrow
-			// right of it drawn at a button's size and tapped to OnClickNumeratorRightButton with the label.
+			// The correct-answer window's dial, on its own key points. The numerator's label stands above the dial, the arrows
+			// left and right of it drawn at a button's size and tapped to OnClickNumeratorLeftButton and
+			// OnClickNumeratorRightButton with the label.
 			&& AddScene(typeof(P33_GameManager_316_AL), component =>
 			{
 				P33_GameManager_316_AL game = (P33_GameManager_316_AL)component;
 				P33_DraggedDialScript_316 dial = game.answerDraggedObjectScript;
 				InAnswerWindow(game.answerDisplayScript, dial.keyPointObjectArray.Append(dial.mainParent).ToArray());
 				game.userNumeratorLabelClass.transform.localPosition = new Vector3(0f, 350f, 0f);
-				Tapped(game.numeratorRightButton, game, nameof(P33_GameManager_316_AL.OnClickNumeratorRightButton));
-				game.numeratorRightButton.GetComponent<UIButton>().onClick[0].parameters[0].value = game.userNumeratorLabelClass.gameObject;
-				game.numeratorRightButton.transform.localPosition = new Vector3(250f, 350f, 0f);
-				N1Need<UI2DSprite>(game.numeratorRightButton).SetDimensions(160, 160);
+				GameObject[] arrows = { game.numeratorLeftButton, game.numeratorRightButton };
+				string[] handlers = { nameof(P33_GameManager_316_AL.OnClickNumeratorLeftButton), nameof(P33_GameManager_316_AL.OnClickNumeratorRightButton) };
+				for (int i = 0; i < arrows.Length; i++)
+				{
+					Tapped(arrows[i], game, handlers[i]);
+					arrows[i].GetComponent<UIButton>().onClick[0].parameters[0].value = game.userNumeratorLabelClass.gameObject;
+					arrows[i].transform.localPosition = new Vector3(i == 0 ? -250f : 250f, 350f, 0f);
+					N1Need<UI2DSprite>(arrows[i]).SetDimensions(160, 160);
+				}
 				SubmitLowerRight(component);
 			})
 			&& AddScene(typeof(P04_GameManager_250_AL), LinePoints)
@@ -915,19 +965,23 @@ namespace Galrevia.Player
 					}
 				}
 				// The product's four digits in a row above the area model (the thousands at the left), each raised by the button
-				// drawn above it, tapped to OnClickIncreaseNumberButton with its label; submit apart, lower right.
+				// drawn above it and lowered by the one below it, tapped to OnClickIncreaseNumberButton and
+				// OnClickMinusNumberButton with its label; submit apart, lower right.
 				string[] places = { "1", "10", "100", "1000" };
 				for (int k = 0; k < 4; k++)
 				{
 					UILabel digit = game.userAnswerLabelClassArray[k];
 					digit.transform.localPosition = new Vector3(300f - 200f * k, 250f, 0f);
-					GameObject up = Get<GameObject>(game, "value" + places[k] + "UpButtonObject");
-					up.transform.localPosition = digit.transform.localPosition + new Vector3(0f, 130f, 0f);
-					Need(up, typeof(UI2DSprite), typeof(BoxCollider), typeof(UIButton));
-					up.GetComponent<UI2DSprite>().SetDimensions(120, 80);
-					EventDelegate raise = new EventDelegate(game, nameof(P53_GameManager_259_AL.OnClickIncreaseNumberButton));
-					raise.parameters[0].value = digit.gameObject;
-					up.GetComponent<UIButton>().onClick.Add(raise);
+					foreach (bool raises in new[] { true, false })
+					{
+						GameObject button = Get<GameObject>(game, "value" + places[k] + (raises ? "Up" : "Down") + "ButtonObject");
+						button.transform.localPosition = digit.transform.localPosition + new Vector3(0f, raises ? 130f : -130f, 0f);
+						Need(button, typeof(UI2DSprite), typeof(BoxCollider), typeof(UIButton));
+						button.GetComponent<UI2DSprite>().SetDimensions(120, 80);
+						EventDelegate step = new EventDelegate(game, raises ? nameof(P53_GameManager_259_AL.OnClickIncreaseNumberButton) : nameof(P53_GameManager_259_AL.OnClickMinusNumberButton));
+						step.parameters[0].value = digit.gameObject;
+						button.GetComponent<UIButton>().onClick.Add(step);
+					}
 				}
 				Submit(game, new Vector3(650f, -400f, 0f));
 				P53_ChipScript_259_AL chip = game.optionPrefab.GetComponent<P53_ChipScript_259_AL>();

@@ -209,15 +209,21 @@ namespace Galrevia.Tests
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
-		/// <summary>Taps the counters of the reactor's fractions (1/2 to 1/6) the given times, then taps submit where it is drawn.</summary>
+		/// <summary>Taps the counters of the reactor's fractions (1/2 to 1/6) the given times (Count), then taps submit where it is
+		/// drawn.</summary>
 		static void Charge(GameManager_P273_AL game, params int[] taps)
+		{
+			Count(game, taps);
+			GameScene.AssertPressable(game.submitcollider.gameObject);
+			GameScene.Tap(game.submitcollider.gameObject);
+		}
+
+		static void Count(GameManager_P273_AL game, params int[] taps)
 		{
 			UILabel[] counters = { game.q1countlabel, game.q2countlabel, game.q3countlabel, game.q4countlabel, game.q5countlabel };
 			for (int i = 0; i < taps.Length; i++)
 				for (int tap = 0; tap < taps[i]; tap++)
 					M1Games.TapButton(counters[i].gameObject, nameof(GameManager_P273_AL.increasecount));
-			GameScene.AssertPressable(game.submitcollider.gameObject);
-			GameScene.Tap(game.submitcollider.gameObject);
 		}
 
 		[Fact]
@@ -227,20 +233,32 @@ namespace Galrevia.Tests
 			// 2 x 1/3: two taps on the 1/3 counter.
 			Assert.Equal("2 1 3", game.q0basiclabel.text + " " + game.q0toplabel.text + " " + game.q0botlabel.text);
 			Assert.True(GamesAL1.Answer(() => Charge(game, 0, 2)));
-			// 3 x 1/4 is not one half.
+			// 3 x 1/4 is not one half (the counters first tapped otherwise and reset, tapped where drawn).
 			Assert.Equal("3 1 4", game.q0basiclabel.text + " " + game.q0toplabel.text + " " + game.q0botlabel.text);
-			Assert.False(GamesAL1.Answer(() => Charge(game, 1)));
+			Assert.False(GamesAL1.Answer(() =>
+			{
+				Count(game, 0, 0, 2);
+				GameScene.AssertPressable(game.resetcollider.gameObject);
+				GameScene.Tap(game.resetcollider.gameObject);
+				Assert.Equal("0 0 0 0 0", string.Join(" ", game.q1countlabel.text, game.q2countlabel.text, game.q3countlabel.text, game.q4countlabel.text, game.q5countlabel.text));
+				Charge(game, 1);
+			}));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			// The correct answer shown: three taps on 1/4.
 			Assert.Equal("0 0 3 0 0", string.Join(" ", game.cq1countlabel.text, game.cq2countlabel.text, game.cq3countlabel.text, game.cq4countlabel.text, game.cq5countlabel.text));
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Charge(game, 9)), "Multiply a unit fraction by a whole number");
 		}
 
-		/// <summary>Counts the product's denominator up with its + button from the 0 it starts at, then taps submit where it is drawn.</summary>
-		static void Denominator(GameManager_P260_AL game, int denominator)
+		/// <summary>Counts the product's part the game asks for (the one whose buttons are live: the denominator, or the numerator)
+		/// up with its + button from the 0 it starts at, one past the number, and back with its - button, then taps submit,
+		/// each where it is drawn.</summary>
+		static void Product(GameManager_P260_AL game, int number)
 		{
-			for (int i = 0; i < denominator; i++)
-				M1Games.TapButton(game.gameObject, nameof(GameManager_P260_AL.increasedenom));
+			bool numerator = game.numerpluscollider.enabled;
+			for (int i = 0; i <= number; i++)
+				M1Games.TapButton(game.gameObject, numerator ? nameof(GameManager_P260_AL.increasenumer) : nameof(GameManager_P260_AL.increasedenom));
+			M1Games.TapButton(game.gameObject, numerator ? nameof(GameManager_P260_AL.decreasenumer) : nameof(GameManager_P260_AL.decreasedenom));
+			Assert.Equal(number.ToString(), (numerator ? game.answernumer : game.answerdenom).text);
 			GameScene.AssertPressable(game.submitcollider.gameObject);
 			GameScene.Tap(game.submitcollider.gameObject);
 		}
@@ -251,19 +269,26 @@ namespace Galrevia.Tests
 			GameManager_P260_AL game = GamesAL1.Open<GameManager_P260_AL>();
 			// 1/2 x 1/2: the numerator 1 is given, the denominator is asked.
 			Assert.Equal("1/2 x 1/2 = 1/0", game.q1toplabel.text + "/" + game.q1botlabel.text + " x " + game.q2toplabel.text + "/" + game.q2botlabel.text + " = " + game.answernumer.text + "/" + game.answerdenom.text);
-			Assert.True(GamesAL1.Answer(() => Denominator(game, 4)));
+			Assert.True(GamesAL1.Answer(() => Product(game, 4)));
 			Assert.Equal("1/2 x 1/3", game.q1toplabel.text + "/" + game.q1botlabel.text + " x " + game.q2toplabel.text + "/" + game.q2botlabel.text);
-			Assert.False(GamesAL1.Answer(() => Denominator(game, 5)));
-			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
-			Assert.Equal("1/5", GamesAL1.Answers[1].answer);
-			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Denominator(game, 1)), "Multiply fractions with an area model");
+			Assert.True(GamesAL1.Answer(() => Product(game, 6)));
+			// Two right raise the level: the denominator given, the numerator asked (answered one too many).
+			string[] product = ((string)GamesAL1.Question(game).answer).Split('/');
+			Assert.Equal("0/" + product[1], game.answernumer.text + "/" + game.answerdenom.text);
+			Assert.False(GamesAL1.Answer(() => Product(game, int.Parse(product[0]) + 1)));
+			Assert.Equal(3, GamesAL1.Manager.GetNumberOfLives());
+			Assert.Equal((int.Parse(product[0]) + 1) + "/" + product[1], GamesAL1.Answers[2].answer);
+			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Product(game, 1)), "Multiply fractions with an area model");
 		}
 
-		/// <summary>Steps the charged battery's fraction up with its arrow (from 0 1/denominator), then taps submit where it is drawn.</summary>
+		/// <summary>Steps the charged battery's fraction up with its arrow (from 0 1/denominator) one past and back with its arrow
+		/// down, then taps submit where it is drawn.</summary>
 		internal static void ChargeBattery(GameManager_P298_AL game, int taps)
 		{
-			for (int i = 0; i < taps; i++)
+			// A step too many taken back with the arrow down.
+			for (int i = 0; i <= taps; i++)
 				M1Games.TapButton(game.finalnumer.gameObject, nameof(GameManager_P298_AL.lastincrease));
+			M1Games.TapButton(game.finalnumer.gameObject, nameof(GameManager_P298_AL.lastdecrease));
 			GameScene.AssertPressable(game.submitcollider.gameObject);
 			GameScene.Tap(game.submitcollider.gameObject);
 		}
@@ -287,6 +312,17 @@ namespace Galrevia.Tests
 		public void P256ShootsTheSignComparingTheProducts()
 		{
 			GameManager_P256_AL game = GamesAL1.Open<GameManager_P256_AL>();
+			// The monster's eyes, tapped where drawn, close (their lids stretched), and open again two seconds later.
+			GameObject[] lids = { game.EyeCloseL, game.EyeCloseLid, game.EyeCloseR };
+			foreach (GameObject lid in lids)
+			{
+				GameScene.AssertPressable(lid);
+				GameScene.Tap(lid);
+			}
+			EngineLoop.Run(0.5f);
+			Assert.All(lids, lid => Assert.True(lid.transform.localScale.y > 2f));
+			EngineLoop.Run(3f);
+			Assert.All(lids, lid => Assert.Equal(1f, lid.transform.localScale.y, 3));
 			// 1/3 x 2 < 4 x 2/3: the "<" target is hit.
 			Assert.True(GamesAL1.Answer(() => GamesN1.TapWith(game, "Answering", "<")));
 			// 2/3 x 3 = 4 x 2/4, not ">".
@@ -395,11 +431,20 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => TapNode(game, GamesAL1.Question(game).answer, true)), "Find the missing number in addition and subtraction");
 		}
 
-		/// <summary>Taps the answer tablet with this number (or any other), then presses submit.</summary>
+		/// <summary>Holds the answer tablet with this number (or any other) where drawn, its label growing, lets it go, then taps it
+		/// and presses submit.</summary>
 		static void TapTablet(GameManager_P223_AL game, string number, bool other = false)
 		{
 			EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
 			Transform tablet = game.tablet_Parent.transform.Cast<Transform>().First(t => (t.GetChild(0).GetComponent<UILabel>().text == number) != other);
+			// Its label grows while it is held, and shrinks back once it is let go.
+			GamesN3.Press(tablet.gameObject);
+			EngineLoop.Run(1f);
+			Assert.True(tablet.GetChild(0).localScale.x > 1.1f);
+			UICamera.Notify(tablet.gameObject, "OnPress", false);
+			Input.SetMouseButton(0, false);
+			EngineLoop.Run(1f);
+			Assert.Equal(1f, tablet.GetChild(0).localScale.x, 3);
 			M1Games.TapButton(tablet.gameObject, nameof(UnderwaterDoor_Tablet_AL.Tablet_Pressed));
 			EngineLoop.RunUntil(() => !game.bool_Submitting, 30f);
 			M1Games.TapButton(game.gameObject, "Button_Submit");
@@ -446,14 +491,21 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => TapTablet(game, GamesAL1.Question(game).answer, true)), "Find the missing factor in multiplication and division");
 		}
 
-		/// <summary>Presses the meal button with this number (or any other), then submit.</summary>
+		/// <summary>Presses the meal button with this number (or any other), then submit, pressed where drawn: its face sinks
+		/// (hidden) while it is held and shows again once it is let go, which submits.</summary>
 		static void PressMeal(GameManager_P242_AL game, string number, bool other = false)
 		{
 			EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 30f);
 			Transform meal = game.answer_Parent.Cast<Transform>().First(b => (b.GetChild(0).GetChild(0).GetComponent<UILabel>().text == number) != other);
 			M1Games.TapButton(meal.gameObject, nameof(AnswerButton_P242_AL.Button_Pressed));
 			EngineLoop.RunUntil(() => !Scene.Get<bool>(game, "bool_Submitting"), 30f);
-			M1Games.TapButton(game.gameObject, "Button_Submit");
+			GameObject submit = game.button_Submit.gameObject, face = game.button_Submit.GetChild(0).gameObject;
+			GamesN3.Press(submit);
+			Assert.False(face.activeSelf);
+			UICamera.Notify(submit, "OnPress", false);
+			Input.SetMouseButton(0, false);
+			Assert.True(face.activeSelf);
+			UICamera.Notify(submit, "OnClick", null);
 		}
 
 		[Fact]
@@ -514,11 +566,33 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Build(game, GamesAL1.Question(game).question_option_3, Distractor(game))), "Skip counting to complete a sequence");
 		}
 
-		/// <summary>The snake eats the fruits with these numbers, in order.</summary>
+		/// <summary>
+		/// Once the snake has come in, it eats the fruits with these numbers, in order: for each, the floor is held where it is drawn halfway between
+		/// the snake's head and the fruit, the finger moved onto the fruit, and held there while the snake (its head, under the
+		/// pointer's pull) crawls over, the engine's contacts between the head's collider and the fruits' made on the way
+		/// (Contacts); let go once the fruit is swallowed.
+		/// </summary>
 		static void Eat(GameManager_CountingSnake_AL game, params string[] numbers)
 		{
+			GameObject head = game.snake_Head.gameObject;
+			GameObject floor = game.floor.gameObject;
+			// The snake has come in and its mouth is open.
+			Assert.True(EngineLoop.RunUntil(() => !GameManager_CountingSnake_AL.bool_Submitting && head.GetComponent<Collider2D>().enabled, 20f));
 			foreach (string number in numbers)
-				game.Submit(game.list_Fruits.First(f => f.label.text == number).label.text);
+			{
+				GameObject fruit = game.list_Fruits.First(f => f.label.text == number).gameObject;
+				GameScene.Contacts contacts = new GameScene.Contacts(head.GetComponents<Collider2D>(), game.list_Fruits.Select(f => f.gameObject).ToArray());
+				Input.SetMouseButton(0, true);
+				Input.SetMousePosition(GameScene.Aimed(UICamera.mainCamera.WorldToScreenPoint((head.transform.position + fruit.transform.position) / 2f), "the floor"));
+				EngineLoop.RunFrames(2);
+				Assert.Same(floor, UICamera.hoveredObject);
+				UICamera.Notify(floor, "OnPress", true);
+				GameScene.PointAt(fruit);
+				Assert.True(EngineLoop.RunUntil(() => { contacts.Step(); return !fruit.activeSelf; }, 20f));
+				UICamera.Notify(floor, "OnPress", false);
+				Input.SetMouseButton(0, false);
+				EngineLoop.Run(2f);
+			}
 		}
 
 		[Fact]
@@ -752,10 +826,14 @@ namespace Galrevia.Tests
 			if (Scene.Get<bool>(game, "wrong1"))
 				return;
 			EngineLoop.Run(5f);
-			for (int i = 0; i < numerator; i++)
-				M1Games.TapButton(game.answernumer.gameObject, nameof(GameManager_P314_AL.increaselabel));
-			for (int i = 0; i < denominator; i++)
-				M1Games.TapButton(game.answerdenom.gameObject, nameof(GameManager_P314_AL.increaselabel));
+			// Each counted one past and back with its arrow down.
+			foreach ((UILabel label, int count) in new[] { (game.answernumer, numerator), (game.answerdenom, denominator) })
+			{
+				for (int i = 0; i <= count; i++)
+					M1Games.TapButton(label.gameObject, nameof(GameManager_P314_AL.increaselabel));
+				M1Games.TapButton(label.gameObject, nameof(GameManager_P314_AL.decreaselabel));
+				Assert.Equal(count.ToString(), label.text);
+			}
 			GameScene.AssertPressable(game.secondsubmitcollider.gameObject);
 			GameScene.Tap(game.secondsubmitcollider.gameObject);
 		}
@@ -1082,12 +1160,20 @@ namespace Galrevia.Tests
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
-		/// <summary>Picks pickles and shoots one at each slice given (the hit the slingshot's flight ends in), then taps submit where it is drawn.</summary>
+		/// <summary>For each slice given, taps the pickles' button where it is drawn, presses the topping ball in the slingshot,
+		/// pulls it back from the slice and lets it go (the ball under the pointer while held, the spring on once released), and
+		/// the flight, followed through the code, ends in the slice's hit; then taps submit where it is drawn.</summary>
 		static void Pickles(GameManager_P263_AL game, params UI2DSprite[] slices)
 		{
 			foreach (UI2DSprite slice in slices)
 			{
-				game.ingredient.SwitchToPickle();
+				GameScene.AssertPressable(game.chooseIng2);
+				GameScene.Tap(game.chooseIng2);
+				GameObject ball = game.ingredient.gameObject;
+				Assert.True(ball.activeInHierarchy);
+				Vector2 pull = (Vector2)(ball.transform.position - slice.transform.position).normalized * 150f;
+				GameScene.DragFrom(ball, UICamera.mainCamera.WorldToScreenPoint(ball.transform.position), pull);
+				Assert.True(game.ingredient.spring.enabled && !game.ingredient.ball.isKinematic);
 				game.ingredient.SendMessage("OnCollisionEnter2D", new Collision2D(slice.GetComponent<Collider2D>(), game.projectilecollider));
 				EngineLoop.Step();
 			}
@@ -1271,12 +1357,13 @@ namespace Galrevia.Tests
 			return food.GetChild(0).GetChild(4).GetComponent<UILabel>().text.Split('+').Sum(int.Parse);
 		}
 
-		/// <summary>Waits for a food with an odd (or even) number to come along the belt and taps it to throw it to the alien.</summary>
+		/// <summary>Waits for a food with an odd (or even) number to come along the belt and taps it where it is drawn, which
+		/// throws it to the alien.</summary>
 		internal static void Feed(GameManager_P204_AL game, bool odd)
 		{
 			Transform food = null;
 			Assert.True(EngineLoop.RunUntil(() => (food = game.food_Spawner.transform.Cast<Transform>().FirstOrDefault(f => f.gameObject.activeSelf && FoodNumber(f) % 2 == (odd ? 1 : 0))) != null, 120f));
-			food.GetComponent<AlienFeeder_CurveTween_AL>().StartCurveTween();
+			GameScene.Tap(food.gameObject);
 		}
 
 		[Fact]

@@ -361,13 +361,73 @@ namespace Galrevia.Tests
 			GameScene.Tap(game.submitButtonObject);
 		}
 
+		/// <summary>Picks the slider with the energy button, drags its thumb to the amount of energy (of 30), then submit, each
+		/// tapped or dragged where it is drawn.</summary>
+		static void Energize(P37_GameManager_216_AL game, int energy)
+		{
+			GameScene.Tap(game.energyButtonObject);
+			EngineLoop.Run(1f);
+			GameScene.Slide(game.sliderObject.GetComponent<UISlider>(), (energy + 0.5f) / 30f);
+			EngineLoop.Run(0.5f);
+			GameScene.Tap(game.submitButtonObject);
+		}
+
+		/// <summary>Picks the time meter with the time button, sets each of its digits (from 0) by taps on its up button, or on its
+		/// down button where that way is shorter, then submit, each tapped where it is drawn.</summary>
+		static void SetTime(P37_GameManager_216_AL game, int minutes, int seconds)
+		{
+			GameScene.Tap(game.timeButtonObject);
+			EngineLoop.Run(1f);
+			(GameObject up, GameObject down, int value, int count)[] digits = { (game.minute10UpButtonObject, game.minute10DownButtonObject, minutes / 10, 6),
+				(game.minute1UpButtonObject, game.minute1DownButtonObject, minutes % 10, 10), (game.second10UpButtonObject, game.second10DownButtonObject, seconds / 10, 6),
+				(game.second1UpButtonObject, game.second1DownButtonObject, seconds % 10, 10) };
+			foreach ((GameObject up, GameObject down, int value, int count) in digits)
+			{
+				bool upward = value <= count - value;
+				for (int i = 0; i < (upward ? value : count - value); i++)
+				{
+					GameScene.AssertPressable(upward ? up : down);
+					GameScene.Tap(upward ? up : down);
+				}
+			}
+			Assert.Equal(minutes.ToString("00") + seconds.ToString("00"), game.minute10ValueLabelObject.GetComponent<UILabel>().text + game.minute1ValueLabelObject.GetComponent<UILabel>().text
+				+ game.second10ValueLabelObject.GetComponent<UILabel>().text + game.second1ValueLabelObject.GetComponent<UILabel>().text);
+			GameScene.Tap(game.submitButtonObject);
+		}
+
+		/// <summary>Answers the question with the control it asks for: the answer, or (wrong) one more, 14:48 for a time.</summary>
+		static void Power(P37_GameManager_216_AL game, bool right)
+		{
+			int more = right ? 0 : 1;
+			if (game.answerType == "F")
+				Refuel(game, game.answerKnobValue + more);
+			else if (game.answerType == "E")
+				Energize(game, game.answerSliderValue + more);
+			else
+				SetTime(game, right ? game.answerMinuteValue : 14, right ? game.answerSecondValue : 48);
+		}
+
 		[Fact]
 		public void P216_FillsTheFuelTheRateAsksFor()
 		{
 			P37_GameManager_216_AL game = AdaptiveLearningPlay.Start<P37_GameManager_216_AL>();
 			AdaptiveLearningPlay.AnswerRight(game, () => Refuel(game, 2));
-			AdaptiveLearningPlay.PlayToGameOver(game, () => Refuel(game, 3), "Unit rate problems");
-			Assert.Equal("3 fuel", game.userAnswerString);
+			// Two right at a level raise it: the energy question, then the time question.
+			foreach (string asked in new[] { "F", "E", "E" })
+			{
+				Assert.Equal(asked, game.answerType);
+				float shownAt = AdaptiveLearningPlay.QuestionShownAt();
+				int was = Scene.Get<int>(game, "userCorrectCount");
+				Power(game, true);
+				Assert.True(EngineLoop.RunUntil(() => Scene.Get<int>(game, "userCorrectCount") == was + 1, 30f));
+				AdaptiveLearningPlay.RunUntilNextQuestion(shownAt);
+			}
+			Assert.Equal("14 energy", GamesAL1.Answers[3].answer);
+			Assert.Equal("T", game.answerType);
+			// Wrong answers lower the level: the time, then the energy, then the fuel asked.
+			List<string> given = new List<string>();
+			AdaptiveLearningPlay.PlayToGameOver(game, () => { Power(game, false); given.Add(game.userAnswerString); }, "Unit rate problems");
+			Assert.Equal(new[] { "14 minute and 48 second", "15 energy", "3 fuel" }, given.Distinct());
 		}
 
 		static void Load(P48_GameManager_246_AL game, int left, int right)
@@ -430,7 +490,7 @@ namespace Galrevia.Tests
 		/// <summary>
 		/// Drops on each cell of the area model the chips of its two parts (red tens or ones, yellow tens or ones),
 		/// each chip's trigger meeting the cell it is over when the mouse lets go; then dials the product's digits
-		/// (plus the given number) by tapping each digit's button where drawn, and taps submit where drawn.
+		/// (plus the given number) by tapping each digit's up or down button where drawn, and taps submit where drawn.
 		/// </summary>
 		static void MultiplyByParts(P53_GameManager_259_AL game, int off)
 		{
@@ -443,9 +503,18 @@ namespace Galrevia.Tests
 			Assert.True(EngineLoop.RunUntil(() => game.submitButtonObject.transform.localScale == Vector3.one, 10f));
 			int product = Scene.Get<int>(game, "question2RealAnswer") + off;
 			GameObject[] raise = { game.value1UpButtonObject, game.value10UpButtonObject, game.value100UpButtonObject, game.value1000UpButtonObject };
+			GameObject[] lower = { game.value1DownButtonObject, game.value10DownButtonObject, game.value100DownButtonObject, game.value1000DownButtonObject };
 			for (int digit = 0; digit < 4; digit++, product /= 10)
-				for (int i = 0; i < product % 10; i++)
-					GameScene.Tap(raise[digit]);
+			{
+				// Up from 0 to a digit up to 5, down (round past 0) to one above.
+				bool up = product % 10 <= 5;
+				for (int i = 0; i < (up ? product % 10 : 10 - product % 10); i++)
+				{
+					GameScene.AssertPressable(up ? raise[digit] : lower[digit]);
+					GameScene.Tap(up ? raise[digit] : lower[digit]);
+				}
+				Assert.Equal((product % 10).ToString(), game.userAnswerLabelClassArray[digit].text);
+			}
 			GameScene.Tap(game.submitButtonObject);
 		}
 
@@ -699,6 +768,17 @@ namespace Galrevia.Tests
 				GameObject place = new[] { game.leftBatteryColliderPoint, game.middleBatteryColliderPoint, game.rightBatteryColliderPoint }.First(point => point.activeSelf);
 				GameScene.DragInto(battery, place, battery, place);
 			}
+			// An equation battery's add and minus buttons, tapped where drawn, show its fraction in higher terms and back.
+			P14_BatteryScript_142_AL shown = new[] { game.leftBatteryObject, game.middleBatteryObject, game.rightBatteryObject }
+				.Select(battery => battery.GetComponent<P14_BatteryScript_142_AL>()).First(battery => battery.addValueButtonObject.activeInHierarchy);
+			string Fraction() => shown.numeratorLabelObject.GetComponent<UILabel>().text + "/" + shown.denominatorLabelObject.GetComponent<UILabel>().text;
+			string terms = Fraction();
+			GameScene.AssertPressable(shown.addValueButtonObject);
+			GameScene.Tap(shown.addValueButtonObject);
+			Assert.Equal((shown.numeratorValue * (shown.multiplierValue + 1)) + "/" + (shown.denominatorValue * (shown.multiplierValue + 1)), Fraction());
+			GameScene.AssertPressable(shown.minusValueButtonObject);
+			GameScene.Tap(shown.minusValueButtonObject);
+			Assert.Equal(terms, Fraction());
 			// A battery let go halfway to the empty place meets none and goes back to its start.
 			AdaptiveLearningPlay.AnswerRight(game, () =>
 			{
@@ -711,9 +791,21 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.PlayToGameOver(game, () => PlugIn(false), "Add and subtract fractions");
 		}
 	
-		/// <summary>Taps as many gifts as the order asks for, of its shape (or of another), then submit.</summary>
+		/// <summary>Taps as many gifts as the order asks for, of its shape (or, once one of its shape is packed and taken back out,
+		/// of another), then submit.</summary>
 		static void PackGifts(P26_GameManager_194_AL game, bool right)
 		{
+			if (!right)
+			{
+				// A right gift packed first is taken back out of its box by a tap on the box's button where drawn.
+				GameObject packed = game.optionObjectArray.First(o => o.GetComponent<P26_OptionScript_194_AL>().isAnswer);
+				GameScene.Tap(packed);
+				EngineLoop.Run(1f);
+				Assert.True(game.chosenGiftSpriteObjectArray[0].activeSelf);
+				GameScene.AssertPressable(game.chosenGiftButtonArray[0]);
+				GameScene.Tap(game.chosenGiftButtonArray[0]);
+				Assert.False(game.chosenGiftSpriteObjectArray[0].activeSelf);
+			}
 			foreach (GameObject option in game.optionObjectArray.Where(o => o.GetComponent<P26_OptionScript_194_AL>().isAnswer == right).Take(game.totalAnswerNumber).ToList())
 			{
 				GameScene.AssertPressable(option);
@@ -886,13 +978,14 @@ namespace Galrevia.Tests
 		}
 	
 		/// <summary>
-		/// Goes through the suspects with the right arrow, tapped where drawn, and swipes each one's aim onto its point of the
-		/// pattern (the first a step beside it for a wrong answer), then submit.
+		/// Goes through the suspects with the right arrow (for a wrong answer, round the other way with the left arrow), tapped
+		/// where drawn, and swipes each one's aim onto its point of the pattern (the first a step beside it for a wrong answer),
+		/// then submit.
 		/// </summary>
 		static void AimAtPattern(P57_GameManager_274_AL game, bool right)
 		{
 			int[][] answers = { game.answer1IntArray, game.answer2IntArray, game.answer3IntArray, game.answer4IntArray };
-			GameObject arrow = game.screenDetailParent.transform.Find("RightSuspectButton").gameObject;
+			GameObject arrow = game.screenDetailParent.transform.Find(right ? "RightSuspectButton" : "LeftSuspectButton").gameObject;
 			for (int k = 0; k < game.totalAnswerAmount; k++)
 			{
 				for (int tap = 0; tap < 4 && game.currentAimingIndex != k; tap++)
@@ -954,14 +1047,17 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.PlayToGameOver(game, () => DrawLine(game, "AB"), "Lines of symmetry");
 		}
 
-		/// <summary>Counts the numerator up to the answer's (and the given number past it) with taps on its arrow, then drags the dot to its key point, then submit.</summary>
+		/// <summary>Counts the numerator to the answer's (and the given number past it) with taps on its right arrow (with an
+		/// answer off it, down with its left arrow, round past the lowest), then drags the dot to its key point, then submit.</summary>
 		static void DialDecimal(P33_GameManager_316_AL game, int off)
 		{
 			Assert.True(EngineLoop.RunUntil(() => game.numeratorRightButton.transform.localScale == Vector3.one, 5f));
-			for (int i = game.minAnswerNumerator; i < game.answerNumerator + off; i++)
+			GameObject arrow = off == 0 ? game.numeratorRightButton : game.numeratorLeftButton;
+			for (int taps = 0; game.userNumeratorLabelClass.text != (game.answerNumerator + off).ToString(); taps++)
 			{
-				GameScene.AssertPressable(game.numeratorRightButton);
-				GameScene.Tap(game.numeratorRightButton);
+				Assert.True(taps <= game.maxAnswerNumerator - game.minAnswerNumerator);
+				GameScene.AssertPressable(arrow);
+				GameScene.Tap(arrow);
 			}
 			P33_DraggedDialScript_316 dial = game.draggedDotSpriteObject.GetComponent<P33_DraggedDialScript_316>();
 			GameObject point = dial.keyPointObjectArray[game.answerDraggedKeyPoint];
