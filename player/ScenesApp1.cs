@@ -66,7 +66,7 @@ namespace Galrevia.Player
 			// The sign-in's name and password fields in a row across the top, its Login button below them, tapped to
 			// submitLoginStudent; choosing the password field calls selectingPassword (its event trigger's onSelect). Below
 			// them the sign-up pages, one a step, in a row (Row) centred there, each with its fields: the class code, the first
-			// name and initial, the age and grade pickers, the country's drop-down (its label on it).
+			// name and initial, the age and grade pickers, the country's drop-down (CountryPicker).
 			&& AddScene(typeof(LoginManagerStudent), component =>
 			{
 				LoginManagerStudent login = (LoginManagerStudent)component;
@@ -80,7 +80,7 @@ namespace Galrevia.Player
 				signUp.localPosition = new Vector3(0f, 80f, 0f);
 				Row(login, signUp, nameof(LoginManagerStudent.submitParentEmail), nameof(LoginManagerStudent.submitFirstLastName), nameof(LoginManagerStudent.submitAgeGrade),
 					nameof(LoginManagerStudent.submitCountry));
-				Get<UILabel>(login, "lblDropDownCountry").transform.SetParent(Get<Component>(login, "dropDownCountry").transform, false);
+				CountryPicker(login);
 				OnPages(login, new[] { "inputParentEmail" }, new[] { "inputFirstName", "inputLastInitial" }, new[] { "popupListAge", "popupListGrade" }, new[] { "dropDownCountry" });
 			})
 			// The quick forms' sign-up and sign-in buttons (their code wires their taps) stand apart at the lower left and
@@ -179,14 +179,14 @@ namespace Galrevia.Player
 				TappedButton(kids.loginpanel, "LoginButton", new Vector3(700f, -400f, 0f), kids, nameof(KidLogin.login));
 			})
 			// The parent login: its sign-in and sign-up buttons (LoginButtons); the sign-up panel, shown on a click, its pages
-			// in a row (PagesInRow), each with its fields: the country's drop-down (its label on it), the name, the email, the
+			// in a row (PagesInRow), each with its fields: the country's drop-down (CountryPicker), the name, the email, the
 			// password and its confirmation.
 			&& AddScene(typeof(LoginManagerParent), login =>
 			{
 				Pages(login, "Country", "Name", "Email", "Password");
 				ForgotPassword(login);
 				LoginButtons(login, nameof(LoginManagerParent.clickedSignUp));
-				Get<UILabel>(login, "lblDropDownCountry").transform.SetParent(Get<Component>(login, "dropDownCountry").transform, false);
+				CountryPicker(login);
 				OnPages(login, new[] { "dropDownCountry" }, new[] { "inputParentName" }, new[] { "inputParentEmail" }, new[] { "inputParentPassword", "inputParentConfirmPassword" });
 				PagesInRow(login, nameof(LoginManagerParent.clickedSubmitCountry), nameof(LoginManagerParent.clickedSubmitName), nameof(LoginManagerParent.clickedSubmitEmail),
 					nameof(LoginManagerParent.clickedSubmitPassword));

@@ -298,4 +298,10 @@ public class UILabel : UIWidget
 		}
 		if (onPostFill != null) onPostFill(this, offset, verts, uvs, cols);
 	}
+
+	/// NGUI's handler a popup list's change calls in a scene: the label shows the list's current selection.
+	public void SetCurrentSelection()
+	{
+		if (UIPopupList.current != null) text = UIPopupList.current.value;
+	}
 }

@@ -45,11 +45,14 @@ namespace Galrevia.Tests
 				EngineLoop.Run(0.2f);
 
 				// Sign-up, a page at a time, each page's fields typed and its submit tapped where drawn once the page is centred;
-				// an email without a dot is refused on its page. The country drop-down shows the country picked on its label.
+				// no country picked and an email without a dot are refused on their pages. The country drop-down shows the country
+				// picked on its label.
 				AppScreen.Tap(LoginPart(login, "SignUpButton"));
 				EngineLoop.Run(1f);
-				AppScreen.Tap(Scene.Get<UIPopupList>(login, "dropDownCountry").gameObject);
-				Scene.Get<UILabel>(login, "lblDropDownCountry").text = "Malaysia";
+				Submit(login, 0);
+				Assert.Equal("Please Select a Country.", AppScreen.Message(message));
+				Assert.Equal(0, Scene.Get<int>(login, "signUpPageIndex"));
+				AppScreen.Pick(Scene.Get<UIPopupList>(login, "dropDownCountry"), "Malaysia");
 				Submit(login, 0);
 				Type(login, "inputParentName", "Mei Tan");
 				Submit(login, 1);

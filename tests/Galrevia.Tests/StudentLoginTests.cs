@@ -46,8 +46,8 @@ namespace Galrevia.Tests
 		}
 
 		/// <summary>Makes a student with the class code CLS042, page by page as the sign-up panel shows them, each page's fields
-		/// typed or picked where drawn.</summary>
-		static void CreateStudent(LoginManagerStudent login, string firstName, string initial)
+		/// typed or picked where drawn; the last page's submit tapped with the country given picked, or none.</summary>
+		static void CreateStudent(LoginManagerStudent login, string firstName, string initial, string country = "Malaysia")
 		{
 			Type(login, "inputParentEmail", "CLS042");
 			Submit(login, 0);
@@ -57,9 +57,8 @@ namespace Galrevia.Tests
 			AppScreen.Pick(Scene.Get<UIPopupList>(login, "popupListAge"), "8");
 			AppScreen.Pick(Scene.Get<UIPopupList>(login, "popupListGrade"), "3");
 			Submit(login, 2);
-			// The country drop-down shows the country picked on its label.
-			AppScreen.Tap(Scene.Get<UIPopupList>(login, "dropDownCountry").gameObject);
-			Scene.Get<UILabel>(login, "lblDropDownCountry").text = "Malaysia";
+			if (country != null)
+				AppScreen.Pick(Scene.Get<UIPopupList>(login, "dropDownCountry"), country);
 			Submit(login, 3);
 		}
 
@@ -74,10 +73,16 @@ namespace Galrevia.Tests
 				// A class code sent empty is refused on its page.
 				Submit(login, 0);
 				Assert.Equal("That's not right. Make sure you've spelled it correctly!", Shown(message, "lblMessage"));
-				CreateStudent(login, "Esmé", "B");
+				// No country picked is refused on the last page; the country picked shows on the drop-down's label and is sent.
+				CreateStudent(login, "Esmé", "B", null);
+				Assert.Equal("Please Select a Country.", Shown(message, "lblMessage"));
+				Assert.Empty(server.Store.Students);
+				AppScreen.Pick(Scene.Get<UIPopupList>(login, "dropDownCountry"), "Malaysia");
+				Assert.Equal("Malaysia", Shown(login, "lblDropDownCountry"));
+				Submit(login, 3);
 
 				Student student = Assert.Single(server.Store.Students);
-				Assert.Equal(new[] { "Esmé", "B", "3", "CLS042" }, new[] { student.FirstName, student.Initial, student.Grade, student.ClassCode });
+				Assert.Equal(new[] { "Esmé", "B", "3", "CLS042", "Malaysia" }, new[] { student.FirstName, student.Initial, student.Grade, student.ClassCode, student.Country });
 				// A game code a request header can carry.
 				Assert.Equal("esme" + student.Id, student.GameCode);
 				Assert.Equal("Player Profile Created!", Shown(message, "lblTitle"));
