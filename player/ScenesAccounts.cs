@@ -1,9 +1,12 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 namespace Galrevia.Player
 {
 	/// <summary>
-	/// Parts the account screens' scene rules (ScenesApp1) share: the sign-up's country picker.
+	/// Parts of the account screens' scene rules (ScenesApp1): the sign-up's country picker, the parent portal's own scene.
 	/// </summary>
 	public static partial class SceneBuilder
 	{
@@ -17,6 +20,29 @@ namespace Galrevia.Player
 			label.transform.SetParent(list.transform, false);
 			label.text = GameSetting.GetLocalizedString("Country");
 			list.onChange.Add(new EventDelegate(label, nameof(UILabel.SetCurrentSelection)));
+		}
+
+		/// <summary>
+		/// The parent portal's own scene: the parts of the profile screen it holds (StudentManager), to which it only adds the
+		/// profiles played from it, hidden (no code of the portal shows them) but those the portal shows itself (the message
+		/// panels and the selected profile's card the scene shares with it); the parent login (ParentManager's object, with its sign-up) slides up
+		/// off the screen as the portal shows (ParentLogInTweenPos played back) and down again as the parent logs out. The
+		/// portal's panel holds its log-out button at the upper right, tapped to ParentLogOut, and its back button at the upper
+		/// left, tapped to backToMainMenu.
+		/// </summary>
+		static void PortalApart(Component portal)
+		{
+			List<Transform> shown = typeof(NewParentPortalManager).GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
+				.Select(field => field.GetValue(portal)).Select(value => value is Component part ? part.transform : (value as GameObject)?.transform).ToList();
+			foreach (Transform part in Get<Component>(portal, "StudentManager").transform)
+				if (!shown.Contains(part))
+					part.gameObject.SetActive(false);
+			TweenPosition slide = Get<Component>(portal, "ParentManager").gameObject.AddComponent<TweenPosition>();
+			(slide.from, slide.to, slide.duration, slide.enabled) = (new Vector3(0f, 1200f, 0f), Vector3.zero, 0.3f, false);
+			InPlace(portal, "ParentLogInTweenPos", slide);
+			GameObject panel = Get<GameObject>(portal, "PanelParentPortal");
+			TappedButton(panel, "LogOutButton", new Vector3(750f, 440f, 0f), (MonoBehaviour)portal, nameof(NewParentPortalManager.ParentLogOut));
+			TappedButton(panel, "BackButton", new Vector3(-750f, 440f, 0f), (MonoBehaviour)portal, nameof(NewParentPortalManager.backToMainMenu));
 		}
 	}
 }

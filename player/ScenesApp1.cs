@@ -250,9 +250,9 @@ namespace Galrevia.Player
 				Child("Label_Thanks", component.transform).gameObject.SetActive(false);
 			})
 			// The parent portal (the object tagged GameController that the student cards find): the student card prefab (cloned
-			// into the list, where the add-profile button joins the cards), the create-profile pages sliding in. The one the
-			// login scene holds for its cards (made tagged at the scene's top) stands under the UI root, its parts hidden: no
-			// code of the login shows them.
+			// into the list, where the add-profile button joins the cards), the create-profile pages sliding in; in its own scene
+			// its parts apart (PortalApart). The one the login scene holds for its cards (made tagged at the scene's top) stands
+			// under the UI root, its parts hidden: no code of the login shows them.
 			&& AddScene(typeof(NewParentPortalManager), component =>
 			{
 				bool ofLogin = component.gameObject.CompareTag("GameController");
@@ -267,7 +267,10 @@ namespace Galrevia.Player
 				// Also where a card's scene finds it by its tag: it holds what its code looks up.
 				Furnish(component, false);
 				if (!ofLogin)
+				{
+					PortalApart(component);
 					return;
+				}
 				component.transform.SetParent(UnityEngine.Object.FindObjectOfType<UIRoot>().transform, false);
 				foreach (Transform part in component.transform)
 					part.gameObject.SetActive(false);

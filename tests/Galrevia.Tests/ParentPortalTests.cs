@@ -58,12 +58,33 @@ namespace Galrevia.Tests
 			Tap(Scene.Get<Component>(portal, "panelCreatedProfile").transform.Find("OkButton").gameObject);
 		}
 
+		static readonly string SavedProfiles = Application.persistentDataPath + "/savefile/profiles.list";
+
+		/// <summary>A student the login scene's profile screen saves on this device: its add-player button, the game code and
+		/// password typed, Login tapped where drawn.</summary>
+		static void SavedOnDevice(Student student)
+		{
+			ProfileLogin screen = (ProfileLogin)SceneBuilder.OpenScreen(typeof(ProfileLogin));
+			EngineLoop.Run(1f);
+			Tap(Scene.Get<GameObject>(screen, "AddPlayerbtn"));
+			Type(screen, "inputUsername_Student", student.GameCode);
+			Type(screen, "inputPassword_Student", student.Password);
+			Tap(Scene.Get<GameObject>(screen, "panelStudentLogin").transform.Find("LoginButton").gameObject);
+			EngineLoop.Run(1f);
+			Assert.True(System.IO.File.Exists(SavedProfiles));
+			EngineLoop.Reset();
+		}
+
 		[Fact]
 		public void ParentSignsUpInThePortalAddsPlayersSeesThemListedAndOnlyTheRightGateAnswerOpensTheDashboard()
 		{
 			using (Server server = ServerStandIn.Start())
 			{
 				Scene.Fresh();
+				if (System.IO.File.Exists(SavedProfiles))
+					System.IO.File.Delete(SavedProfiles);
+				// On a device where a student has played.
+				SavedOnDevice(SignedIn.Student(server, "Nia", "2"));
 				NewParentPortalManager portal = (NewParentPortalManager)SceneBuilder.OpenScreen(typeof(NewParentPortalManager));
 				ParentManager parentLogin = Scene.Get<ParentManager>(portal, "ParentManager");
 				PanelGeneralMessageScript message = Scene.Get<PanelGeneralMessageScript>(parentLogin, "panelGeneralMessage");
@@ -90,15 +111,23 @@ namespace Galrevia.Tests
 				Assert.True(Scene.Get<GameObject>(portal, "PanelParentPortal").activeSelf);
 				Assert.True(Scene.Get<GameObject>(portal, "lblWelcomeMessage").activeSelf);
 				Assert.Equal("Create Profile", Scene.Get<UILabel>(portal, "addProfileLabel").text);
+				// Logged out, the login slides back: a wrong password is refused, the right one shows the portal again.
+				Tap(Scene.Get<GameObject>(portal, "PanelParentPortal").transform.Find("LogOutButton").gameObject);
+				EngineLoop.Run(1f);
+				Assert.False(Scene.Get<GameObject>(portal, "PanelParentPortal").activeSelf);
 				Type(parentLogin, "inputUsername_Parent", "siti@home.example");
 				Type(parentLogin, "inputPassword_Parent", "abc124");
 				Tap(LoginPart(parentLogin, "SignInButton"));
 				EngineLoop.Run(1f);
 				Assert.StartsWith("We can't find that username or password in our records.", AppScreen.Message(message));
+				Type(parentLogin, "inputPassword_Parent", "abc123");
+				Tap(LoginPart(parentLogin, "SignInButton"));
+				EngineLoop.Run(2f);
+				Assert.True(Scene.Get<GameObject>(portal, "PanelParentPortal").activeSelf);
 
 				// A player added: it is listed with its game code and password.
 				CreateProfile(portal, "Adam", "Lee", "7", "2");
-				Student adam = Assert.Single(server.Store.Students);
+				Student adam = Assert.Single(server.Store.Students, x => x.ParentId == parent.Id);
 				Assert.Equal(new[] { parent.Id, "Adam", "L", "2", "7" }, new[] { adam.ParentId, adam.FirstName, adam.Initial, adam.Grade, adam.Age });
 				Assert.Equal(adam.GameCode, Scene.Get<StudentCard>(portal, "createdSingleStudentCard").username);
 				CloseCreated(portal);
@@ -107,7 +136,12 @@ namespace Galrevia.Tests
 				Assert.Equal(new[] { adam.GameCode, adam.Password, adam.Id }, new[] { card.username, card.password, card.id });
 				Assert.Equal(1f, card.GetComponent<UI2DSprite>().alpha);
 				Assert.Equal("Add New Profile", Scene.Get<UILabel>(portal, "addProfileLabel").text);
-
+				// Its back button goes back to the login scene.
+				string loaded = null;
+				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
+				Tap(Scene.Get<GameObject>(portal, "PanelParentPortal").transform.Find("BackButton").gameObject);
+				EngineLoop.Run(2f);
+				Assert.Equal("#newlogin", loaded);
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 
 				// The portal scene of the parent signed in: the players as single student cards, one more added once an age is picked.
@@ -119,7 +153,7 @@ namespace Galrevia.Tests
 				Assert.Equal(new[] { adam.GameCode }, grid.GetComponentsInChildren<SingleStudentCardScript>().Select(c => c.username));
 				CreateProfile(parentPortal, "Bella", "Lee", null, "K");
 				Assert.Equal("Please select your age.", AppScreen.Message(portalMessage));
-				Assert.Single(server.Store.Students);
+				Assert.Single(server.Store.Students, x => x.ParentId == parent.Id);
 				PickAndCreate(parentPortal, "5", "K");
 				Student bella = server.Store.Students.Last();
 				Assert.Equal(new[] { parent.Id, "Bella", "K" }, new[] { bella.ParentId, bella.FirstName, bella.Grade });
@@ -148,6 +182,7 @@ namespace Galrevia.Tests
 				Assert.StartsWith("https://", gate.parentDashBoardURL);
 				Assert.Equal(1, PlayerPrefs.GetInt("isKnowDashboard"));
 				Assert.Equal(0, EngineLoop.ExceptionCount);
+				System.IO.File.Delete(SavedProfiles);
 			}
 		}
 	}
