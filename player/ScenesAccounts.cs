@@ -6,10 +6,24 @@ using UnityEngine;
 namespace Galrevia.Player
 {
 	/// <summary>
-	/// Parts of the account screens' scene rules (ScenesApp1): the sign-up's country picker, the parent portal's own scene.
+	/// Parts of the account screens' scene rules (ScenesApp1): the sign-up's country picker, the parent portal's own scene, the
+	/// separated app's engine room.
 	/// </summary>
 	public static partial class SceneBuilder
 	{
+		static readonly bool ScenesAccounts =
+			// The separated app's engine room: its parent confirmation panel holds the parent's email and password fields in a
+			// row above its middle (Fields), below them its login button, tapped to http_ParentLogin, and right of it the
+			// subscribe button, tapped to StartSubscribe.
+			AddScene(typeof(SappEngineRoom), component =>
+			{
+				SappEngineRoom room = (SappEngineRoom)component;
+				GameObject panel = room.PanelParentConfirmation.gameObject;
+				Fields(room, panel.transform, 200f, nameof(SappEngineRoom.ParentLoginEmail), nameof(SappEngineRoom.ParentLoginPassword));
+				TappedButton(panel, "LoginButton", new Vector3(-300f, -100f, 0f), room, nameof(SappEngineRoom.http_ParentLogin));
+				TappedButton(panel, "SubscribeButton", new Vector3(300f, -100f, 0f), room, nameof(SappEngineRoom.StartSubscribe));
+			});
+
 		/// <summary>The sign-up's country drop-down (dropDownCountry) holds its label (lblDropDownCountry), which shows the prompt
 		/// its code checks, the localized "Country", until a country is picked, then the one picked (NGUI's SetCurrentSelection
 		/// on the list's change).</summary>
