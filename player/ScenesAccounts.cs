@@ -6,8 +6,8 @@ using UnityEngine;
 namespace Galrevia.Player
 {
 	/// <summary>
-	/// Parts of the account screens' scene rules (ScenesApp1): the sign-up's country picker, the parent portal's own scene, the
-	/// separated app's engine room.
+	/// Parts of the account screens' scene rules (ScenesApp1): the login scene's panels, the sign-up's country picker, the parent
+	/// portal's own scene, the separated app's engine room.
 	/// </summary>
 	public static partial class SceneBuilder
 	{
@@ -58,5 +58,21 @@ namespace Galrevia.Player
 			TappedButton(panel, "LogOutButton", new Vector3(750f, 440f, 0f), (MonoBehaviour)portal, nameof(NewParentPortalManager.ParentLogOut));
 			TappedButton(panel, "BackButton", new Vector3(-750f, 440f, 0f), (MonoBehaviour)portal, nameof(NewParentPortalManager.backToMainMenu));
 		}
-	}
+	
+
+		/// <summary>
+		/// The login scene's developer console (panelDeveloperConsole, which its trigger opens) holds the domain and password
+		/// fields in a row above its middle (Fields) and its submit button below them, tapped to ChangeDomainName. The exit
+		/// prompt the device's back key shows (exitGamePanelObject, hidden until then) holds its exit and close buttons side by
+		/// side below its middle, tapped to ClickToExitGame and ClickToCloseExitGamePanel (PromptButtons).
+		/// </summary>
+		static void LoginPanels(LoginManagerGeneral login)
+		{
+			Fields(login, login.panelDeveloperConsole.transform, 150f, nameof(LoginManagerGeneral.txtDomainName), nameof(LoginManagerGeneral.txtDomainNamePwd));
+			TappedButton(login.panelDeveloperConsole, "SubmitButton", new Vector3(0f, -100f, 0f), login, nameof(LoginManagerGeneral.ChangeDomainName));
+			GameObject exit = Get<GameObject>(login, "exitGamePanelObject");
+			PromptButtons(login, exit, nameof(LoginManagerGeneral.ClickToExitGame), nameof(LoginManagerGeneral.ClickToCloseExitGamePanel));
+			exit.SetActive(false);
+		}
+}
 }

@@ -15,7 +15,8 @@ namespace Galrevia.Player
 		static readonly bool ScenesApp1 =
 			// The student/parent switch turns its pivot half round; its two buttons stand apart at the screen's foot (its code
 			// slides them 500 further apart), the Chinese language button at the upper right and the developer console's
-			// trigger at the upper left, each drawn at a button's size and tapped to its handler.
+			// trigger at the upper left, each drawn at a button's size and tapped to its handler; the console's and the exit
+			// prompt's parts (LoginPanels).
 			AddScene(typeof(LoginManagerGeneral), component =>
 			{
 				LoginManagerGeneral login = (LoginManagerGeneral)component;
@@ -28,6 +29,7 @@ namespace Galrevia.Player
 				TappedAt(Get<GameObject>(login, "btnSwtichToParent"), new Vector3(250f, -470f, 0f), login, nameof(LoginManagerGeneral.switchToParent));
 				TappedButton(login.gameObject, "ChineseButton", new Vector3(800f, 470f, 0f), login, nameof(LoginManagerGeneral.ClickToSelectLanguageOfChinese));
 				TappedButton(login.gameObject, "DeveloperConsoleTrigger", new Vector3(-800f, 470f, 0f), login, nameof(LoginManagerGeneral.clickedTriggerDeveloperConsole));
+				LoginPanels(login);
 			})
 			// The pop-up box's close button below its middle on its base (which scales in), tapped to Close.
 			&& AddScene(typeof(PopUpMessageBox), box => TappedButton(Get<GameObject>(box, "panelBase"), "CloseButton", new Vector3(0f, -300f, 0f), (MonoBehaviour)box, nameof(PopUpMessageBox.Close)))

@@ -62,17 +62,34 @@ namespace Galrevia.Tests
 			AppScreen.Tap(trigger);
 			Assert.StartsWith("http://staging.", message.text);
 
-			login.txtDomainName.value = "http://127.0.0.1:8/developers/api/";
-			login.txtDomainNamePwd.value = "guess";
-			login.ChangeDomainName();
+			// The console's fields typed and its submit tapped where drawn: a wrong password is refused, the right one changes the domain.
+			GameObject submit = login.panelDeveloperConsole.transform.Find("SubmitButton").gameObject;
+			AppScreen.Type(login.txtDomainName, "http://127.0.0.1:8/developers/api/");
+			AppScreen.Type(login.txtDomainNamePwd, "guess");
+			AppScreen.Tap(submit);
 			Assert.Equal("Access Denied !", message.text);
 			Assert.Equal("http://127.0.0.1:9/developers/api/2.0/", GameSetting.DOMAIN_NAME);
 			Assert.False(login.DebugPanel.activeSelf);
 
-			login.txtDomainNamePwd.value = "YOUR_DEVELOPER_CONSOLE_PASSWORD";
-			login.ChangeDomainName();
+			AppScreen.Type(login.txtDomainNamePwd, "YOUR_DEVELOPER_CONSOLE_PASSWORD");
+			AppScreen.Tap(submit);
 			Assert.Equal("http://127.0.0.1:8/developers/api/2.0/", GameSetting.DOMAIN_NAME);
 			Assert.True(login.DebugPanel.activeSelf);
+
+			// The device's back key shows the exit prompt: its close button hides it, its exit button quits the app.
+			GameObject exit = Scene.Get<GameObject>(login, "exitGamePanelObject");
+			foreach (string button in new[] { nameof(LoginManagerGeneral.ClickToCloseExitGamePanel), nameof(LoginManagerGeneral.ClickToExitGame) })
+			{
+				Input.SetKey(KeyCode.Escape, true);
+				EngineLoop.RunFrames(1);
+				Input.SetKey(KeyCode.Escape, false);
+				// Closed after the first, the second press shows it again.
+				Assert.True(exit.activeSelf);
+				AppScreen.Tap(exit, button);
+				EngineLoop.RunFrames(1);
+			}
+			Assert.True(exit.activeSelf);
+			Assert.Equal(1, Application.QuitCount);
 		}
 
 		[Fact]
