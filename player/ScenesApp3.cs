@@ -146,13 +146,14 @@ namespace Galrevia.Player
 				TappedButton(form.Container, "FeedbackButton", new Vector3(800f, 450f, 0f), form, nameof(FeedbackForm.ToggleWindow));
 			})
 			// The planet menu the rating card hides while it is shown; the card's feedback and no-thanks buttons apart below its
-			// middle, tapped to FeedbackRedirectLink and NoThanksDisable.
+			// middle, tapped to FeedbackRedirectLink and NoThanksDisable, and its rate button above them, tapped to StoreRedirectLink.
 			&& AddScene(typeof(RatingPageScript), component =>
 			{
 				RatingPageScript page = (RatingPageScript)component;
 				page.ObjectDisables = new[] { Child("PlanetMenu", null).gameObject };
 				TappedButton(page.RatingCard, "FeedbackButton", new Vector3(-300f, -300f, 0f), page, nameof(RatingPageScript.FeedbackRedirectLink));
 				TappedButton(page.RatingCard, "NoThanksButton", new Vector3(300f, -300f, 0f), page, nameof(RatingPageScript.NoThanksDisable));
+				TappedButton(page.RatingCard, "RateButton", new Vector3(0f, -150f, 0f), page, nameof(RatingPageScript.StoreRedirectLink));
 			})
 			&& AddScene(typeof(Hub_Multiplayer), Lobby)
 			&& AddScene(typeof(Com.PelneLia.MyGame.networkmanager), network =>

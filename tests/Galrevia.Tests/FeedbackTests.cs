@@ -68,6 +68,9 @@ namespace Galrevia.Tests
 			Assert.True(page.RatingCard.activeSelf);
 			Assert.False(page.ObjectDisables[0].activeSelf);
 
+			// Its rate button leads to the store's page of the app, its feedback button to the feedback form.
+			AppScreen.Tap(page.RatingCard.transform.Find("RateButton").gameObject);
+			Assert.Equal("https://play.google.com/store/apps/details?id=com.brinefen.zapzapmath", page.Weblink);
 			AppScreen.Tap(page.RatingCard.transform.Find("FeedbackButton").gameObject);
 			Assert.Equal("https://feedback.example/beta-feedback", page.Weblink);
 			AppScreen.Tap(page.RatingCard.transform.Find("NoThanksButton").gameObject);
