@@ -20,7 +20,8 @@ namespace Galrevia.Tests
 				HubScene.Regular(student);
 				string loaded = null;
 				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
-				((SappLogin)SceneBuilder.OpenScreen(typeof(SappLogin))).http_ProfileCheckIn();
+				// The separated app's play button, tapped where drawn, checks the student in.
+				AppScreen.Tap(SceneBuilder.OpenScreen(typeof(SappLogin)).transform.Find("PlayButton").gameObject);
 				EngineLoop.Run(1f);
 				Assert.Equal("Hub_Intro", loaded);
 				Assert.Equal(950, student.Coins);

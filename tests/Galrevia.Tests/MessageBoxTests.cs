@@ -45,7 +45,8 @@ namespace Galrevia.Tests
 
 			List<string> pressed = new List<string>();
 
-			// The universal box: two open at one place, the tap meets the first one's OK, which answers and closes its own.
+			// The universal box: two open at one place, the tap meets the first one's OK, which answers and closes its own; then the
+			// second's OK.
 			GameMessageBox first = GameMessageBox.ShowSmartMessageBoxUniversal("Oops!", "You are currently offline.", box => pressed.Add("first OK"));
 			GameMessageBox second = GameMessageBox.ShowSmartMessageBoxUniversal("Saved", "Your profile is saved.", box => pressed.Add("second OK"));
 			Assert.Equal("You are currently offline.", Label(first, "Label_Message"));
@@ -54,15 +55,16 @@ namespace Galrevia.Tests
 			EngineLoop.RunFrames(1);
 			Assert.True(first == null);
 			Assert.True(GameMessageBox.HasMessageBox());
-			GameMessageBox.DestroyLastMessageBox();
+			AppScreen.Tap(Button(second, "Button_OK"));
 			EngineLoop.RunFrames(1);
 			Assert.True(second == null);
 			Assert.False(GameMessageBox.HasMessageBox());
 			// The announcement box shows its type's icon.
 			GameMessageBox announcement = ZapRalbeMexUtility.ShowAnnouncementBox(2, "New planets!", "Two planets are open.", false);
 			Assert.NotNull(announcement.transform.Find("Icon").GetComponent<UI2DSprite>().sprite2D);
-			GameMessageBox.DestroyLastMessageBox();
+			AppScreen.Tap(Button(announcement, "Button_OK"));
 			EngineLoop.RunFrames(1);
+			Assert.False(GameMessageBox.HasMessageBox());
 
 			// The 2D boxes of the test screens: typed text shown, the screen hidden until the box's OK shows it again.
 			TestAnnouncementBox announcer = (TestAnnouncementBox)SceneBuilder.OpenScreen(typeof(TestAnnouncementBox));
@@ -120,7 +122,7 @@ namespace Galrevia.Tests
 			EngineLoop.Run(1f);
 			Assert.Equal(1f, music.volume, 2);
 
-			Assert.Equal(new[] { "first OK", "v2 no", "lesson yes", "dialog no" }, pressed);
+			Assert.Equal(new[] { "first OK", "second OK", "v2 no", "lesson yes", "dialog no" }, pressed);
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 	}

@@ -32,6 +32,14 @@ namespace Galrevia.Tests
 			EngineLoop.Run(1f);
 		}
 
+		/// <summary>Taps the OK of the newest universal message box where it is drawn.</summary>
+		static void CloseLastMessageBox()
+		{
+			GameMessageBox[] boxes = Object.FindObjectsOfType<GameMessageBox>();
+			AppScreen.Tap(Scene.Get<UIButton[]>(boxes[boxes.Length - 1], "buttonList")[0]);
+			EngineLoop.RunFrames(1);
+		}
+
 		[Fact]
 		public void ParentSignsUpPageByPageAndSignsInAndTheQuickFormsTheDemoWalkthroughAndThePlanetMenuSignUpPartsWork()
 		{
@@ -100,14 +108,14 @@ namespace Galrevia.Tests
 				Assert.Equal(new[] { "Sign Up", "Sign Up Success" }, AppScreen.LastMessageBox());
 				Parent quickParent = server.Store.Parents.Single(p => p.Email == "raj@home.example");
 				Assert.Equal(new[] { "Raj Kumar", "kite77", "India", "quick" }, new[] { quickParent.Name, quickParent.Password, quickParent.Country, quickParent.RegisterFrom });
-				GameMessageBox.DestroyLastMessageBox();
+				CloseLastMessageBox();
 
 				QuickSignInForm signIn = Scene.Get<QuickSignInForm>(quick, "signInForm");
 				AppScreen.Tap(Scene.Get<UIButton>(signIn, "signInButton"));
 				EngineLoop.Run(1f);
 				Assert.Equal(new[] { "Sign In", "Sign In failed" }, AppScreen.LastMessageBox());
 				Assert.False(signIn.gameObject.activeSelf);
-				GameMessageBox.DestroyLastMessageBox();
+				CloseLastMessageBox();
 				GameScene.Tap(quick.transform.Find("SignInPanelButton").gameObject, off: GameScene.OffCentre);
 				Write(signIn, "emailLabel", "raj@home.example");
 				Write(signIn, "passwordLabel", "kite77");
