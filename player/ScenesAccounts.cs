@@ -6,7 +6,7 @@ using UnityEngine;
 namespace Galrevia.Player
 {
 	/// <summary>
-	/// Parts of the account screens' scene rules (ScenesApp1): the login scene's panels, the sign-up's country picker, the parent
+	/// Parts of the account screens' scene rules (ScenesApp1): the login scene's panels, the demo walkthrough's steps, the sign-up's country picker, the parent
 	/// portal's own scene, the separated app's engine room.
 	/// </summary>
 	public static partial class SceneBuilder
@@ -73,6 +73,27 @@ namespace Galrevia.Player
 			GameObject exit = Get<GameObject>(login, "exitGamePanelObject");
 			PromptButtons(login, exit, nameof(LoginManagerGeneral.ClickToExitGame), nameof(LoginManagerGeneral.ClickToCloseExitGamePanel));
 			exit.SetActive(false);
+		}
+
+		/// <summary>
+		/// The walkthrough's other steps: the welcome panel's three pages, the first shown, with its next and previous buttons at
+		/// its right and left, tapped to nextpage and previouspage; the class panel's back button at its upper left, tapped to
+		/// backtoemaillogin with the class panel; the chosen profile's panel's other-profile button at its lower left, tapped to
+		/// chooseotherprofile. Each drawn at a button's size.
+		/// </summary>
+		static void WalkthroughSteps(ParentTeacherLogin walkthrough)
+		{
+			for (int i = 1; i <= 3; i++)
+			{
+				GameObject page = Child("WelcomePage" + i, walkthrough.welcomepanel.transform).gameObject;
+				page.SetActive(i == 1);
+				walkthrough.welcomepage.Add(page);
+			}
+			TappedButton(walkthrough.welcomepanel, "NextButton", new Vector3(700f, 0f, 0f), walkthrough, nameof(ParentTeacherLogin.nextpage));
+			TappedButton(walkthrough.welcomepanel, "PreviousButton", new Vector3(-700f, 0f, 0f), walkthrough, nameof(ParentTeacherLogin.previouspage));
+			GameObject back = TappedButton(walkthrough.previousclasspanel, "BackButton", new Vector3(-750f, 440f, 0f), walkthrough, nameof(ParentTeacherLogin.backtoemaillogin));
+			Parameters(back, walkthrough.previousclasspanel);
+			TappedButton(walkthrough.choosenprofilepanel, "OtherProfileButton", new Vector3(-700f, -400f, 0f), walkthrough, nameof(ParentTeacherLogin.chooseotherprofile));
 		}
 }
 }

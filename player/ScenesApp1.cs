@@ -204,7 +204,7 @@ namespace Galrevia.Player
 				PagesInRow(login, nameof(ParentManager.clickedSubmitName), nameof(ParentManager.clickedSubmitEmail));
 			})
 			// The parents' and teachers' demo walkthrough: the pupils' tiles and the PIN keypad; each step's panel shows
-			// when reached, the welcome pages first; its buttons drawn and tapped (WalkthroughButtons).
+			// when reached, the welcome pages first; its buttons drawn and tapped (WalkthroughButtons, WalkthroughSteps).
 			&& AddScene(typeof(ParentTeacherLogin), component =>
 			{
 				ParentTeacherLogin walkthrough = (ParentTeacherLogin)component;
@@ -221,6 +221,7 @@ namespace Galrevia.Player
 					walkthrough.classloginpanel, walkthrough.emailloginpanel, walkthrough.choosenprofilepanel })
 					panel.SetActive(false);
 				WalkthroughButtons(walkthrough);
+				WalkthroughSteps(walkthrough);
 			})
 			// The planet menu's sign-up button of the free grade K (a free student of that grade has none), in its own group;
 			// the sign-up panel shows on a click: the button is drawn at a button's size in the screen's upper right, on its

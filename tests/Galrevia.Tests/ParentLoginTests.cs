@@ -128,6 +128,11 @@ namespace Galrevia.Tests
 				EngineLoop.Reset();
 				ParentTeacherLogin walkthrough = (ParentTeacherLogin)SceneBuilder.OpenScreen(typeof(ParentTeacherLogin));
 				EngineLoop.RunFrames(1);
+				// The welcome pages turn on its next and previous buttons.
+				GameScene.Tap(walkthrough.welcomepanel.transform.Find("NextButton").gameObject, off: GameScene.OffCentre);
+				GameScene.Tap(walkthrough.welcomepanel.transform.Find("NextButton").gameObject, off: GameScene.OffCentre);
+				GameScene.Tap(walkthrough.welcomepanel.transform.Find("PreviousButton").gameObject, off: GameScene.OffCentre);
+				Assert.Equal(new[] { false, true, false }, walkthrough.welcomepage.Select(page => page.activeSelf));
 				GameScene.Tap(walkthrough.welcomepanel.transform.Find("FinishButton").gameObject, off: GameScene.OffCentre);
 				GameObject emailLogin = walkthrough.emailloginpanel.transform.Find("LoginButton").gameObject;
 				walkthrough.emaillabel.text = "someone@mail.example";
@@ -137,8 +142,18 @@ namespace Galrevia.Tests
 				walkthrough.emaillabel.text = "teacher@mail.example";
 				GameScene.Tap(emailLogin, off: GameScene.OffCentre);
 				Assert.True(walkthrough.previousclasspanel.activeSelf);
+				// The class panel's back button goes back to the email login.
+				GameScene.Tap(walkthrough.previousclasspanel.transform.Find("BackButton").gameObject, off: GameScene.OffCentre);
+				Assert.True(walkthrough.emailloginpanel.activeSelf);
+				Assert.False(walkthrough.previousclasspanel.activeSelf);
+				GameScene.Tap(emailLogin, off: GameScene.OffCentre);
 				GameScene.Tap(walkthrough.previousclasspanel.transform.Find("ClassButton").gameObject, off: GameScene.OffCentre);
+				// Another profile can be chosen from the chosen one's panel.
+				GameScene.Tap(walkthrough.previoususerpanel.transform.Find("Pupils/PupilB98").gameObject, off: GameScene.OffCentre);
+				GameScene.Tap(walkthrough.choosenprofilepanel.transform.Find("OtherProfileButton").gameObject, off: GameScene.OffCentre);
+				Assert.False(walkthrough.choosenprofilepanel.activeSelf);
 				GameScene.Tap(walkthrough.previoususerpanel.transform.Find("Pupils/PupilA72").gameObject, off: GameScene.OffCentre);
+				Assert.Equal("PupilA72", walkthrough.loginname.text);
 				foreach (string key in new[] { "Key (1)", "Key (4)", "Key", "Key (7)" })
 					GameScene.Tap(walkthrough.choosenprofilepanel.transform.Find("Keypad/" + key).gameObject, off: GameScene.OffCentre);
 				GameScene.Tap(walkthrough.choosenprofilepanel.transform.Find("LoginButton").gameObject, off: GameScene.OffCentre);
