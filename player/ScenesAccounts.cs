@@ -6,7 +6,7 @@ using UnityEngine;
 namespace Galrevia.Player
 {
 	/// <summary>
-	/// Parts of the account screens' scene rules (ScenesApp1): the login scene's panels, the demo walkthrough's steps, the sign-up's country picker, the parent
+	/// Parts of the account screens' scene rules (ScenesApp1): the login scene's panels, the student login's and demo walkthrough's steps, the sign-up's country picker, the parent
 	/// portal's own scene, the separated app's engine room.
 	/// </summary>
 	public static partial class SceneBuilder
@@ -94,6 +94,36 @@ namespace Galrevia.Player
 			GameObject back = TappedButton(walkthrough.previousclasspanel, "BackButton", new Vector3(-750f, 440f, 0f), walkthrough, nameof(ParentTeacherLogin.backtoemaillogin));
 			Parameters(back, walkthrough.previousclasspanel);
 			TappedButton(walkthrough.choosenprofilepanel, "OtherProfileButton", new Vector3(-700f, -400f, 0f), walkthrough, nameof(ParentTeacherLogin.chooseotherprofile));
+		}
+
+		/// <summary>
+		/// The student login's other steps: the name field's change calls isTypingStudentUserName (which lets the guided login
+		/// go on to the password); the first sign-up page's home-player and teacher buttons above its field, tapped to
+		/// clickedHomePlayer and clickedTeacher; the created profile's play button below its middle, tapped to
+		/// clickedPlayWithThisProfile. A returning student's welcome panel slides up off the screen when played (its tween),
+		/// its login button at the right, tapped to clickedLoginFromWelcomeBack; below it the return login's name and password
+		/// fields in a row below the screen's middle (Fields), its warnings hidden until shown, choosing the password calling
+		/// selectingPassword_Return (its event trigger's onSelect), and its login button right of them, tapped to
+		/// submitLoginStudent_Return.
+		/// </summary>
+		static void StudentSteps(LoginManagerStudent login)
+		{
+			Get<UIInput>(login, "inputUsername_Student").onChange.Add(new EventDelegate(login, nameof(LoginManagerStudent.isTypingStudentUserName)));
+			GameObject emailPage = login.pages[0];
+			TappedButton(emailPage, "HomePlayerButton", new Vector3(-400f, 200f, 0f), login, nameof(LoginManagerStudent.clickedHomePlayer));
+			TappedButton(emailPage, "TeacherButton", new Vector3(400f, 200f, 0f), login, nameof(LoginManagerStudent.clickedTeacher));
+			TappedButton(Get<Component>(login, "panelCreatedProfile").gameObject, "PlayButton", new Vector3(0f, -150f, 0f), login, nameof(LoginManagerStudent.clickedPlayWithThisProfile));
+			GameObject welcome = Get<GameObject>(login, "panelWelcomeBack");
+			UnityEngine.Object.DestroyImmediate(welcome.GetComponent<UITweener>());
+			TweenPosition slide = welcome.AddComponent<TweenPosition>();
+			(slide.from, slide.to, slide.duration, slide.enabled) = (Vector3.zero, new Vector3(0f, 1200f, 0f), 0.3f, false);
+			TappedButton(welcome, "LoginButton", new Vector3(800f, 150f, 0f), login, nameof(LoginManagerStudent.clickedLoginFromWelcomeBack));
+			GameObject back = Get<GameObject>(login, "panelStudentLogin_Return");
+			Fields(login, back.transform, -150f, "inputUsername_Student_Return", "inputPassword_Student_Return");
+			Get<UIInput>(login, "inputPassword_Student_Return").gameObject.AddComponent<UIEventTrigger>().onSelect.Add(new EventDelegate(login, nameof(LoginManagerStudent.selectingPassword_Return)));
+			foreach (string warning in new[] { "lblWarningUserName_Student_Return", "lblWarningPassword_Student_Return" })
+				Get<UILabel>(login, warning).gameObject.SetActive(false);
+			TappedButton(back, "LoginButton", new Vector3(800f, -150f, 0f), login, nameof(LoginManagerStudent.submitLoginStudent_Return));
 		}
 }
 }

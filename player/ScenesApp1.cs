@@ -68,10 +68,12 @@ namespace Galrevia.Player
 			// The sign-in's name and password fields in a row across the top, its Login button below them, tapped to
 			// submitLoginStudent; choosing the password field calls selectingPassword (its event trigger's onSelect). Below
 			// them the sign-up pages, one a step, in a row (Row) centred there, each with its fields: the class code, the first
-			// name and initial, the age and grade pickers, the country's drop-down (CountryPicker).
+			// name and initial, the age and grade pickers, the country's drop-down (CountryPicker). Its other steps (StudentSteps).
 			&& AddScene(typeof(LoginManagerStudent), component =>
 			{
 				LoginManagerStudent login = (LoginManagerStudent)component;
+				// Its code turns the password field's 2D collider on and off in the guided login.
+				Get<UIInput>(login, "inputPassword_Student").gameObject.AddComponent<BoxCollider2D>();
 				Fields(login, login.transform, 400f, "inputUsername_Student", "inputPassword_Student");
 				TappedButton(login.gameObject, "LoginButton", new Vector3(0f, 250f, 0f), login, nameof(LoginManagerStudent.submitLoginStudent));
 				UIEventTrigger chosen = Get<UIInput>(login, "inputPassword_Student").gameObject.AddComponent<UIEventTrigger>();
@@ -84,6 +86,7 @@ namespace Galrevia.Player
 					nameof(LoginManagerStudent.submitCountry));
 				CountryPicker(login);
 				OnPages(login, new[] { "inputParentEmail" }, new[] { "inputFirstName", "inputLastInitial" }, new[] { "popupListAge", "popupListGrade" }, new[] { "dropDownCountry" });
+				StudentSteps(login);
 			})
 			// The quick forms' sign-up and sign-in buttons (their code wires their taps) stand apart at the lower left and
 			// right, each drawn at a button's size, its collider that size; the quick demo's button that opens its sign-in form

@@ -70,6 +70,11 @@ namespace Galrevia.Tests
 				Scene.Fresh();
 				LoginManagerStudent login = OpenStudentLogin();
 				PanelGeneralMessageScript message = Scene.Get<PanelGeneralMessageScript>(login, "panelGeneralMessage");
+				// The first page asks a home player for a parent's email and a pupil of a class for the class code.
+				AppScreen.Tap(login.pages[0].transform.Find("HomePlayerButton").gameObject);
+				Assert.Equal("Parent's Email Address", Shown(login, "lblTitleEnterParentEmail"));
+				AppScreen.Tap(login.pages[0].transform.Find("TeacherButton").gameObject);
+				Assert.Equal("Enter Your Class Code", Shown(login, "lblTitleEnterParentEmail"));
 				// A class code sent empty is refused on its page.
 				Submit(login, 0);
 				Assert.Equal("That's not right. Make sure you've spelled it correctly!", Shown(message, "lblMessage"));
@@ -119,6 +124,23 @@ namespace Galrevia.Tests
 				Assert.True(Scene.Get<GameObject>(login, "panelWelcomeBack").activeSelf);
 				Assert.Equal(student.GameCode, Shown(login, "lblWelcomeBack_FirstName"));
 				Assert.Equal(student.Password, Scene.Get<UIInput>(login, "inputPassword_Student_Return").value);
+				// Its login button slides the welcome away; the return login warns for an empty name, then signs in.
+				GameObject welcome = Scene.Get<GameObject>(login, "panelWelcomeBack");
+				AppScreen.Tap(welcome.transform.Find("LoginButton").gameObject);
+				EngineLoop.Run(0.5f);
+				Assert.Equal(1200f, welcome.transform.localPosition.y);
+				GameObject returnLogin = Scene.Get<GameObject>(login, "panelStudentLogin_Return").transform.Find("LoginButton").gameObject;
+				Type(login, "inputUsername_Student_Return", "");
+				Type(login, "inputPassword_Student_Return", student.Password);
+				Assert.True(Scene.Get<UILabel>(login, "lblWarningUserName_Student_Return").gameObject.activeSelf);
+				AppScreen.Tap(returnLogin);
+				Assert.Equal(1, student.SignIns);
+				Type(login, "inputUsername_Student_Return", student.GameCode);
+				Type(login, "inputPassword_Student_Return", student.Password);
+				Assert.False(Scene.Get<UILabel>(login, "lblWarningUserName_Student_Return").gameObject.activeSelf);
+				AppScreen.Tap(returnLogin);
+				EngineLoop.Run(1f);
+				Assert.Equal(2, student.SignIns);
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}
@@ -172,16 +194,30 @@ namespace Galrevia.Tests
 				System.IO.File.Delete(savedProfiles);
 			LoginManagerStudent login = OpenStudentLogin();
 			CreateStudent(login, "Ana", "B");
+			// Her created profile's play button starts the guided login with her game code and password at the next launch.
+			string loaded = null;
+			UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
+			AppScreen.Tap(Scene.Get<Component>(login, "panelCreatedProfile").transform.Find("PlayButton").gameObject);
+			EngineLoop.Run(1f);
+			Assert.Equal("#newlogin", loaded);
+			Student ana = server.Store.Students[0];
+			EngineLoop.Reset();
+			login = OpenStudentLogin();
+			Assert.True(Scene.Get<GameObject>(login, "panelLoginTutorial").activeSelf);
+			Assert.Equal(ana.GameCode, Shown(login, "lblUsernameTutorial"));
+			SignIn(login, ana.GameCode, ana.Password);
+			Assert.Equal(1, ana.SignIns);
+			Assert.Equal("", PlayerPrefs.GetString("IsFromParentPortal"));
 			// The sign-up pages start again at the next launch.
 			EngineLoop.Reset();
 			login = OpenStudentLogin();
 			CreateStudent(login, "Ben", "C");
-			Student ana = server.Store.Students[0], ben = server.Store.Students[1];
+			Student ben = server.Store.Students[1];
 			SignIn(login, ben.GameCode, ben.Password);
 
 			// Next launch: the last student signed in is a profile already; another signs in by game code, once without a password.
 			EngineLoop.Reset();
-			string loaded = null;
+			loaded = null;
 			UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
 			ProfileLogin screen = OpenProfileLogin();
 			Assert.Equal(new[] { ben.GameCode }, Tiles(screen).Select(t => Shown(t, "Usernamelbl")));
@@ -191,20 +227,20 @@ namespace Galrevia.Tests
 			Type(screen, "inputUsername_Student", ana.GameCode);
 			AppScreen.Tap(signIn);
 			Assert.True(Scene.Get<UILabel>(screen, "lblWarningPassword_Student").gameObject.activeSelf);
-			Assert.Equal(0, ana.SignIns);
+			Assert.Equal(1, ana.SignIns);
 			Type(screen, "inputPassword_Student", ana.Password);
 			AppScreen.Tap(signIn);
 			EngineLoop.Run(1f);
-			Assert.Equal(1, ana.SignIns);
+			Assert.Equal(2, ana.SignIns);
 			Assert.Equal(new[] { ben.GameCode, ana.GameCode }, Tiles(screen).Select(t => Shown(t, "Usernamelbl")));
 			Assert.Equal(new[] { "Grade 3", "Grade 3" }, Tiles(screen).Select(t => Shown(t, "Gradelbl")));
 
 			// Ana's tile: no password remembered for her, so she types it and plays online.
 			PlayProfile(screen, Tiles(screen)[1], null);
 			Assert.Equal("", screen.ProfileLoginInputPassword.value);
-			Assert.Equal(1, ana.SignIns);
-			PlayProfile(screen, Tiles(screen)[1], ana.Password);
 			Assert.Equal(2, ana.SignIns);
+			PlayProfile(screen, Tiles(screen)[1], ana.Password);
+			Assert.Equal(3, ana.SignIns);
 			Assert.Equal(UserProfileManager.PlayerLoginMode.NORMAL_MODE, UserProfileManager.GetCurrentPlayerLoginMode());
 			Assert.Equal(ana.GameCode, PlayerPrefs.GetString("X-game-code"));
 			Assert.Equal("PlanetSelectionMenuV3.1", loaded);
