@@ -6,8 +6,9 @@ using UnityEngine;
 namespace Galrevia.Player
 {
 	/// <summary>
-	/// Parts of the account screens' scene rules (ScenesApp1): the login scene's panels, the student login's and demo walkthrough's steps, the sign-up's country picker, the parent
-	/// portal's own scene, the separated app's engine room.
+	/// Parts of the account screens' scene rules (ScenesApp1): the login scene's panels, the student and parent logins' and
+	/// the demo walkthrough's steps, the sign-up's country picker, the parent portal's own scene, the separated app's engine
+	/// room.
 	/// </summary>
 	public static partial class SceneBuilder
 	{
@@ -124,6 +125,35 @@ namespace Galrevia.Player
 			foreach (string warning in new[] { "lblWarningUserName_Student_Return", "lblWarningPassword_Student_Return" })
 				Get<UILabel>(login, warning).gameObject.SetActive(false);
 			TappedButton(back, "LoginButton", new Vector3(800f, -150f, 0f), login, nameof(LoginManagerStudent.submitLoginStudent_Return));
+		}
+
+		/// <summary>
+		/// The parent login's other steps: choosing its password field calls selectingPassword_Parent (its event trigger's
+		/// onSelect); its forgot-password button below the sign-in buttons, tapped to clickedForgotPassword, and the forgot
+		/// panel's email box above its middle (the field drawn in it) and submit button below it, tapped to
+		/// submitForgotPasswordEmail; the last sign-up page's back-to-login button at its lower right, tapped to
+		/// clickedSignUpSucessful. The country page's submit (btnSubmitCountry) holds the 2D collider its code turns off while
+		/// the country drop-down is open (a tap on the drop-down calls lockBtnCountry, a country picked unlockBtnCountry).
+		/// </summary>
+		static void ParentSteps(LoginManagerParent login)
+		{
+			UIInput password = Get<UIInput>(login, "inputPassword_Parent");
+			password.gameObject.AddComponent<UIEventTrigger>().onSelect.Add(new EventDelegate(login, nameof(LoginManagerParent.selectingPassword_Parent)));
+			TappedButton(Get<GameObject>(login, "panelParentLogin"), "ForgotPasswordButton", new Vector3(0f, -350f, 0f), login, nameof(LoginManagerParent.clickedForgotPassword));
+			GameObject forgot = Get<GameObject>(login, "panelForgotPassword_Parent");
+			Transform box = forgot.transform.Find("EmailBox");
+			box.localPosition = new Vector3(0f, 100f, 0f);
+			DrawnTappable(Get<UIInput>(login, "inputForgotPassword").gameObject, 560, 100);
+			TappedButton(forgot, "SubmitButton", new Vector3(0f, -100f, 0f), login, nameof(LoginManagerParent.submitForgotPasswordEmail));
+			TappedButton(login.pages[3], "BackToLoginButton", new Vector3(600f, -400f, 0f), login, nameof(LoginManagerParent.clickedSignUpSucessful));
+			GameObject submitCountry = login.pages[0].transform.Find("SubmitButton").gameObject;
+			UnityEngine.Object.DestroyImmediate(submitCountry.GetComponent<BoxCollider>());
+			submitCountry.AddComponent<BoxCollider2D>();
+			submitCountry.GetComponent<UIWidget>().ResizeCollider();
+			InPlace(login, "btnSubmitCountry", submitCountry);
+			UIPopupList country = Get<UIPopupList>(login, "dropDownCountry");
+			Tapped(country.gameObject, login, nameof(LoginManagerParent.lockBtnCountry));
+			country.onChange.Add(new EventDelegate(login, nameof(LoginManagerParent.unlockBtnCountry)));
 		}
 }
 }

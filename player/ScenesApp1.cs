@@ -185,7 +185,7 @@ namespace Galrevia.Player
 			})
 			// The parent login: its sign-in and sign-up buttons (LoginButtons); the sign-up panel, shown on a click, its pages
 			// in a row (PagesInRow), each with its fields: the country's drop-down (CountryPicker), the name, the email, the
-			// password and its confirmation.
+			// password and its confirmation. Its other steps (ParentSteps).
 			&& AddScene(typeof(LoginManagerParent), login =>
 			{
 				Pages(login, "Country", "Name", "Email", "Password");
@@ -195,6 +195,7 @@ namespace Galrevia.Player
 				OnPages(login, new[] { "dropDownCountry" }, new[] { "inputParentName" }, new[] { "inputParentEmail" }, new[] { "inputParentPassword", "inputParentConfirmPassword" });
 				PagesInRow(login, nameof(LoginManagerParent.clickedSubmitCountry), nameof(LoginManagerParent.clickedSubmitName), nameof(LoginManagerParent.clickedSubmitEmail),
 					nameof(LoginManagerParent.clickedSubmitPassword));
+				ParentSteps((LoginManagerParent)login);
 			})
 			// The parent portal's login, as the parent login's, its sign-up button tapped to ParentSignUpOnOff; its pages' fields
 			// the name, then the email, the password and its confirmation.

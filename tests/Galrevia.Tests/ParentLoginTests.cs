@@ -60,7 +60,12 @@ namespace Galrevia.Tests
 				Submit(login, 0);
 				Assert.Equal("Please Select a Country.", AppScreen.Message(message));
 				Assert.Equal(0, Scene.Get<int>(login, "signUpPageIndex"));
+				// While the drop-down is open, the page's submit takes no tap; a country picked frees it.
+				BoxCollider2D submitCountry = Scene.Get<GameObject>(login, "btnSubmitCountry").GetComponent<BoxCollider2D>();
+				AppScreen.Tap(Scene.Get<UIPopupList>(login, "dropDownCountry").gameObject);
+				Assert.False(submitCountry.enabled);
 				AppScreen.Pick(Scene.Get<UIPopupList>(login, "dropDownCountry"), "Malaysia");
+				Assert.True(submitCountry.enabled);
 				Submit(login, 0);
 				Type(login, "inputParentName", "Mei Tan");
 				Submit(login, 1);
@@ -79,9 +84,35 @@ namespace Galrevia.Tests
 				Assert.Equal("Your account is ready!", AppScreen.Title(message));
 				Submit(login, 3);
 				Assert.StartsWith("That email address has already been used.", AppScreen.Message(message));
+				// The last page's back-to-login button leaves the sign-up for the login.
+				AppScreen.Tap(login.pages[3].transform.Find("BackToLoginButton").gameObject);
+				Assert.False(Scene.Get<GameObject>(login, "panelSignUpForParent").activeSelf);
+				Assert.True(Scene.Get<GameObject>(login, "panelParentLogin").activeSelf);
+
+				// Forgot password: an empty email is not sent, an unknown one is refused, the account's gets the reset link.
+				AppScreen.Tap(LoginPart(login, "ForgotPasswordButton"));
+				GameObject forgot = Scene.Get<GameObject>(login, "panelForgotPassword_Parent");
+				Assert.True(forgot.activeSelf);
+				AppScreen.Tap(forgot.transform.Find("SubmitButton").gameObject);
+				EngineLoop.Run(1f);
+				Assert.DoesNotContain(server.Store.Requests, r => r.Contains("forgot-password"));
+				Type(login, "inputForgotPassword", "nobody@home.example");
+				AppScreen.Tap(forgot.transform.Find("SubmitButton").gameObject);
+				EngineLoop.Run(1f);
+				Assert.Equal("Oh no!", AppScreen.Title(message));
+				Type(login, "inputForgotPassword", "mei@home.example");
+				AppScreen.Tap(forgot.transform.Find("SubmitButton").gameObject);
+				EngineLoop.Run(1f);
+				Assert.StartsWith("Email sent to", AppScreen.Title(message));
 
 				// The login fields hold the new account; a wrong password is refused, the right one opens the portal.
 				Assert.Equal("mei@home.example", Scene.Get<UIInput>(login, "inputUsername_Parent").value);
+				// Choosing the password field with the email emptied warns for the email.
+				string email = Scene.Get<UIInput>(login, "inputUsername_Parent").value;
+				Type(login, "inputUsername_Parent", "");
+				Type(login, "inputPassword_Parent", "");
+				Assert.True(Scene.Get<UILabel>(login, "lblWarningUserName_Parent").gameObject.activeSelf);
+				Type(login, "inputUsername_Parent", email);
 				Type(login, "inputPassword_Parent", "sunny24");
 				AppScreen.Tap(LoginPart(login, "SignInButton"));
 				EngineLoop.Run(1f);
