@@ -58,6 +58,34 @@ namespace Galrevia.Player
 			GameObject panel = Get<GameObject>(portal, "PanelParentPortal");
 			TappedButton(panel, "LogOutButton", new Vector3(750f, 440f, 0f), (MonoBehaviour)portal, nameof(NewParentPortalManager.ParentLogOut));
 			TappedButton(panel, "BackButton", new Vector3(-750f, 440f, 0f), (MonoBehaviour)portal, nameof(NewParentPortalManager.backToMainMenu));
+			PortalSteps((NewParentPortalManager)portal, panel);
+		}
+
+		/// <summary>
+		/// The portal's other parts: each student card drawn at a card's size, its collider that size (its own OnPress selects
+		/// it); the selected profile's panel, fading in when shown, holds its play button at the lower right and its close button at the lower left,
+		/// tapped to clickedPlayWithThisProfile and closeSelectedProfile; the created profile's panel holds its edit button
+		/// right of the OK, tapped to ClickEditBtn, and the edit panel its cancel button left of it, tapped to canceledit; the
+		/// portal's panel its restore button at the right, tapped to ClickToRestoreProfiles.
+		/// </summary>
+		static void PortalSteps(NewParentPortalManager portal, GameObject panel)
+		{
+			DrawnTappable(Get<StudentCard>(portal, "StudentCardPrefab").gameObject, 180, 180);
+			GameObject selecting = Get<GameObject>(portal, "panelSelectingProfile");
+			// The selected profile's card shows its frame and the avatar its code sets (its second sprite).
+			Transform selected = Get<SingleStudentCardScript>(portal, "selectedProfile").transform;
+			Need(selected.gameObject, typeof(UI2DSprite));
+			if (selected.GetComponentsInChildren<UI2DSprite>().Length < 2)
+				Child("Avatar", selected).gameObject.AddComponent<UI2DSprite>();
+			TweenAlpha fade = selecting.GetComponent<TweenAlpha>();
+			(fade.from, fade.to) = (0f, 1f);
+			TappedButton(selecting, "PlayButton", new Vector3(750f, -400f, 0f), portal, nameof(NewParentPortalManager.clickedPlayWithThisProfile));
+			TappedButton(selecting, "CloseButton", new Vector3(-750f, -400f, 0f), portal, nameof(NewParentPortalManager.closeSelectedProfile));
+			GameObject edit = Get<TweenScale>(portal, "EditProfileBtn").gameObject;
+			edit.transform.SetParent(Get<GameObject>(portal, "PanelProfileCreated").transform, false);
+			TappedAt(edit, new Vector3(350f, -120f, 0f), portal, nameof(NewParentPortalManager.ClickEditBtn));
+			TappedButton(Get<GameObject>(portal, "PanelEditprofile"), "CancelButton", new Vector3(-350f, -120f, 0f), portal, nameof(NewParentPortalManager.canceledit));
+			TappedButton(panel, "RestoreButton", new Vector3(750f, 300f, 0f), portal, nameof(NewParentPortalManager.ClickToRestoreProfiles));
 		}
 	
 

@@ -130,14 +130,47 @@ namespace Galrevia.Tests
 				Student adam = Assert.Single(server.Store.Students, x => x.ParentId == parent.Id);
 				Assert.Equal(new[] { parent.Id, "Adam", "L", "2", "7" }, new[] { adam.ParentId, adam.FirstName, adam.Initial, adam.Grade, adam.Age });
 				Assert.Equal(adam.GameCode, Scene.Get<StudentCard>(portal, "createdSingleStudentCard").username);
+				// Its edit button folds the created profile away for the edit form; cancel brings it back.
+				GameObject created = Scene.Get<GameObject>(portal, "PanelProfileCreated");
+				Tap(Scene.Get<TweenScale>(portal, "EditProfileBtn").gameObject);
+				EngineLoop.Run(0.5f);
+				Assert.Equal(0f, created.transform.localScale.x);
+				Tap(Scene.Get<GameObject>(portal, "PanelEditprofile").transform.Find("CancelButton").gameObject);
+				EngineLoop.Run(0.5f);
+				Assert.Equal(1f, created.transform.localScale.x);
 				CloseCreated(portal);
 				EngineLoop.Run(2f);
 				StudentCard card = Assert.Single(portal.gridListOfStudent.GetComponentsInChildren<StudentCard>());
 				Assert.Equal(new[] { adam.GameCode, adam.Password, adam.Id }, new[] { card.username, card.password, card.id });
 				Assert.Equal(1f, card.GetComponent<UI2DSprite>().alpha);
 				Assert.Equal("Add New Profile", Scene.Get<UILabel>(portal, "addProfileLabel").text);
-				// Its back button goes back to the login scene.
+				// No receipt restores no profile.
+				Tap(Scene.Get<GameObject>(portal, "PanelParentPortal").transform.Find("RestoreButton").gameObject);
+				EngineLoop.Run(1f);
+				Assert.Equal("No receipt found", AppScreen.Message(Scene.Get<PanelGeneralMessageScript>(portal, "panelGeneralMessage")));
+				// The card selects its profile, closed again, then played: the device keeps it with the saved one.
+				GameObject selecting = Scene.Get<GameObject>(portal, "panelSelectingProfile");
+				Tap(card.gameObject);
+				Assert.Equal(adam.GameCode, Scene.Get<SingleStudentCardScript>(portal, "selectedProfile").username);
+				EngineLoop.Run(1.5f);
+				Assert.Equal(1f, selecting.GetComponent<TweenAlpha>().value);
+				Tap(selecting.transform.Find("CloseButton").gameObject);
+				EngineLoop.Run(1.5f);
+				Assert.Equal(0f, selecting.GetComponent<TweenAlpha>().value);
+				Tap(card.gameObject);
 				string loaded = null;
+				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
+				Tap(selecting.transform.Find("PlayButton").gameObject);
+				EngineLoop.Run(2f);
+				Assert.Equal(adam.GameCode, PlayerPrefs.GetString("X-game-code"));
+				Assert.Equal(2, adam.SignIns);
+				Assert.Equal("PlanetSelectionMenuV3.1", loaded);
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+
+				// The portal's back button goes back to the login scene.
+				EngineLoop.Reset();
+				portal = (NewParentPortalManager)SceneBuilder.OpenScreen(typeof(NewParentPortalManager));
+				EngineLoop.Run(0.2f);
 				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
 				Tap(Scene.Get<GameObject>(portal, "PanelParentPortal").transform.Find("BackButton").gameObject);
 				EngineLoop.Run(2f);
