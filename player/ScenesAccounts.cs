@@ -86,6 +86,41 @@ namespace Galrevia.Player
 			TappedAt(edit, new Vector3(350f, -120f, 0f), portal, nameof(NewParentPortalManager.ClickEditBtn));
 			TappedButton(Get<GameObject>(portal, "PanelEditprofile"), "CancelButton", new Vector3(-350f, -120f, 0f), portal, nameof(NewParentPortalManager.canceledit));
 			TappedButton(panel, "RestoreButton", new Vector3(750f, 300f, 0f), portal, nameof(NewParentPortalManager.ClickToRestoreProfiles));
+			QuickClaim(portal);
+		}
+
+		/// <summary>
+		/// The portal's claim of the device's anonymous profile: the banner its code shows for it holds its convert button at the
+		/// left, tapped to clickedConvertFromBanner; the quick form's first page (at the middle, sliding off to the left as the
+		/// second slides in from the right) holds the name and initial fields in a row just below the screen's middle (clear of
+		/// the full form's above) and its next button near the foot, tapped to checkIsInputEmpty_Quick; the second the age and
+		/// grade pickers there, each holding the label its code reads (its prompt until picked, then the one picked), and its
+		/// claim button (btnCreateProfile_Quick, with the 2D collider its code turns off) near the foot, tapped to
+		/// claimExistingProfile.
+		/// </summary>
+		static void QuickClaim(NewParentPortalManager portal)
+		{
+			TappedButton(Get<GameObject>(portal, "bannerExistingGameCode"), "ConvertButton", new Vector3(-750f, 300f, 0f), portal, nameof(NewParentPortalManager.clickedConvertFromBanner));
+			TweenPosition names = (TweenPosition)Get<UITweener>(portal, "panelCreateProfilePage1_Quick");
+			TweenPosition ageGrade = (TweenPosition)Get<UITweener>(portal, "panelCreateProfilePage2_Quick");
+			(names.from, names.to, ageGrade.from, ageGrade.to) = (Vector3.zero, new Vector3(-1920f, 0f, 0f), new Vector3(1920f, 0f, 0f), Vector3.zero);
+			ageGrade.transform.localPosition = ageGrade.from;
+			Fields(portal, names.transform, -5f, "inputStudentName_Quick", "inputStudentInitial_Quick");
+			TappedAt(Child("NextButton", names.transform).gameObject, new Vector3(0f, -420f, 0f), portal, nameof(NewParentPortalManager.checkIsInputEmpty_Quick));
+			string[] labels = { "popupListAge_Quick", "popupListGrade_Quick" };
+			for (int i = 0; i < labels.Length; i++)
+			{
+				UIPopupList picker = Child(labels[i].Replace("popupList", "Picker"), ageGrade.transform).gameObject.AddComponent<UIPopupList>();
+				picker.transform.localPosition = new Vector3(620f * i - 310f, -5f, 0f);
+				DrawnTappable(picker.gameObject, 560, 100);
+				UILabel label = Get<UILabel>(portal, labels[i]);
+				label.transform.SetParent(picker.transform, false);
+				picker.onChange.Add(new EventDelegate(label, nameof(UILabel.SetCurrentSelection)));
+			}
+			GameObject claim = Get<GameObject>(portal, "btnCreateProfile_Quick");
+			claim.transform.SetParent(ageGrade.transform, false);
+			claim.AddComponent<BoxCollider2D>();
+			TappedAt(claim, new Vector3(0f, -420f, 0f), portal, nameof(NewParentPortalManager.claimExistingProfile));
 		}
 	
 

@@ -84,7 +84,11 @@ namespace Galrevia.Tests
 				if (System.IO.File.Exists(SavedProfiles))
 					System.IO.File.Delete(SavedProfiles);
 				// On a device where a student has played.
-				SavedOnDevice(SignedIn.Student(server, "Nia", "2"));
+				// Its player, of no parent yet, is the game code the launch kept as the device's old one.
+				Student nia = SignedIn.Student(server, "Nia", "2");
+				nia.ParentId = "";
+				SavedOnDevice(nia);
+				PlayerPrefs.SetString("Old-X-game-code", nia.GameCode);
 				NewParentPortalManager portal = (NewParentPortalManager)SceneBuilder.OpenScreen(typeof(NewParentPortalManager));
 				ParentManager parentLogin = Scene.Get<ParentManager>(portal, "ParentManager");
 				PanelGeneralMessageScript message = Scene.Get<PanelGeneralMessageScript>(parentLogin, "panelGeneralMessage");
@@ -148,6 +152,29 @@ namespace Galrevia.Tests
 				Tap(Scene.Get<GameObject>(portal, "PanelParentPortal").transform.Find("RestoreButton").gameObject);
 				EngineLoop.Run(1f);
 				Assert.Equal("No receipt found", AppScreen.Message(Scene.Get<PanelGeneralMessageScript>(portal, "panelGeneralMessage")));
+				// The device's player is claimed from the banner: a name left empty is refused, then the quick form's pages are
+				// filled and the claim confirmed; both players are listed.
+				Assert.Equal(nia.GameCode, Scene.Get<UILabel>(portal, "lblExistingGameCode").text);
+				Tap(Scene.Get<GameObject>(portal, "bannerExistingGameCode").transform.Find("ConvertButton").gameObject);
+				GameObject quickNext = Scene.Get<UITweener>(portal, "panelCreateProfilePage1_Quick").transform.Find("NextButton").gameObject;
+				Tap(quickNext);
+				Assert.Equal("Name cannot be empty.", AppScreen.Message(Scene.Get<PanelGeneralMessageScript>(portal, "panelGeneralMessage")));
+				Type(portal, "inputStudentName_Quick", "Nina");
+				Type(portal, "inputStudentInitial_Quick", "Tan");
+				Tap(quickNext);
+				EngineLoop.Run(1f);
+				Transform quickPage = Scene.Get<UITweener>(portal, "panelCreateProfilePage2_Quick").transform;
+				AppScreen.Pick(quickPage.Find("PickerAge_Quick").GetComponent<UIPopupList>(), "8");
+				AppScreen.Pick(quickPage.Find("PickerGrade_Quick").GetComponent<UIPopupList>(), "3");
+				Tap(Scene.Get<GameObject>(portal, "btnCreateProfile_Quick"));
+				EngineLoop.Run(1f);
+				Assert.Equal(new[] { parent.Id, "Nina", "T", "3", "8" }, new[] { nia.ParentId, nia.FirstName, nia.Initial, nia.Grade, nia.Age });
+				Assert.Equal("Player Profile Claimed!", AppScreen.Title(Scene.Get<PanelGeneralMessageScript>(portal, "panelCreatedProfile")));
+				CloseCreated(portal);
+				EngineLoop.Run(2f);
+				string[] players = server.Store.Students.Where(x => x.ParentId == parent.Id).Select(x => x.GameCode).ToArray();
+				Assert.Equal(players, portal.gridListOfStudent.GetComponentsInChildren<StudentCard>().Select(c => c.username));
+				card = portal.gridListOfStudent.GetComponentsInChildren<StudentCard>().Single(c => c.username == adam.GameCode);
 				// The card selects its profile, closed again, then played: the device keeps it with the saved one.
 				GameObject selecting = Scene.Get<GameObject>(portal, "panelSelectingProfile");
 				Tap(card.gameObject);
@@ -160,10 +187,11 @@ namespace Galrevia.Tests
 				Tap(card.gameObject);
 				string loaded = null;
 				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
+				int signIns = adam.SignIns;
 				Tap(selecting.transform.Find("PlayButton").gameObject);
 				EngineLoop.Run(2f);
 				Assert.Equal(adam.GameCode, PlayerPrefs.GetString("X-game-code"));
-				Assert.Equal(2, adam.SignIns);
+				Assert.Equal(signIns + 1, adam.SignIns);
 				Assert.Equal("PlanetSelectionMenuV3.1", loaded);
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 
@@ -183,18 +211,18 @@ namespace Galrevia.Tests
 				PanelGeneralMessageScript portalMessage = Scene.Get<PanelGeneralMessageScript>(parentPortal, "panelGeneralMessage");
 				EngineLoop.Run(2f);
 				GameObject grid = Scene.Get<GameObject>(parentPortal, "gridListOfStudent");
-				Assert.Equal(new[] { adam.GameCode }, grid.GetComponentsInChildren<SingleStudentCardScript>().Select(c => c.username));
+				Assert.Equal(players, grid.GetComponentsInChildren<SingleStudentCardScript>().Select(c => c.username));
 				CreateProfile(parentPortal, "Bella", "Lee", null, "K");
 				Assert.Equal("Please select your age.", AppScreen.Message(portalMessage));
-				Assert.Single(server.Store.Students, x => x.ParentId == parent.Id);
+				Assert.Equal(players.Length, server.Store.Students.Count(x => x.ParentId == parent.Id));
 				PickAndCreate(parentPortal, "5", "K");
 				Student bella = server.Store.Students.Last();
 				Assert.Equal(new[] { parent.Id, "Bella", "K" }, new[] { bella.ParentId, bella.FirstName, bella.Grade });
 				CloseCreated(parentPortal);
 				EngineLoop.Run(2f);
 				SingleStudentCardScript[] cards = grid.GetComponentsInChildren<SingleStudentCardScript>();
-				Assert.Equal(new[] { adam.GameCode, bella.GameCode }, cards.Select(c => c.username));
-				Assert.Equal(bella.Password, cards[1].transform.Find("Password/Label").GetComponent<UILabel>().text);
+				Assert.Equal(players.Append(bella.GameCode), cards.Select(c => c.username));
+				Assert.Equal(bella.Password, cards.Last().transform.Find("Password/Label").GetComponent<UILabel>().text);
 
 				// The parental gate before the dashboard: a wrong answer shows the feedback and asks another question.
 				ParentalGateManager gate = (ParentalGateManager)SceneBuilder.OpenScreen(typeof(ParentalGateManager));
