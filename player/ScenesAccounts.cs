@@ -218,5 +218,34 @@ namespace Galrevia.Player
 			Tapped(country.gameObject, login, nameof(LoginManagerParent.lockBtnCountry));
 			country.onChange.Add(new EventDelegate(login, nameof(LoginManagerParent.unlockBtnCountry)));
 		}
+
+		/// <summary>
+		/// The portal's parent login's other parts: its forgot-password button below the sign-in buttons plays the forgot panel
+		/// in (NGUI's UIPlayTween, enabling it; no handler of its code shows it), whose email box above its middle (the field
+		/// drawn in it) and submit button below it, tapped to submitForgotPasswordEmail, and close button at its left, tapped
+		/// to ClearForgetPassword and playing it out; the clear button right of the login fields, tapped to
+		/// ClearParentUsernameAndPassword; the kid-profile button at the left, tapped to KidProfilePageOnOff (its page hidden
+		/// until then).
+		/// </summary>
+		static void ParentManagerSteps(ParentManager login)
+		{
+			GameObject panel = Get<GameObject>(login, "panelParentLogin"), forgot = Get<GameObject>(login, "panelForgotPassword_Parent");
+			TweenAlpha fade = forgot.GetComponent<TweenAlpha>() ?? forgot.AddComponent<TweenAlpha>();
+			(fade.from, fade.to, fade.enabled) = (0f, 1f, false);
+			GameObject open = Child("ForgotPasswordButton", panel.transform).gameObject;
+			open.transform.localPosition = new Vector3(0f, -270f, 0f);
+			DrawnTappable(open, 300, 120);
+			UIPlayTween play = open.AddComponent<UIPlayTween>();
+			(play.tweenTarget, play.ifDisabledOnPlay) = (forgot, AnimationOrTween.EnableCondition.EnableThenPlay);
+			forgot.transform.Find("EmailBox").localPosition = new Vector3(0f, 100f, 0f);
+			DrawnTappable(Get<UIInput>(login, "inputForgotPassword").gameObject, 560, 100);
+			TappedButton(forgot, "SubmitButton", new Vector3(0f, -100f, 0f), login, nameof(ParentManager.submitForgotPasswordEmail));
+			GameObject close = TappedButton(forgot, "CloseButton", new Vector3(-750f, -100f, 0f), login, nameof(ParentManager.ClearForgetPassword));
+			UIPlayTween shut = close.AddComponent<UIPlayTween>();
+			(shut.tweenTarget, shut.playDirection, shut.disableWhenFinished) = (forgot, AnimationOrTween.Direction.Reverse, AnimationOrTween.DisableCondition.DisableAfterReverse);
+			TappedButton(panel, "ClearButton", new Vector3(800f, 250f, 0f), login, nameof(ParentManager.ClearParentUsernameAndPassword));
+			TappedButton(panel, "KidProfileButton", new Vector3(-750f, -250f, 0f), login, nameof(ParentManager.KidProfilePageOnOff));
+			Get<GameObject>(login, "panelKidProfilePage").SetActive(false);
+		}
 }
 }

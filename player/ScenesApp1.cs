@@ -198,7 +198,7 @@ namespace Galrevia.Player
 				ParentSteps((LoginManagerParent)login);
 			})
 			// The parent portal's login, as the parent login's, its sign-up button tapped to ParentSignUpOnOff; its pages' fields
-			// the name, then the email, the password and its confirmation.
+			// the name, then the email, the password and its confirmation. Its other parts (ParentManagerSteps).
 			&& AddScene(typeof(ParentManager), login =>
 			{
 				Pages(login, "Name", "Email");
@@ -206,6 +206,7 @@ namespace Galrevia.Player
 				LoginButtons(login, nameof(ParentManager.ParentSignUpOnOff));
 				OnPages(login, new[] { "inputParentName" }, new[] { "inputParentEmail", "inputParentPassword", "inputParentConfirmPassword" });
 				PagesInRow(login, nameof(ParentManager.clickedSubmitName), nameof(ParentManager.clickedSubmitEmail));
+				ParentManagerSteps((ParentManager)login);
 			})
 			// The parents' and teachers' demo walkthrough: the pupils' tiles and the PIN keypad; each step's panel shows
 			// when reached, the welcome pages first; its buttons drawn and tapped (WalkthroughButtons, WalkthroughSteps).

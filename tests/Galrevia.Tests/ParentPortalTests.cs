@@ -119,6 +119,32 @@ namespace Galrevia.Tests
 				Tap(Scene.Get<GameObject>(portal, "PanelParentPortal").transform.Find("LogOutButton").gameObject);
 				EngineLoop.Run(1f);
 				Assert.False(Scene.Get<GameObject>(portal, "PanelParentPortal").activeSelf);
+				// The login's forgot-password button opens its panel: closed, its email is cleared; the account's email gets the
+				// reset link.
+				GameObject forgot = Scene.Get<GameObject>(parentLogin, "panelForgotPassword_Parent");
+				Tap(LoginPart(parentLogin, "ForgotPasswordButton"));
+				EngineLoop.Run(1.5f);
+				Assert.True(forgot.activeSelf);
+				Type(parentLogin, "inputForgotPassword", "siti@");
+				Tap(forgot.transform.Find("CloseButton").gameObject);
+				EngineLoop.Run(1.5f);
+				Assert.Equal("", Scene.Get<UIInput>(parentLogin, "inputForgotPassword").value);
+				Assert.False(forgot.activeSelf);
+				Tap(LoginPart(parentLogin, "ForgotPasswordButton"));
+				EngineLoop.Run(1.5f);
+				Type(parentLogin, "inputForgotPassword", "siti@home.example");
+				Tap(forgot.transform.Find("SubmitButton").gameObject);
+				EngineLoop.Run(1f);
+				Assert.StartsWith("Email sent to", AppScreen.Title(message));
+				// Its clear button empties the login's fields; the kid-profile button shows and hides its page.
+				Type(parentLogin, "inputUsername_Parent", "siti@home");
+				Tap(LoginPart(parentLogin, "ClearButton"));
+				Assert.Equal("", Scene.Get<UIInput>(parentLogin, "inputUsername_Parent").value);
+				GameObject kids = Scene.Get<GameObject>(parentLogin, "panelKidProfilePage");
+				Tap(LoginPart(parentLogin, "KidProfileButton"));
+				Assert.True(kids.activeSelf);
+				Tap(LoginPart(parentLogin, "KidProfileButton"));
+				Assert.False(kids.activeSelf);
 				Type(parentLogin, "inputUsername_Parent", "siti@home.example");
 				Type(parentLogin, "inputPassword_Parent", "abc124");
 				Tap(LoginPart(parentLogin, "SignInButton"));
