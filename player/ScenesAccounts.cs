@@ -168,7 +168,7 @@ namespace Galrevia.Player
 		/// its login button at the right, tapped to clickedLoginFromWelcomeBack; below it the return login's name and password
 		/// fields in a row below the screen's middle (Fields), its warnings hidden until shown, choosing the password calling
 		/// selectingPassword_Return (its event trigger's onSelect), and its login button right of them, tapped to
-		/// submitLoginStudent_Return.
+		/// submitLoginStudent_Return. The migration prompt's button at the lower left (Migration).
 		/// </summary>
 		static void StudentSteps(LoginManagerStudent login)
 		{
@@ -188,6 +188,7 @@ namespace Galrevia.Player
 			foreach (string warning in new[] { "lblWarningUserName_Student_Return", "lblWarningPassword_Student_Return" })
 				Get<UILabel>(login, warning).gameObject.SetActive(false);
 			TappedButton(back, "LoginButton", new Vector3(800f, -150f, 0f), login, nameof(LoginManagerStudent.submitLoginStudent_Return));
+			Migration(login, "Student", new Vector3(-800f, -300f, 0f), nameof(LoginManagerStudent.clickedMigration_Student));
 		}
 
 		/// <summary>
@@ -196,7 +197,8 @@ namespace Galrevia.Player
 		/// panel's email box above its middle (the field drawn in it) and submit button below it, tapped to
 		/// submitForgotPasswordEmail; the last sign-up page's back-to-login button at its lower right, tapped to
 		/// clickedSignUpSucessful. The country page's submit (btnSubmitCountry) holds the 2D collider its code turns off while
-		/// the country drop-down is open (a tap on the drop-down calls lockBtnCountry, a country picked unlockBtnCountry).
+		/// the country drop-down is open (a tap on the drop-down calls lockBtnCountry, a country picked unlockBtnCountry). The
+		/// migration prompt's button below its middle (Migration).
 		/// </summary>
 		static void ParentSteps(LoginManagerParent login)
 		{
@@ -217,6 +219,7 @@ namespace Galrevia.Player
 			UIPopupList country = Get<UIPopupList>(login, "dropDownCountry");
 			Tapped(country.gameObject, login, nameof(LoginManagerParent.lockBtnCountry));
 			country.onChange.Add(new EventDelegate(login, nameof(LoginManagerParent.unlockBtnCountry)));
+			Migration(login, "Parent", new Vector3(0f, -200f, 0f), nameof(LoginManagerParent.clickedMigration_Parent));
 		}
 
 		/// <summary>
@@ -246,6 +249,16 @@ namespace Galrevia.Player
 			TappedButton(panel, "ClearButton", new Vector3(800f, 250f, 0f), login, nameof(ParentManager.ClearParentUsernameAndPassword));
 			TappedButton(panel, "KidProfileButton", new Vector3(-750f, -250f, 0f), login, nameof(ParentManager.KidProfilePageOnOff));
 			Get<GameObject>(login, "panelKidProfilePage").SetActive(false);
+		}
+
+		/// <summary>The migration prompt its sign-in shows for records of the old database (panelMigration + who), and the success
+		/// panel after it, both hidden until shown; the prompt's migrate button at the place given, tapped to the handler.</summary>
+		static void Migration(MonoBehaviour login, string who, Vector3 place, string handler)
+		{
+			GameObject prompt = Get<GameObject>(login, "panelMigration" + who);
+			TappedButton(prompt, "MigrateButton", place, login, handler);
+			prompt.SetActive(false);
+			Get<GameObject>(login, "panelMigration" + who + "Success").SetActive(false);
 		}
 }
 }

@@ -199,7 +199,11 @@ namespace Galrevia.GameServer
 				case "total-play-time":
 					return Caller(c, s => { s.PlayTimeMs = Math.Max(s.PlayTimeMs, ParseLong(c["total_play_time"])); return Success(null); });
 				case "migrate-database-v2":
-					return Success(null, "Nothing to migrate.");
+					foreach (Parent parent in Store.Parents.Where(x => x.Id == c["user_id"]))
+						parent.OldDb = false;
+					foreach (Student student in Store.Students.Where(x => x.Id == c["profile_id"]))
+						student.OldDb = false;
+					return Success(null, "Migrated.");
 				case "check-user-type":
 					return Find(p.Length > 1 ? p[1] : "") is Student anonymous
 						? Success(new { user_type = anonymous.ParentId == "" ? "anonymous" : "student" })
@@ -316,7 +320,7 @@ namespace Galrevia.GameServer
 					return Success(new
 					{
 						user = new { id = parent.Id, role = parent.Role, name = parent.Name, register_from = parent.RegisterFrom },
-						old_db = "no", access_token = parent.Token, subscription_retry_key = 0,
+						old_db = parent.OldDb ? "yes" : "no", access_token = parent.Token, subscription_retry_key = 0,
 					}, "Signed in.");
 				}
 				case "sign-up":
@@ -337,7 +341,7 @@ namespace Galrevia.GameServer
 					if (student == null || student.Password != c["password"])
 						return Failed("Invalid username or password.");
 					student.SignIns++;
-					return Success(new { game_profile = new object[] { Profile(student), new { login_reward = CheckIn(student) } }, old_db = "no" }, "Signed in.");
+					return Success(new { game_profile = new object[] { Profile(student), new { login_reward = CheckIn(student) } }, old_db = student.OldDb ? "yes" : "no" }, "Signed in.");
 				}
 			}
 			throw new UnknownPath("Unknown path.");

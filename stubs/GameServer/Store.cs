@@ -15,6 +15,8 @@ namespace Galrevia.GameServer
 		public string Country;
 		public string RegisterFrom;
 		public string Token;
+		/// <summary>Records of the old database, which the sign-in reports (old_db) until migrate-database-v2 moves them.</summary>
+		public bool OldDb;
 	}
 
 	/// <summary>A planet's progress from the results posted for it.</summary>
@@ -40,6 +42,8 @@ namespace Galrevia.GameServer
 		public string Country;
 		public string ClassCode;
 		public string DeviceId;
+		/// <summary>Records of the old database, which the sign-in reports (old_db) until migrate-database-v2 moves them.</summary>
+		public bool OldDb;
 		public string AvatarId = "1";
 		public string Nickname1 = "";
 		public string Nickname2 = "";

@@ -124,6 +124,22 @@ namespace Galrevia.Tests
 				Assert.Equal(parent.Id, PlayerPrefs.GetString("X-Parent-Id"));
 				Assert.Equal("ParentPortal", loaded);
 
+				// An account with records of the old database is asked to migrate them first, from the prompt its sign-in shows.
+				EngineLoop.Reset();
+				parent.OldDb = true;
+				login = (LoginManagerParent)SceneBuilder.OpenScreen(typeof(LoginManagerParent));
+				EngineLoop.Run(0.2f);
+				Type(login, "inputUsername_Parent", parent.Email);
+				Type(login, "inputPassword_Parent", parent.Password);
+				AppScreen.Tap(LoginPart(login, "SignInButton"));
+				EngineLoop.Run(1f);
+				GameObject migration = Scene.Get<GameObject>(login, "panelMigrationParent");
+				Assert.True(migration.activeSelf);
+				AppScreen.Tap(migration.transform.Find("MigrateButton").gameObject);
+				EngineLoop.Run(2f);
+				Assert.True(Scene.Get<GameObject>(login, "panelMigrationParentSuccess").activeSelf);
+				Assert.False(parent.OldDb);
+
 				// The quick forms: a sign-up, the demo credentials the sign-in form starts with, then the new account's.
 				EngineLoop.Reset();
 				QuickDemoManager quick = (QuickDemoManager)SceneBuilder.OpenScreen(typeof(QuickDemoManager));

@@ -86,7 +86,6 @@ namespace Galrevia.Tests
 				// On a device where a student has played.
 				// Its player, of no parent yet, is the game code the launch kept as the device's old one.
 				Student nia = SignedIn.Student(server, "Nia", "2");
-				nia.ParentId = "";
 				SavedOnDevice(nia);
 				PlayerPrefs.SetString("Old-X-game-code", nia.GameCode);
 				NewParentPortalManager portal = (NewParentPortalManager)SceneBuilder.OpenScreen(typeof(NewParentPortalManager));

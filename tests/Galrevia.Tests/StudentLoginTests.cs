@@ -138,9 +138,17 @@ namespace Galrevia.Tests
 				Type(login, "inputUsername_Student_Return", student.GameCode);
 				Type(login, "inputPassword_Student_Return", student.Password);
 				Assert.False(Scene.Get<UILabel>(login, "lblWarningUserName_Student_Return").gameObject.activeSelf);
+				// Records of the old database are migrated first, from the prompt the sign-in shows.
+				student.OldDb = true;
 				AppScreen.Tap(returnLogin);
 				EngineLoop.Run(1f);
 				Assert.Equal(2, student.SignIns);
+				GameObject migration = Scene.Get<GameObject>(login, "panelMigrationStudent");
+				Assert.True(migration.activeSelf);
+				AppScreen.Tap(migration.transform.Find("MigrateButton").gameObject);
+				EngineLoop.Run(2f);
+				Assert.True(Scene.Get<GameObject>(login, "panelMigrationStudentSuccess").activeSelf);
+				Assert.False(student.OldDb);
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}
