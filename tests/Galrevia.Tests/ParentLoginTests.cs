@@ -133,11 +133,7 @@ namespace Galrevia.Tests
 				Type(login, "inputPassword_Parent", parent.Password);
 				AppScreen.Tap(LoginPart(login, "SignInButton"));
 				EngineLoop.Run(1f);
-				GameObject migration = Scene.Get<GameObject>(login, "panelMigrationParent");
-				Assert.True(migration.activeSelf);
-				AppScreen.Tap(migration.transform.Find("MigrateButton").gameObject);
-				EngineLoop.Run(2f);
-				Assert.True(Scene.Get<GameObject>(login, "panelMigrationParentSuccess").activeSelf);
+				Accounts.Migrate(login, "Parent");
 				Assert.False(parent.OldDb);
 
 				// The quick forms: a sign-up, the demo credentials the sign-in form starts with, then the new account's.

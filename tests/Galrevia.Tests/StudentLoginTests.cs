@@ -143,11 +143,7 @@ namespace Galrevia.Tests
 				AppScreen.Tap(returnLogin);
 				EngineLoop.Run(1f);
 				Assert.Equal(2, student.SignIns);
-				GameObject migration = Scene.Get<GameObject>(login, "panelMigrationStudent");
-				Assert.True(migration.activeSelf);
-				AppScreen.Tap(migration.transform.Find("MigrateButton").gameObject);
-				EngineLoop.Run(2f);
-				Assert.True(Scene.Get<GameObject>(login, "panelMigrationStudentSuccess").activeSelf);
+				Accounts.Migrate(login, "Student");
 				Assert.False(student.OldDb);
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
