@@ -15,7 +15,8 @@ namespace Galrevia.Player
 		static readonly bool ScenesApp1 =
 			// The student/parent switch turns its pivot half round; its two buttons stand apart at the screen's foot (its code
 			// slides them 500 further apart), the Chinese language button at the upper right and the developer console's
-			// trigger at the upper left, each drawn at a button's size and tapped to its handler.
+			// trigger at the upper left, each drawn at a button's size and tapped to its handler; the console's and the exit
+			// prompt's parts (LoginPanels).
 			AddScene(typeof(LoginManagerGeneral), component =>
 			{
 				LoginManagerGeneral login = (LoginManagerGeneral)component;
@@ -28,6 +29,7 @@ namespace Galrevia.Player
 				TappedAt(Get<GameObject>(login, "btnSwtichToParent"), new Vector3(250f, -470f, 0f), login, nameof(LoginManagerGeneral.switchToParent));
 				TappedButton(login.gameObject, "ChineseButton", new Vector3(800f, 470f, 0f), login, nameof(LoginManagerGeneral.ClickToSelectLanguageOfChinese));
 				TappedButton(login.gameObject, "DeveloperConsoleTrigger", new Vector3(-800f, 470f, 0f), login, nameof(LoginManagerGeneral.clickedTriggerDeveloperConsole));
+				LoginPanels(login);
 			})
 			// The pop-up box's close button below its middle on its base (which scales in), tapped to Close.
 			&& AddScene(typeof(PopUpMessageBox), box => TappedButton(Get<GameObject>(box, "panelBase"), "CloseButton", new Vector3(0f, -300f, 0f), (MonoBehaviour)box, nameof(PopUpMessageBox.Close)))
@@ -66,10 +68,12 @@ namespace Galrevia.Player
 			// The sign-in's name and password fields in a row across the top, its Login button below them, tapped to
 			// submitLoginStudent; choosing the password field calls selectingPassword (its event trigger's onSelect). Below
 			// them the sign-up pages, one a step, in a row (Row) centred there, each with its fields: the class code, the first
-			// name and initial, the age and grade pickers, the country's drop-down (its label on it).
+			// name and initial, the age and grade pickers, the country's drop-down (CountryPicker). Its other steps (StudentSteps).
 			&& AddScene(typeof(LoginManagerStudent), component =>
 			{
 				LoginManagerStudent login = (LoginManagerStudent)component;
+				// Its code turns the password field's 2D collider on and off in the guided login.
+				Get<UIInput>(login, "inputPassword_Student").gameObject.AddComponent<BoxCollider2D>();
 				Fields(login, login.transform, 400f, "inputUsername_Student", "inputPassword_Student");
 				TappedButton(login.gameObject, "LoginButton", new Vector3(0f, 250f, 0f), login, nameof(LoginManagerStudent.submitLoginStudent));
 				UIEventTrigger chosen = Get<UIInput>(login, "inputPassword_Student").gameObject.AddComponent<UIEventTrigger>();
@@ -80,8 +84,9 @@ namespace Galrevia.Player
 				signUp.localPosition = new Vector3(0f, 80f, 0f);
 				Row(login, signUp, nameof(LoginManagerStudent.submitParentEmail), nameof(LoginManagerStudent.submitFirstLastName), nameof(LoginManagerStudent.submitAgeGrade),
 					nameof(LoginManagerStudent.submitCountry));
-				Get<UILabel>(login, "lblDropDownCountry").transform.SetParent(Get<Component>(login, "dropDownCountry").transform, false);
+				CountryPicker(login);
 				OnPages(login, new[] { "inputParentEmail" }, new[] { "inputFirstName", "inputLastInitial" }, new[] { "popupListAge", "popupListGrade" }, new[] { "dropDownCountry" });
+				StudentSteps(login);
 			})
 			// The quick forms' sign-up and sign-in buttons (their code wires their taps) stand apart at the lower left and
 			// right, each drawn at a button's size, its collider that size; the quick demo's button that opens its sign-in form
@@ -179,20 +184,21 @@ namespace Galrevia.Player
 				TappedButton(kids.loginpanel, "LoginButton", new Vector3(700f, -400f, 0f), kids, nameof(KidLogin.login));
 			})
 			// The parent login: its sign-in and sign-up buttons (LoginButtons); the sign-up panel, shown on a click, its pages
-			// in a row (PagesInRow), each with its fields: the country's drop-down (its label on it), the name, the email, the
-			// password and its confirmation.
+			// in a row (PagesInRow), each with its fields: the country's drop-down (CountryPicker), the name, the email, the
+			// password and its confirmation. Its other steps (ParentSteps).
 			&& AddScene(typeof(LoginManagerParent), login =>
 			{
 				Pages(login, "Country", "Name", "Email", "Password");
 				ForgotPassword(login);
 				LoginButtons(login, nameof(LoginManagerParent.clickedSignUp));
-				Get<UILabel>(login, "lblDropDownCountry").transform.SetParent(Get<Component>(login, "dropDownCountry").transform, false);
+				CountryPicker(login);
 				OnPages(login, new[] { "dropDownCountry" }, new[] { "inputParentName" }, new[] { "inputParentEmail" }, new[] { "inputParentPassword", "inputParentConfirmPassword" });
 				PagesInRow(login, nameof(LoginManagerParent.clickedSubmitCountry), nameof(LoginManagerParent.clickedSubmitName), nameof(LoginManagerParent.clickedSubmitEmail),
 					nameof(LoginManagerParent.clickedSubmitPassword));
+				ParentSteps((LoginManagerParent)login);
 			})
 			// The parent portal's login, as the parent login's, its sign-up button tapped to ParentSignUpOnOff; its pages' fields
-			// the name, then the email, the password and its confirmation.
+			// the name, then the email, the password and its confirmation. Its other parts (ParentManagerSteps).
 			&& AddScene(typeof(ParentManager), login =>
 			{
 				Pages(login, "Name", "Email");
@@ -200,9 +206,10 @@ namespace Galrevia.Player
 				LoginButtons(login, nameof(ParentManager.ParentSignUpOnOff));
 				OnPages(login, new[] { "inputParentName" }, new[] { "inputParentEmail", "inputParentPassword", "inputParentConfirmPassword" });
 				PagesInRow(login, nameof(ParentManager.clickedSubmitName), nameof(ParentManager.clickedSubmitEmail));
+				ParentManagerSteps((ParentManager)login);
 			})
 			// The parents' and teachers' demo walkthrough: the pupils' tiles and the PIN keypad; each step's panel shows
-			// when reached, the welcome pages first; its buttons drawn and tapped (WalkthroughButtons).
+			// when reached, the welcome pages first; its buttons drawn and tapped (WalkthroughButtons, WalkthroughSteps).
 			&& AddScene(typeof(ParentTeacherLogin), component =>
 			{
 				ParentTeacherLogin walkthrough = (ParentTeacherLogin)component;
@@ -219,6 +226,7 @@ namespace Galrevia.Player
 					walkthrough.classloginpanel, walkthrough.emailloginpanel, walkthrough.choosenprofilepanel })
 					panel.SetActive(false);
 				WalkthroughButtons(walkthrough);
+				WalkthroughSteps(walkthrough);
 			})
 			// The planet menu's sign-up button of the free grade K (a free student of that grade has none), in its own group;
 			// the sign-up panel shows on a click: the button is drawn at a button's size in the screen's upper right, on its
@@ -250,9 +258,9 @@ namespace Galrevia.Player
 				Child("Label_Thanks", component.transform).gameObject.SetActive(false);
 			})
 			// The parent portal (the object tagged GameController that the student cards find): the student card prefab (cloned
-			// into the list, where the add-profile button joins the cards), the create-profile pages sliding in. The one the
-			// login scene holds for its cards (made tagged at the scene's top) stands under the UI root, its parts hidden: no
-			// code of the login shows them.
+			// into the list, where the add-profile button joins the cards), the create-profile pages sliding in; in its own scene
+			// its parts apart (PortalApart). The one the login scene holds for its cards (made tagged at the scene's top) stands
+			// under the UI root, its parts hidden: no code of the login shows them.
 			&& AddScene(typeof(NewParentPortalManager), component =>
 			{
 				bool ofLogin = component.gameObject.CompareTag("GameController");
@@ -267,7 +275,10 @@ namespace Galrevia.Player
 				// Also where a card's scene finds it by its tag: it holds what its code looks up.
 				Furnish(component, false);
 				if (!ofLogin)
+				{
+					PortalApart(component);
 					return;
+				}
 				component.transform.SetParent(UnityEngine.Object.FindObjectOfType<UIRoot>().transform, false);
 				foreach (Transform part in component.transform)
 					part.gameObject.SetActive(false);

@@ -32,6 +32,14 @@ namespace Galrevia.Tests
 			EngineLoop.Run(1f);
 		}
 
+		/// <summary>Taps the OK of the newest universal message box where it is drawn.</summary>
+		static void CloseLastMessageBox()
+		{
+			GameMessageBox[] boxes = Object.FindObjectsOfType<GameMessageBox>();
+			AppScreen.Tap(Scene.Get<UIButton[]>(boxes[boxes.Length - 1], "buttonList")[0]);
+			EngineLoop.RunFrames(1);
+		}
+
 		[Fact]
 		public void ParentSignsUpPageByPageAndSignsInAndTheQuickFormsTheDemoWalkthroughAndThePlanetMenuSignUpPartsWork()
 		{
@@ -45,11 +53,19 @@ namespace Galrevia.Tests
 				EngineLoop.Run(0.2f);
 
 				// Sign-up, a page at a time, each page's fields typed and its submit tapped where drawn once the page is centred;
-				// an email without a dot is refused on its page. The country drop-down shows the country picked on its label.
+				// no country picked and an email without a dot are refused on their pages. The country drop-down shows the country
+				// picked on its label.
 				AppScreen.Tap(LoginPart(login, "SignUpButton"));
 				EngineLoop.Run(1f);
+				Submit(login, 0);
+				Assert.Equal("Please Select a Country.", AppScreen.Message(message));
+				Assert.Equal(0, Scene.Get<int>(login, "signUpPageIndex"));
+				// While the drop-down is open, the page's submit takes no tap; a country picked frees it.
+				BoxCollider2D submitCountry = Scene.Get<GameObject>(login, "btnSubmitCountry").GetComponent<BoxCollider2D>();
 				AppScreen.Tap(Scene.Get<UIPopupList>(login, "dropDownCountry").gameObject);
-				Scene.Get<UILabel>(login, "lblDropDownCountry").text = "Malaysia";
+				Assert.False(submitCountry.enabled);
+				AppScreen.Pick(Scene.Get<UIPopupList>(login, "dropDownCountry"), "Malaysia");
+				Assert.True(submitCountry.enabled);
 				Submit(login, 0);
 				Type(login, "inputParentName", "Mei Tan");
 				Submit(login, 1);
@@ -68,9 +84,35 @@ namespace Galrevia.Tests
 				Assert.Equal("Your account is ready!", AppScreen.Title(message));
 				Submit(login, 3);
 				Assert.StartsWith("That email address has already been used.", AppScreen.Message(message));
+				// The last page's back-to-login button leaves the sign-up for the login.
+				AppScreen.Tap(login.pages[3].transform.Find("BackToLoginButton").gameObject);
+				Assert.False(Scene.Get<GameObject>(login, "panelSignUpForParent").activeSelf);
+				Assert.True(Scene.Get<GameObject>(login, "panelParentLogin").activeSelf);
+
+				// Forgot password: an empty email is not sent, an unknown one is refused, the account's gets the reset link.
+				AppScreen.Tap(LoginPart(login, "ForgotPasswordButton"));
+				GameObject forgot = Scene.Get<GameObject>(login, "panelForgotPassword_Parent");
+				Assert.True(forgot.activeSelf);
+				AppScreen.Tap(forgot.transform.Find("SubmitButton").gameObject);
+				EngineLoop.Run(1f);
+				Assert.DoesNotContain(server.Store.Requests, r => r.Contains("forgot-password"));
+				Type(login, "inputForgotPassword", "nobody@home.example");
+				AppScreen.Tap(forgot.transform.Find("SubmitButton").gameObject);
+				EngineLoop.Run(1f);
+				Assert.Equal("Oh no!", AppScreen.Title(message));
+				Type(login, "inputForgotPassword", "mei@home.example");
+				AppScreen.Tap(forgot.transform.Find("SubmitButton").gameObject);
+				EngineLoop.Run(1f);
+				Assert.StartsWith("Email sent to", AppScreen.Title(message));
 
 				// The login fields hold the new account; a wrong password is refused, the right one opens the portal.
 				Assert.Equal("mei@home.example", Scene.Get<UIInput>(login, "inputUsername_Parent").value);
+				// Choosing the password field with the email emptied warns for the email.
+				string email = Scene.Get<UIInput>(login, "inputUsername_Parent").value;
+				Type(login, "inputUsername_Parent", "");
+				Type(login, "inputPassword_Parent", "");
+				Assert.True(Scene.Get<UILabel>(login, "lblWarningUserName_Parent").gameObject.activeSelf);
+				Type(login, "inputUsername_Parent", email);
 				Type(login, "inputPassword_Parent", "sunny24");
 				AppScreen.Tap(LoginPart(login, "SignInButton"));
 				EngineLoop.Run(1f);
@@ -81,6 +123,18 @@ namespace Galrevia.Tests
 				EngineLoop.Run(1f);
 				Assert.Equal(parent.Id, PlayerPrefs.GetString("X-Parent-Id"));
 				Assert.Equal("ParentPortal", loaded);
+
+				// An account with records of the old database is asked to migrate them first, from the prompt its sign-in shows.
+				EngineLoop.Reset();
+				parent.OldDb = true;
+				login = (LoginManagerParent)SceneBuilder.OpenScreen(typeof(LoginManagerParent));
+				EngineLoop.Run(0.2f);
+				Type(login, "inputUsername_Parent", parent.Email);
+				Type(login, "inputPassword_Parent", parent.Password);
+				AppScreen.Tap(LoginPart(login, "SignInButton"));
+				EngineLoop.Run(1f);
+				Accounts.Migrate(login, "Parent");
+				Assert.False(parent.OldDb);
 
 				// The quick forms: a sign-up, the demo credentials the sign-in form starts with, then the new account's.
 				EngineLoop.Reset();
@@ -97,14 +151,14 @@ namespace Galrevia.Tests
 				Assert.Equal(new[] { "Sign Up", "Sign Up Success" }, AppScreen.LastMessageBox());
 				Parent quickParent = server.Store.Parents.Single(p => p.Email == "raj@home.example");
 				Assert.Equal(new[] { "Raj Kumar", "kite77", "India", "quick" }, new[] { quickParent.Name, quickParent.Password, quickParent.Country, quickParent.RegisterFrom });
-				GameMessageBox.DestroyLastMessageBox();
+				CloseLastMessageBox();
 
 				QuickSignInForm signIn = Scene.Get<QuickSignInForm>(quick, "signInForm");
 				AppScreen.Tap(Scene.Get<UIButton>(signIn, "signInButton"));
 				EngineLoop.Run(1f);
 				Assert.Equal(new[] { "Sign In", "Sign In failed" }, AppScreen.LastMessageBox());
 				Assert.False(signIn.gameObject.activeSelf);
-				GameMessageBox.DestroyLastMessageBox();
+				CloseLastMessageBox();
 				GameScene.Tap(quick.transform.Find("SignInPanelButton").gameObject, off: GameScene.OffCentre);
 				Write(signIn, "emailLabel", "raj@home.example");
 				Write(signIn, "passwordLabel", "kite77");
@@ -117,6 +171,11 @@ namespace Galrevia.Tests
 				EngineLoop.Reset();
 				ParentTeacherLogin walkthrough = (ParentTeacherLogin)SceneBuilder.OpenScreen(typeof(ParentTeacherLogin));
 				EngineLoop.RunFrames(1);
+				// The welcome pages turn on its next and previous buttons.
+				GameScene.Tap(walkthrough.welcomepanel.transform.Find("NextButton").gameObject, off: GameScene.OffCentre);
+				GameScene.Tap(walkthrough.welcomepanel.transform.Find("NextButton").gameObject, off: GameScene.OffCentre);
+				GameScene.Tap(walkthrough.welcomepanel.transform.Find("PreviousButton").gameObject, off: GameScene.OffCentre);
+				Assert.Equal(new[] { false, true, false }, walkthrough.welcomepage.Select(page => page.activeSelf));
 				GameScene.Tap(walkthrough.welcomepanel.transform.Find("FinishButton").gameObject, off: GameScene.OffCentre);
 				GameObject emailLogin = walkthrough.emailloginpanel.transform.Find("LoginButton").gameObject;
 				walkthrough.emaillabel.text = "someone@mail.example";
@@ -126,8 +185,18 @@ namespace Galrevia.Tests
 				walkthrough.emaillabel.text = "teacher@mail.example";
 				GameScene.Tap(emailLogin, off: GameScene.OffCentre);
 				Assert.True(walkthrough.previousclasspanel.activeSelf);
+				// The class panel's back button goes back to the email login.
+				GameScene.Tap(walkthrough.previousclasspanel.transform.Find("BackButton").gameObject, off: GameScene.OffCentre);
+				Assert.True(walkthrough.emailloginpanel.activeSelf);
+				Assert.False(walkthrough.previousclasspanel.activeSelf);
+				GameScene.Tap(emailLogin, off: GameScene.OffCentre);
 				GameScene.Tap(walkthrough.previousclasspanel.transform.Find("ClassButton").gameObject, off: GameScene.OffCentre);
+				// Another profile can be chosen from the chosen one's panel.
+				GameScene.Tap(walkthrough.previoususerpanel.transform.Find("Pupils/PupilB98").gameObject, off: GameScene.OffCentre);
+				GameScene.Tap(walkthrough.choosenprofilepanel.transform.Find("OtherProfileButton").gameObject, off: GameScene.OffCentre);
+				Assert.False(walkthrough.choosenprofilepanel.activeSelf);
 				GameScene.Tap(walkthrough.previoususerpanel.transform.Find("Pupils/PupilA72").gameObject, off: GameScene.OffCentre);
+				Assert.Equal("PupilA72", walkthrough.loginname.text);
 				foreach (string key in new[] { "Key (1)", "Key (4)", "Key", "Key (7)" })
 					GameScene.Tap(walkthrough.choosenprofilepanel.transform.Find("Keypad/" + key).gameObject, off: GameScene.OffCentre);
 				GameScene.Tap(walkthrough.choosenprofilepanel.transform.Find("LoginButton").gameObject, off: GameScene.OffCentre);

@@ -58,12 +58,36 @@ namespace Galrevia.Tests
 			Tap(Scene.Get<Component>(portal, "panelCreatedProfile").transform.Find("OkButton").gameObject);
 		}
 
+		static readonly string SavedProfiles = Application.persistentDataPath + "/savefile/profiles.list";
+
+		/// <summary>A student the login scene's profile screen saves on this device: its add-player button, the game code and
+		/// password typed, Login tapped where drawn.</summary>
+		static void SavedOnDevice(Student student)
+		{
+			ProfileLogin screen = (ProfileLogin)SceneBuilder.OpenScreen(typeof(ProfileLogin));
+			EngineLoop.Run(1f);
+			Tap(Scene.Get<GameObject>(screen, "AddPlayerbtn"));
+			Type(screen, "inputUsername_Student", student.GameCode);
+			Type(screen, "inputPassword_Student", student.Password);
+			Tap(Scene.Get<GameObject>(screen, "panelStudentLogin").transform.Find("LoginButton").gameObject);
+			EngineLoop.Run(1f);
+			Assert.True(System.IO.File.Exists(SavedProfiles));
+			EngineLoop.Reset();
+		}
+
 		[Fact]
 		public void ParentSignsUpInThePortalAddsPlayersSeesThemListedAndOnlyTheRightGateAnswerOpensTheDashboard()
 		{
 			using (Server server = ServerStandIn.Start())
 			{
 				Scene.Fresh();
+				if (System.IO.File.Exists(SavedProfiles))
+					System.IO.File.Delete(SavedProfiles);
+				// On a device where a student has played.
+				// Its player, of no parent yet, is the game code the launch kept as the device's old one.
+				Student nia = SignedIn.Student(server, "Nia", "2");
+				SavedOnDevice(nia);
+				PlayerPrefs.SetString("Old-X-game-code", nia.GameCode);
 				NewParentPortalManager portal = (NewParentPortalManager)SceneBuilder.OpenScreen(typeof(NewParentPortalManager));
 				ParentManager parentLogin = Scene.Get<ParentManager>(portal, "ParentManager");
 				PanelGeneralMessageScript message = Scene.Get<PanelGeneralMessageScript>(parentLogin, "panelGeneralMessage");
@@ -90,24 +114,120 @@ namespace Galrevia.Tests
 				Assert.True(Scene.Get<GameObject>(portal, "PanelParentPortal").activeSelf);
 				Assert.True(Scene.Get<GameObject>(portal, "lblWelcomeMessage").activeSelf);
 				Assert.Equal("Create Profile", Scene.Get<UILabel>(portal, "addProfileLabel").text);
+				// Logged out, the login slides back: a wrong password is refused, the right one shows the portal again.
+				Tap(Scene.Get<GameObject>(portal, "PanelParentPortal").transform.Find("LogOutButton").gameObject);
+				EngineLoop.Run(1f);
+				Assert.False(Scene.Get<GameObject>(portal, "PanelParentPortal").activeSelf);
+				// The login's forgot-password button opens its panel: closed, its email is cleared; the account's email gets the
+				// reset link.
+				GameObject forgot = Scene.Get<GameObject>(parentLogin, "panelForgotPassword_Parent");
+				Tap(LoginPart(parentLogin, "ForgotPasswordButton"));
+				EngineLoop.Run(1.5f);
+				Assert.True(forgot.activeSelf);
+				Type(parentLogin, "inputForgotPassword", "siti@");
+				Tap(forgot.transform.Find("CloseButton").gameObject);
+				EngineLoop.Run(1.5f);
+				Assert.Equal("", Scene.Get<UIInput>(parentLogin, "inputForgotPassword").value);
+				Assert.False(forgot.activeSelf);
+				Tap(LoginPart(parentLogin, "ForgotPasswordButton"));
+				EngineLoop.Run(1.5f);
+				Type(parentLogin, "inputForgotPassword", "siti@home.example");
+				Tap(forgot.transform.Find("SubmitButton").gameObject);
+				EngineLoop.Run(1f);
+				Assert.StartsWith("Email sent to", AppScreen.Title(message));
+				// Its clear button empties the login's fields; the kid-profile button shows and hides its page.
+				Type(parentLogin, "inputUsername_Parent", "siti@home");
+				Tap(LoginPart(parentLogin, "ClearButton"));
+				Assert.Equal("", Scene.Get<UIInput>(parentLogin, "inputUsername_Parent").value);
+				GameObject kids = Scene.Get<GameObject>(parentLogin, "panelKidProfilePage");
+				Tap(LoginPart(parentLogin, "KidProfileButton"));
+				Assert.True(kids.activeSelf);
+				Tap(LoginPart(parentLogin, "KidProfileButton"));
+				Assert.False(kids.activeSelf);
 				Type(parentLogin, "inputUsername_Parent", "siti@home.example");
 				Type(parentLogin, "inputPassword_Parent", "abc124");
 				Tap(LoginPart(parentLogin, "SignInButton"));
 				EngineLoop.Run(1f);
 				Assert.StartsWith("We can't find that username or password in our records.", AppScreen.Message(message));
+				Type(parentLogin, "inputPassword_Parent", "abc123");
+				Tap(LoginPart(parentLogin, "SignInButton"));
+				EngineLoop.Run(2f);
+				Assert.True(Scene.Get<GameObject>(portal, "PanelParentPortal").activeSelf);
 
 				// A player added: it is listed with its game code and password.
 				CreateProfile(portal, "Adam", "Lee", "7", "2");
-				Student adam = Assert.Single(server.Store.Students);
+				Student adam = Assert.Single(server.Store.Students, x => x.ParentId == parent.Id);
 				Assert.Equal(new[] { parent.Id, "Adam", "L", "2", "7" }, new[] { adam.ParentId, adam.FirstName, adam.Initial, adam.Grade, adam.Age });
 				Assert.Equal(adam.GameCode, Scene.Get<StudentCard>(portal, "createdSingleStudentCard").username);
+				// Its edit button folds the created profile away for the edit form; cancel brings it back.
+				GameObject created = Scene.Get<GameObject>(portal, "PanelProfileCreated");
+				Tap(Scene.Get<TweenScale>(portal, "EditProfileBtn").gameObject);
+				EngineLoop.Run(0.5f);
+				Assert.Equal(0f, created.transform.localScale.x);
+				Tap(Scene.Get<GameObject>(portal, "PanelEditprofile").transform.Find("CancelButton").gameObject);
+				EngineLoop.Run(0.5f);
+				Assert.Equal(1f, created.transform.localScale.x);
 				CloseCreated(portal);
 				EngineLoop.Run(2f);
 				StudentCard card = Assert.Single(portal.gridListOfStudent.GetComponentsInChildren<StudentCard>());
 				Assert.Equal(new[] { adam.GameCode, adam.Password, adam.Id }, new[] { card.username, card.password, card.id });
 				Assert.Equal(1f, card.GetComponent<UI2DSprite>().alpha);
 				Assert.Equal("Add New Profile", Scene.Get<UILabel>(portal, "addProfileLabel").text);
+				// No receipt restores no profile.
+				Tap(Scene.Get<GameObject>(portal, "PanelParentPortal").transform.Find("RestoreButton").gameObject);
+				EngineLoop.Run(1f);
+				Assert.Equal("No receipt found", AppScreen.Message(Scene.Get<PanelGeneralMessageScript>(portal, "panelGeneralMessage")));
+				// The device's player is claimed from the banner: a name left empty is refused, then the quick form's pages are
+				// filled and the claim confirmed; both players are listed.
+				Assert.Equal(nia.GameCode, Scene.Get<UILabel>(portal, "lblExistingGameCode").text);
+				Tap(Scene.Get<GameObject>(portal, "bannerExistingGameCode").transform.Find("ConvertButton").gameObject);
+				GameObject quickNext = Scene.Get<UITweener>(portal, "panelCreateProfilePage1_Quick").transform.Find("NextButton").gameObject;
+				Tap(quickNext);
+				Assert.Equal("Name cannot be empty.", AppScreen.Message(Scene.Get<PanelGeneralMessageScript>(portal, "panelGeneralMessage")));
+				Type(portal, "inputStudentName_Quick", "Nina");
+				Type(portal, "inputStudentInitial_Quick", "Tan");
+				Tap(quickNext);
+				EngineLoop.Run(1f);
+				Transform quickPage = Scene.Get<UITweener>(portal, "panelCreateProfilePage2_Quick").transform;
+				AppScreen.Pick(quickPage.Find("PickerAge_Quick").GetComponent<UIPopupList>(), "8");
+				AppScreen.Pick(quickPage.Find("PickerGrade_Quick").GetComponent<UIPopupList>(), "3");
+				Tap(Scene.Get<GameObject>(portal, "btnCreateProfile_Quick"));
+				EngineLoop.Run(1f);
+				Assert.Equal(new[] { parent.Id, "Nina", "T", "3", "8" }, new[] { nia.ParentId, nia.FirstName, nia.Initial, nia.Grade, nia.Age });
+				Assert.Equal("Player Profile Claimed!", AppScreen.Title(Scene.Get<PanelGeneralMessageScript>(portal, "panelCreatedProfile")));
+				CloseCreated(portal);
+				EngineLoop.Run(2f);
+				string[] players = server.Store.Students.Where(x => x.ParentId == parent.Id).Select(x => x.GameCode).ToArray();
+				Assert.Equal(players, portal.gridListOfStudent.GetComponentsInChildren<StudentCard>().Select(c => c.username));
+				card = portal.gridListOfStudent.GetComponentsInChildren<StudentCard>().Single(c => c.username == adam.GameCode);
+				// The card selects its profile, closed again, then played: the device keeps it with the saved one.
+				GameObject selecting = Scene.Get<GameObject>(portal, "panelSelectingProfile");
+				Tap(card.gameObject);
+				Assert.Equal(adam.GameCode, Scene.Get<SingleStudentCardScript>(portal, "selectedProfile").username);
+				EngineLoop.Run(1.5f);
+				Assert.Equal(1f, selecting.GetComponent<TweenAlpha>().value);
+				Tap(selecting.transform.Find("CloseButton").gameObject);
+				EngineLoop.Run(1.5f);
+				Assert.Equal(0f, selecting.GetComponent<TweenAlpha>().value);
+				Tap(card.gameObject);
+				string loaded = null;
+				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
+				int signIns = adam.SignIns;
+				Tap(selecting.transform.Find("PlayButton").gameObject);
+				EngineLoop.Run(2f);
+				Assert.Equal(adam.GameCode, PlayerPrefs.GetString("X-game-code"));
+				Assert.Equal(signIns + 1, adam.SignIns);
+				Assert.Equal("PlanetSelectionMenuV3.1", loaded);
+				Assert.Equal(0, EngineLoop.ExceptionCount);
 
+				// The portal's back button goes back to the login scene.
+				EngineLoop.Reset();
+				portal = (NewParentPortalManager)SceneBuilder.OpenScreen(typeof(NewParentPortalManager));
+				EngineLoop.Run(0.2f);
+				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
+				Tap(Scene.Get<GameObject>(portal, "PanelParentPortal").transform.Find("BackButton").gameObject);
+				EngineLoop.Run(2f);
+				Assert.Equal("#newlogin", loaded);
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 
 				// The portal scene of the parent signed in: the players as single student cards, one more added once an age is picked.
@@ -116,18 +236,18 @@ namespace Galrevia.Tests
 				PanelGeneralMessageScript portalMessage = Scene.Get<PanelGeneralMessageScript>(parentPortal, "panelGeneralMessage");
 				EngineLoop.Run(2f);
 				GameObject grid = Scene.Get<GameObject>(parentPortal, "gridListOfStudent");
-				Assert.Equal(new[] { adam.GameCode }, grid.GetComponentsInChildren<SingleStudentCardScript>().Select(c => c.username));
+				Assert.Equal(players, grid.GetComponentsInChildren<SingleStudentCardScript>().Select(c => c.username));
 				CreateProfile(parentPortal, "Bella", "Lee", null, "K");
 				Assert.Equal("Please select your age.", AppScreen.Message(portalMessage));
-				Assert.Single(server.Store.Students);
+				Assert.Equal(players.Length, server.Store.Students.Count(x => x.ParentId == parent.Id));
 				PickAndCreate(parentPortal, "5", "K");
 				Student bella = server.Store.Students.Last();
 				Assert.Equal(new[] { parent.Id, "Bella", "K" }, new[] { bella.ParentId, bella.FirstName, bella.Grade });
 				CloseCreated(parentPortal);
 				EngineLoop.Run(2f);
 				SingleStudentCardScript[] cards = grid.GetComponentsInChildren<SingleStudentCardScript>();
-				Assert.Equal(new[] { adam.GameCode, bella.GameCode }, cards.Select(c => c.username));
-				Assert.Equal(bella.Password, cards[1].transform.Find("Password/Label").GetComponent<UILabel>().text);
+				Assert.Equal(players.Append(bella.GameCode), cards.Select(c => c.username));
+				Assert.Equal(bella.Password, cards.Last().transform.Find("Password/Label").GetComponent<UILabel>().text);
 
 				// The parental gate before the dashboard: a wrong answer shows the feedback and asks another question.
 				ParentalGateManager gate = (ParentalGateManager)SceneBuilder.OpenScreen(typeof(ParentalGateManager));
@@ -148,6 +268,7 @@ namespace Galrevia.Tests
 				Assert.StartsWith("https://", gate.parentDashBoardURL);
 				Assert.Equal(1, PlayerPrefs.GetInt("isKnowDashboard"));
 				Assert.Equal(0, EngineLoop.ExceptionCount);
+				System.IO.File.Delete(SavedProfiles);
 			}
 		}
 	}
