@@ -206,6 +206,9 @@ namespace Galrevia.Player
 			caller.transform.SetParent(hub.sceneCamera, false);
 			caller.SetActive(false);
 			TappedAt(caller, new Vector3(750f, 200f, 0f), gacha, nameof(GachaManager.CallGacha));
+			ShopWaysOut(Part<Hub_Shop>(scene), hub.sceneCamera);
+			BuildBoxes(hub, hub.hub_RewardSystem);
+			FloorEdit(hub.hub_RewardSystem, gacha, hub.sceneCamera);
 			DailyMission mission = Part<DailyMission>(scene);
 			MissionPlanets(mission, mission.Display.transform);
 			MissionButtons(mission, new Vector3(-600f, 300f, 0f));

@@ -135,6 +135,11 @@ namespace Galrevia.Tests
 				Assert.Equal(150, student.Coins);
 				Assert.True(first.building_Unlocked.activeSelf);
 				Assert.Equal("150", hub.list_CoinLabels[0].text);
+				// The built floor's pop-up is closed by its OK.
+				Assert.True(rewards.popUp_BuildingUnlocked.activeSelf);
+				AppScreen.Tap(rewards.popUp_BuildingUnlocked, nameof(Hub_RewardSystem.BuildingUnlocked_Close));
+				EngineLoop.Run(2f);
+				Assert.False(rewards.popUp_BuildingUnlocked.activeSelf);
 
 				// The gift box of the new floor gives its first item; the second floor costs more than is left.
 				AppScreen.Tap(first.list_ItemTypes[0].giftbox);
@@ -147,20 +152,48 @@ namespace Galrevia.Tests
 				EngineLoop.Run(3f);
 				Assert.True(hub.notEnoughCoins.activeSelf);
 				Assert.Equal(new[] { "1" }, student.UnlockedFloors);
+				AppScreen.Tap(hub.notEnoughCoins, nameof(Hub_SceneManager.NotEnoughCoins_Close));
+				EngineLoop.Run(2f);
+				Assert.False(hub.notEnoughCoins.activeSelf);
 
-				// The built floor is edited, and the gacha called there.
+				// The built floor is edited: its item opens the item panel, whose close puts it away; the gacha called there
+				// is closed, called again and played.
 				AppScreen.Tap(first.building_Unlocked);
 				EngineLoop.Run(3f);
+				GameObject firstItem = first.list_ItemTypes[0].list_Items[0].obj;
+				AppScreen.Tap(firstItem);
+				EngineLoop.Run(3f);
+				Assert.True(rewards.ui.gameObject.activeSelf);
+				AppScreen.Tap(rewards.ui.gameObject, nameof(Hub_RewardSystem.ItemEdit_Close));
+				EngineLoop.Run(3f);
+				Assert.False(rewards.ui.gameObject.activeSelf);
+				AppScreen.Tap(rewards.gachaanim);
+				EngineLoop.Run(3f);
+				Assert.True(gacha.gachabody.activeSelf);
+				AppScreen.Tap(gacha.gachabody, nameof(GachaManager.GachaOut));
+				EngineLoop.Run(3f);
+				Assert.False(gacha.gachabody.activeSelf);
 				AppScreen.Tap(rewards.gachaanim);
 				EngineLoop.Run(3f);
 				Assert.Equal(" 100", gacha.price_Label.text);
 				AppScreen.Tap(gacha.gachabody, nameof(GachaManager.ClickPlayGacha));
-				EngineLoop.Run(8f);
+				EngineLoop.RunUntil(() => gacha.tap_Label.activeSelf && !Hub_SceneManager.isAnimating, 20f);
 				// The floor came with its first item; the gacha gives one more.
 				string item = Assert.Single(student.UnlockedItems, unlocked => unlocked != "1");
 				Assert.Equal(new[] { "1", item }, student.UnlockedItems);
 				Assert.Equal(50, student.Coins);
 				Assert.Contains(item, student.SelectedItems["1"]);
+				// The prize ball collected, the machine goes; the edit's back button ends the edit, and the hub then takes the
+				// daily mission's tap.
+				AppScreen.Tap(gacha.prizeball.gameObject);
+				EngineLoop.Step();
+				EngineLoop.RunUntil(() => !Hub_SceneManager.isAnimating, 10f);
+				Assert.False(gacha.gachabody.activeSelf);
+				AppScreen.Tap(rewards.backButton.gameObject);
+				EngineLoop.RunUntil(() => !rewards.popUp_BuildingEdit.activeSelf && !Hub_SceneManager.isAnimating, 10f);
+				Assert.False(rewards.popUp_BuildingEdit.activeSelf);
+				HubScene.OpenMissions(hub);
+				Assert.Equal(Vector3.one, Scene.Get<Transform>(hub.dailyMission, "popUp").localScale);
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}
@@ -313,6 +346,21 @@ namespace Galrevia.Tests
 				Assert.Equal("You need 50 more coins to purchase this part.", shop.purchase_NotEnough.GetComponentInChildren<UILabel>().text);
 				Assert.Equal(50, student.Coins);
 				Assert.DoesNotContain("E_2", student.OutfitItems);
+
+				// The not-enough window's close puts the purchase pop-up away; the shop's close, the eye changed, asks first, and
+				// not saving leaves the shop, the mathling back in the hub in the outfit it has.
+				AppScreen.Tap(shop.purchase_NotEnough, nameof(Hub_Shop.PurchasePart_Close));
+				EngineLoop.Run(3f);
+				Assert.Equal(Vector3.zero, shop.purchase_TweenScale.transform.localScale);
+				AppScreen.Tap(shop.closeButton);
+				EngineLoop.Run(2f);
+				Assert.Equal(Vector3.one, shop.confirmSelect_TweenScale.transform.localScale);
+				AppScreen.Tap(shop.confirmSelect_TweenScale.gameObject, nameof(Hub_Shop.ConfirmSelect_Close));
+				EngineLoop.RunUntil(() => !shop.popUp.gameObject.activeSelf && !Hub_SceneManager.isAnimating, 10f);
+				Assert.False(shop.popUp.gameObject.activeSelf);
+				Assert.NotSame(shop.mathling_Pivot, Hub_SceneManager.GetMathlingObj.parent);
+				Assert.Equal("H_2", Hub_GetAPI.user_Profile.current[0]);
+				Assert.DoesNotContain("E_2", Hub_GetAPI.user_Profile.current);
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}
