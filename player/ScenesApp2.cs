@@ -237,6 +237,7 @@ namespace Galrevia.Player
 			engineRoom.gradeInfo_TweenScale.from = Vector3.zero;
 			engineRoom.gradeInfo_TweenScale.enabled = false;
 			TappedButton(engineRoom.gradeInfo_TweenScale.gameObject, "BuyButton", new Vector3(0f, -200f, 0f), engineRoom, nameof(Hub_EngineRoom.PurchaseGrade));
+			EngineRoomPopUps(engineRoom, area.list_Containers[1].Find("EngineRoomDoor").gameObject);
 			Hub_FastTravel travel = Part<Hub_FastTravel>(scene);
 			travel.room_NotUnlocked = Color.grey;
 			travel.list_Areas.Add(area.gameObject);

@@ -89,5 +89,76 @@ namespace Galrevia.Player
 			TappedAt(gacha.prizeball.gameObject, new Vector3(0f, -150f, 0f), gacha, nameof(GachaManager.CollectGacha));
 			TappedButton(gacha.gachabody, "CloseButton", new Vector3(600f, 350f, 0f), gacha, nameof(GachaManager.GachaOut));
 		}
+			/// <summary>
+		/// The engine room's pop-up, drawn in front of the hub (its parts nearer the camera than the rooms'): its door also sets
+		/// the room up (SetUpEngineRoom: the lights, one lit and one unlit a grade, and the keys' states) before it opens. Each key
+		/// shows its state (price, swap, from, to, unavailable) on its lower half, in front of the key: its swap button tapped to
+		/// OpenParentLogin, its swap-to button to OpenSwapConfrim. The pop-up's close button at its upper right (PopUp_Close), the
+		/// swap's cancel at its upper left (SwapCancel), the pricing policy's and the child privacy policy's buttons along its
+		/// bottom (PrivacyPolicy_Open, ChildPrivacyPolicy_Open). Its panels each grow from nothing at the middle, each later one in
+		/// front of the one before: the key's info holds the terms' and the privacy policy's links below its buy button
+		/// (ViewTermsOfUse, ViewPrivacyPolicy) and its close at its upper right; the two policies their closes there; the parent
+		/// login its email and password fields above its middle, its submit below it and its close at its upper right; the swap's
+		/// confirm its yes and no below its middle; each result (purchase, parent login, swap: success and failure) its OK below its
+		/// middle, the parent login's success's also setting up the keys to swap from and to (SetUpFromToButtons).
+		/// </summary>
+		static void EngineRoomPopUps(Hub_EngineRoom room, GameObject door)
+		{
+			door.GetComponent<UIButton>().onClick.Insert(0, new EventDelegate(room, nameof(Hub_EngineRoom.SetUpEngineRoom)));
+			for (int i = 0; i < 8; i++)
+			{
+				room.list_EngineLights_Lit.Add(Child("Lit" + i, room.transform).gameObject);
+				room.list_EngineLights_Unlit.Add(Child("Unlit" + i, room.transform).gameObject);
+			}
+			Transform engine = room.popUp_TweenPos.transform;
+			room.purchaseGradeList.localPosition = new Vector3(0f, 0f, -1f);
+			foreach (Hub_GradeButton key in room.purchaseGradeList.GetComponentsInChildren<Hub_GradeButton>(true))
+			{
+				room.list_GradeButtons.Add(key);
+				key.icon_Parent.SetParent(key.transform, false);
+				key.iconType_Locked.transform.SetParent(key.icon_Parent, false);
+				key.iconType_Unlocked.transform.SetParent(key.icon_Parent, false);
+				key.account_Parent.SetParent(key.transform, false);
+				key.account_Parent.localPosition = new Vector3(0f, -30f, -1f);
+				foreach (GameObject state in new[] { key.accountType_Price, key.accountType_Swap, key.accountType_From, key.accountType_To, key.accountType_Unavailable })
+					state.transform.SetParent(key.account_Parent, false);
+				foreach ((GameObject button, string handler) in new[] { (key.accountType_Swap, nameof(Hub_GradeButton.OpenParentLogin)), (key.accountType_To, nameof(Hub_GradeButton.OpenSwapConfrim)) })
+				{
+					TappedAt(button, Vector3.zero, key, handler);
+					button.GetComponent<UIWidget>().SetDimensions(240, 60);
+				}
+			}
+			foreach ((GameObject button, Vector3 place, string handler) in new[] { (room.purchaseGradeList_CloseButton, new Vector3(750f, 420f, -1f), nameof(Hub_EngineRoom.PopUp_Close)),
+				(room.purchaseGradeList_CancelButton, new Vector3(-750f, 440f, -1f), nameof(Hub_EngineRoom.SwapCancel)) })
+			{
+				button.transform.SetParent(engine, false);
+				TappedAt(button, place, room, handler);
+			}
+			TappedButton(engine.gameObject, "PricingPolicyButton", new Vector3(-400f, -420f, -1f), room, nameof(Hub_EngineRoom.PrivacyPolicy_Open));
+			TappedButton(engine.gameObject, "ChildPrivacyPolicyButton", new Vector3(400f, -420f, -1f), room, nameof(Hub_EngineRoom.ChildPrivacyPolicy_Open));
+			room.panels.localPosition = new Vector3(0f, 0f, -2f);
+			TweenScale[] panels = { room.gradeInfo_TweenScale, room.pricingPolicy_TweenScale, room.childPrivacyPolicy_TweenScale, room.purchase_S_TweenScale, room.purchase_F_TweenScale,
+				room.parentLogin_TweenScale, room.parentLogin_S_TweenScale, room.parentLogin_F_TweenScale, room.swapConfirm_TweenScale, room.swapConfirm_S_TweenScale,
+				room.swapConfirm_F_TweenScale, room.teacher_TweenScale };
+			for (int i = 0; i < panels.Length; i++)
+				GrowsOnScreen(panels[i], room.panels).transform.localPosition = new Vector3(0f, 0f, -i);
+			GameObject info = room.gradeInfo_TweenScale.gameObject;
+			TappedButton(info, "TermsButton", new Vector3(-400f, -350f, 0f), room, nameof(Hub_EngineRoom.ViewTermsOfUse));
+			TappedButton(info, "PrivacyButton", new Vector3(400f, -350f, 0f), room, nameof(Hub_EngineRoom.ViewPrivacyPolicy));
+			foreach ((TweenScale panel, string handler) in new[] { (room.gradeInfo_TweenScale, nameof(Hub_EngineRoom.GradeInfo_Close)),
+				(room.pricingPolicy_TweenScale, nameof(Hub_EngineRoom.PrivacyPolicy_Close)), (room.childPrivacyPolicy_TweenScale, nameof(Hub_EngineRoom.ChildPrivacyPolicy_Close)),
+				(room.parentLogin_TweenScale, nameof(Hub_EngineRoom.ParentLogin_Close)) })
+				TappedButton(panel.gameObject, "CloseButton", new Vector3(600f, 300f, 0f), room, handler);
+			Fields(room, room.parentLogin_TweenScale.transform, 100f, nameof(Hub_EngineRoom.parentLogin_Email), nameof(Hub_EngineRoom.parentLogin_Password));
+			TappedButton(room.parentLogin_TweenScale.gameObject, "SubmitButton", new Vector3(0f, -300f, 0f), room, nameof(Hub_EngineRoom.ParentLogin_Submit));
+			TappedButton(room.swapConfirm_TweenScale.gameObject, "YesButton", new Vector3(-300f, -300f, 0f), room, nameof(Hub_EngineRoom.SwapGrade_Confirm));
+			TappedButton(room.swapConfirm_TweenScale.gameObject, "NoButton", new Vector3(300f, -300f, 0f), room, nameof(Hub_EngineRoom.SwapConfirm_Close));
+			foreach ((TweenScale panel, string handler) in new[] { (room.purchase_S_TweenScale, nameof(Hub_EngineRoom.PurchaseSuccess_Close)),
+				(room.purchase_F_TweenScale, nameof(Hub_EngineRoom.PurchaseFailed_Close)), (room.parentLogin_S_TweenScale, nameof(Hub_EngineRoom.ParentLoginSuccess_Close)),
+				(room.parentLogin_F_TweenScale, nameof(Hub_EngineRoom.ParentLoginFailed_Close)), (room.swapConfirm_S_TweenScale, nameof(Hub_EngineRoom.SwapGradeSuccess_Close)),
+				(room.swapConfirm_F_TweenScale, nameof(Hub_EngineRoom.SwapGradeFailed_Close)) })
+				TappedButton(panel.gameObject, "OkButton", new Vector3(0f, -300f, 0f), room, handler);
+			room.parentLogin_S_TweenScale.transform.Find("OkButton").GetComponent<UIButton>().onClick.Add(new EventDelegate(room, nameof(Hub_EngineRoom.SetUpFromToButtons)));
+		}
 	}
 }

@@ -199,7 +199,7 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
-		public void HubPartsShowTheProfileOfTheServerJoinAClassAfterAnEmptyCodeAndTheEngineRoomsKeyIsNotSoldWithoutPayment()
+		public void HubPartsShowTheProfileOfTheServerAndJoinAClassAfterAnEmptyCode()
 		{
 			using (Server server = ServerStandIn.Start())
 			{
@@ -231,19 +231,6 @@ namespace Galrevia.Tests
 				Assert.Equal("CLS042", student.ClassCode);
 				Assert.Equal("You've successfully joined the class", joinClass.labelWindowMessageBody.text);
 				Assert.False(joinClass.popUp.activeSelf);
-
-				// Engine room: its door beside the terminal opens it; a grade's key shown with its price; buying it goes to the store,
-				// which takes no payment.
-				Hub_EngineRoom engineRoom = HubScene.Part<Hub_EngineRoom>();
-				AppScreen.Tap(HubScene.Part<Hub_AreaManager>().list_Containers[1].Find("EngineRoomDoor"));
-				EngineLoop.Run(2f);
-				AppScreen.Tap(System.Array.Find(engineRoom.purchaseGradeList.GetComponentsInChildren<Hub_GradeButton>(), key => key.grade == "2"));
-				EngineLoop.Run(2f);
-				Assert.Equal(new[] { "GRADE 2", "$2" }, new[] { Scene.Get<UILabel>(engineRoom, "gradeInfo_Title").text, Scene.Get<UILabel>(engineRoom, "gradeInfo_Price").text });
-				AppScreen.Tap(engineRoom.gradeInfo_TweenScale.gameObject, nameof(Hub_EngineRoom.PurchaseGrade));
-				EngineLoop.Run(2f);
-				Assert.Equal("PaymentDeclined", Scene.Get<UILabel>(engineRoom, "purchase_Failed_UiLabel").text);
-				Assert.DoesNotContain(server.Store.Requests, request => request.Contains("subscription"));
 
 				// Areas: held on the right of the screen (a press there meets the walk area), the mathling faces and walks right
 				// to the area's bound and the camera follows to its own; held on the left, it turns back and walks left.
@@ -299,6 +286,74 @@ namespace Galrevia.Tests
 				Assert.Equal("#newlogin", loaded);
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
+		}
+
+		[Fact]
+		public void EngineRoomShowsItsPoliciesAndKeysRefusesAKeyWithoutPaymentAndEachPopUpClosesByItsTap()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				server.Store.AnnouncementVersion = null;
+				HubScene.Regular(SignedIn.Student(server, "Ana", "2", 300));
+				HubScene.Open();
+				Hub_EngineRoom room = HubScene.Part<Hub_EngineRoom>();
+				Hub_GradeButton[] keys = room.purchaseGradeList.GetComponentsInChildren<Hub_GradeButton>();
+				AppScreen.Tap(HubScene.Part<Hub_AreaManager>().list_Containers[1].Find("EngineRoomDoor"));
+				Settle();
+				// The door set the room up: each key shows its price.
+				Assert.All(keys, key => Assert.True(key.accountType_Price.activeInHierarchy));
+				// The policies open from the pop-up's bottom and close by their own close buttons.
+				foreach ((string open, TweenScale policy) in new[] { (nameof(Hub_EngineRoom.PrivacyPolicy_Open), room.pricingPolicy_TweenScale),
+					(nameof(Hub_EngineRoom.ChildPrivacyPolicy_Open), room.childPrivacyPolicy_TweenScale) })
+				{
+					AppScreen.Tap(room.popUp_TweenPos.gameObject, open);
+					Settle();
+					Assert.Equal(Vector3.one, policy.transform.localScale);
+					AppScreen.Tap(policy.transform.Find("CloseButton").gameObject);
+					Settle();
+					Assert.Equal(Vector3.zero, policy.transform.localScale);
+				}
+				// Grade 3's key: its info links the terms and the privacy policy, its close puts it away; bought, the store takes no
+				// payment and the failure's OK closes it.
+				AppScreen.Tap(keys[3]);
+				Settle();
+				AppScreen.Tap(room.gradeInfo_TweenScale.gameObject, nameof(Hub_EngineRoom.ViewTermsOfUse));
+				AppScreen.Tap(room.gradeInfo_TweenScale.gameObject, nameof(Hub_EngineRoom.ViewPrivacyPolicy));
+				Assert.Equal(2, Application.OpenedURLs.Count);
+				AppScreen.Tap(room.gradeInfo_TweenScale.gameObject, nameof(Hub_EngineRoom.GradeInfo_Close));
+				Settle();
+				Assert.Equal(Vector3.zero, room.gradeInfo_TweenScale.transform.localScale);
+				AppScreen.Tap(keys[3]);
+				Settle();
+				AppScreen.Tap(room.gradeInfo_TweenScale.gameObject, nameof(Hub_EngineRoom.PurchaseGrade));
+				Settle();
+				Assert.Equal("PaymentDeclined", room.purchase_Failed_UiLabel.text);
+				Assert.DoesNotContain(server.Store.Requests, request => request.Contains("subscription"));
+				AppScreen.Tap(room.purchase_F_TweenScale.gameObject, nameof(Hub_EngineRoom.PurchaseFailed_Close));
+				Settle();
+				Assert.Equal(Vector3.zero, room.purchase_F_TweenScale.transform.localScale);
+
+				// Its close button closes the engine room.
+				AppScreen.Tap(room.purchaseGradeList_CloseButton);
+				Settle();
+				Assert.Equal(new Vector3(0f, -1200f, 0f), room.popUp_TweenPos.transform.localPosition);
+				// Opened again, its keys are on the screen.
+				AppScreen.Tap(HubScene.Part<Hub_AreaManager>().list_Containers[1].Find("EngineRoomDoor"));
+				Settle();
+				AppScreen.Tap(keys[7]);
+				Settle();
+				Assert.Equal("ALL GRADES", room.gradeInfo_Title.text);
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+
+		/// <summary>Runs the hub until the step a tap began has ended.</summary>
+		static void Settle()
+		{
+			EngineLoop.Step();
+			EngineLoop.RunUntil(() => !Hub_SceneManager.isAnimating, 10f);
+			EngineLoop.Run(0.5f);
 		}
 
 		[Fact]
