@@ -270,6 +270,7 @@ namespace Galrevia.Player
 			hubSettings.settings_TweenScale.enabled = false;
 			Parameters(TappedButton(panel, "AudioTab", new Vector3(-400f, 420f, 0f), hubSettings, nameof(Hub_Settings.PopUp_ChangeTab)), hubSettings.settings_Audio);
 			TappedButton(panel, "CloseButton", new Vector3(400f, 420f, 0f), hubSettings, nameof(Hub_Settings.PopUp_Close));
+			HubRooms(travel, hubSettings, Part<Hub_Shop>(scene));
 			// The join-a-class terminal stands in the start room, tapped to PopUp_Open; the pop-up stands on the screen, its class code
 			// field above its middle (Fields) and its submit button below, tapped to ClassQuizSubmit.
 			Hub_JoinClass joinClass = Part<Hub_JoinClass>(scene);
@@ -556,9 +557,9 @@ namespace Galrevia.Player
 				parts.list_Hats.Add(new Hat { id = "H_" + i, hat = new Sprite(), helmet = new Sprite() });
 				parts.list_Eyes.Add(new Eye { id = "E_" + i, eye = new Sprite(), eyeBrow = new Sprite() });
 				parts.list_Skins.Add(new Skin { id = "S_" + i, body = new Sprite(), arm = new Sprite(), leg = new Sprite() });
-				// Odd clothes are the boys', even the girls'.
-				parts.list_ClothesM.Add(new Clothes { id = "C_" + (2 * i - 1), shirt = new Sprite(), sleeve = new Sprite(), pants = new Sprite(), shoe = new Sprite() });
-				parts.list_ClothesF.Add(new Clothes { id = "C_" + (2 * i), shirt = new Sprite(), sleeve = new Sprite(), pants = new Sprite(), shoe = new Sprite() });
+				// Each of the clothes as a boy's and as a girl's, under one id (the shop keeps the id as the gender changes).
+				parts.list_ClothesM.Add(new Clothes { id = "C_" + i, shirt = new Sprite(), sleeve = new Sprite(), pants = new Sprite(), shoe = new Sprite() });
+				parts.list_ClothesF.Add(new Clothes { id = "C_" + i, shirt = new Sprite(), sleeve = new Sprite(), pants = new Sprite(), shoe = new Sprite() });
 			}
 			return parts;
 		}

@@ -160,5 +160,36 @@ namespace Galrevia.Player
 				TappedButton(panel.gameObject, "OkButton", new Vector3(0f, -300f, 0f), room, handler);
 			room.parentLogin_S_TweenScale.transform.Find("OkButton").GetComponent<UIButton>().onClick.Add(new EventDelegate(room, nameof(Hub_EngineRoom.SetUpFromToButtons)));
 		}
+			/// <summary>
+		/// The start room's doors, in a row below its floors, each drawn at a button's size: the animated lessons', the quiz's
+		/// (whose scene is the quiz menu) and the multiplayer lobby's, tapped to GoToAnimatedLesson, GoToQuiz and GoToMultiplayer.
+		/// The settings' language tab, at their upper left, tapped to PopUp_ChangeTab with it, holds the five languages in a row
+		/// below its middle, each tapped to its ChangeLanguage. In the shop, in front of the hub (nearer the camera), each part
+		/// picker's button to its previous part (MoveLeft) above its next part's, and the boy's and girl's buttons at its left,
+		/// below its close, tapped to Button_SetGender_M and Button_SetGender_F.
+		/// </summary>
+		static void HubRooms(Hub_FastTravel travel, Hub_Settings settings, Hub_Shop shop)
+		{
+			travel.quiz = GameSetting.SCENE_OF_QUIZ_MENU;
+			(Component door, Vector3 place, string handler)[] doors = { (travel.door_ToAnimatedLesson, new Vector3(-450f, -300f, 0f), nameof(Hub_FastTravel.GoToAnimatedLesson)),
+				(travel.door_ToQuiz, new Vector3(350f, -300f, 0f), nameof(Hub_FastTravel.GoToQuiz)), (travel.door_ToMultiplayer, new Vector3(700f, -300f, 0f), nameof(Hub_FastTravel.GoToMultiplayer)) };
+			foreach ((Component door, Vector3 place, string handler) in doors)
+			{
+				door.transform.SetParent(travel.room_Start.transform, false);
+				TappedAt(door.gameObject, place, travel, handler);
+			}
+			GameObject panel = settings.settings_TweenScale.gameObject;
+			settings.settings_Language.transform.SetParent(panel.transform, false);
+			Parameters(TappedButton(panel, "LanguageTab", new Vector3(-750f, 420f, -1f), settings, nameof(Hub_Settings.PopUp_ChangeTab)), settings.settings_Language);
+			string[] languages = { nameof(Hub_Settings.ChangeLanguage_US), nameof(Hub_Settings.ChangeLanguage_MS), nameof(Hub_Settings.ChangeLanguage_CN),
+				nameof(Hub_Settings.ChangeLanguage_SP), nameof(Hub_Settings.ChangeLanguage_RU) };
+			for (int i = 0; i < languages.Length; i++)
+				TappedButton(settings.settings_Language, languages[i], new Vector3(350f * i - 700f, -250f, -1f), settings, languages[i]);
+			Hub_PartSelection[] pickers = { shop.selection_Hat, shop.selection_Eye, shop.selection_Skin, shop.selection_Clothes };
+			for (int i = 0; i < pickers.Length; i++)
+				TappedButton(shop.popUp.gameObject, pickers[i].name + "Left", new Vector3(700f * (i % 2) - 350f, 275f - 300f * (i / 2), -1f), pickers[i], nameof(Hub_PartSelection.MoveLeft));
+			TappedButton(shop.popUp.gameObject, "BoyButton", new Vector3(-750f, 250f, -1f), shop, nameof(Hub_Shop.Button_SetGender_M));
+			TappedButton(shop.popUp.gameObject, "GirlButton", new Vector3(-750f, 100f, -1f), shop, nameof(Hub_Shop.Button_SetGender_F));
+		}
 	}
 }

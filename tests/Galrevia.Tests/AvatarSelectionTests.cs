@@ -90,7 +90,7 @@ namespace Galrevia.Tests
 				EngineLoop.RunUntil(() => loaded != null, 10f);
 				Assert.Equal("Hub", loaded);
 				Assert.Equal("F", student.Gender);
-				Assert.Equal(new[] { "H_1", "E_1", "S_1", "C_2" }, student.CurrentOutfit);
+				Assert.Equal(new[] { "H_1", "E_1", "S_1", "C_1" }, student.CurrentOutfit);
 				Assert.Contains("C_1", student.OutfitItems);
 
 				EngineLoop.Reset();

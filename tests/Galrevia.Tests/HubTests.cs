@@ -272,6 +272,13 @@ namespace Galrevia.Tests
 				Assert.True(settings.settings_Main.activeSelf);
 				AppScreen.Tap(settings.settings_TweenScale.gameObject, nameof(Hub_Settings.PopUp_ChangeTab));
 				Assert.Equal(new[] { false, true }, new[] { settings.settings_Main.activeSelf, settings.settings_Audio.activeSelf });
+				// Its language tab's buttons choose the game's language: Chinese, then English again.
+				AppScreen.Tap(settings.settings_TweenScale.gameObject.transform.Find("LanguageTab").gameObject);
+				Assert.True(settings.settings_Language.activeSelf);
+				AppScreen.Tap(settings.settings_Language, nameof(Hub_Settings.ChangeLanguage_CN));
+				Assert.Equal("zh-CN", GameUtilZap.GetSelectedLanguageCode());
+				AppScreen.Tap(settings.settings_Language, nameof(Hub_Settings.ChangeLanguage_US));
+				Assert.Equal("en-us", GameUtilZap.GetSelectedLanguageCode());
 				AppScreen.Tap(settings.settings_TweenScale.gameObject, nameof(Hub_Settings.PopUp_Close));
 				EngineLoop.Run(1f);
 				GameScene.Tap(travel.fastTravel.transform.Find("CloseButton").gameObject, off: GameScene.OffCentre);
@@ -348,6 +355,26 @@ namespace Galrevia.Tests
 			}
 		}
 
+		[Fact]
+		public void StartRoomsDoorsLeadToTheAnimatedLessonsTheQuizMenuAndTheMultiplayerLobby()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				server.Store.AnnouncementVersion = null;
+				HubScene.Regular(SignedIn.Student(server, "Ana", "1", 100));
+				foreach ((string door, string scene) in new[] { ("door_ToAnimatedLesson", "AnimatedLessonMenuScene"), ("door_ToQuiz", GameSetting.SCENE_OF_QUIZ_MENU),
+					("door_ToMultiplayer", "Hub_Multiplayer") })
+				{
+					EngineLoop.Reset();
+					HubScene.Open();
+					AppScreen.Tap(Scene.Get<Animator>(HubScene.Part<Hub_FastTravel>(), door).gameObject);
+					Assert.True(EngineLoop.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == scene, 10f), door);
+				}
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+
 		/// <summary>Runs the hub until the step a tap began has ended.</summary>
 		static void Settle()
 		{
@@ -377,6 +404,19 @@ namespace Galrevia.Tests
 				Assert.True(hats.list_ItemParents[3].lock_Obj.activeSelf);
 				Assert.Equal("100", hats.list_ItemParents[3].price.text);
 
+				// The girl's button dresses the mathling as a girl, the boy's back; the hats' buttons turn to the next hat and back.
+				AppScreen.Tap(shop.popUp.Find("GirlButton"));
+				EngineLoop.Run(2f);
+				Assert.Equal("F", Hub_Shop.genderToSet);
+				Assert.True(shop.gender_F_Obj.activeSelf);
+				AppScreen.Tap(shop.popUp.Find("BoyButton"));
+				EngineLoop.Run(2f);
+				Assert.Equal("M", Hub_Shop.genderToSet);
+				AppScreen.Tap(shop.popUp.Find(hats.name + "Right"));
+				EngineLoop.Run(4f);
+				AppScreen.Tap(shop.popUp.Find(hats.name + "Left"));
+				EngineLoop.Run(4f);
+				Assert.Equal("H_1", Hub_Shop.arr_CurrClothes[0]);
 				AppScreen.Tap(shop.popUp.Find(hats.name + "Right"));
 				EngineLoop.Run(4f);
 				Assert.Equal("H_2", Hub_Shop.arr_CurrClothes[0]);
