@@ -70,12 +70,14 @@ namespace Galrevia.Player
 					avatar.AddComponent<UI2DSprite>();
 				}
 				avatars.listSpriteNicknameInputAvatarIcon = Enumerable.Range(0, 6).Select(i => new Sprite()).ToArray();
+				AvatarButtons(avatars);
 			})
 			// The mathling's avatar selection: the hub's parts it dresses through and posts with, the carousel's five mathlings,
 			// and the outfits to choose from, each of the parts list's as a boy and as a girl.
 			&& AddScene(typeof(Hub_AvatarSelection), screen =>
 			{
 				Hub_AvatarSelection selection = (Hub_AvatarSelection)screen;
+				MathlingCarousel(selection);
 				Hub_PartsList parts = HubPartsList();
 				for (int i = 0; i < 5; i++)
 					Create(typeof(ZapZapMulti_MathlingParts), "Mathling" + i, selection.avatar_Parent, new List<Component>());

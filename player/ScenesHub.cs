@@ -191,5 +191,32 @@ namespace Galrevia.Player
 			TappedButton(shop.popUp.gameObject, "BoyButton", new Vector3(-750f, 250f, -1f), shop, nameof(Hub_Shop.Button_SetGender_M));
 			TappedButton(shop.popUp.gameObject, "GirlButton", new Vector3(-750f, 100f, -1f), shop, nameof(Hub_Shop.Button_SetGender_F));
 		}
+			/// <summary>
+		/// The avatar selection's three buttons, which every step (grade, avatar, names, confirmation) reads, along the screen's
+		/// bottom, each drawn at a button's size: the previous one (or no) at the left tapped to TapButton2, the OK in the middle
+		/// tapped to TapButton1, the next one (or yes) at the right tapped to TapButton3; the phone's back button (the first of
+		/// the two back buttons, the phone's and the others') at the upper left, tapped to ButtonTappedBack.
+		/// </summary>
+		static void AvatarButtons(AvatarSelection_Manager avatars)
+		{
+			foreach ((float x, string handler) in new[] { (-600f, nameof(AvatarSelection_Manager.TapButton2)), (0f, nameof(AvatarSelection_Manager.TapButton1)),
+				(600f, nameof(AvatarSelection_Manager.TapButton3)) })
+				TappedButton(avatars.gameObject, handler, new Vector3(x, -420f, 0f), avatars, handler);
+			avatars.objectButtonBack = new[] { Child("BackButton", avatars.transform).gameObject, null };
+			TappedAt(avatars.objectButtonBack[0], new Vector3(-750f, 420f, 0f), avatars, nameof(AvatarSelection_Manager.ButtonTappedBack));
+		}
+			/// <summary>
+		/// The mathling's avatar selection: the carousel's arrows at the screen's left and right (MoveLeft, MoveRight), the select
+		/// button below its middle (PopUp_Submit_Open), and on the confirmation pop-up its yes and no below its middle (SubmitAvatar,
+		/// PopUp_Submit_Close), each drawn at a button's size.
+		/// </summary>
+		static void MathlingCarousel(Hub_AvatarSelection selection)
+		{
+			foreach ((float x, string handler) in new[] { (-750f, nameof(Hub_AvatarSelection.MoveLeft)), (750f, nameof(Hub_AvatarSelection.MoveRight)) })
+				TappedButton(selection.gameObject, handler, new Vector3(x, 0f, 0f), selection, handler);
+			TappedButton(selection.gameObject, "SelectButton", new Vector3(0f, -420f, 0f), selection, nameof(Hub_AvatarSelection.PopUp_Submit_Open));
+			TappedButton(selection.popUp_ConfirmAvatar, "YesButton", new Vector3(-350f, -300f, 0f), selection, nameof(Hub_AvatarSelection.SubmitAvatar));
+			TappedButton(selection.popUp_ConfirmAvatar, "NoButton", new Vector3(350f, -300f, 0f), selection, nameof(Hub_AvatarSelection.PopUp_Submit_Close));
+		}
 	}
 }

@@ -9,9 +9,10 @@ namespace Galrevia.Tests
 	[Collection("engine")]
 	public class AvatarSelectionTests
 	{
-		static void Tap(System.Action button)
+		/// <summary>Taps, where it is drawn, the screen's button wired to the handler given, and runs a second.</summary>
+		static void Tap(Component screen, string handler)
 		{
-			button();
+			AppScreen.Tap(screen.gameObject, handler);
 			EngineLoop.Run(1f);
 		}
 
@@ -29,25 +30,25 @@ namespace Galrevia.Tests
 				AvatarSelection_Manager avatars = (AvatarSelection_Manager)SceneBuilder.OpenScreen(typeof(AvatarSelection_Manager));
 				EngineLoop.Run(1f);
 				string[] first = { avatars.labelGradePrevious.text, avatars.labelGradeCurrent.text, avatars.labelGradeNext.text };
-				Tap(avatars.TapButton2);
+				Tap(avatars, nameof(AvatarSelection_Manager.TapButton2));
 				Assert.Equal("6+", avatars.labelGradePrevious.text);
-				Tap(avatars.TapButton3);
-				Tap(avatars.TapButton3);
+				Tap(avatars, nameof(AvatarSelection_Manager.TapButton3));
+				Tap(avatars, nameof(AvatarSelection_Manager.TapButton3));
 				Assert.Equal("2", avatars.labelGradeCurrent.text);
 				Assert.Equal("3", avatars.labelGradeNext.text);
-				Tap(avatars.TapButton1);
-				Tap(avatars.TapButton3);
-				Tap(avatars.TapButton1);
+				Tap(avatars, nameof(AvatarSelection_Manager.TapButton1));
+				Tap(avatars, nameof(AvatarSelection_Manager.TapButton3));
+				Tap(avatars, nameof(AvatarSelection_Manager.TapButton1));
 				Assert.True(avatars.groupNicknameSelection.activeSelf);
-				Tap(avatars.TapButton2);
+				Tap(avatars, nameof(AvatarSelection_Manager.TapButton2));
 
 				// A NO at the confirmation goes back to the names; a YES sends them.
-				Tap(avatars.TapButton1);
+				Tap(avatars, nameof(AvatarSelection_Manager.TapButton1));
 				Assert.True(avatars.groupConfirmation.activeSelf);
-				Tap(avatars.TapButton2);
+				Tap(avatars, nameof(AvatarSelection_Manager.TapButton2));
 				Assert.Equal("", student.Nickname1);
-				Tap(avatars.TapButton1);
-				Tap(avatars.TapButton3);
+				Tap(avatars, nameof(AvatarSelection_Manager.TapButton1));
+				Tap(avatars, nameof(AvatarSelection_Manager.TapButton3));
 				EngineLoop.Run(2f);
 				// The avatar centred in the carousel and the names centred in the two lists (by their place in the list).
 				Assert.Equal(new[] { "2", "3", "56", "21" }, new[] { student.Grade, student.AvatarId, student.Nickname1, student.Nickname2 });
@@ -61,12 +62,19 @@ namespace Galrevia.Tests
 				EngineLoop.Run(1f);
 				Assert.Single(Object.FindObjectsOfType<AvatarSelection_Manager>());
 				Assert.Equal(first, new[] { avatars.labelGradePrevious.text, avatars.labelGradeCurrent.text, avatars.labelGradeNext.text });
-				foreach (System.Action button in new System.Action[] { avatars.TapButton3, avatars.TapButton3, avatars.TapButton1, avatars.TapButton3,
-					avatars.TapButton1, avatars.TapButton1, avatars.TapButton3 })
-					Tap(button);
+				foreach (string button in new[] { "TapButton3", "TapButton3", "TapButton1", "TapButton3", "TapButton1", "TapButton1", "TapButton3" })
+					Tap(avatars, button);
 				EngineLoop.Run(2f);
 				Assert.Equal("3", student.Grade);
 				Assert.Equal("PlanetSelectionMenuV3.1", loaded);
+
+				// Opened once more, its back button leaves for the screen before it.
+				loaded = null;
+				avatars = (AvatarSelection_Manager)SceneBuilder.OpenScreen(typeof(AvatarSelection_Manager));
+				EngineLoop.Run(1f);
+				AppScreen.Tap(avatars.objectButtonBack[0]);
+				EngineLoop.Run(2f);
+				Assert.Equal(GameUtilZap.SceneConfirmationCode, loaded);
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}
@@ -80,13 +88,19 @@ namespace Galrevia.Tests
 				Student student = SignedIn.Student(server, "Ana", "1");
 				Hub_AvatarSelection selection = (Hub_AvatarSelection)SceneBuilder.OpenScreen(typeof(Hub_AvatarSelection));
 				EngineLoop.Run(2f);
-				// The next mathling of the carousel, a girl, confirmed.
-				Tap(selection.MoveRight);
-				Tap(selection.PopUp_Submit_Open);
+				// The next mathling of the carousel, a girl: the carousel turned to it and back and to it again, its selection
+				// refused once, then confirmed.
+				Tap(selection, nameof(Hub_AvatarSelection.MoveRight));
+				Tap(selection, nameof(Hub_AvatarSelection.MoveLeft));
+				Tap(selection, nameof(Hub_AvatarSelection.MoveRight));
+				Tap(selection, nameof(Hub_AvatarSelection.PopUp_Submit_Open));
 				Assert.True(selection.popUp_ConfirmAvatar.activeSelf);
+				Tap(selection, nameof(Hub_AvatarSelection.PopUp_Submit_Close));
+				Assert.False(selection.popUp_ConfirmAvatar.activeSelf);
+				Tap(selection, nameof(Hub_AvatarSelection.PopUp_Submit_Open));
 				string loaded = null;
 				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
-				Tap(selection.SubmitAvatar);
+				Tap(selection, nameof(Hub_AvatarSelection.SubmitAvatar));
 				EngineLoop.RunUntil(() => loaded != null, 10f);
 				Assert.Equal("Hub", loaded);
 				Assert.Equal("F", student.Gender);
