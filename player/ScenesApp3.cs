@@ -221,7 +221,8 @@ namespace Galrevia.Player
 		/// (each with its collider: back into the upper left, leaderboard and wardrobe above the foot's left and right, tapped
 		/// to quitmulti, Button_LeaderboardOpen and loadwardrobe) and its play button, sliding up from below the screen to
 		/// above its foot, tapped to Connect, each drawn at a button's size; the leaderboard's dimmer and panel with ten rows
-		/// of name, score and rank; the panels it shows on an event hidden, the no-leaderboard note with its close button
+		/// of name, score and rank, growing from nothing, and its close button at the upper right, tapped to Button_LeaderboardClose; the panels it
+		/// shows on an event hidden, the no-leaderboard note with its close button
 		/// below its middle, tapped to closenoleaderboard.
 		/// </summary>
 		static void Lobby(Component screen)
@@ -249,7 +250,7 @@ namespace Galrevia.Player
 				Child("Portrait", Child("Frame", Child("Slot" + i, lobby.slot_Parent))).gameObject.AddComponent<TweenAlpha>();
 			Child("Dim", lobby.leaderboard_TweenAlpha.transform);
 			Transform panel = Child("Panel", lobby.leaderboard_TweenAlpha.transform);
-			panel.gameObject.AddComponent<TweenScale>();
+			panel.gameObject.AddComponent<TweenScale>().from = Vector3.zero;
 			for (int i = 0; i < 10; i++)
 			{
 				Transform row = Child("Row" + i, panel);
@@ -258,6 +259,7 @@ namespace Galrevia.Player
 				lobby.leaderboardrank.Add(Child("Rank", row).gameObject.AddComponent<UILabel>());
 			}
 			TappedAt(Child("CloseButton", lobby.noleaderboard.transform).gameObject, new Vector3(0f, -200f, 0f), lobby, nameof(Hub_Multiplayer.closenoleaderboard));
+			TappedButton(panel.gameObject, "CloseButton", new Vector3(600f, 400f, 0f), lobby, nameof(Hub_Multiplayer.Button_LeaderboardClose));
 			foreach (GameObject shown in new[] { lobby.failgetapipanel, lobby.noleaderboard, lobby.findplayerloading, lobby.loadingscreenship })
 				shown.SetActive(false);
 		}

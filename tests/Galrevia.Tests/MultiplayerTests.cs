@@ -38,6 +38,30 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
+		public void TenPlayersFillTheLobbysLeaderboardWhichItsCloseButtonPutsAway()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				for (int i = 0; i < 9; i++)
+					SignedIn.Student(server, "Bo" + i, "1").MultiplayerScore = 100 * i;
+				HubScene.Regular(SignedIn.Student(server, "Ana", "1"));
+				Hub_Multiplayer lobby = (Hub_Multiplayer)SceneBuilder.OpenScreen(typeof(Hub_Multiplayer));
+				EngineLoop.Run(4f);
+				GameScene.Tap(lobby.leaderboardbutton.gameObject, off: GameScene.OffCentre);
+				EngineLoop.Run(3f);
+				Assert.Equal("bo8123", lobby.leaderboardname[0].text);
+				Transform panel = lobby.leaderboard_TweenAlpha.transform.Find("Panel");
+				Assert.Equal(Vector3.one, panel.localScale);
+				AppScreen.Tap(panel.gameObject, nameof(Hub_Multiplayer.Button_LeaderboardClose));
+				EngineLoop.Run(3f);
+				Assert.Equal(Vector3.zero, panel.localScale);
+				Assert.True(lobby.leaderboardbutton.GetComponent<BoxCollider2D>().enabled);
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+
+		[Fact]
 		public void WithoutPhotonThePlayerSearchStaysOpenAndSimulatedConnectedABotMatchIsPlayedToItsPostedResult()
 		{
 			using (Server server = ServerStandIn.Start())
