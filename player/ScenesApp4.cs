@@ -113,7 +113,8 @@ namespace Galrevia.Player
 		/// and its price; a tap on a slot whose collider is on (a locked part) opens the shop. The pickers stand one above
 		/// another, 200 apart, their slots in a row 212.5 apart (the step the code slides a strip by), each drawn 200 by 180
 		/// on its collider, its arrows at the row's ends; the shop's yes card holds its buy button, its no card its close
-		/// button, apart below its middle; the confirm button stands at the lower right. The multiplayer profile that the
+		/// button, apart below its middle; the confirm button stands at the lower right, the back button (ToMainMenu, leaving
+		/// without saving) at the upper left. The multiplayer profile that the
 		/// menu keeps across scenes, where none came with it.
 		/// </summary>
 		static void Wardrobe(Component screen)
@@ -140,6 +141,7 @@ namespace Galrevia.Player
 				button.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(() => wardrobe.Button_SetGender(button)));
 			}
 			TappedAt(Child("ConfirmButton", pickers).gameObject, new Vector3(700f, -470f, 0f), wardrobe, nameof(CustomizeMathlingScript.Button_ConfirmMathling));
+			TappedAt(Child("BackButton", pickers).gameObject, new Vector3(-750f, 470f, 0f), wardrobe, nameof(CustomizeMathlingScript.ToMainMenu));
 			foreach ((Transform picker, int pieces, float y, string part) in new[] { (wardrobe.selection_Hat, 0, 300f, "Hat"), (wardrobe.selection_Eye, 2, 100f, "Eye"),
 				(wardrobe.selection_Skin, 4, -100f, "Skin"), (wardrobe.selection_Clothes, 7, -300f, "Clothes") })
 			{

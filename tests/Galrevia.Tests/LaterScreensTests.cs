@@ -104,6 +104,14 @@ namespace Galrevia.Tests
 				EngineLoop.Run(2f);
 				Assert.Equal("H_2", student.CurrentOutfit[0]);
 				Assert.Equal("ZapZapMulti_MainMenu", loaded);
+
+				// Opened again, its back button goes back to the menu too.
+				loaded = null;
+				wardrobe = (CustomizeMathlingScript)SceneBuilder.OpenScreen(typeof(CustomizeMathlingScript));
+				EngineLoop.Run(2f);
+				GameScene.Tap(wardrobe.selection_Hat.parent.Find("BackButton").gameObject, off: GameScene.OffCentre);
+				EngineLoop.Run(2f);
+				Assert.Equal("ZapZapMulti_MainMenu", loaded);
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}
