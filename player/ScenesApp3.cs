@@ -45,6 +45,7 @@ namespace Galrevia.Player
 					((Animator)FindField(typeof(AnimatedLessonManager), "grade" + grade + "Animator").GetValue(lessons)).runtimeAnimatorController = new RuntimeAnimatorController { name = "Grade" + grade }.State(clip);
 				}
 				LessonButtons((AnimatedLessonManager)lessons);
+				LessonControls((AnimatedLessonManager)lessons);
 			})
 			// The older lesson menu: a row of grade buttons, each tapped to its grade's handler, 275 apart (a page shows three,
 			// the code sliding the row 550 a page and scaling the others to nothing), between the arrows that page it; the

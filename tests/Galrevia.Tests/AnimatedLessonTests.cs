@@ -73,6 +73,44 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
+		public void TheOlderLessonPlayersControlsFastForwardReplayMuteAndComeBackOnATouchOfTheScreen()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				AnimatedLessonManager lessons = (AnimatedLessonManager)SceneBuilder.OpenScreen(typeof(AnimatedLessonManager));
+				EngineLoop.RunFrames(1);
+				AnimatedLessonManager.SetCurrentGrade("3");
+				AppScreen.Tap(lessons.menuPanelsParent.transform.Find("PlayAnimationButton").gameObject);
+				EngineLoop.Run(1f);
+				AppScreen.Tap(lessons.largePlayButton);
+				EngineLoop.Run(0.5f);
+				// Fast-forward plays at twice the speed with its icon; replay starts the lesson again at its own speed.
+				AppScreen.Tap(lessons.fastForwardNormalStateButton);
+				Assert.Equal(2f, lessons.animationClipSpeed);
+				Assert.True(lessons.fastForwardIconObject.activeSelf);
+				AppScreen.Tap(lessons.replayButton);
+				EngineLoop.RunFrames(2);
+				Assert.Equal(1f, lessons.animationClipSpeed);
+				Assert.True(lessons.isPlaying);
+				// The sound button mutes the lesson and turns it on again.
+				bool sound = lessons.isOnAudio;
+				AppScreen.Tap(lessons.buttonTopPanel, nameof(AnimatedLessonManager.OnClickIsOnAudio));
+				Assert.Equal(!sound, lessons.isOnAudio);
+				AppScreen.Tap(lessons.buttonTopPanel, nameof(AnimatedLessonManager.OnClickIsOnAudio));
+				Assert.Equal(sound, lessons.isOnAudio);
+				// Left alone, the panels slide out; a touch of the screen brings them back.
+				EngineLoop.Run(3f);
+				Vector3 shown = new Vector3(0f, -440f, 0f);
+				Assert.NotEqual(shown, lessons.buttonBottomPanel.transform.localPosition);
+				AppScreen.Tap(lessons.screenTouchedWidget);
+				EngineLoop.Run(0.5f);
+				Assert.Equal(shown, lessons.buttonBottomPanel.transform.localPosition);
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+
+		[Fact]
 		public void TheNewerLessonPlayerHoldsWhilePausedPlaysFasterWhenFastForwardedAndAtItsLessonsLastFrameGoesBackToTheLessonMenu()
 		{
 			Scene.Fresh();
