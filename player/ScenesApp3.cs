@@ -67,6 +67,7 @@ namespace Galrevia.Player
 				foreach ((string button, float x, string handler) in new[] { ("pauseButton", 0f, nameof(AnimatedLessonPlayer.Pause)), ("playButton", 0f, nameof(AnimatedLessonPlayer.Play)),
 					("fastForwardReleaseButton", 300f, nameof(AnimatedLessonPlayer.FastForward)) })
 					TappedAt((GameObject)FindField(typeof(AnimatedLessonPlayer), button).GetValue(player), new Vector3(x, -420f, 0f), player, handler);
+				LessonReset(player);
 			})
 			// Outside a game's frame (where the game's own speakers are listed): a robot whose intro says hello and bye.
 			&& AddScene(typeof(VoiceOverAssetBundleManager), manager =>
@@ -214,6 +215,7 @@ namespace Galrevia.Player
 			(topic.obj, topic.field) = (menu.topicButtonLabelClass, nameof(UILabel.text));
 			menu.topicButtonLabelClass.transform.SetParent(menu.topicButton1.transform, false);
 			TappedAt(menu.playVideoButtonObject, new Vector3(0f, -350f, 0f), menu, nameof(AnimatedLessonMenuScript.OnClickPlayVideoButton));
+			LessonMenuBack(menu);
 			menu.playVideoButtonObject.transform.SetParent(menu.displayVideoPanel.transform, false);
 		}
 

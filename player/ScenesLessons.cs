@@ -3,7 +3,8 @@ using UnityEngine;
 namespace Galrevia.Player
 {
 	/// <summary>
-	/// The lesson screens' controls beyond the play, rating and back buttons: the older lesson player's control panels.
+	/// The lesson screens' controls beyond the play, rating and back buttons: the older lesson player's control panels, the
+	/// older lesson menu's back button, the newer lesson player's reset button.
 	/// </summary>
 	public static partial class SceneBuilder
 	{
@@ -28,6 +29,21 @@ namespace Galrevia.Player
 			screen.AddComponent<BoxCollider2D>();
 			Tapped(screen, lessons, nameof(AnimatedLessonManager.OnClickScreenTouchedWidget));
 			DrawnAt(screen, 1920, 1080, 0);
+		}
+
+		/// <summary>The older lesson menu's back button at the screen's upper left, above the grades' left arrow, tapped to
+		/// OnClickBackHubButton: back to the hub, the scene its name gives.</summary>
+		static void LessonMenuBack(AnimatedLessonMenuScript menu)
+		{
+			menu.menuSceneName = "Hub";
+			TappedButton(menu.gameObject, "BackHubButton", new Vector3(-750f, 320f, 0f), menu, nameof(AnimatedLessonMenuScript.OnClickBackHubButton));
+		}
+
+		/// <summary>The newer lesson player's reset button, left of its pause and play buttons at the screen's foot, tapped to
+		/// ResetVideo.</summary>
+		static void LessonReset(AnimatedLessonPlayer player)
+		{
+			TappedAt(Get<GameObject>(player, "resetButton"), new Vector3(-300f, -420f, 0f), player, nameof(AnimatedLessonPlayer.ResetVideo));
 		}
 	}
 }

@@ -117,6 +117,9 @@ namespace Galrevia.Tests
 			AnimatedLessonPlayer player = SceneBuilder.OpenScreen(typeof(AnimatedLessonPlayerManager)).GetComponentInChildren<AnimatedLessonPlayer>();
 			string loaded = null;
 			UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
+			// A second in, the reset button starts the lesson again: a second later it is a second in.
+			EngineLoop.Run(1f);
+			AppScreen.Tap(Scene.Get<GameObject>(player, "resetButton"));
 			EngineLoop.Run(1f);
 			GameScene.Tap(Scene.Get<GameObject>(player, "pauseButton"), off: GameScene.OffCentre);
 			EngineLoop.Run(5f);

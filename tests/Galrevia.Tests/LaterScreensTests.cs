@@ -258,6 +258,13 @@ namespace Galrevia.Tests
 			GameScene.Tap(menu.playVideoButtonObject, off: GameScene.OffCentre);
 			EngineLoop.Run(1f);
 			Assert.Equal("4", AnimatedLessonManager.currentGrade);
+			// Opened again (the lesson left), its back button goes to the hub.
+			EngineLoop.Reset();
+			menu = (AnimatedLessonMenuScript)SceneBuilder.OpenScreen(typeof(AnimatedLessonMenuScript));
+			EngineLoop.Run(0.5f);
+			AppScreen.Tap(menu.gameObject, nameof(AnimatedLessonMenuScript.OnClickBackHubButton));
+			EngineLoop.RunFrames(2);
+			Assert.Equal("Hub", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
