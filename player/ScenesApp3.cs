@@ -272,7 +272,8 @@ namespace Galrevia.Player
 		/// antenna points; the players' flags are the ones the network manager spawns. The moles stand in three rows of three,
 		/// 400 apart across and 300 down, each the object its code places and scales (mainOptionParent), on the collider the
 		/// code turns on and off, drawn at a button's size and tapped to OnClickOption; the ready panel's button, below its
-		/// middle, is tapped to OnClickReadyMultiplayerButton.
+		/// middle, is tapped to OnClickReadyMultiplayerButton; the result panel's back button, below its middle, to
+		/// OnClickBackLobbyButton.
 		/// </summary>
 		static void Match(Component game)
 		{
@@ -293,6 +294,7 @@ namespace Galrevia.Player
 				match.rightAntennaPointList.Add(Child("RightAntenna" + i, match.gamePanel.transform).gameObject);
 			}
 			TappedAt(Child("ReadyButton", match.readyPanel.transform).gameObject, new Vector3(0f, -200f, 0f), match, nameof(WhackAMoleGameManager.OnClickReadyMultiplayerButton));
+			TappedAt(Child("BackButton", match.resultPanel.transform).gameObject, new Vector3(0f, -350f, 0f), match, nameof(WhackAMoleGameManager.OnClickBackLobbyButton));
 		}
 	}
 }

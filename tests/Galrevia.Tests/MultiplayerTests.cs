@@ -142,6 +142,12 @@ namespace Galrevia.Tests
 				Assert.Equal(450 + player.totalScore, student.MultiplayerScore);
 				Assert.Equal(coins + int.Parse(match.resultPlayerCoinLabel.text), student.Coins);
 				Assert.Equal("LOST", match.resultOpponentStatusLabel.text);
+				// Its back button leaves the room for the multiplayer menu.
+				loaded = null;
+				GameScene.Tap(match.resultPanel.transform.Find("BackButton").gameObject, off: GameScene.OffCentre);
+				EngineLoop.Run(2f);
+				Assert.False(PhotonNetwork.connected);
+				Assert.Equal("ZapZapMulti_MainMenu", loaded);
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}
