@@ -120,11 +120,12 @@ namespace Galrevia.Player
 				TappedAt(Child("FinishButton", lesson.endPanel.transform).gameObject, new Vector3(-250f, -150f, 0f), lesson, nameof(Animation_QuestionSolver.FinishLesson));
 				TappedAt(Child("LearnAgainButton", lesson.endPanel.transform).gameObject, new Vector3(250f, -150f, 0f), lesson, nameof(Animation_QuestionSolver.LearnAgain));
 			})
-			// A hint dims the scene's music while it speaks.
+			// A hint dims the scene's music while it speaks; its hint button at the screen's upper right is tapped to openHint.
 			&& AddScene(typeof(Hint_QuestionSolver), hint =>
 			{
 				if (Object.FindObjectOfType<SoundManager_ZapZapMath>() == null)
 					Create(typeof(SoundManager_ZapZapMath));
+				TappedButton(hint.gameObject, "HintButton", new Vector3(750f, 420f, 0f), (MonoBehaviour)hint, nameof(Hint_QuestionSolver.openHint));
 			})
 			// The holiday share flow: the closed gift box above the middle opens the parental gate (the gate's own panel, its
 			// answer sent by its button, a right one opening the share card); the share card's buttons share or cancel, the gift

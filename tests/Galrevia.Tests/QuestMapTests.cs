@@ -134,6 +134,18 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
+		public void TheHintButtonOpensTheHint()
+		{
+			Scene.Fresh();
+			Hint_QuestionSolver hint = (Hint_QuestionSolver)SceneBuilder.OpenScreen(typeof(Hint_QuestionSolver));
+			EngineLoop.Run(0.5f);
+			AppScreen.Tap(hint.gameObject, nameof(Hint_QuestionSolver.openHint));
+			EngineLoop.RunFrames(2);
+			Assert.True(hint.hintObjectAnimator.GetCurrentAnimatorStateInfo(0).IsName("OpenHintObject"));
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
+		[Fact]
 		public void TheLessonHoldsWhilePausedAndAtItsEndGoesOnToTheMapWhichUnlocksTheStopAfterIt()
 		{
 			Scene.Fresh();
