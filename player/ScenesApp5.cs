@@ -13,7 +13,7 @@ namespace Galrevia.Player
 		static readonly bool ScenesApp5 =
 			// The prototype map ("Prototype_Navigation", where the counting snake's back button goes): five game stops, the
 			// last three in zone 2 behind its cover, between plain path points, each a station a press sends the
-			// character to.
+			// character to, its title right of it (drawn at a button's size) tapped to OpenUpPanel.
 			AddScene(typeof(Navigator), component =>
 			{
 				Navigator map = (Navigator)component;
@@ -22,6 +22,7 @@ namespace Galrevia.Player
 					PathNode station = (PathNode)Create(typeof(PathNode), "Station", point.transform, new List<Component> { map });
 					station.isStation = true;
 					station.index = point.transform.GetSiblingIndex();
+					TappedAt(station.titleText, new Vector3(300f, 0f, 0f), station, nameof(PathNode.OpenUpPanel));
 				}
 			})
 			&& AddScene(typeof(PathNode_YN), typeof(Navigator))

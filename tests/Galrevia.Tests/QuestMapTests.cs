@@ -70,6 +70,11 @@ namespace Galrevia.Tests
 			Assert.Equal(stop.transform.localPosition, map.characterObjectParent.transform.localPosition);
 			Assert.Equal(stop.pathIndex, Quest_Prototype_YN.currentCharLocationIndex);
 			Assert.Equal(Vector3.one, stop.playButtonObject.transform.localScale);
+			// The station below it: its title opens the station's panel in its place.
+			PathNode station = System.Array.Find(map.pathObject.GetComponentsInChildren<PathNode>(), node => node.transform.parent.localPosition.y == stop.transform.localPosition.y - 200f);
+			AppScreen.Tap(station.titleText);
+			Assert.True(station.enterGamePanel.activeSelf);
+			Assert.False(station.titleText.activeSelf);
 			AppScreen.Tap(stop.playButtonObject.GetComponent<UIButton>());
 			EngineLoop.Run(0.5f);
 			Assert.Equal("P22_CountingStars_275_AL", loaded());
