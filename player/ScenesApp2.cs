@@ -273,6 +273,7 @@ namespace Galrevia.Player
 			Parameters(TappedButton(panel, "AudioTab", new Vector3(-400f, 420f, 0f), hubSettings, nameof(Hub_Settings.PopUp_ChangeTab)), hubSettings.settings_Audio);
 			TappedButton(panel, "CloseButton", new Vector3(400f, 420f, 0f), hubSettings, nameof(Hub_Settings.PopUp_Close));
 			HubRooms(travel, hubSettings, Part<Hub_Shop>(scene));
+			Outside(hub, travel, scene);
 			// The join-a-class terminal stands in the start room, tapped to PopUp_Open; the pop-up stands on the screen, its class code
 			// field above its middle (Fields) and its submit button below, tapped to ClassQuizSubmit.
 			Hub_JoinClass joinClass = Part<Hub_JoinClass>(scene);

@@ -218,5 +218,28 @@ namespace Galrevia.Player
 			TappedButton(selection.popUp_ConfirmAvatar, "YesButton", new Vector3(-350f, -300f, 0f), selection, nameof(Hub_AvatarSelection.SubmitAvatar));
 			TappedButton(selection.popUp_ConfirmAvatar, "NoButton", new Vector3(350f, -300f, 0f), selection, nameof(Hub_AvatarSelection.PopUp_Submit_Close));
 		}
+			/// <summary>
+		/// The hub's outside: a walk area of its own, as wide as the screen, held inactive while the mathling is inside, its event
+		/// trigger sending its press and release to its Button_OnPress and Button_OnRelease, holding one room (the room with the
+		/// door back in). Inside, the exit room's door out stands below its middle, tapped to GoToInterior (the walk to the way
+		/// out, then outside to the door); outside, the door in stands there too, tapped to GoToExterior (the walk to the door,
+		/// then in to the exit room).
+		/// </summary>
+		static void Outside(Hub_SceneManager hub, Hub_FastTravel travel, List<Component> scene)
+		{
+			Hub_AreaManager outside = (Hub_AreaManager)Create(typeof(Hub_AreaManager), "Outside", hub.transform, scene, "maxXPos", 900f);
+			UIEventTrigger held = outside.GetComponent<UIEventTrigger>();
+			held.onPress.Add(new EventDelegate(outside, nameof(Hub_AreaManager.Button_OnPress)));
+			held.onRelease.Add(new EventDelegate(outside, nameof(Hub_AreaManager.Button_OnRelease)));
+			Transform room = Child("OutsideRoom", outside.transform);
+			outside.list_Containers.Add(room);
+			travel.room_ExitToExterior = room.gameObject;
+			travel.list_Areas.Add(outside.gameObject);
+			travel.obj_DoorToExterior.transform.SetParent(room, false);
+			TappedAt(travel.obj_DoorToExterior, new Vector3(0f, -300f, 0f), travel, nameof(Hub_FastTravel.GoToExterior));
+			travel.door_ToInterior.transform.SetParent(travel.room_ExitToInterior.transform, false);
+			TappedAt(travel.door_ToInterior.gameObject, new Vector3(0f, -300f, 0f), travel, nameof(Hub_FastTravel.GoToInterior));
+			outside.gameObject.SetActive(false);
+		}
 	}
 }

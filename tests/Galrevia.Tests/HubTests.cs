@@ -356,13 +356,34 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
-		public void StartRoomsDoorsLeadToTheAnimatedLessonsTheQuizMenuAndTheMultiplayerLobby()
+		public void HubsDoorsLeadOutsideAndBackInAndToTheAnimatedLessonsTheQuizMenuAndTheMultiplayerLobby()
 		{
 			using (Server server = ServerStandIn.Start())
 			{
 				Scene.Fresh();
 				server.Store.AnnouncementVersion = null;
 				HubScene.Regular(SignedIn.Student(server, "Ana", "1", 100));
+				// The exit room's door leads outside, where the door back in leads to the exit room again.
+				HubScene.Open();
+				Hub_FastTravel travel = HubScene.Part<Hub_FastTravel>();
+				GameObject inside = HubScene.Part<Hub_AreaManager>().gameObject, outside = travel.list_Areas[1];
+				// Held on the left of the screen, the walk area walks the mathling (and the camera) left to the exit room.
+				Input.SetMousePosition(new Vector3(Screen.width * 0.1f, Screen.height / 2f, 0f));
+				Input.SetMouseButton(0, true);
+				EngineLoop.RunFrames(1);
+				Assert.Same(inside, UICamera.hoveredObject);
+				UICamera.Notify(inside, "OnPress", true);
+				EngineLoop.Run(6f);
+				Input.SetMouseButton(0, false);
+				UICamera.Notify(inside, "OnPress", false);
+				AppScreen.Tap(travel.door_ToInterior.gameObject);
+				EngineLoop.Step();
+				EngineLoop.RunUntil(() => !Hub_SceneManager.isAnimating, 10f);
+				Assert.Equal(new[] { false, true }, new[] { inside.activeSelf, outside.activeSelf });
+				AppScreen.Tap(travel.obj_DoorToExterior);
+				EngineLoop.Step();
+				EngineLoop.RunUntil(() => !Hub_SceneManager.isAnimating, 10f);
+				Assert.Equal(new[] { true, false }, new[] { inside.activeSelf, outside.activeSelf });
 				foreach ((string door, string scene) in new[] { ("door_ToAnimatedLesson", "AnimatedLessonMenuScene"), ("door_ToQuiz", GameSetting.SCENE_OF_QUIZ_MENU),
 					("door_ToMultiplayer", "Hub_Multiplayer") })
 				{
