@@ -224,8 +224,8 @@ namespace Galrevia.Player
 		/// (each with its collider: back into the upper left, leaderboard and wardrobe above the foot's left and right, tapped
 		/// to quitmulti, Button_LeaderboardOpen and loadwardrobe) and its play button, sliding up from below the screen to
 		/// above its foot, tapped to Connect, each drawn at a button's size; the leaderboard's dimmer and panel with ten rows
-		/// of name, score and rank, growing from nothing, and its close button at the upper right, tapped to Button_LeaderboardClose; the panels it
-		/// shows on an event hidden, the no-leaderboard note with its close button
+		/// of name, score and rank, growing from nothing, and its close button at the upper right, tapped to
+		/// Button_LeaderboardClose; the panels it shows on an event hidden, the no-leaderboard note with its close button
 		/// below its middle, tapped to closenoleaderboard.
 		/// </summary>
 		static void Lobby(Component screen)
