@@ -70,12 +70,14 @@ namespace Galrevia.Player
 					avatar.AddComponent<UI2DSprite>();
 				}
 				avatars.listSpriteNicknameInputAvatarIcon = Enumerable.Range(0, 6).Select(i => new Sprite()).ToArray();
+				AvatarButtons(avatars);
 			})
 			// The mathling's avatar selection: the hub's parts it dresses through and posts with, the carousel's five mathlings,
 			// and the outfits to choose from, each of the parts list's as a boy and as a girl.
 			&& AddScene(typeof(Hub_AvatarSelection), screen =>
 			{
 				Hub_AvatarSelection selection = (Hub_AvatarSelection)screen;
+				MathlingCarousel(selection);
 				Hub_PartsList parts = HubPartsList();
 				for (int i = 0; i < 5; i++)
 					Create(typeof(ZapZapMulti_MathlingParts), "Mathling" + i, selection.avatar_Parent, new List<Component>());
@@ -209,6 +211,9 @@ namespace Galrevia.Player
 			caller.transform.SetParent(hub.sceneCamera, false);
 			caller.SetActive(false);
 			TappedAt(caller, new Vector3(750f, 200f, 0f), gacha, nameof(GachaManager.CallGacha));
+			ShopWaysOut(Part<Hub_Shop>(scene), hub.sceneCamera);
+			BuildBoxes(hub, hub.hub_RewardSystem);
+			FloorEdit(hub.hub_RewardSystem, gacha, hub.sceneCamera);
 			DailyMission mission = Part<DailyMission>(scene);
 			MissionPlanets(mission, mission.Display.transform);
 			MissionButtons(mission, new Vector3(-600f, 300f, 0f));
@@ -237,6 +242,7 @@ namespace Galrevia.Player
 			engineRoom.gradeInfo_TweenScale.from = Vector3.zero;
 			engineRoom.gradeInfo_TweenScale.enabled = false;
 			TappedButton(engineRoom.gradeInfo_TweenScale.gameObject, "BuyButton", new Vector3(0f, -200f, 0f), engineRoom, nameof(Hub_EngineRoom.PurchaseGrade));
+			EngineRoomPopUps(engineRoom, area.list_Containers[1].Find("EngineRoomDoor").gameObject);
 			Hub_FastTravel travel = Part<Hub_FastTravel>(scene);
 			travel.room_NotUnlocked = Color.grey;
 			travel.list_Areas.Add(area.gameObject);
@@ -269,6 +275,8 @@ namespace Galrevia.Player
 			hubSettings.settings_TweenScale.enabled = false;
 			Parameters(TappedButton(panel, "AudioTab", new Vector3(-400f, 420f, 0f), hubSettings, nameof(Hub_Settings.PopUp_ChangeTab)), hubSettings.settings_Audio);
 			TappedButton(panel, "CloseButton", new Vector3(400f, 420f, 0f), hubSettings, nameof(Hub_Settings.PopUp_Close));
+			HubRooms(travel, hubSettings, Part<Hub_Shop>(scene));
+			Outside(hub, travel, scene);
 			// The join-a-class terminal stands in the start room, tapped to PopUp_Open; the pop-up stands on the screen, its class code
 			// field above its middle (Fields) and its submit button below, tapped to ClassQuizSubmit.
 			Hub_JoinClass joinClass = Part<Hub_JoinClass>(scene);
@@ -557,9 +565,9 @@ namespace Galrevia.Player
 				parts.list_Hats.Add(new Hat { id = "H_" + i, hat = new Sprite(), helmet = new Sprite() });
 				parts.list_Eyes.Add(new Eye { id = "E_" + i, eye = new Sprite(), eyeBrow = new Sprite() });
 				parts.list_Skins.Add(new Skin { id = "S_" + i, body = new Sprite(), arm = new Sprite(), leg = new Sprite() });
-				// Odd clothes are the boys', even the girls'.
-				parts.list_ClothesM.Add(new Clothes { id = "C_" + (2 * i - 1), shirt = new Sprite(), sleeve = new Sprite(), pants = new Sprite(), shoe = new Sprite() });
-				parts.list_ClothesF.Add(new Clothes { id = "C_" + (2 * i), shirt = new Sprite(), sleeve = new Sprite(), pants = new Sprite(), shoe = new Sprite() });
+				// Each of the clothes as a boy's and as a girl's, under one id (the shop keeps the id as the gender changes).
+				parts.list_ClothesM.Add(new Clothes { id = "C_" + i, shirt = new Sprite(), sleeve = new Sprite(), pants = new Sprite(), shoe = new Sprite() });
+				parts.list_ClothesF.Add(new Clothes { id = "C_" + i, shirt = new Sprite(), sleeve = new Sprite(), pants = new Sprite(), shoe = new Sprite() });
 			}
 			return parts;
 		}

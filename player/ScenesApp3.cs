@@ -45,6 +45,7 @@ namespace Galrevia.Player
 					((Animator)FindField(typeof(AnimatedLessonManager), "grade" + grade + "Animator").GetValue(lessons)).runtimeAnimatorController = new RuntimeAnimatorController { name = "Grade" + grade }.State(clip);
 				}
 				LessonButtons((AnimatedLessonManager)lessons);
+				LessonControls((AnimatedLessonManager)lessons);
 			})
 			// The older lesson menu: a row of grade buttons, each tapped to its grade's handler, 275 apart (a page shows three,
 			// the code sliding the row 550 a page and scaling the others to nothing), between the arrows that page it; the
@@ -66,6 +67,7 @@ namespace Galrevia.Player
 				foreach ((string button, float x, string handler) in new[] { ("pauseButton", 0f, nameof(AnimatedLessonPlayer.Pause)), ("playButton", 0f, nameof(AnimatedLessonPlayer.Play)),
 					("fastForwardReleaseButton", 300f, nameof(AnimatedLessonPlayer.FastForward)) })
 					TappedAt((GameObject)FindField(typeof(AnimatedLessonPlayer), button).GetValue(player), new Vector3(x, -420f, 0f), player, handler);
+				LessonReset(player);
 			})
 			// Outside a game's frame (where the game's own speakers are listed): a robot whose intro says hello and bye.
 			&& AddScene(typeof(VoiceOverAssetBundleManager), manager =>
@@ -228,6 +230,7 @@ namespace Galrevia.Player
 			(topic.obj, topic.field) = (menu.topicButtonLabelClass, nameof(UILabel.text));
 			menu.topicButtonLabelClass.transform.SetParent(menu.topicButton1.transform, false);
 			TappedAt(menu.playVideoButtonObject, new Vector3(0f, -350f, 0f), menu, nameof(AnimatedLessonMenuScript.OnClickPlayVideoButton));
+			LessonMenuBack(menu);
 			menu.playVideoButtonObject.transform.SetParent(menu.displayVideoPanel.transform, false);
 		}
 
@@ -236,7 +239,8 @@ namespace Galrevia.Player
 		/// (each with its collider: back into the upper left, leaderboard and wardrobe above the foot's left and right, tapped
 		/// to quitmulti, Button_LeaderboardOpen and loadwardrobe) and its play button, sliding up from below the screen to
 		/// above its foot, tapped to Connect, each drawn at a button's size; the leaderboard's dimmer and panel with ten rows
-		/// of name, score and rank; the panels it shows on an event hidden, the no-leaderboard note with its close button
+		/// of name, score and rank, growing from nothing, and its close button at the upper right, tapped to
+		/// Button_LeaderboardClose; the panels it shows on an event hidden, the no-leaderboard note with its close button
 		/// below its middle, tapped to closenoleaderboard.
 		/// </summary>
 		static void Lobby(Component screen)
@@ -264,7 +268,7 @@ namespace Galrevia.Player
 				Child("Portrait", Child("Frame", Child("Slot" + i, lobby.slot_Parent))).gameObject.AddComponent<TweenAlpha>();
 			Child("Dim", lobby.leaderboard_TweenAlpha.transform);
 			Transform panel = Child("Panel", lobby.leaderboard_TweenAlpha.transform);
-			panel.gameObject.AddComponent<TweenScale>();
+			panel.gameObject.AddComponent<TweenScale>().from = Vector3.zero;
 			for (int i = 0; i < 10; i++)
 			{
 				Transform row = Child("Row" + i, panel);
@@ -273,6 +277,7 @@ namespace Galrevia.Player
 				lobby.leaderboardrank.Add(Child("Rank", row).gameObject.AddComponent<UILabel>());
 			}
 			TappedAt(Child("CloseButton", lobby.noleaderboard.transform).gameObject, new Vector3(0f, -200f, 0f), lobby, nameof(Hub_Multiplayer.closenoleaderboard));
+			TappedButton(panel.gameObject, "CloseButton", new Vector3(600f, 400f, 0f), lobby, nameof(Hub_Multiplayer.Button_LeaderboardClose));
 			foreach (GameObject shown in new[] { lobby.failgetapipanel, lobby.noleaderboard, lobby.findplayerloading, lobby.loadingscreenship })
 				shown.SetActive(false);
 		}
@@ -282,7 +287,8 @@ namespace Galrevia.Player
 		/// antenna points; the players' flags are the ones the network manager spawns. The moles stand in three rows of three,
 		/// 400 apart across and 300 down, each the object its code places and scales (mainOptionParent), on the collider the
 		/// code turns on and off, drawn at a button's size and tapped to OnClickOption; the ready panel's button, below its
-		/// middle, is tapped to OnClickReadyMultiplayerButton.
+		/// middle, is tapped to OnClickReadyMultiplayerButton; the result panel's back button, below its middle, to
+		/// OnClickBackLobbyButton.
 		/// </summary>
 		static void Match(Component game)
 		{
@@ -303,6 +309,7 @@ namespace Galrevia.Player
 				match.rightAntennaPointList.Add(Child("RightAntenna" + i, match.gamePanel.transform).gameObject);
 			}
 			TappedAt(Child("ReadyButton", match.readyPanel.transform).gameObject, new Vector3(0f, -200f, 0f), match, nameof(WhackAMoleGameManager.OnClickReadyMultiplayerButton));
+			TappedAt(Child("BackButton", match.resultPanel.transform).gameObject, new Vector3(0f, -350f, 0f), match, nameof(WhackAMoleGameManager.OnClickBackLobbyButton));
 		}
 	}
 }

@@ -13,7 +13,7 @@ namespace Galrevia.Player
 		static readonly bool ScenesApp5 =
 			// The prototype map ("Prototype_Navigation", where the counting snake's back button goes): five game stops, the
 			// last three in zone 2 behind its cover, between plain path points, each a station a press sends the
-			// character to.
+			// character to, its title right of it (drawn at a button's size) tapped to OpenUpPanel.
 			AddScene(typeof(Navigator), component =>
 			{
 				Navigator map = (Navigator)component;
@@ -22,6 +22,7 @@ namespace Galrevia.Player
 					PathNode station = (PathNode)Create(typeof(PathNode), "Station", point.transform, new List<Component> { map });
 					station.isStation = true;
 					station.index = point.transform.GetSiblingIndex();
+					TappedAt(station.titleText, new Vector3(300f, 0f, 0f), station, nameof(PathNode.OpenUpPanel));
 				}
 			})
 			&& AddScene(typeof(PathNode_YN), typeof(Navigator))
@@ -120,11 +121,12 @@ namespace Galrevia.Player
 				TappedAt(Child("FinishButton", lesson.endPanel.transform).gameObject, new Vector3(-250f, -150f, 0f), lesson, nameof(Animation_QuestionSolver.FinishLesson));
 				TappedAt(Child("LearnAgainButton", lesson.endPanel.transform).gameObject, new Vector3(250f, -150f, 0f), lesson, nameof(Animation_QuestionSolver.LearnAgain));
 			})
-			// A hint dims the scene's music while it speaks.
+			// A hint dims the scene's music while it speaks; its hint button at the screen's upper right is tapped to openHint.
 			&& AddScene(typeof(Hint_QuestionSolver), hint =>
 			{
 				if (Object.FindObjectOfType<SoundManager_ZapZapMath>() == null)
 					Create(typeof(SoundManager_ZapZapMath));
+				TappedButton(hint.gameObject, "HintButton", new Vector3(750f, 420f, 0f), (MonoBehaviour)hint, nameof(Hint_QuestionSolver.openHint));
 			})
 			// The holiday share flow: the closed gift box above the middle opens the parental gate (the gate's own panel, its
 			// answer sent by its button, a right one opening the share card); the share card's buttons share or cancel, the gift

@@ -136,6 +136,11 @@ namespace Galrevia.Tests
 				Assert.Equal(150, student.Coins);
 				Assert.True(first.building_Unlocked.activeSelf);
 				Assert.Equal("150", hub.list_CoinLabels[0].text);
+				// The built floor's pop-up is closed by its OK.
+				Assert.True(rewards.popUp_BuildingUnlocked.activeSelf);
+				AppScreen.Tap(rewards.popUp_BuildingUnlocked, nameof(Hub_RewardSystem.BuildingUnlocked_Close));
+				EngineLoop.Run(2f);
+				Assert.False(rewards.popUp_BuildingUnlocked.activeSelf);
 
 				// The gift box of the new floor gives its first item; the second floor costs more than is left.
 				AppScreen.Tap(first.list_ItemTypes[0].giftbox);
@@ -148,26 +153,54 @@ namespace Galrevia.Tests
 				EngineLoop.Run(3f);
 				Assert.True(hub.notEnoughCoins.activeSelf);
 				Assert.Equal(new[] { "1" }, student.UnlockedFloors);
+				AppScreen.Tap(hub.notEnoughCoins, nameof(Hub_SceneManager.NotEnoughCoins_Close));
+				EngineLoop.Run(2f);
+				Assert.False(hub.notEnoughCoins.activeSelf);
 
-				// The built floor is edited, and the gacha called there.
+				// The built floor is edited: its item opens the item panel, whose close puts it away; the gacha called there
+				// is closed, called again and played.
 				AppScreen.Tap(first.building_Unlocked);
 				EngineLoop.Run(3f);
+				GameObject firstItem = first.list_ItemTypes[0].list_Items[0].obj;
+				AppScreen.Tap(firstItem);
+				EngineLoop.Run(3f);
+				Assert.True(rewards.ui.gameObject.activeSelf);
+				AppScreen.Tap(rewards.ui.gameObject, nameof(Hub_RewardSystem.ItemEdit_Close));
+				EngineLoop.Run(3f);
+				Assert.False(rewards.ui.gameObject.activeSelf);
+				AppScreen.Tap(rewards.gachaanim);
+				EngineLoop.Run(3f);
+				Assert.True(gacha.gachabody.activeSelf);
+				AppScreen.Tap(gacha.gachabody, nameof(GachaManager.GachaOut));
+				EngineLoop.Run(3f);
+				Assert.False(gacha.gachabody.activeSelf);
 				AppScreen.Tap(rewards.gachaanim);
 				EngineLoop.Run(3f);
 				Assert.Equal(" 100", gacha.price_Label.text);
 				AppScreen.Tap(gacha.gachabody, nameof(GachaManager.ClickPlayGacha));
-				EngineLoop.Run(8f);
+				EngineLoop.RunUntil(() => gacha.tap_Label.activeSelf && !Hub_SceneManager.isAnimating, 20f);
 				// The floor came with its first item; the gacha gives one more.
 				string item = Assert.Single(student.UnlockedItems, unlocked => unlocked != "1");
 				Assert.Equal(new[] { "1", item }, student.UnlockedItems);
 				Assert.Equal(50, student.Coins);
 				Assert.Contains(item, student.SelectedItems["1"]);
+				// The prize ball collected, the machine goes; the edit's back button ends the edit, and the hub then takes the
+				// daily mission's tap.
+				AppScreen.Tap(gacha.prizeball.gameObject);
+				EngineLoop.Step();
+				EngineLoop.RunUntil(() => !Hub_SceneManager.isAnimating, 10f);
+				Assert.False(gacha.gachabody.activeSelf);
+				AppScreen.Tap(rewards.backButton.gameObject);
+				EngineLoop.RunUntil(() => !rewards.popUp_BuildingEdit.activeSelf && !Hub_SceneManager.isAnimating, 10f);
+				Assert.False(rewards.popUp_BuildingEdit.activeSelf);
+				HubScene.OpenMissions(hub);
+				Assert.Equal(Vector3.one, Scene.Get<Transform>(hub.dailyMission, "popUp").localScale);
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}
 
 		[Fact]
-		public void HubPartsShowTheProfileOfTheServerJoinAClassAfterAnEmptyCodeAndTheEngineRoomsKeyIsNotSoldWithoutPayment()
+		public void HubPartsShowTheProfileOfTheServerAndJoinAClassAfterAnEmptyCode()
 		{
 			using (Server server = ServerStandIn.Start())
 			{
@@ -199,19 +232,6 @@ namespace Galrevia.Tests
 				Assert.Equal("CLS042", student.ClassCode);
 				Assert.Equal("You've successfully joined the class", joinClass.labelWindowMessageBody.text);
 				Assert.False(joinClass.popUp.activeSelf);
-
-				// Engine room: its door beside the terminal opens it; a grade's key shown with its price; buying it goes to the store,
-				// which takes no payment.
-				Hub_EngineRoom engineRoom = HubScene.Part<Hub_EngineRoom>();
-				AppScreen.Tap(HubScene.Part<Hub_AreaManager>().list_Containers[1].Find("EngineRoomDoor"));
-				EngineLoop.Run(2f);
-				AppScreen.Tap(System.Array.Find(engineRoom.purchaseGradeList.GetComponentsInChildren<Hub_GradeButton>(), key => key.grade == "2"));
-				EngineLoop.Run(2f);
-				Assert.Equal(new[] { "GRADE 2", "$2" }, new[] { Scene.Get<UILabel>(engineRoom, "gradeInfo_Title").text, Scene.Get<UILabel>(engineRoom, "gradeInfo_Price").text });
-				AppScreen.Tap(engineRoom.gradeInfo_TweenScale.gameObject, nameof(Hub_EngineRoom.PurchaseGrade));
-				EngineLoop.Run(2f);
-				Assert.Equal("PaymentDeclined", Scene.Get<UILabel>(engineRoom, "purchase_Failed_UiLabel").text);
-				Assert.DoesNotContain(server.Store.Requests, request => request.Contains("subscription"));
 
 				// Areas: held on the right of the screen (a press there meets the walk area), the mathling faces and walks right
 				// to the area's bound and the camera follows to its own; held on the left, it turns back and walks left.
@@ -253,6 +273,13 @@ namespace Galrevia.Tests
 				Assert.True(settings.settings_Main.activeSelf);
 				AppScreen.Tap(settings.settings_TweenScale.gameObject, nameof(Hub_Settings.PopUp_ChangeTab));
 				Assert.Equal(new[] { false, true }, new[] { settings.settings_Main.activeSelf, settings.settings_Audio.activeSelf });
+				// Its language tab's buttons choose the game's language: Chinese, then English again.
+				AppScreen.Tap(settings.settings_TweenScale.gameObject.transform.Find("LanguageTab").gameObject);
+				Assert.True(settings.settings_Language.activeSelf);
+				AppScreen.Tap(settings.settings_Language, nameof(Hub_Settings.ChangeLanguage_CN));
+				Assert.Equal("zh-CN", GameUtilZap.GetSelectedLanguageCode());
+				AppScreen.Tap(settings.settings_Language, nameof(Hub_Settings.ChangeLanguage_US));
+				Assert.Equal("en-us", GameUtilZap.GetSelectedLanguageCode());
 				AppScreen.Tap(settings.settings_TweenScale.gameObject, nameof(Hub_Settings.PopUp_Close));
 				EngineLoop.Run(1f);
 				GameScene.Tap(travel.fastTravel.transform.Find("CloseButton").gameObject, off: GameScene.OffCentre);
@@ -267,6 +294,115 @@ namespace Galrevia.Tests
 				Assert.Equal("#newlogin", loaded);
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
+		}
+
+		[Fact]
+		public void EngineRoomShowsItsPoliciesAndKeysRefusesAKeyWithoutPaymentAndEachPopUpClosesByItsTap()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				server.Store.AnnouncementVersion = null;
+				HubScene.Regular(SignedIn.Student(server, "Ana", "2", 300));
+				HubScene.Open();
+				Hub_EngineRoom room = HubScene.Part<Hub_EngineRoom>();
+				Hub_GradeButton[] keys = room.purchaseGradeList.GetComponentsInChildren<Hub_GradeButton>();
+				AppScreen.Tap(HubScene.Part<Hub_AreaManager>().list_Containers[1].Find("EngineRoomDoor"));
+				Settle();
+				// The door set the room up: each key shows its price.
+				Assert.All(keys, key => Assert.True(key.accountType_Price.activeInHierarchy));
+				// The policies open from the pop-up's bottom and close by their own close buttons.
+				foreach ((string open, TweenScale policy) in new[] { (nameof(Hub_EngineRoom.PrivacyPolicy_Open), room.pricingPolicy_TweenScale),
+					(nameof(Hub_EngineRoom.ChildPrivacyPolicy_Open), room.childPrivacyPolicy_TweenScale) })
+				{
+					AppScreen.Tap(room.popUp_TweenPos.gameObject, open);
+					Settle();
+					Assert.Equal(Vector3.one, policy.transform.localScale);
+					AppScreen.Tap(policy.transform.Find("CloseButton").gameObject);
+					Settle();
+					Assert.Equal(Vector3.zero, policy.transform.localScale);
+				}
+				// Grade 3's key: its info links the terms and the privacy policy, its close puts it away; bought, the store takes no
+				// payment and the failure's OK closes it.
+				AppScreen.Tap(keys[3]);
+				Settle();
+				AppScreen.Tap(room.gradeInfo_TweenScale.gameObject, nameof(Hub_EngineRoom.ViewTermsOfUse));
+				AppScreen.Tap(room.gradeInfo_TweenScale.gameObject, nameof(Hub_EngineRoom.ViewPrivacyPolicy));
+				Assert.Equal(2, Application.OpenedURLs.Count);
+				AppScreen.Tap(room.gradeInfo_TweenScale.gameObject, nameof(Hub_EngineRoom.GradeInfo_Close));
+				Settle();
+				Assert.Equal(Vector3.zero, room.gradeInfo_TweenScale.transform.localScale);
+				AppScreen.Tap(keys[3]);
+				Settle();
+				AppScreen.Tap(room.gradeInfo_TweenScale.gameObject, nameof(Hub_EngineRoom.PurchaseGrade));
+				Settle();
+				Assert.Equal("PaymentDeclined", room.purchase_Failed_UiLabel.text);
+				Assert.DoesNotContain(server.Store.Requests, request => request.Contains("subscription"));
+				AppScreen.Tap(room.purchase_F_TweenScale.gameObject, nameof(Hub_EngineRoom.PurchaseFailed_Close));
+				Settle();
+				Assert.Equal(Vector3.zero, room.purchase_F_TweenScale.transform.localScale);
+
+				// Its close button closes the engine room.
+				AppScreen.Tap(room.purchaseGradeList_CloseButton);
+				Settle();
+				Assert.Equal(new Vector3(0f, -1200f, 0f), room.popUp_TweenPos.transform.localPosition);
+				// Opened again, its keys are on the screen.
+				AppScreen.Tap(HubScene.Part<Hub_AreaManager>().list_Containers[1].Find("EngineRoomDoor"));
+				Settle();
+				AppScreen.Tap(keys[7]);
+				Settle();
+				Assert.Equal("ALL GRADES", room.gradeInfo_Title.text);
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+
+		[Fact]
+		public void HubsDoorsLeadOutsideAndBackInAndToTheAnimatedLessonsTheQuizMenuAndTheMultiplayerLobby()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				server.Store.AnnouncementVersion = null;
+				HubScene.Regular(SignedIn.Student(server, "Ana", "1", 100));
+				// The exit room's door leads outside, where the door back in leads to the exit room again.
+				HubScene.Open();
+				Hub_FastTravel travel = HubScene.Part<Hub_FastTravel>();
+				GameObject inside = HubScene.Part<Hub_AreaManager>().gameObject, outside = travel.list_Areas[1];
+				// Held on the left of the screen, the walk area walks the mathling (and the camera) left to the exit room.
+				Input.SetMousePosition(new Vector3(Screen.width * 0.1f, Screen.height / 2f, 0f));
+				Input.SetMouseButton(0, true);
+				EngineLoop.RunFrames(1);
+				Assert.Same(inside, UICamera.hoveredObject);
+				UICamera.Notify(inside, "OnPress", true);
+				EngineLoop.Run(6f);
+				Input.SetMouseButton(0, false);
+				UICamera.Notify(inside, "OnPress", false);
+				AppScreen.Tap(travel.door_ToInterior.gameObject);
+				EngineLoop.Step();
+				EngineLoop.RunUntil(() => !Hub_SceneManager.isAnimating, 10f);
+				Assert.Equal(new[] { false, true }, new[] { inside.activeSelf, outside.activeSelf });
+				AppScreen.Tap(travel.obj_DoorToExterior);
+				EngineLoop.Step();
+				EngineLoop.RunUntil(() => !Hub_SceneManager.isAnimating, 10f);
+				Assert.Equal(new[] { true, false }, new[] { inside.activeSelf, outside.activeSelf });
+				foreach ((string door, string scene) in new[] { ("door_ToAnimatedLesson", "AnimatedLessonMenuScene"), ("door_ToQuiz", GameSetting.SCENE_OF_QUIZ_MENU),
+					("door_ToMultiplayer", "Hub_Multiplayer") })
+				{
+					EngineLoop.Reset();
+					HubScene.Open();
+					AppScreen.Tap(Scene.Get<Animator>(HubScene.Part<Hub_FastTravel>(), door).gameObject);
+					Assert.True(EngineLoop.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == scene, 10f), door);
+				}
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+
+		/// <summary>Runs the hub until the step a tap began has ended.</summary>
+		static void Settle()
+		{
+			EngineLoop.Step();
+			EngineLoop.RunUntil(() => !Hub_SceneManager.isAnimating, 10f);
+			EngineLoop.Run(0.5f);
 		}
 
 		[Fact]
@@ -290,6 +426,19 @@ namespace Galrevia.Tests
 				Assert.True(hats.list_ItemParents[3].lock_Obj.activeSelf);
 				Assert.Equal("100", hats.list_ItemParents[3].price.text);
 
+				// The girl's button dresses the mathling as a girl, the boy's back; the hats' buttons turn to the next hat and back.
+				AppScreen.Tap(shop.popUp.Find("GirlButton"));
+				EngineLoop.Run(2f);
+				Assert.Equal("F", Hub_Shop.genderToSet);
+				Assert.True(shop.gender_F_Obj.activeSelf);
+				AppScreen.Tap(shop.popUp.Find("BoyButton"));
+				EngineLoop.Run(2f);
+				Assert.Equal("M", Hub_Shop.genderToSet);
+				AppScreen.Tap(shop.popUp.Find(hats.name + "Right"));
+				EngineLoop.Run(4f);
+				AppScreen.Tap(shop.popUp.Find(hats.name + "Left"));
+				EngineLoop.Run(4f);
+				Assert.Equal("H_1", Hub_Shop.arr_CurrClothes[0]);
 				AppScreen.Tap(shop.popUp.Find(hats.name + "Right"));
 				EngineLoop.Run(4f);
 				Assert.Equal("H_2", Hub_Shop.arr_CurrClothes[0]);
@@ -314,6 +463,21 @@ namespace Galrevia.Tests
 				Assert.Equal("You need 50 more coins to purchase this part.", shop.purchase_NotEnough.GetComponentInChildren<UILabel>().text);
 				Assert.Equal(50, student.Coins);
 				Assert.DoesNotContain("E_2", student.OutfitItems);
+
+				// The not-enough window's close puts the purchase pop-up away; the shop's close, the eye changed, asks first, and
+				// not saving leaves the shop, the mathling back in the hub in the outfit it has.
+				AppScreen.Tap(shop.purchase_NotEnough, nameof(Hub_Shop.PurchasePart_Close));
+				EngineLoop.Run(3f);
+				Assert.Equal(Vector3.zero, shop.purchase_TweenScale.transform.localScale);
+				AppScreen.Tap(shop.closeButton);
+				EngineLoop.Run(2f);
+				Assert.Equal(Vector3.one, shop.confirmSelect_TweenScale.transform.localScale);
+				AppScreen.Tap(shop.confirmSelect_TweenScale.gameObject, nameof(Hub_Shop.ConfirmSelect_Close));
+				EngineLoop.RunUntil(() => !shop.popUp.gameObject.activeSelf && !Hub_SceneManager.isAnimating, 10f);
+				Assert.False(shop.popUp.gameObject.activeSelf);
+				Assert.NotSame(shop.mathling_Pivot, Hub_SceneManager.GetMathlingObj.parent);
+				Assert.Equal("H_2", Hub_GetAPI.user_Profile.current[0]);
+				Assert.DoesNotContain("E_2", Hub_GetAPI.user_Profile.current);
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}

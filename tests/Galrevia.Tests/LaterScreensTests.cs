@@ -104,6 +104,14 @@ namespace Galrevia.Tests
 				EngineLoop.Run(2f);
 				Assert.Equal("H_2", student.CurrentOutfit[0]);
 				Assert.Equal("ZapZapMulti_MainMenu", loaded);
+
+				// Opened again, its back button goes back to the menu too.
+				loaded = null;
+				wardrobe = (CustomizeMathlingScript)SceneBuilder.OpenScreen(typeof(CustomizeMathlingScript));
+				EngineLoop.Run(2f);
+				GameScene.Tap(wardrobe.selection_Hat.parent.Find("BackButton").gameObject, off: GameScene.OffCentre);
+				EngineLoop.Run(2f);
+				Assert.Equal("ZapZapMulti_MainMenu", loaded);
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}
@@ -250,6 +258,13 @@ namespace Galrevia.Tests
 			GameScene.Tap(menu.playVideoButtonObject, off: GameScene.OffCentre);
 			EngineLoop.Run(1f);
 			Assert.Equal("4", AnimatedLessonManager.currentGrade);
+			// Opened again (the lesson left), its back button goes to the hub.
+			EngineLoop.Reset();
+			menu = (AnimatedLessonMenuScript)SceneBuilder.OpenScreen(typeof(AnimatedLessonMenuScript));
+			EngineLoop.Run(0.5f);
+			AppScreen.Tap(menu.gameObject, nameof(AnimatedLessonMenuScript.OnClickBackHubButton));
+			EngineLoop.RunFrames(2);
+			Assert.Equal("Hub", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
