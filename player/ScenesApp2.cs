@@ -451,7 +451,9 @@ namespace Galrevia.Player
 		/// The planet selection's user window: a colour for each grade K to 6, the planet listings, and its system box
 		/// (the prefab the code makes a box a system of, in slot 1; it slides into place, the first box across the top of the
 		/// screen, the next ones 1200 apart to its right), with its four subsystem buttons (subsystems 1 to 4 of the user map),
-		/// in a row 320 apart, each drawn at a button's size, sign-up gift boxes and free-play marks; the planets' play button,
+		/// in a row 320 apart, each drawn at a button's size, and a sign-up gift box at each one's place, at its size (the code
+		/// shows it in place of the button in a grade the student is not subscribed to), tapped to OpenSignUpMenu, with its
+		/// envelope's animator, hidden until the tap shows it; free-play marks; the planets' play button,
 		/// tapped to SceneTransferButtonPlay. Along the screen's top, each drawn at a button's size: the profile's button, which
 		/// opens the user window (ShowUserFeatures), where the pre/post test's button below its middle is tapped to
 		/// TogglePrePost and the class code's button below it opens the class code's window, which holds its field right of the
@@ -532,8 +534,13 @@ namespace Galrevia.Player
 				box.subsystemButtonList[i].gameObject.AddComponent<UI2DSprite>();
 				DrawnTappable(box.subsystemButtonList[i].gameObject, 300, 120);
 				box.subsystemButtonList[i].dragScrollView = box.subsystemButtonList[i].gameObject.AddComponent<UIDragScrollView>();
-				box.signUpGiftBoxList[i] = Child("GiftBox" + i, box.transform).gameObject.AddComponent<GiftBoxClick>();
-				box.signUpGiftBoxList[i].gameObject.AddComponent<UIDragScrollView>();
+				GiftBoxClick gift = box.signUpGiftBoxList[i] = Child("GiftBox" + i, box.transform).gameObject.AddComponent<GiftBoxClick>();
+				gift.transform.localPosition = box.subsystemButtonList[i].transform.localPosition;
+				DrawnTappable(gift.gameObject, 300, 120);
+				Tapped(gift.gameObject, gift, nameof(GiftBoxClick.OpenSignUpMenu));
+				gift.animatorEnvelope = Child("Envelope", gift.transform).gameObject.AddComponent<Animator>();
+				gift.animatorEnvelope.gameObject.SetActive(false);
+				gift.gameObject.AddComponent<UIDragScrollView>();
 				box.objectFreeIndicatorBack[i] = Child("Free" + i, box.transform).gameObject;
 			}
 			window.systemBoxPrefab = new[] { null, box };

@@ -129,6 +129,29 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
+		public void AGradeThreeStudentsUnsubscribedGradeShowsGiftBoxesInPlaceOfItsEmptySubsystemsAndOneTappedShowsTheUnlockMoreGamesPopUp()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				// The student's grade, unsubscribed, is locked: its second system (one planet, in its first subsystem) shows a gift
+				// box in place of each other subsystem, right of the screen until the systems are dragged across.
+				GradesSystem(server, "Cy", "3", out UserInformationWindow window);
+				SubsystemSelectModifier system = window.systemBoxScrollViewPanel.transform.Find("SystemBox1").GetComponent<SubsystemSelectModifier>();
+				Assert.Equal("System 305", system.labelSystemName.text);
+				Assert.Equal(new[] { false, true, true, true }, System.Array.ConvertAll(system.signUpGiftBoxList, gift => gift.gameObject.activeSelf));
+				DragAcross(window.systemBoxScrollViewPanel.gameObject, new Vector2(1750f, 760f), -1200f);
+				EngineLoop.Run(2f);
+				GameObject gift = system.signUpGiftBoxList[1].gameObject;
+				GameScene.AssertDrawn(gift);
+				Assert.False(window.tweenerUnlockMoreGamesPopup.gameObject.activeInHierarchy);
+				AppScreen.Tap(gift);
+				EngineLoop.Run(1f);
+				Assert.True(window.tweenerUnlockMoreGamesPopup.gameObject.activeInHierarchy);
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+
+		[Fact]
 		public void TheSystemMenusRecordsJigsawPiecesAndSettingsAreOpenedTurnedAndClosedByTaps()
 		{
 			Scene.Fresh();
