@@ -130,6 +130,10 @@ namespace Galrevia.Player
 				GameObject back = (GameObject)FindField(typeof(ProfileLogin), "BtnLanguageBack").GetValue(screen);
 				AnchorFollower follower = back.GetComponent<AnchorFollower>() ?? back.AddComponent<AnchorFollower>();
 				follower.anchor = follower.anchor ?? Child("LanguageBackAnchor", screen.transform);
+				// In its own scene (not the copy another screen's scene holds under it), its start, language, sign-up, edit,
+				// remember and forget parts (ProfileParts).
+				if (screen.transform.parent == null)
+					ProfileParts(screen);
 			})
 			// Four slots of its own: the three profiles and the selected one, each telling its manager its number; the three in
 			// a row across the middle, each drawn at a tile's size and tapped to tell it, the select button below them tapped to

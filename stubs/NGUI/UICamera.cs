@@ -133,7 +133,10 @@ public class UICamera : MonoBehaviour
 
 	static bool Cast(Camera cam)
 	{
-		Physics.Raycast(cam.ScreenPointToRay(Input.mousePosition), out lastHit, cam.farClipPlane - cam.nearClipPlane);
+		// Of the colliders the ray meets, NGUI's UI camera takes the topmost by raycast depth (Depth), the nearest of equals.
+		lastHit = new RaycastHit();
+		foreach (RaycastHit hit in Physics.RaycastAll(cam.ScreenPointToRay(Input.mousePosition), cam.farClipPlane - cam.nearClipPlane))
+			if (lastHit.collider == null || Depth(hit.collider.gameObject) > Depth(lastHit.collider.gameObject)) lastHit = hit;
 		Collider2D flat = null;
 		if (lastHit.collider == null)
 			foreach (Collider2D c in Physics2D.OverlapPointAll(cam.ScreenToWorldPoint(Input.mousePosition)))

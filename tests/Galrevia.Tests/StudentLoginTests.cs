@@ -38,10 +38,10 @@ namespace Galrevia.Tests
 			EngineLoop.Run(1f);
 		}
 
-		/// <summary>Taps the submit button of the sign-up page where it is drawn, then waits for NGUI to centre the next.</summary>
-		static void Submit(LoginManagerStudent login, int page)
+		/// <summary>Taps the submit button of the screen's sign-up page where it is drawn, then waits for NGUI to centre the next.</summary>
+		static void Submit(Component screen, int page)
 		{
-			AppScreen.Tap(login.pages[page].transform.Find("SubmitButton").gameObject);
+			AppScreen.Tap(Scene.Get<GameObject[]>(screen, "pages")[page].transform.Find("SubmitButton").gameObject);
 			EngineLoop.Run(1f);
 		}
 
@@ -141,6 +141,87 @@ namespace Galrevia.Tests
 			EngineLoop.Run(1f);
 		}
 
+		[Fact]
+		public void ProfileScreenSignsUpAHomePlayerPageByPageEditsItsUsernameAndPasswordAndPlaysIt()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				string savedProfiles = Application.persistentDataPath + "/savefile/profiles.list";
+				if (System.IO.File.Exists(savedProfiles))
+					System.IO.File.Delete(savedProfiles);
+				server.Store.Parents.Add(new Parent { Id = "p1", Name = "Rae", Email = "rae@example.com", Password = "secret9", Role = "parent", Token = "token-rae" });
+				// A launch of the app with the language picked at the launch before.
+				PlayerPrefs.SetString("FirstTimeLanguage", "true");
+				SceneTransition.lastScene = null;
+				ProfileLogin screen = OpenProfileLogin();
+				PanelGeneralMessageScript message = Scene.Get<PanelGeneralMessageScript>(screen, "panelGeneralMessage");
+				// The start panel's play button slides the login panel in: on a first launch it shows the sign-in, whose sign-up
+				// button opens the sign-up pages.
+				AppScreen.Tap(Scene.Get<TweenPosition>(screen, "panelZeroTWPos").transform.Find("PlayButton").gameObject);
+				EngineLoop.Run(1.5f);
+				GameObject signIn = Scene.Get<GameObject>(screen, "panelStudentLogin");
+				Assert.True(signIn.activeSelf);
+				AppScreen.Tap(signIn.transform.Find("SignUpButton").gameObject);
+				Assert.True(Scene.Get<GameObject>(screen, "panelStudentSignUp").activeSelf);
+
+				// A parent's email is asked once the home player's button is tapped (a class code's six letters before).
+				Type(screen, "inputParentEmail", "rae@example.com");
+				Submit(screen, 0);
+				Assert.Equal("That's not right. Make sure you've spelled it correctly!", AppScreen.Message(message));
+				AppScreen.Tap(screen.pages[0].transform.Find("HomePlayerButton").gameObject);
+				Assert.Equal("Parent's Email Address", Shown(screen, "lblTitleEnterParentEmail"));
+				Submit(screen, 0);
+				Submit(screen, 1);
+				Assert.Equal("Name cannot be empty.", AppScreen.Message(message));
+				Type(screen, "inputFirstName", "Zoe");
+				Type(screen, "inputLastInitial", "K");
+				Submit(screen, 1);
+				AppScreen.Pick(Scene.Get<UIPopupList>(screen, "popupListAge"), "7");
+				AppScreen.Pick(Scene.Get<UIPopupList>(screen, "popupListGrade"), "2");
+				Submit(screen, 2);
+				// The country's drop-down shows its prompt until a country is picked.
+				Submit(screen, 3);
+				Assert.Equal("Please Select a Country.", AppScreen.Message(message));
+				Assert.Empty(server.Store.Students);
+				AppScreen.Tap(screen.pages[3].transform.Find("CountryDropDown").gameObject);
+				Scene.Get<UILabel>(screen, "lblDropDownCountry").text = "Malaysia";
+				Submit(screen, 3);
+				Student zoe = Assert.Single(server.Store.Students);
+				Assert.Equal(new[] { "Zoe", "2", "p1" }, new[] { zoe.FirstName, zoe.Grade, zoe.ParentId });
+
+				// The created profile's edit button opens the edit panel: an empty password is refused, then the new ones are kept.
+				GameObject created = Scene.Get<PanelGeneralMessageScript>(screen, "panelCreatedProfile").gameObject;
+				Assert.True(created.activeSelf);
+				AppScreen.Tap(Scene.Get<TweenScale>(screen, "EditProfileButtonTWScale").gameObject);
+				GameObject edit = Scene.Get<GameObject>(screen, "panelChangeUsernameAndPassword");
+				Assert.True(edit.activeSelf);
+				Type(screen, "InputNewUsername", "zoe.home");
+				Type(screen, "InputNewPassword", "");
+				AppScreen.Tap(edit.transform.Find("ConfirmButton").gameObject);
+				Assert.True(Scene.Get<UILabel>(screen, "lblWarningChangePassword").gameObject.activeSelf);
+				Type(screen, "InputNewPassword", "pine77");
+				AppScreen.Tap(edit.transform.Find("ConfirmButton").gameObject);
+				EngineLoop.Run(1f);
+				Assert.Equal(new[] { "zoe.home", "pine77" }, new[] { zoe.GameCode, zoe.Password });
+				Assert.False(edit.activeSelf);
+				Assert.Equal(new[] { "zoe.home" }, Tiles(screen).Select(t => Shown(t, "Usernamelbl")));
+
+				// Its OK plays the new profile: the card closes and the tile's login panel shows it, with its password.
+				AppScreen.Tap(Scene.Get<TweenScale>(screen, "btnOK_CreatedProfile_Delay").gameObject);
+				EngineLoop.Run(1f);
+				Assert.False(created.activeSelf);
+				Assert.True(screen.panelProfileLogin.activeSelf);
+				Assert.Equal("zoe.home", screen.ProfileLoginUsernamelbl.text);
+				Assert.Equal("pine77", screen.ProfileLoginInputPassword.value);
+				AppScreen.Tap(screen.panelProfileLogin.transform.Find("LoginButton").gameObject);
+				EngineLoop.Run(1f);
+				Assert.Equal(1, zoe.SignIns);
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+				System.IO.File.Delete(savedProfiles);
+			}
+		}
+
 		/// <summary>The separated app's login with its three profile slots and the selected one.</summary>
 		static SappLogin OpenSappLogin()
 		{
@@ -174,8 +255,10 @@ namespace Galrevia.Tests
 			Student ana = server.Store.Students[0], ben = server.Store.Students[1];
 			SignIn(login, ben.GameCode, ben.Password);
 
-			// Next launch: the last student signed in is a profile already; another signs in by game code, once without a password.
+			// Next launch (the language picked at an earlier one): the last student signed in is a profile already; another
+			// signs in by game code, once without a password.
 			EngineLoop.Reset();
+			PlayerPrefs.SetString("FirstTimeLanguage", "true");
 			string loaded = null;
 			UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
 			ProfileLogin screen = OpenProfileLogin();

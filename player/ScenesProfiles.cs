@@ -1,0 +1,142 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Galrevia.Player
+{
+	/// <summary>
+	/// The profile screens' parts beyond their sign-in (called from their rules in ScenesApp1): the profile screen's start,
+	/// language, sign-up, created-profile, edit, remember-password, forget-profile and migration parts.
+	/// </summary>
+	public static partial class SceneBuilder
+	{
+		/// <summary>
+		/// The profile screen's further parts, each drawn at a button's size (a field's where typed in) and tapped to its handler.
+		/// The start panel (panelZero) slides off to the left on its play button, tapped to ClickPlayButton as the login panel
+		/// slides in, whose end calls FirstTimeOpenApp. The language panel, above the screen until its code slides it down over it
+		/// (its panel on top), holds the five languages in a row across its middle and its back button (at its anchor, upper
+		/// left) that slides it up again. The student login panel's sign-up button left
+		/// of its Login opens the sign-up panel (StudentSignUpOnOff), over the screen, that holds the sign-up pages in a row (Row):
+		/// the first with its home-player and teacher buttons below its field, the last with the country's drop-down (its label on
+		/// it, showing its prompt). The created profile's message, over the sign-up, holds along its foot its OK
+		/// (btnOK_CreatedProfile_Delay), tapped to playNewProfile, its play button, tapped to clickedPlayWithThisProfile, and its
+		/// edit and no-edit buttons (the objects its tweens scale), tapped to OpenPanelEditUsernameAndPassword and noEditAccount;
+		/// the edit panel, over it, its two fields above its confirm and close buttons. The tile's login panel holds the
+		/// remember-password box (its tick in it) and the forget-profile button above its password field; the remember-password
+		/// panel, left of the tiles, its password field above its OK (http_RememberPasswordCheck) and clear buttons; the
+		/// forget-profile panel, over the screen, its six numbers, each held to fill its bar, whose end calls
+		/// ResetForgetProfileFillBar. The migration panel's button, over the screen, is tapped to clickedMigration_Student.
+		/// </summary>
+		static void ProfileParts(ProfileLogin screen)
+		{
+			TweenPosition zero = Get<TweenPosition>(screen, "panelZeroTWPos");
+			(zero.from, zero.to, zero.enabled, screen.LoginPanelTWPos.enabled) = (Vector3.zero, new Vector3(-1920f, 0f, 0f), false, false);
+			GameObject play = TappedButton(zero.gameObject, "PlayButton", new Vector3(0f, -300f, 0f), screen, nameof(ProfileLogin.ClickPlayButton));
+			play.GetComponent<UIButton>().onClick.Add(new EventDelegate(zero, nameof(UITweener.PlayForward)));
+			play.GetComponent<UIButton>().onClick.Add(new EventDelegate(screen.LoginPanelTWPos, nameof(UITweener.PlayForward)));
+			screen.LoginPanelTWPos.onFinished.Add(new EventDelegate(screen, nameof(ProfileLogin.FirstTimeOpenApp)));
+
+			GameObject languages = Get<GameObject>(screen, "PanelLanguageSelection");
+			TweenPosition slide = languages.GetComponent<TweenPosition>();
+			(slide.from, slide.to, slide.enabled) = (new Vector3(0f, 1200f, 0f), Vector3.zero, false);
+			languages.transform.localPosition = slide.from;
+			OnTop(languages, 30);
+			string[] selects = { nameof(ProfileLogin.SelectLanguageEng), nameof(ProfileLogin.SelectLanguageCN), nameof(ProfileLogin.SelectLanguageEsp),
+				nameof(ProfileLogin.SelectLanguageMS), nameof(ProfileLogin.SelectLanguageRUS) };
+			for (int i = 0; i < selects.Length; i++)
+				TappedButton(languages, selects[i].Substring("SelectLanguage".Length) + "Button", new Vector3(-640f + 320f * i, 0f, 0f), screen, selects[i]);
+			GameObject back = Get<GameObject>(screen, "BtnLanguageBack");
+			Transform anchor = back.GetComponent<AnchorFollower>().anchor;
+			anchor.SetParent(languages.transform, false);
+			anchor.localPosition = new Vector3(-700f, 400f, 0f);
+			back.transform.SetParent(languages.transform, false);
+			Tapped(back, slide, nameof(UITweener.PlayReverse));
+			DrawnTappable(back, 300, 120);
+
+			GameObject signUp = Get<GameObject>(screen, "panelStudentSignUp");
+			TappedButton(Get<GameObject>(screen, "panelStudentLogin"), "SignUpButton", new Vector3(-330f, -400f, 0f), screen, nameof(ProfileLogin.StudentSignUpOnOff));
+			Row(screen, signUp.transform, nameof(ProfileLogin.submitParentEmail), nameof(ProfileLogin.submitFirstLastName), nameof(ProfileLogin.submitAgeGrade),
+				nameof(ProfileLogin.submitCountry));
+			OnTop(Child("ScrollView", signUp.transform).gameObject, 10);
+			Transform country = Child("CountryDropDown", screen.pages[3].transform);
+			Need(country.gameObject, typeof(UIPopupList));
+			UILabel countryLabel = Get<UILabel>(screen, "lblDropDownCountry");
+			countryLabel.transform.SetParent(country, false);
+			countryLabel.text = "Country";
+			Fields(screen, screen.pages[0].transform, 0f, "inputParentEmail");
+			Fields(screen, screen.pages[1].transform, 0f, "inputFirstName", "inputLastInitial");
+			Fields(screen, screen.pages[2].transform, 0f, "popupListAge", "popupListGrade");
+			DrawnTappable(country.gameObject, 560, 100);
+			TappedButton(screen.pages[0], "HomePlayerButton", new Vector3(-165f, -200f, 0f), screen, nameof(ProfileLogin.clickedHomePlayer));
+			TappedButton(screen.pages[0], "TeacherButton", new Vector3(165f, -200f, 0f), screen, nameof(ProfileLogin.clickedTeacher));
+			signUp.SetActive(false);
+
+			// The created profile's message is the scene's own (the login scene's copy of the screen has none).
+			Component created = Get<Component>(screen, "panelCreatedProfile");
+			if (created != null)
+				CreatedProfileButtons(screen, created.gameObject);
+
+			GameObject edit = Get<GameObject>(screen, "panelChangeUsernameAndPassword");
+			OnTop(edit, 30);
+			Fields(screen, edit.transform, 100f, "InputNewUsername", "InputNewPassword");
+			TappedButton(edit, "ConfirmButton", new Vector3(-200f, -100f, 0f), screen, nameof(ProfileLogin.ConfirmEdit));
+			TappedButton(edit, "CloseButton", new Vector3(200f, -100f, 0f), screen, nameof(ProfileLogin.ClosePanelEditUsernameAndPassword));
+			foreach (string warning in new[] { "lblWarningChangeUsername", "lblWarningChangePassword" })
+				Get<UILabel>(screen, warning).gameObject.SetActive(false);
+			edit.SetActive(false);
+
+			GameObject remember = TappedButton(screen.panelProfileLogin, "RememberPasswordButton", new Vector3(-150f, 350f, 0f), screen, nameof(ProfileLogin.OnClickRememberPassword));
+			screen.RememberPasswordTick.transform.SetParent(remember.transform, false);
+			GameObject forget = Get<GameObject>(screen, "panelForgetProfile");
+			GameObject forgetButton = TappedButton(screen.panelProfileLogin, "ForgetProfileButton", new Vector3(180f, 350f, 0f), screen, nameof(ProfileLogin.ActiveObjectOnClick));
+			Parameters(forgetButton, forget);
+			forgetButton.GetComponent<UIButton>().onClick.Add(new EventDelegate(screen, nameof(ProfileLogin.randomizeForgetProfileSecurity)));
+			Transform asking = Get<TweenAlpha>(screen, "RememberPasswordPanelTWAlpha").transform;
+			asking.localPosition = new Vector3(-665f, 0f, 0f);
+			Fields(screen, asking, 150f, "RememberPasswordInput");
+			TappedButton(asking.gameObject, "OkButton", Vector3.zero, screen, nameof(ProfileLogin.http_RememberPasswordCheck));
+			TappedButton(asking.gameObject, "ClearButton", new Vector3(0f, -150f, 0f), screen, nameof(ProfileLogin.ClearRememberOrForget));
+
+			OnTop(forget, 40);
+			List<GameObject> numbers = Get<List<GameObject>>(screen, "forgetprofilebtnchoices");
+			for (int i = 0; i < numbers.Count; i++)
+			{
+				numbers[i].transform.SetParent(forget.transform, false);
+				numbers[i].transform.localPosition = new Vector3(-320f + 320f * (i % 3), 100f - 200f * (i / 3), 0f);
+				DrawnTappable(numbers[i], 300, 120);
+				Child("Label", numbers[i].transform).gameObject.AddComponent<UILabel>();
+				Held(numbers[i], screen, nameof(ProfileLogin.HoldingToForgetProfile), nameof(ProfileLogin.ReleaseForgetProfile));
+			}
+			TweenScale bar = Get<TweenScale>(screen, "ForgetprofileFillBar");
+			(bar.from, bar.to, bar.duration, bar.enabled) = (new Vector3(0f, 1f, 1f), Vector3.one, 3f, false);
+			bar.transform.localScale = bar.from;
+			bar.onFinished.Add(new EventDelegate(screen, nameof(ProfileLogin.ResetForgetProfileFillBar)));
+			forget.SetActive(false);
+
+			GameObject migration = Get<GameObject>(screen, "panelMigrationStudent");
+			OnTop(migration, 40);
+			TappedButton(migration, "MigrateButton", new Vector3(0f, -200f, 0f), screen, nameof(ProfileLogin.clickedMigration_Student));
+			migration.SetActive(false);
+		}
+
+		/// <summary>The created profile's message (over the sign-up) and its buttons along its foot, in a row: its OK, its play,
+		/// edit and no-edit buttons.</summary>
+		static void CreatedProfileButtons(ProfileLogin screen, GameObject created)
+		{
+			OnTop(created, 20);
+			(string field, string handler)[] choices = { ("btnOK_CreatedProfile_Delay", nameof(ProfileLogin.playNewProfile)), ("", nameof(ProfileLogin.clickedPlayWithThisProfile)),
+				("EditProfileButtonTWScale", nameof(ProfileLogin.OpenPanelEditUsernameAndPassword)), ("NoEditProfileButtonTWScale", nameof(ProfileLogin.noEditAccount)) };
+			for (int i = 0; i < choices.Length; i++)
+			{
+				GameObject button = choices[i].field == "" ? Child("PlayButton", created.transform).gameObject : Get<Component>(screen, choices[i].field).gameObject;
+				button.transform.SetParent(created.transform, false);
+				TappedAt(button, new Vector3(-480f + 320f * i, -300f, 0f), screen, choices[i].handler);
+			}
+		}
+
+		/// <summary>A panel drawn over the screen: its own panel at the depth given, so its parts take a press over the screen's.</summary>
+		static void OnTop(GameObject holder, int depth)
+		{
+			(holder.GetComponent<UIPanel>() ?? holder.AddComponent<UIPanel>()).depth = depth;
+		}
+	}
+}
