@@ -14,8 +14,9 @@ namespace Galrevia.Player
 		/// The start panel (panelZero) slides off to the left on its play button, tapped to ClickPlayButton as the login panel
 		/// slides in, whose end calls FirstTimeOpenApp. The language panel, above the screen until its code slides it down over it
 		/// (its panel on top), holds the five languages in a row across its middle and its back button (at its anchor, upper
-		/// left) that slides it up again. The student login panel's sign-up button left
-		/// of its Login opens the sign-up panel (StudentSignUpOnOff), over the screen, that holds the sign-up pages in a row (Row):
+		/// left) that slides it up again. The student login panel's clear button left of
+		/// its password field empties both fields (ClearProfileInput), choosing the password field calls selectpassword (its event
+		/// trigger's onSelect), and its sign-up button left of its Login opens the sign-up panel (StudentSignUpOnOff), over the screen, that holds the sign-up pages in a row (Row):
 		/// the first with its home-player and teacher buttons below its field, the last with the country's drop-down (its label on
 		/// it, showing its prompt). The created profile's message, over the sign-up, holds along its foot its OK
 		/// (btnOK_CreatedProfile_Delay), tapped to playNewProfile, its play button, tapped to clickedPlayWithThisProfile, and its
@@ -52,8 +53,10 @@ namespace Galrevia.Player
 			Tapped(back, slide, nameof(UITweener.PlayReverse));
 			DrawnTappable(back, 300, 120);
 
-			GameObject signUp = Get<GameObject>(screen, "panelStudentSignUp");
-			TappedButton(Get<GameObject>(screen, "panelStudentLogin"), "SignUpButton", new Vector3(-330f, -400f, 0f), screen, nameof(ProfileLogin.StudentSignUpOnOff));
+			GameObject signUp = Get<GameObject>(screen, "panelStudentSignUp"), signIn = Get<GameObject>(screen, "panelStudentLogin");
+			TappedButton(signIn, "SignUpButton", new Vector3(-330f, -400f, 0f), screen, nameof(ProfileLogin.StudentSignUpOnOff));
+			TappedButton(signIn, "ClearButton", new Vector3(-330f, -270f, 0f), screen, nameof(ProfileLogin.ClearProfileInput));
+			N1Need<UIEventTrigger>(Get<UIInput>(screen, "inputPassword_Student").gameObject).onSelect.Add(new EventDelegate(screen, nameof(ProfileLogin.selectpassword)));
 			Row(screen, signUp.transform, nameof(ProfileLogin.submitParentEmail), nameof(ProfileLogin.submitFirstLastName), nameof(ProfileLogin.submitAgeGrade),
 				nameof(ProfileLogin.submitCountry));
 			OnTop(Child("ScrollView", signUp.transform).gameObject, 10);
@@ -98,6 +101,8 @@ namespace Galrevia.Player
 
 			OnTop(forget, 40);
 			List<GameObject> numbers = Get<List<GameObject>>(screen, "forgetprofilebtnchoices");
+			while (numbers.Count < 6)
+				numbers.Add(Child("Number" + numbers.Count, forget.transform).gameObject);
 			for (int i = 0; i < numbers.Count; i++)
 			{
 				numbers[i].transform.SetParent(forget.transform, false);

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Galrevia.GameServer;
 using Galrevia.Player;
@@ -217,6 +218,74 @@ namespace Galrevia.Tests
 				AppScreen.Tap(screen.panelProfileLogin.transform.Find("LoginButton").gameObject);
 				EngineLoop.Run(1f);
 				Assert.Equal(1, zoe.SignIns);
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+				System.IO.File.Delete(savedProfiles);
+			}
+		}
+
+		[Fact]
+		public void ProfileScreenRemembersAPasswordAskedOnceAndForgetsAProfileHeldThreeSeconds()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				string savedProfiles = Application.persistentDataPath + "/savefile/profiles.list";
+				if (System.IO.File.Exists(savedProfiles))
+					System.IO.File.Delete(savedProfiles);
+				Student ana = SignedIn.SignedUp(server, "Ana", "3");
+				PlayerPrefs.DeleteAll();
+				PlayerPrefs.SetString("FirstTimeLanguage", "true");
+				ProfileLogin screen = OpenProfileLogin();
+				// Ana signs in by the add-player panel; its clear button empties what was typed first.
+				AppScreen.Tap(Scene.Get<GameObject>(screen, "AddPlayerbtn"));
+				GameObject signIn = Scene.Get<GameObject>(screen, "panelStudentLogin");
+				Type(screen, "inputUsername_Student", "someone");
+				Type(screen, "inputPassword_Student", "x");
+				AppScreen.Tap(signIn.transform.Find("ClearButton").gameObject);
+				Assert.Equal(new[] { "", "" }, new[] { Scene.Get<UIInput>(screen, "inputUsername_Student").value, Scene.Get<UIInput>(screen, "inputPassword_Student").value });
+				Type(screen, "inputUsername_Student", ana.GameCode);
+				Type(screen, "inputPassword_Student", ana.Password);
+				AppScreen.Tap(signIn.transform.Find("LoginButton").gameObject);
+				EngineLoop.Run(1f);
+				Profile tile = Assert.Single(Tiles(screen));
+
+				// Her password is not remembered: the remember box asks it, a wrong one is refused, the right one ticks it.
+				AppScreen.Tap(tile.GetComponent<UIButton>());
+				Assert.Equal("", screen.ProfileLoginInputPassword.value);
+				GameObject remember = screen.panelProfileLogin.transform.Find("RememberPasswordButton").gameObject;
+				AppScreen.Tap(remember);
+				EngineLoop.Run(1f);
+				Transform asking = Scene.Get<TweenAlpha>(screen, "RememberPasswordPanelTWAlpha").transform;
+				AppScreen.Type(Scene.Get<UIInput>(screen, "RememberPasswordInput"), ana.Password + "9");
+				AppScreen.Tap(asking.Find("OkButton").gameObject);
+				EngineLoop.Run(1f);
+				Assert.Equal("The password you enter is incorrect.", AppScreen.Message(Scene.Get<PanelGeneralMessageScript>(screen, "panelGeneralMessage")));
+				Assert.False(screen.RememberPasswordTick.activeSelf);
+				AppScreen.Tap(asking.Find("ClearButton").gameObject);
+				Assert.Equal("", Scene.Get<UIInput>(screen, "RememberPasswordInput").value);
+				AppScreen.Type(Scene.Get<UIInput>(screen, "RememberPasswordInput"), ana.Password);
+				AppScreen.Tap(asking.Find("OkButton").gameObject);
+				EngineLoop.Run(1f);
+				Assert.True(screen.RememberPasswordTick.activeSelf);
+				// The next launch fills it in.
+				EngineLoop.Reset();
+				screen = OpenProfileLogin();
+				AppScreen.Tap(Assert.Single(Tiles(screen)).GetComponent<UIButton>());
+				Assert.Equal(ana.Password, screen.ProfileLoginInputPassword.value);
+
+				// The forget button asks for a number held three seconds: let go after one, the profile stays; held, it goes.
+				AppScreen.Tap(screen.panelProfileLogin.transform.Find("ForgetProfileButton").gameObject);
+				GameObject forget = Scene.Get<GameObject>(screen, "panelForgetProfile");
+				Assert.True(forget.activeSelf);
+				GameObject number = Scene.Get<List<GameObject>>(screen, "forgetprofilebtnchoices")[0];
+				GameScene.Tap(number, hold: 1f);
+				EngineLoop.Run(1f);
+				Assert.Single(Tiles(screen));
+				GameScene.Tap(number, hold: 3.5f);
+				EngineLoop.Run(1f);
+				Assert.Empty(Tiles(screen));
+				EngineLoop.Reset();
+				Assert.Empty(Tiles(OpenProfileLogin()));
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 				System.IO.File.Delete(savedProfiles);
 			}
