@@ -163,6 +163,8 @@ namespace Galrevia.Player
 				// The terms and marketing ticks start unticked.
 				sapp.Tick1.SetActive(false);
 				sapp.Tick2.SetActive(false);
+				// Its pop-ups, menu, language, back and link parts (SappParts).
+				SappParts(sapp);
 			})
 			// The pupils' demo login: the success panel shows on a right PIN. The welcome panel's finish button at its lower right,
 			// tapped to finishwelcome; on the login panel the username's field (its label the one the code reads) at the top, the

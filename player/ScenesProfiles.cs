@@ -138,6 +138,64 @@ namespace Galrevia.Player
 			}
 		}
 
+		/// <summary>
+		/// The separated app's further parts, each drawn at a button's size and tapped to its handler. Its pop-ups scale in from
+		/// nothing (drawn over the screen, met by no tap until shown): the parent gate's, whose hold button, held, fills its bar
+		/// (HoldingToForgetProfile, ReleaseHoldToForgetProfile; the bar's end calls ResetHoldToForgetProfile); the parent login's,
+		/// whose forgot-password link shows the forgot-password pop-up (its email field above its submit button, ForgotPassword)
+		/// and whose close button clears its warnings (clearwarnings); the sign-up's end, whose OK resets the sign-up
+		/// (ResetParentSignUp), at the lower left over the parent button; the delete notification, whose back button is tapped to BackButtonDeleteProfile; the language
+		/// pop-up, with the five languages in a row. On the screen: the main menu's parent button (ParentGateOpen) and language
+		/// button at the lower left, the profile list's back and done buttons (BackButtonSelectProfile, ClearDeleteProfileButton)
+		/// beside its select button, the terms and privacy links either side of the sign-up's second page.
+		/// </summary>
+		static void SappParts(SappLogin sapp)
+		{
+			TweenScale language = Child("LanguagePanel", sapp.transform).gameObject.AddComponent<TweenScale>();
+			foreach (TweenScale popUp in new[] { sapp.ParentGateUI, sapp.PanelParentLoginUI, sapp.ForgotPassword1UI, sapp.SignUpCompleteUI, sapp.DeleteProfileNotification, language })
+			{
+				(popUp.from, popUp.to, popUp.enabled) = (Vector3.zero, Vector3.one, false);
+				popUp.transform.localScale = Vector3.zero;
+				OnTop(popUp.gameObject, 40);
+			}
+			TappedButton(sapp.PanelMainMenu.gameObject, "ParentButton", new Vector3(-700f, -200f, 0f), sapp, nameof(SappLogin.ParentGateOpen));
+			GameObject hold = Child("HoldButton", sapp.ParentGateUI.transform).gameObject;
+			DrawnTappable(hold, 300, 120);
+			Held(hold, sapp, nameof(SappLogin.HoldingToForgetProfile), nameof(SappLogin.ReleaseHoldToForgetProfile));
+			TweenScale bar = sapp.ParentGateFillbar;
+			(bar.from, bar.to, bar.duration, bar.enabled) = (new Vector3(0f, 1f, 1f), Vector3.one, 3f, false);
+			bar.transform.localScale = bar.from;
+			bar.onFinished.Add(new EventDelegate(sapp, nameof(SappLogin.ResetHoldToForgetProfile)));
+
+			GameObject forgot = Child("ForgotButton", sapp.PanelParentLoginUI.transform).gameObject;
+			Tapped(forgot, sapp.PanelForgetPassword1, nameof(UITweener.PlayForward));
+			TappedAt(forgot, new Vector3(0f, -300f, 0f), sapp.ForgotPassword1UI, nameof(UITweener.PlayForward));
+			TappedButton(sapp.PanelParentLoginUI.gameObject, "CloseButton", new Vector3(0f, -450f, 0f), sapp, nameof(SappLogin.clearwarnings));
+			OnTop(sapp.ForgotPassword1UI.gameObject, 50);
+			Transform box = Child("EmailBox", sapp.ForgotPassword1UI.transform);
+			box.gameObject.AddComponent<TweenPosition>().enabled = false;
+			Fields(sapp, box, 100f, nameof(SappLogin.InputForgotPassword));
+			sapp.WarningForgotmPassowrd.transform.SetParent(box, false);
+			sapp.WarningForgotmPassowrd.SetActive(false);
+			TappedButton(sapp.ForgotPassword1UI.gameObject, "SubmitButton", new Vector3(0f, -50f, 0f), sapp, nameof(SappLogin.ForgotPassword));
+			TappedButton(sapp.SignUpCompleteUI.gameObject, "OkButton", new Vector3(-700f, -200f, 0f), sapp, nameof(SappLogin.ResetParentSignUp));
+			TappedButton(sapp.DeleteProfileNotification.gameObject, "BackButton", new Vector3(0f, -200f, 0f), sapp, nameof(SappLogin.BackButtonDeleteProfile));
+
+			TappedAt(Child("LanguageButton", sapp.PanelMainMenu.transform).gameObject, new Vector3(-700f, -400f, 0f), language, nameof(UITweener.PlayForward));
+			string[] selects = { nameof(SappLogin.SelectLanguageEng), nameof(SappLogin.SelectLanguageCN), nameof(SappLogin.SelectLanguageEsp),
+				nameof(SappLogin.SelectLanguageMS), nameof(SappLogin.SelectLanguageRUS) };
+			for (int i = 0; i < selects.Length; i++)
+			{
+				GameObject select = TappedButton(language.gameObject, selects[i].Substring("SelectLanguage".Length) + "Button", new Vector3(-640f + 320f * i, 0f, 0f), sapp, selects[i]);
+				select.GetComponent<UIButton>().onClick.Add(new EventDelegate(language, nameof(UITweener.PlayReverse)));
+			}
+
+			TappedButton(sapp.gameObject, "BackButton", new Vector3(-350f, -200f, 0f), sapp, nameof(SappLogin.BackButtonSelectProfile));
+			TappedButton(sapp.gameObject, "DoneButton", new Vector3(350f, -200f, 0f), sapp, nameof(SappLogin.ClearDeleteProfileButton));
+			TappedButton(sapp.SignUpPage2.gameObject, "TermsLink", new Vector3(-700f, 300f, 0f), sapp, nameof(SappLogin.OpenTerms));
+			TappedButton(sapp.SignUpPage2.gameObject, "PrivacyLink", new Vector3(700f, 300f, 0f), sapp, nameof(SappLogin.OpenPrivacy));
+		}
+
 		/// <summary>A panel drawn over the screen: its own panel at the depth given, so its parts take a press over the screen's.</summary>
 		static void OnTop(GameObject holder, int depth)
 		{

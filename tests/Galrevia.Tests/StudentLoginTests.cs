@@ -119,6 +119,15 @@ namespace Galrevia.Tests
 			}
 		}
 
+		/// <summary>A device with no profiles saved: the saved profiles' file (its path) removed.</summary>
+		static string NoSavedProfiles()
+		{
+			string savedProfiles = Application.persistentDataPath + "/savefile/profiles.list";
+			if (System.IO.File.Exists(savedProfiles))
+				System.IO.File.Delete(savedProfiles);
+			return savedProfiles;
+		}
+
 		/// <summary>The profile screen of the login scene.</summary>
 		static ProfileLogin OpenProfileLogin()
 		{
@@ -148,9 +157,7 @@ namespace Galrevia.Tests
 			using (Server server = ServerStandIn.Start())
 			{
 				Scene.Fresh();
-				string savedProfiles = Application.persistentDataPath + "/savefile/profiles.list";
-				if (System.IO.File.Exists(savedProfiles))
-					System.IO.File.Delete(savedProfiles);
+				string savedProfiles = NoSavedProfiles();
 				server.Store.Parents.Add(new Parent { Id = "p1", Name = "Rae", Email = "rae@example.com", Password = "secret9", Role = "parent", Token = "token-rae" });
 				// A launch of the app with the language picked at the launch before.
 				PlayerPrefs.SetString("FirstTimeLanguage", "true");
@@ -229,9 +236,7 @@ namespace Galrevia.Tests
 			using (Server server = ServerStandIn.Start())
 			{
 				Scene.Fresh();
-				string savedProfiles = Application.persistentDataPath + "/savefile/profiles.list";
-				if (System.IO.File.Exists(savedProfiles))
-					System.IO.File.Delete(savedProfiles);
+				string savedProfiles = NoSavedProfiles();
 				Student ana = SignedIn.SignedUp(server, "Ana", "3");
 				PlayerPrefs.DeleteAll();
 				PlayerPrefs.SetString("FirstTimeLanguage", "true");
@@ -291,6 +296,72 @@ namespace Galrevia.Tests
 			}
 		}
 
+		[Fact]
+		public void SeparatedAppLinksItsTermsResetsItsSignUpAndOpensTheParentLoginThroughAGateHeldThreeSecondsToSendAForgottenPassword()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				SappLogin sapp = OpenSappLogin();
+				// The language pop-up, from the main menu's language button.
+				AppScreen.Tap(sapp.PanelMainMenu.transform.Find("LanguageButton").gameObject);
+				EngineLoop.Run(1f);
+				AppScreen.Tap(sapp.transform.Find("LanguagePanel/EspButton").gameObject);
+				EngineLoop.Run(1f);
+				Assert.Equal("true", PlayerPrefs.GetString("FirstTimeLanguage"));
+				Assert.Equal(0f, sapp.transform.Find("LanguagePanel").localScale.x, 3);
+
+				// The sign-up's second page links the terms and the privacy policy; its end's OK starts the sign-up again.
+				AppScreen.Type(sapp.ParentSignUpName, "Nora Lim");
+				AppScreen.Tap(sapp.dropdowncountry);
+				sapp.ParentlblDropDownCountry.text = "Singapore";
+				AppScreen.Tap(sapp.SignUpPage1.transform.Find("NextButton").gameObject);
+				EngineLoop.Run(1f);
+				int opened = Application.OpenedURLs.Count;
+				AppScreen.Tap(sapp.SignUpPage2.transform.Find("TermsLink").gameObject);
+				AppScreen.Tap(sapp.SignUpPage2.transform.Find("PrivacyLink").gameObject);
+				Assert.Equal(2, Application.OpenedURLs.Count - opened);
+				Assert.Contains("terms", Application.OpenedURLs[opened]);
+				AppScreen.Type(sapp.ParentSignUpEmail, "nora@home.example");
+				AppScreen.Type(sapp.ParentSignUpPassword, "tulip55");
+				AppScreen.Type(sapp.ParentSignUpConfirmPassword, "tulip55");
+				AppScreen.Tap(sapp.SignUpPage2.transform.Find("TermsBox").gameObject);
+				AppScreen.Tap(sapp.SignUpPage2.transform.Find("SubmitButton").gameObject);
+				EngineLoop.Run(2f);
+				Assert.Single(server.Store.Parents);
+				AppScreen.Tap(sapp.SignUpCompleteUI.transform.Find("OkButton").gameObject);
+				EngineLoop.Run(1f);
+				Assert.Equal(new[] { "", "Country" }, new[] { sapp.ParentSignUpName.value, sapp.ParentlblDropDownCountry.text });
+
+				// With the parent's email kept, the main menu's parent button opens the gate: let go after a second, the parent
+				// login stays shut; held three and a half, it opens.
+				AppScreen.Tap(sapp.PanelMainMenu.transform.Find("ParentButton").gameObject);
+				EngineLoop.Run(1f);
+				GameObject hold = sapp.ParentGateUI.transform.Find("HoldButton").gameObject;
+				GameScene.Tap(hold, hold: 1f);
+				EngineLoop.Run(1f);
+				Assert.Equal(0f, sapp.PanelParentLoginUI.transform.localScale.x, 3);
+				GameScene.Tap(hold, hold: 3.5f);
+				EngineLoop.Run(1f);
+				Assert.Equal(1f, sapp.PanelParentLoginUI.transform.localScale.x, 3);
+
+				// Its forgot-password link: an email sent empty is warned, then the parent's is sent; its close clears the warning.
+				AppScreen.Tap(sapp.PanelParentLoginUI.transform.Find("ForgotButton").gameObject);
+				EngineLoop.Run(1f);
+				GameObject send = sapp.ForgotPassword1UI.transform.Find("SubmitButton").gameObject;
+				AppScreen.Tap(send);
+				EngineLoop.Run(1f);
+				Assert.True(sapp.WarningForgotmPassowrd.activeSelf);
+				AppScreen.Type(sapp.InputForgotPassword, "nora@home.example");
+				AppScreen.Tap(send);
+				EngineLoop.Run(1f);
+				Assert.Equal("", sapp.InputForgotPassword.value);
+				AppScreen.Tap(sapp.PanelParentLoginUI.transform.Find("CloseButton").gameObject);
+				Assert.False(sapp.WarningForgotmPassowrd.activeSelf);
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+
 		/// <summary>The separated app's login with its three profile slots and the selected one.</summary>
 		static SappLogin OpenSappLogin()
 		{
@@ -312,9 +383,7 @@ namespace Galrevia.Tests
 		{
 			Server server = ServerStandIn.Start();
 			Scene.Fresh();
-			string savedProfiles = Application.persistentDataPath + "/savefile/profiles.list";
-			if (System.IO.File.Exists(savedProfiles))
-				System.IO.File.Delete(savedProfiles);
+			string savedProfiles = NoSavedProfiles();
 			LoginManagerStudent login = OpenStudentLogin();
 			CreateStudent(login, "Ana", "B");
 			// The sign-up pages start again at the next launch.
