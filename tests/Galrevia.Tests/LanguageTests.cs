@@ -51,5 +51,35 @@ namespace Galrevia.Tests
 				}
 			}
 		}
+
+		[Fact]
+		public void ProfileScreensFirstLaunchSlidesItsLanguagesInAndAPickReloadsTheLoginWithTheLanguageKept()
+		{
+			Scene.Fresh();
+			string savedProfiles = Application.persistentDataPath + "/savefile/profiles.list";
+			if (System.IO.File.Exists(savedProfiles))
+				System.IO.File.Delete(savedProfiles);
+			string loaded = null;
+			UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
+			ProfileLogin screen = (ProfileLogin)SceneBuilder.OpenScreen(typeof(ProfileLogin));
+			EngineLoop.Run(1.5f);
+			// On a first launch the language panel slides down over the screen, its back button hidden until a language is picked.
+			GameObject languages = Scene.Get<GameObject>(screen, "PanelLanguageSelection");
+			Assert.Equal(Vector3.zero, languages.transform.localPosition);
+			GameObject back = Scene.Get<GameObject>(screen, "BtnLanguageBack");
+			Assert.False(back.activeSelf);
+			AppScreen.Tap(languages.transform.Find("EspButton").gameObject);
+			EngineLoop.Run(1f);
+			Assert.Equal("#newlogin", loaded);
+			Assert.Equal("true", PlayerPrefs.GetString("FirstTimeLanguage"));
+			Assert.True(back.activeSelf);
+
+			// Reopened with the language kept, the panel stays above the screen.
+			EngineLoop.Reset();
+			screen = (ProfileLogin)SceneBuilder.OpenScreen(typeof(ProfileLogin));
+			EngineLoop.Run(1.5f);
+			Assert.Equal(1200f, Scene.Get<GameObject>(screen, "PanelLanguageSelection").transform.localPosition.y);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
 	}
 }
