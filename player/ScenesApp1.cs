@@ -183,6 +183,8 @@ namespace Galrevia.Player
 				DrawnTappable(username, 560, 100);
 				Keys(kids.transform.Find("Keypad"), kids.loginpanel, kids, nameof(KidLogin.enterpassword), kids.playerloginpasswordlabel, kids.choosenprofilepasswordlabel);
 				TappedButton(kids.loginpanel, "LoginButton", new Vector3(700f, -400f, 0f), kids, nameof(KidLogin.login));
+				// Its welcome pages' buttons, the saved pupils' tiles and the chosen profile's keypad and buttons (KidParts).
+				KidParts(kids);
 			})
 			// The parent login: its sign-in and sign-up buttons (LoginButtons); the sign-up panel, shown on a click, its pages
 			// in a row (PagesInRow), each with its fields: the country's drop-down (its label on it), the name, the email, the

@@ -196,6 +196,45 @@ namespace Galrevia.Player
 			TappedButton(sapp.SignUpPage2.gameObject, "PrivacyLink", new Vector3(700f, 300f, 0f), sapp, nameof(SappLogin.OpenPrivacy));
 		}
 
+		/// <summary>
+		/// The pupils' demo login's further parts, each drawn at a button's size and tapped to its handler: the welcome panel's
+		/// three pages, the first shown, and its previous and next buttons along its foot (previouspage, nextpage) left of its finish button; the saved pupils' tiles
+		/// in a column at the left of the saved pupils' panel (the code stacks them 200 apart), each tapped to chooseprofile
+		/// with its avatar, name and grade, and the panel's add button at its lower right (addprofile); on the chosen profile's
+		/// panel, a PIN keypad of its own (Keys) tapped to enterpassword with the PIN's two labels, its login button at the lower
+		/// right (loginprofile) and its other-profile button at the lower left (chooseotherprofile).
+		/// </summary>
+		static void KidParts(KidLogin kids)
+		{
+			TappedButton(kids.welcomepanel, "PreviousButton", new Vector3(-300f, -400f, 0f), kids, nameof(KidLogin.previouspage));
+			TappedButton(kids.welcomepanel, "NextButton", new Vector3(300f, -400f, 0f), kids, nameof(KidLogin.nextpage));
+			// Its three welcome pages, the first shown.
+			while (kids.welcomepage.Count < 3)
+				kids.welcomepage.Add(Child("WelcomePage" + kids.welcomepage.Count, kids.welcomepanel.transform).gameObject);
+			for (int i = 1; i < kids.welcomepage.Count; i++)
+				kids.welcomepage[i].SetActive(false);
+			string[] pupils = { "PupilA72", "PupilB98", "PupilC41", "PupilD65" };
+			while (kids.sandygeorgetimmylist.Count < pupils.Length)
+				kids.sandygeorgetimmylist.Add(Child(pupils[kids.sandygeorgetimmylist.Count], kids.previoisuserpanel.transform).gameObject);
+			for (int i = 0; i < kids.sandygeorgetimmylist.Count; i++)
+			{
+				GameObject tile = kids.sandygeorgetimmylist[i];
+				tile.transform.SetParent(kids.previoisuserpanel.transform, false);
+				TappedAt(tile, new Vector3(-500f, 0f, 0f), kids, nameof(KidLogin.chooseprofile));
+				UILabel name = Child("Name", tile.transform).gameObject.AddComponent<UILabel>();
+				name.text = pupils[i];
+				UILabel grade = Child("Grade", tile.transform).gameObject.AddComponent<UILabel>();
+				grade.text = "Grade 1";
+				Parameters(tile, tile.GetComponent<UISprite>(), name, grade);
+			}
+			TappedButton(kids.previoisuserpanel, "AddButton", new Vector3(500f, -300f, 0f), kids, nameof(KidLogin.addprofile));
+			Keypad(kids.choosenprofilepanel.transform);
+			Keys(kids.choosenprofilepanel.transform.Find("Keypad"), kids.choosenprofilepanel, kids, nameof(KidLogin.enterpassword), kids.playerloginpasswordlabel, kids.choosenprofilepasswordlabel);
+			TappedButton(kids.choosenprofilepanel, "LoginButton", new Vector3(700f, -400f, 0f), kids, nameof(KidLogin.loginprofile));
+			TappedButton(kids.choosenprofilepanel, "OtherProfileButton", new Vector3(-700f, -400f, 0f), kids, nameof(KidLogin.chooseotherprofile));
+			kids.choosenprofilepanel.SetActive(false);
+		}
+
 		/// <summary>A panel drawn over the screen: its own panel at the depth given, so its parts take a press over the screen's.</summary>
 		static void OnTop(GameObject holder, int depth)
 		{

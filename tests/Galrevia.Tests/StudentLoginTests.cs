@@ -488,12 +488,17 @@ namespace Galrevia.Tests
 			Assert.Equal("PlanetSelectionMenuV3.1", loaded);
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 
-			// The pupils' demo login: a wrong PIN is cleared, the right one saves the pupil, who is then listed at the top.
+			// The pupils' demo login: its welcome pages turn both ways; a wrong PIN is cleared, the right one saves the pupil, who
+			// is then listed at the top.
 			EngineLoop.Reset();
 			KidLogin kids = (KidLogin)SceneBuilder.OpenScreen(typeof(KidLogin));
 			EngineLoop.RunFrames(1);
 			Assert.True(kids.welcomepanel.activeSelf);
 			Assert.False(kids.successpanel.activeSelf);
+			AppScreen.Tap(kids.welcomepanel.transform.Find("NextButton").gameObject);
+			AppScreen.Tap(kids.welcomepanel.transform.Find("NextButton").gameObject);
+			AppScreen.Tap(kids.welcomepanel.transform.Find("PreviousButton").gameObject);
+			Assert.Equal(new[] { false, true, false }, kids.welcomepage.Select(p => p.activeSelf));
 			AppScreen.Tap(kids.welcomepanel.transform.Find("FinishButton").gameObject);
 			AppScreen.Type(kids.loginpanel.transform.Find("UsernameInput").GetComponent<UIInput>(), "pupilb98");
 			foreach (string[] keys in new[] { new[] { "Key (1)", "Key", "Key (4)", "Key (4)" }, new[] { "Key (1)", "Key", "Key (4)", "Key (3)" } })
@@ -506,6 +511,30 @@ namespace Galrevia.Tests
 			Assert.Equal("****", kids.playerloginpasswordlabel.text);
 			Assert.Equal(new[] { false, true, false, false }, kids.sandygeorgetimmylist.Select(p => p.activeSelf));
 			Assert.Equal(0f, kids.sandygeorgetimmylist[1].transform.localPosition.y);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+			// Next launch: the saved pupil's tile opens the chosen profile's panel: its other-profile button goes back, a wrong PIN
+			// there is cleared and the right one signs in; the add button opens the login panel.
+			EngineLoop.Reset();
+			kids = (KidLogin)SceneBuilder.OpenScreen(typeof(KidLogin));
+			EngineLoop.RunFrames(1);
+			Assert.True(kids.previoisuserpanel.activeSelf);
+			GameObject pupil = kids.sandygeorgetimmylist[1];
+			AppScreen.Tap(pupil);
+			Assert.Equal("PupilB98", kids.loginname.text);
+			AppScreen.Tap(kids.choosenprofilepanel.transform.Find("OtherProfileButton").gameObject);
+			Assert.False(kids.choosenprofilepanel.activeSelf);
+			AppScreen.Tap(pupil);
+			foreach (string[] keys in new[] { new[] { "Key (1)", "Key", "Key (4)", "Key (4)" }, new[] { "Key (1)", "Key", "Key (4)", "Key (3)" } })
+			{
+				Assert.False(kids.successpanel.activeSelf);
+				foreach (string key in keys)
+					AppScreen.Tap(kids.choosenprofilepanel.transform.Find("Keypad/" + key).gameObject);
+				AppScreen.Tap(kids.choosenprofilepanel.transform.Find("LoginButton").gameObject);
+			}
+			Assert.True(kids.successpanel.activeSelf);
+			AppScreen.Tap(kids.previoisuserpanel.transform.Find("AddButton").gameObject);
+			Assert.True(kids.loginpanel.activeSelf);
+			Assert.False(kids.previoisuserpanel.activeSelf);
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 			// The login mode is the process's own: the next test starts as a new launch, with none chosen; and the saved
 			// profiles the device's: it starts with none saved (their tiles would stand over the login scene's other screens).
