@@ -95,6 +95,8 @@ namespace Galrevia.Player
 					DrawnTappable(button, 300, 120);
 				}
 				TappedAt(Child("SignInPanelButton", quick.transform).gameObject, new Vector3(-700f, 400f, 0f), (MonoBehaviour)quick, nameof(QuickDemoManager.OpenSignInPanel));
+				// Beside it the button that opens its sign-up form; its purchase panel's monthly and yearly buttons (QuickDemoParts).
+				QuickDemoParts((MonoBehaviour)quick);
 			})
 			&& AddScene(typeof(ProfileLogin), component =>
 			{

@@ -235,6 +235,21 @@ namespace Galrevia.Player
 			kids.choosenprofilepanel.SetActive(false);
 		}
 
+		/// <summary>The quick demo's button that opens its sign-up form, right of the sign-in form's, tapped to OpenSignUpPanel (the
+		/// form's close button, its code wiring its tap, above its sign-up button); its
+		/// purchase panel's monthly and yearly buttons apart above the screen's middle, tapped to BuyMonthly and BuyYearly; each
+		/// drawn at a button's size.</summary>
+		static void QuickDemoParts(MonoBehaviour quick)
+		{
+			TappedAt(Child("SignUpPanelButton", quick.transform).gameObject, new Vector3(-350f, 400f, 0f), quick, nameof(QuickDemoManager.OpenSignUpPanel));
+			GameObject close = Get<UIButton>(Get<Component>(quick, "signUpForm"), "closeButton").gameObject;
+			close.transform.localPosition = new Vector3(-400f, -230f, 0f);
+			DrawnTappable(close, 300, 120);
+			GameObject purchase = Get<GameObject>(quick, "purchasePanel");
+			TappedButton(purchase, "MonthlyButton", new Vector3(-300f, 100f, 0f), quick, nameof(QuickDemoManager.BuyMonthly));
+			TappedButton(purchase, "YearlyButton", new Vector3(300f, 100f, 0f), quick, nameof(QuickDemoManager.BuyYearly));
+		}
+
 		/// <summary>A panel drawn over the screen: its own panel at the depth given, so its parts take a press over the screen's.</summary>
 		static void OnTop(GameObject holder, int depth)
 		{

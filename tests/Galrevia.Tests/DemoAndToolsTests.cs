@@ -108,5 +108,33 @@ namespace Galrevia.Tests
 				Debug.SetDebugBuild(false);
 			}
 		}
+
+		[Fact]
+		public void TheQuickDemoOpensItsSignUpFormAndItsMonthlyAndYearlyPurchasesAreAnsweredUnpaid()
+		{
+			using (Galrevia.GameServer.Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				QuickDemoManager quick = (QuickDemoManager)SceneBuilder.OpenScreen(typeof(QuickDemoManager));
+				EngineLoop.RunFrames(2);
+				QuickSignUpForm signUp = Scene.Get<QuickSignUpForm>(quick, "signUpForm");
+				AppScreen.Tap(Scene.Get<UIButton>(signUp, "closeButton"));
+				Assert.False(signUp.gameObject.activeSelf);
+				AppScreen.Tap(quick.transform.Find("SignUpPanelButton").gameObject);
+				Assert.True(signUp.gameObject.activeSelf);
+				// The store stand-in answers unpaid: each plan's purchase ends in its message and the purchase panel stays.
+				GameObject purchase = Scene.Get<GameObject>(quick, "purchasePanel");
+				foreach (string plan in new[] { "MonthlyButton", "YearlyButton" })
+				{
+					int boxes = Object.FindObjectsOfType<GameMessageBox>().Length;
+					AppScreen.Tap(purchase.transform.Find(plan).gameObject);
+					EngineLoop.Run(2f);
+					Assert.Equal(boxes + 1, Object.FindObjectsOfType<GameMessageBox>().Length);
+					Assert.Equal("Purchase Failed", AppScreen.LastMessageBox()[0]);
+					Assert.True(purchase.activeSelf);
+				}
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
 	}
 }
