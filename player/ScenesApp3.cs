@@ -34,6 +34,8 @@ namespace Galrevia.Player
 					TappedAt(option.optionCollider.gameObject, Vector3.zero, option, nameof(PrePostTest_OptionScript.OnClickOption));
 					test.optionObjectList.Add(option.gameObject);
 				}
+				// The offline warning's OK button and the result panel's, below their middles, tapped to their handlers.
+				PrePostOkButtons(test);
 			})
 			// The older lesson player: each grade's animator has a controller holding the grade's clip, named as its code
 			// names it (art: a blank placeholder, 2 s long); its buttons are drawn where a user taps them (LessonButtons).

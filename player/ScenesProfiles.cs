@@ -250,6 +250,17 @@ namespace Galrevia.Player
 			TappedButton(purchase, "YearlyButton", new Vector3(300f, 100f, 0f), quick, nameof(QuickDemoManager.BuyYearly));
 		}
 
+		/// <summary>The pre/post test's OK buttons, each drawn at a button's size on its panel, below the answer options: the
+		/// offline warning's right of its middle, tapped to OnClickOfflineWarningOKButton, and the result panel's at its middle,
+		/// tapped to OnClickResultOKButton.</summary>
+		static void PrePostOkButtons(PrePostTest_Manager test)
+		{
+			test.offlineOKButtonObject.transform.SetParent(test.offlineWarningPanel.transform, false);
+			TappedAt(test.offlineOKButtonObject, new Vector3(300f, -420f, 0f), test, nameof(PrePostTest_Manager.OnClickOfflineWarningOKButton));
+			test.resultOKButtonObject.transform.SetParent(test.resultPanel.transform, false);
+			TappedAt(test.resultOKButtonObject, new Vector3(0f, -420f, 0f), test, nameof(PrePostTest_Manager.OnClickResultOKButton));
+		}
+
 		/// <summary>A panel drawn over the screen: its own panel at the depth given, so its parts take a press over the screen's.</summary>
 		static void OnTop(GameObject holder, int depth)
 		{

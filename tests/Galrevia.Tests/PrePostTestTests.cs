@@ -29,7 +29,13 @@ namespace Galrevia.Tests
 				Scene.Fresh();
 				SignedIn.Student(server, "Pia", "2");
 				PrePostTest_Manager.SetDetailForPreTest("2", "Place Value", "pre test");
+				// Opened offline, it warns; back online, the warning's OK asks for the questions again.
+				Application.internetReachability = NetworkReachability.NotReachable;
 				PrePostTest_Manager test = (PrePostTest_Manager)SceneBuilder.OpenScreen(typeof(PrePostTest_Manager));
+				Assert.True(EngineLoop.RunUntil(() => test.offlineWarningPanel.activeSelf && test.offlineOKButtonObject.transform.localScale.x == 1f, 5f));
+				Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+				GameScene.Tap(test.offlineOKButtonObject, off: GameScene.OffCentre);
+				Assert.False(test.offlineWarningPanel.activeSelf);
 
 				Assert.True(EngineLoop.RunUntil(() => test.lineTypeLabelClass.text == "7 tens and 3 ones?" && Option(test, "73").optionCollider.enabled, 20f));
 				GameScene.Tap(Option(test, "37").optionCollider.gameObject, off: GameScene.OffCentre);
@@ -47,6 +53,13 @@ namespace Galrevia.Tests
 				Assert.Equal("1", (string)result["is_completed"]);
 				Assert.Equal(new[] { "37", "500" }, result["answers"].Select(a => (string)a["answer"]));
 				Assert.Equal(new[] { "0", "1" }, result["answers"].Select(a => (string)a["correct"]));
+				// The result's OK, come in after the result, goes back to the planet menu.
+				Assert.True(EngineLoop.RunUntil(() => test.resultOKButtonObject.transform.localScale.x == 1f, 5f));
+				string loaded = null;
+				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
+				GameScene.Tap(test.resultOKButtonObject, off: GameScene.OffCentre);
+				EngineLoop.Run(1f);
+				Assert.Equal("PlanetSelectionMenuV3.1", loaded);
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}
