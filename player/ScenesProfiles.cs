@@ -9,6 +9,11 @@ namespace Galrevia.Player
 	/// </summary>
 	public static partial class SceneBuilder
 	{
+		// A portal's student card: its claim button (shown for a profile of an old game code) at its lower right, drawn at a
+		// button's size and tapped to clickedClaim.
+		static readonly bool ScenesProfiles = AddScene(typeof(StudentCard), card =>
+			TappedAt(((StudentCard)card).objBtnClaim, new Vector3(250f, -60f, 0f), (StudentCard)card, nameof(StudentCard.clickedClaim)));
+
 		/// <summary>
 		/// The profile screen's further parts, each drawn at a button's size (a field's where typed in) and tapped to its handler.
 		/// The start panel (panelZero) slides off to the left on its play button, tapped to ClickPlayButton as the login panel

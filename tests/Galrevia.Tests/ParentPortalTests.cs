@@ -59,6 +59,32 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
+		public void APlayerOfAnOldGameCodeIsListedInThePortalWithItsClaimButtonWhichAsksForItsNewProfile()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				server.Store.Parents.Add(new Parent { Id = "p1", Name = "Rae", Email = "rae@example.com", Password = "secret9", Role = "parent", Token = "token-rae" });
+				// A player of the old game, its game code only (no username yet).
+				server.Store.Students.Add(new Student { Id = "71", StudentId = "OLD771", ParentId = "p1", FirstName = "Ivy", Grade = "2", AvatarId = "1" });
+				NewParentPortalManager portal = (NewParentPortalManager)SceneBuilder.OpenScreen(typeof(NewParentPortalManager));
+				ParentManager parentLogin = Scene.Get<ParentManager>(portal, "ParentManager");
+				EngineLoop.Run(0.2f);
+				Type(parentLogin, "inputUsername_Parent", "rae@example.com");
+				Type(parentLogin, "inputPassword_Parent", "secret9");
+				Tap(LoginPart(parentLogin, "SignInButton"));
+				EngineLoop.Run(2f);
+				StudentCard card = Assert.Single(portal.gridListOfStudent.GetComponentsInChildren<StudentCard>());
+				Assert.Equal("OLD771", card.gameCode);
+				Assert.True(card.objBtnClaim.activeSelf);
+				Tap(card.objBtnClaim);
+				EngineLoop.Run(1f);
+				Assert.Equal("OLD771", Scene.Get<UILabel>(portal, "lblExistingGameCode").text);
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+
+		[Fact]
 		public void ParentSignsUpInThePortalAddsPlayersSeesThemListedAndOnlyTheRightGateAnswerOpensTheDashboard()
 		{
 			using (Server server = ServerStandIn.Start())
