@@ -12,7 +12,39 @@ namespace Galrevia.Player
 		// A portal's student card: its claim button (shown for a profile of an old game code) at its lower right, drawn at a
 		// button's size and tapped to clickedClaim.
 		static readonly bool ScenesProfiles = AddScene(typeof(StudentCard), card =>
-			TappedAt(((StudentCard)card).objBtnClaim, new Vector3(250f, -60f, 0f), (StudentCard)card, nameof(StudentCard.clickedClaim)));
+			TappedAt(((StudentCard)card).objBtnClaim, new Vector3(250f, -60f, 0f), (StudentCard)card, nameof(StudentCard.clickedClaim)))
+			// The planet menu window's log-in form, over the window while shown: its email and password fields in a row above its
+			// middle, each calling OnUiInputSelected when chosen (its event trigger's onSelect), its log-in and sign-up buttons
+			// apart below them (ClickToLogIn, ClickToSignUp).
+			&& AddScene(typeof(LogInForm), form =>
+			{
+				FormFields(form, 150f, "emailInput", "passwordInput");
+				TappedButton(form.gameObject, "LogInButton", new Vector3(-200f, -50f, 0f), (MonoBehaviour)form, nameof(LogInForm.ClickToLogIn));
+				TappedButton(form.gameObject, "SignUpButton", new Vector3(200f, -50f, 0f), (MonoBehaviour)form, nameof(LogInForm.ClickToSignUp));
+			})
+			// Its sign-up form, likewise: the name and email fields in a row, the password and its confirmation below them, the
+			// adult toggle (its change calls UpdateAdultToggle) left of the sign-up button (ClickToSignUp) below them.
+			&& AddScene(typeof(SignUpForm), form =>
+			{
+				FormFields(form, 250f, "nameInput", "emailInput");
+				FormFields(form, 130f, "passwordInput", "confirmedPasswordInput");
+				UIToggle adult = Get<UIToggle>(form, "adultToggle");
+				adult.transform.SetParent(form.transform, false);
+				adult.transform.localPosition = new Vector3(-300f, -20f, 0f);
+				DrawnTappable(adult.gameObject, 300, 120);
+				adult.onChange.Add(new EventDelegate((MonoBehaviour)form, nameof(SignUpForm.UpdateAdultToggle)));
+				TappedButton(form.gameObject, "SignUpButton", new Vector3(300f, -20f, 0f), (MonoBehaviour)form, nameof(SignUpForm.ClickToSignUp));
+			});
+
+		/// <summary>A submission form's fields in a row at the height given (Fields), over the window (its panel on top), each
+		/// calling the form's OnUiInputSelected when chosen.</summary>
+		static void FormFields(Component form, float y, params string[] fields)
+		{
+			OnTop(form.gameObject, 50);
+			Fields(form, form.transform, y, fields);
+			foreach (string field in fields)
+				N1Need<UIEventTrigger>(Get<UIInput>(form, field).gameObject).onSelect.Add(new EventDelegate((MonoBehaviour)form, nameof(SubmissionForm.OnUiInputSelected)));
+		}
 
 		/// <summary>
 		/// The profile screen's further parts, each drawn at a button's size (a field's where typed in) and tapped to its handler.
