@@ -54,7 +54,7 @@ namespace Galrevia.Player
 		/// left) that slides it up again. The student login panel's clear button left of
 		/// its password field empties both fields (ClearProfileInput), choosing the password field calls selectpassword (its event
 		/// trigger's onSelect), and its sign-up button left of its Login opens the sign-up panel (StudentSignUpOnOff), over the screen, that holds the sign-up pages in a row (Row):
-		/// the first with its home-player and teacher buttons below its field, the last with the country's drop-down (its label on
+		/// the first with its home-player and teacher buttons above its field, the last with the country's drop-down (its label on
 		/// it, showing its prompt). The created profile's message, over the sign-up, holds along its foot its OK
 		/// (btnOK_CreatedProfile_Delay), tapped to playNewProfile, its play button, tapped to clickedPlayWithThisProfile, and its
 		/// edit and no-edit buttons (the objects its tweens scale), tapped to OpenPanelEditUsernameAndPassword and noEditAccount;
@@ -106,8 +106,8 @@ namespace Galrevia.Player
 			Fields(screen, screen.pages[1].transform, 0f, "inputFirstName", "inputLastInitial");
 			Fields(screen, screen.pages[2].transform, 0f, "popupListAge", "popupListGrade");
 			DrawnTappable(country.gameObject, 560, 100);
-			TappedButton(screen.pages[0], "HomePlayerButton", new Vector3(-165f, -200f, 0f), screen, nameof(ProfileLogin.clickedHomePlayer));
-			TappedButton(screen.pages[0], "TeacherButton", new Vector3(165f, -200f, 0f), screen, nameof(ProfileLogin.clickedTeacher));
+			TappedButton(screen.pages[0], "HomePlayerButton", new Vector3(-165f, 170f, 0f), screen, nameof(ProfileLogin.clickedHomePlayer));
+			TappedButton(screen.pages[0], "TeacherButton", new Vector3(165f, 170f, 0f), screen, nameof(ProfileLogin.clickedTeacher));
 			signUp.SetActive(false);
 
 			// The created profile's message is the scene's own (the login scene's copy of the screen has none).

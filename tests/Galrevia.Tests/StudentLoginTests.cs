@@ -173,10 +173,13 @@ namespace Galrevia.Tests
 				AppScreen.Tap(signIn.transform.Find("SignUpButton").gameObject);
 				Assert.True(Scene.Get<GameObject>(screen, "panelStudentSignUp").activeSelf);
 
-				// A parent's email is asked once the home player's button is tapped (a class code's six letters before).
+				// A parent's email is asked once the home player's button is tapped (a class code's six letters before, as the
+				// teacher's button asks).
 				Type(screen, "inputParentEmail", "rae@example.com");
 				Submit(screen, 0);
 				Assert.Equal("That's not right. Make sure you've spelled it correctly!", AppScreen.Message(message));
+				AppScreen.Tap(screen.pages[0].transform.Find("TeacherButton").gameObject);
+				Assert.Equal("Enter Your Class Code", Shown(screen, "lblTitleEnterParentEmail"));
 				AppScreen.Tap(screen.pages[0].transform.Find("HomePlayerButton").gameObject);
 				Assert.Equal("Parent's Email Address", Shown(screen, "lblTitleEnterParentEmail"));
 				Submit(screen, 0);
@@ -198,12 +201,17 @@ namespace Galrevia.Tests
 				Student zoe = Assert.Single(server.Store.Students);
 				Assert.Equal(new[] { "Zoe", "2", "p1" }, new[] { zoe.FirstName, zoe.Grade, zoe.ParentId });
 
-				// The created profile's edit button opens the edit panel: an empty password is refused, then the new ones are kept.
+				// The created profile's edit button opens the edit panel (its close button shuts it): an empty password is refused,
+				// then the new ones are kept.
 				GameObject created = Scene.Get<PanelGeneralMessageScript>(screen, "panelCreatedProfile").gameObject;
 				Assert.True(created.activeSelf);
-				AppScreen.Tap(Scene.Get<TweenScale>(screen, "EditProfileButtonTWScale").gameObject);
+				GameObject editButton = Scene.Get<TweenScale>(screen, "EditProfileButtonTWScale").gameObject;
+				AppScreen.Tap(editButton);
 				GameObject edit = Scene.Get<GameObject>(screen, "panelChangeUsernameAndPassword");
 				Assert.True(edit.activeSelf);
+				AppScreen.Tap(edit.transform.Find("CloseButton").gameObject);
+				Assert.False(edit.activeSelf);
+				AppScreen.Tap(editButton);
 				Type(screen, "InputNewUsername", "zoe.home");
 				Type(screen, "InputNewPassword", "");
 				AppScreen.Tap(edit.transform.Find("ConfirmButton").gameObject);
@@ -244,8 +252,13 @@ namespace Galrevia.Tests
 				// Ana signs in by the add-player panel; its clear button empties what was typed first.
 				AppScreen.Tap(Scene.Get<GameObject>(screen, "AddPlayerbtn"));
 				GameObject signIn = Scene.Get<GameObject>(screen, "panelStudentLogin");
-				Type(screen, "inputUsername_Student", "someone");
+				// Sent empty, the name is warned; choosing the password field puts the warning away.
+				AppScreen.Tap(signIn.transform.Find("LoginButton").gameObject);
+				GameObject nameWarning = Scene.Get<UILabel>(screen, "lblWarningUserName_Student").gameObject;
+				Assert.True(nameWarning.activeSelf);
 				Type(screen, "inputPassword_Student", "x");
+				Assert.False(nameWarning.activeSelf);
+				Type(screen, "inputUsername_Student", "someone");
 				AppScreen.Tap(signIn.transform.Find("ClearButton").gameObject);
 				Assert.Equal(new[] { "", "" }, new[] { Scene.Get<UIInput>(screen, "inputUsername_Student").value, Scene.Get<UIInput>(screen, "inputPassword_Student").value });
 				Type(screen, "inputUsername_Student", ana.GameCode);
