@@ -371,6 +371,10 @@ namespace Galrevia.Tests
 				Assert.Equal("", sapp.InputForgotPassword.value);
 				AppScreen.Tap(sapp.PanelParentLoginUI.transform.Find("CloseButton").gameObject);
 				Assert.False(sapp.WarningForgotmPassowrd.activeSelf);
+				// The profile list's back button, with the create-profile panel in (as the scene starts), deselects.
+				AppScreen.Tap(sapp.transform.Find("BackButton").gameObject);
+				EngineLoop.Run(1f);
+				Assert.True(sapp.ProfilesTransition.GetCurrentAnimatorStateInfo(0).IsName("ProfileDeselect"));
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}
