@@ -100,6 +100,8 @@ namespace Galrevia.Player
 					DrawnTappable(button, 300, 120);
 				}
 				TappedAt(Child("SignInPanelButton", quick.transform).gameObject, new Vector3(-700f, 400f, 0f), (MonoBehaviour)quick, nameof(QuickDemoManager.OpenSignInPanel));
+				// Beside it the button that opens its sign-up form; its purchase panel's monthly and yearly buttons (QuickDemoParts).
+				QuickDemoParts((MonoBehaviour)quick);
 			})
 			&& AddScene(typeof(ProfileLogin), component =>
 			{
@@ -135,6 +137,10 @@ namespace Galrevia.Player
 				GameObject back = (GameObject)FindField(typeof(ProfileLogin), "BtnLanguageBack").GetValue(screen);
 				AnchorFollower follower = back.GetComponent<AnchorFollower>() ?? back.AddComponent<AnchorFollower>();
 				follower.anchor = follower.anchor ?? Child("LanguageBackAnchor", screen.transform);
+				// In its own scene (not the copy another screen's scene holds under it), its start, language, sign-up, edit,
+				// remember and forget parts (ProfileParts).
+				if (screen.transform.parent == null)
+					ProfileParts(screen);
 			})
 			// Four slots of its own: the three profiles and the selected one, each telling its manager its number; the three in
 			// a row across the middle, each drawn at a tile's size and tapped to tell it, the select button below them tapped to
@@ -164,6 +170,8 @@ namespace Galrevia.Player
 				// The terms and marketing ticks start unticked.
 				sapp.Tick1.SetActive(false);
 				sapp.Tick2.SetActive(false);
+				// Its pop-ups, menu, language, back and link parts (SappParts).
+				SappParts(sapp);
 			})
 			// The pupils' demo login: the success panel shows on a right PIN. The welcome panel's finish button at its lower right,
 			// tapped to finishwelcome; on the login panel the username's field (its label the one the code reads) at the top, the
@@ -182,6 +190,8 @@ namespace Galrevia.Player
 				DrawnTappable(username, 560, 100);
 				Keys(kids.transform.Find("Keypad"), kids.loginpanel, kids, nameof(KidLogin.enterpassword), kids.playerloginpasswordlabel, kids.choosenprofilepasswordlabel);
 				TappedButton(kids.loginpanel, "LoginButton", new Vector3(700f, -400f, 0f), kids, nameof(KidLogin.login));
+				// Its welcome pages' buttons, the saved pupils' tiles and the chosen profile's keypad and buttons (KidParts).
+				KidParts(kids);
 			})
 			// The parent login: its sign-in and sign-up buttons (LoginButtons); the sign-up panel, shown on a click, its pages
 			// in a row (PagesInRow), each with its fields: the country's drop-down (CountryPicker), the name, the email, the

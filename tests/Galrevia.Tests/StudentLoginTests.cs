@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Galrevia.GameServer;
 using Galrevia.Player;
@@ -38,10 +39,10 @@ namespace Galrevia.Tests
 			EngineLoop.Run(1f);
 		}
 
-		/// <summary>Taps the submit button of the sign-up page where it is drawn, then waits for NGUI to centre the next.</summary>
-		static void Submit(LoginManagerStudent login, int page)
+		/// <summary>Taps the submit button of the screen's sign-up page where it is drawn, then waits for NGUI to centre the next.</summary>
+		static void Submit(Component screen, int page)
 		{
-			AppScreen.Tap(login.pages[page].transform.Find("SubmitButton").gameObject);
+			AppScreen.Tap(Scene.Get<GameObject[]>(screen, "pages")[page].transform.Find("SubmitButton").gameObject);
 			EngineLoop.Run(1f);
 		}
 
@@ -149,6 +150,15 @@ namespace Galrevia.Tests
 			}
 		}
 
+		/// <summary>A device with no profiles saved: the saved profiles' file (its path) removed.</summary>
+		static string NoSavedProfiles()
+		{
+			string savedProfiles = Application.persistentDataPath + "/savefile/profiles.list";
+			if (System.IO.File.Exists(savedProfiles))
+				System.IO.File.Delete(savedProfiles);
+			return savedProfiles;
+		}
+
 		/// <summary>The profile screen of the login scene.</summary>
 		static ProfileLogin OpenProfileLogin()
 		{
@@ -172,6 +182,234 @@ namespace Galrevia.Tests
 			EngineLoop.Run(1f);
 		}
 
+		[Fact]
+		public void ProfileScreenSignsUpAHomePlayerPageByPageEditsItsUsernameAndPasswordAndPlaysIt()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				string savedProfiles = NoSavedProfiles();
+				server.Store.Parents.Add(new Parent { Id = "p1", Name = "Rae", Email = "rae@example.com", Password = "secret9", Role = "parent", Token = "token-rae" });
+				// A launch of the app with the language picked at the launch before.
+				PlayerPrefs.SetString("FirstTimeLanguage", "true");
+				SceneTransition.lastScene = null;
+				ProfileLogin screen = OpenProfileLogin();
+				PanelGeneralMessageScript message = Scene.Get<PanelGeneralMessageScript>(screen, "panelGeneralMessage");
+				// The start panel's play button slides the login panel in: on a first launch it shows the sign-in, whose sign-up
+				// button opens the sign-up pages.
+				AppScreen.Tap(Scene.Get<TweenPosition>(screen, "panelZeroTWPos").transform.Find("PlayButton").gameObject);
+				EngineLoop.Run(1.5f);
+				GameObject signIn = Scene.Get<GameObject>(screen, "panelStudentLogin");
+				Assert.True(signIn.activeSelf);
+				AppScreen.Tap(signIn.transform.Find("SignUpButton").gameObject);
+				Assert.True(Scene.Get<GameObject>(screen, "panelStudentSignUp").activeSelf);
+
+				// A parent's email is asked once the home player's button is tapped (a class code's six letters before, as the
+				// teacher's button asks).
+				Type(screen, "inputParentEmail", "rae@example.com");
+				Submit(screen, 0);
+				Assert.Equal("That's not right. Make sure you've spelled it correctly!", AppScreen.Message(message));
+				AppScreen.Tap(screen.pages[0].transform.Find("TeacherButton").gameObject);
+				Assert.Equal("Enter Your Class Code", Shown(screen, "lblTitleEnterParentEmail"));
+				AppScreen.Tap(screen.pages[0].transform.Find("HomePlayerButton").gameObject);
+				Assert.Equal("Parent's Email Address", Shown(screen, "lblTitleEnterParentEmail"));
+				Submit(screen, 0);
+				Submit(screen, 1);
+				Assert.Equal("Name cannot be empty.", AppScreen.Message(message));
+				Type(screen, "inputFirstName", "Zoe");
+				Type(screen, "inputLastInitial", "K");
+				Submit(screen, 1);
+				AppScreen.Pick(Scene.Get<UIPopupList>(screen, "popupListAge"), "7");
+				AppScreen.Pick(Scene.Get<UIPopupList>(screen, "popupListGrade"), "2");
+				Submit(screen, 2);
+				// The country's drop-down shows its prompt until a country is picked.
+				Submit(screen, 3);
+				Assert.Equal("Please Select a Country.", AppScreen.Message(message));
+				Assert.Empty(server.Store.Students);
+				AppScreen.Tap(screen.pages[3].transform.Find("CountryDropDown").gameObject);
+				Scene.Get<UILabel>(screen, "lblDropDownCountry").text = "Malaysia";
+				Submit(screen, 3);
+				Student zoe = Assert.Single(server.Store.Students);
+				Assert.Equal(new[] { "Zoe", "2", "p1" }, new[] { zoe.FirstName, zoe.Grade, zoe.ParentId });
+
+				// The created profile's edit button opens the edit panel (its close button shuts it): an empty password is refused,
+				// then the new ones are kept.
+				GameObject created = Scene.Get<PanelGeneralMessageScript>(screen, "panelCreatedProfile").gameObject;
+				Assert.True(created.activeSelf);
+				GameObject editButton = Scene.Get<TweenScale>(screen, "EditProfileButtonTWScale").gameObject;
+				AppScreen.Tap(editButton);
+				GameObject edit = Scene.Get<GameObject>(screen, "panelChangeUsernameAndPassword");
+				Assert.True(edit.activeSelf);
+				AppScreen.Tap(edit.transform.Find("CloseButton").gameObject);
+				Assert.False(edit.activeSelf);
+				AppScreen.Tap(editButton);
+				Type(screen, "InputNewUsername", "zoe.home");
+				Type(screen, "InputNewPassword", "");
+				AppScreen.Tap(edit.transform.Find("ConfirmButton").gameObject);
+				Assert.True(Scene.Get<UILabel>(screen, "lblWarningChangePassword").gameObject.activeSelf);
+				Type(screen, "InputNewPassword", "pine77");
+				AppScreen.Tap(edit.transform.Find("ConfirmButton").gameObject);
+				EngineLoop.Run(1f);
+				Assert.Equal(new[] { "zoe.home", "pine77" }, new[] { zoe.GameCode, zoe.Password });
+				Assert.False(edit.activeSelf);
+				Assert.Equal(new[] { "zoe.home" }, Tiles(screen).Select(t => Shown(t, "Usernamelbl")));
+
+				// Its OK plays the new profile: the card closes and the tile's login panel shows it, with its password.
+				AppScreen.Tap(Scene.Get<TweenScale>(screen, "btnOK_CreatedProfile_Delay").gameObject);
+				EngineLoop.Run(1f);
+				Assert.False(created.activeSelf);
+				Assert.True(screen.panelProfileLogin.activeSelf);
+				Assert.Equal("zoe.home", screen.ProfileLoginUsernamelbl.text);
+				Assert.Equal("pine77", screen.ProfileLoginInputPassword.value);
+				AppScreen.Tap(screen.panelProfileLogin.transform.Find("LoginButton").gameObject);
+				EngineLoop.Run(1f);
+				Assert.Equal(1, zoe.SignIns);
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+				System.IO.File.Delete(savedProfiles);
+			}
+		}
+
+		[Fact]
+		public void ProfileScreenRemembersAPasswordAskedOnceAndForgetsAProfileHeldThreeSeconds()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				string savedProfiles = NoSavedProfiles();
+				Student ana = SignedIn.SignedUp(server, "Ana", "3");
+				PlayerPrefs.DeleteAll();
+				PlayerPrefs.SetString("FirstTimeLanguage", "true");
+				ProfileLogin screen = OpenProfileLogin();
+				// Ana signs in by the add-player panel; its clear button empties what was typed first.
+				AppScreen.Tap(Scene.Get<GameObject>(screen, "AddPlayerbtn"));
+				GameObject signIn = Scene.Get<GameObject>(screen, "panelStudentLogin");
+				// Sent empty, the name is warned; choosing the password field puts the warning away.
+				AppScreen.Tap(signIn.transform.Find("LoginButton").gameObject);
+				GameObject nameWarning = Scene.Get<UILabel>(screen, "lblWarningUserName_Student").gameObject;
+				Assert.True(nameWarning.activeSelf);
+				Type(screen, "inputPassword_Student", "x");
+				Assert.False(nameWarning.activeSelf);
+				Type(screen, "inputUsername_Student", "someone");
+				AppScreen.Tap(signIn.transform.Find("ClearButton").gameObject);
+				Assert.Equal(new[] { "", "" }, new[] { Scene.Get<UIInput>(screen, "inputUsername_Student").value, Scene.Get<UIInput>(screen, "inputPassword_Student").value });
+				Type(screen, "inputUsername_Student", ana.GameCode);
+				Type(screen, "inputPassword_Student", ana.Password);
+				AppScreen.Tap(signIn.transform.Find("LoginButton").gameObject);
+				EngineLoop.Run(1f);
+				Profile tile = Assert.Single(Tiles(screen));
+
+				// Her password is not remembered: the remember box asks it, a wrong one is refused, the right one ticks it.
+				AppScreen.Tap(tile.GetComponent<UIButton>());
+				Assert.Equal("", screen.ProfileLoginInputPassword.value);
+				GameObject remember = screen.panelProfileLogin.transform.Find("RememberPasswordButton").gameObject;
+				AppScreen.Tap(remember);
+				EngineLoop.Run(1f);
+				Transform asking = Scene.Get<TweenAlpha>(screen, "RememberPasswordPanelTWAlpha").transform;
+				AppScreen.Type(Scene.Get<UIInput>(screen, "RememberPasswordInput"), ana.Password + "9");
+				AppScreen.Tap(asking.Find("OkButton").gameObject);
+				EngineLoop.Run(1f);
+				Assert.Equal("The password you enter is incorrect.", AppScreen.Message(Scene.Get<PanelGeneralMessageScript>(screen, "panelGeneralMessage")));
+				Assert.False(screen.RememberPasswordTick.activeSelf);
+				AppScreen.Tap(asking.Find("ClearButton").gameObject);
+				Assert.Equal("", Scene.Get<UIInput>(screen, "RememberPasswordInput").value);
+				AppScreen.Type(Scene.Get<UIInput>(screen, "RememberPasswordInput"), ana.Password);
+				AppScreen.Tap(asking.Find("OkButton").gameObject);
+				EngineLoop.Run(1f);
+				Assert.True(screen.RememberPasswordTick.activeSelf);
+				// The next launch fills it in.
+				EngineLoop.Reset();
+				screen = OpenProfileLogin();
+				AppScreen.Tap(Assert.Single(Tiles(screen)).GetComponent<UIButton>());
+				Assert.Equal(ana.Password, screen.ProfileLoginInputPassword.value);
+
+				// The forget button asks for a number held three seconds: let go after one, the profile stays; held, it goes.
+				AppScreen.Tap(screen.panelProfileLogin.transform.Find("ForgetProfileButton").gameObject);
+				GameObject forget = Scene.Get<GameObject>(screen, "panelForgetProfile");
+				Assert.True(forget.activeSelf);
+				GameObject number = Scene.Get<List<GameObject>>(screen, "forgetprofilebtnchoices")[0];
+				GameScene.Tap(number, hold: 1f);
+				EngineLoop.Run(1f);
+				Assert.Single(Tiles(screen));
+				GameScene.Tap(number, hold: 3.5f);
+				EngineLoop.Run(1f);
+				Assert.Empty(Tiles(screen));
+				EngineLoop.Reset();
+				Assert.Empty(Tiles(OpenProfileLogin()));
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+				System.IO.File.Delete(savedProfiles);
+			}
+		}
+
+		[Fact]
+		public void SeparatedAppLinksItsTermsResetsItsSignUpAndOpensTheParentLoginThroughAGateHeldThreeSecondsToSendAForgottenPassword()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				SappLogin sapp = OpenSappLogin();
+				// The language pop-up, from the main menu's language button.
+				AppScreen.Tap(sapp.PanelMainMenu.transform.Find("LanguageButton").gameObject);
+				EngineLoop.Run(1f);
+				AppScreen.Tap(sapp.transform.Find("LanguagePanel/EspButton").gameObject);
+				EngineLoop.Run(1f);
+				Assert.Equal("true", PlayerPrefs.GetString("FirstTimeLanguage"));
+				Assert.Equal(0f, sapp.transform.Find("LanguagePanel").localScale.x, 3);
+
+				// The sign-up's second page links the terms and the privacy policy; its end's OK starts the sign-up again.
+				AppScreen.Type(sapp.ParentSignUpName, "Nora Lim");
+				AppScreen.Tap(sapp.dropdowncountry);
+				sapp.ParentlblDropDownCountry.text = "Singapore";
+				AppScreen.Tap(sapp.SignUpPage1.transform.Find("NextButton").gameObject);
+				EngineLoop.Run(1f);
+				int opened = Application.OpenedURLs.Count;
+				AppScreen.Tap(sapp.SignUpPage2.transform.Find("TermsLink").gameObject);
+				AppScreen.Tap(sapp.SignUpPage2.transform.Find("PrivacyLink").gameObject);
+				Assert.Equal(2, Application.OpenedURLs.Count - opened);
+				Assert.Contains("terms", Application.OpenedURLs[opened]);
+				AppScreen.Type(sapp.ParentSignUpEmail, "nora@home.example");
+				AppScreen.Type(sapp.ParentSignUpPassword, "tulip55");
+				AppScreen.Type(sapp.ParentSignUpConfirmPassword, "tulip55");
+				AppScreen.Tap(sapp.SignUpPage2.transform.Find("TermsBox").gameObject);
+				AppScreen.Tap(sapp.SignUpPage2.transform.Find("SubmitButton").gameObject);
+				EngineLoop.Run(2f);
+				Assert.Single(server.Store.Parents);
+				AppScreen.Tap(sapp.SignUpCompleteUI.transform.Find("OkButton").gameObject);
+				EngineLoop.Run(1f);
+				Assert.Equal(new[] { "", "Country" }, new[] { sapp.ParentSignUpName.value, sapp.ParentlblDropDownCountry.text });
+
+				// With the parent's email kept, the main menu's parent button opens the gate: let go after a second, the parent
+				// login stays shut; held three and a half, it opens.
+				AppScreen.Tap(sapp.PanelMainMenu.transform.Find("ParentButton").gameObject);
+				EngineLoop.Run(1f);
+				GameObject hold = sapp.ParentGateUI.transform.Find("HoldButton").gameObject;
+				GameScene.Tap(hold, hold: 1f);
+				EngineLoop.Run(1f);
+				Assert.Equal(0f, sapp.PanelParentLoginUI.transform.localScale.x, 3);
+				GameScene.Tap(hold, hold: 3.5f);
+				EngineLoop.Run(1f);
+				Assert.Equal(1f, sapp.PanelParentLoginUI.transform.localScale.x, 3);
+
+				// Its forgot-password link: an email sent empty is warned, then the parent's is sent; its close clears the warning.
+				AppScreen.Tap(sapp.PanelParentLoginUI.transform.Find("ForgotButton").gameObject);
+				EngineLoop.Run(1f);
+				GameObject send = sapp.ForgotPassword1UI.transform.Find("SubmitButton").gameObject;
+				AppScreen.Tap(send);
+				EngineLoop.Run(1f);
+				Assert.True(sapp.WarningForgotmPassowrd.activeSelf);
+				AppScreen.Type(sapp.InputForgotPassword, "nora@home.example");
+				AppScreen.Tap(send);
+				EngineLoop.Run(1f);
+				Assert.Equal("", sapp.InputForgotPassword.value);
+				AppScreen.Tap(sapp.PanelParentLoginUI.transform.Find("CloseButton").gameObject);
+				Assert.False(sapp.WarningForgotmPassowrd.activeSelf);
+				// The profile list's back button, with the create-profile panel in (as the scene starts), deselects.
+				AppScreen.Tap(sapp.transform.Find("BackButton").gameObject);
+				EngineLoop.Run(1f);
+				Assert.True(sapp.ProfilesTransition.GetCurrentAnimatorStateInfo(0).IsName("ProfileDeselect"));
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+
 		/// <summary>The separated app's login with its three profile slots and the selected one.</summary>
 		static SappLogin OpenSappLogin()
 		{
@@ -193,9 +431,7 @@ namespace Galrevia.Tests
 		{
 			Server server = ServerStandIn.Start();
 			Scene.Fresh();
-			string savedProfiles = Application.persistentDataPath + "/savefile/profiles.list";
-			if (System.IO.File.Exists(savedProfiles))
-				System.IO.File.Delete(savedProfiles);
+			string savedProfiles = NoSavedProfiles();
 			LoginManagerStudent login = OpenStudentLogin();
 			CreateStudent(login, "Ana", "B");
 			// Her created profile's play button starts the guided login with her game code and password at the next launch.
@@ -219,8 +455,10 @@ namespace Galrevia.Tests
 			Student ben = server.Store.Students[1];
 			SignIn(login, ben.GameCode, ben.Password);
 
-			// Next launch: the last student signed in is a profile already; another signs in by game code, once without a password.
+			// Next launch (the language picked at an earlier one): the last student signed in is a profile already; another
+			// signs in by game code, once without a password.
 			EngineLoop.Reset();
+			PlayerPrefs.SetString("FirstTimeLanguage", "true");
 			loaded = null;
 			UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
 			ProfileLogin screen = OpenProfileLogin();
@@ -312,12 +550,17 @@ namespace Galrevia.Tests
 			Assert.Equal("PlanetSelectionMenuV3.1", loaded);
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 
-			// The pupils' demo login: a wrong PIN is cleared, the right one saves the pupil, who is then listed at the top.
+			// The pupils' demo login: its welcome pages turn both ways; a wrong PIN is cleared, the right one saves the pupil, who
+			// is then listed at the top.
 			EngineLoop.Reset();
 			KidLogin kids = (KidLogin)SceneBuilder.OpenScreen(typeof(KidLogin));
 			EngineLoop.RunFrames(1);
 			Assert.True(kids.welcomepanel.activeSelf);
 			Assert.False(kids.successpanel.activeSelf);
+			AppScreen.Tap(kids.welcomepanel.transform.Find("NextButton").gameObject);
+			AppScreen.Tap(kids.welcomepanel.transform.Find("NextButton").gameObject);
+			AppScreen.Tap(kids.welcomepanel.transform.Find("PreviousButton").gameObject);
+			Assert.Equal(new[] { false, true, false }, kids.welcomepage.Select(p => p.activeSelf));
 			AppScreen.Tap(kids.welcomepanel.transform.Find("FinishButton").gameObject);
 			AppScreen.Type(kids.loginpanel.transform.Find("UsernameInput").GetComponent<UIInput>(), "pupilb98");
 			foreach (string[] keys in new[] { new[] { "Key (1)", "Key", "Key (4)", "Key (4)" }, new[] { "Key (1)", "Key", "Key (4)", "Key (3)" } })
@@ -330,6 +573,30 @@ namespace Galrevia.Tests
 			Assert.Equal("****", kids.playerloginpasswordlabel.text);
 			Assert.Equal(new[] { false, true, false, false }, kids.sandygeorgetimmylist.Select(p => p.activeSelf));
 			Assert.Equal(0f, kids.sandygeorgetimmylist[1].transform.localPosition.y);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+			// Next launch: the saved pupil's tile opens the chosen profile's panel: its other-profile button goes back, a wrong PIN
+			// there is cleared and the right one signs in; the add button opens the login panel.
+			EngineLoop.Reset();
+			kids = (KidLogin)SceneBuilder.OpenScreen(typeof(KidLogin));
+			EngineLoop.RunFrames(1);
+			Assert.True(kids.previoisuserpanel.activeSelf);
+			GameObject pupil = kids.sandygeorgetimmylist[1];
+			AppScreen.Tap(pupil);
+			Assert.Equal("PupilB98", kids.loginname.text);
+			AppScreen.Tap(kids.choosenprofilepanel.transform.Find("OtherProfileButton").gameObject);
+			Assert.False(kids.choosenprofilepanel.activeSelf);
+			AppScreen.Tap(pupil);
+			foreach (string[] keys in new[] { new[] { "Key (1)", "Key", "Key (4)", "Key (4)" }, new[] { "Key (1)", "Key", "Key (4)", "Key (3)" } })
+			{
+				Assert.False(kids.successpanel.activeSelf);
+				foreach (string key in keys)
+					AppScreen.Tap(kids.choosenprofilepanel.transform.Find("Keypad/" + key).gameObject);
+				AppScreen.Tap(kids.choosenprofilepanel.transform.Find("LoginButton").gameObject);
+			}
+			Assert.True(kids.successpanel.activeSelf);
+			AppScreen.Tap(kids.previoisuserpanel.transform.Find("AddButton").gameObject);
+			Assert.True(kids.loginpanel.activeSelf);
+			Assert.False(kids.previoisuserpanel.activeSelf);
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 			// The login mode is the process's own: the next test starts as a new launch, with none chosen; and the saved
 			// profiles the device's: it starts with none saved (their tiles would stand over the login scene's other screens).
