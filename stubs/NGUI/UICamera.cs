@@ -1,5 +1,6 @@
 // Stand-in for NGUI's UICamera (global namespace, plug-in not shipped): keeps the event state NGUI shares (current camera and touch, last hit, hovered and selected objects); its input handling only casts the pointer's ray, through each UICamera's camera in turn until one meets something, into lastHit (and the object it meets, or a 2D collider's there, into hoveredObject) on each frame, events come from callers.
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 [RequireComponent(typeof(Camera))]
@@ -146,14 +147,13 @@ public class UICamera : MonoBehaviour
 	}
 
 	/// The order NGUI's 2D event types take overlapping colliders in, topmost first: the panel's depth, then the widget's on
-	/// the collider's object (as NGUI's raycast depth), else the widgets' under it.
+	/// the collider's object (as NGUI's raycast depth), else the lowest of the widgets' under it (behind all, with none).
 	static long Depth(GameObject go)
 	{
 		UIPanel panel = go.GetComponentInParent<UIPanel>();
 		UIWidget own = go.GetComponent<UIWidget>();
-		int widget = int.MinValue;
-		if (own != null) widget = own.depth;
-		else foreach (UIWidget w in go.GetComponentsInChildren<UIWidget>()) widget = Mathf.Max(widget, w.depth);
+		UIWidget[] under = go.GetComponentsInChildren<UIWidget>();
+		int widget = own != null ? own.depth : under.Length > 0 ? under.Min(w => w.depth) : int.MinValue;
 		return (long)(panel != null ? panel.depth : 0) * 100000L + widget;
 	}
 
