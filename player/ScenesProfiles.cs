@@ -23,11 +23,13 @@ namespace Galrevia.Player
 				TappedButton(form.gameObject, "SignUpButton", new Vector3(200f, -50f, 0f), (MonoBehaviour)form, nameof(LogInForm.ClickToSignUp));
 			})
 			// Its sign-up form, likewise: the name and email fields in a row, the password and its confirmation below them, the
-			// adult toggle (its change calls UpdateAdultToggle) left of the sign-up button (ClickToSignUp) below them.
+			// adult toggle (its change calls UpdateAdultToggle) left of the sign-up button (ClickToSignUp) below them; its panel
+			// over the log-in form's (the tray's sign-up button shows it with the log-in form still up).
 			&& AddScene(typeof(SignUpForm), form =>
 			{
 				FormFields(form, 250f, "nameInput", "emailInput");
 				FormFields(form, 130f, "passwordInput", "confirmedPasswordInput");
+				OnTop(form.gameObject, 51);
 				UIToggle adult = Get<UIToggle>(form, "adultToggle");
 				adult.transform.SetParent(form.transform, false);
 				adult.transform.localPosition = new Vector3(-300f, -20f, 0f);

@@ -139,7 +139,8 @@ namespace Galrevia.Tests
 			using (Server server = ServerStandIn.Start())
 			{
 				Scene.Fresh();
-				SignedIn.Student(server, "Ana", "1", 300);
+				Student student = SignedIn.Student(server, "Ana", "1", 300);
+				server.Store.Parents.Add(new Parent { Id = "p1", Name = "Rae", Email = "rae@example.com", Password = "secret9", Role = "parent", Token = "token-rae" });
 				UserInformationWindow window = Open();
 				// The profile's window, for an unpaid profile: its link-profile button shows the log-in form; its subscription's asks the
 				// store, which refuses; its terms and pricing show, with the privacy policy's and the terms of use's pages, and close; the window closes.
@@ -147,7 +148,33 @@ namespace Galrevia.Tests
 				EngineLoop.Run(1f);
 				GameObject unpaid = window.windowUserFeatures[0];
 				AppScreen.Tap(unpaid, nameof(UserInformationWindow.ClickToLogInToLinkProfile));
-				Assert.True(window.logInFormRef.GetIsShowing());
+				LogInForm logIn = window.logInFormRef;
+				SignUpForm signUp = window.signUpFormRef;
+				Assert.True(logIn.GetIsShowing());
+				// The log-in form: its email field chosen (OnUiInputSelected); its log-in button with no password is refused, with a wrong
+				// one the server refuses it; its sign-up button puts it away for the sign-up form, whose sign-up button (its name chosen)
+				// refuses an empty email, a short password and, all filled, a user who is not an adult; its close button brings back the
+				// log-in form.
+				Fill(logIn, "emailInput", "rae@example.com");
+				Assert.True(Scene.Get<bool>(logIn, "isInputFieldSelected"));
+				Refused(logIn, nameof(LogInForm.ClickToLogIn), "Please Fill In All The Fields.");
+				Fill(logIn, "passwordInput", "secret8");
+				Refused(logIn, nameof(LogInForm.ClickToLogIn), "Invalid username or password.");
+				AppScreen.Tap(logIn.gameObject, nameof(LogInForm.ClickToSignUp));
+				EngineLoop.Run(2f);
+				Assert.False(logIn.GetIsShowing());
+				Assert.True(signUp.GetIsShowing());
+				Fill(signUp, "nameInput", "Rae");
+				Assert.True(Scene.Get<bool>(signUp, "isInputFieldSelected"));
+				Refused(signUp, nameof(SignUpForm.ClickToSignUp), "Please Fill In All The Fields.");
+				Fill(signUp, "emailInput", "rae@example.org", "passwordInput", "abc");
+				Refused(signUp, nameof(SignUpForm.ClickToSignUp), "You Need At Least 6 Characters For Your Password.");
+				Fill(signUp, "passwordInput", "secret7", "confirmedPasswordInput", "secret7");
+				Refused(signUp, nameof(SignUpForm.ClickToSignUp), "Please Inform An Adult To Sign You Up.");
+				AppScreen.Tap(signUp.gameObject, nameof(SignUpForm.ClickToClose));
+				EngineLoop.Run(2f);
+				Assert.False(signUp.GetIsShowing());
+				Assert.True(logIn.GetIsShowing());
 				AppScreen.Tap(unpaid, nameof(UserInformationWindow.ClickToPurchaseSubscription));
 				EngineLoop.Run(2f);
 				Assert.Equal("Subscription Error", AppScreen.LastMessageBox()[0]);
@@ -170,6 +197,18 @@ namespace Galrevia.Tests
 				EngineLoop.Run(2f);
 				Assert.False(window.signUpFormRef.GetIsShowing());
 				Assert.False(UserInformationWindow.displaySignUpPanel);
+				// Shown again, filled in by an adult (its adult toggle, tapped, calls UpdateAdultToggle), its sign-up button signs the parent
+				// up: the form goes and the window shows the profile's game code.
+				AppScreen.Tap(window.panelButtonTraySignUpButtonObject);
+				Fill(signUp, "nameInput", "Rae", "emailInput", "rae@example.org", "passwordInput", "secret7", "confirmedPasswordInput", "secret7");
+				AppScreen.Tap(Scene.Get<UIToggle>(signUp, "adultToggle"));
+				Assert.True(signUp.GetIsAdult());
+				AppScreen.Tap(signUp.gameObject, nameof(SignUpForm.ClickToSignUp));
+				EngineLoop.Run(3f);
+				Assert.False(signUp.GetIsShowing());
+				Assert.True(window.panelSignUpZapID.gameObject.activeSelf);
+				Assert.Equal("ana123", window.panelSignUpZapIDLabel.text);
+				Assert.Equal(server.Store.Parents[1].Id, student.ParentId);
 				string loaded = null;
 				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
 				AppScreen.Tap(window.tweenerMultiplayerPopup.gameObject, nameof(UserInformationWindow.SceneTransferButtonMultiplayer));
@@ -177,6 +216,24 @@ namespace Galrevia.Tests
 				Assert.Equal("ZapZapMulti_MainMenu", loaded);
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
+		}
+
+		/// <summary>The form's fields, each typed in where drawn (by field name and text, in turn).</summary>
+		static void Fill(Component form, params string[] typed)
+		{
+			for (int i = 0; i < typed.Length; i += 2)
+				AppScreen.Type(Scene.Get<UIInput>(form, typed[i]), typed[i + 1]);
+		}
+
+		/// <summary>The form's button of the handler, tapped, is refused: its message box shows why; its OK, tapped, puts it away.</summary>
+		static void Refused(Component form, string handler, string message)
+		{
+			AppScreen.Tap(form.gameObject, handler);
+			EngineLoop.Run(2f);
+			Assert.Equal(new[] { "ERROR", message }, AppScreen.LastMessageBox());
+			GameMessageBox[] boxes = Object.FindObjectsOfType<GameMessageBox>();
+			AppScreen.Tap(Scene.Get<UIButton[]>(boxes[boxes.Length - 1], "buttonList")[0]);
+			EngineLoop.Run(1f);
 		}
 	}
 }
