@@ -104,6 +104,7 @@ namespace Galrevia.Player
 			UILabel countryLabel = Get<UILabel>(screen, "lblDropDownCountry");
 			countryLabel.transform.SetParent(country, false);
 			countryLabel.text = "Country";
+			country.GetComponent<UIPopupList>().onChange.Add(new EventDelegate(countryLabel, nameof(UILabel.SetCurrentSelection)));
 			Fields(screen, screen.pages[0].transform, 0f, "inputParentEmail");
 			Fields(screen, screen.pages[1].transform, 0f, "inputFirstName", "inputLastInitial");
 			Fields(screen, screen.pages[2].transform, 0f, "popupListAge", "popupListGrade");

@@ -226,8 +226,7 @@ namespace Galrevia.Tests
 				Submit(screen, 3);
 				Assert.Equal("Please Select a Country.", AppScreen.Message(message));
 				Assert.Empty(server.Store.Students);
-				AppScreen.Tap(screen.pages[3].transform.Find("CountryDropDown").gameObject);
-				Scene.Get<UILabel>(screen, "lblDropDownCountry").text = "Malaysia";
+				AppScreen.Pick(screen.pages[3].transform.Find("CountryDropDown").GetComponent<UIPopupList>(), "Malaysia");
 				Submit(screen, 3);
 				Student zoe = Assert.Single(server.Store.Students);
 				Assert.Equal(new[] { "Zoe", "2", "p1" }, new[] { zoe.FirstName, zoe.Grade, zoe.ParentId });
@@ -357,8 +356,7 @@ namespace Galrevia.Tests
 
 				// The sign-up's second page links the terms and the privacy policy; its end's OK starts the sign-up again.
 				AppScreen.Type(sapp.ParentSignUpName, "Nora Lim");
-				AppScreen.Tap(sapp.dropdowncountry);
-				sapp.ParentlblDropDownCountry.text = "Singapore";
+				AppScreen.Pick(sapp.dropdowncountry.GetComponent<UIPopupList>(), "Singapore");
 				AppScreen.Tap(sapp.SignUpPage1.transform.Find("NextButton").gameObject);
 				EngineLoop.Run(1f);
 				int opened = Application.OpenedURLs.Count;
@@ -500,8 +498,7 @@ namespace Galrevia.Tests
 			SappLogin sapp = OpenSappLogin();
 			AppScreen.Type(sapp.ParentSignUpName, "Nora Lim");
 			// The country drop-down shows the country picked on its label.
-			AppScreen.Tap(sapp.dropdowncountry);
-			sapp.ParentlblDropDownCountry.text = "Singapore";
+			AppScreen.Pick(sapp.dropdowncountry.GetComponent<UIPopupList>(), "Singapore");
 			AppScreen.Tap(sapp.SignUpPage1.transform.Find("NextButton").gameObject);
 			EngineLoop.Run(1f);
 			AppScreen.Type(sapp.ParentSignUpEmail, "nora@home.example");
