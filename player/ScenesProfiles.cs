@@ -64,7 +64,8 @@ namespace Galrevia.Player
 		/// remember-password box (its tick in it) and the forget-profile button above its password field; the remember-password
 		/// panel, left of the tiles, its password field above its OK (http_RememberPasswordCheck) and clear buttons; the
 		/// forget-profile panel, over the screen, its six numbers, each held to fill its bar, whose end calls
-		/// ResetForgetProfileFillBar. The migration panel's button, over the screen, is tapped to clickedMigration_Student.
+		/// ResetForgetProfileFillBar. The migration panel's button, over the screen, is tapped to clickedMigration_Student
+		/// (Migration: the panel and its success panel hidden until shown).
 		/// </summary>
 		static void ProfileParts(ProfileLogin screen)
 		{
@@ -156,14 +157,12 @@ namespace Galrevia.Player
 			bar.onFinished.Add(new EventDelegate(screen, nameof(ProfileLogin.ResetForgetProfileFillBar)));
 			forget.SetActive(false);
 
-			GameObject migration = Get<GameObject>(screen, "panelMigrationStudent");
-			OnTop(migration, 40);
-			TappedButton(migration, "MigrateButton", new Vector3(0f, -200f, 0f), screen, nameof(ProfileLogin.clickedMigration_Student));
-			migration.SetActive(false);
+			OnTop(Get<GameObject>(screen, "panelMigrationStudent"), 40);
+			Migration(screen, "Student", new Vector3(0f, -200f, 0f), nameof(ProfileLogin.clickedMigration_Student));
 		}
 
 		/// <summary>The created profile's message (over the sign-up) and its buttons along its foot, in a row: its OK, its play,
-		/// edit and no-edit buttons.</summary>
+		/// edit and no-edit buttons, the last two scaled away by their tweens (played by no-edit and by an edit kept).</summary>
 		static void CreatedProfileButtons(ProfileLogin screen, GameObject created)
 		{
 			OnTop(created, 20);
@@ -174,6 +173,11 @@ namespace Galrevia.Player
 				GameObject button = choices[i].field == "" ? Child("PlayButton", created.transform).gameObject : Get<Component>(screen, choices[i].field).gameObject;
 				button.transform.SetParent(created.transform, false);
 				TappedAt(button, new Vector3(-480f + 320f * i, -300f, 0f), screen, choices[i].handler);
+			}
+			foreach (string away in new[] { "EditProfileButtonTWScale", "NoEditProfileButtonTWScale" })
+			{
+				TweenScale tween = Get<TweenScale>(screen, away);
+				(tween.from, tween.to, tween.enabled) = (Vector3.one, Vector3.zero, false);
 			}
 		}
 
@@ -233,6 +237,37 @@ namespace Galrevia.Player
 			TappedButton(sapp.gameObject, "DoneButton", new Vector3(350f, -200f, 0f), sapp, nameof(SappLogin.ClearDeleteProfileButton));
 			TappedButton(sapp.SignUpPage2.gameObject, "TermsLink", new Vector3(-700f, 300f, 0f), sapp, nameof(SappLogin.OpenTerms));
 			TappedButton(sapp.SignUpPage2.gameObject, "PrivacyLink", new Vector3(700f, 300f, 0f), sapp, nameof(SappLogin.OpenPrivacy));
+			SappDeleteParts(sapp);
+		}
+
+		/// <summary>
+		/// The separated app's delete-profile flow. Each of the three profile slots is held (SappLongPress, two seconds) to slide
+		/// its delete button up from under its card (drawn below the card's depth) to just above it, its card growing and shaking
+		/// while held; the delete button, tapped, fades the delete panel in (PanelDeleteProfile, over the screen, holding the delete
+		/// notification) and calls ResetDeleteProfileFlow, which scales the notification in.
+		/// </summary>
+		static void SappDeleteParts(SappLogin sapp)
+		{
+			TweenAlpha panel = sapp.PanelDeleteProfile;
+			(panel.from, panel.to, panel.enabled) = (0f, 1f, false);
+			OnTop(panel.gameObject, 35);
+			panel.GetComponent<UIPanel>().alpha = 0f;
+			sapp.DeleteProfileNotification.transform.SetParent(panel.transform, false);
+			foreach (SappProfile slot in new[] { sapp.profile1, sapp.profile2, sapp.profile3 })
+			{
+				TweenPosition delete = slot.DeleteProfileButtonTWPos, edit = slot.EditProfileButtonTWPos;
+				(delete.from, delete.to, delete.enabled, edit.enabled) = (Vector3.zero, new Vector3(0f, 220f, 0f), false, false);
+				TappedAt(delete.gameObject, Vector3.zero, sapp, nameof(SappLogin.ResetDeleteProfileFlow));
+				delete.GetComponent<UIButton>().onClick.Add(new EventDelegate(panel, nameof(UITweener.PlayForward)));
+				DrawnTappable(delete.gameObject, 200, 100);
+				delete.GetComponent<UIWidget>().depth = slot.GetComponent<UIWidget>().depth - 1;
+				TweenPosition shake = slot.PanelContent.AddComponent<TweenPosition>();
+				(shake.from, shake.to, shake.style, shake.duration, shake.enabled) = (Vector3.zero, new Vector3(8f, 0f, 0f), UITweener.Style.PingPong, 0.1f, false);
+				TweenScale grow = slot.PanelContent.AddComponent<TweenScale>();
+				(grow.from, grow.to, grow.enabled) = (Vector3.one, new Vector3(1.1f, 1.1f, 1f), false);
+				SappLongPress press = slot.gameObject.AddComponent<SappLongPress>();
+				(press.holdtimelimit, press.delete, press.edit, press.ProfileShake, press.Profilescale) = (2f, delete, edit, shake, grow);
+			}
 		}
 
 		/// <summary>

@@ -52,15 +52,21 @@ namespace Galrevia.Tests
 		{
 			Type(login, "inputParentEmail", "CLS042");
 			Submit(login, 0);
-			Type(login, "inputFirstName", firstName);
-			Type(login, "inputLastInitial", initial);
-			Submit(login, 1);
-			AppScreen.Pick(Scene.Get<UIPopupList>(login, "popupListAge"), "8");
-			AppScreen.Pick(Scene.Get<UIPopupList>(login, "popupListGrade"), "3");
-			Submit(login, 2);
+			NameAgeGrade(login, firstName, initial, "8", "3");
 			if (country != null)
 				AppScreen.Pick(Scene.Get<UIPopupList>(login, "dropDownCountry"), country);
 			Submit(login, 3);
+		}
+
+		/// <summary>The sign-up's name page typed and its age and grade page picked where drawn, each page's submit tapped.</summary>
+		static void NameAgeGrade(Component screen, string firstName, string initial, string age, string grade)
+		{
+			Type(screen, "inputFirstName", firstName);
+			Type(screen, "inputLastInitial", initial);
+			Submit(screen, 1);
+			AppScreen.Pick(Scene.Get<UIPopupList>(screen, "popupListAge"), age);
+			AppScreen.Pick(Scene.Get<UIPopupList>(screen, "popupListGrade"), grade);
+			Submit(screen, 2);
 		}
 
 		[Fact]
@@ -183,7 +189,7 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
-		public void ProfileScreenSignsUpAHomePlayerPageByPageEditsItsUsernameAndPasswordAndPlaysIt()
+		public void ProfileScreenSignsUpAHomePlayerPageByPageEditsItsUsernameAndPasswordAndPlaysItThenPlaysAPupilLeftUnedited()
 		{
 			using (Server server = ServerStandIn.Start())
 			{
@@ -216,12 +222,7 @@ namespace Galrevia.Tests
 				Submit(screen, 0);
 				Submit(screen, 1);
 				Assert.Equal("Name cannot be empty.", AppScreen.Message(message));
-				Type(screen, "inputFirstName", "Zoe");
-				Type(screen, "inputLastInitial", "K");
-				Submit(screen, 1);
-				AppScreen.Pick(Scene.Get<UIPopupList>(screen, "popupListAge"), "7");
-				AppScreen.Pick(Scene.Get<UIPopupList>(screen, "popupListGrade"), "2");
-				Submit(screen, 2);
+				NameAgeGrade(screen, "Zoe", "K", "7", "2");
 				// The country's drop-down shows its prompt until a country is picked.
 				Submit(screen, 3);
 				Assert.Equal("Please Select a Country.", AppScreen.Message(message));
@@ -264,13 +265,37 @@ namespace Galrevia.Tests
 				AppScreen.Tap(screen.panelProfileLogin.transform.Find("LoginButton").gameObject);
 				EngineLoop.Run(1f);
 				Assert.Equal(1, zoe.SignIns);
+
+				// At the next launch a pupil signs up with a class code: the created profile's no-edit button puts the edit and
+				// no-edit buttons away, and its play button starts the login scene's guided login with the new profile.
+				EngineLoop.Reset();
+				screen = OpenProfileLogin();
+				AppScreen.Tap(Scene.Get<GameObject>(screen, "AddPlayerbtn"));
+				AppScreen.Tap(Scene.Get<GameObject>(screen, "panelStudentLogin").transform.Find("SignUpButton").gameObject);
+				Type(screen, "inputParentEmail", "CLS042");
+				Submit(screen, 0);
+				NameAgeGrade(screen, "Ivy", "M", "8", "3");
+				AppScreen.Tap(screen.pages[3].transform.Find("CountryDropDown").gameObject);
+				Scene.Get<UILabel>(screen, "lblDropDownCountry").text = "Malaysia";
+				Submit(screen, 3);
+				Student ivy = server.Store.Students.Single(x => x.FirstName == "Ivy");
+				TweenScale[] editButtons = { Scene.Get<TweenScale>(screen, "EditProfileButtonTWScale"), Scene.Get<TweenScale>(screen, "NoEditProfileButtonTWScale") };
+				AppScreen.Tap(editButtons[1].gameObject);
+				EngineLoop.Run(1.5f);
+				Assert.All(editButtons, b => Assert.Equal(Vector3.zero, b.transform.localScale));
+				string loaded = null;
+				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
+				AppScreen.Tap(Scene.Get<Component>(screen, "panelCreatedProfile").transform.Find("PlayButton").gameObject);
+				EngineLoop.Run(1f);
+				Assert.Equal("#newlogin", loaded);
+				Assert.Equal(new[] { "true", ivy.GameCode, ivy.Password }, new[] { "IsFromParentPortal", "StudentUsernameFromParentPortal", "StudentPasswordFromParentPortal" }.Select(PlayerPrefs.GetString));
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 				System.IO.File.Delete(savedProfiles);
 			}
 		}
 
 		[Fact]
-		public void ProfileScreenRemembersAPasswordAskedOnceAndForgetsAProfileHeldThreeSeconds()
+		public void ProfileScreenRemembersAPasswordAskedOnceMigratesOldRecordsAndForgetsAProfileHeldThreeSeconds()
 		{
 			using (Server server = ServerStandIn.Start())
 			{
@@ -321,6 +346,13 @@ namespace Galrevia.Tests
 				screen = OpenProfileLogin();
 				AppScreen.Tap(Assert.Single(Tiles(screen)).GetComponent<UIButton>());
 				Assert.Equal(ana.Password, screen.ProfileLoginInputPassword.value);
+				// With records of the old database, her tile's login shows the migration prompt, whose button moves them.
+				ana.OldDb = true;
+				AppScreen.Tap(screen.panelProfileLogin.transform.Find("LoginButton").gameObject);
+				EngineLoop.Run(1f);
+				Accounts.Migrate(screen, "Student");
+				Assert.False(ana.OldDb);
+				Assert.False(Scene.Get<GameObject>(screen, "panelMigrationStudent").activeSelf);
 
 				// The forget button asks for a number held three seconds: let go after one, the profile stays; held, it goes.
 				AppScreen.Tap(screen.panelProfileLogin.transform.Find("ForgetProfileButton").gameObject);
@@ -341,7 +373,7 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
-		public void SeparatedAppLinksItsTermsResetsItsSignUpAndOpensTheParentLoginThroughAGateHeldThreeSecondsToSendAForgottenPassword()
+		public void SeparatedAppLinksItsTermsResetsItsSignUpOpensTheParentLoginThroughAGateHeldThreeSecondsToSendAForgottenPasswordAndLeavesTheDeleteFlow()
 		{
 			using (Server server = ServerStandIn.Start())
 			{
@@ -376,6 +408,22 @@ namespace Galrevia.Tests
 				AppScreen.Tap(sapp.SignUpCompleteUI.transform.Find("OkButton").gameObject);
 				EngineLoop.Run(1f);
 				Assert.Equal(new[] { "", "Country" }, new[] { sapp.ParentSignUpName.value, sapp.ParentlblDropDownCountry.text });
+				// A player's slot held two seconds slides its delete button out, whose tap opens the delete notification; its back
+				// button fades the delete panel out, and the profile list's done button puts the delete button away.
+				AddPlayer(sapp, "Mia");
+				GameScene.Tap(sapp.profile1.gameObject, hold: 2.5f);
+				EngineLoop.Run(1.5f);
+				TweenPosition delete = sapp.profile1.DeleteProfileButtonTWPos;
+				Assert.Equal(delete.to, delete.transform.localPosition);
+				AppScreen.Tap(delete.gameObject);
+				EngineLoop.Run(1.5f);
+				Assert.Equal(new[] { 1f, 1f }, new[] { sapp.DeleteProfileNotification.transform.localScale.x, sapp.PanelDeleteProfile.GetComponent<UIPanel>().alpha });
+				AppScreen.Tap(sapp.DeleteProfileNotification.transform.Find("BackButton").gameObject);
+				EngineLoop.Run(1.5f);
+				Assert.Equal(0f, sapp.PanelDeleteProfile.GetComponent<UIPanel>().alpha);
+				AppScreen.Tap(sapp.transform.Find("DoneButton").gameObject);
+				EngineLoop.Run(1.5f);
+				Assert.Equal(delete.from, delete.transform.localPosition);
 
 				// With the parent's email kept, the main menu's parent button opens the gate: let go after a second, the parent
 				// login stays shut; held three and a half, it opens.
