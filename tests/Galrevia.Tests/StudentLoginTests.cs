@@ -274,8 +274,7 @@ namespace Galrevia.Tests
 				Type(screen, "inputParentEmail", "CLS042");
 				Submit(screen, 0);
 				NameAgeGrade(screen, "Ivy", "M", "8", "3");
-				AppScreen.Tap(screen.pages[3].transform.Find("CountryDropDown").gameObject);
-				Scene.Get<UILabel>(screen, "lblDropDownCountry").text = "Malaysia";
+				AppScreen.Pick(screen.pages[3].transform.Find("CountryDropDown").GetComponent<UIPopupList>(), "Malaysia");
 				Submit(screen, 3);
 				Student ivy = server.Store.Students.Single(x => x.FirstName == "Ivy");
 				TweenScale[] editButtons = { Scene.Get<TweenScale>(screen, "EditProfileButtonTWScale"), Scene.Get<TweenScale>(screen, "NoEditProfileButtonTWScale") };
