@@ -30,8 +30,11 @@ namespace Galrevia.Player
 		/// on the list's change).</summary>
 		static void CountryPicker(Component screen)
 		{
-			UILabel label = Get<UILabel>(screen, "lblDropDownCountry");
-			UIPopupList list = Get<UIPopupList>(screen, "dropDownCountry");
+			CountryPicker(Get<UILabel>(screen, "lblDropDownCountry"), Get<UIPopupList>(screen, "dropDownCountry"));
+		}
+
+		static void CountryPicker(UILabel label, UIPopupList list)
+		{
 			label.transform.SetParent(list.transform, false);
 			label.text = GameSetting.GetLocalizedString("Country");
 			list.onChange.Add(new EventDelegate(label, nameof(UILabel.SetCurrentSelection)));

@@ -208,13 +208,18 @@ namespace Galrevia.Player
 				ParentSteps((LoginManagerParent)login);
 			})
 			// The parent portal's login, as the parent login's, its sign-up button tapped to ParentSignUpOnOff; its pages' fields
-			// the name, then the email, the password and its confirmation. Its other parts (ParentManagerSteps).
+			// the name, with the country's drop-down above it (its code names only the label: CountryPicker), then the email, the
+			// password and its confirmation. Its other parts (ParentManagerSteps).
 			&& AddScene(typeof(ParentManager), login =>
 			{
 				Pages(login, "Name", "Email");
 				ForgotPassword(login);
 				LoginButtons(login, nameof(ParentManager.ParentSignUpOnOff));
 				OnPages(login, new[] { "inputParentName" }, new[] { "inputParentEmail", "inputParentPassword", "inputParentConfirmPassword" });
+				UIPopupList countries = Child("CountryDropDown", ((GameObject[])FindField(typeof(ParentManager), "pages").GetValue(login))[0].transform).gameObject.AddComponent<UIPopupList>();
+				countries.transform.localPosition = new Vector3(0f, 150f, 0f);
+				DrawnTappable(countries.gameObject, 560, 100);
+				CountryPicker(Get<UILabel>(login, "lblDropDownCountry"), countries);
 				PagesInRow(login, nameof(ParentManager.clickedSubmitName), nameof(ParentManager.clickedSubmitEmail));
 				ParentManagerSteps((ParentManager)login);
 			})

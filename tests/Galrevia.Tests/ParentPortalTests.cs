@@ -122,8 +122,10 @@ namespace Galrevia.Tests
 				// Sign-up in the portal: a five-letter password is refused, then the account is made and signed in.
 				Tap(LoginPart(parentLogin, "SignUpButton"));
 				EngineLoop.Run(1f);
-				Scene.Get<UILabel>(parentLogin, "lblDropDownCountry").text = "Malaysia";
 				Type(parentLogin, "inputParentName", "Siti Aziz");
+				Submit(parentLogin, 0);
+				Assert.Equal("Please Select a Country.", AppScreen.Message(message));
+				AppScreen.Pick(Scene.Get<UILabel>(parentLogin, "lblDropDownCountry").GetComponentInParent<UIPopupList>(), "Malaysia");
 				Submit(parentLogin, 0);
 				Type(parentLogin, "inputParentEmail", "siti@home.example");
 				Type(parentLogin, "inputParentPassword", "abc12");
