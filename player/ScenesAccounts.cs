@@ -15,7 +15,7 @@ namespace Galrevia.Player
 		static readonly bool ScenesAccounts =
 			// The separated app's engine room: its parent confirmation panel holds the parent's email and password fields in a
 			// row above its middle (Fields), below them its login button, tapped to http_ParentLogin, and right of it the
-			// subscribe button, tapped to StartSubscribe.
+			// subscribe button, tapped to StartSubscribe. Its links, plans, sales page and advertisement (EngineRoomButtons).
 			AddScene(typeof(SappEngineRoom), component =>
 			{
 				SappEngineRoom room = (SappEngineRoom)component;
@@ -23,6 +23,7 @@ namespace Galrevia.Player
 				Fields(room, panel.transform, 200f, nameof(SappEngineRoom.ParentLoginEmail), nameof(SappEngineRoom.ParentLoginPassword));
 				TappedButton(panel, "LoginButton", new Vector3(-300f, -100f, 0f), room, nameof(SappEngineRoom.http_ParentLogin));
 				TappedButton(panel, "SubscribeButton", new Vector3(300f, -100f, 0f), room, nameof(SappEngineRoom.StartSubscribe));
+				EngineRoomButtons(room);
 			});
 
 		/// <summary>The sign-up's country drop-down (dropDownCountry) holds its label (lblDropDownCountry), which shows the prompt

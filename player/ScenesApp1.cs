@@ -159,7 +159,7 @@ namespace Galrevia.Player
 					FindField(typeof(SappLogin), slot).SetValue(sapp, profile);
 					if (profile.profilenum > 0)
 					{
-						TappedAt(profile.gameObject, new Vector3(-1200f + 600f * profile.profilenum, 50f, 0f), profile, nameof(SappProfile.TellManagerWhichProfileClicked));
+						TappedAt(profile.gameObject, new Vector3(-1200f + 600f * profile.profilenum, 10f, 0f), profile, nameof(SappProfile.TellManagerWhichProfileClicked));
 						DrawnTappable(profile.gameObject, 400, 300);
 					}
 				}
@@ -364,7 +364,7 @@ namespace Galrevia.Player
 		/// <summary>
 		/// The separated app's parent sign-up: the first page (name and country) at the top, sliding off to the left as the second
 		/// (email and passwords) slides in from the right; the first holds the name field above the country's drop-down (its label
-		/// on it, showing the country picked) and its next button at the right, tapped to ParentSignUpStep1; the second its three fields in a row (Fields),
+		/// on it, showing the prompt its code checks until a country is picked: CountryPicker) and its next button at the right, tapped to ParentSignUpStep1; the second its three fields in a row (Fields),
 		/// below them the terms' box, tapped to checkbox with its tick (in the box), and the submit button, tapped to
 		/// ParentSignUpStep2.
 		/// </summary>
@@ -377,8 +377,7 @@ namespace Galrevia.Player
 			sapp.dropdowncountry.transform.SetParent(sapp.SignUpPage1.transform, false);
 			sapp.dropdowncountry.transform.localPosition = new Vector3(0f, 310f, 0f);
 			DrawnTappable(sapp.dropdowncountry, 560, 100);
-			sapp.ParentlblDropDownCountry.transform.SetParent(sapp.dropdowncountry.transform, false);
-			N1Need<UIPopupList>(sapp.dropdowncountry).onChange.Add(new EventDelegate(sapp.ParentlblDropDownCountry, nameof(UILabel.SetCurrentSelection)));
+			CountryPicker(sapp.ParentlblDropDownCountry, N1Need<UIPopupList>(sapp.dropdowncountry));
 			TappedButton(sapp.SignUpPage1.gameObject, "NextButton", new Vector3(700f, 370f, 0f), sapp, nameof(SappLogin.ParentSignUpStep1));
 			Fields(sapp, sapp.SignUpPage2.transform, 430f, nameof(SappLogin.ParentSignUpEmail), nameof(SappLogin.ParentSignUpPassword), nameof(SappLogin.ParentSignUpConfirmPassword));
 			GameObject terms = TappedButton(sapp.SignUpPage2.gameObject, "TermsBox", new Vector3(-300f, 300f, 0f), sapp, nameof(SappLogin.checkbox));

@@ -196,7 +196,8 @@ namespace Galrevia.Player
 		static void SappParts(SappLogin sapp)
 		{
 			TweenScale language = Child("LanguagePanel", sapp.transform).gameObject.AddComponent<TweenScale>();
-			foreach (TweenScale popUp in new[] { sapp.ParentGateUI, sapp.PanelParentLoginUI, sapp.ForgotPassword1UI, sapp.SignUpCompleteUI, sapp.DeleteProfileNotification, language })
+			foreach (TweenScale popUp in new[] { sapp.ParentGateUI, sapp.PanelParentLoginUI, sapp.ForgotPassword1UI, sapp.SignUpCompleteUI, sapp.DeleteProfileNotification,
+				sapp.DeleteProfileConfirmation, sapp.DeleteProfileDone, sapp.EditProfileNotification, sapp.EditProfileConfirmation, sapp.EditProfileDone, language })
 			{
 				(popUp.from, popUp.to, popUp.enabled) = (Vector3.zero, Vector3.one, false);
 				popUp.transform.localScale = Vector3.zero;
@@ -242,26 +243,48 @@ namespace Galrevia.Player
 		}
 
 		/// <summary>
-		/// The separated app's delete-profile flow. Each of the three profile slots is held (SappLongPress, two seconds) to slide
-		/// its delete button up from under its card (drawn below the card's depth) to just above it, its card growing and shaking
-		/// while held; the delete button, tapped, fades the delete panel in (PanelDeleteProfile, over the screen, holding the delete
-		/// notification) and calls ResetDeleteProfileFlow, which scales the notification in.
+		/// The separated app's delete-profile and edit-profile flows. Each of the three profile slots is held (SappLongPress, two
+		/// seconds) to slide its delete and edit buttons up from under its card (drawn below the card's depth) to side by side just
+		/// above it, its card growing and shaking while held. The delete button, tapped, fades the delete panel in
+		/// (PanelDeleteProfile, over the screen) and calls ResetDeleteProfileFlow, which scales its notification in; the edit
+		/// button likewise fades the edit panel in (PanelEditProfile) and calls ResetEditProfileFlow. Each panel holds its
+		/// notification, whose next button scales it away and its confirmation in (the code only hides it), with the parent's
+		/// email and password fields in a row above its submit button (DeleteProfile, EditProfile), and its done pop-up, whose OK
+		/// scales it away and fades its panel out.
 		/// </summary>
 		static void SappDeleteParts(SappLogin sapp)
 		{
-			TweenAlpha panel = sapp.PanelDeleteProfile;
-			(panel.from, panel.to, panel.enabled) = (0f, 1f, false);
-			OnTop(panel.gameObject, 35);
-			panel.GetComponent<UIPanel>().alpha = 0f;
-			sapp.DeleteProfileNotification.transform.SetParent(panel.transform, false);
+			(TweenAlpha panel, TweenScale notification, TweenScale confirmation, TweenScale done, string email, string password, string submit)[] flows = {
+				(sapp.PanelDeleteProfile, sapp.DeleteProfileNotification, sapp.DeleteProfileConfirmation, sapp.DeleteProfileDone,
+					nameof(SappLogin.ParentDeleteProfileEmail), nameof(SappLogin.ParentDeleteProfilePassword), nameof(SappLogin.DeleteProfile)),
+				(sapp.PanelEditProfile, sapp.EditProfileNotification, sapp.EditProfileConfirmation, sapp.EditProfileDone,
+					nameof(SappLogin.ParentEditeProfileEmail), nameof(SappLogin.ParentEditProfilePassword), nameof(SappLogin.EditProfile)) };
+			foreach ((TweenAlpha panel, TweenScale notification, TweenScale confirmation, TweenScale done, string email, string password, string submit) in flows)
+			{
+				(panel.from, panel.to, panel.enabled) = (0f, 1f, false);
+				OnTop(panel.gameObject, 35);
+				panel.GetComponent<UIPanel>().alpha = 0f;
+				foreach (TweenScale popUp in new[] { notification, confirmation, done })
+					popUp.transform.SetParent(panel.transform, false);
+				GameObject next = TappedButton(notification.gameObject, "NextButton", Vector3.zero, confirmation, nameof(UITweener.PlayForward));
+				next.GetComponent<UIButton>().onClick.Add(new EventDelegate(notification, nameof(UITweener.PlayReverse)));
+				Fields(sapp, confirmation.transform, 100f, email, password);
+				TappedButton(confirmation.gameObject, "SubmitButton", new Vector3(0f, -100f, 0f), sapp, submit);
+				GameObject ok = TappedButton(done.gameObject, "OkButton", new Vector3(0f, -200f, 0f), done, nameof(UITweener.PlayReverse));
+				ok.GetComponent<UIButton>().onClick.Add(new EventDelegate(panel, nameof(UITweener.PlayReverse)));
+			}
 			foreach (SappProfile slot in new[] { sapp.profile1, sapp.profile2, sapp.profile3 })
 			{
 				TweenPosition delete = slot.DeleteProfileButtonTWPos, edit = slot.EditProfileButtonTWPos;
-				(delete.from, delete.to, delete.enabled, edit.enabled) = (Vector3.zero, new Vector3(0f, 220f, 0f), false, false);
-				TappedAt(delete.gameObject, Vector3.zero, sapp, nameof(SappLogin.ResetDeleteProfileFlow));
-				delete.GetComponent<UIButton>().onClick.Add(new EventDelegate(panel, nameof(UITweener.PlayForward)));
-				DrawnTappable(delete.gameObject, 200, 100);
-				delete.GetComponent<UIWidget>().depth = slot.GetComponent<UIWidget>().depth - 1;
+				foreach ((TweenPosition button, float x, TweenAlpha panel, string reset) in new[] { (delete, -110f, sapp.PanelDeleteProfile, nameof(SappLogin.ResetDeleteProfileFlow)),
+					(edit, 110f, sapp.PanelEditProfile, nameof(SappLogin.ResetEditProfileFlow)) })
+				{
+					(button.from, button.to, button.enabled) = (Vector3.zero, new Vector3(x, 200f, 0f), false);
+					TappedAt(button.gameObject, Vector3.zero, sapp, reset);
+					button.GetComponent<UIButton>().onClick.Add(new EventDelegate(panel, nameof(UITweener.PlayForward)));
+					DrawnTappable(button.gameObject, 200, 100);
+					button.GetComponent<UIWidget>().depth = slot.GetComponent<UIWidget>().depth - 1;
+				}
 				TweenPosition shake = slot.PanelContent.AddComponent<TweenPosition>();
 				(shake.from, shake.to, shake.style, shake.duration, shake.enabled) = (Vector3.zero, new Vector3(8f, 0f, 0f), UITweener.Style.PingPong, 0.1f, false);
 				TweenScale grow = slot.PanelContent.AddComponent<TweenScale>();
@@ -269,6 +292,33 @@ namespace Galrevia.Player
 				SappLongPress press = slot.gameObject.AddComponent<SappLongPress>();
 				(press.holdtimelimit, press.delete, press.edit, press.ProfileShake, press.Profilescale) = (2f, delete, edit, shake, grow);
 			}
+		}
+
+		/// <summary>
+		/// The separated app's engine room's further buttons, each drawn at a button's size and tapped to its handler: the terms and
+		/// privacy links at the upper left and right (OpenTerms, OpenPrivacy); the yearly and monthly plans in a row between the
+		/// parent's fields and its login button, each holding its tick (SubscribeYearlyButton, SubscribeMonthlyButton); the sales
+		/// page's button at the lower left (PlanetSelectionOpenSalesPage). The advertisement holds its scroll view, a strip along
+		/// the foot clipped to 1200 by 200, whose pages, twice as wide and starting at its left, are dragged across it
+		/// (UIDragScrollView), and its reset button at the lower right (resetAdvertisement).
+		/// </summary>
+		static void EngineRoomButtons(SappEngineRoom room)
+		{
+			TappedButton(room.gameObject, "TermsButton", new Vector3(-700f, 400f, 0f), room, nameof(SappEngineRoom.OpenTerms));
+			TappedButton(room.gameObject, "PrivacyButton", new Vector3(700f, 400f, 0f), room, nameof(SappEngineRoom.OpenPrivacy));
+			foreach ((GameObject tick, string name, float x, string handler) in new[] { (room.SelectYearly, "YearlyButton", -300f, nameof(SappEngineRoom.SubscribeYearlyButton)),
+				(room.SelectMonthly, "MonthlyButton", 300f, nameof(SappEngineRoom.SubscribeMonthlyButton)) })
+				tick.transform.SetParent(TappedButton(room.gameObject, name, new Vector3(x, 40f, 0f), room, handler).transform, false);
+			TappedButton(room.gameObject, "SalesPageButton", new Vector3(-600f, -250f, 0f), room, nameof(SappEngineRoom.PlanetSelectionOpenSalesPage));
+			UIPanel strip = room.AdvertisementScrollView.panel;
+			strip.transform.SetParent(room.Advertisement.transform, false);
+			strip.transform.localPosition = new Vector3(0f, -420f, 0f);
+			(strip.clipping, strip.baseClipRegion, strip.clipSoftness) = (UIDrawCall.Clipping.SoftClip, new Vector4(0f, 0f, 1200f, 200f), Vector2.zero);
+			GameObject pages = Child("Pages", strip.transform).gameObject;
+			pages.transform.localPosition = new Vector3(600f, 0f, 0f);
+			DrawnTappable(pages, 2400, 200);
+			pages.AddComponent<UIDragScrollView>();
+			TappedButton(room.Advertisement.gameObject, "ResetButton", new Vector3(600f, -250f, 0f), room, nameof(SappEngineRoom.resetAdvertisement));
 		}
 
 		/// <summary>

@@ -1,3 +1,4 @@
+using System.Linq;
 using Galrevia.GameServer;
 using Galrevia.Player;
 using Galrevia.Tests.Support;
@@ -58,6 +59,47 @@ namespace Galrevia.Tests
 				{
 					UnityPurchasing.ClearSimulatedProducts();
 				}
+			}
+		}
+
+		[Fact]
+		public void TheEngineRoomsLinksPlansAdvertAndSalesPageButtonsDoWhatTheirCodeSays()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				SappEngineRoom room = (SappEngineRoom)SceneBuilder.OpenScreen(typeof(SappEngineRoom));
+				EngineLoop.Run(0.5f);
+				int opened = Application.OpenedURLs.Count;
+				AppScreen.Tap(room.transform.Find("TermsButton").gameObject);
+				AppScreen.Tap(room.transform.Find("PrivacyButton").gameObject);
+				Assert.Equal(new[] { "https://www.mathgame.example/terms", "https://www.mathgame.example/privacy" }, Application.OpenedURLs.Skip(opened));
+				// A plan picked shows its tick alone.
+				AppScreen.Tap(room.transform.Find("MonthlyButton").gameObject);
+				Assert.Equal(new[] { false, true }, new[] { room.SelectYearly.activeSelf, room.SelectMonthly.activeSelf });
+				AppScreen.Tap(room.transform.Find("YearlyButton").gameObject);
+				Assert.Equal(new[] { true, false }, new[] { room.SelectYearly.activeSelf, room.SelectMonthly.activeSelf });
+
+				// The advertisement's pages dragged across its strip are put back at its start by its reset button.
+				Transform strip = room.AdvertisementScrollView.transform;
+				GameObject pages = strip.Find("Pages").gameObject;
+				Vector3 start = strip.localPosition;
+				GameScene.Finger(new Vector2(1200f, 120f), TouchPhase.Began);
+				Assert.Same(pages, UICamera.hoveredObject);
+				UICamera.currentTouch = new UICamera.MouseOrTouch { pressed = pages, delta = new Vector2(-600f, 0f) };
+				UICamera.Notify(pages, "OnPress", true);
+				UICamera.Notify(pages, "OnDrag", UICamera.currentTouch.delta);
+				GameScene.Finger(new Vector2(600f, 120f), TouchPhase.Ended);
+				UICamera.Notify(pages, "OnPress", false);
+				UICamera.currentTouch = null;
+				Input.SetTouches();
+				Assert.Equal(start.x - 600f, strip.localPosition.x, 1);
+				AppScreen.Tap(room.Advertisement.transform.Find("ResetButton").gameObject);
+				Assert.Equal(start, strip.localPosition);
+				// Before the guided tutorial is played, the sales page's button puts the advertisement away.
+				AppScreen.Tap(room.transform.Find("SalesPageButton").gameObject);
+				Assert.False(room.Advertisement.gameObject.activeSelf);
+				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}
 	}

@@ -371,7 +371,7 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
-		public void SeparatedAppLinksItsTermsResetsItsSignUpOpensTheParentLoginThroughAGateHeldThreeSecondsToSendAForgottenPasswordAndLeavesTheDeleteFlow()
+		public void SeparatedAppRefusesASignUpWithNoCountryLinksItsTermsResetsItsSignUpOpensTheParentLoginThroughAGateHeldThreeSecondsToSendAForgottenPasswordAndLeavesTheDeleteFlow()
 		{
 			using (Server server = ServerStandIn.Start())
 			{
@@ -385,10 +385,16 @@ namespace Galrevia.Tests
 				Assert.Equal("true", PlayerPrefs.GetString("FirstTimeLanguage"));
 				Assert.Equal(0f, sapp.transform.Find("LanguagePanel").localScale.x, 3);
 
-				// The sign-up's second page links the terms and the privacy policy; its end's OK starts the sign-up again.
+				// The sign-up's first page is refused with no country picked; its second page links the terms and the privacy
+				// policy; its end's OK starts the sign-up again.
 				AppScreen.Type(sapp.ParentSignUpName, "Nora Lim");
+				GameObject next = sapp.SignUpPage1.transform.Find("NextButton").gameObject;
+				AppScreen.Tap(next);
+				EngineLoop.Run(1f);
+				Assert.Equal("Please Select a Country.", AppScreen.Message(Scene.Get<PanelGeneralMessageScript>(sapp, "panelGeneralMessage")));
+				Assert.Equal(sapp.SignUpPage2.from, sapp.SignUpPage2.transform.localPosition);
 				AppScreen.Pick(sapp.dropdowncountry.GetComponent<UIPopupList>(), "Singapore");
-				AppScreen.Tap(sapp.SignUpPage1.transform.Find("NextButton").gameObject);
+				AppScreen.Tap(next);
 				EngineLoop.Run(1f);
 				int opened = Application.OpenedURLs.Count;
 				AppScreen.Tap(sapp.SignUpPage2.transform.Find("TermsLink").gameObject);
@@ -455,12 +461,91 @@ namespace Galrevia.Tests
 			}
 		}
 
+		[Fact]
+		public void SeparatedAppDeletesAProfileOnceItsConfirmationIsFilledAndRenamesAnotherOnceTheParentSignsInAgain()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				SappLogin sapp = OpenSappLogin();
+				FillSignUp(sapp);
+				AppScreen.Tap(sapp.SignUpPage2.transform.Find("TermsBox").gameObject);
+				AppScreen.Tap(sapp.SignUpPage2.transform.Find("SubmitButton").gameObject);
+				EngineLoop.Run(2f);
+				AppScreen.Tap(sapp.SignUpCompleteUI.transform.Find("OkButton").gameObject);
+				EngineLoop.Run(1f);
+				AddPlayer(sapp, "Mia");
+				AddPlayer(sapp, "Leo");
+
+				// Mia's slot held slides its delete and edit buttons out; the delete's notification leads to its confirmation,
+				// which refuses the parent's email without a password, then deletes her; its done pop-up's OK fades the panel out.
+				GameScene.Tap(sapp.profile1.gameObject, hold: 2.5f);
+				EngineLoop.Run(1.5f);
+				AppScreen.Tap(sapp.profile1.DeleteProfileButtonTWPos.gameObject);
+				EngineLoop.Run(1.5f);
+				AppScreen.Tap(sapp.DeleteProfileNotification.transform.Find("NextButton").gameObject);
+				EngineLoop.Run(1.5f);
+				AppScreen.Type(sapp.ParentDeleteProfileEmail, "nora@home.example");
+				GameObject delete = sapp.DeleteProfileConfirmation.transform.Find("SubmitButton").gameObject;
+				AppScreen.Tap(delete);
+				EngineLoop.Run(1f);
+				Assert.True(sapp.WarningDeletePassword.activeSelf);
+				Assert.Equal(2, server.Store.Students.Count);
+				AppScreen.Type(sapp.ParentDeleteProfilePassword, "tulip55");
+				AppScreen.Tap(delete);
+				EngineLoop.Run(1.5f);
+				Assert.Equal(new[] { "Leo" }, server.Store.Students.Select(x => x.FirstName));
+				Assert.Equal(new[] { "Mia", "Leo" }, new[] { sapp.DeletedProfileName.text, sapp.profile1.LblName.text });
+				Assert.False(sapp.profile2.PanelContent.activeSelf);
+				AppScreen.Tap(sapp.DeleteProfileDone.transform.Find("OkButton").gameObject);
+				EngineLoop.Run(1.5f);
+				Assert.Equal(0f, sapp.PanelDeleteProfile.GetComponent<UIPanel>().alpha);
+
+				// Leo, now in the first slot, picked: his edit button's confirmation signs the parent in again, refused with a
+				// wrong password; with the right one the create-profile panel's button renames him.
+				AppScreen.Tap(sapp.profile1.gameObject);
+				AppScreen.Tap(sapp.profile1.EditProfileButtonTWPos.gameObject);
+				EngineLoop.Run(1.5f);
+				AppScreen.Tap(sapp.EditProfileNotification.transform.Find("NextButton").gameObject);
+				EngineLoop.Run(1.5f);
+				AppScreen.Type(sapp.ParentEditeProfileEmail, "nora@home.example");
+				AppScreen.Type(sapp.ParentEditProfilePassword, "tulip");
+				GameObject edit = sapp.EditProfileConfirmation.transform.Find("SubmitButton").gameObject;
+				AppScreen.Tap(edit);
+				EngineLoop.Run(1.5f);
+				Assert.StartsWith("We can't find that email or password", AppScreen.Message(Scene.Get<PanelGeneralMessageScript>(sapp, "panelGeneralMessage")));
+				AppScreen.Type(sapp.ParentEditProfilePassword, "tulip55");
+				AppScreen.Tap(edit);
+				EngineLoop.Run(1.5f);
+				AddPlayer(sapp, "Leon");
+				Assert.Equal(new[] { "Leon" }, server.Store.Students.Select(x => x.FirstName));
+				Assert.Equal("Leon", sapp.profile1.LblName.text);
+				AppScreen.Tap(sapp.EditProfileDone.transform.Find("OkButton").gameObject);
+				EngineLoop.Run(1.5f);
+				Assert.Equal(0f, sapp.PanelEditProfile.GetComponent<UIPanel>().alpha);
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+
 		/// <summary>The separated app's login with its three profile slots and the selected one.</summary>
 		static SappLogin OpenSappLogin()
 		{
 			SappLogin sapp = (SappLogin)SceneBuilder.OpenScreen(typeof(SappLogin));
 			EngineLoop.Run(1f);
 			return sapp;
+		}
+
+		/// <summary>Fills the separated app's parent sign-up where drawn: the name, the country picked from the drop-down (its label
+		/// shows the country picked), its next button, then the email and the password twice.</summary>
+		static void FillSignUp(SappLogin sapp)
+		{
+			AppScreen.Type(sapp.ParentSignUpName, "Nora Lim");
+			AppScreen.Pick(sapp.dropdowncountry.GetComponent<UIPopupList>(), "Singapore");
+			AppScreen.Tap(sapp.SignUpPage1.transform.Find("NextButton").gameObject);
+			EngineLoop.Run(1f);
+			AppScreen.Type(sapp.ParentSignUpEmail, "nora@home.example");
+			AppScreen.Type(sapp.ParentSignUpPassword, "tulip55");
+			AppScreen.Type(sapp.ParentSignUpConfirmPassword, "tulip55");
 		}
 
 		/// <summary>Types the player's name in the create-profile panel's field and taps its button where drawn.</summary>
@@ -543,14 +628,7 @@ namespace Galrevia.Tests
 			loaded = null;
 			UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
 			SappLogin sapp = OpenSappLogin();
-			AppScreen.Type(sapp.ParentSignUpName, "Nora Lim");
-			// The country drop-down shows the country picked on its label.
-			AppScreen.Pick(sapp.dropdowncountry.GetComponent<UIPopupList>(), "Singapore");
-			AppScreen.Tap(sapp.SignUpPage1.transform.Find("NextButton").gameObject);
-			EngineLoop.Run(1f);
-			AppScreen.Type(sapp.ParentSignUpEmail, "nora@home.example");
-			AppScreen.Type(sapp.ParentSignUpPassword, "tulip55");
-			AppScreen.Type(sapp.ParentSignUpConfirmPassword, "tulip55");
+			FillSignUp(sapp);
 			GameObject submit = sapp.SignUpPage2.transform.Find("SubmitButton").gameObject;
 			AppScreen.Tap(submit);
 			Assert.Equal("You must agree to the terms of service and privacy policy to continue", AppScreen.Message(Scene.Get<PanelGeneralMessageScript>(sapp, "panelGeneralMessage")));
