@@ -1639,6 +1639,38 @@ public class AdaptiveLearningManager : MonoBehaviour
 
 	public static void DeleteAllPlayerPrefsDataExceptAssetBundleRecord()
 	{
+		// The records AssetBundleDownloader and AssetBundleDownloaderV2 keep of downloaded bundles (V2's named after each
+		// grade's bundle file) are read, every stored preference deleted, and they are written back.
+		List<string> stringKeys = new List<string> { "AssetBundleGameVersion", "PremiumContentVersion", "CachedPremiumContentAssetBundlePath",
+			AssetBundleDownloaderV2.ANIMATED_LESSON_PATH_KEY, AssetBundleDownloaderV2.ANIMATED_LESSON_FILE_SIZE_KEY };
+		List<string> intKeys = new List<string> { "CachedPremiumContentAssetBundleVersion", AssetBundleDownloaderV2.ANIMATED_LESSON_PATCH_NUMBER_KEY };
+		foreach (string grade in new string[] { "k", "1", "2", "3", "4", "5", "6" })
+		{
+			string bundleName = "_grade_" + grade + "_games_al.dlc";
+			stringKeys.Add("PremiumContentAssetBundleVersion" + bundleName);
+			stringKeys.Add("CachedPremiumContentAssetBundleFilePath" + bundleName);
+			intKeys.Add("CachedPremiumContentAssetBundlePatchNumber" + bundleName);
+		}
+		Dictionary<string, string> strings = new Dictionary<string, string>();
+		Dictionary<string, int> ints = new Dictionary<string, int>();
+		foreach (string key in stringKeys.FindAll(PlayerPrefs.HasKey))
+		{
+			strings[key] = PlayerPrefs.GetString(key);
+		}
+		foreach (string key in intKeys.FindAll(PlayerPrefs.HasKey))
+		{
+			ints[key] = PlayerPrefs.GetInt(key);
+		}
+		PlayerPrefs.DeleteAll();
+		foreach (KeyValuePair<string, string> record in strings)
+		{
+			PlayerPrefs.SetString(record.Key, record.Value);
+		}
+		foreach (KeyValuePair<string, int> record in ints)
+		{
+			PlayerPrefs.SetInt(record.Key, record.Value);
+		}
+		PlayerPrefs.Save();
 	}
 
 	#endregion

@@ -1,3 +1,4 @@
+using System.Linq;
 using Galrevia.GameServer;
 using Galrevia.Player;
 using Galrevia.Tests.Support;
@@ -229,6 +230,51 @@ namespace Galrevia.Tests
 			EngineLoop.RunUntil(() => loaded != null, 10f);
 			Assert.Equal(menu.creditsSceneName, loaded);
 			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
+		[Fact]
+		public void TheSystemMenusResetAnsweredRightAtItsParentGateWipesTheSavedRecordsShipsAndProgressButADownloadedBundlesAndLoadsTheTitle()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				SignedIn.Student(server, "Ana", "1");
+				// Grade 1's games, downloaded before: the records their downloader keeps of the bundle.
+				const string bundlePath = "CachedPremiumContentAssetBundleFilePath_grade_1_games_al.dlc", bundlePatch = "CachedPremiumContentAssetBundlePatchNumber_grade_1_games_al.dlc";
+				PlayerPrefs.SetString(bundlePath, "https://origin.assets.example/premium_content_v2/p3/grade_1_games_al.dlc");
+				PlayerPrefs.SetInt(bundlePatch, 3);
+				// The intro skipped, the ship used from the records and a name given in the settings are saved.
+				SystemMenuV4 menu = (SystemMenuV4)SceneBuilder.OpenScreen(typeof(SystemMenuV4));
+				EngineLoop.Run(1f);
+				M1Games.TapButton(menu.objectPanelIntroCutscene, nameof(SystemMenuV4.SkipCutscene));
+				EngineLoop.Run(5f);
+				AppScreen.Tap(menu.gameObject, nameof(SystemMenuV4.PanelRecordsOpen));
+				EngineLoop.Run(1f);
+				AppScreen.Tap(menu.objectPanelPlayerRecords, "PanelRecordsSwitchTab1");
+				AppScreen.Tap(menu.objectPlayerShipUseButton[1]);
+				GameObject settings = menu.panelSettings.gameObject;
+				AppScreen.Tap(menu.gameObject, nameof(SystemMenuV4.PanelSettingsOpen));
+				EngineLoop.Run(1f);
+				AppScreen.Tap(settings, nameof(SystemMenuV4.PanelSettingsNameChangeOpen));
+				AppScreen.Type(menu.inputSettingsNameChange, "Zed");
+				AppScreen.Tap(menu.panelSettingsNameChange.gameObject, nameof(SystemMenuV4.PanelSettingsNameChangeClose));
+				Assert.Contains("\"seenIntro\":true", PlayerPrefs.GetString("ana123_PlayerInfo"));
+				Assert.Equal("Zed", PlayerPrefs.GetString("title_username"));
+
+				// The reset, confirmed, asks a parent, who answers right: the title loads with all that gone but the bundle's records.
+				AppScreen.Tap(settings, nameof(SystemMenuV4.PanelResetConfirmOpen));
+				AppScreen.Tap(menu.tweenerWindowResetConfirm.gameObject, nameof(SystemMenuV4.PerformGameReset));
+				EngineLoop.Run(1f);
+				AppScreen.Type(menu.inputWindowParentGateAnswer, (5 * int.Parse(menu.labelWindowParentGateMessage.text.Split(' ')[2])).ToString());
+				string loaded = null;
+				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
+				AppScreen.Tap(menu.objectWindowResetParentGate, nameof(SystemMenuV4.SubmitParentGateAnswer));
+				EngineLoop.RunUntil(() => loaded != null, 10f);
+				Assert.Equal(menu.stringSceneNameTitle, loaded);
+				Assert.Equal(new[] { false, false, false }, new[] { "ana123_PlayerInfo", "title_username", "X-game-code" }.Select(PlayerPrefs.HasKey));
+				Assert.Equal(("https://origin.assets.example/premium_content_v2/p3/grade_1_games_al.dlc", 3), (PlayerPrefs.GetString(bundlePath), PlayerPrefs.GetInt(bundlePatch)));
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
 		}
 
 		/// <summary>A new student of the grade on the planet menu: its first system's box, the grade's (System N01).</summary>
