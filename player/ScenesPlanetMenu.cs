@@ -85,6 +85,19 @@ namespace Galrevia.Player
 					TappedButton(boxBase, nameof(UserInformationWindow.ClickToReconnectToInternetInPracticeMode), new Vector3(0f, -200f, -2f), window,
 						nameof(UserInformationWindow.ClickToReconnectToInternetInPracticeMode));
 			}
+			PreTestWindow(window);
+		}
+
+		/// <summary>The pre-test's window, one of its own (not the user window's first), hidden until its code offers the test,
+		/// in front of the planets: its begin button below its middle, tapped to BeginPreTest.</summary>
+		static void PreTestWindow(UserInformationWindow window)
+		{
+			GameObject preTest = Child("PreTest", window.transform).gameObject;
+			preTest.SetActive(false);
+			preTest.transform.localPosition = new Vector3(0f, 0f, -1f);
+			window.panelPreTest = preTest.AddComponent<IndividualWindow>();
+			window.panelPreTest.arrayTweener = new UITweener[0];
+			TappedButton(preTest, nameof(UserInformationWindow.BeginPreTest), new Vector3(0f, -200f, 0f), window, nameof(UserInformationWindow.BeginPreTest));
 		}
 
 		/// <summary>

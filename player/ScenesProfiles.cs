@@ -23,18 +23,27 @@ namespace Galrevia.Player
 				TappedButton(form.gameObject, "SignUpButton", new Vector3(200f, -50f, 0f), (MonoBehaviour)form, nameof(LogInForm.ClickToSignUp));
 			})
 			// Its sign-up form, likewise: the name and email fields in a row, the password and its confirmation below them, the
-			// adult toggle (its change calls UpdateAdultToggle) left of the sign-up button (ClickToSignUp) below them; its panel
-			// over the log-in form's (the tray's sign-up button shows it with the log-in form still up).
+			// adult toggle (its change calls UpdateAdultToggle) left of the sign-up button (ClickToSignUp) below them, and below
+			// those the parent and teacher toggles side by side, one group (one on at a time), each change calling
+			// UpdateParentTeacherToggle; its panel over the log-in form's (the tray's sign-up button shows it with the log-in form
+			// still up).
 			&& AddScene(typeof(SignUpForm), form =>
 			{
 				FormFields(form, 250f, "nameInput", "emailInput");
 				FormFields(form, 130f, "passwordInput", "confirmedPasswordInput");
 				OnTop(form.gameObject, 51);
-				UIToggle adult = Get<UIToggle>(form, "adultToggle");
-				adult.transform.SetParent(form.transform, false);
-				adult.transform.localPosition = new Vector3(-300f, -20f, 0f);
-				DrawnTappable(adult.gameObject, 300, 120);
-				adult.onChange.Add(new EventDelegate((MonoBehaviour)form, nameof(SignUpForm.UpdateAdultToggle)));
+				void Toggle(string name, Vector3 at, int group, string handler)
+				{
+					UIToggle toggle = Get<UIToggle>(form, name);
+					toggle.transform.SetParent(form.transform, false);
+					toggle.transform.localPosition = at;
+					toggle.group = group;
+					DrawnTappable(toggle.gameObject, 300, 120);
+					toggle.onChange.Add(new EventDelegate((MonoBehaviour)form, handler));
+				}
+				Toggle("adultToggle", new Vector3(-300f, -20f, 0f), 0, nameof(SignUpForm.UpdateAdultToggle));
+				Toggle("parentToggle", new Vector3(-300f, -170f, 0f), 1, nameof(SignUpForm.UpdateParentTeacherToggle));
+				Toggle("teacherToggle", new Vector3(100f, -170f, 0f), 1, nameof(SignUpForm.UpdateParentTeacherToggle));
 				TappedButton(form.gameObject, "SignUpButton", new Vector3(300f, -20f, 0f), (MonoBehaviour)form, nameof(SignUpForm.ClickToSignUp));
 			});
 

@@ -377,9 +377,15 @@ namespace Galrevia.GameServer
 			return new
 			{
 				id = s.Id, user_id = s.ParentId, student_id = s.StudentId, username = s.GameCode, password = s.Password,
-				first_name = s.FirstName, initial = s.Initial, grade = s.Grade, user_role = "student", class_id = s.ClassCode,
+				first_name = s.FirstName, initial = s.Initial, grade = s.Grade, user_role = RoleOf(s), class_id = s.ClassCode,
 				avatar = new { id = s.AvatarId, name = "imgAvatar" + s.AvatarId }, coin = s.Coins.ToString(), paid = "0",
 			};
+		}
+
+		/// <summary>A profile's user_role: the role of the account it is tied to ("parent", "teacher"), "student" if none.</summary>
+		string RoleOf(Student s)
+		{
+			return Store.Parents.FirstOrDefault(x => x.Id == s.ParentId && s.ParentId != "")?.Role ?? "student";
 		}
 
 		/// <summary>The daily login reward: the first check-in of a day moves the day on (1 to 7) and gives 50 coins a day.</summary>
@@ -645,7 +651,7 @@ namespace Galrevia.GameServer
 				profile = new
 				{
 					first_name = s.FirstName, initial = s.Initial, grade = s.Grade, username = s.GameCode, user_id = s.ParentId,
-					user_role = "student", coin = s.Coins.ToString(), paid = 0, signed_up = s.ParentId == "" ? 0 : 1,
+					user_role = RoleOf(s), coin = s.Coins.ToString(), paid = 0, signed_up = s.ParentId == "" ? 0 : 1,
 					stars = s.Stars, total_best_stars = s.Stars,
 					total_best_score = s.TotalBestScore, total_play_time = s.PlayTimeMs.ToString(),
 					nick_name1 = s.Nickname1, nick_name2 = s.Nickname2, avatar = new { id = s.AvatarId, name = "imgAvatar" + s.AvatarId },

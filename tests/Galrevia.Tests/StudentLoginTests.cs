@@ -265,10 +265,14 @@ namespace Galrevia.Tests
 				EngineLoop.Run(1f);
 				Assert.Equal(1, zoe.SignIns);
 
-				// At the next launch a pupil signs up with a class code: the created profile's no-edit button puts the edit and
-				// no-edit buttons away, and its play button starts the login scene's guided login with the new profile.
+				// At the next launch the home player's tile, tied to the parent, fills in her password, its remember box ticked.
 				EngineLoop.Reset();
 				screen = OpenProfileLogin();
+				AppScreen.Tap(Assert.Single(Tiles(screen)).GetComponent<UIButton>());
+				Assert.Equal("pine77", screen.ProfileLoginInputPassword.value);
+				Assert.True(screen.RememberPasswordTick.activeSelf);
+				// A pupil signs up with a class code: the created profile's no-edit button puts the edit and no-edit buttons away,
+				// and its play button starts the login scene's guided login with the new profile.
 				AppScreen.Tap(Scene.Get<GameObject>(screen, "AddPlayerbtn"));
 				AppScreen.Tap(Scene.Get<GameObject>(screen, "panelStudentLogin").transform.Find("SignUpButton").gameObject);
 				Type(screen, "inputParentEmail", "CLS042");

@@ -218,6 +218,47 @@ namespace Galrevia.Tests
 			}
 		}
 
+		[Fact]
+		public void ATeacherSignedUpByTheFormsTeacherToggleLinksTheStudentWhoseMenuThenOffersThePreTest()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				Student student = SignedIn.Student(server, "Ana", "1");
+				UserInformationWindow window = Open();
+				// The tray's sign-up form, filled in by an adult whose tap on its teacher toggle turns its parent toggle off, signs
+				// up a teacher, to whom the student is tied.
+				AppScreen.Tap(window.panelButtonTraySignUpButtonObject);
+				SignUpForm signUp = window.signUpFormRef;
+				Fill(signUp, "nameInput", "Tom", "emailInput", "tom@example.org", "passwordInput", "secret7", "confirmedPasswordInput", "secret7");
+				AppScreen.Tap(Scene.Get<UIToggle>(signUp, "adultToggle"));
+				AppScreen.Tap(Scene.Get<UIToggle>(signUp, "teacherToggle"));
+				Assert.False(Scene.Get<UIToggle>(signUp, "parentToggle").value);
+				AppScreen.Tap(signUp.gameObject, nameof(SignUpForm.ClickToSignUp));
+				EngineLoop.Run(3f);
+				Parent teacher = Assert.Single(server.Store.Parents);
+				Assert.Equal(new[] { "teacher", teacher.Id }, new[] { teacher.Role, student.ParentId });
+				// The menu opened again, the pre/post test switched on in the user window, her system's first subsystem offers the
+				// pre-test, whose begin button loads it.
+				window = Open();
+				M1Games.TapButton(window.gameObject, nameof(UserInformationWindow.ShowUserFeatures));
+				EngineLoop.Run(1f);
+				M1Games.TapButton(window.panelUserFeatures, nameof(UserInformationWindow.TogglePrePost));
+				AppScreen.Tap(window.panelUserFeatures, nameof(UserInformationWindow.HideUserFeatures));
+				EngineLoop.Run(1f);
+				Assert.False(window.panelPreTest.IsWindowOpened());
+				AppScreen.Tap(window.systemBoxScrollViewPanel.transform.Find("SystemBox0").GetComponent<SubsystemSelectModifier>().subsystemButtonList[0]);
+				EngineLoop.Run(2f);
+				Assert.True(window.panelPreTest.IsWindowOpened());
+				string loaded = null;
+				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
+				AppScreen.Tap(window.panelPreTest.gameObject, nameof(UserInformationWindow.BeginPreTest));
+				EngineLoop.RunUntil(() => loaded != null, 10f);
+				Assert.Equal("PrePostTest_v1", loaded);
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+
 		/// <summary>The form's fields, each typed in where drawn (by field name and text, in turn).</summary>
 		static void Fill(Component form, params string[] typed)
 		{
