@@ -130,6 +130,23 @@ namespace Galrevia.Player
 				(press.onPress, press.onRelease) = (new List<EventDelegate> { new EventDelegate(menu, nameof(DemoMenuScript.OnPressButton)) },
 					new List<EventDelegate> { new EventDelegate(menu, nameof(DemoMenuScript.OnReleaseButton)) });
 				press.onPress[0].parameters[0].value = press.onRelease[0].parameters[0].value = label.gameObject;
+				// The game its skip and play turn on: P08's Hexcavation in demo mode (its scene as the game's own), the menu its
+				// menu, asleep until turned on.
+				Object.DestroyImmediate(menu.gameScriptManager);
+				menu.gameScriptManager = Create(typeof(P08_ScriptManager), "GameScriptManager", menu.transform, new List<Component> { menu }, "isDemo", true).gameObject;
+				menu.gameScriptManager.SetActive(false);
+			})
+			// The result page the demo's game asks of the menu's object shows in the game's result panel: its main panel, grown
+			// when it wakes, holds its panels; the your-score panel the player's name and score.
+			&& AddScene(typeof(DemoResultPageScript), component =>
+			{
+				DemoResultPageScript page = (DemoResultPageScript)component;
+				page.resultMainPanel.transform.SetParent(page.demoMenuScript.gameScriptManager.GetComponent<P08_ScriptManager>().resultPanel.transform, false);
+				foreach (GameObject panel in new[] { page.resultPanel, page.leaderBoardPanel, page.yourScorePanel, page.registerUserPanel, page.thankYouPanel,
+					page.invalidEmailWarningPanel, page.offlineWarningPanel, page.updatingDataPanel })
+					panel.transform.SetParent(page.resultMainPanel.transform, false);
+				page.displayNameLabelClassISTE.transform.SetParent(page.yourScorePanel.transform, false);
+				page.displayScoreLabelClassISTE.transform.SetParent(page.yourScorePanel.transform, false);
 			})
 			// The quick tool's canvas (UiCanvas) holds its profile field, 1200 by 100 above the middle, and its button below it,
 			// tapped to ClickToSetCurrentSelectedProfile.

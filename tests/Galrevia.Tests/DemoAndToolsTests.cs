@@ -69,6 +69,41 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
+		public void TheDemoMenusSkipPlaysTheHexcavationDemoOnItsServedQuizAndEndsOnItsResultPageWithTheScore()
+		{
+			string quiz = "{\"status\":\"success\",\"data\":{\"current_player_id\":7,\"top_players\":[{\"user_id\":\"1\",\"name\":\"Amy\",\"score\":\"2400\"}],\"questions\":["
+				+ GamesM2.HexcavationQuestions + "]}}";
+			using (LocalServer server = new LocalServer(request => quiz))
+			{
+				Scene.Fresh();
+				GameSetting.ChangeDomainName(server.Url);
+				DemoMenuScript menu = (DemoMenuScript)SceneBuilder.OpenScreen(typeof(DemoMenuScript));
+				EngineLoop.Run(0.5f);
+				GameScene.Tap(menu.startButtonObject, off: GameScene.OffCentre);
+				EngineLoop.Run(2f);
+				// Skip plays the demo's game on the quiz served (the top player's score its world score), its result page hidden.
+				M1Games.TapButton(menu.userRegisterPanel, nameof(DemoMenuScript.OnClickSkipButton));
+				P08_ScriptManager game = menu.gameScriptManager.GetComponent<P08_ScriptManager>();
+				DemoResultPageScript page = menu.GetComponent<DemoResultPageScript>();
+				EngineLoop.Run(1f);
+				Assert.Equal("2400", M1Games.Text(game.worldScoreLabelObject));
+				Assert.False(page.resultMainPanel.activeInHierarchy);
+				M1Games.TapButton(game.tutorialConfirmationPanel, nameof(P08_ScriptManager.OnClickNoTutorialButton));
+				EngineLoop.Run(1f);
+				GameScene.Tap(game.readyButtonObject, off: GameScene.OffCentre);
+				EngineLoop.Run(2f);
+				GamesM2.DrawEquations(game, "1+2=3", "+1=23");
+
+				// The quiz's two played questions done, the result page shows the score the game counted for the right one.
+				Assert.True(EngineLoop.RunUntil(() => page.yourScorePanel.transform.localScale == Vector3.one, 10f));
+				Assert.True(page.displayScoreLabelClassISTE.gameObject.activeInHierarchy);
+				Assert.NotEqual("0", M1Games.Text(game.userScoreLabelObject));
+				Assert.Equal(M1Games.Text(game.userScoreLabelObject), page.displayScoreLabelClassISTE.text);
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+
+		[Fact]
 		public void TheQuickToolSetsTheSelectedProfileAndTheDemoManagerWritesItsFormulas()
 		{
 			Scene.Fresh();

@@ -56,19 +56,26 @@ namespace Galrevia.Tests.Support
 				Xunit.Assert.Equal(new[] { planet.ToString() }, server.Requests.Where(r => r.Method == "GET" && r.Path.Contains("/game/play/")).Select(r => r.Path.Substring(r.Path.LastIndexOf('/') + 1)));
 				M1Games.TapButton(Scene.Get<GameObject>(game, "tutorialConfirmationPanel"), "OnClickNoTutorialButton");
 				EngineLoop.Run(2f);
-				GameObject[] pieces = Scene.Get<GameObject[]>(game, "hexagonPiecesArray");
-				foreach (int[] path in new[] { new[] { 1, 2, 3, 4, 7 }, new[] { 2, 1, 4, 3, 7 } })
-				{
-					GameScene.HoldAcross(game, "undraggableObject", path.Select(id => pieces[id - 1].transform.position), pieces, register?.Invoke(game));
-					EngineLoop.Step();
-					Xunit.Assert.Equal(path[0] == 1 ? right : wrong, M1Games.Text(Scene.Get<GameObject>(game, "userEquationLabelObject")));
-					Input.SetMouseButton(0, false);
-					Xunit.Assert.Equal(path[0] == 1, EngineLoop.RunUntil(() => Scene.Get<GameObject>(game, "PFeedbackObject").activeSelf, 2f));
-					EngineLoop.Run(4f);
-				}
+				DrawEquations(game, right, wrong, register?.Invoke(game));
 				Xunit.Assert.Equal("1", M1Games.Text(Scene.Get<GameObject>(game, "questionCountLabelObject")));
 				Xunit.Assert.Contains("\"answer\":\"" + wrong + "\",\"correct\":0", PostedResult(server, planet));
 				Xunit.Assert.Equal("33%", ShownAccuracy());
+			}
+		}
+
+		/// <summary>The right equation drawn across the hexagons (pieces 1, 2, 3, 4, 7: shown, judged right), then the wrong one
+		/// (2, 1, 4, 3, 7), each with the screen held and let go once drawn.</summary>
+		public static void DrawEquations(Component game, string right, string wrong, Action<GameObject> register = null)
+		{
+			GameObject[] pieces = Scene.Get<GameObject[]>(game, "hexagonPiecesArray");
+			foreach (int[] path in new[] { new[] { 1, 2, 3, 4, 7 }, new[] { 2, 1, 4, 3, 7 } })
+			{
+				GameScene.HoldAcross(game, "undraggableObject", path.Select(id => pieces[id - 1].transform.position), pieces, register);
+				EngineLoop.Step();
+				Xunit.Assert.Equal(path[0] == 1 ? right : wrong, M1Games.Text(Scene.Get<GameObject>(game, "userEquationLabelObject")));
+				Input.SetMouseButton(0, false);
+				Xunit.Assert.Equal(path[0] == 1, EngineLoop.RunUntil(() => Scene.Get<GameObject>(game, "PFeedbackObject").activeSelf, 2f));
+				EngineLoop.Run(4f);
 			}
 		}
 
