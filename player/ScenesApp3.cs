@@ -163,7 +163,7 @@ namespace Galrevia.Player
 				for (int i = 0; i < formulas.Length; i += 2)
 					Set(demo, (string)formulas[i], formulas[i + 1]);
 			})
-			// The feedback form stays shown where its screen holds it (its page opens with its tween): no window of its
+			// The feedback form stays shown where its screen or game holds it (its page opens with its tween): no window of its
 			// own that its toggle would close.
 			&& LeaveOut(typeof(FeedbackForm), typeof(IndividualWindow))
 			// Its cancel and send buttons are drawn on its page, shown with it, the send button at its foot right of its middle
@@ -173,6 +173,9 @@ namespace Galrevia.Player
 			&& AddScene(typeof(FeedbackForm), component =>
 			{
 				FeedbackForm form = (FeedbackForm)component;
+				// The tween its toggle plays as it shows its page and pauses the game (a kind of UITweener, as an app screen's
+				// parts get one: Kinds), in a game's scene too.
+				Kinds(form);
 				foreach (UIButton button in new[] { form.leftButton, form.rightButton })
 					button.transform.SetParent(form.feedbackPageObject.transform, false);
 				form.rightButtonPoint.localPosition = new Vector3(600f, 0f, 0f);

@@ -49,6 +49,26 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
+		public void TheAdaptiveGamesFeedbackButtonOpensTheFormPausingTheGameAndTappedAgainClosesItAndResumes()
+		{
+			// No player signed in (a practice player is offered no feedback form).
+			UserProfileManager.SetCurrentPlayerLoginMode(UserProfileManager.PlayerLoginMode.Invalid);
+			AdaptiveLearningPlay.Start<GameManager_P198_AL>();
+			FeedbackForm form = AdaptiveLearningManager.Instance.GetFeedbackFormRef();
+			GameObject open = form.Container.transform.Find("FeedbackButton").gameObject;
+			Assert.False(form.feedbackPageObject.activeInHierarchy);
+			AppScreen.Tap(open);
+			EngineLoop.Run(0.5f);
+			Assert.True(form.feedbackPageObject.activeInHierarchy);
+			Assert.Equal(0f, Time.timeScale);
+			AppScreen.Tap(open);
+			EngineLoop.Run(2f);
+			Assert.False(form.feedbackPageObject.activeInHierarchy);
+			Assert.Equal(1f, Time.timeScale);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
+		[Fact]
 		public void TheRatingPageComesOnTheThirdCountAndNoThanksStopsIt()
 		{
 			Scene.Fresh();
