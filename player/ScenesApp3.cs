@@ -130,6 +130,23 @@ namespace Galrevia.Player
 				(press.onPress, press.onRelease) = (new List<EventDelegate> { new EventDelegate(menu, nameof(DemoMenuScript.OnPressButton)) },
 					new List<EventDelegate> { new EventDelegate(menu, nameof(DemoMenuScript.OnReleaseButton)) });
 				press.onPress[0].parameters[0].value = press.onRelease[0].parameters[0].value = label.gameObject;
+				// The game its skip and play turn on: P08's Hexcavation in demo mode (its scene as the game's own), the menu its
+				// menu, asleep until turned on.
+				Object.DestroyImmediate(menu.gameScriptManager);
+				menu.gameScriptManager = Create(typeof(P08_ScriptManager), "GameScriptManager", menu.transform, new List<Component> { menu }, "isDemo", true).gameObject;
+				menu.gameScriptManager.SetActive(false);
+			})
+			// The result page the demo's game asks of the menu's object shows in the game's result panel: its main panel, grown
+			// when it wakes, holds its panels; the your-score panel the player's name and score.
+			&& AddScene(typeof(DemoResultPageScript), component =>
+			{
+				DemoResultPageScript page = (DemoResultPageScript)component;
+				page.resultMainPanel.transform.SetParent(page.demoMenuScript.gameScriptManager.GetComponent<P08_ScriptManager>().resultPanel.transform, false);
+				foreach (GameObject panel in new[] { page.resultPanel, page.leaderBoardPanel, page.yourScorePanel, page.registerUserPanel, page.thankYouPanel,
+					page.invalidEmailWarningPanel, page.offlineWarningPanel, page.updatingDataPanel })
+					panel.transform.SetParent(page.resultMainPanel.transform, false);
+				page.displayNameLabelClassISTE.transform.SetParent(page.yourScorePanel.transform, false);
+				page.displayScoreLabelClassISTE.transform.SetParent(page.yourScorePanel.transform, false);
 			})
 			// The quick tool's canvas (UiCanvas) holds its profile field, 1200 by 100 above the middle, and its button below it,
 			// tapped to ClickToSetCurrentSelectedProfile.
@@ -146,7 +163,7 @@ namespace Galrevia.Player
 				for (int i = 0; i < formulas.Length; i += 2)
 					Set(demo, (string)formulas[i], formulas[i + 1]);
 			})
-			// The feedback form stays shown where its screen holds it (its page opens with its tween): no window of its
+			// The feedback form stays shown where its screen or game holds it (its page opens with its tween): no window of its
 			// own that its toggle would close.
 			&& LeaveOut(typeof(FeedbackForm), typeof(IndividualWindow))
 			// Its cancel and send buttons are drawn on its page, shown with it, the send button at its foot right of its middle
@@ -156,6 +173,9 @@ namespace Galrevia.Player
 			&& AddScene(typeof(FeedbackForm), component =>
 			{
 				FeedbackForm form = (FeedbackForm)component;
+				// The tween its toggle plays as it shows its page and pauses the game (a kind of UITweener, as an app screen's
+				// parts get one: Kinds), in a game's scene too.
+				Kinds(form);
 				foreach (UIButton button in new[] { form.leftButton, form.rightButton })
 					button.transform.SetParent(form.feedbackPageObject.transform, false);
 				form.rightButtonPoint.localPosition = new Vector3(600f, 0f, 0f);
