@@ -45,8 +45,8 @@ namespace Galrevia.Player
 		/// profiles played from it, hidden (no code of the portal shows them) but those the portal shows itself (the message
 		/// panels and the selected profile's card the scene shares with it); the parent login (ParentManager's object, with its sign-up) slides up
 		/// off the screen as the portal shows (ParentLogInTweenPos played back) and down again as the parent logs out. The
-		/// portal's panel holds its log-out button at the upper right, tapped to ParentLogOut, and its back button at the upper
-		/// left, tapped to backToMainMenu.
+		/// portal's panel, hidden until its code shows it after the parent's sign-in, holds the create-profile pages, its log-out
+		/// button at the upper right, tapped to ParentLogOut, and its back button at the upper left, tapped to backToMainMenu.
 		/// </summary>
 		static void PortalApart(Component portal)
 		{
@@ -62,6 +62,9 @@ namespace Galrevia.Player
 			TappedButton(panel, "LogOutButton", new Vector3(750f, 440f, 0f), (MonoBehaviour)portal, nameof(NewParentPortalManager.ParentLogOut));
 			TappedButton(panel, "BackButton", new Vector3(-750f, 440f, 0f), (MonoBehaviour)portal, nameof(NewParentPortalManager.backToMainMenu));
 			PortalSteps((NewParentPortalManager)portal, panel);
+			foreach (string page in new[] { "panelCreateProfilePage1", "panelCreateProfilePage2" })
+				Get<UITweener>(portal, page).transform.SetParent(panel.transform, false);
+			panel.SetActive(false);
 		}
 
 		/// <summary>
@@ -94,9 +97,10 @@ namespace Galrevia.Player
 
 		/// <summary>
 		/// The portal's claim of the device's anonymous profile: the banner its code shows for it holds its convert button at the
-		/// left, tapped to clickedConvertFromBanner; the quick form's first page (at the middle, sliding off to the left as the
-		/// second slides in from the right) holds the name and initial fields in a row just below the screen's middle (clear of
-		/// the full form's above) and its next button near the foot, tapped to checkIsInputEmpty_Quick; the second the age and
+		/// left, tapped to clickedConvertFromBanner; the banner and the quick form (panelCreatedProfileQuick) grow in as their code
+		/// shows them (ScaledIn). The quick form's first page (at the middle, sliding off to the left as the second slides in from
+		/// the right) holds the name and initial fields in a row just below the screen's middle (clear of the full form's above)
+		/// and its next button near the foot, tapped to checkIsInputEmpty_Quick; the second the age and
 		/// grade pickers there, each holding the label its code reads (its prompt until picked, then the one picked), and its
 		/// claim button (btnCreateProfile_Quick, with the 2D collider its code turns off) near the foot, tapped to
 		/// claimExistingProfile.
@@ -108,6 +112,11 @@ namespace Galrevia.Player
 			TweenPosition ageGrade = (TweenPosition)Get<UITweener>(portal, "panelCreateProfilePage2_Quick");
 			(names.from, names.to, ageGrade.from, ageGrade.to) = (Vector3.zero, new Vector3(-1920f, 0f, 0f), new Vector3(1920f, 0f, 0f), Vector3.zero);
 			ageGrade.transform.localPosition = ageGrade.from;
+			GameObject form = Get<GameObject>(portal, "panelCreatedProfileQuick");
+			names.transform.SetParent(form.transform, false);
+			ageGrade.transform.SetParent(form.transform, false);
+			ScaledIn(form);
+			ScaledIn(Get<GameObject>(portal, "bannerExistingGameCode"));
 			Fields(portal, names.transform, -5f, "inputStudentName_Quick", "inputStudentInitial_Quick");
 			TappedAt(Child("NextButton", names.transform).gameObject, new Vector3(0f, -420f, 0f), portal, nameof(NewParentPortalManager.checkIsInputEmpty_Quick));
 			string[] labels = { "popupListAge_Quick", "popupListGrade_Quick" };
@@ -125,18 +134,28 @@ namespace Galrevia.Player
 			claim.AddComponent<BoxCollider2D>();
 			TappedAt(claim, new Vector3(0f, -420f, 0f), portal, nameof(NewParentPortalManager.claimExistingProfile));
 		}
-	
+
+		/// <summary>A panel its code shows and hides by playing its tween (its UITweener): it grows from nothing, a scale tween in
+		/// place of the alpha one, and takes no tap until shown.</summary>
+		static void ScaledIn(GameObject panel)
+		{
+			UnityEngine.Object.DestroyImmediate(panel.GetComponent<UITweener>());
+			TweenScale grow = panel.AddComponent<TweenScale>();
+			(grow.from, grow.to, grow.duration, grow.enabled) = (Vector3.zero, Vector3.one, 0.3f, false);
+			panel.transform.localScale = Vector3.zero;
+		}
 
 		/// <summary>
-		/// The login scene's developer console (panelDeveloperConsole, which its trigger opens) holds the domain and password
-		/// fields in a row above its middle (Fields) and its submit button below them, tapped to ChangeDomainName. The exit
-		/// prompt the device's back key shows (exitGamePanelObject, hidden until then) holds its exit and close buttons side by
-		/// side below its middle, tapped to ClickToExitGame and ClickToCloseExitGamePanel (PromptButtons).
+		/// The login scene's developer console (panelDeveloperConsole, which its trigger opens, growing in: ScaledIn) holds the
+		/// domain and password fields in a row above its middle (Fields) and its submit button below them, tapped to
+		/// ChangeDomainName. The exit prompt the device's back key shows (exitGamePanelObject, hidden until then) holds its exit
+		/// and close buttons side by side below its middle, tapped to ClickToExitGame and ClickToCloseExitGamePanel (PromptButtons).
 		/// </summary>
 		static void LoginPanels(LoginManagerGeneral login)
 		{
 			Fields(login, login.panelDeveloperConsole.transform, 150f, nameof(LoginManagerGeneral.txtDomainName), nameof(LoginManagerGeneral.txtDomainNamePwd));
 			TappedButton(login.panelDeveloperConsole, "SubmitButton", new Vector3(0f, -100f, 0f), login, nameof(LoginManagerGeneral.ChangeDomainName));
+			ScaledIn(login.panelDeveloperConsole);
 			GameObject exit = Get<GameObject>(login, "exitGamePanelObject");
 			PromptButtons(login, exit, nameof(LoginManagerGeneral.ClickToExitGame), nameof(LoginManagerGeneral.ClickToCloseExitGamePanel));
 			exit.SetActive(false);
@@ -198,7 +217,8 @@ namespace Galrevia.Player
 		/// The parent login's other steps: choosing its password field calls selectingPassword_Parent (its event trigger's
 		/// onSelect); its forgot-password button below the sign-in buttons, tapped to clickedForgotPassword, and the forgot
 		/// panel's email box above its middle (the field drawn in it) and submit button below it, tapped to
-		/// submitForgotPasswordEmail; the last sign-up page's back-to-login button at its lower right, tapped to
+		/// submitForgotPasswordEmail; the last sign-up page's back-to-login button at its lower right (above the parent's switch
+		/// button, which its code moves to the screen's lower right, and right of the login's sign-up button), tapped to
 		/// clickedSignUpSucessful. The country page's submit (btnSubmitCountry) holds the 2D collider its code turns off while
 		/// the country drop-down is open (a tap on the drop-down calls lockBtnCountry, a country picked unlockBtnCountry). The
 		/// migration prompt's button below its middle (Migration).
@@ -213,7 +233,7 @@ namespace Galrevia.Player
 			box.localPosition = new Vector3(0f, 100f, 0f);
 			DrawnTappable(Get<UIInput>(login, "inputForgotPassword").gameObject, 560, 100);
 			TappedButton(forgot, "SubmitButton", new Vector3(0f, -100f, 0f), login, nameof(LoginManagerParent.submitForgotPasswordEmail));
-			TappedButton(login.pages[3], "BackToLoginButton", new Vector3(600f, -400f, 0f), login, nameof(LoginManagerParent.clickedSignUpSucessful));
+			TappedButton(login.pages[3], "BackToLoginButton", new Vector3(750f, -300f, 0f), login, nameof(LoginManagerParent.clickedSignUpSucessful));
 			GameObject submitCountry = login.pages[0].transform.Find("SubmitButton").gameObject;
 			UnityEngine.Object.DestroyImmediate(submitCountry.GetComponent<BoxCollider>());
 			submitCountry.AddComponent<BoxCollider2D>();

@@ -61,6 +61,7 @@ namespace Galrevia.Tests
 			Assert.Equal("", message.text);
 			AppScreen.Tap(trigger);
 			Assert.StartsWith("http://staging.", message.text);
+			EngineLoop.Run(0.5f);
 
 			// The console's fields typed and its submit tapped where drawn: a wrong password is refused, the right one changes the domain.
 			GameObject submit = login.panelDeveloperConsole.transform.Find("SubmitButton").gameObject;

@@ -46,11 +46,15 @@ namespace Galrevia.Tests
 			using (Server server = ServerStandIn.Start())
 			{
 				Scene.Fresh();
+				// The login scene, switched to the parent's panel (the switch button moving itself to the screen's lower right).
+				Program.Open(Program.LoginScene);
 				LoginManagerParent login = (LoginManagerParent)SceneBuilder.OpenScreen(typeof(LoginManagerParent));
 				PanelGeneralMessageScript message = Scene.Get<PanelGeneralMessageScript>(login, "panelGeneralMessage");
 				string loaded = null;
 				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
-				EngineLoop.Run(0.2f);
+				EngineLoop.Run(0.5f);
+				AppScreen.Tap(Scene.Get<GameObject>(Object.FindObjectOfType<LoginManagerGeneral>(), "btnSwtichToParent"));
+				EngineLoop.Run(1f);
 
 				// Sign-up, a page at a time, each page's fields typed and its submit tapped where drawn once the page is centred;
 				// no country picked and an email without a dot are refused on their pages. The country drop-down shows the country
@@ -84,12 +88,19 @@ namespace Galrevia.Tests
 				Assert.Equal("Your account is ready!", AppScreen.Title(message));
 				Submit(login, 3);
 				Assert.StartsWith("That email address has already been used.", AppScreen.Message(message));
-				// The last page's back-to-login button leaves the sign-up for the login.
-				AppScreen.Tap(login.pages[3].transform.Find("BackToLoginButton").gameObject);
+				// The last page's back-to-login button, met all over where drawn (near each corner), leaves the sign-up for the login.
+				GameObject back = login.pages[3].transform.Find("BackToLoginButton").gameObject;
+				foreach (Vector2 corner in new[] { new Vector2(-140f, -50f), new Vector2(140f, -50f), new Vector2(-140f, 50f), new Vector2(140f, 50f) })
+				{
+					GameScene.PointAt(back, corner);
+					Assert.Same(back, UICamera.hoveredObject);
+				}
+				AppScreen.Tap(back);
 				Assert.False(Scene.Get<GameObject>(login, "panelSignUpForParent").activeSelf);
 				Assert.True(Scene.Get<GameObject>(login, "panelParentLogin").activeSelf);
 
-				// Forgot password: an empty email is not sent, an unknown one is refused, the account's gets the reset link.
+				// Forgot password, in the login scene: an empty email is not sent, an unknown one is refused, the account's gets the
+				// reset link.
 				AppScreen.Tap(LoginPart(login, "ForgotPasswordButton"));
 				GameObject forgot = Scene.Get<GameObject>(login, "panelForgotPassword_Parent");
 				Assert.True(forgot.activeSelf);

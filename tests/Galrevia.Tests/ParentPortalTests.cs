@@ -52,6 +52,15 @@ namespace Galrevia.Tests
 			return Scene.Get<GameObject>(login, "panelParentLogin").transform.Find(button).gameObject;
 		}
 
+		/// <summary>Types the email and password in the portal's own login where drawn and taps its sign-in button.</summary>
+		static void SignIn(ParentManager login, string email, string password)
+		{
+			Type(login, "inputUsername_Parent", email);
+			Type(login, "inputPassword_Parent", password);
+			Tap(LoginPart(login, "SignInButton"));
+			EngineLoop.Run(2f);
+		}
+
 		/// <summary>Taps the OK button of the created profile's message where it is drawn.</summary>
 		static void CloseCreated(Component portal)
 		{
@@ -76,6 +85,49 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
+		public void AParentSignedInOnTheLoginScreenSignsInOnThePortalsOwnLoginUnderNoneOfThePortalsPartsAndReachesTheCards()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				server.Store.Parents.Add(new Parent { Id = "p2", Name = "Ona", Email = "ona@example.com", Password = "secret8", Role = "parent", Token = "token-ona" });
+				server.Store.Students.Add(new Student { Id = "82", StudentId = "S82", ParentId = "p2", GameCode = "kai812", Password = "4321", FirstName = "Kai", Grade = "3", AvatarId = "1" });
+				// The login scene: the switch to the parent's panel, the account typed and signed in load the portal's scene.
+				Program.Open(Program.LoginScene);
+				LoginManagerParent login = (LoginManagerParent)SceneBuilder.OpenScreen(typeof(LoginManagerParent));
+				string loaded = null;
+				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
+				EngineLoop.Run(0.5f);
+				Tap(Scene.Get<GameObject>(Object.FindObjectOfType<LoginManagerGeneral>(), "btnSwtichToParent"));
+				EngineLoop.Run(1f);
+				Type(login, "inputUsername_Parent", "ona@example.com");
+				Type(login, "inputPassword_Parent", "secret8");
+				Tap(Scene.Get<GameObject>(login, "panelParentLogin").transform.Find("SignInButton").gameObject);
+				EngineLoop.Run(1f);
+				Assert.Equal("ParentPortal", loaded);
+
+				// The portal opens on its own login: neither the portal's panel (its log-out button) nor the quick claim's form (its
+				// next button) is met where drawn until their code shows them. Its sign-in shows the portal with the parent's cards.
+				EngineLoop.Reset();
+				NewParentPortalManager portal = (NewParentPortalManager)SceneBuilder.OpenScreen(typeof(NewParentPortalManager));
+				ParentManager parentLogin = Scene.Get<ParentManager>(portal, "ParentManager");
+				GameObject panel = Scene.Get<GameObject>(portal, "PanelParentPortal");
+				EngineLoop.Run(0.2f);
+				foreach (Transform part in new[] { panel.transform.Find("LogOutButton"), Scene.Get<UITweener>(portal, "panelCreateProfilePage1_Quick").transform.Find("NextButton") })
+				{
+					GameScene.PointAt(part.gameObject);
+					Assert.NotSame(part.gameObject, UICamera.hoveredObject);
+				}
+				SignIn(parentLogin, "ona@example.com", "secret8");
+				Assert.True(panel.activeSelf);
+				StudentCard card = Assert.Single(portal.gridListOfStudent.GetComponentsInChildren<StudentCard>());
+				Tap(card.gameObject);
+				Assert.Equal("kai812", Scene.Get<SingleStudentCardScript>(portal, "selectedProfile").username);
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+
+		[Fact]
 		public void APlayerOfAnOldGameCodeIsListedInThePortalWithItsClaimButtonWhichAsksForItsNewProfile()
 		{
 			using (Server server = ServerStandIn.Start())
@@ -87,10 +139,7 @@ namespace Galrevia.Tests
 				NewParentPortalManager portal = (NewParentPortalManager)SceneBuilder.OpenScreen(typeof(NewParentPortalManager));
 				ParentManager parentLogin = Scene.Get<ParentManager>(portal, "ParentManager");
 				EngineLoop.Run(0.2f);
-				Type(parentLogin, "inputUsername_Parent", "rae@example.com");
-				Type(parentLogin, "inputPassword_Parent", "secret9");
-				Tap(LoginPart(parentLogin, "SignInButton"));
-				EngineLoop.Run(2f);
+				SignIn(parentLogin, "rae@example.com", "secret9");
 				StudentCard card = Assert.Single(portal.gridListOfStudent.GetComponentsInChildren<StudentCard>());
 				Assert.Equal("OLD771", card.gameCode);
 				Assert.True(card.objBtnClaim.activeSelf);
@@ -172,14 +221,9 @@ namespace Galrevia.Tests
 				Assert.True(kids.activeSelf);
 				Tap(LoginPart(parentLogin, "KidProfileButton"));
 				Assert.False(kids.activeSelf);
-				Type(parentLogin, "inputUsername_Parent", "siti@home.example");
-				Type(parentLogin, "inputPassword_Parent", "abc124");
-				Tap(LoginPart(parentLogin, "SignInButton"));
-				EngineLoop.Run(1f);
+				SignIn(parentLogin, "siti@home.example", "abc124");
 				Assert.StartsWith("We can't find that username or password in our records.", AppScreen.Message(message));
-				Type(parentLogin, "inputPassword_Parent", "abc123");
-				Tap(LoginPart(parentLogin, "SignInButton"));
-				EngineLoop.Run(2f);
+				SignIn(parentLogin, "siti@home.example", "abc123");
 				Assert.True(Scene.Get<GameObject>(portal, "PanelParentPortal").activeSelf);
 
 				// A player added: it is listed with its game code and password.
@@ -209,6 +253,7 @@ namespace Galrevia.Tests
 				// filled and the claim confirmed; both players are listed.
 				Assert.Equal(nia.GameCode, Scene.Get<UILabel>(portal, "lblExistingGameCode").text);
 				Tap(Scene.Get<GameObject>(portal, "bannerExistingGameCode").transform.Find("ConvertButton").gameObject);
+				EngineLoop.Run(0.5f);
 				GameObject quickNext = Scene.Get<UITweener>(portal, "panelCreateProfilePage1_Quick").transform.Find("NextButton").gameObject;
 				Tap(quickNext);
 				Assert.Equal("Name cannot be empty.", AppScreen.Message(Scene.Get<PanelGeneralMessageScript>(portal, "panelGeneralMessage")));
@@ -248,10 +293,11 @@ namespace Galrevia.Tests
 				Assert.Equal("PlanetSelectionMenuV3.1", loaded);
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 
-				// The portal's back button goes back to the login scene.
+				// The portal's back button, once signed in, goes back to the login scene.
 				EngineLoop.Reset();
 				portal = (NewParentPortalManager)SceneBuilder.OpenScreen(typeof(NewParentPortalManager));
 				EngineLoop.Run(0.2f);
+				SignIn(Scene.Get<ParentManager>(portal, "ParentManager"), "siti@home.example", "abc123");
 				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
 				Tap(Scene.Get<GameObject>(portal, "PanelParentPortal").transform.Find("BackButton").gameObject);
 				EngineLoop.Run(2f);
