@@ -164,14 +164,28 @@ namespace Galrevia.Player
 				TappedButton(form.Container, "FeedbackButton", new Vector3(620f, 450f, 0f), form, nameof(FeedbackForm.ToggleWindow));
 			})
 			// The planet menu the rating card hides while it is shown; the card's feedback and no-thanks buttons apart below its
-			// middle, tapped to FeedbackRedirectLink and NoThanksDisable, and its rate button above them, tapped to StoreRedirectLink.
+			// middle, tapped to FeedbackRedirectLink and NoThanksDisable, and its rate button above them, tapped to StoreRedirectLink
+			// and opening the parental gate's answer panel (onOffPanel), whose right answer opens the link set. The gate (its
+			// dashboard's button left out) stands above the card's buttons, its answer field (the label it reads) above its submit.
 			&& AddScene(typeof(RatingPageScript), component =>
 			{
 				RatingPageScript page = (RatingPageScript)component;
 				page.ObjectDisables = new[] { Child("PlanetMenu", null).gameObject };
 				TappedButton(page.RatingCard, "FeedbackButton", new Vector3(-300f, -300f, 0f), page, nameof(RatingPageScript.FeedbackRedirectLink));
 				TappedButton(page.RatingCard, "NoThanksButton", new Vector3(300f, -300f, 0f), page, nameof(RatingPageScript.NoThanksDisable));
-				TappedButton(page.RatingCard, "RateButton", new Vector3(0f, -150f, 0f), page, nameof(RatingPageScript.StoreRedirectLink));
+				GameObject rate = TappedButton(page.RatingCard, "RateButton", new Vector3(0f, -150f, 0f), page, nameof(RatingPageScript.StoreRedirectLink));
+				ParentalGateManager gate = (ParentalGateManager)Create(typeof(ParentalGateManager), "ParentalGate", page.transform, new List<Component> { page, page.unlockNewGameScript });
+				gate.transform.localPosition = new Vector3(0f, 300f, 0f);
+				gate.transform.Find("VisitDashboardButton").gameObject.SetActive(false);
+				EventDelegate open = new EventDelegate(gate, nameof(ParentalGateManager.onOffPanel));
+				open.parameters[0].value = gate.verifyPanel;
+				rate.GetComponent<UIButton>().onClick.Add(open);
+				UIInput answer = gate.answerField.AddComponent<UIInput>();
+				answer.label = gate.VerificationAnswerTxt;
+				answer.label.transform.SetParent(answer.transform, false);
+				answer.transform.SetParent(gate.verifyPanel.transform, false);
+				answer.transform.localPosition = Vector3.zero;
+				DrawnTappable(gate.answerField, 500, 100);
 			})
 			&& AddScene(typeof(Hub_Multiplayer), Lobby)
 			&& AddScene(typeof(Com.PelneLia.MyGame.networkmanager), network =>

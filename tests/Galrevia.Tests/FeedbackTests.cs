@@ -68,9 +68,7 @@ namespace Galrevia.Tests
 			Assert.True(page.RatingCard.activeSelf);
 			Assert.False(page.ObjectDisables[0].activeSelf);
 
-			// Its rate button leads to the store's page of the app, its feedback button to the feedback form.
-			AppScreen.Tap(page.RatingCard.transform.Find("RateButton").gameObject);
-			Assert.Equal("https://play.google.com/store/apps/details?id=com.brinefen.zapzapmath", page.Weblink);
+			// Its feedback button leads to the feedback form.
 			AppScreen.Tap(page.RatingCard.transform.Find("FeedbackButton").gameObject);
 			Assert.Equal("https://feedback.example/beta-feedback", page.Weblink);
 			AppScreen.Tap(page.RatingCard.transform.Find("NoThanksButton").gameObject);
@@ -82,6 +80,42 @@ namespace Galrevia.Tests
 			page.SpawnRatingPage();
 			EngineLoop.Run(2f);
 			Assert.False(page.RatingCard.activeSelf);
+		}
+
+		/// <summary>Types the answer to the gate's question, or a wrong one, in its answer field and taps its submit, where drawn.</summary>
+		static void Answer(ParentalGateManager gate, bool right)
+		{
+			string asked = gate.verificationAnswers[System.Array.IndexOf(gate.verificationQuestions, gate.verificationQuestionTXT.text)];
+			AppScreen.Type(gate.answerField.GetComponent<UIInput>(), right ? asked : (int.Parse(asked) + 1).ToString());
+			AppScreen.Tap(gate.verifyPanel.transform.Find("SubmitButton").gameObject);
+		}
+
+		[Fact]
+		public void TheRatingCardsRateButtonOpensTheStoreOnlyOnTheParentalGatesRightAnswer()
+		{
+			Scene.Fresh();
+			RatingPageScript page = (RatingPageScript)SceneBuilder.OpenScreen(typeof(RatingPageScript));
+			EngineLoop.Run(0.5f);
+			page.VersionCompare();
+			for (int i = 0; i < 3; i++)
+				RatingPageScript.AddRatingPageCounter();
+			page.SpawnRatingPage();
+			EngineLoop.Run(2f);
+
+			ParentalGateManager gate = page.GetComponentInChildren<ParentalGateManager>();
+			AppScreen.Tap(page.RatingCard.transform.Find("RateButton").gameObject);
+			EngineLoop.Run(0.5f);
+			Assert.True(gate.verifyPanel.activeSelf);
+			Answer(gate, false);
+			Assert.True(gate.verificationNegativeFeedback.activeSelf);
+			Assert.Empty(Application.OpenedURLs);
+			Assert.True(page.RatingCard.activeSelf);
+			Answer(gate, true);
+			Assert.Equal(new[] { "https://play.google.com/store/apps/details?id=com.brinefen.zapzapmath" }, Application.OpenedURLs);
+			Assert.False(page.RatingCard.activeSelf);
+			Assert.True(page.ObjectDisables[0].activeSelf);
+			Assert.Equal(1, PlayerPrefs.GetInt("DisableNotification"));
+			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 	}
 }
