@@ -448,8 +448,9 @@ namespace Galrevia.Player
 		}
 
 		/// <summary>
-		/// The planet selection's user window: a colour for each grade K to 6, the planet listings, and its system box
-		/// (the prefab the code makes a box a system of, in slot 1; it slides into place, the first box across the top of the
+		/// The planet selection's user window: a colour for each grade K to 6, the planet window's back and bottom colours for
+		/// each subsystem 1 to 4, the planet listings, and its system box (the prefab the code makes a box a system of, in slot
+		/// 1, kept out of the scene, so that its copies wake shown; it slides into place, the first box across the top of the
 		/// screen, the next ones 1200 apart to its right), with its four subsystem buttons (subsystems 1 to 4 of the user map),
 		/// in a row 320 apart, each drawn at a button's size, and a sign-up gift box at each one's place, at its size (the code
 		/// shows it in place of the button in a grade the student is not subscribed to), tapped to OpenSignUpMenu, with its
@@ -513,13 +514,14 @@ namespace Galrevia.Player
 			strip.size = new Vector3(1920f, 240f, 0f);
 			window.systemBoxScrollViewPanel.gameObject.AddComponent<UIDragScrollView>();
 			window.systemBoxGradeColor = Enumerable.Repeat(Color.white, 7).ToArray();
+			window.spriteWindowPlanetBackColor = window.spriteWindowPlanetBackBtmColor = Enumerable.Repeat(Color.white, 4).ToArray();
 			window.planetList = PlanetListings();
 			window.systemBoxSpawnPointInitial = new Vector3(0f, 320f, 0f);
 			window.systemBoxSpawnPointPerOther = new Vector3(1200f, 0f, 0f);
 			TappedAt(window.planetManager.buttonPlay.gameObject, Vector3.zero, window, nameof(UserInformationWindow.SceneTransferButtonPlay));
 			window.planetManager.buttonPlay.transform.SetParent(window.planetManager.windowPlanetMain.transform, false);
 			SubsystemSelectModifier box = (SubsystemSelectModifier)Create(typeof(SubsystemSelectModifier), "SystemBoxPrefab", window.transform, new List<Component>());
-			box.gameObject.SetActive(false);
+			KeptAsPrefab(window, box.gameObject);
 			box.gameObject.AddComponent<UIWidget>();
 			box.gameObject.AddComponent<UIDragScrollView>();
 			box.gameObject.AddComponent<TweenPosition>();

@@ -105,6 +105,22 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
+		public void AGradeSixStudentSeesTheGradesSystemAndEntersIt()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				// The grade, built last, shows its system's row as the others do; its first subsystem, tapped where drawn, lists its planets.
+				SubsystemSelectModifier system = GradesSystem(server, "Di", "6", out UserInformationWindow window);
+				GameObject first = system.subsystemButtonList[0].gameObject;
+				GameScene.AssertDrawn(first);
+				AppScreen.Tap(first);
+				EngineLoop.Run(3f);
+				Assert.NotEmpty(window.planetManager.objectPlanetList);
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+
+		[Fact]
 		public void AGradeFourStudentsPlanetPickedByTapsPlaysItsGame()
 		{
 			using (Server server = ServerStandIn.Start())
@@ -124,6 +140,10 @@ namespace Galrevia.Tests
 				string loaded = Play(planets);
 				Assert.Equal(nameof(P14_GameManager_142), loaded);
 				Assert.Same(typeof(P14_GameManager_142), SceneBuilder.FindType(loaded));
+				// Back on the menu, the subsystem played is shown again, its planets listed, frame after frame with nothing thrown.
+				window = UserInformationWindowTests.Open();
+				EngineLoop.Run(2f);
+				Assert.Equal(4, window.planetManager.objectPlanetList.Count);
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}
