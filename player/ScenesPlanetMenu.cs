@@ -19,17 +19,17 @@ namespace Galrevia.Player
 
 		/// <summary>
 		/// The planet window's parts besides PlanetWindow's, each drawn at a button's size where the window shows it: on the table
-		/// of contents (its buttons' holder, which its code shows with it), its close button at its upper right below the top
-		/// bar, tapped to HideTableOfContents, and its page arrows at its lower corners, tapped to TableOfContentsSwitchPageLeft and
-		/// TableOfContentsSwitchPageRight; its pages, drawn over its middle in front of the planets (behind the scroll view the
-		/// code moves), held (TableOfContentsDragOn) and let go (TableOfContentsDragOff). The profile's, the tray's, the
-		/// multiplayer pop-up's and the practice mode's buttons below.
+		/// of contents (its buttons' holder, which its code shows with it), its close button at its right below its type toggles
+		/// (clear of the system boxes' row), tapped to HideTableOfContents, and its page arrows at its lower corners, tapped to
+		/// TableOfContentsSwitchPageLeft and TableOfContentsSwitchPageRight; its pages, drawn over its middle in front of the
+		/// planets (behind the scroll view the code moves), held (TableOfContentsDragOn) and let go (TableOfContentsDragOff). The
+		/// profile's, the tray's, the multiplayer pop-up's and the practice mode's buttons below.
 		/// </summary>
 		static void PlanetWindowParts(UserInformationWindow window)
 		{
 			GameObject contents = window.panelTableOfContentsButton;
 			contents.transform.SetParent(window.panelTableOfContents.transform, false);
-			TappedButton(contents, nameof(UserInformationWindow.HideTableOfContents), new Vector3(800f, 300f, 0f), window, nameof(UserInformationWindow.HideTableOfContents));
+			TappedButton(contents, nameof(UserInformationWindow.HideTableOfContents), new Vector3(800f, -230f, 0f), window, nameof(UserInformationWindow.HideTableOfContents));
 			string[] pages = { nameof(UserInformationWindow.TableOfContentsSwitchPageLeft), nameof(UserInformationWindow.TableOfContentsSwitchPageRight) };
 			for (int i = 0; i < pages.Length; i++)
 				TappedButton(contents, pages[i], new Vector3(1600f * i - 800f, -420f, 0f), window, pages[i]);
@@ -39,8 +39,9 @@ namespace Galrevia.Player
 			UIEventTrigger held = scroll.AddComponent<UIEventTrigger>();
 			held.onPress.Add(new EventDelegate(window, nameof(UserInformationWindow.TableOfContentsDragOn)));
 			held.onRelease.Add(new EventDelegate(window, nameof(UserInformationWindow.TableOfContentsDragOff)));
-			// The profile's two windows, unpaid and paid, show with the user window (their code picks the one for an unpaid profile or a paid one), in
-			// front of the planets: the unpaid one holds in a row above its middle the link-profile button (ClickToLogInToLinkProfile),
+			// The profile's two windows, unpaid and paid, show with the user window (their code picks the one for an unpaid profile or a paid one,
+			// the paid one hidden until it shows it), in front of the planets: the unpaid one holds in a row above its middle the link-profile
+			// button (ClickToLogInToLinkProfile),
 			// the subscription's (ClickToPurchaseSubscription) and its terms and pricing's (ShowSubscriptionMoreInfo); those stand in
 			// front of it, their privacy policy's (ViewPrivacyPolicy) and terms of use's (ViewTermsOfUse) buttons below their
 			// middle and their close button at their upper right (HideSubscriptionMoreInfo). The user window's close button at its
@@ -48,6 +49,7 @@ namespace Galrevia.Player
 			window.windowUserFeatures = new[] { "Unpaid", "Paid" }.Select(profile => Child(profile + "Features", window.panelUserFeatures.transform).gameObject).ToArray();
 			foreach (GameObject features in window.windowUserFeatures)
 				features.transform.localPosition = new Vector3(0f, 0f, -1f);
+			window.windowUserFeatures[1].SetActive(false);
 			string[] unpaid = { nameof(UserInformationWindow.ClickToLogInToLinkProfile), nameof(UserInformationWindow.ClickToPurchaseSubscription),
 				nameof(UserInformationWindow.ShowSubscriptionMoreInfo) };
 			for (int i = 0; i < unpaid.Length; i++)

@@ -159,6 +159,19 @@ namespace Galrevia.Tests
 				SubsystemSelectModifier system = window.systemBoxScrollViewPanel.transform.Find("SystemBox1").GetComponent<SubsystemSelectModifier>();
 				Assert.Equal("System 305", system.labelSystemName.text);
 				Assert.Equal(new[] { false, true, true, true }, System.Array.ConvertAll(system.signUpGiftBoxList, gift => gift.gameObject.activeSelf));
+				// The table of contents, opened and closed by taps where drawn, clear of the boxes; the profile's button then shows
+				// the unpaid profile's window alone.
+				AppScreen.Tap(window.button_TOC);
+				EngineLoop.Run(1f);
+				Assert.True(window.displayTableOfContents);
+				AppScreen.Tap(window.panelTableOfContentsButton, nameof(UserInformationWindow.HideTableOfContents));
+				Assert.False(window.displayTableOfContents);
+				EngineLoop.Run(1f);
+				AppScreen.Tap(window.gameObject, nameof(UserInformationWindow.ShowUserFeatures));
+				EngineLoop.Run(1f);
+				Assert.Equal(new[] { true, false }, System.Array.ConvertAll(window.windowUserFeatures, features => features.activeInHierarchy));
+				AppScreen.Tap(window.panelUserFeatures, nameof(UserInformationWindow.HideUserFeatures));
+				EngineLoop.Run(1f);
 				DragAcross(window.systemBoxScrollViewPanel.gameObject, new Vector2(1750f, 760f), -1200f);
 				EngineLoop.Run(2f);
 				GameObject gift = system.signUpGiftBoxList[1].gameObject;
