@@ -109,7 +109,9 @@ namespace Galrevia.Player
 		/// (PanelSettingsNameChangeClose) and cancel (PanelSettingsNameChangeCloseNoAlter) buttons; the reset's
 		/// confirmation (growing by its scale tween) its yes (PerformGameReset) and no (PanelResetConfirmClose)
 		/// buttons; in front of that, the parent gate its answer field above its submit (SubmitParentGateAnswer) and
-		/// cancel (ParentGateCancel) buttons.
+		/// cancel (ParentGateCancel) buttons. The holder its code puts the language pop-up under (uiRootReference) stands in
+		/// front of them all at the screen's scale (switched off: a root of its own scales the pop-up down to the middle
+		/// again), so the pop-up's languages and close are drawn where it places them.
 		/// </summary>
 		static void SystemMenuParts(SystemMenuV4 menu)
 		{
@@ -148,6 +150,8 @@ namespace Galrevia.Player
 			Window(menu, menu.tweenerWindowResetConfirm.gameObject, -2f, null, nameof(SystemMenuV4.PerformGameReset), nameof(SystemMenuV4.PanelResetConfirmClose));
 			Window(menu, menu.objectWindowResetParentGate, -3f, nameof(SystemMenuV4.inputWindowParentGateAnswer),
 				nameof(SystemMenuV4.SubmitParentGateAnswer), nameof(SystemMenuV4.ParentGateCancel));
+			menu.uiRootReference.enabled = false;
+			menu.uiRootReference.transform.localPosition = new Vector3(0f, 0f, -4f);
 		}
 
 		/// <summary>A window that stands in front of the one it opens from (nearer the camera by the depth given): its field (if any)

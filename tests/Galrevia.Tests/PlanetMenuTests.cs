@@ -230,7 +230,8 @@ namespace Galrevia.Tests
 			Assert.False(jigsaw.activeSelf);
 
 			// The settings: the name change keeps an empty name's window open and takes a name; the reset asks a parent, who answers
-			// wrong and cancels; the language's pop-up comes; the credits load their scene.
+			// wrong and cancels; the language's pop-up, opened three times, switches to Chinese, back to English, and closes, each
+			// tapped where drawn; the credits load their scene.
 			GameObject settings = menu.panelSettings.gameObject;
 			AppScreen.Tap(menu.gameObject, nameof(SystemMenuV4.PanelSettingsOpen));
 			EngineLoop.Run(1f);
@@ -254,8 +255,15 @@ namespace Galrevia.Tests
 			AppScreen.Tap(menu.objectWindowResetParentGate, nameof(SystemMenuV4.ParentGateCancel));
 			Assert.False(menu.objectWindowResetParentGate.activeSelf);
 			AppScreen.Tap(menu.tweenerWindowResetConfirm.gameObject, nameof(SystemMenuV4.PanelResetConfirmClose));
-			AppScreen.Tap(settings, nameof(SystemMenuV4.PanelSettingsLanguageSelectionOpen));
-			Assert.NotNull(Object.FindObjectOfType<EvraRa_LanguagePopUp>());
+			foreach ((string button, string language) in new[] { ("Button_Chinese", "zh-CN"), ("Button_English", "en-us"), ("Button_Close", "en-us") })
+			{
+				AppScreen.Tap(settings, nameof(SystemMenuV4.PanelSettingsLanguageSelectionOpen));
+				EvraRa_LanguagePopUp popUp = Object.FindObjectOfType<EvraRa_LanguagePopUp>();
+				AppScreen.Tap(popUp.transform.Find(button).gameObject);
+				EngineLoop.RunFrames(1);
+				Assert.True(popUp == null);
+				Assert.Equal(language, I2.Loc.LocalizationManager.CurrentLanguageCode);
+			}
 			string loaded = null;
 			UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
 			AppScreen.Tap(settings, nameof(SystemMenuV4.GoToCreditsScene));
