@@ -106,6 +106,22 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
+		public void AGradeSixStudentSeesTheGradesSystemAndEntersIt()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				// The grade, built last, shows its system's row as the others do; its first subsystem, tapped where drawn, lists its planets.
+				SubsystemSelectModifier system = GradesSystem(server, "Di", "6", out UserInformationWindow window);
+				GameObject first = system.subsystemButtonList[0].gameObject;
+				GameScene.AssertDrawn(first);
+				AppScreen.Tap(first);
+				EngineLoop.Run(3f);
+				Assert.NotEmpty(window.planetManager.objectPlanetList);
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+
+		[Fact]
 		public void AGradeFourStudentsPlanetPickedByTapsPlaysItsGame()
 		{
 			using (Server server = ServerStandIn.Start())
@@ -125,6 +141,10 @@ namespace Galrevia.Tests
 				string loaded = Play(planets);
 				Assert.Equal(nameof(P14_GameManager_142), loaded);
 				Assert.Same(typeof(P14_GameManager_142), SceneBuilder.FindType(loaded));
+				// Back on the menu, the subsystem played is shown again, its planets listed, frame after frame with nothing thrown.
+				window = UserInformationWindowTests.Open();
+				EngineLoop.Run(2f);
+				Assert.Equal(4, window.planetManager.objectPlanetList.Count);
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}
@@ -140,6 +160,19 @@ namespace Galrevia.Tests
 				SubsystemSelectModifier system = window.systemBoxScrollViewPanel.transform.Find("SystemBox1").GetComponent<SubsystemSelectModifier>();
 				Assert.Equal("System 305", system.labelSystemName.text);
 				Assert.Equal(new[] { false, true, true, true }, System.Array.ConvertAll(system.signUpGiftBoxList, gift => gift.gameObject.activeSelf));
+				// The table of contents, opened and closed by taps where drawn, clear of the boxes; the profile's button then shows
+				// the unpaid profile's window alone.
+				AppScreen.Tap(window.button_TOC);
+				EngineLoop.Run(1f);
+				Assert.True(window.displayTableOfContents);
+				AppScreen.Tap(window.panelTableOfContentsButton, nameof(UserInformationWindow.HideTableOfContents));
+				Assert.False(window.displayTableOfContents);
+				EngineLoop.Run(1f);
+				AppScreen.Tap(window.gameObject, nameof(UserInformationWindow.ShowUserFeatures));
+				EngineLoop.Run(1f);
+				Assert.Equal(new[] { true, false }, System.Array.ConvertAll(window.windowUserFeatures, features => features.activeInHierarchy));
+				AppScreen.Tap(window.panelUserFeatures, nameof(UserInformationWindow.HideUserFeatures));
+				EngineLoop.Run(1f);
 				DragAcross(window.systemBoxScrollViewPanel.gameObject, new Vector2(1750f, 760f), -1200f);
 				EngineLoop.Run(2f);
 				GameObject gift = system.signUpGiftBoxList[1].gameObject;
@@ -198,7 +231,8 @@ namespace Galrevia.Tests
 			Assert.False(jigsaw.activeSelf);
 
 			// The settings: the name change keeps an empty name's window open and takes a name; the reset asks a parent, who answers
-			// wrong and cancels; the language's pop-up comes; the credits load their scene.
+			// wrong and cancels; the language's pop-up, opened three times, switches to Chinese, back to English, and closes, each
+			// tapped where drawn; the credits load their scene.
 			GameObject settings = menu.panelSettings.gameObject;
 			AppScreen.Tap(menu.gameObject, nameof(SystemMenuV4.PanelSettingsOpen));
 			EngineLoop.Run(1f);
@@ -222,8 +256,15 @@ namespace Galrevia.Tests
 			AppScreen.Tap(menu.objectWindowResetParentGate, nameof(SystemMenuV4.ParentGateCancel));
 			Assert.False(menu.objectWindowResetParentGate.activeSelf);
 			AppScreen.Tap(menu.tweenerWindowResetConfirm.gameObject, nameof(SystemMenuV4.PanelResetConfirmClose));
-			AppScreen.Tap(settings, nameof(SystemMenuV4.PanelSettingsLanguageSelectionOpen));
-			Assert.NotNull(Object.FindObjectOfType<EvraRa_LanguagePopUp>());
+			foreach ((string button, string language) in new[] { ("Button_Chinese", "zh-CN"), ("Button_English", "en-us"), ("Button_Close", "en-us") })
+			{
+				AppScreen.Tap(settings, nameof(SystemMenuV4.PanelSettingsLanguageSelectionOpen));
+				EvraRa_LanguagePopUp popUp = Object.FindObjectOfType<EvraRa_LanguagePopUp>();
+				AppScreen.Tap(popUp.transform.Find(button).gameObject);
+				EngineLoop.RunFrames(1);
+				Assert.True(popUp == null);
+				Assert.Equal(language, I2.Loc.LocalizationManager.CurrentLanguageCode);
+			}
 			string loaded = null;
 			UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
 			AppScreen.Tap(settings, nameof(SystemMenuV4.GoToCreditsScene));
