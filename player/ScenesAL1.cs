@@ -940,6 +940,17 @@ namespace Galrevia.Player
 				game.battery_Parent.name = "Battery_Parent";
 				game.machine1.AddComponent<BoxCollider2D>();
 				P301Panel(game.panel_Game, game.battery_Parent, game.machine1);
+				// The second part (above level 1): the knob, drawn 300 square at the screen's middle (its code reads the turn
+				// about the camera's origin), turns only while pressed (KnobEnable, KnobDisable); submit, drawn as P301's at
+				// the lower right, held down by its press (Button_Pressed, Button_Released) and tapped to Button_Submit. The
+				// battery the three are copied from is an asset, out of the scene.
+				DrawnTappable(game.knob, 300, 300);
+				Held(game.knob, game.knob.GetComponent<BatteryFactor_Knob_AL>(), nameof(BatteryFactor_Knob_AL.KnobEnable), nameof(BatteryFactor_Knob_AL.KnobDisable));
+				game.button_Submit.transform.localPosition = new Vector3(700f, -400f, 0f);
+				DrawnTappable(game.button_Submit, 300, 120);
+				Held(game.button_Submit, game, nameof(GameManager_P301_AL.Button_Pressed), nameof(GameManager_P301_AL.Button_Released));
+				Tapped(game.button_Submit, game, nameof(GameManager_P301_AL.Button_Submit));
+				KeptAsPrefab(game, game.battery);
 			})
 			&& AddScene(typeof(GameManager_P247_AL), component =>
 			{

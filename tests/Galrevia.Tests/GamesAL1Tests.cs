@@ -1316,6 +1316,53 @@ namespace Galrevia.Tests
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
+		/// <summary>Above level 1, once the second part is in: the knob pressed where drawn and turned about its middle, a frame a
+		/// step clockwise, until it shows the hundredths given; then submit tapped where drawn (held down while pressed).</summary>
+		static void Dial(GameManager_P301_AL game, int hundredths)
+		{
+			Assert.True(EngineLoop.RunUntil(() => game.bool_Submitting, 5f) && EngineLoop.RunUntil(() => !game.bool_Submitting, 30f));
+			GameScene.AssertPressable(game.knob);
+			Vector3 middle = UICamera.mainCamera.WorldToScreenPoint(game.knob.transform.position);
+			GameScene.Tap(game.knob, 0f, new Vector2(100f, 0f), () =>
+			{
+				for (int step = 1; step < 200 && game.a_LabelU.text != hundredths.ToString(); step++)
+				{
+					Input.SetMousePosition(GameScene.Aimed(middle + new Vector3(100f * Mathf.Cos(-0.05f * step), 100f * Mathf.Sin(-0.05f * step), 0f), "the knob's turn"));
+					EngineLoop.RunFrames(1);
+				}
+			});
+			Assert.Equal(hundredths + "/100", game.a_LabelU.text + "/" + game.a_LabelD.text);
+			GameScene.AssertPressable(game.button_Submit);
+			GameScene.Tap(game.button_Submit, 0f, GameScene.OffCentre, () => Assert.False(game.button_Submit.transform.GetChild(0).gameObject.activeSelf));
+		}
+
+		/// <summary>The two batteries of the question asked, in hundredths added.</summary>
+		static int Hundredths(GameManager_P301_AL game)
+		{
+			dynamic question = GamesAL1.Question(game);
+			return new[] { (string)question.question_param_1, (string)question.question_param_2 }.Sum(fraction => int.Parse(fraction.Split('/')[0]) * (fraction.EndsWith("/100") ? 1 : 10));
+		}
+
+		[Fact]
+		public void P301AddsTheSecondBatteryOnTheKnobFromLevel2()
+		{
+			GameManager_P301_AL game = GamesAL1.Open<GameManager_P301_AL>();
+			Assert.True(GamesAL1.Answer(() => PlugIn(game, true)));
+			Assert.True(GamesAL1.Answer(() => PlugIn(game, true)));
+			Assert.Equal(2, GamesAL1.Manager.GetCurrentDifficultyLevel());
+			// The battery asked plugged in, the second machine takes it and a second battery: their sum dialled in hundredths.
+			// Two right answers climb to level 3.
+			for (int i = 0; i < 2; i++)
+				Assert.True(GamesAL1.Answer(() => { PlugIn(game, true); Dial(game, Hundredths(game)); }));
+			Assert.Equal(3, GamesAL1.Manager.GetCurrentDifficultyLevel());
+			int sum = Hundredths(game);
+			Assert.False(GamesAL1.Answer(() => { PlugIn(game, true); Dial(game, sum + 1); }));
+			Assert.Equal(sum + 1 + "/100", GamesAL1.Answers.Last().answer);
+			// The example answer's knob shows the sum.
+			Assert.Equal(sum + "/100", Fraction(game.correctAnsDisplay.animStuff_Parent.GetChild(1).GetChild(1).GetChild(1)));
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
 		/// <summary>Once the answer panel is in, steps the answer with the up or down arrow (a tap each where it is drawn) to each
 		/// number in turn, then taps submit where it is drawn.</summary>
 		static void Share(GameManager_P313_AL game, params int[] answers)
