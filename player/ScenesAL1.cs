@@ -1048,6 +1048,9 @@ namespace Galrevia.Player
 						sample.Add(Child("slice" + i, game.manageranim.transform).gameObject.AddComponent<UI2DSprite>());
 				projectile_AL ball = game.ingredient;
 				ball.selfsprite = ball.GetComponent<UI2DSprite>();
+				// After a shot its code puts the ball back in its slingshot: the game's, not another made under the ball.
+				Object.DestroyImmediate(ball.slingshot);
+				ball.slingshot = game.slingshot;
 				// Its collider is a circle (the plain one its code asks for stands in no scene).
 				Object.DestroyImmediate(ball.GetComponent<Collider2D>());
 				game.projectilecollider = ball.selfcollider = ball.gameObject.AddComponent<CircleCollider2D>();

@@ -1176,25 +1176,58 @@ namespace Galrevia.Tests
 				Assert.True(game.ingredient.spring.enabled && !game.ingredient.ball.isKinematic);
 				game.ingredient.SendMessage("OnCollisionEnter2D", new Collision2D(slice.GetComponent<Collider2D>(), game.projectilecollider));
 				EngineLoop.Step();
+				InTheSlingshot(game);
 			}
 			GameScene.AssertPressable(game.submitcollider.gameObject);
 			GameScene.Tap(game.submitcollider.gameObject);
 		}
 
+		/// <summary>The pickles' button tapped where drawn, the topping ball pulled from where it is drawn and let go at no slice:
+		/// three seconds on, it is back.</summary>
+		static void Miss(GameManager_P263_AL game)
+		{
+			GameScene.Tap(game.chooseIng2);
+			GameObject ball = game.ingredient.gameObject;
+			GameScene.DragFrom(ball, UICamera.mainCamera.WorldToScreenPoint(ball.transform.position), new Vector2(-100f, -100f));
+			Assert.NotSame(game.slingshot.transform, ball.transform.parent);
+			EngineLoop.Run(3f);
+			InTheSlingshot(game);
+		}
+
+		/// <summary>The topping ball rests in the game's slingshot, pressed where drawn there.</summary>
+		static void InTheSlingshot(GameManager_P263_AL game)
+		{
+			Assert.Same(game.slingshot.transform, game.ingredient.transform.parent);
+			Assert.True(Vector3.Distance(game.slingshot.transform.position, game.ingredient.transform.position) < 0.01f);
+			GameScene.AssertPressable(game.ingredient.gameObject);
+		}
+
 		[Fact]
 		public void P263TopsThePizzaSlicesOfTheFraction()
 		{
-			GameManager_P263_AL game = GamesAL1.Open<GameManager_P263_AL>();
-			Assert.Equal("1/2", game.fraction2Top.text + "/" + game.fraction2Bot.text);
-			Assert.True(GamesAL1.Answer(() => Pickles(game, game.pizza2_1)));
-			// Two thirds asked, one third topped.
-			Assert.Equal("2/3", game.fraction2Top.text + "/" + game.fraction2Bot.text);
-			Assert.False(GamesAL1.Answer(() => Pickles(game, game.pizza3_2)));
-			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
-			Assert.Equal("pepperoni on pizza 0/3, pickle on pizza 1/3, mushroom on pizza 0/3", GamesAL1.Answers[1].answer);
-			Assert.Equal("2/3", game.correcttop2.text + "/" + game.correctbot2.text);
-			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Pickles(game)), "Show fractions of a pizza with toppings");
-			Assert.Equal(0, EngineLoop.ExceptionCount);
+			// After each shot, a hit or a miss, the ball is back in the slingshot, and no error is logged.
+			List<string> errors = new List<string>();
+			Application.LogCallback listen = (message, stackTrace, type) => { if (type == LogType.Error) errors.Add(message); };
+			Application.logMessageReceived += listen;
+			try
+			{
+				GameManager_P263_AL game = GamesAL1.Open<GameManager_P263_AL>();
+				Assert.Equal("1/2", game.fraction2Top.text + "/" + game.fraction2Bot.text);
+				Assert.True(GamesAL1.Answer(() => Pickles(game, game.pizza2_1)));
+				// Two thirds asked, a shot missed, one third topped.
+				Assert.Equal("2/3", game.fraction2Top.text + "/" + game.fraction2Bot.text);
+				Assert.False(GamesAL1.Answer(() => { Miss(game); Pickles(game, game.pizza3_2); }));
+				Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+				Assert.Equal("pepperoni on pizza 0/3, pickle on pizza 1/3, mushroom on pizza 0/3", GamesAL1.Answers[1].answer);
+				Assert.Equal("2/3", game.correcttop2.text + "/" + game.correctbot2.text);
+				AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Pickles(game)), "Show fractions of a pizza with toppings");
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+				Assert.Empty(errors);
+			}
+			finally
+			{
+				Application.logMessageReceived -= listen;
+			}
 		}
 
 		/// <summary>Once the level is open, drags the width, length and height sliders' thumbs from where they are drawn to these
