@@ -560,8 +560,10 @@ namespace Galrevia.Player
 					TappedWith(counters[i].transform, new Vector3(0f, -140f, 0f), game, nameof(GameManager_P273_AL.increasecount), counters[i], flash);
 				}
 				SubmitLowerRight(game, game.submitcollider.gameObject, nameof(GameManager_P273_AL.SubmitAnswer));
-				// Reset (resetcollider's, which the code turns on and off) at the lower left, tapped to resetcount.
+				// Reset (resetcollider's, which the code turns on and off) at the lower left, tapped to resetcount; each button's
+				// text taken down by its press, as P273's (PressedTexts).
 				TappedAt(game.resetcollider.gameObject, new Vector3(-650f, -380f, 0f), game, nameof(GameManager_P273_AL.resetcount));
+				PressedTexts(game, game.submitcollider, game.resetcollider);
 			})
 			&& AddScene(typeof(GameManager_P306_AL), component =>
 			{

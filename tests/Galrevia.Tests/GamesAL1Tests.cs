@@ -232,7 +232,11 @@ namespace Galrevia.Tests
 			GameManager_P273_AL game = GamesAL1.Open<GameManager_P273_AL>();
 			// 2 x 1/3: two taps on the 1/3 counter.
 			Assert.Equal("2 1 3", game.q0basiclabel.text + " " + game.q0toplabel.text + " " + game.q0botlabel.text);
+			// Submit's and reset's texts stand above their middles until a press where drawn takes each down.
+			Transform submitText = game.submitcollider.transform.Find("Text"), resetText = game.resetcollider.transform.Find("Text");
+			Assert.Equal(new[] { 8f, 8f }, new[] { submitText.localPosition.y, resetText.localPosition.y });
 			Assert.True(GamesAL1.Answer(() => Charge(game, 0, 2)));
+			Assert.Equal(Vector3.zero, submitText.localPosition);
 			// 3 x 1/4 is not one half (the counters first tapped otherwise and reset, tapped where drawn).
 			Assert.Equal("3 1 4", game.q0basiclabel.text + " " + game.q0toplabel.text + " " + game.q0botlabel.text);
 			Assert.False(GamesAL1.Answer(() =>
@@ -240,6 +244,7 @@ namespace Galrevia.Tests
 				Count(game, 0, 0, 2);
 				GameScene.AssertPressable(game.resetcollider.gameObject);
 				GameScene.Tap(game.resetcollider.gameObject);
+				Assert.Equal(Vector3.zero, resetText.localPosition);
 				Assert.Equal("0 0 0 0 0", string.Join(" ", game.q1countlabel.text, game.q2countlabel.text, game.q3countlabel.text, game.q4countlabel.text, game.q5countlabel.text));
 				Charge(game, 1);
 			}));
