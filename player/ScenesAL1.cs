@@ -560,8 +560,10 @@ namespace Galrevia.Player
 					TappedWith(counters[i].transform, new Vector3(0f, -140f, 0f), game, nameof(GameManager_P273_AL.increasecount), counters[i], flash);
 				}
 				SubmitLowerRight(game, game.submitcollider.gameObject, nameof(GameManager_P273_AL.SubmitAnswer));
-				// Reset (resetcollider's, which the code turns on and off) at the lower left, tapped to resetcount.
+				// Reset (resetcollider's, which the code turns on and off) at the lower left, tapped to resetcount; each button's
+				// text taken down by its press, as P273's (PressedTexts).
 				TappedAt(game.resetcollider.gameObject, new Vector3(-650f, -380f, 0f), game, nameof(GameManager_P273_AL.resetcount));
+				PressedTexts(game, game.submitcollider, game.resetcollider);
 			})
 			&& AddScene(typeof(GameManager_P306_AL), component =>
 			{
@@ -940,6 +942,17 @@ namespace Galrevia.Player
 				game.battery_Parent.name = "Battery_Parent";
 				game.machine1.AddComponent<BoxCollider2D>();
 				P301Panel(game.panel_Game, game.battery_Parent, game.machine1);
+				// The second part (above level 1): the knob, drawn 300 square at the screen's middle (its code reads the turn
+				// about the camera's origin), turns only while pressed (KnobEnable, KnobDisable); submit, drawn as P301's at
+				// the lower right, held down by its press (Button_Pressed, Button_Released) and tapped to Button_Submit. The
+				// battery the three are copied from is an asset, out of the scene.
+				DrawnTappable(game.knob, 300, 300);
+				Held(game.knob, game.knob.GetComponent<BatteryFactor_Knob_AL>(), nameof(BatteryFactor_Knob_AL.KnobEnable), nameof(BatteryFactor_Knob_AL.KnobDisable));
+				game.button_Submit.transform.localPosition = new Vector3(700f, -400f, 0f);
+				DrawnTappable(game.button_Submit, 300, 120);
+				Held(game.button_Submit, game, nameof(GameManager_P301_AL.Button_Pressed), nameof(GameManager_P301_AL.Button_Released));
+				Tapped(game.button_Submit, game, nameof(GameManager_P301_AL.Button_Submit));
+				KeptAsPrefab(game, game.battery);
 			})
 			&& AddScene(typeof(GameManager_P247_AL), component =>
 			{
@@ -1037,6 +1050,9 @@ namespace Galrevia.Player
 						sample.Add(Child("slice" + i, game.manageranim.transform).gameObject.AddComponent<UI2DSprite>());
 				projectile_AL ball = game.ingredient;
 				ball.selfsprite = ball.GetComponent<UI2DSprite>();
+				// After a shot its code puts the ball back in its slingshot: the game's, not another made under the ball.
+				Object.DestroyImmediate(ball.slingshot);
+				ball.slingshot = game.slingshot;
 				// Its collider is a circle (the plain one its code asks for stands in no scene).
 				Object.DestroyImmediate(ball.GetComponent<Collider2D>());
 				game.projectilecollider = ball.selfcollider = ball.gameObject.AddComponent<CircleCollider2D>();

@@ -232,7 +232,11 @@ namespace Galrevia.Tests
 			GameManager_P273_AL game = GamesAL1.Open<GameManager_P273_AL>();
 			// 2 x 1/3: two taps on the 1/3 counter.
 			Assert.Equal("2 1 3", game.q0basiclabel.text + " " + game.q0toplabel.text + " " + game.q0botlabel.text);
+			// Submit's and reset's texts stand above their middles until a press where drawn takes each down.
+			Transform submitText = game.submitcollider.transform.Find("Text"), resetText = game.resetcollider.transform.Find("Text");
+			Assert.Equal(new[] { 8f, 8f }, new[] { submitText.localPosition.y, resetText.localPosition.y });
 			Assert.True(GamesAL1.Answer(() => Charge(game, 0, 2)));
+			Assert.Equal(Vector3.zero, submitText.localPosition);
 			// 3 x 1/4 is not one half (the counters first tapped otherwise and reset, tapped where drawn).
 			Assert.Equal("3 1 4", game.q0basiclabel.text + " " + game.q0toplabel.text + " " + game.q0botlabel.text);
 			Assert.False(GamesAL1.Answer(() =>
@@ -240,6 +244,7 @@ namespace Galrevia.Tests
 				Count(game, 0, 0, 2);
 				GameScene.AssertPressable(game.resetcollider.gameObject);
 				GameScene.Tap(game.resetcollider.gameObject);
+				Assert.Equal(Vector3.zero, resetText.localPosition);
 				Assert.Equal("0 0 0 0 0", string.Join(" ", game.q1countlabel.text, game.q2countlabel.text, game.q3countlabel.text, game.q4countlabel.text, game.q5countlabel.text));
 				Charge(game, 1);
 			}));
@@ -1176,25 +1181,58 @@ namespace Galrevia.Tests
 				Assert.True(game.ingredient.spring.enabled && !game.ingredient.ball.isKinematic);
 				game.ingredient.SendMessage("OnCollisionEnter2D", new Collision2D(slice.GetComponent<Collider2D>(), game.projectilecollider));
 				EngineLoop.Step();
+				InTheSlingshot(game);
 			}
 			GameScene.AssertPressable(game.submitcollider.gameObject);
 			GameScene.Tap(game.submitcollider.gameObject);
 		}
 
+		/// <summary>The pickles' button tapped where drawn, the topping ball pulled from where it is drawn and let go at no slice:
+		/// three seconds on, it is back.</summary>
+		static void Miss(GameManager_P263_AL game)
+		{
+			GameScene.Tap(game.chooseIng2);
+			GameObject ball = game.ingredient.gameObject;
+			GameScene.DragFrom(ball, UICamera.mainCamera.WorldToScreenPoint(ball.transform.position), new Vector2(-100f, -100f));
+			Assert.NotSame(game.slingshot.transform, ball.transform.parent);
+			EngineLoop.Run(3f);
+			InTheSlingshot(game);
+		}
+
+		/// <summary>The topping ball rests in the game's slingshot, pressed where drawn there.</summary>
+		static void InTheSlingshot(GameManager_P263_AL game)
+		{
+			Assert.Same(game.slingshot.transform, game.ingredient.transform.parent);
+			Assert.True(Vector3.Distance(game.slingshot.transform.position, game.ingredient.transform.position) < 0.01f);
+			GameScene.AssertPressable(game.ingredient.gameObject);
+		}
+
 		[Fact]
 		public void P263TopsThePizzaSlicesOfTheFraction()
 		{
-			GameManager_P263_AL game = GamesAL1.Open<GameManager_P263_AL>();
-			Assert.Equal("1/2", game.fraction2Top.text + "/" + game.fraction2Bot.text);
-			Assert.True(GamesAL1.Answer(() => Pickles(game, game.pizza2_1)));
-			// Two thirds asked, one third topped.
-			Assert.Equal("2/3", game.fraction2Top.text + "/" + game.fraction2Bot.text);
-			Assert.False(GamesAL1.Answer(() => Pickles(game, game.pizza3_2)));
-			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
-			Assert.Equal("pepperoni on pizza 0/3, pickle on pizza 1/3, mushroom on pizza 0/3", GamesAL1.Answers[1].answer);
-			Assert.Equal("2/3", game.correcttop2.text + "/" + game.correctbot2.text);
-			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Pickles(game)), "Show fractions of a pizza with toppings");
-			Assert.Equal(0, EngineLoop.ExceptionCount);
+			// After each shot, a hit or a miss, the ball is back in the slingshot, and no error is logged.
+			List<string> errors = new List<string>();
+			Application.LogCallback listen = (message, stackTrace, type) => { if (type == LogType.Error) errors.Add(message); };
+			Application.logMessageReceived += listen;
+			try
+			{
+				GameManager_P263_AL game = GamesAL1.Open<GameManager_P263_AL>();
+				Assert.Equal("1/2", game.fraction2Top.text + "/" + game.fraction2Bot.text);
+				Assert.True(GamesAL1.Answer(() => Pickles(game, game.pizza2_1)));
+				// Two thirds asked, a shot missed, one third topped.
+				Assert.Equal("2/3", game.fraction2Top.text + "/" + game.fraction2Bot.text);
+				Assert.False(GamesAL1.Answer(() => { Miss(game); Pickles(game, game.pizza3_2); }));
+				Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
+				Assert.Equal("pepperoni on pizza 0/3, pickle on pizza 1/3, mushroom on pizza 0/3", GamesAL1.Answers[1].answer);
+				Assert.Equal("2/3", game.correcttop2.text + "/" + game.correctbot2.text);
+				AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Pickles(game)), "Show fractions of a pizza with toppings");
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+				Assert.Empty(errors);
+			}
+			finally
+			{
+				Application.logMessageReceived -= listen;
+			}
 		}
 
 		/// <summary>Once the level is open, drags the width, length and height sliders' thumbs from where they are drawn to these
@@ -1313,6 +1351,53 @@ namespace Galrevia.Tests
 			Assert.Equal("7/10 70/100", Fraction(game.correctAnsDisplay.animStuff_Parent.GetChild(0).GetChild(2)) + " "
 				+ Scene.Get<UILabel>(game, "correctAnsDisplay_ULabel1").text + "/" + Scene.Get<UILabel>(game, "correctAnsDisplay_DLabel1").text);
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => PlugIn(game, false)), "Tenths and hundredths as equivalent fractions and their sums");
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
+		/// <summary>Above level 1, once the second part is in: the knob pressed where drawn and turned about its middle, a frame a
+		/// step clockwise, until it shows the hundredths given; then submit tapped where drawn (held down while pressed).</summary>
+		static void Dial(GameManager_P301_AL game, int hundredths)
+		{
+			Assert.True(EngineLoop.RunUntil(() => game.bool_Submitting, 5f) && EngineLoop.RunUntil(() => !game.bool_Submitting, 30f));
+			GameScene.AssertPressable(game.knob);
+			Vector3 middle = UICamera.mainCamera.WorldToScreenPoint(game.knob.transform.position);
+			GameScene.Tap(game.knob, 0f, new Vector2(100f, 0f), () =>
+			{
+				for (int step = 1; step < 200 && game.a_LabelU.text != hundredths.ToString(); step++)
+				{
+					Input.SetMousePosition(GameScene.Aimed(middle + new Vector3(100f * Mathf.Cos(-0.05f * step), 100f * Mathf.Sin(-0.05f * step), 0f), "the knob's turn"));
+					EngineLoop.RunFrames(1);
+				}
+			});
+			Assert.Equal(hundredths + "/100", game.a_LabelU.text + "/" + game.a_LabelD.text);
+			GameScene.AssertPressable(game.button_Submit);
+			GameScene.Tap(game.button_Submit, 0f, GameScene.OffCentre, () => Assert.False(game.button_Submit.transform.GetChild(0).gameObject.activeSelf));
+		}
+
+		/// <summary>The two batteries of the question asked, in hundredths added.</summary>
+		static int Hundredths(GameManager_P301_AL game)
+		{
+			dynamic question = GamesAL1.Question(game);
+			return new[] { (string)question.question_param_1, (string)question.question_param_2 }.Sum(fraction => int.Parse(fraction.Split('/')[0]) * (fraction.EndsWith("/100") ? 1 : 10));
+		}
+
+		[Fact]
+		public void P301AddsTheSecondBatteryOnTheKnobFromLevel2()
+		{
+			GameManager_P301_AL game = GamesAL1.Open<GameManager_P301_AL>();
+			Assert.True(GamesAL1.Answer(() => PlugIn(game, true)));
+			Assert.True(GamesAL1.Answer(() => PlugIn(game, true)));
+			Assert.Equal(2, GamesAL1.Manager.GetCurrentDifficultyLevel());
+			// The battery asked plugged in, the second machine takes it and a second battery: their sum dialled in hundredths.
+			// Two right answers climb to level 3.
+			for (int i = 0; i < 2; i++)
+				Assert.True(GamesAL1.Answer(() => { PlugIn(game, true); Dial(game, Hundredths(game)); }));
+			Assert.Equal(3, GamesAL1.Manager.GetCurrentDifficultyLevel());
+			int sum = Hundredths(game);
+			Assert.False(GamesAL1.Answer(() => { PlugIn(game, true); Dial(game, sum + 1); }));
+			Assert.Equal(sum + 1 + "/100", GamesAL1.Answers.Last().answer);
+			// The example answer's knob shows the sum.
+			Assert.Equal(sum + "/100", Fraction(game.correctAnsDisplay.animStuff_Parent.GetChild(1).GetChild(1).GetChild(1)));
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
