@@ -328,7 +328,8 @@ namespace Galrevia.Player
 			})
 			// The parental gate: its answer panels fade in; a right answer opens the parents' dashboard. The dashboard's
 			// button, drawn below the gate's middle, is tapped to OnClickVisitParentDashboardButton and opens the answer panel
-			// (onOffPanel with it); the panel's submit button, below the answer field, is tapped to VerifyTheAnswer.
+			// (onOffPanel with it); the panel's submit button, below the answer field, is tapped to VerifyTheAnswer. The answer
+			// field (the label the gate reads) is typed in at the panel's middle.
 			&& AddScene(typeof(ParentalGateManager), component =>
 			{
 				ParentalGateManager gate = (ParentalGateManager)component;
@@ -341,6 +342,12 @@ namespace Galrevia.Player
 				open.parameters[0].value = gate.verifyPanel;
 				dashboard.GetComponent<UIButton>().onClick.Add(open);
 				TappedAt(Child("SubmitButton", gate.verifyPanel.transform).gameObject, new Vector3(0f, -200f, 0f), gate, nameof(ParentalGateManager.VerifyTheAnswer));
+				UIInput answer = gate.answerField.AddComponent<UIInput>();
+				answer.label = gate.VerificationAnswerTxt;
+				answer.label.transform.SetParent(answer.transform, false);
+				answer.transform.SetParent(gate.verifyPanel.transform, false);
+				answer.transform.localPosition = Vector3.zero;
+				DrawnTappable(gate.answerField, 500, 100);
 			});
 
 		/// <summary>

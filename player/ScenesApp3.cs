@@ -186,7 +186,7 @@ namespace Galrevia.Player
 			// The planet menu the rating card hides while it is shown; the card's feedback and no-thanks buttons apart below its
 			// middle, tapped to FeedbackRedirectLink and NoThanksDisable, and its rate button above them, tapped to StoreRedirectLink
 			// and opening the parental gate's answer panel (onOffPanel), whose right answer opens the link set. The gate (its
-			// dashboard's button left out) stands above the card's buttons, its answer field (the label it reads) above its submit.
+			// dashboard's button left out) stands above the card's buttons.
 			&& AddScene(typeof(RatingPageScript), component =>
 			{
 				RatingPageScript page = (RatingPageScript)component;
@@ -200,12 +200,6 @@ namespace Galrevia.Player
 				EventDelegate open = new EventDelegate(gate, nameof(ParentalGateManager.onOffPanel));
 				open.parameters[0].value = gate.verifyPanel;
 				rate.GetComponent<UIButton>().onClick.Add(open);
-				UIInput answer = gate.answerField.AddComponent<UIInput>();
-				answer.label = gate.VerificationAnswerTxt;
-				answer.label.transform.SetParent(answer.transform, false);
-				answer.transform.SetParent(gate.verifyPanel.transform, false);
-				answer.transform.localPosition = Vector3.zero;
-				DrawnTappable(gate.answerField, 500, 100);
 			})
 			&& AddScene(typeof(Hub_Multiplayer), Lobby)
 			&& AddScene(typeof(Com.PelneLia.MyGame.networkmanager), network =>

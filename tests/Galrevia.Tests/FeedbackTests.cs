@@ -102,14 +102,6 @@ namespace Galrevia.Tests
 			Assert.False(page.RatingCard.activeSelf);
 		}
 
-		/// <summary>Types the answer to the gate's question, or a wrong one, in its answer field and taps its submit, where drawn.</summary>
-		static void Answer(ParentalGateManager gate, bool right)
-		{
-			string asked = gate.verificationAnswers[System.Array.IndexOf(gate.verificationQuestions, gate.verificationQuestionTXT.text)];
-			AppScreen.Type(gate.answerField.GetComponent<UIInput>(), right ? asked : (int.Parse(asked) + 1).ToString());
-			AppScreen.Tap(gate.verifyPanel.transform.Find("SubmitButton").gameObject);
-		}
-
 		[Fact]
 		public void TheRatingCardsRateButtonOpensTheStoreOnlyOnTheParentalGatesRightAnswer()
 		{
@@ -126,11 +118,11 @@ namespace Galrevia.Tests
 			AppScreen.Tap(page.RatingCard.transform.Find("RateButton").gameObject);
 			EngineLoop.Run(0.5f);
 			Assert.True(gate.verifyPanel.activeSelf);
-			Answer(gate, false);
+			AppScreen.Answer(gate, false);
 			Assert.True(gate.verificationNegativeFeedback.activeSelf);
 			Assert.Empty(Application.OpenedURLs);
 			Assert.True(page.RatingCard.activeSelf);
-			Answer(gate, true);
+			AppScreen.Answer(gate, true);
 			Assert.Equal(new[] { "https://play.google.com/store/apps/details?id=com.brinefen.zapzapmath" }, Application.OpenedURLs);
 			Assert.False(page.RatingCard.activeSelf);
 			Assert.True(page.ObjectDisables[0].activeSelf);

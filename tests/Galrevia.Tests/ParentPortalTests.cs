@@ -328,16 +328,11 @@ namespace Galrevia.Tests
 				EngineLoop.RunFrames(1);
 				GameScene.Tap(gate.transform.Find("VisitDashboardButton").gameObject, off: GameScene.OffCentre);
 				Assert.True(gate.verifyPanel.activeSelf);
-				GameObject submit = gate.verifyPanel.transform.Find("SubmitButton").gameObject;
-				int asked = System.Array.IndexOf(gate.verificationQuestions, gate.verificationQuestionTXT.text);
-				gate.VerificationAnswerTxt.text = (int.Parse(gate.verificationAnswers[asked]) + 1).ToString();
-				GameScene.Tap(submit, off: GameScene.OffCentre);
+				AppScreen.Answer(gate, false);
 				Assert.True(gate.verificationNegativeFeedback.activeSelf);
 				Assert.Empty(Application.OpenedURLs);
 				Assert.Equal(" 0 ", gate.VerificationAnswerTxt.text);
-				asked = System.Array.IndexOf(gate.verificationQuestions, gate.verificationQuestionTXT.text);
-				gate.VerificationAnswerTxt.text = gate.verificationAnswers[asked];
-				GameScene.Tap(submit, off: GameScene.OffCentre);
+				AppScreen.Answer(gate, true);
 				Assert.Equal(new[] { gate.parentDashBoardURL }, Application.OpenedURLs);
 				Assert.StartsWith("https://", gate.parentDashBoardURL);
 				Assert.Equal(1, PlayerPrefs.GetInt("isKnowDashboard"));

@@ -207,16 +207,11 @@ namespace Galrevia.Tests
 			Assert.False(christmas.outlineScrollViewObject.activeSelf || christmas.christmasBoxClosedObject.activeSelf);
 			Assert.True(gate.verifyPanel.activeSelf);
 
-			GameObject submit = gate.verifyPanel.transform.Find("SubmitButton").gameObject;
-			int asked = System.Array.IndexOf(gate.verificationQuestions, gate.verificationQuestionTXT.text);
-			gate.VerificationAnswerTxt.text = (int.Parse(gate.verificationAnswers[asked]) + 1).ToString();
-			Tap(submit);
+			AppScreen.Answer(gate, false);
 			EngineLoop.Run(0.5f);
 			Assert.True(gate.verificationNegativeFeedback.activeSelf && gate.verifyPanel.activeSelf);
 			Assert.False(christmas.shareCardPanel.activeSelf);
-			asked = System.Array.IndexOf(gate.verificationQuestions, gate.verificationQuestionTXT.text);
-			gate.VerificationAnswerTxt.text = gate.verificationAnswers[asked];
-			Tap(submit);
+			AppScreen.Answer(gate, true);
 			EngineLoop.Run(0.5f);
 			Assert.False(gate.verifyPanel.activeSelf);
 			Assert.True(christmas.shareCardPanel.activeSelf);

@@ -20,6 +20,14 @@ namespace Galrevia.Tests.Support
 			Xunit.Assert.True(met == part, "The tap on " + part.name + " met " + (met != null ? met.name : "nothing"));
 		}
 
+		/// <summary>Types the answer to the gate's question, or a wrong one, in its answer field and taps its submit, where drawn.</summary>
+		public static void Answer(ParentalGateManager gate, bool right)
+		{
+			string asked = gate.verificationAnswers[System.Array.IndexOf(gate.verificationQuestions, gate.verificationQuestionTXT.text)];
+			Type(gate.answerField.GetComponent<UIInput>(), right ? asked : (int.Parse(asked) + 1).ToString());
+			Tap(gate.verifyPanel.transform.Find("SubmitButton").gameObject);
+		}
+
 		/// <summary>Types the text into the field as a user does: a tap where it is drawn (Tap) selects it, as NGUI selects what
 		/// it presses, then the text typed is its value.</summary>
 		public static void Type(UIInput field, string text)
