@@ -689,12 +689,12 @@ namespace Galrevia.Player
 		/// then built) above its middle and its gift box below, drawn at a button's size, over the sixteen items the server numbers
 		/// on it: the locked building tapped to PopUp_Open with its room and to SetBuildingToBuild with its two buildings, the built
 		/// one to BeginEdit with its room, the gift box to GiftBox_Open. The build pop-up stands on the screen, its build button below
-		/// its middle, tapped to BuildBuildingToBuild.
+		/// its middle in front of the rooms (nearer the camera), tapped to BuildBuildingToBuild.
 		/// </summary>
 		static void Floors(Hub_RewardSystem rewards, Transform start, Transform camera)
 		{
 			rewards.popUp_ConfirmBuild.transform.SetParent(camera, false);
-			TappedButton(rewards.popUp_ConfirmBuild, "BuildButton", new Vector3(0f, -300f, 0f), rewards, nameof(Hub_RewardSystem.BuildBuildingToBuild));
+			TappedButton(rewards.popUp_ConfirmBuild, "BuildButton", new Vector3(0f, -300f, -1f), rewards, nameof(Hub_RewardSystem.BuildBuildingToBuild));
 			for (int f = 1; f <= 4; f++)
 			{
 				Transform room = Child("Room" + f, start);
