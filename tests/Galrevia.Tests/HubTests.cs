@@ -273,11 +273,17 @@ namespace Galrevia.Tests
 				Assert.True(settings.settings_Main.activeSelf);
 				AppScreen.Tap(settings.settings_TweenScale.gameObject, nameof(Hub_Settings.PopUp_ChangeTab));
 				Assert.Equal(new[] { false, true }, new[] { settings.settings_Main.activeSelf, settings.settings_Audio.activeSelf });
-				// Its language tab's buttons choose the game's language: Chinese, then English again.
+				// Its language tab's five buttons each choose the game's language, English again last; a term with no Russian of its
+				// own keeps its English.
 				AppScreen.Tap(settings.settings_TweenScale.gameObject.transform.Find("LanguageTab").gameObject);
 				Assert.True(settings.settings_Language.activeSelf);
-				AppScreen.Tap(settings.settings_Language, nameof(Hub_Settings.ChangeLanguage_CN));
-				Assert.Equal("zh-CN", GameUtilZap.GetSelectedLanguageCode());
+				foreach ((string button, string language) in new[] { (nameof(Hub_Settings.ChangeLanguage_CN), "zh-CN"), (nameof(Hub_Settings.ChangeLanguage_MS), "ms"),
+					(nameof(Hub_Settings.ChangeLanguage_SP), "es"), (nameof(Hub_Settings.ChangeLanguage_RU), "ru") })
+				{
+					AppScreen.Tap(settings.settings_Language, button);
+					Assert.Equal(language, GameUtilZap.GetSelectedLanguageCode());
+				}
+				Assert.Equal("Equal", GameSetting.GetLocalizedString("327_EQUAL"));
 				AppScreen.Tap(settings.settings_Language, nameof(Hub_Settings.ChangeLanguage_US));
 				Assert.Equal("en-us", GameUtilZap.GetSelectedLanguageCode());
 				AppScreen.Tap(settings.settings_TweenScale.gameObject, nameof(Hub_Settings.PopUp_Close));
