@@ -27,17 +27,23 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(PathNode_YN), typeof(Navigator))
 			&& AddScene(typeof(PathNode), typeof(Navigator))
-			// The quest panel: a tap on its alarm opens the quest board, whose accept button starts the quest's game; its exit
-			// ends the quest.
+			// The quest panel, opened by its button at the screen's middle (OnOffQuestPanel with true, as a click event passes
+			// it), where its ringing alarm grows in front of it: a tap on the alarm opens the quest board, in front too, whose
+			// accept button below its middle starts the quest's game. The exit at the lower right ends the quest, the back
+			// button at the upper left goes back to the planet menu; each drawn at a button's size.
 			&& AddScene(typeof(Quest_Prototype_YN), component =>
 			{
 				Quest_Prototype_YN quest = (Quest_Prototype_YN)component;
 				quest.planetMenuSceneName = GameSetting.SCENE_OF_PLANET_SELECTION_MENU;
 				quest.questGameSceneName = "P30_CountingSnake_300_AL";
 				quest.endSceneName = "Prototype_End";
-				Tapped(quest.alarmParent, quest, nameof(Quest_Prototype_YN.OnClickQuestAlarmButton));
-				Tapped(Child("AcceptButton", quest.questBoardParent.transform).gameObject, quest, nameof(Quest_Prototype_YN.OnClickAcceptQuestButton));
-				Tapped(quest.exitTriggerButtonObject, quest, nameof(Quest_Prototype_YN.OnClickEndSceneButton));
+				quest.alarmAudioSource.clip = AudioClip.Create("Ring", 88200, 1, 44100, false);
+				Parameters(TappedButton(quest.gameObject, "QuestButton", Vector3.zero, quest, nameof(Quest_Prototype_YN.OnOffQuestPanel)), true);
+				TappedAt(quest.alarmParent, new Vector3(0f, 0f, -1f), quest, nameof(Quest_Prototype_YN.OnClickQuestAlarmButton));
+				quest.questBoardParent.transform.localPosition = new Vector3(0f, 0f, -1f);
+				TappedButton(quest.questBoardParent, "AcceptButton", new Vector3(0f, -300f, 0f), quest, nameof(Quest_Prototype_YN.OnClickAcceptQuestButton));
+				TappedAt(quest.exitTriggerButtonObject, new Vector3(750f, -420f, 0f), quest, nameof(Quest_Prototype_YN.OnClickEndSceneButton));
+				TappedButton(quest.gameObject, "BackSpaceButton", new Vector3(-750f, 420f, 0f), quest, nameof(Quest_Prototype_YN.OnClickBackSpaceButton));
 			})
 			&& AddScene(typeof(TryAgainScript), component =>
 			{

@@ -114,6 +114,37 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
+		public void TheQuestPanelOpensByItsButtonItsRingingAlarmShowsTheBoardWhoseAcceptLoadsTheGameAndTheExitAndBackLeave()
+		{
+			Scene.Fresh();
+			Quest_Prototype_YN quest = Open<Quest_Prototype_YN>(out System.Func<string> loaded);
+			EngineLoop.Run(1f);
+			AppScreen.Tap(quest.gameObject, nameof(Quest_Prototype_YN.OnOffQuestPanel));
+			EngineLoop.Run(1f);
+			Assert.Equal(new[] { Vector3.one, Vector3.one }, new[] { quest.questPanel.transform.localScale, quest.alarmParent.transform.localScale });
+			Assert.True(quest.alarmAudioSource.isPlaying);
+			AppScreen.Tap(quest.alarmParent);
+			EngineLoop.Run(1f);
+			Assert.False(quest.alarmAudioSource.isPlaying);
+			Assert.Equal(Vector3.one, quest.questBoardParent.transform.localScale);
+			AppScreen.Tap(quest.questBoardParent, nameof(Quest_Prototype_YN.OnClickAcceptQuestButton));
+			EngineLoop.Run(0.5f);
+			Assert.Equal("P30_CountingSnake_300_AL", loaded());
+			// Opened again, its exit ends the quest and its back button goes back to the planet menu.
+			foreach ((string button, string scene) in new[] { (nameof(Quest_Prototype_YN.OnClickEndSceneButton), "Prototype_End"),
+				(nameof(Quest_Prototype_YN.OnClickBackSpaceButton), GameSetting.SCENE_OF_PLANET_SELECTION_MENU) })
+			{
+				EngineLoop.Reset();
+				quest = Open<Quest_Prototype_YN>(out loaded);
+				EngineLoop.Run(1f);
+				AppScreen.Tap(quest.gameObject, button);
+				EngineLoop.Run(0.5f);
+				Assert.Equal(scene, loaded());
+			}
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
+		[Fact]
 		public void TheQuestionSolversShipHeldFliesUpToThePlanetWhoseMessageEntersItsLevel()
 		{
 			Scene.Fresh();
