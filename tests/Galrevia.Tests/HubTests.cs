@@ -273,11 +273,17 @@ namespace Galrevia.Tests
 				Assert.True(settings.settings_Main.activeSelf);
 				AppScreen.Tap(settings.settings_TweenScale.gameObject, nameof(Hub_Settings.PopUp_ChangeTab));
 				Assert.Equal(new[] { false, true }, new[] { settings.settings_Main.activeSelf, settings.settings_Audio.activeSelf });
-				// Its language tab's buttons choose the game's language: Chinese, then English again.
+				// Its language tab's five buttons each choose the game's language, English again last; a term with no Russian of its
+				// own keeps its English.
 				AppScreen.Tap(settings.settings_TweenScale.gameObject.transform.Find("LanguageTab").gameObject);
 				Assert.True(settings.settings_Language.activeSelf);
-				AppScreen.Tap(settings.settings_Language, nameof(Hub_Settings.ChangeLanguage_CN));
-				Assert.Equal("zh-CN", GameUtilZap.GetSelectedLanguageCode());
+				foreach ((string button, string language) in new[] { (nameof(Hub_Settings.ChangeLanguage_CN), "zh-CN"), (nameof(Hub_Settings.ChangeLanguage_MS), "ms"),
+					(nameof(Hub_Settings.ChangeLanguage_SP), "es"), (nameof(Hub_Settings.ChangeLanguage_RU), "ru") })
+				{
+					AppScreen.Tap(settings.settings_Language, button);
+					Assert.Equal(language, GameUtilZap.GetSelectedLanguageCode());
+				}
+				Assert.Equal("Equal", GameSetting.GetLocalizedString("327_EQUAL"));
 				AppScreen.Tap(settings.settings_Language, nameof(Hub_Settings.ChangeLanguage_US));
 				Assert.Equal("en-us", GameUtilZap.GetSelectedLanguageCode());
 				AppScreen.Tap(settings.settings_TweenScale.gameObject, nameof(Hub_Settings.PopUp_Close));
@@ -393,6 +399,43 @@ namespace Galrevia.Tests
 					AppScreen.Tap(Scene.Get<Animator>(HubScene.Part<Hub_FastTravel>(), door).gameObject);
 					Assert.True(EngineLoop.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == scene, 10f), door);
 				}
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+
+		[Fact]
+		public void TheBuildPopUpsBuildIsTappedInFrontOfTheLessonsDoorWhichStillLeadsToTheLessons()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				server.Store.AnnouncementVersion = null;
+				Student student = SignedIn.Student(server, "Ana", "1", 600);
+				HubScene.Regular(student);
+				Hub_RewardSystem rewards = HubScene.Open().hub_RewardSystem;
+				// The walk area, pressed above the lessons door, walks the mathling there, and the camera follows: the door is below
+				// the screen's middle.
+				GameObject area = HubScene.Part<Hub_AreaManager>().gameObject, door = HubScene.Part<Hub_FastTravel>().door_ToAnimatedLesson.gameObject;
+				Input.SetMousePosition(new Vector3(UICamera.mainCamera.WorldToScreenPoint(door.transform.position).x, Screen.height / 2f, 0f));
+				Input.SetMouseButton(0, true);
+				EngineLoop.RunFrames(1);
+				Assert.Same(area, UICamera.hoveredObject);
+				UICamera.Notify(area, "OnPress", true);
+				EngineLoop.RunFrames(1);
+				Input.SetMouseButton(0, false);
+				UICamera.Notify(area, "OnPress", false);
+				EngineLoop.Run(5f);
+				// Floor 2's building opens the build pop-up, whose Build, over the door, builds it; the built floor's OK, over the
+				// join-a-class terminal, closes its pop-up, and the door leads to the lessons.
+				AppScreen.Tap(rewards.list_Floors[1].building_Locked);
+				Settle();
+				AppScreen.Tap(rewards.popUp_ConfirmBuild, nameof(Hub_RewardSystem.BuildBuildingToBuild));
+				EngineLoop.Run(10f);
+				Assert.Equal(new[] { "2" }, student.UnlockedFloors);
+				AppScreen.Tap(rewards.popUp_BuildingUnlocked, nameof(Hub_RewardSystem.BuildingUnlocked_Close));
+				Settle();
+				AppScreen.Tap(door);
+				Assert.True(EngineLoop.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "AnimatedLessonMenuScene", 10f));
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}
