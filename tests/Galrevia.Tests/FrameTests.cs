@@ -224,5 +224,45 @@ namespace Galrevia.Tests
 			Assert.Equal("0%", Scene.Get<UILabel>(page, "skillPercentageBarLabel").text);
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
+
+		[Fact]
+		public void ARoundOnTheServersQuestionsAsksForThemAsThePlayerOpensIt()
+		{
+			// P107 plays its dummy questions in its tutorial only: opened as the player opens it on the server stand-in (no
+			// question bank), it asks for its questions and stays loading on the refusal, logged by its own request.
+			Scene.Fresh();
+			System.Collections.Generic.List<string> refused = new System.Collections.Generic.List<string>();
+			Application.LogCallback listen = (message, stackTrace, type) => { if (message.Contains("got no questions")) refused.Add(message); };
+			Application.logMessageReceived += listen;
+			using (ServerStandIn.Start())
+			{
+				P02_GameManager_107 game = GameScene.Open<P02_GameManager_107>();
+				EngineLoop.Run(10f);
+				Assert.Equal(GameManager_ZapZapMath.GameStatus.LOADING, GameScene.Status(game));
+			}
+			Application.logMessageReceived -= listen;
+			Assert.Single(refused);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+
+			// Served, the same opening plays its round: the cards of 90 and 260 loaded on the plate make the 350 asked.
+			Scene.Fresh();
+			using (GamesN1.ServeFiveTimes("107", "id", "1", "question", "350", "answer_option_1", "260", "answer_option_2", "90", "answer_option_3", "10",
+				"answer_option_4", "", "answer_option_5", "", "answer_option_6", ""))
+			{
+				P02_GameManager_107 game = GamesN1.Start<P02_GameManager_107>();
+				GamesN1.Answer(game, true, () =>
+				{
+					foreach (int value in new[] { 90, 260 })
+					{
+						GameObject card = Scene.Get<P02_OptionScript_107[]>(game, "optionScriptArray").First(option => option.optionIntValue == value).mainParent;
+						Assert.True(EngineLoop.RunUntil(() => card.transform.localScale == Vector3.one, 10f), "the card was not shown");
+						GameScene.Tap(card);
+					}
+					M1Games.TapButton(game.gameObject, "OnClickSubmitButton");
+				});
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
 	}
 }
