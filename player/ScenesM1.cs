@@ -724,8 +724,8 @@ namespace Galrevia.Player
 
 		/// <summary>The measuring tools of a junk machine (GameManager_JunkRecycler, GameManager_JunkUniter), the count given, each
 		/// with its sprite, its icon and the other parts of the arrays given; each icon slides in (its TweenPosition) from off the
-		/// screen's left to its place in a column at the screen's left, 160 apart, drawn 160 by 120 and tapped to
-		/// TapIconMeasurement1, 2 or 3, which shows its tool.</summary>
+		/// screen's left to its place in a column at the screen's left, 160 apart, drawn 160 by 120 and tapped (untinted) to
+		/// TapIconMeasurement1, 2 or 3, which shows its tool and fades the icon.</summary>
 		static void MeasuringToolIcons(Component game, int count, params string[] parts)
 		{
 			Sized(game, count, parts.Concat(new[] { "objectMeasuringTool", "objectMeasuringToolSprite", "objectMeasuringToolIcon" }).ToArray());
@@ -735,9 +735,17 @@ namespace Galrevia.Player
 				TweenPosition slide = N1Need<TweenPosition>(icons[i]);
 				slide.to = new Vector3(-800f, 250f - 160f * i, 0f);
 				slide.from = slide.to + Vector3.left * 600f;
-				TappedAt(icons[i], slide.to, (MonoBehaviour)game, "TapIconMeasurement" + (i + 1));
-				icons[i].GetComponent<UIWidget>().SetDimensions(160, 120);
+				UntintedAt(icons[i], slide.to, 160, 120, (MonoBehaviour)game, "TapIconMeasurement" + (i + 1));
 			}
+		}
+
+		/// <summary>A part tapped at its place to the game's handler by its event trigger, with no button's colour tint on it to
+		/// undo the look the code gives it (an icon's fade), drawn at the size given.</summary>
+		static void UntintedAt(GameObject part, Vector3 place, int width, int height, MonoBehaviour game, string handler)
+		{
+			part.AddComponent<UIEventTrigger>().onClick.Add(new EventDelegate(game, handler));
+			part.transform.localPosition = place;
+			DrawnTappable(part, width, height);
 		}
 
 		/// <summary>

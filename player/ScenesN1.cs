@@ -166,13 +166,14 @@ namespace Galrevia.Player
 				N1JunkMachine(component, 3);
 				Size(component, field => field.Name.StartsWith("objectMeasuringToolIconAlt"));
 				// Each measuring tool's icon in a column at the screen's left, 250 apart (its tween, which the round plays,
-				// brings it there), drawn at a button's size and tapped to its TapIconMeasurement1..3, which shows the tool.
+				// brings it there), drawn at a button's size and tapped (untinted) to its TapIconMeasurement1..3, which shows the tool
+				// and fades the icon.
 				GameObject[] icons = ((GameManager_JunkDifferenceV2)component).objectMeasuringToolIcon;
 				for (int i = 0; i < icons.Length; i++)
 				{
 					TweenPosition slide = N1Need<TweenPosition>(icons[i]);
 					slide.from = slide.to = new Vector3(-750f, 300f - 250f * i, 0f);
-					TappedAt(icons[i], slide.to, (MonoBehaviour)component, "TapIconMeasurement" + (i + 1));
+					UntintedAt(icons[i], slide.to, 300, 120, (MonoBehaviour)component, "TapIconMeasurement" + (i + 1));
 				}
 			})
 			&& AddScene(typeof(GameManager_JunkComparatorV2), component =>

@@ -629,11 +629,14 @@ namespace Galrevia.Tests
 					EngineLoop.RunFrames(1);
 				}
 				M1Games.TapButton(game.panelTutorial, nameof(GameManager_JunkRecycler.TutorialNo));
-				// The ruler's icon, slid in, tapped where drawn: the ruler shows.
+				// The ruler's icon, slid in, tapped where drawn: the ruler shows, and the icon stays faded.
 				Assert.True(EngineLoop.RunUntil(() => game.objectCurrentQuestionWindow.activeSelf, 10f));
 				EngineLoop.Run(1f);
-				M1Games.TapButton(game.objectMeasuringToolIcon[0], nameof(GameManager_JunkRecycler.TapIconMeasurement1));
+				GameScene.Tap(game.objectMeasuringToolIcon[0], 0f, GameScene.OffCentre);
+				Assert.Same(game.objectMeasuringToolIcon[0], UICamera.hoveredObject);
+				EngineLoop.Run(0.5f);
 				Assert.True(game.objectMeasuringToolSprite[0].gameObject.activeSelf);
+				Assert.Equal(0f, game.objectMeasuringToolIcon[0].GetComponent<UIWidget>().alpha);
 				Measure(5, unit: true);
 				Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[0].activeSelf, 10f));
 				Measure(5, 1);
@@ -645,7 +648,7 @@ namespace Galrevia.Tests
 				}
 				string result = M1Games.PostedResult(server, "219", 10f);
 				Assert.Contains("\"correct\":\"0\"", result);
-				M1Games.ResultPageShows("24816", "80%");
+				M1Games.ResultPageShows("24779", "80%");
 			}
 		}
 	

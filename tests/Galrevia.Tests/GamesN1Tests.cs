@@ -564,11 +564,13 @@ namespace Galrevia.Tests
 				GameManager_JunkDifferenceV2 game = GamesN1.Start<GameManager_JunkDifferenceV2>(true);
 				System.Action<int, int> dial = (first, second) => Dial(game, (0, () => game.labelCurrentAnswer1.text == first.ToString()),
 					(1, () => game.labelCurrentAnswer2.text == second.ToString()));
-				// The first tool's icon tapped where drawn: the icon fades and its tool shows over the junk.
+				// The first tool's icon tapped where drawn: the icon fades, and stays so, and its tool shows over the junk.
 				System.Action measure = () =>
 				{
 					EngineLoop.Run(1f);
-					M1Games.TapButton(game.gameObject, nameof(GameManager_JunkDifferenceV2.TapIconMeasurement1));
+					GameScene.Tap(game.objectMeasuringToolIcon[0], 0f, GameScene.OffCentre);
+					Assert.Same(game.objectMeasuringToolIcon[0], UICamera.hoveredObject);
+					EngineLoop.Run(0.5f);
 					Assert.Equal(0f, game.objectMeasuringToolIcon[0].GetComponent<UIWidget>().alpha);
 					Assert.True(game.objectMeasuringToolCustom1Sprite[0].gameObject.activeSelf || game.objectMeasuringToolSprite[0].gameObject.activeSelf, "the first tool is not shown");
 				};
