@@ -18,6 +18,8 @@ namespace Galrevia.Player
 				{
 					game.planetID = "146";
 					PromptButtons(game, game.panel_TutorialConfirm, nameof(P15_DigitalGameManager.Panel_ToTutorial), nameof(P15_DigitalGameManager.Panel_ToGame));
+					// Its story card and tutorial panel wait hidden until the code shows one.
+					HiddenUntilShown(game, "panelStory", "panelTutorial");
 					scene.Clocks(game, typeof(P15_DigitalClockManager), typeof(P15_DigitalClockScript));
 					foreach (GameObject clock in game.clockList.GetComponent<P15_DigitalClockManager>().clocksArr)
 						Child("Time", clock.transform).gameObject.AddComponent<UILabel>();
@@ -26,12 +28,16 @@ namespace Galrevia.Player
 				{
 					game.planetID = "151";
 					PromptButtons(game, game.panel_TutorialConfirm, nameof(P15_TOGameManager.Panel_ToTutorial), nameof(P15_TOGameManager.Panel_ToGame));
+					// Its story card and tutorial panel wait hidden until the code shows one.
+					HiddenUntilShown(game, "panelStory", "panelTutorial");
 					scene.Clocks(game, typeof(P15_TOClockManager), typeof(P15_TOClockScript));
 				}) },
 			{ typeof(P15_TTGameManager), Of<P15_TTGameManager>((game, scene) =>
 				{
 					game.planetID = "149";
 					PromptButtons(game, game.panel_TutorialConfirm, nameof(P15_TTGameManager.Panel_ToTutorial), nameof(P15_TTGameManager.Panel_ToGame));
+					// Its story card and tutorial panel wait hidden until the code shows one.
+					HiddenUntilShown(game, "panelStory", "panelTutorial");
 					P15_TTClockManager clocks = scene.Clocks(game, typeof(P15_TTClockManager), typeof(P15_TTClockScript)).GetComponent<P15_TTClockManager>();
 					clocks.harderArr = new List<GameObject>(scene.Pieces("HarderClock", 4, typeof(P15_TTClockScript)));
 					scene.ClocksTapped(clocks.harderArr, typeof(P15_TTClockScript));
@@ -194,6 +200,8 @@ namespace Galrevia.Player
 				{
 					game.planetID = "135";
 					PromptButtons(game, game.panel_TutorialConfirm, nameof(P14_BatteryGameManager.Panel_ToTutorial), nameof(P14_BatteryGameManager.Panel_ToGame));
+					// Its story card waits hidden until the code shows it.
+					HiddenUntilShown(game, "panelStoryCard");
 					game.optionArr = new[] { game.optionA, game.optionB, game.optionC, game.optionD };
 					foreach (GameObject option in game.optionArr)
 					{
@@ -255,6 +263,8 @@ namespace Galrevia.Player
 				{
 					game.planetID = "153";
 					PromptButtons(game, game.panel_TutorialConfirm, nameof(P11_GameManagerScript.Panel_ToTutorial), nameof(P11_GameManagerScript.Panel_ToGame));
+					// Its story card and tutorial panel wait hidden until the code shows one.
+					HiddenUntilShown(game, "panelStory", "panelTutorial");
 					game.shuffleNumbers = new int[Enum.GetValues(typeof(FoodType)).Length];
 					scene.Burger(game.panelGame.GetComponent<P11_PanelGameScript>(), game.minion, game.spawnPoint, game.gIndicator, game.pIndicator, game.cIndicator);
 				}) },

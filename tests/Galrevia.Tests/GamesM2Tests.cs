@@ -20,6 +20,7 @@ namespace Galrevia.Tests
 				M1Games.TapButton(game.panel_TutorialConfirm, "Panel_ToGame");
 				EngineLoop.Run(1f);
 				Assert.Equal("Half past three", game.lblQuestion.GetComponent<UILabel>().text);
+				Assert.DoesNotContain(new[] { game.panelStory, game.panelTutorial }, panel => panel.activeSelf);
 
 				TapClock(() => game.activeClocks, c => c.GetComponent<P15_DigitalClockScript>().hour == 3);
 				EngineLoop.Run(4f);
@@ -50,6 +51,7 @@ namespace Galrevia.Tests
 				M1Games.TapButton(game.panel_TutorialConfirm, "Panel_ToGame");
 				EngineLoop.Run(0.5f);
 				Assert.Equal(new[] { "0", "3", "3", "0", "P", "M" }, game.questionObj.Select(o => o.GetComponent<UILabel>().text));
+				Assert.DoesNotContain(new[] { game.panelStory, game.panelTutorial }, panel => panel.activeSelf);
 
 				// The battery's five seconds hold a wrong answer's short feedback and the next round's right answer.
 				TapClock(() => game.activeClocks, c => c.GetComponent<P15_TOClockScript>().hour != 3);
@@ -76,6 +78,7 @@ namespace Galrevia.Tests
 				M1Games.TapButton(game.panel_TutorialConfirm, "Panel_ToGame");
 				EngineLoop.Run(0.5f);
 				Assert.Equal(new[] { "0", "9", "0", "0", "a", "m" }, game.questionObj.Select(o => o.GetComponent<UILabel>().text));
+				Assert.DoesNotContain(new[] { game.panelStory, game.panelTutorial }, panel => panel.activeSelf);
 
 				// The battery's five seconds hold a wrong answer's short feedback and the next round's right answer.
 				TapClock(() => game.activeClocks, c => c.GetComponent<P15_TTClockScript>().hour != 9);
@@ -412,6 +415,7 @@ namespace Galrevia.Tests
 				Assert.True(game.panel_TutorialConfirm.activeSelf);
 				M1Games.TapButton(game.panel_TutorialConfirm, "Panel_ToGame");
 				EngineLoop.Run(1.5f);
+				Assert.False(game.panelStoryCard.activeSelf);
 				// Each battery's scale buttons tapped where drawn, up twice and down once: 1/2 shown as 2/4, 1/4 as 2/8.
 				foreach (GameObject button in new[] { game.leftScaleHighButtonObject, game.leftScaleHighButtonObject, game.leftScaleSmallButtonObject,
 					game.middleScaleHighButtonObject, game.middleScaleHighButtonObject, game.middleScaleSmallButtonObject })
@@ -453,6 +457,7 @@ namespace Galrevia.Tests
 				M1Games.TapButton(game.panel_TutorialConfirm, "Panel_ToGame");
 				EngineLoop.Run(1f);
 				Assert.Equal("2:1", game.questionObj.GetComponent<UILabel>().text);
+				Assert.DoesNotContain(new[] { game.panelStory, game.panelTutorial }, panel => panel.activeSelf);
 
 				// The greens, patty and submit buttons tapped where each is drawn.
 				GameObject[] buttons = game.panelGame.GetComponent<P11_PanelGameScript>().buttons;
