@@ -14,7 +14,7 @@ namespace Galrevia.Player
 		/// <summary>Pieces that take a tap or a hold and are not dragged (the animal tapped, the held button, the battery
 		/// tapped to charge or pick, the cell held to split or tapped to collect, whose press the finger slid off ends).</summary>
 		static readonly bool Taps = new[] { typeof(TapAnimal_Proto), typeof(longpress), typeof(BatteryChargeAndTransfer), typeof(BatteryChargeAndTransfer_AL),
-			typeof(P10_CellController_New), typeof(P10_CellController_Proto) }
+			typeof(P10_CellController_New), typeof(P10_CellController_Proto), typeof(P10CellController) }
 			.All(type => LeaveOut(type, typeof(UIDragObject)));
 
 		/// <summary>
@@ -180,11 +180,13 @@ namespace Galrevia.Player
 			return null;
 		}
 
-		/// <summary>Whether the class's code reads or sets a place (a position, or a distance between two).</summary>
+		/// <summary>Whether the class's code (its coroutines too: HighFive_Hand's release moves the hand in its own) reads or sets
+		/// a place (a position, or a distance between two).</summary>
 		static bool Places(Type type)
 		{
 			for (; type != null && type.Assembly == typeof(GameSetup).Assembly; type = type.BaseType)
-				if (type.GetMethods(Declared).Any(method => CodeLookups.Read(method).Any(instruction => instruction.Member is MethodInfo called
+				if (type.GetNestedTypes(BindingFlags.NonPublic).Append(type).SelectMany(owner => owner.GetMethods(Declared))
+					.Any(method => CodeLookups.Read(method).Any(instruction => instruction.Member is MethodInfo called
 					&& (called.Name.EndsWith("_localPosition") || called.Name.EndsWith("_position") || called.Name == "Distance"))))
 					return true;
 			return false;

@@ -522,6 +522,25 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
+		public void HighFiveHandLetGoOffThePeopleGoesBackToItsDock()
+		{
+			// The hand, pressed where drawn and dragged off its place, is let go over no one: it slides from where it was let
+			// go to its dock, its collider back on at its full size.
+			Scene.Fresh();
+			GameManager_HighFive game = GameScene.Open<GameManager_HighFive>();
+			EngineLoop.Run(1f);
+			GameObject hand = game.hand.gameObject;
+			GameScene.AssertPressable(hand);
+			GameScene.DragBy(hand, new Vector2(300f, 200f));
+			Assert.NotEqual(Vector3.zero, hand.transform.localPosition);
+			Assert.True(EngineLoop.RunUntil(() => hand.transform.localPosition == new Vector3(-5f, -814f, 0f), 5f), "the hand let go did not go back to its dock");
+			EngineLoop.Run(1f);
+			Assert.True(hand.GetComponent<BoxCollider2D>().enabled);
+			Assert.Equal(new Vector2(207f, 218f), hand.GetComponent<BoxCollider2D>().size);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
+		[Fact]
 		public void OrbsOfKnowledgeJudgeTheOrbsDroppedInTheSlotsAndEndAfterFiveQuestions()
 		{
 			MixOrbs<P17_GameManager_MagicMix>(110);
