@@ -20,6 +20,7 @@ namespace Galrevia.Tests
 				M1Games.TapButton(game.panel_TutorialConfirm, "Panel_ToGame");
 				EngineLoop.Run(1f);
 				Assert.Equal("Half past three", game.lblQuestion.GetComponent<UILabel>().text);
+				Assert.DoesNotContain(new[] { game.panelStory, game.panelTutorial }, panel => panel.activeSelf);
 
 				TapClock(() => game.activeClocks, c => c.GetComponent<P15_DigitalClockScript>().hour == 3);
 				EngineLoop.Run(4f);
@@ -50,6 +51,7 @@ namespace Galrevia.Tests
 				M1Games.TapButton(game.panel_TutorialConfirm, "Panel_ToGame");
 				EngineLoop.Run(0.5f);
 				Assert.Equal(new[] { "0", "3", "3", "0", "P", "M" }, game.questionObj.Select(o => o.GetComponent<UILabel>().text));
+				Assert.DoesNotContain(new[] { game.panelStory, game.panelTutorial }, panel => panel.activeSelf);
 
 				// The battery's five seconds hold a wrong answer's short feedback and the next round's right answer.
 				TapClock(() => game.activeClocks, c => c.GetComponent<P15_TOClockScript>().hour != 3);
@@ -76,6 +78,7 @@ namespace Galrevia.Tests
 				M1Games.TapButton(game.panel_TutorialConfirm, "Panel_ToGame");
 				EngineLoop.Run(0.5f);
 				Assert.Equal(new[] { "0", "9", "0", "0", "a", "m" }, game.questionObj.Select(o => o.GetComponent<UILabel>().text));
+				Assert.DoesNotContain(new[] { game.panelStory, game.panelTutorial }, panel => panel.activeSelf);
 
 				// The battery's five seconds hold a wrong answer's short feedback and the next round's right answer.
 				TapClock(() => game.activeClocks, c => c.GetComponent<P15_TTClockScript>().hour != 9);
@@ -412,6 +415,7 @@ namespace Galrevia.Tests
 				Assert.True(game.panel_TutorialConfirm.activeSelf);
 				M1Games.TapButton(game.panel_TutorialConfirm, "Panel_ToGame");
 				EngineLoop.Run(1.5f);
+				Assert.False(game.panelStoryCard.activeSelf);
 				// Each battery's scale buttons tapped where drawn, up twice and down once: 1/2 shown as 2/4, 1/4 as 2/8.
 				foreach (GameObject button in new[] { game.leftScaleHighButtonObject, game.leftScaleHighButtonObject, game.leftScaleSmallButtonObject,
 					game.middleScaleHighButtonObject, game.middleScaleHighButtonObject, game.middleScaleSmallButtonObject })
@@ -453,6 +457,7 @@ namespace Galrevia.Tests
 				M1Games.TapButton(game.panel_TutorialConfirm, "Panel_ToGame");
 				EngineLoop.Run(1f);
 				Assert.Equal("2:1", game.questionObj.GetComponent<UILabel>().text);
+				Assert.DoesNotContain(new[] { game.panelStory, game.panelTutorial }, panel => panel.activeSelf);
 
 				// The greens, patty and submit buttons tapped where each is drawn.
 				GameObject[] buttons = game.panelGame.GetComponent<P11_PanelGameScript>().buttons;
@@ -513,6 +518,25 @@ namespace Galrevia.Tests
 			game.panelResultPage.GetComponent<P11_HighscoreScript>().SetHighScore(null, 0);
 			Assert.Equal(game.playerScore, PlayerPrefs.GetInt("PlayerScore0"));
 			Assert.InRange(game.playerScore, 1001, 100000);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
+		[Fact]
+		public void HighFiveHandLetGoOffThePeopleGoesBackToItsDock()
+		{
+			// The hand, pressed where drawn and dragged off its place, is let go over no one: it slides from where it was let
+			// go to its dock, its collider back on at its full size.
+			Scene.Fresh();
+			GameManager_HighFive game = GameScene.Open<GameManager_HighFive>();
+			EngineLoop.Run(1f);
+			GameObject hand = game.hand.gameObject;
+			GameScene.AssertPressable(hand);
+			GameScene.DragBy(hand, new Vector2(300f, 200f));
+			Assert.NotEqual(Vector3.zero, hand.transform.localPosition);
+			Assert.True(EngineLoop.RunUntil(() => hand.transform.localPosition == new Vector3(-5f, -814f, 0f), 5f), "the hand let go did not go back to its dock");
+			EngineLoop.Run(1f);
+			Assert.True(hand.GetComponent<BoxCollider2D>().enabled);
+			Assert.Equal(new Vector2(207f, 218f), hand.GetComponent<BoxCollider2D>().size);
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
