@@ -696,6 +696,8 @@ namespace Galrevia.Player
 		static void Floors(Hub_RewardSystem rewards, Transform start, Transform camera)
 		{
 			rewards.popUp_ConfirmBuild.transform.SetParent(camera, false);
+			// The camera a building's tap brings to its room is the scene camera.
+			rewards.camera = camera.GetComponent<TweenPosition>();
 			TappedButton(rewards.popUp_ConfirmBuild, "BuildButton", new Vector3(0f, -300f, -1f), rewards, nameof(Hub_RewardSystem.BuildBuildingToBuild));
 			for (int f = 1; f <= 4; f++)
 			{

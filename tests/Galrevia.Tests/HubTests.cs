@@ -413,23 +413,16 @@ namespace Galrevia.Tests
 				Student student = SignedIn.Student(server, "Ana", "1", 600);
 				HubScene.Regular(student);
 				Hub_RewardSystem rewards = HubScene.Open().hub_RewardSystem;
-				// The walk area, pressed above the lessons door, walks the mathling there, and the camera follows: the door is below
-				// the screen's middle.
-				GameObject area = HubScene.Part<Hub_AreaManager>().gameObject, door = HubScene.Part<Hub_FastTravel>().door_ToAnimatedLesson.gameObject;
-				Input.SetMousePosition(new Vector3(UICamera.mainCamera.WorldToScreenPoint(door.transform.position).x, Screen.height / 2f, 0f));
-				Input.SetMouseButton(0, true);
-				EngineLoop.RunFrames(1);
-				Assert.Same(area, UICamera.hoveredObject);
-				UICamera.Notify(area, "OnPress", true);
-				EngineLoop.RunFrames(1);
-				Input.SetMouseButton(0, false);
-				UICamera.Notify(area, "OnPress", false);
-				EngineLoop.Run(5f);
-				// Floor 2's building opens the build pop-up, whose Build, over the door, builds it; the built floor's OK, over the
-				// join-a-class terminal, closes its pop-up, and the door leads to the lessons.
+				GameObject door = HubScene.Part<Hub_FastTravel>().door_ToAnimatedLesson.gameObject;
+				// Floor 2's building opens the build pop-up, the camera coming to its room, whose Build, tapped at its left over
+				// the door, builds it; the built floor's OK, over the join-a-class terminal, closes its pop-up, and the door leads
+				// to the lessons.
 				AppScreen.Tap(rewards.list_Floors[1].building_Locked);
 				Settle();
-				AppScreen.Tap(rewards.popUp_ConfirmBuild, nameof(Hub_RewardSystem.BuildBuildingToBuild));
+				Assert.Equal(rewards.list_Floors[1].room.transform.localPosition.x, UICamera.mainCamera.transform.localPosition.x);
+				GameObject build = rewards.popUp_ConfirmBuild.transform.Find("BuildButton").gameObject;
+				GameScene.Tap(build, off: new Vector2(-100f, 0f));
+				Assert.Same(build, UICamera.hoveredObject);
 				EngineLoop.Run(10f);
 				Assert.Equal(new[] { "2" }, student.UnlockedFloors);
 				AppScreen.Tap(rewards.popUp_BuildingUnlocked, nameof(Hub_RewardSystem.BuildingUnlocked_Close));
