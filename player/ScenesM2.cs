@@ -404,8 +404,8 @@ namespace Galrevia.Player
 					game.timerPerLvl = 90f;
 					scene.Hexcavation(game, game.musicManagerScriptObject, true);
 					// The demo's ready panels (shown in demo mode only): each ready button (the first one and the one the code shows
-					// in its stead after five seconds; the business panel's) stands below its panel's middle, at a button's size,
-					// tapped to OnClickReadyGameButton or OnClickReadyGameBusinessButton.
+					// in its stead after five seconds, hidden till then; the business panel's) stands below its panel's middle, at a
+					// button's size, tapped to OnClickReadyGameButton or OnClickReadyGameBusinessButton.
 					foreach ((GameObject button, GameObject panel, string handler) in new[] { (game.readyButtonObject, game.readyGamePanel, nameof(P08_ScriptManager.OnClickReadyGameButton)),
 						(game.readyButtonObjectToShow, game.readyGamePanel, nameof(P08_ScriptManager.OnClickReadyGameButton)),
 						(game.readyButtonObjectBusiness, game.readyGamePanelBusiness, nameof(P08_ScriptManager.OnClickReadyGameBusinessButton)) })
@@ -413,6 +413,7 @@ namespace Galrevia.Player
 						button.transform.SetParent(panel.transform, false);
 						TappedAt(button, new Vector3(0f, -300f, 0f), game, handler);
 					}
+					game.readyButtonObjectToShow.SetActive(false);
 				}) },
 			{ typeof(P999_ScriptManager), Of<P999_ScriptManager>((game, scene) =>
 				{

@@ -90,7 +90,9 @@ namespace Galrevia.Tests
 				Assert.False(page.resultMainPanel.activeInHierarchy);
 				M1Games.TapButton(game.tutorialConfirmationPanel, nameof(P08_ScriptManager.OnClickNoTutorialButton));
 				EngineLoop.Run(1f);
-				GameScene.Tap(game.readyButtonObject, off: GameScene.OffCentre);
+				// The ready button the code shows in its stead after five seconds is hidden till then.
+				Assert.False(game.readyButtonObjectToShow.activeSelf);
+				AppScreen.Tap(game.readyButtonObject);
 				EngineLoop.Run(2f);
 				GamesM2.DrawEquations(game, "1+2=3", "+1=23");
 
