@@ -137,13 +137,23 @@ public class UICamera : MonoBehaviour
 		// Of the colliders the ray meets, NGUI's UI camera takes the topmost by raycast depth (Depth), the nearest of equals.
 		lastHit = new RaycastHit();
 		foreach (RaycastHit hit in Physics.RaycastAll(cam.ScreenPointToRay(Input.mousePosition), cam.farClipPlane - cam.nearClipPlane))
-			if (lastHit.collider == null || Depth(hit.collider.gameObject) > Depth(lastHit.collider.gameObject)) lastHit = hit;
+			if (Visible(hit.collider.gameObject) && (lastHit.collider == null || Depth(hit.collider.gameObject) > Depth(lastHit.collider.gameObject))) lastHit = hit;
 		Collider2D flat = null;
 		if (lastHit.collider == null)
 			foreach (Collider2D c in Physics2D.OverlapPointAll(cam.ScreenToWorldPoint(Input.mousePosition)))
-				if (flat == null || Depth(c.gameObject) > Depth(flat.gameObject)) flat = c;
+				if (Visible(c.gameObject) && (flat == null || Depth(c.gameObject) > Depth(flat.gameObject))) flat = c;
 		hoveredObject = lastHit.collider != null ? lastHit.collider.gameObject : flat != null ? flat.gameObject : null;
 		return hoveredObject != null;
+	}
+
+	/// As NGUI's raycast, a collider whose widget is not visible (faded out, disabled) is passed over; one with no widget of
+	/// its own, when the nearest rect above it is faded out.
+	static bool Visible(GameObject go)
+	{
+		UIWidget own = go.GetComponent<UIWidget>();
+		if (own != null) return own.isVisible;
+		UIRect rect = go.GetComponentInParent<UIRect>();
+		return rect == null || rect.finalAlpha >= 0.001f;
 	}
 
 	/// The order NGUI's 2D event types take overlapping colliders in, topmost first: the panel's depth, then the widget's on
