@@ -273,7 +273,7 @@ namespace Galrevia.Tests
 				string[] players = server.Store.Students.Where(x => x.ParentId == parent.Id).Select(x => x.GameCode).ToArray();
 				Assert.Equal(players, portal.gridListOfStudent.GetComponentsInChildren<StudentCard>().Select(c => c.username));
 				card = portal.gridListOfStudent.GetComponentsInChildren<StudentCard>().Single(c => c.username == adam.GameCode);
-				// The card selects its profile, closed again, then played: the device keeps it with the saved one.
+				// The card selects its profile, closed again, then, once faded in again, played: the device keeps it with the saved one.
 				GameObject selecting = Scene.Get<GameObject>(portal, "panelSelectingProfile");
 				Tap(card.gameObject);
 				Assert.Equal(adam.GameCode, Scene.Get<SingleStudentCardScript>(portal, "selectedProfile").username);
@@ -283,6 +283,7 @@ namespace Galrevia.Tests
 				EngineLoop.Run(1.5f);
 				Assert.Equal(0f, selecting.GetComponent<TweenAlpha>().value);
 				Tap(card.gameObject);
+				EngineLoop.Run(1.5f);
 				string loaded = null;
 				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
 				int signIns = adam.SignIns;
@@ -327,6 +328,7 @@ namespace Galrevia.Tests
 				ParentalGateManager gate = (ParentalGateManager)SceneBuilder.OpenScreen(typeof(ParentalGateManager));
 				EngineLoop.RunFrames(1);
 				GameScene.Tap(gate.transform.Find("VisitDashboardButton").gameObject, off: GameScene.OffCentre);
+				EngineLoop.Run(0.5f);
 				Assert.True(gate.verifyPanel.activeSelf);
 				AppScreen.Answer(gate, false);
 				Assert.True(gate.verificationNegativeFeedback.activeSelf);

@@ -37,9 +37,12 @@ namespace Galrevia.Tests
 				GameScene.Tap(test.offlineOKButtonObject, off: GameScene.OffCentre);
 				Assert.False(test.offlineWarningPanel.activeSelf);
 
-				Assert.True(EngineLoop.RunUntil(() => test.lineTypeLabelClass.text == "7 tens and 3 ones?" && Option(test, "73").optionCollider.enabled, 20f));
+				// Each question's options are tapped once the code has faded them in.
+				Assert.True(EngineLoop.RunUntil(() => test.lineTypeLabelClass.text == "7 tens and 3 ones?" && Option(test, "73").optionCollider.enabled
+					&& test.optionParent.GetComponent<UIWidget>().alpha == 1f, 20f));
 				GameScene.Tap(Option(test, "37").optionCollider.gameObject, off: GameScene.OffCentre);
-				Assert.True(EngineLoop.RunUntil(() => test.lineTypeLabelClass.text == "5 hundreds?" && Option(test, "500").optionCollider.enabled, 20f));
+				Assert.True(EngineLoop.RunUntil(() => test.lineTypeLabelClass.text == "5 hundreds?" && Option(test, "500").optionCollider.enabled
+					&& test.optionParent.GetComponent<UIWidget>().alpha == 1f, 20f));
 				GameScene.Tap(Option(test, "500").optionCollider.gameObject, off: GameScene.OffCentre);
 				Assert.True(EngineLoop.RunUntil(() => test.resultPanel.activeSelf, 20f));
 				EngineLoop.Run(1f);
