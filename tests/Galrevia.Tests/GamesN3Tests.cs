@@ -473,7 +473,7 @@ namespace Galrevia.Tests
 				// A gift that is no answer boxed first, then taken out again by a tap on it in its box where drawn.
 				GamesN1.Answer(game, true, () =>
 				{
-					EngineLoop.Run(2f);
+					GiftsShown(game);
 					GameObject wrong = game.optionObjectArray.First(option => !option.GetComponent<P26_OptionScript_194>().isAnswer);
 					GameScene.Tap(wrong);
 					EngineLoop.Run(1f);
@@ -491,10 +491,16 @@ namespace Galrevia.Tests
 			}
 		}
 
+		/// <summary>Waits until the game shows the gifts (at no alpha until the customers have walked in) and the submit after them.</summary>
+		static void GiftsShown(P26_GameManager_194 game)
+		{
+			Assert.True(EngineLoop.RunUntil(() => game.submitButtonObject.transform.localScale == Vector3.one, 10f));
+		}
+
 		/// <summary>Taps the gifts that are answers (or as many that are not) to put them into the boxes.</summary>
 		static void Box(P26_GameManager_194 game, bool right)
 		{
-			EngineLoop.Run(2f);
+			GiftsShown(game);
 			foreach (GameObject option in game.optionObjectArray)
 				if (option.GetComponent<P26_OptionScript_194>().isAnswer == right)
 				{
@@ -853,13 +859,13 @@ namespace Galrevia.Tests
 			Assert.True(EngineLoop.RunUntil(() => !snapping(), 20f));
 		}
 
-		/// <summary>Once the buttons are on, turns the option carousel by a finger swiped across the screen (the way it turns),
-		/// or with its arrows, tapped where drawn, until the game's option of that index (0 the answer) is in front.</summary>
+		/// <summary>Once the buttons are on and faded in, turns the option carousel by a finger swiped across the screen (the way
+		/// it turns), or with its arrows, tapped where drawn, until the game's option of that index (0 the answer) is in front.</summary>
 		static void TurnTo(P44_GameManager_289 game, int option, bool swipe)
 		{
 			string[] positions = { "left", "middle", "right" };
 			string target = positions[game.optionObjectArray[option].GetComponent<P44_OptionScript_289>().optionPositionID];
-			Assert.True(EngineLoop.RunUntil(() => game.submitButtonObject.GetComponent<Collider2D>().enabled, 10f));
+			Assert.True(EngineLoop.RunUntil(() => game.submitButtonObject.GetComponent<Collider2D>().enabled && game.submitButtonObject.GetComponent<UIWidget>().alpha == 1f, 10f));
 			for (int i = 0; i < 3 && Scene.Get<string>(game, "optionParentPositionID") != target; i++)
 			{
 				Turn(game, target == "left" || Scene.Get<string>(game, "optionParentPositionID") == "right", swipe);
