@@ -288,8 +288,9 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_DatalienSpyV3), component =>
 			{
 				// Three buildings of heights 0 to 2 with their highlights, shapes and guards. The buildings line up in three
-				// places 400 apart above the screen's middle (where the round puts the first, second and third), each place's
-				// selectable highlight drawn there at a building's size, tapped to its TapOnHeight handler.
+				// places 400 apart above the screen's middle (where the round puts the first, second and third), each place
+				// (no sprite of its own: its selectable highlight, which the code fades out, drawn in it at a building's size)
+				// tapped over a building's size to its TapOnHeight handler.
 				GameManager_DatalienSpyV3 game = (GameManager_DatalienSpyV3)component;
 				N1FillArrays(game, 3);
 				game.objectHeightsFirstPosition = new Vector3(-400f, 150f, 0f);
@@ -297,10 +298,12 @@ namespace Galrevia.Player
 				for (int i = 0; i < 3; i++)
 				{
 					game.listObjectHeights[i].objectHeight = i;
-					UI2DSprite place = game.listObjectHeightsHighlightSelectable[i];
-					place.transform.localPosition = game.objectHeightsFirstPosition + game.objectHeightsOtherPositionOffset * i;
-					DrawnTappable(place.gameObject, 300, 300);
+					Transform place = Child("Place" + i, game.transform);
+					place.localPosition = game.objectHeightsFirstPosition + game.objectHeightsOtherPositionOffset * i;
+					place.gameObject.AddComponent<BoxCollider>().size = new Vector3(300f, 300f, 0f);
 					Tapped(place.gameObject, game, "TapOnHeight" + (i + 1));
+					game.listObjectHeightsHighlightSelectable[i].transform.SetParent(place, false);
+					game.listObjectHeightsHighlightSelectable[i].SetDimensions(300, 300);
 				}
 			})
 			&& AddScene(typeof(GameManager_P110), component => N1Orbs(component, 6, P110Columns))

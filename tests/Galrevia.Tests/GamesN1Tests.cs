@@ -715,11 +715,11 @@ namespace Galrevia.Tests
 			using (GamesN1.ServeFiveTimes("0", "id", "1", "question", "Spy", "question_1", "Which is the tallest?", "question_2", "Go", "question_shapes", "0", "answer_option_1", "3", "answer_option_2", "0"))
 			{
 				GameManager_DatalienSpyV3 game = GamesN1.Start<GameManager_DatalienSpyV3>(true);
-				// The place of the building of that height tapped where drawn, at a user's aim off its centre.
+				// The place of the building of that height (its selectable highlight's) tapped where drawn, at a user's aim off its centre.
 				System.Action<int> tap = height =>
 				{
 					EngineLoop.Run(3f);
-					GameObject place = game.listObjectHeightsHighlightSelectable[game.listObjectHeights.FindIndex(b => b.objectHeight == height)].gameObject;
+					GameObject place = game.listObjectHeightsHighlightSelectable[game.listObjectHeights.FindIndex(b => b.objectHeight == height)].transform.parent.gameObject;
 					GameScene.Tap(place, 0f, GameScene.OffCentre);
 					Assert.Same(place, UICamera.hoveredObject);
 				};
