@@ -211,8 +211,8 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_P218_2), component =>
 			{
 				// Nine food pieces (sprite and number label), each with its collider, particle and answer picture, drawn apart
-				// in a pile of three rows left of the middle: its entry (LingoIn) brings it there from the pipe, where the code
-				// puts it (484, -199). Each is tapped to removefood with its animator, particle and label.
+				// in a pile of three rows left of the middle: its entry (LingoIn) shows its sprite and brings it there from the
+				// pipe, where the code puts it (484, -199) hidden. Each is tapped to removefood with its animator, particle and label.
 				GameManager_P218_2 game = (GameManager_P218_2)component;
 				for (int i = 0; i < 9; i++)
 				{
@@ -222,6 +222,7 @@ namespace Galrevia.Player
 					AnimationClip enter = new AnimationClip("LingoIn", 1.333f);
 					enter.SetCurve("", typeof(Transform), "localPosition.x", AnimationCurve.Linear(0f, 484f, 1.333f, -500f + 200f * (i % 3)));
 					enter.SetCurve("", typeof(Transform), "localPosition.y", AnimationCurve.Linear(0f, -199f, 1.333f, 200f - 200f * (i / 3)));
+					enter.SetCurve("", typeof(UI2DSprite), "m_Enabled", AnimationCurve.Constant(0f, 1.333f, 1f));
 					game.lingoanimator.Add(food.gameObject.AddComponent<Animator>());
 					game.lingoanimator[i].runtimeAnimatorController = new RuntimeAnimatorController { name = "Lingo" }.State(enter);
 					game.lingocoll.Add(food.gameObject.AddComponent<BoxCollider2D>());

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Animator, animation clips and controllers (engine not rebuilt): keeps parameters and the state last played while enabled; with a controller, plays its states' clips on the engine's frames, takes its transitions, calls the clips' animation events and poses the local positions and scales their curves animate (no other pose).
+// Stand-in for Unity's UnityEngine.Animator, animation clips and controllers (engine not rebuilt): keeps parameters and the state last played while enabled; with a controller, plays its states' clips on the engine's frames, takes its transitions, calls the clips' animation events and poses the local positions and scales and the enabled states their curves animate (no other pose).
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -67,23 +67,29 @@ namespace UnityEngine
             m_Events.Add(evt);
         }
 
-        private readonly List<(string path, string property, AnimationCurve curve)> m_Curves = new List<(string, string, AnimationCurve)>();
+        private readonly List<(string path, Type type, string property, AnimationCurve curve)> m_Curves = new List<(string, Type, string, AnimationCurve)>();
 
-        // A curve of a transform's local position or scale (localPosition.x, .y or .z; localScale.x, .y or .z) at the path
-        // below the animator's object.
+        // A curve of a transform's local position or scale (localPosition.x, .y or .z; localScale.x, .y or .z), or of a
+        // component's enabled (m_Enabled, on where not 0), at the path below the animator's object.
         public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve)
         {
-            if (type == typeof(Transform) && (propertyName.StartsWith("localPosition.", StringComparison.Ordinal) || propertyName.StartsWith("localScale.", StringComparison.Ordinal)))
-                m_Curves.Add((relativePath, propertyName, curve));
+            if (type == typeof(Transform) && (propertyName.StartsWith("localPosition.", StringComparison.Ordinal) || propertyName.StartsWith("localScale.", StringComparison.Ordinal))
+                || typeof(Behaviour).IsAssignableFrom(type) && propertyName == "m_Enabled")
+                m_Curves.Add((relativePath, type, propertyName, curve));
         }
 
-        // The pose at the time: each curve's value set on its transform.
+        // The pose at the time: each curve's value set on its transform or component.
         internal void Pose(Transform root, float time)
         {
-            foreach ((string path, string property, AnimationCurve curve) in m_Curves)
+            foreach ((string path, Type type, string property, AnimationCurve curve) in m_Curves)
             {
                 Transform t = path.Length == 0 ? root : root.Find(path);
                 if (t == null) continue;
+                if (property == "m_Enabled")
+                {
+                    if (t.GetComponent(type) is Behaviour b) b.enabled = curve.Evaluate(time) != 0f;
+                    continue;
+                }
                 bool scale = property.StartsWith("localScale.", StringComparison.Ordinal);
                 Vector3 p = scale ? t.localScale : t.localPosition;
                 p["xyz".IndexOf(property[property.Length - 1])] = curve.Evaluate(time);
