@@ -211,8 +211,8 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_P218_2), component =>
 			{
 				// Nine food pieces (sprite and number label), each with its collider, particle and answer picture, drawn apart
-				// in a pile of three rows left of the middle: its entry (LingoIn) brings it there from the pipe, where the code
-				// puts it (484, -199). Each is tapped to removefood with its animator, particle and label.
+				// in a pile of three rows left of the middle: its entry (LingoIn) shows its sprite and brings it there from the
+				// pipe, where the code puts it (484, -199) hidden. Each is tapped to removefood with its animator, particle and label.
 				GameManager_P218_2 game = (GameManager_P218_2)component;
 				for (int i = 0; i < 9; i++)
 				{
@@ -222,6 +222,7 @@ namespace Galrevia.Player
 					AnimationClip enter = new AnimationClip("LingoIn", 1.333f);
 					enter.SetCurve("", typeof(Transform), "localPosition.x", AnimationCurve.Linear(0f, 484f, 1.333f, -500f + 200f * (i % 3)));
 					enter.SetCurve("", typeof(Transform), "localPosition.y", AnimationCurve.Linear(0f, -199f, 1.333f, 200f - 200f * (i / 3)));
+					enter.SetCurve("", typeof(UI2DSprite), "m_Enabled", AnimationCurve.Constant(0f, 1.333f, 1f));
 					game.lingoanimator.Add(food.gameObject.AddComponent<Animator>());
 					game.lingoanimator[i].runtimeAnimatorController = new RuntimeAnimatorController { name = "Lingo" }.State(enter);
 					game.lingocoll.Add(food.gameObject.AddComponent<BoxCollider2D>());
@@ -288,8 +289,9 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_DatalienSpyV3), component =>
 			{
 				// Three buildings of heights 0 to 2 with their highlights, shapes and guards. The buildings line up in three
-				// places 400 apart above the screen's middle (where the round puts the first, second and third), each place's
-				// selectable highlight drawn there at a building's size, tapped to its TapOnHeight handler.
+				// places 400 apart above the screen's middle (where the round puts the first, second and third), each place
+				// (no sprite of its own: its selectable highlight, which the code fades out, drawn in it at a building's size)
+				// tapped over a building's size to its TapOnHeight handler.
 				GameManager_DatalienSpyV3 game = (GameManager_DatalienSpyV3)component;
 				N1FillArrays(game, 3);
 				game.objectHeightsFirstPosition = new Vector3(-400f, 150f, 0f);
@@ -297,10 +299,12 @@ namespace Galrevia.Player
 				for (int i = 0; i < 3; i++)
 				{
 					game.listObjectHeights[i].objectHeight = i;
-					UI2DSprite place = game.listObjectHeightsHighlightSelectable[i];
-					place.transform.localPosition = game.objectHeightsFirstPosition + game.objectHeightsOtherPositionOffset * i;
-					DrawnTappable(place.gameObject, 300, 300);
+					Transform place = Child("Place" + i, game.transform);
+					place.localPosition = game.objectHeightsFirstPosition + game.objectHeightsOtherPositionOffset * i;
+					place.gameObject.AddComponent<BoxCollider>().size = new Vector3(300f, 300f, 0f);
 					Tapped(place.gameObject, game, "TapOnHeight" + (i + 1));
+					game.listObjectHeightsHighlightSelectable[i].transform.SetParent(place, false);
+					game.listObjectHeightsHighlightSelectable[i].SetDimensions(300, 300);
 				}
 			})
 			&& AddScene(typeof(GameManager_P110), component => N1Orbs(component, 6, P110Columns))
