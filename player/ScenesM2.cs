@@ -324,7 +324,8 @@ namespace Galrevia.Player
 					game.Q_BallValue = new int[6];
 					game.Number = new string[6];
 					game.BallColor = new string[6];
-					game.ColorList = new Color[6];
+					// The balls' six colours, in the order of their colour codes (R, B, Y, G, P, O), drawn opaque.
+					game.ColorList = new[] { Color.red, Color.blue, Color.yellow, Color.green, new Color(0.5f, 0f, 0.5f), new Color(1f, 0.5f, 0f) };
 					// The holiday skin, which reads the saved flag at its start: each ball's overlay (its child 4, hidden), a
 					// child of the god for each of its Santa sprites, and the holiday decorations, hidden.
 					P17_ChristmasSkinMod skin = Child("ChristmasSkin", game.transform).gameObject.AddComponent<P17_ChristmasSkinMod>();

@@ -220,8 +220,9 @@ namespace Galrevia.Tests
 				M1Games.TapButton(game.tutorialConfirmationPanel, "OnClickNoTutorialButton");
 				Assert.Equal("180 zm", game.questionTargetLabelObject.GetComponent<UILabel>().text);
 
-				// The time button, the meter's add buttons and submit tapped where each is drawn.
+				// The time button, the meter's add buttons (once its panel has faded in) and submit tapped where each is drawn.
 				GameScene.Tap(game.timeButtonObject);
+				EngineLoop.Run(1f);
 				M1Games.TapButton(game.timeObjectsPanel, "OnClickAddMinute1Button");
 				for (int i = 0; i < 3; i++)
 					M1Games.TapButton(game.timeObjectsPanel, "OnClickAddSecond10Button");
