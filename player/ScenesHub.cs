@@ -48,13 +48,14 @@ namespace Galrevia.Player
 
 		/// <summary>
 		/// The hub's boxes after a build, on the screen as the camera follows the mathling: the not-enough-coins box, its OK below
-		/// its middle tapped to NotEnoughCoins_Close; the built floor's pop-up, its OK lower down (clear of the build pop-up's
-		/// button) in front of the rooms, tapped to BuildingUnlocked_Close.
+		/// its middle in front of the rooms (over a floor's items and building while it is edited), tapped to NotEnoughCoins_Close;
+		/// the built floor's pop-up, its OK lower down (clear of the build pop-up's button) in front of the rooms, tapped to
+		/// BuildingUnlocked_Close.
 		/// </summary>
 		static void BuildBoxes(Hub_SceneManager hub, Hub_RewardSystem rewards)
 		{
 			hub.notEnoughCoins.transform.SetParent(hub.forPopUps, false);
-			TappedButton(hub.notEnoughCoins, "OkButton", new Vector3(0f, -200f, 0f), hub, nameof(Hub_SceneManager.NotEnoughCoins_Close));
+			TappedButton(hub.notEnoughCoins, "OkButton", new Vector3(0f, -200f, -1f), hub, nameof(Hub_SceneManager.NotEnoughCoins_Close));
 			rewards.popUp_BuildingUnlocked.transform.SetParent(hub.sceneCamera, false);
 			TappedButton(rewards.popUp_BuildingUnlocked, "OkButton", new Vector3(0f, -450f, -1f), rewards, nameof(Hub_RewardSystem.BuildingUnlocked_Close));
 		}

@@ -184,12 +184,23 @@ namespace Galrevia.Tests
 				Assert.Equal(new[] { "1", item }, student.UnlockedItems);
 				Assert.Equal(50, student.Coins);
 				Assert.Contains(item, student.SelectedItems["1"]);
-				// The prize ball collected, the machine goes; the edit's back button ends the edit, and the hub then takes the
-				// daily mission's tap.
+				// The prize ball collected, the machine goes; called again, it costs more than is left: the not-enough box's OK,
+				// drawn over the floor's item and building, closes it. The edit's back button ends the edit, and the hub then
+				// takes the daily mission's tap.
 				AppScreen.Tap(gacha.prizeball.gameObject);
 				EngineLoop.Step();
 				EngineLoop.RunUntil(() => !Hub_SceneManager.isAnimating, 10f);
 				Assert.False(gacha.gachabody.activeSelf);
+				AppScreen.Tap(rewards.gachaanim);
+				EngineLoop.Run(3f);
+				AppScreen.Tap(gacha.gachabody, nameof(GachaManager.ClickPlayGacha));
+				EngineLoop.Run(3f);
+				Assert.True(hub.notEnoughCoins.activeSelf);
+				AppScreen.Tap(hub.notEnoughCoins, nameof(Hub_SceneManager.NotEnoughCoins_Close));
+				EngineLoop.Run(2f);
+				Assert.False(hub.notEnoughCoins.activeSelf);
+				AppScreen.Tap(gacha.gachabody, nameof(GachaManager.GachaOut));
+				EngineLoop.Run(3f);
 				AppScreen.Tap(rewards.backButton.gameObject);
 				EngineLoop.RunUntil(() => !rewards.popUp_BuildingEdit.activeSelf && !Hub_SceneManager.isAnimating, 10f);
 				Assert.False(rewards.popUp_BuildingEdit.activeSelf);
