@@ -18,8 +18,8 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_DatalienSpy), component =>
 			{
 				// Three guards of heights 0 to 2 with their highlights and shapes; the guards line up in three places 400 apart
-				// above the screen's middle, each place's selectable highlight drawn there at a guard's size, tapped to its
-				// TapOnHeight handler.
+				// above the screen's middle, each place (no sprite of its own: its selectable highlight, which the code fades out
+				// once another is picked, drawn in it at a guard's size) tapped over a guard's size to its TapOnHeight handler.
 				Furnish(component);
 				GameManager_DatalienSpy game = (GameManager_DatalienSpy)component;
 				N1FillArrays(game, 3);
@@ -28,10 +28,12 @@ namespace Galrevia.Player
 				for (int i = 0; i < 3; i++)
 				{
 					game.listObjectHeights[i].objectHeight = i;
-					UI2DSprite place = game.listObjectHeightsHighlightSelectable[i];
-					place.transform.localPosition = game.objectHeightsFirstPosition + game.objectHeightsOtherPositionOffset * i;
-					place.SetDimensions(300, 300);
+					Transform place = Child("Place" + i, game.transform);
+					place.localPosition = game.objectHeightsFirstPosition + game.objectHeightsOtherPositionOffset * i;
+					place.gameObject.AddComponent<BoxCollider>().size = new Vector3(300f, 300f, 0f);
 					Tapped(place.gameObject, game, "TapOnHeight" + (i + 1));
+					game.listObjectHeightsHighlightSelectable[i].transform.SetParent(place, false);
+					game.listObjectHeightsHighlightSelectable[i].SetDimensions(300, 300);
 				}
 				HiddenUntilShown(game, "panelFeedback");
 				// The tutorial prompt's two buttons drawn apart; submit at the lower right.

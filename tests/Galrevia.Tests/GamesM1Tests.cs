@@ -754,8 +754,8 @@ namespace Galrevia.Tests
 				GameManager_DatalienSpy game = M1Games.Open<GameManager_DatalienSpy>(false);
 				M1Games.Loaded(game.panelLoading);
 				M1Games.TapButton(game.panelTutorial, nameof(GameManager_DatalienSpy.TutorialNo));
-				// The guard in a place tapped where its highlight is drawn.
-				void Tap(int place) => M1Games.TapButton(game.listObjectHeightsHighlightSelectable[place].gameObject, "TapOnHeight" + (place + 1));
+				// The guard in a place tapped where the place (its highlight's) is drawn, the two of a swap at a user's pace.
+				void Tap(int place) => M1Games.TapButton(game.listObjectHeightsHighlightSelectable[place].transform.parent.gameObject, "TapOnHeight" + (place + 1));
 				void LineUp(bool ascending)
 				{
 					Assert.True(EngineLoop.RunUntil(() => game.objectSubmitButton.activeSelf, 20f));
@@ -766,9 +766,9 @@ namespace Galrevia.Tests
 						if (guard == place)
 							continue;
 						Tap(place);
-						EngineLoop.RunFrames(1);
+						EngineLoop.Run(0.6f);
 						Tap(guard);
-						EngineLoop.RunFrames(1);
+						EngineLoop.Run(0.6f);
 					}
 					Assert.Equal(ascending ? new[] { 0, 1, 2 } : new[] { 2, 1, 0 }, game.listObjectHeights.Select(height => height.objectHeight));
 					M1Games.TapButton(game.objectSubmitButton, nameof(GameManager_DatalienSpy.SubmitAnswer));
@@ -782,7 +782,7 @@ namespace Galrevia.Tests
 					LineUp(true);
 				string result = M1Games.PostedResult(server, "213", 60f);
 				Assert.Contains("\"correct\":\"0\"", result);
-				M1Games.ResultPageShows("15767", "80%");
+				M1Games.ResultPageShows("15332", "80%");
 			}
 		}
 
