@@ -577,8 +577,8 @@ namespace Galrevia.Player
 				// The six gifts stand in two rows of three, 400 units apart (the code reads their places as the places it deals
 				// them to), each drawn 200 units square and tapped, on the collider the code turns on and off, to its
 				// OnClickedOption. The two boxes stand below them, 400 units apart, each holding its chosen gift at the same place
-				// in it (where the code drops a gift in), tapped on a box 200 units square to OnClickChosenOption1 or 2, which
-				// takes the gift out again.
+				// in it (where the code drops a gift in) over its button, tapped on a box 200 units square (the collider the code
+				// turns off while a question is dealt or judged) to OnClickChosenOption1 or 2, which takes the gift out again.
 				P26_GameManager_194 game = (P26_GameManager_194)component;
 				for (int i = 0; i < game.optionObjectArray.Length; i++)
 				{
@@ -594,8 +594,11 @@ namespace Galrevia.Player
 					box.localPosition = new Vector3(400f * i - 200f, -420f, 0f);
 					chosen.transform.SetParent(box, false);
 					chosen.transform.localPosition = Vector3.zero;
-					N1Need<BoxCollider2D>(chosen).size = new Vector2(200f, 200f);
-					Tapped(chosen, game, "OnClickChosenOption" + (i + 1));
+					GameObject button = game.chosenGiftButtonArray[i];
+					button.transform.SetParent(box, false);
+					button.transform.localPosition = Vector3.zero;
+					N1Need<BoxCollider2D>(button).size = new Vector2(200f, 200f);
+					Tapped(button, game, "OnClickChosenOption" + (i + 1));
 				}
 				SubmitLowerRight(game);
 			})

@@ -470,7 +470,8 @@ namespace Galrevia.Tests
 		{
 			using (GamesN3.Serve(out P26_GameManager_194 game))
 			{
-				// A gift that is no answer boxed first, then taken out again by a tap on it in its box where drawn.
+				// A gift that is no answer boxed first, then taken out again by a tap on it in its box where drawn (on the box's
+				// button); the answers boxed and submitted, a tap there while the submit plays takes none out.
 				GamesN1.Answer(game, true, () =>
 				{
 					GiftsShown(game);
@@ -478,11 +479,15 @@ namespace Galrevia.Tests
 					GameScene.Tap(wrong);
 					EngineLoop.Run(1f);
 					GameScene.Tap(game.chosenGiftSpriteObjectArray[0], 0f, GameScene.OffCentre);
-					Assert.Same(game.chosenGiftSpriteObjectArray[0], UICamera.hoveredObject);
+					Assert.Same(game.chosenGiftButtonArray[0], UICamera.hoveredObject);
 					EngineLoop.Run(0.5f);
 					Assert.False(game.chosenGiftSpriteObjectArray[0].activeSelf);
 					Box(game, true);
 					TapSubmit(game.submitButtonObject);
+					EngineLoop.Run(0.5f);
+					GameScene.Tap(game.chosenGiftSpriteObjectArray[0], 0f, GameScene.OffCentre);
+					EngineLoop.Run(0.5f);
+					Assert.True(game.chosenGiftSpriteObjectArray[0].activeSelf);
 				});
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 				GamesN1.Answer(game, false, () => { Box(game, false); TapSubmit(game.submitButtonObject); });
