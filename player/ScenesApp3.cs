@@ -112,13 +112,7 @@ namespace Galrevia.Player
 				TappedAt(Child("GotInternetButton", menu.offlineWarningPanel.transform).gameObject, new Vector3(0f, -150f, 0f), menu, nameof(DemoMenuScript.OnClickGotInternetButton));
 				menu.playButtonObject.transform.SetParent(menu.userRegisterPanel.transform, false);
 				TappedAt(menu.playButtonObject, new Vector3(0f, -300f, 0f), menu, nameof(DemoMenuScript.OnClickPlayButton));
-				EventDelegate.Parameter[] typed = menu.playButtonObject.GetComponent<UIButton>().onClick[0].parameters;
-				GameObject[] fields = { menu.txtName, menu.txtEmail, menu.txtState, menu.txtSchool, menu.txtPhone };
-				for (int i = 0; i < fields.Length; i++)
-				{
-					Need(fields[i], typeof(UIInput));
-					(typed[i].obj, typed[i].field) = (fields[i].GetComponent<UIInput>(), nameof(UIInput.value));
-				}
+				Typed(menu.playButtonObject, menu.txtName, menu.txtEmail, menu.txtState, menu.txtSchool, menu.txtPhone);
 				TappedAt(Child("SubmitButton", menu.PanelAdmin.transform).gameObject, new Vector3(650f, -380f, 0f), menu, nameof(DemoMenuScript.ChangeIPAddress));
 				TappedButton(menu.userRegisterPanel, "SkipButton", new Vector3(400f, -300f, 0f), menu, nameof(DemoMenuScript.OnClickSkipButton));
 				TappedButton(menu.invalidEmailWarningPanel, "EditEmailButton", new Vector3(0f, -150f, 0f), menu, nameof(DemoMenuScript.OnClickEditEmailButton));
@@ -136,8 +130,15 @@ namespace Galrevia.Player
 				menu.gameScriptManager = Create(typeof(P08_ScriptManager), "GameScriptManager", menu.transform, new List<Component> { menu }, "isDemo", true).gameObject;
 				menu.gameScriptManager.SetActive(false);
 			})
-			// The result page the demo's game asks of the menu's object shows in the game's result panel: its main panel, grown
-			// when it wakes, holds its panels; the your-score panel the player's name and score.
+			// The result page the demo's game asks of the menu's object (opened alone, it opens with its menu) shows in the game's
+			// result panel: its main panel, grown when it wakes, holds its panels; the your-score panel the player's name and
+			// score, and its end button below them, tapped to OnClickEndGameButtonISTE; the offline warning its got-internet
+			// button below its middle, tapped to OnClickGotInternetButton; the register panel its enter button below its middle,
+			// tapped to OnClickEnterButton with the name, email, state, school and phone typed in its fields, and its no-thanks
+			// button right of it, tapped to OnClickNoThanksButton; the invalid-email warning its edit button below its middle,
+			// tapped to OnClickEditEmailButton; the leaderboard its OK button at its foot, tapped to OnClickOKEndGameButton,
+			// hidden until the code shows it.
+			&& AddScene(typeof(DemoResultPageScript), typeof(DemoMenuScript))
 			&& AddScene(typeof(DemoResultPageScript), component =>
 			{
 				DemoResultPageScript page = (DemoResultPageScript)component;
@@ -147,6 +148,19 @@ namespace Galrevia.Player
 					panel.transform.SetParent(page.resultMainPanel.transform, false);
 				page.displayNameLabelClassISTE.transform.SetParent(page.yourScorePanel.transform, false);
 				page.displayScoreLabelClassISTE.transform.SetParent(page.yourScorePanel.transform, false);
+				TappedButton(page.yourScorePanel, "EndButton", new Vector3(0f, -300f, 0f), page, nameof(DemoResultPageScript.OnClickEndGameButtonISTE));
+				TappedButton(page.offlineWarningPanel, "GotInternetButton", new Vector3(0f, -150f, 0f), page, nameof(DemoResultPageScript.OnClickGotInternetButton));
+				Transform register = page.registerUserPanel.transform;
+				page.enterButtonObject.transform.SetParent(register, false);
+				TappedAt(page.enterButtonObject, new Vector3(0f, -300f, 0f), page, nameof(DemoResultPageScript.OnClickEnterButton));
+				foreach (GameObject field in new[] { page.txtState, page.txtSchool, page.txtPhone })
+					field.transform.SetParent(register, false);
+				Typed(page.enterButtonObject, Child("NameInput", register).gameObject, Child("EmailInput", register).gameObject, page.txtState, page.txtSchool, page.txtPhone);
+				TappedButton(page.registerUserPanel, "NoThanksButton", new Vector3(400f, -300f, 0f), page, nameof(DemoResultPageScript.OnClickNoThanksButton));
+				TappedButton(page.invalidEmailWarningPanel, "EditEmailButton", new Vector3(0f, -150f, 0f), page, nameof(DemoResultPageScript.OnClickEditEmailButton));
+				page.okButtonObject.transform.SetParent(page.leaderBoardPanel.transform, false);
+				TappedAt(page.okButtonObject, new Vector3(0f, -400f, 0f), page, nameof(DemoResultPageScript.OnClickOKEndGameButton));
+				page.okButtonObject.SetActive(false);
 			})
 			// The quick tool's canvas (UiCanvas) holds its profile field, 1200 by 100 above the middle, and its button below it,
 			// tapped to ClickToSetCurrentSelectedProfile.
@@ -166,10 +180,11 @@ namespace Galrevia.Player
 			// The feedback form stays shown where its screen or game holds it (its page opens with its tween): no window of its
 			// own that its toggle would close.
 			&& LeaveOut(typeof(FeedbackForm), typeof(IndividualWindow))
-			// Its cancel and send buttons are drawn on its page, shown with it, the send button at its foot right of its middle
-			// (its code stands it inside its point, 600 right of it), tapped to SubmitForm; its subject and message fields in a
-			// row above its middle (Fields); the button that opens it in its container at the screen's upper right, clear of the
-			// adaptive GUI's pause button at its right, tapped to ToggleWindow.
+			// Its cancel and send buttons are drawn on its page, shown with it, at its foot either side of its middle (its code
+			// stands each inside its point, 600 left and right of it), the cancel tapped to ToggleWindow, closing it, and to
+			// ClearInputFields, the send to SubmitForm; its subject and message fields in a row above its middle (Fields); the
+			// button that opens it in its container at the screen's upper right, clear of the adaptive GUI's pause button at its
+			// right, tapped to ToggleWindow.
 			&& AddScene(typeof(FeedbackForm), component =>
 			{
 				FeedbackForm form = (FeedbackForm)component;
@@ -178,7 +193,10 @@ namespace Galrevia.Player
 				Kinds(form);
 				foreach (UIButton button in new[] { form.leftButton, form.rightButton })
 					button.transform.SetParent(form.feedbackPageObject.transform, false);
+				form.leftButtonPoint.localPosition = new Vector3(-600f, 0f, 0f);
 				form.rightButtonPoint.localPosition = new Vector3(600f, 0f, 0f);
+				TappedAt(form.leftButton.gameObject, new Vector3(0f, -350f, 0f), form, nameof(FeedbackForm.ToggleWindow));
+				form.leftButton.onClick.Add(new EventDelegate(form, nameof(FeedbackForm.ClearInputFields)));
 				TappedAt(form.rightButton.gameObject, new Vector3(0f, -350f, 0f), form, nameof(FeedbackForm.SubmitForm));
 				Fields(form, form.feedbackPageObject.transform, 150f, nameof(FeedbackForm.inputHeader), nameof(FeedbackForm.inputBody));
 				TappedButton(form.Container, "FeedbackButton", new Vector3(620f, 450f, 0f), form, nameof(FeedbackForm.ToggleWindow));
@@ -212,6 +230,17 @@ namespace Galrevia.Player
 				spawner.playerprefab2 = Resources.Load<GameObject>("Player2");
 			})
 			&& AddScene(typeof(WhackAMoleGameManager), Match);
+
+		/// <summary>The fields whose typed values the button's tap hands its handler, in its order: each an NGUI input.</summary>
+		static void Typed(GameObject button, params GameObject[] fields)
+		{
+			EventDelegate.Parameter[] typed = button.GetComponent<UIButton>().onClick[0].parameters;
+			for (int i = 0; i < fields.Length; i++)
+			{
+				Need(fields[i], typeof(UIInput));
+				(typed[i].obj, typed[i].field) = (fields[i].GetComponent<UIInput>(), nameof(UIInput.value));
+			}
+		}
 
 		/// <summary>
 		/// The older lesson player's buttons, each drawn at a button's size and tapped to its handler: the menu's play button

@@ -69,7 +69,7 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
-		public void TheDemoMenusSkipPlaysTheHexcavationDemoOnItsServedQuizAndEndsOnItsResultPageWithTheScore()
+		public void TheDemoResultPageOpensWithItsMenuWhoseSkipPlaysTheHexcavationDemoToTheScoreWhereGotInternetPostsAgainAndEndRestarts()
 		{
 			string quiz = "{\"status\":\"success\",\"data\":{\"current_player_id\":7,\"top_players\":[{\"user_id\":\"1\",\"name\":\"Amy\",\"score\":\"2400\"}],\"questions\":["
 				+ GamesM2.HexcavationQuestions + "]}}";
@@ -77,14 +77,16 @@ namespace Galrevia.Tests
 			{
 				Scene.Fresh();
 				GameSetting.ChangeDomainName(server.Url);
-				DemoMenuScript menu = (DemoMenuScript)SceneBuilder.OpenScreen(typeof(DemoMenuScript));
+				// The result page, opened by its name (as the player opens it), opens with its demo menu, on the menu's object.
+				DemoResultPageScript page = (DemoResultPageScript)SceneBuilder.OpenScreen(typeof(DemoResultPageScript));
+				DemoMenuScript menu = page.demoMenuScript;
+				Assert.Same(page, menu.GetComponent<DemoResultPageScript>());
 				EngineLoop.Run(0.5f);
 				GameScene.Tap(menu.startButtonObject, off: GameScene.OffCentre);
 				EngineLoop.Run(2f);
 				// Skip plays the demo's game on the quiz served (the top player's score its world score), its result page hidden.
 				M1Games.TapButton(menu.userRegisterPanel, nameof(DemoMenuScript.OnClickSkipButton));
 				P08_ScriptManager game = menu.gameScriptManager.GetComponent<P08_ScriptManager>();
-				DemoResultPageScript page = menu.GetComponent<DemoResultPageScript>();
 				EngineLoop.Run(1f);
 				Assert.Equal("2400", M1Games.Text(game.worldScoreLabelObject));
 				Assert.False(page.resultMainPanel.activeInHierarchy);
@@ -101,6 +103,19 @@ namespace Galrevia.Tests
 				Assert.True(page.displayScoreLabelClassISTE.gameObject.activeInHierarchy);
 				Assert.NotEqual("0", M1Games.Text(game.userScoreLabelObject));
 				Assert.Equal(M1Games.Text(game.userScoreLabelObject), page.displayScoreLabelClassISTE.text);
+
+				// The score's post meets no server at the quiz's fixed host: the offline warning's got-internet posts it again (kept
+				// in the local record once more); the your-score panel's end starts the demo again.
+				Assert.Equal(Vector3.one, page.offlineWarningPanel.transform.localScale);
+				string records = PlayerPrefs.GetString("Hexcavation_Demo_119_PlayerPostResults");
+				M1Games.TapButton(page.offlineWarningPanel, nameof(DemoResultPageScript.OnClickGotInternetButton));
+				EngineLoop.Run(1f);
+				Assert.Equal(records + "\n\n" + records.Split("\n\n")[^1], PlayerPrefs.GetString("Hexcavation_Demo_119_PlayerPostResults"));
+				string loaded = null;
+				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
+				M1Games.TapButton(page.yourScorePanel, nameof(DemoResultPageScript.OnClickEndGameButtonISTE));
+				EngineLoop.Run(0.5f);
+				Assert.Equal(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name, loaded);
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}

@@ -49,7 +49,7 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
-		public void TheAdaptiveGamesFeedbackButtonOpensTheFormPausingTheGameAndTappedAgainClosesItAndResumes()
+		public void TheAdaptiveGamesFeedbackButtonOpensTheFormPausingTheGameAndTappedAgainOrItsCancelClosesItAndResumes()
 		{
 			// No player signed in (a practice player is offered no feedback form).
 			UserProfileManager.SetCurrentPlayerLoginMode(UserProfileManager.PlayerLoginMode.Invalid);
@@ -65,6 +65,17 @@ namespace Galrevia.Tests
 			EngineLoop.Run(2f);
 			Assert.False(form.feedbackPageObject.activeInHierarchy);
 			Assert.Equal(1f, Time.timeScale);
+
+			// Opened again and written in, its cancel closes it, clearing what was written.
+			AppScreen.Tap(open);
+			EngineLoop.Run(0.5f);
+			AppScreen.Type(form.inputHeader, "Too hard");
+			AppScreen.Type(form.inputBody, "Level two.");
+			AppScreen.Tap(form.leftButton);
+			EngineLoop.Run(2f);
+			Assert.False(form.feedbackPageObject.activeInHierarchy);
+			Assert.Equal(1f, Time.timeScale);
+			Assert.Equal("", form.inputHeader.value + form.inputBody.value);
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
