@@ -1639,11 +1639,11 @@ public class AdaptiveLearningManager : MonoBehaviour
 
 	public static void DeleteAllPlayerPrefsDataExceptAssetBundleRecord()
 	{
-		// The records AssetBundleDownloader and AssetBundleDownloaderV2 keep of downloaded bundles (V2's named after each
-		// grade's bundle file) are read, every stored preference deleted, and they are written back.
+		// The records AssetBundleDownloader, AssetBundleDownloaderV2 and FontAssetBundleManager keep of downloaded bundles (V2's
+		// named after each grade's bundle file) are read, every stored preference deleted, and they are written back.
 		List<string> stringKeys = new List<string> { "AssetBundleGameVersion", "PremiumContentVersion", "CachedPremiumContentAssetBundlePath",
-			AssetBundleDownloaderV2.ANIMATED_LESSON_PATH_KEY, AssetBundleDownloaderV2.ANIMATED_LESSON_FILE_SIZE_KEY };
-		List<string> intKeys = new List<string> { "CachedPremiumContentAssetBundleVersion", AssetBundleDownloaderV2.ANIMATED_LESSON_PATCH_NUMBER_KEY };
+			AssetBundleDownloaderV2.ANIMATED_LESSON_PATH_KEY, AssetBundleDownloaderV2.ANIMATED_LESSON_FILE_SIZE_KEY, "DownloadedChineseFontPathKey" };
+		List<string> intKeys = new List<string> { "CachedPremiumContentAssetBundleVersion", AssetBundleDownloaderV2.ANIMATED_LESSON_PATCH_NUMBER_KEY, "DownloadedChineseFontPathVersion" };
 		foreach (string grade in new string[] { "k", "1", "2", "3", "4", "5", "6" })
 		{
 			string bundleName = "_grade_" + grade + "_games_al.dlc";

@@ -284,6 +284,10 @@ namespace Galrevia.Tests
 				const string bundlePath = "CachedPremiumContentAssetBundleFilePath_grade_1_games_al.dlc", bundlePatch = "CachedPremiumContentAssetBundlePatchNumber_grade_1_games_al.dlc";
 				PlayerPrefs.SetString(bundlePath, "https://origin.assets.example/premium_content_v2/p3/grade_1_games_al.dlc");
 				PlayerPrefs.SetInt(bundlePatch, 3);
+				// The Chinese font's bundle, downloaded before: the records its font manager keeps of it.
+				const string fontPath = "DownloadedChineseFontPathKey", fontVersion = "DownloadedChineseFontPathVersion";
+				PlayerPrefs.SetString(fontPath, "font_file/chinese_font/" + AssetBundles.Utility.GetPlatformName() + "/chinese_font_v1");
+				PlayerPrefs.SetInt(fontVersion, 1);
 				// The intro skipped, the ship used from the records and a name given in the settings are saved.
 				SystemMenuV4 menu = (SystemMenuV4)SceneBuilder.OpenScreen(typeof(SystemMenuV4));
 				EngineLoop.Run(1f);
@@ -302,7 +306,7 @@ namespace Galrevia.Tests
 				Assert.Contains("\"seenIntro\":true", PlayerPrefs.GetString("ana123_PlayerInfo"));
 				Assert.Equal("Zed", PlayerPrefs.GetString("title_username"));
 
-				// The reset, confirmed, asks a parent, who answers right: the title loads with all that gone but the bundle's records.
+				// The reset, confirmed, asks a parent, who answers right: the title loads with all that gone but the bundles' records.
 				AppScreen.Tap(settings, nameof(SystemMenuV4.PanelResetConfirmOpen));
 				AppScreen.Tap(menu.tweenerWindowResetConfirm.gameObject, nameof(SystemMenuV4.PerformGameReset));
 				EngineLoop.Run(1f);
@@ -314,6 +318,7 @@ namespace Galrevia.Tests
 				Assert.Equal(menu.stringSceneNameTitle, loaded);
 				Assert.Equal(new[] { false, false, false }, new[] { "ana123_PlayerInfo", "title_username", "X-game-code" }.Select(PlayerPrefs.HasKey));
 				Assert.Equal(("https://origin.assets.example/premium_content_v2/p3/grade_1_games_al.dlc", 3), (PlayerPrefs.GetString(bundlePath), PlayerPrefs.GetInt(bundlePatch)));
+				Assert.Equal(("font_file/chinese_font/" + AssetBundles.Utility.GetPlatformName() + "/chinese_font_v1", 1), (PlayerPrefs.GetString(fontPath), PlayerPrefs.GetInt(fontVersion)));
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}
