@@ -195,12 +195,15 @@ namespace Galrevia.Player
 		/// The separated app's further parts, each drawn at a button's size and tapped to its handler. Its pop-ups scale in from
 		/// nothing (drawn over the screen, met by no tap until shown): the parent gate's, whose hold button, held, fills its bar
 		/// (HoldingToForgetProfile, ReleaseHoldToForgetProfile; the bar's end calls ResetHoldToForgetProfile); the parent login's,
-		/// whose forgot-password link shows the forgot-password pop-up (its email field above its submit button, ForgotPassword)
+		/// whose email and password fields stand in a row above its login button (ParentLogin; their warnings hidden until the code
+		/// shows them), whose forgot-password link shows the forgot-password pop-up (its email field above its submit button, ForgotPassword)
 		/// and whose close button clears its warnings (clearwarnings); the sign-up's end, whose OK resets the sign-up
 		/// (ResetParentSignUp), at the lower left over the parent button; the delete notification, whose back button is tapped to BackButtonDeleteProfile; the language
-		/// pop-up, with the five languages in a row. On the screen: the main menu's parent button (ParentGateOpen) and language
+		/// pop-up, with the five languages in a row. On the screen: the main menu's play button between the profile slots and the
+		/// sign-up's first page, 100 high (ClickMainMenuPlayButton), its parent button (ParentGateOpen) and language
 		/// button at the lower left, the profile list's back and done buttons (BackButtonSelectProfile, ClearDeleteProfileButton)
-		/// beside its select button, the terms and privacy links either side of the sign-up's second page.
+		/// beside its select button, the terms and privacy links either side of the sign-up's second page. The three slots start
+		/// empty, their contents hidden until a profile fills them.
 		/// </summary>
 		static void SappParts(SappLogin sapp)
 		{
@@ -213,6 +216,9 @@ namespace Galrevia.Player
 				OnTop(popUp.gameObject, 40);
 			}
 			TappedButton(sapp.PanelMainMenu.gameObject, "ParentButton", new Vector3(-700f, -200f, 0f), sapp, nameof(SappLogin.ParentGateOpen));
+			DrawnTappable(TappedButton(sapp.PanelMainMenu.gameObject, "PlayButton", new Vector3(0f, 210f, 0f), sapp, nameof(SappLogin.ClickMainMenuPlayButton)), 300, 100);
+			foreach (SappProfile slot in new[] { sapp.profile1, sapp.profile2, sapp.profile3 })
+				slot.PanelContent.SetActive(false);
 			GameObject hold = Child("HoldButton", sapp.ParentGateUI.transform).gameObject;
 			DrawnTappable(hold, 300, 120);
 			Held(hold, sapp, nameof(SappLogin.HoldingToForgetProfile), nameof(SappLogin.ReleaseHoldToForgetProfile));
@@ -225,6 +231,10 @@ namespace Galrevia.Player
 			Tapped(forgot, sapp.PanelForgetPassword1, nameof(UITweener.PlayForward));
 			TappedAt(forgot, new Vector3(0f, -300f, 0f), sapp.ForgotPassword1UI, nameof(UITweener.PlayForward));
 			TappedButton(sapp.PanelParentLoginUI.gameObject, "CloseButton", new Vector3(0f, -450f, 0f), sapp, nameof(SappLogin.clearwarnings));
+			Fields(sapp, sapp.PanelParentLoginUI.transform, 100f, nameof(SappLogin.ParentLoginEmail), nameof(SappLogin.ParentLoginPassword));
+			TappedButton(sapp.PanelParentLoginUI.gameObject, "LoginButton", new Vector3(0f, -150f, 0f), sapp, nameof(SappLogin.ParentLogin));
+			sapp.WarningLoginEmail.SetActive(false);
+			sapp.WarningLoginPassword.SetActive(false);
 			OnTop(sapp.ForgotPassword1UI.gameObject, 50);
 			Transform box = Child("EmailBox", sapp.ForgotPassword1UI.transform);
 			box.gameObject.AddComponent<TweenPosition>().enabled = false;

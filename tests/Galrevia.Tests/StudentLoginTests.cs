@@ -531,6 +531,55 @@ namespace Galrevia.Tests
 			}
 		}
 
+		[Fact]
+		public void SeparatedAppsPlayWithNoAccountStoredOpensTheParentLoginWhichRefusesAnEmptyFieldAndAWrongPasswordAndWithTheAccountStoredListsItsProfiles()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				// A parent whose account was made on the login screen (its sign-up's register_from), with a player of hers.
+				server.Store.Parents.Add(new Parent { Id = "p1", Name = "Rae", Email = "rae@example.com", Password = "secret9", Role = "parent", RegisterFrom = "app", Token = "token-rae" });
+				server.Store.Students.Add(new Student { Id = "71", StudentId = "S71", ParentId = "p1", GameCode = "mia123", Password = "1234", FirstName = "Mia", Grade = "1" });
+				// The main menu's Play, no account stored on this device, opens the parent login: an empty field is warned and
+				// a wrong password refused; the right one lists her profiles.
+				SappLogin sapp = OpenSappLogin();
+				AppScreen.Tap(sapp.PanelMainMenu.transform.Find("PlayButton").gameObject);
+				EngineLoop.Run(1f);
+				Assert.Equal(1f, sapp.PanelParentLoginUI.transform.localScale.x, 3);
+				GameObject login = sapp.PanelParentLoginUI.transform.Find("LoginButton").gameObject;
+				AppScreen.Type(sapp.ParentLoginEmail, "rae@example.com");
+				AppScreen.Tap(login);
+				EngineLoop.Run(1f);
+				Assert.True(sapp.WarningLoginPassword.activeSelf);
+				AppScreen.Type(sapp.ParentLoginPassword, "secret8");
+				AppScreen.Tap(login);
+				EngineLoop.Run(1f);
+				Assert.False(sapp.WarningLoginPassword.activeSelf);
+				Assert.StartsWith("We can't find that email or password", AppScreen.Message(Scene.Get<PanelGeneralMessageScript>(sapp, "panelGeneralMessage")));
+				Assert.Equal(("", 1f), (PlayerPrefs.GetString("ParentEmail"), sapp.PanelParentLoginUI.transform.localScale.x));
+				AppScreen.Type(sapp.ParentLoginPassword, "secret9");
+				AppScreen.Tap(login);
+				Listed();
+
+				// Relaunched, with her account stored: Play lists her profiles.
+				EngineLoop.Reset();
+				sapp = OpenSappLogin();
+				Assert.Equal("", sapp.profile1.LblName.text);
+				AppScreen.Tap(sapp.PanelMainMenu.transform.Find("PlayButton").gameObject);
+				Listed();
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+
+				// The profile list comes in (its animator's intro, which then switches it off), Mia in its first slot, the parent
+				// login put away.
+				void Listed()
+				{
+					Assert.True(EngineLoop.RunUntil(() => sapp.ProfilesAnim.GetCurrentAnimatorStateInfo(0).IsName("PlayerProfileIN"), 2f));
+					EngineLoop.Run(1f);
+					Assert.Equal(("Mia", 0f), (sapp.profile1.LblName.text, sapp.PanelParentLoginUI.transform.localScale.x));
+				}
+			}
+		}
+
 		/// <summary>The separated app's login with its three profile slots and the selected one.</summary>
 		static SappLogin OpenSappLogin()
 		{
