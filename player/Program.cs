@@ -18,11 +18,17 @@ namespace Galrevia.Player
 		/// </summary>
 		public static readonly string[] LoginScene = { "EventSystem", "GameSetup", "OfflineWarningIndicator", "OfflineChecker", "LoginManagerGeneral" };
 
-		/// <summary>Creates the named controllers (a game by its class or its scene's name) as the scene holding them would.</summary>
+		/// <summary>Creates the named controllers (a game by its class) as the scene holding them would; a scene's name
+		/// (SceneBuilder.NamedScenes) opens the controllers that scene holds.</summary>
 		public static void Open(IEnumerable<string> controllers)
 		{
 			foreach (string name in controllers)
 			{
+				if (SceneBuilder.NamedScenes.TryGetValue(name, out string[] held))
+				{
+					Open(held);
+					continue;
+				}
 				Type type = SceneBuilder.FindType(name);
 				if (type == null)
 					throw new ArgumentException("No controller class named " + name);
@@ -50,8 +56,8 @@ namespace Galrevia.Player
 			}
 			if (controllers.Count == 0)
 				controllers.AddRange(LoginScene);
-			// A screen started alone comes after the app's launch: the login scene's GameSetup wakes first.
-			else
+			// A screen started alone comes after the app's launch: the login scene's GameSetup wakes first. The login scene, named, holds its own.
+			else if (!controllers.Contains(GameSetting.SCENE_OF_PLAYER_LOGIN))
 				controllers.Insert(0, "GameSetup");
 
 			// The game's own setting for its server: nothing leaves this machine. Without --domain, the server
@@ -78,7 +84,7 @@ namespace Galrevia.Player
 			SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
 			EngineLoop.RunUntil(() => loaded != null, seconds);
 			if (loaded != null)
-				Console.WriteLine("Scene load: " + loaded + " (no scene is written: the player stops here)");
+				Console.WriteLine("Scene load: " + loaded + " (no scene is written: the player stops here; the name, given to it, opens that scene)");
 			Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "Ran {0:0.##} s of simulated time, {1} exception(s) logged.", Time.time, EngineLoop.ExceptionCount));
 			return EngineLoop.ExceptionCount == 0 ? 0 : 1;
 		}

@@ -155,7 +155,7 @@ namespace Galrevia.Tests
 		public void ThePrototypeMenusButtonsLoadTheirGamesScenes()
 		{
 			Scene.Fresh();
-			foreach ((string button, string scene) in new[] { ("SpaceHighway", "P07_SpaceHighway_288_AL"), ("SpeedTaxi", "P02_SpaceTaxi_K_505_AL") })
+			foreach ((string button, string scene) in new[] { ("SpaceHighway", "P07_SpaceHighway_288_AL"), ("SpeedTaxi", "P02_SpaceTaxi_K_505_AL"), ("HighFiveHeight", "P24_HighFive_281_Proto") })
 			{
 				EngineLoop.Reset();
 				Component menu = SceneBuilder.OpenScreen(typeof(ProtoNavigate));
@@ -164,6 +164,10 @@ namespace Galrevia.Tests
 				EngineLoop.RunFrames(1);
 				Assert.Equal(scene, loaded);
 			}
+			// The player opens the High Five scene by its name: its game runs, its hand pressable where drawn.
+			Program.Open(new[] { loaded });
+			EngineLoop.Run(1f);
+			GameScene.AssertPressable(Object.FindObjectOfType<GameManager_HighFive_Proto>().hand.gameObject);
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 

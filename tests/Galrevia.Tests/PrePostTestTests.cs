@@ -11,7 +11,7 @@ namespace Galrevia.Tests
 	[Collection("engine")]
 	public class PrePostTestTests
 	{
-		const string Questions = "{\"status\":\"success\",\"count\":2,\"data\":["
+		internal const string Questions = "{\"status\":\"success\",\"count\":2,\"data\":["
 			+ "{\"id\":\"11\",\"topic\":\"Place Value\",\"grade\":\"2\",\"question\":\"7 tens and 3 ones?\",\"sprite_id\":\"\",\"question_type_id\":\"4\",\"answer_choice_a\":\"73\",\"answer_choice_b\":\"37\",\"answer_choice_c\":\"703\",\"answer_choice_d\":\"10\",\"difficulty\":\"1\"},"
 			+ "{\"id\":\"12\",\"topic\":\"Place Value\",\"grade\":\"2\",\"question\":\"5 hundreds?\",\"sprite_id\":\"\",\"question_type_id\":\"4\",\"answer_choice_a\":\"500\",\"answer_choice_b\":\"50\",\"answer_choice_c\":\"5\",\"answer_choice_d\":\"5000\",\"difficulty\":\"1\"}]}";
 

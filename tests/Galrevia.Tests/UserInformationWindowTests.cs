@@ -255,6 +255,13 @@ namespace Galrevia.Tests
 				AppScreen.Tap(window.panelPreTest.gameObject, nameof(UserInformationWindow.BeginPreTest));
 				EngineLoop.RunUntil(() => loaded != null, 10f);
 				Assert.Equal("PrePostTest_v1", loaded);
+				// The player opens the loaded scene by its name: the pre-test runs, showing the first question served.
+				using (QuestionsBeforeStandIn.Start(server, "/game/pre_and_post/questions", () => PrePostTestTests.Questions))
+				{
+					Program.Open(new[] { loaded });
+					PrePostTest_Manager test = Object.FindObjectOfType<PrePostTest_Manager>();
+					Assert.True(EngineLoop.RunUntil(() => test.lineTypeLabelClass.text == "7 tens and 3 ones?", 20f));
+				}
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}
