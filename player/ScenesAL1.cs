@@ -1669,8 +1669,8 @@ namespace Galrevia.Player
 		/// the panel the code puts them back in, at the height it sets there (their tween, which slides one into the slot,
 		/// still until the code plays it), the panel raised (rise) so that the row is drawn at the screen's foot; the slot that
 		/// takes a battery at its place over where the code takes one let go, drawn there (a blank placeholder, a battery wide,
-		/// within that zone) under the batteries. The battery the wiring gave the fields (bat1 to
-		/// bat4) is out of play, the row's in its place.
+		/// within that zone) under the batteries. The batteries the wiring gave the fields (bat1 to
+		/// bat4) are out of play, the row's in their place.
 		/// </summary>
 		static void P135Batteries(Component game, GameObject panel, float height, float rise, GameObject slot, Vector3 at)
 		{
@@ -1691,9 +1691,8 @@ namespace Galrevia.Player
 			UI2DSprite drawn = slot.AddComponent<UI2DSprite>();
 			drawn.SetDimensions(100, 200);
 			drawn.depth = -1;
-			InPlace(game, "bat1", drags[0]);
-			for (int i = 1; i < 4; i++)
-				Put(game, "bat" + (i + 1), drags[i]);
+			for (int i = 0; i < 4; i++)
+				InPlace(game, "bat" + (i + 1), drags[i]);
 		}
 
 		/// <summary>

@@ -477,7 +477,8 @@ namespace Galrevia.Player
 		/// grade) slides in from the right; the first's name and initial fields and the second's age and grade pickers in a row
 		/// above their middle (Fields), their next button and create button (btnCreateProfile) below it, tapped to
 		/// checkIsInputEmpty and clickCreateProfile; the created profile's message holds its OK button above them, tapped to
-		/// clickedCreatedNewStudent. Each drawn at a button's size.
+		/// clickedCreatedNewStudent, and the portal's other messages, drawn over the screen, theirs there, tapped to close. Each
+		/// drawn at a button's size.
 		/// </summary>
 		static void CreateProfilePages(Component portal)
 		{
@@ -494,6 +495,9 @@ namespace Galrevia.Player
 			TappedAt(create, new Vector3(0f, -280f, 0f), screen, "clickCreateProfile");
 			Component created = (Component)FindField(portal.GetType(), "panelCreatedProfile").GetValue(portal);
 			TappedAt(Child("OkButton", created.transform).gameObject, new Vector3(0f, -120f, 0f), screen, "clickedCreatedNewStudent");
+			MonoBehaviour message = (MonoBehaviour)FindField(portal.GetType(), "panelGeneralMessage").GetValue(portal);
+			OnTop(message.gameObject, 20);
+			TappedAt(Child("OkButton", message.transform).gameObject, new Vector3(0f, -120f, 0f), message, nameof(PanelGeneralMessageScript.close));
 		}
 
 		/// <summary>The pages whose UITweener the screen plays: they slide when it plays them.</summary>

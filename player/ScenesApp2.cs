@@ -457,14 +457,15 @@ namespace Galrevia.Player
 		/// envelope's animator, hidden until the tap shows it; free-play marks; the planets' play button,
 		/// tapped to SceneTransferButtonPlay. Along the screen's top, each drawn at a button's size: the profile's button, which
 		/// opens the user window (ShowUserFeatures), where the pre/post test's button below its middle is tapped to
-		/// TogglePrePost and the class code's button below it opens the class code's window, which holds its field right of the
-		/// middle above its submit button, tapped to ClassQuizSubmit; the spaceship's (ClickToCoinRewardSystem), the table of
-		/// contents' (ShowTableOfContents) and the log-out button (SceneTransferButtonBack). The grade buttons K to 6 in a column
+		/// TogglePrePost and the class code's button below it opens the class code's window (in the user window, which closes it
+		/// with itself), which holds its field right of the middle above its submit button, tapped to ClassQuizSubmit; the
+		/// spaceship's (ClickToCoinRewardSystem), the table of contents' (ShowTableOfContents) and the log-out button
+		/// (SceneTransferButtonBack). The grade buttons K to 6 in a column
 		/// at the left, each drawn 100 square and tapped to its CreateTopicListGrade. The practice coins' claim button (shown in
 		/// the normal mode while practice results wait) and the reconnect button (shown in practice mode), hidden until the code
 		/// brings one in to its place at the right, tapped to ClickToClaimAccumulatedCoinsInPracticeMode and
-		/// ClickToShowInternetReconnectionInPracticeMode; the pop-up box its code shows then (one its pop-ups share) is hidden
-		/// until shown. The table of contents' three kinds (CCSS's two, KSSR) have two pages each, as their contents; it holds
+		/// ClickToShowInternetReconnectionInPracticeMode. Its windows and pop-up boxes, each one of its own, are hidden until its
+		/// code opens one. The table of contents' three kinds (CCSS's two, KSSR) have two pages each, as their contents; it holds
 		/// its toggles (CCSS, the list's default, above KSSR) at its right, each tapped to its TableOfContentsChangeType and to
 		/// select itself in the list. The systems' scroll view is dragged on its collider across the screen behind the boxes' row.
 		/// </summary>
@@ -478,6 +479,7 @@ namespace Galrevia.Player
 			prePost.transform.SetParent(window.panelUserFeatures.transform, false);
 			TappedAt(prePost, new Vector3(0f, -200f, 0f), window, nameof(UserInformationWindow.TogglePrePost));
 			TappedButton(window.panelUserFeatures, "ClassCodeButton", new Vector3(0f, -350f, 0f), window.panelClassCode, nameof(IndividualWindow.OpenWindow));
+			window.panelClassCode.transform.SetParent(window.panelUserFeatures.transform, false);
 			window.panelClassCode.transform.localPosition = new Vector3(480f, 0f, 0f);
 			Fields(window, window.panelClassCode.transform, -200f, nameof(UserInformationWindow.inputClassCode));
 			TappedButton(window.panelClassCode.gameObject, "SubmitButton", new Vector3(0f, -350f, 0f), window, nameof(UserInformationWindow.ClassQuizSubmit));
@@ -488,7 +490,9 @@ namespace Galrevia.Player
 				button.transform.localPosition = new Vector3(-860f, 330f - 110f * grade, 0f);
 				DrawnTappable(button, 100, 100);
 			}
-			Get<PopUpMessageBox>(window, "panelEnterNormalModePopUp").gameObject.SetActive(false);
+			foreach (FieldInfo field in typeof(UserInformationWindow).GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+				.Where(field => field.FieldType == typeof(IndividualWindow) || field.FieldType == typeof(PopUpMessageBox)))
+				((Component)field.GetValue(window)).gameObject.SetActive(false);
 			Place(window, "claimCoinButtonPos", 800f, -300f);
 			foreach ((string button, string handler) in new[] { ("claimCoinButton", nameof(UserInformationWindow.ClickToClaimAccumulatedCoinsInPracticeMode)),
 				("reconnectButton", nameof(UserInformationWindow.ClickToShowInternetReconnectionInPracticeMode)) })

@@ -60,13 +60,14 @@ namespace Galrevia.Player
 				nameof(UserInformationWindow.HideSubscriptionMoreInfo));
 			// The tray's sign-up button at the top's middle, tapped to ShowSignUpPanel, and the sign-up form's close button at its upper
 			// right below the top bar, in front of the screen's parts, tapped to ClickToClose (the sign-up and log-in forms hidden until
-			// shown); the multiplayer pop-up, which grows by its scale
+			// shown, and the older sign-up form, which no code shows); the multiplayer pop-up, which grows by its scale
 			// tween (shown to a student the first time), holds its button left of the planets, in front of them, tapped to
 			// SceneTransferButtonMultiplayer.
 			TappedAt(window.panelButtonTraySignUpButtonObject, new Vector3(0f, 470f, 0f), window, nameof(UserInformationWindow.ShowSignUpPanel));
 			TappedButton(window.signUpFormRef.gameObject, nameof(SignUpForm.ClickToClose), new Vector3(700f, 300f, -1f), window.signUpFormRef, nameof(SignUpForm.ClickToClose));
 			window.signUpFormRef.gameObject.SetActive(false);
 			window.logInFormRef.gameObject.SetActive(false);
+			window.submissionFormSignUp.gameObject.SetActive(false);
 			window.tweenerMultiplayerPopup = Child("MultiplayerPopUp", window.transform).gameObject.AddComponent<TweenScale>();
 			TappedButton(window.tweenerMultiplayerPopup.gameObject, nameof(UserInformationWindow.SceneTransferButtonMultiplayer), new Vector3(-600f, -100f, -1f), window,
 				nameof(UserInformationWindow.SceneTransferButtonMultiplayer));
@@ -90,15 +91,12 @@ namespace Galrevia.Player
 			PreTestWindow(window);
 		}
 
-		/// <summary>The pre-test's window, one of its own (not the user window's first), hidden until its code offers the test,
-		/// in front of the planets: its begin button below its middle, tapped to BeginPreTest.</summary>
+		/// <summary>The pre-test's window, hidden until its code offers the test, in front of the planets: its begin button below
+		/// its middle, tapped to BeginPreTest.</summary>
 		static void PreTestWindow(UserInformationWindow window)
 		{
-			GameObject preTest = Child("PreTest", window.transform).gameObject;
-			preTest.SetActive(false);
+			GameObject preTest = window.panelPreTest.gameObject;
 			preTest.transform.localPosition = new Vector3(0f, 0f, -1f);
-			window.panelPreTest = preTest.AddComponent<IndividualWindow>();
-			window.panelPreTest.arrayTweener = new UITweener[0];
 			TappedButton(preTest, nameof(UserInformationWindow.BeginPreTest), new Vector3(0f, -200f, 0f), window, nameof(UserInformationWindow.BeginPreTest));
 		}
 

@@ -67,6 +67,13 @@ namespace Galrevia.Tests
 			Tap(Scene.Get<Component>(portal, "panelCreatedProfile").transform.Find("OkButton").gameObject);
 		}
 
+		/// <summary>Taps the OK button of the portal's message where it is drawn, once it has grown in.</summary>
+		static void CloseMessage(PanelGeneralMessageScript message)
+		{
+			Tap(message.transform.Find("OkButton").gameObject);
+			EngineLoop.Run(1f);
+		}
+
 		static readonly string SavedProfiles = Application.persistentDataPath + "/savefile/profiles.list";
 
 		/// <summary>A student the login scene's profile screen saves on this device: its add-player button, the game code and
@@ -191,6 +198,9 @@ namespace Galrevia.Tests
 				Assert.True(Scene.Get<GameObject>(portal, "PanelParentPortal").activeSelf);
 				Assert.True(Scene.Get<GameObject>(portal, "lblWelcomeMessage").activeSelf);
 				Assert.Equal("Create Profile", Scene.Get<UILabel>(portal, "addProfileLabel").text);
+				// The account's welcome message, its OK tapped, goes.
+				Assert.Equal("Your account is ready!", AppScreen.Title(message));
+				CloseMessage(message);
 				// Logged out, the login slides back: a wrong password is refused, the right one shows the portal again.
 				Tap(Scene.Get<GameObject>(portal, "PanelParentPortal").transform.Find("LogOutButton").gameObject);
 				EngineLoop.Run(1f);
@@ -223,6 +233,10 @@ namespace Galrevia.Tests
 				Assert.False(kids.activeSelf);
 				SignIn(parentLogin, "siti@home.example", "abc124");
 				Assert.StartsWith("We can't find that username or password in our records.", AppScreen.Message(message));
+				// The refusal's OK puts it away and leaves her on the login.
+				CloseMessage(message);
+				Assert.False(message.gameObject.activeSelf);
+				Assert.False(Scene.Get<GameObject>(portal, "PanelParentPortal").activeSelf);
 				SignIn(parentLogin, "siti@home.example", "abc123");
 				Assert.True(Scene.Get<GameObject>(portal, "PanelParentPortal").activeSelf);
 
@@ -257,6 +271,7 @@ namespace Galrevia.Tests
 				GameObject quickNext = Scene.Get<UITweener>(portal, "panelCreateProfilePage1_Quick").transform.Find("NextButton").gameObject;
 				Tap(quickNext);
 				Assert.Equal("Name cannot be empty.", AppScreen.Message(Scene.Get<PanelGeneralMessageScript>(portal, "panelGeneralMessage")));
+				CloseMessage(Scene.Get<PanelGeneralMessageScript>(portal, "panelGeneralMessage"));
 				Type(portal, "inputStudentName_Quick", "Nina");
 				Type(portal, "inputStudentInitial_Quick", "Tan");
 				Tap(quickNext);
@@ -314,6 +329,7 @@ namespace Galrevia.Tests
 				Assert.Equal(players, grid.GetComponentsInChildren<SingleStudentCardScript>().Select(c => c.username));
 				CreateProfile(parentPortal, "Bella", "Lee", null, "K");
 				Assert.Equal("Please select your age.", AppScreen.Message(portalMessage));
+				CloseMessage(portalMessage);
 				Assert.Equal(players.Length, server.Store.Students.Count(x => x.ParentId == parent.Id));
 				PickAndCreate(parentPortal, "5", "K");
 				Student bella = server.Store.Students.Last();

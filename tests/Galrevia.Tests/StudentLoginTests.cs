@@ -97,7 +97,7 @@ namespace Galrevia.Tests
 				Assert.Equal(new[] { "Esmé", "B", "3", "CLS042", "Malaysia" }, new[] { student.FirstName, student.Initial, student.Grade, student.ClassCode, student.Country });
 				// A game code a request header can carry.
 				Assert.Equal("esme" + student.Id, student.GameCode);
-				Assert.Equal("Player Profile Created!", Shown(message, "lblTitle"));
+				Assert.Equal("Player Profile Created!", Shown(Scene.Get<PanelGeneralMessageScript>(login, "panelCreatedProfile"), "lblTitle"));
 				SingleStudentCardScript card = Scene.Get<SingleStudentCardScript>(login, "createdSingleStudentCard");
 				Assert.Equal(student.GameCode, Shown(card, "lblUserName"));
 				Assert.Equal(student.Password, Shown(card, "lblPassword"));

@@ -53,9 +53,12 @@ namespace Galrevia.Tests
 				AppScreen.Tap(window.quickScrollGradeButtons, nameof(UserInformationWindow.CreateTopicListGrade2));
 				Assert.False(systems.transform.Find("SystemBox0").gameObject.activeSelf);
 
-				// A setting: the user window, opened from the profile, switches the pre/post test on for this student and keeps it.
+				// A setting: the user window, opened from the profile, shows the unpaid profile's window, no class code's form, and
+				// switches the pre/post test on for this student and keeps it.
 				M1Games.TapButton(window.gameObject, nameof(UserInformationWindow.ShowUserFeatures));
 				EngineLoop.Run(1f);
+				Assert.True(window.windowUserFeatures[0].activeSelf);
+				Assert.False(window.panelClassCode.IsWindowOpened());
 				M1Games.TapButton(window.panelUserFeatures, nameof(UserInformationWindow.TogglePrePost));
 				Assert.Equal(1, PlayerPrefs.GetInt(student.ParentId + " PrePostToggleBool"));
 
@@ -134,7 +137,7 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
-		public void TheProfileWindowLinksAProfileRefusesAPurchaseShowsTheTermsTheTraySignsUpAndTheMultiplayerPopUpLoadsTheLobby()
+		public void TheProfileWindowLinksAProfileRefusesAPurchaseShowsTheTermsClosesWithTheClassCodesFormTheTraySignsUpAndTheMultiplayerPopUpLoadsTheLobby()
 		{
 			using (Server server = ServerStandIn.Start())
 			{
@@ -186,9 +189,17 @@ namespace Galrevia.Tests
 				Assert.Equal(new[] { "https://www.mathgame.example/privacy", "https://www.mathgame.example/terms" }, Application.OpenedURLs);
 				AppScreen.Tap(window.panelUserTermsAndPricingInfo, nameof(UserInformationWindow.HideSubscriptionMoreInfo));
 				Assert.False(window.panelUserTermsAndPricingInfo.activeSelf);
+				// The class code's button opens its form, which the window, closed, closes with itself: its submit is no longer met
+				// where it was drawn.
+				AppScreen.Tap(window.panelUserFeatures, nameof(IndividualWindow.OpenWindow));
+				Assert.True(window.panelClassCode.IsWindowOpened());
+				GameObject submit = window.panelClassCode.transform.Find("SubmitButton").gameObject;
 				AppScreen.Tap(window.panelUserFeatures, nameof(UserInformationWindow.HideUserFeatures));
 				EngineLoop.Run(1f);
 				Assert.False(window.panelUserFeatures.activeSelf);
+				Assert.False(window.panelClassCode.IsWindowOpened());
+				GameScene.PointAt(submit);
+				Assert.NotSame(submit, UICamera.hoveredObject);
 				// The tray's sign-up button shows the sign-up form, its close button puts it away; the multiplayer pop-up's button loads
 				// the multiplayer lobby.
 				AppScreen.Tap(window.panelButtonTraySignUpButtonObject);
@@ -219,7 +230,7 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
-		public void ATeacherSignedUpByTheFormsTeacherToggleLinksTheStudentWhoseMenuThenOffersThePreTest()
+		public void ATeacherSignedUpByTheFormsTeacherToggleLinksTheStudentWhoseMenuThenOffersThePreTestAndShowsItsFinishOnHerReturn()
 		{
 			using (Server server = ServerStandIn.Start())
 			{
@@ -255,6 +266,12 @@ namespace Galrevia.Tests
 				AppScreen.Tap(window.panelPreTest.gameObject, nameof(UserInformationWindow.BeginPreTest));
 				EngineLoop.RunUntil(() => loaded != null, 10f);
 				Assert.Equal("PrePostTest_v1", loaded);
+				// Back from the pre-test, her system's subsystem shows the pre-test's finish window, not the class code's form.
+				window = Open();
+				AppScreen.Tap(window.systemBoxScrollViewPanel.transform.Find("SystemBox0").GetComponent<SubsystemSelectModifier>().subsystemButtonList[0]);
+				EngineLoop.Run(2f);
+				Assert.True(window.panelPreTestFinish.IsWindowOpened());
+				Assert.False(window.panelClassCode.IsWindowOpened());
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}
