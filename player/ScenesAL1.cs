@@ -212,11 +212,11 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P197_AL), component =>
 			{
-				// Four planks of their own, each carrying its answer label; the correct bridge's five planks. The planks lie
-				// under an object of their own 1150 below the bridge's steps, so the gaps the code takes a plank in (local y
-				// 610 to 1470) are the steps' places (y -375 to 126); the game is drawn at 0.7 of its size, 150 up, so the
-				// planks' rows (y 368 and 539, where each stands from the start and goes back to off a gap) and the gaps
-				// show on the screen.
+				// Four planks of their own (the wiring's out of play), each carrying its answer label; the correct bridge's five
+				// planks. The planks lie under an object of their own 1150 below the bridge's steps, so the gaps the code takes
+				// a plank in (local y 610 to 1470) are the steps' places (y -375 to 126); the game is drawn at 0.7 of its size,
+				// 150 up, so the planks' rows (y 368 and 539, where each stands from the start and goes back to off a gap) and
+				// the gaps show on the screen.
 				GameManager_P197_AL game = (GameManager_P197_AL)component;
 				game.transform.localPosition = new Vector3(0f, 150f, 0f);
 				game.transform.localScale = new Vector3(0.7f, 0.7f, 1f);
@@ -226,6 +226,7 @@ namespace Galrevia.Player
 				GameP197_Drag_AL[] planks = new GameP197_Drag_AL[4];
 				for (int i = 0; i < 4; i++)
 				{
+					Get<GameP197_Drag_AL>(game, "drag" + (i + 1)).gameObject.SetActive(false);
 					planks[i] = Child("drag" + (i + 1), row).gameObject.AddComponent<GameP197_Drag_AL>();
 					planks[i].transform.localPosition = new Vector3(i % 2 == 0 ? -175f : 175f, i < 2 ? 539f : 368f, 0f);
 					planks[i].manager = game;
@@ -273,7 +274,7 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P203_AL), component =>
 			{
-				// Four planks of their own, each carrying its answer label; the correct-answer window's eight plank labels.
+				// Four planks of their own (the wiring's out of play), each carrying its answer label; the correct-answer window's eight plank labels.
 				// The planks lie under the answer-in animator's object, which stands the bridge's gaps (local y 720 to 920)
 				// and the planks' start (y -150) on the screen at 0.9 (as the character's walks to the gaps put them); its
 				// AnswerIn lays them out from their start into the row the scene holds them in, where each one set aside
@@ -671,14 +672,15 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P314_AL), component =>
 			{
-				// The cube the area is dug in (it slides), and the two drags of the rectangle's sides, each with its
-				// label and the fifteen grid lines it snaps to. The first submit (firstsubmitcollider's) is drawn at the lower
+				// The cube the area is dug in (it slides), and the two drags of the rectangle's sides (in place of the two the wiring
+				// gave the fields, out of play), each with its label and the fifteen grid lines it snaps to. The first submit (firstsubmitcollider's) is drawn at the lower
 				// right and tapped to firstsubmit; the second (secondsubmitcollider, on the button submitbuttontween slides in
 				// from below the screen once the rectangle is dug) comes to stand above it, tapped to SubmitAnswer.
 				GameManager_P314_AL game = (GameManager_P314_AL)component;
 				game.cube.AddComponent<TweenPosition>();
 				game.cube.AddComponent<UI2DSprite>();
 				game.hordrag.gameObject.SetActive(false);
+				game.verdrag.gameObject.SetActive(false);
 				game.hordrag = Child("hordrag", game.transform).gameObject.AddComponent<MixedMineralDrag_AL>();
 				game.verdrag = Child("verdrag", game.transform).gameObject.AddComponent<MixedMineralDrag_AL>();
 				foreach (MixedMineralDrag_AL drag in new[] { game.hordrag, game.verdrag })

@@ -885,6 +885,7 @@ namespace Galrevia.Tests
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			// One column too many each time.
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Excavate(game, Numerator(GamesAL1.Question(game).question_param_1), Numerator(GamesAL1.Question(game).question_param_2) + 1, 0, 0)), "Multiply fractions and mixed numbers with an area model");
+			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 			/// <summary>Taps the icon of each slot's ingredient where it is drawn the given times, then taps submit where it is drawn.</summary>
 		static void Stack(GameManager_P153_AL game, params int[] taps)
