@@ -113,10 +113,12 @@ namespace Galrevia.Tests
 				EngineLoop.Run(1f);
 				Assert.Equal("ParentPortal", loaded);
 
-				// The portal opens on its own login: neither the portal's panel (its log-out button) nor the quick claim's form (its
-				// next button) is met where drawn until their code shows them. Its sign-in shows the portal with the parent's cards.
+				// The portal, opened by its scene's name, opens on its own login: neither the portal's panel (its log-out button) nor
+				// the quick claim's form (its next button) is met where drawn until their code shows them. Its sign-in shows the
+				// portal with the parent's cards.
 				EngineLoop.Reset();
-				NewParentPortalManager portal = (NewParentPortalManager)SceneBuilder.OpenScreen(typeof(NewParentPortalManager));
+				Program.Open(new[] { loaded });
+				NewParentPortalManager portal = Object.FindObjectOfType<NewParentPortalManager>();
 				ParentManager parentLogin = Scene.Get<ParentManager>(portal, "ParentManager");
 				GameObject panel = Scene.Get<GameObject>(portal, "PanelParentPortal");
 				EngineLoop.Run(0.2f);
