@@ -274,7 +274,7 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P203_AL), component =>
 			{
-				// Four planks of their own (the wiring's out of play), each carrying its answer label; the correct-answer window's eight plank labels.
+				// Four planks of their own, each carrying its answer label; the correct-answer window's eight plank labels.
 				// The planks lie under the answer-in animator's object, which stands the bridge's gaps (local y 720 to 920)
 				// and the planks' start (y -150) on the screen at 0.9 (as the character's walks to the gaps put them); its
 				// AnswerIn lays them out from their start into the row the scene holds them in, where each one set aside
@@ -673,9 +673,10 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_P314_AL), component =>
 			{
 				// The cube the area is dug in (it slides), and the two drags of the rectangle's sides (in place of the two the wiring
-				// gave the fields, out of play), each with its label and the fifteen grid lines it snaps to. The first submit (firstsubmitcollider's) is drawn at the lower
-				// right and tapped to firstsubmit; the second (secondsubmitcollider, on the button submitbuttontween slides in
-				// from below the screen once the rectangle is dug) comes to stand above it, tapped to SubmitAnswer.
+				// gave the fields, out of play), each with its label and the fifteen grid lines it snaps to. The first submit
+				// (firstsubmitcollider's) is drawn at the lower right and tapped to firstsubmit; the second (secondsubmitcollider,
+				// on the button submitbuttontween slides in from below the screen once the rectangle is dug) comes to stand above
+				// it, tapped to SubmitAnswer.
 				GameManager_P314_AL game = (GameManager_P314_AL)component;
 				game.cube.AddComponent<TweenPosition>();
 				game.cube.AddComponent<UI2DSprite>();
