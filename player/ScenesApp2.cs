@@ -457,8 +457,10 @@ namespace Galrevia.Player
 		/// envelope's animator, hidden until the tap shows it; free-play marks; the planets' play button,
 		/// tapped to SceneTransferButtonPlay. Along the screen's top, each drawn at a button's size: the profile's button, which
 		/// opens the user window (ShowUserFeatures), where the pre/post test's button below its middle is tapped to
-		/// TogglePrePost and the class code's button below it opens the class code's window (in the user window, which closes it
-		/// with itself), which holds its field right of the middle above its submit button, tapped to ClassQuizSubmit; the
+		/// TogglePrePost and the class code's button below it opens the class code's window (in the user window), which holds its
+		/// field right of the middle above its submit button, tapped to ClassQuizSubmit; the user window's own windows (the first
+		/// it opens, its purchase's, subscription's, parent login's and key swap's, and the class code's) are those its close
+		/// (HideUserFeatures) closes; the
 		/// spaceship's (ClickToCoinRewardSystem), the table of contents' (ShowTableOfContents) and the log-out button
 		/// (SceneTransferButtonBack). The grade buttons K to 6 in a column
 		/// at the left, each drawn 100 square and tapped to its CreateTopicListGrade. The practice coins' claim button (shown in
@@ -483,6 +485,8 @@ namespace Galrevia.Player
 			window.panelClassCode.transform.localPosition = new Vector3(480f, 0f, 0f);
 			Fields(window, window.panelClassCode.transform, -200f, nameof(UserInformationWindow.inputClassCode));
 			TappedButton(window.panelClassCode.gameObject, "SubmitButton", new Vector3(0f, -350f, 0f), window, nameof(UserInformationWindow.ClassQuizSubmit));
+			window.listIndividualWindowUserFeatures = typeof(UserInformationWindow).GetFields().Where(field => field.Name.StartsWith("individualWindow"))
+				.Select(field => (IndividualWindow)field.GetValue(window)).Append(window.panelClassCode).ToArray();
 			for (int grade = 0; grade <= 6; grade++)
 			{
 				GameObject button = Child("Grade" + grade, window.quickScrollGradeButtons.transform).gameObject;

@@ -189,17 +189,21 @@ namespace Galrevia.Tests
 				Assert.Equal(new[] { "https://www.mathgame.example/privacy", "https://www.mathgame.example/terms" }, Application.OpenedURLs);
 				AppScreen.Tap(window.panelUserTermsAndPricingInfo, nameof(UserInformationWindow.HideSubscriptionMoreInfo));
 				Assert.False(window.panelUserTermsAndPricingInfo.activeSelf);
-				// The class code's button opens its form, which the window, closed, closes with itself: its submit is no longer met
-				// where it was drawn.
+				// The class code's button opens its form, which the window, closed, closes with itself: opened again, the window shows
+				// no form, its submit not met where it was drawn.
 				AppScreen.Tap(window.panelUserFeatures, nameof(IndividualWindow.OpenWindow));
 				Assert.True(window.panelClassCode.IsWindowOpened());
 				GameObject submit = window.panelClassCode.transform.Find("SubmitButton").gameObject;
 				AppScreen.Tap(window.panelUserFeatures, nameof(UserInformationWindow.HideUserFeatures));
 				EngineLoop.Run(1f);
 				Assert.False(window.panelUserFeatures.activeSelf);
+				M1Games.TapButton(window.gameObject, nameof(UserInformationWindow.ShowUserFeatures));
+				EngineLoop.Run(1f);
 				Assert.False(window.panelClassCode.IsWindowOpened());
 				GameScene.PointAt(submit);
 				Assert.NotSame(submit, UICamera.hoveredObject);
+				AppScreen.Tap(window.panelUserFeatures, nameof(UserInformationWindow.HideUserFeatures));
+				EngineLoop.Run(1f);
 				// The tray's sign-up button shows the sign-up form, its close button puts it away; the multiplayer pop-up's button loads
 				// the multiplayer lobby.
 				AppScreen.Tap(window.panelButtonTraySignUpButtonObject);
