@@ -88,16 +88,24 @@ namespace Galrevia.Player
 					TappedButton(boxBase, nameof(UserInformationWindow.ClickToReconnectToInternetInPracticeMode), new Vector3(0f, -200f, -2f), window,
 						nameof(UserInformationWindow.ClickToReconnectToInternetInPracticeMode));
 			}
-			PreTestWindow(window);
+			PrePostTestWindows(window);
 		}
 
-		/// <summary>The pre-test's window, hidden until its code offers the test, in front of the planets: its begin button below
-		/// its middle, tapped to BeginPreTest.</summary>
-		static void PreTestWindow(UserInformationWindow window)
+		/// <summary>The pre/post test's windows, each hidden until its code shows it, in front of the planets, with its button below
+		/// its middle: the pre-test's begin button, tapped to BeginPreTest, and its finish window's, tapped to EndPreTest; the
+		/// post-test's begin button, tapped to BeginPostTest, and its finish window's, tapped to EndPostTest. A finish window's
+		/// button also closes it (the End handlers only mark the test done).</summary>
+		static void PrePostTestWindows(UserInformationWindow window)
 		{
-			GameObject preTest = window.panelPreTest.gameObject;
-			preTest.transform.localPosition = new Vector3(0f, 0f, -1f);
-			TappedButton(preTest, nameof(UserInformationWindow.BeginPreTest), new Vector3(0f, -200f, 0f), window, nameof(UserInformationWindow.BeginPreTest));
+			foreach ((IndividualWindow shown, string handler) in new[] { (window.panelPreTest, nameof(UserInformationWindow.BeginPreTest)),
+				(window.panelPreTestFinish, nameof(UserInformationWindow.EndPreTest)), (window.panelPostTest, nameof(UserInformationWindow.BeginPostTest)),
+				(window.panelPostTestFinish, nameof(UserInformationWindow.EndPostTest)) })
+			{
+				shown.transform.localPosition = new Vector3(0f, 0f, -1f);
+				GameObject button = TappedButton(shown.gameObject, handler, new Vector3(0f, -200f, 0f), window, handler);
+				if (shown == window.panelPreTestFinish || shown == window.panelPostTestFinish)
+					Tapped(button, shown, nameof(IndividualWindow.CloseWindow));
+			}
 		}
 
 		/// <summary>

@@ -20,6 +20,19 @@ namespace Galrevia.Tests
 			return test.optionObjectList.ConvertAll(o => o.GetComponent<PrePostTest_OptionScript>()).Find(o => o.valueLabelClass.text == value);
 		}
 
+		/// <summary>The test's two questions answered, the first wrong and the second right, each option tapped once the code has
+		/// faded them in; its result shows.</summary>
+		internal static void Answer(PrePostTest_Manager test)
+		{
+			Assert.True(EngineLoop.RunUntil(() => test.lineTypeLabelClass.text == "7 tens and 3 ones?" && Option(test, "73").optionCollider.enabled
+				&& test.optionParent.GetComponent<UIWidget>().alpha == 1f, 20f));
+			GameScene.Tap(Option(test, "37").optionCollider.gameObject, off: GameScene.OffCentre);
+			Assert.True(EngineLoop.RunUntil(() => test.lineTypeLabelClass.text == "5 hundreds?" && Option(test, "500").optionCollider.enabled
+				&& test.optionParent.GetComponent<UIWidget>().alpha == 1f, 20f));
+			GameScene.Tap(Option(test, "500").optionCollider.gameObject, off: GameScene.OffCentre);
+			Assert.True(EngineLoop.RunUntil(() => test.resultPanel.activeSelf, 20f));
+		}
+
 		[Fact]
 		public void APreTestOfServedQuestionsTakesTheChosenAnswersShowsTheResultAndPostsIt()
 		{
@@ -37,14 +50,7 @@ namespace Galrevia.Tests
 				GameScene.Tap(test.offlineOKButtonObject, off: GameScene.OffCentre);
 				Assert.False(test.offlineWarningPanel.activeSelf);
 
-				// Each question's options are tapped once the code has faded them in.
-				Assert.True(EngineLoop.RunUntil(() => test.lineTypeLabelClass.text == "7 tens and 3 ones?" && Option(test, "73").optionCollider.enabled
-					&& test.optionParent.GetComponent<UIWidget>().alpha == 1f, 20f));
-				GameScene.Tap(Option(test, "37").optionCollider.gameObject, off: GameScene.OffCentre);
-				Assert.True(EngineLoop.RunUntil(() => test.lineTypeLabelClass.text == "5 hundreds?" && Option(test, "500").optionCollider.enabled
-					&& test.optionParent.GetComponent<UIWidget>().alpha == 1f, 20f));
-				GameScene.Tap(Option(test, "500").optionCollider.gameObject, off: GameScene.OffCentre);
-				Assert.True(EngineLoop.RunUntil(() => test.resultPanel.activeSelf, 20f));
+				Answer(test);
 				EngineLoop.Run(1f);
 
 				Assert.Equal("PRE-TEST RESULT", test.resultTitleLabelClass.text);

@@ -1,3 +1,4 @@
+using System.Linq;
 using Galrevia.GameServer;
 using Galrevia.Player;
 using Galrevia.Tests.Support;
@@ -234,7 +235,7 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
-		public void ATeacherSignedUpByTheFormsTeacherToggleLinksTheStudentWhoseMenuThenOffersThePreTestAndShowsItsFinishOnHerReturn()
+		public void ATeacherSignedUpByTheFormsTeacherToggleLinksTheStudentWhoseMenuThenOffersThePreTestAndOnceHerPlanetsHoldThreeStarsThePostTest()
 		{
 			using (Server server = ServerStandIn.Start())
 			{
@@ -270,18 +271,46 @@ namespace Galrevia.Tests
 				AppScreen.Tap(window.panelPreTest.gameObject, nameof(UserInformationWindow.BeginPreTest));
 				EngineLoop.RunUntil(() => loaded != null, 10f);
 				Assert.Equal("PrePostTest_v1", loaded);
-				// The player opens the loaded scene by its name: the pre-test runs, showing the first question served.
-				using (QuestionsBeforeStandIn.Start(server, "/game/pre_and_post/questions", () => PrePostTestTests.Questions))
+				// On the menu opened again, she taps her system's subsystem.
+				UserInformationWindow Subsystem()
 				{
-					Program.Open(new[] { loaded });
-					PrePostTest_Manager test = Object.FindObjectOfType<PrePostTest_Manager>();
-					Assert.True(EngineLoop.RunUntil(() => test.lineTypeLabelClass.text == "7 tens and 3 ones?", 20f));
-					// Back from the pre-test, her system's subsystem shows the pre-test's finish window, not the class code's form.
 					window = Open();
 					AppScreen.Tap(window.systemBoxScrollViewPanel.transform.Find("SystemBox0").GetComponent<SubsystemSelectModifier>().subsystemButtonList[0]);
 					EngineLoop.Run(2f);
+					return window;
+				}
+				using (QuestionsBeforeStandIn.Start(server, "/game/pre_and_post/questions", () => PrePostTestTests.Questions))
+				{
+					// The player opens the loaded scene by its name, where she takes the test on the questions served, then the menu.
+					UserInformationWindow Taken()
+					{
+						Program.Open(new[] { loaded });
+						PrePostTestTests.Answer(Object.FindObjectOfType<PrePostTest_Manager>());
+						return Subsystem();
+					}
+					// Back from the pre-test, the subsystem shows its finish window, not the class code's form; its button marks the
+					// pre-test done and closes it.
+					window = Taken();
 					Assert.True(window.panelPreTestFinish.IsWindowOpened());
 					Assert.False(window.panelClassCode.IsWindowOpened());
+					AppScreen.Tap(window.panelPreTestFinish.gameObject, nameof(UserInformationWindow.EndPreTest));
+					Assert.False(window.panelPreTestFinish.IsWindowOpened());
+					Assert.Equal(2, UserInformationWindow.intPreTestOpened);
+					// Her system's planets given 3 stars by posted results, the subsystem offers the post-test, whose begin button loads
+					// it; back from it, the subsystem shows its finish window, whose button marks it done and closes it.
+					foreach (UserMap.SystemPlanets planet in UserMap.currentUserMapResponse.data.system_planet[0].subsystem.SelectMany(subsystem => subsystem.planet))
+						HubScene.PostResult(planet.planet_id, true, 3);
+					window = Subsystem();
+					Assert.True(window.panelPostTest.IsWindowOpened());
+					loaded = null;
+					AppScreen.Tap(window.panelPostTest.gameObject, nameof(UserInformationWindow.BeginPostTest));
+					EngineLoop.RunUntil(() => loaded != null, 10f);
+					Assert.Equal("PrePostTest_v1", loaded);
+					window = Taken();
+					Assert.True(window.panelPostTestFinish.IsWindowOpened());
+					AppScreen.Tap(window.panelPostTestFinish.gameObject, nameof(UserInformationWindow.EndPostTest));
+					Assert.False(window.panelPostTestFinish.IsWindowOpened());
+					Assert.Equal(2, UserInformationWindow.intPostTestOpened);
 				}
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
