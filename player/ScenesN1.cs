@@ -735,11 +735,13 @@ namespace Galrevia.Player
 
 		/// <summary>The clock games' clocks (DigitalTimeV2's, N2Clocks's): a clock's press and release (an event trigger on it)
 		/// tell the game a clock is dragged (DragClockOn: it stays where the drag takes it) and let go (DragClockOff: it is
-		/// taken if let go at the slot, else it goes back to its place).</summary>
+		/// taken if let go at the slot, else it goes back to its place). The clock the code sets to the right time after a wrong
+		/// answer in adaptive mode stands in the answer panel, which slides in and out with it.</summary>
 		static void N1ClocksDragged(Component game)
 		{
 			foreach (UIDragObject clock in (UIDragObject[])FindField(game.GetType(), "listDragClock").GetValue(game))
 				Held(clock.gameObject, game, "DragClockOn", "DragClockOff");
+			InAnswerWindow(Get<CorrectAnswerDisplay>(game, "panelAnswerDisplay"), Get<ObjectClock_TellingTime>(game, "objectClockAnswerDisplay").gameObject);
 		}
 
 		/// <summary>

@@ -596,6 +596,8 @@ namespace Galrevia.Tests
 			using (GamesN1.ServeFiveTimes("0", "id", "1", "question", "Find 3 o'clock", "option_hour", "3", "option_minute", "0", "answer", "3:00"))
 			{
 				GameManager_DigitalTimeV2 game = GamesN1.Start<GameManager_DigitalTimeV2>(true);
+				// The clock that shows the right time after a wrong answer in adaptive mode slides in with the answer panel.
+				Assert.True(game.objectClockAnswerDisplay.transform.IsChildOf(game.panelAnswerDisplay.panel.transform));
 				GamesN1.Answer(game, true, () =>
 				{
 					EngineLoop.Run(2f);
