@@ -576,9 +576,10 @@ namespace Galrevia.Player
 			{
 				// The six gifts stand in two rows of three, 400 units apart (the code reads their places as the places it deals
 				// them to), each drawn 200 units square and tapped, on the collider the code turns on and off, to its
-				// OnClickedOption. The two boxes stand below them, 400 units apart, each holding its chosen gift at the same place
-				// in it (where the code drops a gift in) over its button, tapped on a box 200 units square (the collider the code
-				// turns off while a question is dealt or judged) to OnClickChosenOption1 or 2, which takes the gift out again.
+				// OnClickedOption. The two boxes (the code's chosenGiftParentArray, of which it shows as many as the question has
+				// answers) stand below them, 400 units apart, each holding its chosen gift at the same place in it (where the code
+				// drops a gift in) over its button, tapped on a box 200 units square (the collider the code turns off while a
+				// question is dealt or judged) to OnClickChosenOption1 or 2, which takes the gift out again.
 				P26_GameManager_194 game = (P26_GameManager_194)component;
 				for (int i = 0; i < game.optionObjectArray.Length; i++)
 				{
@@ -590,7 +591,7 @@ namespace Galrevia.Player
 				for (int i = 0; i < game.chosenGiftSpriteObjectArray.Length; i++)
 				{
 					GameObject chosen = game.chosenGiftSpriteObjectArray[i];
-					Transform box = Child("Box" + (i + 1), game.transform);
+					Transform box = game.chosenGiftParentArray[i].transform;
 					box.localPosition = new Vector3(400f * i - 200f, -420f, 0f);
 					chosen.transform.SetParent(box, false);
 					chosen.transform.localPosition = Vector3.zero;

@@ -502,10 +502,12 @@ namespace Galrevia.Tests
 			Assert.True(EngineLoop.RunUntil(() => game.submitButtonObject.transform.localScale == Vector3.one, 10f));
 		}
 
-		/// <summary>Taps the gifts that are answers (or as many that are not) to put them into the boxes.</summary>
+		/// <summary>Taps the gifts that are answers (or as many that are not) to put them into the boxes, of which as many are shown
+		/// (one or two) as there are answers.</summary>
 		static void Box(P26_GameManager_194 game, bool right)
 		{
 			GiftsShown(game);
+			Assert.Equal(game.optionObjectArray.Count(option => option.GetComponent<P26_OptionScript_194>().isAnswer), game.chosenGiftButtonArray.Count(button => button.activeInHierarchy));
 			foreach (GameObject option in game.optionObjectArray)
 				if (option.GetComponent<P26_OptionScript_194>().isAnswer == right)
 				{
