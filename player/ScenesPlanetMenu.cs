@@ -14,6 +14,14 @@ namespace Galrevia.Player
 	/// </summary>
 	public static partial class SceneBuilder
 	{
+		/// <summary>The V4 planet menu's pop-up boxes (practice mode's description and notice, the failed connection's, the collected coins' and
+		/// the normal mode's), each a box of its own, hidden until its code shows one.</summary>
+		static readonly bool ScenesPlanetMenuV4 = AddScene(typeof(PlanetSelectionMenuV4), menu =>
+		{
+			foreach (FieldInfo field in typeof(PlanetSelectionMenuV4).GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(field => field.FieldType == typeof(PopUpMessageBox)))
+				((Component)field.GetValue(menu)).gameObject.SetActive(false);
+		});
+
 		/// <summary>The game classes of the game's code (no base class), by the planet id each is played on.</summary>
 		static ILookup<string, Type> gamesByPlanet;
 

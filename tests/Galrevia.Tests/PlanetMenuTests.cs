@@ -60,6 +60,31 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
+		public void TheMenuOpensWithNoPopUpAndAfterAPracticeModeSignInWithOnlyItsDescriptionClosedByOneTap()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				SignedIn.Student(server, "Ana", "1");
+				PlanetSelectionMenuV4 menu = (PlanetSelectionMenuV4)SceneBuilder.OpenScreen(typeof(PlanetSelectionMenuV4));
+				EngineLoop.Run(2f);
+				Assert.Empty(menu.GetComponentsInChildren<PopUpMessageBox>());
+				// The profile login's practice-mode sign-in (its test) leaves the login scene in practice mode, her map kept by the menu.
+				EngineLoop.Reset();
+				UserProfileManager.SetCurrentPlayerLoginMode(UserProfileManager.PlayerLoginMode.PRACTICE);
+				SceneTransition.lastScene = GameSetting.SCENE_OF_PLAYER_LOGIN;
+				menu = (PlanetSelectionMenuV4)SceneBuilder.OpenScreen(typeof(PlanetSelectionMenuV4));
+				EngineLoop.Run(2f);
+				PopUpMessageBox description = Scene.Get<PopUpMessageBox>(menu, "practiceModeDescriptionPopUp");
+				Assert.Equal(new[] { description }, menu.GetComponentsInChildren<PopUpMessageBox>());
+				AppScreen.Tap(description.gameObject, nameof(PopUpMessageBox.Close));
+				EngineLoop.Run(1f);
+				Assert.False(description.gameObject.activeSelf);
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+
+		[Fact]
 		public void ANewStudentPicksASubsystemOfTheGradesSystemAndAPlanetItListsKeepsHigherDifficultiesLockedAndPlayLoadsItsScene()
 		{
 			using (Server server = ServerStandIn.Start())
