@@ -1,6 +1,7 @@
 // Stand-in for NGUI's TweenHeight and TweenWidth (global namespace, plug-in not shipped): change a widget's height or width from 'from' to 'to'.
 using UnityEngine;
 
+[RequireComponent(typeof(UIWidget))]
 public class TweenHeight : UITweener
 {
 	public int from = 100;
@@ -49,6 +50,7 @@ public class TweenHeight : UITweener
 	public override void SetEndToCurrentValue() { to = value; }
 }
 
+[RequireComponent(typeof(UIWidget))]
 public class TweenWidth : UITweener
 {
 	public int from = 100;

@@ -169,6 +169,11 @@ namespace Galrevia.Tests
 			EngineLoop.Run(1f);
 			GameScene.AssertPressable(Object.FindObjectOfType<GameManager_HighFive_Proto>().hand.gameObject);
 			Assert.Equal(0, EngineLoop.ExceptionCount);
+			// The Shape Finder's scene, opened by its name, plays its kids' glow (a tween of their widget's height) with no exception.
+			EngineLoop.Reset();
+			Program.Open(new[] { "ShapeFinder_287_Proto" });
+			EngineLoop.Run(2f);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
 		[Fact]
