@@ -71,9 +71,10 @@ namespace Galrevia.Player
 		/// <summary>
 		/// The portal's other parts: each student card drawn at a card's size, its collider that size (its own OnPress selects
 		/// it); the selected profile's panel, fading in when shown, holds its play button at the lower right and its close button at the lower left,
-		/// tapped to clickedPlayWithThisProfile and closeSelectedProfile; the created profile's panel holds its edit button
-		/// right of the OK, tapped to ClickEditBtn, and the edit panel its cancel button left of it, tapped to canceledit; the
-		/// portal's panel its restore button at the right, tapped to ClickToRestoreProfiles.
+		/// tapped to clickedPlayWithThisProfile and closeSelectedProfile; the created profile's message holds its card (filled as
+		/// its code shows the message), the created profile's panel its edit button right of the OK, tapped to ClickEditBtn, and
+		/// the edit panel its cancel button left of it, tapped to canceledit; the portal's panel its restore button at the right,
+		/// tapped to ClickToRestoreProfiles.
 		/// </summary>
 		static void PortalSteps(NewParentPortalManager portal, GameObject panel)
 		{
@@ -88,6 +89,7 @@ namespace Galrevia.Player
 			(fade.from, fade.to) = (0f, 1f);
 			TappedButton(selecting, "PlayButton", new Vector3(750f, -400f, 0f), portal, nameof(NewParentPortalManager.clickedPlayWithThisProfile));
 			TappedButton(selecting, "CloseButton", new Vector3(-750f, -400f, 0f), portal, nameof(NewParentPortalManager.closeSelectedProfile));
+			Get<StudentCard>(portal, "createdSingleStudentCard").transform.SetParent(Get<Component>(portal, "panelCreatedProfile").transform, false);
 			GameObject edit = Get<TweenScale>(portal, "EditProfileBtn").gameObject;
 			edit.transform.SetParent(Get<GameObject>(portal, "PanelProfileCreated").transform, false);
 			TappedAt(edit, new Vector3(350f, -120f, 0f), portal, nameof(NewParentPortalManager.ClickEditBtn));

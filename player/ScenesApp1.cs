@@ -56,13 +56,20 @@ namespace Galrevia.Player
 				UiDrawn(box, Vector3.zero, 800f, 500f);
 				UiTapped(Child("Button_Close", box.transform).gameObject, new Vector3(0f, -150f, 0f), 300f, indicator, nameof(OfflineWarningIndicator.ClickToHideMessage));
 			})
-			// The message panel, hidden until shown, with an icon per category (in the order of Category).
+			// The message panel, hidden until shown, with an icon per category (in the order of Category). A screen's general
+			// message (its panelGeneralMessage), drawn over the screen's pop-ups, holds its OK below its middle, tapped to close;
+			// a created profile's message holds the buttons its screen's rule draws.
 			&& AddScene(typeof(PanelGeneralMessageScript), panel =>
 			{
 				List<GameObject> icons = new List<GameObject>();
 				foreach (string category in Enum.GetNames(typeof(PanelGeneralMessageScript.Category)))
 					icons.Add(Child("Icon_" + category, panel.transform).gameObject);
 				FindField(typeof(PanelGeneralMessageScript), "iconTypes").SetValue(panel, icons.ToArray());
+				if (panel.name == "panelGeneralMessage")
+				{
+					OnTop(panel.gameObject, 60);
+					TappedAt(Child("OkButton", panel.transform).gameObject, new Vector3(0f, -120f, 0f), (MonoBehaviour)panel, nameof(PanelGeneralMessageScript.close));
+				}
 				panel.gameObject.SetActive(false);
 			})
 			// The sign-in's name and password fields in a row across the top, its Login button below them, tapped to
@@ -477,8 +484,7 @@ namespace Galrevia.Player
 		/// grade) slides in from the right; the first's name and initial fields and the second's age and grade pickers in a row
 		/// above their middle (Fields), their next button and create button (btnCreateProfile) below it, tapped to
 		/// checkIsInputEmpty and clickCreateProfile; the created profile's message holds its OK button above them, tapped to
-		/// clickedCreatedNewStudent, and the portal's other messages, drawn over the screen, theirs there, tapped to close. Each
-		/// drawn at a button's size.
+		/// clickedCreatedNewStudent. Each drawn at a button's size.
 		/// </summary>
 		static void CreateProfilePages(Component portal)
 		{
@@ -495,9 +501,6 @@ namespace Galrevia.Player
 			TappedAt(create, new Vector3(0f, -280f, 0f), screen, "clickCreateProfile");
 			Component created = (Component)FindField(portal.GetType(), "panelCreatedProfile").GetValue(portal);
 			TappedAt(Child("OkButton", created.transform).gameObject, new Vector3(0f, -120f, 0f), screen, "clickedCreatedNewStudent");
-			MonoBehaviour message = (MonoBehaviour)FindField(portal.GetType(), "panelGeneralMessage").GetValue(portal);
-			OnTop(message.gameObject, 20);
-			TappedAt(Child("OkButton", message.transform).gameObject, new Vector3(0f, -120f, 0f), message, nameof(PanelGeneralMessageScript.close));
 		}
 
 		/// <summary>The pages whose UITweener the screen plays: they slide when it plays them.</summary>

@@ -9,10 +9,13 @@ namespace Galrevia.Player
 	/// </summary>
 	public static partial class SceneBuilder
 	{
-		// A portal's student card: its claim button (shown for a profile of an old game code) at its lower right, drawn at a
-		// button's size and tapped to clickedClaim.
+		// A portal's student card: its claim button (hidden until its code shows it for a profile of an old game code) at its
+		// lower right, drawn at a button's size and tapped to clickedClaim.
 		static readonly bool ScenesProfiles = AddScene(typeof(StudentCard), card =>
-			TappedAt(((StudentCard)card).objBtnClaim, new Vector3(250f, -60f, 0f), (StudentCard)card, nameof(StudentCard.clickedClaim)))
+			{
+				TappedAt(((StudentCard)card).objBtnClaim, new Vector3(250f, -60f, 0f), (StudentCard)card, nameof(StudentCard.clickedClaim));
+				((StudentCard)card).objBtnClaim.SetActive(false);
+			})
 			// The planet menu window's log-in form, over the window while shown: its email and password fields in a row above its
 			// middle, each calling OnUiInputSelected when chosen (its event trigger's onSelect), its log-in and sign-up buttons
 			// apart below them (ClickToLogIn, ClickToSignUp).

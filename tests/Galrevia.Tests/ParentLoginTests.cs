@@ -88,6 +88,7 @@ namespace Galrevia.Tests
 				Assert.Equal("Your account is ready!", AppScreen.Title(message));
 				Submit(login, 3);
 				Assert.StartsWith("That email address has already been used.", AppScreen.Message(message));
+				AppScreen.CloseMessage(message);
 				// The last page's back-to-login button, met all over where drawn (near each corner), leaves the sign-up for the login.
 				GameObject back = login.pages[3].transform.Find("BackToLoginButton").gameObject;
 				foreach (Vector2 corner in new[] { new Vector2(-140f, -50f), new Vector2(140f, -50f), new Vector2(-140f, 50f), new Vector2(140f, 50f) })
@@ -111,6 +112,7 @@ namespace Galrevia.Tests
 				AppScreen.Tap(forgot.transform.Find("SubmitButton").gameObject);
 				EngineLoop.Run(1f);
 				Assert.Equal("Oh no!", AppScreen.Title(message));
+				AppScreen.CloseMessage(message);
 				Type(login, "inputForgotPassword", "mei@home.example");
 				AppScreen.Tap(forgot.transform.Find("SubmitButton").gameObject);
 				EngineLoop.Run(1f);
@@ -128,6 +130,7 @@ namespace Galrevia.Tests
 				AppScreen.Tap(LoginPart(login, "SignInButton"));
 				EngineLoop.Run(1f);
 				Assert.Equal("We can't find that email address in our records.", AppScreen.Message(message));
+				AppScreen.CloseMessage(message);
 				Assert.Null(loaded);
 				Type(login, "inputPassword_Parent", "sunny42");
 				AppScreen.Tap(LoginPart(login, "SignInButton"));

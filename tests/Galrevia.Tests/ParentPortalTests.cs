@@ -67,13 +67,6 @@ namespace Galrevia.Tests
 			Tap(Scene.Get<Component>(portal, "panelCreatedProfile").transform.Find("OkButton").gameObject);
 		}
 
-		/// <summary>Taps the OK button of the portal's message where it is drawn, once it has grown in.</summary>
-		static void CloseMessage(PanelGeneralMessageScript message)
-		{
-			Tap(message.transform.Find("OkButton").gameObject);
-			EngineLoop.Run(1f);
-		}
-
 		static readonly string SavedProfiles = Application.persistentDataPath + "/savefile/profiles.list";
 
 		/// <summary>A student the login scene's profile screen saves on this device: its add-player button, the game code and
@@ -113,16 +106,18 @@ namespace Galrevia.Tests
 				EngineLoop.Run(1f);
 				Assert.Equal("ParentPortal", loaded);
 
-				// The portal, opened by its scene's name, opens on its own login: neither the portal's panel (its log-out button) nor
-				// the quick claim's form (its next button) is met where drawn until their code shows them. Its sign-in shows the
-				// portal with the parent's cards.
+				// The portal, opened by its scene's name, opens on its own login: neither the portal's panel (its log-out button), the
+				// quick claim's form (its next button) nor the created profile's card (its claim button) is met where drawn until
+				// their code shows them. Its sign-in shows the portal with the parent's cards.
 				EngineLoop.Reset();
 				Program.Open(new[] { loaded });
 				NewParentPortalManager portal = Object.FindObjectOfType<NewParentPortalManager>();
 				ParentManager parentLogin = Scene.Get<ParentManager>(portal, "ParentManager");
 				GameObject panel = Scene.Get<GameObject>(portal, "PanelParentPortal");
+				StudentCard created = Scene.Get<StudentCard>(portal, "createdSingleStudentCard");
 				EngineLoop.Run(0.2f);
-				foreach (Transform part in new[] { panel.transform.Find("LogOutButton"), Scene.Get<UITweener>(portal, "panelCreateProfilePage1_Quick").transform.Find("NextButton") })
+				Assert.False(created.gameObject.activeInHierarchy);
+				foreach (Transform part in new[] { panel.transform.Find("LogOutButton"), Scene.Get<UITweener>(portal, "panelCreateProfilePage1_Quick").transform.Find("NextButton"), created.objBtnClaim.transform })
 				{
 					GameScene.PointAt(part.gameObject);
 					Assert.NotSame(part.gameObject, UICamera.hoveredObject);
@@ -202,7 +197,7 @@ namespace Galrevia.Tests
 				Assert.Equal("Create Profile", Scene.Get<UILabel>(portal, "addProfileLabel").text);
 				// The account's welcome message, its OK tapped, goes.
 				Assert.Equal("Your account is ready!", AppScreen.Title(message));
-				CloseMessage(message);
+				AppScreen.CloseMessage(message);
 				// Logged out, the login slides back: a wrong password is refused, the right one shows the portal again.
 				Tap(Scene.Get<GameObject>(portal, "PanelParentPortal").transform.Find("LogOutButton").gameObject);
 				EngineLoop.Run(1f);
@@ -236,15 +231,40 @@ namespace Galrevia.Tests
 				SignIn(parentLogin, "siti@home.example", "abc124");
 				Assert.StartsWith("We can't find that username or password in our records.", AppScreen.Message(message));
 				// The refusal's OK puts it away and leaves her on the login.
-				CloseMessage(message);
-				Assert.False(message.gameObject.activeSelf);
+				AppScreen.CloseMessage(message);
 				Assert.False(Scene.Get<GameObject>(portal, "PanelParentPortal").activeSelf);
 				SignIn(parentLogin, "siti@home.example", "abc123");
 				Assert.True(Scene.Get<GameObject>(portal, "PanelParentPortal").activeSelf);
 
+				// The device's player is claimed from the banner: a name left empty is refused, then the quick form's pages are
+				// filled and the claim confirmed. Its card shows in the message, with no claim button met.
+				Assert.Equal(nia.GameCode, Scene.Get<UILabel>(portal, "lblExistingGameCode").text);
+				Tap(Scene.Get<GameObject>(portal, "bannerExistingGameCode").transform.Find("ConvertButton").gameObject);
+				EngineLoop.Run(0.5f);
+				GameObject quickNext = Scene.Get<UITweener>(portal, "panelCreateProfilePage1_Quick").transform.Find("NextButton").gameObject;
+				Tap(quickNext);
+				Assert.Equal("Name cannot be empty.", AppScreen.Message(Scene.Get<PanelGeneralMessageScript>(portal, "panelGeneralMessage")));
+				AppScreen.CloseMessage(Scene.Get<PanelGeneralMessageScript>(portal, "panelGeneralMessage"));
+				Type(portal, "inputStudentName_Quick", "Nina");
+				Type(portal, "inputStudentInitial_Quick", "Tan");
+				Tap(quickNext);
+				EngineLoop.Run(1f);
+				Transform quickPage = Scene.Get<UITweener>(portal, "panelCreateProfilePage2_Quick").transform;
+				AppScreen.Pick(quickPage.Find("PickerAge_Quick").GetComponent<UIPopupList>(), "8");
+				AppScreen.Pick(quickPage.Find("PickerGrade_Quick").GetComponent<UIPopupList>(), "3");
+				Tap(Scene.Get<GameObject>(portal, "btnCreateProfile_Quick"));
+				EngineLoop.Run(1f);
+				Assert.Equal(new[] { parent.Id, "Nina", "T", "3", "8" }, new[] { nia.ParentId, nia.FirstName, nia.Initial, nia.Grade, nia.Age });
+				Assert.Equal("Player Profile Claimed!", AppScreen.Title(Scene.Get<PanelGeneralMessageScript>(portal, "panelCreatedProfile")));
+				StudentCard claimed = Scene.Get<StudentCard>(portal, "createdSingleStudentCard");
+				Assert.True(claimed.gameObject.activeInHierarchy);
+				GameScene.PointAt(claimed.objBtnClaim);
+				Assert.NotSame(claimed.objBtnClaim, UICamera.hoveredObject);
+				CloseCreated(portal);
+				EngineLoop.Run(2f);
 				// A player added: it is listed with its game code and password.
 				CreateProfile(portal, "Adam", "Lee", "7", "2");
-				Student adam = Assert.Single(server.Store.Students, x => x.ParentId == parent.Id);
+				Student adam = server.Store.Students.Last();
 				Assert.Equal(new[] { parent.Id, "Adam", "L", "2", "7" }, new[] { adam.ParentId, adam.FirstName, adam.Initial, adam.Grade, adam.Age });
 				Assert.Equal(adam.GameCode, Scene.Get<StudentCard>(portal, "createdSingleStudentCard").username);
 				// Its edit button folds the created profile away for the edit form; cancel brings it back.
@@ -257,7 +277,7 @@ namespace Galrevia.Tests
 				Assert.Equal(1f, created.transform.localScale.x);
 				CloseCreated(portal);
 				EngineLoop.Run(2f);
-				StudentCard card = Assert.Single(portal.gridListOfStudent.GetComponentsInChildren<StudentCard>());
+				StudentCard card = portal.gridListOfStudent.GetComponentsInChildren<StudentCard>().Single(c => c.username == adam.GameCode);
 				Assert.Equal(new[] { adam.GameCode, adam.Password, adam.Id }, new[] { card.username, card.password, card.id });
 				Assert.Equal(1f, card.GetComponent<UI2DSprite>().alpha);
 				Assert.Equal("Add New Profile", Scene.Get<UILabel>(portal, "addProfileLabel").text);
@@ -265,31 +285,9 @@ namespace Galrevia.Tests
 				Tap(Scene.Get<GameObject>(portal, "PanelParentPortal").transform.Find("RestoreButton").gameObject);
 				EngineLoop.Run(1f);
 				Assert.Equal("No receipt found", AppScreen.Message(Scene.Get<PanelGeneralMessageScript>(portal, "panelGeneralMessage")));
-				// The device's player is claimed from the banner: a name left empty is refused, then the quick form's pages are
-				// filled and the claim confirmed; both players are listed.
-				Assert.Equal(nia.GameCode, Scene.Get<UILabel>(portal, "lblExistingGameCode").text);
-				Tap(Scene.Get<GameObject>(portal, "bannerExistingGameCode").transform.Find("ConvertButton").gameObject);
-				EngineLoop.Run(0.5f);
-				GameObject quickNext = Scene.Get<UITweener>(portal, "panelCreateProfilePage1_Quick").transform.Find("NextButton").gameObject;
-				Tap(quickNext);
-				Assert.Equal("Name cannot be empty.", AppScreen.Message(Scene.Get<PanelGeneralMessageScript>(portal, "panelGeneralMessage")));
-				CloseMessage(Scene.Get<PanelGeneralMessageScript>(portal, "panelGeneralMessage"));
-				Type(portal, "inputStudentName_Quick", "Nina");
-				Type(portal, "inputStudentInitial_Quick", "Tan");
-				Tap(quickNext);
-				EngineLoop.Run(1f);
-				Transform quickPage = Scene.Get<UITweener>(portal, "panelCreateProfilePage2_Quick").transform;
-				AppScreen.Pick(quickPage.Find("PickerAge_Quick").GetComponent<UIPopupList>(), "8");
-				AppScreen.Pick(quickPage.Find("PickerGrade_Quick").GetComponent<UIPopupList>(), "3");
-				Tap(Scene.Get<GameObject>(portal, "btnCreateProfile_Quick"));
-				EngineLoop.Run(1f);
-				Assert.Equal(new[] { parent.Id, "Nina", "T", "3", "8" }, new[] { nia.ParentId, nia.FirstName, nia.Initial, nia.Grade, nia.Age });
-				Assert.Equal("Player Profile Claimed!", AppScreen.Title(Scene.Get<PanelGeneralMessageScript>(portal, "panelCreatedProfile")));
-				CloseCreated(portal);
-				EngineLoop.Run(2f);
+				// Both players are listed.
 				string[] players = server.Store.Students.Where(x => x.ParentId == parent.Id).Select(x => x.GameCode).ToArray();
 				Assert.Equal(players, portal.gridListOfStudent.GetComponentsInChildren<StudentCard>().Select(c => c.username));
-				card = portal.gridListOfStudent.GetComponentsInChildren<StudentCard>().Single(c => c.username == adam.GameCode);
 				// The card selects its profile, closed again, then, once faded in again, played: the device keeps it with the saved one.
 				GameObject selecting = Scene.Get<GameObject>(portal, "panelSelectingProfile");
 				Tap(card.gameObject);
@@ -331,7 +329,7 @@ namespace Galrevia.Tests
 				Assert.Equal(players, grid.GetComponentsInChildren<SingleStudentCardScript>().Select(c => c.username));
 				CreateProfile(parentPortal, "Bella", "Lee", null, "K");
 				Assert.Equal("Please select your age.", AppScreen.Message(portalMessage));
-				CloseMessage(portalMessage);
+				AppScreen.CloseMessage(portalMessage);
 				Assert.Equal(players.Length, server.Store.Students.Count(x => x.ParentId == parent.Id));
 				PickAndCreate(parentPortal, "5", "K");
 				Student bella = server.Store.Students.Last();

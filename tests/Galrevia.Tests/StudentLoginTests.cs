@@ -111,6 +111,7 @@ namespace Galrevia.Tests
 				Assert.True(Scene.Get<UILabel>(login, "lblWarningPassword_Student").gameObject.activeSelf);
 				SignIn(login, student.GameCode, student.Password + "1");
 				Assert.Equal("We can't find that username or password in our records. Make sure you've put it in correctly!", Shown(message, "lblMessage"));
+				AppScreen.CloseMessage(message);
 				Assert.Equal("", Scene.Get<UIInput>(login, "inputUsername_Student").value);
 				Assert.Equal(0, student.SignIns);
 				Assert.Equal(UserProfileManager.PlayerLoginMode.Invalid, UserProfileManager.GetCurrentPlayerLoginMode());
@@ -396,6 +397,7 @@ namespace Galrevia.Tests
 				AppScreen.Tap(next);
 				EngineLoop.Run(1f);
 				Assert.Equal("Please Select a Country.", AppScreen.Message(Scene.Get<PanelGeneralMessageScript>(sapp, "panelGeneralMessage")));
+				AppScreen.CloseMessage(Scene.Get<PanelGeneralMessageScript>(sapp, "panelGeneralMessage"));
 				Assert.Equal(sapp.SignUpPage2.from, sapp.SignUpPage2.transform.localPosition);
 				AppScreen.Pick(sapp.dropdowncountry.GetComponent<UIPopupList>(), "Singapore");
 				AppScreen.Tap(next);
@@ -451,6 +453,7 @@ namespace Galrevia.Tests
 				AppScreen.Tap(send);
 				EngineLoop.Run(1f);
 				Assert.True(sapp.WarningForgotmPassowrd.activeSelf);
+				AppScreen.CloseMessage(Scene.Get<PanelGeneralMessageScript>(sapp, "panelGeneralMessage"));
 				AppScreen.Type(sapp.InputForgotPassword, "nora@home.example");
 				AppScreen.Tap(send);
 				EngineLoop.Run(1f);
@@ -495,6 +498,7 @@ namespace Galrevia.Tests
 				EngineLoop.Run(1f);
 				Assert.True(sapp.WarningDeletePassword.activeSelf);
 				Assert.Equal(2, server.Store.Students.Count);
+				AppScreen.CloseMessage(Scene.Get<PanelGeneralMessageScript>(sapp, "panelGeneralMessage"));
 				AppScreen.Type(sapp.ParentDeleteProfilePassword, "tulip55");
 				AppScreen.Tap(delete);
 				EngineLoop.Run(1.5f);
@@ -518,6 +522,7 @@ namespace Galrevia.Tests
 				AppScreen.Tap(edit);
 				EngineLoop.Run(1.5f);
 				Assert.StartsWith("We can't find that email or password", AppScreen.Message(Scene.Get<PanelGeneralMessageScript>(sapp, "panelGeneralMessage")));
+				AppScreen.CloseMessage(Scene.Get<PanelGeneralMessageScript>(sapp, "panelGeneralMessage"));
 				AppScreen.Type(sapp.ParentEditProfilePassword, "tulip55");
 				AppScreen.Tap(edit);
 				EngineLoop.Run(1.5f);
@@ -551,12 +556,14 @@ namespace Galrevia.Tests
 				AppScreen.Tap(login);
 				EngineLoop.Run(1f);
 				Assert.True(sapp.WarningLoginPassword.activeSelf);
+				AppScreen.CloseMessage(Scene.Get<PanelGeneralMessageScript>(sapp, "panelGeneralMessage"));
 				AppScreen.Type(sapp.ParentLoginPassword, "secret8");
 				AppScreen.Tap(login);
 				EngineLoop.Run(1f);
 				Assert.False(sapp.WarningLoginPassword.activeSelf);
 				Assert.StartsWith("We can't find that email or password", AppScreen.Message(Scene.Get<PanelGeneralMessageScript>(sapp, "panelGeneralMessage")));
 				Assert.Equal(("", 1f), (PlayerPrefs.GetString("ParentEmail"), sapp.PanelParentLoginUI.transform.localScale.x));
+				AppScreen.CloseMessage(Scene.Get<PanelGeneralMessageScript>(sapp, "panelGeneralMessage"));
 				AppScreen.Type(sapp.ParentLoginPassword, "secret9");
 				AppScreen.Tap(login);
 				Listed();
@@ -664,6 +671,7 @@ namespace Galrevia.Tests
 			PlayProfile(screen, Tiles(screen)[1], null);
 			Assert.Equal("", screen.ProfileLoginInputPassword.value);
 			Assert.Equal(2, ana.SignIns);
+			AppScreen.CloseMessage(Scene.Get<PanelGeneralMessageScript>(screen, "panelGeneralMessage"));
 			PlayProfile(screen, Tiles(screen)[1], ana.Password);
 			Assert.Equal(3, ana.SignIns);
 			Assert.Equal(UserProfileManager.PlayerLoginMode.NORMAL_MODE, UserProfileManager.GetCurrentPlayerLoginMode());

@@ -75,6 +75,14 @@ namespace Galrevia.Tests.Support
 			Tap(System.Array.Find(holder.GetComponentsInChildren<UIButton>(), button => button.onClick.Exists(call => call.methodName == handler)));
 		}
 
+		/// <summary>Taps the OK of the general message where it is drawn (Tap): the message goes.</summary>
+		public static void CloseMessage(PanelGeneralMessageScript message)
+		{
+			Tap(message.transform.Find("OkButton").gameObject);
+			EngineLoop.Run(1f);
+			Xunit.Assert.False(message.gameObject.activeSelf);
+		}
+
 		public static string Title(PanelGeneralMessageScript panel)
 		{
 			return Scene.Get<UILabel>(panel, "lblTitle").text;
