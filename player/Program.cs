@@ -19,21 +19,23 @@ namespace Galrevia.Player
 		public static readonly string[] LoginScene = { "EventSystem", "GameSetup", "OfflineWarningIndicator", "OfflineChecker", "LoginManagerGeneral" };
 
 		/// <summary>Creates the named controllers (a game by its class) as the scene holding them would; a scene's name
-		/// (SceneBuilder.NamedScenes) opens the controllers that scene holds.</summary>
-		public static void Open(IEnumerable<string> controllers)
+		/// (SceneBuilder.NamedScenes) opens the controllers that scene holds, in the active scene of that name, a game on the
+		/// planet and in the mode it names.</summary>
+		public static void Open(IEnumerable<string> controllers, string scene = null)
 		{
 			foreach (string name in controllers)
 			{
 				if (SceneBuilder.NamedScenes.TryGetValue(name, out string[] held))
 				{
-					Open(held);
+					SceneBuilder.Stand(name);
+					Open(held, name);
 					continue;
 				}
 				Type type = SceneBuilder.FindType(name);
 				if (type == null)
 					throw new ArgumentException("No controller class named " + name);
 				if (SceneBuilder.IsGame(type))
-					SceneBuilder.OpenGame(type, SceneBuilder.AdaptiveLearning(type));
+					SceneBuilder.OpenGame(type, SceneBuilder.AdaptiveLearning(type, scene), sceneName: scene);
 				else
 					SceneBuilder.OpenScreen(type);
 				Console.WriteLine("Started: " + type.FullName);

@@ -189,7 +189,7 @@ namespace Galrevia.Player
 			Dictionary<int, WebGLPlanetInfo> table = (Dictionary<int, WebGLPlanetInfo>)typeof(WebGLPlanetAssetBundle)
 				.GetProperty("planetsDict", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 			gamesByPlanet = gamesByPlanet ?? typeof(GameSetup).Assembly.GetTypes()
-				.Where(type => typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && IsGame(type)).ToLookup(PlanetID);
+				.Where(type => typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && IsGame(type)).ToLookup(type => PlanetID(type));
 			List<PlanetData> planets = new List<PlanetData>();
 			foreach (string folder in Directory.Exists(bundled) ? Directory.GetDirectories(bundled).OrderBy(f => f, StringComparer.Ordinal).ToArray() : new string[0])
 			{

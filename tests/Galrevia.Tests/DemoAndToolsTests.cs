@@ -77,8 +77,10 @@ namespace Galrevia.Tests
 			{
 				Scene.Fresh();
 				GameSetting.ChangeDomainName(server.Url);
-				// The result page, opened by its name (as the player opens it), opens with its demo menu, on the menu's object.
-				DemoResultPageScript page = (DemoResultPageScript)SceneBuilder.OpenScreen(typeof(DemoResultPageScript));
+				// The demo, opened by its scene's name (as the player opens it), holds the result page with its demo menu, on the
+				// menu's object.
+				Program.Open(new[] { "Hexcavation_Demo_119_NewURL" });
+				DemoResultPageScript page = Object.FindObjectOfType<DemoResultPageScript>();
 				DemoMenuScript menu = page.demoMenuScript;
 				Assert.Same(page, menu.GetComponent<DemoResultPageScript>());
 				EngineLoop.Run(0.5f);
@@ -115,7 +117,7 @@ namespace Galrevia.Tests
 				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
 				M1Games.TapButton(page.yourScorePanel, nameof(DemoResultPageScript.OnClickEndGameButtonISTE));
 				EngineLoop.Run(0.5f);
-				Assert.Equal(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name, loaded);
+				Assert.Equal("Hexcavation_Demo_119_NewURL", loaded);
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}

@@ -172,6 +172,21 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
+		public void ThePrototypeMenusScenesOpenTheirGamesOnTheirPlanetsAndAdaptiveWhereTheirCodeIs()
+		{
+			// Space Highway's code plays no adaptive mode: its scene opens it on its planet only; Tap Ones's reads the adaptive
+			// manager's difficulty, and its voice-overs planet 501's.
+			Scene.Fresh();
+			Program.Open(new[] { "P07_SpaceHighway_288_AL" });
+			Assert.Equal("288", Scene.Get<string>(Object.FindObjectOfType<GameManager_SpaceHighway>(), "planetID"));
+			Assert.False(GameSetting.IsAdaptiveLearningMode());
+			Scene.Fresh();
+			Program.Open(new[] { "P10_TapOnes_501_AL" });
+			Assert.Equal("501", Scene.Get<string>(Object.FindObjectOfType<GameManager_P10_Proto>(), "planetID"));
+			Assert.True(GameSetting.IsAdaptiveLearningMode());
+		}
+
+		[Fact]
 		public void TheSecondDailyMissionPanelFillsTheRouteOfACompletedMissionShowsItsRewardAndGoesToTheNextMission()
 		{
 			using (Server server = ServerStandIn.Start())
