@@ -70,10 +70,11 @@ namespace Galrevia.Player
 
 		/// <summary>
 		/// The portal's other parts: each student card drawn at a card's size, its collider that size (its own OnPress selects
-		/// it); the selected profile's panel, fading in when shown, holds its play button at the lower right and its close button at the lower left,
+		/// it); the selected profile's panel, faded out until its code fades it in, holds its play button at the lower right and its close button at the lower left,
 		/// tapped to clickedPlayWithThisProfile and closeSelectedProfile; the created profile's message holds its card (filled as
-		/// its code shows the message), the created profile's panel its edit button right of the OK, tapped to ClickEditBtn, and
-		/// the edit panel its cancel button left of it, tapped to canceledit; the portal's panel its restore button at the right,
+		/// its code shows the message) and the created profile's panel, which holds its edit button right of the OK, tapped to
+		/// ClickEditBtn; the edit panel, hidden until its code shows it for a created profile, its cancel button left of it, tapped
+		/// to canceledit; the practice-mode panel is hidden until shown; the portal's panel holds its restore button at the right,
 		/// tapped to ClickToRestoreProfiles.
 		/// </summary>
 		static void PortalSteps(NewParentPortalManager portal, GameObject panel)
@@ -86,14 +87,18 @@ namespace Galrevia.Player
 			if (selected.GetComponentsInChildren<UI2DSprite>().Length < 2)
 				Child("Avatar", selected).gameObject.AddComponent<UI2DSprite>();
 			TweenAlpha fade = selecting.GetComponent<TweenAlpha>();
-			(fade.from, fade.to) = (0f, 1f);
+			(fade.from, fade.to, fade.enabled) = (0f, 1f, false);
+			selecting.AddComponent<UIPanel>().alpha = 0f;
 			TappedButton(selecting, "PlayButton", new Vector3(750f, -400f, 0f), portal, nameof(NewParentPortalManager.clickedPlayWithThisProfile));
 			TappedButton(selecting, "CloseButton", new Vector3(-750f, -400f, 0f), portal, nameof(NewParentPortalManager.closeSelectedProfile));
 			Get<StudentCard>(portal, "createdSingleStudentCard").transform.SetParent(Get<Component>(portal, "panelCreatedProfile").transform, false);
 			GameObject edit = Get<TweenScale>(portal, "EditProfileBtn").gameObject;
 			edit.transform.SetParent(Get<GameObject>(portal, "PanelProfileCreated").transform, false);
+			edit.transform.parent.SetParent(Get<Component>(portal, "panelCreatedProfile").transform, false);
 			TappedAt(edit, new Vector3(350f, -120f, 0f), portal, nameof(NewParentPortalManager.ClickEditBtn));
 			TappedButton(Get<GameObject>(portal, "PanelEditprofile"), "CancelButton", new Vector3(-350f, -120f, 0f), portal, nameof(NewParentPortalManager.canceledit));
+			foreach (string hidden in new[] { "PanelEditprofile", "panelEnterPracticeMode" })
+				Get<GameObject>(portal, hidden).SetActive(false);
 			TappedButton(panel, "RestoreButton", new Vector3(750f, 300f, 0f), portal, nameof(NewParentPortalManager.ClickToRestoreProfiles));
 			QuickClaim(portal);
 		}

@@ -107,7 +107,8 @@ namespace Galrevia.Tests
 				Assert.Equal("ParentPortal", loaded);
 
 				// The portal, opened by its scene's name, opens on its own login: neither the portal's panel (its log-out button), the
-				// quick claim's form (its next button) nor the created profile's card (its claim button) is met where drawn until
+				// quick claim's form (its next button), the created profile's card (its claim button) and panel (its edit button), the
+				// edit panel (its cancel button) nor the selected profile's panel (its play and close buttons) is met where drawn until
 				// their code shows them. Its sign-in shows the portal with the parent's cards.
 				EngineLoop.Reset();
 				Program.Open(new[] { loaded });
@@ -117,7 +118,9 @@ namespace Galrevia.Tests
 				StudentCard created = Scene.Get<StudentCard>(portal, "createdSingleStudentCard");
 				EngineLoop.Run(0.2f);
 				Assert.False(created.gameObject.activeInHierarchy);
-				foreach (Transform part in new[] { panel.transform.Find("LogOutButton"), Scene.Get<UITweener>(portal, "panelCreateProfilePage1_Quick").transform.Find("NextButton"), created.objBtnClaim.transform })
+				Transform selecting = Scene.Get<GameObject>(portal, "panelSelectingProfile").transform;
+				foreach (Transform part in new[] { panel.transform.Find("LogOutButton"), Scene.Get<UITweener>(portal, "panelCreateProfilePage1_Quick").transform.Find("NextButton"), created.objBtnClaim.transform,
+					Scene.Get<TweenScale>(portal, "EditProfileBtn").transform, Scene.Get<GameObject>(portal, "PanelEditprofile").transform.Find("CancelButton"), selecting.Find("PlayButton"), selecting.Find("CloseButton") })
 				{
 					GameScene.PointAt(part.gameObject);
 					Assert.NotSame(part.gameObject, UICamera.hoveredObject);
