@@ -248,12 +248,14 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P201_AL), component =>
 			{
-				// Three dials of their own, each in the holder the code places (the dial at its first digit in it), drawn as its
-				// strip of digits 100 apart over the 1200 it turns through (the one in the holder shown), and touched on the
-				// collider the code turns on and off as it judges: a turned dial is pressed in its holder still. The robots
-				// (breakrobotcollider's part) are drawn at the upper left and tapped to breakrobot; the lever (submitcollider's)
-				// at the lower right, tapped to SubmitAnswer.
+				// Three dials of their own (the wiring's tens and ones out of play), each in the holder the code places (the dial at
+				// its first digit in it), drawn as its strip of digits 100 apart over the 1200 it turns through (the one in the holder
+				// shown), and touched on the collider the code turns on and off as it judges: a turned dial is pressed in its holder
+				// still. The robots (breakrobotcollider's part) are drawn at the upper left and tapped to breakrobot; the lever
+				// (submitcollider's) at the lower right, tapped to SubmitAnswer.
 				GameManager_P201_AL game = (GameManager_P201_AL)component;
+				game.scrolltens.gameObject.SetActive(false);
+				game.scrollones.gameObject.SetActive(false);
 				game.scrolltens = Child("scrolltens", game.transform).gameObject.AddComponent<recomposerscroll_AL>();
 				game.scrollones = Child("scrollones", game.transform).gameObject.AddComponent<recomposerscroll_AL>();
 				game.scrolltens.manager = game.scrollones.manager = game;

@@ -77,6 +77,10 @@ namespace Galrevia.Tests
 		public void P201AddsTheMachinesOnTheDials()
 		{
 			GameManager_P201_AL game = GamesAL1.Open<GameManager_P201_AL>();
+			// No dial is drawn at the screen's middle: a press there meets none.
+			Input.SetMousePosition(new Vector3(Screen.width / 2f, Screen.height / 2f));
+			EngineLoop.RunFrames(2);
+			Assert.Null(UICamera.hoveredObject?.GetComponent<recomposerscroll_AL>());
 			Assert.Equal("11 + 22", game.machinebody1.text + " + " + game.machinebody2.text);
 			Assert.True(GamesAL1.Answer(() => Dial(game, 33)));
 			Assert.Equal("21 + 42", game.machinebody1.text + " + " + game.machinebody2.text);
