@@ -194,20 +194,29 @@ namespace Galrevia.Player
 				GameManager_P18_New_AL game = (GameManager_P18_New_AL)component;
 				// One ruler (ruler_type 1), creature and piece of trash; the UFO measures on the ruler's local units: the ruler
 				// is drawn 1000 wide across the screen's middle, its ends (startPoint, endPoint) beside the UFO in the UFO's
-				// parent, where the code reads the UFO's place against theirs, the UFO at its start; its ten marks 100 apart.
+				// parent, where the code reads the UFO's place against theirs, the UFO at its start; its ten marks 100 apart. The
+				// correct-answer window's ruler is drawn so in the window (which slides in over the player's ruler), with the answer
+				// UFO (showcorrectufo, drawn 100 across, which the code only sets at the answer's mark: it takes no press) on it.
 				foreach (string array in new[] { "rulerArray", "creatureArray", "trashArray" })
 					Put(game, array, new[] { Child(array, game.transform).gameObject });
 				game.showcorrectruler.Add(Child("showcorrectruler", game.transform).gameObject);
+				InAnswerWindow(game.correctAnsDisplay, game.showcorrectruler[0]);
+				game.showcorrectufo.transform.SetParent(game.showcorrectruler[0].transform, false);
+				game.showcorrectufo.gameObject.AddComponent<UISprite>().SetDimensions(100, 100);
+				game.showcorrectufo.GetComponent<Collider2D>().enabled = false;
 				P18_UFO_AL ufo = Get<P18_UFO_AL>(game, "ufo");
-				Put(ufo, "useLocalPosition", true);
-				Get<GameObject[]>(game, "rulerArray")[0].AddComponent<UISprite>().SetDimensions(1000, 80);
-				for (int end = 0; end < 2; end++)
+				foreach ((P18_UFO_AL each, GameObject ruler) in new[] { (ufo, Get<GameObject[]>(game, "rulerArray")[0]), (game.showcorrectufo, game.showcorrectruler[0]) })
 				{
-					Transform point = Get<Transform>(ufo, end == 0 ? "startPoint" : "endPoint");
-					point.SetParent(ufo.transform.parent, false);
-					point.localPosition = new Vector3(-500f + 1000f * end, 0f, 0f);
+					Put(each, "useLocalPosition", true);
+					ruler.AddComponent<UISprite>().SetDimensions(1000, 80);
+					for (int end = 0; end < 2; end++)
+					{
+						Transform point = Get<Transform>(each, end == 0 ? "startPoint" : "endPoint");
+						point.SetParent(each.transform.parent, false);
+						point.localPosition = new Vector3(-500f + 1000f * end, 0f, 0f);
+					}
+					each.transform.localPosition = new Vector3(-500f, 0f, 0f);
 				}
-				ufo.transform.localPosition = new Vector3(-500f, 0f, 0f);
 				RulerUfo(game);
 			})
 			&& AddScene(typeof(GameManager_P197_AL), component =>

@@ -131,7 +131,17 @@ namespace Galrevia.Tests
 			Assert.Equal("3from0", Scene.Get<UILabel>(game, "questionLabel").text);
 			Assert.True(GamesAL1.Answer(() => Fly(game, 3)));
 			Assert.Equal("7from0", Scene.Get<UILabel>(game, "questionLabel").text);
-			Assert.False(GamesAL1.Answer(() => Fly(game, 6)));
+			// Answered wrong, the correct-answer window slides in with its UFO drawn at 7, where the player's ruler's mark 7 is drawn.
+			Assert.False(GamesAL1.Answer(() =>
+			{
+				Fly(game, 6);
+				Assert.True(EngineLoop.RunUntil(() => game.correctAnsDisplay.panel.gameObject.activeInHierarchy, 10f));
+				EngineLoop.Run(game.correctAnsDisplay.corrAnsUi_TweenPos().duration + 0.1f);
+				GameScene.AssertDrawn(game.showcorrectufo.gameObject);
+				P18_UFO_AL ufo = Scene.Get<P18_UFO_AL>(game, "ufo");
+				Vector3 mark = Vector3.Lerp(Scene.Get<Transform>(ufo, "startPoint").position, Scene.Get<Transform>(ufo, "endPoint").position, 0.7f);
+				Assert.True(Vector3.Distance(UICamera.mainCamera.WorldToScreenPoint(mark), UICamera.mainCamera.WorldToScreenPoint(game.showcorrectufo.transform.position)) < 1f);
+			}));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("6", GamesAL1.Answers[1].answer);
 			AdaptiveLearningResultPageForEnterprise page = GamesAL1.RunToEnd(() => Fly(game, 11));
