@@ -1022,7 +1022,40 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P298_AL), component =>
 			{
+				// No battery is picked to pour yet (the transfer targets, P298's its own, empty). The four cards (the wholes' and
+				// the fractions' of the question's labels) stand in a row of their own 300 below the game's middle, so the code's
+				// places for them (dealt at y 566) and the machine's zone it takes one let go in (y 131 to 485) show on the screen;
+				// each, hidden until dealt, is dragged by its script (P298's MaxChargeDrag). The six batteries, drawn 120 by 240
+				// where the code brings them up (y -336), are tapped on their own collider (selfcollider) to pick the two the first
+				// pours into the second.
 				GameManager_P298_AL game = (GameManager_P298_AL)component;
+				InPlace(game, "transfertarget1", null);
+				InPlace(game, "transfertarget2", null);
+				Transform row = Child("cards", game.transform);
+				row.localPosition = new Vector3(0f, -300f, 0f);
+				GameObject[] cards = { game.Card1, game.Card2, game.Card3, game.Card4 };
+				UILabel[] labels = { game.whole1, game.up1, game.whole2, game.up2, null, game.bot1, null, game.bot2 };
+				float[] dealt = { -388.6f, -118f, 138f, 401.5f };
+				for (int i = 0; i < 4; i++)
+				{
+					cards[i].transform.SetParent(row, false);
+					cards[i].SetActive(false);
+					cards[i].AddComponent<UI2DSprite>().SetDimensions(200, 280);
+					Component card = cards[i].AddComponent(game is GameManager_P298 ? typeof(MaxChargeDrag) : typeof(MaxChargeDrag_AL));
+					Wire(card, 1, new List<Component> { game });
+					InPlace(card, "selflabel", labels[i]);
+					if (labels[i + 4] != null)
+						InPlace(card, "selflabel2", labels[i + 4]);
+					Put(card, "fraction", i % 2 == 1);
+					Put(card, "first", i < 2);
+					Put(card, "oripos", new Vector3(dealt[i], 566f, 0f));
+				}
+				foreach (string name in new[] { "batterywhole1", "batterywhole2", "batterywhole3", "batterywhole4", "batteryfraction1", "batteryfraction2" })
+				{
+					Component battery = Get<Component>(game, name);
+					battery.gameObject.AddComponent<UI2DSprite>().SetDimensions(120, 240);
+					InPlace(battery, "selfcollider", battery.gameObject.AddComponent<BoxCollider2D>());
+				}
 				TappedWith(game.finalnumer.transform, new Vector3(0f, 150f, 0f), game, nameof(GameManager_P298_AL.lastincrease), game.finalnumer);
 				TappedWith(game.finalnumer.transform, new Vector3(0f, -150f, 0f), game, nameof(GameManager_P298_AL.lastdecrease), game.finalnumer);
 				SubmitLowerRight(game, game.submitcollider.gameObject, nameof(GameManager_P298_AL.SubmitAnswer));

@@ -312,12 +312,36 @@ namespace Galrevia.Tests
 			GameScene.Tap(game.submitcollider.gameObject);
 		}
 
+		/// <summary>Holds the box (its script reads the held button) until the cards are dealt, drags the two fraction cards from
+		/// where they are drawn into the machine, then taps the two batteries they charge where drawn, the first poured into the
+		/// second; gives their charges after.</summary>
+		internal static string Pour(GameManager_P298_AL game)
+		{
+			GameScene.Tap(Scene.Get<Component>(game, "holding").gameObject, 1f);
+			Assert.True(EngineLoop.RunUntil(() => game.Card4.activeInHierarchy, 5f));
+			foreach (GameObject card in new[] { game.Card2, game.Card4 })
+			{
+				GameScene.AssertPressable(card);
+				GameScene.DragTo(card, new Vector3(0f, 300f, 0f));
+			}
+			EngineLoop.Run(1.5f);
+			Component[] batteries = { Scene.Get<Component>(game, "batteryfraction1"), Scene.Get<Component>(game, "batteryfraction2") };
+			foreach (Component battery in batteries)
+			{
+				GameScene.AssertPressable(battery.gameObject);
+				GameScene.Tap(battery.gameObject);
+			}
+			EngineLoop.Run(5f);
+			return string.Join(" ", batteries.Select(battery => Scene.Get<float>(battery, "selfnum")));
+		}
+
 		[Fact]
 		public void P298AddsFractionsIntoTheBattery()
 		{
 			GameManager_P298_AL game = GamesAL1.Open<GameManager_P298_AL>();
-			// 3/4 + 2/4 = 1 1/4: three steps up from 0 1/4.
+			// 3/4 + 2/4 = 1 1/4: 3/4 poured into 2/4 leaves 1/4 and a full battery; three steps up from 0 1/4.
 			Assert.Equal("3/4 + 2/4", game.up1.text + "/" + game.bot1.text + " + " + game.up2.text + "/" + game.bot2.text);
+			Assert.Equal("1 4", Pour(game));
 			Assert.True(GamesAL1.Answer(() => ChargeBattery(game, 3)));
 			// 2/3 + 2/3 is not 1/3.
 			Assert.Equal("2/3 + 2/3", game.up1.text + "/" + game.bot1.text + " + " + game.up2.text + "/" + game.bot2.text);

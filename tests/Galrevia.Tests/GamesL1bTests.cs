@@ -40,8 +40,9 @@ namespace Galrevia.Tests
 		public void P298_AddsFractionsIntoTheBattery()
 		{
 			GameManager_P298 game = GamesAL1.Open<GameManager_P298>();
-			// 3/4 + 2/4 = 1 1/4: three steps up from 0 1/4; 2/3 + 2/3 is not 1/3.
+			// 3/4 + 2/4 = 1 1/4: 3/4 poured into 2/4 leaves 1/4 and a full battery; three steps up from 0 1/4; 2/3 + 2/3 is not 1/3.
 			Assert.Equal("3/4 + 2/4", game.up1.text + "/" + game.bot1.text + " + " + game.up2.text + "/" + game.bot2.text);
+			Assert.Equal("1 4", GamesAL1Tests.Pour(game));
 			Assert.True(GamesAL1.Answer(() => GamesAL1Tests.ChargeBattery(game, 3)));
 			Assert.False(GamesAL1.Answer(() => GamesAL1Tests.ChargeBattery(game, 0)));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
