@@ -194,20 +194,29 @@ namespace Galrevia.Player
 				GameManager_P18_New_AL game = (GameManager_P18_New_AL)component;
 				// One ruler (ruler_type 1), creature and piece of trash; the UFO measures on the ruler's local units: the ruler
 				// is drawn 1000 wide across the screen's middle, its ends (startPoint, endPoint) beside the UFO in the UFO's
-				// parent, where the code reads the UFO's place against theirs, the UFO at its start; its ten marks 100 apart.
+				// parent, where the code reads the UFO's place against theirs, the UFO at its start; its ten marks 100 apart. The
+				// correct-answer window's ruler is drawn so in the window (which slides in over the player's ruler), with the answer
+				// UFO (showcorrectufo, drawn 100 across, which the code only sets at the answer's mark: it takes no press) on it.
 				foreach (string array in new[] { "rulerArray", "creatureArray", "trashArray" })
 					Put(game, array, new[] { Child(array, game.transform).gameObject });
 				game.showcorrectruler.Add(Child("showcorrectruler", game.transform).gameObject);
+				InAnswerWindow(game.correctAnsDisplay, game.showcorrectruler[0]);
+				game.showcorrectufo.transform.SetParent(game.showcorrectruler[0].transform, false);
+				game.showcorrectufo.gameObject.AddComponent<UISprite>().SetDimensions(100, 100);
+				game.showcorrectufo.GetComponent<Collider2D>().enabled = false;
 				P18_UFO_AL ufo = Get<P18_UFO_AL>(game, "ufo");
-				Put(ufo, "useLocalPosition", true);
-				Get<GameObject[]>(game, "rulerArray")[0].AddComponent<UISprite>().SetDimensions(1000, 80);
-				for (int end = 0; end < 2; end++)
+				foreach ((P18_UFO_AL each, GameObject ruler) in new[] { (ufo, Get<GameObject[]>(game, "rulerArray")[0]), (game.showcorrectufo, game.showcorrectruler[0]) })
 				{
-					Transform point = Get<Transform>(ufo, end == 0 ? "startPoint" : "endPoint");
-					point.SetParent(ufo.transform.parent, false);
-					point.localPosition = new Vector3(-500f + 1000f * end, 0f, 0f);
+					Put(each, "useLocalPosition", true);
+					ruler.AddComponent<UISprite>().SetDimensions(1000, 80);
+					for (int end = 0; end < 2; end++)
+					{
+						Transform point = Get<Transform>(each, end == 0 ? "startPoint" : "endPoint");
+						point.SetParent(each.transform.parent, false);
+						point.localPosition = new Vector3(-500f + 1000f * end, 0f, 0f);
+					}
+					each.transform.localPosition = new Vector3(-500f, 0f, 0f);
 				}
-				ufo.transform.localPosition = new Vector3(-500f, 0f, 0f);
 				RulerUfo(game);
 			})
 			&& AddScene(typeof(GameManager_P197_AL), component =>
@@ -248,12 +257,14 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P201_AL), component =>
 			{
-				// Three dials of their own, each in the holder the code places (the dial at its first digit in it), drawn as its
-				// strip of digits 100 apart over the 1200 it turns through (the one in the holder shown), and touched on the
-				// collider the code turns on and off as it judges: a turned dial is pressed in its holder still. The robots
-				// (breakrobotcollider's part) are drawn at the upper left and tapped to breakrobot; the lever (submitcollider's)
-				// at the lower right, tapped to SubmitAnswer.
+				// Three dials of their own (the wiring's tens and ones out of play), each in the holder the code places (the dial at
+				// its first digit in it), drawn as its strip of digits 100 apart over the 1200 it turns through (the one in the holder
+				// shown), and touched on the collider the code turns on and off as it judges: a turned dial is pressed in its holder
+				// still. The robots (breakrobotcollider's part) are drawn at the upper left and tapped to breakrobot; the lever
+				// (submitcollider's) at the lower right, tapped to SubmitAnswer.
 				GameManager_P201_AL game = (GameManager_P201_AL)component;
+				game.scrolltens.gameObject.SetActive(false);
+				game.scrollones.gameObject.SetActive(false);
 				game.scrolltens = Child("scrolltens", game.transform).gameObject.AddComponent<recomposerscroll_AL>();
 				game.scrollones = Child("scrollones", game.transform).gameObject.AddComponent<recomposerscroll_AL>();
 				game.scrolltens.manager = game.scrollones.manager = game;
@@ -1011,7 +1022,40 @@ namespace Galrevia.Player
 			})
 			&& AddScene(typeof(GameManager_P298_AL), component =>
 			{
+				// No battery is picked to pour yet (the transfer targets, P298's its own, empty). The four cards (the wholes' and
+				// the fractions' of the question's labels) stand in a row of their own 300 below the game's middle, so the code's
+				// places for them (dealt at y 566) and the machine's zone it takes one let go in (y 131 to 485) show on the screen;
+				// each, hidden until dealt, is dragged by its script (P298's MaxChargeDrag). The six batteries, drawn 120 by 240
+				// where the code brings them up (y -336), are tapped on their own collider (selfcollider) to pick the two the first
+				// pours into the second.
 				GameManager_P298_AL game = (GameManager_P298_AL)component;
+				InPlace(game, "transfertarget1", null);
+				InPlace(game, "transfertarget2", null);
+				Transform row = Child("cards", game.transform);
+				row.localPosition = new Vector3(0f, -300f, 0f);
+				GameObject[] cards = { game.Card1, game.Card2, game.Card3, game.Card4 };
+				UILabel[] labels = { game.whole1, game.up1, game.whole2, game.up2, null, game.bot1, null, game.bot2 };
+				float[] dealt = { -388.6f, -118f, 138f, 401.5f };
+				for (int i = 0; i < 4; i++)
+				{
+					cards[i].transform.SetParent(row, false);
+					cards[i].SetActive(false);
+					cards[i].AddComponent<UI2DSprite>().SetDimensions(200, 280);
+					Component card = cards[i].AddComponent(game is GameManager_P298 ? typeof(MaxChargeDrag) : typeof(MaxChargeDrag_AL));
+					Wire(card, 1, new List<Component> { game });
+					InPlace(card, "selflabel", labels[i]);
+					if (labels[i + 4] != null)
+						InPlace(card, "selflabel2", labels[i + 4]);
+					Put(card, "fraction", i % 2 == 1);
+					Put(card, "first", i < 2);
+					Put(card, "oripos", new Vector3(dealt[i], 566f, 0f));
+				}
+				foreach (string name in new[] { "batterywhole1", "batterywhole2", "batterywhole3", "batterywhole4", "batteryfraction1", "batteryfraction2" })
+				{
+					Component battery = Get<Component>(game, name);
+					battery.gameObject.AddComponent<UI2DSprite>().SetDimensions(120, 240);
+					InPlace(battery, "selfcollider", battery.gameObject.AddComponent<BoxCollider2D>());
+				}
 				TappedWith(game.finalnumer.transform, new Vector3(0f, 150f, 0f), game, nameof(GameManager_P298_AL.lastincrease), game.finalnumer);
 				TappedWith(game.finalnumer.transform, new Vector3(0f, -150f, 0f), game, nameof(GameManager_P298_AL.lastdecrease), game.finalnumer);
 				SubmitLowerRight(game, game.submitcollider.gameObject, nameof(GameManager_P298_AL.SubmitAnswer));

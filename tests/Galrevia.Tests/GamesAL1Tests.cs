@@ -77,6 +77,10 @@ namespace Galrevia.Tests
 		public void P201AddsTheMachinesOnTheDials()
 		{
 			GameManager_P201_AL game = GamesAL1.Open<GameManager_P201_AL>();
+			// No dial is drawn at the screen's middle: a press there meets none.
+			Input.SetMousePosition(new Vector3(Screen.width / 2f, Screen.height / 2f));
+			EngineLoop.RunFrames(2);
+			Assert.Null(UICamera.hoveredObject?.GetComponent<recomposerscroll_AL>());
 			Assert.Equal("11 + 22", game.machinebody1.text + " + " + game.machinebody2.text);
 			Assert.True(GamesAL1.Answer(() => Dial(game, 33)));
 			Assert.Equal("21 + 42", game.machinebody1.text + " + " + game.machinebody2.text);
@@ -127,7 +131,17 @@ namespace Galrevia.Tests
 			Assert.Equal("3from0", Scene.Get<UILabel>(game, "questionLabel").text);
 			Assert.True(GamesAL1.Answer(() => Fly(game, 3)));
 			Assert.Equal("7from0", Scene.Get<UILabel>(game, "questionLabel").text);
-			Assert.False(GamesAL1.Answer(() => Fly(game, 6)));
+			// Answered wrong, the correct-answer window slides in with its UFO drawn at 7, where the player's ruler's mark 7 is drawn.
+			Assert.False(GamesAL1.Answer(() =>
+			{
+				Fly(game, 6);
+				Assert.True(EngineLoop.RunUntil(() => game.correctAnsDisplay.panel.gameObject.activeInHierarchy, 10f));
+				EngineLoop.Run(game.correctAnsDisplay.corrAnsUi_TweenPos().duration + 0.1f);
+				GameScene.AssertDrawn(game.showcorrectufo.gameObject);
+				P18_UFO_AL ufo = Scene.Get<P18_UFO_AL>(game, "ufo");
+				Vector3 mark = Vector3.Lerp(Scene.Get<Transform>(ufo, "startPoint").position, Scene.Get<Transform>(ufo, "endPoint").position, 0.7f);
+				Assert.True(Vector3.Distance(UICamera.mainCamera.WorldToScreenPoint(mark), UICamera.mainCamera.WorldToScreenPoint(game.showcorrectufo.transform.position)) < 1f);
+			}));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
 			Assert.Equal("6", GamesAL1.Answers[1].answer);
 			AdaptiveLearningResultPageForEnterprise page = GamesAL1.RunToEnd(() => Fly(game, 11));
@@ -298,12 +312,36 @@ namespace Galrevia.Tests
 			GameScene.Tap(game.submitcollider.gameObject);
 		}
 
+		/// <summary>Holds the box (its script reads the held button) until the cards are dealt, drags the two fraction cards from
+		/// where they are drawn into the machine, then taps the two batteries they charge where drawn, the first poured into the
+		/// second; gives their charges after.</summary>
+		internal static string Pour(GameManager_P298_AL game)
+		{
+			GameScene.Tap(Scene.Get<Component>(game, "holding").gameObject, 1f);
+			Assert.True(EngineLoop.RunUntil(() => game.Card4.activeInHierarchy, 5f));
+			foreach (GameObject card in new[] { game.Card2, game.Card4 })
+			{
+				GameScene.AssertPressable(card);
+				GameScene.DragTo(card, new Vector3(0f, 300f, 0f));
+			}
+			EngineLoop.Run(1.5f);
+			Component[] batteries = { Scene.Get<Component>(game, "batteryfraction1"), Scene.Get<Component>(game, "batteryfraction2") };
+			foreach (Component battery in batteries)
+			{
+				GameScene.AssertPressable(battery.gameObject);
+				GameScene.Tap(battery.gameObject);
+			}
+			EngineLoop.Run(5f);
+			return string.Join(" ", batteries.Select(battery => Scene.Get<float>(battery, "selfnum")));
+		}
+
 		[Fact]
 		public void P298AddsFractionsIntoTheBattery()
 		{
 			GameManager_P298_AL game = GamesAL1.Open<GameManager_P298_AL>();
-			// 3/4 + 2/4 = 1 1/4: three steps up from 0 1/4.
+			// 3/4 + 2/4 = 1 1/4: 3/4 poured into 2/4 leaves 1/4 and a full battery; three steps up from 0 1/4.
 			Assert.Equal("3/4 + 2/4", game.up1.text + "/" + game.bot1.text + " + " + game.up2.text + "/" + game.bot2.text);
+			Assert.Equal("1 4", Pour(game));
 			Assert.True(GamesAL1.Answer(() => ChargeBattery(game, 3)));
 			// 2/3 + 2/3 is not 1/3.
 			Assert.Equal("2/3 + 2/3", game.up1.text + "/" + game.bot1.text + " + " + game.up2.text + "/" + game.bot2.text);
