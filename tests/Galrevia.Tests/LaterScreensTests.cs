@@ -179,16 +179,32 @@ namespace Galrevia.Tests
 		[Fact]
 		public void ThePrototypeMenusScenesOpenTheirGamesOnTheirPlanetsAndAdaptiveWhereTheirCodeIs()
 		{
-			// Space Highway's code plays no adaptive mode: its scene opens it on its planet only; Tap Ones's reads the adaptive
-			// manager's difficulty, and its voice-overs planet 501's.
+			// Space Highway's code plays no adaptive mode: its scene opens it on its planet only; the others' read the adaptive
+			// manager's difficulty: each, its instruction closed, starts its round on its planet's bundled questions.
 			Scene.Fresh();
 			Program.Open(new[] { "P07_SpaceHighway_288_AL" });
 			Assert.Equal("288", Scene.Get<string>(Object.FindObjectOfType<GameManager_SpaceHighway>(), "planetID"));
 			Assert.False(GameSetting.IsAdaptiveLearningMode());
-			Scene.Fresh();
-			Program.Open(new[] { "P10_TapOnes_501_AL" });
-			Assert.Equal("501", Scene.Get<string>(Object.FindObjectOfType<GameManager_P10_Proto>(), "planetID"));
-			Assert.True(GameSetting.IsAdaptiveLearningMode());
+			foreach ((string scene, string planet) in new[] { ("P10_TapOnes_501_AL", "501"), ("P02_SpaceTaxi_K_504_AL", "504"), ("P02_SpaceTaxi_K_505_AL", "505"),
+				("Pxx_FishingNumbers_P279_AL", "279"), ("P22_CountingStars_275_AL", "275") })
+			{
+				Scene.Fresh();
+				Program.Open(new[] { scene });
+				Assert.Equal(planet, Scene.Get<string>(Object.FindObjectOfType<GameManager_ZapZapMath>(), "planetID"));
+				Assert.True(GameSetting.IsAdaptiveLearningMode());
+				GameScene.CloseHint();
+				Assert.True(EngineLoop.RunUntil(() => AdaptiveLearningPlay.QuestionShownAt() > 0f, 20f), scene + " showed no question");
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+			// Counting Stars's first question, each of its stars tapped where drawn, is one of its bundled level-one ones, answered right.
+			GameManager_P275_Proto stars = Object.FindObjectOfType<GameManager_P275_Proto>();
+			foreach (Transform star in stars.star_Parent.transform)
+				GameScene.Tap(star.gameObject, 0f, GameScene.OffCentre);
+			M1Games.TapButton(stars.gameObject, nameof(GameManager_P275_Proto.Button_Submit));
+			Assert.True(EngineLoop.RunUntil(() => AdaptiveLearningManager.Instance.GetUserAnswerDataList().Count == 1, 20f));
+			Assert.Contains(AdaptiveLearningManager.Instance.GetUserAnswerDataList()[0].question_id, new[] { "27501", "27502" });
+			Assert.Equal("1", AdaptiveLearningManager.Instance.GetUserAnswerDataList()[0].correct);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
 		[Fact]
