@@ -197,7 +197,7 @@ namespace Galrevia.Player
 		/// (the game bundles questions for it, ids from 100), at the grade the code's own planet table (WebGLPlanetAssetBundle) gives
 		/// it, or, for one the table lacks, its bundled questions' grade (its system's hundreds). Each is named, as its scene and
 		/// its art, for the game the player opens for it: the planet's normal-mode game (the first by name), or its adaptive-learning
-		/// one where it has no other.
+		/// one where it has no other, or the scene that names the planet where no game's class does.
 		/// </summary>
 		static List<PlanetData> GamePlanetsOfGrade(int grade)
 		{
@@ -215,8 +215,11 @@ namespace Galrevia.Player
 				int planetGrade = table.TryGetValue(id, out WebGLPlanetInfo info) ? (info.grade == "K" ? 0 : int.Parse(info.grade))
 					: (int)JObject.Parse(File.ReadAllText(Directory.GetFiles(folder, "*.json").Min()))["data"]["planet"]["system_id"] / 100;
 				Type game = gamesByPlanet[id.ToString()].OrderBy(type => AdaptiveLearning(type)).ThenBy(type => type.Name, StringComparer.Ordinal).FirstOrDefault();
-				if (planetGrade == grade && game != null)
-					planets.Add(new PlanetData { planetID = id, planetSceneName = game.Name, planetSpriteFileName = game.Name });
+				// A planet whose number no game's class carries is played in the scene whose name carries it (P10_TapOnes_501_AL).
+				string scene = game?.Name ?? NamedScenes.Where(named => named.Value.Length == 1 && FindType(named.Value[0]) is Type held && IsGame(held)
+					&& PlanetID(held, named.Key) == id.ToString()).Select(named => named.Key).FirstOrDefault();
+				if (planetGrade == grade && scene != null)
+					planets.Add(new PlanetData { planetID = id, planetSceneName = scene, planetSpriteFileName = scene });
 			}
 			return planets;
 		}

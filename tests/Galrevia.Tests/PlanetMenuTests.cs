@@ -131,6 +131,27 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
+		public void AKindergartenPlanetThatNoGamesClassNamesIsPlayedInTheSceneThatNamesIt()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				SignedIn.SignedUp(server, "Kai", "K");
+				UserInformationWindow window = UserInformationWindowTests.Open();
+				SubsystemSelectModifier system = window.systemBoxScrollViewPanel.transform.Find("SystemBox0").GetComponent<SubsystemSelectModifier>();
+				// Tap Ones (planet 501, P10_TapOnes_501_AL's) stands alone in the second subsystem.
+				GameScene.Tap(system.subsystemButtonList[1].gameObject, off: GameScene.OffCentre);
+				EngineLoop.Run(3f);
+				PlanetDisplayAndSelect planets = window.planetManager;
+				Assert.Equal(new[] { 501 }, planets.objectPlanetList.ConvertAll(planet => planet.planetID));
+				M1Games.TapButton(planets.gameObject, nameof(PlanetDisplayAndSelect.PlanetTouch));
+				EngineLoop.Run(1f);
+				Assert.Equal("P10_TapOnes_501_AL", Play(planets));
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+
+		[Fact]
 		public void AGradeSixStudentSeesTheGradesSystemAndEntersIt()
 		{
 			using (Server server = ServerStandIn.Start())
