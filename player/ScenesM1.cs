@@ -465,6 +465,12 @@ namespace Galrevia.Player
 				TappedAt(game.objectButtonSubmit, new Vector3(650f, -680f, 0f), game, nameof(GameManager_TellingTime.TapSubmit));
 				StepsGoOn(game, nameof(GameManager_TellingTime.TapSubmit), game.objectTutorialStep[0], game.objectTutorialStep[2], game.objectTutorialStep[3]);
 			})
+			// A clock's digital readout is in its digital face, shown (and hidden) with it: an analog clock shows no digits.
+			&& AddScene(typeof(ObjectClock_TellingTime), component =>
+			{
+				ObjectClock_TellingTime clock = (ObjectClock_TellingTime)component;
+				clock.labelDigitalDisplay.transform.SetParent(clock.objectDigital.transform, false);
+			})
 			&& AddScene(typeof(GameManager3_JunkRecycler), component =>
 			{
 				M1JunkMachine(component, 4, "listSpriteJunk", "spriteMeasureJunkArrow", "spriteMeasureJunkArrowPivot", "spriteResultCorrect");

@@ -404,6 +404,39 @@ namespace Galrevia.Tests
 				M1Games.ResultPageShows("24833", "80%");
 			}
 		}
+
+		[Fact]
+		public void TellingTimeShowsAClocksTimeInDigitsOnlyOnItsDigitalFace()
+		{
+			// At difficulty 5 each question's clocks are digital or analog by chance.
+			string questions = "[" + string.Join(",", Enumerable.Range(1, 5).Select(id => "{\"id\":" + id + ",\"question\":\"10:15\",\"question_object_1\":\"01:30\",\"question_object_2\":\"\",\"answer\":\"11:45\"}")) + "]";
+			string reply = "{\"status\":\"success\",\"data\":{\"status\":{\"difficulty\":\"5\"},\"planet_top_score\":[{\"score\":5000}],\"questions\":" + questions + "}}";
+			using (LocalServer server = new LocalServer(request => request.Method == "GET" ? reply : "{\"status\":\"success\"}"))
+			{
+				Scene.Fresh();
+				GameSetting.ChangeDomainName(server.Url);
+				GameManager_TellingTime game = M1Games.Open<GameManager_TellingTime>(false);
+				M1Games.Loaded(game.panelLoading);
+				M1Games.TapButton(game.panelTutorial, nameof(GameManager_TellingTime.TutorialNo));
+				List<bool> analog = new List<bool>();
+				for (int question = 1; question <= 5; question++)
+				{
+					Assert.True(EngineLoop.RunUntil(() => !game.panelFeedback[0].activeSelf && !game.panelFeedback[1].activeSelf, 10f));
+					EngineLoop.RunFrames(2);
+					// A clock's digits are shown with its digital face, and not beside an analog one's hands (those left over
+					// from an earlier question or the spin after a wrong answer).
+					foreach (ObjectClock_TellingTime clock in game.objectClock)
+						Assert.Equal(clock.objectDigital.activeInHierarchy, clock.labelDigitalDisplay.gameObject.activeInHierarchy);
+					analog.Add(game.objectClock[0].objectAnalog.activeSelf);
+					M1Games.TapButton(game.objectClock[0].gameObject, "TapClock1");
+					EngineLoop.Run(0.2f);
+					M1Games.TapButton(game.objectButtonSubmit, nameof(GameManager_TellingTime.TapSubmit));
+					Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[0].activeSelf || game.panelFeedback[1].activeSelf, 10f));
+				}
+				// Analog clocks came after digital ones.
+				Assert.Contains(true, analog.SkipWhile(shown => shown));
+			}
+		}
 	
 		[Fact]
 		public void JunkEstimatorPicksTheJunkOfTheAskedLength()
