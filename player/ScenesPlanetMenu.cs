@@ -15,10 +15,11 @@ namespace Galrevia.Player
 	public static partial class SceneBuilder
 	{
 		/// <summary>The V4 planet menu's pop-up boxes (practice mode's description and notice, the failed connection's, the collected coins' and
-		/// the normal mode's), each a box of its own, hidden until its code shows one.</summary>
+		/// the normal mode's), each a box of its own, and its claim-coin and reconnect buttons, hidden until its code shows one.</summary>
 		static readonly bool ScenesPlanetMenuV4 = AddScene(typeof(PlanetSelectionMenuV4), menu =>
 		{
-			foreach (FieldInfo field in typeof(PlanetSelectionMenuV4).GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(field => field.FieldType == typeof(PopUpMessageBox)))
+			foreach (FieldInfo field in typeof(PlanetSelectionMenuV4).GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(field => field.FieldType == typeof(PopUpMessageBox)
+				|| field.Name == "claimCoinButton" || field.Name == "reconnectButton"))
 				((Component)field.GetValue(menu)).gameObject.SetActive(false);
 		});
 

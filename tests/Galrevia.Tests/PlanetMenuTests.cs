@@ -69,6 +69,10 @@ namespace Galrevia.Tests
 				PlanetSelectionMenuV4 menu = (PlanetSelectionMenuV4)SceneBuilder.OpenScreen(typeof(PlanetSelectionMenuV4));
 				EngineLoop.Run(2f);
 				Assert.Empty(menu.GetComponentsInChildren<PopUpMessageBox>());
+				// No button is drawn at the screen's middle: a press there meets none.
+				Input.SetMousePosition(new Vector3(Screen.width / 2f, Screen.height / 2f));
+				EngineLoop.RunFrames(2);
+				Assert.Null(UICamera.hoveredObject?.GetComponent<UIButton>());
 				// The profile login's practice-mode sign-in (its test) leaves the login scene in practice mode, her map kept by the menu.
 				EngineLoop.Reset();
 				UserProfileManager.SetCurrentPlayerLoginMode(UserProfileManager.PlayerLoginMode.PRACTICE);
