@@ -74,8 +74,9 @@ namespace Galrevia.Player
 		/// tapped to clickedPlayWithThisProfile and closeSelectedProfile; the created profile's message holds its card (filled as
 		/// its code shows the message) and the created profile's panel, which holds its edit button right of the OK, tapped to
 		/// ClickEditBtn; the edit panel, hidden until its code shows it for a created profile, its cancel button left of it, tapped
-		/// to canceledit; the practice-mode panel is hidden until shown; the portal's panel holds its restore button at the right,
-		/// tapped to ClickToRestoreProfiles.
+		/// to canceledit, drawn over the portal's create-profile page: its new username and password fields in a row above the OK
+		/// (Fields), its confirm button below the OK, tapped to http_ChangeUsernameAndPassword; the practice-mode panel is hidden
+		/// until shown; the portal's panel holds its restore button at the right, tapped to ClickToRestoreProfiles.
 		/// </summary>
 		static void PortalSteps(NewParentPortalManager portal, GameObject panel)
 		{
@@ -96,7 +97,11 @@ namespace Galrevia.Player
 			edit.transform.SetParent(Get<GameObject>(portal, "PanelProfileCreated").transform, false);
 			edit.transform.parent.SetParent(Get<Component>(portal, "panelCreatedProfile").transform, false);
 			TappedAt(edit, new Vector3(350f, -120f, 0f), portal, nameof(NewParentPortalManager.ClickEditBtn));
-			TappedButton(Get<GameObject>(portal, "PanelEditprofile"), "CancelButton", new Vector3(-350f, -120f, 0f), portal, nameof(NewParentPortalManager.canceledit));
+			GameObject editing = Get<GameObject>(portal, "PanelEditprofile");
+			TappedButton(editing, "CancelButton", new Vector3(-350f, -120f, 0f), portal, nameof(NewParentPortalManager.canceledit));
+			OnTop(editing, 30);
+			Fields(portal, editing.transform, 100f, "InputNewUsername", "InputNewPassword");
+			TappedButton(editing, "ConfirmButton", new Vector3(0f, -270f, 0f), portal, nameof(NewParentPortalManager.http_ChangeUsernameAndPassword));
 			foreach (string hidden in new[] { "PanelEditprofile", "panelEnterPracticeMode" })
 				Get<GameObject>(portal, hidden).SetActive(false);
 			TappedButton(panel, "RestoreButton", new Vector3(750f, 300f, 0f), portal, nameof(NewParentPortalManager.ClickToRestoreProfiles));

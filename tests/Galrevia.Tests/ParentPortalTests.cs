@@ -135,6 +135,60 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
+		public void ACreatedProfileEditedInThePortalSignsInWithItsNewUsernameAndPasswordAndASecondOneIsRefusedTheFirstsUsername()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				if (System.IO.File.Exists(SavedProfiles))
+					System.IO.File.Delete(SavedProfiles);
+				server.Store.Parents.Add(new Parent { Id = "p3", Name = "Mei", Email = "mei@example.com", Password = "secret7", Role = "parent", Token = "token-mei" });
+				NewParentPortalManager portal = (NewParentPortalManager)SceneBuilder.OpenScreen(typeof(NewParentPortalManager));
+				EngineLoop.Run(0.2f);
+				SignIn(Scene.Get<ParentManager>(portal, "ParentManager"), "mei@example.com", "secret7");
+				StudentCard created = Scene.Get<StudentCard>(portal, "createdSingleStudentCard");
+				GameObject editing = Scene.Get<GameObject>(portal, "PanelEditprofile");
+				// A profile created, its edit button shows the edit panel: the new username and password typed there and confirmed.
+				CreateProfile(portal, "Adam", "Lee", "7", "2");
+				Student adam = server.Store.Students.Last();
+				Tap(Scene.Get<TweenScale>(portal, "EditProfileBtn").gameObject);
+				EngineLoop.Run(0.5f);
+				Type(portal, "InputNewUsername", "adamlee");
+				Type(portal, "InputNewPassword", "rocket7");
+				Tap(editing.transform.Find("ConfirmButton").gameObject);
+				EngineLoop.Run(1f);
+				Assert.Equal(new[] { "adamlee", "rocket7" }, new[] { adam.GameCode, adam.Password });
+				Assert.Equal("adamlee", Scene.Get<UILabel>(created, "lblUserName").text);
+				CloseCreated(portal);
+				EngineLoop.Run(2f);
+
+				// A second profile edited to Adam's username is refused; the message's OK puts it away, and nothing changes.
+				CreateProfile(portal, "Bea", "Tan", "6", "1");
+				Student bea = server.Store.Students.Last();
+				string[] beas = { bea.GameCode, bea.Password };
+				Tap(Scene.Get<TweenScale>(portal, "EditProfileBtn").gameObject);
+				EngineLoop.Run(0.5f);
+				Type(portal, "InputNewUsername", "adamlee");
+				Type(portal, "InputNewPassword", "comet8");
+				Tap(editing.transform.Find("ConfirmButton").gameObject);
+				EngineLoop.Run(1f);
+				PanelGeneralMessageScript message = Scene.Get<PanelGeneralMessageScript>(portal, "panelGeneralMessage");
+				Assert.Equal("Sorry, that username has already been taken. Please create another one.", AppScreen.Message(message));
+				AppScreen.CloseMessage(message);
+				Assert.Equal(beas, new[] { bea.GameCode, bea.Password });
+				Assert.Equal(new[] { "adamlee", "rocket7" }, new[] { adam.GameCode, adam.Password });
+				Assert.Equal(bea.GameCode, Scene.Get<UILabel>(created, "lblUserName").text);
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+
+				// Adam signs in on the login screen with his new username and password.
+				int signIns = adam.SignIns;
+				SavedOnDevice(adam);
+				Assert.Equal(signIns + 1, adam.SignIns);
+				System.IO.File.Delete(SavedProfiles);
+			}
+		}
+
+		[Fact]
 		public void APlayerOfAnOldGameCodeIsListedInThePortalWithItsClaimButtonWhichAsksForItsNewProfile()
 		{
 			using (Server server = ServerStandIn.Start())
