@@ -148,15 +148,19 @@ namespace Galrevia.Tests
 				SignIn(Scene.Get<ParentManager>(portal, "ParentManager"), "mei@example.com", "secret7");
 				StudentCard created = Scene.Get<StudentCard>(portal, "createdSingleStudentCard");
 				GameObject editing = Scene.Get<GameObject>(portal, "PanelEditprofile");
+				void Edit(string username, string password)
+				{
+					Tap(Scene.Get<TweenScale>(portal, "EditProfileBtn").gameObject);
+					EngineLoop.Run(0.5f);
+					Type(portal, "InputNewUsername", username);
+					Type(portal, "InputNewPassword", password);
+					Tap(editing.transform.Find("ConfirmButton").gameObject);
+					EngineLoop.Run(1f);
+				}
 				// A profile created, its edit button shows the edit panel: the new username and password typed there and confirmed.
 				CreateProfile(portal, "Adam", "Lee", "7", "2");
 				Student adam = server.Store.Students.Last();
-				Tap(Scene.Get<TweenScale>(portal, "EditProfileBtn").gameObject);
-				EngineLoop.Run(0.5f);
-				Type(portal, "InputNewUsername", "adamlee");
-				Type(portal, "InputNewPassword", "rocket7");
-				Tap(editing.transform.Find("ConfirmButton").gameObject);
-				EngineLoop.Run(1f);
+				Edit("adamlee", "rocket7");
 				Assert.Equal(new[] { "adamlee", "rocket7" }, new[] { adam.GameCode, adam.Password });
 				Assert.Equal("adamlee", Scene.Get<UILabel>(created, "lblUserName").text);
 				CloseCreated(portal);
@@ -166,12 +170,7 @@ namespace Galrevia.Tests
 				CreateProfile(portal, "Bea", "Tan", "6", "1");
 				Student bea = server.Store.Students.Last();
 				string[] beas = { bea.GameCode, bea.Password };
-				Tap(Scene.Get<TweenScale>(portal, "EditProfileBtn").gameObject);
-				EngineLoop.Run(0.5f);
-				Type(portal, "InputNewUsername", "adamlee");
-				Type(portal, "InputNewPassword", "comet8");
-				Tap(editing.transform.Find("ConfirmButton").gameObject);
-				EngineLoop.Run(1f);
+				Edit("adamlee", "comet8");
 				PanelGeneralMessageScript message = Scene.Get<PanelGeneralMessageScript>(portal, "panelGeneralMessage");
 				Assert.Equal("Sorry, that username has already been taken. Please create another one.", AppScreen.Message(message));
 				AppScreen.CloseMessage(message);
