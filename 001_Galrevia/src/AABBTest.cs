@@ -21,7 +21,7 @@ public class AABBTest : MonoBehaviour
 
 	void Update ()
 	{
-		this.bounds.center = anObject.transform.position;
+		this.bounds.center = transform.InverseTransformPoint (anObject.transform.position);
 		// A zero-depth box sized from the sprite, centred on the object, then converted through
 		// this transform.
 		this.bounds.size = new Vector3 (this.sprite.width, this.sprite.height, 0);

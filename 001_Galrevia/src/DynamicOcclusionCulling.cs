@@ -81,9 +81,9 @@ public class DynamicOcclusionCulling : MonoBehaviour
 
 	private Bounds GetBoundsData(Transform trans, Vector3 position, float w, float h)
 	{
-		// The box has zero depth. Offset (1,0,0) from (0,0,5) with w 4 and h 2 gives centre
-		// (1,0,5) and size (4,2,0) before TransformBounds.
-		Bounds bounds = new Bounds(trans.position + position, new Vector3(w, h, 0));
+		// The box has zero depth. Offset (1,0,0) from (0,0,5) with w 4 and h 2 gives world centre
+		// (1,0,5), taken into local space before TransformBounds, and size (4,2,0).
+		Bounds bounds = new Bounds(trans.InverseTransformPoint(trans.position + position), new Vector3(w, h, 0));
 		return trans.TransformBounds (bounds);
 	}
 

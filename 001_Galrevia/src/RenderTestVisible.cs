@@ -50,7 +50,7 @@ public class RenderTestVisible : MonoBehaviour
                 yield break;
             }
 
-           bounds.center = firstChild.transform.position;
+           bounds.center = firstChild.transform.InverseTransformPoint(firstChild.transform.position);
            bounds.size = new Vector3(sprite.width,sprite.height,0);
 
            worldBounds = firstChild.transform.TransformBounds(bounds);
