@@ -85,11 +85,11 @@ public class AnimatedLessonAssetBundleManager : Singleton<AnimatedLessonAssetBun
             _isProcessDone = true;
         }, loadingObject);
 
-        // Here loadingObject is used without a null check, although the parameter defaults to
+        // loadingObject may be null here, since the parameter defaults to
         // null.
         yield return new WaitUntil(() => _isProcessDone == true);
 
-        loadingObject.SetActive(true);
+        if (loadingObject != null) loadingObject.SetActive(true);
 
         string _errorMessage = string.Empty;
         if (!_isProcessSuccess)
@@ -124,7 +124,7 @@ public class AnimatedLessonAssetBundleManager : Singleton<AnimatedLessonAssetBun
             ShowErrorMessageBox(_errorMessage);
         }
 
-        loadingObject.SetActive(false);
+        if (loadingObject != null) loadingObject.SetActive(false);
         onGetDataCompleteCallback.Invoke(_data);
 
     }
@@ -134,7 +134,7 @@ public class AnimatedLessonAssetBundleManager : Singleton<AnimatedLessonAssetBun
     /// </summary>
     private void ShowErrorMessageBox(string errorMessage)
     {        
-        loadingObject.SetActive(false);
+        if (loadingObject != null) loadingObject.SetActive(false);
         if (OnErrorMessageRetryButtonCallback != null)
         {
             OnErrorMessageRetryButtonCallback.GetInvocationList().ToList().RemoveAll((action) =>
