@@ -235,9 +235,11 @@ public class AnimatedLessonManager : MonoBehaviour
         isPausing = false;
         isFastForwarding = false;
         fastForwardIconObject.SetActive(false);
+        bgmAudioSource.UnPause();
         if (currentGradeAudioSource != null)
         {
             currentGradeAudioSource.mute = false;
+            currentGradeAudioSource.UnPause();
         }
 
         animationClipSpeed = 1f;
@@ -263,6 +265,11 @@ public class AnimatedLessonManager : MonoBehaviour
         isPausing = true;
         isFastForwarding = false;
         fastForwardIconObject.SetActive(false);
+        bgmAudioSource.Pause();
+        if (currentGradeAudioSource != null)
+        {
+            currentGradeAudioSource.Pause();
+        }
 
         // With the flag off, the panels stay on screen while paused.
         isButtonPanelsInScreen = false;
@@ -276,6 +283,12 @@ public class AnimatedLessonManager : MonoBehaviour
         // This also stops a pending InitializeObjects, so its delayed panel slide-in can be cut
         // off.
         StopAllCoroutines();
+        bgmAudioSource.UnPause();
+        if (currentGradeAudioSource != null)
+        {
+            currentGradeAudioSource.mute = false;
+            currentGradeAudioSource.UnPause();
+        }
         isPlaying = false;
         isPausing = false;
 
