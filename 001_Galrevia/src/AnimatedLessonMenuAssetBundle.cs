@@ -111,6 +111,11 @@ public class AnimatedLessonMenuAssetBundle
             yield break;
         }
         AssetBundle bundle = www.assetBundle;
+        if (bundle == null)
+        {
+            onCompletedCallback.Invoke(false, _respondData);
+            yield break;
+        }
 
         AssetBundleRequest request = bundle.LoadAssetAsync("AnimatedLessonMenuData", typeof(AnimatedLessonMenuData));
         yield return request;
