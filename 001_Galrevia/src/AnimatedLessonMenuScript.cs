@@ -386,13 +386,13 @@ public class AnimatedLessonMenuScript : MonoBehaviour {
             currentVideoListBGArrow = null;
         }
 
-        Vector3 tempPosition = gradeButtonsParent.transform.localPosition;
+        Vector3 tempPosition = new Vector3(-(currentGradeButtonsParentPosID - 1) * jumpWidthGradeButtonParent, gradeButtonsParent.transform.localPosition.y, 0.0f);
 
         if (currentGradeButtonsParentPosID == 1) {
-            // Page 1 has no left neighbour. The click only closes the list and leaves the arrows
-            // hidden.
+            // Page 1 has no left neighbour. The click only closes the list and shows the right
+            // arrow again.
             if (in_isLeft) {
-
+                OnOffGradeLeftRightButtons(false, true);
             } else {
                 TweenPosition.Begin(gradeButtonsParent, 0.2f, new Vector3(tempPosition.x - jumpWidthGradeButtonParent, tempPosition.y, 0.0f)).method = UITweener.Method.EaseOut;
                 currentGradeButtonsParentPosID = 2;
@@ -424,7 +424,7 @@ public class AnimatedLessonMenuScript : MonoBehaviour {
                 yield return new WaitForSeconds (0.3f);
                 OnOffGradeLeftRightButtons(true, true);
             } else {
-                
+                OnOffGradeLeftRightButtons(true, false);
             }
         }
         yield return new WaitForSeconds (0.1f);
