@@ -152,6 +152,17 @@ public class AnimatedLessonMessage
     {
         string returnValue = string.Empty;
 
+        // The messages are rebuilt on each call, so they follow the current language and stored file size.
+        userFriendlyMessageDictionary[Type.INSUFFICIENT_STORAGE] = insufficiantStorageMessage;
+        userFriendlyMessageDictionary[Type.OFFLINE] = offlineMessage;
+        userFriendlyMessageDictionary[Type.TECHNICAL_ERROR] = technicalErrorMessage;
+        userFriendlyMessageDictionary[Type.TIME_OUT] = timeOutMessage;
+        userFriendlyMessageDictionary[Type.FAILED] = standardErrorMessage;
+        userFriendlyMessageDictionary[Type.FAILED_TO_DOWNLOAD] = standardErrorMessage;
+        userFriendlyMessageDictionary[Type.FAILED_TO_LOAD_FROM_CACHE] = standardErrorMessage;
+        userFriendlyMessageDictionary[Type.FAILED_TO_GET_REFERENCE_SCENE] = standardErrorMessage;
+        userFriendlyMessageDictionary[Type.DATA_NOT_FOUND_IN_REFERENCE_SCENE] = standardErrorMessage;
+
         // On a miss, TryGetValue writes null to returnValue, so NONE and SUCCESS give null here,
         // not the empty string set above.
         if (!userFriendlyMessageDictionary.TryGetValue(messageType, out returnValue))
