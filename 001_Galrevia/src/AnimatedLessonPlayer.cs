@@ -166,11 +166,11 @@ public class AnimatedLessonPlayer : MonoBehaviour
         endEvent.functionName =  AnimationEventNotifier.EVENT_NAME;
 
         var runtimeController = animator.runtimeAnimatorController;
-        // The event is added to the clip asset each time this runs, so repeated runs add more end
-        // events to the same clip.
+        // The event is added to the clip asset only when an identical end event is not already on
+        // it, so repeated runs keep a single end event.
         foreach( AnimationClip clip in runtimeController.animationClips )
         {
-            if (clip == animationClip)
+            if (clip == animationClip && !System.Array.Exists(clip.events, e => e.functionName == endEvent.functionName && e.time == endEvent.time))
                 clip.AddEvent( endEvent );
         }
 
@@ -420,7 +420,7 @@ public class AnimatedLessonPlayer : MonoBehaviour
         fastForwardReleaseButton.SetActive(false);
         rewindPressButton.SetActive(true);
         rewindReleaseButton.SetActive(false);
-        _currentSpeed = rewindSpeed;
+        _currentSpeed = -rewindSpeed;
         if (audioSource != null)
             audioSource.mute = true;
         animator.SetFloat(ANIMATOR_SPEED, _currentSpeed);
@@ -437,6 +437,8 @@ public class AnimatedLessonPlayer : MonoBehaviour
         // here.
         isTouchOnScreen = true;
         videoBarDuration = MAX_VIDEO_BAR_SHOW_DURATION;
+
+        StopCoroutine("RunFastForward");
 
         playButton.SetActive(false);
         pauseButton.SetActive(true);
