@@ -286,7 +286,7 @@ public class AnimatedLessonTutorial : MonoBehaviour
 
         // The temporary data(playerprefs) is complete, but the data in server is not complete.
         // Call the api to store!
-        if (step == null && IsTutorialComplete())
+        if ((step == null || !step.isCompleted) && IsTutorialComplete())
         {
             // The PUT replaces the whole record, so the other sections are sent back unchanged to
             // avoid clearing them.
