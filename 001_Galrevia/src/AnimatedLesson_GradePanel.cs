@@ -252,8 +252,8 @@ public class AnimatedLesson_GradePanel : MonoBehaviour
         tweenScale.PlayReverse();
         yield return new WaitForSeconds(tweenPos.duration);
         panelThicknessObjects.ForEach(x => { x.SetActive(false); });
-        // Scrolls back to the same top offset, then restores depth and input in closeReset.
-        moveTo(top, closeReset);
+        // Scrolls back to the centre offset, then restores depth and input in closeReset.
+        moveTo(center, closeReset);
     }
 
     /// <summary>
