@@ -43,8 +43,9 @@ public class AnimatedLesson_TicketSlot : MonoBehaviour
     private IEnumerator RunPopUpTicket(Action onComplete = null)
     {
         animator.Play("TicketInsertion");
-        // Reads the length on the same frame Play is called; the reported state may still be the
-        // previous one until the animator updates, so the wait may not match the ticket clip.
+        yield return null;
+        // Reads the length one frame after Play is called, once the animator has updated, so the
+        // reported state is the ticket clip.
         float second = animator.GetCurrentAnimatorStateInfo(0).length;
         yield return new WaitForSeconds(second);
         if (onComplete != null)
