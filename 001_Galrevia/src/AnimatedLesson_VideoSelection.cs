@@ -188,7 +188,7 @@ public class AnimatedLesson_VideoSelection : MonoBehaviour {
         nextNextIndex = currentIndex - 1;
  
         // At the last slide nothing changes and no callbacks fire.
-        if (nextIndex >= previewList.Count)
+        if (currentIndex < 0 || nextIndex >= previewList.Count)
         {
             return;
         }
