@@ -117,11 +117,12 @@ public class Animation_QuestionSolver : MonoBehaviour
             item.enabled = true;
         }
 
+        UnfreezeFront();
         learningAnimation.Play(loopClip.name, 0, 0f);
         learningAnimation.SetFloat("AnimationSpeed", playingSpeed);
 
-        // The buttons switch only once the restart has applied and the state reports time 0.
-        yield return new WaitUntil(() => learningAnimation.GetCurrentAnimatorStateInfo(0).normalizedTime == 0);
+        // The buttons switch only once the restart has applied and the state is back before its end.
+        yield return new WaitUntil(() => learningAnimation.GetCurrentAnimatorStateInfo(0).normalizedTime < 1f);
         
         resetButton.SetActive(false);
         playButton.SetActive(false);
@@ -150,9 +151,19 @@ public class Animation_QuestionSolver : MonoBehaviour
             item.enabled = false;
         }
 
+        UnfreezeFront();
         learningAnimation.SetFloat("AnimationSpeed", forwardSpeed);
         resumeButton.SetActive(false);
         playButton.SetActive(true);
+    }
+
+    private void UnfreezeFront()
+    {
+        if (isReachTheFront)
+        {
+            learningAnimation.speed = playingSpeed;
+            isReachTheFront = false;
+        }
     }
 
     public void resumeNormalAnimation()
@@ -216,10 +227,11 @@ public class Animation_QuestionSolver : MonoBehaviour
             item.enabled = true;
         }
 
+        UnfreezeFront();
         learningAnimation.Play(loopClip.name, 0, 0f);
         learningAnimation.SetFloat("AnimationSpeed", playingSpeed);
 
-        yield return new WaitUntil(() => learningAnimation.GetCurrentAnimatorStateInfo(0).normalizedTime == 0);
+        yield return new WaitUntil(() => learningAnimation.GetCurrentAnimatorStateInfo(0).normalizedTime < 1f);
 
         endPanel.SetActive(false);
         playButton.SetActive(false);
