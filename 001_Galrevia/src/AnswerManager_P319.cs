@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Parents itself to the first childless slot it touches, and returns to the parent it had at start
-/// when leaving any slot.
+/// when leaving the slot it sits in.
 /// </summary>
 public class AnswerManager_P319 : MonoBehaviour
 {
@@ -28,7 +28,7 @@ public class AnswerManager_P319 : MonoBehaviour
     }
     private void OnTriggerExit2D(Collider2D other)
     {
-        if(other.name.Contains("Slot"))
+        if(other.name.Contains("Slot") && transform.parent == other.transform)
         {
             transform.parent = oldParent;
         }
