@@ -66,9 +66,9 @@ public class AnswerManipulation_KnobRotation : MonoBehaviour
                 transform.rotation = newQ;
                 angle = newQ.eulerAngles.z;
 
-                // eulerAngles.z is 0 to 360, giving values 0 to 8. E.g. 100° gives 2.22, which
-                // rounds to 2, and 350° gives 7.78, which rounds to 8, the same position as 0.
-                currentValue = Mathf.RoundToInt((angle / 45));
+                // eulerAngles.z is 0 to 360, giving values 0 to 7. E.g. 100° gives 2.22, which
+                // rounds to 2, and 350° gives 7.78, which rounds to 8 and wraps to 0.
+                currentValue = Mathf.RoundToInt((angle / 45)) % 8;
             }
         }
         else
