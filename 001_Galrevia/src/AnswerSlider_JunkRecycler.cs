@@ -30,7 +30,7 @@ public class AnswerSlider_JunkRecycler : MonoBehaviour {
 		} else {
 			// Only a drag farther than one value step changes currentValue on release.
 			if (Mathf.Abs (draggableBox.transform.localPosition.x) > offsetPerValue) {
-				currentValue += Mathf.RoundToInt (draggableBox.transform.localPosition.x % offsetPerValue);
+				currentValue += Mathf.RoundToInt (draggableBox.transform.localPosition.x / offsetPerValue);
 			}
 
 			float offset = offsetPerValue * currentValue;
