@@ -895,6 +895,9 @@ public class AssetBundleDownloader : Singleton<AssetBundleDownloader> {
 	}
 	
 	public void DownloadFontFromServer(string fontAssetBundlePath, bool runInBackground, bool showMessageForSuccess = true, bool showMessageForFailed = true, bool showMessageForWarning = true) {
+		this.showMessageForSuccess = showMessageForSuccess;
+		this.showMessageForFailed = showMessageForFailed;
+		this.showMessageForWarning = showMessageForWarning;
 		currentFontAssetBundlePath = fontAssetBundlePath;
 		
 		isCheckingForLatestPremiumContent = runInBackground;

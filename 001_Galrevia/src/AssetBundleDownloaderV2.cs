@@ -1900,6 +1900,9 @@ public class AssetBundleDownloaderV2 : Singleton<AssetBundleDownloaderV2> {
 	}
 
 	public void DownloadFontFromServer(string fontAssetBundlePath, bool runInBackground, bool showMessageForSuccess = true, bool showMessageForFailed = true, bool showMessageForWarning = true) {
+		this.showMessageForSuccess = showMessageForSuccess;
+		this.showMessageForFailed = showMessageForFailed;
+		this.showMessageForWarning = showMessageForWarning;
 		currentFontAssetBundlePath = fontAssetBundlePath;
 		isCheckingForLatestPremiumContent = runInBackground;
 		isCheckingForLatestPremiumContentInterrupted = false;
