@@ -34,7 +34,7 @@ public class AssetBundleDownloaderV2 : Singleton<AssetBundleDownloaderV2> {
 		animatedLessonMessageType = AnimatedLessonMessage.Type.NONE;
 		animatedLessonLoadingObject = loadingObject;
 		onAnimatedLessonCompleteCallback = onCompleteCallback;
-		animatedLessonLoadingObject.SetActive(true);
+		if (animatedLessonLoadingObject != null) animatedLessonLoadingObject.SetActive(true);
 		postToGetLatestAnimatedLessonInfo();
 	}
 
@@ -140,7 +140,7 @@ public class AssetBundleDownloaderV2 : Singleton<AssetBundleDownloaderV2> {
 			Debug.Log("Check cached before download is FALSE");
 		}
 
-		animatedLessonLoadingObject.SetActive(false);
+		if (animatedLessonLoadingObject != null) animatedLessonLoadingObject.SetActive(false);
 
 		if (OnAnimatedLessonDownloadBeginCallback != null)
 		{
@@ -179,7 +179,7 @@ public class AssetBundleDownloaderV2 : Singleton<AssetBundleDownloaderV2> {
 			OnAnimatedLessonDownloadCompleteCallback();
 		}
 		
-		animatedLessonLoadingObject.SetActive(true);
+		if (animatedLessonLoadingObject != null) animatedLessonLoadingObject.SetActive(true);
 		
 		if(_isDownloadSuccessful == true) {
 			StartCoroutine(runLoadAnimatedLessonFromCache(animatedLessonProcessComplete));
@@ -274,7 +274,7 @@ public class AssetBundleDownloaderV2 : Singleton<AssetBundleDownloaderV2> {
 
 	private void animatedLessonProcessComplete(bool status, AnimatedLessonMessage.Type messageType, AssetBundle assetBundle) {
 		onAnimatedLessonCompleteCallback(status, messageType, assetBundle);
-		animatedLessonLoadingObject.SetActive(false);
+		if (animatedLessonLoadingObject != null) animatedLessonLoadingObject.SetActive(false);
 		onAnimatedLessonCompleteCallback = null;
 	}
 
