@@ -35,7 +35,7 @@ public class AudioTesting : MonoBehaviour
 
 
     /// <summary>
-    /// Copies a span of a clip into a new mono clip. At 44100 Hz, 0 to 0.5 s gives 22050 samples.
+    /// Copies a span of a clip into a new clip with the same channel count. At 44100 Hz, 0 to 0.5 s gives 22050 samples.
     /// </summary>
     AudioClip MakeSubclip(AudioClip clip, float start, float stop)
     {
@@ -43,8 +43,8 @@ public class AudioTesting : MonoBehaviour
         int frequency = clip.frequency;
         float timeLength = stop - start;
         int samplesLength = (int)(frequency * timeLength);
-        AudioClip newClip = AudioClip.Create(clip.name + "-sub", samplesLength, 1, frequency, false);
-        float[] data = new float[samplesLength];
+        AudioClip newClip = AudioClip.Create(clip.name + "-sub", samplesLength, clip.channels, frequency, false);
+        float[] data = new float[samplesLength * clip.channels];
 
         foreach (float _data in data)
         {
