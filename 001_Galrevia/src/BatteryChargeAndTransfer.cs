@@ -64,7 +64,7 @@ public class BatteryChargeAndTransfer : MonoBehaviour {
 
 			// The transfer starts only once both slots are filled; a third tap finds both slots
 			// taken and does nothing.
-			if((manager.transfertarget1 != null) && (manager.transfertarget2 != null) && manager.batterytransfer)
+			if((manager.transfertarget1 != null) && (manager.transfertarget2 != null) && manager.batterytransfer && manager.transfertarget2 == this)
 			{
 				StartCoroutine(transfer());
 			}
@@ -251,6 +251,7 @@ public class BatteryChargeAndTransfer : MonoBehaviour {
 				yield return new WaitForSeconds(1);
 				particle.gameObject.SetActive(true);
 
+				if(manager.transfertarget1.selfnum != 0 && manager.transfertarget2.selfnum < manager.denom)
 				do
 				{
 					particle.Play();
@@ -396,6 +397,7 @@ public class BatteryChargeAndTransfer : MonoBehaviour {
 		{
 			// With mixed signs, one part is taken from both batteries per step until either
 			// reaches zero. Example: 3 and 2 end at 1 and 0.
+			if(manager.transfertarget1.selfnum != 0 && manager.transfertarget2.selfnum != 0)
 			do
 			{
 				yield return new WaitForSeconds(.5f);

@@ -246,6 +246,7 @@ public class BatteryChargeAndTransfer_AL : MonoBehaviour
 
                 particle.gameObject.SetActive(true);
 
+                if (manager.transfertarget1.selfnum != 0 && manager.transfertarget2.selfnum < manager.denom)
                 do
                 {
                     particle.Play();
@@ -381,6 +382,7 @@ public class BatteryChargeAndTransfer_AL : MonoBehaviour
         }
         else if (manager.transfertarget1.minus == true || manager.transfertarget2.minus == true)
         {
+            if (manager.transfertarget1.selfnum != 0 && manager.transfertarget2.selfnum != 0)
             do
             {
                 yield return new WaitForSeconds(0.5f);
