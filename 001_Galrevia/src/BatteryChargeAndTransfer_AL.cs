@@ -60,7 +60,7 @@ public class BatteryChargeAndTransfer_AL : MonoBehaviour
             }
             // The pour starts only once both slots are filled. After transfer() clears them, the
             // next release starts a new pair.
-            if (manager.transfertarget1 != null && manager.transfertarget2 != null && manager.batterytransfer)
+            if (manager.transfertarget1 != null && manager.transfertarget2 != null && manager.batterytransfer && manager.transfertarget2 == GetComponent<BatteryChargeAndTransfer_AL>())
             {
                 StartCoroutine(transfer());
             }
