@@ -82,7 +82,8 @@ public class BridgeDrag : MonoBehaviour
 				}
 				else
 				{
-					// An occupied step sends the tile home, and it keeps its old step.
+					// An occupied step sends the tile home and frees any step it held.
+					ReleaseStep();
 					this.transform.localPosition = defaultpos;
 				}
 			}
@@ -120,6 +121,7 @@ public class BridgeDrag : MonoBehaviour
 				}
 				else
 				{
+					ReleaseStep();
 					this.transform.localPosition = defaultpos;
 				}
 			}
@@ -157,6 +159,7 @@ public class BridgeDrag : MonoBehaviour
 				}
 				else
 				{
+					ReleaseStep();
 					this.transform.localPosition = defaultpos;
 				}
 			}
@@ -194,6 +197,7 @@ public class BridgeDrag : MonoBehaviour
 				}
 				else
 				{
+					ReleaseStep();
 					this.transform.localPosition = defaultpos;
 				}
 			}
@@ -232,6 +236,7 @@ public class BridgeDrag : MonoBehaviour
 				}
 				else
 				{
+					ReleaseStep();
 					this.transform.localPosition = defaultpos;
 				}
 			}
@@ -265,5 +270,15 @@ public class BridgeDrag : MonoBehaviour
                 this.transform.localPosition = defaultpos;
             }
 		}
+	}
+
+	private void ReleaseStep()
+	{
+		if(step == 1) manager.step1Empty = true;
+		if(step == 2) manager.step2Empty = true;
+		if(step == 3) manager.step3Empty = true;
+		if(step == 4) manager.step4Empty = true;
+		if(step == 5) manager.step5Empty = true;
+		step = 0;
 	}
 }

@@ -91,8 +91,8 @@ public class BridgeDrag2 : MonoBehaviour
                 }
                 else
                 {
-                    // The drop is refused here. The tile goes home, but step and every slot flag
-                    // stay as they were.
+                    // The drop is refused here. The tile goes home and frees any slot it held.
+                    ReleaseStep();
                     this.transform.position = defaultpos;
                 }
             }
@@ -130,6 +130,7 @@ public class BridgeDrag2 : MonoBehaviour
                 }
                 else
                 {
+                    ReleaseStep();
                     this.transform.position = defaultpos;
                 }
             }
@@ -168,6 +169,7 @@ public class BridgeDrag2 : MonoBehaviour
                 }
                 else
                 {
+                    ReleaseStep();
                     this.transform.position = defaultpos;
                 }
             }
@@ -205,6 +207,7 @@ public class BridgeDrag2 : MonoBehaviour
                 }
                 else
                 {
+                    ReleaseStep();
                     this.transform.position = defaultpos;
                 }
             }
@@ -242,6 +245,7 @@ public class BridgeDrag2 : MonoBehaviour
                 }
                 else
                 {
+                    ReleaseStep();
                     this.transform.position = defaultpos;
                 }
             }
@@ -272,5 +276,15 @@ public class BridgeDrag2 : MonoBehaviour
                 this.transform.position = defaultpos;
             }
         }
+    }
+
+    private void ReleaseStep()
+    {
+        if (step == 1) manager.step1Empty = true;
+        if (step == 2) manager.step2Empty = true;
+        if (step == 3) manager.step3Empty = true;
+        if (step == 4) manager.step4Empty = true;
+        if (step == 5) manager.step5Empty = true;
+        step = 0;
     }
 }
