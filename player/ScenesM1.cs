@@ -778,7 +778,7 @@ namespace Galrevia.Player
 
 		/// <summary>The five steps of a bridge in a row, where its tiles snap to them (BridgeDrag's places from difficulty 3).</summary>
 		static readonly Vector3[] BridgeRow = { new Vector3(-0.2801f, 4.8323f, 0f), new Vector3(-0.1455f, 4.8319f, 0f),
-			new Vector3(-0.0108f, 4.8323f, 0f), new Vector3(0.1265f, 5.023f, 0f), new Vector3(0.2606f, 4.8323f, 0f) };
+			new Vector3(-0.0108f, 4.8323f, 0f), new Vector3(0.1265f, 4.8323f, 0f), new Vector3(0.2606f, 4.8323f, 0f) };
 
 		/// <summary>
 		/// A bridge game's scene: each list of numbers holds the count of a question's numbers (0 until the reply's

@@ -174,7 +174,7 @@ public class BridgeDrag : MonoBehaviour
 
 					else
 					{
-						this. transform.position = new Vector3(0.1265f, 5.023f, 0f);
+						this. transform.position = new Vector3(0.1265f, 4.8323f, 0f);
 					}
 					if(step == 1)
 					{
