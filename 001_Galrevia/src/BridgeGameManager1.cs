@@ -155,12 +155,14 @@ public class BridgeGameManager1 : MonoBehaviour {
 			wrongstep = 5;
 			answer.correct = "0";
 
-			userAnswerArr.Add(answer);
+			if (!tutorial)
+				userAnswerArr.Add(answer);
 		}
 		else{
 			wrongstep = -1;
 			answer.correct = "1";
-			userAnswerArr.Add(answer);
+			if (!tutorial)
+				userAnswerArr.Add(answer);
 		}
 	}
 
