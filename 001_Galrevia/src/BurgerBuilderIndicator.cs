@@ -65,7 +65,7 @@ public class BurgerBuilderIndicator : MonoBehaviour {
 		} 
 
 
-		if (count > 0) {
+		if (count > 0 && !goIn) {
 			if (!twpos.enabled) {
 				transform.localPosition = followPos;
 			} else {
