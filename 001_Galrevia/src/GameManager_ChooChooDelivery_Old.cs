@@ -372,15 +372,15 @@ public class GameManager_ChooChooDelivery_Old : GameManager_ZapZapMath
 
         ResponseQuestion_P24_New q1 = new ResponseQuestion_P24_New();
         q1.id = "1";
-        q1.question = "1";
-        q1.answer = "1";
+        q1.question = "2^3";
+        q1.answer = "8";
         q1.difficulty = "1";
         dummyQuestionList.Add(q1);
 
         ResponseQuestion_P24_New q2 = new ResponseQuestion_P24_New();
         q2.id = "2";
-        q2.question = "1";
-        q2.answer = "1";
+        q2.question = "3^2";
+        q2.answer = "9";
         q2.difficulty = "1";
         dummyQuestionList.Add(q2);
     }

@@ -258,16 +258,16 @@ namespace ChooChooDelivery.Manager
 
             ResponseQuestion_P24_New firstResponseQuestion_P24_New = new ResponseQuestion_P24_New();
             firstResponseQuestion_P24_New.id = "1";
-            firstResponseQuestion_P24_New.question = "1";
-            firstResponseQuestion_P24_New.answer = "1";
+            firstResponseQuestion_P24_New.question = "2^3";
+            firstResponseQuestion_P24_New.answer = "8";
             firstResponseQuestion_P24_New.difficulty = "1";
 
             dummyQuestionList.Add(firstResponseQuestion_P24_New);
 
             ResponseQuestion_P24_New secondResponseQuestion_P24_New = new ResponseQuestion_P24_New();
             secondResponseQuestion_P24_New.id = "2";
-            secondResponseQuestion_P24_New.question = "1";
-            secondResponseQuestion_P24_New.answer = "1";
+            secondResponseQuestion_P24_New.question = "3^2";
+            secondResponseQuestion_P24_New.answer = "9";
             secondResponseQuestion_P24_New.difficulty = "1";
 
             dummyQuestionList.Add(secondResponseQuestion_P24_New);
