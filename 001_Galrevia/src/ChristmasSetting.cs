@@ -260,8 +260,8 @@ public class ChristmasSetting : MonoBehaviour
     }
 
     /// <summary>
-    /// Called once the parental gate passes. isSharePanelOn is set to true here and is cleared only
-    /// in Start.
+    /// Called once the parental gate passes. isSharePanelOn is set to true here and is cleared when
+    /// the share card or the continue card closes.
     /// </summary>
     public void TurnOnShareCardPanelFromParentalGate()
     {
@@ -326,6 +326,7 @@ public class ChristmasSetting : MonoBehaviour
 
         continueCardPanel.SetActive(false);
         christmasSharePanel.SetActive(false);
+        isSharePanelOn = false;
 
         SetUpChristmasBoxButton();
     }
@@ -372,6 +373,7 @@ public class ChristmasSetting : MonoBehaviour
 
         shareCardPanel.SetActive(false);
         christmasSharePanel.SetActive(false);
+        isSharePanelOn = false;
 
         SetUpChristmasBoxButton();
     }
