@@ -202,7 +202,9 @@ public class CoinRewardSystem : MonoBehaviour {
                 string[] selectedItemIdArray = itemIdString.Split (',');
                 PutToUpdateSelectedItems (floorId, selectedItemIdArray, OnUpdatingItemSelectionComplete);
             } else {
-                hasPendingItemSelection = false;
+                PlayerPrefs.DeleteKey (pendingItemSelectionUpdateKeyName);
+                pendingItemSelectionUpdateKeyName = string.Empty;
+                hasPendingItemSelection = UpdatePendingItemSelection (onCompleteCallback);
             }
         }
 
