@@ -121,9 +121,9 @@ namespace Com.PelneLia.MyGam
                     // Parks the highlight at y 5000 so that it marks no row unless the player's
                     // game code is found below.
                     leaderboardhighlight.transform.localPosition = new Vector3(0, 5000, 0);
-                    // Assumes exactly 10 label rows and at least 10 leaderboard entries whenever
-                    // the list is non-empty. A shorter list throws partway through the fill.
-                    for (int i = 0; i < 10; i++)
+                    // Assumes exactly 10 label rows. A shorter list fills only as many rows as
+                    // it has entries.
+                    for (int i = 0; i < 10 && i < jsonResponse.data.leaderboard.Count; i++)
                     {
                         leaderboardname[i].text = jsonResponse.data.leaderboard[i].name;
                         leaderboardscore[i].text = jsonResponse.data.leaderboard[i].score.ToString();
