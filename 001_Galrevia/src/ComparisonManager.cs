@@ -228,7 +228,7 @@ public class ComparisonManager : MonoBehaviour
 		la2.color = new Vector4(0f, 0f, 0f, 1f);
 		la3.color = new Vector4(1f, 1f, 1f, 1f);
 		la3.text = "?";
-		submitcollider.enabled = true;
+		submitcollider.enabled = false;
 		characteranim.Play("Mathling_JetPackMan_FlyIn");
 		Debug.Log("reset");
 		johneye.sprite2D = normaleye;
@@ -637,7 +637,7 @@ public class ComparisonManager : MonoBehaviour
 		{
 			character.AddForce(new Vector2(0f, 0.8f));
 		}
-		if (Input.GetKey(KeyCode.Space))
+		if (Input.GetKeyDown(KeyCode.Space) && submitcollider.enabled)
 		{
 			Submit();
 		}
@@ -837,7 +837,8 @@ public class ComparisonManager : MonoBehaviour
 			}
 		}
 		// For the first 1.5 s after a reset the fly-in tween plays. After that, gravity (scale
-		// 0.2) and the fly and submit controls are switched on.
+		// 0.2) and the fly and submit controls are switched on, submit only from tutorial step 7
+		// while the tutorial runs.
 		if (enablegravity)
 		{
 			timer += Time.deltaTime;
@@ -850,7 +851,7 @@ public class ComparisonManager : MonoBehaviour
 				flybutton.enabled = true;
 				darkfly2.SetActive(false);
 				flycollider.enabled = true;
-				submitcollider.enabled = true;
+				submitcollider.enabled = !tutorial || tutorialnum >= 7;
 				timer = 0f;
 			}
 		}
