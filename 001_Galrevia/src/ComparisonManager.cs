@@ -246,10 +246,11 @@ public class ComparisonManager : MonoBehaviour
 		enablegravity = true;
 		boost = false;
 		// Once level passes 5, all five questions are done and the result is computed and posted.
-		// The rest of the method still runs for that call.
+		// The rest of the method still runs for that call, but the controls stay off.
 		if (level > 5)
 		{
 			postResult();
+			enablegravity = false;
 		}
 		// Difficulties 1 and 2 show single numbers only, using slots 0 and 4. Higher difficulties
 		// join slots 0 to 2 and 4 to 6 into expressions such as "119+100". Slot 3 always holds the

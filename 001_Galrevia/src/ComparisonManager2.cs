@@ -353,6 +353,8 @@ public class ComparisonManager2 : MonoBehaviour
 		if(level>5)
 		{
 			postResult();
+			submit=true;
+			submitcollider.enabled=false;
 		}
 		// Difficulty 1 and 2 show a single number on each side (slots 0 and 4). Difficulty 3 and
 		// above join three slots per side, for example "119"+"+"+"100" shows "119+100". Slot 3
