@@ -281,6 +281,9 @@ public class ComparisonManager3 : MonoBehaviour
 		{
 			postResult ();
 			BGM.enabled = false;
+			submit = true;
+			submitcollider.enabled = false;
+			flycollider.enabled = false;
 		}
 
 		// Difficulty 1-2 shows single numbers only: index 0 on the left and index 4 on the right.
@@ -613,9 +616,8 @@ public class ComparisonManager3 : MonoBehaviour
 			character.AddForce (new Vector2 (0, 0.8f));
 		}
 		// GetKey fires on every frame the key is held, but Submit disables its own colliders and
-		// sets submit. A repeat call still replays the sound and re-adds an answer, so the held
-		// key must be released quickly.
-		if (Input.GetKey (KeyCode.Space)) 
+		// sets submit, so a held key only submits once per round.
+		if (Input.GetKey (KeyCode.Space) && !submit) 
 		{
 			Submit ();
 		}
