@@ -27,9 +27,9 @@ public class CoordinateGridPointGenerator : MonoBehaviour
 				GameObject newObj = NGUITools.AddChild(parent, obj);
 				int newCol = (int)i;
 				int newRow = (int) j;
-				// Shifts positive indices up by one so no cell gets coordinate 0.
-				if(i > 0) newCol += 1;
-				if(j > 0) newRow += 1;
+				// Shifts non-negative indices up by one so no cell gets coordinate 0.
+				if(i >= 0) newCol += 1;
+				if(j >= 0) newRow += 1;
 				string coord = string.Format(":({0},{1})",newCol,newRow);
 				newObj.name = objName + coord;
 				newObj.transform.localScale = obj.transform.localScale;
