@@ -17,6 +17,12 @@ public class CurveTween_AlienFeeder : MonoBehaviour {
 	private float curveSmoothInt;
 	private float curveSmoothIntMax;
 	private float pi;
+	private bool isTweening;
+
+	// Coroutines stop when the object is disabled, so the tween can run again once re-enabled.
+	void OnDisable () {
+		isTweening = false;
+	}
 
 	// Use this for initialization
 	void Start () {
@@ -33,6 +39,11 @@ public class CurveTween_AlienFeeder : MonoBehaviour {
 	// External Call
 	public void StartCurveTween(){
 		
+		if (isTweening) {
+			return;
+		}
+		isTweening = true;
+
 		GetComponent<AudioSource> ().PlayOneShot( audio_Tapped );
 
 		GetComponent<TweenPosition> ().enabled = false;
