@@ -10,6 +10,10 @@ public class CurveTween_AlienFeeder_AL : MonoBehaviour { // カーブアニメ�
     float maxHeight;
     float curveSmoothIntMax;
     float pi;
+    bool isTweening;
+    void OnDisable() {
+        isTweening = false;
+    }
     void Start() {
         pi = 3.14159265359f;
         maxHeight = 300;
@@ -17,6 +21,8 @@ public class CurveTween_AlienFeeder_AL : MonoBehaviour { // カーブアニメ�
     }
     // タップしたボタンに対して各変数を渡す
     public void StartCurveTween() {
+        if (isTweening) return;
+        isTweening = true;
         // Stops the NGUI tween so it does not overwrite localPosition while the curve runs.
         GetComponent<TweenPosition>().enabled = false;
         GetComponent<AudioSource>().PlayOneShot(audio_Tapped);
