@@ -155,6 +155,7 @@ public class DailyMission : MonoBehaviour
                 // call lands in the already-saved branches.
                 PlayerPrefs.SetString(PlayerPrefs.GetString("X-game-code") + "mission1_id&completed", "1");
                 PlayerPrefs.SetString(PlayerPrefs.GetString("X-game-code") + "mission2_id&completed", "1");
+                iscompleted1 = 1;
                 iscompleted2 = 1;
                 Debug.Log("vfvfvf");
             }
@@ -622,6 +623,10 @@ public class DailyMission : MonoBehaviour
             {
                 i = i + 1;
                 StartCoroutine(nextplanetroutine());
+            }
+            else
+            {
+                Hub_SceneManager.isAnimating = false;
             }
         }
     }
