@@ -175,7 +175,7 @@ public class DailyMissionv2 : MonoBehaviour
             iscompleted2 = completed2;
 
             // With both missions done there is no next mission, so the next button stops taking
-            // input; the open routine sets it back to enabled once its animation ends.
+            // input; the open routine leaves it so once its animation ends.
             nextbuttoncoll.enabled = false;
 
 
@@ -564,7 +564,8 @@ public class DailyMissionv2 : MonoBehaviour
 
             // This is the only place in this routine that clears the lock; it is reached only if
             // the coroutine runs to the end.
-            nextbuttoncoll.enabled = closebuttoncoll.enabled = true;
+            closebuttoncoll.enabled = true;
+            nextbuttoncoll.enabled = !(iscompleted1 == 1 && iscompleted2 == 1);
             Hub_SceneManager.isAnimating = false;
         }
 

@@ -357,7 +357,8 @@ public class DailyMissiondup : MonoBehaviour
             // nextplanet or closepanel midway.
             nextbuttoncoll.enabled = closebuttoncoll.enabled = false;
             // Chain animation runs only when from and to differ and the chain is not already at
-            // its target; otherwise the panel just opens and the buttons are re-enabled.
+            // its target; otherwise the panel just opens and the buttons are re-enabled (next only
+            // while a mission remains).
             if (planetchainmove.from != planetchainmove.to && planetchainmove.to != planetchainmove.transform.localPosition)
             {
                 missionpanelscale.PlayForward();
@@ -382,7 +383,8 @@ public class DailyMissiondup : MonoBehaviour
                     missionpanelscale.PlayReverse();
                 }
             }
-            nextbuttoncoll.enabled = closebuttoncoll.enabled = true;
+            closebuttoncoll.enabled = true;
+            nextbuttoncoll.enabled = !(iscompleted1 == 1 && iscompleted2 == 1);
             Hub_SceneManager.isAnimating = false;
 
         }
