@@ -474,7 +474,7 @@ public class DemoMenuScript : MonoBehaviour
 		{
 			string loadedRecords = string.Empty;
 			string loadPath = Application.persistentDataPath + "/" + "Hexcavation_Demo_119_PlayerPostResults.txt";
-			File.WriteAllText(loadPath, string.Empty);
+			File.AppendAllText(loadPath, string.Empty);
 			try
 			{
 				StreamReader streamReader = new StreamReader(loadPath);
