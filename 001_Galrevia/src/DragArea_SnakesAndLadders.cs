@@ -189,7 +189,7 @@ public class DragArea_SnakesAndLadders : MonoBehaviour
         var parent = line.transform.parent;
         Vector2 localPosition = parent.InverseTransformPoint(mousePosition);
 
-        var width = Mathf.Abs((int)localPosition.x) - Mathf.Abs((int)line.transform.localPosition.x);
+        var width = (int)localPosition.x - (int)line.transform.localPosition.x;
 
         // Width is capped at lineMaxWidth so the equality test on release can match.
         if (width >= lineMaxWidth)
