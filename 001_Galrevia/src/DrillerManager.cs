@@ -724,8 +724,8 @@ public class DrillerManager : MonoBehaviour
                 Debug.Log("s5");
                 // A branch fires only when both the level matches and the value equals that
                 // question's remainder. The tutorial branch is checked after all five level
-                // branches.
-                if (int.Parse(InputLabel.text) == Q1[3] && level == 1)
+                // branches, and the level 1 branch is skipped during the tutorial.
+                if (int.Parse(InputLabel.text) == Q1[3] && level == 1 && tutorial == false)
                 {
                     // A non-zero tens leftover keeps the third drill in play, so it is sent down
                     // with the fourth.
@@ -938,7 +938,10 @@ public class DrillerManager : MonoBehaviour
                     }
                     tempanswer.answer = ("wrong remainder " + InputLabel.text);
                     tempanswer.correct = "0";
-                    userAnswerArr.Add(tempanswer);
+                    if (tutorial == false)
+                    {
+                        userAnswerArr.Add(tempanswer);
+                    }
                     Debug.Log("count" + userAnswerArr.Count);
 
                 }
