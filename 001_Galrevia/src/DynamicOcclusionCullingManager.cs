@@ -79,6 +79,7 @@ public class DynamicOcclusionCullingManager : MonoBehaviour
 		onCameraSetupCallBack.Execute (mainCamera);
 		onStartCallBack.Execute ();
 
+		StopCoroutine ("RunUpdate");
 		StartCoroutine ("RunUpdate");
 	}
 
