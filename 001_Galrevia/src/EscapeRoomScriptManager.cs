@@ -35,7 +35,7 @@ public class EscapeRoomScriptManager : MonoBehaviour
     public void CreditButtonFunction()
     {
         // The menu is hidden at once, so the coroutine's own later deactivation of it changes
-        // nothing.
+        // nothing; going back stops the coroutine, so it cannot hide the menu shown again.
         menuPanel.SetActive(false);
         creditPanel.SetActive(true);
         StartCoroutine(Start2PanelsSwitchingUsingPositionChanging(menuPanel, creditPanel));
@@ -43,6 +43,7 @@ public class EscapeRoomScriptManager : MonoBehaviour
 
     public void BackMenuFromCreditFunction()
     {
+        StopAllCoroutines();
         creditPanel.SetActive(false);
         menuPanel.SetActive(true);
     }
