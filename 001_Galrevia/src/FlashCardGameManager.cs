@@ -150,14 +150,14 @@ public class FlashCardGameManager : GameManager_ZapZapMath
         ResetObjectsBeforeQuestion ();
         if(GetCurrentGameStatus () == GameStatus.TUTORIAL)
         {
-            // Both states load from the built-in dummy list, and useDummyData is forced to true
+            // The tutorial loads from the built-in dummy list, and useDummyData is forced to true
             // inside SetUpDummyQuestion.
             SetUpDummyQuestion ();   
             StartCoroutine (RunAnimationOfInitializingTutorialQuestion ());
         }
         else if(GetCurrentGameStatus () == GameStatus.GAME_STARTED)
         {
-            SetUpDummyQuestion ();    
+            SetUpRealQuestion ();    
             StartCoroutine (RunAnimationOfInitializingQuestion ());
         }
         Debug.Log ("finish initialize question");
@@ -192,8 +192,8 @@ public class FlashCardGameManager : GameManager_ZapZapMath
         }
 
         // Reads index 0 without a check, so this must only run after at least one value has been
-        // added. Both submit paths through OnClickOption and LostChancesCoroutine guarantee that,
-        // but OnClickSubmitButton does not.
+        // added. The submit paths through OnClickOption, LostChancesCoroutine and
+        // OnClickSubmitButton guarantee that.
         userAnswerString = userOptionValueList [0];
         for(int a = 1; a < userOptionValueList.Count; a++)
         {
@@ -286,6 +286,10 @@ public class FlashCardGameManager : GameManager_ZapZapMath
     public void OnClickSubmitButton()
     {
         Debug.Log ("pressing submit button");
+        if (userOptionValueList.Count == 0)
+        {
+            return;
+        }
         OnAnswerSubmitted();
     }
 
@@ -472,6 +476,17 @@ public class FlashCardGameManager : GameManager_ZapZapMath
     private void ResetQuestionForTutorial()
     {
         userAnswerString = string.Empty;
+        userOptionValueList.Clear ();
+        chanceAmount = 3;
+        for (int a = 0; a < chanceGreenLightObjectArray.Length; a++)
+        {
+            chanceGreenLightObjectArray [a].GetComponent <UIWidget> ().alpha = 1f;
+            chanceRedLightObjectArray [a].GetComponent <UIWidget> ().alpha = 0f;
+        }
+        for (int a = 0; a < optionObjectArray.Length; a++)
+        {
+            optionScriptArray [a].SetIsSelected (false);
+        }
         OnOffButtons (true);
     }
 
@@ -597,8 +612,7 @@ public class FlashCardGameManager : GameManager_ZapZapMath
             GetSoundManager ().PlaySoundEffect (losingSoundClip, 1f);
             tutorial1Label.text = GameSetting.GetLocalizedString (tutorialWrongFeedbackString);
             yield return new WaitForSeconds (1f);
-            // Only the answer string is cleared here. The tapped list and the chance count are
-            // left as they were.
+            // The answer string, the tapped list and the chance count are reset here.
             ResetQuestionForTutorial ();
             yield return new WaitForSeconds (1f);
             tutorial1Label.text = GameSetting.GetLocalizedString (tutorialText1);
