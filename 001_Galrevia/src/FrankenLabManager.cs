@@ -1115,11 +1115,13 @@ public class FrankenLabManager : MonoBehaviour {
         // The timer keeps running while the game is paused or showing results.
         timeBonus -= Time.deltaTime;
 
-        // The A key starts the wrong-answer sequence directly, without a submission.
+        // In the editor only, the A key starts the wrong-answer sequence directly, without a submission.
+#if UNITY_EDITOR
         if (Input.GetKeyDown(KeyCode.A))
 		{
 			Zap = true;
 		}
+#endif
 
 		if (teleport)
 		{
@@ -1500,7 +1502,7 @@ public class FrankenLabManager : MonoBehaviour {
 					}
 				}
 				if (difficulty == 4) {
-					if (tempNum == int.Parse ("60000")) {
+					if (tempNum == int.Parse ("59800")) {
 						answercorrect = true;
 					}
 				}
