@@ -895,7 +895,7 @@ public class FrankenWifeManager : MonoBehaviour {
         // This runs every frame from scene start, including while loading and during the tutorial,
         // and it can go below zero.
         timeBonus -= Time.deltaTime;
-        if (Input.GetKeyDown (KeyCode.A)) 
+        if (Debug.isDebugBuild && Input.GetKeyDown (KeyCode.A)) 
 		{
 			Zap = true;
 		}

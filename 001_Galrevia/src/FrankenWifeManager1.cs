@@ -811,8 +811,8 @@ public class FrankenWifeManager1 : MonoBehaviour
         this.timeBonus -= Time.deltaTime;
 
 
-        // The A key forces the wrong-answer sequence, whatever the player has entered.
-        if (Input.GetKeyDown(KeyCode.A)) { Zap = true; }
+        // In development builds, the A key forces the wrong-answer sequence, whatever the player has entered.
+        if (Debug.isDebugBuild && Input.GetKeyDown(KeyCode.A)) { Zap = true; }
         // Correct-answer sequence, timed by `time`. Dark and light flashes alternate every 0.2 s
         // up to 1.1 s, the creature wakes at 1.2 s, the win card appears at 3.2 s, and the next
         // question loads at 5.2 s. Each window is checked every frame, so its actions repeat for

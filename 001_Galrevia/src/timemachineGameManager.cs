@@ -918,7 +918,7 @@ public class timemachineGameManager : MonoBehaviour {
         #endregion
 
         //----------- Events Logic ----------//
-        if(Input.GetKeyDown (KeyCode.A) ) {
+        if(Debug.isDebugBuild && Input.GetKeyDown (KeyCode.A) ) {
             Zap = true;
         }
         // The correct-answer sequence is driven by elapsed time. Each play flag fires its step
