@@ -191,6 +191,11 @@ public class GachaManager : MonoBehaviour
                         prize.height = maxPrizeHeight;
                     }
                 }
+                else
+                {
+                    prize.width = (int)prize.sprite2D.rect.width;
+                    prize.height = (int)prize.sprite2D.rect.height;
+                }
                 giftboxToAppear = Hub_RewardSystem.SetUpGiftBox(itemToUnlock);
                 
                 
