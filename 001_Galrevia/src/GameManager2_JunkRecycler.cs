@@ -754,7 +754,9 @@ public class GameManager2_JunkRecycler : MonoBehaviour {
 			// this answer is never added to the list.
 			if (!isPlayingTutorial)
 			{
-				userAnswer.question_id = sQuestions.data.questions [currentQuestion - 1].id.ToString ();
+				if (sQuestions != null && sQuestions.data != null && sQuestions.data.questions != null) {
+					userAnswer.question_id = sQuestions.data.questions [currentQuestion - 1].id.ToString ();
+				}
 				userAnswer.answer = currentAnswer.ToString ();
 			}
 			// Only the difference knob is graded. The two length knobs are for display only and
