@@ -614,9 +614,12 @@ public class GameManager2_JunkRecycler : MonoBehaviour {
 			}
 
 			while (true) {
-				// timeBonus counts down only while the player is answering, not during the
-				// animations. Its remaining value is passed to the result calculation.
-				timeBonus -= Time.deltaTime;
+				// timeBonus counts down only while the player is answering a scored question, not
+				// during the animations or the tutorial. Its remaining value is passed to the result
+				// calculation.
+				if (!isPlayingTutorial) {
+					timeBonus -= Time.deltaTime;
+				}
 				labelCurrentItemValue1.text = (currentItem1).ToString () + " " + measuringUnit;
 				labelCurrentItemValue2.text = (currentItem2).ToString () + " " + measuringUnit;
 				labelCurrentAnswer.text = (currentAnswer).ToString () + " " + measuringUnit;

@@ -523,8 +523,8 @@ public class GameManager3_JunkRecycler : MonoBehaviour {
 				} while (junkSpriteUse1 == junkSpriteUse4 || junkSpriteUse2 == junkSpriteUse4 || junkSpriteUse3 == junkSpriteUse4);
 			}
 
-			foreach (UI2DSprite temp in spriteMeasureJunk) {
-				temp.gameObject.SetActive(true);
+			for (int i = 0; i < spriteMeasureJunk.Length; i++) {
+				spriteMeasureJunk[i].gameObject.SetActive(i < currentItemQuantity);
 			}
 			spriteMeasureJunkSelectedHighlight.gameObject.SetActive(false);
 			spriteMeasureJunk[0].sprite2D = listSpriteJunk[junkSpriteUse1];
@@ -584,7 +584,9 @@ public class GameManager3_JunkRecycler : MonoBehaviour {
 				objectTutorialStep[0].SetActive(true);
 			}
 			while(true) {
-				timeBonus -= Time.deltaTime;
+				if(!isPlayingTutorial) {
+					timeBonus -= Time.deltaTime;
+				}
 				if(tappedSubmit) {
 					tappedSubmit = false;
 					if(currentAnswer >= 0) {

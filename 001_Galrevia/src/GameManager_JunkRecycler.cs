@@ -688,7 +688,10 @@ public class GameManager_JunkRecycler : MonoBehaviour
 			// border.
 			while (true) //Main loop for game
 			{
-				timeBonus -= Time.deltaTime;
+				if (!isPlayingTutorial)
+				{
+					timeBonus -= Time.deltaTime;
+				}
 				if (tappedSubmit)
 				{
 					Debug.Log("Tapped submit button.");
