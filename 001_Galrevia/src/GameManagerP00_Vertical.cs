@@ -835,7 +835,7 @@ public class GameManagerP00_Vertical : MonoBehaviour
             if (wwwCallCount < 5)
             {
                 wwwCallCount++;
-                StartCoroutine(wwwGETQuestion(www));
+                GETQuestion();
             }
             else
             {
@@ -843,6 +843,17 @@ public class GameManagerP00_Vertical : MonoBehaviour
                 Debug.Log("Using Local Data");
                 sQuestions = JsonConvert.DeserializeObject<JsonResponsePMulti01>(LocalData.PM01);
                 panelLoading.SetActive(false);
+
+                playerLevel = int.Parse(sQuestions.data.questions.player[0].level);
+                playerExperience = float.Parse(sQuestions.data.questions.player[0].exp);
+
+                for (int a = 0; a < numberOfBot; a++)
+                {
+                    string jsonBot = (JsonConvert.SerializeObject(sQuestions.data.questions.opponent[a].ghost_data)).ToString();
+                    botArr[a].GetComponent<GhostScriptP00_Vertical>().jsonStr = jsonBot;
+                }
+
+                panelSelection.GetComponent<P00PanelSelection>().returnedGET();
             }
 
         }
