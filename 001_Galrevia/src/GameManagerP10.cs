@@ -235,7 +235,9 @@ public class GameManagerP10 : MonoBehaviour {
         userPoints = 0;
 
         // While the tutorial flag is set, nextQuestion keeps currentQID unchanged, so the tutorial
-        // replays the same question.
+        // replays the same question. Once the tutorial ends, the scored run starts at question 0.
+        if (!bool_TutorialBool)
+            currentQID--;
         nextQuestion();
     }
 
