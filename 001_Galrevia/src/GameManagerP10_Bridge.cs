@@ -12,7 +12,10 @@ public class GameManagerP10_Bridge : MonoBehaviour
 
 	private void Start()
 	{
-		tutorialAnimationRef.OnTutorialAnimationExited = gameManagerP10Ref.Panel_ToGame;
+		if (tutorialAnimationRef != null)
+		{
+			tutorialAnimationRef.OnTutorialAnimationExited = gameManagerP10Ref.Panel_ToGame;
+		}
 	}
 
 	public void ShowTutorialAnimation()
