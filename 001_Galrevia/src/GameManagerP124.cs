@@ -157,6 +157,7 @@ public class GameManagerP124 : MonoBehaviour
         for (int i = 0; i < 4; i++)
         {
             buyItemTickArr[i].SetActive(false);
+            buyItemArr[i].SetActive(true);
 
             buyItemImageArr[i].GetComponent<UI2DSprite>().MakePixelPerfect();
 
@@ -236,7 +237,7 @@ public class GameManagerP124 : MonoBehaviour
         // Rotates which listed item is guaranteed each time the shelf is built, wrapping back to 0
         // after the last.
         buyListCounter++;
-        if (buyListCounter == mustBuyIndexArr.Count)
+        if (buyListCounter >= mustBuyIndexArr.Count)
         {
             buyListCounter = 0;
         }
@@ -330,7 +331,7 @@ public class GameManagerP124 : MonoBehaviour
     /// </summary>
     public void addSpending(int itemPrice, string name, GameObject obj)
     {
-        shoppingItems.RemoveAt(obj.GetComponentInChildren<SmartShopItemScript>().index);
+        shoppingItems.RemoveAll(item => item.GetComponentInChildren<SmartShopItemScript>() == obj.GetComponentInChildren<SmartShopItemScript>());
 
         print("shoppingItems.Count : " + shoppingItems.Count);
 
@@ -534,11 +535,11 @@ public class GameManagerP124 : MonoBehaviour
 
         currentQID++;
 
-        // The end screen starts after the fifth round, yet this coroutine still goes on to build
-        // another round.
+        // The end screen starts after the fifth round, and this coroutine stops there.
         if (currentQID == 5)
         {
             StartCoroutine(animEnd());
+            yield break;
         }
 
         if (userCorrectCount > 0)
