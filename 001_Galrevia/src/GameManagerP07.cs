@@ -208,7 +208,13 @@ public class GameManagerP07 : MonoBehaviour
         }
 
         // While the tutorial flag is set, animNextQuestion leaves currentQuestionId alone. The
-        // tutorial therefore keeps replaying question 0.
+        // tutorial therefore keeps replaying question 0. Once the tutorial ends, the scored run
+        // starts at question 0.
+        if (!bool_TutorialBool)
+        {
+            currentQuestionCount--;
+            currentQuestionId--;
+        }
         nextQuestion();
     }
 

@@ -194,6 +194,9 @@ public class GameManagerP18 : MonoBehaviour
       int_TutorialInt -= 1;
     }
     // In the tutorial nextQuestion keeps currentQID, so the same question repeats.
+    if (bool_TutorialBool == false) {
+      currentQID -= 1;
+    }
     nextQuestion ();
     ufoLight.GetComponent<UISprite> ().alpha = 0;
     ufoLight.SetActive (false);
