@@ -56,7 +56,7 @@ public class GameManagerP_Hex : MonoBehaviour {
         double leftSide, rightSide;
         string[] splited = sumString.Split('='); //항상 '=' 으로 split했을 때 0번째가 leftside, 1번째가 rightside이기 때문에 이렇게 처리함.
         leftSide = Evaluate(splited[0]);
-        rightSide = Evaluate(splited[1]);
+        rightSide = splited.Length > 1 ? Evaluate(splited[1]) : double.NaN;
 
         print("leftSide : " + leftSide);
         print("rightSide : " + rightSide);
