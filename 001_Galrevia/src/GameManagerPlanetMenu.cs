@@ -82,7 +82,6 @@ public class GameManagerPlanetMenu : MonoBehaviour
 		currentScrollview = outlinerObj.GetComponent<UIDragScrollView>();
 
 
-        systemStatus = ExpoMenu.SYSTEM_AREA51;
 		if (systemStatus == ExpoMenu.SYSTEM_ADDSUB) 
 		{
 			OffAllPlanetPanels();
