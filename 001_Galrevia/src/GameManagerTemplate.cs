@@ -405,6 +405,7 @@ public class GameManagerTemplate : MonoBehaviour
 			if (jResponseProfile.status == "failed" || jResponseProfile.status == "fail") 
 			{
 				Debug.Log("jResponseProfile.status Failed");
+				yield break;
 			}
 
 			GameUtilZap.addOnePlayerProfile(jResponseProfile.data.student_id, jResponseProfile.data.first_name, jResponseProfile.data.last_name, jResponseProfile.data.grade, jResponseProfile.data.total_star, jResponseProfile.data.nick_name1, jResponseProfile.data.nick_name2, jResponseProfile.data.avatar_id);
