@@ -545,12 +545,12 @@ public class GameManager_AirlineLuggage : GameManager_ZapZapMath {
 				}
 			}
 
-			// A button tap alone also breaks out with selectedContainerID still -1, and the
-			// indexing after the loop then fails.
-			if(tappedSubmit)
+			// A button tap alone, with no container chosen, is ignored and the loop keeps waiting.
+			if(tappedSubmit && selectedContainerID >= 0)
 			{
 				break;
 			}
+			tappedSubmit = false;
 
 			// clamp position
 			foreach(UITweener o in objectContainer)
