@@ -876,6 +876,7 @@ public class GameManager_ChooChooDelivery_Old : GameManager_ZapZapMath
 		// Parks the train far off screen until its entry tween starts, so it doesn't flash at its
 		// old position.
 		trainObject.transform.localPosition = new Vector3 (5000, 5000);
+		zoomOutMultiplier = difficultySet.Contains (difficulty) ? 1f : panelBeginTween.x + panelEndTween.x;
 		trainObject.from = trainBeginStartPosition * zoomOutMultiplier;
 		trainObject.to = trainBeginStopPosition * zoomOutMultiplier;
 		trainObject.duration = beginDuration;
@@ -914,9 +915,10 @@ public class GameManager_ChooChooDelivery_Old : GameManager_ZapZapMath
 			else
 			{
                 // Decoys are drawn from answer-3 to answer+2. For answer 4 that is 1..6 without
-                // the 4, which gives five candidates. For answer 1 only 2 and 3 are left, so more
-                // than two decoy boxes would spin forever in UniqueRandomInt.
-                int rand = UniqueRandomInt(setAnswer - 3, setAnswer + 3);
+                // the 4, which gives five candidates. For small answers the range starts at 1
+                // and keeps its width, so five candidates remain.
+                int low = Mathf.Max(setAnswer - 3, 1);
+                int rand = UniqueRandomInt(low, low + 6);
                 usedValues.Add(rand);
 				item.SetValue (rand.ToString());
             }
