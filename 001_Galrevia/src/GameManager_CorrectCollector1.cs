@@ -308,6 +308,7 @@ public class GameManager_CorrectCollector1 : MonoBehaviour
         // It still goes through the normal submit path, so it is recorded and can end a Medal
         // round.
         string_Answer = "Wrong";
+        isSubmitting = true;
         // This puts the timer back where it started, because the red-phase TweenPosition may have
         // left it shaken off its place.
         object_SpeedModeTimer.transform.position = startPos;
@@ -965,7 +966,7 @@ public class GameManager_CorrectCollector1 : MonoBehaviour
         object_Clock.transform.GetChild(1).GetComponent<TweenRotation>().from = new Vector2(object_Clock.transform.GetChild(1).transform.localRotation.x, object_Clock.transform.GetChild(1).transform.localRotation.y);
         // The minute value is parsed with int.Parse here, so a decimal minute that float.Parse
         // accepts above would throw at this point.
-        object_Clock.transform.GetChild(1).GetComponent<TweenRotation>().to = new Vector3(0, 0, -30 * int.Parse(sQuestions.data.questions[int_QuestionInt].question_object_2));
+        object_Clock.transform.GetChild(1).GetComponent<TweenRotation>().to = new Vector3(0, 0, -6 * int.Parse(sQuestions.data.questions[int_QuestionInt].question_object_2));
         object_Clock.transform.GetChild(1).GetComponent<TweenRotation>().duration = duration;
         object_Clock.transform.GetChild(1).GetComponent<TweenRotation>().ResetToBeginning();
         object_Clock.transform.GetChild(1).GetComponent<TweenRotation>().enabled = true;
@@ -1004,7 +1005,7 @@ public class GameManager_CorrectCollector1 : MonoBehaviour
             object_ClockDigital.transform.GetChild(0).GetComponent<UILabel>().text = sQuestions.data.questions[int_QuestionInt].question_object_1 + " : ";
 
         if (int.Parse(sQuestions.data.questions[int_QuestionInt].question_object_2) < 10)
-            object_ClockDigital.transform.GetChild(0).GetComponent<UILabel>().text = object_ClockDigital.transform.GetChild(0).GetComponent<UILabel>().text + sQuestions.data.questions[int_QuestionInt].question_object_2 + "0";
+            object_ClockDigital.transform.GetChild(0).GetComponent<UILabel>().text = object_ClockDigital.transform.GetChild(0).GetComponent<UILabel>().text + "0" + sQuestions.data.questions[int_QuestionInt].question_object_2;
         else
             object_ClockDigital.transform.GetChild(0).GetComponent<UILabel>().text = object_ClockDigital.transform.GetChild(0).GetComponent<UILabel>().text + sQuestions.data.questions[int_QuestionInt].question_object_2;
     }
