@@ -623,11 +623,11 @@ public class GameManager_CorrectCollector_AL : GameManager_ZapZapMath
                     clock_DigitalUiLabel.text = q_Obj_1 + " : ";
                 }
 
-                // A single-digit minute value is shown with a trailing "0", so "3" reads as "30";
+                // A single-digit minute value is left-padded with "0", so "3" reads as "03";
                 // a two-digit value is shown as it stands.
                 if (int.Parse(q_Obj_2) < 10)
                 {
-                    clock_DigitalUiLabel.text += q_Obj_2 + "0";
+                    clock_DigitalUiLabel.text += "0" + q_Obj_2;
                 }
                 else
                 {
@@ -912,10 +912,10 @@ public class GameManager_CorrectCollector_AL : GameManager_ZapZapMath
                 clock_Analog_HourTweenRot.to = new Vector3(0, 0, -30 * float.Parse(q_Obj_1) + -((30 * float.Parse(q_Obj_2)) / 60));
                 clock_Analog_HourTweenRot.ResetToBeginning();
 
-                // Minute hand uses 30 degrees per unit of q_Obj_2, so a minute value of 6 lands on
-                // -180, the six o'clock position; q_Obj_2 is read in steps of five minutes,
-                // matching the digital display that appends a "0" to single digits.
-                clock_Analog_MinuteTweenRot.to = new Vector3(0, 0, -30 * int.Parse(q_Obj_2));
+                // Minute hand uses 6 degrees per minute of q_Obj_2, so a minute value of 30 lands on
+                // -180, the six o'clock position; q_Obj_2 is read in whole minutes,
+                // matching the digital display.
+                clock_Analog_MinuteTweenRot.to = new Vector3(0, 0, -6 * int.Parse(q_Obj_2));
                 clock_Analog_MinuteTweenRot.ResetToBeginning();
             }
             else if (q_Type == "D")
