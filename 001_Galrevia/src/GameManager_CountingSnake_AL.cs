@@ -480,7 +480,11 @@ public class GameManager_CountingSnake_AL : GameManager_ZapZapMath
             difficulty = "5";
         }
 
-        if (questionData == null) GenerateDummyQuestions();
+        if (questionData == null)
+        {
+            GenerateDummyQuestions();
+            question = dummyQuestionList[GetCurrentQuestionIndex()].question;
+        }
         else
         {
             Debug.Log("Question Found");
