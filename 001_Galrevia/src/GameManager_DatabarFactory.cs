@@ -1013,6 +1013,7 @@ public class GameManager_DatabarFactory : MonoBehaviour
 		submittedAnswer = false;
 		int currentAnswerID = 0;
 		float timer = 0;
+		float timeBonusBeforePractice = timeBonus;
 		spriteLeverKnobGlow.gameObject.SetActive(true);
 		objectTutorialStep[1].SetActive(true);
 		labelCurrentQuestion.text = GameSetting.GetLocalizedString(listQuestionDisplay[currentQuestion - 1]);
@@ -1053,6 +1054,7 @@ public class GameManager_DatabarFactory : MonoBehaviour
 		}
 		objectTutorialStep[1].SetActive(false);
 		objectTutorialStep[2].SetActive(false);
+		timeBonus = timeBonusBeforePractice;
 		spriteLeverKnobGlow.gameObject.SetActive(false);
 
 		StartCoroutine(LeverAnimation());
