@@ -1063,7 +1063,7 @@ public class GameManager_DatabarFactoryV2 : GameManager_ZapZapMath
                 yield return new WaitForSeconds(1f);
 
                 if (!isTutorial)
-                    UpdateCurrentQuestionInProgressBar(isAnswerCorrect, userAnswer.question_id, userAnswer.answer);
+                    UpdateCurrentQuestionInProgressBar(isAnswerCorrect, _question.id, userAnswerInput);
                 else
                 {
                     objectTutorialResult[0].SetActive(true);
@@ -1090,7 +1090,7 @@ public class GameManager_DatabarFactoryV2 : GameManager_ZapZapMath
 
                 // If the answer is wrong...
                 if (!isTutorial)
-                    UpdateCurrentQuestionInProgressBar(isAnswerCorrect, userAnswer.question_id, userAnswer.answer);
+                    UpdateCurrentQuestionInProgressBar(isAnswerCorrect, _question.id, userAnswerInput);
                 else
                 {
                     objectTutorialResult[1].SetActive(true);
