@@ -1503,7 +1503,7 @@ public class GameManager_DatalienFactory : MonoBehaviour
 		AnswerP202 userAnswer = new AnswerP202 { answer = playerAnswer };
 		// Indexes with currentQuestion itself, not currentQuestion - 1. This record is not added
 		// to listUserAnswer.
-		userAnswer.question_id = sQuestions.data.questions[currentQuestion].id.ToString();
+		userAnswer.question_id = currentQuestion < sQuestions.data.questions.Count ? sQuestions.data.questions[currentQuestion].id.ToString() : string.Empty;
 		
 		audioSourceSFX.PlayOneShot(clipAssembly);
 		
