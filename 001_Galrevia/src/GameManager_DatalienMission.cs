@@ -560,9 +560,9 @@ public class GameManager_DatalienMission : MonoBehaviour
 				yield return null;
 
 			AnswerP215 tempAnswer = new AnswerP215();
-			// This indexes sQuestions even in the dummy-question debug path, where sQuestions may
-			// never have been filled by the server.
-			tempAnswer.question_id = sQuestions.data.questions[currentQuestion - 1].id.ToString();
+			// The tutorial round and the dummy-question debug path have no server question, so no
+			// id is read from sQuestions for them.
+			tempAnswer.question_id = (isPlayingTutorial || sQuestions == null) ? string.Empty : sQuestions.data.questions[currentQuestion - 1].id.ToString();
 			tempAnswer.answer = currentCaseLength.ToString();
 
 			if (currentCaseLength == correctAnswer) // correct answer
