@@ -1296,7 +1296,7 @@ public float guardExclamationMarkOpacityDecreaseRate = 0.8f;
             AnswerP213 userAnswer = new AnswerP213();
             // The question id comes from the server list at the same index as the displayed
             // question. This relies on both lists sharing that order.
-            userAnswer.question_id = sQuestions.data.questions[currentQuestion - 1].id.ToString();
+            userAnswer.question_id = isPlayingTutorial ? string.Empty : sQuestions.data.questions[currentQuestion - 1].id.ToString();
             userAnswer.answer = "Order: ";
 
             // Sorting rounds are judged by walking the spy across the guards. Single-pick rounds,
