@@ -550,7 +550,7 @@ public class GameManager_DatalienSpyV3 : GameManager_ZapZapMath
                     string[] answerList = _question.answer_option_1.Split(',');
                     foreach (string a in answerList)
                     {
-                        string answer = a;
+                        string answer = a.Trim();
                         if (a == " 3")
                             answer = "3";
                         Debug.Log((listObjectHeights[0].objectHeight + 1).ToString() + " = " + answer + "?");
@@ -595,7 +595,7 @@ public class GameManager_DatalienSpyV3 : GameManager_ZapZapMath
                     string[] answerList = _question.answer_option_1.Split(',');
                     foreach (string a in answerList)
                     {
-                        string answer = a;
+                        string answer = a.Trim();
                         if (a == " 3")
                             answer = "3";
                         Debug.Log((listObjectHeights[1].objectHeight + 1).ToString() + " = " + answer + "?");
@@ -636,7 +636,7 @@ public class GameManager_DatalienSpyV3 : GameManager_ZapZapMath
                     string[] answerList = _question.answer_option_1.Split(',');
                     foreach (string a in answerList)
                     {
-                        string answer = a;
+                        string answer = a.Trim();
                         if (a == " 3")
                             answer = "3";
                         Debug.Log((listObjectHeights[2].objectHeight + 1).ToString() + " = " + answer + "?");
