@@ -1495,6 +1495,17 @@ public class GameManager_EngineSlotter_Proto: GameManager_ZapZapMath
     /// </summary>
     private void CheckLabeledObjects()
     {
+        // A blanked option swapped into a slot leaves the slot empty again.
+        if (labelQuestionSide1.text == string.Empty)
+        {
+            labelQuestionSide1.text = "0";
+        }
+
+        if (labelQuestionSide2.text == string.Empty)
+        {
+            labelQuestionSide2.text = "0";
+        }
+
         objectQuestionTotal.SetActive(labelQuestionTotal.text != "0");
         objectQuestionSide1.SetActive(labelQuestionSide1.text != "0");
         objectQuestionSide2.SetActive(labelQuestionSide2.text != "0");
