@@ -744,7 +744,7 @@ public class GameManager_JunkConverter : MonoBehaviour
 			
 			
 			
-			if (submittedAnswer1 == float.Parse(listAnswerValue1[currentQuestion - 1]) && submittedAnswer2 == float.Parse(listAnswerValue2[currentQuestion - 1])) //correct answer
+			if (Mathf.Approximately(submittedAnswer1, float.Parse(listAnswerValue1[currentQuestion - 1])) && Mathf.Approximately(submittedAnswer2, float.Parse(listAnswerValue2[currentQuestion - 1]))) //correct answer
 			{
 				Debug.Log("Success!");
 				PlaySound(clipProducePart);
