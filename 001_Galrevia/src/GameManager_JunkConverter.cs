@@ -476,7 +476,7 @@ public class GameManager_JunkConverter : MonoBehaviour
 			// drop into view.
 			spriteMeasureJunk.transform.localPosition = spriteMeasureJunkPositionInitial + (Vector3.up * 1000);
 			
-			labelCurrentQuestion.text = questionValue.ToString("f0") + " " + listQuestionDisplay[currentQuestion-1];
+			labelCurrentQuestion.text = questionValue.ToString(listQuestionDisplay[currentQuestion-1] == "m" ? "0.##" : "f0") + " " + listQuestionDisplay[currentQuestion-1];
 			
 			int junkSpriteUse = UnityEngine.Random.Range(0, listSpriteJunk.Length);
 			spriteMeasureJunk.sprite2D = listSpriteJunk[junkSpriteUse];

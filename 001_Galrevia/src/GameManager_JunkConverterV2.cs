@@ -349,8 +349,8 @@ public class GameManager_JunkConverterV2 : GameManager_ZapZapMath
 				questionValue = correctAnswer1 * 12f + correctAnswer2;
 				break;
 			case "m":
-				// For example, 250 cm gives 2.5 m. The label below formats it with "f0", so
-				// fractional values lose their decimals on screen.
+				// For example, 250 cm gives 2.5 m. The label below keeps up to two decimals for
+				// metres, so fractional values are shown on screen.
 				questionValue = correctAnswer1 / 100f;
 				break;
 			case "cm":
@@ -364,7 +364,7 @@ public class GameManager_JunkConverterV2 : GameManager_ZapZapMath
 		// The junk starts 1000 units above its rest point and is eased down by the float-idle lerp
 		// in the loop.
 		spriteMeasureJunk.transform.localPosition = spriteMeasureJunkPositionInitial + Vector3.up * 1000f;
-		labelCurrentQuestion.text = questionValue.ToString("f0") + " " + _question.question_unit;
+		labelCurrentQuestion.text = questionValue.ToString(_question.question_unit == "m" ? "0.##" : "f0") + " " + _question.question_unit;
 		// A random sprite each question. Width and height are then matched to the sprite rect so
 		// it is not stretched.
 		int junkSpriteUse = Random.Range(0, listSpriteJunk.Length);
