@@ -1,5 +1,6 @@
 using Newtonsoft.Json;
 using System.Collections;
+using System.Globalization;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -400,6 +401,10 @@ public class GameManager_JunkDifferenceV2 : GameManager_ZapZapMath
 			q.difficulty = "1";
 			q.question = "Solve this equation!";
 			q.answer = "1";
+			q.answer_1 = "2";
+			q.answer_2 = "4";
+			q.answer_1_unit = "phone";
+			q.answer_2_unit = "transistor";
 
 			dummyQuestionList.Add(q);
 			Debug.Log((i + 1).ToString() + ": " + q.question + " | " + q.answer);
@@ -442,8 +447,8 @@ public class GameManager_JunkDifferenceV2 : GameManager_ZapZapMath
 		// Answers arrive as strings and are parsed as floats, then rounded to the nearest whole
 		// number. For example, "3.6" becomes 4. Both the dial check and the junk width use the
 		// rounded value.
-		correctAnswer1 = Mathf.RoundToInt(float.Parse(_question.answer_1));
-		correctAnswer2 = Mathf.RoundToInt(float.Parse(_question.answer_2));
+		correctAnswer1 = Mathf.RoundToInt(float.Parse(_question.answer_1, CultureInfo.InvariantCulture));
+		correctAnswer2 = Mathf.RoundToInt(float.Parse(_question.answer_2, CultureInfo.InvariantCulture));
 		// One junk sprite is picked at random for each question and used until the result.
 		junkItemUse = Random.Range(0, spriteMeasureJunk.Length);
 
@@ -1113,8 +1118,8 @@ public class GameManager_JunkDifferenceV2 : GameManager_ZapZapMath
 
 
 				// The solution shows the same rounded values that the dials were checked against.
-				labelAnswerDisplayA2.text = Mathf.RoundToInt(float.Parse(_question.answer_1)).ToString();
-				labelAnswerDisplayB2.text = Mathf.RoundToInt(float.Parse(_question.answer_2)).ToString();
+				labelAnswerDisplayA2.text = Mathf.RoundToInt(float.Parse(_question.answer_1, CultureInfo.InvariantCulture)).ToString();
+				labelAnswerDisplayB2.text = Mathf.RoundToInt(float.Parse(_question.answer_2, CultureInfo.InvariantCulture)).ToString();
 				// The solution panel shows the expected numbers. Unit text is shown only above
 				// difficulty 2. Icon set A is shown at difficulty 1 and icon set B at difficulty
 				// 2.
