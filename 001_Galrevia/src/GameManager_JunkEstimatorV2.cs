@@ -290,6 +290,7 @@ public class GameManager_JunkEstimatorV2 : GameManager_ZapZapMath
             newQuestion.difficulty = "1";
             newQuestion.question = "Solve this equation!";
             newQuestion.answer = "1";
+            newQuestion.answer_option = "2";
 
             dummyQuestionList.Add(newQuestion);
 
@@ -543,7 +544,7 @@ public class GameManager_JunkEstimatorV2 : GameManager_ZapZapMath
 
         foreach (var spriteGoods in spriteMeasureJunk)
         {
-            spriteGoods.gameObject.SetActive(true);
+            spriteGoods.gameObject.SetActive(false);
         }
 
         if (GameSetting.IsAdaptiveLearningMode())
