@@ -898,6 +898,21 @@ public class GameManager_JunkPlot : GameManager_ZapZapMath
 
         if (GameSetting.IsNormalGameMode())
         {
+            if (!isTutorial)
+            {
+                string[] answerInfo = userAnswerInput.Split(',');
+
+                userAnswer.question_id = _question.id;
+                userAnswer.answer = string.Empty;
+                for (int i = 0; i < 5; i++)
+                {
+                    if (i > 0)
+                        userAnswer.answer += ", ";
+                    userAnswer.answer += labelPlotPoint[i].text + " x" + answerInfo[i];
+                }
+                Debug.Log("Answer displayed online: " + userAnswer.answer);
+            }
+
             if (isAnswerCorrect)
             {
                 GetSoundManager().PlaySoundEffect(winningSoundClip);
@@ -952,18 +967,6 @@ public class GameManager_JunkPlot : GameManager_ZapZapMath
 
             if (!isTutorial)
             {
-                string[] answerInfo = userAnswerInput.Split(',');
-
-                userAnswer.question_id = _question.id;
-                userAnswer.answer = string.Empty;
-                for (int i = 0; i < 5; i++)
-                {
-                    if (i > 0)
-                        userAnswer.answer += ", ";
-                    userAnswer.answer += labelPlotPoint[i].text + " x" + answerInfo[i];
-                }
-                Debug.Log("Answer displayed online: " + userAnswer.answer);
-
                 AddUserAnswerIntoList(userAnswer);
 
                 // If player played a game which minigame result is wrong and the game type is accuracy mode, player will back to main menu.

@@ -719,6 +719,20 @@ public class GameManager_JunkPlot2 : GameManager_ZapZapMath {
         }
 
         if(GameSetting.IsNormalGameMode()) {
+            if(!isTutorial) {
+                string[] userAnswerArray = userAnswerInput.Split(',');
+
+                userAnswer.question_id = _question.id;
+                userAnswer.answer = string.Empty;
+                for(int i = 0; i < 5; i++) {
+                    if(i > 0) {
+                        userAnswer.answer += ", ";
+                    }
+                    userAnswer.answer += (labelPlotPoint[i].text + " x" + userAnswerArray[i]);
+                }
+                Debug.Log("Answer displayed online: " + userAnswer.answer);
+            }
+
             if(isAnswerCorrect) {
                 GetSoundManager().PlaySoundEffect(winningSoundClip);
 
@@ -767,18 +781,6 @@ public class GameManager_JunkPlot2 : GameManager_ZapZapMath {
             }
 
             if(!isTutorial) {
-                string[] userAnswerArray = userAnswerInput.Split(',');
-
-                userAnswer.question_id = _question.id;
-                userAnswer.answer = string.Empty;
-                for(int i = 0; i < 5; i++) {
-                    if(i > 0) {
-                        userAnswer.answer += ", ";
-                    }
-                    userAnswer.answer += (labelPlotPoint[i].text + " x" + userAnswerArray[i]);
-                }
-                Debug.Log("Answer displayed online: " + userAnswer.answer);
-
                 AddUserAnswerIntoList(userAnswer);
                 // In accuracy mode one wrong answer resets the correct count and ends the
                 // game; other types go on to the next question.

@@ -806,6 +806,21 @@ public class GameManager_JunkPlot3 : GameManager_ZapZapMath {
         }
 
         if (GameSetting.IsNormalGameMode()) {
+            if (isTutorial == false) {
+                string[] stringUserAnswer = userAnswerInput.Split(',');
+
+                userAnswer.question_id = _question.id;
+
+                userAnswer.answer = string.Empty;
+
+                for (int i = 0; i < 5; i++) {
+                    if (i > 0) userAnswer.answer += ", ";
+                    userAnswer.answer += labelPlotPoint[i].text + " x" + stringUserAnswer[i];
+                }
+
+                Debug.Log("Answer displayed online: " + userAnswer.answer);
+            }
+
             if (isAnswerCorrect) {
                 GetSoundManager().PlaySoundEffect(this.winningSoundClip);
 
@@ -853,19 +868,6 @@ public class GameManager_JunkPlot3 : GameManager_ZapZapMath {
             }
 
             if (isTutorial == false) {
-                string[] stringUserAnswer = userAnswerInput.Split(',');
-
-                userAnswer.question_id = _question.id;
-
-                userAnswer.answer = string.Empty;
-
-                for (int i = 0; i < 5; i++) {
-                    if (i > 0) userAnswer.answer += ", ";
-                    userAnswer.answer += labelPlotPoint[i].text + " x" + stringUserAnswer[i];
-                }
-
-                Debug.Log("Answer displayed online: " + userAnswer.answer);
-
                 AddUserAnswerIntoList(userAnswer);
 
                 // In accuracy mode a wrong answer resets the count and ends the game; other game
