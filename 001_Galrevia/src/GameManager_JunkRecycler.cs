@@ -942,7 +942,10 @@ public class GameManager_JunkRecycler : MonoBehaviour
 			}
 			AnswerP219 tempAnswer = new AnswerP219();
 			// The reported answer is the dial value plus the unit label, for example "20 cm".
-			tempAnswer.question_id = sQuestions.data.questions[currentQuestion - 1].id.ToString();
+			if (!isPlayingTutorial && sQuestions != null)
+			{
+				tempAnswer.question_id = sQuestions.data.questions[currentQuestion - 1].id.ToString();
+			}
 			tempAnswer.answer = (currentAnswer1.ToString() + " " + labelCurrentAnswer2.text);
 			//Check answer
 			if (currentAnswer1 == correctAnswer1 && currentAnswer2 == correctAnswer2)
