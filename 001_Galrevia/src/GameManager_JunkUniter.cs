@@ -5,6 +5,7 @@ using UnityEngine;
 using Newtonsoft.Json;
 using UnityEngine.UI;
 using System;
+using System.Globalization;
 using TMPro;
 
 
@@ -277,10 +278,10 @@ public class GameManager_JunkUniter : MonoBehaviour
 			{
 				questionText = sQuestions.data.questions[i].question;
 				// Server answers are strings that may hold decimals and are rounded to whole
-				// numbers, since the knobs only step by one. float.Parse uses the current culture.
-				answerValue = Mathf.RoundToInt(float.Parse(sQuestions.data.questions[i].answer_1));
+				// numbers, since the knobs only step by one. float.Parse uses the invariant culture.
+				answerValue = Mathf.RoundToInt(float.Parse(sQuestions.data.questions[i].answer_1, CultureInfo.InvariantCulture));
 				answerType = sQuestions.data.questions[i].answer_1_unit;
-				answerValue2 = Mathf.RoundToInt(float.Parse(sQuestions.data.questions[i].answer_2));
+				answerValue2 = Mathf.RoundToInt(float.Parse(sQuestions.data.questions[i].answer_2, CultureInfo.InvariantCulture));
 				answerType2 = sQuestions.data.questions[i].answer_2_unit;
 
 				listQuestionDisplay.Add(questionText);
@@ -915,9 +916,10 @@ public class GameManager_JunkUniter : MonoBehaviour
 				yield return null;
 
 			var userAnswer = new AnswerP240();
-			// The question id is read using the same index as the question lists; only
-			// non-tutorial answers are stored, so index 5 is never sent.
-			userAnswer.question_id = sQuestions.data.questions[currentQuestion - 1].id.ToString();
+			// The question id is read using the same index as the question lists, only for
+			// server questions outside the tutorial; only non-tutorial answers are stored.
+			if (!isPlayingTutorial && sQuestions != null)
+				userAnswer.question_id = sQuestions.data.questions[currentQuestion - 1].id.ToString();
 			userAnswer.answer = currentAnswer1 + " " + currentUnit1 + " + " + currentAnswer2 + " " + currentUnit2;
 
 			var questionCorrect = false;
