@@ -49,7 +49,7 @@ public class GameManager_NewGame : MonoBehaviour
 		panelTutorial.SetActive(false);
 		exampleObject.SetActive(false);
 
-		// Start the dummy question set only if it's being toggled in the debug build
+		// Use the debug difficulty setting only if dummy questions are toggled in the debug build
 		if (Debug.isDebugBuild && useDummyQuestion)
 		{
 			string PlayerSelectedDifficulty = PlayerPrefs.GetString("playerSelectedDiff");
@@ -61,8 +61,9 @@ public class GameManager_NewGame : MonoBehaviour
 			// then GameSetup is never started.
 			currentDifficulty = int.Parse(PlayerSelectedDifficulty);
 
-			StartCoroutine(GameSetup());
 		}
+
+		StartCoroutine(GameSetup());
 	}
 
 	private System.Collections.IEnumerator GameSetup()
@@ -144,7 +145,7 @@ public class GameManager_NewGame : MonoBehaviour
 			{
 				// The tutorial jumps to 6 so that listAnswer[5], the tutorial entry, is used.
 				currentQuestion = 6;
-				objectTutorialStep[0].SetActive(true);
+				objectTutorialStep[0].SetActive(false);
 			}
 
 			Debug.Log("Question " + currentQuestion + ".");
