@@ -737,9 +737,7 @@ public class GameManager_P10_New : GameManager_ZapZapMath
 
 	private IEnumerator RunAnimationOfSubmittingAnswerDuringTutorial()
 	{
-		// This flag is never set to true here, so the tutorial always follows the wrong-answer
-		// branch.
-		bool isAnswerCorrect = false;
+		bool isAnswerCorrect = userPoints.ToString() == GetCurrentQuestion().answer;
 		yield return null;
 
 		if (isAnswerCorrect)

@@ -1259,7 +1259,7 @@ public class GameManager_P10_Proto : GameManager_ZapZapMath
 
     private IEnumerator RunAnimationOfSubmittingAnswerDuringTutorial()
     {
-        bool isAnswerCorrect = false;
+        bool isAnswerCorrect = userPoints.ToString() == GetCurrentQuestion().answer;
 
         yield return null;
 
