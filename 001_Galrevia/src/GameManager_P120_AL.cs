@@ -414,11 +414,11 @@ public class GameManager_P120_AL : GameManager_ZapZapMath
             GenerateDummyQuestions();
         }
 
-        // Tutorial questions with 4 or more rows or columns are swapped for the fixed dummy values
-        // from GenerateDummyQuestions.
+        // Tutorial questions with 4 or more rows or columns, or fewer than 2 boxes, are swapped for
+        // the fixed dummy values from GenerateDummyQuestions.
         if (isTutorial)
         {
-            if (row >= 4 || col >= 4)
+            if (row >= 4 || col >= 4 || question_box < 2)
             {
                 GenerateDummyQuestions();
             }
