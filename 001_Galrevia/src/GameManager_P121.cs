@@ -589,6 +589,8 @@ public class GameManager_P121 : GameManager_ZapZapMath
 
 	protected override void RunSubmittingAnswerForTutorial()
 	{
+		submit = true;
+		submitcollider.enabled = false;
 		StartCoroutine (RunAnimationOfSubmittingAnswerDuringTutorial ());
 	}
 
