@@ -1640,6 +1640,8 @@ public class GameManager_P121_AL : GameManager_ZapZapMath
     private IEnumerator RunAnimationOfSubmittingAnswerDuringTutorial()
     {
         bool isAnswerCorrect = false;
+        submit = true;
+        submitcollider.enabled = false;
 
         yield return null;
 
