@@ -459,11 +459,11 @@ public class GameManager_P18_New : GameManager_ZapZapMath
     }
 
     /// <summary>
-    /// isAnswerCorrect is always false here, so only the wrong branch runs.
+    /// isAnswerCorrect compares the UFO point with the fixed tutorial question's answer.
     /// </summary>
     private IEnumerator RunAnimationOfSubmittingAnswerDuringTutorial()
     {
-        bool isAnswerCorrect = false;
+        bool isAnswerCorrect = ufo.GetCurrentPoint() == int.Parse(GetCurrentQuestion().answer);
 
         if (isAnswerCorrect)
         {
