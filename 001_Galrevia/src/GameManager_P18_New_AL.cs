@@ -605,7 +605,7 @@ public class GameManager_P18_New_AL : GameManager_ZapZapMath {
     }
 
     private IEnumerator RunAnimationOfSubmittingAnswerDuringTutorial() {
-        bool isAnswerCorrect = false;
+        bool isAnswerCorrect = ufo.GetCurrentPoint() == int.Parse(GetCurrentQuestion().answer);
         if(isAnswerCorrect) {
             GetSoundManager().PlaySoundEffect(winningSoundClip, 1.0f);
 
