@@ -177,6 +177,7 @@ public class GameManager_P193_AL : GameManager_ZapZapMath
 		numberStatementVO.Initialize();
 		SingletonForScene<VoiceOverAssetBundleManager>.Instance.Initialize();
 		isPlayingVO = true;
+		StartCoroutine (RunIntroAudio ());
 
 		correctAnsDisplay_NodeParent = correctAnsDisplay.animStuff_Parent.GetChild (0);
 		correctAnsDisplay_LineParent = correctAnsDisplay.animStuff_Parent.GetChild (1);
@@ -413,9 +414,9 @@ public class GameManager_P193_AL : GameManager_ZapZapMath
 	//========================Functions========================//
 	public double	Evaluate		(string expression)
 	{
-		if (expression.Contains ("x"))
+		if (expression.Contains ("×"))
 		{
-			expression = expression.Replace ("x", "*");
+			expression = expression.Replace ("×", "*");
 		}
 		if (expression.Contains ("x"))
 		{
@@ -462,6 +463,8 @@ public class GameManager_P193_AL : GameManager_ZapZapMath
 		}
 		foreach (Transform child in node_Pool)
 		{
+			child.gameObject.SetActive (true);
+			child.GetChild (0).gameObject.SetActive (true);
 			child.GetComponent <UI2DSprite> ().sprite2D = null;
 			child.GetComponent <UI2DSprite> ().color = Color.white;
 			child.GetComponent <BoxCollider2D> ().enabled = false;
