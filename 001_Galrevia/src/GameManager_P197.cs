@@ -719,6 +719,10 @@ public class GameManager_P197 : GameManager_ZapZapMath
 			int num2 = numbers[right];
 			numbers[right] = numbers[left];
 			numbers[left] = num2;
+			if (numbers[left] == numbers[right])
+			{
+				left++;
+			}
 		}
 		return right;
 	}
