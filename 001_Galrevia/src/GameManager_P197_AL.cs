@@ -791,6 +791,11 @@ hand.SetActive(false);
 
                 numbers[right] = numbers[left];
                 numbers[left] = temp;
+
+                if (numbers[left] == numbers[right])
+                {
+                    left++;
+                }
             }
             else
             {
