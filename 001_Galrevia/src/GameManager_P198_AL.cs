@@ -247,8 +247,8 @@ public class GameManager_P198_AL : GameManager_ZapZapMath
 
 		ResponseQuestion_P198 question1 = new ResponseQuestion_P198();
 		question1.id = "1";
-		question1.question = "1/2";
-		question1.answer = "20/4";
+		question1.question = "16";
+		question1.answer = "20";
         question1.question_param_1 = "11/4";
         question1.question_param_2 = "3/4";
         question1.answer_option_3 = "6";
@@ -257,8 +257,8 @@ public class GameManager_P198_AL : GameManager_ZapZapMath
 
 		ResponseQuestion_P198 question2 = new ResponseQuestion_P198();
 		question2.id = "2";
-		question2.question = "4/8";
-		question2.answer = "2/4";
+		question2.question = "23";
+		question2.answer = "20";
         question2.question_param_1 = "1";
         question2.question_param_2 = "1/4";
         question2.answer_option_3 = "4";
@@ -267,8 +267,8 @@ public class GameManager_P198_AL : GameManager_ZapZapMath
 
 		ResponseQuestion_P198 question3 = new ResponseQuestion_P198();
 		question3.id = "3";
-		question3.question = "3/6";
-		question3.answer = "1/2";
+		question3.question = "47";
+		question3.answer = "50";
         question3.question_param_1 = "1";
         question3.question_param_2 = "1/2";
         question3.answer_option_3 = "2";
@@ -277,8 +277,8 @@ public class GameManager_P198_AL : GameManager_ZapZapMath
 
 		ResponseQuestion_P198 question4 = new ResponseQuestion_P198();
 		question4.id = "4";
-		question4.question = "3/4";
-		question4.answer = "6/8";
+		question4.question = "82";
+		question4.answer = "80";
 		question3.question_param_1 = "1";
         question3.question_param_2 = "1/3";
         question3.answer_option_3 = "3";
@@ -287,8 +287,8 @@ public class GameManager_P198_AL : GameManager_ZapZapMath
 
 		ResponseQuestion_P198 question5 = new ResponseQuestion_P198();
 		question5.id = "5";
-		question5.question = "1/2";
-		question5.answer = "2/4";
+		question5.question = "65";
+		question5.answer = "70";
 		question3.question_param_1 = "1";
         question3.question_param_2 = "1/4";
         question3.answer_option_3 = "4";
@@ -544,9 +544,8 @@ public class GameManager_P198_AL : GameManager_ZapZapMath
         string potato="0";
         maskscale.ResetToBeginning();
         maskscale.enabled = true;
-        // The tutorial compares against a fixed "0", so with the tutorial answer of 20 it takes
-        // the failure branch.
-        if(int.Parse(potato) == (int.Parse(_currentQuestion.answer)))
+        // Correct only when the chosen side matches the expected direction.
+        if((roundup&&!rounddown&&trueupfalsedown)||(!roundup&&rounddown&&!trueupfalsedown))
 		{
             isAnswerCorrect=true;
         }
