@@ -604,9 +604,9 @@ public class GameManager_P201_AL
 			yield return new WaitForSeconds(0.3f);
 			
 			// The tens part is derived as the whole option minus the head digits, so "25" with
-			// head "5" gives body 20. int.Parse throws here if the head is empty, which happens
-			// for any one-character option.
-			machinebody1.text=(int.Parse(_currentQuestion.question_option_1)-int.Parse(machinehead1.text)).ToString();
+			// head "5" gives body 20. An empty head, which happens for any one-character option,
+			// counts as 0.
+			machinebody1.text=(int.Parse(_currentQuestion.question_option_1)-(machinehead1.text == string.Empty ? 0 : int.Parse(machinehead1.text))).ToString();
 			machinehead1.enabled=true;
 
 			// At difficulty 4 the tens part is hidden and at 5 the ones part is hidden. The true
@@ -653,7 +653,7 @@ public class GameManager_P201_AL
 			robotanim2.Play("RobotSeparateByMagnet",0,0.0f);
 			yield return new WaitForSeconds(0.3f);
 			
-			machinebody2.text=(int.Parse(_currentQuestion.question_option_2)-int.Parse(machinehead2.text)).ToString();
+			machinebody2.text=(int.Parse(_currentQuestion.question_option_2)-(machinehead2.text == string.Empty ? 0 : int.Parse(machinehead2.text))).ToString();
 			machinehead2.enabled=true;
 
 			if(AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 4)
@@ -686,7 +686,7 @@ public class GameManager_P201_AL
 			robotanim3.Play("RobotSeparateByMagnet",0,0.0f);
 			yield return new WaitForSeconds(0.3f);
 			
-			machinebody3.text=(int.Parse(_currentQuestion.question_option_3)-int.Parse(machinehead3.text)).ToString();
+			machinebody3.text=(int.Parse(_currentQuestion.question_option_3)-(machinehead3.text == string.Empty ? 0 : int.Parse(machinehead3.text))).ToString();
 			machinehead3.enabled=true;
 			
 			if(AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 4)
@@ -719,7 +719,7 @@ public class GameManager_P201_AL
 			robotanim4.Play("RobotSeparateByMagnet",0,0.0f);
 			yield return new WaitForSeconds(0.3f);
 			
-			machinebody4.text=(int.Parse(_currentQuestion.question_option_4)-int.Parse(machinehead4.text)).ToString();
+			machinebody4.text=(int.Parse(_currentQuestion.question_option_4)-(machinehead4.text == string.Empty ? 0 : int.Parse(machinehead4.text))).ToString();
 			machinehead4.enabled=true;
 			
 			if(AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 4)
