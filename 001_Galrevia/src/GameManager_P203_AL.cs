@@ -350,36 +350,42 @@ public class GameManager_P203_AL : GameManager_ZapZapMath
 
 			// The distractors are drawn from between the lowest and highest pattern values, so
 			// they look plausible. Each loop repeats until its label differs from the other three.
-			// That needs at least four distinct integers in the range, or the loop never ends.
-			// Example: options 15 and 35 give draws from 15 to 34.
+			// That needs at least four distinct integers in the range, so a narrower range is
+			// widened to four. Example: options 15 and 35 give draws from 15 to 34.
 			if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 1 || AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 2)
 			{
+				int lowpattern = int.Parse(_currentQuestion.question_option_1);
+				int highpattern = int.Parse(_currentQuestion.question_option_3);
+				if (Mathf.Abs(highpattern - lowpattern) < 4)
+				{
+					highpattern = lowpattern + (highpattern < lowpattern ? -4 : 4);
+				}
 				do
 				{
 					// A label may still hold last round's text when it is compared here. The later
 					// loops then keep the four labels distinct among themselves.
-					ans1label.text = UnityEngine.Random.Range(int.Parse(_currentQuestion.question_option_1), int.Parse(_currentQuestion.question_option_3)).ToString();
+					ans1label.text = UnityEngine.Random.Range(lowpattern, highpattern).ToString();
 				}
 
 				while (ans1label.text == ans2label.text || ans1label.text == ans3label.text || ans1label.text == ans4label.text);
 
 				do
 				{
-					ans2label.text = UnityEngine.Random.Range(int.Parse(_currentQuestion.question_option_1), int.Parse(_currentQuestion.question_option_3)).ToString();
+					ans2label.text = UnityEngine.Random.Range(lowpattern, highpattern).ToString();
 				}
 
 				while (ans2label.text == ans1label.text || ans2label.text == ans3label.text || ans2label.text == ans4label.text);
 
 				do
 				{
-					ans3label.text = UnityEngine.Random.Range(int.Parse(_currentQuestion.question_option_1), int.Parse(_currentQuestion.question_option_3)).ToString();
+					ans3label.text = UnityEngine.Random.Range(lowpattern, highpattern).ToString();
 				}
 
 				while (ans3label.text == ans1label.text || ans3label.text == ans2label.text || ans3label.text == ans4label.text);
 
 				do
 				{
-					ans4label.text = UnityEngine.Random.Range(int.Parse(_currentQuestion.question_option_1), int.Parse(_currentQuestion.question_option_3)).ToString();
+					ans4label.text = UnityEngine.Random.Range(lowpattern, highpattern).ToString();
 				}
 				while (ans4label.text == ans1label.text || ans4label.text == ans2label.text || ans4label.text == ans3label.text);
 
@@ -1007,12 +1013,12 @@ public class GameManager_P203_AL : GameManager_ZapZapMath
 				show3.SetActive(false);
 				show5.SetActive(true);
 
-				// The addition panel reuses indices 0 to 4 while show5 is active.
-				showcorrectplanklabel[0].text = _currentQuestion.question;
-				showcorrectplanklabel[1].text = "+";
-				showcorrectplanklabel[2].text = _currentQuestion.question_modifier;
-				showcorrectplanklabel[3].text = "=";
-				showcorrectplanklabel[4].text = (int.Parse(_currentQuestion.question) + int.Parse(_currentQuestion.question_modifier)).ToString();
+				// The addition panel reuses the five-plank indices 3 to 7 while show5 is active.
+				showcorrectplanklabel[3].text = _currentQuestion.question;
+				showcorrectplanklabel[4].text = "+";
+				showcorrectplanklabel[5].text = _currentQuestion.question_modifier;
+				showcorrectplanklabel[6].text = "=";
+				showcorrectplanklabel[7].text = (int.Parse(_currentQuestion.question) + int.Parse(_currentQuestion.question_modifier)).ToString();
 			}
 
 			
