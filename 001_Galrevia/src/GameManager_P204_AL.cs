@@ -149,6 +149,7 @@ public class GameManager_P204_AL : GameManager_ZapZapMath {
         SingletonForScene<VoiceOverAssetBundleManager>.Instance.Initialize();
 
         isPlayingVO = true;
+        StartCoroutine(RunIntroAudio());
         correctAnsDisplay_Food = correctAnsDisplay.animStuff_Parent.GetChild(0);
 
         foodTweenPosDuration = 5.0f;
@@ -248,8 +249,8 @@ public class GameManager_P204_AL : GameManager_ZapZapMath {
 
         dummyQuestionList = new List<ResponseQuestion_P204>();
 
-        // Each dummy question gets an id, but the question and answer are written to the level's
-        // own fields, so all five dummies share the same text.
+        // Each dummy question gets an id, and the question and answer are also written to the
+        // level's own fields, so all five dummies share the same text.
         for (int i = 0; i < 5; i++) {
             dummyQuestion = new ResponseQuestion_P204();
             dummyQuestion.id = i.ToString();
@@ -265,6 +266,8 @@ public class GameManager_P204_AL : GameManager_ZapZapMath {
                 answer = "1+1";
             }
 
+            dummyQuestion.question = question;
+            dummyQuestion.answer = answer;
             dummyQuestionList.Add(dummyQuestion);
         }
     }
