@@ -530,17 +530,17 @@ public class GameManager_P205_AL : GameManager_ZapZapMath
             showcorrectright.text = rulerR.text;
             showcorrectquestion.text = question.text;
             showcorrectround.text = roundtext.text;
-            // The recorded answer is the correct answer moved by 10 in the direction the player
+            // The recorded answer is the correct answer moved by the rounding unit in the direction the player
             // chose. The replay knob is placed on the opposite side to show the correct choice.
             if (roundup == true)
             {
                 showcorrectsliderbutton.transform.localPosition = new Vector3(-260, 40, 0);
-                userAnswer.answer = (int.Parse(_currentQuestion.answer) + 10).ToString();
+                userAnswer.answer = (int.Parse(_currentQuestion.answer) + int.Parse(_currentQuestion.question_param_2)).ToString();
             }
             else
             {
                 showcorrectsliderbutton.transform.localPosition = new Vector3(260, 40, 0);
-                userAnswer.answer = (int.Parse(_currentQuestion.answer) - 10).ToString();
+                userAnswer.answer = (int.Parse(_currentQuestion.answer) - int.Parse(_currentQuestion.question_param_2)).ToString();
             }
               userAnswer.correct = "0";
             userAnswer.question_id = _currentQuestion.id;
@@ -606,9 +606,9 @@ public class GameManager_P205_AL : GameManager_ZapZapMath
         ResponseQuestion_P205 _currentQuestion = GetCurrentQuestion();
         GetSoundManager().PlaySoundEffect(switchsound);
         string tempstr;
-        // The tutorial counts as passed only if the question's answer is exactly "4".
-        tempstr = "4";
-        if (tempstr == _currentQuestion.answer)
+        // The tutorial counts as passed only if the chosen end of the ruler is the question's answer.
+        tempstr = roundup ? rulerR.text : rulerL.text;
+        if (roundup != rounddown && tempstr == _currentQuestion.answer)
         {
             isAnswerCorrect = true;
         }
