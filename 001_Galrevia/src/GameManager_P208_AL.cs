@@ -194,6 +194,7 @@ public class GameManager_P208_AL : GameManager_ZapZapMath
 
         SingletonForScene<VoiceOverAssetBundleManager>.Instance.Initialize();
         isPlayingVO = true;
+        StartCoroutine(RunIntroAudio());
 
         selector.SetActive(false);
         selector.GetComponent<Selector_P208_AL>().manager = this;
@@ -287,11 +288,15 @@ public class GameManager_P208_AL : GameManager_ZapZapMath
         {
             ResponseQuestion_P208 res = new ResponseQuestion_P208();
             res.id = i.ToString();
+            res.question_param_1 = "4";
+            res.question_param_2 = "2";
 
             peopleInt = 4;  //Test Values
             carriageInt = 2;    //Test Values
             grid_Width = peopleInt / carriageInt;
             grid_Height = carriageInt;
+
+            dummyQuestionList.Add(res);
         }
     }
 
@@ -670,7 +675,7 @@ public class GameManager_P208_AL : GameManager_ZapZapMath
             difficulty = "5";
         }
 
-        if (questionData == null)
+        if (questionData == null || GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             GenerateDummyQuestions();
         }

@@ -153,7 +153,7 @@ public class GameManager_P208_AL_New : GameManager_ZapZapMath
         bool_Submitting = true;
         audioSource = GetComponent<AudioSource>();
         VoiceOverAssetBundleManager.Instance.Initialize();
-        isPlayingVO = true;
+        isPlayingVO = false;
 
         instance = this;
         submit_TweenRot.ResetToBeginning();
@@ -248,6 +248,8 @@ public class GameManager_P208_AL_New : GameManager_ZapZapMath
         {
             ResponseQuestion_P208 question = new ResponseQuestion_P208();
             question.id = "" + i;
+            question.question_param_1 = "4";
+            question.question_param_2 = "2";
             peopleInt = 4;
             carriageInt = 2;
 
@@ -688,7 +690,7 @@ public class GameManager_P208_AL_New : GameManager_ZapZapMath
         else
             difficulty = "5";
         //step 1: read parameter from json (from the current question)
-        if (questionData == null)
+        if (questionData == null || GetCurrentGameStatus() == GameStatus.TUTORIAL)
         {
             // The dummy generator sets peopleInt to 4 and carriageInt to 2 itself. The grid values
             // it also sets are overwritten by step 2 below.
