@@ -2971,6 +2971,7 @@ public class GameManager_P209: GameManager_ZapZapMath
             userAnswer.question_id = _currentQuestion.id;
             // postanswer "2", "3" and "4" stand for the drags carrying answer_option_1,
             // answer_option_2 and answer_option_3.
+            userAnswer.answer = postanswer;
             if (postanswer == "2")
             {
                 userAnswer.answer = _currentQuestion.answer_option_1;
@@ -2983,7 +2984,6 @@ public class GameManager_P209: GameManager_ZapZapMath
             {
                 userAnswer.answer = _currentQuestion.answer_option_3;
             }
-            userAnswer.answer = postanswer;
             AddUserAnswerIntoList(userAnswer);
             transition.SetActive(false);
             transition.SetActive(true);

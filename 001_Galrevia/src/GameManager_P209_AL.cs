@@ -3189,8 +3189,9 @@ public class GameManager_P209_AL : GameManager_ZapZapMath {
             
             userAnswer.correct = "0";
             userAnswer.question_id = _currentQuestion.id;
-            // These assignments are replaced straight after by postanswer itself, which is what
-            // gets recorded.
+            // postanswer "2", "3" and "4" stand for the cards carrying answer_option_1,
+            // answer_option_2 and answer_option_3, whose fraction is recorded.
+            userAnswer.answer = postanswer;
             if (postanswer == "2")
             {
                 userAnswer.answer = _currentQuestion.answer_option_1;
@@ -3203,7 +3204,6 @@ public class GameManager_P209_AL : GameManager_ZapZapMath {
             {
                 userAnswer.answer = _currentQuestion.answer_option_3;
             }
-            userAnswer.answer = postanswer;
             AddUserAnswerIntoList(userAnswer);
 
             stickquestion.transform.SetParent(showcorrectparent.transform);

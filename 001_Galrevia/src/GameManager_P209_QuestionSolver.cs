@@ -2835,15 +2835,16 @@ public class GameManager_P209_QuestionSolver : GameManager_ZapZapMath
                 {
                     userAnswer.answer = _currentQuestion.answer_option_1;
                 }
-                if (postanswer == "3")
+                else if (postanswer == "3")
                 {
                     userAnswer.answer = _currentQuestion.answer_option_2;
                 }
-                if (postanswer == "4")
+                else if (postanswer == "4")
                 {
                     userAnswer.answer = _currentQuestion.answer_option_3;
                 }
-                userAnswer.answer = postanswer;
+                else
+                    userAnswer.answer = postanswer;
                 AddUserAnswerIntoList(userAnswer);
                 transition.SetActive(false);
                 transition.SetActive(true);

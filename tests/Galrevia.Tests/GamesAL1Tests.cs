@@ -791,7 +791,7 @@ namespace Galrevia.Tests
 				Assert.Equal("3/4 6/8", Shown(game.stickquestion.transform) + " " + Shown(game.drag1));
 			}));
 			Assert.Equal(2, GamesAL1.Manager.GetNumberOfLives());
-			Assert.Equal("2", GamesAL1.Answers[1].answer);
+			Assert.Equal("1/2", GamesAL1.Answers[1].answer);
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Hang(game.drag3)), "Find equivalent fractions");
 		}
 
