@@ -637,6 +637,7 @@ public class GameManager_P211_AL : GameManager_ZapZapMath
                 // nested inside itself is not supported.
                 if (submission[i].ToString() == leftBracketSign)
                 {
+                    enclosedString = null;
                     for (int j = i + 1; j < submission.Length; j++)
                     {
                         if (submission[j].ToString() == rightBracketSign)
@@ -690,9 +691,9 @@ public class GameManager_P211_AL : GameManager_ZapZapMath
                                     // (1)
                                     submission = submission.Replace(toReplaceString, result);
                                 }
-                                // Replace acts on every identical bracketed group at once, so the
-                                // scan resumes after this closing sign rather than rescanning.
-                                i = j;
+                                // Replace acts on every identical bracketed group at once and
+                                // shifts later positions, so the scan restarts from the beginning.
+                                i = -1;
                             }
 
                             else
@@ -705,7 +706,7 @@ public class GameManager_P211_AL : GameManager_ZapZapMath
 
 
                         // Builds the text between the brackets one character at a time; it is
-                        // reset only when the method is entered, not for each new opening sign.
+                        // reset for each new opening sign.
                         enclosedString += submission[j];
                     }
                 }
