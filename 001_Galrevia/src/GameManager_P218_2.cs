@@ -463,6 +463,7 @@ public class GameManager_P218_2 : GameManager_ZapZapMath
             {
                 GetSoundManager().PlaySoundEffect(pipesound,1f);
                 shootfoodanim.Play("shootfood", 0, 0);
+                lingoanimator[i].GetComponent<UI2DSprite>().enabled = true;
                 lingoanimator[i].enabled = true;
                 lingoanimator[i].Play("LingoIn", 0, 0);
                 lingoanimator[i].GetComponentInChildren<UILabel>(true).text = "10";
