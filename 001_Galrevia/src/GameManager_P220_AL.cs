@@ -374,6 +374,8 @@ public class GameManager_P220_AL : GameManager_ZapZapMath
         {
             ResponseQuestion_P220 responseQuestion = new ResponseQuestion_P220();
             responseQuestion.id = i.ToString();
+            list_Questions.Clear();
+            list_Answers.Clear();
             if (planetID == "220") // ADD/SUB PLANET
             {
                 int randomFirstNum;
@@ -1067,6 +1069,11 @@ public class GameManager_P220_AL : GameManager_ZapZapMath
 
     public void Button_Submit()
     {
+        if (bool_Submitting)
+        {
+            return;
+        }
+        bool_Submitting = true;
         StartCoroutine(Anim_Submit());
         
     }
@@ -1120,7 +1127,7 @@ public class GameManager_P220_AL : GameManager_ZapZapMath
             }
             Debug.Log("Question Int: " + GetCurrentQuestionIndex());
         }
-        if (planetID == "220" || planetID == "233")
+        if ((planetID == "220" || planetID == "233") && questionData != null)
         {
             foreach (string i in question.Split(','))
             {
