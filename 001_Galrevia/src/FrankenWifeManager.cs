@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Newtonsoft.Json;
+using System.Globalization;
 
 
 using UnityEngine.UI;
@@ -467,12 +468,12 @@ public class FrankenWifeManager : MonoBehaviour {
 				// The ruler spans 10 units and has the answer at one end. For example, question
 				// 123.456 with answer 130 shows 120 to 130. If the answer is not above the
 				// question, 120 with answer 120 shows 120 to 130.
-				if (float.Parse (answer[0]) - float.Parse (questions[0]) > 0) {
-					RulerR.text = float.Parse (answer[0]).ToString ();
-					RulerL.text = (float.Parse (answer[0])-10).ToString ();
+				if (float.Parse (answer[0], CultureInfo.InvariantCulture) - float.Parse (questions[0], CultureInfo.InvariantCulture) > 0) {
+					RulerR.text = float.Parse (answer[0], CultureInfo.InvariantCulture).ToString ();
+					RulerL.text = (float.Parse (answer[0], CultureInfo.InvariantCulture)-10).ToString ();
 				} else {
-					RulerR.text = (float.Parse (answer[0])+10).ToString ();
-					RulerL.text = float.Parse (answer[0]).ToString ();
+					RulerR.text = (float.Parse (answer[0], CultureInfo.InvariantCulture)+10).ToString ();
+					RulerL.text = float.Parse (answer[0], CultureInfo.InvariantCulture).ToString ();
 				}
 				// The appended "0" pads three decimals out to the four digit labels. For example,
 				// "123.456" becomes "123.4560". The integer part must be exactly three digits, or
@@ -497,12 +498,12 @@ public class FrankenWifeManager : MonoBehaviour {
 				break;
 			case 2:
 				questionlabel.text = questions[1].ToString ();
-				if (float.Parse (answer[1]) - float.Parse (questions[1]) > 0) {
-					RulerR.text = float.Parse (answer[1]).ToString ();
-					RulerL.text = (float.Parse (answer[1])-10).ToString ();
+				if (float.Parse (answer[1], CultureInfo.InvariantCulture) - float.Parse (questions[1], CultureInfo.InvariantCulture) > 0) {
+					RulerR.text = float.Parse (answer[1], CultureInfo.InvariantCulture).ToString ();
+					RulerL.text = (float.Parse (answer[1], CultureInfo.InvariantCulture)-10).ToString ();
 				} else {
-					RulerR.text = (float.Parse (answer[1])+10).ToString ();
-					RulerL.text = float.Parse (answer[1]).ToString ();
+					RulerR.text = (float.Parse (answer[1], CultureInfo.InvariantCulture)+10).ToString ();
+					RulerL.text = float.Parse (answer[1], CultureInfo.InvariantCulture).ToString ();
 				}
 				questions[1] = questions[1] + "0";
 				split = questions [1].Split (new char[] {'.'});
@@ -517,12 +518,12 @@ public class FrankenWifeManager : MonoBehaviour {
 				break;
 			case 3:
 				questionlabel.text = questions[2].ToString ();
-				if (float.Parse (answer[2]) - float.Parse (questions[2]) > 0) {
-					RulerR.text = float.Parse (answer[2]).ToString ();
-					RulerL.text = (float.Parse (answer[2])-10).ToString ();
+				if (float.Parse (answer[2], CultureInfo.InvariantCulture) - float.Parse (questions[2], CultureInfo.InvariantCulture) > 0) {
+					RulerR.text = float.Parse (answer[2], CultureInfo.InvariantCulture).ToString ();
+					RulerL.text = (float.Parse (answer[2], CultureInfo.InvariantCulture)-10).ToString ();
 				} else {
-					RulerR.text = (float.Parse (answer[2])+10).ToString ();
-					RulerL.text = float.Parse (answer[2]).ToString ();
+					RulerR.text = (float.Parse (answer[2], CultureInfo.InvariantCulture)+10).ToString ();
+					RulerL.text = float.Parse (answer[2], CultureInfo.InvariantCulture).ToString ();
 				}
 				questions[2] = questions[2] + "0";
 				split = questions [2].Split (new char[] {'.'});
@@ -537,12 +538,12 @@ public class FrankenWifeManager : MonoBehaviour {
 				break;
 			case 4:
 				questionlabel.text = questions[3].ToString ();
-				if (float.Parse (answer[3]) - float.Parse (questions[3]) > 0) {
-					RulerR.text = float.Parse (answer[3]).ToString ();
-					RulerL.text = (float.Parse (answer[3])-10).ToString ();
+				if (float.Parse (answer[3], CultureInfo.InvariantCulture) - float.Parse (questions[3], CultureInfo.InvariantCulture) > 0) {
+					RulerR.text = float.Parse (answer[3], CultureInfo.InvariantCulture).ToString ();
+					RulerL.text = (float.Parse (answer[3], CultureInfo.InvariantCulture)-10).ToString ();
 				} else {
-					RulerR.text = (float.Parse (answer[3])+10).ToString ();
-					RulerL.text = float.Parse (answer[3]).ToString ();
+					RulerR.text = (float.Parse (answer[3], CultureInfo.InvariantCulture)+10).ToString ();
+					RulerL.text = float.Parse (answer[3], CultureInfo.InvariantCulture).ToString ();
 				}
 				questions[3] = questions[3] + "0";
 				split = questions [3].Split (new char[] {'.'});
@@ -557,12 +558,12 @@ public class FrankenWifeManager : MonoBehaviour {
 				break;
 			case 5:
 				questionlabel.text = questions[4].ToString ();
-				if (float.Parse (answer[4]) - float.Parse (questions[4]) > 0) {
-					RulerR.text = float.Parse (answer[4]).ToString ();
-					RulerL.text = (float.Parse (answer[4])-10).ToString ();
+				if (float.Parse (answer[4], CultureInfo.InvariantCulture) - float.Parse (questions[4], CultureInfo.InvariantCulture) > 0) {
+					RulerR.text = float.Parse (answer[4], CultureInfo.InvariantCulture).ToString ();
+					RulerL.text = (float.Parse (answer[4], CultureInfo.InvariantCulture)-10).ToString ();
 				} else {
-					RulerR.text = (float.Parse (answer[4])+10).ToString ();
-					RulerL.text = float.Parse (answer[4]).ToString ();
+					RulerR.text = (float.Parse (answer[4], CultureInfo.InvariantCulture)+10).ToString ();
+					RulerL.text = float.Parse (answer[4], CultureInfo.InvariantCulture).ToString ();
 				}
 				questions[4] = questions[4] + "0";
 				split = questions [4].Split (new char[] {'.'});

@@ -2,6 +2,7 @@ using System;
 using System.Text;
 using System.Collections.Generic;
 using Newtonsoft.Json;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -283,12 +284,12 @@ public class FrankenWifeManager1 : MonoBehaviour
                 // question 123.4 and answer 130, answer minus question is positive, so the ruler
                 // runs from 120 to 130; for 127 and 120 it runs from 120 to 130 with the answer on
                 // the left.
-                if (float.Parse(answer[0]) - float.Parse(questions[0]) > 0) {
-                    RulerR.text = float.Parse(answer[0]).ToString();
-                    RulerL.text = (float.Parse(answer[0])- 10).ToString();
+                if (float.Parse(answer[0], CultureInfo.InvariantCulture) - float.Parse(questions[0], CultureInfo.InvariantCulture) > 0) {
+                    RulerR.text = float.Parse(answer[0], CultureInfo.InvariantCulture).ToString();
+                    RulerL.text = (float.Parse(answer[0], CultureInfo.InvariantCulture)- 10).ToString();
                 }else {
-                    RulerR.text = (float.Parse(answer[0]) + 10).ToString();
-                    RulerL.text = (float.Parse(answer[0])).ToString();
+                    RulerR.text = (float.Parse(answer[0], CultureInfo.InvariantCulture) + 10).ToString();
+                    RulerL.text = (float.Parse(answer[0], CultureInfo.InvariantCulture)).ToString();
                 }
                 // One extra "0" is added so the fraction has at least the four digits read by
                 // split[1][3]. A question with three decimals, such as 123.456, becomes 123.4560.
@@ -314,13 +315,13 @@ public class FrankenWifeManager1 : MonoBehaviour
             }
             else if (level == 2) {
                 questionlabel.text = questions[1].ToString();
-                if (float.Parse(answer[1]) - float.Parse(questions[1]) > 0) {
-                    RulerR.text = float.Parse(answer[1]).ToString();
-                    RulerL.text = (float.Parse(answer[1]) - 10).ToString();
+                if (float.Parse(answer[1], CultureInfo.InvariantCulture) - float.Parse(questions[1], CultureInfo.InvariantCulture) > 0) {
+                    RulerR.text = float.Parse(answer[1], CultureInfo.InvariantCulture).ToString();
+                    RulerL.text = (float.Parse(answer[1], CultureInfo.InvariantCulture) - 10).ToString();
                 }
                 else {
-                    RulerR.text = (float.Parse(answer[1]) + 10).ToString();
-                    RulerL.text = (float.Parse(answer[1])).ToString();
+                    RulerR.text = (float.Parse(answer[1], CultureInfo.InvariantCulture) + 10).ToString();
+                    RulerL.text = (float.Parse(answer[1], CultureInfo.InvariantCulture)).ToString();
                 }
                 questions[1] = questions[1] + "0";
                 split = questions[1].Split('.');
@@ -335,13 +336,13 @@ public class FrankenWifeManager1 : MonoBehaviour
             }else if (level == 3) {
                 questionlabel.text = questions[2].ToString();
                 
-                if (float.Parse(answer[2]) - float.Parse(questions[2]) > 0) {
-                    RulerR.text = float.Parse(answer[2]).ToString();
-                    RulerL.text = (float.Parse(answer[2]) - 10).ToString();
+                if (float.Parse(answer[2], CultureInfo.InvariantCulture) - float.Parse(questions[2], CultureInfo.InvariantCulture) > 0) {
+                    RulerR.text = float.Parse(answer[2], CultureInfo.InvariantCulture).ToString();
+                    RulerL.text = (float.Parse(answer[2], CultureInfo.InvariantCulture) - 10).ToString();
                 }
                 else {
-                    RulerR.text = (float.Parse(answer[2]) + 10).ToString();
-                    RulerL.text = (float.Parse(answer[2])).ToString();
+                    RulerR.text = (float.Parse(answer[2], CultureInfo.InvariantCulture) + 10).ToString();
+                    RulerL.text = (float.Parse(answer[2], CultureInfo.InvariantCulture)).ToString();
                 }
                 questions[2] = questions[2] + "0";
                 split = questions[2].Split('.');
@@ -355,13 +356,13 @@ public class FrankenWifeManager1 : MonoBehaviour
                 SetRulerArrow(int.Parse(Ones.text));
             }else if (level == 4) {
                 questionlabel.text = questions[3].ToString();
-                if (float.Parse(answer[3]) - float.Parse(questions[3]) > 0) {
-                    RulerR.text = float.Parse(answer[3]).ToString();
-                    RulerL.text = (float.Parse(answer[3]) - 10).ToString();
+                if (float.Parse(answer[3], CultureInfo.InvariantCulture) - float.Parse(questions[3], CultureInfo.InvariantCulture) > 0) {
+                    RulerR.text = float.Parse(answer[3], CultureInfo.InvariantCulture).ToString();
+                    RulerL.text = (float.Parse(answer[3], CultureInfo.InvariantCulture) - 10).ToString();
                 }
                 else {
-                    RulerR.text = (float.Parse(answer[3]) + 10).ToString();
-                    RulerL.text = (float.Parse(answer[3])).ToString();
+                    RulerR.text = (float.Parse(answer[3], CultureInfo.InvariantCulture) + 10).ToString();
+                    RulerL.text = (float.Parse(answer[3], CultureInfo.InvariantCulture)).ToString();
                 }
                 questions[3] = questions[3] + "0";
                 split = questions[3].Split('.');
@@ -376,13 +377,13 @@ public class FrankenWifeManager1 : MonoBehaviour
             }else if (level == 5) { 
                 questionlabel.text = questions[4].ToString();
                 
-                if (float.Parse(answer[4]) - float.Parse(questions[4]) > 0) {
-                    RulerR.text = float.Parse(answer[4]).ToString();
-                    RulerL.text = (float.Parse(answer[4]) - 10).ToString();
+                if (float.Parse(answer[4], CultureInfo.InvariantCulture) - float.Parse(questions[4], CultureInfo.InvariantCulture) > 0) {
+                    RulerR.text = float.Parse(answer[4], CultureInfo.InvariantCulture).ToString();
+                    RulerL.text = (float.Parse(answer[4], CultureInfo.InvariantCulture) - 10).ToString();
                 }
                 else {
-                    RulerR.text = (float.Parse(answer[4]) + 10).ToString();
-                    RulerL.text = (float.Parse(answer[4])).ToString();
+                    RulerR.text = (float.Parse(answer[4], CultureInfo.InvariantCulture) + 10).ToString();
+                    RulerL.text = (float.Parse(answer[4], CultureInfo.InvariantCulture)).ToString();
                 }
                 questions[4] = questions[4] + "0";
                 split = questions[4].Split('.');

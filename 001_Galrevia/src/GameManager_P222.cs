@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Newtonsoft.Json;
+using System.Globalization;
 
 public class GameManager_P222 : GameManager_ZapZapMath
 {
@@ -166,56 +167,56 @@ public class GameManager_P222 : GameManager_ZapZapMath
             // If the question is above the answer, it was rounded down, so the answer is the left
             // end of the ruler. Otherwise the answer is the right end. For example, 215.3201
             // rounded to tens gives 220, so the ruler runs from 210 to 220.
-            if (float.Parse(currentQuestion.question) - float.Parse(currentQuestion.answer) > 0) {
-                rulerL.text = float.Parse(currentQuestion.answer).ToString();
-                rulerR.text = (float.Parse(currentQuestion.answer) + 10.0f).ToString();
+            if (float.Parse(currentQuestion.question, CultureInfo.InvariantCulture) - float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture) > 0) {
+                rulerL.text = float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture).ToString();
+                rulerR.text = (float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture) + 10.0f).ToString();
             } else {
-                rulerR.text = float.Parse(currentQuestion.answer).ToString();
-                rulerL.text = (float.Parse(currentQuestion.answer) - 10.0f).ToString();
+                rulerR.text = float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture).ToString();
+                rulerL.text = (float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture) - 10.0f).ToString();
             }
         } 
         if (GetPlayerCurrentDifficulty() == "2") {
             movearrow(int.Parse(tens.text));
             roundtext.text =  GameSetting.GetLocalizedString("Round to nearest Hundreds"); 
-            if (float.Parse(currentQuestion.question) - float.Parse(currentQuestion.answer) > 0) {
-                rulerL.text = float.Parse(currentQuestion.answer).ToString();
-                rulerR.text = (float.Parse(currentQuestion.answer) + 100.0f).ToString();
+            if (float.Parse(currentQuestion.question, CultureInfo.InvariantCulture) - float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture) > 0) {
+                rulerL.text = float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture).ToString();
+                rulerR.text = (float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture) + 100.0f).ToString();
             } else {
-                rulerR.text = float.Parse(currentQuestion.answer).ToString();
-                rulerL.text = (float.Parse(currentQuestion.answer) - 100.0f).ToString();
+                rulerR.text = float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture).ToString();
+                rulerL.text = (float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture) - 100.0f).ToString();
             }
         }
         if (GetPlayerCurrentDifficulty() == "3") {
             movearrow(int.Parse(hundredths.text));
             roundtext.text =  GameSetting.GetLocalizedString("Round to nearest Tenths"); 
-            if (float.Parse(currentQuestion.question) - float.Parse(currentQuestion.answer) > 0) {
-                rulerL.text = float.Parse(currentQuestion.answer).ToString();
-                rulerR.text = (float.Parse(currentQuestion.answer) + 0.1f).ToString();
+            if (float.Parse(currentQuestion.question, CultureInfo.InvariantCulture) - float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture) > 0) {
+                rulerL.text = float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture).ToString();
+                rulerR.text = (float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture) + 0.1f).ToString();
             } else {
-                rulerR.text = float.Parse(currentQuestion.answer).ToString();
-                rulerL.text = (float.Parse(currentQuestion.answer) - 0.1f).ToString();
+                rulerR.text = float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture).ToString();
+                rulerL.text = (float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture) - 0.1f).ToString();
             }
         }
         if (GetPlayerCurrentDifficulty() == "4") {
             movearrow(int.Parse(thousandths.text));
             roundtext.text =  GameSetting.GetLocalizedString("Round to nearest Hundredths"); 
-            if (float.Parse(currentQuestion.question) - float.Parse(currentQuestion.answer) > 0) {
-                rulerL.text = float.Parse(currentQuestion.answer).ToString();
-                rulerR.text = (float.Parse(currentQuestion.answer) + 0.01f).ToString();
+            if (float.Parse(currentQuestion.question, CultureInfo.InvariantCulture) - float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture) > 0) {
+                rulerL.text = float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture).ToString();
+                rulerR.text = (float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture) + 0.01f).ToString();
             } else {
-                rulerR.text = float.Parse(currentQuestion.answer).ToString();
-                rulerL.text = (float.Parse(currentQuestion.answer) - 0.01f).ToString();
+                rulerR.text = float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture).ToString();
+                rulerL.text = (float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture) - 0.01f).ToString();
             }
         }
         if (GetPlayerCurrentDifficulty() == "5") {
             movearrow(int.Parse(tenthousandths.text));
             roundtext.text =  GameSetting.GetLocalizedString("Round to nearest Thousandths"); 
-            if (float.Parse(currentQuestion.question) - float.Parse(currentQuestion.answer) > 0) {
-                rulerL.text = float.Parse(currentQuestion.answer).ToString();
-                rulerR.text = (float.Parse(currentQuestion.answer) + 0.001f).ToString();
+            if (float.Parse(currentQuestion.question, CultureInfo.InvariantCulture) - float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture) > 0) {
+                rulerL.text = float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture).ToString();
+                rulerR.text = (float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture) + 0.001f).ToString();
             } else {
-                rulerR.text = float.Parse(currentQuestion.answer).ToString();
-                rulerL.text = (float.Parse(currentQuestion.answer) - 0.001f).ToString();
+                rulerR.text = float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture).ToString();
+                rulerL.text = (float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture) - 0.001f).ToString();
             }
         }
         // This resets any black or red colouring left by a wrong answer on the last question.

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Newtonsoft.Json;
+using System.Globalization;
 
 /// <summary>
 /// Rounding game: shows a number, labels the ruler ends with the two candidate round values, and
@@ -246,73 +247,73 @@ public class GameManager_P222_AL : GameManager_ZapZapMath
             // Question above answer means the answer was rounded down, so it is the left end and
             // right is one step higher. Example: 215.3201 with answer 220 gives left 210, right
             // 220.
-            if (float.Parse(currentQuestion.question) - float.Parse(currentQuestion.answer) > 0)
+            if (float.Parse(currentQuestion.question, CultureInfo.InvariantCulture) - float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture) > 0)
             {
-                rulerL.text = float.Parse(currentQuestion.answer).ToString();
-                rulerR.text = (float.Parse(currentQuestion.answer) + 10).ToString();
+                rulerL.text = float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture).ToString();
+                rulerR.text = (float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture) + 10).ToString();
             }
             else
             {
-                rulerR.text = float.Parse(currentQuestion.answer).ToString();
-                rulerL.text = (float.Parse(currentQuestion.answer) - 10).ToString();
+                rulerR.text = float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture).ToString();
+                rulerL.text = (float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture) - 10).ToString();
             }
         }
         if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 2)
         {
             roundtext.text = GameSetting.GetLocalizedString("Round to nearest Hundreds");
-            if (float.Parse(currentQuestion.question) - float.Parse(currentQuestion.answer) > 0)
+            if (float.Parse(currentQuestion.question, CultureInfo.InvariantCulture) - float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture) > 0)
             {
-                rulerL.text = float.Parse(currentQuestion.answer).ToString();
-                rulerR.text = (float.Parse(currentQuestion.answer) + 100).ToString();
+                rulerL.text = float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture).ToString();
+                rulerR.text = (float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture) + 100).ToString();
             }
             else
             {
-                rulerR.text = float.Parse(currentQuestion.answer).ToString();
-                rulerL.text = (float.Parse(currentQuestion.answer) - 100).ToString();
+                rulerR.text = float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture).ToString();
+                rulerL.text = (float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture) - 100).ToString();
             }
         }
         if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 3)
         {
             roundtext.text = GameSetting.GetLocalizedString("Round to nearest Tenths");
-            if (float.Parse(currentQuestion.question) - float.Parse(currentQuestion.answer) > 0)
+            if (float.Parse(currentQuestion.question, CultureInfo.InvariantCulture) - float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture) > 0)
             {
-                rulerL.text = float.Parse(currentQuestion.answer).ToString();
+                rulerL.text = float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture).ToString();
                 // Float addition can print values like 215.40001 for decimal steps; the submit
                 // check compares parsed ruler text against the answer.
-                rulerR.text = (float.Parse(currentQuestion.answer) + 0.1f).ToString();
+                rulerR.text = (float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture) + 0.1f).ToString();
             }
             else
             {
-                rulerR.text = float.Parse(currentQuestion.answer).ToString();
-                rulerL.text = (float.Parse(currentQuestion.answer) - 0.1f).ToString();
+                rulerR.text = float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture).ToString();
+                rulerL.text = (float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture) - 0.1f).ToString();
             }
         }
         if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 4)
         {
             roundtext.text = GameSetting.GetLocalizedString("Round to nearest Hundredths");
-            if (float.Parse(currentQuestion.question) - float.Parse(currentQuestion.answer) > 0)
+            if (float.Parse(currentQuestion.question, CultureInfo.InvariantCulture) - float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture) > 0)
             {
-                rulerL.text = float.Parse(currentQuestion.answer).ToString();
-                rulerR.text = (float.Parse(currentQuestion.answer) + 0.01f).ToString();
+                rulerL.text = float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture).ToString();
+                rulerR.text = (float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture) + 0.01f).ToString();
             }
             else
             {
-                rulerR.text = float.Parse(currentQuestion.answer).ToString();
-                rulerL.text = (float.Parse(currentQuestion.answer) - 0.01f).ToString();
+                rulerR.text = float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture).ToString();
+                rulerL.text = (float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture) - 0.01f).ToString();
             }
         }
         if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 5)
         {
             roundtext.text = GameSetting.GetLocalizedString("Round to nearest Thousandths");
-            if (float.Parse(currentQuestion.question) - float.Parse(currentQuestion.answer) > 0)
+            if (float.Parse(currentQuestion.question, CultureInfo.InvariantCulture) - float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture) > 0)
             {
-                rulerL.text = float.Parse(currentQuestion.answer).ToString();
-                rulerR.text = (float.Parse(currentQuestion.answer) + 0.001f).ToString();
+                rulerL.text = float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture).ToString();
+                rulerR.text = (float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture) + 0.001f).ToString();
             }
             else
             {
-                rulerR.text = float.Parse(currentQuestion.answer).ToString();
-                rulerL.text = (float.Parse(currentQuestion.answer) - 0.001f).ToString();
+                rulerR.text = float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture).ToString();
+                rulerL.text = (float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture) - 0.001f).ToString();
             }
         }
 
@@ -560,11 +561,11 @@ public class GameManager_P222_AL : GameManager_ZapZapMath
 
         // Round-up is right only when the right label is not above the answer; with the ruler
         // built from the answer this means the answer sits on the right end.
-        if (roundup == true && rounddown == false && float.Parse(rulerR.text) <= float.Parse(currentQuestion.answer))
+        if (roundup == true && rounddown == false && float.Parse(rulerR.text) <= float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture))
         {
             isAnswerCorrect = true;
         }
-        if (roundup == false && rounddown == true && float.Parse(rulerL.text) >= float.Parse(currentQuestion.answer))
+        if (roundup == false && rounddown == true && float.Parse(rulerL.text) >= float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture))
         {
             isAnswerCorrect = true;
         }
@@ -589,7 +590,7 @@ public class GameManager_P222_AL : GameManager_ZapZapMath
             userAnswer.question_id = currentQuestion.id;
             // Parsed and reprinted so the stored answer has no trailing zeros, e.g. "220.0000"
             // becomes "220".
-            userAnswer.answer = float.Parse(currentQuestion.answer).ToString();
+            userAnswer.answer = float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture).ToString();
             AddUserAnswerIntoList(userAnswer);
 
         }
@@ -614,14 +615,13 @@ public class GameManager_P222_AL : GameManager_ZapZapMath
             if (roundup)
             {
                 showcorrectsliderbutton.transform.localPosition = new Vector3(-260f, 40f, 0f);
-                // The stored wrong answer is always the answer plus or minus 10, whatever the
-                // level's step.
-                userAnswer.answer = (float.Parse(currentQuestion.answer) + 10).ToString();
+                // The stored wrong answer is the ruler end the player chose.
+                userAnswer.answer = rulerR.text;
             }
             else
             {
                 showcorrectsliderbutton.transform.localPosition = new Vector3(260f, 40f, 0f);
-                userAnswer.answer = (float.Parse(currentQuestion.answer) - 10).ToString();
+                userAnswer.answer = rulerL.text;
             }
 
             userAnswer.correct = "0";
@@ -688,8 +688,17 @@ public class GameManager_P222_AL : GameManager_ZapZapMath
 
     IEnumerator RunAnimationOfSubmittingAnswerDuringTutorial()
     {
-        // Never set true in this method, so the tutorial submit always runs the miss branch.
+        // Judged the same way as a normal submit, from the end the marker was dropped on.
         bool isAnswerCorrect = false;
+        ResponseQuestion_P222 currentQuestion = GetCurrentQuestion();
+        if (roundup == true && rounddown == false && float.Parse(rulerR.text) <= float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture))
+        {
+            isAnswerCorrect = true;
+        }
+        if (roundup == false && rounddown == true && float.Parse(rulerL.text) >= float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture))
+        {
+            isAnswerCorrect = true;
+        }
 
 
 
