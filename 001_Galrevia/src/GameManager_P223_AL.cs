@@ -158,8 +158,12 @@ public partial class GameManager_P223_AL : GameManager_ZapZapMath {
                 if (dummyQuestionList[GetCurrentQuestionIndex()] != null)
                 return dummyQuestionList[GetCurrentQuestionIndex()];
         }
-        // Reached after the game ends or when no mode branch returned, and reads the dummy list
-        // even when real data was loaded.
+        // Reached after the game ends or when no mode branch returned; reads real data when it
+        // was loaded, else the dummy list.
+        if (!useDummyData && GameSetting.IsNormalGameMode())
+            return questionData.data.questions[GetCurrentQuestionIndex()];
+        if (!useDummyData && GameSetting.IsAdaptiveLearningMode())
+            return GetQuestions(AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel().ToString())[AdaptiveLearningManager.Instance.GetCurrentQuestionIndex()];
         return dummyQuestionList[GetCurrentQuestionIndex()];
 
     }
