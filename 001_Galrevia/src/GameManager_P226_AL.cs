@@ -272,6 +272,9 @@ public class GameManager_P226_AL : GameManager_ZapZapMath
             dummyQuestion.id = i.ToString();
             question = "2x?=4";
             answer = "2";
+            dummyQuestion.question = question;
+            dummyQuestion.answer = answer;
+            dummyQuestionList.Add(dummyQuestion);
         }
     }
 
