@@ -45,6 +45,7 @@ public class GameManager_P234_AL : GameManager_ZapZapMath
 
 	private bool bool_QuestionCorrect;
 	private bool bool_Submitting;
+	private string submittedAnswer;
 
 	private float offsetX;
 	private float offsetY;
@@ -472,6 +473,7 @@ public class GameManager_P234_AL : GameManager_ZapZapMath
 					}
 				}
 				Debug.Log("Diff 5 Submission: " + selectorScript.list_Selected.Count.ToString());
+				submittedAnswer = selectorScript.list_Selected.Count.ToString();
 				if (selectorScript.list_Selected.Count.ToString() != answer)
 				{
 					bool_QuestionCorrect = false;
@@ -479,6 +481,7 @@ public class GameManager_P234_AL : GameManager_ZapZapMath
 			}
 			else
 			{
+				submittedAnswer = train.transform.GetChild(1).GetChild(0).GetComponent<UILabel>().text;
 				if (train.transform.GetChild(1).GetChild(0).GetComponent<UILabel>().text != answer)
 				{
 					bool_QuestionCorrect = false;
@@ -1120,7 +1123,7 @@ public class GameManager_P234_AL : GameManager_ZapZapMath
 		// This must run before NextQuestion so GetCurrentQuestion still points at the question
 		// just answered.
 		userAnswer.question_id = GetCurrentQuestion().id;
-		userAnswer.answer = answer;
+		userAnswer.answer = submittedAnswer;
 
 		AddUserAnswerIntoList(userAnswer);
 		UpdateCurrentQuestionInProgressBar(bool_QuestionCorrect, userAnswer.question_id, userAnswer.answer);
