@@ -134,7 +134,7 @@ public class GameManager_P242_AL : GameManager_ZapZapMath
 	{
 		if (GetCurrentGameStatus() != GameStatus.TUTORIAL)
 		{
-            if (!useDummyData)
+            if (!useDummyData && questionData != null)
             {
                 if (GameSetting.IsNormalGameMode())
                 {
@@ -309,6 +309,9 @@ public class GameManager_P242_AL : GameManager_ZapZapMath
 
             question = num1 + "-" + num2 + "=?," + "?+" + num2 + "=" + num1;
 			answer = (num1 - num2).ToString();
+			dummyQuestion.question = question;
+			dummyQuestion.answer = answer;
+			dummyQuestionList.Add(dummyQuestion);
 		}
 	}
 	#endregion
