@@ -283,6 +283,8 @@ public class GameManager_P245_AL : GameManager_ZapZapMath
 
             question = ",?+" + randomNum2.ToString() + "=" + (randomNum1 + randomNum2);
             answer = randomNum1.ToString();
+            dummyQuestion.answer = answer;
+            dummyQuestionList.Add(dummyQuestion);
         }
 	}
 
