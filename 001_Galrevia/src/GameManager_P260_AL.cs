@@ -385,6 +385,7 @@ public class GameManager_P260_AL : GameManager_ZapZapMath
 
         // Seconds allowed to answer. Update counts this down only once the input box has appeared.
         submittimer = 15;
+        submit = true;
 
         foreach (GameObject s in clonemines)
         {
@@ -845,6 +846,7 @@ public class GameManager_P260_AL : GameManager_ZapZapMath
         // Disabling the submit collider keeps the answer from being sent again while the result
         // plays.
         submitcollider.enabled = false;
+        submit = true;
     }
 
     protected override void RunSubmittingAnswer()
