@@ -1591,9 +1591,9 @@ public class GameManager_P263_AL : GameManager_ZapZapMath
         {
             t2_1scale.enabled = true;
         }
-        // This reads tutorialStepObjectList[tutorialIndex] without a bounds check. The index must
-        // still be below Count when playedtutorial is set.
-        if (playedtutorial)
+        // This reads tutorialStepObjectList[tutorialIndex] only while the index is still below
+        // Count.
+        if (playedtutorial && tutorialIndex < tutorialStepObjectList.Count)
         {
             tutorialStepObjectList[tutorialIndex].SetActive(false);
         }
