@@ -489,6 +489,12 @@ public class GameManager_P265_AL : GameManager_ZapZapMath
         // Every question needs a non-null left_question_3, since Split is called on it here. The
         // layout branches below split it again with their own separators.
         split = question.left_question_3.Split('/', 'x');
+        this.q1fracbasic.gameObject.SetActive(false);
+        this.q1fractop.gameObject.SetActive(false);
+        this.q1fracbot.gameObject.SetActive(false);
+        this.q2fracbasic.gameObject.SetActive(false);
+        this.q2fractop.gameObject.SetActive(false);
+        this.q2fracbot.gameObject.SetActive(false);
         // The layout follows the adaptive manager's difficulty level in every game mode. Levels
         // 1–2 show plain text, level 3 shows mixed numbers, and levels 4–5 show place-value terms.
         // The plain layouts show left_question_3 on the left and right_question_1 on the right.
