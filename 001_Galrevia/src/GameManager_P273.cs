@@ -200,11 +200,11 @@ public class GameManager_P273 : GameManager_ZapZapMath {
         //question
         if (_currentQuestion.question.Length >= 5)
         {
-            split = _currentQuestion.question.Split(new char[] { '/', 'x', ' ' });
+            split = _currentQuestion.question.Split(new char[] { '/', 'x', ' ' }, System.StringSplitOptions.RemoveEmptyEntries);
             q0X.gameObject.SetActive(true);
             q0basiclabel.text = split[0][0].ToString();
-            q0toplabel.text = split[3][0].ToString();
-            q0botlabel.text = split[4][0].ToString();
+            q0toplabel.text = split[1][0].ToString();
+            q0botlabel.text = split[2][0].ToString();
         }
         else if (_currentQuestion.question.Length == 3)
         {

@@ -305,14 +305,13 @@ public class GameManager_P273_2 : GameManager_ZapZapMath
         ResponseQuestion_P273 _currentQuestion = GetCurrentQuestion();
 		if(_currentQuestion.question.Length >= 5)
 		{
-			// The spaced form "n x a/b" splits into ["n","","","a","b"]. The spaces on each side
-			// of 'x' create the two empty entries, which is why the fraction sits at indices 3 and
-			// 4. Only the first character of each part is shown.
-			split = _currentQuestion.question.Split ('/','x',' ');
+			// "n x a/b", spaced or not ("3x2/3"), splits into ["n","a","b"] once the empty entries
+			// the spaces leave are dropped. Only the first character of each part is shown.
+			split = _currentQuestion.question.Split (new char[] {'/','x',' '}, System.StringSplitOptions.RemoveEmptyEntries);
 			q0X.gameObject.SetActive(true);
 			q0basiclabel.text = split[0][0].ToString();
-			q0toplabel.text = split[3][0].ToString();
-			q0botlabel.text = split[4][0].ToString();
+			q0toplabel.text = split[1][0].ToString();
+			q0botlabel.text = split[2][0].ToString();
 		}
 		else if(_currentQuestion.question.Length == 3)
 		{

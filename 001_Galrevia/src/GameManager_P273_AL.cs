@@ -383,20 +383,20 @@ public class GameManager_P273_AL : GameManager_ZapZapMath {
 		Debug.Log(_currentQuestion.question);
 		Debug.Log(_currentQuestion.question.Length);
 		if(_currentQuestion.question.Length >= 5) {
-			// Expects "N x a/b" with spaces around the x. Splitting "3 x 1/4" on '/', 'x' and ' '
-			// gives "3","","","1","4", so the numerator sits at index 3 and the denominator at
-			// index 4. Only the first character of each piece is used, so every number must be one
-			// digit.
-			split = _currentQuestion.question.Split(new char[] {'/', 'x', ' '});
+			// Expects "N x a/b", spaced or not. Splitting "3 x 1/4" or "3x1/4" on '/', 'x' and ' '
+			// and dropping the empty entries gives "3","1","4", so the numerator sits at index 1
+			// and the denominator at index 2. Only the first character of each piece is used, so
+			// every number must be one digit.
+			split = _currentQuestion.question.Split(new char[] {'/', 'x', ' '}, System.StringSplitOptions.RemoveEmptyEntries);
 			q0X.gameObject.SetActive(true);
 			
 			q0basiclabel.text = split[0][0].ToString();
-			q0toplabel.text = split[3][0].ToString();
-			q0botlabel.text = split[4][0].ToString();
+			q0toplabel.text = split[1][0].ToString();
+			q0botlabel.text = split[2][0].ToString();
 
 			cq0basiclabel.text = split[0][0].ToString();
-			cq0toplabel.text = split[3][0].ToString();
-			cq0botlabel.text = split[4][0].ToString();
+			cq0toplabel.text = split[1][0].ToString();
+			cq0botlabel.text = split[2][0].ToString();
 			cq0basiclabel.gameObject.SetActive(true);
 			
 			// Shifts the correct-answer fraction right to leave room for the multiplier; the
