@@ -788,7 +788,8 @@ public class GameManager_P273_2 : GameManager_ZapZapMath
 
 		float tempanswer = 0;
 
-		if(split[0].Length == 1 && split[1].Length == 1)
+		split = _currentQuestion.answer.Split ('/','x',' ');
+		if(split.Length > 1 && split[0].Length == 1 && split[1].Length == 1)
 		{
 			split = _currentQuestion.answer.Split ('/','x',' ');
 			// Only the first character of the answer's numerator and denominator is read. "3/4 -
@@ -796,7 +797,7 @@ public class GameManager_P273_2 : GameManager_ZapZapMath
 			// 0.75.
 			tempanswer = float.Parse(split[0][0].ToString()) / float.Parse(split[1][0].ToString());
 		}
-		else if(split[0].Length == 2 && split[1].Length == 1)
+		else if(split.Length > 1 && split[0].Length == 2 && split[1].Length == 1)
 		{
 			split = _currentQuestion.answer.Split ('/','x',' ');
 			// A two-character numerator is joined from its two characters, so "10/6" gives 10/6 ≈
