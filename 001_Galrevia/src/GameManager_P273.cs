@@ -674,7 +674,7 @@ public class GameManager_P273 : GameManager_ZapZapMath {
             UpdateCurrentQuestionInProgressBar (false, string.Empty, string.Empty);
             userAnswer.correct = "0";
             userAnswer.question_id = _currentQuestion.id;
-            userAnswer.answer = tempanswer.ToString ();
+            userAnswer.answer = (q1total + q2total + q3total + q4total + q5total).ToString ();
             AddUserAnswerIntoList (userAnswer);
 
             transition.SetActive(false);

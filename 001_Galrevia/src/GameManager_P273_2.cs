@@ -967,7 +967,7 @@ public class GameManager_P273_2 : GameManager_ZapZapMath
 
 			userAnswer.correct = "0";
 			userAnswer.question_id = _currentQuestion.id;
-			userAnswer.answer = tempanswer.ToString();
+			userAnswer.answer = (q1total+q2total+q3total+q4total+q5total).ToString();
 			this.AddUserAnswerIntoList(userAnswer);
 
 			transition.SetActive(false);

@@ -865,15 +865,15 @@ public class GameManager_P273_AL : GameManager_ZapZapMath {
 		}
 
 		float tempanswer;
-		// The branch is picked from whatever split holds now, which is the pieces of the last
-		// fraction parameter parsed above, not the answer. Single-digit parts read the answer as
+		// The branch is picked from the pieces of the answer. Single-digit parts read the answer as
 		// a/b, e.g. "3/4 - ..." gives 0.75. A two-digit first part reads two characters, e.g.
 		// "10/6" gives 1.6667. Anything else takes the first digit as a whole number.
-		if(split[0].Length == 1 && split[1].Length == 1) {
+		split = _currentQuestion.answer.Split(new char[] {'/', 'x', ' '});
+		if(split.Length > 1 && split[0].Length == 1 && split[1].Length == 1) {
 			split = _currentQuestion.answer.Split(new char[] {'/', 'x', ' '});
 			tempanswer = float.Parse(split[0][0].ToString())/float.Parse(split[1][0].ToString());
 		}
-		else if(split[0].Length == 2 && split[1].Length == 1) {
+		else if(split.Length > 1 && split[0].Length == 2 && split[1].Length == 1) {
 			split = _currentQuestion.answer.Split(new char[] {'/', 'x', ' '});
 			string temp = split[0][0].ToString() + split[0][1].ToString();
 			tempanswer = float.Parse(temp)/float.Parse(split[1][0].ToString());
@@ -1014,7 +1014,7 @@ public class GameManager_P273_AL : GameManager_ZapZapMath {
 
 			userAnswer.correct = "0";
 			userAnswer.question_id = _currentQuestion.id;
-			userAnswer.answer = tempanswer.ToString();
+			userAnswer.answer = (q1total + q2total + q3total + q4total + q5total).ToString();
 			AddUserAnswerIntoList(userAnswer);
 
 			ShowWrong();
