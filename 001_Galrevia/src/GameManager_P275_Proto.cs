@@ -1687,12 +1687,12 @@ public class GameManager_P275_Proto : GameManager_ZapZapMath
             difficulty = "5";
         }
 
-        // The tutorial and the no-data case both fill dummyQuestionList. question and answer are
-        // not assigned in this branch, so they keep their previous values, and on a first run they
-        // are null, which makes int.Parse below fail.
+        // The tutorial and the no-data case both fill dummyQuestionList, and question and answer
+        // are taken from the first freshly generated dummy question.
         if (bool_Tutorial || questionData == null)
         {
             GenerateDummyQuestions();
+            question = answer = dummyQuestionList[0].question;
         }
         else
         {
