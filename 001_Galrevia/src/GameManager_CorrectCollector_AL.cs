@@ -205,7 +205,7 @@ public class GameManager_CorrectCollector_AL : GameManager_ZapZapMath
         }
 
         SingletonForScene<VoiceOverAssetBundleManager>.Instance.Initialize();
-        isPlayingVO = true;
+        isPlayingVO = false;
 
         amber_Parent.gameObject.SetActive(false);
         foreach (Transform child in bg_Packages)

@@ -193,8 +193,7 @@ public class GameManager_P208_AL : GameManager_ZapZapMath
         correctAnsDisplay_Train2 = correctAnsDisplay.animStuff_Parent.GetChild(1);
 
         SingletonForScene<VoiceOverAssetBundleManager>.Instance.Initialize();
-        isPlayingVO = true;
-        StartCoroutine(RunIntroAudio());
+        isPlayingVO = false;
 
         selector.SetActive(false);
         selector.GetComponent<Selector_P208_AL>().manager = this;

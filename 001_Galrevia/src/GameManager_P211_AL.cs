@@ -176,7 +176,7 @@ public class GameManager_P211_AL : GameManager_ZapZapMath
 
         SingletonForScene<VoiceOverAssetBundleManager>.Instance.Initialize();
 
-        isPlayingVO = true;
+        isPlayingVO = false;
 
         treasure.SetActive(false);
         monster.SetActive(false);

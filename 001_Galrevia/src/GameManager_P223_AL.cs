@@ -177,7 +177,7 @@ public partial class GameManager_P223_AL : GameManager_ZapZapMath {
 
         numberStatementVO.Initialize();
         VoiceOverAssetBundleManager.Instance.Initialize();
-        isPlayingVO = true;
+        isPlayingVO = false;
         
         // Relies on the correct-answer panel keeping its answer label as the first child of the
         // first child.

@@ -150,7 +150,7 @@ public class GameManager_P226_AL : GameManager_ZapZapMath
 
         numberStatementVO.Initialize();
         SingletonForScene<VoiceOverAssetBundleManager>.Instance.Initialize();
-        isPlayingVO = true;
+        isPlayingVO = false;
 
         // Relies on a fixed hierarchy: the answer label is the first child of the first child of
         // animStuff_Parent.

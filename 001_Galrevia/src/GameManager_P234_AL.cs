@@ -168,7 +168,7 @@ public class GameManager_P234_AL : GameManager_ZapZapMath
 		bool_Submitting = true;
 
 		SingletonForScene<VoiceOverAssetBundleManager>.Instance.Initialize();		
-		isPlayingVO = true;
+		isPlayingVO = false;
 		
 		grid_Width = 11;
 		grid_Height = 8;

@@ -186,7 +186,7 @@ public class GameManager_P247_AL : GameManager_ZapZapMath
         correctAnsDisplay_LineTweenScale = correctAnsDisplay_LineUiWidget.GetComponent<TweenScale>();
         correctAnsDisplay_NodeParent = correctAnsDisplay.animStuff_Parent.GetChild(1);
         SingletonForScene<VoiceOverAssetBundleManager>.Instance.Initialize();
-        isPlayingVO = true;
+        isPlayingVO = false;
 
         // To ensure nothing is yet to be interacted
         isChecking = false;
@@ -802,7 +802,7 @@ public class GameManager_P247_AL : GameManager_ZapZapMath
     }
 
     /// <summary>
-    /// Voice-over playback is ignored while another clip is running. isPlayingVO starts true in
+    /// Voice-over playback is ignored while another clip is running. isPlayingVO starts false in
     /// OnStart.
     /// </summary>
     public void OnClickQuestionAudio()

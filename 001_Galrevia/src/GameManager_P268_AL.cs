@@ -139,7 +139,7 @@ public class GameManager_P268_AL : GameManager_ZapZapMath
 		audioSource = GetComponent<AudioSource>();
 		numberStatementVO.Initialize();
 		SingletonForScene<VoiceOverAssetBundleManager>.Instance.Initialize();
-		isPlayingVO = true;
+		isPlayingVO = false;
 		//----- Prior -----
 		alarm.SetActive(false);
 		guard.SetActive(false);

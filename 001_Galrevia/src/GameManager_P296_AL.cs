@@ -169,7 +169,7 @@ public class GameManager_P296_AL : GameManager_ZapZapMath
 
         //Initialize VOManager
         SingletonForScene<VoiceOverAssetBundleManager>.Instance.Initialize();
-        isPlayingVO = true;
+        isPlayingVO = false;
 
         // Functions for Addtional Setups from Test Project
         selector.SetActive(false);
@@ -1671,10 +1671,11 @@ public class GameManager_P296_AL : GameManager_ZapZapMath
             }
             else
             {
-                // Draws repeat until the value is an even number of at least 4 that is no less
+                // Draws repeat until the value is an even number of at least 4 that is greater
                 // than the target. This is because perimeters of these shapes are even and the
-                // cases stop at 24. Example: target 10 accepts 10, 12, and so on up to 24.
-                while (ansRand < 4 || ansRand % 2 != 0 || ansRand < int.Parse(answer))
+                // cases stop at 24. Example: target 10 accepts 12, 14, and so on up to 24.
+                // A target of 24 or more has no listed case, so nothing is fenced.
+                while (int.Parse(answer) < 24 && (ansRand < 4 || ansRand % 2 != 0 || ansRand <= int.Parse(answer)))
                 {
                     ansRand = Random.Range(0, 25);
                 }
@@ -1831,7 +1832,6 @@ public class GameManager_P296_AL : GameManager_ZapZapMath
                     CorrectAnswer_SetUpFence(arr_GridPoints2[5, 4], false, true, true, false);
                     break;
                 default:
-                    CorrectAnswer_GridSetUp();
                     break;
             }
 

@@ -200,7 +200,7 @@ public class GameManager_P300_AL : GameManager_ZapZapMath {
 
         numberStatementVO.Initialize();
         VoiceOverAssetBundleManager.Instance.Initialize();
-        this.isPlayingVO = true;
+        this.isPlayingVO = false;
 
         this.bool_Submitting = true;
         this.hand.gameObject.SetActive(false);

@@ -133,7 +133,7 @@ public class GameManager_P310_AL : GameManager_ZapZapMath
 
 		numberStatementVO.Initialize ();
 		SingletonForScene<VoiceOverAssetBundleManager>.Instance.Initialize ();
-		isPlayingVO = true;
+		isPlayingVO = false;
 
 		chefScript.gameManager = this;
 

@@ -159,7 +159,7 @@ public class GameManager_P318_AL : GameManager_ZapZapMath
         bool_Submitting = true;
         audioSource = GetComponent<AudioSource>();
         VoiceOverAssetBundleManager.Instance.Initialize();
-        isPlayingVO = true;
+        isPlayingVO = false;
         answerDist = 310;
         answerScale = .35f;
         maxAnswerCount = 3;

@@ -263,7 +263,7 @@ public class GameManager_P319_AL : GameManager_ZapZapMath
             SingletonForScene<VoiceOverAssetBundleManager>.Instance.Initialize();
         #endregion
 
-        isPlayingVO = true;
+        isPlayingVO = false;
 
         // All three dimensions share one limit, and the sliders map 0..1 onto it.
         // Slider_AdjustNumber also multiplies by a literal 6, so changing this limit alone would
