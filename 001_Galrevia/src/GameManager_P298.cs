@@ -934,10 +934,11 @@ public class GameManager_P298 : GameManager_P298_AL
                 showcorrectfrac2whole.transform.localPosition = new Vector3(115f, 196f, 0f);
             }
 
-            // The wrong answer is never passed to AddUserAnswerIntoList in this branch.
+            // The wrong answer is passed to AddUserAnswerIntoList in this branch as well.
             userAnswer.correct = "0";
             userAnswer.question_id = _currentQuestion.id;
             userAnswer.answer = finalwhole.text + "+" + finalnumer.text + "+" + finaldenom.text;
+            AddUserAnswerIntoList(userAnswer);
 
             yield return new WaitForSeconds(1.45f);
             correctAnsDisplay.panel.gameObject.SetActive(true);

@@ -1381,6 +1381,12 @@ public class GameManager_P298_AL : GameManager_ZapZapMath
 
             if (left < right)
             {
+                if (numbers[left] == numbers[right])
+                {
+                    left++;
+                    continue;
+                }
+
                 int temp = numbers[right];
                 numbers[right] = numbers[left];
                 numbers[left] = temp;
@@ -1656,10 +1662,11 @@ public class GameManager_P298_AL : GameManager_ZapZapMath
                 showcorrectfrac2whole.transform.localPosition = new Vector3(115f, 196f, 0f);
             }
 
-            // The wrong answer is never passed to AddUserAnswerIntoList in this branch.
+            // The wrong answer is passed to AddUserAnswerIntoList in this branch as well.
             userAnswer.correct = "0";
             userAnswer.question_id = _currentQuestion.id;
             userAnswer.answer = finalwhole.text + "+" + finalnumer.text + "+" + finaldenom.text;
+            AddUserAnswerIntoList(userAnswer);
 
             yield return new WaitForSeconds(1.45f);
             correctAnsDisplay.panel.gameObject.SetActive(true);
