@@ -607,6 +607,10 @@ public class GameManager_P299_Proto : GameManager_ZapZapMath
                 int temp = numbers[right];
                 numbers[right] = numbers[left];
                 numbers[left] = temp;
+                if (numbers[left] == numbers[right])
+                {
+                    left++;
+                }
             }
             else
             {
@@ -1702,7 +1706,7 @@ public class GameManager_P299_Proto : GameManager_ZapZapMath
 
                 // Reveals the row icons one at a time, 0.1 s apart, each with a sound. Index x
                 // matches counted creature x because index 0 is the heading icon.
-                for (int x = 1; x < int.Parse(_currentQuestion.answer) + 1; x++)
+                for (int x = 1; x < int.Parse(_currentQuestion.answer) + 1 && x < showcorrectanimals.Count; x++)
                 {
 
                     showcorrectanimals[x].SetActive(true);
