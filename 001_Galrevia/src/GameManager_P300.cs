@@ -657,6 +657,23 @@ public class GameManager_P300 : GameManager_ZapZapMath
             draggableChoice.transform.SetParent(gridOfChoices.transform);
         }
 
+        // Every coin is back in the grid, so both boxes are emptied as well: their slots and the
+        // placed-choice lists the push-out buttons and the box-full checks read.
+        foreach (FactorSlot _slot in leftFactorSlotList) {
+            _slot.SetSlotLabel(string.Empty);
+            if (_slot.IsShowingWarning()) {
+                _slot.HideWarning();
+            }
+        }
+        foreach (FactorSlot _slot in rightFactorSlotList) {
+            _slot.SetSlotLabel(string.Empty);
+            if (_slot.IsShowingWarning()) {
+                _slot.HideWarning();
+            }
+        }
+        leftFactorChoiceList.Clear();
+        rightFactorChoiceList.Clear();
+
         gridOfChoices.repositionNow = true;
     }
 

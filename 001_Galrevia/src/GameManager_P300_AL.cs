@@ -947,6 +947,23 @@ public class GameManager_P300_AL : GameManager_ZapZapMath {
             // choices out again.
             choice.transform.SetParent(gridOfChoices.transform);
         }
+        
+		// Every coin is back in the grid, so both boxes are emptied as well: their slots and the
+		// placed-coin lists the push-out buttons and the box-full checks read.
+		foreach(FactorSlot slot in leftFactorSlotList){
+			slot.SetSlotLabel(string.Empty);
+			if(slot.IsShowingWarning()){
+				slot.HideWarning();
+			}
+		}
+		foreach(FactorSlot slot in rightFactorSlotList){
+			slot.SetSlotLabel(string.Empty);
+			if(slot.IsShowingWarning()){
+				slot.HideWarning();
+			}
+		}
+		leftFactorChoiceList.Clear();
+		rightFactorChoiceList.Clear();
                 
         gridOfChoices.repositionNow = true;
     }
