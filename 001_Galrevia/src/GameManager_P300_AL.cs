@@ -412,9 +412,9 @@ public class GameManager_P300_AL : GameManager_ZapZapMath {
 	
     void Update()
     {
-		// Any touch or mouse press, a submit in progress, or a TweenPosition on panel two resets
-		// the idle timer and hides the hand.
-		if (bool_Submitting || panelTwoObject.GetComponent<TweenPosition>() != null || (Input.touchCount > 0 || Input.GetMouseButton(0)))
+		// Any touch or mouse press, a submit in progress, or a running TweenPosition on panel two
+		// resets the idle timer and hides the hand.
+		if (bool_Submitting || (panelTwoObject.GetComponent<TweenPosition>() != null && panelTwoObject.GetComponent<TweenPosition>().enabled) || (Input.touchCount > 0 || Input.GetMouseButton(0)))
 		{
 			handTimer = 0.0f;
 			hand.gameObject.SetActive(false);
