@@ -506,11 +506,11 @@ public class GameManager_P301 : GameManager_ZapZapMath
                 {
                     // Converts the scrolled world offset back to a ruler value. With a ruler 1000
                     // wide and maxTracks 10, a "to.x" of -300 gives 300/1000/10 = 0.03, divided by
-                    // 0.1 = 0.3. The result is compared as a string with Evaluate(answer1), so the
-                    // float formatting on both sides must agree.
+                    // 0.1 = 0.3. The result is compared with Evaluate(answer1) in whole steps of
+                    // 1 / maxTracks, so digits that float and double print differently do not matter.
                     submission = ((Mathf.Abs(worldTweenPos.to.x / ruler.transform.parent.GetComponent<UIWidget>().width / maxTracks)) / (1f / maxTracks)).ToString();
                     Debug.Log("Submission 305: " + submission + ", " + Evaluate(answer1));
-                    if (submission == Evaluate(answer1).ToString())
+                    if (Mathf.RoundToInt(float.Parse(submission) * maxTracks) == Mathf.RoundToInt((float)(Evaluate(answer1) * maxTracks)))
                     {
                         bool_QuestionCorrect = true;
                     }

@@ -188,7 +188,7 @@ public class GameManager_P301_AL : GameManager_ZapZapMath {
 		audioSource = GetComponent<AudioSource>();
 
 		SingletonForScene<VoiceOverAssetBundleManager>.Instance.Initialize();
-		isPlayingVO = true;
+		isPlayingVO = false;
 
 		// Knob
 		if (planetID == "301") { //base
@@ -528,14 +528,14 @@ public class GameManager_P301_AL : GameManager_ZapZapMath {
 					}
 				} else if (planetID == "305") {
 					// Converts the world offset back into a decimal. With a width of 1000,
-					// maxTracks 100 and to.x -370 this gives |-370/1000/100| / 0.01 = 0.37,
-					// compared as text with the evaluated answer. The two strings only match when
-					// float and double print the same digits.
+					// maxTracks 100 and to.x -370 this gives |-370/1000/100| / 0.01 = 0.37. It is
+					// compared with the evaluated answer in whole steps of 1 / maxTracks, so digits
+					// that float and double print differently do not matter.
 					submission = (Mathf.Abs(worldTweenPos.to.x / ruler.transform.parent.GetComponent<UIWidget>().width / maxTracks) / (1.0f / maxTracks)).ToString();
 
 					Debug.Log("Submission 305: " + submission + ", " + this.Evaluate(answer1));
 
-					if (submission == this.Evaluate(answer1).ToString()) {
+					if (Mathf.RoundToInt(float.Parse(submission) * maxTracks) == Mathf.RoundToInt((float)(this.Evaluate(answer1) * maxTracks))) {
 						bool_QuestionCorrect = true;
 					} else {
 						bool_QuestionCorrect = false;
