@@ -151,7 +151,7 @@ public class GameManager_P306_AL : GameManager_ZapZapMath
         bool_Submitting = true;
         audioSource = GetComponent<AudioSource>();
         SingletonForScene<VoiceOverAssetBundleManager>.Instance.Initialize();
-        isPlayingVO = true;
+        isPlayingVO = false;
 
         qLabelTweenAlpha = q_Label.GetComponent<TweenAlpha>();
         qLabelTweenAlpha.ResetToBeginning();
@@ -274,6 +274,9 @@ public class GameManager_P306_AL : GameManager_ZapZapMath
                 question = "1234/2 = 617";
             else
                 question = "1234/3 = 411 R 1";
+
+            dummyQuestion.question = question;
+            dummyQuestionList.Add(dummyQuestion);
         }
     }
     #endregion GenericGameFlow_Functions
@@ -392,9 +395,9 @@ public class GameManager_P306_AL : GameManager_ZapZapMath
                     list_Hints[slotInt].light.color = hint_Curr;
                 }
 
-                // Also cleared after the last slot, but the block below sets up Question_Submit,
-                // and Reset then starts a new round.
-                bool_Submitting = false;
+                // Stays set after the last slot; Anim_Start clears it once the next round's
+                // first slot is ready.
+                bool_Submitting = slotInt >= list_Slots.Count;
             }
             else
             {
