@@ -298,6 +298,7 @@ public class GameManager_P310_AL : GameManager_ZapZapMath
 			yield return new WaitForSeconds(pizza_Pan_TweenPos.duration + 0.1f);
 
 			list_PizzaTweenPos[i].transform.parent = pizza_Parent;
+			list_PizzaTweenPos[i].transform.SetSiblingIndex(i);
 			list_PizzaTweenPos[i].GetComponent<TweenScale>().PlayForward();
 			yield return new WaitForSeconds(0.1f);
 
@@ -593,6 +594,7 @@ public class GameManager_P310_AL : GameManager_ZapZapMath
 			tweenPos.GetComponent<TweenRotation>().ResetToBeginning();
 		}
 
+		lockedPizzaNo = -1;
 		// At difficulty 3 and 4 with several pizzas, one random pizza is pre-cut into charNo
 		// slices as a hint. Anim_Start later disables its collider and plays the slice animation.
 		if(difficulty == "3" || difficulty == "4"){
@@ -656,8 +658,8 @@ public class GameManager_P310_AL : GameManager_ZapZapMath
 		for(int i=0; i<pizzaNo; i++){
 			Transform tempChild = correctAnsDisplay.animStuff_Parent.GetChild(i);
 			tempChild.gameObject.SetActive(true);
-			// lockedPizzaNo keeps its value from the last round that set it, so this branch can
-			// also match when no pizza was locked this round.
+			// lockedPizzaNo is -1 when no pizza was locked this round, so this branch then never
+			// matches.
 			if(i==lockedPizzaNo){
 				tempChild.GetChild(0).GetComponent<UILabel>().text = charNo.ToString();
 			}else{
