@@ -568,8 +568,8 @@ public class GameManager_P313_AL : GameManager_ZapZapMath
         data2.id = "2";
         data2.question = "4/8";
         data2.answer = "2/4";
-        data2.question_param_1="1";
-        data2.question_param_2="1/4";
+        data2.question_param_1="1/4";
+        data2.question_param_2="1";
         data2.answer_option_3="4";
         data2.difficulty=("2");
         dummyQuestionList.Add(data2);
@@ -578,8 +578,8 @@ public class GameManager_P313_AL : GameManager_ZapZapMath
         data3.id = "3";
         data3.question = "3/6";
         data3.answer = "1/2";
-        data3.question_param_1="1";
-        data3.question_param_2="1/2";
+        data3.question_param_1="1/2";
+        data3.question_param_2="1";
         data3.answer_option_3="2";
         data3.difficulty="3";
         dummyQuestionList.Add(data3);
@@ -588,9 +588,9 @@ public class GameManager_P313_AL : GameManager_ZapZapMath
         data4.id = "4";
         data4.question = "3/4";
         data4.answer = "6/8";
-        data3.question_param_1="1";
-        data3.question_param_2="1/3";
-        data3.answer_option_3="3";
+        data4.question_param_1="1/3";
+        data4.question_param_2="1";
+        data4.answer_option_3="3";
         data4.difficulty="4";
         dummyQuestionList.Add(data4);
 
@@ -598,9 +598,9 @@ public class GameManager_P313_AL : GameManager_ZapZapMath
         data5.id = "5";
         data5.question = "1/2";
         data5.answer = "2/4";
-        data3.question_param_1="1";
-        data3.question_param_2="1/4";
-        data3.answer_option_3="4";
+        data5.question_param_1="1/4";
+        data5.question_param_2="1";
+        data5.answer_option_3="4";
         data5.difficulty="5";
         dummyQuestionList.Add(data5);
     }
