@@ -835,7 +835,7 @@ public class GameManager_P314_AL : GameManager_ZapZapMath
                 else if(count < correcttop)
                 {
                     split = _currentQuestion.question_param_1.Split('/');
-                    int top1 = int.Parse(split[0][0].ToString());
+                    int top1 = int.Parse(split[0]);
                     split = _currentQuestion.question_param_2.Split('/');
                     int top2 = int.Parse(split[0][0].ToString());
                     for (int i = 1; i <= top1 ; i++)
@@ -870,7 +870,7 @@ public class GameManager_P314_AL : GameManager_ZapZapMath
             ShowWrong();
             userAnswer.correct = "0";
             userAnswer.question_id = _currentQuestion.id;
-            userAnswer.answer = answerwhole.text + answernumer.text + "/" + answerdenom.text; ;
+            userAnswer.answer = (int.Parse(answerwhole.text) * int.Parse(answerdenom.text) + int.Parse(answernumer.text)).ToString() + "/" + answerdenom.text; ;
             AddUserAnswerIntoList(userAnswer);
             cqwhole.text = qwhole.text;
             
