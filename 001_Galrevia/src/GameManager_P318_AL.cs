@@ -316,6 +316,7 @@ public class GameManager_P318_AL : GameManager_ZapZapMath
                 question = "Cube0";
             }
             
+            dummyQues.question = question;
             dummyQuestionList.Add(dummyQues);
         }
     }
@@ -370,7 +371,7 @@ public class GameManager_P318_AL : GameManager_ZapZapMath
             for (int i = 0; i < shapes_Pool.childCount; i++) {
                 // The pool is found by matching the item name against the shape names. An item is
                 // renamed per question, but its name still contains its shape name.
-                if (item.name.Contains(list_Shapes[i].name)) {
+                if (item.name.Contains(GameSetting.IsAdaptiveLearningMode() ? list_Shapes[i].name.Replace("_AL", string.Empty) : list_Shapes[i].name)) {
                     item.parent = shapes_Pool.GetChild(i);
                     break;
                 }
@@ -705,7 +706,7 @@ public class GameManager_P318_AL : GameManager_ZapZapMath
             if (difficulty == "3" || difficulty == "5") {
                 for (int i = 0; i < list_Shapes.Count; i++)
                 {
-                    if (questionSplit[0].Contains(list_Shapes[i].name))
+                    if (questionSplit[0].Contains(GameSetting.IsAdaptiveLearningMode() ? list_Shapes[i].name.Replace("_AL", string.Empty) : list_Shapes[i].name))
                     {
                         if (difficulty == "5") {
                             shapes_Pool.GetChild(i).GetChild(0).name = list_Shapes[i].name + Random.Range(0, 5);
