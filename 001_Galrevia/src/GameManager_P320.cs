@@ -998,6 +998,8 @@ public class GameManager_P320 : GameManager_ZapZapMath
         {
             tempAnswerVector[i] = draggablePointList[i].currentPointPosition;
         }
+        userAnswerVector = tempAnswerVector;
+        userAnswer = string.Join(";", userAnswerVector.Select(v => "(" + v.x + "," + v.y + ")").ToArray());
 
         // Move to Current Answer
         for (int i = 0; i < currentQuestionVector.Length; i++)
