@@ -239,8 +239,15 @@ public class GameManager_P324_AL : GameManager_ZapZapMath
 
     protected override void OnJsonDataDeserialized()
     {
-        // Only all_questions is prepared; normal mode reads data.questions, which is prepared here
-        // only when it shares instances with all_questions.
+        // Both all_questions and data.questions are prepared; normal mode reads data.questions.
+        if (questionData.data.questions != null)
+        {
+            for (int i = 0; i < questionData.data.questions.Count; i++)
+            {
+                questionData.data.questions[i].PrepDataForUsage();
+            }
+        }
+
         for (int i = 0; i < questionData.data.all_questions.Count; i++)
         {
             ResponseData_P324_Question problemCategory = questionData.data.all_questions[i];
