@@ -116,6 +116,13 @@ public class GameManager_P325_AL : GameManager_ZapZapMath
     protected override void OnJsonDataDeserialized()
     {
         // Each question's qVar is parsed once here, before any question is shown.
+        if (questionData.data.questions != null)
+        {
+            for (int i = 0; i < questionData.data.questions.Count; i++)
+            {
+                questionData.data.questions[i].PrepDataForUsage();
+            }
+        }
         for (int i = 0; i < questionData.data.all_questions.Count; i++)
         {
             ResponseData_P325_Question x = questionData.data.all_questions[i];
