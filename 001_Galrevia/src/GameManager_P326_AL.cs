@@ -211,6 +211,15 @@ public class GameManager_P326_AL : GameManager_ZapZapMath
     protected override void OnJsonDataDeserialized()
     {
         // Prepping the question answer choices and replacing square brackets with curly brackets
+        if (questionData.data.questions != null)
+        {
+            for (int k = 0; k < questionData.data.questions.Count; k++)
+            {
+                questionData.data.questions[k].PrepDataForUsage();
+            }
+        }
+
+        if (questionData.data.all_questions != null)
         for (int i = 0; i < questionData.data.all_questions.Count; i++)
         {
             ResponseData_P326_Question question = questionData.data.all_questions[i];
