@@ -248,6 +248,7 @@ public class GameManager_P324_AL : GameManager_ZapZapMath
             }
         }
 
+        if (questionData.data.all_questions != null)
         for (int i = 0; i < questionData.data.all_questions.Count; i++)
         {
             ResponseData_P324_Question problemCategory = questionData.data.all_questions[i];

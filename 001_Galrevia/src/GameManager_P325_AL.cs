@@ -123,6 +123,7 @@ public class GameManager_P325_AL : GameManager_ZapZapMath
                 questionData.data.questions[i].PrepDataForUsage();
             }
         }
+        if (questionData.data.all_questions != null)
         for (int i = 0; i < questionData.data.all_questions.Count; i++)
         {
             ResponseData_P325_Question x = questionData.data.all_questions[i];

@@ -152,11 +152,19 @@ public class GameManager_P327_AL : GameManager_ZapZapMath
 	}
 
 	/// <summary>
-	/// This prepares only the questions under all_questions. Anything served from data.questions is
-	/// never split and leaves its equation labels empty.
+	/// This prepares the questions under data.questions and under all_questions, whichever are present.
 	/// </summary>
 	protected override void OnJsonDataDeserialized()
 	{
+		if (questionData.data.questions != null)
+		{
+			for (int i = 0; i < questionData.data.questions.Count; i++)
+				questionData.data.questions[i].PrepDataForUsage();
+		}
+
+		if (questionData.data.all_questions == null)
+			return;
+
 		for (int i = 0; i < questionData.data.all_questions.Count; i++)
 		{
 			ResponseData_P327_Question _question = questionData.data.all_questions[i];
