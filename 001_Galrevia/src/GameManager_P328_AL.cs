@@ -132,10 +132,17 @@ public class GameManager_P328_AL : GameManager_ZapZapMath
         }
     }
     /// <summary>
-    /// Only the sets in all_questions are prepared; questions in the flat normal-mode list are not.
+    /// Prepares the sets in all_questions and the questions in the flat normal-mode list.
     /// </summary>
     protected override void OnJsonDataDeserialized()
     {
+        if (questionData.data.questions != null)
+        {
+            for (int i = 0; i < questionData.data.questions.Count; i++)
+            {
+                questionData.data.questions[i].PrepDataForUsage();
+            }
+        }
         for (int i = 0; i < questionData.data.all_questions.Count; i++)
         {
             ResponseData_PP328_Question difficulty = questionData.data.all_questions[i];
