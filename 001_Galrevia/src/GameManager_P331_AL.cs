@@ -52,16 +52,16 @@ public class GameManager_P331_AL : GameManager_ZapZapMath
         }
 
         /// <summary>
-        /// This compares only with String.Empty, so a null question2 counts as present.
+        /// A null or empty question2 counts as absent.
         /// </summary>
         public bool HasQuestion2()
         {
-            return question2 != String.Empty;
+            return !String.IsNullOrEmpty(question2);
         }
 
         /// <summary>
-        /// Must run before answers are checked. OnJsonDataDeserialized calls it only for questions
-        /// inside all_questions.
+        /// Must run before answers are checked. OnJsonDataDeserialized calls it for questions in
+        /// the flat list and inside all_questions.
         /// </summary>
         public void PrepDataForUsage()
         {
@@ -69,7 +69,7 @@ public class GameManager_P331_AL : GameManager_ZapZapMath
 
             questions.Add(new P331_Question(question1, answer1, id));
 
-            if (question2 != String.Empty)
+            if (!String.IsNullOrEmpty(question2))
             {
                 questions.Add(new P331_Question(question2, answer2, id));
             }
@@ -242,6 +242,13 @@ public class GameManager_P331_AL : GameManager_ZapZapMath
     protected override void OnJsonDataDeserialized()
     {
         //Prepare getters
+        if (questionData.data.questions != null)
+        {
+            for (int k = 0; k < questionData.data.questions.Count; k++)
+            {
+                questionData.data.questions[k].PrepDataForUsage();
+            }
+        }
         int companionCount = questionData.data.all_questions.Count;
         for (int i = 0; i < companionCount; i++)
         {
