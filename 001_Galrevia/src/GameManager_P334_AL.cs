@@ -238,6 +238,13 @@ public class GameManager_P334_AL : GameManager_ZapZapMath
 	/// </summary>
 	protected override void OnJsonDataDeserialized()
 	{
+		if (questionData.data.questions != null)
+		{
+			for (int i = 0; i < questionData.data.questions.Count; i++)
+			{
+				questionData.data.questions[i].PrepDataForUsage();
+			}
+		}
 		for(int i = 0; i < questionData.data.all_questions.Count; i++)
 		{
 			ResponseData_P334_Question tempQuestion = questionData.data.all_questions[i];
