@@ -209,7 +209,15 @@ public class GameManager_P337_AL : GameManager_ZapZapMath
 	{
 		// Copies each group's difficulty into its questions and splits their text, so
 		// initialBlocks is ready before PrepareUI needs it.
-		for (int i = 0; i < questionData.data.all_questions.Count; i++) 
+		if (questionData.data.questions != null)
+		{
+			for (int i = 0; i < questionData.data.questions.Count; i++)
+			{
+				questionData.data.questions [i].PrepDataForUsage ();
+			}
+		}
+
+		for (int i = 0; questionData.data.all_questions != null && i < questionData.data.all_questions.Count; i++) 
 		{
 			var megaQ = questionData.data.all_questions[i];
 			for (int y = 0; y < megaQ.questions.Count; y++) 
@@ -296,6 +304,7 @@ public class GameManager_P337_AL : GameManager_ZapZapMath
 		tempData.question = "1";
 		tempData.answer = "1";
 		tempData.difficulty = "1";
+		tempData.PrepDataForUsage ();
 
 		dummyQuestionList.Add (tempData);
 
@@ -304,6 +313,7 @@ public class GameManager_P337_AL : GameManager_ZapZapMath
 		tempData.question = "1";
 		tempData.answer = "1";
 		tempData.difficulty = "1";
+		tempData.PrepDataForUsage ();
 
 		dummyQuestionList.Add (tempData);
 	}
