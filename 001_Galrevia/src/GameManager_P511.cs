@@ -78,8 +78,8 @@ public class GameManager_P511 : GameManager_ZapZapMath
         return questionData.data;
     }
     /// <summary>
-    /// The tutorial question has no question_1, so InitializeQuestion's split would fail on it;
-    /// only the live or dummy list supplies that field.
+    /// The tutorial question has no question_1, so InitializeQuestion draws it with all bars at zero;
+    /// only the live list supplies that field.
     /// </summary>
     protected ResponseQuestion_P312 GetCurrentQuestion ()
     {
@@ -123,7 +123,7 @@ public class GameManager_P511 : GameManager_ZapZapMath
         ResponseQuestion_P312 _question = GetCurrentQuestion();
         // question_1 must hold at least five comma-separated entries; only the first character of
         // each is read, so a value of 12 draws as 1.
-        split = _question.question_1.Split(char.Parse(","));
+        split = (_question.question_1 ?? "0,0,0,0,0").Split(char.Parse(","));
         
 
         // Scales are reset first because a zero bar from the previous question was squashed to 0.1
@@ -558,8 +558,8 @@ public class GameManager_P511 : GameManager_ZapZapMath
     }
     IEnumerator RunAnimationOfSubmittingAnswerDuringTutorial ()
     {
-        // isAnswerCorrect is never set here, so only the else branch runs.
-        bool isAnswerCorrect = false;
+        // The answer is correct when the chosen side is the one holding the right answer.
+        bool isAnswerCorrect = (upcorrect && ansup) || (downcorrect && ansdown) || (leftcoorect && ansleft) || (rightcorrect && ansright);
         yield return null;
         if (isAnswerCorrect)
         {
