@@ -209,17 +209,17 @@ public class GameManager_P7_New : GameManager_ZapZapMath {
         selectedChest = null;
         isTimerExpired = false;
 
-        // The question accessors below assume questions is non-null, which the tutorial's empty
-        // question does not satisfy.
+        // The question text is shown only when questions is non-null; the tutorial's empty
+        // question skips it.
         mainCharacter.PlayIdle ();
 
         ResponseQuestion_P7_New question = GetCurrentQuestion ();
 
-        if (selectedGameMode == P7_GameMode.NORMAL) {
+        if (question.questions != null && selectedGameMode == P7_GameMode.NORMAL) {
             // In NORMAL mode the three parts are simply joined into one display string.
             leftQuestion.ShowQuestion (question.questions.left_question_1 + question.questions.left_question_2 + question.questions.left_question_3);
             rightQuestion.ShowQuestion (question.questions.right_question_1 + question.questions.right_question_2 + question.questions.right_question_3);
-        } else if (selectedGameMode == P7_GameMode.FRACTION) {
+        } else if (question.questions != null && selectedGameMode == P7_GameMode.FRACTION) {
             // FRACTION mode expects part 1 as "numerator/denominator"; text without a slash throws
             // on index 1.
             string[] leftQuestionSplitText = question.questions.left_question_1.Split ('/');
