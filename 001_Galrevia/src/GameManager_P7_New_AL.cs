@@ -261,7 +261,6 @@ public class GameManager_P7_New_AL : GameManager_ZapZapMath
 	//Step 8
 	protected override void OnGameStarted()
 	{
-		InitializeQuestion();
 		MoveCharacterIn();
 	}
 
@@ -323,7 +322,7 @@ public class GameManager_P7_New_AL : GameManager_ZapZapMath
 			questionright.ShowQuestion(rightQuestionText);
 			showcorrectright.ShowQuestion(rightQuestionText);
 		}
-		else if(selectedGameMode == P7_GameMode.FRACTION)
+		else if(selectedGameMode == P7_GameMode.FRACTION && currentQuestion.left_question_1 != null)
 		{
 			// Each fraction part must have the form "n/d". A part without '/' makes index 1 throw.
 			string[] leftMainSplit = currentQuestion.left_question_1.Split(new char[] { '/' });
@@ -388,8 +387,6 @@ public class GameManager_P7_New_AL : GameManager_ZapZapMath
 	//Step 13
 	protected override void ProceedToPlayingGame()
 	{
-		InitializeQuestion();
-
 		StartGame();
 	}
 
