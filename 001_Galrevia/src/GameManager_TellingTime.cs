@@ -657,7 +657,10 @@ public class GameManager_TellingTime : MonoBehaviour
 			AnswerP235 userAnswer = new AnswerP235();
 			if (!isPlayingTutorial)
 			{
-				userAnswer.question_id = sQuestions.data.questions[currentQuestion - 1].id.ToString();
+				if (sQuestions != null)
+				{
+					userAnswer.question_id = sQuestions.data.questions[currentQuestion - 1].id.ToString();
+				}
 				// Only real questions carry an id; the tutorial question has no server entry, so
 				// its answer record is left empty and is never added to the list.
 				userAnswer.answer = listAnswerString[currentAnswer];
