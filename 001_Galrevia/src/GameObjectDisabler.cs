@@ -41,10 +41,9 @@ public class GameObjectDisabler : MonoBehaviour {
     public bool IsVisibleToCamera()
     {
         
-        // The box is built from localPosition and then passed through TransformPoint of the same
-        // transform. As a result, the object's own offset and scale are applied on top of its
-        // world position.
-        Vector3 pos = disableObject.transform.localPosition;
+        // The box is built around the object's local origin and then passed through TransformPoint
+        // of the same transform, so its position, rotation and scale are applied once.
+        Vector3 pos = Vector3.zero;
         float offsetWidth = Width/2;
         float offsetHeight = Height/2;
 
