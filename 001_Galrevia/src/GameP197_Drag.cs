@@ -114,7 +114,7 @@ public class GameP197_Drag : MonoBehaviour {
 						}
 					}	
 					if (transform.localPosition.y >1120) {
-						if (transform.localPosition.y < 1280) {
+						if (transform.localPosition.y < 1280 && transform.localPosition.y != 1276) {
 							if (manager.empty2) {
 								manager.label2.text=childlabel.text;
 								manager.empty2 = false;
@@ -129,7 +129,7 @@ public class GameP197_Drag : MonoBehaviour {
 							}
 						}
 					}
-					if (transform.localPosition.y > 1290) {
+					if (transform.localPosition.y > 1290 || transform.localPosition.y == 1276) {
 					
 						if (transform.localPosition.y < 1470) {
 							if (manager.empty1) {
