@@ -44,8 +44,15 @@ public class GameP197_DragObjectItem : MonoBehaviour {
 					manager.step2Empty = false;
 
 				} else {
-					// A drop on a slot held by another card sends this card home but leaves its
-					// step unchanged.
+					// A drop on a slot held by another card frees this card's slot and sends it
+					// home unplaced.
+					if (step == 3)
+						manager.step3Empty = true;
+					if (step == 4)
+						manager.step4Empty = true;
+					if (step == 5)
+						manager.step5Empty = true;
+					step = 0;
 					sprite.depth= 15;
 					childlabel.depth= 16;
 					transform.position = defaultpos;
@@ -65,6 +72,13 @@ public class GameP197_DragObjectItem : MonoBehaviour {
 					childlabel.depth= 7;
 					manager.step3Empty = false;
 				} else {
+					if (step == 2)
+						manager.step2Empty = true;
+					if (step == 4)
+						manager.step4Empty = true;
+					if (step == 5)
+						manager.step5Empty = true;
+					step = 0;
 					sprite.depth= 15;
 					childlabel.depth= 16;
 					transform.position = defaultpos;
@@ -84,6 +98,13 @@ public class GameP197_DragObjectItem : MonoBehaviour {
 					childlabel.depth=10;
 					manager.step4Empty = false;
 				} else {
+					if (step == 2)
+						manager.step2Empty = true;
+					if (step == 3)
+						manager.step3Empty = true;
+					if (step == 5)
+						manager.step5Empty = true;
+					step = 0;
 					sprite.depth= 15;
 					childlabel.depth=16;
 					transform.position = defaultpos;
@@ -103,6 +124,13 @@ public class GameP197_DragObjectItem : MonoBehaviour {
 					childlabel.depth=13;
 					manager.step5Empty = false;
 				} else {
+					if (step == 2)
+						manager.step2Empty = true;
+					if (step == 3)
+						manager.step3Empty = true;
+					if (step == 4)
+						manager.step4Empty = true;
+					step = 0;
 					sprite.depth= 15;
 					childlabel.depth=16;
 					transform.position = defaultpos;
