@@ -171,7 +171,7 @@ public class GameP197_Drag_AL : MonoBehaviour
                 }
 
                 // 4 Balloon
-                else if (this.transform.localPosition.y > 1120f && this.transform.localPosition.y < 1280f && manager.empty2 == true)
+                else if (this.transform.localPosition.y > 1120f && this.transform.localPosition.y < 1280f && this.transform.localPosition.y != 1276f && manager.empty2 == true)
                 {
                     manager.label2.text = childlabel.text;
                     manager.empty2 = false;
@@ -187,7 +187,7 @@ public class GameP197_Drag_AL : MonoBehaviour
                 }
 
                 // 5 Balloon
-                else if (this.transform.localPosition.y > 1290f && this.transform.localPosition.y < 1470f && manager.empty1 == true)
+                else if (((this.transform.localPosition.y > 1290f && this.transform.localPosition.y < 1470f) || this.transform.localPosition.y == 1276f) && manager.empty1 == true)
                 {
                     manager.label1.text = childlabel.text;
                     manager.empty1 = false;
