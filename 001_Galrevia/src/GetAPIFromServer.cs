@@ -113,7 +113,11 @@ public class GetAPIFromServer : MonoBehaviour
             // Reset for each planet so the WaitUntil below waits for this save and not the one
             // before it.
             isSaveDone = false;
+            jsonfile = null;
             yield return wwwGETQuestion(planetList[i], difficulty);
+            if (jsonfile == null) {
+                continue;
+            }
             yield return RunSaveFile(planetList[i]);
             yield return new WaitUntil(() => {
                 return isSaveDone;
@@ -168,8 +172,8 @@ public class GetAPIFromServer : MonoBehaviour
         generateObj.SetActive(true);
 
         yield return null;
-        // isHandled is cleared here so the next wwwGETQuestion call can run its attempts. If no
-        // save happens, it stays true and the next request skips every attempt.
+        // isHandled is cleared here so the next wwwGETQuestion call can run its attempts.
+        // wwwGETQuestion also clears it before its attempts.
         isHandled = false;
         isSaveDone = true;
     }
@@ -196,6 +200,7 @@ public class GetAPIFromServer : MonoBehaviour
 
         // Up to three attempts, but every branch below sets isHandled, so in practice only the
         // first attempt ever sends a request.
+        isHandled = false;
         for (int _attempt = 1; _attempt < 4; _attempt++)
         {
             if (isHandled)
