@@ -404,7 +404,7 @@ public class GameManagerP00_Vertical : MonoBehaviour
         a.question_id = sQuestions.data.questions.player[0].question[currentQID].id;
         a.answer = playerAnswer;
         a.answer_option = playerAnswerOption;
-        a.complete_time = currentRunningTime.ToString("F3");
+        a.complete_time = currentRunningTime.ToString("F3", System.Globalization.CultureInfo.InvariantCulture);
         a.correct = isCorrect;
         a.difficulty = sQuestions.data.questions.player[0].question[currentQID].difficulty;
         userAnswerArr.Add(a);

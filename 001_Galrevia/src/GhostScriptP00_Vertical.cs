@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using Newtonsoft.Json;
 
@@ -62,9 +63,9 @@ public class GhostScriptP00_Vertical : MonoBehaviour {
 
                     if(currentQID < userData.ghostData.Count)
 					{
-						// complete_time is a string parsed with the current culture, so a
-						// comma-decimal locale can misread it.
-						if(currentRunningTime > double.Parse(userData.ghostData[currentQID].complete_time ))
+						// complete_time is a string parsed with the invariant culture, so a
+						// dot decimal separator is read the same under every locale.
+						if(currentRunningTime > double.Parse(userData.ghostData[currentQID].complete_time, CultureInfo.InvariantCulture))
 						{
 							print("currentRunningTime : " + currentRunningTime + "vs " + userData.ghostData[currentQID].complete_time);
                             StartCoroutine( animGhost() );
