@@ -9,6 +9,7 @@ public class GradeButtonExpand : MonoBehaviour
 	private float initialPositionX;
 	public UILabel labelThisGrade, labelGradeText;
 	private float labelThisGradeInitialPositionY;
+	private Color labelGradeTextColor;
 	public float expandScale = 1.4f, expandRate = 1.0f;
 	public float positionMoveOffsetX = 20f, positionMoveRate = 100f;
 	public float labelThisGradeMoveOffsetY = 8f, labelThisGradeMoveRate = 20f;
@@ -25,8 +26,9 @@ public class GradeButtonExpand : MonoBehaviour
 		labelThisGradeInitialPositionY = labelThisGrade.transform.localPosition.y;
 		if(labelGradeText != null)
 		{
-			// Starts transparent; labelGradeTextColorLerpRate is never read, so no fade in happens
-			// here.
+			// Starts transparent and fades in to its assigned colour at labelGradeTextColorLerpRate
+			// in Update.
+			labelGradeTextColor = labelGradeText.color;
 			labelGradeText.color = Color.clear;
 		}
 		if (objectButtonNormal != null)
@@ -50,6 +52,11 @@ public class GradeButtonExpand : MonoBehaviour
 		// Scale stays within 1 and expandScale; at rate 1 reaching 1.4 takes 0.4 s.
 		currentScale = Mathf.Clamp(currentScale, 1.0f, expandScale);
 		transform.localScale = Vector2.one * currentScale;
+
+		if(labelGradeText != null)
+		{
+			labelGradeText.color = Color.Lerp(labelGradeText.color, labelGradeTextColor, labelGradeTextColorLerpRate * Time.deltaTime);
+		}
 
 		if(objectArrow != null)
 		{
