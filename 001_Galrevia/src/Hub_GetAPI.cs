@@ -166,9 +166,9 @@ public class Hub_GetAPI:MonoBehaviour
 
     private static void OnGettingPlayerPriceListComplete(WWWProcessor.ResponseStatusType statusType, string jsonString)
     { 
-        // Unlike the other callbacks this one checks online state and a non-empty body instead of
-        // statusType, so a failed request with a body is still parsed.
-        if(GameSetting.isOnline() && jsonString != string.Empty)
+        // Unlike the other callbacks this one also checks online state and a non-empty body
+        // besides statusType.
+        if(statusType == WWWProcessor.ResponseStatusType.SUCCESS && GameSetting.isOnline() && jsonString != string.Empty)
         {
             Debug.Log("ITEM PRICE LIST:\n" + jsonString);
             user_ItemPriceList = JsonConvert.DeserializeObject<MultiplayerItemPriceList_Json>(jsonString).data;
