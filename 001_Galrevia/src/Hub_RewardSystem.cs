@@ -1048,6 +1048,7 @@ public class Hub_RewardSystem : MonoBehaviour
                             {
                                 itemType.list_Items[j].obj.SetActive(true);
                                 list_Buttons[j].highlight.color = button_Selected;
+                                itemIdToReplace = itemType.list_Items[j].id;
                             }
                         }
                     }
