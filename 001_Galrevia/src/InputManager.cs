@@ -321,7 +321,7 @@ public class InputManager : MonoBehaviour
 			OnTapPress ();
 		}
 
-		if(Mathf.Abs(gameObjPos.x) > Mathf.Abs(gameObjPos.y))
+		if(Mathf.Abs(gameObjPos.x - objPos.x) > Mathf.Abs(gameObjPos.y - objPos.y))
 		{
 			DebugExtension.ConditionLog("Horizontal Tap", enableDebugLog);
 
@@ -354,7 +354,7 @@ public class InputManager : MonoBehaviour
 				}
 			}
 		}
-		else if(Mathf.Abs(gameObjPos.x) < Mathf.Abs(gameObjPos.y))
+		else if(Mathf.Abs(gameObjPos.x - objPos.x) < Mathf.Abs(gameObjPos.y - objPos.y))
 		{
 			DebugExtension.ConditionLog("Vertical Tap", enableDebugLog);
 
