@@ -503,7 +503,7 @@ public class InteractableObject : MonoBehaviour
     {
         
 
-        Vector3 spriteLocalPosition = sprite.transform.localPosition;
+        Vector3 spriteLocalPosition = Vector3.zero;
         float sizeX = sprite.localSize.x / 2;
         float sizeY = sprite.localSize.y / 2;
     
@@ -513,12 +513,12 @@ public class InteractableObject : MonoBehaviour
         Vector3 point3 = new Vector3(spriteLocalPosition.x - sizeX, spriteLocalPosition.y - sizeY, spriteLocalPosition.z);
         Vector3 point4 = new Vector3(spriteLocalPosition.x + sizeX, spriteLocalPosition.y - sizeY, spriteLocalPosition.z);
 
-        // The corners come from the sprite's local position, but they are converted with this
-        // object's transform.
-        Vector3 point1WorldPosition = transform.TransformPoint(point1);
-        Vector3 point2WorldPosition = transform.TransformPoint(point2);
-        Vector3 point3WorldPosition = transform.TransformPoint(point3);
-        Vector3 point4WorldPosition = transform.TransformPoint(point4);
+        // The corners are in the sprite's own local space, so they are converted with the
+        // sprite's transform.
+        Vector3 point1WorldPosition = sprite.transform.TransformPoint(point1);
+        Vector3 point2WorldPosition = sprite.transform.TransformPoint(point2);
+        Vector3 point3WorldPosition = sprite.transform.TransformPoint(point3);
+        Vector3 point4WorldPosition = sprite.transform.TransformPoint(point4);
 
         Vector3 point1ViewportPosition = m_Camera.WorldToViewportPoint(point1WorldPosition);
         Vector3 point2ViewportPosition = m_Camera.WorldToViewportPoint(point2WorldPosition);
