@@ -951,6 +951,34 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
+		public void HoloBridgeTileTakenOffItsStepOntoAFilledOneLeavesItsStepFree()
+		{
+			string questions = "[" + string.Join(",", Enumerable.Range(1, 5).Select(id => "{\"id\":\"" + id + "\",\"difficulty\":\"1\""
+				+ string.Concat(Enumerable.Range(1, 3).Select(step => ",\"question_option_" + step + "\":\"" + 3 * step + "\"")) + "}")) + "]";
+			using (LocalServer server = M1Games.Serve("203", questions))
+			{
+				BridgeGameManager game = M1Games.Open<BridgeGameManager>(false);
+				M1Games.Loaded(game.panel_Loading);
+				M1Games.TapButton(game.panelTutorialConfirm, nameof(BridgeGameManager.tutorialdeny));
+				BridgeDrag[] tiles = { game.answer1, game.answer2, game.answer3, game.answer4 };
+				EngineLoop.Run(6.5f);
+				BridgeDrag three = tiles.First(each => each.childlabel.text == "3");
+				Vector3 row = three.transform.position;
+				// The 3 is placed on the first step, then dragged on to the filled second one: it goes back to its row.
+				GameScene.Place(three, game.step1num);
+				GameScene.DragThrough(three.gameObject, game.step2num.gameObject, 1f, Vector2.zero);
+				Assert.Equal(row, three.transform.position);
+				// With the 9 on the third step the first is still open: the bridge waits, the 3 in its row.
+				GameScene.Place(tiles.First(each => each.childlabel.text == "9"), game.step3num);
+				EngineLoop.Run(2f);
+				Assert.Equal(row, three.transform.position);
+				Assert.False(game.WrongCard.activeSelf || game.WinCard.activeSelf);
+				GameScene.Place(three, game.step1num);
+				Assert.True(EngineLoop.RunUntil(() => game.userscore.text == "1000", 15f));
+			}
+		}
+
+		[Fact]
 		public void SkipCountingBridgeWalksOverTheNumbersDraggedOntoTheMissingSteps()
 		{
 			string questions = "[" + string.Join(",", Enumerable.Range(1, 5).Select(id => "{\"id\":\"" + id + "\",\"difficulty\":\"2\""
