@@ -115,6 +115,38 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
+		public void DailyMissionsBothPassedBeforeThePanelOpensLeaveNextIdleAndClosePuttingThePanelAway()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				server.Store.AnnouncementVersion = null;
+				HubScene.Regular(SignedIn.Student(server, "Ana", "1", 900));
+				DailyMission missions = HubScene.Open().dailyMission;
+				HubScene.PostResult(missions.pid1.ToString(), true);
+				HubScene.PostResult(missions.pid2.ToString(), true);
+				EngineLoop.Reset();
+				Hub_SceneManager hub = HubScene.Open();
+				HubScene.OpenMissions(hub);
+				Assert.True(hub.dailyMission.blocker.activeSelf);
+				string loaded = null;
+				UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
+				// No mission is left: next, tapped twice, opens no game, and close still puts the panel away.
+				for (int tap = 0; tap < 2; tap++)
+				{
+					AppScreen.Tap(hub.dailyMission.popUp.gameObject, nameof(DailyMission.nextplanet));
+					EngineLoop.RunFrames(2);
+				}
+				Assert.Null(loaded);
+				AppScreen.Tap(hub.dailyMission.popUp.gameObject, nameof(DailyMission.closepanel));
+				EngineLoop.Run(2f);
+				Assert.False(hub.dailyMission.blocker.activeSelf);
+				Assert.False(Hub_SceneManager.isAnimating);
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+
+		[Fact]
 		public void SpaceshipFloorsAndGachaItemsSpendCoinsOnTheServerAndAFloorWithoutEnoughCoinsIsRefused()
 		{
 			using (Server server = ServerStandIn.Start())
