@@ -906,6 +906,40 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
+		public void BridgeTutorialsSumIsNotPostedWithTheRoundsAnswers()
+		{
+			string questions = "[" + string.Join(",", Enumerable.Range(1, 5).Select(id => "{\"id\":\"" + id + "\",\"question\":\"3\",\"question_modifier\":\"4\",\"difficulty\":\"1\"}")) + "]";
+			using (LocalServer server = M1Games.Serve("197", questions))
+			{
+				BridgeGameManager1 game = M1Games.Open<BridgeGameManager1>(false);
+				M1Games.Loaded(game.panel_Loading);
+				M1Games.TapButton(game.panelTutorialConfirm, nameof(BridgeGameManager1.tutorialconfirm));
+				BridgeDrag2[] tiles = { game.answer1, game.answer2, game.answer3, game.answer4 };
+				void Drag(string sum)
+				{
+					EngineLoop.Run(6.5f);
+					GameScene.Place(tiles.First(each => each.childlabel.text == sum), game.step5num);
+				}
+				// The tutorial's 2 + 4, then a key goes on to the round's five 3 + 4.
+				Drag("6");
+				Assert.True(EngineLoop.RunUntil(() => game.Diamond.activeSelf, 10f));
+				Input.SetKey(KeyCode.Space, true);
+				EngineLoop.RunFrames(1);
+				Input.SetKey(KeyCode.Space, false);
+				Assert.False(game.tutorial);
+				for (int question = 1; question <= 5; question++)
+				{
+					EngineLoop.RunUntil(() => game.Level == question, 10f);
+					Drag("7");
+				}
+				string result = M1Games.PostedResult(server, "197", 20f);
+				Assert.Contains("\"answers\":[{\"question_id\":\"1\",\"answer\":\"7\",\"correct\":\"1\"},{\"question_id\":\"2\"", result);
+				Assert.DoesNotContain("\"answer\":\"6\"", result);
+				Assert.Equal("5000", game.userscore.text);
+			}
+		}
+
+		[Fact]
 		public void HoloBridgeTutorialRetriesAWrongBoardThenPlaysTheRoundToTheResult()
 		{
 			string questions = "[" + string.Join(",", Enumerable.Range(1, 5).Select(id => "{\"id\":\"" + id + "\",\"difficulty\":\"1\""
