@@ -117,6 +117,24 @@ namespace Galrevia.Tests
 		}
 	
 		[Fact]
+		public void P18New_TutorialUfoFlownToItsAnswerMovesTheTutorialOn()
+		{
+			GameManager_P18_New game = GameScene.Open<GameManager_P18_New>();
+			Assert.True(EngineLoop.RunUntil(() => GameScene.Status(game) == GameManager_ZapZapMath.GameStatus.READY, 10f), "the questions were not loaded");
+			GameScene.PlayTutorial();
+			EngineLoop.Run(3f);
+			P18_UFO saucer = Scene.Get<P18_UFO>(game, "ufo");
+			// The tutorial's ruler runs 0 to 10 and asks for 5: the saucer is flown to its middle mark and submitted.
+			GamesN1.FlyTo(saucer.gameObject, Scene.Get<Transform>(saucer, "startPoint"), Scene.Get<Transform>(saucer, "endPoint"), 0.5f);
+			EngineLoop.Run(0.5f);
+			Assert.Equal(5, saucer.GetCurrentPoint());
+			GameScene.Tap(Scene.Get<UIButton>(game, "submitButton").gameObject, 0f, GameScene.OffCentre);
+			Assert.True(EngineLoop.RunUntil(() => game.tutorialStepObjectList[1].activeSelf, 10f), "the right tutorial answer was judged wrong");
+			Assert.False(game.tutorialStepObjectList[0].activeSelf);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
+		[Fact]
 		public void NewGameAlt_TemplateJudgesItsEmptyInputAgainstTheAnswer()
 		{
 			using (GamesN1.Serve("0", "[{\"id\":\"1\",\"question\":\"1 + 0\",\"answer\":\"\"}," + GamesN1.Questions("1 + 0", "1", "2 + 0", "2", "3 + 0", "3", "4 + 0", "4").Substring(1)))
