@@ -969,6 +969,22 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
+		public void P273_2_DummyQuestionShowsItsFractionAndIsJudged()
+		{
+			// Its own dummy questions, written without spaces ("3x2/3") and answered by a whole number ("2"): four halves make it.
+			GameManager_P273_2 game = GamesN1.Start<GameManager_P273_2>();
+			Assert.Equal("3 2 3", game.q0basiclabel.text + " " + game.q0toplabel.text + " " + game.q0botlabel.text);
+			GamesN1.Answer(game, true, () =>
+			{
+				EngineLoop.Run(1f);
+				for (int i = 0; i < 4; i++)
+					GameScene.Tap(game.count1plus.gameObject, 0f, GameScene.OffCentre);
+				GameScene.Tap(game.submitcollider.gameObject, 0f, GameScene.OffCentre);
+			}, 10f);
+			Assert.Equal(1, GamesN1.CorrectCount(game));
+		}
+
+		[Fact]
 		public void P286_ZapplesAddedThenCountedInTheContainer()
 		{
 			BakeZapplePie<GameManager_P286>();
