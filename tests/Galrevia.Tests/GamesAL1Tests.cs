@@ -1584,6 +1584,21 @@ namespace Galrevia.Tests
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
+		[Fact]
+		public void P234AndP273RecordTheWrongAnswerThePlayerGave()
+		{
+			// P234: 2 x 1 loaded right, then 3 x 2 and 2 x 3 one short: the train's 5 is recorded, not the product 6.
+			GameManager_P234_AL ore = GamesAL1.Open<GameManager_P234_AL>();
+			Assert.True(GamesAL1.Answer(() => Load(ore, 2, 2)));
+			Assert.False(GamesAL1.Answer(() => Load(ore, 6, 5)));
+			Assert.Equal("5", GamesAL1.Answers[GamesAL1.Answers.Count - 1].answer);
+			// P273: 2 x 1/3 charged right, then one half for 3 x 1/4: the half is recorded, not the three quarters.
+			GameManager_P273_AL reactor = GamesAL1.Open<GameManager_P273_AL>();
+			Assert.True(GamesAL1.Answer(() => Charge(reactor, 0, 2)));
+			Assert.False(GamesAL1.Answer(() => Charge(reactor, 1)));
+			Assert.Equal("0.5", GamesAL1.Answers[GamesAL1.Answers.Count - 1].answer);
+		}
+
 		/// <summary>
 		/// For each carriage in turn: taps it where drawn to make it the target (the first is at the start), draws the selection
 		/// box from the touch area over this many passengers still on the platform and lets go; they walk to the carriage and
