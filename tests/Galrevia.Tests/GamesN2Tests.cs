@@ -161,6 +161,26 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
+		public void P511_TutorialSwipedToTheRightSideEndsIntoTheGame()
+		{
+			using (GamesN1.ServeFiveTimes("511", "id", "1", "question", "1/2", "question_1", "3,2,4,1,5", "answer", "2/4", "answer_option_1", "1/3"))
+			{
+				GameManager_P511 game = GameScene.Open<GameManager_P511>(false, true);
+				Assert.True(EngineLoop.RunUntil(() => GameScene.Status(game) == GameManager_ZapZapMath.GameStatus.READY, 10f));
+				GameScene.PlayTutorial();
+				EngineLoop.Run(1f);
+				Assert.Equal(GameManager_ZapZapMath.GameStatus.TUTORIAL, GameScene.Status(game));
+				// The tutorial's question (no bars of its own) is drawn with its answer on one side; the handle swiped that way.
+				bool[] correct = { game.upcorrect, game.rightcorrect, game.downcorrect, game.leftcoorect };
+				Vector2[] swipes = { new Vector2(0f, 250f), new Vector2(200f, 0f), new Vector2(0f, -250f), new Vector2(-200f, 0f) };
+				GameScene.DragBy(Object.FindObjectOfType<MazeEscapeSwipe>().gameObject, swipes[System.Array.IndexOf(correct, true)]);
+				Assert.True(GameScene.RunUntilStarted(game, 10f), "the tutorial did not end into the game");
+				Assert.True(game.tutorialsuccess.activeSelf);
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+
+		[Fact]
 		public void TickTockV2_ClockShowingTheTimeDraggedIntoTheSlot()
 		{
 			using (GamesN1.ServeFiveTimes("0", "id", "1", "question", "9:30", "option_hour", "9", "option_minute", "30", "answer", ""))
