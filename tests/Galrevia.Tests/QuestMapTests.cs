@@ -219,6 +219,30 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
+		public void TheLessonLearnedAgainFromItsEndPlaysAgainAndRewoundToItsStartFastForwardsToItsEnd()
+		{
+			Scene.Fresh();
+			DataStorage_QuestionSolver.currentGamePlayed = DataStorage_QuestionSolver.currentUserLevel = 0;
+			Animation_QuestionSolver lesson = Open<Animation_QuestionSolver>(out System.Func<string> loaded);
+			EngineLoop.Run(2.5f);
+			Assert.True(lesson.endPanel.activeSelf);
+			// Learned again, the end panel closes and the lesson plays from its start.
+			Tap(lesson.endPanel.transform.Find("LearnAgainButton").gameObject);
+			EngineLoop.Run(1f);
+			Assert.False(lesson.endPanel.activeSelf);
+			Assert.True(lesson.resumeButton.activeSelf);
+			// Rewound to its start it holds; fast-forwarded (open once watched) from there, it runs on to its end.
+			Tap(lesson.rewindButton);
+			EngineLoop.Run(1.5f);
+			Assert.Equal(0f, lesson.learningAnimation.speed);
+			Tap(lesson.forwardButton);
+			EngineLoop.Run(1.5f);
+			Assert.True(lesson.endPanel.activeSelf);
+			Assert.Null(loaded());
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
+		[Fact]
 		public void TheHolidayGiftBoxAsksTheParentalGateWhoseRightAnswerOpensTheShareCardAndItsFlowTurnsTheThemeOn()
 		{
 			Scene.Fresh();
