@@ -125,6 +125,30 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
+		public void TheOlderLessonPlayersNarrationMutedByAFastForwardComesBackOnAReplay()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				AnimatedLessonManager lessons = (AnimatedLessonManager)SceneBuilder.OpenScreen(typeof(AnimatedLessonManager));
+				EngineLoop.RunFrames(1);
+				AnimatedLessonManager.SetCurrentGrade("3");
+				AppScreen.Tap(lessons.menuPanelsParent.transform.Find("PlayAnimationButton").gameObject);
+				EngineLoop.Run(1f);
+				AppScreen.Tap(lessons.largePlayButton);
+				EngineLoop.Run(0.5f);
+				// Fast-forward mutes the grade's narration; a replay plays the lesson with it again.
+				AudioSource narration = lessons.grade3Animator.GetComponent<AudioSource>();
+				AppScreen.Tap(lessons.fastForwardNormalStateButton);
+				Assert.True(narration.mute);
+				AppScreen.Tap(lessons.replayButton);
+				EngineLoop.RunFrames(2);
+				Assert.False(narration.mute);
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+
+		[Fact]
 		public void TheNewerLessonPlayerHoldsWhilePausedPlaysFasterWhenFastForwardedAndAtItsLessonsLastFrameGoesBackToTheLessonMenu()
 		{
 			Scene.Fresh();
