@@ -842,14 +842,14 @@ namespace Galrevia.Tests
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
-		/// <summary>The skeleton of a new game: only a development build's dummy set starts it (its online
-		/// questions are blank and no input sets its answer), so in the player it stays loading.</summary>
+		/// <summary>The skeleton of a new game: outside a development build's dummy set it still sets up its
+		/// (blank) questions and leaves loading for the tutorial prompt.</summary>
 		[Fact]
-		public void NewGameSkeletonStaysLoadingOutsideADevelopmentBuild()
+		public void NewGameSkeletonLeavesLoadingForTheTutorialPromptOutsideADevelopmentBuild()
 		{
 			GameManager_NewGame game = M1Games.Open<GameManager_NewGame>(true, 5f);
-			Assert.True(game.panelLoading.activeSelf);
-			Assert.False(game.panelTutorial.activeSelf);
+			Assert.False(game.panelLoading.activeSelf);
+			Assert.True(game.panelTutorial.activeSelf);
 			Assert.False(game.exampleObject.activeSelf);
 			Assert.Equal("0", game.labelPlayerScore.text);
 			Assert.Equal(0, EngineLoop.ExceptionCount);
