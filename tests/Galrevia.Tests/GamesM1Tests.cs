@@ -605,6 +605,36 @@ namespace Galrevia.Tests
 				M1Games.ResultPageShows("24303", "80%");
 			}
 		}
+
+		/// <summary>A metre question worked back from 250 cm asks for 2.5 m, not a rounded 3 m; a centimetre question worked
+		/// back from 2.15 m is right when 2.15 is dialled to the hundredth.</summary>
+		[Fact]
+		public void JunkConverterAsksAFractionOfAMetreAndTakesHundredthsDialled()
+		{
+			string questions = "[" + string.Join(",", Enumerable.Range(1, 5).Select(id => id == 1
+				? "{\"id\":1,\"question_unit\":\"m\",\"answer_1\":\"250\",\"answer_1_unit\":\"cm\",\"answer_2\":\"\",\"answer_2_unit\":\"\"}"
+				: "{\"id\":" + id + ",\"question_unit\":\"cm\",\"answer_1\":\"2.15\",\"answer_1_unit\":\"m\",\"answer_2\":\"\",\"answer_2_unit\":\"\"}")) + "]";
+			using (LocalServer server = M1Games.Serve("230", questions))
+			{
+				GameManager_JunkConverter game = M1Games.Open<GameManager_JunkConverter>(false);
+				M1Games.Loaded(game.panelLoading);
+				void Dial(params int[] digits)
+				{
+					Assert.True(EngineLoop.RunUntil(() => game.spriteMeasureJunk.gameObject.activeSelf && game.labelCurrentValue[3].text == "0", 10f));
+					for (int knob = 0; knob < 4; knob++)
+						Assert.True(Knob.TurnUntil(game.listAnswerKnob[knob].draggableBox.gameObject, new Vector2(110f, 0f), () => game.labelCurrentValue[knob].text == digits[knob].ToString()));
+					GameScene.Tap(game.spriteLeverKnobSubmit.gameObject);
+				}
+				M1Games.TapButton(game.panelTutorial, nameof(GameManager_JunkConverter.TutorialNo));
+				Dial(0, 2, 5, 0);
+				Assert.Equal("2.5 m", game.labelCurrentQuestion.text);
+				Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[0].activeSelf, 10f));
+				Dial(0, 2, 1, 5);
+				Assert.Equal("215 cm", game.labelCurrentQuestion.text);
+				Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[0].activeSelf || game.panelFeedback[1].activeSelf, 10f));
+				Assert.True(game.panelFeedback[0].activeSelf, "2.15 m dialled was judged wrong");
+			}
+		}
 	
 		[Fact]
 		public void JunkUniterTakesBothLengthsDialledOnItsKnobs()
