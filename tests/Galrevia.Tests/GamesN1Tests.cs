@@ -387,6 +387,23 @@ namespace Galrevia.Tests
 			}
 		}
 
+		/// <summary>The tutorial's question (one from ten ones) answered right by a one tapped and submit: the tutorial
+		/// ends and the game starts.</summary>
+		[Fact]
+		public void P10Proto_TutorialPassedByTheRightTotal()
+		{
+			using (GamesN1.ServeFiveTimes("10", "id", "1", "question", "10", "answer", "10", "option_type", "hundred", "option_generate", "1"))
+			{
+				GameManager_P10_Proto game = GameScene.Open<GameManager_P10_Proto>(false, true);
+				EngineLoop.Run(1f);
+				GameScene.PlayTutorial();
+				TapCell<P10_CellController_Proto>(1);
+				EngineLoop.Run(1f);
+				GameScene.Tap(game.submitButton.gameObject);
+				Assert.True(EngineLoop.RunUntil(() => GameScene.Status(game) != GameManager_ZapZapMath.GameStatus.TUTORIAL, 15f), "the tutorial was not passed");
+			}
+		}
+
 		/// <summary>
 		/// Taps a cell in play worth the points given; with a larger worth given, a cell of that worth is held first till it
 		/// splits into ten of the next (all ten in play), one of which is tapped (aside: off its centre, GamesN1.TapCell).
