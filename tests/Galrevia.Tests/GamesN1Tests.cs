@@ -689,10 +689,18 @@ namespace Galrevia.Tests
 		[Fact]
 		public void FlashCard_GemsTappedInCountingOrder()
 		{
-			FlashCardGameManager game = GamesN1.Start<FlashCardGameManager>();
-			Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () => TapGems(game, true),
-				() => TapGems(game, false),
-				() => TapGems(game, false)));
+			using (GamesN1.ServeFiveTimes("0", "id", "1", "question", "7,8,9,10", "difficulty", "2"))
+			{
+				FlashCardGameManager game = GamesN1.Start<FlashCardGameManager>(true);
+				// The rounds play the served questions.
+				Assert.Equal(new[] { 1, 1 }, GamesN1.RightWrongThenFinish(game, () =>
+					{
+						TapGems(game, true);
+						Assert.Equal(new[] { "7", "8", "9", "10" }, game.optionObjectArray.Select(o => o.GetComponent<P22_OptionScript_343>().optionValue).OrderBy(int.Parse));
+					},
+					() => TapGems(game, false),
+					() => TapGems(game, false)));
+			}
 		}
 
 		/// <summary>Taps the four gems where drawn from the smallest value up, or three times the smallest then the largest (a chance
