@@ -243,8 +243,9 @@ namespace Galrevia.Tests
 			GameSetting.ChangeDomainName("http://127.0.0.1:9/developers/api/");
 			GameSetting.SetPlanetDiff("105", "3");
 			GameManagerPlanetMenu menu = M1Games.Open<GameManagerPlanetMenu>(false, 0f);
-			Assert.True(menu.planetPanelArea51.activeSelf);
-			Assert.False(menu.planetPanelAddSub.activeSelf);
+			// The panel shown is the system the scene sets (here the first, add and subtract).
+			Assert.True(menu.planetPanelAddSub.activeSelf);
+			Assert.False(menu.planetPanelArea51.activeSelf);
 			PanelStarScript[] planets = menu.planetsArr.Select(p => p.GetComponent<PanelStarScript>()).ToArray();
 			Assert.Equal(new[] { "105", "106" }, planets.Select(planet => planet.planetID));
 			EngineLoop.Run(1f);
