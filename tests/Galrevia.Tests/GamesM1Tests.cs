@@ -162,15 +162,16 @@ namespace Galrevia.Tests
 				Fly(10);
 				Assert.True(EngineLoop.RunUntil(() => feedback.wrongCard.activeSelf, 10f));
 				EngineLoop.Run(4f);
-				for (int i = 0; i < 2; i++)
+				// The other three of the five questions, right.
+				for (int i = 0; i < 3; i++)
 				{
 					Fly(3);
 					EngineLoop.Run(9f);
 				}
 				string result = M1Games.PostedResult(server, "18", 10f);
 				Assert.Contains("\"answer\":\"10\",\"correct\":\"0\"", result);
-				Assert.Equal("3000", M1Games.Text(game.lblUserScore));
-				M1Games.ResultPageShows("16824", "60%");
+				Assert.Equal("4000", M1Games.Text(game.lblUserScore));
+				M1Games.ResultPageShows("20081", "80%");
 			}
 		}
 	
