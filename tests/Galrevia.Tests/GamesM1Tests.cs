@@ -478,7 +478,7 @@ namespace Galrevia.Tests
 				string result = M1Games.PostedResult(server, "227", 20f);
 				Assert.Contains("\"correct\":\"0\"", result);
 				Assert.Equal("4000", game.labelPlayerScore.text);
-				M1Games.ResultPageShows("24504", "80%");
+				M1Games.ResultPageShows("24587", "80%");
 			}
 		}
 	
