@@ -703,6 +703,25 @@ namespace Galrevia.Tests
 			}
 		}
 
+		[Fact]
+		public void FlashCard_TutorialPassedAfterItsThreeChancesAreLost()
+		{
+			using (GamesN1.ServeFiveTimes("0", "id", "1", "question", "7,8,9,10", "difficulty", "2"))
+			{
+				FlashCardGameManager game = GameScene.Open<FlashCardGameManager>(false, true);
+				Assert.True(EngineLoop.RunUntil(() => GameScene.Status(game) == GameManager_ZapZapMath.GameStatus.READY, 10f));
+				GameScene.PlayTutorial();
+				Assert.True(EngineLoop.RunUntil(() => game.tutorialStepObjectList[0].activeSelf, 10f));
+				// Three chances lost, then the gems tapped in counting order pass the tutorial.
+				TapGems(game, false);
+				EngineLoop.Run(3f);
+				TapGems(game, true);
+				Assert.True(EngineLoop.RunUntil(() => game.tutorialStepObjectList[1].activeSelf, 5f));
+				Assert.False(game.tutorialStepObjectList[0].activeSelf);
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+
 		/// <summary>Taps the four gems where drawn from the smallest value up, or three times the smallest then the largest (a chance
 		/// lost each time).</summary>
 		static void TapGems(FlashCardGameManager game, bool right)
