@@ -554,6 +554,25 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
+		public void P300_ResetEmptiesTheBoxesSoTheRightPairsThenAnswer()
+		{
+			GameManager_P300 game = GamesN1.Start<GameManager_P300>();
+			// 3 and 9 asked: a coin of no factor pair of 3 dropped into the left box gets its red X; reset, tapped where
+			// drawn, takes every coin back to the row and leaves no slot filled or marked.
+			System.Collections.Generic.List<FactorSlot> slots = Scene.Get<System.Collections.Generic.List<FactorSlot>>(game, "leftFactorSlotList")
+				.Concat(Scene.Get<System.Collections.Generic.List<FactorSlot>>(game, "rightFactorSlotList")).ToList();
+			EngineLoop.Run(1f);
+			GamesN2.DropCoin(game, "3 x 4", "LeftInsertPoint");
+			Assert.Contains(slots, slot => slot.IsShowingWarning());
+			M1Games.TapButton(game.gameObject, nameof(GameManager_P300.ClickToResetAll));
+			EngineLoop.Run(1f);
+			Assert.DoesNotContain(slots, slot => slot.GetSlotLabel() != string.Empty || slot.IsShowingWarning());
+			// The factor pairs dropped in then fill the boxes and the question is answered.
+			GamesN1.Answer(game, true, () => Serve(game, GamesN2.DummyAnswer(game), down: true));
+			Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+		}
+
+		[Fact]
 		public void P300_TutorialsFirstStepGoesOnByItsButton()
 		{
 			GameManager_P300 game = GameScene.Open<GameManager_P300>();
