@@ -1214,5 +1214,29 @@ namespace Galrevia.Tests
 				GamesN1.Finish(game, () => Tap(2));
 			}
 		}
+
+		[Fact]
+		public void P299Proto_ElevenOfTheAskedKindCountedShortShowTheAnswerAndGoOn()
+		{
+			// Eleven of the asked kind among one of another: ten tapped is wrong, the answer is shown and the game goes on.
+			using (GamesN1.ServeFiveTimes("299", "id", "1", "difficulty", "1", "question", "11", "question_param_1", "1", "question_param_2", "0", "answer", "11"))
+			{
+				GameManager_P299_Proto game = GamesN1.Start<GameManager_P299_Proto>(true);
+				void Tap(int count)
+				{
+					EngineLoop.RunUntil(() => game.animals.Count == 11, 10f);
+					EngineLoop.Run(2f);
+					foreach (TapAnimal_Proto animal in game.animals.GetRange(0, count))
+					{
+						GameScene.Tap(animal.gameObject, 0f, GameScene.OffCentre);
+						Assert.Same(animal.gameObject, UICamera.hoveredObject);
+					}
+					GameScene.Tap(game.submitcollider.gameObject, 0f, GameScene.OffCentre);
+				}
+				GamesN1.Answer(game, false, () => Tap(10));
+				Assert.Equal(0, GamesN1.CorrectCount(game));
+				GamesN1.Finish(game, () => Tap(10));
+			}
+		}
 	}
 }
