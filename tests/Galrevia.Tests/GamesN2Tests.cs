@@ -1190,6 +1190,25 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
+		public void P279_FiveFishOfAGreaterThanNineAtLevelFiveSwimIn()
+		{
+			// At level 5, "9 is greater than": fewer numbers from 9 up than fish; each fishing game still lays out its five
+			// fish, each with its own number, one of them less than 9, and lets the hook down.
+			foreach (System.Type type in new[] { typeof(GameManager_P279_Proto), typeof(GameManager_P279) })
+			{
+				using (GamesN1.Serve(Galrevia.Player.SceneBuilder.PlanetID(type), GamesN1.FiveOf(GamesN1.Question("id", "1", "question", "9", "answer", ">")), "5"))
+				{
+					GameManager_ZapZapMath game = type == typeof(GameManager_P279) ? GamesN1.Start<GameManager_P279>(true) : GamesN1.Start<GameManager_P279_Proto>(true);
+					Assert.True(EngineLoop.RunUntil(() => Scene.Get<bool>(game, "input"), 10f), type.Name + " lets no hook down");
+					int[] numbers = Enumerable.Range(1, 5).Select(i => int.Parse(Scene.Get<UILabel>(game, "label" + i).text)).ToArray();
+					Assert.Equal(5, numbers.Distinct().Count());
+					Assert.Contains(numbers, number => number < 9);
+					Assert.Equal(0, EngineLoop.ExceptionCount);
+				}
+			}
+		}
+
+		[Fact]
 		public void P299Proto_CreaturesOfTheAskedKindTapped()
 		{
 			// Three of the asked kind among two and four of two others.
