@@ -46,13 +46,7 @@ public class GameP197_DragObjectItem : MonoBehaviour {
 				} else {
 					// A drop on a slot held by another card frees this card's slot and sends it
 					// home unplaced.
-					if (step == 3)
-						manager.step3Empty = true;
-					if (step == 4)
-						manager.step4Empty = true;
-					if (step == 5)
-						manager.step5Empty = true;
-					step = 0;
+					ReleaseStep();
 					sprite.depth= 15;
 					childlabel.depth= 16;
 					transform.position = defaultpos;
@@ -72,13 +66,7 @@ public class GameP197_DragObjectItem : MonoBehaviour {
 					childlabel.depth= 7;
 					manager.step3Empty = false;
 				} else {
-					if (step == 2)
-						manager.step2Empty = true;
-					if (step == 4)
-						manager.step4Empty = true;
-					if (step == 5)
-						manager.step5Empty = true;
-					step = 0;
+					ReleaseStep();
 					sprite.depth= 15;
 					childlabel.depth= 16;
 					transform.position = defaultpos;
@@ -98,13 +86,7 @@ public class GameP197_DragObjectItem : MonoBehaviour {
 					childlabel.depth=10;
 					manager.step4Empty = false;
 				} else {
-					if (step == 2)
-						manager.step2Empty = true;
-					if (step == 3)
-						manager.step3Empty = true;
-					if (step == 5)
-						manager.step5Empty = true;
-					step = 0;
+					ReleaseStep();
 					sprite.depth= 15;
 					childlabel.depth=16;
 					transform.position = defaultpos;
@@ -124,13 +106,7 @@ public class GameP197_DragObjectItem : MonoBehaviour {
 					childlabel.depth=13;
 					manager.step5Empty = false;
 				} else {
-					if (step == 2)
-						manager.step2Empty = true;
-					if (step == 3)
-						manager.step3Empty = true;
-					if (step == 4)
-						manager.step4Empty = true;
-					step = 0;
+					ReleaseStep();
 					sprite.depth= 15;
 					childlabel.depth=16;
 					transform.position = defaultpos;
@@ -158,5 +134,14 @@ public class GameP197_DragObjectItem : MonoBehaviour {
 			}
 		}
 		
+	}
+
+	private void ReleaseStep()
+	{
+		if (step == 2) manager.step2Empty = true;
+		if (step == 3) manager.step3Empty = true;
+		if (step == 4) manager.step4Empty = true;
+		if (step == 5) manager.step5Empty = true;
+		step = 0;
 	}
 }
