@@ -57,7 +57,11 @@ public class LoadSceneAdditive : MonoBehaviour {
 
         Debug.Log("Loading Scene progression set to Zero.");
         var www = WWW.LoadFromCacheOrDownload("https://bundles.example/" + scene_url, bundleVersion);
-            var assetBundle = www.assetBundle;
+        while (!www.isDone)
+        {
+            loadComponent.setProgression(www.progress);
+            yield return null;
+        }
 
         Debug.Log("ERROR: " + www.error);
         Debug.Log("Check is online or not.");
@@ -80,6 +84,7 @@ public class LoadSceneAdditive : MonoBehaviour {
 
             // The bundle must be kept in memory until LoadScene has been called, or its scene
             // cannot be found by name.
+            var assetBundle = www.assetBundle;
             string[] assetBundleScenePath = assetBundle.GetAllScenePaths();
 
             if(assetBundleScenePath.Length > 0)
