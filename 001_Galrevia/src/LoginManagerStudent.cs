@@ -590,7 +590,7 @@ public class LoginManagerStudent : MonoBehaviour
 				}
 				else
 				{
-					_avatarID = json.data.game_profile[0].avatar.id;
+					_avatarID = json.data.game_profile[0].avatar != null ? json.data.game_profile[0].avatar.id : "999";
 					loadGame();
 				}
 

@@ -1586,7 +1586,7 @@ public class ProfileLogin : MonoBehaviour
                 }
                 else
                 {
-                    _avatarID = jsonStudent.data.game_profile[0].avatar.id;
+                    _avatarID = jsonStudent.data.game_profile[0].avatar != null ? jsonStudent.data.game_profile[0].avatar.id : "999";
                     ActiveObjectOnClick(panelProfileLogin);
                     panelStudentLogin.GetComponent<TweenAlpha>().PlayForward();
                     panelProfileLogin.GetComponent<TweenAlpha>().PlayReverse();
@@ -1832,7 +1832,7 @@ public class ProfileLogin : MonoBehaviour
                 }
                 else
                 {
-                    _avatarID = jsonStudent.data.game_profile[0].avatar.id;
+                    _avatarID = jsonStudent.data.game_profile[0].avatar != null ? jsonStudent.data.game_profile[0].avatar.id : "999";
 
                     loadGame();
                 }
