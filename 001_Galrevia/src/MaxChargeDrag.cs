@@ -396,6 +396,21 @@ public class MaxChargeDrag : MonoBehaviour {
 			var w4tween = TweenPosition.Begin (manager.batterywhole4.gameObject, 0.6f, new Vector3 (70, -336, 0));
 			w4tween.method = UITweener.Method.EaseInOut;
 		}
+		if (manager.whole1.text == "0" && (selflabel.text == "1" || selflabel.text == "2" || selflabel.text == "3")) {
+			manager.batterywhole1.gameObject.SetActive (true);
+			var w1tween = TweenPosition.Begin (manager.batterywhole1.gameObject, 0.6f, new Vector3 (-350, -336, 0));
+			w1tween.method = UITweener.Method.EaseInOut;
+			if (selflabel.text != "1") {
+				manager.batterywhole2.gameObject.SetActive (true);
+				var w2tween = TweenPosition.Begin (manager.batterywhole2.gameObject, 0.6f, new Vector3 (-210, -336, 0));
+				w2tween.method = UITweener.Method.EaseInOut;
+			}
+			if (selflabel.text == "3") {
+				manager.batterywhole3.gameObject.SetActive (true);
+				var w3tween = TweenPosition.Begin (manager.batterywhole3.gameObject, 0.6f, new Vector3 (-70, -336, 0));
+				w3tween.method = UITweener.Method.EaseInOut;
+			}
+		}
 		// A card of 4 fills all four slots regardless of whole1.
 		if (selflabel.text == "4") {
 			manager.batterywhole1.gameObject.SetActive (true);

@@ -420,7 +420,7 @@ public class MaxChargeDrag_AL : MonoBehaviour {
     /// <summary>
     /// Slot 2 with a whole-number card. It lights the cells after the whole1 cells, e.g. card "2"
     /// with whole1 "1" lights cells 2 and 3. A card of "4" lights all four whatever whole1 reads.
-    /// Pairs not listed, such as whole1 "0" with a card below 4, add no cells.
+    /// With whole1 "0" a card lights cells 1 to its value. Pairs not listed, such as whole1 "2" with card "3", add no cells.
     /// </summary>
     IEnumerator batteryappear4()
     {
@@ -480,6 +480,24 @@ public class MaxChargeDrag_AL : MonoBehaviour {
             tw2.method = UITweener.Method.EaseOut;
             var tw3 = TweenPosition.Begin(manager.batterywhole4.gameObject, .6f, new Vector3(70, -336));
             tw3.method = UITweener.Method.EaseOut;
+        }
+        if (manager.whole1.text == "0" && (selflabel.text == "1" || selflabel.text == "2" || selflabel.text == "3"))
+        {
+            manager.batterywhole1.gameObject.SetActive(true);
+            var tw = TweenPosition.Begin(manager.batterywhole1.gameObject, .6f, new Vector3(-350, -336));
+            tw.method = UITweener.Method.EaseOut;
+            if (selflabel.text != "1")
+            {
+                manager.batterywhole2.gameObject.SetActive(true);
+                var tw2 = TweenPosition.Begin(manager.batterywhole2.gameObject, .6f, new Vector3(-210, -336));
+                tw2.method = UITweener.Method.EaseOut;
+            }
+            if (selflabel.text == "3")
+            {
+                manager.batterywhole3.gameObject.SetActive(true);
+                var tw3 = TweenPosition.Begin(manager.batterywhole3.gameObject, .6f, new Vector3(-70, -336));
+                tw3.method = UITweener.Method.EaseOut;
+            }
         }
         if (selflabel.text == "4")
         {
