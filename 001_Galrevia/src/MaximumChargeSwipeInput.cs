@@ -24,18 +24,18 @@ public class MaximumChargeSwipeInput : MonoBehaviour {
 				selflabel.text = (int.Parse (selflabel.text) - 1).ToString ();
 			}
 			// Borrow: with denominator 4, whole 2, fraction 0 becomes whole 1, fraction 3. When
-			// whole is already 0 the fraction may stay at 0 or go negative.
-			if (!whole && int.Parse (selflabel.text) <= 0 && int.Parse(wholelabel.text) > 0) {
+			// whole is already 0 the fraction stays at 0.
+			if (!whole && int.Parse (selflabel.text) < 0 && int.Parse(wholelabel.text) > 0) {
 				selflabel.text = (int.Parse (denomlabel.text) - 1).ToString ();
 				wholelabel.text = (int.Parse (wholelabel.text) - 1).ToString ();
 			} 
-			// Carry: reaching the denominator, e.g. 4 of 4, wraps to 1 and adds one to whole.
-			// Wrapping gives 1 rather than 0 even though 4/4 is an exact whole.
+			// Carry: reaching the denominator, e.g. 4 of 4, wraps to 0 and adds one to whole.
+			// Wrapping gives 0 because 4/4 is an exact whole.
 			if (!whole && int.Parse (selflabel.text) >= int.Parse (denomlabel.text)) {
-				selflabel.text = "1";
+				selflabel.text = "0";
 				wholelabel.text = (int.Parse (wholelabel.text) + 1).ToString ();
 			}
-			if (whole && int.Parse (selflabel.text) < 0) {
+			if (int.Parse (selflabel.text) < 0) {
 				selflabel.text = "0";
 			}
 			// Recentres the collider so the next swipe is measured from zero.
