@@ -243,6 +243,9 @@ namespace MazeEscape.Manager
 			d1.question = "1";
 			d1.answer = "1";
 			d1.difficulty = "1";
+			d1.question_1 = "1";
+			d1.answer_option_1 = "2";
+			d1.answer_option_2 = "3";
 
 			dummyQuestionList.Add (d1);
 
@@ -251,6 +254,9 @@ namespace MazeEscape.Manager
 			d2.question = "1";
 			d2.answer = "1";
 			d2.difficulty = "1";
+			d2.question_1 = "1";
+			d2.answer_option_1 = "2";
+			d2.answer_option_2 = "3";
 
 			dummyQuestionList.Add (d2);
 		}
