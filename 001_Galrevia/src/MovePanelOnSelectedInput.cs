@@ -22,7 +22,7 @@ public class MovePanelOnSelectedInput : MonoBehaviour {
 		if (this.gameObject.GetComponent<UIInput> ().isSelected) {
 			Debug.Log("selecting :"+ this.gameObject.name);
 
-			Vector3 moveUpPos = target.transform.localPosition;
+			Vector3 moveUpPos = targetOriPos;
 			moveUpPos.y += _moveUpDistance;
 
 			TweenPosition.Begin(target , 1f , moveUpPos);
