@@ -32,13 +32,16 @@ public class MovingComet : MonoBehaviour
 			float posX = spawnBox.x + Random.Range(0f, spawnBox.width);
 			float posY = spawnBox.y + Random.Range(0f, spawnBox.height);
 			transform.localPosition = new Vector3(posX, posY, 0f);
-			transform.rotation = Quaternion.Euler(0f, 0f, Random.Range(minRandomRotationZ, maxRandomRotationZ));
+			float angleZ = Random.Range(minRandomRotationZ, maxRandomRotationZ);
+			transform.rotation = Quaternion.Euler(0f, 0f, angleZ);
+			if (transform.up.y < 0f)
+				transform.rotation = Quaternion.Euler(0f, 0f, 180f - angleZ);
 
 			// Waits a frame after teleporting so the new rotation applies before the first move.
 			yield return null;
 
-			// If the rotation never points the comet downward, this loop never ends.
-			while (transform.localPosition.y > -1.3f)
+			// If the rotation never points the comet downward, this loop ends at once.
+			while (transform.localPosition.y > -1.3f && transform.up.y > 0f)
 			{
 				transform.localPosition -= transform.up * moveSpeed * Time.deltaTime;
 				yield return null;
