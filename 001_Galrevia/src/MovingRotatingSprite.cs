@@ -30,8 +30,8 @@ public class MovingRotatingSprite : MonoBehaviour
 		if(sRend != null)
 		{
 			initColor = sRend.color;
-			// Hidden until the first spawn; the original color is kept but nothing here restores
-			// it, so the sprite stays transparent.
+			// Hidden until the first spawn; the original color is kept and restored when the
+			// sprite spawns.
 			sRend.color = Color.clear;
 		}
     	StartCoroutine(DoThings());
@@ -59,6 +59,7 @@ public class MovingRotatingSprite : MonoBehaviour
 			// posX between 2 and 6.
 			transform.localPosition = new Vector3(posX, posY);
 			transform.rotation = Quaternion.Euler(0, 0, Random.Range(minStartRandomRotationRateZ, maxStartRandomRotationRateZ));
+			sRend.color = initColor;
 	
 			yield return null;
 			
