@@ -291,7 +291,7 @@ public class GameManager_AlienFeeder : MonoBehaviour
     /// </summary>
     private void Update()
     {
-        if (!panel_Results.activeSelf && !object_CardCorrect.activeSelf && !object_CardWrong.activeSelf)
+        if (!panel_Loading.activeSelf && !panel_TutorialConfirm.activeSelf && !bool_TutorialBool && !panel_Results.activeSelf && !object_CardCorrect.activeSelf && !object_CardWrong.activeSelf)
         {
             timeBonus -= Time.deltaTime;
         }

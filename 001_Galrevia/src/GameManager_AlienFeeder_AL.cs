@@ -239,9 +239,9 @@ public class GameManager_AlienFeeder_AL : MonoBehaviour {
     }
 
     void Update () {
-        // The time bonus runs down whenever no card and no results are showing, including while
-        // loading and on the tutorial prompt. It starts at 240 and can go below zero.
-        if (!panel_Results.activeSelf && !object_CardCorrect.activeSelf && !object_CardWrong.activeSelf) {
+        // The time bonus runs down whenever no card and no results are showing, but not while
+        // loading, on the tutorial prompt or in the tutorial. It starts at 240 and can go below zero.
+        if (!panel_Loading.activeSelf && !panel_TutorialConfirm.activeSelf && !bool_TutorialBool && !panel_Results.activeSelf && !object_CardCorrect.activeSelf && !object_CardWrong.activeSelf) {
             timeBonus -= Time.deltaTime;
         }
     }

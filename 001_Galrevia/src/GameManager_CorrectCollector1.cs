@@ -208,7 +208,7 @@ public class GameManager_CorrectCollector1 : MonoBehaviour
         // The time bonus drains only while a question is open. It pauses while a Correct or Wrong
         // card is showing and stops for good once results are shown. With 240 seconds to start, a
         // round that takes 90 seconds of open-question time passes 150 to the score calculation.
-        if (!panel_Results.activeSelf && !object_CardCorrect.activeSelf && !object_CardWrong.activeSelf)
+        if (!panel_Loading.activeSelf && !panel_TutorialConfirm.activeSelf && !bool_TutorialBool && !panel_Results.activeSelf && !object_CardCorrect.activeSelf && !object_CardWrong.activeSelf)
         {
             timeBonus -= Time.deltaTime;
         }

@@ -201,7 +201,7 @@ public class GameManager_Seperator : MonoBehaviour
     {
         // The bonus clock pauses during the 2-second feedback cards and after the game ends, so
         // only play time is charged.
-        if(!panel_Results.activeSelf && !object_CardCorrect.activeSelf && !object_CardWrong.activeSelf)
+        if(!panel_Loading.activeSelf && !panel_TutorialConfirm.activeSelf && !bool_TutorialBool && !panel_Results.activeSelf && !object_CardCorrect.activeSelf && !object_CardWrong.activeSelf)
             timeBonus -= Time.deltaTime;
     }
 

@@ -873,7 +873,7 @@ public class GameManager_StandardAlgorithm : MonoBehaviour
 
 	void Update(){
 		// timer
-		if(!panel_Results.activeSelf && !object_CardCorrect.activeSelf && !object_CardWrong.activeSelf){
+		if(!panel_Loading.activeSelf && !panel_TutorialConfirm.activeSelf && !bool_TutorialBool && !panel_Results.activeSelf && !object_CardCorrect.activeSelf && !object_CardWrong.activeSelf){
 			// The time bonus drains only while the player is solving, not during result cards or
 			// on the results page.
 			timeBonus -= Time.deltaTime;

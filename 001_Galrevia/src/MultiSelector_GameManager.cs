@@ -181,7 +181,7 @@ public class MultiSelector_GameManager : MonoBehaviour {
     {
         // Time counts down only while a question is playing, not while result cards or the results
         // panel are showing. It may go negative.
-        if (!panel_Results.activeSelf && !object_CardCorrect.activeSelf && !object_CardWrong.activeSelf)
+        if (!panel_Loading.activeSelf && !panel_TutorialConfirm.activeSelf && !bool_TutorialBool && !panel_Results.activeSelf && !object_CardCorrect.activeSelf && !object_CardWrong.activeSelf)
         {
             timeBonus -= Time.deltaTime;
         } //游戏开始，结果未出，计时开始

@@ -509,7 +509,7 @@ namespace Galrevia.Tests
 				string result = M1Games.PostedResult(server, "111", 10f);
 				Assert.Contains("\"answer\":\"FALSE\",\"correct\":\"0\"", result);
 				Assert.Equal("4000", game.label_UserScore.GetComponent<UILabel>().text);
-				M1Games.ResultPageShows("24276", "80%");
+				M1Games.ResultPageShows("24285", "80%");
 			}
 		}
 	
@@ -1157,8 +1157,8 @@ namespace Galrevia.Tests
 				Assert.Contains(";1234+1234=2468\",\"correct\":\"1\"},{\"question_id\":\"8\"", result);
 				Assert.Contains("\"correct\":\"0\"", result);
 				Assert.Equal("1000", M1Games.Text(game.label_UserScore));
-				// The time bonus ran down while the answers were made: 1000 + 75 for each second of its 240 left (182.76).
-				M1Games.ResultPageShows("14707", "20%");
+				// The time bonus ran down while the answers were made: 1000 + 75 for each second of its 240 left (182.88).
+				M1Games.ResultPageShows("14716", "20%");
 			}
 		}
 
@@ -1218,7 +1218,7 @@ namespace Galrevia.Tests
 				string result = M1Games.PostedResult(server, "0", 20f);
 				Assert.Contains("\"correct\":\"0\"", result);
 				Assert.Equal("4000", M1Games.Text(game.label_UserScore));
-				M1Games.ResultPageShows("16853", "80%");   // the time bonus ran down while the rounds were played
+				M1Games.ResultPageShows("16862", "80%");   // the time bonus ran down while the rounds were played
 			}
 		}
 
@@ -1258,7 +1258,7 @@ namespace Galrevia.Tests
 				string result = M1Games.PostedResult(server, "0", 20f);
 				Assert.Contains("\"correct\":\"0\"", result);
 				Assert.Equal("4000", M1Games.Text(game.label_UserScore));
-				M1Games.ResultPageShows("18991", "80%");   // the time bonus ran down while the rounds were played
+				M1Games.ResultPageShows("19000", "80%");   // the time bonus ran down while the rounds were played
 			}
 		}
 	}

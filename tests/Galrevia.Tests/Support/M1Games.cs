@@ -175,9 +175,9 @@ namespace Galrevia.Tests.Support
 				}
 				string result = PostedResult(server, "204", 10f);
 				Xunit.Assert.Contains("\"answer\":\"" + odd + "\",\"correct\":\"0\"", result);
-				Xunit.Assert.Contains("\"score\":\"21517\"", result);
+				Xunit.Assert.Contains("\"score\":\"21526\"", result);
 				Xunit.Assert.Equal("4000", Text(score));
-				ResultPageShows("21517", "80%");
+				ResultPageShows("21526", "80%");
 			}
 		}
 	}
