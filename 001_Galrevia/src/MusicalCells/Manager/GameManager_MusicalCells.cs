@@ -570,9 +570,9 @@ namespace MusicalCells.Manager {
                 corr_Panel.SetActive(false);
             }
 
-            // The recorded answer is the expected answer, not userSubmitAnswer.
+            // The recorded answer is the player's submitted answer.
             userAnswer.question_id = _currentQuestion.id;
-            userAnswer.answer = current_Answer;
+            userAnswer.answer = userSubmitAnswer;
             AddUserAnswerIntoList(userAnswer);
             UpdateCurrentQuestionInProgressBar(isAnswerCorrect, userAnswer.question_id, userAnswer.answer);
 
