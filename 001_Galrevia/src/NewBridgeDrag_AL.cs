@@ -40,6 +40,11 @@ public class NewBridgeDrag_AL : MonoBehaviour
             manager.Step1empty = true;
             
         }
+        if(step == 2)
+        {
+            manager.step2num.text = string.Empty;
+            manager.Step2empty = true;
+        }
         if(step == 3)
         {
             
