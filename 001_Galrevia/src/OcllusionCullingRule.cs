@@ -48,9 +48,9 @@ public abstract class OcllusionCullingRule : MonoBehaviour{
 
         foreach (var dyneChild in dynamicOccChild)
         {
-            // This lookup skips inactive objects, so inactive transforms under a nested culler
-            // remain in the list.
-            foreach (var childTran in dyneChild.GetComponentsInChildren<Transform>())
+            // This lookup includes inactive objects, so the nested culler's whole subtree is
+            // removed from the list.
+            foreach (var childTran in dyneChild.GetComponentsInChildren<Transform>(true))
             {
                 transforms.Remove(childTran);
             }
