@@ -263,9 +263,13 @@ public class OfflineWarningIndicator : MonoBehaviour
 
 	public void ShowBlocker()
 	{
+		if (blockerObject != null)
+		{
+			return;
+		}
+
 		UIRoot uiRoot = FindObjectOfType<UIRoot>();
-		// A new blocker replaces the reference without destroying the old one, so two show calls
-		// in a row leave the first blocker behind.
+		// An existing blocker is kept, so repeated show calls leave a single blocker.
 		blockerObject = Instantiate<GameObject>(blockerRef);
 		blockerObject.transform.SetParent(uiRoot.transform, false);
 	}
