@@ -204,9 +204,8 @@ public class OrbDrag_110 : MonoBehaviour
                         manager.answerstring[5] = ballnumber;
                         manager.mainorbshadow[5].SetActive(true);
                         answerpos = 5;
-                        // Slot a6 parents the orb to orbholder5, the same holder slot a5 uses, and
-                        // orbholder6 is not used here.
-                        gameObject.transform.SetParent(orbholder5.transform);
+                        // Slot a6 parents the orb to orbholder6.
+                        gameObject.transform.SetParent(orbholder6.transform);
                         gameObject.transform.localPosition = new Vector3(0, 154, 0);
                         gameObject.transform.localScale = new Vector3(1.25f, 1.25f, 1f);
                         selforb.depth = 100;
