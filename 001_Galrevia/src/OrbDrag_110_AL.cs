@@ -203,8 +203,8 @@ public class OrbDrag_110_AL : MonoBehaviour
                         manager.answerstring[5] = ballnumber;
                         manager.mainorbshadow[5].SetActive(true);
                         answerpos = 5;
-                        // Slot a6 uses orbholder5 as its parent, the same as a5.
-                        gameObject.transform.SetParent(orbholder5.transform);
+                        // Slot a6 uses orbholder6 as its parent.
+                        gameObject.transform.SetParent(orbholder6.transform);
                         gameObject.transform.localPosition = new Vector3(0, 154, 0);
                         gameObject.transform.localScale = new Vector3(1.25f, 1.25f, 1f);
                         selforb.depth = 100;
