@@ -306,7 +306,7 @@ public class P01_GameManager_112 : GameManager_ZapZapMath
 	}
 
 	/// <summary>
-	/// In the tutorial this only sets flags. During play it loads the question and starts the belt
+	/// In the tutorial it loads a dummy question and starts the tutorial animation. During play it loads the question and starts the belt
 	/// after the cover opens.
 	/// </summary>
 	protected override void InitializeQuestion()
@@ -317,6 +317,8 @@ public class P01_GameManager_112 : GameManager_ZapZapMath
 		{
 			isInteractiveTutorial = true;
 			isTutorialAnswered = false;
+			SetUpDummyQuestion();
+			StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
 		}
 		else if (GetCurrentGameStatus() == GameStatus.GAME_STARTED)
 		{
@@ -585,6 +587,7 @@ public class P01_GameManager_112 : GameManager_ZapZapMath
 			isQuestioning = false;
 			isMovingFast = false;
 			isMovingSushiBelt = false;
+			isCountingTimer = false;
 			isMovingToFeedback = true;
 		}
 		else
