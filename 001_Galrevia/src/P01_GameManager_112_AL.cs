@@ -654,6 +654,7 @@ public class P01_GameManager_112_AL : GameManager_ZapZapMath
             isQuestioning = false;
             isMovingFast = false;
             isMovingSushiBelt = false;
+            isCountingTimer = false;
             isMovingToFeedback = true;
         }
         else
