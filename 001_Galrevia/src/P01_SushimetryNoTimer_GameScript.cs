@@ -711,12 +711,12 @@ public class P01_SushimetryNoTimer_GameScript: MonoBehaviour {
 
     /// <summary>
     /// The question text and the pieces offered both come from the same index,
-    /// currentQuestionIndex, as CheckAnswer and the answer record use.
+    /// currentQuestionIndex - 1, as CheckAnswer and the answer record use.
     /// </summary>
     private void SetUpRealDataQuestion()
     {
         Debug.Log("set up real data question: " + currentQuestionIndex + ", question ID: " + sQuestions.data.questions[currentQuestionIndex - 1].id);
-        questionString = sQuestions.data.questions[currentQuestionIndex].question;
+        questionString = sQuestions.data.questions[currentQuestionIndex - 1].question;
         questionString = SetUpLocalizedQuestionLabel(questionString);
         Debug.Log("questionString: " + questionString);
         //genenrate new questions and answers
@@ -742,10 +742,10 @@ public class P01_SushimetryNoTimer_GameScript: MonoBehaviour {
 
         // angle3 to angle6 map to triangle, quadrilateral, pentagon and hexagon. Each selection
         // array holds five objects, so a count above five cannot be shown.
-        GenerateTriangleSushiInSelection(sQuestions.data.questions[currentQuestionIndex].questions.angle3);
-        GenerateQuadSushiInSelection(sQuestions.data.questions[currentQuestionIndex].questions.angle4);
-        GeneratePentagonSushiInSelection(sQuestions.data.questions[currentQuestionIndex].questions.angle5);
-        GenerateHexagonSushiInSelection(sQuestions.data.questions[currentQuestionIndex].questions.angle6);
+        GenerateTriangleSushiInSelection(sQuestions.data.questions[currentQuestionIndex - 1].questions.angle3);
+        GenerateQuadSushiInSelection(sQuestions.data.questions[currentQuestionIndex - 1].questions.angle4);
+        GeneratePentagonSushiInSelection(sQuestions.data.questions[currentQuestionIndex - 1].questions.angle5);
+        GenerateHexagonSushiInSelection(sQuestions.data.questions[currentQuestionIndex - 1].questions.angle6);
         this.gameObject.GetComponent<AudioSource>().PlayOneShot(generateNewSushiAudio);
     }
     #endregion
@@ -823,15 +823,15 @@ public class P01_SushimetryNoTimer_GameScript: MonoBehaviour {
         // are hidden here for both routes.
         resetButtonObject.SetActive(false);
 
-        int thisDifficulty = sQuestions.data.questions[currentQuestionIndex].difficulty;
+        int thisDifficulty = sQuestions.data.questions[currentQuestionIndex - 1].difficulty;
         int thisResultID = -1;
         Debug.Log("current question sushi ID: " + questionString + ", thisDifficulty: " + thisDifficulty);
         // Only an exact match on all four shape counts is correct. Extra pieces of an unrequested
         // shape make the answer wrong, even when every requested count is met.
-        if (totalUserTriangleSushi == sQuestions.data.questions[currentQuestionIndex].answers.angle3
-            && totalUserQuadSushi == sQuestions.data.questions[currentQuestionIndex].answers.angle4
-            && totalUserPentagonSushi == sQuestions.data.questions[currentQuestionIndex].answers.angle5
-            && totalUserHexagonSushi == sQuestions.data.questions[currentQuestionIndex].answers.angle6)
+        if (totalUserTriangleSushi == sQuestions.data.questions[currentQuestionIndex - 1].answers.angle3
+            && totalUserQuadSushi == sQuestions.data.questions[currentQuestionIndex - 1].answers.angle4
+            && totalUserPentagonSushi == sQuestions.data.questions[currentQuestionIndex - 1].answers.angle5
+            && totalUserHexagonSushi == sQuestions.data.questions[currentQuestionIndex - 1].answers.angle6)
         {
             //correct answer
             thisResultID = 1;
@@ -1049,7 +1049,7 @@ public class P01_SushimetryNoTimer_GameScript: MonoBehaviour {
             this.gameObject.GetComponent<AudioSource>().PlayOneShot(correctAudio);
             //set up pFeedbackCardObject
             progressBarPanel.GetComponent<ProgressBar>().UpdateProgressBar(currentQuestionIndex - 1, true);
-            AddUserAnswer(sQuestions.data.questions[currentQuestionIndex].id, 1);
+            AddUserAnswer(sQuestions.data.questions[currentQuestionIndex - 1].id, 1);
             userCorrectCount++;
             pFeedbackCardObject.SetActive(true);
 
@@ -1065,7 +1065,7 @@ public class P01_SushimetryNoTimer_GameScript: MonoBehaviour {
             this.gameObject.GetComponent<AudioSource>().PlayOneShot(vomitAudio);
             this.gameObject.GetComponent<AudioSource>().PlayOneShot(wrongAudio);
             progressBarPanel.GetComponent<ProgressBar>().UpdateProgressBar(currentQuestionIndex - 1, false);
-            AddUserAnswer(sQuestions.data.questions[currentQuestionIndex].id, 0);
+            AddUserAnswer(sQuestions.data.questions[currentQuestionIndex - 1].id, 0);
             //animation
             nFeedbackCardObject.SetActive(true);
 
