@@ -92,6 +92,7 @@ public class P02_GameManager_107 : GameManager_ZapZapMath
     private int answerValue3;
     private int totalAnswerValue;
     private bool isFoundAnswerValues;
+    private bool isGaming;
     
     public AudioSource sfxAudioSource;
     
@@ -365,6 +366,10 @@ public class P02_GameManager_107 : GameManager_ZapZapMath
     public void OnClickSubmitButton()
     {
         Debug.Log("pressing submit button");
+        if (!isGaming)
+        {
+            return;
+        }
         this.OnAnswerSubmitted();
     }
 
@@ -661,6 +666,7 @@ public class P02_GameManager_107 : GameManager_ZapZapMath
             TweenScale.Begin(submitButtonObject, 0.1f, Vector3.zero);
             TweenScale.Begin(resetButtonObject, 0.1f, Vector3.zero);
         }
+        isGaming = in_isOn;
     }
     
     /// <summary>

@@ -356,6 +356,9 @@ public class P02_GameManager_108 : GameManager_ZapZapMath {
 
 	public void OnClickSubmitButton () {
 		Debug.Log ("pressing submit button");
+		if (!isGaming) {
+			return;
+		}
 		OnAnswerSubmitted ();
 	}
 

@@ -349,6 +349,9 @@ public partial class P02_GameManager_130 : GameManager_ZapZapMath
 	{
 		Debug.Log ("pressing submit button");
 
+		if (!isGaming) {
+			return;
+		}
 		OnAnswerSubmitted ();
 	}
 

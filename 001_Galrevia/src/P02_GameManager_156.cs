@@ -93,6 +93,7 @@ public class P02_GameManager_156 : GameManager_ZapZapMath
 
 
 
+    private bool isGaming;
     private int answerValue1;
     private int answerValue2;
     private int answerValue3;
@@ -366,6 +367,10 @@ public class P02_GameManager_156 : GameManager_ZapZapMath
     public void OnClickSubmitButton()
     {
         Debug.Log("pressing submit button");
+        if (!isGaming)
+        {
+            return;
+        }
         OnAnswerSubmitted();
     }
 
@@ -748,6 +753,7 @@ public class P02_GameManager_156 : GameManager_ZapZapMath
             TweenScale.Begin(submitButtonObject, 0.1f, Vector3.zero);
             TweenScale.Begin(resetButtonObject, 0.1f, Vector3.zero);
         }
+        isGaming = in_isOn;
     }
 
 
