@@ -1074,6 +1074,7 @@ public class P02_GameManager_157_AL : GameManager_ZapZapMath
     {
         userAnswerString = string.Empty;
         userAnswerList.Clear();
+        OnOffButtons(false);
         StartCoroutine(StartResetQuestionAnimation());
     }
 
