@@ -234,9 +234,9 @@ public class P02_SpaceShuttle_K_504_Proto : GameManager_ZapZapMath
 				return dummyQuestionList[GetCurrentQuestionIndex()];
 			}
 		}
-		// The tutorial uses the sample list at the running question index, so that index must stay
-		// below the five samples.
-		return dummyQuestionList[GetCurrentQuestionIndex()];
+		// The tutorial uses the sample question of the current difficulty, which has the options
+		// that difficulty's cards parse.
+		return dummyQuestionList[ReturnCurrentDifficulty() - 1];
 	}
 
 	protected override void OnStart()

@@ -197,7 +197,7 @@ public class P02_SpaceShuttle_K_505_Proto : GameManager_ZapZapMath
         }
         else
         {
-            return dummyQuestionList[GetCurrentQuestionIndex()];
+            return dummyQuestionList[this.ReturnCurrentDifficulty() - 1];
         }
 
         return dummyQuestionList[GetCurrentQuestionIndex()];
