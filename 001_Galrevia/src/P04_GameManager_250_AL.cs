@@ -1332,6 +1332,8 @@ public class P04_GameManager_250_AL : GameManager_ZapZapMath
         TweenScale.Begin(blackCoverSpriteObject, 0.5f, new Vector3(0.0f, 0.0f, 0.0f));
 
 		yield return new WaitForSeconds(1.0f);
+
+		OnOffAllPointObjects(true);
 	}
 
     IEnumerator RunAnimationOfSubmittingAnswerDuringTutorial()
