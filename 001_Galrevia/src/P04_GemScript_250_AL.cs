@@ -166,7 +166,7 @@ public class P04_GemScript_250_AL : MonoBehaviour
         }
         mainParent.SetActive(true);
         OnOffMainSpriteObject(true);
-        SetUpAnswerGemSprite(in_answerSpriteClass, mainSpriteObject.transform.localRotation);
+        SetUpAnswerGemSprite(in_answerSpriteClass, mainParent.transform.localRotation);
     }
 
     public void SetUpGreenRoundedRectangleGem(int in_angleID, UI2DSprite in_answerSpriteClass)
@@ -186,7 +186,7 @@ public class P04_GemScript_250_AL : MonoBehaviour
         }
         mainParent.SetActive(true);
         OnOffMainSpriteObject(true);
-        SetUpAnswerGemSprite(in_answerSpriteClass, mainSpriteObject.transform.localRotation);
+        SetUpAnswerGemSprite(in_answerSpriteClass, mainParent.transform.localRotation);
     }
 
     public void SetUpPurplePieGem(int in_angleID, UI2DSprite in_answerSpriteClass)
@@ -436,7 +436,7 @@ public class P04_GemScript_250_AL : MonoBehaviour
         }
         mainParent.SetActive(true);
         OnOffMainSpriteObject(true);
-        SetUpAnswerGemSprite(in_answerSpriteClass, mainParent.transform.localRotation);
+        SetUpAnswerGemSprite(in_answerSpriteClass, mainSpriteObject.transform.localRotation);
     }
 
 
