@@ -290,7 +290,7 @@ public class P08_GameManager_119 : GameManager_ZapZapMath
     /// </summary>
     protected override void OnAnswerSubmitted()
     {
-        isRunningFeedbackAnimation = true;
+        isRunningFeedbackAnimation = GetCurrentGameStatus() == GameStatus.GAME_STARTED;
 
         isCorrect = FormingUserEquation();
         userAnswerString = currentUserEquationString;
@@ -1523,6 +1523,11 @@ public class P08_GameManager_119 : GameManager_ZapZapMath
         tweenOutcome.method = UITweener.Method.BounceIn;
 
         yield return new WaitForSeconds(0.4f);
+
+        if (isEndGame)
+        {
+            yield break;
+        }
 
         OnOffHexagonPiecesCollider(true);
 
