@@ -281,6 +281,7 @@ public class P08_GameManager_133 : GameManager_ZapZapMath
 	protected override void ProceedToPlayingGame()
 	{
 		Debug.Log("proceed to play in game () now");
+		isRunningFeedbackAnimation = false;
 		StartGame();
 	}
 
@@ -1430,6 +1431,10 @@ public class P08_GameManager_133 : GameManager_ZapZapMath
 
 		TweenAlpha.Begin(hexagonObjectParent, 0.3f, 1.0f, 0.0f).method = UITweener.Method.BounceIn;
 		yield return new WaitForSeconds(0.4f);
+		if (isEndGame)
+		{
+			yield break;
+		}
 		OnOffHexagonPiecesCollider(true);
 		isGaming = true;
 		isOffGame = false;
