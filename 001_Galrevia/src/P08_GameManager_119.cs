@@ -818,7 +818,14 @@ public class P08_GameManager_119 : GameManager_ZapZapMath
 
         // The cast assumes the XPath result is a number. number(...) always returns a double,
         // including NaN on failure.
-        return (double)(myXPathNav.Evaluate("number(" + expr + ")"));
+        try
+        {
+            return (double)(myXPathNav.Evaluate("number(" + expr + ")"));
+        }
+        catch (System.Exception)
+        {
+            return double.NaN;
+        }
     }
 
     /// <summary>

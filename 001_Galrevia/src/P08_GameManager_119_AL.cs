@@ -834,7 +834,14 @@ public class P08_GameManager_119_AL : GameManager_ZapZapMath
         val = new System.Text.RegularExpressions.Regex(@"([\+\-\*])").Replace(val, @" $1 ");
         val = val.Replace("/", " div ").Replace("%", " mod ");
 
-        return (double)(navigator.Evaluate("number(" + val + ")"));
+        try
+        {
+            return (double)(navigator.Evaluate("number(" + val + ")"));
+        }
+        catch (System.Exception)
+        {
+            return double.NaN;
+        }
     }
 
     /// <summary>

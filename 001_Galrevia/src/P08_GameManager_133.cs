@@ -795,7 +795,14 @@ public class P08_GameManager_133 : GameManager_ZapZapMath
         // XPath has no '/' or '%' operators for arithmetic, so they are rewritten to its div and
         // mod keywords.
         expr = expr.Replace("/", " div ").Replace("%", " mod ");
-        return (double)loNavigator.Evaluate("number(" + expr + ")");
+        try
+        {
+            return (double)loNavigator.Evaluate("number(" + expr + ")");
+        }
+        catch (System.Exception)
+        {
+            return double.NaN;
+        }
     }
 
 	/// <summary>

@@ -802,7 +802,14 @@ public class P08_GameManager_133_AL : GameManager_ZapZapMath
 		// character with the mod operator.
 		math = math.Replace("/", " div ").Replace("%", " mod ");
 		// Call the Evaluate method to evaluate the expression.
-		return (double)loNavigator.Evaluate("number(" + math + ")");
+		try
+		{
+			return (double)loNavigator.Evaluate("number(" + math + ")");
+		}
+		catch (System.Exception)
+		{
+			return double.NaN;
+		}
 	}
 
 	/// <summary>

@@ -1016,7 +1016,14 @@ public class P08_Hexagon2GameScript : MonoBehaviour {
 		// *** Replace some operators
 		lcExpression =lcExpression.Replace("/", " div ").Replace("%", " mod ");
 		
-		return (double) loNavigator.Evaluate("number(" + lcExpression + ")");
+		try
+		{
+			return (double) loNavigator.Evaluate("number(" + lcExpression + ")");
+		}
+		catch (System.Exception)
+		{
+			return double.NaN;
+		}
 	}
 	
 	//establish
@@ -1808,6 +1815,9 @@ public class P08_Hexagon2GameScript : MonoBehaviour {
         }
 		else if(currentQuestionID>=sQuestions.data.questions.Count)
         {
+            if (!in_isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY) {
+                userCorrectCount = 0;
+            }
             StartCoroutine(StartCalculateResult());
         }
 	}

@@ -1180,7 +1180,14 @@ public class P08_ScriptManager : MonoBehaviour
 
         // XPath's number() returns a double, so the cast matches the method's return type.
         // Whole-number answers compare exactly as long as both sides come out integral.
-        return (double)nav.Evaluate("number(" + str + ")");
+        try
+        {
+            return (double)nav.Evaluate("number(" + str + ")");
+        }
+        catch (System.Exception)
+        {
+            return double.NaN;
+        }
     }
 
     /// <summary>
