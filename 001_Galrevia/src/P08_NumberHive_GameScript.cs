@@ -1004,8 +1004,8 @@ public class P08_NumberHive_GameScript : MonoBehaviour
 
     /// <summary>
     /// Evaluates arithmetic through the XPath number() function. "+", "-" and "*" are padded with
-    /// spaces so XPath reads them as operators. "/" and "%" become XPath's div and mod. Any other
-    /// symbol, such as "x", leaves the text unparsable and yields NaN. For example, "40-8" becomes
+    /// spaces so XPath reads them as operators. "/" and "%" become XPath's div and mod. The tile
+    /// symbol "x" becomes "*". Any other symbol leaves the text unparsable and yields NaN. For example, "40-8" becomes
     /// "number(40 - 8)" and gives 32.
     /// </summary>
     public static double Evaluate(string expression)
@@ -1014,9 +1014,17 @@ public class P08_NumberHive_GameScript : MonoBehaviour
         XPathNavigator nav = xdoc.CreateNavigator();
         // replace all arithmetic operators with a space + the operator + a space
         string expr = expression;
+        expr = expr.Replace("x", "*");
         expr = new Regex(@"([\+\-\*])").Replace(expr, " ${1} ");
         expr = expr.Replace("/", " div ").Replace("%", " mod ");
-        return (double)nav.Evaluate("number(" + expr + ")");
+        try
+        {
+            return (double)nav.Evaluate("number(" + expr + ")");
+        }
+        catch (System.Exception)
+        {
+            return double.NaN;
+        }
     }
 
     /// <summary>
@@ -1742,6 +1750,10 @@ public class P08_NumberHive_GameScript : MonoBehaviour
         }
         else if (currentQuestionID >= sQuestions.data.questions.Count)
         {
+            if (!in_isCorrect && gameTypeID == GameSetting.GameTypeID.ACCURACY)
+            {
+                userCorrectCount = 0;
+            }
             musicManagerScriptObject.StopTimeTick();
             StartCoroutine(StartCalculateResult());
         }
