@@ -873,7 +873,7 @@ public class P08_ScriptManager : MonoBehaviour
     public void SetUpQuestion()
     {
         //if the players player's all the stored questions, the game ends.
-        if (sQuestions.data.questions.Count != 0 && currentQuestionID >= sQuestions.data.questions.Count)
+        if (currentQuestionID >= sQuestions.data.questions.Count)
         {          
             Debug.Log("Not more set up question"); //show game is end
             StartCoroutine(StartCalculateResult());
@@ -1370,8 +1370,8 @@ public class P08_ScriptManager : MonoBehaviour
     //Demo
     public void SetUpNewGameTime(float in_gameTime)
     {
-        // The value is stored as a float, while Start reads the same key with GetString.
-        PlayerPrefs.SetFloat("DemoGameTime", in_gameTime);
+        // The value is stored as text, as the demo menu stores it and Start reads it with GetString.
+        PlayerPrefs.SetString("DemoGameTime", in_gameTime.ToString());
     }
     #endregion For Tutorial and Set Up
 
