@@ -108,6 +108,7 @@ public class P10CellController : MonoBehaviour
 			{
 				StartCoroutine(popAnim());
 				gm.collectedPoint(pointWorth);
+				currentState = states.Idle;
 			}
 			else if (base.gameObject.GetComponent<UISprite>().spriteName == "TTU_100_object")
 			{
@@ -177,6 +178,7 @@ public class P10CellController : MonoBehaviour
 	private void OnPress(bool isPressed)
 	{
 		Debug.Log(isPressed);
+		states previousState = currentState;
 		// Set before the early return so a press starts charging; a release resets it to Idle
 		// below.
 		currentState = states.Pressing;
@@ -194,7 +196,7 @@ public class P10CellController : MonoBehaviour
 			eyesOpen.SetActive(value: true);
 			eyesClose.SetActive(value: false);
 		}
-		if (UICamera.lastHit.collider == base.GetComponent<Collider>())
+		if (previousState == states.Pressing && UICamera.lastHit.collider == base.GetComponent<Collider>())
 		{
 			Debug.Log("Released On " + base.gameObject.name);
 			StartCoroutine(popAnim());
