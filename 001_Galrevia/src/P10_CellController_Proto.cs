@@ -78,6 +78,7 @@ public class P10_CellController_Proto : MonoBehaviour
         pressTime = 0.0f;
         isPlayingSound = false;
         isSplited = false;
+        thisAnimator.enabled = true;
 
         if (splitParticle != null)
         {
