@@ -382,6 +382,7 @@ public class P11_Event_GameManagerScript : MonoBehaviour
             greensNum = sQuestions.data.questions [currentQID].preset_greens;
             pattyNum = sQuestions.data.questions [currentQID].preset_patty;
             cheeseNum = sQuestions.data.questions [currentQID].preset_cheese;
+            gcf = 1;
 
             if (sQuestions.data.questions [currentQID].preset_greens > 0 || sQuestions.data.questions [currentQID].preset_patty > 0 || sQuestions.data.questions [currentQID].preset_cheese > 0)
             {
@@ -1035,6 +1036,7 @@ public class P11_Event_GameManagerScript : MonoBehaviour
         else if (userAccuracy == 100)
         {
             rank = 4;
+            isPassed = true;
         }
 
         print("userAccuracy : " + userAccuracy);
