@@ -347,6 +347,14 @@ public class P11_GameManagerScript : MonoBehaviour {
 			pattyNum = sQuestions.data.questions [currentQID].preset_patty;
 			cheeseNum = sQuestions.data.questions [currentQID].preset_cheese;
 
+			gcf = 1;
+			for (int j = 2; j <= greensNum || j <= pattyNum || j <= cheeseNum; j++) {
+				if (greensNum % j == 0 && pattyNum % j == 0 && cheeseNum % j == 0) {
+					gcf = j;
+				}
+			}
+			flagAlt = 1;
+
 			if (sQuestions.data.questions [currentQID].preset_greens > 0 || sQuestions.data.questions [currentQID].preset_patty > 0 || sQuestions.data.questions [currentQID].preset_cheese > 0) {
 
 				for (int i = 0; i < greensNum; i++) {
@@ -1132,6 +1140,7 @@ public class P11_GameManagerScript : MonoBehaviour {
 		} else {
 			//otherwise set tutorial boolean into false
 			bool_TutorialBool = false;
+			gameStart = true;
 		}
 		//if tutorial boolean is true then set tutorial int forward
 		if (bool_TutorialBool) {
