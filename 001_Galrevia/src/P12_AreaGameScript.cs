@@ -388,7 +388,7 @@ public class P12_AreaGameScript : MonoBehaviour
                         int maxLeftID = overlapLocatedPosX - selectedShapeObject.GetComponent<P12_ShapeObjectScript>().scaleX;
                         int maxRightID = overlapLocatedBottomRightPosX + selectedShapeObject.GetComponent<P12_ShapeObjectScript>().scaleX;
                         int maxTopID = overlapLocatedPosY - selectedShapeObject.GetComponent<P12_ShapeObjectScript>().scaleY;
-                        int maxBottomID = overlapLocatedBottomRightPosY + selectedShapeObject.GetComponent<P12_ShapeObjectScript>().scaleX;
+                        int maxBottomID = overlapLocatedBottomRightPosY + selectedShapeObject.GetComponent<P12_ShapeObjectScript>().scaleY;
 
                         int currentShapeNearestPosXID = ReturnNearestShapePosXID(selectedShapeObject);
                         int currentShapeNearestPosYID = ReturnNearestShapePosYID(selectedShapeObject);
@@ -976,8 +976,8 @@ public class P12_AreaGameScript : MonoBehaviour
             //set 4 locations only, default as triangle
 
             //topright
-            int topRightShapePosYID = 8  - (prefixShapeObject.GetComponent<P12_ShapeObjectScript>().scaleY);
-            int topRightShapePosXID =  8 - (prefixShapeObject.GetComponent<P12_ShapeObjectScript>().scaleX);
+            int topRightShapePosYID = farmGridAlignCount  - (prefixShapeObject.GetComponent<P12_ShapeObjectScript>().scaleY);
+            int topRightShapePosXID =  farmGridAlignCount - (prefixShapeObject.GetComponent<P12_ShapeObjectScript>().scaleX);
 
             // Triangles try only top-left and then top-right. Other shapes try all four corners in
             // order, top-left, top-right, bottom-left, bottom-right, and stop at the first that
@@ -1534,7 +1534,7 @@ public class P12_AreaGameScript : MonoBehaviour
         }
 
         if(isFirstShapeObject){
-            isFirstShapeObject = true;
+            isFirstShapeObject = false;
         }
 
         if(isInteractiveTutorial){

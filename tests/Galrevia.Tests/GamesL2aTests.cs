@@ -154,18 +154,19 @@ namespace Galrevia.Tests
 			{
 				// Presses a shape button where it is drawn (nothing over it), drags the shape by the finger held over a farm cell
 				// (the shapes planted before meeting it where their colliders come to overlap, as the engine's physics makes
-				// them) and lets go: it is planted on that cell.
-				void Plant(int choice, int column, int size)
+				// them) and lets go: it is planted on that cell. A shape after the first is held a little over the planted one
+				// to its left (shift), so that it links to it.
+				void Plant(int choice, int column, int size, float shift = 0f)
 				{
 					GameObject button = game.shapeButtonObjectArray[choice];
 					GameScene.AssertPressable(button);
 					Input.SetMouseButton(0, true);
 					UICamera.Notify(button, "OnPress", true);
 					GameObject shape = game.selectedShapeObject;
-					Vector3 centre = game.farmGridsParent.transform.TransformPoint(new Vector3(-300f + 100f * column + 50f * size, 300f - 50f * size, 0f));
+					Vector3 centre = game.farmGridsParent.transform.TransformPoint(new Vector3(-300f + 100f * column + 50f * size + shift, 300f - 50f * size, 0f));
 					Input.SetMousePosition(UICamera.mainCamera.WorldToScreenPoint(centre));
 					GameScene.Contacts contacts = new GameScene.Contacts(shape.GetComponents<Collider2D>(), GameObject.FindGameObjectsWithTag("Three"));
-					for (int frame = 0; frame < 5; frame++)
+					for (int frame = 0; frame < 8; frame++)
 					{
 						EngineLoop.RunFrames(1);
 						contacts.Step();
@@ -182,7 +183,7 @@ namespace Galrevia.Tests
 					GameScene.Tap(game.submitButtonObject);
 					EngineLoop.Run(8f);
 				}
-				GamesL2a.RightWrongThenEnd(server, 165, game.userScoreLabelObject, () => Submit(() => { Plant(1, 0, 1); Plant(1, 1, 1); }),
+				GamesL2a.RightWrongThenEnd(server, 165, game.userScoreLabelObject, () => Submit(() => { Plant(1, 0, 1); Plant(1, 1, 1, -30f); }),
 					() => Submit(() => Plant(1, 0, 1)), () => Submit(() => { }), "\"answer\":\"1\",\"correct\":0");
 			}
 		}
