@@ -995,9 +995,9 @@ public class P12_GameManager_165 : GameManager_ZapZapMath
 
     public void GenerateRightTriangle(string in_option, int in_scaleX, int in_scaleY)
     {
-        // The product is halved with integer division before it is stored as a float. B21 gives 2
-        // * 1 / 2 = 1, and B33 gives 9 / 2 = 4.
-        float sizeXY = (in_scaleX * in_scaleY) / 2;
+        // The product is halved with float division, so the half is kept. B21 gives 2 * 1 / 2 = 1,
+        // and B33 gives 9 / 2 = 4.5.
+        float sizeXY = (in_scaleX * in_scaleY) / 2f;
         Debug.Log("generating right triangle with size: " + sizeXY);
 
         GameObject newShape = Instantiate(rightTrianglePrefab);
@@ -1035,7 +1035,7 @@ public class P12_GameManager_165 : GameManager_ZapZapMath
     public void GenerateIsoTriangle(string in_option, int in_scaleX, int in_scaleY)
     {
         // This uses the same halving as the right triangle. C32 gives 6 / 2 = 3.
-        float sizeXY = (in_scaleX * in_scaleY) / 2;
+        float sizeXY = (in_scaleX * in_scaleY) / 2f;
         Debug.Log("generating iso triangle with size: " + sizeXY);
 
         GameObject newShape = Instantiate(isoTriangleShapePrefab);
@@ -1073,9 +1073,9 @@ public class P12_GameManager_165 : GameManager_ZapZapMath
 
     public void GenerateTranpezoid(string in_option, int in_scaleX, int in_scaleY)
     {
-        // The multiplication runs before the division, so truncation applies once to the product.
-        // D42 gives 8 * 3 = 24, and 24 / 4 = 6.
-        float sizeXY = (in_scaleX * in_scaleY) * 3 / 4;
+        // The multiplication runs before the float division, so no part is lost. D42 gives 8 * 3 =
+        // 24, and 24 / 4 = 6; D33 gives 27 / 4 = 6.75.
+        float sizeXY = (in_scaleX * in_scaleY) * 3 / 4f;
         Debug.Log("generating tranpezoid with size: " + sizeXY);
 
         GameObject newShape = Instantiate(trapezoidShapePrefab);

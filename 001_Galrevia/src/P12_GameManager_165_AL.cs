@@ -1037,9 +1037,9 @@ public class P12_GameManager_165_AL : GameManager_ZapZapMath
 
     public void GenerateRightTriangle(string in_option, int in_scaleX, int in_scaleY)
     {
-        // The product is halved in integer arithmetic before it becomes a float. "B21" gives 2*1/2
-        // = 1, and a 3x1 triangle gives 3/2 = 1.
-        float size = in_scaleX * in_scaleY / 2;
+        // The product is halved with float division, so the half is kept. "B21" gives 2*1/2 = 1,
+        // and a 3x1 triangle gives 3/2 = 1.5.
+        float size = in_scaleX * in_scaleY / 2f;
 
         Debug.Log("generating right triangle with size: " + size);
 
@@ -1066,8 +1066,8 @@ public class P12_GameManager_165_AL : GameManager_ZapZapMath
 
     public void GenerateIsoTriangle(string in_option, int in_scaleX, int in_scaleY)
     {
-        // Uses the same integer halving as the right triangle: "C21" gives 1 and "C32" gives 3.
-        float size = in_scaleX * in_scaleY / 2;
+        // Uses the same halving as the right triangle: "C21" gives 1 and "C32" gives 3.
+        float size = in_scaleX * in_scaleY / 2f;
 
         Debug.Log("generating iso triangle with size: " + size);
 
@@ -1094,9 +1094,9 @@ public class P12_GameManager_165_AL : GameManager_ZapZapMath
 
     public void GenerateTranpezoid(string in_option, int in_scaleX, int in_scaleY)
     {
-        // Integer arithmetic, multiplying before dividing: "D42" gives 4*2*3 = 24, then 24/4 = 6
-        // square units.
-        float size = in_scaleX * in_scaleY * 3 / 4;
+        // Multiplying before the float division: "D42" gives 4*2*3 = 24, then 24/4 = 6 square
+        // units.
+        float size = in_scaleX * in_scaleY * 3 / 4f;
 
         Debug.Log("generating tranpezoid with size: " + size);
 

@@ -201,8 +201,8 @@ public class P12_OptionButtonScript : MonoBehaviour
         }
         else if (optionString.Contains("B"))
         {
-            // Integer division before the float assignment: 3x3 gives 9/2 = 4, not 4.5.
-            areaAmount = (scaleX * scaleY) / 2;
+            // Float division keeps the half: 3x3 gives 9/2 = 4.5.
+            areaAmount = (scaleX * scaleY) / 2f;
 
             shapeIconSpriteClass.sprite2D = rightTriangleSprite;
             if (isSquare)
@@ -224,7 +224,7 @@ public class P12_OptionButtonScript : MonoBehaviour
         }
         else if (optionString.Contains("C"))
         {
-            areaAmount = (scaleX * scaleY) / 2;
+            areaAmount = (scaleX * scaleY) / 2f;
 
             shapeIconSpriteClass.sprite2D = isoTriangleSprite;
             if (isSquare)
@@ -246,8 +246,8 @@ public class P12_OptionButtonScript : MonoBehaviour
         }
         else if (optionString.Contains("D"))
         {
-            // Divides before multiplying, so 2x2 gives (4/4)*3 = 3 but 3x3 gives (9/4)*3 = 6.
-            areaAmount = ((scaleX * scaleY) / 4) * 3;
+            // Float division, so 2x2 gives (4/4)*3 = 3 and 3x3 gives (9/4)*3 = 6.75.
+            areaAmount = ((scaleX * scaleY) / 4f) * 3;
 
             shapeIconSpriteClass.sprite2D = trapezoidSprite;
             if (isSquare)
@@ -270,7 +270,7 @@ public class P12_OptionButtonScript : MonoBehaviour
         }
         else if (optionString.Contains("E"))
         {
-            // Same integer truncation: 2x3 gives (6/3)*2 = 4, 2x2 gives (4/3)*2 = 2.
+            // Integer truncation: 2x3 gives (6/3)*2 = 4, 2x2 gives (4/3)*2 = 2.
             areaAmount = ((scaleX * scaleY) / 3) * 2;
 
             shapeIconSpriteClass.sprite2D = parallalogramSprite;
