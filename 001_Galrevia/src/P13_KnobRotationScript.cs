@@ -281,9 +281,9 @@ public class P13_KnobRotationScript : MonoBehaviour
                 }
             }
 
-            // Only reached after NewAngle changed during a drag; SelectedKnob is set then, as
-            // release clears it afterwards.
-            oldAngle = SelectedKnob.transform.eulerAngles;
+            // Only reached after NewAngle changed; NewAngle holds the dial's angle even when
+            // release has already cleared SelectedKnob.
+            oldAngle = NewAngle;
         }
             TotalValue = Tensvalue + SingleValue;
         }
