@@ -270,9 +270,9 @@ public class P13_KnobRotationScript_Plus : MonoBehaviour
 				}
 			}
 			
-			// SelectedKnob is read here after the mouse-up block may have set it to null. This
+			// Records the angle last read from the selected dial. This
 			// runs only while NewAngle differs from oldAngle.
-			oldAngle = SelectedKnob.transform.eulerAngles;
+			oldAngle = NewAngle;
 		}
 						
 		// Recomputed every frame, so TotalValue always matches the last digits set on both dials.
