@@ -266,8 +266,8 @@ public class P13_KnobRotationScript_PlusPlus : MonoBehaviour {
                     Singles_SFX.Play();
                 }
             }
-            // SelectedKnob can be null here after release if NewAngle still differs from oldAngle.
-            oldAngle = SelectedKnob.transform.eulerAngles;
+            // NewAngle is used, as SelectedKnob can be null here after release.
+            oldAngle = NewAngle;
         }
 
         #endregion
