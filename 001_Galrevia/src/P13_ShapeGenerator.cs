@@ -97,7 +97,8 @@ public class P13_ShapeGenerator : MonoBehaviour
     void Update()
     {
 
-        if (!panelResultPage.activeSelf && !FeedBackAnimation.activeSelf)
+        if (!panelResultPage.activeSelf && !FeedBackAnimation.activeSelf && !panelLoading.activeSelf && !panel_TutorialConfirm.activeSelf
+            && !panelStory.activeSelf && !bool_TutorialBool)
         {
             timeBonus -= Time.deltaTime;
         }

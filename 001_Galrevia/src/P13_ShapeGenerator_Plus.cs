@@ -236,9 +236,11 @@ public class P13_ShapeGenerator_Plus : MonoBehaviour {
 
 	void Update()
 	{
-        // The time bonus counts down only during play. It pauses while feedback or results are
-        // shown and can go below zero.
-        if (!panelResultPage.activeSelf && !FeedBackAnimation.activeSelf) {
+        // The time bonus counts down only during play. It pauses during loading, the tutorial
+        // prompt, the story and the tutorial, while feedback or results are shown, and can go
+        // below zero.
+        if (!panelResultPage.activeSelf && !FeedBackAnimation.activeSelf && !panelLoading.activeSelf && !panel_TutorialConfirm.activeSelf
+            && !panelStory.activeSelf && !bool_TutorialBool) {
 			timeBonus -= Time.deltaTime;
 		}
 	}
