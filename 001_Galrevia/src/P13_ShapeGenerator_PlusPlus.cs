@@ -247,7 +247,9 @@ public class P13_ShapeGenerator_PlusPlus : MonoBehaviour
     {
         // The time bonus only counts down while a question is on screen, not during feedback or
         // results.
-        if (panelResultPage.activeSelf != true && FeedBackAnimation.activeSelf != true)
+        if (panelResultPage.activeSelf != true && FeedBackAnimation.activeSelf != true
+            && panelLoading.activeSelf != true && panel_TutorialConfirm.activeSelf != true
+            && panelStory.activeSelf != true && bool_TutorialBool != true)
         {
             timeBonus -= Time.deltaTime;
         }
