@@ -257,18 +257,23 @@ public class P14_BatteryGameManager : MonoBehaviour {
         int nominator = 0;
         int denominator = 0;
 
-        // ParseData reads fixed-width "n/d" strings by length only: 3 chars is 1-digit over
+        // ParseData reads fixed-width "n/d" strings by length: 3 chars is 1-digit over
         // 1-digit, 4 is 1-digit over 2-digit, 5 is 2-digit over 2-digit. A 2-digit numerator over
-        // a 1-digit denominator (e.g. "12/5") also has length 4 and would be split wrongly.
+        // a 1-digit denominator (e.g. "12/5") also has length 4 and is told apart by the slash position.
         if (data.Length == 3)
         {
             nominator = int.Parse(data.Substring(0, 1));
             denominator = int.Parse(data.Substring(2, 1));
         }
-        else if (data.Length == 4)
+        else if (data.Length == 4 && data[1] == '/')
         {
             nominator = int.Parse(data.Substring(0, 1));
             denominator = int.Parse(data.Substring(2, 2));
+        }
+        else if (data.Length == 4)
+        {
+            nominator = int.Parse(data.Substring(0, 2));
+            denominator = int.Parse(data.Substring(3, 1));
         }
         else if (data.Length == 5)
         {
@@ -476,6 +481,7 @@ public class P14_BatteryGameManager : MonoBehaviour {
                     totalAnswer = "Out Of Time";
                     submitAnswer();
                     hasSubmittedAnswer = true;
+                    isFirstTime = true;
                 }
 
                 if (!timerAudioSourceObject.activeSelf) timerAudioSourceObject.SetActive(true);
