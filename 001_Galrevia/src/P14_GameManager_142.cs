@@ -630,8 +630,8 @@ public class P14_GameManager_142 : GameManager_ZapZapMath
     {
         int[] fractionContainer = new int[2];
         // The length picks the split: "1/3" reads 1 and 3, "7/12" reads 7 and 12, "17/21" reads 17
-        // and 21. A numerator with two digits over a denominator with one, such as "12/5", is
-        // split wrong.
+        // and 21. For four characters the slash position decides, so "12/5" reads 12 and
+        // 5.
         if(in_data.Length == 3)
         {
             fractionContainer[0] = int.Parse(in_data.Substring(0, 1));
@@ -639,8 +639,8 @@ public class P14_GameManager_142 : GameManager_ZapZapMath
         }
         else if(in_data.Length == 4)
         {
-            fractionContainer[0] = int.Parse(in_data.Substring(0, 1));
-            fractionContainer[1] = int.Parse(in_data.Substring(2, 2));
+            fractionContainer[0] = int.Parse(in_data.Substring(0, in_data.IndexOf('/')));
+            fractionContainer[1] = int.Parse(in_data.Substring(in_data.IndexOf('/') + 1));
         }
         else if (in_data.Length == 5)
         {

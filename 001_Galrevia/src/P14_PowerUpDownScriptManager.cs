@@ -582,10 +582,9 @@ public class P14_PowerUpDownScriptManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Parses a fraction string by its length alone, with a one-character slash. "3/4" gives 3 and
-	/// 4, "1/12" gives 1 and 12, and "11/12" gives 11 and 12. A two-digit numerator over a
-	/// one-digit denominator, such as "10/3", also has four characters, but this branch reads it as
-	/// numerator 1 and denominator from "/3", which int.Parse rejects. Any other length is read as
+	/// Parses a fraction string by its length, with a one-character slash. "3/4" gives 3 and
+	/// 4, "1/12" gives 1 and 12, and "11/12" gives 11 and 12. Four characters are split at the
+	/// slash, so "10/3" gives 10 and 3. Any other length is read as
 	/// a whole number used for both parts, so "2" becomes 2/2. Non-numeric text throws
 	/// FormatException.
 	/// </summary>
@@ -600,8 +599,8 @@ public class P14_PowerUpDownScriptManager : MonoBehaviour
 		} 
 		else if (in_data.Length == 4) 
 		{
-			outNumDenoArray [0] = int.Parse (in_data.Substring(0, 1));
-			outNumDenoArray [1] = int.Parse (in_data.Substring(2, 2));
+			outNumDenoArray [0] = int.Parse (in_data.Substring(0, in_data.IndexOf('/')));
+			outNumDenoArray [1] = int.Parse (in_data.Substring(in_data.IndexOf('/') + 1));
 		} 
 		else if (in_data.Length == 5) 
 		{
