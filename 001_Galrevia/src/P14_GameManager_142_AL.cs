@@ -739,10 +739,9 @@ public class P14_GameManager_142_AL : GameManager_ZapZapMath
 
     #region Button and Battery functions
     /// <summary>
-    /// Parses "n/d" by string length alone: length 3 is one digit over one digit ("1/4"), 4 is one
-    /// digit over two ("7/12"), and 5 is two over two ("17/21"). A two-digit numerator over a
-    /// one-digit denominator ("12/5") also has length 4, but it would be split as "1" and "/5", and
-    /// int.Parse throws on that. Any other length is parsed as a whole number and used as both
+    /// Parses "n/d" by string length: length 3 is one digit over one digit ("1/4"), 4 is split at
+    /// the slash, so it covers one digit over two ("7/12") and two digits over one ("12/5"), and 5
+    /// is two over two ("17/21"). Any other length is parsed as a whole number and used as both
     /// numerator and denominator, so "2" becomes 2/2.
     /// </summary>
     private int[] ConvertDataToInt(string in_data)
@@ -755,8 +754,8 @@ public class P14_GameManager_142_AL : GameManager_ZapZapMath
         }
         else if(in_data.Length == 4)
         {
-            convertedArray[0] = int.Parse(in_data.Substring(0,1));
-            convertedArray[1] = int.Parse(in_data.Substring(2,2));
+            convertedArray[0] = int.Parse(in_data.Substring(0,in_data.IndexOf('/')));
+            convertedArray[1] = int.Parse(in_data.Substring(in_data.IndexOf('/')+1));
         }
         else if(in_data.Length == 5)
         {
