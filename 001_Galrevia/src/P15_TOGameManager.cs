@@ -510,6 +510,9 @@ public class P15_TOGameManager : MonoBehaviour {
 			yield return new WaitForSeconds (0.5f);
 		}
 		mainCam.GetComponent<TweenOrthoSize>().enabled = false;
+		// The timer ran out while this sequence waited, so animEnd already owns the game end.
+		if (submittedAnswer == true)
+			yield break;
 		panelGame.SetActive(true);
 		feedback.SetActive(false);
 		// In accuracy mode one wrong answer ends the game and sets the correct count to

@@ -620,6 +620,10 @@ public class P15_TTGameManager : MonoBehaviour {
         //reset the ortho to origin after tween ortho size
         mainCam.GetComponent<TweenOrthoSize>().enabled = false;
 
+        // The timer ran out while this sequence waited, so animEnd already owns the game end.
+        if (submittedAnswer)
+            yield break;
+
         panelGame.SetActive(true);
 
         feedback.SetActive(false);
