@@ -284,7 +284,7 @@ namespace Galrevia.Player
 					game.Question_BallObj = scene.Pieces("QuestionBall", 6, ball);
 					// The fake balls are found by name (only while active), Fake_Ball1 to Fake_Ball5; the code puts those its
 					// difficulty plays in the pool, whose grid lays its balls out in a row centred on its place: the three every
-					// difficulty plays stand in that row until then, the fourth (left out above difficulty 3) waits below the
+					// difficulty plays stand in that row until then, the fourth (left out above difficulty 2) waits below the
 					// screen, the fifth, which the code never plays, is hidden.
 					GameObject[] fakeBalls = Enumerable.Range(1, 5).Select(i => scene.Add(Child("Fake_Ball" + i, game.transform).gameObject, ball)).ToArray();
 					for (int i = 0; i < 4; i++)

@@ -215,7 +215,7 @@ public class P17_GameManager_MagicMix : MonoBehaviour
     //DONT MODIFY !!! Add Ball From Pool Manager for this Question
     void RepositionBallToQuestionBall()
     {
-        if (Difficulty_Personal <= 3)
+        if (Difficulty_Personal <= 2)
         {
             for (int i = 1; i < 5; i++)
             {
@@ -249,7 +249,7 @@ public class P17_GameManager_MagicMix : MonoBehaviour
             AnswerSequence[4] = AnswerSlot[0];
             AnswerSequence[5] = AnswerSlot[1];
         }
-        else if (Difficulty_Personal > 3)
+        else if (Difficulty_Personal > 2)
         {
             for (int i = 1; i < 4; i++)
             {
