@@ -95,7 +95,7 @@ public class P17_IndividualBallController : MonoBehaviour
             int randomColorValue = Random.Range(0, gameManager.ColorList.Length);
 
             gameObject.GetComponent<UI2DSprite>().color = gameManager.ColorList[randomColorValue];
-            gameObject.GetComponent<UI2DSprite>().color = gameManager.ColorList[randomColorValue];
+            currentColor = (BallColorCode)randomColorValue;
 
         }
         else
