@@ -83,9 +83,18 @@ public class P17_IndividualBallController : MonoBehaviour
         // Casting the index to the enum only lines up while ColorList has at most six entries;
         // index 6 would give Colorless.
         currentColor = (BallColorCode)randomColorValue;
-        // Clearing the shared flag here means only the first decoy to reach Update this frame may
-        // reshuffle, unless the flag is set again.
-        gameManager.ReshuffleFakeBallsColor = false;
+    }
+
+    private bool reshuffledThisFrame;
+
+    private void LateUpdate()
+    {
+        // The shared flag is cleared only after every decoy's Update has seen it set.
+        if (reshuffledThisFrame)
+        {
+            reshuffledThisFrame = false;
+            gameManager.ReshuffleFakeBallsColor = false;
+        }
     }
 
     public void RedHerringValue(int Value, string MyColorCode)
@@ -131,6 +140,7 @@ public class P17_IndividualBallController : MonoBehaviour
         if (gameManager.ReshuffleFakeBallsColor && isFakeBall)
         {
             ResetColorAndValuesFakeBalls();
+            reshuffledThisFrame = true;
         }
 
         if(gameObject.transform.parent == gameManager.AnswerPool.transform && isPressing == false)

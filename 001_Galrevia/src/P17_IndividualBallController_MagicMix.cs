@@ -72,7 +72,16 @@ public class P17_IndividualBallController_MagicMix : MonoBehaviour
         // The color index picked above doubles as the enum value, so ColorList order must match
         // R,B,Y,G,P,O; Update repaints from this code every frame.
         currentColor = (BallColorCode)ColorChanger;
-        gameManager.ReshuffleFakeBallsColor = false;//make it false when you done reset all
+    }
+    bool reshuffledThisFrame;
+    void LateUpdate()
+    {
+        // Cleared after every fake ball has had its Update with the flag set.
+        if (reshuffledThisFrame)
+        {
+            reshuffledThisFrame = false;
+            gameManager.ReshuffleFakeBallsColor = false;//make it false when you done reset all
+        }
     }
     public void RedHerringValue( int Value ,string MyColorCode)//Value
     {
@@ -110,6 +119,7 @@ public class P17_IndividualBallController_MagicMix : MonoBehaviour
         if (gameManager.ReshuffleFakeBallsColor && isFakeBall)
         {
             ResetColorAndValuesFakeBalls();
+            reshuffledThisFrame = true;
         }
 
         // Balls still sitting in AnswerPool get the scaling glow turned back on when not held.
