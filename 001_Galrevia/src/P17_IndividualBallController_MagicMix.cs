@@ -85,13 +85,12 @@ public class P17_IndividualBallController_MagicMix : MonoBehaviour
     }
     public void RedHerringValue( int Value ,string MyColorCode)//Value
     {
-        // Only the sprite is recolored here; currentColor is left as it was, so Update repaints it
-        // from that code.
+        // A colorless code gets a random colour, kept in currentColor so Update repaints it.
         if (MyColorCode == "Colorless")
         {
             var ColorChanger = Random.Range(0, gameManager.ColorList.Length);
             gameObject.GetComponent<UI2DSprite>().color = gameManager.ColorList[ColorChanger];
-            gameObject.GetComponent<UI2DSprite>().color = gameManager.ColorList[ColorChanger];
+            currentColor = (BallColorCode)ColorChanger;
         }
         else
         {

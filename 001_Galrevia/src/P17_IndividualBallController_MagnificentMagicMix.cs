@@ -72,9 +72,6 @@ public class P17_IndividualBallController_MagnificentMagicMix : MonoBehaviour {
         // Random.Range with ints excludes the upper bound, so decoy numbers run from 1 to 99.
         this.gameObject.transform.GetChild (0).GetComponent<UILabel> ().text = Random.Range (1, 100).ToString ();
         currentColor = (BallColorCode)RandomSelect;
-        // Clears the shared flag, so the first decoy whose Update runs turns it off for the frame
-        // and the others may miss it.
-        gameManager.ReshuffleFakeBallsColor = false;
 	}
     public void RedHerringValue (int Value, string MyColorCode)
     {
@@ -82,7 +79,7 @@ public class P17_IndividualBallController_MagnificentMagicMix : MonoBehaviour {
         {
             int RandomSelect = Random.Range(0, gameManager.ColorList.Length);
             this.gameObject.GetComponent<UI2DSprite>().color = gameManager.ColorList[RandomSelect];
-            this.gameObject.GetComponent<UI2DSprite>().color = gameManager.ColorList[RandomSelect];
+            currentColor = (BallColorCode)RandomSelect;
         }
         else
         {
@@ -104,11 +101,22 @@ public class P17_IndividualBallController_MagnificentMagicMix : MonoBehaviour {
         if(isFakeBall)
             ResetColorAndValuesFakeBalls();
     }
+    bool reshuffledThisFrame;
+    void LateUpdate ()
+    {
+        // The shared flag is cleared only after every decoy's Update has had a chance to see it.
+        if (reshuffledThisFrame)
+        {
+            reshuffledThisFrame = false;
+            gameManager.ReshuffleFakeBallsColor = false;
+        }
+    }
     void Update ()
     {
         if (gameManager.ReshuffleFakeBallsColor && isFakeBall)
         {
             ResetColorAndValuesFakeBalls();
+            reshuffledThisFrame = true;
         }
         // Child 2 is shown whenever the ball sits in the answer pool and is not being held.
         if ((this.gameObject.transform.parent == gameManager.AnswerPool.transform) && !isPressing)
