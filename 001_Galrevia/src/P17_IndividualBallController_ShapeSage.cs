@@ -99,10 +99,17 @@ public class P17_IndividualBallController_ShapeSage : MonoBehaviour
 
         currentColor = (BallColorCode)RandomColorRange;
 
-        // Every fake tile clears the shared flag, so tiles whose Update runs after the first one
-        // in that frame may miss the reshuffle.
-        gameManager.ReshuffleFakeBallsColor = false;
+    }
 
+    // The shared flag is cleared only after every tile's Update has seen it set.
+    bool reshuffledThisFrame;
+    void LateUpdate()
+    {
+        if (reshuffledThisFrame)
+        {
+            reshuffledThisFrame = false;
+            gameManager.ReshuffleFakeBallsColor = false;
+        }
     }
 
     // Start is called before the first frame update
@@ -125,6 +132,7 @@ public class P17_IndividualBallController_ShapeSage : MonoBehaviour
             if (isFakeBall)
             {
                 ResetColorAndValuesFakeBalls();
+                reshuffledThisFrame = true;
             }
 
         }
