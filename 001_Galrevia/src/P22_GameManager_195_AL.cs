@@ -1103,9 +1103,9 @@ public class P22_GameManager_195_AL : GameManager_ZapZapMath
         userExpressionAnswer = string.Empty;
 
         userExpression = userFormedEquation;
-        // This records the value of the player's own left side, not the answer row. For example
-        // "3962+3433" is stored as "3962+3433 = 7395" whatever was placed in cells 8-11.
-        userExpressionAnswer = result.ToString();
+        // This records the player's own answer row from cells 8-11. For example "3962+3433" with
+        // "7395" placed in cells 8-11 is stored as "3962+3433 = 7395".
+        userExpressionAnswer = userFormedAnswer;
 
         Debug.Log("equation: " + result + ", answer: " + answer);
         if (result == answer)
