@@ -234,7 +234,8 @@ public class P22_GameManager_315_AL : GameManager_ZapZapMath
     /// Outside the tutorial, real data is used unless useDummyData is set. In adaptive mode the
     /// question comes from the bucket for the current difficulty at the manager's index. A mode
     /// that is neither normal nor adaptive falls through to the dummy list, and so does the
-    /// tutorial. The dummy list has five entries, so an index of 5 or more throws.
+    /// tutorial: both take the entry of the current difficulty. The dummy list has five entries,
+    /// so an index of 5 or more throws.
     /// </summary>
     protected ResponseQuestion_P315 GetCurrentQuestion()
     {
@@ -261,7 +262,7 @@ public class P22_GameManager_315_AL : GameManager_ZapZapMath
                 return dummyQuestionList[GetCurrentQuestionIndex()];
             }
         }
-        return dummyQuestionList[GetCurrentQuestionIndex()];
+        return dummyQuestionList[ReturnCurrentDifficulty() - 1];
     }
 
     /// <summary>
@@ -643,7 +644,7 @@ public class P22_GameManager_315_AL : GameManager_ZapZapMath
 
         // The difficulty used here comes from the game mode, not from
         // currentQuestionClass.difficulty. During the tutorial the dummy question is taken by
-        // question index while the layout follows the player's difficulty, so the two can differ.
+        // the same difficulty, so the two match.
         switch (ReturnCurrentDifficulty().ToString())
         {
             case "1":
