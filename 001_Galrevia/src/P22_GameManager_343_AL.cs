@@ -605,6 +605,17 @@ public class P22_GameManager_343_AL : GameManager_ZapZapMath
     private void ResetQuestionForTutorial()
     {
         userAnswerString = string.Empty;
+        userOptionValueList.Clear();
+        chanceAmount = 3;
+        for (int i = 0; i < chanceGreenLightObjectArray.Length; i++)
+        {
+            chanceGreenLightObjectArray[i].GetComponent<UIWidget>().alpha = 1;
+            chanceRedLightObjectArray[i].GetComponent<UIWidget>().alpha = 0;
+        }
+        for (int i = 0; i < optionObjectArray.Length; i++)
+        {
+            optionScriptArray[i].SetIsSelected(false);
+        }
         OnOffButtons(true);
     }
 
