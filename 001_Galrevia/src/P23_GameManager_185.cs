@@ -229,6 +229,15 @@ public class P23_GameManager_185 : GameManager_ZapZapMath
 
         isCorrect = false;
 
+        // Complete any snapping still in progress so the dish and angleFromA hold the snapped value.
+        if (isSnapping)
+        {
+            saterlliteSpriteObject.transform.localRotation = Quaternion.Euler(0f, 0f, snappedZAngle);
+            convertedZAngle = nearestZAngle;
+            angleFromA = convertedZAngle;
+            isSnapping = false;
+        }
+
         // answer holds a tens index, not degrees: "12" means 120. An exact float comparison works
         // only because snapping sets angleFromA to a whole multiple of ten.
         if (angleFromA == int.Parse(currentQuestionClass.answer) * 10)
