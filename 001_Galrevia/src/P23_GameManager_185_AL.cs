@@ -274,6 +274,13 @@ public class P23_GameManager_185_AL : GameManager_ZapZapMath
         OnOffButtons(false);
 
         isCorrect = false;
+        if (isSnapping)
+        {
+            saterlliteSpriteObject.transform.localRotation = Quaternion.Euler(0f, 0f, snappedZAngle);
+            convertedZAngle = nearestZAngle;
+            angleFromA = convertedZAngle;
+            isSnapping = false;
+        }
         // The stored answer is a protractor step of 10 degrees, so an answer of "8" matches only
         // when the snapped angle is exactly 80. The comparison is exact, which works because
         // snapping ends by assigning a whole multiple of 10.
