@@ -471,8 +471,8 @@ public class P25_GameManager_302 : GameManager_ZapZapMath
                             float swipeDist = (t.position - initialTouchPosition).magnitude;
 
                             // isTouchingScreen stops a release from counting when it was not
-                            // preceded by a press seen while swiping was enabled. On touch
-                            // devices, though, nothing clears it after Ended.
+                            // preceded by a press seen while swiping was enabled; it is cleared
+                            // after Ended.
                             if (isTouchingScreen == true && swipeTime < maxSwipeTime && swipeDist > minSwipeDist)
                             {
                                 // swiping [ INPUT HERE]
@@ -480,7 +480,7 @@ public class P25_GameManager_302 : GameManager_ZapZapMath
                                 Vector2 touchTypeVector2 = Vector2.zero;
                                 CheckSwipeDirection(touchDirectionVector2, touchTypeVector2);
                             }
-
+                            isTouchingScreen = false;
                             break;
                     }
                 }

@@ -568,6 +568,7 @@ public class P25_GameManager_302_AL : GameManager_ZapZapMath
 
 								CheckSwipeDirection(touchDirection, directionType);
 							}
+							isTouchingScreen = false;
 							break;
 					}
 				}

@@ -479,7 +479,7 @@ public class P30_GameManager_300 : GameManager_ZapZapMath
 
                                     CheckSwipeDirection(tempTouchDirection, tempDirectionType);
                                 }
-                                
+                                isTouchingScreen = false;
                                 break;
                             }
                     }

@@ -335,6 +335,7 @@ public class P44_GameManager_289 : GameManager_ZapZapMath
                                 Vector2 directionType = Vector2.zero;
                                 CheckSwipeDirection(touchDirection, directionType);
                             }
+                            isTouchingScreen = false;
                             break;
                     }
                 }

@@ -433,6 +433,7 @@ public class P51_GameManager_257 : GameManager_ZapZapMath
 
 								CheckSwipeDirection(initialDirection, directionType);
 							}
+							isTouchingScreen = false;
 							break;
 					}
 				}

@@ -599,6 +599,7 @@ public class P57_GameManager_274_AL : GameManager_ZapZapMath
 
 								CheckSwipeDirection(touchDirection, directionType);
 							}
+							isTouchingScreen = false;
 							break;
 					}
 				}
