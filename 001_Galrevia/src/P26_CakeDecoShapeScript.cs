@@ -622,6 +622,7 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 					isPlaceable = BasicCheckIsPlaceableForEmptyGrid();
 					isEmptyPlaceable = true;
 				} else {
+					isEmptyPlaceable = false;
 					isPlaceable = CheckIsPlacableForWholdColliderNotEmptyGrid();
 				}
 			}
@@ -1679,7 +1680,7 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 					collidedGridList[0].GetComponent<P26_CakeGridScript>().isFreeForTopBottom = false;
 					collidedGridList[0].GetComponent<P26_CakeGridScript>().topBottomShapeType = currentShapeType;
 				} else if (currentCollidedColliderID == 2) {
-					list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_RIGHT);
+					list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_LEFT);
 					collidedGridList[0].GetComponent<P26_CakeGridScript>().isFreeForBottomBottom = false;
 					collidedGridList[0].GetComponent<P26_CakeGridScript>().bottomBottomShapeType = currentShapeType;
 				}
