@@ -100,7 +100,7 @@ public class P26_SandGridScript : MonoBehaviour
 		sandTopSpriteObject.GetComponent<UI2DSprite>().fillAmount = 1;
 		sandFillAmount = 1;
 
-		isFossilUnderneth = false;
+		isFossilUnderneth = in_isFossilUnderneth;
 		isCleaningSand = false;
 		isReturningSand = false;
 		isOpenSand = false;

@@ -85,8 +85,7 @@ public class P35_SandGrid_210_AL : MonoBehaviour
         sandTopSpriteObject.GetComponent<UI2DSprite>().color = Color.white;
         sandTopSpriteObject.GetComponent<UI2DSprite>().fillAmount = 1;
         sandFillAmount = 1;
-        // The passed flag is not used; every tile is set to no fossil here.
-        isFossilUnderneth = false;                          //to make sure no sand grid got fossils in it.
+        isFossilUnderneth = in_isFossilUnderneth;
         isCleaningSand = false;
         isReturningSand = false;
         isOpenSand = false;                                 //to make player know this grid can clicked again.
