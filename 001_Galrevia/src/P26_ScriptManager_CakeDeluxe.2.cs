@@ -146,7 +146,7 @@ public partial class P26_ScriptManager_CakeDeluxe : MonoBehaviour {
 	/// </summary>
 	void SetUpShadowID15Fountain(){
 		
-		int firstLayerShapeArrangement = UnityEngine.Random.Range (0, 3 ); //0 to 2
+		int firstLayerShapeArrangement = UnityEngine.Random.Range (0, 2 ); //0 to 1
 		// Returns 0 to 3 inclusive, one per block position listed below.
 		int shadowGridID = UnityEngine.Random.Range (0, 4 );
 
