@@ -256,7 +256,7 @@ public partial class P26_ScriptManager_CakeDeluxe : MonoBehaviour {
 			optionShapeArray[5].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_PXNY,true,true);
 			optionShapeArray[6].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_PXPY,true,true);
 			
-			this.totalShapeObject = 6;
+			this.totalShapeObject = 7;
 			
 			// The isosceles triangle is accepted in the top cells as an alternative to the
 			// matching right triangle.
