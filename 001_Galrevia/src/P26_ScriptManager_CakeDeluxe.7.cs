@@ -220,7 +220,7 @@ public partial class P26_ScriptManager_CakeDeluxe : MonoBehaviour
                 gridIndex = new int[] { 7, 11, 12, 15, 16, 17, 18 };
                 break;
             case 1:
-                gridIndex = new int[] { 8, 12, 13, 15, 17, 18, 19 };
+                gridIndex = new int[] { 8, 12, 13, 16, 17, 18, 19 };
                 break;
         }
 
