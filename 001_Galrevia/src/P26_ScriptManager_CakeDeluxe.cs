@@ -540,10 +540,10 @@ public partial class P26_ScriptManager_CakeDeluxe : MonoBehaviour
 		optionShapeArray[2].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_PXNY, true, true);
 		optionShapeArray[3].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_PXPY, true, true);
 		
-		// The top two cells both list the NXPY triangle, while the bottom cells list NXNY and
+		// The top cells list NXPY and PXPY, while the bottom cells list NXNY and
 		// PXNY. These lists have to match what the outline pieces above expect.
 		answer1List.Add(ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_NXPY);
-		answer2List.Add(ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_NXPY);
+		answer2List.Add(ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_PXPY);
 		answer5List.Add(ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_NXNY);
 		answer6List.Add(ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_PXNY); //bottomm right
 		
