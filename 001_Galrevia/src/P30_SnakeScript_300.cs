@@ -26,6 +26,7 @@ public class P30_SnakeScript_300 : MonoBehaviour
     public bool isAutoMove;
     public bool isMoving, isMoveUp, isMoveDown, isMoveLeft, isMoveRight;
     public bool isAlive, isDead, isFirstMove;
+    bool isLastMoveUp, isLastMoveDown, isLastMoveLeft, isLastMoveRight;
 
     public int currentHeadX, currentHeadY, currentHeadGridID;
 
@@ -127,12 +128,12 @@ public class P30_SnakeScript_300 : MonoBehaviour
     {
         if(isMoving)
         {
-            // The move is refused only when the new heading is the exact opposite of the current
-            // one. Any other input, including the same heading, is accepted.
-            if((isMoveUp && !in_isMoveDown) || // up
-                (isMoveDown && !in_isMoveUp) || // down
-                (isMoveLeft && !in_isMoveRight) || // left
-                (isMoveRight && !in_isMoveLeft) // right
+            // The move is refused only when the new heading is the exact opposite of the heading
+            // taken on the last step. Any other input, including the same heading, is accepted.
+            if((isLastMoveUp && !in_isMoveDown) || // up
+                (isLastMoveDown && !in_isMoveUp) || // down
+                (isLastMoveLeft && !in_isMoveRight) || // left
+                (isLastMoveRight && !in_isMoveLeft) // right
                 )
             {
                 // Left and right here are relative to the snake. Turning from up to left lights
@@ -198,6 +199,11 @@ public class P30_SnakeScript_300 : MonoBehaviour
                 isMoveDown = in_isMoveDown;
                 isMoveLeft = in_isMoveLeft;
                 isMoveRight = in_isMoveRight;
+
+                isLastMoveUp = initialHeadAngleString == "up";
+                isLastMoveDown = initialHeadAngleString == "down";
+                isLastMoveLeft = initialHeadAngleString == "left";
+                isLastMoveRight = initialHeadAngleString == "right";
 
                 // The front arrow is shown once the first move is accepted; before that all arrows
                 // are off.
@@ -317,6 +323,11 @@ public class P30_SnakeScript_300 : MonoBehaviour
         }
 
         Debug.Log("currentHeadX: " + currentHeadX + ", currentHeadY: " + currentHeadY);
+
+        isLastMoveUp = isMoveUp;
+        isLastMoveDown = isMoveDown;
+        isLastMoveLeft = isMoveLeft;
+        isLastMoveRight = isMoveRight;
 
         SetArrowEnable(true, false, false);
         CheckIsAvailableMove();

@@ -122,6 +122,8 @@ public class P30_SnakeScript_300_Proto : MonoBehaviour {
 				isMoveDown = in_isMoveDown;
 				isMoveLeft = in_isMoveLeft;
 				isMoveRight = in_isMoveRight;
+				// A turn away from the initial heading also locks further input until the first step.
+				isChangedMovement = initialHeadAngleString != (in_isMoveUp ? "up" : in_isMoveDown ? "down" : in_isMoveLeft ? "left" : "right");
 			}
 		}
 	}
