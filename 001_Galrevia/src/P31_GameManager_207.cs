@@ -894,7 +894,7 @@ public class P31_GameManager_207 : MonoBehaviour
         answerTopping2 = int.Parse(sQuestions.data.questions[currentQuestionIndex].answer_2);
         answerTopping3 = int.Parse(sQuestions.data.questions[currentQuestionIndex].answer_3);
 
-        diff = sQuestions.data.questions[0].difficulty.ToString();
+        diff = sQuestions.data.questions[currentQuestionIndex].difficulty.ToString();
         switch (diff)
         {
             case "1":
