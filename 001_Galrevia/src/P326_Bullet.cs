@@ -33,6 +33,10 @@ public class P326_Bullet : MonoBehaviour
             Debug.Log("HIT SOMETHING");
             onHitAsteroid.Invoke(asteroid);
         }
+        else
+        {
+            onMiss.Invoke();
+        }
     }
 
     /// <summary>
