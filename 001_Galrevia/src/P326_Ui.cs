@@ -319,7 +319,8 @@ public class P326_Ui : MonoBehaviour
         if (Physics.Raycast(ray, out RaycastHit hit, 2000f))
         {
             var hitObject = hit.collider.GetComponentInParent<P326_Asteroid>();
-            hitObject.PlayWillHit();
+            if (hitObject != null)
+                hitObject.PlayWillHit();
         }
 
         StartCoroutine(Shoot());
