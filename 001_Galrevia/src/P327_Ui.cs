@@ -169,16 +169,20 @@ public class P327_ChargeBar : MonoBehaviour
 	public void SetPartialLight(float intensity)
 	{
 		// cachedRevolutions + 3 is the first light past the neutral block. When it is 3 this
-		// reaches index 6, which needs a seventh light to be present.
+		// reaches index 6, past the six lights, so no light is lit above the top one.
 		int rev = (cachedRevolutions) + 3;
 
-		lights[rev].SetPartialOn(intensity);
+		if (rev < lights.Length)
+			lights[rev].SetPartialOn(intensity);
 		
 		// A negative intensity means turning backward, so the light below the current one dims.
 		// For example, −0.25 sets that light to 0.75.
 		if (intensity < 0)
-			lights[rev - 1].SetPartialOn(1 + intensity);
-		else
+		{
+			if (rev > 0)
+				lights[rev - 1].SetPartialOn(1 + intensity);
+		}
+		else if (rev < lights.Length)
 			lights[rev].SetPartialOn(intensity);
 		
 		
@@ -415,6 +419,8 @@ public class P327_Ui : MonoBehaviour
 	{
 		rocketCallback = rocket.GetComponent<P327_Rocket>();
 		rocketCallback.onPlayInstruction.AddListener(OnPlayInstruction);
+		rocketCallback.onPlayCorrect.AddListener(OnPlayCorrect);
+		rocketCallback.onPlayWrong.AddListener(OnPlayWrong);
 
 		wheel.onTotalRevolutionChanged.AddListener(OnTotalRevolutionChanged);
 		wheel.onReachMaxRevolution.AddListener(OnReachMax);
