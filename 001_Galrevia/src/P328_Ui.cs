@@ -134,7 +134,7 @@ public class P328_Ui : MonoBehaviour
                 }
                 else
                 {
-                    setupRange = Random.Range(0, 50);
+                    setupRange = Random.Range(question.operatorType == GameManager_P328_AL.ResponseQuestion_P328.P328Operator.DIVISION ? 1 : 0, 50);
                 }
 
                 redVars[i].text = setupRange.ToString();
