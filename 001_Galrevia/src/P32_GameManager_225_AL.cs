@@ -944,6 +944,8 @@ public class P32_GameManager_225_AL : GameManager_ZapZapMath
         TweenScale.Begin(blackCoverSpriteObject, 0.3f, new Vector3(0f, 0f, 0f));
         yield return new WaitForSeconds(0.5f);
         blackCoverSpriteObject.SetActive(false);
+
+        OnOffButtons(true);
     }
 
     IEnumerator RunAnimationOfSubmittingAnswerDuringTutorial()
