@@ -288,10 +288,10 @@ public class P335_BoxPlotController : MonoBehaviour {
 				}
 			} else if (isMedianDisabledOnRight) {
 				if (isQ3DisabledOnRight) {
-					if (isMinDisabled) {
+					if (isMaxDisabled) {
 						medianNew = true;
 					} else {
-						medianNew = !minInteractable;
+						medianNew = !maxInteractable;
 					}
 				} else {
 					if (lastQ3MedianPip.type == P335_BoxPlotPip.P335_PipType.MEDIAN) {
@@ -337,9 +337,6 @@ public class P335_BoxPlotController : MonoBehaviour {
 						}
 					}
 				}
-				// Overrides every branch above: when Q3 sits on max, Q3 is grabbable only if max
-				// is not.
-				q3New = !maxInteractable;
 			} else {
 				if (isMedianDisabledOnRight && medianInteractable) {
 					if (lastQ3MedianPip.type == P335_BoxPlotPip.P335_PipType.THIRDQ) {
