@@ -397,7 +397,7 @@ public class P337_Ui : UnityEngine.MonoBehaviour {
                 var rightBracket = this.GetRightIceBlock(blocks[3]);
                 if (rightBracket.getCharacter.Equals(")")) {
                     P337_IceBlock leftLeftBracket;
-                    bool shouldCollapseBracket = false;
+                    bool shouldCollapseBracket = true;
                     if (TryGetLeftIceBlock(blocks[0], out leftLeftBracket)) {
                         shouldCollapseBracket = this.IsCharacterAnOperator(leftLeftBracket.getCharacter);
                     }
@@ -773,10 +773,10 @@ public class P337_Ui : UnityEngine.MonoBehaviour {
                         return bracketIndex1 - 1;
                     }
                     // heavy parentheses
-                    var bracketIndex2 = this.currentRowBlocks.FindIndex(bracketIndex1, x => x == "(");
+                    var bracketIndex2 = this.currentRowBlocks.FindIndex(bracketIndex1 + 1, x => x == "(");
                     tileCount = 4;
                     answer = $"{this.currentRowBlocks[bracketIndex2 - 1]} ({this.currentRowBlocks[bracketIndex2 + 1]}) = {this.ProcessResult(this.currentRowBlocks[bracketIndex2 - 1], "x", this.currentRowBlocks[bracketIndex2 + 1])}";
-                    return bracketIndex2;
+                    return bracketIndex2 - 1;
                 }
             case "()any":
                 var bracketIndex3 = this.currentRowBlocks.FindIndex(x => x == "(");
