@@ -84,8 +84,8 @@ public class P33_DraggedDialScript_316 : MonoBehaviour
 			TweenPosition temp_tween = TweenPosition.Begin(mainParent, 0.2f, collidedObject.transform.localPosition);
 			temp_tween.method = UITweener.Method.EaseOut;
 
-			// With no collided key point, ReturnKeyPoint gives 0, so figures are only changed when
-			// the dial actually snaps.
+			// With no collided key point, ReturnKeyPoint gives 0, so this branch only handles a
+			// dial that snaps to a collided key point.
 			RemoveFrontZero(ReturnKeyPoint());
 		}
 		else
@@ -93,6 +93,9 @@ public class P33_DraggedDialScript_316 : MonoBehaviour
 			//tweenPosition to closest key
 			TweenPosition temp_tween = TweenPosition.Begin(mainParent, 0.2f, keyPointPositionArray[0]);
 			temp_tween.method = UITweener.Method.EaseOut;
+
+			//back at the first key point, so show all the figures again
+			ResetAllFiguresAlpha();
 		}
 
 		isDraggingDial = false;
