@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Newtonsoft.Json;
+using System.Globalization;
 
 public class P33_GameManager_316 : GameManager_ZapZapMath {
 
@@ -227,7 +228,7 @@ public class P33_GameManager_316 : GameManager_ZapZapMath {
 		// The key point is the index among the four digit labels where the dot goes; with digits
 		// "0015" and key point 2 the string becomes "00.15", parsed as 0.15.
 		string userAnswerDecimalString = userDecimalString.Insert( userKeyPoint, "."); 
-		float userAnswerDecimal = float.Parse(userAnswerDecimalString);
+		float userAnswerDecimal = float.Parse(userAnswerDecimalString, CultureInfo.InvariantCulture);
 
 
 		Debug.Log ("userAnswerNumerator: " + userNumerator.ToString() + ", userDecimalString: " + userDecimalString + ", userAnswerDecimal: " + userAnswerDecimal + "userKeyPoint: " + userKeyPoint.ToString());
@@ -241,7 +242,7 @@ public class P33_GameManager_316 : GameManager_ZapZapMath {
 
 		// The recorded answer is the parsed float, so leading zeros are dropped: "00.15" is stored
 		// as "0.15".
-		userAnswerString = userAnswerDecimal.ToString();
+		userAnswerString = userAnswerDecimal.ToString(CultureInfo.InvariantCulture);
 		Debug.Log ("isCorrect: " + isCorrect.ToString());
 
 		if (GetCurrentGameStatus() == GameStatus.GAME_STARTED) {
@@ -411,9 +412,9 @@ public class P33_GameManager_316 : GameManager_ZapZapMath {
 
 		Debug.Log ("param 1: " + currentQuestionClass.question_param_1 + ", param 2: " + currentQuestionClass.question_param_2 + ", answer: " + currentQuestionClass.answer);
 
-		decimal1 = float.Parse (currentQuestionClass.question_param_1);
-		decimal2 = float.Parse (currentQuestionClass.question_param_2);
-		totalAnswer = float.Parse (currentQuestionClass.answer);
+		decimal1 = float.Parse (currentQuestionClass.question_param_1, CultureInfo.InvariantCulture);
+		decimal2 = float.Parse (currentQuestionClass.question_param_2, CultureInfo.InvariantCulture);
+		totalAnswer = float.Parse (currentQuestionClass.answer, CultureInfo.InvariantCulture);
 
 		// Each value must contain a dot with digits after it, or index 1 does not exist and
 		// parsing throws. Index 1 is the text after the dot, so "0.5" gives numerator 5 in tenths
