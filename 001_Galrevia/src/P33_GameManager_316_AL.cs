@@ -2,6 +2,7 @@ using UnityEngine;
 using Newtonsoft.Json;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class P33_GameManager_316_AL : GameManager_ZapZapMath {
 
@@ -274,9 +275,9 @@ public class P33_GameManager_316_AL : GameManager_ZapZapMath {
 		// ReturnKeyPoint is used as a character index into the four-digit string, so it must lie
 		// between 0 and 4. Example: "0250" with a key point of 1 gives "0.250".
 		string userAnswerDecimal = userDecimalString.Insert (userKeyPoint, ".");
-		// float.Parse uses the current culture. In a locale that uses a comma decimal separator,
-		// the '.' inserted above would not parse as intended.
-		float userAnswerDecimalFloat = float.Parse (userAnswerDecimal);
+		// float.Parse uses the invariant culture, so the '.' inserted above parses the same in
+		// every locale.
+		float userAnswerDecimalFloat = float.Parse (userAnswerDecimal, CultureInfo.InvariantCulture);
 		Debug.Log ("userAnswerNumerator: " + userNumerator + ", userDecimalString: " + userDecimalString + ", userAnswerDecimal: " + userAnswerDecimalFloat + ", userKeyPoint: " + userKeyPoint);
 		// Both the float value and the integer numerator must match. The float check lets the
 		// point position and slot arrangement vary as long as the value is equal. The numerator
@@ -284,7 +285,7 @@ public class P33_GameManager_316_AL : GameManager_ZapZapMath {
 		if (totalAnswer == userAnswerDecimalFloat && answerNumerator == userNumerator) {
 			isCorrect = true;
 		}
-		userAnswerString				= userAnswerDecimalFloat.ToString();
+		userAnswerString				= userAnswerDecimalFloat.ToString(CultureInfo.InvariantCulture);
 		Debug.Log ("isCorrect: " + isCorrect.ToString ());
 
 		if (GetCurrentGameStatus () == GameStatus.GAME_STARTED) {
@@ -401,9 +402,9 @@ public class P33_GameManager_316_AL : GameManager_ZapZapMath {
 
 	void SetUpQuestionDetail() {
 		Debug.Log ("param 1: " + currentQuestionClass.question_param_1 + ", param 2: " + currentQuestionClass.question_param_2 + ", answer: " + currentQuestionClass.answer);
-		decimal1 = float.Parse(currentQuestionClass.question_param_1);
-		decimal2 = float.Parse(currentQuestionClass.question_param_2);
-		totalAnswer = float.Parse(currentQuestionClass.answer);
+		decimal1 = float.Parse(currentQuestionClass.question_param_1, CultureInfo.InvariantCulture);
+		decimal2 = float.Parse(currentQuestionClass.question_param_2, CultureInfo.InvariantCulture);
+		totalAnswer = float.Parse(currentQuestionClass.answer, CultureInfo.InvariantCulture);
 		// split decimal
 		string[] param1Split = currentQuestionClass.question_param_1.Split('.');
 		string[] param2Split = currentQuestionClass.question_param_2.Split('.');
@@ -601,6 +602,10 @@ public class P33_GameManager_316_AL : GameManager_ZapZapMath {
 		TweenScale.Begin (blackCoverSpriteObject, 0.3f, Vector3.zero);
 		yield return new WaitForSeconds (0.5f);
 		blackCoverSpriteObject.SetActive (false);
+		TweenPosition tweenPos = TweenPosition.Begin(userInputParent, 0.5f, initialUserInputParentPosition);
+		tweenPos.method = UITweener.Method.BounceIn;
+		yield return new WaitForSeconds (0.7f);
+		OnOffButtons (true);
 	}
 
 	IEnumerator RunAnimationOfSubmittingAnswerDuringTutorial() {
