@@ -164,7 +164,7 @@ public class P34_SlideObjectScript : MonoBehaviour
                 // positions 1 and up, re-rolling any index already in the array. Unfilled slots
                 // hold -1, which never matches a roll in 0..denominator-1.
                 tempIntArray[0] = (int)Random.Range(0, in_denomenator);
-                if (in_denomenator != 2 && in_numeratorOrWholeNumber != 1)
+                if (in_numeratorOrWholeNumber > 1)
                 {
                     int currentArrayPosition = 1;
                     bool toRedo = false;
