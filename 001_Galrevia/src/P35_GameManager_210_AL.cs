@@ -1383,12 +1383,13 @@ public class P35_GameManager_210_AL : GameManager_ZapZapMath
     private IEnumerator RunAnimationOfInitializingTutorialQuestion()
     {
         Debug.Log("run animation of initializing tutorial question");
-        // The tutorial removes the cover but, unlike normal play, does not set isGaming or show
-        // the first instruction here.
+        // The tutorial removes the cover but, unlike normal play, does not show the first
+        // instruction here.
         TweenScale.Begin(blackCoverSpriteObject, 0.3f, new Vector3(0, 0, 0));
         yield return new WaitForSeconds(0.5f);
         blackCoverSpriteObject.SetActive(false);
         yield return new WaitForSeconds(0.3f);
+        ResetQuestionForTutorial();
     }
 
     private IEnumerator RunAnimationOfSubmittingAnswerDuringTutorial()
