@@ -300,6 +300,7 @@ public class P44_GameManager_231_New : GameManager_ZapZapMath
         }
 
         string userAnswerStr = slot1AnswerStr + ", " + slot2AnswerStr;
+        userAnswerString = userAnswerStr;
 
         if (slot1Object.GetComponent<P44_QuestionSlotScript>().isCorrect == true && slot2Object.GetComponent<P44_QuestionSlotScript>().isCorrect == true)
         {
