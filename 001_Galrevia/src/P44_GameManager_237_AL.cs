@@ -488,7 +488,7 @@ public class P44_GameManager_237_AL : GameManager_ZapZapMath
         dummyQuestion3.difficulty = "3";
         dummyQuestion3.question = "1lb=16oz";
         dummyQuestion3.answer_option_1 = "2lb=32oz";
-        dummyQuestion3.answer_option_2 = "13lb=308oz";
+        dummyQuestion3.answer_option_2 = "13lb=208oz";
         dummyQuestion3.answer_option_3 = "14lb=224oz";
 
         dummyQuestion4.id = "4";
