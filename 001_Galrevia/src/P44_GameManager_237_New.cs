@@ -280,6 +280,7 @@ public class P44_GameManager_237_New : GameManager_ZapZapMath
 		}
 
 		string checkUserAnswer = userAnswer1 + ", " + userAnswer2;
+		userAnswerString = checkUserAnswer;
 
 		// Lights 0 and 1 report slot 1 and lights 2 and 3 report slot 2. The four branches cover
 		// every combination, so isCorrect always ends up set here.
