@@ -461,10 +461,10 @@ public class P48_GameManager_246_AL : GameManager_ZapZapMath
                     {
                         comparareLeftAmount -= leftAddMass;
                         leftGetBigNumber += 1;
-                        // The search stops once the amount left over is no longer above one right
-                        // weight. If no step matches, the counts reached so far are shown as they
+                        // The search stops once the amount left over is below one right weight.
+                        // If no step matches, the counts reached so far are shown as they
                         // are.
-                        if (comparareLeftAmount > rightAddMass)
+                        if (comparareLeftAmount >= rightAddMass)
                         {
                             if (comparareLeftAmount % rightAddMass == 0)
                             {
