@@ -88,8 +88,8 @@ public class P51_CriminalScript_257 : MonoBehaviour {
 	}
 
 	public void OnOffShadowForm (bool in_isOn){
-		// A shadow already at full alpha is left as it is, even when hiding is asked for.
-		if (optionShadowObject.GetComponent<UI2DSprite> ().alpha == 1.0f) {
+		// A shadow already at full alpha is left as it is when showing is asked for.
+		if (in_isOn && optionShadowObject.GetComponent<UI2DSprite> ().alpha == 1.0f) {
 			Debug.Log ("already on shadow");
 		} else {
 			OffAndResetAllFaces ();
