@@ -536,6 +536,7 @@ public class P51_GameManager_257_AL : GameManager_ZapZapMath
 
                                 CheckSwipeDirection(touchDirection, directionType);
                             }
+                            isTouchingScreen = false;
                             break;
                     }
                 }
@@ -830,6 +831,7 @@ public class P51_GameManager_257_AL : GameManager_ZapZapMath
                 equilateralAnswerObject.SetActive(true);
                 break;
             case "Isosceles":
+            case "Isoceles":
                 isoscelesAnswerObject.SetActive(true);
                 break;
             case "Scalene":
@@ -905,6 +907,7 @@ public class P51_GameManager_257_AL : GameManager_ZapZapMath
                 currentRealName = "Equilateral Triangle";
                 break;
             case "Isosceles":
+            case "Isoceles":
                 currentDisplayShapeObject = isoscelesDisplayShapeObject;
                 currentCodeName = "The Model";
                 currentRealName = "Isosceles Triangle";
