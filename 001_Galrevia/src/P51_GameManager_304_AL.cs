@@ -630,7 +630,7 @@ public class P51_GameManager_304_AL : GameManager_ZapZapMath {
             id = "4",
             question_1 = "Parallelogram",
             question_2 = "Have 2 parallel pair",
-            answer = "Parallelogram 1",
+            answer = "Parallelogram",
             answer_option_1 = "Trapezoid 1",
             answer_option_2 = "Trapezium 2",
             difficulty = "1",
@@ -703,6 +703,7 @@ public class P51_GameManager_304_AL : GameManager_ZapZapMath {
                                 CheckSwipeDirection(touchDirection, directionType);
                             }
 
+                            isTouchingScreen = false;
                             break;
                     }
                 }
