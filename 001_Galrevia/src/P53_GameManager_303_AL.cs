@@ -735,6 +735,7 @@ public class P53_GameManager_303_AL : GameManager_ZapZapMath
                 break;
             case "Parallel":
             case "Parallel line":
+            case "Parallel Line":
                 {
                     parallelAnswerParent.SetActive(true);
                 }
@@ -1252,9 +1253,10 @@ public class P53_GameManager_303_AL : GameManager_ZapZapMath
                     }
                 }
                 break;
-            // Both spellings use the same parallel rule.
+            // Every spelling uses the same parallel rule.
             case "Parallel":
             case "Parallel line":
+            case "Parallel Line":
                 {
                     // 8 dots and 4 arrows means two full-length 4x4 lines, each with arrows at
                     // both ends. A dot with more than two segments would mean the lines touch, so
