@@ -431,6 +431,7 @@ public class P57_GameManager_274 : GameManager_ZapZapMath {
 							Vector2 directionType = Vector2.zero;
 							CheckSwipeDirection (touchDirection, directionType);
 						}
+						isTouchingScreen = false;
 						break;                       
 					}
 				}
@@ -939,6 +940,7 @@ public class P57_GameManager_274 : GameManager_ZapZapMath {
 			aimingObjectArray [i].transform.localPosition = ReturnGridObjectPosition (1, 1);
 			aimingObjectArray [i].transform.localScale = new Vector3 (1f, 1f, 1f);
 			aimingObjectArray [i].GetComponent<CoordinateGetSetScript> ().SetCurrentCoordinate (1, 1);
+			aimLabelClassArray [i].text = "(1,1)";
 			resultAimObjectArray [i].SetActive (false);
 			isAimCorrectArray [i] = false;
 		}
