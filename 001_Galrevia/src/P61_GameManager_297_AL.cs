@@ -601,14 +601,14 @@ public class P61_GameManager_297_AL : GameManager_ZapZapMath
     	for(int i = 0; i < optionStringArray.Length; i++) 
     	{
             // Empty pieces are skipped, so "Kite,Square," counts 2 answers, not 3. A piece that
-            // holds only a space is not empty here, and after the Replace it is stored as an empty
+            // holds only a space is not empty here, and after the Trim it is stored as an empty
             // string.
             if(optionStringArray[i] != string.Empty)
             {
-                // Each entry of optionList becomes an expected answer with every space removed, so
-                // " Square" is stored as "Square". ReturnShapeSprite also accepts the unspaced
-                // triangle names for this reason.
-                answerStringList.Add(optionStringArray[i].Replace(" ", string.Empty));
+                // Each entry of optionList becomes an expected answer with leading and trailing
+                // spaces removed, so " Square" is stored as "Square". ReturnShapeSprite accepts
+                // both spaced and unspaced triangle names.
+                answerStringList.Add(optionStringArray[i].Trim());
                 totalAnswerAmount++;
             }
     	}
