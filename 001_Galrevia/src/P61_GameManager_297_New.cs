@@ -505,10 +505,10 @@ public class P61_GameManager_297_New : GameManager_ZapZapMath
         // answer checking
         for (int i = 0 ; i < answerStringArray.Length ; i ++)
         {
-            // Answers are stored with every space removed, but option names are compared as given:
-            // "Acute Triangle" in an answer becomes "AcuteTriangle" and no longer equals the
-            // option "Acute Triangle". Options named without spaces still match.
-            answerStringList.Add(answerStringArray[i].Replace(" ",string.Empty));
+            // Answers are stored with surrounding spaces trimmed, and option names are compared as
+            // given: "Acute Triangle" in an answer stays "Acute Triangle" and equals the option
+            // "Acute Triangle". Options named without spaces still match.
+            answerStringList.Add(answerStringArray[i].Trim());
         }
 
         for (int i = 0 ; i < optionShapeStringArray.Length ; i ++)
