@@ -28,7 +28,7 @@ public class P61_ShapeOption_297 : MonoBehaviour
     void OnTriggerExit2D(Collider2D in_object)
     {
         if (in_object.gameObject.tag == "One"
-            && !((bool)collidedObject == (bool)in_object.gameObject))
+            && collidedObject == in_object.gameObject)
         {
             Debug.Log("exit slot");
             collidedObject = null;
