@@ -770,8 +770,9 @@ public class P62_GameManager_309 : GameManager_ZapZapMath
                 SetUpFoodIconSprite(foodIDList[1], equationFoodIcon2SpriteClass);
                 break;
 
-            // Only the exact type string "Subtract" reaches this branch, and the result can be
+            // The type strings "Sub" and "Subtract" reach this branch, and the result can be
             // negative when the second product is larger, e.g. 2*3 - 4*5 = -14.
+            case "Sub":
             case "Subtract":
                 totalAnswer = in_amount1 * in_ratio1 - in_amount2 * in_ratio2;
                 equationIconSpriteClass.sprite2D = subSprite;
