@@ -220,7 +220,8 @@ public class P62_GameManager_309_AL : GameManager_ZapZapMath
   }
 
   /// <summary>
-  /// Tutorial and dummy data take the question from dummyQuestionList by the base question index.
+  /// Tutorial takes the dummy question for the current difficulty, and dummy data takes the
+  /// question from dummyQuestionList by the base question index.
   /// Normal mode reads data.questions, and adaptive mode reads the list for the manager's current
   /// level at its own index.
   /// </summary>
@@ -228,7 +229,7 @@ public class P62_GameManager_309_AL : GameManager_ZapZapMath
   {
     if(GetCurrentGameStatus() == GameStatus.TUTORIAL)
     {
-      return dummyQuestionList[GetCurrentQuestionIndex()];
+      return dummyQuestionList[ReturnCurrentDifficulty() - 1];
     }
     else
     {
@@ -526,7 +527,7 @@ public class P62_GameManager_309_AL : GameManager_ZapZapMath
     dummyQuestion3.question = "What is the total number of";
     dummyQuestion3.used_object_1 = "3, 10";
     dummyQuestion3.used_object_2 = "4, 5";
-    dummyQuestion3.question_type = "Sub";
+    dummyQuestion3.question_type = "Subtract";
 
     dummyQuestion4.id = "4";
     dummyQuestion4.difficulty = "4";
@@ -540,7 +541,7 @@ public class P62_GameManager_309_AL : GameManager_ZapZapMath
     dummyQuestion5.question = "What is the total number of";
     dummyQuestion5.used_object_1 = "3, 10";
     dummyQuestion5.used_object_2 = "4, 3";
-    dummyQuestion5.question_type = "Sub";
+    dummyQuestion5.question_type = "Subtract";
 
     dummyQuestionList.Add(dummyQuestion1);
     dummyQuestionList.Add(dummyQuestion2);
@@ -897,8 +898,8 @@ public class P62_GameManager_309_AL : GameManager_ZapZapMath
 
   /// <summary>
   /// Sets totalAnswer and fills in the question and answer panels for one question type. Only
-  /// "Null", "Add" and "Subtract" are matched. Any other string, including the "Sub" used by the
-  /// tutorial questions, only logs, so totalAnswer stays 0 and no panel is shown.
+  /// "Null", "Add" and "Subtract" are matched. Any other string only logs, so totalAnswer stays 0
+  /// and no panel is shown.
   /// </summary>
   private void SetUpQuestionLabelAndAnswer(int in_amount1, int in_amount2, int in_ratio1, int in_ratio2, string in_type)
   {
