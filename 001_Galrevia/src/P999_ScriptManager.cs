@@ -756,12 +756,12 @@ public class P999_ScriptManager : MonoBehaviour {
 
 	/// <summary>
 	/// Shows the question at currentQuestionID and starts the timer. When the index has run past
-	/// the list it calculates the result instead. If the list is empty, this check is skipped.
+	/// the list, or the list is empty, it calculates the result instead.
 	/// </summary>
 	public void SetUpQuestion()
 	{
 
-		if (sQuestions.data.questions.Count != 0 && currentQuestionID >= sQuestions.data.questions.Count)
+		if (currentQuestionID >= sQuestions.data.questions.Count)
 		{
 			Debug.Log("Not more set up question");
 			StartCoroutine(StartCalculateResult());
@@ -1119,7 +1119,7 @@ public class P999_ScriptManager : MonoBehaviour {
 		string strDivMod = expression;
 		//ex: "(a / (b-c) + (d%e) + (f-g*h)) * i"
 		//replace all with space and also put back the needed symbol.
-		strDivMod = new Regex(@"([\+\-\*])").Replace(strDivMod, " ${1} ");
+		strDivMod = new Regex(@"([\+\-\*])").Replace(strDivMod.Replace("x", "*"), " ${1} ");
 		strDivMod = strDivMod.Replace("/", " div ").Replace(@"%", " mod ");
 		double dblStr = Convert.ToDouble(nav.Evaluate("number(" + strDivMod + ")"));
 		return dblStr;
