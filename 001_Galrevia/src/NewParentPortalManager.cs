@@ -909,6 +909,8 @@ public class NewParentPortalManager : MonoBehaviour
         JsonResponse_ClaimProfile jsonResult = new JsonResponse_ClaimProfile();
         jsonResult = JsonConvert.DeserializeObject<JsonResponse_ClaimProfile>(jsonString);
 
+        btnCreateProfile_Quick.GetComponent<BoxCollider2D>().enabled = true;
+
         switch (statusType)
         {
             case WWWProcessor.ResponseStatusType.SUCCESS:

@@ -601,6 +601,8 @@ public class ParentPortalManager : MonoBehaviour
         JsonResponse_ClaimProfile result = new JsonResponse_ClaimProfile();
         result = JsonConvert.DeserializeObject<JsonResponse_ClaimProfile>(jsonString);
 
+        btnCreateProfile_Quick.GetComponent<BoxCollider2D>().enabled = true;
+
         if (statusType == WWWProcessor.ResponseStatusType.SUCCESS)
         {
             Debug.Log("POST Success");
@@ -692,6 +694,7 @@ public class ParentPortalManager : MonoBehaviour
         else
         {
             Debug.Log("Error.ReceiptArr is Null");
+            panelHTTPLoading.SetActive(false);
             panelGeneralMessage.show(GameSetting.GetLocalizedString("Restore Profiles Error"), GameSetting.GetLocalizedString("No receipt found"), PanelGeneralMessageScript.Category.WARNING);
         }
 
