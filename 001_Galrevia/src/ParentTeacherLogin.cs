@@ -36,6 +36,7 @@ public class ParentTeacherLogin : MonoBehaviour
             emailloginpanel.SetActive(false);
             previousclasspanel.SetActive(true);
             welcomepanel.SetActive(false);
+            teacher = true;
         }
         else if (PlayerPrefs.GetString("_testTorP") == "P")
         {
