@@ -86,9 +86,9 @@ public class PathNode_QuestionSolver : MonoBehaviour
 
         isLockedZone = in_isLockedZone;
 
-        // isLockedZone is stored on every node, but only nodes in the given zone change their
-        // collider.
-        if (zoneIndex == in_zoneIndex)
+        // isLockedZone is stored on every node, but only game or placeholder nodes in the given
+        // zone change their collider.
+        if ((isGame || isPlaceHolder) && zoneIndex == in_zoneIndex)
         {
             if (isLockedZone)
             {

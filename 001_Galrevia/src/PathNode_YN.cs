@@ -51,9 +51,9 @@ public class PathNode_YN : MonoBehaviour
       
         isLockedZone = in_isLockedZone;
 
-        // The flag is always stored, but the collider only changes for a node whose own zoneIndex
+        // The flag is always stored, but the collider only changes for a game node whose own zoneIndex
         // matches the requested zone.
-        if (zoneIndex == in_zoneIndex)
+        if (isGame && zoneIndex == in_zoneIndex)
         {
             if (isLockedZone)
             {
