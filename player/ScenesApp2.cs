@@ -125,12 +125,10 @@ namespace Galrevia.Player
 			// in a row under the play button, 125 apart (the avatar's step between them), each drawn 120 square and tapped to its
 			// difficultyChange. The area over the planets, drawn 1200 by 300 on its collider, is dragged across to turn the ring
 			// (its press and release told to the display) and tapped to PlanetTouch, the planet at the front. The avatar (and the play
-			// button with it) walks 4 difficulties a second to the one picked: under the 0.1 a frame within which its walk stops on
-			// it (at the class's own 200 a second it leaps 4 a frame past it, back and forth, and never stops).
+			// button with it) moves at the class's own rate to the one picked and stops on it.
 			&& AddScene(typeof(PlanetDisplayAndSelect), display =>
 			{
 				PlanetDisplayAndSelect planets = (PlanetDisplayAndSelect)display;
-				planets.spritePlayerAvatarHorizontalMoveRate = 4f;
 				planets.planetSpriteList = new[] { new Sprite() };
 				planets.planetList = PlanetListings();
 				planets.spriteWIP = new[] { Child("WIP0", planets.transform).gameObject, Child("WIP1", planets.transform).gameObject };

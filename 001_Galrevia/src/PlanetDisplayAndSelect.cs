@@ -925,20 +925,20 @@ public class PlanetDisplayAndSelect : MonoBehaviour
             // Adjust avatar horizontal movement in difficulty display.
             if (avatarStarPosition < currentStar)
             {
-                avatarStarPosition += spritePlayerAvatarHorizontalMoveRate * Time.deltaTime;
+                avatarStarPosition = Mathf.Min(avatarStarPosition + spritePlayerAvatarHorizontalMoveRate * Time.deltaTime, currentStar);
 
-                // A bump fires on overshooting the target or on crossing a whole step from the
+                // A bump fires on reaching the target or on crossing a whole step from the
                 // last landed circle, so each circle dips once as the avatar passes.
-                if (avatarStarPosition > currentStar || avatarStarPosition > prevStarPosition + 1)
+                if (avatarStarPosition >= currentStar || avatarStarPosition > prevStarPosition + 1)
                 {
                     bumpCircleDifficulty = true;
                 }
             }
             else if (avatarStarPosition > currentStar)
             {
-                avatarStarPosition -= spritePlayerAvatarHorizontalMoveRate * Time.deltaTime;
+                avatarStarPosition = Mathf.Max(avatarStarPosition - spritePlayerAvatarHorizontalMoveRate * Time.deltaTime, currentStar);
 
-                if (avatarStarPosition < currentStar || avatarStarPosition < prevStarPosition - 1)
+                if (avatarStarPosition <= currentStar || avatarStarPosition < prevStarPosition - 1)
                 {
                     bumpCircleDifficulty = true;
                 }
