@@ -408,6 +408,12 @@ public class PlanetSelectionMenuV4: MonoBehaviour
 	IEnumerator __GetUserMap(string data)
 	{
         UserMap.currentUserMapResponse = JsonConvert.DeserializeObject<UserMap.JsonResponsePSM>(data);
+        if (UserMap.currentUserMapResponse == null || UserMap.currentUserMapResponse.data == null)
+        {
+            loadingObject.SetActive(false);
+            DisplayMessage("Failed To Connect To Server. Make Sure You're Connected To The Internet.", "ERROR");
+            yield break;
+        }
         bool _isProcessingServerCommand = true;
         // Server commands in the map response run first; the callback clears the flag, and the
         // loop below holds all map processing until they finish, however long that takes.

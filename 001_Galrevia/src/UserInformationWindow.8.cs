@@ -803,6 +803,12 @@ public partial class UserInformationWindow : MonoBehaviour
     private IEnumerator __GetUserMap(string data)
     {
         UserMap.currentUserMapResponse = JsonConvert.DeserializeObject<UserMap.JsonResponsePSM>(data);
+        if (UserMap.currentUserMapResponse == null || UserMap.currentUserMapResponse.data == null)
+        {
+            loadingPage.SetActive(false);
+            DisplayMessage("Failed To Connect To Server. Make Sure You're Connected To The Internet.", "ERROR");
+            yield break;
+        }
         bool _isProcessingServerCommand = true;
         if (ServerCommandHandler.Instance.HandleServerCommand(data, delegate { _isProcessingServerCommand = false; }) && hubLoadingObject != null)
         {
