@@ -91,7 +91,7 @@ public sealed class PoolingSystem : MonoBehaviour
 			}
 			else
 			{
-				Register(tempPoolingData.GetGroupID(), tempPoolingData.GetOriginalObject());
+				Register(tempPoolingData.GetGroupID(), tempPoolingData.GetOriginalObject(), tempPoolingData.GetContainer());
 			}
 		}
 	}
