@@ -1072,8 +1072,8 @@ public class PrePostTest_Manager : MonoBehaviour
         if (statusType == WWWProcessor.ResponseStatusType.SUCCESS)
         {
             // Success is found by matching the exact "status":"success" text, so extra spacing in
-            // the server JSON would not match. A "fail" status is only logged, and the loading
-            // panel stays up.
+            // the server JSON would not match. A "fail" status is logged and the retry warning is
+            // shown.
             if (jsonString.Contains("\"status\":\"success\""))
             {
                 Debug.Log("GETQuestion Success: " + jsonString);
@@ -1090,17 +1090,18 @@ public class PrePostTest_Manager : MonoBehaviour
             else if (jsonString.Contains("\"status\":\"fail\""))
             {
                 Debug.Log("GETQuestion Error: " + jsonString);
+                StopGETAndOnWarning();
             }
         }
         else
         {
-            // Only these three network errors lead to the offline retry panel. Every non-OK status
-            // also shows the generic message box.
+            // A time-out, being offline or a "fail" status leads to the offline retry panel. Every
+            // non-OK status also shows the generic message box.
             if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_TIME_OUT)
                 StopGETAndOnWarning();
             else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE)
                 StopGETAndOnWarning();
-            else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE)
+            else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_ERROR)
                 StopGETAndOnWarning();
 
             string title = "";
