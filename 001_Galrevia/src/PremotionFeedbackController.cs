@@ -113,6 +113,7 @@ public class PremotionFeedbackController : MonoBehaviour
         if (!isFeedbackRunning) {
             return;
         }
+        StopTimer();
         currentTimer = RunTimer();
         StartCoroutine(currentTimer);
         DebugExtension.ConditionLog("motion timer start", enableDebugLog);
@@ -493,9 +494,8 @@ public class PremotionFeedbackController : MonoBehaviour
     }
 
     Vector3 GetLocalPositionFromObject(GameObject obj) {
-        // InverseTransformVector ignores this transform's position, so the result is only a true
-        // local point when this object sits at the origin.
-        return transform.InverseTransformVector(obj.transform.position);
+        // Converts the world position into a point local to this transform.
+        return transform.InverseTransformPoint(obj.transform.position);
     }
 
     void SetTapPositionFromObject() {
