@@ -125,6 +125,10 @@ public class RailFixDrag : MonoBehaviour
                                     manager.plank12.transform.position = manager.plank11.transform.position;
                                     manager.plank11.pivot = UIWidget.Pivot.Center;
                                     manager.plank12.height = 1207 * int.Parse(selflabel.text) / this.manager.size;
+                                    if (manager.plank12.height >= 1207)
+                                    {
+                                        manager.plank12.height = 1207;
+                                    }
                                     manager.plank12.pivot = UIWidget.Pivot.Center;
                                     manager.plank12.color = new Vector4(0, 0.62f, 0.984f, 1);
                                     // The used bar is parked at 2000,2000, outside every drop
@@ -150,6 +154,10 @@ public class RailFixDrag : MonoBehaviour
                                     manager.plank11.transform.position = manager.plank12.transform.position;
                                     manager.plank12.pivot = UIWidget.Pivot.Center;
                                     manager.plank11.height = 1207 * int.Parse(selflabel.text) / this.manager.size;
+                                    if (manager.plank11.height >= 1207)
+                                    {
+                                        manager.plank11.height = 1207;
+                                    }
                                     manager.plank11.pivot = UIWidget.Pivot.Center;
                                     this.transform.localPosition = new Vector3(2000, 2000, 0);
                                     manager.plank11.color = new Vector4(0, 0.62f, 0.984f, 1);

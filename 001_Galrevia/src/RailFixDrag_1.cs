@@ -99,6 +99,8 @@ public class RailFixDrag_1 : MonoBehaviour
 						// Plank height uses a 1207 scale instead of the rail's 1496. With size 10
 						// and label "3" this gives 362.
 						manager.plank12.height = 1207 * int.Parse (selflabel.text) / manager.size;
+						if (manager.plank12.height >= 1207)
+							manager.plank12.height = 1207;
 						manager.plank12.pivot = UIWidget.Pivot.Center;
 						manager.plank12.color = new Vector4 (0f, 158f / 255f, 251f / 255f, 1f);
 						// The used rail is parked off screen at (2000, 2000) rather than destroyed
@@ -120,6 +122,8 @@ public class RailFixDrag_1 : MonoBehaviour
 						manager.plank11.transform.position = manager.plank11.transform.position;
 						manager.plank12.pivot = UIWidget.Pivot.Center;
 						manager.plank11.height = 1207 * int.Parse (selflabel.text) / manager.size;
+						if (manager.plank11.height >= 1207)
+							manager.plank11.height = 1207;
 						manager.plank11.pivot = UIWidget.Pivot.Center;
 						this.transform.localPosition = new Vector3 (2000f, 2000f, 0f);
 						manager.plank11.color = new Vector4 (0f, 158f / 255f, 251f / 255f, 1f);
