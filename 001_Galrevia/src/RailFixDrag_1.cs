@@ -119,7 +119,7 @@ public class RailFixDrag_1 : MonoBehaviour
 						manager.plank11.pivot = UIWidget.Pivot.Bottom;
 						manager.label11.text = selflabel.text;
 						manager.plank12.pivot = UIWidget.Pivot.Top;
-						manager.plank11.transform.position = manager.plank11.transform.position;
+						manager.plank11.transform.position = manager.plank12.transform.position;
 						manager.plank12.pivot = UIWidget.Pivot.Center;
 						manager.plank11.height = 1207 * int.Parse (selflabel.text) / manager.size;
 						if (manager.plank11.height >= 1207)
