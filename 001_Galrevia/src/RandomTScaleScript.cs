@@ -15,6 +15,7 @@ public class RandomTScaleScript : MonoBehaviour
     private bool isActivateTScaleCountdown;
     private float currentCountdown;
     private bool isCountdowning;
+    private bool isAnimating;
 
     public bool isRandomizeArrangement;
     public bool isLinearArrangement;
@@ -104,7 +105,7 @@ public class RandomTScaleScript : MonoBehaviour
         {
             currentCountdown = countdown;
             isActivateTScaleCountdown = true;
-            isCountdowning = true;
+            isCountdowning = !isAnimating;
         }
         else
         {
@@ -135,6 +136,7 @@ public class RandomTScaleScript : MonoBehaviour
         // The percentages are multipliers, so 1.2 and 1.2 on a scale of 1 give 1.2. Z is always
         // set to 1.
         Vector3 finalScale = new Vector3 (initialScale.x * tScaleXPercentage, initialScale.y * tScaleYPercentage, 1f);
+        isAnimating = true;
 
         yield return new WaitForSeconds(0.1f);
 
@@ -147,12 +149,15 @@ public class RandomTScaleScript : MonoBehaviour
         // start.
         yield return new WaitForSeconds(tDuration + 0.1f);
 
+        isAnimating = false;
+
         currentCountdown = countdown;
         isCountdowning = true;
     }
 
     IEnumerator RunLinearArrangementAnimation()
     {
+        isAnimating = true;
         for(int i = 0; i < objectsWithTScale.Count; i++)
         {
             // Switching the pulses off skips the remaining objects, but the countdown is still
@@ -177,6 +182,8 @@ public class RandomTScaleScript : MonoBehaviour
         }
 
         yield return new WaitForSeconds(countdown);
+
+        isAnimating = false;
 
         currentCountdown = countdown;
         isCountdowning = true;
