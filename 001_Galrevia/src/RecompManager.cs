@@ -521,8 +521,8 @@ public class RecompManager : MonoBehaviour {
                 TweenPosition.Begin(secondstageones.gameObject, 1f, new Vector3(254f, -175f, 0f));
 
                 // The wrong split is stored as text such as "110+37" so the entered pair is kept,
-                // not a single sum. Only levels 1..5 record an answer.
-                if(level == 1) {
+                // not a single sum. Only levels 1..5 outside the tutorial record an answer.
+                if(tutorial == false && level == 1) {
                   Answer_StandardAlgorithm uA01 = new Answer_StandardAlgorithm();
                   uA01.answer = Tens.text + "+" + Ones.text;
                   uA01.question_id = sQuestions.data.questions[0].id;
@@ -570,12 +570,12 @@ public class RecompManager : MonoBehaviour {
                 Debug.Log("WRONG!!!");
                 panelfeedback.SetActive(true);
                 losecard.SetActive(true);
-                // Update counts 2 seconds on this flag, then increments level and calls
-                // resetquestion.
+                // Update counts 2 seconds on this flag, then increments level outside the tutorial
+                // and calls resetquestion.
                 resetlevel = true;
                 Tutorialtext.text = GameSetting.GetLocalizedString("Oh no! You were so close. Try again.");
 
-                Debug.Log(userAnswerArr[0].question_id);
+                if (userAnswerArr.Count > 0) Debug.Log(userAnswerArr[0].question_id);
 
                 // Progress is marked as failed at index level - 1; the tutorial never touches the
                 // progress bar.
@@ -881,7 +881,9 @@ public class RecompManager : MonoBehaviour {
             if (time >= 2f) {
                 resetlevel = false;
                 time = 0;
-                level++;
+                if (tutorial == false) {
+                    level++;
+                }
                 paneltutorial.SetActive(false);
                 resetquestion();
             }
@@ -927,8 +929,10 @@ public class RecompManager : MonoBehaviour {
                 }
                 loseanim = false;
                 time = 0f;
-                // A wrong final answer still uses up the question; level moves on either way.
-                level++;
+                // A wrong final answer still uses up a scored question; the tutorial stays on its level.
+                if (tutorial == false) {
+                    level++;
+                }
                 resetquestion();
             }
         }
