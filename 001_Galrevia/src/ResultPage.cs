@@ -101,7 +101,7 @@ public class ResultPage : MonoBehaviour
     private void OnEnable()
     {
         // Runs Setup on each enable as well, so the animation restarts; on the first activation
-        // both OnEnable and Start call it, which starts two animation coroutines.
+        // both OnEnable and Start call it, and Setup stops any running animation before starting one.
         Setup();
     }
 
@@ -131,6 +131,7 @@ public class ResultPage : MonoBehaviour
             sticker.SetActive(false);
             isClickOpenChest = false;
         }
+        StopAllCoroutines();
         StartCoroutine(resultAnim());
     }
 
