@@ -145,9 +145,10 @@ public class RotatingGesture : MonoBehaviour
 
 				if (isValueResetUponRelease)
 				{
-					// Here the accumulated rotation starts at the press angle, not at 0, so the
-					// first step count depends on where the finger lands.
-					accumulatedRotation = startAngle;
+					// Each press counts from 0, wherever the finger lands; the first move sets
+					// prevRotation from the same angle sum.
+					accumulatedRotation = 0;
+					shouldPrevRotationUpdate = true;
 				}
 				else
 				{
