@@ -100,7 +100,9 @@ public class ScrollButtonUI2 : MonoBehaviour {
 
         ts = videoDescBox.GetComponent<TweenScale>();
 
-        OnClickHelper();
+        if(PlayerPrefs.GetString("LastBtnChosen") == name+systemID+PlayerPrefs.GetString("X-game-code")) {
+            OnClickHelper();
+        }
 
     }
 
