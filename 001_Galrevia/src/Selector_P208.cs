@@ -9,8 +9,10 @@ public class Selector_P208 : MonoBehaviour
 	public GameObject line;
 	void Awake ()
 	{
-		foreach(Transform line in gameObject.transform)
+		for(int i = gameObject.transform.childCount - 1; i >= 0; i--)
 		{
+			Transform line = gameObject.transform.GetChild(i);
+			line.SetParent(null);
 			Destroy(line.gameObject);
 		}
 		// FollowFinger relies on exactly four children, in the order upper, lower, right, left.
