@@ -15,6 +15,7 @@ public class Selector_P208_AL : MonoBehaviour
         // Removes scene children so exactly four lines exist and GetChild indices 0 to 3 are the
         // edges.
         foreach (Transform child in gameObject.transform) Destroy(child.gameObject);
+        transform.DetachChildren();
 
         while (transform.childCount < 4)
         {
