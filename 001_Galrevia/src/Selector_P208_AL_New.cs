@@ -25,7 +25,7 @@ public class Selector_P208_AL_New : MonoBehaviour
         // children and indices 0 to 3 match list_Lines.
         foreach (Transform child in transform) Destroy(child.gameObject);
 
-        while (transform.childCount < 4) 
+        while (list_Lines.Count < 4) 
         {
             NGUITools.AddChild(gameObject, line);
             list_Lines.Add(transform.GetChild(transform.childCount-1));
