@@ -20,6 +20,7 @@ public class Selector_P234_AL : MonoBehaviour
         audioSource = GetComponent<AudioSource>();
         list_Selected.Clear();
         foreach (Transform t in gameObject.transform)  Destroy(t.gameObject);
+        transform.DetachChildren();
         // Exactly four edge lines are needed, since FollowFinger reads children 0 to 3.
         while (this.transform.childCount<4) {
             NGUITools.AddChild(gameObject, line);
