@@ -16,6 +16,7 @@ public class Seperator_Selector : MonoBehaviour {
 		// Any children are destroyed, then four fresh line children are added, so index 0 to 3 are
 		// always the four borders used below.
 		foreach (Transform child in gameObject.transform) Destroy(child.gameObject);
+		transform.DetachChildren();
 		while (transform.childCount < 4) {
 			NGUITools.AddChild(gameObject, line);
 			// Each new line starts as a 5 by 5 widget until the first drag sizes it.
