@@ -74,8 +74,8 @@ public class ShowSignUp : MonoBehaviour
             PlayerPrefs.SetString("UserTypeX", sm.UserType.ToString());
         }
 
-        // int.Parse throws if UserTypeX was never saved, since the empty string is not a number.
-        userType = int.Parse(PlayerPrefs.GetString("UserTypeX"));
+        // If UserTypeX was never saved, the default user type is kept.
+        userType = int.TryParse(PlayerPrefs.GetString("UserTypeX"), out int savedType) ? savedType : userType;
         if (userType == 2) {
             if (_grade == gradeLevel && isFree) {
                 transform.parent.gameObject.SetActive(false);
