@@ -25,7 +25,7 @@ public class SnapperUI2 : MonoBehaviour
         if(Input.touchCount > 0) {
             // snalpVal grows by 500 on every frame with a touch, so the target keeps rising until
             // it hits the clamp.
-            panel.clipOffset = Vector3.Lerp(panel.clipOffset, new Vector3(0, snalpVal +=500, 0), 5 * Time.deltaTime);
+            panel.clipOffset = Vector3.Lerp(panel.clipOffset, new Vector3(0, Mathf.Min(snalpVal +=500, snappingLimit), 0), 5 * Time.deltaTime);
 
             transform.localPosition = new Vector3(0, panel.clipOffset.y * -1, 0);
 
