@@ -135,7 +135,9 @@ public class SnowMovement : MonoBehaviour {
 		isAlive = false;
 		TweenAlpha.Begin(this.gameObject,1f,0);
         yield return new WaitForSeconds(1.1f);
-		ResetSnowData();
+		if(isActive){
+			ResetSnowData();
+		}
 	}
 
 	IEnumerator StartShowSnow(){
