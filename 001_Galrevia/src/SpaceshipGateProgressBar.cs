@@ -174,7 +174,8 @@ public class SpaceshipGateProgressBar : MonoBehaviour
 
     /// <summary>
     /// With animation, speed is chosen so the bar arrives in animationDuration; going from 20 to 80
-    /// over 2 seconds gives 30 per second. A zero duration keeps the old speed.
+    /// over 2 seconds gives 30 per second. A zero duration keeps the old speed, or takes
+    /// valueChangingSpeed while no speed is set yet.
     /// </summary>
     public void SetCurrentProgressValue(float progressValue, bool hasAnimation, float animationDuration = 0f)
     {
@@ -191,6 +192,10 @@ public class SpaceshipGateProgressBar : MonoBehaviour
             if(animationDuration > 0f)
             {
                 currentValueChangingSpeed = Math.Abs(currentProgressValue - lastValue) / animationDuration;
+            }
+            else if(currentValueChangingSpeed <= 0f)
+            {
+                currentValueChangingSpeed = valueChangingSpeed;
             }
         }
     }
