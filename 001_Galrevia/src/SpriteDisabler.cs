@@ -46,9 +46,8 @@ public class SpriteDisabler : MonoBehaviour
         boundWidth = NGUIMath.CalculateAbsoluteWidgetBounds(sprite.gameObject.transform).size.x;
         boundHeight = NGUIMath.CalculateAbsoluteWidgetBounds(sprite.gameObject.transform).size.y;
 
-        // TransformPoint is applied to localPosition, so the parent offset gets counted twice when
-        // computing the centre.
-        bounds.center = sprite.transform.TransformPoint(sprite.transform.localPosition);
+        // The centre is the sprite's world position.
+        bounds.center = sprite.transform.position;
         bounds.size = new Vector3(Width,Height,0);
 
         if(IsOverlap())
