@@ -16,9 +16,12 @@ public class SpriteLayerToggle_EngineSlotter : MonoBehaviour {
     /// </summary>
     private void Start() {
         var sr = GetComponentsInChildren<UIWidget>();
-        sRend.Add(GetComponent<UIWidget>());
+        var own = GetComponent<UIWidget>();
+        if (own != null)
+            sRend.Add(own);
         foreach (UIWidget s in sr) {
-            sRend.Add(s);
+            if (s != own)
+                sRend.Add(s);
         }
     }
 
