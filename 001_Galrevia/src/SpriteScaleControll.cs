@@ -31,13 +31,15 @@ public class SpriteScaleControll : MonoBehaviour {
 
         OrgX = trgt.transform.localScale.x;
         OrgY = trgt.transform.localScale.y;
+        scaleX = OrgX;
+        scaleY = OrgY;
 	}
 	
 
 	void Update () {
 		if(dos)
         {
-            // scaleX and scaleY start at zero, so the first frames grow from zero. At speed 5 and
+            // scaleX and scaleY start at the scale read in Start. At speed 5 and
             // a 0.02 s frame, each frame closes 10% of the gap.
             scaleX = Mathf.Lerp(scaleX, scaleXRatio, speed * Time.deltaTime);
             scaleY = Mathf.Lerp(scaleY, scaleYRatio, speed * Time.deltaTime);
