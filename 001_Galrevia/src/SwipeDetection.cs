@@ -50,6 +50,7 @@ public class SwipeDetection : MonoBehaviour
             return;
         }
 
+        Swipe_OnPC();
         Swipe_OnMobile();
     }
 
