@@ -95,6 +95,7 @@ public class SwipingInputScript : MonoBehaviour {
 		                CheckSwipeDirection(previousMovement,direction);
 		            }
 			        
+			        isTouchingScreen = false;
 			        break;
 			    }
 			}
@@ -114,7 +115,7 @@ public class SwipingInputScript : MonoBehaviour {
 	            Vector2 currentMousePos = new Vector2(Input.mousePosition.x,Input.mousePosition.y);
 	            float swipeDist = (currentMousePos - initialTouchPosition).magnitude;
 
-	            if (isTouchingScreen && swipeTime < maxSwipeTime && swipeDist > minSwipeDist)
+	            if (isGameStarted && isTouchingScreen && swipeTime < maxSwipeTime && swipeDist > minSwipeDist)
 	            {
 	                Vector2 previousMovement = currentMousePos - initialTouchPosition;
 	                Vector2 direction = Vector2.zero;
