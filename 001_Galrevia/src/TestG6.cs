@@ -89,11 +89,11 @@ public class TestG6 : MonoBehaviour
 
         if (currSliceDir != SliceDir.None)
         {
-            // With an empty pool the new clone goes straight under obj_Parent, yet the next line
-            // still reads the pool's first child.
+            // With an empty pool a new clone is added to the pool, so the next line can read the
+            // pool's first child.
             if (obj_Pool.childCount <= 0)
             {
-                NGUITools.AddChild(obj_Parent.gameObject, obj.gameObject);
+                NGUITools.AddChild(obj_Pool.gameObject, obj.gameObject);
             }
 
             UIWidget bottomChild = obj_Pool.GetChild(0).GetComponent<UIWidget>();
@@ -148,7 +148,7 @@ public class TestG6 : MonoBehaviour
 
                 Debug.Log("New Width: " + slicePercentage);
 
-                if (currChildUITexture.uvRect.y == 0)
+                if (currChildUITexture.uvRect.x == 0)
                 {
                     bottomChildUITexture.uvRect = new Rect(0, 0, slicePercentage, currChildUITexture.uvRect.height);
                     currChildUITexture.uvRect = new Rect(slicePercentage, 0, remainingWidth, currChildUITexture.uvRect.height);
@@ -156,14 +156,14 @@ public class TestG6 : MonoBehaviour
                 else
                 {
                     currChildUITexture.uvRect = new Rect(1 - remainingWidth, 0, remainingWidth, currChildUITexture.uvRect.height);
-                    bottomChildUITexture.uvRect = new Rect(1 - currChildUITexture.uvRect.height - slicePercentage, 0, slicePercentage, currChildUITexture.uvRect.height);
+                    bottomChildUITexture.uvRect = new Rect(1 - currChildUITexture.uvRect.width - slicePercentage, 0, slicePercentage, currChildUITexture.uvRect.height);
 
                 }
 
                 currChildWidget.width = (int)(currChildUITexture.mainTexture.width * currChildUITexture.uvRect.width);
                 bottomChild.width = (int)(bottomChildUITexture.mainTexture.width * bottomChildUITexture.uvRect.width);
                 bottomChild.transform.localPosition = new Vector2(currChild.localPosition.x + relative.x + bottomChild.width / 2, currChild.localPosition.y);
-                currChild.localPosition = new Vector2(currChild.localPosition.x + relative.x - bottomChild.width / 2, currChild.localPosition.y);
+                currChild.localPosition = new Vector2(currChild.localPosition.x + relative.x - currChildWidget.width / 2, currChild.localPosition.y);
             }
 
 
