@@ -281,6 +281,8 @@ public class TetraPuzzlePiecesScript : MonoBehaviour
     {
         for (int i = 0; i < pieceActiveNumber; i++)
         {
+            // A piece set up before it was first shown has not run Start, so its sprite is looked up here.
+            airshipSpriteClassArray[i] = airshipSpriteObjectArray[i].GetComponent<UI2DSprite>();
             if (isNew)
             {
                 airshipSpriteClassArray[i].sprite2D = gameManager195.ReturnAirshipSprite(puzzleValueList[i]);
@@ -319,7 +321,7 @@ public class TetraPuzzlePiecesScript : MonoBehaviour
             puzzleLabelList[i].GetComponent<UILabel>().text = puzzleValueList[i].ToString();
         }
 
-        if (isNew)
+        if (isNew || isAL)
         {
             SetUpAirshipSprite();
         }
