@@ -41,9 +41,9 @@ public class Tier3SwipeCam : MonoBehaviour {
     }
 
     /// <summary>
-    /// Input is read in FixedUpdate, so Time.deltaTime here is the fixed step.
+    /// Input is read in Update, so Time.deltaTime here is the frame time.
     /// </summary>
-    void FixedUpdate()
+    void Update()
     {
         if (playdis.disableNowBool)
         {
@@ -158,8 +158,7 @@ public class Tier3SwipeCam : MonoBehaviour {
 
 
     /// <summary>
-    /// Turns about world up through trgt. At 250 deg/s and a 0.02 s step, that is 5 degrees per
-    /// step.
+    /// Turns about world up through trgt. At 250 deg/s, that is 5 degrees per 0.02 s.
     /// </summary>
     void RotateNow()
     {
