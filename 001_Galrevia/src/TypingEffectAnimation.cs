@@ -67,6 +67,7 @@ public class TypingEffectAnimation : MonoBehaviour
 
 	public void PlayTyping()
 	{
+		isPlaying = true;
 		StartCoroutine ("RunTypingAnimation");
 	}
 
