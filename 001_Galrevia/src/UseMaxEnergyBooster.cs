@@ -21,8 +21,10 @@ public class UseMaxEnergyBooster : MonoBehaviour {
 		string code = PlayerPrefs.GetString("X-game-code");
 		code += "maxenergybooster";
 
-		// Nothing stops the count from dropping below zero; a missing key reads as 0 and becomes
-		// -1.
+		// The count never drops below zero; a missing key reads as 0, so there is nothing to use.
+		if (PlayerPrefs.GetInt(code) <= 0) {
+			return;
+		}
 		PlayerPrefs.SetInt(code , PlayerPrefs.GetInt(code) - 1);
 
 		ItemCountlabel.text = "x" + PlayerPrefs.GetInt(code);
