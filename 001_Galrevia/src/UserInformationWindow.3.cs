@@ -838,18 +838,19 @@ public partial class UserInformationWindow : MonoBehaviour
     private IEnumerator _ScrollHere(float f)
     {
         // Distance from the current position to the target x. The clip offset is lerped toward
-        // this distance, not toward its negation as in the direct scroll methods.
+        // its start minus this distance, as in the direct scroll methods.
         float amount = -systemBoxScrollViewPanel.transform.localPosition.x + f;
         Vector3 newPos = systemBoxScrollViewPanel.transform.localPosition + (Vector3.right * amount);
 
         Vector2 offset = systemBoxScrollViewPanel.clipOffset;
+        float targetOffsetX = offset.x - amount;
 
         // Frame-rate dependent lerp that stops within 3 units. If the rate times deltaTime is 1 or
         // more, it lands on the target in a single frame.
         while (Vector3.Distance(systemBoxScrollViewPanel.transform.localPosition, newPos) > 3f)
         {
             systemBoxScrollViewPanel.transform.localPosition = Vector3.Lerp(systemBoxScrollViewPanel.transform.localPosition, newPos, AUTOSCROLL_LERP_RATE * Time.deltaTime);
-            offset.x = Mathf.Lerp(offset.x, amount, AUTOSCROLL_LERP_RATE * Time.deltaTime);
+            offset.x = Mathf.Lerp(offset.x, targetOffsetX, AUTOSCROLL_LERP_RATE * Time.deltaTime);
             systemBoxScrollViewPanel.clipOffset = offset;
             yield return null;
         }
