@@ -379,7 +379,7 @@ public partial class UserInformationWindow : MonoBehaviour
 				panelTableOfContentsCurrentPage = panelTableOfContentsPageQuantity[panelTableOfContentsType] - 1;
 			}
 			
-			Vector3 currentPage = new Vector3(panelTableOfContentsCurrentPage * panelTableOfContentsPageWidth + panelTableOfContentsType * -100000f, 0f, 0f);
+			Vector3 currentPage = new Vector3(panelTableOfContentsCurrentPage * panelTableOfContentsPageWidth + panelTableOfContentsType * -10000f, 0f, 0f);
 			panelTableOfContentsScrollView.transform.localPosition = currentPage;
 			panelTableOfContentsScrollView.GetComponent<UIPanel>().clipOffset = -currentPage;
 
