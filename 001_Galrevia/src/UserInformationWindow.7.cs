@@ -266,17 +266,17 @@ public partial class UserInformationWindow : MonoBehaviour {
 					if (panelTableOfContentsCurrentPage < 0) {
 						panelTableOfContentsCurrentPage = panelTableOfContentsPageQuantity[panelTableOfContentsType]-1;
 						panelTableOfContentsScrollView.transform.localPosition = 
-						Vector3.right * (panelTableOfContentsPageWidth*panelTableOfContentsPageQuantity[panelTableOfContentsType]-panelTableOfContentsType*100000);
+						Vector3.right * (panelTableOfContentsPageWidth*panelTableOfContentsPageQuantity[panelTableOfContentsType]-panelTableOfContentsType*10000);
 						panelTableOfContentsScrollView.GetComponent<UIPanel>().clipOffset = 
-						Vector2.left * (panelTableOfContentsPageWidth*panelTableOfContentsPageQuantity[panelTableOfContentsType]-panelTableOfContentsType*100000);
+						Vector2.left * (panelTableOfContentsPageWidth*panelTableOfContentsPageQuantity[panelTableOfContentsType]-panelTableOfContentsType*10000);
 
 					}
 					else if (panelTableOfContentsCurrentPage >= panelTableOfContentsPageQuantity[panelTableOfContentsType]) {
 						panelTableOfContentsCurrentPage = 0;
 						panelTableOfContentsScrollView.transform.localPosition =
-						Vector3.right * (-panelTableOfContentsPageWidth-panelTableOfContentsType*100000);
+						Vector3.right * (-panelTableOfContentsPageWidth-panelTableOfContentsType*10000);
 						panelTableOfContentsScrollView.GetComponent<UIPanel>().clipOffset = 
-						Vector2.left * (-panelTableOfContentsPageWidth-panelTableOfContentsType*100000);
+						Vector2.left * (-panelTableOfContentsPageWidth-panelTableOfContentsType*10000);
 					}
 					
 					// The delta is consumed here so that one button press moves exactly one page.
