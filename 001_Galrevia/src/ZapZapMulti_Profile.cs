@@ -285,10 +285,10 @@ public class ZapZapMulti_Profile : MonoBehaviour
 
     private void OnGettingPlayerPriceListComplete(WWWProcessor.ResponseStatusType statusType, string jsonString)
     {
-        // Checks connectivity and a non-empty body rather than statusType.
-        if (GameSetting.isOnline() == true && jsonString != string.Empty)
+        // Checks statusType, connectivity and that the body holds a price list.
+        MultiplayerItemPriceListJson priceListJson = (statusType == WWWProcessor.ResponseStatusType.SUCCESS && !string.IsNullOrEmpty(jsonString)) ? JsonConvert.DeserializeObject<MultiplayerItemPriceListJson>(jsonString) : null;
+        if (GameSetting.isOnline() == true && priceListJson != null && priceListJson.data != null)
         {
-            MultiplayerItemPriceListJson priceListJson = JsonConvert.DeserializeObject<MultiplayerItemPriceListJson>(jsonString);
             instance.arr_ItemPrice = priceListJson.data;
             // Assumes the price list has at least one entry.
             Debug.Log("Price List API Gotten - " + arr_ItemPrice[0].item_id + ", " + arr_ItemPrice[0].price);
