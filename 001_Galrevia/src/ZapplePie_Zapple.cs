@@ -145,11 +145,12 @@ public class ZapplePie_Zapple : MonoBehaviour
         }
         else if (other.name == "Killbox")
         {
+            bool atSpawn = transform.parent == gameManager.zappleSpawn.transform;
             StartCoroutine(Anim_Destroy());
 
             // A piece still under the spawn point never left it, so it is replaced; any other
             // piece counts toward the moved check instead.
-            if (transform.parent == gameManager.zappleSpawn)
+            if (atSpawn)
                 gameManager.Respawn();
             else
                 gameManager.ZappleMoved_Check();
