@@ -121,10 +121,11 @@ public class ZapplePie_Zapple_Proto : MonoBehaviour {
 			gameManager.noOfZapplesMoved++;
 		}
 		else if (other.name == "Killbox"){
+			bool underSpawn = this.transform.parent == gameManager.zappleSpawn.transform;
 			StartCoroutine (Anim_Destroy ());
 			// An apple still under the spawn point is replaced; otherwise the loss counts as a
 			// move.
-			if (this.transform.parent == gameManager.zappleSpawn) {
+			if (underSpawn) {
 				gameManager.Respawn ();
 			}
 			else {
