@@ -46,6 +46,7 @@ public class projectile : MonoBehaviour
         timer = 0;
         linerenderersetup();
         raytomouse = new Ray(releasepoint.transform.position, Vector3.zero);
+        slingtoballray = new Ray(slingshotfront.transform.position, Vector3.zero);
         maxstretchsqr = maxstretch * maxstretch;
         CircleCollider2D circle = GetComponent<Collider2D>() as CircleCollider2D;
         circleradius = circle.radius;
@@ -189,17 +190,17 @@ public class projectile : MonoBehaviour
 
             // The sprite name picks which filled image and splat colour are used; 23 goes with
             // pepperoni, 24 with pickle, 25 with mushroom.
-            if (selfsprite.sprite2D.name == "PizzaMaker-23")
+            if (selfsprite.sprite2D != null && selfsprite.sprite2D.name == "PizzaMaker-23")
             {
                 coll.gameObject.GetComponent<UI2DSprite>().sprite2D = filled1pizzafrac2;
                 ss.GetComponent<UI2DSprite>().color = pepperonisplat;
             }
-            if (selfsprite.sprite2D.name == "PizzaMaker-24")
+            if (selfsprite.sprite2D != null && selfsprite.sprite2D.name == "PizzaMaker-24")
             {
                 coll.gameObject.GetComponent<UI2DSprite>().sprite2D = filled2pizzafrac2;
                 ss.GetComponent<UI2DSprite>().color = picklesplat;
             }
-            if (selfsprite.sprite2D.name == "PizzaMaker-25")
+            if (selfsprite.sprite2D != null && selfsprite.sprite2D.name == "PizzaMaker-25")
             {
                 coll.gameObject.GetComponent<UI2DSprite>().sprite2D = filled3pizzafrac2;
                 ss.GetComponent<UI2DSprite>().color = mushroomsplat;
@@ -239,17 +240,17 @@ public class projectile : MonoBehaviour
                 ss.gameObject.transform.position = ball.transform.position;
             }
 
-            if (selfsprite.sprite2D.name == "PizzaMaker-23")
+            if (selfsprite.sprite2D != null && selfsprite.sprite2D.name == "PizzaMaker-23")
             {
                 coll.gameObject.GetComponent<UI2DSprite>().sprite2D = filled1pizzafrac3;
                 ss.GetComponent<UI2DSprite>().color = pepperonisplat;
             }
-            if (selfsprite.sprite2D.name == "PizzaMaker-24")
+            if (selfsprite.sprite2D != null && selfsprite.sprite2D.name == "PizzaMaker-24")
             {
                 coll.gameObject.GetComponent<UI2DSprite>().sprite2D = filled2pizzafrac3;
                 ss.GetComponent<UI2DSprite>().color = picklesplat;
             }
-            if (selfsprite.sprite2D.name == "PizzaMaker-25")
+            if (selfsprite.sprite2D != null && selfsprite.sprite2D.name == "PizzaMaker-25")
             {
                 coll.gameObject.GetComponent<UI2DSprite>().sprite2D = filled3pizzafrac3;
                 ss.GetComponent<UI2DSprite>().color = mushroomsplat;
@@ -285,17 +286,17 @@ public class projectile : MonoBehaviour
                 ss.gameObject.transform.position = ball.transform.position;
             }
 
-            if (selfsprite.sprite2D.name == "PizzaMaker-23")
+            if (selfsprite.sprite2D != null && selfsprite.sprite2D.name == "PizzaMaker-23")
             {
                 coll.gameObject.GetComponent<UI2DSprite>().sprite2D = filled1pizzafrac4;
                 ss.GetComponent<UI2DSprite>().color = pepperonisplat;
             }
-            if (selfsprite.sprite2D.name == "PizzaMaker-24")
+            if (selfsprite.sprite2D != null && selfsprite.sprite2D.name == "PizzaMaker-24")
             {
                 coll.gameObject.GetComponent<UI2DSprite>().sprite2D = filled2pizzafrac4;
                 ss.GetComponent<UI2DSprite>().color = picklesplat;
             }
-            if (selfsprite.sprite2D.name == "PizzaMaker-25")
+            if (selfsprite.sprite2D != null && selfsprite.sprite2D.name == "PizzaMaker-25")
             {
                 coll.gameObject.GetComponent<UI2DSprite>().sprite2D = filled3pizzafrac4;
                 ss.GetComponent<UI2DSprite>().color = mushroomsplat;
@@ -331,17 +332,17 @@ public class projectile : MonoBehaviour
                 ss.gameObject.transform.position = ball.transform.position;
             }
 
-            if (selfsprite.sprite2D.name == "PizzaMaker-23")
+            if (selfsprite.sprite2D != null && selfsprite.sprite2D.name == "PizzaMaker-23")
             {
                 coll.gameObject.GetComponent<UI2DSprite>().sprite2D = filled1pizzafrac6;
                 ss.GetComponent<UI2DSprite>().color = pepperonisplat;
             }
-            if (selfsprite.sprite2D.name == "PizzaMaker-24")
+            if (selfsprite.sprite2D != null && selfsprite.sprite2D.name == "PizzaMaker-24")
             {
                 coll.gameObject.GetComponent<UI2DSprite>().sprite2D = filled2pizzafrac6;
                 ss.GetComponent<UI2DSprite>().color = picklesplat;
             }
-            if (selfsprite.sprite2D.name == "PizzaMaker-25")
+            if (selfsprite.sprite2D != null && selfsprite.sprite2D.name == "PizzaMaker-25")
             {
                 coll.gameObject.GetComponent<UI2DSprite>().sprite2D = filled3pizzafrac6;
                 ss.GetComponent<UI2DSprite>().color = mushroomsplat;
@@ -377,17 +378,17 @@ public class projectile : MonoBehaviour
                 ss.gameObject.transform.position = ball.transform.position;
             }
 
-            if (selfsprite.sprite2D.name == "PizzaMaker-23")
+            if (selfsprite.sprite2D != null && selfsprite.sprite2D.name == "PizzaMaker-23")
             {
                 coll.gameObject.GetComponent<UI2DSprite>().sprite2D = filled1pizzafrac8;
                 ss.GetComponent<UI2DSprite>().color = pepperonisplat;
             }
-            if (selfsprite.sprite2D.name == "PizzaMaker-24")
+            if (selfsprite.sprite2D != null && selfsprite.sprite2D.name == "PizzaMaker-24")
             {
                 coll.gameObject.GetComponent<UI2DSprite>().sprite2D = filled2pizzafrac8;
                 ss.GetComponent<UI2DSprite>().color = picklesplat;
             }
-            if (selfsprite.sprite2D.name == "PizzaMaker-25")
+            if (selfsprite.sprite2D != null && selfsprite.sprite2D.name == "PizzaMaker-25")
             {
                 coll.gameObject.GetComponent<UI2DSprite>().sprite2D = filled3pizzafrac8;
                 ss.GetComponent<UI2DSprite>().color = mushroomsplat;
@@ -454,6 +455,8 @@ public class projectile : MonoBehaviour
             {
                 prevvel = ball.velocity;
 
+                slingshotfront.enabled = true;
+                slingshotback.enabled = true;
                 linerenderupdate();
             }
         }
@@ -461,7 +464,10 @@ public class projectile : MonoBehaviour
         {
             slingshotfront.enabled = false;
             slingshotback.enabled = false;
-            release = true;
+            if (clickon == false)
+            {
+                release = true;
+            }
         }
 
         // The reload timer only runs once the spring is off; a hit on a pizza resets release and
