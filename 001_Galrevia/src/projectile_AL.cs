@@ -164,6 +164,7 @@ public class projectile_AL : MonoBehaviour
 	void linerenderupdate()
 	{
 		Vector2 slingtoball = (Vector2)transform.position - (Vector2)slingshotfront.transform.position;
+		slingtoballray.origin = slingshotfront.transform.position;
 		slingtoballray.direction = slingtoball;
 
 		// The band is pushed one radius past the ball centre so it wraps the back of the ball.
@@ -490,6 +491,9 @@ public class projectile_AL : MonoBehaviour
 
 		if(spring.enabled == true)
 		{
+			slingshotfront.enabled = true;
+			slingshotback.enabled = true;
+
 			if(ball.isKinematic == false)
 			{
 				// Speed dropping below last frame's means the spring has passed its rest point and
