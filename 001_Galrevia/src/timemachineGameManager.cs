@@ -629,8 +629,8 @@ public class timemachineGameManager : MonoBehaviour {
                 if (difficulty == 3)
                 {
                     questionlabel.text = "116";
-                    RulerR.text = 110.ToString();
-                    RulerL.text = 120.ToString();
+                    RulerR.text = 120.ToString();
+                    RulerL.text = 110.ToString();
                     Hundreds.text = 1.ToString();
                     Tens.text = 1.ToString();
                     Ones.text = 6.ToString();
@@ -639,8 +639,8 @@ public class timemachineGameManager : MonoBehaviour {
                 if (difficulty == 4)
                 {
                     questionlabel.text = "114";
-                    RulerR.text = 110.ToString();
-                    RulerL.text = 120.ToString();
+                    RulerR.text = 120.ToString();
+                    RulerL.text = 110.ToString();
                     Hundreds.text = 1.ToString();
                     Tens.text = 1.ToString();
                     Ones.text = 4.ToString();
@@ -649,8 +649,8 @@ public class timemachineGameManager : MonoBehaviour {
                 if (difficulty == 5)
                 {
                     questionlabel.text = "516";
-                    RulerR.text = 510.ToString();
-                    RulerL.text = 520.ToString();
+                    RulerR.text = 520.ToString();
+                    RulerL.text = 510.ToString();
                     Hundreds.text = 5.ToString();
                     Tens.text = 1.ToString();
                     Ones.text = 6.ToString();
