@@ -104,8 +104,8 @@ public class AdaptiveLearningAdminPage : MonoBehaviour
 
 			FormulaSettings savedFormulaSettings = JsonConvert.DeserializeObject<FormulaSettings>(adaptiveLearningSettingsJson);
 
-			// Values are stored as strings in JSON, so any non-numeric text saved from an input
-			// throws here and stops the page from initializing.
+			// Values are stored as strings in JSON; the save buttons store only whole numbers, which
+			// parse here.
 			startingNumberOfLives = int.Parse(savedFormulaSettings.startingNumberOfLives);
 			maximumNumberOfLives = int.Parse(savedFormulaSettings.maximumNumberOfLives);
 
@@ -190,7 +190,7 @@ public class AdaptiveLearningAdminPage : MonoBehaviour
 				FormulaSettings savedFormulaSettings = JsonConvert.DeserializeObject<FormulaSettings>(jsonString);
 
 				// Loaded strings go straight into the inputs without parsing, so bad values only
-				// surface later at save-and-start.
+				// surface later at save or save-and-start.
 				startingNumberOfLivesInput.text = savedFormulaSettings.startingNumberOfLives;
 				maximumNumberOfLivesInput.text = savedFormulaSettings.maximumNumberOfLives;
 				for(int i = 0; i < progressIncrementInputs.Length; i++)
@@ -234,16 +234,26 @@ public class AdaptiveLearningAdminPage : MonoBehaviour
 
 	public void ClickToSave()
 	{
+		if(!AreAllInputsNumeric())
+		{
+			ShowMessageBox("Please enter a whole number in every field.");
+			return;
+		}
 		SaveFormulaToPlayerPrefs();
 		ShowMessageBox("This formula settings have been saved.");
 	}
 
 	/// <summary>
-	/// Saves to PlayerPrefs first, then parses every input; a non-numeric input throws after the
-	/// save, leaving the bad text stored and the scene not loaded.
+	/// Checks every input is numeric, saves to PlayerPrefs, then parses every input; a non-numeric
+	/// input shows a message and nothing is saved or loaded.
 	/// </summary>
 	public void ClickToSaveAndStart()
 	{		
+		if(!AreAllInputsNumeric())
+		{
+			ShowMessageBox("Please enter a whole number in every field.");
+			return;
+		}
 		SaveFormulaToPlayerPrefs();
 
 		selectedStartingNumberOfLives = int.Parse(startingNumberOfLivesInput.text);
@@ -269,12 +279,33 @@ public class AdaptiveLearningAdminPage : MonoBehaviour
 		PlayerPrefs.SetString(ADAPTIVE_LEARNING_SETTINGS_KEY, formulaSettingsJson);
 	}
 
+	private bool AreAllInputsNumeric()
+	{
+		int value;
+		if(!int.TryParse(startingNumberOfLivesInput.text, out value) || !int.TryParse(maximumNumberOfLivesInput.text, out value))
+		{
+			return false;
+		}
+		InputField[][] inputGroups = { progressIncrementInputs, numberToUpgradeInputs, numberToDowngradeInputs, upgradeGainedLifeInputs, sameQuestionChanceInputs };
+		foreach(InputField[] inputGroup in inputGroups)
+		{
+			foreach(InputField inputField in inputGroup)
+			{
+				if(!int.TryParse(inputField.text, out value))
+				{
+					return false;
+				}
+			}
+		}
+		return true;
+	}
+
 	public void ClickToResetToDefault()
 	{
 		confirmationDialogObject.SetActive(true);
 		confirmationDialogText.text = "Are you sure to reset all values to default?";
-		// A new listener is added on every click and never removed here, so repeated opens run the
-		// confirm action once per earlier open.
+		// Earlier listeners are cleared so only this dialog's confirm action runs.
+		confirmationDialogYesButton.onClick.RemoveAllListeners();
 		confirmationDialogYesButton.onClick.AddListener(new UnityEngine.Events.UnityAction(ConfirmResettingToDefault));
 	}
 
@@ -322,8 +353,8 @@ public class AdaptiveLearningAdminPage : MonoBehaviour
 	{
 		confirmationDialogObject.SetActive(true);
 		confirmationDialogText.text = "Are you sure to set this formula settings as Standard Formula?";
-		// Same listener stacking as the reset dialog; a reset listener added earlier also fires on
-		// this Yes button.
+		// Same as the reset dialog; earlier listeners are cleared before adding this one.
+		confirmationDialogYesButton.onClick.RemoveAllListeners();
 		confirmationDialogYesButton.onClick.AddListener(new UnityEngine.Events.UnityAction(ClickToConfirmSettingFormulaAsStandard));
 	}
 

@@ -21,6 +21,12 @@ namespace UnityEngine.Events
             m_Calls.Add(call);
         }
 
+        // Removes the listeners added from code; persistent calls stay, as in Unity.
+        public void RemoveAllListeners()
+        {
+            m_Calls = null;
+        }
+
         // Calls set in the editor and saved with a prefab: a target and a method taking no argument.
         [Serializable]
         internal sealed class PersistentCall
