@@ -171,7 +171,7 @@ public class AdaptiveLearningGUI : MonoBehaviour
         Sprite _avatar = Resources.Load<Sprite>("Sprites/imgAvatar" + _avatarID + "@sprite");
         if (_avatar == null)
         {
-            _avatar = Resources.Load<Sprite>("imgAvatar3@sprite");
+            _avatar = Resources.Load<Sprite>("Sprites/imgAvatar3@sprite");
         }
         progressBarCharacterSprite.sprite2D = _avatar;
 
