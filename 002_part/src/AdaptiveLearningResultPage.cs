@@ -543,11 +543,11 @@ public class AdaptiveLearningResultPage : MonoBehaviour
 
 
     /// <summary>
-    /// Example: with 5 pieces, 7 games passed and frame 1, the index is 7 - 1 - 4 = 2.
+    /// Example: with 5 pieces, 7 games passed and frame 1, the index is 7 - 1 - 5 = 1.
     /// </summary>
     int GetCurrentPuzzlePieceIndex()
     {
-        int multipleFrameID = (jigsawPuzzleGroup.Length - 1) * GetPuzzleFrameID();
+        int multipleFrameID = jigsawPuzzleGroup.Length * GetPuzzleFrameID();
         int currentPuzzlePieceIndex = GetNumberOfGamesPassed() - 1 - multipleFrameID;
 
         return currentPuzzlePieceIndex;
@@ -568,9 +568,9 @@ public class AdaptiveLearningResultPage : MonoBehaviour
 
     int GetCurrentGamesPassedIndex()
     {
-        // Example: 7 games passed in frame 1 gives index 7. With no games passed the index is
+        // Example: 7 games passed in frame 1 gives index 6. With no games passed the index is
         // clamped to 0.
-        int index = GetNumberOfGamesPassed() - 1 + GetPuzzleFrameID();
+        int index = GetNumberOfGamesPassed() - 1;
         if (index < 0)
             index = 0;
         return index;
