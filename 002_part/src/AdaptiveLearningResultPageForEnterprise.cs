@@ -1254,7 +1254,10 @@ public class AdaptiveLearningResultPageForEnterprise : MonoBehaviour
 		}
         else
         {
-            nextGamePlanetImage.sprite2D = Resources.Load<Sprite>("Sprites_Planet/" + _recommendedPlanetInfoArray[0].planetSpriteFileName);
+            if (_recommendedPlanetInfoArray.Length > 0)
+            {
+                nextGamePlanetImage.sprite2D = Resources.Load<Sprite>("Sprites_Planet/" + _recommendedPlanetInfoArray[0].planetSpriteFileName);
+            }
             nextGameMessageLabel.text = GameSetting.GetLocalizedString("Retry");
 
             if (currentPlanet != null)
