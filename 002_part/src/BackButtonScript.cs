@@ -111,7 +111,12 @@ public class BackButtonScript : MonoBehaviour
 				}
 				else if (!isEnablePauseMenu)
 				{
-					Exit_No();
+					Time.timeScale = 1f;
+					exitGamePanel.SetActive(false);
+					for (int i = 0; i < ObjectsToDisable.Length; i++)
+					{
+						ObjectsToDisable[i].SetActive(true);
+					}
 				}
 			}
 		}
