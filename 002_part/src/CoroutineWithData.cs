@@ -28,5 +28,6 @@ public class CoroutineWithData
 
         // Suspends until the WWW request completes.
         yield return www;
+        result = www.text;
     }
 }
