@@ -89,7 +89,7 @@ public class DynamicTextBox : MonoBehaviour
         float _width = messageRectTransform.rect.width + horizontalPadding * 2;
         // Background height covers the text, the gap from the top marker down to the message, and
         // the bottom padding; for example 200 + 40 + 20 gives 260.
-        float _height = messageRectTransform.rect.height + (backgroundTopPoint.position.y - messageRectTransform.position.y) + bottomPadding;
+        float _height = messageRectTransform.rect.height + (backgroundRectTransform.InverseTransformPoint(backgroundTopPoint.position).y - backgroundRectTransform.InverseTransformPoint(messageRectTransform.position).y) + bottomPadding;
 
         backgroundRectTransform.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, _width);
         backgroundRectTransform.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, _height);
