@@ -244,6 +244,8 @@ public class EnergyGate : MonoBehaviour
         {
             energyCurrent++;
             UpdateDateTimeRefresh();
+            PlayerPrefs.SetInt("energyCurrent", energyCurrent);
+            PlayerPrefs.Save();
         }
 
         if(labelEnergyDisplay != null)

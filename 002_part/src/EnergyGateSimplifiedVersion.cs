@@ -140,6 +140,8 @@ public class EnergyGateSimplifiedVersion : MonoBehaviour
             {
                 energyCurrent = energyCurrent + 1;
                 UpdateDateTimeRefresh();
+                PlayerPrefs.SetInt("energyCurrent", energyCurrent);
+                PlayerPrefs.Save();
             }
             else
             {
