@@ -747,6 +747,8 @@ public abstract class GameManager_AdaptiveLearning : MonoBehaviour {
 	// call when times up
 	public void EndGame ()
 	{
+		if ( currentGameStatus == GameStatus.GAME_ENDED )
+			return;
 
 		if ( gameDebugController != null )
 		{
@@ -786,7 +788,7 @@ public abstract class GameManager_AdaptiveLearning : MonoBehaviour {
 			// increase current question index first before checking if we can move to the next question
 			if (currentQuestionIndex < totalQuestions)
 			{
-				// The index stops at totalQuestions, so extra calls just end the game again.
+				// The index stops at totalQuestions, so extra calls just reach EndGame, which returns once ended.
 				currentQuestionIndex++;
 			}
 

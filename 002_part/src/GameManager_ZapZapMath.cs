@@ -1189,6 +1189,9 @@ public abstract class GameManager_ZapZapMath : MonoBehaviour
 
     public void EndGame()
     {
+        if (currentGameStatus == GameStatus.GAME_ENDED)
+            return;
+
         if (gameDebugController != null)
         {
             gameDebugController.HideSkippingButtonContainer();
