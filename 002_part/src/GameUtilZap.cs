@@ -255,7 +255,10 @@ public class GameUtilZap : MonoBehaviour
         if (pp != String.Empty)
         {
             List<JsonPlayerData> playerProfile = JsonConvert.DeserializeObject<System.Collections.Generic.List<JsonPlayerData>>(pp);
-            print("playerProfile.playerData[0].gamecode : " + playerProfile[0].student_id);
+            if (playerProfile.Count > 0)
+            {
+                print("playerProfile.playerData[0].gamecode : " + playerProfile[0].student_id);
+            }
         }
         else
         {
@@ -502,6 +505,10 @@ public class GameUtilZap : MonoBehaviour
             if (jsonData.student_id == oldGameCode)
             {
                 jsonData.student_id = newGameCode;
+                if (jsonData.game_code != null)
+                {
+                    jsonData.game_code = newGameCode;
+                }
                 Debug.Log("GameCode Changed from" + oldGameCode + " to " + newGameCode);
             }
         }
