@@ -97,6 +97,7 @@ public class GetQuestionsOfFiveDifficulties : MonoBehaviour {
 			}
 		} else {
 			messageText.text = "<color=red>Failed...</color>";
+			restartButton.gameObject.SetActive(true);
 		}
 	}
 
