@@ -26,7 +26,7 @@ public abstract class SingletonForScene<T> : MonoBehaviour where T : MonoBehavio
             // The getter searches the scene for a T.
             _instance = Instance;
         }
-        else
+        else if (_instance != this)
         {
             // A later copy destroys its whole GameObject, yet OnAwake below still runs for it.
             Destroy(gameObject);
