@@ -154,8 +154,8 @@ public static class TEXDrawHelper
 
     public static string GetNumberWithExponent(string in_base, string in_exponent)
 	{
-        // The exponent is inserted without braces: "2","10" gives "2^10".
-        string exponent = string.Format("{0}^{1}", in_base, in_exponent);
+        // The exponent is wrapped in braces: "2","10" gives "2^{10}".
+        string exponent = string.Format("{0}^{{{1}}}", in_base, in_exponent);
 
         return exponent;
     }
