@@ -160,8 +160,18 @@ public class WWWProcessor : MonoBehaviour
         byte[] formData = null;
         if (form != null)
         {
-            // The form is encoded once here. Only the raw bytes are passed on to SetUp.
+            // The form is encoded once here. A multipart form also passes on its own headers,
+            // which carry the boundary.
             formData = form.data;
+            if (postBinaryData != null)
+            {
+                Dictionary<string, string> mergedHeaders = headers != null ? new Dictionary<string, string>(headers) : new Dictionary<string, string>();
+                foreach (KeyValuePair<string, string> entry in form.headers)
+                {
+                    mergedHeaders[entry.Key] = entry.Value;
+                }
+                headers = mergedHeaders;
+            }
         }
 
         WWWProcessor wwwProcessor = molObject.AddComponent<WWWProcessor>();
