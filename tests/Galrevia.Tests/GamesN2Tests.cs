@@ -1257,5 +1257,27 @@ namespace Galrevia.Tests
 				GamesN1.Finish(game, () => Tap(10));
 			}
 		}
+
+		[Fact]
+		public void P112_TutorialOrderServedAndJudgedRight()
+		{
+			// The tutorial's order (its first dummy question) comes on the belt; three triangles and a quadrilateral served are right.
+			string question = "{\"id\":\"1\",\"difficulty\":\"1\",\"question\":\"2 Triangles and 2 Pentagons\","
+				+ "\"questions\":{\"angle3\":\"4\",\"angle4\":\"0\",\"angle5\":\"4\",\"angle6\":\"4\"},\"answers\":{\"angle3\":\"2\",\"angle4\":\"0\",\"angle5\":\"2\",\"angle6\":\"0\"}}";
+			using (GamesN1.Serve("112", GamesN1.FiveOf(question)))
+			{
+				P01_GameManager_112 game = GameScene.Open<P01_GameManager_112>(false, true);
+				Assert.True(EngineLoop.RunUntil(() => GameScene.Status(game) == GameManager_ZapZapMath.GameStatus.READY, 10f), "the questions were not loaded");
+				GameScene.PlayTutorial();
+				Assert.True(EngineLoop.RunUntil(() => game.tutorialStepObjectList[0].activeSelf, 5f), "the tutorial question was not shown");
+				Assert.Equal("3 Triangles and 1 Quadrilateral", game.questionLabelObject.GetComponent<UILabel>().text);
+				EngineLoop.Run(1f);
+				ToBowl(game.sushiBowlParentObject, game.sushiTriangleObjectArray, 3);
+				ToBowl(game.sushiBowlParentObject, game.sushiQuadObjectArray, 1);
+				GameScene.Tap(game.submitButtonObject, 0f, GameScene.OffCentre);
+				Assert.True(EngineLoop.RunUntil(() => game.tutorialStepObjectList[2].activeSelf, 5f), "the right tutorial order was not judged right");
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
 	}
 }
