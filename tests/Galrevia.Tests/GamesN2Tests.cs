@@ -1279,5 +1279,30 @@ namespace Galrevia.Tests
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}
+
+		[Fact]
+		public void P112_OrderSubmittedJustBeforeTheTimeRunsOutIsJudgedOnce()
+		{
+			string question = "{\"id\":\"1\",\"difficulty\":\"1\",\"question\":\"3 Triangles and 1 Quadrilateral\","
+				+ "\"questions\":{\"angle3\":\"4\",\"angle4\":\"4\",\"angle5\":\"4\",\"angle6\":\"0\"},\"answers\":{\"angle3\":\"3\",\"angle4\":\"1\",\"angle5\":\"0\",\"angle6\":\"0\"}}";
+			using (GamesN1.Serve("112", GamesN1.FiveOf(question)))
+			{
+				// The timed scene: 10 s an order. The order is served and submit tapped with a fifth of a second left.
+				P01_GameManager_112 game = GameScene.Open<P01_GameManager_112>(false, true);
+				game.isGotTimer = true;
+				game.timerPerQuestion = 10f;
+				Assert.True(EngineLoop.RunUntil(() => GameScene.Status(game) == GameManager_ZapZapMath.GameStatus.READY, 10f), "the questions were not loaded");
+				GameScene.SkipTutorial();
+				GameScene.RunUntilStarted(game, 2f);
+				EngineLoop.Run(2f);
+				ToBowl(game.sushiBowlParentObject, game.sushiTriangleObjectArray, 3);
+				ToBowl(game.sushiBowlParentObject, game.sushiQuadObjectArray, 1);
+				Assert.True(EngineLoop.RunUntil(() => game.currentTimerCountdown < 0.2f, 10f));
+				GameScene.Tap(game.submitButtonObject, 0f, GameScene.OffCentre);
+				EngineLoop.Run(3f);
+				Assert.Single(Scene.Get<System.Collections.Generic.List<GameManager_ZapZapMath.JsonAnswer>>(game, "userAnswerList"));
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+			}
+		}
 	}
 }
