@@ -1304,5 +1304,29 @@ namespace Galrevia.Tests
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 			}
 		}
+
+		[Fact]
+		public void MusicalCells_WrongAnswerRecordedAsEntered()
+		{
+			// 12+34 answered with its digits the wrong way round: the answer recorded is the one entered, not 46.
+			using (GamesN1.ServeFiveTimes(Galrevia.Player.SceneBuilder.PlanetID(typeof(MusicalCells.Manager.GameManager_MusicalCells)),
+				"id", "1", "difficulty", "1", "question", "12+34", "questionparameter", "", "answer", "46"))
+			{
+				MusicalCells.Manager.GameManager_MusicalCells game = GamesN1.Start<MusicalCells.Manager.GameManager_MusicalCells>(true);
+				System.Collections.Generic.List<Cell_MusicalCells> cells = game.plusMinusType.answerRow;
+				GamesN1.Answer(game, false, () =>
+				{
+					Assert.True(EngineLoop.RunUntil(() => cells[0].boxCollider.enabled, 15f), "the question was not set up");
+					if (game.plusMinusType.GetUserInputAnswer() == "46")
+					{
+						TapCell(cells[0]);
+						TapCell(cells[1]);
+					}
+					Assert.Equal("64", game.plusMinusType.GetUserInputAnswer());
+					M1Games.TapButton(game.gameObject, nameof(game.CheckUserAnswer));
+				});
+				Assert.Equal("64", Scene.Get<System.Collections.Generic.List<GameManager_ZapZapMath.JsonAnswer>>(game, "userAnswerList")[0].answer);
+			}
+		}
 	}
 }
