@@ -187,5 +187,36 @@ namespace Galrevia.Tests
 					() => Submit(() => Plant(1, 0, 1)), () => Submit(() => { }), "\"answer\":\"1\",\"correct\":0");
 			}
 		}
+
+		[Fact]
+		public void SushiSanAsksTheFiveQuestionsServedFromTheFirst()
+		{
+			// Five questions, as the server sends a round: the first asks for 3 triangles and 1 quadrilateral, the others for 1 triangle.
+			string Question(int id, string text, int triangles, int quadrilaterals) => "{\"id\":" + id + ",\"question\":\"" + text + "\",\"difficulty\":1,"
+				+ "\"questions\":{\"angle3\":4,\"angle4\":4,\"angle5\":4,\"angle6\":0},\"answers\":{\"angle3\":" + triangles + ",\"angle4\":" + quadrilaterals + ",\"angle5\":0,\"angle6\":0}}";
+			string questions = string.Join(",", new[] { Question(1, "3 Triangles and 1 Quadrilateral", 3, 1) }.Concat(Enumerable.Range(2, 4).Select(id => Question(id, "1 Triangle", 1, 0))));
+			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(112, 1, questions)))
+			{
+				P01_SushimetryNoTimer_GameScript game = GamesM2.Open<P01_SushimetryNoTimer_GameScript>(server);
+				M1Games.TapButton(Scene.Get<GameObject>(game, "tutorialConfirmationPanel"), "OnClickNoTutorialButton");
+				GameObject bowl = game.sushiBowlParentObject.transform.Find("Bowl").gameObject;
+				// The first question's sushi dragged into the bowl, then submit tapped where drawn; the other four submitted empty.
+				for (int question = 0; question < 5; question++)
+				{
+					Assert.True(EngineLoop.RunUntil(() => game.submitButtonObject.activeSelf, 10f));
+					foreach ((GameObject[] belt, int count) in question == 0 ? new[] { (game.sushiTriangleObjectArray, 3), (game.sushiQuadObjectArray, 1) } : new (GameObject[], int)[0])
+						for (int i = 0; i < count; i++)
+							GameScene.DragThrough(GameScene.Reachable(belt.Where(s => s.activeSelf)), bowl, 1f, Vector2.zero, bowl);
+					GameScene.Tap(game.submitButtonObject);
+					EngineLoop.Run(3f);
+					if (question == 0)
+						Assert.Equal("1000", M1Games.Text(game.userScoreLabelObject));
+				}
+				Assert.True(EngineLoop.RunUntil(() => GamesM2.PostedResult(server, 112) != null, 120f));
+				Assert.Contains("\"question_id\":5,", GamesM2.PostedResult(server, 112));
+				Assert.Equal("20%", GamesM2.ShownAccuracy());
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
 	}
 }
