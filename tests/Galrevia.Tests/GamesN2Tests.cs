@@ -1328,5 +1328,21 @@ namespace Galrevia.Tests
 				Assert.Equal("64", Scene.Get<System.Collections.Generic.List<GameManager_ZapZapMath.JsonAnswer>>(game, "userAnswerList")[0].answer);
 			}
 		}
+
+		[Fact]
+		public void SpaceShuttle505Proto_TutorialAtDifficultyTwoShowsItsThreeCards()
+		{
+			// A player at difficulty 2 plays the tutorial: its sample question gives the three cards of that difficulty.
+			using (GamesN1.Serve("505", GamesN1.FiveOf(GamesN1.Question("id", "1", "difficulty", "2", "question", "4", "answer_option_1", "4", "answer_option_2", "3",
+				"answer_option_3", "2", "answer_option_4", "", "answer_option_5", "", "answer_option_6", "")), "2"))
+			{
+				P02_SpaceShuttle_K_505_Proto game = GameScene.Open<P02_SpaceShuttle_K_505_Proto>(false, true);
+				Assert.True(EngineLoop.RunUntil(() => GameScene.Status(game) == GameManager_ZapZapMath.GameStatus.READY, 10f), "the questions were not loaded");
+				GameScene.PlayTutorial();
+				EngineLoop.Run(3f);
+				Assert.Equal(3, game.cardObjectArray.Count(card => card.activeSelf));
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
 	}
 }
