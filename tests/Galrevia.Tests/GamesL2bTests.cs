@@ -72,5 +72,12 @@ namespace Galrevia.Tests
 			Assert.True(puzzle == null);
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
+
+		[Fact]
+		public void NumberHiveJudgesAnEquationOfItsMultiplicationTileRight()
+		{
+			// Its questions multiply: "1x2=2".
+			GamesM2.PlayHexagons<P08_NumberHive_GameScript>(133, GamesM2.HexcavationQuestions.Replace("\"+\"", "\"x\"").Replace("\"3\"", "\"2\""), "1x2=2", "x1=22");
+		}
 	}
 }
