@@ -1344,5 +1344,29 @@ namespace Galrevia.Tests
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}
+
+		[Fact]
+		public void P108_SubmitTappedTwiceQuicklyJudgesTheAnswerOnce()
+		{
+			using (GamesN1.ServeFiveTimes("108", "id", "1", "question", "350", "answer_option_1", "260", "answer_option_2", "90", "answer_option_3", "10",
+				"answer_option_4", "", "answer_option_5", "", "answer_option_6", ""))
+			{
+				P02_GameManager_108 game = GamesN1.Start<P02_GameManager_108>(true);
+				// The cards of 350 tapped where drawn, then submit tapped twice while it scales out.
+				GamesN1.Answer(game, true, () =>
+				{
+					foreach (int value in new[] { 90, 260 })
+					{
+						GameObject card = Scene.Get<P02_OptionScript_107[]>(game, "optionScriptArray").First(option => option.optionIntValue == value).mainParent;
+						Assert.True(EngineLoop.RunUntil(() => card.transform.localScale == Vector3.one, 10f), "the card was not shown");
+						GameScene.Tap(card);
+					}
+					M1Games.TapButton(game.gameObject, "OnClickSubmitButton");
+					M1Games.TapButton(game.gameObject, "OnClickSubmitButton");
+				});
+				Assert.Equal(1, Scene.Get<int>(game, "currentQuestionIndex"));
+				Assert.Equal(1, GamesN1.CorrectCount(game));
+			}
+		}
 	}
 }
