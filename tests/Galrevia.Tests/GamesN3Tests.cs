@@ -1295,5 +1295,25 @@ namespace Galrevia.Tests
 				GamesN1.Finish(game, () => { EngineLoop.Run(3f); TapSubmit(game.submitButtonObject); });
 			}
 		}
+
+		/// <summary>The dish let go a little past the asked angle and submitted as soon as submit is drawn again, while it still
+		/// snaps to its ten, is judged on the snapped angle: right.</summary>
+		[Fact]
+		public void P23_DishSubmittedWhileItSnapsIsJudgedOnItsSnappedAngle()
+		{
+			using (GamesN3.Serve(out P23_GameManager_185 game))
+			{
+				int angle = int.Parse(GamesN3.Answer(game)) * 10;
+				GamesN1.Answer(game, true, () =>
+				{
+					EngineLoop.Run(1.5f);
+					TurnDish(game.rotateSaterlliteButtonObject, () => Scene.Get<float>(game, "angleFromA"), () => false, angle);
+					EngineLoop.Run(0.15f);
+					Assert.True(game.isSnapping);
+					GameScene.Tap(game.submitButtonObject);
+				});
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+			}
+		}
 	}
 }
