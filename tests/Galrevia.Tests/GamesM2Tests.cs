@@ -756,5 +756,26 @@ namespace Galrevia.Tests
 				Assert.Equal("20%", GamesM2.ShownAccuracy());
 			}
 		}
+
+		/// <summary>Tick Tock's battery runs out while a right answer's animation still plays: the game ends once, its result
+		/// posted once, and the game panel stays hidden under the result page.</summary>
+		[Fact]
+		public void TickTockEndsOnceWhenItsBatteryRunsOutDuringTheAnswersAnimation()
+		{
+			string question = "{\"id\":5,\"question\":\"9:00 a.m.\",\"option_hour\":9,\"option_minute\":0,\"difficulty\":1}";
+			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(149, 1, string.Join(",", Enumerable.Repeat(question, 10)))))
+			{
+				P15_TTGameManager game = GamesM2.Open<P15_TTGameManager>(server);
+				M1Games.TapButton(game.panel_TutorialConfirm, "Panel_ToGame");
+				// The right clock tapped with two seconds of the battery left: its animation outlasts them.
+				Assert.True(EngineLoop.RunUntil(() => Scene.Get<float>(game, "timer") < 2f, 10f));
+				TapClock(() => game.activeClocks, c => c.GetComponent<P15_TTClockScript>().hour == 9);
+				EngineLoop.Run(10f);
+				Assert.True(game.panelResultPage.activeSelf);
+				Assert.False(game.panelGame.activeSelf);
+				Assert.Single(server.Requests, r => r.Method == "POST" && r.Path.EndsWith("game/play/149/result"));
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
 	}
 }
