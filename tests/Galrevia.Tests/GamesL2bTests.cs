@@ -79,5 +79,34 @@ namespace Galrevia.Tests
 			// Its questions multiply: "1x2=2".
 			GamesM2.PlayHexagons<P08_NumberHive_GameScript>(133, GamesM2.HexcavationQuestions.Replace("\"+\"", "\"x\"").Replace("\"3\"", "\"2\""), "1x2=2", "x1=22");
 		}
+
+		/// <summary>The Diamond Scanner's time bonus waits while the tutorial prompt is up: a player who reads it for 100 s,
+		/// then answers the first question right and the rest wrong, is posted the score of nearly the whole bonus.</summary>
+		[Fact]
+		public void DiamondScannerTimeBonusWaitsWhileTheTutorialPromptIsUp()
+		{
+			string question = "{\"id\":\"9\",\"answer\":\"2\",\"difficulty\":\"1\",\"c1\":\"0\",\"c1u\":\"3\",\"c1d\":\"?\",\"c1au\":\"3\",\"c1ad\":\"2\","
+				+ "\"c2\":\"1\",\"c2u\":\"4\",\"c2d\":\"2\",\"c2au\":\"4\",\"c2ad\":\"2\",\"c3\":\"2\",\"c3u\":\"6\",\"c3d\":\"3\",\"c3au\":\"6\",\"c3ad\":\"3\","
+				+ "\"c4\":\"3\",\"c4u\":\"8\",\"c4d\":\"4\",\"c4au\":\"8\",\"c4ad\":\"4\"}";
+			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(128, 1, string.Join(",", Enumerable.Repeat(question, 5)))))
+			{
+				P13_ShapeGenerator game = GamesM2.Open<P13_ShapeGenerator>(server);
+				EngineLoop.Run(100f);
+				M1Games.TapButton(game.panel_TutorialConfirm, "Panel_ToGame");
+				EngineLoop.Run(0.5f);
+				foreach (int digit in new[] { 2, 0, 0, 0, 0 })
+				{
+					GamesL2b.Dial(game.knobRotationScript, digit);
+					GameScene.Tap(game.knobRotationScript.SubmitButton);
+					EngineLoop.Run(3f);
+				}
+				EngineLoop.Run(1f);
+				string result = GamesM2.PostedResult(server, 128);
+				Assert.Contains("\"answer\":\"2\",\"correct\":\"1\"", result);
+				// 1000 for the right answer and 50 a second of the 240 s bonus: the play took under 10 s of it.
+				int score = int.Parse(System.Text.RegularExpressions.Regex.Match(result, "\"score\":\"(\\d+)\"").Groups[1].Value);
+				Assert.True(score > 1000 + 230 * 50, "scored " + score);
+			}
+		}
 	}
 }

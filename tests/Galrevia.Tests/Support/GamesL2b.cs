@@ -49,7 +49,7 @@ namespace Galrevia.Tests.Support
 
 		/// <summary>Presses the units dial a little right of its centre, drags round it to the angle that reads the digit
 		/// (a tenth of a turn a digit, clockwise from 0) and lets go.</summary>
-		static void Dial(Component dials, int digit)
+		internal static void Dial(Component dials, int digit)
 		{
 			Transform knob = Scene.Get<GameObject[]>(dials, "Knobs")[1].transform;
 			Camera camera = UICamera.mainCamera;
