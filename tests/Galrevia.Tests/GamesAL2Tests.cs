@@ -1495,5 +1495,28 @@ namespace Galrevia.Tests
 				.Where(label => OnScreen(label.transform.position) > OnScreen(span[0]) - 1f && OnScreen(label.transform.position) < OnScreen(span[2]) + 1f).Select(label => label.text);
 			Assert.Equal(answer.Split(" = ")[0], string.Join(" ", covered));
 		}
+
+		/// <summary>
+		/// P343 in normal mode on served questions: its tutorial's three chances lost (the largest card then the smallest, three
+		/// times), the cards are tapped again where drawn, from the smallest up, and the tutorial moves on to its next step.
+		/// </summary>
+		[Fact]
+		public void P343_TutorialTakesTheCardsAgainAfterItsThreeChancesAreLost()
+		{
+			Scene.Fresh();
+			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(343, 1, string.Join(",", Enumerable.Repeat("{\"id\":\"1\",\"question\":\"1,2,3,4\",\"difficulty\":\"1\"}", 5)))))
+			{
+				GameSetting.ChangeDomainName(server.Url);
+				P22_GameManager_343_AL game = GameScene.Open<P22_GameManager_343_AL>(questionsServed: true);
+				GameScene.PlayTutorial();
+				Assert.True(EngineLoop.RunUntil(() => game.tutorialStepObjectList[0].activeSelf, 5f));
+				EngineLoop.Run(1f);
+				OrderCards(game, false);
+				EngineLoop.Run(4f);
+				OrderCards(game, true);
+				Assert.True(EngineLoop.RunUntil(() => game.tutorialStepObjectList[1].activeSelf, 5f));
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
 	}
 }
