@@ -1313,6 +1313,34 @@ namespace Galrevia.Tests
 					GameScene.Tap(game.submitButtonObject);
 				});
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+		/// <summary>The snake swiped to a free side and at once back the way it came, both before its next step: it turns to the
+		/// side (the way back is refused, as from its last step) and lives.</summary>
+		[Fact]
+		public void P30_SnakeSwipedSideThenBackWithinAStepTurnsAndLives()
+		{
+			using (GamesN3.Serve(out P30_GameManager_300 game))
+			{
+				Assert.True(EngineLoop.RunUntil(() => game.isAbleSwiping, 10f));
+				P30_SnakeScript_300 snake = game.GetComponent<P30_SnakeScript_300>();
+				Vector2 Head() => new Vector2(snake.currentHeadX, snake.currentHeadY);
+				Vector2 heading = snake.initialHeadAngleString == "up" ? Vector2.up : snake.initialHeadAngleString == "down" ? Vector2.down
+					: snake.initialHeadAngleString == "left" ? Vector2.left : Vector2.right;
+				Vector2 start = Head();
+				GameScene.Swipe(heading);
+				EngineLoop.RunUntil(() => Head() != start, 2f);
+				Vector2 head = Head();
+				System.Collections.Generic.HashSet<int> blocked = new System.Collections.Generic.HashSet<int>(game.prefixGridIDList.Concat(snake.bodyGridIDList)
+					.Concat(game.eggGridIDList));
+				Vector2 side = new[] { new Vector2(heading.y, heading.x), new Vector2(-heading.y, -heading.x) }.First(way =>
+				{
+					Vector2 cell = head + way;
+					return cell.x >= 1 && cell.x <= 9 && cell.y >= 1 && cell.y <= 10 && !blocked.Contains(game.ReturnGridIDAccordingXY((int)cell.x, (int)cell.y));
+				});
+				GameScene.Swipe(side);
+				GameScene.Swipe(-heading);
+				Assert.True(EngineLoop.RunUntil(() => Head() != head, 2f));
+				Assert.Equal(head + side, Head());
+				Assert.False(snake.isDead);
 			}
 		}
 	}
