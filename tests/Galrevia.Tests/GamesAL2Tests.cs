@@ -1516,6 +1516,20 @@ namespace Galrevia.Tests
 				OrderCards(game, true);
 				Assert.True(EngineLoop.RunUntil(() => game.tutorialStepObjectList[1].activeSelf, 5f));
 				Assert.Equal(0, EngineLoop.ExceptionCount);
+		/// <summary>On a phone whose language writes a decimal comma, the answer counted and dialled right is judged right.</summary>
+		[Fact]
+		public void P316_RightDecimalIsJudgedRightWhereDecimalsAreWrittenWithAComma()
+		{
+			System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+			System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+			try
+			{
+				P33_GameManager_316_AL game = AdaptiveLearningPlay.Start<P33_GameManager_316_AL>();
+				AdaptiveLearningPlay.AnswerRight(game, () => DialDecimal(game, 0));
+			}
+			finally
+			{
+				System.Globalization.CultureInfo.CurrentCulture = culture;
 			}
 		}
 	}
