@@ -775,6 +775,18 @@ namespace Galrevia.Tests
 				Assert.False(game.panelGame.activeSelf);
 				Assert.Single(server.Requests, r => r.Method == "POST" && r.Path.EndsWith("game/play/149/result"));
 				Assert.Equal(0, EngineLoop.ExceptionCount);
+		/// <summary>A question of difficulty 4 after the tutorial's slot of difficulty 1 is laid out as its own: three children each
+		/// ask for their topping.</summary>
+		[Fact]
+		public void CakePartytionLaysOutEachQuestionByItsOwnDifficulty()
+		{
+			string questions = string.Join(",", Enumerable.Range(0, 6).Select(i => "{\"id\":" + i + ",\"question_option\":\"12\",\"question_param_1\":\"1/12\",\"question_param_2\":\"1/12\",\"question_param_3\":\"1/12\",\"answer_1\":\"1\",\"answer_2\":\"1\",\"answer_3\":\"1\",\"difficulty\":" + (i == 0 ? 1 : 4) + "}"));
+			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(207, 4, questions)))
+			{
+				P31_GameManager_207 game = GamesM2.Open<P31_GameManager_207>(server);
+				M1Games.TapButton(game.tutorialConfirmationPanel, "OnClickNoTutorialButton");
+				EngineLoop.Run(1f);
+				Assert.Equal(3, game.childrenObjectArray.Count(child => child.activeSelf));
 			}
 		}
 	}
