@@ -789,5 +789,27 @@ namespace Galrevia.Tests
 				Assert.Equal(3, game.childrenObjectArray.Count(child => child.activeSelf));
 			}
 		}
+
+		/// <summary>Each of the five cakes offers its pieces, and a cell of the cake's shadow takes each of them.</summary>
+		[Fact]
+		public void CakeDeluxeOffersPiecesTheShadowTakesOnEveryCake()
+		{
+			string questions = string.Join(",", Enumerable.Range(1, 5).Select(id => "{\"id\":" + id + ",\"question\":\"4\",\"difficulty\":1}"));
+			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(199, 1, questions)))
+			{
+				P26_ScriptManager_CakeDeluxe game = GamesM2.Open<P26_ScriptManager_CakeDeluxe>(server);
+				M1Games.TapButton(game.tutorialConfirmationPanel, "OnClickNoTutorialButton");
+				EngineLoop.Run(0.5f);
+				for (int cake = 0; cake < 5; cake++)
+				{
+					P26_CakeGridScript[] cells = Scene.Get<System.Collections.Generic.List<GameObject>>(game, "activeGridList").Select(cell => cell.GetComponent<P26_CakeGridScript>()).ToArray();
+					P26_CakeDecoShapeScript[] pieces = game.optionShapeArray.Take(game.totalShapeObject).Select(piece => piece.GetComponent<P26_CakeDecoShapeScript>()).ToArray();
+					Assert.NotEmpty(pieces);
+					Assert.All(pieces, piece => Assert.Contains(cells, cell => cell.answerShapeTypeList.Contains(piece.currentShapeType)));
+					GameScene.Tap(game.submitButtonObject);
+					EngineLoop.Run(4.5f);
+				}
+			}
+		}
 	}
 }
