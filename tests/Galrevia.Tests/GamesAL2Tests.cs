@@ -1516,6 +1516,9 @@ namespace Galrevia.Tests
 				OrderCards(game, true);
 				Assert.True(EngineLoop.RunUntil(() => game.tutorialStepObjectList[1].activeSelf, 5f));
 				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+
 		/// <summary>On a phone whose language writes a decimal comma, the answer counted and dialled right is judged right.</summary>
 		[Fact]
 		public void P316_RightDecimalIsJudgedRightWhereDecimalsAreWrittenWithAComma()
@@ -1530,6 +1533,26 @@ namespace Galrevia.Tests
 			finally
 			{
 				System.Globalization.CultureInfo.CurrentCulture = culture;
+			}
+		}
+
+		[Fact]
+		public void P309_TutorialAtDifficultyThreeShowsItsRatioQuestion()
+		{
+			// The normal game of a player on difficulty 3, its tutorial played: its question is the ratio one of that
+			// difficulty, 3 tens less 4 fives.
+			string question = "{\"id\":\"1\",\"difficulty\":\"3\",\"question\":\"What is the total number of\",\"used_object_1\":\"2, 3\",\"used_object_2\":\"4, 1\",\"question_type\":\"Add\"}";
+			string reply = "{\"status\":\"success\",\"data\":{\"planet\":{\"id\":\"309\",\"name\":\"Planet\"},\"status\":{\"difficulty\":\"3\"},\"planet_top_score\":[],\"questions\":[" + question + "]}}";
+			using (LocalServer server = new LocalServer(request => reply))
+			{
+				Scene.Fresh();
+				GameSetting.ChangeDomainName(server.Url);
+				P62_GameManager_309_AL game = GameScene.Open<P62_GameManager_309_AL>(questionsServed: true);
+				Assert.True(EngineLoop.RunUntil(() => GameScene.Status(game) == GameManager_ZapZapMath.GameStatus.READY, 10f), "the questions were not loaded");
+				GameScene.PlayTutorial();
+				EngineLoop.Run(3f);
+				Assert.Equal(10, Scene.Get<int>(game, "totalAnswer"));
+				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}
 	}
