@@ -775,6 +775,9 @@ namespace Galrevia.Tests
 				Assert.False(game.panelGame.activeSelf);
 				Assert.Single(server.Requests, r => r.Method == "POST" && r.Path.EndsWith("game/play/149/result"));
 				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+
 		/// <summary>A question of difficulty 4 after the tutorial's slot of difficulty 1 is laid out as its own: three children each
 		/// ask for their topping.</summary>
 		[Fact]
@@ -810,6 +813,13 @@ namespace Galrevia.Tests
 					EngineLoop.Run(4.5f);
 				}
 			}
+		}
+
+		/// <summary>Its questions multiply: "1x2=2", judged right.</summary>
+		[Fact]
+		public void HexcavationTestBuildJudgesAMultipliedEquationRight()
+		{
+			GamesM2.PlayHexagons<P999_ScriptManager>(119, GamesM2.HexcavationQuestions.Replace("\"+\"", "\"x\"").Replace("\"3\"", "\"2\""), "1x2=2", "x1=22", game => game.RegisterNewPiece);
 		}
 	}
 }
