@@ -1313,6 +1313,9 @@ namespace Galrevia.Tests
 					GameScene.Tap(game.submitButtonObject);
 				});
 				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+			}
+		}
+
 		/// <summary>The snake swiped to a free side and at once back the way it came, both before its next step: it turns to the
 		/// side (the way back is refused, as from its last step) and lives.</summary>
 		[Fact]
@@ -1341,6 +1344,29 @@ namespace Galrevia.Tests
 				Assert.True(EngineLoop.RunUntil(() => Head() != head, 2f));
 				Assert.Equal(head + side, Head());
 				Assert.False(snake.isDead);
+			}
+		}
+
+		[Fact]
+		public void P61_TwoWordShapesOfTheAnswerPickedAreJudgedRight()
+		{
+			string question = GamesN1.Question("id", "1", "question", "Triangle", "answer", "Scalene Triangle, Acute Triangle", "answer_option_1", "Scalene Triangle",
+				"answer_option_2", "Square", "answer_option_3", "Acute Triangle", "answer_option_4", "Hexagon", "answer_option_5", "Kite", "difficulty", "1");
+			using (GamesN3.Serve(GamesN1.FiveOf(question), out P61_GameManager_297_New game))
+			{
+				// The two triangles, tapped where drawn once the claw takes a tap, then submit.
+				GamesN1.Answer(game, true, () =>
+				{
+					EngineLoop.Run(2f);
+					foreach (GameObject option in game.optionObjectArray.Where(o => o.GetComponent<P61_OptionScript_297>().optionValue.EndsWith(" Triangle")))
+					{
+						Assert.True(EngineLoop.RunUntil(() => option.GetComponent<Collider2D>().enabled, 10f));
+						GameScene.Tap(option);
+						EngineLoop.Run(3f);
+					}
+					TapSubmit(game.submitButtonObject);
+				});
+				Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
 			}
 		}
 	}
