@@ -414,5 +414,47 @@ namespace Galrevia.Tests
 				System.IO.File.Delete(SavedProfiles);
 			}
 		}
+
+		[Fact]
+		public void AClaimSentWhileTheServerCannotBeReachedIsSentAgainByItsButtonOnceItAnswers()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				server.Store.Parents.Add(new Parent { Id = "p5", Name = "Lin", Email = "lin@example.com", Password = "secret5", Role = "parent", Token = "token-lin" });
+				// The device's player, of no parent yet, is the game code the launch kept as the device's old one.
+				Student nia = SignedIn.Student(server, "Nia", "2");
+				PlayerPrefs.SetString("Old-X-game-code", nia.GameCode);
+				NewParentPortalManager portal = (NewParentPortalManager)SceneBuilder.OpenScreen(typeof(NewParentPortalManager));
+				PanelGeneralMessageScript message = Scene.Get<PanelGeneralMessageScript>(portal, "panelGeneralMessage");
+				EngineLoop.Run(0.2f);
+				SignIn(Scene.Get<ParentManager>(portal, "ParentManager"), "lin@example.com", "secret5");
+				// Claimed from the banner, the quick form's pages filled.
+				Tap(Scene.Get<GameObject>(portal, "bannerExistingGameCode").transform.Find("ConvertButton").gameObject);
+				EngineLoop.Run(0.5f);
+				Type(portal, "inputStudentName_Quick", "Nina");
+				Type(portal, "inputStudentInitial_Quick", "Tan");
+				Tap(Scene.Get<UITweener>(portal, "panelCreateProfilePage1_Quick").transform.Find("NextButton").gameObject);
+				EngineLoop.Run(1f);
+				Transform quickPage = Scene.Get<UITweener>(portal, "panelCreateProfilePage2_Quick").transform;
+				AppScreen.Pick(quickPage.Find("PickerAge_Quick").GetComponent<UIPopupList>(), "8");
+				AppScreen.Pick(quickPage.Find("PickerGrade_Quick").GetComponent<UIPopupList>(), "3");
+				// Sent while the server cannot be reached: the offline message, put away.
+				GameObject claim = Scene.Get<GameObject>(portal, "btnCreateProfile_Quick");
+				GameSetting.ChangeDomainName("http://127.0.0.1:9/developers/api/");
+				Tap(claim);
+				Assert.True(EngineLoop.RunUntil(() => message.gameObject.activeSelf, 10f));
+				Assert.Equal("You are currently offline.", AppScreen.Message(message));
+				AppScreen.CloseMessage(message);
+				Assert.Equal("", nia.ParentId);
+				// The server answering again, the same button sends the claim again, which goes through.
+				GameSetting.ChangeDomainName(server.Url);
+				Tap(claim);
+				EngineLoop.Run(1f);
+				Assert.Equal("p5", nia.ParentId);
+				Assert.Equal("Player Profile Claimed!", AppScreen.Title(Scene.Get<PanelGeneralMessageScript>(portal, "panelCreatedProfile")));
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
 	}
 }
