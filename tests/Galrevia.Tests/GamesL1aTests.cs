@@ -174,5 +174,40 @@ namespace Galrevia.Tests
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}
+
+		[Fact]
+		public void RecomposerTutorialFailedFiveTimesStaysInTheTutorialAndPostsNoResult()
+		{
+			string question = "{\"id\":\"5\",\"question_option_1\":\"12\",\"question_option_2\":\"23\",\"question_option_3\":\"34\",\"question_option_4\":\"41\",\"difficulty\":\"3\"}";
+			using (LocalServer server = M1Games.Serve("201", GamesN1.FiveOf(question)))
+			{
+				RecompManager game = M1Games.Open<RecompManager>(false);
+				M1Games.Loaded(game.panel_Loading);
+				M1Games.TapButton(game.tutorialconfirm, nameof(RecompManager.Confirmtutorial));
+				// The tutorial's 11+22+33+44 split wrong, 90 and 10, five times.
+				for (int tries = 0; tries < 5; tries++)
+				{
+					Assert.True(EngineLoop.RunUntil(() => game.paneltutorial.activeSelf && !game.panelfeedback.activeSelf, 10f));
+					EngineLoop.Run(1f);
+					for (int robot = 8; robot < 12; robot++)
+						GameScene.Tap(game.OnesTensChild[robot]);
+					for (int part = 0; part < 8; part++)
+						GameScene.DragOnto(game.OnesTensChild[part], (part % 2 == 0 ? game.TensPortal : game.OnesPortal).transform.position);
+					for (int i = 0; i < 9; i++)
+						GameScene.Tap(game.tensplus.gameObject);
+					for (int i = 0; i < 10; i++)
+						GameScene.Tap(game.Onesplus.gameObject);
+					GameScene.Tap(game.tenssubmit.gameObject);
+					GameScene.Tap(game.Onessubmit.gameObject);
+					Assert.True(game.losecard.activeSelf);
+				}
+				EngineLoop.Run(3f);
+				Assert.True(game.tutorial && game.paneltutorial.activeSelf);
+				Assert.Equal("11+22+33+44", game.monitorlabel.text);
+				Assert.True(game.bgmplayer.activeSelf);
+				Assert.DoesNotContain(server.Requests, r => r.Path.EndsWith("game/play/201/result"));
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
 	}
 }
