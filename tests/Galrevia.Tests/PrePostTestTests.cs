@@ -72,5 +72,27 @@ namespace Galrevia.Tests
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}
+
+		[Fact]
+		public void AQuestionRequestTheServerFailsShowsTheRetryWarningWhoseOKAsksAgain()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				bool failing = true;
+				using (QuestionsBeforeStandIn.Start(server, "/game/pre_and_post/questions", () => failing ? "{\"status\":\"fail\",\"message\":\"No questions.\"}" : Questions))
+				{
+					Scene.Fresh();
+					SignedIn.Student(server, "Pia", "2");
+					PrePostTest_Manager.SetDetailForPreTest("2", "Place Value", "pre test");
+					PrePostTest_Manager test = (PrePostTest_Manager)SceneBuilder.OpenScreen(typeof(PrePostTest_Manager));
+					EngineLoop.Step();
+					Assert.True(EngineLoop.RunUntil(() => !test.loadingPanel.activeSelf && test.offlineWarningPanel.activeSelf && test.offlineOKButtonObject.transform.localScale.x == 1f, 5f));
+					failing = false;
+					GameScene.Tap(test.offlineOKButtonObject, off: GameScene.OffCentre);
+					Assert.True(EngineLoop.RunUntil(() => test.lineTypeLabelClass.text == "7 tens and 3 ones?", 20f));
+					Assert.Equal(0, EngineLoop.ExceptionCount);
+				}
+			}
+		}
 	}
 }
