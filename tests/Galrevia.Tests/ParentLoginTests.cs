@@ -248,5 +248,18 @@ namespace Galrevia.Tests
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}
+
+		[Fact]
+		public void TheSignUpButtonOpenedOfflineBeforeAnyOnlineVisitHidesAtItsFreeGrade()
+		{
+			// No online visit has saved the user type: the default, a student, is kept.
+			Scene.Fresh();
+			PlayerPrefs.SetString("Grade", "K");
+			Application.internetReachability = NetworkReachability.NotReachable;
+			ShowSignUp button = (ShowSignUp)SceneBuilder.OpenScreen(typeof(ShowSignUp));
+			EngineLoop.RunFrames(2);
+			Assert.False(button.transform.parent.gameObject.activeSelf);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
 	}
 }
