@@ -1368,5 +1368,22 @@ namespace Galrevia.Tests
 				Assert.Equal(1, GamesN1.CorrectCount(game));
 			}
 		}
+
+		[Fact]
+		public void P286_AStartingZappleThatFallsPastTheContainerIsReplacedAtTheSpawn()
+		{
+			using (GamesN1.ServeFiveTimes("286", "id", "1", "difficulty", "1", "question_param_1", "1", "question_param_2", "Add 2", "answer", "3"))
+			{
+				GameManager_P286 game = GamesN1.Start<GameManager_P286>(true);
+				Assert.True(EngineLoop.RunUntil(() => game.zappleSpawn.transform.childCount > 0, 10f));
+				EngineLoop.Run(1f);
+				// The starting zapple falls past the container into the killbox: gone, and another comes at the spawn.
+				ZapplePie_Zapple fallen = game.zappleSpawn.GetComponentInChildren<ZapplePie_Zapple>();
+				fallen.SendMessage("OnTriggerEnter2D", GameObject.Find("Killbox").GetComponent<Collider2D>());
+				Assert.NotSame(game.zappleSpawn.transform, fallen.transform.parent);
+				Assert.Equal(1, game.zappleSpawn.transform.childCount);
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
 	}
 }
