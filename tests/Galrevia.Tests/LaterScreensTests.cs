@@ -342,5 +342,31 @@ namespace Galrevia.Tests
 			Assert.Equal(3, PlanetController.currentSelectedPlanetID);
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
+
+		[Fact]
+		public void TheBackKeyOnTheCreditsScreenOpensTheExitPromptAndPressedAgainClosesIt()
+		{
+			Scene.Fresh();
+			// A new launch: no pause or exit prompt shown yet.
+			BackButtonScript.isEnablePauseMenu = false;
+			CreditsScript credits = (CreditsScript)SceneBuilder.OpenScreen(typeof(CreditsScript));
+			EngineLoop.RunFrames(1);
+			AppScreen.Tap(credits.creditsButtonObject.GetComponent<UIButton>());
+			EngineLoop.Run(1f);
+			AppScreen.Tap(credits.creditsPanel.transform.Find("CancelButton").GetComponent<UIButton>());
+			EngineLoop.Run(1f);
+			BackButtonScript back = credits.backButtonScriptObject;
+			Assert.Equal(BackButtonScript.SceneType.ConfirmationPage, back.mSceneType);
+			for (int press = 1; press <= 2; press++)
+			{
+				Input.SetKey(KeyCode.Escape, true);
+				EngineLoop.RunFrames(1);
+				Input.SetKey(KeyCode.Escape, false);
+				EngineLoop.RunFrames(1);
+				Assert.Equal(press == 1, back.exitGamePanel.activeSelf);
+			}
+			Assert.Equal(1f, Time.timeScale);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
 	}
 }
