@@ -48,5 +48,33 @@ namespace Galrevia.Tests
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}
+
+		[Fact]
+		public void AnEnergyRefilledWhileTheHubIsOpenIsStillThereWhenTheHubOpensAgain()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				server.Store.AnnouncementVersion = null;
+				HubScene.Regular(SignedIn.Student(server, "Ana", "1", 300));
+				// Three energies left by the last play, whose refill clock started 40 minutes ago: one energy of 30 minutes is due.
+				DateTime started = DateTime.Now.AddMinutes(-40);
+				PlayerPrefs.SetInt("energyCurrent", 3);
+				PlayerPrefs.SetInt("lastRefreshYear", started.Year);
+				PlayerPrefs.SetInt("lastRefreshMonth", started.Month);
+				PlayerPrefs.SetInt("lastRefreshDay", started.Day);
+				PlayerPrefs.SetInt("lastRefreshHour", started.Hour);
+				PlayerPrefs.SetInt("lastRefreshMinute", started.Minute);
+				PlayerPrefs.SetInt("lastRefreshSecond", started.Second);
+				HubScene.Open();
+				Assert.Equal(4, HubScene.Part<Notification>().gate.GetEnergy());
+
+				// The app closed before any energy is used, then opened again: the refilled energy is kept.
+				EngineLoop.Reset();
+				HubScene.Open();
+				Assert.Equal(4, HubScene.Part<Notification>().gate.GetEnergy());
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
 	}
 }
