@@ -6,7 +6,7 @@ using UnityEngine;
 namespace Galrevia.Player
 {
 	/// <summary>
-	/// Parts of the account screens' scene rules (ScenesApp1): the login scene's panels, the student and parent logins' and
+	/// Parts of the account screens' scene rules (ScenesAppLogins): the login scene's panels, the student and parent logins' and
 	/// the demo walkthrough's steps, the sign-up's country picker, the parent portal's own scene, the separated app's engine
 	/// room.
 	/// </summary>

@@ -4,7 +4,7 @@ using UnityEngine;
 namespace Galrevia.Player
 {
 	/// <summary>
-	/// The profile screens' parts beyond their sign-in (called from their rules in ScenesApp1): the profile screen's start,
+	/// The profile screens' parts beyond their sign-in (called from their rules in ScenesAppLogins): the profile screen's start,
 	/// language, sign-up, created-profile, edit, remember-password, forget-profile and migration parts.
 	/// </summary>
 	public static partial class SceneBuilder

@@ -12,7 +12,7 @@ namespace Galrevia.Player
 	/// </summary>
 	public static partial class SceneBuilder
 	{
-		static readonly bool ScenesApp3 =
+		static readonly bool ScenesAppLessons =
 			// A battery sits in its own panel, which it goes back to from the hook (the wiring made the panel its child).
 			AddScene(typeof(P14_BatteryScript), battery =>
 			{

@@ -12,7 +12,7 @@ namespace Galrevia.Player
 	/// </summary>
 	public static partial class SceneBuilder
 	{
-		static readonly bool ScenesApp1 =
+		static readonly bool ScenesAppLogins =
 			// The student/parent switch turns its pivot half round; its two buttons stand apart at the screen's foot (its code
 			// slides them 500 further apart), the Chinese language button at the upper right and the developer console's
 			// trigger at the upper left, each drawn at a button's size and tapped to its handler; the console's and the exit

@@ -10,7 +10,7 @@ namespace Galrevia.Player
 	/// </summary>
 	public static partial class SceneBuilder
 	{
-		static readonly bool ScenesApp5 =
+		static readonly bool ScenesAppQuestMaps =
 			// The prototype map ("Prototype_Navigation", where the counting snake's back button goes): five game stops, the
 			// last three in zone 2 behind its cover, between plain path points, each a station a press sends the
 			// character to, its title right of it (drawn at a button's size) tapped to OpenUpPanel.

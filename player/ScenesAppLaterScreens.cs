@@ -13,7 +13,7 @@ namespace Galrevia.Player
 	/// </summary>
 	public static partial class SceneBuilder
 	{
-		static readonly bool ScenesApp4 =
+		static readonly bool ScenesAppLaterScreens =
 			// The credits button below the screen's middle, and the cancel button at the credits panel's upper right, each
 			// drawn at a button's size; the labels' tween scrolls them up from their start below the view to as far above it
 			// over the 30 s the panel shows.

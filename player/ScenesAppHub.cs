@@ -23,7 +23,7 @@ namespace Galrevia.Player
 			typeof(Hub_Shop), typeof(Hub_RewardSystem), typeof(Hub_Noticeboard), typeof(DailyMission), typeof(DailyLoginRewardSystem), typeof(Hub_Settings),
 			typeof(Hub_JoinClass), typeof(Hub_EngineRoom), typeof(Hub_TrackingTimers), typeof(GachaManager), typeof(EnergyGate), typeof(Notification) };
 
-		static readonly bool ScenesApp2 =
+		static readonly bool ScenesAppHub =
 			AddScene(typeof(Hub_SceneManager), hub => Hub((Hub_SceneManager)hub))
 			&& HubParts.All(part => AddScene(part, typeof(Hub_SceneManager)))
 			// The hub's intro: its animator's object holds the intro's events, whose clip ends by closing the blocker and
