@@ -25,7 +25,7 @@ public static class NGUITools
 	/// A copy of the prefab, named as the prefab, under the parent, at the parent's origin with unit scale, on the parent's layer.
 	public static GameObject AddChild(GameObject parent, GameObject prefab)
 	{
-		GameObject go = Object.Instantiate(prefab) as GameObject;
+		GameObject go = Object.Instantiate(prefab);
 		if (go != null)
 		{
 			go.name = prefab.name;

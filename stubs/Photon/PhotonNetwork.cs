@@ -260,7 +260,7 @@ public static class PhotonNetwork
 			Debug.LogError("Failed to Instantiate prefab: " + prefabName + ". Verify the Prefab is in a Resources folder.");
 			return null;
 		}
-		return (GameObject)Object.Instantiate(prefab, position, rotation);
+		return Object.Instantiate(prefab, position, rotation);
 	}
 
 	public static void LoadLevel(string levelName)
