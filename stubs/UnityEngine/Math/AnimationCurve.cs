@@ -93,8 +93,7 @@ namespace UnityEngine
         public int MoveKey(int index, Keyframe key)
         {
             m_Keys.RemoveAt(index);
-            int i = AddKey(key);
-            return i;
+            return AddKey(key);
         }
 
         public void RemoveKey(int index) { m_Keys.RemoveAt(index); }
