@@ -160,9 +160,9 @@ public class GameManager_P301_AL : GameManager_ZapZapMath {
 	}
 
 	protected GameManager_P301_AL.ResponseQuestion_P301 GetCurrentQuestion() {
-		bool isInit = this.GetCurrentGameStatus() == GameStatus.TUTORIAL;
+		bool isTutorial = this.GetCurrentGameStatus() == GameStatus.TUTORIAL;
 
-		if (!isInit && !this.useDummyData) {
+		if (!isTutorial && !this.useDummyData) {
 			if (GameSetting.IsNormalGameMode()) {
 				// Normal mode
 				return questionData.data.questions[this.GetCurrentQuestionIndex()];
