@@ -413,8 +413,8 @@ public class AssetBundleDownloaderV2 : Singleton<AssetBundleDownloaderV2> {
 	}
 
 	public bool IsBackButtonDisabled() {
-		bool b4 = true;
-		return loadingProgressBarComponent != null || GameMessageBox.HasMessageBox() || MessageBoxForEvraRa.HasMessageBox() == b4;
+		bool hasNonOnLiveDeveloperMessageInMessageBox = true;
+		return loadingProgressBarComponent != null || GameMessageBox.HasMessageBox() || MessageBoxForEvraRa.HasMessageBox() == hasNonOnLiveDeveloperMessageInMessageBox;
 	}
 
 	private void CreateLoadingProgressBar(bool useLoadingProgressBarCamera = false) {
