@@ -321,7 +321,7 @@ public class GameManager_P300_AL : GameManager_ZapZapMath {
 		this.bool_Submitting = false;
 
         panelOneObject.transform.localPosition = new Vector3(PANEL_RIGHT_POS_X, PANEL_POS_Y);
-		TweenPosition.Begin(panelOneObject, PANEL_SLIDING_DURATION, new Vector3(0.0f, PANEL_POS_Y)).SetOnFinished(OnPanelOneGoingUpComplete);
+		TweenPosition.Begin(panelOneObject, PANEL_SLIDING_DURATION, new Vector3(PANEL_MIDDLE_POS_X, PANEL_POS_Y)).SetOnFinished(OnPanelOneGoingUpComplete);
         GetSoundManager().PlaySoundEffect(panelSlidingSoundClip, 1.0f);
 
         StartCoroutine(RunAnimationOfInitializingQuestion());
@@ -587,7 +587,7 @@ public class GameManager_P300_AL : GameManager_ZapZapMath {
 		panelTwoButtonRight.SetActive(false);
 
 		panelTwoObject.transform.localPosition = new Vector3(PANEL_RIGHT_POS_X, PANEL_POS_Y);
-		TweenPosition.Begin(panelTwoObject, PANEL_SLIDING_DURATION, new Vector3(0.0f, PANEL_POS_Y)).SetOnFinished(OnPanelTwoGoingUpComplete);
+		TweenPosition.Begin(panelTwoObject, PANEL_SLIDING_DURATION, new Vector3(PANEL_MIDDLE_POS_X, PANEL_POS_Y)).SetOnFinished(OnPanelTwoGoingUpComplete);
         GetSoundManager().PlaySoundEffect(panelSlidingSoundClip, 1.0f);
 
 		bool_Submitting = false;
