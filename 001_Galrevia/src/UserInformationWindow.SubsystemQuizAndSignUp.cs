@@ -221,11 +221,11 @@ public partial class UserInformationWindow : MonoBehaviour
 				gameObject.SetActive(!gradeUnlocked);
 			}
 		}
-		foreach (GameObject gameObject2 in this.listObjectUserFreeGradeDisable)
+		foreach (GameObject gameObject in this.listObjectUserFreeGradeDisable)
 		{
-			if (gameObject2 != null)
+			if (gameObject != null)
 			{
-				gameObject2.SetActive(gradeUnlocked);
+				gameObject.SetActive(gradeUnlocked);
 			}
 		}
 		if (this.hasEnergyBar)
@@ -404,7 +404,7 @@ public partial class UserInformationWindow : MonoBehaviour
 			}
 			yield break;
 		}
-		foreach (_QuizControl.QuizListItem quizListItem2 in this.sQuizInfo.data.expired_quiz)
+		foreach (_QuizControl.QuizListItem quizListItem in this.sQuizInfo.data.expired_quiz)
 		{
 			if (UserInformationWindow.sQuizNotification == null)
 			{
@@ -413,7 +413,7 @@ public partial class UserInformationWindow : MonoBehaviour
 			// Clearing status is what makes the WaitUntil below block until the response for this
 			// quiz arrives. Expired quizzes are therefore requested and shown one at a time.
 			UserInformationWindow.sQuizNotification.status = string.Empty;
-			this.currentQuizID = quizListItem2.quiz_id.ToString();
+			this.currentQuizID = quizListItem.quiz_id.ToString();
 			string url = GameSetting.DOMAIN_NAME + this.JSONQuizNotificationURLPrefix + this.currentQuizID + this.JSONQuizNotificationURLSuffix;
 			Dictionary<string, string> header = new Dictionary<string, string>();
 			header.Add("Content-Type", "application/x-www-form-urlencoded");
