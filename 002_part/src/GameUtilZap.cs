@@ -665,12 +665,12 @@ public class GameUtilZap : MonoBehaviour
 
     public static GameObject CreateGameBlocker(Transform container)
 	{
-		return CreateBlocker(container, -4f, 1999);
+		return CreateBlocker(container, GameSetup.Z_POSITION_OF_GAME_BLOCKER, GameSetup.UI_PANEL_DEPTH_OF_GAME_BLOCKER);
 	}
 	
 	public static GameObject CreateAllBlocker(Transform container)
 	{
-		return CreateBlocker(container, -8f, 12000);
+		return CreateBlocker(container, GameSetup.Z_POSITION_OF_ALL_BLOCKER, GameSetup.UI_PANEL_DEPTH_OF_ALL_BLOCKER);
 	}
 	
 	private static GameObject CreateBlocker(Transform container, float posZ, int uiDepth)
