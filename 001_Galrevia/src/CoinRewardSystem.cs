@@ -406,7 +406,7 @@ public class CoinRewardSystem : MonoBehaviour {
 
     public void ShowMessage (string title, string message) {
         GameMessageBox messageBox = GameMessageBox.ShowSmartMessageBoxUniversal (GameSetting.GetLocalizedString (title), GameSetting.GetLocalizedString (message));
-        messageBox.SetDepth (20000);
+        messageBox.SetDepth (GameSetup.UI_PANEL_DEPTH_OF_POP_UP_MESSAGE_BOX);
     }
 
     public void SaveAsLocalData (string jsonString) {

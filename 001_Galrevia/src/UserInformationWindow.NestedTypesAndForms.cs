@@ -166,7 +166,7 @@ public partial class UserInformationWindow : MonoBehaviour
         GameMessageBox.ShowSmartMessageBoxUniversal(
             GameSetting.GetLocalizedString(titleKey),
             message
-        ).SetDepth(20000);
+        ).SetDepth(GameSetup.UI_PANEL_DEPTH_OF_POP_UP_MESSAGE_BOX);
     }
 
     #endregion

@@ -78,7 +78,7 @@ public class ForceUpdateVersionChecker
 
 		if (_needToUpdate)
 		{
-			GameMessageBox.ShowSmartMessageBoxUniversal(GameSetting.GetLocalizedString("Update available!"), GameSetting.GetLocalizedString("Hey, please update to the latest version before you continue!"), GameSetting.GetLocalizedString("Update"), 380f, GoToGameStore).SetDepth(20000).SetIsAutoClosed(false);
+			GameMessageBox.ShowSmartMessageBoxUniversal(GameSetting.GetLocalizedString("Update available!"), GameSetting.GetLocalizedString("Hey, please update to the latest version before you continue!"), GameSetting.GetLocalizedString("Update"), 380f, GoToGameStore).SetDepth(GameSetup.UI_PANEL_DEPTH_OF_POP_UP_MESSAGE_BOX).SetIsAutoClosed(false);
 		}
 
 		if (onCompleteCallback != null)

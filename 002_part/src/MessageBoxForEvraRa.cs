@@ -188,7 +188,7 @@ public class MessageBoxForEvraRa : MonoBehaviour {
 		// Set up the message box script
 		MessageBoxForEvraRa selfMessageBoxComponent = messageBoxInstance.GetComponent<MessageBoxForEvraRa>();
 		// Depth 20000 puts the panel above ordinary UI panels.
-		selfMessageBoxComponent.SetUp(message, 20000);
+		selfMessageBoxComponent.SetUp(message, GameSetup.UI_PANEL_DEPTH_OF_POP_UP_MESSAGE_BOX);
 		selfMessageBoxComponent.SetAutoHeightBasedOnMessage(421, 1720);
 
 		// The shared list is created on first use, so HasMessageBox must handle it being null.
