@@ -63,7 +63,7 @@ public class GameTutorialAnimation : MonoBehaviour
             UIPanel rootUIPanel = childTransform.gameObject.AddComponent<UIPanel>();
             // The tutorial panel depth sits above the blocker's 2610, so the blocker absorbs
             // touches behind the tutorial without covering its buttons.
-            rootUIPanel.depth = 2650;
+            rootUIPanel.depth = GameSetup.UI_PANEL_DEPTH_OF_GAME_TUTORIAL_ANIMATION;
 
             GameObject blockerObject = Instantiate(Resources.Load("Prefabs/Blocker")) as GameObject;
             blockerObject.transform.SetParent(thisTransform, false);
@@ -71,7 +71,7 @@ public class GameTutorialAnimation : MonoBehaviour
             blockerObject.transform.localPosition = new Vector3(0.0f, 0.0f, 1.0f);
 
             UIPanel blockerPanel = blockerObject.GetComponent<UIPanel>();
-            blockerPanel.depth = 2610;
+            blockerPanel.depth = GameSetup.UI_PANEL_DEPTH_OF_GAME_TUTORIAL_ANIMATION_BLOCKER;
 
             //Get Animator
             tutorialAnimator = childTransform.Find(tutorialAnimatorPath).GetComponent<Animator>();
