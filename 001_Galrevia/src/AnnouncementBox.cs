@@ -116,7 +116,7 @@ public class AnnouncementBox : MonoBehaviour
 
             // Whole object.
             tempVector3 = i_transformComponent.position;
-            tempVector3.z = -7f;
+            tempVector3.z = GameSetup.Z_POSITION_OF_GAME_MESSAGE_BOX;
             i_transformComponent.position = tempVector3;
         }
 

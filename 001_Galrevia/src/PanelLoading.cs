@@ -19,7 +19,7 @@ public class PanelLoading : MonoBehaviour
 			if (eventType == UICamera.EventType.World_3D || eventType == UICamera.EventType.UI_3D)
 			{
 				Vector3 newPos = this.transform.position;
-				newPos.z = -6f;
+				newPos.z = GameSetup.Z_POSITION_OF_PANEL_LOADING;
 				this.transform.position = newPos;
 			}
 		}

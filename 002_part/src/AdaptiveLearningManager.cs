@@ -1261,7 +1261,7 @@ public class AdaptiveLearningManager : MonoBehaviour
 		Vector3 resultPagePos = resultPageObject.transform.position;
 		// SetParent with false keeps the prefab's local values. After that, only the world z is
 		// forced to -5.5.
-		resultPagePos.z = -5.5f;
+		resultPagePos.z = GameSetup.Z_POSITION_OF_PANEL_RESULT_PAGE;
 		resultPageObject.transform.position = resultPagePos;
 
 		AdaptiveLearningResultPageForEnterprise resultPageComponent = resultPageObject.GetComponent<AdaptiveLearningResultPageForEnterprise>();

@@ -53,7 +53,7 @@ public class AdaptiveLearningPauseMenu : MonoBehaviour
             if (eventType == UICamera.EventType.UI_3D || eventType == UICamera.EventType.World_3D)
             {
                 Vector3 pos = transform.position;
-                pos.z = -5.2f;
+                pos.z = GameSetup.Z_POSITION_OF_PANEL_PAUSE_MENU;
                 transform.position = pos;
             }
         }

@@ -30,7 +30,7 @@ public class ConfirmationDialogBox : MonoBehaviour {
 		if(cameraType == UICamera.EventType.UI_3D || cameraType == UICamera.EventType.World_3D)
 		{
 			Vector3 _position = this.transform.position;
-			_position.z = -5.1f;
+			_position.z = GameSetup.Z_POSITION_OF_PANEL_TUTORIAL_DIALOG_BOX;
 			this.transform.position = _position;
 		}
 		

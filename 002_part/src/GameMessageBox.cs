@@ -237,7 +237,7 @@ public class GameMessageBox : MonoBehaviour
             buttonObject.localPosition = buttonPos;
         
             var panelPos = panelTransform.position;
-            panelPos.z = -7f;
+            panelPos.z = GameSetup.Z_POSITION_OF_GAME_MESSAGE_BOX;
             panelTransform.position = panelPos;
         }
 

@@ -23,7 +23,7 @@ public class PanelFeedbackScript : MonoBehaviour
         if (eventType == UICamera.EventType.UI_3D || eventType == UICamera.EventType.World_3D)
         {
             Vector3 thisTransformPosition = transform.position;
-            thisTransformPosition.z = -5.0f;
+            thisTransformPosition.z = GameSetup.Z_POSITION_OF_PANEL_FEEDBACK;
 
             transform.position = thisTransformPosition;
         }

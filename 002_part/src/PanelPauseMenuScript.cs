@@ -14,7 +14,7 @@ public class PanelPauseMenuScript : MonoBehaviour {
             if (eventType == UICamera.EventType.UI_3D || eventType == UICamera.EventType.World_3D)
             {
                 Vector3 thisTransformPosition = transform.position;
-                thisTransformPosition.z = -5.2f;
+                thisTransformPosition.z = GameSetup.Z_POSITION_OF_PANEL_PAUSE_MENU;
 
                 transform.position = thisTransformPosition;
             }

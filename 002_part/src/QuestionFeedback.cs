@@ -58,7 +58,7 @@ public class QuestionFeedback : MonoBehaviour {
 		{
 			// move the z position backward because NGUI camera in 3D UI mode is 1920*1080
 			Vector3 _transformPosition = transform.position;
-			_transformPosition.z = -5f;
+			_transformPosition.z = GameSetup.Z_POSITION_OF_PANEL_FEEDBACK;
 			transform.position = _transformPosition;
 		}
 

@@ -66,7 +66,7 @@ public class ResultPageScript_Normal : MonoBehaviour {
 			Vector3 result_panel_pos = transform.position;
 			// Under 3D event types the panel is moved to z = -5.5 so it sits centred and behind
 			// the pause button.
-			result_panel_pos.z = -5.5f;
+			result_panel_pos.z = GameSetup.Z_POSITION_OF_PANEL_RESULT_PAGE;
 			transform.position = result_panel_pos;
 		}
 
