@@ -1233,7 +1233,7 @@ public class AdaptiveLearningManager : MonoBehaviour
 			UserProfileManager.AddPracticeModeGameResultForCurrentPlayer(currentPlanetID, postResultData);
 			if(isPassed)
 			{
-				UserProfileManager.AddCoinsInPractiseModeForCurrentPlayer(50);
+				UserProfileManager.AddCoinsInPractiseModeForCurrentPlayer(GameSetting.PRACTISE_MODE_GAME_COMPLETION_REWARDING_COINS);
 			}
 		}
 

@@ -992,7 +992,7 @@ public class AdaptiveLearningResultPageForEnterprise : MonoBehaviour
 
                 // Practice mode always awards a fixed 50 coins, with no server data and no
                 // first-win bonus.
-                _winReward = 50;
+                _winReward = GameSetting.PRACTISE_MODE_GAME_COMPLETION_REWARDING_COINS;
                 _totalCoinEarned += _winReward;
 
                 winRewardLabel.text = GameSetting.GetLocalizedString("WIN") + " +" + _winReward.ToString();
