@@ -57,7 +57,7 @@ public class SubmissionForm : MonoBehaviour
 	public System.Action<string> onErrorMessageShownCallback;
 
 	/// <summary>
-	/// RunWWW uses the literal 30 rather than this constant, so both must change together.
+	/// Seconds RunWWW waits for a request before it reports a time-out.
 	/// </summary>
 	private const float PROCESSING_TIME_OUT = 30f;
 
@@ -80,7 +80,7 @@ public class SubmissionForm : MonoBehaviour
 		string errorMessageToShow = string.Empty;
 		JsonResponse_SubmissionForm jsonResponseResult = null;
 		// Polls each frame until the request finishes or 30 seconds pass since the start.
-		while (!processWWW.isDone && Time.time - processStartedTime < 30f)
+		while (!processWWW.isDone && Time.time - processStartedTime < PROCESSING_TIME_OUT)
 		{
 			yield return null;
 		}
@@ -124,7 +124,7 @@ public class SubmissionForm : MonoBehaviour
 		{
 			// Not done here means either the 30 second limit was reached, giving "time-out", or
 			// the request error is used.
-			errorMessageToShow = ((!(Time.time - processStartedTime >= 30f)) ? processWWW.error : "time-out");
+			errorMessageToShow = ((!(Time.time - processStartedTime >= PROCESSING_TIME_OUT)) ? processWWW.error : "time-out");
 		}
 		// When offline, any failure is reported as "offline" regardless of the earlier cause.
 		if (!isProcessSuccessful && !GameSetting.isOnline())
