@@ -611,8 +611,7 @@ public class P01_GameManager_112 : GameManager_ZapZapMath
 		GameObject[] array = GameObject.FindGameObjectsWithTag("One");
 		if (array.Length != 0)
 		{
-			GameObject[] array2 = array;
-			foreach (GameObject gameObject in array2)
+			foreach (GameObject gameObject in array)
 			{
 				P01_Sushimetry_K_SushiScript component = gameObject.GetComponent<P01_Sushimetry_K_SushiScript>();
 				if (component != null)
@@ -626,8 +625,7 @@ public class P01_GameManager_112 : GameManager_ZapZapMath
 		{
 			return;
 		}
-		GameObject[] array4 = array3;
-		foreach (GameObject gameObject2 in array4)
+		foreach (GameObject gameObject2 in array3)
 		{
 			P01_Sushimetry_K_ServedSushiScript component2 = gameObject2.GetComponent<P01_Sushimetry_K_ServedSushiScript>();
 			if (component2 != null)
@@ -651,15 +649,13 @@ public class P01_GameManager_112 : GameManager_ZapZapMath
 		OnOffSushiCollider(in_isActivating: false);
 		OnOffServedSushiCollider(in_isActivating: false);
 		GameObject[] array = GameObject.FindGameObjectsWithTag("One");
-		GameObject[] array2 = array;
-		foreach (GameObject gameObject in array2)
+		foreach (GameObject gameObject in array)
 		{
 			gameObject.GetComponent<P01_Sushimetry_K_SushiScript>().ResetToInitialPosition();
 			gameObject.SetActive(value: false);
 		}
 		GameObject[] array3 = GameObject.FindGameObjectsWithTag("Two");
-		GameObject[] array4 = array3;
-		foreach (GameObject gameObject2 in array4)
+		foreach (GameObject gameObject2 in array3)
 		{
 			gameObject2.GetComponent<P01_Sushimetry_K_ServedSushiScript>().ResetToInitialPosition();
 			gameObject2.SetActive(value: false);
@@ -713,8 +709,7 @@ public class P01_GameManager_112 : GameManager_ZapZapMath
 	private void OnOffSushiCollider(bool in_isActivating)
 	{
 		GameObject[] array = GameObject.FindGameObjectsWithTag("One");
-		GameObject[] array2 = array;
-		foreach (GameObject gameObject in array2)
+		foreach (GameObject gameObject in array)
 		{
 			gameObject.GetComponent<P01_Sushimetry_K_SushiScript>().OnOffCollider(in_isActivating);
 		}
@@ -723,8 +718,7 @@ public class P01_GameManager_112 : GameManager_ZapZapMath
 	private void OnOffServedSushiCollider(bool in_isActivating)
 	{
 		GameObject[] array = GameObject.FindGameObjectsWithTag("Two");
-		GameObject[] array2 = array;
-		foreach (GameObject gameObject in array2)
+		foreach (GameObject gameObject in array)
 		{
 			gameObject.GetComponent<P01_Sushimetry_K_ServedSushiScript>().OnOffCollider(in_isActivating);
 		}
@@ -1364,8 +1358,7 @@ public class P01_GameManager_112 : GameManager_ZapZapMath
 		GameObject[] previousSushiArray = GameObject.FindGameObjectsWithTag("One");
 		if (previousSushiArray.Length != 0)
 		{
-			GameObject[] array = previousSushiArray;
-			foreach (GameObject gameObject in array)
+			foreach (GameObject gameObject in previousSushiArray)
 			{
 				P01_Sushimetry_K_SushiScript component = gameObject.GetComponent<P01_Sushimetry_K_SushiScript>();
 				if (component != null)
@@ -1379,8 +1372,7 @@ public class P01_GameManager_112 : GameManager_ZapZapMath
 		{
 			yield break;
 		}
-		GameObject[] array2 = previousServedSushiArray;
-		foreach (GameObject gameObject2 in array2)
+		foreach (GameObject gameObject2 in previousServedSushiArray)
 		{
 			P01_Sushimetry_K_ServedSushiScript component2 = gameObject2.GetComponent<P01_Sushimetry_K_ServedSushiScript>();
 			if (component2 != null)
