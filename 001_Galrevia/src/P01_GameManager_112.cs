@@ -608,29 +608,29 @@ public class P01_GameManager_112 : GameManager_ZapZapMath
 	/// </summary>
 	public void OnClickPauseMenuButton()
 	{
-		GameObject[] array = GameObject.FindGameObjectsWithTag("One");
-		if (array.Length != 0)
+		GameObject[] previousSushiArray = GameObject.FindGameObjectsWithTag("One");
+		if (previousSushiArray.Length != 0)
 		{
-			foreach (GameObject gameObject in array)
+			foreach (GameObject eachObject in previousSushiArray)
 			{
-				P01_Sushimetry_K_SushiScript component = gameObject.GetComponent<P01_Sushimetry_K_SushiScript>();
-				if (component != null)
+				P01_Sushimetry_K_SushiScript script = eachObject.GetComponent<P01_Sushimetry_K_SushiScript>();
+				if (script != null)
 				{
-					gameObject.GetComponent<P01_Sushimetry_K_SushiScript>().OnOffCollider(in_isActivating: false);
+					eachObject.GetComponent<P01_Sushimetry_K_SushiScript>().OnOffCollider(in_isActivating: false);
 				}
 			}
 		}
-		GameObject[] array3 = GameObject.FindGameObjectsWithTag("Two");
-		if (array3.Length == 0)
+		GameObject[] previousServedSushiArray = GameObject.FindGameObjectsWithTag("Two");
+		if (previousServedSushiArray.Length == 0)
 		{
 			return;
 		}
-		foreach (GameObject gameObject2 in array3)
+		foreach (GameObject eachObject in previousServedSushiArray)
 		{
-			P01_Sushimetry_K_ServedSushiScript component2 = gameObject2.GetComponent<P01_Sushimetry_K_ServedSushiScript>();
-			if (component2 != null)
+			P01_Sushimetry_K_ServedSushiScript script = eachObject.GetComponent<P01_Sushimetry_K_ServedSushiScript>();
+			if (script != null)
 			{
-				gameObject2.GetComponent<P01_Sushimetry_K_ServedSushiScript>().OnOffCollider(in_isActivating: false);
+				eachObject.GetComponent<P01_Sushimetry_K_ServedSushiScript>().OnOffCollider(in_isActivating: false);
 			}
 		}
 	}
@@ -648,17 +648,17 @@ public class P01_GameManager_112 : GameManager_ZapZapMath
 	{
 		OnOffSushiCollider(in_isActivating: false);
 		OnOffServedSushiCollider(in_isActivating: false);
-		GameObject[] array = GameObject.FindGameObjectsWithTag("One");
-		foreach (GameObject gameObject in array)
+		GameObject[] previousSushiArray = GameObject.FindGameObjectsWithTag("One");
+		foreach (GameObject eachObject in previousSushiArray)
 		{
-			gameObject.GetComponent<P01_Sushimetry_K_SushiScript>().ResetToInitialPosition();
-			gameObject.SetActive(value: false);
+			eachObject.GetComponent<P01_Sushimetry_K_SushiScript>().ResetToInitialPosition();
+			eachObject.SetActive(value: false);
 		}
-		GameObject[] array3 = GameObject.FindGameObjectsWithTag("Two");
-		foreach (GameObject gameObject2 in array3)
+		GameObject[] previousServedSushiArray = GameObject.FindGameObjectsWithTag("Two");
+		foreach (GameObject eachObject in previousServedSushiArray)
 		{
-			gameObject2.GetComponent<P01_Sushimetry_K_ServedSushiScript>().ResetToInitialPosition();
-			gameObject2.SetActive(value: false);
+			eachObject.GetComponent<P01_Sushimetry_K_ServedSushiScript>().ResetToInitialPosition();
+			eachObject.SetActive(value: false);
 		}
 	}
 
@@ -708,19 +708,19 @@ public class P01_GameManager_112 : GameManager_ZapZapMath
 
 	private void OnOffSushiCollider(bool in_isActivating)
 	{
-		GameObject[] array = GameObject.FindGameObjectsWithTag("One");
-		foreach (GameObject gameObject in array)
+		GameObject[] newSushiArray = GameObject.FindGameObjectsWithTag("One");
+		foreach (GameObject eachObject in newSushiArray)
 		{
-			gameObject.GetComponent<P01_Sushimetry_K_SushiScript>().OnOffCollider(in_isActivating);
+			eachObject.GetComponent<P01_Sushimetry_K_SushiScript>().OnOffCollider(in_isActivating);
 		}
 	}
 
 	private void OnOffServedSushiCollider(bool in_isActivating)
 	{
-		GameObject[] array = GameObject.FindGameObjectsWithTag("Two");
-		foreach (GameObject gameObject in array)
+		GameObject[] newServedSushiArray = GameObject.FindGameObjectsWithTag("Two");
+		foreach (GameObject eachObject in newServedSushiArray)
 		{
-			gameObject.GetComponent<P01_Sushimetry_K_ServedSushiScript>().OnOffCollider(in_isActivating);
+			eachObject.GetComponent<P01_Sushimetry_K_ServedSushiScript>().OnOffCollider(in_isActivating);
 		}
 	}
 
@@ -766,15 +766,14 @@ public class P01_GameManager_112 : GameManager_ZapZapMath
 			Debug.Log("error in generate sushi in bowl");
 			break;
 		}
-		// num is the total number of pieces in the bowl across all shapes.
-		int num = totalUserHexagonSushi + totalUserPentagonSushi + totalUserQuadSushi + totalUserTriangleSushi;
+		int totalServedSushi = totalUserHexagonSushi + totalUserPentagonSushi + totalUserQuadSushi + totalUserTriangleSushi;
 		// Random.Range with ints excludes the upper bound, so this picks one of the four serve
 		// sounds, indexes 0 to 3.
-		int num2 = Random.Range(0, 4);
-		sfxAudioSource.PlayOneShot(serveSushiAudioArray[num2]);
+		int randomAudioIndex = Random.Range(0, 4);
+		sfxAudioSource.PlayOneShot(serveSushiAudioArray[randomAudioIndex]);
 		// The tutorial moves to the Submit step when the second piece goes in, and only once per
 		// tutorial round because of isTutorialAnswered.
-		if (isInteractiveTutorial && !isTutorialAnswered && num == 2)
+		if (isInteractiveTutorial && !isTutorialAnswered && totalServedSushi == 2)
 		{
 			isTutorialAnswered = true;
 			tutorial2Label.text = GameSetting.GetLocalizedString(tutorialText2);
@@ -813,30 +812,30 @@ public class P01_GameManager_112 : GameManager_ZapZapMath
 		questionString = SetUpLocalizedQuestionLabel(questionString);
 		Debug.Log("questionString: " + questionString);
 		questionLabelObject.GetComponent<UILabel>().text = questionString;
-		int num = int.Parse(currentQuestionClass.answers.angle3);
-		int num2 = int.Parse(currentQuestionClass.answers.angle4);
-		int num3 = int.Parse(currentQuestionClass.answers.angle5);
-		int num4 = int.Parse(currentQuestionClass.answers.angle6);
-		int num5 = 0;
-		if (num != 0)
+		int answerAngle3 = int.Parse(currentQuestionClass.answers.angle3);
+		int answerAngle4 = int.Parse(currentQuestionClass.answers.angle4);
+		int answerAngle5 = int.Parse(currentQuestionClass.answers.angle5);
+		int answerAngle6 = int.Parse(currentQuestionClass.answers.angle6);
+		int answerIndex = 0;
+		if (answerAngle3 != 0)
 		{
-			SetAnswerSushiSprite("T", num, num5);
-			num5++;
+			SetAnswerSushiSprite("T", answerAngle3, answerIndex);
+			answerIndex++;
 		}
-		if (num2 != 0)
+		if (answerAngle4 != 0)
 		{
-			SetAnswerSushiSprite("Q", num2, num5);
-			num5++;
+			SetAnswerSushiSprite("Q", answerAngle4, answerIndex);
+			answerIndex++;
 		}
-		if (num3 != 0)
+		if (answerAngle5 != 0)
 		{
-			SetAnswerSushiSprite("P", num3, num5);
-			num5++;
+			SetAnswerSushiSprite("P", answerAngle5, answerIndex);
+			answerIndex++;
 		}
-		if (num4 != 0)
+		if (answerAngle6 != 0)
 		{
-			SetAnswerSushiSprite("H", num4, num5);
-			num5++;
+			SetAnswerSushiSprite("H", answerAngle6, answerIndex);
+			answerIndex++;
 		}
 		// MakePixelPerfect resizes each sprite to its texture, so the 0.8 scale is applied
 		// afterwards. Inactive slots are resized too.
@@ -864,72 +863,72 @@ public class P01_GameManager_112 : GameManager_ZapZapMath
 			case "T":
 				if (in_answerIndex == 0)
 				{
-					for (int j = 0; j < in_amount; j++)
+					for (int i = 0; i < in_amount; i++)
 					{
-						displayedAnswer1ObjectArray[j].SetActive(value: true);
-						displayedAnswer1SpriteClassArray[j].sprite2D = sushiTriangleSprite;
+						displayedAnswer1ObjectArray[i].SetActive(value: true);
+						displayedAnswer1SpriteClassArray[i].sprite2D = sushiTriangleSprite;
 					}
 				}
 				else
 				{
-					for (int k = 0; k < in_amount; k++)
+					for (int i = 0; i < in_amount; i++)
 					{
-						displayedAnswer2ObjectArray[k].SetActive(value: true);
-						displayedAnswer2SpriteClassArray[k].sprite2D = sushiTriangleSprite;
+						displayedAnswer2ObjectArray[i].SetActive(value: true);
+						displayedAnswer2SpriteClassArray[i].sprite2D = sushiTriangleSprite;
 					}
 				}
 				break;
 			case "Q":
 				if (in_answerIndex == 0)
 				{
-					for (int l = 0; l < in_amount; l++)
+					for (int i = 0; i < in_amount; i++)
 					{
-						displayedAnswer1ObjectArray[l].SetActive(value: true);
-						displayedAnswer1SpriteClassArray[l].sprite2D = sushiQuadSprite;
+						displayedAnswer1ObjectArray[i].SetActive(value: true);
+						displayedAnswer1SpriteClassArray[i].sprite2D = sushiQuadSprite;
 					}
 				}
 				else
 				{
-					for (int m = 0; m < in_amount; m++)
+					for (int i = 0; i < in_amount; i++)
 					{
-						displayedAnswer2ObjectArray[m].SetActive(value: true);
-						displayedAnswer2SpriteClassArray[m].sprite2D = sushiQuadSprite;
+						displayedAnswer2ObjectArray[i].SetActive(value: true);
+						displayedAnswer2SpriteClassArray[i].sprite2D = sushiQuadSprite;
 					}
 				}
 				break;
 			case "P":
 				if (in_answerIndex == 0)
 				{
-					for (int n = 0; n < in_amount; n++)
+					for (int i = 0; i < in_amount; i++)
 					{
-						displayedAnswer1ObjectArray[n].SetActive(value: true);
-						displayedAnswer1SpriteClassArray[n].sprite2D = sushiPentagonSprite;
+						displayedAnswer1ObjectArray[i].SetActive(value: true);
+						displayedAnswer1SpriteClassArray[i].sprite2D = sushiPentagonSprite;
 					}
 				}
 				else
 				{
-					for (int num = 0; num < in_amount; num++)
+					for (int i = 0; i < in_amount; i++)
 					{
-						displayedAnswer2ObjectArray[num].SetActive(value: true);
-						displayedAnswer2SpriteClassArray[num].sprite2D = sushiPentagonSprite;
+						displayedAnswer2ObjectArray[i].SetActive(value: true);
+						displayedAnswer2SpriteClassArray[i].sprite2D = sushiPentagonSprite;
 					}
 				}
 				break;
 			case "H":
 				if (in_answerIndex == 0)
 				{
-					for (int num2 = 0; num2 < in_amount; num2++)
+					for (int i = 0; i < in_amount; i++)
 					{
-						displayedAnswer1ObjectArray[num2].SetActive(value: true);
-						displayedAnswer1SpriteClassArray[num2].sprite2D = sushiHexagonSprite;
+						displayedAnswer1ObjectArray[i].SetActive(value: true);
+						displayedAnswer1SpriteClassArray[i].sprite2D = sushiHexagonSprite;
 					}
 				}
 				else
 				{
-					for (int num3 = 0; num3 < in_amount; num3++)
+					for (int i = 0; i < in_amount; i++)
 					{
-						displayedAnswer2ObjectArray[num3].SetActive(value: true);
-						displayedAnswer2SpriteClassArray[num3].sprite2D = sushiHexagonSprite;
+						displayedAnswer2ObjectArray[i].SetActive(value: true);
+						displayedAnswer2SpriteClassArray[i].sprite2D = sushiHexagonSprite;
 					}
 				}
 				break;
@@ -1011,12 +1010,12 @@ public class P01_GameManager_112 : GameManager_ZapZapMath
 	private int CheckCorrectWrongStatus(int in_totalCorrectSushi, int in_otherSushi1, int in_otherSushi2, int in_otherSushi3, string in_difficulty)
 	{
 		int result = -1;
-		int num = int.Parse(in_difficulty);
+		int questionDifficulty = int.Parse(in_difficulty);
 		if (in_otherSushi1 != 0 || in_otherSushi2 != 0 || in_otherSushi3 != 0)
 		{
 			result = 1;
 		}
-		else if (num < 5)
+		else if (questionDifficulty < 5)
 		{
 			if (in_totalCorrectSushi == 5)
 			{
@@ -1027,7 +1026,7 @@ public class P01_GameManager_112 : GameManager_ZapZapMath
 				result = 0;
 			}
 		}
-		else if (num == 5)
+		else if (questionDifficulty == 5)
 		{
 			if (in_totalCorrectSushi == 3)
 			{
@@ -1358,12 +1357,12 @@ public class P01_GameManager_112 : GameManager_ZapZapMath
 		GameObject[] previousSushiArray = GameObject.FindGameObjectsWithTag("One");
 		if (previousSushiArray.Length != 0)
 		{
-			foreach (GameObject gameObject in previousSushiArray)
+			foreach (GameObject eachObject in previousSushiArray)
 			{
-				P01_Sushimetry_K_SushiScript component = gameObject.GetComponent<P01_Sushimetry_K_SushiScript>();
-				if (component != null)
+				P01_Sushimetry_K_SushiScript script = eachObject.GetComponent<P01_Sushimetry_K_SushiScript>();
+				if (script != null)
 				{
-					gameObject.GetComponent<P01_Sushimetry_K_SushiScript>().OnOffCollider(in_isActivating: true);
+					eachObject.GetComponent<P01_Sushimetry_K_SushiScript>().OnOffCollider(in_isActivating: true);
 				}
 			}
 		}
@@ -1372,12 +1371,12 @@ public class P01_GameManager_112 : GameManager_ZapZapMath
 		{
 			yield break;
 		}
-		foreach (GameObject gameObject2 in previousServedSushiArray)
+		foreach (GameObject eachObject in previousServedSushiArray)
 		{
-			P01_Sushimetry_K_ServedSushiScript component2 = gameObject2.GetComponent<P01_Sushimetry_K_ServedSushiScript>();
-			if (component2 != null)
+			P01_Sushimetry_K_ServedSushiScript script = eachObject.GetComponent<P01_Sushimetry_K_ServedSushiScript>();
+			if (script != null)
 			{
-				gameObject2.GetComponent<P01_Sushimetry_K_ServedSushiScript>().OnOffCollider(in_isActivating: true);
+				eachObject.GetComponent<P01_Sushimetry_K_ServedSushiScript>().OnOffCollider(in_isActivating: true);
 			}
 		}
 	}
