@@ -273,15 +273,15 @@ public class P37_GameManager_216_AL : GameManager_ZapZapMath
             {
                 AdaptiveLearningManager.Instance.SetUpForOnline(this, questionData.data, totalGameTime);
             }
-            Dictionary<int, int> num = new Dictionary<int, int>();
+            Dictionary<int, int> totalQuestionsForDifficulties = new Dictionary<int, int>();
             int count = questionData.data.all_questions.Count;
             for (int i = 0; i < count; i++)
             {
                 // Keyed by the numeric difficulty, with the question count for each. A difficulty
                 // that is repeated or not numeric throws here, during deserialization.
-                num.Add(int.Parse(questionData.data.all_questions[i].difficulty), questionData.data.all_questions[i].questions.Count);
+                totalQuestionsForDifficulties.Add(int.Parse(questionData.data.all_questions[i].difficulty), questionData.data.all_questions[i].questions.Count);
             }
-            AdaptiveLearningManager.Instance.SetTotalQuestionsForDifficulties(num);
+            AdaptiveLearningManager.Instance.SetTotalQuestionsForDifficulties(totalQuestionsForDifficulties);
         }
     }
 
@@ -450,16 +450,16 @@ public class P37_GameManager_216_AL : GameManager_ZapZapMath
         // Set up front, this only matters when answerType matches none of the three branches. In
         // that case the submission counts as correct.
         isCorrect = true;
-        string text = sliderValue.ToString();
-        string text2 = knobValue.ToString();
+        string sliderValueString = sliderValue.ToString();
+        string knobValueString = knobValue.ToString();
         // Each pair of single digits is joined as text before it is parsed. Example: tens 1 and
         // ones 4 give "14", which parses to 14. This assumes each digit is always 0 to 9, which
         // the add and minus handlers keep.
-        string text3 = minute10Value.ToString() + minute1Value;
-        string text4 = second10Value.ToString() + second1Value;
+        string minuteString = minute10Value.ToString() + minute1Value;
+        string secondString = second10Value.ToString() + second1Value;
         if (answerType == "E")
         {
-            userAnswerString = text + " energy";
+            userAnswerString = sliderValueString + " energy";
             TweenAlpha.Begin(sliderObjectsPanel, 0.2f, 0f);
             if (sliderValue == answerSliderValue)
             {
@@ -472,11 +472,11 @@ public class P37_GameManager_216_AL : GameManager_ZapZapMath
         }
         else if (answerType == "T")
         {
-            userAnswerString = (text3 + " minute and " + text4 + " second");
+            userAnswerString = (minuteString + " minute and " + secondString + " second");
             TweenAlpha.Begin(timeObjectsPanel, 0.2f, 0f);
             // Both the minute part and the second part have to match. Because the seconds dial is
             // limited to 59, answers with 60 or more seconds left over can never be entered.
-            if (int.Parse(text3) == answerMinuteValue && int.Parse(text4) == answerSecondValue)
+            if (int.Parse(minuteString) == answerMinuteValue && int.Parse(secondString) == answerSecondValue)
             {
                 isCorrect = true;
             }
@@ -487,7 +487,7 @@ public class P37_GameManager_216_AL : GameManager_ZapZapMath
         }
         else if (answerType == "F")
         {
-            userAnswerString = text2 + " fuel";
+            userAnswerString = knobValueString + " fuel";
             TweenAlpha.Begin(knobObjectsPanel, 0.2f, 0f);
             if (knobValue == answerKnobValue)
             {
@@ -583,11 +583,11 @@ public class P37_GameManager_216_AL : GameManager_ZapZapMath
                 }
                 if (Input.GetMouseButton(0) && isDraggingKnob)
                 {
-                    Vector3 vector = Input.mousePosition - screenPosition;
-                    float num = Mathf.Atan2(vector.y, vector.x) * 57.29578f;
+                    Vector3 mousePos = Input.mousePosition - screenPosition;
+                    float angle = Mathf.Atan2(mousePos.y, mousePos.x) * 57.29578f;
                     // Only the Z angle is set, so the knob spins in the screen plane; any X or Y
                     // tilt it had is dropped.
-                    knobObject.transform.eulerAngles = new Vector3(0f, 0f, num + angleOffset);
+                    knobObject.transform.eulerAngles = new Vector3(0f, 0f, angle + angleOffset);
                     // Maps the knob rotation to a value from 0 to 30 that grows as the knob turns
                     // clockwise. eulerAngles.z is 0 to 360, so z/360*31 truncates to 0..30 and
                     // subtracting 30 reverses the direction. Example: z = 348 gives (int)(29.97) =
@@ -858,55 +858,55 @@ public class P37_GameManager_216_AL : GameManager_ZapZapMath
         else if (currentQuestionClass.answer_type == "T" || currentQuestionClass.answer_type == "time")
         {
             answerType = "T";
-            int num = int.Parse(currentQuestionClass.answer);
+            int timeValue = int.Parse(currentQuestionClass.answer);
             questionIconSpriteObject.GetComponent<UI2DSprite>().sprite2D = timeSprite;
             // Splits a time answer given in seconds into minutes and seconds. Example: 140 gives 2
             // minutes and 20 seconds, and 45 gives 0 and 45. For values under 60 the two branches
             // give the same result.
-            if (num < 60)
+            if (timeValue < 60)
             {
                 answerMinuteValue = 0;
-                answerSecondValue = num;
+                answerSecondValue = timeValue;
             }
             else
             {
-                answerMinuteValue = num / 60;
-                answerSecondValue = num % 60;
+                answerMinuteValue = timeValue / 60;
+                answerSecondValue = timeValue % 60;
             }
             answerTimerParent.SetActive(value: true);
-            char[] array = answerMinuteValue.ToString().ToCharArray();
-            char[] array2 = answerSecondValue.ToString().ToCharArray();
+            char[] minuteDigits = answerMinuteValue.ToString().ToCharArray();
+            char[] secondDigits = answerSecondValue.ToString().ToCharArray();
             Debug.Log("show timer min: " + answerMinuteValue + ", sec: " + answerSecondValue);
             // The minutes and seconds are shown one digit per label. A two-character string fills
             // the tens and ones digits, and a one-character string pads the tens with "0". An
             // answer of 6000 seconds or more gives three minute characters and fits none of these
             // branches.
-            if (array.Length == 2)
+            if (minuteDigits.Length == 2)
             {
-                answerMinute1ValueLabelClass.text = array[1].ToString();
-                answerMinute10ValueLabelClass.text = array[0].ToString();
+                answerMinute1ValueLabelClass.text = minuteDigits[1].ToString();
+                answerMinute10ValueLabelClass.text = minuteDigits[0].ToString();
             }
-            else if (array.Length == 1)
+            else if (minuteDigits.Length == 1)
             {
-                answerMinute1ValueLabelClass.text = array[0].ToString();
+                answerMinute1ValueLabelClass.text = minuteDigits[0].ToString();
                 answerMinute10ValueLabelClass.text = "0";
             }
-            else if (array.Length == 0)
+            else if (minuteDigits.Length == 0)
             {
                 answerMinute1ValueLabelClass.text = "0";
                 answerMinute10ValueLabelClass.text = "0";
             }
-            if (array2.Length == 2)
+            if (secondDigits.Length == 2)
             {
-                answerSecond1ValueLabelClass.text = array2[1].ToString();
-                answerSecond10ValueLabelClass.text = array2[0].ToString();
+                answerSecond1ValueLabelClass.text = secondDigits[1].ToString();
+                answerSecond10ValueLabelClass.text = secondDigits[0].ToString();
             }
-            else if (array2.Length == 1)
+            else if (secondDigits.Length == 1)
             {
-                answerSecond1ValueLabelClass.text = array2[0].ToString();
+                answerSecond1ValueLabelClass.text = secondDigits[0].ToString();
                 answerSecond10ValueLabelClass.text = "0";
             }
-            else if (array2.Length == 0)
+            else if (secondDigits.Length == 0)
             {
                 answerSecond1ValueLabelClass.text = "0";
                 answerSecond10ValueLabelClass.text = "0";
@@ -931,13 +931,13 @@ public class P37_GameManager_216_AL : GameManager_ZapZapMath
 
     private void SetUpQuestionLabel(string in_questionRateString, string in_questionTargetString, string in_questionNeededString)
     {
-        string text = LocalizeQuestionString(in_questionRateString);
-        string text2 = LocalizeQuestionString(in_questionTargetString);
-        questionRateLabelObject.GetComponent<UILabel>().text = text;
-        questionTargetLabelObject.GetComponent<UILabel>().text = text2;
+        string questionRateString = LocalizeQuestionString(in_questionRateString);
+        string questionTargetString = LocalizeQuestionString(in_questionTargetString);
+        questionRateLabelObject.GetComponent<UILabel>().text = questionRateString;
+        questionTargetLabelObject.GetComponent<UILabel>().text = questionTargetString;
         questionNeededLabelObject.GetComponent<UILabel>().text = in_questionNeededString;
-        answerRateLabelClass.text = text;
-        answerTargetLabelClass.text = text2;
+        answerRateLabelClass.text = questionRateString;
+        answerTargetLabelClass.text = questionTargetString;
     }
 
     private string LocalizeQuestionString(string in_stringToLocalize)
@@ -1073,12 +1073,12 @@ public class P37_GameManager_216_AL : GameManager_ZapZapMath
             }
             else
             {
-                string text = ReturnCurrentDifficulty().ToString();
-                Debug.Log("on off buttons: " + text);
+                string difficulty = ReturnCurrentDifficulty().ToString();
+                Debug.Log("on off buttons: " + difficulty);
                 // Difficulty controls how many controls are offered. Levels 1 to 3 enable only the
                 // correct one. Level 4 enables the correct one plus one other. Level 5 enables all
                 // three. Any other level leaves every button disabled.
-                switch (text)
+                switch (difficulty)
                 {
                     case "1":
                     case "2":
