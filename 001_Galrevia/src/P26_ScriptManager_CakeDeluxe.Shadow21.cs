@@ -9,13 +9,13 @@ public partial class P26_ScriptManager_CakeDeluxe : MonoBehaviour
 	{
 		// The block's top-left cell index is chosen at random, and the switch below maps it to the
 		// four cells of a 2×2 block.
-		int num = UnityEngine.Random.Range(0, 3);
+		int gridArrangementID = UnityEngine.Random.Range(0, 3);
 		// This fixed value decides which option-piece set and which answer lists are built below.
 		// Only the branch matching it runs.
-		int num2 = 7;
-		Debug.Log("set up shadow question ID 21, magic cube with gridArragementID: " + num + ", ShapeArrangementID: " + num2);
+		int shapeArrangementID = 7;
+		Debug.Log("set up shadow question ID 21, magic cube with gridArragementID: " + gridArrangementID + ", ShapeArrangementID: " + shapeArrangementID);
 		// This is the fallback if no case matches: all four entries point at cell 0.
-		int[] array = new int[]
+		int[] gridObjectIndex = new int[]
 		{
 			0,
 			0,
@@ -25,10 +25,10 @@ public partial class P26_ScriptManager_CakeDeluxe : MonoBehaviour
 		// Each block is listed as top-left, top-right, bottom-left, bottom-right. The offsets are
 		// +1 for the next column and +5 for the next row, so case 0 gives 6, 7, 11, 12. The answer
 		// loop pairs the lists with the cells in this same order.
-		switch (num)
+		switch (gridArrangementID)
 		{
 		case 0:
-			array = new int[]
+			gridObjectIndex = new int[]
 			{
 				6,
 				7,
@@ -37,7 +37,7 @@ public partial class P26_ScriptManager_CakeDeluxe : MonoBehaviour
 			};
 			break;
 		case 1:
-			array = new int[]
+			gridObjectIndex = new int[]
 			{
 				7,
 				8,
@@ -46,7 +46,7 @@ public partial class P26_ScriptManager_CakeDeluxe : MonoBehaviour
 			};
 			break;
 		case 2:
-			array = new int[]
+			gridObjectIndex = new int[]
 			{
 				11,
 				12,
@@ -55,7 +55,7 @@ public partial class P26_ScriptManager_CakeDeluxe : MonoBehaviour
 			};
 			break;
 		case 3:
-			array = new int[]
+			gridObjectIndex = new int[]
 			{
 				12,
 				13,
@@ -65,27 +65,27 @@ public partial class P26_ScriptManager_CakeDeluxe : MonoBehaviour
 			break;
 		}
 		// The two question outlines are horizontal rectangles anchored at the left cell of each
-		// row, array[0] and array[2]. Each one spans that row of the block.
-		this.questionShapeArray[0].GetComponent<P26_CakeDecoShapeScript>().SetUpQuestionShape(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_HORIZONTAL, this.gridObjectArray[array[0]], 0);
-		this.questionShapeArray[1].GetComponent<P26_CakeDecoShapeScript>().SetUpQuestionShape(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_HORIZONTAL, this.gridObjectArray[array[2]], 0);
+		// row, gridObjectIndex[0] and gridObjectIndex[2]. Each one spans that row of the block.
+		this.questionShapeArray[0].GetComponent<P26_CakeDecoShapeScript>().SetUpQuestionShape(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_HORIZONTAL, this.gridObjectArray[gridObjectIndex[0]], 0);
+		this.questionShapeArray[1].GetComponent<P26_CakeDecoShapeScript>().SetUpQuestionShape(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_HORIZONTAL, this.gridObjectArray[gridObjectIndex[2]], 0);
 		// These outlines are recorded as active so they can be found again after this round's
 		// setup.
 		this.activeQuestionShapeList.Add(this.questionShapeArray[0]);
 		this.activeQuestionShapeList.Add(this.questionShapeArray[1]);
 		// The icing layer is anchored at the block's top-left cell and sized for 2 columns by 2
 		// rows.
-		this.SetUpIcingLayerSpriteSizeAndPosition(this.magicCubeSprite, this.gridObjectArray[array[0]], 2, 2, 150, 300, 300);
+		this.SetUpIcingLayerSpriteSizeAndPosition(this.magicCubeSprite, this.gridObjectArray[gridObjectIndex[0]], 2, 2, 150, 300, 300);
 		// Each slot holds the shape types that count as correct for one block cell, indexed like
-		// array. The four lists start empty, so if no branch below matches, every cell gets an
+		// gridObjectIndex. The four lists start empty, so if no branch below matches, every cell gets an
 		// empty list.
-		List<P26_ScriptManager_CakeDeluxe.ShapeType>[] array2 = new List<P26_ScriptManager_CakeDeluxe.ShapeType>[4];
+		List<P26_ScriptManager_CakeDeluxe.ShapeType>[] answerArray = new List<P26_ScriptManager_CakeDeluxe.ShapeType>[4];
 		List<P26_ScriptManager_CakeDeluxe.ShapeType> list = new List<P26_ScriptManager_CakeDeluxe.ShapeType>();
 		List<P26_ScriptManager_CakeDeluxe.ShapeType> list2 = new List<P26_ScriptManager_CakeDeluxe.ShapeType>();
 		List<P26_ScriptManager_CakeDeluxe.ShapeType> list3 = new List<P26_ScriptManager_CakeDeluxe.ShapeType>();
 		List<P26_ScriptManager_CakeDeluxe.ShapeType> list4 = new List<P26_ScriptManager_CakeDeluxe.ShapeType>();
 		// In each branch, totalShapeObject must equal the number of option slots filled in that
 		// branch. Option slots past that count are not set here.
-		if (num2 == 0)
+		if (shapeArrangementID == 0)
 		{
 			// Two horizontal rectangles fill the block, one per row. Every cell accepts that type
 			// because either half of a rectangle may land on it.
@@ -97,7 +97,7 @@ public partial class P26_ScriptManager_CakeDeluxe : MonoBehaviour
 			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_HORIZONTAL);
 			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_HORIZONTAL);
 		}
-		if (num2 == 1)
+		if (shapeArrangementID == 1)
 		{
 			// Two vertical rectangles fill the block, one per column, so all four cells accept the
 			// vertical type.
@@ -109,7 +109,7 @@ public partial class P26_ScriptManager_CakeDeluxe : MonoBehaviour
 			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_VERTICAL);
 			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_VERTICAL);
 		}
-		if (num2 == 2)
+		if (shapeArrangementID == 2)
 		{
 			// Four squares fill the block one per cell, so every cell accepts a square.
 			this.optionShapeArray[0].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.SQUARE, true, true);
@@ -122,7 +122,7 @@ public partial class P26_ScriptManager_CakeDeluxe : MonoBehaviour
 			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.SQUARE);
 			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.SQUARE);
 		}
-		if (num2 == 3)
+		if (shapeArrangementID == 3)
 		{
 			// One rectangle plus two squares fill the block, and the rectangle may cover either
 			// row. So each cell accepts both types.
@@ -139,7 +139,7 @@ public partial class P26_ScriptManager_CakeDeluxe : MonoBehaviour
 			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_HORIZONTAL);
 			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.SQUARE);
 		}
-		if (num2 == 4)
+		if (shapeArrangementID == 4)
 		{
 			// Eight right triangles are given, two of each orientation, to fill four cells. Every
 			// cell accepts all four orientations.
@@ -169,7 +169,7 @@ public partial class P26_ScriptManager_CakeDeluxe : MonoBehaviour
 			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXNY);
 			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY);
 		}
-		if (num2 == 5)
+		if (shapeArrangementID == 5)
 		{
 			// There are two isosceles triangles (up and down) and four right triangles. Every cell
 			// accepts all six types.
@@ -205,7 +205,7 @@ public partial class P26_ScriptManager_CakeDeluxe : MonoBehaviour
 			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXNY);
 			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY);
 		}
-		if (num2 == 6)
+		if (shapeArrangementID == 6)
 		{
 			// This is the left/right counterpart of the up/down set above. Every cell again
 			// accepts all six types; only the order in each list differs.
@@ -241,7 +241,7 @@ public partial class P26_ScriptManager_CakeDeluxe : MonoBehaviour
 			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXNY);
 			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXNY);
 		}
-		if (num2 == 7)
+		if (shapeArrangementID == 7)
 		{
 			// Two trapezoids and four vertical quad-grid triangles. The left cells (list and
 			// list3) accept only the PX triangle variants, and the right cells (list2 and list4)
@@ -270,7 +270,7 @@ public partial class P26_ScriptManager_CakeDeluxe : MonoBehaviour
 			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_NXNY);
 			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_NXPY);
 		}
-		if (num2 == 8)
+		if (shapeArrangementID == 8)
 		{
 			// Two trapezoids and four horizontal quad-grid triangles. The top cells (list and
 			// list2) accept only the NY variants, and the bottom cells (list3 and list4) accept
@@ -300,18 +300,18 @@ public partial class P26_ScriptManager_CakeDeluxe : MonoBehaviour
 			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_NXPY);
 		}
 		// The order matters: list goes to top-left, list2 to top-right, list3 to bottom-left and
-		// list4 to bottom-right, matching array's order. Swapping these entries would give cells
+		// list4 to bottom-right, matching gridObjectIndex's order. Swapping these entries would give cells
 		// the wrong orientation rules in the last two sets.
-		array2[0] = list;
-		array2[1] = list2;
-		array2[2] = list3;
-		array2[3] = list4;
+		answerArray[0] = list;
+		answerArray[1] = list2;
+		answerArray[2] = list3;
+		answerArray[3] = list4;
 		// Each of the four block cells gets its answer list and is marked active. Only these four
 		// cells take part in this round.
-		for (int i = 0; i < array2.Length; i++)
+		for (int i = 0; i < answerArray.Length; i++)
 		{
-			this.gridObjectArray[array[i]].GetComponent<P26_CakeGridScript>().SetUpAnswerShapeTypeList(array2[i]);
-			this.activeGridList.Add(this.gridObjectArray[array[i]]);
+			this.gridObjectArray[gridObjectIndex[i]].GetComponent<P26_CakeGridScript>().SetUpAnswerShapeTypeList(answerArray[i]);
+			this.activeGridList.Add(this.gridObjectArray[gridObjectIndex[i]]);
 		}
 	}
 }
