@@ -17,11 +17,11 @@ public partial class P26_ScriptManager_CakeDeluxe : MonoBehaviour
    {
         // Random.Range with ints excludes the upper bound, so this picks one of three shape sets
         // (0 to 2).
-        int arrangementID = Random.Range(0, 3);
+        int shapeArrangementID = Random.Range(0, 3);
         // This picks one of four grid placements (0 to 3), matching the four switch cases below.
-        int shapeArrangementID = Random.Range(0, 4);
+        int gridArrangementID = Random.Range(0, 4);
 
-        Debug.Log("set up shadow question ID 45, saterlite with gridArragementID: " + shapeArrangementID + ", ShapeArrangementID: " + arrangementID);
+        Debug.Log("set up shadow question ID 45, saterlite with gridArragementID: " + gridArrangementID + ", ShapeArrangementID: " + shapeArrangementID);
 
         // Every case replaces this array, so its zero-filled start value is never read while the
         // switch covers 0 to 3.
@@ -46,7 +46,7 @@ public partial class P26_ScriptManager_CakeDeluxe : MonoBehaviour
         // plus 1, case 2 is case 0 plus 5, and case 3 is case 0 plus 6. For example, case 0 starts
         // {0, 3, 5} and case 2 starts {5, 8, 10}. Any new case must keep the same relative
         // spacing, or the picture will not line up with its cells.
-        switch (shapeArrangementID)
+        switch (gridArrangementID)
         {
             case 0:
                 gridListID = new int[] {0, 3, 5, 6, 7, 8, 10,11, 12, 13};
@@ -90,7 +90,7 @@ public partial class P26_ScriptManager_CakeDeluxe : MonoBehaviour
 
 
         //Cara 1
-        if (arrangementID == 0)
+        if (shapeArrangementID == 0)
         {
             // Each option set offers exactly one draggable shape per answer cell. There are as
             // many options as cells, counting repeated types.
@@ -124,7 +124,7 @@ public partial class P26_ScriptManager_CakeDeluxe : MonoBehaviour
         }
 
         //Cara 2
-        if (arrangementID == 1)
+        if (shapeArrangementID == 1)
         {
             optionShapeArray[0].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(ShapeType.HALF_GRID_RECTANGLE_HORIZONTAL, true, true);
             optionShapeArray[1].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(ShapeType.HALF_GRID_RECTANGLE_HORIZONTAL, true, true);
@@ -154,7 +154,7 @@ public partial class P26_ScriptManager_CakeDeluxe : MonoBehaviour
         }
 
         //Cara 3
-        if (arrangementID == 2)
+        if (shapeArrangementID == 2)
         {
             // Four identical RIGHT_TRIANGLE_NXNY pieces are offered. The two cells that take them
             // accept all four orientations, so a rotated piece still counts as correct.
@@ -222,10 +222,10 @@ public partial class P26_ScriptManager_CakeDeluxe : MonoBehaviour
    /// </summary>
    private void SetUpShadowID51Lion()
    {
-        int arrangementID = Random.Range(0, 2);
         int shapeArrangementID = Random.Range(0, 2);
+        int gridArrangementID = Random.Range(0, 2);
 
-        Debug.Log("set up shadow question ID 51, lion with gridArragementID: " + shapeArrangementID + ", ShapeArrangementID: " + arrangementID);
+        Debug.Log("set up shadow question ID 51, lion with gridArragementID: " + gridArrangementID + ", ShapeArrangementID: " + shapeArrangementID);
 
         int[] gridListID = new int[9];
 
@@ -242,7 +242,7 @@ public partial class P26_ScriptManager_CakeDeluxe : MonoBehaviour
         List<ShapeType> listRM =  new List<ShapeType>();
 
 
-        switch (shapeArrangementID)
+        switch (gridArrangementID)
         {
             case 0:
                 // Case 1 is case 0 shifted by one index, so the lion keeps its shape and only
@@ -277,7 +277,7 @@ public partial class P26_ScriptManager_CakeDeluxe : MonoBehaviour
         SetUpIcingLayerSpriteSizeAndPosition(lionSprite, gridObjectArray[gridListID[0]], 4, 3, 150, 600, 450);
 
         //cara 1
-        if (arrangementID == 0)
+        if (shapeArrangementID == 0)
         {
             optionShapeArray[0].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(ShapeType.HALF_CIRCLE_UP, true, true);
             optionShapeArray[1].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(ShapeType.QUAD_CIRCLE_NXNY, true, true);
@@ -312,7 +312,7 @@ public partial class P26_ScriptManager_CakeDeluxe : MonoBehaviour
         }
 
         //Cara 2
-        if (arrangementID == 1)
+        if (shapeArrangementID == 1)
         {
             optionShapeArray[0].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(ShapeType.QUAD_CIRCLE_NXPY, true, true);
             optionShapeArray[1].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(ShapeType.QUAD_CIRCLE_PXPY, true, true);
