@@ -672,12 +672,12 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 	/// </summary>
 	private bool BasicCheckIsPlaceableForEmptyGrid() {
 		var result = true;
-		var flag = true;
+		var isEmptyGrid = true;
 		var isCorrectGridArrangement = true;
-		foreach (var gameObject in collidedGridList) {
-			if (gameObject.GetComponent<P26_CakeGridScript>().currentGridOccupiedArea !=
+		foreach (var gridObject in collidedGridList) {
+			if (gridObject.GetComponent<P26_CakeGridScript>().currentGridOccupiedArea !=
 			    P26_ScriptManager_CakeDeluxe.GridAreaType.NO_AREA) {
-				flag = false;
+				isEmptyGrid = false;
 			}
 		}
 
@@ -685,13 +685,13 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 			isCorrectGridArrangement = CheckIsPlaceableFor2GridShapeObject();
 		}
 
-		if (flag && isCorrectGridArrangement) {
+		if (isEmptyGrid && isCorrectGridArrangement) {
 			result = true;
-		} else if (!flag || !isCorrectGridArrangement) {
+		} else if (!isEmptyGrid || !isCorrectGridArrangement) {
 			result = false;
 		}
 
-		Debug.Log("check is placeable " + currentShapeType + " according empty grid: " + flag +
+		Debug.Log("check is placeable " + currentShapeType + " according empty grid: " + isEmptyGrid +
 		          ", and grid arrangment: " + isCorrectGridArrangement + ", result is: " + result);
 		return result;
 	}
@@ -702,11 +702,11 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 	/// </summary>
 	private bool CheckIsPlaceableAccordingAvailableFreeShape() {
 		var result = true;
-		var flag = true;
+		var isAvailableFreeShape = true;
 		var isCorrectGridArrangement = true;
-		foreach (var gameObject in collidedGridList) {
-			if (!gameObject.GetComponent<P26_CakeGridScript>().CheckIsAvailableFreeShape(currentShapeType)) {
-				flag = false;
+		foreach (var gridObject in collidedGridList) {
+			if (!gridObject.GetComponent<P26_CakeGridScript>().CheckIsAvailableFreeShape(currentShapeType)) {
+				isAvailableFreeShape = false;
 			}
 		}
 
@@ -714,13 +714,13 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 			isCorrectGridArrangement = CheckIsPlaceableFor2GridShapeObject();
 		}
 
-		if (flag && isCorrectGridArrangement) {
+		if (isAvailableFreeShape && isCorrectGridArrangement) {
 			result = true;
-		} else if (!flag || !isCorrectGridArrangement) {
+		} else if (!isAvailableFreeShape || !isCorrectGridArrangement) {
 			result = false;
 		}
 
-		Debug.Log("check is placeable " + currentShapeType + " according free shape: " + flag +
+		Debug.Log("check is placeable " + currentShapeType + " according free shape: " + isAvailableFreeShape +
 		          ", and grid arrangment: " + isCorrectGridArrangement + ", result is: " + result);
 		return result;
 	}
@@ -1208,9 +1208,9 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 	/// </summary>
 	private void UpdateGridFreeAreaToOccupiedFullArea() {
 		Debug.Log("update grid status to occupied full area");
-		foreach (var gameObject in collidedGridList) {
-			gameObject.GetComponent<P26_CakeGridScript>().AddOccupiedObject(currentShapeType);
-			gameObject.GetComponent<P26_CakeGridScript>().UpdateGridToOccupiedFullGrid();
+		foreach (var gridObject in collidedGridList) {
+			gridObject.GetComponent<P26_CakeGridScript>().AddOccupiedObject(currentShapeType);
+			gridObject.GetComponent<P26_CakeGridScript>().UpdateGridToOccupiedFullGrid();
 		}
 	}
 
@@ -1312,10 +1312,10 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 
 		// This runs after the fill call too, so a full cell still gets its free list reset. The
 		// rectangle is recorded, and it gets an empty list3 when the rectangle completed the cell.
-		foreach (var gameObject in collidedGridList) {
-			gameObject.GetComponent<P26_CakeGridScript>().ResetFreeShapeList();
-			gameObject.GetComponent<P26_CakeGridScript>().AddOccupiedObject(currentShapeType);
-			gameObject.GetComponent<P26_CakeGridScript>().AddFreeShapeList(list3);
+		foreach (var gridObject in collidedGridList) {
+			gridObject.GetComponent<P26_CakeGridScript>().ResetFreeShapeList();
+			gridObject.GetComponent<P26_CakeGridScript>().AddOccupiedObject(currentShapeType);
+			gridObject.GetComponent<P26_CakeGridScript>().AddFreeShapeList(list3);
 		}
 	}
 
@@ -1327,11 +1327,11 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 	private void UpdateGridFreeAreaForTrapezoid() {
 		Debug.Log("update grid status to occupied trapezoid with is empty placeable: " + isEmptyPlaceable);
 		if (isEmptyPlaceable) {
-			foreach (var gameObject in collidedGridList) {
-				gameObject.GetComponent<P26_CakeGridScript>().ResetFreeShapeList();
-				gameObject.GetComponent<P26_CakeGridScript>().currentGridOccupiedArea =
+			foreach (var gridObject in collidedGridList) {
+				gridObject.GetComponent<P26_CakeGridScript>().ResetFreeShapeList();
+				gridObject.GetComponent<P26_CakeGridScript>().currentGridOccupiedArea =
 					P26_ScriptManager_CakeDeluxe.GridAreaType.TRAPEZOID;
-				gameObject.GetComponent<P26_CakeGridScript>().AddOccupiedObject(currentShapeType);
+				gridObject.GetComponent<P26_CakeGridScript>().AddOccupiedObject(currentShapeType);
 			}
 
 			// This relies on the sort done at release, so index 0 is the left or top cell.
@@ -1355,12 +1355,12 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 			Debug.Log("update grid status to occupied isoceles triangle");
 			var list = new List<P26_ScriptManager_CakeDeluxe.ShapeType>();
 			var list2 = new List<P26_ScriptManager_CakeDeluxe.ShapeType>();
-			foreach (var gameObject in collidedGridList) {
-				gameObject.GetComponent<P26_CakeGridScript>().ResetFreeShapeList();
-				gameObject.GetComponent<P26_CakeGridScript>().currentGridOccupiedArea =
+			foreach (var gridObject in collidedGridList) {
+				gridObject.GetComponent<P26_CakeGridScript>().ResetFreeShapeList();
+				gridObject.GetComponent<P26_CakeGridScript>().currentGridOccupiedArea =
 					P26_ScriptManager_CakeDeluxe.GridAreaType.RIGHT_TRIANGLE;
-				gameObject.GetComponent<P26_CakeGridScript>().AddOccupiedObject(currentShapeType);
-				gameObject.GetComponent<P26_CakeGridScript>().SetGridIsRightTriangle(true);
+				gridObject.GetComponent<P26_CakeGridScript>().AddOccupiedObject(currentShapeType);
+				gridObject.GetComponent<P26_CakeGridScript>().SetGridIsRightTriangle(true);
 			}
 
 			switch (currentShapeType) {
@@ -1494,66 +1494,66 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 			};
 			switch (currentShapeType) {
 				case P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_NXNY:
-				foreach (var gameObject in collidedGridList) {
-					gameObject.GetComponent<P26_CakeGridScript>().ResetFreeShapeList();
+				foreach (var gridObject in collidedGridList) {
+					gridObject.GetComponent<P26_CakeGridScript>().ResetFreeShapeList();
 					if (currentCollidedColliderID == 3) {
-						gameObject.GetComponent<P26_CakeGridScript>().isFreeForLeftRight = false;
-						gameObject.GetComponent<P26_CakeGridScript>().leftRightShapeType = currentShapeType;
+						gridObject.GetComponent<P26_CakeGridScript>().isFreeForLeftRight = false;
+						gridObject.GetComponent<P26_CakeGridScript>().leftRightShapeType = currentShapeType;
 					} else if (currentCollidedColliderID == 4) {
 						list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_UP);
-						gameObject.GetComponent<P26_CakeGridScript>().isFreeForRightRight = false;
-						gameObject.GetComponent<P26_CakeGridScript>().rightRightShapeType = currentShapeType;
+						gridObject.GetComponent<P26_CakeGridScript>().isFreeForRightRight = false;
+						gridObject.GetComponent<P26_CakeGridScript>().rightRightShapeType = currentShapeType;
 					}
 
-					gameObject.GetComponent<P26_CakeGridScript>().AddFreeShapeList(list);
+					gridObject.GetComponent<P26_CakeGridScript>().AddFreeShapeList(list);
 				}
 
 				break;
 				case P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_NXPY:
-				foreach (var gameObject2 in collidedGridList) {
-					gameObject2.GetComponent<P26_CakeGridScript>().ResetFreeShapeList();
+				foreach (var gridObject in collidedGridList) {
+					gridObject.GetComponent<P26_CakeGridScript>().ResetFreeShapeList();
 					if (currentCollidedColliderID == 3) {
-						gameObject2.GetComponent<P26_CakeGridScript>().isFreeForLeftRight = false;
-						gameObject2.GetComponent<P26_CakeGridScript>().leftRightShapeType = currentShapeType;
+						gridObject.GetComponent<P26_CakeGridScript>().isFreeForLeftRight = false;
+						gridObject.GetComponent<P26_CakeGridScript>().leftRightShapeType = currentShapeType;
 					} else if (currentCollidedColliderID == 4) {
 						list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_DOWN);
-						gameObject2.GetComponent<P26_CakeGridScript>().isFreeForRightRight = false;
-						gameObject2.GetComponent<P26_CakeGridScript>().rightRightShapeType = currentShapeType;
+						gridObject.GetComponent<P26_CakeGridScript>().isFreeForRightRight = false;
+						gridObject.GetComponent<P26_CakeGridScript>().rightRightShapeType = currentShapeType;
 					}
 
-					gameObject2.GetComponent<P26_CakeGridScript>().AddFreeShapeList(list);
+					gridObject.GetComponent<P26_CakeGridScript>().AddFreeShapeList(list);
 				}
 
 				break;
 				case P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_PXNY:
-				foreach (var gameObject3 in collidedGridList) {
-					gameObject3.GetComponent<P26_CakeGridScript>().ResetFreeShapeList();
+				foreach (var gridObject in collidedGridList) {
+					gridObject.GetComponent<P26_CakeGridScript>().ResetFreeShapeList();
 					if (currentCollidedColliderID == 3) {
 						list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_UP);
-						gameObject3.GetComponent<P26_CakeGridScript>().isFreeForLeftLeft = false;
-						gameObject3.GetComponent<P26_CakeGridScript>().leftLeftShapeType = currentShapeType;
+						gridObject.GetComponent<P26_CakeGridScript>().isFreeForLeftLeft = false;
+						gridObject.GetComponent<P26_CakeGridScript>().leftLeftShapeType = currentShapeType;
 					} else if (currentCollidedColliderID == 4) {
-						gameObject3.GetComponent<P26_CakeGridScript>().isFreeForRightLeft = false;
-						gameObject3.GetComponent<P26_CakeGridScript>().rightLeftShapeType = currentShapeType;
+						gridObject.GetComponent<P26_CakeGridScript>().isFreeForRightLeft = false;
+						gridObject.GetComponent<P26_CakeGridScript>().rightLeftShapeType = currentShapeType;
 					}
 
-					gameObject3.GetComponent<P26_CakeGridScript>().AddFreeShapeList(list);
+					gridObject.GetComponent<P26_CakeGridScript>().AddFreeShapeList(list);
 				}
 
 				break;
 				case P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_PXPY:
-				foreach (var gameObject4 in collidedGridList) {
-					gameObject4.GetComponent<P26_CakeGridScript>().ResetFreeShapeList();
+				foreach (var gridObject in collidedGridList) {
+					gridObject.GetComponent<P26_CakeGridScript>().ResetFreeShapeList();
 					if (currentCollidedColliderID == 3) {
 						list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_DOWN);
-						gameObject4.GetComponent<P26_CakeGridScript>().isFreeForLeftLeft = false;
-						gameObject4.GetComponent<P26_CakeGridScript>().leftLeftShapeType = currentShapeType;
+						gridObject.GetComponent<P26_CakeGridScript>().isFreeForLeftLeft = false;
+						gridObject.GetComponent<P26_CakeGridScript>().leftLeftShapeType = currentShapeType;
 					} else if (currentCollidedColliderID == 4) {
-						gameObject4.GetComponent<P26_CakeGridScript>().isFreeForRightLeft = false;
-						gameObject4.GetComponent<P26_CakeGridScript>().rightLeftShapeType = currentShapeType;
+						gridObject.GetComponent<P26_CakeGridScript>().isFreeForRightLeft = false;
+						gridObject.GetComponent<P26_CakeGridScript>().rightLeftShapeType = currentShapeType;
 					}
 
-					gameObject4.GetComponent<P26_CakeGridScript>().AddFreeShapeList(list);
+					gridObject.GetComponent<P26_CakeGridScript>().AddFreeShapeList(list);
 				}
 
 				break;
