@@ -241,8 +241,7 @@ public class P02_GameManager_157_AL : GameManager_ZapZapMath
                     var currentDifficulty = AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel();
                     var questions = GetQuestions(currentDifficulty.ToString());
                     var currentQuestionIndex = AdaptiveLearningManager.Instance.GetCurrentQuestionIndex();
-                    var newQuestion = questions[currentQuestionIndex];
-                    return newQuestion;
+                    return questions[currentQuestionIndex];
                 }
             }
             else

@@ -158,8 +158,7 @@ public class P23_GameManager_185_AL : GameManager_ZapZapMath
                     int difficulty = AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel();
                     List <ResponseQuestion_P185> questions = GetQuestions(difficulty.ToString());
                     int questionIndex = AdaptiveLearningManager.Instance.GetCurrentQuestionIndex();
-                    ResponseQuestion_P185 q = questions[questionIndex];
-                    return q;
+                    return questions[questionIndex];
                 }
             }
             else

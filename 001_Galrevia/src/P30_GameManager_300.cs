@@ -1440,8 +1440,7 @@ public class P30_GameManager_300 : GameManager_ZapZapMath
     /// </summary>
     public int ReturnGridIDAccordingXY(int in_x, int in_y)
     {
-        int tempGridID = (in_y - 1) * totalGridX + (in_x - 1);
-        return tempGridID;
+        return (in_y - 1) * totalGridX + (in_x - 1);
     }
 
     private void SetUpSpriteSize(UI2DSprite in_spriteClass, int in_width, int in_height)
