@@ -576,15 +576,15 @@ public class P37_GameManager_216_AL : GameManager_ZapZapMath
                     screenPosition = UICamera.mainCamera.WorldToScreenPoint(knobObject.transform.position);
                     Vector3 lhs = Input.mousePosition - screenPosition;
                     // The offset is the angle between the knob's current facing and the press
-                    // point, in degrees (57.29578 is 180/pi); adding it back while dragging keeps
+                    // point, in degrees; adding it back while dragging keeps
                     // the knob from snapping so its right edge points at the cursor.
-                    angleOffset = (Mathf.Atan2(knobObject.transform.right.y, knobObject.transform.right.x) - Mathf.Atan2(lhs.y, lhs.x)) * 57.29578f;
+                    angleOffset = (Mathf.Atan2(knobObject.transform.right.y, knobObject.transform.right.x) - Mathf.Atan2(lhs.y, lhs.x)) * Mathf.Rad2Deg;
                     isDraggingKnob = true;
                 }
                 if (Input.GetMouseButton(0) && isDraggingKnob)
                 {
                     Vector3 mousePos = Input.mousePosition - screenPosition;
-                    float angle = Mathf.Atan2(mousePos.y, mousePos.x) * 57.29578f;
+                    float angle = Mathf.Atan2(mousePos.y, mousePos.x) * Mathf.Rad2Deg;
                     // Only the Z angle is set, so the knob spins in the screen plane; any X or Y
                     // tilt it had is dropped.
                     knobObject.transform.eulerAngles = new Vector3(0f, 0f, angle + angleOffset);
