@@ -574,11 +574,11 @@ public class P37_GameManager_216_AL : GameManager_ZapZapMath
                 if (Input.GetMouseButtonDown(0))
                 {
                     screenPosition = UICamera.mainCamera.WorldToScreenPoint(knobObject.transform.position);
-                    Vector3 lhs = Input.mousePosition - screenPosition;
+                    Vector3 mousePos = Input.mousePosition - screenPosition;
                     // The offset is the angle between the knob's current facing and the press
                     // point, in degrees; adding it back while dragging keeps
                     // the knob from snapping so its right edge points at the cursor.
-                    angleOffset = (Mathf.Atan2(knobObject.transform.right.y, knobObject.transform.right.x) - Mathf.Atan2(lhs.y, lhs.x)) * Mathf.Rad2Deg;
+                    angleOffset = (Mathf.Atan2(knobObject.transform.right.y, knobObject.transform.right.x) - Mathf.Atan2(mousePos.y, mousePos.x)) * Mathf.Rad2Deg;
                     isDraggingKnob = true;
                 }
                 if (Input.GetMouseButton(0) && isDraggingKnob)
