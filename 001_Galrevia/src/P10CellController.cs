@@ -136,10 +136,10 @@ public class P10CellController : MonoBehaviour
 				cellController.transform.localPosition = location;
 				// Starts at zero scale so the BounceIn tween grows the block into view.
 				cellController.transform.localScale = new Vector3(0f, 0f, 0f);
-				UITweener uITweener = TweenScale.Begin(cellController.gameObject, 0.3f, new Vector3(1f, 1f, 1f));
+				UITweener tween = TweenScale.Begin(cellController.gameObject, 0.3f, new Vector3(1f, 1f, 1f));
 				cellController.gameObject.GetComponent<Rigidbody>().useGravity = true;
 				cellController.gameObject.GetComponent<SphereCollider>().enabled = true;
-				uITweener.method = UITweener.Method.BounceIn;
+				tween.method = UITweener.Method.BounceIn;
 				return cellController;
 			}
 		}

@@ -82,8 +82,8 @@ public class P44_OptionScript_231_AL : MonoBehaviour
         Debug.Log("put option back initial position");
         // Return to the resting depth 18 so the piece no longer draws above the others.
         this.optionPanel.GetComponent<UIPanel>().depth = 18;
-        UITweener uitweener = TweenPosition.Begin(this.optionSpriteObject, 0.3f, this.questionPosition);
-        uitweener.method = UITweener.Method.EaseInOut;
+        UITweener tween = TweenPosition.Begin(this.optionSpriteObject, 0.3f, this.questionPosition);
+        tween.method = UITweener.Method.EaseInOut;
         // 1.8 is the resting scale set at setup, undoing the 2x scale from the press.
         TweenScale.Begin(this.optionSpriteObject, 0.1f, new Vector3(1.8f, 1.8f, 1f));
         this.isPlacedOnSlot = false;
