@@ -239,8 +239,7 @@ public class P10CellController : MonoBehaviour
 		{
 			// Children land on a circle of radius 10 around the parent, for example value 0.25
 			// gives 90 degrees, an offset of (10, 0).
-			Vector3 vector = RandomCircle(center, 10f);
-			Spawn(typeToSpawn, vector);
+			Spawn(typeToSpawn, RandomCircle(center, 10f));
 			i++;
 		}
 		// Waits 2 s so the split particles can play before the parent is hidden.
