@@ -83,8 +83,7 @@ public class P10CellController : MonoBehaviour
 	/// </summary>
 	private void FixedUpdate()
 	{
-		states state = currentState;
-		if (state != states.Pressing)
+		if (currentState != states.Pressing)
 		{
 			return;
 		}
