@@ -60,13 +60,13 @@ public class ATUTestingScript : MonoBehaviour
 		if(in_difficulty == 1)
 		{
 			//game mechanics, create food for 3x3
-			Debug.Log("create food slot 3X3 with difficulty : " + (int)in_difficulty);
+			Debug.Log("create food slot 3X3 with difficulty : " + in_difficulty);
 			unitBaseX = foodTrayWidget.GetComponent<UIWidget>().localSize.x/3;
 			unitBaseY = foodTrayWidget.GetComponent<UIWidget>().localSize.y/3;
 
 			for(int i = 0 ; i<3; i++)
 			{
-				GameObject foodposition = (GameObject)Instantiate(foodPointPrefab);
+				GameObject foodposition = Instantiate(foodPointPrefab);
 				foodposition.transform.parent = foodSlotsParent.transform;
 				// Slots are placed on the tray's left and top edges and step right and down one
 				// unit per column and row.
@@ -76,13 +76,13 @@ public class ATUTestingScript : MonoBehaviour
 				// r*5+c in every grid size. In 3x3, the second row is F, G and H.
 				foodposition.gameObject.name = "FoodSlot" + ReturnFoodSlotIDFromInt(0+i);
 
-				GameObject foodposition2 = (GameObject)Instantiate(foodPointPrefab);
+				GameObject foodposition2 = Instantiate(foodPointPrefab);
 				foodposition2.transform.parent = foodSlotsParent.transform;
 				foodposition2.transform.localPosition = new Vector3(leftPointX + (i * unitBaseX), topPointY - (1*unitBaseY), 0);
 				foodposition2.transform.localScale = new Vector3(1, 1, 1);
 				foodposition2.gameObject.name = "FoodSlot" + ReturnFoodSlotIDFromInt(5+i);
 
-				GameObject foodposition3 = (GameObject)Instantiate(foodPointPrefab);
+				GameObject foodposition3 = Instantiate(foodPointPrefab);
 				foodposition3.transform.parent = foodSlotsParent.transform;
 				foodposition3.transform.localPosition = new Vector3(leftPointX + (i * unitBaseX), topPointY - (2*unitBaseY), 0);
 				foodposition3.transform.localScale = new Vector3(1, 1, 1);
@@ -91,31 +91,31 @@ public class ATUTestingScript : MonoBehaviour
 		}
 		else if(in_difficulty == 2)
 		{
-			Debug.Log("create food slot 4X4 with difficulty : " + (int)in_difficulty);
+			Debug.Log("create food slot 4X4 with difficulty : " + in_difficulty);
 			unitBaseX = foodTrayWidget.GetComponent<UIWidget>().localSize.x/4;
 			unitBaseY = foodTrayWidget.GetComponent<UIWidget>().localSize.y/4;
 
 			for(int i = 0 ; i<4; i++)
 			{
-				GameObject foodposition = (GameObject)Instantiate(foodPointPrefab);
+				GameObject foodposition = Instantiate(foodPointPrefab);
 				foodposition.transform.parent = foodSlotsParent.transform;
 				foodposition.transform.localPosition = new Vector3(leftPointX + (i * unitBaseX), topPointY, 0);
 				foodposition.transform.localScale = new Vector3(1, 1, 1);
 				foodposition.gameObject.name = "FoodSlot" + ReturnFoodSlotIDFromInt(0+i);
 
-				GameObject foodposition2 = (GameObject)Instantiate(foodPointPrefab);
+				GameObject foodposition2 = Instantiate(foodPointPrefab);
 				foodposition2.transform.parent = foodSlotsParent.transform;
 				foodposition2.transform.localPosition = new Vector3(leftPointX + (i * unitBaseX), topPointY - (1*unitBaseY), 0);
 				foodposition2.transform.localScale = new Vector3(1, 1, 1);
 				foodposition2.gameObject.name = "FoodSlot" + ReturnFoodSlotIDFromInt(5+i);
 
-				GameObject foodposition3 = (GameObject)Instantiate(foodPointPrefab);
+				GameObject foodposition3 = Instantiate(foodPointPrefab);
 				foodposition3.transform.parent = foodSlotsParent.transform;
 				foodposition3.transform.localPosition = new Vector3(leftPointX + (i * unitBaseX), topPointY - (2*unitBaseY), 0);
 				foodposition3.transform.localScale = new Vector3(1, 1, 1);
 				foodposition3.gameObject.name = "FoodSlot" + ReturnFoodSlotIDFromInt(10+i);
 
-				GameObject foodposition4 = (GameObject)Instantiate(foodPointPrefab);
+				GameObject foodposition4 = Instantiate(foodPointPrefab);
 				foodposition4.transform.parent = foodSlotsParent.transform;
 				foodposition4.transform.localPosition = new Vector3(leftPointX + (i * unitBaseX), topPointY - (3*unitBaseY), 0);
 				foodposition4.transform.localScale = new Vector3(1, 1, 1);
@@ -124,37 +124,37 @@ public class ATUTestingScript : MonoBehaviour
 		}
 		else if(in_difficulty == 3 || in_difficulty == 4 || in_difficulty == 5)
 		{
-			Debug.Log("create food slot 5X5 with difficulty : " + (int)in_difficulty);
+			Debug.Log("create food slot 5X5 with difficulty : " + in_difficulty);
 			unitBaseX = foodTrayWidget.GetComponent<UIWidget>().localSize.x/5;
 			unitBaseY = foodTrayWidget.GetComponent<UIWidget>().localSize.y/5;
 
 			for(int i = 0 ; i<5; i++)
 			{
-				GameObject foodposition = (GameObject)Instantiate(foodPointPrefab);
+				GameObject foodposition = Instantiate(foodPointPrefab);
 				foodposition.transform.parent = foodSlotsParent.transform;
 				foodposition.transform.localPosition = new Vector3(leftPointX + (i * unitBaseX), topPointY, 0);
 				foodposition.transform.localScale = new Vector3(1, 1, 1);
 				foodposition.gameObject.name = "FoodSlot" + ReturnFoodSlotIDFromInt(0+i);
 
-				GameObject foodposition2 = (GameObject)Instantiate(foodPointPrefab);
+				GameObject foodposition2 = Instantiate(foodPointPrefab);
 				foodposition2.transform.parent = foodSlotsParent.transform;
 				foodposition2.transform.localPosition = new Vector3(leftPointX + (i * unitBaseX), topPointY - (1*unitBaseY), 0);
 				foodposition2.transform.localScale = new Vector3(1, 1, 1);
 				foodposition2.gameObject.name = "FoodSlot" + ReturnFoodSlotIDFromInt(5+i);
 
-				GameObject foodposition3 = (GameObject)Instantiate(foodPointPrefab);
+				GameObject foodposition3 = Instantiate(foodPointPrefab);
 				foodposition3.transform.parent = foodSlotsParent.transform;
 				foodposition3.transform.localPosition = new Vector3(leftPointX + (i * unitBaseX), topPointY - (2*unitBaseY), 0);
 				foodposition3.transform.localScale = new Vector3(1, 1, 1);
 				foodposition3.gameObject.name = "FoodSlot" + ReturnFoodSlotIDFromInt(10+i);
 
-				GameObject foodposition4 = (GameObject)Instantiate(foodPointPrefab);
+				GameObject foodposition4 = Instantiate(foodPointPrefab);
 				foodposition4.transform.parent = foodSlotsParent.transform;
 				foodposition4.transform.localPosition = new Vector3(leftPointX + (i * unitBaseX), topPointY - (3*unitBaseY), 0);
 				foodposition4.transform.localScale = new Vector3(1, 1, 1);
 				foodposition4.gameObject.name = "FoodSlot" + ReturnFoodSlotIDFromInt(15+i);
 
-				GameObject foodposition5 = (GameObject)Instantiate(foodPointPrefab);
+				GameObject foodposition5 = Instantiate(foodPointPrefab);
 				foodposition5.transform.parent = foodSlotsParent.transform;
 				foodposition5.transform.localPosition = new Vector3(leftPointX + (i * unitBaseX), topPointY - (4*unitBaseY), 0);
 				foodposition5.transform.localScale = new Vector3(1, 1, 1);

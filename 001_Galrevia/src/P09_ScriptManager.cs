@@ -520,42 +520,42 @@ public class P09_ScriptManager : MonoBehaviour {
 		// In the ID, the first digit is the height in cells and the second is the width. "12" is 1
 		// cell tall and 2 cells wide. On the 3x3 grid with a 200 x 150 cell, that is 400 x 150.
 		if(foodID == "12"){
-			tempFoodObject = Instantiate(food12Prefab) as GameObject;	
+			tempFoodObject = Instantiate(food12Prefab);	
 			tempFoodObject.GetComponent<UI2DSprite> ().height = (int)unitBaseY;
 			tempFoodObject.GetComponent<UI2DSprite> ().width = (int)(2*unitBaseX);
 		}
 		else if(foodID == "13"){
-			tempFoodObject = Instantiate(food13Prefab) as GameObject;	
+			tempFoodObject = Instantiate(food13Prefab);	
 			tempFoodObject.GetComponent<UI2DSprite> ().height = (int)unitBaseY;
 			tempFoodObject.GetComponent<UI2DSprite> ().width = (int)(3*unitBaseX);
 		}
 		else if(foodID == "14"){
-			tempFoodObject = Instantiate(food14Prefab) as GameObject;	
+			tempFoodObject = Instantiate(food14Prefab);	
 			tempFoodObject.GetComponent<UI2DSprite> ().height = (int)unitBaseY;
 			tempFoodObject.GetComponent<UI2DSprite> ().width = (int)(4*unitBaseX);
 		}
 		else if(foodID == "15"){
-			tempFoodObject = Instantiate(food15Prefab) as GameObject;	
+			tempFoodObject = Instantiate(food15Prefab);	
 			tempFoodObject.GetComponent<UI2DSprite> ().height = (int)unitBaseY;
 			tempFoodObject.GetComponent<UI2DSprite> ().width = (int)(5*unitBaseX);
 		}
 		else if(foodID == "21"){
-			tempFoodObject = Instantiate(food21Prefab) as GameObject;	
+			tempFoodObject = Instantiate(food21Prefab);	
 			tempFoodObject.GetComponent<UI2DSprite> ().height = (int)(2*unitBaseY);
 			tempFoodObject.GetComponent<UI2DSprite> ().width = (int)unitBaseX;
 		}
 		else if(foodID == "31"){
-			tempFoodObject = Instantiate(food31Prefab) as GameObject;	
+			tempFoodObject = Instantiate(food31Prefab);	
 			tempFoodObject.GetComponent<UI2DSprite> ().height = (int)(3*unitBaseY);
 			tempFoodObject.GetComponent<UI2DSprite> ().width = (int)unitBaseX;
 		}
 		else if(foodID == "41"){
-			tempFoodObject = Instantiate(food41Prefab) as GameObject;	
+			tempFoodObject = Instantiate(food41Prefab);	
 			tempFoodObject.GetComponent<UI2DSprite> ().height = (int)(4*unitBaseY);
 			tempFoodObject.GetComponent<UI2DSprite> ().width = (int)unitBaseX;
 		}
 		else if(foodID == "51"){
-			tempFoodObject = Instantiate(food51Prefab) as GameObject;	
+			tempFoodObject = Instantiate(food51Prefab);	
 			tempFoodObject.GetComponent<UI2DSprite> ().height = (int)(5*unitBaseY);
 			tempFoodObject.GetComponent<UI2DSprite> ().width = (int)unitBaseX;
 		}
@@ -899,7 +899,7 @@ public class P09_ScriptManager : MonoBehaviour {
 			unitBaseY = foodTrayWidget.GetComponent<UIWidget> ().localSize.y / 3;
 
 			for (int i = 0; i < 3; i++) {
-				GameObject tempObject1 = Instantiate (foodPointPrefab) as GameObject;
+				GameObject tempObject1 = Instantiate (foodPointPrefab);
 				tempObject1.transform.parent = foodSlotsParent.transform;
 				// The marker sits at the top-left corner of its cell, not its centre, so food
 				// pieces are anchored by their top-left. For example, column 2 on the 600-wide
@@ -908,7 +908,7 @@ public class P09_ScriptManager : MonoBehaviour {
 				tempObject1.transform.localScale = new Vector3 (1, 1, 1);
 				tempObject1.gameObject.name = "FoodSlot" + ReturnFoodSlotIDFromInt (i);
 
-				GameObject tempObject2 = Instantiate (foodPointPrefab) as GameObject;
+				GameObject tempObject2 = Instantiate (foodPointPrefab);
 				tempObject2.transform.parent = foodSlotsParent.transform;
 				tempObject2.transform.localPosition = new Vector3 (leftPointX + (i * unitBaseX), topPointY - (1 * unitBaseY), 0);
 				tempObject2.transform.localScale = new Vector3 (1, 1, 1);
@@ -916,7 +916,7 @@ public class P09_ScriptManager : MonoBehaviour {
 				// the 3x3 grid's second row is F, G, H.
 				tempObject2.gameObject.name = "FoodSlot" + ReturnFoodSlotIDFromInt (i + 5);
 
-				GameObject tempObject3 = Instantiate (foodPointPrefab) as GameObject;
+				GameObject tempObject3 = Instantiate (foodPointPrefab);
 				tempObject3.transform.parent = foodSlotsParent.transform;
 				tempObject3.transform.localPosition = new Vector3 (leftPointX + (i * unitBaseX), topPointY - (2 * unitBaseY), 0);
 				tempObject3.transform.localScale = new Vector3 (1, 1, 1);
@@ -929,25 +929,25 @@ public class P09_ScriptManager : MonoBehaviour {
 			unitBaseY = foodTrayWidget.GetComponent<UIWidget> ().localSize.y / 4;
 
 			for (int i = 0; i < 4; i++) {
-				GameObject tempObject1 = Instantiate (foodPointPrefab) as GameObject;
+				GameObject tempObject1 = Instantiate (foodPointPrefab);
 				tempObject1.transform.parent = foodSlotsParent.transform;
 				tempObject1.transform.localPosition = new Vector3 (leftPointX + (i * unitBaseX), topPointY, 0);
 				tempObject1.transform.localScale = new Vector3 (1, 1, 1);
 				tempObject1.gameObject.name = "FoodSlot" + ReturnFoodSlotIDFromInt (i);
 
-				GameObject tempObject2 = Instantiate (foodPointPrefab) as GameObject;
+				GameObject tempObject2 = Instantiate (foodPointPrefab);
 				tempObject2.transform.parent = foodSlotsParent.transform;
 				tempObject2.transform.localPosition = new Vector3 (leftPointX + (i * unitBaseX), topPointY - (1 * unitBaseY), 0);
 				tempObject2.transform.localScale = new Vector3 (1, 1, 1);
 				tempObject2.gameObject.name = "FoodSlot" + ReturnFoodSlotIDFromInt (i + 5);
 
-				GameObject tempObject3 = Instantiate (foodPointPrefab) as GameObject;
+				GameObject tempObject3 = Instantiate (foodPointPrefab);
 				tempObject3.transform.parent = foodSlotsParent.transform;
 				tempObject3.transform.localPosition = new Vector3 (leftPointX + (i * unitBaseX), topPointY - (2 * unitBaseY), 0);
 				tempObject3.transform.localScale = new Vector3 (1, 1, 1);
 				tempObject3.gameObject.name = "FoodSlot" + ReturnFoodSlotIDFromInt (i + 10);
 
-				GameObject tempObject4 = Instantiate (foodPointPrefab) as GameObject;
+				GameObject tempObject4 = Instantiate (foodPointPrefab);
 				tempObject4.transform.parent = foodSlotsParent.transform;
 				tempObject4.transform.localPosition = new Vector3 (leftPointX + (i * unitBaseX), topPointY - (3 * unitBaseY), 0);
 				tempObject4.transform.localScale = new Vector3 (1, 1, 1);
@@ -960,31 +960,31 @@ public class P09_ScriptManager : MonoBehaviour {
 			unitBaseY = foodTrayWidget.GetComponent<UIWidget> ().localSize.y / 5;
 
 			for (int i = 0; i < 5; i++) {
-				GameObject tempObject1 = Instantiate (foodPointPrefab) as GameObject;
+				GameObject tempObject1 = Instantiate (foodPointPrefab);
 				tempObject1.transform.parent = foodSlotsParent.transform;
 				tempObject1.transform.localPosition = new Vector3(leftPointX + (i*unitBaseX), topPointY, 0);
 				tempObject1.transform.localScale = new Vector3(1, 1, 1);
 				tempObject1.gameObject.name = "FoodSlot" + ReturnFoodSlotIDFromInt (i);
 
-				GameObject tempObject2 = Instantiate (foodPointPrefab) as GameObject;
+				GameObject tempObject2 = Instantiate (foodPointPrefab);
 				tempObject2.transform.parent = foodSlotsParent.transform;
 				tempObject2.transform.localPosition = new Vector3(leftPointX + (i*unitBaseX), topPointY - (1*unitBaseY), 0);
 				tempObject2.transform.localScale = new Vector3(1, 1, 1);
 				tempObject2.gameObject.name = "FoodSlot" + ReturnFoodSlotIDFromInt(i+5);
 
-				GameObject tempObject3 = Instantiate (foodPointPrefab) as GameObject;
+				GameObject tempObject3 = Instantiate (foodPointPrefab);
 				tempObject3.transform.parent = foodSlotsParent.transform;
 				tempObject3.transform.localPosition = new Vector3(leftPointX + (i*unitBaseX), topPointY - (2*unitBaseY), 0);
 				tempObject3.transform.localScale = new Vector3(1, 1, 1);
 				tempObject3.gameObject.name = "FoodSlot" + ReturnFoodSlotIDFromInt(i+10);
 
-				GameObject tempObject4 = Instantiate (foodPointPrefab) as GameObject;
+				GameObject tempObject4 = Instantiate (foodPointPrefab);
 				tempObject4.transform.parent = foodSlotsParent.transform;
 				tempObject4.transform.localPosition = new Vector3(leftPointX + (i*unitBaseX), topPointY - (3*unitBaseY), 0);
 				tempObject4.transform.localScale = new Vector3(1, 1, 1);
 				tempObject4.gameObject.name = "FoodSlot" + ReturnFoodSlotIDFromInt(i+15);
 
-				GameObject tempObject5 = Instantiate (foodPointPrefab) as GameObject;
+				GameObject tempObject5 = Instantiate (foodPointPrefab);
 				tempObject5.transform.parent = foodSlotsParent.transform;
 				tempObject5.transform.localPosition = new Vector3(leftPointX + (i*unitBaseX), topPointY - (4*unitBaseY), 0);
 				tempObject5.transform.localScale = new Vector3(1, 1, 1);
