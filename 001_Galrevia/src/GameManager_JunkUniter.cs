@@ -144,39 +144,39 @@ public class GameManager_JunkUniter : MonoBehaviour
 
 		labelCurrentAnswer1.text = "0";
 		labelCurrentAnswer2.text = "0";
-		foreach (var label in labelCurrentAnswerUnit1 as UILabel[]) label.text = "-";
-		foreach (var label in labelCurrentAnswerUnit2 as UILabel[]) label.text = "-";
+		foreach (var label in labelCurrentAnswerUnit1) label.text = "-";
+		foreach (var label in labelCurrentAnswerUnit2) label.text = "-";
 
 		for (var i = 0; i < objectMeasuringTool.Length; i++)
 			objectMeasuringToolInitialPosition.Add(objectMeasuringTool[i].transform.localPosition);
 
-		foreach (var toolIcon in objectMeasuringToolIcon as GameObject[])
+		foreach (var toolIcon in objectMeasuringToolIcon)
 			toolIcon.SetActive(true);
-		foreach (var toolRuler in objectMeasuringToolIconRuler as GameObject[])
+		foreach (var toolRuler in objectMeasuringToolIconRuler)
 			toolRuler.SetActive(false);
-		foreach (var toolIconAlt1 in objectMeasuringToolIconAlt1 as GameObject[])
+		foreach (var toolIconAlt1 in objectMeasuringToolIconAlt1)
 			toolIconAlt1.SetActive(false);
-		foreach (var toolIconAlt2 in objectMeasuringToolIconAlt2 as GameObject[])
+		foreach (var toolIconAlt2 in objectMeasuringToolIconAlt2)
 			toolIconAlt2.SetActive(false);
-		foreach (var toolSprite in objectMeasuringToolSprite as UI2DSprite[])
+		foreach (var toolSprite in objectMeasuringToolSprite)
 			toolSprite.gameObject.SetActive(false);
-		foreach (var toolCustom1 in objectMeasuringToolCustom1Sprite as UI2DSprite[])
+		foreach (var toolCustom1 in objectMeasuringToolCustom1Sprite)
 			toolCustom1.gameObject.SetActive(false);
-		foreach (var toolCustom1Shadow in objectMeasuringToolCustom1Shadow1Sprite as UI2DSprite[])
+		foreach (var toolCustom1Shadow in objectMeasuringToolCustom1Shadow1Sprite)
 			toolCustom1Shadow.gameObject.SetActive(false);
-		foreach (var toolCustom1Shadow in objectMeasuringToolCustom1Shadow2Sprite as UI2DSprite[])
+		foreach (var toolCustom1Shadow in objectMeasuringToolCustom1Shadow2Sprite)
 			toolCustom1Shadow.gameObject.SetActive(false);
-		foreach (var toolCustom2 in objectMeasuringToolCustom2Sprite as UI2DSprite[])
+		foreach (var toolCustom2 in objectMeasuringToolCustom2Sprite)
 			toolCustom2.gameObject.SetActive(false);
-		foreach (var toolCustom2Shadow in objectMeasuringToolCustom2Shadow1Sprite as UI2DSprite[])
+		foreach (var toolCustom2Shadow in objectMeasuringToolCustom2Shadow1Sprite)
 			toolCustom2Shadow.gameObject.SetActive(false);
-		foreach (var toolCustom2Shadow in objectMeasuringToolCustom2Shadow2Sprite as UI2DSprite[])
+		foreach (var toolCustom2Shadow in objectMeasuringToolCustom2Shadow2Sprite)
 			toolCustom2Shadow.gameObject.SetActive(false);
 
-		foreach (var sample in spriteMeasureJunk as UI2DSprite[])
+		foreach (var sample in spriteMeasureJunk)
 			sample.gameObject.SetActive(false);
 
-		foreach (var measuredObject in objectMeasuringTool as GameObject[])
+		foreach (var measuredObject in objectMeasuringTool)
 			measuredObject.GetComponent<BoxCollider2D>().enabled = false;
 
 		// Offline questions are only used in debug builds. Release builds always fetch from the
@@ -403,7 +403,7 @@ public class GameManager_JunkUniter : MonoBehaviour
 
 		while (shakeTime < objectShakeOnSubmitDuration)
 		{
-			foreach (var obj in objectShakeOnSubmit as GameObject[])
+			foreach (var obj in objectShakeOnSubmit)
 				obj.transform.localPosition += Vector3.down * objectShakeOnSubmitStrength;
 
 			// Each half of a bump lasts objectShakeOnSubmitIntensity seconds, and the time is
@@ -415,7 +415,7 @@ public class GameManager_JunkUniter : MonoBehaviour
 				yield return null;
 			}
 
-			foreach (var obj in objectShakeOnSubmit as GameObject[])
+			foreach (var obj in objectShakeOnSubmit)
 				obj.transform.localPosition += Vector3.up * objectShakeOnSubmitStrength;
 
 			for (var float1 = 0f; float1 < objectShakeOnSubmitIntensity; float1 += Time.deltaTime)
@@ -438,12 +438,12 @@ public class GameManager_JunkUniter : MonoBehaviour
 
 			if (objectShakePassive)
 			{
-				foreach (var obj in objectShakeOnSubmit as GameObject[])
+				foreach (var obj in objectShakeOnSubmit)
 					obj.transform.localPosition += Vector3.down * 0.5f * objectShakeOnSubmitStrength;
 
 				yield return new WaitForSeconds(objectShakeOnSubmitIntensity * 1.2f);
 
-				foreach (var obj in objectShakeOnSubmit as GameObject[])
+				foreach (var obj in objectShakeOnSubmit)
 					obj.transform.localPosition += Vector3.up * 0.5f * objectShakeOnSubmitStrength;
 			}
 		}
@@ -489,25 +489,25 @@ public class GameManager_JunkUniter : MonoBehaviour
 			// Generate question
 			objectCurrentQuestionWindow.SetActive(true);
 			labelCurrentQuestion.text = GameSetting.GetLocalizedString(listQuestionDisplay[currentQuestion - 1]);
-			foreach (var toolRuler in objectMeasuringToolIconRuler as GameObject[])
+			foreach (var toolRuler in objectMeasuringToolIconRuler)
 				toolRuler.SetActive(false);
-			foreach (var toolIconAlt1 in objectMeasuringToolIconAlt1 as GameObject[])
+			foreach (var toolIconAlt1 in objectMeasuringToolIconAlt1)
 				toolIconAlt1.SetActive(false);
-			foreach (var toolIconAlt2 in objectMeasuringToolIconAlt2 as GameObject[])
+			foreach (var toolIconAlt2 in objectMeasuringToolIconAlt2)
 				toolIconAlt2.SetActive(false);
-			foreach (var toolSprite in objectMeasuringToolSprite as UI2DSprite[])
+			foreach (var toolSprite in objectMeasuringToolSprite)
 				toolSprite.gameObject.SetActive(false);
-			foreach (var toolCustom1 in objectMeasuringToolCustom1Sprite as UI2DSprite[])
+			foreach (var toolCustom1 in objectMeasuringToolCustom1Sprite)
 				toolCustom1.gameObject.SetActive(false);
-			foreach (var toolCustom1Shadow1 in objectMeasuringToolCustom1Shadow1Sprite as UI2DSprite[])
+			foreach (var toolCustom1Shadow1 in objectMeasuringToolCustom1Shadow1Sprite)
 				toolCustom1Shadow1.gameObject.SetActive(true);
-			foreach (var toolCustom1Shadow2 in objectMeasuringToolCustom1Shadow2Sprite as UI2DSprite[])
+			foreach (var toolCustom1Shadow2 in objectMeasuringToolCustom1Shadow2Sprite)
 				toolCustom1Shadow2.gameObject.SetActive(true);
-			foreach (var toolCustom2 in objectMeasuringToolCustom2Sprite as UI2DSprite[])
+			foreach (var toolCustom2 in objectMeasuringToolCustom2Sprite)
 				toolCustom2.gameObject.SetActive(false);
-			foreach (var toolCustom2Shadow1 in objectMeasuringToolCustom2Shadow1Sprite as UI2DSprite[])
+			foreach (var toolCustom2Shadow1 in objectMeasuringToolCustom2Shadow1Sprite)
 				toolCustom2Shadow1.gameObject.SetActive(true);
-			foreach (var toolCustom2Shadow2 in objectMeasuringToolCustom2Shadow2Sprite as UI2DSprite[])
+			foreach (var toolCustom2Shadow2 in objectMeasuringToolCustom2Shadow2Sprite)
 				toolCustom2Shadow2.gameObject.SetActive(true);
 
 			labelCurrentAnswerUnit1[0].gameObject.SetActive(true);
@@ -536,7 +536,7 @@ public class GameManager_JunkUniter : MonoBehaviour
 					if (currentDifficulty == 5)
 						finalGlobalPPUMultiplier = globalPixelPerUnitMultiplier[5];
 
-					foreach (var toolIconAlt1 in objectMeasuringToolIconAlt1 as GameObject[])
+					foreach (var toolIconAlt1 in objectMeasuringToolIconAlt1)
 						toolIconAlt1.SetActive(true);
 
 					var currentSprite = objectMeasuringToolCustom1Sprite[i];
@@ -585,7 +585,7 @@ public class GameManager_JunkUniter : MonoBehaviour
 					if (currentDifficulty == 5)
 						finalGlobalPPUMultiplier = globalPixelPerUnitMultiplier[6];
 
-					foreach (var toolIconAlt2 in objectMeasuringToolIconAlt2 as GameObject[])
+					foreach (var toolIconAlt2 in objectMeasuringToolIconAlt2)
 						toolIconAlt2.SetActive(true);
 
 					var currentSprite = objectMeasuringToolCustom2Sprite[i];
@@ -625,9 +625,9 @@ public class GameManager_JunkUniter : MonoBehaviour
 				else
 				{
 					// Use rulers for anything else
-					foreach (var toolRuler in objectMeasuringToolIconRuler as GameObject[])
+					foreach (var toolRuler in objectMeasuringToolIconRuler)
 						toolRuler.SetActive(true);
-					foreach (var toolIconLabel in objectMeasuringToolIconLabel as UILabel[])
+					foreach (var toolIconLabel in objectMeasuringToolIconLabel)
 						toolIconLabel.text = GameSetting.GetLocalizedString("Ruler");
 
 					//	Identify the unit measured by this tool.
@@ -668,7 +668,7 @@ public class GameManager_JunkUniter : MonoBehaviour
 			}
 
 			// Generate Measureable Item
-			foreach (var sample in spriteMeasureJunk as UI2DSprite[])
+			foreach (var sample in spriteMeasureJunk)
 				sample.transform.localPosition = spriteMeasureJunkStartPos;
 
 			spriteMeasureJunk[junkItemUse].gameObject.SetActive(true);
@@ -682,9 +682,9 @@ public class GameManager_JunkUniter : MonoBehaviour
 					// same width with the second tool.
 					objWidth = Mathf.RoundToInt(pixelPerUnitInches * correctAnswer1 * finalGlobalPPUMultiplier);
 
-					foreach (var mesLabel in labelCurrentAnswerUnit1 as UILabel[])
+					foreach (var mesLabel in labelCurrentAnswerUnit1)
 						mesLabel.text = currentUnit1;
-					foreach (var mesLabel in labelCurrentAnswerUnit2 as UILabel[])
+					foreach (var mesLabel in labelCurrentAnswerUnit2)
 						mesLabel.text = currentUnit2;
 
 					break;
@@ -692,9 +692,9 @@ public class GameManager_JunkUniter : MonoBehaviour
 				case "ft":
 					objWidth = Mathf.RoundToInt(pixelPerUnitFeet * correctAnswer1 * finalGlobalPPUMultiplier);
 
-					foreach (var mesLabel in labelCurrentAnswerUnit1 as UILabel[])
+					foreach (var mesLabel in labelCurrentAnswerUnit1)
 						mesLabel.text = currentUnit1;
-					foreach (var mesLabel in labelCurrentAnswerUnit2 as UILabel[])
+					foreach (var mesLabel in labelCurrentAnswerUnit2)
 						mesLabel.text = currentUnit2;
 
 					break;
@@ -702,27 +702,27 @@ public class GameManager_JunkUniter : MonoBehaviour
 				case "cm":
 					objWidth = Mathf.RoundToInt(pixelPerUnitCentimeters * correctAnswer1 * finalGlobalPPUMultiplier);
 
-					foreach (var mesLabel in labelCurrentAnswerUnit1 as UILabel[])
+					foreach (var mesLabel in labelCurrentAnswerUnit1)
 						mesLabel.text = currentUnit1;
-					foreach (var mesLabel in labelCurrentAnswerUnit2 as UILabel[])
+					foreach (var mesLabel in labelCurrentAnswerUnit2)
 						mesLabel.text = currentUnit2;
 
 					break;
 				case "phone":
 					objWidth = Mathf.RoundToInt(pixelPerUnitCustomObject1 * correctAnswer1 * finalGlobalPPUMultiplier);
 
-					foreach (var mesLabel in labelCurrentAnswerUnit1 as UILabel[])
+					foreach (var mesLabel in labelCurrentAnswerUnit1)
 						mesLabel.text = GameSetting.GetLocalizedString(currentUnit1 + "s");
-					foreach (var mesLabel in labelCurrentAnswerUnit2 as UILabel[])
+					foreach (var mesLabel in labelCurrentAnswerUnit2)
 						mesLabel.text = GameSetting.GetLocalizedString(currentUnit2 + "s");
 
 					break;
 				case "frame":
 					objWidth = Mathf.RoundToInt(pixelPerUnitCustomObject3 * correctAnswer1 * finalGlobalPPUMultiplier);
 
-					foreach (var mesLabel in labelCurrentAnswerUnit1 as UILabel[])
+					foreach (var mesLabel in labelCurrentAnswerUnit1)
 						mesLabel.text = GameSetting.GetLocalizedString(currentUnit1 + "s");
-					foreach (var mesLabel in labelCurrentAnswerUnit2 as UILabel[])
+					foreach (var mesLabel in labelCurrentAnswerUnit2)
 						mesLabel.text = GameSetting.GetLocalizedString(currentUnit2 + "s");
 
 					break;
@@ -734,9 +734,9 @@ public class GameManager_JunkUniter : MonoBehaviour
 
 			spriteMeasureJunk[junkItemUse].width = objWidth;
 
-			foreach (var successPart in spriteResultCorrect as GameObject[])
+			foreach (var successPart in spriteResultCorrect)
 				successPart.SetActive(false);
-			foreach (var knob in listAnswerKnob as AnswerKnob_JunkRecycler[])
+			foreach (var knob in listAnswerKnob)
 				knob.Reset();
 
 			StartCoroutine(ScreenCoverFadeOut());
@@ -841,7 +841,7 @@ public class GameManager_JunkUniter : MonoBehaviour
 					spriteMeasureJunkCenterPos, spriteMeasureJunkLerpRate * Time.deltaTime
 				);
 
-				foreach (var measureObj in objectMeasuringTool as GameObject[])
+				foreach (var measureObj in objectMeasuringTool)
 				{
 					// Clamps down pos on screen.
 					var tempPos = measureObj.transform.localPosition;
@@ -873,19 +873,19 @@ public class GameManager_JunkUniter : MonoBehaviour
 			objectShakePassive = false;
 			objectCurrentQuestionWindow.SetActive(false);
 
-			foreach (var measures in objectMeasuringTool as GameObject[])
+			foreach (var measures in objectMeasuringTool)
 				measures.GetComponent<BoxCollider2D>().enabled = false;
 
-			foreach (var toolIcon in objectMeasuringToolIcon as GameObject[])
+			foreach (var toolIcon in objectMeasuringToolIcon)
 				if (toolIcon.activeSelf)
 					if (toolIcon.transform.localPosition.x < 0)
 						toolIcon.GetComponent<TweenPosition>().PlayReverse();
 
-			foreach (var toolSprite in objectMeasuringToolSprite as UI2DSprite[])
+			foreach (var toolSprite in objectMeasuringToolSprite)
 				toolSprite.gameObject.SetActive(false);
-			foreach (var toolCustom1 in objectMeasuringToolCustom1Sprite as UI2DSprite[])
+			foreach (var toolCustom1 in objectMeasuringToolCustom1Sprite)
 				toolCustom1.gameObject.SetActive(false);
-			foreach (var toolCustom2 in objectMeasuringToolCustom2Sprite as UI2DSprite[])
+			foreach (var toolCustom2 in objectMeasuringToolCustom2Sprite)
 				toolCustom2.gameObject.SetActive(false);
 
 			StartCoroutine(LeverAnimation());
@@ -981,7 +981,7 @@ public class GameManager_JunkUniter : MonoBehaviour
 				Debug.Log("Failure...");
 				PlaySound(clipMachineBreak);
 
-				foreach (var smoke in spriteFailSmoke as UI2DSprite[])
+				foreach (var smoke in spriteFailSmoke)
 				{
 					smoke.gameObject.SetActive(true);
 					smoke.GetComponent<TweenAlpha>().ResetToBeginning();
@@ -1010,7 +1010,7 @@ public class GameManager_JunkUniter : MonoBehaviour
 
 				panelFeedback[1].SetActive(false);
 
-				foreach (var smoke in spriteFailSmoke as UI2DSprite[])
+				foreach (var smoke in spriteFailSmoke)
 					smoke.gameObject.SetActive(false);
 
 				userAnswer.correct = "0";
