@@ -812,8 +812,8 @@ public class P12_AreaGameScript : MonoBehaviour
 
     public void GenerateGrid(int in_size, int in_farmID)
     {
-        int blackGridWidth = (int)blackGridObject.GetComponent<UI2DSprite>().width;
-        int blackGridHeight = (int)blackGridObject.GetComponent<UI2DSprite>().height;
+        int blackGridWidth = blackGridObject.GetComponent<UI2DSprite>().width;
+        int blackGridHeight = blackGridObject.GetComponent<UI2DSprite>().height;
 
         //unit size includes border and grid size
         unitSize = (blackGridWidth - 20) / in_size;
@@ -847,7 +847,7 @@ public class P12_AreaGameScript : MonoBehaviour
 
                 // i is the column (X ID) and j the row (Y ID). The name "Grid"+i+j is the key
                 // every later lookup uses, e.g. column 3 row 5 is "Grid35".
-                GameObject tempFarmGridObject = Instantiate(farmGridPrefab) as GameObject;
+                GameObject tempFarmGridObject = Instantiate(farmGridPrefab);
 
                 //make as child
                 tempFarmGridObject.transform.parent = farmGridsParent.transform;
@@ -1155,7 +1155,7 @@ public class P12_AreaGameScript : MonoBehaviour
         // The area counted toward the answer is full width times height.
         float addedFarmQuadSize = in_scaleX * in_scaleY;
         Debug.Log("generating dynamic quad with size: " + addedFarmQuadSize);
-        GameObject newFarmQuadShapeObject = Instantiate(quadShapePrefab) as GameObject;
+        GameObject newFarmQuadShapeObject = Instantiate(quadShapePrefab);
         newFarmQuadShapeObject.GetComponent<P12_ShapeObjectScript>().currentShapeType = P12_ShapeObjectScript.ShapeType.DYNAMIC_QUAD;
 
         SetShapeScale(in_option, addedFarmQuadSize, newFarmQuadShapeObject, in_scaleX, in_scaleY);
@@ -1169,7 +1169,7 @@ public class P12_AreaGameScript : MonoBehaviour
         // down: "B33" gives 9/2 = 4, "B22" gives 2.
         float addedTriangleSize = (in_scaleX * in_scaleY) / 2;
         Debug.Log("generating right triangle with size: " + addedTriangleSize);
-        GameObject newTriangleShapeObject = Instantiate(rightTrianglePrefab) as GameObject;
+        GameObject newTriangleShapeObject = Instantiate(rightTrianglePrefab);
         newTriangleShapeObject.GetComponent<P12_ShapeObjectScript>().currentShapeType = P12_ShapeObjectScript.ShapeType.RIGHT_TRIANGLE;
 
         SetShapeScale(in_option, addedTriangleSize, newTriangleShapeObject, in_scaleX, in_scaleY);
@@ -1180,7 +1180,7 @@ public class P12_AreaGameScript : MonoBehaviour
 
         float addedTriangleSize = (in_scaleX * in_scaleY) / 2;
         Debug.Log("generating iso triangle with size: " + addedTriangleSize);
-        GameObject newTriangleShapeObject = Instantiate(isoTriangleShapePrefab) as GameObject;
+        GameObject newTriangleShapeObject = Instantiate(isoTriangleShapePrefab);
         newTriangleShapeObject.GetComponent<P12_ShapeObjectScript>().currentShapeType = P12_ShapeObjectScript.ShapeType.ISOSCELES_TRIANGLE;
 
         SetShapeScale(in_option, addedTriangleSize, newTriangleShapeObject, in_scaleX, in_scaleY);
@@ -1194,7 +1194,7 @@ public class P12_AreaGameScript : MonoBehaviour
         // Integer arithmetic: "D22" gives 4*3/4 = 3, and "D33" gives 27/4 = 6.
         float addedTranpezoidSize = (in_scaleX * in_scaleY * 3) / 4;
         Debug.Log("generating tranpezoid with size: " + addedTranpezoidSize);
-        GameObject newTranpezoidShapeObject = Instantiate(trapezoidShapePrefab) as GameObject;
+        GameObject newTranpezoidShapeObject = Instantiate(trapezoidShapePrefab);
         newTranpezoidShapeObject.GetComponent<P12_ShapeObjectScript>().currentShapeType = P12_ShapeObjectScript.ShapeType.SINGLE_TRANPEZOID;
         SetShapeScale(in_option, addedTranpezoidSize, newTranpezoidShapeObject, in_scaleX, in_scaleY);
 
@@ -1205,7 +1205,7 @@ public class P12_AreaGameScript : MonoBehaviour
         // Integer arithmetic: "E33" gives 9*2/3 = 6, and "E22" gives 8/3 = 2.
         float addedParallalogramSize = (in_scaleX * in_scaleY) * 2 / 3;
         Debug.Log("generating parallalogram with size: " + addedParallalogramSize);
-        GameObject newParallalogramShapeObject = Instantiate(parallalogramShapePrefab) as GameObject;
+        GameObject newParallalogramShapeObject = Instantiate(parallalogramShapePrefab);
         newParallalogramShapeObject.GetComponent<P12_ShapeObjectScript>().currentShapeType = P12_ShapeObjectScript.ShapeType.DYNAMIC_PARALLALOGRAM;
         SetShapeScale(in_option, addedParallalogramSize, newParallalogramShapeObject, in_scaleX, in_scaleY);
 

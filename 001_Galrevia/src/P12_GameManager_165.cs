@@ -698,8 +698,8 @@ public class P12_GameManager_165 : GameManager_ZapZapMath
 
         for (int i = 0; i < farmGridAlignCount; i++)
         {
-            farmGridPosX[i] = initialFarmGridPosX + (i * (float)unitSize);
-            farmGridPosY[i] = initialFarmGridPosY - (i * (float)unitSize);
+            farmGridPosX[i] = initialFarmGridPosX + (i * unitSize);
+            farmGridPosY[i] = initialFarmGridPosY - (i * unitSize);
         }
 
         int objectIndexCounter = 0;

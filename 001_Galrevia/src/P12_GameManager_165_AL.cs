@@ -331,7 +331,7 @@ public class P12_GameManager_165_AL : GameManager_ZapZapMath
         // shapeButtonObjectArray needs exactly four entries.
         for (int i = 0; i < shapeButtonObjectArray.Length; i++)
         {
-            buttonScriptArray[i] = (P12_OptionButtonScript)shapeButtonObjectArray[i].GetComponent<P12_OptionButtonScript>();
+            buttonScriptArray[i] = shapeButtonObjectArray[i].GetComponent<P12_OptionButtonScript>();
         }
 
         farmerAnimator = farmerObject.GetComponent<Animator>();
@@ -745,8 +745,8 @@ public class P12_GameManager_165_AL : GameManager_ZapZapMath
         farmGridAlignCount = in_farmGridAlignCount;
         Debug.Log("generated farmID: " + randomFarmSpriteID + ", align count: " + farmGridAlignCount);
 
-        int blackGridWidth = (int)blackGridObject.GetComponent<UI2DSprite>().width;
-        int blackGridHeight = (int)blackGridObject.GetComponent<UI2DSprite>().height;
+        int blackGridWidth = blackGridObject.GetComponent<UI2DSprite>().width;
+        int blackGridHeight = blackGridObject.GetComponent<UI2DSprite>().height;
 
         // The width is an int, so these are integer divisions. The 20 is a margin kept off the
         // grid's edges. With a sprite 620 wide, the usable 600 gives 100 per cell on 6x6 and 75
@@ -781,7 +781,7 @@ public class P12_GameManager_165_AL : GameManager_ZapZapMath
         {
             for (int j = 0; j < farmGridAlignCount; j++)
             {
-                GameObject newObject = (GameObject)Instantiate(farmGridPrefab);
+                GameObject newObject = Instantiate(farmGridPrefab);
 
                 if (farmGridAlignCount == 6)
                 {
@@ -1014,7 +1014,7 @@ public class P12_GameManager_165_AL : GameManager_ZapZapMath
 
         Debug.Log("generating dynamic quad with size: " + size);
 
-        GameObject newQuadObject = (GameObject)Instantiate(quadShapePrefab);
+        GameObject newQuadObject = Instantiate(quadShapePrefab);
 
         if (ReturnCurrentDifficulty() < 3)
         {
@@ -1043,7 +1043,7 @@ public class P12_GameManager_165_AL : GameManager_ZapZapMath
 
         Debug.Log("generating right triangle with size: " + size);
 
-        GameObject newRightTriangleObject = (GameObject)Instantiate(rightTrianglePrefab);
+        GameObject newRightTriangleObject = Instantiate(rightTrianglePrefab);
 
         if (ReturnCurrentDifficulty() < 3)
         {
@@ -1071,7 +1071,7 @@ public class P12_GameManager_165_AL : GameManager_ZapZapMath
 
         Debug.Log("generating iso triangle with size: " + size);
 
-        GameObject newIsoTriangleObject = (GameObject)Instantiate(isoTriangleShapePrefab);
+        GameObject newIsoTriangleObject = Instantiate(isoTriangleShapePrefab);
 
         if (ReturnCurrentDifficulty() < 3)
         {
@@ -1100,7 +1100,7 @@ public class P12_GameManager_165_AL : GameManager_ZapZapMath
 
         Debug.Log("generating tranpezoid with size: " + size);
 
-        GameObject newTranpezoidObject = (GameObject)Instantiate(trapezoidShapePrefab);
+        GameObject newTranpezoidObject = Instantiate(trapezoidShapePrefab);
 
         if (ReturnCurrentDifficulty() < 3)
         {
@@ -1129,7 +1129,7 @@ public class P12_GameManager_165_AL : GameManager_ZapZapMath
 
         Debug.Log("generating parallalogram with size: " + size);
 
-        GameObject newParallalogramObject = (GameObject)Instantiate(parallalogramShapePrefab);
+        GameObject newParallalogramObject = Instantiate(parallalogramShapePrefab);
 
         if (ReturnCurrentDifficulty() < 3)
         {
