@@ -249,7 +249,7 @@ public class GameManagerP124 : MonoBehaviour
             GameObject instantiatedObj;
             int random1 = UnityEngine.Random.Range(0, prefabsArr.Length);
 
-            instantiatedObj = Instantiate(prefabsArr[random1]) as GameObject;
+            instantiatedObj = Instantiate(prefabsArr[random1]);
 
             instantiatedObj.name = prefabsArr[random1].name;
 
@@ -272,7 +272,7 @@ public class GameManagerP124 : MonoBehaviour
         int randomIndex = UnityEngine.Random.Range(0, shoppingItems.Count);
 
         GameObject instantiatedObj1;
-        instantiatedObj1 = Instantiate(prefabsArr[mustBuyIndexArr[buyListCounter]]) as GameObject;
+        instantiatedObj1 = Instantiate(prefabsArr[mustBuyIndexArr[buyListCounter]]);
 
         instantiatedObj1.name = prefabsArr[mustBuyIndexArr[buyListCounter]].name;
 

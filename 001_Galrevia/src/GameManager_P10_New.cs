@@ -210,7 +210,7 @@ public class GameManager_P10_New : GameManager_ZapZapMath
 		hundredSlotCellList = new List<GameObject>();
 		for (int i = 0; i < scoreForHundred.Length; i++)
 		{
-			GameObject _slotCell = (GameObject)GameObject.Instantiate(slotCellForHundred);
+			GameObject _slotCell = GameObject.Instantiate(slotCellForHundred);
 			_slotCell.transform.SetParent(scoreForHundred[i], false);
 			hundredSlotCellList.Add(_slotCell);
 		}
@@ -218,7 +218,7 @@ public class GameManager_P10_New : GameManager_ZapZapMath
 		tenSlotCellList = new List<GameObject>();
 		for (int i = 0; i < scoreForTen.Length; i++)
 		{
-			GameObject _slotCell = (GameObject)GameObject.Instantiate(slotCellForTen);
+			GameObject _slotCell = GameObject.Instantiate(slotCellForTen);
 			_slotCell.transform.SetParent(scoreForTen[i], false);
 			tenSlotCellList.Add(_slotCell);
 		}
@@ -226,7 +226,7 @@ public class GameManager_P10_New : GameManager_ZapZapMath
 		oneSlotCellList = new List<GameObject>();
 		for (int i = 0; i < scoreForOne.Length; i++)
 		{
-			GameObject _slotCell = (GameObject)GameObject.Instantiate(slotCellForOne);
+			GameObject _slotCell = GameObject.Instantiate(slotCellForOne);
 			_slotCell.transform.SetParent(scoreForOne[i], false);
 			oneSlotCellList.Add(_slotCell);
 		}

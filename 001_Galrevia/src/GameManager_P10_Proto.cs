@@ -221,7 +221,7 @@ public class GameManager_P10_Proto : GameManager_ZapZapMath
 
         for (int i = 0; i < scoreForHundred.Length; i++)
         {
-            GameObject hundredSlotCellObj = Instantiate(slotCellForHundred) as GameObject;
+            GameObject hundredSlotCellObj = Instantiate(slotCellForHundred);
             hundredSlotCellObj.transform.SetParent(scoreForHundred[i], false);
             hundredSlotCellList.Add(hundredSlotCellObj);
         }
@@ -230,7 +230,7 @@ public class GameManager_P10_Proto : GameManager_ZapZapMath
 
         for (int i = 0; i < scoreForTen.Length; i++)
         {
-            GameObject tenSlotCellObj = Instantiate(slotCellForTen) as GameObject;
+            GameObject tenSlotCellObj = Instantiate(slotCellForTen);
             tenSlotCellObj.transform.SetParent(scoreForTen[i], false);
             tenSlotCellList.Add(tenSlotCellObj);
         }
@@ -239,7 +239,7 @@ public class GameManager_P10_Proto : GameManager_ZapZapMath
 
         for (int i = 0; i < scoreForOne.Length; i++)
         {
-            GameObject oneSlotCellObj = Instantiate(slotCellForOne) as GameObject;
+            GameObject oneSlotCellObj = Instantiate(slotCellForOne);
             oneSlotCellObj.transform.SetParent(scoreForOne[i], false);
             oneSlotCellList.Add(oneSlotCellObj);
         }

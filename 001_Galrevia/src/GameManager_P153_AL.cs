@@ -191,14 +191,14 @@ public class GameManager_P153_AL : GameManager_ZapZapMath
             {
                 if (GameSetting.IsNormalGameMode())
                 {
-                    return (ResponseQuestion_P153)questionData.data.questions[GetCurrentQuestionIndex()];
+                    return questionData.data.questions[GetCurrentQuestionIndex()];
                 }
                 else if (GameSetting.IsAdaptiveLearningMode())
                 {
                     int currentDifficultyLevel = AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel();
                     List<ResponseQuestion_P153> questions = GetQuestions(currentDifficultyLevel.ToString());
                     int questionIndex = AdaptiveLearningManager.Instance.GetCurrentQuestionIndex();
-                    return (ResponseQuestion_P153)questions[questionIndex];
+                    return questions[questionIndex];
                 }
             }
             else
@@ -533,11 +533,11 @@ public class GameManager_P153_AL : GameManager_ZapZapMath
 
 		// The chosen icons are copied under the show-correct buttons so the correct ratio can be
 		// shown with the same pictures; their buttons are disabled so clicking them adds nothing.
-		GameObject ing = (GameObject)Instantiate(displayicons[0]);
+		GameObject ing = Instantiate(displayicons[0]);
 		clonechild.Add(ing);
-		ing = (GameObject)Instantiate(displayicons[1]);
+		ing = Instantiate(displayicons[1]);
 		clonechild.Add(ing);
-		ing = (GameObject)Instantiate(displayicons[2]);
+		ing = Instantiate(displayicons[2]);
 		clonechild.Add(ing); 
 
 		clonechild[0].transform.SetParent(showcorrectbutton1.transform);
@@ -704,7 +704,7 @@ public class GameManager_P153_AL : GameManager_ZapZapMath
 	{
 		ratio1 += 1;
 		totalingredient += 1;
-		ing = (GameObject)Instantiate (ingredientprefab);
+		ing = Instantiate (ingredientprefab);
 		ing.name = "ing1";
 		ing.transform.SetParent (ingredientparent.transform);
 		ing.GetComponent<UI2DSprite>().sprite2D = displayingredientsprites[0];
@@ -768,7 +768,7 @@ public class GameManager_P153_AL : GameManager_ZapZapMath
 	{
 		ratio2 += 1;
 		totalingredient += 1;
-		ing = (GameObject)Instantiate (ingredientprefab);
+		ing = Instantiate (ingredientprefab);
 		ing.name = "ing2";
 		ing.transform.SetParent (ingredientparent.transform);
 		ing.GetComponent<UI2DSprite>().sprite2D = displayingredientsprites[1];
@@ -822,7 +822,7 @@ public class GameManager_P153_AL : GameManager_ZapZapMath
 	{
 		ratio3 += 1;
 		totalingredient += 1;
-		ing = (GameObject)Instantiate (ingredientprefab);
+		ing = Instantiate (ingredientprefab);
 		ing.name = "ing3";
 		ing.transform.SetParent (ingredientparent.transform);
 		ing.GetComponent<UI2DSprite>().sprite2D = displayingredientsprites[2];
