@@ -506,7 +506,7 @@ public class GameManager_JunkPlot3 : GameManager_ZapZapMath {
             }
 
             int spriteIndex = UnityEngine.Random.Range(0, listJunkMeasureSprite.Length);
-            UI2DSprite spriteSpawned = Instantiate(prefabJunkMeasure) as UI2DSprite;
+            UI2DSprite spriteSpawned = Instantiate(prefabJunkMeasure);
             spriteSpawned.transform.parent = junkMeasureParent.transform;
             spriteSpawned.transform.localScale = Vector3.one;
             spriteSpawned.transform.localPosition = junkSpawnPositionCenter + Vector3.up * 2000f;

@@ -47,7 +47,7 @@ public class ObjectArrayCreator : MonoBehaviour {
 
         Vector3 offsetPosition = positionOffset + startingPosition;
         for (int i = 0; i < numberOfObjects; i++) {
-            GameObject go = Instantiate (objectReference) as GameObject;
+            GameObject go = Instantiate (objectReference);
             go.name = objectReference.name + "_" + i;
             // Passing false keeps the prefab's local transform so localPosition below is relative
             // to this object.

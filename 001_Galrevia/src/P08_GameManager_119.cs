@@ -1301,7 +1301,7 @@ public class P08_GameManager_119 : GameManager_ZapZapMath
     {
         for(int i = 0; i < totalBackgroundSpot; i++)
         {
-            GameObject backgroundSpotObject = (GameObject)Instantiate(backgroundSpotPrefab);
+            GameObject backgroundSpotObject = Instantiate(backgroundSpotPrefab);
             backgroundSpotObject.transform.parent = backgroundEarth.transform;
             backgroundSpotObject.transform.localScale = Vector3.one;
             backgroundSpotObject.transform.localPosition = new Vector3(UnityEngine.Random.Range(-2500f, 2500f), UnityEngine.Random.Range(-2500f, 2500f), 0);

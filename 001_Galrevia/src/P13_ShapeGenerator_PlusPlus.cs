@@ -112,7 +112,7 @@ public class P13_ShapeGenerator_PlusPlus : MonoBehaviour
     //Spawn Shapes In Random Location Around Spawn Area
     void SpawnShapes(int mSpawnPts, int shapetype, int NumberOfActiveSides)
     {
-        GameObject temp = (GameObject)Instantiate(ShapePrefab[shapetype], SpawnPoints[mSpawnPts].transform.position, Quaternion.identity);
+        GameObject temp = Instantiate(ShapePrefab[shapetype], SpawnPoints[mSpawnPts].transform.position, Quaternion.identity);
 
         temp.transform.parent = ShapeScaleManager.transform;
 
