@@ -1151,7 +1151,7 @@ public class P25_GameManager_302 : GameManager_ZapZapMath
         {
             for (int x = 0; x < totalGridX; x++)
             {
-                GameObject gridGameObject = Instantiate(gridPrefab) as GameObject;
+                GameObject gridGameObject = Instantiate(gridPrefab);
                 gridGameObject.transform.parent = gridParent.transform;
                 gridGameObject.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
                 // Cells are placed at (index + 1) * gridSize from the bottom-left origin. For

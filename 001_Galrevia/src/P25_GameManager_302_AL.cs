@@ -1323,7 +1323,7 @@ public class P25_GameManager_302_AL : GameManager_ZapZapMath
 		{
 			for (int k = 0; k < totalGridX; k++)
 			{
-				GameObject tmpGridObject = Instantiate(gridPrefab) as GameObject;
+				GameObject tmpGridObject = Instantiate(gridPrefab);
 				tmpGridObject.transform.parent = gridParent.transform;
 				tmpGridObject.transform.localScale = new Vector3(1, 1, 1);
 

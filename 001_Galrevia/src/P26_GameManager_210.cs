@@ -445,7 +445,7 @@ public class P26_GameManager_210 : MonoBehaviour
 			for (int i=0; i<7; i++)
 			{
 				//Spawn PREFAB
-				GameObject P_TempPrefab = (GameObject)Instantiate(sandGridPrefab);
+				GameObject P_TempPrefab = Instantiate(sandGridPrefab);
 				//Set its PARENT
 				P_TempPrefab.transform.parent = sandGridParent.transform;
 				

@@ -828,7 +828,7 @@ public class P57_GameManager_274 : GameManager_ZapZapMath {
 		// gridSize beyond the corner, so cell (1,1) sits half a cell in from it.
 		for (int y = 0; y < totalGridY; y++) {
 			for (int x = 0; x < totalGridX; x++) {
-				GameObject gridObject = (GameObject)Instantiate (gridPrefab);
+				GameObject gridObject = Instantiate (gridPrefab);
 				gridObject.transform.parent = gridParent.transform;
 				gridObject.transform.localScale = new Vector3 (1f, 1f, 1f);
 				float xPos = leftBottomPosition.x + (x + 1) * gridSize;

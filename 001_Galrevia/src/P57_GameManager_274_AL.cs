@@ -919,7 +919,7 @@ public class P57_GameManager_274_AL : GameManager_ZapZapMath
 		{
 			for (int x = 0; x < totalGridX; x++)
 			{
-				GameObject gridObject = Instantiate(gridPrefab) as GameObject;
+				GameObject gridObject = Instantiate(gridPrefab);
 				gridObject.transform.parent = gridParent.transform;
 				gridObject.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
 
