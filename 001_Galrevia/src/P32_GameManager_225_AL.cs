@@ -822,7 +822,7 @@ public class P32_GameManager_225_AL : GameManager_ZapZapMath
         {
             keyPointX[i] = (float)(i + 1) * unitBaseX;
 
-            GameObject keyPointInX = Instantiate(keyPointColliderPrefab) as GameObject;
+            GameObject keyPointInX = Instantiate(keyPointColliderPrefab);
             // The X and Y key point colliders are told apart by these tag strings; anything
             // matching on the tags has to use the same values.
             keyPointInX.tag = "One";
@@ -840,7 +840,7 @@ public class P32_GameManager_225_AL : GameManager_ZapZapMath
         {
             keyPointY[i] = (float)(i + 1) * unitBaseY;
 
-            GameObject keyPointInY = Instantiate(keyPointColliderPrefab) as GameObject;
+            GameObject keyPointInY = Instantiate(keyPointColliderPrefab);
             keyPointInY.tag = "Two";
 
             keyPointInY.transform.parent = keyPointYParent.transform;

@@ -132,10 +132,10 @@ public class P32_ScriptManager : MonoBehaviour {
 
 		// The grid has 10 steps per axis. One unit is the axis span divided by 10; for example, a
 		// span of 500 gives a unitBaseX of 50.
-		totalBetweenX = (int)10;
+		totalBetweenX = 10;
 		unitBaseX = (rightXObject.transform.localPosition.x - leftXObject.transform.localPosition.x)/(float)totalBetweenX;
 
-		totalBetweenY = (int)10;
+		totalBetweenY = 10;
 		unitBaseY = (topYObject.transform.localPosition.y - bottomYObject.transform.localPosition.y)/(float)totalBetweenY;
 
 		Debug.Log ("unitbaseX: " + unitBaseX + ", unitbaseY: " + unitBaseY);
@@ -146,7 +146,7 @@ public class P32_ScriptManager : MonoBehaviour {
 		for (int i = 0; i < keyPointX.Length; i++) {
 			keyPointX [i] = (i + 1) * unitBaseX;
 
-			GameObject groundObject = (GameObject)Instantiate (keyPointColliderPrefab);
+			GameObject groundObject = Instantiate (keyPointColliderPrefab);
 			// The tag "One" marks X-axis colliders and "Two" marks Y-axis colliders, so anything
 			// checking tags can tell the two axes apart.
 			groundObject.tag = "One";
@@ -159,7 +159,7 @@ public class P32_ScriptManager : MonoBehaviour {
 		for (int i = 0; i < keyPointY.Length; i++) {
 			keyPointY [i] = (i + 1) * unitBaseY;
 
-			GameObject groundObject = (GameObject)Instantiate (keyPointColliderPrefab);
+			GameObject groundObject = Instantiate (keyPointColliderPrefab);
 			groundObject.tag = "Two";
 			groundObject.transform.parent = keyPointYParent.transform;
 			groundObject.transform.localScale = new Vector3 (1f, 1f, 1f);

@@ -103,7 +103,7 @@ public class P33_ScreenScript_316 : MonoBehaviour {
 					Vector3 tempPos = new Vector3 (finalGridHorizontalPosition [v_count].x, finalGridVerticalPosition [i_count].y, 0f);
 
 					//instan prefab
-					GameObject tempObject = Instantiate(finalGridPrefab) as GameObject;
+					GameObject tempObject = Instantiate(finalGridPrefab);
 					tempObject.transform.parent = finalGridSquareParent.transform;
 					tempObject.transform.localScale = Vector3.one;
 					tempObject.transform.localPosition = tempPos;
@@ -131,7 +131,7 @@ public class P33_ScreenScript_316 : MonoBehaviour {
 					Vector3 tempPos = new Vector3 (finalGridHorizontalPosition [i_count].x, finalGridVerticalPosition [h_count].y, 0f);
 
 					//instan prefab
-					GameObject tempObject = Instantiate(finalGridPrefab) as GameObject;
+					GameObject tempObject = Instantiate(finalGridPrefab);
 					tempObject.transform.parent = finalGridSquareParent.transform;
 					tempObject.transform.localScale = Vector3.one;
 					tempObject.transform.localPosition = tempPos;
