@@ -311,7 +311,7 @@ public class AdaptiveLearningGUI : MonoBehaviour
         Vector3 _healthPos = adaptiveLearningHeartPos.position;
         for (int i = 0; i < _maxLives; i++)
         {
-            GameObject _healthObj = Instantiate(adaptiveLearningHeartRef) as GameObject;
+            GameObject _healthObj = Instantiate(adaptiveLearningHeartRef);
             _healthObj.transform.SetParent(adaptiveLearningHeartContainer, true);
             _healthObj.transform.position = _healthPos;
             // Offsets each heart by 65 units, matching the per-life width of the holder in
@@ -758,7 +758,7 @@ public class AdaptiveLearningGUI : MonoBehaviour
 
         // A new segment starts at the right edge of the previous one and becomes the bar that
         // Update stretches.
-        UI2DSprite _newBar = Instantiate(colorBarSprite, new Vector3(0f, 0f, 0f), Quaternion.identity) as UI2DSprite;
+        UI2DSprite _newBar = Instantiate(colorBarSprite, new Vector3(0f, 0f, 0f), Quaternion.identity);
         _newBar.transform.SetParent(progressBarObject.transform);
         _newBar.transform.localPosition = Vector3.zero;
         _newBar.transform.localScale = Vector3.one;

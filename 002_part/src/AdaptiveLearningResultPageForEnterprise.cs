@@ -873,7 +873,7 @@ public class AdaptiveLearningResultPageForEnterprise : MonoBehaviour
             {
                 // The blocker scales in before the body appears, so the body slides over an
                 // already visible backdrop.
-                UITweener _coinCollectionBlockerObjectTween = TweenScale.Begin(coinCollectionBlockerObject, 0.1f, Vector3.one) as UITweener;
+                UITweener _coinCollectionBlockerObjectTween = TweenScale.Begin(coinCollectionBlockerObject, 0.1f, Vector3.one);
                 _coinCollectionBlockerObjectTween.method = UITweener.Method.EaseIn;
             }
             yield return new WaitForSeconds(0.1f);
@@ -927,7 +927,7 @@ public class AdaptiveLearningResultPageForEnterprise : MonoBehaviour
                 winOfTheDayRewardLabel.text = GameSetting.GetLocalizedString("FIRST WIN OF THE DAY") + " +" + _firstWinOfTheDayReward.ToString();
 
                 {
-                    UITweener _tweenPosition = TweenPosition.Begin(win, 0.25f, Vector3.zero) as UITweener;
+                    UITweener _tweenPosition = TweenPosition.Begin(win, 0.25f, Vector3.zero);
                     _tweenPosition.method = UITweener.Method.BounceIn;
                 }
                 yield return new WaitForSeconds(0.85f);
@@ -948,7 +948,7 @@ public class AdaptiveLearningResultPageForEnterprise : MonoBehaviour
                 {
                     // Slides the panel 2000 units off to the left and fades it, making room for
                     // the next panel at the same spot.
-                    UITweener _tweenPosition = TweenPosition.Begin(win, 0.25f, new Vector3(-2000, 0, 0)) as UITweener;
+                    UITweener _tweenPosition = TweenPosition.Begin(win, 0.25f, new Vector3(-2000, 0, 0));
                     _tweenPosition.method = UITweener.Method.BounceOut;
                     TweenAlpha.Begin(win, 0.4f, 0.0f, 0.0f);
                 }
@@ -959,7 +959,7 @@ public class AdaptiveLearningResultPageForEnterprise : MonoBehaviour
                 {
                     _totalCoinEarned += _firstWinOfTheDayReward;
                     {
-                        UITweener _tweenPosition = TweenPosition.Begin(firstWin, 0.25f, Vector3.zero) as UITweener;
+                        UITweener _tweenPosition = TweenPosition.Begin(firstWin, 0.25f, Vector3.zero);
                         _tweenPosition.method = UITweener.Method.BounceIn;
                     }
                     yield return new WaitForSeconds(0.85f);
@@ -976,7 +976,7 @@ public class AdaptiveLearningResultPageForEnterprise : MonoBehaviour
                     }
 
                     {
-                        UITweener _tweenPosition = TweenPosition.Begin(firstWin, 0.25f, new Vector3(-2000, 0, 0)) as UITweener;
+                        UITweener _tweenPosition = TweenPosition.Begin(firstWin, 0.25f, new Vector3(-2000, 0, 0));
                         _tweenPosition.method = UITweener.Method.BounceOut;
                         TweenAlpha.Begin(firstWin, 0.4f, 0.0f, 0.0f);
                     }
@@ -998,7 +998,7 @@ public class AdaptiveLearningResultPageForEnterprise : MonoBehaviour
                 winRewardLabel.text = GameSetting.GetLocalizedString("WIN") + " +" + _winReward.ToString();
 
                 {
-                    UITweener _tweenPosition = TweenPosition.Begin(win, 0.25f, Vector3.zero) as UITweener;
+                    UITweener _tweenPosition = TweenPosition.Begin(win, 0.25f, Vector3.zero);
                     _tweenPosition.method = UITweener.Method.BounceIn;
                 }
                 yield return new WaitForSeconds(0.85f);
@@ -1013,7 +1013,7 @@ public class AdaptiveLearningResultPageForEnterprise : MonoBehaviour
                 }
 
                 {
-                    UITweener _tweenPosition = TweenPosition.Begin(win, 0.25f, new Vector3(-2000, 0, 0)) as UITweener;
+                    UITweener _tweenPosition = TweenPosition.Begin(win, 0.25f, new Vector3(-2000, 0, 0));
                     _tweenPosition.method = UITweener.Method.BounceOut;
                     TweenAlpha.Begin(win, 0.4f, 0.0f, 0.0f);
                 }
@@ -1069,7 +1069,7 @@ public class AdaptiveLearningResultPageForEnterprise : MonoBehaviour
         nextGamePageObject.SetActive(true);
 
         {
-            UITweener _nextGameBlockerObjectObjectTween = TweenScale.Begin(nextGameBlockerObject, 0.1f, Vector3.one) as UITweener;
+            UITweener _nextGameBlockerObjectObjectTween = TweenScale.Begin(nextGameBlockerObject, 0.1f, Vector3.one);
             _nextGameBlockerObjectObjectTween.method = UITweener.Method.EaseIn;
         }
         yield return new WaitForSeconds(0.1f);

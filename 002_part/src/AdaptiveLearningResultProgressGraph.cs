@@ -44,7 +44,7 @@ public class AdaptiveLearningResultProgressGraph : MonoBehaviour {
 				float _nextPosX		= res.GetProgressRate() * 575; 
 				float _nextPosY		= res.GetNumberOfStars() * 54.4f + 8f; 
 				Vector3 _nextPos	= new Vector3(_nextPosX, _nextPosY, 0);
-				GameObject _chartLineObj = (GameObject)Instantiate(chartLine.gameObject);
+				GameObject _chartLineObj = Instantiate(chartLine.gameObject);
 				_chartLineObj.transform.SetParent(chartLineContainer, false);
 				_chartLineObj.transform.localPosition	= _lastPos;
 				chartLineObjectList.Add(_chartLineObj);
