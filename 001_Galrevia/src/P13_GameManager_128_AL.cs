@@ -13,7 +13,7 @@ public class P13_GameManager_128_AL : GameManager_ZapZapMath
         if(GameSetting.IsAdaptiveLearningMode()) {
             if(AdaptiveLearningManager.Instance.GetIsOnline()) {
                 // Online setup runs only when connected; the totals below are set either way.
-                AdaptiveLearningManager.Instance.SetUpForOnline(this, questionData.data as ResponseData, totalGameTime);
+                AdaptiveLearningManager.Instance.SetUpForOnline(this, questionData.data, totalGameTime);
             }
 
             // Get the total number of questions for each difficulty and set them to the adaptive learning manager
@@ -820,7 +820,7 @@ public class P13_GameManager_128_AL : GameManager_ZapZapMath
 
             yield return new WaitForSeconds(1.5f);
 
-            ((TweenPosition.Begin(scannerObject, 0.5f, new Vector3(0, -1500, 0))) as TweenPosition).method = UITweener.Method.EaseOut;
+            (TweenPosition.Begin(scannerObject, 0.5f, new Vector3(0, -1500, 0))).method = UITweener.Method.EaseOut;
             sfxAudioSource.PlayOneShot(scannerInAudio);
 
             yield return new WaitForSeconds(1f);

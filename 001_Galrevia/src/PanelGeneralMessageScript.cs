@@ -30,7 +30,7 @@ public class PanelGeneralMessageScript : MonoBehaviour
     {
         if (panelBase != null)
         {
-            UITweener t = TweenScale.Begin(panelBase, 0.25f, new Vector3(0, 0, 0)) as UITweener;
+            UITweener t = TweenScale.Begin(panelBase, 0.25f, new Vector3(0, 0, 0));
             t.method = UITweener.Method.EaseInOut;
         }
 
@@ -53,7 +53,7 @@ public class PanelGeneralMessageScript : MonoBehaviour
 
         if (panelBase != null)
         {
-            UITweener t = TweenScale.Begin(panelBase, 0.25f, new Vector3(1, 1, 1)) as UITweener;
+            UITweener t = TweenScale.Begin(panelBase, 0.25f, new Vector3(1, 1, 1));
             t.method = UITweener.Method.EaseInOut;
         }
 

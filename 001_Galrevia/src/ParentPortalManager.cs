@@ -333,7 +333,7 @@ public class ParentPortalManager : MonoBehaviour
 
     public void selectingProfile(string _name, string _password, string avatar_ID)
     {
-        ((UITweener)panelSelectingProfile.GetComponent<TweenAlpha>()).PlayForward();
+        panelSelectingProfile.GetComponent<TweenAlpha>().PlayForward();
         selectedProfile.username = _name;
         selectedProfile.password = _password;
         selectedProfile.avatarId = avatar_ID;
@@ -343,7 +343,7 @@ public class ParentPortalManager : MonoBehaviour
 
     public void closeSelectedProfile()
     {
-        ((UITweener)panelSelectingProfile.GetComponent<TweenAlpha>()).PlayReverse();
+        panelSelectingProfile.GetComponent<TweenAlpha>().PlayReverse();
     }
 
     public void clickedPlayWithThisProfile()
@@ -409,7 +409,7 @@ public class ParentPortalManager : MonoBehaviour
                 msg.transform.localScale = Vector3.one;
                 msg.transform.localPosition = Vector3.zero;
 
-                SingleStudentCardScript student = (SingleStudentCardScript)msg.GetComponent<SingleStudentCardScript>();
+                SingleStudentCardScript student = msg.GetComponent<SingleStudentCardScript>();
                 student.avatarId = profile.avatar != null ? profile.avatar.id : "999";
                 student.username = profile.username;
                 student.password = profile.password;
@@ -750,7 +750,7 @@ public class ParentPortalManager : MonoBehaviour
                 msg.transform.localScale = Vector3.one;
                 msg.transform.localPosition = Vector3.zero;
 
-                SingleStudentCardScript student = (SingleStudentCardScript)msg.GetComponent<SingleStudentCardScript>();
+                SingleStudentCardScript student = msg.GetComponent<SingleStudentCardScript>();
                 student.avatarId = profile.avatar_id;
                 student.gameCode = profile.student_id;
 

@@ -158,10 +158,10 @@ public class SpaceshipGachapon : MonoBehaviour
         TweenPosition _tweenPosition = TweenPosition.Begin(gameObject, moveDuration, moveToPoint.position, true);
 
         _tweenPosition.method = UITweener.Method.EaseIn;
-        _tweenPosition.SetOnFinished((EventDelegate.Callback)(() =>
+        _tweenPosition.SetOnFinished(() =>
         {
             //Nothing to do yet
-        }));
+        });
 
         SpaceshipSoundController.InheritedInstance.PlayGachaponShowingSound(); 
     }
@@ -175,7 +175,7 @@ public class SpaceshipGachapon : MonoBehaviour
         TweenPosition _tweenPosition = TweenPosition.Begin(gameObject, moveDuration, originalPosition, true);
 
         _tweenPosition.method = UITweener.Method.Linear;
-        _tweenPosition.SetOnFinished((EventDelegate.Callback)CallOnHiddenCompleteCallback);
+        _tweenPosition.SetOnFinished(CallOnHiddenCompleteCallback);
     }
 
     /// <summary>
