@@ -605,7 +605,7 @@ public class GameManager_P310_AL : GameManager_ZapZapMath
 			}
 		}
 
-		speechBubble.localPosition = (Vector3) list_CharTweenPos[0].to + new Vector3(100,175,0);
+		speechBubble.localPosition = list_CharTweenPos[0].to + new Vector3(100,175,0);
 		// Difficulties 4 and 5 show the fraction form "a/b = a ÷ b" instead of the sentence
 		// prompt.
 		if(difficulty == "4" || difficulty == "5"){

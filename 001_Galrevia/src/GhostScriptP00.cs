@@ -86,7 +86,7 @@ public class GhostScriptP00 : MonoBehaviour {
         // Lerps from the current value each frame, so the bar eases toward the target and may not
         // quite reach it in 0.75 s.
         while (t < myAnimationDuration){
-            ((UIProgressBar)s).value = Mathf.Lerp(((UIProgressBar)s).value, progressBarTargetValue, (t / myAnimationDuration));
+            s.value = Mathf.Lerp(s.value, progressBarTargetValue, (t / myAnimationDuration));
             t += Time.deltaTime;
             yield return null;
         }

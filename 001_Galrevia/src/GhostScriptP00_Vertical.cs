@@ -148,7 +148,7 @@ public class GhostScriptP00_Vertical : MonoBehaviour {
         lblScorePlayer.GetComponent<UILabel>().alpha = 1;
 		lblScorePlayer.GetComponent<UILabel>().text = playerScore.ToString();
         TweenScale.Begin(lblScorePlayer, 0.25f, new Vector3(1.2f, 1.2f, 1.2f));
-        TweenAlpha.Begin(lblScorePlayer, 0.25f, ((UIRect)lblScorePlayer.GetComponent<UILabel>()).alpha, 0.0f);
+        TweenAlpha.Begin(lblScorePlayer, 0.25f, lblScorePlayer.GetComponent<UILabel>().alpha, 0.0f);
         UITweener tween;
 		if(isAllied)
 		{

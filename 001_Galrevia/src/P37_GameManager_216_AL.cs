@@ -1013,7 +1013,7 @@ public class P37_GameManager_216_AL : GameManager_ZapZapMath
         second1ValueLabelClass.color = Color.white;
         second10ValueLabelClass.color = Color.white;
         sliderValue = 0;
-        ((UISlider)sliderObject.GetComponent<UISlider>()).value = 0f;
+        sliderObject.GetComponent<UISlider>().value = 0f;
         sliderValueTColor.enabled = false;
         sliderValueLabelClass.text = "0";
         sliderValueLabelClass.color = Color.white;
