@@ -587,7 +587,7 @@ public class P04_GameManager_250_AL : GameManager_ZapZapMath
         // This has to be set before GetCurrentQuestion so that the question comes from the dummy
         // list.
         useDummyData = true;
-        currentQuestionClass = GetCurrentQuestion() as ResponseQuestion_P250;
+        currentQuestionClass = GetCurrentQuestion();
 
         Debug.Log ("set up dummy question: " + currentQuestionClass.question + ", option list: " + currentQuestionClass.answer_option_1 + ", " + currentQuestionClass.answer_option_2 + ", " + currentQuestionClass.answer_option_3 + ", " + currentQuestionClass.answer_option_4);
 
@@ -600,7 +600,7 @@ public class P04_GameManager_250_AL : GameManager_ZapZapMath
     {
         useDummyData = false;
 
-        currentQuestionClass = GetCurrentQuestion() as ResponseQuestion_P250;
+        currentQuestionClass = GetCurrentQuestion();
 
         Debug.Log ("set up question: " + currentQuestionClass.question + ", option list: " + currentQuestionClass.answer_option_1 + ", " + currentQuestionClass.answer_option_2 + ", " + currentQuestionClass.answer_option_3 + ", " + currentQuestionClass.answer_option_4);
 

@@ -247,7 +247,7 @@ public class P08_GameManager_119_AL : GameManager_ZapZapMath
         numberStatementVO.Initialize();
         SingletonForScene<VoiceOverAssetBundleManager>.Instance.Initialize();
 
-        ((GameManager_ZapZapMath)this).GetSoundManager().PlayBackgroundMusic(backgroundMusicClip);
+        this.GetSoundManager().PlayBackgroundMusic(backgroundMusicClip);
         isInteractiveTutorial = false;
         isCorrect = false;
         ResetCurrentQuestionIndex();
@@ -1441,7 +1441,7 @@ public class P08_GameManager_119_AL : GameManager_ZapZapMath
     {
         for (int i = 0; i < totalBackgroundSpot; i++)
         {
-            GameObject backgroundSpotObject = Instantiate(backgroundSpotPrefab) as GameObject;
+            GameObject backgroundSpotObject = Instantiate(backgroundSpotPrefab);
             backgroundSpotObject.transform.parent = backgroundEarth.transform;
             backgroundSpotObject.transform.localScale = Vector3.one;
             backgroundSpotObject.transform.localPosition = new Vector3(Random.Range(-2500f, 2500f), Random.Range(-2500f, 2500f), 0f);
@@ -1782,7 +1782,7 @@ public class P08_GameManager_119_AL : GameManager_ZapZapMath
             TweenAlpha.Begin(amberObjectArray[randomAmberID], 0.3f, 1f, 0f);
 
             yield return new WaitForSeconds(0.4f);
-            ((GameManager_ZapZapMath)this).GetSoundManager().PlaySoundEffect(winningSoundClip, 1f);
+            this.GetSoundManager().PlaySoundEffect(winningSoundClip, 1f);
             IncreaseUserCorrectCount();
             userAnswer.correct = "1";
             ShowCorrect();
@@ -1821,7 +1821,7 @@ public class P08_GameManager_119_AL : GameManager_ZapZapMath
         {
             userEquationLabelObject.GetComponent<UILabel>().text = string.Empty;
             yield return new WaitForSeconds(0.5f);
-            ((GameManager_ZapZapMath)this).GetSoundManager().PlaySoundEffect(losingSoundClip, 1f);
+            this.GetSoundManager().PlaySoundEffect(losingSoundClip, 1f);
             userAnswer.correct = "0";
             ShowWrong();
             yield return new WaitForSeconds(1.5f);

@@ -200,7 +200,7 @@ public class P08_GameManager_133_AL : GameManager_ZapZapMath
 
     protected override GameManager_ZapZapMath.ResponseData GetQuestionResponseData()
 	{
-		return (GameManager_ZapZapMath.ResponseData)questionData.data;
+		return questionData.data;
 	}
 
 	/// <summary>

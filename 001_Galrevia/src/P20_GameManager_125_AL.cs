@@ -205,7 +205,7 @@ public class P20_GameManager_125_AL : GameManager_ZapZapMath
         {
             if (AdaptiveLearningManager.Instance.GetIsOnline())
             {
-                AdaptiveLearningManager.Instance.SetUpForOnline(this, questionData.data as ResponseData, totalGameTime);
+                AdaptiveLearningManager.Instance.SetUpForOnline(this, questionData.data, totalGameTime);
             }
 
             Dictionary<int, int> questionAmountsPerDifficulty = new Dictionary<int, int>();
@@ -237,7 +237,7 @@ public class P20_GameManager_125_AL : GameManager_ZapZapMath
 
     protected override ResponseData GetQuestionResponseData()
     {
-        return questionData.data as ResponseData;
+        return questionData.data;
     }
 
     protected ResponseQuestion_P125 GetCurrentQuestion()

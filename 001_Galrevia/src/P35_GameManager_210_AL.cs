@@ -51,7 +51,7 @@ public class P35_GameManager_210_AL : GameManager_ZapZapMath
             {
                 // In online mode the manager is given the whole response and the game time before
                 // the counts are passed.
-                AdaptiveLearningManager.Instance.SetUpForOnline((GameManager_ZapZapMath)this, (GameManager_ZapZapMath.ResponseData)questionData.data, totalGameTime);
+                AdaptiveLearningManager.Instance.SetUpForOnline(this, questionData.data, totalGameTime);
             }
             // Maps each difficulty to how many questions it holds, for the adaptive manager.
             // Dictionary.Add throws if a difficulty appears twice, and int.Parse throws if it is
