@@ -966,7 +966,7 @@ public class GameManager_JunkEstimatorV2 : GameManager_ZapZapMath
                 userAnswer.correct = "1";
                 ShowCorrect();
 
-                (UiManager_ZapZapMath.Instance.GetUserScoreLabel() as UILabel).text = (GetUserCorrectCount() * 1000).ToString();
+                UiManager_ZapZapMath.Instance.GetUserScoreLabel().text = (GetUserCorrectCount() * 1000).ToString();
                 yield return new WaitForSeconds(1f);
 
                 StartCoroutine(ScreenCoverFadeIn());

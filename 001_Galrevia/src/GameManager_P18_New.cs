@@ -84,7 +84,7 @@ public class GameManager_P18_New : GameManager_ZapZapMath
 
     protected override ResponseData GetQuestionResponseData()
     {
-        return questionData.data as ResponseData;
+        return questionData.data;
     }
 
     protected ResponseQuestion_P18_New GetCurrentQuestion()

@@ -116,7 +116,7 @@ public class GameManager_P197_AL : GameManager_ZapZapMath
     {
         this.questionData = JsonConvert.DeserializeObject<JsonResponse_P197>(jsonString);
         // attempts to insert total questions for difficulties
-        GameManager_ZapZapMath.ResponseData normalData = questionData.data as GameManager_ZapZapMath.ResponseData;
+        GameManager_ZapZapMath.ResponseData normalData = questionData.data;
         if (GameSetting.IsAdaptiveLearningMode())
         {
             if (AdaptiveLearningManager.Instance.GetIsOnline())

@@ -108,7 +108,7 @@ public class GameManager_P313_AL : GameManager_ZapZapMath
 
     protected override ResponseData GetQuestionResponseData()
     {
-        return (ResponseData)questionData.data;
+        return questionData.data;
     }
 
 

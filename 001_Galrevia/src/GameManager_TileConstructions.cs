@@ -126,7 +126,7 @@ public class GameManager_TileConstructions : GameManager_ZapZapMath
 		if (GameSetting.IsAdaptiveLearningMode())
 		{
 			if (AdaptiveLearningManager.Instance.GetIsOnline())
-				AdaptiveLearningManager.Instance.SetUpForOnline(this, questionData.data as ResponseData, totalGameTime);
+				AdaptiveLearningManager.Instance.SetUpForOnline(this, questionData.data, totalGameTime);
 			// Maps each difficulty level to its question count. Dictionary.Add throws if the same
 			// difficulty appears twice in the reply.
 			Dictionary<int, int> dict = new Dictionary<int, int>();

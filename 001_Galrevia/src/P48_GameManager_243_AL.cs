@@ -41,7 +41,7 @@ public class P48_GameManager_243_AL : GameManager_ZapZapMath
         
         if(GameSetting.IsAdaptiveLearningMode()) {
             if (AdaptiveLearningManager.Instance.GetIsOnline()){
-                AdaptiveLearningManager.Instance.SetUpForOnline(this, (ResponseData)questionData.data, totalGameTime);
+                AdaptiveLearningManager.Instance.SetUpForOnline(this, questionData.data, totalGameTime);
             }
             
             Dictionary<int, int> difficulties = new Dictionary<int, int>();
