@@ -18,19 +18,19 @@ public class FenceBuilder_Point_AL : MonoBehaviour
         line_L = container_Lines.transform.GetChild(0).gameObject;
         // Edges sit half the cell size from centre, e.g. a 100 by 60 cell puts L at -50 and U at
         // 30.
-        line_L.transform.localPosition = new Vector2(-(int)(this.GetComponent<UIWidget>().width / 2), 0);
+        line_L.transform.localPosition = new Vector2(-(this.GetComponent<UIWidget>().width / 2), 0);
         line_L.name = "L";
 
         line_R = container_Lines.transform.GetChild(1).gameObject;
-        line_R.transform.localPosition = new Vector2((int)(this.GetComponent<UIWidget>().width / 2), 0);
+        line_R.transform.localPosition = new Vector2(this.GetComponent<UIWidget>().width / 2, 0);
         line_R.name = "R";
 
         line_U = container_Lines.transform.GetChild(2).gameObject;
-        line_U.transform.localPosition = new Vector2(0, (int)(this.GetComponent<UIWidget>().height / 2));
+        line_U.transform.localPosition = new Vector2(0, this.GetComponent<UIWidget>().height / 2);
         line_U.name = "U";
 
         line_D = container_Lines.transform.GetChild(3).gameObject;
-        line_D.transform.localPosition = new Vector2(0, -(int)(this.GetComponent<UIWidget>().height / 2));
+        line_D.transform.localPosition = new Vector2(0, -(this.GetComponent<UIWidget>().height / 2));
         line_D.name = "D";
 
         // Lines are 10 thick and as long as the side they cover; all start hidden until a fence is

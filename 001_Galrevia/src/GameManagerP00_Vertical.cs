@@ -481,16 +481,16 @@ public class GameManagerP00_Vertical : MonoBehaviour
         {
             scoreEnemy += playerScore;
         }
-        scoreDiff = (float)(scoreFriendly - scoreEnemy) / (float)totalCapacity;
+        scoreDiff = (float)(scoreFriendly - scoreEnemy) / totalCapacity;
         print("scoreDiff : " + scoreDiff);
-        fillPercentage = (float)scoreDiff / (float)totalCapacity;
+        fillPercentage = scoreDiff / totalCapacity;
         print("fillPercentage 0.01: " + fillPercentage);
         if (fillPercentage > 0)
         {
             fillPercentage = 1 + fillPercentage;
             print("fillPercentage 1.01 : " + fillPercentage);
             outerLaserRed.GetComponent<UIWidget>().height = Mathf.RoundToInt(fillPercentage * 265);
-            fillPercentage = (float)fillPercentage - 1;
+            fillPercentage = fillPercentage - 1;
             print("fillPercentage 0.01 : " + fillPercentage);
             fillPercentage = 1 - fillPercentage;
             print("fillPercentage 0.99 : " + fillPercentage);
@@ -502,7 +502,7 @@ public class GameManagerP00_Vertical : MonoBehaviour
             fillPercentage = 1 + fillPercentage;
             print("fillPercentage 1.01 : " + fillPercentage);
             outerLaserBlue.GetComponent<UIWidget>().height = Mathf.RoundToInt(fillPercentage * 265);
-            fillPercentage = (float)fillPercentage - 1;
+            fillPercentage = fillPercentage - 1;
             print("fillPercentage 0.01 : " + fillPercentage);
             fillPercentage = 1 - fillPercentage;
             print("fillPercentage 0.99 : " + fillPercentage);
@@ -515,7 +515,7 @@ public class GameManagerP00_Vertical : MonoBehaviour
         UITweener ts = TweenScale.Begin(lblScoreFriendly, 0.15f, new Vector3(1.2f, 1.2f, 1.2f));
         ts.method = UITweener.Method.BounceIn;
 
-        if (Mathf.Abs(scoreDiff) < (float)totalCapacity * 0.9f)
+        if (Mathf.Abs(scoreDiff) < totalCapacity * 0.9f)
         {
             GetComponent<AudioSource>().PlayOneShot(s_shootArr[Random.Range(0, s_shootArr.Length - 1)]);
             TweenScale.Begin(redBeam, 0.1f, Vector3.one);
@@ -665,7 +665,7 @@ public class GameManagerP00_Vertical : MonoBehaviour
 
         float myAnimationDuration = 2.0f;
         float t = 0.0f;
-        UISlider s = (UISlider)playerExpBar.GetComponent<UISlider>();
+        UISlider s = playerExpBar.GetComponent<UISlider>();
 
         while (t < myAnimationDuration)
         {

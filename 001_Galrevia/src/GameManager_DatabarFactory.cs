@@ -1170,7 +1170,7 @@ public class GameManager_DatabarFactory : MonoBehaviour
 
 		// Passes the number of correct answers, questions played, remaining time bonus and 60 to
 		// the result calculation.
-		gr = GameUtilZap.calculateGameResult (sQuestions.data.planet.id.ToString(), diff, (int)playerScore / 1000, currentQuestion, timeBonus, 60);
+		gr = GameUtilZap.calculateGameResult (sQuestions.data.planet.id.ToString(), diff, playerScore / 1000, currentQuestion, timeBonus, 60);
 		
 		print ("gr.userScore : " + gr.userScore);
 

@@ -725,7 +725,7 @@ public class GameManager_DatalienFactory : MonoBehaviour
 				// Scrolls the scene 1920 units up in steps of sceneMoveRate per frame, e.g. 16
 				// gives 120 frames. The assignment after the loop sets the exact end point, which
 				// MoveBinToEndLocation waits for.
-				for (int i = 0; i < 1920; i += (int) sceneMoveRate) {
+				for (int i = 0; i < 1920; i += sceneMoveRate) {
 					objectMovableScene.transform.localPosition = Vector3.up * i * Time.timeScale;
 					yield return null;
 				}
@@ -1366,7 +1366,7 @@ public class GameManager_DatalienFactory : MonoBehaviour
 		
 		// Move the scene up... 'Move speed' depends on 'sceneMoveRate'
 		currentStep = 1;
-		for (int i = 0; i < 1920; i += (int) sceneMoveRate) {
+		for (int i = 0; i < 1920; i += sceneMoveRate) {
 			objectMovableScene.transform.localPosition = Vector3.up * i * Time.timeScale;
 			yield return null;
 		}
