@@ -174,12 +174,12 @@ public class GameManager_P263_AL : GameManager_ZapZapMath
             }
             
             var difficultyDictionary = new Dictionary<int, int>();
-            int amountOfDifficultiesList = (int)questionData.data.all_questions.Count;
+            int amountOfDifficultiesList = questionData.data.all_questions.Count;
             for (int i = 0; i < amountOfDifficultiesList; i++)
             {
                 // Maps each difficulty to its number of questions. A duplicate difficulty makes
                 // Dictionary.Add throw, and a non-numeric difficulty makes int.Parse throw.
-                difficultyDictionary.Add(int.Parse(questionData.data.all_questions[i].difficulty), (int)questionData.data.all_questions[i].questions.Count);
+                difficultyDictionary.Add(int.Parse(questionData.data.all_questions[i].difficulty), questionData.data.all_questions[i].questions.Count);
             }
 
             AdaptiveLearningManager.Instance.SetTotalQuestionsForDifficulties(difficultyDictionary);

@@ -163,7 +163,7 @@ public class P34_SlideObjectScript : MonoBehaviour
                 // The first shaded piece is picked before the loop, so the loop only fills
                 // positions 1 and up, re-rolling any index already in the array. Unfilled slots
                 // hold -1, which never matches a roll in 0..denominator-1.
-                tempIntArray[0] = (int)Random.Range(0, in_denomenator);
+                tempIntArray[0] = Random.Range(0, in_denomenator);
                 if (in_numeratorOrWholeNumber > 1)
                 {
                     int currentArrayPosition = 1;
@@ -174,7 +174,7 @@ public class P34_SlideObjectScript : MonoBehaviour
                     do
                     {
                         toRedo = false;
-                        int currentRerandomizedInt = (int)Random.Range(0, in_denomenator);
+                        int currentRerandomizedInt = Random.Range(0, in_denomenator);
                         for (int i = 0; i < in_numeratorOrWholeNumber; i++)
                         {
                             if (currentRerandomizedInt == tempIntArray[i]) //conflict, need to redo randomization
@@ -185,7 +185,7 @@ public class P34_SlideObjectScript : MonoBehaviour
                         }
                         if (toRedo == false) //random number doe not conflict, put into array and increment
                         {
-                            tempIntArray[currentArrayPosition] = (int)currentRerandomizedInt;
+                            tempIntArray[currentArrayPosition] = currentRerandomizedInt;
                             currentArrayPosition++;
                         }
                     } while (currentArrayPosition < in_numeratorOrWholeNumber);
