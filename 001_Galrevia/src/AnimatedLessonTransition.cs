@@ -16,7 +16,7 @@ public class AnimatedLessonTransition : MonoBehaviour
 				// assignment below sets the same object again.
 				GameObject transitionGameObject = (GameObject)Instantiate( Resources.Load("Prefabs/AnimatedLessonTransition") );
 
-				_instance = transitionGameObject.GetComponent<AnimatedLessonTransition>() as AnimatedLessonTransition;
+				_instance = transitionGameObject.GetComponent<AnimatedLessonTransition>();
             }
 			return _instance;
 		}

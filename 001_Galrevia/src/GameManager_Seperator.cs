@@ -884,7 +884,7 @@ public class GameManager_Seperator : MonoBehaviour
         sQuestions = JsonConvert.DeserializeObject<JsonResponse_Seperator>(localData);
         // The top-level status is cast to object before calling ToString, so a null status would
         // throw here rather than compare.
-        if (((object)sQuestions.status).ToString() != "success")
+        if (sQuestions.status.ToString() != "success")
         {
             NGUIDebug.Log("Not able to get local Data " + planetID);
         }

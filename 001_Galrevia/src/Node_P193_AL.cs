@@ -56,7 +56,7 @@ public class Node_P193_AL : MonoBehaviour
         {
             // Player Node 정보 갱신.
             audioSource.PlayOneShot(gameManager.audio_Swap);
-            UI2DSprite photoUI = (UI2DSprite)other.GetComponent<UI2DSprite>();
+            UI2DSprite photoUI = other.GetComponent<UI2DSprite>();
             photoUI.color = Color.white;
             photoUI.sprite2D = GetComponent<UI2DSprite>().sprite2D;
 

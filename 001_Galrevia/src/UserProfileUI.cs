@@ -62,7 +62,7 @@ public class UserProfileUI : MonoBehaviour {
             // later.
             GameUtilZap.updatePlayerProfile(PlayerPrefs.GetString("X-game-code"), um.FirstName, null, um.Grade, um.TotalStars, um.NickName1, um.NickName2, um.AvatarID);
 
-            PlayerPrefs.SetString("AvatarID", ((object)um.AvatarID).ToString());
+            PlayerPrefs.SetString("AvatarID", um.AvatarID.ToString());
             PlayerPrefs.SetString("FullName", um.FirstName);
             PlayerPrefs.SetString("NickNameFull", um.NickName1 + " " + um.NickName2);
             // The local save gets the normalised grade, so a stored "preschool" reads back as "K".

@@ -53,7 +53,7 @@ public class 乾坤大挪移 : MonoBehaviour
     private T CopyComponent<T>(T original, GameObject destination) where T : Component
     {
         var type = original.GetType();
-        var dst = destination.AddComponent(type) as Component;
+        var dst = destination.AddComponent(type);
         var fields = type.GetFields();
         foreach (var field in fields)
         {
