@@ -79,10 +79,10 @@ public partial class P26_ScriptManager_CakeDeluxe : MonoBehaviour
 		// gridObjectIndex. The four lists start empty, so if no branch below matches, every cell gets an
 		// empty list.
 		List<P26_ScriptManager_CakeDeluxe.ShapeType>[] answerArray = new List<P26_ScriptManager_CakeDeluxe.ShapeType>[4];
-		List<P26_ScriptManager_CakeDeluxe.ShapeType> list = new List<P26_ScriptManager_CakeDeluxe.ShapeType>();
-		List<P26_ScriptManager_CakeDeluxe.ShapeType> list2 = new List<P26_ScriptManager_CakeDeluxe.ShapeType>();
-		List<P26_ScriptManager_CakeDeluxe.ShapeType> list3 = new List<P26_ScriptManager_CakeDeluxe.ShapeType>();
-		List<P26_ScriptManager_CakeDeluxe.ShapeType> list4 = new List<P26_ScriptManager_CakeDeluxe.ShapeType>();
+		List<P26_ScriptManager_CakeDeluxe.ShapeType> answer1List = new List<P26_ScriptManager_CakeDeluxe.ShapeType>();
+		List<P26_ScriptManager_CakeDeluxe.ShapeType> answer2List = new List<P26_ScriptManager_CakeDeluxe.ShapeType>();
+		List<P26_ScriptManager_CakeDeluxe.ShapeType> answer3List = new List<P26_ScriptManager_CakeDeluxe.ShapeType>();
+		List<P26_ScriptManager_CakeDeluxe.ShapeType> answer4List = new List<P26_ScriptManager_CakeDeluxe.ShapeType>();
 		// In each branch, totalShapeObject must equal the number of option slots filled in that
 		// branch. Option slots past that count are not set here.
 		if (shapeArrangementID == 0)
@@ -92,10 +92,10 @@ public partial class P26_ScriptManager_CakeDeluxe : MonoBehaviour
 			this.optionShapeArray[0].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_HORIZONTAL, true, true);
 			this.optionShapeArray[1].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_HORIZONTAL, true, true);
 			this.totalShapeObject = 2;
-			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_HORIZONTAL);
-			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_HORIZONTAL);
-			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_HORIZONTAL);
-			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_HORIZONTAL);
+			answer1List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_HORIZONTAL);
+			answer2List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_HORIZONTAL);
+			answer3List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_HORIZONTAL);
+			answer4List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_HORIZONTAL);
 		}
 		if (shapeArrangementID == 1)
 		{
@@ -104,10 +104,10 @@ public partial class P26_ScriptManager_CakeDeluxe : MonoBehaviour
 			this.optionShapeArray[0].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_VERTICAL, true, true);
 			this.optionShapeArray[1].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_VERTICAL, true, true);
 			this.totalShapeObject = 2;
-			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_VERTICAL);
-			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_VERTICAL);
-			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_VERTICAL);
-			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_VERTICAL);
+			answer1List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_VERTICAL);
+			answer2List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_VERTICAL);
+			answer3List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_VERTICAL);
+			answer4List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_VERTICAL);
 		}
 		if (shapeArrangementID == 2)
 		{
@@ -117,10 +117,10 @@ public partial class P26_ScriptManager_CakeDeluxe : MonoBehaviour
 			this.optionShapeArray[2].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.SQUARE, true, true);
 			this.optionShapeArray[3].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.SQUARE, true, true);
 			this.totalShapeObject = 4;
-			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.SQUARE);
-			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.SQUARE);
-			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.SQUARE);
-			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.SQUARE);
+			answer1List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.SQUARE);
+			answer2List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.SQUARE);
+			answer3List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.SQUARE);
+			answer4List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.SQUARE);
 		}
 		if (shapeArrangementID == 3)
 		{
@@ -130,14 +130,14 @@ public partial class P26_ScriptManager_CakeDeluxe : MonoBehaviour
 			this.optionShapeArray[1].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.SQUARE, true, true);
 			this.optionShapeArray[2].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.SQUARE, true, true);
 			this.totalShapeObject = 3;
-			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_HORIZONTAL);
-			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.SQUARE);
-			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_HORIZONTAL);
-			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.SQUARE);
-			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_HORIZONTAL);
-			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.SQUARE);
-			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_HORIZONTAL);
-			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.SQUARE);
+			answer1List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_HORIZONTAL);
+			answer1List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.SQUARE);
+			answer2List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_HORIZONTAL);
+			answer2List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.SQUARE);
+			answer3List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_HORIZONTAL);
+			answer3List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.SQUARE);
+			answer4List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RECTANGLE_HORIZONTAL);
+			answer4List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.SQUARE);
 		}
 		if (shapeArrangementID == 4)
 		{
@@ -152,22 +152,22 @@ public partial class P26_ScriptManager_CakeDeluxe : MonoBehaviour
 			this.optionShapeArray[6].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY, true, true);
 			this.optionShapeArray[7].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY, true, true);
 			this.totalShapeObject = 8;
-			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXNY);
-			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXPY);
-			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXNY);
-			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY);
-			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXNY);
-			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXPY);
-			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXNY);
-			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY);
-			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXNY);
-			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXPY);
-			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXNY);
-			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY);
-			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXNY);
-			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXPY);
-			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXNY);
-			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY);
+			answer1List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXNY);
+			answer1List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXPY);
+			answer1List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXNY);
+			answer1List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY);
+			answer2List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXNY);
+			answer2List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXPY);
+			answer2List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXNY);
+			answer2List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY);
+			answer3List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXNY);
+			answer3List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXPY);
+			answer3List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXNY);
+			answer3List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY);
+			answer4List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXNY);
+			answer4List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXPY);
+			answer4List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXNY);
+			answer4List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY);
 		}
 		if (shapeArrangementID == 5)
 		{
@@ -180,30 +180,30 @@ public partial class P26_ScriptManager_CakeDeluxe : MonoBehaviour
 			this.optionShapeArray[4].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXNY, true, true);
 			this.optionShapeArray[5].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY, true, true);
 			this.totalShapeObject = 6;
-			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_UP);
-			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_DOWN);
-			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXNY);
-			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY);
-			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXNY);
-			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXPY);
-			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_UP);
-			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_DOWN);
-			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXNY);
-			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXPY);
-			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXNY);
-			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY);
-			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_UP);
-			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_DOWN);
-			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXNY);
-			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY);
-			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXNY);
-			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXPY);
-			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_UP);
-			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_DOWN);
-			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXNY);
-			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXPY);
-			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXNY);
-			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY);
+			answer1List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_UP);
+			answer1List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_DOWN);
+			answer1List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXNY);
+			answer1List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY);
+			answer1List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXNY);
+			answer1List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXPY);
+			answer2List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_UP);
+			answer2List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_DOWN);
+			answer2List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXNY);
+			answer2List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXPY);
+			answer2List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXNY);
+			answer2List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY);
+			answer3List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_UP);
+			answer3List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_DOWN);
+			answer3List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXNY);
+			answer3List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY);
+			answer3List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXNY);
+			answer3List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXPY);
+			answer4List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_UP);
+			answer4List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_DOWN);
+			answer4List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXNY);
+			answer4List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXPY);
+			answer4List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXNY);
+			answer4List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY);
 		}
 		if (shapeArrangementID == 6)
 		{
@@ -216,35 +216,35 @@ public partial class P26_ScriptManager_CakeDeluxe : MonoBehaviour
 			this.optionShapeArray[4].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXNY, true, true);
 			this.optionShapeArray[5].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY, true, true);
 			this.totalShapeObject = 6;
-			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_LEFT);
-			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_RIGHT);
-			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXNY);
-			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXNY);
-			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY);
-			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXPY);
-			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_LEFT);
-			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_RIGHT);
-			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXNY);
-			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXNY);
-			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY);
-			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXPY);
-			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_LEFT);
-			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_RIGHT);
-			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY);
-			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXPY);
-			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXNY);
-			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXNY);
-			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_LEFT);
-			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_RIGHT);
-			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY);
-			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXPY);
-			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXNY);
-			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXNY);
+			answer1List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_LEFT);
+			answer1List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_RIGHT);
+			answer1List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXNY);
+			answer1List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXNY);
+			answer1List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY);
+			answer1List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXPY);
+			answer2List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_LEFT);
+			answer2List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_RIGHT);
+			answer2List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXNY);
+			answer2List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXNY);
+			answer2List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY);
+			answer2List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXPY);
+			answer3List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_LEFT);
+			answer3List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_RIGHT);
+			answer3List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY);
+			answer3List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXPY);
+			answer3List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXNY);
+			answer3List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXNY);
+			answer4List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_LEFT);
+			answer4List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_RIGHT);
+			answer4List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY);
+			answer4List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXPY);
+			answer4List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXNY);
+			answer4List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXNY);
 		}
 		if (shapeArrangementID == 7)
 		{
-			// Two trapezoids and four vertical quad-grid triangles. The left cells (list and
-			// list3) accept only the PX triangle variants, and the right cells (list2 and list4)
+			// Two trapezoids and four vertical quad-grid triangles. The left cells (answer1List and
+			// answer3List) accept only the PX triangle variants, and the right cells (answer2List and answer4List)
 			// accept only the NX variants. Both trapezoids are accepted everywhere.
 			this.optionShapeArray[0].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_UP, true, true);
 			this.optionShapeArray[1].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_DOWN, true, true);
@@ -253,27 +253,27 @@ public partial class P26_ScriptManager_CakeDeluxe : MonoBehaviour
 			this.optionShapeArray[4].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_PXNY, true, true);
 			this.optionShapeArray[5].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_PXPY, true, true);
 			this.totalShapeObject = 6;
-			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_UP);
-			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_DOWN);
-			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_PXNY);
-			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_PXPY);
-			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_UP);
-			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_DOWN);
-			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_NXNY);
-			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_NXPY);
-			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_UP);
-			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_DOWN);
-			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_PXNY);
-			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_PXPY);
-			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_UP);
-			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_DOWN);
-			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_NXNY);
-			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_NXPY);
+			answer1List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_UP);
+			answer1List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_DOWN);
+			answer1List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_PXNY);
+			answer1List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_PXPY);
+			answer2List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_UP);
+			answer2List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_DOWN);
+			answer2List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_NXNY);
+			answer2List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_NXPY);
+			answer3List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_UP);
+			answer3List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_DOWN);
+			answer3List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_PXNY);
+			answer3List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_PXPY);
+			answer4List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_UP);
+			answer4List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_DOWN);
+			answer4List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_NXNY);
+			answer4List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_NXPY);
 		}
 		if (shapeArrangementID == 8)
 		{
-			// Two trapezoids and four horizontal quad-grid triangles. The top cells (list and
-			// list2) accept only the NY variants, and the bottom cells (list3 and list4) accept
+			// Two trapezoids and four horizontal quad-grid triangles. The top cells (answer1List and
+			// answer2List) accept only the NY variants, and the bottom cells (answer3List and answer4List) accept
 			// only the PY variants.
 			this.optionShapeArray[0].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_LEFT, true, true);
 			this.optionShapeArray[1].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_RIGHT, true, true);
@@ -282,30 +282,30 @@ public partial class P26_ScriptManager_CakeDeluxe : MonoBehaviour
 			this.optionShapeArray[4].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_PXNY, true, true);
 			this.optionShapeArray[5].GetComponent<P26_CakeDecoShapeScript>().SetUpShape(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_PXPY, true, true);
 			this.totalShapeObject = 6;
-			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_LEFT);
-			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_RIGHT);
-			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_PXNY);
-			list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_NXNY);
-			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_LEFT);
-			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_RIGHT);
-			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_PXNY);
-			list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_NXNY);
-			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_LEFT);
-			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_RIGHT);
-			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_PXPY);
-			list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_NXPY);
-			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_LEFT);
-			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_RIGHT);
-			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_PXPY);
-			list4.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_NXPY);
+			answer1List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_LEFT);
+			answer1List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_RIGHT);
+			answer1List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_PXNY);
+			answer1List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_NXNY);
+			answer2List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_LEFT);
+			answer2List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_RIGHT);
+			answer2List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_PXNY);
+			answer2List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_NXNY);
+			answer3List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_LEFT);
+			answer3List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_RIGHT);
+			answer3List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_PXPY);
+			answer3List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_NXPY);
+			answer4List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_LEFT);
+			answer4List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_RIGHT);
+			answer4List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_PXPY);
+			answer4List.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_NXPY);
 		}
-		// The order matters: list goes to top-left, list2 to top-right, list3 to bottom-left and
-		// list4 to bottom-right, matching gridObjectIndex's order. Swapping these entries would give cells
+		// The order matters: answer1List goes to top-left, answer2List to top-right, answer3List to bottom-left and
+		// answer4List to bottom-right, matching gridObjectIndex's order. Swapping these entries would give cells
 		// the wrong orientation rules in the last two sets.
-		answerArray[0] = list;
-		answerArray[1] = list2;
-		answerArray[2] = list3;
-		answerArray[3] = list4;
+		answerArray[0] = answer1List;
+		answerArray[1] = answer2List;
+		answerArray[2] = answer3List;
+		answerArray[3] = answer4List;
 		// Each of the four block cells gets its answer list and is marked active. Only these four
 		// cells take part in this round.
 		for (int i = 0; i < answerArray.Length; i++)
