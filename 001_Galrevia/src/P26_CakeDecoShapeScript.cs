@@ -163,10 +163,10 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 	/// had before.
 	/// </summary>
 	private void SetUpShapeObjectRotation() {
-		var quaternion = Quaternion.Euler(0f, 0f, 0f);
-		var quaternion2 = Quaternion.Euler(0f, 0f, 180f);
-		var quaternion3 = Quaternion.Euler(0f, 0f, 90f);
-		var quaternion4 = Quaternion.Euler(0f, 0f, -90f);
+		var rotation0 = Quaternion.Euler(0f, 0f, 0f);
+		var rotation180 = Quaternion.Euler(0f, 0f, 180f);
+		var rotation90 = Quaternion.Euler(0f, 0f, 90f);
+		var rotationMinus90 = Quaternion.Euler(0f, 0f, -90f);
 		switch (currentShapeType) {
 			case P26_ScriptManager_CakeDeluxe.ShapeType.HALF_CIRCLE_DOWN:
 			case P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_CIRCLE_NXPY:
@@ -179,7 +179,7 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 			case P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_NXPY:
 			case P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_NXPY:
 			case P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_UP:
-			optionWidget.transform.localRotation = quaternion;
+			optionWidget.transform.localRotation = rotation0;
 			return;
 			case P26_ScriptManager_CakeDeluxe.ShapeType.HALF_CIRCLE_UP:
 			case P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_CIRCLE_PXNY:
@@ -189,7 +189,7 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 			case P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_PXNY:
 			case P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_PXNY:
 			case P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_DOWN:
-			optionWidget.transform.localRotation = quaternion2;
+			optionWidget.transform.localRotation = rotation180;
 			return;
 			case P26_ScriptManager_CakeDeluxe.ShapeType.HALF_CIRCLE_RIGHT:
 			case P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_CIRCLE_NXNY:
@@ -201,7 +201,7 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 			case P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_NXNY:
 			case P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_NXNY:
 			case P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_LEFT:
-			optionWidget.transform.localRotation = quaternion3;
+			optionWidget.transform.localRotation = rotation90;
 			return;
 			case P26_ScriptManager_CakeDeluxe.ShapeType.HALF_CIRCLE_LEFT:
 			case P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_CIRCLE_PXPY:
@@ -211,7 +211,7 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 			case P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_PXPY:
 			case P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_PXPY:
 			case P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_RIGHT:
-			optionWidget.transform.localRotation = quaternion4;
+			optionWidget.transform.localRotation = rotationMinus90;
 			return;
 			default:Debug.Log("error in set up shape rotation");
 			return;
@@ -460,13 +460,13 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 	/// </summary>
 	public void PlaceShadowShapeOnGridAccordingMainGridID(GameObject in_mainGridObject, int in_specificAngle) {
 		mainGridObject = in_mainGridObject;
-		var localPosition = mainGridObject.transform.localPosition;
-		var localPosition2 = new Vector3(localPosition.x + gridWidth / 2, localPosition.y, 0f);
-		var localPosition3 = new Vector3(localPosition.x, localPosition.y - gridWidth / 2, 0f);
-		var localPosition4 = new Vector3(localPosition.x + gridWidth / 4, localPosition.y, 0f);
-		var localPosition5 = new Vector3(localPosition.x - gridWidth / 4, localPosition.y, 0f);
-		var localPosition6 = new Vector3(localPosition.x, localPosition.y + gridWidth / 4, 0f);
-		var localPosition7 = new Vector3(localPosition.x, localPosition.y - gridWidth / 4, 0f);
+		var mainGridPosition = mainGridObject.transform.localPosition;
+		var horizontalPairPosition = new Vector3(mainGridPosition.x + gridWidth / 2, mainGridPosition.y, 0f);
+		var verticalPairPosition = new Vector3(mainGridPosition.x, mainGridPosition.y - gridWidth / 2, 0f);
+		var rightHalfPosition = new Vector3(mainGridPosition.x + gridWidth / 4, mainGridPosition.y, 0f);
+		var leftHalfPosition = new Vector3(mainGridPosition.x - gridWidth / 4, mainGridPosition.y, 0f);
+		var upperHalfPosition = new Vector3(mainGridPosition.x, mainGridPosition.y + gridWidth / 4, 0f);
+		var lowerHalfPosition = new Vector3(mainGridPosition.x, mainGridPosition.y - gridWidth / 4, 0f);
 		Debug.Log("place shadow shape" + currentShapeType.ToString() + " on gridID: " + mainGridObject.GetComponent<P26_CakeGridScript>().gridID);
 		// The shadow only supports the positions listed. The half-cell rectangles fall to default,
 		// so their shadow keeps its prior position.
@@ -493,7 +493,7 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 			case P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_DOWN:
 			case P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_UP:
 			case P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_DOWN:
-			optionWidget.transform.localPosition = localPosition2;
+			optionWidget.transform.localPosition = horizontalPairPosition;
 			break;
 			case P26_ScriptManager_CakeDeluxe.ShapeType.HALF_CIRCLE_LEFT:
 			case P26_ScriptManager_CakeDeluxe.ShapeType.HALF_CIRCLE_RIGHT:
@@ -502,7 +502,7 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 			case P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_RIGHT:
 			case P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_LEFT:
 			case P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_RIGHT:
-			optionWidget.transform.localPosition = localPosition3;
+			optionWidget.transform.localPosition = verticalPairPosition;
 			break;
 			case P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_NXPY:
 			case P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_NXNY:
@@ -511,9 +511,9 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 			// For horizontal quarter triangles, 1 puts the shape in the upper half (+y) and 2 in
 			// the lower half (-y). Any other value leaves the position unchanged.
 			if (in_specificAngle == 1) {
-				optionWidget.transform.localPosition = localPosition6;
+				optionWidget.transform.localPosition = upperHalfPosition;
 			} else if (in_specificAngle == 2) {
-				optionWidget.transform.localPosition = localPosition7;
+				optionWidget.transform.localPosition = lowerHalfPosition;
 			} else {
 				Debug.Log("undefined specific angle");
 			}
@@ -526,9 +526,9 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 			// For vertical quarter triangles, 3 puts the shape in the left half (-x) and 4 in the
 			// right half (+x).
 			if (in_specificAngle == 3) {
-				optionWidget.transform.localPosition = localPosition5;
+				optionWidget.transform.localPosition = leftHalfPosition;
 			} else if (in_specificAngle == 4) {
-				optionWidget.transform.localPosition = localPosition4;
+				optionWidget.transform.localPosition = rightHalfPosition;
 			} else {
 				Debug.Log("undefined specific angle");
 			}
@@ -1035,13 +1035,13 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 	public void PlaceOptionShapeOnGridAccordingCollider(GameObject in_mainGridObject) {
 		if (collidedGridList.Contains(in_mainGridObject)) {
 			mainGridObject = in_mainGridObject;
-			var localPosition = mainGridObject.transform.localPosition;
-			var localPosition2 = new Vector3(localPosition.x + gridWidth / 2, localPosition.y, 0f);
-			var localPosition3 = new Vector3(localPosition.x, localPosition.y - gridWidth / 2, 0f);
-			var localPosition4 = new Vector3(localPosition.x + gridWidth / 4, localPosition.y, 0f);
-			var localPosition5 = new Vector3(localPosition.x - gridWidth / 4, localPosition.y, 0f);
-			var localPosition6 = new Vector3(localPosition.x, localPosition.y + gridWidth / 4, 0f);
-			var localPosition7 = new Vector3(localPosition.x, localPosition.y - gridWidth / 4, 0f);
+			var mainGridPosition = mainGridObject.transform.localPosition;
+			var horizontalPairPosition = new Vector3(mainGridPosition.x + gridWidth / 2, mainGridPosition.y, 0f);
+			var verticalPairPosition = new Vector3(mainGridPosition.x, mainGridPosition.y - gridWidth / 2, 0f);
+			var rightHalfPosition = new Vector3(mainGridPosition.x + gridWidth / 4, mainGridPosition.y, 0f);
+			var leftHalfPosition = new Vector3(mainGridPosition.x - gridWidth / 4, mainGridPosition.y, 0f);
+			var upperHalfPosition = new Vector3(mainGridPosition.x, mainGridPosition.y + gridWidth / 4, 0f);
+			var lowerHalfPosition = new Vector3(mainGridPosition.x, mainGridPosition.y - gridWidth / 4, 0f);
 			Debug.Log("place option shape" + currentShapeType + " on gridID: " + mainGridObject.GetComponent<P26_CakeGridScript>().gridID + "with specific angle: " + currentCollidedColliderID);
 			switch (currentShapeType) {
 				case P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_CIRCLE_NXPY:
@@ -1066,7 +1066,7 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 				case P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_DOWN:
 				case P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_UP:
 				case P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_DOWN:
-				optionWidget.transform.localPosition = localPosition2;
+				optionWidget.transform.localPosition = horizontalPairPosition;
 				break;
 				case P26_ScriptManager_CakeDeluxe.ShapeType.HALF_CIRCLE_LEFT:
 				case P26_ScriptManager_CakeDeluxe.ShapeType.HALF_CIRCLE_RIGHT:
@@ -1075,14 +1075,14 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 				case P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_RIGHT:
 				case P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_LEFT:
 				case P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_RIGHT:
-				optionWidget.transform.localPosition = localPosition3;
+				optionWidget.transform.localPosition = verticalPairPosition;
 				break;
 				// Half-cell rectangles are placed by the touched side. Shadows cannot place them.
 				case P26_ScriptManager_CakeDeluxe.ShapeType.HALF_GRID_RECTANGLE_HORIZONTAL:
 				if (currentCollidedColliderID == 1) {
-					optionWidget.transform.localPosition = localPosition6;
+					optionWidget.transform.localPosition = upperHalfPosition;
 				} else if (currentCollidedColliderID == 2) {
-					optionWidget.transform.localPosition = localPosition7;
+					optionWidget.transform.localPosition = lowerHalfPosition;
 				} else {
 					Debug.Log("undefined specific angle");
 				}
@@ -1090,9 +1090,9 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 				break;
 				case P26_ScriptManager_CakeDeluxe.ShapeType.HALF_GRID_RECTANGLE_VERTICAL:
 				if (currentCollidedColliderID == 3) {
-					optionWidget.transform.localPosition = localPosition5;
+					optionWidget.transform.localPosition = leftHalfPosition;
 				} else if (currentCollidedColliderID == 4) {
-					optionWidget.transform.localPosition = localPosition4;
+					optionWidget.transform.localPosition = rightHalfPosition;
 				} else {
 					Debug.Log("undefined specific angle");
 				}
@@ -1103,9 +1103,9 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 				case P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_PXPY:
 				case P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_PXNY:
 				if (currentCollidedColliderID == 1) {
-					optionWidget.transform.localPosition = localPosition6;
+					optionWidget.transform.localPosition = upperHalfPosition;
 				} else if (currentCollidedColliderID == 2) {
-					optionWidget.transform.localPosition = localPosition7;
+					optionWidget.transform.localPosition = lowerHalfPosition;
 				} else {
 					Debug.Log("undefined specific angle");
 				}
@@ -1116,9 +1116,9 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 				case P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_PXPY:
 				case P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_PXNY:
 				if (currentCollidedColliderID == 3) {
-					optionWidget.transform.localPosition = localPosition5;
+					optionWidget.transform.localPosition = leftHalfPosition;
 				} else if (currentCollidedColliderID == 4) {
-					optionWidget.transform.localPosition = localPosition4;
+					optionWidget.transform.localPosition = rightHalfPosition;
 				} else {
 					Debug.Log("undefined specific angle");
 				}
@@ -1222,14 +1222,14 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 	private void UpdateGridFreeAreaForHalfGridRectangle() {
 		Debug.Log("update grid status to occupied half grid rectangle with is empty placeable: " + isEmptyPlaceable);
 		if (isEmptyPlaceable) {
-			var list = new List<P26_ScriptManager_CakeDeluxe.ShapeType>();
+			var freeShapeList = new List<P26_ScriptManager_CakeDeluxe.ShapeType>();
 			switch (currentShapeType) {
 				case P26_ScriptManager_CakeDeluxe.ShapeType.HALF_GRID_RECTANGLE_HORIZONTAL:
-				list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.HALF_GRID_RECTANGLE_HORIZONTAL);
+				freeShapeList.Add(P26_ScriptManager_CakeDeluxe.ShapeType.HALF_GRID_RECTANGLE_HORIZONTAL);
 				collidedGridList[0].GetComponent<P26_CakeGridScript>().SetGridIsHorizontalOrVertical(true, false);
 				break;
 				case P26_ScriptManager_CakeDeluxe.ShapeType.HALF_GRID_RECTANGLE_VERTICAL:
-				list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.HALF_GRID_RECTANGLE_VERTICAL);
+				freeShapeList.Add(P26_ScriptManager_CakeDeluxe.ShapeType.HALF_GRID_RECTANGLE_VERTICAL);
 				collidedGridList[0].GetComponent<P26_CakeGridScript>().SetGridIsHorizontalOrVertical(false, true);
 				break;
 			}
@@ -1263,59 +1263,59 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 			}
 
 			collidedGridList[0].GetComponent<P26_CakeGridScript>().AddOccupiedObject(currentShapeType);
-			collidedGridList[0].GetComponent<P26_CakeGridScript>().AddFreeShapeList(list);
+			collidedGridList[0].GetComponent<P26_CakeGridScript>().AddFreeShapeList(freeShapeList);
 			return;
 		}
 
 		// The occupied list is copied before any change, because AddOccupiedObject below alters
 		// the cell's own list. Pairings: a second matching rectangle fills the cell. A quarter
 		// triangle leaves room for its complement, so NXNY allows PXPY and NXPY allows PXNY.
-		var list2 = new List<P26_ScriptManager_CakeDeluxe.ShapeType>(collidedGridList[0].GetComponent<P26_CakeGridScript>()
+		var occupiedShapeList = new List<P26_ScriptManager_CakeDeluxe.ShapeType>(collidedGridList[0].GetComponent<P26_CakeGridScript>()
 			.occupiedShapeTypeList);
-		var list3 = new List<P26_ScriptManager_CakeDeluxe.ShapeType>();
+		var newFreeShapeList = new List<P26_ScriptManager_CakeDeluxe.ShapeType>();
 		Debug.Log("update not intial empty grid with half grid rectangle, already existed shape amount: " +
-		          list2.Count);
-		foreach (var message in list2) {
+		          occupiedShapeList.Count);
+		foreach (var message in occupiedShapeList) {
 			Debug.Log(message.ToString());
 		}
 
 		switch (currentShapeType) {
 			case P26_ScriptManager_CakeDeluxe.ShapeType.HALF_GRID_RECTANGLE_HORIZONTAL:
-			if (list2.Contains(P26_ScriptManager_CakeDeluxe.ShapeType.HALF_GRID_RECTANGLE_HORIZONTAL)) {
+			if (occupiedShapeList.Contains(P26_ScriptManager_CakeDeluxe.ShapeType.HALF_GRID_RECTANGLE_HORIZONTAL)) {
 				UpdateGridFreeAreaToOccupiedFullArea();
-			} else if (list2.Contains(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_NXNY)) {
-				list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_PXPY);
-			} else if (list2.Contains(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_NXPY)) {
-				list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_PXNY);
-			} else if (list2.Contains(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_PXPY)) {
-				list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_NXNY);
-			} else if (list2.Contains(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_PXNY)) {
-				list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_NXPY);
+			} else if (occupiedShapeList.Contains(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_NXNY)) {
+				newFreeShapeList.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_PXPY);
+			} else if (occupiedShapeList.Contains(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_NXPY)) {
+				newFreeShapeList.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_PXNY);
+			} else if (occupiedShapeList.Contains(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_PXPY)) {
+				newFreeShapeList.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_NXNY);
+			} else if (occupiedShapeList.Contains(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_PXNY)) {
+				newFreeShapeList.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_NXPY);
 			}
 
 			break;
 			case P26_ScriptManager_CakeDeluxe.ShapeType.HALF_GRID_RECTANGLE_VERTICAL:
-			if (list2.Contains(P26_ScriptManager_CakeDeluxe.ShapeType.HALF_GRID_RECTANGLE_VERTICAL)) {
+			if (occupiedShapeList.Contains(P26_ScriptManager_CakeDeluxe.ShapeType.HALF_GRID_RECTANGLE_VERTICAL)) {
 				UpdateGridFreeAreaToOccupiedFullArea();
-			} else if (list2.Contains(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_NXNY)) {
-				list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_PXPY);
-			} else if (list2.Contains(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_PXPY)) {
-				list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_NXNY);
-			} else if (list2.Contains(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_NXPY)) {
-				list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_PXNY);
-			} else if (list2.Contains(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_PXNY)) {
-				list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_NXPY);
+			} else if (occupiedShapeList.Contains(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_NXNY)) {
+				newFreeShapeList.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_PXPY);
+			} else if (occupiedShapeList.Contains(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_PXPY)) {
+				newFreeShapeList.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_NXNY);
+			} else if (occupiedShapeList.Contains(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_NXPY)) {
+				newFreeShapeList.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_PXNY);
+			} else if (occupiedShapeList.Contains(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_PXNY)) {
+				newFreeShapeList.Add(P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_NXPY);
 			}
 
 			break;
 		}
 
 		// This runs after the fill call too, so a full cell still gets its free list reset. The
-		// rectangle is recorded, and it gets an empty list3 when the rectangle completed the cell.
+		// rectangle is recorded, and it gets an empty newFreeShapeList when the rectangle completed the cell.
 		foreach (var gridObject in collidedGridList) {
 			gridObject.GetComponent<P26_CakeGridScript>().ResetFreeShapeList();
 			gridObject.GetComponent<P26_CakeGridScript>().AddOccupiedObject(currentShapeType);
-			gridObject.GetComponent<P26_CakeGridScript>().AddFreeShapeList(list3);
+			gridObject.GetComponent<P26_CakeGridScript>().AddFreeShapeList(newFreeShapeList);
 		}
 	}
 
@@ -1353,8 +1353,8 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 	private void UpdateGridFreeAreaForIsocelesTriangle() {
 		if (isEmptyPlaceable) {
 			Debug.Log("update grid status to occupied isoceles triangle");
-			var list = new List<P26_ScriptManager_CakeDeluxe.ShapeType>();
-			var list2 = new List<P26_ScriptManager_CakeDeluxe.ShapeType>();
+			var firstGridFreeShapeList = new List<P26_ScriptManager_CakeDeluxe.ShapeType>();
+			var secondGridFreeShapeList = new List<P26_ScriptManager_CakeDeluxe.ShapeType>();
 			foreach (var gridObject in collidedGridList) {
 				gridObject.GetComponent<P26_CakeGridScript>().ResetFreeShapeList();
 				gridObject.GetComponent<P26_CakeGridScript>().currentGridOccupiedArea =
@@ -1365,32 +1365,32 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 
 			switch (currentShapeType) {
 				case P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_UP:
-				list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXNY);
-				list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXNY);
+				firstGridFreeShapeList.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXNY);
+				secondGridFreeShapeList.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXNY);
 				collidedGridList[0].GetComponent<P26_CakeGridScript>()
 					.AddOccupiedObject(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXPY);
 				collidedGridList[1].GetComponent<P26_CakeGridScript>()
 					.AddOccupiedObject(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY);
 				break;
 				case P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_DOWN:
-				list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY);
-				list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXPY);
+				firstGridFreeShapeList.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY);
+				secondGridFreeShapeList.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXPY);
 				collidedGridList[0].GetComponent<P26_CakeGridScript>()
 					.AddOccupiedObject(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXNY);
 				collidedGridList[1].GetComponent<P26_CakeGridScript>()
 					.AddOccupiedObject(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXNY);
 				break;
 				case P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_LEFT:
-				list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXNY);
-				list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY);
+				firstGridFreeShapeList.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXNY);
+				secondGridFreeShapeList.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY);
 				collidedGridList[0].GetComponent<P26_CakeGridScript>()
 					.AddOccupiedObject(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXPY);
 				collidedGridList[1].GetComponent<P26_CakeGridScript>()
 					.AddOccupiedObject(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXNY);
 				break;
 				case P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_RIGHT:
-				list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXNY);
-				list2.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXPY);
+				firstGridFreeShapeList.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXNY);
+				secondGridFreeShapeList.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXPY);
 				collidedGridList[0].GetComponent<P26_CakeGridScript>()
 					.AddOccupiedObject(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY);
 				collidedGridList[1].GetComponent<P26_CakeGridScript>()
@@ -1398,8 +1398,8 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 				break;
 			}
 
-			collidedGridList[0].GetComponent<P26_CakeGridScript>().AddFreeShapeList(list);
-			collidedGridList[1].GetComponent<P26_CakeGridScript>().AddFreeShapeList(list2);
+			collidedGridList[0].GetComponent<P26_CakeGridScript>().AddFreeShapeList(firstGridFreeShapeList);
+			collidedGridList[1].GetComponent<P26_CakeGridScript>().AddFreeShapeList(secondGridFreeShapeList);
 			return;
 		}
 
@@ -1414,34 +1414,34 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 	private void UpdateGridFreeAreaForRightAngleTriangle() {
 		if (isEmptyPlaceable) {
 			Debug.Log("update empty grid status to occupied right triangle: " + currentShapeType);
-			var list = new List<P26_ScriptManager_CakeDeluxe.ShapeType>();
+			var freeShapeList = new List<P26_ScriptManager_CakeDeluxe.ShapeType>();
 			switch (currentShapeType) {
 				case P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXNY:
-				list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY);
-				list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_UP);
-				list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_RIGHT);
+				freeShapeList.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY);
+				freeShapeList.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_UP);
+				freeShapeList.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_RIGHT);
 				break;
 				case P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXPY:
-				list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXNY);
-				list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_DOWN);
-				list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_RIGHT);
+				freeShapeList.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXNY);
+				freeShapeList.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_DOWN);
+				freeShapeList.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_RIGHT);
 				break;
 				case P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXNY:
-				list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXPY);
-				list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_UP);
-				list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_LEFT);
+				freeShapeList.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXPY);
+				freeShapeList.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_UP);
+				freeShapeList.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_LEFT);
 				break;
 				case P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_PXPY:
-				list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXNY);
-				list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_DOWN);
-				list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_LEFT);
+				freeShapeList.Add(P26_ScriptManager_CakeDeluxe.ShapeType.RIGHT_TRIANGLE_NXNY);
+				freeShapeList.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_DOWN);
+				freeShapeList.Add(P26_ScriptManager_CakeDeluxe.ShapeType.ISOCELES_TRIANGLE_LEFT);
 				break;
 			}
 
 			collidedGridList[0].GetComponent<P26_CakeGridScript>().ResetFreeShapeList();
 			collidedGridList[0].GetComponent<P26_CakeGridScript>().currentGridOccupiedArea =
 				P26_ScriptManager_CakeDeluxe.GridAreaType.RIGHT_TRIANGLE;
-			collidedGridList[0].GetComponent<P26_CakeGridScript>().AddFreeShapeList(list);
+			collidedGridList[0].GetComponent<P26_CakeGridScript>().AddFreeShapeList(freeShapeList);
 			collidedGridList[0].GetComponent<P26_CakeGridScript>().SetGridIsRightTriangle(true);
 			collidedGridList[0].GetComponent<P26_CakeGridScript>().AddOccupiedObject(currentShapeType);
 			return;
@@ -1466,9 +1466,9 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 			return;
 		}
 
-		var list = new List<P26_ScriptManager_CakeDeluxe.ShapeType>(collidedGridList[0].GetComponent<P26_CakeGridScript>().occupiedShapeTypeList);
-		Debug.Log("update not intial empty grid with equal triangle, already existed shape amount: " + list.Count);
-		foreach (var message in list) {
+		var occupiedShapeList = new List<P26_ScriptManager_CakeDeluxe.ShapeType>(collidedGridList[0].GetComponent<P26_CakeGridScript>().occupiedShapeTypeList);
+		Debug.Log("update not intial empty grid with equal triangle, already existed shape amount: " + occupiedShapeList.Count);
+		foreach (var message in occupiedShapeList) {
 			Debug.Log(message.ToString());
 		}
 
@@ -1485,7 +1485,7 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 	private void UpdateGridFreeAreaForQuadVerticalTriangle() {
 		Debug.Log("update grid status to occupied quad vertical triangle with is empty placeable: " + isEmptyPlaceable);
 		if (isEmptyPlaceable) {
-			var list = new List<P26_ScriptManager_CakeDeluxe.ShapeType> {
+			var freeShapeList = new List<P26_ScriptManager_CakeDeluxe.ShapeType> {
 				P26_ScriptManager_CakeDeluxe.ShapeType.HALF_GRID_RECTANGLE_VERTICAL,
 				P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_NXNY,
 				P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_NXPY,
@@ -1500,12 +1500,12 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 						gridObject.GetComponent<P26_CakeGridScript>().isFreeForLeftRight = false;
 						gridObject.GetComponent<P26_CakeGridScript>().leftRightShapeType = currentShapeType;
 					} else if (currentCollidedColliderID == 4) {
-						list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_UP);
+						freeShapeList.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_UP);
 						gridObject.GetComponent<P26_CakeGridScript>().isFreeForRightRight = false;
 						gridObject.GetComponent<P26_CakeGridScript>().rightRightShapeType = currentShapeType;
 					}
 
-					gridObject.GetComponent<P26_CakeGridScript>().AddFreeShapeList(list);
+					gridObject.GetComponent<P26_CakeGridScript>().AddFreeShapeList(freeShapeList);
 				}
 
 				break;
@@ -1516,12 +1516,12 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 						gridObject.GetComponent<P26_CakeGridScript>().isFreeForLeftRight = false;
 						gridObject.GetComponent<P26_CakeGridScript>().leftRightShapeType = currentShapeType;
 					} else if (currentCollidedColliderID == 4) {
-						list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_DOWN);
+						freeShapeList.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_DOWN);
 						gridObject.GetComponent<P26_CakeGridScript>().isFreeForRightRight = false;
 						gridObject.GetComponent<P26_CakeGridScript>().rightRightShapeType = currentShapeType;
 					}
 
-					gridObject.GetComponent<P26_CakeGridScript>().AddFreeShapeList(list);
+					gridObject.GetComponent<P26_CakeGridScript>().AddFreeShapeList(freeShapeList);
 				}
 
 				break;
@@ -1529,7 +1529,7 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 				foreach (var gridObject in collidedGridList) {
 					gridObject.GetComponent<P26_CakeGridScript>().ResetFreeShapeList();
 					if (currentCollidedColliderID == 3) {
-						list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_UP);
+						freeShapeList.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_UP);
 						gridObject.GetComponent<P26_CakeGridScript>().isFreeForLeftLeft = false;
 						gridObject.GetComponent<P26_CakeGridScript>().leftLeftShapeType = currentShapeType;
 					} else if (currentCollidedColliderID == 4) {
@@ -1537,7 +1537,7 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 						gridObject.GetComponent<P26_CakeGridScript>().rightLeftShapeType = currentShapeType;
 					}
 
-					gridObject.GetComponent<P26_CakeGridScript>().AddFreeShapeList(list);
+					gridObject.GetComponent<P26_CakeGridScript>().AddFreeShapeList(freeShapeList);
 				}
 
 				break;
@@ -1545,7 +1545,7 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 				foreach (var gridObject in collidedGridList) {
 					gridObject.GetComponent<P26_CakeGridScript>().ResetFreeShapeList();
 					if (currentCollidedColliderID == 3) {
-						list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_DOWN);
+						freeShapeList.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_DOWN);
 						gridObject.GetComponent<P26_CakeGridScript>().isFreeForLeftLeft = false;
 						gridObject.GetComponent<P26_CakeGridScript>().leftLeftShapeType = currentShapeType;
 					} else if (currentCollidedColliderID == 4) {
@@ -1553,7 +1553,7 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 						gridObject.GetComponent<P26_CakeGridScript>().rightLeftShapeType = currentShapeType;
 					}
 
-					gridObject.GetComponent<P26_CakeGridScript>().AddFreeShapeList(list);
+					gridObject.GetComponent<P26_CakeGridScript>().AddFreeShapeList(freeShapeList);
 				}
 
 				break;
@@ -1564,10 +1564,10 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 			return;
 		}
 
-		var list2 = new List<P26_ScriptManager_CakeDeluxe.ShapeType>(collidedGridList[0].GetComponent<P26_CakeGridScript>()
+		var occupiedShapeList = new List<P26_ScriptManager_CakeDeluxe.ShapeType>(collidedGridList[0].GetComponent<P26_CakeGridScript>()
 			.occupiedShapeTypeList);
-		Debug.Log("update not intial empty grid with equal triangle, already existed shape amount: " + list2.Count);
-		foreach (var message in list2) {
+		Debug.Log("update not intial empty grid with equal triangle, already existed shape amount: " + occupiedShapeList.Count);
+		foreach (var message in occupiedShapeList) {
 			Debug.Log(message.ToString());
 		}
 
@@ -1576,7 +1576,7 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 		collidedGridList[0].GetComponent<P26_CakeGridScript>().ResetFreeShapeList();
 		switch (currentShapeType) {
 			case P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_NXNY:
-			if (list2.Contains(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_UP)) {
+			if (occupiedShapeList.Contains(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_UP)) {
 				UpdateGridFreeAreaToOccupiedFullArea();
 			}
 
@@ -1590,7 +1590,7 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 
 			break;
 			case P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_VERTICAL_NXPY:
-			if (list2.Contains(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_DOWN)) {
+			if (occupiedShapeList.Contains(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_DOWN)) {
 				UpdateGridFreeAreaToOccupiedFullArea();
 			}
 
@@ -1633,7 +1633,7 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 		// horizontal quarter triangles and the half rectangle, plus a trapezoid for some sides.
 		// The side ID decides which top or bottom slot is closed.
 		if (isEmptyPlaceable) {
-			var list = new List<P26_ScriptManager_CakeDeluxe.ShapeType> {
+			var freeShapeList = new List<P26_ScriptManager_CakeDeluxe.ShapeType> {
 				P26_ScriptManager_CakeDeluxe.ShapeType.HALF_GRID_RECTANGLE_HORIZONTAL,
 				P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_NXNY,
 				P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_NXPY,
@@ -1644,7 +1644,7 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 			switch (currentShapeType) {
 				case P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_NXNY:
 				if (currentCollidedColliderID == 1) {
-					list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_RIGHT);
+					freeShapeList.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_RIGHT);
 					collidedGridList[0].GetComponent<P26_CakeGridScript>().isFreeForTopTop = false;
 					collidedGridList[0].GetComponent<P26_CakeGridScript>().topTopShapeType = currentShapeType;
 				} else if (currentCollidedColliderID == 2) {
@@ -1658,7 +1658,7 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 					collidedGridList[0].GetComponent<P26_CakeGridScript>().isFreeForTopBottom = false;
 					collidedGridList[0].GetComponent<P26_CakeGridScript>().topBottomShapeType = currentShapeType;
 				} else if (currentCollidedColliderID == 2) {
-					list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_RIGHT);
+					freeShapeList.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_RIGHT);
 					collidedGridList[0].GetComponent<P26_CakeGridScript>().isFreeForBottomBottom = false;
 					collidedGridList[0].GetComponent<P26_CakeGridScript>().bottomBottomShapeType = currentShapeType;
 				}
@@ -1666,7 +1666,7 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 				break;
 				case P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_PXNY:
 				if (currentCollidedColliderID == 1) {
-					list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_LEFT);
+					freeShapeList.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_LEFT);
 					collidedGridList[0].GetComponent<P26_CakeGridScript>().isFreeForTopTop = false;
 					collidedGridList[0].GetComponent<P26_CakeGridScript>().topTopShapeType = currentShapeType;
 				} else if (currentCollidedColliderID == 2) {
@@ -1680,7 +1680,7 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 					collidedGridList[0].GetComponent<P26_CakeGridScript>().isFreeForTopBottom = false;
 					collidedGridList[0].GetComponent<P26_CakeGridScript>().topBottomShapeType = currentShapeType;
 				} else if (currentCollidedColliderID == 2) {
-					list.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_LEFT);
+					freeShapeList.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_LEFT);
 					collidedGridList[0].GetComponent<P26_CakeGridScript>().isFreeForBottomBottom = false;
 					collidedGridList[0].GetComponent<P26_CakeGridScript>().bottomBottomShapeType = currentShapeType;
 				}
@@ -1688,30 +1688,30 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 				break;
 			}
 
-			collidedGridList[0].GetComponent<P26_CakeGridScript>().AddFreeShapeList(list);
+			collidedGridList[0].GetComponent<P26_CakeGridScript>().AddFreeShapeList(freeShapeList);
 			return;
 		}
 
 		// The existing pieces are copied before the update. A matching trapezoid already present
-		// completes the cell. list3 collects a trapezoid option but is not written back to the
+		// completes the cell. newFreeShapeList collects a trapezoid option but is not written back to the
 		// cell in this path.
-		var list2 = new List<P26_ScriptManager_CakeDeluxe.ShapeType>(collidedGridList[0].GetComponent<P26_CakeGridScript>()
+		var occupiedShapeList = new List<P26_ScriptManager_CakeDeluxe.ShapeType>(collidedGridList[0].GetComponent<P26_CakeGridScript>()
 			.occupiedShapeTypeList);
-		var list3 = new List<P26_ScriptManager_CakeDeluxe.ShapeType>();
-		Debug.Log("update not intial empty grid with equal triangle, already existed shape amount: " + list2.Count);
-		foreach (var message in list2) {
+		var newFreeShapeList = new List<P26_ScriptManager_CakeDeluxe.ShapeType>();
+		Debug.Log("update not intial empty grid with equal triangle, already existed shape amount: " + occupiedShapeList.Count);
+		foreach (var message in occupiedShapeList) {
 			Debug.Log(message.ToString());
 		}
 
 		collidedGridList[0].GetComponent<P26_CakeGridScript>().ResetFreeShapeList();
 		switch (currentShapeType) {
 			case P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_NXNY:
-			if (list2.Contains(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_RIGHT)) {
+			if (occupiedShapeList.Contains(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_RIGHT)) {
 				UpdateGridFreeAreaToOccupiedFullArea();
 			}
 
 			if (currentCollidedColliderID == 1) {
-				list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_RIGHT);
+				newFreeShapeList.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_RIGHT);
 				collidedGridList[0].GetComponent<P26_CakeGridScript>().isFreeForTopTop = false;
 				collidedGridList[0].GetComponent<P26_CakeGridScript>().topTopShapeType = currentShapeType;
 			} else if (currentCollidedColliderID == 2) {
@@ -1721,7 +1721,7 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 
 			break;
 			case P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_NXPY:
-			if (list2.Contains(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_RIGHT)) {
+			if (occupiedShapeList.Contains(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_RIGHT)) {
 				UpdateGridFreeAreaToOccupiedFullArea();
 			}
 
@@ -1729,19 +1729,19 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 				collidedGridList[0].GetComponent<P26_CakeGridScript>().isFreeForTopBottom = false;
 				collidedGridList[0].GetComponent<P26_CakeGridScript>().topBottomShapeType = currentShapeType;
 			} else if (currentCollidedColliderID == 2) {
-				list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_RIGHT);
+				newFreeShapeList.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_RIGHT);
 				collidedGridList[0].GetComponent<P26_CakeGridScript>().isFreeForBottomBottom = false;
 				collidedGridList[0].GetComponent<P26_CakeGridScript>().bottomBottomShapeType = currentShapeType;
 			}
 
 			break;
 			case P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_PXNY:
-			if (list2.Contains(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_LEFT)) {
+			if (occupiedShapeList.Contains(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_LEFT)) {
 				UpdateGridFreeAreaToOccupiedFullArea();
 			}
 
 			if (currentCollidedColliderID == 1) {
-				list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_LEFT);
+				newFreeShapeList.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_LEFT);
 				collidedGridList[0].GetComponent<P26_CakeGridScript>().isFreeForTopTop = false;
 				collidedGridList[0].GetComponent<P26_CakeGridScript>().topTopShapeType = currentShapeType;
 			} else if (currentCollidedColliderID == 2) {
@@ -1751,7 +1751,7 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 
 			break;
 			case P26_ScriptManager_CakeDeluxe.ShapeType.QUAD_GRID_TRIANGLE_HORIZONTAL_PXPY:
-			if (list2.Contains(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_LEFT)) {
+			if (occupiedShapeList.Contains(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_LEFT)) {
 				UpdateGridFreeAreaToOccupiedFullArea();
 			}
 
@@ -1759,7 +1759,7 @@ public class P26_CakeDecoShapeScript : MonoBehaviour {
 				collidedGridList[0].GetComponent<P26_CakeGridScript>().isFreeForTopBottom = false;
 				collidedGridList[0].GetComponent<P26_CakeGridScript>().topBottomShapeType = currentShapeType;
 			} else if (currentCollidedColliderID == 2) {
-				list3.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_RIGHT);
+				newFreeShapeList.Add(P26_ScriptManager_CakeDeluxe.ShapeType.TRAPEZOID_RIGHT);
 				collidedGridList[0].GetComponent<P26_CakeGridScript>().isFreeForBottomBottom = false;
 				collidedGridList[0].GetComponent<P26_CakeGridScript>().bottomBottomShapeType = currentShapeType;
 			}
