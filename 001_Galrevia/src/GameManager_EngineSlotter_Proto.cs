@@ -342,33 +342,33 @@ public class GameManager_EngineSlotter_Proto: GameManager_ZapZapMath
 
         spriteScreenCover.gameObject.SetActive(true);
         OnOffGroupWorkshop(true);
-        GameObject[] array = tweenSmokeRight;
-        for (int i = 0; i < array.Length; i++) 
+        GameObject[] smokeObjects = tweenSmokeRight;
+        for (int i = 0; i < smokeObjects.Length; i++) 
         {
-            array[i].SetActive(false);
+            smokeObjects[i].SetActive(false);
         }
-        array = tweenSmokeWrong;
-        for (int i = 0; i < array.Length; i++) 
+        smokeObjects = tweenSmokeWrong;
+        for (int i = 0; i < smokeObjects.Length; i++) 
         {
-            array[i].SetActive(false);
+            smokeObjects[i].SetActive(false);
         }
-        TweenPosition[] array2 = tweenPositionTray;
-        for (int i = 0; i < array2.Length; i++)
+        TweenPosition[] trayTweens = tweenPositionTray;
+        for (int i = 0; i < trayTweens.Length; i++)
         {
-            array2[i].gameObject.SetActive(true);
-            array2[i].ResetToBeginning();
-        }
-
-        TweenPosition[] array3 = listTweenPositionWorkshop;
-        for (int i = 0; i < array3.Length; i++)
-        {
-            array3[i].ResetToBeginning();
+            trayTweens[i].gameObject.SetActive(true);
+            trayTweens[i].ResetToBeginning();
         }
 
-        TweenScale[] array4 = listTweenScaleWorkshop;
-        for (int i = 0; i < array4.Length; i++)
+        TweenPosition[] workshopPositionTweens = listTweenPositionWorkshop;
+        for (int i = 0; i < workshopPositionTweens.Length; i++)
         {
-            array4[i].ResetToBeginning();
+            workshopPositionTweens[i].ResetToBeginning();
+        }
+
+        TweenScale[] workshopScaleTweens = listTweenScaleWorkshop;
+        for (int i = 0; i < workshopScaleTweens.Length; i++)
+        {
+            workshopScaleTweens[i].ResetToBeginning();
         }
 
         StartCoroutine(waveanswer());
@@ -986,13 +986,13 @@ public class GameManager_EngineSlotter_Proto: GameManager_ZapZapMath
 
         spriteGaugeTimer.fillAmount = 1.0f;
 
-        GameObject[] array = tweenSmokeRight;
-        for (int i = 0; i < array.Length; i++) {
-            array[i].SetActive(false);
+        GameObject[] smokeObjects = tweenSmokeRight;
+        for (int i = 0; i < smokeObjects.Length; i++) {
+            smokeObjects[i].SetActive(false);
         }
-        array = tweenSmokeWrong;
-        for (int i = 0; i < array.Length; i++) {
-            array[i].SetActive(false);
+        smokeObjects = tweenSmokeWrong;
+        for (int i = 0; i < smokeObjects.Length; i++) {
+            smokeObjects[i].SetActive(false);
         }
 
         objectAnswer1.GetComponent<TweenScale>().ResetToBeginning();
@@ -1040,10 +1040,10 @@ public class GameManager_EngineSlotter_Proto: GameManager_ZapZapMath
         // wait for spaceship animation
         yield return new WaitForSeconds(delaySpaceship);
 
-        TweenPosition[] array2 = listTweenPositionWorkshop;
-        for (int i = 0; i < array2.Length; i++)
+        TweenPosition[] workshopPositionTweens = listTweenPositionWorkshop;
+        for (int i = 0; i < workshopPositionTweens.Length; i++)
         {
-            array2[i].PlayForward();
+            workshopPositionTweens[i].PlayForward();
         }
 
         TweenScale[] bruh = listTweenScaleWorkshop;
@@ -1059,10 +1059,10 @@ public class GameManager_EngineSlotter_Proto: GameManager_ZapZapMath
         GetSoundManager().PlaySoundEffect(clipEngineOpen);
         RunEngineDoorTRotation(true);
 
-        TweenPosition[] array3 = tweenPositionTray;
-        for (int i = 0; i < array3.Length; i++)
+        TweenPosition[] openingTrayTweens = tweenPositionTray;
+        for (int i = 0; i < openingTrayTweens.Length; i++)
         {
-            array3[i].PlayForward();
+            openingTrayTweens[i].PlayForward();
         }
         yield return new WaitForSeconds(durationTweenDoorRotate);
         RunEngineDoorTPosition(true);
@@ -1273,10 +1273,10 @@ public class GameManager_EngineSlotter_Proto: GameManager_ZapZapMath
         // wait.
         TweenScale.Begin(submitButtonObject, 0.1f, Vector3.zero);
 
-        TweenPosition[] array8 = tweenPositionTray;
-        for (int i = 0; i < array8.Length; i++)
+        TweenPosition[] closingTrayTweens = tweenPositionTray;
+        for (int i = 0; i < closingTrayTweens.Length; i++)
         {
-            array8[i].PlayReverse();
+            closingTrayTweens[i].PlayReverse();
         }
 
         objectAnswer1.GetComponent<TweenScale>().ResetToBeginning();
@@ -1319,16 +1319,16 @@ public class GameManager_EngineSlotter_Proto: GameManager_ZapZapMath
         yield return new WaitForSeconds(0.3f);
         OnOffGroupWorkshop(true);
 
-        TweenPosition[] array = listTweenPositionWorkshop;
-        for (int i = 0; i < array.Length; i++)
+        TweenPosition[] workshopPositionTweens = listTweenPositionWorkshop;
+        for (int i = 0; i < workshopPositionTweens.Length; i++)
         {
-            array[i].PlayReverse();
+            workshopPositionTweens[i].PlayReverse();
         }
 
-        TweenScale[] array4 = listTweenScaleWorkshop;
-        for (int i = 0; i < array4.Length; i++)
+        TweenScale[] workshopScaleTweens = listTweenScaleWorkshop;
+        for (int i = 0; i < workshopScaleTweens.Length; i++)
         {
-            array4[i].PlayReverse();
+            workshopScaleTweens[i].PlayReverse();
         }
 
         yield return new WaitForSeconds(delayBeforeGameStart);
@@ -1416,10 +1416,10 @@ public class GameManager_EngineSlotter_Proto: GameManager_ZapZapMath
         Debug.Log("User answer: " + userAnswer.answer);
 
 
-        TweenPosition[] array2 = tweenPositionTray;
-        for (int i = 0; i < array2.Length; i++)
+        TweenPosition[] trayTweens = tweenPositionTray;
+        for (int i = 0; i < trayTweens.Length; i++)
         {
-            array2[i].gameObject.SetActive(true);
+            trayTweens[i].gameObject.SetActive(true);
         }
         yield return new WaitForSeconds(0.5f);
 
@@ -1608,22 +1608,22 @@ public class GameManager_EngineSlotter_Proto: GameManager_ZapZapMath
         if (isCorrect)
         {
             GetSoundManager().PlaySoundEffect(clipWin2);
-            GameObject[] array = tweenSmokeRight;
-            for (int i = 0; i < array.Length; i++) {
-                array [i].SetActive(true);
-                if (array [i].GetComponent<TweenPosition> () != null) {
-                    array [i].GetComponent<TweenPosition> ().ResetToBeginning ();
-                    array [i].GetComponent<TweenPosition> ().PlayForward ();
+            GameObject[] smokeObjects = tweenSmokeRight;
+            for (int i = 0; i < smokeObjects.Length; i++) {
+                smokeObjects [i].SetActive(true);
+                if (smokeObjects [i].GetComponent<TweenPosition> () != null) {
+                    smokeObjects [i].GetComponent<TweenPosition> ().ResetToBeginning ();
+                    smokeObjects [i].GetComponent<TweenPosition> ().PlayForward ();
                 }
 
-                if (array [i].GetComponent<TweenAlpha> () != null) {
-                    array [i].GetComponent<TweenAlpha> ().ResetToBeginning ();
-                    array [i].GetComponent<TweenAlpha> ().PlayForward ();
+                if (smokeObjects [i].GetComponent<TweenAlpha> () != null) {
+                    smokeObjects [i].GetComponent<TweenAlpha> ().ResetToBeginning ();
+                    smokeObjects [i].GetComponent<TweenAlpha> ().PlayForward ();
                 }
 
-                if (array [i].GetComponent<TweenScale> () != null) {
-                    array [i].GetComponent<TweenScale> ().ResetToBeginning ();
-                    array [i].GetComponent<TweenScale> ().PlayForward ();
+                if (smokeObjects [i].GetComponent<TweenScale> () != null) {
+                    smokeObjects [i].GetComponent<TweenScale> ().ResetToBeginning ();
+                    smokeObjects [i].GetComponent<TweenScale> ().PlayForward ();
                 }
             }
 
@@ -1674,17 +1674,17 @@ public class GameManager_EngineSlotter_Proto: GameManager_ZapZapMath
         }
         else {
             GetSoundManager().PlaySoundEffect(clipFail);
-            GameObject[] array = tweenSmokeWrong;
-            for (int i = 0; i < array.Length; i++) {
-                array [i].SetActive(true);
-                if (array [i].GetComponent<TweenPosition> () != null) {
-                    array [i].GetComponent<TweenPosition> ().ResetToBeginning ();
-                    array [i].GetComponent<TweenPosition> ().PlayForward ();
+            GameObject[] smokeObjects = tweenSmokeWrong;
+            for (int i = 0; i < smokeObjects.Length; i++) {
+                smokeObjects [i].SetActive(true);
+                if (smokeObjects [i].GetComponent<TweenPosition> () != null) {
+                    smokeObjects [i].GetComponent<TweenPosition> ().ResetToBeginning ();
+                    smokeObjects [i].GetComponent<TweenPosition> ().PlayForward ();
                 }
 
-                if (array [i].GetComponent<TweenAlpha> () != null) {
-                    array [i].GetComponent<TweenAlpha> ().ResetToBeginning ();
-                    array [i].GetComponent<TweenAlpha> ().PlayForward ();
+                if (smokeObjects [i].GetComponent<TweenAlpha> () != null) {
+                    smokeObjects [i].GetComponent<TweenAlpha> ().ResetToBeginning ();
+                    smokeObjects [i].GetComponent<TweenAlpha> ().PlayForward ();
                 }
             }
         }
