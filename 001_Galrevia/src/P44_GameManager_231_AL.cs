@@ -1393,21 +1393,21 @@ public class P44_GameManager_231_AL : GameManager_ZapZapMath
         optionStringRow2 = currentQuestionClass.answer_option_2;
         optionStringRow3 = currentQuestionClass.answer_option_3;
 
-        string[] array1 = questionString.Split(':');
-        string[] array2 = optionStringRow1.Split(':');
-        string[] array3 = optionStringRow2.Split(':');
-        string[] array4 = optionStringRow3.Split(':');
+        string[] questionStringDivider = questionString.Split(':');
+        string[] optionRow1StringDivider = optionStringRow1.Split(':');
+        string[] optionRow2StringDivider = optionStringRow2.Split(':');
+        string[] optionRow3StringDivider = optionStringRow3.Split(':');
 
-        questionLeftString = array1[0];
-        questionRightString = array1[1];
+        questionLeftString = questionStringDivider[0];
+        questionRightString = questionStringDivider[1];
 
-        slotLeft1String = array2[0];
-        slotLeft2String = array3[0];
-        slotLeft3String = array4[0];
+        slotLeft1String = optionRow1StringDivider[0];
+        slotLeft2String = optionRow2StringDivider[0];
+        slotLeft3String = optionRow3StringDivider[0];
 
-        slotRight1String = array2[1];
-        slotRight2String = array3[1];
-        slotRight3String = array4[1];
+        slotRight1String = optionRow1StringDivider[1];
+        slotRight2String = optionRow2StringDivider[1];
+        slotRight3String = optionRow3StringDivider[1];
 
         questionObject1Script.SetUpQuestionObject231(questionLeftString);
         questionObject2Script.SetUpQuestionObject231(questionRightString);
@@ -1415,7 +1415,7 @@ public class P44_GameManager_231_AL : GameManager_ZapZapMath
         questionObject1Script.SetUpSlotSprite231();
         questionObject2Script.SetUpSlotSprite231();
 
-        Debug.Log("Set up question and slots: " + questionLeftString + ", " + questionRightString + ", " + array3.Length + ", " + array4.Length);
+        Debug.Log("Set up question and slots: " + questionLeftString + ", " + questionRightString + ", " + optionRow2StringDivider.Length + ", " + optionRow3StringDivider.Length);
 
         // Difficulties outside 1..5 leave the slots and options without a layout for this
         // question.
