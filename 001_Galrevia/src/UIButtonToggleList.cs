@@ -44,10 +44,10 @@ public class UIButtonToggleList : MonoBehaviour
 			lastSelectedButton.isEnabled = true;
 			lastSelectedButton.defaultColor = deselectedButtonColor;
 			lastSelectedButton.UpdateColor(true);
-			ButtonBehaviourForUnitySprite component = lastSelectedButton.GetComponent<ButtonBehaviourForUnitySprite>();
-			if (component != null)
+			ButtonBehaviourForUnitySprite deselectedButtonBehaviour = lastSelectedButton.GetComponent<ButtonBehaviourForUnitySprite>();
+			if (deselectedButtonBehaviour != null)
 			{
-				component.SetToReleasedState();
+				deselectedButtonBehaviour.SetToReleasedState();
 			}
 		}
 		lastSelectedButton = targetButton;
@@ -56,10 +56,10 @@ public class UIButtonToggleList : MonoBehaviour
 		lastSelectedButton.isEnabled = false;
 		lastSelectedButton.disabledColor = selectedButtonColor;
 		lastSelectedButton.UpdateColor(true);
-		ButtonBehaviourForUnitySprite component2 = lastSelectedButton.GetComponent<ButtonBehaviourForUnitySprite>();
-		if (component2 != null)
+		ButtonBehaviourForUnitySprite selectedButtonBehaviour = lastSelectedButton.GetComponent<ButtonBehaviourForUnitySprite>();
+		if (selectedButtonBehaviour != null)
 		{
-			component2.SetToPressedState();
+			selectedButtonBehaviour.SetToPressedState();
 		}
 	}
 }
