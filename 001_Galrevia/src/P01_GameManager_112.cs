@@ -1105,82 +1105,82 @@ public class P01_GameManager_112 : GameManager_ZapZapMath
 	/// </summary>
 	private string SetUpLocalizedQuestionLabel(string in_questionString)
 	{
-		string text = in_questionString;
-		if (text.Contains("and"))
+		string resultString = in_questionString;
+		if (resultString.Contains("and"))
 		{
-			text = text.Replace("and", localizedAnd);
+			resultString = resultString.Replace("and", localizedAnd);
 		}
-		if (text.Contains("Triangle"))
+		if (resultString.Contains("Triangle"))
 		{
-			if (text.Contains("Triangles"))
+			if (resultString.Contains("Triangles"))
 			{
-				text = text.Replace("Triangles", localizedTriangles);
+				resultString = resultString.Replace("Triangles", localizedTriangles);
 			}
 			else
 			{
-				text = text.Replace("Triangle", localizedTriangle);
+				resultString = resultString.Replace("Triangle", localizedTriangle);
 			}
 		}
-		if (text.Contains("Hexagon"))
+		if (resultString.Contains("Hexagon"))
 		{
-			if (text.Contains("Hexagons"))
+			if (resultString.Contains("Hexagons"))
 			{
-				text = text.Replace("Hexagons", localizedHexagons);
+				resultString = resultString.Replace("Hexagons", localizedHexagons);
 			}
 			else
 			{
-				text = text.Replace("Hexagon", localizedHexagon);
+				resultString = resultString.Replace("Hexagon", localizedHexagon);
 			}
 		}
-		if (text.Contains("Pentagon"))
+		if (resultString.Contains("Pentagon"))
 		{
-			if (text.Contains("Pentagons"))
+			if (resultString.Contains("Pentagons"))
 			{
-				text = text.Replace("Pentagons", localizedPentagons);
+				resultString = resultString.Replace("Pentagons", localizedPentagons);
 			}
 			else
 			{
-				text = text.Replace("Pentagon", localizedPentagon);
+				resultString = resultString.Replace("Pentagon", localizedPentagon);
 			}
 		}
-		if (text.Contains("Quadrilateral"))
+		if (resultString.Contains("Quadrilateral"))
 		{
-			if (text.Contains("Quadrilaterals"))
+			if (resultString.Contains("Quadrilaterals"))
 			{
-				text = text.Replace("Quadrilaterals", localizedQuadrilaterals);
+				resultString = resultString.Replace("Quadrilaterals", localizedQuadrilaterals);
 			}
 			else
 			{
-				text = text.Replace("Quadrilateral", localizedQuadrilateral);
+				resultString = resultString.Replace("Quadrilateral", localizedQuadrilateral);
 			}
 		}
 		// For Simplified Chinese a measure word is added after each digit 1 to 5, e.g. "3
 		// Triangles and 2 Hexagons" gets "3个" and "2个". Each digit is replaced wherever it occurs.
 		if (GameUtilZap.GetSelectedLanguageCode() == "zh-CN")
 		{
-			if (text.Contains("1"))
+			if (resultString.Contains("1"))
 			{
-				text = text.Replace("1", "1个");
+				resultString = resultString.Replace("1", "1个");
 			}
-			if (text.Contains("2"))
+			if (resultString.Contains("2"))
 			{
-				text = text.Replace("2", "2个");
+				resultString = resultString.Replace("2", "2个");
 			}
-			if (text.Contains("3"))
+			if (resultString.Contains("3"))
 			{
-				text = text.Replace("3", "3个");
+				resultString = resultString.Replace("3", "3个");
 			}
-			if (text.Contains("4"))
+			if (resultString.Contains("4"))
 			{
-				text = text.Replace("4", "4个");
+				resultString = resultString.Replace("4", "4个");
 			}
-			if (text.Contains("5"))
+			if (resultString.Contains("5"))
 			{
-				text = text.Replace("5", "5个");
+				resultString = resultString.Replace("5", "5个");
 			}
 		}
-		Debug.Log(text);
-		return text;
+		Debug.Log(resultString);
+		return resultString;
 	}
 
 	/// <summary>
