@@ -942,20 +942,20 @@ public class P37_GameManager_216_AL : GameManager_ZapZapMath
 
     private string LocalizeQuestionString(string in_stringToLocalize)
     {
-        string text = in_stringToLocalize;
+        string localizedString = in_stringToLocalize;
         // Replaces only the English words "energy" and "fuel" inside the rate or target text.
         // Numbers and units such as km and sec are left as they are.
         if (in_stringToLocalize.Contains("energy"))
         {
-            string localizedString = GameSetting.GetLocalizedString("energy");
-            text = text.Replace("energy", localizedString);
+            string energyString = GameSetting.GetLocalizedString("energy");
+            localizedString = localizedString.Replace("energy", energyString);
         }
         if (in_stringToLocalize.Contains("fuel"))
         {
-            string localizedString2 = GameSetting.GetLocalizedString("fuel");
-            text = text.Replace("fuel", localizedString2);
+            string fuelString = GameSetting.GetLocalizedString("fuel");
+            localizedString = localizedString.Replace("fuel", fuelString);
         }
-        return text;
+        return localizedString;
     }
 
     /// <summary>
