@@ -135,20 +135,20 @@ public class P44_QuestionSlotScript_231_AL : MonoBehaviour
 
     public void AnalysisValueAndSpriteType(string in_optionString)
     {
-        string text = in_optionString;
-        if (text.Contains("G") || text.Contains("g"))
+        string optionString = in_optionString;
+        if (optionString.Contains("G") || optionString.Contains("g"))
         {
                 this.optionSpriteType = "G";
-            text = text.Replace("G", string.Empty);
-            text = text.Replace("g", string.Empty);
+            optionString = optionString.Replace("G", string.Empty);
+            optionString = optionString.Replace("g", string.Empty);
         }
-        else if (text.Contains("N") || text.Contains("n"))
+        else if (optionString.Contains("N") || optionString.Contains("n"))
         {
                 this.optionSpriteType = "N";
-            text = text.Replace("N", string.Empty);
-            text = text.Replace("n", string.Empty);
+            optionString = optionString.Replace("N", string.Empty);
+            optionString = optionString.Replace("n", string.Empty);
         }
-        this.optionValue = text;
+        this.optionValue = optionString;
     }
 
     private void SetUpSprite(string in_spriteType)
