@@ -820,7 +820,7 @@ public class P13_GameManager_128_AL : GameManager_ZapZapMath
 
             yield return new WaitForSeconds(1.5f);
 
-            (TweenPosition.Begin(scannerObject, 0.5f, new Vector3(0, -1500, 0))).method = UITweener.Method.EaseOut;
+            TweenPosition.Begin(scannerObject, 0.5f, new Vector3(0, -1500, 0)).method = UITweener.Method.EaseOut;
             sfxAudioSource.PlayOneShot(scannerInAudio);
 
             yield return new WaitForSeconds(1f);
