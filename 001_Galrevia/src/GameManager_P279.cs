@@ -462,13 +462,13 @@ public class GameManager_P279 : GameManager_ZapZapMath
                 {
                     q2 = UnityEngine.Random.Range(int.Parse(_currentQuestion.question), 11);
                 } while (q1 == q2);
-                q3 = PickDistinctValue(int.Parse(_currentQuestion.question), 11, q1, q2);
+                q3 = MathHelper.PickDistinctValue(int.Parse(_currentQuestion.question), 11, q1, q2);
                 // Redraws q3 under the same constraint as the line above, so q3 remains distinct
                 // from q1 and q2.
-                q3 = PickDistinctValue(int.Parse(_currentQuestion.question), 11, q1, q2);
+                q3 = MathHelper.PickDistinctValue(int.Parse(_currentQuestion.question), 11, q1, q2);
                 // The fourth number follows the same band as the other distractors and must differ
                 // from all three earlier values.
-                q4 = PickDistinctValue(int.Parse(_currentQuestion.question), 11, q1, q2, q3);
+                q4 = MathHelper.PickDistinctValue(int.Parse(_currentQuestion.question), 11, q1, q2, q3);
             }
             if (_currentQuestion.answer == "<")
             {
@@ -477,8 +477,8 @@ public class GameManager_P279 : GameManager_ZapZapMath
                 {
                     q2 = UnityEngine.Random.Range(1, int.Parse(_currentQuestion.question) + 1);
                 } while (q1 == q2);
-                q3 = PickDistinctValue(1, int.Parse(_currentQuestion.question) + 1, q1, q2);
-                q4 = PickDistinctValue(1, int.Parse(_currentQuestion.question) + 1, q1, q2, q3);
+                q3 = MathHelper.PickDistinctValue(1, int.Parse(_currentQuestion.question) + 1, q1, q2);
+                q4 = MathHelper.PickDistinctValue(1, int.Parse(_currentQuestion.question) + 1, q1, q2, q3);
             }
             if (_currentQuestion.answer == "=")
             {
@@ -614,12 +614,12 @@ public class GameManager_P279 : GameManager_ZapZapMath
                 {
                     q2 = UnityEngine.Random.Range(int.Parse(_currentQuestion.question), 11);
                 } while (q1 == q2);
-                q3 = PickDistinctValue(int.Parse(_currentQuestion.question), 11, q1, q2);
-                q3 = PickDistinctValue(int.Parse(_currentQuestion.question), 11, q1, q2);
-                q4 = PickDistinctValue(int.Parse(_currentQuestion.question), 11, q1, q2, q3);
+                q3 = MathHelper.PickDistinctValue(int.Parse(_currentQuestion.question), 11, q1, q2);
+                q3 = MathHelper.PickDistinctValue(int.Parse(_currentQuestion.question), 11, q1, q2);
+                q4 = MathHelper.PickDistinctValue(int.Parse(_currentQuestion.question), 11, q1, q2, q3);
                 // With question 6, ">" needs four distinct distractors from 6..10. When the question
                 // leaves too few values in question..10, the rest are drawn from 1..10.
-                q5 = PickDistinctValue(int.Parse(_currentQuestion.question), 11, q1, q2, q3, q4);
+                q5 = MathHelper.PickDistinctValue(int.Parse(_currentQuestion.question), 11, q1, q2, q3, q4);
             }
             if (_currentQuestion.answer == "<")
             {
@@ -628,11 +628,11 @@ public class GameManager_P279 : GameManager_ZapZapMath
                 {
                     q2 = UnityEngine.Random.Range(1, int.Parse(_currentQuestion.question) + 1);
                 } while (q1 == q2);
-                q3 = PickDistinctValue(1, int.Parse(_currentQuestion.question) + 1, q1, q2);
-                q4 = PickDistinctValue(1, int.Parse(_currentQuestion.question) + 1, q1, q2, q3);
+                q3 = MathHelper.PickDistinctValue(1, int.Parse(_currentQuestion.question) + 1, q1, q2);
+                q4 = MathHelper.PickDistinctValue(1, int.Parse(_currentQuestion.question) + 1, q1, q2, q3);
                 // With five fish, "<" needs four distinct distractors from 1..question. When the
                 // question is below 4, the rest are drawn from 1..10.
-                q5 = PickDistinctValue(1, int.Parse(_currentQuestion.question) + 1, q1, q2, q3, q4);
+                q5 = MathHelper.PickDistinctValue(1, int.Parse(_currentQuestion.question) + 1, q1, q2, q3, q4);
             }
             if (_currentQuestion.answer == "=")
             {
@@ -1239,26 +1239,6 @@ public class GameManager_P279 : GameManager_ZapZapMath
                 return right;
             }
         }
-    }
-
-    /// <summary>
-    /// Picks a value in min..max-1 that is not in used. When every value there is taken, it picks
-    /// from 1..10 instead.
-    /// </summary>
-    private static int PickDistinctValue(int min, int max, params int[] used)
-    {
-        bool hasFree = false;
-        for (int v = min; v < max; v++)
-        {
-            if (Array.IndexOf(used, v) < 0) { hasFree = true; break; }
-        }
-        if (!hasFree) { min = 1; max = 11; }
-        int value;
-        do
-        {
-            value = UnityEngine.Random.Range(min, max);
-        } while (Array.IndexOf(used, value) >= 0);
-        return value;
     }
 
     /// <summary>

@@ -564,17 +564,17 @@ public class GameManager_P279_Proto : GameManager_ZapZapMath {
 			{
 				q1 = Random.Range (1, int.Parse(_currentQuestion.question));
 				do {q2 = Random.Range (int.Parse(_currentQuestion.question) ,11);} while (q1 == q2);
-				q3 = PickDistinctValue (int.Parse(_currentQuestion.question), 11, q1, q2);
-				q3 = PickDistinctValue (int.Parse(_currentQuestion.question), 11, q1, q2);
-				q4 = PickDistinctValue (int.Parse(_currentQuestion.question), 11, q1, q2, q3);
+				q3 = MathHelper.PickDistinctValue (int.Parse(_currentQuestion.question), 11, q1, q2);
+				q3 = MathHelper.PickDistinctValue (int.Parse(_currentQuestion.question), 11, q1, q2);
+				q4 = MathHelper.PickDistinctValue (int.Parse(_currentQuestion.question), 11, q1, q2, q3);
 			}
 			
 			if (_currentQuestion.answer == "<")
 			{
 				q1 = Random.Range (int.Parse(_currentQuestion.question) + 1, 10);
 				do {q2 = Random.Range (1, int.Parse(_currentQuestion.question)+1 );} while (q1 == q2);
-				q3 = PickDistinctValue (1, int.Parse(_currentQuestion.question)+1, q1, q2);
-				q4 = PickDistinctValue (1, int.Parse(_currentQuestion.question)+1, q1, q2, q3);
+				q3 = MathHelper.PickDistinctValue (1, int.Parse(_currentQuestion.question)+1, q1, q2);
+				q4 = MathHelper.PickDistinctValue (1, int.Parse(_currentQuestion.question)+1, q1, q2, q3);
 			}
 			
 			if (_currentQuestion.answer == "=")
@@ -694,19 +694,19 @@ public class GameManager_P279_Proto : GameManager_ZapZapMath {
 			{
 				q1 = Random.Range (1, int.Parse(_currentQuestion.question));
 				do {q2 = Random.Range (int.Parse(_currentQuestion.question) ,11);} while (q1 == q2);
-				q3 = PickDistinctValue (int.Parse(_currentQuestion.question), 11, q1, q2);
-				q3 = PickDistinctValue (int.Parse(_currentQuestion.question), 11, q1, q2);
-				q4 = PickDistinctValue (int.Parse(_currentQuestion.question), 11, q1, q2, q3);
-				q5 = PickDistinctValue (int.Parse(_currentQuestion.question), 11, q1, q2, q3, q4);
+				q3 = MathHelper.PickDistinctValue (int.Parse(_currentQuestion.question), 11, q1, q2);
+				q3 = MathHelper.PickDistinctValue (int.Parse(_currentQuestion.question), 11, q1, q2);
+				q4 = MathHelper.PickDistinctValue (int.Parse(_currentQuestion.question), 11, q1, q2, q3);
+				q5 = MathHelper.PickDistinctValue (int.Parse(_currentQuestion.question), 11, q1, q2, q3, q4);
 			}
 			
 			if (_currentQuestion.answer == "<")
 			{
 				q1 = Random.Range (int.Parse(_currentQuestion.question) + 1, 10);
 				do {q2 = Random.Range (1, int.Parse(_currentQuestion.question)+1 );} while (q1 == q2);
-				q3 = PickDistinctValue (1, int.Parse(_currentQuestion.question)+1, q1, q2);
-				q4 = PickDistinctValue (1, int.Parse(_currentQuestion.question)+1, q1, q2, q3);
-				q5 = PickDistinctValue (1, int.Parse(_currentQuestion.question)+1, q1, q2, q3, q4);
+				q3 = MathHelper.PickDistinctValue (1, int.Parse(_currentQuestion.question)+1, q1, q2);
+				q4 = MathHelper.PickDistinctValue (1, int.Parse(_currentQuestion.question)+1, q1, q2, q3);
+				q5 = MathHelper.PickDistinctValue (1, int.Parse(_currentQuestion.question)+1, q1, q2, q3, q4);
 			}
 			
 			if (_currentQuestion.answer == "=")
@@ -1294,21 +1294,6 @@ public class GameManager_P279_Proto : GameManager_ZapZapMath {
 				return right;
 			}
 		}
-	}
-
-	/// <summary>
-	/// Picks a value in min..max-1 that is not in used. When every value there is taken, it picks
-	/// from 1..10 instead.
-	/// </summary>
-	private static int PickDistinctValue(int min, int max, params int[] used) {
-		bool hasFree = false;
-		for (int v = min; v < max; v++) {
-			if (System.Array.IndexOf(used, v) < 0) { hasFree = true; break; }
-		}
-		if (!hasFree) { min = 1; max = 11; }
-		int value;
-		do { value = Random.Range(min, max); } while (System.Array.IndexOf(used, value) >= 0);
-		return value;
 	}
 
 	/// <summary>

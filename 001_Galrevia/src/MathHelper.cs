@@ -37,4 +37,24 @@ public class MathHelper
         while (rest > 0);
         return digits.ToArray();
     }
+
+    /// <summary>
+    /// Picks a value in min..max-1 that is not in used. When every value there is taken, it picks
+    /// from 1..10 instead.
+    /// </summary>
+    public static int PickDistinctValue(int min, int max, params int[] used)
+    {
+        bool hasFree = false;
+        for (int v = min; v < max; v++)
+        {
+            if (System.Array.IndexOf(used, v) < 0) { hasFree = true; break; }
+        }
+        if (!hasFree) { min = 1; max = 11; }
+        int value;
+        do
+        {
+            value = Random.Range(min, max);
+        } while (System.Array.IndexOf(used, value) >= 0);
+        return value;
+    }
 }
