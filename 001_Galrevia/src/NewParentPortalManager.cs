@@ -1095,10 +1095,10 @@ public class NewParentPortalManager : MonoBehaviour
 
 
                 Debug.Log(GameSetting.DOMAIN_NAME);
-                if (jsonStudent.data.game_profile[0].login_reward != null &&
+                if (jsonStudent.data.game_profile.Length > 1 && jsonStudent.data.game_profile[1].login_reward != null &&
                     GameSetting.DOMAIN_NAME.Contains("develop."))
                 {
-                    if (jsonStudent.data.game_profile[0].login_reward.coins != 0)
+                    if (jsonStudent.data.game_profile[1].login_reward.coins != 0)
                     {
                         PlayerPrefs.SetInt(jsonStudent.data.game_profile[0].username + "loginreward",
                             jsonStudent.data.game_profile[1].login_reward.coins);

@@ -416,6 +416,32 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
+		public void APlayerPlayedFromThePortalOnTheDevelopServerKeepsTheDaysLoginReward()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				// The develop server, which the sign-in's daily reward is read from.
+				GameSetting.ChangeDomainName(server.Url.Replace("/developers/", "/develop.example/"));
+				server.Store.Parents.Add(new Parent { Id = "p6", Name = "Ada", Email = "ada@example.com", Password = "secret6", Role = "parent", Token = "token-ada" });
+				Student leo = new Student { Id = "86", StudentId = "S86", ParentId = "p6", GameCode = "leo861", Password = "5678", FirstName = "Leo", Grade = "2", AvatarId = "1" };
+				server.Store.Students.Add(leo);
+				NewParentPortalManager portal = (NewParentPortalManager)SceneBuilder.OpenScreen(typeof(NewParentPortalManager));
+				EngineLoop.Run(0.2f);
+				SignIn(Scene.Get<ParentManager>(portal, "ParentManager"), "ada@example.com", "secret6");
+				Tap(Assert.Single(portal.gridListOfStudent.GetComponentsInChildren<StudentCard>()).gameObject);
+				EngineLoop.Run(1.5f);
+				// The card was listed yesterday, its sign-in taking that day's reward: the play is today's first sign-in.
+				leo.LastCheckIn = null;
+				Tap(Scene.Get<GameObject>(portal, "panelSelectingProfile").transform.Find("PlayButton").gameObject);
+				EngineLoop.Run(2f);
+				Assert.Equal(new[] { 100, 2 }, new[] { PlayerPrefs.GetInt("leo861loginreward"), PlayerPrefs.GetInt("leo861loginday") });
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+				System.IO.File.Delete(SavedProfiles);
+			}
+		}
+
+		[Fact]
 		public void AClaimSentWhileTheServerCannotBeReachedIsSentAgainByItsButtonOnceItAnswers()
 		{
 			using (Server server = ServerStandIn.Start())
