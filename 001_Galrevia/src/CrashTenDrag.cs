@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Car that snaps into its team's next slot when dropped inside the target rectangle, otherwise
-/// returns to defaultpos.
+/// returns to defaultpos. A parked car keeps its slot.
 /// </summary>
 public class CrashTenDrag : MonoBehaviour
 {
@@ -14,6 +14,7 @@ public class CrashTenDrag : MonoBehaviour
     public int maxy;
     public Vector3 defaultpos;
     public bool TeamA;
+    private bool parked;
 
     private void Start()
     {
@@ -23,8 +24,9 @@ public class CrashTenDrag : MonoBehaviour
     {
         if (!isPressed)
         {
-            // Bounds are exclusive, so a drop exactly on an edge counts as outside.
-            if (transform.localPosition.y > miny && transform.localPosition.y < maxy)
+            // Bounds are exclusive, so a drop exactly on an edge counts as outside. A parked car
+            // takes no second slot: wherever it is dropped again it goes back to its own.
+            if (!parked && transform.localPosition.y > miny && transform.localPosition.y < maxy)
             {
                 if (transform.localPosition.x > minx && transform.localPosition.x < maxx)
                 {
@@ -39,6 +41,8 @@ public class CrashTenDrag : MonoBehaviour
                         transform.localPosition = manager.fixedcarpos[manager.teamBcarnum];
                         manager.teamBcarnum++;
                     }
+                    defaultpos = transform.localPosition;
+                    parked = true;
                 }
                 else
                 {

@@ -687,6 +687,24 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
+		public void CrashTen_ParkedCarTappedAgainKeepsItsSlot()
+		{
+			// A team A car in the parking rectangle, two slots, tapped where drawn: it parks in the first slot, then is
+			// tapped twice more where it stands.
+			CrashTenDrag car = (CrashTenDrag)Galrevia.Player.SceneBuilder.OpenScreen(typeof(CrashTenDrag));
+			car.gameObject.AddComponent<BoxCollider>().size = new Vector3(100f, 100f, 0f);
+			car.TeamA = true;
+			car.minx = car.miny = -300;
+			car.maxx = car.maxy = 300;
+			car.manager.fixedcarpos = new[] { new Vector3(100f, 0f, 0f), new Vector3(200f, 0f, 0f) };
+			for (int i = 0; i < 3; i++)
+				AppScreen.Tap(car.gameObject);
+			Assert.Equal(new Vector3(100f, 0f, 0f), car.transform.localPosition);
+			Assert.Equal(1, car.manager.teamAcarnum);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
+		[Fact]
 		public void FlashCard_GemsTappedInCountingOrder()
 		{
 			using (GamesN1.ServeFiveTimes("0", "id", "1", "question", "7,8,9,10", "difficulty", "2"))
