@@ -97,8 +97,7 @@ public class GameManager_P135_AL : GameManager_ZapZapMath
 	protected ResponseQuestion_P135 GetCurrentQuestion()
 	{
 		// The tutorial, and any mode that is neither normal nor adaptive, falls through to the
-		// fixed question below. That question has no number1 or answer options, which the
-		// initialize coroutine needs.
+		// fixed question below, 1/4 + 2/4 with its four answer options.
 		if (GetCurrentGameStatus () != GameStatus.TUTORIAL)
 		{
 			if (!useDummyData)
@@ -126,6 +125,14 @@ public class GameManager_P135_AL : GameManager_ZapZapMath
 		dummyQuestion.question = "3,1+2";
 		dummyQuestion.answer = "=";
 		dummyQuestion.difficulty = "5";
+		dummyQuestion.number1 = "1/4";
+		dummyQuestion.number1_multiplier = 1;
+		dummyQuestion.number2 = "2/4";
+		dummyQuestion.number2_multiplier = 1;
+		dummyQuestion.answer_option_1 = "3/4";
+		dummyQuestion.answer_option_2 = "3/8";
+		dummyQuestion.answer_option_3 = "1/4";
+		dummyQuestion.answer_option_4 = "2/4";
 		return dummyQuestion;
 	}
 
@@ -244,6 +251,15 @@ public class GameManager_P135_AL : GameManager_ZapZapMath
 			dummyQuestion1.id = (i+1).ToString();
 			dummyQuestion1.question = dummyQuestionTexts[i];
 			dummyQuestion1.difficulty = (i+1).ToString();
+			dummyQuestion1.answer = "3/4";
+			dummyQuestion1.number1 = "1/4";
+			dummyQuestion1.number1_multiplier = 1;
+			dummyQuestion1.number2 = "2/4";
+			dummyQuestion1.number2_multiplier = 1;
+			dummyQuestion1.answer_option_1 = "3/4";
+			dummyQuestion1.answer_option_2 = "3/8";
+			dummyQuestion1.answer_option_3 = "1/4";
+			dummyQuestion1.answer_option_4 = "2/4";
 			dummyQuestionList.Add(dummyQuestion1);
 		}
 	}
