@@ -181,7 +181,7 @@ public class GameManager_P153_AL : GameManager_ZapZapMath
 
     /// <summary>
     /// The tutorial, and any case not matched above, uses a fixed built-in question rather than
-    /// loaded data.
+    /// loaded data: a 1 : 2 burger with nothing preset.
     /// </summary>
     protected ResponseQuestion_P153 GetCurrentQuestion()
     {
@@ -211,7 +211,13 @@ public class GameManager_P153_AL : GameManager_ZapZapMath
         {
             question = "3,1+2",
             answer = "=",
-            difficulty = "5"
+            difficulty = "5",
+            patty = "1",
+            greens = "2",
+            cheese = "0",
+            preset_patty = "0",
+            preset_greens = "0",
+            preset_cheese = "0"
         });
     }
 
@@ -600,7 +606,7 @@ public class GameManager_P153_AL : GameManager_ZapZapMath
         dummyQuestionList = new List<ResponseQuestion_P153>();
 
         {
-            ResponseQuestion_P153 dummyQuestion = new ResponseQuestion_P153();
+            ResponseQuestion_P153 dummyQuestion = new ResponseQuestion_P153() { patty = "1", greens = "2", cheese = "0", preset_patty = "0", preset_greens = "0", preset_cheese = "0" };
             dummyQuestion.id = "1";
             dummyQuestion.question = "3";
             dummyQuestion.difficulty = "1";
@@ -609,7 +615,7 @@ public class GameManager_P153_AL : GameManager_ZapZapMath
         }
 
         {
-            ResponseQuestion_P153 dummyQuestion = new ResponseQuestion_P153();
+            ResponseQuestion_P153 dummyQuestion = new ResponseQuestion_P153() { patty = "1", greens = "2", cheese = "0", preset_patty = "0", preset_greens = "0", preset_cheese = "0" };
             dummyQuestion.id = "2";
             dummyQuestion.question = "6";
             dummyQuestion.difficulty = "2";
@@ -618,7 +624,7 @@ public class GameManager_P153_AL : GameManager_ZapZapMath
         }
 
         {
-            ResponseQuestion_P153 dummyQuestion = new ResponseQuestion_P153();
+            ResponseQuestion_P153 dummyQuestion = new ResponseQuestion_P153() { patty = "1", greens = "2", cheese = "0", preset_patty = "0", preset_greens = "0", preset_cheese = "0" };
             dummyQuestion.id = "3";
             dummyQuestion.question = "2";
             dummyQuestion.difficulty = "3";
@@ -627,7 +633,7 @@ public class GameManager_P153_AL : GameManager_ZapZapMath
         }
 
         {
-            ResponseQuestion_P153 dummyQuestion = new ResponseQuestion_P153();
+            ResponseQuestion_P153 dummyQuestion = new ResponseQuestion_P153() { patty = "1", greens = "2", cheese = "0", preset_patty = "0", preset_greens = "0", preset_cheese = "0" };
             dummyQuestion.id = "4";
             dummyQuestion.question = "7";
             dummyQuestion.difficulty = "4";
@@ -636,7 +642,7 @@ public class GameManager_P153_AL : GameManager_ZapZapMath
         }
 
         {
-            ResponseQuestion_P153 dummyQuestion = new ResponseQuestion_P153();
+            ResponseQuestion_P153 dummyQuestion = new ResponseQuestion_P153() { patty = "1", greens = "2", cheese = "0", preset_patty = "0", preset_greens = "0", preset_cheese = "0" };
             dummyQuestion.id = "5";
             dummyQuestion.question = "5";
             dummyQuestion.difficulty = "5";
