@@ -367,7 +367,7 @@ public class GameManager_P222_AL : GameManager_ZapZapMath
     }
 
     /// <summary>
-    /// Dummy questions only fill question and params, not answer; InitializeQuestion parses answer.
+    /// Dummy questions fill question, params and answer, rounded to the nearest ten as the first level asks.
     /// </summary>
     protected override void GenerateDummyQuestions()
     {
@@ -375,7 +375,8 @@ public class GameManager_P222_AL : GameManager_ZapZapMath
 
         ResponseQuestion_P222 q1 = new ResponseQuestion_P222();
         q1.id = "1";
-        q1.question = "3";
+        q1.question = "215.3201";
+        q1.answer = "220.0000";
         q1.question_param_1 = "2";
         q1.question_param_2 = "4";
         q1.difficulty = "1";
@@ -383,7 +384,8 @@ public class GameManager_P222_AL : GameManager_ZapZapMath
 
         ResponseQuestion_P222 q2 = new ResponseQuestion_P222();
         q2.id = "2";
-        q2.question = "6";
+        q2.question = "342.1875";
+        q2.answer = "340.0000";
         q2.question_param_1 = "1";
         q2.question_param_2 = "2";
         q2.difficulty = "2";
@@ -391,7 +393,8 @@ public class GameManager_P222_AL : GameManager_ZapZapMath
 
         ResponseQuestion_P222 q3 = new ResponseQuestion_P222();
         q3.id = "3";
-        q3.question = "2";
+        q3.question = "127.6400";
+        q3.answer = "130.0000";
         q3.question_param_1 = "4";
         q3.question_param_2 = "6";
         q3.difficulty = "3";
@@ -399,7 +402,8 @@ public class GameManager_P222_AL : GameManager_ZapZapMath
 
         ResponseQuestion_P222 q4 = new ResponseQuestion_P222();
         q4.id = "4";
-        q4.question = "7";
+        q4.question = "468.0937";
+        q4.answer = "470.0000";
         q4.question_param_1 = "1";
         q4.question_param_2 = "3";
         q4.difficulty = "4";
@@ -407,7 +411,8 @@ public class GameManager_P222_AL : GameManager_ZapZapMath
 
         ResponseQuestion_P222 q5 = new ResponseQuestion_P222();
         q5.id = "5";
-        q5.question = "5";
+        q5.question = "583.2519";
+        q5.answer = "580.0000";
         q5.question_param_1 = "5";
         q5.question_param_2 = "2";
         q5.difficulty = "5";

@@ -52,6 +52,20 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
+		public void P222_DummyDecimalShownOnItsDigitWheels()
+		{
+			GameManager_P222 game = GamesN1.Start<GameManager_P222>();
+			string Wheels() => game.hundred.text + game.tens.text + game.ones.text + "." + game.tenths.text + game.hundredths.text + game.thousandths.text + game.tenthousandths.text;
+			string first = Wheels();
+			Assert.Equal(game.question.text, first);
+			// The wheels left at the question are judged wrong against its answer, and the next question comes.
+			GamesN1.Answer(game, false, () => M1Games.TapButton(game.submitcollider.gameObject, nameof(GameManager_P222.SubmitAnswer)));
+			Assert.NotEqual(first, Wheels());
+			Assert.Equal(game.question.text, Wheels());
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
+		[Fact]
 		public void P198_NumberRoundedToTensByItsDigitButtons()
 		{
 			using (GamesN1.Serve("198", GamesN1.Questions("21", "20", "16", "20", "34", "30", "45", "50", "57", "60")))
