@@ -316,8 +316,8 @@ public class GameManager_P256 : GameManager_ZapZapMath
 
         }
         // Difficulty 3 expects up to four pieces, as in "a/bxc/d": pieces 0 and 1 form the first
-        // fraction and pieces 2 and 3 the second. The left expression goes into the q2 labels and
-        // the right one into the q1 labels.
+        // fraction and pieces 2 and 3 the second. The left expression goes into the q1 labels and
+        // the right one into the q2 labels.
         if (GetPlayerCurrentDifficulty() == "3")
         {
             q1toplabel.gameObject.SetActive(true);
@@ -339,10 +339,10 @@ public class GameManager_P256 : GameManager_ZapZapMath
             q1basiclabel.gameObject.SetActive(false);
             q2basiclabel.gameObject.SetActive(false);
             split = currentQuestion.questions.left_question_1.Split('/', 'x');
-            if (split[0].Length == 1) { q2toplabel.text = split[0][0].ToString(); }
-            else if (split[0].Length == 2) { q2toplabel.text = (split[0][0].ToString() + split[0][1].ToString()); }
-            if (split[1].Length == 1) { q2botlabel.text = split[1][0].ToString(); }
-            if (split[1].Length == 2) { q2botlabel.text = (split[1][0].ToString() + split[1][1].ToString()); }
+            if (split[0].Length == 1) { q1toplabel.text = split[0][0].ToString(); }
+            else if (split[0].Length == 2) { q1toplabel.text = (split[0][0].ToString() + split[0][1].ToString()); }
+            if (split[1].Length == 1) { q1botlabel.text = split[1][0].ToString(); }
+            if (split[1].Length == 2) { q1botlabel.text = (split[1][0].ToString() + split[1][1].ToString()); }
             // The second fraction is filled only when the string has at least six characters,
             // which a four-piece expression such as "1/2x3/4" (seven) meets.
             if (currentQuestion.questions.left_question_1.Length >= 6)
@@ -354,10 +354,10 @@ public class GameManager_P256 : GameManager_ZapZapMath
 
             }
             split = currentQuestion.questions.right_question_1.Split('/', 'x');
-            if (split[0].Length == 1) { q1toplabel.text = split[0][0].ToString(); }
-            else if (split[0].Length == 2) { q1toplabel.text = (split[0][0].ToString() + split[0][1].ToString()); }
-            if (split[1].Length == 1) { q1botlabel.text = split[1][0].ToString(); }
-            if (split[1].Length == 2) { q1botlabel.text = (split[1][0].ToString() + split[1][1].ToString()); }
+            if (split[0].Length == 1) { q2toplabel.text = split[0][0].ToString(); }
+            else if (split[0].Length == 2) { q2toplabel.text = (split[0][0].ToString() + split[0][1].ToString()); }
+            if (split[1].Length == 1) { q2botlabel.text = split[1][0].ToString(); }
+            if (split[1].Length == 2) { q2botlabel.text = (split[1][0].ToString() + split[1][1].ToString()); }
             if (currentQuestion.questions.right_question_1.Length >= 6)
             {
                 if (split[2].Length == 1) { q2toplabel2.text = split[2][0].ToString(); }

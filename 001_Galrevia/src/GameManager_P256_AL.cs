@@ -560,23 +560,23 @@ public class GameManager_P256_AL : GameManager_ZapZapMath
             split = _currentQuestion.left_question_1.Split(new char[] { '/', 'x' });
             if (split[0].Length == 1)
             {
-                q2toplabel.text = split[0][0].ToString();
+                q1toplabel.text = split[0][0].ToString();
             }
             else if (split[0].Length == 2)
             {
-                q2toplabel.text = split[0][0].ToString() + split[0][1].ToString();
+                q1toplabel.text = split[0][0].ToString() + split[0][1].ToString();
             }
 
             if (split[1].Length == 1)
             {
-                q2botlabel.text = split[1][0].ToString();
+                q1botlabel.text = split[1][0].ToString();
             }
             if (split[1].Length == 2)
             {
-                q2botlabel.text = split[1][0].ToString() + split[1][1].ToString();
+                q1botlabel.text = split[1][0].ToString() + split[1][1].ToString();
             }
 
-            if (_currentQuestion.left_question_1 == "NULL") q2botlabel.text = string.Empty;
+            if (_currentQuestion.left_question_1 == "NULL") q1botlabel.text = string.Empty;
 
             // The second fraction needs four pieces, so a string with six or more characters must
             // contain at least three separators here.
@@ -604,23 +604,23 @@ public class GameManager_P256_AL : GameManager_ZapZapMath
             split = _currentQuestion.right_question_1.Split(new char[] { '/', 'x' });
             if (split[0].Length == 1)
             {
-                q1toplabel.text = split[0][0].ToString();
+                q2toplabel.text = split[0][0].ToString();
             }
             else if (split[0].Length == 2)
             {
-                q1toplabel.text = split[0][0].ToString() + split[0][1].ToString();
+                q2toplabel.text = split[0][0].ToString() + split[0][1].ToString();
             }
 
             if (split[1].Length == 1)
             {
-                q1botlabel.text = split[1][0].ToString();
+                q2botlabel.text = split[1][0].ToString();
             }
             if (split[1].Length == 2)
             {
-                q1botlabel.text = split[1][0].ToString() + split[1][1].ToString();
+                q2botlabel.text = split[1][0].ToString() + split[1][1].ToString();
             }
 
-            if (_currentQuestion.right_question_1 == "NULL") q1botlabel.text = string.Empty;
+            if (_currentQuestion.right_question_1 == "NULL") q2botlabel.text = string.Empty;
 
             //right2
             if(_currentQuestion.right_question_1.Length >= 6)

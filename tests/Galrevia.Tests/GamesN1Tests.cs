@@ -102,6 +102,18 @@ namespace Galrevia.Tests
 		}
 	
 		[Fact]
+		public void P256_TwoFractionsOnEachSideAtLevel3()
+		{
+			string question = "{\"id\":\"1\",\"questions\":{\"left_question_1\":\"3/4x2/3\",\"right_question_1\":\"1/3x3/5\"},\"answers\":{\"answer\":\">\"}}";
+			using (GamesN1.Serve("256", GamesN1.FiveOf(question), "3"))
+			{
+				GameManager_P256 game = GamesN1.Start<GameManager_P256>(true);
+				Assert.Equal("3/4x2/3", game.q1toplabel.text + "/" + game.q1botlabel.text + "x" + game.q1toplabel2.text + "/" + game.q1botlabel2.text);
+				Assert.Equal("1/3x3/5", game.q2toplabel.text + "/" + game.q2botlabel.text + "x" + game.q2toplabel2.text + "/" + game.q2botlabel2.text);
+			}
+		}
+
+		[Fact]
 		public void P18New_UfoDraggedToTheNumberOnTheRuler()
 		{
 			GameManager_P18_New game = GamesN1.Start<GameManager_P18_New>();
