@@ -28,8 +28,8 @@ public class GameManager_P256_AL : GameManager_ZapZapMath
 
     /// <summary>
     /// A question item. The expression strings are read from the top-level
-    /// left_question_1/right_question_1 properties. The nested questions and answers objects are
-    /// only written by the dummy data.
+    /// left_question_1/right_question_1 properties and the sign from answer, which the dummy data
+    /// fills too. The nested questions and answers objects are not read.
     /// </summary>
     public class ResponseQuestion_P256 : ResponseQuestion { public questions questions { get; set; } public answers answers { get; set; } public string left_question_1 { get; set; } public string left_question_2 { get; set; } public string left_question_3 { get; set; } public string right_question_1 { get; set; } public string right_question_2 { get; set; } public string right_question_3 { get; set; } }
 
@@ -847,44 +847,44 @@ public class GameManager_P256_AL : GameManager_ZapZapMath
         ResponseQuestion_P256 p256_1 = new ResponseQuestion_P256();
 
         p256_1.id = "1";
-        p256_1.questions.left_question_2 = string.Empty;
-        p256_1.questions.left_question_1 = "1/3x2";
-        p256_1.questions.right_question_1 = "4x2/3";
+        p256_1.left_question_2 = string.Empty;
+        p256_1.left_question_1 = "1/3x2";
+        p256_1.right_question_1 = "4x2/3";
         p256_1.difficulty = "1";
-        p256_1.answers.answer = "<";
+        p256_1.answer = "<";
 
         dummyQuestionList.Add(p256_1);
 
         ResponseQuestion_P256 p256_2 = new ResponseQuestion_P256();
         p256_2.id = "2";
-        p256_2.questions.left_question_1 = "2/3x3";
-        p256_2.questions.right_question_1 = "4x2/4";
-        p256_2.answers.answer = "=";
+        p256_2.left_question_1 = "2/3x3";
+        p256_2.right_question_1 = "4x2/4";
+        p256_2.answer = "=";
         p256_2.difficulty = "1";
         dummyQuestionList.Add(p256_2);
 
         ResponseQuestion_P256 p256_3 = new ResponseQuestion_P256();
         p256_3.id = "3";
-        p256_3.questions.left_question_1 = "5/9x9";
-        p256_3.questions.right_question_1 = "7x1/7";
+        p256_3.left_question_1 = "5/9x9";
+        p256_3.right_question_1 = "7x1/7";
         p256_3.difficulty = "1";
-        p256_3.answers.answer = ">";
+        p256_3.answer = ">";
         dummyQuestionList.Add(p256_3);
 
         ResponseQuestion_P256 p256_4 = new ResponseQuestion_P256();
         p256_4.id = "4";
-        p256_4.questions.left_question_1 = "6/7x7";
-        p256_4.questions.right_question_1 = "8x3/9";
+        p256_4.left_question_1 = "6/7x7";
+        p256_4.right_question_1 = "8x3/9";
         p256_4.difficulty = "1";
-        p256_4.answers.answer = ">";
+        p256_4.answer = ">";
         dummyQuestionList.Add(p256_4);
 
         ResponseQuestion_P256 p256_5 = new ResponseQuestion_P256();
         p256_5.id = "5";
-        p256_5.questions.left_question_1 = "1/9x9";
-        p256_5.questions.right_question_1 = "4x1/2";
+        p256_5.left_question_1 = "1/9x9";
+        p256_5.right_question_1 = "4x1/2";
         p256_5.difficulty = "1";
-        p256_5.answers.answer = "<";
+        p256_5.answer = "<";
 
         dummyQuestionList.Add(p256_5);
 

@@ -376,6 +376,17 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => GamesN1.TapWith(game, "Answering", GamesAL1.Question(game).answer == ">" ? "<" : ">")), "Compare products of fractions and whole numbers");
 		}
 
+		[Fact]
+		public void P256MakesItsDummyQuestionsInNormalMode()
+		{
+			Scene.Fresh();
+			GameManager_P256_AL game = GameScene.Open<GameManager_P256_AL>();
+			// With dummy data the game gets ready on its own questions and offers its tutorial.
+			Assert.True(EngineLoop.RunUntil(() => GameScene.Status(game) == GameManager_ZapZapMath.GameStatus.READY, 10f), "the dummy questions were not made");
+			Assert.True(EngineLoop.RunUntil(() => UiManager_ZapZapMath.Instance.GetTutorialDialogBox().activeSelf, 10f), "the tutorial was not offered");
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
 		/// <summary>Waits until the alien with the sign floats to rest where the shot meets it (SceneBuilder.P265Aims), drawn on the
 		/// screen's upper half, then taps the screen's lower half below it, as the player fires the mathling drawn there.</summary>
 		static void Shoot(GameManager_P265_AL game, string sign)
