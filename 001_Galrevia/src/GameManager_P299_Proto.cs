@@ -94,7 +94,7 @@ public class GameManager_P299_Proto : GameManager_ZapZapMath
             }
         }
 
-        return new ResponseQuestion_P299() { question = "3,1+2", answer = "=", difficulty = "1" };
+        return new ResponseQuestion_P299() { question = "3", question_param_1 = "2", question_param_2 = "4", answer = "3", difficulty = "1" };
     }
 
 

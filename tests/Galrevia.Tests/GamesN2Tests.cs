@@ -1259,6 +1259,16 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
+		public void P299Proto_TutorialFieldFilledWithCreatures()
+		{
+			// The tutorial's built-in question (three of the asked kind among two and four of two others) fills the twelve spots.
+			GameManager_P299_Proto game = GameScene.Open<GameManager_P299_Proto>();
+			GameScene.PlayTutorial();
+			Assert.True(EngineLoop.RunUntil(() => game.animals.Count == 12, 10f), "no creatures spawned");
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
+		[Fact]
 		public void P112_TutorialOrderServedAndJudgedRight()
 		{
 			// The tutorial's order (its first dummy question) comes on the belt; three triangles and a quadrilateral served are right.
