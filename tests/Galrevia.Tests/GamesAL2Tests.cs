@@ -922,6 +922,16 @@ namespace Galrevia.Tests
 			GameManager_Template_AL.GameManager_Template_AL game = AdaptiveLearningPlay.Start<GameManager_Template_AL.GameManager_Template_AL>();
 			AdaptiveLearningPlay.PlayToGameOver(game, game.SubmitAnswer, "Template game");
 		}
+
+		/// <summary>In normal mode each of its five submits is recorded once among the answers the game ends with.</summary>
+		[Fact]
+		public void Template_RecordsEachSubmitOnceInNormalMode()
+		{
+			Scene.Fresh();
+			GameManager_Template_AL.GameManager_Template_AL game = GamesN1.Start<GameManager_Template_AL.GameManager_Template_AL>();
+			GamesN1.Finish(game, game.SubmitAnswer);
+			Assert.Equal(5, DataManager.GetLastUserResultData().GetUserAnswerDataList().Count);
+		}
 	
 		[Fact]
 		public void P239_PutsTheEquivalentRatioOnTheBelt()

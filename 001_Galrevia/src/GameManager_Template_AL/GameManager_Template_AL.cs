@@ -266,12 +266,10 @@ namespace GameManager_Template_AL
             //------------------
             userAnswer.question_id = _currentQuestion.id;
             userAnswer.answer = string.Empty;
-            // The answer is added twice, here and again after the progress bar update.
             AddUserAnswerIntoList(userAnswer);
 
             UpdateCurrentQuestionInProgressBar(isAnswerCorrect, string.Empty,string.Empty);
 
-            AddUserAnswerIntoList(userAnswer);
             // Scoring, waits and moving on happen only in normal mode; in adaptive mode nothing
             // after this point runs.
             if (GameSetting.IsNormalGameMode())
