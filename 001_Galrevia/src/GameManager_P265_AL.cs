@@ -882,7 +882,7 @@ public class GameManager_P265_AL : GameManager_ZapZapMath
         ResponseQuestion_P265 question1 = new ResponseQuestion_P265();
         question1.id = "1";
         question1.left_question_2 = string.Empty;
-        question1.left_question_1 = "1/3x2";
+        question1.left_question_3 = "1/3x2";
         question1.right_question_1 = "4x2/3";
         question1.difficulty = "5";
         question1.answer = "<";
@@ -891,7 +891,7 @@ public class GameManager_P265_AL : GameManager_ZapZapMath
 
         ResponseQuestion_P265 question2 = new ResponseQuestion_P265();
         question2.id = "2";
-        question2.left_question_1 = "2/3x3";
+        question2.left_question_3 = "2/3x3";
         question2.right_question_1 = "4x2/4";
         question2.answer = "=";
         question2.difficulty = "5";
@@ -899,7 +899,7 @@ public class GameManager_P265_AL : GameManager_ZapZapMath
 
         ResponseQuestion_P265 question3 = new ResponseQuestion_P265();
         question3.id = "3";
-        question3.left_question_1 = "5/9x9";
+        question3.left_question_3 = "5/9x9";
         question3.right_question_1 = "7x1/7";
         question3.difficulty = "5";
         question3.answer = ">";
@@ -907,7 +907,7 @@ public class GameManager_P265_AL : GameManager_ZapZapMath
 
         ResponseQuestion_P265 question4 = new ResponseQuestion_P265();
         question4.id = "4";
-        question4.left_question_1 = "6/7x7";
+        question4.left_question_3 = "6/7x7";
         question4.right_question_1 = "8x3/9";
         question4.difficulty = "5";
         question4.answer = ">";
@@ -915,7 +915,7 @@ public class GameManager_P265_AL : GameManager_ZapZapMath
         
         ResponseQuestion_P265 question5 = new ResponseQuestion_P265();
         question5.id = "5";
-        question5.left_question_1 = "1/9x9";
+        question5.left_question_3 = "1/9x9";
         question5.right_question_1 = "4x1/2";
         question5.difficulty = "5";
         question5.answer = "<";
