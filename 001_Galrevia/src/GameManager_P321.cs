@@ -572,7 +572,8 @@ public class GameManager_P321 : GameManager_ZapZapMath
 
         ResponseQuestion_P307 question2 = new ResponseQuestion_P307();
         question2.id = "2";
-        question2.question = "6";
+        question2.question = "12 x 34";
+        question2.answer = "48/36";
         question2.difficulty = "2";
         question2.question_option_2 = "1";
         question2.question_option_3 = "7";
@@ -580,7 +581,8 @@ public class GameManager_P321 : GameManager_ZapZapMath
 
         ResponseQuestion_P307 question3 = new ResponseQuestion_P307();
         question3.id = "3";
-        question3.question = "2";
+        question3.question = "23 x 41";
+        question3.answer = "23/92";
         question3.difficulty = "3";
         question3.question_option_2 = "6";
         question3.question_option_3 = "8";
@@ -588,7 +590,8 @@ public class GameManager_P321 : GameManager_ZapZapMath
 
         ResponseQuestion_P307 question4 = new ResponseQuestion_P307();
         question4.id = "4";
-        question4.question = "511";
+        question4.question = "105 x 32";
+        question4.answer = "210/315";
         question4.difficulty = "4";
         question4.question_option_2 = "1";
         question4.question_option_3 = "5";
@@ -597,7 +600,8 @@ public class GameManager_P321 : GameManager_ZapZapMath
 
         ResponseQuestion_P307 question5 = new ResponseQuestion_P307();
         question5.id = "5";
-        question5.question = "1108";
+        question5.question = "1108 x 21";
+        question5.answer = "1108/2216";
         question5.difficulty = "5";
         question5.question_option_2 = "3";
         question5.question_option_3 = "4";

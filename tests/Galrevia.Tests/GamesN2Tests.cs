@@ -763,6 +763,14 @@ namespace Galrevia.Tests
 			}
 		}
 
+		[Fact]
+		public void P321_DummyQuestionsPlayedToTheEnd()
+		{
+			// On its own dummy questions, each submitted as dealt, every next one is laid out until the result page.
+			GameManager_P321 game = GamesN1.Start<GameManager_P321>();
+			GamesN1.Finish(game, () => GameScene.Tap(game.submitcollider.gameObject, 0f, GameScene.OffCentre));
+		}
+
 		/// <summary>
 		/// Swaps (two taps a swap, each on a digit where it is drawn) the shuffled digits of 12 x 34's working into the places
 		/// the correct-answer display shows, then, for a wrong answer, an 8 of the first row with the product's 0.
