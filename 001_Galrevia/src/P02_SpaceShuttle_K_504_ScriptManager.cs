@@ -188,12 +188,12 @@ public class P02_SpaceShuttle_K_504_ScriptManager : GameManager_ZapZapMath
         Debug.Log("initialize question for state" + GetCurrentGameStatus());
         ResetObjectsBeforeQuestion();
 
-        // The tutorial path only sets its flags here. No question is set up and no intro animation
-        // is started.
         if (GetCurrentGameStatus() == GameManager_ZapZapMath.GameStatus.TUTORIAL)
         {
             isInteractiveTutorial = true;
             isTutorialAnswered = false;
+            SetUpDummyQuestion();
+            StartCoroutine(RunAnimationOfInitializingTutorialQuestion());
         }
         else if (GetCurrentGameStatus() == GameManager_ZapZapMath.GameStatus.GAME_STARTED)
         {

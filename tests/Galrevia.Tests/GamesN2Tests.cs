@@ -88,6 +88,23 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
+		public void SpaceShuttle504_TutorialSampleCardBoardedGoesOnToItsLastStep()
+		{
+			// The tutorial's sample question (4, of the cards 4 and 3) comes on screen: its 4 tapped, then Fly, passes it.
+			using (GamesN1.ServeFiveTimes("504", "id", "1", "difficulty", "1", "question", "4", "answer_option_1", "4", "answer_option_2", "3", "answer_option_3", "",
+				"answer_option_4", "", "answer_option_5", "", "answer_option_6", ""))
+			{
+				P02_SpaceShuttle_K_504_ScriptManager game = GameScene.Open<P02_SpaceShuttle_K_504_ScriptManager>(false, true);
+				GameScene.PlayTutorial();
+				Assert.True(EngineLoop.RunUntil(() => game.tutorialStepObjectList[0].activeSelf, 5f), "the tutorial's prompt was not shown");
+				TapCard(game.cardObjectArray, 4);
+				GameScene.Tap(game.submitButtonObject, 0f, GameScene.OffCentre);
+				Assert.True(EngineLoop.RunUntil(() => game.tutorialStepObjectList[2].activeSelf, 5f), "the tutorial's answer was not passed");
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+
+		[Fact]
 		public void SpaceShuttle504Proto_EveryCardOfTheNumberBoarded()
 		{
 			BoardShuttle<P02_SpaceShuttle_K_504_Proto>("504", game => game.cardObjectArray, game => game.submitButtonObject);
