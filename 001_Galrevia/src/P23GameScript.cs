@@ -513,7 +513,7 @@ public class P23GameScript : MonoBehaviour {
 	//nearest 10 degree angle
 	public void SnapToNearest10Degree(){
 		//find the nearest 10 degree
-		nearestZAngle = Mathf.Ceil (convertedZAngle);
+		nearestZAngle = Mathf.Round (convertedZAngle / 10) * 10;
 
 		switch ((int)nearestZAngle / 10) {
 			case 0:
@@ -573,7 +573,7 @@ public class P23GameScript : MonoBehaviour {
 			case 18:
 				nearestZAngle = 170;
 				break;
-			// A reading of 190 or more keeps the ceiled value unchanged.
+			// A rounded value of 190 or more is kept unchanged.
 			default:
 				Debug.Log ("error nearest calculation!!");
 				break;

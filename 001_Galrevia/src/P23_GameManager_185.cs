@@ -615,12 +615,12 @@ public class P23_GameManager_185 : GameManager_ZapZapMath
     }
 
     /// <summary>
-    /// Ceil and integer division round down to a multiple of ten, e.g. 57.3 -&gt; 58 -&gt; 5 -&gt;
-    /// 50. The result is stored as a local z angle of 360 - 50 = 310 for SnappingAngle to approach.
+    /// Rounding to the nearest ten and integer division give the step, e.g. 57.3 -&gt; 60 -&gt; 6 -&gt;
+    /// 60. The result is stored as a local z angle of 360 - 60 = 300 for SnappingAngle to approach.
     /// </summary>
     public void SnapToNearest10Degree()
     {
-        nearestZAngle = Mathf.Ceil(convertedZAngle);
+        nearestZAngle = Mathf.Round(convertedZAngle / 10) * 10;
 
         int nearestAngle = (int)nearestZAngle / 10;
 

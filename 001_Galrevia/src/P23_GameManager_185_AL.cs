@@ -624,10 +624,10 @@ public class P23_GameManager_185_AL : GameManager_ZapZapMath
 
     public void SnapToNearest10Degree()
     {
-        // Ceil, then integer division by 10, drops the angle into its 10 degree band before the
-        // table lookup. For example, 84.3 becomes 85, which gives step 8 and 80 degrees. An angle
-        // of 175 gives step 17 and 170 degrees.
-        nearestZAngle = Mathf.Ceil(convertedZAngle);
+        // Rounding to the nearest ten, then integer division by 10, gives the step for the table
+        // lookup. For example, 84.3 becomes 80, step 8 and 80 degrees, and 86.1 becomes 90, step 9.
+        // An angle of 175 gives step 18, which the table holds at 170 degrees.
+        nearestZAngle = Mathf.Round(convertedZAngle / 10) * 10;
         int tempInt = (int)nearestZAngle / 10;
         nearestZAngle = ReturnedNearestZAngle(tempInt);
         snappedZAngle = 360 - nearestZAngle;

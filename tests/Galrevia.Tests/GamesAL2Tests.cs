@@ -986,6 +986,14 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AnswerRight(game, () => TurnSatellite(game, 120));
 			AdaptiveLearningPlay.PlayToGameOver(game, () => TurnSatellite(game, 50), "Measure angles");
 		}
+
+		/// <summary>The satellite let go a little short of the angle snaps up to it, the nearest ten, and is judged right.</summary>
+		[Fact]
+		public void P185_SnapsTheSatelliteToTheNearestTen()
+		{
+			P23_GameManager_185_AL game = AdaptiveLearningPlay.Start<P23_GameManager_185_AL>();
+			AdaptiveLearningPlay.AnswerRight(game, () => TurnSatellite(game, 114));
+		}
 	
 		/// <summary>
 		/// Goes through the suspects with the right arrow (for a wrong answer, round the other way with the left arrow), tapped

@@ -16,7 +16,7 @@ namespace Galrevia.Tests
 			string question = "{\"id\":3,\"question\":\"90° from A\",\"answer\":9,\"plane\":0,\"difficulty\":1}";
 			using (LocalServer server = GamesL2a.Serve(185, 1, question, 6, out P23GameScript game))
 			{
-				// Holds the button where it is drawn until the dish is a little past the angle, lets go (it snaps to the ten below)
+				// Holds the button where it is drawn until the dish is a little past the angle, lets go (it snaps to the nearest ten)
 				// and taps submit where it is drawn once it has come in.
 				void TurnTo(int angle)
 				{
@@ -30,6 +30,22 @@ namespace Galrevia.Tests
 				}
 				GamesL2a.RightWrongThenEnd(server, 185, game.userScoreLabelObject, () => TurnTo(90), () => TurnTo(120), () => TurnTo(40),
 					"\"answer\":\"120\",\"correct\":0");
+			}
+		}
+
+		/// <summary>The dish let go a little short of the asked angle snaps up to it, the nearest ten, and is judged right.</summary>
+		[Fact]
+		public void AngleAlignSnapsTheDishToTheNearestTen()
+		{
+			string question = "{\"id\":3,\"question\":\"90° from A\",\"answer\":9,\"plane\":0,\"difficulty\":1}";
+			using (GamesL2a.Serve(185, 1, question, 6, out P23GameScript game))
+			{
+				EngineLoop.Run(1f);
+				GamesN3Tests.TurnDish(game.rotateSaterlliteButtonObject, () => game.convertedZAngle, () => game.isSnapping, 84);
+				EngineLoop.Run(0.6f);
+				GameScene.Tap(game.submitButtonObject);
+				EngineLoop.Run(3.5f);
+				Assert.Equal("1000", M1Games.Text(game.userScoreLabelObject));
 			}
 		}
 

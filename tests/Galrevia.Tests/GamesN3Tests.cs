@@ -843,6 +843,17 @@ namespace Galrevia.Tests
 			}
 		}
 
+		/// <summary>The dish let go a little short of the asked angle snaps up to it, the nearest ten, and is judged right.</summary>
+		[Fact]
+		public void P23_DishLetGoJustShortOfTheAngleSnapsUpToIt()
+		{
+			using (GamesN3.Serve(out P23_GameManager_185 game))
+			{
+				int angle = int.Parse(GamesN3.Answer(game)) * 10;
+				GamesN1.Answer(game, true, () => { TurnDish(game, angle - 6); GameScene.Tap(game.submitButtonObject); });
+			}
+		}
+
 		/// <summary>Turns the dish to a little past the angle once the question is shown (TurnDish).</summary>
 		static void TurnDish(P23_GameManager_185 game, int angle)
 		{
@@ -852,7 +863,7 @@ namespace Galrevia.Tests
 
 		/// <summary>
 		/// Holds the satellite's button (planet 185, all its games) where it is drawn (the UI camera's ray there meets it) until the
-		/// dish reads a little past the angle, lets go (it snaps down to the ten degrees) and waits for the snap.
+		/// dish reads a little past the angle, lets go (it snaps to the nearest ten degrees) and waits for the snap.
 		/// </summary>
 		internal static void TurnDish(GameObject button, System.Func<float> reading, System.Func<bool> snapping, int angle)
 		{
