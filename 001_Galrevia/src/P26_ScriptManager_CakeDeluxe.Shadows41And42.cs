@@ -63,7 +63,7 @@ public partial class P26_ScriptManager_CakeDeluxe : MonoBehaviour
 
 
         //set up spr and size and position
-        SetUpIcingLayerSpriteSizeAndPosition(shipSprite, gridObjectArray[xyGridPosAnswer[0]], 2, 5, 150, 350, 750);
+        SetUpIcingLayerSpriteSizeAndPosition(flowerPotSprite, gridObjectArray[xyGridPosAnswer[0]], 2, 5, 150, 350, 750);
 
         // Each branch offers its own pieces and fills the ten cell lists to match, so the pieces
         // offered must be able to cover every cell.
