@@ -34,7 +34,6 @@ public class P59_GridScript_283 : MonoBehaviour {
 
         isOccupied = false;
 
-        // Hiding the indicator here resets isOccupied again.
         OnOffIndicator(false);
 
 	}
@@ -50,9 +49,5 @@ public class P59_GridScript_283 : MonoBehaviour {
 	public void OnOffIndicator (bool in_isOnOff) {
 
         indicatorSpriteObject.SetActive(in_isOnOff);
-
-        // Hiding the marker also frees the cell, so calling this with false after
-        // SetIsOccupied(true) clears occupancy.
-        if(in_isOnOff == false) {isOccupied = false;}
 	}
 }
