@@ -121,19 +121,25 @@ public class GameManager_P135_AL : GameManager_ZapZapMath
 		}
 
 		// Return a dummy question during the tutorial or when no question is available
-		ResponseQuestion_P135 dummyQuestion = new ResponseQuestion_P135();
+		ResponseQuestion_P135 dummyQuestion = WithSampleFractions(new ResponseQuestion_P135());
 		dummyQuestion.question = "3,1+2";
 		dummyQuestion.answer = "=";
 		dummyQuestion.difficulty = "5";
-		dummyQuestion.number1 = "1/4";
-		dummyQuestion.number1_multiplier = 1;
-		dummyQuestion.number2 = "2/4";
-		dummyQuestion.number2_multiplier = 1;
-		dummyQuestion.answer_option_1 = "3/4";
-		dummyQuestion.answer_option_2 = "3/8";
-		dummyQuestion.answer_option_3 = "1/4";
-		dummyQuestion.answer_option_4 = "2/4";
 		return dummyQuestion;
+	}
+
+	/// <summary>Gives a built-in question 1/4 + 2/4 with its four answer options.</summary>
+	static ResponseQuestion_P135 WithSampleFractions(ResponseQuestion_P135 question)
+	{
+		question.number1 = "1/4";
+		question.number1_multiplier = 1;
+		question.number2 = "2/4";
+		question.number2_multiplier = 1;
+		question.answer_option_1 = "3/4";
+		question.answer_option_2 = "3/8";
+		question.answer_option_3 = "1/4";
+		question.answer_option_4 = "2/4";
+		return question;
 	}
 
 	protected override void OnStart ()
@@ -247,19 +253,11 @@ public class GameManager_P135_AL : GameManager_ZapZapMath
 		string[] dummyQuestionTexts = { "3", "6", "2", "7", "5" };
 		for (int i = 0; i < 5; ++i)
 		{
-			ResponseQuestion_P135 dummyQuestion1 = new ResponseQuestion_P135();
+			ResponseQuestion_P135 dummyQuestion1 = WithSampleFractions(new ResponseQuestion_P135());
 			dummyQuestion1.id = (i+1).ToString();
 			dummyQuestion1.question = dummyQuestionTexts[i];
 			dummyQuestion1.difficulty = (i+1).ToString();
 			dummyQuestion1.answer = "3/4";
-			dummyQuestion1.number1 = "1/4";
-			dummyQuestion1.number1_multiplier = 1;
-			dummyQuestion1.number2 = "2/4";
-			dummyQuestion1.number2_multiplier = 1;
-			dummyQuestion1.answer_option_1 = "3/4";
-			dummyQuestion1.answer_option_2 = "3/8";
-			dummyQuestion1.answer_option_3 = "1/4";
-			dummyQuestion1.answer_option_4 = "2/4";
 			dummyQuestionList.Add(dummyQuestion1);
 		}
 	}

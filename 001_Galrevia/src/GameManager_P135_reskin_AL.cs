@@ -115,7 +115,21 @@ public class GameManager_P135_reskin_AL : GameManager_ZapZapMath
 
         // Reached in tutorial, or when neither normal nor adaptive mode is set: 1/4 + 2/4 with its
         // four answer options.
-        return new ResponseQuestion_P135() { question = "3,1+2", answer = "=", difficulty = "5", number1 = "1/4", number1_multiplier = 1, number2 = "2/4", number2_multiplier = 1, answer_option_1 = "3/4", answer_option_2 = "3/8", answer_option_3 = "1/4", answer_option_4 = "2/4" };
+        return WithSampleFractions(new ResponseQuestion_P135() { question = "3,1+2", answer = "=", difficulty = "5" });
+    }
+
+    /// <summary>Gives a built-in question 1/4 + 2/4 with its four answer options.</summary>
+    static ResponseQuestion_P135 WithSampleFractions(ResponseQuestion_P135 question)
+    {
+        question.number1 = "1/4";
+        question.number1_multiplier = 1;
+        question.number2 = "2/4";
+        question.number2_multiplier = 1;
+        question.answer_option_1 = "3/4";
+        question.answer_option_2 = "3/8";
+        question.answer_option_3 = "1/4";
+        question.answer_option_4 = "2/4";
+        return question;
     }
     //^^^^^
 
@@ -298,7 +312,7 @@ public class GameManager_P135_reskin_AL : GameManager_ZapZapMath
     protected override void GenerateDummyQuestions()
     {
         dummyQuestionList = new List<ResponseQuestion_P135>();
-        ResponseQuestion_P135 dummyQuestion = new ResponseQuestion_P135() { answer = "3/4", number1 = "1/4", number1_multiplier = 1, number2 = "2/4", number2_multiplier = 1, answer_option_1 = "3/4", answer_option_2 = "3/8", answer_option_3 = "1/4", answer_option_4 = "2/4" };
+        ResponseQuestion_P135 dummyQuestion = WithSampleFractions(new ResponseQuestion_P135() { answer = "3/4" });
         //refer to m_gameData.questions:
         //1) not many, so we add one by one manually.
         //2) more than certain amount, we can add in through loading
@@ -307,25 +321,25 @@ public class GameManager_P135_reskin_AL : GameManager_ZapZapMath
         dummyQuestion.difficulty = "1";
         dummyQuestionList.Add(dummyQuestion);
 
-        ResponseQuestion_P135 dummyQuestion2 = new ResponseQuestion_P135() { answer = "3/4", number1 = "1/4", number1_multiplier = 1, number2 = "2/4", number2_multiplier = 1, answer_option_1 = "3/4", answer_option_2 = "3/8", answer_option_3 = "1/4", answer_option_4 = "2/4" };
+        ResponseQuestion_P135 dummyQuestion2 = WithSampleFractions(new ResponseQuestion_P135() { answer = "3/4" });
         dummyQuestion2.id = "2";
         dummyQuestion2.question = "6";
         dummyQuestion2.difficulty = "2";
         dummyQuestionList.Add(dummyQuestion2);
 
-        ResponseQuestion_P135 dummyQuestion3 = new ResponseQuestion_P135() { answer = "3/4", number1 = "1/4", number1_multiplier = 1, number2 = "2/4", number2_multiplier = 1, answer_option_1 = "3/4", answer_option_2 = "3/8", answer_option_3 = "1/4", answer_option_4 = "2/4" };
+        ResponseQuestion_P135 dummyQuestion3 = WithSampleFractions(new ResponseQuestion_P135() { answer = "3/4" });
         dummyQuestion3.id = "3";
         dummyQuestion3.question = "2";
         dummyQuestion3.difficulty = "3";
         dummyQuestionList.Add(dummyQuestion3);
 
-        ResponseQuestion_P135 dummyQuestion4 = new ResponseQuestion_P135() { answer = "3/4", number1 = "1/4", number1_multiplier = 1, number2 = "2/4", number2_multiplier = 1, answer_option_1 = "3/4", answer_option_2 = "3/8", answer_option_3 = "1/4", answer_option_4 = "2/4" };
+        ResponseQuestion_P135 dummyQuestion4 = WithSampleFractions(new ResponseQuestion_P135() { answer = "3/4" });
         dummyQuestion4.id = "4";
         dummyQuestion4.question = "7";
         dummyQuestion4.difficulty = "4";
         dummyQuestionList.Add(dummyQuestion4);
 
-        ResponseQuestion_P135 dummyQuestion5 = new ResponseQuestion_P135() { answer = "3/4", number1 = "1/4", number1_multiplier = 1, number2 = "2/4", number2_multiplier = 1, answer_option_1 = "3/4", answer_option_2 = "3/8", answer_option_3 = "1/4", answer_option_4 = "2/4" };
+        ResponseQuestion_P135 dummyQuestion5 = WithSampleFractions(new ResponseQuestion_P135() { answer = "3/4" });
         dummyQuestion5.id = "5";
         dummyQuestion5.question = "5";
         dummyQuestion5.difficulty = "5";

@@ -207,18 +207,24 @@ public class GameManager_P153_AL : GameManager_ZapZapMath
             }
         }
 
-        return (new ResponseQuestion_P153
+        return WithSampleBurger(new ResponseQuestion_P153
         {
             question = "3,1+2",
             answer = "=",
-            difficulty = "5",
-            patty = "1",
-            greens = "2",
-            cheese = "0",
-            preset_patty = "0",
-            preset_greens = "0",
-            preset_cheese = "0"
+            difficulty = "5"
         });
+    }
+
+    /// <summary>Gives a built-in question a 1 : 2 burger with nothing preset.</summary>
+    static ResponseQuestion_P153 WithSampleBurger(ResponseQuestion_P153 question)
+    {
+        question.patty = "1";
+        question.greens = "2";
+        question.cheese = "0";
+        question.preset_patty = "0";
+        question.preset_greens = "0";
+        question.preset_cheese = "0";
+        return question;
     }
 
     protected override void OnStart()
@@ -606,7 +612,7 @@ public class GameManager_P153_AL : GameManager_ZapZapMath
         dummyQuestionList = new List<ResponseQuestion_P153>();
 
         {
-            ResponseQuestion_P153 dummyQuestion = new ResponseQuestion_P153() { patty = "1", greens = "2", cheese = "0", preset_patty = "0", preset_greens = "0", preset_cheese = "0" };
+            ResponseQuestion_P153 dummyQuestion = WithSampleBurger(new ResponseQuestion_P153());
             dummyQuestion.id = "1";
             dummyQuestion.question = "3";
             dummyQuestion.difficulty = "1";
@@ -615,7 +621,7 @@ public class GameManager_P153_AL : GameManager_ZapZapMath
         }
 
         {
-            ResponseQuestion_P153 dummyQuestion = new ResponseQuestion_P153() { patty = "1", greens = "2", cheese = "0", preset_patty = "0", preset_greens = "0", preset_cheese = "0" };
+            ResponseQuestion_P153 dummyQuestion = WithSampleBurger(new ResponseQuestion_P153());
             dummyQuestion.id = "2";
             dummyQuestion.question = "6";
             dummyQuestion.difficulty = "2";
@@ -624,7 +630,7 @@ public class GameManager_P153_AL : GameManager_ZapZapMath
         }
 
         {
-            ResponseQuestion_P153 dummyQuestion = new ResponseQuestion_P153() { patty = "1", greens = "2", cheese = "0", preset_patty = "0", preset_greens = "0", preset_cheese = "0" };
+            ResponseQuestion_P153 dummyQuestion = WithSampleBurger(new ResponseQuestion_P153());
             dummyQuestion.id = "3";
             dummyQuestion.question = "2";
             dummyQuestion.difficulty = "3";
@@ -633,7 +639,7 @@ public class GameManager_P153_AL : GameManager_ZapZapMath
         }
 
         {
-            ResponseQuestion_P153 dummyQuestion = new ResponseQuestion_P153() { patty = "1", greens = "2", cheese = "0", preset_patty = "0", preset_greens = "0", preset_cheese = "0" };
+            ResponseQuestion_P153 dummyQuestion = WithSampleBurger(new ResponseQuestion_P153());
             dummyQuestion.id = "4";
             dummyQuestion.question = "7";
             dummyQuestion.difficulty = "4";
@@ -642,7 +648,7 @@ public class GameManager_P153_AL : GameManager_ZapZapMath
         }
 
         {
-            ResponseQuestion_P153 dummyQuestion = new ResponseQuestion_P153() { patty = "1", greens = "2", cheese = "0", preset_patty = "0", preset_greens = "0", preset_cheese = "0" };
+            ResponseQuestion_P153 dummyQuestion = WithSampleBurger(new ResponseQuestion_P153());
             dummyQuestion.id = "5";
             dummyQuestion.question = "5";
             dummyQuestion.difficulty = "5";
