@@ -494,6 +494,7 @@ public class SappLogin : MonoBehaviour
         }
         justsignup = false;
         juststarted = false;
+        DeleteOrEditCheck = false;
 
         Debug.Log("login");
         http_ParentLogin();
@@ -646,6 +647,7 @@ public class SappLogin : MonoBehaviour
             profile2.SetProfile(string.Empty, "0", "0");
             profile3.SetProfile(string.Empty, "0", "0");
             justsignup = true;
+            DeleteOrEditCheck = false;
             Advertisement.PlayForward();
             // Sign-up chains straight into a login so that an access token is saved and the
             // profiles are fetched.
@@ -732,8 +734,9 @@ public class SappLogin : MonoBehaviour
             PlayerPrefs.SetString("ParentEmail", ParentLoginEmail.value);
 
             // DeleteOrEditCheck is set by EditProfile, where this login only re-checks the
-            // parent's credentials. That path opens the create-profile panel with editprofile set,
-            // so the next CreateProfile call sends an edit rather than a create.
+            // parent's credentials, and cleared by the login button and a sign-up. That path opens
+            // the create-profile panel with editprofile set, so the next CreateProfile call sends an
+            // edit rather than a create.
             if (DeleteOrEditCheck == false)
             {
                 PanelMainMenu.PlayForward();

@@ -532,6 +532,20 @@ namespace Galrevia.Tests
 				AppScreen.Tap(sapp.EditProfileDone.transform.Find("OkButton").gameObject);
 				EngineLoop.Run(1.5f);
 				Assert.Equal(0f, sapp.PanelEditProfile.GetComponent<UIPanel>().alpha);
+
+				// Back on the main menu, her later sign-in through the gate lists the profiles and puts the login away.
+				AppScreen.Tap(sapp.transform.Find("BackButton").gameObject);
+				EngineLoop.Run(1.5f);
+				AppScreen.Tap(sapp.PanelMainMenu.transform.Find("ParentButton").gameObject);
+				EngineLoop.Run(1f);
+				GameScene.Tap(sapp.ParentGateUI.transform.Find("HoldButton").gameObject, hold: 3.5f);
+				EngineLoop.Run(1f);
+				AppScreen.Type(sapp.ParentLoginEmail, "nora@home.example");
+				AppScreen.Type(sapp.ParentLoginPassword, "tulip55");
+				AppScreen.Tap(sapp.PanelParentLoginUI.transform.Find("LoginButton").gameObject);
+				EngineLoop.Run(1.5f);
+				Assert.Equal(0f, sapp.PanelParentLoginUI.transform.localScale.x, 3);
+				Assert.True(sapp.ProfilesAnim.GetCurrentAnimatorStateInfo(0).IsName("PlayerProfileIN"));
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}
