@@ -68,10 +68,9 @@ public class StudentCard: MonoBehaviour{
 
 
     private void OnCompleteCallback_ProfileLogin(WWWProcessor.ResponseStatusType statusType, string jsonString) {
-        JsonResponse_StudentLogin jsonResponse = new JsonResponse_StudentLogin();
-        jsonResponse = Newtonsoft.Json.JsonConvert.DeserializeObject<JsonResponse_StudentLogin>(jsonString);
-
         if(statusType == WWWProcessor.ResponseStatusType.SUCCESS) {
+            JsonResponse_StudentLogin jsonResponse = new JsonResponse_StudentLogin();
+            jsonResponse = Newtonsoft.Json.JsonConvert.DeserializeObject<JsonResponse_StudentLogin>(jsonString);
 
             if (jsonResponse.data.game_profile[0].avatar.name == "avatar5")
             {

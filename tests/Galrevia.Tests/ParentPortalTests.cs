@@ -135,6 +135,32 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
+		public void ACardWhoseSignInIsAnsweredByAnErrorPageStillPutsTheLoadingPanelAwayAndShowsTheCards()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				server.Store.Parents.Add(new Parent { Id = "p6", Name = "Ida", Email = "ida@example.com", Password = "secret6", Role = "parent", Token = "token-ida" });
+				NewParentPortalManager portal = (NewParentPortalManager)SceneBuilder.OpenScreen(typeof(NewParentPortalManager));
+				EngineLoop.Run(0.2f);
+				ParentManager login = Scene.Get<ParentManager>(portal, "ParentManager");
+				Type(login, "inputUsername_Parent", "ida@example.com");
+				Type(login, "inputPassword_Parent", "secret6");
+				Tap(LoginPart(login, "SignInButton"));
+				Assert.True(EngineLoop.RunUntil(() => PlayerPrefs.GetString("X-Parent-Id") == "p6", 1f));
+				// Her list comes, and her card's sign-in is answered by a page that is no server reply.
+				string list = "{\"status\":\"success\",\"data\":{\"game_profiles\":[{\"username\":\"kai812\",\"password\":\"4321\",\"student_id\":\"S82\",\"avatar\":{\"id\":\"1\"}}]}}";
+				using (LocalServer page = new LocalServer(request => request.Path.EndsWith("/students") ? list : "<html>Bad Gateway</html>"))
+				{
+					GameSetting.ChangeDomainName(page.Url);
+					EngineLoop.Run(2f);
+				}
+				Assert.False(portal.panelHTTPLoading.activeSelf);
+				Assert.Equal(1f, Assert.Single(portal.gridListOfStudent.GetComponentsInChildren<StudentCard>()).GetComponent<UI2DSprite>().alpha);
+			}
+		}
+
+		[Fact]
 		public void ACreatedProfileEditedInThePortalSignsInWithItsNewUsernameAndPasswordAndASecondOneIsRefusedTheFirstsUsername()
 		{
 			using (Server server = ServerStandIn.Start())
