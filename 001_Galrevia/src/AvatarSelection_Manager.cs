@@ -740,8 +740,8 @@ public class AvatarSelection_Manager : MonoBehaviour
 			nickName2,
 			avatarIndex.ToString());
 
-		// Success is handled in _SubmitAvatar. isTransitioning is never reset here, so after an
-		// error the confirmation buttons stay inert.
+		// Success is handled in _SubmitAvatar. After an error it hides the complete group and
+		// clears isTransitioning, so the confirmation takes YES or NO again.
 		WWWProcessorManager.CallAPI(url, form, headers, _SubmitAvatar, null, 60f);
 	}
 
@@ -754,6 +754,8 @@ public class AvatarSelection_Manager : MonoBehaviour
 		else
 		{
 			ZapRalbeMexUtility.ShowGameMessageBox("ERROR", jsonString, true, null);
+			groupComplete.SetActive(false);
+			isTransitioning = false;
 		}
 	}
 

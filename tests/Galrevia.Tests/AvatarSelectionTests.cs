@@ -42,12 +42,19 @@ namespace Galrevia.Tests
 				Assert.True(avatars.groupNicknameSelection.activeSelf);
 				Tap(avatars, nameof(AvatarSelection_Manager.TapButton2));
 
-				// A NO at the confirmation goes back to the names; a YES sends them.
+				// A NO at the confirmation goes back to the names; a YES sent while the server cannot be reached shows the error,
+				// whose OK leaves the confirmation to a YES again, which sends them.
 				Tap(avatars, nameof(AvatarSelection_Manager.TapButton1));
 				Assert.True(avatars.groupConfirmation.activeSelf);
 				Tap(avatars, nameof(AvatarSelection_Manager.TapButton2));
 				Assert.Equal("", student.Nickname1);
 				Tap(avatars, nameof(AvatarSelection_Manager.TapButton1));
+				GameSetting.ChangeDomainName("http://127.0.0.1:9/developers/api/");
+				Tap(avatars, nameof(AvatarSelection_Manager.TapButton3));
+				Assert.True(EngineLoop.RunUntil(() => Object.FindObjectOfType<GameMessageBox>() != null, 10f));
+				AppScreen.Tap(Object.FindObjectOfType<GameMessageBox>().transform.Find("Button_OK").gameObject);
+				EngineLoop.Run(1f);
+				GameSetting.ChangeDomainName(server.Url);
 				Tap(avatars, nameof(AvatarSelection_Manager.TapButton3));
 				EngineLoop.Run(2f);
 				// The avatar centred in the carousel and the names centred in the two lists (by their place in the list).
