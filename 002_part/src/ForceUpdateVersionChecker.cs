@@ -46,15 +46,15 @@ public class ForceUpdateVersionChecker
 		{
 			Debug.Log("OnCheckingRequirementGameVersionComplete: SUCCESS");
 
-			JsonResponse_CheckVersion jsonResponseValue = 
-				JsonConvert.DeserializeObject<JsonResponse_CheckVersion>(jsonString);
-
-			string _latestGameVersion = string.Empty;
-
-			_latestGameVersion = jsonResponseValue.data.android;
-
 			try
 			{
+				JsonResponse_CheckVersion jsonResponseValue = 
+					JsonConvert.DeserializeObject<JsonResponse_CheckVersion>(jsonString);
+
+				string _latestGameVersion = string.Empty;
+
+				_latestGameVersion = jsonResponseValue.data.android;
+
 				Version _myDeviceGameVersion = new Version("v4.1.14".Replace("v", string.Empty));
 				Version _latestGameVersionFromTheCloud = new Version(_latestGameVersion);
 				int comparedRS = _myDeviceGameVersion.CompareTo(_latestGameVersionFromTheCloud);

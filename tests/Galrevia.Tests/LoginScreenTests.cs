@@ -129,5 +129,18 @@ namespace Galrevia.Tests
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}
+
+		[Fact]
+		public void AVersionCheckAnsweredWithoutItsVersionsLetsTheLaunchGoOn()
+		{
+			using (LocalServer server = new LocalServer(request => request.Path.Contains("/apps/version/") ? "{\"status\":\"success\"}" : "{\"status\":\"failed\",\"message\":\"\"}"))
+			{
+				Scene.Fresh();
+				GameSetting.ChangeDomainName(server.Url);
+				Launch();
+				Assert.Equal("true", PlayerPrefs.GetString("isShowAnnouncementBefore"));
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
 	}
 }
