@@ -43,17 +43,12 @@ public class RadialCountdownTimer : MonoBehaviour
 	private void Awake()
 	{
 		fillerSpriteOriginalColor = fillerSprite.color;
-		// The AudioSource is only fetched or added when a ticking clip is assigned, so with no
-		// timerSound every later audio call has no source to use.
-		if (timerSound != null)
+		thisAudioSource = GetComponent<AudioSource>();
+		if (thisAudioSource == null)
 		{
-			thisAudioSource = GetComponent<AudioSource>();
-			if (thisAudioSource == null)
-			{
-				thisAudioSource = base.gameObject.AddComponent<AudioSource>();
-				thisAudioSource.volume = 0.7f;
-				thisAudioSource.playOnAwake = false;
-			}
+			thisAudioSource = base.gameObject.AddComponent<AudioSource>();
+			thisAudioSource.volume = 0.7f;
+			thisAudioSource.playOnAwake = false;
 		}
 		thisTweeners = GetComponentsInChildren<UITweener>();
 		isReadyToProceed = true;
