@@ -99,6 +99,19 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
+		public void TeleporterZ_IndicatorsMarkTheirButtonsValues()
+		{
+			// The question lists its values against the number line's order: each button's indicator still marks its value's point.
+			string question = GamesN1.Question("id", "1", "questionparam_1", "Which number is greater?", "questionparam_4", "1", "questionparam_5", "0,1,2,3,4", "question", "3,1", "answer", "3");
+			using (GamesN3.Serve(GamesN1.FiveOf(question), out TeleporterZ.Manager.GameManager_TeleporterZ game))
+			{
+				EngineLoop.Run(2f);
+				for (int i = 0; i < 2; i++)
+					Assert.Equal(game.questionUI.indicatorPosition[int.Parse(game.questionUI.buttons[i].currentValue)], game.questionUI.indicators[i].transform.localPosition);
+			}
+		}
+
+		[Fact]
 		public void P08_119_EquationLinkedAcrossTheHexagons()
 		{
 			using (GamesN3.Serve(out P08_GameManager_119 game))

@@ -297,12 +297,12 @@ namespace TeleporterZ.Manager
             {
                 current_text = current_text.Replace("@", current_value1).Replace("#", current_value2);
             }
-            // Collects the number-line positions of the question values. For example, range
-            // "0,1,2,3" with question "1,3" gives positions [1,3]; a duplicate point in the range
-            // adds its position twice.
-            for (int _index = 0; _index < _rangeValue.Length; ++_index)
+            // Collects the number-line positions of the question values, in the question's order.
+            // For example, range "0,1,2,3" with question "3,1" gives positions [3,1]; a duplicate
+            // point in the range adds its position twice.
+            for (int _strIndex = 0; _strIndex < _stringValue.Length; ++_strIndex)
             {
-                for (int _strIndex = 0; _strIndex < _stringValue.Length; ++_strIndex)
+                for (int _index = 0; _index < _rangeValue.Length; ++_index)
                 {
                     if (_rangeValue[_index] == _stringValue[_strIndex])
                     {
