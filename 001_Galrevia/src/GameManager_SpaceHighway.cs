@@ -697,7 +697,7 @@ public class GameManager_SpaceHighway : GameManager_ZapZapMath
                 }
                 else
                 {
-                    if (tappedAnswer > -1)
+                    if (!isTutorial && tappedAnswer > -1)
                     {
                         break;
                     }

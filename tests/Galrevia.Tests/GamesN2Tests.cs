@@ -319,6 +319,24 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
+		public void SpaceHighway_TutorialSubmitCountsOnlyOnceTheShipsAreOrganized()
+		{
+			// Submit tapped while the tutorial still asks for the ships to be organized leaves the round on that step.
+			GameManager_SpaceHighway game = GameScene.Open<GameManager_SpaceHighway>();
+			Assert.True(EngineLoop.RunUntil(() => GameScene.Status(game) == GameManager_ZapZapMath.GameStatus.READY, 10f), "the questions were not loaded");
+			GameScene.PlayTutorial();
+			Assert.True(EngineLoop.RunUntil(() => game.tutorialStepObjectList[0].activeSelf, 10f), "the tutorial's first step was not shown");
+			GameScene.Tap(game.transform.Find("ButtonSubmit").gameObject, 0f, GameScene.OffCentre);
+			EngineLoop.Run(3f);
+			Assert.True(game.tutorialStepObjectList[0].activeSelf, "an early submit ended the tutorial round");
+			M1Games.TapButton(game.gameObject, nameof(GameManager_SpaceHighway.TapCharacterOrganizeShips));
+			Assert.True(EngineLoop.RunUntil(() => game.tutorialStepObjectList[1].activeSelf, 5f), "the ships were not organized");
+			GameScene.Tap(game.transform.Find("ButtonSubmit").gameObject, 0f, GameScene.OffCentre);
+			Assert.True(EngineLoop.RunUntil(() => game.objectTutorialResult.Any(result => result.activeSelf), 10f), "the tutorial answer was not judged");
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
+		[Fact]
 		public void VolumeCube_VolumeCountedUpOnTheButtons()
 		{
 			GameManager_VolumeCube game = GamesN1.Start<GameManager_VolumeCube>();
