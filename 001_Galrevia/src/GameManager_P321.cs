@@ -677,7 +677,8 @@ public class GameManager_P321 : GameManager_ZapZapMath
         // Submit is disabled for the rest of this coroutine and is re-enabled only by
         // InitializeQuestion.
         submitcollider.enabled = false;
-        // On difficulty 4 and 5, the extra row must also match rowxtraanswer.
+        // On difficulty 4 and 5, the extra row must also match rowxtraanswer. InitializeQuestion
+        // only clears that row, so it is read with a leading "0": left empty, it reads 0.
         if (GetPlayerCurrentDifficulty() == "4" || GetPlayerCurrentDifficulty() == "5")
         {
             // The answer is checked against values, not strings. Each row is concatenated high to
@@ -685,7 +686,7 @@ public class GameManager_P321 : GameManager_ZapZapMath
             // int.Parse throw.
             int multipliedanswer = int.Parse(row1_4.text + row1_3.text + row1_2.text + row1_1.text);
             multipliedanswer = multipliedanswer * int.Parse(row2_3.text + row2_2.text + row2_1.text);
-            if (int.Parse(row3_5.text+row3_4.text + row3_3.text + row3_2.text + row3_1.text) == row3answer && int.Parse(row4_5.text + row4_4.text + row4_3.text + row4_2.text + row4_1.text) == row4answer && int.Parse(row5_6.text + row5_5.text + row5_4.text + row5_3.text + row5_2.text + row5_1.text) == multipliedanswer && int.Parse(rowxtra_4.text + rowxtra_3.text + rowxtra_2.text + rowxtra_1.text) == rowxtraanswer)
+            if (int.Parse(row3_5.text+row3_4.text + row3_3.text + row3_2.text + row3_1.text) == row3answer && int.Parse(row4_5.text + row4_4.text + row4_3.text + row4_2.text + row4_1.text) == row4answer && int.Parse(row5_6.text + row5_5.text + row5_4.text + row5_3.text + row5_2.text + row5_1.text) == multipliedanswer && int.Parse("0" + rowxtra_4.text + rowxtra_3.text + rowxtra_2.text + rowxtra_1.text) == rowxtraanswer)
             {
 
                 isAnswerCorrect = true;

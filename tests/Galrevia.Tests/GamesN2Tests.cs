@@ -799,6 +799,17 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
+		public void P321_ProductJudgedAtDifficultyFour()
+		{
+			using (GamesN1.Serve("321", GamesN1.FiveOf(GamesN1.Question("id", "1", "difficulty", "4", "question", "12 x 34", "answer", "48/36")), "4"))
+			{
+				GameManager_P321 game = GamesN1.Start<GameManager_P321>(true);
+				GamesN1.Answer(game, true, () => { ArrangeProduct(game, true); GameScene.Tap(game.submitcollider.gameObject, 0f, GameScene.OffCentre); });
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+
+		[Fact]
 		public void P321_DummyQuestionsPlayedToTheEnd()
 		{
 			// On its own dummy questions, each submitted as dealt, every next one is laid out until the result page.
