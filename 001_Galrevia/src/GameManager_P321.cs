@@ -334,10 +334,10 @@ public class GameManager_P321 : GameManager_ZapZapMath
         // The answer has the form "p1/p2". Each partial product fills its row from the units label
         // up, with 1 to 5 digits in row 3 and 2 to 5 digits in row 4.
         split = _currentQuestion.answer.Split('/');
-        // A one-digit first partial shows as "0", and row3answer keeps its value from the previous
-        // question.
+        // A one-digit first partial shows as "0", and row3answer is 0.
         if (split[0].Length == 1)
         {
+            row3answer = 0;
             row3_1.text = "0";
         }
         if (split[0].Length == 2)

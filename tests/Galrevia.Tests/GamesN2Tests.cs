@@ -810,6 +810,19 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
+		public void P321_ZeroFirstPartialJudgedRightAfterAnotherQuestion()
+		{
+			// 12 x 30's first partial product is 0; set out right after 12 x 34, it is judged right.
+			using (GamesN1.Serve("321", GamesN1.Questions("12 x 34", "48/36", "12 x 30", "0/36", "12 x 30", "0/36", "12 x 30", "0/36", "12 x 30", "0/36")))
+			{
+				GameManager_P321 game = GamesN1.Start<GameManager_P321>(true);
+				System.Action submit = () => GameScene.Tap(game.submitcollider.gameObject, 0f, GameScene.OffCentre);
+				GamesN1.Answer(game, true, () => { ArrangeProduct(game, true); submit(); });
+				GamesN1.Answer(game, true, () => { ArrangeProduct(game, true); submit(); });
+			}
+		}
+
+		[Fact]
 		public void P321_DummyQuestionsPlayedToTheEnd()
 		{
 			// On its own dummy questions, each submitted as dealt, every next one is laid out until the result page.
