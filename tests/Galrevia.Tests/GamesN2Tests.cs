@@ -319,6 +319,24 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
+		public void SpaceHighway_TutorialSubmitCountsOnlyOnceTheShipsAreOrganized()
+		{
+			// Submit tapped while the tutorial still asks for the ships to be organized leaves the round on that step.
+			GameManager_SpaceHighway game = GameScene.Open<GameManager_SpaceHighway>();
+			Assert.True(EngineLoop.RunUntil(() => GameScene.Status(game) == GameManager_ZapZapMath.GameStatus.READY, 10f), "the questions were not loaded");
+			GameScene.PlayTutorial();
+			Assert.True(EngineLoop.RunUntil(() => game.tutorialStepObjectList[0].activeSelf, 10f), "the tutorial's first step was not shown");
+			GameScene.Tap(game.transform.Find("ButtonSubmit").gameObject, 0f, GameScene.OffCentre);
+			EngineLoop.Run(3f);
+			Assert.True(game.tutorialStepObjectList[0].activeSelf, "an early submit ended the tutorial round");
+			M1Games.TapButton(game.gameObject, nameof(GameManager_SpaceHighway.TapCharacterOrganizeShips));
+			Assert.True(EngineLoop.RunUntil(() => game.tutorialStepObjectList[1].activeSelf, 5f), "the ships were not organized");
+			GameScene.Tap(game.transform.Find("ButtonSubmit").gameObject, 0f, GameScene.OffCentre);
+			Assert.True(EngineLoop.RunUntil(() => game.objectTutorialResult.Any(result => result.activeSelf), 10f), "the tutorial answer was not judged");
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
+		[Fact]
 		public void VolumeCube_VolumeCountedUpOnTheButtons()
 		{
 			GameManager_VolumeCube game = GamesN1.Start<GameManager_VolumeCube>();
@@ -777,6 +795,30 @@ namespace Galrevia.Tests
 				GamesN1.Answer(game, false, () => { ArrangeProduct(game, false); submit(); });
 				Assert.Equal(1, GamesN1.CorrectCount(game));
 				GamesN1.Finish(game, () => { ArrangeProduct(game, false); submit(); });
+			}
+		}
+
+		[Fact]
+		public void P321_ProductJudgedAtDifficultyFour()
+		{
+			using (GamesN1.Serve("321", GamesN1.FiveOf(GamesN1.Question("id", "1", "difficulty", "4", "question", "12 x 34", "answer", "48/36")), "4"))
+			{
+				GameManager_P321 game = GamesN1.Start<GameManager_P321>(true);
+				GamesN1.Answer(game, true, () => { ArrangeProduct(game, true); GameScene.Tap(game.submitcollider.gameObject, 0f, GameScene.OffCentre); });
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+
+		[Fact]
+		public void P321_ZeroFirstPartialJudgedRightAfterAnotherQuestion()
+		{
+			// 12 x 30's first partial product is 0; set out right after 12 x 34, it is judged right.
+			using (GamesN1.Serve("321", GamesN1.Questions("12 x 34", "48/36", "12 x 30", "0/36", "12 x 30", "0/36", "12 x 30", "0/36", "12 x 30", "0/36")))
+			{
+				GameManager_P321 game = GamesN1.Start<GameManager_P321>(true);
+				System.Action submit = () => GameScene.Tap(game.submitcollider.gameObject, 0f, GameScene.OffCentre);
+				GamesN1.Answer(game, true, () => { ArrangeProduct(game, true); submit(); });
+				GamesN1.Answer(game, true, () => { ArrangeProduct(game, true); submit(); });
 			}
 		}
 
