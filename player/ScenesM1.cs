@@ -481,6 +481,8 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_JunkConverter), component =>
 			{
 				M1JunkMachine(component, 4, "listSpriteJunk", "spriteResultCorrect");
+				// The world record reads 0 until the server's is shown.
+				((GameManager_JunkConverter)component).labelWorldRecord.text = "0";
 				JunkControls(component, nameof(GameManager_JunkConverter.TapSubmit));
 				PromptButtons((MonoBehaviour)component, ((GameManager_JunkConverter)component).panelTutorial, nameof(GameManager_JunkConverter.TutorialYes), nameof(GameManager_JunkConverter.TutorialNo));
 			})

@@ -723,10 +723,14 @@ public class GameManager_JunkConverter : MonoBehaviour
 			
 			AnswerP230 userAnswer = new AnswerP230();
 			// The tutorial question has no server entry to match, so question_id and answer stay
-			// unset. The answer is also never added to listUserAnswer.
+			// unset. The answer is also never added to listUserAnswer. A dummy run has no server
+			// response, so its answers go without a question_id.
 			if (!isPlayingTutorial)
 			{
-				userAnswer.question_id = sQuestions.data.questions[currentQuestion-1].id.ToString();
+				if (sQuestions != null)
+				{
+					userAnswer.question_id = sQuestions.data.questions[currentQuestion-1].id.ToString();
+				}
 				// The second part is sent only when it is above zero. An answer such as "24 in"
 				// therefore goes without ", 0".
 				if (submittedAnswer2 > 0f)
@@ -1089,15 +1093,15 @@ public class GameManager_JunkConverter : MonoBehaviour
 	IEnumerator StartCalculateResult ()
 	{
 		audioSourceBGM.GetComponent<AudioSource>().Stop();
-		// The difficulty comes from the server response. sQuestions must be filled here even after
-		// an offline or dummy run.
-		string diff = sQuestions.data.status.difficulty.ToString ();
+		// The difficulty is the server response's, or in a dummy run the one chosen in Start, and
+		// the planet is this game's, so a dummy run with no sQuestions gets a result too.
+		string diff = currentDifficulty.ToString ();
 		yield return new WaitForSeconds(0.2f);
 		
 		GameResult gr = new GameResult ();
 		// This runs after the loop, when currentQuestion is 5, so the question count passed in is
 		// the number of real questions.
-		gr = GameUtilZap.calculateGameResult (sQuestions.data.planet.id.ToString(), diff, playerScore, currentQuestion, timeBonus, 60);
+		gr = GameUtilZap.calculateGameResult (planetID, diff, playerScore, currentQuestion, timeBonus, 60);
 
 		print ("gr.userScore : " + gr.userScore);
 		
@@ -1110,7 +1114,7 @@ public class GameManager_JunkConverter : MonoBehaviour
 		
 		jr.score = gr.userScore.ToString();
 		jr.status = gr.isPassed.ToString();
-		jr.difficulty = sQuestions.data.status.difficulty.ToString();
+		jr.difficulty = diff;
 		jr.badges = badges;
 		jr.answers = listUserAnswer;
 		
@@ -1118,16 +1122,16 @@ public class GameManager_JunkConverter : MonoBehaviour
 
 		ServerRequest	sr = new ServerRequest();
 		sr.Callback_POST += sr_PostCallBack;
-		StartCoroutine (sr.wwwPOSTGameResult (sQuestions.data.planet.id.ToString(), serializedResult));
+		StartCoroutine (sr.wwwPOSTGameResult (planetID, serializedResult));
 
 		panelResult.gameObject.SetActive(true);
 		panelGeneralUI.SetActive(false);
 		
 		panelResult.GetComponent<ResultPageScript>().
-			setScore (sQuestions.data.planet.id.ToString(), gr.userAccuracy, gr.userScore, gr.rank, 
+			setScore (planetID, gr.userAccuracy, gr.userScore, gr.rank, 
 			          gr.isAcquiredSpeedBadge, gr.isAcquiredAccuracyBadge, 
 			          gr.isPassed, diff, gameTitle, 
-			          listUserRankNames, labelWorldRecord.text, sQuestions.data.coin_rewards);
+			          listUserRankNames, labelWorldRecord.text, sQuestions != null ? sQuestions.data.coin_rewards : null);
 	}
 	
 	void sr_PostCallBack (string postResult)

@@ -637,6 +637,35 @@ namespace Galrevia.Tests
 				Assert.True(game.panelFeedback[0].activeSelf, "2.15 m dialled was judged wrong");
 			}
 		}
+
+		/// <summary>A development build's dummy questions, with no server reply, are judged and end on the result page.</summary>
+		[Fact]
+		public void JunkConverterOnItsDummyQuestionsEndsOnTheResultPage()
+		{
+			Scene.Fresh();
+			Debug.SetDebugBuild(true);
+			try
+			{
+				PlayerPrefs.SetString("playerSelectedDiff", "1");
+				GameManager_JunkConverter game = GameScene.Open<GameManager_JunkConverter>();
+				game.useDummyQuestion = true;
+				M1Games.Loaded(game.panelLoading);
+				M1Games.TapButton(game.panelTutorial, nameof(GameManager_JunkConverter.TutorialNo));
+				for (int question = 1; question <= 5; question++)
+				{
+					Assert.True(EngineLoop.RunUntil(() => game.spriteMeasureJunk.gameObject.activeSelf && game.labelCurrentValue[3].text == "0", 10f));
+					Assert.True(Knob.TurnUntil(game.listAnswerKnob[3].draggableBox.gameObject, new Vector2(110f, 0f), () => game.labelCurrentValue[3].text == "1"));
+					GameScene.Tap(game.spriteLeverKnobSubmit.gameObject);
+					Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[1].activeSelf, 10f));
+				}
+				M1Games.ResultPageShows("0", "0%");
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+			finally
+			{
+				Debug.SetDebugBuild(false);
+			}
+		}
 	
 		[Fact]
 		public void JunkUniterTakesBothLengthsDialledOnItsKnobs()
