@@ -613,8 +613,8 @@ public class GameManager_P197 : GameManager_ZapZapMath
 	}
 
 	/// <summary>
-	/// These dummy questions set only id, question and difficulty. The option fields stay null, and
-	/// InitializeQuestion reads and parses those fields.
+	/// These dummy questions set id, question and difficulty, and each counts by its question in
+	/// its five option fields, which InitializeQuestion reads and parses: "3" gives 3, 6, 9, 12, 15.
 	/// </summary>
 	protected override void GenerateDummyQuestions()
 	{
@@ -644,6 +644,15 @@ public class GameManager_P197 : GameManager_ZapZapMath
 		responseQuestion_P5.question = "5";
 		responseQuestion_P5.difficulty = "5";
 		dummyQuestionList.Add(responseQuestion_P5);
+		foreach (ResponseQuestion_P197 dummyQuestion in dummyQuestionList)
+		{
+			int step = int.Parse(dummyQuestion.question);
+			dummyQuestion.question_option_1 = step.ToString();
+			dummyQuestion.question_option_2 = (step * 2).ToString();
+			dummyQuestion.question_option_3 = (step * 3).ToString();
+			dummyQuestion.question_option_4 = (step * 4).ToString();
+			dummyQuestion.question_option_5 = (step * 5).ToString();
+		}
 	}
 
 	private void Update()

@@ -691,6 +691,16 @@ hand.SetActive(false);
         q5.question = "5";
         q5.difficulty = "5";
         this.dummyQuestionList.Add(q5);
+        // Each counts by its question in the option fields InitializeQuestion parses: "3" gives 3, 6, 9, 12, 15.
+        foreach (ResponseQuestion_P197 q in this.dummyQuestionList)
+        {
+            int step = int.Parse(q.question);
+            q.question_option_1 = step.ToString();
+            q.question_option_2 = (step * 2).ToString();
+            q.question_option_3 = (step * 3).ToString();
+            q.question_option_4 = (step * 4).ToString();
+            q.question_option_5 = (step * 5).ToString();
+        }
     }
 
     private void Update()

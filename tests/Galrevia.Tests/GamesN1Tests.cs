@@ -213,6 +213,19 @@ namespace Galrevia.Tests
 			}
 		}
 	
+		/// <summary>P197's own dummy questions, with no server, lay out a bridge counting by the first one's number.</summary>
+		[Fact]
+		public void P197_DummyQuestionCountsAlongTheBridge()
+		{
+			Scene.Fresh();
+			GameManager_P197 game = GamesN1.Start<GameManager_P197>();
+			EngineLoop.Run(1f);
+			Assert.Equal(new[] { "3", "6", "", "12", "" }, new[] { game.label1, game.label2, game.label3, game.label4, game.label5 }.Select(label => label.text));
+			GameP197_Drag[] drags = { game.drag1, game.drag2, game.drag3, game.drag4 };
+			GamesN1.Answer(game, true, () => { Drop(drags, "9", game.step3); Drop(drags, "15", game.step5); });
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
 		[Fact]
 		public void P197_TutorialShowsItsStepsOneAtATimeThenTheGame()
 		{
