@@ -30,8 +30,7 @@ public class GameManagerP10_Bridge : MonoBehaviour
 		}
 		gameManagerP10Ref.panelStory.SetActive(false);
 		gameManagerP10Ref.panel_TutorialConfirm.SetActive(false);
-		// Without an animation the story and confirm panels are still hidden, and Panel_ToGame is
-		// not reached through the exit hook.
+		// Without an animation there is no exit hook, so the game panel is opened here.
 		if (tutorialAnimationRef != null)
 		{
 			tutorialAnimationRef.ShowAnimation();
@@ -39,6 +38,7 @@ public class GameManagerP10_Bridge : MonoBehaviour
 		else
 		{
 			Debug.Log("No tutorial animation.");
+			gameManagerP10Ref.Panel_ToGame();
 		}
 	}
 }

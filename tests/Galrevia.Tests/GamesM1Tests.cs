@@ -563,6 +563,21 @@ namespace Galrevia.Tests
 			}
 		}
 	
+		/// <summary>With no tutorial animation in its scene, Tap Ten's tutorial button goes on to the game.</summary>
+		[Fact]
+		public void TapTenWithNoTutorialAnimationGoesFromItsTutorialButtonToTheGame()
+		{
+			using (LocalServer server = M1Games.Serve("10", "[" + string.Join(",", Enumerable.Repeat("{\"id\":\"1\",\"question\":\"Make 23\",\"option_generate\":\"3\",\"option_type\":\"ten\",\"answer\":23}", 5)) + "]"))
+			{
+				GameManagerP10 game = M1Games.Open<GameManagerP10>(false, 0f);
+				game.GetComponentInChildren<GameManagerP10_Bridge>().tutorialAnimationRef = null;
+				M1Games.Loaded(game.panelLoading);
+				M1Games.TapButton(game.panel_TutorialConfirm, nameof(GameManagerP10_Bridge.ShowTutorialAnimation));
+				Assert.Equal("Make 23", M1Games.Text(game.lblQuestion));
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+
 		/// <summary>Tap Ten's cells of the type in play.</summary>
 		static P10CellController[] InPlay(P10CellController.Type type)
 		{
