@@ -563,6 +563,21 @@ namespace Galrevia.Tests
 			}
 		}
 	
+		/// <summary>With no tutorial animation in its scene, Tap Ten's tutorial button goes on to the game.</summary>
+		[Fact]
+		public void TapTenWithNoTutorialAnimationGoesFromItsTutorialButtonToTheGame()
+		{
+			using (LocalServer server = M1Games.Serve("10", "[" + string.Join(",", Enumerable.Repeat("{\"id\":\"1\",\"question\":\"Make 23\",\"option_generate\":\"3\",\"option_type\":\"ten\",\"answer\":23}", 5)) + "]"))
+			{
+				GameManagerP10 game = M1Games.Open<GameManagerP10>(false, 0f);
+				game.GetComponentInChildren<GameManagerP10_Bridge>().tutorialAnimationRef = null;
+				M1Games.Loaded(game.panelLoading);
+				M1Games.TapButton(game.panel_TutorialConfirm, nameof(GameManagerP10_Bridge.ShowTutorialAnimation));
+				Assert.Equal("Make 23", M1Games.Text(game.lblQuestion));
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+
 		/// <summary>Tap Ten's cells of the type in play.</summary>
 		static P10CellController[] InPlay(P10CellController.Type type)
 		{
@@ -635,6 +650,35 @@ namespace Galrevia.Tests
 				Assert.Equal("215 cm", game.labelCurrentQuestion.text);
 				Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[0].activeSelf || game.panelFeedback[1].activeSelf, 10f));
 				Assert.True(game.panelFeedback[0].activeSelf, "2.15 m dialled was judged wrong");
+			}
+		}
+
+		/// <summary>A development build's dummy questions, with no server reply, are judged and end on the result page.</summary>
+		[Fact]
+		public void JunkConverterOnItsDummyQuestionsEndsOnTheResultPage()
+		{
+			Scene.Fresh();
+			Debug.SetDebugBuild(true);
+			try
+			{
+				PlayerPrefs.SetString("playerSelectedDiff", "1");
+				GameManager_JunkConverter game = GameScene.Open<GameManager_JunkConverter>();
+				game.useDummyQuestion = true;
+				M1Games.Loaded(game.panelLoading);
+				M1Games.TapButton(game.panelTutorial, nameof(GameManager_JunkConverter.TutorialNo));
+				for (int question = 1; question <= 5; question++)
+				{
+					Assert.True(EngineLoop.RunUntil(() => game.spriteMeasureJunk.gameObject.activeSelf && game.labelCurrentValue[3].text == "0", 10f));
+					Assert.True(Knob.TurnUntil(game.listAnswerKnob[3].draggableBox.gameObject, new Vector2(110f, 0f), () => game.labelCurrentValue[3].text == "1"));
+					GameScene.Tap(game.spriteLeverKnobSubmit.gameObject);
+					Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[1].activeSelf, 10f));
+				}
+				M1Games.ResultPageShows("0", "0%");
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+			finally
+			{
+				Debug.SetDebugBuild(false);
 			}
 		}
 	
