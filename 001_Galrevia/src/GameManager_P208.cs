@@ -212,8 +212,7 @@ public class GameManager_P208 : GameManager_ZapZapMath {
                     bool_QuestionCorrect = false;
                 }
 
-                // submission collects train1 labels only, joined as "2, 2"; train2 is checked
-                // below but its labels are not recorded in the answer sent.
+                // submission collects train1 labels, joined as "2, 2"; train2's are added below.
                 if (submission == null) {
                     submission = _child.transform.GetChild(1).GetComponent<UILabel>().text;
                 } else {
@@ -230,6 +229,9 @@ public class GameManager_P208 : GameManager_ZapZapMath {
                         break;
                     }
                 }
+            }
+            foreach (Transform _child in train2.transform) {
+                submission += ", " + _child.transform.GetChild(1).GetComponent<UILabel>().text;
             }
 
             // A zero-length wait still yields one frame before the exit and scoring coroutines

@@ -369,6 +369,10 @@ public class GameManager_P208_AL : GameManager_ZapZapMath
                     }
                 }
             }
+            foreach (Transform passengerTransform in train2.transform)
+            {
+                submission += ", " + passengerTransform.transform.GetChild(1).GetComponent<UILabel>().text;
+            }
             yield return new WaitForSeconds(0);
             StartCoroutine(Anim_TransportationExit());
             StartCoroutine(Question_Submit());

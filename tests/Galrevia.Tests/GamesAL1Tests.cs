@@ -1632,7 +1632,8 @@ namespace Galrevia.Tests
 			// The adaptive manager times the answer from when the question is ready.
 			Assert.True(EngineLoop.RunUntil(() => Scene.Get<float>(GamesAL1.Manager, "questionStartedTime") > 0f, 5f));
 			Assert.True(GamesAL1.Answer(() => Board(game, 3, 3)));
-			Assert.Equal("3", GamesAL1.Answers[0].answer);
+			// Each train's carriage is recorded.
+			Assert.Equal("3, 3", GamesAL1.Answers[0].answer);
 			Assert.True(EngineLoop.RunUntil(() => question.text == "8 ÷ 4", 30f));
 			// The last of the four carriages left empty.
 			Assert.False(GamesAL1.Answer(() => Board(game, 2, 2, 2)));

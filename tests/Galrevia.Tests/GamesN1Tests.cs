@@ -910,6 +910,18 @@ namespace Galrevia.Tests
 			GamesN1.Finish(game, () => Board(game, 4, 0));
 		}
 
+		/// <summary>A served question's answer records the carriages of both trains.</summary>
+		[Fact]
+		public void P208_AnswerRecordsBothTrainsCarriages()
+		{
+			using (GamesN1.ServeFiveTimes("208", "id", "1", "difficulty", "2", "question_param_1", "4", "question_param_2", "2"))
+			{
+				GameManager_P208 game = GamesN1.Start<GameManager_P208>(true);
+				GamesN1.Answer(game, false, () => Board(game, 3, 1));
+				Assert.Equal("3, 1", Scene.Get<System.Collections.Generic.List<GameManager_ZapZapMath.JsonAnswer>>(game, "userAnswerList")[0].answer);
+			}
+		}
+
 		/// <summary>Once the trains are in, boxes passengers with the selector into each carriage in turn (a tap on a carriage makes it
 		/// the target; the selector drawn from the touch area over them), then taps submit where drawn.</summary>
 		static void Board(GameManager_P208 game, params int[] perCarriage)
