@@ -276,15 +276,15 @@ public class GameManager_P256 : GameManager_ZapZapMath
             // This block reads split[2] without a length check, so left_question_1 must have three
             // pieces at difficulty 1.
             split = currentQuestion.questions.left_question_1.Split('/', 'x');
-            q1midlabel.text = split[0][0].ToString();
-            q1toplabel.text = split[1][0].ToString();
-            q1botlabel.text = split[2][0].ToString();
-            if (split[0].Length == 1) { q1midlabel.text = split[0][0].ToString(); }
-            else if (split[0].Length == 2) { q1midlabel.text = (split[0][0].ToString() + split[0][1].ToString()); }
-            if (split[1].Length == 1) { q1toplabel.text = split[1][0].ToString(); }
-            else if (split[1].Length == 2) { q1toplabel.text = (split[1][0].ToString() + split[1][1].ToString()); }
-            if (split[2].Length == 1) { q1botlabel.text = split[2][0].ToString(); }
-            else if (split[2].Length == 2) { q1botlabel.text = (split[2][0].ToString() + split[2][1].ToString()); }
+            q1toplabel.text = split[0][0].ToString();
+            q1botlabel.text = split[1][0].ToString();
+            q1midlabel.text = split[2][0].ToString();
+            if (split[0].Length == 1) { q1toplabel.text = split[0][0].ToString(); }
+            else if (split[0].Length == 2) { q1toplabel.text = (split[0][0].ToString() + split[0][1].ToString()); }
+            if (split[1].Length == 1) { q1botlabel.text = split[1][0].ToString(); }
+            else if (split[1].Length == 2) { q1botlabel.text = (split[1][0].ToString() + split[1][1].ToString()); }
+            if (split[2].Length == 1) { q1midlabel.text = split[2][0].ToString(); }
+            else if (split[2].Length == 2) { q1midlabel.text = (split[2][0].ToString() + split[2][1].ToString()); }
         }
         // Difficulty 2 shows both expressions as plain text in the basic labels and hides every
         // stacked label.
@@ -392,12 +392,12 @@ public class GameManager_P256 : GameManager_ZapZapMath
             q1midlabel.gameObject.SetActive(true);
             q2midlabel.gameObject.SetActive(true);
             split = currentQuestion.questions.left_question_1.Split('/', 'x');
-            if (split[0].Length == 1) { q1midlabel.text = split[0][0].ToString(); }
-            else if (split[0].Length == 2) { q1midlabel.text = (split[0][0].ToString() + split[0][1].ToString()); }
-            if (split[1].Length == 1) { q1toplabel.text = split[1][0].ToString(); }
-            if (split[1].Length == 2) { q1toplabel.text = (split[1][0].ToString() + split[1][1].ToString()); }
-            if (split[2].Length == 1) { q1botlabel.text = split[2][0].ToString(); }
-            if (split[2].Length == 2) { q1botlabel.text = (split[2][0].ToString() + split[2][1].ToString()); }
+            if (split[0].Length == 1) { q1toplabel.text = split[0][0].ToString(); }
+            else if (split[0].Length == 2) { q1toplabel.text = (split[0][0].ToString() + split[0][1].ToString()); }
+            if (split[1].Length == 1) { q1botlabel.text = split[1][0].ToString(); }
+            if (split[1].Length == 2) { q1botlabel.text = (split[1][0].ToString() + split[1][1].ToString()); }
+            if (split[2].Length == 1) { q1midlabel.text = split[2][0].ToString(); }
+            if (split[2].Length == 2) { q1midlabel.text = (split[2][0].ToString() + split[2][1].ToString()); }
 
             split = currentQuestion.questions.right_question_1.Split('/', 'x');
             if (split[0].Length == 1) { q2midlabel.text = split[0][0].ToString(); }

@@ -463,35 +463,35 @@ public class GameManager_P256_AL : GameManager_ZapZapMath
             // This reads the first character of each of the three pieces, so the left string must
             // split into at least three non-empty pieces. The length checks below then replace
             // these with up to two characters.
-            q1midlabel.text = split[0][0].ToString();
-            q1toplabel.text = split[1][0].ToString();
-            q1botlabel.text = split[2][0].ToString();
+            q1toplabel.text = split[0][0].ToString();
+            q1botlabel.text = split[1][0].ToString();
+            q1midlabel.text = split[2][0].ToString();
 
             if (split[0].Length == 1)
             {
-                q1midlabel.text = split[0][0].ToString();
+                q1toplabel.text = split[0][0].ToString();
             }
             else if (split[0].Length == 2)
             {
-                q1midlabel.text = split[0][0].ToString() + split[0][1].ToString();
+                q1toplabel.text = split[0][0].ToString() + split[0][1].ToString();
             }
 
             if (split[1].Length == 1)
             {
-                q1toplabel.text = split[1][0].ToString();
+                q1botlabel.text = split[1][0].ToString();
             }
             else if (split[1].Length == 2)
             {
-                q1toplabel.text = split[1][0].ToString() + split[1][1].ToString();
+                q1botlabel.text = split[1][0].ToString() + split[1][1].ToString();
             }
 
             if (split[2].Length == 1)
             {
-                q1botlabel.text = split[2][0].ToString();
+                q1midlabel.text = split[2][0].ToString();
             }
             else if (split[2].Length == 2)
             {
-                q1botlabel.text = split[2][0].ToString() + split[2][1].ToString();
+                q1midlabel.text = split[2][0].ToString() + split[2][1].ToString();
             }
 
             if (_currentQuestion.left_question_1 == "NULL") q1botlabel.text = string.Empty;
@@ -676,29 +676,29 @@ public class GameManager_P256_AL : GameManager_ZapZapMath
             split = _currentQuestion.left_question_1.Split(new char[] { '/', 'x' });
             if (split[0].Length == 1)
             {
-                q1midlabel.text = split[0][0].ToString();
+                q1toplabel.text = split[0][0].ToString();
             }
             else if (split[0].Length == 2)
             {
-                q1midlabel.text = split[0][0].ToString() + split[0][1].ToString();
+                q1toplabel.text = split[0][0].ToString() + split[0][1].ToString();
             }
 
             if (split[1].Length == 1)
             {
-                q1toplabel.text = split[1][0].ToString();
+                q1botlabel.text = split[1][0].ToString();
             }
             if (split[1].Length == 2)
             {
-                q1toplabel.text = split[1][0].ToString() + split[1][1].ToString();
+                q1botlabel.text = split[1][0].ToString() + split[1][1].ToString();
             }
 
             if (split[2].Length == 1)
             {
-                q1botlabel.text = split[2][0].ToString();
+                q1midlabel.text = split[2][0].ToString();
             }
             if (split[2].Length == 2)
             {
-                q1botlabel.text = split[2][0].ToString() + split[2][1].ToString();
+                q1midlabel.text = split[2][0].ToString() + split[2][1].ToString();
             }
 
             if (_currentQuestion.left_question_1 == "NULL") q1botlabel.text = string.Empty;

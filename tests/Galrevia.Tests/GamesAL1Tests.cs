@@ -367,6 +367,7 @@ namespace Galrevia.Tests
 			EngineLoop.Run(3f);
 			Assert.All(lids, lid => Assert.Equal(1f, lid.transform.localScale.y, 3));
 			// 1/3 x 2 < 4 x 2/3: the "<" target is hit.
+			Assert.Equal("1/3x2", game.q1toplabel.text + "/" + game.q1botlabel.text + "x" + game.q1midlabel.text);
 			Assert.True(GamesAL1.Answer(() => GamesN1.TapWith(game, "Answering", "<")));
 			// 2/3 x 3 = 4 x 2/4, not ">".
 			Assert.Equal("2/3x3 4x2/4", GamesAL1.Question(game).left_question_1 + " " + GamesAL1.Question(game).right_question_1);

@@ -114,6 +114,17 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
+		public void P256_FractionTimesWholeOnTheLeftAtLevel4()
+		{
+			string question = "{\"id\":\"1\",\"questions\":{\"left_question_1\":\"4/9x18\",\"right_question_1\":\"6x2/3\"},\"answers\":{\"answer\":\">\"}}";
+			using (GamesN1.Serve("256", GamesN1.FiveOf(question), "4"))
+			{
+				GameManager_P256 game = GamesN1.Start<GameManager_P256>(true);
+				Assert.Equal("4/9x18", game.q1toplabel.text + "/" + game.q1botlabel.text + "x" + game.q1midlabel.text);
+			}
+		}
+
+		[Fact]
 		public void P18New_UfoDraggedToTheNumberOnTheRuler()
 		{
 			GameManager_P18_New game = GamesN1.Start<GameManager_P18_New>();
