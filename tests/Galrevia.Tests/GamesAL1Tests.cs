@@ -367,6 +367,7 @@ namespace Galrevia.Tests
 			EngineLoop.Run(3f);
 			Assert.All(lids, lid => Assert.Equal(1f, lid.transform.localScale.y, 3));
 			// 1/3 x 2 < 4 x 2/3: the "<" target is hit.
+			Assert.Equal("1/3x2", game.q1toplabel.text + "/" + game.q1botlabel.text + "x" + game.q1midlabel.text);
 			Assert.True(GamesAL1.Answer(() => GamesN1.TapWith(game, "Answering", "<")));
 			// 2/3 x 3 = 4 x 2/4, not ">".
 			Assert.Equal("2/3x3 4x2/4", GamesAL1.Question(game).left_question_1 + " " + GamesAL1.Question(game).right_question_1);
@@ -1632,7 +1633,8 @@ namespace Galrevia.Tests
 			// The adaptive manager times the answer from when the question is ready.
 			Assert.True(EngineLoop.RunUntil(() => Scene.Get<float>(GamesAL1.Manager, "questionStartedTime") > 0f, 5f));
 			Assert.True(GamesAL1.Answer(() => Board(game, 3, 3)));
-			Assert.Equal("3", GamesAL1.Answers[0].answer);
+			// Each train's carriage is recorded.
+			Assert.Equal("3, 3", GamesAL1.Answers[0].answer);
 			Assert.True(EngineLoop.RunUntil(() => question.text == "8 ÷ 4", 30f));
 			// The last of the four carriages left empty.
 			Assert.False(GamesAL1.Answer(() => Board(game, 2, 2, 2)));

@@ -114,6 +114,17 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
+		public void P256_FractionTimesWholeOnTheLeftAtLevel4()
+		{
+			string question = "{\"id\":\"1\",\"questions\":{\"left_question_1\":\"4/9x18\",\"right_question_1\":\"6x2/3\"},\"answers\":{\"answer\":\">\"}}";
+			using (GamesN1.Serve("256", GamesN1.FiveOf(question), "4"))
+			{
+				GameManager_P256 game = GamesN1.Start<GameManager_P256>(true);
+				Assert.Equal("4/9x18", game.q1toplabel.text + "/" + game.q1botlabel.text + "x" + game.q1midlabel.text);
+			}
+		}
+
+		[Fact]
 		public void P18New_UfoDraggedToTheNumberOnTheRuler()
 		{
 			GameManager_P18_New game = GamesN1.Start<GameManager_P18_New>();
@@ -921,6 +932,18 @@ namespace Galrevia.Tests
 			GamesN1.Answer(game, false, () => Board(game, 3, 1));
 			Assert.Equal(1, GamesN1.CorrectCount(game));
 			GamesN1.Finish(game, () => Board(game, 4, 0));
+		}
+
+		/// <summary>A served question's answer records the carriages of both trains.</summary>
+		[Fact]
+		public void P208_AnswerRecordsBothTrainsCarriages()
+		{
+			using (GamesN1.ServeFiveTimes("208", "id", "1", "difficulty", "2", "question_param_1", "4", "question_param_2", "2"))
+			{
+				GameManager_P208 game = GamesN1.Start<GameManager_P208>(true);
+				GamesN1.Answer(game, false, () => Board(game, 3, 1));
+				Assert.Equal("3, 1", Scene.Get<System.Collections.Generic.List<GameManager_ZapZapMath.JsonAnswer>>(game, "userAnswerList")[0].answer);
+			}
 		}
 
 		/// <summary>Once the trains are in, boxes passengers with the selector into each carriage in turn (a tap on a carriage makes it
