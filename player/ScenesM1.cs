@@ -489,6 +489,8 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_JunkUniter), component =>
 			{
 				M1JunkMachine(component, 4, "spriteMeasureJunk", "spriteResultCorrect");
+				// The world record reads 0 until the server's is shown.
+				((GameManager_JunkUniter)component).labelWorldRecord.text = "0";
 				JunkControls(component, nameof(GameManager_JunkUniter.TapSubmit));
 				MeasuringToolIcons(component, 2, "objectMeasuringToolIconRuler", "objectMeasuringToolIconAlt1", "objectMeasuringToolIconAlt2", "objectMeasuringToolCustom1Sprite",
 					"objectMeasuringToolCustom1Shadow1Sprite", "objectMeasuringToolCustom1Shadow2Sprite", "objectMeasuringToolCustom2Sprite", "objectMeasuringToolCustom2Shadow1Sprite",

@@ -1205,14 +1205,16 @@ public class GameManager_JunkUniter : MonoBehaviour
 	IEnumerator StartCalculateResult()
 	{
 		audioSourceBGM.GetComponent<AudioSource>().Stop();
-		var diff = sQuestions.data.status.difficulty.ToString();
+		// The difficulty is the server response's, or in a dummy run the one chosen in Start, and
+		// the planet is this game's, so a dummy run with no sQuestions gets a result too.
+		var diff = currentDifficulty.ToString();
 
 		yield return new WaitForSeconds(0.2f);
 
 		GameResult gr = new GameResult();
 		// currentQuestion is 5 here after a full run, so it is passed as the number of questions
 		// answered. The 60 is passed through as given.
-		gr = GameUtilZap.calculateGameResult(sQuestions.data.planet.id.ToString(), diff, playerScore, currentQuestion, timeBonus, 60);
+		gr = GameUtilZap.calculateGameResult(planetID, diff, playerScore, currentQuestion, timeBonus, 60);
 		print("gr.userScore : " + gr.userScore);
 
 		var jr = new JsonResultP240();
@@ -1223,18 +1225,18 @@ public class GameManager_JunkUniter : MonoBehaviour
 
 		jr.score = gr.userScore.ToString();
 		jr.status = gr.isPassed.ToString();
-		jr.difficulty = sQuestions.data.status.difficulty.ToString();
+		jr.difficulty = diff;
 		jr.badges = badges;
 		jr.answers = listUserAnswer;
 
 		var serializedResult = JsonConvert.SerializeObject(jr);
 		ServerRequest sr = new ServerRequest();
 		sr.Callback_POST += sr_PostCallBack;
-		StartCoroutine(sr.wwwPOSTGameResult(sQuestions.data.planet.id.ToString(), serializedResult));
+		StartCoroutine(sr.wwwPOSTGameResult(planetID, serializedResult));
 		panelResult.gameObject.SetActive(true);
 		panelGeneralUI.SetActive(false);
 		panelResult.GetComponent<ResultPageScript>().setScore(
-			sQuestions.data.planet.id.ToString(),
+			planetID,
 			gr.userAccuracy,
 			gr.userScore,
 			gr.rank,
@@ -1245,7 +1247,7 @@ public class GameManager_JunkUniter : MonoBehaviour
 			gameTitle,
 			listUserRankNames,
 			labelWorldRecord.text,
-			sQuestions.data.coin_rewards);
+			sQuestions != null ? sQuestions.data.coin_rewards : null);
 	}
 
 	void sr_PostCallBack(string postResult)

@@ -714,6 +714,36 @@ namespace Galrevia.Tests
 				M1Games.ResultPageShows("24053", "80%");
 			}
 		}
+
+		/// <summary>A development build's dummy questions, with no server reply, are judged and end on the result page.</summary>
+		[Fact]
+		public void JunkUniterOnItsDummyQuestionsEndsOnTheResultPage()
+		{
+			Scene.Fresh();
+			Debug.SetDebugBuild(true);
+			try
+			{
+				PlayerPrefs.SetString("playerSelectedDiff", "1");
+				GameManager_JunkUniter game = GameScene.Open<GameManager_JunkUniter>();
+				game.useDummyQuestion = true;
+				M1Games.Loaded(game.panelLoading);
+				M1Games.TapButton(game.panelTutorial, nameof(GameManager_JunkUniter.TutorialNo));
+				for (int question = 1; question <= 5; question++)
+				{
+					Assert.True(EngineLoop.RunUntil(() => game.objectCurrentQuestionWindow.activeSelf && game.labelCurrentAnswer1.text == "0", 10f));
+					Assert.True(Knob.TurnUntil(game.listAnswerKnob[0].draggableBox.gameObject, new Vector2(110f, 0f), () => game.labelCurrentAnswer1.text == "1"));
+					Assert.True(Knob.TurnUntil(game.listAnswerKnob[1].draggableBox.gameObject, new Vector2(110f, 0f), () => game.labelCurrentAnswer2.text == "1"));
+					GameScene.Tap(game.spriteLeverKnobSubmit.gameObject);
+					Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[1].activeSelf, 10f));
+				}
+				M1Games.ResultPageShows("0", "0%");
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+			finally
+			{
+				Debug.SetDebugBuild(false);
+			}
+		}
 	
 		[Fact]
 		public void JunkRecyclerTakesTheMeasuredLengthSetWithItsButtons()
