@@ -504,6 +504,8 @@ namespace Galrevia.Player
 				// icons; the lever; the tutorial prompt's two buttons drawn apart.
 				GameManager_JunkRecycler game = (GameManager_JunkRecycler)component;
 				M1JunkMachine(game, 2, "spriteMeasureJunkSmall", "spriteMeasureJunkMedium", "spriteMeasureJunkLarge", "spriteResultCorrectSmall", "spriteResultCorrectLarge");
+				// The world record reads 0 until the server's is shown.
+				game.labelWorldRecord.text = "0";
 				JunkControls(game, nameof(GameManager_JunkRecycler.TapSubmit));
 				foreach ((int knob, string handler, float y) in new[] { (0, "TapValueUp", 200f), (0, "TapValueDown", -200f), (1, "TapTypeUp", 200f), (1, "TapTypeDown", -200f) })
 				{

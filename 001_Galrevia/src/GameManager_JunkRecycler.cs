@@ -1284,14 +1284,14 @@ public class GameManager_JunkRecycler : MonoBehaviour
 	IEnumerator StartCalculateResult()
 	{
 		audioSourceBGM.GetComponent<AudioSource>().Stop();
-		// Both the difficulty and the planet id are read from the server response, so this needs
-		// sQuestions to have been loaded.
-		string diff = sQuestions.data.status.difficulty.ToString();
+		// The difficulty is the server response's, or in a dummy run the one chosen in Start, and
+		// the planet is this game's, so a dummy run with no sQuestions gets a result too.
+		string diff = currentDifficulty.ToString();
 		yield return new WaitForSeconds(0.2f);
 		GameResult gr = new GameResult();
 		// After the loop, currentQuestion is 5, and it is passed as the number of questions
 		// played. The score passed in is the count of correct rounds.
-		gr = GameUtilZap.calculateGameResult(sQuestions.data.planet.id.ToString(), diff, playerScore, currentQuestion, timeBonus, 60);
+		gr = GameUtilZap.calculateGameResult(planetID, diff, playerScore, currentQuestion, timeBonus, 60);
 		print("gr.userScore : " + gr.userScore);
 		JsonResultP219 jr = new JsonResultP219();
 		BadgesP219 badges = new BadgesP219();
@@ -1299,17 +1299,17 @@ public class GameManager_JunkRecycler : MonoBehaviour
 		badges.speed = gr.isAcquiredSpeedBadge.ToString();
 		jr.score = gr.userScore.ToString();
 		jr.status = gr.isPassed.ToString();
-		jr.difficulty = sQuestions.data.status.difficulty.ToString();
+		jr.difficulty = diff;
 		jr.badges = badges;
 		jr.answers = listUserAnswer;
 		string serializedResult = JsonConvert.SerializeObject(jr);
 		ServerRequest sr = new ServerRequest();
 		sr.Callback_POST += sr_PostCallBack;
-		StartCoroutine(sr.wwwPOSTGameResult(sQuestions.data.planet.id.ToString(), serializedResult));
+		StartCoroutine(sr.wwwPOSTGameResult(planetID, serializedResult));
 		// The result panel is shown right away, without waiting for the POST to finish.
 		panelResult.gameObject.SetActive(true);
 		panelGeneralUI.SetActive(false);
-		panelResult.GetComponent<ResultPageScript>().setScore(sQuestions.data.planet.id.ToString(), gr.userAccuracy, gr.userScore, gr.rank, gr.isAcquiredSpeedBadge, gr.isAcquiredAccuracyBadge, gr.isPassed, diff, gameTitle, listUserRankNames, labelWorldRecord.text,sQuestions.data.coin_rewards);
+		panelResult.GetComponent<ResultPageScript>().setScore(planetID, gr.userAccuracy, gr.userScore, gr.rank, gr.isAcquiredSpeedBadge, gr.isAcquiredAccuracyBadge, gr.isPassed, diff, gameTitle, listUserRankNames, labelWorldRecord.text,sQuestions != null ? sQuestions.data.coin_rewards : null);
 	}
 
 	void sr_PostCallBack(string postResult)

@@ -790,6 +790,36 @@ namespace Galrevia.Tests
 				M1Games.ResultPageShows("24779", "80%");
 			}
 		}
+
+		/// <summary>A development build's dummy questions, with no server reply, are judged and end on the result page.</summary>
+		[Fact]
+		public void JunkRecyclerOnItsDummyQuestionsEndsOnTheResultPage()
+		{
+			Scene.Fresh();
+			Debug.SetDebugBuild(true);
+			try
+			{
+				PlayerPrefs.SetString("playerSelectedDiff", "1");
+				GameManager_JunkRecycler game = GameScene.Open<GameManager_JunkRecycler>();
+				game.useDummyQuestion = true;
+				M1Games.Loaded(game.panelLoading);
+				M1Games.TapButton(game.panelTutorial, nameof(GameManager_JunkRecycler.TutorialNo));
+				for (int question = 1; question <= 5; question++)
+				{
+					Assert.True(EngineLoop.RunUntil(() => game.objectCurrentQuestionWindow.activeSelf && game.labelCurrentAnswer1.text == "0", 10f));
+					M1Games.TapButton(game.listAnswerKnob[0].gameObject, nameof(GameManager_JunkRecycler.TapValueUp));
+					EngineLoop.RunFrames(1);
+					GameScene.Tap(game.spriteLeverKnobSubmit.gameObject);
+					Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[1].activeSelf, 10f));
+				}
+				M1Games.ResultPageShows("0", "0%");
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+			finally
+			{
+				Debug.SetDebugBuild(false);
+			}
+		}
 	
 		[Fact]
 		public void GearComparisonTakesTheSymbolGearDroppedInTheSlot()
