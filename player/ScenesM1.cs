@@ -521,6 +521,8 @@ namespace Galrevia.Player
 				// Three answer knobs; the junk drawn 10 to 50 pixels a unit by difficulty.
 				Sized(component, 3, "listAnswerKnob");
 				((GameManager2_JunkRecycler)component).pixelPerUnitPerDifficulty = new[] { 10, 20, 30, 40, 50 };
+				// The world record reads 0 until the server's is shown.
+				((GameManager2_JunkRecycler)component).labelWorldRecord.text = "0";
 				M1JunkMachine(component, 4, "listSpriteJunk", "spriteResultCorrect");
 				JunkControls(component, nameof(GameManager2_JunkRecycler.TapSubmit));
 				PromptButtons((MonoBehaviour)component, ((GameManager2_JunkRecycler)component).panelTutorial, nameof(GameManager2_JunkRecycler.TutorialYes), nameof(GameManager2_JunkRecycler.TutorialNo));

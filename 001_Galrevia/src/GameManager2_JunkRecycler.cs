@@ -980,15 +980,15 @@ public class GameManager2_JunkRecycler : MonoBehaviour {
 
 		audioSourceBGM.GetComponent<AudioSource> ().Stop ();
 
-		// Difficulty is read from the server response, so this path needs sQuestions. With dummy
-		// questions and no response, sQuestions is null here.
-		string diff = sQuestions.data.status.difficulty.ToString();
+		// The difficulty is the server response's, or in a dummy run the one chosen in Start, and
+		// the planet is this game's, so a dummy run with no sQuestions gets a result too.
+		string diff = currentDifficulty.ToString();
 
 		yield return new WaitForSeconds (0.2f);
 		GameResult gr = new GameResult ();
 		// currentQuestion is 5 at this point, and it is passed as the number of questions
 		// answered.
-		gr = GameUtilZap.calculateGameResult (sQuestions.data.planet.id.ToString(),diff, playerScore, currentQuestion, timeBonus, 60);
+		gr = GameUtilZap.calculateGameResult (planetID,diff, playerScore, currentQuestion, timeBonus, 60);
 		print ("gr.userScore : " + gr.userScore);
 
 		JsonResultP228 jr = new JsonResultP228 ();
@@ -997,7 +997,7 @@ public class GameManager2_JunkRecycler : MonoBehaviour {
 		badges.speed = gr.isAcquiredSpeedBadge.ToString();
 		jr.score = gr.userScore.ToString();
 		jr.status = gr.isPassed.ToString();
-		jr.difficulty = sQuestions.data.status.difficulty.ToString();
+		jr.difficulty = diff;
 		jr.badges = badges;
 		jr.answers = listUserAnswer;
 		// The JSON uses the property names exactly as declared, such as question_id, and the
@@ -1005,11 +1005,11 @@ public class GameManager2_JunkRecycler : MonoBehaviour {
 		string serializedResult = JsonConvert.SerializeObject (jr);
 		ServerRequest sr = new ServerRequest ();
 		sr.Callback_POST += sr_PostCallBack;
-		StartCoroutine (sr.wwwPOSTGameResult (sQuestions.data.planet.id.ToString(), serializedResult));
+		StartCoroutine (sr.wwwPOSTGameResult (planetID, serializedResult));
 
 		panelResult.gameObject.SetActive (true);
 		panelGeneralUI.SetActive(false);
-	    panelResult.GetComponent<ResultPageScript> ().setScore (sQuestions.data.planet.id.ToString (), gr.userAccuracy, gr.userScore, gr.rank, gr.isAcquiredSpeedBadge, gr.isAcquiredAccuracyBadge, gr.isPassed, diff, gameTitle, listUserRankNames, labelWorldRecord.text, sQuestions.data.coin_rewards);
+	    panelResult.GetComponent<ResultPageScript> ().setScore (planetID, gr.userAccuracy, gr.userScore, gr.rank, gr.isAcquiredSpeedBadge, gr.isAcquiredAccuracyBadge, gr.isPassed, diff, gameTitle, listUserRankNames, labelWorldRecord.text, sQuestions != null ? sQuestions.data.coin_rewards : null);
 	}
 
 

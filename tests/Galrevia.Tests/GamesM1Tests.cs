@@ -900,6 +900,36 @@ namespace Galrevia.Tests
 				M1Games.ResultPageShows("24588", "80%");
 			}
 		}
+
+		/// <summary>A development build's dummy questions, with no server reply, are judged and end on the result page.</summary>
+		[Fact]
+		public void JunkDifferenceOnItsDummyQuestionsEndsOnTheResultPage()
+		{
+			Scene.Fresh();
+			Debug.SetDebugBuild(true);
+			try
+			{
+				PlayerPrefs.SetString("playerSelectedDiff", "1");
+				GameManager2_JunkRecycler game = GameScene.Open<GameManager2_JunkRecycler>();
+				game.useDummyQuestion = true;
+				M1Games.Loaded(game.panelLoading);
+				M1Games.TapButton(game.panelTutorial, nameof(GameManager2_JunkRecycler.TutorialNo));
+				// Difficulty 1's lengths are 1 to 9, so a difference of 9 is wrong.
+				for (int round = 1; round <= 5; round++)
+				{
+					Assert.True(EngineLoop.RunUntil(() => game.labelCurrentAnswer.text.StartsWith("0 "), 10f));
+					Assert.True(Knob.TurnUntil(game.listAnswerKnob[2].draggableBox.gameObject, new Vector2(110f, 0f), () => game.labelCurrentAnswer.text.StartsWith("9 ")));
+					GameScene.Tap(game.spriteLeverKnobSubmit.gameObject);
+					Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[1].activeSelf, 10f));
+				}
+				M1Games.ResultPageShows("0", "0%");
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+			finally
+			{
+				Debug.SetDebugBuild(false);
+			}
+		}
 	
 		[Fact]
 		public void DatabarFactoryTakesTheDifferenceOfThePartsCaughtInTheBin()
