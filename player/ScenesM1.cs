@@ -474,6 +474,8 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager3_JunkRecycler), component =>
 			{
 				M1JunkMachine(component, 4, "listSpriteJunk", "spriteMeasureJunkArrow", "spriteMeasureJunkArrowPivot", "spriteResultCorrect");
+				// The world record reads 0 until the server's is shown.
+				((GameManager3_JunkRecycler)component).labelWorldRecord.text = "0";
 				JunkToPick(component);
 				JunkControls(component, nameof(GameManager3_JunkRecycler.TapSubmit));
 				PromptButtons((MonoBehaviour)component, ((GameManager3_JunkRecycler)component).panelTutorial, nameof(GameManager3_JunkRecycler.TutorialYes), nameof(GameManager3_JunkRecycler.TutorialNo));

@@ -695,8 +695,11 @@ public class GameManager3_JunkRecycler : MonoBehaviour {
 				currentAnswer = int.Parse(listQuestionItem4[currentQuestion-1]);
 				break;
 			}
+			// A dummy run has no server response, so its answers go without a question_id.
 			if(!isPlayingTutorial) {
-				userAnswer.question_id		= sQuestions.data.questions[currentQuestion-1].id.ToString();
+				if(sQuestions != null) {
+					userAnswer.question_id		= sQuestions.data.questions[currentQuestion-1].id.ToString();
+				}
 				userAnswer.answer 			= currentAnswer.ToString();
 			}
 			if(currentAnswer == correctAnswer) {
@@ -886,12 +889,14 @@ public class GameManager3_JunkRecycler : MonoBehaviour {
 	{
 		audioSourceBGM.GetComponent<AudioSource>().Stop();
 		
-		string diff = sQuestions.data.status.difficulty.ToString();
+		// The difficulty is the server response's, or in a dummy run the one chosen in Start, and
+		// the planet is this game's, so a dummy run with no sQuestions gets a result too.
+		string diff = currentDifficulty.ToString();
 		
 		yield return new WaitForSeconds (0.2f);
 		
 		GameResult gameResult = new GameResult ();
-		gameResult = GameUtilZap.calculateGameResult (sQuestions.data.planet.id.ToString (), diff, playerScore, currentQuestion, timeBonus, 60);
+		gameResult = GameUtilZap.calculateGameResult (planetID, diff, playerScore, currentQuestion, timeBonus, 60);
 		print("gr.userScore : "+gameResult.userScore);
 
 		JsonResultP227 jr = new JsonResultP227();
@@ -900,7 +905,7 @@ public class GameManager3_JunkRecycler : MonoBehaviour {
 		badges.speed = gameResult.isAcquiredSpeedBadge.ToString();
 		jr.score = gameResult.userScore.ToString();
 		jr.status = gameResult.isPassed.ToString();
-		jr.difficulty = sQuestions.data.status.difficulty.ToString();
+		jr.difficulty = diff;
 		jr.badges = badges;
 		jr.answers = listUserAnswer;
 		
@@ -909,12 +914,12 @@ public class GameManager3_JunkRecycler : MonoBehaviour {
 		
 		ServerRequest sr = new ServerRequest ();
 		sr.Callback_POST += this.ConvertedReturnPOSTJSON;
-		StartCoroutine(sr.wwwPOSTGameResult(sQuestions.data.planet.id.ToString(), serializedResult));
+		StartCoroutine(sr.wwwPOSTGameResult(planetID, serializedResult));
 
 		panelResult.gameObject.SetActive(true);
 		panelGeneralUI.SetActive(false);
-		panelResult.GetComponent<ResultPageScript>().setScore(sQuestions.data.planet.id.ToString(), gameResult.userAccuracy, gameResult.userScore, gameResult.rank, gameResult.isAcquiredSpeedBadge, gameResult.isAcquiredAccuracyBadge, 
-		                                                      gameResult.isPassed, diff, gameTitle, listUserRankNames, labelWorldRecord.text,sQuestions.data.coin_rewards);
+		panelResult.GetComponent<ResultPageScript>().setScore(planetID, gameResult.userAccuracy, gameResult.userScore, gameResult.rank, gameResult.isAcquiredSpeedBadge, gameResult.isAcquiredAccuracyBadge, 
+		                                                      gameResult.isPassed, diff, gameTitle, listUserRankNames, labelWorldRecord.text,sQuestions != null ? sQuestions.data.coin_rewards : null);
 	}
 
 	private void ConvertedReturnPOSTJSON(string postResult) {

@@ -481,6 +481,40 @@ namespace Galrevia.Tests
 				M1Games.ResultPageShows("24587", "80%");
 			}
 		}
+
+		/// <summary>A development build's dummy questions, with no server reply, are judged and end on the result page.</summary>
+		[Fact]
+		public void JunkEstimatorOnItsDummyQuestionsEndsOnTheResultPage()
+		{
+			Scene.Fresh();
+			Debug.SetDebugBuild(true);
+			try
+			{
+				PlayerPrefs.SetString("playerSelectedDiff", "1");
+				GameManager3_JunkRecycler game = GameScene.Open<GameManager3_JunkRecycler>();
+				game.useDummyQuestion = true;
+				M1Games.Loaded(game.panelLoading);
+				M1Games.TapButton(game.panelTutorial, nameof(GameManager3_JunkRecycler.TutorialNo));
+				// At difficulty 1 the junk is drawn 10 pixels a unit; a junk not of the asked length is picked.
+				for (int question = 1; question <= 5; question++)
+				{
+					Assert.True(EngineLoop.RunUntil(() => game.objectCurrentQuestionWindow.activeSelf && game.spriteReferenceObject.gameObject.activeSelf, 10f));
+					int length = int.Parse(game.labelCurrentQuestion.text.Split('\n')[1].Split(' ')[0]) * 10;
+					int junk = System.Array.FindIndex(game.spriteMeasureJunk, sprite => sprite.width != length);
+					EngineLoop.Run(1f);
+					GameScene.Tap(game.spriteMeasureJunk[junk].gameObject, 0f, Vector2.zero);
+					EngineLoop.RunFrames(1);
+					GameScene.Tap(game.spriteLeverKnobSubmit.gameObject);
+					Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[1].activeSelf, 10f));
+				}
+				M1Games.ResultPageShows("0", "0%");
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+			finally
+			{
+				Debug.SetDebugBuild(false);
+			}
+		}
 	
 		[Fact]
 		public void ShapeCollectorJudgesTrueOrFalseOnTheScannedShape()
