@@ -430,6 +430,8 @@ namespace Galrevia.Player
 				// climb back up ends), the objective the answer's steps of 60 below the case at the middle.
 				GameManager_DatalienMission game = (GameManager_DatalienMission)component;
 				Furnish(game);
+				// The world record reads 0 until the server's is shown.
+				game.labelWorldRecord.text = "0";
 				game.objectCharacter.transform.localPosition = new Vector3(0f, 520f, 0f);
 				game.objectCaseSnapInitial = new Vector3(0f, -60f, 0f);
 				game.objectCaseSnapPerOther = new Vector3(0f, -60f, 0f);

@@ -561,8 +561,9 @@ public class GameManager_DatalienMission : MonoBehaviour
 
 			AnswerP215 tempAnswer = new AnswerP215();
 			// The tutorial round and the dummy-question debug path have no server question, so no
-			// id is read from sQuestions for them.
-			tempAnswer.question_id = (isPlayingTutorial || sQuestions == null) ? string.Empty : sQuestions.data.questions[currentQuestion - 1].id.ToString();
+			// id is read from sQuestions for them. A dummy run's sQuestions is the scene's empty one,
+			// with no data.
+			tempAnswer.question_id = (isPlayingTutorial || sQuestions.data == null) ? string.Empty : sQuestions.data.questions[currentQuestion - 1].id.ToString();
 			tempAnswer.answer = currentCaseLength.ToString();
 
 			if (currentCaseLength == correctAnswer) // correct answer
@@ -926,13 +927,15 @@ public class GameManager_DatalienMission : MonoBehaviour
 	IEnumerator StartCalculateResult()
 	{
 		audioSourceBGM.GetComponent<AudioSource>().Stop();
-		string diff = sQuestions.data.status.difficulty.ToString();
+		// The difficulty is the server response's, or in a dummy run the scene's, and the planet is
+		// this game's, so a dummy run with no server data gets a result too.
+		string diff = currentDifficulty.ToString();
 
 		yield return new WaitForSeconds(.2f);
 		GameResult gr = new GameResult();
 		// currentQuestion is 5 here, since the tutorial resets it, so five questions are reported.
 		// The final argument 60 is passed as is.
-		gr = GameUtilZap.calculateGameResult(sQuestions.data.planet.id.ToString(), diff, playerScore, currentQuestion, timeBonus, 60);
+		gr = GameUtilZap.calculateGameResult(planetID, diff, playerScore, currentQuestion, timeBonus, 60);
 		print("gr.userScore : " + gr.userScore);
 
 		JsonResultP215 jr = new JsonResultP215();
@@ -941,7 +944,7 @@ public class GameManager_DatalienMission : MonoBehaviour
 		badges.speed = gr.isAcquiredSpeedBadge.ToString();
 		jr.score = gr.userScore.ToString();
 		jr.status = gr.isPassed.ToString();
-		jr.difficulty = sQuestions.data.status.difficulty.ToString();
+		jr.difficulty = diff;
 		jr.badges = badges;
 		jr.answers = listUserAnswer;
 
@@ -949,21 +952,21 @@ public class GameManager_DatalienMission : MonoBehaviour
 		string serializedResult = JsonConvert.SerializeObject(jr);
 		ServerRequest sr = new ServerRequest();
 		sr.Callback_POST += sr_PostCallBack;
-		StartCoroutine(sr.wwwPOSTGameResult(sQuestions.data.planet.id.ToString(), serializedResult));
+		StartCoroutine(sr.wwwPOSTGameResult(planetID, serializedResult));
 
 		// The result page is shown at once, without waiting for the POST callback, which only logs
 		// the response.
 		panelResult.gameObject.SetActive(true);
         panelGeneralUI.SetActive(false);
 
-		panelResult.GetComponent<ResultPageScript>().setScore(sQuestions.data.planet.id.ToString(),
+		panelResult.GetComponent<ResultPageScript>().setScore(planetID,
                                                               gr.userAccuracy,
 		                                                      gr.userScore,
 		                                                      gr.rank,
                                                               gr.isAcquiredSpeedBadge,
                                                               gr.isAcquiredAccuracyBadge,
                                                               gr.isPassed,
-															  diff, gameTitle, listUserRankNames, labelWorldRecord.text, sQuestions.data.coin_rewards);
+															  diff, gameTitle, listUserRankNames, labelWorldRecord.text, sQuestions.data != null ? sQuestions.data.coin_rewards : null);
 	}
 
 	void sr_PostCallBack(string postResult)

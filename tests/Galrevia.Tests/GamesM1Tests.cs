@@ -353,6 +353,36 @@ namespace Galrevia.Tests
 				M1Games.ResultPageShows("20267", "80%");
 			}
 		}
+
+		/// <summary>A development build's dummy questions, with no server reply, are judged and end on the result page.</summary>
+		[Fact]
+		public void DatalienMissionOnItsDummyQuestionsEndsOnTheResultPage()
+		{
+			Scene.Fresh();
+			Debug.SetDebugBuild(true);
+			try
+			{
+				GameManager_DatalienMission game = GameScene.Open<GameManager_DatalienMission>();
+				game.useDummyQuestion = true;
+				M1Games.Loaded(game.panelLoading);
+				M1Games.TapButton(game.panelTutorial, nameof(GameManager_DatalienMission.TutorialNo));
+				// The dummy drops are 3 to 10 long, so a length of 1 is wrong.
+				for (int question = 1; question <= 5; question++)
+				{
+					Assert.True(EngineLoop.RunUntil(() => game.labelCurrentLength.text == "0" && game.objectCurrentQuestionWindow.activeSelf, 10f));
+					M1Games.TapButton(game.objectCurrentQuestionWindow, nameof(GameManager_DatalienMission.TapOnRight));
+					EngineLoop.RunFrames(1);
+					M1Games.TapButton(game.objectAnswerSubmitButton, nameof(GameManager_DatalienMission.SubmitAnswer));
+					Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[1].activeSelf, 10f));
+				}
+				M1Games.ResultPageShows("0", "0%");
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+			finally
+			{
+				Debug.SetDebugBuild(false);
+			}
+		}
 	
 		[Fact]
 		public void TellingTimeTeleportsOnTheClockShowingTheTimeAdded()
