@@ -454,6 +454,8 @@ namespace Galrevia.Player
 				// to show it; the tutorial's steps that wait on it with submit down go on by their own buttons.
 				GameManager_TellingTime game = (GameManager_TellingTime)component;
 				Sized(game, 4, "objectClock");
+				// The world record reads 0 until the server's is shown.
+				game.labelWorldRecord.text = "0";
 				for (int i = 0; i < game.objectClock.Length; i++)
 				{
 					ObjectClock_TellingTime clock = game.objectClock[i];

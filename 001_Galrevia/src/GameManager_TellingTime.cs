@@ -882,13 +882,15 @@ public class GameManager_TellingTime : MonoBehaviour
 	IEnumerator StartCalculateResult()
 	{
 		audioSourceBGM.GetComponent<AudioSource>().Stop();
-		string diff = sQuestions.data.status.difficulty.ToString();
+		// The difficulty is the server response's, or in a dummy run the one chosen in Start, and
+		// the planet is this game's, so a dummy run with no sQuestions gets a result too.
+		string diff = currentDifficulty.ToString();
 		yield return new WaitForSeconds(0.2f);
 		GameResult gr = new GameResult();
 		
 		// currentQuestion is 5 here, since the loop exits once it reaches 5, and is passed as the
 		// question count.
-		gr = GameUtilZap.calculateGameResult (sQuestions.data.planet.id.ToString(),
+		gr = GameUtilZap.calculateGameResult (planetID,
 			diff, playerScore, currentQuestion, timeBonus, 60);
 		print ("gr.userScore : " + gr.userScore);
 
@@ -901,7 +903,7 @@ public class GameManager_TellingTime : MonoBehaviour
 
 		jr.score = gr.userScore.ToString();
 		jr.status = gr.isPassed.ToString();
-		jr.difficulty = sQuestions.data.status.difficulty.ToString();
+		jr.difficulty = diff;
 		jr.badges = badges;
 		// Holds only the five real answers; tutorial answers are never added.
 		jr.answers = listUserAnswer;
@@ -910,15 +912,15 @@ public class GameManager_TellingTime : MonoBehaviour
 
 		ServerRequest sr = new ServerRequest();
 		sr.Callback_POST += sr_PostCallBack;
-		StartCoroutine (sr.wwwPOSTGameResult (sQuestions.data.planet.id.ToString(), serializedResult));
+		StartCoroutine (sr.wwwPOSTGameResult (planetID, serializedResult));
 
 		/* END POST Credit and start playing */
 		/* Start Game Over Result Page */
 		panelResult.gameObject.SetActive(true);
 		panelGeneralUI.SetActive(false);
 
-		panelResult.GetComponent<ResultPageScript> ().setScore (sQuestions.data.planet.id.ToString(), 
-			gr.userAccuracy, gr.userScore, gr.rank, gr.isAcquiredSpeedBadge, gr.isAcquiredAccuracyBadge, gr.isPassed, diff, gameTitle, listUserRankNames, labelWorldRecord.text, sQuestions.data.coin_rewards);
+		panelResult.GetComponent<ResultPageScript> ().setScore (planetID, 
+			gr.userAccuracy, gr.userScore, gr.rank, gr.isAcquiredSpeedBadge, gr.isAcquiredAccuracyBadge, gr.isPassed, diff, gameTitle, listUserRankNames, labelWorldRecord.text, sQuestions != null ? sQuestions.data.coin_rewards : null);
 
 		/* END Game Over*/
 	}

@@ -469,6 +469,41 @@ namespace Galrevia.Tests
 				Assert.Contains(true, analog.SkipWhile(shown => shown));
 			}
 		}
+
+		/// <summary>A development build's dummy questions, with no server reply, are judged and end on the result page.</summary>
+		[Fact]
+		public void TellingTimeOnItsDummyQuestionsEndsOnTheResultPage()
+		{
+			Scene.Fresh();
+			Debug.SetDebugBuild(true);
+			try
+			{
+				PlayerPrefs.SetString("playerSelectedDiff", "1");
+				GameManager_TellingTime game = GameScene.Open<GameManager_TellingTime>();
+				game.useDummyQuestion = true;
+				M1Games.Loaded(game.panelLoading);
+				M1Games.TapButton(game.panelTutorial, nameof(GameManager_TellingTime.TutorialNo));
+				int right = 0;
+				for (int question = 1; question <= 5; question++)
+				{
+					Assert.True(EngineLoop.RunUntil(() => !game.panelFeedback[0].activeSelf && !game.panelFeedback[1].activeSelf, 10f));
+					EngineLoop.RunFrames(2);
+					M1Games.TapButton(game.objectClock[0].gameObject, "TapClock1");
+					EngineLoop.Run(0.2f);
+					M1Games.TapButton(game.objectButtonSubmit, nameof(GameManager_TellingTime.TapSubmit));
+					Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[0].activeSelf || game.panelFeedback[1].activeSelf, 10f));
+					right += game.panelFeedback[0].activeSelf ? 1 : 0;
+				}
+				ResultPageScript_Normal page = GameScene.RunUntilResultPage<ResultPageScript_Normal>();
+				Assert.NotNull(page);
+				Assert.True(EngineLoop.RunUntil(() => page.lblAccuracy.text == right * 20 + "%", 10f));
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+			finally
+			{
+				Debug.SetDebugBuild(false);
+			}
+		}
 	
 		[Fact]
 		public void JunkEstimatorPicksTheJunkOfTheAskedLength()
