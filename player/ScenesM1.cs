@@ -430,6 +430,8 @@ namespace Galrevia.Player
 				// climb back up ends), the objective the answer's steps of 60 below the case at the middle.
 				GameManager_DatalienMission game = (GameManager_DatalienMission)component;
 				Furnish(game);
+				// The world record reads 0 until the server's is shown.
+				game.labelWorldRecord.text = "0";
 				game.objectCharacter.transform.localPosition = new Vector3(0f, 520f, 0f);
 				game.objectCaseSnapInitial = new Vector3(0f, -60f, 0f);
 				game.objectCaseSnapPerOther = new Vector3(0f, -60f, 0f);
@@ -452,6 +454,8 @@ namespace Galrevia.Player
 				// to show it; the tutorial's steps that wait on it with submit down go on by their own buttons.
 				GameManager_TellingTime game = (GameManager_TellingTime)component;
 				Sized(game, 4, "objectClock");
+				// The world record reads 0 until the server's is shown.
+				game.labelWorldRecord.text = "0";
 				for (int i = 0; i < game.objectClock.Length; i++)
 				{
 					ObjectClock_TellingTime clock = game.objectClock[i];
@@ -474,6 +478,8 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager3_JunkRecycler), component =>
 			{
 				M1JunkMachine(component, 4, "listSpriteJunk", "spriteMeasureJunkArrow", "spriteMeasureJunkArrowPivot", "spriteResultCorrect");
+				// The world record reads 0 until the server's is shown.
+				((GameManager3_JunkRecycler)component).labelWorldRecord.text = "0";
 				JunkToPick(component);
 				JunkControls(component, nameof(GameManager3_JunkRecycler.TapSubmit));
 				PromptButtons((MonoBehaviour)component, ((GameManager3_JunkRecycler)component).panelTutorial, nameof(GameManager3_JunkRecycler.TutorialYes), nameof(GameManager3_JunkRecycler.TutorialNo));
@@ -489,6 +495,8 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_JunkUniter), component =>
 			{
 				M1JunkMachine(component, 4, "spriteMeasureJunk", "spriteResultCorrect");
+				// The world record reads 0 until the server's is shown.
+				((GameManager_JunkUniter)component).labelWorldRecord.text = "0";
 				JunkControls(component, nameof(GameManager_JunkUniter.TapSubmit));
 				MeasuringToolIcons(component, 2, "objectMeasuringToolIconRuler", "objectMeasuringToolIconAlt1", "objectMeasuringToolIconAlt2", "objectMeasuringToolCustom1Sprite",
 					"objectMeasuringToolCustom1Shadow1Sprite", "objectMeasuringToolCustom1Shadow2Sprite", "objectMeasuringToolCustom2Sprite", "objectMeasuringToolCustom2Shadow1Sprite",
@@ -502,6 +510,8 @@ namespace Galrevia.Player
 				// icons; the lever; the tutorial prompt's two buttons drawn apart.
 				GameManager_JunkRecycler game = (GameManager_JunkRecycler)component;
 				M1JunkMachine(game, 2, "spriteMeasureJunkSmall", "spriteMeasureJunkMedium", "spriteMeasureJunkLarge", "spriteResultCorrectSmall", "spriteResultCorrectLarge");
+				// The world record reads 0 until the server's is shown.
+				game.labelWorldRecord.text = "0";
 				JunkControls(game, nameof(GameManager_JunkRecycler.TapSubmit));
 				foreach ((int knob, string handler, float y) in new[] { (0, "TapValueUp", 200f), (0, "TapValueDown", -200f), (1, "TapTypeUp", 200f), (1, "TapTypeDown", -200f) })
 				{
@@ -517,6 +527,8 @@ namespace Galrevia.Player
 				// Three answer knobs; the junk drawn 10 to 50 pixels a unit by difficulty.
 				Sized(component, 3, "listAnswerKnob");
 				((GameManager2_JunkRecycler)component).pixelPerUnitPerDifficulty = new[] { 10, 20, 30, 40, 50 };
+				// The world record reads 0 until the server's is shown.
+				((GameManager2_JunkRecycler)component).labelWorldRecord.text = "0";
 				M1JunkMachine(component, 4, "listSpriteJunk", "spriteResultCorrect");
 				JunkControls(component, nameof(GameManager2_JunkRecycler.TapSubmit));
 				PromptButtons((MonoBehaviour)component, ((GameManager2_JunkRecycler)component).panelTutorial, nameof(GameManager2_JunkRecycler.TutorialYes), nameof(GameManager2_JunkRecycler.TutorialNo));

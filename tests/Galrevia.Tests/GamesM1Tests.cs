@@ -353,6 +353,36 @@ namespace Galrevia.Tests
 				M1Games.ResultPageShows("20267", "80%");
 			}
 		}
+
+		/// <summary>A development build's dummy questions, with no server reply, are judged and end on the result page.</summary>
+		[Fact]
+		public void DatalienMissionOnItsDummyQuestionsEndsOnTheResultPage()
+		{
+			Scene.Fresh();
+			Debug.SetDebugBuild(true);
+			try
+			{
+				GameManager_DatalienMission game = GameScene.Open<GameManager_DatalienMission>();
+				game.useDummyQuestion = true;
+				M1Games.Loaded(game.panelLoading);
+				M1Games.TapButton(game.panelTutorial, nameof(GameManager_DatalienMission.TutorialNo));
+				// The dummy drops are 3 to 10 long, so a length of 1 is wrong.
+				for (int question = 1; question <= 5; question++)
+				{
+					Assert.True(EngineLoop.RunUntil(() => game.labelCurrentLength.text == "0" && game.objectCurrentQuestionWindow.activeSelf, 10f));
+					M1Games.TapButton(game.objectCurrentQuestionWindow, nameof(GameManager_DatalienMission.TapOnRight));
+					EngineLoop.RunFrames(1);
+					M1Games.TapButton(game.objectAnswerSubmitButton, nameof(GameManager_DatalienMission.SubmitAnswer));
+					Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[1].activeSelf, 10f));
+				}
+				M1Games.ResultPageShows("0", "0%");
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+			finally
+			{
+				Debug.SetDebugBuild(false);
+			}
+		}
 	
 		[Fact]
 		public void TellingTimeTeleportsOnTheClockShowingTheTimeAdded()
@@ -439,6 +469,41 @@ namespace Galrevia.Tests
 				Assert.Contains(true, analog.SkipWhile(shown => shown));
 			}
 		}
+
+		/// <summary>A development build's dummy questions, with no server reply, are judged and end on the result page.</summary>
+		[Fact]
+		public void TellingTimeOnItsDummyQuestionsEndsOnTheResultPage()
+		{
+			Scene.Fresh();
+			Debug.SetDebugBuild(true);
+			try
+			{
+				PlayerPrefs.SetString("playerSelectedDiff", "1");
+				GameManager_TellingTime game = GameScene.Open<GameManager_TellingTime>();
+				game.useDummyQuestion = true;
+				M1Games.Loaded(game.panelLoading);
+				M1Games.TapButton(game.panelTutorial, nameof(GameManager_TellingTime.TutorialNo));
+				int right = 0;
+				for (int question = 1; question <= 5; question++)
+				{
+					Assert.True(EngineLoop.RunUntil(() => !game.panelFeedback[0].activeSelf && !game.panelFeedback[1].activeSelf, 10f));
+					EngineLoop.RunFrames(2);
+					M1Games.TapButton(game.objectClock[0].gameObject, "TapClock1");
+					EngineLoop.Run(0.2f);
+					M1Games.TapButton(game.objectButtonSubmit, nameof(GameManager_TellingTime.TapSubmit));
+					Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[0].activeSelf || game.panelFeedback[1].activeSelf, 10f));
+					right += game.panelFeedback[0].activeSelf ? 1 : 0;
+				}
+				ResultPageScript_Normal page = GameScene.RunUntilResultPage<ResultPageScript_Normal>();
+				Assert.NotNull(page);
+				Assert.True(EngineLoop.RunUntil(() => page.lblAccuracy.text == right * 20 + "%", 10f));
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+			finally
+			{
+				Debug.SetDebugBuild(false);
+			}
+		}
 	
 		[Fact]
 		public void JunkEstimatorPicksTheJunkOfTheAskedLength()
@@ -479,6 +544,40 @@ namespace Galrevia.Tests
 				Assert.Contains("\"correct\":\"0\"", result);
 				Assert.Equal("4000", game.labelPlayerScore.text);
 				M1Games.ResultPageShows("24587", "80%");
+			}
+		}
+
+		/// <summary>A development build's dummy questions, with no server reply, are judged and end on the result page.</summary>
+		[Fact]
+		public void JunkEstimatorOnItsDummyQuestionsEndsOnTheResultPage()
+		{
+			Scene.Fresh();
+			Debug.SetDebugBuild(true);
+			try
+			{
+				PlayerPrefs.SetString("playerSelectedDiff", "1");
+				GameManager3_JunkRecycler game = GameScene.Open<GameManager3_JunkRecycler>();
+				game.useDummyQuestion = true;
+				M1Games.Loaded(game.panelLoading);
+				M1Games.TapButton(game.panelTutorial, nameof(GameManager3_JunkRecycler.TutorialNo));
+				// At difficulty 1 the junk is drawn 10 pixels a unit; a junk not of the asked length is picked.
+				for (int question = 1; question <= 5; question++)
+				{
+					Assert.True(EngineLoop.RunUntil(() => game.objectCurrentQuestionWindow.activeSelf && game.spriteReferenceObject.gameObject.activeSelf, 10f));
+					int length = int.Parse(game.labelCurrentQuestion.text.Split('\n')[1].Split(' ')[0]) * 10;
+					int junk = System.Array.FindIndex(game.spriteMeasureJunk, sprite => sprite.width != length);
+					EngineLoop.Run(1f);
+					GameScene.Tap(game.spriteMeasureJunk[junk].gameObject, 0f, Vector2.zero);
+					EngineLoop.RunFrames(1);
+					GameScene.Tap(game.spriteLeverKnobSubmit.gameObject);
+					Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[1].activeSelf, 10f));
+				}
+				M1Games.ResultPageShows("0", "0%");
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+			finally
+			{
+				Debug.SetDebugBuild(false);
 			}
 		}
 	
@@ -714,6 +813,36 @@ namespace Galrevia.Tests
 				M1Games.ResultPageShows("24053", "80%");
 			}
 		}
+
+		/// <summary>A development build's dummy questions, with no server reply, are judged and end on the result page.</summary>
+		[Fact]
+		public void JunkUniterOnItsDummyQuestionsEndsOnTheResultPage()
+		{
+			Scene.Fresh();
+			Debug.SetDebugBuild(true);
+			try
+			{
+				PlayerPrefs.SetString("playerSelectedDiff", "1");
+				GameManager_JunkUniter game = GameScene.Open<GameManager_JunkUniter>();
+				game.useDummyQuestion = true;
+				M1Games.Loaded(game.panelLoading);
+				M1Games.TapButton(game.panelTutorial, nameof(GameManager_JunkUniter.TutorialNo));
+				for (int question = 1; question <= 5; question++)
+				{
+					Assert.True(EngineLoop.RunUntil(() => game.objectCurrentQuestionWindow.activeSelf && game.labelCurrentAnswer1.text == "0", 10f));
+					Assert.True(Knob.TurnUntil(game.listAnswerKnob[0].draggableBox.gameObject, new Vector2(110f, 0f), () => game.labelCurrentAnswer1.text == "1"));
+					Assert.True(Knob.TurnUntil(game.listAnswerKnob[1].draggableBox.gameObject, new Vector2(110f, 0f), () => game.labelCurrentAnswer2.text == "1"));
+					GameScene.Tap(game.spriteLeverKnobSubmit.gameObject);
+					Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[1].activeSelf, 10f));
+				}
+				M1Games.ResultPageShows("0", "0%");
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+			finally
+			{
+				Debug.SetDebugBuild(false);
+			}
+		}
 	
 		[Fact]
 		public void JunkRecyclerTakesTheMeasuredLengthSetWithItsButtons()
@@ -758,6 +887,36 @@ namespace Galrevia.Tests
 				string result = M1Games.PostedResult(server, "219", 10f);
 				Assert.Contains("\"correct\":\"0\"", result);
 				M1Games.ResultPageShows("24779", "80%");
+			}
+		}
+
+		/// <summary>A development build's dummy questions, with no server reply, are judged and end on the result page.</summary>
+		[Fact]
+		public void JunkRecyclerOnItsDummyQuestionsEndsOnTheResultPage()
+		{
+			Scene.Fresh();
+			Debug.SetDebugBuild(true);
+			try
+			{
+				PlayerPrefs.SetString("playerSelectedDiff", "1");
+				GameManager_JunkRecycler game = GameScene.Open<GameManager_JunkRecycler>();
+				game.useDummyQuestion = true;
+				M1Games.Loaded(game.panelLoading);
+				M1Games.TapButton(game.panelTutorial, nameof(GameManager_JunkRecycler.TutorialNo));
+				for (int question = 1; question <= 5; question++)
+				{
+					Assert.True(EngineLoop.RunUntil(() => game.objectCurrentQuestionWindow.activeSelf && game.labelCurrentAnswer1.text == "0", 10f));
+					M1Games.TapButton(game.listAnswerKnob[0].gameObject, nameof(GameManager_JunkRecycler.TapValueUp));
+					EngineLoop.RunFrames(1);
+					GameScene.Tap(game.spriteLeverKnobSubmit.gameObject);
+					Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[1].activeSelf, 10f));
+				}
+				M1Games.ResultPageShows("0", "0%");
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+			finally
+			{
+				Debug.SetDebugBuild(false);
 			}
 		}
 	
@@ -838,6 +997,36 @@ namespace Galrevia.Tests
 				string result = M1Games.PostedResult(server, "228", 10f);
 				Assert.Contains("\"correct\":\"0\"", result);
 				M1Games.ResultPageShows("24588", "80%");
+			}
+		}
+
+		/// <summary>A development build's dummy questions, with no server reply, are judged and end on the result page.</summary>
+		[Fact]
+		public void JunkDifferenceOnItsDummyQuestionsEndsOnTheResultPage()
+		{
+			Scene.Fresh();
+			Debug.SetDebugBuild(true);
+			try
+			{
+				PlayerPrefs.SetString("playerSelectedDiff", "1");
+				GameManager2_JunkRecycler game = GameScene.Open<GameManager2_JunkRecycler>();
+				game.useDummyQuestion = true;
+				M1Games.Loaded(game.panelLoading);
+				M1Games.TapButton(game.panelTutorial, nameof(GameManager2_JunkRecycler.TutorialNo));
+				// Difficulty 1's lengths are 1 to 9, so a difference of 9 is wrong.
+				for (int round = 1; round <= 5; round++)
+				{
+					Assert.True(EngineLoop.RunUntil(() => game.labelCurrentAnswer.text.StartsWith("0 "), 10f));
+					Assert.True(Knob.TurnUntil(game.listAnswerKnob[2].draggableBox.gameObject, new Vector2(110f, 0f), () => game.labelCurrentAnswer.text.StartsWith("9 ")));
+					GameScene.Tap(game.spriteLeverKnobSubmit.gameObject);
+					Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[1].activeSelf, 10f));
+				}
+				M1Games.ResultPageShows("0", "0%");
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+			finally
+			{
+				Debug.SetDebugBuild(false);
 			}
 		}
 	
