@@ -358,14 +358,8 @@ namespace Galrevia.Tests
 		[Fact]
 		public void DatalienMissionOnItsDummyQuestionsEndsOnTheResultPage()
 		{
-			Scene.Fresh();
-			Debug.SetDebugBuild(true);
-			try
+			M1Games.DummyRun<GameManager_DatalienMission>(game =>
 			{
-				GameManager_DatalienMission game = GameScene.Open<GameManager_DatalienMission>();
-				game.useDummyQuestion = true;
-				M1Games.Loaded(game.panelLoading);
-				M1Games.TapButton(game.panelTutorial, nameof(GameManager_DatalienMission.TutorialNo));
 				// The dummy drops are 3 to 10 long, so a length of 1 is wrong.
 				for (int question = 1; question <= 5; question++)
 				{
@@ -376,12 +370,7 @@ namespace Galrevia.Tests
 					Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[1].activeSelf, 10f));
 				}
 				M1Games.ResultPageShows("0", "0%");
-				Assert.Equal(0, EngineLoop.ExceptionCount);
-			}
-			finally
-			{
-				Debug.SetDebugBuild(false);
-			}
+			});
 		}
 	
 		[Fact]
@@ -474,15 +463,8 @@ namespace Galrevia.Tests
 		[Fact]
 		public void TellingTimeOnItsDummyQuestionsEndsOnTheResultPage()
 		{
-			Scene.Fresh();
-			Debug.SetDebugBuild(true);
-			try
+			M1Games.DummyRun<GameManager_TellingTime>(game =>
 			{
-				PlayerPrefs.SetString("playerSelectedDiff", "1");
-				GameManager_TellingTime game = GameScene.Open<GameManager_TellingTime>();
-				game.useDummyQuestion = true;
-				M1Games.Loaded(game.panelLoading);
-				M1Games.TapButton(game.panelTutorial, nameof(GameManager_TellingTime.TutorialNo));
 				int right = 0;
 				for (int question = 1; question <= 5; question++)
 				{
@@ -497,12 +479,7 @@ namespace Galrevia.Tests
 				ResultPageScript_Normal page = GameScene.RunUntilResultPage<ResultPageScript_Normal>();
 				Assert.NotNull(page);
 				Assert.True(EngineLoop.RunUntil(() => page.lblAccuracy.text == right * 20 + "%", 10f));
-				Assert.Equal(0, EngineLoop.ExceptionCount);
-			}
-			finally
-			{
-				Debug.SetDebugBuild(false);
-			}
+			});
 		}
 	
 		[Fact]
@@ -551,15 +528,8 @@ namespace Galrevia.Tests
 		[Fact]
 		public void JunkEstimatorOnItsDummyQuestionsEndsOnTheResultPage()
 		{
-			Scene.Fresh();
-			Debug.SetDebugBuild(true);
-			try
+			M1Games.DummyRun<GameManager3_JunkRecycler>(game =>
 			{
-				PlayerPrefs.SetString("playerSelectedDiff", "1");
-				GameManager3_JunkRecycler game = GameScene.Open<GameManager3_JunkRecycler>();
-				game.useDummyQuestion = true;
-				M1Games.Loaded(game.panelLoading);
-				M1Games.TapButton(game.panelTutorial, nameof(GameManager3_JunkRecycler.TutorialNo));
 				// At difficulty 1 the junk is drawn 10 pixels a unit; a junk not of the asked length is picked.
 				for (int question = 1; question <= 5; question++)
 				{
@@ -573,12 +543,7 @@ namespace Galrevia.Tests
 					Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[1].activeSelf, 10f));
 				}
 				M1Games.ResultPageShows("0", "0%");
-				Assert.Equal(0, EngineLoop.ExceptionCount);
-			}
-			finally
-			{
-				Debug.SetDebugBuild(false);
-			}
+			});
 		}
 	
 		[Fact]
@@ -756,15 +721,8 @@ namespace Galrevia.Tests
 		[Fact]
 		public void JunkConverterOnItsDummyQuestionsEndsOnTheResultPage()
 		{
-			Scene.Fresh();
-			Debug.SetDebugBuild(true);
-			try
+			M1Games.DummyRun<GameManager_JunkConverter>(game =>
 			{
-				PlayerPrefs.SetString("playerSelectedDiff", "1");
-				GameManager_JunkConverter game = GameScene.Open<GameManager_JunkConverter>();
-				game.useDummyQuestion = true;
-				M1Games.Loaded(game.panelLoading);
-				M1Games.TapButton(game.panelTutorial, nameof(GameManager_JunkConverter.TutorialNo));
 				for (int question = 1; question <= 5; question++)
 				{
 					Assert.True(EngineLoop.RunUntil(() => game.spriteMeasureJunk.gameObject.activeSelf && game.labelCurrentValue[3].text == "0", 10f));
@@ -773,12 +731,7 @@ namespace Galrevia.Tests
 					Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[1].activeSelf, 10f));
 				}
 				M1Games.ResultPageShows("0", "0%");
-				Assert.Equal(0, EngineLoop.ExceptionCount);
-			}
-			finally
-			{
-				Debug.SetDebugBuild(false);
-			}
+			});
 		}
 	
 		[Fact]
@@ -818,15 +771,8 @@ namespace Galrevia.Tests
 		[Fact]
 		public void JunkUniterOnItsDummyQuestionsEndsOnTheResultPage()
 		{
-			Scene.Fresh();
-			Debug.SetDebugBuild(true);
-			try
+			M1Games.DummyRun<GameManager_JunkUniter>(game =>
 			{
-				PlayerPrefs.SetString("playerSelectedDiff", "1");
-				GameManager_JunkUniter game = GameScene.Open<GameManager_JunkUniter>();
-				game.useDummyQuestion = true;
-				M1Games.Loaded(game.panelLoading);
-				M1Games.TapButton(game.panelTutorial, nameof(GameManager_JunkUniter.TutorialNo));
 				for (int question = 1; question <= 5; question++)
 				{
 					Assert.True(EngineLoop.RunUntil(() => game.objectCurrentQuestionWindow.activeSelf && game.labelCurrentAnswer1.text == "0", 10f));
@@ -836,12 +782,7 @@ namespace Galrevia.Tests
 					Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[1].activeSelf, 10f));
 				}
 				M1Games.ResultPageShows("0", "0%");
-				Assert.Equal(0, EngineLoop.ExceptionCount);
-			}
-			finally
-			{
-				Debug.SetDebugBuild(false);
-			}
+			});
 		}
 	
 		[Fact]
@@ -894,15 +835,8 @@ namespace Galrevia.Tests
 		[Fact]
 		public void JunkRecyclerOnItsDummyQuestionsEndsOnTheResultPage()
 		{
-			Scene.Fresh();
-			Debug.SetDebugBuild(true);
-			try
+			M1Games.DummyRun<GameManager_JunkRecycler>(game =>
 			{
-				PlayerPrefs.SetString("playerSelectedDiff", "1");
-				GameManager_JunkRecycler game = GameScene.Open<GameManager_JunkRecycler>();
-				game.useDummyQuestion = true;
-				M1Games.Loaded(game.panelLoading);
-				M1Games.TapButton(game.panelTutorial, nameof(GameManager_JunkRecycler.TutorialNo));
 				for (int question = 1; question <= 5; question++)
 				{
 					Assert.True(EngineLoop.RunUntil(() => game.objectCurrentQuestionWindow.activeSelf && game.labelCurrentAnswer1.text == "0", 10f));
@@ -912,12 +846,7 @@ namespace Galrevia.Tests
 					Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[1].activeSelf, 10f));
 				}
 				M1Games.ResultPageShows("0", "0%");
-				Assert.Equal(0, EngineLoop.ExceptionCount);
-			}
-			finally
-			{
-				Debug.SetDebugBuild(false);
-			}
+			});
 		}
 	
 		[Fact]
@@ -1004,15 +933,8 @@ namespace Galrevia.Tests
 		[Fact]
 		public void JunkDifferenceOnItsDummyQuestionsEndsOnTheResultPage()
 		{
-			Scene.Fresh();
-			Debug.SetDebugBuild(true);
-			try
+			M1Games.DummyRun<GameManager2_JunkRecycler>(game =>
 			{
-				PlayerPrefs.SetString("playerSelectedDiff", "1");
-				GameManager2_JunkRecycler game = GameScene.Open<GameManager2_JunkRecycler>();
-				game.useDummyQuestion = true;
-				M1Games.Loaded(game.panelLoading);
-				M1Games.TapButton(game.panelTutorial, nameof(GameManager2_JunkRecycler.TutorialNo));
 				// Difficulty 1's lengths are 1 to 9, so a difference of 9 is wrong.
 				for (int round = 1; round <= 5; round++)
 				{
@@ -1022,12 +944,7 @@ namespace Galrevia.Tests
 					Assert.True(EngineLoop.RunUntil(() => game.panelFeedback[1].activeSelf, 10f));
 				}
 				M1Games.ResultPageShows("0", "0%");
-				Assert.Equal(0, EngineLoop.ExceptionCount);
-			}
-			finally
-			{
-				Debug.SetDebugBuild(false);
-			}
+			});
 		}
 	
 		[Fact]

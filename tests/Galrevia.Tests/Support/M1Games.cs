@@ -41,6 +41,28 @@ namespace Galrevia.Tests.Support
 			Xunit.Assert.True(EngineLoop.RunUntil(() => !panelLoading.activeSelf, 10f));
 		}
 
+		/// <summary>A development build's dummy run, with no server reply: the game opened with its dummy questions on, at the
+		/// difficulty last chosen, 1, its tutorial declined; then play, with no exception logged.</summary>
+		public static void DummyRun<T>(System.Action<T> play) where T : Component
+		{
+			Scene.Fresh();
+			Debug.SetDebugBuild(true);
+			try
+			{
+				PlayerPrefs.SetString("playerSelectedDiff", "1");
+				T game = GameScene.Open<T>();
+				Scene.Set(game, "useDummyQuestion", true);
+				Loaded(Scene.Get<GameObject>(game, "panelLoading"));
+				TapButton(Scene.Get<GameObject>(game, "panelTutorial"), "TutorialNo");
+				play(game);
+				Xunit.Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+			finally
+			{
+				Debug.SetDebugBuild(false);
+			}
+		}
+
 		/// <summary>The game's server on this machine: the planet's questions (the JSON of data.questions) for its
 		/// question request, success to anything else.</summary>
 		public static LocalServer Serve(string planetID, string questions)
