@@ -478,8 +478,6 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager3_JunkRecycler), component =>
 			{
 				M1JunkMachine(component, 4, "listSpriteJunk", "spriteMeasureJunkArrow", "spriteMeasureJunkArrowPivot", "spriteResultCorrect");
-				// The world record reads 0 until the server's is shown.
-				((GameManager3_JunkRecycler)component).labelWorldRecord.text = "0";
 				JunkToPick(component);
 				JunkControls(component, nameof(GameManager3_JunkRecycler.TapSubmit));
 				PromptButtons((MonoBehaviour)component, ((GameManager3_JunkRecycler)component).panelTutorial, nameof(GameManager3_JunkRecycler.TutorialYes), nameof(GameManager3_JunkRecycler.TutorialNo));
@@ -487,16 +485,12 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameManager_JunkConverter), component =>
 			{
 				M1JunkMachine(component, 4, "listSpriteJunk", "spriteResultCorrect");
-				// The world record reads 0 until the server's is shown.
-				((GameManager_JunkConverter)component).labelWorldRecord.text = "0";
 				JunkControls(component, nameof(GameManager_JunkConverter.TapSubmit));
 				PromptButtons((MonoBehaviour)component, ((GameManager_JunkConverter)component).panelTutorial, nameof(GameManager_JunkConverter.TutorialYes), nameof(GameManager_JunkConverter.TutorialNo));
 			})
 			&& AddScene(typeof(GameManager_JunkUniter), component =>
 			{
 				M1JunkMachine(component, 4, "spriteMeasureJunk", "spriteResultCorrect");
-				// The world record reads 0 until the server's is shown.
-				((GameManager_JunkUniter)component).labelWorldRecord.text = "0";
 				JunkControls(component, nameof(GameManager_JunkUniter.TapSubmit));
 				MeasuringToolIcons(component, 2, "objectMeasuringToolIconRuler", "objectMeasuringToolIconAlt1", "objectMeasuringToolIconAlt2", "objectMeasuringToolCustom1Sprite",
 					"objectMeasuringToolCustom1Shadow1Sprite", "objectMeasuringToolCustom1Shadow2Sprite", "objectMeasuringToolCustom2Sprite", "objectMeasuringToolCustom2Shadow1Sprite",
@@ -510,8 +504,6 @@ namespace Galrevia.Player
 				// icons; the lever; the tutorial prompt's two buttons drawn apart.
 				GameManager_JunkRecycler game = (GameManager_JunkRecycler)component;
 				M1JunkMachine(game, 2, "spriteMeasureJunkSmall", "spriteMeasureJunkMedium", "spriteMeasureJunkLarge", "spriteResultCorrectSmall", "spriteResultCorrectLarge");
-				// The world record reads 0 until the server's is shown.
-				game.labelWorldRecord.text = "0";
 				JunkControls(game, nameof(GameManager_JunkRecycler.TapSubmit));
 				foreach ((int knob, string handler, float y) in new[] { (0, "TapValueUp", 200f), (0, "TapValueDown", -200f), (1, "TapTypeUp", 200f), (1, "TapTypeDown", -200f) })
 				{
@@ -527,8 +519,6 @@ namespace Galrevia.Player
 				// Three answer knobs; the junk drawn 10 to 50 pixels a unit by difficulty.
 				Sized(component, 3, "listAnswerKnob");
 				((GameManager2_JunkRecycler)component).pixelPerUnitPerDifficulty = new[] { 10, 20, 30, 40, 50 };
-				// The world record reads 0 until the server's is shown.
-				((GameManager2_JunkRecycler)component).labelWorldRecord.text = "0";
 				M1JunkMachine(component, 4, "listSpriteJunk", "spriteResultCorrect");
 				JunkControls(component, nameof(GameManager2_JunkRecycler.TapSubmit));
 				PromptButtons((MonoBehaviour)component, ((GameManager2_JunkRecycler)component).panelTutorial, nameof(GameManager2_JunkRecycler.TutorialYes), nameof(GameManager2_JunkRecycler.TutorialNo));
@@ -714,11 +704,13 @@ namespace Galrevia.Player
 
 		/// <summary>
 		/// A junk machine of group M1: so many of each of its arrays' objects, knobs that turn a notch per 100 pixels
-		/// dragged, the tutorial steps and feedback panels hidden until shown.
+		/// dragged, the tutorial steps and feedback panels hidden until shown, the world record reading 0 until the server's
+		/// is shown.
 		/// </summary>
 		static void M1JunkMachine(Component game, int count, params string[] arrays)
 		{
 			Sized(game, count, arrays);
+			((UILabel)FindField(game.GetType(), "labelWorldRecord").GetValue(game)).text = "0";
 			foreach (AnswerKnob_JunkRecycler knob in (AnswerKnob_JunkRecycler[])FindField(game.GetType(), "listAnswerKnob")?.GetValue(game) ?? new AnswerKnob_JunkRecycler[0])
 				knob.dragRequirementToSwitch = 100f;
 			HiddenUntilShown(game, "objectTutorialStep", "panelFeedback");
