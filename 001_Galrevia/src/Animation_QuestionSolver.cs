@@ -33,6 +33,7 @@ public class Animation_QuestionSolver : MonoBehaviour
     bool isRewind;
     bool isReachTheFront;
     bool isWatchOnce;
+    bool isReachTheEnd;
 
     public List<AudioSource> audioSourceList;
 
@@ -69,10 +70,19 @@ public class Animation_QuestionSolver : MonoBehaviour
         if (endPanel != null)
         {
             // normalizedTime above 1 means the state has played past its end once. The end panel
-            // also waits until no transition is running.
+            // also waits until no transition is running, and opens once each time the end is
+            // reached, so CloseEndPanel keeps it closed while the lesson rests there.
             if (learningAnimation.GetCurrentAnimatorStateInfo(0).normalizedTime > 1 && !learningAnimation.IsInTransition(0))
             {
-                endPanel.SetActive(true);
+                if (!isReachTheEnd)
+                {
+                    endPanel.SetActive(true);
+                    isReachTheEnd = true;
+                }
+            }
+            else
+            {
+                isReachTheEnd = false;
             }
         }
 

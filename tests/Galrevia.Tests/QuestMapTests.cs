@@ -243,6 +243,23 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
+		public void TheLessonsEndPanelClosedAtItsEndStaysClosedAndOpensAgainAtTheEndOfARestart()
+		{
+			Scene.Fresh();
+			DataStorage_QuestionSolver.currentGamePlayed = DataStorage_QuestionSolver.currentUserLevel = 0;
+			Animation_QuestionSolver lesson = Open<Animation_QuestionSolver>(out System.Func<string> loaded);
+			EngineLoop.Run(2.5f);
+			Assert.True(lesson.endPanel.activeSelf);
+			lesson.CloseEndPanel(); // no part of the scene wires it (shared/unwired.tsv)
+			EngineLoop.Run(1f);
+			Assert.False(lesson.endPanel.activeSelf);
+			Tap(lesson.resetButton);
+			EngineLoop.Run(2.5f);
+			Assert.True(lesson.endPanel.activeSelf);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
+		[Fact]
 		public void TheHolidayGiftBoxAsksTheParentalGateWhoseRightAnswerOpensTheShareCardAndItsFlowTurnsTheThemeOn()
 		{
 			Scene.Fresh();
