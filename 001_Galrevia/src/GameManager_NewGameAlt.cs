@@ -236,6 +236,9 @@ public class GameManager_NewGameAlt : GameManager_ZapZapMath
 				}
 				tutorialStepObjectList[i].SetActive(false);
 			}
+
+			// The tap that hid the last step is cleared, so it does not submit the answer.
+			tappedSubmit = false;
 		}
 
 		// Allow player to answer the question

@@ -185,6 +185,27 @@ namespace Galrevia.Tests
 				GamesN1.Finish(game, Submit);
 			}
 		}
+
+		[Fact]
+		public void NewGameAlt_TapHidingTheLastTutorialStepLeavesTheAnswerToThePlayer()
+		{
+			GameManager_NewGameAlt game = GameScene.Open<GameManager_NewGameAlt>();
+			Assert.True(EngineLoop.RunUntil(() => GameScene.Status(game) == GameManager_ZapZapMath.GameStatus.READY, 10f), "the questions were not loaded");
+			GameScene.PlayTutorial();
+			void Submit() => M1Games.TapButton(game.gameObject, nameof(GameManager_NewGameAlt.TapButtonSubmit));
+			foreach (GameObject step in game.tutorialStepObjectList)
+			{
+				Assert.True(EngineLoop.RunUntil(() => step.activeSelf, 5f), "the tutorial step was not shown");
+				Submit();
+				EngineLoop.RunFrames(2);
+			}
+			// No answer is judged until the player submits one.
+			EngineLoop.Run(3f);
+			Assert.False(game.objectTutorialResult[1].activeSelf);
+			Submit();
+			Assert.True(EngineLoop.RunUntil(() => game.objectTutorialResult[1].activeSelf, 5f), "the submitted answer was not judged");
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
 	
 		/// <summary>P197's stone of the number dragged onto the step.</summary>
 		static void Drop(GameP197_Drag[] stones, string number, UI2DSprite step)
