@@ -481,6 +481,7 @@ public class P11_Event_GameManagerScript : MonoBehaviour
             playerScoreObj.GetComponent<UILabel> ().text = (userCorrectCount*1000 + actualFoodScore).ToString();
             panelGame.GetComponent<P11_Event_PanelGameScript>().ActivateButtons(true);
             timer -= Time.deltaTime;
+            timeBonus -= Time.deltaTime;
             fadeOutTimer += Time.deltaTime;
             // totalStacks is recomputed from the counts each frame, which undoes the Bun_Top
             // increment from SubmitAnswer once a new round starts.
@@ -999,8 +1000,9 @@ public class P11_Event_GameManagerScript : MonoBehaviour
         // accuracy badge, +3000 and rank 3.
         float temp = ((float)userCorrectCount / (float)numOfQuestions) * 100;
         userAccuracy = (int)temp;
-        // timeBonus is never lowered here, so the bonus is 240 × 50 × multiplier. For example, at
-        // difficulty 2 with 3 correct and 500 food points: 3000 + 18000 + 500 = 21500.
+        // timeBonus is the 240 s less the time spent answering, so the bonus is timeBonus × 50 ×
+        // multiplier. For example, at difficulty 2 with 100 s spent, 3 correct and 500 food points:
+        // 3000 + 10500 + 500 = 14000.
         userScore = (1000 * userCorrectCount) + (int)((timeBonus * 50) * multiplier) + (actualFoodScore);
 
         if (timeBonus > 0)

@@ -523,6 +523,20 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
+		public void BurgerEventTimeBonusShrinksWithTheTimeTakenToAnswer()
+		{
+			Scene.Fresh();
+			P11_Event_GameManagerScript game = GameScene.Open<P11_Event_GameManagerScript>();
+			EngineLoop.Run(0.5f);
+			M1Games.TapButton(game.panelStory, nameof(P11_Event_GameManagerScript.OnClickStoryPlayButton));
+			// Nothing stacked: each of the five rounds runs its time out and is submitted for the player.
+			Assert.True(EngineLoop.RunUntil(() => game.panelResultPage.activeSelf, 200f), "the game did not end");
+			// About 150 s of the 240 spent answering leave about 90 s of time bonus, times 50 and 1.5 at difficulty 2.
+			Assert.InRange(game.playerScore, 6000, 7500);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
+		[Fact]
 		public void HighFiveHandLetGoOffThePeopleGoesBackToItsDock()
 		{
 			// The hand, pressed where drawn and dragged off its place, is let go over no one: it slides from where it was let
