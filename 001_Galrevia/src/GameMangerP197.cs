@@ -369,13 +369,12 @@ public class GameMangerP197 : MonoBehaviour
 
         }
         // UnityEngine.Random.Range with int arguments excludes the upper bound, so rand1, rand2
-        // and rand3 only take 1, 2 or 3; tile 4 never receives a correct answer and the rand == 4
-        // branches below never run.
-        rand1 = UnityEngine.Random.Range(1, 4);
+        // and rand3 take 1 to 4, one value per answer tile.
+        rand1 = UnityEngine.Random.Range(1, 5);
         rand2 = rand1;
         while (rand2 == rand1)
         {
-            rand2 = UnityEngine.Random.Range(1, 4);
+            rand2 = UnityEngine.Random.Range(1, 5);
         }
         Debug.Log(rand1);
         Debug.Log(rand2);
@@ -545,16 +544,16 @@ public class GameMangerP197 : MonoBehaviour
                 while (ans4label.text == ans1label.text || ans4label.text == ans2label.text || ans4label.text == ans3label.text);
             }
         }
-        // For difficulty 5 the three distinct draws from 1..3 use every value, so tiles 1 to 3
-        // always hold the three correct answers and only tile 4 gets a random decoy.
+        // For difficulty 5 three distinct draws from 1..4 place the three correct answers, and
+        // the one tile left gets a random decoy.
         if (difficulty == 5)
         {
             int rand3;
-            // This loop ends because two of the three values 1..3 are taken by rand1 and rand2,
-            // leaving exactly one value for rand3.
+            // This loop ends because two of the four values 1..4 are taken by rand1 and rand2,
+            // leaving two values for rand3.
             do
             {
-                rand3 = UnityEngine.Random.Range(1, 4);
+                rand3 = UnityEngine.Random.Range(1, 5);
             }
             while (rand1 == rand3 || rand2 == rand3);
             if (rand1 == 1)

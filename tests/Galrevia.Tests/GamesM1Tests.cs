@@ -1205,11 +1205,14 @@ namespace Galrevia.Tests
 				M1Games.Loaded(game.panel_Loading);
 				M1Games.TapButton(game.panelTutorialConfirm, nameof(GameMangerP197.tutorialdeny));
 				GameP197_DragObjectItem[] tiles = { game.answer1, game.answer2, game.answer3, game.answer4 };
+				// The two missing numbers may lie on any tile, the last one too.
+				bool onLastTile = false;
 				void Drag(string second, string fourth)
 				{
 					EngineLoop.Run(6.5f);
 					Assert.Equal("6", game.step3num.text);
 					Assert.Equal(4, GameScene.PressedWhereDrawn());
+					onLastTile |= game.ans4label.text == "4" || game.ans4label.text == "8";
 					foreach ((string number, UILabel step) in new[] { (second, game.step2num), (fourth, game.step4num) })
 						GameScene.Place(tiles.First(each => each.childlabel.text == number), step);
 				}
@@ -1228,6 +1231,7 @@ namespace Galrevia.Tests
 				Assert.Contains("{\"question_id\":\"2\",\"answer\":\"2,8,6,4,10\",\"correct\":\"0\"},{\"question_id\":\"3\"", result);
 				Assert.Contains("{\"question_id\":\"5\",\"answer\":\"2,4,6,8,10\",\"correct\":\"1\"}", result);
 				Assert.Equal("4000", game.userscore.text);
+				Assert.True(onLastTile);
 				M1Games.ResultPageShows("19169", "80%");
 			}
 		}
