@@ -78,7 +78,7 @@ namespace Galrevia.Player
 			&& AddScene(typeof(GameMangerP197), component =>
 			{
 				// Five numbers a question, eight walking frames, steps up the middle where its tiles snap to them, one
-				// below (tiles are matched by distance from the origin).
+				// below (tiles are matched by their distance from a step).
 				Bridge(component, 5, typeof(GameP197_DragObjectItem), new[] { 4.57f, 4.77f, 4.9748f, 5.191f, 5.385f }.Select(y => new Vector3(0f, y, 0f)).ToArray());
 				// The jumps' sound player.
 				GameObject sound = Child("SoundManager", component.transform).gameObject;

@@ -22,12 +22,10 @@ public class GameP197_DragObjectItem : MonoBehaviour {
 	}
 	void OnPress(bool isPressed){
 		if (isPressed == false) {
-			Debug.Log (Mathf.Abs (transform.position.magnitude - manager.step2num.transform.position.magnitude));
+			Debug.Log (Vector3.Distance (transform.position, manager.step2num.transform.position));
 
-			// This compares distances from the world origin, not positions. Any point within 0.05
-			// of the same radius as a slot marker counts, and slots are tested in order from 2 to
-			// 5.
-			if (Mathf.Abs (transform.position.magnitude - manager.step2num.transform.position.magnitude) <= 0.05) {
+			// A drop within 0.05 of a slot marker counts, and slots are tested in order from 2 to 5.
+			if (Vector3.Distance (transform.position, manager.step2num.transform.position) <= 0.05) {
 				// A card may land on a taken slot when it already holds that slot. Its previous
 				// slot is freed before it claims the new one.
 				if (manager.step2Empty || step==2) {
@@ -52,7 +50,7 @@ public class GameP197_DragObjectItem : MonoBehaviour {
 					transform.position = defaultpos;
 
 				}
-			} else if (Mathf.Abs (transform.position.magnitude - manager.step3num.transform.position.magnitude) <= 0.05) {
+			} else if (Vector3.Distance (transform.position, manager.step3num.transform.position) <= 0.05) {
 				if (manager.step3Empty || step == 3) {
 					transform.position = new Vector3 (0, 4.9748f, 0);
 					if (step == 2)
@@ -72,7 +70,7 @@ public class GameP197_DragObjectItem : MonoBehaviour {
 					transform.position = defaultpos;
 
 				}
-			} else if (Mathf.Abs (transform.position.magnitude - manager.step4num.transform.position.magnitude) <= 0.05) {
+			} else if (Vector3.Distance (transform.position, manager.step4num.transform.position) <= 0.05) {
 				if (manager.step4Empty || step == 4) {
 					transform.position = new Vector3 (0, 5.191f, 0);
 					if (step == 2)
@@ -92,7 +90,7 @@ public class GameP197_DragObjectItem : MonoBehaviour {
 					transform.position = defaultpos;
 
 				}
-			} else if (Mathf.Abs (transform.position.magnitude - manager.step5num.transform.position.magnitude) <= 0.05) {
+			} else if (Vector3.Distance (transform.position, manager.step5num.transform.position) <= 0.05) {
 				if (manager.step5Empty || step == 5) {
 					transform.position = new Vector3 (0, 5.385f, 0);
 					if (step == 2)

@@ -1236,6 +1236,26 @@ namespace Galrevia.Tests
 			}
 		}
 
+		/// <summary>A tile let go off to the side, as far from the world's origin as a step but nowhere near it, goes back.</summary>
+		[Fact]
+		public void SkipCountingBridgeTileLetGoAwayFromTheStepsGoesBack()
+		{
+			string questions = "[" + string.Join(",", Enumerable.Range(1, 5).Select(id => "{\"id\":\"" + id + "\",\"difficulty\":\"2\""
+				+ string.Concat(Enumerable.Range(1, 5).Select(step => ",\"question_option_" + step + "\":\"" + 2 * step + "\"")) + "}")) + "]";
+			using (M1Games.Serve("197", questions))
+			{
+				GameMangerP197 game = M1Games.Open<GameMangerP197>(false);
+				M1Games.Loaded(game.panel_Loading);
+				M1Games.TapButton(game.panelTutorialConfirm, nameof(GameMangerP197.tutorialdeny));
+				EngineLoop.Run(6.5f);
+				Vector3 home = game.answer1.transform.position;
+				float radius = game.step2num.transform.position.magnitude;
+				GameScene.DragOnto(game.answer1.gameObject, new Vector3(-0.6f, Mathf.Sqrt(radius * radius - 0.36f), 0f));
+				Assert.Equal(home, game.answer1.transform.position);
+				Assert.True(game.step2Empty);
+			}
+		}
+
 		[Fact]
 		public void VerticalRaceScoresTheOptionsPickedAndRanksThePlayerWhenTheTimeIsUp()
 		{
