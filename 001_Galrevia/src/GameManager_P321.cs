@@ -280,11 +280,13 @@ public class GameManager_P321 : GameManager_ZapZapMath
         // "92".
         split = _currentQuestion.question.Split(new[] { 'x', ' ' }, StringSplitOptions.RemoveEmptyEntries);
         // The first factor is 2 to 4 digits, written right-to-left. Unused high columns are
-        // hidden, but their earlier text is not cleared.
+        // cleared and hidden.
         if (split[0].Length == 2)
         {
             row1_2.text = split[0][0].ToString();
             row1_1.text = split[0][1].ToString();
+            row1_3.text = string.Empty;
+            row1_4.text = string.Empty;
             row1_3.gameObject.SetActive(false);
             row1_4.gameObject.SetActive(false);
             crow1_3.gameObject.SetActive(false);
@@ -295,6 +297,7 @@ public class GameManager_P321 : GameManager_ZapZapMath
             row1_3.text = split[0][0].ToString();
             row1_2.text = split[0][1].ToString();
             row1_1.text = split[0][2].ToString();
+            row1_4.text = string.Empty;
             row1_3.gameObject.SetActive(true);
             row1_4.gameObject.SetActive(false);
             crow1_3.gameObject.SetActive(true);
