@@ -318,6 +318,7 @@ public class GameManager_P321 : GameManager_ZapZapMath
         {
             row2_2.text = split[1][0].ToString();
             row2_1.text = split[1][1].ToString();
+            row2_3.text = string.Empty;
             row2_3.gameObject.SetActive(false);
             crow2_3.gameObject.SetActive(false);
         }

@@ -825,13 +825,22 @@ namespace Galrevia.Tests
 		[Fact]
 		public void P321_TwoDigitFactorLaidOutAfterALongerOne()
 		{
-			// 12 x 34 set out right after 105 x 32, each submitted as dealt: its working's product is 408, no digit of 105 kept.
-			using (GamesN1.Serve("321", GamesN1.Questions("105 x 32", "210/315", "12 x 34", "48/36", "12 x 34", "48/36", "12 x 34", "48/36", "12 x 34", "48/36")))
+			// 12 x 34 set out right after 105 x 32, and after 12 x 345, each submitted as dealt: its working's product is 408,
+			// no digit of the longer factor kept.
+			using (GamesN1.Serve("321", GamesN1.Questions("105 x 32", "210/315", "12 x 34", "48/36", "12 x 345", "60/48", "12 x 34", "48/36", "12 x 34", "48/36")))
 			{
 				GameManager_P321 game = GamesN1.Start<GameManager_P321>(true);
-				EngineLoop.Run(1f);
-				GameScene.Tap(game.submitcollider.gameObject, 0f, GameScene.OffCentre);
-				Assert.True(EngineLoop.RunUntil(() => Scene.Get<int>(game, "currentQuestionIndex") == 1, 30f));
+				void SubmitAsDealt()
+				{
+					int index = Scene.Get<int>(game, "currentQuestionIndex");
+					EngineLoop.Run(1f);
+					GameScene.Tap(game.submitcollider.gameObject, 0f, GameScene.OffCentre);
+					Assert.True(EngineLoop.RunUntil(() => Scene.Get<int>(game, "currentQuestionIndex") > index, 30f));
+				}
+				SubmitAsDealt();
+				Assert.Equal("408", game.crow5_6.text + game.crow5_5.text + game.crow5_4.text + game.crow5_3.text + game.crow5_2.text + game.crow5_1.text);
+				SubmitAsDealt();
+				SubmitAsDealt();
 				Assert.Equal("408", game.crow5_6.text + game.crow5_5.text + game.crow5_4.text + game.crow5_3.text + game.crow5_2.text + game.crow5_1.text);
 			}
 		}
