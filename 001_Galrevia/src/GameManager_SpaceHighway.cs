@@ -765,6 +765,7 @@ public class GameManager_SpaceHighway : GameManager_ZapZapMath
             default:
                 break;
         }
+        userAnswerInput = playerAnswer;
 
         Debug.Log("Player answer: " + playerAnswer + " | Actual answer: " + _question.answers.answer);
 

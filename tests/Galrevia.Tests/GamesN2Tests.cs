@@ -313,6 +313,8 @@ namespace Galrevia.Tests
 			}
 			GamesN1.Answer(game, true, () => Pick(true));
 			Assert.Equal("1000", UiManager_ZapZapMath.Instance.GetUserScore());
+			// The sign picked is recorded as the answer.
+			Assert.Equal(Scene.Get<System.Collections.Generic.List<GameManager_SpaceHighway.ResponseQuestion_P288>>(game, "dummyQuestionList")[0].answers.answer, Scene.Get<System.Collections.Generic.List<GameManager_ZapZapMath.JsonAnswer>>(game, "userAnswerList")[0].answer);
 			GamesN1.Answer(game, false, () => Pick(false));
 			Assert.Equal(1, GamesN1.CorrectCount(game));
 			GamesN1.Finish(game, () => Pick(false));
