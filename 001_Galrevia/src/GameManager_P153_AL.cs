@@ -663,7 +663,7 @@ public class GameManager_P153_AL : GameManager_ZapZapMath
 		// otherwise; each ingredient tap sets the timer back to zero.
 		if (handbool) {
 			handtimer += Time.deltaTime;
-			if (handtimer >= 5 && AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 1) 
+			if (handtimer >= 5 && GetPlayingDifficultyLevel() == 1) 
 			{
 				handtimer = 0;
 				hand.SetActive (true);					
@@ -922,7 +922,7 @@ public class GameManager_P153_AL : GameManager_ZapZapMath
         // At difficulty level 2 the preset greens go into the third slot instead of the second,
         // matching the two-part layout where slot 3 holds the second number; preset cheese is not
         // applied at this level.
-        if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 2)
+        if (GetPlayingDifficultyLevel() == 2)
         {
             if (int.Parse(_currentQuestion.preset_greens) > 0)
             {

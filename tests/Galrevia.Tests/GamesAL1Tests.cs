@@ -966,6 +966,18 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Stack(game, 0, 0, 1)), "Build burgers in a given ratio");
 		}
 
+		[Fact]
+		public void P153SetsUpItsBurgerInNormalMode()
+		{
+			// Normal mode on its dummy questions, the tutorial skipped: the burger is set up and the hint hand shows after 5 idle seconds.
+			Scene.Fresh();
+			GameManager_P153_AL game = GameScene.Open<GameManager_P153_AL>();
+			GameScene.SkipTutorial();
+			Assert.True(EngineLoop.RunUntil(() => game.hand.activeSelf, 7f), "the hint hand was not shown");
+			Assert.Equal("1 : 2", game.ratiolabel.text);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
 		/// <summary>
 		/// Drags into each empty slot of the board, from where it waits, the orb of the number and colour taken out of it (into the
 		/// first, when wrong, a decoy fitting no empty slot), each let go on its gap in the row, then taps submit where it is drawn.
