@@ -188,6 +188,12 @@ namespace Galrevia.Player
 					icon.AddComponent<BoxCollider2D>();
 				}
 				SubmitLowerRight(game, game.submitcoll.gameObject, nameof(GameManager_P153_AL.SubmitAnswer));
+				// The tutorial's eight steps, hidden until the game shows one; its right burger goes past the last.
+				for (int i = 0; i < 8; i++)
+				{
+					game.tutorialStepObjectList.Add(Child("TutorialStep" + i, game.transform).gameObject);
+					game.tutorialStepObjectList[i].SetActive(false);
+				}
 			})
 			&& AddScene(typeof(GameManager_P18_New_AL), component =>
 			{

@@ -1143,12 +1143,14 @@ public class GameManager_P153_AL : GameManager_ZapZapMath
         }
 	}
     /// <summary>
-    /// isAnswerCorrect is never set in this method, so the tutorial always runs the wrong-answer
-    /// branch, returning to tutorial step 1 and reloading the question.
+    /// The tutorial's two-part burger is judged from slots 1 and 3 as in
+    /// RunAnimationOfSubmittingAnswer: a right answer ends the tutorial, a wrong one returns to
+    /// tutorial step 1 and reloads the question.
     /// </summary>
     private IEnumerator RunAnimationOfSubmittingAnswerDuringTutorial()
     {
-        bool isAnswerCorrect = false;
+        ResponseQuestion_P153 _currentQuestion = GetCurrentQuestion();
+        bool isAnswerCorrect = ratio1 != 0 && ratio3 != 0 && float.Parse(_currentQuestion.patty) / float.Parse(_currentQuestion.greens) == ratio1 / ratio3;
 
         yield return null;
         yield return new WaitForSeconds(0.1f);

@@ -978,6 +978,19 @@ namespace Galrevia.Tests
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
+		[Fact]
+		public void P153TutorialTakesTheRightBurger()
+		{
+			// Normal mode on its dummy questions: the tutorial's 1 : 2 burger stacked 1 to 2 ends the tutorial and starts the game.
+			Scene.Fresh();
+			GameManager_P153_AL game = GameScene.Open<GameManager_P153_AL>();
+			GameScene.PlayTutorial();
+			Assert.True(EngineLoop.RunUntil(() => game.tutorialStepObjectList[0].activeSelf, 5f));
+			Stack(game, 1, 0, 2);
+			Assert.True(EngineLoop.RunUntil(() => GameScene.Status(game) == GameManager_ZapZapMath.GameStatus.GAME_STARTED, 15f), "the right burger did not end the tutorial");
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
 		/// <summary>
 		/// Drags into each empty slot of the board, from where it waits, the orb of the number and colour taken out of it (into the
 		/// first, when wrong, a decoy fitting no empty slot), each let go on its gap in the row, then taps submit where it is drawn.
