@@ -241,7 +241,7 @@ public class GameManager_P222_AL : GameManager_ZapZapMath
 
         // Ruler ends are chosen from the level; each block places the answer on the end it rounds
         // to.
-        if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 1)
+        if (GetPlayingDifficultyLevel() == 1)
         {
             roundtext.text = GameSetting.GetLocalizedString("Round to nearest Tens");
             // Question above answer means the answer was rounded down, so it is the left end and
@@ -258,7 +258,7 @@ public class GameManager_P222_AL : GameManager_ZapZapMath
                 rulerL.text = (float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture) - 10).ToString();
             }
         }
-        if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 2)
+        if (GetPlayingDifficultyLevel() == 2)
         {
             roundtext.text = GameSetting.GetLocalizedString("Round to nearest Hundreds");
             if (float.Parse(currentQuestion.question, CultureInfo.InvariantCulture) - float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture) > 0)
@@ -272,7 +272,7 @@ public class GameManager_P222_AL : GameManager_ZapZapMath
                 rulerL.text = (float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture) - 100).ToString();
             }
         }
-        if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 3)
+        if (GetPlayingDifficultyLevel() == 3)
         {
             roundtext.text = GameSetting.GetLocalizedString("Round to nearest Tenths");
             if (float.Parse(currentQuestion.question, CultureInfo.InvariantCulture) - float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture) > 0)
@@ -288,7 +288,7 @@ public class GameManager_P222_AL : GameManager_ZapZapMath
                 rulerL.text = (float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture) - 0.1f).ToString();
             }
         }
-        if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 4)
+        if (GetPlayingDifficultyLevel() == 4)
         {
             roundtext.text = GameSetting.GetLocalizedString("Round to nearest Hundredths");
             if (float.Parse(currentQuestion.question, CultureInfo.InvariantCulture) - float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture) > 0)
@@ -302,7 +302,7 @@ public class GameManager_P222_AL : GameManager_ZapZapMath
                 rulerL.text = (float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture) - 0.01f).ToString();
             }
         }
-        if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 5)
+        if (GetPlayingDifficultyLevel() == 5)
         {
             roundtext.text = GameSetting.GetLocalizedString("Round to nearest Thousandths");
             if (float.Parse(currentQuestion.question, CultureInfo.InvariantCulture) - float.Parse(currentQuestion.answer, CultureInfo.InvariantCulture) > 0)

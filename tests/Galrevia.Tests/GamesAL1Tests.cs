@@ -47,6 +47,18 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Release(game.answerdrag, float.Parse(game.rulerR.text) == float.Parse(GamesAL1.Question(game).answer) ? -250f : 250f)), "Round decimals to tens, hundreds, tenths, hundredths and thousandths");
 		}
 
+		[Fact]
+		public void P222SetsUpItsRulerInNormalMode()
+		{
+			// Normal mode on its dummy questions, the tutorial skipped: a player on difficulty 1 rounds the first to tens.
+			Scene.Fresh();
+			GameManager_P222_AL game = GameScene.Open<GameManager_P222_AL>();
+			GameScene.SkipTutorial();
+			EngineLoop.Run(1f);
+			Assert.Equal("215.3201 210 220", game.question.text + " " + game.rulerL.text + " " + game.rulerR.text);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
 		/// <summary>Breaks the robots apart (a tap where they are drawn each, until the console is up), turns each dial shown to its
 		/// digit of a number, pressed where drawn and dragged up by 100 a digit below its 0 (past 5 it comes round again, as the
 		/// code wraps it), the finger on the screen, then taps the lever where it is drawn.</summary>
