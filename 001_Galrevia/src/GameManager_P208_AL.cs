@@ -671,7 +671,7 @@ public class GameManager_P208_AL : GameManager_ZapZapMath
         #region Get Question from Json Data
         if (questionData != null)
         {
-            difficulty = AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel().ToString();
+            difficulty = GetPlayingDifficulty();
         }
         else
         {

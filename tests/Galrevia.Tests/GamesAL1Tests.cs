@@ -1681,6 +1681,22 @@ namespace Galrevia.Tests
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}
 
+		[Fact]
+		public void P208SetsUpServedQuestionsInNormalMode()
+		{
+			// Normal mode on served questions, the tutorial skipped: a player on difficulty 2 gets 6 people for 2 carriages.
+			Scene.Fresh();
+			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(208, 2, string.Join(",", Enumerable.Repeat("{\"id\":\"1\",\"question_param_1\":\"6\",\"question_param_2\":\"2\",\"difficulty\":\"2\"}", 5)))))
+			{
+				GameSetting.ChangeDomainName(server.Url);
+				GameManager_P208_AL game = GameScene.Open<GameManager_P208_AL>(questionsServed: true);
+				GameScene.SkipTutorial();
+				UILabel question = game.question_Object.transform.GetChild(1).GetComponent<UILabel>();
+				Assert.True(EngineLoop.RunUntil(() => question.text == "6 ÷ 2", 30f), "the served question was not set up");
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+
 		/// <summary>
 		/// Boards this many passengers into each carriage in turn as a user does (Selecting.Board: each carriage but the first
 		/// tapped where drawn, the selection box, which takes the press anywhere, drawn over the passengers, who walk into the
