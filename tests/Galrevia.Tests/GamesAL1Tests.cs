@@ -47,6 +47,18 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Release(game.answerdrag, float.Parse(game.rulerR.text) == float.Parse(GamesAL1.Question(game).answer) ? -250f : 250f)), "Round decimals to tens, hundreds, tenths, hundredths and thousandths");
 		}
 
+		[Fact]
+		public void P222SetsUpItsRulerInNormalMode()
+		{
+			// Normal mode on its dummy questions, the tutorial skipped: a player on difficulty 1 rounds the first to tens.
+			Scene.Fresh();
+			GameManager_P222_AL game = GameScene.Open<GameManager_P222_AL>();
+			GameScene.SkipTutorial();
+			EngineLoop.Run(1f);
+			Assert.Equal("215.3201 210 220", game.question.text + " " + game.rulerL.text + " " + game.rulerR.text);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
 		/// <summary>Breaks the robots apart (a tap where they are drawn each, until the console is up), turns each dial shown to its
 		/// digit of a number, pressed where drawn and dragged up by 100 a digit below its 0 (past 5 it comes round again, as the
 		/// code wraps it), the finger on the screen, then taps the lever where it is drawn.</summary>
@@ -966,6 +978,31 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Stack(game, 0, 0, 1)), "Build burgers in a given ratio");
 		}
 
+		[Fact]
+		public void P153SetsUpItsBurgerInNormalMode()
+		{
+			// Normal mode on its dummy questions, the tutorial skipped: the burger is set up and the hint hand shows after 5 idle seconds.
+			Scene.Fresh();
+			GameManager_P153_AL game = GameScene.Open<GameManager_P153_AL>();
+			GameScene.SkipTutorial();
+			Assert.True(EngineLoop.RunUntil(() => game.hand.activeSelf, 7f), "the hint hand was not shown");
+			Assert.Equal("1 : 2", game.ratiolabel.text);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
+		[Fact]
+		public void P153TutorialTakesTheRightBurger()
+		{
+			// Normal mode on its dummy questions: the tutorial's 1 : 2 burger stacked 1 to 2 ends the tutorial and starts the game.
+			Scene.Fresh();
+			GameManager_P153_AL game = GameScene.Open<GameManager_P153_AL>();
+			GameScene.PlayTutorial();
+			Assert.True(EngineLoop.RunUntil(() => game.tutorialStepObjectList[0].activeSelf, 5f));
+			Stack(game, 1, 0, 2);
+			Assert.True(EngineLoop.RunUntil(() => GameScene.Status(game) == GameManager_ZapZapMath.GameStatus.GAME_STARTED, 15f), "the right burger did not end the tutorial");
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
 		/// <summary>
 		/// Drags into each empty slot of the board, from where it waits, the orb of the number and colour taken out of it (into the
 		/// first, when wrong, a decoy fitting no empty slot), each let go on its gap in the row, then taps submit where it is drawn.
@@ -1642,6 +1679,22 @@ namespace Galrevia.Tests
 			Assert.Equal("8÷4 2", game.correctAnsDisplay.corrAnsUi_qLabel().text + " " + game.correctAnsDisplay.animStuff_Parent.GetChild(1).GetChild(2).GetChild(0).GetComponent<UILabel>().text);
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Board(game, 1)), "Share people equally among carriages");
 			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
+		[Fact]
+		public void P208SetsUpServedQuestionsInNormalMode()
+		{
+			// Normal mode on served questions, the tutorial skipped: a player on difficulty 2 gets 6 people for 2 carriages.
+			Scene.Fresh();
+			using (LocalServer server = GamesM2.Serve(GamesM2.Questions(208, 2, string.Join(",", Enumerable.Repeat("{\"id\":\"1\",\"question_param_1\":\"6\",\"question_param_2\":\"2\",\"difficulty\":\"2\"}", 5)))))
+			{
+				GameSetting.ChangeDomainName(server.Url);
+				GameManager_P208_AL game = GameScene.Open<GameManager_P208_AL>(questionsServed: true);
+				GameScene.SkipTutorial();
+				UILabel question = game.question_Object.transform.GetChild(1).GetComponent<UILabel>();
+				Assert.True(EngineLoop.RunUntil(() => question.text == "6 ÷ 2", 30f), "the served question was not set up");
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
 		}
 
 		/// <summary>
