@@ -1196,18 +1196,21 @@ public class SappLogin : MonoBehaviour
             panelGeneralMessage.show(response.status,
                 response.message,
                 PanelGeneralMessageScript.Category.WARNING);
+            ResetEditProfileFlow();
         }
         else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_OFFLINE)
         {
             panelGeneralMessage.show(GameSetting.GetLocalizedString("Oops"),
             GameSetting.GetLocalizedString("You are currently offline."),
             PanelGeneralMessageScript.Category.NOCONNECTION);
+            ResetEditProfileFlow();
         }
         else if (statusType == WWWProcessor.ResponseStatusType.FAILED_WITH_TIME_OUT)
         {
             panelGeneralMessage.show(GameSetting.GetLocalizedString("We're sorry, but..."),
             GameSetting.GetLocalizedString("We’re having trouble connecting you to our servers. Please check if your internet connection is stable."),
             PanelGeneralMessageScript.Category.NOCONNECTION);
+            ResetEditProfileFlow();
         }
         else
         {

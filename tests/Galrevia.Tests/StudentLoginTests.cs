@@ -551,6 +551,45 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
+		public void SeparatedAppsRenameTheServerRefusesPutsTheDonePopUpAwayAndBringsTheEditNotificationBack()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				SappLogin sapp = OpenSappLogin();
+				FillSignUp(sapp);
+				AppScreen.Tap(sapp.SignUpPage2.transform.Find("TermsBox").gameObject);
+				AppScreen.Tap(sapp.SignUpPage2.transform.Find("SubmitButton").gameObject);
+				EngineLoop.Run(2f);
+				AppScreen.Tap(sapp.SignUpCompleteUI.transform.Find("OkButton").gameObject);
+				EngineLoop.Run(1f);
+				AddPlayer(sapp, "Mia");
+
+				// Mia's edit confirmation signs the parent in again; a new name of blanks is refused by the server, so nothing is
+				// done: the done pop-up goes away and the notification is back to start the edit again.
+				GameScene.Tap(sapp.profile1.gameObject, hold: 2.5f);
+				EngineLoop.Run(1.5f);
+				AppScreen.Tap(sapp.profile1.gameObject);
+				AppScreen.Tap(sapp.profile1.EditProfileButtonTWPos.gameObject);
+				EngineLoop.Run(1.5f);
+				AppScreen.Tap(sapp.EditProfileNotification.transform.Find("NextButton").gameObject);
+				EngineLoop.Run(1.5f);
+				AppScreen.Type(sapp.ParentEditeProfileEmail, "nora@home.example");
+				AppScreen.Type(sapp.ParentEditProfilePassword, "tulip55");
+				AppScreen.Tap(sapp.EditProfileConfirmation.transform.Find("SubmitButton").gameObject);
+				EngineLoop.Run(1.5f);
+				AddPlayer(sapp, "   ");
+				Assert.Equal("Name cannot be empty.", AppScreen.Message(Scene.Get<PanelGeneralMessageScript>(sapp, "panelGeneralMessage")));
+				AppScreen.CloseMessage(Scene.Get<PanelGeneralMessageScript>(sapp, "panelGeneralMessage"));
+				Assert.Equal("Mia", Assert.Single(server.Store.Students).FirstName);
+				Assert.Equal(0f, sapp.EditProfileDone.transform.localScale.x, 3);
+				Assert.True(sapp.EditProfileNotification.gameObject.activeSelf);
+				Assert.Equal(1f, sapp.EditProfileNotification.transform.localScale.x, 3);
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+
+		[Fact]
 		public void SeparatedAppsPlayWithNoAccountStoredOpensTheParentLoginWhichRefusesAnEmptyFieldAndAWrongPasswordAndWithTheAccountStoredListsItsProfiles()
 		{
 			using (Server server = ServerStandIn.Start())
