@@ -397,14 +397,14 @@ public class ProfileLogin : MonoBehaviour
         Debug.Log(popupListAge.value);
         Debug.Log(popupListGrade.value);
 
-        if (popupListAge.value == null)
+        if (popupListAge.value == null || popupListAge.value == GameSetting.GetLocalizedString("Select age"))
         {
             panelGeneralMessage.show(GameSetting.GetLocalizedString("Oops!"),
                                         GameSetting.GetLocalizedString("Please select your age."),
                                         PanelGeneralMessageScript.Category.WARNING);
             return;
         }
-        else if (popupListGrade.value == null)
+        else if (popupListGrade.value == null || popupListGrade.value == GameSetting.GetLocalizedString("Select grade"))
         {
             panelGeneralMessage.show(GameSetting.GetLocalizedString("Oops!"),
                                         GameSetting.GetLocalizedString("Please select your grade."),
@@ -869,8 +869,8 @@ public class ProfileLogin : MonoBehaviour
         inputParentEmail.value = string.Empty;
         inputFirstName.value = string.Empty;
         inputLastInitial.value = string.Empty;
-        popupListGrade.value = "Select grade";
-        popupListAge.value = "Select age";
+        popupListGrade.value = GameSetting.GetLocalizedString("Select grade");
+        popupListAge.value = GameSetting.GetLocalizedString("Select age");
         lblDropDownCountry.text = "Country";
 
     }

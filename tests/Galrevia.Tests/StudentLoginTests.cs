@@ -376,6 +376,48 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
+		public void ProfileScreenRefusesASecondSignUpWhoseAgeAndGradeAreLeftAtTheirPrompts()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				string savedProfiles = NoSavedProfiles();
+				PlayerPrefs.SetString("FirstTimeLanguage", "true");
+				SceneTransition.lastScene = null;
+				ProfileLogin screen = OpenProfileLogin();
+				PanelGeneralMessageScript message = Scene.Get<PanelGeneralMessageScript>(screen, "panelGeneralMessage");
+				AppScreen.Tap(Scene.Get<TweenPosition>(screen, "panelZeroTWPos").transform.Find("PlayButton").gameObject);
+				EngineLoop.Run(1.5f);
+				AppScreen.Tap(Scene.Get<GameObject>(screen, "panelStudentLogin").transform.Find("SignUpButton").gameObject);
+				Type(screen, "inputParentEmail", "CLS042");
+				Submit(screen, 0);
+				NameAgeGrade(screen, "Ivy", "M", "8", "3");
+				AppScreen.Pick(screen.pages[3].transform.Find("CountryDropDown").GetComponent<UIPopupList>(), "Malaysia");
+				Submit(screen, 3);
+				AppScreen.Tap(Scene.Get<TweenScale>(screen, "btnOK_CreatedProfile_Delay").gameObject);
+				EngineLoop.Run(1f);
+
+				// A second pupil's sign-up, its age and grade lists back at their prompts: each is asked for until picked.
+				AppScreen.Tap(Scene.Get<GameObject>(screen, "AddPlayerbtn"));
+				AppScreen.Tap(Scene.Get<GameObject>(screen, "panelStudentLogin").transform.Find("SignUpButton").gameObject);
+				Type(screen, "inputParentEmail", "CLS042");
+				Submit(screen, 0);
+				Type(screen, "inputFirstName", "Max");
+				Type(screen, "inputLastInitial", "T");
+				Submit(screen, 1);
+				Submit(screen, 2);
+				Assert.Equal("Please select your age.", AppScreen.Message(message));
+				AppScreen.CloseMessage(message);
+				AppScreen.Pick(Scene.Get<UIPopupList>(screen, "popupListAge"), "9");
+				Submit(screen, 2);
+				Assert.Equal("Please select your grade.", AppScreen.Message(message));
+				Assert.Single(server.Store.Students);
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+				System.IO.File.Delete(savedProfiles);
+			}
+		}
+
+		[Fact]
 		public void SeparatedAppRefusesASignUpWithNoCountryLinksItsTermsResetsItsSignUpOpensTheParentLoginThroughAGateHeldThreeSecondsToSendAForgottenPasswordAndLeavesTheDeleteFlow()
 		{
 			using (Server server = ServerStandIn.Start())
