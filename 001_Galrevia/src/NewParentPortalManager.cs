@@ -335,14 +335,14 @@ public class NewParentPortalManager : MonoBehaviour
     {
         print("popupListGrade.value : " + popupListGrade.value);
 
-        if (popupListAge.value == null)
+        if (popupListAge.value == null || popupListAge.value == GameSetting.GetLocalizedString("Select age"))
         {
             panelGeneralMessage.show(GameSetting.GetLocalizedString("Oops!"),
                 GameSetting.GetLocalizedString("Please select your age."), PanelGeneralMessageScript.Category.WARNING);
             return;
         }
 
-        if (popupListGrade.value == null)
+        if (popupListGrade.value == null || popupListGrade.value == GameSetting.GetLocalizedString("Select grade"))
         {
             panelGeneralMessage.show(GameSetting.GetLocalizedString("Oops!"),
                 GameSetting.GetLocalizedString("Please select your grade."), PanelGeneralMessageScript.Category.WARNING);

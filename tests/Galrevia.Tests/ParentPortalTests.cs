@@ -192,8 +192,12 @@ namespace Galrevia.Tests
 				CloseCreated(portal);
 				EngineLoop.Run(2f);
 
-				// A second profile edited to Adam's username is refused; the message's OK puts it away, and nothing changes.
-				CreateProfile(portal, "Bea", "Tan", "6", "1");
+				// A second profile edited to Adam's username is refused; the message's OK puts it away, and nothing changes. Its age,
+				// back at its prompt, is asked for until picked.
+				CreateProfile(portal, "Bea", "Tan", null, "1");
+				Assert.Equal("Please select your age.", AppScreen.Message(Scene.Get<PanelGeneralMessageScript>(portal, "panelGeneralMessage")));
+				AppScreen.CloseMessage(Scene.Get<PanelGeneralMessageScript>(portal, "panelGeneralMessage"));
+				PickAndCreate(portal, "6", "1");
 				Student bea = server.Store.Students.Last();
 				string[] beas = { bea.GameCode, bea.Password };
 				Edit("adamlee", "comet8");
