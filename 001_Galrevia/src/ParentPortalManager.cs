@@ -258,12 +258,12 @@ public class ParentPortalManager : MonoBehaviour
     public void clickCreateProfile()
     {
         print("popupListGrade.value : " + popupListGrade.value);
-        if (popupListAge.value == null)
+        if (popupListAge.value == null || popupListAge.value == GameSetting.GetLocalizedString("Select age"))
         {
             panelGeneralMessage.show(GameSetting.GetLocalizedString("Oops!"), GameSetting.GetLocalizedString("Please select your age."), PanelGeneralMessageScript.Category.WARNING);
             return;
         }
-        if (popupListGrade.value == null)
+        if (popupListGrade.value == null || popupListGrade.value == GameSetting.GetLocalizedString("Select grade"))
         {
             panelGeneralMessage.show(GameSetting.GetLocalizedString("Oops!"), GameSetting.GetLocalizedString("Please select your grade."), PanelGeneralMessageScript.Category.WARNING);
             return;

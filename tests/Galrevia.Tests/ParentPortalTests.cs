@@ -425,6 +425,11 @@ namespace Galrevia.Tests
 				SingleStudentCardScript[] cards = grid.GetComponentsInChildren<SingleStudentCardScript>();
 				Assert.Equal(players.Append(bella.GameCode), cards.Select(c => c.username));
 				Assert.Equal(bella.Password, cards.Last().transform.Find("Password/Label").GetComponent<UILabel>().text);
+				// The next player's age, back at its prompt, is asked for again.
+				CreateProfile(parentPortal, "Cara", "Lee", null, "K");
+				Assert.Equal("Please select your age.", AppScreen.Message(portalMessage));
+				AppScreen.CloseMessage(portalMessage);
+				Assert.Equal(players.Length + 1, server.Store.Students.Count(x => x.ParentId == parent.Id));
 
 				// The parental gate before the dashboard: a wrong answer shows the feedback and asks another question.
 				ParentalGateManager gate = (ParentalGateManager)SceneBuilder.OpenScreen(typeof(ParentalGateManager));
