@@ -599,9 +599,9 @@ public class LoginManagerParent : MonoBehaviour
 		loadingProgressBar.SetDescriptionLabel( GameSetting.GetLocalizedString("Please be patient as the magic happens for about a couple of minutes.") );
 		InvokeRepeating("fakeLoadingProgress", 1, 1);
 
-		// The 30 passed as the timeout is shorter than the couple of minutes the message asks the
-		// user to wait.
-		WWWProcessorManager.CallAPI(url, postForm, headers, OnCompleteCallback_Migration, _loadingProgressBarObj, 30);
+		// The 120 passed as the timeout covers the couple of minutes the message asks the user to
+		// wait.
+		WWWProcessorManager.CallAPI(url, postForm, headers, OnCompleteCallback_Migration, _loadingProgressBarObj, 120);
 	}
 
 	private void OnCompleteCallback_Migration (WWWProcessor.ResponseStatusType statusType, string jsonString)
