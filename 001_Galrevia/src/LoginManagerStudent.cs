@@ -700,7 +700,7 @@ public class LoginManagerStudent : MonoBehaviour
 		_loadingProgressBar.SetHeaderLabel(GameSetting.GetLocalizedString("Loading"));
 		_loadingProgressBar.SetDescriptionLabel(GameSetting.GetLocalizedString("Please be patient as the magic happens for about a couple of minutes."));
 		InvokeRepeating("fakeLoadingProgress", 1f, 1f);
-		WWWProcessorManager.CallAPI(postURL, postData, req_headers, OnCompleteCallback_Migration, _loadingProgressBarObj, 30f);
+		WWWProcessorManager.CallAPI(postURL, postData, req_headers, OnCompleteCallback_Migration, _loadingProgressBarObj, 120f);
 	}
 
 	private void OnCompleteCallback_Migration(WWWProcessor.ResponseStatusType statusType, string jsonString)
