@@ -289,9 +289,9 @@ public class LoginManagerParent : MonoBehaviour
 
 	public void clickedSubmitCountry ()
 	{
-		// The dropdown label still reading the localized "Country" means nothing was picked.
-		// restartPage writes "Select country" instead, which this check does not catch.
-		if (lblDropDownCountry.text == GameSetting.GetLocalizedString("Country"))
+		// The dropdown label still reading the localized "Country", or the "Select country" that
+		// restartPage writes, means nothing was picked.
+		if (lblDropDownCountry.text == GameSetting.GetLocalizedString("Country") || lblDropDownCountry.text == GameSetting.GetLocalizedString("Select country"))
 		{
 			panelGeneralMessage.show (GameSetting.GetLocalizedString ("Oops!"), GameSetting.GetLocalizedString ("Please Select a Country."), PanelGeneralMessageScript.Category.WARNING);
 			return;
