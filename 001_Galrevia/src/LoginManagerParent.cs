@@ -289,9 +289,9 @@ public class LoginManagerParent : MonoBehaviour
 
 	public void clickedSubmitCountry ()
 	{
-		// The dropdown label still reading the localized "Country" means nothing was picked.
-		// restartPage writes "Select country" instead, which this check does not catch.
-		if (lblDropDownCountry.text == GameSetting.GetLocalizedString("Country"))
+		// The dropdown label still reading the localized "Country", or the "Select country" that
+		// restartPage writes, means nothing was picked.
+		if (lblDropDownCountry.text == GameSetting.GetLocalizedString("Country") || lblDropDownCountry.text == GameSetting.GetLocalizedString("Select country"))
 		{
 			panelGeneralMessage.show (GameSetting.GetLocalizedString ("Oops!"), GameSetting.GetLocalizedString ("Please Select a Country."), PanelGeneralMessageScript.Category.WARNING);
 			return;
@@ -599,9 +599,9 @@ public class LoginManagerParent : MonoBehaviour
 		loadingProgressBar.SetDescriptionLabel( GameSetting.GetLocalizedString("Please be patient as the magic happens for about a couple of minutes.") );
 		InvokeRepeating("fakeLoadingProgress", 1, 1);
 
-		// The 30 passed as the timeout is shorter than the couple of minutes the message asks the
-		// user to wait.
-		WWWProcessorManager.CallAPI(url, postForm, headers, OnCompleteCallback_Migration, _loadingProgressBarObj, 30);
+		// The 120 passed as the timeout covers the couple of minutes the message asks the user to
+		// wait.
+		WWWProcessorManager.CallAPI(url, postForm, headers, OnCompleteCallback_Migration, _loadingProgressBarObj, 120);
 	}
 
 	private void OnCompleteCallback_Migration (WWWProcessor.ResponseStatusType statusType, string jsonString)

@@ -192,8 +192,12 @@ namespace Galrevia.Tests
 				CloseCreated(portal);
 				EngineLoop.Run(2f);
 
-				// A second profile edited to Adam's username is refused; the message's OK puts it away, and nothing changes.
-				CreateProfile(portal, "Bea", "Tan", "6", "1");
+				// A second profile edited to Adam's username is refused; the message's OK puts it away, and nothing changes. Its age,
+				// back at its prompt, is asked for until picked.
+				CreateProfile(portal, "Bea", "Tan", null, "1");
+				Assert.Equal("Please select your age.", AppScreen.Message(Scene.Get<PanelGeneralMessageScript>(portal, "panelGeneralMessage")));
+				AppScreen.CloseMessage(Scene.Get<PanelGeneralMessageScript>(portal, "panelGeneralMessage"));
+				PickAndCreate(portal, "6", "1");
 				Student bea = server.Store.Students.Last();
 				string[] beas = { bea.GameCode, bea.Password };
 				Edit("adamlee", "comet8");
@@ -421,6 +425,11 @@ namespace Galrevia.Tests
 				SingleStudentCardScript[] cards = grid.GetComponentsInChildren<SingleStudentCardScript>();
 				Assert.Equal(players.Append(bella.GameCode), cards.Select(c => c.username));
 				Assert.Equal(bella.Password, cards.Last().transform.Find("Password/Label").GetComponent<UILabel>().text);
+				// The next player's age, back at its prompt, is asked for again.
+				CreateProfile(parentPortal, "Cara", "Lee", null, "K");
+				Assert.Equal("Please select your age.", AppScreen.Message(portalMessage));
+				AppScreen.CloseMessage(portalMessage);
+				Assert.Equal(players.Length + 1, server.Store.Students.Count(x => x.ParentId == parent.Id));
 
 				// The parental gate before the dashboard: a wrong answer shows the feedback and asks another question.
 				ParentalGateManager gate = (ParentalGateManager)SceneBuilder.OpenScreen(typeof(ParentalGateManager));

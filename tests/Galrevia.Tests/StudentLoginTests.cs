@@ -376,6 +376,48 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
+		public void ProfileScreenRefusesASecondSignUpWhoseAgeAndGradeAreLeftAtTheirPrompts()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				string savedProfiles = NoSavedProfiles();
+				PlayerPrefs.SetString("FirstTimeLanguage", "true");
+				SceneTransition.lastScene = null;
+				ProfileLogin screen = OpenProfileLogin();
+				PanelGeneralMessageScript message = Scene.Get<PanelGeneralMessageScript>(screen, "panelGeneralMessage");
+				AppScreen.Tap(Scene.Get<TweenPosition>(screen, "panelZeroTWPos").transform.Find("PlayButton").gameObject);
+				EngineLoop.Run(1.5f);
+				AppScreen.Tap(Scene.Get<GameObject>(screen, "panelStudentLogin").transform.Find("SignUpButton").gameObject);
+				Type(screen, "inputParentEmail", "CLS042");
+				Submit(screen, 0);
+				NameAgeGrade(screen, "Ivy", "M", "8", "3");
+				AppScreen.Pick(screen.pages[3].transform.Find("CountryDropDown").GetComponent<UIPopupList>(), "Malaysia");
+				Submit(screen, 3);
+				AppScreen.Tap(Scene.Get<TweenScale>(screen, "btnOK_CreatedProfile_Delay").gameObject);
+				EngineLoop.Run(1f);
+
+				// A second pupil's sign-up, its age and grade lists back at their prompts: each is asked for until picked.
+				AppScreen.Tap(Scene.Get<GameObject>(screen, "AddPlayerbtn"));
+				AppScreen.Tap(Scene.Get<GameObject>(screen, "panelStudentLogin").transform.Find("SignUpButton").gameObject);
+				Type(screen, "inputParentEmail", "CLS042");
+				Submit(screen, 0);
+				Type(screen, "inputFirstName", "Max");
+				Type(screen, "inputLastInitial", "T");
+				Submit(screen, 1);
+				Submit(screen, 2);
+				Assert.Equal("Please select your age.", AppScreen.Message(message));
+				AppScreen.CloseMessage(message);
+				AppScreen.Pick(Scene.Get<UIPopupList>(screen, "popupListAge"), "9");
+				Submit(screen, 2);
+				Assert.Equal("Please select your grade.", AppScreen.Message(message));
+				Assert.Single(server.Store.Students);
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+				System.IO.File.Delete(savedProfiles);
+			}
+		}
+
+		[Fact]
 		public void SeparatedAppRefusesASignUpWithNoCountryLinksItsTermsResetsItsSignUpOpensTheParentLoginThroughAGateHeldThreeSecondsToSendAForgottenPasswordAndLeavesTheDeleteFlow()
 		{
 			using (Server server = ServerStandIn.Start())
@@ -546,6 +588,45 @@ namespace Galrevia.Tests
 				EngineLoop.Run(1.5f);
 				Assert.Equal(0f, sapp.PanelParentLoginUI.transform.localScale.x, 3);
 				Assert.True(sapp.ProfilesAnim.GetCurrentAnimatorStateInfo(0).IsName("PlayerProfileIN"));
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+
+		[Fact]
+		public void SeparatedAppsRenameTheServerRefusesPutsTheDonePopUpAwayAndBringsTheEditNotificationBack()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				SappLogin sapp = OpenSappLogin();
+				FillSignUp(sapp);
+				AppScreen.Tap(sapp.SignUpPage2.transform.Find("TermsBox").gameObject);
+				AppScreen.Tap(sapp.SignUpPage2.transform.Find("SubmitButton").gameObject);
+				EngineLoop.Run(2f);
+				AppScreen.Tap(sapp.SignUpCompleteUI.transform.Find("OkButton").gameObject);
+				EngineLoop.Run(1f);
+				AddPlayer(sapp, "Mia");
+
+				// Mia's edit confirmation signs the parent in again; a new name of blanks is refused by the server, so nothing is
+				// done: the done pop-up goes away and the notification is back to start the edit again.
+				GameScene.Tap(sapp.profile1.gameObject, hold: 2.5f);
+				EngineLoop.Run(1.5f);
+				AppScreen.Tap(sapp.profile1.gameObject);
+				AppScreen.Tap(sapp.profile1.EditProfileButtonTWPos.gameObject);
+				EngineLoop.Run(1.5f);
+				AppScreen.Tap(sapp.EditProfileNotification.transform.Find("NextButton").gameObject);
+				EngineLoop.Run(1.5f);
+				AppScreen.Type(sapp.ParentEditeProfileEmail, "nora@home.example");
+				AppScreen.Type(sapp.ParentEditProfilePassword, "tulip55");
+				AppScreen.Tap(sapp.EditProfileConfirmation.transform.Find("SubmitButton").gameObject);
+				EngineLoop.Run(1.5f);
+				AddPlayer(sapp, "   ");
+				Assert.Equal("Name cannot be empty.", AppScreen.Message(Scene.Get<PanelGeneralMessageScript>(sapp, "panelGeneralMessage")));
+				AppScreen.CloseMessage(Scene.Get<PanelGeneralMessageScript>(sapp, "panelGeneralMessage"));
+				Assert.Equal("Mia", Assert.Single(server.Store.Students).FirstName);
+				Assert.Equal(0f, sapp.EditProfileDone.transform.localScale.x, 3);
+				Assert.True(sapp.EditProfileNotification.gameObject.activeSelf);
+				Assert.Equal(1f, sapp.EditProfileNotification.transform.localScale.x, 3);
 				Assert.Equal(0, EngineLoop.ExceptionCount);
 			}
 		}
