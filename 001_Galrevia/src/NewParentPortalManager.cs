@@ -392,14 +392,14 @@ public class NewParentPortalManager : MonoBehaviour
 
     public void claimExistingProfile()
     {
-        if (popupListAge_Quick.text == GameSetting.GetLocalizedString("Age"))
+        if (popupListAge_Quick.text == GameSetting.GetLocalizedString("Age") || popupListAge_Quick.text == GameSetting.GetLocalizedString("Select age"))
         {
             panelGeneralMessage.show(GameSetting.GetLocalizedString("Oops!"),
                 GameSetting.GetLocalizedString("Please select your age."), PanelGeneralMessageScript.Category.WARNING);
             return;
         }
 
-        if (popupListGrade_Quick.text == GameSetting.GetLocalizedString("Grade"))
+        if (popupListGrade_Quick.text == GameSetting.GetLocalizedString("Grade") || popupListGrade_Quick.text == GameSetting.GetLocalizedString("Select grade"))
         {
             panelGeneralMessage.show(GameSetting.GetLocalizedString("Oops!"),
                 GameSetting.GetLocalizedString("Please select your grade."), PanelGeneralMessageScript.Category.WARNING);

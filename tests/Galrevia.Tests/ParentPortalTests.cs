@@ -241,6 +241,48 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
+		public void ASecondClaimWhoseAgeAndGradeAreLeftAtTheirPromptsIsRefused()
+		{
+			using (Server server = ServerStandIn.Start())
+			{
+				Scene.Fresh();
+				server.Store.Parents.Add(new Parent { Id = "p1", Name = "Rae", Email = "rae@example.com", Password = "secret9", Role = "parent", Token = "token-rae" });
+				server.Store.Students.Add(new Student { Id = "71", StudentId = "OLD771", ParentId = "p1", FirstName = "Ivy", Grade = "2", AvatarId = "1" });
+				// The device's player, of no parent yet, is the game code the launch kept as the device's old one.
+				PlayerPrefs.SetString("Old-X-game-code", SignedIn.Student(server, "Nia", "2").GameCode);
+				NewParentPortalManager portal = (NewParentPortalManager)SceneBuilder.OpenScreen(typeof(NewParentPortalManager));
+				PanelGeneralMessageScript message = Scene.Get<PanelGeneralMessageScript>(portal, "panelGeneralMessage");
+				EngineLoop.Run(0.2f);
+				SignIn(Scene.Get<ParentManager>(portal, "ParentManager"), "rae@example.com", "secret9");
+				Transform quickPage = Scene.Get<UITweener>(portal, "panelCreateProfilePage2_Quick").transform;
+				// The device's player claimed from the banner with its age and grade picked; then the old player by its card's
+				// button, its age and grade left at the prompts the first claim put back.
+				foreach (bool fromBanner in new[] { true, false })
+				{
+					Tap(fromBanner ? Scene.Get<GameObject>(portal, "bannerExistingGameCode").transform.Find("ConvertButton").gameObject
+						: portal.gridListOfStudent.GetComponentsInChildren<StudentCard>().Single(card => card.gameCode == "OLD771").objBtnClaim);
+					EngineLoop.Run(1f);
+					Type(portal, "inputStudentName_Quick", "Nina");
+					Type(portal, "inputStudentInitial_Quick", "Tan");
+					Tap(Scene.Get<UITweener>(portal, "panelCreateProfilePage1_Quick").transform.Find("NextButton").gameObject);
+					EngineLoop.Run(1f);
+					if (fromBanner)
+					{
+						AppScreen.Pick(quickPage.Find("PickerAge_Quick").GetComponent<UIPopupList>(), "8");
+						AppScreen.Pick(quickPage.Find("PickerGrade_Quick").GetComponent<UIPopupList>(), "3");
+					}
+					Tap(Scene.Get<GameObject>(portal, "btnCreateProfile_Quick"));
+					EngineLoop.Run(1f);
+					if (fromBanner)
+						CloseCreated(portal);
+					EngineLoop.Run(2f);
+				}
+				Assert.Equal("Please select your age.", AppScreen.Message(message));
+				Assert.Equal(0, EngineLoop.ExceptionCount);
+			}
+		}
+
+		[Fact]
 		public void ParentSignsUpInThePortalAddsPlayersSeesThemListedAndOnlyTheRightGateAnswerOpensTheDashboard()
 		{
 			using (Server server = ServerStandIn.Start())
