@@ -303,12 +303,12 @@ public class ParentPortalManager : MonoBehaviour
 
     public void claimExistingProfile()
     {
-        if (popupListAge_Quick.value == null)
+        if (popupListAge_Quick.value == null || popupListAge_Quick.value == GameSetting.GetLocalizedString("Select age"))
         {
             panelGeneralMessage.show(GameSetting.GetLocalizedString("Oops!"), GameSetting.GetLocalizedString("Please select your age."), PanelGeneralMessageScript.Category.WARNING);
             return;
         }
-        if (popupListGrade_Quick.value == null)
+        if (popupListGrade_Quick.value == null || popupListGrade_Quick.value == GameSetting.GetLocalizedString("Select grade"))
         {
             panelGeneralMessage.show(GameSetting.GetLocalizedString("Oops!"), GameSetting.GetLocalizedString("Please select your grade."), PanelGeneralMessageScript.Category.WARNING);
             return;
