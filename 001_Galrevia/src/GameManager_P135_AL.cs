@@ -196,9 +196,9 @@ public class GameManager_P135_AL : GameManager_ZapZapMath
 		option2battery.SetActive (false);
 		option3battery.SetActive (false);
 		option4battery.SetActive (false);
-		// The charge up and down buttons are shown only at difficulty 3 or 4. The level is read
-		// from AdaptiveLearningManager in every mode.
-		if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 3 || AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 4 )
+		// The charge up and down buttons are shown only at difficulty 3 or 4, the level being
+		// played.
+		if (GetPlayingDifficultyLevel() == 3 || GetPlayingDifficultyLevel() == 4 )
 		{
 			q1buttonleft.SetActive (true);
 			q1buttonright.SetActive (true);
@@ -270,7 +270,7 @@ public class GameManager_P135_AL : GameManager_ZapZapMath
 			// The hint hand appears after 5 seconds at difficulty 1 and after 10 seconds
 			// otherwise. The timer resets each time, so the hand is reshown on that period until
 			// handbool is cleared.
-			if (handtimer >= 5 && AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 1)
+			if (handtimer >= 5 && GetPlayingDifficultyLevel() == 1)
 			{
 				handtimer = 0;
 				hand.SetActive (true);
