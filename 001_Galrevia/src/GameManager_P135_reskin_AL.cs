@@ -250,9 +250,8 @@ public class GameManager_P135_reskin_AL : GameManager_ZapZapMath
             label.text = string.Empty;
         }
 
-        // The scaling buttons are shown only at levels 3 and 4. The level is read from the
-        // adaptive manager even outside adaptive mode.
-        if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 3 || AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 4)
+        // The scaling buttons are shown only at levels 3 and 4, the level being played.
+        if (GetPlayingDifficultyLevel() == 3 || GetPlayingDifficultyLevel() == 4)
         {
             q1buttonleft.SetActive(true);
             q1buttonright.SetActive(true);
@@ -356,7 +355,7 @@ public class GameManager_P135_reskin_AL : GameManager_ZapZapMath
             handtimer += Time.deltaTime;
             // At level 1 the hint hand appears after 5 idle seconds; at other levels after 10. The
             // timer restarts each time the hand shows.
-            if (handtimer >= 5 && AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 1)
+            if (handtimer >= 5 && GetPlayingDifficultyLevel() == 1)
             {
                 handtimer = 0;
                 hand.SetActive(true);
