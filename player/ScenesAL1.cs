@@ -133,6 +133,12 @@ namespace Galrevia.Player
 					answers[i].AddComponent<Animator>();
 				}
 				P135Batteries(game, game.panelgame, -625f, 150f, game.answerSlot, new Vector3(365f, 410f, 0f));
+				// The tutorial's eight steps, hidden until the game shows one; its right battery goes past the last.
+				for (int i = 0; i < 8; i++)
+				{
+					game.tutorialStepObjectList.Add(Child("TutorialStep" + i, game.transform).gameObject);
+					game.tutorialStepObjectList[i].SetActive(false);
+				}
 			})
 			&& AddScene(typeof(GameManager_P135_reskin_AL), component =>
 			{

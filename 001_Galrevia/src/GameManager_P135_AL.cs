@@ -123,7 +123,7 @@ public class GameManager_P135_AL : GameManager_ZapZapMath
 		// Return a dummy question during the tutorial or when no question is available
 		ResponseQuestion_P135 dummyQuestion = WithSampleFractions(new ResponseQuestion_P135());
 		dummyQuestion.question = "3,1+2";
-		dummyQuestion.answer = "=";
+		dummyQuestion.answer = "3/4";
 		dummyQuestion.difficulty = "5";
 		return dummyQuestion;
 	}
@@ -650,13 +650,15 @@ public class GameManager_P135_AL : GameManager_ZapZapMath
 	// Animation of submitting the answer in tutorial
 	IEnumerator RunAnimationOfSubmittingAnswerDuringTutorial()
 	{
-		bool isAnswerCorrect = false;
+		// The battery plugged in is judged against the tutorial's answer as in
+		// RunAnimationOfSubmittingAnswer: a right one ends the tutorial, a wrong one goes back to
+		// tutorial step 1 and reloads the question.
+		split = GetCurrentQuestion ().answer.Split(new char[]{' ','/'});
+		bool isAnswerCorrect = int.Parse (split[1]) == answerdenom && int.Parse (split[0]) == answernumer;
 		yield return null;
 		yield return new WaitForSeconds (0.1f);
 		submit = true;
 		submitcollider.enabled = false;
-		// isAnswerCorrect is never set to true here, so the tutorial always takes the wrong-answer
-		// branch.
 		if (isAnswerCorrect)
 		{
 			GetSoundManager().PlaySoundEffect(winningSoundClip, 1f);
