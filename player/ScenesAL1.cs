@@ -168,6 +168,12 @@ namespace Galrevia.Player
 				// The correct-answer window copies the question's fractions from the question batteries' labels, which the code writes.
 				for (int i = 0; i < 4; i++)
 					InPlace(game, "bat" + (i / 2 + 1) + (i % 2 == 0 ? "numer" : "denom"), (i < 2 ? game.q1battery : game.q2battery).transform.GetChild(i % 2).GetComponent<UILabel>());
+				// The tutorial's eight steps, hidden until the game shows one; its right battery goes past the last.
+				for (int i = 0; i < 8; i++)
+				{
+					game.tutorialStepObjectList.Add(Child("TutorialStep" + i, game.transform).gameObject);
+					game.tutorialStepObjectList[i].SetActive(false);
+				}
 			})
 			&& AddScene(typeof(GameManager_P153_AL), component =>
 			{

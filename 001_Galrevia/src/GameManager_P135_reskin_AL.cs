@@ -115,7 +115,7 @@ public class GameManager_P135_reskin_AL : GameManager_ZapZapMath
 
         // Reached in tutorial, or when neither normal nor adaptive mode is set: 1/4 + 2/4 with its
         // four answer options.
-        return WithSampleFractions(new ResponseQuestion_P135() { question = "3,1+2", answer = "=", difficulty = "5" });
+        return WithSampleFractions(new ResponseQuestion_P135() { question = "3,1+2", answer = "3/4", difficulty = "5" });
     }
 
     /// <summary>Gives a built-in question 1/4 + 2/4 with its four answer options.</summary>
@@ -746,8 +746,11 @@ public class GameManager_P135_reskin_AL : GameManager_ZapZapMath
     }
     IEnumerator RunAnimationOfSubmittingAnswerDuringTutorial()
     {
-        // This is never set true in this method, so the tutorial always takes the wrong branch.
-        bool isAnswerCorrect = false;
+        // The battery plugged in is judged against the tutorial's answer as in
+        // RunAnimationOfSubmittingAnswer: a right one ends the tutorial, a wrong one goes back to
+        // tutorial step 1 and reloads the question.
+        split = GetCurrentQuestion().answer.Split(' ', '/');
+        bool isAnswerCorrect = int.Parse(split[1]) == answerdenom && int.Parse(split[0]) == answernumer;
         yield return null;
         yield return new WaitForSeconds(0.1f);
 

@@ -745,6 +745,20 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Plug(game, GamesAL1.Question(game).answer, true)), "Add fractions with unlike denominators");
 		}
 
+		[Fact]
+		public void P135TutorialTakesTheRightBattery()
+		{
+			// Normal mode on its dummy questions: the tutorial's 1/4 + 2/4 charged with 3/4 ends the tutorial and starts the game.
+			Scene.Fresh();
+			GameManager_P135_reskin_AL game = GameScene.Open<GameManager_P135_reskin_AL>();
+			GameScene.PlayTutorial();
+			Assert.True(EngineLoop.RunUntil(() => game.tutorialStepObjectList[0].activeSelf && Fraction(game.q1battery) == "1/4", 5f), "the tutorial's batteries were not dealt");
+			EngineLoop.Run(0.5f);
+			Plug(game, "3/4");
+			Assert.True(EngineLoop.RunUntil(() => GameScene.Status(game) == GameManager_ZapZapMath.GameStatus.GAME_STARTED, 15f), "the right battery did not end the tutorial");
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+
 		static string Fraction(GameObject battery)
 		{
 			return battery.transform.GetChild(0).GetComponent<UILabel>().text + "/" + battery.transform.GetChild(1).GetComponent<UILabel>().text;
