@@ -123,7 +123,7 @@ public class GameManager_P135_AL : GameManager_ZapZapMath
 		// Return a dummy question during the tutorial or when no question is available
 		ResponseQuestion_P135 dummyQuestion = WithSampleFractions(new ResponseQuestion_P135());
 		dummyQuestion.question = "3,1+2";
-		dummyQuestion.answer = "=";
+		dummyQuestion.answer = "3/4";
 		dummyQuestion.difficulty = "5";
 		return dummyQuestion;
 	}
@@ -196,9 +196,9 @@ public class GameManager_P135_AL : GameManager_ZapZapMath
 		option2battery.SetActive (false);
 		option3battery.SetActive (false);
 		option4battery.SetActive (false);
-		// The charge up and down buttons are shown only at difficulty 3 or 4. The level is read
-		// from AdaptiveLearningManager in every mode.
-		if (AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 3 || AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 4 )
+		// The charge up and down buttons are shown only at difficulty 3 or 4, the level being
+		// played.
+		if (GetPlayingDifficultyLevel() == 3 || GetPlayingDifficultyLevel() == 4 )
 		{
 			q1buttonleft.SetActive (true);
 			q1buttonright.SetActive (true);
@@ -270,7 +270,7 @@ public class GameManager_P135_AL : GameManager_ZapZapMath
 			// The hint hand appears after 5 seconds at difficulty 1 and after 10 seconds
 			// otherwise. The timer resets each time, so the hand is reshown on that period until
 			// handbool is cleared.
-			if (handtimer >= 5 && AdaptiveLearningManager.Instance.GetCurrentDifficultyLevel() == 1)
+			if (handtimer >= 5 && GetPlayingDifficultyLevel() == 1)
 			{
 				handtimer = 0;
 				hand.SetActive (true);
@@ -650,13 +650,15 @@ public class GameManager_P135_AL : GameManager_ZapZapMath
 	// Animation of submitting the answer in tutorial
 	IEnumerator RunAnimationOfSubmittingAnswerDuringTutorial()
 	{
-		bool isAnswerCorrect = false;
+		// The battery plugged in is judged against the tutorial's answer as in
+		// RunAnimationOfSubmittingAnswer: a right one ends the tutorial, a wrong one goes back to
+		// tutorial step 1 and reloads the question.
+		split = GetCurrentQuestion ().answer.Split(new char[]{' ','/'});
+		bool isAnswerCorrect = int.Parse (split[1]) == answerdenom && int.Parse (split[0]) == answernumer;
 		yield return null;
 		yield return new WaitForSeconds (0.1f);
 		submit = true;
 		submitcollider.enabled = false;
-		// isAnswerCorrect is never set to true here, so the tutorial always takes the wrong-answer
-		// branch.
 		if (isAnswerCorrect)
 		{
 			GetSoundManager().PlaySoundEffect(winningSoundClip, 1f);
