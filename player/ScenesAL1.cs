@@ -134,11 +134,7 @@ namespace Galrevia.Player
 				}
 				P135Batteries(game, game.panelgame, -625f, 150f, game.answerSlot, new Vector3(365f, 410f, 0f));
 				// The tutorial's eight steps, hidden until the game shows one; its right battery goes past the last.
-				for (int i = 0; i < 8; i++)
-				{
-					game.tutorialStepObjectList.Add(Child("TutorialStep" + i, game.transform).gameObject);
-					game.tutorialStepObjectList[i].SetActive(false);
-				}
+				TutorialSteps(game, game.tutorialStepObjectList, 8);
 			})
 			&& AddScene(typeof(GameManager_P135_reskin_AL), component =>
 			{
@@ -169,11 +165,7 @@ namespace Galrevia.Player
 				for (int i = 0; i < 4; i++)
 					InPlace(game, "bat" + (i / 2 + 1) + (i % 2 == 0 ? "numer" : "denom"), (i < 2 ? game.q1battery : game.q2battery).transform.GetChild(i % 2).GetComponent<UILabel>());
 				// The tutorial's eight steps, hidden until the game shows one; its right battery goes past the last.
-				for (int i = 0; i < 8; i++)
-				{
-					game.tutorialStepObjectList.Add(Child("TutorialStep" + i, game.transform).gameObject);
-					game.tutorialStepObjectList[i].SetActive(false);
-				}
+				TutorialSteps(game, game.tutorialStepObjectList, 8);
 			})
 			&& AddScene(typeof(GameManager_P153_AL), component =>
 			{
@@ -201,11 +193,7 @@ namespace Galrevia.Player
 				}
 				SubmitLowerRight(game, game.submitcoll.gameObject, nameof(GameManager_P153_AL.SubmitAnswer));
 				// The tutorial's eight steps, hidden until the game shows one; its right burger goes past the last.
-				for (int i = 0; i < 8; i++)
-				{
-					game.tutorialStepObjectList.Add(Child("TutorialStep" + i, game.transform).gameObject);
-					game.tutorialStepObjectList[i].SetActive(false);
-				}
+				TutorialSteps(game, game.tutorialStepObjectList, 8);
 			})
 			&& AddScene(typeof(GameManager_P18_New_AL), component =>
 			{

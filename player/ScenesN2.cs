@@ -80,11 +80,7 @@ namespace Galrevia.Player
 					ingredient.AddComponent<OffsetPoint>();
 					game.burgerIngredientRefList.Add(ingredient);
 				}
-				for (int i = 0; i < 7; i++)
-				{
-					game.tutorialStepObjectList.Add(Child("TutorialStep" + i, game.transform).gameObject);
-					game.tutorialStepObjectList[i].SetActive(false);
-				}
+				TutorialSteps(game, game.tutorialStepObjectList, 7);
 				// The counter's arrow up stands on the panel of the greatest common factor (it slides in with it, hidden until
 				// shown there; its arrow down below), and submit apart at the lower right, each drawn at a button's size and tapped to its handler.
 				HiddenUntilShown(game, "panelTwoButtonRight");

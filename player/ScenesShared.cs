@@ -77,6 +77,16 @@ namespace Galrevia.Player
 			TappedButton(Get<GameObject>(menu, "audioSettingPanelObject"), "SaveButton", new Vector3(0f, -300f, 0f), menu, nameof(AdaptiveLearningPauseMenu.ClickToSaveAndCloseAudioSettings));
 		}
 
+		/// <summary>The tutorial's steps, as many as given, each hidden until the game shows it.</summary>
+		static void TutorialSteps(Component game, System.Collections.Generic.List<GameObject> steps, int count)
+		{
+			for (int i = 0; i < count; i++)
+			{
+				steps.Add(Child("TutorialStep" + i, game.transform).gameObject);
+				steps[i].SetActive(false);
+			}
+		}
+
 		/// <summary>A shared button drawn at the size given at its place in the world, tapped to the game's handler.</summary>
 		static void SharedAt(GameObject button, Vector3 place, int width, int height, Component game, string handler)
 		{
