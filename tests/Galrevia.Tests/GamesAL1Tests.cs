@@ -745,20 +745,6 @@ namespace Galrevia.Tests
 			AdaptiveLearningPlay.AssertGameOver(GamesAL1.RunToEnd(() => Plug(game, GamesAL1.Question(game).answer, true)), "Add fractions with unlike denominators");
 		}
 
-		[Fact]
-		public void P135TutorialTakesTheRightBattery()
-		{
-			// Normal mode on its dummy questions: the tutorial's 1/4 + 2/4 charged with 3/4 ends the tutorial and starts the game.
-			Scene.Fresh();
-			GameManager_P135_reskin_AL game = GameScene.Open<GameManager_P135_reskin_AL>();
-			GameScene.PlayTutorial();
-			Assert.True(EngineLoop.RunUntil(() => game.tutorialStepObjectList[0].activeSelf && Fraction(game.q1battery) == "1/4", 5f), "the tutorial's batteries were not dealt");
-			EngineLoop.Run(0.5f);
-			Plug(game, "3/4");
-			Assert.True(EngineLoop.RunUntil(() => GameScene.Status(game) == GameManager_ZapZapMath.GameStatus.GAME_STARTED, 15f), "the right battery did not end the tutorial");
-			Assert.Equal(0, EngineLoop.ExceptionCount);
-		}
-
 		static string Fraction(GameObject battery)
 		{
 			return battery.transform.GetChild(0).GetComponent<UILabel>().text + "/" + battery.transform.GetChild(1).GetComponent<UILabel>().text;
@@ -795,15 +781,24 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
-		public void P135FirstSkinTutorialTakesTheRightBattery()
+		public void P135TutorialsTakeTheRightBattery()
 		{
-			// Normal mode on its dummy questions: the tutorial's 1/4 + 2/4 charged with 3/4 ends the tutorial and starts the game.
+			// Normal mode on its dummy questions, in both skins: the tutorial's 1/4 + 2/4 charged with 3/4 ends the tutorial and
+			// starts the game.
 			Scene.Fresh();
-			GameManager_P135_AL game = GameScene.Open<GameManager_P135_AL>();
+			TutorialTakesTheRightBattery(GameScene.Open<GameManager_P135_reskin_AL>(), game => Plug((GameManager_P135_reskin_AL)game, "3/4"));
+			Scene.Fresh();
+			TutorialTakesTheRightBattery(GameScene.Open<GameManager_P135_AL>(), game => Plug((GameManager_P135_AL)game, "3/4"));
+		}
+
+		static void TutorialTakesTheRightBattery(GameManager_ZapZapMath game, System.Action<GameManager_ZapZapMath> plug)
+		{
+			List<GameObject> steps = Scene.Get<List<GameObject>>(game, "tutorialStepObjectList");
+			GameObject question = Scene.Get<GameObject>(game, "q1battery");
 			GameScene.PlayTutorial();
-			Assert.True(EngineLoop.RunUntil(() => game.tutorialStepObjectList[0].activeSelf && Fraction(game.q1battery) == "1/4", 5f), "the tutorial's batteries were not dealt");
+			Assert.True(EngineLoop.RunUntil(() => steps[0].activeSelf && Fraction(question) == "1/4", 5f), "the tutorial's batteries were not dealt");
 			EngineLoop.Run(0.5f);
-			Plug(game, "3/4");
+			plug(game);
 			Assert.True(EngineLoop.RunUntil(() => GameScene.Status(game) == GameManager_ZapZapMath.GameStatus.GAME_STARTED, 15f), "the right battery did not end the tutorial");
 			Assert.Equal(0, EngineLoop.ExceptionCount);
 		}

@@ -516,15 +516,7 @@ namespace Galrevia.Tests
 			using (Server server = ServerStandIn.Start())
 			{
 				Scene.Fresh();
-				SappLogin sapp = OpenSappLogin();
-				FillSignUp(sapp);
-				AppScreen.Tap(sapp.SignUpPage2.transform.Find("TermsBox").gameObject);
-				AppScreen.Tap(sapp.SignUpPage2.transform.Find("SubmitButton").gameObject);
-				EngineLoop.Run(2f);
-				AppScreen.Tap(sapp.SignUpCompleteUI.transform.Find("OkButton").gameObject);
-				EngineLoop.Run(1f);
-				AddPlayer(sapp, "Mia");
-				AddPlayer(sapp, "Leo");
+				SappLogin sapp = SignedUpWith("Mia", "Leo");
 
 				// Mia's slot held slides its delete and edit buttons out; the delete's notification leads to its confirmation,
 				// which refuses the parent's email without a password, then deletes her; its done pop-up's OK fades the panel out.
@@ -598,14 +590,7 @@ namespace Galrevia.Tests
 			using (Server server = ServerStandIn.Start())
 			{
 				Scene.Fresh();
-				SappLogin sapp = OpenSappLogin();
-				FillSignUp(sapp);
-				AppScreen.Tap(sapp.SignUpPage2.transform.Find("TermsBox").gameObject);
-				AppScreen.Tap(sapp.SignUpPage2.transform.Find("SubmitButton").gameObject);
-				EngineLoop.Run(2f);
-				AppScreen.Tap(sapp.SignUpCompleteUI.transform.Find("OkButton").gameObject);
-				EngineLoop.Run(1f);
-				AddPlayer(sapp, "Mia");
+				SappLogin sapp = SignedUpWith("Mia");
 
 				// Mia's edit confirmation signs the parent in again; a new name of blanks is refused by the server, so nothing is
 				// done: the done pop-up goes away and the notification is back to start the edit again.
@@ -687,6 +672,22 @@ namespace Galrevia.Tests
 		{
 			SappLogin sapp = (SappLogin)SceneBuilder.OpenScreen(typeof(SappLogin));
 			EngineLoop.Run(1f);
+			return sapp;
+		}
+
+		/// <summary>The separated app opened, its parent signed up (the terms agreed, the done pop-up's OK tapped) and these
+		/// players added.</summary>
+		static SappLogin SignedUpWith(params string[] players)
+		{
+			SappLogin sapp = OpenSappLogin();
+			FillSignUp(sapp);
+			AppScreen.Tap(sapp.SignUpPage2.transform.Find("TermsBox").gameObject);
+			AppScreen.Tap(sapp.SignUpPage2.transform.Find("SubmitButton").gameObject);
+			EngineLoop.Run(2f);
+			AppScreen.Tap(sapp.SignUpCompleteUI.transform.Find("OkButton").gameObject);
+			EngineLoop.Run(1f);
+			foreach (string player in players)
+				AddPlayer(sapp, player);
 			return sapp;
 		}
 
