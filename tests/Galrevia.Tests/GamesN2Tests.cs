@@ -839,11 +839,12 @@ namespace Galrevia.Tests
 					GameScene.Tap(game.submitcollider.gameObject, 0f, GameScene.OffCentre);
 					Assert.True(EngineLoop.RunUntil(() => Scene.Get<int>(game, "currentQuestionIndex") > index, 30f));
 				}
+				string Product() => game.crow5_6.text + game.crow5_5.text + game.crow5_4.text + game.crow5_3.text + game.crow5_2.text + game.crow5_1.text;
 				SubmitAsDealt();
-				Assert.Equal("408", game.crow5_6.text + game.crow5_5.text + game.crow5_4.text + game.crow5_3.text + game.crow5_2.text + game.crow5_1.text);
+				Assert.Equal("408", Product());
 				SubmitAsDealt();
 				SubmitAsDealt();
-				Assert.Equal("408", game.crow5_6.text + game.crow5_5.text + game.crow5_4.text + game.crow5_3.text + game.crow5_2.text + game.crow5_1.text);
+				Assert.Equal("408", Product());
 			}
 		}
 

@@ -35,6 +35,21 @@ namespace Galrevia.Tests
 			EngineLoop.Run(1f);
 		}
 
+		/// <summary>Fills the quick claim's pages where drawn: the names, its next button, then the age and grade picked (none
+		/// where the age is null).</summary>
+		static void FillClaim(Component portal, string name, string initial, string age, string grade)
+		{
+			Type(portal, "inputStudentName_Quick", name);
+			Type(portal, "inputStudentInitial_Quick", initial);
+			Tap(Scene.Get<UITweener>(portal, "panelCreateProfilePage1_Quick").transform.Find("NextButton").gameObject);
+			EngineLoop.Run(1f);
+			if (age == null)
+				return;
+			Transform page = Scene.Get<UITweener>(portal, "panelCreateProfilePage2_Quick").transform;
+			AppScreen.Pick(page.Find("PickerAge_Quick").GetComponent<UIPopupList>(), age);
+			AppScreen.Pick(page.Find("PickerGrade_Quick").GetComponent<UIPopupList>(), grade);
+		}
+
 		static void Tap(GameObject button)
 		{
 			AppScreen.Tap(button);
@@ -254,7 +269,6 @@ namespace Galrevia.Tests
 				PanelGeneralMessageScript message = Scene.Get<PanelGeneralMessageScript>(portal, "panelGeneralMessage");
 				EngineLoop.Run(0.2f);
 				SignIn(Scene.Get<ParentManager>(portal, "ParentManager"), "rae@example.com", "secret9");
-				Transform quickPage = Scene.Get<UITweener>(portal, "panelCreateProfilePage2_Quick").transform;
 				// The device's player claimed from the banner with its age and grade picked; then the old player by its card's
 				// button, its age and grade left at the prompts the first claim put back.
 				foreach (bool fromBanner in new[] { true, false })
@@ -262,15 +276,7 @@ namespace Galrevia.Tests
 					Tap(fromBanner ? Scene.Get<GameObject>(portal, "bannerExistingGameCode").transform.Find("ConvertButton").gameObject
 						: portal.gridListOfStudent.GetComponentsInChildren<StudentCard>().Single(card => card.gameCode == "OLD771").objBtnClaim);
 					EngineLoop.Run(1f);
-					Type(portal, "inputStudentName_Quick", "Nina");
-					Type(portal, "inputStudentInitial_Quick", "Tan");
-					Tap(Scene.Get<UITweener>(portal, "panelCreateProfilePage1_Quick").transform.Find("NextButton").gameObject);
-					EngineLoop.Run(1f);
-					if (fromBanner)
-					{
-						AppScreen.Pick(quickPage.Find("PickerAge_Quick").GetComponent<UIPopupList>(), "8");
-						AppScreen.Pick(quickPage.Find("PickerGrade_Quick").GetComponent<UIPopupList>(), "3");
-					}
+					FillClaim(portal, "Nina", "Tan", fromBanner ? "8" : null, "3");
 					Tap(Scene.Get<GameObject>(portal, "btnCreateProfile_Quick"));
 					EngineLoop.Run(1f);
 					if (fromBanner)
@@ -373,13 +379,7 @@ namespace Galrevia.Tests
 				Tap(quickNext);
 				Assert.Equal("Name cannot be empty.", AppScreen.Message(Scene.Get<PanelGeneralMessageScript>(portal, "panelGeneralMessage")));
 				AppScreen.CloseMessage(Scene.Get<PanelGeneralMessageScript>(portal, "panelGeneralMessage"));
-				Type(portal, "inputStudentName_Quick", "Nina");
-				Type(portal, "inputStudentInitial_Quick", "Tan");
-				Tap(quickNext);
-				EngineLoop.Run(1f);
-				Transform quickPage = Scene.Get<UITweener>(portal, "panelCreateProfilePage2_Quick").transform;
-				AppScreen.Pick(quickPage.Find("PickerAge_Quick").GetComponent<UIPopupList>(), "8");
-				AppScreen.Pick(quickPage.Find("PickerGrade_Quick").GetComponent<UIPopupList>(), "3");
+				FillClaim(portal, "Nina", "Tan", "8", "3");
 				Tap(Scene.Get<GameObject>(portal, "btnCreateProfile_Quick"));
 				EngineLoop.Run(1f);
 				Assert.Equal(new[] { parent.Id, "Nina", "T", "3", "8" }, new[] { nia.ParentId, nia.FirstName, nia.Initial, nia.Grade, nia.Age });
@@ -535,13 +535,7 @@ namespace Galrevia.Tests
 				// Claimed from the banner, the quick form's pages filled.
 				Tap(Scene.Get<GameObject>(portal, "bannerExistingGameCode").transform.Find("ConvertButton").gameObject);
 				EngineLoop.Run(0.5f);
-				Type(portal, "inputStudentName_Quick", "Nina");
-				Type(portal, "inputStudentInitial_Quick", "Tan");
-				Tap(Scene.Get<UITweener>(portal, "panelCreateProfilePage1_Quick").transform.Find("NextButton").gameObject);
-				EngineLoop.Run(1f);
-				Transform quickPage = Scene.Get<UITweener>(portal, "panelCreateProfilePage2_Quick").transform;
-				AppScreen.Pick(quickPage.Find("PickerAge_Quick").GetComponent<UIPopupList>(), "8");
-				AppScreen.Pick(quickPage.Find("PickerGrade_Quick").GetComponent<UIPopupList>(), "3");
+				FillClaim(portal, "Nina", "Tan", "8", "3");
 				// Sent while the server cannot be reached: the offline message, put away.
 				GameObject claim = Scene.Get<GameObject>(portal, "btnCreateProfile_Quick");
 				GameSetting.ChangeDomainName("http://127.0.0.1:9/developers/api/");
